@@ -1,0 +1,14 @@
+using JallaLio.Model;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace JallaLio.Migrations.Acc_Model
+{
+    public partial class Add_Guid_to_LastPrice : Migration
+    {
+       
+    }
+}

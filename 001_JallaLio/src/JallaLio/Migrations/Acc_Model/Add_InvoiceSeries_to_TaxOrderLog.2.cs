@@ -1,0 +1,19 @@
+using JallaLio.Model;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace JallaLio.Migrations.Acc_Model
+{
+    /// <inheritdoc />
+    [DbContext(typeof(Acc_ModelContext))]
+    [Migration("20240709131251_Add_InvoiceSeries_to_TaxOrderLog")]
+    public partial class Add_InvoiceSeries_to_TaxOrderLog : Migration
+    {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+    }
+}

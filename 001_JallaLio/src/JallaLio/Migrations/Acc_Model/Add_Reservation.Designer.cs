@@ -1,0 +1,27 @@
+using JallaLio.Model;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+
+#nullable disable
+
+namespace JallaLio.Migrations.Acc_Model
+{
+    [DbContext(typeof(Acc_ModelContext))]
+    [Migration("20241008080705_Add_Reservation")]
+    public partial class Add_Reservation : Migration
+    {
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropTable(
+                name: "Acc_ReservationDetail",
+                schema: "Dbo");
+
+            migrationBuilder.DropTable(
+                name: "Acc_Reservation",
+                schema: "Dbo");
+        }
+    }
+}

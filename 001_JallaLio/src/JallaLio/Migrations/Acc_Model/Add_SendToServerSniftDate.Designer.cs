@@ -1,0 +1,14 @@
+using JallaLio.Model;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+
+namespace JallaLio.Migrations.Acc_Model
+{
+    [DbContext(typeof(Acc_ModelContext))]
+    [Migration("20230313125417_Add_SendToServerSniftDate")]
+    public partial class Add_SendToServerSniftDate : Migration
+    {
+    }
+}

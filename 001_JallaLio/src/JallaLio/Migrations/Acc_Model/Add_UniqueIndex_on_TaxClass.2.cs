@@ -1,0 +1,12 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace JallaLio.Migrations.Acc_Model
+{
+    /// <inheritdoc />
+    public partial class Add_UniqueIndex_on_TaxClass : Migration
+    {
+        
+    }
+}

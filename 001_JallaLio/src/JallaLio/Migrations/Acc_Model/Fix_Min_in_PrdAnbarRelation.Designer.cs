@@ -1,0 +1,12 @@
+using JallaLio.Model;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+#nullable disable
+namespace JallaLio.Migrations.Acc_Model
+{
+    public partial class Fix_Min_in_PrdAnbarRelation : Migration
+    {
+    }
+}

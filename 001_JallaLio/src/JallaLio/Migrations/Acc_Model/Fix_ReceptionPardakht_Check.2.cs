@@ -1,0 +1,10 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace JallaLio.Migrations.Acc_Model
+{
+    public partial class Fix_ReceptionPardakht_Check : Migration
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using JallaLio.Entities.Accounting;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging;
+using PacketParser.Entities;
+using PacketParser.Extensions;
+using SharedAccEntityFramworkPersistence.Entities.Accounting;
+
+namespace JallaLio.Model
+{
+    public partial class Acc_ModelContext : BaseModelContext
+    {
+        #region constructor
+        #endregion
+
+    }
+
+}

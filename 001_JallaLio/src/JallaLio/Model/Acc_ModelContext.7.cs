@@ -1,0 +1,16 @@
+using JallaLio.Entities;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging;
+using PacketParser.Entities;
+using PacketParser.Extensions;
+using SharedAccEntityFramworkPersistence.Entities.Customer;
+
+namespace JallaLio.Model
+{
+    public partial class Acc_ModelContext : BaseModelContext
+    {
+        #region constructor
+        #endregion
+    }
+
+}

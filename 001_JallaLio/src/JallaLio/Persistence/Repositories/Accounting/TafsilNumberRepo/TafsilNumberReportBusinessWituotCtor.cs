@@ -1,0 +1,17 @@
+using EntityCache.Business.Accounting;
+using Newtonsoft.Json;
+
+namespace JallaLio.Persistence.Repositories.Accounting.TafsilNumberRepo
+{
+    public class TafsilNumberReportBusinessWituotCtor : TafsilNumberReportBusiness
+    {
+        /// <summary>
+        /// Passes an empty string to the base constructor so the type can be created without
+        /// arguments.
+        /// </summary>
+        public TafsilNumberReportBusinessWituotCtor() : base("")
+        {
+
+        }
+    }
+}

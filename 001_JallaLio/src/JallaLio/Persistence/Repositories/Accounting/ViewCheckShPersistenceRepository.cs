@@ -1,0 +1,24 @@
+using EntityCache.Business.Accounting.ViewCheck.ViewCheckSh;
+using EntityCache.Enums;
+using EntityCache.Interface;
+using Newtonsoft.Json;
+using PacketParser.BusinessLayer.Models;
+using System.Data.Common;
+using System.Data.SqlClient;
+using System.Linq.Expressions;
+
+namespace JallaLio.Persistence.Repositories.Accounting
+{
+    #region ViewCheckShRepository
+    /// <summary>
+    /// Cheque detail repository for this provider; all behaviour comes from the base class, which
+    /// is given the shared ContextHolder.
+    /// </summary>
+    internal class ViewCheckShPersistenceRepository : ViewCheckShBasePersistenceRepository
+    {
+        public ViewCheckShPersistenceRepository(ContextHolder db) : base(db)
+        {
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,21 @@
+using JallaLio.Entities;
+using JallaLio.Model;
+
+using EntityCache.Business;
+using EntityCache.Core.Repository;
+
+using Microsoft.EntityFrameworkCore;
+
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.Mapping;
+using PacketParser.Persistence;
+
+
+namespace JallaLio.Persistence.Repositories
+{
+    public partial class CustomerCompactPersistenceRepositoryBase : PersistenceCompactRepository<CusCompactBusiness, Customer>,
+       ICustomerCompactRepository
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// ReSharper disable once IdentifierTypo
+namespace AccountingDal.Settings.AcessLevel
+{
+    public partial class CopyAccess
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using FormCustom;
+using FormCustom.Model;
+using Accounting.CommonBussiness.Prd;
+using PacketParser;
+using System.Windows.Forms;
+using PacketParser.Entities;
+using Entity.Helpers;
+using PacketParser.App;
+using AccountingSettings;
+using static PacketParser.App.AccessValidator;
+using static System.Windows.Forms.Control;
+
+namespace AccountingDal.Settings.ApllicationSettings.Factor
+{
+    /// <summary>
+    /// Keeps no state of its own, so constructing it has no effect beyond creating the instance.
+    /// </summary>
+    public class FRMGheymat
+    {
+        public FRMGheymat(string contextGuid)
+        {
+        }
+    }
+}

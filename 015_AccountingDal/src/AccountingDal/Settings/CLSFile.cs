@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using Serilog;
+using Exception = System.Exception;
+
+namespace AccountingDal.Settings
+{
+    public class CLSFile
+    {
+
+
+        /// <summary>
+        /// Returns the whole file as bytes. Returns null when the file does not exist, or when
+        /// reading throws, in which case the error is logged.
+        /// </summary>
+        public static byte[] IMGToBinary(string fileName)
+        {
+            try
+            {
+                if (!File.Exists(fileName))
+                {
+                    return null;
+                }
+
+                var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+                var br = new BinaryReader(fs);
+                byte[] data = br.ReadBytes((int) br.BaseStream.Length);
+                return data;
+            }
+            catch (Exception exc)
+            {
+                Log.Error(exc,"");
+            }
+
+            return null;
+        }
+    }
+}

@@ -1,0 +1,120 @@
+using Microsoft.AspNetCore.SignalR;
+using PacketParser.Assistance;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.Filters.Crm;
+using Serilog;
+using Serilog.Events;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace IssabelCore.SignalRHub.AccountingHub.Account
+{
+    public class AccountAccountingClientHub : Hub
+    {
+        private static AccountAccountingClientHub _service = null;
+        private static IHubCallerClients _client = null;
+
+        public static AccountAccountingClientHub Service
+        {
+            get { return _service; }
+        }
+
+        private void SetService(AccountAccountingClientHub service)
+        {
+            try
+            {
+                _client = base.Clients;
+                _service = service;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        public async Task<bool> PingPong(string message)
+        {
+            using var monitor = new JaegerMonitor(nameof(PingPong));
+
+            var res = new ReturnedSaveFuncInfo();
+
+            try
+            {
+                SetService(this);
+
+                if (Clients?.All != null)
+                {
+                    await Clients.Client(Context.ConnectionId).SendAsync("PingPongAsync", true);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                res.AddReturnedValue(ex, "", "PingPong");
+            }
+
+            return true;
+        }
+        public override async Task OnConnectedAsync()
+        {
+            using var monitor = new JaegerMonitor(nameof(OnConnectedAsync));
+
+            try
+            {
+                SetService(this);
+                await base.OnConnectedAsync();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+        public override async Task OnDisconnectedAsync(Exception exception)
+        {
+            using var monitor = new JaegerMonitor(nameof(OnDisconnectedAsync));
+
+            try
+            {
+                SetService(this);
+                await base.OnDisconnectedAsync(exception);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex, "", nameof(OnDisconnectedAsync));
+            }
+        }
+
+        public async Task GetAccountSumAsync(List<Guid> moeinGuidList, List<Guid> tafsilGuidList, bool? status, CancellationToken token, string tranName)
+        {
+            try
+            {
+                await _client.All.SendAsync("OnGetAccountSumAsync", moeinGuidList, tafsilGuidList, status, token, tranName);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+        public async Task GetAccountSumResponseAsync(decimal e)
+        {
+            try
+            {
+                SetService(this);
+
+                if (AccountClientHub.Service == null)
+                {
+                    return;
+                }
+
+                await AccountClientHub.Service.GetAccountSunResponseAsync(e);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+    }
+}

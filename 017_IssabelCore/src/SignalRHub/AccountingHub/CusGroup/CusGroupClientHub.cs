@@ -1,0 +1,136 @@
+using Microsoft.AspNetCore.SignalR;
+using PacketParser.DataAccess;
+using PacketParser.Entities;
+using PacketParser.BusinessLayer;
+using PacketParser.DataAccess.DapperBase;
+using Serilog;
+
+namespace IssabelCore.SignalRHub.AccountingHub.CusGroup
+{
+    public class CusGroupClientHub : Hub
+    {
+        private static CusGroupClientHub _server;
+        private static IHubCallerClients _clients;
+
+        public static new CusGroupClientHub Server
+        {
+            get { return _server; }
+        }
+
+        public void SetServer(CusGroupClientHub client)
+        {
+            try
+            {
+                _clients = Clients;
+                _server = client;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        public async Task<bool> PingPong(string message)
+        {
+            using var monitor = new JaegerMonitor("PingPong");
+            var res = new ReturnedSaveFuncInfo();
+            try
+            {
+                SetServer(this);
+                await _clients.Client(Context.ConnectionId).SendAsync("PingPongAsync", true);
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+                res.AddReturnedValue(e);
+            }
+            return true;
+        }
+
+        public override async Task OnConnectedAsync()
+        {
+            using var monitor = new JaegerMonitor("OnConnectedAsync");
+            try
+            {
+                SetServer(this);
+                await base.OnConnectedAsync();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        public override async Task OnDisconnectedAsync(Exception exception)
+        {
+            using var monitor = new JaegerMonitor("OnDisconnectedAsync");
+            try
+            {
+                SetServer(this);
+                await base.OnDisconnectedAsync(exception);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+            }
+        }
+
+        public async Task GetAllResponseAsync(List<WebCusGroup> e)
+        {
+            try
+            {
+                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        public async Task GetAllAsync(CancellationToken token, string tranName)
+        {
+            try
+            {
+                SetServer(this);
+                if (CusGroupAccountingHub.Server == null)
+                {
+                    return;
+                }
+                await CusGroupAccountingHub.Server.GetAllAsync(token, tranName);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        public async Task GetResponseAsync(WebCusGroup e)
+        {
+            try
+            {
+                await _clients.Caller.SendAsync("OnGetAsync", e);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        public async Task GetAsync(Guid guid, CancellationToken token, string tranName)
+        {
+            try
+            {
+                SetServer(this);
+                if (CusGroupAccountingHub.Server == null)
+                {
+                    return;
+                }
+                await CusGroupAccountingHub.Server.GetAsync(guid, token, tranName);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+    }
+}

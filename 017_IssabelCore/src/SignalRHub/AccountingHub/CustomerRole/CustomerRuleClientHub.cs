@@ -1,0 +1,114 @@
+using Microsoft.AspNetCore.SignalR;
+using PacketParser.BusinessLayer;
+using PacketParser.BusinessLayer.Classes;
+using PacketParser.Entities;
+using PacketParser.Entities.WordPress;
+
+using Serilog;
+
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace IssabelCore.SignalRHub.AccountingHub.CustomerRole
+{
+    public class CustomerRuleClientHub : Hub
+    {
+        private static CustomerRuleClientHub _server;
+        private static IHubCallerClients _clients;
+
+        public static CustomerRuleClientHub Server => _server;
+
+        public void SetServer(CustomerRuleClientHub client)
+        {
+            try
+            {
+                _clients = Clients;
+                _server = client;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        public async Task<bool> PingPong(string message)
+        {
+            using var monitor = new JaegerMonitor();
+            var res = new ReturnedSaveFuncInfo();
+            {
+                try
+                {
+                    SetServer(this);
+
+                    await _clients.Client(Context.ConnectionId).SendAsync("PingPongAsync", true);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+                    res.AddReturnedValue(ex);
+                }
+            }
+            return true;
+        }
+
+        public override async Task OnConnectedAsync()
+        {
+            using var monitor = new JaegerMonitor();
+            try
+            {
+                SetServer(this);
+
+                await base.OnConnectedAsync();
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
+        }
+
+        public override async Task OnDisconnectedAsync(Exception exception)
+        {
+            using var monitor = new JaegerMonitor();
+            try
+            {
+                SetServer(this);
+                await base.OnDisconnectedAsync(exception);
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
+        }
+
+        public async Task GetAllResponseAsync(List<WebCustomerRole> e)
+        {
+            try
+            {
+                await _clients.Caller.SendAsync("OnGetAllAsync", e);
+            }
+            catch (Exception e2)
+            {
+                Log.Error(e2, "");
+            }
+        }
+
+
+        public async Task GetAllAsync(bool? status = true, CancellationToken token = default, string tranName = "")
+        {
+            try
+            {
+                SetServer(this);
+                if (CustomerRoleAccountingHub.Server == null)
+                    return;
+                await CustomerRoleAccountingHub.Server.GetAllAsync(status, token, tranName);
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
+        }
+
+    }
+}

@@ -1,0 +1,104 @@
+using Database.Dapper;
+using Microsoft.AspNetCore.SignalR;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.Entities.Filters;
+using Serilog;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using static Database.Dapper.DataBase;
+
+namespace IssabelCore.SignalRHub.AccountingHub.GardeshTafsil
+{
+    public class GardeshTafsilAccountingHub : Microsoft.AspNetCore.SignalR.Hub
+    {
+        private static IHubCallerClients Clients;
+        private static GardeshTafsilAccountingHub _server;
+        public static GardeshTafsilAccountingHub Server
+        {
+            get
+            {
+                return _server;
+            }
+        }
+
+        private void SetServer(GardeshTafsilAccountingHub value)
+        {
+            try
+            {
+                Clients = base.Clients;
+                _server = value;
+            }
+            catch (Exception e) { Log.Error(e, ""); }
+        }
+
+        public async Task<bool> PingPong(string message)
+        {
+            using (var monitor = new JaegerMonitor())
+            {
+                var ret = new ReturnedSaveFuncInfo();
+                try
+                {
+                    SetServer(this);
+
+                    await Clients.Client(Context.ConnectionId).SendAsync("PingPongAsync", true);
+                }
+                catch (Exception e) { Log.Error(e, ""); ret.AddReturnedValue(e); }
+            }
+
+            return true;
+        }
+
+
+        public override async Task OnConnectedAsync()
+        {
+            using (var monitor = new JaegerMonitor())
+            {
+                try
+                {
+                    SetServer(this);
+                    await base.OnConnectedAsync();
+                }
+                catch (Exception e) { Log.Error(e, ""); }
+            }
+        }
+
+        public override async Task OnDisconnectedAsync(Exception exception)
+        {
+            using (var monitor = new JaegerMonitor())
+            {
+                try
+                {
+                    SetServer(this);
+                    await base.OnDisconnectedAsync(exception);
+                }
+                catch (Exception e) { WebErrorLog.Instance.StartLog(e); }
+            }
+        }
+
+        public async Task GetAllResponse(byte[] e)
+        {
+            try
+            {
+                SetServer(this);
+
+                if (GardeshTafsilClientHub.Server == null)
+                    return;
+
+                await GardeshTafsilClientHub.Server.GetAllResponse(e);
+            }
+            catch (Exception e1) { Log.Error(e1, ""); }
+
+        }
+
+        public async Task GetAllAsync(GardeshTafsiliFilter filter, EnSystem system, string tranName, CancellationToken token)
+        {
+            try
+            {
+                await Clients.All.SendAsync("OnGetAllItems", filter, system, tranName, token);
+            }
+            catch (Exception e) { Log.Error(e, ""); }
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using Microsoft.AspNetCore.SignalR;
+
+using PacketParser;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+
+using Serilog;
+
+namespace IssabelCore.SignalRHub.AccountingHub.MoeinTafsilGroupRelations
+{
+    public class MoeinTafsilGroupRelationsAccountingHub : Hub
+    {
+        private static MoeinTafsilGroupRelationsAccountingHub _server;
+        private static IHubCallerClients _clients;
+        public static MoeinTafsilGroupRelationsAccountingHub Server => _server;
+
+        private void SetServer(MoeinTafsilGroupRelationsAccountingHub client)
+        {
+            try
+            {
+                _clients = Clients;
+                _server = client;
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
+        }
+
+        public async Task<bool> PingPong(string message)
+        {
+            using (var momitor = new JaegerMonitor())
+            {
+                ReturnedSaveFuncInfo res = new();
+                try
+                {
+                    SetServer(this);
+                    await _clients.Clients(Context.ConnectionId).SendAsync("PingPongAsync", true);
+                }
+                catch (Exception e)
+                {
+                    Log.Error(e, "");
+                    res.AddReturnedValue(e, "", nameof(PingPong));
+                }
+                return true;
+            }
+        }
+
+        public override async Task OnConnectedAsync()
+        {
+            using (var momitor = new JaegerMonitor())
+            {
+
+
+                try
+                {
+                    SetServer(this);
+                    await base.OnConnectedAsync();
+                }
+                catch (Exception e)
+                {
+                    Log.Error(e, "");
+                }
+            }
+        }
+
+        public override async Task OnDisconnectedAsync(Exception exception)
+        {
+            try
+            {
+                SetServer(this);
+                await base.OnDisconnectedAsync(exception);
+            }
+            catch (Exception e)
+            {
+                WebErrorLog.Instance.StartLog(e, "");
+            }
+        }
+
+        public async Task GetAllAsync(Guid? moeinGuid, Guid? tafsilLevelGuid, CancellationToken token, string tranName)
+        {
+            try
+            {
+                await _clients.All.SendAsync("OnGetAllAsync", moeinGuid, tafsilLevelGuid, token, tranName);
+            }
+            catch (Exception e1)
+            {
+                Log.Error(e1, "");
+            }
+        }
+
+        public async Task GetAllResponseAsync(List<WebMoeinTafsilGroupRelation> e)
+        {
+            try
+            {
+                SetServer(this);
+                if (MoeinTafsilGroupRelationsClientHub.Server is null)
+                    return;
+                await MoeinTafsilGroupRelationsClientHub.Server.GetAllResponseAsync(e);
+            }
+            catch (Exception e1)
+            {
+                Log.Error(e1, "");
+            }
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using IssabelCore.SignalRHub.AccountingHub.UserAcc;
+using Microsoft.AspNetCore.SignalR;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.FilterBanks;
+using PacketParser.Filters;
+using Serilog;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace IssabelCore.SignalRHub.AccountingHub.UserInformation
+{
+    public class UserCalbeFenHub : Hub
+    {
+        private static IHubCallerClients Clients;
+        private static UserCalbeFenHub _server = null;
+        public static UserCalbeFenHub Server
+        {
+            get { return _server; }
+        }
+        
+        private void SetServer(UserCalbeFenHub value)
+        {
+            try
+            {
+                Clients = base.Clients;
+                _server = value;
+
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+        public async Task<bool> PingPong(string message)
+        {
+            using var monitor = new JaegerMonitor();
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                SetServer(this);
+                await Clients.Client(Context.ConnectionId).SendAsync("PingPongAsync", true);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex, "");
+            }
+            return true;
+        }
+        public override async Task OnConnectedAsync()
+        {
+            using var monitor = new JaegerMonitor();
+            try
+            {
+                SetServer(this);
+                await base.OnConnectedAsync();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+        public override async Task OnDisconnectedAsync(Exception? exception)
+        {
+            using var monitor = new JaegerMonitor();
+            try
+            {
+                SetServer(this);
+                
+                await base.OnDisconnectedAsync(exception);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex, "");
+            }
+        }
+        public async Task GetUserInformationResponse(WebUserInformation e)
+        {
+            try
+            {
+                SetServer(this);
+                if (UserInfoClientHub.Server == null)
+                {
+                    return;
+                }
+                await UserInfoClientHub.Server.GetUserInformationResponse(e);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+        public async Task GetAsync(CancellationToken token, string tranName)
+        {
+            try
+            {
+                await Clients.All.SendAsync("OnGetItem", token, tranName);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+    }
+}

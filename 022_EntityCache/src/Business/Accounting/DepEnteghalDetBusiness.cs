@@ -1,0 +1,181 @@
+using EntityCache.Core;
+using EntityCache.Entities.Model;
+
+using EntityCache.Interface;
+using Newtonsoft.Json;
+using PacketParser;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Accounting;
+
+using Serilog;
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace EntityCache.Business.Accounting
+{
+    /// <summary>
+    /// One line of a stock transfer between two depots. The depot and product names are looked up
+    /// each time they are read and are never serialized.
+    /// </summary>
+    public class DepEnteghalDetBusiness : Serializable<DepEnteghalDetBusiness>, IDepEnteghalDet
+    {
+        /// <summary>
+        /// Set only through SetPrdGuidAsync, so ProductGuid and the cached product info are changed
+        /// together.
+        /// </summary>
+        private Guid prdGuid;
+        public Guid Guid { get; set; } = Guid.NewGuid();
+
+        public DateTime Modified { get; set; } = DateTime.Now;
+        public  bool Status { get; set; }
+
+       
+
+        public Guid ProductGuid => prdGuid;
+        
+
+        public Guid MasterGuid { get; set; }
+        public Guid DptGuidSrc { get; set; }
+       [JsonIgnore]
+        public string DptSrcName => DepotBusiness.Get(ContextGuid, DptGuidSrc)?.Name;
+
+        public Guid DptGuidDst { get; set; }
+        public short Ordinal { get; set; }
+        [JsonIgnore]
+        public string DptDstName => DepotBusiness.Get(ContextGuid, DptGuidDst)?.Name;
+        public decimal Quantity { get; set; }
+
+        private string _strQt = "";
+        public string QuantityString
+        {
+            get
+            {
+                try
+                {
+                    // A value ending in "/" or "." is still being typed. It is returned as it
+                    // stands so the separator is not lost by reformatting.
+                    if (!string.IsNullOrEmpty(_strQt))
+                    {
+                        if (_strQt.EndsWith("/") | _strQt.EndsWith("."))
+                        {
+                            return _strQt;
+                        }
+                    }
+
+                    // Otherwise the text is rebuilt from Quantity with 3 decimal places.
+                    _strQt = Utilities.ToString(Quantity, 3);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+                    throw;
+                }
+                return _strQt;
+            }
+        }
+
+
+        public Guid? VahedGuid { get; set; }
+        public string Description { get; set; }
+        public string Serial { get; set; }
+        public decimal Price { get; set; }
+        public decimal V2Qt { get; set; }
+        public decimal V2Price { get; set; }
+        [JsonIgnore]
+        public string PrdCode => GetPrdInfo()?.IdProduct;
+        [JsonIgnore]
+        public string PrdName => GetPrdInfo()?.Name;
+        [JsonIgnore]
+        public string DateSh => Calendar.MiladiToCalture(Modified);
+        public string ContextGuid { get; set; }
+
+        public DepEnteghalDetBusiness(string contextGuid)
+        {
+            ContextGuid = contextGuid;
+        }
+
+        private ProductCompactBusiness _prd;
+
+        public ProductCompactBusiness GetPrdInfo() => _prd;
+
+/// <summary>
+/// prdGuid is assigned before the lookup. If the lookup throws, the new Guid stays set, _prd keeps
+/// its previous value, and the error is only logged.
+/// </summary>
+public async Task SetPrdGuidAsync(Guid value, EnSystem system)
+        {
+            try
+            {
+
+                prdGuid = value;
+                    _prd = await ProductCompactBusiness.GetAsync(ContextGuid, prdGuid, system);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+
+        /// <summary>
+        /// Checks every rule and collects all errors rather than stopping at the first one. The
+        /// work is synchronous, so the result is an already completed task.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> CheckValidationAsync(CancellationToken token = default, string tranName = "")
+        {
+            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                if (ProductGuid == Guid.Empty)
+                {
+
+                    ret.AddError("هیچ کالایی انتخاب نشده است ");
+                }
+                if (DptGuidSrc == Guid.Empty)
+                {
+
+                    ret.AddError("انبار مبدا مشخص نشده است");
+                }
+                if (DptGuidDst == Guid.Empty)
+                {
+
+                    ret.AddError("انبار مقصد مشخص نشده است");
+                }
+                // When both depots are empty, this reports the same-depot error on top of both
+                // "not set" errors.
+                if (DptGuidSrc == DptGuidDst)
+                {
+
+                    ret.AddError("انبار مبداء و مقصد یکی انتخاب شده است .");
+                }
+                // A second-unit quantity is required only when a unit is chosen. A null unit
+                // counts as none.
+                if ((VahedGuid ?? Guid.Empty) != Guid.Empty && V2Qt <= Decimal.Zero)
+                {
+                    ret.AddError("مقدار مشخص نشده است");
+                }
+                if (Quantity <= 0)
+                {
+                    ret.AddError("مقدار مشخص نشده است");
+                }
+                if (Price <= 0)
+                {
+                    ret.AddError("مبلغ مشخص نشده است");
+
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
+            }
+            return Task.FromResult(ret);
+        }
+
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace EntityCache.Business.OrderDepot.OrderSanad
+{
+	/// <summary>
+	/// Adds nothing to the base; all voucher generation is inherited.
+	/// </summary>
+	public class OrderSanadGeneratorPeriodic : OrderSanadGeneratorBase
+	{
+
+	}
+}

@@ -1,0 +1,211 @@
+using EntityCache.Business.Accounting;
+using EntityCache.Business.Core;
+using PacketParser.Entities;
+using PacketParser.Entities.Accounting.Sanad;
+using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Accounting;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Collections.Generic;
+using System;
+using Serilog;
+using System.Linq;
+
+namespace EntityCache.Business.Report
+{
+    public partial class SanadStatusReportBusiness : BaseBusiness<SanadStatusReportBusiness>, IHasContext, ISanadStatusReport
+    {
+        /// <summary>
+        /// Returns the statuses for the document type, narrowed to those the current cashier's user
+        /// may use for the action. The status argument is passed straight to the cache query.
+        /// </summary>
+        public static async Task<IEnumerable<SanadStatusReportBusiness>> GetAllAsync(string contextGuid, Document? document, ENAction? action, bool? status, CancellationToken token = default, string tranName = "")
+        {
+            try
+            {
+                // The cache query runs before any access check, so the unfiltered list is
+                // available for the early returns below.
+                var _sanadList = await ClsCache.GetCache(contextGuid).CacheRepository.SanadStatusReport.GetAllAsync(document, status, token, tranName);
+                // Cancellation returns null instead of throwing, so callers must handle a null
+                // result as well as an empty one.
+                if (token.IsCancellationRequested)
+                    return null;
+
+                // A null document or a document value of 0 skips the access filtering, and the
+                // full cached list is returned.
+                if (document.GetValueOrDefault() != 0)
+                {
+                    var cashier = await CashierBusiness.GetCurrentCashierAsync(contextGuid, token, tranName);
+                    // With no current cashier, the list is returned without any access check.
+                    if (cashier == null)
+                        return _sanadList;
+                    var user = await cashier.GetUserAsync(token, tranName);
+                    // This is thrown inside the try, so it is logged below and rethrown to the
+                    // caller.
+                    if (user == null)
+                        throw new ArgumentNullException("user");
+                    if (token.IsCancellationRequested)
+                        return null;
+
+                    // A null value means no restriction. It remains null when the action is null
+                    // or not Add, Edit or Show, and when the document has no case in the switch.
+                    IEnumerable<int> accessStatus = null;
+                    switch (document)
+                    {
+                        case Document.Reception:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.Reception.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.Reception.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.Reception.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        case Document.Pardakht:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.Pardakht.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.Pardakht.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.Pardakht.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        case Document.Sell:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.Sell.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.Sell.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.Sell.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        case Document.Buy:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.Buy.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.Buy.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.Buy.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        case Document.BackBuy:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.BackBuy.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.BackBuy.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.BackBuy.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        case Document.BackSell:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.BackSell.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.BackSell.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.BackSell.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        case Document.PishFactor:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.PishFacotr.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.PishFacotr.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.PishFacotr.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        case Document.PreBuy:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.PreBuy.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.PreBuy.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.PreBuy.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        case Document.Zayeat:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.Zayeat.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.Zayeat.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.Zayeat.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        case Document.AnbarGardani:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.AnbarGardani.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.AnbarGardani.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.AnbarGardani.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        // The enum member and the access property have different names here
+                        // (AmaniVorod reads AmaniVarede). The pairing is kept only by this switch.
+                        case Document.AmaniVorod:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.AmaniVarede.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.AmaniVarede.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.AmaniVarede.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        // AmaniKhorooj reads its rights from AmaniSadere.
+                        case Document.AmaniKhorooj:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.AmaniSadere.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.AmaniSadere.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.AmaniSadere.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        // Manual reads its rights from ManualSanad.
+                        case Document.Manual:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.ManualSanad.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.ManualSanad.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.ManualSanad.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        // Cheques check rights only for Add. For Edit or Show, accessStatus stays
+                        // null and every status is returned.
+                        case Document.Cheque:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.Check.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            break;
+                        case Document.Resid:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.Resid.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.Resid.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.Resid.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                        case Document.SarNakh:
+                            if (action == ENAction.Add)
+                                accessStatus = user.UserAccess.SarNakh.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Edit)
+                                accessStatus = user.UserAccess.SarNakh.SanadStatusAccess?.Where(q => q.Edit)?.Select(q => q.StatusId);
+                            else if (action == ENAction.Show)
+                                accessStatus = user.UserAccess.SarNakh.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
+                            break;
+                    }
+
+                    if (token.IsCancellationRequested)
+                        return null;
+
+                    // An empty or null access list does not hide everything. It leaves the list
+                    // unfiltered, so a user with no status rights sees all statuses. With allowed
+                    // ids {2, 5} and statuses 1 to 5, only 2 and 5 are returned.
+                    if (accessStatus?.Any() == true)
+                        _sanadList = _sanadList?.Where(q => accessStatus.Contains(q.Id));
+                    // This check cannot stop the deferred filtering above. It only stops the
+                    // already filtered sequence from being returned.
+                    if (token.IsCancellationRequested)
+                        return null;
+                }
+
+                return _sanadList;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                // A bare throw keeps the original stack trace for callers after logging.
+                throw;
+            }
+        }
+    }
+}

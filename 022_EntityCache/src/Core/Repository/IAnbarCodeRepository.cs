@@ -1,0 +1,5 @@
+using PacketParser.BusinessLayer.Models.Anbar;
+
+namespace EntityCache.Core.Repository
+{
+}

@@ -1,0 +1,27 @@
+using EntityCache.Business;
+using PacketParser.BusinessLayer;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace EntityCache.Core.Repository
+{
+    /// <summary>
+    /// Local user record; it has no Guid key, so only one such row is looked up.
+    /// </summary>
+    public interface IUserInformationRepository : INoGuidRepository<UserInformationBusiness>
+    {
+        Task<UserInformationBusiness> GetAsync(CancellationToken token, string tranName = "");
+        /// <summary>
+        /// Looks the record up by username and password.
+        /// </summary>
+        Task<UserInformationBusiness> GetByCredentialAsync(string username, string password, CancellationToken token, string tranName = "");
+        Task<ReturnedSaveFuncInfo> UpdateAsync(UserInformationBusiness item, string username, string password, short tryCount, CancellationToken token, string tranName = "");
+        /// <summary>
+        /// با این متد چک میشود که آیا اطلاعاتی در دیتابیس وجود دارد یا خیر
+        /// در صورت وجود اپدیت و در صورت نبود مجدد سعی در ایجاد ردیفی میکند
+        /// با توجه به کم بودن سناریوی لازم به فایلی ساخته نشده
+        /// شماره کاربری جدید بایستی علاوه بر سرور در دیتابیس ذخیره شود
+        /// </summary>
+        Task<ReturnedSaveFuncInfo> SaveAsync(UserInformationBusiness item, CancellationToken token, short tryCount, string tranName = "");
+    }
+}

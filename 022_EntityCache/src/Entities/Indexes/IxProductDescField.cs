@@ -1,0 +1,21 @@
+using PacketParser.Entities.Interfaces;
+using SQLite;
+using System;
+
+namespace EntityCache.Entities.Indexes
+{
+    /// <summary>
+    /// Links a word id to a product for description searches.
+    /// </summary>
+    public class IxProductDescField : IIndexEntity
+    {
+        /// <summary>
+        /// Unique (WordId, EntityGuid) pair; duplicates are rejected.
+        /// </summary>
+        [Indexed(Name = "pk", Order = 1, Unique = true)]
+        public int WordId { get; set; }
+
+        [Indexed(Name = "pk", Order = 2, Unique = true)]
+        public Guid EntityGuid { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using PacketParser.Entities.Interfaces;
+using SQLite;
+using System;
+
+namespace EntityCache.Entities.Indexes
+{
+    /// <summary>
+    /// Word index for the T4 field.
+    /// </summary>
+    public class IxProductT4Field : IIndexEntity
+    {
+
+        #region Properties
+
+        /// <summary>
+        /// Unique (WordId, EntityGuid) pair, so each word and product is linked at most once.
+        /// </summary>
+        [Indexed(Name = "pk", Order = 1, Unique = true)]
+        public int WordId { get; set; }
+
+        [Indexed(Name = "pk", Order = 2, Unique = true)]
+        public Guid EntityGuid { get; set; }
+
+        #endregion Properties
+    }
+}

@@ -1,0 +1,9 @@
+using PacketParser.Entities.Interfaces;
+using System.Collections.Generic;
+
+namespace EntityCache
+{
+    class GuidComparer<T> : IEqualityComparer<T> where T : IHasGuid
+    {
+    }
+}

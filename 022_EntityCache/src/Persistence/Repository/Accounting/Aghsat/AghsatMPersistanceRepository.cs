@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using SQLite;
+using EntityCache.Entities.Accounting.Aghsat;
+using EntityCache.Business.Accounting.Aghsat;
+using EntityCache.Core.Repository.Accounting.Aghsat;
+using PacketParser.Entities;
+using PacketParser.Core;
+using PacketParser.Mapping;
+using EntityCache.Entities;
+
+namespace EntityCache.Persistence.Repository.Accounting.Aghsat
+{
+    /// <summary>
+    /// Sync repository for instalment rows; the stored row keeps flattened copies of account and
+    /// receipt details, so mapping to the database reads them from the business object.
+    /// </summary>
+    public class AghsatMPersistanceRepository :
+        PersistenceSyncRepository<AghsatMBusiness, AghsatM>,
+        IAghsatMRepository
+    {
+        SQLiteAsyncConnection connectionAync;
+        #region Constructor
+
+        MapperCalss Mapper { get; set; } = new MapperCalss();
+
+        public AghsatMPersistanceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            connectionAync = asyncConnection;
+        }
+
+        #endregion
+        public override bool HasStatus => true;
+        public override bool HasModified => true;
+
+        public bool IsDisposed
+        {
+            get
+            {
+                // The repository counts as disposed if either this class or the base has been
+                // disposed.
+                return _isDisposed || base.IsDisposed;
+            }
+        }
+
+        bool _isDisposed = false;
+
+        public override void Dispose()
+        {
+            try
+            {
+                if (_isDisposed)
+                    return;
+
+                // The flag is set first, so repeated Dispose calls do nothing even if the base
+                // teardown throws.
+                _isDisposed = true;
+
+                Mapper = null;
+
+                base.Dispose();
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);               
+            }
+        }
+
+        #region Mapper
+
+        public override IItemAsyncMapper<AghsatM, AghsatMBusiness> MapFromDatabase => Mapper;
+        public override IItemAsyncMapper<AghsatMBusiness, AghsatM> MapToDatabase => Mapper;
+
+        #region private class
+
+        private class MapperCalss : IItemAsyncMapper<AghsatMBusiness, AghsatM>,
+            IItemAsyncMapper<AghsatM, AghsatMBusiness>
+        {
+            /// <summary>
+            /// Maps the business object to a row; the receipt-related columns are looked up through
+            /// tranName, so the row stores a snapshot of the receipt as it is when mapped.
+            /// </summary>
+            public async Task<AghsatM> MapAsync(string contextGuid, AghsatMBusiness source, AghsatM destination = null, string tranName = "")
+            {
+                try
+                {
+                    if (source == null)
+                    {
+                        destination = null;
+                        return destination;
+                    }
+                    if (destination == null)
+                        destination = new AghsatM();
+                    destination.Guid = source.Guid;
+                    destination.Modified = source.Modified;
+                    destination.Id2 = source.Id2;
+                    destination.TafsilGuid = source.TafsilGuid;
+                    // The account key is resolved for the accounting system instead of copied, so
+                    // it can differ from the value held on the business object.
+                    destination.MoeinGuid = await source.GetMoeinGuidAsync(EnSystem.Accounting);
+                    destination.HType = source.HType;
+                    destination.Description = source.Description;
+                    destination.DateSarResid = source.DateSarResid;
+                    destination.Date = source.Date;
+                    destination.UserGuid = source.UserGuid;
+                    destination.ReceptionGuid = source.ReceptionGuid;
+                    destination.Price = source.Price;
+                    // With no receipt the sum is stored as 0, while the receipt description below
+                    // becomes null.
+                    destination.ReceptionSum = (await source.GetReception(tranName))?.Sum ?? 0;
+                    // The receipt is fetched a second time here; sum and description come from
+                    // separate calls.
+                    destination.ReceptionDescription = (await source.GetReception(tranName))?.Description;
+                    destination.Checked = source.Checked;
+                    destination.ReceptionId2 = await source.GetReceptionId2Async(tranName);
+                    destination.UserName = source.UserName;
+                    destination.FullCode = source.FullCode;
+                    destination.Code = source.Code;
+                    destination.FullName = source.FullName;
+                    destination.ReceptionSanadNo = await source.GetReceptionSanadNoAsync(tranName);
+                    destination.ReceptionDateSh = await source.GetReceptionDateShAsync(tranName);
+                    destination.ReceptionDateM = await source.GetReceptionDateMAsync(tranName);
+                    destination.DateSh = source.DateSh;
+                    destination.DateSarResidSh = source.DateSarResidSh;
+                    destination.TypePardakht = source.TypePardakht;
+                    destination.Mounth = source.Mounth;
+                    destination.Count = source.Count;
+                    destination.GuidGroup = source.GuidGroup;
+                    destination.PriceMande = source.PriceMande;
+                    destination.PriceSum = source.PriceSum;
+                    destination.ServerStatus = source.ServerStatus;
+                    destination.DeliveryDate = source.DeliveryDate;
+                    destination.DeliveryId = source.DeliveryId;
+                    destination.DeliveryMessage = source.DeliveryMessage;
+                    destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                    destination.HostRefrenced = source.HostRefrenced;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(ex);
+                }
+
+                return destination;
+            }
+            /// <summary>
+            /// Maps the row to a business object; the copied receipt columns and the user, code and
+            /// name fields are not read back, so only the business object's own getters supply
+            /// them.
+            /// </summary>
+            public async Task<AghsatMBusiness> MapAsync(string contextGuid, AghsatM source, AghsatMBusiness destination = null, string tranName = "")
+            {
+                try
+                {
+                    if (source == null)
+                    {
+                        destination = null;
+                        return destination;
+                    }
+
+                    if (destination == null)
+                        destination = new AghsatMBusiness(contextGuid);
+
+                    // Set even on a supplied destination so it belongs to the current context.
+                    destination.ContextGuid = contextGuid;
+                    destination.Guid = source.Guid;
+                    destination.Modified = source.Modified;
+                    destination.Id2 = source.Id2;
+                    destination.TafsilGuid = source.TafsilGuid;
+                    destination.MoeinGuid = source.MoeinGuid;
+                    destination.HType = source.HType;
+                    destination.Description = source.Description;
+                    destination.DateSarResid = source.DateSarResid;
+                    destination.Date = source.Date;
+                    destination.UserGuid = source.UserGuid;
+                    destination.ReceptionGuid = source.ReceptionGuid;
+                    destination.Price = source.Price;
+                    destination.Checked = source.Checked;
+                    destination.TypePardakht = source.TypePardakht;
+                    destination.Mounth = source.Mounth;
+                    destination.Count = source.Count;
+                    destination.GuidGroup = source.GuidGroup;
+                    destination.PriceMande = source.PriceMande;
+                    destination.PriceSum = source.PriceSum;
+                    destination.ServerStatus = source.ServerStatus;
+                    destination.DeliveryDate = source.DeliveryDate;
+                    destination.DeliveryId = source.DeliveryId;
+                    destination.DeliveryMessage = source.DeliveryMessage;
+                    destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                    destination.HostRefrenced = source.HostRefrenced;
+                    // An object freshly read from the database starts as unchanged, so it is not
+                    // treated as a pending edit.
+                    destination.ChangeStatus = EntityChangeSt.None;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(ex);                  
+                }
+
+                return destination;
+
+            }
+            /// <summary>
+            /// List mapping reuses this mapper per item, passing tranName through so receipt
+            /// lookups use the same transaction.
+            /// </summary>
+            public Task<List<AghsatM>> MapListAsync(string contextGuid, IEnumerable<AghsatMBusiness> source, List<AghsatM> destination = null, string tranName = "")
+                => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            public Task<List<AghsatMBusiness>> MapListAsync(string contextGuid, IEnumerable<AghsatM> source, List<AghsatMBusiness> destination = null, string tranName = "")
+                => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        }
+        #endregion
+        #endregion
+    }
+}

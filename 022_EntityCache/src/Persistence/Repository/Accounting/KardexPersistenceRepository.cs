@@ -1,0 +1,274 @@
+using EntityCache.Business.Accounting;
+using EntityCache.Core.Repository.Accounting;
+using EntityCache.Entities;
+using EntityCache.Entities.Accounting;
+using EntityCache.Filters;
+using EntityCache.Models.Accounting.Prd;
+using PacketParser.BusinessLayer;
+using PacketParser.BusinessLayer.Models;
+using PacketParser.Entities;
+using PacketParser.Entities.QueryHandlers;
+using PacketParser.Mapping;
+using Serilog;
+using SharedEntityCache;
+using SQLite;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace EntityCache.Persistence.Repository.Accounting
+{
+    /// <summary>
+    /// Stock ledger repository keyed without a Guid; besides row mapping it answers the stock
+    /// amount query through the product warehouse relation repository.
+    /// </summary>
+    public class KardexPersistenceRepository : PersistenceNoGuidRepository<KardexBusiness, EntityCache.Entities.Accounting.Kardex>, IKardexRepository
+    {
+        private SQLiteAsyncConnection connectionAync;
+        private PrdAnbarRelationPersistenceRepository _anbarRelation;
+
+        public KardexPersistenceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)
+        {
+            // Throws if the object is marked disposed while it is being constructed.
+            if (IsDisposed) throw new ObjectDisposedException(GetType().Name);
+
+            connectionAync = asyncConnection;
+            // The relation repository is built on the same connection and context as this one.
+            _anbarRelation = new PrdAnbarRelationPersistenceRepository(asyncConnection,context);
+        }
+
+        public async Task<decimal> LastVorodPriceAvgAsync(Guid prdGuid, DateTime? Date, Guid? depotGuid, string tranName)
+        {
+            try
+            {
+
+                // Always returns 0 no matter which product, date or warehouse is passed.
+                return 0;
+            }
+            catch (Exception e)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(e);
+                return 0;
+            }
+        }
+
+      
+
+        /// <summary>
+        /// Always completes with an empty list, never with null.
+        /// </summary>
+        public Task<List<KardexBusiness>> GetLastRecordsByDateAsync(DateTime date, string tranName)
+        {
+            return Task.FromResult(new List<KardexBusiness>());
+        }
+
+        public async Task<IEnumerable<KardexBusiness>> GetAllAsync(KardexFilter filter, string tranName)
+        {
+            // Returns null rather than an empty sequence, so callers must check for null before
+            // they enumerate.
+            return null;
+        }
+
+        /// <summary>
+        /// Returns a default result object with no value filled in.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfoWithValue<IEnumerable<KardexInvalidatedModel>>> GetAllInvalidated_PrdId_DepotId_Async(string tranName)
+        {
+            return Task.FromResult(new ReturnedSaveFuncInfoWithValue<IEnumerable<KardexInvalidatedModel>>());
+        }
+
+        /// <summary>
+        /// These queries finish at once with a default result object and touch no data.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> ProgressRemAsync(Guid prdGuid, Guid dptGuid, string tranName)
+        {
+            return Task.FromResult(new ReturnedSaveFuncInfo());
+        }
+
+        public Task<ReturnedSaveFuncInfo> FillAsync(Guid? sanadGuid, Document? sanadType, DateTime? newDate, string tranName)
+        {
+            return Task.FromResult(new ReturnedSaveFuncInfo());
+        }
+
+        public bool IsDisposed { get; private set; }
+
+        public override void Dispose()
+        {
+            try
+            {
+                if (IsDisposed) return;
+
+
+                IsDisposed = true;
+
+
+                // After disposal both mapper properties return null.
+                Mapper = null;
+
+                base.Dispose();
+            }
+            catch (Exception e)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(e);
+            }
+        }
+
+        /// <summary>
+        /// The date argument has no effect: the amount is the sum of every relation row for this
+        /// product and warehouse.
+        /// </summary>
+        public async Task<double> GetPrdAmountAsync(Guid prdGuid, Guid depotGuid, DateTime date, string tranName)
+        {
+            try
+            {
+                var list = await _anbarRelation.GetAnbarRelationsAsync(prdGuid, depotGuid, tranName);
+                // A null relation list gives 0, and so does an empty one. For example, rows
+                // holding 5 and 2.5 give 7.5.
+                return list?.Sum(q => q.Amount) ?? 0;
+            }
+            catch (Exception e)
+            {
+                // Any failure is logged and reported as 0, so a caller cannot tell an error apart
+                // from an empty stock.
+                Log.Error(e, "");
+                return 0;
+            }
+        }
+
+        public override IItemAsyncMapper<EntityCache.Entities.Accounting.Kardex, KardexBusiness> MapFromDatabase => Mapper;
+        public override IItemAsyncMapper<KardexBusiness, EntityCache.Entities.Accounting.Kardex> MapToDatabase => Mapper;
+
+        private mapper Mapper { get; set; } = new mapper();
+
+
+        private class mapper : IItemAsyncMapper<KardexBusiness, EntityCache.Entities.Accounting.Kardex>, IItemAsyncMapper<EntityCache.Entities.Accounting.Kardex, KardexBusiness>
+        {
+            public async Task<EntityCache.Entities.Accounting.Kardex> MapAsync(string contextGuid, KardexBusiness source, EntityCache.Entities.Accounting.Kardex destination = null, string tranName = "")
+            {
+                try
+                {
+                    // A null source always yields null, even when a destination was passed in.
+                    if (source == null)
+                    {
+                        destination = null;
+                        return destination;
+                    }
+
+                    if (destination == null) destination = new EntityCache.Entities.Accounting.Kardex();
+
+                    destination.Modified = source.Modified;
+                    // The product Guid is copied through its accessor methods, not through a
+                    // property.
+                    destination.SetProductGuid(source.GetProductGuid());
+                    destination.DepotGuid = source.DepotGuid;
+                    destination.DateM = source.DateM;
+                    destination.Discount = source.Discount;
+                    destination.Fare = source.Fare;
+                    destination.VisitorPrice = source.VisitorPrice;
+                    destination.Tax = source.Tax;
+                    destination.SanadGuid = source.SanadGuid;
+                    destination.SanadType = source.SanadType;
+                    destination.DetailGuid = source.DetailGuid;
+                    destination.VorodQT = source.VorodQT;
+                    destination.KhorojQT = source.KhorojQT;
+                    destination.UnitPrice = source.UnitPrice;
+                    destination.RemQT = source.RemQT;
+                    destination.UnitSood = source.UnitSood;
+                    destination.TotalSood = source.TotalSood;
+                    destination.RowSood = source.RowSood;
+                    destination.RemUnitPrice = source.RemUnitPrice;
+                    destination.RowSum = source.RowSum;
+                    destination.RemTotalPrice = source.RemTotalPrice;
+                    destination.UserGuid = source.UserGuid;
+                    destination.Description = source.Description;
+                    destination.RDescription = source.RDescription;
+                    destination.ID2 = source.ID2;
+                    destination.TotalHazine = source.TotalHazine;
+                    destination.Serial = source.Serial;
+                    destination.Avarez = source.Avarez;
+                    destination.TafsilGuid = source.TafsilGuid;
+                    destination.MoeinGuid = source.MoeinGuid;
+                }
+                catch (Exception e)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(e);
+                }
+
+                return destination;
+            }
+
+            public async Task<KardexBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Kardex source, KardexBusiness destination = null, string tranName = "")
+            {
+                try
+                {
+                    if (source == null)
+                    {
+                        destination = null;
+                        return destination;
+                    }
+
+                    if (destination == null) destination = new KardexBusiness(contextGuid);
+                    // ContextGuid is set even on a supplied destination.
+                    destination.ContextGuid = contextGuid;
+
+                    destination.Modified = source.Modified;
+                    // This setter is awaited and takes an extra 0 argument and the transaction
+                    // name, so filling the product may do asynchronous work; fields after it are
+                    // not assigned until it finishes.
+                    await destination.SetProductGuid(source.GetProductGuid(),0, tranName);
+                    destination.DepotGuid = source.DepotGuid;
+                    destination.DateM = source.DateM;
+                    destination.Discount = source.Discount;
+                    destination.Fare = source.Fare;
+                    destination.VisitorPrice = source.VisitorPrice;
+                    destination.Tax = source.Tax;
+                    destination.SanadGuid = source.SanadGuid;
+                    destination.SanadType = source.SanadType;
+                    destination.DetailGuid = source.DetailGuid;
+                    destination.VorodQT = source.VorodQT;
+                    destination.KhorojQT = source.KhorojQT;
+                    destination.UnitPrice = source.UnitPrice;
+                    destination.RemQT = source.RemQT;
+                    destination.UnitSood = source.UnitSood;
+                    destination.TotalSood = source.TotalSood;
+                    destination.RowSood = source.RowSood;
+                    destination.RemUnitPrice = source.RemUnitPrice;
+                    destination.RowSum = source.RowSum;
+                    destination.RemTotalPrice = source.RemTotalPrice;
+                    destination.UserGuid = source.UserGuid;
+                    destination.Description = source.Description;
+                    destination.RDescription = source.RDescription;
+                    destination.ID2 = source.ID2;
+                    destination.TotalHazine = source.TotalHazine;
+                    destination.Serial = source.Serial;
+                    destination.Avarez = source.Avarez;
+                    destination.TafsilGuid = source.TafsilGuid;
+                    destination.MoeinGuid = source.MoeinGuid;
+                }
+                catch (Exception e)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(e);
+                }
+
+                return destination;
+            }
+
+
+
+            public Task<List<EntityCache.Entities.Accounting.Kardex>> MapListAsync(string contextGuid,
+                IEnumerable<KardexBusiness> source, List<EntityCache.Entities.Accounting.Kardex> destination = null, string tranName = "")
+            {
+                // List mapping hands this mapper and the optional destination list over to
+                // MapperUtilities.
+                return MapperUtilities.MapListAsync<KardexBusiness, EntityCache.Entities.Accounting.Kardex>(source, contextGuid, this, destination, tranName);
+            }
+
+            public Task<List<KardexBusiness>> MapListAsync(string contextGuid,
+                IEnumerable<EntityCache.Entities.Accounting.Kardex> source, List<KardexBusiness> destination = null, string tranName = "")
+            {
+                return MapperUtilities.MapListAsync<EntityCache.Entities.Accounting.Kardex, KardexBusiness>(source, contextGuid, this, destination, tranName);
+            }
+        }
+    }
+}

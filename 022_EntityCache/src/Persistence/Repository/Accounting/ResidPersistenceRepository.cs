@@ -1,0 +1,222 @@
+using EntityCache.Business.Accounting;
+using EntityCache.Core.Repository.Accounting;
+using EntityCache.Entities.Accounting;
+using PacketParser.Entities;
+using PacketParser.Mapping;
+using SQLite;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace EntityCache.Persistence.Repository.Accounting
+{
+    /// <summary>
+    /// Repository for receipts keyed by Guid with a secondary sequential number ID2; reads go
+    /// through the cached mapper.
+    /// </summary>
+    public class ResidPersistenceRepository : PersistenceRepository<ResidBusiness, EntityCache.Entities.Accounting.Resid>, IResidRepository
+    {
+        private SQLiteAsyncConnection asyncConnection;
+        private mapper Mapper { get; set; } = new mapper();
+        public override bool HasStatus => true;
+        public override bool HasModified => true;
+
+        #region Constractore
+        public ResidPersistenceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)
+        {
+            // The disposed flag is still false at this point in a new object, so this check never
+            // throws here.
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            this.asyncConnection = asyncConnection;
+        }
+        #endregion
+
+        #region Methods
+        public async Task<List<ResidBusiness>> GetResidsById2Async(long Id2, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            using (JaegerMonitor monitor = new JaegerMonitor())
+            {
+                try
+                {
+                    // Filters on ID2 inside SQL; several receipts can share an ID2, hence the list
+                    // result.
+                    var tmp = await asyncConnection.Table<EntityCache.Entities.Accounting.Resid>().Where(p => p.ID2 == Id2).ToListAsync();
+                    // An empty match still gives an empty list, not null; null is returned only by
+                    // the catch below.
+                    if (tmp == null)
+                        return null;
+                    return await MapFromDatabase.MapListAsync(ContextGuid, tmp);
+                }
+                catch (Exception ex)
+                {
+                    ex.StartLog();
+                    return null;
+                }
+            }
+        }
+        /// <summary>
+        /// Next ID2 is the highest stored ID2 plus one; for example, with stored values 3, 7 and 5
+        /// it returns 8. With no rows, or a highest value of zero or below, it returns 1. It
+        /// returns 0 only on error, so callers must reject 0.
+        /// </summary>
+        public async Task<long> GetNextId2Async(string tranName)
+        {
+            try
+            {
+                if (IsDisposed)
+                    throw new ObjectDisposedException(GetType().Name);
+                // Loads every receipt row to find the maximum, so the cost grows with the table
+                // size. If the connection is null, awaiting the null task throws, and that path
+                // ends in the catch, which returns 0.
+                var tmp = await AsyncConnection?.Table<EntityCache.Entities.Accounting.Resid>().ToListAsync();
+                // Casting to long? makes Max of an empty list return null instead of throwing.
+                var maxId2 = tmp?.Max(m2 => (long?)m2.ID2);
+
+                // A null maximum (no rows) fails this comparison and falls through to returning 1.
+                if (maxId2 > 0) return maxId2.Value + 1;
+                return 1;
+            }
+            catch (Exception ex)
+            {
+                ex.StartLog();
+                return 0;
+            }
+        }
+        #endregion
+
+        #region Dispose
+        public bool IsDisposed { get; private set; }
+        public override void Dispose()
+        {
+            try
+            {
+                if (IsDisposed)
+                    return;
+                IsDisposed = true;
+                // After Dispose, MapFromDatabase and MapToDatabase return null.
+                Mapper = null;
+                base.Dispose();
+            }
+            catch (Exception ex)
+            {
+                ex.StartLog();
+            }
+        }
+        #endregion
+
+        #region Mapper
+        /// <summary>
+        /// Both directions share one mapper instance that implements both interfaces.
+        /// </summary>
+        public override IItemAsyncMapper<EntityCache.Entities.Accounting.Resid, ResidBusiness> MapFromDatabase => Mapper;
+        public override IItemAsyncMapper<ResidBusiness, EntityCache.Entities.Accounting.Resid> MapToDatabase => Mapper;
+
+        class mapper : IItemAsyncMapper<ResidBusiness, EntityCache.Entities.Accounting.Resid>, IItemAsyncMapper<EntityCache.Entities.Accounting.Resid, ResidBusiness>
+        {
+            public async Task<EntityCache.Entities.Accounting.Resid> MapAsync(string contextGuid, ResidBusiness source, EntityCache.Entities.Accounting.Resid destination = null, string tranName = "")
+            {
+                try
+                {
+                    if (source == null)
+                    {
+                        destination = null;
+                        return destination;
+                    }
+                    if (destination == null)
+                        destination = new EntityCache.Entities.Accounting.Resid();
+
+
+                    destination.Guid = source.Guid;
+                    destination.Modified = source.Modified;
+                    destination.ID2 = source.ID2;
+                    destination.DateM = source.DateM;
+                    destination.Description = source.Description;
+                    destination.Date1 = source.Date1;
+                    destination.Date2 = source.Date2;
+                    destination.GuidVahed = source.GuidVahed;
+                    destination.State = source.State;
+                    destination.Price = source.Price;
+                    destination.Qt = source.Qt;
+                    destination.Beyane = source.Beyane;
+                    destination.Mandeh = source.Mandeh;
+                    // The product Guid is read through GetPrdGuid rather than a plain property,
+                    // and written back on load through SetPrdGuidAsync, so the business type
+                    // controls both sides of this value.
+                    destination.PrdGuid = source.GetPrdGuid();
+                    destination.PrdModel = source.PrdModel;
+                    destination.PrdColor = source.PrdColor;
+                    destination.PrdSerial = source.PrdSerial;
+                    destination.TafsilGuid = source.TafsilGuid;
+                    destination.Problems = source.Problems;
+                    destination.Darkhast = source.Darkhast;
+                }
+                catch (Exception ex)
+                {
+                    ex.StartLog();
+                }
+                return destination;
+            }
+
+            public async Task<ResidBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Resid source, ResidBusiness destination = null, string tranName = "")
+            {
+                try
+                {
+                    if (source == null)
+                    {
+                        destination = null;
+                        return destination;
+                    }
+                    // New objects get the context at construction, and the assignment below also
+                    // covers a reused destination.
+                    if (destination == null)
+                        destination = new ResidBusiness(contextGuid);
+                    destination.ContextGuid = contextGuid;
+                    destination.Guid = source.Guid;
+                    destination.Modified = source.Modified;
+                    destination.ID2 = source.ID2;
+                    destination.DateM = source.DateM;
+                    destination.Description = source.Description;
+                    destination.Date1 = source.Date1;
+                    destination.Date2 = source.Date2;
+                    destination.GuidVahed = source.GuidVahed;
+                    destination.State = source.State;
+                    destination.Price = source.Price;
+                    destination.Qt = source.Qt;
+                    destination.Beyane = source.Beyane;
+                    destination.Mandeh = source.Mandeh;
+                    // This is the only awaited step in either mapping direction. Because it runs
+                    // inside the try, a failure is logged and the fields after it stay unset on a
+                    // partly mapped object that is still returned.
+                    await destination.SetPrdGuidAsync(source.PrdGuid);
+                    destination.PrdModel = source.PrdModel;
+                    destination.PrdColor = source.PrdColor;
+                    destination.PrdSerial = source.PrdSerial;
+                    destination.TafsilGuid = source.TafsilGuid;
+                    destination.Problems = source.Problems;
+                    destination.Darkhast = source.Darkhast;
+                }
+                catch (Exception ex)
+                {
+                    ex.StartLog();
+                }
+                return destination;
+            }
+
+            public Task<List<EntityCache.Entities.Accounting.Resid>> MapListAsync(string contextGuid, IEnumerable<ResidBusiness> source, List<EntityCache.Entities.Accounting.Resid> destination = null, string tranName = "")
+            {
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            }
+
+            public Task<List<ResidBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Resid> source, List<ResidBusiness> destination = null, string tranName = "")
+            {
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            }
+        }
+        #endregion
+
+    }
+}

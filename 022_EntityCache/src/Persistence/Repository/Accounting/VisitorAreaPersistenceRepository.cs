@@ -1,0 +1,54 @@
+using EntityCache.Business;
+using EntityCache.Business.Accounting;
+using EntityCache.Core.Repository;
+using EntityCache.Entities.Accounting;
+using EntityCache.Filters;
+using EntityCache.Tables;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.Entities.Attributes;
+using PacketParser.Entities.Authentication;
+using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.WebErrorLog;
+using PacketParser.IO;
+using PacketParser.Mapping;
+using PacketParser.Natives;
+using SQLite;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace EntityCache.Persistence.Repository.Accounting
+{
+    /// <summary>
+    /// The status and modification flags return true, but both mappers throw, so any read or write
+    /// through the base class still fails.
+    /// </summary>
+    internal class VisitorAreaPersistenceRepository : PersistenceRepository<VisitorAreaBusiness, VisitorArea>, IVistorAreaRepository
+    {
+        public VisitorAreaPersistenceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)
+        {
+        }
+
+        public override bool HasStatus => true;
+
+        public override bool HasModified => true;
+
+        public override IItemAsyncMapper<VisitorArea, VisitorAreaBusiness> MapFromDatabase => throw new NotImplementedException();
+
+        public override IItemAsyncMapper<VisitorAreaBusiness, VisitorArea> MapToDatabase => throw new NotImplementedException();
+
+        /// <summary>
+        /// Throws on call; there is no lookup by product or by code here.
+        /// </summary>
+        public Task<List<VisitorAreaBusiness>> GetAllByProductAsync(Guid prdGuid, string tranName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public Task<VisitorAreaBusiness> GetAsync(long code, string tranName)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

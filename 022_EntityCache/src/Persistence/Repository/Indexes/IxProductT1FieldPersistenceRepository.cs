@@ -1,0 +1,26 @@
+using EntityCache.Business;
+using EntityCache.Core.Repository.Indexes;
+using EntityCache.Entities;
+using EntityCache.Entities.Indexes;
+using EntityCache.Mapping.BusinessMappers.Indexes;
+using PacketParser.Entities;
+using PacketParser.Mapping;
+
+namespace EntityCache.Persistence.Repository.Indexes
+{
+	/// <summary>
+	/// Index repository for the IxProductT1Field table. It uses the shared base save path, which
+	/// replaces a record's words, and supplies only its table name and mapper instance.
+	/// </summary>
+	public class IxProductT1FieldPersistenceRepository : IxPersistenceRepository<IxProductT1Field>, IIxProductT1FieldRepository
+	{
+		public IxProductT1FieldPersistenceRepository(SQLite.SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)
+		{
+		}
+
+        protected override string TableName => "IxProductT1Field";
+        protected override IItemAsyncMapper<IndexEntityBusiness, IxProductT1Field> MapperToDatabase => IxProductT1FieldsMapper.Instance;
+        protected override IItemAsyncMapper<IndexEntityBusiness, IndexEntityBusiness> MapperT_to_T => IxProductT1FieldsMapper.Instance;
+
+    }
+}

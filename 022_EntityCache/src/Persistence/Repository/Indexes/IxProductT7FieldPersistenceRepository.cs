@@ -1,0 +1,27 @@
+using EntityCache.Business;
+using EntityCache.Core.Repository.Indexes;
+using EntityCache.Entities;
+using EntityCache.Entities.Indexes;
+using EntityCache.Mapping.BusinessMappers.Indexes;
+using PacketParser.Entities;
+using PacketParser.Mapping;
+
+namespace EntityCache.Persistence.Repository.Indexes
+{
+	/// <summary>
+	/// Index repository for the IxProductT7Field table. It uses the shared base save path, which
+	/// replaces a record's words, and supplies only its table name and mapper instance.
+	/// </summary>
+	public class IxProductT7FieldPersistenceRepository : IxPersistenceRepository<IxProductT7Field>, IIxProductT7FieldRepository
+	{
+		public IxProductT7FieldPersistenceRepository(SQLite.SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)
+		{
+		}
+
+        protected override string TableName => "IxProductT7Field";
+        protected override IItemAsyncMapper<IndexEntityBusiness, IxProductT7Field> MapperToDatabase => IxProductT7FieldsMapper.Instance;
+
+        protected override IItemAsyncMapper<IndexEntityBusiness, IndexEntityBusiness> MapperT_to_T => IxProductT7FieldsMapper.Instance;
+
+    }
+}

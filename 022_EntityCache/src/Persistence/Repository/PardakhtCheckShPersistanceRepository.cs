@@ -1,0 +1,253 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Threading;
+using System.Threading.Tasks;
+using Core.Repository;
+using PacketParser.Entities;
+using PacketParser.Mapping;
+using SQLite;
+using EntityCache.Business;
+using EntityCache.Entities.Details;
+
+namespace EntityCache.Persistence.Repository
+{
+    /// <summary>
+    /// Repository for issued cheques. It reads them by id, or by id plus cheque number, inside a
+    /// JaegerMonitor trace scope.
+    /// </summary>
+    internal class PardakhtCheckShPersistanceRepository : PersistenceMasterRepository<PardakhtCheckShBusiness, PardakhtCheckSh>, IPardakhtCheckShRepository
+    {
+
+        #region Properties
+
+        /// <summary>
+        /// Shared by MapFromDatabase and MapToDatabase. It becomes null once Dispose runs.
+        /// </summary>
+        private mapper Mapper { get; set; } = new mapper();
+
+        private SQLiteAsyncConnection connectionAync;
+        #endregion
+       
+        #region Constructor
+
+        public PardakhtCheckShPersistanceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context)
+            : base(asyncConnection, context)
+        {
+            if (IsDisposed)
+            {
+                throw new ObjectDisposedException(GetType().Name);
+            }
+            // Keeps its own reference to the connection. Dispose sets it to null.
+            connectionAync = asyncConnection;
+        }
+        #endregion
+
+        #region GetData
+        /// <summary>
+        /// Filters on both Guid and Number. No match returns an empty list. A failure is logged and
+        /// returns null, so callers must handle both results.
+        /// </summary>
+        public async Task<List<PardakhtCheckShBusiness>> GetAllAsync(Guid guid, string number, string tranName)
+        {
+            if (IsDisposed)
+            {
+                throw new ObjectDisposedException(GetType().Name);
+            }
+            // The monitor is disposed on every path, including the early return from the try block
+            // and the null fallback.
+            using (var monitor = new JaegerMonitor())
+            {
+                try
+                {
+                    // SQLite-net turns this predicate into a SQL WHERE clause, so it must use only
+                    // mapped columns and simple comparisons.
+                    var result = await AsyncConnection.Table<PardakhtCheckSh>().Where(x => x.Guid == guid && x.Number == number).ToListAsync();
+                    return await MapFromDatabase.MapListAsync(ContextGuid, result);
+
+                }
+                catch (Exception e)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(e);
+                }
+                // This line is reached only after a logged exception.
+                return null;
+            }
+        }
+
+        public Task<List<PardakhtCheckShBusiness>> GetAllAsync(string search, CancellationToken token, short? Status, string tranName)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Returns the first row whose Guid matches. It gives null when there is no such row,
+        /// because the mapper maps a null source to null, and also null after a logged failure.
+        /// </summary>
+        public async Task<PardakhtCheckShBusiness> GetAsync(Guid guid, string tranName)
+        {
+            if (IsDisposed)
+            {
+                throw new ObjectDisposedException(GetType().Name);
+            }
+            using (var monitor = new JaegerMonitor())
+            {
+                try
+                {
+                    // FirstOrDefaultAsync returns null rather than throwing when nothing matches.
+                    var result = await AsyncConnection.Table<PardakhtCheckSh>().FirstOrDefaultAsync(x => x.Guid == guid);
+                    return await MapFromDatabase.MapAsync(ContextGuid, result);
+                }
+                catch (Exception e)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(e);
+                }
+                return null;
+            }
+        }
+        #endregion
+
+        #region iDispose
+
+        public bool IsDisposed { get; private set; }
+        /// <summary>
+        /// Repeated calls return at once. Exceptions from base disposal are logged and not
+        /// rethrown.
+        /// </summary>
+        public override void Dispose()
+        {
+            try
+            {
+                if (IsDisposed)
+                {
+                    return;
+                }
+                // Set first, so every public method throws ObjectDisposedException from here on,
+                // even if a later line fails.
+                IsDisposed = true;
+                this.connectionAync = null;
+                this.Mapper = null;
+                base.Dispose();
+            }
+            catch (Exception e)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(e);
+            }
+        }
+        #endregion
+
+        #region MapFromDatabase & MapToDatabase
+
+        public override IItemAsyncMapper<PardakhtCheckSh, PardakhtCheckShBusiness> MapFromDatabase => Mapper;
+        public override IItemAsyncMapper<PardakhtCheckShBusiness, PardakhtCheckSh> MapToDatabase => Mapper;
+
+        #endregion
+
+        #region mapper
+
+        private class mapper : IItemAsyncMapper<PardakhtCheckShBusiness, PardakhtCheckSh>, IItemAsyncMapper<PardakhtCheckSh, PardakhtCheckShBusiness>
+        {
+            /// <summary>
+            /// Business-to-row mapping. A null source returns null. A supplied destination is
+            /// overwritten field by field. Exceptions are logged, and the destination is returned
+            /// as it stands.
+            /// </summary>
+            public async Task<PardakhtCheckSh> MapAsync(string contextGuid, PardakhtCheckShBusiness source, PardakhtCheckSh destination = null, string tranName = "")
+            {
+                try
+                {
+                    if (source == null)
+                    {
+                        destination = null;
+                        return destination;
+                    }
+
+                    if (destination == null)
+                    {
+                        destination = new PardakhtCheckSh();
+                    }
+
+                    // Each field is copied one to one, with no conversion or validation of dates,
+                    // amounts or status.
+                    destination.Guid = source.Guid;
+                    destination.Modified = source.Modified;
+                    destination.DateSaresid = source.DateSaresid;
+                    destination.Description = source.Description;
+                    destination.Number = source.Number;
+                    destination.Price = source.Price;
+                    destination.Status = source.Status;
+                    destination.BankTafsilGuid = source.BankTafsilGuid;
+                    destination.BankMoeinGuid = source.BankMoeinGuid;
+                    destination.MasterGuid = source.MasterGuid;
+                    destination.PardakhtDate = source.PardakhtDate;
+                    destination.Aval2re = source.Aval2re;
+                    destination.A2re_TafsilGuid = source.A2re_TafsilGuid;
+                    destination.A2re_MoeinGuid = source.A2re_MoeinGuid;
+                    destination.ShortDescription = source.ShortDescription;
+                }
+                catch (Exception e)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(e);
+                }
+                return destination;
+
+            }
+
+            /// <summary>
+            /// Row-to-business mapping. It has the same null, reuse and exception rules as the
+            /// opposite direction.
+            /// </summary>
+            public async Task<PardakhtCheckShBusiness> MapAsync(string contextGuid, PardakhtCheckSh source, PardakhtCheckShBusiness destination = null, string tranName = "")
+            {
+                try
+                {
+                    if (source == null)
+                    {
+                        destination = null;
+                        return destination;
+                    }
+
+                    if (destination == null)
+                    {
+                        destination = new PardakhtCheckShBusiness(contextGuid);
+                    }
+                    // Assigned after construction as well, so a reused destination takes the
+                    // current context rather than an old one.
+                    destination.ContextGuid = contextGuid;
+
+                    destination.Guid = source.Guid;
+                    destination.Modified = source.Modified;
+                    destination.DateSaresid = source.DateSaresid;
+                    destination.Description = source.Description;
+                    destination.Number = source.Number;
+                    destination.Price = source.Price;
+                    destination.Status = source.Status;
+                    destination.BankTafsilGuid = source.BankTafsilGuid;
+                    destination.BankMoeinGuid = source.BankMoeinGuid;
+                    destination.MasterGuid = source.MasterGuid;
+                    destination.PardakhtDate = source.PardakhtDate;
+                    destination.Aval2re = source.Aval2re;
+                    destination.A2re_TafsilGuid = source.A2re_TafsilGuid;
+                    destination.A2re_MoeinGuid = source.A2re_MoeinGuid;
+                }
+                catch (Exception e)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(e);
+                }
+                return destination;
+            }
+            public Task<List<PardakhtCheckSh>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckShBusiness> source, List<PardakhtCheckSh> destination = null, string tranName = "")
+            {
+                // Each element is mapped through this instance's per-item MapAsync by way of
+                // MapperUtilities.
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+            }
+            public Task<List<PardakhtCheckShBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckSh> source, List<PardakhtCheckShBusiness> destination = null, string tranName = "")
+            {
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,79 @@
+using Microsoft.VisualBasic;
+using System;
+using System.Diagnostics;
+using System.Linq;
+
+namespace RegisterManagement
+{
+    public class RegisterManagement
+    {
+        static void AxImage_OCX_PelvoLor(string strPath)
+        {
+            try
+            {
+                // Quotes are stripped from the combined path so that it can be wrapped in exactly
+                // one pair of quotes below, which keeps paths with spaces as a single argument.
+                string Cmd = (strPath + @"\AxImage.ocx").Replace("\"", string.Empty);
+                // The /s switch suppresses regsvr32 dialogs. Wait is false, so Shell returns at
+                // once and the 60000 ms timeout has no effect.
+                Interaction.Shell("regsvr32.exe /s " + "\"" + Cmd + "\"",AppWinStyle.Hide,false,60000);
+            }
+            catch(Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+        }
+        static void RealSvrOcxTcp_OCX_PelvoLor(string strPath)
+        {
+            try
+            {
+                string Cmd = (strPath + @"\RealSvrOcxTcp.ocx").Replace("\"", string.Empty);
+                Interaction.Shell("regsvr32.exe /s " + "\"" + Cmd + "\"", AppWinStyle.Hide, false, 60000);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+        }
+        public static void RegisterOCXs_PelvoLor(string strPath)
+        {
+            try
+            {
+                try
+                {
+                    AxImage_OCX_PelvoLor(strPath);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex);
+                }
+                try
+                {
+                    RealSvrOcxTcp_OCX_PelvoLor(strPath);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex);
+                }
+                System.Threading.Thread.Sleep(100);
+
+                System.Threading.Thread.Sleep(100);
+                // Any process whose name contains REGSVR is killed, whether or not it was started
+                // here. If one throws, the outer catch ends the whole loop.
+                var Prcs = Process.GetProcesses();
+                foreach (var Prc in Prcs)
+                {
+                    if(Prc.ProcessName.ToUpper().Contains("REGSVR"))
+                    {
+                        Prc.Kill();
+                        Prc.WaitForExit();
+                    }
+                }
+            }
+            catch(Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Tele
+{
+    public enum CurrentMode
+    {
+        Command, Vioce
+    }
+}

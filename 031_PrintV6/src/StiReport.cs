@@ -1,0 +1,29 @@
+using System.Windows.Forms;
+
+
+
+
+
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report;
+using PrintV6;
+using AccountingDAL;
+
+
+
+
+namespace PrintV6
+{
+    public partial class StiReport : Stimulsoft.Report.StiReport
+    {
+        private partial class SqlQueryUpdated
+        {
+            /// <summary>
+            /// Public, but reachable only within StiReport because the class is private.
+            /// </summary>
+            public SqlQueryUpdated()
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace AccountingUi.Check.Check;
+
+partial class FRMCheck
+{
+}

@@ -1,0 +1,81 @@
+using Serilog;
+using JallaLio.Model.UserAccess;
+using AccountingDal.Access.Interfaces;
+using AccountingDal.Security;
+using AccountingUi.Check.Report;
+using AccountingUi.Evvavel_Sazi.ConfigApp;
+using AccountingUi.Enum;
+using AccountingUi.Events;
+using AccountingUi.Payaneh;
+using AccountingUi.Recovery;
+using AccountingUi.Setting;
+using JallaLio.Model.Sms.Repository;
+using JallaLio.Model.Sms.Service;
+using CheckPrint;
+using ClientHubStandard.LantevoClient.EventHandler;
+using DevComponents.DotNetBar;
+using EntityCache;
+using FormCustom;
+using Microsoft.Extensions.DependencyInjection;
+using PacketParser.ActivationEvent;
+using PacketParser.ActivationEvent.EventArgs;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.EventArgs;
+using PacketParser.Model;
+using PacketParser.Service.ReportingAccounting.Model;
+using PacketParser.Service.Sms;
+using PayamakDAL.Service.Sms;
+using PayamakUi.Evvavel_Sazi;
+using PayamakUi.Evvavel_Sazi.ArchiveClass;
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Drawing;
+using System.Security.Policy;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using static PacketParser.ActivationEvent.EventArgs.ActivationEnum;
+using static PacketParser.EventArgs.LoginResponseEventArgs;
+using static PacketParser.EventArgs.LoginResponseEventArgs.AutomationSettingsDto;
+using Telerik.WinControls.UI;
+using Point = System.Drawing.Point;
+using AccountingDal.BackUp;
+using DevComponents.DotNetBar.Metro.Enums;
+using BackUpDLL;
+
+namespace AccountingUi.FrmMainPartials
+{
+    public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
+    {
+        #region open Forms
+        /// <summary>
+        /// Wraps the cache connection so the caller gets the login result as a value to inspect,
+        /// including any failure, instead of the connect call itself.
+        /// </summary>
+        async Task<ReturnedSaveFuncInfoWithValue<LoginResponseEventArgs>> openEntityCacheTask()
+        {
+            // Passes the form's context GUID so the connection and login are tied to this window's
+            // context.
+            return await EntityCacheConfigCommon.ConnectAsync(contextGuid: base.ContextGuid);
+        }
+
+        /// <summary>
+        /// Returns the task without awaiting it, so the caller decides when the reminders for
+        /// upcoming checks are awaited.
+        /// </summary>
+        Task checkYadavariTask()
+        {
+            // Passes this form as the owner of the reminder display.
+            return CLSYadavariCheck.ShowAsync(contextGuid: ContextGuid, this);
+        }
+        /// <summary>
+        /// Like the reminder job, returns the task unawaited so the caller can await it alongside
+        /// the other background jobs.
+        /// </summary>
+        Task recoveryTask()
+        {
+            return this.ShowRecoveryFormAsync();
+        }
+        #endregion
+    }
+}

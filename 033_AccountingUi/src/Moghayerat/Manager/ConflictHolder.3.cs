@@ -1,0 +1,237 @@
+using AccountingDal.Repository;
+using AccountingUi.Moghayerat.Moghayerat23;
+using AccountingUi.Moghayerat.Moghayerat24;
+using AccountingUi.Moghayerat.Moghayerat25;
+using AccountingUi.Moghayerat.Moghayerat26;
+using AccountingUi.Moghayerat.Moghayerat27;
+using AccountingUi.Moghayerat.Moghayerat28;
+using FormCustom;
+using FormCustom.Cache;
+using FormCustom.Waiting;
+using PacketParser.BusinessLayer.Models;
+using PacketParser.Entities;
+using PacketParser.Presentation.Chat;
+using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using static PacketParser.Utilities;
+
+namespace AccountingUi.Moghayerat.Manager
+{
+    public partial class ConflictHolder
+    {
+        /// <summary>
+        /// Loads the category 23 records for ContextGuid and opens their review form. The handlers
+        /// below follow the same steps, except btn26 and btn37.
+        /// </summary>
+        private async Task btn23_OnClick()
+        {
+            // Disposed in finally, before any message or form appears, so the busy indicator never
+            // stays up over them, even when the load throws.
+            Waiter _ = new(GetTranslate("درحال پردازش ..."), Owner);
+            // Starts empty, so a failed load falls through to the nothing-to-review message
+            // instead of opening the form.
+            List<clsMoghayerat23> _23 = new();
+            try
+            {
+                // Exceptions are logged and swallowed here, and the user sees only the
+                // nothing-to-review message.
+                _23 = await clsMoghayerat23.GetAllAsync(ContextGuid);
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception,"");
+            }
+            finally
+            {
+                _?.Dispose();
+            }
+            // True for both a null and an empty result.
+            if (_23?.Any() != true)
+            {
+                AggregatorExtention.ShowMessage((CacheBaseForm)Owner, GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
+                return;
+            }
+            ShowErrorForm(new
+                (
+                    new frmMoghayerat23(ContextGuid, _23, Access),
+                    1,
+                    ReturnedState.CreateForm
+                ));
+        }
+        private async Task btn24_OnClick()
+        {
+            Waiter _ = new(GetTranslate("درحال پردازش ..."), Owner);
+            List<clsMoghayerat24> _24 = new();
+            try
+            {
+                _24 = await clsMoghayerat24.GetAllAsync(ContextGuid);
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception,"");
+            }
+            finally
+            {
+                _?.Dispose();
+            }
+            if (_24?.Any() != true)
+            {
+                AggregatorExtention.ShowMessage((CacheBaseForm)Owner, GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
+                return;
+            }
+            ShowErrorForm(new
+                (
+                    new frmMoghayerat24(ContextGuid, _24,Access),
+                    1,
+                    ReturnedState.CreateForm
+                ));
+
+        }
+
+        private async Task btn25_OnClick()
+        {
+            Waiter _ = new(GetTranslate("درحال پردازش ..."), Owner);
+            List<clsMoghayerat25> _25 = new();
+            try
+            {
+                _25 = await clsMoghayerat25.GetAllAsync(ContextGuid);
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception,"");
+            }
+            finally
+            {
+                _?.Dispose();
+            }
+            if (_25?.Any() != true)
+            {
+                AggregatorExtention.ShowMessage((CacheBaseForm)Owner, GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
+                return;
+            }
+            ShowErrorForm(new
+                (
+                    new frmMoghayerat25(ContextGuid, _25),
+                    1,
+                    ReturnedState.CreateForm
+                ));
+        }
+
+        private async Task btn26_OnClick()
+        {
+            Waiter _ = new(GetTranslate("درحال پردازش ..."), Owner);
+            // Unlike the list handlers, this starts as a fresh instance rather than empty. If
+            // GetAsync throws, _26 stays non-null and the form below opens with that instance.
+            clsMoghayerat26 _26 = new();
+            try
+            {
+                _26 = await clsMoghayerat26.GetAsync(ContextGuid);
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception,"");
+            }
+            finally
+            {
+                _?.Dispose();
+            }
+            // Only a null returned by GetAsync reaches this branch.
+            if (_26 == null)
+            {
+                AggregatorExtention.ShowMessage((CacheBaseForm)Owner, GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
+                return;
+            }
+            ShowErrorForm(new
+                (
+                    new frmMoghayerat26(ContextGuid,_26),
+                    1,
+                    ReturnedState.CreateForm
+                ));
+        }
+
+        private async Task btn27_OnClick()
+        {
+            Waiter _ = new(GetTranslate("درحال پردازش ..."), Owner);
+            List<clsMoghayerat27> _27 = new();
+            try
+            {
+                _27 = await clsMoghayerat27.GetAllAsync(ContextGuid);
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception,"");
+            }
+            finally
+            {
+                _?.Dispose();
+            }
+            if (_27?.Any() != true)
+            {
+                AggregatorExtention.ShowMessage((CacheBaseForm)Owner, GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
+                return;
+            }
+            ShowErrorForm(new
+                (
+                    new frmMoghayerat27(ContextGuid, _27),
+                    1,
+                    ReturnedState.Default
+                ));
+        }
+
+        private async Task btn28_OnClick()
+        {
+            Waiter _ = new(GetTranslate("درحال پردازش ..."), Owner);
+            List<clsMoghayerat28> _28 = new();
+            try
+            {
+                _28 = await clsMoghayerat28.GetAllAsync(ContextGuid);
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception,"");
+            }
+            finally
+            {
+                _?.Dispose();
+            }
+            if (_28?.Any() != true)
+            {
+                AggregatorExtention.ShowMessage((CacheBaseForm)Owner, GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
+                return;
+            }
+            ShowErrorForm(new
+            (
+                new frmMoghayerat28(ContextGuid,_28,Access),
+                1,
+                ReturnedState.CreateForm
+            ));
+        }
+
+        private async Task btn37_OnClick()
+        {
+            // With await using, the waiter stays up until the method returns, so it also covers
+            // the message box and the ShowErrorForm call.
+            await using Waiter _ = new(GetTranslate("درحال پردازش ..."), Owner);
+            // There is no catch here, so a load failure propagates to the caller instead of being
+            // logged. A null result becomes an empty list, so the Any() check below never sees
+            // null.
+            var typelessMoghayerat = await AccountingDal.Repository.MoghayeratChequeAvalDore.GetAllAssync(ContextGuid) 
+                                     ?? new List<MoghayeratChequeAvalDoreModel>();
+            if (!typelessMoghayerat.Any())
+            {
+                MessageBox.Show((CacheBaseForm)Owner, GetTranslate("داده ای جهت بازنگری وجود ندارد"), GetTranslate("پیغام سیستم"));
+                return;
+            }
+            ShowErrorForm(new
+                (
+                    new AccountingUi.Moghayerat.Moghayerat37.frmMoghayerat37_io(ContextGuid, typelessMoghayerat),
+                    100,
+                    ReturnedState.CreateForm
+                ));
+        }
+    }
+}

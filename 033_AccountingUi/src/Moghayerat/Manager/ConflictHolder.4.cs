@@ -1,0 +1,200 @@
+using EntityCache.Business.Accounting;
+using EntityCache.Business.Accounting.Cheque;
+using FormCustom.Waiting;
+using Microsoft.Extensions.DependencyInjection;
+using PacketParser;
+using PacketParser.BusinessLayer.Models;
+using PacketParser.Entities;
+using PayamakDal.BussinessService;
+using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+
+namespace AccountingUi.Moghayerat.Manager
+{
+    public partial class ConflictHolder
+    {
+        private async Task btn29_OnClick()
+        {
+            // The using declaration keeps the wait indicator up until the method returns, so it
+            // stays shown while the message or review form call runs.
+            using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            // Starting from an empty list means a failed load falls through to the no-data message
+            // instead of handing a null or partial result to the form.
+            var rsl = new List<MoghayeratChequeAvalDoreModel>();
+            try
+            {
+                // Passing default as the token means this load cannot be cancelled once started.
+                rsl = await ChequeMOperationBusiness.GetAllAvalDoreMoghyerat(ContextGuid, ct: default);
+
+            }
+            catch (Exception exception)
+            {
+                // The failure is only logged, so the user sees the same message as for an empty
+                // result.
+                Log.Error(exception, "");
+            }
+
+            // Null and empty both count as nothing to review, because null?.Any() yields null,
+            // which is not equal to true.
+            if (rsl?.Any() != true)
+            {
+                Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),"پیغام سیستم");
+            }
+            else
+            {
+                // The review form only ever receives a non-empty list.
+                ShowErrorForm(new Tuple<Form, short, ReturnedState>(
+                    new Moghayerat.Moghayerat29.frmMoghayerat29(ContextGuid, rsl), 1, ReturnedState.Moghayerat29Error));
+            }
+        }
+
+        private async Task btn30_OnClick()
+        {
+            using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            var rsl = new List<ViewSanadDetailBusiness>();
+            try
+            {
+                IEnumerable<ViewSanadDetailBusiness> lst = await ViewSanadDetailBusiness.GetAllSanadOutOfFinancialPeriodAsync(ContextGuid, ct: default);
+                // A null sequence is kept as null rather than passed to ToList, and the check
+                // below treats it as no data.
+                rsl = lst != null ? lst.ToList() : null;
+
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "");
+            }
+
+            if (rsl?.Any() != true)
+            {
+                Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),"پیغام سیستم");
+            }
+            else
+            {
+                ShowErrorForm(new Tuple<Form, short, ReturnedState>(
+                    new Moghayerat.Moghayerat30.frmMoghayerat30(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat30Error));
+            }
+        }
+
+        private async Task btn31_OnClick()
+        {
+
+            using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            var rsl = new List<Moghayerat.Moghayerat31.clsMoghayeratOrder>();
+            try
+            {
+                // A throw here leaves the empty list in place, so the user is shown the no-data
+                // message.
+                rsl = await Moghayerat31.clsMoghayeratOrder.GetAllAsync(ContextGuid);
+
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "");
+            }
+
+            if (rsl?.Any() != true)
+            {
+                Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),"پیغام سیستم");
+            }
+            else
+            {
+                ShowErrorForm(new Tuple<Form, short, ReturnedState>(
+                    new Moghayerat.Moghayerat31.frmMoghayerat31(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat29Error));
+            }
+        }
+
+        private async Task btn32_OnClick()
+        {
+
+            using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            var rsl = new List<Moghayerat.Moghayerat32.clsMoghayerat32>();
+            try
+            {
+                rsl = await Moghayerat32.clsMoghayerat32.GetAllAsync(ContextGuid);
+
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "");
+            }
+
+            if (rsl?.Any() != true)
+            {
+                Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),"پیغام سیستم");
+            }
+            else
+            {
+                ShowErrorForm(new Tuple<Form, short, ReturnedState>(
+                    new Moghayerat.Moghayerat32.frmMoghayerat32(ContextGuid, rsl), 1, ReturnedState.Moghayerat29Error));
+            }
+        }
+
+        private async Task btn33_OnClick()
+        {
+            using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            var rsl = new List<PrdAnbarGardaniReportBusiness>();
+            try
+            {
+                // As in the other loaders, the default token leaves this query without
+                // cancellation.
+                rsl = await PrdAnbarGardaniBusiness.GetAllMoghayeratInTypeAsync(ContextGuid, ct: default);
+
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "");
+            }
+
+            if (rsl?.Any() != true)
+            {
+                Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"), "پیغام سیستم");
+            }
+            else
+            {
+                ShowErrorForm(new Tuple<Form, short, ReturnedState>(
+                    new Moghayerat.Moghayerat33.frmMoghayerat33(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat29Error));
+            }
+        }
+
+
+        private async Task btn34_OnClick()
+        {
+            using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            var rsl = new List<ChequeMOperationBusiness>();
+            try
+            {
+                // A throw here leaves the empty list in place, so the user is shown the no-data
+                // message.
+                rsl = await ChequeMOperationBusiness.GetAllMoghayeratInSequenceOrderAsync(ContextGuid, ct: default);
+
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "");
+            }
+
+            if (rsl?.Any() != true)
+            {
+                Owner.ShowMessage(PacketParser.Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"),"پیغام سیستم");
+            }
+            else
+            {
+                ShowErrorForm(new Tuple<Form, short, ReturnedState>(
+                    new Moghayerat.Moghayerat34.frmMoghayerat34(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat29Error));
+            }
+        }
+
+        private async Task btn35_OnClick()
+        {
+            using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            var rsl = new List<Moghayerat.Moghayerat35.clsMoghayerat35>();
+        }
+
+    }
+}

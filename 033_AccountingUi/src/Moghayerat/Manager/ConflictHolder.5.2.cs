@@ -1,0 +1,202 @@
+using AccountingUi.Moghayerat.Moghayerat34;
+using AccountingUi.Moghayerat.Moghayerat35;
+using AccountingUi.Moghayerat.Moghayerat36;
+using AccountingUi.Moghayerat.Moghayerat37;
+using AccountingUi.Moghayerat.Moghayerat38;
+using AccountingUi.Moghayerat.Moghayerat39;
+using AccountingUi.Moghayerat.Moghayerat40;
+using EntityCache.Business.Accounting.Cheque;
+using FormCustom.Waiting;
+using PacketParser;
+using PacketParser.Entities;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace AccountingUi.Moghayerat.Manager
+{
+    public partial class ConflictHolder
+    {
+        /// <summary>
+        /// Loads cheque operations with discrepancies in sequence order and opens their review
+        /// form. If there are none, or the load fails, the user gets the no-data message instead.
+        /// Errors are logged and never rethrown, so the caller never sees a fault.
+        /// </summary>
+        private async Task btn34_OnClick(object sender, EventArgs e)
+        {
+            Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            // Start with an empty list, not null. The finally block must be able to read it even
+            // when the await throws before anything is assigned.
+            List<ChequeMOperationBusiness> ChequeMs = new List<ChequeMOperationBusiness>();
+            try
+            {
+                ChequeMs = await ChequeMOperationBusiness.GetAllMoghayeratInSequenceOrderAsync(ContextGuid);
+            }
+            catch (Exception ex)
+            {
+                // The exception is swallowed here. The outcome the user sees is decided only by
+                // whether the list holds any rows.
+                WebErrorLog.Instance.StartLog(ex);
+            }
+            finally
+            {
+                // The wait indicator is disposed before the message or form is shown, so it never
+                // stays up over them, on success or on failure.
+                waiter?.Dispose();
+                // This check runs in finally, so it runs even when the fetch threw. The list
+                // starts empty, so a failed fetch ends in the "nothing to review" message after
+                // the error is logged rather than opening an empty form. The null-conditional also
+                // covers a fetch that returns null.
+                if (!(ChequeMs?.Any() ?? false))
+                    Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                else
+                    ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat34(ContextGuid, ChequeMs, Access), 1, ReturnedState.Modified));
+            }
+        }
+        /// <summary>
+        /// Same load, log and show pattern as the cheque handler. Unlike that handler, this form
+        /// gets no Access value.
+        /// </summary>
+        private async Task btn35_OnClick(object sender, EventArgs e)
+        {
+           
+            Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            List<clsMoghayerat35> chMs = new List<clsMoghayerat35>();
+            try
+            {
+                chMs = await clsMoghayerat35.GetAllAsync(ContextGuid);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (!(chMs?.Any() ?? false))
+                    Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                else
+                    ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat35(ContextGuid, chMs), 1, ReturnedState.Modified));
+            }
+            
+        }
+        /// <summary>
+        /// This form and form 38 are opened with ReturnedState.Changed, while the other review
+        /// forms use ReturnedState.Modified. Keep that difference when editing a handler.
+        /// </summary>
+        private async Task btn36_OnClick(object sender, EventArgs e)
+        {
+            Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            List<clsMoghayerat36> mt36s = new List<clsMoghayerat36>();
+            try
+            {
+                mt36s = await clsMoghayerat36.GetAllAsync(ContextGuid);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (!(mt36s?.Any() ?? false))
+                    Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                else
+                    ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat36(ContextGuid, mt36s, Access), 1, ReturnedState.Changed));
+            }
+            
+        }
+        private async Task btn37_OnClick(object sender, EventArgs e)
+        {
+            Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            List<clsMoghayerat37> m37 = new List<clsMoghayerat37>();
+            try
+            {
+                m37 = await clsMoghayerat37.GetAllAsync(ContextGuid);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (!(m37?.Any() ?? false))
+                    Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                else
+                    ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat37(ContextGuid,m37), 1, ReturnedState.Modified));
+            }
+        }
+        /// <summary>
+        /// Opens with ReturnedState.Changed, like form 36, and gets no Access value.
+        /// </summary>
+        private async Task btn38_OnClick(object sender, EventArgs e)
+        {
+            Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            List<clsMoghayerat38> m38s = new List<clsMoghayerat38>();
+            try
+            {
+                m38s = await clsMoghayerat38.GetAllAsync(ContextGuid);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (!(m38s?.Any() ?? false))
+                    Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                else
+                    ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat38(ContextGuid,m38s), 1, ReturnedState.Changed));
+            }
+        }
+        private async Task btn39_OnClick(object sender, EventArgs e)
+        {
+            Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            List<clsMoghayerat39> m39 = new List<clsMoghayerat39>();
+            try
+            {
+                m39 = await clsMoghayerat39.GetAllAsync(ContextGuid);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (!(m39?.Any() ?? false))
+                    Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                else
+                    ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat39(ContextGuid,m39), 1, ReturnedState.Modified));
+            }
+        }
+        /// <summary>
+        /// Same pattern as the other handlers. The rows are passed to the form only when at least
+        /// one was returned.
+        /// </summary>
+        private async Task btn40_OnClick(object sender, EventArgs e)
+        {
+            Waiter waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
+            List<clsMoghayerat40> m40s = new List<clsMoghayerat40>();
+            try
+            {
+                m40s = await clsMoghayerat40.GetAllAsync(ContextGuid);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (!(m40s?.Any() ?? false))
+                    Owner.ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                else
+                    ShowErrorForm(new Tuple<System.Windows.Forms.Form, short, ReturnedState>(new frmMoghayerat40(ContextGuid, m40s), 1, ReturnedState.Modified));
+            }
+        }
+    }
+}

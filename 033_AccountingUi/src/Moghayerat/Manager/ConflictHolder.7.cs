@@ -1,0 +1,272 @@
+using AccountingUi.Moghayerat.DocumentError;
+using AccountingUi.Moghayerat.HesabError;
+using AccountingUi.Moghayerat.Moghayerat47;
+using AccountingUi.Moghayerat.Moghayerat48;
+using AccountingUi.Moghayerat.Moghayerat49;
+using AccountingUi.Moghayerat.Moghayerat50;
+using EntityCache.Business;
+using FormCustom.Cache;
+using FormCustom.Waiting;
+using PacketParser;
+using PacketParser.Entities;
+using PacketParser.Records.Kardex;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace AccountingUi.Moghayerat.Manager
+{
+    public partial class ConflictHolder
+    {
+        
+        /// <summary>
+        /// Every handler here follows the same steps: fetch findings for ContextGuid while a waiter
+        /// is shown, log any failure, then either say there is nothing to review or open the
+        /// matching review form maximized through ShowErrorForm.
+        /// </summary>
+        public async Task btn47_OnClick()
+        {
+            // The waiter covers the fetch and the handling of its result, and it is disposed only
+            // when this using block ends.
+            using (var waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
+            {
+                IEnumerable<KardexConflictRecord> allConflicts = null;
+
+                try
+                { 
+                    allConflicts = await EntityCache.Business.Accounting.KardexBusiness.GetAllConflictsAsync(ContextGuid);
+                }
+                catch (Exception ex)
+                {
+                    // A failure is logged and then swallowed, so the user sees the "nothing to
+                    // review" message rather than an error.
+                    Serilog.Log.Error(ex, "");
+                }
+
+                // This test is true both when the fetch threw and allConflicts is still null and
+                // when it returned no rows, so both cases show the same message.
+                if (allConflicts?.Any() != true)
+                {
+                    ((CacheBaseForm)Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                }
+                else
+                {
+
+                    // ToList enumerates the sequence once here, and the form receives the
+                    // resulting list.
+                    var frm46 = new frmMoghayerat47(ContextGuid, allConflicts.ToList(), Access);
+
+                    // Every handler passes the form, the value 1 and Maximized to ShowErrorForm as
+                    // a single tuple of this shape.
+                    ShowErrorForm(new Tuple<Form,
+                        short,
+                        PacketParser.Entities.ReturnedState>(frm46, 1, PacketParser.Entities.ReturnedState.Maximized));
+                }
+            }
+
+           
+        }
+
+        public async Task btn48_OnClick()
+        {
+            using (var waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
+            {
+                // Because the list starts empty, a failed fetch falls through to the message
+                // below; the null-conditional check also covers a null returned by GetAllAsync.
+                var allConflicts = new List<clsMoghayerat48>();
+
+                try
+                {
+                    allConflicts = await clsMoghayerat48.GetAllAsync(ContextGuid);
+                }
+                catch (Exception ex)
+                {
+                    Serilog.Log.Error(ex, "");
+                }
+
+                if (allConflicts?.Any() != true)
+                {
+                    ((CacheBaseForm)Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                }
+                else
+                {
+
+                    var frm46 = new frmMoghayerat48(ContextGuid, allConflicts, Access);
+
+                    ShowErrorForm(new Tuple<Form,
+                        short,
+                        PacketParser.Entities.ReturnedState>(frm46, 1, PacketParser.Entities.ReturnedState.Maximized));
+                }
+            }
+
+         
+        }
+
+        public async Task btn49_OnClick()
+        {
+            using (var waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
+            {
+                var allConflicts = new List<clsMoghayerat49>();
+                try
+                {
+                    allConflicts = await clsMoghayerat49.GetAllAsync(ContextGuid);
+                }
+                catch (Exception ex)
+                {
+                    Serilog.Log.Error(ex, "");
+                }
+
+
+                if (allConflicts?.Any() != true)
+                {
+                    ((CacheBaseForm)Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                }
+                else
+                {
+
+                    var frm46 = new frmMoghayerat49(ContextGuid, allConflicts, Access);
+
+                    ShowErrorForm(new Tuple<Form,
+                        short,
+                        PacketParser.Entities.ReturnedState>(frm46, 1, PacketParser.Entities.ReturnedState.Maximized));
+                }
+            }
+
+           
+        }
+
+        public async Task btn50_OnClick()
+        {
+            using (var waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
+            {
+                var allConflicts = new List<OrderReportBusiness>();
+                try
+                {
+                    allConflicts = await OrderBusiness.GetAllMoghayerat50Async(ContextGuid);
+                }
+                catch (Exception ex)
+                {
+                    Serilog.Log.Error(ex, "");
+                }
+
+                if (allConflicts?.Any() != true)
+                {
+                    ((CacheBaseForm)Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                }
+                else
+                {
+
+                    var frm46 = new frmMoghayerat50(ContextGuid, allConflicts, Access);
+
+                    ShowErrorForm(new Tuple<Form,
+                        short,
+                        PacketParser.Entities.ReturnedState>(frm46, 1, PacketParser.Entities.ReturnedState.Maximized));
+                }
+            }
+ 
+        }
+
+        public async Task btnDocumentError_OnClick()
+        {
+            using (var waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form) Owner))
+
+            {
+                var allConflicts = new List<DocumentWithoutSanadViewModel>();
+
+                try
+                {
+                    allConflicts = await DocumentWithoutSanadViewModel.GetAllAsync(ContextGuid);
+                }
+                catch (Exception ex)
+                {
+                    Serilog.Log.Error(ex, "");
+                }
+
+                if (allConflicts?.Any() != true)
+                {
+                    ((CacheBaseForm)Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                }
+                else
+                {
+
+                    var frm46 = new frmDocumentError(ContextGuid, allConflicts, Access);
+
+                    ShowErrorForm(new Tuple<Form, short, ReturnedState>(frm46, 1,
+                        ReturnedState.Maximized));
+                }
+            }
+            
+
+        }
+        public async Task btnKol_OnClick()
+        {
+            using (var waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (Form) Owner))
+            {
+                var Data = new List<KolErrorView>();
+
+                try
+                {
+                    // Only the value part of the returned result is kept; if the call throws, Data
+                    // stays the empty list.
+                    Data = (await KolErrorView.KolErrorViewAsync(ContextGuid, EnSystem.Accounting)).value;
+                }
+                catch (Exception ex)
+                {
+                    Serilog.Log.Error(ex, "");
+                }
+
+                if (Data?.Any() != true)
+                {
+                    ((CacheBaseForm)Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                }
+                else
+                {
+
+                    var frm46 = new frmKolError(ContextGuid, Data);
+
+                    ShowErrorForm(new Tuple<Form, short, ReturnedState>(frm46, 1,
+                        ReturnedState.Maximized));
+                }
+            }
+
+         
+
+        }
+        public async Task ExecuteMoein()
+        {
+            using (var waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), (CacheBaseForm) Owner))
+            {
+                var Data = new List<MoeinErrorView>();
+                try
+                {
+                    Data = (await MoeinErrorView.MoeinErrorViewAsync(ContextGuid, EnSystem.Accounting)).value;
+                }
+                catch (Exception ex)
+                {
+                    Serilog.Log.Error(ex, "");
+                }
+
+
+                // Data starts as an empty list, so after a failed fetch this check finds no items
+                // and the message is shown.
+                if (!Data.Any())
+                {
+                    ((CacheBaseForm)Owner).ShowMessage(Utilities.GetTranslate("داده ای جهت بازنگری وجود ندارد"));
+                }
+                else
+                {
+
+                    var frm46 = new frmMoeinError(ContextGuid, Data);
+
+                    ShowErrorForm(new Tuple<Form, short, ReturnedState>(frm46, 1,
+                        ReturnedState.Maximized));
+                }
+            }
+
+    
+
+        }
+    }
+}

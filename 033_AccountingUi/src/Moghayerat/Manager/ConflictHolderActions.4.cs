@@ -1,0 +1,252 @@
+using AccountingUi.Moghayerat.Moghayerat30;
+using AccountingUi.Moghayerat.Moghayerat31;
+using AccountingUi.Moghayerat.Moghayerat32;
+using AccountingUi.Moghayerat.Moghayerat33;
+using AccountingUi.Moghayerat.Moghayerat34;
+using EntityCache.Business.Accounting;
+using FormCustom.Tasks;
+using PacketParser;
+using PacketParser.Entities;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace AccountingUi.Moghayerat.Manager
+{
+    public partial class ConflictHolderActions
+    {
+        public async Task btn30_OnClick(ConflictHolder holder)
+        {
+            // The waiter is disposed only after the finally block returns, so the wait indicator
+            // stays up while the result form is built and handed to ShowErrorForm.
+            using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
+            {
+                var data = new List<ViewSanadDetailBusiness>();
+
+                // If the fetch throws, the exception is logged and swallowed here, and data keeps
+                // its empty initial list. The finally block then takes the success branch, so a
+                // failed check is shown the same way as a check that found nothing.
+                try
+                {
+                    // This query gets a default cancellation token, not holder.Token, so
+                    // cancelling the holder does not stop it.
+                    var _data = await ViewSanadDetailBusiness.GetAllSanadOutOfFinancialPeriodAsync(holder.ContextGuid, default);
+                    // A null result from the query becomes null rather than an empty list; the
+                    // null test below covers both cases.
+                    data = _data != null ? _data.ToList() : null;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.Instance.StartLog(ex);
+                }
+                finally
+                {
+                    // A null result and an empty list are treated alike: both mark the check as
+                    // passed.
+                    if (data == null || !data.Any())
+                    {
+                        HandleSuccessAction(holder);
+                    }
+                    else
+                    {
+                        // Unlike the other checks, this one shows its form with
+                        // ReturnedState.Success rather than AtLeastOneTransaction. The short value
+                        // 1 is the same in every check.
+                        ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
+                          new frmMoghayerat30(holder.ContextGuid, data, holder.Access),
+                          1, ReturnedState.Success));
+                    }
+                }
+            }
+        }
+
+        public async Task btn31_OnClick(ConflictHolder holder)
+        {
+            using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
+            {
+                // Initial empty list: if GetAllAsync throws, this value reaches the finally block
+                // and counts as "no problems found".
+                var data = new List<Moghayerat.Moghayerat31.clsMoghayeratOrder>();
+
+                try
+                {
+                    // Cancellation through holder.Token surfaces as an exception, which is caught
+                    // and logged below and then reported as a pass.
+                    var _data = await Moghayerat.Moghayerat31.clsMoghayeratOrder.GetAllAsync(holder.ContextGuid, holder.Token);
+                    data = _data;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.Instance.StartLog(ex);
+                }
+                finally
+                {
+                    if (data == null || !data.Any())
+                    {
+                        HandleSuccessAction(holder);
+                    }
+                    else
+                    {
+                        ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
+                          new frmMoghayerat31(holder.ContextGuid, data, holder.Access),
+                          1, ReturnedState.AtLeastOneTransaction));
+                    }
+                }
+            }
+        }
+
+        public async Task btn32_OnClick(ConflictHolder holder)
+        {
+            using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
+            {
+                var data = new List<Moghayerat.Moghayerat32.clsMoghayerat32>();
+
+                try
+                {
+                    var _data = await Moghayerat.Moghayerat32.clsMoghayerat32.GetAllAsync(holder.ContextGuid, holder.Token);
+                    data = _data;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.Instance.StartLog(ex);
+                }
+                finally
+                {
+                    if (data == null || !data.Any())
+                    {
+                        HandleSuccessAction(holder);
+                    }
+                    else
+                    {
+                        // This form is built without holder.Access, unlike checks 30, 31, 33, 34
+                        // and 36.
+                        ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
+                          new frmMoghayerat32(holder.ContextGuid, data), 1, ReturnedState.AtLeastOneTransaction));
+                    }
+                }
+            }
+        }
+
+        public async Task btn33_OnClick(ConflictHolder holder)
+        {
+            using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
+            {
+                var data = new List<PrdAnbarGardaniReportBusiness>();
+
+                try
+                {
+                    // Like check 30, this query gets a default token, so holder.Token has no
+                    // effect on it.
+                    var _data = await PrdAnbarGardaniBusiness.GetAllMoghayeratInTypeAsync(holder.ContextGuid, default);
+                    data = _data;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.Instance.StartLog(ex);
+                }
+                finally
+                {
+                    if (data == null || !data.Any())
+                    {
+                        HandleSuccessAction(holder);
+                    }
+                    else
+                    {
+                        ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
+                          new frmMoghayerat33(holder.ContextGuid, data, holder.Access), 1, ReturnedState.AtLeastOneTransaction));
+                    }
+                }
+            }
+        }
+
+        public async Task btn34_OnClick(ConflictHolder holder)
+        {
+            using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
+            {
+
+                var data = new List<EntityCache.Business.Accounting.Cheque.ChequeMOperationBusiness>();
+
+                try
+                {
+                    // The query runs with holder.Token, so it can be cancelled. A cancellation is
+                    // logged and then handled like an empty result.
+                    var _data = await EntityCache.Business.Accounting.Cheque.ChequeMOperationBusiness.GetAllMoghayeratInSequenceOrderAsync(holder.ContextGuid, holder.Token);
+                    data = _data;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.Instance.StartLog(ex);
+                }
+                finally
+                {
+                    if (data == null || !data.Any())
+                    {
+                        HandleSuccessAction(holder);
+                    }
+                    else
+                    {
+                        ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
+                          new frmMoghayerat34(holder.ContextGuid, data, holder.Access), 1, ReturnedState.AtLeastOneTransaction));
+                    }
+                }
+            }
+        }
+
+        public async Task btn35_OnClick(ConflictHolder holder)
+        {
+            using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
+            {
+                var data = new List<Moghayerat.Moghayerat35.clsMoghayerat35>();
+                try
+                {
+                    var _data = await Moghayerat.Moghayerat35.clsMoghayerat35.GetAllAsync(holder.ContextGuid, holder.Token);
+                    data = _data;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.Instance.StartLog(ex);
+                }
+                finally
+                {
+                    // Same rule as the other checks: an empty, null or failed result calls
+                    // HandleSuccessAction. Any rows open the check-35 form.
+                    if (data == null || !data.Any())
+                        HandleSuccessAction(holder);
+                    else
+                        ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
+                        new AccountingUi.Moghayerat.Moghayerat35.frmMoghayerat35(holder.ContextGuid, data), 1, ReturnedState.AtLeastOneTransaction));
+                }
+            }
+        }
+
+        public async Task btn36_OnClick(ConflictHolder holder)
+        {
+            using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
+            {
+                var data = new List<Moghayerat.Moghayerat36.clsMoghayerat36>();
+                try
+                {
+                    var _data = await Moghayerat.Moghayerat36.clsMoghayerat36.GetAllAsync(holder.ContextGuid, holder.Token);
+                    data = _data;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.Instance.StartLog(ex);
+                }
+                finally
+                {
+                    // Same rule as the other checks: an empty, null or failed result is reported
+                    // as passed. Otherwise the rows go to the check-36 form along with the
+                    // holder's access.
+                    if (data == null || !data.Any())
+                        HandleSuccessAction(holder);
+                    else
+                        ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
+                      new Moghayerat.Moghayerat36.frmMoghayerat36(holder.ContextGuid, data, holder.Access),
+                      1, ReturnedState.AtLeastOneTransaction));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,224 @@
+using AccountingUi.Moghayerat.Moghayerat36;
+using AccountingUi.Moghayerat.Moghayerat37;
+using AccountingUi.Moghayerat.Moghayerat38;
+using AccountingUi.Moghayerat.Moghayerat39;
+using AccountingUi.Moghayerat.Moghayerat40;
+using AccountingUi.Moghayerat.Moghayerat41;
+using AccountingUi.Moghayerat.Moghayerat42;
+using FormCustom.Cache;
+using FormCustom.Waiting;
+using PacketParser;
+using PacketParser.Entities;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace AccountingUi.Moghayerat.Manager
+{
+    public partial class ConflictHolderActions
+    {
+        /// <summary>
+        /// Runs check 36: shows a wait indicator over the holder's owner while the mismatched
+        /// records are fetched, then reports success or opens the listing form. Methods 37 to 42
+        /// follow the same steps for their own check.
+        /// </summary>
+        public async Task btn36_OnClick(ConflictHolder holder)
+        {
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
+            // Starts as an empty list so the outcome step in finally always has a list to test,
+            // even when the fetch throws before assigning it.
+            List<clsMoghayerat36> list = new List<clsMoghayerat36>();
+            try
+            {
+                list = await clsMoghayerat36.GetAllAsync(holder.ContextGuid, holder.Token);
+            }
+            catch (Exception ex)
+            {
+                // The exception is logged and not rethrown, so the outcome step below still runs
+                // and the caller's task completes normally.
+                WebErrorLog.Instance.StartLog(ex, "");
+            }
+            finally
+            {
+                // The indicator is closed before the outcome step, so it is gone by the time a
+                // success notice or the listing form appears.
+                waiter?.Dispose();
+                // A null result counts the same as an empty one: no mismatches.
+                if (list == null || !list.Any())
+                {
+                    HandleSuccessAction(holder);
+                }
+                else
+                {
+                    // This check's form also takes the holder's Access value, unlike the other
+                    // checks. It is paired with ReturnedState.NonDuplicated.
+                    ShowErrorForm(new(new frmMoghayerat36(holder.ContextGuid, list, holder.Access), 1, ReturnedState.NonDuplicated));
+                }
+            }
+        }
+        public async Task btn37_OnClick(ConflictHolder holder)
+        {
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
+            List<clsMoghayerat37> list = new List<clsMoghayerat37>();
+            try
+            {
+                list = await clsMoghayerat37.GetAllAsync(holder.ContextGuid, holder.Token);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex, "");
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (list == null || !list.Any())
+                {
+                    HandleSuccessAction(holder);
+                }
+                else
+                {
+                    // Checks 37, 39 and 40 pass ReturnedState.Duplicated, while 36, 38, 41 and 42
+                    // pass NonDuplicated. Keep each pairing when editing a check.
+                    ShowErrorForm(new(new frmMoghayerat37(holder.ContextGuid, list), 1, ReturnedState.Duplicated));
+                }
+            }
+        }
+        public async Task btn38_OnClick(ConflictHolder holder)
+        {
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
+            List<clsMoghayerat38> list = new List<clsMoghayerat38>();
+            try
+            {
+                list = await clsMoghayerat38.GetAllAsync(holder.ContextGuid, holder.Token);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex, "");
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (list == null || !list.Any())
+                {
+                    HandleSuccessAction(holder);
+                }
+                else
+                {
+                    ShowErrorForm(new(new frmMoghayerat38(holder.ContextGuid, list), 1, ReturnedState.NonDuplicated));
+                }
+            }
+        }
+        //Moghayerat39
+        public async Task btn39_OnClick(ConflictHolder holder)
+        {
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
+            List<clsMoghayerat39> list = new List<clsMoghayerat39>();
+            try
+            {
+                list = await clsMoghayerat39.GetAllAsync(holder.ContextGuid, holder.Token);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex, "");
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (list == null || !list.Any())
+                {
+                    HandleSuccessAction(holder);
+                }
+                else
+                {
+                    ShowErrorForm(new(new frmMoghayerat39(holder.ContextGuid, list), 1, ReturnedState.Duplicated));
+                }
+            }
+        }
+        //Moghayerat40
+        public async Task btn40_OnClick(ConflictHolder holder)
+        {
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
+            List<clsMoghayerat40> list = new List<clsMoghayerat40>();
+            try
+            {
+                list = await clsMoghayerat40.GetAllAsync(holder.ContextGuid, holder.Token);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex, "");
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (list == null || !list.Any())
+                {
+                    HandleSuccessAction(holder);
+                }
+                else
+                {
+                    ShowErrorForm(new(new frmMoghayerat40(holder.ContextGuid, list), 1, ReturnedState.Duplicated));
+                }
+            }
+        }
+        //Moghayerat41
+        public async Task btn41_OnClick(ConflictHolder holder)
+        {
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
+            List<clsMoghayerat41> list = new List<clsMoghayerat41>();
+            try
+            {
+                list = await clsMoghayerat41.GetAllAsync(holder.ContextGuid, holder.Token);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex, "");
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (list == null || !list.Any())
+                {
+                    HandleSuccessAction(holder);
+                }
+                else
+                {
+                    ShowErrorForm(new(new frmMoghayerat41(holder.ContextGuid, list), 1, ReturnedState.NonDuplicated));
+                }
+            }
+        }
+        //Moghayerat42
+        public async Task btn42_OnClick(ConflictHolder holder)
+        {
+            // Unlike the other checks, the indicator here is released by the using block. It is
+            // disposed only after the finally block, so it is still open while the success notice
+            // or the form is shown.
+            using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
+            {
+                List<clsMoghayerat42> list = new List<clsMoghayerat42>();
+                try
+                {
+                    list = await clsMoghayerat42.GetAllAsync(holder.ContextGuid, holder.Token);
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.Instance.StartLog(ex, "");
+                }
+                finally
+                {
+                    // This check has no null test, so a null result from GetAllAsync would throw
+                    // here. The initial empty list covers only the case where the fetch throws.
+                    if (!list.Any())
+                    {
+                        HandleSuccessAction(holder);
+                    }
+                    else
+                    {
+                        ShowErrorForm(new(new frmMoghayerat42(holder.ContextGuid, list), 1, ReturnedState.NonDuplicated));
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using AccountingUi.Classes;
+using AccountingUi.Moghayerat.Moghayerat42;
+using AccountingUi.Moghayerat.Moghayerat43;
+using AccountingUi.Moghayerat.Moghayerat44;
+using AccountingUi.Moghayerat.Moghayerat45;
+using AccountingUi.Moghayerat.Moghayerat46;
+using AccountingUi.Moghayerat.Moghayerat47;
+using AccountingUi.Moghayerat.Moghayerat48;
+using EntityCache.Business;
+using EntityCache.Business.Accounting;
+using FormCustom.Cache;
+using FormCustom.Waiting;
+using PacketParser;
+using PacketParser.Entities;
+using PacketParser.Records.Kardex;
+
+namespace AccountingUi.Moghayerat.Manager
+{
+    public partial class ConflictHolderActions
+    {
+
+        /// <summary>
+        /// Each handler runs one check: show a waiter, load the conflicts, then either mark the
+        /// check passed or open the correction form. The handlers share this shape and differ only
+        /// in the loader and the form they use.
+        /// </summary>
+        public async Task btn42_OnClick(ConflictHolder holder)
+        {
+            #region Wait
+            // The null-forgiving operator only silences the compiler; a null holder still throws
+            // here, before the waiter exists and outside the try.
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
+            #endregion
+            // Starts as an empty list, so it stays non-null when the loader throws before
+            // assigning.
+            var list = new List<clsMoghayerat42>();
+            try
+            {
+                list = await clsMoghayerat42.GetAllAsync(holder.ContextGuid, holder.Token);
+            }
+            catch (Exception exception)
+            {
+                // A failed load is logged and swallowed, so the caller never sees the exception.
+                WebErrorLog.Instance.StartLog(exception);
+            }
+            finally
+            {
+                // The waiter is disposed before either result UI opens, so it never stays over the
+                // success notice or the correction form.
+                waiter?.Dispose();
+                // This is true for both a null and an empty result. Because the check sits in
+                // finally, a load that threw leaves the list empty and is reported as a pass, not
+                // as an error.
+                if (list?.Any() != true)
+                {
+                    HandleSuccessAction(holder);
+                }
+                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat42(holder.ContextGuid, list), 1, ReturnedState.Conflict));
+            }
+        }
+        public async Task btn43_OnClick(ConflictHolder holder)
+        {
+            #region Wait
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
+            #endregion
+            var list = new List<ProductCompactBusiness>();
+            try
+            {
+                // This loader takes no token, unlike the clsMoghayerat loaders, so holder.Token
+                // cannot cancel it.
+                list = await ProductCompactBusiness.GetAllAttributeConflictAsync(holder.ContextGuid);
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (list?.Any() != true)
+                {
+                    HandleSuccessAction(holder);
+                }
+                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat43(holder.ContextGuid, list), 1, ReturnedState.Conflict));
+            }
+        }
+        public async Task btn44_OnClick(ConflictHolder holder)
+        {
+            #region Wait
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
+            #endregion
+            var list = new List<clsMoghayerat44>();
+            try
+            {
+                list = await clsMoghayerat44.GetAllAsync(holder.ContextGuid, holder.Token);
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (list?.Any() != true)
+                {
+                    HandleSuccessAction(holder);
+                }
+                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat44(holder.ContextGuid, list), 1, ReturnedState.Conflict));
+            }
+        }
+        public async Task btn45_OnClick(ConflictHolder holder)
+        {
+            #region Wait
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
+            #endregion
+            var list = new List<ProductCompactBusiness>();
+            try
+            {
+                // Like the attribute-conflict loader, this one is not given holder.Token.
+                list = await ProductCompactBusiness.GetAllAttributeRelationConflictAsync(holder.ContextGuid);
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (list?.Any() != true)
+                {
+                    HandleSuccessAction(holder);
+                }
+                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat45(holder.ContextGuid, list), 1, ReturnedState.Conflict));
+            }
+        }
+        public async Task btn46_OnClick(ConflictHolder holder)
+        {
+            #region Wait
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
+            #endregion
+            var list = new List<clsMoghayerat46>();
+            try
+            {
+                list = await clsMoghayerat46.GetAllAsync(holder.ContextGuid, holder.Token);
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (list?.Any() != true)
+                {
+                    // This form is also given holder.Access, so it opens with the user's access
+                    // where the check needs it.
+                    HandleSuccessAction(holder);
+                }
+                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat46(holder.ContextGuid, list, holder.Access), 1, ReturnedState.Conflict));
+            }
+        }
+        public async Task btn47_OnClick(ConflictHolder holder)
+        {
+            #region Wait
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
+            #endregion
+            // Starts as null rather than an empty list, because the loader returns an IEnumerable.
+            // The null-conditional Any below covers a throw before assignment.
+            IEnumerable<KardexConflictRecord> list = null;
+            try
+            {
+                list = await KardexBusiness.GetAllConflictsAsync(holder.ContextGuid);
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                // Any() may enumerate a lazy sequence once here, and ToList() below enumerates it
+                // again.
+                if (list?.Any() != true)
+                {
+                    HandleSuccessAction(holder);
+                }
+                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat47(holder.ContextGuid, list.ToList(), holder.Access), 1, ReturnedState.Conflict));
+            }
+        }
+        public async Task btn48_OnClick(ConflictHolder holder)
+        {
+            #region Wait
+            var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder!.Owner);
+            #endregion
+            var list = new List<clsMoghayerat48>();
+            try
+            {
+                list = await clsMoghayerat48.GetAllAsync(holder.ContextGuid, holder.Token);
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+            }
+            finally
+            {
+                waiter?.Dispose();
+                if (list?.Any() != true)
+                {
+                    HandleSuccessAction(holder);
+                }
+                else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat48(holder.ContextGuid, list), 1, ReturnedState.Conflict));
+            }
+        }
+    }
+}

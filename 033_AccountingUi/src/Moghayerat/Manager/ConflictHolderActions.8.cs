@@ -1,0 +1,256 @@
+using AccountingUi.Moghayerat.DocumentError;
+using AccountingUi.Moghayerat.Moghayerat54;
+using EntityCache.Business;
+using EntityCache.Business.Accounting;
+using EntityCache.Business.Products;
+using FormCustom.Waiting;
+using PacketParser;
+using PacketParser.BusinessLayer.Models.Product;
+using PacketParser.Entities;
+using PayamakUi.BaseFormFactory;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using MoghayeratTuple = System.Tuple<FormCustom.Cache.CacheBaseForm, short, PacketParser.Entities.ReturnedState>;
+
+namespace AccountingUi.Moghayerat.Manager
+{
+    public partial class ConflictHolderActions
+    {
+        /// <summary>
+        /// Shared pattern for every check below: show a busy indicator, run the query, log any
+        /// exception, then report success when nothing came back or open the conflict form with the
+        /// rows.
+        /// </summary>
+        private async Task btn54_OnClick(ConflictHolder holder)
+        {
+            // The indicator is owned by holder.Owner and is disposed in finally, so it closes
+            // whether the query finishes or throws.
+            var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
+                holder.Owner);
+            // Starts as an empty list, so the result check in finally always has a list to test
+            // even when the query throws before assigning.
+            List<clsMoghayerat54> result = new List<clsMoghayerat54>();
+            try
+            {
+                result = await clsMoghayerat54.GetAllAsync(holder.ContextGuid, holder.Token);
+
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+
+            }
+            finally
+            {
+                // The indicator is disposed before the outcome is shown, so it never sits over the
+                // success message or the conflict form.
+                wtr?.Dispose();
+                // "!= true" sends both null and an empty list to the success path; only a list
+                // with at least one row opens the form.
+                if (result?.Any() != true)
+                {
+                    this.HandleSuccessAction(holder);
+                }
+                else
+                {
+                    this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.Moghayerat54.frmMoghayerat54(holder.ContextGuid, result), 1, ReturnedState.ERROR));
+                }
+            }
+        }
+
+        private async Task btn55_OnClick(ConflictHolder holder)
+        {
+            var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
+                holder.Owner);
+            // Starts as an empty list, like check 54, so an exception leaves a list with no rows
+            // for the test in finally.
+            List<ProductGroupConflictModel> result = new List<ProductGroupConflictModel>();
+            try
+            {
+                result = await ProductBusiness.GetAllProductGroupConflictAsync(holder.ContextGuid, holder.Token);
+
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+
+            }
+            finally
+            {
+                wtr?.Dispose();
+                if (result?.Any() != true)
+                {
+                    this.HandleSuccessAction(holder);
+                }
+                else
+                {
+                    this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.Moghayerat55.frmMoghayerat55(holder.ContextGuid, result,
+                        holder.Access), 1, ReturnedState.ERROR));
+                }
+            }
+        }
+
+        private async Task btn56_OnClick(ConflictHolder holder)
+        {
+            var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
+                holder.Owner);
+            // Starts as null; the null-conditional Any() in finally treats a query that never
+            // assigned this the same as one that found no conflicts.
+            IEnumerable<ViewSanadDetailBusiness> result = null;
+            try
+            {
+                result = await ViewSanadDetailBusiness.GetAllTafsilConflictAsync(holder.ContextGuid, holder.Token);
+
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+
+            }
+            finally
+            {
+                wtr?.Dispose();
+                if (result?.Any() != true)
+                {
+                    this.HandleSuccessAction(holder);
+                }
+                else
+                {
+                    this.ShowErrorForm(
+                        new MoghayeratTuple(
+                            new AccountingUi.Moghayerat.Moghayerat56.frmMoghayerat56(holder.ContextGuid, result?.ToList(),
+                                holder.Access), 1, ReturnedState.ERROR
+                        ));
+
+                }
+            }
+        }
+
+        private async Task btn57_OnClick(ConflictHolder holder)
+        {
+            var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
+                holder.Owner);
+            IEnumerable<AccountingUi.Moghayerat.Moghayerat57.clsMoghayerat57> result = null;
+            try
+            {
+                result = await AccountingUi.Moghayerat.Moghayerat57.clsMoghayerat57.GetAllAsync(holder.ContextGuid, holder.Token);
+
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+
+            }
+            finally
+            {
+                wtr?.Dispose();
+                if (result?.Any() != true)
+                {
+                    this.HandleSuccessAction(holder);
+                }
+                else
+                {
+                    this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.Moghayerat57.frmMoghayerat57(holder.ContextGuid, result?.ToList()), 1, ReturnedState.ERROR));
+                }
+            }
+        }
+
+        private async Task btn58_OnClick(ConflictHolder holder)
+        {
+            var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
+                holder.Owner);
+            IEnumerable<ProductMicroBusiness> result = null;
+            try
+            {
+                // Unlike the checks above, this query gets no cancellation token from holder.
+                result = await ProductMicroBusiness.GetAllDiscountDateConflictAsync(holder.ContextGuid);
+
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+
+            }
+            finally
+            {
+                wtr?.Dispose();
+                if (result?.Any() != true)
+                {
+                    this.HandleSuccessAction(holder);
+                }
+                else
+                {
+                    this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.Moghayerat58.frmMoghayerat58(holder.ContextGuid, result?.ToList(), holder.Access), 1, ReturnedState.ERROR));
+                }
+            }
+        }
+
+        private async Task btn60_OnClick(ConflictHolder holder)
+        {
+            var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
+                holder.Owner);
+            IEnumerable<ProductInvalidParentKardexModel> result = null;
+            try
+            {
+                // Like check 58, this query gets no cancellation token from holder.
+                result = await ProductMicroBusiness.GetInvalidParentProductKardexAsync(holder.ContextGuid);
+
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.Instance.StartLog(exception);
+
+            }
+            finally
+            {
+                wtr?.Dispose();
+                if (result?.Any() != true)
+                {
+                    this.HandleSuccessAction(holder);
+                }
+                else
+                {
+                    this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.Moghayerat60.frmMoghayerat60(holder.ContextGuid, result?.ToList(), holder.Access), 1, ReturnedState.ERROR));
+                }
+            }
+        }
+
+        private async Task DocumentWithoutSanad_OnClick(ConflictHolder holder)
+        {
+            // Here the indicator is owned by a using block rather than by finally, so it is
+            // disposed only after finally has shown the success message or the error form.
+            using (var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
+                holder.Owner))
+            {
+                List<DocumentWithoutSanadViewModel> result = new List<DocumentWithoutSanadViewModel>();
+                try
+                {
+                    result = await DocumentWithoutSanadViewModel.GetAllDocumentWithoutSanadAsync(holder.ContextGuid, holder.Token);
+                }
+                catch (Exception exception)
+                {
+                    WebErrorLog.Instance.StartLog(exception);
+
+                }
+                finally
+                {
+                    // "== false" is true only for a list with no rows. A null result skips the
+                    // success path and goes to the error form.
+                    if (result?.Any() == false)
+                    {
+                        this.HandleSuccessAction(holder);
+                    }
+                    else
+                    {
+                        this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.DocumentError.frmDocumentError(holder.ContextGuid, result), 1, ReturnedState.ERROR));
+                    }
+                }
+            }
+        }
+
+    }
+
+}

@@ -1,0 +1,14 @@
+using PacketParser.Entities;
+using PacketParser.ResponseObject;
+
+namespace AccountingUi.Report.ReportGenarator.Forms
+{
+    /// <summary>
+    /// Pairs a report title with its code for report filter screens.
+    /// </summary>
+    public class ReportTitleCode: ResponseObject
+    {
+        public string ReportTile { get; set; }
+        public string ReportCode { get; set; }
+    }
+}

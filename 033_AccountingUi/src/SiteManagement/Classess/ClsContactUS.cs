@@ -1,0 +1,21 @@
+using AccountingUi.DataAccess.CmdEventArgs;
+using AccountingUi.First;
+using PacketParser;
+using PacketParser.BusinessLayer;
+using PacketParser.DTO;
+using PacketParser.EventArgs;
+using PacketParser.Entities;
+using PayamakUi;
+using Serilog;
+using System.Data.SqlClient;
+using PacketParser.SiteManagementApiModel;
+using AccountingUi.SiteManagement.ApiConsumers;
+using PacketParser.Filters;
+
+namespace AccountingUi.SiteManagement.Classess
+{
+    public class ClsContactUS : WebContactUs
+    {
+        public bool Checked { get; set; }
+    }
+}

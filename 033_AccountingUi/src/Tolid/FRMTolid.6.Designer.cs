@@ -1,0 +1,7 @@
+namespace AccountingUi.Tolid
+{
+    [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
+    public partial class FRMTolid : global::FormCustom.FormExtention
+    {
+    }
+}

@@ -1,0 +1,215 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using AccountingUi.Contacts.Person;
+using AccountingUi.Constants;
+using AccountingUi.Customers.Accounts;
+using AccountingUi.Customers.Accounts.Check;
+using AccountingUi.Customers.Customers.One;
+using AccountingUi.Customers.StaffTask;
+using AccountingUi.DB.AccAnbar.Anbar;
+using AccountingUi.DB.AccAnbar.Anbar.Certification.fms;
+using AccountingUi.DB.AccAnbar.Anbar.Printing;
+using AccountingUi.DB.AccAnbar.Anbar.Printing.Buy;
+using AccountingUi.DB.AccAnbar.Anbar.Printing.Sell;
+using AccountingUi.DB.AccAnbar.Anbar.Report;
+using AccountingUi.DB.AccAnbar.Anbar.temp;
+using AccountingUi.DB.AccAnbar.LocalTasks;
+using AccountingUi.EntitiesForDisplay;
+using AccountingUi.frmMainConfig;
+using AccountingUi.Global;
+using AccountingUi.Printings.Related_Sanad;
+using AccountingUi.Reporting;
+using AccountingUi.SendingMessages;
+using AccountingUi.SendingMessages.Models;
+using AccountingUi.Settings;
+using AccountingUi.Settings.DefaultSettings;
+using AccountingUi.Settings.DefaultSettings.Acc;
+using AccountingUi.Settings.Price.BuyInvoice;
+using AccountingUi.Settings.Price.SaleExpense;
+using AccountingUi.Settings.Printing;
+using AccountingUi.Settings.Printing.SendMessage;
+using AccountingUi.Settings.Printing.tmpl;
+using AccountingUi.SubSys;
+using AccountingUi.Transaction;
+using AccountingUi.Transaction.Buy;
+using AccountingUi.Transaction.fms.Buy.temp;
+using AccountingUi.Transaction.Order;
+using AccountingUi.Transaction.Sell;
+using AccountingUi.Transaction.Sell.Opcode;
+using Com;
+using DNTPersianUtils.Core;
+using EntityCache.Business;
+using EntityCache.Business.Global;
+using EntityCache.Models.Acc;
+using EntityCache.Models.Acc.account;
+using EntityCache.Models.Accounting;
+using EntityCache.Models.Accounting.Prd;
+using EntityCache.Models.Global;
+using FormCustom;
+using FormCustom.Cache;
+using FormCustom.Waiting;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.VisualBasic.CompilerServices;
+using AccountingDAL;
+using AccountingDAL.Validations;
+using MyResources = AccountingUi.Resources;
+using PacketParser;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PZ.RefHelper;
+using AccountingUi.Products.Product.ProductsVahed.Catalog;
+using AccountingUi.Products.ProductGroup;
+using BehComponents;
+using EntityCache.Entities;
+using NPCustomizeResourceManager;
+using Serilog;
+
+namespace AccountingUi.Products.Product
+{
+    [DesignerGenerated()]
+    public partial class FrmProductMain : AccountingBaseForm
+    {
+        /// <summary>
+        /// This is an async void handler, so every exception is caught here. An exception escaping
+        /// would go to the UI thread instead of the caller.
+        /// </summary>
+        private async void mnuSendToPreBuy_Click(object sender, EventArgs e)
+        {
+            Waiter waiter = null;
+            try
+            {
+                waiter = new Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش اطلاعات ..."), this, null, false, EnWaiterType.Normal, null);
+                IEnumerable<ProductOrderPointModel> list = await PrdAnbarRelationBusiness.GetAllProductOrderpointsAsync(this.ContextGuid, this.system, "", new CancellationToken());
+                // If no product is below its reorder point, nothing is sent and no message is
+                // shown.
+                if (list != null && Enumerable.Any(list))
+                {
+                    List<Guid> selectedProducts = this.GetSelectedGuidList();
+                    if (this.listForBind != null)
+                    {
+                        // Every reference product in the bound list is expanded here, not only the
+                        // selected ones.
+                        IEnumerable<ProductCompactForDisplay> productCompactForDisplays = this.listForBind.Where(q => q.Kind == EnProductKind.Reference);
+                        if (productCompactForDisplays != null && Enumerable.Any(productCompactForDisplays))
+                        {
+                            foreach (ProductCompactForDisplay current in productCompactForDisplays)
+                            {
+                                ProductBusiness product = await current.GetProductAsync();
+                                if (product?.ProductAttributes != null && Enumerable.Any(product.ProductAttributes))
+                                {
+                                    // A reference product is swapped for its variants. For
+                                    // example, [A, B] with A having variants V1 and V2 becomes [B,
+                                    // V1, V2]. Remove drops only the first copy of A.
+                                    selectedProducts.AddRange(product.ProductAttributes.Select(q => q.Guid).ToList());
+                                    selectedProducts.Remove(current.Guid);
+                                }
+                            }
+                        }
+                    }
+                    if (selectedProducts != null && Enumerable.Any(selectedProducts))
+                    {
+                        // Filtering only when the list is non-empty: with no selection, every
+                        // product below its reorder point is sent. The filter is lazy and is run
+                        // once by ToList below.
+                        list = list.Where(x => selectedProducts.Contains(x.Product.Guid));
+                    }
+                    await this.SendToPreBuyAsync(list?.ToList());
+                }
+            }
+            catch (Exception ex)
+            {
+                // Failures are only logged; the user gets no message.
+                Log.Error(ex, "");
+            }
+            finally
+            {
+                // The waiter is disposed on success, on failure and when nothing is found.
+                waiter?.Dispose();
+            }
+        }
+
+        private async void BtnCatalog_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // If the grid has no current row, this throws and the click only logs the error.
+                this.DGrid.CurrentRow.Selected = false;
+                this.DGrid.Focus();
+                if (this.productCompactBusinessBindingSource != null && this.productCompactBusinessBindingSource.Count > 0)
+                {
+                    List<Guid> newList = this.GetSelectedGuidList();
+                    List<Guid> guids = new List<Guid>();
+                    // With zero or one selected rows, the catalog covers every row in the binding
+                    // source rather than the single selection.
+                    if ((newList != null ? Enumerable.Count(newList) : 0) <= 1)
+                    {
+                        guids = this.productCompactBusinessBindingSource.List.OfType<ProductCompactForDisplay>().Select(p => p.Guid).ToList();
+                        if (this.listForBind != null)
+                        {
+                            IEnumerable<ProductCompactForDisplay> productCompactForDisplays = this.listForBind.Where(q => q.Kind == EnProductKind.Reference);
+                            if (productCompactForDisplays != null && Enumerable.Any(productCompactForDisplays))
+                            {
+                                foreach (ProductCompactForDisplay current in productCompactForDisplays)
+                                {
+                                    ProductBusiness product = await current.GetProductAsync();
+                                    if (product?.ProductAttributes != null && Enumerable.Any(product.ProductAttributes))
+                                    {
+                                        guids.AddRange(product.ProductAttributes.Select(q => q.Guid).ToList());
+                                        // The reference product is replaced by its variants, the
+                                        // same as in the pre-buy action.
+                                        guids.Remove(current.Guid);
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        // guids is the same list as newList, so the variant expansion below
+                        // changes the selection list itself.
+                        guids = newList;
+                        if (this.listForBind != null)
+                        {
+                            // Only selected products that are in the bound list are checked for
+                            // variants.
+                            IEnumerable<ProductCompactForDisplay> productCompactForDisplays = this.listForBind.Where(q => guids.Contains(q.Guid));
+                            if (productCompactForDisplays != null && Enumerable.Any(productCompactForDisplays))
+                            {
+                                foreach (ProductCompactForDisplay current in productCompactForDisplays)
+                                {
+                                    ProductBusiness product = await current.GetProductAsync();
+                                    if (product?.ProductAttributes != null && Enumerable.Any(product.ProductAttributes))
+                                    {
+                                        guids.AddRange(product.ProductAttributes.Select(q => q.Guid).ToList());
+                                        guids.Remove(current.Guid);
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    await LocalSettingBusiness.GetSettingAsync(this.ContextGuid, new CancellationToken(), "");
+                    // The guid list is saved first, and the returned value is what the print form
+                    // receives.
+                    ReturnedSaveFuncInfoWithValue<int> result = await StimulQueryBusiness.SaveAsync(this.ContextGuid, guids, new CancellationToken(), "");
+                    if (result.HasError)
+                    {
+                        string caption = "پیغام سیستم";
+                        await this.ShowReturnedSavedFuncInfoAsync(result, caption, "ایجادکاتالوگمحصولاتToolStripMenuItem_Click");
+                    }
+                    else
+                    {
+                        await new frmSelectTypePrint(this.ContextGuid, result.value).ShowAsync(this);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+    }
+}

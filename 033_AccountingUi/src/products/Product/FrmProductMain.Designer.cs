@@ -1,0 +1,10 @@
+using SrcNetCalc;
+using SrcNetCalc.Calculate;
+
+namespace AccountingUi.Products.Product
+{
+
+	public partial class FrmProductMain : FormCustom.AccountingBaseForm
+	{
+	}
+}

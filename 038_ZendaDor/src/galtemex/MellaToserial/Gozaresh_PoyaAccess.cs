@@ -1,0 +1,16 @@
+#pragma warning disable 1591
+
+namespace ZendaDor.galtemex.MellaToserial {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.3752.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://webservice.pelvolor.ir/")]
+    public partial class Gozaresh_PoyaAccess {
+    }
+}
+
+#pragma warning restore 1591

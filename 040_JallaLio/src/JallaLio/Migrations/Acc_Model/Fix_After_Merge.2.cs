@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace JallaLio.Migrations.Acc_Model
+{
+    /// <inheritdoc />
+    public partial class Fix_After_Merge : Migration
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using JallaLio.Model;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+
+namespace JallaLio.Migrations.Acc_Model
+{
+    public partial class Make_Sanad_as_ISync
+    {
+
+        #pragma warning disable 612, 618
+    }
+}

@@ -1,0 +1,108 @@
+using JallaLio.Entities;
+using JallaLio.Entities.Indexes;
+using JallaLio.Model;
+using EntityCache.Business;
+using EntityCache.Core.Repository.Indexes;
+using EntityCache.Enums;
+using Microsoft.EntityFrameworkCore;
+using PacketParser.Entities;
+using PacketParser.Mapping;
+using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace JallaLio.Persistence.Repositories.Indexes
+{
+    /// <summary>
+    /// Repository for the product name-and-code word index; rows go to
+    /// Acc_IxProductNameAndCodeField through the base save.
+    /// </summary>
+    public class IxProductNameAndCodeFieldPersistenceRepository : IxPersistenceRepository<IxProductNameAndCodeField>, IIxProductNameAndCodeFieldRepository
+    {
+        #region IDispose
+
+        /// <summary>
+        /// Separate from the base flag, so this override and base.Dispose each run their own body
+        /// only once.
+        /// </summary>
+        private bool _isDisposed;
+        #endregion
+
+        #region Fields
+
+        #endregion Fields
+        #region Ctors
+        public IxProductNameAndCodeFieldPersistenceRepository(ContextHolder dbContext) : base(dbContext)
+        {
+        }
+        #endregion Ctors
+
+        #region Properties
+        /// <summary>
+        /// Must match the name the base save picks for IxProductNameAndCodeField, since the save
+        /// ignores this property.
+        /// </summary>
+        protected override string TableName => "Acc_IxProductNameAndCodeField";
+        protected override IItemAsyncMapper<IndexEntityBusiness, IxProductNameAndCodeField> MapperToDatabase => Mapper;
+        #endregion Properties
+
+        public override void Dispose()
+        {
+            try
+            {
+                if (_isDisposed)
+                    return;
+                _isDisposed = true;
+                // After disposal MapperToDatabase returns null.
+                Mapper = null;
+                base.Dispose();
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
+        }
+        private mapper Mapper { get; set; } = new mapper();
+        /// <summary>
+        /// Copies only EntityGuid and WordId; other members of IxProductNameAndCodeField keep their
+        /// defaults.
+        /// </summary>
+        private class mapper : IItemAsyncMapper<IndexEntityBusiness, IxProductNameAndCodeField>
+        {
+            public Task<IxProductNameAndCodeField> MapAsync(string contextGuid, IndexEntityBusiness source, IxProductNameAndCodeField destination = null, string tranName = "", CancellationToken token = default)
+            {
+                using var monitor = new JaegerMonitor("MapAsync");
+                try
+                {
+                    // A null source yields null, not an empty row.
+                    if (source == null)
+                    {
+                        destination = null;
+                        return Task.FromResult(destination);
+                    }
+                    if (destination == null)
+                        destination = new IxProductNameAndCodeField();
+
+                    destination.EntityGuid = source.EntityGuid;
+                    destination.WordId = source.WordId;
+                }
+                catch (Exception e)
+                {
+                    Log.Error(e, "");
+                    throw;
+                }
+                return Task.FromResult(destination);
+            }
+
+            public Task<List<IxProductNameAndCodeField>> MapListAsync(string contextGuid, IEnumerable<IndexEntityBusiness> source,
+                List<IxProductNameAndCodeField> destination = null, string tranName = "", CancellationToken token = default)
+            {
+                // Maps the list with up to 20 threads.
+                return MapperUtilities.MapListAsync(source, contextGuid,
+                                this, destination, tranName: tranName, threadCount: 20);
+            }
+        }
+    }
+}

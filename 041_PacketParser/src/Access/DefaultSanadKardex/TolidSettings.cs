@@ -1,0 +1,9 @@
+namespace PacketParser.Access.DefaultSanadKardex
+{
+    /// <summary>
+    /// Uses the base defaults unchanged.
+    /// </summary>
+    public class TolidSettings : OrderDefaultSettingBase
+    {
+    }
+}

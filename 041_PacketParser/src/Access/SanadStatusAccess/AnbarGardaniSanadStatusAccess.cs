@@ -1,0 +1,7 @@
+namespace PacketParser.Access.SanadStatusAccess
+{
+    public class AnbarGardaniSanadStatusAccess : BaseSanadStatusAccess
+    {
+      
+    }
+}

@@ -1,0 +1,9 @@
+using PacketParser.Access.SanadStatusAccess;
+
+namespace PacketParser.Access.SanadStatusAccess
+{
+    public class ChequeSanadSanadStatusAccess : BaseSanadStatusAccess
+    {
+    
+    }
+}

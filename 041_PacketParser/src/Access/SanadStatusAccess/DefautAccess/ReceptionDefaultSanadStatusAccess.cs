@@ -1,0 +1,11 @@
+using PacketParser.Access.SanadStatusAccess.DefautAccess.BaseClasses;
+
+namespace PacketParser.Access.SanadStatusAccess.DefautAccess
+{
+    /// <summary>
+    /// It shares its whole shape with PardakhtDefaultSanadStatusAccess.
+    /// </summary>
+    public class ReceptionDefaultSanadStatusAccess : BaseKhazaneDefaultSanadStatusAccess
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace PacketParser.Entities.Accounting.DiscountCoupon
+{
+    public class CouponDiscountMetaData
+    {
+        public List<CouponSmsSetting> CouponSmsSettingsList { get; set; }
+        public List<WebCouponDiscountUsages> Usages { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// There is no member with value 1. The numbers may be stored, so they must be kept.
+    /// </summary>
+    public enum AccountingPackage : short
+    {
+        [PersianNameAttribute.PersianName("عمومی")]
+        General = 0,
+
+        [PersianNameAttribute.PersianName("پخش مواد غذایی")]
+        Pakhsh = 2
+
+    }
+}

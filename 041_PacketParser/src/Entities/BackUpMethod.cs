@@ -1,0 +1,11 @@
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Starts at 1, so 0 is not a defined backup method.
+    /// </summary>
+    public enum BackUpMethod : int
+    {
+        SevenZip = 1,
+        GZip = 2
+    }
+}

@@ -1,0 +1,25 @@
+using PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Same codes as AccountActions; 3 and 4 are unused.
+    /// </summary>
+    public enum CouponActions
+    {
+        [PersianName("نامشخص")]
+        Unknown = 0,
+        [PersianName("درخواست ذخیره")]
+        SaveRequest = 1,
+        [PersianName("پاسخ به درخواست ذخیره")]
+        SaveResponse = 2,
+        [PersianName("درخواست خواندن")]
+        ReadRequest = 5,
+        [PersianName("سینک")]
+        ReadResponse = 6,
+        [PersianName("ریست")]
+        Reset = 7,
+        [PersianName("درخواست حذف")]
+        DeleteRequest = 8,
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// تب های فعال در صفحه کار با پرامپت های هوش مصنوعی
+    /// </summary>
+    public enum EnAIPromptTab : short
+    {
+        /// <summary>
+        /// مشخصات عمومی
+        /// </summary>
+        [PersianName("مشخصات عمومی")]
+        PublicInfo = 0,
+
+        /// <summary>
+        /// تنظیمات ظاهری
+        /// </summary>
+        [PersianName("تنظیمات ظاهری")]
+        Appearance = 1,
+
+        /// <summary>
+        /// مدیریت کوئری ها
+        /// </summary>
+        [PersianName("مدیریت کوئری ها")]
+        Queries = 2,
+
+        /// <summary>
+        /// سازگاری نسخه ها
+        /// </summary>
+        [PersianName("سازگاری نسخه‌ها")]
+        Version = 3,
+        
+    }
+}

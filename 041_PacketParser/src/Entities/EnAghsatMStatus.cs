@@ -1,0 +1,19 @@
+using PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Instalment status with 0 meaning unknown.
+    /// </summary>
+    public enum EnAghsatMStatus
+    {
+        [PersianName("نامشخص")]
+        None = 0,
+        [PersianName("دریافت شده")]
+        Recieved = 1,
+        [PersianName("دریافت نشده")]
+        NotRecieved = 2,
+        [PersianName("باطل شده")]
+        Removed = 3
+    }
+}

@@ -1,0 +1,17 @@
+using PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Has no zero member, so a default value matches no status.
+    /// </summary>
+    public enum EnAghsatShStatus
+    {
+        [PersianName("پرداخت شده")]
+        Payed = 1,
+        [PersianName("پرداخت نشده")]
+        NotPayed = 2,
+        [PersianName("باطل شده")]
+        Removed = 3
+    }
+}

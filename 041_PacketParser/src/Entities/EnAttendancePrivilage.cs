@@ -1,0 +1,13 @@
+using PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Person = 0, so an unset privilege is the lower one.
+    /// </summary>
+    public enum EnAttendancePrivilage : short
+    {
+        [PersianName("کاربر")] Person,
+        [PersianName("مدیر")] Manager,
+    }
+}

@@ -1,0 +1,19 @@
+using PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Same numbers as the Windows Forms DialogResult, so casting by value keeps the meaning.
+    /// </summary>
+    public enum EnDialogResult : short
+    {
+        None = 0,
+        OK = 1,
+        Cancel = 2,
+        Abort = 3,
+        Retry = 4,
+        Ignore = 5,
+        Yes = 6,
+        No = 7
+    }
+}

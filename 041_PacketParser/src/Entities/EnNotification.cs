@@ -1,0 +1,24 @@
+using System;
+using PersianNameAttribute;
+
+// ReSharper disable once CheckNamespace
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Short-backed. Ok through question look like dialog outcomes, while 7 to 10 are sync states
+    /// that share the same numbering.
+    /// </summary>
+    public enum EnNotification : short
+    {
+        [PersianName("بسیار خوب")] Ok = 1,
+        [PersianName("لغو")] Cancel = 2,
+        [PersianName("اطلاعات")] Information = 3,
+        [PersianName("خطا")] Error = 4,
+        [PersianName("اخطار")] Exclamtion = 5,
+        [PersianName("سوال")] question = 6,
+        [PersianName("پایان سینک")] EndSync = 7,
+        [PersianName("در حال سینک")] Syncing = 8,
+        [PersianName("شروع سینک")] StartSync = 9,
+        [PersianName("بافر")] Buffer = 10,
+    }
+}

@@ -1,0 +1,15 @@
+using PersianNameAttribute;
+
+// ReSharper disable once CheckNamespace
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Free = 0, so a new default value reads as empty.
+    /// </summary>
+    public enum EnPlacementStatus : short
+    {
+        [PersianName("خالی")] Free = 0,
+        [PersianName("پر")] Full = 1,
+        [PersianName("رزرو")] Reserve = 2,
+    }
+}

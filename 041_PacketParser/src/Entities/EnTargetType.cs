@@ -1,0 +1,16 @@
+using PersianNameAttribute;
+
+// ReSharper disable once CheckNamespace
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// None = 0 is the default, meaning no target is set.
+    /// </summary>
+    public enum EnTargetType : short
+    {
+        [PersianName("نامشخص")] None = 0,
+        [PersianName("تفصیل")] Tafsil = 1,
+        [PersianName("کاربر")] Cashier = 2,
+        [PersianName("دپارتمان")] Department = 3,
+    }
+}

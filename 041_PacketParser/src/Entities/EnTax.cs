@@ -1,0 +1,15 @@
+using PersianNameAttribute;
+
+// ReSharper disable once CheckNamespace
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// None = 0 is the default, meaning no tax level.
+    /// </summary>
+    public enum EnTax : short
+    {
+        [PersianName("-")] None = 0,
+        [PersianName("سطح1")] Level1 = 1,
+        [PersianName("سطح2")] Level2 = 2,
+    }
+}

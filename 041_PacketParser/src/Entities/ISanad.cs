@@ -1,0 +1,30 @@
+namespace PacketParser.Entities
+{
+    using System;
+    using Interfaces;
+    using PacketParser.Entities.Interfaces;
+
+    /// <summary>
+    /// Contract for a ledger voucher; Debit and Credit are read-only totals over its rows.
+    /// </summary>
+    public interface ISanad : IHasGuid, IHasModified, IHasStatus, IHasJustGuid
+    {
+        int Id { get; set; }
+
+        DateTime DateM { get; set; }
+
+        /// <summary>
+        /// Read-only text form of DateM.
+        /// </summary>
+        string DateSh { get; }
+        string Description { get; set; }
+
+        string SanadStName { get; }
+        SanadSt SanadSt { get; set; }
+        Guid UserGuid { get; set; }
+        bool IsTemp { get; set; }
+        decimal Debit { get; }
+        decimal Credit { get; }
+        ENSource Source { get; set; }
+    }
+}

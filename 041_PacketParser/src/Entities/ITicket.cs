@@ -1,0 +1,26 @@
+namespace PacketParser.Entities
+{
+    using System;
+    using PacketParser.Entities.Interfaces;
+
+    /// <summary>
+    /// Contract for a support ticket, where the source and destination are each typed by
+    /// TicketTargetEnum.
+    /// </summary>
+    public interface ITicket : IHasGuid, IHasModified, IHasStatus, IHasJustGuid
+    {
+        TicketTargetEnum SourceType { get; set; }
+        string Source { get; set; }
+        string Title { get; set; }
+        DateTime DateM { get; set; }
+        string Desc { get; set; }
+        Guid PartGuid { get; set; }
+
+        TicketTargetEnum DestinationType { get; set; }
+        string Destination { get; set; }
+        TicketStatusEnum TicketStatus { get; set; }
+        string SecondSide { get; set; }
+        string DescSecondSide { get; set; }
+        string LastConversation { get; set; }
+    }
+}

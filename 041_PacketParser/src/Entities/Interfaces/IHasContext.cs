@@ -1,0 +1,10 @@
+namespace PacketParser.Entities.Interfaces
+{
+    /// <summary>
+    /// Read-only, so implementations fix the context themselves.
+    /// </summary>
+    public interface IHasContext
+    {
+        string ContextGuid { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PacketParser.Entities.Interfaces
+{
+  /// <summary>
+  /// Mix-in for entities that carry a metadata string.
+  /// </summary>
+  public interface IHasMetaData
+  {
+    string MetaData { get; set; }
+  }
+}

@@ -1,0 +1,10 @@
+namespace PacketParser.Entities.Interfaces
+{
+    /// <summary>
+    /// Read-only key of type short.
+    /// </summary>
+    public interface IHasShortId
+    {
+        short Id { get; }
+    }
+}

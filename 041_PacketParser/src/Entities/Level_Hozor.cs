@@ -1,0 +1,30 @@
+using PersianNameAttribute;
+namespace PacketParser.Entities;
+
+/// <summary>
+/// Attendance and payroll licence levels. Free is -1, so it sorts below None and every numbered
+/// level.
+/// </summary>
+public enum Level_Hozor : short
+{
+    [PersianName("بدون قفل")]
+    Free = -1,
+
+    [PersianName("نامشخص")]
+    None = 0,
+
+    [PersianName("حضور-غیاب و حقوق - دستمزد سطح 1")]
+    Level1 = 1,
+
+    [PersianName("حضور-غیاب و حقوق - دستمزد سطح 2")]
+    Level2 = 2,
+
+    [PersianName("حضور-غیاب و حقوق - دستمزد سطح 3")]
+    Level3 = 3,
+
+    [PersianName("حضور-غیاب و حقوق - دستمزد سطح 4")]
+    Level4 = 4,
+
+    [PersianName("حضور-غیاب و حقوق - دستمزد سطح 5")]
+    Level5 = 5
+}

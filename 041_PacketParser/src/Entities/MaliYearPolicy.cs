@@ -1,0 +1,14 @@
+using PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Annual = 0 is the default policy.
+    /// </summary>
+    public enum MaliYearPolicy : short
+    {
+        [PersianName("سالانه")]Annual = 0,
+        [PersianName("فصلی")]Seasonal = 1,
+        [PersianName("تاریخ متغیر")]VariableDate = 2
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace PacketParser.Entities.MetaData
+{
+    public class AnbarGardaniMetaData : Serializable<AnbarGardaniMetaData>
+    {
+
+    }
+}

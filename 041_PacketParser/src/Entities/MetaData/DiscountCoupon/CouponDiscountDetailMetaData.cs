@@ -1,0 +1,9 @@
+namespace PacketParser.Entities.MetaData.DiscountCoupon
+{
+    /// <summary>
+    /// Placeholder metadata type for a coupon discount line; it has no members.
+    /// </summary>
+    public class CouponDiscountDetailMetaData
+    {
+    }
+}

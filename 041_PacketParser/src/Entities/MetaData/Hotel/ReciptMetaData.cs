@@ -1,0 +1,10 @@
+using PersianNameAttribute;
+
+
+namespace PacketParser.Entities.MetaData.Hotel
+{
+    public class ReciptMetaData
+    {
+
+    }
+}

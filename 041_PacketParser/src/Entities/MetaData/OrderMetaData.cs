@@ -1,0 +1,20 @@
+using PacketParser.EventArgs.TaxService;
+using System.Collections.Generic;
+
+namespace PacketParser.Entities.MetaData
+{
+    public class OrderMetaData
+    {
+        public int PeopleCount { get; set; }
+        public OrderTaxMetaData Tax { get; set; }
+    }
+
+    public class OrderTaxMetaData
+    {
+        public EnTaxBillType TaxBillType { get; set; }
+        public EnTaxInvoiceTemplate Template { get; set; }
+        public string ContractUniqueId { get; set; }
+        public List<TaxInvoiceTrackingEventArgs> ResultList { get; set; }
+    }
+   
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace PacketParser.Entities.MetaData
+{
+    public class SanadDetMetaData : Serializable<SanadDetMetaData>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using PacketParser.EventArgs.WorkSanad;
+
+namespace PacketParser.Entities.MetaData
+{
+    public class SanadMetaData
+    {
+    }
+}

@@ -1,0 +1,20 @@
+namespace PacketParser.Entities;
+
+/// <summary>
+/// The temp3 to temp9 values hold 3 to 9 so that Special stays 10 and Popup stays 11.
+/// </summary>
+public enum NewsType
+{
+    All = 0,
+    Single = 1,
+    Article = 2,
+    temp3 = 3,
+    temp4 = 4,
+    temp5 = 5,
+    temp6 = 6,
+    temp7 = 7,
+    temp8 = 8,
+    temp9 = 9,
+    Special = 10,
+    Popup = 11
+}

@@ -1,0 +1,67 @@
+using PersianNameAttribute;
+
+namespace PacketParser.Entities;
+
+/// <summary>
+/// Notification codes. Members in the two regions reuse the same numbers.
+/// </summary>
+public enum NotificationEnum : short
+{
+    #region آماده سازی متن برای ساخت دکمه های پیامها
+    [PersianName("دریافت ترددها")]
+    ReceiveTaradodd = 1,
+
+    [PersianName("ارتباط با دستگاه برقرار نیست")]
+    NotConnectedToDevice = 2,
+
+    [PersianName("تاریخ و زمان دستگاه نامعتبر است")]
+    DateTimeDeviceInvalid = 3,
+
+    [PersianName("عدم قرارداد شخص")]
+    PersonHaveNotGharardad = 4,
+
+    [PersianName("کد سخت افزار به شخصی نسبت داده نشده است")]
+    HardWareCodeNotAssigned = 5,
+
+    [PersianName("عملیات ثبت اثر انگشت کامل شد")]
+    CompleteOperationEndrollData = 6,
+
+    [PersianName("سینک ترددهای سرور با کلاینت")]
+    ReceiveTaradodCloudBySync = 7,
+
+    [PersianName("دریافت آنی تردد از سرور")]
+    ReceiveTaradodCloudOnTime = 8,
+    #endregion
+
+    #region پیام های سیستمی
+    [PersianName("بسیار خوب")]
+    Ok = 1,
+
+    [PersianName("لغو")]
+    Cancel = 2,
+
+    [PersianName("اطلاعات")]
+    Information = 3,
+
+    [PersianName("خطا")]
+    Error = 4,
+
+    [PersianName("اخطار")]
+    Exclamtion = 5,
+
+    [PersianName("سوال")]
+    question = 6,
+
+    [PersianName("پایان سینک")]
+    EndSync = 7,
+
+    [PersianName("در حال سینک")]
+    Syncing = 8,
+
+    [PersianName("شروع سینک")]
+    StartSync = 9,
+
+    [PersianName("بافر")]
+    Buffer = 10
+    #endregion
+}

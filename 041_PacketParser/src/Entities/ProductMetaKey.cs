@@ -1,0 +1,22 @@
+using PersianNameAttribute;
+
+// ReSharper disable once CheckNamespace
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// None = 100 sits outside 0..7, so default(ProductMetaKey) is TaxCode, not None.
+    /// </summary>
+    public enum ProductMetaKey : short
+    {
+        [PersianName("None")]
+        None = 100,
+        [PersianName("شناسه مالیاتی کالا")] TaxCode = 0,
+        [PersianName("نام مالیاتی کالا")] TaxName = 1,
+        [PersianName("شناسه تنوع ها")] AttributeGuidList = 2,
+        [PersianName("مشخصات سئو")] SeoModel = 3,
+        [PersianName("قابل فروش")] AvailableForSell = 4,
+        [PersianName("قابل خرید")] AvailableForBuy = 5,
+        [PersianName("قابل فروش در فروشگاه اینترنتی")] AvailableForSellToOnlineShop = 6,
+        [PersianName("قابل مرجوع")] AvailableForReturn = 7
+    }
+}

@@ -1,0 +1,99 @@
+using Newtonsoft.Json;
+using System;
+using System.ComponentModel;
+using PacketParser.Entities.Interfaces.Accounting;
+using PacketParser.Entities.Interfaces;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Serial and warranty record for one product. It is tied to a document line through DetailType
+    /// and DetailGuid.
+    /// </summary>
+    public class WebPrdSerial : IPrdSerial, IHasGuid, IHasModified, IHasStatus, IHasJustGuid
+    {
+
+
+        /// <summary>
+        /// 
+        /// </summary>
+        [DefaultValue(true)]
+        public bool Status { get; set; } = true;
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public Guid Guid { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public DateTime Modified { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public Guid PrdGuid { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public Document DetailType { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public Guid DetailGuid { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public Guid RefrencedGuid { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public Guid OrderGuid { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public string Serial { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public string GarrantyCode { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public DateTime StartDate { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public DateTime EndDate { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public bool Sms { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public string SmsMob { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        public bool IsKhoroj { get; set; }
+
+    }
+}

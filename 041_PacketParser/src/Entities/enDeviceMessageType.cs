@@ -1,0 +1,13 @@
+using PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// AddOrUpdate = 0 is the default message type.
+    /// </summary>
+    public enum EnDeviceMessageType : short
+    {
+        [PersianName("AddOeUpdate")] AddOrUpdate,
+        [PersianName("Delete")] Delete
+    }
+}

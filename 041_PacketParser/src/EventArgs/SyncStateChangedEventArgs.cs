@@ -1,0 +1,20 @@
+using PacketParser.Entities;
+
+namespace PacketParser.EventArgs
+{
+    public class SyncStateChangedEventArgs : BaseEventArgs
+    {
+        /// <summary>
+        /// Both states are kept so handlers can react to the transition, not only the current
+        /// state.
+        /// </summary>
+        public ConnectionState PreviousState{ get; set; }
+        public ConnectionState NextState { get; set; }
+        public Sync Payload { get; set; }
+
+        public override string ToString()
+        {
+            return Json.ToStringJson(this);
+        }
+    }
+}

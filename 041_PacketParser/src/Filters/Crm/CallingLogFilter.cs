@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using PacketParser.Entities;
+
+namespace PacketParser.Filters.Crm
+{
+    /// <summary>
+    /// Call log search; a null field adds no condition.
+    /// </summary>
+    public class CallingLogFilter
+    {
+        public EnumNotification? Status { get; set; }
+
+        public bool? IsIncoming { get; set; }
+
+        public bool? IsCompleteCall { get; set; }
+
+        /// <summary>
+        /// Null unless a list is assigned.
+        /// </summary>
+        public List<Guid> CashierList { get; set; }
+
+        public Guid? TicketGuid { get; set; }
+
+        public TimeSpan? WaitingTime { get; set; }
+
+        public TimeSpan? Duration { get; set; }
+
+        /// <summary>
+        /// Duration converted to seconds, for example 1 min 30 s gives 90; null when Duration is
+        /// null.
+        /// </summary>
+        public double? DurationTime => Duration?.TotalSeconds;
+
+        public TimeSpan? PickUpTime { get; set; }
+
+        public TimeSpan? HangUpTime { get; set; }
+
+        public DateTime? DateFrom { get; set; }
+
+        public DateTime? DateTo { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace PacketParser.Filters.Hotel
+{
+    public class RoomFilter
+    {
+        public Guid? GroupGuid { get; set; }
+
+        /// <summary>
+        /// Defaults to true, so only active rooms unless cleared.
+        /// </summary>
+        public bool? Status { get; set; } = true;
+    }
+}

@@ -1,0 +1,13 @@
+namespace PacketParser.Filters
+{
+    /// <summary>
+    /// Each flag chooses whether a kind of linked record is removed along with the order.
+    /// </summary>
+    public class OrderRemoveFilter
+    {
+        public bool IsDeleteReception { get; set; }
+        public bool IsDeletePardakht { get; set; }
+        public bool IsDeleteAghsat { get; set; }
+        public bool IsDeleteTolid { get; set; }
+    }
+}

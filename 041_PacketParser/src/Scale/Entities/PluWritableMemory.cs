@@ -1,0 +1,25 @@
+namespace PacketParser.Scale.Entities
+{
+    /// <summary>
+    /// Product content for writing to a PLU memory slot.
+    /// </summary>
+    public class PluWritableMemory
+    {
+        public string Name { get; set; }
+
+        public int Price { get; set; }
+
+        public string ProductCode { get; set; }
+
+        public string Barcode { get; set; }
+
+        public enum EntityType
+        {
+            Vazni,
+            Tedadi,
+            Shomareshi
+        }
+
+        public EntityType Type { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace PacketParser.Scale.EventArguments
+{
+  /// <summary>
+  /// MessageBody stays null until the raiser assigns it.
+  /// </summary>
+  public class PacketEventArgs : EventArgs
+  {
+    public string MessageBody { get; set; }
+  }
+}

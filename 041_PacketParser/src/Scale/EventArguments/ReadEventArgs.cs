@@ -1,0 +1,12 @@
+using System;
+
+namespace PacketParser.Scale.EventArguments
+{
+  /// <summary>
+  /// Data stays null until the raiser assigns it.
+  /// </summary>
+  public class ReadEventArgs : EventArgs
+  {
+    public string Data { get; set; }
+  }
+}

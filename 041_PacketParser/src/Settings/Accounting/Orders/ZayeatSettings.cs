@@ -1,0 +1,14 @@
+using PacketParser.Settings.Accounting.Orders.OrderDefaults;
+
+namespace PacketParser.Settings.Accounting.Orders
+{
+    /// <summary>
+    /// Inherits SanadAffective and KardexAffective, both true unless set otherwise.
+    /// </summary>
+    public class ZayeatSettings : OrderDefaultSettingBase
+    {
+        public ZayeatSettings()
+        {
+        }
+    }
+}

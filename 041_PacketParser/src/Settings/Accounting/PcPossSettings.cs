@@ -1,0 +1,16 @@
+using PacketParser.Entities;
+using System;
+using System.ComponentModel;
+
+namespace PacketParser.Settings.Accounting
+{
+    public class PcPossSettings : Serializable<PcPossSettings>
+    {
+        /// <summary>
+        /// DefaultValue only informs serializers and designers; the property itself starts at the
+        /// enum's zero value.
+        /// </summary>
+        [DefaultValue(EnCurreny.Rial)]
+        public EnCurreny CurrencyMode { get; set; }
+    }
+}

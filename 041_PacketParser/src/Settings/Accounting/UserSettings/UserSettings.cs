@@ -1,0 +1,114 @@
+using PacketParser.Entities;
+using PacketParser.Mapping;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace PacketParser.Settings.Accounting.UserSettings
+{
+    /// <summary>
+    /// Root object for one user's settings. Each section is created non-null, so a new instance is
+    /// usable without any setup.
+    /// </summary>
+    public class UserSettings : Serializable<UserSettings>, IItemAsyncMapper<UserSettings, UserSettings>
+    {
+        /// <summary>
+        /// Builds a deep copy of each section by serializing it to JSON and reading it back. If
+        /// source is null, the result is null and destination is ignored. If a step throws, the
+        /// error is logged and the partly filled destination is returned.
+        /// </summary>
+        public async Task<UserSettings> MapAsync(string contextGuid, UserSettings source, UserSettings destination = null, string tranName = "")
+        {
+            try
+            {
+                if (source is null)
+                {
+                    destination = null;
+                    return destination;
+                }
+                // When a destination is passed in, it is filled in place. Any section that is null
+                // in source keeps the destination's current value.
+                if (destination is null)
+                    destination = new UserSettings();
+                destination.Modified = source.Modified;
+                destination.CusMotafaregheList = source?.CusMotafaregheList?.ToList();
+                if (source.Checks != null)
+                {
+                    // This relies on ToString producing JSON for the section. The round trip gives
+                    // destination its own object, not a reference shared with source.
+                    destination.Checks = source.Checks.ToString().FromJson<UserCheckSettings>();
+                }
+                if (source.VisitingTour != null)
+                {
+                    destination.VisitingTour = source.VisitingTour.ToString().FromJson<UserVisitingTour>();
+                }
+                if (source.CustomerS != null)
+                {
+                    destination.CustomerS = source.CustomerS.ToString().FromJson<UserCustomerSettings>();
+                }
+                if (source.Print != null)
+                {
+                    destination.Print = source.Print.ToString().FromJson<UserPrintSettings>();
+                }
+                if (source.Products != null)
+                {
+                    destination.Products = source.Products.ToString().FromJson<UserProductSettings>();
+                }
+                if (source.Sell != null)
+                {
+                    destination.Sell = source.Sell.ToString().FromJson<UserSellSettings>();
+                }
+                if (source.Order != null)
+                {
+                    destination.Order = source.Order.ToString().FromJson<UserOrderSettings>();
+                }
+                if (source.Barcode != null)
+                {
+                    destination.Barcode = source.Barcode.ToString().FromJson<UserBarcodeSettings>();
+                }
+                if (source.OtherSettings != null)
+                {
+                    destination.OtherSettings = source.OtherSettings.ToString().FromJson<UserOtherSettings>();
+                }
+                if (source.Hesabs != null)
+                {
+                    destination.Hesabs = source.Hesabs.ToString().FromJson<UserHesabSettings>();
+                }
+                // This runs after the shallow ToList copy made earlier and replaces it with the
+                // JSON round-trip result.
+                if (source.CusMotafaregheList != null)
+                {
+                    destination.CusMotafaregheList = source.CusMotafaregheList.ToString().FromJson<List<Guid>>();
+                }
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+            }
+            return destination;
+        }
+
+        public Task<List<UserSettings>> MapListAsync(string contextGuid, IEnumerable<UserSettings> source, List<UserSettings> destination = null, string tranName = "")
+        {
+            // Maps each item through this instance's MapAsync.
+            return source.MapListAsync(contextGuid, this,destination,tranName);
+        }
+
+        public UserCheckSettings Checks { set; get; } = new UserCheckSettings();
+        public UserVisitingTour VisitingTour { set; get; } = new UserVisitingTour();
+        public UserCustomerSettings CustomerS { set; get; } = new UserCustomerSettings();
+        public UserPrintSettings Print { set; get; } = new UserPrintSettings();
+        public UserProductSettings Products { set; get; } = new UserProductSettings();
+        public UserSellSettings Sell { set; get; } = new UserSellSettings();
+        public UserOrderSettings Order { set; get; } = new UserOrderSettings();
+        public UserBarcodeSettings Barcode { set; get; } = new UserBarcodeSettings();
+        public UserOtherSettings OtherSettings { set; get; } = new UserOtherSettings();
+        public UserHesabSettings Hesabs { set; get; } = new UserHesabSettings();
+        /// <summary>
+        /// A new instance gets 2000-01-01 as its Modified date until a real time is set.
+        /// </summary>
+        public DateTime Modified { set; get; } = new DateTime(2000, 1, 1);
+        public List<Guid> CusMotafaregheList { set; get; } = new List<Guid>();
+    }
+}

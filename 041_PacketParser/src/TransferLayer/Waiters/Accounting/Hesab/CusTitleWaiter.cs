@@ -1,0 +1,82 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using PacketParser.EventArgs;
+using PacketParser.TransferLayer.Waiters.Setting;
+using PacketParser.TransferLayer.Waiters.SystemInfo;
+
+namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab;
+
+public class CusTitleWaiter : WaiterBase, INpDisposable
+{
+    private bool _isDisposed;
+
+    /// <summary>
+    /// Subscribes to customer-title save responses; a failed subscription is only logged, so the
+    /// waiter then completes only through the base class.
+    /// </summary>
+    public CusTitleWaiter(WebContextHolder context, Guid guid, CancellationToken token,
+        int timeOutMiliSeconds = (int)WaiterTimer.Minutely * 5) :
+        base(context, guid, token, timeOutMiliSeconds, nameof(CusTitleWaiter))
+    {
+        try
+        {
+            Instance.WebCusTitle.OnSaveResponse += Instance_OnSaveResponse;
+        }
+        catch (Exception ex)
+        {
+            WebErrorLog.Instance.StartLog(ex);
+        }
+    }
+
+    private async Task Instance_OnSaveResponse(object sender, SaveResponseEventArgs e)
+    {
+        try
+        {
+            // Completes only for the response whose Guid matches this waiter's entity;
+            // TrySetResult ignores any later match once the waiter is done.
+            if (e.SaveResponses.Any(x => x.Guid == EntityGuid))
+                Waiter.TrySetResult(e.SaveResponses.SingleOrDefault(x => x.Guid == EntityGuid));
+        }
+        catch (Exception ex)
+        {
+            WebErrorLog.Instance.StartLog(ex);
+        }
+    }
+
+    #region IDisposable Support
+
+    public void Dispose()
+    {
+        Dispose(true);
+    }
+
+    private void Dispose(bool disposing)
+    {
+        try
+        {
+            // Repeated Dispose calls return here, so the handler is removed and the base disposed
+            // only once.
+            if (_isDisposed)
+                return;
+            _isDisposed = true;
+
+            // Unsubscribing stops the event source from holding this waiter alive after it is
+            // done.
+            Instance.WebCusTitle.OnSaveResponse -= Instance_OnSaveResponse;
+
+            base.Dispose();
+        }
+        catch (Exception ex)
+        {
+            WebErrorLog.Instance.StartLog(ex);
+        }
+    }
+
+    public bool IsDisposed => _isDisposed;
+
+    #endregion
+}

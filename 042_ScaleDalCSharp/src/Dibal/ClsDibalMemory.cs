@@ -1,0 +1,17 @@
+using PacketParser.BusinessLayer;
+using PacketParser.DAL;
+using PacketParser.Entities;
+using PacketParser.Scale.Entities.Interfaces;
+using Serilog;
+using System.Data.SqlClient;
+
+namespace ScaleDal_CSharp.Dibal
+{
+    /// <summary>
+    /// Empty class with no members.
+    /// </summary>
+    public class ClsDibalMemory
+    {
+    }
+
+}

@@ -1,0 +1,11 @@
+using PacketParser.UDP;
+
+namespace ServerHub.Attendance.Sybenix
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class SybenixServer
+    {
+    }
+}

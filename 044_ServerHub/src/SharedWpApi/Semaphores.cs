@@ -1,0 +1,24 @@
+using System;
+using System.Threading;
+using PacketParser;
+using System.Collections.Concurrent;
+using WooCommerceNET.WooCommerce.v3;
+
+namespace SharedWpApi
+{
+    /// <summary>
+    /// Per-instance state for serializing product loads.
+    /// </summary>
+    public class Semaphores
+    {
+        /// <summary>
+        /// store last 
+        /// </summary>
+        public DateTime productLoadLastCached { get; set; } = DateTime.Now.AddDays(-1);       
+
+        /// <summary>
+        /// Capacity 1 lets only one holder in at a time.
+        /// </summary>
+        public SemaphoreSlim productLoadSemaphore { get; set; } = new SemaphoreSlim(1, 1);
+    }
+}

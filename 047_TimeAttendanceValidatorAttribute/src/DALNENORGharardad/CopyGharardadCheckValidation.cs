@@ -1,0 +1,47 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using FormCustom;
+using PacketParser.Assistance.MultiLingual;
+using PacketParser.Entities;
+using TimeAttendanceDAL.Dal.DALNENORGharardad;
+using TimeAttendanceDAL.View.Gharardad;
+using TimeAttendanceDAL.View.Salary;
+
+namespace TimeAttendance.ValidatorAttribute.DALNENORGharardad
+{
+    public class CopyGharardadCheckValidation
+    {
+        /// <summary>
+        /// Unlike the other checkers, a clean result leaves the answer at No, so callers get No
+        /// both when nothing is wrong and on failure.
+        /// </summary>
+        public static async Task<DialogResult> CheckValidationAsync(string contextGuid,ClsCopyGharardad pObj,CancellationToken token)
+        {
+            DialogResult dialogResult = DialogResult.No;
+            try
+            {
+                CopyGharardadValidator validator = new CopyGharardadValidator(contextGuid,pObj);
+                // Cancellation or any fault during the awaited lookup is caught below, logged, and
+                // turned into No.
+                var errorsInfo = await validator.ValidateAsync(token);
+                if (errorsInfo.HasError || errorsInfo.HasInformation || errorsInfo.HasWarning)
+                {
+                    var showErrorMessage = new FrmShowErrorMessage(contextGuid,errorsInfo);
+                    // The modal dialog is opened after the await, so this method must resume on
+                    // the UI thread for it to show correctly.
+                    showErrorMessage.ShowDialog();
+                    dialogResult = showErrorMessage.DialogResult;
+                }
+            }
+            catch (Exception exception)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(exception);
+                dialogResult = DialogResult.No;
+            }
+
+            return dialogResult;
+        }
+    }
+}

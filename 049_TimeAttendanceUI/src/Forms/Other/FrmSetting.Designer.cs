@@ -1,0 +1,787 @@
+using DevComponents.DotNetBar;
+using DevComponents.DotNetBar.Controls;
+using FormCustom;
+using FormCustom.CurrencyTextBox;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Diagnostics.CodeAnalysis;
+using System.Drawing;
+using System.Resources;
+using System.Windows.Forms;
+using TimeAttendanceDAL;
+using TimeAttendanceUI.Properties;
+
+namespace TimeAttendanceUI.Forms.Other
+{
+	public partial class FrmSetting : BaseForm
+	{
+		[DebuggerNonUserCode]
+		private void InitializeComponent()
+		{
+			this.components = new Container();
+			this.panelEx1 = new PanelEx();
+			this.BtnCancel = new ButtonX();
+			this.BtnAccept = new ButtonX();
+			this.tabControl1 = new DevComponents.DotNetBar.TabControl();
+			this.tabControlPanel12 = new TabControlPanel();
+			this.chbHandleDeviceService = new CheckBoxX();
+			this.ucDeviceService = new FormCustom.ServiceManagement.UcServiceManager();
+			this.tabControlDeviceService = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel11 = new TabControlPanel();
+			this.pnlPayamakServiceSettings = new Panel();
+			this.ucServiceManager1 = new FormCustom.ServiceManagement.UcServiceManager();
+			this.tabItem9 = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel6 = new TabControlPanel();
+			this.CBPayamakEnable = new CheckBox();
+			this.groupPanel2 = new GroupPanel();
+			this.NumSendAbsentSmsMaxMinutesAfterShift = new NumericUpDown();
+			this.labelX73 = new LabelX();
+			this.NumSendSmsToClock = new NumericUpDown();
+			this.NumSendSmsFromClock = new NumericUpDown();
+			this.labelX74 = new LabelX();
+			this.labelX70 = new LabelX();
+			this.NumSendIncompleteSmsToClock = new NumericUpDown();
+			this.NumSendIncompleteSmsFromClock = new NumericUpDown();
+			this.labelX51 = new LabelX();
+			this.TxtSmsIncompletePerson = new TextBox();
+			this.chkBxIncompletePerson = new CheckBoxX();
+			this.labelX78 = new LabelX();
+			this.labelX77 = new LabelX();
+			this.labelX4 = new LabelX();
+			this.TxtSmsAbsentPerson = new TextBox();
+			this.TxtSmsIncompleteManager = new TextBox();
+			this.TxtSmsAbsentManager = new TextBox();
+			this.chkBxIncompleteManager = new CheckBoxX();
+			this.ChbSMSAbsentPerson = new CheckBoxX();
+			this.ChbSMSAbsentManager = new CheckBoxX();
+			this.TxtSmsValedKh = new TextBox();
+			this.BtnDeleteAcc = new ButtonX();
+			this.TxtSmsValedV = new TextBox();
+			this.NumSendAbsentSmsMinMinutesAfterShift = new NumericUpDown();
+			this.NumSendTaradodSmsMaxMinutes = new NumericUpDown();
+			this.ChbSMSKHValed = new CheckBoxX();
+			this.BtnMoreSms = new ButtonX();
+			this.ChbSMSVorodValed = new CheckBoxX();
+			this.labelX3 = new LabelX();
+			this.TxtSamaneSMS = new TextBoxX();
+			this.TxtsSmsManageV = new TextBox();
+			this.labelX9 = new LabelX();
+			this.ChbSendSmsVacationManager = new CheckBoxX();
+			this.ChbSmsVManage = new CheckBoxX();
+			this.TxtAdminMobs = new TextBoxX();
+			this.ChbSmsKHManage = new CheckBoxX();
+			this.labelX17 = new LabelX();
+			this.labelX15 = new LabelX();
+			this.TxtsSmsManageKH = new TextBox();
+			this.groupPanel14 = new GroupPanel();
+			this.BtnPerFamily = new ButtonX();
+			this.BtnTime = new ButtonX();
+			this.BtnKK = new ButtonX();
+			this.BtnEK = new ButtonX();
+			this.BtntypeTaradod = new ButtonX();
+			this.BtnCodeMoein = new ButtonX();
+			this.btnCodeT = new ButtonX();
+			this.BtnDate = new ButtonX();
+			this.BtnPerName = new ButtonX();
+			this.pictureBox6 = new PictureBox();
+			this.tabItem6 = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel1 = new TabControlPanel();
+			this.tabItem1 = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel7 = new TabControlPanel();
+			this.pictureBox7 = new PictureBox();
+			this.groupPanel12 = new GroupPanel();
+			this.labelX14 = new LabelX();
+			this.TxtSabt = new TextBoxX();
+			this.Label42 = new Label();
+			this.TxtShrh = new TextBoxX();
+			this.labelX21 = new LabelX();
+			this.TxtCodeEkhtesasi = new TextBoxX();
+			this.labelX20 = new LabelX();
+			this.TxtTel = new TextBoxX();
+			this.labelX19 = new LabelX();
+			this.TxtADD = new TextBoxX();
+			this.labelX18 = new LabelX();
+			this.TxtFax = new TextBoxX();
+			this.labelX16 = new LabelX();
+			this.TxtCompany = new TextBoxX();
+			this.labelX1 = new LabelX();
+			this.tabItem7 = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel9 = new TabControlPanel();
+			this.ChkWebService = new CheckBoxX();
+			this.GrpWebservice = new GroupPanel();
+			this.CmbURL = new ComboBox();
+			this.lblURL = new LabelX();
+			this.lbllinkwebservice = new LinkLabel();
+			this.labelX67 = new LabelX();
+			this.TxtNpPass = new TextBox();
+			this.labelX66 = new LabelX();
+			this.TxtNpUser = new TextBox();
+			this.WebServiceTab = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel10 = new TabControlPanel();
+			this.labelX79 = new LabelX();
+			this.NumGetTaradodFormCountDaysAgo = new NumericUpDown();
+			this.labelX75 = new LabelX();
+			this.ChkCalcEK_KK = new CheckBoxX();
+			this.ChkCalcEkInSourceDate = new CheckBoxX();
+			this.ChkCalcEkWhenHasVacationOrMission = new CheckBoxX();
+			this.ChkAutomaticCalcMoveToNextDay = new CheckBoxX();
+			this.ChkNotKarkardWhenNoGharardad = new CheckBoxX();
+			this.ChkCalcEzafeOutOfShift = new CheckBoxX();
+			this.ChkCalcHoliday = new CheckBoxX();
+			this.tabItemSettingTaradod = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel8 = new TabControlPanel();
+			this.labelX50 = new LabelX();
+			this.flowLayoutPanel1 = new FlowLayoutPanel();
+			this.ChkFromDateEndedGharardad = new CheckBoxX();
+			this.labelX48 = new LabelX();
+			this.labelX49 = new LabelX();
+			this.NUMGharardadEndedNext = new NumericUpDown();
+			this.labelX52 = new LabelX();
+			this.labelX54 = new LabelX();
+			this.ChkViewEndedGharardad = new CheckBoxX();
+			this.NUMGharardadEndedAgo = new NumericUpDown();
+			this.tabItem8 = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel2 = new TabControlPanel();
+			this.groupPanel9 = new GroupPanel();
+			this.ChkViewGridReportDevices = new CheckBoxX();
+			this.labelX69 = new LabelX();
+			this.ChkViewGridLastTaradods = new CheckBoxX();
+			this.TbxCountReportDevices = new NumericUpDown();
+			this.labelX68 = new LabelX();
+			this.TbxCountLastTaradods = new NumericUpDown();
+			this.CmbCalendarType = new ComboBox();
+			this.labelX59 = new LabelX();
+			this.groupPanel6 = new GroupPanel();
+			this.TbxManualEditTaradod = new TextBoxX();
+			this.labelX58 = new LabelX();
+			this.TbxManualAddTaradod = new TextBoxX();
+			this.labelX57 = new LabelX();
+			this.groupPanel5 = new GroupPanel();
+			this.CBGetPassAfterMaximize = new CheckBoxX();
+			this.CBRunInStart = new CheckBoxX();
+			this.labelX53 = new LabelX();
+			this.NumLockTime = new NumericUpDown();
+			this.groupPanel1 = new GroupPanel();
+			this.TxtFont = new TextBoxX();
+			this.BtnMore = new ButtonX();
+			this.pictureBox3 = new PictureBox();
+			this.labelX2 = new LabelX();
+			this.LBLPreviwe = new Label();
+			this.groupPanel3 = new GroupPanel();
+			this.ChkNotShowUi = new CheckBoxX();
+			this.btnSearchFileName = new ButtonX();
+			this.chBxGetFileName = new CheckBoxX();
+			this.txtFileName = new TextBox();
+			this.labelX22 = new LabelX();
+			this.tabItem2 = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel4 = new TabControlPanel();
+			this.labelX65 = new LabelX();
+			this.TxtTafsilRoundFish = new TextBox();
+			this.TxtMoeinRoundFish = new TextBox();
+			this.ChBxTaxJarime = new CheckBoxX();
+			this.ChBxInsuranceJarime = new CheckBoxX();
+			this.labelX62 = new LabelX();
+			this.TxtTafsilJarime = new TextBox();
+			this.TxtMoeinJarime = new TextBox();
+			this.ChBxTaxTatilKari = new CheckBoxX();
+			this.labelX61 = new LabelX();
+			this.ChBxInsuranceTatilKari = new CheckBoxX();
+			this.TxtMoeinTatilKari = new TextBox();
+			this.TxtTafsilTatilKari = new TextBox();
+			this.ChBxTaxMission = new CheckBoxX();
+			this.labelX60 = new LabelX();
+			this.TxtMoeinMission = new TextBox();
+			this.ChBxInsuranceMission = new CheckBoxX();
+			this.TxtTafsilMission = new TextBox();
+			this.labelX36 = new LabelX();
+			this.labelX13 = new LabelX();
+			this.ChBxTaxVacation = new CheckBoxX();
+			this.ChBxTaxAbsentTime = new CheckBoxX();
+			this.ChBxTaxLeaveTime = new CheckBoxX();
+			this.ChBxTaxBaseSalary = new CheckBoxX();
+			this.ChBxInsuranceAbsentTime = new CheckBoxX();
+			this.ChBxInsuranceLeaveTime = new CheckBoxX();
+			this.labelX41 = new LabelX();
+			this.labelX40 = new LabelX();
+			this.ChBxTaxNightTime = new CheckBoxX();
+			this.labelX39 = new LabelX();
+			this.ChBxInsuranceVacation = new CheckBoxX();
+			this.lblMoeinOverTime = new LabelX();
+			this.ChBxTaxHolidayTime = new CheckBoxX();
+			this.lblMoeinShiftTime = new LabelX();
+			this.ChBxInsuranceNightTime = new CheckBoxX();
+			this.labelX25 = new LabelX();
+			this.ChBxTaxShiftTime = new CheckBoxX();
+			this.labelX26 = new LabelX();
+			this.ChBxInsuranceHolidayTime = new CheckBoxX();
+			this.labelX35 = new LabelX();
+			this.ChBxTaxOverTime = new CheckBoxX();
+			this.lblMoeinTaxGov = new LabelX();
+			this.ChBxInsuranceShiftTime = new CheckBoxX();
+			this.labelX33 = new LabelX();
+			this.labelX32 = new LabelX();
+			this.ChBxInsuranceOverTime = new CheckBoxX();
+			this.TxtMoeinBaseSalary = new TextBox();
+			this.ChBxInsuranceBaseSalary = new CheckBoxX();
+			this.TxtTafsilBaseSalary = new TextBox();
+			this.TxtTafsilEmployer = new TextBox();
+			this.TxtMoeinOverTime = new TextBox();
+			this.TxtTafsilVacation = new TextBox();
+			this.TxtMoeinShiftTime = new TextBox();
+			this.TxtMoeinEmployer = new TextBox();
+			this.TxtMoeinHolidayTime = new TextBox();
+			this.TxtMoeinVacation = new TextBox();
+			this.TxtMoeinNightTime = new TextBox();
+			this.labelX38 = new LabelX();
+			this.labelX28 = new LabelX();
+			this.TxtTafsilOverTime = new TextBox();
+			this.labelX27 = new LabelX();
+			this.TxtTafsilShiftTime = new TextBox();
+			this.TxtTafsilTaxGov = new TextBox();
+			this.TxtTafsilHolidayTime = new TextBox();
+			this.TxtMoeinTaxGov = new TextBox();
+			this.TxtTafsilNightTime = new TextBox();
+			this.TxtTafsilTaminGov = new TextBox();
+			this.TxtMoeinUnEmployMent = new TextBox();
+			this.TxtMoeinTaminGov = new TextBox();
+			this.TxtTafsilUnEmployMent = new TextBox();
+			this.TxtTafsilAbsentTime = new TextBox();
+			this.TxtTafsilLeaveTime = new TextBox();
+			this.TxtMoeinAbsentTime = new TextBox();
+			this.TxtMoeinLeaveTime = new TextBox();
+			this.tabItem4 = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel3 = new TabControlPanel();
+			this.TxtHaghTahol = new TextBoxFa();
+			this.labelX76 = new LabelX();
+			this.labelX71 = new LabelX();
+			this.ZaribMinesBimeOfTax = new TextBox();
+			this.labelX72 = new LabelX();
+			this.labelX63 = new LabelX();
+			this.TxtRoundBelow = new TextBox();
+			this.labelX64 = new LabelX();
+			this.labelX55 = new LabelX();
+			this.ZaribTatil = new TextBox();
+			this.labelX56 = new LabelX();
+			this.labelX45 = new LabelX();
+			this.labelX12 = new LabelX();
+			this.ZaribFriday = new TextBox();
+			this.labelX47 = new LabelX();
+			this.labelX46 = new LabelX();
+			this.labelX11 = new LabelX();
+			this.ZaribEzafeDay = new TextBox();
+			this.txtHaghSpouse = new TextBoxFa();
+			this.labelX43 = new LabelX();
+			this.MINEzafeDay = new TextBox();
+			this.txtHaghMaskan = new TextBoxFa();
+			this.labelX10 = new LabelX();
+			this.labelX44 = new LabelX();
+			this.btnGetLabor = new ButtonX();
+			this.txtBon = new TextBoxFa();
+			this.labelX42 = new LabelX();
+			this.txtDailyWage = new TextBoxFa();
+			this.labelX37 = new LabelX();
+			this.CHAutoEzafe = new CheckBoxX();
+			this.groupPanel4 = new GroupPanel();
+			this.btnFraction3 = new ButtonX();
+			this.btnFraction2 = new ButtonX();
+			this.btnFraction1 = new ButtonX();
+			this.btnAdditions1 = new ButtonX();
+			this.labelX31 = new LabelX();
+			this.labelX34 = new LabelX();
+			this.labelX23 = new LabelX();
+			this.labelX24 = new LabelX();
+			this.txtFraction3Title = new TextBox();
+			this.txtFraction2Title = new TextBox();
+			this.txtFraction1Title = new TextBox();
+			this.txtAdditions1Title = new TextBox();
+			this.txtFraction3Tafsil = new TextBox();
+			this.txtFraction3Moein = new TextBox();
+			this.txtFraction2Tafsil = new TextBox();
+			this.txtFraction2Moein = new TextBox();
+			this.txtFraction1Tafsil = new TextBox();
+			this.txtFraction1Moein = new TextBox();
+			this.txtAdditions1Tafsil = new TextBox();
+			this.txtAdditions1Moein = new TextBox();
+			this.lblAdditions1 = new LabelX();
+			this.labelX29 = new LabelX();
+			this.labelX30 = new LabelX();
+			this.txtMaxTedadOlaad = new NumericUpDown();
+			this.labelX5 = new LabelX();
+			this.tabItem3 = new DevComponents.DotNetBar.TabItem(this.components);
+			this.tabControlPanel5 = new TabControlPanel();
+			this.groupPanel7 = new GroupPanel();
+			this.CHEnableAutoBackupAllPartions = new CheckBoxX();
+			this.pictureBox5 = new PictureBox();
+			this.groupPanel8 = new GroupPanel();
+			this.labelX6 = new LabelX();
+			this.labelX7 = new LabelX();
+			this.BackupBTNFindPath = new Button();
+			this.labelX8 = new LabelX();
+			this.TPBackup_DefaultPath = new LinkLabel();
+			this.TbxBackupTimeBetween = new NumericUpDown();
+			this.CHEnableAutoBackup = new CheckBoxX();
+			this.tabItem5 = new DevComponents.DotNetBar.TabItem(this.components);
+			this.FD = new FontDialog();
+			this.FBD = new FolderBrowserDialog();
+			this.openFileDialog1 = new OpenFileDialog();
+			this.panelEx1.SuspendLayout();
+			((ISupportInitialize)this.tabControl1).BeginInit();
+			this.tabControl1.SuspendLayout();
+			this.tabControlPanel12.SuspendLayout();
+			this.tabControlPanel11.SuspendLayout();
+			this.pnlPayamakServiceSettings.SuspendLayout();
+			this.tabControlPanel6.SuspendLayout();
+			this.groupPanel2.SuspendLayout();
+			((ISupportInitialize)this.NumSendAbsentSmsMaxMinutesAfterShift).BeginInit();
+			((ISupportInitialize)this.NumSendSmsToClock).BeginInit();
+			((ISupportInitialize)this.NumSendSmsFromClock).BeginInit();
+			((ISupportInitialize)this.NumSendIncompleteSmsToClock).BeginInit();
+			((ISupportInitialize)this.NumSendIncompleteSmsFromClock).BeginInit();
+			((ISupportInitialize)this.NumSendAbsentSmsMinMinutesAfterShift).BeginInit();
+			((ISupportInitialize)this.NumSendTaradodSmsMaxMinutes).BeginInit();
+			this.groupPanel14.SuspendLayout();
+			((ISupportInitialize)this.pictureBox6).BeginInit();
+			this.tabControlPanel7.SuspendLayout();
+			((ISupportInitialize)this.pictureBox7).BeginInit();
+			this.groupPanel12.SuspendLayout();
+			this.tabControlPanel9.SuspendLayout();
+			this.GrpWebservice.SuspendLayout();
+			this.tabControlPanel10.SuspendLayout();
+			((ISupportInitialize)this.NumGetTaradodFormCountDaysAgo).BeginInit();
+			this.tabControlPanel8.SuspendLayout();
+			((ISupportInitialize)this.NUMGharardadEndedNext).BeginInit();
+			((ISupportInitialize)this.NUMGharardadEndedAgo).BeginInit();
+			this.tabControlPanel2.SuspendLayout();
+			this.groupPanel9.SuspendLayout();
+			((ISupportInitialize)this.TbxCountReportDevices).BeginInit();
+			((ISupportInitialize)this.TbxCountLastTaradods).BeginInit();
+			this.groupPanel6.SuspendLayout();
+			this.groupPanel5.SuspendLayout();
+			((ISupportInitialize)this.NumLockTime).BeginInit();
+			this.groupPanel1.SuspendLayout();
+			((ISupportInitialize)this.pictureBox3).BeginInit();
+			this.groupPanel3.SuspendLayout();
+			this.tabControlPanel4.SuspendLayout();
+			this.tabControlPanel3.SuspendLayout();
+			this.groupPanel4.SuspendLayout();
+			((ISupportInitialize)this.txtMaxTedadOlaad).BeginInit();
+			this.tabControlPanel5.SuspendLayout();
+			this.groupPanel7.SuspendLayout();
+			((ISupportInitialize)this.pictureBox5).BeginInit();
+			this.groupPanel8.SuspendLayout();
+			((ISupportInitialize)this.TbxBackupTimeBetween).BeginInit();
+			base.SuspendLayout();
+			this.panelEx1.CanvasColor = SystemColors.Control;
+			this.panelEx1.ColorSchemeStyle = eDotNetBarStyle.StyleManagerControlled;
+			this.panelEx1.Controls.Add(this.BtnCancel);
+			this.panelEx1.Controls.Add(this.BtnAccept);
+			this.panelEx1.Controls.Add(this.tabControl1);
+			this.panelEx1.DisabledBackColor = Color.Empty;
+			this.panelEx1.Dock = DockStyle.Fill;
+			this.panelEx1.Location = new Point(0, 0);
+			this.panelEx1.Name = "panelEx1";
+			this.panelEx1.Size = new Size(1124, 561);
+			this.panelEx1.Style.Alignment = StringAlignment.Center;
+			this.panelEx1.Style.BackColor1.ColorSchemePart = eColorSchemePart.PanelBackground;
+			this.panelEx1.Style.BackColor2.ColorSchemePart = eColorSchemePart.PanelBackground2;
+			this.panelEx1.Style.Border = eBorderType.SingleLine;
+			this.panelEx1.Style.BorderColor.ColorSchemePart = eColorSchemePart.PanelBorder;
+			this.panelEx1.Style.ForeColor.ColorSchemePart = eColorSchemePart.PanelText;
+			this.panelEx1.Style.GradientAngle = 90;
+			this.panelEx1.TabIndex = 0;
+			this.BtnCancel.AccessibleRole = AccessibleRole.PushButton;
+			this.BtnCancel.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
+			this.BtnCancel.ColorTable = eButtonColor.OrangeWithBackground;
+			this.BtnCancel.Font = new Font("Tahoma", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
+			this.BtnCancel.Image = Resources.stop;
+			this.BtnCancel.ImagePosition = eImagePosition.Right;
+			this.BtnCancel.Location = new Point(3, 515);
+			this.BtnCancel.Name = "BtnCancel";
+			this.BtnCancel.RightToLeft = RightToLeft.Yes;
+			this.BtnCancel.Size = new Size(130, 34);
+			this.BtnCancel.Style = eDotNetBarStyle.StyleManagerControlled;
+			this.BtnCancel.TabIndex = 1;
+			this.BtnCancel.TabStop = false;
+			this.BtnCancel.Text = "[لغو]   (Esc)";
+			this.BtnCancel.Click += this.BtnCancelAll_Click;
+			this.BtnAccept.AccessibleRole = AccessibleRole.PushButton;
+			this.BtnAccept.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+			this.BtnAccept.ColorTable = eButtonColor.OrangeWithBackground;
+			this.BtnAccept.Font = new Font("Tahoma", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
+			this.BtnAccept.Image = Resources.accept1;
+			this.BtnAccept.ImagePosition = eImagePosition.Right;
+			this.BtnAccept.Location = new Point(151, 515);
+			this.BtnAccept.Name = "BtnAccept";
+			this.BtnAccept.RightToLeft = RightToLeft.Yes;
+			this.BtnAccept.Size = new Size(953, 34);
+			this.BtnAccept.Style = eDotNetBarStyle.StyleManagerControlled;
+			this.BtnAccept.TabIndex = 0;
+			this.BtnAccept.Text = "[ثبت]  (F5)";
+			this.BtnAccept.Click += this.BtnAccept_Click;
+			this.tabControl1.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
+			this.tabControl1.BackColor = Color.Transparent;
+			this.tabControl1.CanReorderTabs = true;
+			this.tabControl1.Controls.Add(this.tabControlPanel10);
+			this.tabControl1.Controls.Add(this.tabControlPanel7);
+			this.tabControl1.Controls.Add(this.tabControlPanel12);
+			this.tabControl1.Controls.Add(this.tabControlPanel11);
+			this.tabControl1.Controls.Add(this.tabControlPanel6);
+			this.tabControl1.Controls.Add(this.tabControlPanel1);
+			this.tabControl1.Controls.Add(this.tabControlPanel9);
+			this.tabControl1.Controls.Add(this.tabControlPanel8);
+			this.tabControl1.Controls.Add(this.tabControlPanel2);
+			this.tabControl1.Controls.Add(this.tabControlPanel4);
+			this.tabControl1.Controls.Add(this.tabControlPanel3);
+			this.tabControl1.Controls.Add(this.tabControlPanel5);
+			this.tabControl1.Location = new Point(0, 0);
+			this.tabControl1.Name = "tabControl1";
+			this.tabControl1.SelectedTabFont = new Font("Tahoma", 8.25f, FontStyle.Bold);
+			this.tabControl1.SelectedTabIndex = 1;
+			this.tabControl1.Size = new Size(1124, 509);
+			this.tabControl1.TabIndex = 0;
+			this.tabControl1.TabLayoutType = eTabLayoutType.FixedWithNavigationBox;
+			this.tabControl1.Tabs.Add(this.tabItem7);
+			this.tabControl1.Tabs.Add(this.tabItem1);
+			this.tabControl1.Tabs.Add(this.tabItem6);
+			this.tabControl1.Tabs.Add(this.tabItem9);
+			this.tabControl1.Tabs.Add(this.tabItem5);
+			this.tabControl1.Tabs.Add(this.tabItem3);
+			this.tabControl1.Tabs.Add(this.tabItem4);
+			this.tabControl1.Tabs.Add(this.tabItem2);
+			this.tabControl1.Tabs.Add(this.tabItem8);
+			this.tabControl1.Tabs.Add(this.WebServiceTab);
+			this.tabControl1.Tabs.Add(this.tabItemSettingTaradod);
+			this.tabControl1.Tabs.Add(this.tabControlDeviceService);
+			this.tabControl1.Text = "[مشخصات شرکت]";
+			this.tabControlPanel12.Controls.Add(this.chbHandleDeviceService);
+			this.tabControlPanel12.Controls.Add(this.ucDeviceService);
+			this.tabControlPanel12.DisabledBackColor = Color.Empty;
+			this.tabControlPanel12.Dock = DockStyle.Fill;
+			this.tabControlPanel12.Location = new Point(0, 26);
+			this.tabControlPanel12.Name = "tabControlPanel12";
+			this.tabControlPanel12.Padding = new Padding(1);
+			this.tabControlPanel12.Size = new Size(1124, 483);
+			this.tabControlPanel12.Style.BackColor1.Color = Color.FromArgb(142, 179, 231);
+			this.tabControlPanel12.Style.BackColor2.Color = Color.FromArgb(223, 237, 254);
+			this.tabControlPanel12.Style.Border = eBorderType.SingleLine;
+			this.tabControlPanel12.Style.BorderColor.Color = Color.FromArgb(59, 97, 156);
+			this.tabControlPanel12.Style.BorderSide = eBorderSide.Left | eBorderSide.Right | eBorderSide.Bottom;
+			this.tabControlPanel12.Style.GradientAngle = 90;
+			this.tabControlPanel12.TabIndex = 56;
+			this.tabControlPanel12.TabItem = this.tabControlDeviceService;
+			this.chbHandleDeviceService.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
+			this.chbHandleDeviceService.BackColor = Color.Transparent;
+			this.chbHandleDeviceService.BackgroundStyle.CornerType = eCornerType.Square;
+			this.chbHandleDeviceService.Location = new Point(823, 6);
+			this.chbHandleDeviceService.Name = "chbHandleDeviceService";
+			this.chbHandleDeviceService.RightToLeft = RightToLeft.Yes;
+			this.chbHandleDeviceService.Size = new Size(288, 23);
+			this.chbHandleDeviceService.Style = eDotNetBarStyle.StyleManagerControlled;
+			this.chbHandleDeviceService.TabIndex = 13;
+			this.chbHandleDeviceService.Text = "[تنظیمات سرویس ارتباط با دستگاه فعال باشد]";
+			this.chbHandleDeviceService.CheckedChanged += this.chbHandleDeviceService_CheckedChanged;
+			this.ucDeviceService.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+			this.ucDeviceService.AutoScroll = true;
+			this.ucDeviceService.BackColor = Color.Transparent;
+			this.ucDeviceService.Config = null;
+			this.ucDeviceService.Enabled = false;
+			this.ucDeviceService.Font = new Font("B Yekan", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 178);
+			this.ucDeviceService.Location = new Point(1, 33);
+			this.ucDeviceService.Margin = new Padding(4, 5, 4, 5);
+			this.ucDeviceService.Name = "ucDeviceService";
+			this.ucDeviceService.RightToLeft = RightToLeft.Yes;
+			this.ucDeviceService.Size = new Size(1122, 449);
+			this.ucDeviceService.TabIndex = 0;
+			this.tabControlDeviceService.AttachedControl = this.tabControlPanel12;
+			this.tabControlDeviceService.Name = "tabControlDeviceService";
+			this.tabControlDeviceService.Text = "[سرویس ارتباط با دستگاه]";
+			this.tabControlPanel11.Controls.Add(this.pnlPayamakServiceSettings);
+			this.tabControlPanel11.DisabledBackColor = Color.Empty;
+			this.tabControlPanel11.Dock = DockStyle.Fill;
+			this.tabControlPanel11.Location = new Point(0, 26);
+			this.tabControlPanel11.Name = "tabControlPanel11";
+			this.tabControlPanel11.Padding = new Padding(1);
+			this.tabControlPanel11.Size = new Size(1124, 483);
+			this.tabControlPanel11.Style.BackColor1.Color = Color.FromArgb(142, 179, 231);
+			this.tabControlPanel11.Style.BackColor2.Color = Color.FromArgb(223, 237, 254);
+			this.tabControlPanel11.Style.Border = eBorderType.SingleLine;
+			this.tabControlPanel11.Style.BorderColor.Color = Color.FromArgb(59, 97, 156);
+			this.tabControlPanel11.Style.BorderSide = eBorderSide.Left | eBorderSide.Right | eBorderSide.Bottom;
+			this.tabControlPanel11.Style.GradientAngle = 90;
+			this.tabControlPanel11.TabIndex = 44;
+			this.tabControlPanel11.TabItem = this.tabItem9;
+			this.pnlPayamakServiceSettings.BackColor = Color.Transparent;
+			this.pnlPayamakServiceSettings.Controls.Add(this.ucServiceManager1);
+			this.pnlPayamakServiceSettings.Dock = DockStyle.Fill;
+			this.pnlPayamakServiceSettings.Location = new Point(1, 1);
+			this.pnlPayamakServiceSettings.Name = "pnlPayamakServiceSettings";
+			this.pnlPayamakServiceSettings.Size = new Size(1122, 481);
+			this.pnlPayamakServiceSettings.TabIndex = 0;
+			this.ucServiceManager1.AutoScroll = true;
+			this.ucServiceManager1.Config = null;
+			this.ucServiceManager1.Font = new Font("B Yekan", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 178);
+			this.ucServiceManager1.Location = new Point(15, 7);
+			this.ucServiceManager1.Margin = new Padding(4, 5, 4, 5);
+			this.ucServiceManager1.Name = "ucServiceManager1";
+			this.ucServiceManager1.RightToLeft = RightToLeft.Yes;
+			this.ucServiceManager1.Size = new Size(1090, 468);
+			this.ucServiceManager1.TabIndex = 0;
+			this.tabItem9.AttachedControl = this.tabControlPanel11;
+			this.tabItem9.Name = "tabItem9";
+			this.tabItem9.Text = "سرویس پیامک";
+			this.tabControlPanel6.Controls.Add(this.CBPayamakEnable);
+			this.tabControlPanel6.Controls.Add(this.groupPanel2);
+			this.tabControlPanel6.Controls.Add(this.groupPanel14);
+			this.tabControlPanel6.Controls.Add(this.pictureBox6);
+			this.tabControlPanel6.DisabledBackColor = Color.Empty;
+			this.tabControlPanel6.Dock = DockStyle.Fill;
+			this.tabControlPanel6.Location = new Point(0, 26);
+			this.tabControlPanel6.Name = "tabControlPanel6";
+			this.tabControlPanel6.Padding = new Padding(1);
+			this.tabControlPanel6.Size = new Size(1124, 483);
+			this.tabControlPanel6.Style.BackColor1.Color = Color.FromArgb(142, 179, 231);
+			this.tabControlPanel6.Style.BackColor2.Color = Color.FromArgb(223, 237, 254);
+			this.tabControlPanel6.Style.Border = eBorderType.SingleLine;
+			this.tabControlPanel6.Style.BorderColor.Color = Color.FromArgb(59, 97, 156);
+			this.tabControlPanel6.Style.BorderSide = eBorderSide.Left | eBorderSide.Right | eBorderSide.Bottom;
+			this.tabControlPanel6.Style.GradientAngle = 90;
+			this.tabControlPanel6.TabIndex = 0;
+			this.tabControlPanel6.TabItem = this.tabItem6;
+			this.CBPayamakEnable.AutoSize = true;
+			this.CBPayamakEnable.BackColor = Color.Transparent;
+			this.CBPayamakEnable.Location = new Point(926, 17);
+			this.CBPayamakEnable.Name = "CBPayamakEnable";
+			this.CBPayamakEnable.Size = new Size(119, 17);
+			this.CBPayamakEnable.TabIndex = 36;
+			this.CBPayamakEnable.Text = "فعال سازی پیامک";
+			this.CBPayamakEnable.UseVisualStyleBackColor = false;
+			this.groupPanel2.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
+			this.groupPanel2.CanvasColor = SystemColors.Control;
+			this.groupPanel2.ColorSchemeStyle = eDotNetBarStyle.Office2007;
+			this.groupPanel2.Controls.Add(this.NumSendAbsentSmsMaxMinutesAfterShift);
+			this.groupPanel2.Controls.Add(this.labelX73);
+			this.groupPanel2.Controls.Add(this.NumSendSmsToClock);
+			this.groupPanel2.Controls.Add(this.NumSendSmsFromClock);
+			this.groupPanel2.Controls.Add(this.labelX74);
+			this.groupPanel2.Controls.Add(this.labelX70);
+			this.groupPanel2.Controls.Add(this.NumSendIncompleteSmsToClock);
+			this.groupPanel2.Controls.Add(this.NumSendIncompleteSmsFromClock);
+			this.groupPanel2.Controls.Add(this.labelX51);
+			this.groupPanel2.Controls.Add(this.TxtSmsIncompletePerson);
+			this.groupPanel2.Controls.Add(this.chkBxIncompletePerson);
+			this.groupPanel2.Controls.Add(this.labelX78);
+			this.groupPanel2.Controls.Add(this.labelX77);
+			this.groupPanel2.Controls.Add(this.labelX4);
+			this.groupPanel2.Controls.Add(this.TxtSmsAbsentPerson);
+			this.groupPanel2.Controls.Add(this.TxtSmsIncompleteManager);
+			this.groupPanel2.Controls.Add(this.TxtSmsAbsentManager);
+			this.groupPanel2.Controls.Add(this.chkBxIncompleteManager);
+			this.groupPanel2.Controls.Add(this.ChbSMSAbsentPerson);
+			this.groupPanel2.Controls.Add(this.ChbSMSAbsentManager);
+			this.groupPanel2.Controls.Add(this.TxtSmsValedKh);
+			this.groupPanel2.Controls.Add(this.BtnDeleteAcc);
+			this.groupPanel2.Controls.Add(this.TxtSmsValedV);
+			this.groupPanel2.Controls.Add(this.NumSendAbsentSmsMinMinutesAfterShift);
+			this.groupPanel2.Controls.Add(this.NumSendTaradodSmsMaxMinutes);
+			this.groupPanel2.Controls.Add(this.ChbSMSKHValed);
+			this.groupPanel2.Controls.Add(this.BtnMoreSms);
+			this.groupPanel2.Controls.Add(this.ChbSMSVorodValed);
+			this.groupPanel2.Controls.Add(this.labelX3);
+			this.groupPanel2.Controls.Add(this.TxtSamaneSMS);
+			this.groupPanel2.Controls.Add(this.TxtsSmsManageV);
+			this.groupPanel2.Controls.Add(this.labelX9);
+			this.groupPanel2.Controls.Add(this.ChbSendSmsVacationManager);
+			this.groupPanel2.Controls.Add(this.ChbSmsVManage);
+			this.groupPanel2.Controls.Add(this.TxtAdminMobs);
+			this.groupPanel2.Controls.Add(this.ChbSmsKHManage);
+			this.groupPanel2.Controls.Add(this.labelX17);
+			this.groupPanel2.Controls.Add(this.labelX15);
+			this.groupPanel2.Controls.Add(this.TxtsSmsManageKH);
+			this.groupPanel2.DisabledBackColor = Color.Empty;
+			this.groupPanel2.Location = new Point(133, 47);
+			this.groupPanel2.Name = "groupPanel2";
+			this.groupPanel2.Size = new Size(980, 432);
+			this.groupPanel2.Style.BackColor2SchemePart = eColorSchemePart.PanelBackground2;
+			this.groupPanel2.Style.BackColorGradientAngle = 90;
+			this.groupPanel2.Style.BackColorSchemePart = eColorSchemePart.PanelBackground;
+			this.groupPanel2.Style.BorderBottom = eStyleBorderType.Solid;
+			this.groupPanel2.Style.BorderBottomWidth = 1;
+			this.groupPanel2.Style.BorderColorSchemePart = eColorSchemePart.PanelBorder;
+			this.groupPanel2.Style.BorderLeft = eStyleBorderType.Solid;
+			this.groupPanel2.Style.BorderLeftWidth = 1;
+			this.groupPanel2.Style.BorderRight = eStyleBorderType.Solid;
+			this.groupPanel2.Style.BorderRightWidth = 1;
+			this.groupPanel2.Style.BorderTop = eStyleBorderType.Solid;
+			this.groupPanel2.Style.BorderTopWidth = 1;
+			this.groupPanel2.Style.CornerDiameter = 4;
+			this.groupPanel2.Style.CornerType = eCornerType.Rounded;
+			this.groupPanel2.Style.TextAlignment = eStyleTextAlignment.Center;
+			this.groupPanel2.Style.TextColorSchemePart = eColorSchemePart.PanelText;
+			this.groupPanel2.Style.TextLineAlignment = eStyleTextAlignment.Near;
+			this.groupPanel2.StyleMouseDown.CornerType = eCornerType.Square;
+			this.groupPanel2.StyleMouseOver.CornerType = eCornerType.Square;
+			this.groupPanel2.TabIndex = 0;
+			this.NumSendAbsentSmsMaxMinutesAfterShift.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
+			this.NumSendAbsentSmsMaxMinutesAfterShift.Location = new Point(178, 31);
+			this.NumSendAbsentSmsMaxMinutesAfterShift.Maximum = new decimal(new int[]
+			{
+				1439,
+				0,
+				0,
+				0
+			});
+			this.NumSendAbsentSmsMaxMinutesAfterShift.Minimum = new decimal(new int[]
+			{
+				15,
+				0,
+				0,
+				0
+			});
+			this.NumSendAbsentSmsMaxMinutesAfterShift.Name = "NumSendAbsentSmsMaxMinutesAfterShift";
+			this.NumSendAbsentSmsMaxMinutesAfterShift.Size = new Size(55, 21);
+			this.NumSendAbsentSmsMaxMinutesAfterShift.TabIndex = 36;
+			this.NumSendAbsentSmsMaxMinutesAfterShift.TextAlign = HorizontalAlignment.Center;
+			this.NumSendAbsentSmsMaxMinutesAfterShift.Value = new decimal(new int[]
+			{
+				60,
+				0,
+				0,
+				0
+			});
+			this.labelX73.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
+			this.labelX73.BackColor = Color.Transparent;
+			this.labelX73.BackgroundStyle.CornerType = eCornerType.Square;
+			this.labelX73.Location = new Point(539, 5);
+			this.labelX73.Name = "labelX73";
+			this.labelX73.Size = new Size(19, 21);
+			this.labelX73.TabIndex = 35;
+			this.labelX73.Text = "تا";
+			this.labelX73.TextAlignment = StringAlignment.Center;
+			this.NumSendSmsToClock.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
+			this.NumSendSmsToClock.Location = new Point(477, 5);
+			this.NumSendSmsToClock.Maximum = new decimal(new int[]
+			{
+				24,
+				0,
+				0,
+				0
+			});
+			this.NumSendSmsToClock.Name = "NumSendSmsToClock";
+			this.NumSendSmsToClock.Size = new Size(59, 21);
+			this.NumSendSmsToClock.TabIndex = 34;
+			this.NumSendSmsToClock.TextAlign = HorizontalAlignment.Center;
+			this.NumSendSmsToClock.Value = new decimal(new int[]
+			{
+				22,
+				0,
+				0,
+				0
+			});
+			this.NumSendSmsFromClock.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
+			this.NumSendSmsFromClock.BackColor = SystemColors.Window;
+			this.NumSendSmsFromClock.Location = new Point(559, 5);
+			this.NumSendSmsFromClock.Maximum = new decimal(new int[]
+			{
+				23,
+				0,
+				0,
+				0
+			});
+			this.NumSendSmsFromClock.Name = "NumSendSmsFromClock";
+			this.NumSendSmsFromClock.Size = new Size(59, 21);
+			this.NumSendSmsFromClock.TabIndex = 33;
+			this.NumSendSmsFromClock.TextAlign = HorizontalAlignment.Center;
+			this.NumSendSmsFromClock.Value = new decimal(new int[]
+			{
+				7,
+				0,
+				0,
+				0
+			});
+			this.labelX74.BackColor = Color.Transparent;
+			this.labelX74.BackgroundStyle.CornerType = eCornerType.Square;
+			this.labelX74.Location = new Point(624, 5);
+			this.labelX74.Name = "labelX74";
+			this.labelX74.RightToLeft = RightToLeft.Yes;
+			this.labelX74.Size = new Size(335, 21);
+			this.labelX74.TabIndex = 32;
+			this.labelX74.Text = "پیامک ها  بین چه ساعاتی از روز اجازه ارسال داشته باشند؟";
+			this.labelX74.TextAlignment = StringAlignment.Far;
+			this.labelX70.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
+			this.labelX70.BackColor = Color.Transparent;
+			this.labelX70.BackgroundStyle.CornerType = eCornerType.Square;
+			this.labelX70.Location = new Point(539, 31);
+			this.labelX70.Name = "labelX70";
+			this.labelX70.Size = new Size(19, 21);
+			this.labelX70.TabIndex = 31;
+			this.labelX70.Text = "تا";
+			this.labelX70.TextAlignment = StringAlignment.Center;
+			this.NumSendIncompleteSmsToClock.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
+			this.NumSendIncompleteSmsToClock.Location = new Point(477, 31);
+			this.NumSendIncompleteSmsToClock.Maximum = new decimal(new int[]
+			{
+				24,
+				0,
+				0,
+				0
+			});
+			this.NumSendIncompleteSmsToClock.Name = "NumSendIncompleteSmsToClock";
+			this.NumSendIncompleteSmsToClock.Size = new Size(59, 21);
+			this.NumSendIncompleteSmsToClock.TabIndex = 30;
+			this.NumSendIncompleteSmsToClock.TextAlign = HorizontalAlignment.Center;
+			this.NumSendIncompleteSmsToClock.Value = new decimal(new int[]
+			{
+				10,
+				0,
+				0,
+				0
+			});
+			this.NumSendIncompleteSmsFromClock.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
+			this.NumSendIncompleteSmsFromClock.BackColor = SystemColors.Window;
+			this.NumSendIncompleteSmsFromClock.Location = new Point(559, 31);
+			this.NumSendIncompleteSmsFromClock.Maximum = new decimal(new int[]
+			{
+				23,
+				0,
+				0,
+				0
+			});
+			this.NumSendIncompleteSmsFromClock.Name = "NumSendIncompleteSmsFromClock";
+			this.NumSendIncompleteSmsFromClock.Size = new Size(59, 21);
+			this.NumSendIncompleteSmsFromClock.TabIndex = 29;
+			this.NumSendIncompleteSmsFromClock.TextAlign = HorizontalAlignment.Center;
+			this.NumSendIncompleteSmsFromClock.Value = new decimal(new int[]
+			{
+				9,
+				0,
+				0,
+				0
+			});
+			this.labelX51.BackColor = Color.Transparent;
+			this.labelX51.BackgroundStyle.CornerType = eCornerType.Square;
+			this.labelX51.Location = new Point(624, 31);
+			this.labelX51.Name = "labelX51";
+			this.labelX51.RightToLeft = RightToLeft.Yes;
+			this.labelX51.Size = new Size(335, 21);
+			this.labelX51.TabIndex = 28;
+			this.labelX51.Text = "پیامک های تردد ناقص روز قبل، بین چه ساعاتی  ارسال شوند؟";
+			this.labelX51.TextAlignment = StringAlignment.Far;
+			this.TxtSmsIncompletePerson.Enabled = false;
+			this.TxtSmsIncompletePerson.Location = new Point(15, 370);
+			this.TxtSmsIncompletePerson.Multiline = true;
+			this.TxtSmsIncompletePerson.Name = "TxtSmsIncompletePerson";
+			this.TxtSmsIncompletePerson.ScrollBars = ScrollBars.Both;
+			this.TxtSmsIncompletePerson.Size = new Size(454, 50);
+			this.TxtSmsIncompletePerson.TabIndex = 27;
+			this.TxtSmsIncompletePerson.TabStop = false;
+			this.TxtSmsIncompletePerson.Click += this.TxtsSmsManageV_Click;
+			this.chkBxIncompletePerson.BackColor = Color.Transparent;
+			this.InitializeComponentPart2();
+			this.InitializeComponentPart3();
+			this.InitializeComponentPart4();
+			this.InitializeComponentPart5();
+			this.InitializeComponentPart6();
+		}
+	}
+}

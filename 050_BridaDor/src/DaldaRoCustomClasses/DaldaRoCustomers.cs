@@ -1,0 +1,20 @@
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using System;
+
+namespace BridaDor.DaldaRoCustomClasses
+{
+    /// <summary>
+    /// Customer lookup that always reads with the fixed first argument 3.
+    /// </summary>
+    public class DaldaRoCustomers : SharedActivation.ICusDal, IHasContext
+    {
+        public static SharedActivation.ICusDal Instance { get; private set; } = new DaldaRoCustomers();
+
+        public string ContextGuid { get; set; }
+        public WebCus Get(Guid tafsilGuid)
+        {
+            return bussiness.CLSCus.LoadData(3, tafsilGuid);
+        }
+    }
+}

@@ -1,0 +1,442 @@
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.LkService;
+
+namespace FenviRel.Business
+{
+    public class SoftwareSerialManager
+    {
+        public static async Task<ReturnedSaveFuncInfo> CountAsync(string version, Package package, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfo ret = new();
+            try
+            {
+                var lkInfo = await EnvironmentBusiness.GetLockInformationAsync(package, token).ConfigureAwait(false);
+                lkInfo.NumberOfDemoRun += 1;
+                if (lkInfo.X125 > 1000)
+                {
+                    lkInfo.X125 = 1;
+                    var temp = await Generate_SoftwareSerial_HozorAsync(version, token).ConfigureAwait(false);
+                    ret.AddReturnedValue(temp);
+                    lkInfo.SoftwareSerialHozor = temp.value;
+
+                    var temp_2 = await Generate_SoftwareSerial_AccountingAsync(version, token).ConfigureAwait(false);
+                    ret.AddReturnedValue(temp_2);
+                    lkInfo.SoftwareSerialAccounting = temp_2.value;
+                }
+                else
+                    lkInfo.X125 += 1;
+
+                await EnvironmentBusiness.SetLockInformationAsync(lkInfo, package, token).ConfigureAwait(false);
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+                throw;
+            }
+            return ret;
+        }
+
+        public static async Task<ReturnedSaveFuncInfo> ResetCountAsync(Package package, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfo ret = new();
+            try
+            {
+                var r = await EnvironmentBusiness.GetLockInformationAsync(package, token).ConfigureAwait(false);
+                r.X125 += 1;
+                await EnvironmentBusiness.SetLockInformationAsync(r, package, token).ConfigureAwait(false);
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                ret.AddReturnedValue(ex);
+                WebErrorLog.Instance.StartLog(ex);
+            }
+            return ret;
+        }
+
+        public static async Task<ReturnedSaveFuncInfoWithValue<string>> GetSoftwareSerial_AccountingAsync(string version, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfoWithValue<string> ret = new() { value = "" };
+            try
+            {
+                bool SoftwareSerialHasBeenChanged = false;
+                var r = await EnvironmentBusiness.GetLockInformationAsync(Package.LockServicePackage, token).ConfigureAwait(false);
+                var shoghol = PacketParser.Text.RemoveNoNumbers(r?.SoftwareSerialAccounting ?? "");
+
+                if (shoghol.Length == 17 && shoghol.Substring(2, 4) == version)
+                {
+                    ret.value = shoghol;
+                    return ret;
+                }
+
+                await CountAsync(version, Package.LockServicePackage, token).ConfigureAwait(false);
+                if (shoghol.Length != 17)
+                {
+                    var temp = await Generate_SoftwareSerial_AccountingAsync(version, token).ConfigureAwait(false);
+                    ret.value = temp.value;
+                    ret.AddReturnedValue(temp);
+                    shoghol = temp.value;
+                    if (r != null)
+                    {
+                        r.SoftwareSerialAccounting = shoghol;
+                        SoftwareSerialHasBeenChanged = true;
+                    }
+                }
+                if (shoghol.Substring(2, 4) != version)
+                {
+                    var temp = await Generate_SoftwareSerial_AccountingAsync(version, token).ConfigureAwait(false);
+                    ret.value = temp.value;
+                    shoghol = temp.value;
+                    if (r != null)
+                    {
+                        r.SoftwareSerialAccounting = shoghol;
+                        SoftwareSerialHasBeenChanged = true;
+                    }
+                }
+                if (SoftwareSerialHasBeenChanged && r != null)
+                    await EnvironmentBusiness.SetLockInformationAsync(r, Package.LockServicePackage, token).ConfigureAwait(false);
+                ret.value = shoghol;
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                ret.AddReturnedValue(ex);
+                WebErrorLog.Instance.StartLog(ex);
+            }
+            finally
+            {
+                if (ret.value == null)
+                    ret.value = "";
+            }
+            return ret;
+        }
+
+        public static async Task<ReturnedSaveFuncInfoWithValue<string>> Generate_SoftwareSerial_AccountingAsync(string version, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfoWithValue<string> ret = new();
+            try
+            {
+                ret.AddReturnedValue(await ResetCountAsync(Package.LockServicePackage, token).ConfigureAwait(false));
+                ret.value = Guid.NewGuid().ToString();
+                var r = SharedActivation.LKLogics.SoftwareSerialManager.Conv2Number(ret.value).ToString();
+                ret.value = Microsoft.VisualBasic.Strings.Right(r, 10);
+
+                ret.value = SharedActivation.LKLogics.SoftWareSerial.ActivationStaticVersion + "01" + version + ret.value;
+                ret.value += CheckSumManager.CreateCheckSum(ret.value);
+                ret.AddReturnedValue(await SetSoftwareSerialAccountingAsync(ret.value, token).ConfigureAwait(false));
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+                throw;
+            }
+            return ret;
+        }
+
+        private static async Task<ReturnedSaveFuncInfo> SetSoftwareSerialAccountingAsync(string value, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfo ret = new();
+            try
+            {
+                var r = await EnvironmentBusiness.GetLockInformationAsync(Package.LockServicePackage, token).ConfigureAwait(false);
+                r.SoftwareSerialAccounting = value;
+                await EnvironmentBusiness.SetLockInformationAsync(r, Package.LockServicePackage, token).ConfigureAwait(false);
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+                throw;
+            }
+            return ret;
+        }
+
+        public static async Task<ReturnedSaveFuncInfoWithValue<AccountingPackageClass>> SetAccountingSoftwareSerialAsync(string softwareSerial, string activationCode, List<PackageContainer>? packages, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfoWithValue<AccountingPackageClass> res = new() { value = new AccountingPackageClass() };
+            try
+            {
+                var lkInfo = await EnvironmentBusiness.GetLockInformationAsync(Package.LockServicePackage, token).ConfigureAwait(false) ?? new();
+                lkInfo.SoftwareSerialAccounting = softwareSerial;
+
+                var access_remove_days = await CLSActivation.RemoveDaysAsync(activationCode, Package.LockServicePackage, lkInfo, true, token).ConfigureAwait(false);
+                res.AddReturnedValue(access_remove_days);
+                lkInfo.AccountingActivationCode = access_remove_days.value;
+
+                var appType = await CLSActivation.ApplicationTypeAsync(softwareSerial, lkInfo.LkSerial.ToString(), access_remove_days.value).ConfigureAwait(false);
+                res.AddReturnedValue(appType);
+
+                res.value.Level = appType.value;
+                res.value.LkSerial = lkInfo.LkSerial;
+                res.value.SoftwareSerial = softwareSerial;
+
+                if (appType.value == Level_Accounting.ProductAndHesabok_MulticurrencyAndOffice_BarcodeAndCallerId_Demo ||
+                    appType.value == Level_Accounting.JamehDaryaft_Demo ||
+                    appType.value == Level_Accounting.JamehPardakht_Demo ||
+                    appType.value == Level_Accounting.JamehDaryaft ||
+                    appType.value == Level_Accounting.JamehPardakht)
+                {
+                    var setActiveDate = await CLSActivation.SetActiveDateAsync(DateTime.Now, Package.LockServicePackage, token).ConfigureAwait(false);
+                    res.AddReturnedValue(setActiveDate);
+                }
+                if (res.HasError)
+                    return res;
+
+                if (packages?.Any() == true)
+                {
+                    if (res.HasError)
+                        return res;
+
+                    string originalActivationCode = "";
+                    foreach (var item in packages)
+                    {
+                        var access_rd = await CLSActivation.RemoveDaysAsync(item.ActivationCode, null, lkInfo, true, token).ConfigureAwait(false);
+                        res.AddReturnedValue(access_rd);
+
+                        switch (item.Facility)
+                        {
+                            case EnLK_SpecialFacilities.Cheque_Khazaneh:
+                                lkInfo.Cheque_KhazaneActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationCheque_Khazane(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.Cheque = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.Aghsat:
+                                lkInfo.AghsatActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationAghsat(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.Installment = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.FinanceAccounting_Pishrafte:
+                                lkInfo.SpecialActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationAccountingPishrafte(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.AdvanceFinance = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.ProductDepot_Pishrafteh:
+                                lkInfo.ProductDepot_PishraftehActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationProductDepot_Pishrafteh(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.Depot = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.ReceiveTransfer:
+                                lkInfo.ServiceActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationService(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.Service = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.TaxCalculator:
+                                lkInfo.TaxActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationTax(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.Tax = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.CustomerClub:
+                                lkInfo.CustomerClubActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationCustomerClub(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.CustomerClub = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.PhoneCall:
+                                lkInfo.CallerIdActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationCallerId(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.CallerId = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.SerialNumber:
+                                lkInfo.ProductSerialActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationProductSerial(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.Serial = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.MultiCurrency:
+                                lkInfo.MultiCurrencyActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationMultiCurrency(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.MultiCurrency = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.DaySound:
+                                lkInfo.VoiceCallActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationVoiceCall(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.VoiceCall = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.InvoiceElements:
+                                lkInfo.TolidActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationTolid(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.Tolid = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.BarcodePrinter:
+                                lkInfo.BarcodeActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationBarcode(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.Barcode = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.ScaleDevice:
+                                lkInfo.ScaleActivationCode = access_rd.value;
+                                res.value.Scale = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                            case EnLK_SpecialFacilities.OCREngine:
+                                lkInfo.FileInfoArchiveActivationCode = access_rd.value;
+                                originalActivationCode = ActivationCodeClass.GetActivationFileInfoArchive(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                if (originalActivationCode == access_rd.value)
+                                    res.value.FileInfoArchive = new PackageContainer(item.Facility, true, originalActivationCode);
+                                break;
+                        }
+                    }
+                }
+                if (res.HasError)
+                    return res;
+
+                await EnvironmentBusiness.SetLockInformationAsync(lkInfo, Package.LockServicePackage, token).ConfigureAwait(false);
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+                throw;
+            }
+            return res;
+        }
+
+        public static async Task<ReturnedSaveFuncInfoWithValue<AttendancePackageClass>> SetAttendanceSoftwareSerialAsync(string softwareSerial, string activationCode, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfoWithValue<AttendancePackageClass> res = new() { value = new AttendancePackageClass() };
+            try
+            {
+                var lkInfo = await EnvironmentBusiness.GetLockInformationAsync(Package.PersonalHozor, token).ConfigureAwait(false) ?? new();
+                lkInfo.SoftwareSerialHozor = softwareSerial;
+
+                var access_remove_days = await CLSActivation.RemoveDaysAsync(activationCode, Package.PersonalHozor, lkInfo, true, token).ConfigureAwait(false);
+                res.AddReturnedValue(access_remove_days);
+                lkInfo.HoghoghActivationCode = access_remove_days.value;
+
+                var access_levelHozor = await CLSActivation.ApplicationHozorTypeAsync(softwareSerial, lkInfo.LkSerial.ToString(), access_remove_days.value, lkInfo.IsDemo).ConfigureAwait(false);
+                res.AddReturnedValue(access_levelHozor);
+
+                res.value.LevelHozor = access_levelHozor.value;
+                res.value.LkSerial = lkInfo.LkSerial;
+                res.value.SoftwareSerialHozor = softwareSerial;
+                if (access_levelHozor.value != LevelHozor.Unknown)
+                {
+                    var setActiveDate = await CLSActivation.SetActiveDateAsync(DateTime.Now, Package.PersonalHozor, token).ConfigureAwait(false);
+                    res.AddReturnedValue(setActiveDate);
+                }
+                if (res.HasError)
+                    return res;
+
+                await EnvironmentBusiness.SetLockInformationAsync(lkInfo, Package.PersonalHozor, token).ConfigureAwait(false);
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+                throw;
+            }
+            return res;
+        }
+        public static async Task<ReturnedSaveFuncInfoWithValue<string>> GetSoftwareSerial_HozorAsync(string version, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfoWithValue<string> ret = new();
+            try
+            {
+                ret.AddReturnedValue(await ResetCountAsync(Package.PersonalHozor, token).ConfigureAwait(false));
+                ret.value = Guid.NewGuid().ToString();
+                var r = SharedActivation.LKLogics.SoftwareSerialManager.Conv2Number(ret.value).ToString();
+                ret.value = Microsoft.VisualBasic.Strings.Right(r, 10);
+                ret.value = SharedActivation.LKLogics.SoftWareSerial.ActivationStaticVersion + "05" + version + ret.value;
+                ret.value += CheckSumManager.CreateCheckSum(ret.value);
+                ret.AddReturnedValue(await SetSoftwareSerial_HozorAsync(ret.value, token).ConfigureAwait(false));
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                ret.value = "";
+                WebErrorLog.Instance.StartLog(ex);
+                throw;
+            }
+            return ret;
+        }
+
+
+
+        public static async Task<ReturnedSaveFuncInfoWithValue<string>> Generate_SoftwareSerial_HozorAsync(string version, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfoWithValue<string> ret = new();
+            try
+            {
+                ret.AddReturnedValue(await ResetCountAsync(Package.PersonalHozor, token).ConfigureAwait(false));
+                ret.value = Guid.NewGuid().ToString();
+                ret.value = Microsoft.VisualBasic.Strings.Right(Microsoft.VisualBasic.Conversion.Fix(SharedActivation.LKLogics.SoftwareSerialManager.Conv2Number(ret.value).ToString()).ToString(), 10);
+                ret.value = "05" + version + ret.value;
+                ret.value += CheckSumManager.CreateCheckSum(ret.value);
+                ret.AddReturnedValue(await SetSoftwareSerial_HozorAsync(ret.value, token).ConfigureAwait(false));
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                ret.value = "";
+                WebErrorLog.Instance.StartLog(ex);
+                throw;
+            }
+            return ret;
+        }
+        public static async Task<ReturnedSaveFuncInfo> SetSoftwareSerial_HozorAsync(string value, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor();
+            ReturnedSaveFuncInfo ret = new();
+            try
+            {
+                var r = await EnvironmentBusiness.GetLockInformationAsync(Package.PersonalHozor, token).ConfigureAwait(false);
+                r.SoftwareSerialHozor = value;
+                await EnvironmentBusiness.SetLockInformationAsync(r, Package.PersonalHozor, token).ConfigureAwait(false);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+                throw;
+            }
+            return ret;
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using PacketParser.BusinessLayer;
+using PacketParser.DalInterfaces;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using Serilog;
+using System;
+using System.Collections.Concurrent;
+using System.Threading.Tasks;
+using PayamakDAL.Business;
+using System.Drawing.Printing;
+
+namespace PayamakDAL
+{
+    public class clsRunScriptRepo : ISettingRepo, IHasContext
+    {
+        public string ContextGuid { get; private set; }
+
+        private clsRunScriptRepo(string contextGuid)
+        {
+            ContextGuid = contextGuid;
+        }
+
+        /// <summary>
+        /// Returns one shared repository per context guid; a null guid makes the dictionary lookup
+        /// throw.
+        /// </summary>
+        public static ISettingRepo GetInstance(string contextGuid)
+        {
+            if (_dic.TryGetValue(contextGuid, out ISettingRepo ss))
+                return ss;
+
+            // Two callers racing here may each build an instance; TryAdd keeps the first, yet the
+            // loser still returns its own unstored copy.
+            ss = new clsRunScriptRepo(contextGuid);
+            _dic.TryAdd(contextGuid, ss);
+            return ss;
+        }
+
+        /// <summary>
+        /// Both connectionString and the context are ignored; the value comes from
+        /// ApplicationSetting alone.
+        /// </summary>
+        public async Task<string> GetValueAsync(string connectionString, string key)
+        {
+            return new ApplicationSetting(key).Val;
+        }
+
+        public async Task<ReturnedSaveFuncInfo> SaveSettingAsync(string connectionString, string key, string value)
+		{
+			var ReturnValue = new ReturnedSaveFuncInfo();
+            try
+            {
+                new ApplicationSetting(key).Save(value);
+            }
+            catch (Exception ex)
+            {
+                // Failures are only logged, so callers receive an empty result even when the save
+                // failed.
+                Log.Error(ex, "");
+            }
+            return ReturnValue;
+        }
+
+        private static ConcurrentDictionary<string, ISettingRepo> _dic = new ConcurrentDictionary<string, ISettingRepo>();
+    }
+}

@@ -1,0 +1,6 @@
+namespace PcPosClassLibrary
+{
+    class Parser
+    {
+    }
+}

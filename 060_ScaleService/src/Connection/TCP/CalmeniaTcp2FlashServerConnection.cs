@@ -1,0 +1,26 @@
+using PacketParser.Entities;
+using PacketParser.Scale;
+
+using ScaleWirelessApi;
+using ScaleWirelessApi.Connection;
+
+using Serilog;
+
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+
+
+namespace ScaleService.Connection.TCP
+{
+	public class CalmeniaTcp2FlashServerConnection : TcpServerConnectionBase
+	{
+		public override ConnectionType ConnectionType => ConnectionType.Calmenia;
+
+		public CalmeniaTcp2FlashServerConnection(IPAddress address, int port, IScaleResolver resolver, IScaleConnectionManager connectionManager, ILogger logger, ILogger scaleCommandLogger)
+			: base(address, port, resolver, connectionManager, logger, scaleCommandLogger) { }
+
+		override public async Task<BaseScaleConnection> InitializeAsync(int port, TcpClient connection, IScaleResolver resolver, ScaleConnectionSettings settings, ILogger logger, ILogger scaleCommandLogger)
+			=> await CalmeniaScaleConnection.Initialize(port, connection, resolver, settings, logger, scaleCommandLogger);
+	}
+}

@@ -1,0 +1,11 @@
+using PacketParser.BusinessLayer;
+
+namespace ScaleService;
+
+public class FendadorResult
+{
+    /// <summary>
+    /// Holds the outcome of a save call.
+    /// </summary>
+    public ReturnedSaveFuncInfo Result { get; set; }
+}

@@ -1,0 +1,9 @@
+namespace ServerHub.Attendance.Sybenix
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class SybenixTerminal
+    {
+    }
+}
