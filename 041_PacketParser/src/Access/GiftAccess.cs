@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Access
 {

@@ -1,6 +1,6 @@
 using PacketParser.Access.SanadStatusAccess;
 using PacketParser.Access.SanadStatusAccess.DefautAccess;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System.Collections.Generic;
 using System.ComponentModel;
 

@@ -1,5 +1,5 @@
 using PacketParser.Access.SanadStatusAccess.DefautAccess.Other;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Access
 {

@@ -1,5 +1,5 @@
 using PacketParser.Entities;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System;
 using System.ComponentModel;
 

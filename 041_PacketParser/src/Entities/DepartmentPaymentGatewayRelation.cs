@@ -1,7 +1,7 @@
 namespace PacketParser.Entities;
 
 using System;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 /// <summary>
 /// Display names are supplied through PersianName attributes.

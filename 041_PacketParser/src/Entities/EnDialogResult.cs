@@ -1,4 +1,4 @@
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Entities
 {

@@ -1,4 +1,4 @@
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 // ReSharper disable once CheckNamespace
 namespace PacketParser.Entities

@@ -1,6 +1,6 @@
 // ReSharper disable once CheckNamespace
 
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Entities
 {

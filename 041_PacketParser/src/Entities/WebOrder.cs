@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities.Interfaces;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -8,7 +8,7 @@ using PacketParser.EventArgs;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System.Diagnostics.CodeAnalysis;
 
 namespace PacketParser.Entities

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Entities
 {

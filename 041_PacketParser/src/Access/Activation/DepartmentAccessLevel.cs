@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PacketParser.Entities;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using PacketParser.Entities.Activation;
 using Newtonsoft.Json;
 using PacketParser.Entities.Orders;

@@ -1,5 +1,5 @@
 using PacketParser.Entities;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using PacketParser.Entities.Activation;
 using System.ComponentModel;
 using Newtonsoft.Json;

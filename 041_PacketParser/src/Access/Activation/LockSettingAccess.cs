@@ -1,6 +1,6 @@
 using System;
 using PacketParser.Entities.Activation;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System.ComponentModel;
 using Newtonsoft.Json;
 

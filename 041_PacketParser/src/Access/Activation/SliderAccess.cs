@@ -1,4 +1,4 @@
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System.ComponentModel;
 
 namespace PacketParser.Access.Activation

@@ -4,7 +4,7 @@ using PacketParser.DalInterfaces;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
 using PacketParser.Entities.Enum;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 using PacketParser.Attendance.Access.RaBitRule;
 using PacketParser.Entities.Attendance;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Attendance.Access
 {

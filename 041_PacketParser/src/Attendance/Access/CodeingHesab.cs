@@ -1,7 +1,7 @@
 using PacketParser.Attendance.Access.RaBitRule;
 using PacketParser.Attendance.BusinessLayer;
 using PacketParser.Entities.Attendance;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Attendance.Access
 {

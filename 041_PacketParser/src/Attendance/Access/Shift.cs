@@ -2,7 +2,7 @@ using PacketParser.Attendance.Access.RaBitRule;
 using PacketParser.Attendance.BusinessLayer;
 using PacketParser.Entities.Attendance;
 using PacketParser.Entities.Enum;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System;
 
 namespace PacketParser.Attendance.Access

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Entities.Department
 {
