@@ -1,5 +1,5 @@
 using System;
-using PacketParser.Entities.WebErrorLog;
+using PacketParser.Entities;
 
 namespace PacketParser;
 

@@ -36,7 +36,7 @@ namespace PacketParser
         }
 
 
-        public static string ToStringJson(object? item, bool indented = false)
+        public static string ToStringJson(this object? item, bool indented = false)
         {
             try
             {
@@ -61,7 +61,7 @@ namespace PacketParser
             }
             catch (Exception ex)
             {
-                WebErrorLog.ErrorLogInstance.StartLog(ex, ErrorHint: "ItemType:" + item.GetType()?.ToString());
+                WebErrorLog.ErrorLogInstance.StartLog(ex, description: "ItemType:" + item.GetType()?.ToString());
 
             }
 
@@ -71,7 +71,7 @@ namespace PacketParser
         /// A null settings argument falls back to DefaultOptions. Unlike the overload above, no
         /// depth limit is set here.
         /// </summary>
-        public static string ToStringJson(object? item, JsonSerializerSettings option)
+        public static string ToStringJson(this object? item, JsonSerializerSettings option)
         {
             try
             {
@@ -94,7 +94,7 @@ namespace PacketParser
             }
             catch (Exception ex)
             {
-                WebErrorLog.ErrorLogInstance.StartLog(ex, ErrorHint: "ItemType:" + item.GetType().ToString());
+                WebErrorLog.ErrorLogInstance.StartLog(ex, description: "ItemType:" + item.GetType().ToString());
 
             }
 
@@ -126,7 +126,7 @@ namespace PacketParser
             }
             catch (Exception ex)
             {
-                WebErrorLog.ErrorLogInstance.StartLog(ex, ErrorHint: "");
+                WebErrorLog.ErrorLogInstance.StartLog(ex, description: "");
 
             }
 
@@ -175,7 +175,7 @@ namespace PacketParser
                 // a failed parse looks the same as empty input.
                 if (sendErrorIfException)
                 {
-                    WebErrorLog.ErrorLogInstance.StartLog(ex, ErrorHint: "from string\r\n" +
+                    WebErrorLog.ErrorLogInstance.StartLog(ex, description: "from string\r\n" +
                         "memberName:" + memberName + "\r\n" +
                         "sourceFilePath:" + sourceFilePath + "\r\n" +
                         $"sourceLineNumber:{sourceLineNumber}\r\n" +
@@ -215,7 +215,7 @@ namespace PacketParser
             {
                 if (sendErrorIfException)
                 {
-                    WebErrorLog.ErrorLogInstance.StartLog(ex, ErrorHint: "string+converter\r\n" +
+                    WebErrorLog.ErrorLogInstance.StartLog(ex, description: "string+converter\r\n" +
                         "memberName:" + memberName + "\r\n" +
                         "sourceFilePath:" + sourceFilePath + "\r\n" +
                         $"sourceLineNumber:{sourceLineNumber}\r\n" +
@@ -254,7 +254,7 @@ namespace PacketParser
             {
                 if (sendErrorIfException)
                 {
-                    WebErrorLog.ErrorLogInstance.StartLog(ex, ErrorHint: "from bytes\r\n" +
+                    WebErrorLog.ErrorLogInstance.StartLog(ex, description: "from bytes\r\n" +
                         "memberName:" + memberName + "\r\n" +
                         "sourceFilePath:" + sourceFilePath + "\r\n" +
                         $"sourceLineNumber:{sourceLineNumber}");

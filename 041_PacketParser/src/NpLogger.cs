@@ -6,7 +6,7 @@ using System.Collections.Concurrent;
 
 namespace PacketParser
 {
-    public class NpLogger : ILogger
+    public class NpLogger : Microsoft.Extensions.Logging.ILogger
     {
         private readonly string _name;
         private readonly LogLevel _logLevel;
@@ -73,7 +73,7 @@ namespace PacketParser
             _logLevel = configuration.MinLogLevel;
         }
 
-        public ILogger CreateLogger(string categoryName)
+        public Microsoft.Extensions.Logging.ILogger CreateLogger(string categoryName)
         {
             // Loggers are cached per category name, and each keeps the level it was created with.
             return _loggers.GetOrAdd(categoryName, name => new NpLogger(name, _logLevel));

@@ -514,6 +514,15 @@ namespace PacketParser
                         await context.WebUserLog.DataReceived(packet, ConnectionUniqueId, connection);
 
                         break;
+                    case PacketType.Account:
+                        await context.WebAccount.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.ChequeMOperation:
+                        await context.WebChequeMOperation.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.ChequeShOperation:
+                        await context.WebChequeShOperation.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
                     default:
                         line = 39;
                         Serilog.Log.Warning("UnRecognized Data Recived: {@packet}", packet);

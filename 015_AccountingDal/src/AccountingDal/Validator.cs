@@ -14,7 +14,7 @@ using EntityCache.Business.Accounting.Selection;
 using EntityCache.Business.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.AccountingRelatedEntities.Defaults;
 using PacketParser.ResourceManagement;

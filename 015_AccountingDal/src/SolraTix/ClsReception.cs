@@ -6,7 +6,7 @@ using EntityCache.Mapping.BusinessMappers;
 using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using Serilog;

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Access;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.EventArgs;
 using PacketParser.Settings.Accounting.UserSettings;
 using Serilog;

@@ -13,7 +13,7 @@ using static PacketParser.Utilities;
 using FormCustom.Cache;
 using FormCustom.CallCenter;
 using PacketParser;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities.Filters;
 
 namespace AccountingUi.Khazane

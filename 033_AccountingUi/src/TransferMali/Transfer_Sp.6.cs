@@ -7,7 +7,7 @@ using EntityCache.Mapping.BusinessMappers;
 using EntityCache.Mapping.BusinessMappers.Accounting.Khazane.Reception;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using PacketParser.Filters.Configs;

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Sanad;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using Serilog;

@@ -1,6 +1,6 @@
 using FormCustom.Cache;
 using PacketParser;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Settings;
 using PacketParser.Settings.Accounting;

@@ -1,4 +1,3 @@
-using PacketParser.DataBase;
 using System.ComponentModel;
 
 namespace PacketParser.Access

@@ -1,6 +1,4 @@
-using PacketParser.DataBase;
 using System.ComponentModel;
-using static PacketParser.DataBase.PShopContext;
 
 namespace PacketParser.Access
 {

@@ -1,3 +1,4 @@
+using System;
 namespace PacketParser.Assistance
 {
 	public static class FinancialCalculator

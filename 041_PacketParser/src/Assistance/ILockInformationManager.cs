@@ -1,8 +1,6 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using System.Threading.Tasks;
-using PacketParser.DataLayer;
-using Dto;
 using Serilog;
 using PacketParser.Entities.Department;
 

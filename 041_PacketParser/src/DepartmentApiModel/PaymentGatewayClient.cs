@@ -32,7 +32,7 @@ namespace PacketParser.DepartmentApiModel
                 // The bool is formatted into the path, so the segment is "True" or "False".
                 var ret = await HttpHelpers.GetFromApi<List<WebPaymentGateway>>(Url + $"api/PaymentGatewayGetAllAsync/{status}", depUser, depPass,
                     source, token).ConfigureAwait(false);
-                res.AddReturnedValue(ret, kind: ReturnedState.Normal);
+                res.AddReturnedValue(ret, ignoreStates: ReturnedState.Normal);
                 // If the call returned no value, this line throws and the catch turns it into an
                 // error result.
                 res.value = ret.value.Data;
@@ -57,7 +57,7 @@ namespace PacketParser.DepartmentApiModel
             {
                 var ret = await HttpHelpers.GetFromApi<WebPaymentGateway>(Url + $"api/PaymentGateway/{guid}", depUser, depPass,
                     source, token).ConfigureAwait(false);
-                res.AddReturnedValue(ret, kind: ReturnedState.Normal);
+                res.AddReturnedValue(ret, ignoreStates: ReturnedState.Normal);
                 res.value = ret.value.Data;
             }
             catch (Exception e)

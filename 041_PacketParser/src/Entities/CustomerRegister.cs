@@ -46,7 +46,7 @@ namespace PacketParser.Entities
         /// <summary>
         /// Nothing here awaits, so the method runs synchronously and returns a completed task.
         /// </summary>
-        public async System.Threading.Tasks.Task<CustomerRegister> MapAsync(string contextGuid, CustomerRegister source, CustomerRegister destination = null, string tranName = "")
+        public async System.Threading.Tasks.Task<CustomerRegister> MapAsync(string contextGuid, CustomerRegister source, CustomerRegister destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -87,7 +87,7 @@ namespace PacketParser.Entities
 
         }
 
-        public System.Threading.Tasks.Task<System.Collections.Generic.List<CustomerRegister>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<CustomerRegister> source, System.Collections.Generic.List<CustomerRegister> destination = null, string tranName = "")
+        public System.Threading.Tasks.Task<System.Collections.Generic.List<CustomerRegister>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<CustomerRegister> source, System.Collections.Generic.List<CustomerRegister> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             // The list is mapped through MapAsync on this instance, with 20 passed as the last
             // argument.

@@ -362,7 +362,25 @@ namespace PacketParser.Entities
         /// </summary>
         [PersianNameAttribute.PersianName("انبار پیشرفته")] Depot = 16,
         [PersianNameAttribute.PersianName("سرویس و خدمات پیشرفته")] Service = 32,
-        [PersianNameAttribute.PersianName("سامانه امور مالیاتی")] Tax = 64
+        [PersianNameAttribute.PersianName("سامانه امور مالیاتی")] Tax = 64,
+        // The package names of LkService.AccountingPackageClass. A package that is one of the
+        // facilities above shares its value; the others take the next free bits, the last one the
+        // sign bit (short.MinValue, 0x8000), so all sixteen bits of the short are used.
+        [PersianNameAttribute.PersianName("سامانه امور مالیاتی")] مالیاتی = Tax,
+        [PersianNameAttribute.PersianName("مالی پیشرفته")] پیشرفته_مالی = AdvancedFinance,
+        [PersianNameAttribute.PersianName("چک-خزانه")] چک_و_سفته = Cheque,
+        [PersianNameAttribute.PersianName("قسط و وام")] اقساط = Aghsat,
+        [PersianNameAttribute.PersianName("انبار پیشرفته")] پيشرفته_موجودي_کالا = Depot,
+        [PersianNameAttribute.PersianName("سرویس و خدمات پیشرفته")] سرويس = Service,
+        [PersianNameAttribute.PersianName("باسکول")] باسکول = 128,
+        [PersianNameAttribute.PersianName("شماره گیر")] شماره_گیر = 256,
+        [PersianNameAttribute.PersianName("بارکد")] بارکد = 512,
+        [PersianNameAttribute.PersianName("باشگاه مشتریان")] باشگاه_مشتريان = 1024,
+        [PersianNameAttribute.PersianName("شماره سریالی")] شماره_سريالي = 2048,
+        [PersianNameAttribute.PersianName("چند نرخی ارزی")] چند_نرخی_ارزی = 4096,
+        [PersianNameAttribute.PersianName("تلفن گویا")] تلفن_گويا = 8192,
+        [PersianNameAttribute.PersianName("تولید")] توليد = 16384,
+        [PersianNameAttribute.PersianName("بایگانی مدارک")] بایگانی_مدارک = short.MinValue
     }
 
     public enum EnMenuItemType : short

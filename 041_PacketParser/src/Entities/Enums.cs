@@ -371,7 +371,13 @@ namespace PacketParser.Entities
         [PersianName("میکروسرویس گزارش خطا")]
         [TelegramName("#میکروسرویس گزارش خطا")]
         MicroserviceErrorReporting,
-        Microservice_ErrorReporting
+        Microservice_ErrorReporting,
+        [PersianName("فعالسازی")]
+        [TelegramName("#Activation")]
+        Activation,
+        [PersianName("پورتال GPS")]
+        [TelegramName("#GpsPortal")]
+        GpsPortal
     }
     public enum EnumConnectionType : short
     {
@@ -798,7 +804,20 @@ namespace PacketParser.Entities
         [PersianName("رابط کاربری")]
         UserInterface,
         [PersianName("انتقال")]
-        Transfer
+        Transfer,
+        Unknown,
+        UnKnowenSystem,
+        System,
+        General,
+        Web,
+        ws,
+        FrontEnd,
+        Form,
+        PacketParser,
+        PacketParser_CS,
+        SendingQueue,
+        HozoorMaliyat,
+        Null
     }
     public enum EnDataType : short
     {

@@ -1,4 +1,3 @@
-using Entities.Interfaces.Accounting.Note;
 using PacketParser.Entities.Interfaces;
 using System;
 using Entities.Interfaces;

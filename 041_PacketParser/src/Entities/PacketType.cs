@@ -302,5 +302,74 @@ public enum PacketType
     Sanad = 98,
 
     [PersianName("انتقال کالا بین انبارها")]
-    DepEnteghal = 99
+    DepEnteghal = 99,
+
+    [PersianName("گزارش وضعیت سند")]
+    SanadStatusReport = 200,
+
+    [PersianName("منطقه ویزیتور")]
+    VisitorArea = 201,
+
+    [PersianName("همگام سازی موجودیت")]
+    WebEntitySync = 202,
+
+    [PersianName("ورود به سامانه مودیان")]
+    TaxLogin = 203,
+
+    [PersianName("گروه اقساط")]
+    AghsatMGroup = 204,
+
+    [PersianName("دپارتمان حضور و غیاب")]
+    AttDepartment = 205,
+
+    [PersianName("پرسنل ثبت شده در دستگاه حضور و غیاب")]
+    AttendanceDeviceLogOnPersonel = 206,
+
+    [PersianName("اطلاعات بیومتریک")]
+    BioMetric = 207,
+
+    [PersianName("ثبت بیومتریک در دستگاه")]
+    BioWriteMetric = 208,
+
+    [PersianName("نقش مشتری")]
+    CustomerRole = 209,
+
+    [PersianName("سالن")]
+    Hall = 210,
+
+    [PersianName("اطلاعات قفل")]
+    LkInfo = 211,
+
+    [PersianName("میز")]
+    Placement = 212,
+
+    [PersianName("سطح قیمت کالا")]
+    ProductPriceLevel = 213,
+
+    [PersianName("مالیات")]
+    Tax = 214,
+
+    [PersianName("استعلام کد اقتصادی در سامانه مودیان")]
+    TaxEconomicCodeState = 215,
+
+    [PersianName("صورت حساب های سامانه مودیان")]
+    Taxes = 216,
+
+    [PersianName("مانده حساب")]
+    Account = 217,
+
+    [PersianName("عملیات چک دریافتنی")]
+    ChequeMOperation = 218,
+
+    [PersianName("عملیات چک پرداختنی")]
+    ChequeShOperation = 219,
+
+    [PersianName("مرخصی پرسنل")]
+    AttPersonLeave = 220,
+
+    [PersianName("کوپن تخفیف")]
+    DiscountCoupon = 221,
+
+    [PersianName("نحوه آشنایی")]
+    IntroductionMethod = 222
 }

@@ -7,7 +7,7 @@ namespace PacketParser.Entities
         public int RequestCount { get; set; }
         public System.DateTime LastRequest { get; set; }
    
-        public async System.Threading.Tasks.Task<RegisterRequest> MapAsync(string contextGuid, RegisterRequest source, RegisterRequest destination = null, string tranName = "")
+        public async System.Threading.Tasks.Task<RegisterRequest> MapAsync(string contextGuid, RegisterRequest source, RegisterRequest destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -38,7 +38,7 @@ namespace PacketParser.Entities
 
         }
 
-        public System.Threading.Tasks.Task<System.Collections.Generic.List<RegisterRequest>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<RegisterRequest> source, System.Collections.Generic.List<RegisterRequest> destination = null, string tranName = "")
+        public System.Threading.Tasks.Task<System.Collections.Generic.List<RegisterRequest>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<RegisterRequest> source, System.Collections.Generic.List<RegisterRequest> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             // Each item goes through MapAsync on this instance, with 20 as the last argument.
             return MapperUtilities.MapListAsync<RegisterRequest, RegisterRequest>(source, contextGuid, this as IItemAsyncMapper<RegisterRequest, RegisterRequest>, destination, tranName, 20);

@@ -65,7 +65,7 @@ namespace PacketParser.Entities
                 try
                 {
                     return new Packet(PacketType.AghsatMGroup, (short)AghsatMGroupActions.ReadRequest
-                                , items: new List<string>()
+                                , null, new List<string>()
                                    {
                                ((short)5).ToString(),
                                new AghsatAshkhasReadEventArgs
@@ -73,7 +73,7 @@ namespace PacketParser.Entities
                                     Modified = modified
                                }.ToString(),
                                }.ToArray()
-                                   , synced: false);
+                                   , 0, 1, Guid.NewGuid(), isSynced: false);
                 }
                 catch (Exception e)
                 {

@@ -7,11 +7,11 @@ using System.Threading.Tasks;
 using Entities.Interfaces;
 using Entities.Interfaces.Accounting;
 using Entities.Interfaces.Accounting.Cheque.Pardakhtcheque;
-using Entities.Interfaces.Accounting.Note;
 using Newtonsoft.Json;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.EventArgs;
+using Tracing = PacketParser.Entities;
 
 namespace PacketParser.Entities
 {

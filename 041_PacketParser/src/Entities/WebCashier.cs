@@ -3,7 +3,6 @@ using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Settings.Accounting.UserSettings;
 using System;
 using System.Collections.Generic;
-using static PacketParser.Entities.SimpleConstructors;
 
 namespace PacketParser.Entities
 {

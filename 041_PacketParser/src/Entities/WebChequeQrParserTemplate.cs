@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.Entities.Interfaces.Accounting.DetailedAccounting;
 using System;
 using System.Collections.Generic;
 using System.Threading;

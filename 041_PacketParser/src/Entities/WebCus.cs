@@ -3,7 +3,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.DepartmentApiModel;
 using PacketParser.EventArgs;
 using PacketParser.Mapping;
-using PacketParser.SiteManagementApiModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -544,7 +543,7 @@ namespace PacketParser.Entities
                     Modified = modified
                 };
                 args.Add(a.ToString());
-                var p = new Packet(PacketType.Customer, (short)CustomerActions.ReadRequest, null, args.ToArray());
+                var p = new Packet(PacketType.Customer, (short)CustomerActions.ReadRequest, null, args.ToArray(), 0, 1, Guid.NewGuid());
                 return p;
             }
             catch (Exception ex)
@@ -714,7 +713,7 @@ namespace PacketParser.Entities
                     SmsCode = SmsCode
                 };
                 args.Add(a.ToString());
-                var p = new Packet(PacketType.Customer, (short)CustomerActions.CommitRequest, null, args.ToArray());
+                var p = new Packet(PacketType.Customer, (short)CustomerActions.CommitRequest, null, args.ToArray(), 0, 1, Guid.NewGuid());
                 return p;
             }
             catch (Exception ex)
@@ -747,7 +746,7 @@ namespace PacketParser.Entities
                     RequestedCustomerGuid = RequestedCusGuid
                 };
                 args.Add(a.ToString());
-                var p = new Packet(PacketType.Customer, (short)CustomerActions.CommitResponse, null, args.ToArray());
+                var p = new Packet(PacketType.Customer, (short)CustomerActions.CommitResponse, null, args.ToArray(), 0, 1, Guid.NewGuid());
                 return p;
             }
             catch (Exception ex)
@@ -778,7 +777,7 @@ namespace PacketParser.Entities
                 args.Add(a.ToString());
                 // Unlike the other single packets, this one carries the customer as a JSON body.
                 // DataReceived reads it from PacketContents into TempCustomer.
-                var p = new Packet(PacketType.Customer, (short)CustomerActions.TempSaveRequest, Json.ToBytesJson(customer), args.ToArray());
+                var p = new Packet(PacketType.Customer, (short)CustomerActions.TempSaveRequest, Json.ToBytesJson(customer), args.ToArray(), 0, 1, Guid.NewGuid());
                 return p;
             }
             catch (Exception ex)
@@ -812,7 +811,7 @@ namespace PacketParser.Entities
                     RequestedCustomerGuid = RequestedCusGuid
                 };
                 args.Add(b.ToString());
-                var p = new Packet(PacketType.Customer, (short)CustomerActions.TempSaveResponse, null, args.ToArray());
+                var p = new Packet(PacketType.Customer, (short)CustomerActions.TempSaveResponse, null, args.ToArray(), 0, 1, Guid.NewGuid());
                 return p;
             }
             catch (Exception ex)
@@ -902,7 +901,7 @@ namespace PacketParser.Entities
                     UserName = username
                 };
                 args.Add(a.ToString());
-                var p = new Packet(PacketType.Customer, (short)CustomerActions.PasswordRecoveryRequest, null, args.ToArray());
+                var p = new Packet(PacketType.Customer, (short)CustomerActions.PasswordRecoveryRequest, null, args.ToArray(), 0, 1, Guid.NewGuid());
                 return p;
             }
             catch (Exception ex)
@@ -925,7 +924,7 @@ namespace PacketParser.Entities
                     Message = message
                 };
                 args.Add(a.ToString());
-                var p = new Packet(PacketType.Customer, (short)CustomerActions.PasswordRecoveryResponse, null, args.ToArray());
+                var p = new Packet(PacketType.Customer, (short)CustomerActions.PasswordRecoveryResponse, null, args.ToArray(), 0, 1, Guid.NewGuid());
                 return p;
             }
             catch (Exception ex)
@@ -1147,7 +1146,7 @@ namespace PacketParser.Entities
         /// the direct field copies after it overwrite the same phone fields with the source values.
         /// An exception during copying is logged, and the partly filled destination is returned.
         /// </summary>
-        public async Task<WebCus> MapAsync(string contextGuid, WebCus source, WebCus destination = null, string tranName="")
+        public async Task<WebCus> MapAsync(string contextGuid, WebCus source, WebCus destination = null, string tranName="", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -1265,7 +1264,7 @@ namespace PacketParser.Entities
         /// this instance as the mapper.
         /// </summary>
         public Task<List<WebCus>> MapListAsync(string contextGuid,
-            IEnumerable<WebCus> source, List<WebCus> destination = null, string tranName="")
+            IEnumerable<WebCus> source, List<WebCus> destination = null, string tranName="", System.Threading.CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.DataLayer;
 using PacketParser.EventArgs;
 using System;
 using System.Collections.Generic;
@@ -154,7 +153,7 @@ namespace PacketParser.Entities
                     Top = Top,
                     Status = status,
                 }.ToString());
-                return new Packet(PacketType.DepEnteghal, (short)DepEnteghalActions.ReadRequest, PacketContents: data.ToArray());
+                return new Packet(PacketType.DepEnteghal, (short)DepEnteghalActions.ReadRequest, null, data.ToArray(), 0, 1, Guid.NewGuid());
             }
             catch (Exception e)
             {

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
-using PacketParser.DataLayer;
 using PacketParser.EventArgs;
 
 namespace PacketParser.Entities
@@ -72,7 +71,7 @@ namespace PacketParser.Entities
                     }.ToString()
                 };
 
-                return new Packet(PacketType.Desc, (short)DescActions.ReadRequest, PacketContents: data);
+                return new Packet(PacketType.Desc, (short)DescActions.ReadRequest, null, data, 0, 1, Guid.NewGuid());
 
             }
             catch (Exception e)

@@ -13,6 +13,7 @@ namespace PacketParser.Entities
         public bool Status { get; set; }
         public DateTime Modified { get; set; }
         public string Title { get; set; }
+        string IGift.Titel { get => Title; set => Title = value; }
         public string Discription { get; set; }
         public EnTypeChose Type { get; set; }
         public MetaData.GiftMetaData MetaData { get; set; }

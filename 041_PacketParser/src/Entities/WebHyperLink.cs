@@ -57,7 +57,7 @@ namespace PacketParser.Entities
             try
             {
                 var Args = new List<string> {((short)HyperLinkActions.ReadRequest).ToString(), new HyperLinkReadEventArgs() { Modified = modified}.ToString()};
-                return new Packet(PacketType.HyperLink, 5, args: Args.ToArray());
+                return new Packet(PacketType.HyperLink, 5, null, Args.ToArray(), 0, 1, Guid.NewGuid());
             }
             catch (Exception e)
             {

@@ -62,7 +62,7 @@ namespace PacketParser.Entities
             try
             {
                 var Args = new List<string> { ((short)NewsActions.ReadRequest).ToString(), new NewsReadEventArgs() { Modified = modified }.ToString() };
-                return new Packet(PacketType.News, 5, args: Args.ToArray());
+                return new Packet(PacketType.News, 5, null, Args.ToArray(), 0, 1, Guid.NewGuid());
             }
             catch (Exception e)
             {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.Commnication;
 using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
 
@@ -51,9 +50,9 @@ namespace PacketParser.Entities
                     {
                         foreach (var item in CheckSh)
                         {
-                            // Cheques with status BargashtBeBank are left out of the total; every
+                            // Cheques with status Bargasht_Zadan are left out of the total; every
                             // other status counts.
-                            if (item.Status != (int)EnCheckStatus.BargashtBeBank)
+                            if (item.Status != (int)ENCheckSHStatus.Bargasht_Zadan)
                             {
                                 result += item.Price;
                             }

@@ -4,7 +4,7 @@ using System;
 
 namespace PacketParser.Entities
 {
-    public class WebPerfMonitor : EventArgs, IPerfMonitor, IDisposable
+    public class WebPerfMonitor : System.EventArgs, IPerfMonitor, IDisposable
     {
         /// <summary>
         /// Set to local time when the object is created, not UTC.

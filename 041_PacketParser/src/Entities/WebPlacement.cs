@@ -60,6 +60,7 @@ namespace PacketParser.Entities
         /// شناسه اصلی. برای ادمین می باشد
         /// </summary>
         public Guid? MasterGuid { get; set; }
+        Guid IPlacement.MasterGuid { get => MasterGuid ?? Guid.Empty; set => MasterGuid = value; }
 
         /// <summary>
         ///     شماره جایگاه
@@ -70,6 +71,7 @@ namespace PacketParser.Entities
         ///     شناسه گروه جایگاه
         /// </summary>
         public Guid? GroupGuid { get; set; }
+        Guid IPlacement.GroupGuid { get => GroupGuid ?? Guid.Empty; set => GroupGuid = value; }
 
         /// <summary>
         ///     تعداد اقلام

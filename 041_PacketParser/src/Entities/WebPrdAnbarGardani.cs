@@ -7,8 +7,6 @@ using System.Threading.Tasks;
 using System.Xml.Serialization;
 using PacketParser.EventArgs;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.PersianName;
-using PacketParser.JaegerTracer;
 using PacketParser.Entities.Interfaces;
 
 namespace PacketParser.Entities

@@ -17,7 +17,7 @@ namespace PacketParser.Entities
     /// raises one event per action kind.
     /// </summary>
     [Serializable]
-    public class WebPrdVahed : Serializable<WebPrdVahed>, IPrdVahed, IHasGuid, IHasModified, IHasStatus, IHasJustGuid,
+    public partial class WebPrdVahed : Serializable<WebPrdVahed>, IPrdVahed, IHasGuid, IHasModified, IHasStatus, IHasJustGuid,
         IReceiver, INpDisposable, IDisposable, ISyncFromClient2Server<WebPrdVahed>, IDeliverableEntity,
         IEditableDelivery
     {

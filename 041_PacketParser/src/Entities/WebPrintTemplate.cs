@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations;
-using PacketParser.Entities.Configuration;
 
 namespace PacketParser.Entities
 {

@@ -1,7 +1,5 @@
 using PacketParser.BusinessLayer;
-using PacketParser.DataLayer;
 using PacketParser.EventArgs;
-using PacketParser.Misc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +8,6 @@ using System.Xml.Serialization;
 #if NETSTANDARD
 using static PacketParser.Misc.ExtensionsAll;
 #else
-using PacketParser.Misc.Extensions3_5;
 #endif
 namespace PacketParser.Entities
 {
@@ -457,7 +454,7 @@ namespace PacketParser.Entities
             try
             {
                 return new Packet(PacketType.Product, (short)ProductActions.ReadRequest,
-                      args: new List<string>() {
+                      null, new List<string>() {
                           ((short)PacketParser.EventArgs.ReceiveStatus.Send).ToString(),
                           new List<EventArgs.ProductReadEventArgs>() {
                               new EventArgs.ProductReadEventArgs(){
@@ -467,7 +464,7 @@ namespace PacketParser.Entities
                               }
                           }.ToString()
 
-                      }.ToArray());
+                      }.ToArray(), 0, 1, Guid.NewGuid());
             }
             catch (Exception ex)
             {

@@ -4,8 +4,8 @@ using System.ComponentModel.DataAnnotations;
 
 namespace PacketParser.Entities
 {
-    using GetValueOrdinal;
-    using IdentityAttribute;
+    using static GetValueOrdinal;
+    using static IdentityAttribute;
 
     /// <summary>
     /// ارتباط گروه کالا و گروه کالای منبع
@@ -25,6 +25,7 @@ namespace PacketParser.Entities
         /// </summary>
         [Ordinal("ردیف")]
         public short Ordinal { get; set; }
+        Guid PacketParser.Entities.Interfaces.Accounting.Selection.IProductGroupRelation.ProductGuid { get; set; }
     }
 
 

@@ -92,7 +92,7 @@ namespace PacketParser.Entities
                 }
                 catch (Exception Ex)
                 {
-                    WebErrorLog.Instance.StartLog(Ex, callerFunction: nameof(GenerateReadResponse));
+                    WebErrorLog.Instance.StartLog(Ex, memberName: nameof(GenerateReadResponse));
                     throw;
                 }
             }
@@ -115,7 +115,7 @@ namespace PacketParser.Entities
                 catch (Exception Ex)
                 {
                     WebErrorLog.Instance.StartLog(Ex,
-                        callerFunction: nameof(GenerateSaveRequest));
+                        memberName: nameof(GenerateSaveRequest));
                     throw;
                 }
             }
@@ -138,7 +138,7 @@ namespace PacketParser.Entities
                 catch (Exception Ex)
                 {
                     WebErrorLog.Instance.StartLog(Ex,
-                        callerFunction: nameof(GenerateSaveResponse));
+                        memberName: nameof(GenerateSaveResponse));
                     throw;
                 }
             }
@@ -157,7 +157,7 @@ namespace PacketParser.Entities
                 catch (Exception Ex)
                 {
 
-                    WebErrorLog.Instance.StartLog(Ex, callerFunction: nameof(GenerateReset));
+                    WebErrorLog.Instance.StartLog(Ex, memberName: nameof(GenerateReset));
                     throw;
                 }
             }

@@ -1,18 +1,7 @@
 using Newtonsoft.Json;
 using PacketParser.Entities;
-using PacketParser.Entities.Accounting.FiscalYear;
-using PacketParser.Entities.Accounting.Voucher;
-using PacketParser.Entities.AdminPanel;
-using PacketParser.Entities.AdministrativeObject;
-using PacketParser.Entities.Assembly;
-using PacketParser.Entities.AuthorityPermission;
-using PacketParser.Entities.GoodsAndService;
-using PacketParser.Entities.GoodsAndService.Product.Genreal;
-using PacketParser.Entities.Tasks;
 using PacketParser.EventArgs;
-using PacketParser.Persian;
 using System;
-using static PacketParser.BusinessLayer.ClientBinderVoucher;
 
 namespace PacketParser.Entities
 {

@@ -288,7 +288,7 @@ namespace PacketParser.Entities
 
             try
             {
-                return items?.GeneratePackets(PacketType.Sanad, (short)PacketActions.ReadResponse, null,
+                return items?.GeneratePackets(PacketType.Sanad, (short)SanadActions.ReadResponse, null,
                     isSync, null, 0, true, "");
 
             }
@@ -310,7 +310,7 @@ namespace PacketParser.Entities
             {
                 if (lst == null || (lst != null && lst.Count() == 0))
                     throw new NullReferenceException();
-                return lst?.GeneratePackets(PacketType.Sanad, (short)PacketActions.SaveResponse);
+                return lst?.GeneratePackets(PacketType.Sanad, (short)SanadActions.SaveResponse);
             }
             catch (Exception ex)
             {
@@ -319,10 +319,6 @@ namespace PacketParser.Entities
             }
         }
 
-        /// <summary>
-        /// Packets are built with PacketActions.Save, not with the SanadActions.SaveRequest value
-        /// that DataReceived switches on.
-        /// </summary>
         public static List<Packet> GenerateSaveRequest(IEnumerable<WebSanad> items)
         {
             using var tracker = new JaegerMonitor();
@@ -331,7 +327,7 @@ namespace PacketParser.Entities
             {
                 if (items == null || !items.Any())
                     throw new NullReferenceException();
-                return items?.GeneratePackets(PacketType.Sanad, (short)PacketActions.Save);
+                return items?.GeneratePackets(PacketType.Sanad, (short)SanadActions.SaveRequest);
             }
             catch (Exception ex)
             {

@@ -76,7 +76,7 @@ namespace PacketParser.Entities
                     dataIndex.Add(((short)TafsilLevelActions.ReadRequest).ToString());
                     dataIndex.Add((new TafsilLevelReadEventArgs { Modified = modified }).ToString());
                     return new Packet(PacketType.TafsilGroup, (short)TafsilLevelActions.ReadRequest, null, dataIndex.ToArray(),
-                        partitionId: 0, senderApiVersion: 1, guid: Guid.NewGuid(), needResponse: false, senderFormId: 0);
+                        0, 1, Guid.NewGuid(), partitionId: 0) { DeliveryRequested = false };
                 }
                 catch (Exception exc)
                 {

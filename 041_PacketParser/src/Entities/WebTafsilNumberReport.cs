@@ -1,12 +1,6 @@
 using Newtonsoft.Json;
-using PacketParser.Entities.Accounting.Voucher;
-using PacketParser.Entities.AuthorityPermission;
-using PacketParser.Entities.GoodsAndService;
-using PacketParser.Entities.Reports;
 using PacketParser.EventArgs;
-using PacketParser.Persian;
 using System;
-using static PacketParser.BusinessLayer.ClientBinderVoucher;
 
 namespace PacketParser.Entities
 {

@@ -134,7 +134,7 @@ namespace PacketParser.Entities
         /// null source gives null. Assigning OriginalNumber reparses the number and resets the
         /// stored text from the long, so the copied text loses any leading zeros.
         /// </summary>
-        public async Task<WebTafsilNumbers> MapAsync(string contextGuid, WebTafsilNumbers source, WebTafsilNumbers destination = null, string tranName = "")
+        public async Task<WebTafsilNumbers> MapAsync(string contextGuid, WebTafsilNumbers source, WebTafsilNumbers destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -166,7 +166,7 @@ namespace PacketParser.Entities
         /// Maps each item through this instance's MapAsync; the value 20 is passed to the shared
         /// list mapper.
         /// </summary>
-        public Task<List<WebTafsilNumbers>> MapListAsync(string contextGuid, IEnumerable<WebTafsilNumbers> source, List<WebTafsilNumbers> destination = null, string tranName = "")
+        public Task<List<WebTafsilNumbers>> MapListAsync(string contextGuid, IEnumerable<WebTafsilNumbers> source, List<WebTafsilNumbers> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
         }

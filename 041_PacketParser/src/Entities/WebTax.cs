@@ -81,7 +81,7 @@ public class WebTax : ITax
 			// DataReceived reads pack.Args[1], so this order must hold.
 			args.Add(((short)5).ToString());
 			args.Add(new HesabMoeinReadEventArgs { Modified = modified }.ToString());
-			var packet = new Packet(PacketType.Tax, (short)TaxActions.ReadRequest, args: args.ToArray());
+			var packet = new Packet(PacketType.Tax, (short)TaxActions.ReadRequest, null, args.ToArray(), 0, 1, Guid.NewGuid());
 			return packet;
 		}
 		catch (Exception exception)

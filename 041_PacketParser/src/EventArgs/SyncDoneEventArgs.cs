@@ -9,6 +9,8 @@ namespace PacketParser.EventArgs
         /// PartitionId is a public field, not a property, unlike SyncPart.
         /// </summary>
         public int PartitionId;
+        public bool Result { get; set; }
+        public string Message { get; set; }
 
         public override string ToString()
         {

@@ -8,8 +8,8 @@ namespace PacketParser.EventArgs
         /// Both states are kept so handlers can react to the transition, not only the current
         /// state.
         /// </summary>
-        public ConnectionState PreviousState{ get; set; }
-        public ConnectionState NextState { get; set; }
+        public EnConnectionState PreviousState{ get; set; }
+        public EnConnectionState NextState { get; set; }
         public Sync Payload { get; set; }
 
         public override string ToString()

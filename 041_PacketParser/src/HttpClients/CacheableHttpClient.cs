@@ -22,5 +22,14 @@ namespace PacketParser.HttpClients
                 return null;
             }
         }
+
+        /// <summary>
+        /// A client for one use, which the caller disposes: the factory's when one is set, else a
+        /// new HttpClient.
+        /// </summary>
+        public static HttpClient CreateClient()
+        {
+            return Factory?.Invoke() ?? new HttpClient();
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace PacketParser.Mapping
 
     }
 
-    public async Task<MapperItemContainer<T>> MapAsync(string contextGuid, MapperItemContainer<T> source, MapperItemContainer<T> destination = null, string tranName = "")
+    public async Task<MapperItemContainer<T>> MapAsync(string contextGuid, MapperItemContainer<T> source, MapperItemContainer<T> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
     {
       try
       {
@@ -44,7 +44,7 @@ namespace PacketParser.Mapping
       }
       return destination;
     }
-    public async Task<List<MapperItemContainer<T>>> MapListAsync(string contextGuid, IEnumerable<MapperItemContainer<T>> source, List<MapperItemContainer<T>> destination, string tranName)
+    public async Task<List<MapperItemContainer<T>>> MapListAsync(string contextGuid, IEnumerable<MapperItemContainer<T>> source, List<MapperItemContainer<T>> destination, string tranName, System.Threading.CancellationToken token = default)
     {
       try
       {

@@ -1,4 +1,5 @@
 using PacketParser.Entities;
+using PacketParser.Settings.Accounting;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using PacketParser.NewSession;
 
 namespace PacketParser.TaxService
 {

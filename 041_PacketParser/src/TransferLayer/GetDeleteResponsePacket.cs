@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using System;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
-using PacketParser.Entities.Sync;
+using static PacketParser.Entities.Sync;
 using System.Threading;
 
 namespace PacketParser.TransferLayer

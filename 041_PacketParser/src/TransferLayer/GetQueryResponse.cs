@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Entities;
-using PacketParser.Entities.Sockets;
 using Serilog;
 using ConnectionData = PacketParser.Entities.ConnectionData;
 

@@ -3,7 +3,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Entities;
-using PacketParser.Entities.Sync;
+using static PacketParser.Entities.Sync;
 namespace PacketParser.TransferLayer
 {
     /// <summary>

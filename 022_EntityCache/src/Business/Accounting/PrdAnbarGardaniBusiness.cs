@@ -3,7 +3,7 @@ using PacketParser.Access.SanadStatusAccess;
 using EntityCache.Business.Accounting.Selection;
 using EntityCache.Entities;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using PacketParser.Records.AnbarGardani;

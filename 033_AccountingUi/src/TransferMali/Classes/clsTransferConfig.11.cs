@@ -6,7 +6,7 @@ using EntityCache.Business.Accounting.Sanad;
 using EntityCache.Engines;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
 using Serilog;

@@ -1,5 +1,5 @@
 using JallaLio.Utility.ContextAndBusiness;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using Serilog;
 using EntityCache.Business.Accounting;
 

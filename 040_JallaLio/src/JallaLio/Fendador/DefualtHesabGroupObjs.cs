@@ -1,6 +1,6 @@
 using JallaLio.Utility.ContextAndBusiness;
 using PacketParser;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using Serilog;
 using EntityCache.Business.Accounting;
 

@@ -1,4 +1,3 @@
-using PersianTools.Classes;
 using System;
 
 namespace PacketParser.AI.Prompt

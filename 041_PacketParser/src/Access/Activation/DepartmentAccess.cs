@@ -1,11 +1,7 @@
 using PacketParser.Entities;
 using static PacketParser.PersianNameAttribute;
-using PacketParser.Entities.Activation;
 using System.ComponentModel;
 using Newtonsoft.Json;
-using PacketParser.Entities.CMS;
-using PacketParser.Entities.Whatsapp;
-using PacketParser.Entities.Activation.Service;
 namespace PacketParser.Access.Activation
 {
     /// <summary>

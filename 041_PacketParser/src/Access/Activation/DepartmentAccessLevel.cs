@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using PacketParser.Entities;
 using static PacketParser.PersianNameAttribute;
-using PacketParser.Entities.Activation;
 using Newtonsoft.Json;
-using PacketParser.Entities.Orders;
 
 namespace PacketParser.Access.Activation
 {

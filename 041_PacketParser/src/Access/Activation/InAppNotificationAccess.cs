@@ -1,6 +1,5 @@
 using PacketParser.Entities;
 using static PacketParser.PersianNameAttribute;
-using PacketParser.Entities.Activation;
 using System.ComponentModel;
 using Newtonsoft.Json;
 

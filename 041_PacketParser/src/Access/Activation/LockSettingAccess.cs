@@ -1,5 +1,4 @@
 using System;
-using PacketParser.Entities.Activation;
 using static PacketParser.PersianNameAttribute;
 using System.ComponentModel;
 using Newtonsoft.Json;

@@ -27,7 +27,7 @@ namespace PacketParser.Assistance.Net
         private bool _isDisposed;
         private System.Timers.Timer disconnectionTimer;
         
-        protected readonly ILogger logger;
+        protected readonly Serilog.ILogger logger;
         /// <summary>
         /// Idle check period in milliseconds. Silence longer than this triggers a ping; silence
         /// longer than Duration * Count (20000 * 3 = 60000 ms) disconnects.
@@ -57,7 +57,7 @@ namespace PacketParser.Assistance.Net
         }
 
         public event Func<object, ReadEventArgs, Task> Received;
-        public event Func<object, EventArgs, Task> Disposed;
+        public event Func<object, System.EventArgs, Task> Disposed;
         public event Func<object, DisconnectEventArgs, Task> Disconnected;
 
 
@@ -69,7 +69,7 @@ namespace PacketParser.Assistance.Net
         /// The remote endpoint is read here, so the client must already be connected; an
         /// unconnected socket has no RemoteEndPoint and the cast or Address access fails.
         /// </summary>
-        protected BaseTcpClientConnection(int port, TcpClient connection, ILogger logger)
+        protected BaseTcpClientConnection(int port, TcpClient connection, Serilog.ILogger logger)
         {
             Connection = connection ?? throw new ArgumentNullException(nameof(connection));
             this.logger = logger;
@@ -383,7 +383,7 @@ namespace PacketParser.Assistance.Net
                 
                 Received = null;
                 this.Disconnected = null;
-                Disposed?.Invoke(this,new EventArgs());
+                Disposed?.Invoke(this,new System.EventArgs());
                 this.Disposed = null;
             }
             catch (Exception e)

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using Serilog;
 using System.Net;
 using System.Net.Sockets;
@@ -15,11 +19,11 @@ namespace PacketParser.Assistance.Net
 		CancellationTokenSource _token = null;
 		TcpListener listener;
 		public readonly int Port;
-		protected readonly ILogger logger;
+		protected readonly Serilog.ILogger logger;
 		private bool _isDisposed = false;
 		protected abstract Task AcceptConnectionAsync(TcpClient con);
 		public bool IsDisposed { get => _isDisposed; }
-		public TcpServerBaseConnection(IPAddress address, int port, ILogger logger)
+		public TcpServerBaseConnection(IPAddress address, int port, Serilog.ILogger logger)
 		{
 			Port = port;
 			this.logger = logger;
@@ -163,7 +167,7 @@ namespace PacketParser.Assistance.Net
 		/// <summary>
 		/// Unhooks the handlers so a disposed client is no longer tracked.
 		/// </summary>
-		private Task Connection_Disposed(object conn, EventArgs e)
+		private Task Connection_Disposed(object conn, System.EventArgs e)
 		{
 			try
 			{

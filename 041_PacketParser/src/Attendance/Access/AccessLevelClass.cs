@@ -3,7 +3,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.DalInterfaces;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.Enum;
 using static PacketParser.PersianNameAttribute;
 using System;
 using System.Collections.Generic;

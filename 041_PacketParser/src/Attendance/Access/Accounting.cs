@@ -1,4 +1,3 @@
-using PacketParser.Attendance.Access.RaBitRule;
 using PacketParser.Entities.Attendance;
 using static PacketParser.PersianNameAttribute;
 

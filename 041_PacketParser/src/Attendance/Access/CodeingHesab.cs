@@ -1,5 +1,3 @@
-using PacketParser.Attendance.Access.RaBitRule;
-using PacketParser.Attendance.BusinessLayer;
 using PacketParser.Entities.Attendance;
 using static PacketParser.PersianNameAttribute;
 

@@ -1,5 +1,4 @@
-using PacketParser.Attendance.Access.RaBitRule;
-using PacketParser.Attendance.BusinessLayer;
+using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
 using static PacketParser.PersianNameAttribute;
 

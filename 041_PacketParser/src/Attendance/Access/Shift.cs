@@ -1,7 +1,5 @@
-using PacketParser.Attendance.Access.RaBitRule;
-using PacketParser.Attendance.BusinessLayer;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.Enum;
+using PacketParser.Entities;
 using static PacketParser.PersianNameAttribute;
 using System;
 

@@ -1,3 +1,4 @@
+using System;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Attendance;
 

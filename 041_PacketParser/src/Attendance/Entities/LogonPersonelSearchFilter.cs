@@ -1,3 +1,4 @@
+using System;
 namespace PacketParser.Attendance.Entities
 {
 	/// <summary>

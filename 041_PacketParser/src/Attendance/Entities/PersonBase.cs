@@ -1,3 +1,4 @@
+using System;
 using PacketParser.Attendance.InterFaces;
 using PacketParser.Entities.Interfaces;
 

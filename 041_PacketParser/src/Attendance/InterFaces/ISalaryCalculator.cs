@@ -1,7 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.Entities.Messages.Parameters;
-using PacketParser.Entities.Messages.Parameters.HozoorParameter;
-using PacketParser.Entities.Salary;
 
 
 

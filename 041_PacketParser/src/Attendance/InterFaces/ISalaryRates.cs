@@ -1,4 +1,3 @@
-using PacketParser.Entities.Salary;
 
 namespace PacketParser.Attendance.InterFaces
 {

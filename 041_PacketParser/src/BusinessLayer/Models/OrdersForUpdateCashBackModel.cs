@@ -1,4 +1,3 @@
-using PacketParser.Models;
 using System;
 
 namespace PacketParser.BusinessLayer.Models

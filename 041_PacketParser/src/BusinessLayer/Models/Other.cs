@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using PacketParser.Entities;
-using PacketParser.Entities.Helpers;
-using PacketParser.Entities.Hesabdari;
 using Serilog;
 
 namespace PacketParser.BusinessLayer.Models
@@ -374,7 +372,7 @@ namespace PacketParser.BusinessLayer.Models
         /// TaxName is resolved once, here. The guid argument is not stored in TaxUnitGuid, and
         /// later changes to TaxUnitGuid do not refresh TaxName.
         /// </summary>
-        public ProductVahedModel(Settings.Accounting.TaxUnits setting, Guid? guid)
+        public ProductVahedModel(PacketParser.Settings.Accounting.TaxUnits setting, Guid? guid)
         {
             LoadTaxName(setting, guid);
         }
@@ -385,7 +383,7 @@ namespace PacketParser.BusinessLayer.Models
         /// no unit matches. SingleOrDefault throws when two units share the guid; that is logged
         /// and TaxName stays null.
         /// </summary>
-        private void LoadTaxName(Settings.Accounting.TaxUnits setting, Guid? guid)
+        private void LoadTaxName(PacketParser.Settings.Accounting.TaxUnits setting, Guid? guid)
         {
             try
             {

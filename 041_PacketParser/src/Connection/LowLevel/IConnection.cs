@@ -48,7 +48,7 @@ namespace PacketParser.Connection.LowLevel
         /// Takes a CancellationToken so that starting can be cancelled.
         /// </summary>
         Task Start(CancellationToken cancellationToken);
-        Task<ConnectionState> GetStateAsync();
+        Task<EnConnectionState> GetStateAsync();
         void ResetToken();
 
         EnConnectionType Type { get; }

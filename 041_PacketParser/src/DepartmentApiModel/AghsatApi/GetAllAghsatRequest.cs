@@ -1,3 +1,4 @@
+using System;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models.Ticket;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 
 namespace PacketParser.Entities.Accounting
 {
@@ -332,7 +332,7 @@ namespace PacketParser.Entities.Accounting
         /// <param name="destination">distanation of map.</param>
         /// <param name="tranName">get TransName</param>
         /// <param name="contextGuid">get ContextGuid</param>
-        public async Task<GardeshTafsil> MapAsync(string contextGuid, GardeshTafsil source, GardeshTafsil destination = null, string tranName = "")
+        public async Task<GardeshTafsil> MapAsync(string contextGuid, GardeshTafsil source, GardeshTafsil destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             if (source == null)
             {
@@ -424,7 +424,7 @@ namespace PacketParser.Entities.Accounting
         /// <param name="destination">distanation of map.</param>
         /// <param name="tranName">get TransName</param>
         /// <param name="contextGuid">get ContextGuid</param>
-        public Task<List<GardeshTafsil>> MapListAsync(string contextGuid, IEnumerable<GardeshTafsil> source, List<GardeshTafsil> destination = null, string tranName = "")
+        public Task<List<GardeshTafsil>> MapListAsync(string contextGuid, IEnumerable<GardeshTafsil> source, List<GardeshTafsil> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             // This passes itself as the mapper, so each item goes through MapAsync above.
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);

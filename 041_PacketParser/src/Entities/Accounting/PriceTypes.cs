@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 
 namespace PacketParser.Entities.Accounting
 {

@@ -66,8 +66,8 @@ namespace PacketParser.Entities.Accounting
             {
                 // A null private or public key throws here and is logged; the method then returns
                 // a default response with no value set.
-                keys.Add("privatPEMKey", privatPEMKey.ToStringJson(intend: false));
-                keys.Add("publicPEMKey", publicPEMKey.ToStringJson(intend: false));
+                keys.Add("privatPEMKey", privatPEMKey.ToStringJson(false));
+                keys.Add("publicPEMKey", publicPEMKey.ToStringJson(false));
                 keys.Add("TaxUser", userAsJson) ;
 
                 // Accessing value and Data assumes a non-null reply; a failed call shows up as an

@@ -172,7 +172,7 @@ namespace PacketParser.Entities.Attendance
             {
                 // Token errors are copied into the response, and the method stops before any
                 // request is sent without a valid token.
-                var depToken = await new RestTokenManagement(PacketParser.Models.ENSource.TimeAttendance, depUserName, deppass).GetToken(token).ConfigureAwait(false);
+                var depToken = await new RestTokenManagement(ENSource.TimeAttendance, depUserName, deppass).GetToken(token).ConfigureAwait(false);
                 response.AddReturnedValue(depToken);
                 if (response.HasError)
                 {

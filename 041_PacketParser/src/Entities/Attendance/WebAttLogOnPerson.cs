@@ -39,5 +39,10 @@ namespace PacketParser.Entities.Attendance
         public string ContextGuid { get; set; }
         public SavedTaradodEnumType IsVirtual { get; set; }
         public TypeTaradodEnumType TrafficTypeVacationOrMission { get; set; }
+        public int DeviceId_ { get; set; }
+        public string DeviceSerial_ { get; set; }
+        public long TrafficId { get; set; }
+        public TypeTaradodEnumType TypeTaradod { get; set; }
+        public TypeTaradodEnumType TypeTaradodVacationOrMission { get; set; }
     }
 }

@@ -182,7 +182,7 @@ namespace PacketParser.Entities.Attendance
             try
             {
                 var depUser = await DepClient.CheckLoginAsync(depUserName, ENSource.TimeAttendance, token);
-                result.AddReturnedValue(depUser, innerCall: false);
+                result.AddReturnedValue(depUser, changeValue: false);
                 if (result.HasError)
                 {
                     return result;
@@ -202,7 +202,7 @@ namespace PacketParser.Entities.Attendance
                 };
 
                 var res = await HttpHelpers.GetFromApi<WebAttPerson>(apiUrl + "Get", token, parameters: parameters);
-                result.AddReturnedValue(res, innerCall: false);
+                result.AddReturnedValue(res, changeValue: false);
                 if (result.HasError)
                 {
                     return result;
@@ -236,7 +236,7 @@ namespace PacketParser.Entities.Attendance
             try
             {
                 var depUser = await DepClient.CheckLoginAsync(depUserName, ENSource.TimeAttendance, token);
-                result.AddReturnedValue(depUser, innerCall: false);
+                result.AddReturnedValue(depUser, changeValue: false);
                 if (result.HasError)
                 {
                     return result;
@@ -255,7 +255,7 @@ namespace PacketParser.Entities.Attendance
                 };
 
                 var res = await HttpHelpers.GetFromApi<WebAttPerson>(apiUrl + "GetByQueryString", token, parameters: parameters);
-                result.AddReturnedValue(res, innerCall: false);
+                result.AddReturnedValue(res, changeValue: false);
                 if (result.HasError)
                 {
                     return result;
@@ -288,12 +288,12 @@ namespace PacketParser.Entities.Attendance
                 var user = "";
                 var pass = "";
                 var depUser = await DepClient.GetAsync(depUserName, token);
-                res.AddReturnedValue(depUser, innerCall: false);
+                res.AddReturnedValue(depUser);
                 if (res.HasError || depUser.value == null || depUser.value.Data == null) //ممکن است کلید این دپارتمان در سرور موجود نباشد
                 {
                     // Fallback lookup by user when the first lookup fails or returns no data.
                     var depUserDep = await DepClient.GetByUserAsync(depUserName, token);
-                    res.AddReturnedValue(depUserDep, innerCall: false);
+                    res.AddReturnedValue(depUserDep);
                     if (depUserDep.HasError || depUserDep.value == null || depUserDep.value.Data == null)
                     {
                         res.AddError("دپارتمان مورد نظر معتبر نمی باشد");

@@ -58,7 +58,7 @@ namespace PacketParser.Entities.Attendance
             try
             {
                 var depUser = await DepClient.CheckLoginAsync(userName, ENSource.TimeAttendance, token);
-                result.AddReturnedValue(depUser, innerCall: false);
+                result.AddReturnedValue(depUser, changeValue: false);
                 if (result.HasError)
                 {
                     return result;
@@ -76,7 +76,7 @@ namespace PacketParser.Entities.Attendance
                 };
 
                 var res = await HttpHelpers.GetFromApi<List<WebAttPersonChanges>>(apiUrl + "GetAll", token, parameters: parameters);
-                result.AddReturnedValue(res, innerCall: false);
+                result.AddReturnedValue(res, changeValue: false);
                 if (result.HasError)
                 {
                     return result;

@@ -55,7 +55,7 @@ namespace PacketParser.Entities.Attendance
             try
             {
                 var checkLogin = await DepClient.CheckLoginAsync(depName, ENSource.TimeAttendance, token);
-                result.AddReturnedValue(checkLogin, innerCall: false);
+                result.AddReturnedValue(checkLogin);
                 // A failed login check stops here, before any credentials are read.
                 if (result.HasError)
                 {
@@ -79,7 +79,7 @@ namespace PacketParser.Entities.Attendance
                     Source = ENSource.TimeAttendance,
                 };
 
-                result.AddReturnedValue(await HttpHelpers.PostToApiAsync<bool, WebAttPersonCompact>(this, apiUrl + "Save", loginInfo, token: token), innerCall: false);
+                result.AddReturnedValue(await HttpHelpers.PostToApiAsync<bool, WebAttPersonCompact>(this, apiUrl + "Save", loginInfo, token: token));
             }
             catch (Exception ex)
             {

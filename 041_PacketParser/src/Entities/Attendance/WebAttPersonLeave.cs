@@ -18,7 +18,6 @@ namespace PacketParser.Entities.Attendance
     using PacketParser.Entities.Interfaces.Attendance;
     using PacketParser.EventArgs;
 
-    using SalarySysEn.BaseInformation;
 
     using Serilog;
 
@@ -109,6 +108,7 @@ namespace PacketParser.Entities.Attendance
         {
             get; set;
         }
+        bool IHasStatus.Status => Status != EnPersonLeaveStatus.Deleted;
 
         /// <summary>
         /// This is an alias of Status with no storage of its own, so setting either property
@@ -374,7 +374,7 @@ namespace PacketParser.Entities.Attendance
             {
                 if (list == null || !list.Any()) throw new NullReferenceException();
                 var debug = Utilities.GenerateDebugDescription(list.Select(p => $"{p.Guid}/{p.PersonGuid}"), 5);
-                return list.GeneratePackets((PacketType)PacketTypes.AttPersonLeave, (short)AttPersonLeaveActions.SaveRequest,
+                return list.GeneratePackets((PacketType)PacketType.AttPersonLeave, (short)AttPersonLeaveActions.SaveRequest,
                     null, false, null, partitionId, false, debug);
             }
             catch (Exception ex)
@@ -396,7 +396,7 @@ namespace PacketParser.Entities.Attendance
             {
                 if (responses == null || responses.Count() <= 0) throw new NullReferenceException();
                 var debug = Utilities.GenerateDebugDescription(responses.Select(p => $"Guid:{p.Guid}/Success:{p.SaveResultStatus}/{p.Message}"), 5);
-                return responses.GeneratePackets((PacketType)PacketTypes.AttPersonLeave,
+                return responses.GeneratePackets((PacketType)PacketType.AttPersonLeave,
                     (short)AttPersonLeaveActions.SaveResponse, nameDescription: debug);
             }
             catch (Exception ex)
@@ -417,7 +417,7 @@ namespace PacketParser.Entities.Attendance
             try
             {
                 if (items == null || items.Count() <= 0) throw new NullReferenceException();
-                return items.GeneratePackets((PacketType)PacketTypes.AttPersonLeave,
+                return items.GeneratePackets((PacketType)PacketType.AttPersonLeave,
                     (short)AttPersonLeaveActions.ReadResponse, null, isSync, null, partitionId, true, "");
             }
             catch (Exception ex)

@@ -47,12 +47,12 @@ namespace PacketParser.Entities.Attendance
         /// <summary>
         /// Leave type
         /// </summary>
-        public PacketParser.Models.EnPersonLeaveType Type {get; set; }
+        public EnPersonLeaveType Type {get; set; }
 
         /// <summary>
         /// Leave Kind
         /// </summary>
-        public PacketParser.Models.EnPersonLeaveKind Kind {get; set; }
+        public EnPersonLeaveKind Kind {get; set; }
 
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace PacketParser.Entities.Attendance
             {
                 // A token failure is recorded in the result and returned before the vacation
                 // request is made.
-                var depToken = await new RestTokenManagement(PacketParser.Models.ENSource.TimeAttendance, depUser_UserName,depUser_Password).GetToken(token).ConfigureAwait(false);
+                var depToken = await new RestTokenManagement(ENSource.TimeAttendance, depUser_UserName,depUser_Password).GetToken(token).ConfigureAwait(false);
                 result.AddReturnedValue(depToken);
                 if (result.HasError)
                 {

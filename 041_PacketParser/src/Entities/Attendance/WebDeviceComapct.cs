@@ -41,7 +41,7 @@ namespace PacketParser.Entities.Attendance
         /// <summary>
         /// Model
         /// </summary>
-        public PacketParser.Models.DeviceModelEnumType Model {get; set; }
+        public DeviceModelEnumType Model {get; set; }
 
         /// <summary>
         /// Modified

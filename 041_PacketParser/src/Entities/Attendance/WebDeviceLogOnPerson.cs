@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 
 using PacketParser.EventArgs;
 using PacketParser.Entities.Interfaces.Attendance;
-using PacketParser.Listeners;
 
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using PacketParser.BusinessLayer;
-using PacketParser.Enums.CRM;
-using PacketParser.Models.CRM;
 using System;
 
 namespace PacketParser.Entities.CRM

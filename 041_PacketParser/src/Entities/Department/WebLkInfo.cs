@@ -1,9 +1,6 @@
 using Newtonsoft.Json;
 using PacketParser.Activation;
 using PacketParser.EventArgs;
-using PacketParser.EventArgs.Works;
-using PacketParser.EventArgs.WorkSanad;
-using PacketParser.EventArgs.WorkStaff;
 using PacketParser.Entities.Interfaces.Department;
 using Serilog;
 using System;
@@ -154,7 +151,7 @@ namespace PacketParser.Entities.Department
                     return new Packet(PacketType.LkInfo,
                                       (short)LkInfoActions.ReadRequest,
                                       null,
-                                      args.ToArray());
+                                      args.ToArray(), 0, 1, Guid.NewGuid());
                 }
                 catch (Exception ex)
                 {

@@ -45,7 +45,7 @@ namespace PacketParser.Entities.Department
 
         public bool IsChecked { get; set; }
         public static Task<ReturnedSaveFuncInfoWithValue<List<WebOrderCompactForDispLay>>> GetAllAsync(string depUserName, string depPassword, OrderRequestModelcs model)
-            => HesabDariClient.GetAllOrderCompactAsync<WebOrderCompactForDispLay>(depUserName, depPassword, model);
+            => HesabDariClient.GetAllOrderCompactAsync<WebOrderCompactForDispLay>(depUserName, depPassword, ENSource.Department, model.readStatus, default);
         /// <summary>
         /// Returns null, not an empty sequence, when the list is null.
         /// </summary>

@@ -36,7 +36,7 @@ namespace PacketParser.Entities.Department
 
         public string TimeM => DateSabt.ToShortTimeString();
         public static Task<ReturnedSaveFuncInfoWithValue<List<WebPaymentCompactForDisplay>>> GetAll(string depUserName, string depPassword, PaymentRequestModelcs model)
-            => HesabDariClient.GetAllPaymentCompactAsync<WebPaymentCompactForDisplay>(depUserName, depPassword, model);
+            => HesabDariClient.GetAllPaymentCompactAsync<WebPaymentCompactForDisplay>(depUserName, depPassword, ENSource.Department, model.readStatus, default);
         /// <summary>
         /// The work is synchronous and the result is wrapped in a completed task. When the list is
         /// null the method returns null itself, not a task holding null.

@@ -39,11 +39,11 @@ namespace PacketParser.Entities.Department
 
         public string TimeM => Date.ToShortTimeString();
         /// <summary>
-        /// Fetched through the same payment call and PaymentRequestModelcs as the payment list,
-        /// with results typed to this class.
+        /// Fetched through the compact reception call, with the read status of the
+        /// PaymentRequestModelcs.
         /// </summary>
         public static Task<ReturnedSaveFuncInfoWithValue<List<WebReceptionCompactForDisplay>>> GetAll(string depUserName, string depPassword, PaymentRequestModelcs model)
-            => HesabDariClient.GetAllPaymentCompactAsync<WebReceptionCompactForDisplay>(depUserName, depPassword, model);
+            => HesabDariClient.GetAllReceptionCompactAsync<WebReceptionCompactForDisplay>(depUserName, depPassword, ENSource.Department, model.readStatus, default);
         /// <summary>
         /// Runs synchronously and returns a completed task. A null list returns null instead of a
         /// task.

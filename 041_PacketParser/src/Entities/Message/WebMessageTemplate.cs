@@ -83,7 +83,7 @@ namespace PacketParser.Entities.Message
             var response = new ReturnedSaveFuncInfo();
             try
             {
-                var result = await HttpHelpers.PostToApiAsync<ReturnedSaveFuncInfo, WebMessageTemplate>(this, (apiAddress ?? apiUrl) + "Message/SaveTemplates", DepartmentApiModel.LoginInfo.CreateLoginInfo(userName, password), new Dictionary<string, string>(), 15000, 5, token, true).ConfigureAwait(false);
+                var result = await HttpHelpers.PostToApiAsync<ReturnedSaveFuncInfo, WebMessageTemplate>(this, (apiAddress ?? apiUrl) + "Message/SaveTemplates", LoginInfo.CreateLoginInfo(userName, password), new Dictionary<string, string>(), 15000, 5, token, true).ConfigureAwait(false);
                 if (result.HasError)
                 {
                     await response.AddErrorAsync(result.ErrorMessage).ConfigureAwait(false);
@@ -106,7 +106,7 @@ namespace PacketParser.Entities.Message
             var response = new ReturnedSaveFuncInfo();
             try
             {
-                var result = await HttpHelpers.PostToApiAsync<ReturnedSaveFuncInfo, int>(this.ID, (apiAddress ?? apiUrl) + "Message/DeleteTemplate", DepartmentApiModel.LoginInfo.CreateLoginInfo(userName, password), new Dictionary<string, string>(), 15000, 5, token, true).ConfigureAwait(false);
+                var result = await HttpHelpers.PostToApiAsync<ReturnedSaveFuncInfo, int>(this.ID, (apiAddress ?? apiUrl) + "Message/DeleteTemplate", LoginInfo.CreateLoginInfo(userName, password), new Dictionary<string, string>(), 15000, 5, token, true).ConfigureAwait(false);
                 if (result.HasError)
                 {
                     await response.AddErrorAsync(result.ErrorMessage).ConfigureAwait(false);

@@ -1,4 +1,3 @@
-using PacketParser.EventArgs.WorkSanad;
 
 namespace PacketParser.Entities.MetaData
 {

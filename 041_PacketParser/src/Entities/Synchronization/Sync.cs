@@ -9,15 +9,15 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
 using PacketParser.Mapping;
 using PacketParser.BusinessLayer;
-using PacketParser.Logging;
 using System.Collections.Concurrent;
 using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
 using System.Threading;
+using PacketParser.Entities.Synchronization;
 
 
 
-namespace PacketParser.Entities.Synchronization
+namespace PacketParser.Entities
 {
     /// <summary>
     /// Entity that carries one station's sync state and also acts as the receiver that turns
@@ -27,6 +27,7 @@ namespace PacketParser.Entities.Synchronization
         IItemAsyncMapper<Sync, Sync>,
         IReceiver
     {
+        public static Sync SyncInstance { get; } = new Sync();
         [DefaultValue(LogLevel.Error)]
         public LogLevel MinLogLevel { get; set; } = LogLevel.Error;
 
@@ -35,6 +36,7 @@ namespace PacketParser.Entities.Synchronization
 
         public short DepId { get; set; }
         public int UserId { get; set; }
+        public short UserAccId { get; set; }
         public long Lk { get; set; }
         public long Ime { get; set; }
         public Guid DbGuid { get; set; }
@@ -158,6 +160,7 @@ namespace PacketParser.Entities.Synchronization
             }
         }
 
+        public static Packet GenerateSyncDone(EntityPart syncPart, int partitionId) => GenerateSyncDone(syncPart, partitionId, new ReturnedSaveFuncInfo());
         /// <summary>
         /// Builds the packet that reports a finished sync for one part and partition. Result is
         /// true when the save info has no error, and its error message is passed along. Returns
@@ -182,7 +185,7 @@ namespace PacketParser.Entities.Synchronization
                 // and "/partitionId:3" for partition 3. Delivery is not requested, so the send is
                 // not acknowledged.
                 var pack = new Packet(PacketType.Sync, (short)SyncActions.Done, null,
-                    argList.ToArray(), 0, 1, Guid.NewGuid(), description: retVal)
+                    argList.ToArray(), 0, 1, Guid.NewGuid(), extraDataForDebug: retVal)
                 {
                     DeliveryRequested = false,
                 };
@@ -280,10 +283,8 @@ namespace PacketParser.Entities.Synchronization
                 argList.Add(eventArg.ToString());
 
                 var retVal = $"SyncDoneResponse";
-                // Part, total parts and reference id are left to the Packet constructor defaults
-                // here, unlike the other builders.
                 var pack = new Packet(PacketType.Sync, (short)SyncActions.SyncDoneResponse, null,
-                    argList.ToArray(), description: retVal)
+                    argList.ToArray(), 0, 1, Guid.NewGuid(), extraDataForDebug: retVal)
                 {
                     DeliveryRequested = false
                 };
@@ -400,6 +401,16 @@ namespace PacketParser.Entities.Synchronization
                         receivedSyncDoneResponse.TotalParts = pack.TotalParts;
                         receivedSyncDoneResponse.PacketReferenceId = pack.PacketReferenceId;
                         await OnSyncDoneResponse.RaiseEvent(this, receivedSyncDoneResponse, Connection.cancellationToken).ConfigureAwait(false);
+                        break;
+
+                    case SyncActions.DeleteResponse:
+                        line = 500;
+                        if (OnDeleteResponse == null)
+                            return;
+                        var receivedDeleteResponse = Json.FromJson<DeleteResponseEventArgs>(pack.Args[1]) ?? new DeleteResponseEventArgs();
+                        receivedDeleteResponse.ConnectionUniqueId = ConnectionUniqueId;
+                        receivedDeleteResponse.Connection = Connection;
+                        await OnDeleteResponse.RaiseEvent(this, receivedDeleteResponse, Connection.cancellationToken).ConfigureAwait(false);
                         break;
 
                     default:

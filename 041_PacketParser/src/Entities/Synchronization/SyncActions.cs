@@ -12,6 +12,7 @@ namespace PacketParser.Entities.Synchronization
         ClientSynced,
         ResetDone,
         SyncDoneResponse,
-        DeleteDone
+        DeleteDone,
+        DeleteResponse = DeleteDone
     }
 }

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;
-using PacketParser.Networking;
-using PacketParser.Networking.Udp;
 using Serilog;
 using System;
 using System.Collections.Concurrent;

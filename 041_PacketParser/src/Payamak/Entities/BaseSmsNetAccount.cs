@@ -1,6 +1,5 @@
 using System;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Payamak;
 
 namespace PacketParser.Payamak.Entities
 {

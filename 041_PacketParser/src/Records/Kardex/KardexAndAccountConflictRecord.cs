@@ -8,7 +8,7 @@ public record KardexAndAccountConflictRecord
     /// <summary>
     /// DateSh is recomputed from DateM on every read and is never stored.
     /// </summary>
-    public string DateSh => Calendar.MiladiToCalture(DateM);
+    public string DateSh => PacketParser.Calendar.MiladiToCalture(DateM);
     public string TafsilName { get; set; }
     public decimal Account { get; set; }
     public decimal KardexAccount { get; set; }

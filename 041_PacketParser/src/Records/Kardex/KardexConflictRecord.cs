@@ -20,7 +20,7 @@ public class KardexConflictRecord
     /// <summary>
     /// DateSh is derived from DateM each time it is read.
     /// </summary>
-    public string DateSh => Calendar.MiladiToCalture(DateM);
+    public string DateSh => PacketParser.Calendar.MiladiToCalture(DateM);
     /// <summary>
     /// The two unit prices are kept side by side so they can be compared.
     /// </summary>

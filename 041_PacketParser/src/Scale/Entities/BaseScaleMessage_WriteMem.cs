@@ -1,5 +1,4 @@
 using PacketParser.Scale.Entities.Interfaces;
-using PacketParser.Utilities;
 using Serilog;
 using System;
 
@@ -25,7 +24,7 @@ namespace PacketParser.Scale.Entities
                     value = Text.RemoveNoNumbers(value);
                     if (value.Length < 12) { barcode = "0000000000000"; return; }
                     var b12 = value.Substring(0, 12);
-                    string check = Scale.Entities.Utilities.Checksum_EAN13Barcode(b12).ToString();
+                    string check = PacketParser.Utilities.Checksum_EAN13Barcode(b12).ToString();
                     barcode = (b12 + check);
                     // Only a 13-character input that differs from the rebuilt code is logged, for
                     // example a wrong check digit.

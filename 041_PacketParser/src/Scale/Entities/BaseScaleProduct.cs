@@ -1,5 +1,4 @@
 using PacketParser.Scale.Entities.Interfaces;
-using PacketParser.Utilities;
 using System;
 
 namespace PacketParser.Scale.Entities

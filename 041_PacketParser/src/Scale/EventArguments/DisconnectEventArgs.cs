@@ -13,5 +13,14 @@ namespace PacketParser.Scale.EventArguments
     {
       Reason = reason;
     }
+
+    public String Ip { get; private set; }
+    public int Port { get; private set; }
+
+    public DisconnectEventArgs(String reason, String ip, int port) : this(reason)
+    {
+      Ip = ip;
+      Port = port;
+    }
   }
 }

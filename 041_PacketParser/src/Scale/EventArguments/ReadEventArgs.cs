@@ -5,8 +5,9 @@ namespace PacketParser.Scale.EventArguments
   /// <summary>
   /// Data stays null until the raiser assigns it.
   /// </summary>
-  public class ReadEventArgs : EventArgs
+  public class ReadEventArgs : System.EventArgs
   {
     public string Data { get; set; }
+    public byte[] Bytes { get; set; }
   }
 }

@@ -5,7 +5,7 @@ namespace PacketParser.Scale.EventArguments
   /// <summary>
   /// Pairs a scale with the bool status supplied by the raiser.
   /// </summary>
-  public class ScaleConnectionEventArgs : EventArgs
+  public class ScaleConnectionEventArgs : System.EventArgs
   {
     public MicroScaleInfo Scale { get; set; }
     public bool Status { get; set; }

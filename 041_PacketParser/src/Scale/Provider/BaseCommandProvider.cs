@@ -1,6 +1,5 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Refine.Accounting.WebRefineDorsImporting;
 using PacketParser.Scale.Entities;
 using PacketParser.Scale.Entities.Interfaces;
 using PacketParser.Scale.EventArguments;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using PacketParser.Entities;
-using PacketParser.Entities.Logs;
 
 namespace PacketParser.Settings.Accounting
 {

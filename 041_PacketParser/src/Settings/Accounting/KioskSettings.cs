@@ -54,7 +54,7 @@ namespace PacketParser.Settings.Accounting
         /// </summary>
         public static KioskSettings FromString(string data)
         {
-            using (var m = new JaegerMonitor(jaegerCheckPointMs: 60000))
+            using (var m = new JaegerMonitor(timeout: 60000))
             {
                 try
                 {
@@ -70,7 +70,7 @@ namespace PacketParser.Settings.Accounting
 
         public override string ToString()
         {
-            using (var m = new JaegerMonitor(jaegerCheckPointMs: 60000))
+            using (var m = new JaegerMonitor(timeout: 60000))
             {
 
                 try

@@ -47,6 +47,6 @@ namespace PacketParser.Settings.Accounting
       /// removed, but needed for json data for old clients
       /// </summary>
       [Obsolete("removed, but needed for json data for old clients", false)]
-      public DateTime EndMaliYearDate { get; set; } = Calendar.ShamsiToMiladi($"{Calendar.MiladiToShamsi(DateTime.Now).Substring(0, 4)}/12/{Calendar.EndDayOfMonth(Utilities.ParseToShort(Calendar.MiladiToShamsi(DateTime.Now).Substring(0, 4)), 12)}");
+      public DateTime EndMaliYearDate { get; set; } = Calendar.ShamsiToMiladi($"{Calendar.MiladiToShamsi(DateTime.Now).Substring(0, 4)}/12/{Calendar.EndDayOfMonth(12, Utilities.ParseToShort(Calendar.MiladiToShamsi(DateTime.Now).Substring(0, 4)))}");
    }
 }

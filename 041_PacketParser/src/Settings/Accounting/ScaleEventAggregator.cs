@@ -39,12 +39,12 @@ namespace PacketParser.Settings.Accounting
                 return null;
             }
         }
-        public static void RaiseChanged(string contextGuid, object sender, EventArgs e)
+        public static void RaiseChanged(string contextGuid, object sender, System.EventArgs e)
         {
             // When the lookup fails, the null-conditional call turns the event into a no-op.
             GetInstance(contextGuid)?.RaiseChanged_(sender, e);
         }
-        private void RaiseChanged_(object sender, EventArgs e)
+        private void RaiseChanged_(object sender, System.EventArgs e)
         {
             Changed?.Invoke(sender, e);
         }

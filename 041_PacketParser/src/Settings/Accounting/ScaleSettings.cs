@@ -93,6 +93,6 @@ namespace PacketParser.Settings.Accounting
       /// <summary>
       /// Nothing raises Changed automatically; callers must call this after they edit the settings.
       /// </summary>
-      public void RaiseChanged() => Changed?.Invoke(this, new EventArgs());
+      public void RaiseChanged() => Changed?.Invoke(this, new System.EventArgs());
    }
 }

@@ -20,7 +20,7 @@ namespace PacketParser.Settings.Accounting
         /// </summary>
         public static TaxErrors FromString(string data)
         {
-            using (var m = new JaegerMonitor(jaegerCheckPointMs: 60000))
+            using (var m = new JaegerMonitor(timeout: 60000))
             {
                 try
                 {
@@ -40,7 +40,7 @@ namespace PacketParser.Settings.Accounting
         /// </summary>
         public override string ToString()
         {
-            using (var m = new JaegerMonitor(jaegerCheckPointMs: 60000))
+            using (var m = new JaegerMonitor(timeout: 60000))
             {
                 try
                 {

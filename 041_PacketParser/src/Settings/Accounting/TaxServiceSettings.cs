@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using PacketParser.Entities;
-using static PacketParser.Entities.Accounting.WebBillHead;
 using static System.Net.WebRequestMethods;
 
 namespace PacketParser.Settings.Accounting

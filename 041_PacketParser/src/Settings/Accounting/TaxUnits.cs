@@ -17,7 +17,7 @@ namespace PacketParser.Settings.Accounting
 
         public static TaxUnits FromString(string data)
         {
-            using (var m = new JaegerMonitor(jaegerCheckPointMs: 60000))
+            using (var m = new JaegerMonitor(timeout: 60000))
             {
                 try
                 {
@@ -33,7 +33,7 @@ namespace PacketParser.Settings.Accounting
 
         public override string ToString()
         {
-            using (var m = new JaegerMonitor(jaegerCheckPointMs: 60000))
+            using (var m = new JaegerMonitor(timeout: 60000))
             {
                 try
                 {

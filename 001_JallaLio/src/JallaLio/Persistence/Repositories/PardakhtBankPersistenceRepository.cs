@@ -9,7 +9,7 @@ using EntityCache.Core.Repository.Accounting.Details;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
 using PacketParser.Extensions;

@@ -4,7 +4,7 @@ using EntityCache.Business.Accounting.HesabdariBusiness;
 using EntityCache.Business.Accounting.Sanad;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Exceptions;
 using PacketParser.Filters;

@@ -4,7 +4,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.CacheLayer;
 using PacketParser;
 using PacketParser.DefaultsCoding;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;

@@ -1,6 +1,6 @@
 using EntityCache.Core.Repository.Accounting.Cheque;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;

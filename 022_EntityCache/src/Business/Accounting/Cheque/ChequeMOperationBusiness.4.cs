@@ -3,7 +3,7 @@ namespace EntityCache.Business.Accounting.Cheque
     using EntityCache.Core.Repository.Accounting.Cheque;
 
     using PacketParser.BusinessLayer;
-    using PacketParser.DefaultsCoding.ParentDefaults;
+    using static PacketParser.DefaultsCoding.ParentDefaults;
     using PacketParser.Entities;
     using PacketParser.Entities.Interfaces.Accounting.Cheque;
     using PacketParser.Entities.Results;

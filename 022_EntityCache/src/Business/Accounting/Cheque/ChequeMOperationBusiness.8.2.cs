@@ -1,7 +1,7 @@
 using EntityCache.Core.Repository.Accounting.Cheque;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
 using PacketParser.Filters.Configs;

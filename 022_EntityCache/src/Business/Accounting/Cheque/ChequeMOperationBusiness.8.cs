@@ -14,7 +14,7 @@ using PacketParser;
 using PacketParser.Accounting.Sanad;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
 using PacketParser.Entities.Accounting.Cheque;

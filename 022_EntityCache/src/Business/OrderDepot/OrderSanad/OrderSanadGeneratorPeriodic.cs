@@ -1,5 +1,5 @@
 using EntityCache.DescriptionParser;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using Serilog;

@@ -23,7 +23,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Enums;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
 using PacketParser.Enums;

@@ -1,5 +1,4 @@
 using PacketParser.Entities.Interfaces;
-using PacketParser.Utilities;
 using System;
 
 namespace PacketParser.BusinessLayer.Models.Aghsat

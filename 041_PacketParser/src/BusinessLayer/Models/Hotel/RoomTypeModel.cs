@@ -1,5 +1,4 @@
 using PacketParser.Assistance;
-using PacketParser.Entities.Hesabdari;
 using System;
 
 namespace PacketParser.BusinessLayer.Models.Hotel

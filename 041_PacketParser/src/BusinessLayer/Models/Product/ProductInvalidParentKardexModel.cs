@@ -1,5 +1,4 @@
 using System;
-using PacketParser.Extensions;
 
 namespace PacketParser.BusinessLayer.Models.Product
 {

@@ -1,4 +1,3 @@
-using PacketParser.Entities.Accounting.InterFaces.Tax;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -228,7 +228,7 @@ namespace PacketParser.PosToPc.Belrotor.Classes
 
                     if (!modems.TryGetValue(Name, out modem)) return null;
 
-                    if (modem.MediaType == EnBelrotorDeviceMediaType.Serial)
+                    if (modem.MediaType == EnBelrotorPcPosConnectionType.Serial)
                     {
                         if (((SerialModem) modem).Connection != null)
                             return modem;

@@ -3,7 +3,7 @@ using System.Reflection;
 
 namespace PacketParser.PosToPc.Belrotor.Classes
 {
-    public class PosResultBase : EventArgs
+    public class PosResultBase : System.EventArgs
     {
         /// <summary>
         ///  مفهوم اين وضعیت تراكنش درج /

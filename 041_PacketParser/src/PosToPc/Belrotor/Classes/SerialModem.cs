@@ -192,7 +192,7 @@ namespace PacketParser.PosToPc.Belrotor.Classes
         {
         }
 
-        private void Connection_Disposed(object sender, EventArgs e)
+        private void Connection_Disposed(object sender, System.EventArgs e)
         {
             isDisposed = true;
         }

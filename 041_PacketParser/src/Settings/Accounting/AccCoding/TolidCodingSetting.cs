@@ -1,4 +1,4 @@
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using System;
 
 namespace PacketParser.Settings.Accounting.AccCoding

@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.FileSupport.Contract.Entities;
 using System;
 using System.ComponentModel;
 

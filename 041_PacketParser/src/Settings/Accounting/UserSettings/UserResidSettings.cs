@@ -1,5 +1,4 @@
 using PacketParser.Entities.Accounting;
-using PacketParser.Entities.Refine.Accounting.WebRefineHesab;
 using System.Collections.Generic;
 using System.ComponentModel;
 

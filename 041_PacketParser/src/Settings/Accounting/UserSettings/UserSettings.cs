@@ -18,7 +18,7 @@ namespace PacketParser.Settings.Accounting.UserSettings
         /// source is null, the result is null and destination is ignored. If a step throws, the
         /// error is logged and the partly filled destination is returned.
         /// </summary>
-        public async Task<UserSettings> MapAsync(string contextGuid, UserSettings source, UserSettings destination = null, string tranName = "")
+        public async Task<UserSettings> MapAsync(string contextGuid, UserSettings source, UserSettings destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -89,7 +89,7 @@ namespace PacketParser.Settings.Accounting.UserSettings
             return destination;
         }
 
-        public Task<List<UserSettings>> MapListAsync(string contextGuid, IEnumerable<UserSettings> source, List<UserSettings> destination = null, string tranName = "")
+        public Task<List<UserSettings>> MapListAsync(string contextGuid, IEnumerable<UserSettings> source, List<UserSettings> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             // Maps each item through this instance's MapAsync.
             return source.MapListAsync(contextGuid, this,destination,tranName);

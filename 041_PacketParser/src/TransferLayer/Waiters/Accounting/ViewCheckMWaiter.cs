@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Controllers;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;

@@ -10,7 +10,7 @@ using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using PacketParser.Settings.Accounting.UserSettings;

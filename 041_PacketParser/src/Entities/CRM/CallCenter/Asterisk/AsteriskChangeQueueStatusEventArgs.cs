@@ -6,7 +6,7 @@ namespace PacketParser.Entities.CRM.CallCenter.Asterisk
     /// <summary>
     /// Carries a queue's transition from OldState to NewState together with its limits.
     /// </summary>
-    public class AsteriskChangeQueueStatusEventArgs: EventArgs
+    public class AsteriskChangeQueueStatusEventArgs: System.EventArgs
     {
         /// <summary>
         /// صف کال سنتر که باید در دیتابیس کیو باشد

@@ -9,7 +9,6 @@ namespace PacketParser.Entities.Interfaces.Accounting.DepotReceipt
   {
     int Id2 { get; set; }
     DateTime DateM { get; set; }
-    Guid? TafsilGuid { get; set; }
     string Description { get; set; }
     /// <summary>
     /// True for a provisional receipt, false for goods received into the warehouse.

@@ -1,5 +1,4 @@
 using System;
-using PacketParser.Enums.Accounting.Hotel;
 
 namespace PacketParser.Entities.Interfaces.Accounting.Hotel
 {

@@ -8,8 +8,6 @@ namespace PacketParser.Entities.Interfaces.Accounting.Order
     public interface ITaxOrderLog: IHasJustGuid
     {
         Guid OrderGuid { get; set; }
-        ENAction Action { get; set; }
-        EnTaxResult TaxResult { get; set; }
         /// <summary>
         /// Send and delivery dates are nullable for actions that never reached that step.
         /// </summary>

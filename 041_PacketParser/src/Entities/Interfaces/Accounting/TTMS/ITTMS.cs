@@ -1,5 +1,4 @@
 using System;
-using PacketParser.Enums.Accounting.TTMS;
 
 namespace PacketParser.Entities.Interfaces.Accounting.TTMS
 {

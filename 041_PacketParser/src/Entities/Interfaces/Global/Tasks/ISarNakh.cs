@@ -1,7 +1,3 @@
-using PacketParser.BusinessLayer.Models.Global.Branches;
-using PacketParser.BusinessLayer.Models.Global.Staffs;
-using PacketParser.BusinessLayer.Models.Global.Users;
-using PacketParser.BusinessLayer.Models.Tasks;
 using System;
 
 namespace PacketParser.Entities.Interfaces.Global.Tasks

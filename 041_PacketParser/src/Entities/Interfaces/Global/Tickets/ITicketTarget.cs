@@ -1,5 +1,4 @@
 using System;
-using PacketParser.Enums.Global.Tickets;
 
 namespace PacketParser.Entities.Interfaces.Global.Tickets
 {

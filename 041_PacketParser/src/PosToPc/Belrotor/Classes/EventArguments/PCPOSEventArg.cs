@@ -6,7 +6,7 @@ namespace PacketParser.PosToPc.Belrotor.Classes.EventArguments
     /// Result fields returned by the Magic device. PosRes and SwitchRes drive ConvertMagicResponse,
     /// and SwitchDate and SwitchTime must be non-null for it.
     /// </summary>
-    internal class PCPOSEventArg : EventArgs
+    internal class PCPOSEventArg : System.EventArgs
     {
         public string Amount { get; set; }
         public string BillNo { get; set; }

@@ -6,7 +6,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.TransferLayer.Waiters.Setting;
 using System.Threading.Tasks;
 using PacketParser.EventArgs;
-using PacketParser.TransferLayer.Waiters.SystemInfo;
 
 namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 

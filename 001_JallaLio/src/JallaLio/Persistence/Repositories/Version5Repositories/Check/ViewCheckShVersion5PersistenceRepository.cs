@@ -21,7 +21,7 @@ using System.Threading.Tasks;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 
 namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
 {

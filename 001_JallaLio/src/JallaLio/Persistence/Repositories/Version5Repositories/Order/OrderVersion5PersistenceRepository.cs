@@ -16,7 +16,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Core.DataLayerProvider;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;

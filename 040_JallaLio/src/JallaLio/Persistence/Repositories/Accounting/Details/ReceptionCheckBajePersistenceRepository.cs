@@ -15,7 +15,7 @@ using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.Enums;
 using PacketParser.Filters;

@@ -16,7 +16,7 @@ using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.Filters;

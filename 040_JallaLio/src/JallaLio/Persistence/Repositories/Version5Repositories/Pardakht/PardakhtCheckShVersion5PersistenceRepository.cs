@@ -7,7 +7,7 @@ using EntityCache.Mapping.BusinessMappers;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using PacketParser.Mapping;

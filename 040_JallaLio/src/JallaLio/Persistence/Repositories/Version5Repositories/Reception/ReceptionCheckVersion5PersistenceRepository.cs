@@ -5,7 +5,7 @@ using EntityCache.Core.Repository.Accounting.Details;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.DefaultsCoding.ParentDefaults;
+using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Mapping;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;

@@ -1,0 +1,19 @@
+using static PacketParser.PersianNameAttribute;
+
+namespace PacketParser.Entities;
+
+/// <summary>
+/// Delivery packet actions, numbered like the other entity action enums: 3 and 4 are skipped and
+/// Reset is 7.
+/// </summary>
+public enum DeliveryActions
+{
+    [PersianName("نامشخص")]
+    Unknown = 0,
+
+    [PersianName("درخواست خواندن")]
+    ReadRequest = 5,
+
+    [PersianName("سینک")]
+    ReadResponse = 6
+}

@@ -1,0 +1,41 @@
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Part of the program a stored file belongs to; each part has its own folder (see
+    /// Negasht.DirName). Stored as a short.
+    /// </summary>
+    public enum FileManagement_Parts : short
+    {
+        Slider = 0,
+        LogoIconBanner = 1,
+        PicPrd = 2,
+        PicCustomer = 3,
+        PicSign = 4,
+        Ticket = 5,
+        Other = 6,
+        PicPrdGroup = 7,
+        NPBackupService = 8,
+        Temp = 9,
+        Accounting = 10,
+        Baje = 11,
+        Global = 12,
+        TimeAttendance = 13,
+        ScaleDal = 14,
+        Stimulsoft2013 = 15,
+        Stimulsoft2018 = 16,
+        Website = 17,
+        AccountingSimulation = 18,
+        AccountingInductionSimulation = 19,
+
+        /// <summary>
+        /// Other names used by callers for the same parts.
+        /// </summary>
+        Product = PicPrd,
+        ProductPic = PicPrd,
+        ProductGroup = PicPrdGroup,
+        CustomerFace = PicCustomer,
+        CustomerPicFace = PicCustomer,
+        CustomerSign = PicSign,
+        CustomerPicSign = PicSign,
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace PacketParser.Entities.Filters
+{
+    /// <summary>
+    /// Filter of an account turnover report. Null or empty members do not filter; MaxCount null
+    /// returns every row.
+    /// </summary>
+    public class GardeshTafsiliFilter
+    {
+        public DateTime? Date1 { get; set; }
+        public DateTime? Date2 { get; set; }
+        public Guid? KolGuid { get; set; }
+        public List<Guid> MoeinGuids { get; set; }
+        public Guid? TafsilGuid { get; set; }
+        public Guid? TafsilGuid2 { get; set; }
+        public Guid? TafsilGuid3 { get; set; }
+        public Guid? TafsilGuid4 { get; set; }
+        public Guid? CashierGuid { get; set; }
+        public int? MaxCount { get; set; }
+        /// <summary>
+        /// Recalculates the interest rows while reading.
+        /// </summary>
+        public bool IsLoadSood { get; set; }
+        public bool IsLoadTafsilName { get; set; }
+    }
+}

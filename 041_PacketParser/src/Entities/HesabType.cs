@@ -1,0 +1,41 @@
+using static PacketParser.PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Kind of a detail account (tafsil): persons, banks, cash boxes, expenses, withdrawals or
+    /// others. All is the "no filter" value used by searches and is the default.
+    /// </summary>
+    public enum HesabType : short
+    {
+        [PersianName("همه")]
+        All = 0,
+
+        [PersianName("اشخاص")]
+        Customers = 1,
+
+        [PersianName("بانک")]
+        Bank = 2,
+
+        [PersianName("صندوق")]
+        Sandogh = 3,
+
+        [PersianName("هزینه")]
+        Hazine = 4,
+
+        [PersianName("برداشت")]
+        Bardasht = 5,
+
+        [PersianName("سایر")]
+        Other = 6,
+
+        /// <summary>
+        /// Other spellings used by callers for the same kinds.
+        /// </summary>
+        [PersianName("اشخاص")]
+        Customer = Customers,
+
+        [PersianName("صندوق")]
+        Sandouq = Sandogh,
+    }
+}

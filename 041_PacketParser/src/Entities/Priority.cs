@@ -1,0 +1,29 @@
+using static PacketParser.PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Priority of a ticket, and of an entity waiting to be sent to the server. Normal is the zero
+    /// value, so default(Priority) sends at normal priority.
+    /// </summary>
+    public enum Priority : short
+    {
+        [PersianName("عادی")]
+        Normal = 0,
+
+        [PersianName("کم")]
+        Low = 1,
+
+        [PersianName("زیاد")]
+        High = 2,
+
+        [PersianName("فوری")]
+        Urgent = 3,
+
+        /// <summary>
+        /// Another name used by callers for normal priority.
+        /// </summary>
+        [PersianName("عادی")]
+        Medium = Normal,
+    }
+}

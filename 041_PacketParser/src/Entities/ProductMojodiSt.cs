@@ -1,0 +1,23 @@
+using static PacketParser.PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Stock control of a product: follow the depot's setting, never check stock, always check
+    /// stock, or check it only against the stock at the moment of sale.
+    /// </summary>
+    public enum ProductMojodiSt : short
+    {
+        [PersianName("طبق تنظیمات انبار")]
+        DepotDefault = 0,
+
+        [PersianName("کنترل موجودی غیرفعال")]
+        Disable = 1,
+
+        [PersianName("کنترل موجودی فعال")]
+        Enable = 2,
+
+        [PersianName("کنترل موجودی لحظه ای")]
+        EnableAtThisMoment = 3,
+    }
+}

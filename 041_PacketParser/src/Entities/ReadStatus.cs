@@ -1,0 +1,35 @@
+using static PacketParser.PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// Which documents a read request returns by their read flag. Both ignores the flag;
+    /// InProgress marks documents that a reader has taken but not yet confirmed.
+    /// </summary>
+    public enum ReadStatus : short
+    {
+        [PersianName("همه")]
+        Both = 0,
+
+        [PersianName("خوانده شده")]
+        Read = 1,
+
+        [PersianName("خوانده نشده")]
+        NotRead = 2,
+
+        [PersianName("در حال خواندن")]
+        InProgress = 3,
+
+        /// <summary>
+        /// Other names used by callers for the same filters.
+        /// </summary>
+        [PersianName("خوانده شده")]
+        Readed = Read,
+
+        [PersianName("خوانده نشده")]
+        UnRead = NotRead,
+
+        [PersianName("خوانده نشده")]
+        Unread = NotRead,
+    }
+}

@@ -1,0 +1,38 @@
+using static PacketParser.PersianNameAttribute;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// State of an accounting voucher, stored as a short. Only 2 is a permanent voucher; 1 is a
+    /// temporary one and 0 means the voucher was not found or not checked.
+    /// </summary>
+    public enum SanadSt : short
+    {
+        [PersianName("کنترل نشده")]
+        NotControled = 0,
+
+        [PersianName("موقت")]
+        Movaghat = 1,
+
+        [PersianName("دائم")]
+        Daemi = 2,
+
+        /// <summary>
+        /// Other names used by callers for the same states.
+        /// </summary>
+        [PersianName("کنترل نشده")]
+        None = NotControled,
+
+        [PersianName("موقت")]
+        Temporary = Movaghat,
+
+        [PersianName("موقت")]
+        Temp = Movaghat,
+
+        [PersianName("دائم")]
+        Permanent = Daemi,
+
+        [PersianName("دائم")]
+        Daem = Daemi,
+    }
+}

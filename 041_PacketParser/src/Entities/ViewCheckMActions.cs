@@ -1,0 +1,31 @@
+using static PacketParser.PersianNameAttribute;
+
+namespace PacketParser.Entities;
+
+/// <summary>
+/// Received cheque (ViewCheckM) packet actions, numbered like the other entity action enums: 3 and 4
+/// are skipped and Reset is 7.
+/// </summary>
+public enum ViewCheckMActions
+{
+    [PersianName("نامشخص")]
+    Unknown = 0,
+
+    [PersianName("درخواست ذخیره")]
+    SaveRequest = 1,
+
+    [PersianName("پاسخ به درخواست ذخیره")]
+    SaveResponse = 2,
+
+    [PersianName("درخواست خواندن")]
+    ReadRequest = 5,
+
+    [PersianName("سینک")]
+    ReadResponse = 6,
+
+    [PersianName("ریست")]
+    Reset = 7,
+
+    [PersianName("درخواست حذف")]
+    DeleteRequest = 8
+}

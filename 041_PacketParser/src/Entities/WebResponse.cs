@@ -1,0 +1,20 @@
+using System.Net;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// What a web API call gave back: the HTTP status of the answer, the value read from its body
+    /// (Data) and, when it failed, the text that explains why (Description).
+    /// </summary>
+    public class WebResponse<T>
+    {
+        public HttpStatusCode HttpClietnStatusCode { get; set; }
+        public T Data { get; set; }
+        public string Description { get; set; }
+
+        public override string ToString()
+        {
+            return Json.ToStringJson(this);
+        }
+    }
+}

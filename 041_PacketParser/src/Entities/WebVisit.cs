@@ -1,0 +1,204 @@
+using PacketParser.Entities.Interfaces;
+using PacketParser.EventArgs;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// A scheduled visit with the tickets it serves. The same object is the receiver of the Visit
+    /// packets; the business visit of the cache derives from it.
+    /// </summary>
+    [Serializable]
+    public class WebVisit : Serializable<WebVisit>, IVisit, IReceiver, IDeliverableEntity
+    {
+        public Guid Guid { get; set; } = Guid.NewGuid();
+        public DateTime Modified { get; set; }
+        public DateTime ScheduledDate { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime CreationdDate { get; set; }
+        public string Description { get; set; }
+        public int VisitNo { get; set; }
+        public bool VisitIsCompleted { get; set; }
+        /// <summary>
+        /// The tickets this visit answers.
+        /// </summary>
+        public List<Guid> TicketGuids { get; set; }
+        [DefaultValue(true)]
+        public bool Status { get; set; } = true;
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
+
+        #region Events
+
+        public event Func<object, ConnectionEventArgs<WebVisit>, Task> OnSaveRequest;
+        public event Func<object, SaveResponseEventArgs, Task> OnSaveResponse;
+        public event Func<object, ConnectionEventArgs<WebVisit>, Task> OnReadResponse;
+        public event Func<object, ConnectionEventArgs<WebVisit>, Task> OnSync;
+
+        #endregion Events
+
+        /// <summary>
+        /// The ticket Guids as JSON, the form in which a table column keeps them.
+        /// </summary>
+        public string GetSerializedTicketGuids()
+        {
+            return (TicketGuids ?? new List<Guid>()).ToStringJson();
+        }
+
+        #region Generate
+
+        /// <summary>
+        /// Packets that ask the other side to save the items. An empty list throws, after it is logged.
+        /// </summary>
+        public static List<Packet> GenerateSaveRequest(IEnumerable<WebVisit> items, int partitionId = 0)
+        {
+            using JaegerMonitor monitor = new JaegerMonitor();
+            try
+            {
+                if (items == null || !items.Any())
+                    throw new NullReferenceException();
+
+                return items.GeneratePackets(PacketType.Visit, (short)VisitActions.SaveRequest, partitionId: partitionId);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Packets that answer a save request with the result of each item. An empty list throws, after it is logged.
+        /// </summary>
+        public static List<Packet> GenerateSaveResponse(IEnumerable<SaveResponse> responses)
+        {
+            using JaegerMonitor monitor = new JaegerMonitor();
+            try
+            {
+                if (responses == null || !responses.Any())
+                    throw new NullReferenceException();
+
+                return responses.GeneratePackets(PacketType.Visit, (short)VisitActions.SaveResponse);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Packets that carry the items of one partition to the other side; extraData marks them
+        /// as part of a sync. A failure is logged and gives null.
+        /// </summary>
+        public static List<Packet> GenerateReadResponse(IEnumerable<WebVisit> items, int partitionId, bool extraData)
+        {
+            using JaegerMonitor monitor = new JaegerMonitor();
+            try
+            {
+                if (items == null || !items.Any())
+                    throw new NullReferenceException();
+
+                return items.GeneratePackets(PacketType.Visit, (short)VisitActions.ReadResponse, isSync: extraData, partitionId: partitionId);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
+
+        #endregion Generate
+
+        public string GetPacketActionName(short action)
+        {
+            try
+            {
+                return Utilities.GetDisplay((VisitActions)action);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+                return $"Error({action})";
+            }
+        }
+
+        public string GetPacketActionEnumName(short action)
+        {
+            try
+            {
+                // An undefined number gives the number itself as text.
+                return ((VisitActions)action).ToString();
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+                return $"Error({action})";
+            }
+        }
+
+        /// <summary>
+        /// Raises the event that matches the packet action; actions without an event are ignored.
+        /// A disposed receiver refuses packets.
+        /// </summary>
+        public async Task DataReceived(Packet pack, string connectionUniqueId, ConnectionData connection)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+
+            using JaegerMonitor monitor = new JaegerMonitor();
+            try
+            {
+                switch ((VisitActions)pack.PacketActions)
+                {
+                    case VisitActions.SaveRequest:
+                        await Utilities.RaiseEvent(OnSaveRequest, this, new ConnectionEventArgs<WebVisit>(pack, connectionUniqueId, connection), connection.cancellationToken);
+                        break;
+                    case VisitActions.SaveResponse:
+                        await Utilities.RaiseEvent(OnSaveResponse, this, new SaveResponseEventArgs(pack, connectionUniqueId, connection), connection.cancellationToken);
+                        break;
+                    case VisitActions.ReadResponse:
+                        // A synced read response goes to OnSync, any other to OnReadResponse.
+                        var args = new ConnectionEventArgs<WebVisit>(pack, connectionUniqueId, connection);
+                        if (pack.IsSynced)
+                            await Utilities.RaiseEvent(OnSync, this, args, connection.cancellationToken);
+                        else
+                            await Utilities.RaiseEvent(OnReadResponse, this, args, connection.cancellationToken);
+                        break;
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+            }
+        }
+
+        /// <summary>
+        /// Drops every event handler, so a disposed receiver keeps no subscriber alive.
+        /// </summary>
+        public override void Dispose(bool disposing)
+        {
+            if (!IsDisposed)
+            {
+                OnReadResponse = null;
+                OnSaveRequest = null;
+                OnSaveResponse = null;
+                OnSync = null;
+            }
+
+            base.Dispose(disposing);
+        }
+    }
+}

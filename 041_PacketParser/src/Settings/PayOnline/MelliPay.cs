@@ -1,0 +1,13 @@
+namespace PacketParser.Settings.PayOnline
+{
+    /// <summary>
+    /// اطلاعات درگاه پرداخت آنلاین ملی پی
+    /// </summary>
+    public class MelliPay
+    {
+        /// <summary>
+        /// حساب بانکی که پرداخت های این درگاه به آن ثبت می شود.
+        /// </summary>
+        public System.Guid GuidBank { get; set; } = System.Guid.Empty;
+    }
+}
