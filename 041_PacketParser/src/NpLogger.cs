@@ -3,6 +3,7 @@ using Microsoft.Extensions.Options;
 using PacketParser.Entities;
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics;
 
 namespace PacketParser
 {

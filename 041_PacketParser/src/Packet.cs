@@ -309,7 +309,7 @@ namespace PacketParser
                 // GetOrAdd runs before the packet null check in the switch, so a null packet
                 // throws here and ends up in the general catch with line still 0; the null-safe
                 // tags above do not protect this call.
-                _logger.GetOrAdd(packet, name: $"{packet.GetPacketActionName()}-{packet.GetPacketActionEnumName()}");
+                _logger.GetOrAdd(packet, null, true, actionString: $"{packet.GetPacketActionName()}-{packet.GetPacketActionEnumName()}");
                 switch (packet?.PacketType)
                 {
  
@@ -522,6 +522,60 @@ namespace PacketParser
                         break;
                     case PacketType.ChequeShOperation:
                         await context.WebChequeShOperation.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.AghsatMGroup:
+                        await context.AghsatMGroup.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.AttDepartment:
+                        await context.AttDepartment.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.AttPersonLeave:
+                        await context.AttPersonLeave.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.CustomerRole:
+                        await context.CustomerRole.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.AttendanceDeviceLogOnPersonel:
+                        await context.DeviceLogOnPerson.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.DiscountCoupon:
+                        await context.DiscoupntCoupon.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.WebEntitySync:
+                        await context.WebEntitySync.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.Hall:
+                        await context.Hall.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.IntroductionMethod:
+                        await context.WebIntroductionMethod.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.LkInfo:
+                        await context.WebLkInfo.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.Placement:
+                        await context.Placement.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.PrdAnbarGardani:
+                        await context.WebPrdAnbarGardani.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.ProductPriceLevel:
+                        await context.ProductPriceLevel.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.Sanad:
+                        await context.WebSanad.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.SanadStatusReport:
+                        await context.SanadStatusReport.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.Tax:
+                        await context.Tax.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.TaxLogin:
+                        await context.TaxLogin.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.Taxes:
+                        await context.TaxOrderLog.DataReceived(packet, ConnectionUniqueId, connection);
                         break;
                     default:
                         line = 39;
@@ -913,6 +967,42 @@ namespace PacketParser
                         // The UserLog type is named through WebCashierLog here, while the dispatch
                         // switch routes it to WebUserLog.
                         return new WebCashierLog().GetPacketActionEnumName(action);
+                    case PacketType.AghsatMGroup:
+                        return new WebAghsatMGroup().GetPacketActionEnumName(action);
+                    case PacketType.AttDepartment:
+                        return new WebAttDepartment().GetPacketActionEnumName(action);
+                    case PacketType.AttPersonLeave:
+                        return new WebAttPersonLeave().GetPacketActionEnumName(action);
+                    case PacketType.CustomerRole:
+                        return new Entities.WordPress.WebCustomerRole().GetPacketActionEnumName(action);
+                    case PacketType.AttendanceDeviceLogOnPersonel:
+                        return new WebDeviceLogOnPerson().GetPacketActionEnumName(action);
+                    case PacketType.DiscountCoupon:
+                        return new WebDiscountCoupon().GetPacketActionEnumName(action);
+                    case PacketType.WebEntitySync:
+                        return new WebEntitySync().GetPacketActionEnumName(action);
+                    case PacketType.Hall:
+                        return new WebHall().GetPacketActionEnumName(action);
+                    case PacketType.IntroductionMethod:
+                        return new WebIntroductionMethod().GetPacketActionEnumName(action);
+                    case PacketType.LkInfo:
+                        return new Entities.Department.WebLkInfo().GetPacketActionEnumName(action);
+                    case PacketType.Placement:
+                        return new WebPlacement().GetPacketActionEnumName(action);
+                    case PacketType.PrdAnbarGardani:
+                        return new WebPrdAnbarGardani().GetPacketActionEnumName(action);
+                    case PacketType.ProductPriceLevel:
+                        return new WebProductPriceLevel().GetPacketActionEnumName(action);
+                    case PacketType.Sanad:
+                        return new WebSanad().GetPacketActionEnumName(action);
+                    case PacketType.SanadStatusReport:
+                        return new WebSanadStatusReport().GetPacketActionEnumName(action);
+                    case PacketType.Tax:
+                        return new WebTax().GetPacketActionEnumName(action);
+                    case PacketType.TaxLogin:
+                        return new WebTaxLogin().GetPacketActionEnumName(action);
+                    case PacketType.Taxes:
+                        return new WebTaxOrderLog().GetPacketActionEnumName(action);
                     default:
                         throw new ArgumentOutOfRangeException($"type({(short)type}):{type}//action:{action}");
                        
@@ -1047,6 +1137,42 @@ namespace PacketParser
                         return new Entities.WebProductAttribute().GetPacketActionName(action);
                     case PacketType.UserLog:
                         return new WebCashierLog().GetPacketActionName(action);
+                    case PacketType.AghsatMGroup:
+                        return new WebAghsatMGroup().GetPacketActionName(action);
+                    case PacketType.AttDepartment:
+                        return new WebAttDepartment().GetPacketActionName(action);
+                    case PacketType.AttPersonLeave:
+                        return new WebAttPersonLeave().GetPacketActionName(action);
+                    case PacketType.CustomerRole:
+                        return new Entities.WordPress.WebCustomerRole().GetPacketActionName(action);
+                    case PacketType.AttendanceDeviceLogOnPersonel:
+                        return new WebDeviceLogOnPerson().GetPacketActionName(action);
+                    case PacketType.DiscountCoupon:
+                        return new WebDiscountCoupon().GetPacketActionName(action);
+                    case PacketType.WebEntitySync:
+                        return new WebEntitySync().GetPacketActionName(action);
+                    case PacketType.Hall:
+                        return new WebHall().GetPacketActionName(action);
+                    case PacketType.IntroductionMethod:
+                        return new WebIntroductionMethod().GetPacketActionName(action);
+                    case PacketType.LkInfo:
+                        return new Entities.Department.WebLkInfo().GetPacketActionName(action);
+                    case PacketType.Placement:
+                        return new WebPlacement().GetPacketActionName(action);
+                    case PacketType.PrdAnbarGardani:
+                        return new WebPrdAnbarGardani().GetPacketActionName(action);
+                    case PacketType.ProductPriceLevel:
+                        return new WebProductPriceLevel().GetPacketActionName(action);
+                    case PacketType.Sanad:
+                        return new WebSanad().GetPacketActionName(action);
+                    case PacketType.SanadStatusReport:
+                        return new WebSanadStatusReport().GetPacketActionName(action);
+                    case PacketType.Tax:
+                        return new WebTax().GetPacketActionName(action);
+                    case PacketType.TaxLogin:
+                        return new WebTaxLogin().GetPacketActionName(action);
+                    case PacketType.Taxes:
+                        return new WebTaxOrderLog().GetPacketActionName(action);
                     default:
                         throw new ArgumentOutOfRangeException($"type({(short)type}):{type}//action:{action}");
                 }

@@ -54,9 +54,8 @@ namespace PacketParser
                 if (barcode.Length != pattern.Length)
                     return false;
 
-                // The price is parsed as a short, and the barcode counts as valid only when the
-                // price is greater than zero.
-                Price = Utilities.ParseToShort(GetSpecialParameter("A").Trim(), 0);
+                // The barcode counts as valid only when the price is greater than zero.
+                Price = Utilities.ParseToDecimal(GetSpecialParameter("A").Trim(), 0);
                 PeygiriNo = GetSpecialParameter("B").Trim();
                 DateSh = GetSpecialParameter("C").Trim();
                 Time = GetSpecialParameter("D").Trim();

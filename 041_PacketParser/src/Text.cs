@@ -245,11 +245,11 @@ namespace PacketParser
         }
 
         /// <summary>
-        /// Search-index form of a text: FixString, lower case, separators folded to single spaces.
+        /// Search-index words of a text: FixString, lower case, split at the separators, each word once.
         /// </summary>
-        public static string PrepareForIndexing(string text)
+        public static List<string> PrepareForIndexing(string text)
         {
-            return string.Join(" ", SplitString(FixString(text).ToLowerInvariant(), DefaultSeparators));
+            return SplitString(FixString(text).ToLowerInvariant(), DefaultSeparators).Distinct().ToList();
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace PacketParser
         public static string FixForTelegram(this string text, string replace = "_")
             => Text.FixForTelegram(text, replace);
 
-        public static string PrepareForIndexing(this string text)
+        public static List<string> PrepareForIndexing(this string text)
             => Text.PrepareForIndexing(text);
 
         public static bool IsValidEAN13Barcode(this string barcode)

@@ -28,6 +28,14 @@ namespace PacketParser.Access
 
         [DefaultValue(true)]
         public bool Rialy_Enteghal_Vorod { get; set; } = true;
+        [DefaultValue(true)]
+        public bool Rialy_Receipt_Vorod { get; set; } = true;
+        [DefaultValue(true)]
+        public bool Rialy_AmaniVorod { get; set; } = true;
+        [DefaultValue(true)]
+        public bool Rialy_Havale_Khoroj { get; set; } = true;
+        [DefaultValue(true)]
+        public bool Rialy_AmaniKhoroj { get; set; } = true;
 
         [DefaultValue(true)]
         public bool Rialy_Anbargardani_Kasr_khoroj { get; set; } = true;
@@ -83,6 +91,14 @@ namespace PacketParser.Access
 
         [DefaultValue(true)]
         public bool Qt_Enteghal_Vorod { get; set; } = true;
+        [DefaultValue(true)]
+        public bool Qt_Receipt_Vorod { get; set; } = true;
+        [DefaultValue(true)]
+        public bool Qt_AmaniVorod { get; set; } = true;
+        [DefaultValue(true)]
+        public bool Qt_Havale_Khoroj { get; set; } = true;
+        [DefaultValue(true)]
+        public bool Qt_AmaniKhoroj { get; set; } = true;
 
         [DefaultValue(true)]
         public bool Qt_Anbargardani_Kasr_Khoroj { get; set; } = true;

@@ -15,7 +15,7 @@ namespace PacketParser.DepartmentApiModel
     /// Static wrapper over the department service; each call returns a result object and records a
     /// thrown exception there instead of letting it escape.
     /// </summary>
-    public class DepClient
+    public partial class DepClient
     {       
         public static string UserName { get => "<dep-username>"; }
         public static string Pass { get => "<dep-password>"; }

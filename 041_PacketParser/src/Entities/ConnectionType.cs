@@ -80,6 +80,7 @@ namespace PacketParser.Entities
         UsbSadr,
         Wireless_Label_Printer_Radin,
         Wireless_Link_Label_Printer_Radin,
-        customType_Rasin_Label_Printer_Tcp
+        customType_Rasin_Label_Printer_Tcp,
+        TEST
     }
 }

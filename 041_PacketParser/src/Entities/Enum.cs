@@ -30,6 +30,7 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("بانک سینا")] Sina = 16,
         [PersianNameAttribute.PersianName("بانک شهر")] Shahr = 17,
         [PersianNameAttribute.PersianName("بانک صادرات ایران")] Saderat = 18,
+        [PersianNameAttribute.PersianName("بانک آینده")] Ayande = 19,
         [PersianNameAttribute.PersianName("بانک قرض الحسنه مهر ایران")] MehrIran = 20,
         [PersianNameAttribute.PersianName("بانک قوامین")] Ghavamin = 21,
         [PersianNameAttribute.PersianName("بانک کارآفرین")] KarAfarin = 22,
@@ -343,7 +344,8 @@ namespace PacketParser.Entities
     public enum EnKhazaneMaster : short
     {
         [PersianNameAttribute.PersianName("دریافت")] Reception = 1,
-        [PersianNameAttribute.PersianName("پرداخت")] Pardakht = 2
+        [PersianNameAttribute.PersianName("پرداخت")] Pardakht = 2,
+        Wage = 3
     }
 
     /// <summary>

@@ -377,7 +377,10 @@ namespace PacketParser.Entities
         Activation,
         [PersianName("پورتال GPS")]
         [TelegramName("#GpsPortal")]
-        GpsPortal
+        GpsPortal,
+        TaxService,
+        RestApiAtt,
+        AccountingPortal
     }
     public enum EnumConnectionType : short
     {

@@ -335,13 +335,13 @@ public enum PacketType
     CustomerRole = 209,
 
     [PersianName("سالن")]
-    Hall = 210,
+    Hall = 128,
 
     [PersianName("اطلاعات قفل")]
     LkInfo = 211,
 
     [PersianName("میز")]
-    Placement = 212,
+    Placement = 129,
 
     [PersianName("سطح قیمت کالا")]
     ProductPriceLevel = 213,

@@ -17,6 +17,17 @@ namespace PacketParser.Entities
         public DateTime Modified { get; set; }
         public string ConnectionUniqueId { get; set; }
         public ConnectionData Connection { get; set; }
+        public PacketParser.BusinessLayer.Models.Attendance.MicroDeviceInfo DeviceInfo { get; set; }
+
+        public BioMetricReadEventArgs() { }
+
+        public BioMetricReadEventArgs(DateTime modified, PacketParser.BusinessLayer.Models.Attendance.MicroDeviceInfo deviceInfo)
+        {
+            Modified = modified;
+            DeviceInfo = deviceInfo;
+        }
+
+        public override string ToString() => Json.ToStringJson(this);
     }
 
     [Serializable]

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Entities
 {
@@ -57,6 +58,31 @@ namespace PacketParser.Entities
         public string DeliveryShortMessage { get; set; }
         public string HostRefrenced { get; set; }
 
+        /// <summary>
+        /// The packet actions of the contact messages, numbered like the other entity action enums:
+        /// 3 and 4 are skipped and Reset is 7.
+        /// </summary>
+        public enum Command
+        {
+            [PersianName("نامشخص")]
+            Unknown = 0,
+
+            [PersianName("درخواست ذخیره")]
+            SaveRequest = 1,
+
+            [PersianName("پاسخ به درخواست ذخیره")]
+            SaveResponse = 2,
+
+            [PersianName("درخواست خواندن")]
+            ReadRequest = 5,
+
+            [PersianName("سینک")]
+            ReadResponse = 6,
+
+            [PersianName("ریست")]
+            Reset = 7
+        }
+
         #region Events
 
         public event Func<object, ConnectionEventArgs<WebContactUs>, Task> OnSaveRequest;
@@ -79,7 +105,7 @@ namespace PacketParser.Entities
                 if (items == null || !items.Any())
                     throw new NullReferenceException();
 
-                return items.GeneratePackets(PacketType.ContactUs, (short)ContactUsActions.SaveRequest);
+                return items.GeneratePackets(PacketType.ContactUs, (short)Command.SaveRequest);
             }
             catch (Exception ex)
             {
@@ -99,7 +125,7 @@ namespace PacketParser.Entities
                 if (responses == null || !responses.Any())
                     throw new NullReferenceException();
 
-                return responses.GeneratePackets(PacketType.ContactUs, (short)ContactUsActions.SaveResponse);
+                return responses.GeneratePackets(PacketType.ContactUs, (short)Command.SaveResponse);
             }
             catch (Exception ex)
             {
@@ -119,7 +145,7 @@ namespace PacketParser.Entities
                 if (items == null || !items.Any())
                     throw new NullReferenceException();
 
-                return items.GeneratePackets(PacketType.ContactUs, (short)ContactUsActions.ReadResponse, isSync: isSync);
+                return items.GeneratePackets(PacketType.ContactUs, (short)Command.ReadResponse, isSync: isSync);
             }
             catch (Exception ex)
             {
@@ -134,7 +160,7 @@ namespace PacketParser.Entities
         {
             try
             {
-                return Utilities.GetDisplay((ContactUsActions)action);
+                return Utilities.GetDisplay((Command)action);
             }
             catch (Exception ex)
             {
@@ -148,7 +174,7 @@ namespace PacketParser.Entities
             try
             {
                 // An undefined number gives the number itself as text.
-                return ((ContactUsActions)action).ToString();
+                return ((Command)action).ToString();
             }
             catch (Exception ex)
             {
@@ -169,15 +195,15 @@ namespace PacketParser.Entities
             using JaegerMonitor monitor = new JaegerMonitor();
             try
             {
-                switch ((ContactUsActions)pack.PacketActions)
+                switch ((Command)pack.PacketActions)
                 {
-                    case ContactUsActions.SaveRequest:
+                    case Command.SaveRequest:
                         await Utilities.RaiseEvent(OnSaveRequest, this, new ConnectionEventArgs<WebContactUs>(pack, connectionUniqueId, connection), connection.cancellationToken);
                         break;
-                    case ContactUsActions.SaveResponse:
+                    case Command.SaveResponse:
                         await Utilities.RaiseEvent(OnSaveResponse, this, new SaveResponseEventArgs(pack, connectionUniqueId, connection), connection.cancellationToken);
                         break;
-                    case ContactUsActions.ReadResponse:
+                    case Command.ReadResponse:
                         // A synced read response goes to OnSync, any other to OnReadResponse.
                         var args = new ConnectionEventArgs<WebContactUs>(pack, connectionUniqueId, connection);
                         if (pack.IsSynced)

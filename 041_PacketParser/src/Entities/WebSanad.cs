@@ -346,6 +346,10 @@ namespace PacketParser.Entities
     /// </summary>
     public class WebSanadPrint : ISanadPrint
     {
+        public event Func<object, ConnectionEventArgs<WebSanadPrint>, Task> OnSaveRequest;
+        public event Func<object, SaveResponseEventArgs, Task> OnSaveResponse;
+        public event Func<object, ConnectionEventArgs<WebSanadPrint>, Task> OnReadResponse;
+        public event Func<object, ConnectionEventArgs<WebSanadPrint>, Task> OnSync;
 
         #region Implementation of IHasGuid
 

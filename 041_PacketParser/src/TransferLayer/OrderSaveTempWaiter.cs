@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
+using PacketParser.TransferLayer.Waiters;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using Serilog;
 

@@ -40,7 +40,7 @@ namespace PacketParser.BusinessLayer.Models
             using (var m = new JaegerMonitor())
             try
             {
-                return  (this).ToStringJson(intend:false);
+                return  (this).ToStringJson(indented:false);
             }
             catch (Exception ex)
             {

@@ -1,4 +1,5 @@
 using PacketParser.BusinessLayer;
+using PacketParser.DepartmentApiModel;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -246,13 +246,13 @@ namespace PacketParser.Entities.Attendance
             {
                 string user = "", pass = "";
                 var depInfo = await DepClient.GetAsync(depUserName, token);
-                res.AddReturnedValue(depInfo, nameof(PostToApiAsync));
+                res.AddReturnedValue(depInfo, memberName: nameof(PostToApiAsync));
 
                 // The fallback runs when the first lookup reported an error or returned no data.
                 if (res.HasError || depInfo.value == null || depInfo.value.Data == null)
                 {
                     var serviceInfo = await DepClient.GetByUserAsync(depUserName, token);
-                    res.AddReturnedValue(serviceInfo, nameof(PostToApiAsync));
+                    res.AddReturnedValue(serviceInfo, memberName: nameof(PostToApiAsync));
 
                     if (serviceInfo.HasError || serviceInfo.value == null || serviceInfo.value.Data == null)
                     {
@@ -302,12 +302,12 @@ namespace PacketParser.Entities.Attendance
             {
                 string user = "", pass = "";
                 var depInfo = await DepClient.GetAsync(depUserName, token);
-                result.AddReturnedValue(depInfo, nameof(GetAllAsync));
+                result.AddReturnedValue(depInfo, memberName: nameof(GetAllAsync));
 
                 if (result.HasError || depInfo.value == null || depInfo.value.Data == null)
                 {
                     var serviceInfo = await DepClient.GetByUserAsync(depUserName, token);
-                    result.AddReturnedValue(serviceInfo, nameof(GetAllAsync));
+                    result.AddReturnedValue(serviceInfo, memberName: nameof(GetAllAsync));
 
                     if (serviceInfo.HasError || serviceInfo.value == null || serviceInfo.value.Data == null)
                     {
@@ -326,7 +326,7 @@ namespace PacketParser.Entities.Attendance
                 }
 
                 var tokenInfo = await new RestTokenManagement(ENSource.TimeAttendance, user, pass).GetToken(token);
-                result.AddReturnedValue(tokenInfo, nameof(GetAllAsync));
+                result.AddReturnedValue(tokenInfo, memberName: nameof(GetAllAsync));
 
                 if (result.HasError) return result;
 
@@ -346,7 +346,7 @@ namespace PacketParser.Entities.Attendance
                     header.Add("Status", $"{(short)status}");
                 }
                 var cleintRes = await HttpHelpers.GetFromApi<List<WebAttPersonLeave>>(apiUrl + "GetAll", token, 3, header);
-                result.AddReturnedValue(cleintRes, nameof(GetAllAsync));
+                result.AddReturnedValue(cleintRes, memberName: nameof(GetAllAsync));
                 if (result.HasError) return result;
 
                 // The value is null when the response carried no data, even if no error was

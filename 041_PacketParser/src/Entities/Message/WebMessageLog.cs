@@ -23,7 +23,7 @@ namespace PacketParser.Entities.Message
         /// Captured once when the type is first used; later changes to HttpHelpers.ApiUrl are not
         /// seen unless apiAddress is passed.
         /// </summary>
-        private static string apiUrl = DepartmentApiModel.HttpHelpers.ApiUrl;
+        private static string apiUrl = HttpHelpers.ApiUrl;
 
         /// <summary>
         /// Date is not set here, so it stays DateTime.MinValue until assigned.
@@ -52,7 +52,7 @@ namespace PacketParser.Entities.Message
                 var args = new System.Collections.Generic.Dictionary<string, string> { { "mobileNumber", senderNumber.ToString() } };
                 // apiAddress replaces the cached base URL and must end with a slash before
                 // "Message/Session/GetLogs".
-                var response = await DepartmentApiModel.HttpHelpers.GetFromApi<BusinessLayer.ReturnedSaveFuncInfoWithValue<System.Collections.Generic.List<WebMessageLog>>>((apiAddress ?? apiUrl) + "Message/Session/GetLogs", userName, password, ENSource.WebService, token, 3, args).ConfigureAwait(false);
+                var response = await HttpHelpers.GetFromApi<BusinessLayer.ReturnedSaveFuncInfoWithValue<System.Collections.Generic.List<WebMessageLog>>>((apiAddress ?? apiUrl) + "Message/Session/GetLogs", userName, password, ENSource.WebService, token, 3, args).ConfigureAwait(false);
                 if (response.HasError)
                     response.throwExceptionIfError();
                 // Returns the server's wrapped result, not the raw list.

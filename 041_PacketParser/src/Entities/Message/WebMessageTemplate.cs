@@ -23,7 +23,7 @@ namespace PacketParser.Entities.Message
         /// <summary>
         /// Read once at type initialization; pass apiAddress to target another server.
         /// </summary>
-        private static string apiUrl = DepartmentApiModel.HttpHelpers.ApiUrl;
+        private static string apiUrl = HttpHelpers.ApiUrl;
 
         public static WebMessageTemplate Factory(string templatename, string templatetext)
         {

@@ -3,7 +3,7 @@ namespace Microsoft.CodeAnalysis
     /// <summary>
     /// Indicates that a reference to an embedded declaration is being generated.
     /// </summary>
-    internal sealed class EmbeddedAttribute : global::System.Attribute
+    internal sealed partial class EmbeddedAttribute : global::System.Attribute
     {
     }
 }

@@ -46,7 +46,7 @@ namespace PacketParser.Scale.EventArguments
             {
                 // Readings from TEST scales are never merged into the stored reading and fall
                 // through to TryAdd, which keeps the first one.
-                if (res?.Sender.Type != Entities.Interfaces.EnScaleType.TEST)
+                if (res?.Sender.Type != PacketParser.Entities.ConnectionType.TEST)
                 {
                     if (res == null)
                     {

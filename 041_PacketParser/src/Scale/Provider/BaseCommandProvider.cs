@@ -29,7 +29,7 @@ namespace PacketParser.Scale.Provider
         protected readonly MicroScaleInfo info;
         protected SemaphoreSlim sem;
         private bool _isDisposed;
-        public BaseCommandProvider(IScaleConnection connection, IScaleEventReceiver receiver, MicroScaleInfo info, ILogger logger)
+        public BaseCommandProvider(IScaleConnection connection, IScaleEventReceiver receiver, MicroScaleInfo info, Serilog.ILogger logger)
         {
             this.logger = logger;
             this.receiver = receiver;

@@ -47,7 +47,7 @@ public class WaiterBase : INpDisposable
             return _isDisposed;
         }
     }
-    public void Dispose()
+    public virtual void Dispose()
     {
         Dispose(true);
     }

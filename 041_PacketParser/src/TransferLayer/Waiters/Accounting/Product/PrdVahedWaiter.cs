@@ -11,7 +11,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Product
     /// Waits for the save response whose Guid matches EntityGuid, listening on the WebPrdVahed save
     /// event of Instance.
     /// </summary>
-    public class PrdVahedWaiter : PacketParser.TransferLayer.Waiters.Accounting.Hesab.WaiterBase
+    public class PrdVahedWaiter : PacketParser.TransferLayer.Waiters.WaiterBase
     {
         private bool _isDisposed = false;
 

@@ -1,0 +1,34 @@
+using PacketParser;
+using Xunit;
+
+namespace PacketParser.Tests
+{
+    public class HelpersTests
+    {
+        [Theory]
+        [InlineData("AAAAAABBBB", "5000000017", true)]   // a price above the range of a short is still a price
+        [InlineData("AAAAAABBBB", "0000000017", false)]  // no price, no valid barcode
+        [InlineData("AAAAABBBB", "5000000017", false)]   // pattern and barcode differ in length
+        public void PosBarcodeIsCutByItsPattern(string pattern, string barcode, bool valid)
+        {
+            var cut = new PossBarcodeSeprator(pattern, barcode);
+
+            Assert.Equal(valid, cut.IsValid);
+            if (valid)
+            {
+                Assert.Equal(500000m, cut.Price);
+                Assert.Equal("0017", cut.PeygiriNo);
+            }
+        }
+
+        [Theory]
+        [InlineData(1023L, "1023 B")]
+        [InlineData(1536L, "1 KB")]
+        [InlineData(5L * 1048576, "5 MB")]
+        [InlineData(3L * 1073741824, "3 GB")]
+        public void DiskSizesAreShownInTheirUnit(long bytes, string text)
+        {
+            Assert.Equal(text, bytes.ToUnit());
+        }
+    }
+}

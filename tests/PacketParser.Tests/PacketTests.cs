@@ -1,0 +1,70 @@
+using System;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using PacketParser;
+using PacketParser.Entities;
+using PacketParser.EventArgs;
+using Xunit;
+
+namespace PacketParser.Tests
+{
+    /// <summary>
+    /// A packet built by a receiver travels as bytes and is handed, on the other side, to the
+    /// receiver of its type in the context, which raises the matching event.
+    /// </summary>
+    public class PacketTests
+    {
+        private static (WebContextHolder, ConnectionData) NewContext()
+        {
+            var context = WebContextHolder.GetWebContextHolder(Guid.NewGuid().ToString());
+            return (context, new ConnectionData(CancellationToken.None, context));
+        }
+
+        [Fact]
+        public async Task ReadRequestReachesTheReceiverOfItsType()
+        {
+            var (context, connection) = NewContext();
+            var modified = new DateTime(2026, 3, 1, 10, 30, 0);
+            NewsReadEventArgs received = null;
+            context.WebNews.OnReadRequest += (sender, e) => { received = e; return Task.CompletedTask; };
+
+            var bytes = WebNews.GenerateReadRequest(modified).ToBytes();
+            var result = await Packet.ParsePacket(context, bytes, "client-1", connection, new StringBuilder());
+
+            Assert.False(result.HasError);
+            Assert.NotNull(received);
+            Assert.Equal(modified, received.Modified);
+            Assert.Equal("client-1", received.ConnectionUniqueId);
+        }
+
+        [Fact]
+        public async Task EmptyOrBrokenBytesAreReportedNotDispatched()
+        {
+            var (context, connection) = NewContext();
+            var raised = false;
+            context.WebNews.OnReadRequest += (sender, e) => { raised = true; return Task.CompletedTask; };
+
+            var empty = await Packet.ParsePacket(context, new byte[0], "c", connection, new StringBuilder());
+            var broken = await Packet.ParsePacket(context, Encoding.UTF8.GetBytes("{not json"), "c", connection, new StringBuilder());
+
+            Assert.True(empty.HasError);
+            Assert.True(broken.HasError);
+            Assert.False(raised);
+        }
+
+        [Fact]
+        public async Task CancelledConnectionStopsBeforeTheReceiver()
+        {
+            var context = WebContextHolder.GetWebContextHolder(Guid.NewGuid().ToString());
+            var connection = new ConnectionData(new CancellationToken(true), context);
+            var raised = false;
+            context.WebNews.OnReadRequest += (sender, e) => { raised = true; return Task.CompletedTask; };
+
+            var result = await Packet.ParsePacket(context, WebNews.GenerateReadRequest(DateTime.Now).ToBytes(), "c", connection, new StringBuilder());
+
+            Assert.True(result.HasError);
+            Assert.False(raised);
+        }
+    }
+}
