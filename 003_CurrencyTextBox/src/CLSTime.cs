@@ -3,7 +3,7 @@ using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser.Entities;
 
-namespace CurrencyTextBox
+namespace FormCustom.CurrencyTextBox
 {
     public class CLSTime
     {

@@ -1,4 +1,4 @@
-using CurrencyTextBox.FormatNumbers;
+using FormCustom.CurrencyTextBox.FormatNumbers;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using System;
@@ -9,14 +9,14 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 
-namespace CurrencyTextBox
+namespace FormCustom.CurrencyTextBox
 {
     /// <summary>
     /// Text box for money amounts: lets only digits and editing keys through, regroups thousands
     /// after every change, and shows the amount in a tooltip and a large label above or below the
     /// box.
     /// </summary>
-    public class CurrencyTextBox : TextBox
+    public class TextBoxFa : TextBox
     {
         private bool _MouiseIn;
         private Label _Label1;
@@ -107,7 +107,7 @@ namespace CurrencyTextBox
             }
         }
 
-        public CurrencyTextBox()
+        public TextBoxFa()
         {
             GotFocus += TextBox1_GotFocus;
             KeyDown += TextBox1_KeyDown;

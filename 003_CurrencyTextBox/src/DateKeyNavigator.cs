@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 
-namespace CurrencyTextBox
+namespace FormCustom.CurrencyTextBox
 {
     
     internal class DateKeyNavigator {

@@ -5,7 +5,7 @@ using System;
 using System.Linq;
 using static System.Math;
 
-namespace CurrencyTextBox
+namespace FormCustom.CurrencyTextBox
 {
     public class DoubleClass
     {

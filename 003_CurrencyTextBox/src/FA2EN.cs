@@ -3,7 +3,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using System;
 using System.Windows.Forms;
 
-namespace CurrencyTextBox
+namespace FormCustom.CurrencyTextBox
 {
     /// <summary>
     /// Maps a character typed on a Persian layout to the matching English key.

@@ -6,13 +6,13 @@ using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser.Entities;
 
-namespace CurrencyTextBox
+namespace FormCustom.CurrencyTextBox
 {
     /// <summary>
     /// A TextBox that holds a Shamsi date as text. DateKeyNavigator handles the keystrokes instead
     /// of the box. Every text change re-derives year, Month and Day and refreshes the tooltip.
     /// </summary>
-    public class FarsiDate : TextBox
+    public class DateBoxFa : TextBox
     {
         public enum ENFarsyDateStyle : short
         {
@@ -61,7 +61,7 @@ namespace CurrencyTextBox
         /// FarsiDate_TextChanged and fills year, Month and Day. _time must be set before that
         /// assignment because the handler reads MiladiDate.
         /// </summary>
-        public FarsiDate()
+        public DateBoxFa()
         {
             Click += me_Click;
             DoubleClick += me_DoubleClick;

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace CurrencyTextBox {
+namespace FormCustom.CurrencyTextBox {
     /// <summary>
     /// تقویم شمسی
     /// </summary>

@@ -6,9 +6,7 @@ using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser.BusinessLayer;
 using Serilog;
 using PacketParser.Entities;
-using PacketParser.Entities.FileManagement;
 using Microsoft.AspNetCore.SignalR.Protocol;
-using PacketParser.Filters.Customer;
 
 
 using PacketParser.Connection.LowLevel;

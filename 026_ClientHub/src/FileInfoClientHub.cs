@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.SignalR.Client;
 using System;
 using System.Threading;
 using PacketParser.Entities;
-using PacketParser.Entities.FileManagement;
 using System.Collections.Generic;
 using Microsoft.AspNetCore.SignalR.Protocol;
 

@@ -9,9 +9,7 @@ using Microsoft.AspNetCore.SignalR.Protocol;
 using PacketParser.Compression;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Entities;
-using PacketParser.Entities.FinancialDoc;
 using PacketParser.Entities.Filters;
-using PacketParser.Entities.Hubs;
 
 namespace ClientHub
 {

@@ -1,6 +1,5 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel;
-using PacketParser.Connection.SignalRInterfaces.SignalRInterfaces;
 using PacketParser.Entities.Interfaces;
 using System;
 using System.Collections.Concurrent;

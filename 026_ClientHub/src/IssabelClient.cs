@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.SignalR.Client;
 using Ninject;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel;
-using PacketParser.EventArgs.Connection;
 using PacketParser.EventArgs.Crm.CallCenter;
 using PacketParser.Entities.CRM.CallCenter.Asterisk;
 using PacketParser.Entities.Interfaces;
@@ -14,8 +13,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Defaults;
-using PacketParser.Cryptography;
 using PacketParser.EventArgs;
 using static PacketParser.Utilities;
 

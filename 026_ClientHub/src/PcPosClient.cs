@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Entities;
-using PacketParser.Marketing.JsonModels.Response;
 using Serilog;
 
 namespace ClientHub

@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Entities;
-using PacketParser.Misc;
 using System;
 using System.Security.Cryptography;
 using System.Threading.Tasks;

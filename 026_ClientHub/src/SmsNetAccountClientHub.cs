@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Connection.LowLevel.Payamak;
-using PacketParser.DataModel;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Payamak.Entities;

@@ -6,9 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Interfaces;
 using PacketParser.Entities;
-using PacketParser.Constants;
 using PacketParser.Filters;
 using Microsoft.AspNetCore.SignalR.Client;
 

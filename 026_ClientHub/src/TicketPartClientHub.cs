@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Entities;
-using PacketParser.Interfaces;
 using Serilog;
 using System;
 using System.Collections.Generic;

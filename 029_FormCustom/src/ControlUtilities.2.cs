@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace FormCustom
 {
-    public static class ControlUtilities
+    public static partial class ControlUtilities
     {
         /// <summary>
         /// Extension method that translates every label under the control once its handle exists;

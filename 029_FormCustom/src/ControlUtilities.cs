@@ -11,7 +11,7 @@ using Serilog;
 
 namespace FormCustom;
 
-public static class ControlUtilities
+public static partial class ControlUtilities
 {
 	/// <summary>
 	/// Per form, the controls that had handlers attached. They are kept so the handlers can be

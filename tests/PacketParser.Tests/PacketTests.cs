@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -65,6 +66,26 @@ namespace PacketParser.Tests
 
             Assert.True(result.HasError);
             Assert.False(raised);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public async Task ReadResponseCarriesTheRecordsToReadResponseOrSync(bool isSync)
+        {
+            var (context, connection) = NewContext();
+            ConnectionEventArgs<WebNews> read = null, synced = null;
+            context.WebNews.OnReadResponse += (sender, e) => { read = e; return Task.CompletedTask; };
+            context.WebNews.OnSync += (sender, e) => { synced = e; return Task.CompletedTask; };
+            var news = new[] { new WebNews { Title = "first" }, new WebNews { Title = "second" } };
+
+            foreach (var packet in WebNews.GenerateReadResponse(news, isSync))
+                await Packet.ParsePacket(context, packet.ToBytes(), "c", connection, new StringBuilder());
+
+            var got = isSync ? synced : read;
+            Assert.Null(isSync ? read : synced);
+            Assert.Equal(new[] { "first", "second" }, got.ConnectionData.Select(n => n.Title));
+            Assert.Equal(news[0].Guid, got.ConnectionData[0].Guid);
         }
     }
 }

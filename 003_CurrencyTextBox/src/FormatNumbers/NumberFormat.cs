@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 
-namespace CurrencyTextBox.FormatNumbers
+namespace FormCustom.CurrencyTextBox.FormatNumbers
 {
     
     /// <summary>

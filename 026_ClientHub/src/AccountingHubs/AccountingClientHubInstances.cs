@@ -1,4 +1,3 @@
-using ClientHub.AccountingHubs.CustomerTitel;
 using PacketParser.Connection;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Connection.LowLevel.Accounting.Entities.Account;

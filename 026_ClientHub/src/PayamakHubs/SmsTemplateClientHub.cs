@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser.BusinessLayer;
-using PacketParser.Connection.SignalR;
 using PacketParser.Entities;
 using PacketParser.Payamak.Entities;
 using PacketParser.Payamak.Interfaces;

@@ -67,7 +67,7 @@ namespace PacketParser.TransferLayer
 
                 _isDisposed = true;
                 Instance.WebOrder.OnSaveTempResponse -= Instance_OnSaveTempResponse;
-                base.Dispose();
+                base.Dispose(disposing);
 
             }
             catch (Exception exception)

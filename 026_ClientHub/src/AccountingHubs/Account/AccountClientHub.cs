@@ -4,7 +4,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel.Accounting.Entities.Account;
 using PacketParser.Entities;
-using PacketParser.Filters.Accounting;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel.Accounting.Entities.CashierLog;
 using PacketParser.Entities;
-using PacketParser.Filters.Accounting;
 using Serilog;
 using System;
 using System.Threading;

@@ -5,7 +5,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel.Accounting.Entities.Crm;
 using PacketParser.Entities;
 using PacketParser.Filters.Crm;
-using PacketParser.Filters.GeneralFilter;
 using Serilog;
 using System;
 using System.Collections.Generic;

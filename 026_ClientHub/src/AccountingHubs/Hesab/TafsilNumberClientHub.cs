@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel.Accounting.Entities.Hesab;
-using PacketParser.Connection.LowLevel.Accounting.Extensions;
 using PacketParser.Entities;
 using Serilog;
 

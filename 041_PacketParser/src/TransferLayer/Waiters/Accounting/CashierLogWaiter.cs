@@ -76,7 +76,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting
                 if (_isDisposed) return;
                 _isDisposed = true;
                 Instance.WebUserLog.OnSaveResponse -= Instance_OnSaveResponse;
-                base.Dispose();
+                base.Dispose(disposing);
             }
             catch (Exception exception)
             {

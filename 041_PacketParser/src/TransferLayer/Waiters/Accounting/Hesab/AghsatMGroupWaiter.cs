@@ -81,7 +81,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab
                 // the base.
                 _isDisposed = true;
                 Instance.AghsatMGroup.OnSaveResponse -= Instance_OnSaveResponse;
-                base.Dispose();
+                base.Dispose(disposing);
             }
             catch (Exception ex)
             {

@@ -52,7 +52,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab
                 if (_isDisposed) return;
                 _isDisposed = true;
                 Instance.WebAghsatAshkhas.OnSaveResponse -= Instance_OnSaveResponse;
-                base.Dispose();
+                base.Dispose(disposing);
             }
             catch (Exception ex)
             {

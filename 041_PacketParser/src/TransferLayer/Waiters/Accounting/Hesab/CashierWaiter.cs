@@ -44,7 +44,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab
                 if (_isDisposed) return;
                 _isDisposed = true;
 
-                base.Dispose();
+                base.Dispose(disposing);
             }
             catch (Exception ex)
             {

@@ -66,7 +66,7 @@ public class ContactUsWaiter : WaiterBase, INpDisposable
             // done.
             Instance.WebContactUs.OnSaveResponse -= Instance_OnSaveResponse;
 
-            base.Dispose();
+            base.Dispose(disposing);
         }
         catch (Exception ex)
         {

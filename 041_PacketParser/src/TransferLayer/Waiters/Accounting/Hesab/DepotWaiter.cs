@@ -66,7 +66,7 @@ public class DepotWaiter : WaiterBase, INpDisposable
             // done.
             Instance.WebDepot.OnSaveResponse -= Instance_OnSaveResponse;
 
-            base.Dispose();
+            base.Dispose(disposing);
         }
         catch (Exception ex)
         {

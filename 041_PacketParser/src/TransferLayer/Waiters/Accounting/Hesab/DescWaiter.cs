@@ -61,7 +61,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab
                 // waiter.
                 Instance.WebDesc.OnSaveResponse -= Instance_OnSaveResponse;
 
-                base.Dispose();
+                base.Dispose(disposing);
             }
             catch (Exception ex)
             {

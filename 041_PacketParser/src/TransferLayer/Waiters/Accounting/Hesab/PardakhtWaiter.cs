@@ -62,7 +62,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab
                 // its handler.
                 Instance.WebPardakht.OnSaveResponse -= Instance_OnSaveResponse;
 
-                base.Dispose();
+                base.Dispose(disposing);
             }
             catch (Exception ex)
             {

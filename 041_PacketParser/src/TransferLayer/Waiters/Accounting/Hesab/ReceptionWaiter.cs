@@ -57,7 +57,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab
                 if (_isDisposed) return;
                 _isDisposed = true;
                 Instance.WebReception.OnSaveResponse -= Instance_OnSaveResponse;
-                base.Dispose();
+                base.Dispose(disposing);
             }
             catch (Exception ex)
             {

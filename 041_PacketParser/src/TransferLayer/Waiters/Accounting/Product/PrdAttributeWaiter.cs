@@ -73,7 +73,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Product
                 if (_isDisposed) return;
                 _isDisposed = true;
                 Instance.WebProductAttribute.OnSaveResponse -= Instance_OnSaveResponse;
-                base.Dispose();
+                base.Dispose(disposing);
             }
             catch (Exception exception)
             {

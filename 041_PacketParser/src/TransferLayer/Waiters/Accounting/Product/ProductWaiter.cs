@@ -79,7 +79,7 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Product
                 if (_isDisposed) return;
                 _isDisposed = true;
                 Instance.WebProduct.OnSaveResponse -= Instance_OnSaveResponse;
-                base.Dispose();
+                base.Dispose(disposing);
             }
             catch (Exception exception)
             {

@@ -1,0 +1,68 @@
+using PacketParser.Assistance;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using PacketParser.Settings.Accounting;
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace FormCustom.Cache
+{
+    /// <summary>
+    /// Base of the desktop's forms: carries the context (one open company/database) the form works on,
+    /// the settings of that context and a token that is cancelled when the form is disposed.
+    /// Written from its users (BaseForm, BaseUserControl and the forms that derive from it).
+    /// </summary>
+    public class CacheBaseForm : Form, IHasContext, ICacheBaseForm, INpDisposable
+    {
+        private static readonly ConcurrentDictionary<string, AccGlobalSettings> _settings =
+            new ConcurrentDictionary<string, AccGlobalSettings>();
+
+        private CancellationTokenSource _disposedTokenSource = new CancellationTokenSource();
+
+        public virtual string ContextGuid { get; set; }
+
+        public virtual string ConnectionString { get; set; }
+
+        public bool DataIsValid { get; set; } = true;
+
+        public EnSystem system => EnSystem.Aacio;
+
+        public AccGlobalSettings Setting => GetSetting(ContextGuid);
+
+        public CancellationToken Token => _disposedTokenSource?.Token ?? new CancellationToken(IsDisposed);
+
+        public CacheBaseForm()
+        {
+        }
+
+        public CacheBaseForm(string contextGuid)
+        {
+            ContextGuid = contextGuid;
+        }
+
+        /// <summary>The settings of a context; a context not yet loaded gets the default settings.</summary>
+        public static AccGlobalSettings GetSetting(string contextGuid)
+        {
+            return _settings.GetOrAdd(contextGuid ?? "", _ => new AccGlobalSettings());
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            try
+            {
+                _disposedTokenSource?.Cancel();
+                _disposedTokenSource?.Dispose();
+                _disposedTokenSource = null;
+                base.Dispose(disposing);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+            }
+        }
+
+        bool INpDisposable.IsDisposed => IsDisposed;
+    }
+}
