@@ -662,13 +662,13 @@ namespace FormCustom.CurrencyTextBox
 
                 case ENShowHorofi.Horofi:
                     {
-                        ToolTipText = CLSAdad.Adad(Conversion.Val(Value));
+                        ToolTipText = PacketParser.Utilities.AdadToHoroof((decimal)Conversion.Val(Value));
                         break;
                     }
 
                 case ENShowHorofi.HorofiBaRial:
                     {
-                        ToolTipText = CLSAdad.Adad(Conversion.Val(Value)) + " ريال";
+                        ToolTipText = PacketParser.Utilities.AdadToHoroof((decimal)Conversion.Val(Value)) + " ريال";
                         break;
                     }
 

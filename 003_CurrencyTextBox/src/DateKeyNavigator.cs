@@ -103,17 +103,17 @@ namespace FormCustom.CurrencyTextBox
                     case var @case when @case == _AddDayWithStepKey: {
                             // Steps the day by _Day, not _DayStep; the same holds for month and
                             // year below.
-                            RetText = CLSCalendar.AddToShamsiDate(_Day, txt, CLSCalendar.ENPartDate.Day);
+                            RetText = PacketParser.Calendar.AddToShamsiDate(_Day, txt, PacketParser.Entities.EnPartDate.Day);
                             break;
                         }
 
                     case var case1 when case1 == _AddMonthWithStepKey: {
-                            RetText = CLSCalendar.AddToShamsiDate(_Month, txt, CLSCalendar.ENPartDate.Month);
+                            RetText = PacketParser.Calendar.AddToShamsiDate(_Month, txt, PacketParser.Entities.EnPartDate.Mounth);
                             break;
                         }
 
                     case var case2 when case2 == _AddYearWithStepKey: {
-                            RetText = CLSCalendar.AddToShamsiDate(_Year, txt, CLSCalendar.ENPartDate.Year);
+                            RetText = PacketParser.Calendar.AddToShamsiDate(_Year, txt, PacketParser.Entities.EnPartDate.Year);
                             break;
                         }
 
@@ -125,7 +125,7 @@ namespace FormCustom.CurrencyTextBox
                     // Inserts today's date converted to the solar calendar, dropping the time of
                     // day.
                     case var case4 when case4 == _TodayKey: {
-                            RetText = CLSCalendar.MiladiToShamsi(DateAndTime.Now.Date);
+                            RetText = PacketParser.Calendar.MiladiToShamsi(DateAndTime.Now.Date);
                             break;
                         }
                 }
@@ -153,7 +153,6 @@ namespace FormCustom.CurrencyTextBox
                     Change = 1;
                 if (e.KeyCode == Keys.Down)
                     Change = -1;
-                CLSCalendar Miladi = new CLSCalendar();
                 string functionReturnValue1 = "";
                 //We have three postions wherein we'll increase the number.
                 switch (SelStart) {
@@ -177,7 +176,7 @@ namespace FormCustom.CurrencyTextBox
                         }
                         // Change is 0 unless Up or Down was pressed, so adding it leaves the year
                         // as it is.
-                        functionReturnValue1 = CLSCalendar.AddToShamsiDate(Change, txt, CLSCalendar.ENPartDate.Year);
+                        functionReturnValue1 = PacketParser.Calendar.AddToShamsiDate(Change, txt, PacketParser.Entities.EnPartDate.Year);
                         break;
                     //When fifth character of textbox is selected
                     case  var case2 when (5 <= case2 && case2 <= 6):
@@ -195,7 +194,7 @@ namespace FormCustom.CurrencyTextBox
                                 Sellen = 2;
                                 break;
                         }
-                        functionReturnValue1 = CLSCalendar.AddToShamsiDate(Change, txt, CLSCalendar.ENPartDate.Month);
+                        functionReturnValue1 = PacketParser.Calendar.AddToShamsiDate(Change, txt, PacketParser.Entities.EnPartDate.Mounth);
                         break;
                     // From the day, Right wraps back to the year, keeping navigation circular.
                     case  var case3 when (8 <= case3 && case3 <= 9):
@@ -213,7 +212,7 @@ namespace FormCustom.CurrencyTextBox
                                 Sellen = 2;
                                 break;
                         }
-                        functionReturnValue1 = CLSCalendar.AddToShamsiDate(Change, txt, CLSCalendar.ENPartDate.Day);
+                        functionReturnValue1 = PacketParser.Calendar.AddToShamsiDate(Change, txt, PacketParser.Entities.EnPartDate.Day);
                         break;
                     // A caret on a separator (4 or 7) or past 9 keeps the text and selection
                     // unchanged.

@@ -63,8 +63,8 @@ namespace FormCustom.CurrencyTextBox
 
                 // Non-numeric characters except "." are removed, so a value with more than one "."
                 // is rejected rather than partly parsed.
-                Value = Text.FixString(Value);
-                Value = Text.RemoveNoNumbers(Value, ".");
+                Value = PacketParser.Text.FixString(Value);
+                Value = PacketParser.Text.RemoveNoNumbers(Value, ".");
                 string[] arr = Value.Split(".".ToArray());
                 if (Information.IsNothing(arr))
                 {

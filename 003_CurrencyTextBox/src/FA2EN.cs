@@ -20,7 +20,7 @@ namespace FormCustom.CurrencyTextBox
             string result = null;
             try
             {
-                string text = Text.FixString(e.KeyChar.ToString());
+                string text = PacketParser.Text.FixString(e.KeyChar.ToString());
                 switch (text)
                 {
                     case "ا":
@@ -131,7 +131,7 @@ namespace FormCustom.CurrencyTextBox
                         {
                             // The value returned is the FixString form, recomputed from the same
                             // character that was fixed before the switch.
-                            text = Text.FixString(e.KeyChar.ToString());
+                            text = PacketParser.Text.FixString(e.KeyChar.ToString());
                             result = text;
                             break;
                         }

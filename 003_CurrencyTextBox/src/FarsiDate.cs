@@ -74,7 +74,7 @@ namespace FormCustom.CurrencyTextBox
             _AllowNull = false;
             try
             {
-                Text = CLSCalendar.MiladiToShamsi(DateAndTime.Now.Date);
+                Text = PacketParser.Calendar.MiladiToShamsi(DateAndTime.Now.Date);
                 // TT is created after Text is set. During the first text change ShowTolltip finds
                 // it null, so no tooltip appears at construction.
                 TT = new ToolTip();
@@ -238,7 +238,7 @@ namespace FormCustom.CurrencyTextBox
                 DateTime result = default(DateTime);
                 try
                 {
-                    DateTime date = CLSCalendar.ShamsiToMiladi(Text).Date;
+                    DateTime date = PacketParser.Calendar.ShamsiToMiladi(Text).Date;
                     // Only whole seconds are kept. With _time at 14:30:15.750 the result carries
                     // 14:30:15. If the conversion throws, the error is logged and
                     // default(DateTime) is returned.
@@ -260,7 +260,7 @@ namespace FormCustom.CurrencyTextBox
                     // _time is stored before Text because assigning Text raises TextChanged, which
                     // reads MiladiDate and must see the new time.
                     _time = value.TimeOfDay;
-                    Text = CLSCalendar.MiladiToShamsi(value);
+                    Text = PacketParser.Calendar.MiladiToShamsi(value);
                 }
                 catch (Exception ex)
                 {
@@ -395,7 +395,7 @@ namespace FormCustom.CurrencyTextBox
                             text = "";
                             break;
                         case ENFarsyDateStyle.DisplayToolTip:
-                            text = CLSCalendar.MiladitoShamsiFarsi(MiladiDate);
+                            text = PacketParser.Calendar.MiladitoShamsiFarsi(MiladiDate);
                             break;
                         // A value outside the enum returns here without showing anything, after
                         // BackColor and Active have already been set.
@@ -444,7 +444,7 @@ namespace FormCustom.CurrencyTextBox
                 }
                 else if (Operators.CompareString(text2, "", false) == 0 & !AllowNull)
                 {
-                    Text = CLSCalendar.MiladiToShamsi(DateAndTime.Now);
+                    Text = PacketParser.Calendar.MiladiToShamsi(DateAndTime.Now);
                 }
                 else if (Operators.CompareString(text2, "", false) != 0)
                 {
@@ -469,10 +469,10 @@ namespace FormCustom.CurrencyTextBox
                 // The parts are read from Text after a round trip through the Gregorian calendar,
                 // not from Text directly. A part outside the short range throws OverflowException,
                 // which is logged and skips the tooltip.
-                string text = CLSCalendar.MiladiToShamsi(MiladiDate);
-                Day = checked((short)CLSCalendar.GetDayOfDateSh(text));
-                year = checked((short)CLSCalendar.GetYearOfDateSh(text));
-                Month = checked((short)CLSCalendar.GetMonthOfDateSh(text));
+                string text = PacketParser.Calendar.MiladiToShamsi(MiladiDate);
+                Day = checked((short)PacketParser.Calendar.GetDayOfDateSh(text));
+                year = checked((short)PacketParser.Calendar.GetYearOfDateSh(text));
+                Month = checked((short)PacketParser.Calendar.GetMonthOfDate(text));
                 ShowTolltip();
             }
             catch (Exception ex)
@@ -491,8 +491,8 @@ namespace FormCustom.CurrencyTextBox
         {
             try
             {
-                string shamsi = CLSCalendar.MiladiToShamsi(DateAndTime.Now.Date);
-                GotoStartOfMonth(ShamsiMonth, CLSCalendar.GetYearOfDateSh(shamsi));
+                string shamsi = PacketParser.Calendar.MiladiToShamsi(DateAndTime.Now.Date);
+                GotoStartOfMonth(ShamsiMonth, PacketParser.Calendar.GetYearOfDateSh(shamsi));
             }
             catch (Exception ex)
             {
@@ -528,8 +528,8 @@ namespace FormCustom.CurrencyTextBox
         {
             try
             {
-                string shamsi = CLSCalendar.MiladiToShamsi(DateAndTime.Now.Date);
-                GotoEndOfMonth(ShamsiMonth, CLSCalendar.GetYearOfDateSh(shamsi));
+                string shamsi = PacketParser.Calendar.MiladiToShamsi(DateAndTime.Now.Date);
+                GotoEndOfMonth(ShamsiMonth, PacketParser.Calendar.GetYearOfDateSh(shamsi));
             }
             catch (Exception ex)
             {
@@ -544,11 +544,11 @@ namespace FormCustom.CurrencyTextBox
         {
             try
             {
-                int num = CLSCalendar.EndDayOfMonth((short)ShamsiMonth, Year);
+                int num = PacketParser.Calendar.EndDayOfMonth((short)ShamsiMonth, Year);
                 // Unlike GotoStartOfMonth, the month is not padded: month value 7, end day 30 and
                 // year 1400 give "1400/7/30". The string also skips CheckShamsiDate, and the
                 // MiladiDate setter replaces _time with the converted value's time of day.
-                MiladiDate = CLSCalendar.ShamsiToMiladi(Year.ToString() + "/" + Conversion.Val((object)ShamsiMonth).ToString() + "/" + num.ToString());
+                MiladiDate = PacketParser.Calendar.ShamsiToMiladi(Year.ToString() + "/" + Conversion.Val((object)ShamsiMonth).ToString() + "/" + num.ToString());
             }
             catch (Exception ex)
             {

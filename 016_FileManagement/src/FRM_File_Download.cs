@@ -77,8 +77,8 @@ namespace FileManagement
 			{
 				// The download runs even after a failed or cancelled transfer; a missing file
 				// makes the read throw and the dialog closes with Cancel.
-				Bytes = File.ReadAllBytes(localfilename);
-				File.Delete(localfilename);
+				Bytes = System.IO.File.ReadAllBytes(localfilename);
+				System.IO.File.Delete(localfilename);
 				base.DialogResult = DialogResult.OK;
 				Close();
 			}

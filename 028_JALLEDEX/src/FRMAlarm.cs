@@ -15,6 +15,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using PacketParser.Entities;
 
 using System.Diagnostics;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace JALLEDEX
 {

@@ -9,7 +9,7 @@ using static PacketParser.Entities.WebErrorLog;
 
 namespace FormCustom
 {
-	public static class Utilities
+	public static partial class Utilities
 	{
 		public static void CheckVisibility(this IWin32Window owner, [System.Runtime.CompilerServices.CallerMemberName] string memberName = "",
 			[System.Runtime.CompilerServices.CallerFilePath] string sourceFilePath = "")

@@ -4,10 +4,8 @@ using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.Entities;
 using PacketParser.BusinessLayer;
-using PacketParser.DatabaseLayer;
 using System.Data.Common;
 using System.Windows.Forms;
-using PacketParser.DesignLayer.Json;
 
 namespace JALLEDEX.SystemVariable
 {

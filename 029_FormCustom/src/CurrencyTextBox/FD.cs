@@ -105,7 +105,7 @@ namespace FormCustom.CurrencyTextBox
                         res = Calendar.AddToShamsiDate(Day, txt, EnPartDate.Day);
                         break;
                     case AddMonthWithStepKey:
-                        res = Calendar.AddToShamsiDate(Month, txt, EnPartDate.Month);
+                        res = Calendar.AddToShamsiDate(Month, txt, EnPartDate.Mounth);
                         break;
                     case AddYearWithStepKey:
                         res = Calendar.AddToShamsiDate(Year, txt, EnPartDate.Year);
@@ -191,7 +191,7 @@ namespace FormCustom.CurrencyTextBox
                                 break;
                         }
 
-                        res = Calendar.AddToShamsiDate(step, txt, EnPartDate.Month);
+                        res = Calendar.AddToShamsiDate(step, txt, EnPartDate.Mounth);
                         break;
 
                     case 8:

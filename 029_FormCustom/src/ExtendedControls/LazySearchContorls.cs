@@ -1,6 +1,5 @@
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.FunctionalTools;
 using Serilog;
 using System;
 using System.Collections.Generic;

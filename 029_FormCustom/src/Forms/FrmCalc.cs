@@ -1,7 +1,6 @@
 using System;
 using System.Security.Permissions;
 using System.Windows.Forms;
-using Solratix.Debugging.PerformanceDebugger;
 using FormCustom.Cache;
 using SmartAssembly.Attributes;
 using PacketParser.BusinessLayer;

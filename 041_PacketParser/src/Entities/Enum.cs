@@ -222,7 +222,9 @@ namespace PacketParser.Entities
     {
         Connecting,
         Connected,
-        Disconnected
+        Disconnected,
+        OnStart,
+        Disposed
     }
 
     /// <summary>

@@ -757,7 +757,15 @@ namespace PacketParser.Entities
         publicKey,
         symmetricKey,
         setting,
-        IsSecured
+        IsSecured,
+        Url,
+        Guid,
+        GeneralWarn,
+        SuccessfullyConnected,
+        InvalidMessageFormat,
+        EncryptionRequest,
+        // Everything from ServerMessage on is data for Received, not a system message.
+        ServerMessage
     }
 
     public enum EnKardexType
@@ -820,7 +828,8 @@ namespace PacketParser.Entities
         PacketParser_CS,
         SendingQueue,
         HozoorMaliyat,
-        Null
+        Null,
+        Aacio
     }
     public enum EnDataType : short
     {
@@ -849,6 +858,7 @@ namespace PacketParser.Entities
     public enum EnConnectionType
     {
         SignalRClassic,
-        SignalRCore
+        SignalRCore,
+        DedicatedTcpConnection
     }
 }

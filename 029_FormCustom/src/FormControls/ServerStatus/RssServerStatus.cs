@@ -1,12 +1,6 @@
 using PacketParser;
-using PacketParser.Billing;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.FunctionalTools;
-using PacketParser.Network;
-using PacketParser.Network.Minecraft;
-using PacketParser.Network.TcpUdp;
-using PacketParser.PersianCalender;
 using System;
 using System.Collections.Generic;
 using System.Linq;
