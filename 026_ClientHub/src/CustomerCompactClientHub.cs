@@ -7,6 +7,7 @@ using PacketParser.BusinessLayer;
 using Serilog;
 using PacketParser.Entities;
 using Microsoft.AspNetCore.SignalR.Protocol;
+using PacketParser.Filters.Customer;
 
 
 using PacketParser.Connection.LowLevel;

@@ -10,6 +10,7 @@ using PacketParser.Compression;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Entities;
 using PacketParser.Entities.Filters;
+using ILogger = Serilog.ILogger;
 
 namespace ClientHub
 {

@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.SignalR.Client;
 using Ninject;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel;
+using PacketParser.EventArgs.Connection;
 using PacketParser.EventArgs.Crm.CallCenter;
 using PacketParser.Entities.CRM.CallCenter.Asterisk;
 using PacketParser.Entities.Interfaces;
@@ -15,6 +16,7 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using static PacketParser.Utilities;
+using ILogger = Serilog.ILogger;
 
 namespace ClientHub
 {

@@ -139,7 +139,7 @@ namespace ClientHub
                 Connection = new HubConnectionBuilder()
                         .WithUrl(EndPointUrl)
                         .AddNewtonsoftJsonProtocol()
-                        .WithAutomaticReconnect(TimeSpan.FromSeconds(30))
+                        .WithAutomaticReconnect(new[] { TimeSpan.FromSeconds(30) })
                         .Build();
 
 

@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Entities;
+using PacketParser.Misc;
 using System;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
@@ -21,11 +22,11 @@ namespace ClientHub
         TaskCompletionSource<bool>? symmetricSource;
         SymmetricAlgorithm? symmetric;
         byte[]? symmetricKey, symmetricIv;
-        ISecuredConnection client;
+        IHasEncryption client;
 
         public event EventHandler<KeyEventArgs>? KeyNegotiated;
 
-        public SecurityNegotiator(ISecuredConnection client)
+        public SecurityNegotiator(IHasEncryption client)
         {
             try
             {

@@ -259,5 +259,9 @@ namespace ClientHub
             }
             return ret;
         }
+
+        // The interface forms: SaveAsync without the saved ids, GetAllAsync without st.
+        async Task<ReturnedSaveFuncInfo> ISmsOutBoxSignalRClient.SaveAsync(BaseSmsOutBox item, CancellationToken token) => await SaveAsync(item, token);
+        Task<ReturnedSaveFuncInfoWithValue<List<BaseSmsOutBox>>> ISmsOutBoxSignalRClient.GetAllAsync(CancellationToken token, DateTime date1, DateTime date2) => GetAllAsync(token, date1, date2);
     }
 }

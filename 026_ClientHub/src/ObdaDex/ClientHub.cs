@@ -40,7 +40,7 @@ namespace ClientHub.ObdaDex
             {
                 // A failed connection check ends the call before any server invocation; res then
                 // carries that error and value stays unset.
-                res.AddReturnedValue(CheckConnection());
+                res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
                 var t =await Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<bool>>("ConnectAsync", package, ip, port, PreCon);
                 res.AddReturnedValue(t);

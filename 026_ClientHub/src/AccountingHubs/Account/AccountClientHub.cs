@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Connection.LowLevel;
+using ILogger = Serilog.ILogger;
 
 namespace ClientHub.AccountingHubs.Account
 {

@@ -8,6 +8,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Connection.LowLevel;
+using ILogger = Serilog.ILogger;
 
 namespace ClientHub.AccountingHubs.CashoerLog
 {

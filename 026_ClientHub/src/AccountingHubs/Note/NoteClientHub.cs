@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Connection.LowLevel.Accounting.Entities.Note;

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Connection.LowLevel.Accounting.Entities.Reception;

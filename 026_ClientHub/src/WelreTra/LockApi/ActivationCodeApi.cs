@@ -33,10 +33,10 @@ namespace ClientHub.WelreTra.LockApi
       const string attendanceLevel3Endpoint = "api/v1/activationcode/attendance-level3";
       const string attendanceLevel4Endpoint = "api/v1/activationcode/attendance-level4";
       const string attendanceLevel5Endpoint = "api/v1/activationcode/attendance-level5";
-      readonly string baseAddress = "https://localhost:7596/";
+      readonly string baseAddress = LockApiAddress.BaseAddress;
       public ActivationCodeApi(string baseAddress, ISuccessReporter reporter)
       {
-         this.baseAddress = baseAddress;
+         this.baseAddress = baseAddress ?? LockApiAddress.BaseAddress;
          this.reporter = reporter;
       }
 

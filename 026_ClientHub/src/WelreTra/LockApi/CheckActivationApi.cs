@@ -2,7 +2,6 @@ using PacketParser;
 using PacketParser.Attendance.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel.Accounting.Lock;
-using PacketParser.Connection.LowLevel.Telnet.Base;
 using PacketParser.Entities;
 using System;
 using System.Net.Http;
@@ -37,12 +36,12 @@ namespace ClientHub.WelreTra.LockApi
         /// The constructor always overwrites this default, because the constructor is the only
         /// place it is assigned.
         /// </summary>
-        private readonly string baseAddress = "https://localhost:7596/";
+        private readonly string baseAddress = LockApiAddress.BaseAddress;
         private readonly PacketParser.Connection.LowLevel.Accounting.Lock.ISuccessReporter reporter;
 
         public CheckActivationApi(string baseAddress, PacketParser.Connection.LowLevel.Accounting.Lock.ISuccessReporter reporter)
         {
-            this.baseAddress = baseAddress;
+            this.baseAddress = baseAddress ?? LockApiAddress.BaseAddress;
             this.reporter = reporter;
         }
 

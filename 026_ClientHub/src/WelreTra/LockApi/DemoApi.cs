@@ -25,12 +25,12 @@ namespace ClientHub.WelreTra.LockApi
 		/// The initializer is always replaced by the constructor argument, which must end with "/"
 		/// because endpoints are appended without a separator.
 		/// </summary>
-		private readonly string baseAddress = "https://localhost:7596/";
+		private readonly string baseAddress = LockApiAddress.BaseAddress;
 
 		public DemoApi(string baseAddress, ISuccessReporter reporter)
 		{
 
-			this.baseAddress = baseAddress;
+			this.baseAddress = baseAddress ?? LockApiAddress.BaseAddress;
 			this.reporter = reporter;
 		}
 

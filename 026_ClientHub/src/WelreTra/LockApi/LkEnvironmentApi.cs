@@ -32,11 +32,11 @@ namespace ClientHub.WelreTra.LockApi
 		/// Always overwritten by the constructor; the supplied address needs a trailing "/" since
 		/// endpoint paths are concatenated directly.
 		/// </summary>
-		private readonly string baseAddress = "https://localhost:7596/";
+		private readonly string baseAddress = LockApiAddress.BaseAddress;
 
 		public LkEnvironmentApi(string baseAddress, ISuccessReporter reporter)
 		{
-			this.baseAddress = baseAddress;
+			this.baseAddress = baseAddress ?? LockApiAddress.BaseAddress;
 			this.reporter = reporter;
 		}
         public async Task<ReturnedSaveFuncInfo> CleanActivationCodesAsync(Package package, CancellationToken token)

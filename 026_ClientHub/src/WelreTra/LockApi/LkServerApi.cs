@@ -21,11 +21,11 @@ namespace ClientHub.WelreTra.LockApi
 		private const string checkValidClient = "api/v1/lkserver/check-valid-client";
 
 
-		private readonly string baseAddress = "https://localhost:7596/";
+		private readonly string baseAddress = LockApiAddress.BaseAddress;
 
 		public LkServerApi(string baseAddress, ISuccessReporter reporter)
 		{
-			this.baseAddress = baseAddress;
+			this.baseAddress = baseAddress ?? LockApiAddress.BaseAddress;
 			this.reporter = reporter;
 		}
 

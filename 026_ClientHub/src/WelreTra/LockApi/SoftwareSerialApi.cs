@@ -28,7 +28,7 @@ namespace ClientHub.WelreTra.LockApi
         /// This default is always replaced by the constructor argument, so only the value passed in
         /// is ever used. The endpoints are appended directly, so the address must end with a slash.
         /// </summary>
-        private readonly string baseAddress = "https://localhost:7596/";
+        private readonly string baseAddress = LockApiAddress.BaseAddress;
 
         private const string accountingEndpoint = "api/v1/softwareserial/accounting";
         private const string attendanceEndpoint = "api/v1/softwareserial/attendance";
@@ -37,7 +37,7 @@ namespace ClientHub.WelreTra.LockApi
 
         public SoftwareSerialApi(string baseAddress, ISuccessReporter reporter)
         {
-            this.baseAddress = baseAddress;
+            this.baseAddress = baseAddress ?? LockApiAddress.BaseAddress;
             this.reporter = reporter;
         }
 

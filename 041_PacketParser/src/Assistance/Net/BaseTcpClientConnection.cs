@@ -65,6 +65,15 @@ namespace PacketParser.Assistance.Net
 
         public bool IsDisposed => _isDisposed;
 
+        /// <summary>Size of one read (and of one frame on a framed link).</summary>
+        public int BufferSize { get; private set; } = 1024;
+
+        protected BaseTcpClientConnection(int port, TcpClient connection, Serilog.ILogger logger, int bufferSize)
+            : this(port, connection, logger)
+        {
+            BufferSize = bufferSize;
+        }
+
         /// <summary>
         /// The remote endpoint is read here, so the client must already be connected; an
         /// unconnected socket has no RemoteEndPoint and the cast or Address access fails.
@@ -254,7 +263,7 @@ namespace PacketParser.Assistance.Net
                     try
                     {
                         var bytesRead = 0;
-                        byte[] readBuffer = new byte[1024];
+                        byte[] readBuffer = new byte[BufferSize];
  
                         // Dispose can run on another thread at any time, so state is rechecked
                         // just before and just after GetStream.

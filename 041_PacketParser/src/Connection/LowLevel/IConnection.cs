@@ -9,7 +9,7 @@ namespace PacketParser.Connection.LowLevel
 {
     /// <summary>
     /// A low-level server connection. Handlers for the Func-based events return a Task, while
-    /// StateChanged and Closed are plain synchronous Actions.
+    /// Closed is a plain synchronous Action.
     /// </summary>
     public interface IConnection : IDisposable
     {
@@ -21,7 +21,7 @@ namespace PacketParser.Connection.LowLevel
         /// </summary>
         event Func<object, string, Task> StopConnection;
         event Func<object, System.EventArgs, Task> Reset;
-        event Action<StateChange> StateChanged;
+        event Func<object, StateChange, Task> StateChanged;
         event Action Closed;
         string ConnectionId { get; set; }
         string ServerUniqueId { get; }
