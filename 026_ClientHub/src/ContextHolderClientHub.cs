@@ -15,7 +15,7 @@ namespace ClientHub
     /// callback to complete that operation's TaskCompletionSource. Callers share
     /// _connectionSemaphore, so only one transaction call at a time is waiting on this connection.
     /// </summary>
-    public class ContextHolderClientHub : RetriableHubConnection, IContextHolderSignalRClient
+    public partial class ContextHolderClientHub : RetriableHubConnection, IContextHolderSignalRClient
     {
         /// <summary>
         /// There is one pending completion source per operation kind, and a newer call replaces the
@@ -256,7 +256,7 @@ namespace ClientHub
                     return ret.AddError("ارتباط با سرویس برقرار نمیباشد.");
                 }
 
-                await Connection.SendAsync("ExistsTransaction", config, tranName);
+                await Connection.SendAsync("ExistsTransaction", tranName);
                 _existTask = new TaskCompletionSource<bool>();
 
                 var delayTask = Task.Delay(10000);

@@ -234,7 +234,7 @@ namespace PacketParser
         /// server is an error of the result; with addErrorForHttpStatus so is an answer that is not
         /// a success.
         /// </summary>
-        public static async Task<ReturnedSaveFuncInfoWithValue<HttpResponseMessage>> GetStreamAsync(string url, HttpClient client, Dictionary<string, string> headers = null,
+        public static async Task<ReturnedSaveFuncInfoWithValue<HttpResponseMessage>> GetStreamAsync(this string url, HttpClient client, Dictionary<string, string> headers = null,
             CancellationToken token = default, bool addErrorForHttpStatus = false)
         {
             var ret = new ReturnedSaveFuncInfoWithValue<HttpResponseMessage>();
@@ -256,7 +256,7 @@ namespace PacketParser
         /// as it stands, as JSON the caller already wrote, anything else as its JSON. The answer is
         /// handed back as it came; a failure to reach the server throws.
         /// </summary>
-        public static Task<HttpResponseMessage> PostStreamAsync<T>(T model, string url, HttpClient client = null, Dictionary<string, string> headers = null, CancellationToken token = default)
+        public static Task<HttpResponseMessage> PostStreamAsync<T>(this T model, string url, HttpClient client = null, Dictionary<string, string> headers = null, CancellationToken token = default)
         {
             return SendRawAsync(client, HttpMethod.Post, url, StreamContent(model), headers, token);
         }
@@ -313,6 +313,12 @@ namespace PacketParser
         public static Task<ReturnedSaveFuncInfo> DeleteAsync<T>(string url, T body, HttpClient client, CancellationToken token = default)
         {
             return DeleteCoreAsync(url, JsonContent(body), client, token);
+        }
+
+        /// <summary>DELETE of the address with the given client and headers, called on the address.</summary>
+        public static Task<ReturnedSaveFuncInfo> DeleteAsync(this string url, HttpClient client, Dictionary<string, string> headers, CancellationToken token = default)
+        {
+            return DeleteCoreAsync(url, null, client, token, headers);
         }
 
         /// <summary>The body of an answer read as a T; default when it is empty.</summary>
@@ -435,12 +441,12 @@ namespace PacketParser
             }
         }
 
-        private static async Task<ReturnedSaveFuncInfo> DeleteCoreAsync(string url, HttpContent content, HttpClient client, CancellationToken token)
+        private static async Task<ReturnedSaveFuncInfo> DeleteCoreAsync(string url, HttpContent content, HttpClient client, CancellationToken token, Dictionary<string, string> headers = null)
         {
             var ret = new ReturnedSaveFuncInfo();
             try
             {
-                using var response = await SendRawAsync(client, HttpMethod.Delete, url, content, null, token).ConfigureAwait(false);
+                using var response = await SendRawAsync(client, HttpMethod.Delete, url, content, headers, token).ConfigureAwait(false);
                 ret.AddReturnedHttpStatusCode(response.StatusCode);
             }
             catch (HttpRequestException ex)

@@ -301,17 +301,17 @@ namespace ClientHub.ObdaDex
         /// <summary>
         /// isDemo is sent as the fourth argument, after the activation code.
         /// </summary>
-        public async Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<PacketParser.Entities.Level_Hozor>> GetHozorTypeAsync(string softwareSerial, string hardwareSerial, string activationCode, bool isDemo, CancellationToken token)
+        public async Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<PacketParser.Entities.LevelHozor>> GetHozorTypeAsync(string softwareSerial, string hardwareSerial, string activationCode, bool isDemo, CancellationToken token)
         {
-            PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<PacketParser.Entities.Level_Hozor> res = new PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<PacketParser.Entities.Level_Hozor>();
+            PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<PacketParser.Entities.LevelHozor> res = new PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<PacketParser.Entities.LevelHozor>();
             try
             {
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
-                PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<PacketParser.Entities.Level_Hozor> saveFuncInfo = await Connection.InvokeAsync<PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<PacketParser.Entities.Level_Hozor>>(nameof(GetHozorTypeAsync), softwareSerial, hardwareSerial, activationCode, isDemo, token);
+                PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<PacketParser.Entities.LevelHozor> saveFuncInfo = await Connection.InvokeAsync<PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<PacketParser.Entities.LevelHozor>>(nameof(GetHozorTypeAsync), softwareSerial, hardwareSerial, activationCode, isDemo, token);
 
                 res.AddReturnedValue(saveFuncInfo);
-                // On error, value keeps the default of Level_Hozor.
+                // On error, value keeps the default of LevelHozor.
                 if (res.HasError) return res;
 
                 res.value = saveFuncInfo.value;

@@ -6,6 +6,7 @@ namespace PacketParser.Entities
     public enum BackUpMethod : int
     {
         SevenZip = 1,
-        GZip = 2
+        GZip = 2,
+        Zip = 3
     }
 }

@@ -384,7 +384,12 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("چند نرخی ارزی")] چند_نرخی_ارزی = 4096,
         [PersianNameAttribute.PersianName("تلفن گویا")] تلفن_گويا = 8192,
         [PersianNameAttribute.PersianName("تولید")] توليد = 16384,
-        [PersianNameAttribute.PersianName("بایگانی مدارک")] بایگانی_مدارک = short.MinValue
+        [PersianNameAttribute.PersianName("بایگانی مدارک")] بایگانی_مدارک = short.MinValue,
+        // Names of AccountingPackageClass (028): no facility, and the facilities it tests.
+        Nothing = 0,
+        Quest = Aghsat,
+        Accounting = AdvancedFinance,
+        Depo = Depot
     }
 
     public enum EnMenuItemType : short
@@ -608,7 +613,8 @@ namespace PacketParser.Entities
     public enum EnSqlAuthenticationMode : short
     {
         [PersianNameAttribute.PersianName("WindowsAuthentication")] WindowsAuthentication = 1,
-        [PersianNameAttribute.PersianName("SqlServerAuthentication")] SqlServerAuthentication = 2
+        [PersianNameAttribute.PersianName("SqlServerAuthentication")] SqlServerAuthentication = 2,
+        Windows = WindowsAuthentication
     }
 
     /// <summary>
@@ -750,7 +756,9 @@ namespace PacketParser.Entities
     public enum EnWageCalculationMethod : short
     {
         [PersianNameAttribute.PersianName("مبلغ ثابت")] Price = 0,
-        [PersianNameAttribute.PersianName("درصد")] Percent = 1
+        [PersianNameAttribute.PersianName("درصد")] Percent = 1,
+        // frmKeybord's (029) name for the fixed amount.
+        Amount = Price
     }
 
     /// <summary>

@@ -380,7 +380,10 @@ namespace PacketParser.Entities
         GpsPortal,
         TaxService,
         RestApiAtt,
-        AccountingPortal
+        AccountingPortal,
+        // Names that LanguageTranslatManagment (021) uses for the two desktop products.
+        NPAccounting = Accounting,
+        NPTimeAttendance = TimeAttendance
     }
     public enum EnumConnectionType : short
     {
@@ -829,7 +832,12 @@ namespace PacketParser.Entities
         SendingQueue,
         HozoorMaliyat,
         Null,
-        Aacio
+        Aacio,
+        // Systems that FormCustom's error reports name.
+        Account,
+        Accounting,
+        Lock,
+        SolratixSystem
     }
     public enum EnDataType : short
     {

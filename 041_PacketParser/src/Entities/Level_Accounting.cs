@@ -6,6 +6,7 @@ namespace PacketParser.Entities;
 public enum Level_Accounting
 {
     none = 0,
+    NotSet = none,
     LkIsDissconnected = 1,
     Activating = 2,
     ForoshgahiSade = 1000,

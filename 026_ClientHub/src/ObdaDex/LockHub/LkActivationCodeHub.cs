@@ -1,4 +1,5 @@
 using PacketParser.BusinessLayer;
+using Microsoft.AspNetCore.SignalR.Client;
 using Serilog;
 using System;
 using System.Threading;
@@ -14,7 +15,7 @@ namespace ClientHub.ObdaDex.LockHub
     /// hub method of the same name, and folds any error into the returned result instead of
     /// throwing.
     /// </summary>
-    public class LkActivationCodeHub : RetriableHubConnection, IActivationCodeSignalR
+    public partial class LkActivationCodeHub : RetriableHubConnection, IActivationCodeSignalR
     {
         public string ContextGuid { get; set; }
 
@@ -437,6 +438,7 @@ namespace ClientHub.ObdaDex.LockHub
         public async Task<ReturnedSaveFuncInfoWithValue<string>> GetActivationAttendanceLevel4(
           string softwareSerial,
           string lkSerial,
+          short extraDeviceCount,
           HozoorPackage package,
           short days, short clientNetNumber,
           DateTime expiredDate,
@@ -452,7 +454,7 @@ namespace ClientHub.ObdaDex.LockHub
                     return res;
 
                 ReturnedSaveFuncInfoWithValue<string> actCode = await Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<string>>(
-                    nameof(GetActivationAttendanceLevel4), softwareSerial, lkSerial, package, days, clientNetNumber, expiredDate, token);
+                    nameof(GetActivationAttendanceLevel4), softwareSerial, lkSerial, extraDeviceCount, package, days, clientNetNumber, expiredDate, token);
                 res.AddReturnedValue(actCode);
                 if (actCode.HasError)
                     return res;
@@ -472,6 +474,7 @@ namespace ClientHub.ObdaDex.LockHub
         public async Task<ReturnedSaveFuncInfoWithValue<string>> GetActivationAttendanceLevel5(
             string softwareSerial,
             string lkSerial,
+            short extraDeviceCount,
             HozoorPackage package,
             short days, short clientNetNumber,
             DateTime expiredDate,
@@ -487,7 +490,7 @@ namespace ClientHub.ObdaDex.LockHub
                     return res;
 
                 ReturnedSaveFuncInfoWithValue<string> actCode = await Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<string>>(
-                    nameof(GetActivationAttendanceLevel5), softwareSerial, lkSerial, package, days, clientNetNumber, expiredDate, token);
+                    nameof(GetActivationAttendanceLevel5), softwareSerial, lkSerial, extraDeviceCount, package, days, clientNetNumber, expiredDate, token);
                 res.AddReturnedValue(actCode);
                 if (actCode.HasError)
                     return res;

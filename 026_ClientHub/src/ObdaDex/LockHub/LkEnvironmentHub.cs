@@ -41,9 +41,9 @@ namespace ClientHub.ObdaDex.LockHub
         }
 
         #region Methods
-        public async Task<ReturnedSaveFuncInfoWithValue<LKInfo>> GetLkInfoAsync(CancellationToken token)
+        public async Task<ReturnedSaveFuncInfoWithValue<WebLkInfo>> GetLkInfoAsync(CancellationToken token)
         {
-            ReturnedSaveFuncInfoWithValue<LKInfo> res = new ReturnedSaveFuncInfoWithValue<LKInfo>();
+            ReturnedSaveFuncInfoWithValue<WebLkInfo> res = new ReturnedSaveFuncInfoWithValue<WebLkInfo>();
             try
             {
                 // This caps only this call at 30 seconds. The other methods pass no timeout, so
@@ -55,7 +55,7 @@ namespace ClientHub.ObdaDex.LockHub
                 if (res.HasError) return res;
 
                 #region Call
-                ReturnedSaveFuncInfoWithValue<LKInfo> retried = await Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<LKInfo>>("GetLkInfoAsync", token,
+                ReturnedSaveFuncInfoWithValue<WebLkInfo> retried = await Connection.InvokeAsync<ReturnedSaveFuncInfoWithValue<WebLkInfo>>("GetLkInfoAsync", token,
                     CancellationTokenSource.CreateLinkedTokenSource(token, timeOutToken).Token);
 
                 res.AddReturnedValue(retried);
@@ -112,7 +112,7 @@ namespace ClientHub.ObdaDex.LockHub
             return res;
         }
 
-        public async Task<ReturnedSaveFuncInfo> SetLkInfoAsync(LKInfo lk, CancellationToken token)
+        public async Task<ReturnedSaveFuncInfo> SetLkInfoAsync(WebLkInfo lk, CancellationToken token)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
             try
@@ -120,7 +120,7 @@ namespace ClientHub.ObdaDex.LockHub
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
 
-                await Connection.InvokeAsync<ReturnedSaveFuncInfo>("SetLkInfoAsync", lk, token, default(CancellationToken));
+                res.AddReturnedValue(await Connection.InvokeAsync<ReturnedSaveFuncInfo>("SetLkInfoAsync", lk, token, default(CancellationToken)));
 
                 res.AddReturnedValue(res);
             }
@@ -170,7 +170,7 @@ namespace ClientHub.ObdaDex.LockHub
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
 
-                await Connection.InvokeAsync<ReturnedSaveFuncInfo>("CleanActivationCodesAsync", package, token, default(CancellationToken));
+                res.AddReturnedValue(await Connection.InvokeAsync<ReturnedSaveFuncInfo>("CleanActivationCodesAsync", package, token, default(CancellationToken)));
 
                 res.AddReturnedValue(res);
             }
@@ -194,7 +194,7 @@ namespace ClientHub.ObdaDex.LockHub
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
 
-                await Connection.InvokeAsync<ReturnedSaveFuncInfo>("SetLockInformationAsync", lk, package, token, default(CancellationToken));
+                res.AddReturnedValue(await Connection.InvokeAsync<ReturnedSaveFuncInfo>("SetLockInformationAsync", lk, package, token, default(CancellationToken)));
 
                 res.AddReturnedValue(res);
             }
@@ -218,7 +218,7 @@ namespace ClientHub.ObdaDex.LockHub
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
 
-                await Connection.InvokeAsync<ReturnedSaveFuncInfo>("SetLkInfoAsync", value, token, default(CancellationToken));
+                res.AddReturnedValue(await Connection.InvokeAsync<ReturnedSaveFuncInfo>("SetLkSerialAsync", value, token, default(CancellationToken)));
 
                 res.AddReturnedValue(res);
             }
@@ -241,7 +241,7 @@ namespace ClientHub.ObdaDex.LockHub
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
 
-                await Connection.InvokeAsync<ReturnedSaveFuncInfo>("SetSerialNumberAsync", value, package, token, default(CancellationToken));
+                res.AddReturnedValue(await Connection.InvokeAsync<ReturnedSaveFuncInfo>("SetSerialNumberAsync", value, package, token, default(CancellationToken)));
 
                 res.AddReturnedValue(res);
             }

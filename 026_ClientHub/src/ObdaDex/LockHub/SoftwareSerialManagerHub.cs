@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace ClientHub.ObdaDex.LockHub
 {
-    public class SoftwareSerialManagerHub : RetriableHubConnection, ISoftwareSerialManagerSignalR
+    public partial class SoftwareSerialManagerHub : RetriableHubConnection, ISoftwareSerialManagerSignalR
     {
         public string ContextGuid { get; set; }
 

@@ -32,7 +32,12 @@ namespace PacketParser.Assistance.MultiLingual
         /// </summary>
         [MultiLangaugeAttribute.KeyName("EnterNational")]
         [PersianNameAttribute.PersianName("InterNational")]
-        EnterNational= 5
+        EnterNational= 5,
+        // Names and languages of the accounting language switch (021's LanguageTranslatManagment).
+        Persian = Farsi,
+        Arabic = Arbic,
+        Russian = 6,
+        Georgian = 7
 
 
     }

@@ -15,5 +15,8 @@ namespace PacketParser.Attendance.Access
         }
 
         public string Url { get; }
+
+        /// <summary>The page under the name FrmBase (029) reads it by.</summary>
+        public string Text => Url;
     }
 }
