@@ -4,7 +4,6 @@ using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Internal.Download;
 using Serilog;
 
 namespace EntityCache

@@ -2,7 +2,6 @@ using EntityCache.Business;
 using EntityCache.Core;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.InformationClasses;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using SQLite;

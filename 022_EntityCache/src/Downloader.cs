@@ -3,7 +3,6 @@ using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Internal.Download;
 using Serilog;
 using System;
 using System.Collections.Concurrent;

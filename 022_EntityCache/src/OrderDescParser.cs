@@ -1,5 +1,4 @@
 using EntityCache.Business;
-using EntityCache.Business.Filters;
 using PacketParser.Entities;
 using System;
 using Service = EntityCache.Cache.ReceptionCache;
@@ -46,7 +45,7 @@ namespace EntityCache
                     case Document.RETURNSELL: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackSellDescription; break;
                     case Document.RETURNBUY: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackBuyDescription; break;
                     // The number is fetched once here and fetched again below.
-                    default: desc = string.Format("{0}({1}) {2}", Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName), p.Description); break;
+                    default: desc = string.Format("{0}({1}) {2}", PacketParser.Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName), p.Description); break;
                 }
 
                 // The replacement order matters only if a field value itself contains a
@@ -54,7 +53,7 @@ namespace EntityCache
                 // earlier.
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName)).ToString());
                 desc = desc.Replace(DateSh, PacketParser.Calendar.MiladiToShamsi(p.DateSabt));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
@@ -81,7 +80,7 @@ namespace EntityCache
                 }
                 desc = desc.Replace(Id2, (await p.MasterOrder.GetId2Async(system, tranName, token)).ToString());
                 desc = desc.Replace(DateSh, PacketParser.Calendar.MiladiToShamsi(p.MasterOrder.DateSabt));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.MasterOrder.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.MasterOrder.FactorType));
                 desc = desc.Replace(Description, p.MasterOrder.Description);
                 if (p.IsKala)
                 {
@@ -117,12 +116,12 @@ namespace EntityCache
                     case Document.BUY: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BuyDiscountDescription; break;
                     case Document.RETURNSELL: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackSellDiscountDescription; break;
                     case Document.RETURNBUY: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackBuyDiscountDescription; break;
-                    default: desc = string.Format("{0}({1}) {2}", Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
+                    default: desc = string.Format("{0}({1}) {2}", PacketParser.Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
                 }
 
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName, token)).ToString());
                 desc = desc.Replace(DateSh, PacketParser.Calendar.MiladiToShamsi(p.DateSabt));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
@@ -143,12 +142,12 @@ namespace EntityCache
                     case Document.BUY: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BuyFareDescription; break;
                     case Document.RETURNSELL: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackSellFareDescription; break;
                     case Document.RETURNBUY: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackBuyFareDescription; break;
-                    default: desc = string.Format("{0}({1}) {2}", Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
+                    default: desc = string.Format("{0}({1}) {2}", PacketParser.Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
                 }
 
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName, token)).ToString());
                 desc = desc.Replace(DateSh, PacketParser.Calendar.MiladiToShamsi(p.DateSabt));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
@@ -169,12 +168,12 @@ namespace EntityCache
                     case Document.BUY: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BuyTaxDescription; break;
                     case Document.RETURNSELL: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackSellTaxDescription; break;
                     case Document.RETURNBUY: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackBuyTaxDescription; break;
-                    default: desc = string.Format("{0}({1}) {2}", Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
+                    default: desc = string.Format("{0}({1}) {2}", PacketParser.Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
                 }
 
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName, token)).ToString());
                 desc = desc.Replace(DateSh, PacketParser.Calendar.MiladiToShamsi(p.DateSabt));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
@@ -195,12 +194,12 @@ namespace EntityCache
                     case Document.BUY: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BuyAvarezDescription; break;
                     case Document.RETURNSELL: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackSellAvarezDescription; break;
                     case Document.RETURNBUY: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackBuyAvarezDescription; break;
-                    default: desc = string.Format("{0}({1}) {2}", Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
+                    default: desc = string.Format("{0}({1}) {2}", PacketParser.Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
                 }
 
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName, token)).ToString());
                 desc = desc.Replace(DateSh, PacketParser.Calendar.MiladiToShamsi(p.DateSabt));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
@@ -238,12 +237,12 @@ namespace EntityCache
                             case 4: desc = LocalSettingBusiness.GetSetting(contextGuid).AutoDescription.BackSellVisitor4Description; break;
                         }
                         break;
-                    default: desc = string.Format("{0}({1}) {2}", Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
+                    default: desc = string.Format("{0}({1}) {2}", PacketParser.Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
                 }
 
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName, token)).ToString());
                 desc = desc.Replace(DateSh, PacketParser.Calendar.MiladiToShamsi(p.DateSabt));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
@@ -273,13 +272,13 @@ namespace EntityCache
                         break;
                     // Every invoice type other than purchase, including sales, takes the fallback
                     // text here.
-                    default: desc = string.Format("{0}({1}) {2}", Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
+                    default: desc = string.Format("{0}({1}) {2}", PacketParser.Utilities.GetDisplay(p.FactorType), await p.GetId2Async(system, tranName, token), p.Description); break;
                 }
 
                 // Placeholders are filled last and are shared by all invoice-level templates.
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName, token)).ToString());
                 desc = desc.Replace(DateSh, PacketParser.Calendar.MiladiToShamsi(p.DateSabt));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex) { Log.Error(ex, ""); }

@@ -5,7 +5,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.LogForPCMS;
 using Serilog;
 using System;
 using System.Linq;

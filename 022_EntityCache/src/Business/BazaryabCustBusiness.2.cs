@@ -1,10 +1,6 @@
 using PacketParser.BusinessLayer;
-using PacketParser.DataLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Access;
-using PacketParser.Entities.Access.Regions;
 using PacketParser.Entities.Accounting;
-using PacketParser.Entities.Accounting.Coding;
 using PacketParser.Entities.Interfaces;
 using Serilog;
 using System;

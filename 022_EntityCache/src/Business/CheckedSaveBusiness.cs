@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
-using EntityCache.Tables;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities.Interfaces;
 using System.Linq.Expressions;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Algorithm;
-using PacketParser.ExtendedMethods;
 using Serilog;
 
 namespace EntityCache.Business

@@ -14,7 +14,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Serilog;
 using Newtonsoft.Json;
-using PacketParser.Models.Responses;
 using PacketParser.Settings.Accounting;
 using static PacketParser.Utilities;
 using EntityCache.Business.Accounting;

@@ -14,7 +14,7 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
 using PacketParser.Kernel.Extensions;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using EntityCache.Business.Core;
 using System.Linq;
 using PacketParser.Entities.Interfaces;
 using EntityCache.Interfaces.Sync;
-using PacketParser.Clients;
 using EntityCache.Mapping.BusinessMappers.Customer;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using Serilog;

@@ -3,15 +3,12 @@ using EntityCache.Core.Repository;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser;
-using PacketParser.Interfaces;
 using PacketParser.BusinessLayer;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using PacketParser.EventArgs;
 using Serilog;
 using System.Collections.Generic;
 using EntityCache.Core;
-using EntityCache.DataContext.Cache.Context;
-using PacketParser.Packets;
 using PacketParser.TransferLayer.Waiters;
 using System.Linq;
 using EntityCache.Interfaces.Sync;
@@ -19,7 +16,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Core;
 using System.Text.Json.Serialization;
-using PacketParser.Enumrators;
 using EntityCache.Business.Accounting;
 
 namespace EntityCache.Business

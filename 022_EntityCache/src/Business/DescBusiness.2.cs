@@ -1,19 +1,13 @@
-using EntityCache.Communication.Dispatcher;
 using EntityCache.Core;
-using EntityCache.Core.Business;
 using EntityCache.Core.Repository;
 using EntityCache.Mapping.BusinessMappers;
-using EntityCache.Workers;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Interface;
-using PacketParser.TransferLayer.ComunicationClient;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using SignalRClientCore.Dispatcher.SignalRManager;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -26,7 +20,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Core;
 using EntityCache.Interfaces.Sync;
-using PacketParser.Entities.Main;
 using SyncStatusEnum = PacketParser.Entities.SyncStatus;
 
 namespace EntityCache.Business

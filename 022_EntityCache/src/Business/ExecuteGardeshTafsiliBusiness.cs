@@ -1,9 +1,7 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Filters;
-using PacketParser.Entities.HolderEntities.EventName;
 using PacketParser.EventArgs;
-using PacketParser.TransferLayer.Packet.Accounting.AccountingCore.Tafsil;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using Serilog;
 using System;

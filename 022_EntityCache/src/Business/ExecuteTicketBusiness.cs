@@ -1,7 +1,5 @@
 using EntityCache.Business.Tickets;
 using PacketParser.Entities;
-using PacketParser.EventArgs.ResponseEventArgs;
-using PacketParser.Queries.SelectQueries.Tickets;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

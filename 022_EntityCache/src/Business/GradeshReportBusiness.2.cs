@@ -2,7 +2,6 @@ using System;
 using Newtonsoft.Json;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Lots;
 
 namespace EntityCache.Business
 {

@@ -9,9 +9,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Save;
-using PacketParser.OperationPackets;
-using PacketParser.PacketsClass;
 using Serilog;
 
 // ReSharper disable once CheckNamespace

@@ -1,5 +1,4 @@
 using EntityCache.Repository;
-using EntityCache.Tables;
 using PacketParser.Entities.Interfaces;
 using System;
 using System.Threading;

@@ -13,9 +13,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.CompositeKeys;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Requests;
 using PacketParser.EventArgs;
-using PacketParser.Tasks.Pool;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using Serilog;
 

@@ -4,7 +4,6 @@ using Ninject;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using SignalRClient.Connection;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -13,7 +12,6 @@ using System.Threading.Tasks;
 namespace EntityCache.Business
 {
     using System.Linq;
-    using BusinessLayer;
     using Core;
     using Mapping.BusinessMappers;
 
@@ -131,9 +129,9 @@ namespace EntityCache.Business
             {
                 var ret = new ReturnedSaveFuncInfo();
 
-                // Dates before Utilities.MinValidDateTime and an empty message are collected as
+                // Dates before PacketParser.Utilities.MinValidDateTime and an empty message are collected as
                 // errors, then throwExceptionIfError raises them together.
-                if (DateM < Utilities.MinValidDateTime)
+                if (DateM < PacketParser.Utilities.MinValidDateTime)
                     ret.AddReturnedValue(ReturnedState.Error, "تاریخ نامعتبر است", "");
                 if (string.IsNullOrEmpty(Message))
                     ret.AddReturnedValue(ReturnedState.Error, "پیغام نمیتواند خالی باشد", "");

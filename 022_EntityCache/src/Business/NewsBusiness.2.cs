@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business
 {
-    using BusinessLayer;
     using Core;
     using PacketParser;
 

@@ -4,7 +4,7 @@ using EntityCache.Interfaces;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Collections.Generic;

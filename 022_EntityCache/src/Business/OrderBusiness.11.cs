@@ -1,27 +1,13 @@
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Business.Core;
-using EntityCache.Caches.ListCheckers;
 using EntityCache.Entities;
 using EntityCache.Interfaces;
 using EntityCache.Mapping.BusinessMappers.OrderDepot;
-using EntityCache.Services.Cache;
-using EntityCache.Settings;
-using EntityCache.Settings.EnumPrecisions;
 using PacketParser.BusinessLayer;
-using PacketParser.ClientManager.Settings;
 using PacketParser.Entities;
-using PacketParser.Entities.Enums;
-using PacketParser.Entities.EnumsEntities;
-using PacketParser.Entities.IExtensions;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Extensions;
-using PacketParser.Interfaces.V5.Cache;
-using PacketParser.Interfaces.V5.Database;
-using PacketParser.Models;
-using PacketParser.Serializes;
 using PacketParser.Settings.Accounting;
 using PacketParser.Settings.Global;
-using PacketParser.ToolBox.Crypting;
 using Serilog;
 using System;
 using System.Collections.Concurrent;
@@ -30,15 +16,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.IXRIVAN;
-using EntityCache.Services.Navapps;
-using EntityCache.ViewModels;
-using EntityCache.Mapping.EntityCacheMapper.Navapps;
 using EntityCache.Utilities;
-using PacketParser.Entities.CardIntegration;
-using PacketParser.ToolBox.Utilities;
 
-using PacketParser.BusinessLayer.EntityCacheV5;
 using EntityCache.Business.Accounting;
 namespace EntityCache.Business
 {

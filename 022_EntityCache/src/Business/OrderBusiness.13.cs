@@ -2,14 +2,9 @@ using Ninject;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Equ;
-using PacketParser.Entities.Financal;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Salary;
-using PacketParser.ErrorManagement;
 using PacketParser.Settings.Accounting;
 using Serilog;
-using SharedEntityCache.Business;
 using SignalRCoreConnectionCore;
 using System;
 using System.Collections.Concurrent;
@@ -20,7 +15,6 @@ using System.Threading.Tasks;
 using EntityCache.Business.Core;
 using EntityCache.Entities;
 using EntityCache.Interfaces;
-using EntityCache.Kernels;
 
 namespace EntityCache.Business
 {

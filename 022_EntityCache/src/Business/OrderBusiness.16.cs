@@ -6,7 +6,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs.TaxService;
 using PacketParser.Filters;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Collections.Generic;

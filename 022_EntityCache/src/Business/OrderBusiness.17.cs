@@ -1,6 +1,4 @@
 using EntityCache.Business.Accounting.Tolid;
-using EntityCache.Business.Accounting.Voucher;
-using EntityCache.Business.BaseInfo;
 using EntityCache.Business.Core;
 using EntityCache.Entities;
 using EntityCache.Interfaces;

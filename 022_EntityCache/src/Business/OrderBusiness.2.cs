@@ -1,12 +1,8 @@
 using EntityCache.Business.Core;
-using EntityCache.Configs;
 using EntityCache.Entities;
-using Helper;
 using Ninject;
 using PacketParser.Entities;
-using PacketParser.Entities.Enums;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Print;
 using Serilog;
 using System;
 using System.Globalization;
@@ -16,7 +12,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using EntityCache.Business.Accounting;
 using EntityCache.Interfaces;
-using PacketParser.Entities.Business;
 
 namespace EntityCache.Business
 {

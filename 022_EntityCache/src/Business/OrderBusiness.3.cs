@@ -8,9 +8,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Interfaces;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Hash;
-using PacketParser.Json;
-using PacketParser.Print;
+using static PacketParser.Json;
 using Serilog;
 using Serilog.Events;
 

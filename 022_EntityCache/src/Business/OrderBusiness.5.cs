@@ -1,14 +1,7 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
-using EntityCache.Formuls;
 using PacketParser.Entities;
-using PacketParser.Entities.ControlRetEntities.OrderReports;
-using PacketParser.Entities.ExtraEntities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.SanadEntities.OrderEntities;
-using PacketParser.Enums;
-using PacketParser.Packets.RequestResponse.RequestResponse_V5;
-using PacketParser.Reports;
 using Serilog;
 using System;
 using System.Linq;

@@ -1,12 +1,10 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
-using EntityCache.Business.Sanad;
 using EntityCache.Interfaces;
 using PacketParser.Access.SanadStatusAccess;
 using PacketParser.Entities;
-using PacketParser.Entities.Core;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Linq;

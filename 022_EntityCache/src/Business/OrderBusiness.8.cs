@@ -6,16 +6,13 @@ using EntityCache.Business.Accounting;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business.Inventory;
 using EntityCache.Entities;
-using EntityCache.Insite;
 using EntityCache.Interfaces;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Bson;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters;
-using PacketParser.Interfaces;
 using Serilog;
 
 namespace EntityCache.Business

@@ -1,58 +1,22 @@
-using Crc32;
 
-using Engine.Database.Access.Connections;
-using Engine.Database.Access.Connections.Helpers;
-using Engine.Database.Business.Core;
 
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Business.Accounting.Tolid;
-using EntityCache.Business.Adjustment;
-using EntityCache.Business.Balance;
 using EntityCache.Business.Core;
-using EntityCache.Business.Core.File;
-using EntityCache.Business.Core.Inventory;
-using EntityCache.Business.Inventory;
-using EntityCache.Business.Libraries;
-using EntityCache.Business.Order;
-using EntityCache.Business.Order.PayCheck;
-using EntityCache.Business.Production.Production;
 using EntityCache.Core;
-using EntityCache.Database.Access.Database;
-using EntityCache.Database.Entities.Accounting.Aghsat;
-using EntityCache.Database.Entities.Core;
-using EntityCache.Database.Entities.Order;
-using EntityCache.Database.Entities.Production.BaseNeed;
-using EntityCache.Database.Entities.Production.ManufactureProcess;
-using EntityCache.Database.Entities.Production.Production;
-using EntityCache.Database.Repositories;
-using EntityCache.Database.Repositories.Core;
-using EntityCache.Database.Repositories.Inventory;
-using EntityCache.Database.Repositories.Order;
 using EntityCache.Entities;
 using EntityCache.Interfaces;
 
 using Newtonsoft.Json;
 
 using PacketParser;
-using PacketParser.CustomeEntities.Files;
-using PacketParser.CustomeEntities.Inventory;
-using PacketParser.CustomeEntities.Order;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
-using PacketParser.Entities.Core.SystemSettings.ShareSetting;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Inventory;
-using PacketParser.EventArgs.Accounting;
-using PacketParser.EventArgs.Core;
-using PacketParser.EventArgs.File;
-using PacketParser.EventArgs.Order;
 using PacketParser.EventArgs.Sanad;
-using PacketParser.Interfaces;
-using PacketParser.Process.Helper;
 using PacketParser.Settings.Accounting;
-using PacketParser.Settings.Order;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PacketParser.Utilities.Builders;
 
 using Serilog;

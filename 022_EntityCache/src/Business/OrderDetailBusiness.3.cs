@@ -1,27 +1,16 @@
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Products.MetaData;
 using EntityCache.Business.Products;
-using EntityCache.Enums;
-using EntityCache.Interface;
-using EntityCache.Interface.InventoryShortage;
-using EntityCache.Interface.Shop;
 using PacketParser;
 using PacketParser.Assistance;
-using PacketParser.BizRules.Accounting;
-using PacketParser.BizRules.Products;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PacketParser.Entities.Exceptions;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.DepotReceipt;
 using PacketParser.Entities.Interfaces.Accounting.Tolid;
 using PacketParser.Filters;
 using PacketParser.Settings.Accounting;
 using Serilog;
-using StaticCache.Settings.Accounting;
-using StaticCache.Simple;
-using StaticCache.User;
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -164,7 +153,7 @@ namespace EntityCache.Business
                                     {
                                         if (setting?.Sells?.CustomerTaxEnable ?? false)
                                         {
-                                            this.TaxPercentString = Utilities.ToString(taxPercent, 3);
+                                            this.TaxPercentString = PacketParser.Utilities.ToString(taxPercent, 3);
                                         }
                                         else
                                         {
@@ -178,14 +167,14 @@ namespace EntityCache.Business
                                         break;
                                     }
                                 case TypeTax.Noghti:
-                                    this.TaxPercentString = Utilities.ToString(taxPercent, 3);
+                                    this.TaxPercentString = PacketParser.Utilities.ToString(taxPercent, 3);
                                     break;
                             }
                         }
                         else
                         {
                             // With no customer, the product rate applies.
-                            this.TaxPercentString = Utilities.ToString(taxPercent, 3);
+                            this.TaxPercentString = PacketParser.Utilities.ToString(taxPercent, 3);
                         }
                     }
 
@@ -195,9 +184,9 @@ namespace EntityCache.Business
                     await this.UpdateTax_AvarexAsync(system, tranName, token);
 
                     // Events are raised last, so listeners see the final state.
-                    if (this.OnQuantityChanged != null) Utilities.RaiseEvent(this.OnQuantityChanged, this, new EventArgs(), token);
-                    if (this.OnRowSumChanged != null) Utilities.RaiseEvent(this.OnRowSumChanged, this, new EventArgs(), token);
-                    if (this.OnDecimalChanged != null) Utilities.RaiseEvent(this.OnDecimalChanged, this, new EventArgs(), token);
+                    if (this.OnQuantityChanged != null) PacketParser.Utilities.RaiseEvent(this.OnQuantityChanged, this, new EventArgs(), token);
+                    if (this.OnRowSumChanged != null) PacketParser.Utilities.RaiseEvent(this.OnRowSumChanged, this, new EventArgs(), token);
+                    if (this.OnDecimalChanged != null) PacketParser.Utilities.RaiseEvent(this.OnDecimalChanged, this, new EventArgs(), token);
                     // PropertyChanged is marshalled to the UI thread. If UiInvokerHolder.Instance
                     // is null, no notification is sent.
                     if (this.PropertyChanged != null) UiInvokerHolder.Instance?.RunOnUiThread(() => this.PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(ProductGuid))));

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Base;
 using EntityCache.Business.Accounting;
 using IDisposable = System.IDisposable;
 using Newtonsoft.Json;
@@ -9,13 +8,9 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-using PacketParser.Entities.BasicInfo;
-using PacketParser.Entities.Enums;
-using PacketParser.Entities.IAccounting;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Khazane;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.PrintCache;
 using Serilog;
 using AccountDescriptionNewIssues = PacketParser.Entities.AccountDescriptionNewIssues;
 

@@ -5,23 +5,15 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
-using EntityCache.Business.Accounting.KhazaneCodingSystem;
-using EntityCache.Business.Accounting.Service;
 using EntityCache.Business.Core;
 using EntityCache.Entities;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Blockade;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.DatabaseLayer.EFCoreRepository.DbSanad;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Reports.Sal.PardakhtMali;
-using PacketParser.Enums;
-using PacketParser.Interface;
-using PacketParser.Models;
 using Serilog;
 
 namespace EntityCache.Business

@@ -1,35 +1,21 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
-using EntityCache.Business.ArticleManagement;
-using EntityCache.Business.ArticleManagement.UOMS;
-using EntityCache.Business.Company.Employee;
 using EntityCache.Business.Core;
-using EntityCache.Business.Product;
 using EntityCache.Business.Report;
-using EntityCache.Business.Storage;
-using EntityCache.Business.Setting;
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.Tafsil.ClearanceRequest;
-using EntityCache.Business.Tafsil.Currency;
-using EntityCache.Business.Tafsil.Voyage;
 using EntityCache.Core;
 using EntityCache.Entities;
-using EntityCache.Functional;
 using EntityCache.WebService.Repository;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.Replication.Interfaces;
-using PacketParser.Messaging;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Communication;
-using EntityCache.Business.Core.Extension;
 using EntityCache.Business.Accounting.Khazane.Pardakht;
 
 namespace EntityCache.Business

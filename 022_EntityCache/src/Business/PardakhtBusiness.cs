@@ -1,17 +1,10 @@
 using EntityCache.Mapping.BusinessMappers;
-using EntityCache.QueryRepositories.ModelRepositories;
-using EntityCache.SyncHelperServices;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Interfaces;
 using PacketParser.Entities;
-using PacketParser.Entities.Attributes;
-using PacketParser.Entities.DeliveryOrder;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
-using PacketParser.Models;
-using PacketParser.Models.Entities;
 using PacketParser.Records;
-using PacketParser.Repositories;
 using System;
 using System.Collections.Generic;
 using System.Threading;

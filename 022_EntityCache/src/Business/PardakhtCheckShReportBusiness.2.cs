@@ -54,7 +54,7 @@ namespace EntityCache.Business
 
         private string _tafsilName = "";
 
-        public string StatusName => Utilities.GetDisplay(Status);
+        public string StatusName => PacketParser.Utilities.GetDisplay(Status);
         public Guid? CreditTafsilGuid { get; set; }
         public Guid CreditMoeinGuid { get; set; }
         public Guid BankTafsilGuid { get; set; }

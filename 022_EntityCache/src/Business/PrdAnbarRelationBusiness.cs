@@ -25,7 +25,7 @@ namespace EntityCache.Business
         public decimal Amount
         {
             // Always read back through a string parse, with zero as the fallback.
-            get => Utilities.ParseToDecimal(amount.ToString(), decimal.Zero);
+            get => PacketParser.Utilities.ParseToDecimal(amount.ToString(), decimal.Zero);
             // Stored to three decimal places, for example 1.23456 becomes 1.235. Min is not
             // rounded.
             set => amount = Math.Round(value, 3);
@@ -34,13 +34,13 @@ namespace EntityCache.Business
         private decimal _min = decimal.Zero;
         public decimal Min
         {
-            get => Utilities.ParseToDecimal(_min.ToString(), decimal.Zero);
+            get => PacketParser.Utilities.ParseToDecimal(_min.ToString(), decimal.Zero);
             set => _min = value;
         }
 
         public string ContextGuid { get; set; }
         public bool AmountIsValid => Amount != decimal.Zero;
-        public string AmountForDisplay { get => Utilities.ToString(Amount); set => Amount = Utilities.ParseToDecimal(value, decimal.Zero); }
+        public string AmountForDisplay { get => PacketParser.Utilities.ToString(Amount); set => Amount = PacketParser.Utilities.ParseToDecimal(value, decimal.Zero); }
 
         public Guid AnbarGuid { get; set; }
         public Guid PrdGuid { get; set; }

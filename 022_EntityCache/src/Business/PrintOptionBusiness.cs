@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 
 namespace EntityCache.Business
 {

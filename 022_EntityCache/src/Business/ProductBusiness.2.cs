@@ -6,7 +6,6 @@ using EntityCache.Interfaces;
 using EntityCache.Models.Accounting.Prd;
 using Newtonsoft.Json;
 using PacketParser;
-using PacketParser.Data.MiddleData;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Settings.Accounting;
@@ -40,7 +39,7 @@ namespace EntityCache.Business
 
         public decimal BPercent3
         {
-            get => Utilities.ParseToDecimal(bPercent3.ToString(), 0.000m, 3);
+            get => PacketParser.Utilities.ParseToDecimal(bPercent3.ToString(), 0.000m, 3);
             set
             {
                 bPercent3 = value;
@@ -50,7 +49,7 @@ namespace EntityCache.Business
       
         public decimal BPercent4
         {
-            get => Utilities.ParseToDecimal(bPercent4.ToString(), 0.000m, 3);
+            get => PacketParser.Utilities.ParseToDecimal(bPercent4.ToString(), 0.000m, 3);
             set
             {
                 bPercent4 = value;
@@ -78,7 +77,7 @@ namespace EntityCache.Business
         /// </summary>
         public string FullContent { get => _fullContent; set => _fullContent = (value != null ? Text.FixString(value) : null) ?? ""; }
 
-        public decimal Height { get => Utilities.ParseToDecimal(_height.ToString(), 0.000m, 3); set => _height = value; }
+        public decimal Height { get => PacketParser.Utilities.ParseToDecimal(_height.ToString(), 0.000m, 3); set => _height = value; }
         public bool IsTax { get; set; }
         public bool IsSerial { get; set; }
 
@@ -98,15 +97,15 @@ namespace EntityCache.Business
 
         public decimal Score { get; set; }
 
-        public decimal V2Qt { get => Utilities.ParseToDecimal(_v2Qt.ToString(), 0.000m, 3); set => _v2Qt = value; }
+        public decimal V2Qt { get => PacketParser.Utilities.ParseToDecimal(_v2Qt.ToString(), 0.000m, 3); set => _v2Qt = value; }
 
-        public decimal V3Qt { get => Utilities.ParseToDecimal(_v3Qt.ToString(), 0.000m, 3); set => _v3Qt = value; }
+        public decimal V3Qt { get => PacketParser.Utilities.ParseToDecimal(_v3Qt.ToString(), 0.000m, 3); set => _v3Qt = value; }
 
-        public decimal V4Qt { get => Utilities.ParseToDecimal(_v4Qt.ToString(), 0.000m, 3); set => _v4Qt = value; }
+        public decimal V4Qt { get => PacketParser.Utilities.ParseToDecimal(_v4Qt.ToString(), 0.000m, 3); set => _v4Qt = value; }
 
-        public decimal Width { get => Utilities.ParseToDecimal(_width.ToString(), 0.000m, 3); set => _width = value; }
+        public decimal Width { get => PacketParser.Utilities.ParseToDecimal(_width.ToString(), 0.000m, 3); set => _width = value; }
 
-        public decimal Length { get => Utilities.ParseToDecimal(_length.ToString(), 0.000m, 3); set => _length = value; }
+        public decimal Length { get => PacketParser.Utilities.ParseToDecimal(_length.ToString(), 0.000m, 3); set => _length = value; }
 
         public decimal OrderPoint { get; set; }
 

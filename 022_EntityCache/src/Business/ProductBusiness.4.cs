@@ -1,20 +1,12 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.ProductAttrebutes;
-using EntityCache.Helper;
-using EntityCache.Integration.Sprocket.ProductSprocket;
-using EntityCache.Tools;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.SignalRBroadcast;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.SignalRBroadcast.Monitor;
 using PacketParser.Exceptions;
-using PacketParser.Helper;
-using PacketParser.Tools;
 using PacketParser.Utility;
-using PacketParserStandard.Entities.Interfaces;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -23,9 +15,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using static PacketParser.Enums;
 using CSVReport = PacketParser.Enums.CSVReport;
-using PacketParser.Tools.KeyedTaskQueueCore;
 using EntityCache.Business.Core;
-using PacketParser.SignalRBroadcastModel;
 using EntityCache.Interfaces;
 
 namespace EntityCache.Business

@@ -1,6 +1,4 @@
 using EntityCache.Interfaces;
-using EntityCache.Interfaces.Logic.Accounting;
-using EntityCache.Interfaces.Logic.Products;
 using EntityCache.Interfaces.Sync;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -8,8 +6,6 @@ using Ninject;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Json;
-using PacketParser.Enums.PacketEnums;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using System;
@@ -19,14 +15,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Tax;
-using EntityCache.Business.Common;
 using EntityCache.Business.Core;
 using SignalRCoreConnectionCore;
-using PacketParser.Entities.Json.Report;
 using System.Xml.Serialization;
-using EntityCache.Business.Logic;
-using EntityCache.DataAccess;
-using PacketParser.Enums;
 
 namespace EntityCache.Business
 {

@@ -1,4 +1,3 @@
-using EntityCache.BusinessSystem.Entities;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;

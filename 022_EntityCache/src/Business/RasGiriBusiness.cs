@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Accounting.RasGiri;
 using PacketParser.Entities.Interfaces;
 using Serilog;
 using System;
@@ -187,7 +186,7 @@ namespace EntityCache.Business
                 // one, so listeners subscribe there.
                 if (EventManager?.OnDetsChanged != null)
                 {
-                    Utilities.RaiseEvent(EventManager.OnDetsChanged, this, new EventArgs(), token, 60);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnDetsChanged, this, new EventArgs(), token, 60);
                 }
             }
             catch (Exception ex)
@@ -279,7 +278,7 @@ namespace EntityCache.Business
                 ((RasGiriDetBusiness)item).OnPriceChanged -= Item_OnPriceChanged;
                 if (EventManager?.OnItemDisposed != null)
                 {
-                    Utilities.RaiseEvent(EventManager.OnItemDisposed, this, new EventArgs(), default, 60);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnItemDisposed, this, new EventArgs(), default, 60);
                 }
             }
             catch (Exception ex)

@@ -11,7 +11,6 @@ using System.Reflection.Emit;
 using PacketParser.BusinessLayer;
 using PacketParser;
 using Newtonsoft.Json;
-using PacketParser.Services;
 using System.ComponentModel;
 
 namespace EntityCache.Business

@@ -169,7 +169,7 @@ namespace EntityCache.Business
                 // This waits up to 60000 ms for the shared database semaphore, unless
                 // awaitOnSemaphore is false.
                 using (var dis = await
-                    Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "RecptionBusiness/SaveAsync", 60000, token))
+                    PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "RecptionBusiness/SaveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

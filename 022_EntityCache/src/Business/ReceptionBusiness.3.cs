@@ -172,7 +172,7 @@ namespace EntityCache.Business
             try
             {
                 using (var dis = await
-                    Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "RecptionBusiness/SaveAsync", token: token))
+                    PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "RecptionBusiness/SaveAsync", token: token))
                 {
                     // Cancellation seen while waiting on the semaphore returns before any
                     // transaction begins, so the finally block settles nothing.

@@ -18,7 +18,7 @@ using PacketParser.Entities.SanadStatusReport;
 using PacketParser.Services;
 using PacketParser.Services.Accounting.Request;
 using PacketParser.Services.Report.Request;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PacketParser.Utilities.Array;
 using PacketParser.Utilities.Json;
 using PacketParser.Utilities.Json.NetCoreConverter.TableOperation;

@@ -257,7 +257,7 @@ namespace EntityCache.Business
                 }
                 if (message.Contains("[حساب فعلی]"))
                 {
-                    message = message.Replace("[حساب فعلی]", Utilities.AccountFormated(account, false));
+                    message = message.Replace("[حساب فعلی]", PacketParser.Utilities.AccountFormated(account, false));
                 }
                 if (message.Contains("[جمع اقلام]"))
                 {

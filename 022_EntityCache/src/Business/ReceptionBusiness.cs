@@ -7,32 +7,20 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Khazaneh;
-using PacketParser.DataLayer.BaseKhazaneh;
-using PacketParser.DataLayer.Khazaneh;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.MetaData;
 using PacketParser.EventArgs.Sanad;
-using PacketParser.Extensions;
-using PacketParser.Models.StiReport;
-using PacketParser.Services.HttpQuery;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PacketParser.Utilities.Result;
 using PacketParser.Utilities.UniqueIdGenerator;
-using PacketParser.ViewModels.Khazaneh;
-using PacketParser.ViewModels.Khazaneh.Util;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
 using EntityCache.Core;
 using EntityCache.Entities;
 using EntityCache.Interfaces;
-using EntityCache.Providers.UniqueIdGenerator;
-using EntityCache.Repositories;
-using EntityCache.ServiceHub.ServiceHub;
 using EntityCache.Utilities;
 using Serilog;
-using SanadHsp;
 
 #pragma warning disable 8632
 

@@ -187,7 +187,7 @@ namespace EntityCache.Business
                     desc += "نوع : چک شخصی ";
                 }
 
-                desc += " وضعیت در سیستم : " + Utilities.GetDisplay(Status);
+                desc += " وضعیت در سیستم : " + PacketParser.Utilities.GetDisplay(Status);
 
                 return desc;
             }

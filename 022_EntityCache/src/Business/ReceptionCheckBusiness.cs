@@ -9,16 +9,11 @@ using Newtonsoft.Json.Linq;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Interfaces;
-using PacketParser.Converter.ExceptionConverter;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-using PacketParser.Entities.Banking;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.Settings.Accounting;
 using PacketParser.Filters;
-using PacketParser.Models.Banking;
-using PacketParser.Recordset.Maker;
 using PacketParser.Records;
 using PacketParser.Settings.Accounting;
 using Serilog;
@@ -228,7 +223,7 @@ namespace EntityCache.Business
                 {
                     result = result + "نوع : چک شخصی ";
                 }
-                result = result + " وضعیت در سیستم : " + Utilities.GetDisplay(this.Status);
+                result = result + " وضعیت در سیستم : " + PacketParser.Utilities.GetDisplay(this.Status);
 
                 return result;
             }
@@ -613,7 +608,7 @@ namespace EntityCache.Business
                     {
                         if (this.Status != ENUMCheck.WaitingForPayment)
                         {
-                            res.AddError(system, $"چک جاری در وضعیت {Utilities.GetDisplay(checkInDb.Status)} می باشد که قابل ویرایش نمی باشد");
+                            res.AddError(system, $"چک جاری در وضعیت {PacketParser.Utilities.GetDisplay(checkInDb.Status)} می باشد که قابل ویرایش نمی باشد");
                         }
                     }
                 }

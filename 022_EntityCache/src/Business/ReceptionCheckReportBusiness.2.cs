@@ -1,14 +1,9 @@
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Logs;
-using EntityCache.Business.People;
 using PacketParser;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.MetaData.Accounting;
-using PacketParser.Entities.Tables.Mohaseb;
 using PacketParser.Filters;
-using PacketParser.Processes;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -56,7 +51,7 @@ namespace EntityCache.Business
         public Guid? UserGuid { get; set; } = null;
         public Guid? VisitorGuid { get; set; }
         public ENUMCheck Status { get; set; }
-        public string StatusForDisplay => Utilities.GetDisplay(Status);
+        public string StatusForDisplay => PacketParser.Utilities.GetDisplay(Status);
         public bool IsEnteghali { get; set; }
         private Guid? a2re_PardazandeTafsilGuid;
         public Guid? A2re_PardazandeTafsilGuid

@@ -7,7 +7,6 @@ using PacketParser.DefaultsCoding;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
-using PacketParser.Inheritance;
 using Serilog;
 
 namespace EntityCache.Business

@@ -115,19 +115,19 @@ namespace EntityCache.Business
                         _lastServerStatus = IsTemp ? "موقت" : "در حال ارسال..";
                         break;
                     case ServerStatusForClient.NotDeliverAndAccessDenide:
-                        _lastServerStatus = Utilities.GetDisplay<ServerStatusForClient>(ServerStatus) + "(" + HostRefrenced + ")";
+                        _lastServerStatus = PacketParser.Utilities.GetDisplay<ServerStatusForClient>(ServerStatus) + "(" + HostRefrenced + ")";
                         break;
                     case ServerStatusForClient.DeliverDbOccurredException:
-                        _lastServerStatus = Utilities.GetDisplay<ServerStatusForClient>(ServerStatus) + "(" + HostRefrenced + ")";
+                        _lastServerStatus = PacketParser.Utilities.GetDisplay<ServerStatusForClient>(ServerStatus) + "(" + HostRefrenced + ")";
                         break;
                     case ServerStatusForClient.NotDeliverForAndroidMessage:
-                        _lastServerStatus = Utilities.GetDisplay<ServerStatusForClient>(ServerStatus);
+                        _lastServerStatus = PacketParser.Utilities.GetDisplay<ServerStatusForClient>(ServerStatus);
                         break;
                     case ServerStatusForClient.NotDeliverForAndroidMessageTemp:
-                        _lastServerStatus = Utilities.GetDisplay<ServerStatusForClient>(ServerStatus);
+                        _lastServerStatus = PacketParser.Utilities.GetDisplay<ServerStatusForClient>(ServerStatus);
                         break;
                     case ServerStatusForClient.Deliver:
-                        _lastServerStatus = $"{Utilities.GetDisplay<ServerStatusForClient>(ServerStatus)}({DeliveryId})";
+                        _lastServerStatus = $"{PacketParser.Utilities.GetDisplay<ServerStatusForClient>(ServerStatus)}({DeliveryId})";
                         break;
                     default:
                         // Unknown states show fixed text plus the raw enum value rather than
@@ -247,19 +247,19 @@ namespace EntityCache.Business
                         _lastServerStatus = IsTemp ? "موقت" : "در حال ارسال..";
                         break;
                     case ServerStatusForClient.NotDeliverAndAccessDenide:
-                        _lastServerStatus = Utilities.GetDisplay<ServerStatusForClient>(ServerStatus) + "(" + HostRefrenced + ")";
+                        _lastServerStatus = PacketParser.Utilities.GetDisplay<ServerStatusForClient>(ServerStatus) + "(" + HostRefrenced + ")";
                         break;
                     case ServerStatusForClient.DeliverDbOccurredException:
-                        _lastServerStatus = Utilities.GetDisplay<ServerStatusForClient>(ServerStatus) + "(" + HostRefrenced + ")";
+                        _lastServerStatus = PacketParser.Utilities.GetDisplay<ServerStatusForClient>(ServerStatus) + "(" + HostRefrenced + ")";
                         break;
                     case ServerStatusForClient.NotDeliverForAndroidMessage:
-                        _lastServerStatus = Utilities.GetDisplay<ServerStatusForClient>(ServerStatus);
+                        _lastServerStatus = PacketParser.Utilities.GetDisplay<ServerStatusForClient>(ServerStatus);
                         break;
                     case ServerStatusForClient.NotDeliverForAndroidMessageTemp:
-                        _lastServerStatus = Utilities.GetDisplay<ServerStatusForClient>(ServerStatus);
+                        _lastServerStatus = PacketParser.Utilities.GetDisplay<ServerStatusForClient>(ServerStatus);
                         break;
                     case ServerStatusForClient.Deliver:
-                        _lastServerStatus = $"{Utilities.GetDisplay<ServerStatusForClient>(ServerStatus)}({DeliveryId})";
+                        _lastServerStatus = $"{PacketParser.Utilities.GetDisplay<ServerStatusForClient>(ServerStatus)}({DeliveryId})";
                         break;
                     default:
                         _lastServerStatus = $"خطا در تشخیص{ServerStatus}";

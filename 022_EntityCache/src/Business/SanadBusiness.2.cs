@@ -9,7 +9,6 @@ using EntityCache.Entities;
 using EntityCache.Interfaces;
 using EntityCache.Models;
 using EntityCache.Models.Accounting;
-using EntityCache.Services.SignalRService;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;

@@ -5,20 +5,16 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
-using EntityCache.Comparator.Accounting;
 using EntityCache.Interfaces;
 using EntityCache.Models.Accounting;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PacketParser;
 using PacketParser.Access;
-using PacketParser.Databases.Accounting;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.Models;
 using PacketParser.EventArgs.Sanad;
-using PacketParser.ExceptionHandlers;
 
 namespace EntityCache.Business
 {
@@ -442,9 +438,9 @@ namespace EntityCache.Business
                 if (system == EnSystem.WebService)
                 {
                     if (OnItemAdded != null)
-                        Utilities.RaiseEvent(OnItemAdded, this, System.EventArgs.Empty, token);
+                        PacketParser.Utilities.RaiseEvent(OnItemAdded, this, System.EventArgs.Empty, token);
                     if (EventManager?.OnSumChanged_static != null)
-                        Utilities.RaiseEvent(EventManager.OnSumChanged_static, this, System.EventArgs.Empty, token);
+                        PacketParser.Utilities.RaiseEvent(EventManager.OnSumChanged_static, this, System.EventArgs.Empty, token);
                 }
             }
             catch (Exception ex)
@@ -468,7 +464,7 @@ namespace EntityCache.Business
                 listSanadDet.FirstOrDefault(p => p.Guid == guid)?.Dispose(system);
 
                 if (EventManager?.OnSumChanged_static != null)
-                    return Utilities.RaiseEvent(EventManager.OnSumChanged_static, this, System.EventArgs.Empty, token);
+                    return PacketParser.Utilities.RaiseEvent(EventManager.OnSumChanged_static, this, System.EventArgs.Empty, token);
             }
             catch (Exception ex)
             {
@@ -570,7 +566,7 @@ namespace EntityCache.Business
                         }
                         listSanadDet.Add(row);
                         if (OnItemAdded != null)
-                            Utilities.RaiseEvent(OnItemAdded, this, System.EventArgs.Empty, token);
+                            PacketParser.Utilities.RaiseEvent(OnItemAdded, this, System.EventArgs.Empty, token);
                     }
  
                 if (sanaddet?.Any() == true)
@@ -650,13 +646,13 @@ namespace EntityCache.Business
                 }
 
                 if (OnItemRemoved != null)
-                    Utilities.RaiseEvent(OnItemRemoved, this, System.EventArgs.Empty, CancellationToken.None);
+                    PacketParser.Utilities.RaiseEvent(OnItemRemoved, this, System.EventArgs.Empty, CancellationToken.None);
                 if (EventManager?.OnSumChanged_static != null)
-                    Utilities.RaiseEvent(EventManager.OnSumChanged_static, this, System.EventArgs.Empty, CancellationToken.None);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnSumChanged_static, this, System.EventArgs.Empty, CancellationToken.None);
 
                 // Reports the removed row with its last ordinal and -1.
                 if (OnOrdinalChanged != null)
-                    Utilities.RaiseEvent(OnOrdinalChanged, this,
+                    PacketParser.Utilities.RaiseEvent(OnOrdinalChanged, this,
                         new OrdinalChangedEventArgs(row.Ordinal, -1, row.Guid, e.System), CancellationToken.None);
             }
             catch (Exception ex)

@@ -8,7 +8,6 @@ using EntityCache.Interfaces;
 using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.Entities;
-using PacketParser.ExceptionHandling;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.EventArgs.Sanad;

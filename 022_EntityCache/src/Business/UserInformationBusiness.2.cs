@@ -630,7 +630,7 @@ namespace EntityCache.Business
             {
                 try
                 {
-                    var hash = Utilities.CalcHash(password);
+                    var hash = PacketParser.Utilities.CalcHash(password);
                     // A missing stored hash, a missing computed hash or a length mismatch all
                     // count as a wrong password. Only then are the bytes compared one by one.
                     if (hash == null || HashedPassword == null || hash.Length != HashedPassword.Length)
@@ -728,7 +728,7 @@ namespace EntityCache.Business
                 {
                     // Hashing errors are only logged. On failure HashedPassword keeps its previous
                     // value.
-                    HashedPassword = Utilities.CalcHash(Password);
+                    HashedPassword = PacketParser.Utilities.CalcHash(Password);
                 }
                 catch (Exception exc)
                 {

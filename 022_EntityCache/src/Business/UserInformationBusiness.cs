@@ -513,7 +513,7 @@ namespace EntityCache.Business
             return ClsCache.GetCache(contextGuid).CacheRepository.IUserInformation.GetAllAsync(token, tranName);
         }
         /// <summary>
-        /// Hashes the candidate with the same Utilities.CalcHash used by FillHash. A null hash on
+        /// Hashes the candidate with the same PacketParser.Utilities.CalcHash used by FillHash. A null hash on
         /// either side or a length mismatch returns false. An exception from hashing is logged and
         /// rethrown.
         /// </summary>
@@ -524,7 +524,7 @@ namespace EntityCache.Business
                 
                 try
                 {
-                    var hashedPassword = Utilities.CalcHash(password);
+                    var hashedPassword = PacketParser.Utilities.CalcHash(password);
                     if (hashedPassword == null || HashedPassword == null || hashedPassword.Length != HashedPassword.Length)
                     {
                         return false;
@@ -614,7 +614,7 @@ namespace EntityCache.Business
             {
                 try
                 {
-                    this.HashedPassword = Utilities.CalcHash(Password);
+                    this.HashedPassword = PacketParser.Utilities.CalcHash(Password);
                 }
                 catch (Exception exception)
                 {

@@ -7,7 +7,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using PacketParser.TransferLayer.Waiters.Interface;
 using System;
 using System.Collections.Generic;
 using System.Linq;

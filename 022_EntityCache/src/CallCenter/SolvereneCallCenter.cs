@@ -6,8 +6,6 @@ using PacketParser.Issabel;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using EntityCache.Global;
-using PacketParser.LogServer;
 using EntityCache.Utilities;
 
 namespace EntityCache.CallCenter

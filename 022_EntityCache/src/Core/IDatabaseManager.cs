@@ -1,14 +1,10 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using EntityCache.Mapping.DTOMapper;
-using EntityCache.Mapping.DTOMapper.Enitity.Accounting;
 using PacketParser.Settings.Accounting;
-using PacketParser.SQLite.IFRS;
 using System;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
-using PacketParser.MessageProvider.Security;
 
 namespace EntityCache.Core
 {

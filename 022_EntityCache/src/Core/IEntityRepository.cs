@@ -3,12 +3,10 @@ using PacketParser.Caching;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
-using EntityCache.Core.DTOMapper;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Threading;
-using PacketParser.ErrorHandlers;
 
 namespace EntityCache.Core
 {

@@ -1,12 +1,6 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Enums;
-using PacketParser.ErrorHandlers;
-using EntityCache.Core.DTOMapper;
-using PacketParser.MessageProvider;
-using PacketParser.MessageProvider.Factory;
-using PacketParser.MessageProvider.Sqls.SanadDocs.Provider;
 using PacketParser.Settings.Accounting;
 using System;
 using System.Collections.Generic;

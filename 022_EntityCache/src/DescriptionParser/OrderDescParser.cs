@@ -69,7 +69,7 @@ namespace EntityCache.DescriptionParser
                     default:
                         // GetId2Async is called without the token here and in the Replace below,
                         // so cancellation does not reach it in this method.
-                        desc = $"{Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName)}) {p.Description}";
+                        desc = $"{PacketParser.Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName)}) {p.Description}";
                         break;
                 }
                 // GetId2Async is awaited a second time even when the default branch already
@@ -78,7 +78,7 @@ namespace EntityCache.DescriptionParser
                 // The invoice date is shown on the Shamsi calendar, converted from the stored
                 // Miladi date.
                 desc = desc.Replace(DateSh, Calendar.MiladiToShamsi(p.GetDate()));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 // Description is replaced last among the invoice fields. This means tokens inside
                 // p.Description are not expanded, because Id2, DateSh and FactorType were already
                 // replaced. A null p.Description makes Replace throw ArgumentException only when
@@ -143,7 +143,7 @@ namespace EntityCache.DescriptionParser
                 // was built before that point.
                 desc = desc.Replace(Id2, (await p.MasterOrder.GetId2Async(system, tranName,token)).ToString());
                 desc = desc.Replace(DateSh, Calendar.MiladiToShamsi(p.MasterOrder.GetDate()));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.MasterOrder.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.MasterOrder.FactorType));
                 desc = desc.Replace(Description, p.MasterOrder.Description);
                 // Product info is fetched even when the template uses no product or service
                 // tokens.
@@ -206,12 +206,12 @@ namespace EntityCache.DescriptionParser
                             desc = $"تخفیف فاکتور برگشت از خرید شماره : ({Id2}) {Description}";
                         break;
                     default:
-                        desc = $"{Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
+                        desc = $"{PacketParser.Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
                         break;
                 }
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName,token)).ToString());
                 desc = desc.Replace(DateSh, Calendar.MiladiToShamsi(p.GetDate()));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex)
@@ -252,12 +252,12 @@ namespace EntityCache.DescriptionParser
                             desc = $"کرایه حمل فاکتور برگشت از خرید شماره : ({Id2}) {Description}";
                         break;
                     default:
-                        desc = $"{Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
+                        desc = $"{PacketParser.Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
                         break;
                 }
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName,token)).ToString());
                 desc = desc.Replace(DateSh, Calendar.MiladiToShamsi(p.GetDate()));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex)
@@ -298,12 +298,12 @@ namespace EntityCache.DescriptionParser
                             desc = $"ارزش افزوده فاکتور برگشت از خرید شماره : ({Id2}) {Description}";
                         break;
                     default:
-                        desc = $"{Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
+                        desc = $"{PacketParser.Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
                         break;
                 }
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName,token)).ToString());
                 desc = desc.Replace(DateSh, Calendar.MiladiToShamsi(p.GetDate()));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex)
@@ -345,12 +345,12 @@ namespace EntityCache.DescriptionParser
                             desc = $"عوارض قانونی فاکتور برگشت از خرید شماره : ({Id2}) {Description}";
                         break;
                     default:
-                        desc = $"{Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
+                        desc = $"{PacketParser.Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
                         break;
                 }
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName,token)).ToString());
                 desc = desc.Replace(DateSh, Calendar.MiladiToShamsi(p.GetDate()));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex)
@@ -428,12 +428,12 @@ namespace EntityCache.DescriptionParser
                         break;
 
                     default:
-                        desc = $"{Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
+                        desc = $"{PacketParser.Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
                         break;
                 }
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName,token)).ToString());
                 desc = desc.Replace(DateSh, Calendar.MiladiToShamsi(p.GetDate()));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex)
@@ -490,11 +490,11 @@ namespace EntityCache.DescriptionParser
                 }
                 else
                 {
-                    desc = $"{Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
+                    desc = $"{PacketParser.Utilities.GetDisplay(p.FactorType)}({await p.GetId2Async(system, tranName, token)}) {p.Description}";
                 }
                 desc = desc.Replace(Id2, (await p.GetId2Async(system, tranName,token)).ToString());
                 desc = desc.Replace(DateSh, Calendar.MiladiToShamsi(p.GetDate()));
-                desc = desc.Replace(FactorType, Utilities.GetDisplay(p.FactorType));
+                desc = desc.Replace(FactorType, PacketParser.Utilities.GetDisplay(p.FactorType));
                 desc = desc.Replace(Description, p.Description);
             }
             catch (Exception ex)

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Entities.Interfaces.UI;
 using SQLite;
 
 namespace EntityCache.Entities

@@ -113,7 +113,7 @@ namespace EntityCache.Entities
 		/// </summary>
 		public string AutoTitle(ENAction act)
 		{
-			return Utilities.GetDisplay(act);
+			return PacketParser.Utilities.GetDisplay(act);
 		}
 
 

@@ -3,7 +3,6 @@ namespace EntityCache.Entities
     using System;
     using System.CodeDom.Compiler;
     using PacketParser.BusinessLayer;
-    using PacketParser.DataAccessLayer;
     using PacketParser.Entities;
     using PacketParser.Entities.Interfaces;
     using SQLite;

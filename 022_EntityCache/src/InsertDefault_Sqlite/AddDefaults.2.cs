@@ -1,8 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
-using EntityCache.Tools;
-using EntityCache.Tools.Accounting;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EntityCache.Business.Accounting;
-using EntityCache.Tools;
 using PacketParser;
 using static PacketParser.DefaultsCoding.ParentDefaults;
 

@@ -565,7 +565,7 @@ namespace EntityCache.Persistence
         /// </summary>
         private class mapper : PacketParser.Mapping.IItemAsyncMapper<EntityCache.Business.LastPriceBusiness, EntityCache.Entities.LastPrice>, PacketParser.Mapping.IItemAsyncMapper<EntityCache.Entities.LastPrice, EntityCache.Business.LastPriceBusiness>
         {
-            public async System.Threading.Tasks.Task<EntityCache.Entities.LastPrice> MapAsync(string contextGuid, EntityCache.Business.LastPriceBusiness source, EntityCache.Entities.LastPrice destination = null, string tranName = "")
+            public async System.Threading.Tasks.Task<EntityCache.Entities.LastPrice> MapAsync(string contextGuid, EntityCache.Business.LastPriceBusiness source, EntityCache.Entities.LastPrice destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
 
                 try
@@ -621,7 +621,7 @@ namespace EntityCache.Persistence
 
                 return destination;
             }
-            public async System.Threading.Tasks.Task<EntityCache.Business.LastPriceBusiness> MapAsync(string contextGuid, EntityCache.Entities.LastPrice source, EntityCache.Business.LastPriceBusiness destination = null, string tranName = "")
+            public async System.Threading.Tasks.Task<EntityCache.Business.LastPriceBusiness> MapAsync(string contextGuid, EntityCache.Entities.LastPrice source, EntityCache.Business.LastPriceBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -674,13 +674,13 @@ namespace EntityCache.Persistence
 
             }
 
-            public System.Threading.Tasks.Task<System.Collections.Generic.List<EntityCache.Entities.LastPrice>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<EntityCache.Business.LastPriceBusiness> source, System.Collections.Generic.List<EntityCache.Entities.LastPrice> destination = null, string tranName = "")
+            public System.Threading.Tasks.Task<System.Collections.Generic.List<EntityCache.Entities.LastPrice>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<EntityCache.Business.LastPriceBusiness> source, System.Collections.Generic.List<EntityCache.Entities.LastPrice> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // The list mapping delegates to the shared utility with tryCount 20.
                 return PacketParser.Mapping.MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName, tryCount: 20);
             }
 
-            public System.Threading.Tasks.Task<System.Collections.Generic.List<EntityCache.Business.LastPriceBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<EntityCache.Entities.LastPrice> source, System.Collections.Generic.List<EntityCache.Business.LastPriceBusiness> destination = null, string tranName = "")
+            public System.Threading.Tasks.Task<System.Collections.Generic.List<EntityCache.Business.LastPriceBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<EntityCache.Entities.LastPrice> source, System.Collections.Generic.List<EntityCache.Business.LastPriceBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return PacketParser.Mapping.MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName, tryCount: 20);
             }

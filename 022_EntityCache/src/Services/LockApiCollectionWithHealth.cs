@@ -4,7 +4,6 @@ using System.Threading;
 using ClientHub.WelreTra.LockApi;
 using PacketParser.Connection;
 using PacketParser.Entities;
-using PacketParser.Notification;
 
 namespace EntityCache.Services
 {

@@ -2,14 +2,11 @@ using System;
 using System.Threading.Tasks;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using EntityCache.Global;
 using PacketParser;
 using ClientHub.WelreTra.LockApi;
 using PacketParser.Connection.LowLevel.Accounting.Lock;
-using PacketParser.Notification;
 using PacketParser.EventArgs;
 using System.Data;
-using PacketParser.LogServer;
 
 namespace EntityCache.Services
 {

@@ -1,5 +1,4 @@
 using EntityCache.Business.OrderDepot;
-using EntityCache.Helpers;
 using PacketParser.Entities;
 using Serilog;
 using System;

@@ -9,7 +9,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Attendance;
 using PacketParser.Entities.MetaData.Calendar;
 using PacketParser.Records.Calendar;
-using PacketParser.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

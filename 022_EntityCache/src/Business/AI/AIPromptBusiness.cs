@@ -2,7 +2,6 @@ using EntityCache.Business.Core;
 using EntityCache.Core;
 using EntityCache.Entities;
 using PacketParser;
-using PacketParser.AI.Records;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;

@@ -3,7 +3,6 @@ using EntityCache.Interfaces;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Locations;
 using PacketParser.EventArgs.Sanad;
 using Serilog;
 using System;
@@ -72,7 +71,7 @@ namespace EntityCache.Business.Accounting
                 _isDisposed = true;
 
                 if (OnDisposed != null)
-                    Utilities.RaiseEvent(OnDisposed, this, EventArgs.Empty);
+                    PacketParser.Utilities.RaiseEvent(OnDisposed, this, EventArgs.Empty);
 
 
                 // Handlers are dropped only after OnDisposed has been raised, so that event
@@ -145,7 +144,7 @@ namespace EntityCache.Business.Accounting
                 if (system == EnSystem.WpfClient) return;
 
                 if (OnPriceChange != null)
-                    Utilities.RaiseEvent(OnPriceChange, this, EventArgs.Empty, token);
+                    PacketParser.Utilities.RaiseEvent(OnPriceChange, this, EventArgs.Empty, token);
             }
             catch (Exception exception)
             {

@@ -1,25 +1,17 @@
 using EntityCache.Business.Accounting.Cheque;
 using EntityCache.Business.Core;
-using EntityCache.Business.ProductsDepot.Patterns;
 using EntityCache.Core.Repository;
 using EntityCache.Mapping.BusinessMappers;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using EntityCache.Mapping.BusinessMappers.OrderDepot;
-using EntityCache.QueryGeneration;
-using EntityCache.Repository.Auth;
-using EntityCache.Repository.IRepository;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Compression;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Entities.Server.Requests;
 using PacketParser.EventArgs;
 using PacketParser.Filters;
-using PacketParser.Mapping.DatabaseMappers;
 using PacketParser.TransferLayer.Waiters.Accounting;
-using PacketParser.TransferLayer.Waiters.Auth;
-using PacketParser.TransferLayer.Waiters.Product;
 using PacketParser.Utility;
 using Serilog;
 using System;
@@ -44,7 +36,7 @@ namespace EntityCache.Business.Accounting
         public Guid SanadGuid { get; set; }
         public EnLog SanadType { get; set; }
         [Newtonsoft.Json.JsonIgnore]
-        public string SanadTypeName => Utilities.GetDisplay(SanadType);
+        public string SanadTypeName => PacketParser.Utilities.GetDisplay(SanadType);
 
         public string Title { get; set; }
 
@@ -72,10 +64,10 @@ namespace EntityCache.Business.Accounting
         public DateTime DateM { get; set; } = DateTime.Now;
         public ENAction Action { get; set; }
         [Newtonsoft.Json.JsonIgnore]
-        public string ActionName => Utilities.GetDisplay(Action);
+        public string ActionName => PacketParser.Utilities.GetDisplay(Action);
         public EnSystem System { get; set; }
         [Newtonsoft.Json.JsonIgnore]
-        public string SystemName => Utilities.GetDisplay(System);
+        public string SystemName => PacketParser.Utilities.GetDisplay(System);
         public override string ContextGuid { get; set; }
         public override EntityCache.Core.IDatabaseManager DatabaseManager =>
             ClsCache.GetCache(ContextGuid).AccDatabaseManager;
@@ -325,7 +317,7 @@ namespace EntityCache.Business.Accounting
                     var tafsilName = pardakhtTafsil.Name;
 
 
-                    var typeDisplay = Utilities.GetDisplay(type);
+                    var typeDisplay = PacketParser.Utilities.GetDisplay(type);
                     // N0 rounds to whole units and adds group separators under the current
                     // culture. For example, 1234567.6 becomes "1,234,568" under en-US.
                     var title = $"*{typeDisplay} ** شماره({await pardakht.GetId2Async(token, tranName)}) به مبلغ{pardakht.Sum:N0} ** از {tafsilName}";
@@ -437,7 +429,7 @@ namespace EntityCache.Business.Accounting
                     if (reception == null)
                         throw new NullReferenceException("Reception is null!!");
                     line = 31;
-                    var typeDisplay = Utilities.GetDisplay(type);
+                    var typeDisplay = PacketParser.Utilities.GetDisplay(type);
                     // Unlike PardakhtLogerAsync, the tafsil is resolved under the system passed
                     // in.
                     var title = $"*{typeDisplay} ** شماره({await reception.GetId2Async(token, tranName)}) به مبلغ{reception.Sum:N0} ** از {reception.GetTafsil(system, token, tranName).Name}";
@@ -479,7 +471,7 @@ namespace EntityCache.Business.Accounting
                     // failing.
                     var tafsil = await order.GetTafsilAsync(system, tranName, token, true);
 
-                    var typeDisplay = Utilities.GetDisplay(order.FactorType);
+                    var typeDisplay = PacketParser.Utilities.GetDisplay(order.FactorType);
                     var title = $"*{typeDisplay} ** شماره({await order.GetId2Async(system, tranName, token)}) به مبلغ{order.TotalSum:N0} ** از {tafsil?.Name}";
 
 

@@ -1,6 +1,5 @@
 using ClientHub.AccountingHubs;
 using EntityCache.Core;
-using EntityCache.DataAccess.Repository.SqlRep.CacheRep.Accounting;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;
@@ -12,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.DataAccess.Repository.SqlRep.CacheRep;
 using Serilog;
 
 namespace EntityCache.Business.Accounting
@@ -333,7 +331,7 @@ namespace EntityCache.Business.Accounting
 
                 // Raised once per processed batch, even when no price changed. It is skipped on
                 // every early return above.
-                if (EventManager != null) Utilities.RaiseEvent(EventManager.OnItemSaved, this, System.EventArgs.Empty);
+                if (EventManager != null) PacketParser.Utilities.RaiseEvent(EventManager.OnItemSaved, this, System.EventArgs.Empty);
             }
             catch (Exception ex)
             {

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using EntityCache.Repositories.Accounting;
 using Serilog;
 using PacketParser.Entities.Interfaces.Accounting;
 

@@ -79,7 +79,7 @@ namespace EntityCache.Business.Accounting
                     }
                     // Otherwise the text is rebuilt from Quantity with three decimal places,
                     // overwriting any earlier text.
-                    _strQt = Utilities.ToString(Quantity, 3);
+                    _strQt = PacketParser.Utilities.ToString(Quantity, 3);
                 }
                 catch (Exception ex)
                 {

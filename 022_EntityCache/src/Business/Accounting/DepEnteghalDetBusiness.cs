@@ -1,7 +1,5 @@
 using EntityCache.Core;
-using EntityCache.Entities.Model;
 
-using EntityCache.Interface;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -67,7 +65,7 @@ namespace EntityCache.Business.Accounting
                     }
 
                     // Otherwise the text is rebuilt from Quantity with 3 decimal places.
-                    _strQt = Utilities.ToString(Quantity, 3);
+                    _strQt = PacketParser.Utilities.ToString(Quantity, 3);
                 }
                 catch (Exception ex)
                 {

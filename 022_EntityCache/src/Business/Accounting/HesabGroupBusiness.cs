@@ -1,11 +1,9 @@
-using EntityCache.Serilog;
-using EntityCacheStandard;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Filters.Hotel;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

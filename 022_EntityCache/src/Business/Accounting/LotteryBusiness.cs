@@ -10,7 +10,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
 using EntityCache.Core;
-using EntityCache.Database.RDBMS;
 using PacketParser.EventArgs;
 
 namespace EntityCache.Business.Accounting
@@ -186,7 +185,7 @@ namespace EntityCache.Business.Accounting
                         // newest report carries a live token; each new token also expires after
                         // the global timeout.
                         invokeToken?.Cancel();
-                        invokeToken = new CancellationTokenSource(Utilities.GlobalTimeout);
+                        invokeToken = new CancellationTokenSource(PacketParser.Utilities.GlobalTimeout);
                         // lst.Count() walks the sequence on every report. With 4 items the reports
                         // are 1/4, 2/4, 3/4, 4/4, each carrying that ticket's Shamsi date.
                         percentCompleted.Invoke(new PercenteCompletedEventArgs(lst.Count(), current, item.DateSh, invokeToken.Token));

@@ -3,7 +3,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Models;
 using Serilog;
 using System;
 using System.Collections.Generic;

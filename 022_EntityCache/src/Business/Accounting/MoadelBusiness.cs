@@ -57,7 +57,7 @@ namespace EntityCache.Business.Accounting
         {
             get
             {
-                return (_ret?.Count ?? 0) > 0 ? Utilities.ParseToDecimal($"{(_ret.Count / 30)}/{_ret.Count % 30}") : 0;
+                return (_ret?.Count ?? 0) > 0 ? PacketParser.Utilities.ParseToDecimal($"{(_ret.Count / 30)}/{_ret.Count % 30}") : 0;
             }
         }
 

@@ -1,11 +1,8 @@
 using EntityCache.Core;
 using PacketParser.BusinessLayer;
-using PacketParser.DatabaseLayer;
-using PacketParser.DTO.Accounting;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Exceptions;
-using PacketParser.ExtensionMethods;
 using PacketParser.Utilities.Extensions;
 using Serilog;
 using System;

@@ -19,7 +19,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.EventArgs;
 using PacketParser.Exceptions;
-using PacketParser.Extensions;
 using PacketParser.Settings.Accounting;
 using EntityCache.Business.Extensions;
 using PacketParser.Filters;

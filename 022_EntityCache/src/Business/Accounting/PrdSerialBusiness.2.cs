@@ -24,7 +24,7 @@ using PacketParser.Exceptions;
 using PacketParser.Filters;
 using PacketParser.Interfaces.Sync;
 using PacketParser.TransferLayer.Waiters.Accounting;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 
 namespace EntityCache.Business.Accounting

@@ -3,8 +3,6 @@ using EntityCache.Core;
 using EntityCache.Interfaces;
 using EntityCache.Interfaces.Sync;
 using EntityCache.Mapping.BusinessMappers.Accounting;
-using EntityCache.Mapping.BusinessMappers.Sale;
-using EntityCache.Repository.Accounting;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Assistance;

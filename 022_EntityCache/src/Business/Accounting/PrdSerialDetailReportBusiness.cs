@@ -1,4 +1,3 @@
-using EntityCache.Business.Accounting.Cashiers;
 using EntityCache.Business.Products;
 using Newtonsoft.Json;
 using PacketParser;

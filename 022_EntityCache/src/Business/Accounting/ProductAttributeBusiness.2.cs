@@ -8,7 +8,7 @@ using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities.Interfaces.Event;
 using PacketParser.Interface;
 using PacketParser.Sockets;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -267,7 +267,7 @@ namespace EntityCache.Business.Accounting
                 _detailList?.RemoveAll(p => p == null || p == sender);
 
                 if (EventManager.OnItemDisposed != null)
-                    Utilities.RaiseEvent(EventManager.OnItemDisposed, this, new EventArgs());
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnItemDisposed, this, new EventArgs());
             }
             catch (Exception exception)
             {
@@ -296,7 +296,7 @@ namespace EntityCache.Business.Accounting
                 _detailList.Add(det);
 
                 if (EventManager.OnItemAdd != null)
-                    Utilities.RaiseEvent(EventManager.OnItemAdd, this, det.Guid, token);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnItemAdd, this, det.Guid, token);
             }
             catch (Exception exception)
             {
@@ -333,7 +333,7 @@ namespace EntityCache.Business.Accounting
                 _detailList.Remove(det);
 
                 if (EventManager.OnItemAdd != null)
-                    Utilities.RaiseEvent(EventManager.OnItemAdd, this, detGuid, token);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnItemAdd, this, detGuid, token);
             }
             catch (Exception exception)
             {

@@ -2,23 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Dal;
 using EntityCache.Entities;
-using EntityCache.Entities.DAL.Feed;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DAL;
-using PacketParser.EntityProperty;
 using PacketParser.Entities;
-using PacketParser.Entities.ConfigurationManagment;
-using PacketParser.Entities.Converter;
-using PacketParser.Entities.DAL;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Entities.SortedEntities;
-using PacketParser.Enums;
-using PacketParser.Repository;
-using PacketParser.Services;
 
 using Serilog;
 

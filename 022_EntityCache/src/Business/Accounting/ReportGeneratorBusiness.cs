@@ -11,8 +11,6 @@ using PacketParser.EventArgs;
 using PacketParser.Exceptions;
 using PacketParser.Filters;
 using EntityCache.Core;
-using EntityCache.Enums;
-using EntityCache.Exceptions;
 using Serilog;
 using System;
 using System.Collections;
@@ -27,7 +25,6 @@ using System.Text.Json.Serialization;
 #endif
 using System.IO;
 using System.Xml.Schema;
-using Utilities.Constants;
 using static EntityCache.Cls.Business.Cls;
 
 namespace EntityCache.Business.Accounting

@@ -1,14 +1,11 @@
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Services.Interfaces.Sequitur.Data.Common;
-using PacketParser.Services.Interfaces.Sequitur.Data.Common.Accounting;
 using Serilog;
 using System;
 using System.Threading;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Entities.CacheQueues;
 using static PacketParser.ClsCache;
 using EntityCache.Business.Accounting;
 using System.Linq.Expressions;

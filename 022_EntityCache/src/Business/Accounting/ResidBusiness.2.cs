@@ -1,9 +1,5 @@
 using EntityCache.Business.Report;
-using EntityCache.Filters.SecondaryFilters;
-using EntityCache.IRepository;
-using EntityCache.Report;
 using PacketParser;
-using PacketParser.Access.Accounting;
 using PacketParser.Access.SanadStatusAccess;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Interfaces;
@@ -12,7 +8,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Filters;
 using PacketParser.Settings.Accounting;
-using PacketParser.ViewModels;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -56,7 +51,7 @@ namespace EntityCache.Business.Accounting
                 // The stored quantity is read back rounded to 3 decimals. For example, 1.23456
                 // reads as 1.235, assuming ParseToDecimal rounds. An unparsable value falls back
                 // to zero.
-                return Utilities.ParseToDecimal((this._qt).ToString(), decimal.Zero, 3);
+                return PacketParser.Utilities.ParseToDecimal((this._qt).ToString(), decimal.Zero, 3);
             }
             set
             {

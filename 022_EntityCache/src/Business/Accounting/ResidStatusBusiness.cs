@@ -1,14 +1,10 @@
 using System;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Extension;
 using PacketParser.BusinessLayer;
 using System.Data.SqlClient;
 using Dapper;
 using System.Threading;
 using PacketParser.Entities;
-using PacketParser.Enums;
-using PacketParser.Entities.Messages;
-using PacketParser.Entities.ViewModels;
 using EntityCache.Core;
 using PacketParser.Entities.Interfaces;
 

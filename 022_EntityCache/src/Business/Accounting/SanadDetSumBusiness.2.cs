@@ -60,7 +60,7 @@ namespace EntityCache.Business.Accounting
                 {
                     return this.SanadType.GetDisplay();
                 }
-                return Utilities.GetMonthName(this.Month);
+                return PacketParser.Utilities.GetMonthName(this.Month);
             }
         }
         public int Day

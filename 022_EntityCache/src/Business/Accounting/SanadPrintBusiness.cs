@@ -4,21 +4,15 @@ using System.Threading;
 using System.Threading.Tasks;
 using Dapper;
 using EntityCache.Core;
-using EntityCache.Interface;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Enums;
-using PacketParser.Extension;
 using Serilog;
 using System.Data.SqlClient;
-using ClientHubCore;
-using ClientHubCore.Interfaces;
 using Ninject;
 using PacketParser;
-using PacketParser.Entities.Cache.PacketParser.Entities.Cache;
 
 namespace EntityCache.Business.Accounting
 {

@@ -1,5 +1,4 @@
 using System;
-using Accounting.DataAccess;
 using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -41,9 +40,9 @@ namespace EntityCache.Business.Accounting
 
             
 
-        public string SanadStName { get {return Utilities.GetDisplay<SanadSt>(SanadSt) ; } }
+        public string SanadStName { get {return PacketParser.Utilities.GetDisplay<SanadSt>(SanadSt) ; } }
 
-        public string SanadTypeName { get { return Utilities.GetDisplay<SanadType>(SanadType); } }
+        public string SanadTypeName { get { return PacketParser.Utilities.GetDisplay<SanadType>(SanadType); } }
 
         public string UserName { get; set; }
 

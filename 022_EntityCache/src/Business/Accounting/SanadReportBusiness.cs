@@ -21,9 +21,9 @@ namespace EntityCache.Business.Accounting
         /// Display names are computed from the enum values on every read, so they always match
         /// SanadSt and SanadType.
         /// </summary>
-        public string SanadStName { get => Utilities.GetDisplay(SanadSt); }
+        public string SanadStName { get => PacketParser.Utilities.GetDisplay(SanadSt); }
         public SanadType SanadType { get; set; }
-        public string SanadTypeName { get => Utilities.GetDisplay(SanadType); }
+        public string SanadTypeName { get => PacketParser.Utilities.GetDisplay(SanadType); }
         public SanadMode Mode { get; set; }
         public Guid UserGuid { get; set; }
         public Guid Guid { get; set; }

@@ -1,13 +1,10 @@
 using EntityCache.Core;
-using EntityCache.Infrastructure;
-using EntityCache.Tools;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.EventArgs;
-using PacketParser.Proxies;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -1,13 +1,8 @@
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.MessageData;
-using PacketParser.MessageData.Users;
-using EntityCache.Business.Users;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Tasks;
 using Newtonsoft.Json;
-using PacketParser.MessageData.Accounting;
 using EntityCache.Utilities;
 
 namespace EntityCache.Business.Accounting

@@ -17,7 +17,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
 using PacketParser.Filters;
 using PacketParser.Filters.Configs;
-using PacketParser.Interfaces.Database;
 using PacketParser.TransferLayer.Waiters.Accounting;
 using Serilog;
 using SemaphoreUtil = PacketParser.SemaphoreUtil;

@@ -17,8 +17,7 @@ using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Interfaces.Sync;
 using EntityCache.Mapping.BusinessMappers.Accounting;
-using EntityCache.Responses;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 
 #pragma warning disable 164 

@@ -4,7 +4,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.EventArgs;
-using PacketParser.EventArgs.Accounting;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using System;

@@ -6,7 +6,6 @@ using EntityCache.Core;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Advertise;
 using PacketParser.Exceptions;
 using Serilog;
 // ReSharper disable MemberCanBePrivate.Global

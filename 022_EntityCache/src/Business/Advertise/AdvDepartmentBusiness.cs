@@ -8,8 +8,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Advertise;
-using PacketParser.Settings.Advertise;
 using Serilog;
 // ReSharper disable MemberCanBePrivate.Global
 

@@ -2,7 +2,6 @@ using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 using System;
 using System.Collections.Generic;

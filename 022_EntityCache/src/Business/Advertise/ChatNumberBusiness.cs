@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 
 namespace EntityCache.Business.Advertise

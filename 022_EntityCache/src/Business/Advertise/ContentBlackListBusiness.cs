@@ -7,7 +7,6 @@ using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 
 namespace EntityCache.Business.Advertise

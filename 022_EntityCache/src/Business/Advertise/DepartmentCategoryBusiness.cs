@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.Entities.Interfaces.Advertise;
 using PacketParser.Entities;
 using Serilog;
 

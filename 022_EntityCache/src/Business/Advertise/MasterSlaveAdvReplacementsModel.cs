@@ -1,6 +1,5 @@
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Advertise;
 using System;
 
 namespace EntityCache.Business.Advertise

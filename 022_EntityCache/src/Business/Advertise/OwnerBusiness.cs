@@ -6,7 +6,6 @@ using System.Linq;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 using System;
 

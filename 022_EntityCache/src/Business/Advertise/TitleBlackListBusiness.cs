@@ -1,12 +1,9 @@
 using EntityCache.Core;
-using IXRIVAN.Entities.Model;
-using IXRIVAN.Entities.Interfaces;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using Serilog;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Advertise;
 
 using System;
 using System.Collections.Generic;
@@ -14,7 +11,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
 using System.Collections.Concurrent;
-using DatabaseManager;
 
 namespace EntityCache.Business.Advertise
 {

@@ -8,7 +8,6 @@ using EntityCache.Business.Core;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Mapping.BusinessMappers.Attendance;
-using EntityCache.MappingHelpers;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -187,7 +186,7 @@ namespace EntityCache.Business.Attendance
                 // reported together.
                 if (string.IsNullOrEmpty(Name))
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("لطفا نام دپارتمان را وارد نمایید")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("لطفا نام دپارتمان را وارد نمایید")).ConfigureAwait(false);
                 }
 
                 // An empty AdminGuid is stored as null, so "no admin" has only one stored form.
@@ -203,7 +202,7 @@ namespace EntityCache.Business.Attendance
                     // a different record. Re-saving the record under its own name is allowed.
                     if (dep != null && dep.Guid != Guid)
                     {
-                        await res.AddErrorAsync(Utilities.GetTranslate("عنوان") + " " + Utilities.GetTranslate(" " + Name) + " " + Utilities.GetTranslate(" تکراری می باشد")).ConfigureAwait(false);
+                        await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("عنوان") + " " + PacketParser.Utilities.GetTranslate(" " + Name) + " " + PacketParser.Utilities.GetTranslate(" تکراری می باشد")).ConfigureAwait(false);
                     }
                 }
 
@@ -214,7 +213,7 @@ namespace EntityCache.Business.Attendance
                     var cnt = await AttPersonBusiness.CountInDepartmentAsync(ContextGuid, Guid, token, tranName).ConfigureAwait(false);
                     if (cnt > 0)
                     {
-                        await res.AddErrorAsync(Utilities.GetTranslate("دپارتمان") + "  " + Name + " " + Utilities.GetTranslate(" به دلیل داشتن") + " " + string.Format(" {0}", cnt) + " " + Utilities.GetTranslate(" پرسنل فعال، قادر به حذف نمی باشد")).ConfigureAwait(false);
+                        await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("دپارتمان") + "  " + Name + " " + PacketParser.Utilities.GetTranslate(" به دلیل داشتن") + " " + string.Format(" {0}", cnt) + " " + PacketParser.Utilities.GetTranslate(" پرسنل فعال، قادر به حذف نمی باشد")).ConfigureAwait(false);
                     }
                 }
             }

@@ -9,7 +9,6 @@ using PacketParser.Entities.Attendance;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Attendance;
 using PacketParser.EventArgs;
-using PacketParser.Struct.InformationClass;
 using PacketParser.TransferLayer.Waiters.Attendance.AttpersonLeave;
 using Serilog;
 using System;
@@ -99,7 +98,7 @@ namespace EntityCache.Business.Attendance
         {
             get
             {
-                return Utilities.GetDisplay(Type);
+                return PacketParser.Utilities.GetDisplay(Type);
             }
         }
 
@@ -109,7 +108,7 @@ namespace EntityCache.Business.Attendance
         {
             get
             {
-                return Utilities.GetDisplay(LeaveStatus);
+                return PacketParser.Utilities.GetDisplay(LeaveStatus);
             }
         }
 
@@ -119,7 +118,7 @@ namespace EntityCache.Business.Attendance
         {
             get
             {
-                return Utilities.GetDisplay(Kind);
+                return PacketParser.Utilities.GetDisplay(Kind);
             }
         }
 

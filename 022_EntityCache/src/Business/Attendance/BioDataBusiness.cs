@@ -7,10 +7,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Attendance.Biometric;
-using PacketParser.DataBaseUtilities;
-using PacketParser.DataLayer;
 using PacketParser.Mapping;
-using EntityCache.DL.Interfaces.AbstractRepositories;
 
 namespace EntityCache.Business.Attendance
 {
@@ -217,20 +214,20 @@ namespace EntityCache.Business.Attendance
                 // An empty PersonGuid is rejected because the template must belong to a person.
                 if (PersonGuid == Guid.Empty)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("شناسه شخص معتبر نمی باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("شناسه شخص معتبر نمی باشد")).ConfigureAwait(false);
                 }
 
                 // Null and empty template data are treated the same way.
                 if (string.IsNullOrEmpty(Data))
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("داده بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("داده بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
                 }
 
                 // None is the default from GenerateDefaultAsync, so a record must get a real enrol
                 // type before it can be saved.
                 if (EnrolType == EnrolType.None)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("نوع ثبت نام معتبر نمی باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("نوع ثبت نام معتبر نمی باشد")).ConfigureAwait(false);
                 }
             }
             catch (Exception ex)

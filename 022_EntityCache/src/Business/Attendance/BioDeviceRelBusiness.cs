@@ -6,10 +6,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Attendance.Biometric;
-using PacketParser.DataBaseUtilities;
-using PacketParser.DataLayer;
 using PacketParser.Mapping;
-using EntityCache.DL.Interfaces.AbstractRepositories;
 
 namespace EntityCache.Business.Attendance
 {
@@ -208,23 +205,23 @@ namespace EntityCache.Business.Attendance
                 // Both ends of the link must be set. An empty BioGuid or DeviceGuid is rejected.
                 if (BioGuid == Guid.Empty)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("شناسه بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("شناسه بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
                 }
 
                 if (DeviceGuid == Guid.Empty)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("شناسه دستگاه بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("شناسه دستگاه بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
                 }
 
                 if (string.IsNullOrEmpty(HardwareCode))
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("کد سخت افزاری بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("کد سخت افزاری بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
                 }
 
                 // '\0' is the unset value from GenerateDefaultAsync. Any other char passes.
                 if (Privilage == '\0')
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("مجوز بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("مجوز بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
                 }
             }
             catch (Exception ex)

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Entities;
-using EntityCache.Entities.Controller.Client;
 using EntityCache.Repository;
 using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Attendance.Biometric;
-using PacketParser.Models.Attendance.Biometric;
 
 namespace EntityCache.Business.Attendance
 {

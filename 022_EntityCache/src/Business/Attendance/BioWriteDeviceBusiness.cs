@@ -167,7 +167,7 @@ using Buffer = ClientHub.Buffer;
                     {
                         // The save event passes no response, so handlers must accept a default
                         // argument. It fires even when the save failed.
-                        Utilities.RaiseEvent(EventManager.OnSaveResult, this, default);
+                        PacketParser.Utilities.RaiseEvent(EventManager.OnSaveResult, this, default);
                     }
                 }
 
@@ -267,7 +267,7 @@ using Buffer = ClientHub.Buffer;
                 if (EventManager?.OnSaveResult is not null)
                 {
                     // The event fires even when storing the result failed or was cancelled.
-                    Utilities.RaiseEvent(EventManager.OnSaveResult, this, item);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnSaveResult, this, item);
                 }
             }
             return res;
@@ -371,7 +371,7 @@ using Buffer = ClientHub.Buffer;
                     {
                         break;
                     }
-                    var mList = Utilities.GetDeviceModelList(group);
+                    var mList = PacketParser.Utilities.GetDeviceModelList(group);
                     if (mList == null || mList.Any() == false)
                     {
                         break;

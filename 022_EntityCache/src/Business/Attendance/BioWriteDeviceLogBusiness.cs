@@ -2,7 +2,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Attendance.Biometric;
-using PacketParser.Entities.Interfaces.Biometric;
 using PacketParser.Filters.Attendance;
 using System;
 using System.Collections.Generic;

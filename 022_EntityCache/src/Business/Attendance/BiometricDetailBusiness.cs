@@ -3,7 +3,6 @@ using EntityCache.Entities;
 using EntityCache.Repository;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Attendance.Biometric;
-using PacketParser.FiltersInterface;
 
 namespace EntityCache.Business.Attendance
 {

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Core;
 using EntityCache.Core;
-using EntityCache.Logic;
 using PacketParser.Entities.Interfaces.Attendance;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;

@@ -1,5 +1,4 @@
 using EntityCache.Core;
-using EntityCache.Enums;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Core;
-using EntityCache.LinkSearch;
 using PacketParser.BusinessLayer;
 
 namespace EntityCache.Business.Core

@@ -1,6 +1,5 @@
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Bus.Helper;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Utility;
@@ -10,7 +9,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Consts;
 using EntityCache.Interfaces;
 using Serilog;
 
@@ -76,7 +74,7 @@ namespace EntityCache.Business.Core
                             // A finalised (Dayem) voucher blocks the edit, but the date check
                             // below still runs and may add a second error.
                             if (tanjiSanad.SanadSt == SanadSt.Dayem)
-                                result.AddError(system, $"{Utilities.GetDisplay(SanadType)}({id2}) به علت دائمی شدن سند غیر قابل ویرایش می باشد");
+                                result.AddError(system, $"{PacketParser.Utilities.GetDisplay(SanadType)}({id2}) به علت دائمی شدن سند غیر قابل ویرایش می باشد");
                         }
                     }
                 }
@@ -96,7 +94,7 @@ namespace EntityCache.Business.Core
                             $"تاریخ سند شماره ({await GetSanadNumberAsync(token, tranName)})\r\n" +
                             $". با برگه جاری قابل تجمیع نمی باشد\r\n" +
                             $"تاریخ سند تجمیعی جاری:{tanjiSanad.DateSh}\r\n" +
-                            $"تاریخ {Utilities.GetDisplay(SanadType)}:{Calendar.MiladiToCalture(GetDate())}", "SanadNo");
+                            $"تاریخ {PacketParser.Utilities.GetDisplay(SanadType)}:{Calendar.MiladiToCalture(GetDate())}", "SanadNo");
                     }
                 }
                 else
@@ -118,7 +116,7 @@ namespace EntityCache.Business.Core
                                 $"تاریخ سند شماره ({await GetSanadNumberAsync(token, tranName)})\r\n" +
                                 $".با برگه جاری قابل تجمیع نمی باشد\r\n" +
                                 $"تاریخ سند تجمیعی جدید:{sanad.DateSh}\r\n" +
-                                $"تاریخ {Utilities.GetDisplay(SanadType)}:{Calendar.MiladiToCalture(GetDate())}");
+                                $"تاریخ {PacketParser.Utilities.GetDisplay(SanadType)}:{Calendar.MiladiToCalture(GetDate())}");
                         }
                     }
                 }

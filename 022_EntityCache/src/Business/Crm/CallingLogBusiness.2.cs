@@ -70,7 +70,7 @@ namespace EntityCache.Business.Crm
                     {
                         throw new ArgumentOutOfRangeException("value(" + value + ") is not valid for callerIdNumber max len is 15 characters");
                     }
-                    if (Utilities.ParseToLong(value, 0) <= 0)
+                    if (PacketParser.Utilities.ParseToLong(value, 0) <= 0)
                     {
                         return;
                     }
@@ -79,11 +79,11 @@ namespace EntityCache.Business.Crm
                         callerIdNumber = value;
                         return;
                     }
-                    if (Utilities.ParseToLong(callerIdNumber, 0) != Utilities.ParseToLong(value, 0) && Utilities.ParseToLong(callerIdNumber, 0) > 0)
+                    if (PacketParser.Utilities.ParseToLong(callerIdNumber, 0) != PacketParser.Utilities.ParseToLong(value, 0) && PacketParser.Utilities.ParseToLong(callerIdNumber, 0) > 0)
                     {
                         throw new Exception("Number changed from(" + callerIdNumber + ") to (" + value + ")");
                     }
-                    if (Utilities.ParseToLong(DialedNumber, 0) > 0 && Utilities.ParseToLong(value, 0) > 0)
+                    if (PacketParser.Utilities.ParseToLong(DialedNumber, 0) > 0 && PacketParser.Utilities.ParseToLong(value, 0) > 0)
                     {
                         throw new Exception("outgoing call in changing to incomming! dialedNumber is (" + DialedNumber + ") to (" + value + ")");
                     }
@@ -121,7 +121,7 @@ namespace EntityCache.Business.Crm
                     {
                         throw new ArgumentOutOfRangeException("value(" + value + ") is not valid for callerIdNumber max len is 15 characters");
                     }
-                    if (Utilities.ParseToLong(value, 0) <= 0)
+                    if (PacketParser.Utilities.ParseToLong(value, 0) <= 0)
                     {
                         return;
                     }
@@ -132,11 +132,11 @@ namespace EntityCache.Business.Crm
                         dialedNumber = value;
                         return;
                     }
-                    if (Utilities.ParseToLong(dialedNumber, 0) != Utilities.ParseToLong(value, 0) && Utilities.ParseToLong(dialedNumber, 0) > 0)
+                    if (PacketParser.Utilities.ParseToLong(dialedNumber, 0) != PacketParser.Utilities.ParseToLong(value, 0) && PacketParser.Utilities.ParseToLong(dialedNumber, 0) > 0)
                     {
                         throw new Exception("dialedNumber changed from(" + dialedNumber + ") to (" + value + ")");
                     }
-                    if (Utilities.ParseToLong(callerIdNumber, 0) > 0 && Utilities.ParseToLong(value, 0) > 0)
+                    if (PacketParser.Utilities.ParseToLong(callerIdNumber, 0) > 0 && PacketParser.Utilities.ParseToLong(value, 0) > 0)
                     {
                         throw new Exception("Incomming call in changing to Outgoing! CallerIdNumber is (" + callerIdNumber + ") to (" + value + ")");
                     }
@@ -267,7 +267,7 @@ namespace EntityCache.Business.Crm
         /// The caller number is preferred; the dialled number is used only when the caller number
         /// does not parse to a positive value. The result is 0 when neither does.
         /// </summary>
-        public long CalcedNumber => Utilities.ParseToLong(CallerIdNumber, 0) <= 0 ? Utilities.ParseToLong(DialedNumber, 0) : Utilities.ParseToLong(CallerIdNumber, 0);
+        public long CalcedNumber => PacketParser.Utilities.ParseToLong(CallerIdNumber, 0) <= 0 ? PacketParser.Utilities.ParseToLong(DialedNumber, 0) : PacketParser.Utilities.ParseToLong(CallerIdNumber, 0);
         public string str_Duration
         {
             get
@@ -285,7 +285,7 @@ namespace EntityCache.Business.Crm
                 return "";
             }
         }
-        public string StatusName => Utilities.GetDisplay(Status);
+        public string StatusName => PacketParser.Utilities.GetDisplay(Status);
         public ServerStatusForClient ServerStatus { get; set; }
         /// <summary>
         /// A stored date before year 2000, for example an unset minimum value, reads as null. A

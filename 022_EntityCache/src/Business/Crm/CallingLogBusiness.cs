@@ -2,19 +2,14 @@
 
 using EntityCache.Core;
 using EntityCache.Interfaces.Sync;
-using EntityCache.Mapping.BusinessMappers.Crm.CallCenter;
 using EntityCache.Mapping.BusinessMappers.Crm.Calling;
-using EntityCache.Mapping.BusinessMappers.Crm.Visitors;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Accounting.Basic;
 using PacketParser.Entities.Interfaces.Accounting.Crm;
 using PacketParser.EventArgs;
-using PacketParser.Extensions;
 using PacketParser.TransferLayer;
-using PacketParser.TransferLayer.Pipelines;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -23,7 +18,6 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using EntityCache.Mapping.BusinessMappers.Accounting.General;
 #endregion
 
 namespace EntityCache.Business.Crm
@@ -31,7 +25,6 @@ namespace EntityCache.Business.Crm
     using EntityCache.Business.Accounting;
     using EntityCache.Business.Core;
     using EntityCache.Business.Crm.Report;
-    using EntityCache.Core.Models;
     using EntityCache.EventArguments;
     using System;
     using System.Collections.Generic;
@@ -41,11 +34,8 @@ namespace EntityCache.Business.Crm
     using Newtonsoft.Json;
     using PacketParser.BusinessLayer;
     using PacketParser.Entities;
-    using PacketParser.Entities.Accounting.Crm.MainEntities;
     using PacketParser.Entities.Interfaces;
-    using PacketParser.Entities.Interfaces.Accounting.Basic;
     using PacketParser.Filters.Crm;
-    using PacketParser.Requests;
 
     /// <summary>
     /// One call in the call history. It checks numbers, saves through the context's repository, and

@@ -6,7 +6,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.EventArgs;
-using PacketParser.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using System;
-using PacketParser.Customization;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Customers;
 

@@ -8,9 +8,6 @@ using System;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
 using EntityCache.Core;
-using PacketParser.Entities.DeliveryDetails;
-using PacketParser.ProcessJson;
-using PacketParser.Entities.Interfaces.Events;
 using PacketParser.EventArgs;
 using Serilog;
 namespace EntityCache.Business.Customers

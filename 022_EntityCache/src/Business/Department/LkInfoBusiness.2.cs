@@ -735,7 +735,7 @@ namespace EntityCache.Business.Department
             {
                 if (TempLst?.Any() == true)
                 {
-                    if (Utilities.ParseToLong(searchString) <= 0)
+                    if (PacketParser.Utilities.ParseToLong(searchString) <= 0)
                     {
                         await Task.WhenAll(TempLst.Select((p) => p.GetCustomerInfoAsync(EnSystem.DepartmentClient, "", token)));
                         TempLst = TempLst.Where((p) => p.customerInfo != null && p.customerInfo.FullName.Contains(searchString));

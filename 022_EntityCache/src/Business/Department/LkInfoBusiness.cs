@@ -5,15 +5,11 @@ using PacketParser.BusinessLayer;
 using PacketParser.DepartmentApiModel;
 using PacketParser.Entities;
 using PacketParser.Entities.Department;
-using PacketParser.Entities.Filter;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Department;
 using PacketParser.EventArgs;
-using PacketParser.Modeles;
-using PacketParser.TransferLayer.Waiters.Department;
 using PacketParser.Utility;
 using Serilog;
-using SharedCacheTools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -132,7 +128,7 @@ namespace EntityCache.Business.Department
             get
             {
                 // Always derived from Hozor_Hoghogh. The setter discards any value assigned to it.
-                return Utilities.GetDisplay(Hozor_Hoghogh);
+                return PacketParser.Utilities.GetDisplay(Hozor_Hoghogh);
             }
             set
             {
@@ -146,7 +142,7 @@ namespace EntityCache.Business.Department
             {
                 // Always derived from TypeAccounting. The setter discards any value assigned to
                 // it.
-                return Utilities.GetDisplay(TypeAccounting);
+                return PacketParser.Utilities.GetDisplay(TypeAccounting);
             }
             set
             {
@@ -182,11 +178,11 @@ namespace EntityCache.Business.Department
                 {
                     if (TypeAccounting != ENCode.None)
                     {
-                        ret += "حسابداری سطح :" + Utilities.GetDisplay(TypeAccounting);
+                        ret += "حسابداری سطح :" + PacketParser.Utilities.GetDisplay(TypeAccounting);
                     }
                     if (Hozor_Hoghogh != TypeHozor.NONE)
                     {
-                        ret =ret+ " سطح حضور و غیاب: " + Utilities.GetDisplay(Hozor_Hoghogh);
+                        ret =ret+ " سطح حضور و غیاب: " + PacketParser.Utilities.GetDisplay(Hozor_Hoghogh);
                     }
                 }
                 catch (Exception ex)
@@ -892,7 +888,7 @@ namespace EntityCache.Business.Department
                     // Numbers above zero match as a substring of the serial, so "123" matches
                     // 91234. Anything else, including "0" and negative numbers, is matched against
                     // the customer's full name.
-                    if (Utilities.ParseToLong(searchString) <= 0)
+                    if (PacketParser.Utilities.ParseToLong(searchString) <= 0)
                     {
                         // Loads the customer of every key in parallel first. Keys whose lookup
                         // fails keep a null customerInfo and are dropped by the filter below. The

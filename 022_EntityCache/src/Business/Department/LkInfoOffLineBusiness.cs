@@ -10,7 +10,7 @@ using PacketParser.Entities.Interfaces.Department;
 using PacketParser.Entities.Lk;
 using PacketParser.ExceptionHandling;
 using PacketParser.ExceptionHandling.Exceptions;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PacketParser.Utilities.Encoding;
 using PacketParser.Utilities.Encoding.JcqLkCode;
 using PacketParser.Utilities.Encryption;

@@ -4,11 +4,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Customers;
-using EntityCache.ProcedureReturn;
 using PacketParser.BusinessLayer;
-using PacketParser.Customization;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Errors;
 
 namespace EntityCache.Business.Department
 {

@@ -1,18 +1,11 @@
 using PacketParser;
 using PacketParser.Access;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Cache;
-using PacketParser.BusinessLayer.Extentions;
 using PacketParser.BusinessLayer.Models.Evaluation;
-using PacketParser.DAL.Database;
 using PacketParser.Entities;
-using PacketParser.Entities.DataLayerWarper;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Filters;
-using PacketParser.Models.Accounting.Moein.EntityListItem;
-using PacketParser.NativeCache.Events;
-using PacketParser.NativeCache.Managers;
 using PacketParser.Settings.Accounting;
 using EntityCache.Business.Accounting;
 using EntityCache.Core;
@@ -21,39 +14,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Interfaces;
-using PacketParser.Models.Accounting;
-using PacketParser.Models.Sale;
-using PacketParser.Sale.Classes;
-using PacketParser.Services;
 using Microsoft.AspNetCore.SignalR;
-using EntityCache.Business.Navigation;
-using EntityCache.Business.Sale;
-using EntityCache.Business.SignalRActions;
-using EntityCache.Core.Hubs;
 using EntityCache.Models;
-using PacketParser.Models.Messaging;
-using PacketParser.Models.Messaging.Chats;
 using PacketParser.SignalR;
-using PacketParser.User;
-using PacketParser.Notification;
-using PacketParser.Tables.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting;
-using EntityCache.Mapping.Navigation;
-using EntityCache.Mapping.Sale;
-using EntityCache.Models.Access;
-using EntityCache.Models.Accounting.Business;
-using EntityCache.NativeCache;
-using EntityCache.NativeCache.Managers;
 using User = PacketParser.User.User;
 using Tasks = EntityCache.NativeCache.Managers.Tasks;
-using EntityCache.Extentions;
-using EntityCache.Business.Cash;
-using PacketParser.Entities.Cash;
-using PacketParser.Entities.Navigation;
 using System.Data;
-using PacketParser.DAL.StoreProcedureOutputModels;
-using PacketParser.Entities.StructTable;
 
 namespace EntityCache.Business.Evaluation
 {
@@ -461,7 +428,7 @@ namespace EntityCache.Business.Evaluation
             {
                 //صحت اطلاعات سرگری برگه
                 if (ListDetail?.Any() != true && !isDeleteAction)
-                    return await res.AddErrorAsync(Utilities.GetTranslate("برگه جاری فاقد اقلام می باشد"), token: token);
+                    return await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("برگه جاری فاقد اقلام می باشد"), token: token);
 
                 if (!isDeleteAction)
                 {
@@ -469,14 +436,14 @@ namespace EntityCache.Business.Evaluation
                     // own guid is allowed, so an edit does not collide with itself.
                     var _temp = await EvaluationBusiness.GetAsync(ContextGuid, Id2, token, tranName).ConfigureAwait(false);
                     if (_temp != null && _temp.Guid != Guid)
-                        await res.AddErrorAsync(Utilities.GetTranslate("شماره برگه تعدیل انبار") + $" {Id2} " + Utilities.GetTranslate(" تکراری می باشد"), token: token).ConfigureAwait(false);
+                        await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("شماره برگه تعدیل انبار") + $" {Id2} " + PacketParser.Utilities.GetTranslate(" تکراری می باشد"), token: token).ConfigureAwait(false);
                 }
 
                 // Once the shared voucher is Certain, neither the document nor its movements can
                 // be edited or removed.
                 var sanad = await SanadBusiness.GetAsync(ContextGuid, SanadNo, token).ConfigureAwait(false);
                 if (sanad?.SanadSt == SanadSt.Certain)
-                    return await res.AddErrorAsync(Utilities.GetTranslate("این برگه به علت دائمی شدن سند غیر قابل ویرایش و ابطال می باشد"), token: token).ConfigureAwait(false);
+                    return await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("این برگه به علت دائمی شدن سند غیر قابل ویرایش و ابطال می باشد"), token: token).ConfigureAwait(false);
                 
                 // On delete this only loads the stored movements and caches them. RemoveAsync
                 // relies on that cache to know which movements to remove.
@@ -485,13 +452,13 @@ namespace EntityCache.Business.Evaluation
                 // also happens when no product in the document has a positive stock row from DateM
                 // onward.
                 if ((_anbarGardaniKasr?.KasrSum ?? 0) <= 0)
-                    await res.AddErrorAsync(Utilities.GetTranslate("انبارگردانی خروج معتبر نمی باشد"), token: token).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("انبارگردانی خروج معتبر نمی باشد"), token: token).ConfigureAwait(false);
                 else
                     res.AddReturnedValue(await _anbarGardaniKasr.CheckValidationAsync(system, false, 0, token, tranName).ConfigureAwait(false));
                 
                 var _anbarGardaniEzafe = await GetAnbarGardaniEzafeAsync(isDeleteAction, token, tranName).ConfigureAwait(false);
                 if ((_anbarGardaniEzafe?.EzafeSum ?? 0) <= 0)
-                    await res.AddErrorAsync(Utilities.GetTranslate("انبارگردانی ورود معتبر نمی باشد"), token: token).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("انبارگردانی ورود معتبر نمی باشد"), token: token).ConfigureAwait(false);
                 else
                     res.AddReturnedValue(await _anbarGardaniEzafe.CheckValidationAsync(system, false, 0, token, tranName).ConfigureAwait(false));
             }
@@ -616,7 +583,7 @@ namespace EntityCache.Business.Evaluation
                     _anbarGardaniKasr = await PrdAnbarGardaniBusiness
                         .GenerateNewAsync(ContextGuid,
                             Guid.NewGuid(),
-                            Utilities.GetTranslate("خروج از انبار بابت تعدیل شماره") + $" {Id2}",
+                            PacketParser.Utilities.GetTranslate("خروج از انبار بابت تعدیل شماره") + $" {Id2}",
                             DateM, token, tranName)
                         .ConfigureAwait(false);
 
@@ -687,7 +654,7 @@ namespace EntityCache.Business.Evaluation
                     _anbarGardaniEzafe = await PrdAnbarGardaniBusiness
                         .GenerateNewAsync(ContextGuid,
                             Guid.NewGuid(),
-                            Utilities.GetTranslate("ورود به انبار بابت تعدیل شماره") + $" {Id2}",
+                            PacketParser.Utilities.GetTranslate("ورود به انبار بابت تعدیل شماره") + $" {Id2}",
                             DateM.AddSeconds(1), token, tranName)
                         .ConfigureAwait(false);
 

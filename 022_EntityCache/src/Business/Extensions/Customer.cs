@@ -114,7 +114,7 @@ namespace EntityCache.Business.Extensions
 				if ((current.Zip ?? "").Trim() != (old.Zip ?? "").Trim())
 					res.AddError("تغییر کدپستی از " + old.Zip + " به " + current.Zip);
 				if (current.CustType != old.CustType)
-					res.AddError("تغییر نوع شخص از " + Utilities.GetDisplay(old.CustType) + " به " + Utilities.GetDisplay(current.CustType));
+					res.AddError("تغییر نوع شخص از " + PacketParser.Utilities.GetDisplay(old.CustType) + " به " + PacketParser.Utilities.GetDisplay(current.CustType));
 				if (current.GroupGuid != old.GroupGuid)
 				{
 					var oldObject = await CusGroupBusiness.GetAsync(contextGuid, old.GroupGuid, token, tranName);

@@ -1,8 +1,6 @@
 using PacketParser.Entities.Accounting;
 using PacketParser.Entities.HesabYar;
 using PacketParser.EventArgs;
-using PacketParser.HttpProviders.Caller.Accounting;
-using PacketParser.HttpProviders.Caller.Android;
 using PacketParser.Settings.Accounting;
 using System;
 using System.Collections.Generic;

@@ -101,7 +101,7 @@ namespace EntityCache.Business.Global
                 det.OnOrdinalChanged += Det_OnOrdinalChanged;
                 _detList.Add(det);
                 // The item is added even if raising the event fails, because the catch only logs.
-                if (OnItemChanged != null) Utilities.RaiseEvent(OnItemChanged, this, new System.EventArgs(), token);
+                if (OnItemChanged != null) PacketParser.Utilities.RaiseEvent(OnItemChanged, this, new System.EventArgs(), token);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
             return Task.FromResult(det);
@@ -121,7 +121,7 @@ namespace EntityCache.Business.Global
                 _detList?.RemoveAll(p => p == null || p == sender);
                 for (int i = 0; i < _detList.Count(); i++)
                     _detList[i].Ordinal = i + 1;
-                if (OnItemChanged != null) Utilities.RaiseEvent(OnItemChanged, this, new System.EventArgs());
+                if (OnItemChanged != null) PacketParser.Utilities.RaiseEvent(OnItemChanged, this, new System.EventArgs());
                 return Task.CompletedTask;
             }
             catch (Exception ex) { Log.Error(ex, ""); throw; }
@@ -331,7 +331,7 @@ namespace EntityCache.Business.Global
                 var newSanadDet = DetailList?.FirstOrDefault(p => p?.Ordinal == e.NewOrdinal && p.Guid != e.DetailGuid);
                 if (newSanadDet != null) newSanadDet.SetOrdinalChange(((DisposedEventArgs)e).System, e.OldOrdinal, sender);
 
-                if (OnOrdinalChanged != null) Utilities.RaiseEvent(OnOrdinalChanged, sender, e);
+                if (OnOrdinalChanged != null) PacketParser.Utilities.RaiseEvent(OnOrdinalChanged, sender, e);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
             return Task.CompletedTask;

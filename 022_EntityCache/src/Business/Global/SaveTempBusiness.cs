@@ -1,4 +1,3 @@
-using ClientHubStandard;
 using EntityCache.Business.Accounting;
 using EntityCache.Interfaces;
 using EntityCache.Mapping.BusinessMappers.Accounting;
@@ -10,8 +9,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Compression;
-using PacketParser.DataLayer.Repositories.Shared;
-using PacketParser.DataLayer.TypesOfDatabaseSelect;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
 using PacketParser.Entities.Interfaces;

@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using EntityCache.Enitities;
-using EntityCache.Asp;
 using PacketParser.Entities.Interfaces.Global;
 
 namespace EntityCache.Business.Global

@@ -4,7 +4,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Global;
-using PacketParser.Entities.ItemResponse;
 using PacketParser.EventArgs;
 using PacketParser.Filters.Khazane;
 using Serilog;

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using PacketParser.DepartmentApiModel;
-using PacketParser.ResourceManagement;
+using static PacketParser.ResourceManagement;
 
 namespace EntityCache.Business.LkService
 {
@@ -80,7 +80,7 @@ namespace EntityCache.Business.LkService
                 if (lkSerial.Length != 12)
                 {
                     ret.value.Level = Level_Accounting.Facultative;
-                    ret.AddError(Utilities.GetTranslate("قفل سخت افزاری شناسایی نشد،لطفا قفل سخت افزاری را متصل نموده و مجددا برنامه را اجرا نمایید."));
+                    ret.AddError(PacketParser.Utilities.GetTranslate("قفل سخت افزاری شناسایی نشد،لطفا قفل سخت افزاری را متصل نموده و مجددا برنامه را اجرا نمایید."));
                     FireOnKillProcess(owner, ret);
                 }
                 // All five edition codes are computed up front from the same software serial, key
@@ -131,7 +131,7 @@ namespace EntityCache.Business.LkService
                     // returned.
                     if (!ClientManagerInstance.ShowActivationForm(ret.value, Package.Accounting, demoResult?.value?.IsDemo == true))
                     {
-                        ret.AddError(Utilities.GetTranslate("خطا در فعال سازی قفل"));
+                        ret.AddError(PacketParser.Utilities.GetTranslate("خطا در فعال سازی قفل"));
                         return ret;
                     }
                     else if (onDay.value)
@@ -196,7 +196,7 @@ namespace EntityCache.Business.LkService
         /// </summary>
         private async Task<(bool, ReturnedSaveFuncInfoWithValue<AccountingPackageClass> returnedSaveFuncInfoWithValue)> HandleNetworkLock(ILkUiFactory owner, ReturnedSaveFuncInfoWithValue<AccountingPackageClass> ret, ReturnedSaveFuncInfoWithValue<string> softwareSerialResult, System.Threading.CancellationToken token)
         {
-            string requestId = Utilities.UniqueIdentifier();
+            string requestId = PacketParser.Utilities.UniqueIdentifier();
             var connectionResult = await CheckValidLkClientAsync(requestId, PacketParser.Entities.Package.Accounting, token: token).ConfigureAwait(false);
             ret.AddReturnedValue(connectionResult);
             var clientSet = await GetClientSetAsync(Package.Accounting, token: token).ConfigureAwait(false);
@@ -265,7 +265,7 @@ namespace EntityCache.Business.LkService
             }
             else
             {
-                ret.AddError(Utilities.GetTranslate("لغو فعالسازی نرم افزار توسط کاربر."));
+                ret.AddError(PacketParser.Utilities.GetTranslate("لغو فعالسازی نرم افزار توسط کاربر."));
                 FireOnKillProcess(owner, ret);
                 return ret;
             }

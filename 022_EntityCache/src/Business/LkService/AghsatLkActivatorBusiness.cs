@@ -9,7 +9,6 @@ using PacketParser.Entities.Department;
 using PacketParser.Assistance;
 using PacketParser.LkService;
 using EntityCache.Business.LkService.Interfaces;
-using EntityCache.Entities.ConvertToLkService;
 
 namespace EntityCache.Business.LkService
 {
@@ -85,7 +84,7 @@ namespace EntityCache.Business.LkService
                 // through the fallback of ParseToLong.
                 var lkSer = (await GetLkSerialAsync(token))?.value.ToString();
                 lkSer = lkSer != null ? Text.RemoveNoNumbers(lkSer, "")?.Trim() : null;
-                returnValue.value.LkSerial = Utilities.ParseToLong(lkSer, 0);
+                returnValue.value.LkSerial = PacketParser.Utilities.ParseToLong(lkSer, 0);
                 var code = await GetAghsatActivationCodeAsync(s.value, softSerial,0, 0, 0, DateTime.Now, token);
                 var lkCode = await GetActivationCodeAsync(Package.aghsat, token);
                 returnValue.AddReturnedValue(lkCode, ReturnedState.NoError, "CheckActivationAsync",

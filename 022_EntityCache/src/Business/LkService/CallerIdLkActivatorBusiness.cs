@@ -2,7 +2,6 @@ using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using SignalRCoreConnection.Business;
 using System;
 using System.Threading.Tasks;
 

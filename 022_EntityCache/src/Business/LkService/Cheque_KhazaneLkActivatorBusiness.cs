@@ -58,7 +58,7 @@ namespace EntityCache.Business.LkService
                 // A null result leaves lkSerial null, so ParseToLong falls back to 0 and the
                 // serial sent by FireOnProcessCrm starts with an empty string.
                 string lkSerial = lkSerialResult == null ? null : Text.RemoveNoNumbers(lkSerialResult.value.ToString(), "")?.Trim();
-                res.value.LkSerial = Utilities.ParseToLong(lkSerial, 0);
+                res.value.LkSerial = PacketParser.Utilities.ParseToLong(lkSerial, 0);
                 // The expected code is derived from the raw software serial plus its digits-only
                 // form. The date passed is the current time.
                 var oldActiveCode = await GetCheque_KhazaneActivationCodeAsync(softSerial.value, realSerial,AccountingPackage.Undefined,0,0,DateTime.Now,token);

@@ -74,7 +74,7 @@ namespace EntityCache.Business.LkService
                     var lockInfo = await GetLkSerialAsync(token);
                     // A null lock result leaves lockCode null, so ParseToLong falls back to 0.
                     var lockCode = lockInfo == null ? null : Text.RemoveNoNumbers(lockInfo.value.ToString(), "")?.Trim();
-                    retVal.value.LkSerial = Utilities.ParseToLong(lockCode, 0);
+                    retVal.value.LkSerial = PacketParser.Utilities.ParseToLong(lockCode, 0);
                     var retInfoCustomerClub = await GetCustomerClubActivationCodeAsync(softSerialInfo.value, softSecialCode, AccountingPackage.Baazresi_PaymentInPlace, 0, 0, DateTime.Now, token);
                     var currentClient = retInfoCustomerClub.value;
                     var retInfoActv = await GetActivationCodeAsync(Package.Baazresi, token);

@@ -7,7 +7,7 @@ using PacketParser.Entities;
 using PacketParser.Entities.Department;
 using PacketParser.Entities.Interfaces;
 using PacketParser.LkService;
-using PacketParser.ResourceManagement;
+using static PacketParser.ResourceManagement;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -3,7 +3,7 @@ using PacketParser.BusinessLayer.Models.LkService;
 using PacketParser.Entities;
 using PacketParser.Entities.Department;
 using PacketParser.LkService;
-using PacketParser.ResourceManagement;
+using static PacketParser.ResourceManagement;
 using Serilog;
 using JsonConvert = Newtonsoft.Json.JsonConvert;
 using System;

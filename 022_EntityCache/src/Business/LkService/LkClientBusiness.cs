@@ -8,7 +8,6 @@ using System.Net.Sockets;
 using System.Threading.Tasks;
 using System.Text;
 using EntityCache.LockService;
-using SignalRCoreConnection.Business;
 
 namespace EntityCache.Business.LkService
 {

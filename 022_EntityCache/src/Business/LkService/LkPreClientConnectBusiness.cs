@@ -5,7 +5,6 @@ using PacketParser.Entities.Interfaces;
 
 
 using System;
-using SignalRCoreConnection.Business;
 using EntityCache.Business.LkService.Interfaces;
 
 namespace EntityCache.Business.LkService

@@ -226,7 +226,7 @@ namespace EntityCache.Business.LkService
                     return ret;
                 }
 
-                string ServerResponse = Utilities.GetDisplay(value.Error);
+                string ServerResponse = PacketParser.Utilities.GetDisplay(value.Error);
                 ret.value = new Tuple<string, LkClientServerErrors>(ServerResponse, value.Error);
 
             }
@@ -261,7 +261,7 @@ namespace EntityCache.Business.LkService
                     return ret;
                 }
 
-                if (Utilities.ParseToInt(returnValue.value.ClientNetNumber, 0) <= 0)
+                if (PacketParser.Utilities.ParseToInt(returnValue.value.ClientNetNumber, 0) <= 0)
                 {
                     ret.value = new clsLkError(false, LkClientServerErrors.HardwareIsNotRegisterd);
                     return ret;
@@ -273,7 +273,7 @@ namespace EntityCache.Business.LkService
                     return ret;
                 }
 
-                if ((returnValue.value.ListOfClient?.Count ?? 0) < Utilities.ParseToInt(returnValue.value.ClientNetNumber, 0))
+                if ((returnValue.value.ListOfClient?.Count ?? 0) < PacketParser.Utilities.ParseToInt(returnValue.value.ClientNetNumber, 0))
                 {
                     returnValue.value.ListOfClient ??= new System.Collections.Generic.List<Guid>();
                     returnValue.value.ListOfClient.Add(clientGuid);
@@ -334,7 +334,7 @@ namespace EntityCache.Business.LkService
 
                     default:
 
-                        ret.value = "ERROR" + Utilities.GetDisplay(LkClientServerErrors.InvalidPackage) + "$" + message;
+                        ret.value = "ERROR" + PacketParser.Utilities.GetDisplay(LkClientServerErrors.InvalidPackage) + "$" + message;
                         return ret;
                 }
                 ret.value = message;

@@ -70,7 +70,7 @@ namespace EntityCache.Business.LkService
                     // When the lock serial is missing, txtLkSerial stays null, and the string
                     // passed to FireOnProcessCrm then holds only the accounting digits.
                     var txtLkSerial = lkSerial == null ? null : Text.RemoveNoNumbers(lkSerial, "")?.Trim();
-                    info.value.LkSerial = Utilities.ParseToLong(txtLkSerial);
+                    info.value.LkSerial = PacketParser.Utilities.ParseToLong(txtLkSerial);
                     var activationCode = await GetProductSerialActivationCodeAsync(accountingSerial.value, txtAccountingSerial, AccountingPackage.None, 0, 0, DateTime.Now, token);
                     var curActivationCode = await GetActivationCodeAsync(Package.ProductSerial, token);
                     info.AddReturnedValue(curActivationCode, context: nameof(CheckActivationAsync));

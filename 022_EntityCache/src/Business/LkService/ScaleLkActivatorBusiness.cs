@@ -6,7 +6,7 @@ namespace EntityCache.Business.LkService
     using PacketParser.BusinessLayer;
     using PacketParser.Entities;
     using PacketParser.LkService;
-    using PacketParser.ResourceManagement;
+    using static PacketParser.ResourceManagement;
     using Serilog;
     using System;
     using System.Collections.Generic;
@@ -123,7 +123,7 @@ namespace EntityCache.Business.LkService
                 var lkSerialScale = Text.RemoveNoNumbers(lkSerialResult.value.ToString(), "").Trim();
                 // The digits-only serial is parsed into the result so that the activation form can
                 // show it.
-                ret.value.LkSerial = Utilities.ParseToLong(lkSerialScale);
+                ret.value.LkSerial = PacketParser.Utilities.ParseToLong(lkSerialScale);
 
                 var scaleNoResults = await GetScaleNoAsync(token);
                 ret.value.ScaleNumber = scaleNoResults.value;
@@ -142,7 +142,7 @@ namespace EntityCache.Business.LkService
                     var scaleNo = await GetScaleNoAsync(token);
                     ret.AddReturnedValue(scaleNo);
                     ret.value.ScaleNumber = scaleNo.value;
-                    ret.value.LkSerial = Utilities.ParseToLong(scaleActivation.value, 0);
+                    ret.value.LkSerial = PacketParser.Utilities.ParseToLong(scaleActivation.value, 0);
                     return ret;
                 }
 
@@ -157,7 +157,7 @@ namespace EntityCache.Business.LkService
                     {
                         var scaleNo = await GetScaleNoAsync(token);
                         ret.AddReturnedValue(scaleNo);
-                        ret.value.LkSerial = Utilities.ParseToLong(activationCode.value, 0);
+                        ret.value.LkSerial = PacketParser.Utilities.ParseToLong(activationCode.value, 0);
                         ret.value.ScaleNumber = scaleNo.value;
                         return ret;
                     }

@@ -74,7 +74,7 @@ namespace EntityCache.Business.LkService
                     // null-conditional calls let a missing lock serial reach ParseToLong instead
                     // of throwing here.
                     var serial = Text.RemoveNoNumbers(lkSerial?.value.ToString(), "")?.Trim();
-                    retValue.value.LkSerial = Utilities.ParseToLong(serial);
+                    retValue.value.LkSerial = PacketParser.Utilities.ParseToLong(serial);
                     // The expected code is derived from the stored accounting serial and its
                     // digits-only form, with no sub-package, zero counts and the current time.
                     var serviceActiveCode = await GetServiceActivationCodeAsync(accounting.value, softSerial,

@@ -96,7 +96,7 @@ namespace EntityCache.Business.LkService
                 if (specialActivationCode.value == activationCode.value)
                 {
                     ret.value.SpecialResult = true;
-                    ret.value.LkSerial = Utilities.ParseToLong(activationCode.value, 0);
+                    ret.value.LkSerial = PacketParser.Utilities.ParseToLong(activationCode.value, 0);
                     ret.value.SoftwareSerial = softSerialResult.value;
                     return ret;
                 }

@@ -71,7 +71,7 @@ namespace EntityCache.Business.LkService
                     // A null lock-serial result gives a null string, and ParseToLong then falls
                     // back to 0.
                     string lkSerialString = lkSerialResult == null ? null : Text.RemoveNoNumbers(lkSerialResult.value.ToString(), "")?.Trim();
-                    result.value.LkSerial = Utilities.ParseToLong(lkSerialString, 0);
+                    result.value.LkSerial = PacketParser.Utilities.ParseToLong(lkSerialString, 0);
                     // The raw serial is passed as the first argument and the digits-only serial as
                     // the second, in the opposite roles from the client-connect call.
                     var softwareCodeResult = await this.GetTaxActivationCodeAsync(softwareSerialResult.value, softSerial, AccountingPackage.Entekhab, 0, 0, DateTime.Now, token);

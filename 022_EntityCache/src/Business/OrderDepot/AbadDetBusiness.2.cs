@@ -2,7 +2,6 @@ using EntityCache.Cache;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.LiteDB;
 using Serilog;
 using System;
 

@@ -2,11 +2,9 @@ using System;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities.Interfaces.Accounting.Order;
-using PacketParser.Critic;
 using PacketParser.BusinessLayer;
 using System.Collections.Concurrent;
 using Serilog;
-using ClientHubStandard.Helpers;
 using EntityCache.Business;
 
 namespace EntityCache.Business.OrderDepot

@@ -44,7 +44,7 @@ namespace EntityCache.Business.OrderDepot
         public string ContextGuid { get; set; }
         public bool IsChecked { get; set; }
         public EnCouponType Type { get; set; }
-        public string TypeForDisplay => Utilities.GetDisplay(Type);
+        public string TypeForDisplay => PacketParser.Utilities.GetDisplay(Type);
         public List<OrderCouponRelationDeltailReportBusiness> DetailList { get; private set; }
         #endregion
 

@@ -5,8 +5,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Order;
-using PacketParser.Entities.Interfaces.HardWare;
-using PacketParser.LiteDB;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -140,7 +140,7 @@ namespace EntityCache.Business.OrderDepot
         {
             get
             {
-                return Utilities.GetDisplay(TaxResult);
+                return PacketParser.Utilities.GetDisplay(TaxResult);
             }
         }
 

@@ -13,7 +13,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Order;
 using PacketParser.EventArgs;
 using PacketParser.Filters;
-using PacketParser.TransferLayer.Transfer;
 using PacketParser.TransferLayer.Waiters.Accounting.TaxService;
 using Serilog;
 

@@ -10,7 +10,7 @@ namespace EntityCache.Business.OrderDepot
         public Guid OrderGuid { get; set; }
 
         public EnTaxResult OldState { get; set; }
-        public string ActionForDisplay => Utilities.GetDisplay(OldState);
+        public string ActionForDisplay => PacketParser.Utilities.GetDisplay(OldState);
         public EnTaxResult? NewState { get; set; }
 
         public string TaxResultForDisplay
@@ -23,14 +23,14 @@ namespace EntityCache.Business.OrderDepot
                 var t = "";
                 if (NewState.GetValueOrDefault() != default(EnTaxResult))
                 {
-                    t = Utilities.GetDisplay(NewState.Value);
+                    t = PacketParser.Utilities.GetDisplay(NewState.Value);
                 }
                 return t;
             }
         }
 
         public EnTaxInvoiceSubject Subject { get; set; }
-        public string SubjectForDisplay => Utilities.GetDisplay(Subject);
+        public string SubjectForDisplay => PacketParser.Utilities.GetDisplay(Subject);
 
         public DateTime? TaxSendDate { get; set; }
         public string TaxSendDateSh => Calendar.MiladiToShamsi(TaxSendDate);

@@ -1,7 +1,6 @@
 using EntityCache.Cache;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Accounting.Commerce;
 using PacketParser.Entities.Interfaces.Accounting.Order;
 using Serilog;
 using System;

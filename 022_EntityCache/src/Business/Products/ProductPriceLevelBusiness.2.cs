@@ -4,7 +4,6 @@ using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Interfaces.Sync;
 using EntityCache.Mapping.BusinessMappers.Accounting.Product;
-using EntityCache.Repository.Accounting;
 using EntityCache.Utilities;
 
 //---------------------------------
@@ -179,7 +178,7 @@ namespace EntityCache.Business.Products
                     {
                         appItems = new List<ProductPriceLevelBusiness>();
                     }
-                    appItems.Add(new ProductPriceLevelBusiness(contextGuid) { Ordinal=-1,Guid=Guid.Empty, Name = Utilities.GetTranslate("لطفا سطح قیمت را انتخاب نمایید ...") });
+                    appItems.Add(new ProductPriceLevelBusiness(contextGuid) { Ordinal=-1,Guid=Guid.Empty, Name = PacketParser.Utilities.GetTranslate("لطفا سطح قیمت را انتخاب نمایید ...") });
                 }
 
                 // The access filter runs after sorting. Whether the placeholder survives it
@@ -430,7 +429,7 @@ namespace EntityCache.Business.Products
                 //-------------------- can't not save a system info!
                 if (!Status && IsSystem)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("سطح قیمت پیش فرض سیستم قابل حذف شدن نمی باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("سطح قیمت پیش فرض سیستم قابل حذف شدن نمی باشد")).ConfigureAwait(false);
                 }
                 //--------------------
                 //-------------------- check if it's deleting and is used or not
@@ -439,11 +438,11 @@ namespace EntityCache.Business.Products
                     int count = await ProductPriceRelationBusiness.DbCountAsync(ContextGuid, null, Guid, token, tranName).ConfigureAwait(false);
                     if (count > 0)
                     {
-                        await res.AddErrorAsync(Utilities.GetTranslate("سطح قیمت ") + " " +
-                            Utilities.GetTranslate(Name ?? "") + " " +
-                            Utilities.GetTranslate(" برای ") + " " +
+                        await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("سطح قیمت ") + " " +
+                            PacketParser.Utilities.GetTranslate(Name ?? "") + " " +
+                            PacketParser.Utilities.GetTranslate(" برای ") + " " +
                             $"{count}" + " " +
-                            Utilities.GetTranslate(" کالا درنظر گرفته شده است و شما مجاز به حذف آن نمی باشید"))
+                            PacketParser.Utilities.GetTranslate(" کالا درنظر گرفته شده است و شما مجاز به حذف آن نمی باشید"))
                             .ConfigureAwait(false);
                     }
                     return res;
@@ -454,7 +453,7 @@ namespace EntityCache.Business.Products
                 //-------------------- check null
                 if (string.IsNullOrEmpty(Name))
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("لطفا عنوان را وارد نمایید")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("لطفا عنوان را وارد نمایید")).ConfigureAwait(false);
                 }
                 //--------------------
 
@@ -465,9 +464,9 @@ namespace EntityCache.Business.Products
                 // inactive namesake does not block the save.
                 if (chk != null && chk.Guid != Guid && chk.Status)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("عنوان ") + " " +
-                        Utilities.GetTranslate(Name ?? "") + " " +
-                        Utilities.GetTranslate(" تکراری می باشد"))
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("عنوان ") + " " +
+                        PacketParser.Utilities.GetTranslate(Name ?? "") + " " +
+                        PacketParser.Utilities.GetTranslate(" تکراری می باشد"))
                         .ConfigureAwait(false);
                 }
                 //--------------------
@@ -667,7 +666,7 @@ namespace EntityCache.Business.Products
                 status = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.ProductPriceLevel;
                 if (status != null)
                 {
-                    status.ShortMessage = Utilities.GetTranslate("در حال ارسال سطح قیمت کالاها");
+                    status.ShortMessage = PacketParser.Utilities.GetTranslate("در حال ارسال سطح قیمت کالاها");
                     status.Status = SyncStatus.Sending;
                     status.FinalStatus = ret;
                     //.................
@@ -683,7 +682,7 @@ namespace EntityCache.Business.Products
                 // error instead of queueing sends.
                 if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken is null)
                 {
-                    return ret.AddError(EnSystem.Server, Utilities.GetTranslate("ارتباط با سرور برقرار نیست!"));
+                    return ret.AddError(EnSystem.Server, PacketParser.Utilities.GetTranslate("ارتباط با سرور برقرار نیست!"));
                 }
                 if (token.IsCancellationRequested)
                 {
@@ -717,10 +716,10 @@ namespace EntityCache.Business.Products
                     //-------------------- check if a task is cancelled then stop operation and return
                     if (status != null)
                     {
-                        status.ShortMessage = Utilities.GetTranslate("سطوح قیمت کالاها سینک هستند تعداد سینک شده") + " " + $":{notsendGuids?.Count ?? 0}";
+                        status.ShortMessage = PacketParser.Utilities.GetTranslate("سطوح قیمت کالاها سینک هستند تعداد سینک شده") + " " + $":{notsendGuids?.Count ?? 0}";
                         status.Count = notsendGuids?.Count ?? 0;
                     }
-                    return ret.AddInformation(Utilities.GetTranslate("سطوح قیمت کالاها سینک هستند تعداد سینک شده") + " " + $":{notsendGuids?.Count ?? 0}");
+                    return ret.AddInformation(PacketParser.Utilities.GetTranslate("سطوح قیمت کالاها سینک هستند تعداد سینک شده") + " " + $":{notsendGuids?.Count ?? 0}");
                     //--------------------
                 }
                 //--------------------
@@ -746,7 +745,7 @@ namespace EntityCache.Business.Products
                         var business = await ProductPriceLevelBusiness.GetFromDatabaseAsync(contextGuid, guid, token, tranName).ConfigureAwait(false);
                         if (status != null)
                         {
-                            status.ShortMessage = Utilities.GetTranslate("سطح قیمت جاری") + ":" + Utilities.GetTranslate(business?.Name ?? "");
+                            status.ShortMessage = PacketParser.Utilities.GetTranslate("سطح قیمت جاری") + ":" + PacketParser.Utilities.GetTranslate(business?.Name ?? "");
                             status.Count = ii;
                         }
                         //-------------------- check if a task is cancelled then stop operation and return
@@ -809,12 +808,12 @@ namespace EntityCache.Business.Products
                 {
                     if (ret.HasError)
                     {
-                        status.ShortMessage = Utilities.GetTranslate("با شکست مواجه شد");
+                        status.ShortMessage = PacketParser.Utilities.GetTranslate("با شکست مواجه شد");
                         status.Status = SyncStatus.Fail;
                     }
                     else
                     {
-                        status.ShortMessage = Utilities.GetTranslate("با موفقیت انجام شد.");
+                        status.ShortMessage = PacketParser.Utilities.GetTranslate("با موفقیت انجام شد.");
                         status.Status = SyncStatus.Finished;
                     }
                 }

@@ -16,7 +16,7 @@ using PacketParser.Filters;
 using PacketParser.Records.Products;
 using PacketParser.SecurityEntities;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.ExtensionMethods;
 using PacketParser.Entities.Interfaces;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Customers;
-using EntityCache.Business.Reports;
 
 namespace EntityCache.Business.Report
 {

@@ -229,7 +229,7 @@ namespace EntityCache.Business.Report
                 case EnAggregateReportType.Week:
                     // The week number uses the FirstFullWeek rule and is followed by the year of
                     // the converted date and the start and end of the week.
-                    return Utilities.GetTranslate("هفته") + $"({Calendar.GetWeekNumber(dateM.Value, CalendarWeekRule.FirstFullWeek)}){Calendar.GetYearOfDateSh(Calendar.MiladiToCalture(dateM))} (" + Utilities.GetTranslate("از") + " " + Calendar.MiladiToCalture(startDate) + Utilities.GetTranslate(" الی") + " " + Calendar.MiladiToCalture(endDate) + ")";
+                    return PacketParser.Utilities.GetTranslate("هفته") + $"({Calendar.GetWeekNumber(dateM.Value, CalendarWeekRule.FirstFullWeek)}){Calendar.GetYearOfDateSh(Calendar.MiladiToCalture(dateM))} (" + PacketParser.Utilities.GetTranslate("از") + " " + Calendar.MiladiToCalture(startDate) + PacketParser.Utilities.GetTranslate(" الی") + " " + Calendar.MiladiToCalture(endDate) + ")";
                 case EnAggregateReportType.Month:
                     return $"{Calendar.GetMonthName(Calendar.MiladiToCalture(dateM))} {Calendar.GetYearOfDateSh(Calendar.MiladiToCalture(dateM))}";
                 default:
@@ -247,11 +247,11 @@ namespace EntityCache.Business.Report
             switch (tajmieeType)
             {
                 case EnAggregateReportType.Day:
-                    return Utilities.GetTranslate("بابت فاکتور روز") + " " + Calendar.MiladiToCalture(dateM);
+                    return PacketParser.Utilities.GetTranslate("بابت فاکتور روز") + " " + Calendar.MiladiToCalture(dateM);
                 case EnAggregateReportType.Week:
-                    return Utilities.GetTranslate("بابت فاکتور هفته") + $" ({Calendar.GetWeekNumber(dateM.Value, CalendarWeekRule.FirstFullWeek)}) {Calendar.GetYearOfDateSh(Calendar.MiladiToCalture(dateM))}";
+                    return PacketParser.Utilities.GetTranslate("بابت فاکتور هفته") + $" ({Calendar.GetWeekNumber(dateM.Value, CalendarWeekRule.FirstFullWeek)}) {Calendar.GetYearOfDateSh(Calendar.MiladiToCalture(dateM))}";
                 case EnAggregateReportType.Month:
-                    return Utilities.GetTranslate("بابت فاکتور ") + " " + Calendar.GetMonthName(dateM.Value) + " " + Utilities.GetTranslate("ماه");
+                    return PacketParser.Utilities.GetTranslate("بابت فاکتور ") + " " + Calendar.GetMonthName(dateM.Value) + " " + PacketParser.Utilities.GetTranslate("ماه");
                 default:
                     throw new NotImplementedException();
             }

@@ -12,7 +12,7 @@ using PacketParser.Multimedia.Image;
 using PacketParser.PersianCalenders.NodaTimeUtilities;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using PacketParser.TransferLayer.Waiters.AOC.Basic;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Collections.Generic;

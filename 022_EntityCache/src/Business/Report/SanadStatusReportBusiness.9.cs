@@ -4,23 +4,17 @@ using EntityCache.Interfaces.Sync;
 using EntityCache.Mapping;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using EntityCache.Models;
-using EntityCache.Models.ModelView;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.BusinessLayer.Models.EntityWeb;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities.MetaData;
 using PacketParser.EventArgs;
-using PacketParser.Models.FormModels;
-using PacketParser.SProcs;
-using PacketParser.TransferLayer.Waiters.Accounting.Bank;
-using PacketParser.TransferLayer.Waiters.Accounting.Inventory;
 using PacketParser.TransferLayer.Waiters.Accounting.Product;
 using Serilog;
 using System;
@@ -30,15 +24,8 @@ using System.Linq;
 using System.Xml.Serialization;
 using EntityCache.Interfaces;
 using System.Threading;
-using EntityCache.Utility;
-using PacketParser.Models.Messaging;
-using PacketParser.Helpers;
-using PacketParser.Interfaces;
-using VBReferenced;
-using PacketParser.Documents.Enums;
 using PacketParser.Access.SanadStatusAccess.DefautAccess.BaseClasses;
 using PacketParser.Access.SanadStatusAccess;
-using PacketParser.Documents;
 using PacketParser.Access.SanadStatusAccess.DefautAccess;
 
 namespace EntityCache.Business.Report
@@ -56,7 +43,7 @@ namespace EntityCache.Business.Report
             set { _name = PacketParser.Text.FixString(value); }
         }
         public Document AsType { get; set; }
-        public string AsTypeName => Utilities.GetDisplay<Document>(AsType);
+        public string AsTypeName => PacketParser.Utilities.GetDisplay<Document>(AsType);
         public string Description { get; set; }
         public DateTime Modified { get; set; }
         public bool Status { get; set; }

@@ -82,8 +82,8 @@ public class SumKolBusiness : IHasContext
         get
         {
             if ((SanadType == SanadType.OpenDoc || SanadType == SanadType.CloseDoc || SanadType == SanadType.SegregationDoc))
-                return Utilities.GetDisplay(SanadType);
-            return Utilities.GetMonthName(this.Month);
+                return PacketParser.Utilities.GetDisplay(SanadType);
+            return PacketParser.Utilities.GetMonthName(this.Month);
         }
     }
 
@@ -123,7 +123,7 @@ public class SumKolBusiness : IHasContext
     /// DateRange, when set by GenerateSumAsync, wins; otherwise special document types show their
     /// type name and ordinary rows their Persian date.
     /// </summary>
-    public string DateSh { get { return string.IsNullOrEmpty(this.DateRange) ? (SanadType == SanadType.OpenDoc || SanadType == SanadType.CloseDoc || SanadType == SanadType.SegregationDoc) ? Utilities.GetDisplay(SanadType) : Calendar.MiladiToShamsi(this.DateM) : this.DateRange; } }
+    public string DateSh { get { return string.IsNullOrEmpty(this.DateRange) ? (SanadType == SanadType.OpenDoc || SanadType == SanadType.CloseDoc || SanadType == SanadType.SegregationDoc) ? PacketParser.Utilities.GetDisplay(SanadType) : Calendar.MiladiToShamsi(this.DateM) : this.DateRange; } }
     public decimal Remain { get; set; }
 
     public int Ordinal { get; internal set; }
@@ -352,7 +352,7 @@ public class SumKolBusiness : IHasContext
         if (dateM == null)
             return "";
         if ((item.SanadType == SanadType.OpenDoc || item.SanadType == SanadType.CloseDoc || item.SanadType == SanadType.SegregationDoc))
-            return "بابت سند " + Utilities.GetDisplay(item.SanadType);
+            return "بابت سند " + PacketParser.Utilities.GetDisplay(item.SanadType);
         switch (tajmieeType)
         {
             case EnDaftarRoznameReportType.Day:

@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.DataBaseCache;
 
 namespace EntityCache.Business.Report
 {

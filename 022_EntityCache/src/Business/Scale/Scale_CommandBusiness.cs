@@ -7,7 +7,7 @@ namespace EntityCache.Business.Scale
 	/// One command record sent to a scale. It is tied to the scale through ScaleGuid, and the send
 	/// time is stored both as a DateTime and as a Shamsi string.
 	/// </summary>
-	public class Scale_CommandBusiness : IScale_Command
+	public class Scale_CommandBusiness : IScale_Command, PacketParser.Entities.Interfaces.IHasContext
 	{
 		public Scale_CommandBusiness(string contextGuid)
 		{

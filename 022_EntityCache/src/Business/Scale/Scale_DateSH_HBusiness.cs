@@ -7,7 +7,7 @@ namespace EntityCache.Business.Scale
 	/// Records the factor number a scale had at a given update time. BatchGuid is an int despite
 	/// its name.
 	/// </summary>
-	public class Scale_DateSH_HBusiness : IScale_DateSH_H
+	public class Scale_DateSH_HBusiness : IScale_DateSH_H, PacketParser.Entities.Interfaces.IHasContext
 	{
 		public Scale_DateSH_HBusiness(string contextGuid)
 		{

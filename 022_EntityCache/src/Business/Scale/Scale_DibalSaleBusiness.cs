@@ -7,7 +7,7 @@ namespace EntityCache.Business.Scale
 	/// One sale read from a scale. Raw and its date and time strings keep the received text, and
 	/// Parsed flags whether the numeric fields have been filled in.
 	/// </summary>
-	public class Scale_DibalSaleBusiness : IScale_DibalSale
+	public class Scale_DibalSaleBusiness : IScale_DibalSale, PacketParser.Entities.Interfaces.IHasContext
 	{
 		public Scale_DibalSaleBusiness(string contextGuid)
 		{

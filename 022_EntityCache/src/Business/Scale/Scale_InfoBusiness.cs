@@ -7,7 +7,7 @@ namespace EntityCache.Business.Scale
 	/// Connection and accounting settings for one scale, keyed by ScaleGuid. Deleted is a flag
 	/// separate from Status.
 	/// </summary>
-	public class Scale_InfoBusiness : IScale_Info
+	public class Scale_InfoBusiness : IScale_Info, PacketParser.Entities.Interfaces.IHasContext
 	{
 		public Scale_InfoBusiness(string contextGuid)
 		{

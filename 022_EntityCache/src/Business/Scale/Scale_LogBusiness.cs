@@ -6,7 +6,7 @@ namespace EntityCache.Business.Scale
 	/// <summary>
 	/// Free-text log entry for scale activity, timestamped by DateM.
 	/// </summary>
-	public class Scale_LogBusiness : IScale_Log
+	public class Scale_LogBusiness : IScale_Log, PacketParser.Entities.Interfaces.IHasContext
 	{
 		public Scale_LogBusiness(string contextGuid)
 		{

@@ -2,34 +2,13 @@ using System;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
 using System.Timers;
-using EntityCache.Utility;
-using Microsoft.AspNetCore.Mvc;
 using EntityCache.Models;
-using EntityCache.Models.Scale;
-using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.SqlServer.Server;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PacketParser.BaseItems;
-using PacketParser.BaseServices.FromOutput;
-using PacketParser.BaseServices.FromPublic;
-using PacketParser.BaseServices.FromPublic.Hubs;
-using PacketParser.Classes;
-using PacketParser.Classes.StaticClasses;
-using PacketParser.DataAccess.Context;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Scale;
-using PacketParser.EventHandlers;
-using PacketParser.Extensions.ConsoleExtension;
-using PacketParser.Extensions.DataProcesses;
-using PacketParser.Extensions.EntityExtension;
-using PacketParser.Extensions.EntityExtension.Utility;
-using PacketParser.Extensions.Http.AspNetCore;
-using PacketParser.Gateways.ToNetwork;
-using PacketParser.LogManager;
-using PacketParser.Models.Message.Receive;
-using PacketParser.Models.Message.Send;
 
 namespace EntityCache.Business.Scale
 {
@@ -37,7 +16,7 @@ namespace EntityCache.Business.Scale
     /// Plain record for one scale memory slot. It keeps no logic of its own, so every value is
     /// whatever the caller last assigned.
     /// </summary>
-    public class Scale_MemBusiness : IScale_Mem
+    public class Scale_MemBusiness : IScale_Mem, PacketParser.Entities.Interfaces.IHasContext
     {
         /// <summary>
         /// The constructor sets only ContextGuid. Every Guid starts as Guid.Empty, the dates start

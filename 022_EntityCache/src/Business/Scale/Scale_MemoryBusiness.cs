@@ -7,7 +7,7 @@ namespace EntityCache.Business.Scale
 	/// One memory slot on a scale, linked to a product, with its price and totals. The memory
 	/// number is held as a short here but as an int in the history record.
 	/// </summary>
-	public class Scale_MemoryBusiness : IScale_Memory
+	public class Scale_MemoryBusiness : IScale_Memory, PacketParser.Entities.Interfaces.IHasContext
 	{
 		public Scale_MemoryBusiness(string contextGuid)
 		{

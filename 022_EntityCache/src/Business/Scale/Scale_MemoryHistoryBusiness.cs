@@ -7,7 +7,7 @@ namespace EntityCache.Business.Scale
 	/// Snapshot of a scale memory slot at a given date. Product code, name and barcode are copied
 	/// as text, not referenced by Guid.
 	/// </summary>
-	public class Scale_MemoryHistoryBusiness : IScale_MemoryHistory
+	public class Scale_MemoryHistoryBusiness : IScale_MemoryHistory, PacketParser.Entities.Interfaces.IHasContext
 	{
 		public Scale_MemoryHistoryBusiness(string contextGuid)
 		{

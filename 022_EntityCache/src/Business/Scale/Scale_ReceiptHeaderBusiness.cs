@@ -2,34 +2,13 @@ using System;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
 using System.Timers;
-using EntityCache.Utility;
-using Microsoft.AspNetCore.Mvc;
 using EntityCache.Models;
-using EntityCache.Models.Scale;
-using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.SqlServer.Server;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PacketParser.BaseItems;
-using PacketParser.BaseServices.FromOutput;
-using PacketParser.BaseServices.FromPublic;
-using PacketParser.BaseServices.FromPublic.Hubs;
-using PacketParser.Classes;
-using PacketParser.Classes.StaticClasses;
-using PacketParser.DataAccess.Context;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Scale;
-using PacketParser.EventHandlers;
-using PacketParser.Extensions.ConsoleExtension;
-using PacketParser.Extensions.DataProcesses;
-using PacketParser.Extensions.EntityExtension;
-using PacketParser.Extensions.EntityExtension.Utility;
-using PacketParser.Extensions.Http.AspNetCore;
-using PacketParser.Gateways.ToNetwork;
-using PacketParser.LogManager;
-using PacketParser.Models.Message.Receive;
-using PacketParser.Models.Message.Send;
 
 namespace EntityCache.Business.Scale
 {
@@ -37,7 +16,7 @@ namespace EntityCache.Business.Scale
     /// Plain record for a receipt header. Its totals are stored values, and this class never
     /// recomputes them from the detail lines.
     /// </summary>
-    public class Scale_ReceiptHeaderBusiness : IScale_ReceiptHeader
+    public class Scale_ReceiptHeaderBusiness : IScale_ReceiptHeader, PacketParser.Entities.Interfaces.IHasContext
     {
         /// <summary>
         /// Only ContextGuid is set here. All totals start at 0 and ReceiptTime starts as

@@ -107,7 +107,7 @@ namespace EntityCache.Business.Tickets
 
         public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).GlobalDatabaseManager;
 
-        public Task StatusChanged(List<TicketDetBusiness> detBusiness) => Utilities.RaiseEvent(OnStatusChange, null, detBusiness);
+        public Task StatusChanged(List<TicketDetBusiness> detBusiness) => PacketParser.Utilities.RaiseEvent(OnStatusChange, null, detBusiness);
 
         internal Task<ReturnedSaveFuncInfo> CheckValidationAsync(CancellationToken token, string tranName)
         {

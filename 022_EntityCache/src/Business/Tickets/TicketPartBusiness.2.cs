@@ -1,4 +1,3 @@
-using EntityCache.Business.Ticket;
 using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 
 namespace EntityCache.Business.Tickets

@@ -1,7 +1,6 @@
 using EntityCache.Business.OrderDepot;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
-using EntityCache.Mapping.BusinessMappers.Orders;
 using PacketParser.BusinessLayer;
 using PacketParser.Caching;
 using PacketParser.Entities;

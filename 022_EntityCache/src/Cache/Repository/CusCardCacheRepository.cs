@@ -2,7 +2,6 @@ using EntityCache.Business;
 using EntityCache.Business.Customers;
 using EntityCache.Core.Repository;
 using EntityCache.Core.Repository.Accounting;
-using PacketParser.Business;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Caching;
 using PacketParser.Entities;

@@ -1,5 +1,4 @@
 using EntityCache.Business;
-using EntityCache.Cache.Repository.Models;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Mapping.BusinessMappers.Customer;

@@ -3,7 +3,6 @@ using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser.Caching;
-using PacketParser.CommonSystems.Extentions;
 using PacketParser.Entities;
 using PacketParser.Entities.Filters;
 using PacketParser.Mapping;

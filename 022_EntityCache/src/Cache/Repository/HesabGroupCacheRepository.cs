@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Coding.ReportsT;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using Serilog;
-using PacketParser.Business;
 using PacketParser.Entities;
 using PacketParser.Filters.Hotel;
 

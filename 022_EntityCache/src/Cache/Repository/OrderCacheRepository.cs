@@ -1,7 +1,6 @@
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
-using EntityCache.Facade;
 using EntityCache.Business.Accounting;
 using EntityCache.Mapping.BusinessMappers.OrderDepot;
 using EntityCache.Services;
@@ -10,8 +9,6 @@ using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using PacketParser.Mapping;
-using PacketParser.Mapping.ForPrint;
-using PacketParser.Utilses.Extensions;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -14,9 +14,7 @@ using PacketParser.BusinessLayer.Models;
 using EntityCache.Business.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using PacketParser.Filters;
-using ClientHub.M;
 using EntityCache.Mapping.BusinessMappers.Attendance;
-using PacketParser.Extentions;
 
 namespace EntityCache.Cache.Repository
 {

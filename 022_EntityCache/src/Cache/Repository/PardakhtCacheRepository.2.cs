@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Core.Cache;
 using EntityCache.Core.Repository;
 using EntityCache.Business;
 using PacketParser.Entities;

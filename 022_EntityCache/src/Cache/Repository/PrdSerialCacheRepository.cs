@@ -1,4 +1,3 @@
-using PacketParser.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using PacketParser.BusinessLayer;

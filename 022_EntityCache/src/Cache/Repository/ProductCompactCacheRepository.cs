@@ -2,7 +2,6 @@ using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Mapping;
-using EntityCache.Settings;
 
 using Newtonsoft.Json;
 

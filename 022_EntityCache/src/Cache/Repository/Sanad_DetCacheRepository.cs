@@ -15,10 +15,7 @@ using PacketParser.BusinessLayer.Models;
 using EntityCache.Business.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using PacketParser.Filters;
-using ClientHub.M;
 using EntityCache.Mapping.BusinessMappers.Attendance;
-using EntityCache.Objects;
-using PacketParser.SReport._Base;
 using EntityCache.Mapping.BusinessMappers.Sanad;
 
 namespace EntityCache.Cache.Repository

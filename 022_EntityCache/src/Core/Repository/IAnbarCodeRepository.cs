@@ -1,4 +1,3 @@
-using PacketParser.BusinessLayer.Models.Anbar;
 
 namespace EntityCache.Core.Repository
 {

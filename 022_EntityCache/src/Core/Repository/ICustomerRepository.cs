@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using EntityCache.Business;
-using EntityCache.Business.Details;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using EntityCache.Business.Indexes;
 using PacketParser.BusinessLayer;
 using System.Threading;
 

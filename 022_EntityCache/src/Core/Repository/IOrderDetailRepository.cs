@@ -4,9 +4,6 @@ using System.Threading.Tasks;
 using EntityCache.Business;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Models;
-using PacketParser.Entities.Repository;
-using PacketParser.Entities.Sorting;
 using PacketParser.BusinessLayer;
 using EntityCache.Core.Repository;
 

@@ -1,7 +1,6 @@
 using EntityCache.Business.Products;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Data;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
 using PacketParser.Records.Products;

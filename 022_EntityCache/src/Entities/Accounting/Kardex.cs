@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.Entities.Committed;
 using PacketParser.Entities.Interfaces.Accounting;
 using System;
 

@@ -1,5 +1,4 @@
 using EntityCache.Business;
-using EntityCache.Mapping.BaseMapperLists;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;

@@ -1,14 +1,12 @@
 using EntityCache.Business;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
-using PacketParser.Extensions;
 using PacketParser.Mapping;
 using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Extensions.Generic;
 
 namespace EntityCache.Mapping.BusinessMappers
 {

@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Abstracts.Global;
 using EntityCache.Business;
-using EntityCache.ClientHub.Hubs;
-using EntityCache.SignalR;
-using PacketParser.Enums;
 using PacketParser.Mapping;
-using PacketParser.PacketParsers;
 using Serilog;
 using ParseCommand = PacketParser.Data.ParseCommand;
 namespace EntityCache.Mapping.BusinessMappers

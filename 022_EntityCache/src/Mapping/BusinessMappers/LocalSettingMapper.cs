@@ -3,14 +3,9 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business;
-using EntityCache.ClientHub.Hubs;
-using EntityCache.Enum;
-using EntityCache.SignalR;
 using PacketParser.Entities;
 using PacketParser.Entities.Global.LocalSetting;
-using PacketParser.Enums;
 using PacketParser.Mapping;
-using PacketParser.PacketParsers;
 using Serilog;
 
 namespace EntityCache.Mapping.BusinessMappers

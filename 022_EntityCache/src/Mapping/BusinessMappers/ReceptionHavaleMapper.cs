@@ -1,11 +1,9 @@
 using EntityCache.Business;
 using PacketParser;
-using PacketParser.ATorServiceClient;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using ClientHub;
 using Serilog;
-using SignalRCoreConnection;
 using System;
 using System.Collections.Generic;
 using System.Threading;

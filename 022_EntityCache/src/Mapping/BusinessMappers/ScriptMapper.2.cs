@@ -6,7 +6,6 @@ using PacketParser.Mapping;
 using PacketParser.Entities;
 using EntityCache.Business;
 using System.Runtime.CompilerServices;
-using UtilityLibrary.Tools;
 using System;
 using Serilog;
 

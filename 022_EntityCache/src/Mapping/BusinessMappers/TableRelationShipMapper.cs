@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Threading;
 using Serilog;
-using PacketParser.Extensions;
 
 namespace EntityCache.Mapping.BusinessMappers
 {

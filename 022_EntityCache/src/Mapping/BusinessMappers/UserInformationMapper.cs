@@ -6,10 +6,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Threading;
 using Serilog;
-using PacketParser.Processing;
-using PacketParser.DTO.Enums;
-using PacketParser.Interfaces;
-using PacketParser.Extensions;
 
 namespace EntityCache.Mapping.BusinessMappers
 {

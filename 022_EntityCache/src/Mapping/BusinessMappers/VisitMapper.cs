@@ -1,6 +1,5 @@
 using EntityCache.Business;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using PacketParser.Mapping;
 using Serilog;
 using System;

@@ -1,6 +1,4 @@
 using EntityCache.Business.Global;
-using PacketParser.BusinessLayer.DTO.Global;
-using PacketParser.DataLayer.Global;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;

@@ -1,8 +1,5 @@
 using EntityCache.Business.Global;
-using PacketParser.BusinessLayer.DTO.Global;
-using PacketParser.DataLayer.Global;
 using PacketParser.Entities;
-using PacketParser.Entities.PartClasses;
 using PacketParser.Mapping;
 using Serilog;
 using System;

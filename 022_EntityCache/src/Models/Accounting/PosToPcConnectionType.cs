@@ -1,6 +1,5 @@
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.PartClasses.Accounting;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;

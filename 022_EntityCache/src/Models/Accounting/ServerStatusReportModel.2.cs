@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
-using PacketParser.DataBase;
 using PacketParser.BusinessLayer;
 using EntityCache.Repository;
 

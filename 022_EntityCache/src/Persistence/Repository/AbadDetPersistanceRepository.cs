@@ -61,7 +61,7 @@ namespace EntityCache.Persistence.Repository
          IItemAsyncMapper<AbadDetBusiness, AbadDet>,
          IItemAsyncMapper<AbadDet, AbadDetBusiness>
         {
-            public async Task<AbadDet> MapAsync(string contextGuid, AbadDetBusiness source, AbadDet destination = null, string tranName = "")
+            public async Task<AbadDet> MapAsync(string contextGuid, AbadDetBusiness source, AbadDet destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -95,7 +95,7 @@ namespace EntityCache.Persistence.Repository
             }
 
 
-            public async Task<AbadDetBusiness> MapAsync(string contextGuid, AbadDet source, AbadDetBusiness destination = null, string tranName = "")
+            public async Task<AbadDetBusiness> MapAsync(string contextGuid, AbadDet source, AbadDetBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -130,12 +130,12 @@ namespace EntityCache.Persistence.Repository
             /// List mapping is handed off per item to this mapper, so the null and error rules
             /// above hold for each line.
             /// </summary>
-            public Task<List<AbadDet>> MapListAsync(string contextGuid, IEnumerable<AbadDetBusiness> source, List<AbadDet> destination, string tranName = "")
+            public Task<List<AbadDet>> MapListAsync(string contextGuid, IEnumerable<AbadDetBusiness> source, List<AbadDet> destination, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<AbadDetBusiness>> MapListAsync(string contextGuid, IEnumerable<AbadDet> source, List<AbadDetBusiness> destination, string tranName = "")
+            public Task<List<AbadDetBusiness>> MapListAsync(string contextGuid, IEnumerable<AbadDet> source, List<AbadDetBusiness> destination, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -123,7 +123,7 @@ namespace EntityCache.Persistence.Repository
             /// destination when given. A null source yields null; an exception part way leaves a
             /// partly filled record that is still returned.
             /// </summary>
-            public async Task<BackupLog> MapAsync(string contextGuid, BackupLogBusiness source, BackupLog destination = null, string tranName = "")
+            public async Task<BackupLog> MapAsync(string contextGuid, BackupLogBusiness source, BackupLog destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source == null) return destination = null;
                 try
@@ -157,7 +157,7 @@ namespace EntityCache.Persistence.Repository
             /// Reverse mapping; also stamps the caller's context on the business object, even when
             /// an existing destination is reused.
             /// </summary>
-            public async Task<BackupLogBusiness> MapAsync(string contextGuid, BackupLog source, BackupLogBusiness destination = null, string tranName = "")
+            public async Task<BackupLogBusiness> MapAsync(string contextGuid, BackupLog source, BackupLogBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source == null) return destination = null;
                 try
@@ -190,10 +190,10 @@ namespace EntityCache.Persistence.Repository
             /// <summary>
             /// List mapping is delegated to MapperUtilities using this same single-item mapper.
             /// </summary>
-            public Task<List<BackupLog>> MapListAsync(string contextGuid, IEnumerable<BackupLogBusiness> source, List<BackupLog> destination = null, string tranName = "")
+            public Task<List<BackupLog>> MapListAsync(string contextGuid, IEnumerable<BackupLogBusiness> source, List<BackupLog> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
-            public Task<List<BackupLogBusiness>> MapListAsync(string contextGuid, IEnumerable<BackupLog> source, List<BackupLogBusiness> destination = null, string tranName = "")
+            public Task<List<BackupLogBusiness>> MapListAsync(string contextGuid, IEnumerable<BackupLog> source, List<BackupLogBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 

@@ -77,7 +77,7 @@ namespace EntityCache.Persistence.Repository
             /// passed. Null source gives null; on an exception the partly filled record is still
             /// returned after logging.
             /// </summary>
-            public async Task<BackupSchedule> MapAsync(string contextGuid, BackupScheduleBusiness source, BackupSchedule destination = null, string tranName = "")
+            public async Task<BackupSchedule> MapAsync(string contextGuid, BackupScheduleBusiness source, BackupSchedule destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source == null) return destination = null;
                 try
@@ -105,7 +105,7 @@ namespace EntityCache.Persistence.Repository
             /// Reverse mapping; the context is always overwritten with the caller's value,
             /// including on a reused destination.
             /// </summary>
-            public async Task<BackupScheduleBusiness> MapAsync(string contextGuid, BackupSchedule source, BackupScheduleBusiness destination = null, string tranName = "")
+            public async Task<BackupScheduleBusiness> MapAsync(string contextGuid, BackupSchedule source, BackupScheduleBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source == null) return destination = null;
                 try
@@ -133,10 +133,10 @@ namespace EntityCache.Persistence.Repository
             /// Both list overloads defer to MapperUtilities with this mapper as the per-item
             /// converter.
             /// </summary>
-            public Task<List<BackupSchedule>> MapListAsync(string contextGuid, IEnumerable<BackupScheduleBusiness> source, List<BackupSchedule> destination = null, string tranName = "")
+            public Task<List<BackupSchedule>> MapListAsync(string contextGuid, IEnumerable<BackupScheduleBusiness> source, List<BackupSchedule> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
-            public Task<List<BackupScheduleBusiness>> MapListAsync(string contextGuid, IEnumerable<BackupSchedule> source, List<BackupScheduleBusiness> destination = null, string tranName = "")
+            public Task<List<BackupScheduleBusiness>> MapListAsync(string contextGuid, IEnumerable<BackupSchedule> source, List<BackupScheduleBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 

@@ -55,7 +55,7 @@ namespace EntityCache.Persistence.Repository
             /// Copies the settings fields, including the password exactly as held, onto a record. A
             /// null source gives null; a failure part way still returns what was copied.
             /// </summary>
-            public async Task<BackupSettings> MapAsync(string contextGuid, BackupSettingsBusiness source, BackupSettings destination = null, string tranName = "")
+            public async Task<BackupSettings> MapAsync(string contextGuid, BackupSettingsBusiness source, BackupSettings destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source == null) return destination = null;
                 try
@@ -81,7 +81,7 @@ namespace EntityCache.Persistence.Repository
             /// Reverse mapping; stamps the caller's context even when a destination object is
             /// supplied.
             /// </summary>
-            public async Task<BackupSettingsBusiness> MapAsync(string contextGuid, BackupSettings source, BackupSettingsBusiness destination = null, string tranName = "")
+            public async Task<BackupSettingsBusiness> MapAsync(string contextGuid, BackupSettings source, BackupSettingsBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source == null) return destination = null;
                 try
@@ -106,10 +106,10 @@ namespace EntityCache.Persistence.Repository
             /// <summary>
             /// List mapping runs through MapperUtilities with this single-item mapper.
             /// </summary>
-            public Task<List<BackupSettings>> MapListAsync(string contextGuid, IEnumerable<BackupSettingsBusiness> source, List<BackupSettings> destination = null, string tranName = "")
+            public Task<List<BackupSettings>> MapListAsync(string contextGuid, IEnumerable<BackupSettingsBusiness> source, List<BackupSettings> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
-            public Task<List<BackupSettingsBusiness>> MapListAsync(string contextGuid, IEnumerable<BackupSettings> source, List<BackupSettingsBusiness> destination = null, string tranName = "")
+            public Task<List<BackupSettingsBusiness>> MapListAsync(string contextGuid, IEnumerable<BackupSettings> source, List<BackupSettingsBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 

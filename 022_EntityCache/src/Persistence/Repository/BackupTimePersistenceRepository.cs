@@ -73,7 +73,7 @@ namespace EntityCache.Persistence.Repository
             /// Contains no await, so it completes synchronously and returns an already finished
             /// task.
             /// </summary>
-            public async Task<BackupTime> MapAsync(string contextGuid, BackupTimeBusiness source, BackupTime destination = null, string tranName = "")
+            public async Task<BackupTime> MapAsync(string contextGuid, BackupTimeBusiness source, BackupTime destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -99,7 +99,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<BackupTimeBusiness> MapAsync(string contextGuid, BackupTime source, BackupTimeBusiness destination = null, string tranName = "")
+            public async Task<BackupTimeBusiness> MapAsync(string contextGuid, BackupTime source, BackupTimeBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -129,8 +129,8 @@ namespace EntityCache.Persistence.Repository
             /// List mapping delegates to the single-item MapAsync through this instance, so the
             /// same null and error rules apply per item.
             /// </summary>
-            public Task<List<BackupTime>> MapListAsync(string contextGuid, IEnumerable<BackupTimeBusiness> source, List<BackupTime> destination = null, string tranName = "") => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
-            public Task<List<BackupTimeBusiness>> MapListAsync(string contextGuid, IEnumerable<BackupTime> source, List<BackupTimeBusiness> destination = null, string tranName = "") => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            public Task<List<BackupTime>> MapListAsync(string contextGuid, IEnumerable<BackupTimeBusiness> source, List<BackupTime> destination = null, string tranName = "", System.Threading.CancellationToken token = default) => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            public Task<List<BackupTimeBusiness>> MapListAsync(string contextGuid, IEnumerable<BackupTime> source, List<BackupTimeBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default) => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             #endregion
         }
         #endregion

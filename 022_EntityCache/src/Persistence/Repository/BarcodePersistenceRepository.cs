@@ -8,10 +8,8 @@ using EntityCache.Business;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;
 using PacketParser.Entities;
-using PacketParser.Interfaces;
 using PacketParser.Mapping;
 using PacketParser.BusinessLayer;
-using PacketParser.BaseTools;
 
 namespace EntityCache.Persistence.Repository
 {
@@ -237,7 +235,7 @@ namespace EntityCache.Persistence.Repository
         /// </summary>
         private class mapper : IItemAsyncMapper<BarcodeBusiness, Barcode>, IItemAsyncMapper<Barcode, BarcodeBusiness>
         {
-            public async Task<Barcode> MapAsync(string contextGuid, BarcodeBusiness source, Barcode destination = null, string tranName = "")
+            public async Task<Barcode> MapAsync(string contextGuid, BarcodeBusiness source, Barcode destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -266,7 +264,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<BarcodeBusiness> MapAsync(string contextGuid, Barcode source, BarcodeBusiness destination = null, string tranName = "")
+            public async Task<BarcodeBusiness> MapAsync(string contextGuid, Barcode source, BarcodeBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -298,14 +296,14 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<Barcode>> MapListAsync(string contextGuid, IEnumerable<BarcodeBusiness> source, List<Barcode> destination = null, string tranName = "")
+            public Task<List<Barcode>> MapListAsync(string contextGuid, IEnumerable<BarcodeBusiness> source, List<Barcode> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // List mapping goes through the shared extension with this mapper, so each item
                 // uses the single-item MapAsync above.
                 return source.MapListAsync(contextGuid, this, destination: destination, tranName: tranName);
             }
 
-            public Task<List<BarcodeBusiness>> MapListAsync(string contextGuid, IEnumerable<Barcode> source, List<BarcodeBusiness> destination = null, string tranName = "")
+            public Task<List<BarcodeBusiness>> MapListAsync(string contextGuid, IEnumerable<Barcode> source, List<BarcodeBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination: destination, tranName: tranName);
             }

@@ -126,7 +126,7 @@ namespace EntityCache.Persistence.Repository
         /// </summary>
         private class mapper : IItemAsyncMapper<ContactUsBusiness, ContactUs>, IItemAsyncMapper<ContactUs, ContactUsBusiness>
         {
-            public async Task<ContactUs> MapAsync(string contextGuid, ContactUsBusiness source, ContactUs destination = null, string tranName = "")
+            public async Task<ContactUs> MapAsync(string contextGuid, ContactUsBusiness source, ContactUs destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -189,7 +189,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<ContactUsBusiness> MapAsync(string contextGuid, ContactUs source, ContactUsBusiness destination = null, string tranName = "")
+            public async Task<ContactUsBusiness> MapAsync(string contextGuid, ContactUs source, ContactUsBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -251,14 +251,14 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<ContactUs>> MapListAsync(string contextGuid, IEnumerable<ContactUsBusiness> source, List<ContactUs> destination = null, string tranName = "")
+            public Task<List<ContactUs>> MapListAsync(string contextGuid, IEnumerable<ContactUsBusiness> source, List<ContactUs> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // The list mapping hands each item to this mapper's single-item MapAsync through
                 // the shared extension.
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<ContactUsBusiness>> MapListAsync(string contextGuid, IEnumerable<ContactUs> source, List<ContactUsBusiness> destination = null, string tranName = "")
+            public Task<List<ContactUsBusiness>> MapListAsync(string contextGuid, IEnumerable<ContactUs> source, List<ContactUsBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

@@ -196,7 +196,7 @@ namespace EntityCache.Persistence.Repository
         /// </summary>
         private class mapper : IItemAsyncMapper<CusCardBusiness, CusCard>, IItemAsyncMapper<CusCard, CusCardBusiness>
         {
-            public async Task<CusCard> MapAsync(string contextGuid, CusCardBusiness source, CusCard destination = null, string tranName = "")
+            public async Task<CusCard> MapAsync(string contextGuid, CusCardBusiness source, CusCard destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -230,7 +230,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<CusCardBusiness> MapAsync(string contextGuid, CusCard source, CusCardBusiness destination = null, string tranName = "")
+            public async Task<CusCardBusiness> MapAsync(string contextGuid, CusCard source, CusCardBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -267,12 +267,12 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<CusCard>> MapListAsync(string contextGuid, IEnumerable<CusCardBusiness> source, List<CusCard> destination = null, string tranName = "")
+            public Task<List<CusCard>> MapListAsync(string contextGuid, IEnumerable<CusCardBusiness> source, List<CusCard> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<CusCardBusiness>> MapListAsync(string contextGuid, IEnumerable<CusCard> source, List<CusCardBusiness> destination = null, string tranName = "")
+            public Task<List<CusCardBusiness>> MapListAsync(string contextGuid, IEnumerable<CusCard> source, List<CusCardBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

@@ -73,7 +73,7 @@ namespace EntityCache.Persistence.Repository
             /// destination is filled in place rather than replaced. If copying throws, the error is
             /// logged and a partly filled destination is returned.
             /// </summary>
-            public async Task<CustomerAddress> MapAsync(string contextGuid, CustomerAddressBusiness source, CustomerAddress destination = null, string tranName = "")
+            public async Task<CustomerAddress> MapAsync(string contextGuid, CustomerAddressBusiness source, CustomerAddress destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -104,7 +104,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<CustomerAddressBusiness> MapAsync(string contextGuid, CustomerAddress source, CustomerAddressBusiness destination = null, string tranName = "")
+            public async Task<CustomerAddressBusiness> MapAsync(string contextGuid, CustomerAddress source, CustomerAddressBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -137,14 +137,14 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<System.Collections.Generic.List<CustomerAddress>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<CustomerAddressBusiness> source, System.Collections.Generic.List<CustomerAddress> destination = null, string tranName = "")
+            public Task<System.Collections.Generic.List<CustomerAddress>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<CustomerAddressBusiness> source, System.Collections.Generic.List<CustomerAddress> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // Both list overloads delegate to the shared extension with this mapper. The same
                 // value of 20 is used in each direction.
                 return source.MapListAsync(contextGuid, this, destination, tranName, 20);
             }
 
-            public Task<System.Collections.Generic.List<CustomerAddressBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<CustomerAddress> source, System.Collections.Generic.List<CustomerAddressBusiness> destination = null, string tranName = "")
+            public Task<System.Collections.Generic.List<CustomerAddressBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<CustomerAddress> source, System.Collections.Generic.List<CustomerAddressBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName, 20);
             }

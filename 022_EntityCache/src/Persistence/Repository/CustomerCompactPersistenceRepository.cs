@@ -196,7 +196,7 @@ namespace EntityCache.Persistence.Repository
             /// supplied destination is reused. If copying throws, the error is logged and a partial
             /// result is returned.
             /// </summary>
-            public async Task<CusCompactBusiness> MapAsync(string contextGuid, Customer source, CusCompactBusiness destination = null, string tranName = "")
+            public async Task<CusCompactBusiness> MapAsync(string contextGuid, Customer source, CusCompactBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -237,7 +237,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<System.Collections.Generic.List<CusCompactBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<Customer> source, System.Collections.Generic.List<CusCompactBusiness> destination = null, string tranName = "")
+            public Task<System.Collections.Generic.List<CusCompactBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<Customer> source, System.Collections.Generic.List<CusCompactBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName, 20);
             }

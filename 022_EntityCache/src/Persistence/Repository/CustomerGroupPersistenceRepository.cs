@@ -102,7 +102,7 @@ namespace EntityCache.Persistence.Repository
         private class mapper : IItemAsyncMapper<CusGroupBusiness, CustomerGroup>, IItemAsyncMapper<CustomerGroup, CusGroupBusiness>
         {
             /// <inheritdoc />
-            public async Task<CustomerGroup> MapAsync(string contextGuid, CusGroupBusiness source, CustomerGroup destination = null, string tranName = "")
+            public async Task<CustomerGroup> MapAsync(string contextGuid, CusGroupBusiness source, CustomerGroup destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -138,7 +138,7 @@ namespace EntityCache.Persistence.Repository
             
             /// <inheritdoc />
             public async Task<CusGroupBusiness> MapAsync(string contextGuid, CustomerGroup source, CusGroupBusiness destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -179,7 +179,7 @@ namespace EntityCache.Persistence.Repository
 #pragma warning disable 1998
             /// <inheritdoc />
             public async Task<List<CustomerGroup>> MapListAsync(string contextGuid, IEnumerable<CusGroupBusiness> source, List<CustomerGroup> destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // Mapping of each item is delegated to this mapper; the final argument 20 is
                 // passed through to MapperUtilities unchanged.
@@ -187,7 +187,7 @@ namespace EntityCache.Persistence.Repository
             }
             /// <inheritdoc />
             public async Task<List<CusGroupBusiness>> MapListAsync(string contextGuid, IEnumerable<CustomerGroup> source, List<CusGroupBusiness> destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return await MapperUtilities.MapListAsync<CustomerGroup, CusGroupBusiness>(source, contextGuid, this, destination, tranName, 20);
             }

@@ -6,7 +6,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.Mapping;
-using PacketParser.Persistence.Database;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -26,7 +25,7 @@ namespace EntityCache.Persistence.Repository
         PacketParser.Mapping.IItemAsyncMapper<Customer, CusBusiness>
         {
         #region PacketParser.Mapping.IItemAsyncMapper<ObjectClass1, ObjectClass2, TypeClass>
-        public async Task<Customer> MapAsync(string contextGuid, CusBusiness source, Customer destination = null, string tranName = "")
+        public async Task<Customer> MapAsync(string contextGuid, CusBusiness source, Customer destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -93,7 +92,7 @@ namespace EntityCache.Persistence.Repository
             }
             return destination;
         }
-        public async Task<CusBusiness> MapAsync(string contextGuid, Customer source, CusBusiness destination = null, string tranName = "")
+        public async Task<CusBusiness> MapAsync(string contextGuid, Customer source, CusBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
             try
             {
@@ -162,10 +161,10 @@ namespace EntityCache.Persistence.Repository
             }
             return destination;
         }
-        public Task<List<Customer>> MapListAsync(string contextGuid, IEnumerable<CusBusiness> source, List<Customer> destination = null, string tranName = "")
+        public Task<List<Customer>> MapListAsync(string contextGuid, IEnumerable<CusBusiness> source, List<Customer> destination = null, string tranName = "", CancellationToken token = default)
         => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
-        public Task<List<CusBusiness>> MapListAsync(string contextGuid, IEnumerable<Customer> source, List<CusBusiness> destination = null, string tranName = "")
+        public Task<List<CusBusiness>> MapListAsync(string contextGuid, IEnumerable<Customer> source, List<CusBusiness> destination = null, string tranName = "", CancellationToken token = default)
         => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
         #endregion

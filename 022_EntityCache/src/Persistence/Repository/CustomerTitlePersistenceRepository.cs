@@ -120,7 +120,7 @@ namespace EntityCache.Persistence.Repository
             /// A null source gives null, not an empty row. When a destination is given, it is
             /// filled in place and returned.
             /// </summary>
-            public async Task<CustomerTitle> MapAsync(string contextGuid, CusTitleBusiness source, CustomerTitle destination = null, string tranName = "")
+            public async Task<CustomerTitle> MapAsync(string contextGuid, CusTitleBusiness source, CustomerTitle destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -155,7 +155,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<CusTitleBusiness> MapAsync(string contextGuid, CustomerTitle source, CusTitleBusiness destination = null, string tranName = "")
+            public async Task<CusTitleBusiness> MapAsync(string contextGuid, CustomerTitle source, CusTitleBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -198,11 +198,11 @@ namespace EntityCache.Persistence.Repository
             /// the single-item MapAsync above.
             /// </summary>
             public Task<List<CustomerTitle>> MapListAsync(string contextGuid,
-                IEnumerable<CusTitleBusiness> source, List<CustomerTitle> destination = null, string tranName = "") =>
+                IEnumerable<CusTitleBusiness> source, List<CustomerTitle> destination = null, string tranName = "", System.Threading.CancellationToken token = default) =>
                MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
             public Task<List<CusTitleBusiness>> MapListAsync(string contextGuid,
-               IEnumerable<CustomerTitle> source, List<CusTitleBusiness> destination = null, string tranName = "") =>
+               IEnumerable<CustomerTitle> source, List<CusTitleBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default) =>
               MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
             #endregion Public

@@ -121,7 +121,7 @@ namespace EntityCache.Persistence.Repository
             /// A null source always yields null. Otherwise the given destination is reused, or a
             /// new Depot is created.
             /// </summary>
-            public async Task<Depot> MapAsync(string contextGuid, DepotBusiness source, Depot destination = null, string tranName = "")
+            public async Task<Depot> MapAsync(string contextGuid, DepotBusiness source, Depot destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -158,7 +158,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<DepotBusiness> MapAsync(string contextGuid, Depot source, DepotBusiness destination = null, string tranName = "")
+            public async Task<DepotBusiness> MapAsync(string contextGuid, Depot source, DepotBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -200,11 +200,11 @@ namespace EntityCache.Persistence.Repository
             /// Each element is mapped through this same instance by MapperUtilities.
             /// </summary>
             public Task<List<Depot>> MapListAsync(string contextGuid,
-                IEnumerable<DepotBusiness> source, List<Depot> destination = null, string tranName = "") =>
+                IEnumerable<DepotBusiness> source, List<Depot> destination = null, string tranName = "", CancellationToken token = default) =>
                MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
             public Task<List<DepotBusiness>> MapListAsync(string contextGuid,
-               IEnumerable<Depot> source, List<DepotBusiness> destination = null, string tranName = "") =>
+               IEnumerable<Depot> source, List<DepotBusiness> destination = null, string tranName = "", CancellationToken token = default) =>
               MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
             #endregion Public

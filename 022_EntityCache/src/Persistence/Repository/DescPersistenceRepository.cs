@@ -1,7 +1,6 @@
 namespace EntityCache.Persistence.Repository
 {
     using EntityCache.Business;
-    using EntityCache.Core.Controllers;
     using EntityCache.Core.Repository;
     using EntityCache.Entities;
     using PacketParser;
@@ -168,7 +167,7 @@ namespace EntityCache.Persistence.Repository
         /// </summary>
         private class mapper : IItemAsyncMapper<DescBusiness, Entities.Desc>, IItemAsyncMapper<Entities.Desc, DescBusiness>
         {
-            public async Task<Entities.Desc> MapAsync(string contextGuid, DescBusiness source, Entities.Desc destination = default, string tranName = "")
+            public async Task<Entities.Desc> MapAsync(string contextGuid, DescBusiness source, Entities.Desc destination = default, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -206,7 +205,7 @@ namespace EntityCache.Persistence.Repository
 
             }
 
-            public async Task<DescBusiness> MapAsync(string contextGuid, Entities.Desc source, DescBusiness destination = default, string tranName = "")
+            public async Task<DescBusiness> MapAsync(string contextGuid, Entities.Desc source, DescBusiness destination = default, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -248,13 +247,13 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<Entities.Desc>> MapListAsync(string contextGuid, IEnumerable<DescBusiness> source, List<Entities.Desc> destination = default, string tranName = "")
+            public Task<List<Entities.Desc>> MapListAsync(string contextGuid, IEnumerable<DescBusiness> source, List<Entities.Desc> destination = default, string tranName = "", CancellationToken token = default)
             {
                 // List mapping calls the single-item MapAsync above for each element.
                 return source.MapListAsync(contextGuid, this, destination, tranName, PacketParser.Mapping.MapperUtilities.MapTaskOptions.Default);
             }
 
-            public Task<List<DescBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.Desc> source, List<DescBusiness> destination = default, string tranName = "")
+            public Task<List<DescBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.Desc> source, List<DescBusiness> destination = default, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName, PacketParser.Mapping.MapperUtilities.MapTaskOptions.Default);
             }

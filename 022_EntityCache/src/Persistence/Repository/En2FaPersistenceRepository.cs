@@ -3,7 +3,6 @@ using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Mapping;
-using PacketParser.Repository.CommonRepositories;
 using SQLite;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -64,7 +63,7 @@ namespace EntityCache.Persistence.Repository
             /// returned.
             /// </summary>
             public async Task<En2Fa> MapAsync(string contextGuid, En2FaBusiness source, En2Fa destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -91,7 +90,7 @@ namespace EntityCache.Persistence.Repository
             /// contextGuid, whether created here or passed in.
             /// </summary>
             public async Task<En2FaBusiness> MapAsync(string contextGuid, En2Fa source, En2FaBusiness destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -119,7 +118,7 @@ namespace EntityCache.Persistence.Repository
             /// </summary>
             public Task<List<En2Fa>> MapListAsync(string contextGuid, IEnumerable<En2FaBusiness> source,
                 List<En2Fa> destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return
                     MapperUtilities.MapListAsync<En2FaBusiness, En2Fa>(source, contextGuid, this, destination, tranName);
@@ -127,7 +126,7 @@ namespace EntityCache.Persistence.Repository
 
             public Task<List<En2FaBusiness>> MapListAsync(string contextGuid, IEnumerable<En2Fa> source,
                 List<En2FaBusiness> destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return
                     MapperUtilities.MapListAsync<En2Fa, En2FaBusiness>(source, contextGuid, this, destination, tranName);

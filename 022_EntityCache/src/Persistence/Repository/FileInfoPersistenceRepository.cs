@@ -1,7 +1,6 @@
 namespace EntityCache.Persistence.Repository
 {
     using EntityCache.Business;
-    using EntityCache.Core.Controllers;
     using EntityCache.Core.Repository;
     using EntityCache.Entities;
     using PacketParser;
@@ -184,7 +183,7 @@ namespace EntityCache.Persistence.Repository
         private class mapper : IItemAsyncMapper<FileInfoBusiness, Entities.FileInfo>, IItemAsyncMapper<Entities.FileInfo, FileInfoBusiness>
         {
 
-            public async Task<Entities.FileInfo> MapAsync(string contextGuid, FileInfoBusiness source, Entities.FileInfo destination = default, string tranName = "")
+            public async Task<Entities.FileInfo> MapAsync(string contextGuid, FileInfoBusiness source, Entities.FileInfo destination = default, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -232,7 +231,7 @@ namespace EntityCache.Persistence.Repository
 
             }
 
-            public async Task<FileInfoBusiness> MapAsync(string contextGuid, Entities.FileInfo source, FileInfoBusiness destination = default, string tranName = "")
+            public async Task<FileInfoBusiness> MapAsync(string contextGuid, Entities.FileInfo source, FileInfoBusiness destination = default, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -282,12 +281,12 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<Entities.FileInfo>> MapListAsync(string contextGuid, IEnumerable<FileInfoBusiness> source, List<Entities.FileInfo> destination = null, string tranName = "")
+            public Task<List<Entities.FileInfo>> MapListAsync(string contextGuid, IEnumerable<FileInfoBusiness> source, List<Entities.FileInfo> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName, PacketParser.Mapping.MapperUtilities.MapTaskOptions.Default);
             }
 
-            public Task<List<FileInfoBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.FileInfo> source, List<FileInfoBusiness> destination = null, string tranName = "")
+            public Task<List<FileInfoBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.FileInfo> source, List<FileInfoBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName, PacketParser.Mapping.MapperUtilities.MapTaskOptions.Default);
 

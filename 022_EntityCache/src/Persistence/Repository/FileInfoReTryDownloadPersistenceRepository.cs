@@ -3,7 +3,6 @@ using EntityCache.Core.Repository;
 using EntityCache.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Interfaces;
 using PacketParser.Mapping;
 using SQLite;
 using System;
@@ -192,7 +191,7 @@ namespace EntityCache.Persistence.Repository
             public async Task<FileInfoReTryDownload> MapAsync(
                     string contextGuid,
                     FileInfoReTryDownloadBusiness source,
-                    FileInfoReTryDownload destination = null, string tranName = "")
+                    FileInfoReTryDownload destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -232,7 +231,7 @@ namespace EntityCache.Persistence.Repository
             public async Task<FileInfoReTryDownloadBusiness> MapAsync(
                 string contextGuid,
                 FileInfoReTryDownload source,
-                FileInfoReTryDownloadBusiness destination = null, string tranName = "")
+                FileInfoReTryDownloadBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -268,13 +267,13 @@ namespace EntityCache.Persistence.Repository
             }
 
             public Task<List<FileInfoReTryDownload>> MapListAsync(string contextGuid, IEnumerable<FileInfoReTryDownloadBusiness> source,
-                List<FileInfoReTryDownload> destination = null, string tranName = "")
+                List<FileInfoReTryDownload> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
             public Task<List<FileInfoReTryDownloadBusiness>> MapListAsync(string contextGuid, IEnumerable<FileInfoReTryDownload> source,
-                List<FileInfoReTryDownloadBusiness> destination = null, string tranName = "")
+                List<FileInfoReTryDownloadBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -1,10 +1,7 @@
-using EntityCache.Business.Indexes;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
-using PacketParser.Interfaces;
 using PacketParser.Mapping;
 using SQLite;
 using System;
@@ -217,7 +214,7 @@ namespace EntityCache.Persistence.Repository
             public async Task<FullTextWords> MapAsync(
                 string contextGuid,
                 FullTextWordBusiness source,
-                FullTextWords destination = default, string tranName = "")
+                FullTextWords destination = default, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -240,7 +237,7 @@ namespace EntityCache.Persistence.Repository
             public async Task<FullTextWordBusiness> MapAsync(
                 string contextGuid,
                 FullTextWords source,
-                FullTextWordBusiness destination = default, string tranName = "")
+                FullTextWordBusiness destination = default, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -262,13 +259,13 @@ namespace EntityCache.Persistence.Repository
             }
 
             public Task<List<FullTextWordBusiness>> MapListAsync(string contextGuid,
-                IEnumerable<FullTextWords> source, List<FullTextWordBusiness> destination = null, string tranName = "")
+                IEnumerable<FullTextWords> source, List<FullTextWordBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
             public Task<List<FullTextWords>> MapListAsync(string contextGuid,
-                IEnumerable<FullTextWordBusiness> source, List<FullTextWords> destination = null, string tranName = "")
+                IEnumerable<FullTextWordBusiness> source, List<FullTextWords> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

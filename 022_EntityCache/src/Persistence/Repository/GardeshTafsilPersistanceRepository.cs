@@ -4,7 +4,6 @@ using EntityCache.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Filters;
-using PacketParser.Extensions;
 using PacketParser.Mapping;
 using SQLite;
 using System;
@@ -266,7 +265,7 @@ namespace EntityCache.Persistence.Repository
         /// </summary>
         private class mapper : IItemAsyncMapper<GardeshTafsilBusiness, GardeshTafsil>, IItemAsyncMapper<GardeshTafsil, GardeshTafsilBusiness>
         {
-            public async Task<GardeshTafsil> MapAsync(string contextGuid, GardeshTafsilBusiness source, GardeshTafsil destination = null, string tranName = "")
+            public async Task<GardeshTafsil> MapAsync(string contextGuid, GardeshTafsilBusiness source, GardeshTafsil destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -328,7 +327,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<GardeshTafsilBusiness> MapAsync(string contextGuid, GardeshTafsil source, GardeshTafsilBusiness destination = null, string tranName = "")
+            public async Task<GardeshTafsilBusiness> MapAsync(string contextGuid, GardeshTafsil source, GardeshTafsilBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -391,14 +390,14 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<GardeshTafsil>> MapListAsync(string contextGuid, IEnumerable<GardeshTafsilBusiness> source, List<GardeshTafsil> destination = null, string tranName = "")
+            public Task<List<GardeshTafsil>> MapListAsync(string contextGuid, IEnumerable<GardeshTafsilBusiness> source, List<GardeshTafsil> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // Both list overloads hand off to the shared extension, passing this mapper for
                 // each item.
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<GardeshTafsilBusiness>> MapListAsync(string contextGuid, IEnumerable<GardeshTafsil> source, List<GardeshTafsilBusiness> destination = null, string tranName = "")
+            public Task<List<GardeshTafsilBusiness>> MapListAsync(string contextGuid, IEnumerable<GardeshTafsil> source, List<GardeshTafsilBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

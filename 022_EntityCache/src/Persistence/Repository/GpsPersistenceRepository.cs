@@ -31,7 +31,7 @@ namespace EntityCache.Persistence.Repository
             /// null source gives null even when a destination was passed in. If a copy throws, the
             /// error is logged and the partly filled destination is returned.
             /// </summary>
-            public async Task<Gps> MapAsync(string contextGuid, GPSBusiness source, Gps destination = null, string tranName = "")
+            public async Task<Gps> MapAsync(string contextGuid, GPSBusiness source, Gps destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -87,7 +87,7 @@ namespace EntityCache.Persistence.Repository
             /// Copying from a row always sets ContextGuid to the caller's context, even on a
             /// supplied destination, so the object belongs to the current context.
             /// </summary>
-            public async Task<GPSBusiness> MapAsync(string contextGuid, Gps source, GPSBusiness destination = null, string tranName = "")
+            public async Task<GPSBusiness> MapAsync(string contextGuid, Gps source, GPSBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -146,7 +146,7 @@ namespace EntityCache.Persistence.Repository
                 // the partly filled object rather than an exception.
                 return destination;
             }
-            public Task<List<Gps>> MapListAsync(string contextGuid, IEnumerable<GPSBusiness> source, List<Gps> destination = null, string tranName = "")
+            public Task<List<Gps>> MapListAsync(string contextGuid, IEnumerable<GPSBusiness> source, List<Gps> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source: source,
                                              contextGuid: contextGuid,
@@ -155,7 +155,7 @@ namespace EntityCache.Persistence.Repository
                                              tranName: tranName);
 
             }
-            public Task<List<GPSBusiness>> MapListAsync(string contextGuid, IEnumerable<Gps> source, List<GPSBusiness> destination = null, string tranName = "")
+            public Task<List<GPSBusiness>> MapListAsync(string contextGuid, IEnumerable<Gps> source, List<GPSBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source: source,
                                              contextGuid: contextGuid,

@@ -23,7 +23,7 @@ namespace EntityCache.Persistence.Repository
         private mapper Mapper { get; set; } = new mapper();
         private class mapper : IItemAsyncMapper<HyperLinkBusiness, HyperLink>, IItemAsyncMapper<HyperLink, HyperLinkBusiness>
         {
-            public async Task<HyperLink> MapAsync(string contextGuid, HyperLinkBusiness source, HyperLink destination = null, string tranName = "")
+            public async Task<HyperLink> MapAsync(string contextGuid, HyperLinkBusiness source, HyperLink destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -61,7 +61,7 @@ namespace EntityCache.Persistence.Repository
             /// Copying from a row always sets ContextGuid to the caller's context. A null source
             /// gives null.
             /// </summary>
-            public async Task<HyperLinkBusiness> MapAsync(string contextGuid, HyperLink source, HyperLinkBusiness destination = null, string tranName = "")
+            public async Task<HyperLinkBusiness> MapAsync(string contextGuid, HyperLink source, HyperLinkBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -97,7 +97,7 @@ namespace EntityCache.Persistence.Repository
 
             }
 
-            public Task<List<HyperLink>> MapListAsync(string contextGuid, IEnumerable<HyperLinkBusiness> source, List<HyperLink> destination = null, string tranName = "")
+            public Task<List<HyperLink>> MapListAsync(string contextGuid, IEnumerable<HyperLinkBusiness> source, List<HyperLink> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source: source,
                                              contextGuid: contextGuid,
@@ -107,7 +107,7 @@ namespace EntityCache.Persistence.Repository
 
             }
 
-            public Task<List<HyperLinkBusiness>> MapListAsync(string contextGuid, IEnumerable<HyperLink> source, List<HyperLinkBusiness> destination = null, string tranName = "")
+            public Task<List<HyperLinkBusiness>> MapListAsync(string contextGuid, IEnumerable<HyperLink> source, List<HyperLinkBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source: source,
                                              contextGuid: contextGuid,

@@ -4,7 +4,6 @@ using EntityCache.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Repository.CommonRepositories;
 using SQLite;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -199,7 +198,7 @@ namespace EntityCache.Persistence.Repository
             /// </summary>
             public async Task<LocalSetting> MapAsync(string contextGuid, LocalSettingBusiness source,
                 LocalSetting destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -223,7 +222,7 @@ namespace EntityCache.Persistence.Repository
             /// </summary>
             public async Task<LocalSettingBusiness> MapAsync(string contextGuid, LocalSetting source,
                 LocalSettingBusiness destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -244,7 +243,7 @@ namespace EntityCache.Persistence.Repository
 
             public Task<List<LocalSetting>> MapListAsync(string contextGuid, IEnumerable<LocalSettingBusiness> source,
                 List<LocalSetting> destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return
                     MapperUtilities.MapListAsync<LocalSettingBusiness, LocalSetting>(source, contextGuid, this,
@@ -254,7 +253,7 @@ namespace EntityCache.Persistence.Repository
 
             public Task<List<LocalSettingBusiness>> MapListAsync(string contextGuid, IEnumerable<LocalSetting> source,
                 List<LocalSettingBusiness> destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return
                     MapperUtilities.MapListAsync<LocalSetting, LocalSettingBusiness>(source, contextGuid, this,

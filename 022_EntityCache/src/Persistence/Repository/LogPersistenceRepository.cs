@@ -22,7 +22,7 @@ namespace EntityCache.Persistence.Repository
 
         class mapper : IItemAsyncMapper<LogBusiness, Log>, IItemAsyncMapper<Log, LogBusiness>
         {
-            public async Task<Log> MapAsync(string contextGuid, LogBusiness source, Log destination = null, string tranName = "")
+            public async Task<Log> MapAsync(string contextGuid, LogBusiness source, Log destination = null, string tranName = "", CancellationToken token = default)
             {
 
                 try
@@ -56,7 +56,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<LogBusiness> MapAsync(string contextGuid, Log source, LogBusiness destination = null, string tranName = "")
+            public async Task<LogBusiness> MapAsync(string contextGuid, Log source, LogBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
 
                 try
@@ -92,13 +92,13 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<List<Log>> MapListAsync(string contextGuid, IEnumerable<LogBusiness> source, List<Log> destination = null, string tranName = "")
+            public async Task<List<Log>> MapListAsync(string contextGuid, IEnumerable<LogBusiness> source, List<Log> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return await MapperUtilities.MapListAsync<LogBusiness, Log>(source, contextGuid, this, destination, tranName);
             }
 
 
-            public async Task<List<LogBusiness>> MapListAsync(string contextGuid, IEnumerable<Log> source, List<LogBusiness> destination = null, string tranName = "")
+            public async Task<List<LogBusiness>> MapListAsync(string contextGuid, IEnumerable<Log> source, List<LogBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return await MapperUtilities.MapListAsync<Log, LogBusiness>(source, contextGuid, this, destination, tranName);
             }

@@ -22,7 +22,7 @@ namespace EntityCache.Persistence.Repository
         public override bool HasModified => true;
         class mapper : IItemAsyncMapper<NaghzBusiness, Naghz>, IItemAsyncMapper<Naghz, NaghzBusiness>
         {
-            public async Task<Naghz> MapAsync(string contextGuid, NaghzBusiness source, Naghz destination = null, string tranName = "")
+            public async Task<Naghz> MapAsync(string contextGuid, NaghzBusiness source, Naghz destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
 
                 try
@@ -56,7 +56,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<NaghzBusiness> MapAsync(string contextGuid, Naghz source, NaghzBusiness destination = null, string tranName = "")
+            public async Task<NaghzBusiness> MapAsync(string contextGuid, Naghz source, NaghzBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
 
                 try
@@ -92,13 +92,13 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<List<Naghz>> MapListAsync(string contextGuid, IEnumerable<NaghzBusiness> source, List<Naghz> destination = null, string tranName = "")
+            public async Task<List<Naghz>> MapListAsync(string contextGuid, IEnumerable<NaghzBusiness> source, List<Naghz> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return await MapperUtilities.MapListAsync<NaghzBusiness, Naghz>(source, contextGuid, this, destination, tranName);
             }
 
 
-            public async Task<List<NaghzBusiness>> MapListAsync(string contextGuid, IEnumerable<Naghz> source, List<NaghzBusiness> destination = null, string tranName = "")
+            public async Task<List<NaghzBusiness>> MapListAsync(string contextGuid, IEnumerable<Naghz> source, List<NaghzBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return await MapperUtilities.MapListAsync<Naghz, NaghzBusiness>(source, contextGuid, this, destination, tranName);
             }

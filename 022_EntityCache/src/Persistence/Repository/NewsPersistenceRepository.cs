@@ -213,7 +213,7 @@ namespace EntityCache.Persistence.Repository
             /// A null source yields null whatever destination was passed in; a non-null destination
             /// is updated in place and returned.
             /// </summary>
-            public async Task<News> MapAsync(string contextGuid, NewsBusiness source, News destination = null, string tranName = "")
+            public async Task<News> MapAsync(string contextGuid, NewsBusiness source, News destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -252,7 +252,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<NewsBusiness> MapAsync(string contextGuid, News source, NewsBusiness destination = null, string tranName = "")
+            public async Task<NewsBusiness> MapAsync(string contextGuid, News source, NewsBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -291,12 +291,12 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<News>> MapListAsync(string contextGuid, IEnumerable<NewsBusiness> source, List<News> destination = null, string tranName = "")
+            public Task<List<News>> MapListAsync(string contextGuid, IEnumerable<NewsBusiness> source, List<News> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<NewsBusiness>> MapListAsync(string contextGuid, IEnumerable<News> source, List<NewsBusiness> destination = null, string tranName = "")
+            public Task<List<NewsBusiness>> MapListAsync(string contextGuid, IEnumerable<News> source, List<NewsBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

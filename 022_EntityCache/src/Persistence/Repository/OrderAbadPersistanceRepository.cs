@@ -153,7 +153,7 @@ namespace EntityCache.Persistence.Repository
             {
                 _abadDetRepo = abadDetRepo;
             }
-            public async Task<OrderAbad> MapAsync(string contextGuid, OrderAbadBusiness source, OrderAbad destination = null, string tranName = "")
+            public async Task<OrderAbad> MapAsync(string contextGuid, OrderAbadBusiness source, OrderAbad destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -187,7 +187,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<OrderAbadBusiness> MapAsync(string contextGuid, OrderAbad source, OrderAbadBusiness destination = null, string tranName = "")
+            public async Task<OrderAbadBusiness> MapAsync(string contextGuid, OrderAbad source, OrderAbadBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -225,12 +225,12 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<OrderAbad>> MapListAsync(string contextGuid, IEnumerable<OrderAbadBusiness> source, List<OrderAbad> destination = null, string tranName = "")
+            public Task<List<OrderAbad>> MapListAsync(string contextGuid, IEnumerable<OrderAbadBusiness> source, List<OrderAbad> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<OrderAbadBusiness>> MapListAsync(string contextGuid, IEnumerable<OrderAbad> source, List<OrderAbadBusiness> destination = null, string tranName = "")
+            public Task<List<OrderAbadBusiness>> MapListAsync(string contextGuid, IEnumerable<OrderAbad> source, List<OrderAbadBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

@@ -3,7 +3,6 @@ using EntityCache.Core.Repository;
 using EntityCache.Entities.Details;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Alarm;
 using PacketParser.Mapping;
 using SQLite;
 using System;
@@ -174,7 +173,7 @@ namespace EntityCache.Persistence.Repository
             /// On an exception the partly filled row is still returned, and the log records the
             /// line marker.
             /// </summary>
-            public async Task<OrderDetail> MapAsync(string contextGuid, OrderDetailBusiness source, OrderDetail destination = null, string tranName = "")
+            public async Task<OrderDetail> MapAsync(string contextGuid, OrderDetailBusiness source, OrderDetail destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 var line = 0;
                 try
@@ -267,7 +266,7 @@ namespace EntityCache.Persistence.Repository
             /// Row to business. The destination must already exist. On an exception the partly
             /// filled line is returned and the error is logged with the last line marker reached.
             /// </summary>
-            public async Task<OrderDetailBusiness> MapAsync(string contextGuid, OrderDetail source, OrderDetailBusiness destination = null, string tranName = "")
+            public async Task<OrderDetailBusiness> MapAsync(string contextGuid, OrderDetail source, OrderDetailBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // This check runs before the try block, so a missing destination is thrown to the
                 // caller rather than logged. The business line has to come from the order (see
@@ -380,13 +379,13 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<OrderDetail>> MapListAsync(string contextGuid, IEnumerable<OrderDetailBusiness> source, List<OrderDetail> destination = null, string tranName = "")
+            public Task<List<OrderDetail>> MapListAsync(string contextGuid, IEnumerable<OrderDetailBusiness> source, List<OrderDetail> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // List mapping reuses this instance for each item through MapperUtilities.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<OrderDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<OrderDetail> source, List<OrderDetailBusiness> destination = null, string tranName = "")
+            public Task<List<OrderDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<OrderDetail> source, List<OrderDetailBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

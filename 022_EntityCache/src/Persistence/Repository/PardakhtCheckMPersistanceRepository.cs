@@ -90,7 +90,7 @@ namespace EntityCache.Persistence.Repository
             /// Business-to-row mapping. A null source yields null. Otherwise the caller's
             /// destination is filled in place, or a new row is created.
             /// </summary>
-            public async Task<PardakhtCheckM> MapAsync(string contextGuid, PardakhtCheckMBusiness source, PardakhtCheckM destination = null, string tranName = "")
+            public async Task<PardakhtCheckM> MapAsync(string contextGuid, PardakhtCheckMBusiness source, PardakhtCheckM destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -128,7 +128,7 @@ namespace EntityCache.Persistence.Repository
             /// Row-to-business mapping. It follows the same null and in-place rules as the opposite
             /// direction.
             /// </summary>
-            public async Task<PardakhtCheckMBusiness> MapAsync(string contextGuid, PardakhtCheckM source, PardakhtCheckMBusiness destination = null, string tranName = "")
+            public async Task<PardakhtCheckMBusiness> MapAsync(string contextGuid, PardakhtCheckM source, PardakhtCheckMBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -161,13 +161,13 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<PardakhtCheckM>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckMBusiness> source, List<PardakhtCheckM> destination = null , string tranName = "")
+            public Task<List<PardakhtCheckM>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckMBusiness> source, List<PardakhtCheckM> destination = null , string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // Element mapping goes through MapperUtilities, which calls back into the per-item
                 // MapAsync on this instance.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
             }
-            public Task<List<PardakhtCheckMBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckM> source, List<PardakhtCheckMBusiness> destination = null, string tranName = "")
+            public Task<List<PardakhtCheckMBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckM> source, List<PardakhtCheckMBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
             }

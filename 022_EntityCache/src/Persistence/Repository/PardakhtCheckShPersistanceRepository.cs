@@ -153,7 +153,7 @@ namespace EntityCache.Persistence.Repository
             /// overwritten field by field. Exceptions are logged, and the destination is returned
             /// as it stands.
             /// </summary>
-            public async Task<PardakhtCheckSh> MapAsync(string contextGuid, PardakhtCheckShBusiness source, PardakhtCheckSh destination = null, string tranName = "")
+            public async Task<PardakhtCheckSh> MapAsync(string contextGuid, PardakhtCheckShBusiness source, PardakhtCheckSh destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -198,7 +198,7 @@ namespace EntityCache.Persistence.Repository
             /// Row-to-business mapping. It has the same null, reuse and exception rules as the
             /// opposite direction.
             /// </summary>
-            public async Task<PardakhtCheckShBusiness> MapAsync(string contextGuid, PardakhtCheckSh source, PardakhtCheckShBusiness destination = null, string tranName = "")
+            public async Task<PardakhtCheckShBusiness> MapAsync(string contextGuid, PardakhtCheckSh source, PardakhtCheckShBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -237,13 +237,13 @@ namespace EntityCache.Persistence.Repository
                 }
                 return destination;
             }
-            public Task<List<PardakhtCheckSh>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckShBusiness> source, List<PardakhtCheckSh> destination = null, string tranName = "")
+            public Task<List<PardakhtCheckSh>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckShBusiness> source, List<PardakhtCheckSh> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // Each element is mapped through this instance's per-item MapAsync by way of
                 // MapperUtilities.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
             }
-            public Task<List<PardakhtCheckShBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckSh> source, List<PardakhtCheckShBusiness> destination = null, string tranName = "")
+            public Task<List<PardakhtCheckShBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckSh> source, List<PardakhtCheckShBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
             }

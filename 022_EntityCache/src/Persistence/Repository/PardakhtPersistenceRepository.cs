@@ -864,7 +864,7 @@ namespace EntityCache.Persistence.Repository
             /// A null source returns null. A mapping exception is logged, and the partly filled row
             /// is still returned.
             /// </summary>
-            public async Task<EntityCache.Entities.Pardakht> MapAsync(string contextGuid, PardakhtBusiness source, EntityCache.Entities.Pardakht destination = null, string tranName = "")
+            public async Task<EntityCache.Entities.Pardakht> MapAsync(string contextGuid, PardakhtBusiness source, EntityCache.Entities.Pardakht destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -929,7 +929,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<PardakhtBusiness> MapAsync(string contextGuid, EntityCache.Entities.Pardakht source, PardakhtBusiness destination = null, string tranName = "")
+            public async Task<PardakhtBusiness> MapAsync(string contextGuid, EntityCache.Entities.Pardakht source, PardakhtBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -991,7 +991,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<PardakhtReportBusiness> MapAsync(string contextGuid, EntityCache.Entities.Pardakht source, PardakhtReportBusiness destination = null, string tranName = "")
+            public async Task<PardakhtReportBusiness> MapAsync(string contextGuid, EntityCache.Entities.Pardakht source, PardakhtReportBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -1054,19 +1054,19 @@ namespace EntityCache.Persistence.Repository
             /// The list overloads delegate to MapperUtilities, using this instance for each item.
             /// </summary>
             public Task<List<EntityCache.Entities.Pardakht>> MapListAsync(string contextGuid, IEnumerable<PardakhtBusiness> source, List<EntityCache.Entities.Pardakht> destination = null,
-                string tranName = "")
+                string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
             public Task<List<PardakhtBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Pardakht> source, List<PardakhtBusiness> destination = null,
-                string tranName = "")
+                string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
             public Task<List<PardakhtReportBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Pardakht> source, List<PardakhtReportBusiness> destination = null,
-                string tranName = "")
+                string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -419,7 +419,7 @@ namespace EntityCache.Persistence.Repository
         /// </summary>
         private class mapper : IItemAsyncMapper<PrdAnbarRelationBusiness, PrdAnbarRelation>, IItemAsyncMapper<EntityCache.Entities.Anbar.PrdAnbarRelation, PrdAnbarRelationBusiness>
         {
-            public  async Task<EntityCache.Entities.Anbar.PrdAnbarRelation> MapAsync(string contextGuid, EntityCache.Business.PrdAnbarRelationBusiness source, EntityCache.Entities.Anbar.PrdAnbarRelation destination = null, string tranName = "")
+            public  async Task<EntityCache.Entities.Anbar.PrdAnbarRelation> MapAsync(string contextGuid, EntityCache.Business.PrdAnbarRelationBusiness source, EntityCache.Entities.Anbar.PrdAnbarRelation destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -448,7 +448,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public  async Task<EntityCache.Business.PrdAnbarRelationBusiness> MapAsync(string contextGuid, EntityCache.Entities.Anbar.PrdAnbarRelation source, EntityCache.Business.PrdAnbarRelationBusiness destination = null, string tranName = "")
+            public  async Task<EntityCache.Business.PrdAnbarRelationBusiness> MapAsync(string contextGuid, EntityCache.Entities.Anbar.PrdAnbarRelation source, EntityCache.Business.PrdAnbarRelationBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -483,12 +483,12 @@ namespace EntityCache.Persistence.Repository
             /// <summary>
             /// Mapping each element is delegated to this same instance's MapAsync.
             /// </summary>
-            public Task<List<PrdAnbarRelation>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarRelationBusiness> source, List<PrdAnbarRelation> destination = null, string tranName = "")
+            public Task<List<PrdAnbarRelation>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarRelationBusiness> source, List<PrdAnbarRelation> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync<PrdAnbarRelationBusiness, PrdAnbarRelation>(source, contextGuid, this, destination, tranName, 20);
             }
 
-            public Task<List<PrdAnbarRelationBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarRelation> source, List<PrdAnbarRelationBusiness> destination = null, string tranName = "")
+            public Task<List<PrdAnbarRelationBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarRelation> source, List<PrdAnbarRelationBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync<PrdAnbarRelation, PrdAnbarRelationBusiness>(source, contextGuid, this, destination, tranName, 20);
             }

@@ -117,7 +117,7 @@ namespace EntityCache.Persistence.Repository
 
         {
             #region IToDatabaseRepository
-            public async Task<ProductAttributeRelation> MapAsync(string contextGuid, ProductAttributeRelationBusiness source, ProductAttributeRelation destination = null,string tranName = "")
+            public async Task<ProductAttributeRelation> MapAsync(string contextGuid, ProductAttributeRelationBusiness source, ProductAttributeRelation destination = null,string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -143,7 +143,7 @@ namespace EntityCache.Persistence.Repository
             #region IFromDatabaseRepository
 
 
-            public async Task<ProductAttributeRelationBusiness> MapAsync(string contextGuid, ProductAttributeRelation source, ProductAttributeRelationBusiness destination, string tranName = "")
+            public async Task<ProductAttributeRelationBusiness> MapAsync(string contextGuid, ProductAttributeRelation source, ProductAttributeRelationBusiness destination, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -165,9 +165,9 @@ namespace EntityCache.Persistence.Repository
                 }
                 return destination;
             }
-            public Task<List<ProductAttributeRelation>> MapListAsync(string contextGuid, IEnumerable<ProductAttributeRelationBusiness> source, List<ProductAttributeRelation> destination = null,string tranName = "")
+            public Task<List<ProductAttributeRelation>> MapListAsync(string contextGuid, IEnumerable<ProductAttributeRelationBusiness> source, List<ProductAttributeRelation> destination = null,string tranName = "", System.Threading.CancellationToken token = default)
                 => source.MapListAsync(contextGuid, this, destination, tranName);
-            public Task<List<ProductAttributeRelationBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductAttributeRelation> source, List<ProductAttributeRelationBusiness> destination,string tranName = "")
+            public Task<List<ProductAttributeRelationBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductAttributeRelation> source, List<ProductAttributeRelationBusiness> destination,string tranName = "", System.Threading.CancellationToken token = default)
                 => source.MapListAsync(contextGuid, this, destination,tranName);
             #endregion
         }

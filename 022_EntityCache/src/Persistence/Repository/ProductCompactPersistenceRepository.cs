@@ -1,15 +1,10 @@
 using EntityCache.Business;
-using EntityCache.Core.ConstraintHelper;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;
-using EntityCache.Helper;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Helper;
-using PacketParser.Helper.ConstraintHelper;
 using PacketParser.Mapping;
-using PacketParser.Model.Order;
 using PacketParser.Settings.Accounting.UserSettings.Model;
 using SQLite;
 using System;
@@ -31,7 +26,7 @@ namespace EntityCache.Persistence.Repository
         /// </summary>
         private class mapper : IItemAsyncMapper<Product, ProductCompactBusiness>
         {
-            public async Task<ProductCompactBusiness> MapAsync(string contextGuid, Product source, ProductCompactBusiness destination = null, string tranName = "")
+            public async Task<ProductCompactBusiness> MapAsync(string contextGuid, Product source, ProductCompactBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -94,7 +89,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<ProductCompactBusiness>> MapListAsync(string contextGuid, IEnumerable<Product> source, List<ProductCompactBusiness> destination = null, string tranName = "")
+            public Task<List<ProductCompactBusiness>> MapListAsync(string contextGuid, IEnumerable<Product> source, List<ProductCompactBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

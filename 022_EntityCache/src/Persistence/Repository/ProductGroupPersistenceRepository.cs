@@ -1,6 +1,5 @@
 using EntityCache.Business;
 using EntityCache.Core.Repository;
-using EntityCache.Core.Sync;
 using EntityCache.Entities;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -24,7 +23,7 @@ namespace EntityCache.Persistence.Repository
         private class mapper : IItemAsyncMapper<PrdGroupBusiness, ProductGroup>,
             IItemAsyncMapper<ProductGroup, PrdGroupBusiness>
         {
-            public async Task<ProductGroup> MapAsync(string contextGuid, PrdGroupBusiness source, ProductGroup destination = null, string tranName = "")
+            public async Task<ProductGroup> MapAsync(string contextGuid, PrdGroupBusiness source, ProductGroup destination = null, string tranName = "", CancellationToken token = default)
             {
                 // A null source always yields null, even if a destination was supplied.
                 if (source == null)
@@ -70,7 +69,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<PrdGroupBusiness> MapAsync(string contextGuid, ProductGroup source, PrdGroupBusiness destination = null, string tranName = "")
+            public async Task<PrdGroupBusiness> MapAsync(string contextGuid, ProductGroup source, PrdGroupBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 if (source == null)
                 {
@@ -119,7 +118,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<ProductGroup>> MapListAsync(string contextGuid, IEnumerable<PrdGroupBusiness> source, List<ProductGroup> destination = null, string tranName = "")
+            public Task<List<ProductGroup>> MapListAsync(string contextGuid, IEnumerable<PrdGroupBusiness> source, List<ProductGroup> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // List mapping delegates to the shared utility, which uses this instance for each
                 // element.
@@ -127,7 +126,7 @@ namespace EntityCache.Persistence.Repository
 
             }
 
-            public Task<List<PrdGroupBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductGroup> source, List<PrdGroupBusiness> destination = null, string tranName = "")
+            public Task<List<PrdGroupBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductGroup> source, List<PrdGroupBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -415,7 +415,7 @@ namespace EntityCache.Persistence.Repository
             /// </summary>
             private mapper() { }
 
-            public async Task<Product> MapAsync(string contextGuid, ProductBusiness source, Product destination = null, string tranName = "")
+            public async Task<Product> MapAsync(string contextGuid, ProductBusiness source, Product destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 int cpnt = 0;
                 try
@@ -565,7 +565,7 @@ namespace EntityCache.Persistence.Repository
             /// contextGuid is used for a newly created object and also overwrites ContextGuid on a
             /// supplied one.
             /// </summary>
-            public async Task<ProductBusiness> MapAsync(string contextGuid, Product source, ProductBusiness destination = null, string tranName = "")
+            public async Task<ProductBusiness> MapAsync(string contextGuid, Product source, ProductBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 int cpnt = 0;
                 try
@@ -713,13 +713,13 @@ namespace EntityCache.Persistence.Repository
             /// per-item failures follow the single-item rules above.
             /// </summary>
             public Task<List<Product>> MapListAsync(string contextGuid, IEnumerable<ProductBusiness> source, List<Product> destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync<ProductBusiness, Product>(source, contextGuid, this, destination, tranName);
             }
 
             public Task<List<ProductBusiness>> MapListAsync(string contextGuid, IEnumerable<Product> source, List<ProductBusiness> destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync<Product, ProductBusiness>(source, contextGuid, this, destination, tranName);
             }

@@ -37,7 +37,7 @@ namespace EntityCache.Persistence.Repository
             /// when a destination was passed in. If a copy throws, the error is logged and the
             /// partly filled destination is returned.
             /// </summary>
-            public async Task<ProductVahed> MapAsync(string contextGuid, PrdVahedBusiness source, ProductVahed destination = null, string tranName = "")
+            public async Task<ProductVahed> MapAsync(string contextGuid, PrdVahedBusiness source, ProductVahed destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -77,7 +77,7 @@ namespace EntityCache.Persistence.Repository
             /// <summary>
             /// Builds the business object from a stored row, bound to the given context.
             /// </summary>
-            public async Task<PrdVahedBusiness> MapAsync(string contextGuid, ProductVahed source, PrdVahedBusiness destination = null, string tranName = "")
+            public async Task<PrdVahedBusiness> MapAsync(string contextGuid, ProductVahed source, PrdVahedBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -120,12 +120,12 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<ProductVahed>> MapListAsync(string contextGuid, IEnumerable<PrdVahedBusiness> source, List<ProductVahed> destination = null, string tranName = "")
+            public Task<List<ProductVahed>> MapListAsync(string contextGuid, IEnumerable<PrdVahedBusiness> source, List<ProductVahed> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<PrdVahedBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductVahed> source, List<PrdVahedBusiness> destination = null, string tranName = "")
+            public Task<List<PrdVahedBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductVahed> source, List<PrdVahedBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

@@ -39,7 +39,7 @@ namespace EntityCache.Persistence.Repository
             /// Copies a business detail row to its stored form. A null source gives null, and a
             /// mapping error is logged while the partly filled destination is returned.
             /// </summary>
-            public async Task<RasGiriDet> MapAsync(string contextGuid, RasGiriDetBusiness source, RasGiriDet destination = null, string tranName = "")
+            public async Task<RasGiriDet> MapAsync(string contextGuid, RasGiriDetBusiness source, RasGiriDet destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -72,7 +72,7 @@ namespace EntityCache.Persistence.Repository
             /// <summary>
             /// Unlike the unit mapper, this one leaves the change state as it finds it.
             /// </summary>
-            public async Task<RasGiriDetBusiness> MapAsync(string contextGuid, RasGiriDet source, RasGiriDetBusiness destination = null, string tranName = "")
+            public async Task<RasGiriDetBusiness> MapAsync(string contextGuid, RasGiriDet source, RasGiriDetBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -105,12 +105,12 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<RasGiriDet>> MapListAsync(string contextGuid, IEnumerable<RasGiriDetBusiness> source, List<RasGiriDet> destination = null, string tranName = "")
+            public Task<List<RasGiriDet>> MapListAsync(string contextGuid, IEnumerable<RasGiriDetBusiness> source, List<RasGiriDet> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<RasGiriDetBusiness>> MapListAsync(string contextGuid, IEnumerable<RasGiriDet> source, List<RasGiriDetBusiness> destination = null, string tranName = "")
+            public Task<List<RasGiriDetBusiness>> MapListAsync(string contextGuid, IEnumerable<RasGiriDet> source, List<RasGiriDetBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
 
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);

@@ -21,7 +21,7 @@ namespace EntityCache.Persistence.Repository
             IItemAsyncMapper<EntityCache.Entities.RasGiri, EntityCache.Business.RasGiriBusiness>
         {
             public async Task<EntityCache.Entities.RasGiri> MapAsync(string contextGuid, EntityCache.Business.RasGiriBusiness source,
-                EntityCache.Entities.RasGiri destination = null, string tranName = "")
+                EntityCache.Entities.RasGiri destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // A null source always yields null, and any destination passed in is dropped.
                 if (source == null)
@@ -59,7 +59,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
             public async Task<EntityCache.Business.RasGiriBusiness> MapAsync(string contextGuid,
-            EntityCache.Entities.RasGiri source, EntityCache.Business.RasGiriBusiness destination = null, string tranName = "")
+            EntityCache.Entities.RasGiri source, EntityCache.Business.RasGiriBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source == null)
                 {
@@ -101,7 +101,7 @@ namespace EntityCache.Persistence.Repository
             public Task<List<EntityCache.Entities.RasGiri>> MapListAsync(
                 string contextGuid,
                 IEnumerable<EntityCache.Business.RasGiriBusiness> source,
-                List<EntityCache.Entities.RasGiri> destination = null, string tranName = "")
+                List<EntityCache.Entities.RasGiri> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities
                     .MapListAsync<EntityCache.Business.RasGiriBusiness, EntityCache.Entities.RasGiri>(
@@ -110,7 +110,7 @@ namespace EntityCache.Persistence.Repository
             public Task<List<EntityCache.Business.RasGiriBusiness>> MapListAsync(
                 string contextGuid,
                 IEnumerable<EntityCache.Entities.RasGiri> source,
-                List<EntityCache.Business.RasGiriBusiness> destination = null, string tranName = "")
+                List<EntityCache.Business.RasGiriBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities
                     .MapListAsync<EntityCache.Entities.RasGiri, EntityCache.Business.RasGiriBusiness>(

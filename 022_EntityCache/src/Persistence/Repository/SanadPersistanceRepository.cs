@@ -6,11 +6,9 @@ using System.Threading.Tasks;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
-using EntityCache.Business.Base;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;
-using EntityCache.Persistence.Repository.Base;
 using EntityCache.Filters;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
@@ -18,12 +16,7 @@ using PacketParser.Entities;
 using PacketParser.Mapping;
 using SQLite;
 using System.Threading.Tasks.Dataflow;
-using EntityCache.BaseInfo;
-using EntityCache.Business.Base.Commands;
-using EntityCache.Business.Base.Queries;
-using EntityCache.Helper;
 using EntityCache.Repository;
-using EntityCache.Validation;
 
     namespace EntityCache.Persistence.Repository
     {
@@ -405,7 +398,7 @@ using EntityCache.Validation;
                 /// Maps the business voucher to its table row. A null source gives null. On an
                 /// exception, the error is logged and the partly filled destination is returned.
                 /// </summary>
-                public async Task<Sanad> MapAsync(string contextGuid, SanadBusiness source, Sanad destination = null, string tranName = "")
+                public async Task<Sanad> MapAsync(string contextGuid, SanadBusiness source, Sanad destination = null, string tranName = "", CancellationToken token = default)
                 {
                     try
                     {
@@ -445,7 +438,7 @@ using EntityCache.Validation;
                 /// Maps a table row to a business voucher bound to the given context. The row's Sum
                 /// is not copied in this direction.
                 /// </summary>
-                public async Task<SanadBusiness> MapAsync(string contextGuid, Sanad source, SanadBusiness destination = null, string tranName = "")
+                public async Task<SanadBusiness> MapAsync(string contextGuid, Sanad source, SanadBusiness destination = null, string tranName = "", CancellationToken token = default)
                 {
                     try
                     {
@@ -482,12 +475,12 @@ using EntityCache.Validation;
                 /// <summary>
                 /// List mapping goes through MapperUtilities, using this mapper for each item.
                 /// </summary>
-                public Task<List<Sanad>> MapListAsync(string contextGuid, IEnumerable<SanadBusiness> source, List<Sanad> destination = null, string tranName = "")
+                public Task<List<Sanad>> MapListAsync(string contextGuid, IEnumerable<SanadBusiness> source, List<Sanad> destination = null, string tranName = "", CancellationToken token = default)
                 {
                     return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
                 }
 
-                public Task<List<SanadBusiness>> MapListAsync(string contextGuid, IEnumerable<Sanad> source, List<SanadBusiness> destination = null, string tranName = "")
+                public Task<List<SanadBusiness>> MapListAsync(string contextGuid, IEnumerable<Sanad> source, List<SanadBusiness> destination = null, string tranName = "", CancellationToken token = default)
                 {
                     return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
                 }

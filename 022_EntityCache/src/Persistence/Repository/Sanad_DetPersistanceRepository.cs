@@ -254,7 +254,7 @@ namespace EntityCache.Persistence.Repository
             /// A null source gives null; an exception partway through is logged and the partly
             /// filled destination is still returned.
             /// </summary>
-            public async Task<Sanad_Det> MapAsync(string contextGuid, Sanad_DetBusiness source, Sanad_Det destination = null, string tranName = "")
+            public async Task<Sanad_Det> MapAsync(string contextGuid, Sanad_DetBusiness source, Sanad_Det destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -288,7 +288,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<Sanad_DetBusiness> MapAsync(string contextGuid, Sanad_Det source, Sanad_DetBusiness destination = null, string tranName = "")
+            public async Task<Sanad_DetBusiness> MapAsync(string contextGuid, Sanad_Det source, Sanad_DetBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -327,14 +327,14 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<Sanad_Det>> MapListAsync(string contextGuid, IEnumerable<Sanad_DetBusiness> source, List<Sanad_Det> destination = null, string tranName = "")
+            public Task<List<Sanad_Det>> MapListAsync(string contextGuid, IEnumerable<Sanad_DetBusiness> source, List<Sanad_Det> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // The list overloads hand each item to this mapper, so the null and error rules
                 // above apply to every element.
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<Sanad_DetBusiness>> MapListAsync(string contextGuid, IEnumerable<Sanad_Det> source, List<Sanad_DetBusiness> destination = null, string tranName = "")
+            public Task<List<Sanad_DetBusiness>> MapListAsync(string contextGuid, IEnumerable<Sanad_Det> source, List<Sanad_DetBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

@@ -78,7 +78,7 @@ namespace EntityCache.Persistence.Repository
             /// A null source gives null; exceptions are logged and the destination filled so far is
             /// returned.
             /// </summary>
-            public async Task<SuggestedBank> MapAsync(string contextGuid, SuggestedBankBusiness source, SuggestedBank destination = null, string tranName = "")
+            public async Task<SuggestedBank> MapAsync(string contextGuid, SuggestedBankBusiness source, SuggestedBank destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -104,7 +104,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<SuggestedBankBusiness> MapAsync(string contextGuid, SuggestedBank source, SuggestedBankBusiness destination = null, string tranName = "")
+            public async Task<SuggestedBankBusiness> MapAsync(string contextGuid, SuggestedBank source, SuggestedBankBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -132,12 +132,12 @@ namespace EntityCache.Persistence.Repository
                 }
                 return destination;
             }
-            public Task<List<SuggestedBank>> MapListAsync(string contextGuid, IEnumerable<SuggestedBankBusiness> source, List<SuggestedBank> destination = null, string tranName = "")
+            public Task<List<SuggestedBank>> MapListAsync(string contextGuid, IEnumerable<SuggestedBankBusiness> source, List<SuggestedBank> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<SuggestedBankBusiness>> MapListAsync(string contextGuid, IEnumerable<SuggestedBank> source, List<SuggestedBankBusiness> destination = null, string tranName = "")
+            public Task<List<SuggestedBankBusiness>> MapListAsync(string contextGuid, IEnumerable<SuggestedBank> source, List<SuggestedBankBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

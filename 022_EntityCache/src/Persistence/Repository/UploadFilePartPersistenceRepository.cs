@@ -476,7 +476,7 @@ namespace EntityCache.Persistence.Repository
         /// </summary>
         class mapper : IItemAsyncMapper<UploadFilePartBusiness, UploadFilePart>, IItemAsyncMapper<UploadFilePart, UploadFilePartBusiness>
         {
-            public async Task<UploadFilePart> MapAsync(string contextGuid, UploadFilePartBusiness source, UploadFilePart destination = null, string tranName = "")
+            public async Task<UploadFilePart> MapAsync(string contextGuid, UploadFilePartBusiness source, UploadFilePart destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -511,7 +511,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<UploadFilePartBusiness> MapAsync(string contextGuid, UploadFilePart source, UploadFilePartBusiness destination = null, string tranName = "")
+            public async Task<UploadFilePartBusiness> MapAsync(string contextGuid, UploadFilePart source, UploadFilePartBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -543,12 +543,12 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<UploadFilePart>> MapListAsync(string contextGuid, IEnumerable<UploadFilePartBusiness> source, List<UploadFilePart> destination = null, string tranName = "")
+            public Task<List<UploadFilePart>> MapListAsync(string contextGuid, IEnumerable<UploadFilePartBusiness> source, List<UploadFilePart> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<UploadFilePartBusiness>> MapListAsync(string contextGuid, IEnumerable<UploadFilePart> source, List<UploadFilePartBusiness> destination = null, string tranName = "")
+            public Task<List<UploadFilePartBusiness>> MapListAsync(string contextGuid, IEnumerable<UploadFilePart> source, List<UploadFilePartBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -133,7 +133,7 @@ namespace EntityCache.Persistence.Repository
         /// </summary>
         private class mapper: IItemAsyncMapper<UploadFileBusiness, UploadFile>, IItemAsyncMapper<UploadFile, UploadFileBusiness>
         {
-            public async Task<UploadFile> MapAsync(string contextGuid, UploadFileBusiness source, UploadFile destination = null, string tranName = "")
+            public async Task<UploadFile> MapAsync(string contextGuid, UploadFileBusiness source, UploadFile destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // A null source gives a null result, even when a destination was passed in.
                 if (source == null) { destination = null; return destination; }
@@ -166,7 +166,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<UploadFileBusiness> MapAsync(string contextGuid, UploadFile source, UploadFileBusiness destination = null, string tranName = "")
+            public async Task<UploadFileBusiness> MapAsync(string contextGuid, UploadFile source, UploadFileBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source == null) { destination = null; return destination; }
                 // ContextGuid is set even on a destination the caller supplied, so the object
@@ -198,12 +198,12 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<UploadFile>> MapListAsync(string contextGuid, IEnumerable<UploadFileBusiness> source, List<UploadFile> destination = null, string tranName = "")
+            public Task<List<UploadFile>> MapListAsync(string contextGuid, IEnumerable<UploadFileBusiness> source, List<UploadFile> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<UploadFileBusiness>> MapListAsync(string contextGuid, IEnumerable<UploadFile> source, List<UploadFileBusiness> destination = null, string tranName = "")
+            public Task<List<UploadFileBusiness>> MapListAsync(string contextGuid, IEnumerable<UploadFile> source, List<UploadFileBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -217,7 +217,7 @@ namespace EntityCache.Persistence.Repository
 
         private class mapper : IItemAsyncMapper<UserInformationBusiness, UserInformation>, IItemAsyncMapper<UserInformation, UserInformationBusiness>
         {
-            public async Task<UserInformation> MapAsync(string contextGuid, UserInformationBusiness source, UserInformation destination = null, string tranName = "")
+            public async Task<UserInformation> MapAsync(string contextGuid, UserInformationBusiness source, UserInformation destination = null, string tranName = "", CancellationToken token = default)
             {
                 if (source == null) { destination = null; return destination; }
                 if (destination == null) { destination = new UserInformation(); }
@@ -240,7 +240,7 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public async Task<UserInformationBusiness> MapAsync(string contextGuid, UserInformation source, UserInformationBusiness destination = null, string tranName = "")
+            public async Task<UserInformationBusiness> MapAsync(string contextGuid, UserInformation source, UserInformationBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 if (source == null) { destination = null; return destination; }
                 // destination is never null after this line, so the else branch below never runs.
@@ -268,12 +268,12 @@ namespace EntityCache.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<UserInformation>> MapListAsync(string contextGuid, IEnumerable<UserInformationBusiness> source, List<UserInformation> destination = null, string tranName = "")
+            public Task<List<UserInformation>> MapListAsync(string contextGuid, IEnumerable<UserInformationBusiness> source, List<UserInformation> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<UserInformationBusiness>> MapListAsync(string contextGuid, IEnumerable<UserInformation> source, List<UserInformationBusiness> destination = null, string tranName = "")
+            public Task<List<UserInformationBusiness>> MapListAsync(string contextGuid, IEnumerable<UserInformation> source, List<UserInformationBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

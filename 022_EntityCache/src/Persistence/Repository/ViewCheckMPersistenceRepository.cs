@@ -12,8 +12,6 @@ using EntityCache.Entities.Accounting;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque.Receptioncheque;
 using System.Threading;
-using EntityCache.Persistence.Database;
-using PacketParser.Entities.Enums;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 
@@ -211,7 +209,7 @@ namespace EntityCache.Persistence.Repository
             /// A null source yields null whatever destination was passed in. If destination is
             /// given, it is filled in place and returned.
             /// </summary>
-            public async Task<ViewCheckM> MapAsync(string contextGuid, ViewCheckMBusiness source, ViewCheckM destination = default(ViewCheckM), string tranName = "")
+            public async Task<ViewCheckM> MapAsync(string contextGuid, ViewCheckMBusiness source, ViewCheckM destination = default(ViewCheckM), string tranName = "", CancellationToken token = default)
             {
                 // c records how far the mapping got. It is written into the log message, so a
                 // failure between c = 10 and c = 15 logs "Line:10".
@@ -279,7 +277,7 @@ namespace EntityCache.Persistence.Repository
             /// This builds the business form. Unlike the other direction, it also sets ContextGuid
             /// and ChangeStatus.
             /// </summary>
-            public async Task<ViewCheckMBusiness> MapAsync(string contextGuid, ViewCheckM source, ViewCheckMBusiness destination = default(ViewCheckMBusiness), string tranName = "")
+            public async Task<ViewCheckMBusiness> MapAsync(string contextGuid, ViewCheckM source, ViewCheckMBusiness destination = default(ViewCheckMBusiness), string tranName = "", CancellationToken token = default)
             {
                 int c = 0;
                 try
@@ -352,12 +350,12 @@ namespace EntityCache.Persistence.Repository
             /// Both list overloads hand off to MapperUtilities with this mapper, so each item goes
             /// through the matching MapAsync above.
             /// </summary>
-            public Task<List<ViewCheckM>> MapListAsync(string contextGuid, IEnumerable<ViewCheckMBusiness> source, List<ViewCheckM> destination = default(List<ViewCheckM>), string tranName = "")
+            public Task<List<ViewCheckM>> MapListAsync(string contextGuid, IEnumerable<ViewCheckMBusiness> source, List<ViewCheckM> destination = default(List<ViewCheckM>), string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync<ViewCheckMBusiness, ViewCheckM>(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<ViewCheckMBusiness>> MapListAsync(string contextGuid, IEnumerable<ViewCheckM> source, List<ViewCheckMBusiness> destination = default(List<ViewCheckMBusiness>), string tranName = "")
+            public Task<List<ViewCheckMBusiness>> MapListAsync(string contextGuid, IEnumerable<ViewCheckM> source, List<ViewCheckMBusiness> destination = default(List<ViewCheckMBusiness>), string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync<ViewCheckM, ViewCheckMBusiness>(source, contextGuid, this, destination, tranName);
             }

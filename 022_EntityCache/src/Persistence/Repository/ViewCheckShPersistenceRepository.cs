@@ -77,7 +77,7 @@ namespace EntityCache.Persistence.Repository
             /// is overwritten in place and returned. If a copy throws, the error is logged and the
             /// partly filled destination is returned.
             /// </summary>
-            public async Task<ViewCheckSh> MapAsync(string contextGuid, ViewCheckShBusiness source, ViewCheckSh destination = null, string tranName = "")
+            public async Task<ViewCheckSh> MapAsync(string contextGuid, ViewCheckShBusiness source, ViewCheckSh destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source == null) return destination = null;
                 try
@@ -121,7 +121,7 @@ namespace EntityCache.Persistence.Repository
             /// when an existing destination is reused, so the result always belongs to the caller's
             /// context.
             /// </summary>
-            public async Task<ViewCheckShBusiness> MapAsync(string contextGuid, ViewCheckSh source, ViewCheckShBusiness destination = null, string tranName = "")
+            public async Task<ViewCheckShBusiness> MapAsync(string contextGuid, ViewCheckSh source, ViewCheckShBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source == null) return destination = null;
                 try
@@ -161,14 +161,14 @@ namespace EntityCache.Persistence.Repository
 
                 return destination;
             }
-            public Task<List<ViewCheckSh>> MapListAsync(string contextGuid, IEnumerable<ViewCheckShBusiness> source, List<ViewCheckSh> destination = null, string tranName = "")
+            public Task<List<ViewCheckSh>> MapListAsync(string contextGuid, IEnumerable<ViewCheckShBusiness> source, List<ViewCheckSh> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // Each item is mapped through this instance, so list mapping follows the same null
                 // and error rules as single items.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<ViewCheckShBusiness>> MapListAsync(string contextGuid, IEnumerable<ViewCheckSh> source, List<ViewCheckShBusiness> destination = null, string tranName = "")
+            public Task<List<ViewCheckShBusiness>> MapListAsync(string contextGuid, IEnumerable<ViewCheckSh> source, List<ViewCheckShBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

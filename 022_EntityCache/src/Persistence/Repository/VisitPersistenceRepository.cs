@@ -72,7 +72,7 @@ namespace EntityCache.Persistence.Repository
         private class mapper : IItemAsyncMapper<VisitBusiness, Visit>, IItemAsyncMapper<Visit, VisitBusiness>
         {
             public async Task<Visit> MapAsync(string contextGuid, VisitBusiness source, Visit destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -116,7 +116,7 @@ namespace EntityCache.Persistence.Repository
             }
 
             public async Task<VisitBusiness> MapAsync(string contextGuid, Visit source, VisitBusiness destination = null,
-                string tranName = "")
+                string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -161,7 +161,7 @@ namespace EntityCache.Persistence.Repository
             }
 
             public Task<List<Visit>> MapListAsync(string contextGuid, IEnumerable<VisitBusiness> source,
-                List<Visit> destination = null, string tranName = "")
+                List<Visit> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // The cast picks the business-to-record direction, because the class implements
                 // the interface twice.
@@ -170,7 +170,7 @@ namespace EntityCache.Persistence.Repository
             }
 
             public Task<List<VisitBusiness>> MapListAsync(string contextGuid, IEnumerable<Visit> source,
-                List<VisitBusiness> destination = null, string tranName = "")
+                List<VisitBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, (IItemAsyncMapper<Visit, VisitBusiness>) this, destination,
                     tranName);

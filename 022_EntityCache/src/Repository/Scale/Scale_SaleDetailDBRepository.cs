@@ -3,18 +3,10 @@ using PacketParser.BusinessLayer;
 using PacketParser.Caching;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Enums;
-using PacketParser.MessageProvider;
-using PacketParser.MessageProvider.Factory;
-using PacketParser.MessageProvider.Jsons;
 using EntityCache.Core;
-using EntityCache.Core.DTOMapper;
 using EntityCache.Core.Repository.Scale;
-using EntityCache.Mapping.DTOMapper.Scale;
 using PacketParser.EventArgs;
 using EntityCache.Mapping.BusinessMappers.Scale;
-using PacketParser.Tools;
-using PacketParser.MessageProvider.Sqls.Scale;
 
 namespace EntityCache.Repository.Scale
 {

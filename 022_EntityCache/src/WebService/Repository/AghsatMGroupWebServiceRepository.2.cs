@@ -4,10 +4,8 @@ namespace EntityCache.WebService.Repository
     using EntityCache.Entities.Accounting.Aghsat;
     using EntityCache.Mapping.BusinessMappers.Accounting.Aghsat;
     using PacketParser.BusinessLayer;
-    using PacketParser.DataBase;
     using PacketParser.Entities;
     using PacketParser.EventArgs;
-    using PacketParser.Helper;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -16,7 +14,6 @@ namespace EntityCache.WebService.Repository
     using System.Threading.Tasks;
     using EntityCache.Business;
     using PacketParser.Assistance;
-    using PacketParser.Assistance.DataReadSaveRequests;
 
     /// <summary>
     /// Cache repository for installment groups that answers save, sync and read-response messages

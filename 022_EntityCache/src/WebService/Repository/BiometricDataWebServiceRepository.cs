@@ -1,10 +1,8 @@
 namespace EntityCache.WebService.Repository
 {
     using EntityCache.Business.Attendance;
-    using EntityCache.Mapping.BusinessMappers.Atendance;
     using PacketParser.BusinessLayer;
     using PacketParser.EventArgs;
-    using PacketParser.Helper;
     using System;
 
     /// <summary>

@@ -4,23 +4,14 @@ using Serilog;
 using System;
 using System.Threading.Tasks;
 using ClientHub;
-using EntityCache.Business.Security;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
 using PacketParser.Assistance;
 using PacketParser.EventArgs;
 using EntityCache.Mapping.BusinessMappers.Attendance;
-using EntityCache.Mapping.BusinessMappers.System;
 using PacketParser.Entities.Sms;
-using EntityCache.Business.System.Messenger.SMS;
 using EntityCache.Business.Attendance;
-using EntityCache.Business.Security.Admin;
-using PacketParser.Entities.Security;
-using EntityCache.Business.System;
-using EntityCache.Business.CRM.CRM;
-using EntityCache.Business.Security.Admin.UserManagement;
-using EntityCache.Business.Security.Admin.UserManagement.Access;
 using PacketParser;
 
 namespace EntityCache.WebService.Repository

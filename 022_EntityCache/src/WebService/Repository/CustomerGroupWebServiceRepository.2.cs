@@ -5,8 +5,6 @@ using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Interface;
-using PacketParser.TransmissionClasses;
 using Serilog;
 using System;
 using System.Collections.Concurrent;

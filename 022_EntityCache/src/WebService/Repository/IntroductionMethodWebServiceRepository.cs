@@ -1,6 +1,4 @@
-using BaseModule;
 using EntityCache.Business.Global;
-using EntityCache.Configuration;
 using EntityCache.Core;
 using EntityCache.Mapping.Global;
 using Newtonsoft.Json;

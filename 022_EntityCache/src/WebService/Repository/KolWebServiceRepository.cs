@@ -4,18 +4,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Commodity;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using EntityCache.WebService.Repository;
 using EntityCache.WebService.Repository.Accounting;
-using EntityCache.WebService.Repository.Basic;
 
 using PacketParser.Assistance;
 using PacketParser.Entities;
-using PacketParser.Enums;
 using PacketParser.EventArgs;
 using PacketParser.Exceptions;
-using PacketParser.Proxies;
 using Serilog;
 using PacketParser.BusinessLayer;
 

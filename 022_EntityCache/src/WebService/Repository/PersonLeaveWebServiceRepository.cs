@@ -177,7 +177,7 @@ namespace EntityCache.WebService.Repository
                         person.ServerStatus = PacketParser.Entities.ServerStatusForClient.حاوی_تغییرات;
                         res = await person.SaveAsync(Config.ProgramSender, false, Priority.Low, e.Connection.cancellationToken);
                         if (!res.HasError && person.LeaveStatus == EnPersonLeaveStatus.تایید_شد)
-                            Utilities.RaiseEvent(OnLeaveAccepted, this, person, e.Connection.cancellationToken);
+                            PacketParser.Utilities.RaiseEvent(OnLeaveAccepted, this, person, e.Connection.cancellationToken);
                     }
                     // One entry per item, with the error message used for both the long and the
                     // short text.

@@ -8,7 +8,6 @@ using EntityCache.Mapping;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Mother;
 using PacketParser.EventArgs;
 using Serilog;
 

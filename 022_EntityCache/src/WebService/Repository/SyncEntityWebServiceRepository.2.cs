@@ -12,7 +12,6 @@ using PacketParser.Compression;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.Exceptions;
-using PacketParser.Extensions;
 using PacketParser.Network;
 using PacketParser.Servers;
 using PacketParser.Services;

@@ -1,12 +1,10 @@
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Mapping.BusinessMappers;
-using EntityCache.Repository.Cached;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using SignalRCoreConnectionCore.ModelFramework;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -1,8 +1,6 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Money.CBG;
 using PacketParser.EventArgs;
-using SignalRCoreConnectionCore.ModelFramework;
 using System;
 using System.Threading.Tasks;
 

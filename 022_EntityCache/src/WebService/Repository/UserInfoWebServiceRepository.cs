@@ -1,17 +1,13 @@
 using ClientHub;
-using ClientHub.StandardServices.ConnectionService.DataObject;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection;
-using PacketParser.ConnectionConfig;
 using PacketParser.Entities;
-using PacketParser.Entities.Monitoring;
 using PacketParser.EventArgs;
 using PacketParser.Mapping;
-using PacketParser.SocketException;
 using Serilog;
 using System;
 using System.Collections.Concurrent;

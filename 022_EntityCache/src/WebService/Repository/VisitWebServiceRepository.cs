@@ -3,7 +3,6 @@ using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using SignalRCoreConnectionCore.ModelFramework;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -117,7 +117,7 @@ namespace EntityCache.Business.Accounting.Aghsat
 
        
 
-        public string StatusName => Utilities.GetDisplay(AghsatStatus);
+        public string StatusName => PacketParser.Utilities.GetDisplay(AghsatStatus);
         
         public bool Status { get; set; } = true;
         /// <summary>

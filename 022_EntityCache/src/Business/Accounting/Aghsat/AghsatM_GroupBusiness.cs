@@ -4,11 +4,9 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Core;
-using EntityCache.Core.Caching.Implementation.Repository;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Aghsat;
-using PacketParser.Entities.Validation;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Aghsat

@@ -145,7 +145,7 @@ namespace EntityCache.Business.Accounting.Aghsat
 
         public decimal PardakhtSum => _payment?.Sum ?? 0;
 
-        public string StatusName => Utilities.GetDisplay(St);
+        public string StatusName => PacketParser.Utilities.GetDisplay(St);
 
 
 

@@ -4,7 +4,6 @@ using PacketParser.Assistance;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.MetaData.Accounting;
 using PacketParser.Filters;
 using PacketParser.Filters.Khazane;
 using PacketParser.Records;
@@ -20,7 +19,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Coding;
 using EntityCache.Interfaces.Sync;
-using PacketParser.Assistance.Async;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.EventArgs;
@@ -105,7 +103,7 @@ namespace EntityCache.Business.Accounting.Aghsat
         public ENSource Source { get; set; }
         public string PardakhtDateSh => _payment?.DateSh ?? "";
         public decimal PardakhtSum => _payment?.Sum ?? 0;
-        public string StatusName => Utilities.GetDisplay(St);
+        public string StatusName => PacketParser.Utilities.GetDisplay(St);
 
         public event PropertyChangedEventHandler? PropertyChanged;
 

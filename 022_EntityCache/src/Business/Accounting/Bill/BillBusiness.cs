@@ -5,7 +5,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Bill;
-using PacketParser.Interfaces;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Bill

@@ -9,7 +9,6 @@ using EntityCache.EventArguments;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.Core;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;

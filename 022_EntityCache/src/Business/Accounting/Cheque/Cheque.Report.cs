@@ -30,7 +30,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
     /// <summary>
     /// Display text for both states comes from the ENCheckSHStatus values through
-    /// Utilities.GetDisplay.
+    /// PacketParser.Utilities.GetDisplay.
     /// </summary>
     public class ChequeShOperationReportBusiness : ChequeOperationReportBase
     {
@@ -40,10 +40,10 @@ namespace EntityCache.Business.Accounting.Cheque
         /// state.
         /// </summary>
         public override string OldStateStr =>
-            OldState == null ? "" : Utilities.GetDisplay(OldState.Value);
+            OldState == null ? "" : PacketParser.Utilities.GetDisplay(OldState.Value);
 
         public ENCheckSHStatus NewState { get; set; }
-        public override string NewStateStr => Utilities.GetDisplay(NewState);
+        public override string NewStateStr => PacketParser.Utilities.GetDisplay(NewState);
     }
 
     public class BedehiTalabParams

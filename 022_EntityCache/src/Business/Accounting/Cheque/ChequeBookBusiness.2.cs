@@ -228,7 +228,7 @@ namespace EntityCache.Business.Accounting.Cheque
         public async static Task<long> NextSerialAsync(string contextGuid, Guid selectedValue, CancellationToken token = default, string tranName = "")
         {
             // The repository's result is converted with ParseToLong, so callers always get a long.
-            return Utilities.ParseToLong(await ClsCache.GetCache(contextGuid).CacheRepository.IChequeBook.NextSerialAsync(selectedValue, token, tranName));
+            return PacketParser.Utilities.ParseToLong(await ClsCache.GetCache(contextGuid).CacheRepository.IChequeBook.NextSerialAsync(selectedValue, token, tranName));
         }
         #endregion
         #region SaveRangeAsync

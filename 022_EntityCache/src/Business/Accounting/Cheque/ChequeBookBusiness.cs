@@ -33,7 +33,7 @@ namespace EntityCache.Business.Accounting.Cheque
         /// Derived on every read from SerialNumber and has no setter, so change SerialNumber to
         /// change it.
         /// </summary>
-        public int Serial => Utilities.ParseToInt(SerialNumber);
+        public int Serial => PacketParser.Utilities.ParseToInt(SerialNumber);
 
         public Guid BankGuid { get; set; }
 

@@ -2,17 +2,12 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Linq;
-using EntityCache.Infrastructure.Data.Configs;
 using PacketParser.Entities;
-using PacketParser.Entities.Accounting.Cheque.ChequeMOperation;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
 using PacketParser.BusinessLayer;
-using EntityCache.Infrastructure;
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.Bank.AccountReceptionCheck;
 using Newtonsoft.Json;
 using PacketParser.DefaultsCoding;
-using PacketParser.Entities.Bank.AccountReceptionCheck.ReceptionCheck;
 using PacketParser.Filters.Configs;
 using Serilog;
 

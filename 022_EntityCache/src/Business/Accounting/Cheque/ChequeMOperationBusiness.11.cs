@@ -1,13 +1,8 @@
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.Generals.BankBranchs;
-using EntityCache.Business.Generals.Person;
-using EntityCache.Extentions;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.EntityTools;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
-using PacketParser.Entities.Views.Accounting.Cheque;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

@@ -13,7 +13,6 @@ using System.Runtime.CompilerServices;
 using PacketParser.BusinessLayer.Interfaces;
 using PacketParser.DefaultsCoding;
 using System.Text.Json.Serialization;
-using EntityCache.Repository.EntityRepo;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Cheque

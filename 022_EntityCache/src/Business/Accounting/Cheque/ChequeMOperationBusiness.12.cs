@@ -1,6 +1,5 @@
 using EntityCache;
 using EntityCache.Business.Accounting.Cheque;
-using EntityCache.Business.Accounting.HesabdariBusiness;
 using EntityCache.Business.Accounting.Sanad;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -8,7 +7,7 @@ using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Exceptions;
 using PacketParser.Filters;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PacketParser.Utilities.ErrorHandle;
 using PacketParser.Utilities.MainConfig;
 using Serilog;

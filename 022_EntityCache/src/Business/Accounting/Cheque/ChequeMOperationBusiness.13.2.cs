@@ -6,7 +6,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Serilog;
-using PacketParser.ViewEntities.Accounting.Cheque;
 using PacketParser.Filters.Configs;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
 

@@ -1,13 +1,9 @@
-using EntityCache.Business.Control;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
-using PacketParser.Entities.Interfaces.VersionThree;
 using PacketParser.Filters.Configs;
-using PacketParser.Filters.Contracts.Cores.CacheFilters;
-using PacketParser.Manager.Extentions.Subscribers;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Linq;

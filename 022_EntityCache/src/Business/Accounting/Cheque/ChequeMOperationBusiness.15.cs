@@ -1,16 +1,9 @@
-using EntityCache.Business.Persons;
-using EntityCache.Business.TaminUser;
 using Newtonsoft.Json;
 using PacketParser;
-using PacketParser.Communication;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
 using PacketParser.Filters.Configs;
-using PacketParser.Packet;
-using PacketParser.Query;
-using PacketParser.Query.FilterStructure;
-using PacketParser.Query.Sort;
-using PacketParser.StaticClasses;
+using static PacketParser.Packet;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,8 +8,6 @@ using PacketParser.BusinessLayer;
 using EntityCache.Core;
 using PacketParser.Exceptions;
 using Serilog;
-using EntityCache.Database.Repository.Msq;
-using PacketParser.Messages.V4.InfoModels.Request;
 using System.Threading;
 using PacketParser.Filters;
 using PacketParser.Entities.Interfaces;
@@ -56,14 +54,14 @@ namespace EntityCache.Business.Accounting.Cheque
         public string OldStateForDispaly
         {
             // A missing OldState is shown as an empty string.
-            get { return OldState.HasValue == false ? "" : Utilities.GetDisplay(OldState.Value); }
+            get { return OldState.HasValue == false ? "" : PacketParser.Utilities.GetDisplay(OldState.Value); }
         }
 
         public PacketParser.Entities.ENUMCheck NewState { get; set; }
 
         public string NewStateForDisplay
         {
-            get { return Utilities.GetDisplay(NewState); }
+            get { return PacketParser.Utilities.GetDisplay(NewState); }
         }
 
         public bool? IsDebitTafsilAffective { get; set; }

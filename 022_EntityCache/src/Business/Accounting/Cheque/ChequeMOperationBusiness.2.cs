@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using EntityCache.Utility;
-using ClientProject.SharedDataBase.SharedModel;
 
 using Microsoft.AspNetCore.SignalR.Client;
 
@@ -12,12 +10,9 @@ using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.BusinessLayer.SharedModel;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
-using PacketParser.ProtocolModel.Interfaces;
-using PacketParser.Protocols;
 using Ninject;
 using Serilog;
 

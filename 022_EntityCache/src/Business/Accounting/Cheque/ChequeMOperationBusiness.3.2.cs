@@ -1,5 +1,4 @@
 using EntityCache.Core.Repository.Accounting.Cheque;
-using EntityCache.Core.Repository.Accounting.StatusCheque;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
@@ -7,7 +6,6 @@ using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
-using PacketParser.Enums;
 using PacketParser.Filters.Configs;
 using System;
 using System.Linq;

@@ -3,12 +3,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.Entities.Interfaces;
-using ClientHubStandard;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
 using PacketParser.Entities;
-using PacketParser.Criteria;
-using EntityCache.Filters.ChequeFilters;
-using EntityCache.Filters.ChequeFilters.FilterDtos;
 using EntityCache.Core.Repository.Accounting.Cheque;
 using PacketParser.BusinessLayer;
 using System.Text.Json.Serialization;
@@ -17,7 +13,6 @@ using static EntityCache.Business.ClsCache;
 using Newtonsoft.Json;
 using EntityCache.Core.Repository;
 using PacketParser.Filters.Configs;
-using PacketParser.Persist.Interfaces;
 using System.Threading;
 
 namespace EntityCache.Business.Accounting.Cheque

@@ -6,7 +6,6 @@ namespace EntityCache.Business.Accounting.Cheque
     using static PacketParser.DefaultsCoding.ParentDefaults;
     using PacketParser.Entities;
     using PacketParser.Entities.Interfaces.Accounting.Cheque;
-    using PacketParser.Entities.Results;
     using PacketParser.Filters.Configs;
 
     using Serilog;

@@ -5,7 +5,6 @@ using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
 using PacketParser.Filters.Configs;
-using SharedPacketStructure.Support;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

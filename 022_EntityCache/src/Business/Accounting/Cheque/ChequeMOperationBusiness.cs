@@ -1,15 +1,5 @@
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.BusinessAggregator;
-using EntityCache.Converter;
 using EntityCache.Core;
-using EntityCache.PacketParser.Filters;
-using EntityCache.PacketParser;
-using EntityCache.PacketParser.BusinessLayer;
-using EntityCache.PacketParser.BusinessLayer.Models;
-using EntityCache.PacketParser.Entities;
-using EntityCache.PacketParser.Entities.Interfaces;
-using EntityCache.PacketParser.Entities.Interfaces.Accounting.Cheque;
-using EntityCache.Sql;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Serilog;
@@ -55,10 +45,10 @@ namespace EntityCache.Business.Accounting.Cheque
         /// <summary>
         /// An empty string when OldState is null.
         /// </summary>
-        public string OldStateForDispaly => OldState == null ? "" : Utilities.GetDisplay(OldState.Value);
+        public string OldStateForDispaly => OldState == null ? "" : PacketParser.Utilities.GetDisplay(OldState.Value);
 
         public ENUMCheck NewState { get; set; }
-        public string NewStateForDisplay => Utilities.GetDisplay(NewState);
+        public string NewStateForDisplay => PacketParser.Utilities.GetDisplay(NewState);
         public string Description { get; set; } = "";
         public string SanadDesc { get; set; } = "";
         public bool? IsDebitTafsilAffective { get; set; }

@@ -1,7 +1,6 @@
 using System.Text.Json.Serialization;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.Tables.Accounting.ChequeM;
 
 namespace EntityCache.Business.Accounting.Cheque
 {

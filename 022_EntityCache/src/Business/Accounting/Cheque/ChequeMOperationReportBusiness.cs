@@ -12,8 +12,8 @@ namespace EntityCache.Business.Accounting.Cheque
         /// An operation with no old state shows an empty string instead of a display name.
         /// </summary>
         public override string OldStateStr => OldState == null ? "" :
-            Utilities.GetDisplay(OldState.Value);
-        public override string NewStateStr => Utilities.GetDisplay(NewState);
+            PacketParser.Utilities.GetDisplay(OldState.Value);
+        public override string NewStateStr => PacketParser.Utilities.GetDisplay(NewState);
 
         public ENUMCheck? OldState { get; set; }
 

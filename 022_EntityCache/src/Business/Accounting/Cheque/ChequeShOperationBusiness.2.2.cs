@@ -1,7 +1,6 @@
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Cheque;
 using PacketParser.BusinessLayer;
-using PacketParser.Cache.API.DatabaseManager;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;

@@ -1,5 +1,4 @@
 using EntityCache.Core.Repository.Accounting.Cheque;
-using EntityCache.Serializable.Repository.Cheque;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;

@@ -7,7 +7,6 @@ using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
-using PacketParser.Entities.Validations;
 using PacketParser.Filters.Configs;
 using Serilog;
 using System;

@@ -1,15 +1,10 @@
 using EntityCache.Core.Repository.Accounting.Cheque;
-using EntityCache.Business.Utilities;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Utilities;
-using PacketParser.Commands.ServicesCommands.Sanads;
-using PacketParser.Commands.SubCommands;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
 using PacketParser.Filters.Configs;
-using PacketParser.Interfaces;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

@@ -2,19 +2,13 @@ using EntityCache.Core.Repository.Accounting.Cheque;
 using EntityCache.Mapping.BusinessMappers.Accounting.Cheque;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser;
-using PacketParser.Business.Caching;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;
-using PacketParser.Descriptions;
 using PacketParser.Entities;
-using PacketParser.Entities.ENHelper;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
-using PacketParser.Entities.RequestHandling;
 using PacketParser.EventArgs;
 using PacketParser.Filters.Configs;
-using PacketParser.Models;
-using PacketParser.Packets.Classes;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using Serilog;
 using System;
@@ -22,10 +16,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Extensions;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using EntityCache.Core;
-using PacketParser.Entities.Replication.MetaData;
 
 namespace EntityCache.Business.Accounting.Cheque
 {

@@ -3,28 +3,17 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Attributes;
 using PacketParser.Entities;
-using PacketParser.Interface;
-using PacketParser.Engine;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Models.ModelValidations;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Interfaces;
-using PacketParser.DataLayer;
-using PacketParser.DataLayer.Mappers.Report;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
-using PacketParser.DataLayer.Mappers.Accounting.Sanad;
-using PacketParser.DataLayer.Mappers.Accounting.Cheque;
 using EntityCache;
 using System.Numerics;
 using System.Text.Json.Serialization;
-using PacketParser.DataLayer.Admin;
 using EntityCache.Business.Accounting.Sanad;
-using PacketParser.DataLayer.Accounting;
-using PacketParser.DataLayer.MonitoringProcces;
 using Serilog;
 // ReSharper disable FormatStringProblem
 

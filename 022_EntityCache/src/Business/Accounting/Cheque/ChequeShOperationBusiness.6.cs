@@ -1,23 +1,11 @@
-using EntityCache.Business.Accounting.Cheque.Views;
-using EntityCache.Business.Accounting.Precede;
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.Accounting.Sanad.Views;
-using EntityCache.Business.Accounting.SanadKol;
-using EntityCache.Business.CommonTables;
 using EntityCache.Cache;
-using EntityCache.Cache.Base;
-using EntityCache.DataAccess;
-using EntityCache.DataAccess.Interfaces.Accounting.Cheque;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Interfaces;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Pardakht;
-using PacketParser.Entities.Interfaces.SanadB;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
-using PacketParser.Entities.Interfaces.Precede;
-using PacketParser.Entities.Interfaces.Tafsili;
 using Serilog;
 using System;
 using System.Data.SqlTypes;
@@ -32,7 +20,6 @@ using static PacketParser.DefaultsCoding.ParentDefaults;
 using static PacketParser.DefaultsCoding.ParentDefaults.MoeinCoding;
 using static PacketParser.DefaultsCoding.TafsiliCoding.CashierTafsiliCode;
 using static PacketParser.DefaultsCoding.TafsiliCoding.PardakhtTafsiliCode;
-using PacketParser.Entities.Interfaces.SanadKol;
 
 namespace EntityCache.Business.Accounting.Cheque
 {

@@ -1,15 +1,9 @@
 using EntityCache.Core.Repository;
-using PacketDom;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Interfaces.Accounting.Cheque;
-using PacketParser.DataLayer.Mapper.Interface.Accounting.Cheque;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
-using PacketParser.General.Account;
-using PacketParser.General.Config;
-using PacketParser.General.HostConfig;
 using Serilog;
 using System;
 using System.Collections.Generic;

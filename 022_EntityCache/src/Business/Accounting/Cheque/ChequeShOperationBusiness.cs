@@ -7,14 +7,12 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
 using PacketParser.Filters;
 using PacketParser.Filters.Configs;
-using PacketParser.Models.ApiDto;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.Accounting.SanadDetail;
 using EntityCache.Business.Report;
 
 namespace EntityCache.Business.Accounting.Cheque
@@ -115,7 +113,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 sendToServer &= ClsCache.GetCache(ContextGuid).BufferEnable && (system!=EnSystem.Standard);
                 ret.value = null;
                 using (var dis = await
-                       Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
+                       PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
                            $"{nameof(ChequeShOperationBusiness)}/{nameof(SaveAsync)}", token: token))
                 {
                     if (dis.Token.IsCancellationRequested)

@@ -1,13 +1,9 @@
-using EntityCache.Core.Base;
 using EntityCache.Core.Repository;
-using EntityCache.Logic.Filter.Accounting.Cheque;
-using HJ.Standard.NInject.Core.Interfaces;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
-using PacketParser.JsonToObject.JsonToObject;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -14,7 +14,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Coding;
 using PacketParser.EventArgs;
-using PacketParser.Extensions;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using Serilog;
 using System;

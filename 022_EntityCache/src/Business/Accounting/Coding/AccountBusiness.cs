@@ -15,7 +15,6 @@ using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Coding;
-using PacketParser.Events;
 using PacketParser.EventArgs;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using PacketParser.Utilities.OppositeBlockUtils;

@@ -223,7 +223,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
 				_det.OnDisposed += Det_OnDisposed;
 				_detList.Add(_det);
 				if (EventManager.OnDetailChanged != null)
-					Utilities.RaiseEvent(EventManager.OnDetailChanged, this, _det.Guid, token);
+					PacketParser.Utilities.RaiseEvent(EventManager.OnDetailChanged, this, _det.Guid, token);
 			}
 			catch (Exception ex)
 			{
@@ -275,7 +275,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
 						lst[i].Ordinal = i + 1;
 
 					if (EventManager.OnItemDisposed != null)
-						Utilities.RaiseEvent(EventManager.OnItemDisposed, this, new EventArgs());
+						PacketParser.Utilities.RaiseEvent(EventManager.OnItemDisposed, this, new EventArgs());
 
 					return Task.CompletedTask;
 				}
@@ -299,7 +299,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
 				// Removal neither disposes the line nor renumbers the remaining ordinals.
 				_detList.Remove(det);
 				if (EventManager.OnDetailChanged != null)
-					Utilities.RaiseEvent(EventManager.OnDetailChanged, this, detGuid, token);
+					PacketParser.Utilities.RaiseEvent(EventManager.OnDetailChanged, this, detGuid, token);
 			}
 			catch (Exception ex)
 			{

@@ -141,7 +141,7 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
 
 
                 if (OnDisposed != null)
-                    Utilities.RaiseEvent(OnDisposed, this, new EventArgs());
+                    PacketParser.Utilities.RaiseEvent(OnDisposed, this, new EventArgs());
 
                 base.Dispose(disposing);
             }

@@ -6,7 +6,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities.Interfaces.Accounting.DiscountCoupon;
-using PacketParser.Entities.InventoryOrAccountingModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Factor;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using System;
 
 namespace EntityCache.Business.Accounting.Factor

@@ -13,10 +13,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Gift.TypeClasses;
 using EntityCache.Core;
-using EntityCache.Core.Entity.Provider;
-using EntityCache.Repository.Client.BaseInfo;
 using Serilog;
-using PacketParserCore.Entities;
 using EntityCache.Business.Core;
 
 namespace EntityCache.Business.Accounting.Gift

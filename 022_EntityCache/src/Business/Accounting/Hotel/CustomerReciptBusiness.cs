@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Data.Accounting;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Hotel;
 using Serilog;

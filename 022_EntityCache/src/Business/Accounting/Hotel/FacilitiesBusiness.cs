@@ -1,7 +1,6 @@
 using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Data.Accounting.Hotel;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Hotel;
 using Serilog;

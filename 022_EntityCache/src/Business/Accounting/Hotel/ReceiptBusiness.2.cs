@@ -13,7 +13,6 @@ using PacketParser.Entities.Interfaces.Accounting.Hotel;
 using PacketParser.Entities.MetaData.Hotel;
 using PacketParser.Filters;
 using PacketParser.Filters.Hotel;
-using PacketParser.Filters.Orders;
 using EntityCache.Core;
 using PacketParser.BusinessLayer.Interfaces;
 using static PacketParser.Utilities;

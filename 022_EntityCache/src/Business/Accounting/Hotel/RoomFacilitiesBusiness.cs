@@ -1,6 +1,5 @@
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Data.Accounting.Hotel;
 using PacketParser.Entities.Interfaces.Accounting.Hotel;
 using System;
 using System.Collections.Generic;

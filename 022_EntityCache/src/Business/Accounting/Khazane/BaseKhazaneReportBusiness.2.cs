@@ -2,10 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business.Visitor;
 using EntityCache.Core;
-using EntityCache.DataProvider;
-using EntityCache.ViewModel.Accounting;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Entities;
@@ -14,9 +11,7 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities.Interfaces.Accounting.Khazane;
 using PacketParser.EventArgs;
-using PacketParser.HelperClasses.Search;
 using EntityCache.Utilities;
-using PacketParser.HelperClasses;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Khazane

@@ -43,8 +43,8 @@ public class NoteBusiness : BaseBusiness<NoteBusiness>, PacketParser.Entities.In
     public Guid GroupGuid { get; set; }
     public Guid? EntityGuid { get; set; }
     public HesabType? EntityType { get; set; }
-    public string PirorityName => Utilities.GetDisplay(Pirority);
-    public string StatusName => Utilities.GetDisplay(Status);
+    public string PirorityName => PacketParser.Utilities.GetDisplay(Pirority);
+    public string StatusName => PacketParser.Utilities.GetDisplay(Status);
     public NoteDisplayState DisplayState { get; set; }
     [JsonIgnore]
     public string DateSh => Calendar.MiladiToShamsi(DateM);

@@ -1,8 +1,6 @@
 using EntityCache.Business.Core;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
-using EntityCache.DataAccess;
-using EntityCache.DataAccess.Repositories.Accounting.Note;
 using EntityCache.Mapping.BusinessMappers.Accounting.Note;
 using Newtonsoft.Json;
 using PacketParser;
@@ -50,8 +48,8 @@ namespace EntityCache.Business.Accounting.Note
         public Guid GroupGuid { get; set; }
         public Guid? EntityGuid { get; set; }
         public PacketParser.Entities.Document? EntityType { get; set; }
-        public string PirorityName => Utilities.GetDisplay(this.Pirority);
-        public string StatusName => Utilities.GetDisplay(this.Status);
+        public string PirorityName => PacketParser.Utilities.GetDisplay(this.Pirority);
+        public string StatusName => PacketParser.Utilities.GetDisplay(this.Status);
         public NoteDisplayState DisplayState { get; set; }
         public Guid? TafsilGuid { get; set; }
 

@@ -4,7 +4,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities.Interfaces.Accounting.Note;
-using PacketParser.Entities.Interfaces.Accounting.Note.Partial;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.PhoneBook;
-using PacketParser.Filters.Global;
 
 namespace EntityCache.Business.Accounting.PhoneBook;
 /// <summary>

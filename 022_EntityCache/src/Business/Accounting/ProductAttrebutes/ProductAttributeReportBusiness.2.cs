@@ -1,6 +1,6 @@
 using EntityCache.Repository.Cache.Logging;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Text.Json.Serialization;

@@ -2,7 +2,7 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities.Interfaces.Accounting.ProductAttrebutes;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -340,11 +340,11 @@ namespace EntityCache.Business.Accounting.Reservation
                 }
                 if (TafsilGuid == Guid.Empty)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("طرف حساب صورتحساب را انتخاب نمایید")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("طرف حساب صورتحساب را انتخاب نمایید")).ConfigureAwait(false);
                 }
                 if (Number <= 0)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("شماره رزرو را وارد نمایید")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("شماره رزرو را وارد نمایید")).ConfigureAwait(false);
                     // Returns early because the duplicate lookup by number is meaningless for zero
                     // or negative numbers. An empty TafsilGuid error added above is still
                     // returned.
@@ -355,7 +355,7 @@ namespace EntityCache.Business.Accounting.Reservation
                 var bd = await GetAsync(ContextGuid, Number, token, tranName).ConfigureAwait(false);
                 if (bd != null && bd.Guid != Guid)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("شماره") + " " + Utilities.GetTranslate(string.Format(" {0}", Number)) + " " + Utilities.GetTranslate(" تکراری می باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("شماره") + " " + PacketParser.Utilities.GetTranslate(string.Format(" {0}", Number)) + " " + PacketParser.Utilities.GetTranslate(" تکراری می باشد")).ConfigureAwait(false);
                 }
             }
             catch (OperationCanceledException)

@@ -1,6 +1,5 @@
 using System;
 using EntityCache.Core;
-using EntityCache.ViewModel.Accounting;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
@@ -9,11 +8,8 @@ using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities.Interfaces.Accounting.Sanad;
 using PacketParser.EventArgs;
 using EntityCache.Business.Core;
-using EntityCache.Business.Visitor;
-using PacketParser.Entities.Mohasebe;
 using EntityCache.Models.Accounting;
 using EntityCache.Utilities;
-using PacketParser.HelperClasses;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Sanad

@@ -7,16 +7,10 @@ using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
-using PacketParser.Entities.Mohasebe;
-using EntityCache.Business.Accounting.ComplexClasses;
 using EntityCache.Core;
-using EntityCache.Core.ComplexTasks;
-using EntityCache.Core.Search;
 using EntityCache.Models.Accounting;
-using PacketParser.BusinessLayer.Report;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Sanad;
-using PacketParser.HelperClasses.Search;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Sanad

@@ -53,7 +53,7 @@ namespace EntityCache.Business.Accounting.Sanad
         /// <summary>
         /// Display text is derived from SanadSt on each read.
         /// </summary>
-        public string SanadStatusForDisplay => Utilities.GetDisplay(SanadSt);
+        public string SanadStatusForDisplay => PacketParser.Utilities.GetDisplay(SanadSt);
 
         public int Id2 { get; set; }
 

@@ -9,7 +9,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Selection;
-using PacketParser.Entities.Interfaces.Product.ProductGroup;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Selection

@@ -9,7 +9,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 
 namespace EntityCache.Business.Accounting.ShippingMark
 {
@@ -91,12 +91,12 @@ namespace EntityCache.Business.Accounting.ShippingMark
                     list.Add(new ShippingMarkBusiness(contextGuid)
                     {
                         Guid = Guid.Empty,
-                        Name = Utilities.GetTranslate("< تمامی بسته بندی ها >")
+                        Name = PacketParser.Utilities.GetTranslate("< تمامی بسته بندی ها >")
                     });
                     list.Add(new ShippingMarkBusiness(contextGuid)
                     {
                         Guid = UnpackGuid,
-                        Name = Utilities.GetTranslate("< فاقد بسته بندی >")
+                        Name = PacketParser.Utilities.GetTranslate("< فاقد بسته بندی >")
                     });
 
                 }
@@ -185,7 +185,7 @@ namespace EntityCache.Business.Accounting.ShippingMark
             {
                 if (string.IsNullOrEmpty(Name))
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("لطفا عنوان را وارد نمایید")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("لطفا عنوان را وارد نمایید")).ConfigureAwait(false);
                 }
                 else
                 {
@@ -194,14 +194,14 @@ namespace EntityCache.Business.Accounting.ShippingMark
                     var byName = await GetAsync(ContextGuid, Name, AsGuid, AsType, token, tranName).ConfigureAwait(false);
                     if (byName != null && byName.Guid != Guid)
                     {
-                        await res.AddErrorAsync($"{Utilities.GetTranslate("عنوان ")} {Utilities.GetTranslate(Name ?? "")} { Utilities.GetTranslate(" تکراری می باشد")}").ConfigureAwait(false);
+                        await res.AddErrorAsync($"{PacketParser.Utilities.GetTranslate("عنوان ")} {PacketParser.Utilities.GetTranslate(Name ?? "")} { PacketParser.Utilities.GetTranslate(" تکراری می باشد")}").ConfigureAwait(false);
                     }
                 }
 
                 // A zero gross weight counts as unset and skips the check against net weight.
                 if (GrossWeight > 0 && GrossWeight < NetWeight)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("وزن ناخالص نمی تواند از وزن خالص کمتر باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("وزن ناخالص نمی تواند از وزن خالص کمتر باشد")).ConfigureAwait(false);
                 }
             }
             catch (Exception exception)

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Core;
 using EntityCache.Business.Core;
-using EntityCache.Business.Discounts.Flows;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -308,7 +307,7 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
             // Without a buffer token there is no server connection, so nothing is queued.
             if (db?.BufferCancellationToken == null)
                 return ret.AddError(EnSystem.Catalog,
-                                    Utilities.GetTranslate("ارتباط با سرور برقرار نیست!"));
+                                    PacketParser.Utilities.GetTranslate("ارتباط با سرور برقرار نیست!"));
             if (token.IsCancellationRequested)
                 return ret.AddErrorTokenIsCancelled();
 
@@ -324,7 +323,7 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
             // guids cannot be null here because of the fallback above, so this only reports zero
             // pending records.
             if (guids is null or { Count: 0 })
-                return ret.AddInformation(Utilities.GetTranslate("مالیات کالاها سینک هستند تعداد سینک شده") +
+                return ret.AddInformation(PacketParser.Utilities.GetTranslate("مالیات کالاها سینک هستند تعداد سینک شده") +
                                           ":" + $"{guids?.Count ?? 0}");
             if (token.IsCancellationRequested)
                 return ret.AddErrorTokenIsCancelled();
@@ -665,18 +664,18 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
         try
         {
             if (string.IsNullOrEmpty(Name))
-                await res.AddErrorAsync(Utilities.GetTranslate("لطفا عنوان را وارد نمایید"))
+                await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("لطفا عنوان را وارد نمایید"))
                          .ConfigureAwait(false);
             if (string.IsNullOrEmpty(Slug))
-                await res.AddErrorAsync(Utilities.GetTranslate("لطفا نامک را وارد نمایید"))
+                await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("لطفا نامک را وارد نمایید"))
                          .ConfigureAwait(false);
             // Slugs must be written in Latin letters.
             if (Text.IsPersianText(Slug))
-                await res.AddErrorAsync(Utilities.GetTranslate("نامک حتما باید لاتین باشد"))
+                await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("نامک حتما باید لاتین باشد"))
                          .ConfigureAwait(false);
             // Exactly one rate entry is required: none and more than one are both errors.
             if (DetailList?.Any() != true)
-                await res.AddErrorAsync(Utilities.GetTranslate("هیچ درصدی وارد نشده است"))
+                await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("هیچ درصدی وارد نشده است"))
                          .ConfigureAwait(false);
             if (DetailList?.Count() > 1)
                 await res.AddErrorAsync(Utilities
@@ -693,9 +692,9 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
                 // a duplicate.
                 if (bus is not null && bus.Guid != Guid)
                     await res
-                          .AddErrorAsync("عنوان " + Utilities.GetTranslate($"{Name} ") +
+                          .AddErrorAsync("عنوان " + PacketParser.Utilities.GetTranslate($"{Name} ") +
                                          " " +
-                                         Utilities.GetTranslate("تکراری می باشد"))
+                                         PacketParser.Utilities.GetTranslate("تکراری می باشد"))
                           .ConfigureAwait(false);
             }
 
@@ -703,11 +702,11 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
             {
                 var bus = await GetBySlugAsync(ContextGuid, Slug, token, tranName).ConfigureAwait(false);
                 if (bus is not null && bus.Guid != Guid)
-                    await res.AddErrorAsync(Utilities.GetTranslate("نامک") +
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("نامک") +
                                             " " +
-                                            Utilities.GetTranslate($" {Slug}") +
+                                            PacketParser.Utilities.GetTranslate($" {Slug}") +
                                             " " +
-                                            Utilities.GetTranslate(" تکراری می باشد"))
+                                            PacketParser.Utilities.GetTranslate(" تکراری می باشد"))
                              .ConfigureAwait(false);
             }
 
@@ -730,16 +729,16 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
                                                               .ConfigureAwait(false);
 
                 if (prodComps?.Any() == true)
-                    await res.AddErrorAsync(Utilities.GetTranslate("مالیات") +
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("مالیات") +
                                             " " +
-                                            Utilities.GetTranslate($" {Name}") +
+                                            PacketParser.Utilities.GetTranslate($" {Name}") +
                                             " " +
-                                            Utilities.GetTranslate(" به دلیل ارتباط با") +
+                                            PacketParser.Utilities.GetTranslate(" به دلیل ارتباط با") +
                                             " " +
                                             Utilities
                                                 .GetTranslate($" {prodComps.Count()}") +
                                             " " +
-                                            Utilities.GetTranslate(" کالا، قابل حذف نمی باشد"))
+                                            PacketParser.Utilities.GetTranslate(" کالا، قابل حذف نمی باشد"))
                              .ConfigureAwait(false);
             }
         }

@@ -178,7 +178,7 @@ namespace EntityCache.Business.Accounting.Tax
 
                 // The event is raised on the aggregator's shared instance, not on this object, so
                 // listeners subscribe once for all taxes.
-                if (EventManager.OnItemsChanged != null) Utilities.RaiseEvent(EventManager.OnItemsChanged, this, detail.Guid, token);
+                if (EventManager.OnItemsChanged != null) PacketParser.Utilities.RaiseEvent(EventManager.OnItemsChanged, this, detail.Guid, token);
             }
             catch (Exception e)
             {
@@ -208,7 +208,7 @@ namespace EntityCache.Business.Accounting.Tax
                     }
 
                     _detailList?.RemoveAll(p => p == null || p.Master == sender || p == sender);
-                    if (EventManager.OnItemDisposed != null) Utilities.RaiseEvent(EventManager.OnItemDisposed, this, new EventArgs(), CancellationToken.None);
+                    if (EventManager.OnItemDisposed != null) PacketParser.Utilities.RaiseEvent(EventManager.OnItemDisposed, this, new EventArgs(), CancellationToken.None);
 
                 }
                 catch (Exception exception)
@@ -231,7 +231,7 @@ namespace EntityCache.Business.Accounting.Tax
                 if (tmp == null) return;
                 _detailList.Remove(tmp);
 
-                if (EventManager.OnItemsChanged != null) Utilities.RaiseEvent(EventManager.OnItemsChanged, this, detailGuid, token);
+                if (EventManager.OnItemsChanged != null) PacketParser.Utilities.RaiseEvent(EventManager.OnItemsChanged, this, detailGuid, token);
             }
             catch (Exception exception)
             {

@@ -8,7 +8,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Tax;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 
 namespace EntityCache.Business.Accounting.Tax
 {
@@ -176,22 +176,22 @@ namespace EntityCache.Business.Accounting.Tax
                 // 100 is checked per field below, so 0 is accepted for any single field.
                 if (ProductTaxPercent <= 0 && FeeTaxPercent <= 0 && ProfitTaxPercent <= 0)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("لطفا یکی از مقادیر درصد مالیات را وارد نمایید")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("لطفا یکی از مقادیر درصد مالیات را وارد نمایید")).ConfigureAwait(false);
                 }
 
                 if (ProductTaxPercent > 100)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("درصد مالیات کالا باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("درصد مالیات کالا باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
                 }
 
                 if (FeeTaxPercent > 100)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("درصد مالیات اجرت باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("درصد مالیات اجرت باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
                 }
 
                 if (ProfitTaxPercent > 100)
                 {
-                    await res.AddErrorAsync(Utilities.GetTranslate("درصد مالیات سود باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("درصد مالیات سود باید بین 1 تا 100 درصد باشد")).ConfigureAwait(false);
                 }
 
             }

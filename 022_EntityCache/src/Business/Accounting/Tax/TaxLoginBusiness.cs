@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 
 namespace EntityCache.Business.Accounting.Tax
 {
@@ -48,22 +48,22 @@ namespace EntityCache.Business.Accounting.Tax
                 // reported together.
                 if (string.IsNullOrEmpty(setting.TaxService.URL))
                 {
-                    ret.AddError(Utilities.GetTranslate("مسیر پیش فرض سرور دارایی معتبر نمی باشد"));
+                    ret.AddError(PacketParser.Utilities.GetTranslate("مسیر پیش فرض سرور دارایی معتبر نمی باشد"));
                 }
 
                 if (string.IsNullOrEmpty(setting.TaxService.ClientId))
                 {
-                    ret.AddError(Utilities.GetTranslate("شناسه یکتای حافظه مالیاتی معتبر نمی باشد"));
+                    ret.AddError(PacketParser.Utilities.GetTranslate("شناسه یکتای حافظه مالیاتی معتبر نمی باشد"));
                 }
 
                 if (string.IsNullOrEmpty(setting.TaxService.PrivateKey))
                 {
-                    ret.AddError(Utilities.GetTranslate("کلید خصوصی معتبر نمی باشد"));
+                    ret.AddError(PacketParser.Utilities.GetTranslate("کلید خصوصی معتبر نمی باشد"));
                 }
 
                 if (string.IsNullOrEmpty(setting.TaxService.PublicKey))
                 {
-                    ret.AddError(Utilities.GetTranslate("کلید عمومی معتبر نمی باشد"));
+                    ret.AddError(PacketParser.Utilities.GetTranslate("کلید عمومی معتبر نمی باشد"));
                 }
 
                 if (ret.HasError) { return ret; }
@@ -73,8 +73,8 @@ namespace EntityCache.Business.Accounting.Tax
                     ApiVersion = "v1",
                     BaseUrl = setting.TaxService.URL,
                     ClientId = setting.TaxService.ClientId,
-                    PrivateKey = Utilities.PrivateKey(setting.TaxService.PrivateKey),
-                    PublicKey = Utilities.PublicKey(setting.TaxService.PublicKey),
+                    PrivateKey = PacketParser.Utilities.PrivateKey(setting.TaxService.PrivateKey),
+                    PublicKey = PacketParser.Utilities.PublicKey(setting.TaxService.PublicKey),
                     TokenType = setting.TaxService.TokenType
                 });
 

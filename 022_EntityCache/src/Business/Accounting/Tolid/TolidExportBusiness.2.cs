@@ -1,11 +1,8 @@
 using System;
-using EntityCache.Business.Accounting.Asnad;
 using EntityCache.Business.Accounting.Tolid.Base;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Accounting.Asnad;
 using PacketParser.Entities.Interfaces.Accounting.Tolid;
-using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Tolid

@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business.Accounting.Asnad;
 using EntityCache.Business.Accounting.Tolid.Base;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Accounting.Asnad;
-using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
 using PacketParser.EventArgs;
 using Serilog;
-using PacketParser.Entities.Connection;
 
 namespace EntityCache.Business.Accounting.Tolid
 {

@@ -1,4 +1,3 @@
-using EntityCache.Business.Accounting.Asnad;
 using EntityCache.Business.Accounting.Tolid.Base;
 
 namespace EntityCache.Business.Accounting.Tolid

@@ -1,5 +1,4 @@
 using System;
-using EntityCache.Business.Accounting.Asnad;
 using EntityCache.Business.Accounting.Tolid.Base;
 using PacketParser.Entities.Interfaces.Accounting.Tolid;
 

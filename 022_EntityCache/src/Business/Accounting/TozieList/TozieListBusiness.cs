@@ -1,4 +1,3 @@
-using EntityCache.Repository.SqlD;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;

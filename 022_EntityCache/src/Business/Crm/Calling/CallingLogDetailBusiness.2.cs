@@ -75,7 +75,7 @@ namespace EntityCache.Business.Crm.Calling
 
         public string StatusForDisplay
         {
-            get { return Utilities.GetDisplay(Status); }
+            get { return PacketParser.Utilities.GetDisplay(Status); }
         }
 
         public string Uuid { get; set; }

@@ -65,7 +65,7 @@ namespace EntityCache.Business.Crm.Calling
             }
         }
 
-        public string StatusForDisplay => Utilities.GetDisplay(Status);
+        public string StatusForDisplay => PacketParser.Utilities.GetDisplay(Status);
 
         public string Uuid { get; set; }
         public string LinkedId { get; set; }
@@ -203,7 +203,7 @@ namespace EntityCache.Business.Crm.Calling
                 // OnSave is raised before the finally block commits or rolls back, so listeners
                 // may see the record before the transaction ends.
                 if (EventManager != null)
-                    Utilities.RaiseEvent(EventManager.OnSave, this, new EventArgs(), default, 60);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnSave, this, new EventArgs(), default, 60);
 
             }
             catch (OperationCanceledException ex)

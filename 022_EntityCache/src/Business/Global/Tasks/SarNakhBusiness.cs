@@ -6,8 +6,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Global.Tasks;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.MetaData.Enums;
-using PacketParser.Filters.Global;
 using Serilog;
 using System;
 using System.Collections.Generic;

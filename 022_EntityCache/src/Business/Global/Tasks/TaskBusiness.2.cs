@@ -7,12 +7,9 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using EntityCache.PropertyChanged;
 using PacketParser.Entities.Interfaces.Global.Tasks;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.Serialized;
 using PacketParser.Assistance;
-using PacketParser.SaveInformation;
 using PacketParser.Entities;
 
 namespace EntityCache.Business.Global.Tasks

@@ -6,8 +6,6 @@ using PacketParser.Entities.Interfaces.Global.Tasks;
 using EntityCache.Business.Accounting;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Serialized;
-using PacketParser.SaveInformation;
 
 
 namespace EntityCache.Business.Global.Tasks

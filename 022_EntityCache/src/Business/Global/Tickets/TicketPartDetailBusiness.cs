@@ -8,8 +8,6 @@ using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Global.Tickets;
-using PacketParser.Entities.Serialized;
-using PacketParser.SaveInformation;
 
 namespace EntityCache.Business.Global.Tickets
 {
@@ -29,7 +27,7 @@ namespace EntityCache.Business.Global.Tickets
 
         public EnTargetType TargetType { get; set; }
 
-        public string TargetTypeForDisplay => Utilities.GetDisplay(TargetType).GetTranslate();
+        public string TargetTypeForDisplay => PacketParser.Utilities.GetDisplay(TargetType).GetTranslate();
 
         private CancellationTokenSource _getTargetToken;
 
@@ -184,7 +182,7 @@ namespace EntityCache.Business.Global.Tickets
             {
                 // Subscribers are notified before the base class releases its state.
                 if (OnDisposed != null)
-                    Utilities.RaiseEvent(OnDisposed, this, EventArgs.Empty);
+                    PacketParser.Utilities.RaiseEvent(OnDisposed, this, EventArgs.Empty);
 
                 base.Dispose(disposing);
             }

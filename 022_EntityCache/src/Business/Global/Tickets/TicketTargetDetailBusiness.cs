@@ -11,8 +11,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Global;
 using PacketParser.Entities.Interfaces.Global.Tickets;
-using PacketParser.Entities.JsonConverters;
-using PacketParser.Entities.Logs;
 using Serilog;
 
 namespace EntityCache.Business.Global.Tickets;

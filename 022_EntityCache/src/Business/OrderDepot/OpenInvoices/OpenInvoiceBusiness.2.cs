@@ -299,7 +299,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 data.OnDisposed += Placement_OnDisposed;
                 placementRelationList.Add(data);
                 if (EventManager.OnPlacementRelationAdd != null)
-                    Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, data.PlacementGuid, token);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, data.PlacementGuid, token);
             }
             catch (OperationCanceledException)
             {
@@ -328,7 +328,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 data.OnDisposed += Placement_OnDisposed;
                 placementRelationList.Add(data);
                 if (EventManager.OnPlacementRelationAdd != null)
-                    Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, data.PlacementGuid, token);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, data.PlacementGuid, token);
             }
             catch (OperationCanceledException)
             {
@@ -385,7 +385,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 placementRelationList?.RemoveAll(p => p == null || p == sender);
 
                 if (EventManager.OnPlacementRelationDisposed != null)
-                    Utilities.RaiseEvent(EventManager.OnPlacementRelationDisposed, this, new EventArgs());
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnPlacementRelationDisposed, this, new EventArgs());
             }
             catch (OperationCanceledException)
             {
@@ -411,7 +411,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 if (place == null) return Task.CompletedTask;
                 placementRelationList.Remove(place);
                 if (EventManager.OnPlacementRelationAdd != null)
-                    Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, placementGuid, token);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, placementGuid, token);
             }
             catch (OperationCanceledException)
             {
@@ -447,7 +447,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 data.OnDisposed += Order_OnDisposed;
                 orderRelationList.Add(data);
                 if (EventManager.OnOrderRelationAdd != null)
-                    Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, data.OrderGuid, token);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, data.OrderGuid, token);
             }
             catch (OperationCanceledException)
             {
@@ -475,7 +475,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 data.OnDisposed += Order_OnDisposed;
                 orderRelationList.Add(data);
                 if (EventManager.OnOrderRelationAdd != null)
-                    Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, data.OrderGuid, token);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, data.OrderGuid, token);
             }
             catch (OperationCanceledException)
             {
@@ -526,7 +526,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 orderRelationList?.RemoveAll(p => p == null || p == sender);
 
                 if (EventManager.OnOrderRelationDisposed != null)
-                    Utilities.RaiseEvent(EventManager.OnOrderRelationDisposed, this, new EventArgs());
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnOrderRelationDisposed, this, new EventArgs());
             }
             catch (OperationCanceledException)
             {
@@ -551,7 +551,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 if (order == null) return Task.CompletedTask;
                 orderRelationList.Remove(order);
                 if (EventManager.OnOrderRelationAdd != null)
-                    Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, orderGuid, token);
+                    PacketParser.Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, orderGuid, token);
             }
             catch (OperationCanceledException)
             {
@@ -637,9 +637,9 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
             {
                 if (Status == false) return res;
                 if (CashierGuid == Guid.Empty) CashierGuid = CashierBusiness.GetCurrentCashierGuid(ContextGuid);
-                if (TafsilGuid == Guid.Empty) await res.AddErrorAsync(Utilities.GetTranslate("طرف حساب صورتحساب را انتخاب نمایید")).ConfigureAwait(false);
-                if (PlacementRelationList?.Any() != true) await res.AddErrorAsync(Utilities.GetTranslate("محل پذیرایی را انتخاب نمایید")).ConfigureAwait(false);
-                if (OrderRelationList?.Any() != true) await res.AddErrorAsync(Utilities.GetTranslate("صورتحساب را انتخاب نمایید")).ConfigureAwait(false);
+                if (TafsilGuid == Guid.Empty) await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("طرف حساب صورتحساب را انتخاب نمایید")).ConfigureAwait(false);
+                if (PlacementRelationList?.Any() != true) await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("محل پذیرایی را انتخاب نمایید")).ConfigureAwait(false);
+                if (OrderRelationList?.Any() != true) await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("صورتحساب را انتخاب نمایید")).ConfigureAwait(false);
             }
             catch (OperationCanceledException ex)
             {
@@ -793,7 +793,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                         Date = DateM.AddSeconds(1),
                         Status = Status,
                         ChangeStatus = EntityChangeSt.Add,
-                        Description = Utilities.GetTranslate("بابت تسویه صورتحساب شماره") + $" {Number}",
+                        Description = PacketParser.Utilities.GetTranslate("بابت تسویه صورتحساب شماره") + $" {Number}",
                     };
                     await _reception.SetTafsilGuidAsync(TafsilGuid, system, token, tranName).ConfigureAwait(false);
                     ReceptionGuid = _reception.Guid;

@@ -336,7 +336,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 // instance, and are not awaited.
                 if (EventManager.OnPlacementRelationAdd != null)
                 {
-                    _ = Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, item.PlacementGuid, token);
+                    _ = PacketParser.Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, item.PlacementGuid, token);
                 }
             }
             catch (Exception exp)
@@ -370,7 +370,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 placementRelationList.Add(data);
                 if (EventManager.OnPlacementRelationAdd != null)
                 {
-                    _ = Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, data.PlacementGuid, token);
+                    _ = PacketParser.Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, data.PlacementGuid, token);
                 }
             }
             catch (Exception exp)
@@ -417,7 +417,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                     placementRelationList?.RemoveAll(p => p == null || p == sender);
                     if (EventManager.OnPlacementRelationDisposed != null)
                     {
-                        _ = Utilities.RaiseEvent(EventManager.OnPlacementRelationDisposed, this, new EventArgs());
+                        _ = PacketParser.Utilities.RaiseEvent(EventManager.OnPlacementRelationDisposed, this, new EventArgs());
                     }
                 }
                 catch (Exception exp)
@@ -442,7 +442,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 placementRelationList.Remove(item);
                 if (EventManager.OnPlacementRelationAdd != null)
                 {
-                    _ = Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, placementGuid, token);
+                    _ = PacketParser.Utilities.RaiseEvent(EventManager.OnPlacementRelationAdd, this, placementGuid, token);
                 }
             }
             catch (Exception exp)
@@ -486,7 +486,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 orderRelationList.Add(item);
                 if (EventManager.OnOrderRelationAdd != null)
                 {
-                    _ = Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, item.OrderGuid, token);
+                    _ = PacketParser.Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, item.OrderGuid, token);
                 }
             }
             catch (Exception exp)
@@ -519,7 +519,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 orderRelationList.Add(data);
                 if (EventManager.OnOrderRelationAdd != null)
                 {
-                    _ = Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, data.OrderGuid, token);
+                    _ = PacketParser.Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, data.OrderGuid, token);
                 }
             }
             catch (Exception exp)
@@ -564,7 +564,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                     orderRelationList?.RemoveAll(p => p == null || p == sender);
                     if (EventManager.OnOrderRelationDisposed != null)
                     {
-                        _ = Utilities.RaiseEvent(EventManager.OnOrderRelationDisposed, this, new EventArgs());
+                        _ = PacketParser.Utilities.RaiseEvent(EventManager.OnOrderRelationDisposed, this, new EventArgs());
                     }
                 }
                 catch (Exception exp)
@@ -587,7 +587,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                 orderRelationList.Remove(item);
                 if (EventManager.OnOrderRelationAdd != null)
                 {
-                    _ = Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, orderGuid, token);
+                    _ = PacketParser.Utilities.RaiseEvent(EventManager.OnOrderRelationAdd, this, orderGuid, token);
                 }
             }
             catch (Exception exp)

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Order.OpenInvoices;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 
 namespace EntityCache.Business.OrderDepot.OpenInvoices

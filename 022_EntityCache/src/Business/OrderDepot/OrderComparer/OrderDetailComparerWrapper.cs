@@ -1,11 +1,9 @@
 using PacketParser;
 using PacketParser.Entities;
-using EntityCache.Managers.DotNetConfigExtention;
 using EntityCache.Mapping.BusinessMappers.OrderDepot;
 using EntityCache.Utilities;
 using PacketParser.Entities.Interfaces.Accounting.Order;
 using Serilog;
-using PacketParser.Settings.DotNetConfigs;
 using System;
 using System.Threading.Tasks;
 

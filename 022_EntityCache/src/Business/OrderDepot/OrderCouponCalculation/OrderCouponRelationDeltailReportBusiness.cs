@@ -3,7 +3,6 @@ namespace EntityCache.Business.OrderDepot.OrderCouponCalculation
     using System;
 
     using PacketParser.Entities;
-    using PacketParser.Extensions;
     using PacketParser.Settings.Accounting;
 
     /// <summary>

@@ -1,18 +1,11 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.Depository.ReviseOrderBusiness.ViewModel;
-using EntityCache.Business.FactorSetting.Order;
-using EntityCache.DataAccess.Utilities;
 using Newtonsoft.Json;
 using PacketParser.Entities;
-using PacketParser.EntityLogger;
 using PacketParser.Exceptions;
-using SimpleIoc;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using EntityCache.Exceptions;
-using PacketParser.Entities.Messages;
 using System.Threading;
 
 namespace EntityCache.Business.OrderDepot.OrderSanad

@@ -234,7 +234,7 @@ public abstract partial class OrderSanadGeneratorBase : IOrderSanadGenerator
 					CreditMoeinGuid = order.MoeinGuid,
 					CreditTafsilGuid = order.TafsilGuid,
 					SanadDesc = order.Description,
-					RDesc = Utilities.GetTranslate("کرایه"),
+					RDesc = PacketParser.Utilities.GetTranslate("کرایه"),
 					DateMoaser = order.GetDate(),
 					DetailGuid = order.Guid,
 					Guid = Guid.NewGuid(),
@@ -319,9 +319,9 @@ public abstract partial class OrderSanadGeneratorBase : IOrderSanadGenerator
 					Id2 = await order.GetId2Async(system, tranName, token).ConfigureAwait(false),
 					CreditMoeinGuid = order.MoeinGuid,
 					CreditTafsilGuid = order.TafsilGuid,
-					SanadDesc = Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ") " +
+					SanadDesc = PacketParser.Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ") " +
 					            order.Description,
-					RDesc = Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ")",
+					RDesc = PacketParser.Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ")",
 					DateMoaser = order.GetDate(),
 					DetailGuid = order.Guid,
 					Guid = Guid.NewGuid(),
@@ -363,9 +363,9 @@ public abstract partial class OrderSanadGeneratorBase : IOrderSanadGenerator
 					Id2 = await order.GetId2Async(system, tranName, token).ConfigureAwait(false),
 					CreditMoeinGuid = order.MoeinGuid,
 					CreditTafsilGuid = order.TafsilGuid,
-					SanadDesc = Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ") " +
+					SanadDesc = PacketParser.Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ") " +
 					            order.Description,
-					RDesc = Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ")",
+					RDesc = PacketParser.Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ")",
 					DateMoaser = order.GetDate(),
 					DetailGuid = order.Guid,
 					Guid = Guid.NewGuid(),
@@ -408,9 +408,9 @@ public abstract partial class OrderSanadGeneratorBase : IOrderSanadGenerator
 					Id2 = await order.GetId2Async(system, tranName, token).ConfigureAwait(false),
 					CreditMoeinGuid = order.MoeinGuid,
 					CreditTafsilGuid = order.TafsilGuid,
-					SanadDesc = Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ") " +
+					SanadDesc = PacketParser.Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ") " +
 					            order.Description,
-					RDesc = Utilities.GetTranslate("کسر بازاریابی") + "(" + tafsil?.Name + ")",
+					RDesc = PacketParser.Utilities.GetTranslate("کسر بازاریابی") + "(" + tafsil?.Name + ")",
 					DateMoaser = order.GetDate(),
 					DetailGuid = order.Guid,
 					Guid = Guid.NewGuid(),
@@ -452,9 +452,9 @@ public abstract partial class OrderSanadGeneratorBase : IOrderSanadGenerator
 					Id2 = await order.GetId2Async(system, tranName, token).ConfigureAwait(false),
 					CreditMoeinGuid = order.MoeinGuid,
 					CreditTafsilGuid = order.TafsilGuid,
-					SanadDesc = Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ") " +
+					SanadDesc = PacketParser.Utilities.GetTranslate("کسر بازاریابی") + " (" + tafsil?.Name + ") " +
 					            order.Description,
-					RDesc = Utilities.GetTranslate("کسر بازاریابی") + "(" + tafsil?.Name + ")",
+					RDesc = PacketParser.Utilities.GetTranslate("کسر بازاریابی") + "(" + tafsil?.Name + ")",
 					DateMoaser = order.GetDate(),
 					DetailGuid = order.Guid,
 					Guid = Guid.NewGuid(),
@@ -496,7 +496,7 @@ public abstract partial class OrderSanadGeneratorBase : IOrderSanadGenerator
 					CreditMoeinGuid = order.MoeinGuid,
 					CreditTafsilGuid = order.TafsilGuid,
 					SanadDesc = order.Description,
-					RDesc = Utilities.GetTranslate("مالیات ارزش افزوده"),
+					RDesc = PacketParser.Utilities.GetTranslate("مالیات ارزش افزوده"),
 					DateMoaser = order.GetDate(),
 					DetailGuid = order.Guid,
 					Guid = Guid.NewGuid(),
@@ -537,7 +537,7 @@ public abstract partial class OrderSanadGeneratorBase : IOrderSanadGenerator
 					CreditMoeinGuid = order.MoeinGuid,
 					CreditTafsilGuid = order.TafsilGuid,
 					SanadDesc = order.Description,
-					RDesc = Utilities.GetTranslate("عوارض شهرداری"),
+					RDesc = PacketParser.Utilities.GetTranslate("عوارض شهرداری"),
 					DateMoaser = order.GetDate(),
 					DetailGuid = order.Guid,
 					Guid = Guid.NewGuid(),
@@ -618,7 +618,7 @@ public abstract partial class OrderSanadGeneratorBase : IOrderSanadGenerator
 					CreditMoeinGuid = order.DiscountMoeinGuid,
 					CreditTafsilGuid = order.DiscountTafsilGuid,
 					SanadDesc = order.Description,
-					RDesc = Utilities.GetTranslate("تخفیف"),
+					RDesc = PacketParser.Utilities.GetTranslate("تخفیف"),
 					DateMoaser = order.GetDate(),
 					DetailGuid = order.Guid,
 					Guid = Guid.NewGuid(),

@@ -81,14 +81,14 @@ namespace EntityCache.Business.Products.ProductPrices
                         // errors, every validation message is gathered before returning.
                         if (!item?.List?.Any() ?? true)
                         {
-                            await returned.AddErrorAsync(Utilities.GetTranslate("هیچ درصدی جهت تغییر قیمت وارد نشده است"), "").ConfigureAwait(false);
+                            await returned.AddErrorAsync(PacketParser.Utilities.GetTranslate("هیچ درصدی جهت تغییر قیمت وارد نشده است"), "").ConfigureAwait(false);
                         }
 
                         // Only the upper bound is checked here. Zero and negative percentages pass
                         // validation and are skipped later inside the loops.
                         if (item?.List?.Any(q => q.Item2 > 100) ?? false)
                         {
-                            await returned.AddErrorAsync(Utilities.GetTranslate("درصد وارد شده نمی تواند از 100 بزرگتر باشد"), "").ConfigureAwait(false);
+                            await returned.AddErrorAsync(PacketParser.Utilities.GetTranslate("درصد وارد شده نمی تواند از 100 بزرگتر باشد"), "").ConfigureAwait(false);
                         }
 
                         if (returned.HasError)

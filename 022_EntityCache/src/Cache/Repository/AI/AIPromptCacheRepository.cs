@@ -3,7 +3,6 @@ using EntityCache.Core.Repository.AI;
 using PacketParser.BusinessLayer;
 using PacketParser.Caching;
 using PacketParser.Entities;
-using PacketParser.Entities.Data;
 using PacketParser.Filters;
 using PacketParser.Mapping;
 using System;

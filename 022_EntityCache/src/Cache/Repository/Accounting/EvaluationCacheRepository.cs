@@ -1,10 +1,7 @@
 using EntityCache.Core.Repository.Accounting;
-using PacketParser.BusinessLayer.Models.Accounting;
 using PacketParser.BusinessLayer.Models.Evaluation;
 using PacketParser.Caching;
 using PacketParser.Entities;
-using PacketParser.Entities.Data;
-using PacketParser.Entities.Helpers;
 using PacketParser.Filters;
 using PacketParser.Mapping;
 using System;

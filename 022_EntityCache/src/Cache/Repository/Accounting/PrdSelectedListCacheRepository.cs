@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting;
-using EntityCache.Caching;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting;

@@ -5,7 +5,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Caching;
 using PacketParser.Entities;
-using PacketParser.Filters.Accounting;
 using Serilog;
 
 namespace EntityCache.Cache.Repository.Accounting

@@ -1,6 +1,5 @@
 using System;
 using EntityCache.Business.Accounting;
-using EntityCache.Caching;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting;

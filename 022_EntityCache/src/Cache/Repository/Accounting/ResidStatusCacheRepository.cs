@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting;
-using EntityCache.Caching;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting;
@@ -7,7 +6,6 @@ using PacketParser.Caching;
 using PacketParser.Entities;
 using PacketParser.Exceptions;
 using PacketParser.Mapping;
-using PacketParser.MetaData;
 using Serilog;
 using System;
 

@@ -1,4 +1,3 @@
-using ClientHubStandard.Hubs.Local;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository;
 using EntityCache.Core.Repository.Accounting;
@@ -6,7 +5,6 @@ using EntityCache.Mapping.BusinessMappers.Accounting;
 using PacketParser.Caching;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Helper;
 using PacketParser.Mapping;
 using Serilog;
 using System;

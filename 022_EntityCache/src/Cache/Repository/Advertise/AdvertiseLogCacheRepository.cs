@@ -1,9 +1,7 @@
 using EntityCache.Business.Advertise;
-using EntityCache.Business.Advertise.NoBisunessModels;
 using EntityCache.Core.Repository.Advertise;
 using PacketParser.Caching;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Advertise;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using EntityCache.Business.Advertise;
 using EntityCache.Core.Repository.Advertise;
 using EntityCache.Mapping.BusinessMappers.Advertise;
 using PacketParser.Caching;
-using PacketParser.Entities.Interfaces.Advertise;
 using PacketParser.Mapping;
 using Serilog;
 using System;

@@ -9,9 +9,7 @@ using EntityCache.Mapping.BusinessMappers.Indexes;
 using Serilog;
 using System.Threading;
 using PacketParser.BusinessLayer;
-using EntityCache.Business.Indexes;
 using EntityCache.Core.Repository;
-using EntityCache.Core.Repository.Global.Banking;
 using PacketParser.Entities;
 
 namespace EntityCache.Cache.Repository.Indexes

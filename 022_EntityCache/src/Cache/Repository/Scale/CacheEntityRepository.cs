@@ -1,7 +1,5 @@
 using EntityCache.Core.Repository.Scale;
 using PacketParser.Caching;
-using PacketParser.General;
-using PacketParser.Mapping.Standard;
 
 namespace EntityCache.Cache.Repository.Scale
 {

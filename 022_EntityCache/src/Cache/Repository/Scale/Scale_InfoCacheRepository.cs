@@ -3,7 +3,6 @@ using EntityCache.Core.Repository.Scale;
 using EntityCache.Mapping.BusinessMappers.Scale;
 using PacketParser.Caching;
 using PacketParser.Mapping;
-using PacketParser.Mapping.Standard;
 using System;
 
 namespace EntityCache.Cache.Repository.Scale

@@ -4,20 +4,11 @@ using PacketParser.Caching;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Mapping;
-using PacketParser.MessageProvider;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Scale;
-using EntityCache.Mapping.DTOMapper.Scale;
 using PacketParser.EventArgs;
-using PacketParser.MessageProvider.Factory;
 using System;
-using PacketParser.SapWrapper.SAP_RFC;
-using EntityCache.Handlers;
 using EntityCache.Mapping.BusinessMappers.Scale;
-using PacketParser.Enums;
-using PacketParser.MessageProvider.Sqls.Scale;
-using PacketParser.Settings.Scale;
-using PacketParser.MessageProvider.Sqls.Accounting;
 
 namespace EntityCache.Cache.Repository.Scale
 {

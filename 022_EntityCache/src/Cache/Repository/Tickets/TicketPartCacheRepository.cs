@@ -1,4 +1,3 @@
-using Caching;
 using EntityCache.Business.Tickets;
 using EntityCache.Core.Repository.Tickets;
 using PacketParser.Caching;

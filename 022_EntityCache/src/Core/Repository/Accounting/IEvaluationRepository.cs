@@ -1,6 +1,5 @@
 using EntityCache.Business.Evaluation;
 using EntityCache.Core.Repository;
-using PacketParser.BusinessLayer.Models.Accounting;
 using PacketParser.BusinessLayer.Models.Evaluation;
 using PacketParser.Filters;
 using System;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
-using EntityCache.Core.MainRepository;
 
 namespace EntityCache.Core.Repository.Accounting
 {

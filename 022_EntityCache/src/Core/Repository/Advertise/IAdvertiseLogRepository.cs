@@ -1,8 +1,6 @@
 using EntityCache.Business.Advertise;
-using EntityCache.Business.Advertise.NoBisunessModels;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Advertise;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Advertise;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using EntityCache.Business.Advertise;

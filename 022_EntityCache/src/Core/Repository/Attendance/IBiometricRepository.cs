@@ -1,7 +1,5 @@
 using PacketParser.Caching;
 using PacketParser.Entities;
-using PacketParser.Entities.Data;
-using PacketParser.Models.Connection;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

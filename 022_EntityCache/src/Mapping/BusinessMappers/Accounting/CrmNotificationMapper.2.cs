@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using PacketParser.Entities;
 using System.Threading.Tasks;
 using System.Threading;
-using PacketParser.Entities.Notification;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {

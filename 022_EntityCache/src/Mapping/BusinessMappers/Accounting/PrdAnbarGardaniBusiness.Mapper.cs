@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Linq;
 using PacketParser.Mapping;
-using PacketParser.DataAccess;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {

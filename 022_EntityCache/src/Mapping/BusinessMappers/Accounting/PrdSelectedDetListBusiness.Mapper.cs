@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Mapping;
-using PacketParser.DataAccess;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {

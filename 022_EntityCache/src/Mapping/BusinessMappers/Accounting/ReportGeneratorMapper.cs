@@ -1,7 +1,6 @@
 using EntityCache.Business.Accounting;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Presentation;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
-using EntityCache.Presentation;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Presentation;
 using Serilog;
 using System;
 using System.Collections.Generic;

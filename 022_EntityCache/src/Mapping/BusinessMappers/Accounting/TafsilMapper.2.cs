@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using EntityCache.Utilites.Helpers.Async;
  
 namespace EntityCache.Mapping.BusinessMappers.Accounting
 {

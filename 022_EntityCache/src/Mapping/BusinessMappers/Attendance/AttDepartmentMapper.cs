@@ -1,8 +1,7 @@
 using EntityCache.Business.Attendance;
 using PacketParser.Entities.Attendance;
 using PacketParser.Mapping;
-using PacketParser.Mapping.Base;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PacketParser.Utilities.DsConvertor;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using System.Threading;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.DataLayer;
 
 namespace EntityCache.Mapping.BusinessMappers.Attendance
 {

@@ -8,9 +8,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
 using PacketParser.Mapping;
 using EntityCache.Business.Attendance;
-using EntityCache.Business.Staff;
-using EntityCache.Mapping.BusinessMappers.Staff;
-using EntityCache.Mapping.BusinessMappers.Staff.Person;
 
 namespace EntityCache.Mapping.BusinessMappers.Attendance
 {

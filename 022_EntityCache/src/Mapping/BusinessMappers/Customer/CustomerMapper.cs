@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;
@@ -8,7 +7,6 @@ using PacketParser.BusinessLayer;
 using System.Resources;
 using System.Threading.Tasks;
 using System.Threading;
-using PacketParser.Models.Queries;
 using System.Collections;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Entities.WordPress;
-using PacketParser.Enums;
 using PacketParser.Mapping;
 using Serilog;
 

@@ -1,4 +1,3 @@
-using EntityCache.Business.Indexes;
 using PacketParser.Mapping;
 using Serilog;
 

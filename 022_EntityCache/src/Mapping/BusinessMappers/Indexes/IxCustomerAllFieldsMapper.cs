@@ -26,7 +26,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
         /// passed in.
         /// </summary>
         public async Task<IndexEntityBusiness> MapAsync(string contextGuid, IxCustomerAllFields source,
-            IndexEntityBusiness destination = null, string tranName = "")
+            IndexEntityBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -58,7 +58,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
         /// single-item MapAsync overload.
         /// </summary>
         public async Task<List<IndexEntityBusiness>> MapListAsync(string contextGuid, IEnumerable<IxCustomerAllFields> source,
-            List<IndexEntityBusiness> destination = null, string tranName = "")
+            List<IndexEntityBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName).ConfigureAwait(false);
         }
@@ -69,7 +69,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
         /// Record to record copy, giving a separate instance with the same two keys.
         /// </summary>
         public async Task<IxCustomerAllFields> MapAsync(string contextGuid, IxCustomerAllFields source,
-            IxCustomerAllFields destination = null, string tranName = "")
+            IxCustomerAllFields destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -96,7 +96,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
 
 
         public async Task<List<IxCustomerAllFields>> MapListAsync(string contextGuid, IEnumerable<IxCustomerAllFields> source,
-            List<IxCustomerAllFields> destination = null, string tranName = "")
+            List<IxCustomerAllFields> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName).ConfigureAwait(false);
         }
@@ -107,7 +107,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
         /// Business object to store record; the context guid is ignored in this direction.
         /// </summary>
         public async Task<IxCustomerAllFields> MapAsync(string contextGuid, IndexEntityBusiness source,
-            IxCustomerAllFields destination = null, string tranName = "")
+            IxCustomerAllFields destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -132,7 +132,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
 
 
         public async Task<List<IxCustomerAllFields>> MapListAsync(string contextGuid, IEnumerable<IndexEntityBusiness> source,
-            List<IxCustomerAllFields> destination = null, string tranName = "")
+            List<IxCustomerAllFields> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName).ConfigureAwait(false);
         }

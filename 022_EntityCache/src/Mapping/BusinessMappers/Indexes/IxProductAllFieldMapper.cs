@@ -20,7 +20,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
         /// A null source gives null, whatever destination was passed. Only EntityGuid and WordId
         /// are written, and other fields on a reused destination stay as they were.
         /// </summary>
-        public async Task<IxProductAllFields> MapAsync(string contextGuid, IndexEntityBusiness source, IxProductAllFields destination = null, string tranName = "")
+        public async Task<IxProductAllFields> MapAsync(string contextGuid, IndexEntityBusiness source, IxProductAllFields destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -43,7 +43,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
             return destination;
         }
 
-        public async Task<List<IxProductAllFields>> MapListAsync(string contextGuid, IEnumerable<IndexEntityBusiness> source, List<IxProductAllFields> destination = null, string tranName = "")
+        public async Task<List<IxProductAllFields>> MapListAsync(string contextGuid, IEnumerable<IndexEntityBusiness> source, List<IxProductAllFields> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName).ConfigureAwait(false);
         }

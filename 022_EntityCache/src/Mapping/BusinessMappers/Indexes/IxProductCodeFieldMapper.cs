@@ -19,7 +19,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
         /// A null source gives null, even if a destination was supplied. Only EntityGuid and WordId
         /// are copied onto a new or reused record.
         /// </summary>
-        public async Task<IxProductCodeField> MapAsync(string contextGuid, IndexEntityBusiness source, IxProductCodeField destination = null, string tranName = "")
+        public async Task<IxProductCodeField> MapAsync(string contextGuid, IndexEntityBusiness source, IxProductCodeField destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -42,7 +42,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
             return destination;
         }
 
-        public async Task<List<IxProductCodeField>> MapListAsync(string contextGuid, IEnumerable<IndexEntityBusiness> source, List<IxProductCodeField> destination = null, string tranName = "")
+        public async Task<List<IxProductCodeField>> MapListAsync(string contextGuid, IEnumerable<IndexEntityBusiness> source, List<IxProductCodeField> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName).ConfigureAwait(false);
         }

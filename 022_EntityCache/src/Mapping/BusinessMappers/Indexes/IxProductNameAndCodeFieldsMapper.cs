@@ -19,7 +19,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
         /// A null source gives null, even if a destination was supplied. Only EntityGuid and WordId
         /// are copied; other fields on a reused record remain.
         /// </summary>
-        public async Task<IxProductNameAndCodeField> MapAsync(string contextGuid, IndexEntityBusiness source, IxProductNameAndCodeField destination = null, string tranName = "")
+        public async Task<IxProductNameAndCodeField> MapAsync(string contextGuid, IndexEntityBusiness source, IxProductNameAndCodeField destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -42,7 +42,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
             return destination;
         }
 
-        public async Task<List<IxProductNameAndCodeField>> MapListAsync(string contextGuid, IEnumerable<IndexEntityBusiness> source, List<IxProductNameAndCodeField> destination = null, string tranName = "")
+        public async Task<List<IxProductNameAndCodeField>> MapListAsync(string contextGuid, IEnumerable<IndexEntityBusiness> source, List<IxProductNameAndCodeField> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName).ConfigureAwait(false);
         }

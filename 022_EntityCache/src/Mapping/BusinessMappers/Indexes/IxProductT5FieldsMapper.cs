@@ -5,10 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EntityCache.Entities.Indexes;
-using EntityCache.Managers.Web;
-using EntityCache.Managers;
-using EntityCache.Classes;
-using EntityCache.Enums;
 using EntityCache.Interfaces;
 using EntityCache.Business;
 
@@ -31,7 +27,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
         public async Task<IxProductT5Field> MapAsync(string contextGuid,
                                             IndexEntityBusiness source,
                                             IxProductT5Field destination = default(IxProductT5Field),
-                                            string tranName = "")
+                                            string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -68,7 +64,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
         public Task<List<IxProductT5Field>> MapListAsync(string contextGuid,
                                         IEnumerable<IndexEntityBusiness> source,
                                         List<IxProductT5Field> destination = default(List<IxProductT5Field>),
-                                        string tranName = "")
+                                        string tranName = "", System.Threading.CancellationToken token = default)
         {
             // Passes this mapper to the shared list extension, so each element is mapped with the
             // single-item rules above.

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using EntityCache.Entities.Indexes;
 using PacketParser.Entities;
-using PacketParser.Out;
 using Newtonsoft.Json;
 using PacketParser.Mapping;
 using EntityCache.Business;
@@ -22,7 +21,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
         /// A null source returns null even when a destination was supplied; any exception is logged
         /// and the partly filled destination is returned instead of being thrown.
         /// </summary>
-        public async Task<IxProductT8Field> MapAsync(string contextGuid, IndexEntityBusiness source, IxProductT8Field destination = null, string tranName = "")
+        public async Task<IxProductT8Field> MapAsync(string contextGuid, IndexEntityBusiness source, IxProductT8Field destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -48,7 +47,7 @@ namespace EntityCache.Mapping.BusinessMappers.Indexes
             return destination;
         }
 
-        public Task<List<IxProductT8Field>> MapListAsync(string contextGuid, IEnumerable<IndexEntityBusiness> source, List<IxProductT8Field> destination = null, string tranName = "")
+        public Task<List<IxProductT8Field>> MapListAsync(string contextGuid, IEnumerable<IndexEntityBusiness> source, List<IxProductT8Field> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             // The list is converted in parallel through this mapper, with 20 passed as the degree
             // setting shared by every list mapper here.

@@ -1,4 +1,3 @@
-using EntityCache.Api;
 using EntityCache.Business;
 using EntityCache.Business.OrderDepot;
 using PacketParser.Entities;

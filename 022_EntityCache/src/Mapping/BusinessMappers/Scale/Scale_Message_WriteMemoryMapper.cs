@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EntityCache.Business.Scale;
 using PacketParser.Mapping;
 using Serilog;
-using EntityCache.Caching;
 namespace EntityCache.Mapping.BusinessMappers.Scale
 {
     /// <summary>

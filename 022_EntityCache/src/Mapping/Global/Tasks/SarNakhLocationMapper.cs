@@ -1,8 +1,5 @@
 using EntityCache.Business.Global.Tasks;
-using EntityCache.Database.Entities;
 using Newtonsoft.Json;
-using PacketParser.CrossCutting;
-using PacketParser.CrossInformation.Hubs;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;

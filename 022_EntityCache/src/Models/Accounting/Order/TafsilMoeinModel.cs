@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.Entities.Finance;
 using System;
 
 namespace EntityCache.Models.Accounting.Order

@@ -286,7 +286,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         /// </summary>
         private class mapper : IItemAsyncMapper<CashierBusiness, Cashier>, IItemAsyncMapper<Cashier, CashierBusiness>
         {
-            async public Task<Cashier> MapAsync(string contextGuid, CashierBusiness source, Cashier destination = null, string tranName = "")
+            async public Task<Cashier> MapAsync(string contextGuid, CashierBusiness source, Cashier destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -333,7 +333,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            async public Task<CashierBusiness> MapAsync(string contextGuid, Cashier source, CashierBusiness destination = null, string tranName = "")
+            async public Task<CashierBusiness> MapAsync(string contextGuid, Cashier source, CashierBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -383,12 +383,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public Task<List<Cashier>> MapListAsync(string contextGuid, IEnumerable<CashierBusiness> source, List<Cashier> destination = null, string tranName = "")
+            public Task<List<Cashier>> MapListAsync(string contextGuid, IEnumerable<CashierBusiness> source, List<Cashier> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<CashierBusiness>> MapListAsync(string contextGuid, IEnumerable<Cashier> source, List<CashierBusiness> destination = null, string tranName = "")
+            public Task<List<CashierBusiness>> MapListAsync(string contextGuid, IEnumerable<Cashier> source, List<CashierBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -111,7 +111,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         /// </summary>
         private class mapper : IItemAsyncMapper<CashiersLogBusiness, CashierLogs>, IItemAsyncMapper<CashierLogs, CashiersLogBusiness>
         {
-            async public Task<CashierLogs> MapAsync(string contextGuid, CashiersLogBusiness source, CashierLogs destination = null, string tranName = "")
+            async public Task<CashierLogs> MapAsync(string contextGuid, CashiersLogBusiness source, CashierLogs destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -145,7 +145,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            async public Task<CashiersLogBusiness> MapAsync(string contextGuid, CashierLogs source, CashiersLogBusiness destination = null, string tranName = "")
+            async public Task<CashiersLogBusiness> MapAsync(string contextGuid, CashierLogs source, CashiersLogBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -185,12 +185,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public Task<List<CashierLogs>> MapListAsync(string contextGuid, IEnumerable<CashiersLogBusiness> source, List<CashierLogs> destination = null, string tranName = "")
+            public Task<List<CashierLogs>> MapListAsync(string contextGuid, IEnumerable<CashiersLogBusiness> source, List<CashierLogs> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<CashiersLogBusiness>> MapListAsync(string contextGuid, IEnumerable<CashierLogs> source, List<CashiersLogBusiness> destination = null, string tranName = "")
+            public Task<List<CashiersLogBusiness>> MapListAsync(string contextGuid, IEnumerable<CashierLogs> source, List<CashiersLogBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

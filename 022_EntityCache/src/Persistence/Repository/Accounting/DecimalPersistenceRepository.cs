@@ -1,4 +1,3 @@
-using EntityCache.Persistence.Repository.Context;
 using EntityCache.Business.Accounting;
 using EntityCache.Entities.Accounting;
 using EntityCache.Core;
@@ -131,7 +130,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// <param name="source">The source to map.</param>
             /// <param name="destination">The destination to map.</param>
             public async Task<DecimalEntity> MapAsync(string contextGuid,
-                DecimalBusiness source, DecimalEntity destination = null, string tranName = "")
+                DecimalBusiness source, DecimalEntity destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -171,7 +170,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// <param name="source">The source to map.</param>
             /// <param name="destination">The destination to map.</param>
             public async Task<DecimalBusiness> MapAsync(string contextGuid,
-                DecimalEntity source, DecimalBusiness destination = null, string tranName = "")
+                DecimalEntity source, DecimalBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -203,7 +202,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
 
             public Task<List<DecimalEntity>> MapListAsync(string contextGuid,
-                IEnumerable<DecimalBusiness> source, List<DecimalEntity> destination = null, string tranName = "")
+                IEnumerable<DecimalBusiness> source, List<DecimalEntity> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                  // List mapping delegates to this mapper's single-item overloads through
                  // MapperUtilities.
@@ -211,7 +210,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
 
             public Task<List<DecimalBusiness>> MapListAsync(string contextGuid,
-                IEnumerable<DecimalEntity> source, List<DecimalBusiness> destination = null, string tranName = "")
+                IEnumerable<DecimalEntity> source, List<DecimalBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {    
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -1,4 +1,3 @@
-using EntityCache.Persistence.Repository.Context;
 using EntityCache.Business.Accounting;
 using EntityCache.Entities.Accounting;
 using EntityCache.Core;
@@ -91,7 +90,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// <param name="source">The source to map.</param>
             /// <param name="destination">The destination to map.</param>
             public async Task<DecimalUpdates> MapAsync(string contextGuid,
-                DecimalUpdatesBusiness source, DecimalUpdates destination = null, string tranName = "")
+                DecimalUpdatesBusiness source, DecimalUpdates destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -131,7 +130,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// <param name="source">The source to map.</param>
             /// <param name="destination">The destination to map.</param>
             public async Task<DecimalUpdatesBusiness> MapAsync(string contextGuid,
-                DecimalUpdates source, DecimalUpdatesBusiness destination = null, string tranName = "")
+                DecimalUpdates source, DecimalUpdatesBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -162,14 +161,14 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
 
             public Task<List<DecimalUpdates>> MapListAsync(string contextGuid,
-                IEnumerable<DecimalUpdatesBusiness> source, List<DecimalUpdates> destination = null, string tranName = "")
+                IEnumerable<DecimalUpdatesBusiness> source, List<DecimalUpdates> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // List mapping runs each item through the single-item overloads of this mapper.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
             public Task<List<DecimalUpdatesBusiness>> MapListAsync(string contextGuid,
-                IEnumerable<DecimalUpdates> source, List<DecimalUpdatesBusiness> destination = null, string tranName = "")
+                IEnumerable<DecimalUpdates> source, List<DecimalUpdatesBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {      
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

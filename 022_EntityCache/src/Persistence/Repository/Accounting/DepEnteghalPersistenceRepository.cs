@@ -5,11 +5,8 @@ using EntityCache.Filters;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.QueryHandlers;
-using PacketParser.Entities.QueryHandlers.Extensions;
 using PacketParser.Mapping;
 using Serilog;
-using SharedEntityCache;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -73,7 +70,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         /// </summary>
         private class mapper : IItemAsyncMapper<DepEnteghalBusiness, EntityCache.Entities.Accounting.DepEnteghal>, IItemAsyncMapper<EntityCache.Entities.Accounting.DepEnteghal, DepEnteghalBusiness>
         {
-            public async Task<EntityCache.Entities.Accounting.DepEnteghal> MapAsync(string contextGuid, DepEnteghalBusiness source, EntityCache.Entities.Accounting.DepEnteghal destination = null, string tranName = "")
+            public async Task<EntityCache.Entities.Accounting.DepEnteghal> MapAsync(string contextGuid, DepEnteghalBusiness source, EntityCache.Entities.Accounting.DepEnteghal destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -112,7 +109,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public async Task<DepEnteghalBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.DepEnteghal source, DepEnteghalBusiness destination = null, string tranName = "")
+            public async Task<DepEnteghalBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.DepEnteghal source, DepEnteghalBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -150,13 +147,13 @@ namespace EntityCache.Persistence.Repository.Accounting
 
 
             public Task<List<EntityCache.Entities.Accounting.DepEnteghal>> MapListAsync(string contextGuid,
-                IEnumerable<DepEnteghalBusiness> source, List<EntityCache.Entities.Accounting.DepEnteghal> destination = null, string tranName = "")
+                IEnumerable<DepEnteghalBusiness> source, List<EntityCache.Entities.Accounting.DepEnteghal> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync<DepEnteghalBusiness, EntityCache.Entities.Accounting.DepEnteghal>(source, contextGuid, this, destination, tranName);
             }
 
             public Task<List<DepEnteghalBusiness>> MapListAsync(string contextGuid,
-                IEnumerable<EntityCache.Entities.Accounting.DepEnteghal> source, List<DepEnteghalBusiness> destination = null, string tranName = "")
+                IEnumerable<EntityCache.Entities.Accounting.DepEnteghal> source, List<DepEnteghalBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync<EntityCache.Entities.Accounting.DepEnteghal, DepEnteghalBusiness>(source, contextGuid, this, destination, tranName);
             }

@@ -6,7 +6,6 @@ using NoGuidRepository = EntityCache.Core.INoGuidRepository<EntityCache.Business
 using System;
 using SQLite;
 using PacketParser.Entities;
-using PacketParser.Entities.Sql;
 using PacketParser.Entities.Interfaces;
 using System.Threading.Tasks;
 using System.Collections.Generic;
@@ -80,7 +79,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// destination is updated in place and returned. On any exception the error is logged
             /// and the partly filled destination is returned instead of throwing.
             /// </summary>
-            public async Task<Entity> MapAsync(string contextGuid, EntityBusiness source, Entity destination = null, string tranName = "")
+            public async Task<Entity> MapAsync(string contextGuid, EntityBusiness source, Entity destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 {
                 try
                 {
@@ -109,7 +108,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// The business object always takes the caller's contextGuid, replacing any it already
             /// held.
             /// </summary>
-            public async Task<EntityBusiness> MapAsync(string contextGuid, Entity source, EntityBusiness destination = null, string tranName = "")
+            public async Task<EntityBusiness> MapAsync(string contextGuid, Entity source, EntityBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 {
                     try
                     {
@@ -134,12 +133,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                 /// The list overloads pass this mapper to MapperUtilities, so per-item behaviour
                 /// follows the single-item overloads above.
                 /// </summary>
-                public async Task<List<Entity>> MapListAsync(string contextGuid, IEnumerable<EntityBusiness> source, List<Entity> destination = null, string tranName = "")
+                public async Task<List<Entity>> MapListAsync(string contextGuid, IEnumerable<EntityBusiness> source, List<Entity> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 {
                     return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
                 }
 
-                public async Task<List<EntityBusiness>> MapListAsync(string contextGuid, IEnumerable<Entity> source, List<EntityBusiness> destination = null, string tranName = "")
+                public async Task<List<EntityBusiness>> MapListAsync(string contextGuid, IEnumerable<Entity> source, List<EntityBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 {
                     return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
                 }

@@ -7,7 +7,6 @@ using System;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Entities.Sql;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using SQLite;
@@ -82,7 +81,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// destination is overwritten field by field and returned. On any exception the error
             /// is logged and the partly filled destination is returned instead of throwing.
             /// </summary>
-            public async Task<Entity> MapAsync(string contextGuid, EntityBusiness source, Entity destination = null, string tranName = "")
+            public async Task<Entity> MapAsync(string contextGuid, EntityBusiness source, Entity destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -111,7 +110,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// a round trip unchanged. The business object always takes the caller's contextGuid,
             /// replacing any it already held.
             /// </summary>
-            public async Task<EntityBusiness> MapAsync(string contextGuid, Entity source, EntityBusiness destination = null, string tranName = "")
+            public async Task<EntityBusiness> MapAsync(string contextGuid, Entity source, EntityBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 {
                     try
                     {
@@ -135,12 +134,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                 /// The list overloads pass this mapper to MapperUtilities, so per-item behaviour
                 /// follows the single-item overloads above.
                 /// </summary>
-                public async Task<List<Entity>> MapListAsync(string contextGuid, IEnumerable<EntityBusiness> source, List<Entity> destination = null, string tranName = "")
+                public async Task<List<Entity>> MapListAsync(string contextGuid, IEnumerable<EntityBusiness> source, List<Entity> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 {
                     return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
                 }
 
-                public async Task<List<EntityBusiness>> MapListAsync(string contextGuid, IEnumerable<Entity> source, List<EntityBusiness> destination = null, string tranName = "")
+                public async Task<List<EntityBusiness>> MapListAsync(string contextGuid, IEnumerable<Entity> source, List<EntityBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 {
                     return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
                 }

@@ -1,16 +1,11 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities.Accounting;
-using EntityCache.Tables;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Attributes;
-using PacketParser.Entities.Authentication;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.WebErrorLog;
-using PacketParser.IO;
+using static PacketParser.Entities.WebErrorLog;
 using PacketParser.Mapping;
-using PacketParser.Natives;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -30,7 +25,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
             #region IItemAsyncMapper impl
 
-            public async Task<HesabTypes> MapAsync(string contextGuid, HesabTypeBusiness source, HesabTypes destination = null, string tranName = "")
+            public async Task<HesabTypes> MapAsync(string contextGuid, HesabTypeBusiness source, HesabTypes destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -48,7 +43,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
                 return destination;
             }
-            public async Task<HesabTypeBusiness> MapAsync(string contextGuid, HesabTypes source, HesabTypeBusiness destination = null, string tranName = "")
+            public async Task<HesabTypeBusiness> MapAsync(string contextGuid, HesabTypes source, HesabTypeBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -66,11 +61,11 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
                 return destination;
             }
-            public Task<List<HesabTypes>> MapListAsync(string contextGuid, IEnumerable<HesabTypeBusiness> source, List<HesabTypes> destination = null, string tranName = "")
+            public Task<List<HesabTypes>> MapListAsync(string contextGuid, IEnumerable<HesabTypeBusiness> source, List<HesabTypes> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
-            public Task<List<HesabTypeBusiness>> MapListAsync(string contextGuid, IEnumerable<HesabTypes> source, List<HesabTypeBusiness> destination = null, string tranName = "")
+            public Task<List<HesabTypeBusiness>> MapListAsync(string contextGuid, IEnumerable<HesabTypes> source, List<HesabTypeBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

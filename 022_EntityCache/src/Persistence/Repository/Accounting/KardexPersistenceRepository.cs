@@ -7,10 +7,8 @@ using EntityCache.Models.Accounting.Prd;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PacketParser.Entities.QueryHandlers;
 using PacketParser.Mapping;
 using Serilog;
-using SharedEntityCache;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -144,7 +142,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
         private class mapper : IItemAsyncMapper<KardexBusiness, EntityCache.Entities.Accounting.Kardex>, IItemAsyncMapper<EntityCache.Entities.Accounting.Kardex, KardexBusiness>
         {
-            public async Task<EntityCache.Entities.Accounting.Kardex> MapAsync(string contextGuid, KardexBusiness source, EntityCache.Entities.Accounting.Kardex destination = null, string tranName = "")
+            public async Task<EntityCache.Entities.Accounting.Kardex> MapAsync(string contextGuid, KardexBusiness source, EntityCache.Entities.Accounting.Kardex destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -198,7 +196,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public async Task<KardexBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Kardex source, KardexBusiness destination = null, string tranName = "")
+            public async Task<KardexBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Kardex source, KardexBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -257,7 +255,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
 
             public Task<List<EntityCache.Entities.Accounting.Kardex>> MapListAsync(string contextGuid,
-                IEnumerable<KardexBusiness> source, List<EntityCache.Entities.Accounting.Kardex> destination = null, string tranName = "")
+                IEnumerable<KardexBusiness> source, List<EntityCache.Entities.Accounting.Kardex> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // List mapping hands this mapper and the optional destination list over to
                 // MapperUtilities.
@@ -265,7 +263,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
 
             public Task<List<KardexBusiness>> MapListAsync(string contextGuid,
-                IEnumerable<EntityCache.Entities.Accounting.Kardex> source, List<KardexBusiness> destination = null, string tranName = "")
+                IEnumerable<EntityCache.Entities.Accounting.Kardex> source, List<KardexBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync<EntityCache.Entities.Accounting.Kardex, KardexBusiness>(source, contextGuid, this, destination, tranName);
             }

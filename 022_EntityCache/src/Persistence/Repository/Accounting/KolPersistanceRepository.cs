@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting;
-using EntityCache.Core.IDataAccess;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities.Accounting;
 using Newtonsoft.Json;
@@ -7,11 +6,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.SharedBase;
-using PacketParser.Enums;
-using PacketParser.Enums.Accounting;
-using PacketParser.Interfaces;
-using PacketParser.Interfaces.EntitiesInterface;
 using PacketParser.Mapping;
 using SQLite;
 using System;
@@ -359,7 +353,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         class mapper : IItemAsyncMapper<KolBusiness, Kol>, IItemAsyncMapper<Kol, KolBusiness>
         {
 
-            public async Task<Kol> MapAsync(string contextGuid, KolBusiness source, Kol destination = null, string tranName = "")
+            public async Task<Kol> MapAsync(string contextGuid, KolBusiness source, Kol destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -402,7 +396,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
                 return destination;
             }
-            public async Task<KolBusiness> MapAsync(string contextGuid, Kol source, KolBusiness destination = null, string tranName = "")
+            public async Task<KolBusiness> MapAsync(string contextGuid, Kol source, KolBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -454,12 +448,12 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// Both list overloads hand off to the shared MapListAsync extension with this mapper,
             /// which picks the direction from the argument types.
             /// </summary>
-            public Task<List<Kol>> MapListAsync(string contextGuid, IEnumerable<KolBusiness> source, List<Kol> destination = null, string tranName = "")
+            public Task<List<Kol>> MapListAsync(string contextGuid, IEnumerable<KolBusiness> source, List<Kol> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<KolBusiness>> MapListAsync(string contextGuid, IEnumerable<Kol> source, List<KolBusiness> destination = null, string tranName = "")
+            public Task<List<KolBusiness>> MapListAsync(string contextGuid, IEnumerable<Kol> source, List<KolBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

@@ -6,7 +6,6 @@ using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using PacketParser.ConfigMergers;
 using PacketParser;
 using SQLite;
 

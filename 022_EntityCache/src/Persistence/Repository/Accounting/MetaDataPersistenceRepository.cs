@@ -4,13 +4,9 @@ using EntityCache.Entities.Accounting;
 using EntityCache.Filters;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Attributes;
-using PacketParser.Entities.Authentication;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.WebErrorLog;
-using PacketParser.IO;
+using static PacketParser.Entities.WebErrorLog;
 using PacketParser.Mapping;
-using PacketParser.Natives;
 using Serilog;
 using SQLite;
 using System;
@@ -32,7 +28,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         /// </summary>
         private class mapper : IItemAsyncMapper<MetaDataBusiness, MetaData>, IItemAsyncMapper<MetaData, MetaDataBusiness>
         {
-            public async Task<MetaData> MapAsync(string contextGuid, MetaDataBusiness source, MetaData destination = null, string tranName = "")
+            public async Task<MetaData> MapAsync(string contextGuid, MetaDataBusiness source, MetaData destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -59,7 +55,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
                 return destination;
             }
-            public async Task<MetaDataBusiness> MapAsync(string contextGuid, MetaData source, MetaDataBusiness destination = null, string tranName = "")
+            public async Task<MetaDataBusiness> MapAsync(string contextGuid, MetaData source, MetaDataBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -79,11 +75,11 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
                 return destination;
             }
-            public Task<List<MetaData>> MapListAsync(string contextGuid, IEnumerable<MetaDataBusiness> source, List<MetaData> destination = null, string tranName = "")
+            public Task<List<MetaData>> MapListAsync(string contextGuid, IEnumerable<MetaDataBusiness> source, List<MetaData> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
-            public Task<List<MetaDataBusiness>> MapListAsync(string contextGuid, IEnumerable<MetaData> source, List<MetaDataBusiness> destination = null, string tranName = "")
+            public Task<List<MetaDataBusiness>> MapListAsync(string contextGuid, IEnumerable<MetaData> source, List<MetaDataBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

@@ -293,7 +293,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// <param name="destination">مقصد اطلاعات</param>
             /// <param name="tranName">نام تراکنش</param>
             /// <returns>مدل پایگاه داده</returns>
-            public async Task<Moein> MapAsync(string contextGuid, MoeinBusiness source, Moein destination = null, string tranName = "")
+            public async Task<Moein> MapAsync(string contextGuid, MoeinBusiness source, Moein destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -344,7 +344,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// <param name="destination">مقصد اطلاعات</param>
             /// <param name="tranName">نام تراکنش</param>
             /// <returns>مدل نمایشی برای کلاینت</returns>
-            public async Task<MoeinBusiness> MapAsync(string contextGuid, Moein source, MoeinBusiness destination = null, string tranName = "")
+            public async Task<MoeinBusiness> MapAsync(string contextGuid, Moein source, MoeinBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -398,7 +398,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// <param name="destination">مقصد اطلاعات</param>
             /// <param name="tranName">نام تراکنش</param>
             /// <returns>فهرست نگاشت یافته</returns>
-            public async Task<List<Moein>> MapListAsync(string contextGuid, IEnumerable<MoeinBusiness> source, List<Moein> destination = null, string tranName = "")
+            public async Task<List<Moein>> MapListAsync(string contextGuid, IEnumerable<MoeinBusiness> source, List<Moein> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // Items are mapped one by one through this mapper's MapAsync.
                 return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
@@ -411,7 +411,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// <param name="destination">مقصد اطلاعات</param>
             /// <param name="tranName">نام تراکنش</param>
             /// <returns>فهرست نگاشت یافته</returns>
-            public async Task<List<MoeinBusiness>> MapListAsync(string contextGuid, IEnumerable<Moein> source, List<MoeinBusiness> destination = null, string tranName = "")
+            public async Task<List<MoeinBusiness>> MapListAsync(string contextGuid, IEnumerable<Moein> source, List<MoeinBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // Items are mapped one by one through this mapper's MapAsync.
                 return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);

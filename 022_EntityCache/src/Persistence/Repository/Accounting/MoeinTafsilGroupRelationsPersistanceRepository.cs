@@ -4,9 +4,7 @@ using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities.Accounting;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.JTable;
 using PacketParser.Mapping;
-using PacketParser.Models;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -165,7 +163,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             ,
             IItemAsyncMapper<MoeinTafsilGroupRelations, MoeinTafsilGroupRelationsBusiness>
         {
-            public async Task<MoeinTafsilGroupRelations> MapAsync(string contextGuid, MoeinTafsilGroupRelationsBusiness source, MoeinTafsilGroupRelations destination = null, string tranName = "")
+            public async Task<MoeinTafsilGroupRelations> MapAsync(string contextGuid, MoeinTafsilGroupRelationsBusiness source, MoeinTafsilGroupRelations destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -188,7 +186,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public async Task<MoeinTafsilGroupRelationsBusiness> MapAsync(string contextGuid, MoeinTafsilGroupRelations source, MoeinTafsilGroupRelationsBusiness destination = null, string tranName = "")
+            public async Task<MoeinTafsilGroupRelationsBusiness> MapAsync(string contextGuid, MoeinTafsilGroupRelations source, MoeinTafsilGroupRelationsBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -213,14 +211,14 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public Task<List<MoeinTafsilGroupRelations>> MapListAsync(string contextGuid, IEnumerable<MoeinTafsilGroupRelationsBusiness> source, List<MoeinTafsilGroupRelations> destination = null, string tranName = "")
+            public Task<List<MoeinTafsilGroupRelations>> MapListAsync(string contextGuid, IEnumerable<MoeinTafsilGroupRelationsBusiness> source, List<MoeinTafsilGroupRelations> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // List mapping is left to MapperUtilities, with this mapper passed in for the
                 // conversion of each item.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName);
             }
 
-            public Task<List<MoeinTafsilGroupRelationsBusiness>> MapListAsync(string contextGuid, IEnumerable<MoeinTafsilGroupRelations> source, List<MoeinTafsilGroupRelationsBusiness> destination = null, string tranName = "")
+            public Task<List<MoeinTafsilGroupRelationsBusiness>> MapListAsync(string contextGuid, IEnumerable<MoeinTafsilGroupRelations> source, List<MoeinTafsilGroupRelationsBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName);
             }

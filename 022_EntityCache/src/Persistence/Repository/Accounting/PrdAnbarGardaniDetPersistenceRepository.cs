@@ -65,7 +65,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
 
             #region DatabaseEntity
-            public async Task<PrdAnbarGardaniDet> MapAsync(string contextGuid, PrdAnbarGardaniDetBusiness source, PrdAnbarGardaniDet destination = default(PrdAnbarGardaniDet), string tranName = "")
+            public async Task<PrdAnbarGardaniDet> MapAsync(string contextGuid, PrdAnbarGardaniDetBusiness source, PrdAnbarGardaniDet destination = default(PrdAnbarGardaniDet), string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // A null source returns null and drops any passed destination.
                 if (source is null)
@@ -100,7 +100,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
                 return destination;
             }
-            public Task<List<PrdAnbarGardaniDet>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarGardaniDetBusiness> source, List<PrdAnbarGardaniDet> destination = null, string tranName = "") =>
+            public Task<List<PrdAnbarGardaniDet>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarGardaniDetBusiness> source, List<PrdAnbarGardaniDet> destination = null, string tranName = "", System.Threading.CancellationToken token = default) =>
                 source.MapListAsync(contextGuid, this, destination, tranName);
             #endregion DatabaseEntity
 
@@ -109,7 +109,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// Unlike the TafsilSelected mapper, this one never sets ChangeStatus, so it keeps
             /// whatever default the business object has.
             /// </summary>
-            public async Task<PrdAnbarGardaniDetBusiness> MapAsync(string contextGuid, PrdAnbarGardaniDet source, PrdAnbarGardaniDetBusiness destination = default(PrdAnbarGardaniDetBusiness), string tranName = "")
+            public async Task<PrdAnbarGardaniDetBusiness> MapAsync(string contextGuid, PrdAnbarGardaniDet source, PrdAnbarGardaniDetBusiness destination = default(PrdAnbarGardaniDetBusiness), string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source is null)
                 {
@@ -147,7 +147,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
                 return destination;
             }
-            public Task<List<PrdAnbarGardaniDetBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarGardaniDet> source, List<PrdAnbarGardaniDetBusiness> destination = null, string tranName = "") =>
+            public Task<List<PrdAnbarGardaniDetBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarGardaniDet> source, List<PrdAnbarGardaniDetBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default) =>
                 source.MapListAsync(contextGuid, this, destination, tranName);
             #endregion OperationalEntity
         }

@@ -1,7 +1,5 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Mapping;
-using PacketParser.Models;
-using PacketParser.JTable;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -71,7 +69,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// Business to stored record. A null source returns null; an error is logged and the
             /// partly filled destination is still returned.
             /// </summary>
-            public async System.Threading.Tasks.Task<PrdAnbarGardani> MapAsync(string contextGuid, PrdAnbarGardaniBusiness source, PrdAnbarGardani destination = null, string tranName = "")
+            public async System.Threading.Tasks.Task<PrdAnbarGardani> MapAsync(string contextGuid, PrdAnbarGardaniBusiness source, PrdAnbarGardani destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -126,7 +124,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// Stored record to business object. The given context is always assigned, even to a
             /// destination passed in by the caller.
             /// </summary>
-            public async System.Threading.Tasks.Task<PrdAnbarGardaniBusiness> MapAsync(string contextGuid, PrdAnbarGardani source, PrdAnbarGardaniBusiness destination = null, string tranName = "")
+            public async System.Threading.Tasks.Task<PrdAnbarGardaniBusiness> MapAsync(string contextGuid, PrdAnbarGardani source, PrdAnbarGardaniBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -174,12 +172,12 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// Both list methods pass this mapper to MapperUtilities, so single items and lists
             /// follow the same mapping rules.
             /// </summary>
-            public System.Threading.Tasks.Task<List<PrdAnbarGardani>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarGardaniBusiness> source, List<PrdAnbarGardani> destination = null, string tranName = "")
+            public System.Threading.Tasks.Task<List<PrdAnbarGardani>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarGardaniBusiness> source, List<PrdAnbarGardani> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName);
             }
 
-            public System.Threading.Tasks.Task<List<PrdAnbarGardaniBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarGardani> source, List<PrdAnbarGardaniBusiness> destination = null, string tranName = "")
+            public System.Threading.Tasks.Task<List<PrdAnbarGardaniBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdAnbarGardani> source, List<PrdAnbarGardaniBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName);
             }

@@ -3,22 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using SQLite;
-using EntityCache.Business.Sales;
 using EntityCache.Entities.Accounting;
 using PacketParser.BusinessLayer;
 using PacketParser.Mapping;
 using PacketParser.Entities;
 using EntityCache.Core.Repository.Accounting;
-using EntityCache.Core.Repository.ReportableEntity;
-using EntityCache.Core.Repository.ReportableEntityDetail;
-using EntityCache.Business.ReportableEntity;
-using EntityCache.Business.ReportableEntityDetail;
 using EntityCache.Business.Accounting;
-using EntityCache.Persistence.Repository.ReportableEntity;
 using Serilog.Context;
 using EntityCache.Core;
 using System.Threading;
-using EntityCache.Entities.ReportableEntity;
 
 /// <summary>
 /// PrdSerialData operations against a Sqlite Database
@@ -337,7 +330,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         /// </summary>
         private class mapper : IItemAsyncMapper<PrdSerialBusiness, PrdSerial>, IItemAsyncMapper<PrdSerial, PrdSerialBusiness>
         {
-            public async Task<PrdSerial> MapAsync(string contextGuid, PrdSerialBusiness source, PrdSerial destination = null, string tranName = "")
+            public async Task<PrdSerial> MapAsync(string contextGuid, PrdSerialBusiness source, PrdSerial destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -375,7 +368,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
                 return destination;
             }
-            public async Task<PrdSerialBusiness> MapAsync(string contextGuid, PrdSerial source, PrdSerialBusiness destination = null, string tranName = "")
+            public async Task<PrdSerialBusiness> MapAsync(string contextGuid, PrdSerial source, PrdSerialBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -420,11 +413,11 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// The list mappers hand the work to the MapListAsync extension, passing this instance
             /// as the item mapper for each element.
             /// </summary>
-            public Task<List<PrdSerial>> MapListAsync(string contextGuid, IEnumerable<PrdSerialBusiness> source, List<PrdSerial> destination = null, string tranName = "")
+            public Task<List<PrdSerial>> MapListAsync(string contextGuid, IEnumerable<PrdSerialBusiness> source, List<PrdSerial> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
-            public Task<List<PrdSerialBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdSerial> source, List<PrdSerialBusiness> destination = null, string tranName = "")
+            public Task<List<PrdSerialBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdSerial> source, List<PrdSerialBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

@@ -158,7 +158,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         /// </summary>
         private class PrTechPersistenceMapper : IItemAsyncMapper<PrdTechnicalBusiness, PrdTechnical>, IItemAsyncMapper<PrdTechnical, PrdTechnicalBusiness>
         {
-            public async Task<PrdTechnical> MapAsync(string contextGuid, PrdTechnicalBusiness source, PrdTechnical destination = null, string tranName = "")
+            public async Task<PrdTechnical> MapAsync(string contextGuid, PrdTechnicalBusiness source, PrdTechnical destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -196,7 +196,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public async Task<PrdTechnicalBusiness> MapAsync(string contextGuid, PrdTechnical source, PrdTechnicalBusiness destination = null, string tranName = "")
+            public async Task<PrdTechnicalBusiness> MapAsync(string contextGuid, PrdTechnical source, PrdTechnicalBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -236,12 +236,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public Task<List<PrdTechnical>> MapListAsync(string contextGuid, IEnumerable<PrdTechnicalBusiness> source, List<PrdTechnical> destination = null, string tranName = "")
+            public Task<List<PrdTechnical>> MapListAsync(string contextGuid, IEnumerable<PrdTechnicalBusiness> source, List<PrdTechnical> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync<PrdTechnicalBusiness, PrdTechnical>(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<PrdTechnicalBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdTechnical> source, List<PrdTechnicalBusiness> destination = null, string tranName = "")
+            public Task<List<PrdTechnicalBusiness>> MapListAsync(string contextGuid, IEnumerable<PrdTechnical> source, List<PrdTechnicalBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return source.MapListAsync<PrdTechnical, PrdTechnicalBusiness>(contextGuid, this, destination, tranName);
             }

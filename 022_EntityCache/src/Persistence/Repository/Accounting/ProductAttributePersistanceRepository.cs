@@ -95,7 +95,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
         class Mapper : IItemAsyncMapper<ProductAttributeBusiness, ProductAttribute>, IItemAsyncMapper<ProductAttribute, ProductAttributeBusiness>
         {
-            public async Task<ProductAttribute> MapAsync(string contextGuid, ProductAttributeBusiness source, ProductAttribute destination = null, string tranName = "")
+            public async Task<ProductAttribute> MapAsync(string contextGuid, ProductAttributeBusiness source, ProductAttribute destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -130,7 +130,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
 
 
-            public async Task<ProductAttributeBusiness> MapAsync(string contextGuid, ProductAttribute source, ProductAttributeBusiness destination, string tranName = "")
+            public async Task<ProductAttributeBusiness> MapAsync(string contextGuid, ProductAttribute source, ProductAttributeBusiness destination, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -169,12 +169,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public Task<List<ProductAttribute>> MapListAsync(string contextGuid, IEnumerable<ProductAttributeBusiness> source, List<ProductAttribute> destination = null, string tranName = "")
+            public Task<List<ProductAttribute>> MapListAsync(string contextGuid, IEnumerable<ProductAttributeBusiness> source, List<ProductAttribute> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<ProductAttributeBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductAttribute> source, List<ProductAttributeBusiness> destination, string tranName = "")
+            public Task<List<ProductAttributeBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductAttribute> source, List<ProductAttributeBusiness> destination, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -4,7 +4,6 @@ using EntityCache.Entities.Accounting;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;
-using PacketParser.ConfigMergers;
 using PacketParser;
 using SQLite;
 

@@ -117,7 +117,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
         class mapper : IItemAsyncMapper<ResidBusiness, EntityCache.Entities.Accounting.Resid>, IItemAsyncMapper<EntityCache.Entities.Accounting.Resid, ResidBusiness>
         {
-            public async Task<EntityCache.Entities.Accounting.Resid> MapAsync(string contextGuid, ResidBusiness source, EntityCache.Entities.Accounting.Resid destination = null, string tranName = "")
+            public async Task<EntityCache.Entities.Accounting.Resid> MapAsync(string contextGuid, ResidBusiness source, EntityCache.Entities.Accounting.Resid destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -161,7 +161,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public async Task<ResidBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Resid source, ResidBusiness destination = null, string tranName = "")
+            public async Task<ResidBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Resid source, ResidBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -206,12 +206,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public Task<List<EntityCache.Entities.Accounting.Resid>> MapListAsync(string contextGuid, IEnumerable<ResidBusiness> source, List<EntityCache.Entities.Accounting.Resid> destination = null, string tranName = "")
+            public Task<List<EntityCache.Entities.Accounting.Resid>> MapListAsync(string contextGuid, IEnumerable<ResidBusiness> source, List<EntityCache.Entities.Accounting.Resid> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<ResidBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Resid> source, List<ResidBusiness> destination = null, string tranName = "")
+            public Task<List<ResidBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Resid> source, List<ResidBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -108,7 +108,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         /// </summary>
         private class mapper : IItemAsyncMapper<SanadPrintBusiness, SanadPrint>, IItemAsyncMapper<SanadPrint, SanadPrintBusiness>
         {
-            public async Task<SanadPrint> MapAsync(string contextGuid, SanadPrintBusiness source, SanadPrint destination = null, string tranName = "")
+            public async Task<SanadPrint> MapAsync(string contextGuid, SanadPrintBusiness source, SanadPrint destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -144,7 +144,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public async Task<SanadPrintBusiness> MapAsync(string contextGuid, SanadPrint source, SanadPrintBusiness destination = null, string tranName = "")
+            public async Task<SanadPrintBusiness> MapAsync(string contextGuid, SanadPrint source, SanadPrintBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -181,12 +181,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public Task<List<SanadPrint>> MapListAsync(string contextGuid, IEnumerable<SanadPrintBusiness> source, List<SanadPrint> destination = null, string tranName = "")
+            public Task<List<SanadPrint>> MapListAsync(string contextGuid, IEnumerable<SanadPrintBusiness> source, List<SanadPrint> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync<SanadPrintBusiness, SanadPrint>(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<SanadPrintBusiness>> MapListAsync(string contextGuid, IEnumerable<SanadPrint> source, List<SanadPrintBusiness> destination = null, string tranName = "")
+            public Task<List<SanadPrintBusiness>> MapListAsync(string contextGuid, IEnumerable<SanadPrint> source, List<SanadPrintBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync<SanadPrint, SanadPrintBusiness>(contextGuid, this, destination, tranName);
             }

@@ -5,7 +5,6 @@ using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;
 using System.Threading.Tasks;
-using PacketParser.ConfigMergers;
 using PacketParser;
 using SQLite;
 

@@ -5,7 +5,6 @@ using PacketParser.Mapping;
 using PacketParser.Entities;
 using PacketParser.Entities.SerializeData;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Logger;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -205,7 +204,7 @@ namespace EntityCache.Persistence.Repository.Accounting
       /// Business to stored form. On an exception the error is only logged and the partly filled
       /// destination is returned.
       /// </summary>
-      public async Task<TafsilGroup> MapAsync(string contextGuid, TafsilGroupBusiness source, TafsilGroup destination = null, string tranName = "")
+      public async Task<TafsilGroup> MapAsync(string contextGuid, TafsilGroupBusiness source, TafsilGroup destination = null, string tranName = "", CancellationToken token = default)
       {
         try
         {
@@ -257,7 +256,7 @@ namespace EntityCache.Persistence.Repository.Accounting
       /// Stored to business form. On an exception the error is only logged and the partly filled
       /// destination is returned.
       /// </summary>
-      public async Task<TafsilGroupBusiness> MapAsync(string contextGuid, TafsilGroup source, TafsilGroupBusiness destination = null, string tranName = "")
+      public async Task<TafsilGroupBusiness> MapAsync(string contextGuid, TafsilGroup source, TafsilGroupBusiness destination = null, string tranName = "", CancellationToken token = default)
       {
         try
         {
@@ -308,11 +307,11 @@ namespace EntityCache.Persistence.Repository.Accounting
         }
         return destination;
       }
-      public Task<List<TafsilGroup>> MapListAsync(string contextGuid, IEnumerable<TafsilGroupBusiness> source, List<TafsilGroup> destination = null, string tranName = "")
+      public Task<List<TafsilGroup>> MapListAsync(string contextGuid, IEnumerable<TafsilGroupBusiness> source, List<TafsilGroup> destination = null, string tranName = "", CancellationToken token = default)
       {
         return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
       }
-      public Task<List<TafsilGroupBusiness>> MapListAsync(string contextGuid, IEnumerable<TafsilGroup> source, List<TafsilGroupBusiness> destination = null, string tranName = "")
+      public Task<List<TafsilGroupBusiness>> MapListAsync(string contextGuid, IEnumerable<TafsilGroup> source, List<TafsilGroupBusiness> destination = null, string tranName = "", CancellationToken token = default)
       {
         return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
       }

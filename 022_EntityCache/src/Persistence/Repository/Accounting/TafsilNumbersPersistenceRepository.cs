@@ -361,7 +361,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             IItemAsyncMapper<TafsilNumbers, TafsilNumberBusiness>
         {
             public async Task<TafsilNumbers> MapAsync(string contextGuid, TafsilNumberBusiness source,
-                TafsilNumbers destination = null, string tranName = "")
+                TafsilNumbers destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -391,7 +391,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
 
             public async Task<TafsilNumberBusiness> MapAsync(string contextGuid, TafsilNumbers source,
-                TafsilNumberBusiness destination = null, string tranName = "")
+                TafsilNumberBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
 
                 try
@@ -422,13 +422,13 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
 
 
-            public Task<List<TafsilNumbers>> MapListAsync(string contextGuid, IEnumerable<TafsilNumberBusiness> source, List<TafsilNumbers> destination = null, string tranName = "")
+            public Task<List<TafsilNumbers>> MapListAsync(string contextGuid, IEnumerable<TafsilNumberBusiness> source, List<TafsilNumbers> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // Element mapping is delegated back to this instance's MapAsync for each item.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<TafsilNumberBusiness>> MapListAsync(string contextGuid, IEnumerable<TafsilNumbers> source, List<TafsilNumberBusiness> destination = null, string tranName = "")
+            public Task<List<TafsilNumberBusiness>> MapListAsync(string contextGuid, IEnumerable<TafsilNumbers> source, List<TafsilNumberBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 

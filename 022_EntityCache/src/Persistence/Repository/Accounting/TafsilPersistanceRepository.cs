@@ -5,7 +5,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Rest.DatabaseLayer;
 
 using Serilog;
 
@@ -615,7 +614,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         private class mapper : IItemAsyncMapper<TafsilBusiness, EntityCache.Entities.Accounting.Tafsil>,
                 IItemAsyncMapper<EntityCache.Entities.Accounting.Tafsil, TafsilBusiness>
             {
-            public async Task<EntityCache.Entities.Accounting.Tafsil> MapAsync(string contextGuid, TafsilBusiness source, EntityCache.Entities.Accounting.Tafsil destination = null, string tranName = "")
+            public async Task<EntityCache.Entities.Accounting.Tafsil> MapAsync(string contextGuid, TafsilBusiness source, EntityCache.Entities.Accounting.Tafsil destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                     {
@@ -661,7 +660,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public async Task<TafsilBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Tafsil source, TafsilBusiness destination = null, string tranName = "")
+            public async Task<TafsilBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Tafsil source, TafsilBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                     {
@@ -706,8 +705,8 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return destination;
             }
 
-            public Task<List<EntityCache.Entities.Accounting.Tafsil>> MapListAsync(string contextGuid, IEnumerable<TafsilBusiness> source, List<EntityCache.Entities.Accounting.Tafsil> destination = null, string tranName = "") => MapperUtilities.MapListAsync<TafsilBusiness, EntityCache.Entities.Accounting.Tafsil>(source, contextGuid, this, destination, tranName);
-            public Task<List<TafsilBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Tafsil> source, List<TafsilBusiness> destination = null, string tranName = "") => MapperUtilities.MapListAsync<EntityCache.Entities.Accounting.Tafsil, TafsilBusiness>(source, contextGuid, this, destination, tranName);
+            public Task<List<EntityCache.Entities.Accounting.Tafsil>> MapListAsync(string contextGuid, IEnumerable<TafsilBusiness> source, List<EntityCache.Entities.Accounting.Tafsil> destination = null, string tranName = "", CancellationToken token = default) => MapperUtilities.MapListAsync<TafsilBusiness, EntityCache.Entities.Accounting.Tafsil>(source, contextGuid, this, destination, tranName);
+            public Task<List<TafsilBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Tafsil> source, List<TafsilBusiness> destination = null, string tranName = "", CancellationToken token = default) => MapperUtilities.MapListAsync<EntityCache.Entities.Accounting.Tafsil, TafsilBusiness>(source, contextGuid, this, destination, tranName);
         }
 
         internal class TafsilBusinessWithEmptyConstructor : TafsilBusiness

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Linq;
-using PacketParser.ConfigMergers;
 using PacketParser;
 using SQLite;
 
@@ -108,7 +107,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
 
             #region DatabaseEntity
-            public async Task<TafsilSelected> MapAsync(string contextGuid, TafsilSelectedBusiness source, TafsilSelected destination = default(TafsilSelected), string tranName = "")
+            public async Task<TafsilSelected> MapAsync(string contextGuid, TafsilSelectedBusiness source, TafsilSelected destination = default(TafsilSelected), string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // A null source yields null, even when a destination was passed in.
                 if (source is null)
@@ -141,7 +140,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
                 return destination;
             }
-            public Task<List<TafsilSelected>> MapListAsync(string contextGuid, IEnumerable<TafsilSelectedBusiness> source, List<TafsilSelected> destination = null, string tranName = "") =>
+            public Task<List<TafsilSelected>> MapListAsync(string contextGuid, IEnumerable<TafsilSelectedBusiness> source, List<TafsilSelected> destination = null, string tranName = "", System.Threading.CancellationToken token = default) =>
                 source.MapListAsync(contextGuid, this, destination, tranName);
             #endregion DatabaseEntity
 
@@ -149,7 +148,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             /// <summary>
             /// Reverse direction: builds a business object from a database row.
             /// </summary>
-            public async Task<TafsilSelectedBusiness> MapAsync(string contextGuid, TafsilSelected source, TafsilSelectedBusiness destination = default(TafsilSelectedBusiness), string tranName = "")
+            public async Task<TafsilSelectedBusiness> MapAsync(string contextGuid, TafsilSelected source, TafsilSelectedBusiness destination = default(TafsilSelectedBusiness), string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source is null)
                 {
@@ -184,7 +183,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
                 return destination;
             }
-            public Task<List<TafsilSelectedBusiness>> MapListAsync(string contextGuid, IEnumerable<TafsilSelected> source, List<TafsilSelectedBusiness> destination = null, string tranName = "") =>
+            public Task<List<TafsilSelectedBusiness>> MapListAsync(string contextGuid, IEnumerable<TafsilSelected> source, List<TafsilSelectedBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default) =>
                 source.MapListAsync(contextGuid, this, destination, tranName);
             #endregion OperationalEntity
         }

@@ -1,16 +1,11 @@
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Core.Repository.Accounting.Tolid;
 using EntityCache.Entities;
-using EntityCache.Filters.Base;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Attributes;
-using PacketParser.Entities.Authentication;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.WebErrorLog;
-using PacketParser.IO;
+using static PacketParser.Entities.WebErrorLog;
 using PacketParser.Mapping;
-using PacketParser.Natives;
 using SQLite;
 using System;
 using System.Collections.Generic;

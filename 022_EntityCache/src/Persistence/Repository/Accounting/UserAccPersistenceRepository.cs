@@ -318,7 +318,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             IItemAsyncMapper<UserAcc, UserAccBusiness>
         {
             public async Task<UserAcc> MapAsync(string contextGuid, UserAccBusiness source,
-                UserAcc destination = null, string tranName = "")
+                UserAcc destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -372,7 +372,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
 
             public async Task<UserAccBusiness> MapAsync(string contextGuid, UserAcc source,
-                UserAccBusiness destination = null, string tranName = "")
+                UserAccBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -435,14 +435,14 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
 
             public Task<List<UserAcc>> MapListAsync(string contextGuid, IEnumerable<UserAccBusiness> source,
-                List<UserAcc> destination = null, string tranName = "")
+                List<UserAcc> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // List mapping reuses this mapper's single-item method for each element.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
             public Task<List<UserAccBusiness>> MapListAsync(string contextGuid, IEnumerable<UserAcc> source,
-                List<UserAccBusiness> destination = null, string tranName = "")
+                List<UserAccBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

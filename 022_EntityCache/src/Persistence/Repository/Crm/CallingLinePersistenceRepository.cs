@@ -125,7 +125,7 @@ namespace EntityCache.Persistence.Repository.Crm
         /// </summary>
         private class mapper : IItemAsyncMapper<CallingLineBusiness, CallingLine>, IItemAsyncMapper<CallingLine, CallingLineBusiness>
         {
-            public async Task<CallingLine> MapAsync(string contextGuid, CallingLineBusiness source, CallingLine destination = null, string tranName = "")
+            public async Task<CallingLine> MapAsync(string contextGuid, CallingLineBusiness source, CallingLine destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -161,7 +161,7 @@ namespace EntityCache.Persistence.Repository.Crm
                 }
                 return destination;
             }
-            public async Task<CallingLineBusiness> MapAsync(string contextGuid, CallingLine source, CallingLineBusiness destination = null, string tranName = "")
+            public async Task<CallingLineBusiness> MapAsync(string contextGuid, CallingLine source, CallingLineBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -198,12 +198,12 @@ namespace EntityCache.Persistence.Repository.Crm
                 return destination;
             }
 
-            public Task<List<CallingLine>> MapListAsync(string contextGuid, IEnumerable<CallingLineBusiness> source, List<CallingLine> destination = null, string tranName = "")
+            public Task<List<CallingLine>> MapListAsync(string contextGuid, IEnumerable<CallingLineBusiness> source, List<CallingLine> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<CallingLineBusiness>> MapListAsync(string contextGuid, IEnumerable<CallingLine> source, List<CallingLineBusiness> destination = null, string tranName = "")
+            public Task<List<CallingLineBusiness>> MapListAsync(string contextGuid, IEnumerable<CallingLine> source, List<CallingLineBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -329,7 +329,7 @@ namespace EntityCache.Persistence.Repository.Crm
         private class mapper : IItemAsyncMapper<CallingLogBusiness, CallingLog>,
             IItemAsyncMapper<CallingLog, CallingLogBusiness>
         {
-            public async Task<CallingLog> MapAsync(string contextGuid, CallingLogBusiness source, CallingLog destination = null, string tranName = "")
+            public async Task<CallingLog> MapAsync(string contextGuid, CallingLogBusiness source, CallingLog destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -376,7 +376,7 @@ namespace EntityCache.Persistence.Repository.Crm
                 return destination;
             }
 
-            public async Task<CallingLogBusiness> MapAsync(string contextGuid, CallingLog source, CallingLogBusiness destination = null, string tranName = "")
+            public async Task<CallingLogBusiness> MapAsync(string contextGuid, CallingLog source, CallingLogBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -432,14 +432,14 @@ namespace EntityCache.Persistence.Repository.Crm
                 return destination;
             }
 
-            public Task<List<CallingLog>> MapListAsync(string contextGuid, IEnumerable<CallingLogBusiness> source, List<CallingLog> destination = null, string tranName = "")
+            public Task<List<CallingLog>> MapListAsync(string contextGuid, IEnumerable<CallingLogBusiness> source, List<CallingLog> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // Both list overloads delegate to a shared helper and pass this mapper for the
                 // per-item mapping.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<CallingLogBusiness>> MapListAsync(string contextGuid, IEnumerable<CallingLog> source, List<CallingLogBusiness> destination = null, string tranName = "")
+            public Task<List<CallingLogBusiness>> MapListAsync(string contextGuid, IEnumerable<CallingLog> source, List<CallingLogBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

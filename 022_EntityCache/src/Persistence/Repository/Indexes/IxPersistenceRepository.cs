@@ -1,5 +1,4 @@
 using EntityCache.Business;
-using EntityCache.Core.DB;
 using EntityCache.Core.Repository.Indexes;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;

@@ -96,7 +96,7 @@ namespace EntityCache.Persistence.Repository.Tickets
         {
             public async Task<TicketDet> MapAsync(string contextGuid, TicketDetBusiness source,
                 TicketDet destination = null,
-                string tranName = "")
+                string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -142,7 +142,7 @@ namespace EntityCache.Persistence.Repository.Tickets
 
             public async Task<TicketDetBusiness> MapAsync(string contextGuid, TicketDet source,
                 TicketDetBusiness destination = null,
-                string tranName = "")
+                string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -189,7 +189,7 @@ namespace EntityCache.Persistence.Repository.Tickets
             }
 
             public Task<List<TicketDet>> MapListAsync(string contextGuid, IEnumerable<TicketDetBusiness> source,
-                List<TicketDet> destination = null, string tranName = "")
+                List<TicketDet> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // The explicit interface cast selects the business-to-record overload for the list
                 // helper.
@@ -197,7 +197,7 @@ namespace EntityCache.Persistence.Repository.Tickets
             }
 
             public Task<List<TicketDetBusiness>> MapListAsync(string contextGuid, IEnumerable<TicketDet> source,
-                List<TicketDetBusiness> destination = null, string tranName = "")
+                List<TicketDetBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, (IItemAsyncMapper<TicketDet, TicketDetBusiness>) this, destination, tranName);
             }

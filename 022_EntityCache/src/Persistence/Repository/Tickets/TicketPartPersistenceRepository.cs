@@ -63,7 +63,7 @@ namespace EntityCache.Persistence.Repository.Tickets
             /// Business to row. A null source gives null even when a destination was passed in;
             /// otherwise the given destination is filled in place or a new row is created.
             /// </summary>
-            public async Task<TicketPart> MapAsync(string contextGuid, TicketPartBusiness source, TicketPart destination = null, string tranName = "")
+            public async Task<TicketPart> MapAsync(string contextGuid, TicketPartBusiness source, TicketPart destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -108,7 +108,7 @@ namespace EntityCache.Persistence.Repository.Tickets
             /// Row to business object. Unlike the reverse direction, this also stamps the context
             /// guid onto the result.
             /// </summary>
-            public async Task<TicketPartBusiness> MapAsync(string contextGuid, TicketPart source, TicketPartBusiness destination = null, string tranName = "")
+            public async Task<TicketPartBusiness> MapAsync(string contextGuid, TicketPart source, TicketPartBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -151,12 +151,12 @@ namespace EntityCache.Persistence.Repository.Tickets
             /// Both list overloads delegate per item to the single-item MapAsync above through
             /// MapperUtilities.
             /// </summary>
-            public async Task<List<TicketPart>> MapListAsync(string contextGuid, IEnumerable<TicketPartBusiness> source, List<TicketPart> destination = null, string tranName = "")
+            public async Task<List<TicketPart>> MapListAsync(string contextGuid, IEnumerable<TicketPartBusiness> source, List<TicketPart> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public async Task<List<TicketPartBusiness>> MapListAsync(string contextGuid, IEnumerable<TicketPart> source, List<TicketPartBusiness> destination = null, string tranName = "")
+            public async Task<List<TicketPartBusiness>> MapListAsync(string contextGuid, IEnumerable<TicketPart> source, List<TicketPartBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

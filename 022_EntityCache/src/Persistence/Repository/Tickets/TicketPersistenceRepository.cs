@@ -214,7 +214,7 @@ namespace EntityCache.Persistence.Repository.Tickets
             /// Business to row. A null source yields null; a supplied destination is filled in
             /// place.
             /// </summary>
-            public async Task<Ticket> MapAsync(string contextGuid, TicketBusiness source, Ticket destination = null, string tranName = "")
+            public async Task<Ticket> MapAsync(string contextGuid, TicketBusiness source, Ticket destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -263,7 +263,7 @@ namespace EntityCache.Persistence.Repository.Tickets
             /// Row to business object. DateSh is not copied in this direction, so a freshly created
             /// object keeps its default value for it.
             /// </summary>
-            public async Task<TicketBusiness> MapAsync(string contextGuid, Ticket source, TicketBusiness destination = null, string tranName = "")
+            public async Task<TicketBusiness> MapAsync(string contextGuid, Ticket source, TicketBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -310,12 +310,12 @@ namespace EntityCache.Persistence.Repository.Tickets
                 return destination;
             }
 
-            public async Task<List<Ticket>> MapListAsync(string contextGuid, IEnumerable<TicketBusiness> source, List<Ticket> destination = null, string tranName = "")
+            public async Task<List<Ticket>> MapListAsync(string contextGuid, IEnumerable<TicketBusiness> source, List<Ticket> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public async Task<List<TicketBusiness>> MapListAsync(string contextGuid, IEnumerable<Ticket> source, List<TicketBusiness> destination = null, string tranName = "")
+            public async Task<List<TicketBusiness>> MapListAsync(string contextGuid, IEnumerable<Ticket> source, List<TicketBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

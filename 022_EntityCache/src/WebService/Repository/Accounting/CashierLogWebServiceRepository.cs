@@ -5,7 +5,6 @@ using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
-using PacketParser.Helper;
 using Serilog;
 using System;
 using System.Collections.Generic;

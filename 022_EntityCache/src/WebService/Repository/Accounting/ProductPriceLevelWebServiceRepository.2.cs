@@ -100,7 +100,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 // Checked before the empty-data test, so a save request reaching a cache whose
                 // source is not the accounting server is always logged as an error, even when it
                 // carries no records.
-                if (Cache.Source != ENSource.AccountingServerPardaz) throw new Exception(Utilities.GetTranslate("فراخوانی سیو رکوئست سطوح قیمت کالا در محصولی بغیر از حسابداری"));
+                if (Cache.Source != ENSource.AccountingServerPardaz) throw new Exception(PacketParser.Utilities.GetTranslate("فراخوانی سیو رکوئست سطوح قیمت کالا در محصولی بغیر از حسابداری"));
 
                 if (!(e?.ConnectionData?.Any() ?? false))
                 {

@@ -1,7 +1,5 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Products;
-using EntityCache.Catalog;
-using EntityCache.Mapping.BusinessMappers.Accounting.CusTitle;
 using EntityCache.WebService.Repository;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;

@@ -124,7 +124,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 // product throws here, and the error is logged rather than answered with delivery
                 // results.
                 if (Cache.Source != ENSource.Store)
-                    throw new Exception(Utilities.GetTranslate("فراخوانی سیو رکوئست وضعیت اسناد در محصولی بغیر از حسابداری"));
+                    throw new Exception(PacketParser.Utilities.GetTranslate("فراخوانی سیو رکوئست وضعیت اسناد در محصولی بغیر از حسابداری"));
 
                 if (e?.ConnectionData?.Any() != true)
                 {

@@ -57,12 +57,12 @@ public class TaxServiceWebServiceRepository: IDisposable
                     LastLoginResponse = new TaxServiceResponse
                     {
                         Message = string.IsNullOrEmpty(response?.Message)
-                            ? Utilities.GetTranslate("خطا در برقراری ارتباط")
+                            ? PacketParser.Utilities.GetTranslate("خطا در برقراری ارتباط")
                             : response.Message,
-                        Title = Utilities.GetTranslate("اتصال به سامانه مودیان"),
+                        Title = PacketParser.Utilities.GetTranslate("اتصال به سامانه مودیان"),
                         Type = EnNotification.Error
                     };
-                    Utilities.RaiseEvent(OnTaxLoginResponse, this, LastLoginResponse);
+                    PacketParser.Utilities.RaiseEvent(OnTaxLoginResponse, this, LastLoginResponse);
                 }
                 return Task.CompletedTask;
             }
@@ -76,11 +76,11 @@ public class TaxServiceWebServiceRepository: IDisposable
             {
                 LastLoginResponse = new TaxServiceResponse
                 {
-                    Message = Utilities.GetTranslate("ارتباط با موفقیت برقرار شد ") + "\r\n " + Utilities.GetTranslate("توکن در ساعت ") + " " + Utilities.GetTranslate(expireTime + " ") + " " + Utilities.GetTranslate("منقضی خواهد شد"),
-                    Title = Utilities.GetTranslate("اتصال به سامانه مودیان"),
+                    Message = PacketParser.Utilities.GetTranslate("ارتباط با موفقیت برقرار شد ") + "\r\n " + PacketParser.Utilities.GetTranslate("توکن در ساعت ") + " " + PacketParser.Utilities.GetTranslate(expireTime + " ") + " " + PacketParser.Utilities.GetTranslate("منقضی خواهد شد"),
+                    Title = PacketParser.Utilities.GetTranslate("اتصال به سامانه مودیان"),
                     Type = EnNotification.Success
                 };
-                Utilities.RaiseEvent(OnTaxLoginResponse, this, LastLoginResponse);
+                PacketParser.Utilities.RaiseEvent(OnTaxLoginResponse, this, LastLoginResponse);
             }
 
             //شروع رهگیری فاکتور های فروش داخلی
@@ -130,10 +130,10 @@ public class TaxServiceWebServiceRepository: IDisposable
                 var type = new TaxServiceResponse
                 {
                     Message = result.ErrorMessage,
-                    Title = Utilities.GetTranslate("خطا در ارسال صورتحساب"),
+                    Title = PacketParser.Utilities.GetTranslate("خطا در ارسال صورتحساب"),
                     Type = EnNotification.Error
                 };
-                Utilities.RaiseEvent(OnTaxResponse, this, type);
+                PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, type);
             }
         }
     }
@@ -201,11 +201,11 @@ public class TaxServiceWebServiceRepository: IDisposable
                 {
                     var type = new TaxServiceResponse
                     {
-                        Message = Utilities.GetTranslate("صورت حساب (های) مورد نظر کماکان در حال بررسی می باشند. لطفا منتظر پاسخ از سمت سامانه مودیان بمانید"),
-                        Title = Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"),
+                        Message = PacketParser.Utilities.GetTranslate("صورت حساب (های) مورد نظر کماکان در حال بررسی می باشند. لطفا منتظر پاسخ از سمت سامانه مودیان بمانید"),
+                        Title = PacketParser.Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"),
                         Type = EnNotification.Success
                     };
-                    Utilities.RaiseEvent(OnTaxResponse, this, type);
+                    PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, type);
                 }
                 return;
             }
@@ -214,11 +214,11 @@ public class TaxServiceWebServiceRepository: IDisposable
             {
                 var type = new TaxServiceResponse
                 {
-                    Message = Utilities.GetTranslate("تعداد") + " " + string.Format(" {0} ", res.Count()) + " " + Utilities.GetTranslate("صورت حساب تعیین تکلیف شدند. جهت مشاهده نتیجه، به صفحه لیست فاکتورها مراجعه نمایید"),
-                    Title = Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"),
+                    Message = PacketParser.Utilities.GetTranslate("تعداد") + " " + string.Format(" {0} ", res.Count()) + " " + PacketParser.Utilities.GetTranslate("صورت حساب تعیین تکلیف شدند. جهت مشاهده نتیجه، به صفحه لیست فاکتورها مراجعه نمایید"),
+                    Title = PacketParser.Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"),
                     Type = EnNotification.Success
                 };
-                Utilities.RaiseEvent(OnTaxResponse, this, type);
+                PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, type);
             }
             // The count notice is raised before the results are stored, so a failed save is
             // reported as a second, error notification after the success one.
@@ -236,10 +236,10 @@ public class TaxServiceWebServiceRepository: IDisposable
                 var type = new TaxServiceResponse
                 {
                     Message = result.ErrorMessage,
-                    Title = Utilities.GetTranslate("خطا در بروزرسانی وضعیت صورتحساب ها"),
+                    Title = PacketParser.Utilities.GetTranslate("خطا در بروزرسانی وضعیت صورتحساب ها"),
                     Type = EnNotification.Error
                 };
-                Utilities.RaiseEvent(OnTaxResponse, this, type);
+                PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, type);
             }
         }
     }

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using EntityCache.Business;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DataBase;
 using PacketParser.Entities;
 using PacketParser.EventArgs.TaxService;
 using PacketParser.Filters;
@@ -68,12 +67,12 @@ namespace EntityCache.WebService.Repository.Accounting
                     {
                         TaxServiceResponse res = new TaxServiceResponse()
                         {
-                            Message = string.IsNullOrEmpty(response?.Message) ? Utilities.GetTranslate("خطا در برقراری ارتباط") : response.Message,
-                            Title = Utilities.GetTranslate("اتصال به سامانه مودیان"),
+                            Message = string.IsNullOrEmpty(response?.Message) ? PacketParser.Utilities.GetTranslate("خطا در برقراری ارتباط") : response.Message,
+                            Title = PacketParser.Utilities.GetTranslate("اتصال به سامانه مودیان"),
                             Type = EnNotification.Error
                         };
 
-                        Utilities.RaiseEvent(OnTaxResponse, this, res);
+                        PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, res);
                     }
 
                     return Task.CompletedTask;
@@ -89,10 +88,10 @@ namespace EntityCache.WebService.Repository.Accounting
                     TaxServiceResponse res = new TaxServiceResponse()
                     {
                         Message = "ارتباط با موفقیت برقرار شد \r\n توکن در ساعت " + time + " منقضی خواهد شد",
-                        Title = Utilities.GetTranslate("اتصال به سامانه مودیان"),
+                        Title = PacketParser.Utilities.GetTranslate("اتصال به سامانه مودیان"),
                         Type = EnNotification.Success
                     };
-                    Utilities.RaiseEvent(OnTaxResponse, this, res);
+                    PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, res);
                 }
 
                 // Tracking and the economic code check run only for the Dolphin source. Other
@@ -143,10 +142,10 @@ namespace EntityCache.WebService.Repository.Accounting
                     TaxServiceResponse msg = new TaxServiceResponse()
                     {
                         Message = result.ErrorMessage,
-                        Title = Utilities.GetTranslate("خطا در ارسال صورتحساب"),
+                        Title = PacketParser.Utilities.GetTranslate("خطا در ارسال صورتحساب"),
                         Type = EnNotification.Error
                     };
-                    Utilities.RaiseEvent(OnTaxResponse, this, msg);
+                    PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, msg);
                 }
             }
         }
@@ -211,11 +210,11 @@ namespace EntityCache.WebService.Repository.Accounting
                     {
                         TaxServiceResponse msg = new TaxServiceResponse()
                         {
-                            Message = Utilities.GetTranslate("صورت حساب (های) مورد نظر کماکان در حال بررسی می باشند. لطفا منتظر پاسخ از سمت سامانه مودیان بمانید"),
-                            Title = Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"),
+                            Message = PacketParser.Utilities.GetTranslate("صورت حساب (های) مورد نظر کماکان در حال بررسی می باشند. لطفا منتظر پاسخ از سمت سامانه مودیان بمانید"),
+                            Title = PacketParser.Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"),
                             Type = EnNotification.Success
                         };
-                        Utilities.RaiseEvent(OnTaxResponse, this, msg);
+                        PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, msg);
                     } 
                     return;
                 }
@@ -225,11 +224,11 @@ namespace EntityCache.WebService.Repository.Accounting
                 {
                     TaxServiceResponse msg =  new TaxServiceResponse()
                     {
-                        Message = Utilities.GetTranslate($"تعداد {res.Count()} صورت حساب تعیین تکلیف شدند. جهت مشاهده نتیجه، به صفحه لیست فاکتورها مراجعه نمایید"),
-                        Title = Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"),
+                        Message = PacketParser.Utilities.GetTranslate($"تعداد {res.Count()} صورت حساب تعیین تکلیف شدند. جهت مشاهده نتیجه، به صفحه لیست فاکتورها مراجعه نمایید"),
+                        Title = PacketParser.Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"),
                         Type = EnNotification.Success
                     };
-                    Utilities.RaiseEvent(OnTaxResponse, this, msg);
+                    PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, msg);
                 }
 
                 result.AddReturnedValue(await OrderBusiness.SetTaxResultAsync(ContextGuid, EnSystem.Dolphin, res), ReturnedState.Normal);
@@ -246,10 +245,10 @@ namespace EntityCache.WebService.Repository.Accounting
                     TaxServiceResponse msg = new TaxServiceResponse()
                     {
                         Message = result.ErrorMessage,
-                        Title = Utilities.GetTranslate("خطا در بروزرسانی وضعیت صورتحساب ها"),
+                        Title = PacketParser.Utilities.GetTranslate("خطا در بروزرسانی وضعیت صورتحساب ها"),
                         Type = EnNotification.Error
                     };
-                    Utilities.RaiseEvent(OnTaxResponse, this, msg);
+                    PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, msg);
                 }
             }
         }

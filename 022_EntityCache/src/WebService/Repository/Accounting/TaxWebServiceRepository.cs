@@ -1,6 +1,4 @@
-using EntityCache.Business.Accounting.Location;
 using EntityCache.Business.Accounting.Tax;
-using EntityCache.Mapping.BusinessMappers.Accounting.Location;
 using EntityCache.Mapping.BusinessMappers.Accounting.Tax;
 using EntityCache.WebService.Repository;
 using PacketParser.Assistance;

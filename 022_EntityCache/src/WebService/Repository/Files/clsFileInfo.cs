@@ -1,7 +1,5 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Models.ServiceQueryResponseModel;
-using PacketParser.Services;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -4,13 +4,10 @@ using EntityCache.Mapping.BusinessMappers.Crm.Ticket;
 using System;
 using PacketParser;
 using PacketParser.EventArgs;
-using PacketParser.Extensions;
 using Serilog;
 using System.Threading.Tasks;
 using PacketParser.Assistance;
 using PacketParser.Entities;
-using PacketParser.Interface;
-using PacketParser.Processes;
 
 namespace EntityCache.WebService.Repository.Tickets
 {

@@ -5,14 +5,11 @@ using System;
 using System.Collections.Generic;
 using PacketParser;
 using PacketParser.EventArgs;
-using PacketParser.Extensions;
 using Serilog;
 using System.Linq;
 using System.Threading.Tasks;
 using PacketParser.Assistance;
 using PacketParser.Entities;
-using PacketParser.Interface;
-using PacketParser.Processes;
 
 namespace EntityCache.WebService.Repository.Tickets
 {

@@ -1,14 +1,11 @@
-using EntityCache.Repository.Client.BaseInfo;
 using EntityCache.Utilities;
 using Newtonsoft.Json;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using ProductTree;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Serilog;
-using PacketParserCore.Entities;
 
 namespace EntityCache.Business.Accounting.Gift.TypeClasses
 {

@@ -1,5 +1,5 @@
 using PacketParser.Entities;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,16 +1,11 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business.CDN;
-using EntityCache.Business.Production;
 using PacketParser.BusinessLayer;
-using PacketParser.Classes;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Messages.Production.Order;
-using PacketParser.Entities.Messages.Production.Order.ProductionOrder;
 using PacketParser.Filters;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Tolid.Base

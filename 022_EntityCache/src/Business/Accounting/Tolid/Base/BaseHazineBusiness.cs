@@ -2,7 +2,7 @@ using System;
 using Newtonsoft.Json;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 
 namespace EntityCache.Business.Accounting.Tolid.Base
 {

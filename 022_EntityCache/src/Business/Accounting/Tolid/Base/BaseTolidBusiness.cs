@@ -4,16 +4,12 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business.CDN;
-using EntityCache.Business.InOutPaper;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Classes;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
 using PacketParser.Filters;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Tolid.Base

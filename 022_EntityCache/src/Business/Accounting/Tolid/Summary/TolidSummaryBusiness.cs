@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Accounting.Tolid;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Tolid.Summary;
 using PacketParser.Filters;

@@ -1,8 +1,6 @@
-using EntityCache.Business.Accounting.Bank;
 using EntityCache.Business.Accounting.Cheque;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Cheque;
-using EntityCache.Mapping.BusinessMappers.Accounting.Bank;
 using EntityCache.Mapping.BusinessMappers.Accounting.Cheque;
 using PacketParser.BusinessLayer;
 using PacketParser.Caching;

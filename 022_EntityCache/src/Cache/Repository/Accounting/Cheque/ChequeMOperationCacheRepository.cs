@@ -5,7 +5,6 @@ using EntityCache.Business.Accounting.Cheque;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Cheque;
 using EntityCache.Mapping.BusinessMappers.Accounting.Cheque;
-using PacketParser.BasicServices.Interface;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Caching;

@@ -2,7 +2,6 @@ using EntityCache.Business.Accounting.DiscountCoupon;
 using EntityCache.Core.Repository.Accounting.DiscountCoupon;
 using PacketParser.Caching;
 using PacketParser.Entities;
-using PacketParser.Entities.Data;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;

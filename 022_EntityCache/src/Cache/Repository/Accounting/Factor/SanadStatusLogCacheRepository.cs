@@ -1,6 +1,5 @@
 using EntityCache.Business.Accounting.Factor;
 using EntityCache.Core;
-using EntityCache.Core.Repository.Accounting.Factor;
 using EntityCache.Mapping.BusinessMappers.Accounting.Factor;
 using PacketParser.Caching;
 using PacketParser.Mapping;

@@ -1,6 +1,4 @@
 using EntityCache.Business.Accounting.Gift;
-using EntityCache.Business.Accounting.Kala;
-using EntityCache.Core.Repository.Accounting.Gift;
 using EntityCache.Mapping.BusinessMappers.Accounting.Gift;
 using PacketParser.Caching;
 using Serilog;

@@ -1,8 +1,6 @@
 using EntityCache.Business.Accounting.Hotel;
 using EntityCache.Core.Repository.Accounting.Hotel;
 using PacketParser.Caching;
-using PacketParser.General;
-using PacketParser.Mapping.Standard;
 
 namespace EntityCache.Cache.Repository.Accounting.Hotel
 {

@@ -4,7 +4,6 @@ using EntityCache.Core.Repository.Accounting.Bill;
 using EntityCache.Mapping.BusinessMappers.Accounting.Bill;
 using PacketParser.Caching;
 using PacketParser.Mapping;
-using PacketParser.Mapping.Standard;
 using System;
 
 namespace EntityCache.Cache.Repository.Accounting.Hotel

@@ -1,15 +1,11 @@
 using EntityCache.Mapping.BusinessMappers.Accounting.Hotel;
 using PacketParser.Caching;
-using PacketParser.General;
 using PacketParser.Mapping;
-using PacketParser.Mapping.Standard;
 using System;
 using EntityCache.Business.Accounting.Hotel;
 using EntityCache.Core.Repository.Accounting.Hotel;
 using PacketParser.Filters.Hotel;
-using EntityCache.Business.Accounting.Hotel.Reports;
 using Serilog;
-using PacketParser.Payload.Mother.Accounting.Hotel;
 
 namespace EntityCache.Cache.Repository.Accounting.Hotel
 {

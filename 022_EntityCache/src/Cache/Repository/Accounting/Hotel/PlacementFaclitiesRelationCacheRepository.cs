@@ -3,7 +3,6 @@ using EntityCache.Core.Repository.Accounting.Hotel;
 using EntityCache.Mapping.BusinessMappers.Accounting.Hotel;
 using PacketParser.BusinessLayer;
 using PacketParser.Caching;
-using PacketParser.General;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using EntityCache.Core.Repository.Accounting.Hotel;
 using EntityCache.Mapping.BusinessMappers.Accounting.Hotel;
 using PacketParser.Caching;
 using PacketParser.Mapping;
-using PacketParser.Mapping.Standard;
 using System;
 
 namespace EntityCache.Cache.Repository.Accounting.Hotel

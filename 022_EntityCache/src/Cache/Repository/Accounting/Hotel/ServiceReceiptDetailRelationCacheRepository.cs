@@ -2,7 +2,6 @@ using EntityCache.Business.Accounting.Hotel;
 using EntityCache.Core.Repository.Accounting.Hotel;
 using EntityCache.Mapping.BusinessMappers.Accounting.Hotel;
 using PacketParser.Caching;
-using PacketParser.General;
 using PacketParser.Mapping;
 
 namespace EntityCache.Cache.Repository.Accounting.Hotel

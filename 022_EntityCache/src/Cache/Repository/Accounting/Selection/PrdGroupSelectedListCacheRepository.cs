@@ -1,6 +1,5 @@
 using EntityCache.Business.Accounting.Selection.ProductGroup;
 using EntityCache.Core;
-using EntityCache.Core.Repository.Accounting.Selection.ProductGroup;
 using EntityCache.Mapping.BusinessMappers.Accounting.Selection.ProductGroup;
 using PacketParser.Caching;
 using System;

@@ -3,7 +3,6 @@ using EntityCache.Core.Repository.Accounting.Tax;
 using PacketParser.BusinessLayer;
 using PacketParser.Caching;
 using PacketParser.Entities;
-using PacketParser.Entities.Data;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using EntityCache.Core.Repository.Attendance;
 using PacketParser.BusinessLayer;
 using PacketParser.Caching;
 using PacketParser.Entities;
-using PacketParser.Entities.Data;
 using PacketParser.Mapping;
 using System;
 using System.Threading;

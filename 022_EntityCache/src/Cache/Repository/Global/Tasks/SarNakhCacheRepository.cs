@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using EntityCache.Business.Global.Tasks;
 using EntityCache.Mapping.Global.Tasks;
 using EntityCache.Core.Repository.Global.Tasks;
-using PacketParser.Filters.Global;
 using System.Collections;
 using EntityCache.Business.Global.Tasks.SarNakh;
 using System.Threading.Tasks;

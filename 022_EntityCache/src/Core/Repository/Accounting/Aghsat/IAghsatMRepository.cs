@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Aghsat;
-using EntityCache.Core.MainRepository;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Bill;
 using EntityCache.Business.Accounting.Bill.Reports;
-using EntityCache.Core.MainRepository;
 using PacketParser.BusinessLayer.Models.Hotel;
 using PacketParser.Filters.Hotel;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Cheque;
-using EntityCache.Core.MainRepository;
 using PacketParser.BusinessLayer;
 
 namespace EntityCache.Core.Repository.Accounting.Cheque

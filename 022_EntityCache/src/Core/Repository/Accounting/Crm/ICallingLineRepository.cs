@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business;
 using EntityCache.Business.Crm;
-using EntityCache.Core.MainRepository;
 
 namespace EntityCache.Core.Repository.Accounting.Crm
 {

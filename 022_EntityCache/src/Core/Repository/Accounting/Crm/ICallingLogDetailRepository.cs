@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Crm.Calling;
-using EntityCache.Core.MainRepository;
 using PacketParser.Filters.Crm;
 
 namespace EntityCache.Core.Repository.Accounting.Crm

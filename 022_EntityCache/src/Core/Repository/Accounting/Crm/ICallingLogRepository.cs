@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Crm;
 using EntityCache.Business.Crm.Report;
-using EntityCache.Core.MainRepository;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Crm;

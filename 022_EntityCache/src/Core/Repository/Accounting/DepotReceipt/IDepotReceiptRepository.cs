@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.DepotReceipt;
-using EntityCache.Core.MainRepository;
 using EntityCache.Models.Accounting;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;

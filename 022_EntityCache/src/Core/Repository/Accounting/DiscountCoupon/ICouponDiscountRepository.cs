@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.DiscountCoupon;
 using EntityCache.Business.Accounting.DiscountCoupon.Reports;
-using EntityCache.Core.MainRepository;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters.CouponDiscount;
 

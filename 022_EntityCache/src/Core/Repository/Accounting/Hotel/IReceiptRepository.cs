@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Hotel;
 using EntityCache.Business.Accounting.Hotel.ReportsT;
-using EntityCache.Core.MainRepository;
 using PacketParser.Filters.Hotel;
 
 namespace EntityCache.Core.Repository.Accounting.Hotel

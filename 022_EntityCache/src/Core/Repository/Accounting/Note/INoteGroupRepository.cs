@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Note;
-using EntityCache.Core.MainRepository;
 
 namespace EntityCache.Core.Repository.Accounting.Note
 {

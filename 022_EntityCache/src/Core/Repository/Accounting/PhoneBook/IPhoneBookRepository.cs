@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting.PhoneBook;
-using PacketParser.Filters.Global;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,6 +1,5 @@
 using EntityCache.Business.Global.Tasks;
 using EntityCache.Business.Global.Tasks.SarNakh;
-using PacketParser.Filters.Global;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading;

@@ -2,7 +2,6 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque
 {
     using EntityCache.Business.Accounting.Cheque;
     using PacketParser.Entities;
-    using PacketParser.Enumerations;
     using PacketParser.Mapping;
 
     using System;

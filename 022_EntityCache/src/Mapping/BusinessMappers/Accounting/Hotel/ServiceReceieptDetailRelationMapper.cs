@@ -1,6 +1,5 @@
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Hotel;
-using EntityCache.Business.Base.Personnel;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;

@@ -1,4 +1,3 @@
-using EntityCache.Business.GeneralRequestResult;
 using EntityCache.Business.Products;
 using PacketParser.Entities;
 using PacketParser.Mapping;

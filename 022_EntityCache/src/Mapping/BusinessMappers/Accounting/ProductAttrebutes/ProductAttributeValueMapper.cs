@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting.ProductAttrebutes;
-using EntityCache.Mapping.BusinessMappers.Base;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;

@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting.Reservation;
-using EntityCache.Technical.Web;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;

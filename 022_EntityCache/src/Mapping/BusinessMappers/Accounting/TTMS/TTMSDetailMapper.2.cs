@@ -1,9 +1,6 @@
-using EntityCache.Business.Accounting.CashDesk;
 using EntityCache.Business.Accounting.TTMS;
-using EntityCache.Enum;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Mapping.BaseMappers;
 using System;
 using System.Collections.Generic;
 using System.Threading;

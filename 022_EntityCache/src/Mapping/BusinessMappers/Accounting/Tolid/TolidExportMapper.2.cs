@@ -1,7 +1,6 @@
 using PacketParser.Mapping;
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Tolid;
-using PacketParser.Models.Messaging.Tolid;
 using Serilog;
 using System;
 using System.Collections.Generic;

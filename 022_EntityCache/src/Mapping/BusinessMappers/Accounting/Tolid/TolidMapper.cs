@@ -2,7 +2,6 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Mapping.BusinessMappers.OrderDepot;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
 using PacketParser.Mapping;
 using Serilog;
 using System.Collections.Generic;

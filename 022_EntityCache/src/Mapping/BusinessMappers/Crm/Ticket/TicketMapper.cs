@@ -1,6 +1,5 @@
 using EntityCache.Business.Global.Tickets;
 using EntityCache.Business.Tickets;
-using EntityCache.Mapping.BusinessMappers.Core;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;

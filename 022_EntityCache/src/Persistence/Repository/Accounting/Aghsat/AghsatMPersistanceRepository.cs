@@ -6,7 +6,6 @@ using EntityCache.Entities.Accounting.Aghsat;
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Core.Repository.Accounting.Aghsat;
 using PacketParser.Entities;
-using PacketParser.Core;
 using PacketParser.Mapping;
 using EntityCache.Entities;
 
@@ -83,7 +82,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             /// Maps the business object to a row; the receipt-related columns are looked up through
             /// tranName, so the row stores a snapshot of the receipt as it is when mapped.
             /// </summary>
-            public async Task<AghsatM> MapAsync(string contextGuid, AghsatMBusiness source, AghsatM destination = null, string tranName = "")
+            public async Task<AghsatM> MapAsync(string contextGuid, AghsatMBusiness source, AghsatM destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -150,7 +149,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             /// name fields are not read back, so only the business object's own getters supply
             /// them.
             /// </summary>
-            public async Task<AghsatMBusiness> MapAsync(string contextGuid, AghsatM source, AghsatMBusiness destination = null, string tranName = "")
+            public async Task<AghsatMBusiness> MapAsync(string contextGuid, AghsatM source, AghsatMBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -206,9 +205,9 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             /// List mapping reuses this mapper per item, passing tranName through so receipt
             /// lookups use the same transaction.
             /// </summary>
-            public Task<List<AghsatM>> MapListAsync(string contextGuid, IEnumerable<AghsatMBusiness> source, List<AghsatM> destination = null, string tranName = "")
+            public Task<List<AghsatM>> MapListAsync(string contextGuid, IEnumerable<AghsatMBusiness> source, List<AghsatM> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
-            public Task<List<AghsatMBusiness>> MapListAsync(string contextGuid, IEnumerable<AghsatM> source, List<AghsatMBusiness> destination = null, string tranName = "")
+            public Task<List<AghsatMBusiness>> MapListAsync(string contextGuid, IEnumerable<AghsatM> source, List<AghsatMBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
         #endregion

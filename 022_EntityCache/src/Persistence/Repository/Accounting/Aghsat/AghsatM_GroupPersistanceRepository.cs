@@ -1,12 +1,11 @@
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Core;
-using EntityCache.Core.Mapping;
 using EntityCache.Core.Repository.Accounting.Aghsat;
 using EntityCache.Entities.Accounting.Aghsat;
 using Nito.AsyncEx;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PacketParser.Utilities.Item;
 using System;
 using System.Collections.Generic;
@@ -81,7 +80,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             /// caller's row instance is reused. The method is async but never awaits, so it
             /// completes synchronously.
             /// </summary>
-            public async Task<EntityCache.Entities.Accounting.Aghsat.AghsatM_Group> MapAsync(string contextGuid, AghsatM_GroupBusiness source, EntityCache.Entities.Accounting.Aghsat.AghsatM_Group destination = null, string tranName = "")
+            public async Task<EntityCache.Entities.Accounting.Aghsat.AghsatM_Group> MapAsync(string contextGuid, AghsatM_GroupBusiness source, EntityCache.Entities.Accounting.Aghsat.AghsatM_Group destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -115,7 +114,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             /// Cache row to business object. Both new and reused destinations are stamped with the
             /// caller's contextGuid, so the object always belongs to the context that asked for it.
             /// </summary>
-            public async Task<AghsatM_GroupBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Aghsat.AghsatM_Group source, AghsatM_GroupBusiness destination = null, string tranName = "")
+            public async Task<AghsatM_GroupBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Aghsat.AghsatM_Group source, AghsatM_GroupBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -143,14 +142,14 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                 return destination;
             }
 
-            public Task<List<EntityCache.Entities.Accounting.Aghsat.AghsatM_Group>> MapListAsync(string contextGuid, IEnumerable<AghsatM_GroupBusiness> source, List<EntityCache.Entities.Accounting.Aghsat.AghsatM_Group> destination = null, string tranName = "")
+            public Task<List<EntityCache.Entities.Accounting.Aghsat.AghsatM_Group>> MapListAsync(string contextGuid, IEnumerable<AghsatM_GroupBusiness> source, List<EntityCache.Entities.Accounting.Aghsat.AghsatM_Group> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // List mapping goes through the shared helper, which calls back into the
                 // single-item MapAsync above for each element.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<AghsatM_GroupBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Aghsat.AghsatM_Group> source, List<AghsatM_GroupBusiness> destination = null, string tranName = "")
+            public Task<List<AghsatM_GroupBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Aghsat.AghsatM_Group> source, List<AghsatM_GroupBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -1,13 +1,12 @@
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Core;
-using EntityCache.Core.Mapping;
 using EntityCache.Core.Repository.Accounting.Aghsat;
 using EntityCache.Entities.Accounting.Aghsat;
 using Nito.AsyncEx;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Mapping;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PacketParser.Utilities.Item;
 using System;
 using System.Collections.Generic;
@@ -90,7 +89,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             /// machine is created. A null source yields null regardless of the destination passed
             /// in. A non-null destination is overwritten in place.
             /// </summary>
-            public Task<EntityCache.Entities.Accounting.Aghsat.AghsatSh> MapAsync(string contextGuid, AghsatShBusiness source, EntityCache.Entities.Accounting.Aghsat.AghsatSh destination = null, string tranName = "")
+            public Task<EntityCache.Entities.Accounting.Aghsat.AghsatSh> MapAsync(string contextGuid, AghsatShBusiness source, EntityCache.Entities.Accounting.Aghsat.AghsatSh destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -140,7 +139,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             /// Cache row to business object, also completed synchronously. A reused destination
             /// gets its ContextGuid overwritten, so it is rebound to the caller's context.
             /// </summary>
-            public Task<AghsatShBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Aghsat.AghsatSh source, AghsatShBusiness destination = null, string tranName = "")
+            public Task<AghsatShBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Aghsat.AghsatSh source, AghsatShBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -187,13 +186,13 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                 return Task.FromResult(destination);
             }
 
-            public Task<List<EntityCache.Entities.Accounting.Aghsat.AghsatSh>> MapListAsync(string contextGuid, IEnumerable<AghsatShBusiness> source, List<EntityCache.Entities.Accounting.Aghsat.AghsatSh> destination = null, string tranName = "")
+            public Task<List<EntityCache.Entities.Accounting.Aghsat.AghsatSh>> MapListAsync(string contextGuid, IEnumerable<AghsatShBusiness> source, List<EntityCache.Entities.Accounting.Aghsat.AghsatSh> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // The shared helper maps each element through the single-item MapAsync above.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<AghsatShBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Aghsat.AghsatSh> source, List<AghsatShBusiness> destination = null, string tranName = "")
+            public Task<List<AghsatShBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Aghsat.AghsatSh> source, List<AghsatShBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

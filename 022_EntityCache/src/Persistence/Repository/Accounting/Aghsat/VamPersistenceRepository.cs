@@ -1,12 +1,11 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Core;
-using EntityCache.Core.Mapping;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities.Accounting;
 using Nito.AsyncEx;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PacketParser.Utilities.Item;
 using System;
 using System.Collections.Generic;
@@ -76,7 +75,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             /// filled in place. The method is marked async but has no await, so it finishes
             /// synchronously.
             /// </summary>
-            public async Task<EntityCache.Entities.Accounting.Vam> MapAsync(string contextGuid, VamBusiness source, EntityCache.Entities.Accounting.Vam destination = null, string tranName = "")
+            public async Task<EntityCache.Entities.Accounting.Vam> MapAsync(string contextGuid, VamBusiness source, EntityCache.Entities.Accounting.Vam destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -126,7 +125,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             /// Cache row to business object. A new destination is built with contextGuid; a
             /// supplied one is filled as is.
             /// </summary>
-            public async Task<VamBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Vam source, VamBusiness destination = null, string tranName = "")
+            public async Task<VamBusiness> MapAsync(string contextGuid, EntityCache.Entities.Accounting.Vam source, VamBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -174,14 +173,14 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                 return destination;
             }
 
-            public Task<List<EntityCache.Entities.Accounting.Vam>> MapListAsync(string contextGuid, IEnumerable<VamBusiness> source, List<EntityCache.Entities.Accounting.Vam> destination = null, string tranName = "")
+            public Task<List<EntityCache.Entities.Accounting.Vam>> MapListAsync(string contextGuid, IEnumerable<VamBusiness> source, List<EntityCache.Entities.Accounting.Vam> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // Each element is mapped through the single-item MapAsync above by the shared
                 // helper.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<VamBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Vam> source, List<VamBusiness> destination = null, string tranName = "")
+            public Task<List<VamBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Vam> source, List<VamBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

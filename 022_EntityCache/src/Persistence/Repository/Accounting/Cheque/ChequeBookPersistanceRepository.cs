@@ -104,7 +104,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque
                 // With no cheque book for the bank, find is null and the empty string is parsed
                 // with fallback 0, so the first serial returned is "1". Likewise, a stored serial
                 // of "1200" yields "1201".
-                return (Utilities.ParseToLong(find?.SerialNumber ?? "", 0) + 1).ToString();
+                return (PacketParser.Utilities.ParseToLong(find?.SerialNumber ?? "", 0) + 1).ToString();
             }
             catch (Exception ex)
             {
@@ -180,7 +180,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque
         /// </summary>
         class mapper : IItemAsyncMapper<ChequeBookBusiness, ChequeBook>, IItemAsyncMapper<ChequeBook, ChequeBookBusiness>
         {
-            public async Task<ChequeBook> MapAsync(string contextGuid, ChequeBookBusiness source, ChequeBook destination = null, string tranName = "")
+            public async Task<ChequeBook> MapAsync(string contextGuid, ChequeBookBusiness source, ChequeBook destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -207,7 +207,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque
                 return destination;
             }
 
-            public async Task<ChequeBookBusiness> MapAsync(string contextGuid, ChequeBook source, ChequeBookBusiness destination = null, string tranName = "")
+            public async Task<ChequeBookBusiness> MapAsync(string contextGuid, ChequeBook source, ChequeBookBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -234,13 +234,13 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque
                 return destination;
             }
 
-            public Task<List<ChequeBook>> MapListAsync(string contextGuid, IEnumerable<ChequeBookBusiness> source, List<ChequeBook> destination = null, string tranName = "")
+            public Task<List<ChequeBook>> MapListAsync(string contextGuid, IEnumerable<ChequeBookBusiness> source, List<ChequeBook> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // List mapping runs each item through this same mapper.
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<ChequeBookBusiness>> MapListAsync(string contextGuid, IEnumerable<ChequeBook> source, List<ChequeBookBusiness> destination = null, string tranName = "")
+            public Task<List<ChequeBookBusiness>> MapListAsync(string contextGuid, IEnumerable<ChequeBook> source, List<ChequeBookBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

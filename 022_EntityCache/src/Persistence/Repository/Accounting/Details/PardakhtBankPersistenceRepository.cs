@@ -73,7 +73,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             /// A null source gives a null result. If a destination is passed in, it is updated in
             /// place and returned, and a new record is created only when none is given.
             /// </summary>
-            public async Task<PardakhtBank> MapAsync(string contextGuid, PardakhtBankBusiness source, PardakhtBank destination = null, string tranName = "")
+            public async Task<PardakhtBank> MapAsync(string contextGuid, PardakhtBankBusiness source, PardakhtBank destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -108,7 +108,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             /// <summary>
             /// A null source gives a null result, even if a destination was passed in.
             /// </summary>
-            public async Task<PardakhtBankBusiness> MapAsync(string contextGuid, PardakhtBank source, PardakhtBankBusiness destination = null, string tranName = "")
+            public async Task<PardakhtBankBusiness> MapAsync(string contextGuid, PardakhtBank source, PardakhtBankBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -145,11 +145,11 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             /// The list versions hand each item to the single-item MapAsync above through
             /// MapperUtilities.
             /// </summary>
-            public Task<List<PardakhtBank>> MapListAsync(string contextGuid, IEnumerable<PardakhtBankBusiness> source, List<PardakhtBank> destination = null, string tranName = "")
+            public Task<List<PardakhtBank>> MapListAsync(string contextGuid, IEnumerable<PardakhtBankBusiness> source, List<PardakhtBank> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source,contextGuid,this,destination,tranName);
             }
-            public Task<List<PardakhtBankBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtBank> source, List<PardakhtBankBusiness> destination = null, string tranName = "")
+            public Task<List<PardakhtBankBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtBank> source, List<PardakhtBankBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

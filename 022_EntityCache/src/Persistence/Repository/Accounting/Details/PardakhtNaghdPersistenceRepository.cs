@@ -69,7 +69,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             /// A null source gives a null result. A destination that is passed in is overwritten in
             /// place, otherwise a new PardakhtNaghd is created.
             /// </summary>
-            public async Task<PardakhtNaghd> MapAsync(string contextGuid, PardakhtNaghdBusiness source, PardakhtNaghd destination = null, string tranName = "")
+            public async Task<PardakhtNaghd> MapAsync(string contextGuid, PardakhtNaghdBusiness source, PardakhtNaghd destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -104,7 +104,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             /// <summary>
             /// A null source gives a null result, even if a destination was supplied.
             /// </summary>
-            public async Task<PardakhtNaghdBusiness> MapAsync(string contextGuid, PardakhtNaghd source, PardakhtNaghdBusiness destination = null, string tranName = "")
+            public async Task<PardakhtNaghdBusiness> MapAsync(string contextGuid, PardakhtNaghd source, PardakhtNaghdBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -138,11 +138,11 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             /// Both list versions map item by item through the single-item overloads of this
             /// mapper.
             /// </summary>
-            public Task<List<PardakhtNaghd>> MapListAsync(string contextGuid, IEnumerable<PardakhtNaghdBusiness> source, List<PardakhtNaghd> destination = null, string tranName = "")
+            public Task<List<PardakhtNaghd>> MapListAsync(string contextGuid, IEnumerable<PardakhtNaghdBusiness> source, List<PardakhtNaghd> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
-            public Task<List<PardakhtNaghdBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtNaghd> source, List<PardakhtNaghdBusiness> destination = null, string tranName = "")
+            public Task<List<PardakhtNaghdBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtNaghd> source, List<PardakhtNaghdBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

@@ -1,10 +1,7 @@
 using EntityCache.Core;
-using EntityCache.Core.IBusiness;
-using EntityCache.Core.Mapper;
 using EntityCache.Core.Repository.Accounting.Details;
 using EntityCache.Entities;
 using EntityCache.Entities.Accounting;
-using EntityCache.Entities.Account;
 using EntityCache.Entities.Details;
 using PacketParser;
 using PacketParser.Entities;
@@ -78,18 +75,18 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
         /// </summary>
         internal class mapper : IItemAsyncMapper<ReceptionCheckBusiness, ReceptionCheck>, IItemAsyncMapper<ReceptionCheck, ReceptionCheckBusiness>
         {
-            public async Task<List<ReceptionCheck>> MapListAsync(string contextGuid, IEnumerable<ReceptionCheckBusiness> source, List<ReceptionCheck> destination = null, string tranName = "")
+            public async Task<List<ReceptionCheck>> MapListAsync(string contextGuid, IEnumerable<ReceptionCheckBusiness> source, List<ReceptionCheck> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // The batch size 20 is passed through to the shared list mapper.
                 return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
             }
 
-            public async Task<List<ReceptionCheckBusiness>> MapListAsync(string contextGuid, IEnumerable<ReceptionCheck> source, List<ReceptionCheckBusiness> destination = null, string tranName = "")
+            public async Task<List<ReceptionCheckBusiness>> MapListAsync(string contextGuid, IEnumerable<ReceptionCheck> source, List<ReceptionCheckBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
             }
 
-            public async Task<ReceptionCheck> MapAsync(string contextGuid, ReceptionCheckBusiness source, ReceptionCheck destination = null, string tranName = "")
+            public async Task<ReceptionCheck> MapAsync(string contextGuid, ReceptionCheckBusiness source, ReceptionCheck destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -133,7 +130,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
                 return destination;
             }
 
-            public async Task<ReceptionCheckBusiness> MapAsync(string contextGuid, ReceptionCheck source, ReceptionCheckBusiness destination = null, string tranName = "")
+            public async Task<ReceptionCheckBusiness> MapAsync(string contextGuid, ReceptionCheck source, ReceptionCheckBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 try
                 {

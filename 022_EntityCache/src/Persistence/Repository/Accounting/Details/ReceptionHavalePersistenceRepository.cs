@@ -1,9 +1,7 @@
 using EntityCache.Business;
 using EntityCache.Core.Repository.Accounting.Details;
-using EntityCache.Entities.Base;
 using EntityCache.Entities.Details;
 using PacketParser.Mapping;
-using PacketParser.Persians;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -11,9 +9,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Entities;
-using EntityCache.Entities.Master;
-using EntityCache.Entities.Enums;
-using EntityCache.Core.Repository.Accounting.Master;
 using EntityCache.Core;
 
 namespace EntityCache.Persistence.Repository.Accounting.Details
@@ -132,7 +127,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
                 string contextGuid,
                 ReceptionHavaleBusiness source,
                 ReceptionHavale destination = null,
-                string tranName = "")
+                string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -187,7 +182,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
                 string contextGuid,
                 ReceptionHavale source,
                 ReceptionHavaleBusiness destination = null,
-                string tranName = "")
+                string tranName = "", CancellationToken token = default)
             {
                 try
                 {
@@ -234,7 +229,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
 
             }
 
-            public Task<List<ReceptionHavale>> MapListAsync(string contextGuid, IEnumerable<ReceptionHavaleBusiness> source, List<ReceptionHavale> destination = null, string tranName = "")
+            public Task<List<ReceptionHavale>> MapListAsync(string contextGuid, IEnumerable<ReceptionHavaleBusiness> source, List<ReceptionHavale> destination = null, string tranName = "", CancellationToken token = default)
             {
                 // Delegates to the shared list mapper, which calls back into the single-item
                 // MapAsync above; the final argument, 20, is passed through to that helper.
@@ -248,7 +243,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
 
             }
 
-            public Task<List<ReceptionHavaleBusiness>> MapListAsync(string contextGuid, IEnumerable<ReceptionHavale> source, List<ReceptionHavaleBusiness> destination = null, string tranName = "")
+            public Task<List<ReceptionHavaleBusiness>> MapListAsync(string contextGuid, IEnumerable<ReceptionHavale> source, List<ReceptionHavaleBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(
                     source,

@@ -76,7 +76,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             /// A null source gives a null result. A destination that is passed in is updated in
             /// place and returned.
             /// </summary>
-            public async Task<ReceptionNaghd> MapAsync(string contextGuid, ReceptionNaghdBusiness source, ReceptionNaghd destination = null, string tranName = "")
+            public async Task<ReceptionNaghd> MapAsync(string contextGuid, ReceptionNaghdBusiness source, ReceptionNaghd destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -110,7 +110,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             /// <summary>
             /// A null source gives a null result, even if a destination was supplied.
             /// </summary>
-            public async Task<ReceptionNaghdBusiness> MapAsync(string contextGuid, ReceptionNaghd source, ReceptionNaghdBusiness destination = null, string tranName = "")
+            public async Task<ReceptionNaghdBusiness> MapAsync(string contextGuid, ReceptionNaghd source, ReceptionNaghdBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -145,11 +145,11 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             /// <summary>
             /// The list versions delegate to MapperUtilities, which uses this mapper for each item.
             /// </summary>
-            public Task<List<ReceptionNaghd>> MapListAsync(string contextGuid, IEnumerable<ReceptionNaghdBusiness> source, List<ReceptionNaghd> destination = null, string tranName = "")
+            public Task<List<ReceptionNaghd>> MapListAsync(string contextGuid, IEnumerable<ReceptionNaghdBusiness> source, List<ReceptionNaghd> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
-            public Task<List<ReceptionNaghdBusiness>> MapListAsync(string contextGuid, IEnumerable<ReceptionNaghd> source, List<ReceptionNaghdBusiness> destination = null, string tranName = "")
+            public Task<List<ReceptionNaghdBusiness>> MapListAsync(string contextGuid, IEnumerable<ReceptionNaghd> source, List<ReceptionNaghdBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }

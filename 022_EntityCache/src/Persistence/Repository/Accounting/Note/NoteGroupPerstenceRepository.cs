@@ -114,7 +114,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Note
             /// A null source yields null even when a destination was passed in. If a copy throws,
             /// the fields assigned before it stay set.
             /// </summary>
-            public async Task<NoteGroup> MapAsync(string contextGuid, NoteGroupBusiness source, NoteGroup destination = null, string tranName = "")
+            public async Task<NoteGroup> MapAsync(string contextGuid, NoteGroupBusiness source, NoteGroup destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -146,7 +146,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Note
             /// ContextGuid is set even on a destination the caller passed in, so a reused object
             /// takes the new context.
             /// </summary>
-            public async Task<NoteGroupBusiness> MapAsync(string contextGuid, NoteGroup source, NoteGroupBusiness destination = null, string tranName = "")
+            public async Task<NoteGroupBusiness> MapAsync(string contextGuid, NoteGroup source, NoteGroupBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -179,12 +179,12 @@ namespace EntityCache.Persistence.Repository.Accounting.Note
             /// Maps items through this mapper's single-item overloads. The meaning of the trailing
             /// 20 lives in MapperUtilities.
             /// </summary>
-            public Task<List<NoteGroup>> MapListAsync(string contextGuid, IEnumerable<NoteGroupBusiness> source, List<NoteGroup> destination = null, string tranName = "")
+            public Task<List<NoteGroup>> MapListAsync(string contextGuid, IEnumerable<NoteGroupBusiness> source, List<NoteGroup> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
             }
 
-            public Task<List<NoteGroupBusiness>> MapListAsync(string contextGuid, IEnumerable<NoteGroup> source, List<NoteGroupBusiness> destination = null, string tranName = "")
+            public Task<List<NoteGroupBusiness>> MapListAsync(string contextGuid, IEnumerable<NoteGroup> source, List<NoteGroupBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
             }

@@ -110,7 +110,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Note
             /// alongside their codes. A field added to one side must be added in both overloads, or
             /// it will not round-trip.
             /// </summary>
-            public async Task<Entities.Accounting.Note.Note> MapAsync(string contextGuid, NoteBusiness source, Entities.Accounting.Note.Note destination = null, string tranName = "")
+            public async Task<Entities.Accounting.Note.Note> MapAsync(string contextGuid, NoteBusiness source, Entities.Accounting.Note.Note destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -157,7 +157,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Note
             /// If a copy throws, the error is logged and the half-filled destination is still
             /// returned.
             /// </summary>
-            public async Task<NoteBusiness> MapAsync(string contextGuid, Entities.Accounting.Note.Note source, NoteBusiness destination = null, string tranName = "")
+            public async Task<NoteBusiness> MapAsync(string contextGuid, Entities.Accounting.Note.Note source, NoteBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -202,12 +202,12 @@ namespace EntityCache.Persistence.Repository.Accounting.Note
             /// List mapping delegates to MapperUtilities with this mapper. The trailing 20 is
             /// interpreted there.
             /// </summary>
-            public Task<List<Entities.Accounting.Note.Note>> MapListAsync(string contextGuid, IEnumerable<NoteBusiness> source, List<Entities.Accounting.Note.Note> destination = null, string tranName = "")
+            public Task<List<Entities.Accounting.Note.Note>> MapListAsync(string contextGuid, IEnumerable<NoteBusiness> source, List<Entities.Accounting.Note.Note> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
             }
 
-            public Task<List<NoteBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.Accounting.Note.Note> source, List<NoteBusiness> destination = null, string tranName = "")
+            public Task<List<NoteBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.Accounting.Note.Note> source, List<NoteBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
             }

@@ -1,7 +1,6 @@
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Cheque.Receptioncheque;
 using EntityCache.Cache;
-using EntityCache.Core.Repository.Accounting.Cheque.Receptioncheque;
 using EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque;
 using PacketParser.Caching;
 using PacketParser.Entities;

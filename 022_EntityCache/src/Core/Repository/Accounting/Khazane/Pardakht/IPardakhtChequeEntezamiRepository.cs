@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Khazane.Pardakht;
-using EntityCache.Core.MainRepository;
 
 namespace EntityCache.Core.Repository.Accounting.Khazane.Pardakht
 {

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Khazane.Reception;
-using EntityCache.Core.MainRepository;
 
 namespace EntityCache.Core.Repository.Accounting.Khazane.Reception
 {

@@ -19,7 +19,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Pardakhtcheque
         /// A null source gives back null and drops any destination passed in. Otherwise only the
         /// seven listed fields are written.
         /// </summary>
-        public async Task<WebPardakhtChequeShA2re> MapAsync(string contextGuid, PardakhtChequeSHA2reBusiness source, WebPardakhtChequeShA2re  destination = null, string tranName = "")
+        public async Task<WebPardakhtChequeShA2re> MapAsync(string contextGuid, PardakhtChequeSHA2reBusiness source, WebPardakhtChequeShA2re  destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -52,7 +52,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Pardakhtcheque
         /// ContextGuid comes from the argument, so a cloned record can belong to a different
         /// context than its source.
         /// </summary>
-        public async Task<PardakhtChequeSHA2reBusiness> MapAsync(string contextGuid, PardakhtChequeSHA2reBusiness source, PardakhtChequeSHA2reBusiness destination = null, string tranName = "")
+        public async Task<PardakhtChequeSHA2reBusiness> MapAsync(string contextGuid, PardakhtChequeSHA2reBusiness source, PardakhtChequeSHA2reBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -86,7 +86,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Pardakhtcheque
         /// The transfer form has no context, so the caller's contextGuid is used for the business
         /// object.
         /// </summary>
-        public async Task<PardakhtChequeSHA2reBusiness> MapAsync(string contextGuid, WebPardakhtChequeShA2re  source, PardakhtChequeSHA2reBusiness destination = null, string tranName = "")
+        public async Task<PardakhtChequeSHA2reBusiness> MapAsync(string contextGuid, WebPardakhtChequeShA2re  source, PardakhtChequeSHA2reBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -121,10 +121,10 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Pardakhtcheque
         /// instance.
         /// </summary>
         public Task<List<WebPardakhtChequeShA2re >> MapListAsync(string contextGuid, IEnumerable<PardakhtChequeSHA2reBusiness> source,
-            List<WebPardakhtChequeShA2re > destination = null, string tranName = "") => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            List<WebPardakhtChequeShA2re > destination = null, string tranName = "", System.Threading.CancellationToken token = default) => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         public Task<List<PardakhtChequeSHA2reBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtChequeSHA2reBusiness> source,
-            List<PardakhtChequeSHA2reBusiness> destination = null, string tranName = "") => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            List<PardakhtChequeSHA2reBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default) => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         public Task<List<PardakhtChequeSHA2reBusiness>> MapListAsync(string contextGuid, IEnumerable<WebPardakhtChequeShA2re > source,
-            List<PardakhtChequeSHA2reBusiness> destination = null, string tranName = "") => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            List<PardakhtChequeSHA2reBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default) => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
     }
 }

@@ -23,7 +23,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
         /// A null source returns null, ignoring any destination passed in; a failure partway is
         /// logged, and the destination comes back with only the fields set before it.
         /// </summary>
-        public async Task<WebBankCheque> MapAsync(string contextGuid, BankChequeBusiness source, WebBankCheque destination = null, string tranName = "")
+        public async Task<WebBankCheque> MapAsync(string contextGuid, BankChequeBusiness source, WebBankCheque destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -61,7 +61,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
         /// Copies one business object into another; the destination is always moved to the given
         /// context, even when the caller passed one from another context.
         /// </summary>
-        public async Task<BankChequeBusiness> MapAsync(string contextGuid, BankChequeBusiness source, BankChequeBusiness destination = null, string tranName = "")
+        public async Task<BankChequeBusiness> MapAsync(string contextGuid, BankChequeBusiness source, BankChequeBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -95,7 +95,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
             return destination;
         }
 
-        public Task<List<WebBankCheque>> MapListAsync(string contextGuid, IEnumerable<BankChequeBusiness> source, List<WebBankCheque> destination = null, string tranName = "")
+        public Task<List<WebBankCheque>> MapListAsync(string contextGuid, IEnumerable<BankChequeBusiness> source, List<WebBankCheque> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             // Each of these list overloads reaches a different single-item MapAsync through the
             // element types of source and destination, so the generic types decide which copy
@@ -105,14 +105,14 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
 
 
 
-        public Task<List<BankChequeBusiness>> MapListAsync(string contextGuid, IEnumerable<BankChequeBusiness> source, List<BankChequeBusiness> destination = null, string tranName = "")
+        public Task<List<BankChequeBusiness>> MapListAsync(string contextGuid, IEnumerable<BankChequeBusiness> source, List<BankChequeBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
         }
 
         //Entity to Business
 
-        public async Task<BankChequeBusiness> MapAsync(string contextGuid, WebBankCheque source, BankChequeBusiness destination = null, string tranName = "")
+        public async Task<BankChequeBusiness> MapAsync(string contextGuid, WebBankCheque source, BankChequeBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -147,7 +147,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
             return destination;
         }
 
-        public Task<List<BankChequeBusiness>> MapListAsync(string contextGuid, IEnumerable<WebBankCheque> source, List<BankChequeBusiness> destination = null, string tranName = "")
+        public Task<List<BankChequeBusiness>> MapListAsync(string contextGuid, IEnumerable<WebBankCheque> source, List<BankChequeBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
         }

@@ -24,7 +24,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
         /// object. A null source returns null even when a destination was given. contextGuid and
         /// tranName are not used on this path.
         /// </summary>
-        public async Task<WebReceptionChequeMA2re> MapAsync(string contextGuid, ReceptionChequeMA2reBusiness source, WebReceptionChequeMA2re destination = null, string tranName = "")
+        public async Task<WebReceptionChequeMA2re> MapAsync(string contextGuid, ReceptionChequeMA2reBusiness source, WebReceptionChequeMA2re destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -59,7 +59,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
         /// Business to business copy. The destination parameter has no default, unlike the other
         /// overloads, so a call with only two arguments resolves to one of the other overloads.
         /// </summary>
-        public async Task<ReceptionChequeMA2reBusiness> MapAsync(string contextGuid, ReceptionChequeMA2reBusiness source, ReceptionChequeMA2reBusiness destination, string tranName = "")
+        public async Task<ReceptionChequeMA2reBusiness> MapAsync(string contextGuid, ReceptionChequeMA2reBusiness source, ReceptionChequeMA2reBusiness destination, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -96,7 +96,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
         /// Web to business. The web object carries no context, so contextGuid is taken from the
         /// argument.
         /// </summary>
-        public async Task<ReceptionChequeMA2reBusiness> MapAsync(string contextGuid, WebReceptionChequeMA2re source, ReceptionChequeMA2reBusiness destination = null, string tranName = "")
+        public async Task<ReceptionChequeMA2reBusiness> MapAsync(string contextGuid, WebReceptionChequeMA2re source, ReceptionChequeMA2reBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -129,7 +129,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
         /// <summary>
         /// Stored row to business, used when records are read back from the local cache.
         /// </summary>
-        public async Task<ReceptionChequeMA2reBusiness> MapAsync(string contextGuid, ReceptionChequeMA2re source, ReceptionChequeMA2reBusiness destination = null, string tranName = "")
+        public async Task<ReceptionChequeMA2reBusiness> MapAsync(string contextGuid, ReceptionChequeMA2re source, ReceptionChequeMA2reBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -164,19 +164,19 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
         /// overload rules pick the single-item method that matches the element types. Null sources,
         /// logging and reuse of destination in lists follow MapperUtilities.
         /// </summary>
-        public Task<List<WebReceptionChequeMA2re>> MapListAsync(string contextGuid, IEnumerable<ReceptionChequeMA2reBusiness> source, List<WebReceptionChequeMA2re> destination = null, string tranName = "")
+        public Task<List<WebReceptionChequeMA2re>> MapListAsync(string contextGuid, IEnumerable<ReceptionChequeMA2reBusiness> source, List<WebReceptionChequeMA2re> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync<ReceptionChequeMA2reBusiness, WebReceptionChequeMA2re>(source, contextGuid, this, destination, tranName);
         }
-        public Task<List<ReceptionChequeMA2reBusiness>> MapListAsync(string contextGuid, IEnumerable<ReceptionChequeMA2reBusiness> source, List<ReceptionChequeMA2reBusiness> destination = null, string tranName = "")
+        public Task<List<ReceptionChequeMA2reBusiness>> MapListAsync(string contextGuid, IEnumerable<ReceptionChequeMA2reBusiness> source, List<ReceptionChequeMA2reBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync<ReceptionChequeMA2reBusiness, ReceptionChequeMA2reBusiness>(source, contextGuid, this, destination, tranName);
         }
-        public Task<List<ReceptionChequeMA2reBusiness>> MapListAsync(string contextGuid, IEnumerable<WebReceptionChequeMA2re> source, List<ReceptionChequeMA2reBusiness> destination = null, string tranName = "")
+        public Task<List<ReceptionChequeMA2reBusiness>> MapListAsync(string contextGuid, IEnumerable<WebReceptionChequeMA2re> source, List<ReceptionChequeMA2reBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync<WebReceptionChequeMA2re, ReceptionChequeMA2reBusiness>(source, contextGuid, this, destination, tranName);
         }
-        public Task<List<ReceptionChequeMA2reBusiness>> MapListAsync(string contextGuid, IEnumerable<ReceptionChequeMA2re> source, List<ReceptionChequeMA2reBusiness> destination = null, string tranName = "")
+        public Task<List<ReceptionChequeMA2reBusiness>> MapListAsync(string contextGuid, IEnumerable<ReceptionChequeMA2re> source, List<ReceptionChequeMA2reBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync<ReceptionChequeMA2re, ReceptionChequeMA2reBusiness>(source, contextGuid, this, destination, tranName);
         }

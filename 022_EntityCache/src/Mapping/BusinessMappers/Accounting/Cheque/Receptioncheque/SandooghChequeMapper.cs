@@ -25,7 +25,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
        /// A null source yields null even when a destination is passed in. A given destination is
        /// filled in place, and only these listed fields are overwritten.
        /// </summary>
-       public  async Task<WebSandoghCheque> MapAsync(string contextGuid,SandoghChequeBusiness source, WebSandoghCheque destination = null, string tranName = "")
+       public  async Task<WebSandoghCheque> MapAsync(string contextGuid,SandoghChequeBusiness source, WebSandoghCheque destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
 
             try
@@ -62,7 +62,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
        /// Copies business to business. ContextGuid is set from the argument, not taken from the
        /// source, so a copy can be moved to another context.
        /// </summary>
-       public  async Task<SandoghChequeBusiness> MapAsync(string contextGuid, SandoghChequeBusiness source, SandoghChequeBusiness destination = null, string tranName = "")
+       public  async Task<SandoghChequeBusiness> MapAsync(string contextGuid, SandoghChequeBusiness source, SandoghChequeBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -102,7 +102,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
        /// Transfer form to business form. The transfer form carries no ContextGuid, so it comes
        /// from the argument.
        /// </summary>
-       public  async Task<SandoghChequeBusiness> MapAsync(string contextGuid, WebSandoghCheque source, SandoghChequeBusiness destination = null, string tranName = "")
+       public  async Task<SandoghChequeBusiness> MapAsync(string contextGuid, WebSandoghCheque source, SandoghChequeBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -142,10 +142,10 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque.Receptioncheque
         /// runs.
         /// </summary>
         public Task<List<WebSandoghCheque>> MapListAsync(string contextGuid, IEnumerable<SandoghChequeBusiness> source,
-            List<WebSandoghCheque> destination = null, string tranName = "") => MapperUtilities.MapListAsync(source,contextGuid,this,destination,tranName);
+            List<WebSandoghCheque> destination = null, string tranName = "", System.Threading.CancellationToken token = default) => MapperUtilities.MapListAsync(source,contextGuid,this,destination,tranName);
         public Task<List<SandoghChequeBusiness>> MapListAsync(string contextGuid, IEnumerable<SandoghChequeBusiness> source,
-            List<SandoghChequeBusiness> destination = null, string tranName = "") => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            List<SandoghChequeBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default) => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         public Task<List<SandoghChequeBusiness>> MapListAsync(string contextGuid, IEnumerable<WebSandoghCheque> source,
-            List<SandoghChequeBusiness> destination = null, string tranName = "") => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            List<SandoghChequeBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default) => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
     }
 }

@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting.Cheque.Receptioncheque;
-using EntityCache.Core.Repository.Accounting.Cheque.Receptioncheque;
 using EntityCache.Entities.Accounting.Cheque.Receptioncheque;
 using PacketParser.Mapping;
 using PacketParser.Entities;
@@ -99,7 +98,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque.Receptioncheque
         /// </summary>
         class mapper : IItemAsyncMapper<BankChequeBusiness, BankCheque>, IItemAsyncMapper<BankCheque, BankChequeBusiness>
         {
-            public async Task<BankCheque> MapAsync(string contextGuid, BankChequeBusiness source, BankCheque destination = null, string tranName = "")
+            public async Task<BankCheque> MapAsync(string contextGuid, BankChequeBusiness source, BankCheque destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -133,7 +132,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque.Receptioncheque
                 return destination;
             }
 
-            public async Task<BankChequeBusiness> MapAsync(string contextGuid, BankCheque source, BankChequeBusiness destination = null, string tranName = "")
+            public async Task<BankChequeBusiness> MapAsync(string contextGuid, BankCheque source, BankChequeBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -165,12 +164,12 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque.Receptioncheque
                 return destination;
             }
 
-            public Task<List<BankCheque>> MapListAsync(string contextGuid, IEnumerable<BankChequeBusiness> source, List<BankCheque> destination = null, string tranName = "")
+            public Task<List<BankCheque>> MapListAsync(string contextGuid, IEnumerable<BankChequeBusiness> source, List<BankCheque> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
 
-            public Task<List<BankChequeBusiness>> MapListAsync(string contextGuid, IEnumerable<BankCheque> source, List<BankChequeBusiness> destination = null, string tranName = "")
+            public Task<List<BankChequeBusiness>> MapListAsync(string contextGuid, IEnumerable<BankCheque> source, List<BankChequeBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // List mapping runs each item through this same mapper, so the null and error
                 // rules above apply to every element.

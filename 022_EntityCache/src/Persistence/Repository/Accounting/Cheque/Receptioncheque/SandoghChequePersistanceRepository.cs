@@ -3,9 +3,7 @@ using System.Threading.Tasks;
 using SQLite;
 using EntityCache.Entities.Accounting.Cheque.Receptioncheque;
 using EntityCache.Business.Accounting.Cheque.Receptioncheque;
-using EntityCache.Core.Repository.Accounting.Cheque.Receptioncheque;
 using PacketParser.Entities;
-using PacketParser.Core;
 using PacketParser.Mapping;
 
 namespace EntityCache.Persistence.Repository.Accounting.Cheque.Receptioncheque
@@ -63,7 +61,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque.Receptioncheque
         private class SandoghMapper : IItemAsyncMapper<SandoghChequeBusiness, SandoghCheque>,
             IItemAsyncMapper<SandoghCheque, SandoghChequeBusiness>
         {
-            public async Task<SandoghCheque> MapAsync(string contextGuid, SandoghChequeBusiness source, SandoghCheque destination = null, string tranName = "")
+            public async Task<SandoghCheque> MapAsync(string contextGuid, SandoghChequeBusiness source, SandoghCheque destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -95,7 +93,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque.Receptioncheque
 
                 return destination;
             }
-            public async Task<SandoghChequeBusiness> MapAsync(string contextGuid, SandoghCheque source, SandoghChequeBusiness destination = null, string tranName = "")
+            public async Task<SandoghChequeBusiness> MapAsync(string contextGuid, SandoghCheque source, SandoghChequeBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 try
                 {
@@ -129,9 +127,9 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque.Receptioncheque
 
                 return destination;
             }
-            public Task<System.Collections.Generic.List<SandoghCheque>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<SandoghChequeBusiness> source, System.Collections.Generic.List<SandoghCheque> destination = null, string tranName = "")
+            public Task<System.Collections.Generic.List<SandoghCheque>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<SandoghChequeBusiness> source, System.Collections.Generic.List<SandoghCheque> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
-            public Task<System.Collections.Generic.List<SandoghChequeBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<SandoghCheque> source, System.Collections.Generic.List<SandoghChequeBusiness> destination = null, string tranName = "")
+            public Task<System.Collections.Generic.List<SandoghChequeBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<SandoghCheque> source, System.Collections.Generic.List<SandoghChequeBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
         #endregion

@@ -1,0 +1,12 @@
+using EntityCache.Business.Scale;
+
+namespace EntityCache.Core.Repository.Scale
+{
+    /// <summary>
+    /// Guid-keyed store of Scale_MemBusiness records, served by the database repository and by
+    /// the cache repository over it.
+    /// </summary>
+    public interface IScale_MemRepository : IRepository<Scale_MemBusiness>
+    {
+    }
+}
