@@ -423,8 +423,10 @@ namespace FormCustom.CurrencyTextBox
             {
                 // Same 1e15 limit as the Text setter. Writing base.Text directly raises
                 // TextChanged, and ShowTolltip then writes Value again, so the handler runs again
-                // on the new text.
-                if (Conversion.Val(value) < 1.0E+15)
+                // on the new text. The write is skipped when the box already shows that string:
+                // Mono's TextBoxBase compares with the overridden (ungrouped) Text and would raise
+                // TextChanged without end.
+                if (Conversion.Val(value) < 1.0E+15 && value != base.Text)
                 {
                     base.Text = value;
                 }

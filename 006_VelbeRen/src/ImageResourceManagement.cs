@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace VelbeRen
+namespace WeltaTix
 {
     /// <summary>
     /// Static facade that maps stable public names onto the embedded image resources. Nothing is

@@ -1,9 +1,9 @@
 using PacketParser;
 using System;
 
-namespace VelbeRen
+namespace WeltaTix
 {
-    public static class TextResourceManagement
+    public static partial class TextResourceManagement
     {
         private static TextBrandResourceManagement _textResource;
         public static TextBrandResourceManagement TextResource

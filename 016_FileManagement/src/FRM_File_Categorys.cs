@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using FileManagement.Categorys;
 using Serilog;
 
 namespace FileManagement
@@ -233,7 +232,7 @@ namespace FileManagement
             // fileCategoryBindingSource
             // 
             this.fileCategoryBindingSource.AllowNew = true;
-            this.fileCategoryBindingSource.DataSource = typeof(FileManagement.Categorys.FileCategory);
+            this.fileCategoryBindingSource.DataSource = typeof(FileManagement.FileCategory);
             // 
             // panelEx1
             // 

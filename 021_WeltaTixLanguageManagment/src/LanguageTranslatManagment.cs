@@ -22,37 +22,37 @@ namespace WeltaTix.LanguageManagment
                 // The configured language is read once per call, so a later setting change needs
                 // another call.
                 LanguageTypes language = PacketParser.Utilities.GetLanguage();
-                if (source == ENSource.NPTimeAttendance)
+                if (source == ENSource.TimeAttendance)
                 {
                     // Any language other than Arabic, Persian and English included, gets the Farsi
                     // time-attendance texts.
-                    if (language == LanguageTypes.Arabic)
-                        PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguageArabicTimeAttendance, true, ENSource.NPTimeAttendance);
+                    if (language == LanguageTypes.Arbic)
+                        PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguageArabicTimeAttendance, true, ENSource.TimeAttendance);
                     else
-                        PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguageFarsiTimeAttendance, true, ENSource.NPTimeAttendance);
+                        PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguageFarsiTimeAttendance, true, ENSource.TimeAttendance);
                 }
 
-                if (source == ENSource.NPAccounting)
+                if (source == ENSource.Accounting)
                 {
                     switch (language)
                     {
-                        case LanguageTypes.Persian:
-                            PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguagePersianAccounting, true, ENSource.NPAccounting);
+                        case LanguageTypes.Farsi:
+                            PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguagePersianAccounting, true, ENSource.Accounting);
                             break;
                         case LanguageTypes.English:
-                            PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguageEnglishNewAccounting, true, ENSource.NPAccounting);
+                            PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguageEnglishNewAccounting, true, ENSource.Accounting);
                             break;
                         case LanguageTypes.Russian:
-                            PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguageRussianAccounting, true, ENSource.NPAccounting);
+                            PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguageRussianAccounting, true, ENSource.Accounting);
                             break;
                         case LanguageTypes.Georgian:
-                            PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguageGeorgianAccounting, true, ENSource.NPAccounting);
+                            PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguageGeorgianAccounting, true, ENSource.Accounting);
                             break;
                         // Unlisted languages get the Persian text set but keep their own language
                         // value in the call.
                         default:
                             {
-                                PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguagePersianAccounting, true, ENSource.NPAccounting);
+                                PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language, TextResourceManagement.TextLanguagePersianAccounting, true, ENSource.Accounting);
                                 break;
                             }
 

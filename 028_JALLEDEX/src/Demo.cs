@@ -3,7 +3,7 @@ using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Department;
-using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -77,9 +77,9 @@ namespace JALLEDEX
                 }
 
 
-                if (JALLEDEX.GetSerialNumber(package) == 1234567890 
+                if (JALLEDEX.LK.GetSerialNumber(package) == 1234567890 
                     ||
-                    (JALLEDEX.GetSerialNumber(package) <= 0 && ((lKcode <= 0) || (lKcode == 1234567890))))
+                    (JALLEDEX.LK.GetSerialNumber(package) <= 0 && ((lKcode <= 0) || (lKcode == 1234567890))))
                 {
                     _ISDemo = true;
                 }
@@ -96,7 +96,7 @@ namespace JALLEDEX
             return funcInfo;
         }
 
-        public static ReturnedSaveFuncInfoWithValue<bool> IsDemo(ILkUiFactory owner, Package package, bool ignoreHttpExceptions)
+        public static ReturnedSaveFuncInfoWithValue<bool> IsDemo(ILkUiFactory owner, Package package, bool ignoreHttpExceptions = false)
         {
             var funcInfo = new ReturnedSaveFuncInfoWithValue<bool>();
 
@@ -238,7 +238,7 @@ namespace JALLEDEX
             try
             {
                 indexer = 1002;
-                JALLEDEX.CheckOCX(owner);
+                JALLEDEX.LK.CheckOCX(owner);
                 indexer = 1003;
                 TINYLib.TinyClass TestTinyLockFinal = new TINYLib.TinyClass();
                 indexer = 1004;
@@ -270,7 +270,7 @@ namespace JALLEDEX
                     }
                 }
                 indexer = 8;
-                funcInfo.AddReturnedValue(JALLEDEX.SetSerialNumber(lk, package));
+                funcInfo.AddReturnedValue(JALLEDEX.LK.SetSerialNumber(lk, package));
                 indexer = 9;
                 if (TestTinyLockFinal.TinyErrCode != 1)
                 {
@@ -338,7 +338,7 @@ namespace JALLEDEX
 
                 if (_onlineLkChecked == false && LKSerial > 0 && await PacketParser.Assistance.Net.NetworkAssistance.CheckIntenetAccessAsync())
                 {
-                    var networkLkInfo = await LkClient.GetLkAsync(LKSerial, ignoreHttpExceptions);
+                    var networkLkInfo = await LkClient.GetLk(LKSerial);
 
                     if (networkLkInfo.HasError == false)
                     {
@@ -392,7 +392,7 @@ namespace JALLEDEX
 
                 if (lKcode > 0 &&
                     lKcode != 1234567890 &&//مهم است که بدافزارهای ضد تقلب در رجیستری مقدار 1234567890 را جاگذاری می کنند.
-                    lKcode == JALLEDEX.GetSerialNumber(package))
+                    lKcode == JALLEDEX.LK.GetSerialNumber(package))
                 {
                     funcInfo.value = true;
                 }

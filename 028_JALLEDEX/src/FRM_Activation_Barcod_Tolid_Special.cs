@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using FormCustom.Cache;
 using PacketParser.Entities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace JALLEDEX
 {

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using FormCustom.Cache;
 using PacketParser;
 using PacketParser.Entities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace JALLEDEX
 {

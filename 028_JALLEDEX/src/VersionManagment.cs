@@ -2,7 +2,6 @@ using System;
 using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
-using PacketParser.DatabaseLayer;
 using PacketParser.Entities;
 using JALLEDEX.SystemVariable;
 

@@ -105,6 +105,9 @@ namespace PacketParser
         public static Task RaiseEvent<T>(this Func<object, T, Task> handler, object sender, T args, CancellationToken token = default, int timeoutSeconds = 0)
             => Utilities.RaiseEvent<T>(handler, sender, args, token, timeoutSeconds);
 
+        public static Task RaiseEvent<T>(this Func<object, T, Task> handler, object sender, T args, CancellationToken token, int timeoutSeconds, string callerName)
+            => Utilities.RaiseEvent<T>(handler, sender, args, token, timeoutSeconds);
+
         public static Task RaiseEventOnNewThread<T>(this Func<object, T, Task> handler, object sender, T args, CancellationToken token = default)
             => Utilities.RaiseEventOnNewThread<T>(handler, sender, args, token);
 

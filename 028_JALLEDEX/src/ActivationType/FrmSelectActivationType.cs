@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using PacketParser.BusinessLayer;
-using BusinessLayerAssembley.Classes;
 using Serilog;
 
 namespace JALLEDEX.ActivationType

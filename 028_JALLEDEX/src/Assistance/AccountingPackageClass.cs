@@ -35,21 +35,21 @@ namespace JALLEDEX.Assistance
         /// <value>
         ///   <c>true</c> if this instance has special quest; otherwise, <c>false</c>.
         /// </value>
-        public bool HasSpecialQest => (SpecialFacilities ?? EnLK_SpecialFacilities.Nothing).HasFlag(EnLK_SpecialFacilities.Quest);
+        public bool HasSpecialQest => (SpecialFacilities ?? EnLK_SpecialFacilities.Nothing).HasFlag(EnLK_SpecialFacilities.Aghsat);
         /// <summary>
         /// Gets a value indicating whether this instance has special accounting.
         /// </summary>
         /// <value>
         ///   <c>true</c> if this instance has special accounting; otherwise, <c>false</c>.
         /// </value>
-        public bool HasSpecialAccounting => (SpecialFacilities ?? EnLK_SpecialFacilities.Nothing).HasFlag(EnLK_SpecialFacilities.Accounting);
+        public bool HasSpecialAccounting => (SpecialFacilities ?? EnLK_SpecialFacilities.Nothing).HasFlag(EnLK_SpecialFacilities.AdvancedFinance);
         /// <summary>
         /// Gets a value indicating whether this instance has special depot.
         /// </summary>
         /// <value>
         ///   <c>true</c> if this instance has special depot; otherwise, <c>false</c>.
         /// </value>
-        public bool HasSpecialDepot => (SpecialFacilities ?? EnLK_SpecialFacilities.Nothing).HasFlag(EnLK_SpecialFacilities.Depo);
+        public bool HasSpecialDepot => (SpecialFacilities ?? EnLK_SpecialFacilities.Nothing).HasFlag(EnLK_SpecialFacilities.Depot);
         /// <summary>
         /// Gets a value indicating whether this instance has special service.
         /// </summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace FormCustom.Excel
 {
@@ -13,6 +14,10 @@ namespace FormCustom.Excel
     public interface IExcelProperty
     {
         string PropertyName { get; }
+        /// <summary>The field's code name (the menu item's Name).</summary>
+        string PropertyEnName { get; }
         int RowIndex { get; set; }
+        /// <summary>Writes the cell text into the record being built and gives the record back.</summary>
+        Task<object> SetValueAsync(object record, string value);
     }
 }

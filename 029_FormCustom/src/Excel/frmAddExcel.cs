@@ -10,8 +10,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using ExcelDataReader;
-using AccDbClasses;
-using Solratix.Debugging.PerformanceDebugger;
 using SmartAssembly.Attributes;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -21,7 +19,7 @@ using DataTable = System.Data.DataTable;
 
 namespace FormCustom.Excel
 {
-    public class frmAddExcel : CacheBaseForm
+    public class frmAddExcel : FormCustom.Cache.CacheBaseForm
     {
         #region properties
 

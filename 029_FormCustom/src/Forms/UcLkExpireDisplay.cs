@@ -4,13 +4,12 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using WeltaTix.TextResourceManagement;
+using static WeltaTix.TextResourceManagement;
 using FormCustom.Properties;
 using PacketParser.Assistance;
 using PacketParser.Entities;
 using PacketParser.Entities.Department;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Global.PushNotification;
 using Log = Serilog.Log;
 
 namespace FormCustom.Forms
@@ -84,7 +83,7 @@ namespace FormCustom.Forms
             {
                 if (IsDisposed || token.IsCancellationRequested) return;
 
-                var retValWS = await _lockManager.CheckLkWithWebServiceAsync(_package);
+                var retValWS = await _lockManager.CheckLkWithWebServiceAsync(_package, true);
 
                 if (IsDisposed || token.IsCancellationRequested) return;
                 // Only the value is kept. A null value leads to the "lock not detected" display.

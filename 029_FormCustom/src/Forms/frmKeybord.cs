@@ -74,7 +74,7 @@ namespace FormCustom.Forms
                 {
                     switch (Type)
                     {
-                        case EnWageCalculationMethod.Amount:
+                        case EnWageCalculationMethod.Price:
                             {
                                 txtPrice.Text = val.ToString("N0");
                                 break;
@@ -231,7 +231,7 @@ namespace FormCustom.Forms
                     rbAmount.Checked = true;
                     rbAmount.Enabled = rbPercent.Enabled = true;
                 }
-                else if (Type == EnWageCalculationMethod.Amount)
+                else if (Type == EnWageCalculationMethod.Price)
                 {
                     rbAmount.Checked = true;
                     rbPercent.Enabled = false;
@@ -447,7 +447,7 @@ namespace FormCustom.Forms
                 // Type is taken from the radio buttons only on OK. Cancel leaves the Type passed
                 // to the constructor.
                 if (rbAmount.Checked)
-                    Type = EnWageCalculationMethod.Amount;
+                    Type = EnWageCalculationMethod.Price;
 
                 if (rbPercent.Checked)
                     Type = EnWageCalculationMethod.Percent;
@@ -535,7 +535,7 @@ namespace FormCustom.Forms
             this.ucNumberPanel1.Location = new Point(14, 100);
             this.ucNumberPanel1.Margin = new Padding(4, 3, 4, 3);
             this.ucNumberPanel1.Name = "ucNumberPanel1";
-            this.ucNumberPanel1.PanelType = NumberPanelType.Price;
+            this.ucNumberPanel1.PanelType = NumberPanelType.Segment;
             this.ucNumberPanel1.RightToLeft = RightToLeft.Yes;
             this.ucNumberPanel1.Size = new Size(434, 346);
             this.ucNumberPanel1.TabIndex = 2;

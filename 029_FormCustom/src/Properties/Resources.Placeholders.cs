@@ -14,5 +14,7 @@ namespace FormCustom.Properties
         internal static Bitmap NP_close => Blank();
         internal static Bitmap up => Blank();
         internal static Bitmap down => Blank();
+        internal static Bitmap help => Blank();
+        internal static Bitmap copy_Blue => Blank();
     }
 }

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace FormCustom.UC
 {

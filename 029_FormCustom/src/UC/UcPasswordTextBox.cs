@@ -7,6 +7,7 @@ using FormCustom.Properties;
 using PacketParser;
 using PacketParser.Entities;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace FormCustom.UC
 {
@@ -96,10 +97,10 @@ namespace FormCustom.UC
                     case EnPasswordScore.Blank or EnPasswordScore.VeryWeak or EnPasswordScore.Weak:
                         lblStrength.ForeColor = Color.Red;
                         break;
-                    case EnPasswordScore.Fair:
+                    case EnPasswordScore.Medium:
                         lblStrength.ForeColor = Color.Orange;
                         break;
-                    case EnPasswordScore.Good or EnPasswordScore.Strong:
+                    case EnPasswordScore.Strong or EnPasswordScore.VeryStrong:
                         lblStrength.ForeColor = Color.Green;
                         break;
                 }

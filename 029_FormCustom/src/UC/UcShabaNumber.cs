@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using FormCustom.ExtendedControls.Notification;
 using FormCustom.Forms;
 using FormCustom.Properties;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace FormCustom.UC
 {

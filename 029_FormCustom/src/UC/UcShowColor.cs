@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace FormCustom.UC
 {

@@ -20,11 +20,5 @@ namespace PacketParser.Entities
         [PersianName("در حال سینک")] Syncing = 8,
         [PersianName("شروع سینک")] StartSync = 9,
         [PersianName("بافر")] Buffer = 10,
-        // Names of NotificationManager (029).
-        Informatioin = Information,
-        Exclamation = Exclamtion,
-        Question = question,
-        Failed = Cancel,
-        Done = Ok,
     }
 }

@@ -14,9 +14,6 @@ namespace PacketParser.Entities
         [PersianName("ضعیف")] Weak = 2,
         [PersianName("متوسط")] Medium = 3,
         [PersianName("قوی")] Strong = 4,
-        // Names of UcPasswordTextBox (029) for the middle and upper scores.
-        Fair = Medium,
-        Good = Strong,
         [PersianName("بسیار قوی")] VeryStrong = 5,
     }
 }

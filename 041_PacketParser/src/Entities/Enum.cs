@@ -385,11 +385,8 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("تلفن گویا")] تلفن_گويا = 8192,
         [PersianNameAttribute.PersianName("تولید")] توليد = 16384,
         [PersianNameAttribute.PersianName("بایگانی مدارک")] بایگانی_مدارک = short.MinValue,
-        // Names of AccountingPackageClass (028): no facility, and the facilities it tests.
-        Nothing = 0,
-        Quest = Aghsat,
-        Accounting = AdvancedFinance,
-        Depo = Depot
+        // No facility at all (AccountingPackageClass, 028).
+        Nothing = 0
     }
 
     public enum EnMenuItemType : short
@@ -613,8 +610,7 @@ namespace PacketParser.Entities
     public enum EnSqlAuthenticationMode : short
     {
         [PersianNameAttribute.PersianName("WindowsAuthentication")] WindowsAuthentication = 1,
-        [PersianNameAttribute.PersianName("SqlServerAuthentication")] SqlServerAuthentication = 2,
-        Windows = WindowsAuthentication
+        [PersianNameAttribute.PersianName("SqlServerAuthentication")] SqlServerAuthentication = 2
     }
 
     /// <summary>
@@ -756,9 +752,7 @@ namespace PacketParser.Entities
     public enum EnWageCalculationMethod : short
     {
         [PersianNameAttribute.PersianName("مبلغ ثابت")] Price = 0,
-        [PersianNameAttribute.PersianName("درصد")] Percent = 1,
-        // frmKeybord's (029) name for the fixed amount.
-        Amount = Price
+        [PersianNameAttribute.PersianName("درصد")] Percent = 1
     }
 
     /// <summary>

@@ -380,10 +380,7 @@ namespace PacketParser.Entities
         GpsPortal,
         TaxService,
         RestApiAtt,
-        AccountingPortal,
-        // Names that LanguageTranslatManagment (021) uses for the two desktop products.
-        NPAccounting = Accounting,
-        NPTimeAttendance = TimeAttendance
+        AccountingPortal
     }
     public enum EnumConnectionType : short
     {
@@ -867,6 +864,7 @@ namespace PacketParser.Entities
     {
         SignalRClassic,
         SignalRCore,
-        DedicatedTcpConnection
+        DedicatedTcpConnection,
+        None
     }
 }

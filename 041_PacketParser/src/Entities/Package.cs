@@ -16,5 +16,8 @@ public enum Package
     Special = 8,
     TamdideScale = 9,
     TamdideHozor = 10,
-    baje = 11
+    baje = 11,
+    // The two answers Client (028) reads from the lock server: the lock itself and the base program.
+    Lk = 12,
+    Base = 13
 }

@@ -29,12 +29,12 @@ namespace FormCustom.ExtendedControls.Notification
                 var image = notificationEnum switch
                 {
 
-                    EnNotification.Informatioin => Resources.information.ToBitmap(),
+                    EnNotification.Information => Resources.information.ToBitmap(),
                     EnNotification.Error => Resources.error1.ToBitmap(),
-                    EnNotification.Exclamation => Resources.exclamtion.ToBitmap(),
-                    EnNotification.Failed => Resources.cancel.ToBitmap(),
-                    EnNotification.Question => Resources.question.ToBitmap(),
-                    EnNotification.Done => Resources.ok.ToBitmap(),
+                    EnNotification.Exclamtion => Resources.exclamtion.ToBitmap(),
+                    EnNotification.Cancel => Resources.cancel.ToBitmap(),
+                    EnNotification.question => Resources.question.ToBitmap(),
+                    EnNotification.Ok => Resources.ok.ToBitmap(),
                     EnNotification.EndSync => Resources.EndSync.ToBitmap(),
                     EnNotification.Syncing => Resources.Syncing.ToBitmap(),
                     EnNotification.StartSync => Resources.StartSync.ToBitmap(),

@@ -33,10 +33,12 @@ namespace PacketParser.Assistance.MultiLingual
         [MultiLangaugeAttribute.KeyName("EnterNational")]
         [PersianNameAttribute.PersianName("InterNational")]
         EnterNational= 5,
-        // Names and languages of the accounting language switch (021's LanguageTranslatManagment).
-        Persian = Farsi,
-        Arabic = Arbic,
+        // Languages of the accounting language switch (021's LanguageTranslatManagment).
+        [MultiLangaugeAttribute.KeyName("Russian")]
+        [PersianNameAttribute.PersianName("Russian")]
         Russian = 6,
+        [MultiLangaugeAttribute.KeyName("Georgian")]
+        [PersianNameAttribute.PersianName("Georgian")]
         Georgian = 7
 
 

@@ -4,8 +4,6 @@ using PacketParser.Assistance.MultiLingual;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Socket.TcpServer.Interface;
-using PacketParser.Utils;
 using Serilog;
 using System;
 using System.Drawing;

@@ -1,0 +1,53 @@
+using System.Globalization;
+using System.Threading;
+using FormCustom.CurrencyTextBox;
+using Xunit;
+
+namespace FormCustom.Tests
+{
+    /// <summary>TextBoxFa (003): the amount box groups the digits it shows and spells the amount.</summary>
+    public class CurrencyTextBoxTests
+    {
+        private static string Sep => NumberFormatInfo.CurrentInfo.NumberGroupSeparator;
+
+        [Fact]
+        public void TextBoxFa_GroupsTheDigitsOfAnAmount()
+        {
+            using (var box = new TextBoxFa())
+            {
+                box.Text = "1234567";
+                // The box shows the amount grouped; Text and Value give the bare digits back.
+                Assert.Equal("1" + Sep + "234" + Sep + "567", box.Lines[0]);
+                Assert.Equal("1234567", box.Text);
+                Assert.Equal("1234567", box.Value);
+
+                box.Value = "250000";
+                Assert.Equal("250" + Sep + "000", box.Lines[0]);
+                Assert.Equal("250000", box.Value);
+            }
+        }
+
+        [Fact]
+        public void TextBoxFa_EmptiesAZeroAmount()
+        {
+            using (var box = new TextBoxFa())
+            {
+                box.Text = "0";
+                Assert.Equal("", box.Text);
+            }
+        }
+
+        [Fact]
+        public void TextBoxFa_SpellsTheAmountInWords()
+        {
+            using (var box = new TextBoxFa())
+            {
+                box.Text = "1250";
+                // The tooltip text that the box builds for its default ShowHorofi (HorofiBaRial).
+                Assert.Equal(TextBoxFa.ENShowHorofi.HorofiBaRial, box.ShowHorofi);
+                string words = PacketParser.Utilities.AdadToHoroof(decimal.Parse(box.Value));
+                Assert.Equal("یک هزار و دویست و پنجاه", words);
+            }
+        }
+    }
+}
