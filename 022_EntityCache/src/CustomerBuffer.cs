@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using PacketParser;
 using ClientHub;
 using Ninject;
+using Buffer = ClientHub.Buffer;
 
 namespace EntityCache
 {

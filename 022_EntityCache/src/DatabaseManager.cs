@@ -38,7 +38,7 @@ namespace EntityCache
         /// <summary>
         /// Rollback does nothing, so writes already made through the connection stay in place.
         /// </summary>
-        public async Task<ReturnedSaveFuncInfo> RollBackTransactionAsync(string tranName, string source, string func, int line)
+        public async Task<ReturnedSaveFuncInfo> RollBackTransactionAsync(string tranName, bool disposeContext, string memberName = "", string sourceFilePath = "", int sourceLineNumber = 0)
         {
             return await Task.FromResult<ReturnedSaveFuncInfo>(new ReturnedSaveFuncInfo());
         }
@@ -49,12 +49,12 @@ namespace EntityCache
         {
         }
 
-        public async Task<ReturnedSaveFuncInfo> BeginTransactionAsync(string tranName, string source, string func, int line)
+        public async Task<ReturnedSaveFuncInfo> BeginTransactionAsync(string tranName, int timeout = 60000, string memberName = "", string sourceFilePath = "", int sourceLineNumber = 0)
         {
             return await Task.FromResult<ReturnedSaveFuncInfo>(new ReturnedSaveFuncInfo());
         }
 
-        public async Task<ReturnedSaveFuncInfo> CommitTransactionAsync(string tranName, string source, string func, int line)
+        public async Task<ReturnedSaveFuncInfo> CommitTransactionAsync(string tranName, bool disposedContext, string memberName = "", string sourceFilePath = "", int sourceLineNumber = 0, String debugInfo = "")
         {
             return await Task.FromResult<ReturnedSaveFuncInfo>(new ReturnedSaveFuncInfo());
         }
@@ -62,18 +62,18 @@ namespace EntityCache
         /// Returns true for any name, including null or empty, so callers that check before
         /// committing always proceed.
         /// </summary>
-        public bool Exists(string tranName)
+        public Task<bool> ExistsAsync(string tranName)
         {
-            return true;
+            return Task.FromResult(true);
         }
         #endregion
         #region methods
         /// <summary>
         /// Delegates to LocalSettingBusiness; the connection held here is not passed along.
         /// </summary>
-        public AccGlobalSettings GetLocalSetting(string contextGuid)
+        public Task<AccGlobalSettings> GetLocalSettingAsync(string contextGuid)
         {
-            return LocalSettingBusiness.GetSetting(contextGuid);
+            return Task.FromResult(LocalSettingBusiness.GetSetting(contextGuid));
         }
 
         #endregion

@@ -398,7 +398,9 @@ namespace PacketParser.Entities
     public enum EnMenuType : short
     {
         [PersianNameAttribute.PersianName("Dynamic")] Dynamic = 1,
-        [PersianNameAttribute.PersianName("Static")] Static = 2
+        [PersianNameAttribute.PersianName("Static")] Static = 2,
+        [PersianNameAttribute.PersianName("Product")] Product = 3,
+        [PersianNameAttribute.PersianName("POS")] POS = 4
     }
 
     /// <summary>

@@ -834,7 +834,15 @@ namespace PacketParser.Entities
         Account,
         Accounting,
         Lock,
-        SolratixSystem
+        SolratixSystem,
+        // Systems that EntityCache's business classes name.
+        Shop,
+        Bar,
+        Telviria,
+        AccCloud,
+        ErpAccounting,
+        Client,
+        SharedEntityCache
     }
     public enum EnDataType : short
     {

@@ -1,0 +1,70 @@
+using EntityCache.Uploader;
+using PacketParser.Entities;
+using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace EntityCache.Core
+{
+    /// <summary>
+    /// All the repositories of one company, one property per business area. A host fills it with
+    /// its persistence repositories (see BaseAggregator); AggregatorManager.Initialize hands it the
+    /// database managers and ClsCache keeps it as CacheRepository. Dispose releases every
+    /// repository and database manager it holds.
+    /// </summary>
+    public partial class AggregateSqlRepository : IDisposable
+    {
+        public AggregateSqlRepository(WebContextHolder context)
+        {
+            Context = context;
+        }
+
+        public WebContextHolder Context { get; protected set; }
+        public IEnumerable<IDatabaseManager> DatabaseManager { get; protected internal set; }
+        public int CachingTimeSeconds { get; protected internal set; }
+        public bool Initialized { get; protected internal set; }
+        public bool IsDisposed { get; private set; }
+        public Upload Upload { get; set; }
+
+        public global::EntityCache.Core.Repository.IExecuteQueryRepository IExecuteQuery { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductAllFiels { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductNameFieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductCodeFieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductDescFieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductNameAndCodeFieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT1FieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT2FieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT3FieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT4FieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT5FieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT6FieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT7FieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT8FieldRepository { get; set; }
+        public global::EntityCache.Core.Repository.ILocalSettingRepository ILocalSetting { get; set; }
+
+        public virtual void Dispose()
+        {
+            if (IsDisposed)
+                return;
+            IsDisposed = true;
+            foreach (var p in GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0
+                && p.Name != nameof(DatabaseManager) && p.Name != nameof(Upload) && typeof(IDisposable).IsAssignableFrom(p.PropertyType)))
+            {
+                try
+                {
+                    (p.GetValue(this) as IDisposable)?.Dispose();
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, $"disposing {p.Name}");
+                }
+            }
+            foreach (var db in DatabaseManager ?? Enumerable.Empty<IDatabaseManager>())
+            {
+                try { db?.Dispose(); } catch (Exception ex) { Log.Error(ex, ""); }
+            }
+            Initialized = false;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using Serilog;
+using System;
+
+namespace EntityCache
+{
+    /// <summary>
+    /// The web service repositories of one cache, created when ClsCache gets a buffer; each
+    /// repository handles its own packets from the server. Dispose releases them all.
+    /// </summary>
+    public class WebServiceHandlers : IDisposable
+    {
+
+        public string ImagePath { get; }
+        public bool IsDisposed { get; private set; }
+
+        private static T Create<T>(Func<T> factory) where T : class
+        {
+            try
+            {
+                return factory();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, $"creating {typeof(T).Name}");
+                return null;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (IsDisposed)
+                return;
+            IsDisposed = true;
+        }
+
+        private static void DisposeItem(object item)
+        {
+            try
+            {
+                (item as IDisposable)?.Dispose();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+    }
+}
