@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace Fendador
 {
-    public class CodingHesab
+    public partial class CodingHesab
     {
         /// <summary>
         /// Builds the fixed set of detail accounts, each keyed by a predefined guid from

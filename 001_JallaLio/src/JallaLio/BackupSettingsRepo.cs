@@ -1,4 +1,3 @@
-using JallaLio.Persistence.Repositories.Modifier;
 using PacketParser.BusinessLayer;
 using PacketParser.DalInterfaces;
 using PacketParser.Entities;

@@ -5,8 +5,6 @@ using Microsoft.EntityFrameworkCore.Internal;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.EntityClass;
-using SqlClient.DataAccess;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 

@@ -8,7 +8,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Exceptions;
-using PacketParser.Extensions;
 using PacketParser.StructuringStorage.Utility;
 using PacketParser.Utilities;
 using PacketParser.Utilities.RetryPolicy;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using EntityCache.DataAccess;
 using EntityCache.DataAccess.Department;
 using PacketParser;

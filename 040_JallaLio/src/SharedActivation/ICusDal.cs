@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 

@@ -8,7 +8,6 @@ namespace JallaLio.AssistanceClasses
     using PacketParser.Performance;
     using Serilog;
     using Serilog.Events;
-    using Serilog.Sinks.File;
 
     /// <summary>
     /// Builds two Serilog loggers and stores them in LogCache under fixed keys that other code

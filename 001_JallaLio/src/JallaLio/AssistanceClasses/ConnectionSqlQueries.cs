@@ -1,6 +1,4 @@
 using System;
-using Entity.Db.EFCoreContext;
-using Entity.Services;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.EntityFrameworkCore.Infrastructure;

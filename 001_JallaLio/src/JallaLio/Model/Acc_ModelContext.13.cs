@@ -3,8 +3,7 @@ using JallaLio.Entities.Accounting;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using PacketParser.Entities;
-using PacketParser.Extensions;
-using SharedAccEntityFramworkPersistence.Entities.Customer;
+using PacketParser;
 
 namespace JallaLio.Model
 {

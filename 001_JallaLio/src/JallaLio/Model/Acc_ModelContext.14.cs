@@ -1,8 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using PacketParser.Entities;
-using PacketParser.Extensions;
-using SharedAccEntityFramworkPersistence.Entities.Customer;
+using PacketParser;
 using JallaLio.Entities;
 
 namespace JallaLio.Model

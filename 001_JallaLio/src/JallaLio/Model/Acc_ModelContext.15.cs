@@ -2,7 +2,7 @@ using JallaLio.Entities.Details;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using PacketParser.Entities;
-using PacketParser.Extensions;
+using PacketParser;
 using SharedAccEntityFramworkPersistence.Entities.Accounting;
 using JallaLio.Entities.Accounting;
 

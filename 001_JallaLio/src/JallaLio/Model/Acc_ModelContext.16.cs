@@ -2,7 +2,7 @@ using JallaLio.Entities.Accounting;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using PacketParser.Entities;
-using PacketParser.Extensions;
+using PacketParser;
 using SharedAccEntityFramworkPersistence.Entities.Accounting;
 
 namespace JallaLio.Model

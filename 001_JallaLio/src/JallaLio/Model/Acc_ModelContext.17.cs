@@ -35,11 +35,6 @@ namespace JallaLio.Model
         public virtual DbSet<OpenInvoiceOrderRelation> OpenInvoiceOrderRelation { get; set; }
         public virtual DbSet<OpenInvoicePlacementRelation> OpenInvoicePlacementRelation { get; set; }
         public virtual DbSet<PlacementOrderRelation> PlacementOrderRelation { get; set; }
-        public virtual DbSet<Tafsil> Tafsil { get; set; }
-        public virtual DbSet<Placement> Placement { get; set; }
-        public virtual DbSet<Pardakht> Pardakht { get; set; }
-        public virtual DbSet<Product> Products { get; set; }
-        public virtual DbSet<Order> Order { get; set; }
 
 
 

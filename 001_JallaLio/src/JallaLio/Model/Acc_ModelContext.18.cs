@@ -1,9 +1,6 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Entities.Accounting.Cheque;
-using JallaLio.Entities.Accounting.InventoryDock;
-using JallaLio.Entities.Accounting.Ledger;
-using JallaLio.Entities.Accounting.Payroll;
 using JallaLio.Entities.Details;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
@@ -16,14 +13,8 @@ namespace JallaLio.Model
     public partial class Acc_ModelContext : BaseModelContext
     {
 
-        public virtual DbSet<ChequeMOperation> ChequeMOperation { get; set; }
 
         #region [LockableTable]
-        public virtual DbSet<Moein> Moein { get; set; }
-        public virtual DbSet<Tafsil> Tafsil { get; set; }
-        public virtual DbSet<Pardakht> Pardakht { get; set; }
-        public virtual DbSet<Reception> Receptions { get; set; }
-        public virtual DbSet<ReceptionCheck> ReceptionCheck { get; set; }
 
         #endregion
 
@@ -211,7 +202,6 @@ namespace JallaLio.Model
             }
         }
 
-        public virtual DbSet<JallaLio.Entities.Accounting.HesabGroup> HesabGroup { get; set; }
         /// <summary>
         /// Connects account groups to their type. A type still in use by a group cannot be deleted.
         /// </summary>
@@ -231,8 +221,5 @@ namespace JallaLio.Model
             }
         }
 
-        public virtual DbSet<SharedAccEntityFramworkPersistence.Entities.Accounting.Coding.AccountClass> Accounts { get; set; }
-        public virtual DbSet<SharedAccEntityFramworkPersistence.Entities.Accounting.Coding.AccountLog> AccountLog { get; set; }
-        public virtual DbSet<SharedAccEntityFramworkPersistence.Entities.Accounting.Coding.AccountBallance> AccountBallance { get; set; }
     }
 }

@@ -1,9 +1,6 @@
-using AccEntityFramworkCoreCommon.Model;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.ExternalSources;
-using PacketParser.Helper;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.PhoneBook;
 using System;
 using PhoneBook = SharedAccEntityFramworkPersistence.Entities.Accounting.PhoneBook.PhoneBook;
@@ -238,7 +235,6 @@ namespace JallaLio.Model
     //Moein
     public partial class Acc_ModelContext
     {
-        public virtual DbSet<JallaLio.Entities.Accounting.Moein> Moein { get; set; }
 
 
         public void OnModelCreatingMoein(ModelBuilder modelBuilder)
@@ -322,7 +318,6 @@ namespace JallaLio.Model
     //Tafsil
     public partial class Acc_ModelContext
     {
-        public virtual DbSet<JallaLio.Entities.Accounting.Tafsil> Tafsil { get; set; }
 
 
     }
@@ -333,7 +328,6 @@ namespace JallaLio.Model
     {
         public virtual DbSet<JallaLio.Entities.Accounting.HesabGroup> HesabGroup { get; set; }
 
-        public virtual DbSet<JallaLio.Entities.Depot> Depot { get; set; }
     }
 
 

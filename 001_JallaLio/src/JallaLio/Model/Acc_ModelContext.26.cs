@@ -1,18 +1,9 @@
 using JallaLio.Entities;
-using JallaLio.Entities.Backup;
 using JallaLio.Entities.Indexes;
 using JallaLio.Entities.Product;
 using Microsoft.EntityFrameworkCore;
 using System;
 using JallaLio.Entities.Accounting;
-using JallaLio.Entities.Information;
-using JallaLio.Entities.Origin;
-using JallaLio.Entities.PacketInformation;
-using JallaLio.Entities.PacketInformation.Order;
-using JallaLio.Entities.PublicClasses;
-using JallaLio.Entities.Route;
-using JallaLio.Entities.TreePath;
-using JallaLio.FullTextModelBuildFolder;
 using PacketParser;
 using PacketParser.Entities;
 

@@ -3,7 +3,7 @@ using JallaLio.Entities.Accounting;
 using JallaLio.Entities;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Entities;
-using PacketParser.Extensions;
+using PacketParser;
 
 namespace JallaLio.Model
 {

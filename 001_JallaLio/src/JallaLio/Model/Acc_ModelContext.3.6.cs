@@ -1,8 +1,6 @@
-using AccEntityPersistence.Model;
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Entities.Details;
-using DLibrary;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.DiscountCoupon;

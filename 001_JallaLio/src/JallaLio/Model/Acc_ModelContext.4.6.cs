@@ -1,6 +1,4 @@
-using AccEntityPersistence.Model;
 using JallaLio.Entities;
-using DLibrary;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using System;

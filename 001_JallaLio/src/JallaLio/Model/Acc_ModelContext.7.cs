@@ -2,8 +2,7 @@ using JallaLio.Entities;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using PacketParser.Entities;
-using PacketParser.Extensions;
-using SharedAccEntityFramworkPersistence.Entities.Customer;
+using PacketParser;
 
 namespace JallaLio.Model
 {

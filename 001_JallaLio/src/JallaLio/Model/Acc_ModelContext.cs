@@ -1,7 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using PacketParser.Entities;
-using PacketParser.Extensions;
+using PacketParser;
 using SharedAccEntityFramworkPersistence.Entities.Customer;
 using System;
 using JallaLio.Entities;

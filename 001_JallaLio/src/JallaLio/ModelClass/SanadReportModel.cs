@@ -1,6 +1,5 @@
 using PacketParser.Entities;
 using System;
-using PacketParser.EntityClass;
 
 namespace JallaLio.ModelClass
 {

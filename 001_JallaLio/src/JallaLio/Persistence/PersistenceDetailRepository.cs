@@ -6,7 +6,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Mapping;
-using PacketParser.MappingBase;
 using PacketParser.EventArgs;
 using System;
 using System.Collections.Generic;

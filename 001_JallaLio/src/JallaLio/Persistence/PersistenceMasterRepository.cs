@@ -10,10 +10,8 @@ using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DataAccess;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Interfaces;
 
 namespace JallaLio.Persistence
 {

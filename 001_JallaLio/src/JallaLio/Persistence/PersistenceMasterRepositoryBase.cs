@@ -1,11 +1,9 @@
-using JallaLio.MemoryCache;
 using JallaLio.Model;
 using EntityCache.Core;
 using Microsoft.Extensions.Logging;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Interfaces;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using JallaLio.Extensions;
-using JallaLio.MemoryCache;
 using JallaLio.Model;
 using EntityCache.Core;
 using Microsoft.EntityFrameworkCore;
@@ -7,7 +5,6 @@ using Microsoft.Extensions.Logging;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Interfaces;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;

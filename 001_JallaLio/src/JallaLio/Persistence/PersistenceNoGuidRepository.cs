@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using JallaLio.Model;
 using EntityCache.Core;
 using Microsoft.EntityFrameworkCore;
-using PacketParser.Core;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;

@@ -1,4 +1,3 @@
-using PacketParser.Database;
 using PacketParser.Entities;
 using PacketParser.BusinessLayer;
 using System;

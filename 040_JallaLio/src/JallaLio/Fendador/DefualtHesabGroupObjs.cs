@@ -1,4 +1,5 @@
-using JallaLio.Utility.ContextAndBusiness;
+using System;
+using System.Collections.Generic;
 using PacketParser;
 using static PacketParser.DefaultsCoding.ParentDefaults;
 using Serilog;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using JallaLio.Utility.ContextAndBusiness;
 using PacketParser;
 using static PacketParser.DefaultsCoding.ParentDefaults;

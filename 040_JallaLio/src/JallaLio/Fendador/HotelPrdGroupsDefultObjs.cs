@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using EntityCache.Business;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using EntityCache.Business.Accounting;
 using PacketParser;
 using PacketParser.DefaultsCoding;

@@ -26,6 +26,7 @@ namespace JallaLio.Model
 
         }
 
+#if false // FullTextWord to ProductVahed: 001 holds the same members (Acc_ModelContext.36.cs), that copy is built
     #region Product
 
         public void OnModelCreatingFullTextWord(ModelBuilder modelBuilder)
@@ -266,11 +267,14 @@ namespace JallaLio.Model
             }
         }
         #endregion
+#endif
 
         #region Cashier
+#if false // Cashiers and CashiersLogs: 001 declares them (Acc_ModelContext.36.cs), that copy is built
         public virtual DbSet<Cashier> Cashiers { get; set; }
 
         public virtual DbSet<CashiersLog> CashiersLogs { get; set; }
+#endif
 
         public void OnModelCreatingCashier(ModelBuilder modelBuilder)
         {

@@ -134,8 +134,10 @@ namespace JallaLio.Model
         /// </summary>
         public virtual DbSet<HesabTypes> HesabType { get; set; }
         public virtual DbSet<TolidFormula> TolidFormulas { get; set; }
+#if false // ViewCheckM and ViewCheckSh: 001 declares them, that copy is built
         public virtual DbSet<ViewCheckM> ViewCheckM { get; set; }
         public virtual DbSet<ViewCheckSh> ViewCheckSh { get; set; }
+#endif
         public virtual DbSet<TableRelationShip> TableRelationShip { get; set; }
         public virtual DbSet<VisitorArea> VisitorAreas { get; set; }
     }

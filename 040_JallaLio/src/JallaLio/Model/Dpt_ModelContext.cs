@@ -46,7 +46,7 @@ namespace JallaLio.Model
            [CallerLineNumber] int sourceLineNumber = 0
            )
                 : base(
-          connectionString, tranName, timeout, debugerMessage: debugerMessage,
+          connectionString, tranName, timeout, debugInfo: debugerMessage,
              memberName: memberName, sourceFilePath: sourceFilePath, sourceLineNumber: sourceLineNumber)
         {
 

@@ -4,8 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using JallaLio.Entities.Accounting.Aghsat;
 using JallaLio.Entities.Accounting.Cheque;
-using JallaLio.Entities.Accounting.Khazane.Pardakht;
-using JallaLio.Entities.Accounting.Khazane.Reception;
 using JallaLio.Entities.Accounting.Tolid;
 using JallaLio.Entities.Details;
 using PacketParser.Entities;

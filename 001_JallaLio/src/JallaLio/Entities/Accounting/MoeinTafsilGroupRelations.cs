@@ -3,7 +3,6 @@ namespace JallaLio.Entities.Accounting
     using System;
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
-    using JallaLio.Entities.Base;
     using PacketParser.Entities;
     using PacketParser.Entities.Interfaces.Accounting;
 

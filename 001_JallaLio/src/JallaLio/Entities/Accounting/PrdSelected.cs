@@ -4,7 +4,6 @@ namespace JallaLio.Entities.Accounting
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
-    using JallaLio.Entities.Base;
     using PacketParser.Entities.Interfaces.Accounting;
 
     /// <summary>

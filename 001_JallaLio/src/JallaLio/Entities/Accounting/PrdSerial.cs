@@ -4,7 +4,6 @@ namespace JallaLio.Entities.Accounting
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
-    using JallaLio.Entities.Expenses;
     using PacketParser.Entities;
     using PacketParser.Entities.Interfaces;
     using PacketParser.Entities.Interfaces.Accounting;

@@ -8,8 +8,6 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace JallaLio.Migrations.Acc_Model
 {
-    [DbContext(typeof(Acc_ModelContext))]
-    [Migration("20241008080705_Add_Reservation")]
     public partial class Add_Reservation : Migration
     {
         /// <inheritdoc />

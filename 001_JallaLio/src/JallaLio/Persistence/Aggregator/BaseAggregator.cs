@@ -26,7 +26,6 @@ using EntityCache.Core.Repository.Accounting;
 using EntityCache.Core.Repository.Accounting.Aghsat;
 using EntityCache.Core.Repository.Accounting.Cheque;
 using EntityCache.Core.Repository.Accounting.Crm;
-using EntityCache.Core.Repository.Accounting.Factor;
 using EntityCache.Core.Repository.Accounting.Note;
 using EntityCache.Core.Repository.Accounting.Selection;
 using EntityCache.Core.Repository.Accounting.Tolid;

@@ -8,8 +8,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models.Product;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Mapping.ToBusiness;
-using PacketParser.Mapping.ToDb;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using SharedAccEntityFramworkPersistence.Entities.Accounting.Coding;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using PacketParser.Entities;
-using PacketParser.Entities.SqlPhrase;
 using EntityCache.Filters;
 using System;
 using System.Collections.Generic;
@@ -11,17 +10,11 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Core.Repository;
-using EntityCache.Filters.Moein;
-using EntityCache.Filters.Tafsil;
-using JallaLio.Entities.Accounting.Coding;
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
 using EntityCache.Core;
 using EntityCache.Business;
-using PacketParser.Entities.CommunicationWithServer;
-using PacketParser.Static;
-using PacketParser.Filters.Accounting;
 using PacketParser.Filters.Customer;
 
 namespace JallaLio.Persistence.Repositories

@@ -3,12 +3,10 @@ using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Entities;
-using PacketParser.Extensions;
+using PacketParser;
 using PacketParser.Filters.Customer;
-using PacketParser.Filters.Customer.MoeinPersonType;
 using PacketParser.Mapping;
 using PacketParser.Settings.Accounting.UserSettings;
-using PacketParser.Tools;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +15,6 @@ using System.Threading.Tasks;
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
-using JallaLio.Persistence.Extensions;
 
 namespace JallaLio.Persistence.Repositories
 {

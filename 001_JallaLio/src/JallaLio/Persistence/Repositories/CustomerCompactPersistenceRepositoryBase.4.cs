@@ -8,7 +8,6 @@ using JallaLio.Model;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Coding;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Entities;
-using PublicConstant;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,9 +1,7 @@
 using System;
 using EntityCache.Business;
 using EntityCache.Core;
-using JallaLio.Models;
 using EntityCache.Core.Repository;
-using SharedAccSqlPersistence.Persistence.Extentions;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;

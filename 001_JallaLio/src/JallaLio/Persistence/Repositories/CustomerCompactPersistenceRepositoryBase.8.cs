@@ -9,7 +9,6 @@ using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Persistence;
 
 
 namespace JallaLio.Persistence.Repositories

@@ -9,7 +9,6 @@ using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Persistence;
 
 using System;
 using System.Collections;

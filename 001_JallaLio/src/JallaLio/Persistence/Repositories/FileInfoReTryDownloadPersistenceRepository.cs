@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using JallaLio.Model;
-using JallaLio.Persistence.Utilities;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Mapping;
 using PacketParser.Entities;

@@ -16,7 +16,6 @@ using System.Threading.Tasks;
 using JallaLio.Entities;
 using JallaLio.Entities.Details;
 using JallaLio.Entities.Accounting;
-using JallaLio.Entities.Gift;
 using JallaLio.Persistence.Repositories.Accounting;
 using JallaLio.Model;
 

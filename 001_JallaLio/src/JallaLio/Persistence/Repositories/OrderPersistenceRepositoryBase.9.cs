@@ -1,13 +1,12 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
-using JallaLio.Persistence.Generic;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
+using PacketParser;
 using PacketParser.Utilities;
 using System;
 using System.Data;

@@ -12,7 +12,6 @@ using PacketParser.BusinessLayer.Models;
 using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
-using PacketParser.Extensions;
 using PacketParser.Filters;
 using PacketParser.Interfaces.Commands.KhazaneCommands;
 using PacketParser.Mapping;

@@ -10,7 +10,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using PacketParser.Filters;
 using PacketParser.Mapping;
 using System;

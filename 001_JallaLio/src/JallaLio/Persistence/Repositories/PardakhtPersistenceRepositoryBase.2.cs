@@ -1,7 +1,6 @@
 using System.Linq;
 using JallaLio.Entities;
 using JallaLio.Entities.Details;
-using JallaLio.Entities.Mapping;
 using JallaLio.Model;
 using JallaLio.Persistence.Repository;
 using EntityCache.Business;

@@ -1,13 +1,10 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Details;
-using JallaLio.MainContextObject;
 using JallaLio.Persistence.Repository;
 using JallaLio.Persistence.Repositories;
-using JallaLio.Persistence.Repositories.Base;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository;
-using EntityCache.Entities.User;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.EntityFrameworkCore.Internal;

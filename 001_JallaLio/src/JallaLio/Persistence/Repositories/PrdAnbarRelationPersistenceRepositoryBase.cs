@@ -1,7 +1,6 @@
 using JallaLio.Entities;
 using JallaLio.Model;
 using EntityCache.Business;
-using EntityCache.Business.Acc.Prd;
 using EntityCache.Core.Repository;
 using EntityCache.Models;
 using EntityCache.Models.Accounting.Prd;

@@ -1,15 +1,10 @@
-using JallaLio.Widgets;
 using EntityCache;
 using EntityCache.Business.Global;
-using EntityCache.Model;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.BusinessLayer.Models.Product;
 using PacketParser.Entities;
-using PacketParser.Entities.AccDefModels.Price;
-using PacketParser.Entities.AccDefModels.Product;
-using PacketParser.MultiLanguage;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

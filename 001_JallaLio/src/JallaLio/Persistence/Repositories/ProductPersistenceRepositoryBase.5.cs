@@ -1,10 +1,8 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting.Tolid;
 using JallaLio.Model;
-using Entities.Core.Account.Entities.Business.New;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
-using EntityFramwork.Persistence.Repositories;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;

@@ -10,21 +10,13 @@ using PacketParser.Entities;
 using PacketParser.Mapping;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
-using PacketParser.Messaging.Packets;
 using JallaLio.Entities;
 using JallaLio.Model;
-using JallaLio.Persistence.Caching;
 using JallaLio.Persistence.Repositories.Accounting.Details;
-using JallaLio.Utility;
-using EntityCache.Business.Responser;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Mapper.DustPorterMapper;
 using EntityCache.Core;
-using EntityCache.Mapper;
-using EntityCache.Mapper.DustPorterMapper;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Core.Repository.Accounting.Details;
-using EntityCache.Core.Repository.Accounting.Validation;
 
 namespace JallaLio.Persistence.Repositories
 {

@@ -3,7 +3,6 @@ namespace JallaLio.Persistence.Repositories
     using JallaLio.Entities;
     using JallaLio.Model;
     using JallaLio.Persistence.Repositories.Accounting.Details;
-    using Converters.Types;
     using EntityCache.Business;
     using EntityCache.Core;
     using EntityCache.Core.Repository;

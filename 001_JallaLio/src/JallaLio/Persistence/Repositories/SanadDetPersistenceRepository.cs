@@ -18,7 +18,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Enums;
 using System.Linq.Expressions;
 
 namespace JallaLio.Persistence.Repositories

@@ -1,5 +1,3 @@
-using Accounting.Domain.Accounting.Sanad.Arguments;
-using JallaLio.Context;
 using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -9,8 +7,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-using PacketParser.Models;
-using PacketParser.Services.Cache;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PacketParser.Events;
 using PacketParser.Filters;
 using System;
 using System.Collections.Generic;
@@ -16,7 +15,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using JallaLio.Model;
 using PacketParser.Exceptions;
-using PacketParser.Utility.ExtentionHelper.Extentions;
 
 namespace JallaLio.Persistence.Repositories
 {

@@ -10,16 +10,11 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Sanad;
 using EntityCache.Business.Core;
-using EntityCache.Business.Core.BaseInfo;
 using EntityCache.Mapping.BusinessMappers.Sanad;
-using EntityCache.SecurityAndPool;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Communication.Hub;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
-using PacketParser.Entities.Core;
-using PacketParser.Extensions;
 
 namespace JallaLio.Persistence.Repositories
 {

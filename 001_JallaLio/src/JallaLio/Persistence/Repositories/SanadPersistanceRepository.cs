@@ -1,11 +1,9 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Global;
-using EntityCache.ConfigTablesData;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters;
-using PacketParser.Queries;
 using System;
 using System.Collections.Generic;
 using System.Data;

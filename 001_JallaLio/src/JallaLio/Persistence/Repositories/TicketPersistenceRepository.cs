@@ -1,4 +1,3 @@
-using ClientHub.Stateless.Interfaces;
 
 using EntityCache.Business.Global.Tickets;
 using EntityCache.Business.Global;
@@ -9,7 +8,6 @@ using System.Data.SqlClient;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters;
-using PacketParser.FileTransferOperations.Classes;
 
 using System;
 using System.Collections.Generic;

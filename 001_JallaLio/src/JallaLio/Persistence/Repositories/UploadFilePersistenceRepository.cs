@@ -10,8 +10,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Linq;
 using System.Threading;
-using SharedGlobal.Generated;
-using PacketParser.Services;
 using EntityCache.Business;
 using Microsoft.EntityFrameworkCore;
 

@@ -11,7 +11,6 @@ using Microsoft.EntityFrameworkCore;
 using JallaLio.Entities;
 using EntityCache.Business;
 
-using PacketParser.Repositories.Base;
 using PacketParser.Mapping;
 using PacketParser.Entities;
 

@@ -3,7 +3,7 @@ using EntityCache.Business.OrderDepot;
 using EntityCache.Core.Repository;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
+using PacketParser;
 using PacketParser.Mapping;
 using Serilog;
 

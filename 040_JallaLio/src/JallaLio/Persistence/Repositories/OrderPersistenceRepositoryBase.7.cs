@@ -1,7 +1,9 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
 using PacketParser.Entities;
-using PacketParser.InOutParam.Params.Order;
 using PacketParser.Settings.Accounting;
 using JallaLio.Model;
 using Microsoft.EntityFrameworkCore;

@@ -4,10 +4,8 @@ using JallaLio.Model;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DataLayer.ModelInfos;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Monitors;
 using Serilog;
 using System;
 using System.Collections.Concurrent;
@@ -15,12 +13,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Debug = System.Diagnostics.Debug;
-using PacketParser.Entities.Details;
 using EntityCache.Core.Repository;
 using EntityCache.Core;
 using EntityCache.Business.Core;
-using EntityCache.Business.Details;
-using WebSmsStandard.Enums;
 using System.Threading;
 
 namespace JallaLio.Persistence.Repositories

@@ -1,5 +1,3 @@
-using ACCWebApi.Class;
-using JallaLio.Business.Repositories;
 using JallaLio.Model;
 using EntityCache.Models.Accounting.Prd;
 using PacketParser;
@@ -14,7 +12,6 @@ using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using static ACCWebApi.RealTime.Models.ACC_RealTimeContext;
 
 namespace JallaLio.Persistence.Repositories
 {

@@ -1,8 +1,6 @@
-using JallaLio.Entities.Core;
 using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
-using EntityCache.Model;
 using EntityCache.Utilities;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;

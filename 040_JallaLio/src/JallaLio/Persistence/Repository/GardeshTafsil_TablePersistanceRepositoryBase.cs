@@ -6,7 +6,7 @@ using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Filters;
-using PacketParser.Extensions;
+using PacketParser;
 using PacketParser.Mapping;
 using Serilog;
 using System.Threading;

@@ -1,9 +1,8 @@
+using System;
 #nullable enable
 
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using JallaLio.Entities.Accounting.Invoice;
-using JallaLio.Entities.Accounting.SystemSetting;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 

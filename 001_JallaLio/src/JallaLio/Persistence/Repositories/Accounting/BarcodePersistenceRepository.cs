@@ -1,6 +1,5 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.WebExcetion;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -3,7 +3,6 @@ using PacketParser.Entities;
 using System;
 
 using EntityCache.Business;
-using PacketParser.Entities.WebExcetion;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Data.SqlClient;

@@ -12,7 +12,6 @@ using PacketParser.Mapping;
 using JallaLio.Model;
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
-using JallaLio.Entities.Internal;
 namespace JallaLio.Persistence.Repositories.Accounting
 {
     /// <summary>

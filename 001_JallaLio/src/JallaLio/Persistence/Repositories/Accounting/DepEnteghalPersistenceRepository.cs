@@ -10,11 +10,8 @@ using EntityCache;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
-using PacketParser.Entities.CrossEntities;
 using PacketParser.Filters;
-using PacketParser.Entities.Packets;
 using JallaLio.Model;
-using PacketParser.ExtensionMethod;
 
 namespace JallaLio.Persistence.Repositories.Accounting
 {

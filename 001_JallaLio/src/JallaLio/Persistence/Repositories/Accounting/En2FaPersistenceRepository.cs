@@ -4,16 +4,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using EntityCache.Business;
 using JallaLio.Entities.Accounting;
-using EntityCache.Model;
 using EntityCache.Core.Repository.Accounting;
-using EntityCache.Model.Accounting;
-using EntityCache.Validation;
 using EntityCache.Core;
-using PacketParser.Model;
 using EntityCache.Cache;
 using System.Threading;
 using JallaLio.Model;
-using JallaLio.Persistence.Context;
 using EntityCache.Business.Accounting;
 using Microsoft.EntityFrameworkCore;
 

@@ -1,10 +1,8 @@
 using JallaLio.Model;
 using EntityCache;
 using Microsoft.EntityFrameworkCore;
-using PacketParser.BusinessLayer.Models.Accounting;
 using PacketParser.BusinessLayer.Models.Evaluation;
 using PacketParser.Entities;
-using SharedAccEntityFramworkPersistence.Interfaces;
 using SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting;
 using System;
 using System.Collections.Generic;

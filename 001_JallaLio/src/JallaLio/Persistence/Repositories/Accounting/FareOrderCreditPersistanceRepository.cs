@@ -1,8 +1,6 @@
 using JallaLio.Model;
-using JallaLio.Persistence.Context;
 using PacketParser.Mapping;
 using EntityCache.Business;
-using PacketParser.Model;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting;
-using EntityCache.Core.Entities;
 using EntityCache.Core.Repository;
 using EntityCache.Core.Repository.Accounting;
 using JallaLio.Entities.Accounting;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business;
-using EntityCache.Core.ExceptionHandler;
 using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
@@ -15,7 +14,6 @@ using PacketParser.EventArgs;
 using PacketParser.Mapping;
 using JallaLio.Entities;
 using JallaLio.Model;
-using JallaLio.Persistence.Contexts;
 using Document = PacketParser.Entities.Document;
 
 namespace JallaLio.Persistence.Repositories.Accounting

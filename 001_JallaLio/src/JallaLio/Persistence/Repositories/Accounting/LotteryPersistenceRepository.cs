@@ -1,6 +1,5 @@
 using EntityCache.Business.Accounting;
 using JallaLio.Entities.Accounting;
-using JallaLio.MapperModel.Accounting;
 using JallaLio.Model;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Entities;

@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting;
-using JallaLio.MapperModel.Accounting;
 using JallaLio.Model;
 using PacketParser.Entities;
 using System;

@@ -1,7 +1,6 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
-using JallaLio.PacketUtility.Mapping;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Core;

@@ -4,7 +4,6 @@ using Ninject;
 
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Model.Packet;
 
 using System;
 using System.Threading;

@@ -1,4 +1,3 @@
-using ITC.Library.Classes;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;

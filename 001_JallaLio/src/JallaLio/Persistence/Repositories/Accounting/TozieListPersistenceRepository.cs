@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting.TozieList;
-using EntityCache.Interface;
 using Newtonsoft.Json;
 using PacketParser.Entities;
 using System;

@@ -1,6 +1,3 @@
-using EntityCache.Business.Accounting.ViewCheck.ViewCheckSh;
-using EntityCache.Enums;
-using EntityCache.Interface;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer.Models;
 using System.Data.Common;

@@ -6,7 +6,6 @@ using JallaLio.Model;
 using EntityCache.Business.Advertise;
 using EntityCache.Core.Repository.Advertise;
 using PacketParser.Entities;
-using PacketParser.Enums;
 using System.Threading.Tasks;
 
 namespace JallaLio.Persistence.Repositories.Advertise

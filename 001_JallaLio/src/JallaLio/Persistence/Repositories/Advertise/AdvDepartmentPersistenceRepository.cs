@@ -5,7 +5,6 @@ using JallaLio.Entities.Advertise;
 using JallaLio.Model;
 using EntityCache.Business.Advertise;
 using PacketParser.Entities;
-using PacketParser.Enums;
 using PacketParser.Mapping;
 using EntityCache.Core.Repository.Advertise;
 using System.Threading.Tasks;

@@ -1,7 +1,6 @@
 using JallaLio.Model;
 using EntityCache.Business.Advertise;
 using EntityCache.Core.Repository.Advertise;
-using EntityCache.Utility;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;

@@ -2,7 +2,6 @@ using JallaLio.Model;
 using JallaLio.Entities.Advertise;
 using EntityCache.Business.Advertise;
 using EntityCache.Core.Repository.Advertise;
-using EntityCache.Enums;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;

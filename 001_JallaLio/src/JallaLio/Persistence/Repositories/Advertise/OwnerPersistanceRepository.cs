@@ -1,4 +1,3 @@
-using JallaLio.Contexts;
 using JallaLio.Entities.Advertise;
 using JallaLio.Model;
 using EntityCache.Business.Advertise;

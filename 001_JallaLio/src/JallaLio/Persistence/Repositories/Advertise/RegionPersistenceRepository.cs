@@ -11,7 +11,6 @@ using PacketParser.Mapping;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 
-using JallaLio.Persistence.Repositories.Common.Core;
 
 namespace JallaLio.Persistence.Repositories.Advertise
 {

@@ -1,13 +1,7 @@
 using JallaLio.Entities.Advertise;
-using JallaLio.Entities.Advertise.GeneratedEntities;
-using JallaLio.Entities.Advertise.Queries;
 using JallaLio.Model;
-using JallaLio.Persistence.QueryWraps;
 using EntityCache.Business.Advertise;
 using EntityCache.Core.Repository.Advertise;
-using EntityCache.Entities.Advertise;
-using EntityCache.File;
-using EntityCache.QueryWrap;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.Entities;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EntityCache.Core.Repository.Advertise;
 using Microsoft.EntityFrameworkCore;
-using PacketParser.BaseCode.Extension;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;

@@ -3,7 +3,6 @@ using EntityCache.Core.Repository.Advertise;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Helper;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using JallaLio.Model;
 using EntityCache.Business.Attendance;
-using EntityCache.BusinessHelper;
 using EntityCache.Core.Repository;
 using PacketParser.Entities;
 using PacketParser.Mapping;

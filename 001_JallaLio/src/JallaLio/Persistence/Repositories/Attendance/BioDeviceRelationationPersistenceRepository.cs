@@ -2,7 +2,6 @@ using EntityCache.Business;
 using EntityCache.Cache;
 using PacketParser.BusinessLayer.Models.Attendance;
 using PacketParser.Entities;
-using PacketParser.Entities.DecodeOutputs;
 using SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance;
 using JallaLio.Model;
 using System;

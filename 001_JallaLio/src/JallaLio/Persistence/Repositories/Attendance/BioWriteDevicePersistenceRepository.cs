@@ -1,7 +1,6 @@
 using EntityCache.Business.Attendance;
 using PacketParser.BusinessLayer.Models.Attendance;
 using PacketParser.Entities;
-using PacketParser.Entities.DecodeOutputs;
 using SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance;
 using JallaLio.Model;
 using System;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EntityCache.Business.Attendance;
-using PacketParser.Entities.WebExcetion;
 using PacketParser.Entities.Attendance;
 using PacketParser.Mapping;
 using System.Threading;

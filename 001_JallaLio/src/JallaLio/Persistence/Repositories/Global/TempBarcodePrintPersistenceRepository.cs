@@ -5,7 +5,6 @@ using EntityCache.Business.Global;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Global;
 using PacketParser.BusinessLayer;
-using PacketParser.Enums;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;

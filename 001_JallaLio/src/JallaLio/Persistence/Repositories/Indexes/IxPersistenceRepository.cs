@@ -15,7 +15,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Global;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Mapping;
-using EntityCache.Core.Business;
 
 namespace JallaLio.Persistence.Repositories.Indexes
 {

@@ -10,7 +10,6 @@ using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Entities.DepartmentEntitySummery;
 using PacketParser.Entities.DepartmentEntitySummery.Entities;
-using PacketParser.Extensions;
 using PacketParser.Filters;
 using PacketParser.Records;
 using PacketParser.Records.Kardex;

@@ -1,6 +1,5 @@
 using JallaLio.Persistence.Repositories;
 using EntityCache.Business.Global.Tickets;
-using EntityCache.Business.SaleCenter;
 using EntityCache.Business.Tickets;
 using EntityCache.Core.Repository.Tickets;
 using PacketParser.BusinessLayer;

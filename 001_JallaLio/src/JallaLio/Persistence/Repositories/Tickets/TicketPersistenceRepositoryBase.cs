@@ -1,7 +1,6 @@
 using JallaLio.Model;
 using EntityCache.Business.Global.Tickets;
 using EntityCache.Business.Tickets;
-using EntityCache.BusinessHelper;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using PacketParser.BusinessLayer;

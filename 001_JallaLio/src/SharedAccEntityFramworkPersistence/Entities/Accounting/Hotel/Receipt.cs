@@ -1,7 +1,6 @@
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Hotel;
-using PacketParser.Entities.Interfaces.Accounting.Services;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.ReservationClass;
 using System;
 using System.Collections.Generic;

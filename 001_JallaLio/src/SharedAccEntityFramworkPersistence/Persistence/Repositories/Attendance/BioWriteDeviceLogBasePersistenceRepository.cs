@@ -5,8 +5,6 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.Filters.Attendance;
 using PacketParser.Mapping;
-using PacketParser.ToolBox.Services.Convertor;
-using SharedAccEntityFramworkPersistence.Entities.Attendance.Biometric;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -15,8 +15,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.CompositeKeys;
 using PacketParser.EventArgs;
 using PacketParser.Mapping;
-using PacketParser.ToolBox.Services.Convertor;
-using SharedAccEntityFramworkPersistence.Entities.Attendance.Biometric;
 
 namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
 {

@@ -6,7 +6,6 @@ using EntityCache.Core;
 using EntityCache.Core.Repository.Attendance;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using SharedAccEntityFramworkPersistence.Entities.Attendance.Biometric;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -3,7 +3,6 @@ using EntityCache.Core;
 using EntityCache.Core.Repository.Scale;
 using JallaLio;
 using JallaLio.Persistence;
-using JallaLio.Persistence.Repositories.Scale;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;

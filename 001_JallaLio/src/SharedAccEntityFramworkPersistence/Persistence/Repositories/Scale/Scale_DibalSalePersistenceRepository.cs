@@ -1,11 +1,9 @@
 using JallaLio;
 using JallaLio.Persistence;
-using EntityCache.Business.Common;
 using EntityCache.Business.Scale;
 using EntityCache.Core.Repository.Scale;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using SharedAccEntityFramworkPersistence.Entities.Common;
 using SharedAccEntityFramworkPersistence.Entities.Scale;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
+using PacketParser;
 using PacketParser.Filters;
 using PacketParser.Mapping;
 using Serilog;

@@ -8,7 +8,7 @@ using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Enums.WebService;
-using PacketParser.Extensions;
+using PacketParser;
 using PacketParser.Filters;
 using PacketParser.Logs;
 using PacketParser.Mapping;

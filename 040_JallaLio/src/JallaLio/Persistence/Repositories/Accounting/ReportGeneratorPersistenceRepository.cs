@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
 using JallaLio.Persistence.Repository;
@@ -6,9 +10,6 @@ using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Mapping;
 using System.Data;
-using PacketParser.Enums;
-using PacketParser.Events;
-using PacketParser.Processor;
 using PacketParser.BusinessLayer;
 using PacketParser.Filters;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using JallaLio.Model;
 using PacketParser.Entities;
 using PacketParser.BusinessLayer;

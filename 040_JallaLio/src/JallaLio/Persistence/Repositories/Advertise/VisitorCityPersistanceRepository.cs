@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using PacketParser.Mapping;
 using Serilog;
 using JallaLio.Entities.Advertise;

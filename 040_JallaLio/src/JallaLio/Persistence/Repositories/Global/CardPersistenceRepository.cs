@@ -8,7 +8,6 @@ using Microsoft.Data.SqlClient;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using PacketParser.Mapping;
 using Serilog;
 using System;

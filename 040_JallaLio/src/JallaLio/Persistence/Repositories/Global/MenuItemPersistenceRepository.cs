@@ -7,7 +7,7 @@ using EntityCache.Core.Repository.Global;
 using EntityCache.Persistence.Repositories.Global;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
+using PacketParser;
 using PacketParser.Mapping;
 using Serilog;
 using System;

@@ -3,7 +3,6 @@ using JallaLio.Entities.Accounting.Aghsat;
 using JallaLio.Model;
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Core.Repository.Accounting.Aghsat;
-using EntityCache.Core.Repository.Other;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using PacketParser.Entities;
-using PacketParser.DataLayer.Mapping;
 using JallaLio.Model;
 using PacketParser.BusinessLayer.Models;
 using System.Numerics;

@@ -1,16 +1,11 @@
 using JallaLio.Entities.Accounting.Cheque;
-using JallaLio.Entities.Accounting.Cheque.Operations;
 using JallaLio.Entities.Details;
-using JallaLio.Mapping.Accounting.Cheque;
 using JallaLio.Model;
 using JallaLio.Persistence.Repositories.Accounting.Cheque;
 using EntityCache.Business.Accounting.Cheque;
-using PacketParser.Business.Accounting.Cheque;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.Commons.Sort;
 using PacketParser.Entities;
-using PacketParser.Entities.Contracts.Accounting;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
 using PacketParser.Mapping;

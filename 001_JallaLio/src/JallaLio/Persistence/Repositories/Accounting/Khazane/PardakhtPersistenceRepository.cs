@@ -1,11 +1,7 @@
 using JallaLio.Model;
-using EntityFramework.Entities;
 using EntityCache.Core.Repository.Accounting;
-using EntityCache.Core.Cache.Base;
 using EntityCache.Core.Repository.Accounting.Khazane;
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Core.Cache.Accounting.Khazane;
-using EntityCache.Enumeration.Accounting.Khazane;
 using PacketParser.Entities;
 using System;
 using System.Collections.Generic;
@@ -13,12 +9,10 @@ using System.Collections.Concurrent;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Entities.Definition;
 using PacketParser.Entities.Message;
 using PacketParser.BusinessLayer;
 using StaticRepoMessage = EntityCache.Core.Cache.Messages.MessageStaticRepository;
 using StaticRepo = EntityCache.Core.Cache.Base.Repository;
-using EntityCache.Business.Base;
 
 namespace JallaLio.Persistence.Repositories.Accounting.Khazane
 {

@@ -1,5 +1,4 @@
 using JallaLio.Model;
-using EntityFramework.Entities;
 using PacketParser.Entities;
 using System;
 using System.Collections.Generic;
@@ -10,9 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Core.Cache.Accounting.Sanad;
 using EntityCache.Core.Repository.Accounting.Sanad;
-using EntityCache.Enumeration.Accounting.Sanad;
 
 namespace JallaLio.Persistence.Repositories.Accounting.Sanad
 {

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using JallaLio.Entities.Accounting.Tolid;
 using JallaLio.Model;
 using EntityCache.Business.Accounting.Tolid;

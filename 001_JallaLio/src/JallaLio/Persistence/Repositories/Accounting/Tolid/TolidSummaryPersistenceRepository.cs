@@ -2,7 +2,6 @@ using JallaLio.Model;
 using EntityCache.Business.Accounting.Tolid.Summary;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Logging;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;

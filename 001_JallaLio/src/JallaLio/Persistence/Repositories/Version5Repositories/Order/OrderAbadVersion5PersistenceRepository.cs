@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using EntityCache.Business.OrderDepot;
 using JallaLio.Entities;
 using System.Collections.Concurrent;
@@ -8,7 +10,6 @@ using EntityCache.Core.Repository;
 using PacketParser.Entities;
 using System.Data.SqlClient;
 using System.Data.Common;
-using PacketParser.Core;
 using static JallaLio.Model.BaseModelContext;
 
 namespace JallaLio.Persistence.Repositories.Version5Repositories.Order;

@@ -1,10 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Collections.Concurrent;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using JallaLio.Entities;
 using JallaLio.Entities.Details;
-using JallaLio.Entities.Extensions;
 using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Business.OrderDepot;

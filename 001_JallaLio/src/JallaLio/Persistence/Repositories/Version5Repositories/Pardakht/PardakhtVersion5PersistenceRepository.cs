@@ -1,8 +1,5 @@
 using JallaLio.Model;
 using JallaLio.Persistence.Repositories.Version5Repositories.Sanad;
-using JallaLio.Repositories.Version5Repositories.ReportParameters;
-using JallaLio.Repositories.Version5Repositories.Settings;
-using JallaLio.SqlServer.Version5Models;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Coding;

@@ -5,7 +5,6 @@ using EntityCache.Core.Repository.Accounting.Tolid;
 using EntityCache.Mapping.BusinessMappers.Accounting.Tolid;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
 using System;
 using System.Collections.Generic;
 using System.Data;

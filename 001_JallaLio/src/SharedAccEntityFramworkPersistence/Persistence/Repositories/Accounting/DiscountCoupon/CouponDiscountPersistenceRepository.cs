@@ -2,7 +2,6 @@ using JallaLio.Persistence;
 using EntityCache.Business.Accounting.DiscountCoupon;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.DiscountCoupon;
-using EntityCache.Core.Repository.DiscountCoupon;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Mapping;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.DiscountCoupon;

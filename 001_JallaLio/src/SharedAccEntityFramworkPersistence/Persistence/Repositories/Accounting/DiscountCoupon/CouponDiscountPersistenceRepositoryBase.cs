@@ -9,8 +9,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting.DiscountCoupon;
-using PacketParser.Entities.Accounting.DiscountCoupon.Reports;
-using PacketParser.Extensions;
 using PacketParser.Filters.CouponDiscount;
 using PacketParser.Mapping;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.DiscountCoupon;

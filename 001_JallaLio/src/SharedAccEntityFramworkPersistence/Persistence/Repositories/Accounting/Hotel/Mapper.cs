@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting.Bill;
-using EntityCache.Business.Reservations;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;

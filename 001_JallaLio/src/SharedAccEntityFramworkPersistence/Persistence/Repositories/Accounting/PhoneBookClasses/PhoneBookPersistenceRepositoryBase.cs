@@ -6,7 +6,6 @@ using EntityCache.Core.Repository.Accounting.PhoneBook;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Filters.Global;
 using PacketParser.Mapping;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.PhoneBook;
 using System;

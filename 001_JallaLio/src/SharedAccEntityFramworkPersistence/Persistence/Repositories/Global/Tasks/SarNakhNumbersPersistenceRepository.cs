@@ -6,7 +6,6 @@ using EntityCache.Core.Repository.Global.Tasks;
 using Microsoft.Extensions.Logging;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Enums;
 using PacketParser.Mapping;
 using SharedAccEntityFramworkPersistence.Entities.Global.Tasks;
 using System;

@@ -12,7 +12,7 @@ using EntityCache.Core;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting.Sanad;
-using PacketParser.Extensions;
+using PacketParser;
 using SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting.Cheque;
 
 namespace JallaLio.Persistence.Repositories.Accounting.Cheque

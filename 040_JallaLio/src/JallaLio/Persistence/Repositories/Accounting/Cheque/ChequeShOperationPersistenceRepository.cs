@@ -10,7 +10,7 @@ using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting.Cheque;
 using SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting.Cheque;
-using PacketParser.Extensions;
+using PacketParser;
 namespace JallaLio.Persistence.Repositories.Accounting.Cheque
 {
     /// <summary>

@@ -7,7 +7,6 @@ using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Crm;
 using Entities = JallaLio.Entities.Accounting.Crm;
 using Microsoft.EntityFrameworkCore;
-using EntityCache.Static;
 using System.Threading.Tasks;
 using System.Threading;
 using Serilog;

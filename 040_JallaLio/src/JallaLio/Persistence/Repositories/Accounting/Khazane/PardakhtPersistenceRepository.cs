@@ -10,7 +10,6 @@ using System.Data;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using Persistence_Model;
 using System.Data.SqlClient;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Sanad;
 using SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting.Sanad;
-using PacketParser.Extensions;
+using PacketParser;
 using EntityCache.Core;
 using PacketParser.Entities;
 

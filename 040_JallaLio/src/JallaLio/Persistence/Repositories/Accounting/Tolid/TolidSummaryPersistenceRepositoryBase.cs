@@ -13,7 +13,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Tolid
     using PacketParser.BusinessLayer;
     using PacketParser.Entities;
     using PacketParser.Enums;
-    using PacketParser.Extensions;
+    using PacketParser;
     using PacketParser.Filters;
     using PacketParser.Mapping;
     using Serilog;

@@ -13,7 +13,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
 using PacketParser.Enums.EntityEnums;
-using PacketParser.Extensions;
+using PacketParser;
 using Serilog;
 
 namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid

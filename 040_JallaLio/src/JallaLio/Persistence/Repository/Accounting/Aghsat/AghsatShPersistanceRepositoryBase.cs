@@ -1,3 +1,4 @@
+using System;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Core.Repository.Accounting.Aghsat;

@@ -1,11 +1,9 @@
-using SharedAccEntityFramworkPersistence.Model;
 using SharedAccEntityFramworkPersistence.Entities;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.DiscountCoupon;
 using SharedAccEntityFramworkPersistence;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PacketParser.Classes;
 using PacketParser.Mapping;
 using Microsoft.EntityFrameworkCore;
 using System.Threading.Tasks;
