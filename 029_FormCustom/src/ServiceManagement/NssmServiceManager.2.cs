@@ -320,7 +320,7 @@ namespace FormCustom.ServiceManagement
                 {
                     var mode = await BackUpDLL.DataBaseAction.Instance.GetSqlAuthenticationModeAsync(sqlConnectionSring);
 
-                    if (mode != EnSqlAuthenticationMode.Windows)
+                    if (mode != EnSqlAuthenticationMode.WindowsAuthentication)
                     {
                         await EnsureSystemUserHasDbAccessAsync(sqlConnectionSring, token).ConfigureAwait(false);
                     }

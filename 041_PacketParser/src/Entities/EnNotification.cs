@@ -20,5 +20,7 @@ namespace PacketParser.Entities
         [PersianName("در حال سینک")] Syncing = 8,
         [PersianName("شروع سینک")] StartSync = 9,
         [PersianName("بافر")] Buffer = 10,
+        [PersianName("موفق")] Success = 11,
+        [PersianName("کپی")] Copy = 12,
     }
 }
