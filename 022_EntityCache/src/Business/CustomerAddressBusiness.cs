@@ -13,7 +13,7 @@ using static PacketParser.Utilities;
 
 namespace EntityCache.Business
 {
-    public class CustomerAddressBusiness : ICustomerAddress
+    public class CustomerAddressBusiness : ICustomerAddress, IHasContext
     {
         #region Ctor
 

@@ -8,6 +8,7 @@ using PacketParser.Entities.Accounting;
 using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
 using PacketParser.Settings.Host;
+using PacketParser.Settings.PayOnline;
 using Serilog;
 using System;
 using System.Collections.Generic;

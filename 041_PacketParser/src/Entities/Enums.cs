@@ -617,7 +617,11 @@ namespace PacketParser.Entities
         Advertise,
         Attendance,
         Sms,
-        Scale
+        Scale,
+        // Database a transaction is opened on (PacketParser.Extensions.BeginTransactionAsync).
+        AccountType,
+        GlobalType,
+        AdvanceType
     }
 
     public enum EnumRegexType

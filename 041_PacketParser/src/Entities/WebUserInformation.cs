@@ -44,6 +44,7 @@ namespace PacketParser.Entities
         public DateTime CurrentServerTime { get; set; }
         public AccGlobalSettings GlobalSettings { get; set; }
         public HesabyarSettings HesabyarSettings { get; set; }
+        public BajeSettings BajeSettings { get; set; }
         public PayOnlineGlobalSettings PayOnline { get; set; }
         public string CacheApiURL { get; set; }
         public string PaymentURL { get; set; }
