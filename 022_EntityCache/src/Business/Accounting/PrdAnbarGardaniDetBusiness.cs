@@ -1,0 +1,68 @@
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Accounting;
+using System;
+
+namespace EntityCache.Business
+{
+    /// <summary>
+    /// One row of a stock count (انبارگردانی): a product in a depot with its shortage (QtKasr),
+    /// surplus (QtEzafe) and counted amount, priced at UnitPrice. The product and depot names are
+    /// filled for display only; the row is saved with its master PrdAnbarGardaniBusiness.
+    /// </summary>
+    public class PrdAnbarGardaniDetBusiness : Serializable<PrdAnbarGardaniDetBusiness>, IPrdAnbarGardaniDet, IHasContext
+    {
+        public PrdAnbarGardaniDetBusiness(string contextGuid)
+        {
+            ContextGuid = contextGuid;
+        }
+
+        /// <summary>
+        /// A new row of this master, for the given product and depot when known.
+        /// </summary>
+        public static PrdAnbarGardaniDetBusiness GetFactory(string contextGuid, PrdAnbarGardaniBusiness master, Guid? prdGuid = null, Guid? dptGuid = null)
+        {
+            return new PrdAnbarGardaniDetBusiness(contextGuid)
+            {
+                MasterGuid = master?.Guid ?? Guid.Empty,
+                PrdGuid = prdGuid ?? Guid.Empty,
+                DptGuid = dptGuid ?? Guid.Empty,
+                Modified = DateTime.Now
+            };
+        }
+
+        #region Properties
+        public string ContextGuid { get; set; }
+        public Guid Guid { get; set; } = Guid.NewGuid();
+        public DateTime Modified { get; set; }
+        public bool Status { get; set; } = true;
+        public Guid MasterGuid { get; set; }
+        public Guid PrdGuid { get; set; }
+        public Guid DptGuid { get; set; }
+        public double QtKasr { get; set; }
+        public double QtEzafe { get; set; }
+        public decimal UnitPrice { get; set; }
+        /// <summary>
+        /// Counted amount of the product in the depot.
+        /// </summary>
+        public decimal? QtRealAmount { get; set; }
+        /// <summary>
+        /// Amount the depot held before the count.
+        /// </summary>
+        public decimal Amount { get; set; }
+        public decimal KasrSum => (decimal)QtKasr * UnitPrice;
+        public decimal EzafeSum => (decimal)QtEzafe * UnitPrice;
+
+        public double QtKasrForDisplay { get => QtKasr; set => QtKasr = value; }
+        public double QtEzafeForDisplay { get => QtEzafe; set => QtEzafe = value; }
+        public decimal? QtRealAmountForDisplay { get => QtRealAmount; set => QtRealAmount = value; }
+
+        public string PrdName { get; set; }
+        public string PrdCode { get; set; }
+        public string PrdVahedName { get; set; }
+        public string PrdGroupName { get; set; }
+        public string PrdDepotName { get; set; }
+        public Guid ProductGroupGuid { get; set; }
+        #endregion
+    }
+}
