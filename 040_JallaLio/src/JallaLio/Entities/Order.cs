@@ -285,6 +285,19 @@ namespace JallaLio.Entities
 
         public short StatusId { get; set; }
         public Guid? IntroductionMethodGuid { get; set; }
+        // Columns 001's migrations add to Acc_Order (ServiceMoeinGuid/SumService, PriceTypeGuid, TaxImpact,
+        // CashBackCouponGuid, IsCashBackProgressed, ValidityDate); DateUtc takes getdate() as its default.
+        public Guid? ServiceMoeinGuid { get; set; }
+        [Column(TypeName = "decimal(18, 3)")]
+        public decimal SumService { get; set; }
+        public Guid? PriceTypeGuid { get; set; }
+        [Column(TypeName = "decimal(18, 3)")]
+        public decimal TaxImpact { get; set; }
+        public Guid? CashBackCouponGuid { get; set; }
+        public bool IsCashBackProgressed { get; set; }
+        [Column(TypeName = "datetime")]
+        public DateTime? ValidityDate { get; set; }
+        public DateTime? DateUtc { get; set; }
 
         public string MetaData { get; set; }
         /// <summary>
@@ -342,6 +355,9 @@ namespace JallaLio.Entities
         public Tafsil ProductTafsilItem { get; set; }
         public Moein DiscountMoeinItem { get; set; }
         public Tafsil DiscountTafsilItem { get; set; }
+        public Moein ServiceMoeinItem { get; set; }
+        public SharedAccEntityFramworkPersistence.Entities.Accounting.DiscountCoupon.CouponDiscount CouponDiscount { get; set; }
+        public ICollection<OpenInvoiceOrderRelation> OrderRelation { get; set; }
         public ICollection<SanadStatusLog> OrderStatusLog { get; set; }
         public ICollection<OrderDetail> OrderDetailItem { get; set; }
         public ICollection<LotteryScore> LotteryScores { get; set; }
