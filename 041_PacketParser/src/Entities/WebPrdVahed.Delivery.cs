@@ -7,44 +7,22 @@ using PacketParser.EventArgs;
 namespace PacketParser.Entities
 {
     /// <summary>
-    /// Delivery and save-result bookkeeping of the record, as ISyncFromClient2Server asks for it.
-    /// A report or response for another Guid leaves the record as it is.
+    /// The delivery members ISyncFromClient2Server asks for; the bookkeeping is DeliveryBookkeeping's.
     /// </summary>
     public partial class WebPrdVahed
     {
-        /// <summary>
-        /// Stores the client's delivery report: a delivered record becomes ClientReceived, a
-        /// failed one ReceivedInClientFailed; the delivery time is the local time of the call.
-        /// </summary>
         public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount = 10, string tranName = "")
         {
             token.ThrowIfCancellationRequested();
-            var ret = new ReturnedSaveFuncInfo();
-            if (del == null || del.Guid != Guid)
-                return Task.FromResult(ret);
-            ServerStatus = del.DeliveryStatus ? ServerStatusForClient.ClientReceived : ServerStatusForClient.ReceivedInClientFailed;
-            DeliveryDate = DateTime.Now;
-            DeliveryId = del.DeliveryId;
-            DeliveryMessage = del.Message;
-            DeliveryShortMessage = del.ShortMessage;
-            return Task.FromResult(ret);
+            DeliveryBookkeeping.SetDelivery(this, Guid, del);
+            return Task.FromResult(new ReturnedSaveFuncInfo());
         }
 
-        /// <summary>
-        /// Stores the server's answer to a save: an accepted record becomes ServerAccepted, a
-        /// rejected one goes back to ClientSending so that it is sent again.
-        /// </summary>
         public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName)
         {
             token.ThrowIfCancellationRequested();
-            var ret = new ReturnedSaveFuncInfo();
-            if (item == null || item.Guid != Guid)
-                return Task.FromResult(ret);
-            HostRefrenced = item.HostRefrenced;
-            ServerStatus = item.SaveResultStatus ? ServerStatusForClient.ServerAccepted : ServerStatusForClient.ClientSending;
-            DeliveryMessage = item.Message;
-            DeliveryShortMessage = item.Shortmessage;
-            return Task.FromResult(ret);
+            DeliveryBookkeeping.SetSaveResult(this, Guid, item);
+            return Task.FromResult(new ReturnedSaveFuncInfo());
         }
 
         /// <summary>
