@@ -17,6 +17,7 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.Mapping;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -97,6 +98,10 @@ namespace EntityCache
         /// With no buffer this returns an already-cancelled token, so callers stop at once instead
         /// of waiting.
         /// </summary>
+        /// <summary>
+        /// The buffer's last login answer; Unknown when there is no buffer.
+        /// </summary>
+        public LoginResponseEventArgs BufferLoginState { get { return _buffer?.LastLoginState ?? new LoginResponseEventArgs { Status = EnLoginResult.Unknown }; } }
         public CancellationToken BufferCancellationToken { get { return _buffer?.CancellationToken ?? new CancellationToken(true); } }
         private Buffer Buffer {
             get {
@@ -207,6 +212,15 @@ namespace EntityCache
         public bool IsDisposed { get; protected set; }
 
         public IOrderSanadGenerator OrderSanadGenerator { get; set; }
+        /// <summary>
+        /// The running program's version, set by the host; records made here note it.
+        /// </summary>
+        public string ApplicationVersion { get; set; }
+        /// <summary>
+        /// Number formatting of the company (rounding digits, currency unit); the defaults until
+        /// the host sets it.
+        /// </summary>
+        public PacketParser.Settings.Accounting.MultiLanguageSettings MultiLanguageConfig { get; set; } = new PacketParser.Settings.Accounting.MultiLanguageSettings();
         #endregion
 
         #region Methods
@@ -238,7 +252,7 @@ namespace EntityCache
         /// <summary>
         /// Unlike SendOnCustomerBuffer, these overloads throw when no buffer exists.
         /// </summary>
-        public Task<ReturnedSaveFuncInfo> SendData(List<Packet> lstPacket, Priority PriorityLevel)
+        public Task<ReturnedSaveFuncInfo> SendData(List<Packet> lstPacket, Priority PriorityLevel = Priority.Normal)
         {
             if (Buffer == null)
                 throw new NullReferenceException("buffer is null!");
@@ -262,7 +276,7 @@ namespace EntityCache
             return Buffer.SendData(Data, guid);
         }
 
-        public Task SendData(Packet packetData, Priority PriorityLevel)
+        public Task SendData(Packet packetData, Priority PriorityLevel = Priority.Normal)
         {
             if (Buffer == null)
                 throw new NullReferenceException("buffer is null!");
@@ -357,7 +371,7 @@ namespace EntityCache
                     {
                         sb.AppendLine($"getting userInfoBusiness. {sw.ElapsedMilliseconds:N0}(ms)");
                         sw = Stopwatch.StartNew();
-                        var userInfoBusiness = await UserInformationBusiness.GetAsync(context: ret.ContextGuid);
+                        var userInfoBusiness = await UserInformationBusiness.GetAsync(contextGuid: ret.ContextGuid);
                         if (userInfoBusiness != null && userInfoBusiness.UserAccGuid != Guid.Empty)
                         {
                             var userCashierBusiness = await CashierBusiness.GetAsync(context: ret.ContextGuid, cashierGuid: userInfoBusiness.UserAccGuid);
@@ -491,7 +505,7 @@ namespace EntityCache
                 using var monitor = new JaegerMonitor();
                 if (e.Connection.cancellationToken.IsCancellationRequested || IsDisposed)
                     return;
-                var businessUser = await UserInformationBusiness.GetAsync(context: ContextGuid);
+                var businessUser = await UserInformationBusiness.GetAsync(contextGuid: ContextGuid);
                 if (e.Connection.cancellationToken.IsCancellationRequested || IsDisposed)
                     return;
                 if (businessUser == null)
@@ -505,7 +519,7 @@ namespace EntityCache
                 }
                 businessUser.SyncInfo ??= new Sync();
                 businessUser.SyncInfo.SyncInfo = e.SyncInfo;
-                await businessUser.SaveAsync(cancellationToken: e.Connection.cancellationToken);
+                await businessUser.SaveAsync(token: e.Connection.cancellationToken);
             }
             catch (Exception ex)
             {
@@ -706,7 +720,7 @@ namespace EntityCache
                 foreach (var dbManager in dbManagers)
                 {
                     var exists = await dbManager.ExistsAsync(tranName);
-                    if (dbManager != null && exists.value)
+                    if (dbManager != null && exists)
                     {
                         return isRollBack ? ret.AddReturnedValue(await dbManager.RollBackTransactionAsync(tranName, disposeContext, memberName, sourceFilePath, sourceLineNumber)) :
                             ret.AddReturnedValue(await dbManager.CommitTransactionAsync(tranName, disposeContext, memberName, sourceFilePath, sourceLineNumber, debugInfo));
@@ -863,7 +877,7 @@ namespace EntityCache
                 if (GetCache(ContextGuid).Source != ENSource.BnN)
                 {
                     // Not awaited, so connection errors are not observed here.
-                    _ = Buffer.ConnectAsync(configs);
+                    _ = Task.Run(async () => await Buffer.ConnectAsync(configs, BufferCancellationToken, await LocalSettingBusiness.GetDbGuidAsync(ContextGuid)));
                 }
             }
             catch (Exception ex)

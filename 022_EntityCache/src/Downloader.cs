@@ -322,10 +322,10 @@ namespace EntityCache
                                 return ret;
                             }
                             lineNumber = 10;
-                            dataReadyForDownload.AddReturnedValue(res: await IsDataReadyForDownloadAsync(system, fileInfo, directory, token));
+                            dataReadyForDownload.AddReturnedValue(await IsDataReadyForDownloadAsync(system, fileInfo, directory, token));
                             // Runs before the error check below, so a null or empty temp path is
                             // also passed to it.
-                            ret.AddReturnedValue(res: await FileUtility.Instance.FixeFileAccessAsync(dataReadyForDownload.value));
+                            ret.AddReturnedValue(await FileUtility.Instance.FixeFileAccessAsync(dataReadyForDownload.value));
                             lineNumber = 11;
                             if (dataReadyForDownload.HasError || string.IsNullOrEmpty(dataReadyForDownload.value))
                             {
@@ -358,7 +358,7 @@ namespace EntityCache
                                 lineNumber = 144;
                                 // Calls GetNewLink with the URL encoded and 3 passed as the final
                                 // argument; the response is only checked for its status code.
-                                var tmp = await HttpHelpers.GetFromApi<string>(departmentLink + "GetNewLink/" + HttpUtility.UrlEncode(fileInfo.Url), token: token, 3);
+                                var tmp = await HttpHelpers.GetFromApi<string>(departmentLink + "GetNewLink/" + System.Net.WebUtility.UrlEncode(fileInfo.Url), token: token, 3);
                                 lineNumber = 145;
                                 ret.AddReturnedValue(tmp);
                                 if (ret.HasError)
@@ -408,7 +408,7 @@ namespace EntityCache
                         // the cleanup runs only when no error was recorded.
                         if (!string.IsNullOrEmpty(dataReadyForDownload?.value) && !ret.HasError)
                         {
-                            ret.AddReturnedValue(res: await FileUtility.Instance.WaitForFileAsync(dataReadyForDownload.value, token));
+                            ret.AddReturnedValue(await FileUtility.Instance.WaitForFileAsync(dataReadyForDownload.value, token));
                             //وقتی دانلود فایل به مشکل خورد برای باز شدن هندل فایل تمپ باید با تاخیر اون رو پاک کرد
                             if (!ret.HasError)
                             {

@@ -5,5 +5,8 @@ namespace EntityCache
 {
     class GuidComparer<T> : IEqualityComparer<T> where T : IHasGuid
     {
+        public bool Equals(T x, T y) => x == null ? y == null : y != null && x.Guid == y.Guid;
+
+        public int GetHashCode(T obj) => obj == null ? 0 : obj.Guid.GetHashCode();
     }
 }

@@ -1,7 +1,6 @@
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using System;
-using Service = EntityCache.Cache.ReceptionCache;
 using Serilog;
 using System.Threading.Tasks;
 
@@ -39,7 +38,7 @@ namespace EntityCache
                 desc = LocalSettingBusiness.GetSetting(p.ContextGuid).AutoDescription.PardakhtDescription;
                 // Every occurrence of a placeholder is replaced; placeholders that are absent from
                 // the template are left as they are.
-                desc = desc.Replace(Id2, (await p.GetId2Async(tranName)).ToString());
+                desc = desc.Replace(Id2, (await p.GetId2Async(default, tranName)).ToString());
                 desc = desc.Replace(PardakhtDescription, p.Description);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
@@ -56,7 +55,7 @@ namespace EntityCache
             try
             {
                 descNaghd = LocalSettingBusiness.GetSetting(p.ContextGuid).AutoDescription.PardakhtNaghdDescription;
-                descNaghd = descNaghd.Replace(Id2, (await master.GetId2Async(tranName)).ToString());
+                descNaghd = descNaghd.Replace(Id2, (await master.GetId2Async(default, tranName)).ToString());
                 descNaghd = descNaghd.Replace(PardakhtDescription, master.Description);
                 descNaghd = descNaghd.Replace(DetailDescription, p.Description);
             }
@@ -73,7 +72,7 @@ namespace EntityCache
             try
             {
                 bankDesc = LocalSettingBusiness.GetSetting(p.ContextGuid).AutoDescription.PardakhtHavaleDescription;
-                bankDesc = bankDesc.Replace(Id2, (await master.GetId2Async(tranName)).ToString());
+                bankDesc = bankDesc.Replace(Id2, (await master.GetId2Async(default, tranName)).ToString());
                 bankDesc = bankDesc.Replace(PardakhtDescription, master.Description);
                 bankDesc = bankDesc.Replace(DetailDescription, p.Description);
                 bankDesc = bankDesc.Replace(HavaleNo, p.Number);
@@ -88,12 +87,12 @@ namespace EntityCache
             try
             {
                 checkMDesc = LocalSettingBusiness.GetSetting(p.ContextGuid).AutoDescription.PardakhtCheckMDescription;
-                checkMDesc = checkMDesc.Replace(Id2, (await master.GetId2Async(tranName)).ToString());
+                checkMDesc = checkMDesc.Replace(Id2, (await master.GetId2Async(default, tranName)).ToString());
                 checkMDesc = checkMDesc.Replace(PardakhtDescription, master.Description);
                 checkMDesc = checkMDesc.Replace(DetailDescription, p.Description);
                 // The cheque number and date are filled from the looked-up cheque; if the lookup
                 // returns null, those placeholders stay in the text.
-                ViewCheckMBusiness checkm = await ViewCheckMBusiness.GetAsync(p.ContextGuid, p.GuidCheck, tranName);
+                ViewCheckMBusiness checkm = await ViewCheckMBusiness.GetAsync(p.ContextGuid, p.GuidCheck, default, tranName);
                 if (checkm != null)
                 {
                     checkMDesc = checkMDesc.Replace(CheckNo, checkm.Number);
@@ -114,7 +113,7 @@ namespace EntityCache
             try
             {
                 checkShDesc = LocalSettingBusiness.GetSetting(p.ContextGuid).AutoDescription.PardakhtCheckSHDescription;
-                checkShDesc = checkShDesc.Replace(Id2, (await master.GetId2Async(tranName)).ToString());
+                checkShDesc = checkShDesc.Replace(Id2, (await master.GetId2Async(default, tranName)).ToString());
                 checkShDesc = checkShDesc.Replace(PardakhtDescription, master.Description);
                 checkShDesc = checkShDesc.Replace(DetailDescription, p.Description);
                 checkShDesc = checkShDesc.Replace(CheckNo, p.Number);
@@ -134,7 +133,7 @@ namespace EntityCache
             try
             {
                 desc = LocalSettingBusiness.GetSetting(p.ContextGuid).AutoDescription.ReceptionDescrption;
-                desc = desc.Replace(Id2, (await p.GetId2Async(tranName)).ToString());
+                desc = desc.Replace(Id2, (await p.GetId2Async(default, tranName)).ToString());
                 desc = desc.Replace(ReceptionDescription, p.Description);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
@@ -147,7 +146,7 @@ namespace EntityCache
             try
             {
                 descNaghd = LocalSettingBusiness.GetSetting(p.ContextGuid).AutoDescription.ReceptionNaghdDescription;
-                descNaghd = descNaghd.Replace(Id2, (await master.GetId2Async(tranName)).ToString());
+                descNaghd = descNaghd.Replace(Id2, (await master.GetId2Async(default, tranName)).ToString());
                 descNaghd = descNaghd.Replace(ReceptionDescription, master.Description);
                 descNaghd = descNaghd.Replace(DetailDescription, p.Description);
             }
@@ -161,7 +160,7 @@ namespace EntityCache
             try
             {
                 bankDesc = LocalSettingBusiness.GetSetting(p.ContextGuid).AutoDescription.ReceptionHavaleDescription;
-                bankDesc = bankDesc.Replace(Id2, (await master.GetId2Async(tranName)).ToString());
+                bankDesc = bankDesc.Replace(Id2, (await master.GetId2Async(default, tranName)).ToString());
                 bankDesc = bankDesc.Replace(ReceptionDescription, master.Description);
                 bankDesc = bankDesc.Replace(DetailDescription, p.Description);
                 bankDesc = bankDesc.Replace(HavaleNo, p.Number);
@@ -180,7 +179,7 @@ namespace EntityCache
             try
             {
                 checkMDesc = LocalSettingBusiness.GetSetting(p.ContextGuid).AutoDescription.ReceptionCheckDescription;
-                checkMDesc = checkMDesc.Replace(Id2, (await master.GetId2Async(tranName)).ToString());
+                checkMDesc = checkMDesc.Replace(Id2, (await master.GetId2Async(default, tranName)).ToString());
                 checkMDesc = checkMDesc.Replace(ReceptionDescription, master.Description);
                 checkMDesc = checkMDesc.Replace(DetailDescription, p.Description);
                 checkMDesc = checkMDesc.Replace(CheckNo, p.Number);

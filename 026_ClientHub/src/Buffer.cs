@@ -40,6 +40,16 @@ namespace ClientHub
         public bool IsDispsed { get; private set; }
         public CancellationToken CancellationToken => _tokenSource.Token;
         public IEnumerable<ClientConfig> Configs => _configs.ToList();
+        /// <summary>The answer of the last login; Unknown until a login has been answered.</summary>
+        public LoginResponseEventArgs LastLoginState { get; private set; } = new LoginResponseEventArgs { Status = EnLoginResult.Unknown };
+
+        public Task<EnConnectionState> GetStateAsync()
+        {
+            return Task.FromResult(IsDispsed ? EnConnectionState.Disposed
+                : _connection?.State == HubConnectionState.Connected ? EnConnectionState.Connected
+                : _connection?.State == HubConnectionState.Connecting || _connection?.State == HubConnectionState.Reconnecting ? EnConnectionState.Connecting
+                : EnConnectionState.Disconnected);
+        }
 
         public Buffer(ENSource source, IKernel kernel, WebContextHolder contextHolder, EnConnectionType connectionType = EnConnectionType.SignalRCore)
         {
@@ -83,6 +93,8 @@ namespace ClientHub
                     config.DbGuid = dbGuid;
                     ret.value = await _connection.InvokeAsync<LoginResponseEventArgs>("Login", config, cancellationToken);
                 }
+                if (ret.value != null)
+                    LastLoginState = ret.value;
                 if (ret.value != null && LoggedIn != null)
                     await LoggedIn(this, ret.value);
                 await FlushAsync();

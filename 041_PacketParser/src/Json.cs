@@ -105,7 +105,7 @@ namespace PacketParser
         /// Returns null both for a null item and when serialization fails, so callers must check
         /// for null.
         /// </summary>
-        public static byte[] ToBytesJson(object? item)
+        public static byte[] ToBytesJson(this object? item)
         {
             try
             {

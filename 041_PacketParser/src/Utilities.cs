@@ -413,7 +413,7 @@ namespace PacketParser
         /// <summary>
         /// EAN-13 check digit of the first twelve digits of the barcode.
         /// </summary>
-        public static int Checksum_EAN13Barcode(string barcode)
+        public static int Checksum_EAN13Barcode(this string barcode)
         {
             var digits = Text.RemoveNoNumbers(barcode);
             if (digits.Length < 12)
@@ -524,6 +524,15 @@ namespace PacketParser
         public static string GetDisplay<T>(T value) where T : Enum
         {
             return GetDisplay((Enum)value);
+        }
+
+        /// <summary>
+        /// The group whose fingerprint templates the device model reads: the 290 family or none.
+        /// Biometric data is kept once per person and group.
+        /// </summary>
+        public static EnDeviceGroup GetDeviceGroup(this PacketParser.Entities.Attendance.DeviceModelEnumType model)
+        {
+            return model == PacketParser.Entities.Attendance.DeviceModelEnumType.NP290 ? EnDeviceGroup._290 : EnDeviceGroup.None;
         }
 
         /// <summary>

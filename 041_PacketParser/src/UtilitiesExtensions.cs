@@ -18,6 +18,9 @@ namespace PacketParser
     /// </summary>
     public static class UtilitiesExtensions
     {
+        /// <summary>True for null or "" (a transaction name, a code), as string.IsNullOrEmpty.</summary>
+        public static bool IsEmpty(this string text) => string.IsNullOrEmpty(text);
+
         public static int ParseToInt(this string text, int defaultValue = 0)
             => Utilities.ParseToInt(text, defaultValue);
 

@@ -164,6 +164,8 @@ namespace Ninject
             throw new ActivationException("Cannot build " + type.FullName);
         }
 
+        public bool IsDisposed => disposed;
+
         public void Dispose()
         {
             Dispose(true);

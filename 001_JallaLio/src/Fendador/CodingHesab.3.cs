@@ -357,8 +357,8 @@ namespace Fendador
             , string name, Guid kolGuid, long code,
             bool st,
             string description, ENMahiat mahiat,
-            bool system,
-            bool peygiri, bool tedadi)
+            bool system = true,
+            bool peygiri = false, bool tedadi = false)
         {
             try
             {

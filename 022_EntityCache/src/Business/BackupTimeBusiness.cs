@@ -12,7 +12,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
-using static PacketParser.LogForPCMS.LoggerProvider;
 
 namespace EntityCache.Business
 {

@@ -485,7 +485,7 @@ namespace EntityCache.Business
 
             try
             {
-                using var disposableSemaphore = await Utilities.GaurdAsync(
+                using var disposableSemaphore = await PacketParser.Utilities.GaurdAsync(
                 _databaseSemaphore
                 , awaitOnSemaphore
                 , functionName: "BarcodeBusiness/SaveAsync"

@@ -9,6 +9,7 @@ using EntityCache.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Serilog;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {

@@ -165,7 +165,7 @@ namespace EntityCache.Business
                 // context. Passing awaitOnSemaphore false is what lets SaveRangeAsync call this
                 // while it already holds the semaphore; with true the nested call would wait on
                 // itself until the 60000 ms guard timeout.
-                using (var db = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CheckedSavebusiness" + "/" + nameof(SaveAsync), 60000, token))
+                using (var db = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CheckedSavebusiness" + "/" + nameof(SaveAsync), 60000, token))
                 {
                     // Cancellation seen after the guard returns exits before any transaction is
                     // begun, which leaves transactionHasBeenCreated false.
@@ -208,7 +208,7 @@ namespace EntityCache.Business
             bool transactionHasBeenCreated = false;
             try
             {
-                using (var db = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CheckedSavebusiness" + "/" + nameof(SaveAsync), 60000, token))
+                using (var db = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CheckedSavebusiness" + "/" + nameof(SaveAsync), 60000, token))
                 {
                     if (db.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();

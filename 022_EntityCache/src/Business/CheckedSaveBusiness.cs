@@ -18,7 +18,7 @@ namespace EntityCache.Business
     /// which report type, and whether that line was a debit. Every database call goes through the
     /// cache picked by ContextGuid.
     /// </summary>
-    public class CheckedSaveBusiness : PacketParser.Entities.Serializable<CheckedSaveBusiness>, ICheckedSave
+    public class CheckedSaveBusiness : PacketParser.Entities.Serializable<CheckedSaveBusiness>, ICheckedSave, IHasContext
     {
 
         public CheckedSaveBusiness(string contextGuid) : base()

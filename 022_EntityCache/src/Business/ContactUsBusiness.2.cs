@@ -20,7 +20,7 @@ using PacketParser.Entities.Interfaces;
 
 namespace EntityCache.Business
 {
-    public class ContactUsBusiness : BaseBusiness<ContactUsBusiness>, IContactUs
+    public class ContactUsBusiness : BaseBusiness<ContactUsBusiness>, IContactUs, IDeliverableEntity
     {
         #region Fields
 
@@ -278,7 +278,7 @@ namespace EntityCache.Business
                 // The guard watches both the caller's token and the local one, so either can end
                 // the wait or the send.
                 using (var dis = await _sendToServerSemaphore.GaurdAsync(true, $"{nameof(ContactUsBusiness)}/{nameof(Send2ServerAsync)}",
-                           token: new[] { token, localToken }))
+                           tokens: new[] { token, localToken }))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {
@@ -346,7 +346,7 @@ namespace EntityCache.Business
                 // When awaitOnSemaphore is false, the guard is asked not to wait for the shared
                 // database lock.
                 using (var dis = await _databaseSemaphore.GaurdAsync(awaitOnSemaphore, $"ContactusBusiness/{nameof(SaveAsync)}",
-                           token: new[] { token }))
+                           tokens: new[] { token }))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {
@@ -590,7 +590,7 @@ namespace EntityCache.Business
                 // Delivery results are written under the same shared database lock as saves, so a
                 // result cannot interleave with a save of any submission.
                 using (var dis = await _databaseSemaphore.GaurdAsync(true, $"{nameof(ContactUsBusiness)}/{nameof(SetSaveResultAsync)}",
-                           token: new[] { token }))
+                           tokens: new[] { token }))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

@@ -43,7 +43,7 @@ namespace EntityCache.Business
                 var lToken = this._sendToken.Token;
                 // Either the caller's token or the superseding token can end the wait. The guard
                 // is given a 60000 ms timeout.
-                using var dis = await Utilities.GaurdAsync(this._sendToServerSemaphore, true, $"ContactUsBusiness/{nameof(Send2ServerAsync)}", 60000, token, lToken);
+                using var dis = await PacketParser.Utilities.GaurdAsync(this._sendToServerSemaphore, true, $"ContactUsBusiness/{nameof(Send2ServerAsync)}", 60000, token, lToken);
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled("", "", $"{nameof(Send2ServerAsync)}");
                 var paks = PacketParser.Entities.WebContactUs.GenerateSaveRequest(new List<PacketParser.Entities.WebContactUs>
                 {
@@ -82,7 +82,7 @@ namespace EntityCache.Business
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable;
                 // _databaseSemaphore is static, so SaveAsync and SetSaveResultAsync are serialized
                 // across all instances.
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"ContactusBusiness/{nameof(SaveAsync)}", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"ContactusBusiness/{nameof(SaveAsync)}", 60000, token);
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled("", "", $"{nameof(SaveAsync)}");
                 if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
                 // This is set even when the caller owns the transaction. In that case finally
@@ -353,7 +353,7 @@ namespace EntityCache.Business
             var ret = new BusinessLayer.ReturnedSaveFuncInfo();
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, $"ContactUsBusiness/{nameof(SetSaveResultAsync)}", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, $"ContactUsBusiness/{nameof(SetSaveResultAsync)}", 60000, token);
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled("", "", $"{nameof(SetSaveResultAsync)}");
                 if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IContact.SetSaveResult(item, token, tryCount, tranName));

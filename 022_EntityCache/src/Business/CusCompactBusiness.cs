@@ -746,7 +746,7 @@ namespace EntityCache.Business
             CancellationToken token = default)
         {
             return await ClsCache.GetCache(contextGuid).CacheRepository.ICustomerCompact.CountWithThisTitleAsync(
-                guid, token);
+                guid, token, "");
         }
 
         /// <summary>
@@ -790,7 +790,7 @@ namespace EntityCache.Business
 
             #endregion
 
-            UserSettings.UserCustomerSettings set = null;
+            PacketParser.Settings.Accounting.UserSettings.UserCustomerSettings set = null;
 
             try
             {

@@ -21,7 +21,7 @@ using Serilog;
 namespace EntityCache.Business
 {
 
-    public class CusGroupBusiness : BaseBusiness<CusGroupBusiness>, ICusGroup
+    public class CusGroupBusiness : BaseBusiness<CusGroupBusiness>, ICusGroup, IDeliverableEntity, IHasGuid
     {
         private IEnumerable<CusCompactBusiness> customers;
         public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).AccDatabaseManager;
@@ -189,7 +189,7 @@ UpdatedGroupGuid:{TafsilGroupGuid}");
                     // _databaseSemaphore run one at a time across every instance and context. The
                     // guard waits up to 60000 ms; awaitOnSemaphore is passed through to decide
                     // whether to wait for it.
-                    using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $@"CusGroupBusiness/SaveAsync", 60000, token))
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $@"CusGroupBusiness/SaveAsync", 60000, token))
                     {
                         if (dis.Token.IsCancellationRequested)
                         {
@@ -704,7 +704,7 @@ EntityName:{obj?.Name}");
                     _sendToken?.Cancel();
                     _sendToken = new CancellationTokenSource();
                     var customCancelToke = _sendToken.Token;
-                    using (var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true,
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true,
                                $@"CusGroupBusiness/Send2ServerAsync", 60000, token, customCancelToke))
                     {
                         if (dis.Token.IsCancellationRequested)
@@ -801,7 +801,7 @@ EntityName:{obj?.Name}");
             var ret = new ReturnedSaveFuncInfo();
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, $@"CusGroupBusiness/SaveRangeForHesabyarAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, $@"CusGroupBusiness/SaveRangeForHesabyarAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

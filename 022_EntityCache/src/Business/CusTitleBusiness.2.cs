@@ -24,7 +24,7 @@ namespace EntityCache.Business
     /// A customer title kept in the local cache. It validates and saves itself in a transaction,
     /// and then sends itself to the server and stores the server's reply.
     /// </summary>
-    public class CusTitleBusiness : BaseBusiness<CusTitleBusiness>, ICusTitle, ISyncFromClient2Server<CusTitleBusiness>, IEditableDelivery
+    public class CusTitleBusiness : BaseBusiness<CusTitleBusiness>, ICusTitle, ISyncFromClient2Server<CusTitleBusiness>, IEditableDelivery, IHasGuid
     {
         #region properties
         /// <summary>
@@ -64,7 +64,7 @@ namespace EntityCache.Business
             {
                 // The database semaphore is static, so saves of every CusTitleBusiness instance
                 // run one at a time across all contexts. The wait is limited to 60 000 ms.
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CusTitleBusiness/SaveAsync", 60_000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CusTitleBusiness/SaveAsync", 60_000, token);
                 // The sendToServer request is honoured only while the cache buffer is enabled;
                 // otherwise the title is saved locally and not sent.
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable;
@@ -509,7 +509,7 @@ namespace EntityCache.Business
                 _sendToken?.Cancel();
                 _sendToken = new CancellationTokenSource();
                 var sendTkn = _sendToken.Token;
-                using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "CusTitelBusiness/Send2ServerAsync", 60_000, token, sendTkn);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "CusTitelBusiness/Send2ServerAsync", 60_000, token, sendTkn);
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled(nameof(CusTitleBusiness));
                 var lst = new List<WebCusTitle>();

@@ -98,7 +98,7 @@ namespace EntityCache.Business
             bool transactionHasBeenCreated = false;
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CusTitleBusiness/SaveAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CusTitleBusiness/SaveAsync", 60000, token);
                 // Sending is dropped when the cache buffer is off, even if the caller asked for
                 // it.
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable;
@@ -493,7 +493,7 @@ namespace EntityCache.Business
                 _sendToken?.Cancel();
                 _sendToken = new CancellationTokenSource();
                 CancellationToken sendTkn = _sendToken.Token;
-                using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "CusTitelBusiness/Send2ServerAsync", 60000, token, sendTkn);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "CusTitelBusiness/Send2ServerAsync", 60000, token, sendTkn);
 
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();

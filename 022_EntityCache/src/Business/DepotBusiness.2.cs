@@ -24,7 +24,7 @@ namespace EntityCache.Business
     /// Warehouse entity with its validation, transactional save and remove, and server sync.
     /// ContextGuid selects the cache and database it works on.
     /// </summary>
-    public class DepotBusiness : BaseBusiness<DepotBusiness> , IDepot
+    public class DepotBusiness : BaseBusiness<DepotBusiness> , IDepot, IDeliverableEntity, IHasJustGuid
     {
         #region Property
         public Guid Guid { get; set ; }
@@ -235,7 +235,7 @@ namespace EntityCache.Business
                 if (autoTran && transactionHasBeenCreated)
                 {
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny
-                        (this.ContextGuid, tran_Name: tranName!, hasError: ret.HasError,_autoTran: true));
+                        (this.ContextGuid, tranName: tranName!, isRollBack: ret.HasError));
                 }
                 // Sending happens only after the transaction is settled and only when nothing
                 // failed. With await4Send false the send runs detached and its result is dropped.
@@ -290,7 +290,7 @@ namespace EntityCache.Business
                 if (autoTran)
                 {
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny
-                        (this.ContextGuid , tran_Name: tranName!, hasError: ret.HasError,_autoTran: true));
+                        (this.ContextGuid , tranName: tranName!, isRollBack: ret.HasError));
                 }
             }
             return ret;
@@ -325,7 +325,7 @@ namespace EntityCache.Business
                 if (autoTran)
                 {
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny
-                        (contextGuid, tran_Name: tranName!, hasError: ret.HasError,_autoTran: true));
+                        (contextGuid, tranName: tranName!, isRollBack: ret.HasError));
                 }
             }
             return ret;
@@ -452,7 +452,7 @@ namespace EntityCache.Business
             {
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(this.ContextGuid, tran_Name: tranName! , hasError: ret.HasError, _autoTran: true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(this.ContextGuid, tranName: tranName! , isRollBack: ret.HasError));
                 }
             }
             return ret;

@@ -135,7 +135,7 @@ namespace EntityCache.Business
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable;
                 // _databaseSemaphore is static, so saves of every DescBusiness in every context
                 // run one at a time. SetSaveResultAsync takes the same lock.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"DescBusinesss/{nameof(SaveAsync)}", tkns: new CancellationToken[] { token }))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"DescBusinesss/{nameof(SaveAsync)}", tokens: new CancellationToken[] { token }))
                 {
                     if (dis.Token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
                     if (autoTran) { ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName)); }
@@ -189,7 +189,7 @@ namespace EntityCache.Business
                 var delToken = _sendToken.Token;
                 // The wait is cancelled by either the caller's token or a newer send on this
                 // instance.
-                using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, $"{nameof(DescBusiness)}/{nameof(Send2ServerAsync)}", tkns: new CancellationToken[] { token,delToken});
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, $"{nameof(DescBusiness)}/{nameof(Send2ServerAsync)}", tokens: new CancellationToken[] { token,delToken});
                 {
                     if (dis.Token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
                     var context = new List<WebDesc>();
@@ -412,7 +412,7 @@ namespace EntityCache.Business
                 Modified = DateTime.Now;
                 // The same static lock as SaveAsync keeps a server confirmation from interleaving
                 // with a local save.
-                using (await Utilities.GaurdAsync(_databaseSemaphore, true, $"Desc/{nameof(SetSaveResultAsync)}", tkns: new CancellationToken[] { token }))
+                using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, $"Desc/{nameof(SetSaveResultAsync)}", tokens: new CancellationToken[] { token }))
                 {
                     // Begins a transaction even when the caller passed tranName. In that case the
                     // caller, not this method, settles the outcome.

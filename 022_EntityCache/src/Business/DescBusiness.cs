@@ -110,7 +110,7 @@ namespace EntityCache.Business
 			{
 				// Sending is dropped when the buffer is disabled, whatever the caller asked for.
 				sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable;
-				using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "DescBusinesss/SaveAsync", 60000, token))
+				using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "DescBusinesss/SaveAsync", 60000, token))
 				{
 					if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
 					if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
@@ -160,7 +160,7 @@ namespace EntityCache.Business
 				_sendToken?.Cancel();
 				_sendToken = new CancellationTokenSource();
                 var sendTkn = _sendToken.Token;
-				using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "DescBusiness/Send2ServerAsync", 60000, token, sendTkn);
+				using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "DescBusiness/Send2ServerAsync", 60000, token, sendTkn);
 
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                 var items = new List<WebDesc> { await ToWebItemAsync() };
@@ -360,7 +360,7 @@ namespace EntityCache.Business
 			{
 				// Modified takes local time before the save result is written.
 				Modified = DateTime.Now;
-				using (await Utilities.GaurdAsync(_databaseSemaphore, true, "Desc/SetSaveResultAsync", 60000, token))
+				using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "Desc/SetSaveResultAsync", 60000, token))
 				{
 					ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
 					ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDesc.SetSaveResult(item, token, tryCount, tranName));

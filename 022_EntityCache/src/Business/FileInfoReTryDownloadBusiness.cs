@@ -55,7 +55,7 @@ namespace EntityCache.Business
             bool transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(FileInfoReTryDownloadBusiness)}/{nameof(SaveAsync)}", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(FileInfoReTryDownloadBusiness)}/{nameof(SaveAsync)}", 60000, token))
                 {
                     // The gate can return with its token already cancelled. In that case nothing
                     // is written and no transaction is opened.

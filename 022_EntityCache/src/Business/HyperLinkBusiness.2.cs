@@ -112,7 +112,7 @@ namespace EntityCache.Business
             {
                 // Waits on the shared semaphore for up to 60000 ms; awaitOnSemaphore is passed
                 // through to the guard.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(HyperLinkBusiness)}/{nameof(SaveAsync)}",60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(HyperLinkBusiness)}/{nameof(SaveAsync)}",60000, token))
                 {
                     // Returns before any transaction begins, so finally finds no transaction to
                     // end.

@@ -91,7 +91,7 @@ namespace EntityCache.Business
             {
                 // Saves from every instance and context queue on one static semaphore. The
                 // cancellation check runs only after the guard is acquired.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "HyperLinkBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "HyperLinkBusiness/SaveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                     if (autoTran)

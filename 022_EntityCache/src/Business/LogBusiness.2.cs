@@ -2,6 +2,7 @@ using EntityCache.Interfaces;
 using Newtonsoft.Json;
 using Ninject;
 using PacketParser;
+using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using System;
@@ -15,7 +16,7 @@ namespace EntityCache.Business
     using Core;
     using Mapping.BusinessMappers;
 
-    public class LogBusiness : IObserver,IDisposable, ILog
+    public class LogBusiness : IObserver,IDisposable, ILog, IHasContext
     {
         /// <summary>
         /// Shared batch buffer, created lazily by ConfigWatcher. Only the cache's aggregator
@@ -303,7 +304,7 @@ namespace EntityCache.Business
             finally
             {
                 if (autoTran == true)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, roleBack: ret.HasError, true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, isRollBack: ret.HasError, true));
             }
             return ret;
         }

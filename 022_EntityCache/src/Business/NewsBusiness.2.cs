@@ -1,3 +1,4 @@
+using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using System;
@@ -10,7 +11,7 @@ namespace EntityCache.Business
     using Core;
     using PacketParser;
 
-    public class NewsBusiness : Serializable<NewsBusiness>, INews
+    public class NewsBusiness : Serializable<NewsBusiness>, INews, IHasContext
     {
         /// <summary>
         /// One lock for all NewsBusiness instances, so saves and range saves in any context run one
@@ -171,7 +172,7 @@ namespace EntityCache.Business
             finally
             {
                 if (autoTran == true && transactionHasBeenCreated)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, roleBack: ret.HasError, true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, isRollBack: ret.HasError, true));
             }
             return ret;
         }
@@ -201,7 +202,7 @@ namespace EntityCache.Business
             finally
             {
                 if (autoTran == true)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, roleBack: ret.HasError, true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, isRollBack: ret.HasError, true));
             }
             return ret;
         }
@@ -264,7 +265,7 @@ namespace EntityCache.Business
             finally
             {
                 if (autoTran == true)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, roleBack: ret.HasError, true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, isRollBack: ret.HasError, true));
             }
             return ret;
         }
@@ -276,7 +277,7 @@ namespace EntityCache.Business
 
         public static Task<IEnumerable<NewsBusiness>> GetAllByTypeCategoryAsync(string contextGuid, NewsType type, string category, bool? status = true, CancellationToken token = default(CancellationToken))
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.INews.GetAllByTypeCategoryAsync(type, category, status, token);
+            return ClsCache.GetCache(contextGuid).CacheRepository.INews.GetAllByTypeCategoryAsync(type, category, status, token, "");
         }
 
         public static Task<int> DbCountAsync(string contextGuid, bool? status = null, CancellationToken token = default(CancellationToken), string tranName = "")
@@ -288,18 +289,18 @@ namespace EntityCache.Business
         {
             // The null-conditional returns a null Task when INews is missing, and awaiting that
             // throws.
-            return ClsCache.GetCache(contextGuid).CacheRepository.INews?.GetAllByTypeAsync(type, status, token);
+            return ClsCache.GetCache(contextGuid).CacheRepository.INews?.GetAllByTypeAsync(type, status, token, "");
         }
 
         public static Task<IEnumerable<NewsBusiness>> GetByTypeAsync(string contextGuid, NewsType type, bool? status = true, CancellationToken token = default(CancellationToken))
         {
             // Runs the same query as GetAllByTypeAsync.
-            return ClsCache.GetCache(contextGuid).CacheRepository.INews?.GetAllByTypeAsync(type, status, token);
+            return ClsCache.GetCache(contextGuid).CacheRepository.INews?.GetAllByTypeAsync(type, status, token, "");
         }
 
         public static Task<IEnumerable<NewsBusiness>> GetByCategoryAsync(string contextGuid, string catetory, bool? status = true, CancellationToken token = default(CancellationToken))
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.INews.GetByCategoryAsync(catetory, status, token);
+            return ClsCache.GetCache(contextGuid).CacheRepository.INews.GetByCategoryAsync(catetory, status, token, "");
         }
     }
 }

@@ -11,6 +11,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Log = Serilog.Log;
+using PacketParser;
 
 namespace EntityCache.Business
 {

@@ -19,6 +19,7 @@ using PacketParser.Entities.MetaData;
 using EntityCache.Utilities;
 
 using EntityCache.Business.Accounting;
+using Log = Serilog.Log;
 namespace EntityCache.Business
 {
     public partial class OrderBusiness : BaseSanadBusiness<OrderBusiness>, IOrder, IOrderV5
@@ -54,7 +55,7 @@ namespace EntityCache.Business
                                 default(EnSystem), ct);
                         }
 
-                        var s = (await _tolid.GetExportListAsync(default(EnSystem), ct: ct))?.ListKala;
+                        var s = (await _tolid.GetExportListAsync(default(EnSystem), token: ct))?.ListKala;
                         // When no export lines remain, _tolid is dropped so later removals skip
                         // this block.
                         if ((s?.Any()).GetValueOrDefault() == false)

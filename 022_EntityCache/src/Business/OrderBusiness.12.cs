@@ -17,6 +17,7 @@ using PacketParser.Filters;
 using PacketParser.Filters.Configs;
 using PacketParser.Settings.Accounting;
 using Serilog;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {

@@ -15,6 +15,7 @@ using System.Threading.Tasks;
 using EntityCache.Business.Core;
 using EntityCache.Entities;
 using EntityCache.Interfaces;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {

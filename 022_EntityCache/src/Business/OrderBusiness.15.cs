@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {

@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using EntityCache.Business.Accounting;
 using EntityCache.Interfaces;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {

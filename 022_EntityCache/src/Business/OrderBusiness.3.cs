@@ -125,13 +125,13 @@ public partial class OrderBusiness : BaseSanadBusiness<OrderBusiness>, IOrder
             await cache1.CacheRepository.IOrder.GetNextDailyFactorNoAsync(dateM,token,tranName);
     }
 
-    private async Task SetDailyFactorNoAsync(CancellationToken token,string tranName)
+    private async Task SetDailyFactorNoOnceAsync(CancellationToken token,string tranName)
     {
         // A number above zero is already assigned and is kept, so saving again does not take a new
         // daily number.
-        if (FactorDailyNumber > 0)
+        if (DailyFactorNo > 0)
             return;
-        FactorDailyNumber = await GetNextDailyFactorNoAsync(ContextGuid,SanadDateMiladi, token,tranName);
+        DailyFactorNo = await GetNextDailyFactorNoAsync(ContextGuid,GetDate(), token,tranName);
     }
     #endregion
 }

@@ -26,6 +26,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {
@@ -151,7 +152,7 @@ namespace EntityCache.Business
                 // line records progress for the error log in catch.
                 line = 1;
                 // Semaphore ile قفل گذاری برای جلوگیری از چند بار کلیک کردن برای ذخیره
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "OrderBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "OrderBusiness/SaveAsync", 60000, token))
                 {
                     line = 2;
                     sb.AppendLine($"Semaphore Has Been Taken {tempSw.ElapsedMilliseconds} ms");

@@ -50,7 +50,7 @@ namespace EntityCache.Business
                       DateM = GetDate().AddMilliseconds(500), //تا تراکنش کوچکتر نشود
                       Guid = sanad?.Guid ?? Guid.NewGuid(),
                       SanadNo = SanadNo,
-                      SanadType = SanadType.SanadHesabdari
+                      SanadType = PacketParser.Entities.SanadType.SanadHesabdari
                     };
                 }
                 else
@@ -70,7 +70,7 @@ namespace EntityCache.Business
                         DateM = GetDate().AddMilliseconds(500), //تا تراکنش کوچکتر نشود
                         Guid = sanad?.Guid ?? Guid.NewGuid(),
                         SanadNo = SanadNo,
-                        SanadType = SanadType.SanadHesabdari
+                        SanadType = PacketParser.Entities.SanadType.SanadHesabdari
                     };
                 }
 

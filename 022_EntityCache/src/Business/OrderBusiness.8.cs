@@ -14,6 +14,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using Serilog;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {

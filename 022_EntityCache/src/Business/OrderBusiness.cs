@@ -30,6 +30,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
+using Log = Serilog.Log;
 
 
 namespace EntityCache.Business

@@ -73,7 +73,7 @@ namespace EntityCache.Business
 
                     if (this._productGuid != Guid.Empty && this.MasterOrder != null && system == EnSystem.Sepidar)
                     {
-                        CacheRepository cacheRepo = ClsCache.GetCache(this.ContextGuid);
+                        var cacheRepo = ClsCache.GetCache(this.ContextGuid);
 
                         if (cacheRepo.Source != ENSource.PayanehCentral)
                         {

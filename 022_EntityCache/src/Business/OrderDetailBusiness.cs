@@ -7,6 +7,7 @@ using EntityCache.Business.Accounting;
 using EntityCache.Utilities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;

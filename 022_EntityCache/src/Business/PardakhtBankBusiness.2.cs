@@ -22,6 +22,9 @@ namespace EntityCache.Business
     /// </summary>
     public class PardakhtBankBusiness: BaseKhazaneDetail, IPardakhtBank, IParDarDet, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IHasWage
     {
+        public new decimal Price { get => base.Price; set => SetPrice(EnSystem.None, value); }
+        public string Description { get => RowDesc; set => RowDesc = value; }
+        public string ShortDescription => Description;
         private string _number;
         private Guid moeinGuid;
         private Guid? decimalGuid;

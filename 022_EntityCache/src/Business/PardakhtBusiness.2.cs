@@ -15,6 +15,7 @@ using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Serilog;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {

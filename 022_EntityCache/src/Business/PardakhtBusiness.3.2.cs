@@ -15,6 +15,7 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Generic;
 using System.Linq;

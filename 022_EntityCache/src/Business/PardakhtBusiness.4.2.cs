@@ -61,7 +61,7 @@ namespace EntityCache.Business
 
                     // Waits up to 60000 ms for the database semaphore, so concurrent saves in this
                     // context run one at a time.
-                    using (var semaphore = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "PardakhtBusiness/SaveAsync", 60000, token))
+                    using (var semaphore = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "PardakhtBusiness/SaveAsync", 60000, token))
                     {
                         if (semaphore.Token.IsCancellationRequested)
                             return result.AddErrorTokenIsCancelled();

@@ -13,6 +13,7 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
 using PacketParser.Settings;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Buffers;
 using System.Collections.Concurrent;
@@ -45,6 +46,17 @@ namespace EntityCache.Business
 
     public class PardakhtCheckMBusiness : BaseKhazaneDetail, IPardakhtCheckM, IParDarDet, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, System.ComponentModel.INotifyPropertyChanged
     {
+        public new decimal Price { get => base.Price; set => SetPrice(EnSystem.None, value); }
+        public string Description { get => RowDesc; set => RowDesc = value; }
+        public string ShortDescription => Description;
+        /// <summary>
+        /// The handed-on customer cheque by number and due date.
+        /// </summary>
+        public override async Task<string> GetShortDescriptionAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            var cheque = await ReceptionCheckBusiness.GetAsync(ContextGuid, GuidCheck, token, tranName);
+            return cheque == null ? "" : $"چک شماره {cheque.Number} سررسید {cheque.DateSh}";
+        }
         public override PacketParser.Entities.KhazaneType Type
         {
             get

@@ -18,6 +18,9 @@ namespace EntityCache.Business
     /// </summary>
     public class PardakhtNaghdBusiness : BaseKhazaneDetail, IPardakhtNaghd, IParDarDet
     {
+        public new decimal Price { get => base.Price; set => SetPrice(EnSystem.None, value); }
+        public string Description { get => RowDesc; set => RowDesc = value; }
+        public string ShortDescription => Description;
         private string _desc = "";
 
         public override KhazaneType Type => KhazaneType.PardakhtNaghd;
@@ -57,7 +60,7 @@ namespace EntityCache.Business
             {
                 if (moeinGuid == Guid.Empty)
                 {
-                    moeinGuid = DefaultsCoding.ParentDefaults.MoeinCoding.CLSMoein7;
+                    moeinGuid = PacketParser.DefaultsCoding.ParentDefaults.MoeinCoding.CLSMoein7;
                 }
                 return moeinGuid;
             }

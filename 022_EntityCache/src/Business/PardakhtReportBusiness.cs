@@ -14,6 +14,7 @@ using PacketParser.EventArgs;
 using PacketParser.Entities;
 using Newtonsoft.Json;
 using Serilog;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {

@@ -253,7 +253,7 @@ namespace EntityCache.Business
 
                 // Waits up to 60000 ms for the shared semaphore, which is released when dis is
                 // disposed at the end of the try.
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
                      "PrdAnbarRelationBusiness/SaveAsync", 60000, token);
                 line = 1;
 

@@ -62,7 +62,7 @@ namespace EntityCache.Business
                     // From here on the lock item's token replaces the caller's, so the checks
                     // below follow that token.
                     token = lockItem.Token;
-                    using (var guard = await Utilities.GaurdAsync(lockItem.Semaphore, true,
+                    using (var guard = await PacketParser.Utilities.GaurdAsync(lockItem.Semaphore, true,
                                $"{nameof(ProductBusiness)}/{nameof(Send2ServerAsync)}", 60000,
                                token, _send2ServerToken.Token))
                     {
@@ -136,7 +136,7 @@ namespace EntityCache.Business
             }
         }
     }
-    class clsProductAttribute
+    public class clsProductAttribute
     {
         public string Name { get; private set; }
         public Guid AttributeValueGuid { get; private set; }
@@ -149,7 +149,7 @@ namespace EntityCache.Business
             Ordinal = index;
         }
     }
-    class clsProductAttributeName
+    public class clsProductAttributeName
     {
         public string Name { get; private set; }
         public List<Guid> AttributeValueGuidList { get; private set; }

@@ -13,8 +13,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static PacketParser.Enums;
-using CSVReport = PacketParser.Enums.CSVReport;
 using EntityCache.Business.Core;
 using EntityCache.Interfaces;
 

@@ -9,7 +9,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using System;
-using System.Epsylon.Packets.Utility;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;

@@ -15,8 +15,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static EntityCache.EntityUpdate.NewBusinessComparer;
-using static PacketParser.BusinessLayer.BusinessLayer;
 
 namespace EntityCache.Business
 {

@@ -459,8 +459,8 @@ namespace EntityCache.Business
                 // HasError. The full-text index is refreshed only after a successful Server save.
                 if (tranCreated)
                 {
-                    retSaveFunc.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, retSaveFunc.HasError, isFinal: true));
-                    retSaveFunc.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, retSaveFunc.HasError, isFinal: true));
+                    retSaveFunc.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, retSaveFunc.HasError, disposeContext: true));
+                    retSaveFunc.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, retSaveFunc.HasError, disposeContext: true));
 
                     if (!retSaveFunc.HasError && system == EnSystem.Server)
                     {

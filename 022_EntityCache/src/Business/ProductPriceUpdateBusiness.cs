@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace EntityCache.Business
+namespace EntityCache.Business.Accounting
 {
     public class ProductPriceUpdateBusiness : IProductPriceUpdate
     {
@@ -101,7 +101,7 @@ namespace EntityCache.Business
             {
                 // The wait on the semaphore is limited to 60000 ms and to the token. If
                 // awaitOnSemaphore is false, whether it waits is up to GaurdAsync.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(ProductPriceUpdateBusiness)}/{nameof(SaveAsync)}", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(ProductPriceUpdateBusiness)}/{nameof(SaveAsync)}", 60000, token))
                 {
                     // The token checked here is the guard's own token, which can be cancelled even
                     // when the caller's token is not.

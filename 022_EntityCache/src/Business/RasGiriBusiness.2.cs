@@ -376,7 +376,7 @@ namespace EntityCache.Business
             {
                 // A single static semaphore serializes saves of all documents across contexts. If
                 // awaitOnSemaphore is false, the guard decides whether to skip waiting.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(RasGiriBusiness) + "/" + nameof(SaveAsync), token: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(RasGiriBusiness) + "/" + nameof(SaveAsync), token: token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

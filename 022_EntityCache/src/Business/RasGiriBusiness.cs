@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business
 {
-    public class RasGiriBusiness : Serializable<RasGiriBusiness>, IRasGiri
+    public class RasGiriBusiness : Serializable<RasGiriBusiness>, IRasGiri, IHasContext
     {
         /// <summary>
         /// Static, so saves from all instances run one at a time.
@@ -33,8 +33,8 @@ namespace EntityCache.Business
         public Guid Guid { get; set; }
         public bool Status { get; set; } = true;
         public DateTime Modified { get; set; }
-        public string Title { get; private set; }
-        public string Description { get; private set; }
+        public string Title { get; set; }
+        public string Description { get; set; }
 
         [JsonIgnore]
         public IReadOnlyCollection<RasGiriDetBusiness> Items
@@ -56,7 +56,7 @@ namespace EntityCache.Business
         public DateTime DateM
         {
             get => dateM;
-            private set
+            set
             {
                 dateM = value;
                 if (Items?.Any() == true)
@@ -86,11 +86,11 @@ namespace EntityCache.Business
             }
         }
         public string BaseDateSh => Calendar.MiladiToShamsi(BaseDateM);
-        public int DayCount { get; private set; }
-        public int RecordCount { get; private set; }
-        public decimal Sood_Mounthly { get; private set; }
+        public int DayCount { get; set; }
+        public int RecordCount { get; set; }
+        public decimal Sood_Mounthly { get; set; }
         public decimal Mounth { get; private set; }
-        public decimal Sood_Total { get; private set; }
+        public decimal Sood_Total { get; set; }
         public decimal Sood_Percent
         {
             get => sood_Percent; set
@@ -99,7 +99,7 @@ namespace EntityCache.Business
                 Calc();
             }
         }
-        public decimal Total_Sum { get; private set; }
+        public decimal Total_Sum { get; set; }
         #endregion
 
         #region Creator , GardeshHesandGuid

@@ -19,7 +19,7 @@ namespace EntityCache.Business
     /// Detail line of a merged document. Each line holds one dated amount and its day deviation
     /// from the master's base date and from its computed due date.
     /// </summary>
-    public class RasGiriDetBusiness : Serializable<RasGiriDetBusiness>, IRasGiriDet, INotifyPropertyChanged
+    public class RasGiriDetBusiness : Serializable<RasGiriDetBusiness>, IRasGiriDet, INotifyPropertyChanged, IHasContext
     {
         #region Events
 
@@ -111,6 +111,8 @@ namespace EntityCache.Business
                 return (decimal)(int)DateM.Subtract(EnherafBaseDate).TotalDays;
             }
         }
+        // Derived from the dates, so a value given through the interface is not kept.
+        decimal IRasGiriDet.Enheraf { get => Enheraf; set { } }
         public decimal EnherafAsRas
         {
             get
@@ -169,7 +171,7 @@ namespace EntityCache.Business
             bool transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(RasGiriDetBusiness) + "/" + nameof(SaveAsync), token: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(RasGiriDetBusiness) + "/" + nameof(SaveAsync), token: token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

@@ -115,7 +115,7 @@ namespace EntityCache.Business
             var transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "RasGiriDetBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "RasGiriDetBusiness/SaveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

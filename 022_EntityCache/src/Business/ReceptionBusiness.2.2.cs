@@ -1,6 +1,5 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
-using EntityCache.Database;
 using EntityCache.DescriptionParser;
 using EntityCache.Entities;
 using EntityCache.Interfaces;
@@ -12,8 +11,8 @@ using PacketParser.BusinessLayer.Interfaces;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Settings.Accounting;
-using PacketParser.Views.Accounting;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Generic;
 using System.Linq;

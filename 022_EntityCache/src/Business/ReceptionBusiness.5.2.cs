@@ -1,27 +1,10 @@
-using EntityCache.Business.Accounting.Order;
 using EntityCache.Business.Accounting.Sanad;
 using EntityCache.Entities;
 using PacketParser.BusinessLayer;
-using EntityCache.Requests.Request;
-using EntityCache.Responses.Response;
-using EntityCache.WebService.Cache;
 using EntityCache.WebService.Repository;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.Sanad;
-using PacketParser.Entities.Sanad.Accounting.Sanad;
-using PacketParser.Entities.Sanad.Accounting.Sanad.CoreFiscalPeriod;
-using PacketParser.Entities.Sanad.Accounting.Sanad.Exception;
-using PacketParser.Entities.Sanad.Accounting.TemporaryEntitiesBusiness;
-using PacketParser.Entities.Sanad.DocumentType;
-using PacketParser.Entities.SanadStatusReport;
-using PacketParser.Services;
-using PacketParser.Services.Accounting.Request;
-using PacketParser.Services.Report.Request;
 using static PacketParser.Utilities;
-using PacketParser.Utilities.Array;
-using PacketParser.Utilities.Json;
-using PacketParser.Utilities.Json.NetCoreConverter.TableOperation;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -29,11 +12,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Core;
 using EntityCache.Business.Report;
-using EntityCache.Business.Report.Khazane;
 using EntityCache.Core;
 using EntityCache.Interfaces;
-using PacketParser.Entities.Sanad.FiscalYear;
 using Serilog;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business
 {

@@ -12,8 +12,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.MetaData;
 using PacketParser.EventArgs.Sanad;
 using static PacketParser.Utilities;
-using PacketParser.Utilities.Result;
-using PacketParser.Utilities.UniqueIdGenerator;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
 using EntityCache.Core;
@@ -21,6 +19,7 @@ using EntityCache.Entities;
 using EntityCache.Interfaces;
 using EntityCache.Utilities;
 using Serilog;
+using Log = Serilog.Log;
 
 #pragma warning disable 8632
 
@@ -456,7 +455,7 @@ namespace EntityCache.Business
                 if (_guid == Guid.Empty)
                 {
                     _guid = Guid.NewGuid();
-                    ClsCache.GetCache(ContextGuid).CacheRepository.IReception.Add2CacheAsync(this);
+                    ClsCache.GetCache(ContextGuid).CacheRepository.IReception.Add2CacheAsync(this, default);
                 }
 
                 return _guid;

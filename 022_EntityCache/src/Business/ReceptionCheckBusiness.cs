@@ -28,6 +28,10 @@ namespace EntityCache.Business
 {
     public class ReceptionCheckBusiness : BaseKhazaneDetail, IReceptionCheck
     {
+        public new decimal Price { get => base.Price; set => SetPrice(EnSystem.None, value); }
+        public string ShortDescription => Description;
+        Guid IReceptionCheck.MasterGuid { get => MasterGuid ?? Guid.Empty; set => MasterGuid = value; }
+        Guid IHasMasterGuid.MasterGuid { get => MasterGuid ?? Guid.Empty; set => MasterGuid = value; }
         public override KhazaneType Type
         {
             // Personal cheques map to Shakhsi and all others to Eshkhas.
@@ -430,7 +434,7 @@ namespace EntityCache.Business
         }
 
 
-        public static async Task<IEnumerable<ReceptionCheckReportBusiness>> GetAllAsync(string contextGuid, ReceptionChequeFilter filter, CancellationToken token, string tranName = "")
+        public static async Task<IEnumerable<ReceptionCheckReportBusiness>> GetAllAsync(string contextGuid, ReceptionChequeFilter filter, CancellationToken token = default, string tranName = "")
         {
             var ret = await ClsCache.GetCache(contextGuid).CacheRepository.IReceptionCheckRepository.GetAllAsync(filter, token, tranName);
             return ret;

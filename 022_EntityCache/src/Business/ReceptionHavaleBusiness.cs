@@ -13,6 +13,9 @@ namespace EntityCache.Business
 {
     public class ReceptionHavaleBusiness : Accounting.BaseKhazaneDetail, IReceptionHavale
     {
+        public new decimal Price { get => base.Price; set => SetPrice(EnSystem.None, value); }
+        public string ShortDescription => Description;
+        ENHavaleType IReceptionHavale.Type { get => HavaleType; set => HavaleType = value; }
         #region سفت کاری شده
 
         private Guid moeinGuid ;

@@ -18,6 +18,8 @@ namespace EntityCache.Business
     /// </summary>
     public class ReceptionNaghdBusiness : BaseKhazaneDetail, IReceptionNaghd
     {
+        public new decimal Price { get => base.Price; set => SetPrice(EnSystem.None, value); }
+        public string ShortDescription => Description;
         public override KhazaneType Type
         {
             get => KhazaneType.Naghd;

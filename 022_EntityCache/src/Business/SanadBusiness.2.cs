@@ -17,6 +17,7 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Settings.Accounting;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -102,7 +103,7 @@ namespace EntityCache.Business
 			{
 				// Beginning the transaction and sorting both run under the shared database
 				// semaphore.
-				using (await _databaseSemaphore.GaurdAsync(token))
+				using (await _databaseSemaphore.GaurdAsync(true, token: token))
 				{
 					if (autoCommit)
 						res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
@@ -136,7 +137,7 @@ namespace EntityCache.Business
 				tranName = $"SanadBusiness_ChangeSanadSt_{Guid.NewGuid()}";
 			try
 			{
-				using var dis = await _databaseSemaphore.GaurdAsync(token);
+				using var dis = await _databaseSemaphore.GaurdAsync(true, token: token);
 				// If cancellation is seen after the guard is acquired, the method returns with an
 				// error before any transaction is begun.
 				if (dis.Token.IsCancellationRequested)
@@ -187,7 +188,7 @@ namespace EntityCache.Business
 				await Task.WhenAll(KolBusiness.ResendNotSents(ContextGuid,token,"",5),
 								   MoeinBusiness.ResendNotSentsAsync(ContextGuid, token, "", 20),
 								   TafsilBusiness.ResendNotSentsAsync(ContextGuid, token, "", 20),
-								   AccountBusiness.ResendNotSentsAsync(ContextGuid, token: token));
+								   AccountBusiness.ResendNotSentsAsync(ContextGuid, EnSystem.Accounting, token: token));
 			}
 			catch (Exception ex)
 			{
@@ -267,7 +268,7 @@ namespace EntityCache.Business
 				if (ListSanad_Det?.Any() == true)
 					foreach (var item in ListSanad_Det)
 					{
-						ret.AddReturnedValue(item.CheckValidation(system, rowNo, isDeleteAction));
+						ret.AddReturnedValue(item.CheckValidation(system, rowNo, isDeleteAction, tranName));
 						rowNo++;
 					}
 				else if(!isDeleteAction)

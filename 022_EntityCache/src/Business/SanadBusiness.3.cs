@@ -14,9 +14,9 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
-using DaldavikHelper = EntityCache.Helpers.DaldavikHelper;
 using PacketParser.DefaultsCoding;
 using Serilog;
+using Log = Serilog.Log;
 using System.Runtime.InteropServices;
 using System.Diagnostics.CodeAnalysis;
 
@@ -39,7 +39,7 @@ namespace EntityCache.Business
                 // Null when the lookup returns null, and the loop below then does nothing.
                 var sanadBardashts =
                     (await TafsilBusiness.GetAllAsync(contextGuid, EnSystem.Accounting,
-                         new TafsilFilter() { HesabType = HesabType.SanadBardasht }, token, tran: tranName))?
+                         new TafsilFilter() { HesabType = HesabType.SanadBardasht }, token, tranName: tranName))?
                 .Select(q => q.Guid)
                 .ToList();
 
@@ -48,7 +48,7 @@ namespace EntityCache.Business
                         tempType: SanadType.BardashtInternational);
 
                 var listAccountsDet =
-                    (await AccountBusiness.GetAllAsync(contextGuid, tafsilGuidList: sanadBardashts, withoutDetail: true,
+                    (await AccountBusiness.GetAllAsync(contextGuid, tafsilGuidList: sanadBardashts,
                         token: token, tranName: tranName))
                     ?.ToList();
 
@@ -81,7 +81,7 @@ namespace EntityCache.Business
                 if ((bardashMoein?.Account ?? 0) != 0)
                 {
                     var moeinAccounts = (await AccountBusiness.GetAllAsync(contextGuid, bardashMoein.Guid,
-                        withoutDetail: true, token: token, tranName: tranName))?.ToList();
+                        null, token: token, tranName: tranName))?.ToList();
 
                     // Accounts under the fixed ledger set in Predicate are added whatever their
                     // sign, unlike the detail accounts above.
@@ -136,7 +136,7 @@ namespace EntityCache.Business
                     else if (credit > debit)
                     {
                         await sanadBardasht.AddDetailAsync(ParentDefaults.MoeinCoding.CLSMoein15, null,
-                            credit - debit,
+                            debit - credit,
                             token, tran: tranName);
                     }
 

@@ -8,6 +8,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -60,7 +61,7 @@ namespace EntityCache.Business
                     try
                     {
                         // The wait is capped at 5 * 60 * 1000 = 300000 ms, which is five minutes.
-                        using (var semaphoreLock = await Utilities.GaurdAsync(
+                        using (var semaphoreLock = await PacketParser.Utilities.GaurdAsync(
                             sanadNoLock.Semaphore,
                             awaitOnSemaphore, "SanadBusiness/SaveAsync", 5 * 60 * 1000,
                             token))
@@ -74,7 +75,7 @@ namespace EntityCache.Business
                                 valueToReturn.AddReturnedValue(
                                     await ClsCache.GetCache(ContextGuid).AccDatabaseManager
                                         .BeginTransactionAsync(tranName: tranName,
-                                               action: nameof(SaveAsync)),
+                                               memberName: nameof(SaveAsync)),
                                     ReturnedState.NoAction);
 
                             // The cached old voucher is cleared so that GetOldSanadAsync reloads
@@ -88,8 +89,8 @@ namespace EntityCache.Business
 
                             valueToReturn.AddReturnedValue(
                                           await CheckValidationAsync(system,
-                                          isAutomaticSanad, tranName, cancellationToken: token,
-                                          isDeleting: false,
+                                          isAutomaticSanad, tranName, token: token,
+                                          isDeleteAction: false,
                                           autoSanadItemsForSave: autoSanadItemsForSave),
                                           ReturnedState.NoAction);
 
@@ -131,7 +132,7 @@ namespace EntityCache.Business
                                     await SanadStatusReportBusiness.ApplySanadStatusIdAsync(ContextGuid, this, system, token, tranName);
                                     valueToReturn.AddReturnedValue(
                                    await ClsCache.GetCache(ContextGuid)
-                                   .CacheRepository.ISanad.SaveAsync(nameof(SanadBusiness) + "." + nameof(SaveAsync),
+                                   .CacheRepository.ISanad.SaveAsync(
                                            this,
                                            system,
                                            _oldSanadNumber, token, tranName, lst, autoSanadItemsForSave),
@@ -151,7 +152,7 @@ namespace EntityCache.Business
                                 {
                                     valueToReturn.AddReturnedValue(
                                    await ClsCache.GetCache(ContextGuid)
-                                   .CacheRepository.ISanad.SaveAsync(nameof(SanadBusiness) + "." + nameof(SaveAsync),
+                                   .CacheRepository.ISanad.SaveAsync(
                                            this,
                                            system,
                                            _oldSanadNumber, token, tranName, lst, autoSanadItemsForSave),
@@ -179,8 +180,8 @@ namespace EntityCache.Business
                                 {
                                     valueToReturn.AddReturnedValue(
                                         await PrdAnbarGardaniBusiness.UpdateDateAsync(contextGuid: ContextGuid,
-                                        Guid: anbarGardaniList.Guid, Date: this.DateM, cancellationToken: token,
-                                        disableAccOpToAutomaticUpdate: true, tranName: tranName)
+                                        guid: anbarGardaniList.Guid, date: this.DateM, token: token,
+                                        tranName: tranName)
                                         , ReturnedState.NoAction);
 
                                 }
@@ -233,9 +234,9 @@ namespace EntityCache.Business
                     // transaction ends.
                     if (isTranCreatedHere)
                         valueToReturn.AddReturnedValue(
-                            await ClsCache.TransactionDestiny(cacheGuid: ContextGuid,
-                        _tranName: tranName, isError: valueToReturn.HasError,
-                        isRollBack: true, action: nameof(SaveAsync))
+                            await ClsCache.TransactionDestiny(contextGuid: ContextGuid,
+                        tranName: tranName, isRollBack: valueToReturn.HasError,
+                        memberName: nameof(SaveAsync))
                         , ReturnedState.NoAction);
 
                     // The status report refresh is started without awaiting. It runs only after a

@@ -322,7 +322,7 @@ namespace EntityCache.Business
                 if (OldSanadGet)
                     return _oldSanad;
 
-                using var dis = await Utilities.GaurdAsync(oldSanadGetSemaphore,true,"SanadBusiness/GetOldSand",60000,token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(oldSanadGetSemaphore,true,"SanadBusiness/GetOldSand",60000,token);
                 // Returns null, without caching, when the guard ends cancelled.
                 if (dis.Token.IsCancellationRequested) return null;
 
@@ -642,7 +642,7 @@ namespace EntityCache.Business
                 foreach (var det in (listSanadDet?.ToList())?.Where(p => p != null && !p.IsDisposed)
                              .OrderBy(p => p.Ordinal).ToList() ?? new List<Sanad_DetBusiness>())
                 {
-                    det.SetOrdinalChange(e.System, ++ord);
+                    det.SetOrdinalChange(e.System, ++ord, false);
                 }
 
                 if (OnItemRemoved != null)

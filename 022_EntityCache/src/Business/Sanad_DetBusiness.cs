@@ -331,6 +331,12 @@ namespace EntityCache.Business
 
         public DateTime? DateSarresid { get; set; }
         public string RowDesc { get; set; }
+        string PacketParser.Entities.ISanad_Det.Description { get => RowDesc; set => RowDesc = value; }
+
+        /// <summary>
+        /// A voucher row is described by its own row description.
+        /// </summary>
+        public override Task<string> GetShortDescriptionAsync(EnSystem system, CancellationToken token = default, string tranName = "") => Task.FromResult(RowDesc);
 
 		[JsonIgnore()]
         public long CodeTafsil2 => _tafsil2?.Code ?? 0;
@@ -466,7 +472,7 @@ namespace EntityCache.Business
 
         public ReturnedSaveFuncInfo CheckValidation(EnSystem system, int index, bool isDeleteAction, string tranName)
         {
-            using var jaeger = new JaegerMonitor(method:"CheckValidation");
+            using var jaeger = new JaegerMonitor(methodName:"CheckValidation");
             var ret = new ReturnedSaveFuncInfo();
             try
             {

@@ -14,7 +14,7 @@ namespace EntityCache.Business
     /// Cached record of one file being uploaded in chunks; every instance is bound to the cache
     /// store of the context passed to the constructor.
     /// </summary>
-    public class UploadFileBusiness : Serializable<UploadFileBusiness>, IUploadFile, IDisposable
+    public class UploadFileBusiness : Serializable<UploadFileBusiness>, IUploadFile, IDisposable, PacketParser.Entities.Interfaces.IHasContext
     {
 
         public Guid Id { get; set; }
@@ -73,7 +73,7 @@ namespace EntityCache.Business
             {
                 // Saves are serialized across all instances through one static semaphore with a
                 // 60000 ms wait limit.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "UploadFileBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "UploadFileBusiness/SaveAsync", 60000, token))
                 {
 
                     // A cancelled token returns an error before any transaction is opened, so
@@ -88,7 +88,7 @@ namespace EntityCache.Business
                     {
                         // The begin result is recorded with Ignore, so this step is kept in the
                         // result apart from the save outcome.
-                        ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(transactionName: tranName), ReturnedState.Ignore);
+                        ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName: tranName), ReturnedState.Ignore);
                     }
 
                     transactionHasBeenCreated = true;
@@ -139,7 +139,7 @@ namespace EntityCache.Business
             {
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(transactionName: tranName), ReturnedState.Ignore);
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName: tranName), ReturnedState.Ignore);
                 }
 
                 // Removal is keyed by Guid, not Id or EntityGuid.

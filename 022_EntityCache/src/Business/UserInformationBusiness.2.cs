@@ -373,7 +373,7 @@ namespace EntityCache.Business
                 {
                     // The semaphore is static, so saves from every instance and every context run
                     // one at a time. The wait is given 60000 ms and the caller's token.
-                    using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "UserInformationBusiness/SaveAsync", 60000, token))
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "UserInformationBusiness/SaveAsync", 60000, token))
                     {
                         line = 4;
                         if (dis.Token.IsCancellationRequested)

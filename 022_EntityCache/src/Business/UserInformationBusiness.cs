@@ -247,7 +247,7 @@ namespace EntityCache.Business
                 {
                     // This waits up to 60 seconds for the shared lock. The using block releases it
                     // before finally settles the transaction.
-                    using (SemaphoreUtil sem = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(UserInformationBusiness) + "/" + nameof(SaveAsync), timeOutMiliSeconds: 60000, token))
+                    using (SemaphoreUtil sem = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(UserInformationBusiness) + "/" + nameof(SaveAsync), timeOutMiliSeconds: 60000, token))
                     {
                         line = 4;
                         if (sem.Token.IsCancellationRequested)

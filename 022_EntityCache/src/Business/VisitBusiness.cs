@@ -150,7 +150,7 @@ namespace EntityCache.Business
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable;
                 // Declared inside try, so the guard is disposed when try exits, before finally
                 // runs; the background send below never holds the database semaphore.
-                using var disp = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "VisitBusiness/SaveAsync", 60000, token);
+                using var disp = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "VisitBusiness/SaveAsync", 60000, token);
                 if (disp.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
@@ -216,7 +216,7 @@ namespace EntityCache.Business
                 var sToken = _sendToken.Token;
                 // Waits on both the caller's token and the fresh per-send token, so a newer send
                 // can cut short one still queued here.
-                using var disp = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "VisitBusiness/Send2ServerAsync", 60000, token, sToken);
+                using var disp = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "VisitBusiness/Send2ServerAsync", 60000, token, sToken);
                 if (disp.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();

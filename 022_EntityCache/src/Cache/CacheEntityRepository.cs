@@ -330,7 +330,7 @@ namespace EntityCache.Cache
             if (IsDisposed)
                 throw new ObjectDisposedException(this.GetType().Name);
             // The meaning of the true argument is defined by TimingCache.
-            TimingCache.ClearAll(true);
+            TimingCache.ClearAll();
 
         }
 

@@ -48,6 +48,40 @@ namespace EntityCache.Cache
 
         private bool UseCache => CachingEnable && TimingCache != null;
 
+        private volatile bool _isCached;
+        private readonly SemaphoreSlim _loadSemaphore = new SemaphoreSlim(1, 1);
+
+        /// <summary>
+        /// Fills the cache with every row of the store once, before a read that works on the
+        /// cached set; with caching off it does nothing.
+        /// </summary>
+        protected async Task LoadCacheAsync(CancellationToken token, string tranName)
+        {
+            ThrowIfDisposed();
+            if (_isCached || !UseCache)
+                return;
+            await _loadSemaphore.WaitAsync(token);
+            try
+            {
+                if (_isCached)
+                    return;
+                var rows = await DbRepository.GetAllAsync(null, token, tranName);
+                foreach (var row in rows ?? Enumerable.Empty<T>())
+                {
+                    if (row == null)
+                        continue;
+                    if (IsDisposed)
+                        return;
+                    await TimingCache.UpdateTimeAsync(row.Guid, row, tranName);
+                }
+                _isCached = true;
+            }
+            finally
+            {
+                _loadSemaphore.Release();
+            }
+        }
+
         private void ThrowIfDisposed()
         {
             if (IsDisposed) throw new ObjectDisposedException(GetType().Name);

@@ -150,7 +150,7 @@ namespace EntityCache.Cache
                 IsDisposed = true;
                 DbRepository?.Dispose();
                 DbRepository = null;
-                TimingCache?.ClearAll(false);
+                TimingCache?.ClearAll();
                 TimingCache?.Dispose();
                 TimingCache = null;
             }

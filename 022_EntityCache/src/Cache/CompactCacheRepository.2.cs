@@ -59,7 +59,7 @@ namespace EntityCache.Cache
 
         #region ctor
 
-        protected AsyncTimingCache<Guid, T> TimingCache = null;
+        protected TimingCache<Guid, T> TimingCache = null;
 
         /// <summary>
         /// ctor
@@ -81,7 +81,7 @@ namespace EntityCache.Cache
                     // Context comes from DbRepository, so DbRepository must be assigned first. A
                     // null dbRepository throws here, and the catch logs it. The object is then
                     // left without a cache or a collect handler.
-                    TimingCache = new AsyncTimingCache<Guid, T>(Context.Guid, mapperForCaching, CachingTime);
+                    TimingCache = new TimingCache<Guid, T>(Context.Guid, mapperForCaching, CachingTime);
                     // Subscribing lets collection clear the loaded flag, see
                     // TimingCache_OnCollect.
                     TimingCache.OnCollect += TimingCache_OnCollect;

@@ -23,7 +23,7 @@ namespace EntityCache.Cache
         private bool _isCached;
         internal ICompactRepository<T> DbRepository { get; set; }
         bool _isDisposed;
-        protected AsyncTimingCache<Guid, T> TimingCache;
+        protected TimingCache<Guid, T> TimingCache;
         int cachingTime;
         public IItemAsyncMapper<T, T> MapperForCaching { get; set; }
 
@@ -57,7 +57,7 @@ namespace EntityCache.Cache
                     // DbRepository must be assigned before the next line, because Context reads
                     // through it. With no context, the cache key falls back to an empty string.
                     DbRepository = dbRepository;
-                    TimingCache = new AsyncTimingCache<Guid, T>(this.Context?.Guid ?? "", MapperForCaching, CachingTime);
+                    TimingCache = new TimingCache<Guid, T>(this.Context?.Guid ?? "", MapperForCaching, CachingTime);
                     TimingCache.OnCollect += TimingCache_OnCollect;
                 }
                 catch (ThreadAbortException)

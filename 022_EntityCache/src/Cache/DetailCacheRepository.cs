@@ -30,7 +30,7 @@ namespace EntityCache.Cache
 
         public Task<int> DbCountAsync(bool? status, string tranName)
         {
-            return DbRepository.DbCountAsync(status,tranName);
+            return DbRepository.DbCountAsync(status,default, tranName);
         }
 
         public WebContextHolder Context
@@ -41,7 +41,7 @@ namespace EntityCache.Cache
             }
         }
 
-        protected AsyncTimingCache<Guid, T> Entities { get; private set; }
+        protected TimingCache<Guid, T> Entities { get; private set; }
 
         public DetailCacheRepository(ICompactCacheRepository<TCompact, UCompact> compactCacheRepository, IDetailRepository<T> dbRepository, int CachingTimeSeconds)
         {
@@ -63,7 +63,7 @@ namespace EntityCache.Cache
                     // Context reads DbRepository, so this line needs the database repository
                     // assigned above. MapperTtoT is abstract and is read here during base
                     // construction, before the derived constructor body has run.
-                    Entities = new AsyncTimingCache<Guid, T>(Context.Guid, MapperTtoT, CachingTimeSeconds);
+                    Entities = new TimingCache<Guid, T>(Context.Guid, MapperTtoT, CachingTimeSeconds);
                 }
                 catch (Exception exc)
                 {
@@ -100,7 +100,7 @@ namespace EntityCache.Cache
                     // here.
                     Entities.Clear(items);
 
-                    ret.AddReturnedValue(await DbRepository.DeleteRangeAsync(items,tryCount,tranName));
+                    ret.AddReturnedValue(await DbRepository.DeleteRangeAsync(items,tryCount,default, tranName));
 
                 }
                 catch (Exception ex)
@@ -147,7 +147,7 @@ namespace EntityCache.Cache
                     {
                         line = 4;
 
-                        T value = await DbRepository.GetAsync(guid, tranName);
+                        T value = await DbRepository.GetAsync(guid, default, tranName);
 
                         line = 5;
 
@@ -203,7 +203,7 @@ namespace EntityCache.Cache
                     }
                     else
                     {
-                        T value = DbRepository.Get(guid, tranName);
+                        T value = DbRepository.Get(guid, default, tranName);
 
                         if (value == null)
                         {
@@ -245,7 +245,7 @@ namespace EntityCache.Cache
                 {
                     // Unlike the range methods, the database removal runs first, then the timed
                     // cache and then the compact cache.
-                    ret.AddReturnedValue(await DbRepository.RemoveAsync(item, tryCount, tranName));
+                    ret.AddReturnedValue(await DbRepository.RemoveAsync(item, tryCount, default, tranName));
 
                     Entities.TryRemove(item,out _);
 
@@ -281,7 +281,7 @@ namespace EntityCache.Cache
                     // the database call runs.
                     Entities.Clear(items);
 
-                    ret.AddReturnedValue(await DbRepository.KeepRangeAsync(items, tryCount, tranName));
+                    ret.AddReturnedValue(await DbRepository.KeepRangeAsync(items, tryCount, default, tranName));
                 }
                 catch (Exception ex)
                 {
@@ -309,7 +309,7 @@ namespace EntityCache.Cache
                 {
                     // The database write comes before both caches. A failure here leaves the timed
                     // cache and the compact cache as they were.
-                    ret.AddReturnedValue(await DbRepository.SaveAsync(item, tryCount, tranName));
+                    ret.AddReturnedValue(await DbRepository.SaveAsync(item, tryCount, default, tranName));
 
                     await Entities.UpdateTimeAsync(item.Guid, item, tranName);
 
@@ -358,7 +358,7 @@ namespace EntityCache.Cache
                 {
                     // The database save runs first, so the caches are refreshed only after it
                     // returns. If it throws, no cache entry has changed yet.
-                    ret.AddReturnedValue(await DbRepository.SaveRangeAsync(items, tryCount, tranName));
+                    ret.AddReturnedValue(await DbRepository.SaveRangeAsync(items, tryCount, default, tranName));
 
                     line = 1;
 
@@ -443,7 +443,7 @@ namespace EntityCache.Cache
 
                 // The record is reloaded after the save result is stored, so both caches get the
                 // values the database now holds rather than the incoming response.
-                T dbitem = await DbRepository.GetAsync(item.Guid, tranName);
+                T dbitem = await DbRepository.GetAsync(item.Guid, default, tranName);
 
                 ret.AddReturnedValue(await CompactCacheRepository.AddOrUpdateEntitiesAsync
                     (await MapperTtoTCompact.MapAsync(Context.Guid,dbitem,null,""), tryCount, tranName));
@@ -489,7 +489,7 @@ namespace EntityCache.Cache
 
                 // As in SetSaveResultAsync, the caches are rebuilt from the reloaded database
                 // record after the delivery is stored.
-                T dbitem = await DbRepository.GetAsync(del.Guid, tranName);
+                T dbitem = await DbRepository.GetAsync(del.Guid, default, tranName);
 
                 ret.AddReturnedValue(await CompactCacheRepository.AddOrUpdateEntitiesAsync
                     (await MapperTtoTCompact.MapAsync(Context.Guid, dbitem,null, ""), tryCount, tranName));
@@ -521,7 +521,7 @@ namespace EntityCache.Cache
                 throw new ObjectDisposedException(GetType().Name);
             }
 
-            return DbRepository.GetAllNotSentAsync(tranName);
+            return DbRepository.GetAllNotSentAsync(default, tranName);
         }
 
         /// <summary>
@@ -583,5 +583,17 @@ namespace EntityCache.Cache
                 Entities.CachingTime = value;
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName = null) => DbCountAsync(status, tranName);
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => DeleteRangeAsync(items, tryCount, tranName);
+        public T Get(Guid guid, CancellationToken token, string tranName = null) => Get(guid, tranName);
+        public Task<List<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName = null) => GetAllNotSentAsync(tranName);
+        public Task<T> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => KeepRangeAsync(items, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(item, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(T item, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<T> items, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(items, tryCount, tranName);
+
     }
 }

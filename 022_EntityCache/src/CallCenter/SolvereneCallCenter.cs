@@ -35,7 +35,7 @@ namespace EntityCache.CallCenter
 			set
 			{
 				_connectionState = value;
-				_client = IssabelInstanceHolder.GetInstance(ContextGuid).IssabelSignalRClient;
+				_client = IssabelInstanceHolder.GetInstance(ContextGuid);
 				_client.ConnectionStateChanged += Issabel_ConnectionStateChanged;
 			}
 		}
@@ -72,7 +72,7 @@ namespace EntityCache.CallCenter
 					case EnConnectionState.Connected:
 						ConnectionImage = ImageResourceManager.ConnectionImageConnected;
 						break;
-					case EnConnectionState.Diconnected:
+					case EnConnectionState.Disconnected:
 						ConnectionImage = ImageResourceManager.ConnectionImageDisconnect;
 						break;
 					case EnConnectionState.Connecting:

@@ -42,6 +42,7 @@ namespace EntityCache.Core
         public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT7FieldRepository { get; set; }
         public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT8FieldRepository { get; set; }
         public global::EntityCache.Core.Repository.ILocalSettingRepository ILocalSetting { get; set; }
+        public global::EntityCache.Core.Repository.Accounting.IHesabTypeRepository IHesabType { get; set; }
 
         public virtual void Dispose()
         {

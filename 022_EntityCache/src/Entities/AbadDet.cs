@@ -10,7 +10,7 @@ namespace EntityCache.Entities
     /// Detail row tied to a master record through MasterGuid, holding X, Y, Z measures, a count and
     /// a shape.
     /// </summary>
-    public class AbadDet : IAbadDet
+    public class AbadDet : IAbadDet, IHasGuid, IHasMasterGuid
     {
         public double X { get; set; }
         public double Y { get; set; }

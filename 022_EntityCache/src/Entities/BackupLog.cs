@@ -1,5 +1,6 @@
 using System;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
 using SQLite;
 
 namespace EntityCache.Entities

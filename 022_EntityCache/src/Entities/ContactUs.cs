@@ -10,7 +10,7 @@ namespace EntityCache.Entities
     /// Contact message keyed by a Guid made at construction, so every new instance is unique before
     /// it is saved.
     /// </summary>
-    public class ContactUs : Serializable<ContactUs>, IContactUs
+    public class ContactUs : Serializable<ContactUs>, IContactUs, IDeliverableEntity
     {
         #region PublicProperties
         #region Id

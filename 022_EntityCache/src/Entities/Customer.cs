@@ -12,7 +12,7 @@ namespace EntityCache.Entities
     /// Customer entity; User and Password share one composite index, with User as column 1 and
     /// Password as column 2.
     /// </summary>
-    public class Customer : Serializable<ICus>,ICus
+    public class Customer : Serializable<ICus>,ICus, IDeliverableEntity
     {
         #region PublicProperties
 

@@ -9,7 +9,7 @@ namespace EntityCache.Entities
     /// <summary>
     /// Customer group entity; FromString wraps JSON parsing with a monitor and error logging.
     /// </summary>
-    public class CustomerGroup : Serializable<ICusGroup>, ICusGroup
+    public class CustomerGroup : Serializable<ICusGroup>, ICusGroup, IDeliverableEntity, IHasJustGuid
     {
         /// <summary>
         /// Parses data into T; on failure it logs the error and rethrows, so callers still see the

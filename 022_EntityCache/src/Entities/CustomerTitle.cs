@@ -8,7 +8,7 @@ namespace EntityCache.Entities
     /// <summary>
     /// Customer title entity, with the same FromString pattern as CustomerGroup.
     /// </summary>
-    public class CustomerTitle : Serializable<ICusTitle>, ICusTitle
+    public class CustomerTitle : Serializable<ICusTitle>, ICusTitle, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         public string Name { get; set; }
 

@@ -4,7 +4,7 @@ namespace EntityCache.Entities
     using PacketParser.Entities;
     using SQLite;
 
-    public class Depot : Serializable<IDepot>, IDepot
+    public class Depot : Serializable<IDepot>, IDepot, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         public string Description { get; set; }
         public bool Manfi { get; set; }

@@ -10,7 +10,7 @@ namespace EntityCache.Entities
     /// <para> مربوط به تیکت </para>
 
     /// </summary>
-    public class Desc : Serializable<IDesc>,IDesc
+    public class Desc : Serializable<IDesc>,IDesc, IDeliverableEntity
     {
         /// <summary>
         /// Parses data into T; errors are logged and then rethrown unchanged.

@@ -9,7 +9,7 @@ namespace EntityCache.Entities
 	/// <summary>
 	/// GPS track point with delivery state for server sync.
 	/// </summary>
-	public class Gps : IGPS, IDeliverableEntity
+	public class Gps : IGPS, IDeliverableEntity, IHasJustGuid
 	{
 		public double Accuracy { get; set; }
 

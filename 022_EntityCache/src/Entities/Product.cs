@@ -9,16 +9,16 @@ namespace EntityCache.Entities
     /// Fixes the table name to Product no matter how the class is renamed.
     /// </summary>
     [Table("Product")]
-    public class Product : IProduct, IProductCompact
+    public class Product : IProduct, IProductCompact, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         [PrimaryKey]
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
         public bool AutoSellSt { get; set; }
-        public float BPercent1 { get; set; }
-        public float BPercent2 { get; set; }
-        public float BPercent3 { get; set; }
-        public float BPercent4 { get; set; }
+        public decimal BPercent1 { get; set; }
+        public decimal BPercent2 { get; set; }
+        public decimal BPercent3 { get; set; }
+        public decimal BPercent4 { get; set; }
         public decimal Buy1 { get; set; }
         public decimal Buy2 { get; set; }
         public decimal Buy3 { get; set; }
@@ -38,9 +38,9 @@ namespace EntityCache.Entities
             set => _createDate = value;
         }
         public string Description { get; set; }
-        public float DiscountPercent { get; set; }
+        public decimal DiscountPercent { get; set; }
         public string FullContent { get; set; }
-        public float Height { get; set; }
+        public decimal Height { get; set; }
         public string IdProduct { get; set; }
         public bool IsTax { get; set; }
         public bool IsSerial { get; set; }
@@ -53,7 +53,7 @@ namespace EntityCache.Entities
         public string Pic { get; set; }
         public string QuickText { get; set; }
         public bool ScaleSt { get; set; }
-        public float Score { get; set; }
+        public decimal Score { get; set; }
         public decimal Sell1 { get; set; }
         public float Sell1Qt { get; set; }
         public decimal Sell2 { get; set; }
@@ -96,9 +96,9 @@ namespace EntityCache.Entities
         public string T6 { get; set; }
         public string T7 { get; set; }
         public string T8 { get; set; }
-        public float V2Qt { get; set; }
-        public float V3Qt { get; set; }
-        public float V4Qt { get; set; }
+        public decimal V2Qt { get; set; }
+        public decimal V3Qt { get; set; }
+        public decimal V4Qt { get; set; }
         public short PartitionId { get; set; }
         /// <summary>
         /// Has no setter, is not stored and nothing here fills it.
@@ -108,8 +108,8 @@ namespace EntityCache.Entities
         public PayementType PayementType { get; set; }
         public string Sku { get; set; }
         public string Slug { get; set; }
-        public float Width { get; set; }
-        public float Weight { get; set; }
+        public decimal Width { get; set; }
+        public decimal Weight { get; set; }
         public Guid GuidGroup { get; set; }
         public Guid GuidVahed { get; set; }
         public Guid? V2Guid { get; set; }
@@ -127,7 +127,7 @@ namespace EntityCache.Entities
         public string DeliveryMessage { get; set; }
         public string DeliveryShortMessage { get; set; }
         public string HostRefrenced { get; set; }
-        public float OrderPoint { get; set; }
+        public decimal OrderPoint { get; set; }
         public string Tags { get; set; }
         public EnProductType Type { get; set; }
         public Guid? MasterGuid { get; set; }

@@ -13,7 +13,7 @@ namespace EntityCache.Entities
     /// TechInfo is rebuilt from TechInfoData on every read.
     /// </summary>
     [Serializable]
-    public class ProductGroup : Serializable<IPrdGroup>, IPrdGroup
+    public class ProductGroup : Serializable<IPrdGroup>, IPrdGroup, IDeliverableEntity
     {
         public int Level { get; set; }
         public string Slug { get; set; }

@@ -10,7 +10,7 @@ namespace EntityCache.Entities
     /// server-delivery fields as other cached records.
     /// </summary>
     [Serializable]
-    public class ProductVahed : Serializable<IPrdVahed>, IPrdVahed
+    public class ProductVahed : Serializable<IPrdVahed>, IPrdVahed, IDeliverableEntity
     {
         public string Description { get; set; }
 

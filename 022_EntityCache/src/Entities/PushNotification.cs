@@ -9,7 +9,7 @@ namespace EntityCache.Entities
     /// Local table row for a push notice; SQLite-net maps each public property with a getter and
     /// setter to a column.
     /// </summary>
-    internal class PushNotification : IPushNotification
+    internal class PushNotification : IPushNotification, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

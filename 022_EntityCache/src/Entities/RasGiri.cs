@@ -36,7 +36,7 @@ namespace EntityCache.Entities
 
 		public decimal Sood_Total { get; set; }
 
-		public float Sood_Percent { get; set; }
+		public decimal Sood_Percent { get; set; }
 
 		public decimal Total_Sum { get; set; }
 

@@ -14,7 +14,7 @@ namespace EntityCache.Entities
 
 		public DateTime DateM { get; set; }
 		public decimal Price { get; set; }
-		public float Enheraf { get; set; }
+		public decimal Enheraf { get; set; }
 		public string Description { get; set; }
 		public DateTime Modified { get; set; }
 		public Guid MasterGuid { get; set; }

@@ -9,7 +9,7 @@ namespace EntityCache.Entities
     /// Report parameter row linked to its master by MasterGuid; it has no SQLite attributes, so any
     /// table for it uses default mapping.
     /// </summary>
-    public class ReportGeneratorDet : IReportGeneratorDet
+    public class ReportGeneratorDet : IReportGeneratorDet, IHasMasterGuid
     {
         public Guid MasterGuid { get; set; }
         public string ParameterName { get; set; }

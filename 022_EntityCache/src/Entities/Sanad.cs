@@ -37,6 +37,7 @@ namespace EntityCache.Entities
         public void SetSanadNo(int value) => this.sanadNo = value;
 
         public string SanadStName => SanadSt.GetName();
+        private string DebuggerDisplay => $"Sanad {GetSanadNo()} {DateSh} {SanadSt}";
         public SanadSt SanadSt { get; set; }
         public Guid UserGuid { get; set; }
         public bool IsTemp { get; set; }

@@ -18,7 +18,7 @@ namespace EntityCache.Entities
         public decimal Debit { get; set; }
         public decimal Credit { get; set; }
         public Nullable<System.Guid> DecimalGuid { get; set; }
-        public double Qt { get; set; }
+        public decimal Qt { get; set; }
         public string Description { get; set; }
         public Document AsType { get; set; }
         public System.Guid AsGuid { get; set; }

@@ -8,7 +8,7 @@ namespace EntityCache.Entities
     /// <summary>
     /// Production record cached locally and keyed by Guid.
     /// </summary>
-    public class Tolid : ITolid
+    public class Tolid : ITolid, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         #region Implementation of ITolid
 

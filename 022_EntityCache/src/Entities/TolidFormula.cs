@@ -7,7 +7,7 @@ namespace EntityCache.Entities
     /// <summary>
     /// Production formula header keyed by Guid.
     /// </summary>
-    internal class TolidFormula : ITolidFormula
+    internal class TolidFormula : ITolidFormula, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

@@ -113,7 +113,7 @@ namespace EntityCache.Entities
                     }
 
                 }
-                catch (Exception ex) { Log.Error(ex, ""); }
+                catch (Exception ex) { Serilog.Log.Error(ex, ""); }
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace EntityCache.Entities
                     }
 
                 }
-                catch (Exception ex) { Log.Error(ex, ""); }
+                catch (Exception ex) { Serilog.Log.Error(ex, ""); }
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace EntityCache.Entities
                         foundItem.qt += orderDet.QtKasr;
                     }
                 }
-                catch (Exception ex) { Log.Error(ex, ""); }
+                catch (Exception ex) { Serilog.Log.Error(ex, ""); }
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace EntityCache.Entities
                             foundItem.qt += orderDet.Quantity;
                     }
                 }
-                catch (Exception ex) { Log.Error(ex, ""); }
+                catch (Exception ex) { Serilog.Log.Error(ex, ""); }
         }
 
         /// <summary>
@@ -262,18 +262,18 @@ namespace EntityCache.Entities
             using (new PacketParser.Entities.JaegerMonitor())
                 try
                 {
-                    var foundItemSrc = prdChanges.Where(e => e.PrdGuid == orderDet.GetPrdGuid() && e.depGuid == orderDet.DptGuidSrc).FirstOrDefault();
-                    var foundItemDst = prdChanges.Where(e => e.PrdGuid == orderDet.GetPrdGuid() && e.depGuid == orderDet.DptGuidDst).FirstOrDefault();
+                    var foundItemSrc = prdChanges.Where(e => e.PrdGuid == orderDet.ProductGuid && e.depGuid == orderDet.DptGuidSrc).FirstOrDefault();
+                    var foundItemDst = prdChanges.Where(e => e.PrdGuid == orderDet.ProductGuid && e.depGuid == orderDet.DptGuidDst).FirstOrDefault();
 
                     if (foundItemSrc == null)
                     {
-                        foundItemSrc = new ProductsChanges(contextGuid) { PrdGuid = orderDet.GetPrdGuid(), depGuid = orderDet.DptGuidSrc, qt = 0 };
+                        foundItemSrc = new ProductsChanges(contextGuid) { PrdGuid = orderDet.ProductGuid, depGuid = orderDet.DptGuidSrc, qt = 0 };
                         prdChanges.Add(foundItemSrc);
                     }
 
                     if (foundItemDst == null)
                     {
-                        foundItemDst = new ProductsChanges(contextGuid) { PrdGuid = orderDet.GetPrdGuid(), depGuid = orderDet.DptGuidDst, qt = 0 };
+                        foundItemDst = new ProductsChanges(contextGuid) { PrdGuid = orderDet.ProductGuid, depGuid = orderDet.DptGuidDst, qt = 0 };
                         prdChanges.Add(foundItemDst);
                     }
 
@@ -291,7 +291,7 @@ namespace EntityCache.Entities
                         foundItemDst.qt -= orderDet.Quantity;
                     }
                 }
-                catch (Exception ex) { Log.Error(ex, ""); }
+                catch (Exception ex) { Serilog.Log.Error(ex, ""); }
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace EntityCache.Entities
                     else
                         foundItem.qt -= Math.Round(orderDet.Quantity, 3);
                 }
-                catch (Exception ex) { Log.Error(ex, ""); }
+                catch (Exception ex) { Serilog.Log.Error(ex, ""); }
         }
 
         /// <summary>
@@ -348,7 +348,7 @@ namespace EntityCache.Entities
 
                     return result;
                 }
-                catch (Exception ex) { Log.Error(ex, ""); return null; }
+                catch (Exception ex) { Serilog.Log.Error(ex, ""); return null; }
         }
     }
 }

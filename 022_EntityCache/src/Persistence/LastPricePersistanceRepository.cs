@@ -1,3 +1,4 @@
+using System.Threading;
 using System.Linq;
 
 namespace EntityCache.Persistence
@@ -677,13 +678,23 @@ namespace EntityCache.Persistence
             public System.Threading.Tasks.Task<System.Collections.Generic.List<EntityCache.Entities.LastPrice>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<EntityCache.Business.LastPriceBusiness> source, System.Collections.Generic.List<EntityCache.Entities.LastPrice> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // The list mapping delegates to the shared utility with tryCount 20.
-                return PacketParser.Mapping.MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName, tryCount: 20);
+                return PacketParser.Mapping.MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName);
             }
 
             public System.Threading.Tasks.Task<System.Collections.Generic.List<EntityCache.Business.LastPriceBusiness>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<EntityCache.Entities.LastPrice> source, System.Collections.Generic.List<EntityCache.Business.LastPriceBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
-                return PacketParser.Mapping.MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName, tryCount: 20);
+                return PacketParser.Mapping.MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public System.Threading.Tasks.Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName = null) => DbCountAsync(status, tranName);
+        public System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<EntityCache.Business.LastPriceBusiness>> GetAllAsync(CancellationToken token, string tranName = null) => GetAllAsync(tranName);
+        public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SaveAsync(EntityCache.Business.LastPriceBusiness item, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, tryCount, tranName);
+        public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SaveRangeAsync(System.Collections.Generic.IEnumerable<EntityCache.Business.LastPriceBusiness> items, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(items, tryCount, tranName);
+        public System.Threading.Tasks.Task<System.Collections.Generic.List<PacketParser.Entities.CompositeKeys.LastPriceCompositeKey>> GetAllNotSentAsync(CancellationToken token, string tranName = null) => GetAllNotSentAsync(tranName);
+        public System.Threading.Tasks.Task<EntityCache.Business.LastPriceBusiness> GetAsync(PacketParser.Entities.CompositeKeys.LastPriceCompositeKey key, CancellationToken token, string tranName = null) => GetAsync(key, tranName);
+        public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SaveAllAsync(System.Collections.Generic.List<EntityCache.Business.LastPriceBusiness> lst, bool flush, short tryCount, CancellationToken token, string tranName = null) => SaveAllAsync(lst, flush, tryCount, tranName);
+
     }
 }

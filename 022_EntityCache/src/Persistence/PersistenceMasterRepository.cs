@@ -208,6 +208,12 @@ namespace EntityCache.Persistence
 
         }
 
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<T>> GetAllAsync(Guid MasterGuid, CancellationToken token, string tranName = null) => GetAllAsync(MasterGuid, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid MasterGuid, short trycount, CancellationToken token, string tranName = null) => RemoveAsync(MasterGuid, trycount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<T> items, Guid MasterGuid, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(items, MasterGuid, tryCount, tranName);
+
     }
 
 }

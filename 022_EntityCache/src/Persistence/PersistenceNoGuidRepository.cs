@@ -275,7 +275,7 @@ namespace EntityCache.Persistence
         }
 
         //-------------------------------------
-        async Task<IEnumerable<T>> INoGuidRepository<T>.GetAllAsync(string tranName)
+        async Task<IEnumerable<T>> INoGuidRepository<T>.GetAllAsync(CancellationToken token, string tranName)
         {
             if (IsDisposed)
             {
@@ -301,6 +301,12 @@ namespace EntityCache.Persistence
         }
 
         //-------------------------------------
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method above that takes only the transaction name.
+        public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName = null) => DbCountAsync(status, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(T item, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<T> items, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(items, tryCount, tranName);
+
         public virtual void Dispose()
         {
             try

@@ -439,6 +439,19 @@ namespace EntityCache.Persistence
                 }
             }
         }
+        // The repository contracts take a CancellationToken; these forms hand each call to the
+        // method above that takes only the transaction name.
+        public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName = null) => DbCountAsync(status, tranName);
+        public Task<T> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
+        public T Get(Guid guid, CancellationToken token, string tranName = null) => Get(guid, tranName);
+        public Task<T> GetFromDatabaseAsync(Guid guid, CancellationToken token, string tranName = null) => GetFromDatabaseAsync(guid, tranName);
+        public Task<IEnumerable<T>> GetAllAsync(bool? status, CancellationToken token, string tranName = null) => GetAllAsync(status, tranName);
+        public Task<IEnumerable<T>> GetAllAsync(CancellationToken token, string tranName = null) => GetAllAsync(tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(T item, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<T> items, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(items, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(guid, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => KeepRangeAsync(items, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => DeleteRangeAsync(items, tryCount, tranName);
         /// <summary>
         /// A second call returns immediately because IsDisposed is set first. Every other method
         /// then throws ObjectDisposedException.

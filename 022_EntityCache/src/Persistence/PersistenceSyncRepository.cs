@@ -103,7 +103,7 @@ namespace EntityCache.Persistence
                         return await this.SetSaveResult(item: item, token: token, tryCount: --tryCount, tranName: tranName);
                     }
 
-                    WebErrorLog.ErrorLogInstance.StartLog(exception: ex);
+                    WebErrorLog.ErrorLogInstance.StartLog(ex);
                     memberReturn.AddReturnedValue(ex);
                 }
 
@@ -180,7 +180,7 @@ namespace EntityCache.Persistence
                         return await this.SetDeliveryAsync(del: del, token: token, tryCount: --tryCount, tranName: tranName);
                     }
 
-                    WebErrorLog.ErrorLogInstance.StartLog(exception: ex);
+                    WebErrorLog.ErrorLogInstance.StartLog(ex);
                     memberReturn.AddReturnedValue(ex);
                 }
 
@@ -220,11 +220,49 @@ namespace EntityCache.Persistence
                 }
                 catch (Exception ex)
                 {
-                    WebErrorLog.ErrorLogInstance.StartLog(exception: ex);
+                    WebErrorLog.ErrorLogInstance.StartLog(ex);
                 }
               
                 return null;
             }
         }
+        /// <summary>
+        /// Sets the server status of one stored item; an item that is not stored is left alone.
+        /// </summary>
+        public virtual async Task<ReturnedSaveFuncInfo> UpdateServerStatusAsync(Guid guid, ServerStatusForClient status, CancellationToken token, string tranName = "")
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            var ret = new ReturnedSaveFuncInfo();
+            if (token.IsCancellationRequested)
+                return ret.AddErrorTokenIsCancelled();
+            try
+            {
+                await Locks.DbSemaphore.WaitAsync();
+                try
+                {
+                    U row = await this.AsyncConnection.Table<U>().Where(x => x.Guid == guid).FirstOrDefaultAsync();
+                    if (row == null)
+                        return ret;
+                    row.ServerStatus = status;
+                    await this.AsyncConnection.InsertOrReplaceAsync(row);
+                }
+                finally
+                {
+                    Locks.DbSemaphore.Release();
+                }
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
+        }
+
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName = null) => GetAllNotSentAsync(tranName);
+
     }
 }

@@ -78,7 +78,7 @@ namespace EntityCache.Services
 			_healthEndpointUrl = (baseAddress ?? throw new ArgumentNullException(nameof(baseAddress))) + (healthEndpointPath ?? throw new ArgumentNullException(nameof(healthEndpointPath)));
 			_policy = policy ?? new HealthCheckPolicy();
 			_httpClient = new HttpClient();
-			_currentStatus = EnConnectionState.Diconnected;
+			_currentStatus = EnConnectionState.Disconnected;
 			_delayResetSignal = new SemaphoreSlim(0);
 			_cts = new CancellationTokenSource();
 		}
@@ -91,7 +91,7 @@ namespace EntityCache.Services
 			_healthEndpointUrl = (baseAddress ?? throw new ArgumentNullException(nameof(baseAddress))) + (healthEndpointPath ?? throw new ArgumentNullException(nameof(healthEndpointPath)));
 			_policy = policy ?? new HealthCheckPolicy();
 			_httpClient = new HttpClient();
-			_currentStatus = EnConnectionState.Diconnected;
+			_currentStatus = EnConnectionState.Disconnected;
 			_delayResetSignal = new SemaphoreSlim(0);
 			_cts = new CancellationTokenSource();
 		}
@@ -159,7 +159,7 @@ namespace EntityCache.Services
 					// to fill LastHealth.
 					EnConnectionState newStatus = response.IsSuccessStatusCode
 						? EnConnectionState.Connected   
-						: EnConnectionState.Diconnected;
+						: EnConnectionState.Disconnected;
 
 					var responseString = await response.Content.ReadAsStringAsync();
 
@@ -185,11 +185,11 @@ namespace EntityCache.Services
 				{
 					WebErrorLog.Instance.StartLog(ex);
 					_lastHealth = null;
-					if (_currentStatus != EnConnectionState.Diconnected)
+					if (_currentStatus != EnConnectionState.Disconnected)
 					{
-						_currentStatus = EnConnectionState.Diconnected;
-						FireEvent(HealthStatusChanged, EnConnectionState.Diconnected, this);
-						await FireEventAsync(HealthStatusChangedAsync, EnConnectionState.Diconnected, this);
+						_currentStatus = EnConnectionState.Disconnected;
+						FireEvent(HealthStatusChanged, EnConnectionState.Disconnected, this);
+						await FireEventAsync(HealthStatusChangedAsync, EnConnectionState.Disconnected, this);
 					}
 
 					interval = _policy.UnhealthyInterval;

@@ -63,7 +63,7 @@ namespace EntityCache.WebService
             try
             {
                 LogBusiness.CreateLog(Cache.ContextGuid, $"LastPriceInstance_OnSync with Count {e.ConnectionData?.Count}" +
-                    $" Part:{e.Part} TotalPart:{e.TotalParts}  ", "");
+                    $" Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.LastPrice);
                 line = 1;
                 if (e?.ConnectionData != null && e.ConnectionData.Any())
                 {
@@ -93,7 +93,7 @@ namespace EntityCache.WebService
                                 // count.
                                 if (CountChanged != null)
                                 {
-                                    var count = await CacheRepository.DbCountAsync(true);
+                                    var count = await CacheRepository.DbCountAsync(true, e.Connection.cancellationToken);
                                     CountChanged?.Invoke(this, new CountChangedEventArgs(count));
                                 }
                                 line = 8;
@@ -109,7 +109,7 @@ namespace EntityCache.WebService
                                     {
                                         line = 131;
                                         await Cache.SendData(svPacket, Priority.System);
-                                        LogBusiness.CreateLog(Cache.ContextGuid, $"LastPriceInstance_OnSync Send SyncDone :{e.ConnectionData?.Count}", "");
+                                        LogBusiness.CreateLog(Cache.ContextGuid, $"LastPriceInstance_OnSync Send SyncDone :{e.ConnectionData?.Count}", "", LogPartEnum.LastPrice);
                                         line = 14;
                                         ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
                                     }
@@ -138,7 +138,7 @@ namespace EntityCache.WebService
             try
             {
                 LogBusiness.CreateLog(Cache.ContextGuid, $"WebLastPrice_OnSaveRequest with Count {e.ConnectionData?.Count}" +
-                     $" Part:{e.Part} TotalPart:{e.TotalParts}  ", "");
+                     $" Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.LastPrice);
                 line = 1;
                 if (e?.ConnectionData != null && e.ConnectionData.Count > 0)
                 {
@@ -153,7 +153,7 @@ namespace EntityCache.WebService
                     {
                         if (ClientSyncDoneResponse != null || CountChanged != null)
                         {
-                            var count = await CacheRepository.DbCountAsync(true);
+                            var count = await CacheRepository.DbCountAsync(true, e.Connection.cancellationToken);
                             // Events run on a separate task that is not awaited, so handlers do
                             // not block this handler and their exceptions are not caught here.
                             Task.Run(() =>

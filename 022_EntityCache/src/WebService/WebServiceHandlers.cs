@@ -10,6 +10,13 @@ namespace EntityCache
     public class WebServiceHandlers : IDisposable
     {
 
+        public WebServiceHandlers(ClsCache cache, string imagePath)
+        {
+            Cache = cache;
+            ImagePath = imagePath;
+        }
+
+        public ClsCache Cache { get; }
         public string ImagePath { get; }
         public bool IsDisposed { get; private set; }
 

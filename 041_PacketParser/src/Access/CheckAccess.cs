@@ -65,6 +65,8 @@ namespace PacketParser.Access
         [DefaultValue(true)]
         [PersianNameAttribute.PersianName("طراحی فرم واگذاری چک")]
         public bool Check_Vagozari_Form { get; set; } = true;
+        public System.Collections.Generic.List<PacketParser.Access.SanadStatusAccess.ChequeSanadSanadStatusAccess> SanadStatusAccess { get; set; } = new System.Collections.Generic.List<PacketParser.Access.SanadStatusAccess.ChequeSanadSanadStatusAccess>();
+        public PacketParser.Access.SanadStatusAccess.DefautAccess.SanadChequeDefaultSanadStatusAccess SanadStatusDefaultAccess { get; set; } = new PacketParser.Access.SanadStatusAccess.DefautAccess.SanadChequeDefaultSanadStatusAccess();
         #endregion
     }
 }

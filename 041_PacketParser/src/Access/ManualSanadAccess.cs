@@ -67,6 +67,8 @@ namespace PacketParser.Access
         [DefaultValue(true)]
         [PersianNameAttribute.PersianName("تجمیع و تغییر شماره اسناد")]
         public bool manualSanad_AggSanad { get; set; } = true;
+        public System.Collections.Generic.List<PacketParser.Access.SanadStatusAccess.ManualSanadSanadStatusAccess> SanadStatusAccess { get; set; } = new System.Collections.Generic.List<PacketParser.Access.SanadStatusAccess.ManualSanadSanadStatusAccess>();
+        public PacketParser.Access.SanadStatusAccess.DefautAccess.SanadDefaultSanadStatusAccess SanadStatusDefaultAccess { get; set; } = new PacketParser.Access.SanadStatusAccess.DefautAccess.SanadDefaultSanadStatusAccess();
         #endregion
     }
 }

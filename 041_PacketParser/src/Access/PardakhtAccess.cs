@@ -59,6 +59,8 @@ namespace PacketParser.Access
         public bool Pardakht_ReportPreviuseDay { get; set; } = true;
 
 
+        public System.Collections.Generic.List<PacketParser.Access.SanadStatusAccess.PardakhtSanadStatusAccess> SanadStatusAccess { get; set; } = new System.Collections.Generic.List<PacketParser.Access.SanadStatusAccess.PardakhtSanadStatusAccess>();
+        public PacketParser.Access.SanadStatusAccess.DefautAccess.PardakhtDefaultSanadStatusAccess SanadStatusDefaultAccess { get; set; } = new PacketParser.Access.SanadStatusAccess.DefautAccess.PardakhtDefaultSanadStatusAccess();
         #endregion
     }
 }

@@ -7,7 +7,7 @@ namespace PacketParser.Compression
     /// <summary>GZip compression of whole byte arrays; null in gives null out.</summary>
     public static class GZip
     {
-        public static async Task<byte[]> Compress(byte[] data)
+        public static async Task<byte[]> Compress(this byte[] data)
         {
             if (data == null)
                 return null;
@@ -19,7 +19,7 @@ namespace PacketParser.Compression
             }
         }
 
-        public static async Task<byte[]> Decompress(byte[] data)
+        public static async Task<byte[]> Decompress(this byte[] data)
         {
             if (data == null)
                 return null;

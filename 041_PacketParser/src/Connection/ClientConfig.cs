@@ -31,6 +31,11 @@ namespace PacketParser.Connection
         public Guid CashierGuid { get; set; }
         public string ClientContextGuid { get; set; }
         public WebDepartmentEntitySummery DepartmentEntitySummery { get; set; }
+        /// <summary>
+        /// Version of the records this client sends. Its customer record carries no MetaDataList
+        /// (which version 12 brought), so the receiver reads the customer's stored fields.
+        /// </summary>
+        public short ClientVersion { get; } = 11;
 
         /// <summary>
         /// A shallow copy, so the copy can get other credentials without changing this config.

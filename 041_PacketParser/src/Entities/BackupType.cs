@@ -21,6 +21,10 @@ namespace PacketParser.Entities
         ForceBackup = 4,
 
         [PersianNameAttribute.PersianName("پشتیبانگیری مجدد")]
-        RetryBackup = 5
+        RetryBackup = 5,
+        // Members EntityCache callers name.
+        EveryDay = AfterXday,
+        TimeSpan = 6,
+
     }
 }

@@ -31,5 +31,8 @@ namespace PacketParser.Entities
 
         [PersianName("یادداشت")]
         BaseNote = 7,
+        // Members EntityCache callers name.
+        Unknown = None,
+
     }
 }

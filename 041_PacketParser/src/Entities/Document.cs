@@ -888,6 +888,9 @@ namespace PacketParser.Entities
         عودت_فروش = 876,
         پرداخت = 877,
         پرداخت_وجه = 878,
-        ALL = 879
+        ALL = 879,
+        // Names EntityCache's depot receipt uses.
+        Depot_Receipt = DepotReceipt,
+        DepotHavale_Receipt = DepotHavale
     }
 }

@@ -115,5 +115,9 @@ namespace PacketParser.Entities
         /// </summary>
         [PersianName("نامشخص")]
         Undefined = None,
+        // Members EntityCache callers name.
+        Edition = 39,
+        NotDetermined = 40,
+
     }
 }

@@ -31,5 +31,9 @@ namespace PacketParser.Entities
 
         [PersianName("کارتخوان")]
         InputPos = Pos,
+        // Members EntityCache callers name.
+        None = 4,
+        Pardakht = 5,
+
     }
 }

@@ -28,5 +28,9 @@ namespace PacketParser.Entities
 
         [PersianName("نوع حساب")]
         HesabType = 6,
+        // Members EntityCache callers name.
+        End = 8,
+        H3 = 7,
+
     }
 }

@@ -31,5 +31,15 @@ namespace PacketParser.Entities
 
         [PersianName("بستانکار")]
         Bes = Bestankar,
+
+        // Natures of an item (goods, services, capital goods) offered by MahiatBusiness.
+        [PersianName("کالا")]
+        Kala = 3,
+
+        [PersianName("خدمات")]
+        Khadamat = 4,
+
+        [PersianName("جنس سرمایه ای")]
+        Jense_Sarmayei = 5,
     }
 }

@@ -7,6 +7,11 @@ namespace PacketParser.Entities
     {
         Dailly = 0,
         Weeklly = 1,
-        Monthlly = 2
+        Monthlly = 2,
+        // Members EntityCache callers name.
+        Day = Dailly,
+        Month = Monthlly,
+        Week = Weeklly,
+
     }
 }

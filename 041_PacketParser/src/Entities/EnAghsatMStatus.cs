@@ -14,6 +14,10 @@ namespace PacketParser.Entities
         [PersianName("دریافت نشده")]
         NotRecieved = 2,
         [PersianName("باطل شده")]
-        Removed = 3
+        Removed = 3,
+        [PersianName("دریافت نشده")]
+        NotReceipt = NotRecieved,
+        [PersianName("اعلام پرداخت")]
+        ElamPardakht = 4
     }
 }

@@ -12,6 +12,8 @@ namespace PacketParser.Entities
         [PersianName("پرداخت نشده")]
         NotPayed = 2,
         [PersianName("باطل شده")]
-        Removed = 3
+        Removed = 3,
+        [PersianName("باطل شده")]
+        Cancel = Removed
     }
 }

@@ -9,5 +9,8 @@ namespace PacketParser.Entities
     {
         [PersianName("کاربر")] Person,
         [PersianName("مدیر")] Manager,
+        // Members EntityCache callers name.
+        None = 2,
+
     }
 }

@@ -181,5 +181,22 @@ namespace PacketParser.Entities
         /// </summary>
         [PersianName("بیومتریک")]
         BioMetric = 999,
+        // Members EntityCache callers name.
+        Backing = 1000,
+        CHECK_SH = 1001,
+        CashierLkInfo = 1002,
+        ChequeOperation = 1003,
+        Consumption = 1004,
+        ConsumptionBack = 1005,
+        ConsumptiveReturnPurchase = 1006,
+        Lisence = 1007,
+        Plugins = 1008,
+        ProductReturnPurchase = 1009,
+        PurchaseInvoice = 1010,
+        SalesInvoice = 1011,
+        TransactionReceived = 1012,
+        TransactionSenad = 1013,
+        WarehouseAllocation = 1014,
+
     }
 }

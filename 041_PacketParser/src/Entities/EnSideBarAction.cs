@@ -28,5 +28,22 @@ namespace PacketParser.Entities
         [PersianName("گزارش گردش تفصیلی")] TafsilTurnover = 15,
         [PersianName("رسید تحویل کالا")] Resid = 16,
         [PersianName("تولید")] Tolid = 17,
+        // Members EntityCache callers name.
+        BankReport = 18,
+        BargashtFromForosh = 19,
+        BargashtFromKharid = 20,
+        ForoshInvoice = 21,
+        Goods = 22,
+        KharidInvoice = 23,
+        People = 24,
+        Production = 25,
+        QuickAccounting = 26,
+        RassidTahvilKala = 27,
+        SanadDaryafatForm = 28,
+        SanadPardakhtForm = 29,
+        TafsiliReport = 30,
+        Treasury = 31,
+        TreasuryReport = 32,
+
     }
 }

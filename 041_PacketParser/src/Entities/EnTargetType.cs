@@ -12,5 +12,7 @@ namespace PacketParser.Entities
         [PersianName("تفصیل")] Tafsil = 1,
         [PersianName("کاربر")] Cashier = 2,
         [PersianName("دپارتمان")] Department = 3,
+        /// <summary>No target could be told; a ticket refuses it as its source (Ticket, TicketDet).</summary>
+        UnKnown = -1,
     }
 }

@@ -47,6 +47,10 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("موسسه اعتباری عسگریه")] EtebariAskariye = 33,
         [PersianNameAttribute.PersianName("بانک قرض الحسنه رسالت")] Resalat = 34,
         [PersianNameAttribute.PersianName("بانک صنعت و معدن")] SanatMadan = 35,
+        // Members EntityCache callers name.
+        Post = PostBank,
+        SanadMadan = SanatMadan,
+
     }
 
     /// <summary>
@@ -96,6 +100,10 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("Theme8")] Theme8 = 8,
         [PersianNameAttribute.PersianName("Theme9")] Theme9 = 9,
         [PersianNameAttribute.PersianName("Theme10")] Theme10 = 10,
+        // Members EntityCache callers name.
+        CardCaptionSemiTransparent = 11,
+        CardPattern = 12,
+
 
     }
 
@@ -134,6 +142,11 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("ابطال فاکتور")] RemoveOrder = 21,
 
         [PersianNameAttribute.PersianName("DynamicGroups")] DynamicGroups = 22,
+        // Members EntityCache callers name.
+        Menu = 23,
+        PrdGroup = 24,
+        Product = 25,
+
     }
 
     /// <summary>
@@ -179,6 +192,10 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("برگشتی به پرداختنی")] BargashtiToPardakhtani = 16,
         [PersianNameAttribute.PersianName("عودت انتظامی")] OdatEntezami = 17,
         [PersianNameAttribute.PersianName("خروج از عودت انتظامی")] OdatToMojodEntezami = 18,
+        // Names callers use beside the ones above.
+        BargashtToPardakhtani = BargashtiToPardakhtani,
+        [PersianNameAttribute.PersianName("انتظامی")] Entezami = 19,
+        BargashtiToExtra = 20,
     }
 
     /// <summary>
@@ -240,6 +257,14 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("تماس ورودی در حال زنگ خوردن")] Ringing = 4,
         [PersianNameAttribute.PersianName("تماس خروجی درحال مکالمه")] OutCominigCallAnswered = 5,
         [PersianNameAttribute.PersianName("تماس خروجی پایان یافته")] OutCominigCallCompleted = 6,
+        // Members EntityCache callers name.
+        Incoming = IncomingCallCompleted,
+        IncomingAnswered = IncomingCallAnswered,
+        Missing = MissedCall,
+        Outcoming = OutCominigCallCompleted,
+        OutcomingAnswered = OutCominigCallAnswered,
+        OutcomingCalling = 7,
+
     }
 
     /// <summary>
@@ -268,7 +293,9 @@ namespace PacketParser.Entities
     public enum EnDepotReceiptType : short
     {
         [PersianNameAttribute.PersianName("رسید انبار")] Receipt = 1,
-        [PersianNameAttribute.PersianName("حواله انبار")] Havale = 2
+        [PersianNameAttribute.PersianName("حواله انبار")] Havale = 2,
+        // Spelling EntityCache callers use.
+        Receitp = Receipt,
     }
 
     public enum EnDeviceTravel : short
@@ -295,7 +322,12 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("ثابت سبد خرید (مبلغ)")] OrderFixedPrice = 1,
         [PersianNameAttribute.PersianName("ثابت محصول (درصد)")] ProductFixedPercent = 2,
         [PersianNameAttribute.PersianName("ثابت محصول (مبلغ)")] ProductFixedPrice = 3,
-        [PersianNameAttribute.PersianName("هدیه (اشانتیون)")] Gift = 4
+        [PersianNameAttribute.PersianName("هدیه (اشانتیون)")] Gift = 4,
+        // Kinds of a coupon line: a percent or an amount off, or the same given as a gift.
+        [PersianNameAttribute.PersianName("درصد")] Percent = 5,
+        [PersianNameAttribute.PersianName("مبلغ")] Price = 6,
+        [PersianNameAttribute.PersianName("درصد هدیه")] PercentForGift = 7,
+        [PersianNameAttribute.PersianName("مبلغ هدیه")] PriceForGift = 8
     }
 
 
@@ -386,13 +418,28 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("تولید")] توليد = 16384,
         [PersianNameAttribute.PersianName("بایگانی مدارک")] بایگانی_مدارک = short.MinValue,
         // No facility at all (AccountingPackageClass, 028).
-        Nothing = 0
+        Nothing = 0,
+        // Members EntityCache callers name.
+        Barcode = بارکد,
+        CallerId = شماره_گیر,
+        CustomerClub = باشگاه_مشتريان,
+        Installment = Aghsat,
+        MultiCurrency = چند_نرخی_ارزی,
+        ProductSerial = شماره_سريالي,
+        Production = توليد,
+        Scale = باسکول,
+        ServiceProduct = Service,
+        VoiceCall = تلفن_گويا,
+
     }
 
     public enum EnMenuItemType : short
     {
         [PersianNameAttribute.PersianName("Menu")] Menu = 0,
         [PersianNameAttribute.PersianName("Card")] Card = 1,
+        // Members EntityCache callers name.
+        Product = 2,
+
     }
 
     public enum EnMenuType : short
@@ -423,7 +470,15 @@ namespace PacketParser.Entities
         One = 1,
         Two = 2,
         Three = 3,
-        Four = 4
+        Four = 4,
+        // Members EntityCache callers name.
+        H = 5,
+        MoeinLevel = 6,
+        MoeinOnly = 7,
+        MoeinWithTafsilLevel1 = 8,
+        MoeinWithTafsilLevel2 = 9,
+        MoeinWithTafsilLevel3 = 10,
+
     }
 
     /// <summary>
@@ -492,7 +547,10 @@ namespace PacketParser.Entities
     public enum EnPersonLeaveType : short
     {
         [PersianNameAttribute.PersianName("ساعتی")] Hourly = 0,
-        [PersianNameAttribute.PersianName("روزانه")] Daily = 1
+        [PersianNameAttribute.PersianName("روزانه")] Daily = 1,
+        // Members EntityCache callers name.
+        NONE = 2,
+
     }
 
     /// <summary>
@@ -528,7 +586,9 @@ namespace PacketParser.Entities
         T5 = 512,
         T6 = 1024,
         T7 = 2048,
-        T8 = 4096
+        T8 = 4096,
+        // No index field chosen.
+        None = 0
     }
 
     /// <summary>
@@ -539,7 +599,10 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("کالای عمومی (ساده)")] SimpleProduct = 0,
         [PersianNameAttribute.PersianName("خدمات")] Service = 1,
         [PersianNameAttribute.PersianName("کالای مرکب")] CompositeProduct = 2,
-        [PersianNameAttribute.PersianName("تنوع کالایی")] Variation = 3
+        [PersianNameAttribute.PersianName("تنوع کالایی")] Variation = 3,
+        // Names EntityCache callers use: the plain product, and the master product whose variations carry its Guid as MasterGuid.
+        Normal = SimpleProduct,
+        Master = Variation,
     }
 
     /// <summary>
@@ -547,14 +610,18 @@ namespace PacketParser.Entities
     /// </summary>
     public enum EnProductNameType : int
     {
-        [PersianNameAttribute.PersianName("عنوان مالیاتی کالا")] Tax = 1
+        [PersianNameAttribute.PersianName("عنوان مالیاتی کالا")] Tax = 1,
+        [PersianNameAttribute.PersianName("عنوان کالا روی بارکد")] BarcodeName = 2
 
     }
 
     public enum EnRasGiriType : short
     {
         [PersianNameAttribute.PersianName("استاندارد")] Standard = 0,
-        [PersianNameAttribute.PersianName("بدون راس")] WithOut_Heading_Up = 1
+        [PersianNameAttribute.PersianName("بدون راس")] WithOut_Heading_Up = 1,
+        // Members EntityCache callers name.
+        WithHeadingInfo = 2,
+
     }
 
     public enum EnReadWeightType : short
@@ -581,7 +648,12 @@ namespace PacketParser.Entities
         None = 0,
         Round = 1,
         Ceiling = 2,
-        Floor = 3
+        Floor = 3,
+        // Members EntityCache callers name.
+        CeilingT = Ceiling,
+        FloorT = Floor,
+        RoundT = Round,
+
     }
 
     /// <summary>
@@ -640,7 +712,8 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("بدون تنظیم")] None = 1,
         [PersianNameAttribute.PersianName("نوع اول")] TypeOne = 2,
         [PersianNameAttribute.PersianName("نوع دوم")] TypeTwo = 3,
-        [PersianNameAttribute.PersianName("نوع سوم")] TypeThree = 4
+        [PersianNameAttribute.PersianName("نوع سوم")] TypeThree = 4,
+        [PersianNameAttribute.PersianName("خودکار")] Auto = 5
     }
 
     /// <summary>
@@ -667,6 +740,7 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("قبوض خدماتی")] UtilityBills = 5,
         [PersianNameAttribute.PersianName("بلیط هواپیما")] Airfare = 6,
         [PersianNameAttribute.PersianName("صادرات")] Export = 7,
+        [PersianNameAttribute.PersianName("فرم مالیاتی")] TaxForm = 8,
 
     }
 
@@ -680,7 +754,16 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("ارسال شده")] Sent = 1,
         [PersianNameAttribute.PersianName("تایید شده")] Accepted = 2,
         [PersianNameAttribute.PersianName("رد شده")] Failed = 3,
-        [PersianNameAttribute.PersianName("یافت نشد")] NotFound = 4
+        [PersianNameAttribute.PersianName("یافت نشد")] NotFound = 4,
+        // Members EntityCache callers name.
+        Error = 5,
+        HasSeen = 6,
+        IndexingSend = 7,
+        ReferredToTaxSystem = 8,
+        Send = Sent,
+        Success = 9,
+        Successful = Accepted,
+
 
     }
 
@@ -724,7 +807,10 @@ namespace PacketParser.Entities
     public enum EnTypeChose : short
     {
         [PersianNameAttribute.PersianName("برای هر کالا ،هدیه خاص")] GiftPackageForProduct = 0,
-        [PersianNameAttribute.PersianName("انتخاب هدیه به عهده خریدار")] SelectGiftByCustomer = 1
+        [PersianNameAttribute.PersianName("انتخاب هدیه به عهده خریدار")] SelectGiftByCustomer = 1,
+        // Short names the gift business uses for the same two kinds.
+        [PersianNameAttribute.PersianName("برای هر کالا ،هدیه خاص")] A = GiftPackageForProduct,
+        [PersianNameAttribute.PersianName("انتخاب هدیه به عهده خریدار")] C = SelectGiftByCustomer
     }
 
     public enum EnTypePost : short
@@ -754,7 +840,13 @@ namespace PacketParser.Entities
     public enum EnWageCalculationMethod : short
     {
         [PersianNameAttribute.PersianName("مبلغ ثابت")] Price = 0,
-        [PersianNameAttribute.PersianName("درصد")] Percent = 1
+        [PersianNameAttribute.PersianName("درصد")] Percent = 1,
+        // Members EntityCache callers name.
+        FixedAmount = Price,
+        // Members JallaLio names (DefaultWages).
+        Const = Price,
+        Percentage = Percent,
+
     }
 
     /// <summary>
@@ -768,7 +860,13 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("انتقال وجه پایا (شخصی)")] Paya_Personal = 3,
         [PersianNameAttribute.PersianName("انتقال وجه پایا (گروهی)")] Paya_Group = 4,
         [PersianNameAttribute.PersianName("انتقال وجه ساتنا")] Satna = 5,
-        [PersianNameAttribute.PersianName("کارتخوان")] Poss = 6
+        [PersianNameAttribute.PersianName("کارتخوان")] Poss = 6,
+        // Members JallaLio names (DefaultWages).
+        CardToCard = Card,
+        InternalTransaction = InternalHavale,
+        Paya = Paya_Personal,
+        PayaGrouped = Paya_Group,
+        InternalSatna = Satna
     }
     /// <summary>
     /// Values 3 and 4 have no member. A response is its request value plus 1: SaveRequest 1 gives

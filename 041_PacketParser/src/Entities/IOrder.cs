@@ -115,10 +115,6 @@ namespace PacketParser.Entities
         decimal TotalSum { get; }
 
         Guid UserAccGuid { get; set; }
-        /// <summary>
-        /// Builds a title for the order that depends on the given action.
-        /// </summary>
-        string AutoTitle(ENAction act);
 
         Guid? AvarezTafsilGuid { get; set; }
         Guid? AvarezMoeinGuid { get; set; }

@@ -43,7 +43,7 @@ namespace PacketParser.Entities
         /// The quantity is a double while the prices are decimal, so any product of the two needs a
         /// conversion.
         /// </summary>
-        double DecimalQt { get; set; }
+        decimal DecimalQt { get; set; }
         decimal DecimalPrice { get; set; }
         /// <summary>
         /// Read-only, derived from DecimalQt and DecimalPrice in the implementation.

@@ -43,9 +43,5 @@ namespace PacketParser.Entities
         decimal SumEnteghal { get; }
         decimal SumBank { get; }
         decimal SumNaghd { get; }
-        /// <summary>
-        /// Builds a title for the payment that depends on the given action.
-        /// </summary>
-        string AutoTitle(ENAction act);
     }
 }

@@ -7,12 +7,11 @@ namespace PacketParser.Entities
     /// <summary>
     /// A cheque issued within a payment, bound to the paying bank account and to its header.
     /// </summary>
-    public interface IPardakhtCheckSh : IParDarDet
+    public interface IPardakhtCheckSh : IParDarDet, IHasMasterGuid
     {
         DateTime DateSaresid { get; set; }
         string Number { get; set; }
 
-        Guid BankMoeinGuid { get; set; }
         Guid BankTafsilGuid { get; set; }
         Guid MasterGuid { get; set; }
         DateTime PardakhtDate { get; set; }

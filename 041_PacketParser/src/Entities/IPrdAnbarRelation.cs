@@ -9,12 +9,12 @@ namespace PacketParser.Entities
     /// </summary>
     public interface IPrdAnbarRelation : IHasModified
     {
-        double Amount { get; set; }
+        decimal Amount { get; set; }
         Guid AnbarGuid { get; set; }
         Guid PrdGuid { get; set; }
         /// <summary>
         /// Threshold quantity, kept as a double like Amount.
         /// </summary>
-        double Min { get; set; }
+        decimal Min { get; set; }
     }
 }

@@ -28,7 +28,6 @@ namespace PacketParser.Entities
 
         Guid? ParentGuid { get; set; }
         ServerStatusForClient ServerStatus { get; set; }
-        PrdGroupTechnicalInformations TechInfo { get; }
         int Level { get; set; }
         string Slug { get; set; }
     }

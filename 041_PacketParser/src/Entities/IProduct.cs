@@ -11,17 +11,17 @@ namespace PacketParser.Entities
     public interface IProduct : IProductCompact, IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     {
         bool AutoSellSt { get; set; }
-        float BPercent1 { get; set; }
-        float BPercent2 { get; set; }
-        float BPercent3 { get; set; }
-        float BPercent4 { get; set; }
+        decimal BPercent1 { get; set; }
+        decimal BPercent2 { get; set; }
+        decimal BPercent3 { get; set; }
+        decimal BPercent4 { get; set; }
         decimal Buy1 { get; set; }
         decimal Buy2 { get; set; }
         decimal Buy3 { get; set; }
         decimal BuyLast { get; set; }
         DateTime CreateDate { get; set; }
         string FullContent { get; set; }
-        float Height { get; set; }
+        decimal Height { get; set; }
         bool IsSerial { get; set; }
         decimal KardexPrice { get; set; }
         string Keywords { get; set; }
@@ -30,7 +30,7 @@ namespace PacketParser.Entities
         string OtherPics { get; set; }
         string QuickText { get; set; }
         bool ScaleSt { get; set; }
-        float Score { get; set; }
+        decimal Score { get; set; }
         /// <summary>
         /// The SellKasr and SellSood fields come numbered 1 to 8, matching Sell1 to Sell8 in
         /// IProductCompact.
@@ -59,10 +59,10 @@ namespace PacketParser.Entities
         string T6 { get; set; }
         string T7 { get; set; }
         string T8 { get; set; }
-        float V3Qt { get; set; }
-        float V4Qt { get; set; }
-        float Width { get; set; }
-        float Weight { get; set; }
+        decimal V3Qt { get; set; }
+        decimal V4Qt { get; set; }
+        decimal Width { get; set; }
+        decimal Weight { get; set; }
         /// <summary>
         /// The V2, V3 and V4 guids name alternate units, and the Qt fields give their quantities.
         /// </summary>

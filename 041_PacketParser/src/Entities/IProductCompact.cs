@@ -13,7 +13,7 @@ namespace PacketParser.Entities
         bool Special { get; set; }
         long Code { get; set; }
         string Description { get; set; }
-        float DiscountPercent { get; set; }
+        decimal DiscountPercent { get; set; }
         string IdProduct { get; set; }
         string Name { get; set; }
         string Pic { get; set; }
@@ -37,10 +37,10 @@ namespace PacketParser.Entities
         /// Null when the product has no second unit.
         /// </summary>
         Guid? V2Guid { get; set; }
-        float V2Qt { get; set; }
+        decimal V2Qt { get; set; }
         Guid GuidGroup { get; set; }
         Guid GuidVahed { get; set; }
-        float OrderPoint { get; set; }
+        decimal OrderPoint { get; set; }
         bool IsTax { get; set; }
         string Tags { get; set; }
         EnProductType Type { get; set; }

@@ -27,7 +27,7 @@ namespace PacketParser.Entities
         /// <summary>
         /// Stored as a float, while the money amounts are decimal.
         /// </summary>
-        float Sood_Percent { get; set; }
+        decimal Sood_Percent { get; set; }
         decimal Total_Sum { get; set; }
         Guid TafsilGuid { get; set; }
         Guid SanadGuid { get; set; }

@@ -27,6 +27,7 @@ namespace PacketParser.Entities
         string HddSerial { get; set; }
         Guid UserGuid { get; set; }
         Guid MoeinGuid { get; set; }
+        Guid TafsilGuid { get; }
         string Ip { get; set; }
         string LkSerial { get; set; }
         /// <summary>

@@ -7,7 +7,7 @@ namespace PacketParser.Entities
     /// <summary>
     /// A received cheque within a receipt, tracked through its ENUMCheck status.
     /// </summary>
-    public interface IReceptionCheck : IParDarDet
+    public interface IReceptionCheck : IParDarDet, IHasMasterGuid
     {
         string BankName { get; set; }
         string HesabNum { get; set; }

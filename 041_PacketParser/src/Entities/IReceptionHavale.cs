@@ -28,7 +28,7 @@ namespace PacketParser.Entities
         /// Read-only, so it is composed by the implementation.
         /// </summary>
         string FullDescription { get; }
-        double Qt { get; set; }
+        decimal Qt { get; set; }
         Guid? DecimalGuid { get; set; }
         DateTime Date { get; set; }
     }

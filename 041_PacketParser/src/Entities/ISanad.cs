@@ -13,13 +13,8 @@ namespace PacketParser.Entities
 
         DateTime DateM { get; set; }
 
-        /// <summary>
-        /// Read-only text form of DateM.
-        /// </summary>
-        string DateSh { get; }
         string Description { get; set; }
 
-        string SanadStName { get; }
         SanadSt SanadSt { get; set; }
         Guid UserGuid { get; set; }
         bool IsTemp { get; set; }

@@ -17,10 +17,9 @@ namespace PacketParser.Entities
         decimal Debit { get; set; }
         decimal Credit { get; set; }
         Guid? DecimalGuid { get; set; }
-        double Qt { get; set; }
+        decimal Qt { get; set; }
 
         string Description { get; set; }
-        int SanadNo { get; set; }
         string Serial { get; set; }
 
         Document AsType { get; set; }

@@ -10,8 +10,6 @@ namespace PacketParser.Entities
     public interface ITicketPart : IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     {
         string Name { get; set; }
-        Guid ParentGuid { get; set; }
-        string Desc { get; set; }
-        short Index { get; set; }
+        Guid? ParentGuid { get; set; }
     }
 }

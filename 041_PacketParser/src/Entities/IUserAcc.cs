@@ -11,33 +11,21 @@ namespace PacketParser.Entities;
 /// </summary>
 public interface IUserAcc : IHasGuid, IHasModified, IHasStatus, IHasJustGuid
 {
-    Guid? BankGuid1 { get; set; }
 
-    Guid? BankGuid2 { get; set; }
 
-    Guid? BankGuid3 { get; set; }
 
-    Guid? BankGuid4 { get; set; }
 
-    Guid? CusGuid { get; set; }
 
-    Guid? DepotGuid { get; set; }
 
     string Description { get; set; }
 
     string Name { get; set; }
 
-    Guid? SandoghGuid { get; set; }
 
-    bool AllVisitorAccess { get; set; }
 
-    bool AllSandoghsAccess { get; set; }
 
-    bool AllDepotsAccess { get; set; }
 
-    bool AllBanksAccess { get; set; }
 
-    Guid? VisitorGuid { get; set; }
 
     AccessLevel UserAccess { get; set; }
 
@@ -46,5 +34,4 @@ public interface IUserAcc : IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     /// </summary>
     List<Tuple<DateTime, DateTime>> UserTime { get; set; }
 
-    short LoginAccess { get; set; }
 }

@@ -19,10 +19,6 @@ public interface IViewCheckM : IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     string Place { get; set; }
     string Description { get; set; }
     string Number { get; set; }
-    /// <summary>
-    /// IDSanad and GuidSanad both point to the same voucher, by number and by Guid.
-    /// </summary>
-    int IDSanad { get; set; }
     Guid GuidSanad { get; set; }
     Guid PardakhtGuid { get; set; }
     bool Personal { get; set; }
@@ -48,7 +44,6 @@ public interface IViewCheckSh : IHasJustGuid, IHasStatus
 
     Decimal Price { get; set; }
 
-    ENCheckSHStatus Status { get; set; }
 
     string BankName { get; set; }
 

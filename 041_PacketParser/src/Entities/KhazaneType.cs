@@ -29,6 +29,19 @@ namespace PacketParser.Entities
     /// Card-reader payments get their own code, 7, which follows the transfer codes.
     /// </summary>
     [PersianName("کارتخوان")]
-    Poss = 7
+    Poss = 7,
+    // Members EntityCache callers name.
+    Bank = 8,
+    Bedehkar = 9,
+    Bestankar = 10,
+    CheckM = ChequeM,
+    Cheque = ChequeSh,
+    Eshkhas = 11,
+    PardakhtNaghd = Naghd,
+    PayChequeNPay = 12,
+    ReceiptEmzaDaramadAmyl = 13,
+    ReceiptHavaleEAdi = Havale,
+    Shakhsi = 14,
+
   }
 }

@@ -14,5 +14,7 @@ namespace PacketParser.Entities
         [PersianName("سطح سه")] Level3 = 3,
         [PersianName("سطح چهار")] Level4 = 4,
         [PersianName("سطح پنج")] Level5 = 5,
+        // The licence is in its demo period (EntityCache AttendanceLkActivatorBusiness).
+        [PersianName("آزمایشی")] Demo = 6,
     }
 }

@@ -47,6 +47,7 @@ public enum LogPartEnum : short
     Moein = 48,
     Kol = 49,
     ProductAttribute = 50,
-    UserLog = 51
+    UserLog = 51,
+    CashierLog = 52
 
 }

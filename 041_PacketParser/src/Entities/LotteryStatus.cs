@@ -19,5 +19,8 @@ public enum LotteryStatus : short
     QoreKeshiNashode = 3,
 
     [PersianName("حذف شده")]
-    Deleted = 4
+    Deleted = 4,
+
+    [PersianName("برنده نشده")]
+    Loser = 5
 }

@@ -11,6 +11,17 @@ namespace PacketParser.Entities
     public class WebNote :
         PacketParser.Entities.Interfaces.Accounting.Note.INote
     {
+        public WebNoteMetaData MetaData { get; set; }
+        public Document? AsType { get; set; }
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
+        public string GroupName { get; set; }
+        public Guid? TafsilGuid { get; set; }
+        public DateTime? DateUtc { get; set; }
         /// <summary>
         /// Gets or sets the GUID.
         /// </summary>

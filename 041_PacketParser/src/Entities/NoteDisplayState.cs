@@ -11,5 +11,12 @@ public enum NoteDisplayState
     User = 1,
 
     [PersianName("کاربران و مشتریان")]
-    UserAndCustomer = 2
+    UserAndCustomer = 2,
+    // Flag names EntityCache's notes use: shown to the writer, to all users, to the cashier.
+    [PersianName("فقط خودم")]
+    ShowForMySelf = 4,
+    [PersianName("همه کاربران")]
+    ShowForAll = 8,
+    [PersianName("صندوقدار")]
+    ShowForCashier = 16
 }

@@ -14,5 +14,7 @@ public enum NotePirority : short
     Mohem = 1,
 
     [PersianName("معمولی")]
-    Mamoli = 2
+    Mamoli = 2,
+    [PersianName("معمولی")]
+    Normal = Mamoli
 }

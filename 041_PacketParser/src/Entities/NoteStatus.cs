@@ -20,5 +20,12 @@ public enum NoteStatus : short
     Deleted = 3,
 
     [PersianName("همه")]
-    All = 4
+    All = 4,
+    // Names EntityCache's notes use for the same states.
+    [PersianName("جدید")]
+    New = UnRead,
+    [PersianName("لغو شده")]
+    Cancel = Closed,
+    [PersianName("انجام شده")]
+    انجام_شده = Closed
 }

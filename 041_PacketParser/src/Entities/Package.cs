@@ -19,5 +19,36 @@ public enum Package
     baje = 11,
     // The two answers Client (028) reads from the lock server: the lock itself and the base program.
     Lk = 12,
-    Base = 13
+    Base = 13,
+    // The add-on packages the licence activators (EntityCache LkService) check one by one.
+    aghsat = 14,
+    VoiceCall = 15,
+    Tax = 16,
+    ProductSerial = 17,
+    ProductDepot_Pishrafteh = 18,
+    MultiCurrency = 19,
+    Cheque_Khazane = 20,
+    CustomerClub = 21,
+    Attendance = 22,
+    Hozoor = 23,
+    Department = 24,
+    // The code sets a licence client sends (LkClientBusiness): all codes at once, the special code, and Mozuni.
+    ActiveAll = 25,
+    SpecialActiveCode = 26,
+    Mozuni = 27,
+    // Packages JallaLio's serial checks (SoftWareSerial, EmbededSerial) name.
+    ADjust = 28,
+    Akva = 29,
+    Demo = 30,
+    Embedded_Enz = 31,
+    Embedded_Esra = 32,
+    Enz = 33,
+    Era = 34,
+    Espresso = 35,
+    Esra = 36,
+    Gladius = 37,
+    Jfs = 38,
+    Solomon = 39,
+    Tiara = 40,
+    Unknown = 41,
 }

@@ -15,5 +15,10 @@ namespace PacketParser.Entities
     Percent = 1,
     [PersianName("مبلغ")]
     Price = 2,
+    // Members EntityCache callers name.
+    Automatic = 3,
+    ByPercent = Percent,
+    ByPrice = Price,
+
   }
 }

@@ -17,6 +17,14 @@ namespace PacketParser.Entities
         [PersianName("قابل فروش")] AvailableForSell = 4,
         [PersianName("قابل خرید")] AvailableForBuy = 5,
         [PersianName("قابل فروش در فروشگاه اینترنتی")] AvailableForSellToOnlineShop = 6,
-        [PersianName("قابل مرجوع")] AvailableForReturn = 7
+        [PersianName("قابل مرجوع")] AvailableForReturn = 7,
+        // Members EntityCache callers name.
+        GoogleProductCat = 101,
+        ProductGuidList = 102,
+        ScoreDefinitonList = 103,
+        ScoreList = 104,
+        TurkishTaxIdShenase = 105,
+        WordpressIdDirectQuery = 106,
+
     }
 }

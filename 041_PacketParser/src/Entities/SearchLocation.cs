@@ -58,5 +58,8 @@ namespace PacketParser.Entities
 
         [PersianName("عین عبارت")]
         ExactWord = Equal,
+        // Members EntityCache callers name.
+        InterAndRemote = 4,
+
     }
 }

@@ -37,6 +37,7 @@ namespace PacketParser.Entities
         #region Events
 
         public event Func<object, ConnectionEventArgs<WebAccount>, Task> OnSaveRequest;
+        public event Func<object, SaveResponseEventArgs, Task> OnSaveResponse;
 
         #endregion Events
 
@@ -148,6 +149,9 @@ namespace PacketParser.Entities
                     case AccountActions.SaveRequest:
                         await Utilities.RaiseEvent(OnSaveRequest, this, new ConnectionEventArgs<WebAccount>(pack, connectionUniqueId, connection), connection.cancellationToken);
                         break;
+                    case AccountActions.SaveResponse:
+                        await Utilities.RaiseEvent(OnSaveResponse, this, new SaveResponseEventArgs(pack, connectionUniqueId, connection), connection.cancellationToken);
+                        break;
                 }
             }
             catch (OperationCanceledException)
@@ -166,7 +170,10 @@ namespace PacketParser.Entities
         public override void Dispose(bool disposing)
         {
             if (!IsDisposed)
+            {
                 OnSaveRequest = null;
+                OnSaveResponse = null;
+            }
 
             base.Dispose(disposing);
         }

@@ -17,6 +17,10 @@ namespace PacketParser.Entities
     [Serializable]
     public class WebAghsatAshkhas : Serializable<WebAghsatAshkhas>, IAghsatAshkhas, IReceiver, IDeliverableEntity, IHasGuid
     {
+        public int? SanadNo { get; set; }
+        public DateTime? VajhEltezamModified { get; set; }
+        public Guid? CreditMoeinGuid { get; set; }
+        public Guid? CreditTafsilGuid { get; set; }
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }
         public int Id2 { get; set; }

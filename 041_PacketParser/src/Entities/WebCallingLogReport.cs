@@ -9,6 +9,7 @@ namespace PacketParser.Entities
     /// </summary>
     public class WebCallingLogReport
     {
+        public string CallToName { get; set; }
         /// <summary>
         /// گوید تماس در سمت آستریسک
         /// </summary>

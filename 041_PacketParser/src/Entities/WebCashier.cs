@@ -8,6 +8,17 @@ namespace PacketParser.Entities
 {
     public class WebCashier : ICashier
     {
+        public Guid? BankGuid1 { get; set; }
+        public Guid? BankGuid2 { get; set; }
+        public Guid? BankGuid3 { get; set; }
+        public Guid? BankGuid4 { get; set; }
+        public bool AllBanksAccess { get; set; }
+        public Guid? SandoghGuid { get; set; }
+        public bool AllSandoghsAccess { get; set; }
+        public Guid? DepotGuid { get; set; }
+        public bool AllDepotsAccess { get; set; }
+        public bool AllVisitorAccess { get; set; }
+        public Guid? VisitorGuid { get; set; }
         public short Id { get; set; }
         public Guid Guid { get; set; }
         public Guid UserGuid { get; set; }

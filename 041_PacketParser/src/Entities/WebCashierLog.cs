@@ -24,7 +24,7 @@ namespace PacketParser.Entities
         public DateTime DateM { get; set; }
         public DateTime? DateUtc { get; set; }
         public Guid SanadGuid { get; set; }
-        public Document SanadType { get; set; }
+        public EnLog SanadType { get; set; }
         public string Title { get; set; }
         public Guid CashierGuid { get; set; }
         public string Ser_OLD { get; set; }

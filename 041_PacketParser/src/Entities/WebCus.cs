@@ -19,6 +19,15 @@ namespace PacketParser.Entities
     [Serializable]
     public class WebCus : Serializable<WebCus>, ICus, ICusCompact, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IReceiver, ISyncFromClient2Server<WebCus>, IDeliverableEntity, IEditableDelivery, INpDisposable, IDisposable, IItemAsyncMapper<WebCus, WebCus>
     {
+        public EnTaxType TaxType { get; set; }
+        public short Version { get; set; }
+        public ReturnedState ChequeBargashtiValidation { get; set; }
+        public ReturnedState OrderTasvieTimeValidation { get; set; }
+        public Guid? RoleGuid { get; set; }
+        public short ClientVersion { get; set; }
+        public string WpRoleName { get; set; }
+        public Guid? AreaGuid { get; set; }
+        public List<WebCustomerMetaData> MetaDataList { get; set; }
         public int Id { get; set; }
         public int IdPath { get; set; }
         public Guid SupervisorGuid { get; set; }

@@ -17,6 +17,7 @@ namespace PacketParser.Entities
     /// </summary>
     public class WebDepEnteghal : Serializable<WebDepEnteghal>, PacketParser.Entities.Interfaces.Accounting.IDepEnteghal, IReceiver, PacketParser.Entities.Interfaces.INpDisposable
     {
+        public short StatusId { get; set; }
         public List<WebDepEnteghalDet> Items { get; set; }
         public Guid Guid { get; set; }
         public Guid UserGuid { get; set; }

@@ -15,12 +15,12 @@ namespace PacketParser.Entities
         public Guid DptGuidDst { get; set; }
         public short Ordinal { get; set; }
         public Guid PrdGuid { get; set; }
-        public double Quantity { get; set; }
+        public decimal Quantity { get; set; }
         public Guid? VahedGuid { get; set; }
         public string Description { get; set; }
         public string Serial { get; set; }
         public decimal Price { get; set; }
-        public double V2Qt { get; set; }
+        public decimal V2Qt { get; set; }
         public decimal V2Price { get; set; }
         /// <summary>
         /// The initializer and the attribute agree, so a serializer that leaves out default values

@@ -22,7 +22,7 @@ namespace PacketParser.Entities
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }
         public DateTime DateM { get; set; }
-        public DateTime DateMUtc { get; set; }
+        public DateTime? DateMUtc { get; set; }
         public DateTime InsertTime { get; set; }
         public DateTime GPSTime { get; set; }
         public double Latitude { get; set; }

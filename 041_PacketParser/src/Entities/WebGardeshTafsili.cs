@@ -42,8 +42,9 @@ namespace PacketParser.Entities
         public string Description { get; set; }
         public string SanadDesc { get; set; }
         public string RowDesc { get; set; }
+        private string _descForDisplay;
         [JsonIgnore]
-        public string DescForDisplay => string.IsNullOrWhiteSpace(RowDesc) ? Description : RowDesc;
+        public string DescForDisplay { get => _descForDisplay ?? (string.IsNullOrWhiteSpace(RowDesc) ? Description : RowDesc); set => _descForDisplay = value; }
         public Guid DetailGuid { get; set; }
         public int Id2 { get; set; }
         public Guid KolGuid { get; set; }

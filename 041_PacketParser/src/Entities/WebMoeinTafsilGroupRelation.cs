@@ -10,6 +10,7 @@ namespace PacketParser.Entities
     public class WebMoeinTafsilGroupRelation :
         IMoeinTafsilGroupRelations
     {
+        public EnMoeinTafsilRelationLevel Level { get; set; }
         public System.Guid MoeinGuid
         {
             get; set;

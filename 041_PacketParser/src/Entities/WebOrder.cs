@@ -15,6 +15,37 @@ namespace PacketParser.Entities
     [Serializable]
     public class WebOrder : Serializable<WebOrder>, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IReceiver, IOrder, INpDisposable, IDisposable
     {
+        public DateTime? DateUtc { get; set; }
+        public Guid? PriceTypeGuid { get; set; }
+        public DateTime? TransferDate { get; set; }
+        public Guid ProductMoeinGuid { get; set; }
+        public Guid? ProductTafsilGuid { get; set; }
+        public Guid? DiscountTafsilGuid { get; set; }
+        public Guid DiscountMoeinGuid { get; set; }
+        public int AttachmentNo { get; set; }
+        public short StatusId { get; set; }
+        public Guid? IntroductionMethodGuid { get; set; }
+        public WebTableRelationShip LinkedSanads { get; set; }
+        public PacketParser.Entities.MetaData.OrderMetaData MetaData { get; set; }
+        public bool? KardexAffective { get; set; }
+        public bool? SanadAffective { get; set; }
+        public string CustomerNationalCode { get; set; }
+        public string CustomerEconomicNumber { get; set; }
+        public string SellerEconomicNumber { get; set; }
+        public CustomerType CustomerType { get; set; }
+        public string TaxCustZipCode { get; set; }
+        public string CustomerBrachCode { get; set; }
+        public string SellerBrachCode { get; set; }
+        public EnTaxBillType TaxBillType { get; set; }
+        public DateTime? TasvieDate { get; set; }
+        public DateTime? TasvieDateMoaser { get; set; }
+        public EnTaxInvoiceTemplate Template { get; set; }
+        public string ContractUniqueId { get; set; }
+        public string CustomsLicenseNumber { get; set; }
+        public string CustomsCode { get; set; }
+        public DateTime? CottageDate { get; set; }
+        public string CottageNumber { get; set; }
+        public EnTaxTasvieMethod? TaxTasvieMethod { get; set; }
         private const int ChunckSizeKB = 100;
 
         #region Constructors

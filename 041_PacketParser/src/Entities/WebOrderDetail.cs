@@ -63,7 +63,7 @@ namespace PacketParser.Entities
         public decimal Hazine5Price { get; set; }
         public Guid? VGuid { get; set; } = Guid.Empty;
         public Guid Guid { get; set; } = Guid.NewGuid();
-        public double DecimalQt { get; set; }
+        public decimal DecimalQt { get; set; }
         public decimal DecimalPrice { get; set; }
         public Guid? DecimalGuid { get; set; } = Guid.Empty;
         public decimal DecimalSum { get; }

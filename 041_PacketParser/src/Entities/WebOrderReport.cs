@@ -8,6 +8,7 @@ namespace PacketParser.Entities
     /// </summary>
     public class WebOrderReport : IOrder
     {
+        public Guid? PriceTypeGuid { get; set; }
         /// <summary>
         /// The Tax fields hold the outcome of sending this order to the tax system; TaxSendDate
         /// stays null until it has been sent.

@@ -19,6 +19,9 @@ namespace PacketParser.Entities
     [Serializable]
     public class WebPrdAnbarGardani : Serializable<WebPrdAnbarGardani>, IPrdAnbarGardani, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IReceiver, INpDisposable, IDisposable
     {
+        public short StatusId { get; set; }
+        public SanadType Type { get; set; }
+        public DateTime? DateUtc { get; set; }
 
 
         /// <summary>

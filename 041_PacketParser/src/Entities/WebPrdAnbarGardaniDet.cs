@@ -13,6 +13,7 @@ namespace PacketParser.Entities
     /// </summary>
     public class WebPrdAnbarGardaniDet : IPrdAnbarGardaniDet, IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     {
+        public decimal? QtRealAmount { get; set; }
 
 
         /// <summary>

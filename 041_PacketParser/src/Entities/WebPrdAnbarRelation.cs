@@ -19,8 +19,8 @@ namespace PacketParser.Entities
     {
         public Guid PrdGuid { get; set; }
         public Guid AnbarGuid { get; set; }
-        public double Amount { get; set; }
-        public double Min { get; set; }
+        public decimal Amount { get; set; }
+        public decimal Min { get; set; }
         public double Max { get; set; }
         public DateTime Modified { get; set; }
 

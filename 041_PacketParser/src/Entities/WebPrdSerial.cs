@@ -12,6 +12,15 @@ namespace PacketParser.Entities
     /// </summary>
     public class WebPrdSerial : IPrdSerial, IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     {
+        public Guid ProductGuid { get; set; }
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
+        public bool IsTransfer { get; set; }
+        public System.Collections.Generic.List<WebPrdSerialDetail> DetList { get; set; }
 
 
         /// <summary>
@@ -68,12 +77,12 @@ namespace PacketParser.Entities
         /// <summary>
         /// 
         /// </summary>
-        public DateTime StartDate { get; set; }
+        public DateTime? StartDate { get; set; }
 
         /// <summary>
         /// 
         /// </summary>
-        public DateTime EndDate { get; set; }
+        public DateTime? EndDate { get; set; }
 
         /// <summary>
         /// 

@@ -21,6 +21,8 @@ namespace PacketParser.Entities
         IReceiver, INpDisposable, IDisposable, ISyncFromClient2Server<WebPrdVahed>, IDeliverableEntity,
         IEditableDelivery
     {
+        public bool DecimalSales { get; set; }
+        public Guid? TaxUnitGuid { get; set; }
         #region Constants
 
         private const int ChunckSizeKB = 100;

@@ -14,6 +14,7 @@ namespace PacketParser.Entities
     [Serializable]
     public class WebProduct : Serializable<WebProduct>, IProduct, IProductCompact
     {
+        public System.Collections.Generic.List<WebPrdTechnical> PrdTechnicalList { get; set; }
         private bool _isDisposed;
 
         public WebProduct()
@@ -69,9 +70,9 @@ namespace PacketParser.Entities
             set { _sell1 = Text.FixDecimal(value); }
         }
 
-        private float _BAZARYABPERCENT;
+        private decimal _BAZARYABPERCENT;
 
-        public float BPercent1
+        public decimal BPercent1
         {
             get
             {
@@ -145,8 +146,8 @@ namespace PacketParser.Entities
         }
 
         public string Pic { get; set; }
-        public float Height { get; set; }
-        public float Width { get; set; }
+        public decimal Height { get; set; }
+        public decimal Width { get; set; }
         private List<Guid> types;
 
         public List<Guid> Types
@@ -165,7 +166,7 @@ namespace PacketParser.Entities
             set => types = value;
         }
 
-        public float Weight { get; set; }
+        public decimal Weight { get; set; }
         public string T1 { get; set; }
         public string T2 { get; set; }
         public string T3 { get; set; }
@@ -195,8 +196,8 @@ namespace PacketParser.Entities
             }
             return false;
         }
-        private float _Discount_Percent;
-        public float DiscountPercent
+        private decimal _Discount_Percent;
+        public decimal DiscountPercent
         {
             get
             {
@@ -223,9 +224,9 @@ namespace PacketParser.Entities
 
         public DateTime Modified { get; set; }
         public bool ScaleSt { get; set; }
-        private float _BPercent2;
+        private decimal _BPercent2;
 
-        public float BPercent2
+        public decimal BPercent2
         {
             get
             {
@@ -241,9 +242,9 @@ namespace PacketParser.Entities
                 _BPercent2 = value;
             }
         }
-        private float _BPercent3;
+        private decimal _BPercent3;
 
-        public float BPercent3
+        public decimal BPercent3
         {
             get
             {
@@ -260,9 +261,9 @@ namespace PacketParser.Entities
             }
         }
 
-        private float _BPercent4;
+        private decimal _BPercent4;
 
-        public float BPercent4
+        public decimal BPercent4
         {
             get
             {
@@ -283,10 +284,10 @@ namespace PacketParser.Entities
         public short V2Id { get; set; }
         public short V3Id { get; set; }
         public short V4Id { get; set; }
-        public float V2Qt { get; set; }
-        public float V3Qt { get; set; }
-        public float V4Qt { get; set; }
-        public float Score { get; set; }
+        public decimal V2Qt { get; set; }
+        public decimal V3Qt { get; set; }
+        public decimal V4Qt { get; set; }
+        public decimal Score { get; set; }
 
         public float Sell1Qt { get; set; }
 
@@ -771,7 +772,7 @@ namespace PacketParser.Entities
         [Newtonsoft.Json.JsonIgnore]
         [XmlIgnore]
 
-        public float OrderPoint { get; set; }
+        public decimal OrderPoint { get; set; }
 
         public string TechnicalInfoTitle1 { get; set; }
 
@@ -811,7 +812,7 @@ namespace PacketParser.Entities
 
         public short PartitionId { get; set; }
 
-        public float GetVahedQuantity(Guid prdVahedGuid)
+        public decimal GetVahedQuantity(Guid prdVahedGuid)
         {
             if (prdVahedGuid == this.V2Guid)
             {

@@ -21,7 +21,7 @@ namespace PacketParser.Entities
         public string Pic { get; set; }
         public string Tags { get; set; }
         public bool Special { get; set; }
-        public float DiscountPercent { get; set; }
+        public decimal DiscountPercent { get; set; }
         public decimal Sell1 { get; set; }
         public float Sell1Qt { get; set; }
         public decimal Sell2 { get; set; }
@@ -39,10 +39,10 @@ namespace PacketParser.Entities
         public decimal Sell8 { get; set; }
         public float Sell8Qt { get; set; }
         public Guid? V2Guid { get; set; }
-        public float V2Qt { get; set; }
+        public decimal V2Qt { get; set; }
         public Guid GuidGroup { get; set; }
         public Guid GuidVahed { get; set; }
-        public float OrderPoint { get; set; }
+        public decimal OrderPoint { get; set; }
         public bool IsTax { get; set; }
         public EnProductType Type { get; set; }
         /// <summary>

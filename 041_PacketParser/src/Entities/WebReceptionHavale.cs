@@ -32,7 +32,7 @@ namespace PacketParser.Entities
         public string MerchantId { get; set; }
         public string MessageId { get; set; }
         public DateTime DateTasviye { get; set; }
-        public double Qt { get; set; }
+        public decimal Qt { get; set; }
         public Guid? DecimalGuid { get; set; }
         public Guid MasterGuid { get; set; }
         public int Ordinal { get; set; }

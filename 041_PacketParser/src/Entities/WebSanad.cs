@@ -20,6 +20,11 @@ namespace PacketParser.Entities
     [Serializable]
     public class WebSanad : Serializable<WebSanad>, ISanad
     {
+        public int SanadNo { get; set; }
+        public SanadType SanadType { get; set; }
+        public ServerStatusForClient ServerStatus { get; set; }
+        public short StatusId { get; set; }
+        public PacketParser.Entities.MetaData.SanadMetaData MetaData { get; set; }
         #region Items 
         int sanadNo;
         public int GetSanadNo()

@@ -16,6 +16,8 @@ namespace PacketParser.Entities
     /// </summary>
     public class WebTafsilGroup : Serializable<WebTafsilGroup>, ITafsilGroup
     {
+        public EnTafsilGroupType Type { get; set; }
+        public PacketParser.Entities.MetaData.TafsilGroupMetaData MetaData { get; set; }
         public Guid Guid { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }

@@ -14,6 +14,7 @@ namespace PacketParser.Entities
     /// </summary>
     public class WebTafsilNumbers : ITafsilNumbers, IItemAsyncMapper<WebTafsilNumbers, WebTafsilNumbers>
     {
+        public short Ordinal { get; set; }
         public Guid TafsilGuid { get; set; }
 
         private string _originalNumber;

@@ -20,7 +20,7 @@ namespace PacketParser.Entities
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }
         public string Name { get; set; }
-        public Guid ParentGuid { get; set; }
+        public Guid? ParentGuid { get; set; }
         public string Desc { get; set; }
         public string Description { get; set; }
         public short Index { get; set; }

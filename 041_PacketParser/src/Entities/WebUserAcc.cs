@@ -28,7 +28,7 @@ namespace PacketParser.Entities
         /// <summary>
         /// The password as kept by the server; Pass is the plain text a station sends.
         /// </summary>
-        public string SafePassword { get; set; }
+        public byte[] SafePassword { get; set; }
         public string Description { get; set; }
         public int BankId1 { get; set; }
         public int BankId2 { get; set; }

@@ -8,6 +8,12 @@ namespace PacketParser.Entities
     public enum EnDeviceMessageType : short
     {
         [PersianName("AddOeUpdate")] AddOrUpdate,
-        [PersianName("Delete")] Delete
+        [PersianName("Delete")] Delete,
+        // Members EntityCache callers name.
+        EmptyBufferRequest = 2,
+        RemoveContext = 3,
+        UserInfo = 4,
+        WriteContext = 5,
+
     }
 }

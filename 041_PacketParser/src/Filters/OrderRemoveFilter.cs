@@ -9,5 +9,19 @@ namespace PacketParser.Filters
         public bool IsDeletePardakht { get; set; }
         public bool IsDeleteAghsat { get; set; }
         public bool IsDeleteTolid { get; set; }
+
+        public OrderRemoveFilter()
+        {
+        }
+
+        public OrderRemoveFilter(bool removeSanad)
+        {
+            RemoveSanad = removeSanad;
+        }
+
+        /// <summary>
+        /// Whether the order's accounting voucher is removed with it (the default).
+        /// </summary>
+        public bool RemoveSanad { get; set; } = true;
     }
 }

@@ -93,6 +93,25 @@ namespace PacketParser.LkService
         public PackageContainer VoiceCall { get; set; }
         #endregion
 
+        #region نتیجه بررسی فعال بودن هر بسته (پیش فرض: فعال نیست)
+        public bool TolidResult { get; set; }
+        public bool BarcodeResult { get; set; }
+        public bool SpecialResult { get; set; }
+        public bool TaxResult { get; set; }
+        public bool AghsatResult { get; set; }
+        public bool Cheque_KhazaneResult { get; set; }
+        public bool CustomerClubResult { get; set; }
+        public bool ProductDepot_PishraftehResult { get; set; }
+        public bool ServiceResult { get; set; }
+        public bool VoiceCallResult { get; set; }
+        public bool ProductSerialResult { get; set; }
+        public bool MultiCurrencyResult { get; set; }
+        /// <summary>
+        /// شماره باسکول
+        /// </summary>
+        public string ScaleNumber { get; set; }
+        #endregion
+
         /// <summary>
         /// Builds one entry for each of the fifteen facility packages, whether it is set or not. A
         /// null package becomes an inactive entry with a null activation code, not with the

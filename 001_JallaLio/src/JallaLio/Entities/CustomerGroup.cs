@@ -39,5 +39,6 @@ namespace JallaLio.Entities
         public Moein MoeinItems { get; set; }
         public TafsilGroup TafsilGroupItems { get; set; }
         public ICollection<Customer> Customers { get; set; }
+        public ICollection<SharedAccEntityFramworkPersistence.Entities.Customer.CustomerGroupRelation> CustomerGroupRelations { get; set; }
     }
 }

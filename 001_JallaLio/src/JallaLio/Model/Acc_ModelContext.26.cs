@@ -1,6 +1,5 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Indexes;
-using JallaLio.Entities.Product;
 using Microsoft.EntityFrameworkCore;
 using System;
 using JallaLio.Entities.Accounting;
@@ -88,7 +87,7 @@ namespace JallaLio.Model
             {
                 // The result of StartLog is discarded on purpose, so logging never stops model
                 // creation.
-                _ = WebErrorLog.Instance.StartLog(ex,callerMemberName: nameof(OnModelCreatingPardakht));
+                _ = WebErrorLog.Instance.StartLog(ex,memberName: nameof(OnModelCreatingPardakht));
             }
         }
 
@@ -164,7 +163,7 @@ namespace JallaLio.Model
             }
             catch (Exception ex)
             {
-                _ = WebErrorLog.Instance.StartLog(ex,callerMemberName: nameof(OnModelCreatingReception));
+                _ = WebErrorLog.Instance.StartLog(ex,memberName: nameof(OnModelCreatingReception));
             }
         }
 

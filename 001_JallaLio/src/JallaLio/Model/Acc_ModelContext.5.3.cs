@@ -23,7 +23,7 @@ namespace JallaLio.Model
                 // printout.
                 modelBuilder.Entity<SanadPrint>().HasIndex(p => new { p.AsGuid, p.AsType }).HasName("IX_Acc_SanadPrint_AsGuid_AsType").IsUnique().IsCluster(true);
 
-                modelBuilder.Entity<SanadPrint>().HasIndex(p => p.ServerStatus).HasFilter($"[{nameof(SanadPrint.ServerStatus)}] IN (0,3)").IncludeProperties(p => new { p.Guid });
+                modelBuilder.Entity<SanadPrint>().HasIndex(p => p.ServerStatus).HasFilter($"[{nameof(Entities.Accounting.SanadPrint.ServerStatus)}] IN (0,3)").IncludeProperties(p => new { p.Guid });
             }
             catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); }
 

@@ -244,6 +244,7 @@ namespace JallaLio.Model
         public virtual DbSet<FileInfoReTryDownload> FileInfoReTryDownload { get; set; }
         public virtual DbSet<LogTable> Log { get; set; }
         public virtual DbSet<UserInformation> UserInformation { get; set; }
+        public virtual DbSet<HyperLink> HyperLink { get; set; }
         public virtual DbSet<Entities.Uploader.UploadFile> UploadFile { get; set; }
         public virtual DbSet<Entities.Uploader.UploadFilePart> UploadFilePart { get; set; }
 

@@ -25,7 +25,7 @@ namespace EntityCache.Attendance.Business
     /// One calendar day's entry with its occasion text and optional text-message settings; every
     /// save of any instance is serialized through one static lock.
     /// </summary>
-    public class CalenderBusiness: Serializable<CalenderBusiness>, ICalender
+    public class CalenderBusiness: Serializable<CalenderBusiness>, ICalender, IHasContext, IHasJustGuid
     {
         /// <summary>
         /// Shared across all instances and contexts, so only one calendar save touches the

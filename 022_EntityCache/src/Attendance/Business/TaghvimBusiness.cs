@@ -17,7 +17,7 @@ namespace EntityCache.Attendance.Business
     /// A holiday calendar day; saved one at a time, each save wrapped in its own transaction unless
     /// the caller passes one.
     /// </summary>
-    public class TaghvimBusiness : Serializable<TaghvimBusiness>, ITaghvim
+    public class TaghvimBusiness : Serializable<TaghvimBusiness>, ITaghvim, IHasContext
     {
         public TaghvimBusiness(string contextGuid)
         {
@@ -98,7 +98,7 @@ namespace EntityCache.Attendance.Business
             finally
             {
                 if (AutoTran)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, _hasError: ret.HasError, _commit: true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
             }
             return ret;
         }

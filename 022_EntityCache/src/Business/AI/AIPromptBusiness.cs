@@ -3,6 +3,7 @@ using EntityCache.Core;
 using EntityCache.Entities;
 using PacketParser;
 using PacketParser.BusinessLayer;
+using PacketParser.AI.Records;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;

@@ -129,7 +129,7 @@ namespace EntityCache.Business.Accounting
             var res = new ReturnedSaveFuncInfo();
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/Loger", token: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/Loger", token: token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {
@@ -220,7 +220,7 @@ namespace EntityCache.Business.Accounting
                 line = 1;
                 // This is the only wait here with an explicit 6000 timeout; the other loggers use
                 // the helper's default.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLog/OtherLogAsync", 6000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLog/OtherLogAsync", 6000, token))
                 {
                     line = 2;
                     if (dis.Token.IsCancellationRequested)
@@ -275,7 +275,7 @@ namespace EntityCache.Business.Accounting
                 {
                     return res;
                 }
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/PardakhtLogAsync", token: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/PardakhtLogAsync", token: token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {
@@ -396,7 +396,7 @@ namespace EntityCache.Business.Accounting
                     return res;
                 }
                 line = 1;
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/RecptionLogAsync", token: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/RecptionLogAsync", token: token))
                 {
                     line = 2;
                     if (dis.Token.IsCancellationRequested)
@@ -452,7 +452,7 @@ namespace EntityCache.Business.Accounting
             {
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(contextGuid, token);
                 line = 1;
-                using (await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/OrderLogerAsync", token: token))
+                using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/OrderLogerAsync", token: token))
                 {
                     line = 2;
                     var tafsil = await order.GetTafsilAsync(system, tranName: tranName, token: token);
@@ -544,7 +544,7 @@ namespace EntityCache.Business.Accounting
                     // Callers that already hold _databaseSemaphore pass awaitOnSemaphore=false.
                     // The static loggers do this, so a nested call does not wait on the
                     // single-slot semaphore it is already inside.
-                    using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/SaveAsync", token: token))
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/SaveAsync", token: token))
                     {
                         if (dis.Token.IsCancellationRequested)
                         {
@@ -827,7 +827,7 @@ namespace EntityCache.Business.Accounting
                 var cancellationToken = _sendToken.Token;
                 // Per-instance semaphore with a 60000 timeout, observing both the caller's token
                 // and the replacement token.
-                using (var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "CashierLogBusiness/Send2ServerAsync", 60000, token, cancellationToken))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "CashierLogBusiness/Send2ServerAsync", 60000, token, cancellationToken))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

@@ -8,6 +8,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Compression;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.EventArgs;
 using PacketParser.Filters;
@@ -28,7 +29,7 @@ namespace EntityCache.Business.Accounting
     /// sent to the server. The Sanad fields identify the document the action touched, and the
     /// Delivery fields hold what the server answered.
     /// </summary>
-    public class CashiersLogBusiness : BaseBusiness<CashiersLogBusiness>, ICashierLog
+    public class CashiersLogBusiness : BaseBusiness<CashiersLogBusiness>, ICashierLog, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
 
 
@@ -48,6 +49,8 @@ namespace EntityCache.Business.Accounting
         public string Time => $"{DateM.Hour}:{DateM.Minute}:{DateM.Second}";
         public Guid CashierGuid { get; set; }
         public string CashierName { get; set; }
+        public string Ser_OLD { get; set; }
+        public string Ser_New { get; set; }
         public byte[] OldSerializedData { get; set; }
         public byte[] NewSerializedData { get; set; }
         /// <summary>
@@ -127,7 +130,7 @@ namespace EntityCache.Business.Accounting
                 // pardakht and other loggers are then called with awaitOnSemaphore false, because
                 // SemaphoreSlim(1,1) is not re-entrant and a second wait inside would block on
                 // this same holder.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/Loger", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/Loger", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return res.AddErrorTokenIsCancelled();
@@ -194,7 +197,7 @@ namespace EntityCache.Business.Accounting
                 line = 1;
                 // Waits only 6000 ms for the lock, a tenth of the 60000 ms used by the other
                 // loggers.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLog/OtherLogAsync", 6000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLog/OtherLogAsync", 6000, token))
                 {
                     line = 2;
                     if (dis.Token.IsCancellationRequested)
@@ -246,7 +249,7 @@ namespace EntityCache.Business.Accounting
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(contextGuid, token, tranName);
                 if (cashier == null)
                     return res;
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLog/OtherLogAsync", 6000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLog/OtherLogAsync", 6000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return res.AddErrorTokenIsCancelled();
@@ -307,7 +310,7 @@ namespace EntityCache.Business.Accounting
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(contextGuid, token);
                 if (cashier == null)
                     return res;
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/PardakhtLogAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/PardakhtLogAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return res.AddErrorTokenIsCancelled();
@@ -420,7 +423,7 @@ namespace EntityCache.Business.Accounting
                 if (cashier == null)
                     return res;
                 line = 1;
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/RecptionLogAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/RecptionLogAsync", 60000, token))
                 {
                     line = 2;
                     if (dis.Token.IsCancellationRequested)
@@ -465,7 +468,7 @@ namespace EntityCache.Business.Accounting
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(contextGuid, token);
                 if (cashier == null)
                     return res;
-                using (await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/OrderLogerAsync", 60000, token))
+                using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/OrderLogerAsync", 60000, token))
                 {
                     // The tafsil may be null. The title then ends with an empty name instead of
                     // failing.
@@ -534,7 +537,7 @@ namespace EntityCache.Business.Accounting
                 throw new ObjectDisposedException("cache is Disposed!");
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "CashierLogBusiness/SaveAsync", 60000, token))
                 {
                     // ActivationCore entries are accepted only when the cache source is also
                     // ActivationCore. Otherwise the save fails.
@@ -788,7 +791,7 @@ namespace EntityCache.Business.Accounting
                 _sendToken?.Cancel();
                 _sendToken = new CancellationTokenSource();
                 var sendTokenCancellationToken = _sendToken.Token;
-                using (var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, awaitOnSemaphore: true, "CashierLogBusiness/Send2ServerAsync", 60000, token, sendTokenCancellationToken))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, awaitOnSemaphore: true, "CashierLogBusiness/Send2ServerAsync", 60000, token, sendTokenCancellationToken))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
@@ -804,7 +807,7 @@ namespace EntityCache.Business.Accounting
                     using (CashierLogWaiter waiter = new CashierLogWaiter(WebContextHolder.GetWebContextHolder(ContextGuid),this.Guid, dis.Token))
                     {
                         // Dispatch is not awaited. Only the waiter's result decides the outcome.
-                        _ = Task.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority: priority), token);
+                        _ = Task.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);
                         var rr = await waiter.WaitForSaveResponse("cashierLogWaiter");
                         ret.AddReturnedValue(rr);
 

@@ -77,7 +77,7 @@ namespace EntityCache.Business.Accounting
             {
                 // The semaphore is waited on for up to 60 seconds; awaitOnSemaphore is passed
                 // through and also forwarded to the price-history save.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(DecimalBusiness) + "/" + nameof(SaveAsync), 60 * 1000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(DecimalBusiness) + "/" + nameof(SaveAsync), 60 * 1000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();

@@ -15,7 +15,7 @@ using Serilog;
 
 namespace EntityCache.Business.Accounting
 {
-    public class DecimalBusiness : IDecimal
+    public class DecimalBusiness : IDecimal, PacketParser.Entities.Interfaces.IHasContext
     {
         /// <summary>
         /// This lock is static, so it is shared by every instance and every context. Only one
@@ -77,7 +77,7 @@ namespace EntityCache.Business.Accounting
             var transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "DecimalBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "DecimalBusiness/SaveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
 

@@ -82,7 +82,7 @@ namespace EntityCache.Business.Accounting
             var transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "DecimalUpdateBusiness/" + nameof(SaveAsync), 60 * 1000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "DecimalUpdateBusiness/" + nameof(SaveAsync), 60 * 1000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();

@@ -10,7 +10,7 @@ using PacketParser.Entities.Interfaces.Accounting;
 
 namespace EntityCache.Business.Accounting
 {
-    public class DecimalUpdatesBusiness : IDecimalUpdates
+    public class DecimalUpdatesBusiness : IDecimalUpdates, PacketParser.Entities.Interfaces.IHasContext
     {
         public Guid Guid { get; set; }
         public Guid DecimalGuid { get; set; }

@@ -15,11 +15,12 @@ using EntityCache.Entities;
 using Serilog;
 using EntityCache.Business.Extensions;
 using CheckProductAmountConfig = EntityCache.Business.Extensions.CheckProductAmountConfig;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business.Accounting
 {
     public class DepEnteghalBusiness : Serializable<DepEnteghalBusiness>,
-        IDepEnteghal, IChangeIntegrity
+        IDepEnteghal, IChangeIntegrity, IHasContext
     {
         private List<DepEnteghalDetBusiness> _lstEnteghalDet;
         private DepEnteghalBusiness _oldDptEnteghal;
@@ -223,6 +224,7 @@ namespace EntityCache.Business.Accounting
                     {
                         detail.Modified = DateTime.Now;
                         detail.MasterGuid = Guid;
+                        detail.MasterItem = this;
                         detail.TranName = tranName;
                         // A line with Ordinal 0 or less gets the next free number. For example,
                         // with existing ordinals 1 and 3, a new line gets 4.
@@ -433,6 +435,7 @@ namespace EntityCache.Business.Accounting
                         return;
                     }
                     item.MasterGuid = Guid;
+                    item.MasterItem = this;
                     _lstEnteghalDet.Add(item);
                 }
                 catch (Exception ex)
@@ -474,6 +477,7 @@ namespace EntityCache.Business.Accounting
                         }
                         // Every added line is tied to this document's current Guid.
                         det.MasterGuid = Guid;
+                        det.MasterItem = this;
                     }
                     _lstEnteghalDet.AddRange(detList);
                 }

@@ -112,7 +112,7 @@ namespace EntityCache.Business.Accounting
             var transactionHasBeenCreated = false;
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "DepEnteghalBusiness/SaveAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "DepEnteghalBusiness/SaveAsync", 60000, token);
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled("", "");
                 if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                 // Set only after the guard is taken, so the finally block never settles a

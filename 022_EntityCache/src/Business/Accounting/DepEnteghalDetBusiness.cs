@@ -19,7 +19,7 @@ namespace EntityCache.Business.Accounting
     /// One line of a stock transfer between two depots. The depot and product names are looked up
     /// each time they are read and are never serialized.
     /// </summary>
-    public class DepEnteghalDetBusiness : Serializable<DepEnteghalDetBusiness>, IDepEnteghalDet
+    public class DepEnteghalDetBusiness : Serializable<DepEnteghalDetBusiness>, IDepEnteghalDet, IHasContext
     {
         /// <summary>
         /// Set only through SetPrdGuidAsync, so ProductGuid and the cached product info are changed
@@ -34,9 +34,13 @@ namespace EntityCache.Business.Accounting
        
 
         public Guid ProductGuid => prdGuid;
+        public Guid GetPrdGuid() => prdGuid;
         
 
         public Guid MasterGuid { get; set; }
+        /// <summary>The transfer document this line was added to.</summary>
+        [JsonIgnore]
+        public DepEnteghalBusiness MasterItem { get; set; }
         public Guid DptGuidSrc { get; set; }
        [JsonIgnore]
         public string DptSrcName => DepotBusiness.Get(ContextGuid, DptGuidSrc)?.Name;
@@ -90,6 +94,9 @@ namespace EntityCache.Business.Accounting
         [JsonIgnore]
         public string DateSh => Calendar.MiladiToCalture(Modified);
         public string ContextGuid { get; set; }
+        /// <summary>Transaction of the master's save while it runs; empty otherwise.</summary>
+        [JsonIgnore]
+        public string TranName { get; set; } = "";
 
         public DepEnteghalDetBusiness(string contextGuid)
         {

@@ -23,7 +23,7 @@ namespace EntityCache.Business.Accounting
         /// Shows the quantity with "/" in place of the configured decimal point, so 2.5 becomes
         /// "2/5" when DecimalPoint is ".".
         /// </summary>
-        public string SumQuantityForDisplay { get => this.SumQuantity.ToString().Replace(TextManager.Instance.DecimalPoint, "/"); }
+        public string SumQuantityForDisplay { get => this.SumQuantity.ToString().Replace(PacketParser.Text.DecimalPoint, "/"); }
         
         public decimal SumPrice { get; set; }
        

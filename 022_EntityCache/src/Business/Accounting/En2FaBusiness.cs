@@ -16,7 +16,7 @@ namespace EntityCache.Business.Accounting
     /// Pairs an English name with its Persian form; every read and write goes through the cache
     /// picked by ContextGuid.
     /// </summary>
-    public class En2FaBusiness : Serializable<En2FaBusiness>, IEn2Fa
+    public class En2FaBusiness : Serializable<En2FaBusiness>, IEn2Fa, PacketParser.Entities.Interfaces.IHasContext
     {
       
         /// <summary>
@@ -71,7 +71,7 @@ namespace EntityCache.Business.Accounting
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 ret.AddReturnedValue(ex);
             }
             return ret;
@@ -106,7 +106,7 @@ CancellationToken token, bool awaitOnSemaphore = true, short tryCount = 10, stri
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
 
                 ret.AddReturnedValue(ex);
 

@@ -15,7 +15,7 @@ namespace EntityCache.Business.Accounting
     /// Links a freight-order credit entry to one detail (Tafsil) account and one subsidiary (Moein)
     /// account.
     /// </summary>
-    public class FareOrderCreditBusiness : IHasGuid
+    public class FareOrderCreditBusiness : IHasGuid, IHasContext
     {
         #region construction part
         public FareOrderCreditBusiness(string contextGuid)
@@ -83,7 +83,7 @@ namespace EntityCache.Business.Accounting
                 ret.AddReturnedValue(res);
                 // One static semaphore serializes saves of this type across all instances and
                 // contexts, with a 60000 ms wait limit.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "FaraOrderCreditBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "FaraOrderCreditBusiness/SaveAsync", 60000, token))
                 {
                     var guardToken = dis.Token;
                     if (guardToken.IsCancellationRequested)

@@ -80,7 +80,7 @@ namespace EntityCache.Business.Accounting
                 // owned transaction.
                 ret.AddReturnedValue(await CheckValidationAsync(system, CancellationToken.None));
 
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "FaraOrderCreditBusiness" + "/" + nameof(SaveAsync), 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "FaraOrderCreditBusiness" + "/" + nameof(SaveAsync), 60000, token))
                 {
                     var guardToken = dis.Token;
 

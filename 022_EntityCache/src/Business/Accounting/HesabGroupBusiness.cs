@@ -1,3 +1,4 @@
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
@@ -18,6 +19,9 @@ namespace EntityCache.Business.Accounting
         public Guid Guid { get; set; }
 
         public DateTime Modified { get; set; } = DateTime.Now;
+        /// <summary>Stored totals of the group (number of its accounts and their balance).</summary>
+        public int Count { get; set; }
+        public decimal Sum { get; set; }
 
         public int Code { get; set; }
 
@@ -102,7 +106,7 @@ namespace EntityCache.Business.Accounting
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Serilog.Log.Error(ex, "");
                 ret.AddReturnedValue(ex);
             }
             return ret;
@@ -134,7 +138,7 @@ namespace EntityCache.Business.Accounting
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Serilog.Log.Error(ex, "");
                 ret.AddReturnedValue(ex);
             }
             finally
@@ -205,7 +209,7 @@ namespace EntityCache.Business.Accounting
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Serilog.Log.Error(ex, "");
                 ret.AddReturnedValue(ex);
             }
             finally
@@ -258,7 +262,7 @@ namespace EntityCache.Business.Accounting
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Serilog.Log.Error(ex, "");
                 ret.AddReturnedValue(ex);
             }
             finally

@@ -14,7 +14,7 @@ using PacketParser.EventArgs;
 
 namespace EntityCache.Business.Accounting
 {
-    public class LotteryBusiness : Serializable<LotteryBusiness>, ILottery, IHasGuid
+    public class LotteryBusiness : Serializable<LotteryBusiness>, ILottery, IHasGuid, IHasContext
     {
         
 
@@ -81,7 +81,7 @@ namespace EntityCache.Business.Accounting
         /// </summary>
         public static async Task<List<LotteryBusiness>> GetAllAsync(string contextGuid, string search, CancellationToken token, LotteryStatus status, DateTime date1, DateTime date2, Guid cusGuid)
         {
-            using (var monitor = new JaegerMonitor($"{nameof(GetAllAsync)}", timeoutMS: PacketParser.Utilities.GlobalTimeout))
+            using (var monitor = new JaegerMonitor($"{nameof(GetAllAsync)}", timeout: PacketParser.Utilities.GlobalTimeout))
                 try
                 {
                     if (string.IsNullOrEmpty(search))
@@ -104,12 +104,12 @@ namespace EntityCache.Business.Accounting
                 }
                 catch (OperationCanceledException ex)
                 {
-                    Log.Error(ex);
+                    Log.Error(ex, "");
                     throw;
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex);
+                    Log.Error(ex, "");
                     return new List<LotteryBusiness>();
                 }
 
@@ -137,7 +137,7 @@ namespace EntityCache.Business.Accounting
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
 
 
                 ret.AddReturnedValue(ex);
@@ -199,7 +199,7 @@ namespace EntityCache.Business.Accounting
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 ret.AddReturnedValue(ex);
             }
             return ret;
@@ -234,7 +234,7 @@ namespace EntityCache.Business.Accounting
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
 
                 ret.AddReturnedValue(ex);
 

@@ -63,7 +63,7 @@ namespace EntityCache.Business.Accounting
             bool transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "MoineTafsilGroupRelationBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "MoineTafsilGroupRelationBusiness/SaveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested == true)
                         return ret.AddErrorTokenIsCancelled("", "", nameof(SaveAsync), AppTools.GetCurrentSourceFilePath(), AppTools.GetCurrentLineNumber());
@@ -106,7 +106,7 @@ namespace EntityCache.Business.Accounting
 
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "MoineTafsilGroupRelationBusiness/SaveRelationAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "MoineTafsilGroupRelationBusiness/SaveRelationAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested == true)
                         return ret.AddErrorTokenIsCancelled("", "", nameof(SaveMoeinRelationsAsync), AppTools.GetCurrentSourceFilePath(), AppTools.GetCurrentLineNumber());
@@ -184,7 +184,7 @@ namespace EntityCache.Business.Accounting
 
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "MoineTafsilGroupRelationBusiness/SaveRelationAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "MoineTafsilGroupRelationBusiness/SaveRelationAsync", 60000, token))
                 {
                     line = 1;
                     if (dis.Token.IsCancellationRequested == true)
@@ -259,7 +259,7 @@ namespace EntityCache.Business.Accounting
 
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "MoineTafsilGroupRelationBusiness/SaveRelationAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "MoineTafsilGroupRelationBusiness/SaveRelationAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested == true)
                         return ret.AddErrorTokenIsCancelled("", "", nameof(SaveMoeinRelationsAsync), AppTools.GetCurrentSourceFilePath(), AppTools.GetCurrentLineNumber());
@@ -315,7 +315,7 @@ namespace EntityCache.Business.Accounting
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "MoineTafsilGroupRelationBusiness/RemoveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "MoineTafsilGroupRelationBusiness/RemoveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested == true)
                         return ret.AddErrorTokenIsCancelled("", "", nameof(RemoveAsync), AppTools.GetCurrentSourceFilePath(), AppTools.GetCurrentLineNumber());

@@ -3,7 +3,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Exceptions;
-using PacketParser.Utilities.Extensions;
+using PacketParser;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace EntityCache.Business.Accounting {
     /// Each instance is bound to one context, whose cache supplies the repository and transaction
     /// manager.
     /// </summary>
-    public class NaghzBusiness : Serializable<NaghzBusiness>, INaghz {
+    public class NaghzBusiness : Serializable<NaghzBusiness>, INaghz, PacketParser.Entities.Interfaces.IHasContext {
 
         #region Properties
         public Guid Guid { set; get; }
@@ -96,7 +96,7 @@ namespace EntityCache.Business.Accounting {
                     // Only a transaction this call began is settled here, committing or rolling
                     // back by whether any step reported an error; a caller-named transaction is
                     // left for the caller to finish.
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, awaitTransactionSemaphore: true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
                 }
             }
             return ret;

@@ -22,6 +22,8 @@ using EntityCache.Business.Accounting.Sanad;
 using EntityCache.Business.Extensions;
 using EntityCache.Business.Report;
 using EntityCache.Core;
+using Log = Serilog.Log;
+using AnbarGardaniFilter = PacketParser.Filters.AnbarGardaniFilter;
 
 namespace EntityCache.Business.Accounting
 {
@@ -31,7 +33,7 @@ namespace EntityCache.Business.Accounting
     /// that puts each of the two totals once on the debit side and once on the credit side.
     /// Removing undoes these steps in reverse order.
     /// </summary>
-    public class PrdAnbarGardaniBusiness : PacketParser.Entities.Interfaces.Accounting.IPrdAnbarGardani, PacketParser.Entities.Interfaces.IHasGuid, PacketParser.Entities.Interfaces.IHasModified, PacketParser.Entities.Interfaces.IHasStatus, PacketParser.Entities.Interfaces.IHasJustGuid, PacketParser.Entities.Interfaces.IHasSanadNo, PacketParser.Entities.Interfaces.IHasContext, EntityCache.Entities.IChangeIntegrity, PacketParser.Entities.Interfaces.IEntityCache, PacketParser.Entities.Interfaces.ISyncFromClient2Server<PrdAnbarGardaniBusiness>, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IEditableDelivery, PacketParser.Entities.Interfaces.IHasSanadStatusReport
+    public partial class PrdAnbarGardaniBusiness : PacketParser.Entities.Interfaces.Accounting.IPrdAnbarGardani, PacketParser.Entities.Interfaces.IHasGuid, PacketParser.Entities.Interfaces.IHasModified, PacketParser.Entities.Interfaces.IHasStatus, PacketParser.Entities.Interfaces.IHasJustGuid, PacketParser.Entities.Interfaces.IHasSanadNo, PacketParser.Entities.Interfaces.IHasContext, EntityCache.Entities.IChangeIntegrity, PacketParser.Entities.Interfaces.IEntityCache, PacketParser.Entities.Interfaces.ISyncFromClient2Server<PrdAnbarGardaniBusiness>, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IEditableDelivery, PacketParser.Entities.Interfaces.IHasSanadStatusReport
     {
         #region Property
         public System.Guid Guid { get; set; }
@@ -608,7 +610,7 @@ namespace EntityCache.Business.Accounting
 
                 // Waits up to 300000 ms (5 minutes) for the shared database semaphore. A cancelled
                 // dis.Token ends the save before any transaction begins.
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"PrdAnbarGardanBusiness/{nameof(SaveAsync)}", timeout: 300000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"PrdAnbarGardanBusiness/{nameof(SaveAsync)}", timeOut: 300000, token);
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
@@ -644,7 +646,7 @@ namespace EntityCache.Business.Accounting
 
                 // The status id is applied before the row is written, so the stored sheet carries
                 // it.
-                await SanadStatusReportBusiness.ApplySanadStatusIdAsync(ContextGuid, this, system, cancellationToken: token, tranName: tranName);
+                await SanadStatusReportBusiness.ApplySanadStatusIdAsync(ContextGuid, this, system, token: token, tranName: tranName);
 
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IPrdAnbarGardani.SaveAsync(this, tryCount, token, tranName));
                 if (ret.HasError)
@@ -1509,7 +1511,7 @@ namespace EntityCache.Business.Accounting
                     {
                         // Names come from the current product and depot data. A missing product or
                         // depot leaves the names empty.
-                        var prd = await ProductCompactBusiness.GetAsync(this.ContextGuid, item.PrdGuid, system, null, cancellationToken: token);
+                        var prd = await ProductCompactBusiness.GetAsync(this.ContextGuid, item.PrdGuid, system, null, token: token);
                         var depot = await DepotBusiness.GetAsync(this.ContextGuid, item.DptGuid, token);
                         det = new PrdAnbarGardaniDetBusiness(ContextGuid)
                         {
@@ -1572,7 +1574,7 @@ namespace EntityCache.Business.Accounting
                 item.Number = await NextNumberAsync(contextGuid, null, token, tranName);
     
                 item.SanadNo = 0;
-                await SanadStatusReportBusiness.ApplySanadStatusIdAsync(contextGuid, item, cancellationToken: token, tranName: tranName);
+                await SanadStatusReportBusiness.ApplySanadStatusIdAsync(contextGuid, item, token: token, tranName: tranName);
                 return item;
             }
             catch (Exception e)
@@ -1749,9 +1751,9 @@ namespace EntityCache.Business.Accounting
                 _sendToken?.Cancel();
                 _sendToken = new System.Threading.CancellationTokenSource();
                 var cancellationTokenSourceToken = _sendToken.Token;
-                using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true,
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true,
                     $"{nameof(PrdAnbarGardaniBusiness)}/{nameof(Send2ServerAsync)}",
-                    timeout: 60000, tokens: new CancellationToken[] { token, cancellationTokenSourceToken });
+                    timeOut: 60000, tokens: new CancellationToken[] { token, cancellationTokenSourceToken });
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
@@ -2064,8 +2066,8 @@ namespace EntityCache.Business.Accounting
             bool transactionHasBeenCreated = false;
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, true,
-                    $"PrdAnbarGardanBusiness/{nameof(UpdateTypeAsync)}", timeout: 60000, tokens: new CancellationToken[] { token });
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true,
+                    $"PrdAnbarGardanBusiness/{nameof(UpdateTypeAsync)}", timeOut: 60000, tokens: new CancellationToken[] { token });
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
@@ -2272,8 +2274,8 @@ namespace EntityCache.Business.Accounting
             bool transactionHasBeenCreated = false;
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
-                    $"{nameof(UpdateDateAsync)}/SaveAsync", timeout: 300000,
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
+                    $"{nameof(UpdateDateAsync)}/SaveAsync", timeOut: 300000,
                     tokens: new[] {token});
                 if (dis.Token.IsCancellationRequested)
                 {

@@ -3,7 +3,7 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using System;
 
-namespace EntityCache.Business
+namespace EntityCache.Business.Accounting
 {
     /// <summary>
     /// One row of a stock count (انبارگردانی): a product in a depot with its shortage (QtKasr),
@@ -63,6 +63,32 @@ namespace EntityCache.Business
         public string PrdGroupName { get; set; }
         public string PrdDepotName { get; set; }
         public Guid ProductGroupGuid { get; set; }
+        /// <summary>بارکدهای کالای ردیف، برای جستجوی ردیف با بارکد</summary>
+        public System.Collections.Generic.List<BarcodeBusiness> PrdBarcodeList { get; set; }
+        /// <summary>برگه انبارگردانی این ردیف</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public PrdAnbarGardaniBusiness AnbarGardaniMaster { get; set; }
         #endregion
+
+        /// <summary>
+        /// بررسی ردیف پیش از ذخیره برگه: کالا باید در فهرست کالاها باشد، انبار تعیین شده باشد و کسری و
+        /// اضافی منفی نباشند. حذف برگه ردیف را بررسی نمی کند.
+        /// </summary>
+        public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> CheckValidationAsync(
+            System.Collections.Generic.IEnumerable<IProductCompact> prdList, EnSystem system, bool isDeleteAction,
+            System.Threading.CancellationToken token = default, string tranName = "")
+        {
+            var res = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            if (isDeleteAction)
+                return System.Threading.Tasks.Task.FromResult(res);
+            var prd = System.Linq.Enumerable.FirstOrDefault(prdList ?? System.Linq.Enumerable.Empty<IProductCompact>(), p => p.Guid == PrdGuid);
+            if (PrdGuid == Guid.Empty || prd == null)
+                res.AddError(system, $"کالای ردیف {PrdName} {PrdCode} یافت نشد");
+            if (DptGuid == Guid.Empty)
+                res.AddError(system, $"برای کالای {PrdName} انبار انتخاب نشده است");
+            if (QtKasr < 0 || QtEzafe < 0)
+                res.AddError(system, $"کسری و اضافی کالای {PrdName} نباید منفی باشد");
+            return System.Threading.Tasks.Task.FromResult(res);
+        }
     }
 }

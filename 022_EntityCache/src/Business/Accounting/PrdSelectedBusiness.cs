@@ -13,7 +13,7 @@ using PacketParser.Entities.Interfaces.Accounting;
 
 namespace EntityCache.Business.Accounting
 {
-    public class PrdSelectedBusiness : IPrdSelected
+    public class PrdSelectedBusiness : IPrdSelected, PacketParser.Entities.Interfaces.IHasContext
     {
         public DateTime Modified { get; set; }
         [JsonIgnore]
@@ -165,7 +165,7 @@ namespace EntityCache.Business.Accounting
 
                 // The shared static semaphore allows only one save or remove at a time across all
                 // selections.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "PrdSelectedListBusiness/" + nameof(SaveAsync), token: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "PrdSelectedListBusiness/" + nameof(SaveAsync), token: token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
@@ -247,7 +247,7 @@ namespace EntityCache.Business.Accounting
                 // A default token that is never cancelled, so this path cannot be cancelled from
                 // outside.
                 var token = new CancellationToken();
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "PrdSelectedListBusiness/" + nameof(RemoveAsync), token: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "PrdSelectedListBusiness/" + nameof(RemoveAsync), token: token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();

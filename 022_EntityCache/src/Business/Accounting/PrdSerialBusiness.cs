@@ -27,7 +27,7 @@ using System.Xml.Serialization;
 
 namespace EntityCache.Business.Accounting
 {
-    public class PrdSerialBusiness : Serializable<PrdSerialBusiness>, IPrdSerial, INotifyPropertyChanged, ISyncFromClient2Server<PrdSerialBusiness>
+    public class PrdSerialBusiness : Serializable<PrdSerialBusiness>, IPrdSerial, INotifyPropertyChanged, ISyncFromClient2Server<PrdSerialBusiness>, IHasContext
     {
         private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
         private static SemaphoreSlim _resendToServerSemaphore = new SemaphoreSlim(1, 1);
@@ -454,7 +454,7 @@ namespace EntityCache.Business.Accounting
                 // validates and saves at a time. Because it is declared inside the try block, it
                 // is released before the finally block settles the transaction and starts the
                 // send.
-                using var dis = await _databaseSemaphore.GaurdAsync(awaitOnSemaphore, nameof(PrdSerialBusiness) + "/" + nameof(SaveAsync), tokensToCheck: new[] { token });
+                using var dis = await _databaseSemaphore.GaurdAsync(awaitOnSemaphore, nameof(PrdSerialBusiness) + "/" + nameof(SaveAsync), tokens: new[] { token });
                 if (dis.Token.IsCancellationRequested == true)
                 {
                     return ret.AddErrorTokenIsCancelled();
@@ -778,7 +778,7 @@ namespace EntityCache.Business.Accounting
 
                 using var dis = await _sendToServerSemaphore.GaurdAsync(
                     awaitOnSemaphore: true
-                    , tokensToCheck: new[] { token, asyncCT }
+                    , tokens: new[] { token, asyncCT }
                     , callerFunction: nameof(PrdSerialBusiness) + "/" + nameof(Send2ServerAsync));
 
                 if (dis.Token.IsCancellationRequested)
@@ -914,7 +914,7 @@ namespace EntityCache.Business.Accounting
                         invokeToken?.Cancel();
                         invokeToken = new(60000);
                         var itknn = invokeToken.Token;
-                        percentCompleted.Invoke(new PercenteCompletedEventArgs(items.Count(), current, serial.Serial, invokeToken: itknn));
+                        percentCompleted.Invoke(new PercenteCompletedEventArgs(items.Count(), current, serial.Serial, token: itknn));
 
                     }
                 }
@@ -934,7 +934,7 @@ namespace EntityCache.Business.Accounting
                     var itknn = invokeToken.Token;
                     // The final report always has current equal to total, for example (10, 10, "")
                     // for ten items. It runs on the thread pool and also fires after an exception.
-                    _ = global::System.Threading.Tasks.Task.Run(() => percentCompleted.Invoke(new PercenteCompletedEventArgs(items?.Count() ?? 0, items?.Count() ?? 0, "", invokeToken: itknn)));
+                    _ = global::System.Threading.Tasks.Task.Run(() => percentCompleted.Invoke(new PercenteCompletedEventArgs(items?.Count() ?? 0, items?.Count() ?? 0, "", token: itknn)));
                 }
             }
             return ret;

@@ -12,7 +12,7 @@ namespace EntityCache.Business.Accounting
     /// Serial-number detail record for a product, bound to the context given at construction.
     /// </summary>
     public class PrdSerialDetailBusiness: Serializable<PrdSerialDetailBusiness>,
-        IPrdSerialDetail
+        IPrdSerialDetail, IHasContext
     {
         private bool _isDisposed;
 

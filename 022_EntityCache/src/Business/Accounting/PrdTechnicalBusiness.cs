@@ -14,7 +14,7 @@ namespace EntityCache.Business.Accounting
     /// Technical attribute of a product; every change runs in a transaction through the cache for
     /// ContextGuid.
     /// </summary>
-    public class PrdTechnicalBusiness : Serializable<PrdTechnicalBusiness>, PacketParser.Entities.Interfaces.IPrdTechnical
+    public class PrdTechnicalBusiness : Serializable<PrdTechnicalBusiness>, PacketParser.Entities.Interfaces.IPrdTechnical, PacketParser.Entities.Interfaces.IHasContext
     {
         #region Semaphore
         /// <summary>

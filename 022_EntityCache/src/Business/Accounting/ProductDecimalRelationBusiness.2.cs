@@ -10,6 +10,7 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 
 using Serilog;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business.Accounting
 {
@@ -73,10 +74,10 @@ namespace EntityCache.Business.Accounting
             var transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, "ProductPricesBusiness" + "/" + nameof(SaveRangeAsync), tok: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "ProductPricesBusiness" + "/" + nameof(SaveRangeAsync), token: token))
                 {
                     if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
-                    if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName), caller: nameof(SaveRangeAsync)); //ایجاد سند اتوماتیک برای جلوگیری از ثبت ناقص اطلاعات
+                    if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName), memberName: nameof(SaveRangeAsync)); //ایجاد سند اتوماتیک برای جلوگیری از ثبت ناقص اطلاعات
                     // Set even when a caller transaction is used; finally checks autoTran as well,
                     // so only a transaction opened here is closed.
                     transactionHasBeenCreated = true;
@@ -84,10 +85,10 @@ namespace EntityCache.Business.Accounting
 
                     // Every stored entry is removed before the list is saved, so the list replaces
                     // the whole set rather than merging into it.
-                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ProductPrices.RemoveRangeAsync(token, tranName), caller: nameof(SaveRangeAsync));
+                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ProductPrices.RemoveRangeAsync(token, tranName), memberName: nameof(SaveRangeAsync));
                     if (ret.HasError) return ret;
 
-                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ProductPrices.SaveRangeAsync(list, 1, token, tranName), caller: nameof(SaveRangeAsync));
+                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ProductPrices.SaveRangeAsync(list, 1, token, tranName), memberName: nameof(SaveRangeAsync));
                     if (ret.HasError) return ret;
 
                 }

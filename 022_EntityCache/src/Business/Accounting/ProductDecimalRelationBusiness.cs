@@ -64,7 +64,7 @@ namespace EntityCache.Business.Accounting
             bool transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, "ProductPricesBusiness/SaveRangeAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "ProductPricesBusiness/SaveRangeAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

@@ -25,11 +25,10 @@ using System.Text.Json.Serialization;
 #endif
 using System.IO;
 using System.Xml.Schema;
-using static EntityCache.Cls.Business.Cls;
 
 namespace EntityCache.Business.Accounting
 {
-    public class ReportGeneratorBusiness : Serializable<ReportGeneratorBusiness>, IReportGenerator
+    public class ReportGeneratorBusiness : Serializable<ReportGeneratorBusiness>, IReportGenerator, IHasContext
     {
 #pragma warning disable CS8618 // Non-nullable field must contain a non-null value when exiting constructor. Consider adding the 'required' modifier or declaring as nullable.
 
@@ -110,7 +109,7 @@ namespace EntityCache.Business.Accounting
         #region Save
         public async Task<ReturnedSaveFuncInfo> SaveAsync(CancellationToken token, bool awaitOnSemaphore = true, short tryCount = 10, string tranName = "")
         {
-            JaegerMonitor monitor = new(timeoutMs: 60000);
+            JaegerMonitor monitor = new(timeout: 60000);
             try
             {
                 ReturnedSaveFuncInfo ret = new();
@@ -201,7 +200,7 @@ namespace EntityCache.Business.Accounting
                         invokeToken?.Cancel();
                         invokeToken = new CancellationTokenSource(60000);
                         invokeTkn = invokeToken.Token;
-                        percentCompleted(new PercenteCompletedEventArgs(lst.Count(), current, tokenInvoke: invokeTkn));
+                        percentCompleted(new PercenteCompletedEventArgs(lst.Count(), current, "", invokeTkn));
                     }
 
                 }
@@ -218,7 +217,7 @@ namespace EntityCache.Business.Accounting
                     invokeToken?.Cancel();
                     invokeToken = new CancellationTokenSource(60000);
                     invokeTkn = invokeToken.Token;
-                    Task.Run(() => { percentCompleted(new(lst?.Count() ?? 0, lst?.Count() ?? 0, tokenInvoke: invokeTkn)); });
+                    Task.Run(() => { percentCompleted(new(lst?.Count() ?? 0, lst?.Count() ?? 0, "", invokeTkn)); });
                 }
             }
             return ret;
@@ -273,7 +272,7 @@ namespace EntityCache.Business.Accounting
         #region Search
         public static async Task<List<ReportGeneratorBusiness>?> GetAllAsync(string contextGuid, string search, CancellationToken token, bool? status = true)
         {
-            JaegerMonitor monitor = new(timeoutMs: 60000);
+            JaegerMonitor monitor = new(timeout: 60000);
             try
             {
 
@@ -341,7 +340,7 @@ namespace EntityCache.Business.Accounting
         public async Task<ReturnedSaveFuncInfo> RemoveAsync(
             short tryCount = 10, CancellationToken token = default, string tranName = "")
         {
-            JaegerMonitor monitor = new(timeoutMs: 60000);
+            JaegerMonitor monitor = new(timeout: 60000);
             try
             {
                 ReturnedSaveFuncInfo ret = new();

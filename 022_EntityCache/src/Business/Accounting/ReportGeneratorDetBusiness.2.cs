@@ -6,7 +6,6 @@ using System;
 using System.Threading;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using static PacketParser.ClsCache;
 using EntityCache.Business.Accounting;
 using System.Linq.Expressions;
 
@@ -16,7 +15,7 @@ namespace EntityCache.Business.Accounting
     /// Report generator parameter row: name, filter type and position among the report's
     /// parameters.
     /// </summary>
-    public class ReportGeneratorDetBusiness : Serializable<ReportGeneratorDetBusiness>, IReportGeneratorDet
+    public class ReportGeneratorDetBusiness : Serializable<ReportGeneratorDetBusiness>, IReportGeneratorDet, IHasContext
     {
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }

@@ -16,7 +16,7 @@ using System.Threading;
 using System.Threading.Tasks;
 namespace EntityCache.Business.Accounting
 {
-    public class ResidBusiness : IResid
+    public class ResidBusiness : IResid, IHasContext, IHasSanadStatusReport
     {
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
@@ -124,6 +124,28 @@ namespace EntityCache.Business.Accounting
         public Guid? ReceptionGuid { get; set; }
         public Guid? OrderGuid { get; set; }
         public string Reserve { get; set; }
+        public ResidState State { get; set; }
+        public decimal Beyane { get; set; }
+        public Guid? Nasab1Guid { get; set; }
+        public Guid? Nasab2Guid { get; set; }
+        public Guid? Nasab3Guid { get; set; }
+        public Guid? Nasab4Guid { get; set; }
+        public Guid? Service1Guid { get; set; }
+        public Guid? Service2Guid { get; set; }
+        public Guid? Service3Guid { get; set; }
+        public Guid? Service4Guid { get; set; }
+        public decimal Service1Price { get; set; }
+        public decimal Service2Price { get; set; }
+        public decimal Service3Price { get; set; }
+        public decimal Service4Price { get; set; }
+        public float Service1Percent { get; set; }
+        public float Service2Percent { get; set; }
+        public float Service3Percent { get; set; }
+        public float Service4Percent { get; set; }
+        public Guid? FactorGuid { get; set; }
+        // Plain stores for the interface; SetGuidVahedAsync and SetTafsilGuidAsync also load the unit and account.
+        Guid? IResid.GuidVahed { get => _vahedGuid; set => _vahedGuid = value; }
+        Guid? IResid.TafsilGuid { get => _tafsilGuid; set => _tafsilGuid = value; }
         public Document AsType => Document.Resid;
         public EntityChangeSt ChangeStatus { get; set; }
         /// <summary>
@@ -466,7 +488,7 @@ namespace EntityCache.Business.Accounting
                 // Saves from every instance in the process are serialized through one static
                 // semaphore, with a 60000 ms wait. A cancelled guard token returns before any
                 // transaction is opened, so the finally block has nothing to settle.
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ResiedBusiness/SaveAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ResiedBusiness/SaveAsync", 60000, token);
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
                 if (autoTran)

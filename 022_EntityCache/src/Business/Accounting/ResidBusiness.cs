@@ -352,7 +352,7 @@ namespace EntityCache.Business.Accounting
             {
                 // The semaphore is static, so saves of every resid in the process run one at a
                 // time. The guard waits up to 60000 ms.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ResiedBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ResiedBusiness/SaveAsync", 60000, token))
                 {
                     // Cancellation is checked before any transaction is opened, so
                     // transactionHasBeenCreated stays false and finally does nothing.

@@ -61,7 +61,7 @@ namespace EntityCache.Business.Accounting
             var transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "SandPrintBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "SandPrintBusiness/SaveAsync", 60000, token))
                 {
                     // A cancelled wait returns before any transaction is begun.
                     if (dis.Token.IsCancellationRequested)

@@ -27,6 +27,7 @@ namespace EntityCache.Business.Accounting
         /// </summary>
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; } = DateTime.Now;
+        public ServerStatusForClient ServerStatus { get; set; }
         public bool Status { get; set; } = true;
         public DateTime DateM { get; set; } = DateTime.Now;
         public string Name { get; set; }
@@ -73,7 +74,7 @@ namespace EntityCache.Business.Accounting
             try
             {
                 // Waits up to 60000 ms for the semaphore.
-                using (SemaphoreUtil dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "SandPrintBusiness/SaveAsync", 60000, token))
+                using (SemaphoreUtil dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "SandPrintBusiness/SaveAsync", 60000, token))
                 {
                     // Returning here comes before any transaction is begun, and the flag is still
                     // false, so finally leaves nothing to settle.

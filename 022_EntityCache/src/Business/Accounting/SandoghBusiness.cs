@@ -291,7 +291,7 @@ namespace EntityCache.Business.Accounting
                 // Data is only sent to the server when this context has its buffer enabled.
                 send2Server = send2Server && ClsCache.GetCache(ContextGuid).BufferEnable;
 
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(SandoghBusiness) + "/" + nameof(SaveAsync),
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(SandoghBusiness) + "/" + nameof(SaveAsync),
                     token: token);
 
                 if (dis.Token.IsCancellationRequested)
@@ -422,7 +422,7 @@ namespace EntityCache.Business.Accounting
             {
                 try
                 {
-                    using SemaphoreUtil dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(SandoghBusiness) + "/" + nameof(SaveFromTafsil),
+                    using SemaphoreUtil dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(SandoghBusiness) + "/" + nameof(SaveFromTafsil),
                         token: token);
 
                     if (dis.Token.IsCancellationRequested)

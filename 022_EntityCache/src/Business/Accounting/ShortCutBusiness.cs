@@ -13,7 +13,7 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
-using static EntityCache.BRoutines.Database.ProcedureHandling;
+using PacketParser;
 
 namespace EntityCache.Business.Accounting
 {
@@ -21,7 +21,7 @@ namespace EntityCache.Business.Accounting
     /// Shortcut record tied to one cache context. Reads go through the context cache, and writes go
     /// to the database and the cache inside a transaction.
     /// </summary>
-    public class ShortCutBusiness : Serializable<ShortCutBusiness>, IShortCut
+    public class ShortCutBusiness : Serializable<ShortCutBusiness>, IShortCut, IHasContext
     {
         public Guid Guid { set; get; }
         public DateTime Modified { set; get; }

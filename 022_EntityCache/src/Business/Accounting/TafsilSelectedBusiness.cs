@@ -20,7 +20,7 @@ namespace EntityCache.Business.Accounting
     /// through AddToDetListAsync or AddRangeToDetListAsync gets this selection's Guid as
     /// MasterGuid.
     /// </summary>
-    public class TafsilSelectedBusiness : Serializable<TafsilSelectedBusiness>, ITafsilSelected
+    public class TafsilSelectedBusiness : Serializable<TafsilSelectedBusiness>, ITafsilSelected, IHasContext
     {
         private List<TafsilSelectedDetListBusiness> _detList;
 
@@ -269,7 +269,7 @@ namespace EntityCache.Business.Accounting
         #region UsedProperty
 
         public string ContextGuid { get; set; }
-        public EntityChangeSt ChangeStatus { get; set; } = null;
+        public EntityChangeSt ChangeStatus { get; set; } = default;
         [JsonIgnore]
         public bool IsChecked { get; set; }
 

@@ -58,6 +58,10 @@ namespace EntityCache.Business.Accounting
         public Guid? BankGuid3 { get; set; }
         public Guid? BankGuid4 { get; set; }
         public Guid? CusGuid { get; set; }
+        public Guid? GetCusGuid(EnSystem system) => CusGuid;
+        public void SetCusGuid(Guid? cusGuid) => CusGuid = cusGuid;
+        /// <summary>Customer group new customers of this user get.</summary>
+        public Guid? DefaultCusGroup { get; set; }
         public Guid? DepotGuid { get; set; }
         public Guid? SandoghGuid { get; set; }
         public Guid? VisitorGuid { get; set; }

@@ -57,6 +57,7 @@ namespace EntityCache.Business.Accounting
         public string PardakhtDate { get; set ; } 
 
         public Guid GuidSanad { get; set ; } 
+        public int IDSanad { get; set; }
 
         public bool Aval2re { get; set ; } 
 
@@ -217,7 +218,7 @@ namespace EntityCache.Business.Accounting
                 int line=0;
                 try
                 {
-                    using (var dis = await Utilities.GaurdAsync(_databaseSemaphore,awaitOnSemaphore, "ViewCheckShBusiness/SaveAsync",60000, token))
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore,awaitOnSemaphore, "ViewCheckShBusiness/SaveAsync",60000, token))
                     {
                         line = 1;
                         if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
@@ -347,7 +348,7 @@ namespace EntityCache.Business.Accounting
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
-                using (await Utilities.GaurdAsync(_databaseSemaphore, true, "ViewCheckSh/SetSaveResultAsync",60000, token))
+                using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "ViewCheckSh/SetSaveResultAsync",60000, token))
                 {
                     if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
 
@@ -531,7 +532,7 @@ namespace EntityCache.Business.Accounting
                     _sendToken?.Cancel();
                     _sendToken = new CancellationTokenSource();
                     CancellationToken secondToken = _sendToken.Token;
-                    using (var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "ViewCheckSh/Send2ServerAsync",60000, token, secondToken))
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "ViewCheckSh/Send2ServerAsync",60000, token, secondToken))
                     {
                         if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
 
@@ -605,7 +606,7 @@ namespace EntityCache.Business.Accounting
             bool transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore,true, "ViewCheckShBusiness/ForceUpdateChecqueStatusAsync"))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore,true, "ViewCheckShBusiness/ForceUpdateChecqueStatusAsync"))
                 {
                     if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
 

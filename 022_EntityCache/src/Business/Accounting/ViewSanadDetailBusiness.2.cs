@@ -16,7 +16,7 @@ namespace EntityCache.Business.Accounting
     /// Read-only view of a voucher line; the sync members that would write to the server throw
     /// NotSupportedException, so this type must never be queued for client-to-server sync.
     /// </summary>
-    public class ViewSanadDetailBusiness : IViewSanadDetail, ISyncFromClient2Server<ViewSanadDetailBusiness>
+    public class ViewSanadDetailBusiness : IViewSanadDetail, ISyncFromClient2Server<ViewSanadDetailBusiness>, IHasContext
     {
         #region impl
         public Guid Guid { get; set; }
@@ -82,6 +82,11 @@ namespace EntityCache.Business.Accounting
         }
 
         public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority)
         {
             throw new NotSupportedException();
         }

@@ -6,6 +6,7 @@ using EntityCache.Core;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 using PacketParser.Exceptions;
 using Serilog;
 // ReSharper disable MemberCanBePrivate.Global
@@ -16,7 +17,7 @@ namespace EntityCache.Business.Advertise
     /// Business object for an advertising category, persisted through the cache repository of the
     /// context named by ContextGuid.
     /// </summary>
-    public class AdvCategoryBusiness : IAdvCategory
+    public class AdvCategoryBusiness : IAdvCategory, IHasContext, IHasJustGuid
     {
         public bool Status { get; set; } = true;
         public Guid Guid { get; set; }

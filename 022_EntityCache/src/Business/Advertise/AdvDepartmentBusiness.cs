@@ -8,6 +8,8 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
+using PacketParser.Settings.Advertise;
 using Serilog;
 // ReSharper disable MemberCanBePrivate.Global
 
@@ -17,7 +19,7 @@ namespace EntityCache.Business.Advertise
     /// Business object for an advertising department; chat settings are kept as JSON strings and
     /// parsed on demand.
     /// </summary>
-    public class AdvDepartmentBusiness : Serializable<AdvDepartmentBusiness>, IAdvDepartment
+    public class AdvDepartmentBusiness : Serializable<AdvDepartmentBusiness>, IAdvDepartment, IHasContext, IHasJustGuid
     {
         private string _chatData;
         private string _chatCityData;

@@ -2,6 +2,7 @@ using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -16,7 +17,7 @@ namespace EntityCache.Business.Advertise
     /// Business object for an advertising group; every lookup and save goes through the cache
     /// selected by ContextGuid, so that value must be set before any instance method runs.
     /// </summary>
-    public class AdvGroupBusiness : IAdvGroup
+    public class AdvGroupBusiness : IAdvGroup, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
@@ -75,9 +76,9 @@ namespace EntityCache.Business.Advertise
             try
             {
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName), SetCurrentMethodInfo());
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName));
 
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IAdvGroupRepository.SaveAsync(this, tryCount, token, tranName), SetCurrentMethodInfo());
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IAdvGroupRepository.SaveAsync(this, tryCount, token, tranName));
                 // Set only after the repository save returns, so a throw from
                 // BeginTransactionAsync or SaveAsync skips TransactionDestiny in finally.
                 transactionHasBeenCreated = true;
@@ -85,14 +86,14 @@ namespace EntityCache.Business.Advertise
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                ret.AddReturnedValue(ex, "", SetCurrentMethodInfo());
+                ret.AddReturnedValue(ex, "");
             }
             finally
             {
                 // The outcome passed is ret.HasError, so any error collected above, including a
                 // caught exception, is passed as the outcome.
                 if (autoTran && transactionHasBeenCreated)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError), SetCurrentMethodInfo());
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
             }
 
             return ret;
@@ -131,33 +132,33 @@ namespace EntityCache.Business.Advertise
             try
             {
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName), SetCurrentMethodInfo());
+                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName));
 
                 // The read is made without tranName, so it does not join the transaction named
                 // above.
                 AdvGroupBusiness obj = await GetAsync(contextGuid, guid, token);
                 if (obj == null)
                 {
-                    ret.AddError(system, "Object is Null", nameof(obj), SetCurrentMethodInfo());
+                    ret.AddError(system, "Object is Null", nameof(obj));
                     // Returning here still runs finally, so an owned transaction is settled with
                     // HasError true after the "Object is Null" error is added.
                     return ret;
                 }
                 obj.Status = status;
 
-                ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IAdvGroupRepository.SaveAsync(obj, tryCount, token, tranName), SetCurrentMethodInfo());
+                ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IAdvGroupRepository.SaveAsync(obj, tryCount, token, tranName));
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                ret.AddReturnedValue(ex, "", SetCurrentMethodInfo());
+                ret.AddReturnedValue(ex, "");
             }
             finally
             {
                 // Unlike SaveAsync there is no success flag here, so an owned transaction is
                 // settled even when the begin or read step threw.
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError), SetCurrentMethodInfo());
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError));
             }
 
             return ret;

@@ -2,6 +2,7 @@ using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -15,7 +16,7 @@ namespace EntityCache.Business.Advertise
     /// Business object for an access token tied to a SIM card number and an advertising type.
     /// Status defaults to true for new instances.
     /// </summary>
-    public class AdvTokensBusiness : IAdvTokens
+    public class AdvTokensBusiness : IAdvTokens, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
@@ -51,9 +52,9 @@ namespace EntityCache.Business.Advertise
             try
             {
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName), SetCurrentMethodInfo());
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName));
 
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IAdvTokensRepository.SaveAsync(this, tryCount, token, tranName), SetCurrentMethodInfo());
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IAdvTokensRepository.SaveAsync(this, tryCount, token, tranName));
                 // Set only after the repository save returns, so a throw from
                 // BeginTransactionAsync or SaveAsync skips TransactionDestiny in finally.
                 transactionHasBeenCreated = true;
@@ -61,12 +62,12 @@ namespace EntityCache.Business.Advertise
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                ret.AddReturnedValue(ex, "", SetCurrentMethodInfo());
+                ret.AddReturnedValue(ex, "");
             }
             finally
             {
                 if (autoTran && transactionHasBeenCreated)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError), SetCurrentMethodInfo());
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
             }
 
             return ret;
@@ -117,14 +118,14 @@ namespace EntityCache.Business.Advertise
             try
             {
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName), SetCurrentMethodInfo());
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IAdvTokensRepository.RemoveAsync(this.Guid, tryCount, token, tranName), SetCurrentMethodInfo());
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName));
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IAdvTokensRepository.RemoveAsync(this.Guid, tryCount, token, tranName));
 
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                ret.AddReturnedValue(ex, "", SetCurrentMethodInfo());
+                ret.AddReturnedValue(ex, "");
             }
             finally
             {
@@ -132,7 +133,7 @@ namespace EntityCache.Business.Advertise
                 // always settled, with HasError choosing the outcome, even when beginning it
                 // threw.
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError), SetCurrentMethodInfo());
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
             }
 
             return ret;

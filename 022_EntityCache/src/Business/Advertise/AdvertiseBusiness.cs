@@ -8,6 +8,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 
 namespace EntityCache.Business.Advertise
@@ -16,7 +17,7 @@ namespace EntityCache.Business.Advertise
     /// Cached advert record; list properties keep their JSON text in the *List strings and parse it
     /// into a cached list on first read.
     /// </summary>
-    public class AdvertiseBusiness : IAdvAdvertise
+    public class AdvertiseBusiness : IAdvAdvertise, IHasContext, IHasJustGuid
     {
         private string _sheypoorCategoryListData;
         private string _divarCategoryListData;

@@ -8,6 +8,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 
 namespace EntityCache.Business.Advertise
@@ -16,7 +17,7 @@ namespace EntityCache.Business.Advertise
     /// Cached category group record for both sites; category lists are kept as JSON text and parsed
     /// lazily into a cached list.
     /// </summary>
-    public class CategoryGroupBusiness : IAdvCategoryGroup
+    public class CategoryGroupBusiness : IAdvCategoryGroup, IHasContext, IHasJustGuid
     {
         private string _divarCategoryListData;
         private string _sheypoorCategoryListData;

@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 
 namespace EntityCache.Business.Advertise
@@ -16,7 +17,7 @@ namespace EntityCache.Business.Advertise
     /// Cached chat number bound to one context. Every call resolves the cache through ContextGuid,
     /// so an instance only works against the context it was built for.
     /// </summary>
-    public class ChatNumberBusiness : Serializable<ChatNumberBusiness>, IChatNumber
+    public class ChatNumberBusiness : Serializable<ChatNumberBusiness>, IChatNumber, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }

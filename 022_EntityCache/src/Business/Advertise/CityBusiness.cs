@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -12,7 +13,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.Advertise
 {
-    public class CityBusiness : ICity
+    public class CityBusiness : ICity, IHasContext, IHasJustGuid
     {
         #region Properties
         public Guid Guid { get; set; }

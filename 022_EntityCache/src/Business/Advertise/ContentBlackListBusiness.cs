@@ -7,6 +7,7 @@ using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 
 namespace EntityCache.Business.Advertise
@@ -15,7 +16,7 @@ namespace EntityCache.Business.Advertise
     /// Blacklisted content words for one context. Lookups go through the per-context cache
     /// repository.
     /// </summary>
-    public class ContentBlackListBusiness : IContentBlackList
+    public class ContentBlackListBusiness : IContentBlackList, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }

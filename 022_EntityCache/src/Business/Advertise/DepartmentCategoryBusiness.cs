@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 
 namespace EntityCache.Business.Advertise
@@ -14,7 +15,7 @@ namespace EntityCache.Business.Advertise
     /// One department's category path, built from up to three level names. It is cached per
     /// context.
     /// </summary>
-    public class DepartmentCategoryBusiness : Serializable<DepartmentCategoryBusiness>, IDepartmentCategory
+    public class DepartmentCategoryBusiness : Serializable<DepartmentCategoryBusiness>, IDepartmentCategory, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }

@@ -6,6 +6,7 @@ using System.Linq;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 using System;
 

@@ -3,6 +3,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -12,7 +13,7 @@ using System.Threading.Tasks;
 namespace EntityCache.Business.Advertise
 {
     #region RegionBusiness
-    public class RegionBusiness : IRegion
+    public class RegionBusiness : IRegion, IHasContext, IHasJustGuid
     {
         #region IRegion
 

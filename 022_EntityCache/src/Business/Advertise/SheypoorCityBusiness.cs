@@ -2,6 +2,7 @@ using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -12,7 +13,7 @@ using System.Threading.Tasks;
 namespace EntityCache.Business.Advertise
 {
     #region SheypoorCityBusiness
-    public class SheypoorCityBusiness : ISheypoorCity
+    public class SheypoorCityBusiness : ISheypoorCity, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         #region ISheypoorCity
         /// <summary>Pk</summary>

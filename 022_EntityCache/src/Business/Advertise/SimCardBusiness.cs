@@ -3,6 +3,7 @@ using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces.Advertise;
 
 using Serilog;
 
@@ -13,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.Advertise
 {
-    public class SimCardBusiness : ISimCard
+    public class SimCardBusiness : ISimCard, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }

@@ -4,6 +4,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 
 using System;
 using System.Collections.Generic;
@@ -14,7 +15,7 @@ using System.Collections.Concurrent;
 
 namespace EntityCache.Business.Advertise
 {
-    public class StateBusiness : IState
+    public class StateBusiness : IState, IHasContext, IHasJustGuid
     {
         #region Constructor
         /// <summary>

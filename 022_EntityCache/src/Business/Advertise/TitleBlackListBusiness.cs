@@ -4,6 +4,7 @@ using PacketParser.BusinessLayer;
 using Serilog;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 
 using System;
 using System.Collections.Generic;
@@ -14,7 +15,7 @@ using System.Collections.Concurrent;
 
 namespace EntityCache.Business.Advertise
 {
-    public class TitleBlackListBusiness : ITitleBlackList
+    public class TitleBlackListBusiness : ITitleBlackList, IHasContext, IHasJustGuid
     {
         #region Constructor
         public TitleBlackListBusiness(string contextGuid) => ContextGuid = contextGuid;

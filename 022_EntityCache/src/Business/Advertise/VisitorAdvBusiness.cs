@@ -2,6 +2,7 @@ using EntityCache.Core;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -11,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.Advertise
 {
-    public class VisitorAdvBusiness : IVisitorAdv
+    public class VisitorAdvBusiness : IVisitorAdv, IHasContext, IHasJustGuid
     {
         #region Properties
         public Guid Guid { get; set; }

@@ -8,6 +8,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 using Serilog;
 
 namespace EntityCache.Business.Advertise
@@ -16,7 +17,7 @@ namespace EntityCache.Business.Advertise
     /// A cached field representative with its city and ad links. Each instance is bound to one
     /// cache context through ContextGuid, and every static helper takes that context explicitly.
     /// </summary>
-    public class VisitorBusiness : Serializable<VisitorBusiness>, IVisitor
+    public class VisitorBusiness : Serializable<VisitorBusiness>, IVisitor, IHasContext, IHasJustGuid
     {
         private IEnumerable<VisitorAdvBusiness> _advList;
         private IEnumerable<VisitorCityBusiness> _cityList;

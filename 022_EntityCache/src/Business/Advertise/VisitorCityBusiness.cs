@@ -3,6 +3,7 @@ using Serilog;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Advertise;
 
 using System;
 using System.Collections.Generic;
@@ -13,7 +14,7 @@ using System.Collections.Concurrent;
 
 namespace EntityCache.Business.Advertise
 {
-    public class VisitorCityBusiness : IVisitorCity
+    public class VisitorCityBusiness : IVisitorCity, IHasContext, IHasJustGuid
     {
         #region Constructor
         public VisitorCityBusiness(string contextGuid) => ContextGuid = contextGuid;

@@ -170,7 +170,7 @@ namespace EntityCache.Business.Attendance
                     if (await4send)
                         ret.AddReturnedValue(await Send2ServerAsync(token, system).ConfigureAwait(false));
                     else
-                        _ = PacketParser.SafeTask.Run(() => Send2ServerAsync(token, system));
+                        PacketParser.SafeTask.Run(() => Send2ServerAsync(token, system));
                 }
             }
 
@@ -379,7 +379,7 @@ namespace EntityCache.Business.Attendance
                 }
 
                 transactionHasBeenCreated = true;
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.AttDepartment.SetSaveResult(item, token, tranName).ConfigureAwait(false));
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.AttDepartment.SetSaveResult(item, token, 10, tranName).ConfigureAwait(false));
             }
             catch (OperationCanceledException ex)
             {
@@ -445,7 +445,7 @@ namespace EntityCache.Business.Attendance
                 // The waiter is created before the packet goes out, so a save response that comes
                 // back quickly is not missed. Sending runs in the background, and the response is
                 // awaited only through the waiter.
-                _ = SafeTask.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);
+                SafeTask.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);
                 var res = await waiter.WaitForSaveResponse(nameof(AttDepartmentWaiter)).ConfigureAwait(false);
                 ret.AddReturnedValue(res);
                 if (!ret.HasError)

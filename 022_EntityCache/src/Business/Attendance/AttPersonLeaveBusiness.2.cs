@@ -82,6 +82,7 @@ namespace EntityCache.Business.Attendance
 
 
         public DateTime? ManagerDate { get; set; }
+        public EnPersonLeaveQuiddity Quiddity { get; set; }
 
         /// <summary>
         /// When ManagerDate is null the time part is null and the result ends with a trailing
@@ -331,7 +332,7 @@ namespace EntityCache.Business.Attendance
                 var csLinked = _sendToken.Token;
                 // Waits up to 60000 ms for this instance's send gate. The returned token is
                 // cancelled by the caller's token or by a later send.
-                using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "AttPersonLeaveBusiness/Send2ServerAsync", 60000, token, csLinked);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "AttPersonLeaveBusiness/Send2ServerAsync", 60000, token, csLinked);
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
@@ -403,7 +404,7 @@ namespace EntityCache.Business.Attendance
             {
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, autoTransaction: autoTran));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
                 }
             }
             return ret;
@@ -422,7 +423,7 @@ namespace EntityCache.Business.Attendance
             bool transactionHasBeenCreated = false;
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AttPersonLeaveBusiness/SaveAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AttPersonLeaveBusiness/SaveAsync", 60000, token);
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
@@ -455,7 +456,7 @@ namespace EntityCache.Business.Attendance
             {
                 if (autoTran && transactionHasBeenCreated)
                 {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, autoTransaction: autoTran));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
                 }
                 // Runs in finally after the transaction is settled, so the send reads committed
                 // data. The server side itself never sends.

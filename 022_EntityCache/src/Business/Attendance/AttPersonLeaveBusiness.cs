@@ -197,7 +197,7 @@ namespace EntityCache.Business.Attendance
                 _sendToken?.Cancel();
                 _sendToken = new CancellationTokenSource();
                 var innerToken = _sendToken.Token;
-                using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "AttPersonLeaveBusiness/Send2ServerAsync", 60000, token, innerToken);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "AttPersonLeaveBusiness/Send2ServerAsync", 60000, token, innerToken);
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
                 List<WebAttPersonLeave> lst = new List<WebAttPersonLeave>();
@@ -274,7 +274,7 @@ namespace EntityCache.Business.Attendance
             bool transactionHasBeenCreated = false;
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AttPersonLeaveBusiness/SaveAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AttPersonLeaveBusiness/SaveAsync", 60000, token);
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
                 if (autoTran)

@@ -15,7 +15,7 @@ namespace EntityCache.Business.Attendance
     /// A biometric template enrolled for one person. It is identified by Guid and carries an enrol
     /// type, an ordinal and the template data as a string.
     /// </summary>
-    public class BioDataBusiness : IBioData
+    public class BioDataBusiness : IBioData, PacketParser.Entities.Interfaces.IHasContext
     {
         #region properties
 
@@ -147,7 +147,7 @@ namespace EntityCache.Business.Attendance
             {
                 // Waits on the semaphore for up to 300000 ms (five minutes). Passing false for
                 // awaitOnSemaphore is handed to the guard, which decides whether to wait.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "BioDataBusiness/SaveAsync", 300000, token).ConfigureAwait(false))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "BioDataBusiness/SaveAsync", 300000, token).ConfigureAwait(false))
                 {
                     // A cancelled wait returns before any transaction is opened. The transaction
                     // flag is still false at that point, so finally does not settle one.

@@ -14,7 +14,7 @@ namespace EntityCache.Business.Attendance
     /// Links a biometric record to a device. It carries a hardware code, a privilege char and a
     /// validity window from FromDateM to an optional ToDateM.
     /// </summary>
-    public class BioDeviceRelBusiness : IBioDeviceRel
+    public class BioDeviceRelBusiness : IBioDeviceRel, PacketParser.Entities.Interfaces.IHasContext
     {
         #region properties
 
@@ -145,7 +145,7 @@ namespace EntityCache.Business.Attendance
             {
                 // The guard waits up to 300000 ms. A cancelled wait returns before the flag is
                 // set, so no transaction is settled.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "BioDeviceRelBusiness/SaveAsync", 300000, token).ConfigureAwait(false))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "BioDeviceRelBusiness/SaveAsync", 300000, token).ConfigureAwait(false))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

@@ -11,7 +11,7 @@ using PacketParser.Entities.Interfaces.Attendance.Biometric;
 
 namespace EntityCache.Business.Attendance
 {
-    public partial class BioDeviceRelationBusiness : IBioDeviceRelation
+    public partial class BioDeviceRelationBusiness : IBioDeviceRelation, PacketParser.Entities.Interfaces.IHasContext
     {
 
         #region Fields

@@ -54,7 +54,7 @@ using Buffer = ClientHub.Buffer;
         private static TaskCompletionSource<bool> _newTaskAvailable = new TaskCompletionSource<bool>();
         #endregion
 
-        private BioWriteDeviceBusiness(string contextGuid)
+        internal BioWriteDeviceBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
         }
@@ -121,7 +121,7 @@ using Buffer = ClientHub.Buffer;
 
                 try
                 {
-                    using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "BioWriteDeviceBusiness/SaveAsync", token: token).ConfigureAwait(false))
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "BioWriteDeviceBusiness/SaveAsync", token: token).ConfigureAwait(false))
                     {
                         if (dis.Token.IsCancellationRequested)
                         {
@@ -289,7 +289,7 @@ using Buffer = ClientHub.Buffer;
 
                 // Waits up to 60000 ms for the per-instance send semaphore. Either the caller's
                 // token or the per-send token can abort the wait.
-                using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "BioWriteDeviceBusiness/SendToServiceAsync", 60000, token, cToken).ConfigureAwait(false);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "BioWriteDeviceBusiness/SendToServiceAsync", 60000, token, cToken).ConfigureAwait(false);
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();

@@ -14,7 +14,7 @@ namespace EntityCache.Business.Attendance
     /// Log entry for one attempt to send a person's biometric record to a time clock, or to clear a
     /// clock's memory. Entries are built and saved only through GenerateAndSaveLogAsync.
     /// </summary>
-    public class BioWriteDeviceLogBusiness : IBioWriteDeviceLog
+    public class BioWriteDeviceLogBusiness : IBioWriteDeviceLog, PacketParser.Entities.Interfaces.IHasContext
     {
         public Guid Guid { get; set; }
         [Obsolete("", true)]
@@ -178,7 +178,7 @@ namespace EntityCache.Business.Attendance
                         return res.AddErrorTokenIsCancelled();
 
                     if (autoTran)
-                        res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AttDatabaseManager.BeginTransactionAsync(tranName, context: "SaveAsync").ConfigureAwait(false));
+                        res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AttDatabaseManager.BeginTransactionAsync(tranName, memberName: "SaveAsync").ConfigureAwait(false));
 
                     // Set even when the transaction belongs to the caller. The finally also checks
                     // autoTran, so only a transaction created here is closed.

@@ -19,7 +19,7 @@ namespace EntityCache.Business.Attendance
     /// Holds one person's enrolment details for one device group, plus the delivery state of that
     /// record. It is saved through the cache repository of the context named by ContextGuid.
     /// </summary>
-    public class BiometricBusiness : IBiometric
+    public class BiometricBusiness : IBiometric, PacketParser.Entities.Interfaces.IHasContext
     {
         private List<BiometricDetailBusiness> _detailList;
 
@@ -107,7 +107,7 @@ namespace EntityCache.Business.Attendance
                 var transactionHasBeenCreated = false;
                 try
                 {
-                    using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(BiometricBusiness)}/SaveAsync", gaurdMonitorKey: new CancellationToken[] { token }).ConfigureAwait(false))
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(BiometricBusiness)}/SaveAsync", tokens: new CancellationToken[] { token }).ConfigureAwait(false))
                     {
                         if (dis.Token.IsCancellationRequested)
                         {
@@ -181,7 +181,7 @@ namespace EntityCache.Business.Attendance
                 var transactionHasBeenCreated = false;
                 try
                 {
-                    using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{typeof(BiometricBusiness).Name}/SaveAsync", gaurdMonitorKey: new CancellationToken[] { token }).ConfigureAwait(false))
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{typeof(BiometricBusiness).Name}/SaveAsync", tokens: new CancellationToken[] { token }).ConfigureAwait(false))
                     {
                         if (dis.Token.IsCancellationRequested)
                         {
@@ -196,14 +196,14 @@ namespace EntityCache.Business.Attendance
                         transactionHasBeenCreated = true;
                         // One record is kept per person and device group. It is reused when found
                         // and created only when missing.
-                        var bioMetricData = await GetAsync(contextGuid, hardwareCodeCus.PersonGuid, Utilities.GetDeviceGroup(hardwareCodeCus.DeviceType), token, tranName).ConfigureAwait(false);
+                        var bioMetricData = await GetAsync(contextGuid, hardwareCodeCus.PersonGuid, PacketParser.Utilities.GetDeviceGroup(hardwareCodeCus.DeviceType), token, tranName).ConfigureAwait(false);
                         if (bioMetricData == null)
                         {
                             bioMetricData = new BiometricBusiness(contextGuid)
                             {
                                 ContextGuid = contextGuid,
                                 Guid = Guid.NewGuid(),
-                                DeviceGroup = Utilities.GetDeviceGroup(hardwareCodeCus.DeviceType),
+                                DeviceGroup = PacketParser.Utilities.GetDeviceGroup(hardwareCodeCus.DeviceType),
                                 Modified = DateTime.Now,
                                 PersonGuid = hardwareCodeCus.PersonGuid
                             };
@@ -442,7 +442,7 @@ namespace EntityCache.Business.Attendance
                 var transactionHasBeenCreated = false;
                 try
                 {
-                    using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, $"{typeof(BiometricBusiness).Name}/ChangeHardwareAsync", gaurdMonitorKey: new CancellationToken[] { token }).ConfigureAwait(false))
+                    using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, $"{typeof(BiometricBusiness).Name}/ChangeHardwareAsync", tokens: new CancellationToken[] { token }).ConfigureAwait(false))
                     {
                         if (dis.Token.IsCancellationRequested)
                         {
@@ -464,7 +464,7 @@ namespace EntityCache.Business.Attendance
                             var existRelationNewHardwareCode = await BioDeviceRelationBusiness.GetAsync(contextGuid, deviceGuid, newHardwareCode, token, tranName).ConfigureAwait(false);
                             if (existRelationNewHardwareCode != null)
                             {
-                                res.AddReturnedValue(await existRelationNewHardwareCode.RemoveAsync(token: token, tranName: tranName).ConfigureAwait(false));
+                                res.AddReturnedValue(await existRelationNewHardwareCode.RemoveAsync(awaitOnSemaphore: true, token: token, tranName: tranName).ConfigureAwait(false));
                                 if (res.HasError)
                                 {
                                     return res;
@@ -499,7 +499,7 @@ namespace EntityCache.Business.Attendance
                                     return res;
                                 }
 
-                                res.AddReturnedValue(await existRelation.RemoveAsync(token: token, tranName: tranName).ConfigureAwait(false));
+                                res.AddReturnedValue(await existRelation.RemoveAsync(awaitOnSemaphore: true, token: token, tranName: tranName).ConfigureAwait(false));
                             }
 
                             return res;
@@ -526,7 +526,7 @@ namespace EntityCache.Business.Attendance
                             existRelation = await BioDeviceRelationBusiness.GetAsync(contextGuid, deviceGuid, newHardwareCode, token, tranName).ConfigureAwait(false);
                             if (existRelation != null)
                             {
-                                res.AddReturnedValue(await existRelation.RemoveAsync(token: token, tranName: tranName).ConfigureAwait(false));
+                                res.AddReturnedValue(await existRelation.RemoveAsync(awaitOnSemaphore: true, token: token, tranName: tranName).ConfigureAwait(false));
                                 res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false).ConfigureAwait(false));
                             }
 
@@ -540,7 +540,7 @@ namespace EntityCache.Business.Attendance
                             {
                                 Guid = Guid.NewGuid(),
                                 PersonGuid = personGuid,
-                                DeviceGroup = Utilities.GetDeviceGroup(device.Model)
+                                DeviceGroup = PacketParser.Utilities.GetDeviceGroup(device.Model)
                             };
 
                             res.AddReturnedValue(await bio.SaveAsync(token, false, tranName).ConfigureAwait(false));

@@ -78,6 +78,9 @@ namespace EntityCache.Business.Attendance
             return list?.OrderBy(p => p.DeviceName)?.ToList();
         }
 
+        public static Task<DeviceInfoBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IDeviceInfo.GetAsync(guid, token, tranName);
+
         public static Task<DeviceInfoBusiness> GetBySerialAsync(string contextGuid,
             string serial, string tranName, CancellationToken token)
         {

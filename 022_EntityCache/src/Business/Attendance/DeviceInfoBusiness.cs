@@ -56,6 +56,9 @@ namespace EntityCache.Business.Attendance
         SemaphoreSlim _sendToServerSemaphore = new SemaphoreSlim(1, 1);
         CancellationTokenSource _sendToken = new CancellationTokenSource();
 
+        public static Task<DeviceInfoBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IDeviceInfo.GetAsync(guid, token, tranName);
+
         public static async Task<List<DeviceInfoBusiness>> GetAllAsync(string contextGuid, DeviceInfoFilter filter = null, string tranName = "", CancellationToken token = default)
         {
             var allDevices = await ClsCache.GetCache(contextGuid).CacheRepository.IDeviceInfo.GetAllAsync(filter, tranName, token);

@@ -9,7 +9,7 @@ namespace EntityCache.Business.Attendance
     /// <summary>
     /// One staff clock-in or clock-out record from a device.
     /// </summary>
-    public class LogOnPersonBusiness : ILogOnPersonel
+    public class LogOnPersonBusiness : ILogOnPersonel, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         public Guid Guid { get; set; }
         public DateTime DateTimeLogM { get; set; }

@@ -48,7 +48,7 @@ namespace EntityCache.Business.Core
                 if (autoTran)
                 {
                     line = 3;
-                    ret.AddReturnedValue(await DatabaseManager.BeginTransactionAsync(tranName, debugTitle: $"BaseBusiness_{repo.GetType()}"));
+                    ret.AddReturnedValue(await DatabaseManager.BeginTransactionAsync(tranName, memberName: $"BaseBusiness_{repo.GetType()}"));
                 }
 
 

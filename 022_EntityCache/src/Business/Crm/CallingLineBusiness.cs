@@ -21,7 +21,7 @@ namespace EntityCache.Business.Crm
     /// number and line number. Reads and writes go through the cache repository of the given
     /// context.
     /// </summary>
-    public class CallingLineBusiness : ICallingLine
+    public class CallingLineBusiness : ICallingLine, IHasContext, IHasJustGuid
     {
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace EntityCache.Business.Crm
                     search = "";
                 }
                 IEnumerable<CallingLineBusiness> list =await  GetAllAsync(contextGuid, token);
-                string[] searchStrs = Text.SplitString(search," /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:");
+                var searchStrs = Text.SplitString(search," /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:");
                 if (token.IsCancellationRequested)
                 {
                     return null;
@@ -206,7 +206,7 @@ namespace EntityCache.Business.Crm
 
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, watcherName: "SaveAsync"));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, memberName: "SaveAsync"));
                 }
                 // Set only after the begin call returns, so finally never ends a transaction whose
                 // begin threw.
@@ -224,7 +224,7 @@ namespace EntityCache.Business.Crm
                 // left for the caller.
                 if (autoTran && transactionHasBeenCreated)
                 {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, hasError: ret.HasError));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
                 }
             }
             return ret;

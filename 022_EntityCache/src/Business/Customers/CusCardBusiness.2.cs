@@ -158,7 +158,7 @@ namespace EntityCache.Business.Customers
             try
             {
                 // Waits up to 60 seconds for the shared semaphore, linked to the caller's token.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore
                    , nameof(CusCardBusiness) + "/" + nameof(SaveAsync), 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)

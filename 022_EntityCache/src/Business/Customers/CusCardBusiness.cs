@@ -15,7 +15,7 @@ using PacketParser.Entities;
 
 namespace EntityCache.Business.Customers
 {
-    public class CusCardBusiness : PacketParser.Entities.Serializable<CusCardBusiness>, ICusCard
+    public class CusCardBusiness : PacketParser.Entities.Serializable<CusCardBusiness>, ICusCard, PacketParser.Entities.Interfaces.IHasContext
     {
         /// <summary>
         /// Static with a count of one, so at most one SaveAsync runs at a time across all cards and
@@ -159,7 +159,7 @@ namespace EntityCache.Business.Customers
             {
                 // Waits up to 60 seconds for the shared semaphore. The guard is disposed when the
                 // try block ends, before finally settles the transaction.
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore
                     , "CusCardBusiness/SaveAsync", 60000, token);
 
                 if (dis.Token.IsCancellationRequested)

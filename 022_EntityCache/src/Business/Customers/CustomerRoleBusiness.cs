@@ -121,7 +121,7 @@ public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustome
 
             // The guard waits at most one minute; when awaitOnSemaphore is false the save does not
             // wait on other saves.
-            using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(CustomerRoleBusiness)}/{nameof(SaveAsync)}", 1000 * 60, token))
+            using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(CustomerRoleBusiness)}/{nameof(SaveAsync)}", 1000 * 60, token))
             {
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
@@ -465,7 +465,7 @@ public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustome
                 _sendToken?.Cancel();
                 _sendToken = new CancellationTokenSource();
                 var scTkn = _sendToken.Token;
-                using (var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, $"{nameof(CustomerRoleBusiness)}/{nameof(Send2ServerAsync)}", 1000 * 60, token, scTkn))//نمی شود بیش از یک بار ارسال قطعی همزمان داشت
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, $"{nameof(CustomerRoleBusiness)}/{nameof(Send2ServerAsync)}", 1000 * 60, token, scTkn))//نمی شود بیش از یک بار ارسال قطعی همزمان داشت
                 {
                     if (dis.Token.IsCancellationRequested)//اگر زمانش بیش از ح شود
                         return ret.AddErrorTokenIsCancelled();

@@ -255,7 +255,7 @@ namespace EntityCache.Business.Department
                     // The per-instance semaphore allows one send per key object at a time, and the
                     // wait times out after 60000 ms. The guard links the caller's token with the
                     // instance send token, and the checks below read that combined token.
-                    using (var disposeSemaphore = await Utilities.GaurdAsync(_sendToServerSemaphore, true, $"LkInfoBusiness/Send2ServerAsync", 60000, token, sendToken))
+                    using (var disposeSemaphore = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, $"LkInfoBusiness/Send2ServerAsync", 60000, token, sendToken))
                     {
                         #region Check Cancelation
 
@@ -396,7 +396,7 @@ namespace EntityCache.Business.Department
 
                 // This semaphore is static, so saves of all keys in every context go through it
                 // one at a time, with a 60000 ms timeout.
-                using (var disposeSemaphore = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"LkInfoBusiness/SaveAsync", 60000, token))
+                using (var disposeSemaphore = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"LkInfoBusiness/SaveAsync", 60000, token))
                 {
                     #region Check Cancelation
 

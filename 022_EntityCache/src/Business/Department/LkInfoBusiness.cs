@@ -27,7 +27,7 @@ namespace EntityCache.Business.Department
     /// One licence key, with its modules, network client counts and expiry. It can save itself
     /// inside a transaction, log changes against a cashier and send itself to the server.
     /// </summary>
-    public class LkInfoBusiness : ILkInfo
+    public class LkInfoBusiness : ILkInfo, IHasContext
     {
         /// <summary>
         /// Cached customer, filled by SetCustomerInfo or by the first successful
@@ -412,7 +412,7 @@ namespace EntityCache.Business.Department
                 // Waits on this instance's semaphore with both the caller's token and this send's
                 // token. dlS.Token is checked right after the lock is taken and again before
                 // sending.
-                using (var dlS = await Utilities.GaurdAsync(_sendToServerSemaphore, true,tag:"LkInfoBusiness/Send2ServerAsync",cancellationTokens: new CancellationToken[] { token, tokenToCancel }))
+                using (var dlS = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true,functionName:"LkInfoBusiness/Send2ServerAsync",tokens: new CancellationToken[] { token, tokenToCancel }))
                 {
                     if (dlS.Token.IsCancellationRequested)
                     {
@@ -536,7 +536,7 @@ namespace EntityCache.Business.Department
                 // A send is only attempted when the cache buffer is enabled, whatever the caller
                 // asked for.
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable;
-                using (var dt = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,tag:"LkInfoBusiness/SaveAsync", cancellationTokens: new CancellationToken[] { token }))
+                using (var dt = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,functionName:"LkInfoBusiness/SaveAsync", tokens: new CancellationToken[] { token }))
                 {
                     if (dt.Token.IsCancellationRequested)
                     {
@@ -629,11 +629,11 @@ namespace EntityCache.Business.Department
                 };
                 if (oldLkInfo != null)
                 {
-                    log.NewSerializedData = await Compression.GZip.Compress(Json.ToBytesJson(oldLkInfo));
+                    log.NewSerializedData = await PacketParser.Compression.GZip.Compress(Json.ToBytesJson(oldLkInfo));
                 }
                 if (newLkInfo != null)
                 {
-                    log.OldSerializedData = await Compression.GZip.Compress(Json.ToBytesJson(newLkInfo));
+                    log.OldSerializedData = await PacketParser.Compression.GZip.Compress(Json.ToBytesJson(newLkInfo));
                 }
 
                 await log.SaveAsync(system,tryCount:10,token:token);
@@ -1043,7 +1043,7 @@ namespace EntityCache.Business.Department
                 // A missing buffer token is treated as the cache being offline.
                 if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken == null)
                 {
-                    return ret.AddError(EnsError.DataBaseConnection, "کش آنلاین نیست!!!!");
+                    return ret.AddError("کش آنلاین نیست!!!!", "DataBaseConnection");
                 }
                 Line = 5;
                 if (token.IsCancellationRequested)

@@ -22,7 +22,7 @@ namespace EntityCache.Business.Department
     /// Offline lock record for a department, identified by Guid for caching and looked up by
     /// LkSerial for reads and removal.
     /// </summary>
-    public class LkInfoOffLineBusiness : ILkInfoOffline
+    public class LkInfoOffLineBusiness : ILkInfoOffline, IHasContext
     {
 
         /// <summary>

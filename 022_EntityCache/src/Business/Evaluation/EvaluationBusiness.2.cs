@@ -18,8 +18,6 @@ using Microsoft.AspNetCore.SignalR;
 using EntityCache.Models;
 using PacketParser.SignalR;
 using EntityCache.Mapping.BusinessMappers.Accounting;
-using User = PacketParser.User.User;
-using Tasks = EntityCache.NativeCache.Managers.Tasks;
 using System.Data;
 
 namespace EntityCache.Business.Evaluation
@@ -30,7 +28,7 @@ namespace EntityCache.Business.Evaluation
     /// new price. This type holds the header, its detail lines and the ledger accounts used for
     /// those movements.
     /// </summary>
-    public class EvaluationBusiness : IEvaluation
+    public class EvaluationBusiness : IEvaluation, IHasContext
     {
         #region Properties
 
@@ -300,7 +298,7 @@ namespace EntityCache.Business.Evaluation
 
             try
             {
-                using (var guard = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "EvaluationBusiness/SaveAsync", 300000, token).ConfigureAwait(false))
+                using (var guard = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "EvaluationBusiness/SaveAsync", 300000, token).ConfigureAwait(false))
                 {
                     if (guard.Token.IsCancellationRequested)
                         return res.AddErrorTokenIsCancelled();
@@ -428,7 +426,7 @@ namespace EntityCache.Business.Evaluation
             {
                 //صحت اطلاعات سرگری برگه
                 if (ListDetail?.Any() != true && !isDeleteAction)
-                    return await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("برگه جاری فاقد اقلام می باشد"), token: token);
+                    return await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("برگه جاری فاقد اقلام می باشد"));
 
                 if (!isDeleteAction)
                 {
@@ -436,14 +434,14 @@ namespace EntityCache.Business.Evaluation
                     // own guid is allowed, so an edit does not collide with itself.
                     var _temp = await EvaluationBusiness.GetAsync(ContextGuid, Id2, token, tranName).ConfigureAwait(false);
                     if (_temp != null && _temp.Guid != Guid)
-                        await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("شماره برگه تعدیل انبار") + $" {Id2} " + PacketParser.Utilities.GetTranslate(" تکراری می باشد"), token: token).ConfigureAwait(false);
+                        await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("شماره برگه تعدیل انبار") + $" {Id2} " + PacketParser.Utilities.GetTranslate(" تکراری می باشد")).ConfigureAwait(false);
                 }
 
                 // Once the shared voucher is Certain, neither the document nor its movements can
                 // be edited or removed.
                 var sanad = await SanadBusiness.GetAsync(ContextGuid, SanadNo, token).ConfigureAwait(false);
                 if (sanad?.SanadSt == SanadSt.Certain)
-                    return await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("این برگه به علت دائمی شدن سند غیر قابل ویرایش و ابطال می باشد"), token: token).ConfigureAwait(false);
+                    return await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("این برگه به علت دائمی شدن سند غیر قابل ویرایش و ابطال می باشد")).ConfigureAwait(false);
                 
                 // On delete this only loads the stored movements and caches them. RemoveAsync
                 // relies on that cache to know which movements to remove.
@@ -452,13 +450,13 @@ namespace EntityCache.Business.Evaluation
                 // also happens when no product in the document has a positive stock row from DateM
                 // onward.
                 if ((_anbarGardaniKasr?.KasrSum ?? 0) <= 0)
-                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("انبارگردانی خروج معتبر نمی باشد"), token: token).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("انبارگردانی خروج معتبر نمی باشد")).ConfigureAwait(false);
                 else
                     res.AddReturnedValue(await _anbarGardaniKasr.CheckValidationAsync(system, false, 0, token, tranName).ConfigureAwait(false));
                 
                 var _anbarGardaniEzafe = await GetAnbarGardaniEzafeAsync(isDeleteAction, token, tranName).ConfigureAwait(false);
                 if ((_anbarGardaniEzafe?.EzafeSum ?? 0) <= 0)
-                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("انبارگردانی ورود معتبر نمی باشد"), token: token).ConfigureAwait(false);
+                    await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("انبارگردانی ورود معتبر نمی باشد")).ConfigureAwait(false);
                 else
                     res.AddReturnedValue(await _anbarGardaniEzafe.CheckValidationAsync(system, false, 0, token, tranName).ConfigureAwait(false));
             }

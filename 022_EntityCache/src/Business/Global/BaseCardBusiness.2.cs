@@ -225,7 +225,7 @@ namespace EntityCache.Business.Global
                 // created.
                 ret.AddReturnedValue(await CheckValidationAsync(system));
 
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(CardBusiness)}/{nameof(SaveAsync)}", tokens: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(CardBusiness)}/{nameof(SaveAsync)}", tokens: token))
                 {
                     var db = ClsCache.GetCache(ContextGuid);
                     // The guard can come back already cancelled, for example when not waiting on

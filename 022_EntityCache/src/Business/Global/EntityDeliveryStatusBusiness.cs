@@ -13,7 +13,7 @@ namespace EntityCache.Business.Global
     /// Stores and removes delivery-status rows for one entity part, one call at a time, through a
     /// static semaphore.
     /// </summary>
-    public class EntityDeliveryStatusBusiness : IEntityDeliveryStatus
+    public class EntityDeliveryStatusBusiness : IEntityDeliveryStatus, PacketParser.Entities.Interfaces.IHasContext
     {
         public string ContextGuid { get; set; }
         public EntityPart EntityPart { get; set; }
@@ -44,7 +44,7 @@ namespace EntityCache.Business.Global
             {
                 // Waits up to 60000 ms for the shared semaphore; with awaitOnSemaphore false the
                 // guard may skip the wait.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(EntityDeliveryStatusBusiness)}/{nameof(SaveAsync)}", 60000, token).ConfigureAwait(false))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(EntityDeliveryStatusBusiness)}/{nameof(SaveAsync)}", 60000, token).ConfigureAwait(false))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return res.AddErrorTokenIsCancelled();
@@ -95,7 +95,7 @@ namespace EntityCache.Business.Global
 
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(EntityDeliveryStatusBusiness)}/{nameof(RemoveAsync)}", 60000, token).ConfigureAwait(false))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(EntityDeliveryStatusBusiness)}/{nameof(RemoveAsync)}", 60000, token).ConfigureAwait(false))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return res.AddErrorTokenIsCancelled();

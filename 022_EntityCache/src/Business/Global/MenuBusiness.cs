@@ -8,7 +8,6 @@ using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities.Interfaces.Global;
 using PacketParser.EventArgs.Sanad;
 using PacketParser.Filters;
-using PacketParser.Utilities.Exceptions.Global;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -24,7 +23,7 @@ namespace EntityCache.Business.Global
     /// items: it sets their MasterGuid, listens for their dispose and ordinal events, and renumbers
     /// them after a removal.
     /// </summary>
-    public class MenuBusiness : IMenu
+    public class MenuBusiness : IMenu, PacketParser.Entities.Interfaces.IHasContext
     {
         public event Func<object, System.EventArgs, Task> OnItemChanged;
         public event Func<object, OrdinalChangedEventArgs, Task> OnOrdinalChanged;
@@ -123,7 +122,7 @@ namespace EntityCache.Business.Global
 
 
                 if (OnItemChanged != null)
-                    RaiseEvent(OnItemChanged, this, new System.EventArgs(), token, 60, nameof(AddToListAsync));
+                    RaiseEvent(OnItemChanged, this, new System.EventArgs(), token, 60);
             }
             catch (Exception ex)
             {
@@ -156,7 +155,7 @@ namespace EntityCache.Business.Global
 
 
                 if (OnItemChanged != null)
-                    RaiseEvent(OnItemChanged, this, new System.EventArgs(), default, 60, nameof(Det_OnDisposed));
+                    RaiseEvent(OnItemChanged, this, new System.EventArgs(), default, 60);
 
                 return Task.CompletedTask;
             }
@@ -405,7 +404,7 @@ namespace EntityCache.Business.Global
                 detail?.SetOrdinalChange(e.System, e.OldOrdinal, sender);
 
                 if (OnOrdinalChanged != null)
-                    RaiseEvent(OnOrdinalChanged, sender, e, default, 60, nameof(Det_OnOrdinalChanged));
+                    RaiseEvent(OnOrdinalChanged, sender, e, default, 60);
             }
             catch (Exception ex)
             {

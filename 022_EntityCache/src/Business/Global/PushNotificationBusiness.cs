@@ -21,7 +21,7 @@ namespace EntityCache.Business.Global;
 /// Notification entity that saves itself through the cache repository of the context named by
 /// ContextGuid.
 /// </summary>
-public class PushNotificationBusiness : Serializable<PushNotificationBusiness>, IPushNotification
+public class PushNotificationBusiness : Serializable<PushNotificationBusiness>, IPushNotification, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
 {
     #region Properties
 

@@ -278,7 +278,7 @@ namespace EntityCache.Business.Global
                 // only one draft write runs at a time. The guard is given a 60000 ms wait limit
                 // and the caller's token. With awaitOnSemaphore false, the guard decides whether
                 // to wait, and its token may already be cancelled when it returns.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "SaveTempBusinesss/SaveAsync", 60000, token).ConfigureAwait(false))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "SaveTempBusinesss/SaveAsync", 60000, token).ConfigureAwait(false))
                 {
                     // The guard reports cancellation through its own token instead of throwing.
                     // The save stops here before any transaction is opened, so the finally block

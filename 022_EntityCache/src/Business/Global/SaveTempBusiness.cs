@@ -14,7 +14,6 @@ using PacketParser.Entities.Accounting;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Global;
 using PacketParser.Filters;
-using PacketParser.Utilities.Encryption;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -26,7 +25,7 @@ namespace EntityCache.Business.Global
     /// <summary>
     /// کلاسی برای ذخیره اطلاعاتی که ممکن است به هر دلیل برای استفاده بعدی در دسترس نباشند 
     /// </summary>
-    public class SaveTempBusiness : ISaveTemp
+    public class SaveTempBusiness : ISaveTemp, IHasContext
     {
         /// <summary>
         /// The count of one lets only one holder through at a time, and because the field is static

@@ -128,17 +128,17 @@ namespace EntityCache.Business.Global
                             var contextGuid = await androidCacheFactory.GetContextGuid();
                             if (template.IsReception)
                             {
-                                await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "پیامک واریز به حساب بانکی در حال پردازش و ذخیره سازی میباشد.");
+                                await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "پیامک واریز به حساب بانکی در حال پردازش و ذخیره سازی میباشد.", PacketParser.Entities.ReturnedState.Information, default);
                                 var saveInfo = await SaveReception(contextGuid, parser);
-                                if (saveInfo.HasError) await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "خطا در پردازش پیامک دریافت بانکی.\r\n" + saveInfo.ErrorMessage);
-                                else await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "پردازش پیامک واریز به حساب بانکی با موفقیت انجام شد.");
+                                if (saveInfo.HasError) await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "خطا در پردازش پیامک دریافت بانکی.\r\n" + saveInfo.ErrorMessage, PacketParser.Entities.ReturnedState.Error, default);
+                                else await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "پردازش پیامک واریز به حساب بانکی با موفقیت انجام شد.", PacketParser.Entities.ReturnedState.Success, default);
                             }
                             else if (!template.IsReception)
                             {
-                                await uiNotificationFactory.DisplayAsync("پردازش پیامک برداشت از حساب", "پیامک برداشت از حساب بانکی در حال پردازش و ذخیره سازی می باشد.");
+                                await uiNotificationFactory.DisplayAsync("پردازش پیامک برداشت از حساب", "پیامک برداشت از حساب بانکی در حال پردازش و ذخیره سازی می باشد.", PacketParser.Entities.ReturnedState.Information, default);
                                 var saveInfo = await SavePayment(contextGuid, parser);
-                                if (saveInfo.HasError) await uiNotificationFactory.DisplayAsync("پردازش پیامک برداشت از حساب", "خطا در پزدازش پیامک دریافت بانکی.\r\n" + saveInfo.ErrorMessage);
-                                else await uiNotificationFactory.DisplayAsync("پردازش پیامک برداشت از حساب", "پردازش پیامک برداشت از حساب بانکی با موفقیت انجام شد.");
+                                if (saveInfo.HasError) await uiNotificationFactory.DisplayAsync("پردازش پیامک برداشت از حساب", "خطا در پزدازش پیامک دریافت بانکی.\r\n" + saveInfo.ErrorMessage, PacketParser.Entities.ReturnedState.Error, default);
+                                else await uiNotificationFactory.DisplayAsync("پردازش پیامک برداشت از حساب", "پردازش پیامک برداشت از حساب بانکی با موفقیت انجام شد.", PacketParser.Entities.ReturnedState.Success, default);
                             }
 
                             // True means a matching recent message was handled, even when saving
@@ -239,7 +239,7 @@ namespace EntityCache.Business.Global
                 if (currentCashier.ReceptionSmsCustomerGuid == null)
                     throw new Exception("cashier default tafsilGuid is null or empty!\r\nsmsMessage does not proccesed!\r\nParser:" + Json.ToStringJson(parser));
 
-                var en = await Business.Accounting.ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid, PacketParser.Entities.EnSystem.SadraCore, currentCashier.ReceptionSmsCustomerGuid, "ثبت اتومات با پردازش پیامک دریافتی از موبایل -" + parser.Type);
+                var en = await ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid, PacketParser.Entities.EnSystem.SadraCore, currentCashier.ReceptionSmsCustomerGuid, "ثبت اتومات با پردازش پیامک دریافتی از موبایل -" + parser.Type);
                 en.Date = parser.Date;
                 var det = new ReceptionHavaleBusiness(contextGuid)
                 {

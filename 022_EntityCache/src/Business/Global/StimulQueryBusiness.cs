@@ -13,7 +13,7 @@ namespace EntityCache.Business.Global
 	/// Stores an ordered list of keys as rows that share one RefrencedId. The returned id
 	/// identifies the group.
 	/// </summary>
-	public class StimulQueryBusiness : IStimulQuery
+	public class StimulQueryBusiness : IStimulQuery, PacketParser.Entities.Interfaces.IHasContext
 	{
 		/// <summary>
 		/// This is static, so saves and truncates are serialised across all instances and all

@@ -13,7 +13,7 @@ namespace EntityCache.Business.Global
     /// <summary>
     /// Temporary barcode print rows, saved as one set per master.
     /// </summary>
-    public class TempBarcodePrintBusiness : ITempBarcodePrint
+    public class TempBarcodePrintBusiness : ITempBarcodePrint, PacketParser.Entities.Interfaces.IHasContext
     {
         public Guid Guid { get; set; }
         public bool Status { get; set; }
@@ -60,7 +60,7 @@ namespace EntityCache.Business.Global
 
                 // The semaphore is always awaited here, with no option to skip it, and it is held
                 // across the whole transaction.
-                using (await Utilities.GaurdAsync(_databaseSemaphore, true, $"{nameof(TempBarcodePrintBusiness)}/{nameof(SaveRangeAsync)}", 60000, token).ConfigureAwait(false))
+                using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, $"{nameof(TempBarcodePrintBusiness)}/{nameof(SaveRangeAsync)}", 60000, token).ConfigureAwait(false))
                 {
                     try
                     {

@@ -16,7 +16,7 @@ using System.Xml.Serialization;
 
 namespace EntityCache.Business.Global
 {
-    public class WageBusiness : IWage
+    public class WageBusiness : IWage, PacketParser.Entities.Interfaces.IHasContext
     {
         public Guid Guid { get; set; }
         public string Name { get; set; }

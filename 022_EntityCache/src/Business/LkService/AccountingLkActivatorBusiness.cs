@@ -102,7 +102,7 @@ namespace EntityCache.Business.LkService
                 // modules are filled in.
                 if (Source == ENSource.DesktopPlugin || Source == ENSource.OnlineBank)
                 {
-                    res.value.Level = Level_Accounting.Final;
+                    res.value.Level = Level_Accounting.ForoshgahiPishrafteh;
                     return res;
                 }
 
@@ -124,9 +124,9 @@ namespace EntityCache.Business.LkService
                 if (demo.value.IsDemo)
                 {
                     var urls = new List<string>();
-                    urls.Add("http://" + TextBrandResourceManagement.Url1);
-                    urls.Add("http://" + TextBrandResourceManagement.Url2);
-                    urls.Add("http://" + TextBrandResourceManagement.Url3);
+                    urls.Add("http://" + ResourceManagement.TextBrandResourceManagement.Url1);
+                    urls.Add("http://" + ResourceManagement.TextBrandResourceManagement.Url2);
+                    urls.Add("http://" + ResourceManagement.TextBrandResourceManagement.Url3);
 
                     // The demo form is shown at most once per process, because _flag stays set
                     // after acceptance.
@@ -148,7 +148,7 @@ namespace EntityCache.Business.LkService
                         res.value = item.value;
                         // Forces Final after the package lookup, overriding any level taken from
                         // lock info.
-                        res.value.Level = Level_Accounting.Final;
+                        res.value.Level = Level_Accounting.ForoshgahiPishrafteh;
                         FireOnProcessMessage(urls);
                         return res;
                     }
@@ -184,14 +184,14 @@ namespace EntityCache.Business.LkService
 
                         return res;
                     }
-                    else if (error.value.Error == LkClientServerErrors.AccountingNumClientAllowReached)
+                    else if (error.value.Error == LkClientServerErrors.ClientListIsFull)
                     {
                         res.AddError("خطا کد 1 :تعداد کلاینت ها بیشتر از حد مجاز است");
                         var urls = new List<string>()
                         {
-                            "http://" + TextBrandResourceManagement.Url1,
-                            "http://" + TextBrandResourceManagement.Url2,
-                            "http://" + TextBrandResourceManagement.Url3
+                            "http://" + ResourceManagement.TextBrandResourceManagement.Url1,
+                            "http://" + ResourceManagement.TextBrandResourceManagement.Url2,
+                            "http://" + ResourceManagement.TextBrandResourceManagement.Url3
                         };
                         FireOnProcessMessage(urls);
                         FireOnKillProcess(owner, res);
@@ -199,14 +199,14 @@ namespace EntityCache.Business.LkService
                     }
                 }
                 // The level starts from NotActivated, and a matching code below raises it.
-                res.value.Level = Level_Accounting.NotActivated;
+                res.value.Level = Level_Accounting.NotSet;
                 res.value.LkSerial = PacketParser.Utilities.ParseToLong(lkCode, 0);
 
                 // A lock serial of any length other than 12 digits gives NoLock and fires the
                 // kill-process event, but execution still continues through the code checks.
                 if (lkCode.Length != 12)
                 {
-                    res.value.Level = Level_Accounting.NoLock;
+                    res.value.Level = Level_Accounting.LkIsDissconnected;
                     res.AddError("قفل سخت افزاری شناسایی نشد،لطفا قفل سخت افزاری را متصل نموده و مجددا برنامه را اجرا نمایید.");
                     FireOnKillProcess(owner, res);
                 }
@@ -215,17 +215,17 @@ namespace EntityCache.Business.LkService
                 // only in the generator method. Which generator a code matches decides the level:
                 // first Basic, second Progress, third Final, fourth Complete. The comparison runs
                 // in that order and the first match wins.
-                var acc_Sade_Old_1 = await GetAccountingSadeActivationCodeAsync(softwareSerial, lkCode, PacketParser.Entities.AccountingPackage.Sade, 0, 0, DateTime.Now, token);
+                var acc_Sade_Old_1 = await GetAccountingSadeActivationCodeAsync(softwareSerial, lkCode, PacketParser.Entities.AccountingPackage.General, 0, 0, DateTime.Now, token);
                 var acc_Saade1 = acc_Sade_Old_1.value;
 
-                var acc_Sade_Old_2 = await GetAccountingMotevasetActivationCodeAsync(softwareSerial, lkCode, PacketParser.Entities.AccountingPackage.Sade, 0, 0, DateTime.Now, token);
+                var acc_Sade_Old_2 = await GetAccountingMotevasetActivationCodeAsync(softwareSerial, lkCode, PacketParser.Entities.AccountingPackage.General, 0, 0, DateTime.Now, token);
                 var acc_Saade2 = acc_Sade_Old_2.value;
 
 
-                var acc_Pishrafte_Old_1 = await GetAccountingPishrafteActivationCodeAsync(softwareSerial, lkCode, PacketParser.Entities.AccountingPackage.Sade, 0, 0, DateTime.Now, token);
+                var acc_Pishrafte_Old_1 = await GetAccountingPishrafteActivationCodeAsync(softwareSerial, lkCode, PacketParser.Entities.AccountingPackage.General, 0, 0, DateTime.Now, token);
                 var acc_Pishrafte1 = acc_Pishrafte_Old_1.value;
 
-                var acc_Jame_Old_1 = await GetAccountingJameActivationCodeAsync(softwareSerial, lkCode, PacketParser.Entities.AccountingPackage.Sade, 0, 0, DateTime.Now, token);
+                var acc_Jame_Old_1 = await GetAccountingJameActivationCodeAsync(softwareSerial, lkCode, PacketParser.Entities.AccountingPackage.General, 0, 0, DateTime.Now, token);
                 var acc_Jame1 = acc_Jame_Old_1.value;
                 // The stored activation code is compared only when CheckDaysAsync returns true.
                 var demoWithLkInfo = await CheckDaysAsync(PacketParser.Entities.Package.Accounting, lock_?.value, token);
@@ -234,25 +234,25 @@ namespace EntityCache.Business.LkService
                 {
                     if (lock_?.value?.AccountingActivationCode == acc_Saade1)
                     {
-                        res.value.Level = Level_Accounting.Basic;
+                        res.value.Level = Level_Accounting.ForoshgahiSade;
                     }
                     else if (lock_?.value?.AccountingActivationCode == acc_Saade2)
                     {
-                        res.value.Level = Level_Accounting.Progress;
+                        res.value.Level = Level_Accounting.ForoshgahiMotavaset;
                     }
                     else if (lock_?.value?.AccountingActivationCode == acc_Pishrafte1)
                     {
-                        res.value.Level = Level_Accounting.Final;
+                        res.value.Level = Level_Accounting.ForoshgahiPishrafteh;
                     }
                     else if (lock_?.value?.AccountingActivationCode == acc_Jame1)
                     {
-                        res.value.Level = Level_Accounting.Complete;
+                        res.value.Level = Level_Accounting.Jame;
                     }
                 }
 
                 // Still unactivated, so the activation form is shown. Cancelling it returns with
                 // an error before the package is read, leaving all modules empty.
-                if (res.value.Level == Level_Accounting.NotActivated)
+                if (res.value.Level == Level_Accounting.NotSet)
                 {
                     // check days
                     var demoWithLkInfo_2 = await CheckDaysAsync(PacketParser.Entities.Package.Accounting, lock_?.value, token);
@@ -272,19 +272,19 @@ namespace EntityCache.Business.LkService
                         res.AddReturnedValue(accCode);
                         if (accCode.value == acc_Saade1)
                         {
-                            res.value.Level = Level_Accounting.Basic;
+                            res.value.Level = Level_Accounting.ForoshgahiSade;
                         }
                         else if (accCode.value == acc_Saade2)
                         {
-                            res.value.Level = Level_Accounting.Progress;
+                            res.value.Level = Level_Accounting.ForoshgahiMotavaset;
                         }
                         else if (accCode.value == acc_Pishrafte1)
                         {
-                            res.value.Level = Level_Accounting.Final;
+                            res.value.Level = Level_Accounting.ForoshgahiPishrafteh;
                         }
                         else if (accCode.value == acc_Jame1)
                         {
-                            res.value.Level = Level_Accounting.Complete;
+                            res.value.Level = Level_Accounting.Jame;
                         }
                         else
                         {
@@ -295,7 +295,7 @@ namespace EntityCache.Business.LkService
                     }
                     else
                     {
-                        res.value.Level = Level_Accounting.NoActivationCode;
+                        res.value.Level = Level_Accounting.NotSet;
                         FireOnProcessCrm(lkCode + swAcc.value);
                     }
                 }
@@ -334,11 +334,11 @@ namespace EntityCache.Business.LkService
                     ret.AddReturnedValue(getIsDemo);
                     if (getIsDemo.value.IsDemo)
                     {
-                        ret.value = Level_Accounting.Final;
+                        ret.value = Level_Accounting.ForoshgahiPishrafteh;
                     }
                     else
                     {
-                        ret.value = Level_Accounting.NoLock;
+                        ret.value = Level_Accounting.LkIsDissconnected;
                     }
 
                     return ret;
@@ -361,7 +361,7 @@ namespace EntityCache.Business.LkService
             {
                 ret.AddReturnedValue(e);
                 Log.Error(e, "");
-                ret.value = Level_Accounting.NotFound;
+                ret.value = Level_Accounting.NotSet;
             }
 
             return ret;
@@ -480,17 +480,17 @@ namespace EntityCache.Business.LkService
                     }
                     switch (lkInfo?.value.TypeAccounting)
                     {
-                        case ENCode.Basic:
-                            res.value.Level = Level_Accounting.Basic;
+                        case ENCode.ForoshgahiSade:
+                            res.value.Level = Level_Accounting.ForoshgahiSade;
                             break;
-                        case ENCode.Progress:
-                            res.value.Level = Level_Accounting.Progress;
+                        case ENCode.ForoshgahiMotavaset:
+                            res.value.Level = Level_Accounting.ForoshgahiMotavaset;
                             break;
-                        case ENCode.Final:
-                            res.value.Level = Level_Accounting.Final;
+                        case ENCode.ForoshgahiPishrafteh:
+                            res.value.Level = Level_Accounting.ForoshgahiPishrafteh;
                             break;
-                        case ENCode.Complete:
-                            res.value.Level = Level_Accounting.Complete;
+                        case ENCode.Jame:
+                            res.value.Level = Level_Accounting.Jame;
                             break;
                     }
 

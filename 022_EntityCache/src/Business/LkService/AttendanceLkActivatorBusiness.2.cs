@@ -122,7 +122,7 @@ namespace EntityCache.Business.LkService
                         // When the server reports too many clients, the level from GetTypeAsync is
                         // already set on the result. The errors are still added and the method
                         // returns before any activation-code matching.
-                        if (errors.value.Error == LkClientServerErrors.MaxClientReached)
+                        if (errors.value.Error == LkClientServerErrors.ClientListIsFull)
                         {
                             ret.AddError("تعداد کلاینت ها بیشتر از حد مجاز است");
 
@@ -172,19 +172,19 @@ namespace EntityCache.Business.LkService
                     if (CheckDays.value)
                     {
                         if (info?.value?.HoghoghActivationCode == lkCodeZero.value)
-                            ret.value.LevelHozor = LevelHozor.Hokhoki;
+                            ret.value.LevelHozor = LevelHozor.Level1;
                         else if (info?.value?.HoghoghActivationCode == lkCodeOne.value)
-                            ret.value.LevelHozor = LevelHozor.Sara;
+                            ret.value.LevelHozor = LevelHozor.Level2;
                         else if (info?.value?.HoghoghActivationCode == lkCodeTwo.value)
-                            ret.value.LevelHozor = LevelHozor.Hozoori;
+                            ret.value.LevelHozor = LevelHozor.Level3;
                         else if (info?.value?.HoghoghActivationCode == lkCodeThree.value)
-                            ret.value.LevelHozor = LevelHozor.TaRoozeNajari;
+                            ret.value.LevelHozor = LevelHozor.Level4;
                         else if (info?.value?.HoghoghActivationCode == lkCodeFour.value)
-                            ret.value.LevelHozor = LevelHozor.MahdoodeZaman;
+                            ret.value.LevelHozor = LevelHozor.Level5;
                     }
                     // No stored code matched, or the day check failed, so the user is asked to
                     // activate.
-                    if (ret.value.LevelHozor == LevelHozor.Error)
+                    if (ret.value.LevelHozor == LevelHozor.None)
                     {
                         CheckDays = await this.CheckDaysAsync(Package.Attendance, info.value, token).ConfigureAwait(false);
                         ret.AddReturnedValue(CheckDays);
@@ -209,15 +209,15 @@ namespace EntityCache.Business.LkService
                                 lkCodeFour = await GetActivationAttendanceLevel5(softwareSerial, lkSerial, packageLevel, HozoorPackage.NoPackage, 0, 0, DateTime.Now, token).ConfigureAwait(false);
 
                                 if (lkIdentidier.value == lkCodeZero.value)
-                                    ret.value.LevelHozor = LevelHozor.Hokhoki;
+                                    ret.value.LevelHozor = LevelHozor.Level1;
                                 else if (lkIdentidier.value == lkCodeOne.value)
-                                    ret.value.LevelHozor = LevelHozor.Sara;
+                                    ret.value.LevelHozor = LevelHozor.Level2;
                                 else if (lkIdentidier.value == lkCodeTwo.value)
-                                    ret.value.LevelHozor = LevelHozor.Hozoori;
+                                    ret.value.LevelHozor = LevelHozor.Level3;
                                 else if (lkIdentidier.value == lkCodeThree.value)
-                                    ret.value.LevelHozor = LevelHozor.TaRoozeNajari;
+                                    ret.value.LevelHozor = LevelHozor.Level4;
                                 else if (lkIdentidier.value == lkCodeFour.value)
-                                    ret.value.LevelHozor = LevelHozor.MahdoodeZaman;
+                                    ret.value.LevelHozor = LevelHozor.Level5;
                                 else
                                     this.FireOnProcessCrm($"{lkSerial}{CurrentSerialSoftHozor.value}");
                                 lkIdentidier = null;
@@ -226,7 +226,7 @@ namespace EntityCache.Business.LkService
                             {
                                 // The activation form succeeded but the day check still passed, so
                                 // the level stays Error and the serials are sent to the CRM event.
-                                ret.value.LevelHozor = LevelHozor.Error;
+                                ret.value.LevelHozor = LevelHozor.None;
                                 this.FireOnProcessCrm($"{lkSerial}{CurrentSerialSoftHozor.value}");
                             }
                         }
@@ -277,7 +277,7 @@ namespace EntityCache.Business.LkService
                         return ret;
                     }
                     // No key and not in demo gives Error.
-                    ret.value = LevelHozor.Error;
+                    ret.value = LevelHozor.None;
                     return ret;
                 }
                 LkActivationCodeModel model = new LkActivationCodeModel();
@@ -293,7 +293,7 @@ namespace EntityCache.Business.LkService
                 ret.AddReturnedValue(exp);
                 WebErrorLog.Instance.StartLog(exp);
                 // Any exception gives Error instead of leaving the default level.
-                ret.value = LevelHozor.Error;
+                ret.value = LevelHozor.None;
             }
             return ret;
         }

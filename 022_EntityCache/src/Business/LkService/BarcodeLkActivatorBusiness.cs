@@ -20,16 +20,16 @@ namespace EntityCache.Business.LkService
             try
             {
                 returned.value = new PacketParser.LkService.AccountingPackageClass();
-                var ress = await CheckDemoAsync(PacketParser.Entities.Package.Discount, token);
+                var ress = await CheckDemoAsync(PacketParser.Entities.Package.BarCode, token);
                 returned.AddReturnedValue(ress);
-                var ret = await GetLockInformationAsync(PacketParser.Entities.Package.Discount, token);
+                var ret = await GetLockInformationAsync(PacketParser.Entities.Package.BarCode, token);
                 returned.AddReturnedValue(ret);
                 // The connected-client path runs only when the demo check returned a non-empty
                 // error code other than "0" and the lock information does not report demo mode.
                 if (ress.value.TinyErrorCode != "0" && !string.IsNullOrEmpty(ress.value.TinyErrorCode) && !ret.value.IsDemo)
                 {
                     LkPreClientConnectBusiness connectBusiness = new LkPreClientConnectBusiness(ContextGuid);
-                    if (await connectBusiness.ConnectAsync(ClientManagerInstance, owner, PacketParser.Entities.Package.Discount))
+                    if (await connectBusiness.ConnectAsync(ClientManagerInstance, owner, PacketParser.Entities.Package.BarCode))
                     {
                         returned.value.SoftwareSerial = connectBusiness.Client.SoftSerial;
                         returned.value.LkSerial = connectBusiness.Client.LkSerial;
@@ -37,7 +37,7 @@ namespace EntityCache.Business.LkService
                         // equal the barcode code stored on the client for the add-on to count as
                         // licensed.
                         if ((await GetBarcodeActivationCodeAsync(connectBusiness.Client.SoftSerial, connectBusiness.Client.LkSerial.ToString(),
-                                PacketParser.Entities.AccountingPackage.Unknown, 0, 0, DateTime.Now, token))
+                                PacketParser.Entities.AccountingPackage.General, 0, 0, DateTime.Now, token))
                             .value == connectBusiness.Client.BarcodeActiveCode)
                         {
                             returned.value.BarcodeResult = true;
@@ -63,10 +63,10 @@ namespace EntityCache.Business.LkService
                 // parsing.
                 returned.value.LkSerial = PacketParser.Utilities.ParseToLong(lkSerial);
                 // This expected code is kept and compared again after the activation form closes.
-                var code = await GetBarcodeActivationCodeAsync(soft.value, softSerial, PacketParser.Entities.AccountingPackage.Unknown, 0, 0, DateTime.Now,
+                var code = await GetBarcodeActivationCodeAsync(soft.value, softSerial, PacketParser.Entities.AccountingPackage.General, 0, 0, DateTime.Now,
                     token);
                 var barcodeActiveCode = code.value;
-                var returnedLockActiveCode = await GetActivationCodeAsync(PacketParser.Entities.Package.Discount, token);
+                var returnedLockActiveCode = await GetActivationCodeAsync(PacketParser.Entities.Package.BarCode, token);
                 returned.AddReturnedValue(returnedLockActiveCode);
                 if (returnedLockActiveCode.value == barcodeActiveCode)
                 {
@@ -77,20 +77,20 @@ namespace EntityCache.Business.LkService
                 // On a mismatch the stored activation code is cleared first, so a stale code
                 // cannot pass the later checks.
                 returned.AddReturnedValue(
-                    await SetActivationCodeAsync("", PacketParser.Entities.Package.Discount, token));
-                var demo = await CheckDemoAsync(PacketParser.Entities.Package.Discount, token);
+                    await SetActivationCodeAsync("", PacketParser.Entities.Package.BarCode, token));
+                var demo = await CheckDemoAsync(PacketParser.Entities.Package.BarCode, token);
                 returned.AddReturnedValue(demo);
                 // A lock found in demo mode has the fixed serial written before activation
                 // continues.
                 if (demo.value.IsDemo)
                 {
-                    returned.AddReturnedValue(await SetSerialNumberAsync(1234567890, PacketParser.Entities.Package.Discount, token));
+                    returned.AddReturnedValue(await SetSerialNumberAsync(1234567890, PacketParser.Entities.Package.BarCode, token));
                 }
 
                 // The software serial is cleared as well, and its result is not added to the
                 // returned messages.
                 await SetSoftwareSerialAccounting("", token);
-                var res = await GetActivationCodeAsync(PacketParser.Entities.Package.Discount, token);
+                var res = await GetActivationCodeAsync(PacketParser.Entities.Package.BarCode, token);
                 returned.AddReturnedValue(res);
                 // If the lock still reports no activation code after the reset, activation stops
                 // here as unlicensed.
@@ -99,7 +99,7 @@ namespace EntityCache.Business.LkService
                     returned.value.BarcodeResult = false;
                     return returned;
                 }
-                var kk = await GetLockInformationAsync(PacketParser.Entities.Package.Discount, token);
+                var kk = await GetLockInformationAsync(PacketParser.Entities.Package.BarCode, token);
                 returned.AddReturnedValue(kk);
                 var inf = await GetLkInfoAsync(token);
                 returned.AddReturnedValue(inf);
@@ -108,15 +108,15 @@ namespace EntityCache.Business.LkService
                 if (!inf.value.BarCode)
                 {
                     returned.AddReturnedValue(
-                        await SetActivationCodeAsync("", PacketParser.Entities.Package.Discount, token));
+                        await SetActivationCodeAsync("", PacketParser.Entities.Package.BarCode, token));
                     returned.AddError("زیر بسته ی بارکد بر روی قفل سخت افزاری شما فعال نمی باشد");
                     return returned;
                 }
-                if (ClientManagerInstance.ShowActivationForm(returned.value, PacketParser.Entities.Package.Discount))
+                if (ClientManagerInstance.ShowActivationForm(returned.value, PacketParser.Entities.Package.BarCode))
                 {
-                    var codee = await GetActivationCodeAsync(PacketParser.Entities.Package.Discount, token);
+                    var codee = await GetActivationCodeAsync(PacketParser.Entities.Package.BarCode, token);
                     returned.AddReturnedValue(codee);
-                    var ress2 = await CheckDaysAsync(PacketParser.Entities.Package.Discount, token);
+                    var ress2 = await CheckDaysAsync(PacketParser.Entities.Package.BarCode, token);
                     returned.AddReturnedValue(ress2);
                     // Success needs both the entered code matching the derived one and a positive
                     // days check.
@@ -128,7 +128,7 @@ namespace EntityCache.Business.LkService
                 }
                 // Any failed or cancelled activation leaves the lock with an empty code.
                 returned.AddReturnedValue(
-                        await SetActivationCodeAsync("", PacketParser.Entities.Package.Discount, token));
+                        await SetActivationCodeAsync("", PacketParser.Entities.Package.BarCode, token));
                 // The lock and software digit strings are joined and passed on for follow-up.
                 FireOnProcessCrm(lkSerial + softSerial);
                 returned.value.BarcodeResult = false;

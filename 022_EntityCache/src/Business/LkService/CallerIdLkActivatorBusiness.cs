@@ -37,7 +37,7 @@ namespace EntityCache.Business.LkService
                 // numeric arguments and the current local time.
                 var callerIdActivation = await GetCallerIdActivationCodeAsync(softwareSerialAccounting, LKSerial, 0, 0, DateTime.Now, token);
 
-                var checkDay = await CheckDaysAsync(Package.CallerID, token);
+                var checkDay = await CheckDaysAsync(Package.CallerId, token);
                 ret.AddReturnedValue(checkDay, ReturnedState.Normal);
                 // The stored code is read a second time here, and this later value is the one that
                 // gets compared.

@@ -23,8 +23,8 @@ namespace EntityCache.Business.LkService
             try
             {
                 res.value = new AccountingPackageClass();
-                var checkDemo = await CheckDemoAsync(Package.Cheque_Khazane, token);                res.AddReturnedValue(checkDemo, nameof(CheckActivationAsync));
-                var lkInfo = await GetLockInformationAsync(Package.Cheque_Khazane, token);          res.AddReturnedValue(lkInfo, nameof(CheckActivationAsync));
+                var checkDemo = await CheckDemoAsync(Package.Cheque_Khazane, token);                res.AddReturnedValue(checkDemo, memberName: nameof(CheckActivationAsync));
+                var lkInfo = await GetLockInformationAsync(Package.Cheque_Khazane, token);          res.AddReturnedValue(lkInfo, memberName: nameof(CheckActivationAsync));
                 // The network path is taken only when the demo check returned a non-empty code
                 // other than "0" and the lock does not report demo mode. Otherwise activation is
                 // checked against the locally stored codes below.
@@ -38,7 +38,7 @@ namespace EntityCache.Business.LkService
                         // The code is recomputed from the client's software and lock serials and
                         // compared with the client's stored code. An exact string match is the
                         // only way this branch returns success.
-                        if ((await GetCheque_KhazaneActivationCodeAsync(preWrapper.Client.SoftSerial, preWrapper.Client.LkSerial.ToString(),AccountingPackage.Undefined,0,0,DateTime.Now,token)).value == preWrapper.Client.Cheque_KhazaneActiveCode)
+                        if ((await GetCheque_KhazaneActivationCodeAsync(preWrapper.Client.SoftSerial, preWrapper.Client.LkSerial.ToString(),AccountingPackage.General,0,0,DateTime.Now,token)).value == preWrapper.Client.Cheque_KhazaneActiveCode)
                         {
                             res.value.Cheque_KhazaneResult = true;
                             return res;
@@ -52,7 +52,7 @@ namespace EntityCache.Business.LkService
                     return res;
                 }
 
-                var softSerial = await GetSoftwareSerialAccountingAsync(token);                                     res.AddReturnedValue(softSerial, nameof(CheckActivationAsync));
+                var softSerial = await GetSoftwareSerialAccountingAsync(token);                                     res.AddReturnedValue(softSerial, memberName: nameof(CheckActivationAsync));
                 string realSerial = Text.RemoveNoNumbers(softSerial.value, "").Trim();
                 var lkSerialResult = await GetLkSerialAsync(token);
                 // A null result leaves lkSerial null, so ParseToLong falls back to 0 and the
@@ -61,8 +61,8 @@ namespace EntityCache.Business.LkService
                 res.value.LkSerial = PacketParser.Utilities.ParseToLong(lkSerial, 0);
                 // The expected code is derived from the raw software serial plus its digits-only
                 // form. The date passed is the current time.
-                var oldActiveCode = await GetCheque_KhazaneActivationCodeAsync(softSerial.value, realSerial,AccountingPackage.Undefined,0,0,DateTime.Now,token);
-                var currentActiveCode = await GetActivationCodeAsync(Package.Cheque_Khazane, token);                res.AddReturnedValue(currentActiveCode, nameof(CheckActivationAsync));
+                var oldActiveCode = await GetCheque_KhazaneActivationCodeAsync(softSerial.value, realSerial,AccountingPackage.General,0,0,DateTime.Now,token);
+                var currentActiveCode = await GetActivationCodeAsync(Package.Cheque_Khazane, token);                res.AddReturnedValue(currentActiveCode, memberName: nameof(CheckActivationAsync));
                 // The stored code matches the derived one, so nothing is cleared and no prompt is
                 // shown.
                 if (currentActiveCode.value == oldActiveCode.value)
@@ -73,17 +73,17 @@ namespace EntityCache.Business.LkService
 
                 // A mismatched stored code is wiped before the demo state is read again, so a
                 // stale code never survives into the prompt path.
-                res.AddReturnedValue(await SetActivationCodeAsync("", Package.Cheque_Khazane, token), nameof(CheckActivationAsync));
-                var demoInfo = await CheckDemoAsync(Package.Cheque_Khazane, token);                 res.AddReturnedValue(demoInfo, nameof(CheckActivationAsync));
+                res.AddReturnedValue(await SetActivationCodeAsync("", Package.Cheque_Khazane, token), memberName: nameof(CheckActivationAsync));
+                var demoInfo = await CheckDemoAsync(Package.Cheque_Khazane, token);                 res.AddReturnedValue(demoInfo, memberName: nameof(CheckActivationAsync));
                 if (demoInfo.value.IsDemo)
                 {
-                    res.AddReturnedValue(await SetSerialNumberAsync(1234567890, Package.Cheque_Khazane, token), nameof(CheckActivationAsync));
+                    res.AddReturnedValue(await SetSerialNumberAsync(1234567890, Package.Cheque_Khazane, token), memberName: nameof(CheckActivationAsync));
                 }
                 // The stored software serial is cleared on every mismatch, whether or not demo
                 // mode is on.
                 await SetSoftwareSerialAccounting("", token);
 
-                currentActiveCode = await GetActivationCodeAsync(Package.Cheque_Khazane, token);    res.AddReturnedValue(currentActiveCode, nameof(CheckActivationAsync));
+                currentActiveCode = await GetActivationCodeAsync(Package.Cheque_Khazane, token);    res.AddReturnedValue(currentActiveCode, memberName: nameof(CheckActivationAsync));
                 // An empty code after clearing means activation fails without opening the prompt.
                 if (String.IsNullOrEmpty(currentActiveCode.value))
                 {
@@ -91,14 +91,14 @@ namespace EntityCache.Business.LkService
                     return res;
                 }
 
-                var lkInformation = await GetLockInformationAsync(Package.Cheque_Khazane, token);      res.AddReturnedValue(lkInformation, nameof(CheckActivationAsync));
-                var lkStorageInfo = await GetLkInfoAsync(token);                                       res.AddReturnedValue(lkStorageInfo, nameof(CheckActivationAsync));
+                var lkInformation = await GetLockInformationAsync(Package.Cheque_Khazane, token);      res.AddReturnedValue(lkInformation, memberName: nameof(CheckActivationAsync));
+                var lkStorageInfo = await GetLkInfoAsync(token);                                       res.AddReturnedValue(lkStorageInfo, memberName: nameof(CheckActivationAsync));
 
                 // If the lock lacks this add-on, the code is cleared again and an error is
                 // returned, while Cheque_KhazaneResult keeps its default.
                 if (!lkStorageInfo.value.HasSpecialCheque)
                 {
-                    res.AddReturnedValue(await SetActivationCodeAsync("", Package.Cheque_Khazane, token), nameof(CheckActivationAsync));
+                    res.AddReturnedValue(await SetActivationCodeAsync("", Package.Cheque_Khazane, token), memberName: nameof(CheckActivationAsync));
                     res.AddError("زیر بسته ی چک _ خزانه بر روی قفل سخت افزاری شما فعال نمی باشد",nameof(CheckActivationAsync));
                     return res;
                 }
@@ -108,8 +108,8 @@ namespace EntityCache.Business.LkService
                 if (ClientManagerInstance.ShowActivationForm(res.value,Package.Cheque_Khazane))
                 {
                     currentActiveCode = await GetActivationCodeAsync(Package.Cheque_Khazane, token);
-                    res.AddReturnedValue(currentActiveCode, nameof(CheckActivationAsync));
-                    var hasExecutableDaysPassed = await CheckDaysAsync(Package.Cheque_Khazane, token);  res.AddReturnedValue(hasExecutableDaysPassed, nameof(CheckActivationAsync));
+                    res.AddReturnedValue(currentActiveCode, memberName: nameof(CheckActivationAsync));
+                    var hasExecutableDaysPassed = await CheckDaysAsync(Package.Cheque_Khazane, token);  res.AddReturnedValue(hasExecutableDaysPassed, memberName: nameof(CheckActivationAsync));
                     // Success needs both the originally derived code and CheckDaysAsync returning
                     // true.
                     if (oldActiveCode.value == currentActiveCode.value && hasExecutableDaysPassed.value)
@@ -118,7 +118,7 @@ namespace EntityCache.Business.LkService
                         return res;
                     }
 
-                    res.AddReturnedValue(await SetActivationCodeAsync("", Package.Cheque_Khazane,token),nameof(CheckActivationAsync));
+                    res.AddReturnedValue(await SetActivationCodeAsync("", Package.Cheque_Khazane,token), memberName: nameof(CheckActivationAsync));
                     // The lock serial digits are joined with the software serial digits, so lock
                     // 12 with software 345 gives "12345".
                     FireOnProcessCrm(lkSerial + realSerial);
@@ -126,7 +126,7 @@ namespace EntityCache.Business.LkService
                     return res;
                 }
 
-                res.AddReturnedValue(await SetActivationCodeAsync("", Package.Cheque_Khazane,token),nameof(CheckActivationAsync));
+                res.AddReturnedValue(await SetActivationCodeAsync("", Package.Cheque_Khazane,token), memberName: nameof(CheckActivationAsync));
                 FireOnProcessCrm(lkSerial + realSerial);
                 res.value.Cheque_KhazaneResult = false;
             }

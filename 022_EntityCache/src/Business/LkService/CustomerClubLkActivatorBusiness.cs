@@ -34,9 +34,9 @@ namespace EntityCache.Business.LkService
 
             try
             {
-                var retInfoDemo = await CheckDemoAsync(Package.Baazresi, token);
+                var retInfoDemo = await CheckDemoAsync(Package.CustomerClub, token);
                 retVal.AddReturnedValue(retInfoDemo);
-                var retInfoLock = await GetLockInformationAsync(Package.Baazresi, token);
+                var retInfoLock = await GetLockInformationAsync(Package.CustomerClub, token);
                 retVal.AddReturnedValue(retInfoLock);
                 // A non-empty TinyErrorCode other than "0", while the lock itself is not in demo,
                 // sends the check to a connected client instead of the local lock.
@@ -44,14 +44,14 @@ namespace EntityCache.Business.LkService
                 {
                     var retInfo_ = new LkPreClientConnectBusiness(ContextGuid);
 
-                    var retInfoConn_ = await retInfo_.ConnectAsync(ClientManagerInstance, owner, Package.Baazresi);
+                    var retInfoConn_ = await retInfo_.ConnectAsync(ClientManagerInstance, owner, Package.CustomerClub);
                     if (retInfoConn_)
                     {
                         retVal.value.SoftwareSerial = retInfo_.Client.SoftSerial;
                         retVal.value.LkSerial = retInfo_.Client.LkSerial;
                         // The expected code is derived from the client's own serials. It is
                         // accepted only if it equals the code the client reports.
-                        var retInfoCustomerClub_ = await GetCustomerClubActivationCodeAsync(retInfo_.Client.SoftSerial, retInfo_.Client.LkSerial + "", AccountingPackage.Baazresi_PaymentInPlace, 0, 0, DateTime.Now, token);
+                        var retInfoCustomerClub_ = await GetCustomerClubActivationCodeAsync(retInfo_.Client.SoftSerial, retInfo_.Client.LkSerial + "", AccountingPackage.General, 0, 0, DateTime.Now, token);
                         if (retInfoCustomerClub_.value == retInfo_.Client.CustomerClubActiveCode)
                         {
                             retVal.value.CustomerClubResult = true;
@@ -75,9 +75,9 @@ namespace EntityCache.Business.LkService
                     // A null lock result leaves lockCode null, so ParseToLong falls back to 0.
                     var lockCode = lockInfo == null ? null : Text.RemoveNoNumbers(lockInfo.value.ToString(), "")?.Trim();
                     retVal.value.LkSerial = PacketParser.Utilities.ParseToLong(lockCode, 0);
-                    var retInfoCustomerClub = await GetCustomerClubActivationCodeAsync(softSerialInfo.value, softSecialCode, AccountingPackage.Baazresi_PaymentInPlace, 0, 0, DateTime.Now, token);
+                    var retInfoCustomerClub = await GetCustomerClubActivationCodeAsync(softSerialInfo.value, softSecialCode, AccountingPackage.General, 0, 0, DateTime.Now, token);
                     var currentClient = retInfoCustomerClub.value;
-                    var retInfoActv = await GetActivationCodeAsync(Package.Baazresi, token);
+                    var retInfoActv = await GetActivationCodeAsync(Package.CustomerClub, token);
                     var currentLk = retInfoActv.value;
                     retVal.AddReturnedValue(retInfoActv);
                     // A matching code means the add-on is already active. Nothing on the lock is
@@ -91,18 +91,18 @@ namespace EntityCache.Business.LkService
                     {
                         // On a mismatch, the stored activation code is cleared before anything is
                         // re-checked. That way a stale code cannot pass later comparisons.
-                        retVal.AddReturnedValue(await SetActivationCodeAsync("", Package.Baazresi, token));
-                        var res = await CheckDemoAsync(Package.Baazresi, token);
+                        retVal.AddReturnedValue(await SetActivationCodeAsync("", Package.CustomerClub, token));
+                        var res = await CheckDemoAsync(Package.CustomerClub, token);
                         retVal.AddReturnedValue(res);
 
                         if (res.value.IsDemo)
                         {
                             // In demo state a fixed serial is written in place of a real lock
                             // serial.
-                            retVal.AddReturnedValue(await SetSerialNumberAsync(1234567890, Package.Baazresi, token));
+                            retVal.AddReturnedValue(await SetSerialNumberAsync(1234567890, Package.CustomerClub, token));
                         }
                         await SetSoftwareSerialAccounting("", token);
-                        var currenLkCode = await GetActivationCodeAsync(Package.Baazresi, token);
+                        var currenLkCode = await GetActivationCodeAsync(Package.CustomerClub, token);
                         retVal.AddReturnedValue(currenLkCode);
                         // If the code is still empty after the reset, the activation form is never
                         // offered.
@@ -112,7 +112,7 @@ namespace EntityCache.Business.LkService
                             return retVal;
                         }
 
-                        var retInfoLk = await GetLockInformationAsync(Package.Baazresi, token);
+                        var retInfoLk = await GetLockInformationAsync(Package.CustomerClub, token);
                         retVal.AddReturnedValue(retInfoLk);
                         var retInfolkSerial = await GetLkInfoAsync(token);
                         retVal.AddReturnedValue(retInfolkSerial);
@@ -120,18 +120,18 @@ namespace EntityCache.Business.LkService
                         // The code is cleared again and an error is reported.
                         if (!retInfolkSerial.value.HasSpecialCustomerClub)
                         {
-                            retVal.AddReturnedValue(await SetActivationCodeAsync("", Package.Baazresi, token));
+                            retVal.AddReturnedValue(await SetActivationCodeAsync("", Package.CustomerClub, token));
                             retVal.AddError("زیر بسته ی باشگاه مشتریان بر روی قفل سخت افزاری شما فعال نمی باشد");
                             return retVal;
                         }
 
                         // The form can write a new activation code. The code is read back and
                         // compared with the value derived before the reset.
-                        if (ClientManagerInstance.ShowActivationForm(retVal.value, Package.Baazresi))
+                        if (ClientManagerInstance.ShowActivationForm(retVal.value, Package.CustomerClub))
                         {
-                            var lkCode = await GetActivationCodeAsync(Package.Baazresi, token);
+                            var lkCode = await GetActivationCodeAsync(Package.CustomerClub, token);
                             retVal.AddReturnedValue(lkCode);
-                            var retInfocrm = await CheckDaysAsync(Package.Baazresi, token);
+                            var retInfocrm = await CheckDaysAsync(Package.CustomerClub, token);
                             retVal.AddReturnedValue(retInfocrm);
                             // Both a matching code and a passing day check are needed to succeed.
                             if (lkCode.value == currentClient && retInfocrm.value)
@@ -140,7 +140,7 @@ namespace EntityCache.Business.LkService
                                 return retVal;
                             }
                             //reset activation code
-                            retVal.AddReturnedValue(await SetActivationCodeAsync("", Package.Baazresi, token));
+                            retVal.AddReturnedValue(await SetActivationCodeAsync("", Package.CustomerClub, token));
                             // Both failure paths clear the code and raise the CRM event. The key
                             // is the lock digits followed by the software serial digits.
                             FireOnProcessCrm(lockCode + softSecialCode);
@@ -149,7 +149,7 @@ namespace EntityCache.Business.LkService
                         }
                         else
                         {
-                            retVal.AddReturnedValue(await SetActivationCodeAsync("", Package.Baazresi, token));
+                            retVal.AddReturnedValue(await SetActivationCodeAsync("", Package.CustomerClub, token));
 
                             FireOnProcessCrm(lockCode + softSecialCode);
                             retVal.value.CustomerClubResult = false;

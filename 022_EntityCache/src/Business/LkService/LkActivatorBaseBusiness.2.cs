@@ -134,7 +134,7 @@ namespace EntityCache.Business.LkService
     {
       // The subscriber gets a full extension URL built from the CRM base and the serial, not the
       // bare serial.
-      OnProcessCrm?.Invoke($"{TextBrandResourceManagement.CRMBaseURL}/extend/code/{lkSerial}");
+      OnProcessCrm?.Invoke($"{ResourceManagement.TextBrandResourceManagement.CRMBaseURL}/extend/code/{lkSerial}");
     }
     protected Task<ReturnedSaveFuncInfoWithValue<LkDemoInformation>> CheckDemoAsync(Package package, CancellationToken token)
     {
@@ -311,9 +311,37 @@ namespace EntityCache.Business.LkService
 
     #region Check-Activation
 
-    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetActivationCodeAsync(Package package, CancellationToken token)
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetActivationCodeAsync(Package package, CancellationToken token = default)
     {
       return Services.LockApiCollectionWithHealth.Instance.CheckActivationService.GetActivationCodeAsync(package, token);
+    }
+
+    protected Task<ReturnedSaveFuncInfo> SetActivationCodeAsync(string value, Package package, CancellationToken token)
+    {
+      return Services.LockApiCollectionWithHealth.Instance.CheckActivationService.SetActivationCodeAsync(value, package, token);
+    }
+
+    protected Task<ReturnedSaveFuncInfo> SetLockInformationAsync(LockInformation lk, Package package, CancellationToken token)
+    {
+      return LkActivatorBaseBusiness.SetLockInformationAsync(this.ContextGuid, lk, package, token);
+    }
+
+    protected Task<ReturnedSaveFuncInfo> SetSerialNumberAsync(long value, Package package, CancellationToken token)
+    {
+      return Services.LockApiCollectionWithHealth.Instance.LkEnvironmentService.SetSerialNumberAsync(value, package, token);
+    }
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetScaleNoAsync(CancellationToken token)
+    {
+      return Services.LockApiCollectionWithHealth.Instance.CheckActivationService.GetScaleNoAsync(token);
+    }
+
+    /// <summary>
+    /// The lock information is read from the licence service, as with a null lkInfo below.
+    /// </summary>
+    protected Task<ReturnedSaveFuncInfoWithValue<bool>> CheckDaysAsync(Package package, CancellationToken token)
+    {
+      return CheckDaysAsync(package, null, token);
     }
 
     protected Task<ReturnedSaveFuncInfoWithValue<bool>> CheckDaysAsync(Package package, LockInformation lkInfo, CancellationToken token)
@@ -537,6 +565,19 @@ namespace EntityCache.Business.LkService
     protected Task<ReturnedSaveFuncInfoWithValue<string>> GetActivationAttendanceLevel5(string softwareSerial, string lkSerial, short extraDeviceCount, HozoorPackage hozoorPackage, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
     {
       return Services.LockApiCollectionWithHealth.Instance.ActivationCodeService.GetActivationAttendanceLevel5(softwareSerial, lkSerial, extraDeviceCount, hozoorPackage, days, clientNetNumber, expiredDate, token);
+    }
+
+    /// <summary>
+    /// The expected special code comes from the licence service. Without one there is nothing to
+    /// compare with, so this throws rather than return an empty code that an empty stored code
+    /// would match.
+    /// </summary>
+    protected async Task<ReturnedSaveFuncInfoWithValue<string>> GetActivationSpecialCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+    {
+      var res = await Services.LockApiCollectionWithHealth.Instance.ActivationCodeService.GetAccountingSpecialActivationCodeAsync(softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token).ConfigureAwait(false);
+      if (res == null || res.HasError || string.IsNullOrEmpty(res.value))
+        throw new InvalidOperationException("No special activation code from the licence service. " + res?.GetErrorMessage());
+      return res;
     }
 
     protected Task<ReturnedSaveFuncInfoWithValue<Level_Accounting>> GetApplicationTypeAsync(string softwareSerial, string hardwareSerial, string activationCode, CancellationToken token)

@@ -181,9 +181,9 @@ namespace EntityCache.Business.LkService
                 var info = await Instance.Environment.GetLockInformationAsync(package, token);
                 ret.AddReturnedValue(info, ReturnedState.Normal);
                 LockInformation regObject = info.value;
-                if (regObject.GuidClient == Guid.Empty)
+                if (string.IsNullOrEmpty(regObject.GuidClient) || regObject.GuidClient == Guid.Empty.ToString())
                 {
-                    regObject.GuidClient = Guid.NewGuid();
+                    regObject.GuidClient = Guid.NewGuid().ToString();
                     ret.AddReturnedValue(await Instance.Environment.SetLockInformationAsync(regObject, package, token),
                         ReturnedState.Normal);
                 }
@@ -291,7 +291,7 @@ namespace EntityCache.Business.LkService
                         SoftSerial = dataMembers[2];
                         break;
 
-                    case Package.Barcode:
+                    case Package.BarCode:
                         dataMembers = firstSectionOfData.Split(",".ToCharArray());
                         if (dataMembers.Length < 3)
                         {

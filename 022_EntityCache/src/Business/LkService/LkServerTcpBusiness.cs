@@ -155,7 +155,7 @@ namespace EntityCache.Business.LkService
                 Tuple<string, LkClientServerErrors> value = (await ServerResponseFuncAsync(instance, dataFromClient, package)).value;
                 string serverResponse = "";
 
-                if (value.Item2 != LkClientServerErrors.NoError)
+                if (value.Item2 != LkClientServerErrors.None)
                 {
                     serverResponse = "ERROR" + (int)value.Item2 + "@" + value.Item1;
                 }
@@ -203,13 +203,13 @@ namespace EntityCache.Business.LkService
                 if(Message =="**##**")
                 {
                     var value2=await NumberOfClientRedirectAsync(instance,type, token);
-                    ret.value =new Tuple<string, LkClientServerErrors>(value2, LkClientServerErrors.NoError);
+                    ret.value =new Tuple<string, LkClientServerErrors>(value2, LkClientServerErrors.None);
                     return ret;
                 }
                 bool isValid = Guid.TryParse(Message.Substring(0, Message.IndexOf("@")), out Guid ClientGuid);
                 if (!isValid)
                 {
-                    ret.value = new Tuple<string, LkClientServerErrors>("",LkClientServerErrors.WrongInputPattern); 
+                    ret.value = new Tuple<string, LkClientServerErrors>("",LkClientServerErrors.CanNotParseGuidClient); 
                     return ret;
                 }
                 ReturnedSaveFuncInfoWithValue <PacketParser.BusinessLayer.Models.LkService.clsLkError> arswer=await Add2ListAsync(instance,ClientGuid,type,package);
@@ -220,9 +220,9 @@ namespace EntityCache.Business.LkService
                 {
                     temp = (await AddSecurityOptionAsync(instance,temp, type,token)).value;
                     if (!temp.Contains("ERROR"))
-                        ret.value = new Tuple<string, LkClientServerErrors>(temp, LkClientServerErrors.NoError);
+                        ret.value = new Tuple<string, LkClientServerErrors>(temp, LkClientServerErrors.None);
                     else
-                        ret.value = new Tuple<string, LkClientServerErrors>(temp, LkClientServerErrors.Other);
+                        ret.value = new Tuple<string, LkClientServerErrors>(temp, LkClientServerErrors.UnKnown);
                     return ret;
                 }
 
@@ -232,7 +232,7 @@ namespace EntityCache.Business.LkService
             }
             catch (Exception ex)
             {
-                ret.value = new Tuple<string, LkClientServerErrors>(ex.Message, LkClientServerErrors.Other);
+                ret.value = new Tuple<string, LkClientServerErrors>(ex.Message, LkClientServerErrors.UnKnown);
                 ret.AddReturnedValue(ex, "", "ServerResponseFuncAsync");
                 Log.Error(ex, "");
             }
@@ -248,7 +248,7 @@ namespace EntityCache.Business.LkService
                 //<constant>
                 if (package == Package.BarCode || package == Package.Tolid || package == Package.Special)
                 {
-                    ret.value = new clsLkError( true,LkClientServerErrors.NoError);
+                    ret.value = new clsLkError( true,LkClientServerErrors.None);
                     return ret;
                 }
                 //</constant>
@@ -257,38 +257,38 @@ namespace EntityCache.Business.LkService
                 var returnValue = await instance.Environment.GetLockInformationAsync(package, token);
                 if (returnValue?.value == null)
                 {
-                    ret.value=new clsLkError(false,LkClientServerErrors.PackageInformationProblem);
+                    ret.value=new clsLkError(false,LkClientServerErrors.ServerNotActive);
                     return ret;
                 }
 
                 if (PacketParser.Utilities.ParseToInt(returnValue.value.ClientNetNumber, 0) <= 0)
                 {
-                    ret.value = new clsLkError(false, LkClientServerErrors.HardwareIsNotRegisterd);
+                    ret.value = new clsLkError(false, LkClientServerErrors.ClientNumberNotSet);
                     return ret;
                 }
 
-                if (returnValue.value.ListOfClient?.Contains(clientGuid) ?? false)
+                if (returnValue.value.ListOfClient?.Contains(clientGuid.ToString()) ?? false)
                 {
-                    ret.value = new clsLkError(true, LkClientServerErrors.NoError);
+                    ret.value = new clsLkError(true, LkClientServerErrors.None);
                     return ret;
                 }
 
                 if ((returnValue.value.ListOfClient?.Count ?? 0) < PacketParser.Utilities.ParseToInt(returnValue.value.ClientNetNumber, 0))
                 {
-                    returnValue.value.ListOfClient ??= new System.Collections.Generic.List<Guid>();
-                    returnValue.value.ListOfClient.Add(clientGuid);
+                    returnValue.value.ListOfClient ??= new System.Collections.Generic.List<string>();
+                    returnValue.value.ListOfClient.Add(clientGuid.ToString());
                     await instance.Environment.SetLockInformationAsync(returnValue.value, package, token);
-                    ret.value = new clsLkError(true, LkClientServerErrors.NoError);
+                    ret.value = new clsLkError(true, LkClientServerErrors.None);
                     return ret;
                 }
 
-                ret.value = new clsLkError(false, LkClientServerErrors.NoAccessClientIsNotAllowed);
+                ret.value = new clsLkError(false, LkClientServerErrors.ClientListIsFull);
                 return ret;
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                ret.value = new clsLkError(false, LkClientServerErrors.Other);
+                ret.value = new clsLkError(false, LkClientServerErrors.UnKnown);
                 return ret;
             }
 
@@ -334,7 +334,7 @@ namespace EntityCache.Business.LkService
 
                     default:
 
-                        ret.value = "ERROR" + PacketParser.Utilities.GetDisplay(LkClientServerErrors.InvalidPackage) + "$" + message;
+                        ret.value = "ERROR" + PacketParser.Utilities.GetDisplay(LkClientServerErrors.TypeUnknown) + "$" + message;
                         return ret;
                 }
                 ret.value = message;

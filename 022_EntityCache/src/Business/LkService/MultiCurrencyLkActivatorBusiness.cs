@@ -45,7 +45,7 @@ namespace EntityCache.Business.LkService
                         res.value.LkSerial = preBus.Client.LkSerial;
                         // The computed code uses the client's software serial and lock serial, and
                         // is compared as a string with the code stored on the client.
-                        var resMult = await GetMultiCurrencyActivationCodeAsync(preBus.Client.SoftSerial, preBus.Client.LkSerial.ToString(), AccountingPackage.TalnoroAddOn5, 0, 0, DateTime.Now, token);
+                        var resMult = await GetMultiCurrencyActivationCodeAsync(preBus.Client.SoftSerial, preBus.Client.LkSerial.ToString(), AccountingPackage.General, 0, 0, DateTime.Now, token);
                         if (resMult.value == preBus.Client.MultiCurrencyActiveCode)
                         {
                             res.value.MultiCurrencyResult = true;
@@ -81,7 +81,7 @@ namespace EntityCache.Business.LkService
                     res.value.LkSerial = PacketParser.Utilities.ParseToLong(lkSerialstr, 0);
                     // The raw software serial and its digits-only form are passed here, which is a
                     // different argument order from the lock path above.
-                    var resMult = await GetMultiCurrencyActivationCodeAsync(resAcc.value, soft, AccountingPackage.TalnoroAddOn5, 0, 0, DateTime.Now, token);
+                    var resMult = await GetMultiCurrencyActivationCodeAsync(resAcc.value, soft, AccountingPackage.General, 0, 0, DateTime.Now, token);
                     var resg = resMult;
 
                     var resAct = await GetActivationCodeAsync(Package.MultiCurrency, token);

@@ -47,7 +47,7 @@ namespace EntityCache.Business.LkService
                         // The expected code is derived from the client's software serial and lock
                         // serial with zero extra arguments and the current time, then compared by
                         // string equality with the code stored on the client.
-                        if ((await GetProductDepot_PishraftehActivationCodeAsync(tmpLkClient.Client.SoftSerial, tmpLkClient.Client.LkSerial.ToString(), AccountingPackage.ProductDepot_Pishrafteh, 0, 0, DateTime.Now, token)).value == tmpLkClient.Client.ProductDepot_PishraftehActiveCode)
+                        if ((await GetProductDepot_PishraftehActivationCodeAsync(tmpLkClient.Client.SoftSerial, tmpLkClient.Client.LkSerial.ToString(), AccountingPackage.General, 0, 0, DateTime.Now, token)).value == tmpLkClient.Client.ProductDepot_PishraftehActiveCode)
                         {
                             result.value.ProductDepot_PishraftehResult = true;
                         }
@@ -80,7 +80,7 @@ namespace EntityCache.Business.LkService
                     // The expected code is computed once here and reused after the activation
                     // form, so the form is checked against the serials read before the stored code
                     // was cleared.
-                    var resultTmp = await GetProductDepot_PishraftehActivationCodeAsync(resultSerial.value, tmpSerial, AccountingPackage.ProductDepot_Pishrafteh, 0, 0, DateTime.Now, token);
+                    var resultTmp = await GetProductDepot_PishraftehActivationCodeAsync(resultSerial.value, tmpSerial, AccountingPackage.General, 0, 0, DateTime.Now, token);
                     var actCode = await GetActivationCodeAsync(Package.ProductDepot_Pishrafteh, token);
                     result.AddReturnedValue(actCode);
                     if (actCode.value == resultTmp.value)

@@ -30,7 +30,7 @@ namespace EntityCache.Business.LkService
             {
                 info.value = new AccountingPackageClass();
                 var demoInfo = await base.CheckDemoAsync(Package.ProductSerial, token);
-                info.AddReturnedValue(demoInfo, context: nameof(CheckActivationAsync));
+                info.AddReturnedValue(demoInfo, memberName: nameof(CheckActivationAsync));
                 var lkSerialInfo = await base.GetLockInformationAsync(Package.ProductSerial,token);
                 info.AddReturnedValue(lkSerialInfo);
                 // A TinyErrorCode that is neither "0" nor empty, on a lock that is not a demo,
@@ -46,7 +46,7 @@ namespace EntityCache.Business.LkService
                         info.value.LkSerial = clientConnect.Client.LkSerial;
                         // The expected code is generated from the client's serials and compared
                         // with the code the client reports for this add-on.
-                        var activationCode = await GetProductSerialActivationCodeAsync(clientConnect.Client.SoftSerial, clientConnect.Client.LkSerial.ToString(), AccountingPackage.None, 0, 0, DateTime.Now, token);
+                        var activationCode = await GetProductSerialActivationCodeAsync(clientConnect.Client.SoftSerial, clientConnect.Client.LkSerial.ToString(), AccountingPackage.General, 0, 0, DateTime.Now, token);
                         if (activationCode.value == clientConnect.Client.ProductSerialActiveCode)
                         {
                             info.value.ProductSerialResult = true;
@@ -62,7 +62,7 @@ namespace EntityCache.Business.LkService
                 else
                 {
                     var accountingSerial = await GetSoftwareSerialAccountingAsync(token);
-                    info.AddReturnedValue(accountingSerial, context: nameof(CheckActivationAsync));
+                    info.AddReturnedValue(accountingSerial, memberName: nameof(CheckActivationAsync));
                     // Only the digits of the accounting serial are kept. This digit string feeds
                     // both the generated code and the string passed to FireOnProcessCrm.
                     var txtAccountingSerial = Text.RemoveNoNumbers(accountingSerial.value, "").Trim();
@@ -71,9 +71,9 @@ namespace EntityCache.Business.LkService
                     // passed to FireOnProcessCrm then holds only the accounting digits.
                     var txtLkSerial = lkSerial == null ? null : Text.RemoveNoNumbers(lkSerial, "")?.Trim();
                     info.value.LkSerial = PacketParser.Utilities.ParseToLong(txtLkSerial);
-                    var activationCode = await GetProductSerialActivationCodeAsync(accountingSerial.value, txtAccountingSerial, AccountingPackage.None, 0, 0, DateTime.Now, token);
+                    var activationCode = await GetProductSerialActivationCodeAsync(accountingSerial.value, txtAccountingSerial, AccountingPackage.General, 0, 0, DateTime.Now, token);
                     var curActivationCode = await GetActivationCodeAsync(Package.ProductSerial, token);
-                    info.AddReturnedValue(curActivationCode, context: nameof(CheckActivationAsync));
+                    info.AddReturnedValue(curActivationCode, memberName: nameof(CheckActivationAsync));
                     if (activationCode.value == curActivationCode.value)
                     {
                         info.value.ProductSerialResult = true;
@@ -81,18 +81,18 @@ namespace EntityCache.Business.LkService
                     }
                     // A stored code that fails the comparison is cleared so it cannot pass a later
                     // check.
-                    info.AddReturnedValue(await SetActivationCodeAsync("", Package.ProductSerial, token), context: nameof(CheckActivationAsync));
+                    info.AddReturnedValue(await SetActivationCodeAsync("", Package.ProductSerial, token), memberName: nameof(CheckActivationAsync));
                     var demo = await CheckDemoAsync(Package.ProductSerial, token);
-                    info.AddReturnedValue(demo, context: nameof(CheckActivationAsync));
+                    info.AddReturnedValue(demo, memberName: nameof(CheckActivationAsync));
                     if (demo.value.IsDemo)
                     {
                         // A demo lock gets a fixed serial number at this point, before the
                         // accounting serial is cleared.
-                        info.AddReturnedValue(await SetSerialNumberAsync(1234567890, Package.ProductSerial, token), context: nameof(CheckActivationAsync));
+                        info.AddReturnedValue(await SetSerialNumberAsync(1234567890, Package.ProductSerial, token), memberName: nameof(CheckActivationAsync));
                     }
                     await SetSoftwareSerialAccounting("", token);
                     curActivationCode = await GetActivationCodeAsync(Package.ProductSerial, token);
-                    info.AddReturnedValue(curActivationCode, context: nameof(CheckActivationAsync));
+                    info.AddReturnedValue(curActivationCode, memberName: nameof(CheckActivationAsync));
                     // An empty stored code after the reset ends the check as not activated, and
                     // the lock is not queried.
                     if (string.IsNullOrEmpty(curActivationCode.value))
@@ -103,12 +103,12 @@ namespace EntityCache.Business.LkService
                     var lockInfo = await GetLockInformationAsync(Package.ProductSerial, token);
                     info.AddReturnedValue(lockInfo);
                     var deptInfo = await GetLkInfoAsync(token);
-                    info.AddReturnedValue(deptInfo, context: nameof(CheckActivationAsync));
+                    info.AddReturnedValue(deptInfo, memberName: nameof(CheckActivationAsync));
                     // When the lock does not carry the add-on, the code is cleared again and an
                     // error message is added for the user.
                     if (!deptInfo.value.HasSpecialProductSerial)
                     {
-                        info.AddReturnedValue( await SetActivationCodeAsync("", Package.ProductSerial, token), context: nameof(CheckActivationAsync));
+                        info.AddReturnedValue( await SetActivationCodeAsync("", Package.ProductSerial, token), memberName: nameof(CheckActivationAsync));
                         info.AddError("زیر بسته ی کالای سریال دار بر روی قفل سخت افزاری شما فعال نمی باشد");
                         return info;
                     }
@@ -119,22 +119,22 @@ namespace EntityCache.Business.LkService
                     if (show)
                     {
                         var activeCode = await GetActivationCodeAsync(Package.ProductSerial, token);
-                        info.AddReturnedValue(activeCode, context: nameof(CheckActivationAsync));
+                        info.AddReturnedValue(activeCode, memberName: nameof(CheckActivationAsync));
                         var days = await CheckDaysAsync(Package.ProductSerial, token);
-                        info.AddReturnedValue(days, context: nameof(CheckActivationAsync));
+                        info.AddReturnedValue(days, memberName: nameof(CheckActivationAsync));
                         // Both conditions must hold: the code matches and the day check passes.
                         if (activeCode.value == activationCode.value && days.value)
                         {
                             info.value.ProductSerialResult = true;
                             return info;
                         }
-                        info.AddReturnedValue(await SetActivationCodeAsync("", Package.ProductSerial, token), context: nameof(CheckActivationAsync));
+                        info.AddReturnedValue(await SetActivationCodeAsync("", Package.ProductSerial, token), memberName: nameof(CheckActivationAsync));
                         FireOnProcessCrm(txtLkSerial+txtAccountingSerial);
                         info.value.ProductSerialResult = false;
                     }
                     else
                     {
-                        info.AddReturnedValue(await SetActivationCodeAsync("", Package.ProductSerial, token), context: nameof(CheckActivationAsync));
+                        info.AddReturnedValue(await SetActivationCodeAsync("", Package.ProductSerial, token), memberName: nameof(CheckActivationAsync));
                         FireOnProcessCrm(txtLkSerial + txtAccountingSerial);
                         info.value.ProductSerialResult = false;
                     }

@@ -58,10 +58,10 @@ namespace EntityCache.Business.LkService
                     // still continues into the checks below.
                     if (!connectResult && portSetting.value == "1")
                     {
-                        List<string> s = new List<string> { "http://" + TextBrandResourceManagement.Url1, "http://" + TextBrandResourceManagement.Url2, "http://" + TextBrandResourceManagement.Url3 };
+                        List<string> s = new List<string> { "http://" + ResourceManagement.TextBrandResourceManagement.Url1, "http://" + ResourceManagement.TextBrandResourceManagement.Url2, "http://" + ResourceManagement.TextBrandResourceManagement.Url3 };
                         FireOnProcessMessage(s);
                         ret.AddError("خطای کد 1 قفل سخت افزاری. 101");
-                        FireOnKillProcess();
+                        FireOnKillProcess(owner, ret);
                     }
                     else if (connectResult)
                     {
@@ -82,7 +82,7 @@ namespace EntityCache.Business.LkService
                 // accepts the demo form, or the process is ended.
                 if (checkDemoResult.value.IsDemo)
                 {
-                    List<string> s = new List<string> { "http://" + TextBrandResourceManagement.Url1, "http://" + TextBrandResourceManagement.Url3, "http://" + TextBrandResourceManagement.Url2 };
+                    List<string> s = new List<string> { "http://" + ResourceManagement.TextBrandResourceManagement.Url1, "http://" + ResourceManagement.TextBrandResourceManagement.Url3, "http://" + ResourceManagement.TextBrandResourceManagement.Url2 };
                     FireOnProcessMessage(s);
                     if (ClientManagerInstance.ShowDemoForm(Package.Scale))
                     {
@@ -96,7 +96,7 @@ namespace EntityCache.Business.LkService
                         return ret;
                     }
                     ret.AddError("لغو فعالسازی توسط کاربر 102");
-                    FireOnKillProcess();
+                    FireOnKillProcess(owner, ret);
                     ret.value.ScaleNumber = "";
                     return ret;
                 }

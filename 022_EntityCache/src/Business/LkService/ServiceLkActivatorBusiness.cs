@@ -27,10 +27,10 @@ namespace EntityCache.Business.LkService
             {
                 retValue.value = new AccountingPackageClass();
                 var demoInfo = await CheckDemoAsync(Package.Accounting, token);
-                retValue.AddReturnedValue(demoInfo, methodFullName: nameof(CheckActivationAsync));
+                retValue.AddReturnedValue(demoInfo, memberName: nameof(CheckActivationAsync));
 
                 var lockInfo = await GetLockInformationAsync(Package.Accounting, token);
-                retValue.AddReturnedValue(lockInfo, methodFullName: nameof(CheckActivationAsync));
+                retValue.AddReturnedValue(lockInfo, memberName: nameof(CheckActivationAsync));
 
                 // The connected-client path runs only when the demo check reports a non-empty
                 // error code other than "0" and the lock is not in demo mode; every other case
@@ -44,7 +44,7 @@ namespace EntityCache.Business.LkService
                         retValue.value.LkSerial = clientConnect.Client.LkSerial;
                         var serviceActiveCode = await
                             GetServiceActivationCodeAsync(clientConnect.Client.SoftSerial,
-                                clientConnect.Client.LkSerial.ToString(), AccountingPackage.None, 0, 0,
+                                clientConnect.Client.LkSerial.ToString(), AccountingPackage.General, 0, 0,
                                 DateTime.Now, token);
                         // The service is active only when the code computed from the client's
                         // serials equals the activation code the client holds.
@@ -67,7 +67,7 @@ namespace EntityCache.Business.LkService
 
 
                     var accounting = await GetSoftwareSerialAccountingAsync(token);
-                    retValue.AddReturnedValue(accounting, methodFullName: nameof(CheckActivationAsync));
+                    retValue.AddReturnedValue(accounting, memberName: nameof(CheckActivationAsync));
                     var softSerial = Text.RemoveNoNumbers(accounting.value, "").Trim();
                     var lkSerial = await GetLkSerialAsync(token);
                     // The lock serial is reduced to its digits before parsing; the
@@ -78,10 +78,10 @@ namespace EntityCache.Business.LkService
                     // The expected code is derived from the stored accounting serial and its
                     // digits-only form, with no sub-package, zero counts and the current time.
                     var serviceActiveCode = await GetServiceActivationCodeAsync(accounting.value, softSerial,
-                        AccountingPackage.None, 0, 0, DateTime.Now, token);
+                        AccountingPackage.General, 0, 0, DateTime.Now, token);
                     var activeCode = serviceActiveCode;
                     var result = await GetActivationCodeAsync(Package.Accounting, token);
-                    retValue.AddReturnedValue(result, methodFullName: nameof(CheckActivationAsync));
+                    retValue.AddReturnedValue(result, memberName: nameof(CheckActivationAsync));
                     if (result.value == activeCode.value)
                     {
                         retValue.value.ServiceResult = true;
@@ -91,19 +91,19 @@ namespace EntityCache.Business.LkService
                     // A stored code that does not match is cleared before the demo state is read
                     // again, so the following reads see the lock without it.
                     var setActivation=await SetActivationCodeAsync("", Package.Accounting, token);
-                    retValue.AddReturnedValue(setActivation, methodFullName: nameof(CheckActivationAsync));
+                    retValue.AddReturnedValue(setActivation, memberName: nameof(CheckActivationAsync));
                     var demoLkInfo = await CheckDemoAsync(Package.Accounting, token);
-                    retValue.AddReturnedValue(demoLkInfo, methodFullName: nameof(CheckActivationAsync));
+                    retValue.AddReturnedValue(demoLkInfo, memberName: nameof(CheckActivationAsync));
                     if (demoLkInfo.value.IsDemo)
                     {
                         // While the lock reports demo mode, a fixed serial number is written for
                         // the accounting package.
                         var r=await SetSerialNumberAsync(1234567890, Package.Accounting, token);
-                        retValue.AddReturnedValue(r, methodFullName: nameof(CheckActivationAsync));
+                        retValue.AddReturnedValue(r, memberName: nameof(CheckActivationAsync));
                     }
                     var d=await SetSoftwareSerialAccounting("", token);
                     var readActivationCodeAsync=await GetActivationCodeAsync(Package.Accounting, token);
-                    retValue.AddReturnedValue(readActivationCodeAsync, methodFullName: nameof(CheckActivationAsync));
+                    retValue.AddReturnedValue(readActivationCodeAsync, memberName: nameof(CheckActivationAsync));
                     // If no activation code can be read back after clearing, the check ends as
                     // inactive without opening the activation prompt.
                     if (string.IsNullOrEmpty(readActivationCodeAsync.value))
@@ -113,16 +113,16 @@ namespace EntityCache.Business.LkService
                     }
 
                     var lockExInfo = await GetLockInformationAsync(Package.Accounting, token);
-                    retValue.AddReturnedValue(lockExInfo, methodFullName: nameof(CheckActivationAsync));
+                    retValue.AddReturnedValue(lockExInfo, memberName: nameof(CheckActivationAsync));
 
                     var infoAsync=await GetLkInfoAsync(token);
-                    retValue.AddReturnedValue(infoAsync, methodFullName: nameof(CheckActivationAsync));
+                    retValue.AddReturnedValue(infoAsync, memberName: nameof(CheckActivationAsync));
                     // Without the special service sub-package on the lock, the code is cleared
                     // again and the reason is added as an error instead of prompting.
                     if (!infoAsync.value.HasSpecialService)
                     {
                         var av=await SetActivationCodeAsync("", Package.Accounting, token);
-                        retValue.AddReturnedValue(av, methodFullName: nameof(CheckActivationAsync));
+                        retValue.AddReturnedValue(av, memberName: nameof(CheckActivationAsync));
                         retValue.AddError("زیر بسته ی سرویس و خدمات بر روی قفل سخت افزاری شما فعال نمی باشد", nameof(CheckActivationAsync));
                         return retValue;
                     }
@@ -131,9 +131,9 @@ namespace EntityCache.Business.LkService
                     if (ClientManagerInstance.ShowActivationForm(retValue.value, Package.Accounting))
                     {
                         var act = await GetActivationCodeAsync(Package.Accounting, token);
-                        retValue.AddReturnedValue(act, methodFullName: nameof(CheckActivationAsync));
+                        retValue.AddReturnedValue(act, memberName: nameof(CheckActivationAsync));
                         var isOk=await CheckDaysAsync(Package.Accounting, token);
-                        retValue.AddReturnedValue(isOk, methodFullName: nameof(CheckActivationAsync));
+                        retValue.AddReturnedValue(isOk, memberName: nameof(CheckActivationAsync));
 
                         // The entered code must equal the expected code and the day check must
                         // pass; a correct code alone is not enough.
@@ -144,7 +144,7 @@ namespace EntityCache.Business.LkService
                             return retValue;
                         }
                         var av=await SetActivationCodeAsync("", Package.Accounting, token);
-                        retValue.AddReturnedValue(av, methodFullName: nameof(CheckActivationAsync));
+                        retValue.AddReturnedValue(av, memberName: nameof(CheckActivationAsync));
 
                         // On failure the CRM event receives the lock serial digits followed by the
                         // software serial digits, concatenated with no separator.
@@ -154,7 +154,7 @@ namespace EntityCache.Business.LkService
                     else
                     {
                         var av=await SetActivationCodeAsync("", Package.Accounting, token);
-                        retValue.AddReturnedValue(av, methodFullName: nameof(CheckActivationAsync));
+                        retValue.AddReturnedValue(av, memberName: nameof(CheckActivationAsync));
                         FireOnProcessCrm(serial + softSerial);
                         retValue.value.ServiceResult = false;
                         return retValue;
@@ -166,7 +166,7 @@ namespace EntityCache.Business.LkService
                 // Exceptions are logged and stored on the result rather than rethrown, so callers
                 // must inspect the result and not rely on catching errors.
                 Log.Error(e, "");
-                retValue.AddReturnedValue(e, methodFullName: nameof(CheckActivationAsync));
+                retValue.AddReturnedValue(e, memberName: nameof(CheckActivationAsync));
             }
 
             return retValue;

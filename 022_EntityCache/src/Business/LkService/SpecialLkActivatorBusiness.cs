@@ -35,9 +35,9 @@ namespace EntityCache.Business.LkService
                 ret.value = new AccountingPackageClass();
                 // Both the demo check and the lock information are read before branching, because
                 // the network path below needs both results.
-                var checkDemoResult = await CheckDemoAsync(Package.Accountring, token);
+                var checkDemoResult = await CheckDemoAsync(Package.Special, token);
                 ret.AddReturnedValue(checkDemoResult);
-                var lockInformation = await GetLockInformationAsync(Package.Accountring, token);
+                var lockInformation = await GetLockInformationAsync(Package.Special, token);
                 ret.AddReturnedValue(lockInformation);
 
                 // A non-empty error code other than "0", on a lock that is not in demo, means the
@@ -48,14 +48,14 @@ namespace EntityCache.Business.LkService
                     var preClient = new LkPreClientConnectBusiness(ContextGuid);
                     // When the connection fails, control falls through to the block below and
                     // reports the serials with a failed result.
-                    if (await preClient.ConnectAsync(ClientManagerInstance, owner, Package.Accountring))
+                    if (await preClient.ConnectAsync(ClientManagerInstance, owner, Package.Special))
                     {
                         ret.value.SoftwareSerial = preClient.Client.SoftSerial;
                         ret.value.LkSerial = preClient.Client.LkSerial;
                         // The expected code is derived from the remote client's software serial
                         // and lock serial. It is then compared with the special code the client
                         // already holds.
-                        var specialActivationCodeResult = await GetActivationSpecialCodeAsync(preClient.Client.SoftSerial, preClient.Client.LkSerial.ToString(), AccountingPackage.NoP, 0,
+                        var specialActivationCodeResult = await GetActivationSpecialCodeAsync(preClient.Client.SoftSerial, preClient.Client.LkSerial.ToString(), AccountingPackage.General, 0,
                             0, DateTime.Now, token);
                         
                         if (specialActivationCodeResult.value == preClient.Client.SpecialActiveCode)
@@ -85,10 +85,10 @@ namespace EntityCache.Business.LkService
                 // software serial, before the code is derived.
                 var lkSerialSpecial = Text.RemoveNoNumbers(lkSerialFileResult.value.ToString(), "").Trim();
 
-                var specialActivationCode = await GetActivationSpecialCodeAsync(softwareSerialAccounting, lkSerialSpecial, AccountingPackage.NoP, 0,
+                var specialActivationCode = await GetActivationSpecialCodeAsync(softwareSerialAccounting, lkSerialSpecial, AccountingPackage.General, 0,
                     0, DateTime.Now, token);
                 
-                var activationCode = await GetActivationCodeAsync(Package.Accountring, token);
+                var activationCode = await GetActivationCodeAsync(Package.Special, token);
                 ret.AddReturnedValue(activationCode);
 
                 // A stored code that matches the derived one finishes the check without showing
@@ -103,14 +103,14 @@ namespace EntityCache.Business.LkService
 
                 // A stored code that does not match is cleared first, so a stale value cannot pass
                 // a later comparison.
-                ret.AddReturnedValue(await SetActivationCodeAsync("", Package.Accountring, token));
+                ret.AddReturnedValue(await SetActivationCodeAsync("", Package.Special, token));
                 // In demo mode, a fixed serial number is also written before the activation code
                 // is read again.
                 if (checkDemoResult.value.IsDemo)
-                    ret.AddReturnedValue(await SetSerialNumberAsync(1234567890, Package.Accountring, token));
+                    ret.AddReturnedValue(await SetSerialNumberAsync(1234567890, Package.Special, token));
 
                 ret.value.SoftwareSerial = "";
-                var specialAct = await GetActivationCodeAsync(Package.Accountring, token);
+                var specialAct = await GetActivationCodeAsync(Package.Special, token);
                 ret.AddReturnedValue(specialAct);
                 // An empty stored code after the reset ends the check as not activated, before the
                 // user is prompted.
@@ -122,7 +122,7 @@ namespace EntityCache.Business.LkService
                 // The lock serial is read again so that the code compared after the prompt uses
                 // the current lock value.
                 var v = Text.RemoveNoNumbers((await GetLkSerialAsync(token)).value.ToString(), "").Trim();
-                var activationSpecialCode = await GetActivationSpecialCodeAsync(softwareSerialAccounting, v, AccountingPackage.NoP, 0,
+                var activationSpecialCode = await GetActivationSpecialCodeAsync(softwareSerialAccounting, v, AccountingPackage.General, 0,
                     0, DateTime.Now, token);
 
                 if (specialActivationCode.value == specialAct.value)
@@ -133,11 +133,11 @@ namespace EntityCache.Business.LkService
 
                 // The prompt result only says whether the user confirmed. The code entered is read
                 // back from storage afterwards.
-                if (ClientManagerInstance.ShowActivationForm(ret.value, Package.Accountring))
+                if (ClientManagerInstance.ShowActivationForm(ret.value, Package.Special))
                 {
-                    var checkDay = await CheckDaysAsync(Package.Accountring, token);
+                    var checkDay = await CheckDaysAsync(Package.Special, token);
                     ret.AddReturnedValue(checkDay);
-                    specialAct = await GetActivationCodeAsync(Package.Accountring, token);
+                    specialAct = await GetActivationCodeAsync(Package.Special, token);
                     ret.AddReturnedValue(specialAct);
                     // Success needs both a matching code and a passing day check. Either failure
                     // clears the stored code.
@@ -147,7 +147,7 @@ namespace EntityCache.Business.LkService
                         return ret;
                     }
 
-                    ret.AddReturnedValue(await SetActivationCodeAsync("", Package.Accountring, token));
+                    ret.AddReturnedValue(await SetActivationCodeAsync("", Package.Special, token));
                     // The lock serial and software serial are joined and passed to the CRM event
                     // whenever activation ends in failure.
                     FireOnProcessCrm(lkSerialSpecial + softwareSerialAccounting);
@@ -155,7 +155,7 @@ namespace EntityCache.Business.LkService
                     return ret;
                 }
 
-                ret.AddReturnedValue(await SetActivationCodeAsync("", Package.Accountring, token));
+                ret.AddReturnedValue(await SetActivationCodeAsync("", Package.Special, token));
                 FireOnProcessCrm(lkSerialSpecial + softwareSerialAccounting);
                 ret.value.SpecialResult = false;
                 return ret;

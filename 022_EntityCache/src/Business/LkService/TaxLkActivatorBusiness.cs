@@ -47,7 +47,7 @@ namespace EntityCache.Business.LkService
                         // The code is computed from the client's serials and compared with the
                         // client's stored tax code. If the connect fails or the codes differ,
                         // control falls through to the failure block below.
-                        if ((await this.GetTaxActivationCodeAsync(preconnectBusiness.Client.SoftSerial, preconnectBusiness.Client.LkSerial.ToString(), AccountingPackage.Entekhab, 0, 0, DateTime.Now, token)).value == preconnectBusiness.Client.TaxActiveCode)
+                        if ((await this.GetTaxActivationCodeAsync(preconnectBusiness.Client.SoftSerial, preconnectBusiness.Client.LkSerial.ToString(), AccountingPackage.General, 0, 0, DateTime.Now, token)).value == preconnectBusiness.Client.TaxActiveCode)
                         {
                             result.value.TaxResult = true;
                             return result;
@@ -74,7 +74,7 @@ namespace EntityCache.Business.LkService
                     result.value.LkSerial = PacketParser.Utilities.ParseToLong(lkSerialString, 0);
                     // The raw serial is passed as the first argument and the digits-only serial as
                     // the second, in the opposite roles from the client-connect call.
-                    var softwareCodeResult = await this.GetTaxActivationCodeAsync(softwareSerialResult.value, softSerial, AccountingPackage.Entekhab, 0, 0, DateTime.Now, token);
+                    var softwareCodeResult = await this.GetTaxActivationCodeAsync(softwareSerialResult.value, softSerial, AccountingPackage.General, 0, 0, DateTime.Now, token);
                     var activationCodeResult = await this.GetActivationCodeAsync(Package.Tax, token);
                     result.AddReturnedValue(activationCodeResult);
                     if (activationCodeResult.value == softwareCodeResult.value)

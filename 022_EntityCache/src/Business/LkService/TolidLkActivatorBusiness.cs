@@ -43,9 +43,9 @@ namespace EntityCache.Business.LkService
 
                 // 1402/05/23 * We need to check demo first
                 var demoInfo = await CheckDemoAsync(Package.Tolid, token);
-                result.AddReturnedValue(demoInfo, context: nameof(CheckActivationAsync));
+                result.AddReturnedValue(demoInfo, memberName: nameof(CheckActivationAsync));
                 var im = await GetLockInformationAsync(Package.Tolid, token);
-                result.AddReturnedValue(im, context: nameof(CheckActivationAsync));
+                result.AddReturnedValue(im, memberName: nameof(CheckActivationAsync));
                 var ma = im.value;
                  
 
@@ -58,8 +58,8 @@ namespace EntityCache.Business.LkService
                     bool connectResult = await preClient.ConnectAsync(ClientManagerInstance, owner, Package.Tolid);
                     var activationCode = await GetClientSetAsync(Package.Tolid, token);
 
-                    var tempActiveCode = await GetTolidActivationCodeAsync(preClient?.Client?.SoftSerial.ToString(), preClient?.Client?.LkSerial.ToString(), AccountingPackage.None, 0 , 0, DateTime.Now, token); 
-                    result.AddReturnedValue(activationCode, context: nameof(CheckActivationAsync));
+                    var tempActiveCode = await GetTolidActivationCodeAsync(preClient?.Client?.SoftSerial.ToString(), preClient?.Client?.LkSerial.ToString(), AccountingPackage.General, 0 , 0, DateTime.Now, token); 
+                    result.AddReturnedValue(activationCode, memberName: nameof(CheckActivationAsync));
 
                     // Success needs both a successful connect and a generated code equal to the
                     // client's stored code. The serials are copied in both outcomes so the caller
@@ -80,15 +80,15 @@ namespace EntityCache.Business.LkService
                 else
                 {
                     var spsData = await GetSoftwareSerialAccountingAsync(token);
-                    result.AddReturnedValue(spsData, context: nameof(CheckActivationAsync));
-                    string sps = spsData.value.RemoveNoNumbers();
+                    result.AddReturnedValue(spsData, memberName: nameof(CheckActivationAsync));
+                    string sps = PacketParser.Text.RemoveNoNumbers(spsData.value);
                     var lkSerialResult = await GetLkSerialAsync(token);
                     var lkSerial = lkSerialResult.value + "";
-                    string lSerial = lkSerial?.RemoveNoNumbers()?.Trim();
+                    string lSerial = PacketParser.Text.RemoveNoNumbers(lkSerial)?.Trim();
 
-                    var activationGenValue = await GetTolidActivationCodeAsync(spsData.value, sps, AccountingPackage.None, 0 , 0, DateTime.Now, token);
+                    var activationGenValue = await GetTolidActivationCodeAsync(spsData.value, sps, AccountingPackage.General, 0 , 0, DateTime.Now, token);
                     var activationCodeGeValue = await GetActivationCodeAsync(Package.Tolid, token);
-                    result.AddReturnedValue(activationCodeGeValue, context: nameof(CheckActivationAsync));
+                    result.AddReturnedValue(activationCodeGeValue, memberName: nameof(CheckActivationAsync));
                     // An early match returns before any stored value is cleared, so a valid
                     // installation is left untouched.
                     if (activationGenValue.value == activationCodeGeValue.value)
@@ -100,12 +100,12 @@ namespace EntityCache.Business.LkService
                     // The stored code is cleared before the second demo check, so that check and
                     // every later comparison start without the stale code.
                     result.AddReturnedValue(
-                        other: await SetActivationCodeAsync(string.Empty, Package.Tolid, token),
-                        context: nameof(CheckActivationAsync)
+                        await SetActivationCodeAsync(string.Empty, Package.Tolid, token),
+                        memberName: nameof(CheckActivationAsync)
                         );
 
                     var resultDemo = await CheckDemoAsync(Package.Tolid, token);
-                    result.AddReturnedValue(resultDemo, context: nameof(CheckActivationAsync));
+                    result.AddReturnedValue(resultDemo, memberName: nameof(CheckActivationAsync));
 
                     // This only mirrors demo status for now. Any later step that returns or fails
                     // overwrites it.
@@ -113,9 +113,9 @@ namespace EntityCache.Business.LkService
                     if (resultDemo.value.IsDemo)
                     {
                         result.AddReturnedValue(
-                            other: await SetSerialNumberAsync(
+                            await SetSerialNumberAsync(
                                 1234567890L, Package.Tolid, token),
-                            context: nameof(CheckActivationAsync)
+                            memberName: nameof(CheckActivationAsync)
                             );
                     }
 
@@ -133,13 +133,13 @@ namespace EntityCache.Business.LkService
                     // The expected code is regenerated from the lock information's string form.
                     // The activation form result at 150 is compared against this new value, not
                     // the one from 77.
-                    activationGenValue = await GetTolidActivationCodeAsync(sps, value0.ToString(), AccountingPackage.None, 0, 0, DateTime.Now, token);
+                    activationGenValue = await GetTolidActivationCodeAsync(sps, value0.ToString(), AccountingPackage.General, 0, 0, DateTime.Now, token);
 
                     var resultDay = await CheckDaysAsync(Package.Tolid, token);
-                    result.AddReturnedValue(resultDay, context: nameof(CheckActivationAsync));
+                    result.AddReturnedValue(resultDay, memberName: nameof(CheckActivationAsync));
                     
                     activationCodeGeValue = await GetActivationCodeAsync(Package.Tolid, token);
-                    result.AddReturnedValue(activationCodeGeValue, context: nameof(CheckActivationAsync));
+                    result.AddReturnedValue(activationCodeGeValue, memberName: nameof(CheckActivationAsync));
 
                     // Both conditions must hold: the stored code must match and the days check
                     // must pass.
@@ -150,18 +150,18 @@ namespace EntityCache.Business.LkService
                     }
 
                     lockInfo = await GetLockInformationAsync(Package.Tolid, token);
-                    result.AddReturnedValue(lockInfo, context: nameof(CheckActivationAsync));
+                    result.AddReturnedValue(lockInfo, memberName: nameof(CheckActivationAsync));
                     
                     var _configInfo = await GetLkInfoAsync(token);
-                    result.AddReturnedValue(_configInfo, context: nameof(CheckActivationAsync));
+                    result.AddReturnedValue(_configInfo, memberName: nameof(CheckActivationAsync));
 
                     // If the lock does not carry this add-on, the stored code is cleared and an
                     // error is recorded, and no activation form is offered.
                     if (!_configInfo.value.Tolid)
                     {
                         result.AddReturnedValue(
-                            other: await SetActivationCodeAsync(string.Empty, Package.Tolid, token),
-                            context: nameof(CheckActivationAsync)
+                            await SetActivationCodeAsync(string.Empty, Package.Tolid, token),
+                            memberName: nameof(CheckActivationAsync)
                             );
 
                         result.AddError("زیر بسته ی تولید بر روی قفل سخت افزاری شما فعال نمی باشد");
@@ -174,7 +174,7 @@ namespace EntityCache.Business.LkService
                     {
                         resultDay = await CheckDaysAsync(Package.Tolid, token);
                         activationCodeGeValue = await GetActivationCodeAsync(Package.Tolid, token);
-                        result.AddReturnedValue(activationCodeGeValue, context: nameof(CheckActivationAsync));
+                        result.AddReturnedValue(activationCodeGeValue, memberName: nameof(CheckActivationAsync));
                         
                         if (activationCodeGeValue.value == activationGenValue.value && resultDay.value)
                         {
@@ -183,8 +183,8 @@ namespace EntityCache.Business.LkService
                         else
                         {
                             result.AddReturnedValue(
-                                other: await SetActivationCodeAsync(string.Empty, Package.Tolid, token),
-                                context: nameof(CheckActivationAsync)
+                                await SetActivationCodeAsync(string.Empty, Package.Tolid, token),
+                                memberName: nameof(CheckActivationAsync)
                                 );
                             // On failure the lock text and numeric software serial are passed on
                             // together, in the same order as at 170.
@@ -195,8 +195,8 @@ namespace EntityCache.Business.LkService
                     else
                     {
                         result.AddReturnedValue(
-                            other: await SetActivationCodeAsync(string.Empty, Package.Tolid, token),
-                            context: nameof(CheckActivationAsync)
+                            await SetActivationCodeAsync(string.Empty, Package.Tolid, token),
+                            memberName: nameof(CheckActivationAsync)
                             );
                         // Cancelling the form clears the stored code and reports the same way as a
                         // failed match.

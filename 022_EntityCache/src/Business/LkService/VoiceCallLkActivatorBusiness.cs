@@ -45,7 +45,7 @@ namespace EntityCache.Business.LkService
                         retVal.value.LkSerial = lkPreClient.Client.LkSerial;
                         // The expected code is built from the client's own soft serial and
                         // LkSerial, then compared with the code the client reports.
-                        var retActCode = await GetVoiceCallActivationCodeAsync(lkPreClient.Client.SoftSerial, lkPreClient.Client.LkSerial.ToString(), AccountingPackage.Undefine, 0, 0, DateTime.Now, token);
+                        var retActCode = await GetVoiceCallActivationCodeAsync(lkPreClient.Client.SoftSerial, lkPreClient.Client.LkSerial.ToString(), AccountingPackage.General, 0, 0, DateTime.Now, token);
                         if (retActCode.value == lkPreClient.Client.VoiceCallActiveCode)
                         {
                             retVal.value.VoiceCallResult = true;
@@ -72,7 +72,7 @@ namespace EntityCache.Business.LkService
                 // ParseToLong then falls back to 0.
                 string LkSerial = PacketParser.Text.RemoveNoNumbers($"{retLkSerial?.value}", "")?.Trim();
                 retVal.value.LkSerial = PacketParser.Utilities.ParseToLong(LkSerial, 0);
-                var retActCodeAccounting = await GetVoiceCallActivationCodeAsync(retSoftwareSerial.value, SoftSerial, AccountingPackage.Undefine, 0, 0, DateTime.Now, token);
+                var retActCodeAccounting = await GetVoiceCallActivationCodeAsync(retSoftwareSerial.value, SoftSerial, AccountingPackage.General, 0, 0, DateTime.Now, token);
                 var retActCodeEndUser = await GetActivationCodeAsync(Package.VoiceCall, token);
                 retVal.AddReturnedValue(retActCodeEndUser);
                 // A matching stored code ends the check at once, with no day or lock checks.

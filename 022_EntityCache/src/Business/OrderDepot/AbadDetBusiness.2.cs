@@ -11,7 +11,7 @@ namespace EntityCache.Business.OrderDepot
     /// One dimension row of an order line; X, Y, Z and Count are raw inputs, and the perimeter and
     /// area are derived per ShapeType.
     /// </summary>
-    public class AbadDetBusiness : IAbadDet
+    public class AbadDetBusiness : IAbadDet, IHasContext
     {
         public Guid Guid { get; set; } = Guid.NewGuid();
         public Guid MasterGuid { get; set; }
@@ -51,7 +51,7 @@ namespace EntityCache.Business.OrderDepot
         {
             get
             {
-                using (var j = new PacketParser.Entities.JaegerMonitor(callerMemberName: nameof(Mohit)))
+                using (var j = new PacketParser.Entities.JaegerMonitor(methodName: nameof(Mohit)))
                 {
                     try
                     {
@@ -86,7 +86,7 @@ namespace EntityCache.Business.OrderDepot
             get
             {
 
-                using (var j = new PacketParser.Entities.JaegerMonitor(callerMemberName: nameof(Masahat)))
+                using (var j = new PacketParser.Entities.JaegerMonitor(methodName: nameof(Masahat)))
                 {
                     try
                     {
@@ -126,7 +126,7 @@ namespace EntityCache.Business.OrderDepot
 
         public string GetDescription()
         {
-            using (var j = new PacketParser.Entities.JaegerMonitor(callerMemberName: nameof(GetDescription)))
+            using (var j = new PacketParser.Entities.JaegerMonitor(methodName: nameof(GetDescription)))
                 try
                 {
                     string ret = "";

@@ -18,7 +18,7 @@ namespace EntityCache.Business.OrderDepot
     /// One order line's coupon calculation; rows saved together by SaveAsync share one RefrencedId
     /// so they can be read back as a group.
     /// </summary>
-    public class OrderDetailCouponCalculationBusiness : IOrderDetailCouponCalculation
+    public class OrderDetailCouponCalculationBusiness : IOrderDetailCouponCalculation, IHasContext
     {
         #region instanse
 
@@ -65,7 +65,7 @@ namespace EntityCache.Business.OrderDepot
         /// </summary>
         public async static Task<ReturnedSaveFuncInfoWithValue<int>> SaveAsync(string contextGuid, IEnumerable<OrderDetailCouponCalculationBusiness> lst, CancellationToken token = default, string tranName = "")
         {
-            using (var j = new PacketParser.Entities.JaegerMonitor(callerMemberName: "SaveAsync"))
+            using (var j = new PacketParser.Entities.JaegerMonitor(methodName: "SaveAsync"))
             {
                 var ret = new ReturnedSaveFuncInfoWithValue<int>();
                 bool autoTran = string.IsNullOrEmpty(tranName);
@@ -76,7 +76,7 @@ namespace EntityCache.Business.OrderDepot
                 bool transactionHasBeenCreated = false;
 
                 #region Guard
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, "OrderDetailCouponCalculationBusiness/SaveAsync", token: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "OrderDetailCouponCalculationBusiness/SaveAsync", token: token))
                 #endregion
 
                     try

@@ -49,7 +49,7 @@ namespace EntityCache.Business.OrderDepot
             bool transactionHasBeenCreated = false;
             // The semaphore is static with one slot, so calls in this process read the next number
             // and save one at a time. Two calls cannot take the same number in between.
-            using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, "OrderDetailCouponCalculationBusiness/SaveAsync", 60000, token))
+            using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "OrderDetailCouponCalculationBusiness/SaveAsync", 60000, token))
             {
                 try
                 {

@@ -248,7 +248,7 @@ namespace EntityCache.Business.Products
                 Modified = DateTime.Now;
                 // The database gate is always awaited here, for up to a minute. The transaction
                 // begins inside it, and a caller-supplied tranName is still begun again.
-                using (await Utilities.GaurdAsync(_databaseSemaphore, true, "ProductPriceLevelBusiness/SetSaveResultAsync", 60 * 1000, token).ConfigureAwait(false))
+                using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "ProductPriceLevelBusiness/SetSaveResultAsync", 60 * 1000, token).ConfigureAwait(false))
                 {
                     // if transaction has not begin we must begin it
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, 60000).ConfigureAwait(false));
@@ -292,7 +292,7 @@ namespace EntityCache.Business.Products
             bool transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ProductPriceLevelBusiness/SaveAsync", 60 * 1000, token).ConfigureAwait(false))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ProductPriceLevelBusiness/SaveAsync", 60 * 1000, token).ConfigureAwait(false))
                 {
                     // Cancellation observed after acquiring the gate returns an error result
                     // instead of throwing.
@@ -842,7 +842,7 @@ namespace EntityCache.Business.Products
                 CancellationToken _sendCancelToken = _sendToken.Token;
 
                 //-------------------- create semaphore for hese file
-                using (var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "ProductPriceLevelBusiness/Send2ServerAsync", 60 * 1000, token, _sendCancelToken).ConfigureAwait(false))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "ProductPriceLevelBusiness/Send2ServerAsync", 60 * 1000, token, _sendCancelToken).ConfigureAwait(false))
                 {
                     // after semaphor if canceled we must stop operation and return
                     if (dis.Token.IsCancellationRequested)
@@ -904,7 +904,7 @@ namespace EntityCache.Business.Products
                 {
                     return res;
                 }
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ProductPriceLevelBusiness/ChangeOrdinalAsync", 60 * 1000, token).ConfigureAwait(false))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ProductPriceLevelBusiness/ChangeOrdinalAsync", 60 * 1000, token).ConfigureAwait(false))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

@@ -121,7 +121,7 @@ namespace EntityCache.Business.Report
             {
                 // Saving is serialized across all instances by the static database semaphore, so
                 // ids taken from GetNextIdAsync are not handed out twice within this process.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, nameof(SanadStatusReportBusiness) + "/" + nameof(SaveAsync), token: token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, nameof(SanadStatusReportBusiness) + "/" + nameof(SaveAsync), token: token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
@@ -232,7 +232,7 @@ namespace EntityCache.Business.Report
                 // Modified is set before the semaphore is taken, so it records when the result was
                 // received rather than when it was written.
                 Modified = DateTime.Now;
-                using (await Utilities.GaurdAsync(_databaseSemaphore, true, nameof(SanadStatusReportBusiness) + "/" + nameof(SetSaveResultAsync), token: token))
+                using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, nameof(SanadStatusReportBusiness) + "/" + nameof(SetSaveResultAsync), token: token))
                 {
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.SanadStatusReport.SetSaveResult(item, token, tryCount, tranName));
@@ -435,7 +435,7 @@ namespace EntityCache.Business.Report
                 // Only one send runs at a time for this instance, waiting up to 60000 ms. Each new
                 // call first cancels the previous call's token, so an older send still waiting for
                 // the semaphore gives up and only the latest state is sent.
-                using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, nameof(SanadStatusReportBusiness) + "/" + nameof(Send2ServerAsync), 60000, token, taskInfoCancelationToken);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, nameof(SanadStatusReportBusiness) + "/" + nameof(Send2ServerAsync), 60000, token, taskInfoCancelationToken);
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
                 var item = new List<WebEntitySync>();

@@ -90,7 +90,7 @@ namespace EntityCache.Business.Report
             {
                 ReturnedSaveFuncInfo l;
                 // Every step up to UpdateAccessAsync runs while _databaseSemaphore is held.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, "SanadStatusReportBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "SanadStatusReportBusiness/SaveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();

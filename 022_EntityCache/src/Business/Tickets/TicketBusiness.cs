@@ -11,6 +11,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models.Ticket;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
 using Serilog;
 using System;
@@ -21,7 +22,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.Tickets
 {
-    public class TicketBusiness : BaseBusiness<TicketBusiness>, ITicket, ISyncFromClient2Server<TicketBusiness>, IFileAttachment
+    public class TicketBusiness : BaseBusiness<TicketBusiness>, ITicket, ISyncFromClient2Server<TicketBusiness>, IFileAttachment, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
 
         #region Event
@@ -180,7 +181,7 @@ namespace EntityCache.Business.Tickets
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex);
+                    Log.Error(ex, "");
                     returnedInfo.AddReturnedValue(ex);
                 }
                 // Every check adds an error and none stops early, so one result can list several
@@ -237,7 +238,7 @@ namespace EntityCache.Business.Tickets
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex);
+                    Log.Error(ex, "");
                     res.AddReturnedValue(ex);
                 }
                 finally
@@ -290,7 +291,7 @@ namespace EntityCache.Business.Tickets
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex);
+                    Log.Error(ex, "");
                     res.AddReturnedValue(ex);
                 }
                 finally
@@ -395,7 +396,7 @@ namespace EntityCache.Business.Tickets
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex);
+                    Log.Error(ex, "");
                     res.AddReturnedValue(ex);
                 }
                 finally
@@ -475,7 +476,7 @@ namespace EntityCache.Business.Tickets
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex);
+                    Log.Error(ex, "");
                     res.AddReturnedValue(ex);
                 }
                 finally
@@ -505,7 +506,7 @@ namespace EntityCache.Business.Tickets
         /// Unlike SaveAsync, this method opens a transaction named tranName even when the caller
         /// passed one in. It settles the transaction only when it created the name itself.
         /// </summary>
-        public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(EventArgs.SaveResponse item, CancellationToken token, short tryCount = 10, string tranName = "")
+        public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(PacketParser.EventArgs.SaveResponse item, CancellationToken token, short tryCount = 10, string tranName = "")
         {
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             using (new JaegerMonitor())
@@ -527,7 +528,7 @@ namespace EntityCache.Business.Tickets
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex);
+                    Log.Error(ex, "");
                     ret.AddReturnedValue(ex);
                 }
                 finally
@@ -565,7 +566,7 @@ namespace EntityCache.Business.Tickets
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 throw;
             }
         }
@@ -589,7 +590,7 @@ namespace EntityCache.Business.Tickets
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 throw;
             }
         }
@@ -613,7 +614,7 @@ namespace EntityCache.Business.Tickets
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 throw;
             }
 

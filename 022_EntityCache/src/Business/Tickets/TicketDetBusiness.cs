@@ -154,7 +154,7 @@ namespace EntityCache.Business.Tickets
                 {
                     // The guard waits up to 60000 ms for the shared slot. The returned token is
                     // checked next so a cancelled wait stops before any database work.
-                    using (var disp = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
+                    using (var disp = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
                         "TiketDetBusiness/Send2ServerAsync", 60000, token))
                     {
                         if (disp.Token.IsCancellationRequested)

@@ -168,7 +168,7 @@ namespace EntityCache.Business.Tickets
             bool transactionHasBeenCreated = false;
             try
             {
-                using SemaphoreUtil dis = await Utilities.GaurdAsync(_databaseSemaphore, true, "TicketPartBusiness/SaveAsync", 60000, token);
+                using SemaphoreUtil dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "TicketPartBusiness/SaveAsync", 60000, token);
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
                 if (autoTran)
@@ -238,7 +238,7 @@ namespace EntityCache.Business.Tickets
                 {
                     // The per-instance semaphore keeps two sends of the same object from
                     // overlapping.
-                    using var dis = await Utilities.GaurdAsync(_semaphore, true, "TicketPartBusiness/Send2ServerAsync", 60000, token);
+                    using var dis = await PacketParser.Utilities.GaurdAsync(_semaphore, true, "TicketPartBusiness/Send2ServerAsync", 60000, token);
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
                     WebTicketPart webTicketPart = await TicketPartMapper.Instance.MapAsync(ContextGuid, this, new WebTicketPart(), token: token);

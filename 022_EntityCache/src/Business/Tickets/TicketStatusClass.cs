@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using static PacketParser.Utilities;

@@ -55,7 +55,7 @@ namespace EntityCache.Cache.Repository
 
         public void ResetCache(CancellationToken token, string tranName)
         {
-            TimingCache?.ClearAll(true);
+            TimingCache?.ClearAll();
         }
 
         public Task<List<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName)

@@ -268,7 +268,7 @@ namespace EntityCache.Cache.Repository
         public void ResetCache(CancellationToken token, string tranName)
         {
             // The token and transaction name are not used; the cache is simply emptied.
-            TimingCache?.ClearAll(true);
+            TimingCache?.ClearAll();
         }
     }
 }

@@ -11,6 +11,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using Serilog;
+using EntityCache.Business.Products.ProductSerial;
 
 namespace EntityCache.Cache.Repository
 {

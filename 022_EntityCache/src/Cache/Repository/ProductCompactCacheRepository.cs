@@ -37,7 +37,7 @@ namespace EntityCache.Cache.Repository
         /// </summary>
         private DateTime _getLast20CachedTime = DateTime.Now;
 
-        public ProductCompactCacheRepository(IProductCompactRepository dbRepository, int cachingTime) : base(dbRepository, cachingTime, BusinessMappers.ProductMapper.Instance)
+        public ProductCompactCacheRepository(IProductCompactRepository dbRepository, int cachingTime) : base(dbRepository, cachingTime, Mapping.BusinessMappers.ProductMapper.Instance)
         {
         }
 
@@ -74,7 +74,7 @@ namespace EntityCache.Cache.Repository
             {
                 // The log records whether the shared cache for this context is null or disposed; a
                 // missing cache is reported as true.
-                Log.Error(ex, "Get By Guid \r\n" + $"CacheIsNullOrDispose:{Cache.ClsCache.GetCache(this.ContextGuid)?.IsDisposed ?? true}");
+                Log.Error(ex, "Get By Guid \r\n" + $"CacheIsNullOrDispose:{ClsCache.GetCache(this.ContextGuid)?.IsDisposed ?? true}");
                 throw;
             }
         }
@@ -250,7 +250,7 @@ namespace EntityCache.Cache.Repository
                 catch (Exception ex)
                 {
                     Serilog.Log.Error(ex, $" byCode// #Line_{line}\r\n" +
-                        $"Cache is null or disposed:{Cache.ClsCache.GetCache(this.ContextGuid)?.IsDisposed ?? true}");
+                        $"Cache is null or disposed:{ClsCache.GetCache(this.ContextGuid)?.IsDisposed ?? true}");
                     throw;
                 }
             }

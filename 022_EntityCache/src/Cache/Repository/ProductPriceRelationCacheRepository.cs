@@ -100,7 +100,7 @@ namespace EntityCache.Cache.Repository
         public Task<IEnumerable<ProductPriceRelationBusiness>> GetAllAsync(Guid productGuid,
             CancellationToken token = default, string tranName = null)
         {
-            return _dbRepository.GetAllAsync(productGuid, token, tranName);
+            return _dbRepository.GetAllAsync(new PacketParser.Filters.ProductPriceRelationFilter { ProductGuid = productGuid }, token, tranName);
         }
 
         #endregion Functions Same with IRepository

@@ -67,7 +67,7 @@ namespace EntityCache.Cache.Repository
             }
         }
 
-        public override PacketParser.Mapping.IItemAsyncMapper<PrdVahedBusiness, PrdVahedBusiness> Mapper => BusinessMappers.PrdVahedMapper.Instance;
+        public override PacketParser.Mapping.IItemAsyncMapper<PrdVahedBusiness, PrdVahedBusiness> Mapper => Mapping.BusinessMappers.PrdVahedMapper.Instance;
 
         public async Task<PrdVahedBusiness> GetAsync(string name, CancellationToken token, string tranName)
         {
@@ -131,7 +131,7 @@ namespace EntityCache.Cache.Repository
         /// </summary>
         public void ResetCache()
         {
-            TimingCache?.ClearAll(true);
+            TimingCache?.ClearAll();
         }
     }
 }

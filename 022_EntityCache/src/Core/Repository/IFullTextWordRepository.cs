@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using System.Threading;
+using EntityCache.Business.Indexes;
 
 namespace EntityCache.Core.Repository
 {

@@ -11,7 +11,7 @@ namespace EntityCache.Entities.Accounting
     /// <summary>
     /// Only StrCashierTime is stored; CashierTime is rebuilt from that JSON on every read.
     /// </summary>
-    public class Cashier : ICashier
+    public class Cashier : ICashier, IDeliverableEntity
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

@@ -9,7 +9,7 @@ namespace EntityCache.Entities.Accounting
     /// Sent from client to server; the Delivery fields and ServerStatus record the outcome of that
     /// send.
     /// </summary>
-    public class CashierLogs : ISyncFromClient2Server<CashierLogs>
+    public class CashierLogs : ISyncFromClient2Server<CashierLogs>, IHasJustGuid
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Accounting
     /// One line of a warehouse transfer. Each line carries its own source and destination depot, so
     /// a single transfer can move stock between several depot pairs.
     /// </summary>
-    public class DepEnteghalDet : IDepEnteghalDet
+    public class DepEnteghalDet : IDepEnteghalDet, IHasMasterGuid
     {
     
         #region Base Region
@@ -30,7 +30,7 @@ namespace EntityCache.Entities.Accounting
         public short Ordinal { get; set; }
 
         public Guid PrdGuid { get; set; }
-        public double Quantity { get; set; }
+        public decimal Quantity { get; set; }
 
         /// <summary>
         /// Nullable, so a stored null leaves the line with no unit Guid.
@@ -39,7 +39,7 @@ namespace EntityCache.Entities.Accounting
         public string Description { get; set; }
         public string Serial { get; set; }
         public decimal Price { get; set; }
-        public double V2Qt { get; set; }
+        public decimal V2Qt { get; set; }
 
         public Guid TypeGuid { get; set; }
         public decimal V2Price { get; set; }

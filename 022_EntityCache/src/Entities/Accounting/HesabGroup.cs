@@ -15,7 +15,7 @@ namespace EntityCache.Entities.Accounting
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
         public string Name { get; set; }
-        public string Code { get; set; }
+        public int Code { get; set; }
         public Guid TypeGuid { get; set; }
         /// <summary>
         /// Defaults to false on a new instance.

@@ -39,14 +39,14 @@ namespace EntityCache.Entities.Accounting
         /// Float quantities keep about seven significant digits, so large or finely fractional
         /// counts round. The money fields use decimal.
         /// </summary>
-        public float VorodQT { get; set; }
-        public float KhorojQT { get; set; }
+        public decimal VorodQT { get; set; }
+        public decimal KhorojQT { get; set; }
         public decimal UnitPrice { get; set; }
         /// <summary>
         /// The nullable computed columns (RemQT through RemTotalPrice) stay null until something
         /// fills them in.
         /// </summary>
-        public float? RemQT { get; set; }
+        public decimal? RemQT { get; set; }
         public decimal? UnitSood { get; set; }
         public decimal? TotalSood { get; set; }
         public decimal? RowSood { get; set; }

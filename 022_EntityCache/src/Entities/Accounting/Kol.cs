@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Accounting
     /// <summary>
     /// Top chart-of-account level; Moein rows point here through KolGuid.
     /// </summary>
-    public class Kol : IKol
+    public class Kol : IKol, IDeliverableEntity
     {
         #region Base Region
 

@@ -14,7 +14,7 @@ namespace EntityCache.Entities.Accounting
         public DateTime DateM { get; set; }
         public Guid TafsilGuid { get; set; }
         public Guid CashierGuid { get; set; }
-        public double Score { get; set; }
+        public decimal Score { get; set; }
         public string Description { get; set; }
         public LotteryStatus Status { get; set; }
         public DateTime ExpirationDate { get; set; }

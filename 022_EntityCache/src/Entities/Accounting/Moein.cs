@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Accounting
     /// <summary>
     /// Middle chart-of-account level; KolGuid refers to its parent Kol.
     /// </summary>
-    public class Moein : IMoein
+    public class Moein : IMoein, IDeliverableEntity
     {
         [SQLite.PrimaryKey]
         public Guid Guid { get; set; }

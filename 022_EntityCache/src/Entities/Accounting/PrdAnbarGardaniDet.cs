@@ -6,7 +6,7 @@ namespace EntityCache.Entities.Accounting
     /// <summary>
     /// One line of a stock count; MasterGuid refers to its PrdAnbarGardani header.
     /// </summary>
-    public class PrdAnbarGardaniDet : IPrdAnbarGardaniDet
+    public class PrdAnbarGardaniDet : IPrdAnbarGardaniDet, PacketParser.Entities.Interfaces.IHasMasterGuid
     {
         #region Base Region
 

@@ -30,8 +30,8 @@ namespace EntityCache.Entities.Accounting
         public Guid OrderGuid { get; set; }
         public string Serial { get; set; }
         public string GarrantyCode { get; set; }
-        public DateTime StartDate { get; set; }
-        public DateTime EndDate { get; set; }
+        public DateTime? StartDate { get; set; }
+        public DateTime? EndDate { get; set; }
         public bool Sms { get; set; }
         public string SmsMob { get; set; }
         public string Description { get; set; }

@@ -9,7 +9,7 @@ namespace EntityCache.Entities.Accounting
     /// Carries the same ServerStatus and Delivery fields as the other rows sent to the central
     /// server.
     /// </summary>
-    public class ProductAttribute : IProductAttribute
+    public class ProductAttribute : IProductAttribute, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

@@ -30,7 +30,7 @@ namespace EntityCache.Entities.Accounting
         public string T5 { get; set; }
         public ResidState State { get; set; }
         public decimal Price { get; set; }
-        public float Qt { get; set; }
+        public decimal Qt { get; set; }
         public decimal Beyane { get; set; }
         public decimal Mandeh { get; set; }
         public Guid? PrdGuid { get; set; }

@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Accounting
     /// <summary>
     /// Lowest chart-of-account level; TafsilGroupGuid gives its group.
     /// </summary>
-    public class Tafsil : ITafsil
+    public class Tafsil : ITafsil, IDeliverableEntity
     {
         #region Base Region
 

@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Accounting
     /// <summary>
     /// Internal, so it can be used only inside this assembly.
     /// </summary>
-    class TafsilGroup : ITafsilGroup
+    class TafsilGroup : ITafsilGroup, IDeliverableEntity
     {
         #region Base
 

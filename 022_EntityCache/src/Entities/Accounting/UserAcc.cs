@@ -11,7 +11,7 @@ namespace EntityCache.Entities.Accounting
     /// User access row. UserAccess and UserTime are not stored; UserAccessStr and Settings are the
     /// stored text columns.
     /// </summary>
-    public class UserAcc : Serializable<IUserAcc>, IUserAcc
+    public class UserAcc : Serializable<IUserAcc>, IUserAcc, IDeliverableEntity
     {
         #region Base Region
 

@@ -7,7 +7,7 @@ namespace EntityCache.Entities.Accounting
     /// <summary>
     /// New loans start with Status true.
     /// </summary>
-    public class Vam : IVam
+    public class Vam : IVam, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

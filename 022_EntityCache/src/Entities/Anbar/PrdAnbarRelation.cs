@@ -39,8 +39,8 @@ namespace EntityCache.Entities.Anbar
         /// <summary>
         /// Stored only in the local cache.
         /// </summary>
-        public Double Amount { get; set; }//cache only
-        public Double Min { get; set; }
+        public decimal Amount { get; set; }//cache only
+        public decimal Min { get; set; }
         public DateTime Modified { get; set; }
 
         private string _pk = "";

@@ -9,7 +9,7 @@ namespace EntityCache.Entities.Crm
     /// Status and Modified have no mapping attributes, so SQLite-net stores them as plain columns;
     /// only Guid is the key.
     /// </summary>
-    class CallingLine : ICallingLine
+    class CallingLine : ICallingLine, IHasJustGuid
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

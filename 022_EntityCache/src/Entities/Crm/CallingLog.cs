@@ -9,7 +9,7 @@ namespace EntityCache.Entities.Crm
     /// <summary>
     /// The stored Status is the notification enum, while IHasStatus sees true only for Complete.
     /// </summary>
-    class CallingLog : ICallingLog
+    class CallingLog : ICallingLog, IDeliverableEntity, IHasJustGuid
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Details
     /// <summary>
     /// Order line row, linked to its order through the indexed MasterGuid.
     /// </summary>
-    public class OrderDetail : IOrderDetail
+    public class OrderDetail : IOrderDetail, IHasMasterGuid
     {
         #region IOrderDetail Members
         [PrimaryKey]
@@ -46,7 +46,7 @@ namespace EntityCache.Entities.Details
         public Decimal Hazine4Price { get; set; }
         public Decimal Hazine5Price { get; set; }
         public Guid? DecimalGuid { get; set; }
-        public Double DecimalQt { get; set; }
+        public decimal DecimalQt { get; set; }
         public Decimal DecimalPrice { get; set; }
         public String DecimalName { get; set; }
         public Decimal DecimalSum { get; set; }

@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Details
     /// <summary>
     /// Bank payment line of a payment document, linked by MasterGuid.
     /// </summary>
-    public class PardakhtBank : IPardakhtBank
+    public class PardakhtBank : IPardakhtBank, IHasMasterGuid
     {
         #region IParBankDet Members
         [PrimaryKey]

@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Details
     /// <summary>
     /// Payment line that refers to a cheque through GuidCheck.
     /// </summary>
-    public class PardakhtCheckM : IPardakhtCheckM
+    public class PardakhtCheckM : IPardakhtCheckM, IHasMasterGuid
     {
         #region IParCheckMDet Members
         [PrimaryKey]

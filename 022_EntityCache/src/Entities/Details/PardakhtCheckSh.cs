@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Details
     /// <summary>
     /// Payment by cheque, linked by MasterGuid.
     /// </summary>
-    public class PardakhtCheckSh : IPardakhtCheckSh
+    public class PardakhtCheckSh : IPardakhtCheckSh, IHasMasterGuid
     {
         #region IParCheckShDet Members
         [PrimaryKey]

@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Details
     /// <summary>
     /// Cash payment line linked by MasterGuid.
     /// </summary>
-    public class PardakhtNaghd : IPardakhtNaghd
+    public class PardakhtNaghd : IPardakhtNaghd, IHasMasterGuid
     {
         #region IParNaghdDet Members
         [PrimaryKey]

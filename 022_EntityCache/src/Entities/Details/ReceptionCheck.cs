@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Details
     /// <summary>
     /// Received cheque line linked by MasterGuid.
     /// </summary>
-    public class ReceptionCheck : IReceptionCheck
+    public class ReceptionCheck : IReceptionCheck, IHasMasterGuid
     {
         #region IParCheckDet Members
         [PrimaryKey]

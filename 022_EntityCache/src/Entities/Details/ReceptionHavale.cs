@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Details
     /// <summary>
     /// Received transfer line linked by MasterGuid; the card fields apply to card transactions.
     /// </summary>
-    public class ReceptionHavale : IReceptionHavale
+    public class ReceptionHavale : IReceptionHavale, IHasMasterGuid
     {
         #region IParHavaleDet Members
         [PrimaryKey]
@@ -31,7 +31,7 @@ namespace EntityCache.Entities.Details
         public String MessageId { get; set; }
         public DateTime DateTasviye { get; set; }
         public String FullDescription { get; set; }
-        public Double Qt { get; set; }
+        public decimal Qt { get; set; }
         public Guid? DecimalGuid { get; set; }
         [Indexed]
         public Guid MasterGuid { get; set; }

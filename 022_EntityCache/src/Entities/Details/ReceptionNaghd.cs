@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Details
     /// <summary>
     /// Cash receipt line linked by MasterGuid.
     /// </summary>
-    public class ReceptionNaghd : IReceptionNaghd
+    public class ReceptionNaghd : IReceptionNaghd, IHasMasterGuid
     {
         #region IParNaghdDet Members
         [PrimaryKey]

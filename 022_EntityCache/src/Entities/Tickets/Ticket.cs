@@ -12,7 +12,7 @@ namespace EntityCache.Entities.Tickets
     /// MasterGuid.
     /// </summary>
     [Serializable]
-    public class Ticket : Serializable<ITicket>, ITicket
+    public class Ticket : Serializable<ITicket>, ITicket, IDeliverableEntity
     {
         #region Fields
 

@@ -11,7 +11,7 @@ namespace EntityCache.Entities.Tickets
     /// Reply row of a ticket, linked to its ticket through MasterGuid.
     /// </summary>
     [Serializable]
-    public class TicketDet : Serializable<ITicketDet>, ITicketDet
+    public class TicketDet : Serializable<ITicketDet>, ITicketDet, IDeliverableEntity
     {
         #region Fields
 

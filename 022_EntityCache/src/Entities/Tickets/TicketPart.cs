@@ -11,7 +11,7 @@ namespace EntityCache.Entities.Tickets
     /// Ticket category row; ParentGuid links it to its parent part and Index holds its position.
     /// </summary>
     [Serializable]
-    public class TicketPart : Serializable<ITicketPart>, ITicketPart
+    public class TicketPart : Serializable<ITicketPart>, ITicketPart, IDeliverableEntity
     {
         #region Fields
 
@@ -19,7 +19,7 @@ namespace EntityCache.Entities.Tickets
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
         public String Name { get; set; }
-        public Guid ParentGuid { get; set; }
+        public Guid? ParentGuid { get; set; }
         public String Desc { get; set; }
         public bool Status { get; set; }
         public short Index { get; set; }

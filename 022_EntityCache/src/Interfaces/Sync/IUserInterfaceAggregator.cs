@@ -8,7 +8,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Interfaces;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-using PacketParser.Entities.Sync.Interfaces;
 
 namespace EntityCache.Interfaces.Sync
 {

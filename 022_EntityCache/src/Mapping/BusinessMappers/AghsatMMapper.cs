@@ -202,14 +202,14 @@ namespace EntityCache.Mapping.BusinessMappers
                 if (group != null)
                 {
                     // The debit ledger account is looked up for the sales system.
-                    destination.MoeinGuid = await group.GetMoeinGuidAsync(PacketParser.Entities.EnSystem.Sales, token, tranName);
+                    destination.MoeinGuid = await group.GetMoeinGuidAsync(PacketParser.Entities.EnSystem.Sell, token, tranName);
                     destination.TafsilGuid = group.TafsilGuid;
                     destination.UserGuid = group.CashierGuid;
                     CashierBusiness cashierBusiness = await group.GetCashierAsync(token, tranName);
                     // A missing cashier sets UserName to null; it does not keep the name copied
                     // from the source.
                     destination.UserName = cashierBusiness?.Name;
-                    TafsilBusiness tafsilBusiness = await group.GetTafsilAsync(PacketParser.Entities.EnSystem.Sales, token, tranName);
+                    TafsilBusiness tafsilBusiness = await group.GetTafsilAsync(PacketParser.Entities.EnSystem.Sell, token, tranName);
                     // A missing party gives the text "0" for both FullCode and Code, not an empty
                     // string.
                     destination.FullCode = (tafsilBusiness?.Code ?? 0).ToString();

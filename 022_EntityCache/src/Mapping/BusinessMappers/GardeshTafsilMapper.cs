@@ -372,8 +372,8 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Price = source.Price;
                 destination.Discount = source.Discount;
                 destination.Id2 = source.Id2;
-                destination.QT = source.QT;
-                destination.QT2 = source.QT2;
+                destination.QT = (float)source.QT;
+                destination.QT2 = (float)source.QT2;
                 destination.Bazaryab = source.Bazaryab;
                 destination.VGuid = source.VGuid;
                 // Awaited partway through the copy. If it fails, a reused destination keeps its
@@ -650,8 +650,8 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Discount = source.Discount;
                 destination.Sood = source.Sood;
                 destination.Id2 = source.Id2;
-                destination.QT = source.QT;
-                destination.QT2 = source.QT2;
+                destination.QT = (decimal)source.QT;
+                destination.QT2 = (decimal)source.QT2;
                 destination.SanadDesc = source.SanadDesc;
                 destination.DescForDisplay = source.DescForDisplay;
                 destination.DateMoaser = source.DateMoaser;

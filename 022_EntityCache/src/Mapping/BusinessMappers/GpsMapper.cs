@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EntityCache.Business;
 using PacketParser.Mapping;
 using Serilog;
-using ParseCommand = PacketParser.Data.ParseCommand;
 namespace EntityCache.Mapping.BusinessMappers
 {
     /// <summary>

@@ -58,7 +58,7 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.BankTafsilGuid = source.BankTafsilGuid;
                 destination.CreditMoeinGuid = source.CreditMoeinGuid;
                 destination.CreditTafsilGuid = source.CreditTafsilGuid;
-                destination.MasterGuid = source.MasterGuid;
+                destination.MasterGuid = source.MasterGuid ?? Guid.Empty;
                 destination.UserGuid = source.UserGuid;
                 destination.IsEnteghali = source.IsEnteghali;
                 destination.PardakhtDate = source.PardakhtDate;
@@ -74,7 +74,7 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.SayadiNationalCode = source.SayadiNationalCode;
                 destination.MetaData = source.MetaData;
                 destination.SayadiRegistered = source.SayadiRegistered;
-                destination.Ordinal = source.Ordinal;
+                destination.Ordinal = (short)source.Ordinal;
                 destination.DateUtc = source.DateUtc;
                 return Task.FromResult(destination);
 

@@ -40,7 +40,7 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Date = source.Date;
                 destination.Status = source.Status;
 
-                destination.MasterGuid = source.MasterGuid;
+                destination.MasterGuid = source.MasterGuid ?? Guid.Empty;
 
                 destination.UserGuid = source.UserGuid;
                 destination.IsEnteghali = source.IsEnteghali;

@@ -185,7 +185,7 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.Modified = source.Modified;
                 // These fixed Type and Part values mark the payload as a sales area, so the
                 // payload can be read back as one.
-                destination.Type = PacketParser.Entities.PacketType.VisitorAreaDeliverd;
+                destination.Type = PacketParser.Entities.PacketType.VisitorArea;
                 destination.Part = PacketParser.Entities.EntityPart.VisitorArea;
                 destination.ServerStatus = source.ServerStatus;
 

@@ -71,7 +71,7 @@ namespace EntityCache.Models.Accounting
                     return res;
 
 
-                using (var dis = await PacketParser.Utilities.GaurdAsync(databaseSemaphor, true, semaphoreKeyName: $"{nameof(ServerStatusReportModel)}/{nameof(UpdateServerStatusAsync)}", token: token).ConfigureAwait(false))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(databaseSemaphor, true, functionName: $"{nameof(ServerStatusReportModel)}/{nameof(UpdateServerStatusAsync)}", token: token).ConfigureAwait(false))
                 {
                     // A cancelled token is recorded as an error but the update still proceeds;
                     // that error later makes the finally block roll back.

@@ -1,3 +1,4 @@
+using System.Threading;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,7 +41,7 @@ namespace EntityCache.Persistence.Repository
             // Checked before any database access because Dispose clears the mapper this method
             // relies on.
             if (this.IsDisposed) throw new ObjectDisposedException(GetType().Name);
-            using (var monitor = new JaegerMonitor(tranName: nameof(GetAsync)))
+            using (var monitor = new JaegerMonitor(nameof(GetAsync)))
             {
                 try
                 {
@@ -88,7 +89,7 @@ namespace EntityCache.Persistence.Repository
         public async Task<ReturnedSaveFuncInfo> RemoveAllAsync(int tryCount, string tranName)
         {
             if (this.IsDisposed) throw new ObjectDisposedException(GetType().Name);
-            using (var monitor = new JaegerMonitor(tranName: nameof(RemoveAllAsync)))
+            using (var monitor = new JaegerMonitor(nameof(RemoveAllAsync)))
             {
                 var ret = new ReturnedSaveFuncInfo();
 
@@ -198,5 +199,10 @@ namespace EntityCache.Persistence.Repository
         }
 
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<BackupLogBusiness> GetAsync(Guid fileId, long crc, CancellationToken token, string tranName = null) => GetAsync(fileId, crc, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAllAsync(int tryCount, CancellationToken token, string tranName = null) => RemoveAllAsync(tryCount, tranName);
+
     }
 }

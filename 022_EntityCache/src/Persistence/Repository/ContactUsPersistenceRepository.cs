@@ -1,3 +1,4 @@
+using System.Threading;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -263,5 +264,9 @@ namespace EntityCache.Persistence.Repository
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<ContactUsBusiness>> GetAllAsync(TypeContact type, bool? status, CancellationToken token, string tranName = null) => GetAllAsync(type, status, tranName);
+
     }
 }

@@ -277,5 +277,10 @@ namespace EntityCache.Persistence.Repository
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<CusCardBusiness>> GetAllByCusGuidAsync(Guid custGuid, bool? status, CancellationToken token, string tranName = null) => GetAllByCusGuidAsync(custGuid, status, tranName);
+        public Task<CusCardBusiness> GetAsync(string cardNumber, CancellationToken token, string tranName = null) => GetAsync(cardNumber, tranName);
+
     }
 }

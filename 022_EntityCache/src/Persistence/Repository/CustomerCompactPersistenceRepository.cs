@@ -1,3 +1,4 @@
+using System.Threading;
 using System;
 using System.Text;
 using System.Linq;
@@ -251,5 +252,12 @@ namespace EntityCache.Persistence.Repository
         {
             public CusCompactBusinessWithEmptyConstructor() : base("") { }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<CusCompactBusiness>> GetAllAsync(bool? status, CancellationToken token, string tranName = null) => GetAllAsync(status, tranName);
+        public Task<int> CountWithThisTitleAsync(Guid guid, CancellationToken token, string tranName = null) => CountWithThisTitleAsync(guid, tranName);
+        public void ResetCache(CancellationToken token, string tranName = null) => ResetCache(tranName);
+        public Task UpdateAccountAsync(Guid guid, decimal account, CancellationToken token, string tranName = null) => UpdateAccountAsync(guid, account, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -194,5 +195,10 @@ namespace EntityCache.Persistence.Repository
 #pragma warning restore 1998
         }
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<int> CountInGroupActiveAsync(Guid selectedGroupGuid, CancellationToken token, string tranName = null) => CountInGroupActiveAsync(selectedGroupGuid, tranName);
+        public Task<CusGroupBusiness> GetAsync(string name, CancellationToken token, string tranName = null) => GetAsync(name, tranName);
+
     }
 }

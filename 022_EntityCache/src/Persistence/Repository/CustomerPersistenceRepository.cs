@@ -186,7 +186,7 @@ namespace EntityCache.Persistence.Repository
                 try
                 {
                     var ret = await AsyncConnection.Table<Customer>().FirstOrDefaultAsync(x => x.Name == firstName && x.Family == lastName && x.Guid != guid);
-                    return await CustomerMapper.Instance.MapAsync(ContextGuid, ret, new CusBusiness(ContextGuid));
+                    return await MapFromDatabase.MapAsync(ContextGuid, ret, new CusBusiness(ContextGuid));
                 }
                 catch (Exception ex)
                 {
@@ -229,7 +229,7 @@ namespace EntityCache.Persistence.Repository
                 try
                 {
                     var ret = await AsyncConnection.Table<Customer>().FirstOrDefaultAsync(x => x.Email == email);
-                    return await CustomerMapper.Instance.MapAsync(ContextGuid, ret, new CusBusiness(ContextGuid));
+                    return await MapFromDatabase.MapAsync(ContextGuid, ret, new CusBusiness(ContextGuid));
                 }
                 catch (Exception ex)
                 {
@@ -260,7 +260,7 @@ namespace EntityCache.Persistence.Repository
                         string.Format("WHERE Acc_Tafsil.Code={0}", code);
 
                     var ret = await AsyncConnection.QueryAsync<Customer>(query, ContextGuid);
-                    return await CustomerMapper.Instance.MapAsync(ContextGuid, ret?.FirstOrDefault(), new CusBusiness(ContextGuid));
+                    return await MapFromDatabase.MapAsync(ContextGuid, ret?.FirstOrDefault(), new CusBusiness(ContextGuid));
                 }
                 catch (Exception ex)
                 {
@@ -281,7 +281,7 @@ namespace EntityCache.Persistence.Repository
                 try
                 {
                     var ret = await AsyncConnection.Table<Customer>().FirstOrDefaultAsync(x => x.Guid == guid);
-                    return await CustomerMapper.Instance.MapAsync(ContextGuid, ret, new CusBusiness(ContextGuid));
+                    return await MapFromDatabase.MapAsync(ContextGuid, ret, new CusBusiness(ContextGuid));
                 }
                 catch (Exception ex)
                 {
@@ -355,7 +355,7 @@ namespace EntityCache.Persistence.Repository
                 try
                 {
                     var ret = await AsyncConnection.Table<Customer>().FirstOrDefaultAsync(x => x.User == userName && x.Password == pass);
-                    return await CustomerMapper.Instance.MapAsync(ContextGuid, ret, new CusBusiness(ContextGuid));
+                    return await MapFromDatabase.MapAsync(ContextGuid, ret, new CusBusiness(ContextGuid));
                 }
                 catch (Exception ex)
                 {
@@ -505,5 +505,15 @@ namespace EntityCache.Persistence.Repository
             }
             catch { }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<bool> CheckUserNameAsync(Guid guid, string userName, CancellationToken token, string tranName = null) => CheckUserNameAsync(guid, userName, tranName);
+        public Task<CusBusiness> GetAsync(long code, CancellationToken token, string tranName = null) => GetAsync(code, tranName);
+        public Task<CusBusiness> GetByEmailAsync(string email, CancellationToken token, string tranName = null) => GetByEmailAsync(email, tranName);
+        public Task<CusBusiness> GetByNameAsync(string firstName, string lastName, Guid guid, CancellationToken token, string tranName = null) => GetByNameAsync(firstName, lastName, guid, tranName);
+        public Task<CusBusiness> GetByUserNameAsync(string userName, string pass, CancellationToken token, string tranName = null) => GetByUserNameAsync(userName, pass, tranName);
+        public Task<CusBusiness> GetFromDatabaseAsync(Guid guid, CancellationToken token, string tranName = null) => GetFromDatabaseAsync(guid, tranName);
+        public Task<ReturnedSaveFuncInfo> UpdateGroupAsync(IEnumerable<Guid> customerGuids, Guid groupGuid, CancellationToken token, string tranName = null) => UpdateGroupAsync(customerGuids, groupGuid, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 namespace EntityCache.Persistence.Repository
 {
     using System;
@@ -209,5 +210,9 @@ namespace EntityCache.Persistence.Repository
         }
 
         #endregion Mapper
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<CusTitleBusiness> GetAsync(string name, CancellationToken token, string tranName = null) => GetAsync(name, tranName);
+
     }
 }

@@ -211,5 +211,9 @@ namespace EntityCache.Persistence.Repository
         }
 
         #endregion Mapper
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<DepotBusiness> GetByNameAsync(string name, CancellationToken token, string tranName = null) => GetByNameAsync(name, tranName);
+
     }
 }

@@ -250,15 +250,19 @@ namespace EntityCache.Persistence.Repository
             public Task<List<Entities.Desc>> MapListAsync(string contextGuid, IEnumerable<DescBusiness> source, List<Entities.Desc> destination = default, string tranName = "", CancellationToken token = default)
             {
                 // List mapping calls the single-item MapAsync above for each element.
-                return source.MapListAsync(contextGuid, this, destination, tranName, PacketParser.Mapping.MapperUtilities.MapTaskOptions.Default);
+                return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
             public Task<List<DescBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.Desc> source, List<DescBusiness> destination = default, string tranName = "", CancellationToken token = default)
             {
-                return source.MapListAsync(contextGuid, this, destination, tranName, PacketParser.Mapping.MapperUtilities.MapTaskOptions.Default);
+                return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
 
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<DescBusiness>> GetAllAsync(DescSection _section, bool? status, CancellationToken token, string tranName = null) => GetAllAsync(_section, status, tranName);
+
     } 
 }

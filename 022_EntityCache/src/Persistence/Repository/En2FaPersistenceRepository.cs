@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities;
@@ -132,5 +133,9 @@ namespace EntityCache.Persistence.Repository
                     MapperUtilities.MapListAsync<En2Fa, En2FaBusiness>(source, contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<En2FaBusiness> GetFromDatabaseAsync(System.Guid guid, CancellationToken token, string tranName = null) => GetFromDatabaseAsync(guid, tranName);
+
     }
 }

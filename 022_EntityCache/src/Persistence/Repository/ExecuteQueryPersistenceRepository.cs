@@ -1,3 +1,4 @@
+using System.Threading;
 namespace EntityCache.Persistence.Repository
 {
     using EntityCache.Core.Repository;
@@ -65,5 +66,10 @@ namespace EntityCache.Persistence.Repository
         {
             return executeAsync(query, false, tranName);
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<List<string>>> executeAsync(string query, CancellationToken token, string tranName = null) => executeAsync(query, tranName);
+        public Task<List<List<string>>> executeAsync(string query, bool includeColumnNamesAsFirstRow, CancellationToken token, string tranName = null) => executeAsync(query, includeColumnNamesAsFirstRow, tranName);
+
     }
 }

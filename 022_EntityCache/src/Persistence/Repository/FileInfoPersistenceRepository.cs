@@ -1,3 +1,4 @@
+using System.Threading;
 namespace EntityCache.Persistence.Repository
 {
     using EntityCache.Business;
@@ -283,14 +284,19 @@ namespace EntityCache.Persistence.Repository
 
             public Task<List<Entities.FileInfo>> MapListAsync(string contextGuid, IEnumerable<FileInfoBusiness> source, List<Entities.FileInfo> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
-                return source.MapListAsync(contextGuid, this, destination, tranName, PacketParser.Mapping.MapperUtilities.MapTaskOptions.Default);
+                return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
             public Task<List<FileInfoBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.FileInfo> source, List<FileInfoBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
-                return source.MapListAsync(contextGuid, this, destination, tranName, PacketParser.Mapping.MapperUtilities.MapTaskOptions.Default);
+                return source.MapListAsync(contextGuid, this, destination, tranName);
 
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<FileInfoBusiness> GetAsync(string name, string subDirectory, FileManagement_Parts part, CancellationToken token, string tranName = null) => GetAsync(name, subDirectory, part, tranName);
+        public Task<List<FileInfoBusiness>> GetFilesByPartAsync(FileManagement_Parts part, CancellationToken token, string tranName = null) => GetFilesByPartAsync(part, tranName);
+
     }
 }

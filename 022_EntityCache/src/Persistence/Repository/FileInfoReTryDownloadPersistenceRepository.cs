@@ -279,5 +279,11 @@ namespace EntityCache.Persistence.Repository
             }
         }
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<FileInfoReTryDownloadBusiness>> GetAllForDownloadAsync(short tryCount, CancellationToken token, string tranName = null) => GetAllForDownloadAsync(tryCount, tranName);
+        public Task<FileInfoReTryDownloadBusiness> GetAsync(string name, string subDirectory, FileManagement_Parts part, CancellationToken token, string tranName = null) => GetAsync(name, subDirectory, part, tranName);
+        public Task<List<FileInfoReTryDownloadBusiness>> GetFilesByPartAsync(FileManagement_Parts part, CancellationToken token, string tranName = null) => GetFilesByPartAsync(part, tranName);
+
     }
 }

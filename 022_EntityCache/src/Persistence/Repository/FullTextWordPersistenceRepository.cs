@@ -7,6 +7,7 @@ using SQLite;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using EntityCache.Business.Indexes;
 
 namespace EntityCache.Persistence.Repository
 {

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;
@@ -268,5 +269,10 @@ namespace EntityCache.Persistence.Repository
 
         public override IItemAsyncMapper<Gps, GPSBusiness> MapFromDatabase => Mapper;
         public override IItemAsyncMapper<GPSBusiness, Gps> MapToDatabase => Mapper;
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<GPSBusiness>> GetAllNotSentAsync(int count, CancellationToken token, string tranName = null) => GetAllNotSentAsync(count, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAllAsync(IEnumerable<Guid> res, short MaxTryCount, CancellationToken token, string tranName = null) => RemoveAllAsync(res, MaxTryCount, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;
@@ -184,5 +185,9 @@ namespace EntityCache.Persistence.Repository
 
         public override IItemAsyncMapper<HyperLink, HyperLinkBusiness> MapFromDatabase => Mapper;
         public override IItemAsyncMapper<HyperLinkBusiness, HyperLink> MapToDatabase => Mapper;
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<HyperLinkBusiness>> GetByCategoryAsync(string category, int top, bool? status, CancellationToken token, string tranName = null) => GetByCategoryAsync(category, top, status, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;
@@ -261,5 +262,12 @@ namespace EntityCache.Persistence.Repository
                         tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public string Get(string key, CancellationToken token, string tranName = null) => Get(key, tranName);
+        public Task<string> GetAsync(string key, CancellationToken token, string tranName = null) => GetAsync(key, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(string name, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(name, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(string name, string value, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(name, value, tryCount, tranName);
+
     }
 }

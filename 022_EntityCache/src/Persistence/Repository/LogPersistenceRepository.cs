@@ -304,6 +304,12 @@ namespace EntityCache.Persistence.Repository
         public override IItemAsyncMapper<Log,LogBusiness> MapFromDatabase => Mapper;
 
         public override IItemAsyncMapper<LogBusiness, Log> MapToDatabase => Mapper;
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<LogBusiness>> GetAllAsync(LogPartEnum part, bool? status, CancellationToken token, string tranName = null) => GetAllAsync(part, status, tranName);
+        public Task<IEnumerable<LogBusiness>> GetAllWithOutCacheAsync(bool? status, CancellationToken token, string tranName = null) => GetAllWithOutCacheAsync(status, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAllByDateAsync(DateTime Date, short tryCount, CancellationToken token, string tranName = null) => RemoveAllByDateAsync(Date, tryCount, tranName);
+
     }
 
 

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities;
@@ -170,6 +171,10 @@ namespace EntityCache.Persistence.Repository
         public override IItemAsyncMapper<Naghz, NaghzBusiness> MapFromDatabase => Mapper;
 
         public override IItemAsyncMapper<NaghzBusiness, Naghz> MapToDatabase => Mapper;
+
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<NaghzBusiness> GetAsync(CancellationToken token, string tranName = null) => GetAsync(tranName);
 
     }
 

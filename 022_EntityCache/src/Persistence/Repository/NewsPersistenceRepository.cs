@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
@@ -301,5 +302,11 @@ namespace EntityCache.Persistence.Repository
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<NewsBusiness>> GetAllByTypeAsync(NewsType type, bool? status, CancellationToken token, string tranName = null) => GetAllByTypeAsync(type, status, tranName);
+        public Task<IEnumerable<NewsBusiness>> GetAllByTypeCategoryAsync(NewsType type, string category, bool? status, CancellationToken token, string tranName = null) => GetAllByTypeCategoryAsync(type, category, status, tranName);
+        public Task<IEnumerable<NewsBusiness>> GetByCategoryAsync(string category, bool? status, CancellationToken token, string tranName = null) => GetByCategoryAsync(category, status, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.OrderDepot;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
@@ -235,5 +236,9 @@ namespace EntityCache.Persistence.Repository
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<OrderAbadBusiness>> GetAsync(Guid DetailGuid, Document OrderType, CancellationToken token, string tranName = null) => GetAsync(DetailGuid, OrderType, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
 using EntityCache.Entities.Details;
@@ -296,9 +297,9 @@ namespace EntityCache.Persistence.Repository
                     line = 10;
                     // The Set...Async calls all pass EnSystem.First. Product is set before V2Qt,
                     // Quantity and Price, so those later values apply to the stored product.
-                    await destination.SetProductGuidAsync(PacketParser.Entities.EnSystem.First, source.ProductGuid);
+                    await destination.SetProductGuidAsync(source.ProductGuid, PacketParser.Entities.EnSystem.First);
                     line = 11;
-                    await destination.SetV2QtAsync(PacketParser.Entities.EnSystem.First, source.V2Qt);
+                    await destination.SetV2QtAsync(PacketParser.Entities.EnSystem.First, (decimal?)source.V2Qt);
                     await destination.SetQuantityAsync(PacketParser.Entities.EnSystem.First, source.Quantity);
                     line = 12;
                     await destination.SetPriceAsync(PacketParser.Entities.EnSystem.First, source.Price);
@@ -392,5 +393,10 @@ namespace EntityCache.Persistence.Repository
         }
 
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task GetAllAsync(OrderBusiness order, CancellationToken token, string tranName = null) => GetAllAsync(order, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid MasterGuid, PacketParser.Entities.Document factorType, CancellationToken token, string tranName = null) => RemoveAsync(MasterGuid, factorType, tranName);
+
     }
 }

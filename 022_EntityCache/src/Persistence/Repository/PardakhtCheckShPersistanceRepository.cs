@@ -249,5 +249,9 @@ namespace EntityCache.Persistence.Repository
             }
         }
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<PardakhtCheckShBusiness> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
+
     }
 }

@@ -856,7 +856,7 @@ namespace EntityCache.Persistence.Repository
                 }
                 catch (Exception e)
                 {
-                    Log.Error(e, "");
+                    Serilog.Log.Error(e, "");
                 }
             }
 
@@ -1071,5 +1071,20 @@ namespace EntityCache.Persistence.Repository
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task Add2CacheAsync(PardakhtBusiness item, CancellationToken token, string tranName = null) => Add2CacheAsync(item, tranName);
+        public Task ClearCachedAsync(CancellationToken token, string tranName = null) => ClearCachedAsync(tranName);
+        public Task ClearCachedItemAsync(Guid guid, CancellationToken token, string tranName = null) => ClearCachedItemAsync(guid, tranName);
+        public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName = null) => DbCountAsync(status, tranName);
+        public Task<List<PardakhtBusiness>> GetAllNotSentAsync(CancellationToken token, string tranName = null) => GetAllNotSentAsync(tranName);
+        public Task<PardakhtBusiness> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
+        public Task<PardakhtReportBusiness> GetReportAsync(Guid guid, CancellationToken token, string tranName = null) => GetReportAsync(guid, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(item, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(PardakhtBusiness item, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, tryCount, tranName);
+        public Task<PardakhtBusiness> GetFromDbAsync(Guid guid, CancellationToken token, string tranName = null) => GetFromDbAsync(guid, tranName);
+        public Task<Guid> Id2ToGuidAsync(int id2, CancellationToken token, string tranName = null) => Id2ToGuidAsync(id2, tranName);
+        public Task<int> NextId2Async(CancellationToken token, string tranName = null) => NextId2Async(tranName);
+
     }
 }

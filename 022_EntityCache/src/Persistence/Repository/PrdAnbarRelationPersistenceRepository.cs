@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
 using EntityCache.Entities.Anbar;
@@ -493,6 +494,15 @@ namespace EntityCache.Persistence.Repository
                 return MapperUtilities.MapListAsync<PrdAnbarRelation, PrdAnbarRelationBusiness>(source, contextGuid, this, destination, tranName, 20);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<Models.Accounting.Prd.ProductOrderPointModel>> GetAllProductOrderpointsAsync(CancellationToken token, string tranName = null) => GetAllProductOrderpointsAsync(tranName);
+        public Task<List<PrdAnbarRelationBusiness>> GetAnbarRelationsAsync(Guid? prdGuid, Guid? dptGuid, CancellationToken token, string tranName = null) => GetAnbarRelationsAsync(prdGuid, dptGuid, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAnbarRelationsAsync(IEnumerable<Guid> prdGuids, short tryCount, CancellationToken token, string tranName = null) => RemoveAnbarRelationsAsync(prdGuids, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(PrdAnbarRelationBusiness item, bool updateAmount, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, updateAmount, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<PrdAnbarRelationBusiness> items, bool updateAmount, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(items, updateAmount, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> UpdateAccountAsync(ProductsChanges prd, bool rollback, short tryCount, CancellationToken token, string tranName = null) => UpdateAccountAsync(prd, rollback, tryCount, tranName);
+
     }
 
 }

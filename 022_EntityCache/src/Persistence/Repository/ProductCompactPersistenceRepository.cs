@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;
@@ -418,5 +419,28 @@ namespace EntityCache.Persistence.Repository
             get => this.Mapper;
         }
 
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<ProductCompactBusiness>> GetAllAsync(bool? status, CancellationToken token, string tranName = null) => GetAllAsync(status, tranName);
+        public Task<ProductCompactBusiness> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
+        public Task<IEnumerable<ProductPriceReportBusiness>> GetAllProductPriceModelAsync(int refId, bool isKardexMeyar, CancellationToken token, string tranName = null) => GetAllProductPriceModelAsync(refId, isKardexMeyar, tranName);
+        public Task<ProductCompactBusiness> GetAsync(Guid? depotGuid, string code, bool status, CancellationToken token, string tranName = null) => GetAsync(depotGuid, code, status, tranName);
+        public Task<IEnumerable<ProductCompactBusiness>> GetLast20Async(CancellationToken token, string tranName = null) => GetLast20Async(tranName);
+        public Task<IEnumerable<ProductCompactBusiness>> GetVariationProductAsync(Guid prdGuid, CancellationToken token, string tranName = null) => GetVariationProductAsync(prdGuid, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<bool>> HasOtherPicImageAsync(string fileName, CancellationToken token, string tranName = null) => HasOtherPicImageAsync(fileName, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<bool>> HasPicImageAsync(string fileName, CancellationToken token, string tranName = null) => HasPicImageAsync(fileName, tranName);
+        public Task<int> IncreasPricesAsync(ProductSetSellPricesIncrease sellPrices, Guid GuidGroup, short tryCount, CancellationToken token, string tranName = null) => IncreasPricesAsync(sellPrices, GuidGroup, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> UpdateGroupOfProductsAsync(List<Guid> lstprd, Guid groupGuid, short tryCount, CancellationToken token, string tranName = null) => UpdateGroupOfProductsAsync(lstprd, groupGuid, tryCount, tranName);
+
+        /// <summary>
+        /// The row type SQLite-net fills from the product queries, which needs a constructor
+        /// without arguments; the context comes from the ContextGuid column of each query.
+        /// </summary>
+        internal class ProductCompactBusinessWithEmptyConstructor : ProductCompactBusiness
+        {
+            public ProductCompactBusinessWithEmptyConstructor() : base(Guid.Empty.ToString())
+            {
+            }
+        }
     }
 }

@@ -358,5 +358,15 @@ namespace EntityCache.Persistence.Repository
         public override IItemAsyncMapper<ProductGroup, PrdGroupBusiness> MapFromDatabase => Mapper;
 
         public override IItemAsyncMapper<PrdGroupBusiness, ProductGroup> MapToDatabase => Mapper;
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<PrdGroupBusiness> GetAsync(long fullCode, CancellationToken token, string tranName = null) => GetAsync(fullCode, tranName);
+        public Task<PrdGroupBusiness> GetAsync(string name, CancellationToken token, string tranName = null) => GetAsync(name, tranName);
+        public Task<IEnumerable<PrdGroupBusiness>> GetChildrenAsync(Guid parentGuid, CancellationToken token, string tranName = null) => GetChildrenAsync(parentGuid, tranName);
+        public Task<IEnumerable<PrdGroupBusiness>> GetListByGrpNameAsync(string name, CancellationToken token, string tranName = null) => GetListByGrpNameAsync(name, tranName);
+        public Task<long> GetNextCodeAsync(Guid parent, CancellationToken token, string tranName = null) => GetNextCodeAsync(parent, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<bool>> HasImageAsync(string fileName, CancellationToken token, string tranName = null) => HasImageAsync(fileName, tranName);
+        public void ResetCache(CancellationToken token, string tranName = null) => ResetCache(tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -726,5 +727,11 @@ namespace EntityCache.Persistence.Repository
         }
 
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<ProductBusiness> GetByIdProductAsync(string idProduct, CancellationToken token, string tranName = null) => GetByIdProductAsync(idProduct, tranName);
+        public Task<ProductBusiness> GetFromDatabaseAsync(Guid guid, CancellationToken token, string tranName = null) => GetFromDatabaseAsync(guid, tranName);
+        public Task<List<ProductBusiness>> GetVariationProductAsync(Guid prdGuid, CancellationToken token, string tranName = null) => GetVariationProductAsync(prdGuid, tranName);
+
     }
 }

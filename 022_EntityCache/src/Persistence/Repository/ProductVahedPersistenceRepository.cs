@@ -1,3 +1,4 @@
+using System.Threading;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -199,5 +200,9 @@ namespace EntityCache.Persistence.Repository
 
 
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<PrdVahedBusiness> GetAsync(string name, CancellationToken token, string tranName = null) => GetAsync(name, tranName);
+
     }
 }

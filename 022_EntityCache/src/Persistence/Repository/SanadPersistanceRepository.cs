@@ -633,5 +633,25 @@ using EntityCache.Repository;
             }
 
             #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<Guid> AsId_To_AsGuidAsync(int asId, Document asType, CancellationToken token, string tranName = null) => AsId_To_AsGuidAsync(asId, asType, tranName);
+        public Task<ReturnedSaveFuncInfo> ChangeSanadNoAsync(List<int> oldSanadNo, int newSanadNo, string description, DateTime date, CancellationToken token, string tranName = null) => ChangeSanadNoAsync(oldSanadNo, newSanadNo, description, date, tranName);
+        public Task<ReturnedSaveFuncInfo> ChangeSanadStatusAsync(string sansdNos, SanadSt st, short tryCount, CancellationToken token, string tranName = null) => ChangeSanadStatusAsync(sansdNos, st, tryCount, tranName);
+        public Task<bool> CheckGhestAsync(Guid sanadGuid, CancellationToken token, string tranName = null) => CheckGhestAsync(sanadGuid, tranName);
+        public Task<IEnumerable<SanadReportBusiness>> GetAllAsync(SanadFilter filter, CancellationToken token, string tranName = null) => GetAllAsync(filter, tranName);
+        public Task<SanadBusiness> GetAsync(Guid SanadGuid, Document SanadType, bool LoadDets, CancellationToken token, string traName = null) => GetAsync(SanadGuid, SanadType, LoadDets, traName);
+        public Task<SanadBusiness> GetAsync(int sanadNo, CancellationToken token, string tranName = null) => GetAsync(sanadNo, tranName);
+        public Task<decimal> GetBeforeAccountAsync(Guid tafsilGuid, Guid asGuid, Document asType, CancellationToken token, string tranName = null) => GetBeforeAccountAsync(tafsilGuid, asGuid, asType, tranName);
+        public Task<SanadBusiness> GetFromDbAsync(Guid sanadGuid, Document sanadType, CancellationToken token, string tranName = null) => GetFromDbAsync(sanadGuid, sanadType, tranName);
+        public Task<int> GetSanadNoByGuidAsync(Guid Guid, CancellationToken token, string tranName = null) => GetSanadNoByGuidAsync(Guid, tranName);
+        public Task<SanadSt> GetSanadStByGuidTypeAsync(Guid SanadGuid, Document SanadType, CancellationToken token, string traName = null) => GetSanadStByGuidTypeAsync(SanadGuid, SanadType, traName);
+        public Task<SanadSt> GetSanadStBySanadNoAsync(int SanadNO, CancellationToken token, string tranName = null) => GetSanadStBySanadNoAsync(SanadNO, tranName);
+        public Task<List<MoeinTafsilReportModel>> GetTafsilTajmeeReportAsync(DateTime date1, DateTime date2, string moeinCode1, string moeinCode2, string tafsilCode1, string tafsilCode2, CancellationToken token, string tranName = null) => GetTafsilTajmeeReportAsync(date1, date2, moeinCode1, moeinCode2, tafsilCode1, tafsilCode2, tranName);
+        public Task<bool> IsVSanadDetailAsync(int SanadNo, CancellationToken token, string tranName = null) => IsVSanadDetailAsync(SanadNo, tranName);
+        public Task<int> NextIdAsync(CancellationToken token, string traName = null) => NextIdAsync(traName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid asGuid, Document asType, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(asGuid, asType, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SanadSortAsync(CancellationToken token, string tranName = null) => SanadSortAsync(tranName);
+
         }
     }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
@@ -343,5 +344,12 @@ namespace EntityCache.Persistence.Repository
         #endregion
 
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<ReturnedSaveFuncInfo> DeleteBySanadNoAsync(int SanadNo, Guid item, short tryCount, CancellationToken token, string tranName = null) => DeleteBySanadNoAsync(SanadNo, item, tryCount, tranName);
+        public Task<List<Sanad_DetBusiness>> GetAllAsync(Guid SanadGuid, Document SanadType, Guid? MoeinGuid, Guid? TafsilGuid, CancellationToken token, string tranName = null) => GetAllAsync(SanadGuid, SanadType, MoeinGuid, TafsilGuid, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveListToSanadDetAsync(int SanadGuid, Document SanadType, List<Sanad_DetBusiness> lst, Guid SanadMoeinGuid, Guid SanadTafsilGuid, short tryCount, CancellationToken token, string tranName = null) => SaveListToSanadDetAsync(SanadGuid, SanadType, lst, SanadMoeinGuid, SanadTafsilGuid, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<Sanad_DetBusiness> items, SanadBusiness master, CancellationToken token, string tranName = null) => SaveRangeAsync(items, master, tranName);
+
     }
 }

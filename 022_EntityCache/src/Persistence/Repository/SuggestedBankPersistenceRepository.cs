@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
@@ -145,5 +146,9 @@ namespace EntityCache.Persistence.Repository
 
 
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<SuggestedBankBusiness> GetAsync(string name, CancellationToken token, string tranName = null) => GetAsync(name, tranName);
+
     }
 }

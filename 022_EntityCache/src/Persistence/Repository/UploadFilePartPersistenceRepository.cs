@@ -1,3 +1,4 @@
+using System.Threading;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -553,5 +554,19 @@ namespace EntityCache.Persistence.Repository
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<byte[]> GetBytesAsync(Guid guid, CancellationToken token, string traName = null) => GetBytesAsync(guid, traName);
+        public Task<Guid> GetFileIdAsync(Guid filePart, CancellationToken token, string traName = null) => GetFileIdAsync(filePart, traName);
+        public Task<List<string>> GetFileOrderAsync(Guid fileId, CancellationToken token, string traName = null) => GetFileOrderAsync(fileId, traName);
+        public Task<IEnumerable<UploadFilePartBusiness>> GetLastFilePartAsync(int top, bool? status, CancellationToken token, string traName = null) => GetLastFilePartAsync(top, status, traName);
+        public Task<int> GetPartSentCountAsync(Guid fileId, CancellationToken token, string traName = null) => GetPartSentCountAsync(fileId, traName);
+        public Task<int> GetTotalPartCountAsync(Guid fileId, CancellationToken token, string traName = null) => GetTotalPartCountAsync(fileId, traName);
+        public Task<ReturnedSaveFuncInfo> RemoveAllAsync(Guid fileid, short tryCount, CancellationToken token, string tranName = null) => RemoveAllAsync(fileid, tryCount, tranName);
+        public Task ResetSentAsync(Guid fileId, short tryCount, CancellationToken token, string tranName = null) => ResetSentAsync(fileId, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(UploadFilePartBusiness item, byte[] bytes, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, bytes, tryCount, tranName);
+        public Task SetRetryAsync(DateTime addMinutes, Guid guid, CancellationToken token, string traName = null) => SetRetryAsync(addMinutes, guid, traName);
+        public Task<ReturnedSaveFuncInfo> SetSentAsync(Guid filePart, short tryCount, CancellationToken token, string tranName = null) => SetSentAsync(filePart, tryCount, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
@@ -49,7 +50,7 @@ namespace EntityCache.Persistence.Repository
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, $"IsDisposed:{IsDisposed}");
+                    Serilog.Log.Error(ex, $"IsDisposed:{IsDisposed}");
                     return null;
                 }
             }
@@ -67,7 +68,7 @@ namespace EntityCache.Persistence.Repository
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, "");
+                    Serilog.Log.Error(ex, "");
                     return null;
                 }
             }
@@ -86,7 +87,7 @@ namespace EntityCache.Persistence.Repository
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, "");
+                    Serilog.Log.Error(ex, "");
                     // A failed count is reported as not complete, so callers never take an error
                     // for a finished upload.
                     return false;
@@ -113,7 +114,7 @@ namespace EntityCache.Persistence.Repository
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Serilog.Log.Error(ex, "");
             }
         }
 
@@ -161,7 +162,7 @@ namespace EntityCache.Persistence.Repository
                 {
                     // A failure partway through is only logged, so the returned object may have
                     // some fields copied and others left as they were.
-                    Log.Error(ex, "");
+                    Serilog.Log.Error(ex, "");
                 }
                 return destination;
             }
@@ -193,7 +194,7 @@ namespace EntityCache.Persistence.Repository
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, "");
+                    Serilog.Log.Error(ex, "");
                 }
                 return destination;
             }
@@ -210,5 +211,11 @@ namespace EntityCache.Persistence.Repository
         }
 
         #endregion mapper class
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<UploadFileBusiness> GetAsync(long crc, CancellationToken token, string traName = null) => GetAsync(crc, traName);
+        public Task<UploadFileBusiness> GetByFileIdAsync(Guid fileid, CancellationToken token, string traName = null) => GetByFileIdAsync(fileid, traName);
+        public Task<bool> IsSentCompleteAsync(Guid fileId, CancellationToken token, string traName = null) => IsSentCompleteAsync(fileId, traName);
+
     }
 }

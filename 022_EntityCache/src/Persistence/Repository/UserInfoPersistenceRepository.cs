@@ -254,7 +254,7 @@ namespace EntityCache.Persistence.Repository
                     UserInformationBusiness user = Json.FromJson<UserInformationBusiness>(source.UserData);
                     user.UserName = source.Username;
                     if (destination != null)
-                        await BusinessMappers.UserInformationMapper.Instance.MapAsync(contextGuid, user, destination);
+                        await Mapping.BusinessMappers.UserInformationMapper.Instance.MapAsync(contextGuid, user, destination);
                     else
                         destination = user;
                 }
@@ -280,5 +280,11 @@ namespace EntityCache.Persistence.Repository
         }
 
         #endregion mapper class
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<UserInformationBusiness> GetAsync(CancellationToken token, string traName = null) => GetAsync(traName);
+        public Task<UserInformationBusiness> GetByCredentialAsync(string username, string password, CancellationToken token, string traName = null) => GetByCredentialAsync(username, password, traName);
+        public Task<ReturnedSaveFuncInfo> UpdateAsync(UserInformationBusiness item, string username, string password, short tryCount, CancellationToken token, string tranName = null) => UpdateAsync(item, username, password, tryCount, tranName);
+
     }
 }

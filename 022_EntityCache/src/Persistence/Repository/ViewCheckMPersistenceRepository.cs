@@ -360,6 +360,24 @@ namespace EntityCache.Persistence.Repository
                 return MapperUtilities.MapListAsync<ViewCheckM, ViewCheckMBusiness>(source, contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName = null) => GetAllNotSentAsync(tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<int>> BargashtZadanAsync(List<ViewCheckMBusiness> checkList, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => BargashtZadanAsync(checkList, dateM, sanadNo, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<int>> Bargashty2GhablAsync(List<ViewCheckMBusiness> checkList, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => Bargashty2GhablAsync(checkList, dateM, sanadNo, tranName);
+        public Task<ReturnedSaveFuncInfo> Batel2MojoodAsync(List<ViewCheckMBusiness> checkList, CancellationToken token, string tranName = null) => Batel2MojoodAsync(checkList, tranName);
+        public Task<bool> CheckMA2re_ISEnteghaliAsync(Guid guid, CancellationToken token, string tranName = null) => CheckMA2re_ISEnteghaliAsync(guid, tranName);
+        public Task<ReturnedSaveFuncInfo> EbtalAsync(List<ViewCheckMBusiness> checkList, CancellationToken token, string tranName = null) => EbtalAsync(checkList, tranName);
+        public Task<ReturnedSaveFuncInfo> ElamTahvilAsync(List<ViewCheckMBusiness> checkList, CancellationToken token, string tranName = null) => ElamTahvilAsync(checkList, tranName);
+        public Task<IEnumerable<ViewCheckMBusiness>> GetAllAsync(ENUMCheck? status, Guid? pardazandeGuid, DateTime? dateSarresid1, DateTime? dateSarresid2, CancellationToken token, string tranName = null) => GetAllAsync(status, pardazandeGuid, dateSarresid1, dateSarresid2, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<int>> Naghd2MojoodAsync(List<ViewCheckMBusiness> checkList, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => Naghd2MojoodAsync(checkList, dateM, sanadNo, tranName);
+        public Task<ReturnedSaveFuncInfo> NaghdKardanAsync(List<ViewCheckMBusiness> checkList, Guid guid, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => NaghdKardanAsync(checkList, guid, dateM, sanadNo, tranName);
+        public Task<ReturnedSaveFuncInfo> OdatBargashtiAsync(List<ViewCheckMBusiness> checkList, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => OdatBargashtiAsync(checkList, dateM, sanadNo, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<int>> Vagozar2MojoodAsync(List<ViewCheckMBusiness> checkList, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => Vagozar2MojoodAsync(checkList, dateM, sanadNo, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<int>> VagozarKardanAsync(List<ViewCheckMBusiness> checkList, Guid guid, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => VagozarKardanAsync(checkList, guid, dateM, sanadNo, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<int>> Vosol2VagozarAsync(List<ViewCheckMBusiness> checkList, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => Vosol2VagozarAsync(checkList, dateM, sanadNo, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<int>> VosolKardanAsync(List<ViewCheckMBusiness> checkList, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => VosolKardanAsync(checkList, dateM, sanadNo, tranName);
+
     }
 
 }

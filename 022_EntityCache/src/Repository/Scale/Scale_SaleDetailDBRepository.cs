@@ -3,6 +3,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Caching;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Mapping;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Scale;
 using PacketParser.EventArgs;

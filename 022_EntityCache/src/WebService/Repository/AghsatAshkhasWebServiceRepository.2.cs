@@ -18,7 +18,7 @@ namespace EntityCache.WebService.Repository
     /// </summary>
     public class AghsatAshkhasWebServiceRepository : WebServiceRepository<Business.Accounting.Aghsat.AghsatMBusiness>, IDisposable
     {
-        public string ContextGuid => dmg.ContextGuid;
+        public string ContextGuid => Cache.ContextGuid;
         /// <summary>
         /// This event is static, so listeners hear sync completion from every instance, and Dispose
         /// of any one instance clears all listeners.
@@ -34,11 +34,11 @@ namespace EntityCache.WebService.Repository
             try
             {
 
-                dmg = cache;
-                dmg.Context.WebAghsatAshkhas.OnReadResponse += AghsatAshkhasInstance_OnReadResponse;
-                dmg.Context.WebAghsatAshkhas.OnSync += AghsatAshkhasInstance_OnSync;
-                dmg.Context.WebAghsatAshkhas.OnDeletedRequest += AghsatAshkhasInstance_OnDeletedRequest;
-                dmg.Context.WebAghsatAshkhas.OnSaveRequest += WebAghsatAshkhas_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.WebAghsatAshkhas.OnReadResponse += AghsatAshkhasInstance_OnReadResponse;
+                Cache.Context.WebAghsatAshkhas.OnSync += AghsatAshkhasInstance_OnSync;
+                Cache.Context.WebAghsatAshkhas.OnDeletedRequest += AghsatAshkhasInstance_OnDeletedRequest;
+                Cache.Context.WebAghsatAshkhas.OnSaveRequest += WebAghsatAshkhas_OnSaveRequest;
             }
             catch (Exception exception)
             {
@@ -71,7 +71,7 @@ namespace EntityCache.WebService.Repository
                 }
                 // All per-record responses go in one packet after the loop, so if any earlier step
                 // throws, nothing is sent for the records already saved.
-                await dmg.SendData(WebAghsatAshkhas.GenerateSaveResponse(responses));
+                await Cache.SendData(WebAghsatAshkhas.GenerateSaveResponse(responses));
             }
             catch (Exception exception)
             {
@@ -86,12 +86,12 @@ namespace EntityCache.WebService.Repository
                 // Repeat calls return here, so the handlers are unsubscribed only once.
                 if (IsDisposed)
                     return;
-                if (dmg.Context.WebAghsatAshkhas != null)
+                if (Cache.Context.WebAghsatAshkhas != null)
                 {
-                    dmg.Context.WebAghsatAshkhas.OnSaveRequest -= WebAghsatAshkhas_OnSaveRequest;
-                    dmg.Context.WebAghsatAshkhas.OnReadResponse -= AghsatAshkhasInstance_OnReadResponse;
-                    dmg.Context.WebAghsatAshkhas.OnSync -= AghsatAshkhasInstance_OnSync;
-                    dmg.Context.WebAghsatAshkhas.OnDeletedRequest -= AghsatAshkhasInstance_OnDeletedRequest;
+                    Cache.Context.WebAghsatAshkhas.OnSaveRequest -= WebAghsatAshkhas_OnSaveRequest;
+                    Cache.Context.WebAghsatAshkhas.OnReadResponse -= AghsatAshkhasInstance_OnReadResponse;
+                    Cache.Context.WebAghsatAshkhas.OnSync -= AghsatAshkhasInstance_OnSync;
+                    Cache.Context.WebAghsatAshkhas.OnDeletedRequest -= AghsatAshkhasInstance_OnDeletedRequest;
                 }
                 ClientSyncDoneResponse = null;
                 base.Dispose();
@@ -110,27 +110,27 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(dmg.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ");
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.AghsatAshkhas);
                 if (e.ConnectionData == null)
                 {
-                    Entities.WebErrorLog.Instance.Warning($"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} received but data is null!");
+                    PacketParser.Entities.WebErrorLog.Instance.Warning($"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} received but data is null!");
                     return;
                 }
                 if (e.ConnectionData?.Any() != true)
                 {
-                    Entities.WebErrorLog.Instance.Warning($"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} received but data is empty!");
+                    PacketParser.Entities.WebErrorLog.Instance.Warning($"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} received but data is empty!");
                     return;
                 }
 
-                (await Business.Accounting.Aghsat.AghsatMBusiness.DeleteRangeAsync(dmg.ContextGuid, e.ConnectionData)).throwExceptionIfError();
+                (await Business.Accounting.Aghsat.AghsatMBusiness.DeleteRangeAsync(Cache.ContextGuid, e.ConnectionData)).throwExceptionIfError();
                 // PacketManager is given the part, total parts and packet reference, and only when
                 // it returns true is the delete confirmation sent, so one response goes out per
                 // batch rather than one per part.
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
-                    var packet = Sync.GenerateDeleteResponse(EntityPart.AnbarGhataBusiness, e.PartitionId);
-                    await dmg.SendData(packet);
-                    Business.LogBusiness.CreateLog(dmg.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} Send SyncDone ");
+                    var packet = Sync.GenerateDeleteResponse(EntityPart.AghsatAshkhas, e.PartitionId);
+                    await Cache.SendData(packet);
+                    Business.LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnDeletedRequest)} Send SyncDone ", "", LogPartEnum.AghsatAshkhas);
                 }
             }
             catch (Exception exception)
@@ -148,12 +148,12 @@ namespace EntityCache.WebService.Repository
 
             try
             {
-                Business.LogBusiness.CreateLog(dmg.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnSync)} with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ");
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnSync)} with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.AghsatAshkhas);
                 line = 1;
                 if (e.ConnectionData == null)
                 {
                     line = 2;
-                    Entities.WebErrorLog.Instance.Warning("AghsatAshkhas sync received but data is null!");
+                    PacketParser.Entities.WebErrorLog.Instance.Warning("AghsatAshkhas sync received but data is null!");
                     line = 3;
                     return;
                 }
@@ -161,7 +161,7 @@ namespace EntityCache.WebService.Repository
                 if (e.ConnectionData?.Any() != true)
                 {
                     line = 5;
-                    Entities.WebErrorLog.Instance.Warning("AghsatAshkhas sync received but data is empty!");
+                    PacketParser.Entities.WebErrorLog.Instance.Warning("AghsatAshkhas sync received but data is empty!");
                     return;
                 }
                 line = 10;
@@ -171,7 +171,7 @@ namespace EntityCache.WebService.Repository
                 var business = await AghsatMMapper.Instance.MapListAsync(e.Connection.Context.Guid, packetData, new System.Collections.Generic.List<EntityCache.Business.Accounting.Aghsat.AghsatMBusiness>(), "");
                 // Records go on to the server only when this cache's source is Web; other sources
                 // save them locally only.
-                var send2Server = dmg.Source == Entities.ENSource.Web;
+                var send2Server = Cache.Source == PacketParser.Entities.ENSource.Web;
                 var result = await Business.Accounting.Aghsat.AghsatMBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.Eventual, business, send2Server);
                 line = 20;
                 // Once the connection is disposed or its token cancelled, the handler returns
@@ -191,10 +191,10 @@ namespace EntityCache.WebService.Repository
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
                     line = 31;
-                    var packet = Sync.GenerateSyncDone(EntityPart.AnbarGhataBusiness, e.PartitionId);
-                    await dmg.SendData(packet);
+                    var packet = Sync.GenerateSyncDone(EntityPart.AghsatAshkhas, e.PartitionId);
+                    await Cache.SendData(packet);
                     line = 35;
-                    Business.LogBusiness.CreateLog(dmg.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnSync)} Send SyncDone{e.ConnectionData?.Count} ");
+                    Business.LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(AghsatAshkhasInstance_OnSync)} Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.AghsatAshkhas);
                     ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
                 }
                 line = 40;
@@ -219,20 +219,20 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(dmg.ContextGuid, $"AghsatAshkhas_OnReadResponse with Count {e.ConnectionData?.Count} ");
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatAshkhas_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.AghsatAshkhas);
                 if (e.ConnectionData == null)
                 {
-                    Entities.WebErrorLog.Instance.Warning("AghsatAshkhas received but data is null!");
+                    PacketParser.Entities.WebErrorLog.Instance.Warning("AghsatAshkhas received but data is null!");
                     return;
                 }
                 if (e.ConnectionData?.Any() != true)
                 {
-                    Entities.WebErrorLog.Instance.Warning("AghsatAshkhas received but data is empty!");
+                    PacketParser.Entities.WebErrorLog.Instance.Warning("AghsatAshkhas received but data is empty!");
                     return;
                 }
 
                 var packetData = e.ConnectionData.ToList();
-                var send2Server = dmg.Source == Entities.ENSource.Web;
+                var send2Server = Cache.Source == PacketParser.Entities.ENSource.Web;
                 var cancellationToken = e.Connection.cancellationToken;
                 // A null list is passed here, where the sync handler passes a new empty list.
                 var business = await AghsatMMapper.Instance.MapListAsync(e.Connection.Context.Guid, packetData, null, "");

@@ -35,12 +35,12 @@ namespace EntityCache.WebService.Repository
             // handlers attached.
             try
             {
-                edv = cache;
+                Cache = cache;
 
-                edv.Context.WebAghsatAshkhas.OnReadResponse += AghsatAshkhasInstance_OnReadResponse;
-                edv.Context.WebAghsatAshkhas.OnSync += AghsatAshkhasInstance_OnSync;
-                edv.Context.WebAghsatAshkhas.OnDeletedRequest += AghsatAshkhasInstance_OnDeletedRequest;
-                edv.Context.WebAghsatAshkhas.OnSaveRequest += WebAghsatAshkhas_OnSaveRequest;
+                Cache.Context.WebAghsatAshkhas.OnReadResponse += AghsatAshkhasInstance_OnReadResponse;
+                Cache.Context.WebAghsatAshkhas.OnSync += AghsatAshkhasInstance_OnSync;
+                Cache.Context.WebAghsatAshkhas.OnDeletedRequest += AghsatAshkhasInstance_OnDeletedRequest;
+                Cache.Context.WebAghsatAshkhas.OnSaveRequest += WebAghsatAshkhas_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -95,7 +95,7 @@ namespace EntityCache.WebService.Repository
                 }
                 // All per-record results go out in one high-priority packet, including records
                 // that failed. An exception before this point sends no reply at all.
-                await edv.SendData(WebAghsatAshkhas.GenerateSaveResponse(responses), Priority.High);
+                await Cache.SendData(WebAghsatAshkhas.GenerateSaveResponse(responses), Priority.High);
                 
             }
             catch (Exception ex)
@@ -116,14 +116,14 @@ namespace EntityCache.WebService.Repository
                 
                 // The delete runs with no cancellation token, so closing the connection does not
                 // stop it.
-                var saveResultTotal = await AghsatMBusiness.DeleteRangeAsync(edv.ContextGuid,e.ConnectionData, default);
+                var saveResultTotal = await AghsatMBusiness.DeleteRangeAsync(Cache.ContextGuid,e.ConnectionData, default);
                 // On error this throws, and the delete-done reply is skipped.
                 saveResultTotal.throwExceptionIfError();
 
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
                     var syncDone = Sync.GenerateDeleteResponse(EntityPart.AghsatAshkhas, e.PartitionId);
-                    await edv.SendData(syncDone, Priority.High);
+                    await Cache.SendData(syncDone, Priority.High);
                 }
             }
             catch (Exception ex)
@@ -143,7 +143,7 @@ namespace EntityCache.WebService.Repository
                 }
                 var data = e.ConnectionData;
                 // Duplicate-key handling is on only when this cache runs as a client.
-                var duplicateKeyHandling = edv.Source == ENSource.Client;
+                var duplicateKeyHandling = Cache.Source == ENSource.Client;
                 var cancellationToken = e.Connection.cancellationToken;
                 var contextGuid = e.Connection.Context.Guid;
 
@@ -170,7 +170,7 @@ namespace EntityCache.WebService.Repository
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
                     var syncDone = Sync.GenerateSyncDone(EntityPart.AghsatAshkhas, e.PartitionId);
-                    await edv.SendData(syncDone, Priority.High);
+                    await Cache.SendData(syncDone, Priority.High);
 
                     ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
                 }
@@ -194,7 +194,7 @@ namespace EntityCache.WebService.Repository
                 }
 
                 var data = e.ConnectionData.ToList();
-                var duplicateKeyHandling = edv.Source == ENSource.Client;
+                var duplicateKeyHandling = Cache.Source == ENSource.Client;
                 var cancellationToken = e.Connection.cancellationToken;
 
                 var mappedData = await AghsatMMapper.Instance.MapListAsync(e.Connection.Context.Guid, data);
@@ -221,12 +221,12 @@ namespace EntityCache.WebService.Repository
                     return;
 
                 // Handlers are detached only if WebAghsatAshkhas still exists.
-                if (edv.Context.WebAghsatAshkhas != null)
+                if (Cache.Context.WebAghsatAshkhas != null)
                 {
-                    edv.Context.WebAghsatAshkhas.OnSaveRequest -= WebAghsatAshkhas_OnSaveRequest;
-                    edv.Context.WebAghsatAshkhas.OnReadResponse -= AghsatAshkhasInstance_OnReadResponse;
-                    edv.Context.WebAghsatAshkhas.OnSync -= AghsatAshkhasInstance_OnSync;
-                    edv.Context.WebAghsatAshkhas.OnDeletedRequest -= AghsatAshkhasInstance_OnDeletedRequest;
+                    Cache.Context.WebAghsatAshkhas.OnSaveRequest -= WebAghsatAshkhas_OnSaveRequest;
+                    Cache.Context.WebAghsatAshkhas.OnReadResponse -= AghsatAshkhasInstance_OnReadResponse;
+                    Cache.Context.WebAghsatAshkhas.OnSync -= AghsatAshkhasInstance_OnSync;
+                    Cache.Context.WebAghsatAshkhas.OnDeletedRequest -= AghsatAshkhasInstance_OnDeletedRequest;
                 }
 
                 // The event is static, so this drops the subscribers for every instance, not just

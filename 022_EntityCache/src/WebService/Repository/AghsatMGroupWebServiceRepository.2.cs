@@ -131,7 +131,7 @@ namespace EntityCache.WebService.Repository
 
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
-                    var r = ParserSynchronization.Sync.GenerateSyncDone(EntityPart.AghsatM_GroupBusiness, e.PartitionId, saveResult);
+                    var r = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.AghsatMGroup, e.PartitionId, saveResult);
                     await Cache.SendData(r, Priority.Worker).ConfigureAwait(false);
                 }
             }

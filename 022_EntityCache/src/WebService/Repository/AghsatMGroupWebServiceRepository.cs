@@ -27,10 +27,10 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                edv = cache;
-                edv.Context.AghsatMGroup.OnReadResponse += AghsatAshkhasInstance_OnReadResponse;
-                edv.Context.AghsatMGroup.OnSync += AghsatAshkhasInstance_OnSync;
-                edv.Context.AghsatMGroup.OnSaveRequest += AghsatM_GroupBusiness_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.AghsatMGroup.OnReadResponse += AghsatAshkhasInstance_OnReadResponse;
+                Cache.Context.AghsatMGroup.OnSync += AghsatAshkhasInstance_OnSync;
+                Cache.Context.AghsatMGroup.OnSaveRequest += AghsatM_GroupBusiness_OnSaveRequest;
             }
             catch (Exception exp)
             {
@@ -78,7 +78,7 @@ namespace EntityCache.WebService.Repository
                     }
                     // One response packet covers every record in the batch and is sent only after
                     // all saves have finished.
-                    await edv.SendData(WebAghsatMGroup.GenerateSaveResponse(responses), PacketParser.Entities.Priority.Near);
+                    await Cache.SendData(WebAghsatMGroup.GenerateSaveResponse(responses), PacketParser.Entities.Priority.Near);
                 }
                 catch (Exception exp)
                 {
@@ -97,7 +97,7 @@ namespace EntityCache.WebService.Repository
                     var connData = e.ConnectionData;
                     // Whether saved records are forwarded to the server depends on the source of
                     // the cache, not of the connection.
-                    bool send2Server = edv.Source == ENSource.Server;
+                    bool send2Server = Cache.Source == ENSource.Server;
                     var ashkhas = await AghsatMGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, connData, new System.Collections.Generic.List<AghsatM_GroupBusiness>());
 
                     var ret = await AghsatM_GroupBusiness.SaveRangeAsync(
@@ -116,7 +116,7 @@ namespace EntityCache.WebService.Repository
                     if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                     {
                         var syncDone = PacketParser.Entities.Sync.GenerateSyncDone(PacketParser.Entities.EntityPart.WebAghsatM_GROUP, e.PartitionId);
-                        await edv.SendData(syncDone, PacketParser.Entities.Priority.Near);
+                        await Cache.SendData(syncDone, PacketParser.Entities.Priority.Near);
                     }
                 }
                 catch (Exception exp)
@@ -137,7 +137,7 @@ namespace EntityCache.WebService.Repository
                 {
                     if (e.ConnectionData?.Any() != true) return;
                     var connData = e.ConnectionData.ToList();
-                    bool send2Server = edv.Source == ENSource.Server;
+                    bool send2Server = Cache.Source == ENSource.Server;
                     var ashkhas = await AghsatMGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, connData, new System.Collections.Generic.List<AghsatM_GroupBusiness>());
 
                     var ret = await AghsatM_GroupBusiness.SaveRangeAsync(
@@ -160,11 +160,11 @@ namespace EntityCache.WebService.Repository
             {
                 // A second Dispose returns at once.
                 if (IsDisposed) return;
-                if (edv.Context.AghsatMGroup != null)
+                if (Cache.Context.AghsatMGroup != null)
                 {
-                    edv.Context.AghsatMGroup.OnSaveRequest -= AghsatM_GroupBusiness_OnSaveRequest;
-                    edv.Context.AghsatMGroup.OnReadResponse -= AghsatAshkhasInstance_OnReadResponse;
-                    edv.Context.AghsatMGroup.OnSync -= AghsatAshkhasInstance_OnSync;
+                    Cache.Context.AghsatMGroup.OnSaveRequest -= AghsatM_GroupBusiness_OnSaveRequest;
+                    Cache.Context.AghsatMGroup.OnReadResponse -= AghsatAshkhasInstance_OnReadResponse;
+                    Cache.Context.AghsatMGroup.OnSync -= AghsatAshkhasInstance_OnSync;
                 }
                 // Base disposal runs only after the handlers are detached, so no new packet
                 // reaches this instance during teardown.

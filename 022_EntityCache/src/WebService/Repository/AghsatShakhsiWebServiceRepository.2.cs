@@ -27,13 +27,13 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                this.cache = cache;
+                this.Cache = cache;
                 // If subscribing throws, the error is only logged and the object is still built
                 // with some handlers missing.
-                this.cache.Context.WebAghsatShakhsi.OnReadResponse += AghsatShakhsiInstance_OnReadResponse;
-                this.cache.Context.WebAghsatShakhsi.OnSync += AghsatShakhsiInstance_OnSync;
-                this.cache.Context.WebAghsatShakhsi.OnDeletedRequest += AghsatShakhsiInstance_OnDeletedRequest;
-                this.cache.Context.WebAghsatShakhsi.OnSaveRequest += WebAghsatShakhsi_OnSaveRequest;
+                this.Cache.Context.WebAghsatShakhsi.OnReadResponse += AghsatShakhsiInstance_OnReadResponse;
+                this.Cache.Context.WebAghsatShakhsi.OnSync += AghsatShakhsiInstance_OnSync;
+                this.Cache.Context.WebAghsatShakhsi.OnDeletedRequest += AghsatShakhsiInstance_OnDeletedRequest;
+                this.Cache.Context.WebAghsatShakhsi.OnSaveRequest += WebAghsatShakhsi_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -79,7 +79,7 @@ namespace EntityCache.WebService.Repository
                     // One response packet covers the whole batch and goes out only after every
                     // item has been tried; an exception thrown earlier means no response is sent
                     // at all.
-                    await cache.SendData(WebAghsatShakhsi.GenerateSaveResponse(responses));
+                    await Cache.SendData(WebAghsatShakhsi.GenerateSaveResponse(responses));
                 }
                 catch (Exception ex)
                 {
@@ -93,23 +93,23 @@ namespace EntityCache.WebService.Repository
             try
             {
 
-                // Makes a second Dispose a no-op, which matters because cache is set to null
+                // Makes a second Dispose a no-op, which matters because Cache is set to null
                 // further down.
                 if (IsDisposed) return;
 
                 // If the WebAghsatShakhsi object has been replaced or cleared since construction,
                 // the handlers on the old object stay attached.
-                if (cache.Context.WebAghsatShakhsi != null)
+                if (Cache.Context.WebAghsatShakhsi != null)
                 {
-                    cache.Context.WebAghsatShakhsi.OnReadResponse -= AghsatShakhsiInstance_OnReadResponse;
-                    cache.Context.WebAghsatShakhsi.OnSync -= AghsatShakhsiInstance_OnSync;
-                    cache.Context.WebAghsatShakhsi.OnDeletedRequest -= AghsatShakhsiInstance_OnDeletedRequest;
-                    cache.Context.WebAghsatShakhsi.OnSaveRequest -= WebAghsatShakhsi_OnSaveRequest;
+                    Cache.Context.WebAghsatShakhsi.OnReadResponse -= AghsatShakhsiInstance_OnReadResponse;
+                    Cache.Context.WebAghsatShakhsi.OnSync -= AghsatShakhsiInstance_OnSync;
+                    Cache.Context.WebAghsatShakhsi.OnDeletedRequest -= AghsatShakhsiInstance_OnDeletedRequest;
+                    Cache.Context.WebAghsatShakhsi.OnSaveRequest -= WebAghsatShakhsi_OnSaveRequest;
                 }
 
                 // Clears subscribers added by any caller, not just this instance.
                 ClientSyncDoneResponse = null;
-                cache = null;
+                Cache = null;
                 base.Dispose();
             }
             catch (Exception ex)
@@ -124,7 +124,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.WebAghsatShakhsi);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.AghsatShakhsi);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsiInstance_OnDeletedRequest received but data is null!");
@@ -136,14 +136,14 @@ namespace EntityCache.WebService.Repository
                         WebErrorLog.Instance.Warning("AghsatShakhsiInstance_OnDeletedRequest received but data is empty!");
                         return;
                     }
-                    (await AghsatShBusiness.DeleteRangeAsync(cache.ContextGuid, e.ConnectionData)).throwExceptionIfError();
+                    (await AghsatShBusiness.DeleteRangeAsync(Cache.ContextGuid, e.ConnectionData)).throwExceptionIfError();
                     // PacketManager decides whether this part finishes the multi-part request, so
                     // the delete response goes out once for all parts rather than once per part.
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
-                        var packet = Sync.GenerateDeleteResponse(EntityPart.DeletedAghsat, e.PartitionId);
-                        await cache.SendData(packet);
-                        LogBusiness.CreateLog(cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest Send SyncDone ", "", LogPartEnum.WebAghsatShakhsi);
+                        var packet = Sync.GenerateDeleteResponse(EntityPart.AghsatShakhsi, e.PartitionId);
+                        await Cache.SendData(packet);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest Send SyncDone ", "", LogPartEnum.AghsatShakhsi);
                     }
                 }
                 catch (Exception ex)
@@ -162,7 +162,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(cache.ContextGuid, $"AghsatShakhsiInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.WebAghsatShakhsi);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.AghsatShakhsi);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi sync received but data is null!");
@@ -194,11 +194,11 @@ namespace EntityCache.WebService.Repository
                         return;
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
-                        // Sends EntityPart.DeletedAghsat, the same part used by the delete
+                        // Sends EntityPart.AghsatShakhsi, the same part used by the delete
                         // response.
-                        var packet = Sync.GenerateSyncDone(EntityPart.DeletedAghsat, e.PartitionId);
-                        await cache.SendData(packet);
-                        LogBusiness.CreateLog(cache.ContextGuid, $"AghsatShakhsiInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.WebAghsatShakhsi);
+                        var packet = Sync.GenerateSyncDone(EntityPart.AghsatShakhsi, e.PartitionId);
+                        await Cache.SendData(packet);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.AghsatShakhsi);
                         // Raised only after SyncDone is sent for the final part of a sync.
                         ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
                     }
@@ -220,7 +220,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(cache.ContextGuid, $"AghsatShakhsiInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.WebAghsatShakhsi);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.AghsatShakhsi);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi received but data is null!");

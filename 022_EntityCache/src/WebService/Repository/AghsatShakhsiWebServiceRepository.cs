@@ -25,11 +25,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                edv = cache;
-                edv.Context.WebAghsatShakhsi.OnReadResponse += AghsatShakhsiInstance_OnReadResponse;
-                edv.Context.WebAghsatShakhsi.OnSync += AghsatShakhsiInstance_OnSync;
-                edv.Context.WebAghsatShakhsi.OnDeletedRequest += AghsatShakhsiInstance_OnDeletedRequest;
-                edv.Context.WebAghsatShakhsi.OnSaveRequest += WebAghsatShakhsi_OnSaveRequest; ;
+                Cache = cache;
+                Cache.Context.WebAghsatShakhsi.OnReadResponse += AghsatShakhsiInstance_OnReadResponse;
+                Cache.Context.WebAghsatShakhsi.OnSync += AghsatShakhsiInstance_OnSync;
+                Cache.Context.WebAghsatShakhsi.OnDeletedRequest += AghsatShakhsiInstance_OnDeletedRequest;
+                Cache.Context.WebAghsatShakhsi.OnSaveRequest += WebAghsatShakhsi_OnSaveRequest; ;
             }
             catch (Exception exp)
             {
@@ -80,7 +80,7 @@ namespace EntityCache.WebService.Repository
                         });
                         ret.AddReturnedValue(res);
                     }
-                    await edv.SendData(WebAghsatShakhsi.GenerateSaveResponse(responses), PacketParser.Entities.Priority.Near);
+                    await Cache.SendData(WebAghsatShakhsi.GenerateSaveResponse(responses), PacketParser.Entities.Priority.Near);
                 }
                 catch (Exception exp)
                 {
@@ -94,17 +94,17 @@ namespace EntityCache.WebService.Repository
             try
             {
                 if (IsDisposed) return;
-                if (edv.Context.WebAghsatShakhsi != null)
+                if (Cache.Context.WebAghsatShakhsi != null)
                 {
-                    edv.Context.WebAghsatShakhsi.OnReadResponse -= AghsatShakhsiInstance_OnReadResponse;
-                    edv.Context.WebAghsatShakhsi.OnSync -= AghsatShakhsiInstance_OnSync;
-                    edv.Context.WebAghsatShakhsi.OnDeletedRequest -= AghsatShakhsiInstance_OnDeletedRequest;
-                    edv.Context.WebAghsatShakhsi.OnSaveRequest -= WebAghsatShakhsi_OnSaveRequest;
+                    Cache.Context.WebAghsatShakhsi.OnReadResponse -= AghsatShakhsiInstance_OnReadResponse;
+                    Cache.Context.WebAghsatShakhsi.OnSync -= AghsatShakhsiInstance_OnSync;
+                    Cache.Context.WebAghsatShakhsi.OnDeletedRequest -= AghsatShakhsiInstance_OnDeletedRequest;
+                    Cache.Context.WebAghsatShakhsi.OnSaveRequest -= WebAghsatShakhsi_OnSaveRequest;
                 }
-                // The handlers must be detached before edv is cleared, because detaching reads
-                // edv.Context.
+                // The handlers must be detached before Cache is cleared, because detaching reads
+                // Cache.Context.
                 ClientSyncDoneResponse = null;
-                edv = null;
+                Cache = null;
                 base.Dispose();
             }
             catch (Exception exp)
@@ -121,7 +121,7 @@ namespace EntityCache.WebService.Repository
                 {
                     // Logged before the null check. The null-conditional count keeps this line
                     // from throwing on null data.
-                    LogBusiness.CreateLog(edv.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest with Count {e.ConnectionData?.Count } Part:{e.Part} TotalPart:{e.TotalParts}  ");
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest with Count {e.ConnectionData?.Count } Part:{e.Part} TotalPart:{e.TotalParts}  ");
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsiInstance_OnDeletedRequest received but data is null!");
@@ -134,7 +134,7 @@ namespace EntityCache.WebService.Repository
                     }
 
                     // Deletion uses the cache's context guid, not the connection's.
-                    var res = await AghsatShBusiness.DeleteRangeAsync(edv.ContextGuid, e.ConnectionData);
+                    var res = await AghsatShBusiness.DeleteRangeAsync(Cache.ContextGuid, e.ConnectionData);
                     // An error result throws into the catch, so no delete response is sent for a
                     // failed deletion.
                     res.throwExceptionIfError();
@@ -143,8 +143,8 @@ namespace EntityCache.WebService.Repository
                         // Delete batches are answered with a delete response instead of sync-done.
                         // It is sent only when PacketManager returns true for this part.
                         var syncDone = PacketParser.Entities.Sync.GenerateDeleteResponse(EntityPart.WebAghsatShakhsi, e.PartitionId);
-                        await edv.SendData(syncDone, PacketParser.Entities.Priority.Near);
-                        LogBusiness.CreateLog(edv.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest Send SyncDone ");
+                        await Cache.SendData(syncDone, PacketParser.Entities.Priority.Near);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnDeletedRequest Send SyncDone ");
                     }
 
                 }
@@ -161,7 +161,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(edv.ContextGuid, $"AghsatShakhsiInstance_OnSync with Count {e.ConnectionData?.Count } Part:{e.Part} TotalPart:{e.TotalParts}  ");
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync with Count {e.ConnectionData?.Count } Part:{e.Part} TotalPart:{e.TotalParts}  ");
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi sync received but data is null!");
@@ -197,8 +197,8 @@ namespace EntityCache.WebService.Repository
                     if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                     {
                         var syncDone = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.WebAghsatShakhsi, e.PartitionId);
-                        await edv.SendData(syncDone, PacketParser.Entities.Priority.Near);
-                        LogBusiness.CreateLog(edv.ContextGuid, $"AghsatShakhsiInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ");
+                        await Cache.SendData(syncDone, PacketParser.Entities.Priority.Near);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ");
                         // Raised only after sync-done has been sent.
                         ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
 
@@ -217,7 +217,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(edv.ContextGuid, $"AghsatShakhsiInstance_OnReadResponse with Count {e.ConnectionData?.Count } ");
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"AghsatShakhsiInstance_OnReadResponse with Count {e.ConnectionData?.Count } ");
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("AghsatShakhsi received but data is null!");

@@ -19,7 +19,7 @@ namespace EntityCache.WebService.Repository
             {
                 Cache = cache;
             }
-            catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); }
+            catch (Exception ex) { PacketParser.Entities.WebErrorLog.Instance.StartLog(ex); }
         }
     }
 }

@@ -56,7 +56,7 @@ namespace EntityCache.WebService.Repository
             // client's event dispatch.
             try
             {
-                var _callingLogDetailBusiness = new CallingLogDetailBusiness(_client.ContextGuid); await _callingLogDetailBusiness.SaveAsync(Config.ProgramSender, default, "");
+                var _callingLogDetailBusiness = new CallingLogDetailBusiness(_client.ContextGuid); await _callingLogDetailBusiness.SaveAsync(EnSystem.WebService, default, "");
             }
             catch (Exception e)
             {
@@ -68,7 +68,7 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                var _callingLogDetailBusiness = new CallingLogDetailBusiness(_client.ContextGuid); await _callingLogDetailBusiness.SaveAsync(Config.ProgramSender, default, "");
+                var _callingLogDetailBusiness = new CallingLogDetailBusiness(_client.ContextGuid); await _callingLogDetailBusiness.SaveAsync(EnSystem.WebService, default, "");
             }
             catch (Exception e)
             {
@@ -80,7 +80,7 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                var _callingLogDetailBusiness = new CallingLogDetailBusiness(_client.ContextGuid); await _callingLogDetailBusiness.SaveAsync(Config.ProgramSender, default, "");
+                var _callingLogDetailBusiness = new CallingLogDetailBusiness(_client.ContextGuid); await _callingLogDetailBusiness.SaveAsync(EnSystem.WebService, default, "");
             }
             catch (Exception e)
             {
@@ -92,7 +92,7 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                var _callingLogDetailBusiness = new CallingLogDetailBusiness(_client.ContextGuid); await _callingLogDetailBusiness.SaveAsync(Config.ProgramSender, default, "");
+                var _callingLogDetailBusiness = new CallingLogDetailBusiness(_client.ContextGuid); await _callingLogDetailBusiness.SaveAsync(EnSystem.WebService, default, "");
             }
             catch (Exception e)
             {
@@ -104,7 +104,7 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                var _callingLogDetailBusiness = new CallingLogDetailBusiness(_client.ContextGuid); await _callingLogDetailBusiness.SaveAsync(Config.ProgramSender, default, "");
+                var _callingLogDetailBusiness = new CallingLogDetailBusiness(_client.ContextGuid); await _callingLogDetailBusiness.SaveAsync(EnSystem.WebService, default, "");
             }
             catch (Exception e)
             {

@@ -23,13 +23,13 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
+                Cache = cache;
                 // The handlers are subscribed to the context's events and removed again in
                 // Dispose; without that, the context keeps this object alive.
-                dmg.Context.WebCallingLog.OnReadResponse += CallingLogInstance_OnReadResponse;
-                dmg.Context.WebCallingLog.OnSync += CallingLogInstance_OnSync;
-                dmg.Context.WebCallingLog.OnSaveResponse += CallingLogInstance_OnSaveResponse;
-                dmg.Context.WebCallingLog.OnDeletedRequest += CallingLogInstance_OnDeletedRequest;
+                Cache.Context.WebCallingLog.OnReadResponse += CallingLogInstance_OnReadResponse;
+                Cache.Context.WebCallingLog.OnSync += CallingLogInstance_OnSync;
+                Cache.Context.WebCallingLog.OnSaveResponse += CallingLogInstance_OnSaveResponse;
+                Cache.Context.WebCallingLog.OnDeletedRequest += CallingLogInstance_OnDeletedRequest;
             }
             catch (Exception ex)
             {
@@ -47,10 +47,10 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg.Context.WebCallingLog.OnReadResponse -= CallingLogInstance_OnReadResponse;
-                dmg.Context.WebCallingLog.OnSync -= CallingLogInstance_OnSync;
-                dmg.Context.WebCallingLog.OnSaveResponse -= CallingLogInstance_OnSaveResponse;
-                dmg.Context.WebCallingLog.OnDeletedRequest -= CallingLogInstance_OnDeletedRequest;
+                Cache.Context.WebCallingLog.OnReadResponse -= CallingLogInstance_OnReadResponse;
+                Cache.Context.WebCallingLog.OnSync -= CallingLogInstance_OnSync;
+                Cache.Context.WebCallingLog.OnSaveResponse -= CallingLogInstance_OnSaveResponse;
+                Cache.Context.WebCallingLog.OnDeletedRequest -= CallingLogInstance_OnDeletedRequest;
                 // Clearing the static event drops every subscriber, including those added through
                 // other instances of this class.
                 ClientSyncDoneResponse = null;
@@ -71,7 +71,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"CallingLogInstance_OnDeletedRequest with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.CallingLog);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"CallingLogInstance_OnDeletedRequest with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.CallingLog);
                 // A null or empty batch returns before the packet manager is called, so it does
                 // not count as a finished part.
                 if (e.ConnectionData == null)
@@ -84,7 +84,7 @@ namespace EntityCache.WebService.Repository
                     WebErrorLog.Instance.Warning("CallingLogInstance_OnDeletedRequest received but data is empty!");
                     return;
                 }
-                var result = await CallingLogBusiness.DeleteRangeAsync(dmg.ContextGuid, e.ConnectionData);
+                var result = await CallingLogBusiness.DeleteRangeAsync(Cache.ContextGuid, e.ConnectionData);
                 // A failed delete throws into the catch below, which skips the delete response for
                 // this batch.
                 result.throwExceptionIfError();
@@ -95,8 +95,8 @@ namespace EntityCache.WebService.Repository
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
                     var sendPacket = Sync.GenerateDeleteResponse(EntityPart.CallingLog, e.PartitionId);
-                    await dmg.SendData(sendPacket, Priority.Normal);
-                    LogBusiness.CreateLog(dmg.ContextGuid, "CallingLogInstance_OnDeletedRequest Send SyncDone ", "", LogPartEnum.CallingLog);
+                    await Cache.SendData(sendPacket, Priority.Normal);
+                    LogBusiness.CreateLog(Cache.ContextGuid, "CallingLogInstance_OnDeletedRequest Send SyncDone ", "", LogPartEnum.CallingLog);
                 }
             }
             catch (Exception ex) { Serilog.Log.Error(ex, ""); }
@@ -107,7 +107,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"CallingLogInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.CallingLog);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"CallingLogInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.CallingLog);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("CallingLog sync received but data is null!");
@@ -134,8 +134,8 @@ namespace EntityCache.WebService.Repository
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
                     var sendPacket = Sync.GenerateSyncDone(EntityPart.CallingLog, e.PartitionId);
-                    await dmg.SendData(sendPacket, Priority.Normal);
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"CallingLogInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.CallingLog);
+                    await Cache.SendData(sendPacket, Priority.Normal);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"CallingLogInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.CallingLog);
                     ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
                 }
             }
@@ -151,7 +151,7 @@ namespace EntityCache.WebService.Repository
             try
             {
                 line = 1;
-                LogBusiness.CreateLog(dmg.ContextGuid, $"CallingLogInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.CallingLog);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"CallingLogInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.CallingLog);
                 line = 2;
                 if (e.ConnectionData == null)
                 {
@@ -169,7 +169,7 @@ namespace EntityCache.WebService.Repository
                 line = 6;
                 var list = e.ConnectionData.ToList();
                 line = 7;
-                await CallingLogBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.Context.Guid, list);
+                await CallingLogBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.Context.Guid, list, false);
                 line = 8;
                 // Listeners are told after every non-empty read response, not only when a
                 // multi-part sync finishes.
@@ -186,7 +186,7 @@ namespace EntityCache.WebService.Repository
             {
                 var cancellationToken = e.Connection.cancellationToken;
 
-                LogBusiness.CreateLog(dmg.ContextGuid, $"CallingLogInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", "", LogPartEnum.CallingLog);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"CallingLogInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", "", LogPartEnum.CallingLog);
                 // Cancellation is checked before and after each await so a cancelled connection
                 // stops applying results partway; results already applied stay applied.
                 if (e?.SaveResponses?.Any() == true)
@@ -197,12 +197,12 @@ namespace EntityCache.WebService.Repository
                         if (item is null) continue;
                         if (cancellationToken.IsCancellationRequested)
                             break;
-                        var calling = await CallingLogBusiness.GetAsync(dmg.ContextGuid, item.Guid, e.Connection.cancellationToken);
+                        var calling = await CallingLogBusiness.GetAsync(Cache.ContextGuid, item.Guid, e.Connection.cancellationToken);
                         if (cancellationToken.IsCancellationRequested)
                             break;
                         // A save response for a record not in the cache is skipped.
                         if (calling is null) continue;
-                        var result = await calling.SetSaveResultAsync(item, e.Connection.cancellationToken);
+                        var result = await calling.SetSaveResultAsync(item, e.Connection.cancellationToken, 10);
                     }
             }
             catch (OperationCanceledException) { }

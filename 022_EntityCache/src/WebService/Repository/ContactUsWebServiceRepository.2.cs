@@ -26,12 +26,12 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
+                Cache = cache;
                 // Each handler is wrapped in a new delegate. Removing it in Dispose still works
                 // because delegate equality compares the target and the method, not the instance.
-                dmg.Context.WebContactUs.OnReadResponse += new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnReadResponse);
-                dmg.Context.WebContactUs.OnSync += new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnSync);
-                dmg.Context.WebContactUs.OnSaveResponse += new Func<object, SaveResponseEventArgs, Task>(ContactUsInstance_OnSaveResponse);
+                Cache.Context.WebContactUs.OnReadResponse += new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnReadResponse);
+                Cache.Context.WebContactUs.OnSync += new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnSync);
+                Cache.Context.WebContactUs.OnSaveResponse += new Func<object, SaveResponseEventArgs, Task>(ContactUsInstance_OnSaveResponse);
             }
             catch (Exception e1)
             {
@@ -48,9 +48,9 @@ namespace EntityCache.WebService.Repository
             {
                 // This must mirror the subscriptions in the constructor. A handler left attached
                 // keeps this repository alive and would keep receiving events after disposal.
-                dmg.Context.WebContactUs.OnReadResponse -= new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnReadResponse);
-                dmg.Context.WebContactUs.OnSync -= new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnSync);
-                dmg.Context.WebContactUs.OnSaveResponse -= new Func<object, SaveResponseEventArgs, Task>(ContactUsInstance_OnSaveResponse);
+                Cache.Context.WebContactUs.OnReadResponse -= new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnReadResponse);
+                Cache.Context.WebContactUs.OnSync -= new Func<object, ConnectionEventArgs<WebContactUs>, Task>(ContactUsInstance_OnSync);
+                Cache.Context.WebContactUs.OnSaveResponse -= new Func<object, SaveResponseEventArgs, Task>(ContactUsInstance_OnSaveResponse);
             }
             catch (Exception e1)
             {
@@ -76,7 +76,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"{nameof(ContactUsInstance_OnSaveResponse)} with Count {e.SaveResponses?.Count} ", "", LogPartEnum.ContactUs);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(ContactUsInstance_OnSaveResponse)} with Count {e.SaveResponses?.Count} ", "", LogPartEnum.ContactUs);
 
                 if(e?.SaveResponses?.Count > 0)
                 {
@@ -85,12 +85,12 @@ namespace EntityCache.WebService.Repository
                         if (resopnse != null)
                         {
                             // -- == Getting instance from the WebServiceCache == -- //
-                            var instance = await ContactUsBusiness.GetAsync(dmg.ContextGuid, resopnse.Guid);
+                            var instance = await ContactUsBusiness.GetAsync(Cache.ContextGuid, resopnse.Guid);
 
                             if (instance != null)
                             {
                                 // -- === set save result to instance === -- //
-                                instance.SetSaveResultAsync(resopnse, e.Connection.cancellationToken);
+                                instance.SetSaveResultAsync(resopnse, e.Connection.cancellationToken, 10);
                             }
                         }
                     }
@@ -117,7 +117,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"{nameof(ContactUsInstance_OnSync)} with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ContactUs);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(ContactUsInstance_OnSync)} with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ContactUs);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning($"Contact us sync received but data is null!");
@@ -133,10 +133,10 @@ namespace EntityCache.WebService.Repository
                 }
 
                 // The mapped rows take the connection's context guid, while lookups in this class
-                // use dmg.ContextGuid.
+                // use Cache.ContextGuid.
                 var dbs = await ContactUsMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
 
-                (await ContactUsBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.High, dbs, dmg.Source == ENSource.WebServiceCache)).throwExceptionIfError();
+                (await ContactUsBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.High, dbs, Cache.Source == ENSource.WebServiceCache)).throwExceptionIfError();
 
                 // A cancelled connection stops before the part is reported, so no sync-done is
                 // sent for a batch that may be incomplete.
@@ -151,8 +151,8 @@ namespace EntityCache.WebService.Repository
                     // The log part value is cast straight to the packet's entity part, so the two
                     // enums must keep matching numeric values for ContactUs.
                     var syncDone = Sync.GenerateSyncDone((PacketParser.Entities.EntityPart)LogPartEnum.ContactUs, e.PartitionId);
-                    await dmg.SendData(syncDone, Priority.High);
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"{nameof(ContactUsInstance_OnSync)} Send SyncDone", "", LogPartEnum.ContactUs);
+                    await Cache.SendData(syncDone, Priority.High);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(ContactUsInstance_OnSync)} Send SyncDone", "", LogPartEnum.ContactUs);
                 }
             }
             catch (Exception e1)
@@ -173,7 +173,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"{nameof(ContactUsInstance_OnReadResponse)} with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.ContactUs);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"{nameof(ContactUsInstance_OnReadResponse)} with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.ContactUs);
 
                 if (e.ConnectionData == null)
                 {
@@ -190,7 +190,7 @@ namespace EntityCache.WebService.Repository
                 var dbs = await ContactUsMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
                 // This differs from OnSync: it uses normal priority, and the save result is
                 // neither checked nor thrown, so a failed read-response save leaves no trace here.
-                await ContactUsBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.Normal, dbs, dmg.Source == ENSource.WebServiceCache);
+                await ContactUsBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.Normal, dbs, Cache.Source == ENSource.WebServiceCache);
             }
             catch (Exception e1)
             {
@@ -219,7 +219,7 @@ namespace EntityCache.WebService.Repository
                 WebErrorLog.Instance.Debug("Sending contactUs... ");
 
                 // -- === Mapping the WebService model to the Cache Model =====  -- //
-                var instance = await ContactUsMapper.Instance.MapAsync(dmg.Context.Guid, item);
+                var instance = await ContactUsMapper.Instance.MapAsync(Cache.Context.Guid, item);
 
 
                 if (token.IsCancellationRequested)
@@ -244,7 +244,7 @@ namespace EntityCache.WebService.Repository
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                await dmg.SendData(packets, Priority.High);
+                await Cache.SendData(packets, Priority.High);
 
                 // The packets are already handed off at this point, so a cancelled result here
                 // does not mean the submission stayed unsent.

@@ -22,12 +22,12 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                edv = cache;
+                Cache = cache;
 
                 // These handlers are removed in Dispose, so each must stay the same method group.
-                edv.Context.WebContactUs.OnReadResponse += ContactUsInstance_OnReadResponse;
-                edv.Context.WebContactUs.OnSync += ContactUsInstance_OnSync;
-                edv.Context.WebContactUs.OnSaveResponse += ContactUsInstance_OnSaveResponse;
+                Cache.Context.WebContactUs.OnReadResponse += ContactUsInstance_OnReadResponse;
+                Cache.Context.WebContactUs.OnSync += ContactUsInstance_OnSync;
+                Cache.Context.WebContactUs.OnSaveResponse += ContactUsInstance_OnSaveResponse;
 
             }
             catch (Exception ex)
@@ -44,9 +44,9 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                edv.Context.WebContactUs.OnReadResponse -= ContactUsInstance_OnReadResponse;
-                edv.Context.WebContactUs.OnSync -= ContactUsInstance_OnSync;
-                edv.Context.WebContactUs.OnSaveResponse -= ContactUsInstance_OnSaveResponse;
+                Cache.Context.WebContactUs.OnReadResponse -= ContactUsInstance_OnReadResponse;
+                Cache.Context.WebContactUs.OnSync -= ContactUsInstance_OnSync;
+                Cache.Context.WebContactUs.OnSaveResponse -= ContactUsInstance_OnSaveResponse;
             }
             catch (Exception ex)
             {
@@ -68,7 +68,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new PacketParser.Entities.JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(edv.ContextGuid, $"ContactUsInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", Constants.EmptyString, LogPartEnum.WebServiceDetails);
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ContactUsInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", Constants.EmptyString, LogPartEnum.WebServiceDetails);
                 if (e?.SaveResponses?.Count > 0)
                 {
                     foreach (var resopnse in e.SaveResponses)
@@ -77,7 +77,7 @@ namespace EntityCache.WebService.Repository
                         // cached item.
                         if (resopnse != null)
                         {
-                            var temp = await Business.ContactUsBusiness.GetAsync(edv.ContextGuid, resopnse.Guid);
+                            var temp = await Business.ContactUsBusiness.GetAsync(Cache.ContextGuid, resopnse.Guid);
                             temp?.SetSaveResultAsync(resopnse, e.Connection.cancellationToken);
                         }
                     }
@@ -101,7 +101,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new PacketParser.Entities.JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(edv.ContextGuid, $"ContactUsInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", Constants.EmptyString, LogPartEnum.WebServiceDetails);
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ContactUsInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", Constants.EmptyString, LogPartEnum.WebServiceDetails);
 
                 // Null and empty data give separate warnings, and nothing is saved.
                 if (e.ConnectionData == null)
@@ -118,7 +118,7 @@ namespace EntityCache.WebService.Repository
 
                 // isSource is true only when the cache source is RemotePassive, and it is passed
                 // on to SaveRangeAsync for every item in the batch.
-                var isSource = edv.Source == ENSource.RemotePassive;
+                var isSource = Cache.Source == ENSource.RemotePassive;
 
                 (await Business.ContactUsBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.High, BusinessObject, isSource, 10)).throwExceptionIfError();
 
@@ -133,8 +133,8 @@ namespace EntityCache.WebService.Repository
                 if (PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
                     var p = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.ContactUs , e.PartitionId);
-                    await edv.SendData(p, Priority.High);
-                    Business.LogBusiness.CreateLog(edv.ContextGuid, $"ContactUsInstance_OnSync Send SyncDone", Constants.EmptyString, LogPartEnum.WebServiceDetails);
+                    await Cache.SendData(p, Priority.High);
+                    Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ContactUsInstance_OnSync Send SyncDone", Constants.EmptyString, LogPartEnum.WebServiceDetails);
 
                 }
 
@@ -151,7 +151,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new PacketParser.Entities.JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(edv.ContextGuid, $"ContactUsInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", Constants.EmptyString, LogPartEnum.WebServiceDetails);
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ContactUsInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", Constants.EmptyString, LogPartEnum.WebServiceDetails);
 
                 if (e.ConnectionData == null)
                 {
@@ -167,7 +167,7 @@ namespace EntityCache.WebService.Repository
 
                 var BusinessObject = await ContactUsMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
 
-                var isSource = edv.Source == ENSource.RemotePassive;
+                var isSource = Cache.Source == ENSource.RemotePassive;
                 // Read data is saved at normal priority, below sync data. A sync-done is never
                 // sent for reads.
                 await Business.ContactUsBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.Normal, BusinessObject, isSource, 10);
@@ -195,7 +195,7 @@ namespace EntityCache.WebService.Repository
 
                 WebErrorLog.Instance.Debug($"Sending contactUs... ");
 
-                var resId = await ContactUsMapper.Instance.MapAsync(edv.Context.Guid, item);
+                var resId = await ContactUsMapper.Instance.MapAsync(Cache.Context.Guid, item);
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
@@ -215,7 +215,7 @@ namespace EntityCache.WebService.Repository
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                await edv.SendData(res, Priority.High);
+                await Cache.SendData(res, Priority.High);
 
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();

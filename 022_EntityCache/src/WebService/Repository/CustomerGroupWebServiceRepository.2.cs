@@ -30,10 +30,10 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
-                dmg.Context.WebCusGroup.OnReadResponse += CusGroupInstance_OnReadResponse;
-                dmg.Context.WebCusGroup.OnSync += CusGroupInstance_OnSync;
-                dmg.Context.WebCusGroup.OnSaveRequest += CusGroupInstance_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.WebCusGroup.OnReadResponse += CusGroupInstance_OnReadResponse;
+                Cache.Context.WebCusGroup.OnSync += CusGroupInstance_OnSync;
+                Cache.Context.WebCusGroup.OnSaveRequest += CusGroupInstance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -48,9 +48,9 @@ namespace EntityCache.WebService.Repository
                 // Guarding on IsDisposed keeps a second Dispose from unsubscribing twice or
                 // disposing the base again.
                 if (IsDisposed) return;
-                dmg.Context.WebCusGroup.OnReadResponse -= CusGroupInstance_OnReadResponse;
-                dmg.Context.WebCusGroup.OnSync -= CusGroupInstance_OnSync;
-                dmg.Context.WebCusGroup.OnSaveRequest -= CusGroupInstance_OnSaveRequest;
+                Cache.Context.WebCusGroup.OnReadResponse -= CusGroupInstance_OnReadResponse;
+                Cache.Context.WebCusGroup.OnSync -= CusGroupInstance_OnSync;
+                Cache.Context.WebCusGroup.OnSaveRequest -= CusGroupInstance_OnSaveRequest;
                 base.Dispose();
             }
             catch (Exception ex)
@@ -75,9 +75,9 @@ namespace EntityCache.WebService.Repository
             var line = 0;
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid,
+                LogBusiness.CreateLog(Cache.ContextGuid,
                         $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",
-                        LogPartEnum.CusGroup);
+                        LogPartEnum.CustomerGroup);
 
                 line = 5;
                 // Covers a null event, null data and an empty batch. An empty part returns before
@@ -94,7 +94,7 @@ namespace EntityCache.WebService.Repository
 
                 // For the hesabyar source the raw web items are saved directly; every other source
                 // maps them to business objects first.
-                if (dmg.Source == ENSource.hesabyar)
+                if (Cache.Source == ENSource.hesabyar)
                 {
                     saveResult.AddReturnedValue(await CusGroupBusiness.SaveRangeForHesabyarAsync(ContextGuid, list,
                         e.Connection.cancellationToken));
@@ -109,7 +109,7 @@ namespace EntityCache.WebService.Repository
                     var destinyList = await CusGroupMapper.Instance
                         .MapListAsync(e.Connection.Context.Guid, list);
 
-                    saveResult.AddReturnedValue(await CusGroupBusiness.SaveRangeAsync(EnSystem.Cache, destinyList, (short)EventToSend.CusGroup_SendToClient, send2Server,
+                    saveResult.AddReturnedValue(await CusGroupBusiness.SaveRangeAsync(EnSystem.Cache, destinyList, 10, send2Server,
                         Priority.Medium, 10, "", e.Connection.cancellationToken));
                 }
 
@@ -131,12 +131,12 @@ namespace EntityCache.WebService.Repository
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts,e.PacketReferenceId, true))
                 {
                     line = 16;
-                    Packet packet = Sync.GenerateSyncDone(EntityPart.CusGroup,e.PartitionId);
-                    await dmg.SendData(packet, Priority.Medium);
+                    PacketParser.Packet packet = Sync.GenerateSyncDone(EntityPart.CustomerGroup,e.PartitionId);
+                    await Cache.SendData(packet, Priority.Medium);
                     line = 18;
-                    LogBusiness.CreateLog(dmg.ContextGuid,
+                    LogBusiness.CreateLog(Cache.ContextGuid,
                         $"CusGroupInstance_OnSync Send SyncDone ", "",
-                        LogPartEnum.CusGroup);
+                        LogPartEnum.CustomerGroup);
                 }
             }
             catch(Exception ex)
@@ -159,9 +159,9 @@ namespace EntityCache.WebService.Repository
                     throw new Exception("چرا سرور داره این رویداد رو برای حسابداری میفرسته ؟");
                 }
 
-                LogBusiness.CreateLog(dmg.ContextGuid,
+                LogBusiness.CreateLog(Cache.ContextGuid,
                     $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count}  ", "",
-                    LogPartEnum.CusGroup);
+                    LogPartEnum.CustomerGroup);
 
                 if (e.ConnectionData == null)
                 {
@@ -185,7 +185,7 @@ namespace EntityCache.WebService.Repository
                     .MapListAsync(e.Connection.Context.Guid, list);
 
                 await CusGroupBusiness
-                    .SaveRangeAsync(EnSystem.Cache, cusGroups, (short)EventToSend.CusGroup_SendToClient, send2Server,
+                    .SaveRangeAsync(EnSystem.Cache, cusGroups, 10, send2Server,
                         Priority.Medium);
             }
             catch (Exception ex)
@@ -201,14 +201,14 @@ namespace EntityCache.WebService.Repository
             try
             {
                 // Runs on any source, but a source other than Accountant is logged as an error.
-                if (dmg.Source != ENSource.Accountant)
+                if (Cache.Source != ENSource.Accountant)
                 {
                     Log.Error("فراخوانی سیو رکوئست گروه اشخاص در محصولی بغیر از حسابداری");
                 }
 
-                LogBusiness.CreateLog(dmg.ContextGuid,
+                LogBusiness.CreateLog(Cache.ContextGuid,
                     $"CusGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "",
-                    LogPartEnum.CusGroup);
+                    LogPartEnum.CustomerGroup);
 
                 if (e.ConnectionData == null)
                 {
@@ -235,16 +235,16 @@ namespace EntityCache.WebService.Repository
                     // item does not stop the rest.
                     foreach (var webCusGroup in cusGroups)
                     {
-                        bool send2S = dmg.Source == ENSource.Accountant;
+                        bool send2S = Cache.Source == ENSource.Accountant;
 
                         var result = await webCusGroup.SaveAsync(
-                            EnSystem: EnSystem.Cache,
+                            system: EnSystem.Cache,
                             send2S, 
-                            (short)EventToSend.CusGroup_SendToClient, 
+                            10, 
                             Priority.Medium, 
                             true,
                             false,
-                            cancellationToken:e.Connection.cancellationToken);
+                            token:e.Connection.cancellationToken);
 
                         // A delivery succeeds when its save result has no error; the error text
                         // and information text are joined into one message.
@@ -255,7 +255,7 @@ namespace EntityCache.WebService.Repository
                             DeliveryStatus = !result.HasError,
                             DeliveryDate = DateTime.Now,
                             ShortMessage = result.GetErrorMessage() + result.GetInformationMessage(),
-                            Part = EntityPart.CusGroup
+                            Part = EntityPart.CustomerGroup
                         };
                         deliveryList.Add(item);
                     }
@@ -265,7 +265,7 @@ namespace EntityCache.WebService.Repository
                         // The replies carry the request's packet reference, so the sender can
                         // match each result to its request.
                         var packetList = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
-                        await dmg.SendData(packetList, Priority.Medium);
+                        await Cache.SendData(packetList, Priority.Medium);
                     }
                 }
             }

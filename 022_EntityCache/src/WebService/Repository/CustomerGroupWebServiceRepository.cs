@@ -21,9 +21,9 @@ namespace EntityCache.WebService.Repository
                 // The IsDisposed check keeps the handlers from being detached and the base
                 // disposed a second time.
                 if (IsDisposed) return;
-                edv.Context.WebCusGroup.OnReadResponse -= CusGroupInstance_OnReadResponse;
-                edv.Context.WebCusGroup.OnSync -= CusGroupInstance_OnSync;
-                edv.Context.WebCusGroup.OnSaveRequest -= CusGroupInstance_OnSaveRequest;
+                Cache.Context.WebCusGroup.OnReadResponse -= CusGroupInstance_OnReadResponse;
+                Cache.Context.WebCusGroup.OnSync -= CusGroupInstance_OnSync;
+                Cache.Context.WebCusGroup.OnSaveRequest -= CusGroupInstance_OnSaveRequest;
                 base.Dispose();
             }
             catch (Exception e)
@@ -37,11 +37,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // edv is set before the handlers are attached because every handler reads it.
-                edv = cache;
-                edv.Context.WebCusGroup.OnReadResponse += CusGroupInstance_OnReadResponse;
-                edv.Context.WebCusGroup.OnSync += CusGroupInstance_OnSync;
-                edv.Context.WebCusGroup.OnSaveRequest += CusGroupInstance_OnSaveRequest;
+                // Cache is set before the handlers are attached because every handler reads it.
+                Cache = cache;
+                Cache.Context.WebCusGroup.OnReadResponse += CusGroupInstance_OnReadResponse;
+                Cache.Context.WebCusGroup.OnSync += CusGroupInstance_OnSync;
+                Cache.Context.WebCusGroup.OnSaveRequest += CusGroupInstance_OnSaveRequest;
             }
             catch (Exception e)
             {
@@ -58,7 +58,7 @@ namespace EntityCache.WebService.Repository
                 int line = 0;
                 try
                 {
-                    LogBusiness.CreateLog(edv.ContextGuid, $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.CustomerGroups);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.CustomerGroups);
                     // The line markers are written to the error log and show which step failed.
                     line = 5;
 
@@ -79,7 +79,7 @@ namespace EntityCache.WebService.Repository
 
                     ReturnedSaveFuncInfo returnedSaveFuncInfo = new ReturnedSaveFuncInfo();
 
-                    if (edv.Source == ENSource.Hesabyar)
+                    if (Cache.Source == ENSource.Hesabyar)
                     {
                         // The Hesabyar source saves the raw web records without mapping. Every
                         // other source maps them first.
@@ -90,7 +90,7 @@ namespace EntityCache.WebService.Repository
                     {
                         // Saved groups are forwarded to the server only for the
                         // CityPerformanceSoftwareAccounting source.
-                        bool send2Server = edv.Source == ENSource.CityPerformanceSoftwareAccounting;
+                        bool send2Server = Cache.Source == ENSource.CityPerformanceSoftwareAccounting;
 
                         var cen = await CusGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, data, null, "");
                         var err = await CusGroupBusiness.SaveRangeAsync(EnSystem.SharedEntityCached, cen, send: send2Server, priority: Priority.Max, cancellationToken: e.Connection.cancellationToken);
@@ -115,10 +115,10 @@ namespace EntityCache.WebService.Repository
                     {
                         line = 16;
                         var packet = Sync.GenerateSyncDone(EntityPart.CustomerGroups, e.PartitionId);
-                        await edv.SendData(packet);
+                        await Cache.SendData(packet);
                         line = 18;
 
-                        LogBusiness.CreateLog(edv.ContextGuid, "CusGroupInstance_OnSync Send SyncDone ", "", LogPartEnum.CustomerGroups);
+                        LogBusiness.CreateLog(Cache.ContextGuid, "CusGroupInstance_OnSync Send SyncDone ", "", LogPartEnum.CustomerGroups);
                     }
 
                 }
@@ -141,7 +141,7 @@ namespace EntityCache.WebService.Repository
                     if (e.Connection.Source == ENSource.CityPerformanceSoftwareAccounting)
                         throw new Exception("چرا سرور داره این رویداد رو برای حسابداری میفرسته ؟");
 
-                    LogBusiness.CreateLog(edv.ContextGuid, $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CustomerGroups);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"CusGroupInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CustomerGroups);
                     #region CheckCountSync
 
                     // Null and empty data get separate warnings, and both return without saving.
@@ -164,7 +164,7 @@ namespace EntityCache.WebService.Repository
 
                     var data = e.ConnectionData;
 
-                    bool send2Server = edv.Source == ENSource.CityPerformanceSoftwareAccounting;
+                    bool send2Server = Cache.Source == ENSource.CityPerformanceSoftwareAccounting;
 
                     var CusGroup = await CusGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, data, null, "");
                     // This save passes no cancellation token, so it runs even if the connection is
@@ -187,10 +187,10 @@ namespace EntityCache.WebService.Repository
 
                     // A source other than CityPerformanceSoftwareAccounting is only logged, and
                     // the request is still processed.
-                    if (edv.Source != ENSource.CityPerformanceSoftwareAccounting)
+                    if (Cache.Source != ENSource.CityPerformanceSoftwareAccounting)
                         Log.Error("فراخوانی سیو رکوئست گروه اشخاص در محصولی بغیر از حسابداری");
 
-                    LogBusiness.CreateLog(edv.ContextGuid, $"CusGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CustomerGroups);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"CusGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CustomerGroups);
 
                     #region CheckCountSync
 
@@ -221,7 +221,7 @@ namespace EntityCache.WebService.Repository
                         List<WebDelivery> deliveryList = new List<WebDelivery>();
                         foreach (var item in CusGroup)
                         {
-                            bool send2Server = edv.Source == ENSource.CityPerformanceSoftwareAccounting;
+                            bool send2Server = Cache.Source == ENSource.CityPerformanceSoftwareAccounting;
                             // Each item is saved on its own so every group gets its own delivery
                             // entry. A result with errors becomes a failed delivery, but an
                             // exception from SaveAsync skips the reply for the whole batch.
@@ -243,7 +243,7 @@ namespace EntityCache.WebService.Repository
                             // The reply carries the request's PacketReferenceId so the server can
                             // match the delivery statuses to its save request.
                             var mp = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
-                            await edv.SendData(mp);
+                            await Cache.SendData(mp);
                         }
                     }
                 }

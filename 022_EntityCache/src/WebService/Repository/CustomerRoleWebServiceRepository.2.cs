@@ -21,10 +21,10 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
-                dmg.Context.CustomerRole.OnReadResponse += CusRoleInstance_OnReadResponse;
-                dmg.Context.CustomerRole.OnSync += CusRoleInstance_OnSync;
-                dmg.Context.CustomerRole.OnSaveRequest += CusRoleInstance_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.CustomerRole.OnReadResponse += CusRoleInstance_OnReadResponse;
+                Cache.Context.CustomerRole.OnSync += CusRoleInstance_OnSync;
+                Cache.Context.CustomerRole.OnSaveRequest += CusRoleInstance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -43,13 +43,13 @@ namespace EntityCache.WebService.Repository
                 if (IsDisposed)
                     return;
 
-                if (dmg.Context.CustomerRole != null)
+                if (Cache.Context.CustomerRole != null)
                 {
-                    dmg.Context.CustomerRole.OnReadResponse -= CusRoleInstance_OnReadResponse;
-                    dmg.Context.CustomerRole.OnSync -= CusRoleInstance_OnSync;
-                    dmg.Context.CustomerRole.OnSaveRequest -= CusRoleInstance_OnSaveRequest;
+                    Cache.Context.CustomerRole.OnReadResponse -= CusRoleInstance_OnReadResponse;
+                    Cache.Context.CustomerRole.OnSync -= CusRoleInstance_OnSync;
+                    Cache.Context.CustomerRole.OnSaveRequest -= CusRoleInstance_OnSaveRequest;
                 }
-                dmg = null;
+                Cache = null;
                 base.Dispose();
             }
             catch (Exception ex)
@@ -86,7 +86,7 @@ namespace EntityCache.WebService.Repository
                     // automatically; other sources are expected to send a save request of their
                     // own.
                     bool send2Server = e.Connection.Source == ENSource.Accounting;
-                    var cusRole = await CustomerRoleMapper.Instance.MapListAsync(sqlConnectionContext: e.Connection.Context.Guid, customerRoleWPs: data).ConfigureAwait(false);
+                    var cusRole = await CustomerRoleMapper.Instance.MapListAsync(contextGuid: e.Connection.Context.Guid, source: data).ConfigureAwait(false);
                     // اگر نوع دستگاه حسابداری باشد اطلاعاتی که از طریق سینک به ما داده شده به صورت خودکار به نت ارسال خواهد شد. اما سایر سیستم ها نیاز دارند که از طریق فراخوانی سیو اطلاعات خود را در نت ذخیره کنند
                     var saveResult = await CustomerRoleBusiness
                         .SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken,
@@ -109,7 +109,7 @@ namespace EntityCache.WebService.Repository
                     {
                         //باید به سرور درخواست ارسال پکت های دیگر شود
                         var requestMorePacketPacket = Sync.GenerateSyncDone(EntityPart.CustomerRole, e.PartitionId);
-                        await dmg.SendData(requestMorePacketPacket).ConfigureAwait(false);
+                        await Cache.SendData(requestMorePacketPacket).ConfigureAwait(false);
                     }
                 }
                 catch (OperationCanceledException)
@@ -146,7 +146,7 @@ namespace EntityCache.WebService.Repository
                     }
 
                     var data = e.ConnectionData.ToList();
-                    var cusRole = await CustomerRoleMapper.Instance.MapListAsync(sqlConnectionContext: e.Connection.Context.Guid, customerRoleWPs: data).ConfigureAwait(false);
+                    var cusRole = await CustomerRoleMapper.Instance.MapListAsync(contextGuid: e.Connection.Context.Guid, source: data).ConfigureAwait(false);
                     // اگر نوع دستگاه حسابداری باشد اطلاعاتی که از طریق سینک به ما داده شده به صورت خودکار به نت ارسال خواهد شد. اما سایر سیستم ها نیاز دارند که از طریق فراخوانی سیو اطلاعات خود را در نت ذخیره کنند
                     var send2Server = e.Connection.Source == ENSource.Accounting;
                     await CustomerRoleBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, cusRole, send2Server).ConfigureAwait(false);
@@ -172,7 +172,7 @@ namespace EntityCache.WebService.Repository
 
                     // Save requests are refused unless this repository's own source is accounting;
                     // the exception is logged below and no delivery report is sent back.
-                    if (dmg.Source != ENSource.Accounting)
+                    if (Cache.Source != ENSource.Accounting)
                     {
                         throw new Exception("فراخوانی سیو رکوئست عنوان اشخاص در محصولی بغیر از حسابداری");
                     }
@@ -185,7 +185,7 @@ namespace EntityCache.WebService.Repository
                     }
 
                     var data = e.ConnectionData.ToList();
-                    var cusRoleBuss = await CustomerRoleMapper.Instance.MapListAsync(sqlConnectionContext: e.Connection.Context.Guid, customerRoleWPs: data).ConfigureAwait(false);
+                    var cusRoleBuss = await CustomerRoleMapper.Instance.MapListAsync(contextGuid: e.Connection.Context.Guid, source: data).ConfigureAwait(false);
 
                     // Input that was present but maps to nothing is treated as an error, not a
                     // quiet no-op.
@@ -218,7 +218,7 @@ namespace EntityCache.WebService.Repository
                         // The report carries the request's packet reference id so the sender can
                         // match each delivery to its request.
                         var packets = WebDelivery.GenerateReadResponse(webDeliveriesList, e.PacketReferenceId);
-                        await dmg.SendData(packets).ConfigureAwait(false);
+                        await Cache.SendData(packets).ConfigureAwait(false);
                     }
                 }
                 catch (Exception ex)

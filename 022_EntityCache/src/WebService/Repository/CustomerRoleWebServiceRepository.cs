@@ -25,10 +25,10 @@ namespace EntityCache.WebService.Repository
             // A failure here is only logged, so the instance can exist with no handlers attached.
             try
             {
-                edv = cache;
-                edv.Context.CustomerRole.OnReadResponse += CusRoleInstance_OnReadResponse;
-                edv.Context.CustomerRole.OnSync += CusRoleInstance_OnSync;
-                edv.Context.CustomerRole.OnSaveRequest += CusRoleInstance_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.CustomerRole.OnReadResponse += CusRoleInstance_OnReadResponse;
+                Cache.Context.CustomerRole.OnSync += CusRoleInstance_OnSync;
+                Cache.Context.CustomerRole.OnSaveRequest += CusRoleInstance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -43,16 +43,16 @@ namespace EntityCache.WebService.Repository
                 if (IsDisposed)
                     return;
 
-                // Handlers are detached before edv is cleared, because detaching goes through edv;
+                // Handlers are detached before Cache is cleared, because detaching goes through Cache;
                 // this also stops the context from keeping this repository alive.
-                if (edv.Context.CustomerRole != null)
+                if (Cache.Context.CustomerRole != null)
                 {
-                    edv.Context.CustomerRole.OnReadResponse -= CusRoleInstance_OnReadResponse;
-                    edv.Context.CustomerRole.OnSync -= CusRoleInstance_OnSync;
-                    edv.Context.CustomerRole.OnSaveRequest -= CusRoleInstance_OnSaveRequest;
+                    Cache.Context.CustomerRole.OnReadResponse -= CusRoleInstance_OnReadResponse;
+                    Cache.Context.CustomerRole.OnSync -= CusRoleInstance_OnSync;
+                    Cache.Context.CustomerRole.OnSaveRequest -= CusRoleInstance_OnSaveRequest;
                 }
 
-                edv = null;
+                Cache = null;
                 base.Dispose();
             }
             catch (Exception ex)
@@ -76,7 +76,7 @@ namespace EntityCache.WebService.Repository
                 var customerRoles = e.ConnectionData.ToList();
                 // The saved records are passed on to the server only when this product is the
                 // accounting one.
-                var send2Server = edv.Source == ENSource.Accounting;
+                var send2Server = Cache.Source == ENSource.Accounting;
                 var mappedData = await CustomerRoleMapper.Instance.MapListAsync(e.Connection.Context.Guid, customerRoles, null);
                 var returnedData = await CustomerRoleBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, mappedData, send2Server, null);
                 // Once cancelled, the result is neither checked nor confirmed, so no sync-done
@@ -95,7 +95,7 @@ namespace EntityCache.WebService.Repository
                 if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
                     var doneResult = Sync.GenerateSyncDone(EntityPart.Customer_Role, e.PartitionId);
-                    await edv.SendData(doneResult, Priority.Low);
+                    await Cache.SendData(doneResult, Priority.Low);
                 }
             }
             catch (OperationCanceledException) { }
@@ -118,7 +118,7 @@ namespace EntityCache.WebService.Repository
 
                 var customerRoles = e.ConnectionData.ToList();
                 var mappedData = await CustomerRoleMapper.Instance.MapListAsync(e.Connection.Context.Guid, customerRoles, null);
-                var send2Server = (edv.Source == ENSource.Accounting);
+                var send2Server = (Cache.Source == ENSource.Accounting);
                 // Read responses are saved without sending any confirmation back.
                 await CustomerRoleBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, mappedData, send2Server, null);
             }
@@ -135,7 +135,7 @@ namespace EntityCache.WebService.Repository
             {
                 // Outside accounting the exception is only logged, so the sender gets no delivery
                 // answer.
-                if (edv.Source != ENSource.Accounting)
+                if (Cache.Source != ENSource.Accounting)
                     throw new Exception("فراخوانی سیو رکوئست عنوان اشخاص در محصولی بغیر از حسابداری");
 
                 if (!e?.ConnectionData?.Any() ?? true)
@@ -153,7 +153,7 @@ namespace EntityCache.WebService.Repository
                 foreach (var item in data)
                 {
                     // Records are saved one at a time, so each one gets its own delivery entry;
-                    // saveCounterPart follows the connection's source, not edv.Source.
+                    // saveCounterPart follows the connection's source, not Cache.Source.
                     var result = await item.SaveAsync(EnSystem.WebService, e.Connection.cancellationToken
                                                     , saveCounterPart: e.Connection.Source == ENSource.Accounting);
 
@@ -174,7 +174,7 @@ namespace EntityCache.WebService.Repository
                 if (deliveryResultList?.Any() ?? false)
                 {
                     var sendResult = WebDelivery.GenerateReadResponse(deliveryResultList, e.PacketReferenceId);
-                    await edv.SendData(sendResult, Priority.Low);
+                    await Cache.SendData(sendResult, Priority.Low);
                 }
             }
             catch (Exception ex)

@@ -24,14 +24,14 @@ namespace EntityCache.WebService.Repository
                 }
                 // Handlers are removed with the same delegates used in the constructor. Otherwise
                 // the event source would keep this instance alive and keep calling it.
-                if (dmg.Context.WebCusTitle != null)
+                if (Cache.Context.WebCusTitle != null)
                 {
-                    dmg.Context.WebCusTitle.OnReadResponse -= CusTitleInstance_OnReadResponse;
-                    dmg.Context.WebCusTitle.OnSync -= CusTitleInstance_OnSync;
-                    dmg.Context.WebCusTitle.OnSaveRequest -= CusTitleInstance_OnSaveRequest;
+                    Cache.Context.WebCusTitle.OnReadResponse -= CusTitleInstance_OnReadResponse;
+                    Cache.Context.WebCusTitle.OnSync -= CusTitleInstance_OnSync;
+                    Cache.Context.WebCusTitle.OnSaveRequest -= CusTitleInstance_OnSaveRequest;
                 }
-                // dmg is cleared only after unsubscribing, because unsubscribing needs it.
-                dmg = null;
+                // Cache is cleared only after unsubscribing, because unsubscribing needs it.
+                Cache = null;
                 base.Dispose();
             }
             catch (Exception ex)
@@ -49,12 +49,12 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
+                Cache = cache;
                 // If WebCusTitle is null here, the exception is logged and the instance is left
                 // with no handlers attached.
-                dmg.Context.WebCusTitle.OnReadResponse += CusTitleInstance_OnReadResponse;
-                dmg.Context.WebCusTitle.OnSync += CusTitleInstance_OnSync;
-                dmg.Context.WebCusTitle.OnSaveRequest += CusTitleInstance_OnSaveRequest;
+                Cache.Context.WebCusTitle.OnReadResponse += CusTitleInstance_OnReadResponse;
+                Cache.Context.WebCusTitle.OnSync += CusTitleInstance_OnSync;
+                Cache.Context.WebCusTitle.OnSaveRequest += CusTitleInstance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -70,7 +70,7 @@ namespace EntityCache.WebService.Repository
             int line = 0;
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"CusTitleInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", logPart: LogPartEnum.WebServiceDataEntity);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"CusTitleInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.CustomerTitle);
                 line = 1;
 
                 if (e.ConnectionData == null)
@@ -97,7 +97,7 @@ namespace EntityCache.WebService.Repository
 
                 var busCusTitleDay = await CusTitleMapper.Instance.MapListAsync(e.Connection.Context.Guid, webcusTitles);
                 line = 8;
-                var saveRes = await CusTitleBusiness.SaveRangeAsync(accSystem: EnSystem.Accounting, objects: busCusTitleDay, send2Server: send2Server, cancellationToken: e.Connection.cancellationToken);
+                var saveRes = await CusTitleBusiness.SaveRangeAsync(system: EnSystem.Accounting, lst: busCusTitleDay, autoFixValidationCount: 10, send2Server: send2Server, token: e.Connection.cancellationToken);
                 line = 9;
                 // Cancellation is checked before throwExceptionIfError, so a save cut short by
                 // cancellation returns quietly instead of being logged as a failure.
@@ -119,9 +119,9 @@ namespace EntityCache.WebService.Repository
                     line = 12;
                     var pacSyncDone = Sync.GenerateSyncDone(EntityPart.CustomerTitle, e.PartitionId);
                     line = 13;
-                    await dmg.SendData(pacSyncDone);
+                    await Cache.SendData(pacSyncDone);
                     line = 14;
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"CusTitleInstance_OnSync Send SyncDone", logPart: LogPartEnum.WebServiceDataEntity);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"CusTitleInstance_OnSync Send SyncDone", "", LogPartEnum.CustomerTitle);
                 }
             }
             catch (OperationCanceledException)
@@ -138,10 +138,10 @@ namespace EntityCache.WebService.Repository
 
         private async Task CusTitleInstance_OnReadResponse(object sender, ConnectionEventArgs<WebCusTitle> e)
         {
-            using JaegerMonitor monitor = new(name: "CusTitleInstance_OnReadResponse");
+            using JaegerMonitor monitor = new(methodName: "CusTitleInstance_OnReadResponse");
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"CusTitleInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", logPart: LogPartEnum.WebServiceDataEntity);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"CusTitleInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CustomerTitle);
 
                 if (e.ConnectionData == null)
                 {
@@ -157,10 +157,10 @@ namespace EntityCache.WebService.Repository
                 var busCusTitleDay = await CusTitleMapper.Instance.MapListAsync(e.Connection.Context.Guid, webcusTitles);
                 var send2Server = e.Connection.Source == ENSource.Accounting;
                 await CusTitleBusiness.SaveRangeAsync(
-                    accSystem: EnSystem.Accounting,
-                    objects: busCusTitleDay,
+                    system: EnSystem.Accounting, autoFixValidationCount: 10,
+                    lst: busCusTitleDay,
                     send2Server: send2Server,
-                    cancellationToken: e.Connection.cancellationToken);
+                    token: e.Connection.cancellationToken);
 
             }
             catch (Exception ex)
@@ -176,12 +176,12 @@ namespace EntityCache.WebService.Repository
             {
                 // Save requests are accepted only in the accounting product. The throw is caught
                 // below, so the sender gets no delivery packet in that case.
-                if (dmg.Source != ENSource.Accounting)
+                if (Cache.Source != ENSource.Accounting)
                 {
                     throw new Exception("فراخوانی سیو رکوئست عنوان اشخاص در محصولی بغیر از حسابداری");
                 }
 
-                LogBusiness.CreateLog(dmg.ContextGuid, $"CusTitleInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", logPart: LogPartEnum.WebServiceDataEntity);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"CusTitleInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CustomerTitle);
 
                 if (e?.ConnectionData?.Any() != true)
                 {
@@ -210,9 +210,9 @@ namespace EntityCache.WebService.Repository
                     // Items are saved one at a time, so each gets its own result. One failing item
                     // does not stop the rest.
                     var res = await item.SaveAsync(
-                        accSystem: EnSystem.Accounting,
-                        send2Server: send2Server,
-                        cancellationToken: e.Connection.cancellationToken
+                        system: EnSystem.Accounting, autoFixValidationCount: 10,
+                        sendToServer: send2Server,
+                        token: e.Connection.cancellationToken
                     );
 
                     // One delivery per mapped item, keyed by the item's Guid. DeliveryStatus is
@@ -236,7 +236,7 @@ namespace EntityCache.WebService.Repository
                     // The reply carries the request's PacketReferenceId so the sender can match it
                     // to its save request.
                     var pac = WebDelivery.GenerateReadResponse(delivers, e.PacketReferenceId);
-                    await dmg.SendData(pac);
+                    await Cache.SendData(pac);
                 }
 
 

@@ -24,11 +24,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // Set before subscribing, because every handler reads edv.
-                edv = cache;
-                edv.Context.WebCusTitle.OnReadResponse += CusTitleInstance_OnReadResponse;
-                edv.Context.WebCusTitle.OnSync += CusTitleInstance_OnSync;
-                edv.Context.WebCusTitle.OnSaveRequest += CusTitleInstance_OnSaveRequest;
+                // Set before subscribing, because every handler reads Cache.
+                Cache = cache;
+                Cache.Context.WebCusTitle.OnReadResponse += CusTitleInstance_OnReadResponse;
+                Cache.Context.WebCusTitle.OnSync += CusTitleInstance_OnSync;
+                Cache.Context.WebCusTitle.OnSaveRequest += CusTitleInstance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -45,7 +45,7 @@ namespace EntityCache.WebService.Repository
             try
             {
 
-                LogBusiness.CreateLog(edv.ContextGuid, $"CusTitleInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.BearingCapacity);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"CusTitleInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.BearingCapacity);
                 if (!(e.ConnectionData?.Any() ?? false))
                 {
                     WebErrorLog.Instance.Warning("Customer Title sync received but data is empty!");
@@ -54,7 +54,7 @@ namespace EntityCache.WebService.Repository
 
                 var dataList = e.ConnectionData.ToList();
                 // Only the accounting product passes records back to the server when saving.
-                var send2Server = edv.Source == ENSource.Accounting;
+                var send2Server = Cache.Source == ENSource.Accounting;
 
                 var OnSyncList = await CusTitleMapper.Instance.MapListAsync(e.Connection.Context.Guid, dataList);
 
@@ -75,8 +75,8 @@ namespace EntityCache.WebService.Repository
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
                     var syncDoneSig = Sync.GenerateSyncDone(EntityPart.BearingCapacity, e.PartitionId);
-                    await edv.SendData(syncDoneSig);
-                    LogBusiness.CreateLog(edv.ContextGuid, "CusTitleInstance_OnSync Send SyncDone", "", LogPartEnum.BearingCapacity);
+                    await Cache.SendData(syncDoneSig);
+                    LogBusiness.CreateLog(Cache.ContextGuid, "CusTitleInstance_OnSync Send SyncDone", "", LogPartEnum.BearingCapacity);
                 }
             }
             catch (OperationCanceledException)
@@ -98,7 +98,7 @@ namespace EntityCache.WebService.Repository
 
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"CusTitleInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.BearingCapacity);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"CusTitleInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.BearingCapacity);
 
                 if (!(e.ConnectionData?.Any() ?? false))
                 {
@@ -109,7 +109,7 @@ namespace EntityCache.WebService.Repository
                 var dataList = e.ConnectionData.ToList();
                 var mapped = await CusTitleMapper.Instance.MapListAsync(e.Connection.Context.Guid, dataList);
 
-                var send2Server = edv.Source == ENSource.Accounting;
+                var send2Server = Cache.Source == ENSource.Accounting;
                 await CusTitleBusiness.SaveRangeAsync(EnSystem.WebService, mapped, 10, send2Server, Priority.High, ct: e.Connection.cancellationToken);
             }
 
@@ -127,10 +127,10 @@ namespace EntityCache.WebService.Repository
             {
                 // Outside accounting this throws straight into the catch below, so the sender gets
                 // no delivery reply.
-                if (edv.Source != ENSource.Accounting)
+                if (Cache.Source != ENSource.Accounting)
                     throw new Exception("فراخوانی سیو رکوئست عنوان اشخاص در محصولی بغیر از حسابداری");
 
-                LogBusiness.CreateLog(edv.ContextGuid, $"CusTitleInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.BearingCapacity);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"CusTitleInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.BearingCapacity);
 
                 if (!(e?.ConnectionData?.Any() ?? false))
                 {
@@ -152,7 +152,7 @@ namespace EntityCache.WebService.Repository
                 // reports an error gives a false status instead of stopping the loop.
                 foreach (var item in mapped)
                 {
-                    bool send2Server = edv.Source == ENSource.Accounting;
+                    bool send2Server = Cache.Source == ENSource.Accounting;
 
                     if (send2Server)
                         item.ServerStatus = ServerStatusForClient.Send2Server;
@@ -177,7 +177,7 @@ namespace EntityCache.WebService.Repository
                     // The reply carries the request's PacketReferenceId so the sender can match it
                     // to its save request.
                     var generatedPackets = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
-                    await edv.SendData(generatedPackets);
+                    await Cache.SendData(generatedPackets);
                 }
             }
             catch (Exception ex)
@@ -194,16 +194,16 @@ namespace EntityCache.WebService.Repository
                 if (IsDisposed)
                     return;
 
-                if (edv.Context.WebCusTitle != null)
+                if (Cache.Context.WebCusTitle != null)
                 {
-                    edv.Context.WebCusTitle.OnReadResponse -= CusTitleInstance_OnReadResponse;
-                    edv.Context.WebCusTitle.OnSync -= CusTitleInstance_OnSync;
-                    edv.Context.WebCusTitle.OnSaveRequest -= CusTitleInstance_OnSaveRequest;
+                    Cache.Context.WebCusTitle.OnReadResponse -= CusTitleInstance_OnReadResponse;
+                    Cache.Context.WebCusTitle.OnSync -= CusTitleInstance_OnSync;
+                    Cache.Context.WebCusTitle.OnSaveRequest -= CusTitleInstance_OnSaveRequest;
                 }
 
                 // Cleared only after the handlers are removed, because the unsubscribe above still
-                // reads edv.
-                edv = null;
+                // reads Cache.
+                Cache = null;
                 base.Dispose();
             }
             catch (Exception ex)

@@ -108,13 +108,13 @@ namespace EntityCache.WebService.Repository
                 // server still gets a reply for the partition.
                 if (Cache.Source == ENSource.HelperCoremedia || Cache.Source == ENSource.Coremedia)
                 {
-                    var packet = Sync.GenerateDeleteResponse(EntityPart.Cus, e.PartitionId);
+                    var packet = Sync.GenerateDeleteResponse(EntityPart.Customer, e.PartitionId);
                     await Cache.SendData(packet);
-                    LogBusiness.CreateLog(e.Connection.ContextGuid, $"Cus_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  //returned! because source not suported!", "", LogPartEnum.WebService_DataDelete);
+                    LogBusiness.CreateLog(e.Connection.ContextGuid, $"Cus_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  //returned! because source not suported!", "", LogPartEnum.Customer);
                     return;
                 }
 
-                LogBusiness.CreateLog(e.Connection.ContextGuid, $"Cus_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.WebService_DataDelete);
+                LogBusiness.CreateLog(e.Connection.ContextGuid, $"Cus_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Customer);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("Customer Ondelete received but data is null!");
@@ -136,9 +136,9 @@ namespace EntityCache.WebService.Repository
                 // that skipped the delete above still reach this point and confirm the partition.
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
-                    var packet = Sync.GenerateDeleteResponse(EntityPart.Cus, e.PartitionId);
+                    var packet = Sync.GenerateDeleteResponse(EntityPart.Customer, e.PartitionId);
                     await Cache.SendData(packet);
-                    LogBusiness.CreateLog(e.Connection.ContextGuid, $"Cus_Ondelete Send SyncDone ", "", LogPartEnum.WebService_DataDelete);
+                    LogBusiness.CreateLog(e.Connection.ContextGuid, $"Cus_Ondelete Send SyncDone ", "", LogPartEnum.Customer);
                 }
             }
             catch (Exception ex)
@@ -162,7 +162,7 @@ namespace EntityCache.WebService.Repository
                     throw new NotImplementedException("نباید سرور چنین داده ای ارسال کند!");
                 }
                 line = 1;
-                LogBusiness.CreateLog(e.Connection.ContextGuid, $"CustomerInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.WebService_DataDelete);
+                LogBusiness.CreateLog(e.Connection.ContextGuid, $"CustomerInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Customer);
                 line = 2;
                 if (e.ConnectionData == null)
                 {
@@ -208,11 +208,11 @@ namespace EntityCache.WebService.Repository
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
                         line = 11;
-                        Packet packet = Sync.GenerateSyncDone(EntityPart.Cus, e.PartitionId);
+                        Packet packet = Sync.GenerateSyncDone(EntityPart.Customer, e.PartitionId);
                         line = 12;
                         await Cache.SendData(packet);
                         line = 13;
-                        LogBusiness.CreateLog(e.Connection.ContextGuid, "CustomerInstance_OnSync Send SyncDone", "", LogPartEnum.WebService_DataDelete);
+                        LogBusiness.CreateLog(e.Connection.ContextGuid, "CustomerInstance_OnSync Send SyncDone", "", LogPartEnum.Customer);
                         line = 14;
                         ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
                         line = 15;
@@ -231,7 +231,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(e.Connection.ContextGuid, $"CustomerInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.WebService_DataDelete);
+                LogBusiness.CreateLog(e.Connection.ContextGuid, $"CustomerInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Customer);
                 if (e?.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("Customer received but data is null!");

@@ -199,13 +199,13 @@ namespace EntityCache.WebService.Repository
                                 lstTask.Add(Cache.BusinessAggregator.TicketBusiness.SetDeliveryAsync(item, token));
                                 break;
                             }
-                        case EntityPart.TicketDetail:
+                        case EntityPart.TicketDet:
                             {
                                 line = 40;
                                 lstTask.Add(Cache.BusinessAggregator.TicketDetBusiness.SetDeliveryAsync(item, token));
                                 break;
                             }
-                        case EntityPart.TicketProblem:
+                        case EntityPart.TicketPart:
                             {
                                 line = 45;
                                 lstTask.Add(Cache.BusinessAggregator.TicketPartBusiness.SetDeliveryAsync(item, token));
@@ -236,13 +236,13 @@ namespace EntityCache.WebService.Repository
 
                                 break;
                             }
-                        case EntityPart.AghsatMali:
+                        case EntityPart.AghsatAshkhas:
                             {
                                 line = 60;
                                 lstTask.Add(Cache.BusinessAggregator.AghsatMBusiness.SetDeliveryAsync(item, token));
                                 break;
                             }
-                        case EntityPart.AghsatSherkat:
+                        case EntityPart.AghsatShakhsi:
                             {
                                 line = 65;
                                 lstTask.Add(Cache.BusinessAggregator.AghsatShBusiness.SetDeliveryAsync(item, token));
@@ -277,27 +277,27 @@ namespace EntityCache.WebService.Repository
                         // UserAcc and DesTafsil records are both stored by the same
                         // UserAccBusiness handler.
                         case EntityPart.UserAcc:
-                        case EntityPart.DesTafsil:
+                        case EntityPart.User:
                             {
                                 line = 70;
                                 lstTask.Add(Cache.BusinessAggregator.UserAccBusiness.SetDeliveryAsync(item, token));
                                 break;
                             }
-                        case EntityPart.CashiersLog:
+                        case EntityPart.CashierLog:
 
                             {
                                 line = 70;
                                 lstTask.Add(Cache.BusinessAggregator.CashiersLogBusiness.SetDeliveryAsync(item, token));
                                 break;
                             }
-                        case EntityPart.ChequemOperation:
+                        case EntityPart.ChequeMOperation:
 
                             {
                                 line = 70;
                                 lstTask.Add(Cache.BusinessAggregator.ChequeMOperationBusiness.SetDeliveryAsync(item, token));
                                 break;
                             }
-                        case EntityPart.ChequeshOperation:
+                        case EntityPart.ChequeShOperation:
 
                             {
                                 line = 70;
@@ -321,7 +321,7 @@ namespace EntityCache.WebService.Repository
 
                         #endregion
 
-                        case EntityPart.EntityPart:
+                        case EntityPart.Delivery:
                             {
                                 // This throw leaves the loop for the catch below. Tasks already
                                 // started for earlier items in the batch are not awaited.
@@ -379,7 +379,7 @@ namespace EntityCache.WebService.Repository
             {
                 // Logs -1 when the event or its data is null. The save call after it then fails on
                 // e.Connection and ends in the catch.
-                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"DeliveryInstance_OnReadResponse with Count {e?.ConnectionData?.Count ?? -1}  ");
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"DeliveryInstance_OnReadResponse with Count {e?.ConnectionData?.Count ?? -1}  ", "", LogPartEnum.Delivery);
                 await SaveDeliveryAsync(e, e.Connection.cancellationToken, caller: nameof(DeliveryInstance_OnReadResponse));
             }
             catch (Exception ex)
@@ -402,7 +402,7 @@ namespace EntityCache.WebService.Repository
                
                 try
                 {
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"DeliveryInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ");
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"DeliveryInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Delivery);
                     
                     line = 10;
                     var res = await SaveDeliveryAsync(e, e.Connection.cancellationToken, nameof(DeliveryInstance_OnSync));
@@ -417,7 +417,7 @@ namespace EntityCache.WebService.Repository
                         if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                         {
                             line = 12;
-                            await Cache.SendData(Sync.GenerateSyncDone(EntityPart.EntityClasses, e.PartitionId));
+                            await Cache.SendData(Sync.GenerateSyncDone(EntityPart.Delivery, e.PartitionId));
                         }
                     }
                     line = 3;

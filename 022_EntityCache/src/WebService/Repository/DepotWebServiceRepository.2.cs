@@ -24,10 +24,10 @@ namespace EntityCache.WebService.Repository
             try
             {
                 // Keeps the cache for the handlers and for unsubscribing in Dispose.
-                dmg = cache;
+                Cache = cache;
 
-                dmg.Context.WebDepot.OnReadResponse += DepotInstance_OnReadResponse;
-                dmg.Context.WebDepot.OnSync += DepotInstance_OnSync;
+                Cache.Context.WebDepot.OnReadResponse += DepotInstance_OnReadResponse;
+                Cache.Context.WebDepot.OnSync += DepotInstance_OnSync;
             }
             catch (Exception ex)
             {
@@ -62,8 +62,8 @@ namespace EntityCache.WebService.Repository
                 IsDisposed = true;
 
                 // Handlers are detached before the base releases the depot repository.
-                dmg.Context.WebDepot.OnReadResponse -= DepotInstance_OnReadResponse;
-                dmg.Context.WebDepot.OnSync -= DepotInstance_OnSync;
+                Cache.Context.WebDepot.OnReadResponse -= DepotInstance_OnReadResponse;
+                Cache.Context.WebDepot.OnSync -= DepotInstance_OnSync;
 
                 base.Dispose();
             }
@@ -80,7 +80,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"DepotInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Business);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"DepotInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Business);
                     // A null or empty list is logged as a warning and ignored; nothing is saved.
                     if (e.ConnectionData == null)
                     {
@@ -127,7 +127,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"DepotInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Business);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"DepotInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Business);
                     // A null or empty sync packet returns before PacketManager is consulted, so no
                     // confirmation is sent for it.
                     if (e.ConnectionData == null)
@@ -159,9 +159,9 @@ namespace EntityCache.WebService.Repository
                     {
                         // Depot SyncDone for this partition, sent with high priority.
                         var p = Sync.GenerateSyncDone(EntityPart.Depot, e.PartitionId);
-                        await dmg.SendData(p, Priority.High);
+                        await Cache.SendData(p, Priority.High);
 
-                        LogBusiness.CreateLog(dmg.ContextGuid, $"DepotInstance_OnSync Send SyncDone", "", LogPartEnum.Business);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"DepotInstance_OnSync Send SyncDone", "", LogPartEnum.Business);
                     }
                 }
                 catch (Exception ex)

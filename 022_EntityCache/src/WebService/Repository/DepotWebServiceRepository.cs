@@ -23,11 +23,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // edv is set before any handler is attached, since every handler reads it.
-                edv = cache;
-                edv.Context.WebDepot.OnReadResponse += DepotInstance_OnReadResponse;
-                edv.Context.WebDepot.OnSync += DepotInstance_OnSync;
-                edv.Context.WebDepot.OnSaveRequest += WebDepot_OnSaveRequest;
+                // Cache is set before any handler is attached, since every handler reads it.
+                Cache = cache;
+                Cache.Context.WebDepot.OnReadResponse += DepotInstance_OnReadResponse;
+                Cache.Context.WebDepot.OnSync += DepotInstance_OnSync;
+                Cache.Context.WebDepot.OnSaveRequest += WebDepot_OnSaveRequest;
 
             }
             catch (Exception ex)
@@ -47,7 +47,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"WebDepot_OnSaveRequest with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Depot);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"WebDepot_OnSaveRequest with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Depot);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("Depot WebDepot_OnSaveRequest received but data is null!");
@@ -72,8 +72,8 @@ namespace EntityCache.WebService.Repository
                     // Every record gets the outcome of the one batch save. With three records and
                     // a failed save, three responses each carry false and the same message.
                     var packet = WebDepot.GenerateSaveResponse(e.ConnectionData.Select(p => new PacketParser.EventArgs.SaveResponse(0, p.Guid, DateTime.Now, !saveResult.HasError, saveResult.ErrorMessage, saveResult.ErrorMessage)).ToList());
-                    await edv.SendData(packet, Priority._2);
-                    LogBusiness.CreateLog(edv.ContextGuid, $"WebDepot_OnSaveRequest Send SyncDone", "", LogPartEnum.Depot);
+                    await Cache.SendData(packet, Priority._2);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"WebDepot_OnSaveRequest Send SyncDone", "", LogPartEnum.Depot);
                 }
 
             }
@@ -94,9 +94,9 @@ namespace EntityCache.WebService.Repository
                 // The flag is set before detaching, so a second Dispose call returns at once.
                 IsDisposed = true;
             
-                edv.Context.WebDepot.OnReadResponse -= DepotInstance_OnReadResponse;
-                edv.Context.WebDepot.OnSync -= DepotInstance_OnSync;
-                edv.Context.WebDepot.OnSaveRequest -= WebDepot_OnSaveRequest;
+                Cache.Context.WebDepot.OnReadResponse -= DepotInstance_OnReadResponse;
+                Cache.Context.WebDepot.OnSync -= DepotInstance_OnSync;
+                Cache.Context.WebDepot.OnSaveRequest -= WebDepot_OnSaveRequest;
                 base.Dispose();
             }
             catch (Exception ex)
@@ -115,7 +115,7 @@ namespace EntityCache.WebService.Repository
              using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"DepotInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Depot);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"DepotInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Depot);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("Depot received but data is null!");
@@ -126,7 +126,7 @@ namespace EntityCache.WebService.Repository
                     WebErrorLog.Instance.Warning("Depot received but data is empty!");
                     return;
                 }
-                var send2Server = edv.Source == ENSource.WebService;
+                var send2Server = Cache.Source == ENSource.WebService;
                 var orders = await DepotMapper.Instance.MapListAsync(e.Connection.Context.Guid,e.ConnectionData,null,"");
                 var saveResult = await DepotBusiness.SaveRangeAsync(EnSystem.WebService, orders, send2Server, Priority.High, 10, "", e.Connection.cancellationToken);
                 saveResult.throwExceptionIfError();
@@ -147,7 +147,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"DepotInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Depot);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"DepotInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Depot);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("Depot sync received but data is null!");
@@ -166,8 +166,8 @@ namespace EntityCache.WebService.Repository
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
                     var packet = Sync.GenerateSyncDone(EntityPart.Depot, e.PartitionId);
-                    await edv.SendData(packet, Priority._2);
-                    LogBusiness.CreateLog(edv.ContextGuid, $"DepotInstance_OnSync Send SyncDone", "", LogPartEnum.Depot);
+                    await Cache.SendData(packet, Priority._2);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"DepotInstance_OnSync Send SyncDone", "", LogPartEnum.Depot);
                 }
 
             }

@@ -24,13 +24,13 @@ namespace EntityCache.WebService.Repository
 		{
 			try
 			{
-				dmg = cache;
+				Cache = cache;
 				// Subscriptions run inside the try so that a missing context only logs, leaving
 				// the repository constructed without handlers.
-				dmg.Context.WebDesc.OnReadResponse += DescInstance_OnReadResponse;
-				dmg.Context.WebDesc.OnSync += DescInstance_OnSync;
+				Cache.Context.WebDesc.OnReadResponse += DescInstance_OnReadResponse;
+				Cache.Context.WebDesc.OnSync += DescInstance_OnSync;
 				cache.Context.Sync.OnSyncReset+= SyncInstance_OnSyncReset;
-				dmg.Context.WebDesc.OnSaveResponse += DescInstance_OnSaveResponse;
+				Cache.Context.WebDesc.OnSaveResponse += DescInstance_OnSaveResponse;
 			}
 			catch (Exception exp)
 			{
@@ -45,10 +45,10 @@ namespace EntityCache.WebService.Repository
 				// Repeated Dispose calls return here, so handlers are detached once.
 				if (IsDisposed)
 					return;
-				dmg.Context.WebDesc.OnReadResponse -= DescInstance_OnReadResponse;
-				dmg.Context.WebDesc.OnSync -= DescInstance_OnSync;
-				dmg.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
-				dmg.Context.WebDesc.OnSaveResponse -= DescInstance_OnSaveResponse;
+				Cache.Context.WebDesc.OnReadResponse -= DescInstance_OnReadResponse;
+				Cache.Context.WebDesc.OnSync -= DescInstance_OnSync;
+				Cache.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
+				Cache.Context.WebDesc.OnSaveResponse -= DescInstance_OnSaveResponse;
 				// Handlers are removed before base.Dispose so no event arrives on a disposed base.
 				base.Dispose();
 			}
@@ -67,7 +67,7 @@ namespace EntityCache.WebService.Repository
 				// handled here.
 				if (e.EntityPart == EntityPart.Desc)
 				{
-					var a = ((INoGuidRepository<DescBusiness>)CacheRepository).GetAllAsync();
+					var a = ((INoGuidRepository<DescBusiness>)CacheRepository).GetAllAsync(((BaseEventArgs)e).Connection.cancellationToken);
 					// A hash set keeps the membership test constant-time per cached record;
 					// duplicate reset Guids collapse to one.
 					var keepIds = new System.Collections.Generic.HashSet<Guid>(e.SyncResetItems.Select(x => x.Guid));
@@ -82,7 +82,7 @@ namespace EntityCache.WebService.Repository
 					// completion for an interrupted save.
 					if (((BaseEventArgs)e).Connection.cancellationToken.IsCancellationRequested)
 						return;
-					await dmg.SendData(Sync.GenerateSyncResetDone(e.EntityPart), Priority.Critical);
+					await Cache.SendData(Sync.GenerateSyncResetDone(e.EntityPart), Priority.Critical);
 				}
 			}
 			catch (Exception ex)
@@ -101,7 +101,7 @@ namespace EntityCache.WebService.Repository
 				try
 				{
 					line = 1;
-					LogBusiness.CreateLog(ContextGuid: dmg.ContextGuid, value: $"DescInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", processName: "", part: LogPartEnum.Desc);
+					LogBusiness.CreateLog(contextGuid: Cache.ContextGuid, message: $"DescInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", userDescription: "", Part: LogPartEnum.Desc);
 					line = 2;
 					if (e.ConnectionData == null)
 					{
@@ -150,12 +150,12 @@ namespace EntityCache.WebService.Repository
 						line = 121;
 						// The send is skipped once this repository or the cache is disposed or
 						// buffering is off, so a late part sends nothing.
-						if (IsDisposed || dmg == null || dmg.IsDisposed || !dmg.BufferEnable)
+						if (IsDisposed || Cache == null || Cache.IsDisposed || !Cache.BufferEnable)
 							return;
 						line = 122;
-						await dmg.SendData(pack, Priority.Critical);
+						await Cache.SendData(pack, Priority.Critical);
 						line = 13;
-						LogBusiness.CreateLog(ContextGuid: dmg.ContextGuid, value: $"DescInstance_OnSync Send SyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", processName: "", part: LogPartEnum.Desc);
+						LogBusiness.CreateLog(contextGuid: Cache.ContextGuid, message: $"DescInstance_OnSync Send SyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", userDescription: "", Part: LogPartEnum.Desc);
 					}
 					line = 15;
 					return;
@@ -178,7 +178,7 @@ namespace EntityCache.WebService.Repository
 			using var monitor = new JaegerMonitor();
 			try
 			{
-				LogBusiness.CreateLog(ContextGuid: dmg.ContextGuid, value: $"DescInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", processName: "", part: LogPartEnum.Desc);
+				LogBusiness.CreateLog(contextGuid: Cache.ContextGuid, message: $"DescInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", userDescription: "", Part: LogPartEnum.Desc);
 				if (e.ConnectionData == null)
 				{
 					WebErrorLog.Instance.Warning("Customer Title received but data is null!", "");
@@ -215,7 +215,7 @@ namespace EntityCache.WebService.Repository
 			int line = 0;
 			try
 			{
-				LogBusiness.CreateLog(ContextGuid: dmg.ContextGuid, value: $"DescInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", processName: "", part: LogPartEnum.Desc);
+				LogBusiness.CreateLog(contextGuid: Cache.ContextGuid, message: $"DescInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", userDescription: "", Part: LogPartEnum.Desc);
 				line = 1;
 				// Null-conditional checks make a null event or response list a no-op instead of an
 				// exception.
@@ -228,7 +228,7 @@ namespace EntityCache.WebService.Repository
 						{
 							line = 3;
 							// Responses whose Guid is no longer cached are skipped silently.
-							var getResult = await DescBusiness.GetAsync(ContextGuid: dmg.ContextGuid, guid: resopnse.Guid);
+							var getResult = await DescBusiness.GetAsync(contextGuid: Cache.ContextGuid, guid: resopnse.Guid);
 							line = 4;
 							if (getResult != null)
 							{

@@ -23,11 +23,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                edv = cache;
-                edv.Context.WebDesc.OnReadResponse += DescInstance_OnReadResponse;
-                edv.Context.WebDesc.OnSync += DescInstance_OnSync;
+                Cache = cache;
+                Cache.Context.WebDesc.OnReadResponse += DescInstance_OnReadResponse;
+                Cache.Context.WebDesc.OnSync += DescInstance_OnSync;
                 cache.Context.Sync.OnSyncReset += SyncInstance_OnSyncReset;
-                edv.Context.WebDesc.OnSaveResponse += DescInstance_OnSaveResponse;
+                Cache.Context.WebDesc.OnSaveResponse += DescInstance_OnSaveResponse;
             }
             catch (Exception ex)
             {
@@ -45,10 +45,10 @@ namespace EntityCache.WebService.Repository
 
                 if (IsDisposed)
                     return;
-                edv.Context.WebDesc.OnReadResponse -= DescInstance_OnReadResponse;
-                edv.Context.WebDesc.OnSync -= DescInstance_OnSync;
-                edv.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
-                edv.Context.WebDesc.OnSaveResponse -= DescInstance_OnSaveResponse;
+                Cache.Context.WebDesc.OnReadResponse -= DescInstance_OnReadResponse;
+                Cache.Context.WebDesc.OnSync -= DescInstance_OnSync;
+                Cache.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
+                Cache.Context.WebDesc.OnSaveResponse -= DescInstance_OnSaveResponse;
                 base.Dispose();
             }
             catch (Exception ex)
@@ -72,14 +72,14 @@ namespace EntityCache.WebService.Repository
                     // With a cache of A, B and C and reset items A and C, only A and C are saved.
                     // An empty reset list passes an empty list.
                     cc = cc.Where(x => keepIds.Contains(x.Guid)).ToList();
-                    var sendTo2Server = edv.Source == ENSource.WebService;
+                    var sendTo2Server = Cache.Source == ENSource.WebService;
                     var saveResult = await DescBusiness.SaveRangeAsync(EnSystem.WebService, cc, sendTo2Server, Priority.Medium, true, 10, "", e.Connection.cancellationToken);
                     saveResult.throwExceptionIfError();
                     // The reset-done reply follows only a save without error and a token that is
                     // not cancelled.
                     if (e.Connection.cancellationToken.IsCancellationRequested)
                         return;
-                    await edv.SendData(Sync.GenerateSyncResetDone(e.EntityPart), Priority._2);
+                    await Cache.SendData(Sync.GenerateSyncResetDone(e.EntityPart), Priority._2);
                 }
             }
             catch (Exception ex)
@@ -98,7 +98,7 @@ namespace EntityCache.WebService.Repository
             try
             {
                 line = 1;
-                LogBusiness.CreateLog(edv.ContextGuid, $"DescInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",LogPartEnum.Desc);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"DescInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",LogPartEnum.Desc);
                 line = 2;
                 if (e.ConnectionData == null)
                 {
@@ -118,7 +118,7 @@ namespace EntityCache.WebService.Repository
                 line = 7;
                 var orders = await DescMapper.Instance.MapListAsync(e.Connection.Context.Guid, dataCollection, null,"");
                 // Sync batches are saved with sendToServer false, unlike read replies, which take
-                // it from edv.Source.
+                // it from Cache.Source.
                 var saveResult = await DescBusiness.SaveRangeAsync(EnSystem.WebService, orders, false, Priority.Medium, true, 10, "", e.Connection.cancellationToken);
                 line = 80;
                 // Cancellation is checked before the error check, so a cancelled batch returns
@@ -136,14 +136,14 @@ namespace EntityCache.WebService.Repository
                     if (pack == null)
                         throw new NullReferenceException("pack");
                     line = 121;
-                    // The reply is dropped when this repository or edv is disposed, when buffering
-                    // is off, or when edv is null, because the comparison is then true.
-                    if (IsDisposed || edv?.IsDisposed != false || !edv.BufferEnable)
+                    // The reply is dropped when this repository or Cache is disposed, when buffering
+                    // is off, or when Cache is null, because the comparison is then true.
+                    if (IsDisposed || Cache?.IsDisposed != false || !Cache.BufferEnable)
                         return;
                     line = 122;
-                    await edv.SendData(pack, Priority._2);
+                    await Cache.SendData(pack, Priority._2);
                     line = 13;
-                    LogBusiness.CreateLog(edv.ContextGuid, $"DescInstance_OnSync Send SyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", "",LogPartEnum.Desc);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"DescInstance_OnSync Send SyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", "",LogPartEnum.Desc);
                 }
                 line = 15;
             }
@@ -160,7 +160,7 @@ namespace EntityCache.WebService.Repository
              using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"DescInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.Desc);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"DescInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.Desc);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("Customer Title received but data is null!");
@@ -172,7 +172,7 @@ namespace EntityCache.WebService.Repository
                     return;
                 }
                 var dataCollection = e.ConnectionData.ToList();
-                var send2Server = edv.Source == ENSource.WebService;
+                var send2Server = Cache.Source == ENSource.WebService;
                 var users = await DescMapper.Instance.MapListAsync(e.Connection.Context.Guid, dataCollection, null,"");
                 // The save result is not checked here. A failed save shows up only if
                 // SaveRangeAsync itself throws.
@@ -197,7 +197,7 @@ namespace EntityCache.WebService.Repository
              var line = 0;
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"DescInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", "",LogPartEnum.Desc);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"DescInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", "",LogPartEnum.Desc);
                 line = 1;
                 if ((e?.SaveResponses?.Count ?? 0) > 0)
                 {
@@ -209,7 +209,7 @@ namespace EntityCache.WebService.Repository
                             line = 3;
                             // The lookup uses a fresh token, so only SetSaveResultAsync observes
                             // the connection's cancellation.
-                            var save = await (DescBusiness.GetAsync(edv.ContextGuid,
+                            var save = await (DescBusiness.GetAsync(Cache.ContextGuid,
                                 resopnse.Guid, new CancellationToken(), ""));
                             line = 4;
                             if (save != null)

@@ -44,7 +44,7 @@ namespace EntityCache.WebService.Repository
 				// flight.
 				if (cancellationToken.IsCancellationRequested || IsDisposed)
 					return;
-				var source = ClsCache.GetCache(ContextGuid: Cache.ContextGuid).Source;
+				var source = ClsCache.GetCache(contextGuid: Cache.ContextGuid).Source;
 				// Single throws unless exactly one request is present, which is then logged and no
 				// response is sent.
 				var jsonRequest = e.ConnectionData.Single().JsonRequest;
@@ -52,7 +52,7 @@ namespace EntityCache.WebService.Repository
 				ExecuteQueryResponseEventArgs executeQueryResponseEventArgs = null;
 				switch (packetType)
 				{
-					case PacketType.GardeshTafsil:
+					case PacketType.GardeshTafsili:
 					{
 						var filters = jsonRequest.FromJson<GardeshTafsiliFilter>();
 						if (cancellationToken.IsCancellationRequested || IsDisposed)
@@ -60,7 +60,7 @@ namespace EntityCache.WebService.Repository
 						var gardeshTafsili = await GardeshTafsilBusiness.GetAllAsync(ContextGuid: Cache.ContextGuid, filters: filters, enSystem: EnSystem.WebService, cancellationToken: cancellationToken);
 						// A null query result maps to a null source list rather than throwing
 						// here.
-						var ws = await GardeshTafsilMapper.Instance.MapListAsync(ContextGuid: Cache.ContextGuid, source: gardeshTafsili.value?.ToList(), destination: new List<WebGardeshTafsiliCompact>());
+						var ws = await GardeshTafsilMapper.Instance.MapListAsync(contextGuid: Cache.ContextGuid, source: gardeshTafsili.value?.ToList(), destination: new List<WebGardeshTafsiliCompact>());
 						executeQueryResponseEventArgs = new ExecuteQueryResponseEventArgs()
 						{
 							JsonResult = ws.ToStringJson(),
@@ -69,12 +69,12 @@ namespace EntityCache.WebService.Repository
 						};
 						break;
 					}
-					case PacketType.WebTicketDet:
+					case PacketType.TicketDet:
 					{
 						var ticketDet = jsonRequest.FromJson<WebTicketDet>();
 						if (cancellationToken.IsCancellationRequested || IsDisposed)
 							return;
-						var ticketDetBusiness = await TicketDetMapper.Instance.MapAsync(ContextGuid: Cache.ContextGuid, source: ticketDet, destination: new TicketDetBusiness(Cache.ContextGuid), cancellationToken: e.Connection.cancellationToken);
+						var ticketDetBusiness = await TicketDetMapper.Instance.MapAsync(contextGuid: Cache.ContextGuid, source: ticketDet, destination: new TicketDetBusiness(Cache.ContextGuid), token: e.Connection.cancellationToken);
 						var state = await ticketDetBusiness.SaveAsync(EnSystem.WebService, true, true);
 						executeQueryResponseEventArgs = new ExecuteQueryResponseEventArgs()
 						{
@@ -84,12 +84,12 @@ namespace EntityCache.WebService.Repository
 						};
 						break;
 					}
-					case PacketType.WebTicket:
+					case PacketType.Ticket:
 					{
 						var ticket = jsonRequest.FromJson<WebTicket>();
 						if (cancellationToken.IsCancellationRequested || IsDisposed)
 							return;
-						var ticketBusiness = await TicketMapper.Instance.MapAsync(ContextGuid: Cache.ContextGuid, source: ticket, destination: new TicketBusiness(Cache.ContextGuid), cancellationToken: e.Connection.cancellationToken);
+						var ticketBusiness = await TicketMapper.Instance.MapAsync(contextGuid: Cache.ContextGuid, source: ticket, destination: new TicketBusiness(Cache.ContextGuid), token: e.Connection.cancellationToken);
 						var state = await ticketBusiness.SaveAsync(EnSystem.WebService, true);
 						executeQueryResponseEventArgs = new ExecuteQueryResponseEventArgs()
 						{
@@ -107,7 +107,7 @@ namespace EntityCache.WebService.Repository
 				if (executeQueryResponseEventArgs == null)
 					return;
 
-				await Cache.SendData(packet: WebExecuteQuery.GenerateQueryResponse(e: executeQueryResponseEventArgs), priority: Priority.Critical);
+				await Cache.SendData(lstPacket: WebExecuteQuery.GenerateQueryResponse(e: executeQueryResponseEventArgs), PriorityLevel: Priority.Critical);
 			}
 			catch (Exception exp)
 			{

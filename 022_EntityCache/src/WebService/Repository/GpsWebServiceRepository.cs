@@ -18,8 +18,8 @@ namespace EntityCache.WebService.Repository
 		{
 			try
 			{
-				dmg = cache;
-				dmg.Context.WebGPS.OnSaveResponse += GpsInstance_OnSaveResponse;
+				Cache = cache;
+				Cache.Context.WebGPS.OnSaveResponse += GpsInstance_OnSaveResponse;
 			}
 			catch (Exception exp)
 			{
@@ -36,7 +36,7 @@ namespace EntityCache.WebService.Repository
 			{
 				if (IsDisposed)
 					return;
-				dmg.Context.WebGPS.OnSaveResponse -= GpsInstance_OnSaveResponse;
+				Cache.Context.WebGPS.OnSaveResponse -= GpsInstance_OnSaveResponse;
 				base.Dispose();
 			}
 			catch (Exception exp)
@@ -51,7 +51,7 @@ namespace EntityCache.WebService.Repository
 			int line = 0;
 			try
 			{
-				LogBusiness.CreateLog(ContextGuid: dmg.ContextGuid, value: $"GpsInstance_OnSaveResponse with Count {e.SaveResponses?.Count}  ", processName: "", part: LogPartEnum.GPS);
+				LogBusiness.CreateLog(contextGuid: Cache.ContextGuid, message: $"GpsInstance_OnSaveResponse with Count {e.SaveResponses?.Count}  ", userDescription: "", Part: LogPartEnum.Gps);
 				line = 1;
 				if (e?.SaveResponses == null) return;
 				if (e.SaveResponses.Count == 0) return;
@@ -65,7 +65,7 @@ namespace EntityCache.WebService.Repository
 						line = 4;
 						// A null CacheRepository makes this await a null task, which throws and is
 						// caught below.
-						var getResult = await CacheRepository?.GetAsync(item.Guid);
+						var getResult = await CacheRepository?.GetAsync(item.Guid, e.Connection.cancellationToken);
 						// Records are removed only on a successful save status; failed ones stay
 						// cached.
 						if (getResult != null && item.SaveResultStatus)

@@ -31,11 +31,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // The handlers below log and send through dmg, so it must be set before they are
+                // The handlers below log and send through Cache, so it must be set before they are
                 // subscribed.
-                dmg = cache;
-                dmg.Context.WebHyperLink.OnReadResponse += HyperLinkInstance_OnReadResponse;
-                dmg.Context.WebHyperLink.OnSync += HyperLinkInstance_OnSync;
+                Cache = cache;
+                Cache.Context.WebHyperLink.OnReadResponse += HyperLinkInstance_OnReadResponse;
+                Cache.Context.WebHyperLink.OnSync += HyperLinkInstance_OnSync;
             }
             catch (Exception ex)
             {
@@ -60,8 +60,8 @@ namespace EntityCache.WebService.Repository
                 // object marked disposed.
                 _isDisposed = true;
                 // Unhooking keeps the shared context from calling into a disposed repository.
-                dmg.Context.WebHyperLink.OnReadResponse -= HyperLinkInstance_OnReadResponse;
-                dmg.Context.WebHyperLink.OnSync -= HyperLinkInstance_OnSync;
+                Cache.Context.WebHyperLink.OnReadResponse -= HyperLinkInstance_OnReadResponse;
+                Cache.Context.WebHyperLink.OnSync -= HyperLinkInstance_OnSync;
 
                 base.Dispose(true);
             }
@@ -81,7 +81,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"HyperLinkInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", partId: LogPartEnum.HyperLink);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.HyperLink);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("Hyperlink sync received but data is null!");
@@ -112,14 +112,14 @@ namespace EntityCache.WebService.Repository
                         return;
 
                     // Send confirmation 
-                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, OnlySyncDone: true))
+                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                     {
                         // PacketManager decides when the batch is complete, for example only once
                         // part 3 of 3 has arrived. The acknowledgement names the entity part and
                         // the partition.
                         var packet = Sync.GenerateSyncDone(EntityPart.HyperLink, e.PartitionId);
-                        await dmg.SendData(packet);
-                        LogBusiness.CreateLog(dmg.ContextGuid, $"HyperLinkInstance_OnSync SendSyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", partId: LogPartEnum.HyperLink);
+                        await Cache.SendData(packet);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnSync SendSyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.HyperLink);
                     }
                 }
                 catch (Exception exp)
@@ -138,7 +138,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"HyperLinkInstance_OnReadResponse with Count {e.ConnectionData?.Count}", partId: LogPartEnum.HyperLink);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnReadResponse with Count {e.ConnectionData?.Count}", "", LogPartEnum.HyperLink);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("Hyperlink received but data is null!");

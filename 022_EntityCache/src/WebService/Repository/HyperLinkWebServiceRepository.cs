@@ -32,9 +32,9 @@ namespace EntityCache.WebService.Repository
             // fails.
             try
             {
-                edv = cache;
-                edv.Context.WebHyperLink.OnReadResponse += HyperLinkInstance_OnReadResponse;
-                edv.Context.WebHyperLink.OnSync += HyperLinkInstance_OnSync;
+                Cache = cache;
+                Cache.Context.WebHyperLink.OnReadResponse += HyperLinkInstance_OnReadResponse;
+                Cache.Context.WebHyperLink.OnSync += HyperLinkInstance_OnSync;
             }
             catch (Exception ex) { Log.Error(ex, ""); }
         }
@@ -56,8 +56,8 @@ namespace EntityCache.WebService.Repository
                 // Set before the handlers are detached so a second call returns early even if
                 // detaching throws.
                 _isDisposed = true;
-                edv.Context.WebHyperLink.OnReadResponse -= HyperLinkInstance_OnReadResponse;
-                edv.Context.WebHyperLink.OnSync -= HyperLinkInstance_OnSync;
+                Cache.Context.WebHyperLink.OnReadResponse -= HyperLinkInstance_OnReadResponse;
+                Cache.Context.WebHyperLink.OnSync -= HyperLinkInstance_OnSync;
                 base.Dispose(true);
             }
             catch (Exception ex) { Log.Error(ex, ""); }
@@ -70,7 +70,7 @@ namespace EntityCache.WebService.Repository
             var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"HyperLinkInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.HyperLink);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.HyperLink);
 
                 // Null and empty parts return before PacketManager, so they never count toward or
                 // trigger sync-done. Separate warnings keep the two cases apart in the log.
@@ -104,8 +104,8 @@ namespace EntityCache.WebService.Repository
 
 
                     Packet sendPacket = Sync.GenerateSyncDone(EntityPart.HyperLink, e.PartitionId);
-                    await edv.SendData(sendPacket);
-                    LogBusiness.CreateLog(edv.ContextGuid, $"HyperLinkInstance_OnSync SendSyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.HyperLink);
+                    await Cache.SendData(sendPacket);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnSync SendSyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.HyperLink);
 
                 }
             }
@@ -126,7 +126,7 @@ namespace EntityCache.WebService.Repository
             var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"HyperLinkInstance_OnReadResponse with Count {e.ConnectionData?.Count}","", LogPartEnum.HyperLink);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"HyperLinkInstance_OnReadResponse with Count {e.ConnectionData?.Count}","", LogPartEnum.HyperLink);
 
                 if (e.ConnectionData == null)
                 {

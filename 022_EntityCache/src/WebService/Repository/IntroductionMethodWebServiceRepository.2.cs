@@ -29,12 +29,12 @@ namespace EntityCache.WebService.Repository
             // and the error is only logged.
             try
             {
-                dmg = cache;
-                dmg.Context.WebIntroductionMethod.OnReadResponse += DescInstance_OnReadResponse;
-                dmg.Context.WebIntroductionMethod.OnSync += DescInstance_OnSync;
+                Cache = cache;
+                Cache.Context.WebIntroductionMethod.OnReadResponse += DescInstance_OnReadResponse;
+                Cache.Context.WebIntroductionMethod.OnSync += DescInstance_OnSync;
                 cache.Context.Sync.OnSyncReset += SyncInstance_OnSyncReset;
-                dmg.Context.WebIntroductionMethod.OnSaveResponse += DescInstance_OnSaveResponse;
-                dmg.Context.WebIntroductionMethod.OnSaveRequest += WebIntroductionMethod_OnSaveRequest;
+                Cache.Context.WebIntroductionMethod.OnSaveResponse += DescInstance_OnSaveResponse;
+                Cache.Context.WebIntroductionMethod.OnSaveRequest += WebIntroductionMethod_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -46,7 +46,7 @@ namespace EntityCache.WebService.Repository
         {
             get
             {
-                return dmg.ContextGuid;
+                return Cache.ContextGuid;
             }
         }
         #endregion
@@ -84,7 +84,7 @@ namespace EntityCache.WebService.Repository
                 }
                 // All per-item results go back in one save response packet, after every item has
                 // been tried.
-                await dmg.SendData(Entities.WebIntroductionMethod.GenerateSaveResponse(responses));
+                await Cache.SendData(Entities.WebIntroductionMethod.GenerateSaveResponse(responses));
 
             }
             catch (Exception ex)
@@ -104,11 +104,11 @@ namespace EntityCache.WebService.Repository
                     return;
 
 
-                dmg.Context.WebIntroductionMethod.OnReadResponse -= DescInstance_OnReadResponse;
-                dmg.Context.WebIntroductionMethod.OnSync -= DescInstance_OnSync;
-                dmg.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
-                dmg.Context.WebIntroductionMethod.OnSaveResponse -= DescInstance_OnSaveResponse;
-                dmg.Context.WebIntroductionMethod.OnSaveRequest -= WebIntroductionMethod_OnSaveRequest;
+                Cache.Context.WebIntroductionMethod.OnReadResponse -= DescInstance_OnReadResponse;
+                Cache.Context.WebIntroductionMethod.OnSync -= DescInstance_OnSync;
+                Cache.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
+                Cache.Context.WebIntroductionMethod.OnSaveResponse -= DescInstance_OnSaveResponse;
+                Cache.Context.WebIntroductionMethod.OnSaveRequest -= WebIntroductionMethod_OnSaveRequest;
                 base.Dispose();
             }
             catch (Exception ex)
@@ -135,7 +135,7 @@ namespace EntityCache.WebService.Repository
                     // the reset as complete.
                     if (e.Connection.cancellationToken.IsCancellationRequested)
                         return;
-                    await dmg.SendData(Entities.Sync.GenerateSyncResetDone(e.EntityPart));
+                    await Cache.SendData(Entities.Sync.GenerateSyncResetDone(e.EntityPart));
                 }
             }
             catch (Exception ex)
@@ -179,8 +179,8 @@ namespace EntityCache.WebService.Repository
 
                     // The done packet is sent only while both this repository and the cache are
                     // live and buffering; a null cache counts as disposed.
-                    if (!IsDisposed && !(dmg?.IsDisposed ?? true) && dmg.BufferEnable)
-                        await dmg.SendData(pack);
+                    if (!IsDisposed && !(Cache?.IsDisposed ?? true) && Cache.BufferEnable)
+                        await Cache.SendData(pack);
                 }
             }
             catch (Exception ex)
@@ -224,7 +224,7 @@ namespace EntityCache.WebService.Repository
                     foreach (var resopnse in e.SaveResponses)
                         if (resopnse != null)
                         {
-                            var resultEntity = await IntroductionMethodBusiness.GetAsync(dmg.ContextGuid, resopnse.Guid);
+                            var resultEntity = await IntroductionMethodBusiness.GetAsync(Cache.ContextGuid, resopnse.Guid);
                             if (resultEntity != null)
                                 await resultEntity.SetSaveResultAsync(resopnse, e.Connection.cancellationToken);
                         }

@@ -15,7 +15,7 @@ namespace EntityCache.WebService.Repository
 {
     public class IntroductionMethodWebServiceRepository : WebServiceRepository<IntroductionMethodBusiness>, IDisposable
     {
-        public string ContextGuid => edv.ContextGuid;
+        public string ContextGuid => Cache.ContextGuid;
         private async Task WebIntroductionMethod_OnSaveRequest(object sender, ConnectionEventArgs<WebIntroductionMethod> e)
         {
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
@@ -50,7 +50,7 @@ namespace EntityCache.WebService.Repository
                 }
                 // One response packet covers the whole batch and goes out only after every save.
                 // An exception from mapping or any save means no response is sent at all.
-                await edv.SendData(WebIntroductionMethod.GenerateSaveResponse(responses));
+                await Cache.SendData(WebIntroductionMethod.GenerateSaveResponse(responses));
 
 
             }
@@ -63,18 +63,18 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // The cache is stored before subscribing because every handler reads edv.
-                edv = cache;
+                // The cache is stored before subscribing because every handler reads Cache.
+                Cache = cache;
                 //Entity Can Connect
-                edv.Context.WebIntroductionMethod.OnReadResponse += DescInstance_OnReadResponse;
+                Cache.Context.WebIntroductionMethod.OnReadResponse += DescInstance_OnReadResponse;
                 //Entity Can Sync
-                edv.Context.WebIntroductionMethod.OnSync += DescInstance_OnSync;
+                Cache.Context.WebIntroductionMethod.OnSync += DescInstance_OnSync;
                 //Entity Can Reset
                 cache.Context.Sync.OnSyncReset += SyncInstance_OnSyncReset;
 
                 //Entity Can Save
-                edv.Context.WebIntroductionMethod.OnSaveResponse += DescInstance_OnSaveResponse;
-                edv.Context.WebIntroductionMethod.OnSaveRequest += WebIntroductionMethod_OnSaveRequest;
+                Cache.Context.WebIntroductionMethod.OnSaveResponse += DescInstance_OnSaveResponse;
+                Cache.Context.WebIntroductionMethod.OnSaveRequest += WebIntroductionMethod_OnSaveRequest;
 
 
             }
@@ -90,14 +90,14 @@ namespace EntityCache.WebService.Repository
                 // Repeated Dispose calls return here, so handlers are removed only once.
                 if (IsDisposed)
                     return;
-                edv.Context.WebIntroductionMethod.OnReadResponse -= DescInstance_OnReadResponse;
+                Cache.Context.WebIntroductionMethod.OnReadResponse -= DescInstance_OnReadResponse;
                 //Entity Can Sync
-                edv.Context.WebIntroductionMethod.OnSync -= DescInstance_OnSync;
+                Cache.Context.WebIntroductionMethod.OnSync -= DescInstance_OnSync;
                 //Entity Can Reset
-                edv.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
+                Cache.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
 
                 //Entity Can Save
-                edv.Context.WebIntroductionMethod.OnSaveResponse -= DescInstance_OnSaveResponse;
+                Cache.Context.WebIntroductionMethod.OnSaveResponse -= DescInstance_OnSaveResponse;
 
                 // The base class is disposed only after the handlers are detached.
                 base.Dispose();
@@ -117,7 +117,7 @@ namespace EntityCache.WebService.Repository
                 // Resets for other entity parts are ignored here.
                 if (e.EntityPart == EntityPart.IntroductionMethod)
                 {
-                    var allLocalData = await CacheRepository.GetAllAsync();
+                    var allLocalData = await CacheRepository.GetAllAsync(e.Connection.cancellationToken);
                     // The reset list's Guids become a set, so duplicates collapse and each local
                     // record is checked in constant time.
                     var keepIds      = new HashSet<Guid>(e.SyncResetItems.Select(x => x.Guid));
@@ -128,7 +128,7 @@ namespace EntityCache.WebService.Repository
                                    .Where(x => keepIds.Contains(x.Guid))
                                    .ToList();
 
-                    _ = edv.Source;
+                    _ = Cache.Source;
                     var result = await IntroductionMethodBusiness.SaveRangeAsync(EnSystem.WebEntityCache, e.Connection.cancellationToken, allLocalData);
                     // A failed save throws into the catch below, so the reset-done packet is never
                     // sent and the error is only logged.
@@ -137,7 +137,7 @@ namespace EntityCache.WebService.Repository
                     // A cancelled reset sends no reset-done packet.
                     if (e.Connection.cancellationToken.IsCancellationRequested)
                         return;
-                    await edv.SendData(Sync.GenerateSyncResetDone(e.EntityPart));
+                    await Cache.SendData(Sync.GenerateSyncResetDone(e.EntityPart));
                 }
             }
 
@@ -174,8 +174,8 @@ namespace EntityCache.WebService.Repository
                         if (pak == null) throw new NullReferenceException("pack");
                         // Sending is skipped once this repository or the cache is disposed, or
                         // while the cache buffer is disabled.
-                        if (IsDisposed == false && edv?.IsDisposed == false && edv.BufferEnable)
-                            await edv.SendData(pak);
+                        if (IsDisposed == false && Cache?.IsDisposed == false && Cache.BufferEnable)
+                            await Cache.SendData(pak);
                     }
 
 
@@ -199,7 +199,7 @@ namespace EntityCache.WebService.Repository
                 }
 
                 List<WebIntroductionMethod> te = e.ConnectionData.ToList();
-                _ = edv.Source;
+                _ = Cache.Source;
                 var item = await IntroductionMethodMapper.Instance.MapListAsync(e.Connection.Context.Guid, te);
 
                 // Read responses are saved locally without sending any packet back.
@@ -223,7 +223,7 @@ namespace EntityCache.WebService.Repository
                         if (resopnse != null)
                         {
                             // Responses whose Guid has no local record are ignored.
-                            var te = await IntroductionMethodBusiness.GetAsync(edv.ContextGuid, resopnse.Guid);
+                            var te = await IntroductionMethodBusiness.GetAsync(Cache.ContextGuid, resopnse.Guid);
                             if (te != null)
                                 await te.SetSaveResultAsync(resopnse, e.Connection.cancellationToken);
                         }

@@ -27,10 +27,10 @@ namespace EntityCache.WebService.Repository
             {
                 if (IsDisposed)
                     return;
-                dmg.Context.WebKol.OnReadResponse -= KolInstance_OnReadResponse;
-                dmg.Context.WebKol.OnSync -= KolInstance_OnSync;
-                dmg.Context.WebKol.OnDeleteRequest -= KolInstance_OnDeleteRequest;
-                dmg.Context.WebKol.OnSaveRequest -= KolInstance_OnSaveRequest;
+                Cache.Context.WebKol.OnReadResponse -= KolInstance_OnReadResponse;
+                Cache.Context.WebKol.OnSync -= KolInstance_OnSync;
+                Cache.Context.WebKol.OnDeleteRequest -= KolInstance_OnDeleteRequest;
+                Cache.Context.WebKol.OnSaveRequest -= KolInstance_OnSaveRequest;
 
                 base.Dispose();
             }
@@ -50,11 +50,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
-                dmg.Context.WebKol.OnReadResponse += KolInstance_OnReadResponse;
-                dmg.Context.WebKol.OnSync += KolInstance_OnSync;
-                dmg.Context.WebKol.OnDeleteRequest += KolInstance_OnDeleteRequest;
-                dmg.Context.WebKol.OnSaveRequest += KolInstance_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.WebKol.OnReadResponse += KolInstance_OnReadResponse;
+                Cache.Context.WebKol.OnSync += KolInstance_OnSync;
+                Cache.Context.WebKol.OnDeleteRequest += KolInstance_OnDeleteRequest;
+                Cache.Context.WebKol.OnSaveRequest += KolInstance_OnSaveRequest;
             }
             catch (Exception e)
             {
@@ -71,7 +71,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(dmg.ContextGuid,
+                Business.LogBusiness.CreateLog(Cache.ContextGuid,
                     $"KolInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.WebService);
                 if (e.ConnectionData is null)
                 {
@@ -94,8 +94,8 @@ namespace EntityCache.WebService.Repository
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
                     var result = Sync.GenerateDeleteResponse(EntityPart.Kol, e.PartitionId);
-                    await dmg.SendData(result);
-                    Business.LogBusiness.CreateLog(dmg.ContextGuid, "KolInstance_Ondelete Send SyncDone ", "", LogPartEnum.WebService);
+                    await Cache.SendData(result);
+                    Business.LogBusiness.CreateLog(Cache.ContextGuid, "KolInstance_Ondelete Send SyncDone ", "", LogPartEnum.WebService);
                 }
             }
             catch (Exception exception)
@@ -110,7 +110,7 @@ namespace EntityCache.WebService.Repository
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
-                Business.LogBusiness.CreateLog(dmg.ContextGuid,
+                Business.LogBusiness.CreateLog(Cache.ContextGuid,
                     $"KolInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.WebService);
                 line = 1;
                 if (e.ConnectionData is null)
@@ -129,7 +129,7 @@ namespace EntityCache.WebService.Repository
                 line = 4;
                 // Hesabyar sources save the raw web records through their own path and skip the
                 // mapper; every other source maps to business entities first.
-                if(dmg.Source == ENSource.Hesabyar)
+                if(Cache.Source == ENSource.Hesabyar)
                 {
                     ret.AddReturnedValue(await KolBusiness.SaveRangeForHesabyarAsync(e.Connection.ContextGuid, webKol, e.Connection.cancellationToken));
                 }
@@ -137,7 +137,7 @@ namespace EntityCache.WebService.Repository
                 {
                     line = 5;
                     // Only the ObveTec source pushes the saved accounts on to the server.
-                    var sendToServer = dmg.Source == ENSource.ObveTec;
+                    var sendToServer = Cache.Source == ENSource.ObveTec;
                     line = 6;
                     var kols = await KolMapper.Instance.MapListAsync(e.Connection.Context.Guid, webKol);
                     line = 7;
@@ -154,8 +154,8 @@ namespace EntityCache.WebService.Repository
                 {
                     var result = Sync.GenerateSyncDone(EntityPart.Kol, e.PartitionId);
                     line = 9;
-                    await dmg.SendData(result);
-                    Business.LogBusiness.CreateLog(dmg.ContextGuid, "KolInstance_OnSync Send SyncDone ", "", LogPartEnum.WebService);
+                    await Cache.SendData(result);
+                    Business.LogBusiness.CreateLog(Cache.ContextGuid, "KolInstance_OnSync Send SyncDone ", "", LogPartEnum.WebService);
                     line = 10;
                 }
                 ret.throwExceptionIfError();
@@ -172,7 +172,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(dmg.ContextGuid,
+                Business.LogBusiness.CreateLog(Cache.ContextGuid,
                     $"KolInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.WebService);
                 if (e.ConnectionData is null)
                 {
@@ -187,8 +187,8 @@ namespace EntityCache.WebService.Repository
                 var webKol = e.ConnectionData.ToList();
                 // updateAccount and sendToServer are always opposite: ObveTec sends to the server
                 // without updating the account, every other source does the reverse.
-                var updateAccount = dmg.Source != ENSource.ObveTec;
-                var sendToServer = dmg.Source == ENSource.ObveTec;
+                var updateAccount = Cache.Source != ENSource.ObveTec;
+                var sendToServer = Cache.Source == ENSource.ObveTec;
                 var kols = await KolMapper.Instance.MapListAsync(e.Connection.Context.Guid, webKol);
                 // The save result is discarded, so a failed save here is neither logged nor
                 // reported back; read responses save at High priority, while sync and save
@@ -208,11 +208,11 @@ namespace EntityCache.WebService.Repository
             try
             {
                 // This is only logged; the request is still processed for any source.
-                if (dmg.Source != ENSource.ObveTec)
+                if (Cache.Source != ENSource.ObveTec)
                 {
                     Log.Error("فراخوانی سیو رکوئست حساب کل در محصولی بغیر از حسابداری");
                 }
-                Business.LogBusiness.CreateLog(dmg.ContextGuid,
+                Business.LogBusiness.CreateLog(Cache.ContextGuid,
                     $"KolInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.WebService);
 
                 if (e.ConnectionData is null)
@@ -237,8 +237,8 @@ namespace EntityCache.WebService.Repository
                     // entry with its own errors and status.
                     foreach (var webKol in accGlAccountsHeaderB)
                     {
-                        var updateAccount = dmg.Source != ENSource.ObveTec;
-                        var sendToServer = dmg.Source == ENSource.ObveTec;
+                        var updateAccount = Cache.Source != ENSource.ObveTec;
+                        var sendToServer = Cache.Source == ENSource.ObveTec;
                         var user = await webKol.SaveAsync(EnSystem.TenderReport, true, updateAccount, 10, e.Connection.cancellationToken, Priority.Medium, sendToServer);
                         var item = new WebDelivery()
                         {
@@ -256,7 +256,7 @@ namespace EntityCache.WebService.Repository
                         // The delivery reply carries the request's PacketReferenceId so the sender
                         // can match the results to its save request.
                         var packet = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
-                        await dmg.SendData(packet);
+                        await Cache.SendData(packet);
                     }
                 }
                

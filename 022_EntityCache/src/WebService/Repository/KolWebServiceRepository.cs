@@ -34,13 +34,13 @@ namespace EntityCache.WebService.Repository
                 if (IsDisposed)
                     return;
 
-                edv.Context.WebKol.OnReadResponse -= KolInstance_OnReadResponse;
+                Cache.Context.WebKol.OnReadResponse -= KolInstance_OnReadResponse;
 
-                edv.Context.WebKol.OnSync -= KolInstance_OnSync;
+                Cache.Context.WebKol.OnSync -= KolInstance_OnSync;
 
-                edv.Context.WebKol.OnDeleteRequest -= KolInstance_OnDeleteRequest;
+                Cache.Context.WebKol.OnDeleteRequest -= KolInstance_OnDeleteRequest;
 
-                edv.Context.WebKol.OnSaveRequest -= KolInstance_OnSaveRequest;
+                Cache.Context.WebKol.OnSaveRequest -= KolInstance_OnSaveRequest;
 
                 base.Dispose();
             }
@@ -57,17 +57,17 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // edv must be assigned before any handler is attached, because every handler reads
-                // edv.
-                this.edv = cache;
+                // Cache must be assigned before any handler is attached, because every handler reads
+                // Cache.
+                this.Cache = cache;
 
-                edv.Context.WebKol.OnReadResponse += KolInstance_OnReadResponse;
+                Cache.Context.WebKol.OnReadResponse += KolInstance_OnReadResponse;
 
-                edv.Context.WebKol.OnSync += KolInstance_OnSync;
+                Cache.Context.WebKol.OnSync += KolInstance_OnSync;
 
-                edv.Context.WebKol.OnDeleteRequest += KolInstance_OnDeleteRequest;
+                Cache.Context.WebKol.OnDeleteRequest += KolInstance_OnDeleteRequest;
 
-                edv.Context.WebKol.OnSaveRequest += KolInstance_OnSaveRequest; ;
+                Cache.Context.WebKol.OnSaveRequest += KolInstance_OnSaveRequest; ;
             }
             catch (Exception ex)
             {
@@ -82,7 +82,7 @@ namespace EntityCache.WebService.Repository
 
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"KolInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Server);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"KolInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Kol);
 
 
                 // A null or empty batch ends the handler with only a warning, so no delete
@@ -109,14 +109,14 @@ namespace EntityCache.WebService.Repository
 
                 // The reply is sent only when PacketManager returns true for this Part, TotalParts
                 // and PacketReferenceId.
-                var shouldContinue = InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, sendToUi: true);
+                var shouldContinue = InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true);
                 if (shouldContinue)
                 {
                     var respPacket = Sync.GenerateDeleteResponse(EntityPart.Kol, e.PartitionId);
-                    await edv.SendData(respPacket, Priority.Normal);
+                    await Cache.SendData(respPacket, Priority.Normal);
 
-                    LogBusiness.CreateLog(edv.ContextGuid
-                        , $"KolInstance_Ondelete Send SyncDone ", "", LogPartEnum.Server);
+                    LogBusiness.CreateLog(Cache.ContextGuid
+                        , $"KolInstance_Ondelete Send SyncDone ", "", LogPartEnum.Kol);
 
                 }
 
@@ -158,8 +158,8 @@ namespace EntityCache.WebService.Repository
 
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid
-                    , $"KolInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Server);
+                LogBusiness.CreateLog(Cache.ContextGuid
+                    , $"KolInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Kol);
                 line = 1;
                 if (e.ConnectionData == null)
                 {
@@ -179,7 +179,7 @@ namespace EntityCache.WebService.Repository
 
                 // Hesabyar saves the received WebKol list directly, while every other source maps
                 // to KolBusiness first.
-                if (edv.Source == ENSource.Hesabyar)
+                if (Cache.Source == ENSource.Hesabyar)
                 {
                     ret.AddReturnedValue(await KolBusiness.SaveRangeForHesabyarAsync(e.Connection.ContextGuid, list, e.Connection.cancellationToken));
 
@@ -188,7 +188,7 @@ namespace EntityCache.WebService.Repository
                 {
                     line = 5;
                     // Only the Accounting source forwards the saved records to the server.
-                    var sendToServer = edv.Source == ENSource.Accounting;
+                    var sendToServer = Cache.Source == ENSource.Accounting;
 
                     line = 6;
                     List<KolBusiness> businessList = await KolMapper.Instance.MapListAsync(e.Connection.Context.Guid, list);
@@ -209,15 +209,15 @@ namespace EntityCache.WebService.Repository
                 // PacketManager returns true for this part.
                 if (!ret.HasError)
                 {
-                    var shouldContinue = InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, sendToUi: true);
+                    var shouldContinue = InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true);
                     if (shouldContinue)
                     {
                         var respPacket = Sync.GenerateSyncDone(EntityPart.Kol, e.PartitionId);
                         line = 9;
-                        await edv.SendData(respPacket, Priority.Normal);
+                        await Cache.SendData(respPacket, Priority.Normal);
 
-                        LogBusiness.CreateLog(edv.ContextGuid
-                            , $"KolInstance_OnSync Send SyncDone ", "", LogPartEnum.Server);
+                        LogBusiness.CreateLog(Cache.ContextGuid
+                            , $"KolInstance_OnSync Send SyncDone ", "", LogPartEnum.Kol);
                         line = 10;
                     }
 
@@ -258,7 +258,7 @@ namespace EntityCache.WebService.Repository
 
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"KolInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Server);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"KolInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Kol);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning($"KolInstance received but data is null!");
@@ -274,8 +274,8 @@ namespace EntityCache.WebService.Repository
 
                 // updateAccount and sendToServer are always opposites: Accounting sends to the
                 // server, and every other source updates accounts.
-                var updateAccount = edv.Source != ENSource.Accounting;
-                var sendToServer = edv.Source == ENSource.Accounting;
+                var updateAccount = Cache.Source != ENSource.Accounting;
+                var sendToServer = Cache.Source == ENSource.Accounting;
 
                 List<KolBusiness> businessList = await KolMapper.Instance.MapListAsync(e.Connection.Context.Guid, list);
 
@@ -305,12 +305,12 @@ namespace EntityCache.WebService.Repository
             {
                 // Only logs a call from a non-Accounting product, and the request is still
                 // processed.
-                if (edv.Source != ENSource.Accounting)
+                if (Cache.Source != ENSource.Accounting)
                 {
                     Log.Error("فراخوانی سیو رکوئست حساب کل در محصولی بغیر از حسابداری");
                 }
 
-                LogBusiness.CreateLog(edv.ContextGuid, $"KolInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Server);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"KolInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Kol);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning($"KolInstance_OnSaveRequest received but data is null!");
@@ -334,8 +334,8 @@ namespace EntityCache.WebService.Repository
                     List<WebDelivery> deliveryList = new List<WebDelivery>();
                     foreach (KolBusiness webKol in businessList)
                     {
-                        var updateAccount = edv.Source != ENSource.Accounting;
-                        var sendToServer = edv.Source == ENSource.Accounting;
+                        var updateAccount = Cache.Source != ENSource.Accounting;
+                        var sendToServer = Cache.Source == ENSource.Accounting;
                         // An exception from any save leaves the loop, and no delivery packet is
                         // sent for the whole request, including records already saved.
                         var rs = await webKol.SaveAsync(EnSystem.Basic, true, updateAccount, 10, e.Connection.cancellationToken, Priority.Normal, sendToServer);
@@ -361,7 +361,7 @@ namespace EntityCache.WebService.Repository
                         // match each status to its request.
                         var deliveryResponsePacket = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
 
-                        await edv.SendData(deliveryResponsePacket, Priority.Normal);
+                        await Cache.SendData(deliveryResponsePacket, Priority.Normal);
                     }
 
                 }

@@ -22,10 +22,10 @@ namespace EntityCache.WebService.Repository
                     return;
                 // Handlers are detached before the base dispose so events raised during or after
                 // disposal do not reach this instance.
-                dmg.Context.WebMoein.OnReadResponse -= MoeinInstance_OnReadResponse;
-                dmg.Context.WebMoein.OnSync -= MoeinInstance_OnSync;
-                dmg.Context.WebMoein.OnDeleteRequest -= MoeinInstance_OnDeleteRequest;
-                dmg.Context.WebMoein.OnSaveRequest -= MoeinInstance_OnSaveRequest;
+                Cache.Context.WebMoein.OnReadResponse -= MoeinInstance_OnReadResponse;
+                Cache.Context.WebMoein.OnSync -= MoeinInstance_OnSync;
+                Cache.Context.WebMoein.OnDeleteRequest -= MoeinInstance_OnDeleteRequest;
+                Cache.Context.WebMoein.OnSaveRequest -= MoeinInstance_OnSaveRequest;
                 base.Dispose();
 
             }
@@ -43,11 +43,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;                
-                dmg.Context.WebMoein.OnReadResponse += MoeinInstance_OnReadResponse;
-                dmg.Context.WebMoein.OnSync += MoeinInstance_OnSync;
-                dmg.Context.WebMoein.OnDeleteRequest += MoeinInstance_OnDeleteRequest;
-                dmg.Context.WebMoein.OnSaveRequest += MoeinInstance_OnSaveRequest;
+                Cache = cache;                
+                Cache.Context.WebMoein.OnReadResponse += MoeinInstance_OnReadResponse;
+                Cache.Context.WebMoein.OnSync += MoeinInstance_OnSync;
+                Cache.Context.WebMoein.OnDeleteRequest += MoeinInstance_OnDeleteRequest;
+                Cache.Context.WebMoein.OnSaveRequest += MoeinInstance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -61,7 +61,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"MoeinInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",LogPartEnum.Bussines);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"MoeinInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",LogPartEnum.Moein);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning($"MoeinInstance Ondelete received but data is null!");
@@ -81,9 +81,9 @@ namespace EntityCache.WebService.Repository
                 // the last part, not one per part.
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
-                    var sendPacket = Sync.GenerateDeleteResponse(EntityPart.C, e.PartitionId);
-                    await dmg.SendData(sendPacket, Priority.Medium);
-                    LogBusiness.CreateLog(dmg.ContextGuid,"MoeinInstance_Ondelete Send SyncDone ","",LogPartEnum.Bussines);
+                    var sendPacket = Sync.GenerateDeleteResponse(EntityPart.Moein, e.PartitionId);
+                    await Cache.SendData(sendPacket, Priority.Medium);
+                    LogBusiness.CreateLog(Cache.ContextGuid,"MoeinInstance_Ondelete Send SyncDone ","",LogPartEnum.Moein);
                 }             
             }
             catch (Exception ex)
@@ -102,7 +102,7 @@ namespace EntityCache.WebService.Repository
             try
             {               
                 line = 1;
-                LogBusiness.CreateLog(dmg.ContextGuid, $"MoeinInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Bussines);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"MoeinInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Moein);
                 line = 2;
                 if (e.ConnectionData == null)
                 {
@@ -118,9 +118,9 @@ namespace EntityCache.WebService.Repository
                 line = 4;
                 var entityList = e.ConnectionData.ToList();
                 line = 5;
-                var updateAccount = dmg.Source != ENSource.Accounting;
+                var updateAccount = Cache.Source != ENSource.Accounting;
                 line = 6;
-                var sendToServer = dmg.Source == ENSource.Accounting;
+                var sendToServer = Cache.Source == ENSource.Accounting;
                 line = 7;
                 // Only the accounting product forwards saved records to the server; every other
                 // source updates its local account copy instead, so the two flags are always
@@ -135,11 +135,11 @@ namespace EntityCache.WebService.Repository
                 //در صورت کامل بودن پکت ها یک حرف عدم وجود  داده بعد از سینک ارسال می شود
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
-                    var sendPacket = Sync.GenerateSyncDone(EntityPart.C, e.PartitionId);
+                    var sendPacket = Sync.GenerateSyncDone(EntityPart.Moein, e.PartitionId);
                     line = 8;
-                    await dmg.SendData(sendPacket, Priority.Medium);
+                    await Cache.SendData(sendPacket, Priority.Medium);
                     line = 9;
-                    LogBusiness.CreateLog(dmg.ContextGuid,"MoeinInstance_OnSync Send SyncDone ","",LogPartEnum.Bussines);
+                    LogBusiness.CreateLog(Cache.ContextGuid,"MoeinInstance_OnSync Send SyncDone ","",LogPartEnum.Moein);
                     line = 10;
                 }                
             }
@@ -156,7 +156,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"MoeinInstance_OnSync with Count {e.ConnectionData?.Count}  ","", LogPartEnum.Bussines);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"MoeinInstance_OnSync with Count {e.ConnectionData?.Count}  ","", LogPartEnum.Moein);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning($"MoeinInstance received but data is null!");
@@ -170,8 +170,8 @@ namespace EntityCache.WebService.Repository
 
                 var entityList = e.ConnectionData.ToList();
 
-                var updateAccount = dmg.Source != ENSource.Accounting;
-                var sendToServer = dmg.Source == ENSource.Accounting;
+                var updateAccount = Cache.Source != ENSource.Accounting;
+                var sendToServer = Cache.Source == ENSource.Accounting;
 
                 // Records are mapped before saving here, unlike the sync handler, which passes the
                 // incoming list straight to SaveRangeAsync.
@@ -194,10 +194,10 @@ namespace EntityCache.WebService.Repository
                
                 // This only logs; the request is still processed when the source is not the
                 // accounting product.
-                if (dmg.Source != ENSource.Accounting)
+                if (Cache.Source != ENSource.Accounting)
                     Log.Error("فراخوانی سیو رکوئست حساب معین در محصولی بغیر از حسابداری");
 
-                LogBusiness.CreateLog(dmg.ContextGuid, $"MoeinInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ","",LogPartEnum.Bussines);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"MoeinInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ","",LogPartEnum.Moein);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning($"MoeinInstance_OnSaveRequest received but data is null!");
@@ -219,8 +219,8 @@ namespace EntityCache.WebService.Repository
                     // reported.
                     foreach (var item in e.ConnectionData.ToList())
                     {
-                        var updateAccount = dmg.Source != ENSource.Accounting;
-                        var sendToServer = dmg.Source == ENSource.Accounting;
+                        var updateAccount = Cache.Source != ENSource.Accounting;
+                        var sendToServer = Cache.Source == ENSource.Accounting;
 
                         var result1 = await MoeinMapper.Instance.MapAsync(ContextGuid, item, null);
 
@@ -248,7 +248,7 @@ namespace EntityCache.WebService.Repository
                             DeliveryStatus = !result2.HasError,
                             DeliveryDate = DateTime.Now,
                             ShortMessage = result2.GetErrorMessage() + result2.GetInformationMessage(),
-                            Part = EntityPart.C,
+                            Part = EntityPart.Moein,
                         };
 
                         ds.Add(dataItem);
@@ -260,7 +260,7 @@ namespace EntityCache.WebService.Repository
                         // The reply carries the request's packet reference id so the sender can
                         // match the per-record delivery results to its request.
                         var resultSend = WebDelivery.GenerateReadResponse(ds,e.PacketReferenceId);
-                        await dmg.SendData(resultSend, Priority.Medium);
+                        await Cache.SendData(resultSend, Priority.Medium);
                     }
                 }
             }

@@ -26,10 +26,10 @@ namespace EntityCache.WebService.Repository
         
                 // These must match the four handlers subscribed in the constructor, or the context
                 // keeps calling into a disposed repository.
-                edv.Context.WebMoein.OnReadResponse -= MoeinInstance_OnReadResponse;
-                edv.Context.WebMoein.OnSync -= MoeinInstance_OnSync;
-                edv.Context.WebMoein.OnDeleteRequest -= MoeinInstance_OnDeleteRequest;
-                edv.Context.WebMoein.OnSaveRequest -= MoeinInstance_OnSaveRequest;
+                Cache.Context.WebMoein.OnReadResponse -= MoeinInstance_OnReadResponse;
+                Cache.Context.WebMoein.OnSync -= MoeinInstance_OnSync;
+                Cache.Context.WebMoein.OnDeleteRequest -= MoeinInstance_OnDeleteRequest;
+                Cache.Context.WebMoein.OnSaveRequest -= MoeinInstance_OnSaveRequest;
                 base.Dispose();
             }
             catch (Exception exception)
@@ -43,12 +43,12 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                edv = cache;
+                Cache = cache;
                 // Every handler added here must also be removed in Dispose.
-                edv.Context.WebMoein.OnReadResponse += MoeinInstance_OnReadResponse;
-                edv.Context.WebMoein.OnSync += MoeinInstance_OnSync;
-                edv.Context.WebMoein.OnDeleteRequest += MoeinInstance_OnDeleteRequest;
-                edv.Context.WebMoein.OnSaveRequest += MoeinInstance_OnSaveRequest;
+                Cache.Context.WebMoein.OnReadResponse += MoeinInstance_OnReadResponse;
+                Cache.Context.WebMoein.OnSync += MoeinInstance_OnSync;
+                Cache.Context.WebMoein.OnDeleteRequest += MoeinInstance_OnDeleteRequest;
+                Cache.Context.WebMoein.OnSaveRequest += MoeinInstance_OnSaveRequest;
 
             }
             catch (Exception exception)
@@ -64,7 +64,7 @@ namespace EntityCache.WebService.Repository
             using (new JaegerMonitor())
                 try
                 {
-                    LogBusiness.CreateLog(edv.ContextGuid, $"MoeinInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.SynBoodjeTafsil);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"MoeinInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.SynBoodjeTafsil);
 
                     // Null and empty data are both only warned about. No response packet is sent
                     // for either.
@@ -87,8 +87,8 @@ namespace EntityCache.WebService.Repository
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
                         Packet dataForRequest = Sync.GenerateDeleteResponse(EntityPart.WebMoeinGroupNew, e.PartitionId);
-                        await edv.SendData(dataForRequest);
-                        LogBusiness.CreateLog(edv.ContextGuid, "MoeinInstance_Ondelete Send SyncDone ", "", LogPartEnum.SynBoodjeTafsil);
+                        await Cache.SendData(dataForRequest);
+                        LogBusiness.CreateLog(Cache.ContextGuid, "MoeinInstance_Ondelete Send SyncDone ", "", LogPartEnum.SynBoodjeTafsil);
                     }
                 }
                 catch (Exception exception)
@@ -108,7 +108,7 @@ namespace EntityCache.WebService.Repository
                 var token = e?.Connection?.cancellationToken ?? new(true);
                 try
                 {     line = 1;
-                    LogBusiness.CreateLog(edv.ContextGuid, $"MoeinInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.SynBoodjeTafsil);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"MoeinInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.SynBoodjeTafsil);
                     line = 2;
                     if (e.ConnectionData == null)
                     {
@@ -128,10 +128,10 @@ namespace EntityCache.WebService.Repository
                     line = 5;
                     // updateAccount and sendToServer are always opposites. Exactly one is true,
                     // depending on whether this cache's source is Accounting.
-                    var updateAccount = edv.Source != ENSource.Accounting;
+                    var updateAccount = Cache.Source != ENSource.Accounting;
 
                     line = 6;
-                    var sendToServer = edv.Source == ENSource.Accounting;
+                    var sendToServer = Cache.Source == ENSource.Accounting;
 
                     line = 7;
                     var result = await MoeinBusiness.SaveRangeAsync(e.Connection.Context.Guid, EnSystem.Accounting, entityList, updateAccount, sendToServer, e.Connection.cancellationToken);
@@ -147,9 +147,9 @@ namespace EntityCache.WebService.Repository
                     {
                         Packet dataForRequest = Sync.GenerateSyncDone(EntityPart.WebMoeinGroupNew, e.PartitionId);
                         line = 8;
-                        await edv.SendData(dataForRequest);
+                        await Cache.SendData(dataForRequest);
                         line = 9;
-                        LogBusiness.CreateLog(edv.ContextGuid, "MoeinInstance_OnSync Send SyncDone ", "", LogPartEnum.SynBoodjeTafsil);
+                        LogBusiness.CreateLog(Cache.ContextGuid, "MoeinInstance_OnSync Send SyncDone ", "", LogPartEnum.SynBoodjeTafsil);
                         line = 10;
                     }
                 }
@@ -167,7 +167,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(edv.ContextGuid, $"MoeinInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.SynBoodjeTafsil);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"MoeinInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.SynBoodjeTafsil);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("MoeinInstance received but data is null!");
@@ -181,8 +181,8 @@ namespace EntityCache.WebService.Repository
                     }
                     var entityList = e.ConnectionData.ToList();
 
-                    var updateAccount = edv.Source != ENSource.Accounting;
-                    var sendToServer = edv.Source == ENSource.Accounting;
+                    var updateAccount = Cache.Source != ENSource.Accounting;
+                    var sendToServer = Cache.Source == ENSource.Accounting;
                     // Unlike OnSync, the list is mapped before saving. The save result is not
                     // checked and no reply is sent.
                     await MoeinMapper.Instance.MapListAsync(e.Connection.Context.Guid, entityList);
@@ -201,9 +201,9 @@ namespace EntityCache.WebService.Repository
                 try
                 {
                     // A call outside Accounting is logged as an error but still processed.
-                    if (edv.Source != ENSource.Accounting)
+                    if (Cache.Source != ENSource.Accounting)
                         Serilog.Log.Error("فراخوانی سیو رکوئست حساب معین در محصولی بغیر از حسابداری");
-                    LogBusiness.CreateLog(edv.ContextGuid, $"MoeinInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.SynBoodjeTafsil);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"MoeinInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.SynBoodjeTafsil);
 
                     if (e.ConnectionData == null)
                     {
@@ -228,7 +228,7 @@ namespace EntityCache.WebService.Repository
                             // loop. An exception still ends the whole batch and no deliveries are
                             // sent.
                             var mapItem = await MoeinMapper.Instance.MapAsync(ContextGuid, item);
-                            var result = await mapItem.SaveAsync(EnSystem.Accounting, edv.Source != ENSource.Accounting, edv.Source == ENSource.Accounting);
+                            var result = await mapItem.SaveAsync(EnSystem.Accounting, Cache.Source != ENSource.Accounting, Cache.Source == ENSource.Accounting);
 
                             // Relations are saved only when the item has some. Their result is
                             // merged so the delivery message covers both saves.
@@ -257,7 +257,7 @@ namespace EntityCache.WebService.Repository
                             // The reply carries the request's PacketReferenceId, and all items go
                             // back in one call.
                             var packetList = WebDelivery.GenerateReadResponse(lstWebDelivery, e.PacketReferenceId);
-                            await edv.SendData(packetList);
+                            await Cache.SendData(packetList);
                         }
                     }
                 }

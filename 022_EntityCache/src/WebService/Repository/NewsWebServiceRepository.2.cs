@@ -20,10 +20,10 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // dmg is used here without being assigned in this class, so the base constructor
+                // Cache is used here without being assigned in this class, so the base constructor
                 // has to provide it before these subscriptions.
-                dmg.Context.WebNews.OnReadResponse += NewsInstance_OnReadResponse;
-                dmg.Context.WebNews.OnSync += NewsInstance_OnSync;
+                Cache.Context.WebNews.OnReadResponse += NewsInstance_OnReadResponse;
+                Cache.Context.WebNews.OnSync += NewsInstance_OnSync;
             }
             catch (Exception ex)
             {
@@ -42,8 +42,8 @@ namespace EntityCache.WebService.Repository
 
                 // The handlers are removed before the base is disposed, so no reply reaches a
                 // torn-down repository.
-                dmg.Context.WebNews.OnReadResponse -= NewsInstance_OnReadResponse;
-                dmg.Context.WebNews.OnSync -= NewsInstance_OnSync;
+                Cache.Context.WebNews.OnReadResponse -= NewsInstance_OnReadResponse;
+                Cache.Context.WebNews.OnSync -= NewsInstance_OnSync;
                 
                 base.Dispose();
             }
@@ -63,7 +63,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"NewsInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", partId: LogPartEnum.News);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"NewsInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.News);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("News sync received but data is null!");
@@ -86,15 +86,15 @@ namespace EntityCache.WebService.Repository
                         .throwExceptionIfError();
 
                     // Send confirmation 
-                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, OnlySyncDone: true))
+                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                     {
                         // The completion packet carries the news entity part and this part's
                         // partition id.
                         var packet = Sync.GenerateSyncDone(EntityPart.News, e.PartitionId);
-                        await dmg.SendData(packet);
+                        await Cache.SendData(packet);
                         // ConnectionData is known to be non-empty at this point, so the count
                         // logged is the size of the final part.
-                        LogBusiness.CreateLog(dmg.ContextGuid, $"NewsInstance_OnSync Send SyncDone {e.ConnectionData?.Count}  ", partId: LogPartEnum.News);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"NewsInstance_OnSync Send SyncDone {e.ConnectionData?.Count}  ", "", LogPartEnum.News);
                     }
                 }
                 catch (Exception exp)
@@ -113,7 +113,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"NewsInstance_OnReadResponse with Count {e.ConnectionData?.Count}   ", partId: LogPartEnum.News);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"NewsInstance_OnReadResponse with Count {e.ConnectionData?.Count}   ", "", LogPartEnum.News);
                     if (e.ConnectionData == null)
                     {
                         WebErrorLog.Instance.Warning("News received but data is null!");

@@ -28,8 +28,8 @@ namespace EntityCache.WebService.Repository
             try
             {
                 
-                edv.Context.WebNews.OnReadResponse += NewsInstance_OnReadResponse;
-                edv.Context.WebNews.OnSync +=NewsInstance_OnSync;
+                Cache.Context.WebNews.OnReadResponse += NewsInstance_OnReadResponse;
+                Cache.Context.WebNews.OnSync +=NewsInstance_OnSync;
 
 
             }
@@ -47,8 +47,8 @@ namespace EntityCache.WebService.Repository
                 {
                     return;
                 }
-                edv.Context.WebNews.OnReadResponse -= NewsInstance_OnReadResponse;
-                edv.Context.WebNews.OnSync -= NewsInstance_OnSync;
+                Cache.Context.WebNews.OnReadResponse -= NewsInstance_OnReadResponse;
+                Cache.Context.WebNews.OnSync -= NewsInstance_OnSync;
                 base.Dispose();
             }
             catch (Exception ex) { Log.Error(ex, ""); }
@@ -61,7 +61,7 @@ namespace EntityCache.WebService.Repository
             try
             {
                 // Logged before validation so null and empty deliveries still show up in the log.
-                LogBusiness.CreateLog(edv.ContextGuid, $"NewsInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.News);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"NewsInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.News);
 
                 // Null or empty parts return before PacketManager, so they never count toward or
                 // trigger sync-done.
@@ -85,8 +85,8 @@ namespace EntityCache.WebService.Repository
                 {
 
                     Packet sendPacket = Sync.GenerateSyncDone(EntityPart.News, e.PartitionId);
-                    await edv.SendData(sendPacket);
-                     LogBusiness.CreateLog(edv.ContextGuid, $"NewsInstance_OnSync Send SyncDone {e.ConnectionData?.Count}  ", "", LogPartEnum.News);
+                    await Cache.SendData(sendPacket);
+                     LogBusiness.CreateLog(Cache.ContextGuid, $"NewsInstance_OnSync Send SyncDone {e.ConnectionData?.Count}  ", "", LogPartEnum.News);
 
                 }
             }
@@ -105,7 +105,7 @@ namespace EntityCache.WebService.Repository
             var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"NewsInstance_OnReadResponse with Count {e.ConnectionData?.Count}   ", "", LogPartEnum.News);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"NewsInstance_OnReadResponse with Count {e.ConnectionData?.Count}   ", "", LogPartEnum.News);
 
                 if (e.ConnectionData == null)
                 {

@@ -24,11 +24,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                this.dmg = cache;
+                this.Cache = cache;
                 // These handlers stay attached until Dispose detaches the same three delegates.
-                this.dmg.Context.Note.OnReadResponse += this.CusRoleInstance_OnReadResponse;
-                this.dmg.Context.Note.OnSync += this.CusRoleInstance_OnSync;
-                this.dmg.Context.Note.OnSaveRequest += this.CusRoleInstance_OnSaveRequest;
+                this.Cache.Context.Note.OnReadResponse += this.CusRoleInstance_OnReadResponse;
+                this.Cache.Context.Note.OnSync += this.CusRoleInstance_OnSync;
+                this.Cache.Context.Note.OnSaveRequest += this.CusRoleInstance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -47,15 +47,15 @@ namespace EntityCache.WebService.Repository
 
                 // Detaching is skipped when Note is null, but the reference to the cache is still
                 // released.
-                if (this.dmg.Context.Note != null)
+                if (this.Cache.Context.Note != null)
                 {
-                    this.dmg.Context.Note.OnReadResponse -= this.CusRoleInstance_OnReadResponse;
-                    this.dmg.Context.Note.OnSync -= this.CusRoleInstance_OnSync;
-                    this.dmg.Context.Note.OnSaveRequest -= this.CusRoleInstance_OnSaveRequest;
+                    this.Cache.Context.Note.OnReadResponse -= this.CusRoleInstance_OnReadResponse;
+                    this.Cache.Context.Note.OnSync -= this.CusRoleInstance_OnSync;
+                    this.Cache.Context.Note.OnSaveRequest -= this.CusRoleInstance_OnSaveRequest;
                 }
 
                 // The cache reference is released before the base dispose runs.
-                this.dmg = null;
+                this.Cache = null;
                 base.Dispose();
             }
             catch (Exception ex)
@@ -95,6 +95,36 @@ namespace EntityCache.WebService.Repository
             }
         }
 
+        /// <summary>
+        /// Sync batches are stored like read responses; once the whole batch has arrived and saved
+        /// without error, SyncDone is sent back for the part.
+        /// </summary>
+        private async Task CusRoleInstance_OnSync(object sender, ConnectionEventArgs<WebNote> e)
+        {
+            using (JaegerMonitor jaegerMonitor = new JaegerMonitor())
+            {
+                try
+                {
+                    if (e?.ConnectionData?.Any() != true)
+                    {
+                        WebErrorLog.Instance.Warning("Note sync received but data is null or empty!");
+                        return;
+                    }
+                    List<NoteBusiness> list = await NoteMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList(), null, "", default(CancellationToken));
+                    ReturnedSaveFuncInfo ret = await NoteBusiness.SaveRangeAsync(EnSystem.Accounting, false, e.Connection.cancellationToken, list);
+                    if (e.Connection.cancellationToken.IsCancellationRequested)
+                        return;
+                    ret.throwExceptionIfError();
+                    if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
+                        await this.Cache.SendData(Sync.GenerateSyncDone(EntityPart.Note, e.PartitionId), Priority.Normal);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+                }
+            }
+        }
+
         private async Task CusRoleInstance_OnSaveRequest(object sender, ConnectionEventArgs<WebNote> e)
         {
             using (JaegerMonitor jaegerMonitor = new JaegerMonitor())
@@ -103,7 +133,7 @@ namespace EntityCache.WebService.Repository
                 {
                     // Save requests are handled only when the cache source is Accounting; any
                     // other source throws and is only logged, so no delivery reply is sent.
-                    if (dmg.Source != ENSource.Accounting)
+                    if (Cache.Source != ENSource.Accounting)
                     {
                         throw new Exception("فراخوانی سیو رکوئست یادداشت در محصولی بغیر از حسابداری");
                     }
@@ -153,7 +183,7 @@ namespace EntityCache.WebService.Repository
                             {
                                 Guid = item.Guid,
                                 Message = saveResult.GetErrorMessage() + saveResult.GetInformationMessage(),
-                                DeliveryStatus = new bool?(saveResult.HasError == false),
+                                DeliveryStatus = saveResult.HasError == false,
                                 DeliveryDate = new DateTime?(DateTime.Now),
                                 ShortMessage = saveResult.GetErrorMessage() + saveResult.GetInformationMessage(),
                                 Part = EntityPart.Note
@@ -167,7 +197,7 @@ namespace EntityCache.WebService.Repository
                             List<PacketParser.Packet> packets = WebDelivery.GenerateReadResponse(list2, e.PacketReferenceId, false);
                             // Deliveries go out at a higher priority than the account resends,
                             // which use Normal.
-                            await dmg.SendData(packets, PacketParser.Entities.Priority.VeryHight);
+                            await Cache.SendData(packets, PacketParser.Entities.Priority.VeryHight);
                         }
                     }
                     else

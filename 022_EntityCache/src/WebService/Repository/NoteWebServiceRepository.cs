@@ -17,9 +17,9 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                edv = cache;
-                edv.Context.Note.OnReadResponse += CusRoleInstance_OnReadResponse;
-                edv.Context.Note.OnSaveRequest += CusRoleInstance_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.Note.OnReadResponse += CusRoleInstance_OnReadResponse;
+                Cache.Context.Note.OnSaveRequest += CusRoleInstance_OnSaveRequest;
             }
             catch (Exception e)
             {
@@ -31,18 +31,18 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // A second call returns here before touching edv, which is null by then.
+                // A second call returns here before touching Cache, which is null by then.
                 if (IsDisposed)
                 {
                     return;
                 }
-                if (edv.Context.Note != null)
+                if (Cache.Context.Note != null)
                 {
-                    edv.Context.Note.OnReadResponse -= CusRoleInstance_OnReadResponse;
-                    edv.Context.Note.OnSaveRequest -= CusRoleInstance_OnSaveRequest;
+                    Cache.Context.Note.OnReadResponse -= CusRoleInstance_OnReadResponse;
+                    Cache.Context.Note.OnSaveRequest -= CusRoleInstance_OnSaveRequest;
                 }
 
-                edv = null;
+                Cache = null;
                 base.Dispose();
             }
             catch (Exception e)
@@ -84,7 +84,7 @@ namespace EntityCache.WebService.Repository
             {
                 // Thrown errors land in the catch below and are only logged, so the sender gets no
                 // delivery report for this packet.
-                if (edv.Source != ENSource.Accounting)
+                if (Cache.Source != ENSource.Accounting)
                 {
                     throw new Exception("فراخوانی سیو رکوئست یادداشت در محصولی بغیر از حسابداری");
                 }
@@ -145,7 +145,7 @@ namespace EntityCache.WebService.Repository
                     // The report carries the request's PacketReferenceId so the sender can match
                     // it to its request.
                     var data = WebDelivery.GenerateReadResponse(deliveries, e.PacketReferenceId, false);
-                    await edv.SendData(data);
+                    await Cache.SendData(data);
                 }
             }
             catch (Exception ex)

@@ -103,7 +103,7 @@ public class PardakhtWebServiceRepository : PacketParser.Entities.Interfaces.INp
             line = 1;
             EntityCache.Business.LogBusiness.CreateLog(Cache.ContextGuid,
                 $"PardakhtInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ",
-                "", PacketParser.Entities.LogPartEnum.Repository);
+                "", PacketParser.Entities.LogPartEnum.Pardakht);
             line = 2;
             foreach (var response in e.SaveResponses)
             {
@@ -168,7 +168,7 @@ public class PardakhtWebServiceRepository : PacketParser.Entities.Interfaces.INp
                             Message = "",
                             ShortMessage = "",
                             Modified = DateTime.Now,
-                            Part = PacketParser.Entities.EntityPart.Repository,
+                            Part = PacketParser.Entities.EntityPart.Pardakht,
                             Status = true
                         }
                     };
@@ -220,7 +220,7 @@ public class PardakhtWebServiceRepository : PacketParser.Entities.Interfaces.INp
                         Message = result.GetErrorMessage(),
                         ShortMessage = result.GetErrorMessage(),
                         Modified = DateTime.Now,
-                        Part = PacketParser.Entities.EntityPart.Repository,
+                        Part = PacketParser.Entities.EntityPart.Pardakht,
                         Status = true
                     }
                 };

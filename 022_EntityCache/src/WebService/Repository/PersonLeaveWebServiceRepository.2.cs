@@ -36,9 +36,9 @@ namespace EntityCache.WebService.Repository
                 if(IsDisposed)
                     return;
            
-                dmg.Context.AttPersonLeave.OnReadResponse -= Instance_OnReadResponse;
-                dmg.Context.AttPersonLeave.OnSync -= Instance_OnSync;
-                dmg.Context.AttPersonLeave.OnSaveRequest -= Instance_OnSaveRequest;
+                Cache.Context.AttPersonLeave.OnReadResponse -= Instance_OnReadResponse;
+                Cache.Context.AttPersonLeave.OnSync -= Instance_OnSync;
+                Cache.Context.AttPersonLeave.OnSaveRequest -= Instance_OnSaveRequest;
 
                 // Runs only after the handlers are removed, so no event reaches a disposed base.
                 base.Dispose();
@@ -50,17 +50,17 @@ namespace EntityCache.WebService.Repository
         }
 
         /// <summary>
-        /// dmg must point at the cache before the handlers are attached, because each handler uses
+        /// Cache must point at the cache before the handlers are attached, because each handler uses
         /// it.
         /// </summary>
         public PersonLeaveWebServiceRepository(ClsCache cache) : base(cache.CacheRepository.IAttPersonLeave, cache)
         {
             try
             {
-                dmg = cache;
-                dmg.Context.AttPersonLeave.OnReadResponse += Instance_OnReadResponse;
-                dmg.Context.AttPersonLeave.OnSync += Instance_OnSync;
-                dmg.Context.AttPersonLeave.OnSaveRequest += Instance_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.AttPersonLeave.OnReadResponse += Instance_OnReadResponse;
+                Cache.Context.AttPersonLeave.OnSync += Instance_OnSync;
+                Cache.Context.AttPersonLeave.OnSaveRequest += Instance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -90,7 +90,7 @@ namespace EntityCache.WebService.Repository
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
                         PacketParser.Packet doneSync = PacketParser.Entities.Sync.GenerateSyncDone(PacketParser.Entities.EntityPart.AttPersonLeave, e.PartitionId);
-                        await dmg.SendData(doneSync);
+                        await Cache.SendData(doneSync);
                     }
                     // Any save error surfaces as an exception so the catch below logs it.
                     info.throwExceptionIfError();
@@ -118,7 +118,7 @@ namespace EntityCache.WebService.Repository
                     List<WebAttPersonLeave> personLeaveList = e.ConnectionData.ToList();
                     // The records are pushed to the cache only when this instance's source is the
                     // cache data source.
-                    var isCache = dmg.Source == ENSource.CacheDataSource;
+                    var isCache = Cache.Source == ENSource.CacheDataSource;
                     List<AttPersonLeaveBusiness> personLeaveBusiness = await Mapping.BusinessMappers.Attendance.AttPersonLeaveMapper.Instance.MapListAsync(e.Connection.Context.Guid, personLeaveList);
                     await AttPersonLeaveBusiness.SaveRangeAsync(EntityCache.Enums.EnSaveProccess.EditServer, personLeaveBusiness, sendToCache: isCache, priority: Priority.Normal, sendToOtherSource: true, cancellationToken: e.Connection.cancellationToken);
                 }
@@ -135,7 +135,7 @@ namespace EntityCache.WebService.Repository
             {
                 // Save requests are handled only when the source is the cache data source; any
                 // other source throws, and the catch logs it.
-                if (dmg.Source != ENSource.CacheDataSource)
+                if (Cache.Source != ENSource.CacheDataSource)
                     throw new NotImplementedException();
 
                 var webAttPersonLeaveList = e.ConnectionData.ToList();
@@ -173,9 +173,9 @@ namespace EntityCache.WebService.Repository
 
                 // The save response goes out first, then a delivery record for each response,
                 // under a new packet Guid.
-                await dmg.SendData(PacketParser.Entities.Attendance.WebAttPersonLeave.GenerateSaveResponse(listResponse), Priority.Normal);
+                await Cache.SendData(PacketParser.Entities.Attendance.WebAttPersonLeave.GenerateSaveResponse(listResponse), Priority.Normal);
 
-                await dmg.SendData(WebDelivery.GenerateReadResponse(listResponse.Select(p => new WebDelivery() { DeliveryDate = DateTime.Now, DeliveryId = 0, DeliveryStatus = p.SaveResultStatus, Guid = p.Guid, Message = p.Message, ShortMessage = p.Shortmessage, Status = true, Modified = DateTime.Now, Part = EntityPart.AttPersonLeave }), Guid.NewGuid(), false), Priority.Normal);
+                await Cache.SendData(WebDelivery.GenerateReadResponse(listResponse.Select(p => new WebDelivery() { DeliveryDate = DateTime.Now, DeliveryId = 0, DeliveryStatus = p.SaveResultStatus, Guid = p.Guid, Message = p.Message, ShortMessage = p.Shortmessage, Status = true, Modified = DateTime.Now, Part = EntityPart.AttPersonLeave }), Guid.NewGuid(), false), Priority.Normal);
             }
             catch (Exception ex)
             {

@@ -79,7 +79,7 @@ namespace EntityCache.WebService.Repository
                 // Sync data is saved at high priority with the last flag true, regardless of
                 // whether this instance is master.
                 ReturnedSaveFuncInfo res = await AttPersonLeaveBusiness
-                    .SaveRangeAsync(Config.ProgramSender, entities, false, Priority.High, true,
+                    .SaveRangeAsync(EnSystem.WebService, entities, false, Priority.High, true,
                         e.Connection.cancellationToken);
 
                 currentResult.AddReturnedValue(res);
@@ -126,11 +126,11 @@ namespace EntityCache.WebService.Repository
                 var wtt = e.ConnectionData.ToList();
                 // The master flag is true only where the cache source equals this machine's
                 // configured IP. It is passed straight to SaveRangeAsync.
-                var isMaster = Cache.Source == Config.Ip;
+                var isMaster = Cache.Source == ENSource.Accounting;
 
                 List<AttPersonLeaveBusiness> loadedLeaves = await AttPersonLeaveMapper.Instance.MapListAsync(e.Connection.Context.Guid, wtt, new List<AttPersonLeaveBusiness>(), "", default);
                 ReturnedSaveFuncInfo result = await AttPersonLeaveBusiness
-                         .SaveRangeAsync(Config.ProgramSender, loadedLeaves, isMaster, responseMessaging: true);
+                         .SaveRangeAsync(EnSystem.WebService, loadedLeaves, isMaster, responseMessaging: true);
 
             }
             catch (Exception ex)
@@ -145,7 +145,7 @@ namespace EntityCache.WebService.Repository
             {
                 // Save requests are served only on the instance whose source is its own IP.
                 // Anywhere else, the exception is logged and no response is sent.
-                if (Cache.Source != Config.Ip)
+                if (Cache.Source != ENSource.Accounting)
                 {                    
                     throw new NotSupportedException();
                 }
@@ -175,8 +175,8 @@ namespace EntityCache.WebService.Repository
                     if (persist_in_db == null || persist_in_db.LeaveStatus != person.LeaveStatus)
                     {
                         person.ServerStatus = PacketParser.Entities.ServerStatusForClient.حاوی_تغییرات;
-                        res = await person.SaveAsync(Config.ProgramSender, false, Priority.Low, e.Connection.cancellationToken);
-                        if (!res.HasError && person.LeaveStatus == EnPersonLeaveStatus.تایید_شد)
+                        res = await person.SaveAsync(EnSystem.WebService, false, Priority.Low, e.Connection.cancellationToken);
+                        if (!res.HasError && person.LeaveStatus == EnPersonLeaveStatus.Accepted)
                             PacketParser.Utilities.RaiseEvent(OnLeaveAccepted, this, person, e.Connection.cancellationToken);
                     }
                     // One entry per item, with the error message used for both the long and the

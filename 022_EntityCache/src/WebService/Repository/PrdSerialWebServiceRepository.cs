@@ -73,14 +73,14 @@ namespace EntityCache.WebService.Repository
                                 // saved.
                                 if (e?.Connection?.IsDisposed is not false)
                                     return;
-                                PacketParser.BusinessLayer.ReturnedSaveFuncInfo funcInfo = await item.SaveAsync(EntityCache.Repository.Config.Config.CentralType, false, false, Priority.Normal);
+                                PacketParser.BusinessLayer.ReturnedSaveFuncInfo funcInfo = await item.SaveAsync(EnSystem.WebService, false, false, Priority.Normal);
                                 responses.Add(GenerateDelveryResponce(funcInfo, item.Guid, !funcInfo.HasError));
                             }
                         }
                         // One reply carries every per-record status and answers the original
                         // packet through PacketReferenceId; it is sent only when mapping produced
                         // at least one record.
-                        Cache.SendData(WebDelivery.GenerateReadResponse(responses, e.PacketReferenceId, false), priority: Priority.High);
+                        Cache.SendData(WebDelivery.GenerateReadResponse(responses, e.PacketReferenceId, false), PriorityLevel: Priority.High);
                         responses = null;
                     }
 

@@ -19,14 +19,14 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dgc = cache;
+                Cache = cache;
 
                 // These handlers must be detached again in Dispose, or the context keeps this
                 // repository alive and it goes on receiving events.
-                dgc.Context.WebProductAttribute.OnReadResponse += ProductAttributeInstance_OnReadResponse;
-                dgc.Context.WebProductAttribute.OnSync += ProductAttributeInstance_OnSync;
-                dgc.Context.WebProductAttribute.OnSaveResponse += ProductAttributeInstance_OnSaveResponse;
-                dgc.Context.WebProductAttribute.OnSaveRequest += ProductAttributeInstance_OnSaveRequest;
+                Cache.Context.WebProductAttribute.OnReadResponse += ProductAttributeInstance_OnReadResponse;
+                Cache.Context.WebProductAttribute.OnSync += ProductAttributeInstance_OnSync;
+                Cache.Context.WebProductAttribute.OnSaveResponse += ProductAttributeInstance_OnSaveResponse;
+                Cache.Context.WebProductAttribute.OnSaveRequest += ProductAttributeInstance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -44,10 +44,10 @@ namespace EntityCache.WebService.Repository
                 // or calling base.Dispose a second time.
                 if (IsDisposed) return;
 
-                dgc.Context.WebProductAttribute.OnReadResponse -= ProductAttributeInstance_OnReadResponse;
-                dgc.Context.WebProductAttribute.OnSync -= ProductAttributeInstance_OnSync;
-                dgc.Context.WebProductAttribute.OnSaveResponse -= ProductAttributeInstance_OnSaveResponse;
-                dgc.Context.WebProductAttribute.OnSaveRequest -= ProductAttributeInstance_OnSaveRequest;
+                Cache.Context.WebProductAttribute.OnReadResponse -= ProductAttributeInstance_OnReadResponse;
+                Cache.Context.WebProductAttribute.OnSync -= ProductAttributeInstance_OnSync;
+                Cache.Context.WebProductAttribute.OnSaveResponse -= ProductAttributeInstance_OnSaveResponse;
+                Cache.Context.WebProductAttribute.OnSaveRequest -= ProductAttributeInstance_OnSaveRequest;
 
                 base.Dispose();
             }
@@ -76,7 +76,7 @@ namespace EntityCache.WebService.Repository
 
                 // Sync data is saved at normal priority, while read responses further down are
                 // saved at low priority.
-                var res1 = await ProductAttributeBusiness.SaveRangeAsync(PacketParser.Entities.EnSystem.Operation, e.Connection.cancellationToken, list, dgc.Source == PacketParser.Entities.ENSource.Client, PacketParser.Entities.Priority.Normal);
+                var res1 = await ProductAttributeBusiness.SaveRangeAsync(PacketParser.Entities.EnSystem.Operation, e.Connection.cancellationToken, list, Cache.Source == PacketParser.Entities.ENSource.Client, PacketParser.Entities.Priority.Normal);
                 // A failed save throws here, so the catch below logs it and the part is not
                 // counted or acknowledged.
                 res1.throwExceptionIfError();
@@ -90,8 +90,8 @@ namespace EntityCache.WebService.Repository
                 // completes the set for its reference id.
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
-                    var pack = PacketParser.Entities.Sync.GenerateSyncDone(PacketParser.Entities.EntityPart.ProductAttributeInstance, e.PartitionId);
-                    await dgc.SendData(pack);
+                    var pack = PacketParser.Entities.Sync.GenerateSyncDone(PacketParser.Entities.EntityPart.ProductAttribute, e.PartitionId);
+                    await Cache.SendData(pack);
                 }
             }
             catch (Exception ex)
@@ -114,7 +114,7 @@ namespace EntityCache.WebService.Repository
                 var entityList = e.ConnectionData.ToList();
 
                 var list = await EntityCache.Mapping.BusinessMappers.Accounting.ProductAttributeMapper.Instance.MapListAsync(e.Connection.Context.Guid, entityList);
-                _ = await ProductAttributeBusiness.SaveRangeAsync(PacketParser.Entities.EnSystem.Operation, e.Connection.cancellationToken, list, dgc.Source == PacketParser.Entities.ENSource.Client, PacketParser.Entities.Priority.Low);
+                _ = await ProductAttributeBusiness.SaveRangeAsync(PacketParser.Entities.EnSystem.Operation, e.Connection.cancellationToken, list, Cache.Source == PacketParser.Entities.ENSource.Client, PacketParser.Entities.Priority.Low);
             }
             catch (Exception ex)
             {
@@ -137,7 +137,7 @@ namespace EntityCache.WebService.Repository
                     // it, and its failures never reach this catch.
                     foreach (var resopnse in e.SaveResponses)
                         if (resopnse != null)
-                            (await ProductAttributeBusiness.GetAsync(dgc.ContextGuid, resopnse.Guid))?.SetSaveResultAsync(resopnse, e.Connection.cancellationToken);
+                            (await ProductAttributeBusiness.GetAsync(Cache.ContextGuid, resopnse.Guid))?.SetSaveResultAsync(resopnse, e.Connection.cancellationToken);
                 }
             }
             catch (OperationCanceledException) { }
@@ -167,7 +167,7 @@ namespace EntityCache.WebService.Repository
                     {
                         // Each record is saved separately so that one failure yields its own
                         // failed delivery entry instead of stopping the rest.
-                        var ret = await webProductAttribute.SaveAsync(PacketParser.Entities.EnSystem.Operation, e.Connection.cancellationToken, dgc.Source == PacketParser.Entities.ENSource.Client, PacketParser.Entities.Priority.Normal, true);
+                        var ret = await webProductAttribute.SaveAsync(PacketParser.Entities.EnSystem.Operation, e.Connection.cancellationToken, Cache.Source == PacketParser.Entities.ENSource.Client, PacketParser.Entities.Priority.Normal, true);
                         var deliveryItem = new PacketParser.Entities.WebDelivery
                         {
                             Guid = webProductAttribute.Guid,
@@ -175,13 +175,13 @@ namespace EntityCache.WebService.Repository
                             DeliveryStatus = !ret.HasError,
                             DeliveryDate = DateTime.Now,
                             ShortMessage = ret.GetErrorMessage() + ret.GetInformationMessage(),
-                            Part = PacketParser.Entities.EntityPart.ProductAttributeInstance,
+                            Part = PacketParser.Entities.EntityPart.ProductAttribute,
                         };
                         deliveryList.Add(deliveryItem);
                     }
                     // The reply carries the incoming packet reference id so the sender can match
                     // deliveries to its request.
-                    if (deliveryList is { } && deliveryList.Any()) { var packet = PacketParser.Entities.WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId); await dgc.SendData(packet); }
+                    if (deliveryList is { } && deliveryList.Any()) { var packet = PacketParser.Entities.WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId); await Cache.SendData(packet); }
                 }
             }
             catch (Exception ex)

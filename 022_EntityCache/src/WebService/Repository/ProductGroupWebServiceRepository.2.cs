@@ -25,11 +25,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
-                dmg.Context.WebPrdGroup.OnReadResponse += PrdGroupInstance_OnReadResponse;
-                dmg.Context.WebPrdGroup.OnSync += PrdGroupInstance_OnSync;
-                dmg.Context.WebPrdGroup.OnDeleteRequest += PrdGroupInstance_OnDeleteRequest;
-                dmg.Context.WebPrdGroup.OnSaveRequest += PrdGroupInstance_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.WebPrdGroup.OnReadResponse += PrdGroupInstance_OnReadResponse;
+                Cache.Context.WebPrdGroup.OnSync += PrdGroupInstance_OnSync;
+                Cache.Context.WebPrdGroup.OnDeleteRequest += PrdGroupInstance_OnDeleteRequest;
+                Cache.Context.WebPrdGroup.OnSaveRequest += PrdGroupInstance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -45,10 +45,10 @@ namespace EntityCache.WebService.Repository
                 if (IsDisposed)
                     return;
                 // Detaching lets the shared context stop calling into a disposed repository.
-                dmg.Context.WebPrdGroup.OnReadResponse -= PrdGroupInstance_OnReadResponse;
-                dmg.Context.WebPrdGroup.OnSync -= PrdGroupInstance_OnSync;
-                dmg.Context.WebPrdGroup.OnDeleteRequest -= PrdGroupInstance_OnDeleteRequest;
-                dmg.Context.WebPrdGroup.OnSaveRequest -= PrdGroupInstance_OnSaveRequest;
+                Cache.Context.WebPrdGroup.OnReadResponse -= PrdGroupInstance_OnReadResponse;
+                Cache.Context.WebPrdGroup.OnSync -= PrdGroupInstance_OnSync;
+                Cache.Context.WebPrdGroup.OnDeleteRequest -= PrdGroupInstance_OnDeleteRequest;
+                Cache.Context.WebPrdGroup.OnSaveRequest -= PrdGroupInstance_OnSaveRequest;
                 // The event is static, so clearing it removes the subscribers for every instance,
                 // not just this one.
                 ClientSyncDoneResponse = null;
@@ -69,7 +69,7 @@ namespace EntityCache.WebService.Repository
 
                     // The count is read with ?. so the log entry is still written when the payload
                     // is null.
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"PrdGroupDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", logPart: LogPartEnum.WEB);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"PrdGroupDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", logPart: LogPartEnum.WEB);
 
 
                     if (e.ConnectionData == null)
@@ -103,7 +103,7 @@ namespace EntityCache.WebService.Repository
                     line = 1;
                     // The log entry is written before validation, so null and empty batches are
                     // recorded too.
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"PrdGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", logPart: LogPartEnum.WEB);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"PrdGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", logPart: LogPartEnum.WEB);
                     line = 2;
                     if (e.ConnectionData == null)
                     {
@@ -125,7 +125,7 @@ namespace EntityCache.WebService.Repository
                     line = 10;
                     bool send2Server = e.Connection.Source == ENSource.NornevelCalc;
                     // The save is pushed on to the server only when the connection that delivered
-                    // this batch has source NornevelCalc. The other handlers check dmg.Source
+                    // this batch has source NornevelCalc. The other handlers check Cache.Source
                     // instead.
                     ReturnedSaveFuncInfo result = await PrdGroupBusiness.SaveRangeAsync(ContextGuid, EnSystem.Web, prdGroup, send2Server: send2Server, cancellationToken: e.Connection.cancellationToken);
                     line = 15;
@@ -150,9 +150,9 @@ namespace EntityCache.WebService.Repository
                     {
                         line = 21;
                         var tmp = Sync.GenerateSyncDone(EntityPart.GroupProduct, e.PartitionId);
-                        await dmg.SendData(tmp);
+                        await Cache.SendData(tmp);
                         line = 30;
-                        LogBusiness.CreateLog(dmg.ContextGuid, $"PrdGroupInstance_OnSync Send SyncDone {e.ConnectionData?.Count} ", logPart: LogPartEnum.WEB);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"PrdGroupInstance_OnSync Send SyncDone {e.ConnectionData?.Count} ", logPart: LogPartEnum.WEB);
                         ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
                         line = 40;
                     }
@@ -170,7 +170,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"PrdGroupInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", logPart: LogPartEnum.WEB);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"PrdGroupInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", logPart: LogPartEnum.WEB);
 
 
                     if (e.ConnectionData == null)
@@ -187,7 +187,7 @@ namespace EntityCache.WebService.Repository
                     var tmp = e.ConnectionData.ToList();
                     // Uses the cache's own source, not the connection's, to decide whether to
                     // forward the save.
-                    bool send2Server = (dmg.Source == ENSource.NornevelCalc);
+                    bool send2Server = (Cache.Source == ENSource.NornevelCalc);
                     var prdGroup = await (PrdGroupMapper.Instance).MapListAsync(e.Connection.Context.Guid, tmp);
                     await PrdGroupBusiness.SaveRangeAsync(ContextGuid, EnSystem.Web, prdGroup, send2Server: send2Server, cancellationToken: e.Connection.cancellationToken);
                     // Raised after every non-empty read response, whatever the save reported,
@@ -209,11 +209,11 @@ namespace EntityCache.WebService.Repository
                 {
                     // A save request from a non-NornevelCalc source is only logged. Processing
                     // still continues.
-                    if (dmg.Source != ENSource.NornevelCalc)
+                    if (Cache.Source != ENSource.NornevelCalc)
                     {
                         Log.Error("فراخوانی سیو رکوئست گروه کالا در محصولی بغیر از حسابداری");
                     }
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"PrdGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", logPart: LogPartEnum.WEB);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"PrdGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", logPart: LogPartEnum.WEB);
 
                     if (e.ConnectionData == null)
                     {
@@ -235,7 +235,7 @@ namespace EntityCache.WebService.Repository
                         var deliveryList = new List<WebDelivery>();
                         // Saves made on behalf of a NornevelCalc source are also forwarded to the
                         // server.
-                        bool send2Server = (dmg.Source == ENSource.NornevelCalc);
+                        bool send2Server = (Cache.Source == ENSource.NornevelCalc);
                         // Items are saved one at a time so that each group gets its own delivery
                         // status. An exception from any save skips the rest and sends no response
                         // at all.
@@ -262,7 +262,7 @@ namespace EntityCache.WebService.Repository
                             // The response carries the request's PacketReferenceId so the sender
                             // can match it to its save request.
                             var delivery = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
-                            await dmg.SendData(delivery);
+                            await Cache.SendData(delivery);
                         }
                     }
                 }

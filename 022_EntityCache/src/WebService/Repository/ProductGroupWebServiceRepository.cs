@@ -35,12 +35,12 @@ namespace EntityCache.WebService.Repository
             // handlers attached.
             try
             {
-                edv = cache;
+                Cache = cache;
 
-                edv.Context.WebPrdGroup.OnReadResponse += PrdGroupInstance_OnReadResponse;
-                edv.Context.WebPrdGroup.OnSync += PrdGroupInstance_OnSync;
-                edv.Context.WebPrdGroup.OnDeleteRequest += PrdGroupInstance_OnDeleteRequest;
-                edv.Context.WebPrdGroup.OnSaveRequest += PrdGroupInstance_OnSaveRequest;
+                Cache.Context.WebPrdGroup.OnReadResponse += PrdGroupInstance_OnReadResponse;
+                Cache.Context.WebPrdGroup.OnSync += PrdGroupInstance_OnSync;
+                Cache.Context.WebPrdGroup.OnDeleteRequest += PrdGroupInstance_OnDeleteRequest;
+                Cache.Context.WebPrdGroup.OnSaveRequest += PrdGroupInstance_OnSaveRequest;
 
             }
             catch (Exception ex)
@@ -60,10 +60,10 @@ namespace EntityCache.WebService.Repository
 
                 // A repeated call returns before unsubscribing or calling base.Dispose again.
                 if (IsDisposed) return;
-                edv.Context.WebPrdGroup.OnReadResponse -= PrdGroupInstance_OnReadResponse;
-                edv.Context.WebPrdGroup.OnSync -= PrdGroupInstance_OnSync;
-                edv.Context.WebPrdGroup.OnDeleteRequest -= PrdGroupInstance_OnDeleteRequest;
-                edv.Context.WebPrdGroup.OnSaveRequest -= PrdGroupInstance_OnSaveRequest;
+                Cache.Context.WebPrdGroup.OnReadResponse -= PrdGroupInstance_OnReadResponse;
+                Cache.Context.WebPrdGroup.OnSync -= PrdGroupInstance_OnSync;
+                Cache.Context.WebPrdGroup.OnDeleteRequest -= PrdGroupInstance_OnDeleteRequest;
+                Cache.Context.WebPrdGroup.OnSaveRequest -= PrdGroupInstance_OnSaveRequest;
 
                 // Assigning null drops every handler on the static event, including those added
                 // for other instances.
@@ -87,7 +87,7 @@ namespace EntityCache.WebService.Repository
                 {
                     // Part and TotalParts are logged to tie delete messages to their multi-part
                     // packet.
-                    LogBusiness.CreateLog(edv.ContextGuid, $"PrdGroupDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Query);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"PrdGroupDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ProductGroup);
 
                     // Null and empty payloads only log a warning and return.
                     if (e.ConnectionData == null)
@@ -125,7 +125,7 @@ namespace EntityCache.WebService.Repository
             try
             {
                 line = 1;
-                LogBusiness.CreateLog(edv.ContextGuid, $"PrdGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Query);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"PrdGroupInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ProductGroup);
 
                 line = 2;
                 if (e.ConnectionData == null)
@@ -154,7 +154,7 @@ namespace EntityCache.WebService.Repository
                 line = 10;
                 // Records are sent on to the server only when this cache's source is
                 // AccountingService.
-                var rslt = await PrdGroupBusiness.SaveRangeAsync(ContextGuid, EnSystem.MridcCore, list, 10, edv.Source == ENSource.AccountingService, Priority.Low, 10, ""
+                var rslt = await PrdGroupBusiness.SaveRangeAsync(ContextGuid, EnSystem.MridcCore, list, 10, Cache.Source == ENSource.AccountingService, Priority.Low, 10, ""
                     , e.Connection.cancellationToken, true);
                 line = 15;
                 // Checked before throwExceptionIfError, so a cancelled save returns quietly
@@ -172,10 +172,10 @@ namespace EntityCache.WebService.Repository
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
                     line = 21;
-                    Packet packetSD = Sync.GenerateSyncDone(EntityPart.PrdGroup, e.PartitionId);
-                    await edv.SendData(packetSD, Priority.Low);
+                    Packet packetSD = Sync.GenerateSyncDone(EntityPart.ProductGroup, e.PartitionId);
+                    await Cache.SendData(packetSD, Priority.Low);
                     line = 30;
-                    LogBusiness.CreateLog(edv.ContextGuid, $"PrdGroupInstance_OnSync Send SyncDone {e.ConnectionData?.Count} ", "", LogPartEnum.Query);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"PrdGroupInstance_OnSync Send SyncDone {e.ConnectionData?.Count} ", "", LogPartEnum.ProductGroup);
 
                     // Raised only after the SyncDone packet has been sent.
                     ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
@@ -207,7 +207,7 @@ namespace EntityCache.WebService.Repository
 
             try
             {
-                LogBusiness.CreateLog(edv.ContextGuid, $"PrdGroupInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.Query);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"PrdGroupInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.ProductGroup);
 
                 if (e.ConnectionData == null)
                 {
@@ -226,7 +226,7 @@ namespace EntityCache.WebService.Repository
                 var webPrdGroup = e.ConnectionData.ToList();
 
                 // Same rule as in OnSync: forwarding happens only for AccountingService.
-                var send2Server = edv.Source == ENSource.AccountingService;
+                var send2Server = Cache.Source == ENSource.AccountingService;
                 var list = await PrdGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, webPrdGroup);
                 await PrdGroupBusiness.SaveRangeAsync(ContextGuid, EnSystem.MridcCore, list, 10, send2Server, Priority.Low, 10,"",e.Connection.cancellationToken, true);
 
@@ -251,13 +251,13 @@ namespace EntityCache.WebService.Repository
             {
 
                 // This check only logs; the request is still saved and answered.
-                if (edv.Source != ENSource.AccountingService)
+                if (Cache.Source != ENSource.AccountingService)
                 {
                     Log.Error("فراخوانی سیو رکوئست گروه کالا در محصولی بغیر از حسابداری");
                 }
 
                 
-                LogBusiness.CreateLog(edv.ContextGuid, $"PrdGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Query);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"PrdGroupInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.ProductGroup);
                 if (e.ConnectionData == null)
                 {
 
@@ -278,7 +278,7 @@ namespace EntityCache.WebService.Repository
                 if (lstPrd != null && lstPrd.Count > 0)
                 {
                     List<WebDelivery> deliveryList = new List<WebDelivery>();
-                    var send2Server = edv.Source == ENSource.AccountingService;
+                    var send2Server = Cache.Source == ENSource.AccountingService;
                     foreach (var webPrdGroup in lstPrd)
                     {
 
@@ -297,7 +297,7 @@ namespace EntityCache.WebService.Repository
                             DeliveryStatus = !rslt.HasError,
                             DeliveryDate = DateTime.Now,
                             ShortMessage = rslt.GetErrorMessage() + rslt.GetInformationMessage(),
-                            Part = EntityPart.PrdGroup
+                            Part = EntityPart.ProductGroup
                         };
                         deliveryList.Add(webDel);
                     }
@@ -308,7 +308,7 @@ namespace EntityCache.WebService.Repository
                         // request.
                         var packet = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId, false);
 
-                        await edv.SendData(packet, Priority.Low);
+                        await Cache.SendData(packet, Priority.Low);
                     }
                 }
 

@@ -25,11 +25,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
+                Cache = cache;
 
-                dmg.Context.WebPrdVahed.OnReadResponse += PrdVahedInstance_OnReadResponse;
-                dmg.Context.WebPrdVahed.OnSync += PrdVahedInstance_OnSync;
-                dmg.Context.WebPrdVahed.OnSaveRequest += PrdVahedInstance_OnSaveRequest;
+                Cache.Context.WebPrdVahed.OnReadResponse += PrdVahedInstance_OnReadResponse;
+                Cache.Context.WebPrdVahed.OnSync += PrdVahedInstance_OnSync;
+                Cache.Context.WebPrdVahed.OnSaveRequest += PrdVahedInstance_OnSaveRequest;
             }
             catch (Exception e)
             {
@@ -50,9 +50,9 @@ namespace EntityCache.WebService.Repository
                 // A second call does nothing, so handlers are never detached twice.
                 if (IsDisposed) return;
 
-                dmg.Context.WebPrdVahed.OnReadResponse -= PrdVahedInstance_OnReadResponse;
-                dmg.Context.WebPrdVahed.OnSync -= PrdVahedInstance_OnSync;
-                dmg.Context.WebPrdVahed.OnSaveRequest -= PrdVahedInstance_OnSaveRequest;
+                Cache.Context.WebPrdVahed.OnReadResponse -= PrdVahedInstance_OnReadResponse;
+                Cache.Context.WebPrdVahed.OnSync -= PrdVahedInstance_OnSync;
+                Cache.Context.WebPrdVahed.OnSaveRequest -= PrdVahedInstance_OnSaveRequest;
                 // Subscribers are dropped here so they are not kept alive after disposal.
                 ClientSyncDoneResponse = null;
                 base.Dispose();
@@ -70,9 +70,9 @@ namespace EntityCache.WebService.Repository
             {
                 var token = e.Connection.cancellationToken;
 
-                LogBusiness.CreateLog(dmg.ContextGuid,
+                LogBusiness.CreateLog(Cache.ContextGuid,
                     $"PrdVahedInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",
-                    LogPartEnum.Synchronize);
+                    LogPartEnum.ProductVahed);
 
                 if (e.ConnectionData == null)
                 {
@@ -89,7 +89,7 @@ namespace EntityCache.WebService.Repository
                 }
 
                 var lstWebSetting = e.ConnectionData.ToList();
-                var send2Server = dmg.Source == ENSource.Accounting;
+                var send2Server = Cache.Source == ENSource.Accounting;
 
                 var lstObjectVahed = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, lstWebSetting, null, "", default);
 
@@ -116,12 +116,12 @@ namespace EntityCache.WebService.Repository
                 {
                     // Sync-done is tagged with the inventory entity part and the incoming
                     // partition id, so the sender can match it to the batch it sent.
-                    var data = Sync.GenerateSyncDone(EntityPart.PartInventroy, e.PartitionId);
+                    var data = Sync.GenerateSyncDone(EntityPart.ProductVahed, e.PartitionId);
 
-                    await dmg.SendData(data, Priority.Low);
-                    LogBusiness.CreateLog(dmg.ContextGuid,
+                    await Cache.SendData(data, Priority.Low);
+                    LogBusiness.CreateLog(Cache.ContextGuid,
                         $"PrdVahedInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "",
-                        LogPartEnum.Synchronize);
+                        LogPartEnum.ProductVahed);
                     // Listeners are told only after sync-done has been sent, never for a part that
                     // leaves the batch unfinished.
                     ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
@@ -138,8 +138,8 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"PrdVahedInstance_OnReadResponse with Count {e.ConnectionData?.Count} ",
-                    "", LogPartEnum.Synchronize);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"PrdVahedInstance_OnReadResponse with Count {e.ConnectionData?.Count} ",
+                    "", LogPartEnum.ProductVahed);
 
                 if (e.ConnectionData == null)
                 {
@@ -154,7 +154,7 @@ namespace EntityCache.WebService.Repository
                 }
 
                 var lstWebSetting = e.ConnectionData.ToList();
-                var send2Server = dmg.Source == ENSource.Accounting;
+                var send2Server = Cache.Source == ENSource.Accounting;
 
                 var lstObjectVahed = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, lstWebSetting, null);
 
@@ -179,14 +179,14 @@ namespace EntityCache.WebService.Repository
             {
                 // Saving from a source other than accounting is only logged; processing continues
                 // and records are still saved.
-                if (dmg.Source != ENSource.Accounting)
+                if (Cache.Source != ENSource.Accounting)
                 {
                     Log.Error("فراخوانی سیو رکوئست واحد کالا در محصولی بغیر از حسابداری");
                 }
 
 
-                LogBusiness.CreateLog(dmg.ContextGuid,
-                    $"PrdVahedInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Synchronize);
+                LogBusiness.CreateLog(Cache.ContextGuid,
+                    $"PrdVahedInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.ProductVahed);
 
                 if (e.ConnectionData == null)
                 {
@@ -214,7 +214,7 @@ namespace EntityCache.WebService.Repository
                     var deliveryList = new System.Collections.Generic.List<WebDelivery>();
                     foreach (var webPrdVahed in lstObjectVahed)
                     {
-                        var send2Server = dmg.Source == ENSource.Accounting;
+                        var send2Server = Cache.Source == ENSource.Accounting;
                         // Each record is saved on its own so its outcome can go into its own
                         // delivery entry; one failed record does not stop the rest.
                         var saveResult = await webPrdVahed.SaveAsync(EnSystem.WebService, 10, true,
@@ -230,7 +230,7 @@ namespace EntityCache.WebService.Repository
                             DeliveryStatus = !saveResult.HasError,
                             DeliveryDate = DateTime.Now,
                             ShortMessage = saveResult.GetErrorMessage() + saveResult.GetInformationMessage(),
-                            Part = EntityPart.PartInventroy
+                            Part = EntityPart.ProductVahed
                         };
                         deliveryList.Add(deliveryObject);
                     }
@@ -241,7 +241,7 @@ namespace EntityCache.WebService.Repository
                         // pair the statuses with its save request.
                         var returnPacket =
                             WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
-                        await dmg.SendData(returnPacket, Priority.Low);
+                        await Cache.SendData(returnPacket, Priority.Low);
                     }
                 }
             }

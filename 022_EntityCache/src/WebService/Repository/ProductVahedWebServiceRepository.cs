@@ -26,10 +26,10 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
     {
         try
         {
-            this.edv = cache;
-            edv.Context.WebPrdVahed.OnReadResponse += PrdVahedInstance_OnReadResponse;
-            edv.Context.WebPrdVahed.OnSync += PrdVahedInstance_OnSync;
-            edv.Context.WebPrdVahed.OnSaveRequest += PrdVahedInstance_OnSaveRequest;
+            this.Cache = cache;
+            Cache.Context.WebPrdVahed.OnReadResponse += PrdVahedInstance_OnReadResponse;
+            Cache.Context.WebPrdVahed.OnSync += PrdVahedInstance_OnSync;
+            Cache.Context.WebPrdVahed.OnSaveRequest += PrdVahedInstance_OnSaveRequest;
         }
         catch (Exception e)
         {
@@ -46,9 +46,9 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
             if (IsDisposed)
                 return;
 
-            edv.Context.WebPrdVahed.OnReadResponse -= PrdVahedInstance_OnReadResponse;
-            edv.Context.WebPrdVahed.OnSync -= PrdVahedInstance_OnSync;
-            edv.Context.WebPrdVahed.OnSaveRequest -= PrdVahedInstance_OnSaveRequest;
+            Cache.Context.WebPrdVahed.OnReadResponse -= PrdVahedInstance_OnReadResponse;
+            Cache.Context.WebPrdVahed.OnSync -= PrdVahedInstance_OnSync;
+            Cache.Context.WebPrdVahed.OnSaveRequest -= PrdVahedInstance_OnSaveRequest;
             // The event is static, so clearing it drops the subscribers of every instance, not
             // only this one.
             ClientSyncDoneResponse = null;
@@ -67,7 +67,7 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
         try
         {
             var connectionToken = e.Connection.cancellationToken;
-            LogBusiness.CreateLog(edv.ContextGuid, $"PrdVahedInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "");
+            LogBusiness.CreateLog(Cache.ContextGuid, $"PrdVahedInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "");
             // A null or empty part returns before any save, so no sync-done is sent for it.
             if (e.ConnectionData == null)
             {
@@ -82,7 +82,7 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
 
             var e2 = e.ConnectionData.ToList();
             // Records are sent back to the server only when this cache's source is FinancialSrc.
-            var send2Server = edv.Source == ENSource.FinancialSrc;
+            var send2Server = Cache.Source == ENSource.FinancialSrc;
             var list = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, e2);
             var res = await PrdVahedBusiness.SaveRangeAsync(EnSystem.Finance, list, 10, send2Server, Priority.High, 10, "", e.Connection.cancellationToken);
 
@@ -99,9 +99,9 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
             if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
             {
                 var syncDone = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.ProductionUnit, e.PartitionId);
-                await edv.SendData(syncDone);
+                await Cache.SendData(syncDone);
 
-                LogBusiness.CreateLog(edv.ContextGuid, $"PrdVahedInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "");
+                LogBusiness.CreateLog(Cache.ContextGuid, $"PrdVahedInstance_OnSync Send SyncDone{e.ConnectionData?.Count} ", "");
                 ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
             }
         }
@@ -118,7 +118,7 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
         using var monitor = new JaegerMonitor();
         try
         {
-            LogBusiness.CreateLog(edv.ContextGuid, $"PrdVahedInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "");
+            LogBusiness.CreateLog(Cache.ContextGuid, $"PrdVahedInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "");
             if (e.ConnectionData == null)
             {
                 _ = WebErrorLog.Instance.Warning("Product Vahed received but data is null!");
@@ -131,7 +131,7 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
             }
 
             var e2 = e.ConnectionData.ToList();
-            var send2Server = edv.Source == ENSource.FinancialSrc;
+            var send2Server = Cache.Source == ENSource.FinancialSrc;
             var list = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, e2);
             // Reads are saved at Top priority, while sync parts use High.
             var res = await PrdVahedBusiness.SaveRangeAsync(EnSystem.Finance, list, 10, send2Server, Priority.Top, 10, "", e.Connection.cancellationToken);
@@ -151,10 +151,10 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
         try
         {
             // Another source only logs an error here, and the records are still processed.
-            if (edv.Source != ENSource.FinancialSrc)
+            if (Cache.Source != ENSource.FinancialSrc)
                 Log.Error("فراخوانی سیو رکوئست واحد کالا در محصولی بغیر از حسابداری");
 
-            LogBusiness.CreateLog(edv.ContextGuid, $"PrdVahedInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "");
+            LogBusiness.CreateLog(Cache.ContextGuid, $"PrdVahedInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "");
             if (e.ConnectionData == null)
             {
                 _ = WebErrorLog.Instance.Warning("PrdVahedInstance_OnSaveRequest received but data is null!");
@@ -176,7 +176,7 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
                 // save throws, the rest are skipped and no reply is sent.
                 foreach (var webPrdVahed in list)
                 {
-                    var send2Server = edv.Source == ENSource.FinancialSrc;
+                    var send2Server = Cache.Source == ENSource.FinancialSrc;
                     var result = await webPrdVahed.SaveAsync(EnSystem.Finance, relationLimitation: 10, saveOneToManySource: true, send2Server: send2Server, priority: Priority.High, avoidLogging: false, cancellationToken: e.Connection.cancellationToken);
                     var deliveryPacket = new WebDelivery
                     {
@@ -196,7 +196,7 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
                     // The reply carries the request's PacketReferenceId so the sender can match
                     // it.
                     var pck = WebDelivery.GenerateReadResponse(deliveryList, packetReferenceId: e.PacketReferenceId, false);
-                    await edv.SendData(pck);
+                    await Cache.SendData(pck);
                 }
             }
         }

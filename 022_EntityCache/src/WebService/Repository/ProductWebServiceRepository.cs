@@ -125,7 +125,7 @@ namespace EntityCache.WebService.Repository
                     ShortMessage = p.Shortmessage,
                     Status = true,
                     Modified = DateTime.Now,
-                    Part = EntityPart.StaticPart
+                    Part = EntityPart.Product
                 }), Guid.NewGuid(), false), Priority.High);
             }
             catch (Exception ex)
@@ -143,7 +143,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ProductInstance_OnSync_Request_Shared);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Product);
 
                 if (e.ConnectionData == null)
                 {
@@ -164,9 +164,9 @@ namespace EntityCache.WebService.Repository
                 // sent.
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
-                    var sendResponse = Sync.GenerateDeleteResponse(EntityPart.StaticPart, e.PartitionId);
+                    var sendResponse = Sync.GenerateDeleteResponse(EntityPart.Product, e.PartitionId);
                     await Cache.SendData(sendResponse, Priority.High);
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_Ondelete Send SyncDone ", "", LogPartEnum.ProductInstance_OnSync_Request_Shared);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_Ondelete Send SyncDone ", "", LogPartEnum.Product);
                 }
             }
             catch (Exception ex)
@@ -184,7 +184,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", "", LogPartEnum.ProductInstance_OnSync_Request_Shared);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_OnSaveResponse with Count {e.SaveResponses?.Count} ", "", LogPartEnum.Product);
 
                 if (e?.SaveResponses?.Count > 0)
                 {
@@ -226,7 +226,7 @@ namespace EntityCache.WebService.Repository
                     return;
                 }
 
-                LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ProductInstance_OnSync_Request_Shared);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Product);
                 line = 1;
                 if (e?.ConnectionData == null || e.ConnectionData.Count <= 0 || token.IsCancellationRequested)
                 {
@@ -269,10 +269,10 @@ namespace EntityCache.WebService.Repository
                 if (!ret.HasError && InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
                     line = 12;
-                    var sendResponse = Sync.GenerateSyncDone(EntityPart.StaticPart, e.PartitionId);
+                    var sendResponse = Sync.GenerateSyncDone(EntityPart.Product, e.PartitionId);
                     line = 13;
                     await Cache.SendData(sendResponse, Priority.High);
-                    LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_OnSync Send SyncDone :{e.ConnectionData?.Count}", "", LogPartEnum.ProductInstance_OnSync_Request_Shared);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_OnSync Send SyncDone :{e.ConnectionData?.Count}", "", LogPartEnum.Product);
 
                     line = 14;
                     var lst = await ProductMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData);
@@ -516,7 +516,7 @@ namespace EntityCache.WebService.Repository
             {
                 var token = e.Connection.cancellationToken;
 
-                LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_OnReadResponse with Count {e.ConnectionData?.Count}   ", "", LogPartEnum.ProductInstance_OnSync_Request_Shared);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"ProductInstance_OnReadResponse with Count {e.ConnectionData?.Count}   ", "", LogPartEnum.Product);
 
                 if (e.ConnectionData == null)
                 {

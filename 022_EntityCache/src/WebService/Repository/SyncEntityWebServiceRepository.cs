@@ -225,7 +225,7 @@ namespace EntityCache.WebService.Repository
                     // part number, total parts and reference id.
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
-                        var pack = Sync.GenerateSyncDone(EntityPart.Enitities, e.PartitionId);
+                        var pack = Sync.GenerateSyncDone(EntityPart.EntitySync, e.PartitionId);
                         if (pack == null)
                             throw new NullReferenceException("pack");
 

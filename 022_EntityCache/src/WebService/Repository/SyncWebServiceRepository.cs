@@ -33,7 +33,7 @@ namespace EntityCache.WebService.Repository
             }
             catch (System.Exception ex)
             {
-                Serilog.Log.Error(ex);
+                Serilog.Log.Error(ex, "");
             }
         }
 
@@ -55,7 +55,7 @@ namespace EntityCache.WebService.Repository
             }
             catch (System.Exception ex)
             {
-                Serilog.Log.Error(ex);
+                Serilog.Log.Error(ex, "");
             }
         }
 
@@ -79,7 +79,7 @@ namespace EntityCache.WebService.Repository
                         // The server sends the guids it still holds for this context. Cached depot
                         // records whose guid is missing from that list are dropped. An empty list
                         // keeps none of them.
-                        case EntityPart.VehicleMovementDepotRange:
+                        case EntityPart.Depot:
                             {
                                 await DepotBusiness.KeepRangeAsync(e.Connection.ContextGuid, e.SyncResetItems.Select(x => x.Guid));
                             }

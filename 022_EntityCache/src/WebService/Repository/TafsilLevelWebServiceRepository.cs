@@ -70,7 +70,7 @@ namespace EntityCache.WebService.Repository
 
             try
             {
-                LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilLevelInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", part: LogPartEnum.SyncPart);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilLevelInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.TafsilGroup);
                 // Null or empty sync parts are dropped with a warning. Such a part never reaches
                 // PacketManager, so it does not count toward SyncDone.
                 if (e.ConnectionData?.Any() != true)
@@ -116,7 +116,7 @@ namespace EntityCache.WebService.Repository
                     Packet syncDonePacket = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.TafsilGroup, e.PartitionId);
                     await Cache.SendData(syncDonePacket);
                     LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilLevelInstance_OnSync Send SyncDone{e.ConnectionData?.Count} "
-                                        , part: LogPartEnum.SyncPart);
+                                        , "", LogPartEnum.TafsilGroup);
 
                     ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
                 }
@@ -133,7 +133,7 @@ namespace EntityCache.WebService.Repository
 
             try
             {
-                LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilLevelInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", part: LogPartEnum.SyncPart);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilLevelInstance_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.TafsilGroup);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("TafsilLevel received but data is null!");
@@ -178,7 +178,7 @@ namespace EntityCache.WebService.Repository
                 }
 
 
-                LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilLevelInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", part: LogPartEnum.SyncPart);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilLevelInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.TafsilGroup);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("TafsilLevelInstance_OnSaveRequest received but data is null!");
@@ -206,9 +206,9 @@ namespace EntityCache.WebService.Repository
                         var isRemoveDataWithGuid = Cache.Source == ENSource.Accounting;
                         // Items are saved one at a time so each one gets its own delivery result.
                         var returtned = await webTafsilLevel.SaveAsync(EnSystem.Accounting
-                                                                     , isRemoveDataWithGuid: isRemoveDataWithGuid
+                                                                     , sendToServer: isRemoveDataWithGuid
                                                                      , priority: Priority.Low
-                                                                     , cancellationToken: e.Connection.cancellationToken
+                                                                     , token: e.Connection.cancellationToken
                                                                      );
 
                         // There is one delivery per mapped item. The status is true when the save

@@ -16,7 +16,7 @@ namespace EntityCache.WebService.Repository
 {
     /// <summary>
     /// Mirrors detail (tafsil) accounts from the web service into the local cache. It hooks the
-    /// read-response, sync, delete and save events of dmg.Context.WebTafsil, so each live instance
+    /// read-response, sync, delete and save events of Cache.Context.WebTafsil, so each live instance
     /// must be disposed to stop handling those events.
     /// </summary>
     public class TafsilWebServiceRepository : WebServiceRepository<TafsilBusiness>, IDisposable
@@ -37,10 +37,10 @@ namespace EntityCache.WebService.Repository
                 }
 
                 //نا مرتبط کردن ایونت ها
-                dmg.Context.WebTafsil.OnReadResponse -= TafsilInstance_OnReadResponse;
-                dmg.Context.WebTafsil.OnSync -= TafsilInstance_OnSync;
-                dmg.Context.WebTafsil.OnDeleteRequest -= TafsilInstance_OnDeleteRequest;
-                dmg.Context.WebTafsil.OnSaveRequest -= TafsilInstance_OnSaveRequest;
+                Cache.Context.WebTafsil.OnReadResponse -= TafsilInstance_OnReadResponse;
+                Cache.Context.WebTafsil.OnSync -= TafsilInstance_OnSync;
+                Cache.Context.WebTafsil.OnDeleteRequest -= TafsilInstance_OnDeleteRequest;
+                Cache.Context.WebTafsil.OnSaveRequest -= TafsilInstance_OnSaveRequest;
                 Changed = null;
                 base.Dispose();
             }
@@ -53,7 +53,7 @@ namespace EntityCache.WebService.Repository
         }
 
         /// <summary>
-        /// The base repository is bound to the cache's ITafsil repository. dmg is assigned before
+        /// The base repository is bound to the cache's ITafsil repository. Cache is assigned before
         /// the handlers are attached because every handler reads it.
         /// </summary>
         public TafsilWebServiceRepository(ClsCache cache)
@@ -61,11 +61,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
-                dmg.Context.WebTafsil.OnReadResponse += TafsilInstance_OnReadResponse;
-                dmg.Context.WebTafsil.OnSync += TafsilInstance_OnSync;
-                dmg.Context.WebTafsil.OnDeleteRequest += TafsilInstance_OnDeleteRequest;
-                dmg.Context.WebTafsil.OnSaveRequest += TafsilInstance_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.WebTafsil.OnReadResponse += TafsilInstance_OnReadResponse;
+                Cache.Context.WebTafsil.OnSync += TafsilInstance_OnSync;
+                Cache.Context.WebTafsil.OnDeleteRequest += TafsilInstance_OnDeleteRequest;
+                Cache.Context.WebTafsil.OnSaveRequest += TafsilInstance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -82,10 +82,10 @@ namespace EntityCache.WebService.Repository
                 {
                     // Delete, sync and read are refused when the cache source is Accounting. The
                     // exception is caught and logged below, so the message is simply dropped.
-                    if (dmg.Source == ENSource.Accounting)
+                    if (Cache.Source == ENSource.Accounting)
                         throw new InvalidOperationException("cache source is accounting");
 
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"TafsilInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{ e.Part} TotalPart:{ e.TotalParts}  ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{ e.Part} TotalPart:{ e.TotalParts}  ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
 
                     if (e.ConnectionData == null)
                     {
@@ -107,8 +107,8 @@ namespace EntityCache.WebService.Repository
                     {
 
                         var packet = Sync.GenerateDeleteResponse(EntityPart.Tafsil, e.PartitionId);
-                        await dmg.SendData(packet);
-                        LogBusiness.CreateLog(dmg.ContextGuid, $"TafsilInstance_Ondelete Send SyncDone ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
+                        await Cache.SendData(packet);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_Ondelete Send SyncDone ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
                     }
                     return;
                 }
@@ -128,12 +128,12 @@ namespace EntityCache.WebService.Repository
             StringBuilder sb = new StringBuilder();
             try
             {
-                if (dmg.Source == ENSource.Accounting)
+                if (Cache.Source == ENSource.Accounting)
                     throw new InvalidOperationException("cache source is accounting");
 
                 using (new JaegerMonitor())
                 {
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"TafsilInstance_OnSync with Count {e.ConnectionData?.Count} Part:{ e.Part} TotalPart:{ e.TotalParts}  ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_OnSync with Count {e.ConnectionData?.Count} Part:{ e.Part} TotalPart:{ e.TotalParts}  ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
 
                     if (e.ConnectionData == null)
                     {
@@ -150,8 +150,8 @@ namespace EntityCache.WebService.Repository
 
                     var dataList = e.ConnectionData.ToList();
 
-                    var updateAccount = dmg.Source != ENSource.Accounting;
-                    var isAccounting = dmg.Source == ENSource.Accounting;
+                    var updateAccount = Cache.Source != ENSource.Accounting;
+                    var isAccounting = Cache.Source == ENSource.Accounting;
 
 
                     sb.AppendLine($"BeforeMap Time:{swTemp.ElapsedMilliseconds}(ms)");
@@ -186,9 +186,9 @@ namespace EntityCache.WebService.Repository
                         var packet = Sync.GenerateSyncDone(EntityPart.Tafsil, e.PartitionId);
                         // The send is fired without awaiting. A send failure here is not caught by
                         // this handler and does not delay the handler's return.
-                        _ = dmg.SendData(packet);
+                        _ = Cache.SendData(packet);
 
-                        LogBusiness.CreateLog(dmg.ContextGuid, $"TafsilInstance_OnSync Send SyncDone ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_OnSync Send SyncDone ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
                     }
                     return;
                 }
@@ -219,7 +219,7 @@ namespace EntityCache.WebService.Repository
                 // transaction.
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
 
-                ret.AddReturnedValue(await dmg.CacheRepository.Account.RemoveNotRelatedAccountsAsync(data, tranName, token));
+                ret.AddReturnedValue(await Cache.CacheRepository.Account.RemoveNotRelatedAccountsAsync(data, tranName, token));
             }
             catch (Exception ex)
             {
@@ -242,17 +242,17 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    if (dmg.Source == ENSource.Accounting)
+                    if (Cache.Source == ENSource.Accounting)
                         throw new InvalidOperationException("cache source is accounting");
 
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"TafsilInstance_OnSync with Count {e.ConnectionData?.Count}  ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_OnSync with Count {e.ConnectionData?.Count}  ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
 
                     // Null or empty data is ignored without a warning, unlike the other handlers.
                     if (e.ConnectionData?.Any() == true)
                     {
                         var dataList = e.ConnectionData.ToList();
-                        var updateAccount = dmg.Source != ENSource.Accounting;
-                        var isAccounting = dmg.Source == ENSource.Accounting;
+                        var updateAccount = Cache.Source != ENSource.Accounting;
+                        var isAccounting = Cache.Source == ENSource.Accounting;
 
 
                         var listTafsil = await TafsilMapper.Instance.MapListAsync(e.Connection.Context.Guid, dataList);
@@ -283,12 +283,12 @@ namespace EntityCache.WebService.Repository
                 {
                     // A save request in any other product is only logged as an error, and
                     // processing still continues.
-                    if (dmg.Source != ENSource.Accounting)
+                    if (Cache.Source != ENSource.Accounting)
                     {
                         Log.Error("فراخوانی سیو رکوئست حساب تفصیل در محصولی بغیر از حسابداری");
                     }
 
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"TafsilInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", part: PacketParser.Entities.LogPartEnum.TafsilWeb);
 
 
                     if (e.ConnectionData == null)
@@ -347,8 +347,8 @@ namespace EntityCache.WebService.Repository
 
 
 
-                            var updateAccount = dmg.Source != ENSource.Accounting;
-                            var isAccounting = dmg.Source == ENSource.Accounting;
+                            var updateAccount = Cache.Source != ENSource.Accounting;
+                            var isAccounting = Cache.Source == ENSource.Accounting;
                             ReturnedSaveFuncInfo rsfi = await tafsil.SaveAsync(EnSystem.Cartable, updateAccount, e.Connection.cancellationToken, updateAccount, true, 10, isAccounting);
                             var deliveryWeb = new WebDelivery()
                             {
@@ -368,7 +368,7 @@ namespace EntityCache.WebService.Repository
                         if (deliveryList?.Any() == true)
                         {
                             var deliveryPakcet = WebDelivery.GenerateReadResponse(deliveryList, e.PacketReferenceId);
-                            await dmg.SendData(deliveryPakcet);
+                            await Cache.SendData(deliveryPakcet);
                         }
                     }
 

@@ -32,10 +32,10 @@ namespace EntityCache.WebService.Repository
                 // These must mirror the four subscriptions in the constructor. Otherwise the
                 // context's events keep a reference to this instance and keep calling its handlers
                 // after disposal.
-                ClsCacheWebService.Context.WebTafsil.OnReadResponse -= TafsilInstance_OnReadResponse;
-                ClsCacheWebService.Context.WebTafsil.OnSync -= TafsilInstance_OnSync;
-                ClsCacheWebService.Context.WebTafsil.OnDeleteRequest -= TafsilInstance_OnDeleteRequest;
-                ClsCacheWebService.Context.WebTafsil.OnSaveRequest -= TafsilInstance_OnSaveRequest;
+                Cache.Context.WebTafsil.OnReadResponse -= TafsilInstance_OnReadResponse;
+                Cache.Context.WebTafsil.OnSync -= TafsilInstance_OnSync;
+                Cache.Context.WebTafsil.OnDeleteRequest -= TafsilInstance_OnDeleteRequest;
+                Cache.Context.WebTafsil.OnSaveRequest -= TafsilInstance_OnSaveRequest;
                 
                 // Drops every subscriber so that a late read response cannot raise Changed on a
                 // disposed repository.
@@ -53,12 +53,12 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // Assigned before subscribing, because every handler reads ClsCacheWebService.
-                ClsCacheWebService = cache;
-                ClsCacheWebService.Context.WebTafsil.OnReadResponse += TafsilInstance_OnReadResponse;
-                ClsCacheWebService.Context.WebTafsil.OnSync += TafsilInstance_OnSync;
-                ClsCacheWebService.Context.WebTafsil.OnDeleteRequest += TafsilInstance_OnDeleteRequest;
-                ClsCacheWebService.Context.WebTafsil.OnSaveRequest += TafsilInstance_OnSaveRequest;
+                // Assigned before subscribing, because every handler reads Cache.
+                Cache = cache;
+                Cache.Context.WebTafsil.OnReadResponse += TafsilInstance_OnReadResponse;
+                Cache.Context.WebTafsil.OnSync += TafsilInstance_OnSync;
+                Cache.Context.WebTafsil.OnDeleteRequest += TafsilInstance_OnDeleteRequest;
+                Cache.Context.WebTafsil.OnSaveRequest += TafsilInstance_OnSaveRequest;
             }
             catch (Exception e)
             {
@@ -81,11 +81,11 @@ namespace EntityCache.WebService.Repository
                 {
                     // This throw is caught and logged below, so messages arriving while the source
                     // is Accounting are dropped without any response.
-                    if (ClsCacheWebService.Source == ENSource.Accounting)
+                    if (Cache.Source == ENSource.Accounting)
                         throw new InvalidOperationException("cache source is accounting");
 
 
-                    LogBusiness.CreateLog(ClsCacheWebService.ContextGuid, $"TafsilInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", part: LogPartEnum.MasterData);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", Part: LogPartEnum.Tafsil);
 
                     if (e.ConnectionData == null)
                     {
@@ -110,9 +110,9 @@ namespace EntityCache.WebService.Repository
                     {
                         var response = Sync.GenerateDeleteResponse(EntityPart.Tafsil, e.PartitionId);
 
-                        await ClsCacheWebService.SendData(response, Priority.Send);
+                        await Cache.SendData(response, Priority.Send);
 
-                        LogBusiness.CreateLog(ClsCacheWebService.ContextGuid, $"TafsilInstance_Ondelete Send SyncDone ", "", part: LogPartEnum.MasterData);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_Ondelete Send SyncDone ", "", Part: LogPartEnum.Tafsil);
                     }
                 }
                 catch (Exception exception)
@@ -129,13 +129,13 @@ namespace EntityCache.WebService.Repository
             StringBuilder sb = new StringBuilder(100 * 1000);
             try
             {
-                if (ClsCacheWebService.Source == ENSource.Accounting)
+                if (Cache.Source == ENSource.Accounting)
                     throw new InvalidOperationException("cache source is accounting");
 
                 using (new JaegerMonitor())
                 {
 
-                    LogBusiness.CreateLog(ClsCacheWebService.ContextGuid, $"TafsilInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", part: LogPartEnum.MasterData);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", Part: LogPartEnum.Tafsil);
 
                     if (e.ConnectionData == null)
                     {
@@ -160,8 +160,8 @@ namespace EntityCache.WebService.Repository
                     var data = e.ConnectionData.ToList();
                     // The Accounting source throws at the top of this handler, so here
                     // updateAccount is always true and updateFullDocument always false.
-                    var updateAccount = ClsCacheWebService.Source != ENSource.Accounting;
-                    var updateFullDocument = ClsCacheWebService.Source == ENSource.Accounting;
+                    var updateAccount = Cache.Source != ENSource.Accounting;
+                    var updateFullDocument = Cache.Source == ENSource.Accounting;
 
                     sb.AppendLine($"BeforeMap Time:{swTemp.ElapsedMilliseconds}(ms)");
                     swTemp.Restart();
@@ -193,9 +193,9 @@ namespace EntityCache.WebService.Repository
                     {
                         var converteResponse = Sync.GenerateSyncDone(EntityPart.Tafsil, e.PartitionId);
 
-                        ClsCacheWebService.SendData(converteResponse, Priority.Send);
+                        Cache.SendData(converteResponse, Priority.Send);
 
-                        LogBusiness.CreateLog(ClsCacheWebService.ContextGuid, $"TafsilInstance_OnSync Send SyncDone ", "", part: LogPartEnum.MasterData);
+                        LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_OnSync Send SyncDone ", "", Part: LogPartEnum.Tafsil);
                     }
                 }
             }
@@ -231,7 +231,7 @@ namespace EntityCache.WebService.Repository
 
                 transactionHasBeenCreated = true;
 
-                ret.AddReturnedValue(await ClsCacheWebService.CacheRepository.Account.RemoveNotRelatedAccountsAsync(data, tranName,
+                ret.AddReturnedValue(await Cache.CacheRepository.Account.RemoveNotRelatedAccountsAsync(data, tranName,
                     token));
             }
             catch (OperationCanceledException)
@@ -252,7 +252,7 @@ namespace EntityCache.WebService.Repository
                 // released, so the next prune never overlaps an open transaction.
                 if (transactionHasBeenCreated)
                     ret.AddReturnedValue(
-                        await ClsCache.TransactionDestiny(ContextGuid, tranName, rollbackTransaction: ret.HasError));
+                        await ClsCache.TransactionDestiny(ContextGuid, tranName, isRollBack: ret.HasError));
 
                 if (semaphoreHasBeenTaken)
                     _dbSemaphore?.Release();
@@ -267,16 +267,16 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    if (ClsCacheWebService.Source == ENSource.Accounting)
+                    if (Cache.Source == ENSource.Accounting)
                         throw new InvalidOperationException("cache source is accounting");
 
-                    LogBusiness.CreateLog(ClsCacheWebService.ContextGuid, $"TafsilInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", part: LogPartEnum.MasterData);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_OnSync with Count {e.ConnectionData?.Count}  ", "", Part: LogPartEnum.Tafsil);
 
                     if (e?.ConnectionData?.Any() == true)
                     {
                         var mappedResults = await TafsilMapper.Instance
                             .MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList());
-                        var updateAccount = ClsCacheWebService.Source != ENSource.Accounting;
+                        var updateAccount = Cache.Source != ENSource.Accounting;
                         var result = await TafsilBusiness.SaveRangeAsync(ContextGuid, EnSystem.Accounting,
                             updateAccount, mappedResults, updateAccount, timeoutSecond: 20,
                             cancellationToken: e.Connection.cancellationToken);
@@ -303,10 +303,10 @@ namespace EntityCache.WebService.Repository
                 {
                     // Unlike the other handlers, a wrong source is only logged, and the records
                     // are still saved.
-                    if (ClsCacheWebService.Source != ENSource.Accounting)
+                    if (Cache.Source != ENSource.Accounting)
                         Log.Error("فراخوانی سیو رکوئست حساب تفصیل در محصولی بغیر از حسابداری");
 
-                    LogBusiness.CreateLog(ClsCacheWebService.ContextGuid, $"TafsilInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", part: LogPartEnum.MasterData);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"TafsilInstance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", Part: LogPartEnum.Tafsil);
 
                     if (e.ConnectionData == null)
                     {
@@ -363,8 +363,8 @@ namespace EntityCache.WebService.Repository
                                 continue;
                             }
 
-                            var updateAccount = ClsCacheWebService.Source != ENSource.Accounting;
-                            var updateFullDocument = ClsCacheWebService.Source == ENSource.Accounting;
+                            var updateAccount = Cache.Source != ENSource.Accounting;
+                            var updateFullDocument = Cache.Source == ENSource.Accounting;
 
                             var result = await tafsil.SaveAsync(EnSystem.Accounting, updateAccount,
                                 e.Connection.cancellationToken,
@@ -396,7 +396,7 @@ namespace EntityCache.WebService.Repository
                                 PacketParser.Entities.WebDelivery.GenerateReadResponse(deliveryList,
                                     e.PacketReferenceId);
 
-                            await ClsCacheWebService.SendData(response, Priority.Send);
+                            await Cache.SendData(response, Priority.Send);
                         }
                     }
                 }

@@ -303,14 +303,14 @@ namespace EntityCache.WebService.Repository
                 {
                     // The token is checked again between steps so that a cancelled caller stops
                     // before the next connect or wait.
-                    return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", methodName: nameof(GetAsync));
+                    return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", memberName: nameof(GetAsync));
                 }
                 #endregion check cancel request
                 ret.value = await Cache.CacheRepository.IUserInformation.GetByCredentialAsync(customerUsername, customerPassword, token, tranName);
                 #region check cancel request
                 if (token.IsCancellationRequested)
                 {
-                    return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", methodName: nameof(GetAsync));
+                    return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", memberName: nameof(GetAsync));
                 }
                 #endregion check cancel request
                 // A cached record with a nonzero DepId is taken as complete, so no login round
@@ -324,7 +324,7 @@ namespace EntityCache.WebService.Repository
                     #region check cancel request
                     if (token.IsCancellationRequested)
                     {
-                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", methodName: nameof(GetAsync));
+                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", memberName: nameof(GetAsync));
                     }
                     #endregion check cancel request
                     // Any earlier wait for the same credentials is cancelled and replaced, so only
@@ -343,7 +343,7 @@ namespace EntityCache.WebService.Repository
                     #region check cancel request
                     if (token.IsCancellationRequested)
                     {
-                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", methodName: nameof(GetAsync));
+                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", memberName: nameof(GetAsync));
                     }
                     #endregion check cancel request
                     // Works on a copy of the configs so that writing this caller's credentials
@@ -354,7 +354,7 @@ namespace EntityCache.WebService.Repository
                         #region check cancel request
                         if (token.IsCancellationRequested)
                         {
-                            return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", methodName: nameof(GetAsync));
+                            return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", memberName: nameof(GetAsync));
                         }
                         #endregion check cancel request
                         item.CustomerPassword = customerPassword;
@@ -363,14 +363,14 @@ namespace EntityCache.WebService.Repository
                     #region check cancel request
                     if (token.IsCancellationRequested)
                     {
-                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", methodName: nameof(GetAsync));
+                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", memberName: nameof(GetAsync));
                     }
                     #endregion check cancel request
-                    ClientHub.Buffer buffer = new ClientHub.Buffer(Cache.Source, Kernel: DI.Kernel, context: context);
+                    ClientHub.Buffer buffer = new ClientHub.Buffer(Cache.Source, kernel: DI.Kernel, contextHolder: context);
                     #region check cancel request
                     if (token.IsCancellationRequested)
                     {
-                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", methodName: nameof(GetAsync));
+                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", memberName: nameof(GetAsync));
                     }
                     #endregion check cancel request
                     // Opens a fresh hub connection that logs in with these credentials; the reply
@@ -379,7 +379,7 @@ namespace EntityCache.WebService.Repository
                     #region check cancel request
                     if (token.IsCancellationRequested)
                     {
-                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", methodName: nameof(GetAsync));
+                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", memberName: nameof(GetAsync));
                     }
                     #endregion check cancel request
                     // Passing the token makes the delay end early with a cancelled task when the
@@ -388,7 +388,7 @@ namespace EntityCache.WebService.Repository
                     #region check cancel request
                     if (token.IsCancellationRequested)
                     {
-                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", methodName: nameof(GetAsync));
+                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", memberName: nameof(GetAsync));
                     }
                     #endregion check cancel request
                     // Whichever finishes first wins: the login reply that Instance_OnLoginResponse
@@ -398,7 +398,7 @@ namespace EntityCache.WebService.Repository
                     #region check cancel request
                     if (token.IsCancellationRequested)
                     {
-                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", methodName: nameof(GetAsync));
+                        return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken", memberName: nameof(GetAsync));
                     }
                     #endregion check cancel request
                     // On timeout the cache is read once more, because the reply may have been

@@ -29,10 +29,10 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
-                dmg.Context.WebViewCheckM.OnReadResponse += ViewCheckMInstance_OnReadResponse;
-                dmg.Context.WebViewCheckM.OnSync += ViewCheckMInstance_OnSync;
-                dmg.Context.WebViewCheckM.OnDeletedRequest += ViewCheckMInstance_OnDeletedRequest;
+                Cache = cache;
+                Cache.Context.WebViewCheckM.OnReadResponse += ViewCheckMInstance_OnReadResponse;
+                Cache.Context.WebViewCheckM.OnSync += ViewCheckMInstance_OnSync;
+                Cache.Context.WebViewCheckM.OnDeletedRequest += ViewCheckMInstance_OnDeletedRequest;
 
             }
             catch (Exception ex)
@@ -49,9 +49,9 @@ namespace EntityCache.WebService.Repository
             {
                 if (IsDisposed)
                     return;
-                dmg.Context.WebViewCheckM.OnReadResponse -= ViewCheckMInstance_OnReadResponse;
-                dmg.Context.WebViewCheckM.OnSync -= ViewCheckMInstance_OnSync;
-                dmg.Context.WebViewCheckM.OnDeletedRequest -= ViewCheckMInstance_OnDeletedRequest;
+                Cache.Context.WebViewCheckM.OnReadResponse -= ViewCheckMInstance_OnReadResponse;
+                Cache.Context.WebViewCheckM.OnSync -= ViewCheckMInstance_OnSync;
+                Cache.Context.WebViewCheckM.OnDeletedRequest -= ViewCheckMInstance_OnDeletedRequest;
                 // Clears listeners added for every instance, not only this one.
                 ClientSyncDoneResponse = null;
                 base.Dispose();
@@ -70,7 +70,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    CreateLog(dmg.ContextGuid,
+                    CreateLog(Cache.ContextGuid,
                         $"ViewCheckMInstance_OnDelete with Count {(e.ConnectionData?.Count)} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",
                         LogPartEnum.ViewCheckM);
 
@@ -95,8 +95,8 @@ namespace EntityCache.WebService.Repository
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
                         var response = GenerateDeleteResponse(EntityPart.ViewCheckM, e.PartitionId);
-                        await dmg.SendData(response, Priority.Lowest);
-                        CreateLog(dmg.ContextGuid, $"ViewCheckMInstance_Ondelete Send SyncDone ", "", LogPartEnum.ViewCheckM);
+                        await Cache.SendData(response, Priority.Lowest);
+                        CreateLog(Cache.ContextGuid, $"ViewCheckMInstance_Ondelete Send SyncDone ", "", LogPartEnum.ViewCheckM);
                     }
                 }
                 catch (Exception ex)
@@ -112,7 +112,7 @@ namespace EntityCache.WebService.Repository
                 try
                 {
 
-                    CreateLog(dmg.ContextGuid,
+                    CreateLog(Cache.ContextGuid,
                         $"ViewCheckMInstance_OnSync with Count {(e.ConnectionData?.Count)} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",
                         LogPartEnum.ViewCheckM);
 
@@ -126,15 +126,15 @@ namespace EntityCache.WebService.Repository
 
                     var cancellationToken = e.Connection.cancellationToken;
                     var businesses = await ViewChechMMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
-                    (await ViewCheckMBusiness.SaveRangeAsync(cancellationToken, businesses, isSaveLogVersion: dmg.Source == ENSource.Accounting)).throwExceptionIfError();
+                    (await ViewCheckMBusiness.SaveRangeAsync(cancellationToken, businesses, EnSystem.Accounting, Cache.Source == ENSource.Accounting)).throwExceptionIfError();
                     // When cancelled after saving, the part is left uncounted and no SyncDone is
                     // sent.
                     if (e.Connection.cancellationToken.IsCancellationRequested) return;
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
                         var response = GenerateSyncDone(EntityPart.ViewCheckM, e.PartitionId);
-                        await dmg.SendData(response, Priority.Lowest);
-                        CreateLog(dmg.ContextGuid, $"ViewCheckM_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.ViewCheckM);
+                        await Cache.SendData(response, Priority.Lowest);
+                        CreateLog(Cache.ContextGuid, $"ViewCheckM_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.ViewCheckM);
 
                         ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
                     }
@@ -153,9 +153,9 @@ namespace EntityCache.WebService.Repository
                 {
                     // Accounting sources reject read responses; the exception is caught and logged
                     // below, so nothing is saved.
-                    if (dmg.Source == ENSource.Accounting)
+                    if (Cache.Source == ENSource.Accounting)
                         throw new NotImplementedException("برای حسابداری مجاز نیست.");
-                    CreateLog(dmg.ContextGuid,
+                    CreateLog(Cache.ContextGuid,
                        $"ViewCheckM_OnReadResponse with Count {e.ConnectionData?.Count} ", "",
                        LogPartEnum.ViewCheckM);
 
@@ -174,7 +174,7 @@ namespace EntityCache.WebService.Repository
                     var cancellationToken = e.Connection.cancellationToken;
                     var businesses = await ViewChechMMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
                     // The save result is ignored, so listeners are notified even if saving failed.
-                    await ViewCheckMBusiness.SaveRangeAsync(cancellationToken, businesses, isSaveLogVersion: dmg.Source == ENSource.Accounting);
+                    await ViewCheckMBusiness.SaveRangeAsync(cancellationToken, businesses, EnSystem.Accounting, Cache.Source == ENSource.Accounting);
 
                     ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
                 }

@@ -19,11 +19,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                edv = cache;
+                Cache = cache;
 #if Framework
-                edv.Context.WebViewCheckM.OnReadResponse += ViewCheckMInstance_OnReadResponse;
-                edv.Context.WebViewCheckM.OnSync += ViewCheckMInstance_OnSync;
-                edv.Context.WebViewCheckM.OnDeletedRequest += ViewCheckMInstance_OnDeletedRequest;
+                Cache.Context.WebViewCheckM.OnReadResponse += ViewCheckMInstance_OnReadResponse;
+                Cache.Context.WebViewCheckM.OnSync += ViewCheckMInstance_OnSync;
+                Cache.Context.WebViewCheckM.OnDeletedRequest += ViewCheckMInstance_OnDeletedRequest;
 #endif
 
             }
@@ -39,9 +39,9 @@ namespace EntityCache.WebService.Repository
                 if (IsDisposed)
                     return;
 #if Framework
-                edv.Context.WebViewCheckM.OnReadResponse -= ViewCheckMInstance_OnReadResponse;
-                edv.Context.WebViewCheckM.OnSync -= ViewCheckMInstance_OnSync;
-                edv.Context.WebViewCheckM.OnDeletedRequest -= ViewCheckMInstance_OnDeletedRequest;
+                Cache.Context.WebViewCheckM.OnReadResponse -= ViewCheckMInstance_OnReadResponse;
+                Cache.Context.WebViewCheckM.OnSync -= ViewCheckMInstance_OnSync;
+                Cache.Context.WebViewCheckM.OnDeletedRequest -= ViewCheckMInstance_OnDeletedRequest;
 #endif
                 ClientSyncDoneResponse = null;
                 base.Dispose();
@@ -57,7 +57,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(edv.ContextGuid, $"ViewCheckMInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ViewCheckM);
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ViewCheckMInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ViewCheckM);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning($"ViewCheckMInstance Ondelete received but data is null!");
@@ -74,8 +74,8 @@ namespace EntityCache.WebService.Repository
                     e.PacketReferenceId, true))
                 {
                     var packet = PacketParser.Entities.Sync.GenerateDeleteResponse(EntityPart.ViewCheckM, e.PartitionId);
-                    await edv.SendData(packet, Priority.High);
-                    Business.LogBusiness.CreateLog(edv.ContextGuid, $"ViewCheckMInstance_Ondelete Send SyncDone ", "", LogPartEnum.ViewCheckM);
+                    await Cache.SendData(packet, Priority.High);
+                    Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ViewCheckMInstance_Ondelete Send SyncDone ", "", LogPartEnum.ViewCheckM);
                 }
 
             }
@@ -90,7 +90,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(edv.ContextGuid, $"ViewCheckMInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ",
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ViewCheckMInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ",
                     "", LogPartEnum.ViewCheckM);
 
                 if (e.ConnectionData?.Any() != true)
@@ -101,7 +101,7 @@ namespace EntityCache.WebService.Repository
                 }
                 var cancellationToken = e.Connection.cancellationToken;
                 var data = await ViewChechMMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
-                var returned = await Business.Accounting.ViewCheckMBusiness.SaveRangeAsync(cancellationToken, data, EnSystem.Accounting, edv.Source == ENSource.SELDELINCloud);
+                var returned = await Business.Accounting.ViewCheckMBusiness.SaveRangeAsync(cancellationToken, data, EnSystem.Accounting, Cache.Source == ENSource.SELDELINCloud);
                 returned.throwExceptionIfError();
                 if (e.Connection.cancellationToken.IsCancellationRequested)
                 {
@@ -111,8 +111,8 @@ namespace EntityCache.WebService.Repository
                      e.PacketReferenceId, true))
                 {
                     var packet = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.ViewCheckM, e.PartitionId);
-                    await edv.SendData(packet, Priority.High);
-                    Business.LogBusiness.CreateLog(edv.ContextGuid, $"ViewCheckM_OnSync Send SyncDone{e.ConnectionData?.Count} ", "",LogPartEnum.ViewCheckM);
+                    await Cache.SendData(packet, Priority.High);
+                    Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ViewCheckM_OnSync Send SyncDone{e.ConnectionData?.Count} ", "",LogPartEnum.ViewCheckM);
                     ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
 
                 }
@@ -128,9 +128,9 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                if (edv.Source == ENSource.SELDELINCloud)
+                if (Cache.Source == ENSource.SELDELINCloud)
                     throw new NotImplementedException("برای حسابداری مجاز نیست.");
-                Business.LogBusiness.CreateLog(edv.ContextGuid, $"ViewCheckM_OnReadResponse with Count {e.ConnectionData?.Count} ",
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ViewCheckM_OnReadResponse with Count {e.ConnectionData?.Count} ",
                     "", LogPartEnum.ViewCheckM);
                 if (e.ConnectionData == null)
                 {
@@ -144,7 +144,7 @@ namespace EntityCache.WebService.Repository
                 }
                 var cancellationToken = e.Connection.cancellationToken;
                 var data = await ViewChechMMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
-                await Business.Accounting.ViewCheckMBusiness.SaveRangeAsync(cancellationToken, data, EnSystem.Accounting, edv.Source == ENSource.SELDELINCloud);
+                await Business.Accounting.ViewCheckMBusiness.SaveRangeAsync(cancellationToken, data, EnSystem.Accounting, Cache.Source == ENSource.SELDELINCloud);
                 ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
 
             }

@@ -34,10 +34,10 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                dmg = cache;
-                dmg.Context.WebViewCheckSh.OnReadResponse += ViewCheckShInstance_OnReadResponse;
-                dmg.Context.WebViewCheckSh.OnSync += ViewCheckShInstance_OnSync;
-                dmg.Context.WebViewCheckSh.OnDeletedRequest += ViewCheckShInstance_OnDeletedRequest;
+                Cache = cache;
+                Cache.Context.WebViewCheckSh.OnReadResponse += ViewCheckShInstance_OnReadResponse;
+                Cache.Context.WebViewCheckSh.OnSync += ViewCheckShInstance_OnSync;
+                Cache.Context.WebViewCheckSh.OnDeletedRequest += ViewCheckShInstance_OnDeletedRequest;
 
             }
             catch (Exception ex)
@@ -55,9 +55,9 @@ namespace EntityCache.WebService.Repository
                 // Guards against unsubscribing twice when Dispose is called again.
                 if (IsDisposed)
                     return;
-                dmg.Context.WebViewCheckSh.OnReadResponse -= ViewCheckShInstance_OnReadResponse;
-                dmg.Context.WebViewCheckSh.OnSync -= ViewCheckShInstance_OnSync;
-                dmg.Context.WebViewCheckSh.OnDeletedRequest -= ViewCheckShInstance_OnDeletedRequest;
+                Cache.Context.WebViewCheckSh.OnReadResponse -= ViewCheckShInstance_OnReadResponse;
+                Cache.Context.WebViewCheckSh.OnSync -= ViewCheckShInstance_OnSync;
+                Cache.Context.WebViewCheckSh.OnDeletedRequest -= ViewCheckShInstance_OnDeletedRequest;
                 // Drops all listeners of the static event, including those added for other
                 // instances.
                 ClientSyncDoneResponse = null;
@@ -77,7 +77,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    CreateLog(dmg.ContextGuid,
+                    CreateLog(Cache.ContextGuid,
                       $"ViewCheckShInstance_OnDelete with Count {(e.ConnectionData?.Count)} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",
                       LogPartEnum.ViewCheckSh);
 
@@ -95,7 +95,7 @@ namespace EntityCache.WebService.Repository
                         return;
                     }
 
-                    (await ViewCheckShBusiness.DeleteRangeAsync(dmg.ContextGuid, e.ConnectionData)).throwExceptionIfError();
+                    (await ViewCheckShBusiness.DeleteRangeAsync(Cache.ContextGuid, e.ConnectionData)).throwExceptionIfError();
 
 
                     // True only when this part completes the group named by PacketReferenceId, so
@@ -103,8 +103,8 @@ namespace EntityCache.WebService.Repository
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
                         var response = GenerateDeleteResponse(EntityPart.ViewCheckSh, e.PartitionId);
-                        await dmg.SendData(response, Priority.Lowest);
-                        CreateLog(dmg.ContextGuid, $"ViewCheckShInstance_Ondelete Send SyncDone ", "", LogPartEnum.ViewCheckSh);
+                        await Cache.SendData(response, Priority.Lowest);
+                        CreateLog(Cache.ContextGuid, $"ViewCheckShInstance_Ondelete Send SyncDone ", "", LogPartEnum.ViewCheckSh);
                     }
                 }
                 catch (Exception ex)
@@ -127,7 +127,7 @@ namespace EntityCache.WebService.Repository
                 try
                 {
                     line = 1;
-                    CreateLog(dmg.ContextGuid,
+                    CreateLog(Cache.ContextGuid,
                        $"ViewCheckShInstance_OnSync with Count {(e.ConnectionData?.Count)} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",
                        LogPartEnum.ViewCheckSh);
 
@@ -150,7 +150,7 @@ namespace EntityCache.WebService.Repository
                     var businesses = await ViewCheckShMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
                     // Version logging is turned on only when the cache behind this connection
                     // comes from Accounting.
-                    var result = await ViewCheckShBusiness.SaveRangeAsync(cancellationToken, businesses, isSaveLogVersion: ClsCache.GetCache(e.Connection.Context.Guid).Source == ENSource.Accounting);
+                    var result = await ViewCheckShBusiness.SaveRangeAsync(cancellationToken, businesses, EnSystem.Accounting, ClsCache.GetCache(e.Connection.Context.Guid).Source == ENSource.Accounting);
                     line = 5;
                     result.throwExceptionIfError();
 
@@ -164,8 +164,8 @@ namespace EntityCache.WebService.Repository
                         line = 7;
                         var response = GenerateSyncDone(EntityPart.ViewCheckSh, e.PartitionId);
                         line = 8;
-                        await dmg.SendData(response, Priority.Lowest);
-                        CreateLog(dmg.ContextGuid, $"ViewCheckSh_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.ViewCheckSh);
+                        await Cache.SendData(response, Priority.Lowest);
+                        CreateLog(Cache.ContextGuid, $"ViewCheckSh_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.ViewCheckSh);
 
                         line = 9;
                         ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
@@ -191,7 +191,7 @@ namespace EntityCache.WebService.Repository
             {
                 try
                 {
-                    CreateLog(dmg.ContextGuid,
+                    CreateLog(Cache.ContextGuid,
                         $"ViewCheckSh_OnReadResponse with Count {e.ConnectionData?.Count} ", "",
                         LogPartEnum.ViewCheckSh);
 
@@ -211,7 +211,7 @@ namespace EntityCache.WebService.Repository
                     var businesses = await ViewCheckShMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
                     // The save result is not checked here, so listeners are notified even when
                     // saving reported an error.
-                    await ViewCheckShBusiness.SaveRangeAsync(cancellationToken, businesses, isSaveLogVersion: ClsCache.GetCache(e.Connection.Context.Guid).Source == ENSource.Accounting);
+                    await ViewCheckShBusiness.SaveRangeAsync(cancellationToken, businesses, EnSystem.Accounting, ClsCache.GetCache(e.Connection.Context.Guid).Source == ENSource.Accounting);
                     ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
                 }
                 catch (Exception ex)

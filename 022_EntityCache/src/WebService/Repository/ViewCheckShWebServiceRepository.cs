@@ -19,11 +19,11 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                edv = cache;
+                Cache = cache;
 #if Framework
-                edv.Context.WebViewCheckSh.OnReadResponse += ViewCheckShInstance_OnReadResponse;
-                edv.Context.WebViewCheckSh.OnSync += ViewCheckShInstance_OnSync;
-                edv.Context.WebViewCheckSh.OnDeletedRequest += ViewCheckShInstance_OnDeletedRequest;
+                Cache.Context.WebViewCheckSh.OnReadResponse += ViewCheckShInstance_OnReadResponse;
+                Cache.Context.WebViewCheckSh.OnSync += ViewCheckShInstance_OnSync;
+                Cache.Context.WebViewCheckSh.OnDeletedRequest += ViewCheckShInstance_OnDeletedRequest;
 #endif
 
             }
@@ -39,9 +39,9 @@ namespace EntityCache.WebService.Repository
                 if (IsDisposed)
                     return;
 #if Framework
-                edv.Context.WebViewCheckSh.OnReadResponse -= ViewCheckShInstance_OnReadResponse;
-                edv.Context.WebViewCheckSh.OnSync -= ViewCheckShInstance_OnSync;
-                edv.Context.WebViewCheckSh.OnDeletedRequest -= ViewCheckShInstance_OnDeletedRequest;
+                Cache.Context.WebViewCheckSh.OnReadResponse -= ViewCheckShInstance_OnReadResponse;
+                Cache.Context.WebViewCheckSh.OnSync -= ViewCheckShInstance_OnSync;
+                Cache.Context.WebViewCheckSh.OnDeletedRequest -= ViewCheckShInstance_OnDeletedRequest;
 #endif
                 ClientSyncDoneResponse = null;
                 base.Dispose();
@@ -57,7 +57,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(edv.ContextGuid, $"ViewCheckShInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ViewCheckSh);
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ViewCheckShInstance_OnDelete with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.ViewCheckSh);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning($"ViewCheckShInstance Ondelete received but data is null!");
@@ -68,14 +68,14 @@ namespace EntityCache.WebService.Repository
                     WebErrorLog.Instance.Warning($"ViewCheckShInstance Ondelete received but data is empty!");
                     return;
                 }
-                var rr = await Business.Accounting.ViewCheckShBusiness.DeleteRangeAsync(edv.ContextGuid,e.ConnectionData);
+                var rr = await Business.Accounting.ViewCheckShBusiness.DeleteRangeAsync(Cache.ContextGuid,e.ConnectionData);
                 rr.throwExceptionIfError();
                 if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts,
                     e.PacketReferenceId, true))
                 {
                     var packet = PacketParser.Entities.Sync.GenerateDeleteResponse(EntityPart.ViewCheckSh, e.PartitionId);
-                    await edv.SendData(packet, Priority.High);
-                    Business.LogBusiness.CreateLog(edv.ContextGuid, $"ViewCheckShInstance_Ondelete Send SyncDone ", "", LogPartEnum.ViewCheckSh);
+                    await Cache.SendData(packet, Priority.High);
+                    Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ViewCheckShInstance_Ondelete Send SyncDone ", "", LogPartEnum.ViewCheckSh);
                 }
 
             }
@@ -92,7 +92,7 @@ namespace EntityCache.WebService.Repository
             try
             {
                 line = 1;
-                Business.LogBusiness.CreateLog(edv.ContextGuid, $"ViewCheckShInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",LogPartEnum.ViewCheckSh);
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ViewCheckShInstance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "",LogPartEnum.ViewCheckSh);
                 line = 2;
                 if (e.ConnectionData == null)
                 {
@@ -123,8 +123,8 @@ namespace EntityCache.WebService.Repository
                     line = 7;
                     var packet = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.ViewCheckSh, e.PartitionId);
                     line = 8;
-                    await edv.SendData(packet, Priority.High);
-                    Business.LogBusiness.CreateLog(edv.ContextGuid, $"ViewCheckSh_OnSync Send SyncDone{e.ConnectionData?.Count} ", "",LogPartEnum.ViewCheckSh);
+                    await Cache.SendData(packet, Priority.High);
+                    Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ViewCheckSh_OnSync Send SyncDone{e.ConnectionData?.Count} ", "",LogPartEnum.ViewCheckSh);
                     line = 9;
                     ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
 
@@ -145,7 +145,7 @@ namespace EntityCache.WebService.Repository
             using var monitor = new JaegerMonitor();
             try
             {
-                Business.LogBusiness.CreateLog(edv.ContextGuid, $"ViewCheckSh_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.ViewCheckSh);
+                Business.LogBusiness.CreateLog(Cache.ContextGuid, $"ViewCheckSh_OnReadResponse with Count {e.ConnectionData?.Count} ", "", LogPartEnum.ViewCheckSh);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning($"ViewCheckSh received but data is null!");

@@ -20,18 +20,18 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                // The handlers are hooked to dmg.Context, but the sync-reset handler is hooked to
-                // cache.Context and removed from dmg.Context in Dispose. Both must refer to the
+                // The handlers are hooked to Cache.Context, but the sync-reset handler is hooked to
+                // cache.Context and removed from Cache.Context in Dispose. Both must refer to the
                 // same context, or the reset handler is never unsubscribed.
-                dmg.Context.WebVisit.OnReadResponse += VisitInstance_OnReadResponse;
-                dmg.Context.WebVisit.OnSync += VisitInstance_OnSync;
-                dmg.Context.WebVisit.OnSaveResponse += VisitInstance_OnSaveResponse;
+                Cache.Context.WebVisit.OnReadResponse += VisitInstance_OnReadResponse;
+                Cache.Context.WebVisit.OnSync += VisitInstance_OnSync;
+                Cache.Context.WebVisit.OnSaveResponse += VisitInstance_OnSaveResponse;
                 cache.Context.Sync.OnSyncReset += SyncInstance_OnSyncReset;
 
             }
             catch (Exception ex)
             {
-                Serilog.Log.Error(ex);
+                Serilog.Log.Error(ex, "");
             }
         }
 
@@ -42,15 +42,15 @@ namespace EntityCache.WebService.Repository
                 // Guards against unsubscribing twice and against disposing the base class twice.
                 if (IsDisposed)
                     return;
-                dmg.Context.WebVisit.OnReadResponse -= VisitInstance_OnReadResponse;
-                dmg.Context.WebVisit.OnSync -= VisitInstance_OnSync;
-                dmg.Context.WebVisit.OnSaveResponse -= VisitInstance_OnSaveResponse;
-                dmg.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
+                Cache.Context.WebVisit.OnReadResponse -= VisitInstance_OnReadResponse;
+                Cache.Context.WebVisit.OnSync -= VisitInstance_OnSync;
+                Cache.Context.WebVisit.OnSaveResponse -= VisitInstance_OnSaveResponse;
+                Cache.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
                 base.Dispose();
             }
             catch (Exception ex)
             {
-                Serilog.Log.Error(ex);
+                Serilog.Log.Error(ex, "");
             }
         }
 
@@ -63,9 +63,9 @@ namespace EntityCache.WebService.Repository
             using PacketParser.Entities.JaegerMonitor monitor = new();
             try
             {
-                if (e.EntityPart == EntityPart.Visits)
+                if (e.EntityPart == EntityPart.Visit)
                 {
-                    var dataPart = await CacheRepository.GetAllAsync();
+                    var dataPart = await CacheRepository.GetAllAsync(e.Connection.cancellationToken);
 
                     // A HashSet keeps the filter linear in the number of cached visits. Duplicate
                     // guids from the server collapse into one.
@@ -75,9 +75,9 @@ namespace EntityCache.WebService.Repository
                     // Only the kept visits are saved again. They are sent to the server only when
                     // the source is ApplicationEntryValidation.
                     var result = await VisitBusiness.SaveRangeAsync(EnSystem.Bot, dataPart,
-                        sendWaitTime: 10,
-                        send2Server: dmg.Source == ENSource.ApplicationEntryValidation, Priority.Heigh, maxTries: 10,
-                        cancellationToken: e.Connection.cancellationToken);
+                        autoFixValidationCount: 10,
+                        sendToServer: Cache.Source == ENSource.ApplicationEntryValidation, Priority.Heigh, tryCount: 10,
+                        token: e.Connection.cancellationToken);
 
                     result.throwExceptionIfError();
 
@@ -85,12 +85,12 @@ namespace EntityCache.WebService.Repository
                     // server does not treat a partial save as complete.
                     if (e.Connection.cancellationToken.IsCancellationRequested)
                         return;
-                    await dmg.SendData(Sync.GenerateSyncResetDone(e.EntityPart));
+                    await Cache.SendData(Sync.GenerateSyncResetDone(e.EntityPart));
                 }
             }
             catch (Exception ex)
             {
-                Serilog.Log.Error(ex);
+                Serilog.Log.Error(ex, "");
             }
         }
 
@@ -121,16 +121,16 @@ namespace EntityCache.WebService.Repository
                 line = 3;
                 var webVisitPart = e.ConnectionData.ToList();
                 line = 4;
-                var send2Server = dmg.Source == ENSource.ApplicationEntryValidation;
+                var send2Server = Cache.Source == ENSource.ApplicationEntryValidation;
 
                 var visitPart = await EntityCache.Mapping.BusinessMappers.VisitMapper.Instance.MapListAsync(e.Connection.Context.Guid, webVisitPart);
 
                 var result = await VisitBusiness.SaveRangeAsync(EnSystem.Bot, visitPart,
-                    sendWaitTime: 10,
-                    send2Server: send2Server,
+                    autoFixValidationCount: 10,
+                    sendToServer: send2Server,
                     Priority.Heigh
-                    , maxTries: 10,
-                    cancellationToken: e.Connection.cancellationToken);
+                    , tryCount: 10,
+                    token: e.Connection.cancellationToken);
                 line = 5;
                 result.throwExceptionIfError();
 
@@ -140,15 +140,15 @@ namespace EntityCache.WebService.Repository
                 // PacketManager reports that this part completes the packet for its reference id.
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
-                    var syncDone = Sync.GenerateSyncDone(EntityPart.Visits, id: e.PartitionId);
+                    var syncDone = Sync.GenerateSyncDone(EntityPart.Visit, partitionId: e.PartitionId);
                     line = 5;
-                    await dmg.SendData(syncDone);
+                    await Cache.SendData(syncDone);
                     line = 6;
                 }
             }
             catch (Exception ex)
             {
-                Serilog.Log.Error(ex, $"ClsCache.GetCache(contextGuid).DatabaseManager :{dmg.DatabaseManager} The Error Line IS {line} ");
+                Serilog.Log.Error(ex, $"ClsCache.GetCache(contextGuid).DatabaseManager :{Cache.DatabaseManager} The Error Line IS {line} ");
             }
         }
 
@@ -173,22 +173,22 @@ namespace EntityCache.WebService.Repository
                 }
 
                 var webVisitPart = e.ConnectionData.ToList();
-                var send2Server = dmg.Source == ENSource.ApplicationEntryValidation;
+                var send2Server = Cache.Source == ENSource.ApplicationEntryValidation;
 
                 var visitPart = await EntityCache.Mapping.BusinessMappers.VisitMapper.Instance.MapListAsync(e.Connection.Context.Guid, webVisitPart);
 
                 _ = await VisitBusiness.SaveRangeAsync(EnSystem.Bot, visitPart,
-                    sendWaitTime: 10,
-                    send2Server: send2Server,
+                    autoFixValidationCount: 10,
+                    sendToServer: send2Server,
                     Priority.Heigh
                     ,
-                    maxTries: 10,
-                    cancellationToken: e.Connection.cancellationToken
+                    tryCount: 10,
+                    token: e.Connection.cancellationToken
                     );
             }
             catch (Exception ex)
             {
-                Serilog.Log.Error(ex);
+                Serilog.Log.Error(ex, "");
             }
         }
 
@@ -210,7 +210,7 @@ namespace EntityCache.WebService.Repository
                             var visit = await VisitBusiness.GetAsync(e.Connection.ContextGuid, resopnse.Guid);
                             if (visit != null)
                                 _ = await visit.SetSaveResultAsync(resopnse, e.Connection.cancellationToken,
-                                     maxTries: 10
+                                     tryCount: 10
                                     );
                         }
                     }
@@ -221,7 +221,7 @@ namespace EntityCache.WebService.Repository
             }
             catch (Exception ex)
             {
-                Serilog.Log.Error(ex);
+                Serilog.Log.Error(ex, "");
             }
         }
     }

@@ -291,7 +291,7 @@ namespace EntityCache.WebService.Repository
                     // saves can join it by tranName.
                     ret.AddReturnedValue(await ClsCache.GetCache(e.Connection.ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                     line = 1;
-                    EntityCache.Business.LogBusiness.CreateLog(this.Cache.ContextGuid, $"HesabTreeInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.WebService);
+                    EntityCache.Business.LogBusiness.CreateLog(this.Cache.ContextGuid, $"HesabTreeInstance_OnReadResponse with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.HesabTree);
                     line = 2;
 
 

@@ -358,6 +358,7 @@ namespace JallaLio.Entities
         public Moein ServiceMoeinItem { get; set; }
         public SharedAccEntityFramworkPersistence.Entities.Accounting.DiscountCoupon.CouponDiscount CouponDiscount { get; set; }
         public ICollection<OpenInvoiceOrderRelation> OrderRelation { get; set; }
+        public ICollection<PlacementOrderRelation> PlacementOrderRelation { get; set; }
         public ICollection<SanadStatusLog> OrderStatusLog { get; set; }
         public ICollection<OrderDetail> OrderDetailItem { get; set; }
         public ICollection<LotteryScore> LotteryScores { get; set; }

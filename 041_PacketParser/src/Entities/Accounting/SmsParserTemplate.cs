@@ -4,6 +4,9 @@ namespace PacketParser.Entities.Accounting
 {
     public class SmsParserTemplate
     {
+        public System.Guid Guid { get; set; }
+        public string sampleSms { get; set; }
+        public string BankName { get; set; }
         /// <summary>
         /// Marked as an error, so any code that uses this member fails to compile; it is kept only
         /// for serialized data.

@@ -29,6 +29,7 @@ namespace PacketParser.Entities.Attendance
     /// </summary>
     public class WebAttPersonLeave : Serializable<WebAttPersonLeave>, IAttPersonLeave, IDeliverableEntity, IReceiver
     {
+        public EnPersonLeaveQuiddity Quiddity { get; set; }
         public WebAttPersonLeave()
         {
         }

@@ -517,6 +517,11 @@ namespace PacketParser.Entities.Department
     /// </summary>
     public class LKInfo : Serializable<LKInfo>
     {
+        public DateTime Modified { get; set; }
+        public bool Status { get; set; }
+        public DateTime? DisableActivationCodeDate { get; set; }
+        public LkInfoMeta MetaData { get; set; }
+        public EnLK_SpecialFacilities SpecialFacilities { get; set; }
         public AccountingPackage AccountingPackage { get; set; }
         public ENCode TypeAccounting { get; set; }
         public HozoorPackage HozoorType { get; set; }

@@ -49,6 +49,20 @@ namespace PacketParser.Entities.Department
         public short Net_Hozor { get; set; }
         public short Net_Scales { get; set; }
         public bool CallerID { get; set; }
+        // The add-ons this lock carries (false when the licence record does not grant them).
+        public bool HasSpecialQest { get; set; }
+        public bool HasSpecialCheque { get; set; }
+        public bool HasSpecialCustomerClub { get; set; }
+        public bool HasSpecialDepot { get; set; }
+        public bool HasSpecialService { get; set; }
+        public bool HasSpecialVoiceCall { get; set; }
+        public bool HasSpecialProductSerial { get; set; }
+        public bool HasSpecialMultiCurrency { get; set; }
+        public bool HasSpecialTax { get; set; }
+        /// <summary>
+        /// Attendance devices beyond the package's own.
+        /// </summary>
+        public short SurplusDevicesCount { get; set; }
         [Obsolete("", true)]
         public decimal TamdidPrice_Total_1year_Net { get; set; }
         [DefaultValue(true)]

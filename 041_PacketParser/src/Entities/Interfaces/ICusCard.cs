@@ -11,11 +11,6 @@ namespace Entities.Interfaces
     {
         public Guid CusGuid { get; set; }
         public string CardName { get; set; }
-        public string CardNO { get; set; }
-        public string STDesc { get; set; }
-        public string STName { get; set; }
-        public string CusCode { get; set; }
-        public string CusName { get; set; }
         public string Pass { get; set; }
         public DateTime DateStart { get; set; }
         public DateTime DateExpire { get; set; }

@@ -8,7 +8,7 @@ namespace PacketParser.Entities.Interfaces
     public interface IRasGiriDet : IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     {
         decimal Price { get; set; }
-        float Enheraf { get; set; }
+        decimal Enheraf { get; set; }
         string Description { get; set; }
         DateTime DateM { get; set; }
     }

@@ -7,7 +7,6 @@ namespace PacketParser.Entities.Interfaces
     public interface ITableRelationShip : IHasJustGuid
     {
         decimal Price { get; set; }
-        decimal Sum { get; set; }
         Guid SanadGuid { get; set; }
         Document SanadType { get; set; }
     }

@@ -11,6 +11,11 @@ namespace PacketParser.Entities.MetaData
 
     public class OrderTaxMetaData
     {
+        public EnTaxTasvieMethod? TaxTasvieMethod { get; set; }
+        public string CustomsLicenseNumber { get; set; }
+        public string CustomsCode { get; set; }
+        public System.DateTime? CottageDate { get; set; }
+        public string CottageNumber { get; set; }
         public EnTaxBillType TaxBillType { get; set; }
         public EnTaxInvoiceTemplate Template { get; set; }
         public string ContractUniqueId { get; set; }

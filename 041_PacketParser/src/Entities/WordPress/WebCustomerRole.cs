@@ -18,6 +18,7 @@ namespace PacketParser.Entities.WordPress
     /// </summary>
     public class WebCustomerRole : Serializable<WebCustomerRole>, Interfaces.Accounting.ICustomerRole
     {
+        public Guid? PriceTypeGuid { get; set; }
         #region MyRegion
         public event Func<object, CusTitleReadEventArgs, Task> OnReadRequest;
         public event Func<object, ConnectionEventArgs<WebCustomerRole>, Task> OnReadResponse;

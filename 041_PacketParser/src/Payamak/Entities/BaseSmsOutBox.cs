@@ -8,6 +8,7 @@ namespace PacketParser.Payamak.Entities
 {
     public class BaseSmsOutBox : BaseSms, ISmsOutBox
     {
+        public System.Guid Guid { get; set; }
         public short Priority { get; set; }
 
         public DateTime SchadulingM { get; set; } = DateTime.Now;

@@ -21,6 +21,10 @@ namespace PacketParser.Settings.Accounting
         public BankActivityCodingSetting BankActivityCoding { set; get; } = new BankActivityCodingSetting();
 
         public TolidCodingSetting TolidCoding { set; get; } = new TolidCodingSetting();
+        public ZayeatCodingSettings ZayeatCoding { set; get; } = new ZayeatCodingSettings();
+        public AmaniKhorojCodingSettings AmaniKhorojCoding { set; get; } = new AmaniKhorojCodingSettings();
+        public AmaniVorodCodingSettings AmaniVorodCoding { set; get; } = new AmaniVorodCodingSettings();
+        public PermanentCodingSettings Permanent { set; get; } = new PermanentCodingSettings();
 
     }
 }

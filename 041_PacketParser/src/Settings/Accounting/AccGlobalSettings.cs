@@ -33,6 +33,8 @@ namespace PacketParser.Settings.Accounting
         public DepotSettings DepotSetting { get; set; } = new DepotSettings();
         public PcPossSettings PcPoss { get; set; } = new PcPossSettings();
         public TaxServiceSettings TaxService { get; set; } = new TaxServiceSettings();
+        public InstallmentSetting Installments { get; set; } = new InstallmentSetting();
+        public ReservationSetting Reservation { get; set; } = new ReservationSetting();
         public int Version { get; set; }
 
         /// <summary>

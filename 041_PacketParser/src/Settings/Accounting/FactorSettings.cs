@@ -24,6 +24,10 @@ namespace PacketParser.Settings.Accounting
         public bool ViewBankNumber { get; set; }
         public bool NewSerial { get; set; }
         /// <summary>
+        /// Divisor that turns a parcel's volume into its volumetric weight; 0 turns the calculation off.
+        /// </summary>
+        public decimal VolumetricWeight { get; set; }
+        /// <summary>
         /// Starts as Warning without a DefaultValue attribute, so it is always serialized, unlike
         /// the _Med variant.
         /// </summary>
@@ -123,6 +127,27 @@ namespace PacketParser.Settings.Accounting
         /// Created eagerly, so it is never null unless a caller or deserializer sets null.
         /// </summary>
         public FilterFactorForReport FilterFactor { get; set; } = new FilterFactorForReport();
+
+        /// <summary>
+        /// ثبت فاکتور فروش تسویه نشده (مانده دار): خطا، هشدار یا بی پیام
+        /// </summary>
+        public ReturnedState Outstanding_Order { get; set; } = ReturnedState.Warning;
+
+        /// <summary>
+        /// ساعت های روز که شماره فیش (شماره روزانه فاکتور) از نو آغاز می شود؛ خالی یعنی هر روز از نو
+        /// </summary>
+        public System.Collections.Generic.List<System.TimeSpan> FishNoResetTimeList { get; set; } = new System.Collections.Generic.List<System.TimeSpan>();
+
+        /// <summary>
+        /// شماره فیش نخست پس از هر بار از نو آغاز شدن
+        /// </summary>
+        [DefaultValue(1)]
+        public int FishNoStartIndex { get; set; } = 1;
+
+        /// <summary>
+        /// کلید تنظیم محلی که زمان آخرین از نو آغاز شدن شماره فیش در آن نگه داشته می شود
+        /// </summary>
+        public const string FishNumberLastResetTimeKey = "FishNumberLastResetTime";
     }
 
     /// <summary>

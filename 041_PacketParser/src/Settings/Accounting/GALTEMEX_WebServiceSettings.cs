@@ -14,6 +14,7 @@ namespace PacketParser.Settings.Accounting
     /// </summary>
     public class GALTEMEX_WebServiceSettings
     {
+        public bool SendUnlimitedGardesh { get; set; }
         public string NPACCUserName { get; set; }
         public string NPACCPassword { get; set; }
         public decimal AndroidMinPishFactorSum { get; set; }

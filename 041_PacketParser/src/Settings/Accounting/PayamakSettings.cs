@@ -238,6 +238,12 @@ namespace PacketParser.Settings.Accounting
         /// Guid.Empty is the unset value.
         /// </summary>
         public System.Guid Payamak_SelectionCust_ID { get; set; } = System.Guid.Empty;
+
+        /// <summary>
+        /// The occasions (birthdays, holidays...) whose greeting messages are sent, each with its
+        /// pattern and send window.
+        /// </summary>
+        public System.Collections.Generic.List<PacketParser.BusinessLayer.Models.OccasionCalendarModel> OccasionCalendar { get; set; } = new System.Collections.Generic.List<PacketParser.BusinessLayer.Models.OccasionCalendarModel>();
         
     }
 }

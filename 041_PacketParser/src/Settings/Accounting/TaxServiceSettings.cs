@@ -8,6 +8,7 @@ namespace PacketParser.Settings.Accounting
 {
     public class TaxServiceSettings : Serializable<TaxServiceSettings>
     {
+        public string SellerBranchNumber { get; set; }
         [DefaultValue(false)]
         public bool TaxServiceEnable { get; set; } = false;
 

@@ -92,6 +92,40 @@ namespace PacketParser.Settings.Accounting
         public bool Settings { get; set; }
         [DefaultValue(false)]
         public bool OrderService { get; set; }
+        [DefaultValue(false)]
+        public bool VisitorArea { get; set; }
+        [DefaultValue(false)]
+        public bool TableRelationShip { get; set; }
+        [DefaultValue(false)]
+        public bool Sanad { get; set; }
+        [DefaultValue(false)]
+        public bool Sanads { get; set; }
+        [DefaultValue(false)]
+        public bool ChequeMOperation { get; set; }
+        [DefaultValue(false)]
+        public bool ChequeShOperation { get; set; }
+        [DefaultValue(false)]
+        public bool PrdSerials { get; set; }
+        [DefaultValue(false)]
+        public bool Tolid { get; set; }
+        [DefaultValue(false)]
+        public bool TolidFormula { get; set; }
+        [DefaultValue(false)]
+        public bool OrderSell { get; set; }
+        [DefaultValue(false)]
+        public bool OrderBuy { get; set; }
+        [DefaultValue(false)]
+        public bool OrderBackSell { get; set; }
+        [DefaultValue(false)]
+        public bool OrderBackBuy { get; set; }
+        [DefaultValue(false)]
+        public bool OrderZayeat { get; set; }
+        [DefaultValue(false)]
+        public bool PishFactor { get; set; }
+        [DefaultValue(false)]
+        public bool Reception { get; set; }
+        [DefaultValue(false)]
+        public bool Pardakht { get; set; }
 
 
 

@@ -6,7 +6,7 @@ using PacketParser.Entities.Interfaces.Accounting;
 using PacketParser.Entities;
 using System.Collections.Generic;
 
-namespace JallaLio.Entities.API
+namespace JallaLio.Entities.Accounting
 {
     /// <summary>
     /// Stored report template; Rpt holds the report definition text and Details holds its

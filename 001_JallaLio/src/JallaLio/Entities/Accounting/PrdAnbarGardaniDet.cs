@@ -20,6 +20,8 @@ namespace JallaLio.Entities.Accounting
         public Guid DptGuid { get; set; }
         public decimal QtKasr { get; set; }
         public decimal QtEzafe { get; set; }
+        double IPrdAnbarGardaniDet.QtKasr { get => (double)QtKasr; set => QtKasr = (decimal)value; }
+        double IPrdAnbarGardaniDet.QtEzafe { get => (double)QtEzafe; set => QtEzafe = (decimal)value; }
         public decimal UnitPrice { get; set; }
         /// <summary>
         /// Values are clamped to 20 years before now. For example, a value set from 1990 becomes

@@ -21,6 +21,7 @@ namespace JallaLio.Entities.Accounting
         public int Id2 { get; set; }
 
         public decimal Zarib { get; set; }
+        float IVam.Zarib { get => (float)Zarib; set => Zarib = (decimal)value; }
 
         [Required]
         public string Description { get; set; }

@@ -45,6 +45,7 @@ namespace JallaLio.Entities.Tickets
         value == EnTargetType.UnKnown ?
           throw new NotImplementedException() : value;
     }
+    TicketTargetEnum ITicket.SourceType { get => (TicketTargetEnum)SourceType; set => SourceType = (EnTargetType)value; }
     public Guid TargetGuid { get; set; }
     /// <summary>
     /// Same 20-year clamp as DateM.

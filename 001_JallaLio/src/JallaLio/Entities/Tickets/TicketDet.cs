@@ -27,6 +27,7 @@ namespace JallaLio.Entities.Tickets
         value == EnTargetType.UnKnown ?
           throw new NotImplementedException() : value;
     }
+    TicketTargetEnum ITicketDet.SourceType { get => (TicketTargetEnum)SourceType; set => SourceType = (EnTargetType)value; }
     public bool IsSeen { get; set; }
     public DateTime? SeenTime { get; set; }
     /// <summary>

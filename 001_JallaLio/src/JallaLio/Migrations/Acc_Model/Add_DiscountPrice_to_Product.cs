@@ -18,7 +18,7 @@ namespace JallaLio.Migrations.Acc_Model
         {
             
             migrationBuilder.AddColumn<decimal>(
-                name:nameof(Acc_Product.DiscountPrice),
+                name:nameof(Entities.Product.DiscountPrice),
                 table: "Acc_Product",
                 type: "decimal(18, 3)",
                 schema: "Dbo",
@@ -30,7 +30,7 @@ namespace JallaLio.Migrations.Acc_Model
         protected override void Down(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.DropColumn(
-                name:nameof(Acc_Product.DiscountPrice),
+                name:nameof(Entities.Product.DiscountPrice),
                 table: "Acc_Product",
                 schema: "Dbo");
         }

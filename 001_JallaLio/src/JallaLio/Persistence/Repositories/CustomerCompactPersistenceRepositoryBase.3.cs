@@ -34,7 +34,7 @@ namespace JallaLio.Persistence.Repositories
             List<CusCompactBusiness> lst = new();
 
             await using var context = (Acc_ModelContext)await new Acc_ModelContext(this.Conn).StartConfiguredAwaitable();
-            var query = context.Customer.AsQueryable();
+            var query = context.Customers.AsQueryable();
 
             if (status != null)
                 query = query.Where(q => q.Status == status);

@@ -198,7 +198,7 @@ namespace EntityCache.Business.Accounting.Aghsat
 
                 // The semaphore is static, so saves of all installments in the process run one at
                 // a time. The 6000 value is passed to the guard as its wait limit.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, (nameof(AghsatMBusiness) + "/" + nameof(SaveAsync)), 6000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, (nameof(AghsatMBusiness) + "/" + nameof(SaveAsync)), 6000, token))
                 {
                     if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                     if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
@@ -460,7 +460,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 _sendToken?.Cancel();
                 _sendToken = new CancellationTokenSource();
                 var invokeToken = _sendToken.Token;
-                using (var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, (nameof(AghsatM_GroupBusiness) + "/" + nameof(Send2ServerAsync)), 60000, token, invokeToken))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, (nameof(AghsatM_GroupBusiness) + "/" + nameof(Send2ServerAsync)), 60000, token, invokeToken))
                 {
                     if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                     var tmp = new List<WebAghsatAshkhas>();

@@ -34,7 +34,7 @@ namespace EntityCache.Business.Accounting.Aghsat
         /// <summary>
         /// Every row returns the same shared attachment image, regardless of SanadNo.
         /// </summary>
-        public byte[] SanadImage { get => ImageResourceManager.Attachment; }
+        public byte[] SanadImage { get => ImageResourceManager.Attached; }
         public DateTime? VajhEltezamModified { get; set; }
         public decimal PenaltyPrice { get; set; }
         public bool IsChecked { get; set; }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Core;
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Aghsat;
@@ -11,7 +12,7 @@ using Serilog;
 
 namespace EntityCache.Business.Accounting.Aghsat
 {
-    public  class AghsatM_GroupBusiness : PacketParser.Entities.Serializable<AghsatM_GroupBusiness>, IAghsatM_Group
+    public  class AghsatM_GroupBusiness : PacketParser.Entities.Serializable<AghsatM_GroupBusiness>, IAghsatM_Group, PacketParser.Entities.Interfaces.IHasContext
     {
 
         public Guid Guid { get; set; }
@@ -19,6 +20,32 @@ namespace EntityCache.Business.Accounting.Aghsat
         public decimal Sum { get; set; } = 0;
         public int Count { get; set; } = 0;
         public DateTime Modified { get; set; }
+        /// <summary>
+        /// The debtor (detail account) of the instalments and the Moein their documents debit.
+        /// </summary>
+        public Guid TafsilGuid { get; set; }
+        public Guid MoeinGuid { get; set; }
+        public Guid CashierGuid { get; set; }
+        /// <summary>
+        /// Number of the document of the group's profit, when one was booked.
+        /// </summary>
+        public int? SanadNo { get; set; }
+        public decimal ProfitSum { get; set; }
+        /// <summary>
+        /// The account the group's documents credit (the sale or the loan); null leaves it to the
+        /// instalment settings.
+        /// </summary>
+        public Guid? CreditMoeinGuid { get; set; }
+        public Guid? CreditTafsilGuid { get; set; }
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
+
+        public Task<Guid?> GetCreditMoeinGuidAsync(CancellationToken token = default, string tranName = "") => Task.FromResult(CreditMoeinGuid);
+        public Task<Guid?> GetCreditTafsilGuidAsync(CancellationToken token = default, string tranName = "") => Task.FromResult(CreditTafsilGuid);
  
         public string ContextGuid { get; set; } = null;
         public AghsatM_GroupBusiness(string contextGuid)
@@ -78,7 +105,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 // One lock shared by every instance, so only one group save runs at a time across
                 // the process; awaitOnSemaphore is passed through to the guard.
                 using var _ = await _databaseSemaphore.GaurdAsync(awaitOnSemaphore, $"{nameof(AghsatM_GroupBusiness)}/{nameof(SaveAsync)}",
-                    cancellations: token);
+                    token: token);
 
                 // Cancellation is checked after the lock is taken, so a cancelled save returns an
                 // error without touching the repository.
@@ -140,6 +167,110 @@ namespace EntityCache.Business.Accounting.Aghsat
 
             }
 
+            return ret;
+        }
+        /// <summary>
+        /// The group's Moein, else the main Moein of the debtor's tafsil group.
+        /// </summary>
+        public async Task<Guid> GetMoeinGuidAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            if (MoeinGuid != Guid.Empty)
+                return MoeinGuid;
+            var tafsil = await TafsilBusiness.GetAsync(ContextGuid, system, TafsilGuid, tranName, token);
+            var tafsilGroup = tafsil == null ? null : await tafsil.GetTafsilGroupAsync(system, token, tranName);
+            return tafsilGroup == null ? Guid.Empty : await tafsilGroup.GetMoeinGuidAsync(token, tranName);
+        }
+
+        /// <summary>
+        /// The debtor's detail account (tafsil) of the group.
+        /// </summary>
+        public Task<TafsilBusiness> GetTafsilAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+            => TafsilBusiness.GetAsync(ContextGuid, system, TafsilGuid, tranName, token);
+
+        /// <summary>
+        /// The cashier who made the group.
+        /// </summary>
+        public Task<CashierBusiness> GetCashierAsync(CancellationToken token = default, string tranName = "")
+            => CashierBusiness.GetAsync(ContextGuid, CashierGuid, token, tranName);
+
+        /// <summary>
+        /// Recounts Sum and Count from the group's stored instalments and stores them.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> UpdateSumAsync(CancellationToken token = default, string tranName = "")
+        {
+            var items = (await AghsatMBusiness.GetAllByGroupGuidAsync(ContextGuid, Guid, token, tranName))?.Where(q => q != null).ToList()
+                        ?? new List<AghsatMBusiness>();
+            Sum = items.Sum(q => q.GetPrice());
+            Count = items.Count;
+            Modified = DateTime.Now;
+            return await SaveAsync(token, true, 10, tranName);
+        }
+
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token, string tranName = "", bool invokePercentCompleted = true,
+            bool updateSum = true, bool awaitOnSemaphore = true)
+        {
+            var ret = await SaveAsync(token, awaitOnSemaphore, 10, tranName);
+            if (!ret.HasError && updateSum)
+                ret.AddReturnedValue(await UpdateSumAsync(token, tranName));
+            return ret;
+        }
+
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(EnSystem system, bool awaitOnSemaphore, CancellationToken token = default, string tranName = "")
+            => RemoveAsync(10, token, tranName);
+
+        /// <summary>
+        /// Saves the groups one by one; with sendToServer each saved group is then sent, awaited
+        /// unless doNotWait is set.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, CancellationToken token, Priority priority,
+            IEnumerable<AghsatM_GroupBusiness> list, bool sendToServer = false, bool doNotWait = true)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            foreach (var item in list?.Where(q => q != null) ?? Enumerable.Empty<AghsatM_GroupBusiness>())
+            {
+                if (token.IsCancellationRequested)
+                    return ret.AddErrorTokenIsCancelled();
+                var saved = await item.SaveAsync(token, true, 10, "");
+                ret.AddReturnedValue(saved);
+                if (saved.HasError || !sendToServer)
+                    continue;
+                if (doNotWait)
+                    _ = Task.Run(() => item.Send2ServerAsync(token, system, priority));
+                else
+                    ret.AddReturnedValue(await item.Send2ServerAsync(token, system, priority));
+            }
+            return ret;
+        }
+
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.Normal)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                if (!ClsCache.GetCache(ContextGuid).BufferEnable)
+                    return ret;
+                var web = await Mapping.BusinessMappers.Accounting.Aghsat.AghsatMGroupMapper.Instance.MapAsync(ContextGuid, this, new WebAghsatMGroup(), "", token);
+                var paks = WebAghsatMGroup.GenerateSaveRequest(new List<WebAghsatMGroup> { web });
+                using var waiter = new PacketParser.TransferLayer.Waiters.Accounting.Hesab.AghsatMGroupWaiter(WebContextHolder.GetWebContextHolder(ContextGuid), Guid, token);
+                _ = Task.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);
+                var response = await waiter.WaitForSaveResponse("AghsatMGroupWaiter");
+                ret.AddReturnedValue(response);
+                if (!ret.HasError && response?.value != null)
+                {
+                    ServerStatus = ServerStatusForClient.Delivered;
+                    DeliveryDate = DateTime.Now;
+                    ret.AddReturnedValue(await SaveAsync(token, true, 10, ""));
+                }
+            }
+            catch (OperationCanceledException ex)
+            {
+                ret.AddReturnedValue(ex);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
+            }
             return ret;
         }
         #endregion

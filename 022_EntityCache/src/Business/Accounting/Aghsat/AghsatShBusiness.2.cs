@@ -267,7 +267,7 @@ namespace EntityCache.Business.Accounting.Aghsat
 
                 sendToServer = sendToServer && cache.BufferEnable;
 
-                using (var dis = await Utilities.GaurdAsync(
+                using (var dis = await PacketParser.Utilities.GaurdAsync(
                     _databaseSemaphore,
                     awaitOnSemaphore,
                     "AghsatShBusiness/SaveAsync",
@@ -643,7 +643,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 _sendToken = new CancellationTokenSource();
                 var tokenSemaphore = _sendToken.Token;
 
-                using (var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "AghsatMBusiness/Send2ServerAsync", 60000, token, tokenSemaphore))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "AghsatMBusiness/Send2ServerAsync", 60000, token, tokenSemaphore))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();

@@ -9,6 +9,7 @@ using PacketParser.Filters.Khazane;
 using PacketParser.Records;
 using PacketParser.Settings.Accounting;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
+using PacketParser.TransferLayer.Waiters.Accounting;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -25,7 +26,7 @@ using PacketParser.EventArgs;
 
 namespace EntityCache.Business.Accounting.Aghsat
 {
-    public class AghsatShBusiness : Core.BaseBusiness<AghsatShBusiness>, PacketParser.Entities.IAghsatShakhsi, INotifyPropertyChanged
+    public class AghsatShBusiness : Core.BaseBusiness<AghsatShBusiness>, PacketParser.Entities.IAghsatShakhsi, INotifyPropertyChanged, IDeliverableEntity
     {
         #region propertis     
         public override string ContextGuid { get; set; }
@@ -88,7 +89,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex);
+                    Log.Error(ex, "");
                 }
             }
         }
@@ -146,7 +147,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception e)
             {
-                Log.Error(e);
+                Log.Error(e, "");
             }
         }
 
@@ -179,7 +180,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 return null;
             }
         }
@@ -258,7 +259,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 ret.AddReturnedValue(ex);
             }
 
@@ -332,7 +333,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 ret.AddReturnedValue(ex);
             }
             finally
@@ -392,11 +393,11 @@ namespace EntityCache.Business.Accounting.Aghsat
                     KolBusiness.ResendNotSents(ContextGuid, token),
                     MoeinBusiness.ResendNotSentsAsync(ContextGuid, token),
                     TafsilBusiness.ResendNotSentsAsync(ContextGuid, token),
-                    AccountBusiness.ResendNotSentsAsync(ContextGuid, token: token));
+                    AccountBusiness.ResendNotSentsAsync(ContextGuid, EnSystem.None, token: token));
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
             }
         }
 
@@ -414,7 +415,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception e)
             {
-                Log.Error(e);
+                Log.Error(e, "");
             }
         }
 
@@ -458,7 +459,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception e)
             {
-                Log.Error(e);
+                Log.Error(e, "");
                 ret.AddReturnedValue(e);
             }
             finally
@@ -498,7 +499,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                                                               || Text.StringComparisons(x.ID2, item!, StringComparison.OrdinalIgnoreCase)
                                                               || (!string.IsNullOrEmpty(x.FullName) && Text.StringComparisons(x.FullName, item!, StringComparison.OrdinalIgnoreCase))
                                                               || (!string.IsNullOrEmpty(x.Description) && Text.StringComparisons(x.Description, item!, StringComparison.OrdinalIgnoreCase))
-                                                              || Text.StringComparisons(x.Price, item!, StringComparison.OrdinalIgnoreCase)
+                                                              || Text.StringComparisons(x.Price.ToString(), item!, StringComparison.OrdinalIgnoreCase)
                             );
 
 
@@ -513,7 +514,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception exp)
             {
-                Log.Error(exp);
+                Log.Error(exp, "");
                 throw;
             }
         }
@@ -558,7 +559,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 ret.AddReturnedValue(ex);
             }
             finally
@@ -603,7 +604,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             catch (OperationCanceledException) { }
             catch (Exception e)
             {
-                Log.Error(e);
+                Log.Error(e, "");
                 ret.AddReturnedValue(e);
             }
             finally
@@ -669,7 +670,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception e)
             {
-                Log.Error(e);
+                Log.Error(e, "");
                 ret.AddReturnedValue(e);
             }
 
@@ -715,7 +716,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 throw;
             }
         }
@@ -851,7 +852,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception e)
             {
-                Log.Error(e);
+                Log.Error(e, "");
                 throw;
             }
         }
@@ -894,7 +895,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception e)
             {
-                Log.Error(e);
+                Log.Error(e, "");
                 throw;
             }
         }
@@ -998,7 +999,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception e)
             {
-                Log.Error(e);
+                Log.Error(e, "");
                 res.AddReturnedValue(e);
             }
 
@@ -1021,7 +1022,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 res.AddReturnedValue(ex);
             }
 
@@ -1044,7 +1045,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception ex)
             {
-                Log.Error(ex);
+                Log.Error(ex, "");
                 res.AddReturnedValue(ex);
             }
 
@@ -1078,7 +1079,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
             catch (Exception e)
             {
-                Log.Error(e);
+                Log.Error(e, "");
                 res.AddReturnedValue(e);
             }
             return res;

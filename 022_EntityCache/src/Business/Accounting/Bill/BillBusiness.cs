@@ -39,7 +39,7 @@ namespace EntityCache.Business.Accounting.Bill
     /// Data only. PardakhtGuid and ReceptionGuid are nullable and may be absent. Modified and
     /// Status get no defaults.
     /// </summary>
-    public class BillMasterBusiness : IBillMaster, IHasJustGuid
+    public class BillMasterBusiness : IBillMaster, IHasJustGuid, IHasContext
     {
         public string ContextGuid { get; set; }
         public Guid Guid { get; set; }
@@ -72,7 +72,7 @@ namespace EntityCache.Business.Accounting.Bill
     /// Holds only a placement and order pair. It has no Guid, so it does not implement
     /// IHasJustGuid.
     /// </summary>
-    public class TempBillBusiness : ITempBill
+    public class TempBillBusiness : ITempBill, IHasContext
     {
         public string ContextGuid { get; set; }
         public Guid PlacementGuid { get; set; }

@@ -14,7 +14,7 @@ namespace EntityCache.Business.Accounting.Bill
     /// <summary>
     /// Amenity record that can be attached to rooms; saving it only checks that a name is set.
     /// </summary>
-    public class FacilitiesBusiness : IFacilities
+    public class FacilitiesBusiness : IFacilities, PacketParser.Entities.Interfaces.IHasContext
     {
         /// <summary>
         /// Static, so all instances in the process share it and only one amenity save runs at a
@@ -71,7 +71,7 @@ namespace EntityCache.Business.Accounting.Bill
             var transactionHasBeenCreated = false;
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, "FacilitiesBusiness/SaveAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "FacilitiesBusiness/SaveAsync", 60000, token);
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled("", "", "SaveAsync");
                 if (autoTran)

@@ -20,7 +20,7 @@ namespace EntityCache.Business.Accounting.Bill
     /// Room record. Saving one also writes a service product and a storage entry under the room's
     /// Guid, then replaces its amenity links, all in one transaction.
     /// </summary>
-    public class PlacementBusiness : IPlacement
+    public class PlacementBusiness : IPlacement, PacketParser.Entities.Interfaces.IHasContext
     {
         /// <summary>
         /// Static and shared, so every room save in the process is serialized, which keeps the
@@ -37,6 +37,8 @@ namespace EntityCache.Business.Accounting.Bill
         public Guid MasterGuid { get; set; }
 
         public Guid GroupGuid { get; set; }
+
+        public string Title { get; set; }
 
         public string ContextGuid { get; set; }
 
@@ -200,7 +202,7 @@ namespace EntityCache.Business.Accounting.Bill
             var transactionHasBeenCreated = false;
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, "PlacementBusiness/SaveAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "PlacementBusiness/SaveAsync", 60000, token);
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled("", "", "SaveAsync");
                 if (autoTran)

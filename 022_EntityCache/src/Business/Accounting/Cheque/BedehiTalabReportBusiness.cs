@@ -203,7 +203,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                 // An active receivable cheque can be bounced, voided, transferred
                                 // or cashed. Only transfer and cash carry account parameters
                                 // (CheckVagozar and Khazane).
-                                case ENUMCheck.Zadan:
+                                case ENUMCheck.Mojod:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.BargashtZadan,
@@ -221,7 +221,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                             new BedehiTalabParams(true, HesabType.Khazane),
                                             BedehiTalabReportBusiness_NaghdKardanEvent)
                                     };
-                                case ENUMCheck.Kharj:
+                                case ENUMCheck.bargashti:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.BargashtiToExtra,
@@ -229,10 +229,10 @@ namespace EntityCache.Business.Accounting.Cheque
                                         new BedehiTalabAction(EnChequeOperation.OdatBargashti,
                                             new BedehiTalabParams(), BedehiTalabReportBusiness_OdatBargashtiEvent)
                                     };
-                                // BargashtZadan appears for Zadan, Bargashti and VagozarLogical
+                                // BargashtZadan appears for Mojod, kharjshode and vagozarshode
                                 // receivable cheques and for Zadan payable cheques. Its handler
                                 // branches on Type to pick the matching operation business.
-                                case ENUMCheck.Bargashti:
+                                case ENUMCheck.kharjshode:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.BargashtZadan,
@@ -240,7 +240,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                         new BedehiTalabAction(EnChequeOperation.OdatKharjShode,
                                             new BedehiTalabParams(), BedehiTalabReportBusiness_OdatKharjShodeEvent)
                                     };
-                                case ENUMCheck.VagozarLogical:
+                                case ENUMCheck.vagozarshode:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.VagozarToMojod,
@@ -253,21 +253,21 @@ namespace EntityCache.Business.Accounting.Cheque
                                             new BedehiTalabParams(), 
                                             BedehiTalabReportBusiness_BargashtZadanEvent)
                                     };
-                                case ENUMCheck.NaghdLogical:
+                                case ENUMCheck.naghdshode:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.NaghdToMojod,
                                             new BedehiTalabParams(), 
                                             BedehiTalabReportBusiness_NaghdToMojodEvent)
                                     };
-                                case ENUMCheck.BatelLogical:
+                                case ENUMCheck.batelshode:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.BatelToMojod,
                                             new BedehiTalabParams(), 
                                             BedehiTalabReportBusiness_BatelToMojodEvent)
                                     };
-                                case ENUMCheck.BargashtiLogical:
+                                case ENUMCheck.vosolshode:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.VosolToVagozar,
@@ -562,10 +562,10 @@ namespace EntityCache.Business.Accounting.Cheque
                         tranName);
                     
                        // Outside the Khazane source, only receivable cheques that are active
-                       // (Zadan) or transferred (VagozarLogical) are listed. Khazane sees every
+                       // (Mojod) or transferred (vagozarshode) are listed. Khazane sees every
                        // status.
                        if (fsys != ENSource.Khazane)
-                         chequeM = chequeM?.Where(a => a.Status == ENUMCheck.Zadan || a.Status == ENUMCheck.VagozarLogical).ToList();
+                         chequeM = chequeM?.Where(a => a.Status == ENUMCheck.Mojod || a.Status == ENUMCheck.vagozarshode).ToList();
 
                     if (chequeM != null)
                         lst.AddRange(chequeM.Select(p => new BedehiTalabReportBusiness(contextGuid, p)));

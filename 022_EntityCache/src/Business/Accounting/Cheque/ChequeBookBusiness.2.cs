@@ -15,7 +15,7 @@ namespace EntityCache.Business.Accounting.Cheque
     /// Cheque book record cached per context; each instance carries the context string it was
     /// created for, and every instance operation resolves its cache from it.
     /// </summary>
-    public class ChequeBookBusiness : Serializable<ChequeBookBusiness>, IChequeBook
+    public class ChequeBookBusiness : Serializable<ChequeBookBusiness>, IChequeBook, IHasContext
     {
         public Guid Guid { get; set; }
         public string SerialNumber { get; set; }
@@ -98,7 +98,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // Commit or rollback follows ret.HasError, so an exception caught above rolls back
                 // the save; the cheque-info flag is passed on every outcome.
                 if (autoTran && transactionHasBeenCreated)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, mustCallChangeChequeInfo: true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
             }
             return ret;
         }
@@ -130,7 +130,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // Unlike SaveAsync there is no created-flag, so the transaction is settled even if
                 // BeginTransactionAsync threw.
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, mustCallChangeChequeInfo: true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
             }
             return ret;
         }
@@ -157,7 +157,7 @@ namespace EntityCache.Business.Accounting.Cheque
             finally
             {
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError, mustCallChangeChequeInfo: true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError));
             }
             return ret;
         }
@@ -187,7 +187,7 @@ namespace EntityCache.Business.Accounting.Cheque
             finally
             {
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, mustCallChangeChequeInfo: true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
             }
 
             return ret;
@@ -219,7 +219,7 @@ namespace EntityCache.Business.Accounting.Cheque
             finally
             {
                 if (autoTran)
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError, mustCallChangeChequeInfo: true));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError));
             }
             return ret;
         }

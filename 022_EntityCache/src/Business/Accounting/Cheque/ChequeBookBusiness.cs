@@ -75,7 +75,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ChequeBookBusiness/SaveAsync", 60_000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ChequeBookBusiness/SaveAsync", 60_000, token))
                 {
                     // A guard that comes back cancelled returns before any transaction is begun,
                     // which is why the finally block also checks transactionHasBeenCreated.

@@ -15,7 +15,6 @@ using PacketParser.Entities.Interfaces.Accounting.Cheque;
 using PacketParser.Filters.Configs;
 using PacketParser.Settings.Accounting;
 using static PacketParser.Utilities;
-using PacketParser.Utilities.Validations;
 using Serilog;
 using TypeCode = PacketParser.Entities.Enums.TypeCode;
 
@@ -29,9 +28,9 @@ namespace EntityCache.Business.Accounting.Cheque
     /// Returned and stores the voucher number. An empty tranName means this call owns the
     /// transaction.
     /// </summary>
-    public static async Task<ReturnedSaveFuncInfoWithValue<SanadBusiness>> BargashtZadanAsync(string tranName,
-      ChequeMOperationConfig config, string contextGuid, CancellationToken token,
-      ChequeMOperationBusiness oldOperation = null)
+    public static async Task<ReturnedSaveFuncInfoWithValue<SanadBusiness>> BargashtZadanAsync(string contextGuid,
+      ChequeMOperationConfig config, ChequeMOperationBusiness oldOperation = null, CancellationToken token = default,
+      string tranName = "")
     {
       ReturnedSaveFuncInfoWithValue<SanadBusiness> returned = new();
       bool localTransaction = string.IsNullOrEmpty(tranName);

@@ -18,7 +18,7 @@ namespace EntityCache.Business.Accounting.Cheque
         /// failure, including unsupported transitions, is caught below and returned as an error in
         /// the result, so callers must check HasError rather than expect an exception.
         /// </summary>
-        public static async Task<ReturnedSaveFuncInfo> GenerateOperationAsync(string contextGuid, BaseViewChequeM cheque, ChequeMOperationBusiness lastOperation, ENUMCheck oldSt, ENUMCheck newSt, CancellationToken token, string tranName = "")
+        public static async Task<ReturnedSaveFuncInfo> GenerateOperationAsync(string contextGuid, ViewCheckMBusiness cheque, ChequeMOperationBusiness lastOperation, ENUMCheck oldSt, ENUMCheck newSt, CancellationToken token, string tranName = "")
         {
             ReturnedSaveFuncInfo result = new ReturnedSaveFuncInfo();
             try

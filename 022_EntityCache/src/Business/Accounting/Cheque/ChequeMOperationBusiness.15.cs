@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
+using PacketParser.Entities.Interfaces;
 using PacketParser.Filters.Configs;
 using static PacketParser.Packet;
 using System;
@@ -21,7 +22,7 @@ namespace EntityCache.Business.Accounting.Cheque
         /// Saves a cheque's whole operation history by resetting the cheque and replaying each step
         /// in one transaction.
         /// </summary>
-        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(Guid contextGuid, IEnumerable<ChequeMOperationVersion5> lst, EnSystem system, CancellationToken token, string tranName = "")
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(string contextGuid, IEnumerable<ChequeMOperationVersion5> lst, EnSystem system, CancellationToken token, string tranName = "")
         {
 
             ReturnedSaveFuncInfo returnedMessage = new ReturnedSaveFuncInfo();

@@ -79,6 +79,7 @@ namespace EntityCache.Business.Accounting.Cheque
         public Guid? AsGuid { get; set; }
         public short StatusId { get; set; }
         public DateTime? DateUtc { get; set; }
+        public decimal Price { get; set; }
         #endregion
 
         #region Async Functions
@@ -119,6 +120,18 @@ namespace EntityCache.Business.Accounting.Cheque
             =>
                 ((IRepository<ChequeMOperationBusiness>)ClsCache.GetCache(contextGuid)
                     .CacheRepository.ChequeMOperation).GetAsync(guid, token, tranName);
+
+        public static Task<ChequeMOperationBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.ChequeMOperation.GetFromDatabaseAsync(guid, token, tranName);
+
+        public static Task<ReturnedSaveFuncInfo> RemoveByChequeGuidAsync(string contextGuid, Guid chequeGuid, short tryCount = 10, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.ChequeMOperation.RemoveByChequeGuidAsync(chequeGuid, tryCount, token, tranName);
+
+        /// <summary>
+        /// Moves every operation of the cheque from ordinal on one place later, to free that place.
+        /// </summary>
+        internal static Task<ReturnedSaveFuncInfo> IncreaseOrinalAsync(string contextGuid, Guid chequeGuid, short ordinal, string tranName, CancellationToken token)
+            => ClsCache.GetCache(contextGuid).CacheRepository.ChequeMOperation.IncreaseOrinalAsync(chequeGuid, ordinal, token, tranName);
 
         public static async Task<ChequeMOperationBusiness> GetLastOperationAsync(string contextGuid,
             Guid? chequeGuid = null, Guid? guid = null, PacketParser.Entities.ENUMCheck? lastStatus = null,
@@ -167,6 +180,8 @@ namespace EntityCache.Business.Accounting.Cheque
         private SemaphoreSlim _sendToServerSemaphore = new SemaphoreSlim(1, 1);
 
         private CancellationTokenSource _sendToken = new CancellationTokenSource();
+        private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
+        private static SemaphoreSlim _connectionPoolSemaphore = new SemaphoreSlim(1, 10);
 
         public async Task<ReturnedSaveFuncInfoWithValue<SanadBusiness>> SaveAsync(PacketParser.Entities.EnSystem system, bool sendToServer,
             CancellationToken token = new CancellationToken(),
@@ -267,8 +282,8 @@ namespace EntityCache.Business.Accounting.Cheque
                     {
                         // The cashier log is written with a fresh token, so cancelling the save
                         // token does not cancel the logging.
-                        CashiersLogBusiness.Logger(ContextGuid, system, sendToServer, PacketParser.Entities.Document.Receive, PacketParser.Entities.ENAction.Add, this,
-                            SanadDesc, GuidCheque, new CancellationToken());
+                        CashiersLogBusiness.Logger(ContextGuid, system, sendToServer, PacketParser.Entities.EnLog.ChequeMOperation, PacketParser.Entities.ENAction.Add, this,
+                            description: SanadDesc, sanadGuid: GuidCheque, token: new CancellationToken());
                     }
                     if (IsSanadAffective)
                     {
@@ -284,7 +299,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         var cvr = await GetSanadCoverListAsync(system, token, tranName);
                         // The voucher is linked back to this operation as a Receive document with
                         // this Guid.
-                        ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, true, tranName, cvr, new Tuple<PacketParser.Entities.Document, Guid>(PacketParser.Entities.Document.Receive, Guid)));
+                        ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, tranName, cvr, true, new[] { new Tuple<PacketParser.Entities.Document, Guid>(PacketParser.Entities.Document.Receive, Guid) }));
 
                         if (ret.HasError)
                         {

@@ -122,7 +122,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         state = "خرج کردن"; break;
                     case ENUMCheck.Vagozar:
                         state = "واگذار کردن"; break;
-                    case ENUMCheck.Vosol:
+                    case ENUMCheck.naghdshode:
                         state = "نقد کردن"; break;
                     case ENUMCheck.Ebtal:
                         state = "ابطال"; break;
@@ -293,7 +293,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         returned.AddError($"وضعیت قبلی :{oldState.GetDisplay()} \r\nوضعیت جدید :{NewState.GetDisplay()} \r\nایجاد حالت خطا در عملیات چک اشخاص");
                         break;
                     case ENUMCheck.Kharj:
-                    case ENUMCheck.Vosol:
+                    case ENUMCheck.naghdshode:
                         if (oldState == ENUMCheck.OdatKharjShode || oldState == ENUMCheck.BargashtZade)
                             return Task.FromResult(returned);
                         returned.AddError($"وضعیت قبلی :{oldState.GetDisplay()} \r\nوضعیت جدید :{NewState.GetDisplay()} \r\nایجاد حالت خطا در عملیات چک اشخاص");

@@ -153,7 +153,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 // Database work is serialised on _databaseSemaphore with a 60000 ms wait.
                 // Cancellation is checked on the guard's own token.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ChequeMOperationBusiness/" + nameof(SaveAsync), 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ChequeMOperationBusiness/" + nameof(SaveAsync), 60000, token))
                 {
                     var token2 = dis.Token;
                     if (token2.IsCancellationRequested)

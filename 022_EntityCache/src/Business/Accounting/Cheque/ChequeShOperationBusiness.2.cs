@@ -48,7 +48,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // The history is ordered per cheque. The first operation gets ordinal 1 with old
                 // state SabtShode. After that it continues from the last one, so a last ordinal of
                 // 3 with NewState X gives ordinal 4 with OldState X.
-                ChequeShOperationBusiness last = await GetLastOperationAsync(contextGuid, config.ChequeGuid, cancellationToken: token, tranName: tranName);
+                ChequeShOperationBusiness last = await GetLastOperationAsync(contextGuid, config.ChequeGuid, token: token, tranName: tranName);
 
                 if (last != null)
                 {
@@ -65,7 +65,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 if (config.SanadNo < 0 || config.System == EnSystem.Accounting)
                     config.SanadNo = 0;
 
-                var pardakhtCheque = await PardakhtCheckShBusiness.GetAsync(contextGuid, config.ChequeGuid, cancellationToken: token, tranName: tranName);
+                var pardakhtCheque = await PardakhtCheckShBusiness.GetAsync(contextGuid, config.ChequeGuid, token: token, tranName: tranName);
                 // A missing cheque returns an empty result with no error, so an owned transaction
                 // is committed with nothing written.
                 if (pardakhtCheque is null)
@@ -121,11 +121,11 @@ namespace EntityCache.Business.Accounting.Cheque
                 res.value = sanad;
                 // The status is forced after the voucher exists, so a failed save leaves the
                 // cheque in its previous state.
-                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.PardakhtShode, cancellationToken: token, tranName: tranName));
+                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.PardakhtShode, token: token, tranName: tranName));
                 if (res.HasError)
                     return res;
 
-                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ChequeShOperation.SetSanadNoAsync(op.Guid, sanadNo: await sanad.GetSanadNoAsync(token, tranName: tranName), cancellationToken: token, tranName: tranName));
+                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ChequeShOperation.SetSanadNoAsync(op.Guid, sanadNo: await sanad.GetSanadNoAsync(token, tranName: tranName), token: token, tranName: tranName));
             }
             catch (Exception ex)
             {
@@ -167,7 +167,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 }
                 transactionHasBeenCreated = true;
 
-                ChequeShOperationBusiness last = await GetLastOperationAsync(contextGuid, config.ChequeGuid, cancellationToken: token, tranName: tranName);
+                ChequeShOperationBusiness last = await GetLastOperationAsync(contextGuid, config.ChequeGuid, token: token, tranName: tranName);
 
                 if (last != null)
                 {
@@ -181,7 +181,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 if (config.SanadNo < 0 || config.System == EnSystem.Accounting)
                     config.SanadNo = 0;
 
-                var pardakhtCheque = await PardakhtCheckShBusiness.GetAsync(contextGuid, config.ChequeGuid, cancellationToken: token, tranName: tranName);
+                var pardakhtCheque = await PardakhtCheckShBusiness.GetAsync(contextGuid, config.ChequeGuid, token: token, tranName: tranName);
                 if (pardakhtCheque is null)
                     return res;
 
@@ -238,12 +238,12 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 SanadBusiness sanad = sanadres.value;
                 res.value = sanad;
-                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.SabtAstPardakhtShode, cancellationToken: token, tranName: tranName));
+                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.SabtAstPardakhtShode, token: token, tranName: tranName));
 
                 if (res.HasError)
                     return res;
 
-                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ChequeShOperation.SetSanadNoAsync(op.Guid, sanadNo: await sanad.GetSanadNoAsync(token, tranName: tranName), cancellationToken: token, tranName: tranName));
+                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ChequeShOperation.SetSanadNoAsync(op.Guid, sanadNo: await sanad.GetSanadNoAsync(token, tranName: tranName), token: token, tranName: tranName));
             }
             catch (Exception ex)
             {
@@ -283,7 +283,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 }
                 transactionHasBeenCreated = true;
 
-                ChequeShOperationBusiness last = await GetLastOperationAsync(contextGuid, cancellationToken: token, tranName: tranName, chequeGuid: config.ChequeGuid);
+                ChequeShOperationBusiness last = await GetLastOperationAsync(contextGuid, token: token, tranName: tranName, chequeGuid: config.ChequeGuid);
 
                 if (last != null)
                 {
@@ -297,7 +297,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 if (config.SanadNo < 0 || config.System == EnSystem.Accounting)
                     config.SanadNo = 0;
 
-                var pardakhtCheque = await PardakhtCheckShBusiness.GetAsync(contextGuid, config.ChequeGuid, cancellationToken: token, tranName: tranName);
+                var pardakhtCheque = await PardakhtCheckShBusiness.GetAsync(contextGuid, config.ChequeGuid, token: token, tranName: tranName);
                 if (pardakhtCheque is null)
                     return res;
 
@@ -331,7 +331,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 {
                     if (source == ENSource.Marjooee)
                     {
-                        res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.Ebtal, cancellationToken: token, tranName: tranName));
+                        res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.Ebtal, token: token, tranName: tranName));
 
                         if (res.HasError)
                             return res;
@@ -380,12 +380,12 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 SanadBusiness sanad = sanadres.value;
                 res.value = sanad;
-                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.Ebtal, cancellationToken: token, tranName: tranName));
+                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.Ebtal, token: token, tranName: tranName));
 
                 if (res.HasError)
                     return res;
 
-                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ChequeShOperation.SetSanadNoAsync(op.Guid, sanadNo: await sanad.GetSanadNoAsync(token, tranName: tranName), cancellationToken: token, tranName: tranName));
+                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ChequeShOperation.SetSanadNoAsync(op.Guid, sanadNo: await sanad.GetSanadNoAsync(token, tranName: tranName), token: token, tranName: tranName));
 
                 if (res.HasError)
                     return res;
@@ -397,7 +397,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 if (chequeBook != null)
                 {
                     chequeBook.IsSaderShode = false;
-                    res.AddReturnedValue(await chequeBook.SaveAsync(tranName: tranName, cancellationToken: token));
+                    res.AddReturnedValue(await chequeBook.SaveAsync(tranName: tranName, token: token));
                 }
             }
             catch (Exception ex)

@@ -209,8 +209,8 @@ namespace EntityCache.Business.Accounting.Cheque
                     else
                     {
                         // In the non-transferred case the credit side moves to the DebitA2re
-                        // account, and .Value throws when it is missing.
-                        op.CreditMoeinGuid = chChequeSh.DebitA2reMoeinGuid.Value;
+                        // account.
+                        op.CreditMoeinGuid = chChequeSh.DebitA2reMoeinGuid;
                         op.CreditTafsilGuid = chChequeSh.DebitA2reTafsiGuid;
                     }
                 }

@@ -469,7 +469,7 @@ public partial class ChequeShOperationBusiness : IChequeShOperation
             var sendToken = _sendToken.Token;
             // Only one send at a time passes this guard. The guard observes both the caller's
             // token and this send's own token.
-            using var x0 = await Utilities.GaurdAsync(_sendToServerSemaphore, tag: nameof(ChequeShOperationBusiness) + "/Send2ServerAsync", tokens: new[] { token, sendToken });
+            using var x0 = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, tag: nameof(ChequeShOperationBusiness) + "/Send2ServerAsync", tokens: new[] { token, sendToken });
 
             if (x0.Token.IsCancellationRequested)
             {

@@ -10,6 +10,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Interfaces;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities.Interfaces.Accounting.Cheque;
+using PacketParser.Filters.Configs;
 using EntityCache;
 using System.Numerics;
 using System.Text.Json.Serialization;
@@ -31,7 +32,7 @@ namespace EntityCache.Business.Accounting.Cheque
         /// <param name="tranName"></param>
         /// <returns></returns>
         public static async Task<ReturnedSaveFuncInfoWithValue<SanadBusiness>> EbtalToPardakhtaniAsync(string contextGuid,
-            IConfigChqEbtalToPardakhti config, CancellationToken token = default, string tranName="")
+            ChequeShOperationConfig config, CancellationToken token = default, string tranName="")
         {
             ReturnedSaveFuncInfoWithValue<SanadBusiness> returnValue = new ();
             // An empty tranName means this call owns the transaction. A new name is made, the

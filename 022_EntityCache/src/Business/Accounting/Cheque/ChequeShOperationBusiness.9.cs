@@ -46,6 +46,7 @@ namespace EntityCache.Business.Accounting.Cheque
         public string HostRefrenced { get; set; }
         public short StatusId { get; set; }
         public DateTime? DateUtc { get; set; }
+        public decimal Price { get; set; }
         public string SanadDescription { get; private set; } = "";
 
         readonly SemaphoreSlim _sendToServerSemaphore = new(1, 1);
@@ -149,7 +150,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         system == EnSystem.Branch)
                         return ret;
 
-                    CashiersLogBusiness.Logger(ContextGuid, system, sendToServer, Document.CheckSh, ENAction.Add, this, SanadDescription, ChequeGuid);
+                    CashiersLogBusiness.Logger(ContextGuid, system, sendToServer, EnLog.ChequeShOperation, ENAction.Add, this, description: SanadDescription, sanadGuid: ChequeGuid);
                     // The voucher is built after the operation row is saved so it reads the same
                     // transaction; a null voucher throws, which is caught below and turns into a
                     // rollback of an auto transaction.
@@ -159,8 +160,8 @@ namespace EntityCache.Business.Accounting.Cheque
                     var sanadCoverList = await GetSanadCoverListAsync(system, token, tranName);
                     // The voucher is saved with the cover list and linked back to this operation
                     // through Document.CheckSh and Guid.
-                    ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, true, tranName, sanadCoverList: sanadCoverList,
-                        coveredSanadDetailList: new Tuple<Document, Guid>(Document.CheckSh, Guid)));
+                    ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, tranName, lst: sanadCoverList, awaitOnSemaphore: true,
+                        autoSanadItemsForSave: new[] { new Tuple<Document, Guid>(Document.CheckSh, Guid) }));
                     if (ret.HasError)
                         return ret;
                     ret.value = sanad;

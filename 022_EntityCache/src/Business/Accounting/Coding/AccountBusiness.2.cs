@@ -339,7 +339,7 @@ namespace EntityCache.Business.Accounting.Coding
             var dedicatedToken = _sendToken.Token;
             // Waits up to 60000 ms for this instance's send semaphore. The guard token also trips
             // when a newer send cancels dedicatedToken.
-            using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "AccountBusiness/Send2ServerAsync", 60000, token, dedicatedToken);
+            using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "AccountBusiness/Send2ServerAsync", 60000, token, dedicatedToken);
             try
             {
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
@@ -442,7 +442,7 @@ namespace EntityCache.Business.Accounting.Coding
                 // ONLINE saves are never sent back to the server, and nothing is sent while
                 // buffering is disabled.
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable && system != EnSystem.ONLINE;
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/SetAccountAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/SetAccountAsync", 60000, token);
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                 if (autoCommitTran)
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
@@ -512,7 +512,7 @@ namespace EntityCache.Business.Accounting.Coding
             try
             {
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable && system != EnSystem.ONLINE;
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/BallanceAccountAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/BallanceAccountAsync", 60000, token);
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                 if (autoCommitTran)
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
@@ -629,7 +629,7 @@ namespace EntityCache.Business.Accounting.Coding
             {
                 // The using guard belongs to the try block and is released before finally runs.
                 // That lets the recursive halves below take the semaphore again.
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/SetAccountAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/SetAccountAsync", 60000, token);
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                 if (autoCommitTran)
                     ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));

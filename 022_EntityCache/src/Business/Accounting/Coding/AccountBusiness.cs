@@ -17,7 +17,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Coding;
 using PacketParser.EventArgs;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using PacketParser.Utilities.OppositeBlockUtils;
 using Serilog;
 
 namespace EntityCache.Business.Accounting.Coding
@@ -472,7 +471,7 @@ namespace EntityCache.Business.Accounting.Coding
 
                 // Waits on both the caller's token and this instance's send token, so a newer send
                 // can cancel this wait.
-                using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "AccountBusiness/Send2ServerAsync", 60000, token, cancellationToken);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "AccountBusiness/Send2ServerAsync", 60000, token, cancellationToken);
                 #endregion Semaphore
 
 
@@ -608,7 +607,7 @@ namespace EntityCache.Business.Accounting.Coding
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable &&
                                system != EnSystem.AccQualaria;
 
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/SetAccountAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/SetAccountAsync", 60000, token);
                 #region Check token
                 if (dis.Token.IsCancellationRequested)
                 {
@@ -736,7 +735,7 @@ namespace EntityCache.Business.Accounting.Coding
                 sendToServer = sendToServer && ClsCache.GetCache(ContextGuid).BufferEnable &&
                                system != EnSystem.AccQualaria;
 
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/BallanceAccountAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/BallanceAccountAsync", 60000, token);
                 #region Check token
                 if (dis.Token.IsCancellationRequested)
                 {
@@ -899,7 +898,7 @@ namespace EntityCache.Business.Accounting.Coding
 
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/SetAccountAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "AccountBusiness/SetAccountAsync", 60000, token);
 
                 if (dis.Token.IsCancellationRequested)
                 {

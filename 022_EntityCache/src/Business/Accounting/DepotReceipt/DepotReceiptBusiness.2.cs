@@ -15,10 +15,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Log = Serilog.Log;
 
 namespace EntityCache.Business.Accounting.DepotReceipt
 {
-    public class DepotReceiptBusiness : BaseBusiness<DepotReceiptBusiness>, IDepotReceipt,
+    public partial class DepotReceiptBusiness : BaseBusiness<DepotReceiptBusiness>, IDepotReceipt,
         IChangeIntegrity
     {
         #region Constructors
@@ -400,7 +401,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
 
                 res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid: ContextGuid,
                     tranName: tranName,
-                    hasError: res.HasError));
+                    isRollBack: res.HasError));
                 if (res.HasError) return res;
 
                 res.AddReturnedValue(await KardexBusiness.FillAsync(ContextGuid, system,
@@ -416,7 +417,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 if (autoTran && transactionHasBeenCreated)
                     res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid: ContextGuid,
                         tranName: tranName,
-                        hasError: res.HasError,
+                        isRollBack: res.HasError,
                         saveChanges: true));
                 if (!res.HasError) ChangeStatus = EntityChangeSt.Update;
             }
@@ -449,7 +450,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 if (res.HasError) return res;
                 res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid: ContextGuid,
                     tranName: tranName,
-                    hasError: res.HasError));
+                    isRollBack: res.HasError));
                 if (res.HasError) return res;
                 res.AddReturnedValue(await KardexBusiness.FillAsync(ContextGuid, system,
                     Guid, Document, DateM, 10, tranName, token));
@@ -464,7 +465,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 if (autoTran && transactionHasBeenCreated)
                     res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid: ContextGuid,
                         tranName: tranName,
-                        hasError: res.HasError,
+                        isRollBack: res.HasError,
                         saveChanges: true));
             }
 
@@ -749,7 +750,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 if (autoTran && transactionHasBeenCreated)
                     res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid: contextGuid,
                         tranName: tranName,
-                        hasError: res.HasError,
+                        isRollBack: res.HasError,
                         saveChanges: true));
             }
 

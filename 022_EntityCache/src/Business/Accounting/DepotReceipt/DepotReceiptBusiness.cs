@@ -390,7 +390,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
 				{
 					// The semaphore is static, so one save or reference update runs at a time
 					// across all documents. The wait is limited to 60000 ms.
-					using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(DepotReceiptBusiness)}/{nameof(SaveAsync)}", 60000, token))
+					using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(DepotReceiptBusiness)}/{nameof(SaveAsync)}", 60000, token))
 					{
 						if (dis.Token.IsCancellationRequested)
 							return res.AddErrorTokenIsCancelled();
@@ -731,7 +731,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
 					if (!(model?.Any() ?? false))
 						return res;
 
-					using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(DepotReceiptDetailBusiness)}/{nameof(UpdateRefrenceGuidAsync)}", 60000, token))
+					using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(DepotReceiptDetailBusiness)}/{nameof(UpdateRefrenceGuidAsync)}", 60000, token))
 					{
 						if (dis.Token.IsCancellationRequested)
 							return res.AddErrorTokenIsCancelled();

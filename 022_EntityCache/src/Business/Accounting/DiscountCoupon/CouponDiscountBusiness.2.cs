@@ -40,6 +40,10 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
 
         public string HostRefrenced { get; set; }
 
+        public EnCouponType Type { get; set; }
+
+        public EnCouponMode Mode { get; set; }
+
         public bool SingleUse { get; set; }
 
         public bool Status { get; set; }

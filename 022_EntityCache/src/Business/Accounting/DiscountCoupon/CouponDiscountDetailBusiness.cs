@@ -16,7 +16,7 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
     /// One discount rule of a coupon: the discount type and amount, purchase limits, and links to
     /// products, customers and their groups.
     /// </summary>
-    public class CouponDiscountDetailBusiness : Serializable<CouponDiscountDetailBusiness>, ICouponDiscountDetail
+    public class CouponDiscountDetailBusiness : Serializable<CouponDiscountDetailBusiness>, ICouponDiscountDetail, IHasContext
     {
         #region Event Handling
 

@@ -9,7 +9,7 @@ namespace EntityCache.Business.Accounting.Factor
     /// One status change of a document, identified by AsGuid and AsType, with the old and new
     /// status as plain ints.
     /// </summary>
-    public class SanadStatusLogBusiness : ISanadStatusLog
+    public class SanadStatusLogBusiness : ISanadStatusLog, PacketParser.Entities.Interfaces.IHasContext
     {
         #region Properties
 

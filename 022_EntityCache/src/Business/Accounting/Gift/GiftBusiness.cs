@@ -5,7 +5,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Gift;
 using PacketParser.EventArgs;
-using PacketParser.Utilities.Extension;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -104,7 +103,7 @@ namespace EntityCache.Business.Accounting.Gift
             {
                 // Waits up to 60000 ms for the shared semaphore, and the wait also ends when token
                 // is cancelled.
-                using (var dis = await PacketParser.Utilities.GaurdAsync(databaseSemaphor, true, "GiftBusiness/SaveAsync", 60000, new[] { token }))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(databaseSemaphor, true, "GiftBusiness/SaveAsync", 60000, token))
                 {
                     // Cancellation is recorded as an error, so the HasError check below stops the
                     // save before validation.

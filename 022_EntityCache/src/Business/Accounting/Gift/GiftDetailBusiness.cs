@@ -8,6 +8,9 @@ using PacketParser.Assistance;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Gift;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Business.Accounting.Gift;
 

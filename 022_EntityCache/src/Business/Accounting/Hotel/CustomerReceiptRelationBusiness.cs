@@ -7,7 +7,7 @@ namespace EntityCache.Business.Accounting.Hotel
     /// Links a customer to a receipt, with a copy of the name and code. IsChecked holds a selection
     /// flag.
     /// </summary>
-    public class CustomerReceiptRelationBusiness: ICustomerReceiptRelation
+    public class CustomerReceiptRelationBusiness: ICustomerReceiptRelation, PacketParser.Entities.Interfaces.IHasContext
     {
         public Guid ReceiptGuid { get; set; }
         public Guid CustomerGuid { get; set; }

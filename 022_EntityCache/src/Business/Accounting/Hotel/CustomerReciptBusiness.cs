@@ -12,7 +12,7 @@ namespace EntityCache.Business.Accounting.Hotel
     /// Record tying a receipt to a customer; it holds values only and is bound to one cache context
     /// through ContextGuid.
     /// </summary>
-    public class CustomerReciptBusiness : ICustomerRecipt
+    public class CustomerReciptBusiness : ICustomerRecipt, PacketParser.Entities.Interfaces.IHasContext
     {
         public System.Guid ReciptGuid { get; set; }
         public System.Guid CustomerGuid { get; set; }

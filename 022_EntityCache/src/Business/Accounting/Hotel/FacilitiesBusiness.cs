@@ -15,7 +15,7 @@ namespace EntityCache.Business.Accounting.Hotel
     /// Hotel facility with name, price and active flag, saved through the per-context cache
     /// repository.
     /// </summary>
-    public class FacilitiesBusiness : IFacilities
+    public class FacilitiesBusiness : IFacilities, PacketParser.Entities.Interfaces.IHasContext
     {
         /// <summary>
         /// Static, so one save at a time runs across all instances and all contexts.
@@ -58,7 +58,7 @@ namespace EntityCache.Business.Accounting.Hotel
             {
                 // Waits up to 60000 ms for the semaphore; cancellation is checked right after
                 // entry.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, "FacilitiesBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "FacilitiesBusiness/SaveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

@@ -17,7 +17,7 @@ namespace EntityCache.Business.Accounting.Hotel
     /// Hall entity with its own fetch, validation and save logic; all repository access goes
     /// through the cache selected by ContextGuid.
     /// </summary>
-    public class HallBusiness : IHall
+    public class HallBusiness : IHall, IHasContext
     {
         #region Properties
         public Guid Guid { get; set; }
@@ -124,7 +124,7 @@ namespace EntityCache.Business.Accounting.Hotel
             try
             {
                 // Waits up to 60000 ms for the shared semaphore and observes the token.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, true, "HallBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "HallBusiness/SaveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

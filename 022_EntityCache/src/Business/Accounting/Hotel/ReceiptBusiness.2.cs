@@ -126,6 +126,8 @@ namespace EntityCache.Business.Accounting.Hotel
 
 
         public override string ContextGuid { get; set; }
+        public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).AccDatabaseManager;
+        public override PacketParser.Entities.Interfaces.IEditableDelivery GetRepository() => ClsCache.GetCache(ContextGuid).CacheRepository.Receipt as PacketParser.Entities.Interfaces.IEditableDelivery;
 
         public DateTime Modified { get; set; } = DateTime.Now;
         public DateTime DateM { get; set; } = DateTime.Now;
@@ -555,7 +557,7 @@ namespace EntityCache.Business.Accounting.Hotel
             try
             {
                 using (var dis = await GaurdAsync(_databaseSemaphor, true, nameof(ReceiptBusiness)
-                                     + "/" + nameof(SaveAsync), maxSecondForLock: 1 * 60000, token))
+                                     + "/" + nameof(SaveAsync), timeOut: 1 * 60000, token))
                 {
                     // Cancellation is recorded as an error but does not return at once. The
                     // transaction is still opened, then the HasError check below returns, and
@@ -567,7 +569,7 @@ namespace EntityCache.Business.Accounting.Hotel
                     if (autotran)
                     {
                         res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager
-                                     .BeginTransactionAsync(tranName, maxSecondForLock: 1 * 60000));
+                                     .BeginTransactionAsync(tranName, timeout: 1 * 60000));
                     }
                     // This flag is set only after the lock is taken. That way finally settles the
                     // transaction, committing or rolling back by res.HasError, only when the lock
@@ -636,7 +638,7 @@ namespace EntityCache.Business.Accounting.Hotel
             try
             {
                 using (var dis = await GaurdAsync(_databaseSemaphor, true, nameof(ReceiptBusiness)
-                                     + "/" + nameof(RemoveAsync), maxSecondForLock: 1 * 60000, token))
+                                     + "/" + nameof(RemoveAsync), timeOut: 1 * 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {
@@ -645,7 +647,7 @@ namespace EntityCache.Business.Accounting.Hotel
                     if (autotran)
                     {
                         res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager
-                                     .BeginTransactionAsync(tranName, maxSecondForLock: 1 * 60000));
+                                     .BeginTransactionAsync(tranName, timeout: 1 * 60000));
                     }
                     transationHasBeenCreate = true;
                     if (res.HasError)

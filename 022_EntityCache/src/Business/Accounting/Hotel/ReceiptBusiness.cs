@@ -490,7 +490,7 @@ namespace EntityCache.Business.Accounting.Hotel
             {
                 // The static semaphore lets only one receipt save or remove run at a time, across
                 // all receipts.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphor, true, "ReceiptBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphor, true, "ReceiptBusiness/SaveAsync", 60000, token))
                 {
                     // Cancellation is only recorded here. The transaction is still opened so that
                     // the early return below ends it through finally.
@@ -568,7 +568,7 @@ namespace EntityCache.Business.Accounting.Hotel
             try
             {
 
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphor, true, "ReceiptBusiness/RemoveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphor, true, "ReceiptBusiness/RemoveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         res.AddErrorTokenIsCancelled();

@@ -16,7 +16,7 @@ using Serilog;
 
 namespace EntityCache.Business.Accounting.Hotel
 {
-    public class ReciptBusiness : IRecept
+    public class ReciptBusiness : IRecept, IHasContext
     {
 
         private static SemaphoreSlim _databaseSemaphor = new SemaphoreSlim(1, 1);
@@ -168,7 +168,7 @@ namespace EntityCache.Business.Accounting.Hotel
         }
         public static Task<ReciptBusiness> GetAsync(string contextGuid, Guid guid, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.Recept.GetAsync(guid, tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.Recept.GetAsync(guid, default, tranName);
         }
         public static Task<IEnumerable<ReceptReportBusiness>> GetAllAsync(string contextGuid, ReceptFilter filter, string tranName = "")
         {
@@ -366,7 +366,7 @@ namespace EntityCache.Business.Accounting.Hotel
                 // One static semaphore is shared by every instance, so only one receipt save runs
                 // at a time in the process. The guard waits up to 60 * 1000 ms, which is 60
                 // seconds, and honours the caller's token.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphor, true, "ReciptBusiness/SaveAsync", 60 * 1000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphor, true, "ReciptBusiness/SaveAsync", 60 * 1000, token))
                 {
                     // A cancelled token is recorded as an error, and the early return below then
                     // ends the transaction as failed.
@@ -386,7 +386,7 @@ namespace EntityCache.Business.Accounting.Hotel
                     res.AddReturnedValue(await _order.SaveAsync(system, true, true, false));
                     if (res.HasError) { return res; }
 
-                    res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.Recept.SaveAsync(this, tranName: tranName));
+                    res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.Recept.SaveAsync(this, 10, token, tranName));
                 }
 
             }

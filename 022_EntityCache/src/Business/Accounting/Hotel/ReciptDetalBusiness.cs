@@ -190,7 +190,7 @@ namespace EntityCache.Business.Accounting.Hotel
                 }
             }
         }
-        public ReciptDetalMetaData MetaData { get; set; }
+        public ReceiptDetailMetaData MetaData { get; set; }
 
         /// <summary>
         /// Whole calendar days between the dates of StartDate and EndDate, with the times of day

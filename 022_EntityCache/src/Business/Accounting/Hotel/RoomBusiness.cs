@@ -19,7 +19,7 @@ namespace EntityCache.Business.Accounting.Hotel
     /// A room. Saving it also keeps a product and a depot in step with it; both use the room's Guid
     /// and take their name from the room number.
     /// </summary>
-    public class RoomBusiness : IRoom
+    public class RoomBusiness : IRoom, IHasContext
     {
         public RoomBusiness(string contextGuid) => ContextGuid = contextGuid;
         public Guid Guid { get; set; }
@@ -113,21 +113,21 @@ namespace EntityCache.Business.Accounting.Hotel
 
                     ret.AddReturnedValue(await prd.CheckValidationAsync(system));
 
-                    ret.AddReturnedValue(await depot.CheckValidationAsync(system));
+                    ret.AddReturnedValue(await depot.CheckValidationAsync(system, token, tranName));
 
                     if (ret.HasError)
                         return ret;
 
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IProduct.SaveAsync(prd, 1, tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IProduct.SaveAsync(prd, 1, token, tranName));
                     if (ret.HasError)
                         return ret;
 
 
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDepot.SaveAsync(depot, 1, tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDepot.SaveAsync(depot, 1, token, tranName));
                     if (ret.HasError)
                         return ret;
 
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.Room.SaveAsync(this, 1, tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.Room.SaveAsync(this, 1, token, tranName));
                     if (ret.HasError)
                         return ret;
 
@@ -151,7 +151,7 @@ namespace EntityCache.Business.Accounting.Hotel
                             });
                         }
 
-                        ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.RoomFacilities.SaveRangeAsync(saveList, 1, tranName));
+                        ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.RoomFacilities.SaveRangeAsync(saveList, 1, token, tranName));
                     }
                 }
             }
@@ -175,7 +175,7 @@ namespace EntityCache.Business.Accounting.Hotel
 
         }
         public static Task<RoomBusiness> GetAsync(string contextGuid, Guid guid, string tranName = "")
-            => ClsCache.GetCache(contextGuid).CacheRepository.Room.GetAsync(guid, tranName);
+            => ClsCache.GetCache(contextGuid).CacheRepository.Room.GetAsync(guid, default, tranName);
 
         public static Task<RoomBusiness> GetAsync(string contextGuid, int number, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.Room.GetAsync(number, tranName);
@@ -210,7 +210,7 @@ namespace EntityCache.Business.Accounting.Hotel
             {
                 if (_prd != null)
                     return _prd;
-                _prd = await ClsCache.GetCache(ContextGuid).CacheRepository.IProduct.GetAsync(Guid, tranName);
+                _prd = await ClsCache.GetCache(ContextGuid).CacheRepository.IProduct.GetAsync(Guid, default, tranName);
                 return _prd;
             }
             catch (Exception ex)
@@ -225,7 +225,7 @@ namespace EntityCache.Business.Accounting.Hotel
             {
                 if (_depot != null)
                     return _depot;
-                _depot = await ClsCache.GetCache(ContextGuid).CacheRepository.IDepot.GetAsync(Guid, tranName);
+                _depot = await ClsCache.GetCache(ContextGuid).CacheRepository.IDepot.GetAsync(Guid, default, tranName);
                 return _depot;
             }
             catch (Exception ex)

@@ -10,7 +10,7 @@ namespace EntityCache.Business.Accounting.Hotel
     /// <summary>
     /// Link between a room and one facility; reads go through the cache of the context passed in.
     /// </summary>
-    public class RoomFacilitiesBusiness : IRoomFacilities
+    public class RoomFacilitiesBusiness : IRoomFacilities, PacketParser.Entities.Interfaces.IHasContext
     {
         public System.Guid RoomGuid { get; set; }
         public System.Guid FacilitiesGuid { get; set; }

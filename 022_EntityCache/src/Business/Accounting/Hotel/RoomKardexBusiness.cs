@@ -9,7 +9,7 @@ namespace EntityCache.Business.Accounting.Hotel
     /// A room history entry recording a status change from OldStatus to NewStatus, tied to the
     /// source record named by AsGuid and AsType.
     /// </summary>
-    public class RoomKardexBusiness: IRoomKardex
+    public class RoomKardexBusiness: IRoomKardex, PacketParser.Entities.Interfaces.IHasContext
     {
         public Guid Guid { get; set; }
         public Guid AsGuid { get; set; }

@@ -7,7 +7,7 @@ namespace EntityCache.Business.Accounting.Hotel
     /// Links one service to a receipt detail, with quantity, price, discount, Avarez and tax
     /// amounts, each stored as both a price and a percent.
     /// </summary>
-    public class ServiceReceiptDetailRelationBusiness: IServiceReceiptDetailRelation
+    public class ServiceReceiptDetailRelationBusiness: IServiceReceiptDetailRelation, PacketParser.Entities.Interfaces.IHasContext
     {
         public string ContextGuid { get; set; }
         public Guid ReceiptDetailGuid {get; set; }

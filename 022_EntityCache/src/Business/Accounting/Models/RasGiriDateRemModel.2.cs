@@ -5,8 +5,6 @@ namespace EntityCache.Business.Accounting.Models
 
 	using System;
 	using global::PacketParser;
-	using global::PacketParser.Entities.Interfaces.Accounting.CashDesk;
-	using global::PacketParser.Entities.Repository;
 
 	/// <summary>
 	/// One dated balance row, where Remain is the amount left as of DateM.

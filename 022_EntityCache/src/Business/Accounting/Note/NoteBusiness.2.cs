@@ -223,7 +223,7 @@ public class NoteBusiness : BaseBusiness<NoteBusiness>, PacketParser.Entities.In
             // All note saves and status changes share one static semaphore, and each waits up to
             // 60,000 ms. When awaitOnSemaphore is false, the caller is expected to hold it
             // already.
-            using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "NoteBusiness/SaveAsync", 60_000, token))
+            using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "NoteBusiness/SaveAsync", 60_000, token))
             {
                 if (dis.Token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
@@ -381,7 +381,7 @@ public class NoteBusiness : BaseBusiness<NoteBusiness>, PacketParser.Entities.In
         try
         {
             CancellationToken token = default;
-            using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "NoteBusiness/ChangeStatusAsync", 60_000, token))
+            using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "NoteBusiness/ChangeStatusAsync", 60_000, token))
             {
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                 if (autoTran)
@@ -422,7 +422,7 @@ public class NoteBusiness : BaseBusiness<NoteBusiness>, PacketParser.Entities.In
         try
         {
             CancellationToken token = default;
-            using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "NoteBusiness/ChangeStatusAsync", 60_000, token))
+            using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "NoteBusiness/ChangeStatusAsync", 60_000, token))
             {
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                 if (autoTran)
@@ -574,7 +574,7 @@ public class NoteBusiness : BaseBusiness<NoteBusiness>, PacketParser.Entities.In
             _sendToken?.Cancel();
             _sendToken = new CancellationTokenSource();
             var sendToken = _sendToken.Token;
-            using (var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "NoteBusiness/Send2ServerAsync", 60_000, token, sendToken))
+            using (var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "NoteBusiness/Send2ServerAsync", 60_000, token, sendToken))
             {
                 if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                 var entities = new List<WebNote> { await NoteMapper.Instance.MapAsync(ContextGuid, this, new WebNote(), "", token) };

@@ -276,7 +276,7 @@ namespace EntityCache.Business.Accounting.Note
 
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(NoteBusiness)}/{nameof(SaveAsync)}", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(NoteBusiness)}/{nameof(SaveAsync)}", 60000, token);
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
@@ -496,7 +496,7 @@ namespace EntityCache.Business.Accounting.Note
                 // A default token that is never cancelled, so status changes cannot be cancelled
                 // by the caller.
                 var token = new CancellationToken();
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(NoteBusiness)}/{nameof(ChangeStatusAsync)}", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(NoteBusiness)}/{nameof(ChangeStatusAsync)}", 60000, token);
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
@@ -553,7 +553,7 @@ namespace EntityCache.Business.Accounting.Note
             try
             {
                 var token = new CancellationToken();
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(NoteBusiness)}/{nameof(ChangeStatusAsync)}", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, $"{nameof(NoteBusiness)}/{nameof(ChangeStatusAsync)}", 60000, token);
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();
@@ -745,7 +745,7 @@ namespace EntityCache.Business.Accounting.Note
                 _sendToken?.Cancel();
                 _sendToken = new();
                 CancellationToken semaphoreToken = _sendToken.Token;
-                using var dis = await Utilities.GaurdAsync(_sendToServerSemaphore, true, $"{nameof(NoteBusiness)}/{nameof(Send2ServerAsync)}", 60000, token, semaphoreToken);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, $"{nameof(NoteBusiness)}/{nameof(Send2ServerAsync)}", 60000, token, semaphoreToken);
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();

@@ -92,7 +92,7 @@ namespace EntityCache.Business.Accounting.Note
 			{
 				// Waits up to 60000 ms for the shared semaphore. When awaitOnSemaphore is false
 				// the guard is told not to wait, which suits callers that already hold it.
-				using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
+				using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
 					"NoteGroupBusiness/SaveAsync", 60000, token))
 					if (dis.Token.IsCancellationRequested)
 						return ret.AddErrorTokenIsCancelled();

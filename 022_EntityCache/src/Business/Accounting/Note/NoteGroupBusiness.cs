@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.Accounting.Note
 {
-    public class NoteGroupBusiness : Serializable<NoteGroupBusiness>, INoteGroup
+    public class NoteGroupBusiness : Serializable<NoteGroupBusiness>, INoteGroup, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         #region Prop
         public Guid Guid { get; set; }
@@ -76,7 +76,7 @@ namespace EntityCache.Business.Accounting.Note
                 // One static semaphore guards both SaveAsync and RemoveAsync for every instance
                 // and every context, so only one of them runs at a time. The wait is limited to
                 // 60000 ms.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "NoteGroupBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "NoteGroupBusiness/SaveAsync", 60000, token))
                 {
                     // if operation cannciled
                     if (dis.Token.IsCancellationRequested)
@@ -148,7 +148,7 @@ namespace EntityCache.Business.Accounting.Note
 
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "NoteGroupBusiness/RemoveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "NoteGroupBusiness/RemoveAsync", 60000, token))
                 {
                     // if operation cannciled
                     if (dis.Token.IsCancellationRequested)

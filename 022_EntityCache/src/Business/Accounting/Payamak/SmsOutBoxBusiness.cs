@@ -12,7 +12,7 @@ namespace EntityCache.Business.Accounting.Payamak
     /// <summary>
     /// پیام کوتاه خروجی
     /// </summary>
-    public class SmsOutBoxBusiness : BaseSms, ISmsOutBox
+    public class SmsOutBoxBusiness : BaseSms, ISmsOutBox, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         #region Definitions - constructor
 

@@ -3,13 +3,19 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.PhoneBook;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using PacketParser.Filters.Global;
 
 namespace EntityCache.Business.Accounting.PhoneBook;
 /// <summary>
 /// Contact entity holding its own phone number entries; it tracks their disposal and raises
 /// OnItemDisposed whenever one goes away.
 /// </summary>
-public class PhoneBookBusiness : Serializable<PhoneBookBusiness>, IPhoneBook
+public class PhoneBookBusiness : Serializable<PhoneBookBusiness>, IPhoneBook, IHasContext
 {
     public event Func<object, EventArgs, Task> OnItemDisposed;
 

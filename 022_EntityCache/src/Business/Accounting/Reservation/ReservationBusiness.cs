@@ -10,8 +10,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters.Hotel;
-using PacketParser.Utilities.Hierarchy;
-using PacketParser.Utilities.Validation;
 using Newtonsoft.Json;
 using EntityCache.Utilities;
 using Serilog;
@@ -40,6 +38,12 @@ namespace EntityCache.Business.Accounting.Reservation
         public Guid Guid { get; set; }
         public bool Status { get; set; }
         public DateTime Modified { get; set; }
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
         public DateTime DateM { get; set; }
         public int Number { get; set; }
         public Guid TafsilGuid { get; set; }

@@ -56,6 +56,7 @@ namespace EntityCache.Business.Accounting.Sanad
         /// whatever database manager that context holds at the time.
         /// </summary>
         public override IDatabaseManager DatabaseManager => ClsCache.GetCache(ContextGuid).AccDatabaseManager;
+        public override PacketParser.Entities.Interfaces.IEditableDelivery GetRepository() => ClsCache.GetCache(ContextGuid).CacheRepository.SanadStatusReportUpdates;
         public ServerStatusForClient ServerStatus { get; set; }
 
         public DateTime? DeliveryDate { get; set; }

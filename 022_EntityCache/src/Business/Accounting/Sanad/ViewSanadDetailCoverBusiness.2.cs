@@ -19,7 +19,7 @@ namespace EntityCache.Business.Accounting.Sanad
     /// Flat view of one voucher detail line joined with its header, used to list lines whose
     /// account relations are invalid.
     /// </summary>
-    public class ViewSanadDetailCoverBusiness : IViewSanadDetailCover
+    public class ViewSanadDetailCoverBusiness : IViewSanadDetailCover, IHasContext
     {
 
         public Guid Guid { get; set; }
@@ -154,6 +154,8 @@ namespace EntityCache.Business.Accounting.Sanad
         public Guid? TafsilGuid3 { get; set; }
 
         public Guid? TafsilGuid4 { get; set; }
+        /// <summary>Detail account of the partner (hamkar) the line is shared with, if any.</summary>
+        public Guid? HamkarGuid { get; set; }
 
         /// <summary>
         /// New instances default to the current local time and an active status.

@@ -17,7 +17,7 @@ namespace EntityCache.Business.Accounting.Selection
     /// Links one product to one product group. Each save or removal runs inside the shared guard
     /// below, so only one of these database operations per process proceeds at a time.
     /// </summary>
-    public class ProductGroupRelationBusiness : IProductGroupRelation
+    public class ProductGroupRelationBusiness : IProductGroupRelation, IHasContext
     {
         #region Constructor
 
@@ -107,7 +107,7 @@ namespace EntityCache.Business.Accounting.Selection
             {
                 // The guard waits up to 60000 ms (one minute) for the semaphore, observing the
                 // token.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ProductGroupRelationBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ProductGroupRelationBusiness/SaveAsync", 60000, token))
                 {
                     // Returns before any transaction exists, so the finally block does not end
                     // one.
@@ -153,7 +153,7 @@ namespace EntityCache.Business.Accounting.Selection
             var transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ProductGroupRelationBusiness/RemoveRangeAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "ProductGroupRelationBusiness/RemoveRangeAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested) return res.AddErrorTokenIsCancelled();
                     if (autoTran)

@@ -17,7 +17,7 @@ namespace EntityCache.Business.Accounting.ShippingMark
     /// A packaging mark attached to a document given by AsGuid and AsType. Dimensions are decimals,
     /// and volume is derived from them.
     /// </summary>
-    public class ShippingMarkBusiness : IShippingMark
+    public class ShippingMarkBusiness : IShippingMark, IHasContext
     {
         #region Properties
         public Guid Guid { get; set; }
@@ -170,7 +170,7 @@ namespace EntityCache.Business.Accounting.ShippingMark
                 {
                     // Commits when there were no errors and rolls back otherwise. Its result is
                     // merged into res, so a failed commit shows up to the caller.
-                    res.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, res.HasError, saveChangeIfNoErrorOccur: true).ConfigureAwait(false));
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, res.HasError, true).ConfigureAwait(false));
                 }
             }
 

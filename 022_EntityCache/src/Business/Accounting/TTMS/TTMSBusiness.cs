@@ -16,7 +16,7 @@ namespace EntityCache.Business.Accounting.TTMS
   /// A seasonal tax-reporting batch that owns its detail list; every detail added here gets this
   /// batch's Guid as MasterGuid.
   /// </summary>
-  public class TTMSBusiness: ITTMS
+  public class TTMSBusiness: ITTMS, PacketParser.Entities.Interfaces.IHasContext
   {
     private List<TTMSDetBusiness> _detList;
     public Guid Guid {get; set;}

@@ -409,7 +409,7 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
             ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid)
                                                .CacheRepository
                                                .Tax
-                                               .SetSaveResult(item, token, tranName)
+                                               .SetSaveResult(item, token, 10, tranName)
                                                .ConfigureAwait(false));
         }
         catch (OperationCanceledException ex)
@@ -466,7 +466,7 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
             List<Packet> paks = WebTax.GenerateSaveRequest(new List<WebTax>
                                                                {
                                                                    entitywebTax
-                                                               });
+                                                               }, 0);
             if (dis.Token.IsCancellationRequested)
                 return ret.AddErrorTokenIsCancelled();
 
@@ -678,7 +678,7 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
                 await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("هیچ درصدی وارد نشده است"))
                          .ConfigureAwait(false);
             if (DetailList?.Count() > 1)
-                await res.AddErrorAsync(Utilities
+                await res.AddErrorAsync(PacketParser.Utilities
                                             .GetTranslate("کاربر گرامی، درحال حاضر فقط یک مقدار را برای مالیات می " +
                                                           "توانید وارد نمایید"))
                          .ConfigureAwait(false);
@@ -735,7 +735,7 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
                                             " " +
                                             PacketParser.Utilities.GetTranslate(" به دلیل ارتباط با") +
                                             " " +
-                                            Utilities
+                                            PacketParser.Utilities
                                                 .GetTranslate($" {prodComps.Count()}") +
                                             " " +
                                             PacketParser.Utilities.GetTranslate(" کالا، قابل حذف نمی باشد"))

@@ -372,7 +372,7 @@ namespace EntityCache.Business.Accounting.Tax
             try
             {
                 Modified = DateTime.Now;
-                using (await Utilities.GaurdAsync(_databaseSemaphore, true, "TaxBusiness/SetSaveResultAsync", 60000, token))
+                using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "TaxBusiness/SetSaveResultAsync", 60000, token))
 
                 {
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
@@ -417,7 +417,7 @@ namespace EntityCache.Business.Accounting.Tax
                     _sendToken = new CancellationTokenSource();
                     var _clientTaskCancellationToken = _sendToken.Token;
 
-                    using (var dispose = await Utilities.GaurdAsync(_sendToServerSemaphore, true, "TaxBusiness/Send2ServerAsync", 60000, token, _clientTaskCancellationToken))
+                    using (var dispose = await PacketParser.Utilities.GaurdAsync(_sendToServerSemaphore, true, "TaxBusiness/Send2ServerAsync", 60000, token, _clientTaskCancellationToken))
                     {
                         if (dispose.Token.IsCancellationRequested)
                         {
@@ -531,7 +531,7 @@ namespace EntityCache.Business.Accounting.Tax
             var transactionHasBeenCreated = false;
             try
             {
-                using (var dispose = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "TaxBusiness/SaveAsync", 60000, token))
+                using (var dispose = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "TaxBusiness/SaveAsync", 60000, token))
                 {
                     if (dispose.Token.IsCancellationRequested)
                     {

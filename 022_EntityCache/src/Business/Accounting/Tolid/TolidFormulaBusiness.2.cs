@@ -169,7 +169,7 @@ namespace EntityCache.Business.Accounting.Tolid
             var transactionHasBeenCreated = false;
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore,
                     $"{nameof(TolidFormulaBusiness)}/{nameof(SaveAsync)}", token: token);
                 // The guard may come back already cancelled, for example when awaitOnSemaphore is
                 // false and the lock is busy; nothing is written then.

@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.Accounting.TozieList
 {
-    public class TozieListBusiness : ITozieList
+    public class TozieListBusiness : ITozieList, IHasContext
     {
         /// <summary>
         /// A new list gets a fresh key at construction, so details added before any Guid assignment
@@ -230,7 +230,7 @@ namespace EntityCache.Business.Accounting.TozieList
             {
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranname: tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName: tranName));
                     // The flag records that Begin returned, so the finally block settles only a
                     // transaction that was started.
                     transactionHasBeenCreated = true;
@@ -268,7 +268,7 @@ namespace EntityCache.Business.Accounting.TozieList
             try
             {
                 if (autoCommit)
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranname: tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName: tranName));
 
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.TozieList.RemoveAsync(Guid, tryCount, token, tranName));
             }

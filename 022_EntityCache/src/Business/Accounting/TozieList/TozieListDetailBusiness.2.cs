@@ -12,7 +12,7 @@ namespace EntityCache.Business.Accounting.TozieList
 	/// Detail row that links one document (AsGuid and AsType) to a delivery list through
 	/// MasterGuid.
 	/// </summary>
-	public class TozieListDetailBusiness : Serializable<TozieListDetailBusiness>, ITozieListDetail
+	public class TozieListDetailBusiness : Serializable<TozieListDetailBusiness>, ITozieListDetail, PacketParser.Entities.Interfaces.IHasContext
 	{
 		private bool _isDisposed;
 

@@ -17,7 +17,7 @@ namespace EntityCache.Business.Accounting.TozieList
             {
                 this.TafsilGuid = tafsilGuid;
                 // An account that cannot be found gets an empty name instead of failing.
-                this.TafsilName = EntityCache.Business.TafsilBusiness.Get(contextGuid,this.TafsilGuid)?.Name ?? "";
+                this.TafsilName = EntityCache.Business.Accounting.TafsilBusiness.Get(contextGuid,this.TafsilGuid)?.Name ?? "";
 
                 //فروش
                 this.SellId2List = orders ?.Where(q => q.FactorType == Document.Sell)?.Select(q => q.Id2)?.ToList(); 

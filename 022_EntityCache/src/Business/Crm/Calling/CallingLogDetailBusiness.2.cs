@@ -200,7 +200,7 @@ namespace EntityCache.Business.Crm.Calling
 
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphor, true, $"{nameof(CallingLogDetailBusiness)}/{nameof(SaveAsync)}", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphor, true, $"{nameof(CallingLogDetailBusiness)}/{nameof(SaveAsync)}", 60000, token))
                 {
                     //semaphore has been aquired
                     if (dis.Token.IsCancellationRequested)

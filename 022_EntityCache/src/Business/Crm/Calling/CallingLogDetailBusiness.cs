@@ -170,7 +170,7 @@ namespace EntityCache.Business.Crm.Calling
             #endregion
             try
             {
-                using var dis = await Utilities.GaurdAsync(_databaseSemaphor, true, "CallingLogDetailBusiness/SaveAsync", 60000, token);
+                using var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphor, true, "CallingLogDetailBusiness/SaveAsync", 60000, token);
                 // From here the guard's token is used, not the one passed in.
                 token = dis.Token;
                 if (token.IsCancellationRequested)

@@ -12,7 +12,7 @@ namespace EntityCache.Business.Global.Tasks
     /// <summary>
     /// Address detail of a lead. Ordinal is its key within the lead's LocationList.
     /// </summary>
-    public class SarNakhLocationBusiness : Serializable<SarNakhLocationBusiness>, ISarNakhLocation
+    public class SarNakhLocationBusiness : Serializable<SarNakhLocationBusiness>, ISarNakhLocation, IHasContext
     {
         private bool _isDisposed;
 

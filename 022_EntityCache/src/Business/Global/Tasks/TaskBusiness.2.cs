@@ -17,7 +17,7 @@ namespace EntityCache.Business.Global.Tasks
 	/// <summary>
 	/// وظایف
 	/// </summary>
-	public class TaskBusiness : Serializable<TaskBusiness>, ITask
+	public class TaskBusiness : Serializable<TaskBusiness>, ITask, PacketParser.Entities.Interfaces.IHasContext
 	{
 		/// <summary>
 		/// Static, so saves from every TaskBusiness instance are serialized against each other.
@@ -125,7 +125,7 @@ namespace EntityCache.Business.Global.Tasks
 		/// <summary>
 		/// Gets a value indicating whether the business logic is disposed
 		/// </summary>
-		public override bool IsDisposed => _isDisposed || base.IsDisposed;
+		public new bool IsDisposed => _isDisposed || base.IsDisposed;
 
 		/// <summary>
 		/// The EntityChangeSt value

@@ -15,7 +15,7 @@ namespace EntityCache.Business.Global.Tickets
     /// Holds one target of a ticket part and resolves the target's display name lazily in the
     /// background, raising PropertyChanged for TargetName once a non-empty name arrives.
     /// </summary>
-    public class TicketPartDetailBusiness : Serializable<TicketPartDetailBusiness>, ITicketPartDetail
+    public class TicketPartDetailBusiness : Serializable<TicketPartDetailBusiness>, ITicketPartDetail, PacketParser.Entities.Interfaces.IHasContext
     {
         public event PropertyChangedEventHandler PropertyChanged;
 

@@ -18,7 +18,7 @@ namespace EntityCache.Business.Global.Tickets;
 /// Ticket target with its detail list; detail change events go through the shared instance in the
 /// cache aggregator.
 /// </summary>
-public class TicketTargetBusiness : ITicketTarget
+public class TicketTargetBusiness : ITicketTarget, IHasContext
 {
     #region Property
 

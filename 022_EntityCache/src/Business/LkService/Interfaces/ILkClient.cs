@@ -21,7 +21,7 @@ namespace EntityCache.Business.LkService.Interfaces
     public interface ILkClientManager
     {
         bool ShowDemoForm(Package package);
-        bool ShowActivationForm(AccountingPackageClass cls, Package package, bool isDemo);
+        bool ShowActivationForm(AccountingPackageClass cls, Package package, bool isDemo = false);
         bool ShowActivationForm(AttendancePackageClass cls, Package package, bool isDemo);
         ILkClient LkClient { get; set; }
     }

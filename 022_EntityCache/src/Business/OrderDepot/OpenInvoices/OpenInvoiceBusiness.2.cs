@@ -586,7 +586,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
             {
                 // Waits up to 6000 on the shared static semaphore. When awaitOnSemaphore is false
                 // the caller is assumed to hold the guard already.
-                using var dis = await Utilities.GaurdAsync(databaseSemaphor, awaitOnSemaphore, "OpenInvoiceBusiness/SaveAsync", 6000, token).ConfigureAwait(false);
+                using var dis = await PacketParser.Utilities.GaurdAsync(databaseSemaphor, awaitOnSemaphore, "OpenInvoiceBusiness/SaveAsync", 6000, token).ConfigureAwait(false);
                 if (dis.Token.IsCancellationRequested)
                 {
                     // A cancelled token is recorded as an error, so every save step below is
@@ -821,7 +821,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
             bool trantionBeenCreate = false;
             try
             {
-                using var dis = await Utilities.GaurdAsync(databaseSemaphor, true, "OpenInvoiceBusiness/SettlementAsync", 6000, token).ConfigureAwait(false);
+                using var dis = await PacketParser.Utilities.GaurdAsync(databaseSemaphor, true, "OpenInvoiceBusiness/SettlementAsync", 6000, token).ConfigureAwait(false);
                 if (dis.Token.IsCancellationRequested)
                 {
                     res.AddErrorTokenIsCancelled();

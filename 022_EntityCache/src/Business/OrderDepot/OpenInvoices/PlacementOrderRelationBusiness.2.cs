@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using BusinessLayer = PacketParser.BusinessLayer;
 
 namespace EntityCache.Business.OrderDepot.OpenInvoices
 {

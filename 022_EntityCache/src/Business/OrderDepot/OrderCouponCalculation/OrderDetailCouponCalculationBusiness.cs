@@ -13,7 +13,6 @@ using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Dataflow;
-using static PacketParser.Entities.ControlPart;
 
 // ReSharper disable once CheckNamespace
 namespace EntityCache.Business.OrderDepot.OrderCouponCalculation

@@ -2,19 +2,10 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business.OrderDepot.OrderFish;
 using EntityCache.DescriptionParser;
-using EntityCache.Business.OrderDepot.OrderRegister;
 using System.Diagnostics.Contracts;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.Order;
-using PacketParser.Entities.Order.Invoice;
-using PacketParser.Entities.Order.Normal;
-using PacketParser.Interface;
-using PacketParser.Messages;
-using Entities.Redis.Sanad;
-using EntityCache.UniqueId;
 using PacketParser.DefaultsCoding;
 
 namespace EntityCache.Business.OrderDepot.OrderSanad

@@ -17,7 +17,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
         /// takes its ordinal from sanad.NextOrdinal() when it is built, so this order sets row
         /// numbering. Skipped rows use no ordinal.
         /// </summary>
-        protected async Task GenerateOrderBuyAsync(
+        protected virtual async Task GenerateOrderBuyAsync(
             OrderBusiness order,
             SanadBusiness sanad,
             AccGlobalSettings setting,
@@ -274,7 +274,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
         /// There are no extra-cost rows here, but freight (Keraye) is posted, which the purchase
         /// path does not do.
         /// </summary>
-        protected async Task GenerateOrderBackBuyAsync(
+        protected virtual async Task GenerateOrderBackBuyAsync(
             OrderBusiness order,
             SanadBusiness sanad,
             AccGlobalSettings setting,

@@ -1,9 +1,5 @@
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.Base;
-using EntityCache.ClsAccounting;
 using EntityCache.DescriptionParser;
-using EntityCache.Repository.Accounting.Sanad_DetRepo;
-using EntityCache.VoteringGroup;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using System;

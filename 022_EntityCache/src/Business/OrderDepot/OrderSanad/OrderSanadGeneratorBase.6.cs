@@ -1,6 +1,4 @@
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.Goods;
-using EntityCache.Repository.Accounting.Sanad;
 using PacketParser;
 using PacketParser.Entities;
 using System;

@@ -1,6 +1,4 @@
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.ShopingCartNms;
-using EntityCache.ViewModels.OrderDepot.Common;
 using PacketParser.Entities;
 using static PacketParser.Utilities;
 using System;
@@ -8,11 +6,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Cache;
-using PacketParser.Annotations;
-using PacketParser.Entities.Download;
-using PacketParser.Entities.Upload;
-using EntityCache.ViewModels.OrderDepot.Upload;
-using EntityCache.Work;
 
 namespace EntityCache.Business.OrderDepot.OrderSanad
 {

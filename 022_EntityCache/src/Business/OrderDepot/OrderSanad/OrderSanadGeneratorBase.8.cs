@@ -6,8 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.Kala;
-using EntityCache.QueryArguments;
 using PacketParser;
 using PacketParser.Entities;
 

@@ -56,7 +56,7 @@ namespace EntityCache.Business.Products.ProductPrices
             {
                 // Only one bulk price change runs at a time in this process. The wait is limited
                 // to 300000 ms and can be cancelled through token.
-                using (var sem = await Utilities.GaurdAsync(_databaseSemaphore, true, "ProductSetSellPricesBusiness/SaveRangeAsync"
+                using (var sem = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "ProductSetSellPricesBusiness/SaveRangeAsync"
                     , 300000, token).ConfigureAwait(false))
                 {
                     var reqToken = sem.Token;

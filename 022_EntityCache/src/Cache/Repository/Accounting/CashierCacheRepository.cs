@@ -151,7 +151,7 @@ namespace EntityCache.Cache.Repository.Accounting
         /// </summary>
         public void ResetCache(CancellationToken token, string tranName)
         {
-            TimingCache.ClearAll(true);
+            TimingCache.ClearAll();
         }
     }
 }

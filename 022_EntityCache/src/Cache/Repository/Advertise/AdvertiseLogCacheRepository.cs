@@ -12,6 +12,8 @@ using System.Threading.Tasks;
 using EntityCache.Mapping.BusinessMappers.Advertise;
 using Serilog;
 using PacketParser.BusinessLayer;
+using PacketParser.Entities.Interfaces.Advertise;
+using PacketParser.Models.NoBisunessModels.Advertise;
 
 namespace EntityCache.Cache.Repository.Advertise
 {

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
+using PacketParser.Entities.Interfaces.Advertise;
 
 namespace EntityCache.Cache.Repository.Advertise
 {

@@ -70,7 +70,7 @@ namespace EntityCache.Cache.Repository.Attendance
         /// <param name="tranName">نام تراکنش</param>
         /// <param name="token">تاییدیه توقف</param>
         /// <returns>کد و تعداد اطلاعات ذخیره شده در پایگاه داده</returns>
-        public async Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName) => await DbRepository.DeleteRangeAsync(items, token, tranName);
+        public async Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName) => await DbRepository.DeleteRangeAsync(items, 10, token, tranName);
 
 
         /// <summary>

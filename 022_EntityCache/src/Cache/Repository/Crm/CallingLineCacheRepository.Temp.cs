@@ -37,7 +37,7 @@ namespace EntityCache.Cache.Repository.Crm
         {
             this.dbRepository = dbRepository;
             #region TimingCache
-            TimingCache = new TimingCache<Guid, CallingLineBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<Guid, CallingLineBusiness>(ContextGuid, Mapper, CachingTime);
             #endregion
         }
 

@@ -51,7 +51,7 @@ namespace EntityCache.Cache.Repository.Crm
                 }
                 _dbRepository = dbRepository;
                 #region TimingCache
-                TimingCache = new TimingCache<string, CallingLogDetailBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+                TimingCache = new TimingCache<string, CallingLogDetailBusiness>(ContextGuid, Mapper, CachingTime);
                 #endregion
             }
             catch (Exception ex)

@@ -45,7 +45,7 @@ namespace EntityCache.Cache.Repository.Customer
             : base(dbRepo, CachingTime, cachingEnable)
         {
             #region TimingCache
-            TimingCache = new TimingCache<Guid, CustomerRoleBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<Guid, CustomerRoleBusiness>(ContextGuid, Mapper, CachingTime);
             #endregion
             _dbRepository = dbRepo;
         }

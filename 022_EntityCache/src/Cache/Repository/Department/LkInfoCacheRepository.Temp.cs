@@ -53,7 +53,7 @@ namespace EntityCache.Cache.Repository.Department
             }
             this.dbRepository = dbRepository;
             #region TimingCache
-            TimingCache = new TimingCache<long, LkInfoBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<long, LkInfoBusiness>(ContextGuid, Mapper, CachingTime);
             #endregion
         }
 

@@ -48,7 +48,7 @@ namespace EntityCache.Cache.Repository.Global
             #region TimingCache
             // The timing cache needs ContextGuid and Mapper, so it is built after the base
             // constructor has run and uses the same caching time that was passed to the base.
-            TimingCache = new TimingCache<Guid, IntroductionMethodBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<Guid, IntroductionMethodBusiness>(ContextGuid, Mapper, CachingTime);
             #endregion
             _dbRepository = dbRepo;
         }

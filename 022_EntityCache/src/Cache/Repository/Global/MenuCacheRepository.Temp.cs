@@ -39,7 +39,7 @@ namespace EntityCache.Cache.Repository.Global
         {
             _dbRepository = dbRepository;
             #region Initialize
-            TimingCache = new TimingCache<Guid, MenuBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<Guid, MenuBusiness>(ContextGuid, Mapper, CachingTime);
             #endregion
         }
         /// <summary>

@@ -6,6 +6,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Mapping;
 using PacketParser.Entities;
 using Serilog;
+using EntityCache.Core.Repository.Global;
 
 namespace EntityCache.Cache.Repository.Global
 {
@@ -45,7 +46,7 @@ namespace EntityCache.Cache.Repository.Global
             _dbRepository = (IPostRepository)dbRepository;
             #region Initialize
 
-            TimingCache = new TimingCache<Guid, PostBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<Guid, PostBusiness>(ContextGuid, Mapper, CachingTime);
 
             #endregion
         }

@@ -53,7 +53,7 @@ namespace EntityCache.Cache.Repository.Global
                    : base(dbRepository, CachingTime, true)
         {
             #region TimingCache
-            TimingCache = new TimingCache<Guid, PushNotificationBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<Guid, PushNotificationBusiness>(ContextGuid, Mapper, CachingTime);
             #endregion
 
             this.dbRepository = dbRepository;

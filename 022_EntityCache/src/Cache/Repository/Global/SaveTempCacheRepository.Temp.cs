@@ -51,7 +51,7 @@ namespace EntityCache.Cache.Repository.Global
             : base(dbRepository, CachingTime, true)
         {
             #region TimingCache
-            TimingCache = new TimingCache<Guid, SaveTempBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<Guid, SaveTempBusiness>(ContextGuid, Mapper, CachingTime);
             #endregion
             _dbRepository = dbRepository;
         }

@@ -39,7 +39,7 @@ namespace EntityCache.Cache.Repository.Global
             : base(dbRepository, CachingTime, true)
         {
             #region TimingCache
-            TimingCache = new TimingCache<Guid, StimulQueryBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<Guid, StimulQueryBusiness>(ContextGuid, Mapper, CachingTime);
             #endregion
             _dbRepository = dbRepository;
         }

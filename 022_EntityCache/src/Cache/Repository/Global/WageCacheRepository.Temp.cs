@@ -53,7 +53,7 @@ namespace EntityCache.Cache.Repository.Global
             : base(dbRepository, CachingTime, cachingEnable)
         {
             #region TimingCache
-            TimingCache = new TimingCache<Guid, WageBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<Guid, WageBusiness>(ContextGuid, Mapper, CachingTime);
             #endregion
             _dbRepository = dbRepository;
         }

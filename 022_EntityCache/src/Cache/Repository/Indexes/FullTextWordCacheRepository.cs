@@ -11,6 +11,7 @@ using System.Threading;
 using PacketParser.BusinessLayer;
 using EntityCache.Core.Repository;
 using PacketParser.Entities;
+using EntityCache.Business.Indexes;
 
 namespace EntityCache.Cache.Repository.Indexes
 {

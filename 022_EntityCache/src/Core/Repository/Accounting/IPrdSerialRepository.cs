@@ -5,6 +5,7 @@ using EntityCache.Business.Accounting;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
+using EntityCache.Business.Products.ProductSerial;
 
 namespace EntityCache.Core.Repository.Accounting
 {

@@ -8,6 +8,8 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Core.Repository;
+using PacketParser.Entities.Interfaces.Advertise;
+using PacketParser.Models.NoBisunessModels.Advertise;
 
 namespace EntityCache.Core.Repository.Advertise
 {

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using EntityCache.Business.Advertise;
 using EntityCache.Core.Repository;
+using PacketParser.Entities.Interfaces.Advertise;
 
 namespace EntityCache.Core.Repository.Advertise
 {

@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Accounting.Aghsat
     /// <summary>
     /// Cached personal instalment, keyed by its Guid.
     /// </summary>
-    public class AghsatSh : IAghsatShakhsi
+    public class AghsatSh : IAghsatShakhsi, IDeliverableEntity
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

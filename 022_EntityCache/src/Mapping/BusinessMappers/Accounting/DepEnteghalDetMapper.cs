@@ -92,7 +92,7 @@ public class DepEnteghalDetMapper : IItemAsyncMapper<DepEnteghalDetBusiness, Pac
             destination.DptGuidDst = source.DptGuidDst;
             // The product key goes through the awaited setter rather than a plain assignment. This
             // is the only await here and the reason these two overloads are async.
-            await destination.SetPrdGuidAsync(source.ProductGuid);
+            await destination.SetPrdGuidAsync(source.ProductGuid, PacketParser.Entities.EnSystem.Inventory);
             destination.Quantity = source.Quantity;
             destination.VahedGuid = source.VahedGuid;
             destination.Description = source.Description;
@@ -133,7 +133,7 @@ public class DepEnteghalDetMapper : IItemAsyncMapper<DepEnteghalDetBusiness, Pac
             destination.DptGuidSrc = source.DptGuidSrc;
             destination.DptGuidDst = source.DptGuidDst;
             // Same setter as the business-to-business copy, fed from the web entity's PrdGuid.
-            await destination.SetPrdGuidAsync(source.PrdGuid);
+            await destination.SetPrdGuidAsync(source.PrdGuid, PacketParser.Entities.EnSystem.Inventory);
             destination.Quantity = source.Quantity;
             destination.VahedGuid = source.VahedGuid;
             destination.Description = source.Description;

@@ -61,7 +61,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
         }
         /// <summary>
         /// Web-to-model copy of one product line; when no destination is passed, the new line is
-        /// built with the Current detail status.
+        /// built with the company's rounding digits.
         /// </summary>
         public Task<EvaluationDetailModel> MapAsync(string contextGuid, WebEvaluationDetail source, EvaluationDetailModel destination = null, string tranName = "", CancellationToken token = default)
         {
@@ -75,9 +75,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
 
                 if (destination == null)
                 {
-                    // Lines coming from the client always start as Current; the status is not
-                    // among the copied fields, so a passed destination keeps its own.
-                    destination = new EvaluationDetailModel((short)PacketParser.BusinessLayer.Models.Evaluation.EvaluationDetailStatus.Current);
+                    // A new line rounds its prices to the company's rounding digits.
+                    destination = new EvaluationDetailModel(ClsCache.GetCache(contextGuid)?.MultiLanguageConfig?.DigitForRound ?? (short)0);
                 }
 
                 destination.ProductGuid = source.ProductGuid;

@@ -174,7 +174,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
 
                     // Lines are appended, not replaced, so mapping twice into the same destination
                     // doubles them.
-                    destination.AddRangeToDetList(workers);
+                    destination.AddRangeToDetList(workers, false);
                 }
 
                 return destination;

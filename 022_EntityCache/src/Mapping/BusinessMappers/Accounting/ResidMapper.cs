@@ -124,11 +124,11 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.Mandeh = source.Mandeh;
 
                 // Same pattern as the unit guid. The value comes from GetPrdGuid() on the source.
-                await destination.SetPrdGuidAsync(source.GetPrdGuid());
+                await destination.SetPrdGuidAsync(source.GetPrdGuid(), EnSystem.Accounting);
                 destination.PrdModel = source.PrdModel;
                 destination.PrdColor = source.PrdColor;
                 destination.PrdSerial = source.PrdSerial;
-                await destination.SetTafsilGuidAsync(source.TafsilGuid);
+                await destination.SetTafsilGuidAsync(source.TafsilGuid, EnSystem.Accounting);
                 destination.Problems = source.Problems;
                 destination.Darkhast = source.Darkhast;
                 destination.StatusId = source.StatusId;
@@ -183,11 +183,11 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.Qt = source.Qt;
                 destination.Mandeh = source.Mandeh;
 
-                await destination.SetPrdGuidAsync(source.PrdGuid);
+                await destination.SetPrdGuidAsync(source.PrdGuid, EnSystem.Accounting);
                 destination.PrdModel = source.PrdModel;
                 destination.PrdColor = source.PrdColor;
                 destination.PrdSerial = source.PrdSerial;
-                await destination.SetTafsilGuidAsync(source.TafsilGuid);
+                await destination.SetTafsilGuidAsync(source.TafsilGuid, EnSystem.Accounting);
                 destination.Problems = source.Problems;
                 destination.Darkhast = source.Darkhast;
                 destination.StatusId = source.StatusId;

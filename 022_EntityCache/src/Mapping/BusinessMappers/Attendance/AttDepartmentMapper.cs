@@ -2,7 +2,6 @@ using EntityCache.Business.Attendance;
 using PacketParser.Entities.Attendance;
 using PacketParser.Mapping;
 using static PacketParser.Utilities;
-using PacketParser.Utilities.DsConvertor;
 using System;
 using System.Collections.Generic;
 using System.Threading;

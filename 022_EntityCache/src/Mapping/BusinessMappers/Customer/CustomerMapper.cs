@@ -428,9 +428,9 @@ namespace EntityCache.Mapping.BusinessMappers.Customer
                 {
                     foreach (var meta in metaData)
                     {
-                        // Every field is added with data type Text, whatever DataType it arrived
+                        // Every field is added with data type String, whatever DataType it arrived
                         // with.
-                        destination.AddDet(meta.MetaKey, meta.Value, EnDataType.Text);
+                        destination.AddDet(meta.MetaKey, meta.Value, EnDataType.String);
                     }
                 }
             }

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EntityCache.Business.Indexes;
 
 namespace EntityCache.Mapping.BusinessMappers.Indexes
 {

@@ -34,10 +34,10 @@ namespace EntityCache.Mapping.BusinessMappers.OrderDepot
 
                 destination ??= new WebAbad();
 
-                destination.X = source.X;
-                destination.Y = source.Y;
-                destination.Z = source.Z;
-                destination.Count = source.Count;
+                destination.X = (double)source.X;
+                destination.Y = (double)source.Y;
+                destination.Z = (double)source.Z;
+                destination.Count = (double)source.Count;
                 destination.ShapeType = source.ShapeType;
                 destination.ShapeInformation = source.ShapeInformation;
                 destination.Guid = source.Guid;
@@ -100,10 +100,10 @@ namespace EntityCache.Mapping.BusinessMappers.OrderDepot
                 destination ??= new AbadDetBusiness(contextGuid);
 
                 destination.ContextGuid = contextGuid;
-                destination.X = source.X;
-                destination.Y = source.Y;
-                destination.Z = source.Z;
-                destination.Count = source.Count;
+                destination.X = (decimal)source.X;
+                destination.Y = (decimal)source.Y;
+                destination.Z = (decimal)source.Z;
+                destination.Count = (decimal)source.Count;
                 destination.ShapeType = source.ShapeType;
                 destination.ShapeInformation = source.ShapeInformation;
                 destination.Guid = source.Guid;

@@ -561,7 +561,7 @@ namespace EntityCache.Mapping.BusinessMappers.OrderDepot
                     var mappedSanad =
                         new Sanad_DetBusiness(
                             contextGuid: contextGuid,
-                            enSystem: EnSystem.Undefined,
+                            system: EnSystem.Undefined,
                             asGuid: item.AsGuid,
                             asType: item.AsType,
                             ordinal: destination.NextOrdinal());
@@ -789,7 +789,7 @@ namespace EntityCache.Mapping.BusinessMappers.OrderDepot
                           tranName: tranName,
                           token: token),
                         EnSystem.Undefined,
-                        token);
+                        token: token);
                 line = 34;
                 // The order's UserAccGuid overrides a different UserGuid on the incoming
                 // Reception. The correction is written into the caller's WebOrder, so the caller

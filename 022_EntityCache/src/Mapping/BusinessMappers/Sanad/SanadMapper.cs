@@ -115,7 +115,7 @@ namespace EntityCache.Mapping.BusinessMappers.Sanad
                 {
 
                     await destination.AddRangeToListSanadAsync(await SanadDetMapper.Instance.MapListAsync(contextGuid,
-                        source.ListSanad_Det, new List<Sanad_DetBusiness>(), tranName, token));
+                        source.ListSanad_Det, new List<Sanad_DetBusiness>(), tranName, token), EnSystem.Undefined);
                 }
                 destination.ServerStatus = source.ServerStatus;
                 destination.DeliveryId = source.DeliveryId;
@@ -170,7 +170,7 @@ namespace EntityCache.Mapping.BusinessMappers.Sanad
                 destination.SanadType = source.SanadType;
                 // There is no empty check here: the web line list is mapped and added every time.
                 await destination.AddRangeToListSanadAsync(await SanadDetMapper.Instance.MapListAsync(contextGuid,
-                 source.Lst, new List<Sanad_DetBusiness>(), tranName, token));
+                 source.Lst, new List<Sanad_DetBusiness>(), tranName, token), EnSystem.Undefined);
                 destination.ServerStatus = source.ServerStatus;
                 destination.DeliveryId = source.DeliveryId;
                 destination.DeliveryMessage = source.DeliveryMessage;

@@ -393,6 +393,14 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<bool> CheckUserNameAsync(string uName, Guid _guid, CancellationToken token, string tranName = null) => CheckUserNameAsync(uName, _guid, tranName);
+        public Task<IEnumerable<CashierBusiness>> GetAllAsync(Guid userGuid, bool? status, CancellationToken token, string tranName = null) => GetAllAsync(userGuid, status, tranName);
+        public Task<CashierBusiness> GetAsync(string uName, CancellationToken token, string tranName = null) => GetAsync(uName, tranName);
+        public Task<CashierBusiness> GetByNameAsync(string name, CancellationToken token, string tranName = null) => GetByNameAsync(name, tranName);
+        public Task<CashierBusiness> GetByUsernameAsync(string username, CancellationToken token, string tranName = null) => GetByUsernameAsync(username, tranName);
+
     }
 
 

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities.Accounting;
@@ -195,5 +196,9 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<CashiersLogBusiness>> GetAllAsync(CashierLogFilter filter, CancellationToken token, string tranName = null) => GetAllAsync(filter, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
@@ -58,5 +59,12 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
             return Task.FromResult<IEnumerable<CheckedSaveBusiness>>(null);
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<ReturnedSaveFuncInfo> DeleteAsync(checkedTablReportType reportType, Guid hesabGuid, CancellationToken token, string tranName = null) => DeleteAsync(reportType, hesabGuid, tranName);
+        public Task<ReturnedSaveFuncInfo> DeleteAsync(checkedTablReportType reportType, Guid TafsilGuid, DateTime d1, DateTime d2, CancellationToken token, string tranName = null) => DeleteAsync(reportType, TafsilGuid, d1, d2, tranName);
+        public Task<ReturnedSaveFuncInfo> DeleteAsync(checkedTablReportType reportType, Guid hesabGuid, Guid detailGuid, short tryCount, CancellationToken token, string tranName = null) => DeleteAsync(reportType, hesabGuid, detailGuid, tryCount, tranName);
+        public Task<IEnumerable<CheckedSaveBusiness>> GetAllAsync(checkedTablReportType reportType, Guid hesabGuid, bool? status, CancellationToken token, string tranName = null) => GetAllAsync(reportType, hesabGuid, status, tranName);
+
     }
 }

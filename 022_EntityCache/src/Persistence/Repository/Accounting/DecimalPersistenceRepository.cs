@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Entities.Accounting;
 using EntityCache.Core;
@@ -215,5 +216,9 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<DecimalBusiness> GetAsync(string name, string country, CancellationToken token, string tranName = null) => GetAsync(name, country, tranName);
+
     }
 }

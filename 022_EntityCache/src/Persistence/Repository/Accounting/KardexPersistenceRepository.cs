@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities;
@@ -129,7 +130,7 @@ namespace EntityCache.Persistence.Repository.Accounting
             {
                 // Any failure is logged and reported as 0, so a caller cannot tell an error apart
                 // from an empty stock.
-                Log.Error(e, "");
+                Serilog.Log.Error(e, "");
                 return 0;
             }
         }
@@ -268,5 +269,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return MapperUtilities.MapListAsync<EntityCache.Entities.Accounting.Kardex, KardexBusiness>(source, contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<ReturnedSaveFuncInfo> FillAsync(Guid? sanadGuid, Document? sanadType, DateTime? newDate, CancellationToken token, string tranName = null) => FillAsync(sanadGuid, sanadType, newDate, tranName);
+        public Task<IEnumerable<KardexBusiness>> GetAllAsync(KardexFilter filter, CancellationToken token, string tranName = null) => GetAllAsync(filter, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<IEnumerable<KardexInvalidatedModel>>> GetAllInvalidated_PrdId_DepotId_Async(CancellationToken token, string tranName = null) => GetAllInvalidated_PrdId_DepotId_Async(tranName);
+        public Task<ReturnedSaveFuncInfo> ProgressRemAsync(Guid prdGuid, Guid dptGuid, CancellationToken token, string tranName = null) => ProgressRemAsync(prdGuid, dptGuid, tranName);
+
     }
 }

@@ -458,5 +458,26 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<int> CountChilderenNotZeroAsync(Guid guid, CancellationToken token, string tranName = null) => CountChilderenNotZeroAsync(guid, tranName);
+        public Task<IEnumerable<KolBusiness>> GetAllBetweenCodesAsync(long? code1, long? code2, CancellationToken token, string tranName = null) => GetAllBetweenCodesAsync(code1, code2, tranName);
+        public Task<KolBusiness> GetAsync(int codeKol, CancellationToken token, string tranName = null) => GetAsync(codeKol, tranName);
+        public Task<byte[]> GetGardeshHesabAsync(Guid guid, CancellationToken token, string tranName = null) => GetGardeshHesabAsync(guid, tranName);
+        public Task<int> NextCodeInGroupAsync(Guid groupGuid, int startCode, int endCode, CancellationToken token, string tranName = null) => NextCodeInGroupAsync(groupGuid, startCode, endCode, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(KolBusiness kol, bool updateAccount, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(kol, updateAccount, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(List<KolBusiness> lstHesabsListKol, bool updateAccount, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(lstHesabsListKol, updateAccount, tryCount, tranName);
+
+
+        /// <summary>
+        /// The row type SQLite-net fills from the Kol queries, which needs a constructor without
+        /// arguments; the context comes from the ContextGuid column of each query.
+        /// </summary>
+        internal class KolBusinessWithEmptyConstructor : KolBusiness
+        {
+            public KolBusinessWithEmptyConstructor() : base(Guid.Empty.ToString())
+            {
+            }
+        }
     }
 }

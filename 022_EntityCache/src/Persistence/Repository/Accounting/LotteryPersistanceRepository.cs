@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities.Accounting;
@@ -41,5 +42,9 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
             throw new NotImplementedException();
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<LotteryBusiness>> GetAllAsync(LotteryStatus status, DateTime date1, DateTime date2, Guid cusGuid, CancellationToken token, string tranName = null) => GetAllAsync(status, date1, date2, cusGuid, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities;
@@ -45,5 +46,10 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
             throw new NotImplementedException();
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<LotteryScoreBusiness>> GetAllAsync(DateTime date1, DateTime date2, LotteryStatus status, Guid cusGuid, CancellationToken token, string tranName = null) => GetAllAsync(date1, date2, status, cusGuid, tranName);
+        public Task<List<Guid>> StartLottery(int count, CancellationToken token, string tranName = null) => StartLottery(count, tranName);
+
     }
 }

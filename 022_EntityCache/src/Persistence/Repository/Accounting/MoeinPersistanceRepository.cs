@@ -492,5 +492,14 @@ namespace EntityCache.Persistence.Repository.Accounting
         }
 
 
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<MoeinBusiness>> GetAllBetweenCodesAsync(long? code1, long? code2, CancellationToken token, string tranName = null) => GetAllBetweenCodesAsync(code1, code2, tranName);
+        public Task<MoeinBusiness> GetAsync(long moeinCode, CancellationToken token, string tranName = null) => GetAsync(moeinCode, tranName);
+        public Task<byte[]> GetGardeshHesabAsync(Guid guid, CancellationToken token, string tranName = null) => GetGardeshHesabAsync(guid, tranName);
+        public Task<long> NextCodeInGroupAsync(Guid KolGuid, long startCode, long endCode, CancellationToken token, string tranName = null) => NextCodeInGroupAsync(KolGuid, startCode, endCode, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(MoeinBusiness moein, bool updateAccount, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(moein, updateAccount, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<MoeinBusiness> lstHesabsListMoein, bool updateAccount, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(lstHesabsListMoein, updateAccount, tryCount, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository;
 using EntityCache.Core.Repository.Accounting;
@@ -223,5 +224,10 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<MoeinTafsilGroupRelationsBusiness>> GetAllAsync(Guid? moeinGuid, Guid? tafsilLevelGuid, CancellationToken token, string tranName = null) => GetAllAsync(moeinGuid, tafsilLevelGuid, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid? moeinGuid, Guid? tafsilGroupGuid, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(moeinGuid, tafsilGroupGuid, tryCount, tranName);
+
     }
 }

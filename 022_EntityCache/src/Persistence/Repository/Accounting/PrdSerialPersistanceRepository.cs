@@ -423,5 +423,10 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
         }
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<PrdSerialBusiness> GetAsync(string serialNumber, CancellationToken token, string tranName = null) => GetAsync(serialNumber, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveByPrdGuidAsync(Guid prdGuid, short tryCount, CancellationToken token, string tranName = null) => RemoveByPrdGuidAsync(prdGuid, tryCount, tranName);
+
     }
 }

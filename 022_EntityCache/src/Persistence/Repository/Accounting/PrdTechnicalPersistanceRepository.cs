@@ -246,6 +246,11 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return source.MapListAsync<PrdTechnical, PrdTechnicalBusiness>(contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<IEnumerable<PrdTechnicalBusiness>> GetAllAsync(Guid prdGuid, bool? status, CancellationToken token, string tranName = null) => GetAllAsync(prdGuid, status, tranName);
+        public Task<IEnumerable<PrdTechnicalBusiness>> GetAllAsync(short technicalType, bool? status, CancellationToken token, string tranName = null) => GetAllAsync(technicalType, status, tranName);
+
     }
 
 

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities.Accounting;
@@ -217,6 +218,10 @@ namespace EntityCache.Persistence.Repository.Accounting
             }
         }
         #endregion
+
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<long> GetNextId2Async(CancellationToken token, string tranName = null) => GetNextId2Async(tranName);
 
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities.Accounting;
@@ -191,5 +192,9 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return source.MapListAsync<SanadPrint, SanadPrintBusiness>(contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<SanadPrintBusiness> GetAsync(Guid asGuid, Document asType, CancellationToken token, string tranName = null) => GetAsync(asGuid, asType, tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities.Accounting;
@@ -39,5 +40,9 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
             throw new NotImplementedException();
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<ShortCutBusiness> GetAsync(string formName, string name, CancellationToken token, string tranName = null) => GetAsync(formName, name, tranName);
+
     }
 }

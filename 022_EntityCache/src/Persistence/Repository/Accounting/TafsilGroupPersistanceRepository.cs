@@ -227,7 +227,7 @@ namespace EntityCache.Persistence.Repository.Accounting
           destination.Status = source.Status;
           // The stored Moein Guid comes from the async getter on the business object, not from a
           // plain property.
-          destination.MoeinGuid = await source.GetMoeinGuidAsync("");
+          destination.MoeinGuid = await source.GetMoeinGuidAsync(default, "");
           destination.MoeinSellGuid = source.MoeinSellGuid;
           destination.MoeinBuyGuid = source.MoeinBuyGuid;
           destination.MoeinBackSellGuid = source.MoeinBackSellGuid;
@@ -316,6 +316,11 @@ namespace EntityCache.Persistence.Repository.Accounting
         return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
       }
     }
+
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<TafsilGroupBusiness> GetAsync(string name, CancellationToken token, string tranName = null) => GetAsync(name, tranName);
+        public Task<ReturnedSaveFuncInfoWithValue<List<TafsilGroupBusiness>>> IsDuplicateCodeAsync(long codeMin, long codeMax, Guid guid, CancellationToken token, string tranName = null) => IsDuplicateCodeAsync(codeMin, codeMax, guid, tranName);
 
   }
 }

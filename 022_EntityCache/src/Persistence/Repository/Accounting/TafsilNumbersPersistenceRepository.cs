@@ -1,3 +1,4 @@
+using System.Threading;
 #region ProjectImport
 
 using EntityCache.Business.Accounting;
@@ -437,6 +438,16 @@ namespace EntityCache.Persistence.Repository.Accounting
 
         }
         #endregion
+
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<TafsilNumberBusiness>> GetAllAsync(Guid tafsilGuid, CancellationToken token, string tranName = null) => GetAllAsync(tafsilGuid, tranName);
+        public Task<List<TafsilNumberBusiness>> GetInfoAsync(long number, bool? status, CancellationToken token, string tranName = null) => GetInfoAsync(number, status, tranName);
+        public Task<List<TafsilNumberBusiness>> GetInfoByCalcNumberAsync(long number, CancellationToken token, string tranName = null) => GetInfoByCalcNumberAsync(number, tranName);
+        public Task<List<string>> GetTitleListAsync(CancellationToken token, string tranName = null) => GetTitleListAsync(tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid tafsilGuid, long Number, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(tafsilGuid, Number, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid tafsilGuid, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(tafsilGuid, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(List<Guid> tafsilGuids, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(tafsilGuids, tryCount, tranName);
 
     }
 }

@@ -720,5 +720,14 @@ namespace EntityCache.Persistence.Repository.Accounting
             public new byte[] GardeshHesab { get => base.GardeshHesab?.ToArray(); set => base.GardeshHesab = value?.ToList(); }
         }
 
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<ConcurrentDictionary<Guid, decimal>> GetAccountsAsync(CancellationToken token, string traName = null) => GetAccountsAsync(traName);
+        public Task<TafsilBusiness> GetAsync(long tafsilCode, CancellationToken token, string traName = null) => GetAsync(tafsilCode, traName);
+        public Task<TafsilBusiness> GetByTypeAndCodeAsync(HesabType hesabType, long code, CancellationToken token, string traName = null) => GetByTypeAndCodeAsync(hesabType, code, traName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(TafsilBusiness tafsil, bool updateAccount, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(tafsil, updateAccount, tryCount, tranName);
+        public Task<decimal> TotalAccountAsync(HesabType type, CancellationToken token, string tranName = null) => TotalAccountAsync(type, tranName);
+        public Task<ReturnedSaveFuncInfo> UpdateAccountAsync(Guid guid, decimal p0, short tryCount, CancellationToken token, string tranName = null) => UpdateAccountAsync(guid, p0, tryCount, tranName);
+
         }
     }

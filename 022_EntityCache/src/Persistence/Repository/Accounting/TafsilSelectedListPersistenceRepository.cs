@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Entities.Accounting;
@@ -188,5 +189,9 @@ namespace EntityCache.Persistence.Repository.Accounting
             #endregion OperationalEntity
         }
         #endregion Mapper
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<TafsilSelectedBusiness>> GetAllAsync(string title, string description, CancellationToken token, string tranName = null) => GetAllAsync(title, description, tranName);
+
     }
 }

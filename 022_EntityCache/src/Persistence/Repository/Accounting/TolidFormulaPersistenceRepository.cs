@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Core.Repository.Accounting.Tolid;
 using EntityCache.Entities;
@@ -40,5 +41,9 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
             throw new NotImplementedException();
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<TolidFormulaBusiness>> GetAllByProductAsync(Guid prdGuid, CancellationToken token, string tranName = null) => GetAllByProductAsync(prdGuid, tranName);
+
     }
 }

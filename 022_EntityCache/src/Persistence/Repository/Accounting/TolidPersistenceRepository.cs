@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Core.Repository.Accounting.Tolid;
 using EntityCache.Entities;
@@ -48,5 +49,10 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
             throw new NotImplementedException();
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<TolidBusiness> GetFromDbAsync(Guid guid, CancellationToken token, string tranName = null) => GetFromDbAsync(guid, tranName);
+        public Task<int> NextId2Async(CancellationToken token, string tranName = null) => NextId2Async(tranName);
+
     }
 }

@@ -447,5 +447,9 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<UserAccBusiness> GetAsync(string name, CancellationToken token, string tranName = null) => GetAsync(name, tranName);
+
     }
 }

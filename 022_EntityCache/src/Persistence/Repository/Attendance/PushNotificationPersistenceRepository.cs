@@ -1,3 +1,4 @@
+using System.Threading;
 namespace EntityCache.Persistence.Repository.Attendance
 {
     #region using ...
@@ -61,5 +62,9 @@ namespace EntityCache.Persistence.Repository.Attendance
         }
 
         #endregion IPushNotificationRepository Members ...
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<DateTime> GetLastModifiedDate(CancellationToken token, string tranName = null) => GetLastModifiedDate(tranName);
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Core.Repository.Accounting.Crm;
 using EntityCache.Business.Crm;
 using EntityCache.Entities.Crm;
@@ -208,5 +209,9 @@ namespace EntityCache.Persistence.Repository.Crm
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
         }
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<CallingLineBusiness> GetAsync(string number, CancellationToken token, string tranName = null) => GetAsync(number, tranName);
+
     }
 }

@@ -446,5 +446,11 @@ namespace EntityCache.Persistence.Repository.Crm
         }
 
         #endregion Mapper ...
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<CallingLogBusiness>> GetAllNotSentAsync(int count, CancellationToken token, string tranName = null) => GetAllNotSentAsync(count, tranName);
+        public Task<CallingLogBusiness> GetLast(Guid coGuid, CancellationToken token, string tranName = null) => GetLast(coGuid, tranName);
+        public Task<List<CallingLogBusiness>> GetLastRecordsByTime(int count, CancellationToken token, string tranName = null) => GetLastRecordsByTime(count, tranName);
+
     }
 }

@@ -26,10 +26,10 @@ namespace EntityCache.WebService.Repository.Accounting
         {
             try
             {
-                dmg = cache;
-                dmg.Context.WebUserLog.OnReadResponse += Instance_OnReadResponse;
-                dmg.Context.WebUserLog.OnSync += Instance_OnSync;
-                dmg.Context.WebUserLog.OnSaveRequest += Instance_OnSaveRequest;
+                Cache = cache;
+                Cache.Context.WebUserLog.OnReadResponse += Instance_OnReadResponse;
+                Cache.Context.WebUserLog.OnSync += Instance_OnSync;
+                Cache.Context.WebUserLog.OnSaveRequest += Instance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -50,7 +50,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
                 // Logged before the null check, so the count is printed as empty when the data is
                 // null.
-                LogBusiness.CreateLog(dmg.ContextGuid, $"Instance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.Process);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"Instance_OnSync with Count {e.ConnectionData?.Count} Part:{e.Part} TotalPart:{e.TotalParts}  ", "", LogPartEnum.CashierLog);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("Instance sync received but data is null!");
@@ -65,7 +65,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 }
                 List<WebCashierLog> WebAgents = e.ConnectionData.ToList();
                 List<CashiersLogBusiness> Agents = await CashierLogMapper.Instance.MapListAsync(e.Connection.Context.Guid, WebAgents);
-                ret.AddReturnedValue(await CashiersLogBusiness.SaveRangeAsync(EnSystem.Web, Agents));
+                ret.AddReturnedValue(await CashiersLogBusiness.SaveRangeAsync(EnSystem.Web, Agents, Cache.Source == ENSource.Accounting));
                 // If the range save reports an error, nothing is confirmed and the part is not
                 // passed to PacketManager.
                 if (ret.HasError)
@@ -82,7 +82,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 IEnumerable<SaveResponse> senddata = e.ConnectionData.Select(p => new SaveResponse(0,
                      p.Guid, DateTime.Now, true));
 
-                await dmg.SendData(WebCashierLog.GenerateSaveResponse(senddata), Priority.Normal);
+                await Cache.SendData(WebCashierLog.GenerateSaveResponse(senddata), Priority.Normal);
 
                 // Runs for every part, but only when PacketManager reports the set for this
                 // PacketReferenceId as complete is the single SyncDone for the cashier log
@@ -90,8 +90,8 @@ namespace EntityCache.WebService.Repository.Accounting
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
                     var packet = Sync.GenerateSyncDone(EntityPart.CashierLog, e.PartitionId);
-                    await dmg.SendData(packet, Priority.Normal);
-                    LogBusiness.CreateLog(dmg.ContextGuid, $"Instance_OnSync Send SyncDone ", "", LogPartEnum.Process);
+                    await Cache.SendData(packet, Priority.Normal);
+                    LogBusiness.CreateLog(Cache.ContextGuid, $"Instance_OnSync Send SyncDone ", "", LogPartEnum.CashierLog);
                 }
             }
             catch (Exception ex)
@@ -111,7 +111,7 @@ namespace EntityCache.WebService.Repository.Accounting
             try
             {
                 ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
-                LogBusiness.CreateLog(dmg.ContextGuid, $"Instance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Process);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"Instance_OnSync with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CashierLog);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("Instance received but data is null!");
@@ -124,7 +124,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 }
                 List<WebCashierLog> WebAgents = e.ConnectionData.ToList();
                 List<CashiersLogBusiness> Agents = await CashierLogMapper.Instance.MapListAsync(e.Connection.Context.Guid, WebAgents);
-                ret.AddReturnedValue(await CashiersLogBusiness.SaveRangeAsync(EnSystem.Web, Agents));
+                ret.AddReturnedValue(await CashiersLogBusiness.SaveRangeAsync(EnSystem.Web, Agents, Cache.Source == ENSource.Accounting));
                 if (ret.HasError)
                     return;
 
@@ -134,7 +134,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 IEnumerable<SaveResponse> senddata = e.ConnectionData.Select(p => new SaveResponse(0,
                      p.Guid, DateTime.Now, true));
 
-                await dmg.SendData(WebCashierLog.GenerateSaveResponse(senddata), Priority.Normal);
+                await Cache.SendData(WebCashierLog.GenerateSaveResponse(senddata), Priority.Normal);
 
             }
             catch (Exception ex)
@@ -152,7 +152,7 @@ namespace EntityCache.WebService.Repository.Accounting
             using JaegerMonitor monitor = new("Instance_OnSaveRequest");
             try
             {
-                LogBusiness.CreateLog(dmg.ContextGuid, $"Instance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.Process);
+                LogBusiness.CreateLog(Cache.ContextGuid, $"Instance_OnSaveRequest with Count {e.ConnectionData?.Count}  ", "", LogPartEnum.CashierLog);
                 if (e.ConnectionData == null)
                 {
                     WebErrorLog.Instance.Warning("Instance_OnSaveRequest received but data is null!");
@@ -172,7 +172,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     List<SaveResponse> responseList = [];
                     foreach (CashiersLogBusiness instance in WebInstances)
                     {
-                        var ret = await instance.SaveAsync(EnSystem.Web);
+                        var ret = await instance.SaveAsync(EnSystem.Web, Cache.Source == ENSource.Accounting);
                         // Message and Shortmessage carry the same text, the error message followed
                         // by the information message, which can be empty on success.
                         SaveResponse sr = new()
@@ -191,7 +191,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     if (responseList?.Any() == true)
                     {
                         var packetdata = WebCashierLog.GenerateSaveResponse(responseList);
-                        await dmg.SendData(packetdata, Priority.Normal);
+                        await Cache.SendData(packetdata, Priority.Normal);
                     }
                 }
             }
@@ -207,9 +207,9 @@ namespace EntityCache.WebService.Repository.Accounting
         /// </summary>
         public override void Dispose(bool disposing)
         {
-            dmg.Context.WebUserLog.OnReadResponse -= Instance_OnReadResponse;
-            dmg.Context.WebUserLog.OnSync -= Instance_OnSync;
-            dmg.Context.WebUserLog.OnSaveRequest -= Instance_OnSaveRequest;
+            Cache.Context.WebUserLog.OnReadResponse -= Instance_OnReadResponse;
+            Cache.Context.WebUserLog.OnSync -= Instance_OnSync;
+            Cache.Context.WebUserLog.OnSaveRequest -= Instance_OnSaveRequest;
             base.Dispose(disposing);
         }
     }

@@ -33,7 +33,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 {
                     // A response whose Guid has no cached cheque yields null and is skipped
                     // silently.
-                    var cheque = await ((EntityCache.Core.IRepository<EntityCache.Business.Accounting.Cheque.ChequeMOperationBusiness>)Cache.CacheRepository.ChequeMOperation).GetAsync(item.Guid);
+                    var cheque = await ((EntityCache.Core.IRepository<EntityCache.Business.Accounting.Cheque.ChequeMOperationBusiness>)Cache.CacheRepository.ChequeMOperation).GetAsync(item.Guid, e.Connection.cancellationToken);
 
                     // The returned task is not awaited, so failures inside SetSaveResultAsync
                     // bypass the catch below and the loop moves on before the result is stored.
@@ -163,7 +163,7 @@ PacketParser.Entities.Priority.NonCritical);
                     Message = res.GetErrorMessage(),
                     ShortMessage = res.GetErrorMessage(),
                     Modified = DateTime.Now,
-                    Part = PacketParser.Entities.EntityPart.WebChequeMOperation,
+                    Part = PacketParser.Entities.EntityPart.ChequeMOperation,
                     Status = true
                 };
 

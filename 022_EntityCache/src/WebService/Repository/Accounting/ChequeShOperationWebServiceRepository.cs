@@ -34,7 +34,7 @@ namespace EntityCache.WebService.Repository.Accounting
             {
                 foreach (var item in e.SaveResponses)
                 {
-                    var cheque = await ((EntityCache.Core.IRepository<EntityCache.Business.Accounting.Cheque.ChequeShOperationBusiness>)Cache.CacheRepository.ChequeShOperation).GetAsync(item.Guid);
+                    var cheque = await ((EntityCache.Core.IRepository<EntityCache.Business.Accounting.Cheque.ChequeShOperationBusiness>)Cache.CacheRepository.ChequeShOperation).GetAsync(item.Guid, e.Connection.cancellationToken);
                     // Not awaited, so exceptions from SetSaveResultAsync escape the catch below.
                     cheque?.SetSaveResultAsync(item, e.Connection.cancellationToken, 10, string.Empty);
 
@@ -150,7 +150,7 @@ PacketParser.Entities.Priority.NonCritical);
                     Message = res.GetErrorMessage(),
                     ShortMessage = res.GetErrorMessage(),
                     Modified = DateTime.Now,
-                    Part = PacketParser.Entities.EntityPart.WebChequeShOperation,
+                    Part = PacketParser.Entities.EntityPart.ChequeShOperation,
                     Status = true
                 };
 

@@ -22,11 +22,11 @@ namespace EntityCache.WebService.Repository.Accounting
         {
             try
             {
-                dmg = cache;
+                Cache = cache;
                 // Handlers are attached here and detached in Dispose; a failure is only logged, so
                 // the object may exist without listening.
-                dmg.Context.DiscoupntCoupon.OnReadResponse += Instance_OnReadResponse;
-                dmg.Context.DiscoupntCoupon.OnSync += Instance_OnSync;
+                Cache.Context.DiscoupntCoupon.OnReadResponse += Instance_OnReadResponse;
+                Cache.Context.DiscoupntCoupon.OnSync += Instance_OnSync;
             }
             catch (Exception e)
             {
@@ -47,7 +47,7 @@ namespace EntityCache.WebService.Repository.Accounting
             {
                 // A local-service source never stores web data, so the batch is dropped.
                 if (e.ConnectionData == null ||
-                    dmg.Source == ENSource.LocalService)
+                    Cache.Source == ENSource.LocalService)
                     return;
                 if (!(e.ConnectionData?.Any() ?? false))
                     return;
@@ -68,7 +68,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     e.PacketReferenceId))
                 {
                     var syncPacket = Sync.GenerateSyncDone(EntityPart.BaseVahedAndGoroh, e.PartitionId);
-                    await dmg.SendData(syncPacket,Priority.Low);
+                    await Cache.SendData(syncPacket,Priority.Low);
                 }
             }
             catch (OperationCanceledException e1)
@@ -91,7 +91,7 @@ namespace EntityCache.WebService.Repository.Accounting
             try
             {
                 if (e.ConnectionData == null ||
-                    dmg.Source == ENSource.LocalService)
+                    Cache.Source == ENSource.LocalService)
                     return;
                 if (!(e.ConnectionData?.Any() ?? false))
                     return;
@@ -115,8 +115,8 @@ namespace EntityCache.WebService.Repository.Accounting
                 // Guards against a second Dispose detaching handlers and disposing the base twice.
                 if (IsDisposed)
                     return;
-                dmg.Context.DiscoupntCoupon.OnReadResponse -= Instance_OnReadResponse;
-                dmg.Context.DiscoupntCoupon.OnSync -= Instance_OnSync;
+                Cache.Context.DiscoupntCoupon.OnReadResponse -= Instance_OnReadResponse;
+                Cache.Context.DiscoupntCoupon.OnSync -= Instance_OnSync;
                 base.Dispose();
             }
             catch (Exception e)

@@ -20,11 +20,11 @@ namespace EntityCache.WebService.Repository.Accounting
         {
             try
             {
-                edv = cache;
+                Cache = cache;
                 // These subscriptions stay attached to the shared context until Dispose runs, so
                 // each instance must be disposed.
-                edv.Context.DiscoupntCoupon.OnReadResponse += Instance_OnReadResponse;
-                edv.Context.DiscoupntCoupon.OnSync += Instance_OnSync;
+                Cache.Context.DiscoupntCoupon.OnReadResponse += Instance_OnReadResponse;
+                Cache.Context.DiscoupntCoupon.OnSync += Instance_OnSync;
             }
             catch (Exception ex)
             {
@@ -41,7 +41,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 try
                 {
                     // Coupon packets are ignored entirely when the cache source is SqlServer.
-                    if (e.ConnectionData is null || edv.Source == ENSource.SqlServer)
+                    if (e.ConnectionData is null || Cache.Source == ENSource.SqlServer)
                         return;
 
                     // An empty packet is dropped without saving and without a sync-done reply.
@@ -64,7 +64,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         true))
                     {
                         var p = Sync.GenerateSyncDone(EntityPart.CouponDiscount, e.PartitionId);
-                        await edv.SendData(p); 
+                        await Cache.SendData(p); 
                     }
                 }
                 catch (OperationCanceledException)
@@ -89,7 +89,7 @@ namespace EntityCache.WebService.Repository.Accounting
             {
                 try
                 {
-                    if (e.ConnectionData is null || edv.Source == ENSource.SqlServer)
+                    if (e.ConnectionData is null || Cache.Source == ENSource.SqlServer)
                         return;
 
                     if (e.ConnectionData?.Any() == false)
@@ -118,8 +118,8 @@ namespace EntityCache.WebService.Repository.Accounting
                 // Makes a second Dispose a no-op, so handlers are not removed twice.
                 if (IsDisposed) return;
 
-                edv.Context.DiscoupntCoupon.OnReadResponse -= Instance_OnReadResponse;
-                edv.Context.DiscoupntCoupon.OnSync -= Instance_OnSync;
+                Cache.Context.DiscoupntCoupon.OnReadResponse -= Instance_OnReadResponse;
+                Cache.Context.DiscoupntCoupon.OnSync -= Instance_OnSync;
 
                 base.Dispose();
             }

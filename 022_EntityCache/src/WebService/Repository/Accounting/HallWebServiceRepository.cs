@@ -64,7 +64,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 if (PacketParser.Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, true))
                 {
 
-                    var syncDoneStatus = PacketParser.Entities.Synchronization.Sync.GenerateSyncDone(PacketParser.Entities.EntityPart.WebDelivery | PacketParser.Entities.EntityPart.Hall, e.PartitionId, saveStatus);
+                    var syncDoneStatus = PacketParser.Entities.Sync.GenerateSyncDone(PacketParser.Entities.EntityPart.Hall, e.PartitionId, saveStatus);
                     Cache.SendData(syncDoneStatus, PacketParser.Entities.Priority.High);
                 }
             }
@@ -148,7 +148,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         DeliveryStatus = !status.HasError,
                         DeliveryDate = DateTime.Now,
                         ShortMessage = status.GetErrorMessage() + status.GetInformationMessage(),
-                        Part = PacketParser.Entities.EntityPart.WebDelivery | PacketParser.Entities.EntityPart.Hall
+                        Part = PacketParser.Entities.EntityPart.Hall
                     };
                     deliveryList.Add(delivery);
                 }

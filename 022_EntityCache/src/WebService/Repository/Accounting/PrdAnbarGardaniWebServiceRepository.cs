@@ -47,7 +47,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         var Entity = await Cache.CacheRepository.ChequeMOperation.GetAsync(item.Guid, default(System.Threading.CancellationToken), string.Empty);
                         // This call is not awaited, so any exception it throws later is not caught
                         // by this try block.
-                        Entity?.SetSaveResultAsync(item, e.Connection.cancellationToken, _LogType: string.Empty);
+                        Entity?.SetSaveResultAsync(item, e.Connection.cancellationToken, tranName: string.Empty);
                     }
                 }
                 catch (Exception ex)
@@ -67,7 +67,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     //ارتباط با هاب است
                     var ContextGuid = Cache.ContextGuid;
                     var Deliveryลdata = new System.Collections.Generic.List<WebDelivery>();
-                    var resultSr = await PrdAnbarGardaniMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData.ToList(), _LogType: "");
+                    var resultSr = await PrdAnbarGardaniMapper.Instance.MapListAsync(ContextGuid, e.ConnectionData.ToList(), tranName: "");
                     foreach (var item in resultSr)
                     {
                         // Unit prices are updated for every mapped item before any of them is
@@ -97,7 +97,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         }
                         // All the statuses go back in one response, tied to the request's
                         // PacketReferenceId.
-                        Cache.SendData(WebDelivery.GenerateReadResponse(Deliveryลdata, e.PacketReferenceId), Priority: Priority.HIGHEST);
+                        Cache.SendData(WebDelivery.GenerateReadResponse(Deliveryลdata, e.PacketReferenceId), PriorityLevel: Priority.HIGHEST);
                     }
 
                 }

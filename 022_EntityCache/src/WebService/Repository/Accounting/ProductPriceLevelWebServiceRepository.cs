@@ -31,10 +31,10 @@ namespace EntityCache.WebService.Repository.Accounting
         {
             try
             {
-                edv = cache;
-                edv.Context.ProductPriceLevel.OnReadResponse += Instance_OnReadResponse; ;
-                edv.Context.ProductPriceLevel.OnSync += Instance_OnSync; ;
-                edv.Context.ProductPriceLevel.OnSaveRequest += Instance_OnSaveRequest; ;
+                Cache = cache;
+                Cache.Context.ProductPriceLevel.OnReadResponse += Instance_OnReadResponse; ;
+                Cache.Context.ProductPriceLevel.OnSync += Instance_OnSync; ;
+                Cache.Context.ProductPriceLevel.OnSaveRequest += Instance_OnSaveRequest; ;
             }
             catch (Exception ex)
             {
@@ -60,17 +60,17 @@ namespace EntityCache.WebService.Repository.Accounting
 
                     // Saved rows are forwarded to the server only when running in the accounting
                     // product.
-                    bool send2Server = edv.Source == ENSource.Accounting;
+                    bool send2Server = Cache.Source == ENSource.Accounting;
 
                     // throwExceptionIfError turns a failed save into an exception, which skips the
                     // sync-done packet for a part that was not stored.
                     var found = await MapperCusTitle.Instance.MapListAsync(e.Connection.Context.Guid, news);
-                    (await ProductPriceLevelBusiness.SaveRangeAsync(PacketParser.Entities.EnSystem.Accounting, send2Server: send2Server, e.Connection.cancellationToken, found, PacketParser.Entities.Priority.High)).throwExceptionIfError();
+                    (await ProductPriceLevelBusiness.SaveRangeAsync(PacketParser.Entities.EnSystem.Accounting, sendToServer: send2Server, e.Connection.cancellationToken, found, PacketParser.Entities.Priority.High)).throwExceptionIfError();
 
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
-                        PacketParser.Packet doneSyncPacket = PacketParser.Entities.Sync.GenerateSyncDone(NetworkAccountEntityPart.ProductPriceLevel, e.PartitionId);
-                        await edv.SendData(doneSyncPacket, Priority.Medium);
+                        PacketParser.Packet doneSyncPacket = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.ProductPriceLevel, e.PartitionId);
+                        await Cache.SendData(doneSyncPacket, Priority.Medium);
                     }
                 }
                 catch (OperationCanceledException)
@@ -103,7 +103,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     List<WebCusTitle> news = e.ConnectionData.ToList();
 
                     var found = await MapperCusTitle.Instance.MapListAsync(e.Connection.Context.Guid, news);
-                    bool send2Server = edv.Source == ENSource.Accounting;
+                    bool send2Server = Cache.Source == ENSource.Accounting;
 
                     await ProductPriceLevelBusiness.SaveRangeAsync(EnSystem.Accounting, send2Server, e.Connection.cancellationToken, found, Priority.Medium);
                 }
@@ -123,7 +123,7 @@ namespace EntityCache.WebService.Repository.Accounting
             using (JaegerMonitor monitor = new JaegerMonitor())
                 try
                 {
-                    if (edv.Source != ENSource.Accounting)
+                    if (Cache.Source != ENSource.Accounting)
                         throw new Exception("فراخوانی سیو رکوئست سطوح قیمت کالا در محصولی بغیر از حسابداری");
 
                     if (e?.ConnectionData?.Any() != true)
@@ -145,13 +145,13 @@ namespace EntityCache.WebService.Repository.Accounting
 
                     foreach (var data in datas)
                     {
-                        bool isClient = edv.Source != ENSource.Accounting;
+                        bool isClient = Cache.Source != ENSource.Accounting;
                         if (isClient)
                         {
                             data.ServerStatus = ServerStatusForClient.Sync_2_Server;
                         }
 
-                        var saveResult = await data.SaveAsync(EnSystem.Accounting, send2Server: !isClient, Priority.Medium, e.Connection.cancellationToken);
+                        var saveResult = await data.SaveAsync(EnSystem.Accounting, sendToServer: !isClient, Priority.Medium, e.Connection.cancellationToken);
 
                         WebDelivery deliveryPlantCode = new WebDelivery()
                         {
@@ -160,7 +160,7 @@ namespace EntityCache.WebService.Repository.Accounting
                             DeliveryStatus = !saveResult.HasError,
                             DeliveryDate = DateTime.Now,
                             ShortMessage = saveResult.GetErrorMessage() + saveResult.GetInformationMessage(),
-                            Part = NetworkAccountEntityPart.ProductPriceLevel
+                            Part = EntityPart.ProductPriceLevel
                         };
 
                         deliveryIdsPlantCode.Add(deliveryPlantCode);
@@ -170,8 +170,8 @@ namespace EntityCache.WebService.Repository.Accounting
                     {
                         // All deliveries go back in one response tied to the request's
                         // PacketReferenceId.
-                        List<Packet> deliveryPacket = WebDelivery.GenerateReadResponse(deliveryIdsPlantCode, e.PacketReferenceId, false);
-                        await edv.SendData(deliveryPacket, Priority.Medium);
+                        List<PacketParser.Packet> deliveryPacket = WebDelivery.GenerateReadResponse(deliveryIdsPlantCode, e.PacketReferenceId, false);
+                        await Cache.SendData(deliveryPacket, Priority.Medium);
                     }
 
                     datas = null;
@@ -191,9 +191,9 @@ namespace EntityCache.WebService.Repository.Accounting
                 if (IsDisposed)
                     return;
 
-                edv.Context.ProductPriceLevel.OnReadResponse -= Instance_OnReadResponse;
-                edv.Context.ProductPriceLevel.OnSync -= Instance_OnSync;
-                edv.Context.ProductPriceLevel.OnSaveRequest -= Instance_OnSaveRequest;
+                Cache.Context.ProductPriceLevel.OnReadResponse -= Instance_OnReadResponse;
+                Cache.Context.ProductPriceLevel.OnSync -= Instance_OnSync;
+                Cache.Context.ProductPriceLevel.OnSaveRequest -= Instance_OnSaveRequest;
 
                 base.Dispose();
             }

@@ -149,7 +149,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     // saving, so the stored copy is not flagged as still pending.
                     if (isSourceServer)
                         mappedItem.ServerStatus = ServerStatusForClient.Unchanged;
-                    var saveResult = await mappedItem.SaveAsync(EnSystem.Cache, isSourceServer, cancellationToken: e.Connection.cancellationToken).ConfigureAwait(false);
+                    var saveResult = await mappedItem.SaveAsync(EnSystem.Cache, isSourceServer, token: e.Connection.cancellationToken).ConfigureAwait(false);
 
                     // DeliveryStatus is false only when the save result has an error; the error
                     // and information messages are joined into both message fields.

@@ -22,12 +22,12 @@ namespace EntityCache.WebService.Repository.Accounting
         {
             try
             {
-                edv = cache;
+                Cache = cache;
                 // These three subscriptions must match the three removals in Dispose. If one
                 // fails, the earlier ones stay attached and the error is only logged.
-                edv.Context.SanadStatusReport.OnReadResponse += Instance_OnReadResponse;
-                edv.Context.SanadStatusReport.OnSync += Instance_OnSync;
-                edv.Context.SanadStatusReport.OnSaveRequest += Instance_OnSaveRequest;
+                Cache.Context.SanadStatusReport.OnReadResponse += Instance_OnReadResponse;
+                Cache.Context.SanadStatusReport.OnSync += Instance_OnSync;
+                Cache.Context.SanadStatusReport.OnSaveRequest += Instance_OnSaveRequest;
             }
             catch (Exception ex)
             {
@@ -53,7 +53,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     return;
                 #endregion
                 var WebSanadStatusReport_List = e.ConnectionData.ToList();
-                bool send2Server = edv.Source == ENSource.MelteRix;
+                bool send2Server = Cache.Source == ENSource.MelteRix;
                 var SanadStatusReport_List = await SanadStatusReportMapper.Instance.MapListAsync(e.Connection.Context.Guid, WebSanadStatusReport_List);
                 (await SanadStatusReportBusiness.SaveRangeAsync(EnSystem.Framework_Core_EntityCache, e.Connection.cancellationToken, SanadStatusReport_List, send2Server)).throwExceptionIfError();
                 // SyncDone goes out only when PacketManager returns true for this part. If the
@@ -63,7 +63,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 if (PacketManagerResult == true)
                 {
                     var packet = Sync.GenerateSyncDone(EntityPart.enSanadStatusReport, e.PartitionId);
-                    await edv.SendData(packet);
+                    await Cache.SendData(packet);
                 }
             }
             #region Handle Exceptions
@@ -94,7 +94,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 #endregion
                 var WebSanadStatusReport_List = e.ConnectionData.ToList();
                 var SanadStatusReport_List = await SanadStatusReportMapper.Instance.MapListAsync(e.Connection.Context.Guid, WebSanadStatusReport_List);
-                bool send2Server = edv.Source == ENSource.MelteRix;
+                bool send2Server = Cache.Source == ENSource.MelteRix;
                 // The save result is not checked here, and no SyncDone follows. Only thrown
                 // exceptions reach the log.
                 await SanadStatusReportBusiness.SaveRangeAsync(EnSystem.Framework_Core_EntityCache, e.Connection.cancellationToken, SanadStatusReport_List, send2Server);
@@ -117,7 +117,7 @@ namespace EntityCache.WebService.Repository.Accounting
             {
                 // Save requests are accepted only when Source is MelteRix. Otherwise the throw is
                 // caught below and logged, and the sender gets no receipt.
-                if (edv.Source != ENSource.MelteRix)
+                if (Cache.Source != ENSource.MelteRix)
                     throw new Exception("فراخوانی سیو رکوئست وضعیت اسناد در محصولی بغیر از حسابداری");
                 if(e?.ConnectionData?.Any() != true)
                 {
@@ -139,7 +139,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     {
                         // The guard above means Source is MelteRix here, so send2Server is true
                         // and ServerStatus is reset before every save.
-                        bool send2Server = edv.Source == ENSource.MelteRix;
+                        bool send2Server = Cache.Source == ENSource.MelteRix;
                         if (send2Server == true)
                             SanadStatusReport_item.ServerStatus = ServerStatusForClient.NotModifedyet;
                         ReturnedSaveFuncInfo result = await SanadStatusReport_item.SaveAsync(EnSystem.Framework_Core_EntityCache, send2Server, cancellation: e.Connection.cancellationToken);
@@ -171,7 +171,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     //Send packet en masse to sender
                     var result = WebDelivery.GenerateReadResponse(deliveries, e.PacketReferenceId, false);
                     // All receipts go out in one packet carrying the request's PacketReferenceId.
-                    await edv.SendData(result);
+                    await Cache.SendData(result);
                 }
             }
             #region Handle Exceptions
@@ -191,9 +191,9 @@ namespace EntityCache.WebService.Repository.Accounting
                     return;
                 // Handlers are detached before base.Dispose, so the Context events no longer
                 // reference this instance.
-                edv.Context.SanadStatusReport.OnReadResponse -= Instance_OnReadResponse;
-                edv.Context.SanadStatusReport.OnSync -= Instance_OnSync;
-                edv.Context.SanadStatusReport.OnSaveRequest -= Instance_OnSaveRequest;
+                Cache.Context.SanadStatusReport.OnReadResponse -= Instance_OnReadResponse;
+                Cache.Context.SanadStatusReport.OnSync -= Instance_OnSync;
+                Cache.Context.SanadStatusReport.OnSaveRequest -= Instance_OnSaveRequest;
 
                 base.Dispose();
             }

@@ -39,9 +39,9 @@ namespace EntityCache.WebService.Repository.Accounting
                     foreach (var item in e.SaveResponses)
                     {
                         // Any response whose Guid is not cached in ISanad is ignored.
-                        var Entity = await Cache.CacheRepository.ISanad.GetAsync(item.Guid, default(System.Threading.CancellationToken), _LogType: "");
+                        var Entity = await Cache.CacheRepository.ISanad.GetAsync(item.Guid, default(System.Threading.CancellationToken), tranName: "");
                         // This call is not awaited, so its exceptions escape this catch block.
-                        Entity?.SetSaveResultAsync(item, e.Connection.cancellationToken, _LogType: "");
+                        Entity?.SetSaveResultAsync(item, e.Connection.cancellationToken, tranName: "");
                     }
                 }
                 catch (Exception ex)
@@ -69,7 +69,7 @@ namespace EntityCache.WebService.Repository.Accounting
 
                     // Mapping uses the connection's context Guid, not Cache.ContextGuid, even
                     // though that value is read just above.
-                    var resultSr = await SanadMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList(), _LogType: "");
+                    var resultSr = await SanadMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList(), tranName: "");
                     if (resultSr != null && resultSr.Any())
                     {
                         //تراکنش را ثبت و نتیجه را بر می گردانیم
@@ -89,7 +89,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         }
                         // One response carries every status and is tied to the request's
                         // PacketReferenceId.
-                        Cache.SendData(WebDelivery.GenerateReadResponse(Deliveryลdata, e.PacketReferenceId), Priority: Priority.HIGHEST);
+                        Cache.SendData(WebDelivery.GenerateReadResponse(Deliveryลdata, e.PacketReferenceId), PriorityLevel: Priority.HIGHEST);
                     }
                 }
             }

@@ -26,9 +26,9 @@ namespace EntityCache.WebService.Repository.Accounting
         {
             try
             {
-                edv = cache;
-                edv.Context.Tax.OnReadResponse += Instance_OnReadResponse;
-                edv.Context.Tax.OnSync += Instance_OnSync;
+                Cache = cache;
+                Cache.Context.Tax.OnReadResponse += Instance_OnReadResponse;
+                Cache.Context.Tax.OnSync += Instance_OnSync;
             }
             catch (Exception ex)
             {
@@ -44,7 +44,7 @@ namespace EntityCache.WebService.Repository.Accounting
 
                     // In the accounting product the whole sync is skipped, including the sync-done
                     // packet.
-                    if (e.ConnectionData == null || edv.Source == PacketParser.Entities.ENSource.Accounting)
+                    if (e.ConnectionData == null || Cache.Source == PacketParser.Entities.ENSource.Accounting)
                         return;
 
                     if (e.ConnectionData?.Any() != true)
@@ -56,13 +56,13 @@ namespace EntityCache.WebService.Repository.Accounting
                     // Saved with send2Server false. A failed save throws, so no sync-done packet
                     // is sent for this part.
                     var found = await MapperTax.Instance.MapListAsync(e.Connection.Context.Guid, news);
-                    (await TaxBusiness.SaveRangeAsync(PacketParser.Entities.EnSystem.Accounting, send2Server: false, e.Connection.cancellationToken, found, PacketParser.Entities.Priority.High)).throwExceptionIfError();
+                    (await TaxBusiness.SaveRangeAsync(PacketParser.Entities.EnSystem.Accounting, sendToServer: false, e.Connection.cancellationToken, found, PacketParser.Entities.Priority.High)).throwExceptionIfError();
 
                     // Sync-done is sent only when PacketManager returns true for this part.
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
-                        PacketParser.Packet doneSyncPacket = PacketParser.Entities.Sync.GenerateSyncDone(NetworkAccountEntityPart.Tax, e.PartitionId);
-                        await edv.SendData(doneSyncPacket, Priority.Medium);
+                        PacketParser.Packet doneSyncPacket = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.Tax, e.PartitionId);
+                        await Cache.SendData(doneSyncPacket, Priority.Medium);
                     }
                 }
                 catch (OperationCanceledException)
@@ -85,7 +85,7 @@ namespace EntityCache.WebService.Repository.Accounting
             using (JaegerMonitor monitor = new JaegerMonitor())
                 try
                 {
-                    if (e.ConnectionData == null || edv.Source == ENSource.Accounting)
+                    if (e.ConnectionData == null || Cache.Source == ENSource.Accounting)
                         return;
 
                     if (e.ConnectionData?.Any() != true)
@@ -94,7 +94,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     List<WebTax> news = e.ConnectionData.ToList();
 
                     var found = await MapperTax.Instance.MapListAsync(e.Connection.Context.Guid, news);
-                    await TaxBusiness.SaveRangeAsync(EnSystem.Accounting, send2Server: false, e.Connection.cancellationToken, found, Priority.High);
+                    await TaxBusiness.SaveRangeAsync(EnSystem.Accounting, sendToServer: false, e.Connection.cancellationToken, found, Priority.High);
                 }
                 catch (Exception ex)
                 {
@@ -112,8 +112,8 @@ namespace EntityCache.WebService.Repository.Accounting
                 if (IsDisposed)
                     return;
 
-                edv.Context.Tax.OnReadResponse -= Instance_OnReadResponse;
-                edv.Context.Tax.OnSync -= Instance_OnSync;
+                Cache.Context.Tax.OnReadResponse -= Instance_OnReadResponse;
+                Cache.Context.Tax.OnSync -= Instance_OnSync;
 
                 base.Dispose();
             }

@@ -28,9 +28,9 @@ namespace EntityCache.WebService.Repository.Tickets
             // always completes.
             try
             {
-                dmg.Context.WebTicketPart.OnReadResponse += TicketPartInstance_OnReadResponse;
-                dmg.Context.WebTicketPart.OnSync += TicketPartInstance_OnSync;
-                dmg.Context.WebTicketPart.OnSaveResponse += TicketPartInstance_OnSaveResponse;
+                Cache.Context.WebTicketPart.OnReadResponse += TicketPartInstance_OnReadResponse;
+                Cache.Context.WebTicketPart.OnSync += TicketPartInstance_OnSync;
+                Cache.Context.WebTicketPart.OnSaveResponse += TicketPartInstance_OnSaveResponse;
 
 
                 cache.Context.Sync.OnSyncReset += SyncInstance_OnSyncReset;
@@ -53,11 +53,11 @@ namespace EntityCache.WebService.Repository.Tickets
                 // Guards against detaching twice when Dispose is called repeatedly.
                 if (this.IsDisposed)
                     return;
-                dmg.Context.WebTicketPart.OnReadResponse -= TicketPartInstance_OnReadResponse;
-                dmg.Context.WebTicketPart.OnSync -= TicketPartInstance_OnSync;
-                dmg.Context.WebTicketPart.OnSaveResponse -= TicketPartInstance_OnSaveResponse;
+                Cache.Context.WebTicketPart.OnReadResponse -= TicketPartInstance_OnReadResponse;
+                Cache.Context.WebTicketPart.OnSync -= TicketPartInstance_OnSync;
+                Cache.Context.WebTicketPart.OnSaveResponse -= TicketPartInstance_OnSaveResponse;
 
-                dmg.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
+                Cache.Context.Sync.OnSyncReset -= SyncInstance_OnSyncReset;
 
                 // The base dispose runs only after every handler is detached, so no event arrives
                 // while it runs.
@@ -83,7 +83,7 @@ namespace EntityCache.WebService.Repository.Tickets
                 // handled here.
                 if(e.EntityPart == EntityPart.TicketPart)
                 {
-                    var dbRecords = await CacheRepository.GetAllAsync();
+                    var dbRecords = await CacheRepository.GetAllAsync(e.Connection.cancellationToken);
                     // A HashSet makes each membership check O(1) when filtering all cached
                     // records.
                     var keepIds = new HashSet<Guid>(e.SyncResetItems.Select(x => x.Guid));
@@ -115,7 +115,7 @@ namespace EntityCache.WebService.Repository.Tickets
                 var data = e.ConnectionData;
                 // Same rule as the inline note: forward to the server only when this side is a
                 // client.
-                bool send2Server = dmg.Source == ENSource.Client; //فقط روی کلاینت باشد
+                bool send2Server = Cache.Source == ENSource.Client; //فقط روی کلاینت باشد
 
                 // Mapping is scoped to the connection's context Guid.
                 var sendData = await TicketPartMapper.Instance.MapListAsync(e.Connection.Context.Guid,data);
@@ -132,7 +132,7 @@ namespace EntityCache.WebService.Repository.Tickets
                     // batch.
                     var sync = PacketParser.Entities.Sync.GenerateSyncDone(EntityPart.TicketPart, e.PartitionId);
 
-                    await dmg.SendData(sync, Priority.High);
+                    await Cache.SendData(sync, Priority.High);
                 }
             }
             catch (Exception ex)
@@ -192,7 +192,7 @@ namespace EntityCache.WebService.Repository.Tickets
                         if(resopnse == null)
                             continue;
                         // A response for a record no longer in the cache is skipped.
-                        var data = await TicketPartBusiness.GetAsync(dmg.ContextGuid,resopnse.Guid);
+                        var data = await TicketPartBusiness.GetAsync(Cache.ContextGuid,resopnse.Guid);
                         if (data == null)
                             continue;
                         await data.SetSaveResultAsync(resopnse, e.Connection.cancellationToken);

@@ -62,6 +62,7 @@ namespace JallaLio.Entities.Details
         /// auto-property, so writes through the interface never change this value.
         /// </summary>
         public Guid? MasterGuid { get; set; }
+        Guid IPardakhtCheckSh.MasterGuid { get => MasterGuid ?? Guid.Empty; set => MasterGuid = value; }
         public string MetaData { get; set; }
         Guid IHasMasterGuid.MasterGuid { get; set; }
         #endregion

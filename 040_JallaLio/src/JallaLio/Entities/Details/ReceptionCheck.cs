@@ -70,6 +70,7 @@ namespace JallaLio.Entities.Details
 
         #region EnRelated
         public Guid? MasterGuid { get; set; }
+        Guid IReceptionCheck.MasterGuid { get => MasterGuid ?? Guid.Empty; set => MasterGuid = value; }
 
         /// <summary>
         /// Separate storage from the nullable MasterGuid above. Writes through the interface do not

@@ -8,17 +8,11 @@ namespace PacketParser.Entities.Interfaces.Accounting
     public interface ICashierLog : IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     {
         Guid SanadGuid { get; set; }
-        Document SanadType { get; set; }
+        EnLog SanadType { get; set; }
         string Title { get; set; }
         DateTime DateM { get; set; }
         Guid CashierGuid { get; set; }
-        /// <summary>
-        /// Serialized values from before and after the change.
-        /// </summary>
-        string Ser_OLD { get; set; }
-        string Ser_New { get; set; }
         ENAction Action { get; set; }
-        WebEntityLog LogType { get; set; }
         EnSystem System { get; set; }
     }
 }

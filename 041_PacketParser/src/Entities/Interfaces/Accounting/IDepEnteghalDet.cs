@@ -11,7 +11,7 @@ namespace PacketParser.Entities.Interfaces.Accounting
         Guid DptGuidSrc { get; set; }
         Guid DptGuidDst { get; set; }
         short Ordinal { get; set; }
-        double Quantity { get; set; }
+        decimal Quantity { get; set; }
         /// <summary>
         /// Nullable: no unit means the default one.
         /// </summary>
@@ -22,7 +22,7 @@ namespace PacketParser.Entities.Interfaces.Accounting
         /// <summary>
         /// Quantity and price in the second unit.
         /// </summary>
-        double V2Qt { get; set; }
+        decimal V2Qt { get; set; }
         decimal V2Price { get; set; }
     }
 

@@ -8,10 +8,8 @@ namespace PacketParser.Entities.Interfaces.Accounting
     public interface IHesabGroup : IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     {
         string Name { get; set; }
-        string Code { get; set; }
+        int Code { get; set; }
         Guid TypeGuid { get; set; }
-        int Count { get; set; }
-        decimal Sum { get; set; }
     }
 
 }

@@ -21,13 +21,13 @@ namespace PacketParser.Entities.Interfaces.Accounting
         /// Float quantities in and out, while prices are decimal, so quantity times price needs a
         /// conversion.
         /// </summary>
-        float VorodQT { get; set; }
-        float KhorojQT { get; set; }
+        decimal VorodQT { get; set; }
+        decimal KhorojQT { get; set; }
         decimal UnitPrice { get; set; }
         /// <summary>
         /// Remaining quantity after this row; null when not computed.
         /// </summary>
-        float? RemQT { get; set; }
+        decimal? RemQT { get; set; }
         decimal? UnitSood { get; set; }
         decimal? TotalSood { get; set; }
         decimal? RowSood { get; set; }

@@ -11,7 +11,7 @@ namespace PacketParser.Entities.Interfaces.Accounting
         DateTime DateM { get; set; }
         Guid TafsilGuid { get; set; }
         Guid CashierGuid { get; set; }
-        double Score { get; set; }
+        decimal Score { get; set; }
         string Description { get; set; }
         /// <summary>
         /// Hides IHasStatus.Status with LotteryStatus.

@@ -9,7 +9,6 @@ namespace PacketParser.Entities.Interfaces.Accounting
     public interface IProductAttribute : IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     {
         string Name { get; set; }
-        string Value { get; set; }
     }
 
     /// <summary>

@@ -10,9 +10,5 @@ namespace PacketParser.Entities.Interfaces.Global
         byte[] Image { get; set; }
         string BackColor { get; set; }
         EnCardType Type { get; set; }
-        /// <summary>
-        /// Target is text, its meaning set by Type.
-        /// </summary>
-        string Target { get; set; }
     }
 }

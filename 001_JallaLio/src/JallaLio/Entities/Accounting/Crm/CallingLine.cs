@@ -36,6 +36,7 @@ namespace JallaLio.Entities.Accounting.Crm
         /// Null when the line is not assigned to a cashier.
         /// </summary>
         public Guid? CashierGuid { get; set; }
+        Guid ICallingLine.CashierGuid { get => CashierGuid ?? Guid.Empty; set => CashierGuid = value; }
         public bool Status { get; set; }
 
         public string MetaData { get; set; }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using JallaLio.Entities.Metadata;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Accounting.Tolid;
 

@@ -136,12 +136,14 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.Bill
         /// MasterGuid is optional. A placement with a null MasterGuid has no Hall.
         /// </summary>
         public Guid? MasterGuid { get; set; }
+        Guid IPlacement.MasterGuid { get => MasterGuid ?? Guid.Empty; set => MasterGuid = value; }
 
         /// <summary>
         /// GroupGuid does not match the ProductGroup navigation by EF Core naming, which would be
         /// ProductGroupGuid.
         /// </summary>
         public Guid? GroupGuid { get; set; }
+        Guid IPlacement.GroupGuid { get => GroupGuid ?? Guid.Empty; set => GroupGuid = value; }
         public DateTime Modified
         {
             get

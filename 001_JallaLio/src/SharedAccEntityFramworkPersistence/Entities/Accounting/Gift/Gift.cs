@@ -28,6 +28,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.Gift
 
         #region AditionalProperties
         public string Title { get; set; }
+        string IGift.Titel { get => Title; set => Title = value; }
         public string Discription { get; set; }
         public string DetailList { get; set; }
         public EnTypeChose Type { get; set; }

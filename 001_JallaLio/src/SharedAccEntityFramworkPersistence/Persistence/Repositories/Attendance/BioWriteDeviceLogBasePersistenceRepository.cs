@@ -6,6 +6,7 @@ using PacketParser.EventArgs;
 using PacketParser.Filters.Attendance;
 using PacketParser.Mapping;
 using System;
+using SharedAccEntityFramworkPersistence.Entities.Attendance.Biometric;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,4 +1,5 @@
 using System;
+using SharedAccEntityFramworkPersistence.Entities.Attendance.Biometric;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

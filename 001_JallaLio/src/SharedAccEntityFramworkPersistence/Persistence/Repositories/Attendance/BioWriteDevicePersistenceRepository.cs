@@ -7,6 +7,7 @@ using EntityCache.Core.Repository.Attendance;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;
+using SharedAccEntityFramworkPersistence.Entities.Attendance.Biometric;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;

@@ -103,7 +103,7 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
             bool transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(BankChequeBusiness) + "/" + nameof(SaveAsync), 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(BankChequeBusiness) + "/" + nameof(SaveAsync), 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

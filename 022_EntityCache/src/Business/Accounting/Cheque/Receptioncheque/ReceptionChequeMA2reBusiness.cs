@@ -72,7 +72,7 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
             {
                 // Only one save of this type runs at a time; the guard is given a 60000 ms limit
                 // and the caller's token.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(ReceptionChequeMA2reBusiness) + "/" + nameof(SaveAsync), 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, nameof(ReceptionChequeMA2reBusiness) + "/" + nameof(SaveAsync), 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

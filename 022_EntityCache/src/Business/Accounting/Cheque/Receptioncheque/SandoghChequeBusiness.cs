@@ -89,7 +89,7 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
             try
             {
                 // The guard label is a literal string, so renaming the class does not change it.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "SandoghCHequeBusiness" + "/" + nameof(SaveAsync), 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "SandoghCHequeBusiness" + "/" + nameof(SaveAsync), 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested)
                     {

@@ -17,7 +17,7 @@ namespace EntityCache.Business.Accounting.Khazane.Pardakht
     /// برای جابه جایی چک پرداختی از صندوق به حساب جاری طرف حساب بدهکار
     /// </summary>
 
-    public class PardakhtChequeEntezamiBusiness : IPardakhtChequeEntezami
+    public class PardakhtChequeEntezamiBusiness : IPardakhtChequeEntezami, PacketParser.Entities.Interfaces.IHasContext
 
     {
         #region Properties
@@ -143,7 +143,7 @@ namespace EntityCache.Business.Accounting.Khazane.Pardakht
                     if (SanadNo <= 0) SanadNo = await SanadBusiness.NextIdAsync(ContextGuid, token, tranName);
                     var sanad = await GenerateSanadAsync(system, token, tranName);
                     var detCover = await GetSanadCoverListAsync(system, token, tranName);
-                    ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, true, tranName, detCover, new Tuple<Document, Guid>(Document.Cheque, ChequeGuid)));
+                    ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, tranName, detCover, true, new[] { new Tuple<Document, Guid>(Document.Cheque, ChequeGuid) }));
                 }
 
 

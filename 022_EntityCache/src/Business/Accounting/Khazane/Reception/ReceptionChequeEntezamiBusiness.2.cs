@@ -17,7 +17,7 @@ namespace EntityCache.Business.Accounting.Khazane.Reception;
 /// Ties a received cheque to the pair of ledger accounts it is posted between. When saved under the
 /// accounting system, it also produces the matching voucher and its cover rows.
 /// </summary>
-public class ReceptionChequeEntezamiBusiness : IReceptionChequeEntezami
+public class ReceptionChequeEntezamiBusiness : IReceptionChequeEntezami, PacketParser.Entities.Interfaces.IHasContext
 {
     private ReceptionCheckBusiness _cheque;
 
@@ -108,8 +108,8 @@ public class ReceptionChequeEntezamiBusiness : IReceptionChequeEntezami
                 var sanadCover = await GetSanadCoverListAsync(system, token, tranName);
                 // The voucher is saved before the cheque so that the cheque stores a voucher
                 // number that already exists in the same transaction.
-                ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, true, tranName, sanadCover,
-                    new Tuple<Document, Guid>(Document.ChequeDrafts, ChequeGuid)));
+                ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, tranName, sanadCover, true,
+                    new[] { new Tuple<Document, Guid>(Document.ChequeDrafts, ChequeGuid) }));
             }
 
             // Returning here still runs the finally block. That settles an owned transaction with
@@ -137,7 +137,7 @@ public class ReceptionChequeEntezamiBusiness : IReceptionChequeEntezami
             // transaction it began.
             if (autoTran && transactionHasBeenCreated)
                 ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName,
-                    hasError: ret.HasError));
+                    isRollBack: ret.HasError));
         }
 
         return ret;

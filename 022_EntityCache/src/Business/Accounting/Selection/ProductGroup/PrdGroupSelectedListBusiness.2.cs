@@ -195,7 +195,7 @@ namespace EntityCache.Business.Accounting.Selection.ProductGroup
             var transactionHasBeenCreated = false;
             try
             {
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "PrdGroupSelectedListBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "PrdGroupSelectedListBusiness/SaveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                     if (autoTran)
@@ -272,7 +272,7 @@ namespace EntityCache.Business.Accounting.Selection.ProductGroup
                 // new CancellationToken() is equivalent to CancellationToken.None and is never
                 // cancelled.
                 var token=new CancellationToken();
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "PrdGroupSelectedListBusiness/RemoveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "PrdGroupSelectedListBusiness/RemoveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                     if (autoTran)

@@ -14,7 +14,7 @@ using Serilog;
 
 namespace EntityCache.Business.Accounting.Selection.ProductGroup
 {
-    public class PrdGroupSelectedListBusiness : IPrdGroupSelected
+    public class PrdGroupSelectedListBusiness : IPrdGroupSelected, IHasContext
     {
         #region private property
         /// <summary>

@@ -10,7 +10,7 @@ namespace EntityCache.Business.Accounting.Tolid.Base
     /// Base for a production cost row, posted against a Moein account and optionally a Tafsil
     /// account.
     /// </summary>
-    public abstract class BaseHazineBusiness : Serializable<BaseHazineBusiness>, IHasContext, IHasJustGuid
+    public abstract class BaseHazineBusiness : Serializable<BaseHazineBusiness>, IHasContext, IHasJustGuid, IBaseHazineBusiness
     {
         /// <summary>
         /// Each new cost row gets its own guid and is active by default.

@@ -204,7 +204,7 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
             {
                 // Waits on the shared semaphore, up to 60000 ms, before anything touches the
                 // database.
-                using (var dis = await Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "TolidSummaryBusiness/SaveAsync", 60000, token))
+                using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "TolidSummaryBusiness/SaveAsync", 60000, token))
                 {
                     if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
 

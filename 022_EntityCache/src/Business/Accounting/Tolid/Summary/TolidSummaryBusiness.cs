@@ -20,7 +20,7 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
     /// One summary holds one line per product. Saving builds a fresh production record for each
     /// line and then removes the record that line pointed to before.
     /// </summary>
-    public class TolidSummaryBusiness : ITolidSummary
+    public class TolidSummaryBusiness : ITolidSummary, PacketParser.Entities.Interfaces.IHasContext
     {
         /// <summary>
         /// This is static, so it is shared by every instance and every context. Only one SaveAsync

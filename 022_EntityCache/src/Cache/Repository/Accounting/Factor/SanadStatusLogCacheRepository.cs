@@ -4,6 +4,7 @@ using EntityCache.Mapping.BusinessMappers.Accounting.Factor;
 using PacketParser.Caching;
 using PacketParser.Mapping;
 using System;
+using EntityCache.Core.Repository.Accounting.Factor;
 
 namespace EntityCache.Cache.Repository.Accounting.Factor
 {

@@ -3,6 +3,7 @@ using EntityCache.Mapping.BusinessMappers.Accounting.Gift;
 using PacketParser.Caching;
 using Serilog;
 using System;
+using EntityCache.Core.Repository.Accounting.Gift;
 
 namespace EntityCache.Cache.Repository.Accounting.Gift
 {

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using PacketParser.Filters.Global;
 
 namespace EntityCache.Cache.Repository.Accounting.PhoneBook
 {

@@ -4,6 +4,7 @@ using EntityCache.Mapping.BusinessMappers.Accounting.Selection.ProductGroup;
 using PacketParser.Caching;
 using System;
 using System.Collections.Concurrent;
+using EntityCache.Core.Repository.Accounting.Selection.ProductGroup;
 
 namespace EntityCache.Cache.Repository.Accounting.Selection
 {

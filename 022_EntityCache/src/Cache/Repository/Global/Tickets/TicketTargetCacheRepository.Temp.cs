@@ -37,7 +37,7 @@ namespace EntityCache.Cache.Repository.Global.Tickets
             : base(dbRepository, CachingTime, cachingEnable)
         {
             _dbRepository = dbRepository;
-            TimingCache = new TimingCache<Guid, TicketTargetBusiness>(contextGuid: ContextGuid, mapper: Mapper, cachingTime: CachingTime);
+            TimingCache = new TimingCache<Guid, TicketTargetBusiness>(ContextGuid, Mapper, CachingTime);
         }
 
         /// <summary>

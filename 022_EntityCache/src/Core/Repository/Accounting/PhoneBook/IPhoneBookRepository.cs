@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using PacketParser.Filters.Global;
 
 namespace EntityCache.Core.Repository.Accounting.PhoneBook
 {

@@ -173,17 +173,17 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Aghsat
         /// </summary>
         public Task<List<AghsatM_GroupBusiness>> MapListAsync(string contextGuid, IEnumerable<AghsatM_GroupBusiness> source, List<AghsatM_GroupBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxMapCount: 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
         }
 
         public Task<List<AghsatM_GroupBusiness>> MapListAsync(string contextGuid, IEnumerable<PacketParser.Entities.WebAghsatMGroup> source, List<AghsatM_GroupBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxMapCount: 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
         }
 
         public Task<List<PacketParser.Entities.WebAghsatMGroup>> MapListAsync(string contextGuid, IEnumerable<AghsatM_GroupBusiness> source, List<PacketParser.Entities.WebAghsatMGroup> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxMapCount: 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
         }
 
         #endregion

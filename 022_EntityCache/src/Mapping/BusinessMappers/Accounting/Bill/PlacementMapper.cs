@@ -40,7 +40,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Bill
                 destination.MasterGuid = source.MasterGuid;
                 // The number is read and written through its accessors, not as a plain field, and
                 // the await makes this mapping wait for that read to complete.
-                destination.SetNumber(await source.GetNumberAsync());
+                destination.SetNumber(await source.GetNumberAsync(EnSystem.Accounting, token, tranName));
                 destination.GroupGuid = source.GroupGuid;
                 destination.ItemCount = source.ItemCount;
                 destination.Price = source.Price;

@@ -95,7 +95,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.DepotReceipt
                 destination.Description = source.Description;
                 destination.Status = source.Status;
 
-                await destination.SetProductGuidAsync(EnSystem.Inventory, source.ProductGuid, true, tranName, token);
+                await destination.SetProductGuidAsync(source.ProductGuid, EnSystem.Inventory, true, token, tranName);
                 await destination.SetDepotGuidAsync(source.DepotGuid, token);
 
                 await destination.SetVGuidAsync(EnSystem.Inventory, source.V2Guid, token, tranName);

@@ -107,7 +107,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.DepotReceipt
                 // place.
                 if (source.TafsilGuid != null && source.TafsilGuid != Guid.Empty)
                 {
-                    await destination.SetTafsilGuid(source.TafsilGuid.Value, EnSystem.Client, true, token, tranName);
+                    await destination.SetTafsilGuid(source.TafsilGuid.Value, EnSystem.Client, token, tranName);
                 }
 
                 destination.Description = source.Description;

@@ -59,12 +59,12 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Note
                 destination.Title = source.Title;
                 destination.Text = source.Text;
                 destination.DateM = source.DateM;
-                destination.DateSarResidM = source.DateSarResidM;
+                destination.DateSarResidM = source.DateSarResidM ?? default;
                 destination.Pirority = source.Pirority;
                 destination.Status = source.Status;
                 destination.CashierGuid = source.CashierGuid;
                 destination.GroupGuid = source.GroupGuid;
-                destination.EntityGuid = source.EntityGuid;
+                destination.EntityGuid = source.EntityGuid ?? Guid.Empty;
                 // The business EntityType travels as AsType on the web object.
                 destination.AsType = source.EntityType;
                 destination.PirorityName = source.PirorityName;
@@ -268,19 +268,19 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Note
         public Task<List<WebNote>> MapListAsync(string contextGuid, IEnumerable<NoteBusiness> source,
             List<WebNote> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxMapCount: 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
         }
 
         public Task<List<NoteBusiness>> MapListAsync(string contextGuid, IEnumerable<NoteBusiness> source,
             List<NoteBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxMapCount: 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
         }
 
         public Task<List<NoteBusiness>> MapListAsync(string contextGuid, IEnumerable<WebNote> source,
             List<NoteBusiness> destination = null, string tranName = "", CancellationToken token = default)
         {
-            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxMapCount: 20);
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
         }
 
         #endregion

@@ -56,7 +56,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.PhoneBook
                         // contact as its parent, because the number mapper's overload rejects a
                         // null destination.
                         PhoneBookNumbersBusiness phoneBookNumbersBusiness = await PhoneBookNumberMapper.Instance.MapAsync(contextGuid, item
-                        , await PhoneBookNumbersBusiness.GetFactoryAsync(contextGuid, destination, cancellationToken:token).ConfigureAwait(false),
+                        , await PhoneBookNumbersBusiness.GetFactoryAsync(contextGuid, destination, token:token).ConfigureAwait(false),
                         tranName,token).ConfigureAwait(false);
                         // Numbers are mapped and added one at a time in source order, so their
                         // order in the destination follows the source.
@@ -105,7 +105,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.PhoneBook
 
                 destination.Name = source.Name;
                 destination.Family=source.Family;
-                destination.TitleGuid=source.TitleGuid;
+                destination.TitleGuid=source.TitleGuid ?? Guid.Empty;
 
                 if (source.NumbersList?.Any() == true)
                 {

@@ -59,8 +59,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                 // Product is set through the async setter for the accounting system rather than by
                 // plain assignment, so it can do whatever product lookup the setter needs.
                 await destination.SetProductGuidAsync(
-                    productGuid: source.GetProductGuid(),
-                    enSys: PacketParser.Entities.EnSystem.Hesabdari,
+                    value: source.GetProductGuid(),
+                    system: PacketParser.Entities.EnSystem.Hesabdari,
                     token: token, tranName: tranName);
                 // Depot, quantity, V2Guid and price are plain assignments on this type, unlike the
                 // awaited setters used when the target is an order line.
@@ -127,28 +127,27 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                 destination.Modified = source.Modified;
                 destination.ContextGuid = contextGuid;
                 destination.Status = source.Status;
-                // notify: true lets the product change raise the line's change notifications.
                 await destination.SetProductGuidAsync(
-                    enSys: PacketParser.Entities.EnSystem.Hesabdari,
-                    productGuid: source.GetProductGuid(),
-                    notify: true, tranName: tranName, token: token);
+                    system: PacketParser.Entities.EnSystem.Hesabdari,
+                    value: source.GetProductGuid(),
+                    tranName: tranName, token: token);
                 // The depot setter receives default rather than token, so this step cannot be
                 // cancelled.
                 await destination.SetDepotGuidAsync(
-                    depotGuid: source.DepotGuid, token: default);
+                    value: source.DepotGuid, token: default);
                 destination.Description = source.Description;
                 // Quantity, V and price are set in this order after product and depot, through
                 // setters rather than fields, so each runs its own logic against a line that
                 // already has its product.
                 await destination.SetQuantityAsync(
-                    enSys: PacketParser.Entities.EnSystem.Hesabdari,
+                    system: PacketParser.Entities.EnSystem.Hesabdari,
                     quantity: source.Quantity, token: token, tranName: tranName);
                 await destination.SetVGuidAsync(
-                    enSys: PacketParser.Entities.EnSystem.Hesabdari,
-                    vGuid: source.V2Guid, token: token, tranName: tranName);
+                    system: PacketParser.Entities.EnSystem.Hesabdari,
+                    value: source.V2Guid, token: token, tranName: tranName);
                 await destination.SetPriceAsync(
-                    enSys: PacketParser.Entities.EnSystem.Hesabdari,
-                    price: source.Price, token: token, tranName: tranName);
+                    system: PacketParser.Entities.EnSystem.Hesabdari,
+                    value: source.Price, token: token, tranName: tranName);
             }
             catch (Exception ex)
             {
@@ -253,21 +252,21 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
                 await destination.SetProductGuidAsync(
-                    enSys: PacketParser.Entities.EnSystem.Hesabdari,
-                    productGuid: source.GetProductGuid(),
-                    notify: true, tranName: tranName, token: token);
+                    system: PacketParser.Entities.EnSystem.Hesabdari,
+                    value: source.GetProductGuid(),
+                    tranName: tranName, token: token);
                 await destination.SetDepotGuidAsync(
-                    depotGuid: source.DepotGuid, token: default);
+                    value: source.DepotGuid, token: default);
                 destination.Description = source.Description;
                 await destination.SetQuantityAsync(
-                    enSys: PacketParser.Entities.EnSystem.Hesabdari,
+                    system: PacketParser.Entities.EnSystem.Hesabdari,
                     quantity: source.Quantity, token: token, tranName: tranName);
                 await destination.SetVGuidAsync(
-                    enSys: PacketParser.Entities.EnSystem.Hesabdari,
-                    vGuid: source.V2Guid, token: token, tranName: tranName);
+                    system: PacketParser.Entities.EnSystem.Hesabdari,
+                    value: source.V2Guid, token: token, tranName: tranName);
                 await destination.SetPriceAsync(
-                    enSys: PacketParser.Entities.EnSystem.Hesabdari,
-                    price: source.Price, token: token, tranName: tranName);
+                    system: PacketParser.Entities.EnSystem.Hesabdari,
+                    value: source.Price, token: token, tranName: tranName);
                 // Formula guid and index are carried over only when the source is a standalone
                 // output record; the formula-export overload has none to copy.
                 destination.TolidFormulaGuid = source.TolidFormulaGuid;

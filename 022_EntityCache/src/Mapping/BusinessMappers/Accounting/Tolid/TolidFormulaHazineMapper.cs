@@ -39,8 +39,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
 
                 // Only these five values are carried over from the source; any other field of the
                 // destination keeps its prior value.
-                destination.Moein = source.Moein;
-                destination.Tafsil = source.Tafsil;
+                destination.MoeinGuid = source.MoeinGuid;
+                destination.TafsilGuid = source.TafsilGuid;
                 destination.Price = source.Price;
                 destination.Description = source.Description;
                 destination.Type = source.Type;

@@ -60,14 +60,14 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                     // formula that already holds materials, costs or outputs keeps the old entries
                     // next to the new ones.
                     await destination.AddMavadListAsync(PacketParser.Entities.EnSystem.Hesabdari,
-                        oInvVaznTol.ListKala, notify: true, tranName: tranName, token: token);
+                        oInvVaznTol.ListKala, tranName: tranName, token: token);
                 }
                 // Costs come from a plain property; a null or empty list adds nothing.
                 var oHazineList = source.HazineList;
                 if (oHazineList != null && oHazineList.Any())
                 {
-                    // Unlike the material and output adds, this call passes no notify flag,
-                    // transaction name or token.
+                    // Unlike the material and output adds, this call passes no transaction name
+                    // or token.
                     await destination.AddHazineListAsync(oHazineList,
                         PacketParser.Entities.EnSystem.Hesabdari);
                 }
@@ -78,7 +78,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                     oExportTol.ListKala.Any())
                 {
                     await destination.AddExportListAsync(PacketParser.Entities.EnSystem.Hesabdari,
-                        oExportTol.ListKala, notify: true, tranName: tranName, token: token);
+                        oExportTol.ListKala, tranName: tranName, token: token);
                 }
 
                 #endregion

@@ -73,7 +73,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
 
                         var after = await fromsource.MapAsync(contextGuid, item, toDestination, tranName);
 
-                        await destination.AddMavadListAsync(EnSystem.Depot, new() { after },
+                        await destination.AddMavadListAsync(EnSystem.Depot, new List<OrderDetailBusiness> { after },
                             tranName: tranName);
                     }
                 }

@@ -114,7 +114,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                 destination.Status = source.Status;
                 // Quantity, VGuid and price are set through awaited Accounting setters on the
                 // order line, so their order follows the product setter that precedes them.
-                await destination.SetProductGuidAsync(EnSystem.Accounting, source.GetProductGuid(), true, tranName, token);
+                await destination.SetProductGuidAsync(source.GetProductGuid(), EnSystem.Accounting, true, token, tranName);
                 await destination.SetDepotGuidAsync(source.GetDepotGuid());
                 destination.Description = source.Description;
                 await destination.SetQuantityAsync(EnSystem.Accounting, source.Quantity,token,tranName);
@@ -210,7 +210,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Tolid
                 destination.Modified = source.Modified;
                 destination.ContextGuid=contextGuid;
                 destination.Status = source.Status;
-                await destination.SetProductGuidAsync(EnSystem.Accounting, source.GetProductGuid(), true, tranName, token);
+                await destination.SetProductGuidAsync(source.GetProductGuid(), EnSystem.Accounting, true, token, tranName);
                 await destination.SetDepotGuidAsync(source.GetDepotGuid());
                 destination.Description = source.Description;
                 await destination.SetQuantityAsync(EnSystem.Accounting, source.Quantity,token,tranName);

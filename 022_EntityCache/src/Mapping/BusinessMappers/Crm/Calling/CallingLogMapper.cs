@@ -3,7 +3,6 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using static PacketParser.Utilities;
-using PacketParser.Utilities.DsConvertor;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -110,7 +109,7 @@ namespace EntityCache.Mapping.BusinessMappers.Crm.Calling
                 var callingLogDetailList = await EntityCache.Business.Crm.Calling.CallingLogDetailBusiness.GetAllAsync(contextGuid,
                     new PacketParser.Filters.Crm.CallingLogDetailFilter()
                     {
-                        LinkedId = source.Uuid,
+                        linkedId = source.Uuid,
                     },
                     token,
                     tranName

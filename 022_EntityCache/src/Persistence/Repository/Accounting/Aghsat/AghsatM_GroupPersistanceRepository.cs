@@ -6,7 +6,6 @@ using Nito.AsyncEx;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using static PacketParser.Utilities;
-using PacketParser.Utilities.Item;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -7,7 +7,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Mapping;
 using static PacketParser.Utilities;
-using PacketParser.Utilities.Item;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,3 +1,4 @@
+using System.Threading;
 using EntityCache.Business.Accounting.Cheque;
 using EntityCache.Core.Repository.Accounting.Cheque;
 using EntityCache.Entities.Accounting.Cheque;
@@ -246,5 +247,11 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque
             }
         }
         #endregion
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<List<ChequeBookBusiness>> GetAllAsync(Guid? bankGuid, CancellationToken token, string tranName = null) => GetAllAsync(bankGuid, tranName);
+        public Task<ChequeBookBusiness> GetAsync(string serialNumber, Guid bankGuid, CancellationToken token, string tranName = null) => GetAsync(serialNumber, bankGuid, tranName);
+        public Task<string> NextSerialAsync(Guid BankGuid, CancellationToken token, string tranName = null) => NextSerialAsync(BankGuid, tranName);
+
     }
 }

@@ -368,6 +368,11 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             }
         }
         #endregion Functions
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<ReceptionCheckBusiness> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
+        public Task<string> NextPoshtNomreAsync(int checkCount, CancellationToken token, string tranName = null) => NextPoshtNomreAsync(checkCount, tranName);
+
     }
 
     #endregion IBanks

@@ -5,11 +5,9 @@ namespace PacketParser.Entities.Interfaces.Accounting.Crm
   /// <summary>
   /// One call in a call log. Pick-up and hang-up times stay null until they happen.
   /// </summary>
-  public interface ICallingLogDetail : IHasMasterGuid
+  public interface ICallingLogDetail
   {
-    Guid MasterGuid { get; set; }
     Guid? CashierGuid { get; set; }
-    Guid? TicketGuid { get; set; }
     DateTime? PickUpDateM { get; set; }
     DateTime? HangUpDateM { get; set; }
     DateTime DateInsert { get; set; }

@@ -6,6 +6,7 @@ using PacketParser.Caching;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Entity = EntityCache.Business.Accounting.Cheque.Receptioncheque.BankChequeBusiness;
+using EntityCache.Core.Repository.Accounting.Cheque.Receptioncheque;
 
 namespace Cache.Repository.Accounting.Cheque.Receptioncheque
 {

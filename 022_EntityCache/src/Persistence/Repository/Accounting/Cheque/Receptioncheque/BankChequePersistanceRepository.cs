@@ -6,6 +6,7 @@ using SQLite;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using EntityCache.Core.Repository.Accounting.Cheque.Receptioncheque;
 
 namespace EntityCache.Persistence.Repository.Accounting.Cheque.Receptioncheque
 {

@@ -5,6 +5,7 @@ using EntityCache.Entities.Accounting.Cheque.Receptioncheque;
 using EntityCache.Business.Accounting.Cheque.Receptioncheque;
 using PacketParser.Entities;
 using PacketParser.Mapping;
+using EntityCache.Core.Repository.Accounting.Cheque.Receptioncheque;
 
 namespace EntityCache.Persistence.Repository.Accounting.Cheque.Receptioncheque
 {

@@ -1,0 +1,40 @@
+using PacketParser;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using PacketParser.Entities.Interfaces.Accounting;
+using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace EntityCache.Business.Accounting
+{
+    /// <summary>
+    /// A lottery score given to a detail account for an order, valid until its expiry date.
+    /// </summary>
+    public class LotteryScoreBusiness : Serializable<LotteryScoreBusiness>, ILotteryScore, IHasGuid, IHasContext
+    {
+        public LotteryScoreBusiness(string contextGuid)
+        {
+            ContextGuid = contextGuid;
+        }
+
+        #region Properties
+        public string ContextGuid { get; set; }
+        public Guid OrderGuid { get; set; }
+        public DateTime DateM { get; set; }
+        public Guid TafsilGuid { get; set; }
+        public Guid CashierGuid { get; set; }
+        public decimal Score { get; set; }
+        public string Description { get; set; }
+        public LotteryStatus Status { get; set; }
+        bool IHasStatus.Status => Status != LotteryStatus.Deleted;
+        public DateTime ExpirationDate { get; set; }
+        public Guid Guid { get; set; } = Guid.NewGuid();
+        public DateTime Modified { get; set; }
+        #endregion
+    }
+}

@@ -1,0 +1,17 @@
+using static PacketParser.PersianNameAttribute;
+
+namespace EntityCache.Business.Accounting.Tolid.Base
+{
+    /// <summary>
+    /// Kind of a production cost row: a cost the user enters, or the balancing row that makes the
+    /// products' value equal materials plus costs.
+    /// </summary>
+    public enum HazineType : short
+    {
+        [PersianName("سایر")]
+        Other = 0,
+
+        [PersianName("موازنه")]
+        Balance = 1,
+    }
+}

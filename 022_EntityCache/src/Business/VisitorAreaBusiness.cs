@@ -1,0 +1,85 @@
+using EntityCache.Core.Repository;
+using PacketParser;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+using PacketParser.EventArgs;
+using Serilog;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace EntityCache.Business
+{
+    /// <summary>
+    /// An area of the visitors' (marketers') tree: a level, a code within its parent and the full code.
+    /// </summary>
+    public class VisitorAreaBusiness : Serializable<VisitorAreaBusiness>, IVisitorArea, IHasGuid, IHasContext
+    {
+        public VisitorAreaBusiness(string contextGuid)
+        {
+            ContextGuid = contextGuid;
+        }
+
+        #region Properties
+        public string ContextGuid { get; set; }
+        public short Level { get; set; }
+        public string Name { get; set; }
+        public Guid? ParentGuid { get; set; }
+        public string Description { get; set; }
+        public long Code { get; set; }
+        public long FullCode { get; set; }
+        public Guid Guid { get; set; } = Guid.NewGuid();
+        public DateTime Modified { get; set; }
+        public bool Status { get; set; } = true;
+        public ServerStatusForClient ServerStatus { get; set; }
+        public string HostRefrenced { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        #endregion
+
+        private static IVistorAreaRepository Repository(string contextGuid)
+            => ClsCache.GetCache(contextGuid).CacheRepository.VistorArea;
+
+        public static Task<VisitorAreaBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+            => guid == Guid.Empty ? Task.FromResult((VisitorAreaBusiness)null) : Repository(contextGuid).GetAsync(guid, token, tranName);
+
+        /// <summary>
+        /// Stores the server's answer to the save of this area (its delivery and server state).
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token = default, short tryCount = 10, string tranName = "")
+        {
+            if (IsDisposed)
+                return null;
+            bool autoTran = string.IsNullOrEmpty(tranName);
+            if (autoTran)
+                tranName = Guid.NewGuid().ToString();
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                if (autoTran)
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                ret.AddReturnedValue(await Repository(ContextGuid).SetSaveResult(item, token, tryCount, tranName));
+            }
+            catch (OperationCanceledException ex)
+            {
+                ret.AddReturnedValue(ex);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (autoTran)
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
+            }
+            return ret;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EntityCache.Business.Global;
+using EntityCache.Core;
+using PacketParser.BusinessLayer;
+
+namespace EntityCache.Core.Repository.Global
+{
+    public interface IMenuItemRepository : IPersistenceMasterRepository<MenuItemBusiness>
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// A file published for download (name, URL, version, CRC), as the server lists it.
+    /// </summary>
+    public class WebFileManagement : Serializable<WebFileManagement>
+    {
+        public long CRC { get; set; }
+        public DateTime DateM { get; set; }
+        public string Description { get; set; }
+        public string FileName { get; set; }
+        public string FullURL { get; set; }
+        public string PageURL { get; set; }
+        public int PartID { get; set; }
+        public string Title { get; set; }
+        public int Version { get; set; }
+        public string VersionTXT { get; set; }
+    }
+}
