@@ -550,6 +550,12 @@ namespace PacketParser
                     case PacketType.IntroductionMethod:
                         await context.WebIntroductionMethod.DataReceived(packet, ConnectionUniqueId, connection);
                         break;
+                    case PacketType.Note:
+                        await context.Note.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
+                    case PacketType.Serials:
+                        await context.WebPrdSerial.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
                     case PacketType.LkInfo:
                         await context.WebLkInfo.DataReceived(packet, ConnectionUniqueId, connection);
                         break;
@@ -985,6 +991,10 @@ namespace PacketParser
                         return new WebHall().GetPacketActionEnumName(action);
                     case PacketType.IntroductionMethod:
                         return new WebIntroductionMethod().GetPacketActionEnumName(action);
+                    case PacketType.Note:
+                        return new WebNote().GetPacketActionEnumName(action);
+                    case PacketType.Serials:
+                        return new WebPrdSerial().GetPacketActionEnumName(action);
                     case PacketType.LkInfo:
                         return new Entities.Department.WebLkInfo().GetPacketActionEnumName(action);
                     case PacketType.Placement:
@@ -1155,6 +1165,10 @@ namespace PacketParser
                         return new WebHall().GetPacketActionName(action);
                     case PacketType.IntroductionMethod:
                         return new WebIntroductionMethod().GetPacketActionName(action);
+                    case PacketType.Note:
+                        return new WebNote().GetPacketActionName(action);
+                    case PacketType.Serials:
+                        return new WebPrdSerial().GetPacketActionName(action);
                     case PacketType.LkInfo:
                         return new Entities.Department.WebLkInfo().GetPacketActionName(action);
                     case PacketType.Placement:

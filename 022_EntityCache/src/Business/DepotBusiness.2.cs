@@ -95,7 +95,7 @@ namespace EntityCache.Business
                      // A depot being deactivated must hold no stock. Any relation with a non-zero
                      // Amount blocks the save.
                      var otherAnbarRel = await PrdAnbarRelationBusiness.GetAllAsync
-                        (this.ContextGuid , system, depotGuid: this.Guid, token: token,tranName:"");
+                        (this.ContextGuid , system, null, dptGuid: this.Guid, token: token,tranName:"");
 
                     if (otherAnbarRel != null && otherAnbarRel.Any(p =>p.Amount != 0))
                     {

@@ -54,6 +54,8 @@ namespace EntityCache.Business
         #endregion
 
         public void SetFullPath(string fullPath) => FullPath = fullPath;
+        /// <summary>Drops the file's content; the record itself stays.</summary>
+        public void ClearFile() => FileContent = null;
 
         /// <summary>
         /// Where the file lies on this machine: the stored path, or else the cache's image folder

@@ -139,13 +139,13 @@ namespace EntityCache.Business
         private static IGardeshTafsilRepository Repository(string contextGuid)
             => ClsCache.GetCache(contextGuid).CacheRepository.GardeshTafsil;
 
-        /// <summary>
-        /// The movements of the filter in the given system, newest row first. A failure comes back
-        /// as an error on the result.
-        /// </summary>
         public static Task<ReturnedSaveFuncInfoWithValue<List<GardeshTafsilBusiness>>> GetAllAsync(string ContextGuid, GardeshTafsiliFilter filters, EnSystem enSystem, CancellationToken cancellationToken)
             => GetAllAsync(ContextGuid, filters, enSystem, "", cancellationToken);
 
+        /// <summary>
+        /// The movements of the filter in the given system, newest row first, each with its
+        /// product loaded. A failure comes back as an error on the result.
+        /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<List<GardeshTafsilBusiness>>> GetAllAsync(string contextGuid, GardeshTafsiliFilter filter, EnSystem enSystem, string tranName = "", CancellationToken token = default)
         {
             var ret = new ReturnedSaveFuncInfoWithValue<List<GardeshTafsilBusiness>>();

@@ -17,7 +17,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs.Sanad;
 using PacketParser.Settings.Accounting;
 using static PacketParser.Utilities;
-using PacketParser.Utilities.Builders;
 
 using Serilog;
 

@@ -336,6 +336,27 @@ namespace EntityCache.Business
         /// <summary>بخشی از مالیات ردیف که کسرشدنی نیست و به بهای تمام شده کالا افزوده می شود</summary>
         public decimal TaxImpactonCost { get; set; }
 
+        /// <summary>
+        /// بهای تمام شده مقدار این ردیف به آخرین بهای واحد کالا در انبار ردیف: بهای واحد مانده (RemUnitPrice)
+        /// آخرین ردیف کاردکس کالا تا تاریخ فاکتور ضرب در مقدار ردیف. سند بهای کالای فروش رفته (دائمی) این مبلغ
+        /// را برای ردیف می نویسد؛ کالای بی کاردکس بهای صفر دارد.
+        /// </summary>
+        public async Task<decimal> GetUnitLastCostAsync(CancellationToken token = default, string tranName = "")
+        {
+            if (_productGuid == Guid.Empty)
+                return decimal.Zero;
+            var filter = new PacketParser.Filters.KardexFilter
+            {
+                PrdGuid = _productGuid,
+                DepotGuid = _depotGuid == Guid.Empty ? (Guid?)null : _depotGuid,
+                Date2 = MasterOrder?.GetDate(),
+            };
+            var rows = (await KardexBusiness.GetAllAsync(ContextGuid, filter, token, tranName))?.value;
+            var last = rows?.Where(q => q.DetailGuid != Guid && q.RemUnitPrice.HasValue)
+                .OrderBy(q => q.DateM).ThenBy(q => q.Ordinal).LastOrDefault();
+            return Math.Round((last?.RemUnitPrice ?? decimal.Zero) * Quantity, 0);
+        }
+
         /// <summary>بهای تمام شده ردیف که سند بهای کالای فروش رفته (دائمی) برای آن نوشته می شود</summary>
         public decimal TotalCostPrice { get; set; }
 

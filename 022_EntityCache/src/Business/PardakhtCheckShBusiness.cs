@@ -31,10 +31,12 @@ namespace EntityCache.Business
         /// <summary>
         /// Name of the bank account the cheque is drawn on, read from its detail account.
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
         public string BankName => BankInfo?.Name ?? "";
         /// <summary>
         /// The detail account of the bank the cheque is drawn on (null when none is set).
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
         public TafsilBusiness BankInfo => BankTafsilGuid == Guid.Empty ? null : TafsilBusiness.Get(ContextGuid, BankTafsilGuid);
         public Guid CreditMoeinGuid { get; set; }
         public Guid? CreditTafsilGuid { get; set; }

@@ -2,6 +2,7 @@ using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Selection;
 using EntityCache.Business.Products;
 
+using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
@@ -248,6 +249,54 @@ namespace EntityCache.Business
                 prd.Slug = string.Join("-", prd.Name.Trim().ToLowerInvariant()
                     .Split(new[] { ' ', '\t', '/', '\\', '?', '#', '&' }, StringSplitOptions.RemoveEmptyEntries));
             return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// بررسی کالا پیش از ذخیره: نام و واحد لازم اند، قیمت ها منفی نیستند و کد کالا (IdProduct) میان
+        /// کالاها تکراری نیست. با autoFixValidationErrorsCount بزرگتر از صفر، کد خالی یا تکراری با کد بعدی
+        /// گروه جایگزین می شود. فهرست های همراه (مشخصات فنی، انبارها، فایل ها) باید از آن همین کالا باشند.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, CancellationToken token = default,
+            int autoFixValidationErrorsCount = 0,
+            Dictionary<Guid, List<PrdTechnicalBusiness>> prdTechnicalList = null,
+            Dictionary<Guid, List<PrdAnbarRelationBusiness>> prdAnbarRalationList = null,
+            Dictionary<Guid, List<FileInfoBusiness>> fileInfo = null, string tranName = "")
+        {
+            var res = new ReturnedSaveFuncInfo();
+            try
+            {
+                if (string.IsNullOrWhiteSpace(Name))
+                    res.AddError(system, "نام کالا وارد نشده است", nameof(Name));
+                if (GuidVahed == Guid.Empty)
+                    res.AddError(system, "واحد کالا انتخاب نشده است", nameof(GuidVahed));
+                if (new[] { Sell1, Sell2, Sell3, Sell4, Sell5, Sell6, Sell7, Sell8, Buy1, Buy2, Buy3 }.Any(p => p < 0))
+                    res.AddError(system, "قیمت کالا نمی تواند منفی باشد");
+
+                var duplicate = !string.IsNullOrWhiteSpace(IdProduct)
+                    ? await ClsCache.GetCache(ContextGuid).CacheRepository.IProduct.GetByIdProductAsync(IdProduct, token, tranName)
+                    : null;
+                var codeIsInvalid = string.IsNullOrWhiteSpace(IdProduct) || (duplicate != null && duplicate.Guid != Guid);
+                if (codeIsInvalid && autoFixValidationErrorsCount > 0 && (FirstGroupGuid ?? GuidGroup) != Guid.Empty)
+                {
+                    Code = await GetNextCodeAsync(ContextGuid, FirstGroupGuid ?? GuidGroup, null, token, tranName);
+                    IdProduct = Code.ToString();
+                }
+                else if (codeIsInvalid)
+                    res.AddError(system, string.IsNullOrWhiteSpace(IdProduct) ? "کد کالا وارد نشده است" : $"کد کالا {IdProduct} تکراری می باشد", nameof(IdProduct));
+
+                if (prdTechnicalList != null && prdTechnicalList.Keys.Any(k => k != Guid))
+                    res.AddError(system, "مشخصات فنی کالای دیگری همراه این کالا فرستاده شده است");
+                if (prdAnbarRalationList != null && prdAnbarRalationList.Keys.Any(k => k != Guid))
+                    res.AddError(system, "انبارهای کالای دیگری همراه این کالا فرستاده شده است");
+                if (fileInfo != null && fileInfo.Keys.Any(k => k != Guid))
+                    res.AddError(system, "فایل های کالای دیگری همراه این کالا فرستاده شده است");
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+                res.AddReturnedValue(ex);
+            }
+            return res;
         }
 
         #region ========== شناسه و عنوان مالیاتی (متادیتای کالا)

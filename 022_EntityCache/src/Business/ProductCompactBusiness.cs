@@ -75,9 +75,10 @@ namespace EntityCache.Business
 
         /// <summary>
         /// The product with this Guid, read with the stock of depotGuid when one is given; system is
-        /// the channel that asks.
+        /// the channel that asks. The compact row carries no computed prices, so
+        /// ignorePriceCalculation (asked by callers that only need the name or stock) changes nothing.
         /// </summary>
-        public static Task<ProductCompactBusiness> GetAsync(string contextGuid, Guid guid, EnSystem system = default, Guid? depotGuid = null, string tranName = "", CancellationToken token = default)
+        public static Task<ProductCompactBusiness> GetAsync(string contextGuid, Guid guid, EnSystem system = default, Guid? depotGuid = null, string tranName = "", CancellationToken token = default, bool ignorePriceCalculation = false)
         {
             return depotGuid == null
                 ? ClsCache.GetCache(contextGuid).CacheRepository.IProductCompact.GetAsync(guid, token, tranName)

@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.Accounting
 {
-    public class ProductPriceUpdateBusiness : IProductPriceUpdate
+    public class ProductPriceUpdateBusiness : IProductPriceUpdate, IHasContext
     {
         #region IProductPriceUpdate
 

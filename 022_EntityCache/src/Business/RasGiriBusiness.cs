@@ -416,7 +416,7 @@ namespace EntityCache.Business
                             IsChekedCounter = true;
                             // Postdated and semi-postdated documents are dated by their due date
                             // instead of the document date.
-                            if (item.AsType == Document.Moaser || item.AsType == Document.SemiMoaser)
+                            if ((Document)item.AsType == Document.Moaser || (Document)item.AsType == Document.SemiMoaser)
                             {
                                 rasGiriDetBusiness.DateM = item.DateMoaser;
                             }
@@ -441,7 +441,7 @@ namespace EntityCache.Business
                                 MasterGuid = RasgiriBsns.Guid
                             };
                             IsChekedCounter = true;
-                            if (item.AsType == Document.Moaser || item.AsType == Document.SemiMoaser)
+                            if ((Document)item.AsType == Document.Moaser || (Document)item.AsType == Document.SemiMoaser)
                             {
                                 rasGiriDetBusiness.DateM = item.DateMoaser;
                             }

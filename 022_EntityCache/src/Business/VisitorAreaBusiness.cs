@@ -16,7 +16,7 @@ namespace EntityCache.Business
     /// <summary>
     /// An area of the visitors' (marketers') tree: a level, a code within its parent and the full code.
     /// </summary>
-    public class VisitorAreaBusiness : Serializable<VisitorAreaBusiness>, IVisitorArea, IHasGuid, IHasContext
+    public class VisitorAreaBusiness : Serializable<VisitorAreaBusiness>, IVisitorArea, IHasGuid, IHasContext, IDeliverableEntity
     {
         public VisitorAreaBusiness(string contextGuid)
         {

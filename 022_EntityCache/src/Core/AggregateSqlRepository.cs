@@ -43,6 +43,18 @@ namespace EntityCache.Core
         public global::EntityCache.Core.Repository.Indexes.IIxRepository IIxProductT8FieldRepository { get; set; }
         public global::EntityCache.Core.Repository.ILocalSettingRepository ILocalSetting { get; set; }
         public global::EntityCache.Core.Repository.Accounting.IHesabTypeRepository IHesabType { get; set; }
+        public global::EntityCache.Core.Repository.IVisitRepository IVisit { get; set; }
+        public global::EntityCache.Core.Repository.Attendance.IAttPersonLeaveRepository IAttPersonLeave { get; set; }
+        public global::EntityCache.Core.Repository.Accounting.Selection.ProductGroup.IPrdGroupSelectedListRepository ProductGroupSelected { get; set; }
+        public global::EntityCache.Core.Repository.Accounting.Cheque.Receptioncheque.ISandoghChequeRepository ISandoghCheque { get; set; }
+        public global::EntityCache.Core.Repository.Accounting.Cheque.Receptioncheque.IBankChequeRepository IBankCheque { get; set; }
+        public global::EntityCache.Core.Repository.IRasGiriRepository IRasGiri { get; set; }
+        public global::EntityCache.Core.Repository.IBackupTimeRepository IBackupTime { get; set; }
+        public global::EntityCache.Core.Repository.IBackupScheduleRepository IBackupSchedule { get; set; }
+        public global::EntityCache.Core.Repository.IBackupSettingRepository IBackupSetting { get; set; }
+        public global::EntityCache.Core.Repository.Advertise.ICategoryGroupRepository CategoryGroupRepository { get; set; }
+        public global::EntityCache.Core.Repository.Global.IMenuRepository Menu { get; set; }
+        public global::EntityCache.Core.Repository.Global.ICardRepository Card { get; set; }
 
         public virtual void Dispose()
         {

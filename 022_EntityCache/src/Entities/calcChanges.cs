@@ -205,14 +205,14 @@ namespace EntityCache.Entities
                     {
                         if (!isDeleteAction)
                         {
-                            foundItem.qt += orderDet.QtEzafe;
-                            foundItem.qt -= orderDet.QtKasr;
+                            foundItem.qt += (decimal)orderDet.QtEzafe;
+                            foundItem.qt -= (decimal)orderDet.QtKasr;
                         }
                     }
                     else
                     {
-                        foundItem.qt -= orderDet.QtEzafe;
-                        foundItem.qt += orderDet.QtKasr;
+                        foundItem.qt -= (decimal)orderDet.QtEzafe;
+                        foundItem.qt += (decimal)orderDet.QtKasr;
                     }
                 }
                 catch (Exception ex) { Serilog.Log.Error(ex, ""); }

@@ -495,6 +495,30 @@ namespace EntityCache.Persistence
             { WebErrorLog.ErrorLogInstance.StartLog(ex); }
         }
 
+        /// <summary>
+        /// Sets the server status of one stored record; a record that is not stored is left alone.
+        /// </summary>
+        public virtual async Task<ReturnedSaveFuncInfo> UpdateServerStatusAsync(Guid guid, ServerStatusForClient status, CancellationToken token, string tranName = "")
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            if (token.IsCancellationRequested)
+                return ret.AddErrorTokenIsCancelled();
+            try
+            {
+                U row = await AsyncConnection.Table<U>().Where(x => x.Guid == guid).FirstOrDefaultAsync();
+                if (row == null)
+                    return ret;
+                row.ServerStatus = status;
+                await AsyncConnection.InsertOrReplaceAsync(row);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
+        }
+
         // The repository contract takes a CancellationToken; these forms hand each call to the
         // method of the same name that takes only the transaction name.
         public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName = null) => DbCountAsync(status, tranName);

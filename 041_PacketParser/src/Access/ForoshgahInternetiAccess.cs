@@ -74,6 +74,10 @@ namespace PacketParser.Access
         [PersianNameAttribute.PersianName("تجدید ارتباط")]
         public bool ForoshgahInterneti_TajdidErtebat { get; set; } = true;
 
+        [DefaultValue(true)]
+        [PersianNameAttribute.PersianName("سفارشگیر")]
+        public bool ForoshgahInterneti_Sefareshgir { get; set; } = true;
+
         #endregion
     }
 }

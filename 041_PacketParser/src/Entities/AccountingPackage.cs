@@ -9,7 +9,13 @@ namespace PacketParser.Entities
         General = 0,
 
         [PersianNameAttribute.PersianName("پخش مواد غذایی")]
-        Pakhsh = 2
+        Pakhsh = 2,
+
+        // Names the activation code calls use (028, 022): unset, the standard/normal package, the north one.
+        NotSpecified = General,
+        Standard = General,
+        Normal = General,
+        NorthPackage = 3
 
     }
 }

@@ -296,6 +296,7 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("حواله انبار")] Havale = 2,
         // Spelling EntityCache callers use.
         Receitp = Receipt,
+        Issue = Havale,
     }
 
     public enum EnDeviceTravel : short

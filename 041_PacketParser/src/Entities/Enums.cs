@@ -612,7 +612,9 @@ namespace PacketParser.Entities
         TestUnite = 178,
         Ui = 179,
         UnDefine = 180,
-
+        Out = 181,
+        V5server = 182,
+        Personal = 183,
     }
     public enum EnumConnectionType : short
     {
@@ -1036,7 +1038,8 @@ namespace PacketParser.Entities
         WaitToSave = 5,
         __OK = None,
         new_enset = 6,
-
+        Create = New,
+        EndSaveAndCommit = 7,
     }
 
     public enum EntityPart : short
@@ -1561,7 +1564,11 @@ namespace PacketParser.Entities
         cmdAccounting = 253,
         kanoon = 254,
         khazane = 255,
-
+        Server_14 = 256,
+        AccountingGeneral = 257,
+        Order2Sanad = 258,
+        FiscalPeriod = 259,
+        SabtDaftari_Aojoor = 260,
     }
     public enum EnDataType : short
     {

@@ -12,5 +12,27 @@ public enum Level_Accounting
     ForoshgahiSade = 1000,
     ForoshgahiMotavaset = 2000,
     ForoshgahiPishrafteh = 3000,
-    Jame = 10000
+    Jame = 10000,
+    // Levels the desktop licence checks (028 JALLEDEX, 029 FormCustom) name; the numbered ones keep
+    // their number.
+    None = none,
+    NotStart = 3,
+    Tarh = 4,
+    Forush = 5,
+    Restricted = 6,
+    Standard = 7,
+    Average = 8,
+    Standard_Plus = 9,
+    Complete = 11,
+    Hesabdari = 12,
+    HesabOmoomi = 13,
+    HesabJame = 14,
+    HesabJameAdvance = 15,
+    AutomationAdari = 16,
+    Sentrali1000 = 1000,
+    Pishrafteh2000 = 2000,
+    Motavaset3000 = 3000,
+    Demo3000 = Motavaset3000,
+    Inactive5000 = 5000,
+    Jame10000 = Jame
 }

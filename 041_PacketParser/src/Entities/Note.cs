@@ -8,7 +8,7 @@ namespace PacketParser.Entities
     /// <summary>
     /// Class Note.
     /// </summary>
-    public class WebNote :
+    public partial class WebNote :
         PacketParser.Entities.Interfaces.Accounting.Note.INote
     {
         public WebNoteMetaData MetaData { get; set; }

@@ -371,5 +371,11 @@ public enum PacketType
     DiscountCoupon = 221,
 
     [PersianName("نحوه آشنایی")]
-    IntroductionMethod = 222
+    IntroductionMethod = 222,
+
+    [PersianName("یادداشت")]
+    Note = 223,
+
+    [PersianName("سریال کالا")]
+    Serials = 224
 }

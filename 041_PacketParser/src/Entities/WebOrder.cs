@@ -13,7 +13,7 @@ using System.Xml.Serialization;
 namespace PacketParser.Entities
 {
     [Serializable]
-    public class WebOrder : Serializable<WebOrder>, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IReceiver, IOrder, INpDisposable, IDisposable
+    public partial class WebOrder : Serializable<WebOrder>, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IReceiver, IOrder, INpDisposable, IDisposable
     {
         public DateTime? DateUtc { get; set; }
         public Guid? PriceTypeGuid { get; set; }
@@ -797,6 +797,15 @@ namespace PacketParser.Entities
 
             [PersianName("ریست")]
             Reset,
+
+            [PersianName("ارسال صورت حساب به سامانه مودیان")] TaxSendOrderRequest = 8,
+            [PersianName("پاسخ به صورت حساب سامانه مودیان")] TaxSendOrderResponse = 9,
+            [PersianName("رهگیری صورت حساب از سامانه مودیان")] TaxOrderTrackRequest = 10,
+            [PersianName("پاسخ به رهگیری صورت حساب از سامانه مودیان")] TaxOrderTrackResponse = 11,
+            [PersianName("درخواست ذخیره پاسخ رهگیری مودیان")] TaxOrderTrackSaveRequest = 12,
+            [PersianName("پاسخ درخواست ذخیره رهگیری مودیان")] TaxOrderTrackSaveResponse = 13,
+            [PersianName("درخواست استعلام وضعیت کد اقتصادی در سامانه مودیان")] TaxEconomicCodeStateRequest = 14,
+            [PersianName("پاسخ درخواست استعلام وضعیت کد اقتصادی در سامانه مودیان")] TaxEconomicCodeStateResponse = 15,
         }
 
         /// <summary>
@@ -860,6 +869,14 @@ namespace PacketParser.Entities
 
                             break;
                         }
+                    case OrderActions.TaxSendOrderRequest:
+                    case OrderActions.TaxOrderTrackRequest:
+                    case OrderActions.TaxEconomicCodeStateRequest:
+                    case OrderActions.TaxSendOrderResponse:
+                    case OrderActions.TaxOrderTrackResponse:
+                    case OrderActions.TaxEconomicCodeStateResponse:
+                        await TaxDataReceived(pack, connectionUniqueId, connection);
+                        break;
                     // Unknown and undefined actions throw here, but the general catch below logs
                     // the exception and returns, so the caller never sees it.
                     case OrderActions.Unknown:
@@ -1033,6 +1050,7 @@ namespace PacketParser.Entities
                 {
                     OnSaveTempResponse = null;
                 }
+                ClearTaxEvents();
 
                 // Line items and payment objects are dropped, so totals read after disposal come
                 // back as zero.

@@ -10,7 +10,7 @@ namespace PacketParser.Entities
     /// Serial and warranty record for one product. It is tied to a document line through DetailType
     /// and DetailGuid.
     /// </summary>
-    public class WebPrdSerial : IPrdSerial, IHasGuid, IHasModified, IHasStatus, IHasJustGuid
+    public partial class WebPrdSerial : IPrdSerial, IHasGuid, IHasModified, IHasStatus, IHasJustGuid
     {
         public Guid ProductGuid { get; set; }
         public ServerStatusForClient ServerStatus { get; set; }

@@ -779,7 +779,7 @@ namespace EntityCache.Business.Accounting
                 using var dis = await _sendToServerSemaphore.GaurdAsync(
                     awaitOnSemaphore: true
                     , tokens: new[] { token, asyncCT }
-                    , callerFunction: nameof(PrdSerialBusiness) + "/" + nameof(Send2ServerAsync));
+                    , functionName: nameof(PrdSerialBusiness) + "/" + nameof(Send2ServerAsync));
 
                 if (dis.Token.IsCancellationRequested)
                 {

@@ -24,7 +24,7 @@ using Serilog;
 
 namespace EntityCache.Business.Accounting
 {
-    public class ViewCheckShBusiness : BaseBusiness<ViewCheckShBusiness>, IViewCheckSh
+    public class ViewCheckShBusiness : BaseBusiness<ViewCheckShBusiness>, IViewCheckSh, IDeliverableEntity
     {
         private PardakhtBusiness _pardakht;
 

@@ -2,7 +2,6 @@ namespace EntityCache.Business.Attendance
 {
 using EntityCache.Mapping.BusinessMappers.Attendance;
 using ClientHub;
-using global::Common.Enums;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models.Attendance;

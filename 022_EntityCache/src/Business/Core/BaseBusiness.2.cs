@@ -58,7 +58,7 @@ namespace EntityCache.Business.Core
 
                 // The pardakht cache entry with the delivered Guid is cleared on every call,
                 // whatever T is. The cast requires IPardakht to be a PardakhtCacheRepository.
-                await ((EntityCache.Cache.Repository.PardakhtCacheRepository)ClsCache.GetCache(ContextGuid).CacheRepository.IPardakht).ClearCachedItemAsync(del.Guid, default);
+                await ((EntityCache.Cache.Repository.PardakhtCacheRepository)ClsCache.GetCache(ContextGuid).CacheRepository.IPardakht).ClearCachedItemAsync(del.Guid, default, tranName);
             }
             catch (OperationCanceledException ex)
             {

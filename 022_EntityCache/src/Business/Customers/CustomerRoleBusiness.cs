@@ -36,6 +36,7 @@ public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustome
     public string WordPressName { get; set; }
     public string Description { get; set; }
     public Guid? PriceTypeGuid { get; set; }
+    public EnPriceType PriceType { get; set; }
     public DateTime Modified { get; set; }
     public bool Status { get; set; }
     public Dictionary<string, string> MetaData { get; set; }
@@ -365,7 +366,7 @@ public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustome
                     return ret.AddErrorTokenIsCancelled();
 
                 if (ClsCache.GetCache(contextGuid).CacheRepository.CustomerRole == null)
-                    throw new NullReferenceException($"{nameof(ClsCache.GetCache(contextGuid).CacheRepository.CustomerRole)} is null");
+                    throw new NullReferenceException("CustomerRole is null");
                 var src = await ClsCache.GetCache(contextGuid).CacheRepository.CustomerRole.GetAllNotSentAsync(token, tranName) ?? new List<Guid>();
 
                 if (token.IsCancellationRequested)
@@ -480,7 +481,7 @@ public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustome
                         // The waiter is created before the packets go out so that a reply arriving
                         // quickly is not missed; the send itself runs on a separate task while
                         // this method waits up to five minutes for the response.
-                        _ = Task.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority: priority), token);//پس از معرفی همه وابسته ها حالا اطلاعات رو میفرستیم
+                        _ = Task.Run(() => ClsCache.GetCache(ContextGuid).SendData(paks, priority), token);//پس از معرفی همه وابسته ها حالا اطلاعات رو میفرستیم
                         var rt1 = await waiter.WaitForSaveResponse();
                         ret.AddReturnedValue(rt1);
 

@@ -499,7 +499,7 @@ namespace EntityCache.Business.Department
         public static Task<LkInfoBusiness> GetAsync(string contextGuid, long Serial, CancellationToken token = default, string tranName = "")
         {
 
-            return ClsCache.GetCache(contextGuid).CacheRepository.LkInfo.GetAsync(Serial, token, tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.LkInfo.GetAsync(Serial, tranName);
 
         }
 
@@ -636,7 +636,7 @@ namespace EntityCache.Business.Department
                     log.OldSerializedData = await PacketParser.Compression.GZip.Compress(Json.ToBytesJson(newLkInfo));
                 }
 
-                await log.SaveAsync(system,tryCount:10,token:token);
+                await log.SaveAsync(system, true, tryCount:10,token:token);
             }
             catch (Exception ex)
             {

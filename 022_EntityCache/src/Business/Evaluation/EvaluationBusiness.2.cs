@@ -362,7 +362,7 @@ namespace EntityCache.Business.Evaluation
                     if (anbarGardaniKasr.SanadNo != SanadNo)
                         anbarGardaniKasr.SanadNo = SanadNo;
 
-                    res.AddReturnedValue(await anbarGardaniKasr.SaveAsync(system, 0, true, false, token, true, tranName).ConfigureAwait(false));
+                    res.AddReturnedValue(await anbarGardaniKasr.SaveAsync(system, 0, true, false, token, true, tranName: tranName).ConfigureAwait(false));
                     if (res.HasError)
                         return res;
 
@@ -375,7 +375,7 @@ namespace EntityCache.Business.Evaluation
                     // If either movement fails, the method returns early. The finally block then
                     // finishes an owned transaction with the error flag, so neither movement is
                     // kept without the other.
-                    res.AddReturnedValue(await anbarGardaniEzafe.SaveAsync(system, 0, true, false, token, true, tranName).ConfigureAwait(false));
+                    res.AddReturnedValue(await anbarGardaniEzafe.SaveAsync(system, 0, true, false, token, true, tranName: tranName).ConfigureAwait(false));
                     if (res.HasError)
                         return res;
 
@@ -403,7 +403,7 @@ namespace EntityCache.Business.Evaluation
                 // Saves made by the CalculationMachine system, and failed saves, are not written
                 // to the cashier log.
                 if (!res.HasError && system != EnSystem.CalculationMachine)
-                    CashiersLogBusiness.Logger(ContextGuid, system, logClass: EnLog.Evaluation, logCategory: action, cls: this, crc: _oldPage, cancellationToken: token);
+                    CashiersLogBusiness.Logger(ContextGuid, system, true, EnLog.Evaluation, action, this, _oldPage, token: token);
             }
 
             return res;
@@ -823,10 +823,10 @@ namespace EntityCache.Business.Evaluation
                     return res;
 
                 if (_anbarGardaniEzafe != null)
-                    res.AddReturnedValue(await _anbarGardaniEzafe.RemoveAsync(system, token, tranName).ConfigureAwait(false));
+                    res.AddReturnedValue(await _anbarGardaniEzafe.RemoveAsync(system, token: token, tranName: tranName).ConfigureAwait(false));
 
                 if (_anbarGardaniKasr != null)
-                    res.AddReturnedValue(await _anbarGardaniKasr.RemoveAsync(system, token, tranName).ConfigureAwait(false));
+                    res.AddReturnedValue(await _anbarGardaniKasr.RemoveAsync(system, token: token, tranName: tranName).ConfigureAwait(false));
             }
             catch (OperationCanceledException)
             {

@@ -64,7 +64,7 @@ namespace EntityCache.Business.Global
 
                 if (string.IsNullOrEmpty(_title))
                 {
-                    var product = await ProductCompactBusiness.GetAsync(ContextGuid, this.TargetGuid, EnSystem.Mobile, nullValue: true).ConfigureAwait(false);
+                    var product = await ProductCompactBusiness.GetAsync(ContextGuid, this.TargetGuid, EnSystem.Mobile).ConfigureAwait(false);
                     _title = product?.Name;
                 }
 

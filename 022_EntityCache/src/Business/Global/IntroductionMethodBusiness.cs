@@ -17,7 +17,7 @@ namespace EntityCache.Business.Global
     /// <summary>
     /// A named way by which a customer came to know the business.
     /// </summary>
-    public class IntroductionMethodBusiness : Serializable<IntroductionMethodBusiness>, IIntroductionMethod, IHasGuid, IHasContext
+    public class IntroductionMethodBusiness : Serializable<IntroductionMethodBusiness>, IIntroductionMethod, IHasGuid, IHasContext, IDeliverableEntity
     {
         public IntroductionMethodBusiness(string contextGuid)
         {

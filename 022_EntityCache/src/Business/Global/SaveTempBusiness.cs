@@ -149,7 +149,7 @@ namespace EntityCache.Business.Global
                     AsType = Document.Reception,
                     DateM = System.DateTime.Now,
                     Guid = System.Guid.NewGuid(),
-                    Id2 = await reception.GetId2Async(),
+                    Id2 = await reception.GetId2Async(token),
                     Description = reception.Description,
                     Modified = System.DateTime.Now,
                     Status = true,

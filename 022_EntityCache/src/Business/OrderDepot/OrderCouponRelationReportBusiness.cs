@@ -130,7 +130,7 @@ namespace EntityCache.Business.OrderDepot
 
                 if (lstProductGuid?.Any() == true)
                 {
-                    var dicProductGroup = await ProductGroupRelationBusiness.GetDictionaryAsync(contextGuid, lstProductGuid, cancellationToken: token);
+                    var dicProductGroup = await ProductGroupRelationBusiness.GetDictionaryAsync(contextGuid, lstProductGuid, token: token);
 
                     // If no group data comes back for the order's products, this detail adds
                     // nothing, whatever its discount type.

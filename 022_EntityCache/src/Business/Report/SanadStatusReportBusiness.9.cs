@@ -141,7 +141,7 @@ namespace EntityCache.Business.Report
                         // The attached file is marked not yet sent before it is saved, so it is
                         // picked up for sending again.
                         fileInfo.ServerStatus = ServerStatusForClient.NotSet;
-                        ret.AddReturnedValue(await fileInfo.SaveAsync(system, 10, sendToServer, Priority.Low, true, tryCount, tranName, false, token));
+                        ret.AddReturnedValue(await fileInfo.SaveAsync(system, 10, sendToServer, Priority.Low, true, tryCount: tryCount, tranName: tranName, await4send: false, token: token));
                         if (ret.HasError)
                             return ret;
                     }

@@ -391,7 +391,7 @@ namespace EntityCache.Business.Tickets
                         }
                         // The detail is saved with awaitOnSemaphore false and the same transaction
                         // name, so master and detail commit or roll back together.
-                        res.AddReturnedValue(await ((TicketDetBusiness)config.TicketDetail).SaveAsync(config.System, awaitOnSemaphore: false, justDetail: false, token: token, tranName: tranName));
+                        res.AddReturnedValue(await ((TicketDetBusiness)config.TicketDetail).SaveAsync(config.System, changeMaster: true, awaitOnSemaphore: false, token: token, tranName: tranName));
                     }
                 }
                 catch (Exception ex)
@@ -435,6 +435,28 @@ namespace EntityCache.Business.Tickets
                 await Task.CompletedTask;
                 return new ReturnedSaveFuncInfo();
             }
+        }
+
+        /// <summary>
+        /// Queues the record for the server on the company's own buffer; the answer comes back
+        /// through SetSaveResultAsync.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                var cache = ClsCache.GetCache(ContextGuid);
+                if (cache == null || !cache.BufferEnable)
+                    return ret.AddError(system, "کش آنلاین نیست");
+                ret.AddReturnedValue(await cache.SendData(WebTicket.GenerateSaveRequest(new List<WebTicket> { await ToWebItemAsync(token) }), priority));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
         }
 
         public Task<WebTicket> ToWebItemAsync(CancellationToken token)

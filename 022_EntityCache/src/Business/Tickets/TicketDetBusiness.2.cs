@@ -284,6 +284,28 @@ namespace EntityCache.Business.Tickets
 
         #endregion
 
+        /// <summary>
+        /// Queues the record for the server on the company's own buffer; the answer comes back
+        /// through SetSaveResultAsync.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                var cache = ClsCache.GetCache(ContextGuid);
+                if (cache == null || !cache.BufferEnable)
+                    return ret.AddError(system, "کش آنلاین نیست");
+                ret.AddReturnedValue(await cache.SendData(WebTicketDet.GenerateSaveRequest(new List<WebTicketDet> { await EntityCache.Mapping.BusinessMappers.Crm.Ticket.TicketDetMapper.Instance.MapAsync(ContextGuid, this, new WebTicketDet(), token: token) }), priority));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
+        }
+
         #region Send to server
 
         public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(EnSystem system, string customerUserName, string customerPassword, int timeout, CancellationToken token)

@@ -9,7 +9,7 @@ namespace EntityCache.Entities.Accounting
     /// <summary>
     /// IHasStatus always sees true here, whatever the ENCheckSHStatus value.
     /// </summary>
-    public class ViewCheckSh : IViewCheckSh
+    public class ViewCheckSh : IViewCheckSh, IDeliverableEntity
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

@@ -14,7 +14,8 @@ namespace EntityCache.Mapping.BusinessMappers
     /// Converts products between the business form, the web form and a copy of the business form.
     /// Every field the two forms share through IProduct and IProductCompact is copied in all three
     /// directions (by the interfaces, so a field added there is carried everywhere); the delivery
-    /// fields, the unit and the picture list are copied beside them. Price, group and attribute
+    /// fields, the unit and the picture list are copied beside them. The compact form (the product list's row) takes the
+    /// IProductCompact fields with the unit, stock and weight. Price, group and attribute
     /// lists, technical info and barcodes are separate records and are not part of this mapping.
     /// ContextGuid always comes from the caller.
     /// </summary>
@@ -22,7 +23,9 @@ namespace EntityCache.Mapping.BusinessMappers
         IItemAsyncMapper<ProductBusiness, ProductBusiness>,
         IItemAsyncMapper<WebProduct, ProductBusiness>,
         IItemAsyncMapper<ProductCompactBusiness, WebProductCompact>,
-        IItemAsyncMapper<WebProductCompact, ProductCompactBusiness>
+        IItemAsyncMapper<WebProductCompact, ProductCompactBusiness>,
+        IItemAsyncMapper<ProductBusiness, ProductCompactBusiness>,
+        IItemAsyncMapper<ProductCompactBusiness, ProductCompactBusiness>
     {
         public static ProductMapper Instance { get; private set; } = new ProductMapper();
 
@@ -86,6 +89,13 @@ namespace EntityCache.Mapping.BusinessMappers
             d.PayementType = s.PayementType;
             d.Sku = s.Sku;
             d.Slug = s.Slug;
+            CopyCompact(sc, dc);
+        }
+
+        private static void CopyCompact(IProductCompact sc, IProductCompact dc)
+        {
+            dc.Guid = sc.Guid;
+            dc.Modified = sc.Modified;
             dc.Special = sc.Special;
             dc.Code = sc.Code;
             dc.Description = sc.Description;
@@ -314,5 +324,41 @@ namespace EntityCache.Mapping.BusinessMappers
 
         public Task<List<ProductCompactBusiness>> MapListAsync(string contextGuid, IEnumerable<WebProductCompact> source, List<ProductCompactBusiness> destination = null, string tranName = "", CancellationToken token = default)
             => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+
+        public Task<ProductCompactBusiness> MapAsync(string contextGuid, ProductBusiness source, ProductCompactBusiness destination = null, string tranName = "", CancellationToken token = default)
+        {
+            if (source == null)
+                return Task.FromResult<ProductCompactBusiness>(null);
+            destination ??= new ProductCompactBusiness(contextGuid);
+            destination.ContextGuid = contextGuid;
+            CopyCompact(source, destination);
+            destination.Status = source.Status;
+            destination.Amount = source.Amount;
+            destination.Weight = source.Weight;
+            destination.BuyLast = source.BuyLast;
+            destination.ImageListData = source.ImageListData?.ToList();
+            return Task.FromResult(destination);
+        }
+
+        public Task<List<ProductCompactBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductBusiness> source, List<ProductCompactBusiness> destination = null, string tranName = "", CancellationToken token = default)
+            => MapperUtilities.MapListAsync<ProductBusiness, ProductCompactBusiness>(source, contextGuid, this, destination, tranName, 20);
+
+        public Task<ProductCompactBusiness> MapAsync(string contextGuid, ProductCompactBusiness source, ProductCompactBusiness destination = null, string tranName = "", CancellationToken token = default)
+        {
+            if (source == null)
+                return Task.FromResult<ProductCompactBusiness>(null);
+            destination ??= new ProductCompactBusiness(contextGuid);
+            destination.ContextGuid = contextGuid;
+            CopyCompact(source, destination);
+            destination.Status = source.Status;
+            destination.Amount = source.Amount;
+            destination.Weight = source.Weight;
+            destination.BuyLast = source.BuyLast;
+            destination.ImageListData = source.ImageListData?.ToList();
+            return Task.FromResult(destination);
+        }
+
+        public Task<List<ProductCompactBusiness>> MapListAsync(string contextGuid, IEnumerable<ProductCompactBusiness> source, List<ProductCompactBusiness> destination = null, string tranName = "", CancellationToken token = default)
+            => MapperUtilities.MapListAsync<ProductCompactBusiness, ProductCompactBusiness>(source, contextGuid, this, destination, tranName, 20);
     }
 }

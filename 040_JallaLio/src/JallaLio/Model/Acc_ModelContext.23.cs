@@ -5,6 +5,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.Logging;
 using Serilog;
+using Log = Serilog.Log;
 using System.Runtime.CompilerServices;
 using JallaLio.Entities.Accounting;
 using PacketParser;

@@ -2,6 +2,7 @@ using System;
 using JallaLio.Entities;
 using Microsoft.EntityFrameworkCore;
 using Serilog;
+using Log = Serilog.Log;
 using JallaLio.Entities.Accounting;
 using JallaLio.Entities.Accounting.Tolid;
 using JallaLio.Services;

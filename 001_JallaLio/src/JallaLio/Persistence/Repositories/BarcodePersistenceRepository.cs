@@ -13,6 +13,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using Serilog;
+using Log = Serilog.Log;
 
 namespace JallaLio.Persistence.Repositories
 {

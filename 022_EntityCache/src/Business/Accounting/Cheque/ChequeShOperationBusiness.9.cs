@@ -47,6 +47,8 @@ namespace EntityCache.Business.Accounting.Cheque
         public short StatusId { get; set; }
         public DateTime? DateUtc { get; set; }
         public decimal Price { get; set; }
+        Task<ReturnedSaveFuncInfo> ISyncFromClient2Server<ChequeShOperationBusiness>.Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority)
+            => Send2ServerAsync(token, system, null, priority);
         public string SanadDescription { get; private set; } = "";
 
         readonly SemaphoreSlim _sendToServerSemaphore = new(1, 1);

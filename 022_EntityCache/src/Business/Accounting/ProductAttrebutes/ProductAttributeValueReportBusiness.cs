@@ -26,6 +26,13 @@ public class ProductAttributeValueReportBusiness
     /// </summary>
     public string NameForDisplay => AttributeName + " - " + Value;
 
+    // The names the product variation code reads the same row under.
+    public Guid AttributeValueGuid => ValueGuid;
+    public Guid GroupGuid => MasterGuid;
+    public string Name => Value;
+    /// <summary>Display order of the row's attribute (the attribute's Ordinal).</summary>
+    public short Ordinal { get; set; }
+
     public string ContextGuid { get; set; }
 
     #endregion Props

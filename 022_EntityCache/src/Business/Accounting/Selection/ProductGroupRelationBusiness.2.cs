@@ -17,7 +17,7 @@ namespace EntityCache.Business.Accounting.Selection
     /// Links one product to one product group. Each save or removal runs inside the shared guard
     /// below, so only one of these database operations per process proceeds at a time.
     /// </summary>
-    public class ProductGroupRelationBusiness : IProductGroupRelation, IHasContext
+    public partial class ProductGroupRelationBusiness : IProductGroupRelation, IHasContext
     {
         #region Constructor
 

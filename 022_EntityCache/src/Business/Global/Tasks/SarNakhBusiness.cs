@@ -20,7 +20,7 @@ namespace EntityCache.Business.Global.Tasks
     /// Sales lead with its address details (LocationList) and phone details (NumbersList). Each
     /// detail is tied to the lead through SarNakhGuid, and the lead listens for its disposal.
     /// </summary>
-    public class SarNakhBusiness : Serializable<SarNakhBusiness>, ISarNakh, IHasContext
+    public class SarNakhBusiness : Serializable<SarNakhBusiness>, ISarNakh, IHasContext, IHasSanadStatusReport
     {
         private  List<SarNakhLocationBusiness> _locationlst;
         public IReadOnlyCollection<SarNakhLocationBusiness> LocationList

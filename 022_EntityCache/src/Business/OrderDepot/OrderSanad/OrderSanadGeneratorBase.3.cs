@@ -422,7 +422,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
                 if (order.Discount > decimal.Zero)
                 {
                     // On a return the discount is a debit, mirroring the purchase credit.
-                    var debitBackBuy = new Sanad_DetBusiness(order.ContextGuid, system, order.Guid, order.FactorType, sanad.NextOrdinal())
+                    var debitBackBuyDiscount = new Sanad_DetBusiness(order.ContextGuid, system, order.Guid, order.FactorType, sanad.NextOrdinal())
                     {
                         Debit = order.Discount,
                         Credit = decimal.Zero,
@@ -432,9 +432,9 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
 
                     // The discount ledger and detail account come straight from the order, with no
                     // settings default.
-                    await debitBackBuy.SetMoeinGuidAsync(order.DiscountMoeinGuid, token, tranName).ConfigureAwait(false);
-                    await debitBackBuy.SetTafsilGuidAsync(order.DiscountTafsilGuid, tranName, token).ConfigureAwait(false);
-                    await sanad.AddToListSanadAsync(debitBackBuy, system, token).ConfigureAwait(false);
+                    await debitBackBuyDiscount.SetMoeinGuidAsync(order.DiscountMoeinGuid, token, tranName).ConfigureAwait(false);
+                    await debitBackBuyDiscount.SetTafsilGuidAsync(order.DiscountTafsilGuid, tranName, token).ConfigureAwait(false);
+                    await sanad.AddToListSanadAsync(debitBackBuyDiscount, system, token).ConfigureAwait(false);
                 }
 
             }

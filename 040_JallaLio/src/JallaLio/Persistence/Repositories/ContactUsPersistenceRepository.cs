@@ -7,6 +7,7 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Mapping;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Generic;
 using System.Linq;

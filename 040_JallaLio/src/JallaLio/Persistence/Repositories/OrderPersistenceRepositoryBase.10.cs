@@ -13,6 +13,7 @@ using PacketParser.Entities.MetaData;
 using PacketParser.EventArgs;
 using PacketParser.EventArgs.TaxService;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;

@@ -14,6 +14,7 @@ using PacketParser.Entities.Core;
 using PacketParser.Entities.Interfaces;
 
 using Serilog;
+using Log = Serilog.Log;
 
 using System;
 using System.Collections.Generic;

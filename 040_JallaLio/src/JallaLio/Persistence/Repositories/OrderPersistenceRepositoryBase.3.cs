@@ -16,6 +16,7 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
 using PacketParser.Stiizer;
 using Serilog;
+using Log = Serilog.Log;
 
 
 namespace JallaLio.Persistence.Repositories;

@@ -22,6 +22,7 @@ using PacketParser.Filters;
 using PacketParser.Mapping;
 using PacketParser.Sort;
 using Serilog;
+using Log = Serilog.Log;
 using System.Linq.Expressions;
 
 namespace JallaLio.Persistence.Repositories

@@ -10,6 +10,7 @@ using Microsoft.EntityFrameworkCore;
 using JallaLio.Entities;
 using EntityCache.Core;
 using Serilog;
+using Log = Serilog.Log;
 
 
 namespace JallaLio.Persistence.Repositories

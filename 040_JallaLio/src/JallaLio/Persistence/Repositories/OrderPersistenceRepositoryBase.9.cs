@@ -7,6 +7,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

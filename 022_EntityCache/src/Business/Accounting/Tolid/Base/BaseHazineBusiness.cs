@@ -1,5 +1,6 @@
 using System;
 using Newtonsoft.Json;
+using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using static PacketParser.Utilities;

@@ -21,6 +21,7 @@ using PacketParser.Enums;
 using PacketParser.Filters;
 using PacketParser.Mapping;
 using Serilog;
+using Log = Serilog.Log;
 
 namespace JallaLio.Persistence.Repositories.Accounting;
 

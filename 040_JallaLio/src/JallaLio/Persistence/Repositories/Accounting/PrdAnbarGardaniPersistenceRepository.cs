@@ -8,6 +8,7 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Generic;
 using System.Linq;

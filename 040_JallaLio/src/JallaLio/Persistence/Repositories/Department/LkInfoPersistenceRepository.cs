@@ -11,6 +11,7 @@ using PacketParser.DepartmentApiModel;
 using PacketParser.EventArgs;
 using PacketParser.Mapping;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,6 +10,7 @@ using PacketParser.Entities;
 using PacketParser.Filters.Hotel;
 using PacketParser.Mapping;
 using Serilog;
+using Log = Serilog.Log;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Bill;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Hotel;
 using System;
