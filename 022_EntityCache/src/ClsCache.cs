@@ -167,7 +167,7 @@ namespace EntityCache
                 // Null when repositories are missing or no manager has this config.
                 // SingleOrDefault throws if two managers share the config, and the same holds for
                 // the properties below.
-                return x?.SingleOrDefault(x => x.Config == EnCacheConfig.ExchangeAccountingDocument);
+                return x?.SingleOrDefault(x => x.Config == EnCacheConfig.Accounting);
             }
         }
         public IDatabaseManager AdvDatabaseManager
@@ -175,7 +175,7 @@ namespace EntityCache
             get
             {
                 var x = DatabaseManager;
-                return x?.SingleOrDefault(x => x.Config == EnCacheConfig.ExchangeAccountingDocument2);
+                return x?.SingleOrDefault(x => x.Config == EnCacheConfig.Advertise);
             }
         }
         public IDatabaseManager GlobalDatabaseManager
@@ -199,7 +199,7 @@ namespace EntityCache
             get
             {
                 var x = DatabaseManager;
-                return x?.SingleOrDefault(x => x.Config == EnCacheConfig.DepotExchanged);
+                return x?.SingleOrDefault(x => x.Config == EnCacheConfig.Department);
             }
         }
 
@@ -656,7 +656,7 @@ namespace EntityCache
             {
                 Log.Error(ex, $"Line:{line}//Buffer is null:{Buffer == null}//isDisposed:{IsDisposed}//Configs:{PacketParser.Json.ToStringJson(configs)}");
                 ret.AddReturnedValue(ex);
-                ret.value = new LoginResponseEventArgs { Status = EnLoginResult.UnknownError };
+                ret.value = new LoginResponseEventArgs { Status = EnLoginResult.Unknown };
             }
             finally
             {
@@ -664,7 +664,7 @@ namespace EntityCache
                 if (token.IsCancellationRequested)
                     ret.value = new LoginResponseEventArgs { Status = EnLoginResult.ServerToken };
                 if (ret.value == null)
-                    ret.value = new LoginResponseEventArgs { Status = EnLoginResult.UnknownError, LoginResultMessage = "Value is null!!" };
+                    ret.value = new LoginResponseEventArgs { Status = EnLoginResult.Unknown, LoginResultMessage = "Value is null!!" };
             }
             return ret;
         }

@@ -656,9 +656,9 @@ namespace EntityCache.Business
             var sendDataInstance = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.ContactUs;
             try
             {
-                // The send-error query lives on the sync repository interface, so the contact
+                // The not-sent query lives on the sync repository interface, so the contact
                 // repository is cast to it. A null result is treated as an empty list.
-                var lstAllItems = await ((ISyncRepository<ContactUsBusiness>)ClsCache.GetCache(contextGuid).CacheRepository.IContact).GetAllSendError(token, tranName) ?? new List<Guid>();
+                var lstAllItems = await ((ISyncRepository<ContactUsBusiness>)ClsCache.GetCache(contextGuid).CacheRepository.IContact).GetAllNotSentAsync(token, tranName) ?? new List<Guid>();
                 if (sendDataInstance != null)
                     sendDataInstance.TotalCount = lstAllItems?.Count ?? 0;
                 description = 6;
@@ -758,7 +758,7 @@ namespace EntityCache.Business
                     if (ret.HasError)
                     {
                         sendDataInstance.ShortMessage = "با شکست مواجه شد";
-                        sendDataInstance.Status = SyncStatus.Failure;
+                        sendDataInstance.Status = SyncStatus.Failed;
                     }
                     else
                     {

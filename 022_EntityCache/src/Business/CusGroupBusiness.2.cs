@@ -167,7 +167,7 @@ UpdatedGroupGuid:{TafsilGroupGuid}");
         }
 
         public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool send2Server,
-            short autoFixValidationErrorsCount, Priority priority = Priority.SendNow,
+            short autoFixValidationErrorsCount, Priority priority = Priority.Urgent,
             bool awaitOnSemaphore = true, bool await4Send = false, short tryCount = 10, string tranName = "",
             CancellationToken token = new CancellationToken())
         {
@@ -300,7 +300,7 @@ UpdatedGroupGuid:{TafsilGroupGuid}");
 
         public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system,
             IEnumerable<CusGroupBusiness> lst, short autoFixValidationErrorsCount, bool send2Server,
-            Priority priority = Priority.SendNow, short tryCount = 10, string tranName = "",
+            Priority priority = Priority.Urgent, short tryCount = 10, string tranName = "",
             CancellationToken token = new CancellationToken(), Action<PercenteCompletedEventArgs> percentCompleted = null)
         {
             var ret = new ReturnedSaveFuncInfo();
@@ -553,7 +553,7 @@ UpdatedGroupGuid:{TafsilGroupGuid}");
                 if (client != null)
                 {
                     client.ShortMessage = "در حال ارسال گروه اشخاص";
-                    client.Status = SyncStatus.Started;
+                    client.Status = SyncStatus.Syncing;
                     // The client holds a reference to ret itself, so it sees messages added later
                     // and the final pass or fail status set in finally.
                     client.FinalStatus = ret;
@@ -683,7 +683,7 @@ EntityName:{obj?.Name}");
                     else
                     {
                         client.ShortMessage = "با موفقیت انجام شد.";
-                        client.Status = SyncStatus.Passed;
+                        client.Status = SyncStatus.Success;
                     }
                 }
             }
@@ -691,7 +691,7 @@ EntityName:{obj?.Name}");
         }
 
         public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system,
-            Priority priority = Priority.SendNow)
+            Priority priority = Priority.Urgent)
         {
             using var monitor = new JaegerMonitor();
             var ret = new ReturnedSaveFuncInfo();

@@ -51,7 +51,7 @@ namespace EntityCache.Business
         #endregion
 
         #region Save
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, short autoFixValidationCount, bool sendToServer, Priority priority = Priority.VeryLow, bool awaitOnSemaphore = true, bool await4Send = false, short tryCount = 10, string tranName = "", CancellationToken token = default)
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, short autoFixValidationCount, bool sendToServer, Priority priority = Priority.Low, bool awaitOnSemaphore = true, bool await4Send = false, short tryCount = 10, string tranName = "", CancellationToken token = default)
         {
             if (IsDisposed) return null;
             var autoTran = string.IsNullOrEmpty(tranName);
@@ -189,7 +189,7 @@ namespace EntityCache.Business
             return ret;
         }
 
-        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, IEnumerable<CusTitleBusiness> lst, short autoFixValidationCount, bool send2Server, Priority priority = Priority.VeryHigh, bool awit4Send = false, short tryCount = 10, string tranName = "", CancellationToken token = default, Action<PercenteCompletedEventArgs> percentCompleted = null)
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, IEnumerable<CusTitleBusiness> lst, short autoFixValidationCount, bool send2Server, Priority priority = Priority.High, bool awit4Send = false, short tryCount = 10, string tranName = "", CancellationToken token = default, Action<PercenteCompletedEventArgs> percentCompleted = null)
         {
             var ret = new ReturnedSaveFuncInfo();
             CancellationTokenSource invokeToken = new CancellationTokenSource();
@@ -347,7 +347,7 @@ namespace EntityCache.Business
             if (send2ServerModel != null)
             {
                 send2ServerModel.ShortMessage = "در حال ارسال عناوین اشخاص";
-                send2ServerModel.Status = SyncStatus.Working;
+                send2ServerModel.Status = SyncStatus.Syncing;
                 // FinalStatus refers to the same ret that is filled in below, so watchers can see
                 // partial results while the work is still running.
                 send2ServerModel.FinalStatus = ret;
@@ -497,7 +497,7 @@ namespace EntityCache.Business
         #endregion
 
         #region Send2Server
-        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.VeryHigh)
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.High)
         {
             var ret = new ReturnedSaveFuncInfo();
             using var monitor = new JaegerMonitor(nameof(Send2ServerAsync));

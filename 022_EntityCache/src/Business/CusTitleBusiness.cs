@@ -468,7 +468,7 @@ namespace EntityCache.Business
                     else
                     {
                         invoker.ShortMessage = "با موفقیت انجام شد.";
-                        invoker.Status = SyncStatus.Succeed;
+                        invoker.Status = SyncStatus.Success;
                     }
                 if (invoker != null)
                     invoker.FinalStatus = ret;

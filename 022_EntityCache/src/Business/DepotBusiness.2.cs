@@ -488,7 +488,7 @@ namespace EntityCache.Business
                 if(log != null)
                 {
                     log.ShortMessage = "در حال ارسال انبارها";
-                    log.Status = SyncStatus.Waiting;
+                    log.Status = SyncStatus.Syncing;
                     // FinalStatus refers to the same ret that is returned, so it reflects the
                     // final result.
                     log.FinalStatus = ret;
@@ -611,7 +611,7 @@ namespace EntityCache.Business
                     else
                     {
                          log.ShortMessage = "با موفقیت انجام شد.";
-                         log.Status = SyncStatus.Ok;
+                         log.Status = SyncStatus.Success;
                     }
 
                 }

@@ -484,7 +484,7 @@ namespace EntityCache.Business
                 if (sendData2Server != null)
                 {
                     sendData2Server.ShortMessage = "در حال ارسال انبارها";
-                    sendData2Server.Status = SyncStatus.Processing;
+                    sendData2Server.Status = SyncStatus.Syncing;
                     // The progress object holds this same ret instance, so it sees results as they
                     // accumulate.
                     sendData2Server.FinalStatus = ret;

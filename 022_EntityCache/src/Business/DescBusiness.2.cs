@@ -272,7 +272,7 @@ namespace EntityCache.Business
         {
             using var monitor = new JaegerMonitor(nameof(ResendNotSentsAsync));
             var ret = new ReturnedSaveFuncInfo();
-            IObservableRepository<Guid, DescBusiness> descRepo = null;
+            IDescRepository descRepo = null;
             // line records the last step reached, so the error log in the catch block shows where
             // the failure happened.
             var line = 0;
@@ -464,7 +464,7 @@ namespace EntityCache.Business
             {
                 if (string.IsNullOrEmpty(search)) { search = ""; }
                 var notsaveds = await GetAllAsync(contextGuid, status: status, token: token, tranName: "");
-                if (section != DescSection.Unknown)
+                if (section != DescSection.None)
                 {
                     notsaveds = notsaveds?.Where(p => p.Section == section);
                 }

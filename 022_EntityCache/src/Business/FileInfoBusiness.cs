@@ -264,8 +264,13 @@ namespace EntityCache.Business
                             item.FileContent = await GZip.Decompress(item.FileContent);
                             break;
                         case ENCompressedMode.Brotli:
+#if NETCOREAPP
                             item.FileContent = await Brotli.Decompress(item.FileContent);
                             break;
+#else
+                            // .NET Framework has no Brotli stream, so such a file is left as it is.
+                            continue;
+#endif
                         default:
                             continue;
                     }

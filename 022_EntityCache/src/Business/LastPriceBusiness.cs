@@ -242,7 +242,7 @@ namespace EntityCache.Business
                     if (sd != null)
                     {
                         sd.ShortMessage = "در حال ارسال آخرین قیمت کالاها";
-                        sd.Status = SyncStatus.Begining;
+                        sd.Status = SyncStatus.Syncing;
                         sd.FinalStatus = ret;
                         sd.Group = SyncPart.LastPrice;
                     }

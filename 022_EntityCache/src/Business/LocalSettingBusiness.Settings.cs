@@ -1,13 +1,16 @@
 using PacketParser;
 using PacketParser.BusinessLayer;
+using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Records.OccasionCalendar;
 using PacketParser.Records.TaxService;
 using PacketParser.Settings.Accounting;
+using PacketParser.Settings.Attendance;
 using PacketParser.Settings.Global;
 using Serilog;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -179,6 +182,86 @@ namespace EntityCache.Business
             foreach (var unit in units ?? new Dictionary<Guid, Guid>())
                 stored[unit.Key] = unit.Value;
             return await SaveAsync(context, key, Json.ToStringJson(stored), false, 10, token, tranName).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// The setting object stored under the key; a new one with its defaults when none is
+        /// stored.
+        /// </summary>
+        private static async Task<T> GetObjectAsync<T>(string context, string key, Func<string, T> fromString, bool printToLogIfKeyNotFound, CancellationToken token, string tranName) where T : class, new()
+        {
+            var value = await GetAsync(context, key, printToLogIfKeyNotFound, token, tranName).ConfigureAwait(false);
+            return string.IsNullOrWhiteSpace(value) ? new T() : fromString(value) ?? new T();
+        }
+
+        public static Task<TaxErrors> GetTaxErrorsAsync(string context, CancellationToken token = default, string tranName = "")
+            => GetObjectAsync(context, TaxErrors.KeyName, TaxErrors.FromString, false, token, tranName);
+
+        public static Task<ReturnedSaveFuncInfo> SetTaxErrorsAsync(string context, TaxErrors setting, CancellationToken token = default, string tranName = "")
+            => SaveAsync(context, TaxErrors.KeyName, setting?.ToString(), false, 10, token, tranName);
+
+        public static Task<TaxCurrency> GetTaxCurrencyAsync(string context, CancellationToken token = default, string tranName = "")
+            => GetObjectAsync(context, TaxCurrency.KeyName, TaxCurrency.FromString, false, token, tranName);
+
+        public static Task<ReturnedSaveFuncInfo> SetTaxCurrencySettingsAsync(string context, TaxCurrency setting, CancellationToken token = default, string tranName = "")
+            => SaveAsync(context, TaxCurrency.KeyName, setting?.ToString(), false, 10, token, tranName);
+
+        public static Task<TaxCustomInfo> GetTaxCustomInfoAsync(string context, CancellationToken token = default, string tranName = "")
+            => GetObjectAsync(context, TaxCustomInfo.KeyName, TaxCustomInfo.FromString, false, token, tranName);
+
+        public static Task<ReturnedSaveFuncInfo> SetTaxCustomInfoSettingsAsync(string context, TaxCustomInfo setting, CancellationToken token = default, string tranName = "")
+            => SaveAsync(context, TaxCustomInfo.KeyName, setting?.ToString(), false, 10, token, tranName);
+
+        public static Task<VersionUpdateSettings> GetVersionUpdateSettingsAsync(string context, CancellationToken token = default, bool printToLogIfKeyNotFound = false, string tranName = "")
+            => GetObjectAsync(context, VersionUpdateSettings.KeyName, VersionUpdateSettings.FromString, printToLogIfKeyNotFound, token, tranName);
+
+        public static Task<ReturnedSaveFuncInfo> SetVersionUpdateSettingsAsync(string context, VersionUpdateSettings setting, CancellationToken token = default, string tranName = "")
+            => SaveAsync(context, VersionUpdateSettings.KeyName, setting?.ToString(), false, 10, token, tranName);
+
+        /// <summary>
+        /// The account-number (shaba) templates. Reads always go through the cache repository,
+        /// which falls back to the store on a miss, whatever isLoadCache says.
+        /// </summary>
+        public static Task<ShabaNumberSetting> GetShabaListAsync(string context, bool isLoadCache = true, CancellationToken token = default, string tranName = "")
+            => GetObjectAsync(context, ShabaNumberSetting.KeyName, ShabaNumberSetting.FromString, false, token, tranName);
+
+        public static Task<ReturnedSaveFuncInfo> SetShabaSettingsAsync(string context, ShabaNumberSetting setting, CancellationToken token = default, string tranName = "")
+            => SaveAsync(context, ShabaNumberSetting.KeyName, setting?.ToString(), false, 10, token, tranName);
+
+        public static Task<DeviceServiceSettings> GetDeviceServiceSettingsAsync(string context, CancellationToken token = default, bool printToLogIfKeyNotFound = false, string tranName = "")
+            => GetObjectAsync(context, DeviceServiceSettings.KeyName, DeviceServiceSettings.FromString, printToLogIfKeyNotFound, token, tranName);
+
+        public static Task<ReturnedSaveFuncInfo> SetDeviceServiceSettingsAsync(string context, DeviceServiceSettings setting, CancellationToken token = default, string tranName = "")
+            => SaveAsync(context, DeviceServiceSettings.KeyName, setting?.ToString(), false, 10, token, tranName);
+
+        public static Task<BazsaziResultModel> GetBazsaziResultAsync(string context, CancellationToken token = default, string tranName = "")
+            => GetObjectAsync(context, BazsaziResultModel.KeyName, BazsaziResultModel.FromString, false, token, tranName);
+
+        public static Task<ReturnedSaveFuncInfo> SetBazsaziResultAsync(string context, BazsaziResultModel result, CancellationToken token = default, string tranName = "")
+            => SaveAsync(context, BazsaziResultModel.KeyName, result?.ToString(), false, 10, token, tranName);
+
+        /// <summary>
+        /// Every setting of the context, e.g. to carry them into a new fiscal year.
+        /// </summary>
+        public static async Task<IEnumerable<LocalSettingBusiness>> GetAllAsync(string context, CancellationToken token = default, string tranName = "")
+        {
+            var repo = Repository(context);
+            return repo == null ? new List<LocalSettingBusiness>() : await repo.GetAllAsync(token, tranName).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Stores the settings in the context they name (the ContextGuid of the first one).
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<LocalSettingBusiness> newEntities, CancellationToken token = default, string tranName = "")
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            var list = newEntities?.Where(p => p != null).ToList() ?? new List<LocalSettingBusiness>();
+            if (list.Count == 0)
+                return ret;
+            var repo = Repository(list[0].ContextGuid);
+            if (repo == null)
+                return ret.AddError(PacketParser.Entities.EnSystem.EntityCache, "Static cache or local setting repository is null", nameof(newEntities));
+            return ret.AddReturnedValue(await repo.SaveRangeAsync(list, 10, token, tranName).ConfigureAwait(false));
         }
     }
 }

@@ -150,7 +150,7 @@ namespace EntityCache.Business
                         // Stock balances are reversed only for a failed delivery of a
                         // non-temporary order.
                         if (!del.DeliveryStatus && !result1.GetIsTemp())
-                            await result1.RollBackBalance(tryCount: tryCount, tranName: tranName, system: EnSystem.ACC, token: token);
+                            await result1.RollBackBalance(tryCount: tryCount, tranName: tranName, system: EnSystem.Acc, token: token);
 
                         #endregion
 

@@ -126,7 +126,7 @@ namespace EntityCache.Business
             {
                 // Update rights are only checked when the document is being deleted. In every
                 // other state the decision rests on the user's discount right alone.
-                if (ChangeStatus == EntityChangeSt.Delete &&
+                if (ChangeStatus == EntityChangeSt.Deleted &&
                     !(await CanUpdateAsync(token, tranName))) return false;
 
                 line = 1;
@@ -281,7 +281,7 @@ namespace EntityCache.Business
             try
             {
                 // Update rights are only checked when the document is being deleted.
-                if (ChangeStatus == EntityChangeSt.Delete &&
+                if (ChangeStatus == EntityChangeSt.Deleted &&
                     !(await CanUpdateAsync(token, tranName))) return false;
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token);
                 var user = cashier == null ? null : await cashier.GetUserAsync(token, tranName);
@@ -315,7 +315,7 @@ namespace EntityCache.Business
             using var j = new JaegerMonitor();
             try
             {
-                if (ChangeStatus == EntityChangeSt.Delete &&
+                if (ChangeStatus == EntityChangeSt.Deleted &&
                     !(await CanUpdateAsync(token, tranName))) return false;
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token);
                 var user = cashier == null ? null : await cashier.GetUserAsync(token, tranName);
@@ -409,7 +409,7 @@ namespace EntityCache.Business
             try
             {
                 // Update rights are only checked when the document is being deleted.
-                if (ChangeStatus == EntityChangeSt.Delete &&
+                if (ChangeStatus == EntityChangeSt.Deleted &&
                     !(await CanUpdateAsync(token, tranName))) return false;
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token);
                 var user = cashier == null ? null : await cashier.GetUserAsync(token, tranName);

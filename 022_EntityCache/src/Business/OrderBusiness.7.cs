@@ -38,7 +38,7 @@ namespace EntityCache.Business
                 sanad = await SanadBusiness.GetAsync(ContextGuid, SanadNo, token, tranName);
 
                 //سند حسابداری جدید
-                if (ChangeStatus == EntityChangeSt.Added)
+                if (ChangeStatus == EntityChangeSt.New)
                 {
                     // An existing voucher found by SanadNo lends its Guid to the rebuilt one.
                     // Regenerating therefore keeps the voucher's identity instead of creating a
@@ -50,7 +50,7 @@ namespace EntityCache.Business
                       DateM = GetDate().AddMilliseconds(500), //تا تراکنش کوچکتر نشود
                       Guid = sanad?.Guid ?? Guid.NewGuid(),
                       SanadNo = SanadNo,
-                      SanadType = PacketParser.Entities.SanadType.SanadHesabdari
+                      SanadType = PacketParser.Entities.SanadType.Movaghat
                     };
                 }
                 else
@@ -70,7 +70,7 @@ namespace EntityCache.Business
                         DateM = GetDate().AddMilliseconds(500), //تا تراکنش کوچکتر نشود
                         Guid = sanad?.Guid ?? Guid.NewGuid(),
                         SanadNo = SanadNo,
-                        SanadType = PacketParser.Entities.SanadType.SanadHesabdari
+                        SanadType = PacketParser.Entities.SanadType.Movaghat
                     };
                 }
 

@@ -33,7 +33,7 @@ namespace EntityCache.Business
         {
             ContextGuid = contextGuid;
             _guid = Guid.NewGuid();
-            ChangeStatus = EntityChangeSt.Add;
+            ChangeStatus = EntityChangeSt.New;
             _dateM = DateTime.Now;
             DateSabt = DateTime.Now;
             Modified = DateTime.Now;
@@ -182,7 +182,7 @@ namespace EntityCache.Business
         /// </summary>
         public async Task<int> GetId2Async(CancellationToken token, string tranName = "")
         {
-            if (_Id2 == 0 && ChangeStatus == EntityChangeSt.Add)
+            if (_Id2 == 0 && ChangeStatus == EntityChangeSt.New)
                 _Id2 = await ClsCache.GetCache(ContextGuid).CacheRepository.IOrder
                     .NextId2Async(FactorType, Status, token, tranName);
             return _Id2;
@@ -234,7 +234,7 @@ namespace EntityCache.Business
         /// </summary>
         public override async Task<BaseSanadBusiness<OrderBusiness>> GetOldItemAsync(EnSystem system, CancellationToken token, string tranName = "")
         {
-            if (ChangeStatus == EntityChangeSt.Add)
+            if (ChangeStatus == EntityChangeSt.New)
                 return null;
             if (_oldOrder == null)
                 _oldOrder = await ClsCache.GetCache(ContextGuid).CacheRepository.IOrder.GetFromDbAsync(Guid, FactorType, token, tranName);
@@ -367,6 +367,10 @@ namespace EntityCache.Business
 
         #endregion
 
+        /// <summary>تاریخ معسر (DateMoaser) فاکتور guid را در مخزن به روز می کند</summary>
+        public static Task<ReturnedSaveFuncInfo> UpdateDateMoaserAsync(string contextGuid, Guid? guid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IOrder.UpdateDateMoaserAsync(guid, token, tranName);
+
         /// <summary>نوع لاگ صندوقدار برای نوع این فاکتور</summary>
         public EnLog GetLogType()
         {
@@ -470,6 +474,12 @@ namespace EntityCache.Business
             bool isDeleteAction, params Tuple<Document, Guid>[] autoSanadItemsForSave)
             => TafsilChanges.Convert(await GetLstHesabChangeAsync(system, token, tranName, isDeleteAction, autoSanadItemsForSave));
 
+        /// <summary>
+        /// اثر این فاکتور بر موجودی کالاها را برمی گرداند (برای فاکتوری که تحویل سرور نشده یا ذخیره اش
+        /// پذیرفته نشده است)
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> RollBackBalance(EnSystem system, short tryCount = 10, CancellationToken token = default, string tranName = "")
+            => ChangeIntegrity.UpdateProductsDatabase(ContextGuid, system, false, this, tryCount, token, tranName, rollBack: true);
         #endregion
 
         #region ========== اقلام

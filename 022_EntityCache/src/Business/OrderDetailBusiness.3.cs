@@ -88,7 +88,7 @@ namespace EntityCache.Business
                                 {
                                     // _v2Qt is assigned before SetVGuidAsync runs, so that call
                                     // already sees the default sell quantity.
-                                    this._v2Qt = setting.Sells.OrderSellDefaultQT;
+                                    this._v2Qt = (decimal)setting.Sells.OrderSellDefaultQT;
                                     await this.SetVGuidAsync(system, defaultSalesUnitGuid, token, tranName);
                                 }
                             }

@@ -68,7 +68,7 @@ namespace EntityCache.Business
             MasterOrder = parent;
             Guid = Guid.NewGuid();
             Modified = DateTime.Now;
-            OrderDetState = EntityChangeSt.Add;
+            OrderDetState = EntityChangeSt.New;
         }
 
         /// <summary>
@@ -223,6 +223,17 @@ namespace EntityCache.Business
             if (OnRowSumChanged != null)
                 await RaiseEvent(OnRowSumChanged, this, EventArgs.Empty, token);
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Price)));
+        }
+
+        /// <summary>قیمت های تعریف شده کالای ردیف در سطح های قیمت (نخستین آنها قیمت پیش فرض ردیف است)</summary>
+        public async Task<IEnumerable<PacketParser.BusinessLayer.Models.ProductPriceRelationModel>> GetAllPricesAsync(EnSystem system,
+            CancellationToken token = default, string tranName = "")
+        {
+            if (_productGuid == Guid.Empty)
+                return Enumerable.Empty<PacketParser.BusinessLayer.Models.ProductPriceRelationModel>();
+            var prices = await Products.ProductPriceRelationBusiness.GetAllAsync(ContextGuid, system,
+                new PacketParser.Filters.ProductPriceRelationFilter { ProductGuid = _productGuid }, token, tranName);
+            return prices?.Where(p => p != null && p.Status) ?? Enumerable.Empty<PacketParser.BusinessLayer.Models.ProductPriceRelationModel>();
         }
 
         #endregion

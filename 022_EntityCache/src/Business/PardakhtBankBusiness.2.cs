@@ -12,7 +12,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting.Khazane;
 using PacketParser.Entities.MetaData;
 using Serilog;
-using AccountDescriptionNewIssues = PacketParser.Entities.AccountDescriptionNewIssues;
 
 namespace EntityCache.Business
 {

@@ -77,9 +77,9 @@ namespace EntityCache.Business
                             throw new NotSupportedException("IsTemp is NotImplemented in Accounting");
 
                         if (ChangeStatus == EntityChangeSt.None)
-                            ChangeStatus = EntityChangeSt.Add;
+                            ChangeStatus = EntityChangeSt.New;
 
-                        if (ChangeStatus == EntityChangeSt.Add)
+                        if (ChangeStatus == EntityChangeSt.New)
                         {
                             // A new record whose secondary number is already taken is moved to the
                             // next free number, so two saves racing for one number do not collide.
@@ -106,7 +106,7 @@ namespace EntityCache.Business
                         DeliveryDate = DateTime.Now;
                         // For this system, a new record is always attributed to the current
                         // cashier, overriding any user already set.
-                        if (system == EnSystem.Usanco && ChangeStatus == EntityChangeSt.Add)
+                        if (system == EnSystem.Usanco && ChangeStatus == EntityChangeSt.New)
                         {
                             var currentCashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token, "");
                             UserGuid = currentCashier.Guid;

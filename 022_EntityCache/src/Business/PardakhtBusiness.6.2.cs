@@ -57,7 +57,7 @@ namespace EntityCache.Business
                         if (CheckM?.Any(p => p.GuidCheck == item.GuidCheck) == true) continue;
 
                         var def = await ReceptionCheckBusiness.GetAsync(ContextGuid, item.GuidCheck,token, tranName);
-                        def.Status = ENUMCheck.در_جریان_وصول;
+                        def.Status = ENUMCheck.vagozarshode;
 
                         // Client-side edits are marked approved so the server accepts the changed
                         // status.
@@ -78,7 +78,7 @@ namespace EntityCache.Business
                         // history matches its restored status. A null OldState counts as
                         // registered and is not matched.
                         var drl = (await ChequeMOperationBusiness.GetAllAsync(ContextGuid, increase, token, tranName))
-                            ?.Where(q => q.OldState.GetValueOrDefault(ENUMCheck.ثبت) == ENUMCheck.در_جریان_وصول &&
+                            ?.Where(q => q.OldState.GetValueOrDefault(ENUMCheck.ثبت) == ENUMCheck.vagozarshode &&
                                          q.NewState == ENUMCheck.تبدیل_به_سند);
                         if (drl is not null && drl.Any())
                             foreach (var old in drl)
@@ -119,7 +119,7 @@ namespace EntityCache.Business
                         // On cancel every cheque on the voucher goes back to in-collection,
                         // whether or not it was new.
                         var def = await ReceptionCheckBusiness.GetAsync(ContextGuid, item.GuidCheck,token, tranName);
-                        def.Status = ENUMCheck.در_جریان_وصول;
+                        def.Status = ENUMCheck.vagozarshode;
                         if (source == ENSource.Client)
                             def.ServerStatus = ServerStatusForClient.تایید_شده;
                         returnInfo .AddReturnedValue(await def.SaveAsync(system, 10, token, tranName));
@@ -131,7 +131,7 @@ namespace EntityCache.Business
                     foreach (var item in chOld ?? new List<PardakhtCheckShBusiness>())
                     {
                         var chSh = await PardakhtCheckShBusiness.GetAsync(ContextGuid, item.Guid,token, tranName);
-                        if (chSh.Status == ENCheckSHStatus.به_طرف_حساب_واریز_شده)
+                        if (chSh.Status == ENCheckSHStatus.Pardakht_Shode)
                         {
                             var filter= new ChequeShOperationFilter
                             {
@@ -147,7 +147,7 @@ namespace EntityCache.Business
                         }
                         else if (chSh.Status == ENCheckSHStatus.تایید_شده)
                         {
-                            chSh.Status = ENCheckSHStatus.به_طرف_حساب_واریز_شده;
+                            chSh.Status = ENCheckSHStatus.Pardakht_Shode;
                             if (source == ENSource.Client)
                                 chSh.ServerStatus = ServerStatusForClient.تایید_شده;
                             // On cancel, a cheque still only approved is moved to deposited rather
@@ -172,7 +172,7 @@ namespace EntityCache.Business
                                  .ToList() ?? new List<PardakhtCheckShBusiness>())
                     {
                         var chSh = await PardakhtCheckShBusiness.GetAsync(ContextGuid, item.Guid,token, tranName);
-                        if (chSh.Status == ENCheckSHStatus.به_طرف_حساب_واریز_شده)
+                        if (chSh.Status == ENCheckSHStatus.Pardakht_Shode)
                         {
                             var filter= new ChequeShOperationFilter
                             {
@@ -185,7 +185,7 @@ namespace EntityCache.Business
                         }
                         else if (chSh.Status == ENCheckSHStatus.تایید_شده)
                         {
-                            chSh.Status = ENCheckSHStatus.به_طرف_حساب_واریز_شده;
+                            chSh.Status = ENCheckSHStatus.Pardakht_Shode;
                             if (source == ENSource.Client)
                                 chSh.ServerStatus = ServerStatusForClient.تایید_شده;
                             returnInfo .AddReturnedValue(await chSh.SaveAsync(system, 10, token,tranName));

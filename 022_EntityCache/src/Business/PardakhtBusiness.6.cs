@@ -61,7 +61,7 @@ namespace EntityCache.Business
         {
             get
             {
-                return PacketParser.Entities.KhazaneType.CheckM;
+                return PacketParser.Entities.KhazaneType.ChequeM;
             }
         }
 
@@ -333,7 +333,7 @@ namespace EntityCache.Business
                         // document (AsGuid is null or a different guid) and the document is being
                         // modified. The message says that later operations on the cheque prevent
                         // this one.
-                        if ((asGuid.HasValue ? (asGuid.GetValueOrDefault() != guid ? 1 : 0) : 1) != 0 && master.ChangeStatus == EntityChangeSt.Modified)
+                        if ((asGuid.HasValue ? (asGuid.GetValueOrDefault() != guid ? 1 : 0) : 1) != 0 && master.ChangeStatus == EntityChangeSt.Edited)
                         {
                             res.AddError(PacketParser.Entities.EnSystem.Web, "به دلیل وجود عملیات دیگر پس از عملیات جاری، این عملیات قابل انجام نمی باشد");
                             return res;

@@ -221,7 +221,7 @@ namespace EntityCache.Business
         /// </summary>
         public async Task<int> GetId2Async(CancellationToken token, string tranName = "")
         {
-            if (_id2 == 0 && ChangeStatus == EntityChangeSt.Add)
+            if (_id2 == 0 && ChangeStatus == EntityChangeSt.New)
                 _id2 = await ClsCache.GetCache(ContextGuid).CacheRepository.IPardakht.NextId2Async(token, tranName);
             return _id2;
         }
@@ -299,7 +299,7 @@ namespace EntityCache.Business
         /// </summary>
         public override async Task<BaseSanadBusiness<PardakhtBusiness>> GetOldItemAsync(EnSystem system, CancellationToken token, string tranName = "")
         {
-            if (_oldPardakht == null && ChangeStatus != EntityChangeSt.Add)
+            if (_oldPardakht == null && ChangeStatus != EntityChangeSt.New)
                 _oldPardakht = await GetFromDbAsync(ContextGuid, Guid, token, tranName);
             return _oldPardakht;
         }

@@ -213,7 +213,7 @@ namespace EntityCache.Business
                     ?.OrderByDescending(q => q.Ordinal)?.FirstOrDefault();
                 // Deletion is blocked when the latest operation on this cheque belongs to a
                 // different document than the payment being deleted.
-                if(lastOp != null && lastOp.AsGuid != master.Guid && master.ChangeStatus == EntityChangeSt.Delete)
+                if(lastOp != null && lastOp.AsGuid != master.Guid && master.ChangeStatus == EntityChangeSt.Deleted)
                 {
                     res.AddError(EnSystem.Server,$"به دلیل وجود عملیات دیگر پس از عملیات جاری، این عملیات قابل انجام نمی باشد" );
                     return res;

@@ -167,16 +167,16 @@ namespace EntityCache.Business
             // Unlisted statuses throw.
             switch (this.Status)
             {
-                case ENCheckSHStatus.Mojodi_SH:
+                case ENCheckSHStatus.Skip:
                     return "چک پرداختنی شخصی" + (string.IsNullOrEmpty(Description) ? "" : $"\r\n{Description}");
 
                 case ENCheckSHStatus.PardakhtShode:
                     return "چک شخصی پرداخت شده" + (string.IsNullOrEmpty(Description) ? "" : $"\r\n{Description}");
 
-                case ENCheckSHStatus.EBTAL_SH:
+                case ENCheckSHStatus.Bargasht_Zadan:
                     return "چک شخصی برگشت شده" + (string.IsNullOrEmpty(Description) ? "" : $"\r\n{Description}");
 
-                case ENCheckSHStatus.BartarafShode:
+                case ENCheckSHStatus.Ebtal:
                     return "چک شخصی باطل شده" + (string.IsNullOrEmpty(Description) ? "" : $"\r\n{Description}");
 
                 case ENCheckSHStatus.MojodiEntezami:

@@ -23,7 +23,7 @@ namespace EntityCache.Business
         public string ShortDescription => Description;
         private string _desc = "";
 
-        public override KhazaneType Type => KhazaneType.PardakhtNaghd;
+        public override KhazaneType Type => KhazaneType.Naghd;
 
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace EntityCache.Business
                 if (sendData2ServerInstant != null)
                 {
                     sendData2ServerInstant.ShortMessage = "در حال ارسال کالاها";
-                    sendData2ServerInstant.Status = SyncStatus.Do;
+                    sendData2ServerInstant.Status = SyncStatus.Syncing;
                     sendData2ServerInstant.FinalStatus = returnedInfo;
                     sendData2ServerInstant.Group = SyncPart.Product;
                 }
@@ -183,7 +183,7 @@ EntityName:{obj?.Name}");
                     else
                     {
                         sendData2ServerInstant.ShortMessage = "با موفقیت انجام شد.";
-                        sendData2ServerInstant.Status = SyncStatus.Succeed;
+                        sendData2ServerInstant.Status = SyncStatus.Success;
 
                     }
                 }

@@ -176,7 +176,7 @@ namespace EntityCache.Business
         public ProductBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Add;
+            ChangeStatus = EntityChangeSt.New;
         }
 
 

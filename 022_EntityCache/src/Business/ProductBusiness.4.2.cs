@@ -48,7 +48,7 @@ namespace EntityCache.Business
                     var cache = ClsCache.GetCache(ContextGuid);
                     // With no buffer or no successful buffer login there is nowhere to send, so
                     // the call reports cancellation without touching the semaphore.
-                    if (!cache.BufferEnable || cache.BufferLoginState.Status != EnLoginResult.LoginSuccessful)
+                    if (!cache.BufferEnable || cache.BufferLoginState.Status != EnLoginResult.Success)
                     {
                         return ret.AddErrorTokenIsCancelled();
                     }

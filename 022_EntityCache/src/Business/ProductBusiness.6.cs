@@ -163,7 +163,7 @@ namespace EntityCache.Business
                     else
                     {
                         sendDataToServer.ShortMessage = "با موفقیت انجام شد.";
-                        sendDataToServer.Status = SyncStatus.OK;
+                        sendDataToServer.Status = SyncStatus.Success;
                     }
                 }
             }

@@ -188,7 +188,7 @@ namespace EntityCache.Business
 
                     // Existing products have their technical specs deleted before the incoming
                     // ones are written. New products have none to delete.
-                    if (this.ChangeStatus != EntityChangeSt.Add)
+                    if (this.ChangeStatus != EntityChangeSt.New)
                     {
                         retSaveFunc.AddReturnedValue(await PrdTechnicalBusiness.RemoveRangeAsync(this.ContextGuid, this.Guid, token, tranName));
                     }

@@ -62,7 +62,7 @@ namespace EntityCache.Business
 
         public ProductBusiness()
         {
-            ChangeStatus = EntityChangeSt.Add;
+            ChangeStatus = EntityChangeSt.New;
         }
 
         #region ========== قیمت ها
@@ -222,6 +222,23 @@ namespace EntityCache.Business
         public Task<PrdVahedBusiness> GetVahedAsync(CancellationToken token = default, string tranName = "")
             => Task.FromResult(GuidVahed == Guid.Empty ? null : PrdVahedBusiness.Get(ContextGuid, GuidVahed, token, tranName));
 
+        public static Task<ReturnedSaveFuncInfo> UpdateServerStatusAsync(string contextGuid, Guid guid, ServerStatusForClient status,
+            CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IProduct.UpdateServerStatusAsync(guid, status, token, tranName);
+
+        /// <summary>وضعیت ارسال چند کالا را یکجا عوض می کند</summary>
+        public static async Task<ReturnedSaveFuncInfo> UpdateServerStatusAsync(string contextGuid, IEnumerable<Guid> guids, ServerStatusForClient status,
+            CancellationToken token = default, string tranName = "")
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            foreach (var guid in guids?.Distinct() ?? Enumerable.Empty<Guid>())
+                ret.AddReturnedValue(await UpdateServerStatusAsync(contextGuid, guid, status, token, tranName));
+            return ret;
+        }
+
+        public Task<WebProduct> ToWebItemAsync(CancellationToken token = default, string tranName = "")
+            => Mapping.BusinessMappers.ProductMapper.Instance.MapAsync(ContextGuid, this, new WebProduct(), tranName, token);
+
         public Task AddFileAsync(FileInfoBusiness file)
         {
             if (file != null) _addedFileList.Add(file);
@@ -298,6 +315,20 @@ namespace EntityCache.Business
             }
             return res;
         }
+
+        #region ========== همگام سازی با سرور (ISyncFromClient2Server)
+
+        public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(PacketParser.EventArgs.SaveResponse item, CancellationToken token, short tryCount, string tranName)
+            => ClsCache.GetCache(ContextGuid).CacheRepository.IProduct.SetSaveResultAsync(item, token, tryCount, tranName);
+
+        public Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName, short maxparalelTask)
+            => ResendNotSentsAsync(contextGuid, token, tranName, maxparalelTask);
+
+        /// <summary>The sync form of Send2ServerAsync; the product is sent with the context's own buffer login.</summary>
+        public Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority)
+            => Send2ServerAsync(token);
+
+        #endregion
 
         #region ========== شناسه و عنوان مالیاتی (متادیتای کالا)
 

@@ -101,7 +101,7 @@ namespace EntityCache.Business
                 mappedProduct.MasterGuid = null;
                 mappedProduct.IndexingType = EnProductIndex.None;
                 mappedProduct.ServerStatus = ServerStatusForClient.Normal;
-                mappedProduct.Kind = EnProductKind.Master;
+                mappedProduct.Kind = EnProductKind.Variation;
                 if (AttributeRelations?.Any() == true)
                 {
                     await mappedProduct.AddAttributeRelationListAsync(AttributeRelations, token);
@@ -187,7 +187,7 @@ namespace EntityCache.Business
                     Code = await GetNextCodeAsync(ContextGuid, FirstGroupGuid.Value, null, token, tranName);
                 
                 IdProduct = Code.ToString();
-                Kind = EnProductKind.Normal;
+                Kind = EnProductKind.SimpleProduct;
                 await FillSkuAndSlugAsync(this);
                 // The master's groups and prices are replaced with those of the current product.
                 // Prices are new rows marked NewAdded under the master's Guid.
@@ -205,7 +205,7 @@ namespace EntityCache.Business
                 {
                     foreach (var item in PriceList)
                     {
-                        mappedProduct.AddToPriceList(new ProductPriceRelationBusiness(ContextGuid) { ContextGuid = ContextGuid, ChangeStatus = EntityChangeSt.NewAdded, Guid = Guid.NewGuid(), KasrRial = item.KasrRial, Price = item.Price, PriceLevelGuid = item.PriceLevelGuid, ProductGuid = mappedProduct.Guid, Profit = item.Profit, Quantity = item.Quantity, ServerStatus = ServerStatusForClient.Normal, Type = item.Type, UnitGuid = item.UnitGuid });
+                        mappedProduct.AddToPriceList(new ProductPriceRelationBusiness(ContextGuid) { ContextGuid = ContextGuid, ChangeStatus = EntityChangeSt.New, Guid = Guid.NewGuid(), KasrRial = item.KasrRial, Price = item.Price, PriceLevelGuid = item.PriceLevelGuid, ProductGuid = mappedProduct.Guid, Profit = item.Profit, Quantity = item.Quantity, ServerStatus = ServerStatusForClient.Normal, Type = item.Type, UnitGuid = item.UnitGuid });
                     }
                 }
 
@@ -259,7 +259,7 @@ namespace EntityCache.Business
             {
                 var res = new List<ProductCompactBusiness>();
                 var attributeGuidList = await GetAttributeGuidListAsync(token, tranName);
-                var filter = new ProductCompactFilter() { KindList = new List<EnProductKind>(1) { EnProductKind.Master }, MasterGuid = this.Guid, LoadJustParents = false };
+                var filter = new ProductCompactFilter() { KindList = new List<EnProductKind>(1) { EnProductKind.Variation }, MasterGuid = this.Guid, LoadJustParents = false };
                 // Clearing KindList removes the kind filter, so children of every kind are loaded.
                 filter.KindList = null;
                 var child = await ProductCompactBusiness.GetAllAsync(ContextGuid, system, filter, token, tranName);
@@ -338,7 +338,7 @@ namespace EntityCache.Business
         /// </summary>
         public string Description { get => _description; set => _description = value.FixString(); }
         public decimal FQuantity { get; set; }
-        public FileManagement_Parts Part => FileManagement_Parts.MainProduct;
+        public FileManagement_Parts Part => FileManagement_Parts.PicPrd;
 
         public IReadOnlyCollection<FileInfoBusiness> AddedFiles => _addedFileList;
 

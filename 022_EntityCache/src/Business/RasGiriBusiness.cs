@@ -138,7 +138,7 @@ namespace EntityCache.Business
         public RasGiriBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Insert;
+            ChangeStatus = EntityChangeSt.New;
         }
         /// <summary>
         /// Sood_Percent is set first because every later setter recalculates with it. The BaseDateM

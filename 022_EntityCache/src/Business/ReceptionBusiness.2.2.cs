@@ -318,7 +318,7 @@ namespace EntityCache.Business
                 {
                     // Cheques with Return status are left out of the voucher. Every other cheque
                     // becomes a debit row on the reception cheque account from settings.
-                    foreach (var check in ListCheck.Where(p => p.Status != ENUMCheck.Return).ToList())
+                    foreach (var check in ListCheck.Where(p => p.Status != ENUMCheck.bargashti).ToList())
                     {
                         // A cheque with no debit tafsil takes the default from the cheque coding
                         // setting. This changes the cheque object itself, not just the voucher

@@ -93,10 +93,10 @@ namespace EntityCache.Business
                         result = true;
 
                         // A receipt with no recorded change is treated as new, so it gets an id.
-                        if (ChangeStatus == EntityChangeSt.NoChange)
-                            ChangeStatus = EntityChangeSt.Create;
+                        if (ChangeStatus == EntityChangeSt.None)
+                            ChangeStatus = EntityChangeSt.New;
 
-                        if (ChangeStatus == EntityChangeSt.Create)
+                        if (ChangeStatus == EntityChangeSt.New)
                         {
                             // If the proposed id already belongs to a stored receipt, the next
                             // free id replaces it before validation and saving.

@@ -141,7 +141,7 @@ namespace EntityCache.Business
                     {
                         // Cheques with status Return produce no rows at all, neither debit nor
                         // credit.
-                        foreach (var item in this.ListCheck.Where(q=>q.Status != ENUMCheck.Return))
+                        foreach (var item in this.ListCheck.Where(q=>q.Status != ENUMCheck.bargashti))
                         {
 
                             var debitRow = new ViewSanadDetailCoverBusiness(ContextGuid)

@@ -44,7 +44,7 @@ namespace EntityCache.Business
                         var detail = await ReceptionCheckBusiness.GetAsync(ContextGuid, c.Guid, token, tranName);
                         // An already voided cheque is rolled back by removing its newest operation
                         // (highest Ordinal). If it has no operations, nothing happens.
-                        if (detail.Status == ENUMCheck.Ebtal)
+                        if (detail.Status == ENUMCheck.batelshode)
                         {
                             var filter = new ChequeMOperationFilter() { ChequeGuid = detail.Guid };
                             var h = await ChequeMOperationBusiness.GetAllAsync(ContextGuid, filter, token, tranName);
@@ -62,7 +62,7 @@ namespace EntityCache.Business
                         {
                             // A payable cheque is marked void and saved. On a server-sourced cache
                             // it is also flagged NotSend so the change is uploaded again.
-                            detail.Status = ENUMCheck.Ebtal;
+                            detail.Status = ENUMCheck.batelshode;
                             if (source == ENSource.Server)
                             {
                                 detail.ServerStatus = ServerStatusForClient.NotSend;
@@ -93,7 +93,7 @@ namespace EntityCache.Business
                     foreach (var c in list ?? new List<ReceptionCheckBusiness>())
                     {
                         var detail = await ReceptionCheckBusiness.GetAsync(ContextGuid, c.Guid, token, tranName);
-                        if (detail.Status == ENUMCheck.Ebtal)
+                        if (detail.Status == ENUMCheck.batelshode)
                         {
                             var filter = new ChequeMOperationFilter() { ChequeGuid = detail.Guid };
                             var h = await ChequeMOperationBusiness.GetAllAsync(ContextGuid, filter, token, tranName);
@@ -109,7 +109,7 @@ namespace EntityCache.Business
                         }
                         else if (detail.Status == ENUMCheck.Payable)
                         {
-                            detail.Status = ENUMCheck.Ebtal;
+                            detail.Status = ENUMCheck.batelshode;
                             if (source == ENSource.Server)
                             {
                                 detail.ServerStatus = ServerStatusForClient.NotSend;
@@ -181,7 +181,7 @@ namespace EntityCache.Business
                         // Uploads only receipts that are new or edited, are not marked Deleted,
                         // and belong to a session with a successful login.
                         if (cusInfo.ServerStatus == ServerStatusForClient.NotSend || cusInfo.ServerStatus == ServerStatusForClient.Edited)
-                            if (ClsCache.GetCache(ContextGuid).BufferLoginState.Status == EnLoginResult.Successful && ServerStatus != ServerStatusForClient.Deleted)
+                            if (ClsCache.GetCache(ContextGuid).BufferLoginState.Status == EnLoginResult.Success && ServerStatus != ServerStatusForClient.Deleted)
                             {
                                 // Cancels any upload still in flight for this instance before
                                 // starting a new one, so only the latest save is sent. Each upload

@@ -47,7 +47,7 @@ namespace EntityCache.Business
         /// </summary>
         public override async Task<BaseSanadBusiness<ReceptionBusiness>> GetOldItemAsync(EnSystem system, CancellationToken token, string tranName = "")
         {
-            if (_oldReception == null && ChangeStatus != EntityChangeSt.Add)
+            if (_oldReception == null && ChangeStatus != EntityChangeSt.New)
                 _oldReception = await ClsCache.GetCache(ContextGuid).CacheRepository.IReception.GetFromDbAsync(Guid, _masterOrder, system, token, tranName);
             return _oldReception;
         }
@@ -77,7 +77,7 @@ namespace EntityCache.Business
         /// </summary>
         public async Task<int> GetId2Async(CancellationToken token, string tranName = "")
         {
-            if (_id2 == 0 && ChangeStatus == EntityChangeSt.Add)
+            if (_id2 == 0 && ChangeStatus == EntityChangeSt.New)
                 _id2 = await ClsCache.GetCache(ContextGuid).CacheRepository.IReception.NextId2Async(token, tranName);
             return _id2;
         }

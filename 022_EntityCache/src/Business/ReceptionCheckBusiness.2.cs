@@ -126,7 +126,7 @@ namespace EntityCache.Business
                 {
                     // Confiscated and Returned cheques take their account from the entezami
                     // record. When that record has no debit account, _tafsil stays null.
-                    if (Status == ENUMCheck.Confiscated || Status == ENUMCheck.Returned)
+                    if (Status == ENUMCheck.Confiscated || Status == ENUMCheck.bargashti)
                     {
                         var receptionCheque = await ReceptionChequeEntezamiBusiness.GetAsync(ContextGuid, Guid, token, tranName);
                         if (receptionCheque?.DebitTafsilGuid != null && receptionCheque.DebitTafsilGuid != Guid.Empty)
@@ -875,7 +875,7 @@ namespace EntityCache.Business
                                 {
                                     // Every operation except Spent is marked as affecting both
                                     // detail accounts and the voucher.
-                                    if (chequeM.NewState != ENUMCheck.Spent)
+                                    if (chequeM.NewState != ENUMCheck.kharjshode)
                                     {
                                         chequeM.IsDebitTafsilAffective = true;
                                         chequeM.IsCreditTafsilAffective = true;

@@ -41,7 +41,7 @@ namespace EntityCache.Business
         /// <summary>
         /// Through IHasStatus, a cheque counts as active only in the A_Vosol status.
         /// </summary>
-        bool IHasStatus.Status => this.Status == ENUMCheck.A_Vosol;
+        bool IHasStatus.Status => this.Status == ENUMCheck.vosolshode;
 
 
         public string BankName { get; set; }
@@ -455,7 +455,7 @@ namespace EntityCache.Business
 
                 // The newest Vagozar operation by Ordinal wins. Guid.Empty is returned when there
                 // are no operations, no Vagozar operation, or no DebitTafsilGuid on it.
-                var vagozarOperation = allChequeMOperationList.OrderByDescending(q => q.Ordinal).FirstOrDefault(q => q.NewState == ENUMCheck.Vagozar);
+                var vagozarOperation = allChequeMOperationList.OrderByDescending(q => q.Ordinal).FirstOrDefault(q => q.NewState == ENUMCheck.vagozarshode);
                 if (vagozarOperation == null) return Guid.Empty;
 
                 return vagozarOperation.DebitTafsilGuid ?? Guid.Empty;
@@ -514,7 +514,7 @@ namespace EntityCache.Business
 
                 sanad = new SanadBusiness(ContextGuid, SanadNo.Value)
                 {
-                    ChangeStatus = EntityChangeSt.Default,
+                    ChangeStatus = EntityChangeSt.None,
                     ContextGuid = ContextGuid,
                     DateM = DateTime.Now,
                     Description = "چک دریافتی ابتدای دوره (" + BankName + " - " + Number + ") ** طرف حساب " + tafsil.Name + " ** سررسید " + DateSh,

@@ -19,7 +19,7 @@ namespace EntityCache.Business
     {
         public decimal Price { get; set; }
 
-        public override KhazaneType Type => KhazaneType.Cheque;
+        public override KhazaneType Type => KhazaneType.ChequeSh;
         public string BankName { get; set; }
         public DateTime Date { get; set; }
         public string DateSh
@@ -148,19 +148,19 @@ namespace EntityCache.Business
         {
             switch (Status)
             {
-                case ENUMCheck.Mojoodi:
+                case ENUMCheck.Mojod:
                     return Task.FromResult($"چک دریافتنی موجود در صندوق" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.Bargashti:
+                case ENUMCheck.bargashti:
                     return Task.FromResult($"چک دریافتنی برگشتی" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.Kharj:
+                case ENUMCheck.kharjshode:
                     return Task.FromResult($"خرج شده به {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.Vagozar:
+                case ENUMCheck.vagozarshode:
                     return Task.FromResult($"واگذار شده به {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.Naghd:
+                case ENUMCheck.naghdshode:
                     return Task.FromResult($"نقد شده به {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.Bardashtani:
+                case ENUMCheck.batelshode:
                     return Task.FromResult($"باطل شده" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                case ENUMCheck.Vosoli:
+                case ENUMCheck.vosolshode:
                     return Task.FromResult($"وصول شده به {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
                 case ENUMCheck.AvalPeriodMojoodi:
                     return Task.FromResult($"چک انتظامی {Place}" + (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));

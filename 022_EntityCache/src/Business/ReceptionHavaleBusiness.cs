@@ -41,7 +41,7 @@ namespace EntityCache.Business
                     case ENHavaleType.Pardakht:
                     case ENHavaleType.HavaleAdi:
                     default://پرداخت
-                        return KhazaneType.ReceiptHavaleEAdi;
+                        return KhazaneType.Havale;
                 }
             }
         }

@@ -49,7 +49,7 @@ namespace EntityCache.Business
 
                 // Unlike the bank receipt, an account that cannot be found also fails validation.
                 if (TafsilGuid == Guid.Empty || sandoghInfo == null ||
-                    sandoghInfo.HType != HesabType.Sandough)
+                    sandoghInfo.HType != HesabType.Sandogh)
                 {
                     res.AddError(system, "حساب وارد شده جهت صندوق معتبر نمیباشد.");
                 }

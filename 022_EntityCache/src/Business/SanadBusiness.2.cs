@@ -273,7 +273,7 @@ namespace EntityCache.Business
 					}
 				else if(!isDeleteAction)
 					ret.AddError("عدم امکان ذخیره سازی سند فاقد اقلام.");
-				if (system != EnSystem.SysServer && SanadType != SanadType.SanadGhati && SanadType != SanadType.SanadEkhtetami)
+				if (system != EnSystem.SysServer && SanadType != SanadType.SanadGhati && SanadType != SanadType.Ekhtetamiye)
 				{
 
 					var changes = await GetLstHesabChangeAsync(system, token, tranName, isDeleteAction, autoSanadItemsForSave);
@@ -288,7 +288,7 @@ namespace EntityCache.Business
 								ret.AddReturnedValue(await changes.CheckAccountAsync(system, ContextGuid, token, tranName, autoSanadItem.Item1, isDeleteAction));
 						}
 				}
-				if (SanadType == SanadType.SanadGhati || SanadType == SanadType.SanadEkhtetami)
+				if (SanadType == SanadType.SanadGhati || SanadType == SanadType.Ekhtetamiye)
 				{
 					if (system == EnSystem.SysCpc && !isDeleteAction)
 					{
@@ -300,7 +300,7 @@ namespace EntityCache.Business
 
 				}
 				// اطمینان از صحت مقدارسنجی موجودی کالای پایان دوره در سند اختتامیه...
-				if (SanadType == SanadType.SanadEkhtetami)
+				if (SanadType == SanadType.Ekhtetamiye)
 				{
 					// More than one closing-stock row in a closing voucher is an error. Any error
 					// gathered so far also stops validation here.
@@ -332,7 +332,7 @@ namespace EntityCache.Business
 				}
 
 				// A permanent voucher is refused even for deletes.
-				if (SanadSt == SanadSt.SanadStDaeme)
+				if (SanadSt == SanadSt.Daemi)
 				{
 					ret.AddError(system, "سند دائم قابل ویرایش نمیباشد");
 				}

@@ -39,7 +39,7 @@ namespace EntityCache.Business
                 // Null when the lookup returns null, and the loop below then does nothing.
                 var sanadBardashts =
                     (await TafsilBusiness.GetAllAsync(contextGuid, EnSystem.Accounting,
-                         new TafsilFilter() { HesabType = HesabType.SanadBardasht }, token, tranName: tranName))?
+                         new TafsilFilter() { HesabType = HesabType.Bardasht }, token, tranName: tranName))?
                 .Select(q => q.Guid)
                 .ToList();
 

@@ -44,7 +44,7 @@ namespace EntityCache.Business
         /// A new, unsaved voucher of the given type dated now, by the current cashier, with the
         /// next free number.
         /// </summary>
-        public static async Task<SanadBusiness> GenerateNewWithDefaultsAsync(string contextGuid, string description = "", CancellationToken token = default, string tran = "", SanadType tempType = SanadType.Normal)
+        public static async Task<SanadBusiness> GenerateNewWithDefaultsAsync(string contextGuid, string description = "", CancellationToken token = default, string tran = "", SanadType tempType = SanadType.Movaghat)
         {
             var sanad = new SanadBusiness(contextGuid, 0)
             {

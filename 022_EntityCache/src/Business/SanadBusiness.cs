@@ -54,7 +54,7 @@ namespace EntityCache.Business
             get
             {
                 // An unset status reads as Add, and that value is then stored.
-                if (changeStatus == EntityChangeSt.Default) changeStatus = EntityChangeSt.Add;
+                if (changeStatus == EntityChangeSt.None) changeStatus = EntityChangeSt.New;
                 return changeStatus;
             }
             set
@@ -63,7 +63,7 @@ namespace EntityCache.Business
                 // was given. Every other value except Add throws, Default included.
                 if (ClsCache.GetCache(ContextGuid).Source == ENSource.WebService)
                 {
-                    if (value == EntityChangeSt.Add ||
+                    if (value == EntityChangeSt.New ||
                         value == EntityChangeSt.Edited && _oldSanadNumber != 0)
                     {
                         changeStatus = value;
@@ -121,7 +121,7 @@ namespace EntityCache.Business
 
         public int SanadNo { get; set; }
 
-        public SanadType SanadType { get; set; } = SanadType.Normal;
+        public SanadType SanadType { get; set; } = SanadType.Movaghat;
 
         public string SanadStName => SanadSt.GetDisplay();
 
@@ -129,13 +129,13 @@ namespace EntityCache.Business
         {
             get
             {
-                if (SanadType == SanadType.Normal)
+                if (SanadType == SanadType.Movaghat)
                     return "عادی";
-                if (SanadType == SanadType.Opening)
+                if (SanadType == SanadType.Eftetahiye)
                     return "افتتاحیه";
-                if (SanadType == SanadType.Closing)
+                if (SanadType == SanadType.Ekhtetamiye)
                     return "اختتامیه";
-                if (SanadType == SanadType.ProfitAndLost)
+                if (SanadType == SanadType.CostAndBenefit)
                     return "سود و زیانی";
                 // Any type not listed above, the automatic ones included, gets this label.
                 return "اتومات";
@@ -269,7 +269,7 @@ namespace EntityCache.Business
             // still reads as Add until set.
             if (_oldSanadNumber == 0)
             {
-                ChangeStatus = EntityChangeSt.Add;
+                ChangeStatus = EntityChangeSt.New;
             }
         }
 

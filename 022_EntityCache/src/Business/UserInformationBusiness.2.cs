@@ -607,7 +607,7 @@ namespace EntityCache.Business
                         if (userInfo != null && userInfo.TafsilGuid != null && userInfo.TafsilGuid != Guid.Empty)
                             return new Tuple<EnLoginResult, UserInformationBusiness>(EnLoginResult.Success, userInfo);
                         else
-                            return new Tuple<EnLoginResult, UserInformationBusiness>(EnLoginResult.InvalidInformation, userInfo);
+                            return new Tuple<EnLoginResult, UserInformationBusiness>(EnLoginResult.NotExists, userInfo);
                     }
                 }
                 catch (ThreadAbortException) { throw; }

@@ -374,7 +374,7 @@ namespace EntityCache.Business
                         else
                         {
                             state.ShortMessage = "با موفقیت انجام شد.";
-                            state.Status = SyncStatus.Finished;
+                            state.Status = SyncStatus.Success;
                         }
                     }
                 }

@@ -128,7 +128,7 @@ namespace EntityCache.Business
             return ret;
         }
        
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, short autoFixValidationCount, bool sendToServer, Priority priority = Priority.low, 
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, short autoFixValidationCount, bool sendToServer, Priority priority = Priority.Low, 
                                                           bool awaitOnSemaphore = true, bool await4send = false, 
                                                           short tryCount = 10, 
                                                           string tranName = "", 
@@ -184,7 +184,7 @@ namespace EntityCache.Business
                 }
                 // Runs in finally, after the transaction has ended, and only when nothing failed,
                 // buffering is enabled and login succeeded.
-                if (!ret.HasError && sendToServer && ClsCache.GetCache(ContextGuid).BufferLoginState.Status == EnLoginResult.Successful)
+                if (!ret.HasError && sendToServer && ClsCache.GetCache(ContextGuid).BufferLoginState.Status == EnLoginResult.Success)
                 {
                     if (await4send)
                     {
@@ -202,7 +202,7 @@ namespace EntityCache.Business
             return ret;
         }
 
-        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token,EnSystem system, Priority priority = Priority.low)
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token,EnSystem system, Priority priority = Priority.Low)
         {
             using var monitor = new JaegerMonitor("Send2ServerAsync");
 
@@ -291,7 +291,7 @@ namespace EntityCache.Business
                 if (sync != null)
                 {
                     sync.ShortMessage = "در حال ارسال ویزیت ها";
-                    sync.Status = SyncStatus.UnderProgress;
+                    sync.Status = SyncStatus.Syncing;
                     // Observers see the same result object that this method keeps adding to while
                     // it runs.
                     sync.FinalStatus = ret;
@@ -416,7 +416,7 @@ namespace EntityCache.Business
                     else
                     {
                         sync.ShortMessage = "با موفقیت انجام شد.";
-                        sync.Status = SyncStatus.Successfull;
+                        sync.Status = SyncStatus.Success;
                     }
                 }
             }
@@ -531,7 +531,7 @@ namespace EntityCache.Business
                                           IEnumerable<VisitBusiness> list,
                                           short autoFixValidationCount,
                                           bool sendToServer,
-                                          Priority priority = Priority.low,
+                                          Priority priority = Priority.Low,
                                           short tryCount = 10,
                                           string tranName = "",
                                           CancellationToken token = default)

@@ -238,14 +238,14 @@ namespace EntityCache.Entities
                     {
                         if (!isDeleteAction && orderDet.MasterItem.Type == EnDepotReceiptType.Receipt)
                             foundItem.qt += orderDet.Quantity;
-                        if (!isDeleteAction && orderDet.MasterItem.Type == EnDepotReceiptType.Issue)
+                        if (!isDeleteAction && orderDet.MasterItem.Type == EnDepotReceiptType.Havale)
                             foundItem.qt -= orderDet.Quantity;
                     }
                     else
                     {
                         if (orderDet.MasterItem.Type == EnDepotReceiptType.Receipt)
                             foundItem.qt -= orderDet.Quantity;
-                        if (orderDet.MasterItem.Type == EnDepotReceiptType.Issue)
+                        if (orderDet.MasterItem.Type == EnDepotReceiptType.Havale)
                             foundItem.qt += orderDet.Quantity;
                     }
                 }

@@ -41,7 +41,7 @@ namespace EntityCache.Ui
                 else
                     result = LoadSellPrice();
                 if (isLoadNone)
-                    result.Add(new PriceTypeForDisplay(EnPriceType.None));
+                    result.Add(new PriceTypeForDisplay(EnPriceType.none));
                 // Sorting by value places None by its numeric value, not necessarily first.
                 return result?.OrderBy(q => q.Value)?.ToList();
             }

@@ -75,7 +75,7 @@ namespace EntityCache.Ui
                 // None is added before sorting, so its position follows its numeric value rather
                 // than always coming first.
                 if (isLoadNone)
-                    res.Add(new PriceTypeForDisplay(EnPriceType.None));
+                    res.Add(new PriceTypeForDisplay(EnPriceType.none));
 
                 // Sorting by Value makes the order of the Add calls irrelevant to the display
                 // order.
@@ -101,7 +101,7 @@ namespace EntityCache.Ui
             {
                 if (loadLastSell)
                 {
-                    res.Add(new PriceTypeForDisplay(EnPriceType.LastSell));
+                    res.Add(new PriceTypeForDisplay(EnPriceType.LastSellToAll));
                     res.Add(new PriceTypeForDisplay(EnPriceType.LastSellExit));
                 }
 

@@ -26,10 +26,10 @@ namespace EntityCache.Utilities
                 {
                     // With neither input set, or with both set, Mode reports Automatic.
                     if (_manualPercent == null && _manualPrice != null)
-                        return PacketParser.Entities.PercentageMode.ByPrice;
+                        return PacketParser.Entities.PercentageMode.Price;
 
                     if (_manualPercent != null && _manualPrice == null)
-                        return PacketParser.Entities.PercentageMode.ByPercent;
+                        return PacketParser.Entities.PercentageMode.Percent;
 
                     return PacketParser.Entities.PercentageMode.Automatic;
                 }
@@ -54,11 +54,11 @@ namespace EntityCache.Utilities
             {
                 switch (mode)
                 {
-                    case PacketParser.Entities.PercentageMode.ByPercent:
+                    case PacketParser.Entities.PercentageMode.Percent:
                         SetPercentString(GetPercent(orderDetSum).ToString(), orderDetSum, roundType);
                         break;
                     case PacketParser.Entities.PercentageMode.Automatic:
-                    case PacketParser.Entities.PercentageMode.ByPrice:
+                    case PacketParser.Entities.PercentageMode.Price:
                         SetPriceString(GetPrice().ToString(), quantity);
                         break;
                 }
@@ -124,15 +124,15 @@ namespace EntityCache.Utilities
 
                 // With no roundType given, RoundT applies. For example, 7.5 percent of 1234 is
                 // 92.55: RoundT and CeilingT give 93, and FloorT gives 92.
-                switch (roundType ?? PacketParser.Entities.EnRoundDecimal.RoundT)
+                switch (roundType ?? PacketParser.Entities.EnRoundDecimal.Round)
                 {
-                    case PacketParser.Entities.EnRoundDecimal.RoundT:
+                    case PacketParser.Entities.EnRoundDecimal.Round:
                         _price = Math.Round(orderDetSum * (decimal)_manualPercent.Value / 100, 0);
                         break;
-                    case PacketParser.Entities.EnRoundDecimal.CeilingT:
+                    case PacketParser.Entities.EnRoundDecimal.Ceiling:
                         _price = Math.Ceiling(orderDetSum * (decimal)_manualPercent.Value / 100);
                         break;
-                    case PacketParser.Entities.EnRoundDecimal.FloorT:
+                    case PacketParser.Entities.EnRoundDecimal.Floor:
                         _price = Math.Floor(orderDetSum * (decimal)_manualPercent.Value / 100);
                         break;
                     default:
@@ -178,7 +178,7 @@ namespace EntityCache.Utilities
                 // through to the price or default branch.
                 if (_manualPercent > 0)
                 {
-                    if ((roundType ?? PacketParser.Entities.EnRoundDecimal.RoundT) != PacketParser.Entities.EnRoundDecimal.RoundT)
+                    if ((roundType ?? PacketParser.Entities.EnRoundDecimal.Round) != PacketParser.Entities.EnRoundDecimal.Round)
                     {
                         if (newQuantity != 0 && rowPrice != 0)
                         {

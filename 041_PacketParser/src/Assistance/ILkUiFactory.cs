@@ -15,5 +15,7 @@ namespace PacketParser.Assistance
         ILkUiFactory NewFrmNotConnect(string contextGuid, string ip, short Port, string errorText);
         ILkUiFactory NewFrmActivation(string contextGuid, Package package);
         ILkUiFactory NewFrmDemo(string contextGuid, Package package);
+        ILkUiFactory NewFrmActivation(string contextGuid, PacketParser.LkService.AccountingPackageClass cls, Package currentPackage, bool isDemo);
+        ILkUiFactory NewFrmActivation(string contextGuid, PacketParser.LkService.AttendancePackageClass cls, Package currentPackage);
     }
 }

@@ -11,10 +11,7 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("پخش مواد غذایی")]
         Pakhsh = 2,
 
-        // Names the activation code calls use (028, 022): unset, the standard/normal package, the north one.
-        NotSpecified = General,
-        Standard = General,
-        Normal = General,
+        // Names the activation code calls of 028 use: unset, and the north package.
         NorthPackage = 3
 
     }

@@ -18,11 +18,6 @@ namespace PacketParser.Entities
 
         [PersianNameAttribute.PersianName("همه")]
         All = 100,
-        // Members EntityCache callers name.
-        divar = Divar,
-        niazkade = NiazKade,
-        niazmandich = NiazmandyHa,
-        sheypoor = Sheypoor,
 
     }
 }

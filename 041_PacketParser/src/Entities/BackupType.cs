@@ -23,7 +23,6 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("پشتیبانگیری مجدد")]
         RetryBackup = 5,
         // Members EntityCache callers name.
-        EveryDay = AfterXday,
         TimeSpan = 6,
 
     }

@@ -125,19 +125,10 @@ namespace PacketParser.Entities
         [PersianName("اطلاعات بانکی")]
         BankInfo = bankInfo,
         // Members EntityCache callers name.
-        AshnaiType = legalMpComeAsHear,
-        BackupAddress = address2,
-        Card1 = bankCardNumber1,
-        Card2 = bankCardNumber2,
         CreditDate = 30,
-        CustomerSite = webSite,
         Fax = 31,
-        Hesab1 = bankAccountNumber1,
-        Hesab2 = bankAccountNumber2,
         Mobile = 32,
         Tax_CustomerBrachCode = 33,
-        UnKnown = UnDefined,
-        VisitDuration = VisitPeriod,
 
     }
 }

@@ -31,8 +31,6 @@ namespace PacketParser.Entities
 
         [PersianName("یادداشت")]
         BaseNote = 7,
-        // Members EntityCache callers name.
-        Unknown = None,
 
     }
 }

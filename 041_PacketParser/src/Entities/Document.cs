@@ -889,8 +889,5 @@ namespace PacketParser.Entities
         پرداخت = 877,
         پرداخت_وجه = 878,
         ALL = 879,
-        // Names EntityCache's depot receipt uses.
-        Depot_Receipt = DepotReceipt,
-        DepotHavale_Receipt = DepotHavale
     }
 }

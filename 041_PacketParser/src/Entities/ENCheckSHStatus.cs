@@ -43,28 +43,10 @@ namespace PacketParser.Entities
 
         [PersianName("برگشت زدن")]
         Returned = Bargasht_Zadan,
-        pardakhtani = Skip,
-        Mojodi_SH = Skip,
-        SabtShode = Skip,
-        ElamPardakht = Elam_Vosol,
-        Paied = Pardakht_Shode,
-        pardakhti = Pardakht_Shode,
-        SabtAstPardakhtShode = Pardakht_Shode,
-        به_طرف_حساب_واریز_شده = Pardakht_Shode,
-        Zadan = Skip,
-        Return = Bargasht_Zadan,
-        bargashti = Bargasht_Zadan,
-        BargashtShode = Bargasht_Zadan,
-        EBTAL_SH = Bargasht_Zadan,
-        BatelShode = Ebtal,
-        BartarafShode = Ebtal,
 
         // States callers name beside the seven above.
         [PersianName("عودت از انتظامی")]
         OdatEntezami = 7,
-        BackFromEntezami = OdatEntezami,
-        odatAzHesabeEntezami = OdatEntezami,
-        EntezamiOdat = OdatEntezami,
         [PersianName("عودت وصولی")]
         OdatVosoli = 8,
         [PersianName("انتظامی موجود")]

@@ -31,6 +31,5 @@ namespace PacketParser.Entities
         // Members EntityCache callers name.
         End = 8,
         H3 = 7,
-
     }
 }

@@ -8,10 +8,6 @@ namespace PacketParser.Entities
         Dailly = 0,
         Weeklly = 1,
         Monthlly = 2,
-        // Members EntityCache callers name.
-        Day = Dailly,
-        Month = Monthlly,
-        Week = Weeklly,
 
     }
 }

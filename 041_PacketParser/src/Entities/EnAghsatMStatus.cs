@@ -15,8 +15,6 @@ namespace PacketParser.Entities
         NotRecieved = 2,
         [PersianName("باطل شده")]
         Removed = 3,
-        [PersianName("دریافت نشده")]
-        NotReceipt = NotRecieved,
         [PersianName("اعلام پرداخت")]
         ElamPardakht = 4
     }

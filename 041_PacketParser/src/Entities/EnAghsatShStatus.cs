@@ -13,7 +13,5 @@ namespace PacketParser.Entities
         NotPayed = 2,
         [PersianName("باطل شده")]
         Removed = 3,
-        [PersianName("باطل شده")]
-        Cancel = Removed
     }
 }

@@ -10,11 +10,5 @@ namespace PacketParser.Entities
     {
         [PersianName("فروش")] Sell = 0,
         [PersianName("خرید")] Buy = 1,
-        // Names EntityCache callers use.
-        SalePrice = Sell,
-        PurchasePrice = Buy,
-        // Names JallaLio uses (DefualtPriceLevelObjs).
-        SaleInvoice = Sell,
-        BuyInvoice = Buy,
     }
 }

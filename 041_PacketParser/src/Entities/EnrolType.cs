@@ -14,8 +14,6 @@ namespace PacketParser.Entities
         [PersianName("کارت")] Card = 2,
         [PersianName("صورت")] Face = 3,
         [PersianName("کف دست")] Palm = 4,
-        // Members EntityCache callers name.
-        Fingerprint = FingerPrint,
 
     }
 }

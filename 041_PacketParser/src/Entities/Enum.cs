@@ -47,9 +47,6 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("موسسه اعتباری عسگریه")] EtebariAskariye = 33,
         [PersianNameAttribute.PersianName("بانک قرض الحسنه رسالت")] Resalat = 34,
         [PersianNameAttribute.PersianName("بانک صنعت و معدن")] SanatMadan = 35,
-        // Members EntityCache callers name.
-        Post = PostBank,
-        SanadMadan = SanatMadan,
 
     }
 
@@ -193,7 +190,6 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("عودت انتظامی")] OdatEntezami = 17,
         [PersianNameAttribute.PersianName("خروج از عودت انتظامی")] OdatToMojodEntezami = 18,
         // Names callers use beside the ones above.
-        BargashtToPardakhtani = BargashtiToPardakhtani,
         [PersianNameAttribute.PersianName("انتظامی")] Entezami = 19,
         BargashtiToExtra = 20,
     }
@@ -241,7 +237,9 @@ namespace PacketParser.Entities
         Connected,
         Disconnected,
         OnStart,
-        Disposed
+        Disposed,
+        // The lock hub waiting to connect again (frmLockNotify, 029).
+        Standby
     }
 
     /// <summary>
@@ -258,11 +256,6 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("تماس خروجی درحال مکالمه")] OutCominigCallAnswered = 5,
         [PersianNameAttribute.PersianName("تماس خروجی پایان یافته")] OutCominigCallCompleted = 6,
         // Members EntityCache callers name.
-        Incoming = IncomingCallCompleted,
-        IncomingAnswered = IncomingCallAnswered,
-        Missing = MissedCall,
-        Outcoming = OutCominigCallCompleted,
-        OutcomingAnswered = OutCominigCallAnswered,
         OutcomingCalling = 7,
 
     }
@@ -294,9 +287,6 @@ namespace PacketParser.Entities
     {
         [PersianNameAttribute.PersianName("رسید انبار")] Receipt = 1,
         [PersianNameAttribute.PersianName("حواله انبار")] Havale = 2,
-        // Spelling EntityCache callers use.
-        Receitp = Receipt,
-        Issue = Havale,
     }
 
     public enum EnDeviceTravel : short
@@ -420,17 +410,20 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("بایگانی مدارک")] بایگانی_مدارک = short.MinValue,
         // No facility at all (AccountingPackageClass, 028).
         Nothing = 0,
-        // Members EntityCache callers name.
-        Barcode = بارکد,
-        CallerId = شماره_گیر,
-        CustomerClub = باشگاه_مشتريان,
-        Installment = Aghsat,
-        MultiCurrency = چند_نرخی_ارزی,
-        ProductSerial = شماره_سريالي,
-        Production = توليد,
-        Scale = باسکول,
-        ServiceProduct = Service,
-        VoiceCall = تلفن_گويا,
+        // The names of the package-code boxes of frmActivationPackages (029).
+        LK_Sp_BarCode = بارکد,
+        LK_Sp_Tolid = توليد,
+        LK_Sp_Special = AdvancedFinance,
+        LK_Sp_Tax = Tax,
+        LK_Sp_Instalments = Aghsat,
+        LK_Sp_ChequeKhazane = Cheque,
+        LK_Sp_CustomerClub = باشگاه_مشتريان,
+        LK_Sp_Product = Depot,
+        LK_Sp_Service = Service,
+        LK_Sp_VoiceCall = تلفن_گويا,
+        LK_Sp_ProductSerialize = شماره_سريالي,
+        LK_Sp_MultiCurrency = چند_نرخی_ارزی,
+        LK_Sp_FileInfoArchive = بایگانی_مدارک,
 
     }
 
@@ -601,9 +594,6 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("خدمات")] Service = 1,
         [PersianNameAttribute.PersianName("کالای مرکب")] CompositeProduct = 2,
         [PersianNameAttribute.PersianName("تنوع کالایی")] Variation = 3,
-        // Names EntityCache callers use: the plain product, and the master product whose variations carry its Guid as MasterGuid.
-        Normal = SimpleProduct,
-        Master = Variation,
     }
 
     /// <summary>
@@ -650,10 +640,6 @@ namespace PacketParser.Entities
         Round = 1,
         Ceiling = 2,
         Floor = 3,
-        // Members EntityCache callers name.
-        CeilingT = Ceiling,
-        FloorT = Floor,
-        RoundT = Round,
 
     }
 
@@ -761,9 +747,7 @@ namespace PacketParser.Entities
         HasSeen = 6,
         IndexingSend = 7,
         ReferredToTaxSystem = 8,
-        Send = Sent,
         Success = 9,
-        Successful = Accepted,
 
 
     }
@@ -808,10 +792,7 @@ namespace PacketParser.Entities
     public enum EnTypeChose : short
     {
         [PersianNameAttribute.PersianName("برای هر کالا ،هدیه خاص")] GiftPackageForProduct = 0,
-        [PersianNameAttribute.PersianName("انتخاب هدیه به عهده خریدار")] SelectGiftByCustomer = 1,
-        // Short names the gift business uses for the same two kinds.
-        [PersianNameAttribute.PersianName("برای هر کالا ،هدیه خاص")] A = GiftPackageForProduct,
-        [PersianNameAttribute.PersianName("انتخاب هدیه به عهده خریدار")] C = SelectGiftByCustomer
+        [PersianNameAttribute.PersianName("انتخاب هدیه به عهده خریدار")] SelectGiftByCustomer = 1
     }
 
     public enum EnTypePost : short
@@ -842,11 +823,6 @@ namespace PacketParser.Entities
     {
         [PersianNameAttribute.PersianName("مبلغ ثابت")] Price = 0,
         [PersianNameAttribute.PersianName("درصد")] Percent = 1,
-        // Members EntityCache callers name.
-        FixedAmount = Price,
-        // Members JallaLio names (DefaultWages).
-        Const = Price,
-        Percentage = Percent,
 
     }
 
@@ -862,12 +838,6 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("انتقال وجه پایا (گروهی)")] Paya_Group = 4,
         [PersianNameAttribute.PersianName("انتقال وجه ساتنا")] Satna = 5,
         [PersianNameAttribute.PersianName("کارتخوان")] Poss = 6,
-        // Members JallaLio names (DefaultWages).
-        CardToCard = Card,
-        InternalTransaction = InternalHavale,
-        Paya = Paya_Personal,
-        PayaGrouped = Paya_Group,
-        InternalSatna = Satna
     }
     /// <summary>
     /// Values 3 and 4 have no member. A response is its request value plus 1: SaveRequest 1 gives

@@ -23,54 +23,6 @@ namespace PacketParser.Entities
         /// No state yet (an operation with no previous state).
         /// </summary>
         None = 0,
-        UN = None,
-        new_0 = None,
-        // Other names callers use for the same states.
-        Daryafti = Mojod,
-        Pending = Mojod,
-        Mojoodi = Mojod,
-        Mojood_Nazad = Mojod,
-        Paid_1 = Mojod,
-        Bargashti = bargashti,
-        BargashtZade = bargashti,
-        Returned = bargashti,
-        Return = bargashti,
-        Back = bargashti,
-        Backes = bargashti,
-        Refuse = bargashti,
-        Received_2 = bargashti,
-        Kharj = kharjshode,
-        KharjShode = kharjshode,
-        Spent = kharjshode,
-        Given = kharjshode,
-        Pardakhti = kharjshode,
-        Vagozar = vagozarshode,
-        DarJaryanVosool = vagozarshode,
-        در_جریان_وصول = vagozarshode,
-        CheqDarJaryan = vagozarshode,
-        InCollection = vagozarshode,
-        NezdeBank = vagozarshode,
-        UnderCollectionNotLinkToSanadChange = vagozarshode,
-        BankTransfered_4 = vagozarshode,
-        Naghd = naghdshode,
-        Nagd_Shode = naghdshode,
-        Cashed = naghdshode,
-        WaitToTransfer_5 = naghdshode,
-        Ebtal = batelshode,
-        EbtalShode = batelshode,
-        Batel = batelshode,
-        KhatKhordeh = batelshode,
-        Bardashtani = batelshode,
-        Vosol = vosolshode,
-        VosoolShode = vosolshode,
-        Vasol = vosolshode,
-        Vosoul = vosolshode,
-        Vosulshode = vosolshode,
-        Vasool = vosolshode,
-        Vosoli = vosolshode,
-        A_Vosol = vosolshode,
-        ReceiptedVosol = vosolshode,
-        ChequeWithDrawn_7 = vosolshode,
         // States callers name beside the seven above.
         WaitToDeliverySepordnToOther = 8,
         Refused_WaitToAccept = 9,
@@ -98,7 +50,9 @@ namespace PacketParser.Entities
         AvalPeriodMojoodi = 31,
         AvalPeriodEudat = 32,
         ResidPishVosul = 33,
-        OdatResidPishVosul = 34
+        OdatResidPishVosul = 34,
+        Given = 35,
+        NaghlShodeAstPasAzVosol = 36,
     }
 
     public enum EnDaftarRoznameReportType
@@ -108,8 +62,6 @@ namespace PacketParser.Entities
         Tajmiee_Days,
         Tajmiee_Month,
         // Members EntityCache callers name.
-        Day = Tajmiee_Days,
-        Month = Tajmiee_Month,
         RoozMah = 4,
         RoozeHafte = 5,
         Tarikh = 6,
@@ -185,12 +137,7 @@ namespace PacketParser.Entities
         [PersianName("قطع ارتباط")]
         Connection_Disconnected,
         // Members EntityCache callers name.
-        InvalidInformation = NotExists,
-        LoginSuccessful = Success,
         ServerToken = 22,
-        Succeeded = Success,
-        Successful = Success,
-        UnknownError = Unknown,
 
 
     }
@@ -202,10 +149,6 @@ namespace PacketParser.Entities
         CheckSh,
         AghsatM,
         AghsatSh,
-        // Other names callers use for the same kinds.
-        Cheque = CheckM,
-        ChequeSh = CheckSh,
-        Aghsat = AghsatM
     }
 
     public enum EnCallingsLogSt
@@ -493,7 +436,6 @@ namespace PacketParser.Entities
         BPms = 63,
         Baazar = 64,
         BackUp = 65,
-        Backup = BackUp,
         BankD_M = 66,
         BnN = 67,
         Branch = 68,
@@ -528,7 +470,6 @@ namespace PacketParser.Entities
         HesabdarApp = 97,
         Hesabdari = 98,
         HesabdariExe = 99,
-        Hesabyar = HesabYar,
         HesabyarExe = 100,
         Irrelevant = 101,
         Khazane = 102,
@@ -593,7 +534,6 @@ namespace PacketParser.Entities
         WordPress = 161,
         account = 162,
         emClient = 163,
-        hesabyar = HesabYar,
         // Sources JallaLio names.
         ACC = 164,
         AccWebAppAsyncServer = 165,
@@ -615,6 +555,24 @@ namespace PacketParser.Entities
         Out = 181,
         V5server = 182,
         Personal = 183,
+        // Sources the desktop licence code (028 CheckActivation, 029 LockServiceManager) names.
+        NPJobOMSClient = 184,
+        NPJobOMSBahar = 185,
+        LockService_NpVoice = 186,
+        LockService_NpA360Printer = 187,
+        LockService_NpWarehouse = 188,
+        WindowsForms = 189,
+        // Sources AccountingDal (015) names: its UI logger, the lock, automation and scripts, and the
+        // Android programs whose receptions the version-5 transfer reads.
+        PrimaryLibModule = 190,
+        LK = 191,
+        Automation = 192,
+        Script = 193,
+        Source = 194,
+        SoftAndroid = 195,
+        SoftAndroidEMT = 196,
+        SoftAndroidMGR = 197,
+        SoftAndroidOprt = 198,
     }
     public enum EnumConnectionType : short
     {
@@ -626,12 +584,7 @@ namespace PacketParser.Entities
         AsanPardakht = 6,
         BehPardakhtTCPV3 = 7,
         // Names the POS callers use; those that name a device above keep its value.
-        Parsian = 1,
-        Melbeza = 2,
         PardakhtTelvebex = 3,
-        SamaKishTcp = 4,
-        MabnaCard = 5,
-        BehPardakhtTcpv3 = 7,
         Belrotor_BlueBird = 8,
     }
 
@@ -660,19 +613,11 @@ namespace PacketParser.Entities
         [PersianName("حذف شده")]
         Deleted,
         // Members EntityCache callers name.
-        Active = ConversationStarted,
-        BridgeExec = ConversationStarted,
         Busy = 12,
         CallCreate = 13,
         CanceledOutgoing = 14,
         CdrRxStart = 15,
-        Complete = ConversationFinished,
-        HangUp = ConversationFinished,
-        Incoming = IncommingCall,
-        Missing = MissedCall,
-        Ringing = IncommingCall,
         // Members CallingLog (JallaLio) names.
-        Hangup = HangUp,
         RegisterResponse = 16,
         NewCall = 17,
         Other = 18,
@@ -785,8 +730,6 @@ namespace PacketParser.Entities
         [PersianName("ثبت شده در آخرین ویرایش")]
         CurrentSaved,
         // Members EntityCache callers name.
-        AverageBuy = BuyAverage,
-        BeginPeriod = Avale2re,
         BuyExitPrice = 19,
         BuyPrice = 20,
         HeadBuyPrice = 21,
@@ -794,23 +737,10 @@ namespace PacketParser.Entities
         HeadBuyPrice3 = 23,
         HeadBuyPrice4 = 24,
         LastBuy = 35,
-        LastBuyFromAll = BuyLastFromAll,
-        LastBuyFromTafsil = BuyLastFromCus,
-        LastSell = LastSellToAll,
         LastSellExit = 25,
-        LastSellToTafsil = LastSellToCus,
-        None = none,
         NotGroup1 = 26,
         NotGroup2 = 27,
         RegularPrice = 28,
-        Sell1 = sell1,
-        Sell2 = sell2,
-        Sell3 = sell3,
-        Sell4 = sell4,
-        Sell5 = sell5,
-        Sell6 = sell6,
-        Sell7 = sell7,
-        Sell8 = sell8,
         SellExitPrice = 29,
         SellPrice = 30,
         UnitPrice1 = 31,
@@ -832,7 +762,7 @@ namespace PacketParser.Entities
         [PersianName("اتاق")]
         Room = 2,
         [PersianName("خدمات")]
-        Service2 = 3
+        Service2 = 3,
     }
     public enum EnPartDate
     {
@@ -925,10 +855,6 @@ namespace PacketParser.Entities
         GlobalType,
         AdvanceType,
         // Members EntityCache callers name.
-        DepotExchanged = 9,
-        ExchangeAccountingDocument = Accounting,
-        ExchangeAccountingDocument2 = Advertise,
-        IUserInformation = Global,
         locks = 10,
         // Databases and configs JallaLio's caches and aggregators name (Cache, CacheBase, ResourceComparison, aggregators).
         ADV = 11,
@@ -999,46 +925,9 @@ namespace PacketParser.Entities
         [PersianName("حذف شده")]
         Deleted,
         // Members EntityCache callers name.
-        Add = New,
-        Added = New,
-        Addnew = New,
-        ChangeRequested = Edited,
-        Changed = Edited,
         ChequeMOperation = 4,
-        Clean = None,
-        Copy = New,
-        Database = None,
-        Default = None,
-        Delete = Deleted,
-        Downloaded = None,
-        Edit = Edited,
-        Fetched = None,
-        Fine = None,
-        Get = None,
-        InitialByFilter = None,
-        Insert = New,
-        Inserted = New,
-        ItemIsModified = Edited,
-        Load = None,
-        Loaded = None,
-        Modified = Edited,
-        NewAdded = New,
-        NewEntity = New,
-        NewSanad = New,
-        NoChange = None,
-        NotChange = None,
-        Original = None,
-        RowReadFromDb = None,
-        Sync = None,
-        Synced = None,
-        Synch = None,
-        Unchanged = None,
-        Update = Edited,
-        Updated = Edited,
         WaitToSave = 5,
-        __OK = None,
         new_enset = 6,
-        Create = New,
         EndSaveAndCommit = 7,
     }
 
@@ -1231,7 +1120,9 @@ namespace PacketParser.Entities
         SessionParts = 199,
         TicketsFreeUsesParts = 200,
         TicketsMainUsesParts = 201,
-        Sessions = 202
+        Sessions = 202,
+        // AccountingDal (015) names the visits part so (the version-5 tour visits).
+        WebVisit = Visit,
     }
 
     public enum EnServerMessageInstruction
@@ -1330,8 +1221,7 @@ namespace PacketParser.Entities
         Client,
         SharedEntityCache,
         // Members EntityCache callers name.
-        ACC = 29,
-        Acc = ACC,
+        Acc = 29,
         AccClient = 30,
         AccDefault = 31,
         AccDoc = 32,
@@ -1359,7 +1249,6 @@ namespace PacketParser.Entities
         Bot = 54,
         Both = 55,
         Branch = 56,
-        CLIENT = Client,
         Cache = 57,
         CacheService = 58,
         CachingWeb = 59,
@@ -1459,7 +1348,6 @@ namespace PacketParser.Entities
         Reservation = 153,
         Rest = 154,
         RestApi = 155,
-        SERVER = 156,
         SabteAsnad = 157,
         Sadaf = 158,
         SadraCore = 159,
@@ -1473,7 +1361,7 @@ namespace PacketParser.Entities
         Sell = 167,
         Sepidar = 168,
         SepidarService = 169,
-        Server = SERVER,
+        Server = 156,
         ServerAsClient = 170,
         ServerCash = 171,
         ServerContent = 172,
@@ -1517,14 +1405,11 @@ namespace PacketParser.Entities
         Windows = 210,
         WpfClient = 211,
         WpfMobileGoods = 212,
-        acc = ACC,
-        account = Account,
         cloud3N = 213,
         clsTalbeviaFactor = 214,
         department = 215,
         emDataCenter = 216,
         emNoavaary = 217,
-        shop = Shop,
         wex = 218,
         خزانه = 219,
         // Systems JallaLio names.
@@ -1569,6 +1454,12 @@ namespace PacketParser.Entities
         Order2Sanad = 258,
         FiscalPeriod = 259,
         SabtDaftari_Aojoor = 260,
+        // Systems AccountingDal (015) names when it saves (the version-5 transfer, checks, back office).
+        Accounting6 = 261,
+        AccountingSystem = 262,
+        OnlyAccounting = 263,
+        SystemBackOffice = 264,
+        Version5 = 265,
     }
     public enum EnDataType : short
     {

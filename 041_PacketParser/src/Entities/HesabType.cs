@@ -38,19 +38,11 @@ namespace PacketParser.Entities
         [PersianName("صندوق")]
         Sandouq = Sandogh,
         // Members EntityCache callers name.
-        Bank_Coding = Bank,
         CheckVagozar = 7,
-        Customer_Coding = Customers,
         GhostHType = 8,
-        HesabPerson = Customers,
         Khazane = 9,
         LoanTafsil = 10,
         None = 11,
-        SanadBardasht = Bardasht,
-        Sandogh_Coding = Sandogh,
-        Sandoogh = Sandogh,
-        Sandough = Sandogh,
         WarrantyTafsil = 12,
-
     }
 }

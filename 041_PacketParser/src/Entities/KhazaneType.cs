@@ -34,13 +34,9 @@ namespace PacketParser.Entities
     Bank = 8,
     Bedehkar = 9,
     Bestankar = 10,
-    CheckM = ChequeM,
-    Cheque = ChequeSh,
     Eshkhas = 11,
-    PardakhtNaghd = Naghd,
     PayChequeNPay = 12,
     ReceiptEmzaDaramadAmyl = 13,
-    ReceiptHavaleEAdi = Havale,
     Shakhsi = 14,
 
   }

@@ -13,9 +13,7 @@ public enum Level_Accounting
     ForoshgahiMotavaset = 2000,
     ForoshgahiPishrafteh = 3000,
     Jame = 10000,
-    // Levels the desktop licence checks (028 JALLEDEX, 029 FormCustom) name; the numbered ones keep
-    // their number.
-    None = none,
+    // Levels the desktop licence checks (028 JALLEDEX, 029 FormCustom) name.
     NotStart = 3,
     Tarh = 4,
     Forush = 5,
@@ -29,10 +27,5 @@ public enum Level_Accounting
     HesabJame = 14,
     HesabJameAdvance = 15,
     AutomationAdari = 16,
-    Sentrali1000 = 1000,
-    Pishrafteh2000 = 2000,
-    Motavaset3000 = 3000,
-    Demo3000 = Motavaset3000,
     Inactive5000 = 5000,
-    Jame10000 = Jame
 }

@@ -28,18 +28,7 @@ public enum Level_Hozor : short
     [PersianName("حضور-غیاب و حقوق - دستمزد سطح 5")]
     Level5 = 5,
 
-    // Names the desktop licence checks (028 JALLEDEX) use: the five code levels (checked from
-    // ultimate down to noAuto), then the states without a code.
-    Level_1 = Level1,
-    Level_2 = Level2,
-    Level_3 = Level3,
-    Level_4 = Level4,
-    Level_5 = Level5,
-    ultimate = Level1,
-    Pishrafteh = Level2,
-    motavaset = Level3,
-    sade = Level4,
-    noAuto = Level5,
+    // Names the desktop licence checks (028 JALLEDEX) use: the states without a code.
     NotActive = 6,
     Restricted = 7,
     demo = 8

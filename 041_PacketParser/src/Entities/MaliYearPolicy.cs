@@ -9,6 +9,8 @@ namespace PacketParser.Entities
     {
         [PersianName("سالانه")]Annual = 0,
         [PersianName("فصلی")]Seasonal = 1,
-        [PersianName("تاریخ متغیر")]VariableDate = 2
+        [PersianName("تاریخ متغیر")]VariableDate = 2,
+        // The policy SqlCompany gives the fiscal years it takes over from the old list (AccountingDal).
+        [PersianName("سند مالی")]Sanadmali = 3
     }
 }

@@ -15,6 +15,4 @@ public enum NotePirority : short
 
     [PersianName("معمولی")]
     Mamoli = 2,
-    [PersianName("معمولی")]
-    Normal = Mamoli
 }

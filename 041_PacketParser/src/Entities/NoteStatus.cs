@@ -21,11 +21,4 @@ public enum NoteStatus : short
 
     [PersianName("همه")]
     All = 4,
-    // Names EntityCache's notes use for the same states.
-    [PersianName("جدید")]
-    New = UnRead,
-    [PersianName("لغو شده")]
-    Cancel = Closed,
-    [PersianName("انجام شده")]
-    انجام_شده = Closed
 }

@@ -51,11 +51,7 @@ public enum Package
     Solomon = 39,
     Tiara = 40,
     Unknown = 41,
-    // The two edition packages the Baje access set of AccountingDal (clsBajeLevel1) checks.
-    نسخه_فرهنگی = 42,
-    نسخه_حرفه_ای = 43,
-    // Packages the desktop licence screens (028 JALLEDEX, 029 FormCustom) name: new ones, then the
-    // names those files use for packages above.
+    // Packages the desktop licence screens (028 JALLEDEX, 029 FormCustom) name.
     Vafi = 42,
     Sandogh = 43,
     Anbar = 44,
@@ -64,21 +60,9 @@ public enum Package
     NPAcc = 47,
     NPVoice = 48,
     NPARM = 49,
-    Hesabdari = Accounting,
-    AccountingInventory = Accounting,
-    Application = Accounting,
-    Hoghogh = HoghoghVaDastmozd,
-    HoghoghVaDEstMozd = HoghoghVaDastmozd,
-    Barcode = BarCode,
-    ModuleBarcode = BarCode,
-    Callerid = CallerId,
-    CallerID = CallerId,
-    CallID = CallerId,
-    AccountingTolid = Tolid,
-    ToolidModuleh = Tolid,
-    TarazoModuleh = Scale,
-    // The demo-extension codes ("تمدید نسخه آزمایشی").
-    AccountingInventoryDemoTool = TamdideAccounting,
-    HozoorDemoTool = TamdideHozor,
-    ScaleDemoTool = TamdideScale,
+    MizanKol = 50,
+    HozorOfflineWeb = 51,
+    // The two edition packages the Baje access set of AccountingDal (clsBajeLevel1) checks.
+    نسخه_فرهنگی = 50,
+    نسخه_حرفه_ای = 51,
 }

@@ -17,8 +17,6 @@ namespace PacketParser.Entities
     Price = 2,
     // Members EntityCache callers name.
     Automatic = 3,
-    ByPercent = Percent,
-    ByPrice = Price,
 
   }
 }

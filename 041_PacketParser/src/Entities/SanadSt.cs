@@ -36,24 +36,16 @@ namespace PacketParser.Entities
         Daem = Daemi,
         // Members EntityCache callers name.
         Confirmed = 3,
-        Dayem = Daemi,
         Editable = 4,
         OK = 5,
         Registered = 6,
         // Members EntityCache callers name.
-        Approved = Confirmed,
-        Confirm = Confirmed,
         Auto = 7,
-        Certain = Daemi,
         Constant_1 = 8,
         Done = 9,
         DontCreated = 10,
-        Muqat = Movaghat,
         New = 11,
-        Sabt = Registered,
         Sanad = 12,
-        SanadStDaeme = Daemi,
-        emMovaqat = Movaghat,
 
 
     }

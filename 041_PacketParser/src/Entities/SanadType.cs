@@ -28,32 +28,16 @@ namespace PacketParser.Entities
     [PersianName("پیش نویس")]
     Note = 7,
     // Members EntityCache callers name.
-    Adi = Movaghat,
     AnbarGardani = 8,
     AutoFromEkhtetam = 9,
     BardashtInternational = 10,
-    Close = Ekhtetamiye,
-    Closing = Ekhtetamiye,
-    Ending = Ekhtetamiye,
     Eslahiye = 11,
     EslahiyeEkhtetami = 12,
     Final = 13,
-    Normal = Movaghat,
-    Opening = Eftetahiye,
-    ProfitAndLost = CostAndBenefit,
     RemindSanads = 14,
-    SanadEftetahie = Eftetahiye,
-    SanadEkhtetami = Ekhtetamiye,
     SanadGhati = 15,
     SanadNabshe = 16,
-    Temporary = Movaghat,
-    Eftetah = Eftetahiye,
-    Addi = Movaghat,
-    Anbargardani = AnbarGardani,
-    SanadHesabdari = Movaghat,
-    Auto = Automatic,
     [PersianName("فرمول اقساط مشتری")]
     FormulaAghsaMoshtari = 17,
-
   }
 }

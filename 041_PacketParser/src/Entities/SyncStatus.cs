@@ -33,32 +33,6 @@ namespace PacketParser.Entities
 
         [PersianName("ناموفق")]
         Error = Failed,
-        // Members EntityCache callers name.
-        Begining = Syncing,
-        Completed = Success,
-        Do = Syncing,
-        Faild = Failed,
-        FaildByErrors = Failed,
-        Failure = Failed,
-        Faulted = Failed,
-        Finished = Success,
-        IsFailed = Failed,
-        OK = Success,
-        Ok = Success,
-        Passed = Success,
-        Processing = Syncing,
-        Run = Syncing,
-        Runing = Syncing,
-        Running = Syncing,
-        Sent = Success,
-        Started = Syncing,
-        Succeed = Success,
-        Successfull = Success,
-        SuccessfullyFinished = Success,
-        Synced = Success,
-        UnderProgress = Syncing,
-        Waiting = Syncing,
-        Working = Syncing,
 
     }
 }

@@ -8,6 +8,10 @@ namespace PacketParser.Entities
     /// </summary>
     public class WebBazaryabCust : Serializable<WebBazaryabCust>
     {
+        public int ID { get; set; }
+        public int BazaryabID { get; set; }
+        public int CustID { get; set; }
+        public int MantagheID { get; set; }
         public Guid BazaryabGuid { get; set; }
         public Guid CustGuid { get; set; }
         public Guid Guid { get; set; }

@@ -8,8 +8,13 @@ namespace PacketParser.Entities
     /// </summary>
     public class WebFileManagement : Serializable<WebFileManagement>
     {
+        public int Id { get; set; }
         public long CRC { get; set; }
         public DateTime DateM { get; set; }
+        /// <summary>
+        /// DateM in the Shamsi calendar, as the server stores it beside DateM.
+        /// </summary>
+        public string DateSh => Calendar.MiladiToShamsi(DateM);
         public string Description { get; set; }
         public string FileName { get; set; }
         public string FullURL { get; set; }

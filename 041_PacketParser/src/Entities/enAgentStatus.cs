@@ -25,8 +25,6 @@ namespace PacketParser.Entities
         [PersianName("آزاد")]
         Ready = 4,
         // Members CallingLog (JallaLio) names.
-        Busy = Bussy,
-        Idle = Ready,
         RingWaiting = 5,
         SendEvent = 6,
     }

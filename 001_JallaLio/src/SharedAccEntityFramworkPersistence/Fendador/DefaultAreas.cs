@@ -37,7 +37,7 @@ public static class DefaultAreas
                 Status = true,
                 Level = 3,
                 Code = 0,
-                ChangeStatus = PacketParser.Entities.EntityChangeSt.Added,
+                ChangeStatus = PacketParser.Entities.EntityChangeSt.New,
                 Description = ""
             };
         }

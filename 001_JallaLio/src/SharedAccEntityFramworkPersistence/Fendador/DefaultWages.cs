@@ -57,40 +57,40 @@ namespace SharedAccEntityFramworkPersistence.Fendador
                 // falls in the 20,000,000–30,000,000 tier and costs 12,800. Adjacent tiers share a
                 // boundary, so 10,000,000 is both a maximum and a minimum. No Core card-to-card
                 // tier goes above 150,000,000.
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 0.ToDecimal(), 10000000.ToDecimal(), 7200.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 10000000.ToDecimal(), 20000000.ToDecimal(), 10000.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 20000000.ToDecimal(), 30000000.ToDecimal(), 12800.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 30000000.ToDecimal(), 40000000.ToDecimal(), 15600.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 40000000.ToDecimal(), 50000000.ToDecimal(), 18400.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 50000000.ToDecimal(), 60000000.ToDecimal(), 21200.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 60000000.ToDecimal(), 70000000.ToDecimal(), 24000.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 70000000.ToDecimal(), 80000000.ToDecimal(), 26800.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 80000000.ToDecimal(), 90000000.ToDecimal(), 29600.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 90000000.ToDecimal(), 100000000.ToDecimal(), 32400.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 100000000.ToDecimal(), 110000000.ToDecimal(), 35200.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 110000000.ToDecimal(), 120000000.ToDecimal(), 38000.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 120000000.ToDecimal(), 130000000.ToDecimal(), 40800.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 130000000.ToDecimal(), 140000000.ToDecimal(), 43600.ToDecimal(), EnWageType.CardToCard));
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 140000000.ToDecimal(), 150000000.ToDecimal(), 46400.ToDecimal(), EnWageType.CardToCard));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 0.ToDecimal(), 10000000.ToDecimal(), 7200.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 10000000.ToDecimal(), 20000000.ToDecimal(), 10000.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 20000000.ToDecimal(), 30000000.ToDecimal(), 12800.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 30000000.ToDecimal(), 40000000.ToDecimal(), 15600.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 40000000.ToDecimal(), 50000000.ToDecimal(), 18400.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 50000000.ToDecimal(), 60000000.ToDecimal(), 21200.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 60000000.ToDecimal(), 70000000.ToDecimal(), 24000.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 70000000.ToDecimal(), 80000000.ToDecimal(), 26800.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 80000000.ToDecimal(), 90000000.ToDecimal(), 29600.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 90000000.ToDecimal(), 100000000.ToDecimal(), 32400.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 100000000.ToDecimal(), 110000000.ToDecimal(), 35200.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 110000000.ToDecimal(), 120000000.ToDecimal(), 38000.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 120000000.ToDecimal(), 130000000.ToDecimal(), 40800.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 130000000.ToDecimal(), 140000000.ToDecimal(), 43600.ToDecimal(), EnWageType.Card));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 140000000.ToDecimal(), 150000000.ToDecimal(), 46400.ToDecimal(), EnWageType.Card));
 
                 // One fixed fee of 4,500 for the whole range 0–1,000,000,000.
-                list.Add(SetDef(contextGuid, ("حواله درون بانکی"), EnWageCalculationMethod.Const, 0.ToDecimal(), 1000000000.ToDecimal(), 4500.ToDecimal(), EnWageType.InternalTransaction));
+                list.Add(SetDef(contextGuid, ("حواله درون بانکی"), EnWageCalculationMethod.Price, 0.ToDecimal(), 1000000000.ToDecimal(), 4500.ToDecimal(), EnWageType.InternalHavale));
 
                 // A percentage row. The rate sits in PriceOrPercent, and the bounds are 3,000 and
                 // 75,000, not the 10,000,000-wide ranges used for card-to-card.
-                list.Add(SetDef(contextGuid, ("انتقال وجه پایا (شخصی)"), EnWageCalculationMethod.Percentage, 3000.ToDecimal(), 75000.ToDecimal(), 0.01m, EnWageType.Paya));
+                list.Add(SetDef(contextGuid, ("انتقال وجه پایا (شخصی)"), EnWageCalculationMethod.Percent, 3000.ToDecimal(), 75000.ToDecimal(), 0.01m, EnWageType.Paya_Personal));
                 // Both bounds are 0; only the fixed 15,000 fee is set.
-                list.Add(SetDef(contextGuid, ("انتقال وجه پایا (گروهی)"), EnWageCalculationMethod.Const, 0.ToDecimal(), 0.ToDecimal(), 15000.ToDecimal(), EnWageType.PayaGrouped));
+                list.Add(SetDef(contextGuid, ("انتقال وجه پایا (گروهی)"), EnWageCalculationMethod.Price, 0.ToDecimal(), 0.ToDecimal(), 15000.ToDecimal(), EnWageType.Paya_Group));
 
-                list.Add(SetDef(contextGuid, ("انتقال وجه ساتنا"), EnWageCalculationMethod.Percentage, 0.ToDecimal(), 350000.ToDecimal(), 0.02m, EnWageType.InternalSatna));
+                list.Add(SetDef(contextGuid, ("انتقال وجه ساتنا"), EnWageCalculationMethod.Percent, 0.ToDecimal(), 350000.ToDecimal(), 0.02m, EnWageType.Satna));
 
                 #endregion
 
                 #region Bank Contemporary
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Const, 0.ToDecimal(), 6000000.ToDecimal(), 1200.ToDecimal(), EnWageType.CardToCard, EnKhazaneMaster.ImportExport));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Price, 0.ToDecimal(), 6000000.ToDecimal(), 1200.ToDecimal(), EnWageType.Card, EnKhazaneMaster.ImportExport));
                 // MinTransaction 6,000,000 picks up where the fixed 1,200 row ends. MaxTransaction
                 // is 0 here, below MinTransaction.
-                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Percentage, 6000000.ToDecimal(), 0.ToDecimal(), 0.0002m, EnWageType.CardToCard, EnKhazaneMaster.ImportExport));
+                list.Add(SetDef(contextGuid, ("کارت به کارت"), EnWageCalculationMethod.Percent, 6000000.ToDecimal(), 0.ToDecimal(), 0.0002m, EnWageType.Card, EnKhazaneMaster.ImportExport));
                 #endregion
 
                 #endregion

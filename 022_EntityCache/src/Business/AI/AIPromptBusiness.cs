@@ -148,7 +148,7 @@ namespace EntityCache.Business.AI
                 {
                     Guid = Guid.NewGuid(),
                     ContextGuid = contextGuid,
-                    ChangeStatus = EntityChangeSt.Addnew,
+                    ChangeStatus = EntityChangeSt.New,
                     Modified = DateTime.Now,
                     ServerStatus = ServerStatusForClient.None,
                     Status = true,
@@ -200,7 +200,7 @@ namespace EntityCache.Business.AI
         /// <param name="token"></param>
         /// <param name="tranName"></param>
         /// <returns></returns>
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool sendToServer, Priority priority = Priority.UnderNormal, bool await4Send = false, CancellationToken token = default, string tranName = "")
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool sendToServer, Priority priority = Priority.Low, bool await4Send = false, CancellationToken token = default, string tranName = "")
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
             // An empty tranName means this call owns its transaction: it begins it here and

@@ -763,7 +763,7 @@ namespace EntityCache.Business.Accounting
                     if (ISendData2Server != null)
                     {
                         ISendData2Server.ShortMessage = $"در حال ارسال حساب های کل";
-                        ISendData2Server.Status = SyncStatus.Started;
+                        ISendData2Server.Status = SyncStatus.Syncing;
                         ISendData2Server.FinalStatus = ret;
                         ISendData2Server.Group = SyncPart.KolBusiness;
                     }
@@ -853,7 +853,7 @@ namespace EntityCache.Business.Accounting
                         else
                         {
                             ISendData2Server.ShortMessage = "با موفقیت انجام شد.";
-                            ISendData2Server.Status = SyncStatus.Successfull;
+                            ISendData2Server.Status = SyncStatus.Success;
                         }
                 }
                 return ret;
@@ -962,7 +962,7 @@ namespace EntityCache.Business.Accounting
                 objret.DateM = DateTime.Now;
                 objret.Modified = DateTime.Now;
                 // The account is marked Updated so that it is treated as changed.
-                objret.ChangeStatus = EntityChangeSt.Updated;
+                objret.ChangeStatus = EntityChangeSt.Edited;
                 objret.System = isSystem;
                 if ((groupHesabGuid ?? Guid.Empty) != Guid.Empty)
                     objret.SetGroupGuid(system, groupHesabGuid.Value);

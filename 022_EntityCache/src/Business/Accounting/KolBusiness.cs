@@ -1068,7 +1068,7 @@ namespace EntityCache.Business.Accounting
                         else
                         {
                             sendData2Server.ShortMessage = $"با موفقیت انجام شد.";
-                            sendData2Server.Status = SyncStatus.Sent;
+                            sendData2Server.Status = SyncStatus.Success;
                         }
                     }
                 }
@@ -1186,7 +1186,7 @@ namespace EntityCache.Business.Accounting
                 ret.Modified = DateTime.Now;
                 // A new account starts with code 0, which fails code validation until a code is
                 // assigned. A new Guid is generated when none is given.
-                ret.ChangeStatus = PacketParser.Entities.EntityChangeSt.Copy;
+                ret.ChangeStatus = PacketParser.Entities.EntityChangeSt.New;
 
                 ret.System = isSystem;
                 if ((groupHesabGuid ?? Guid.Empty) != Guid.Empty)

@@ -575,7 +575,7 @@ namespace EntityCache.Business.Accounting
                 if (sendData2Server != null)
                 {
                     sendData2Server.ShortMessage = ret.HasError ? "با شکست مواجه شد" : "با موفقیت انجام شد.";
-                    sendData2Server.Status = ret.HasError ? SyncStatus.Error : SyncStatus.Sent;
+                    sendData2Server.Status = ret.HasError ? SyncStatus.Error : SyncStatus.Success;
                 }
             }
             return ret;

@@ -312,7 +312,7 @@ namespace EntityCache.Business.Accounting
             }
         }
 
-        public SanadType Type { get; set; } = SanadType.Normal;
+        public SanadType Type { get; set; } = SanadType.Movaghat;
 
         public PrdAnbarGardaniBusiness(string contextGuid)
         {
@@ -597,7 +597,7 @@ namespace EntityCache.Business.Accounting
                     if (source == ENSource.WebApi)
                     {
                         isGenerateSanad = false;
-                        Type = SanadType.Normal;
+                        Type = SanadType.Movaghat;
                     }
 
                     if (Type == SanadType.Eftetahiye)

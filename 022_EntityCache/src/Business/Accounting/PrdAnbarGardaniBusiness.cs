@@ -374,7 +374,7 @@ namespace EntityCache.Business.Accounting
             }
         }
         public System.DateTime DateSabt { get; set; } = System.DateTime.Now;
-        public PacketParser.Entities.SanadType Type { get; set; } = PacketParser.Entities.SanadType.Addi;
+        public PacketParser.Entities.SanadType Type { get; set; } = PacketParser.Entities.SanadType.Movaghat;
 
 
         #endregion
@@ -387,7 +387,7 @@ namespace EntityCache.Business.Accounting
         public PrdAnbarGardaniBusiness(string contextGuid)
         {
             this.ContextGuid = contextGuid;
-            this.ChangeStatus = PacketParser.Entities.EntityChangeSt.Changed;
+            this.ChangeStatus = PacketParser.Entities.EntityChangeSt.Edited;
         }
 
         #endregion
@@ -475,7 +475,7 @@ namespace EntityCache.Business.Accounting
         /// </summary>
         public async System.Threading.Tasks.Task<int> GetSanadNumberAsync(CancellationToken token = default, string tranName = "")
         {
-            if (this.SanadNo <= 0 && ClsCache.GetCache(ContextGuid).Source == ENSource.CPP && this.Type != SanadType.Eftetah)
+            if (this.SanadNo <= 0 && ClsCache.GetCache(ContextGuid).Source == ENSource.CPP && this.Type != SanadType.Eftetahiye)
             {
                 SanadNo = await SanadBusiness.NextIdAsync(ContextGuid, token, tranName);
             }
@@ -657,10 +657,10 @@ namespace EntityCache.Business.Accounting
                 if (sourc == ENSource.SmartSale2)
                 {
                     isGenerateSanad = false;
-                    this.Type = SanadType.Addi;
+                    this.Type = SanadType.Movaghat;
                 }
 
-                if (this.Type == SanadType.Eftetah)
+                if (this.Type == SanadType.Eftetahiye)
                     isGenerateSanad = false; //در این حالت کاربر سند جداگانه وارد خواهد کرد
                 // Voucher number 1 is never generated or rewritten from a sheet. SaveEftetahAsync
                 // reads number 1 of a year as that year's opening voucher.
@@ -905,13 +905,13 @@ namespace EntityCache.Business.Accounting
                 }
                 sanad = new SanadBusiness(ContextGuid, odl?.SanadNo ?? 0)
                 {
-                    Description = this.Type == SanadType.Eftetah ? $"سند افتتاحیه" : $"انبارگردانی ({this.Number}) {this.Description}",
+                    Description = this.Type == SanadType.Eftetahiye ? $"سند افتتاحیه" : $"انبارگردانی ({this.Number}) {this.Description}",
                     UserGuid = this.UserGuid,
                     DateM = this.DateM,
                     SanadSt = SanadSt.Movaghat,
                     SanadNo = this.SanadNo,
                     Guid = oldGuid,
-                    SanadType = SanadType.Anbargardani,
+                    SanadType = SanadType.AnbarGardani,
                 };
                 Sanad_DetBusiness debitKosorat;
                 if (KasrSum > 0)
@@ -954,7 +954,7 @@ namespace EntityCache.Business.Accounting
                     await debitKosorat.SetTafsilGuidAsync(this.EzafeDebitTafsilGuid, tranName, token);
                     await sanad.AddToListSanadAsync(debitKosorat, system, token);
                     // On an opening sheet the surplus debit line is moved to ordinal 1.
-                    if (Type == SanadType.Eftetah)
+                    if (Type == SanadType.Eftetahiye)
                     {
                         debitKosorat.SetOrdinal(system, 1, token);
                     }
@@ -999,7 +999,7 @@ namespace EntityCache.Business.Accounting
                     await debitKosorat.SetTafsilGuidAsync(this.EzafeCreditTafsilGuid, tranName, token);
                     await debitKosorat.SetMoeinGuidAsync(this.EzafeCreditMoeinGuid, token, tranName);
                     await sanad.AddToListSanadAsync(debitKosorat, system, token);
-                    if (Type == SanadType.Eftetah)
+                    if (Type == SanadType.Eftetahiye)
                     {
                         // On an opening sheet the surplus credit line is moved to ordinal 2.
                         // Shortage lines keep the ordinals they were given.
@@ -2109,7 +2109,7 @@ namespace EntityCache.Business.Accounting
             try
             {
                 var list = new List<PrdAnbarGardaniReportBusiness>();
-                var lstEftetah = await GetAllAsync(contextGuid, new AnbarGardaniFilter() { Type = SanadType.Eftetah }, token);
+                var lstEftetah = await GetAllAsync(contextGuid, new AnbarGardaniFilter() { Type = SanadType.Eftetahiye }, token);
                 if (token.IsCancellationRequested)
                     return list;
                 var lstEkhtetam = await GetAllAsync(contextGuid, new AnbarGardaniFilter() { Type = SanadType.Ekhtetamiye }, token);
@@ -2231,7 +2231,7 @@ namespace EntityCache.Business.Accounting
                 c.EzafeDebitMoeinGuid = MoeinCoding.CLSMoein5;
                 c.EzafeDebitTafsilGuid = null;
                 c.Description = "انبارگردانی ابتدای دوره";
-                c.Type = SanadType.Eftetah;
+                c.Type = SanadType.Eftetahiye;
                 c.SanadSt = SanadSt.Daem;
                 // The date comes from voucher 1 of the new year when it exists, else from dateM,
                 // else it stays as mapped from the closing sheet.

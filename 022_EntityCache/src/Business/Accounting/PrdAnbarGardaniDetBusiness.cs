@@ -39,8 +39,11 @@ namespace EntityCache.Business.Accounting
         public Guid MasterGuid { get; set; }
         public Guid PrdGuid { get; set; }
         public Guid DptGuid { get; set; }
-        public double QtKasr { get; set; }
-        public double QtEzafe { get; set; }
+        public decimal QtKasr { get; set; }
+        public decimal QtEzafe { get; set; }
+        // IPrdAnbarGardaniDet (and the web row) keep the quantities as double; the sheet computes in decimal.
+        double IPrdAnbarGardaniDet.QtKasr { get => (double)QtKasr; set => QtKasr = (decimal)value; }
+        double IPrdAnbarGardaniDet.QtEzafe { get => (double)QtEzafe; set => QtEzafe = (decimal)value; }
         public decimal UnitPrice { get; set; }
         /// <summary>
         /// Counted amount of the product in the depot.
@@ -50,11 +53,11 @@ namespace EntityCache.Business.Accounting
         /// Amount the depot held before the count.
         /// </summary>
         public decimal Amount { get; set; }
-        public decimal KasrSum => (decimal)QtKasr * UnitPrice;
-        public decimal EzafeSum => (decimal)QtEzafe * UnitPrice;
+        public decimal KasrSum => QtKasr * UnitPrice;
+        public decimal EzafeSum => QtEzafe * UnitPrice;
 
-        public double QtKasrForDisplay { get => QtKasr; set => QtKasr = value; }
-        public double QtEzafeForDisplay { get => QtEzafe; set => QtEzafe = value; }
+        public decimal QtKasrForDisplay { get => QtKasr; set => QtKasr = value; }
+        public decimal QtEzafeForDisplay { get => QtEzafe; set => QtEzafe = value; }
         public decimal? QtRealAmountForDisplay { get => QtRealAmount; set => QtRealAmount = value; }
 
         public string PrdName { get; set; }

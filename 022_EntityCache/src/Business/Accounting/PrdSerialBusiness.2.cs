@@ -587,7 +587,7 @@ namespace EntityCache.Business.Accounting
                     else
                     {
                         client.ShortMessage = "با موفقیت انجام شد.";
-                        client.Status = SyncStatus.Completed;
+                        client.Status = SyncStatus.Success;
                     }
                 }
             }
@@ -610,7 +610,7 @@ namespace EntityCache.Business.Accounting
                 var currentCache = ClsCache.GetCache(ContextGuid);
                 // A missing cache, disabled buffer or unsuccessful login is reported as a
                 // cancellation error.
-                if (currentCache == null || !currentCache.BufferEnable || currentCache.BufferLoginState.Status != EnLoginResult.Succeeded)
+                if (currentCache == null || !currentCache.BufferEnable || currentCache.BufferLoginState.Status != EnLoginResult.Success)
                     return ret.AddErrorTokenIsCancelled();
 
                 // A new send of this instance cancels the previous one's token, so an earlier send

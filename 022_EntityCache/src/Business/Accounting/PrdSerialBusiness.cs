@@ -623,7 +623,7 @@ namespace EntityCache.Business.Accounting
                 if (serverSendInstance != null)
                 {
                     serverSendInstance.ShortMessage = "در حال ارسال سریال کالاها";
-                    serverSendInstance.Status = SyncStatus.Waiting;
+                    serverSendInstance.Status = SyncStatus.Syncing;
                     serverSendInstance.FinalStatus = ret;
                     serverSendInstance.Group = SyncPart.Web;
                 }
@@ -764,7 +764,7 @@ namespace EntityCache.Business.Accounting
                 var cache = ClsCache.GetCache(this.ContextGuid);
                 // An offline cache, a disabled buffer or a failed login is reported as a
                 // cancelled-token error.
-                if (cache == null || cache.BufferEnable == false || cache.BufferLoginState.Status != EnLoginResult.Succeeded)
+                if (cache == null || cache.BufferEnable == false || cache.BufferLoginState.Status != EnLoginResult.Success)
                 {
                     return ret.AddErrorTokenIsCancelled();
                 }

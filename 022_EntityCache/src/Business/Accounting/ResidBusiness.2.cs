@@ -163,7 +163,7 @@ namespace EntityCache.Business.Accounting
         internal ResidBusiness(string contextGuid)
         {
             this.ContextGuid = contextGuid;
-            this.ChangeStatus = EntityChangeSt.Added;
+            this.ChangeStatus = EntityChangeSt.New;
         }
         #endregion
         #region Get Factory Methods
@@ -362,7 +362,7 @@ namespace EntityCache.Business.Accounting
                         Date = DateM,
                         Description = $"پیش دریافت بابت رسید شماره ({this.ID2})",
                         Status = Status,
-                        ChangeStatus = EntityChangeSt.Added,
+                        ChangeStatus = EntityChangeSt.New,
                     };
                     await _reception.SetTafsilGuidAsync(TafsilGuid.Value, system, token: token, tranName: tranName);
                     // ReceptionGuid is set only in memory. It reaches the database when SaveAsync

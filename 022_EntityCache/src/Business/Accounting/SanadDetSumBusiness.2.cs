@@ -34,8 +34,8 @@ namespace EntityCache.Business.Accounting
         {
             get
             {
-                if (this.SanadType == SanadType.SanadEftetahie ||
-                        this.SanadType == SanadType.SanadEkhtetami ||
+                if (this.SanadType == SanadType.Eftetahiye ||
+                        this.SanadType == SanadType.Ekhtetamiye ||
                         this.SanadType == SanadType.Eslahiye)
                 {
                     return "";
@@ -54,8 +54,8 @@ namespace EntityCache.Business.Accounting
         {
             get
             {
-                if (this.SanadType == SanadType.SanadEftetahie ||
-                        this.SanadType == SanadType.SanadEkhtetami ||
+                if (this.SanadType == SanadType.Eftetahiye ||
+                        this.SanadType == SanadType.Ekhtetamiye ||
                         this.SanadType == SanadType.Eslahiye)
                 {
                     return this.SanadType.GetDisplay();
@@ -74,8 +74,8 @@ namespace EntityCache.Business.Accounting
         {
             get
             {
-                if (this.SanadType == SanadType.SanadEftetahie ||
-                    this.SanadType == SanadType.SanadEkhtetami ||
+                if (this.SanadType == SanadType.Eftetahiye ||
+                    this.SanadType == SanadType.Ekhtetamiye ||
                     this.SanadType == SanadType.Eslahiye)
                 {
                     return "";
@@ -135,7 +135,7 @@ namespace EntityCache.Business.Accounting
                     // place, so the caller sees Adi afterwards.
                     if (item.SanadType == SanadType.EslahiyeEkhtetami)
                     {
-                        item.SanadType = SanadType.Adi;
+                        item.SanadType = SanadType.Movaghat;
                     }
                     var startDate = GetStartDate(item.DateM, tajmieeType);
                     var endDate = GetEndDate(item.DateM, tajmieeType);
@@ -259,7 +259,7 @@ namespace EntityCache.Business.Accounting
         static string GetDateRange(DateTime dateM, EnDaftarRoznameReportType tajmieeType, SanadDetRoznameKolBusiness item)
         {
             // Opening documents always show their own Shamsi date, whatever the grouping.
-            if (item.SanadType == SanadType.SanadEftetahie)
+            if (item.SanadType == SanadType.Eftetahiye)
             {
                 return Calendar.MiladiToShamsi(dateM);
             }
@@ -281,7 +281,7 @@ namespace EntityCache.Business.Accounting
         {
             // Opening, closing and correction documents are described by their type name, not by a
             // period.
-            if (item.SanadType == SanadType.SanadEftetahie || item.SanadType == SanadType.SanadEkhtetami || item.SanadType == SanadType.Eslahiye)
+            if (item.SanadType == SanadType.Eftetahiye || item.SanadType == SanadType.Ekhtetamiye || item.SanadType == SanadType.Eslahiye)
             {
                 return "بابت سند " + item.SanadType.GetDisplay();
             }

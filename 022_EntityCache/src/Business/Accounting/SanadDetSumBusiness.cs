@@ -67,10 +67,10 @@ namespace EntityCache.Business.Accounting
                 // grouping falls back to the day.
                 switch (TajmieeType)
                 {
-                    case EnDaftarRoznameReportType.Day:
+                    case EnDaftarRoznameReportType.Tajmiee_Days:
                         return Day.ToString();
                     case EnDaftarRoznameReportType.Week:
-                    case EnDaftarRoznameReportType.Month:
+                    case EnDaftarRoznameReportType.Tajmiee_Month:
                         return "";
                     default:
                         return Day.ToString();
@@ -197,11 +197,11 @@ namespace EntityCache.Business.Accounting
         {
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Day:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return new DateTime(dateM.Year, dateM.Month, dateM.Day, 0, 0, 0);
                 case EnDaftarRoznameReportType.Week:
                     return Calendar.GetFirstDayOfWeek(dateM, "00:00:00");
-                case EnDaftarRoznameReportType.Month:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return Calendar.StartDayOfPersianMonth(dateM, "00:00:00");
                 default:
                     throw new NotImplementedException();
@@ -212,11 +212,11 @@ namespace EntityCache.Business.Accounting
         {
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Day:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return new DateTime(dateM.Year, dateM.Month, dateM.Day, 23, 59, 59);
                 case EnDaftarRoznameReportType.Week:
                     return Calendar.GetEndDayOfWeek(dateM, "23:59:59");
-                case EnDaftarRoznameReportType.Month:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return Calendar.EndDayOfPersianMonth(dateM, "23:59:59");
                 default:
                     throw new NotImplementedException();
@@ -233,13 +233,13 @@ namespace EntityCache.Business.Accounting
             }
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Day:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return PacketParser.Calendar.MiladiToShamsi(dateM);
                 case EnDaftarRoznameReportType.Week:
                     // The label joins the FirstFullWeek week number and the solar year of the
                     // line's date.
                     return $"هفته({Calendar.GetWeekNumber(dateM, System.Globalization.CalendarWeekRule.FirstFullWeek)}){Calendar.GetYearOfDateSh(Calendar.MiladiToShamsi(dateM))}";
-                case EnDaftarRoznameReportType.Month:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return PacketParser.Calendar.MiladiToShamsi(Calendar.EndDayOfPersianMonth(dateM, "23:59:59"));
                 default:
                     throw new NotImplementedException();
@@ -254,11 +254,11 @@ namespace EntityCache.Business.Accounting
             }
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Day:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return "بابت سند روز " + PacketParser.Calendar.MiladiToShamsi(dateM);
                 case EnDaftarRoznameReportType.Week:
                     return $"بابت سند هفته({Calendar.GetWeekNumber(dateM, System.Globalization.CalendarWeekRule.FirstFullWeek)}){Calendar.GetYearOfDateSh(Calendar.MiladiToShamsi(dateM))}";
-                case EnDaftarRoznameReportType.Month:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return "بابت سند ماه " + Calendar.GetMonthName(dateM);
                 default:
                     throw new NotImplementedException();

@@ -152,7 +152,8 @@ namespace EntityCache.Business.Accounting
             {
                 if (autoTran)
                     ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-                ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ISanaDPrint.RemoveAsync(asGuid, asType, token, tranName));
+                var item = await ClsCache.GetCache(contextGuid).CacheRepository.ISanaDPrint.GetAsync(asGuid, asType, token, tranName);
+                if (item != null) ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ISanaDPrint.RemoveAsync(item.Guid, token, tranName));
             }
             catch (Exception e)
             {

@@ -534,7 +534,7 @@ namespace EntityCache.Business.Accounting
                     if (sendData != null)
                     {
                         sendData.ShortMessage = "در حال ارسال عملیات چک های اشخاص";
-                        sendData.Status = SyncStatus.Running;
+                        sendData.Status = SyncStatus.Syncing;
                         sendData.FinalStatus = ret;
                         sendData.Group = SyncPart.Accounting;
                     }

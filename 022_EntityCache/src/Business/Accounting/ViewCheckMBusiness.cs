@@ -720,7 +720,7 @@ namespace EntityCache.Business.Accounting
                         else
                         {
                             showProgress.ShortMessage = "با موفقیت انجام شد.";
-                            showProgress.Status = SyncStatus.Synced;
+                            showProgress.Status = SyncStatus.Success;
                         }
                        
                     }

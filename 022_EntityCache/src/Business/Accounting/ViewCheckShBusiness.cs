@@ -391,7 +391,7 @@ namespace EntityCache.Business.Accounting
                         if (sendData2Server != null)
                         {
                             sendData2Server.ShortMessage = "در حال ارسال عملیات چک های شخصی";
-                            sendData2Server.Status = SyncStatus.Running;
+                            sendData2Server.Status = SyncStatus.Syncing;
                             sendData2Server.FinalStatus = ret;
                             sendData2Server.Group = SyncPart.Cheques;
                         }
@@ -495,7 +495,7 @@ namespace EntityCache.Business.Accounting
                         else
                         {
                             sendData2Server.ShortMessage = "با موفقیت انجام شد.";
-                            sendData2Server.Status = SyncStatus.Completed;
+                            sendData2Server.Status = SyncStatus.Success;
                         }
                     }
 

@@ -179,10 +179,10 @@ namespace EntityCache.Business.Advertise
                         // A type without a case leaves city null, so the loop repeats forever.
                         switch (type)
                         {
-                            case AdvertiseType.divar: city = lstCity.FirstOrDefault(q => q.StartPoint <= random && q.EndPoint > random && q.isDivarCity); break;
-                            case AdvertiseType.sheypoor: city = lstCity.FirstOrDefault(q => q.StartPoint <= random && q.EndPoint > random && q.isSheypoorCity); break;
-                            case AdvertiseType.niazkade: city = lstCity.FirstOrDefault(q => q.StartPoint <= random && q.EndPoint > random && q.isNiazKadeCity); break;
-                            case AdvertiseType.niazmandich: city = lstCity.FirstOrDefault(q => q.StartPoint <= random && q.EndPoint > random && q.isNiazmandyHaCity); break;
+                            case AdvertiseType.Divar: city = lstCity.FirstOrDefault(q => q.StartPoint <= random && q.EndPoint > random && q.isDivarCity); break;
+                            case AdvertiseType.Sheypoor: city = lstCity.FirstOrDefault(q => q.StartPoint <= random && q.EndPoint > random && q.isSheypoorCity); break;
+                            case AdvertiseType.NiazKade: city = lstCity.FirstOrDefault(q => q.StartPoint <= random && q.EndPoint > random && q.isNiazKadeCity); break;
+                            case AdvertiseType.NiazmandyHa: city = lstCity.FirstOrDefault(q => q.StartPoint <= random && q.EndPoint > random && q.isNiazmandyHaCity); break;
                         }
                     }
                     return city;

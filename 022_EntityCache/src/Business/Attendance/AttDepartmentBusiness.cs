@@ -69,7 +69,7 @@ namespace EntityCache.Business.Attendance
         public AttDepartmentBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Insert;
+            ChangeStatus = EntityChangeSt.New;
             Modified = DateTime.Now;
             Status = true;
             CreatedDate=DateTime.Now;

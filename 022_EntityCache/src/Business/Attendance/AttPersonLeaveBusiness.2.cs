@@ -210,7 +210,7 @@ namespace EntityCache.Business.Attendance
                     // is sent.
                     if (en?.BufferCancellationToken == null)
                     {
-                        ret.AddError(EnSystem.CLIENT, "کش آنلاین نیست!!!!");
+                        ret.AddError(EnSystem.Client, "کش آنلاین نیست!!!!");
                         return ret;
                     }
                 }
@@ -269,7 +269,7 @@ namespace EntityCache.Business.Attendance
                                             }
                                             else
                                             {
-                                                tasks.Add(Task.Run(() => obj.Send2ServerAsync(token, EnSystem.CLIENT, Priority.MEDIUM), token));
+                                                tasks.Add(Task.Run(() => obj.Send2ServerAsync(token, EnSystem.Client, Priority.Normal), token));
                                             }
                                             // Once the limit is reached, wait for any one send to
                                             // finish and record its result before queuing more.
@@ -315,7 +315,7 @@ namespace EntityCache.Business.Attendance
         /// Maps this request to a save packet, sends it and waits for the server's reply, then
         /// stores that reply locally. It does nothing when the buffer is disabled.
         /// </summary>
-        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.MEDIUM)
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.Normal)
         {
             var ret = new ReturnedSaveFuncInfo();
             using var monitor = new JaegerMonitor();
@@ -412,7 +412,7 @@ namespace EntityCache.Business.Attendance
         /// <summary>
         /// ذخیره 
         /// </summary>
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool sendToServer, Priority priority = Priority.MEDIUM, CancellationToken token = default, bool awaitOnSemaphore = true, bool await4Send = false, string tranName = "")
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool sendToServer, Priority priority = Priority.Normal, CancellationToken token = default, bool awaitOnSemaphore = true, bool await4Send = false, string tranName = "")
         {
             bool autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
@@ -441,7 +441,7 @@ namespace EntityCache.Business.Attendance
                 }
                 // A save that does not come from the client resets the server status, which marks
                 // the request as unsent for a later resend.
-                if (system != EnSystem.CLIENT)
+                if (system != EnSystem.Client)
                 {
                     ServerStatus = ServerStatusForClient.NONE;
                 }
@@ -460,7 +460,7 @@ namespace EntityCache.Business.Attendance
                 }
                 // Runs in finally after the transaction is settled, so the send reads committed
                 // data. The server side itself never sends.
-                if (!ret.HasError && sendToServer && system != EnSystem.SERVER)
+                if (!ret.HasError && sendToServer && system != EnSystem.Server)
                 {
                     if (await4Send)
                     {
@@ -505,7 +505,7 @@ namespace EntityCache.Business.Attendance
         /// gathered into ret. An empty or null list returns an empty result.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, IEnumerable<AttPersonLeaveBusiness> lst, bool sendToServer,
-          Priority priority = Priority.MEDIUM, bool awaitOnSemaphore = true,
+          Priority priority = Priority.Normal, bool awaitOnSemaphore = true,
           CancellationToken token = default, short tryCount = 10, string tranName = "")
         {
             var ret = new ReturnedSaveFuncInfo();
@@ -517,7 +517,7 @@ namespace EntityCache.Business.Attendance
                 }
                 foreach (var item in lst)
                 {
-                    if (system == EnSystem.CLIENT)
+                    if (system == EnSystem.Client)
                     {
                         // Items coming from the client are marked as delivered, so the resend pass
                         // skips them.

@@ -57,7 +57,7 @@ namespace EntityCache.Business.Attendance
         private BioDataBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Added;
+            ChangeStatus = EntityChangeSt.New;
         }
 
         #endregion

@@ -56,7 +56,7 @@ namespace EntityCache.Business.Attendance
         private BioDeviceRelBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Added;
+            ChangeStatus = EntityChangeSt.New;
         }
 
         #endregion

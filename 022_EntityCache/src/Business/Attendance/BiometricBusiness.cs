@@ -42,7 +42,7 @@ namespace EntityCache.Business.Attendance
         /// give 3 here, HasFace true and HasPalm false. An empty list gives 0 and false.
         /// </summary>
         public short FingerPrintCount =>
-            (short)(DetailList?.Count(q => q.EnrolType == EnrolType.Fingerprint) ?? 0);
+            (short)(DetailList?.Count(q => q.EnrolType == EnrolType.FingerPrint) ?? 0);
 
         public bool HasPalm => DetailList?.Any(q => q.EnrolType == EnrolType.Palm) ?? false;
 

@@ -55,7 +55,7 @@ namespace EntityCache.Business.Core
 
 
                 SanadBusiness tanjiSanad = null;
-                if (ChangeStatus != EntityChangeSt.Added)
+                if (ChangeStatus != EntityChangeSt.New)
                 {
                     var oldItem = await GetOldItemAsync(system, token, tranName);
                     if (oldItem != null)
@@ -73,7 +73,7 @@ namespace EntityCache.Business.Core
                         {
                             // A finalised (Dayem) voucher blocks the edit, but the date check
                             // below still runs and may add a second error.
-                            if (tanjiSanad.SanadSt == SanadSt.Dayem)
+                            if (tanjiSanad.SanadSt == SanadSt.Daemi)
                                 result.AddError(system, $"{PacketParser.Utilities.GetDisplay(SanadType)}({id2}) به علت دائمی شدن سند غیر قابل ویرایش می باشد");
                         }
                     }

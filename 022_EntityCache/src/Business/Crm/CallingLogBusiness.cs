@@ -83,7 +83,7 @@ namespace EntityCache.Business.Crm
             get
             {
                 // True only for Active, whatever other values Status may hold.
-                return Status == EnumNotification.Active;
+                return Status == EnumNotification.ConversationStarted;
             }
         }
         public override IDatabaseManager DatabaseManager
@@ -770,9 +770,9 @@ namespace EntityCache.Business.Crm
                 switch (issabelChanelState.ToLower())
                 {
                     case "down":
-                        if (pickupDate != null || currentState == EnumNotification.Ringing)
+                        if (pickupDate != null || currentState == EnumNotification.IncommingCall)
                         {
-                            return EnumNotification.HangUp;
+                            return EnumNotification.ConversationFinished;
                         }
                         else
                         {
@@ -781,11 +781,11 @@ namespace EntityCache.Business.Crm
                     case "up":
                         if (hangUpDate != null)
                         {
-                            return EnumNotification.HangUp;
+                            return EnumNotification.ConversationFinished;
                         }
                         else
                         {
-                            return EnumNotification.Ringing;
+                            return EnumNotification.IncommingCall;
                         }
                     case "ring":
                         {
@@ -997,7 +997,7 @@ namespace EntityCache.Business.Crm
                         if (ret.HasError)
                         {
                             sendData2Server.ShortMessage = "با شکست مواجه شد";
-                            sendData2Server.Status = SyncStatus.Faulted;
+                            sendData2Server.Status = SyncStatus.Failed;
                         }
                         else
                         {
@@ -1070,7 +1070,7 @@ namespace EntityCache.Business.Crm
                 var lastCallingLog = numberLogs
                     .Where(
                     p =>
-                    p.Status != EnumNotification.Incoming)
+                    p.Status != EnumNotification.IncommingCall)
                     .OrderByDescending(p => p.DateM).FirstOrDefault();
                 return lastCallingLog;
             }

@@ -107,7 +107,7 @@ public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustome
         return await ClsCache.GetCache(contextGuid).CacheRepository.CustomerRole.GetAllModelAsync(status, token, tranName);
     }
 
-    public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token, bool send2Server, bool await4Send = false, Priority priority = Priority.normal, bool awaitOnSemaphore = true, string tranName = "", bool awaitOnSend = false)
+    public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token, bool send2Server, bool await4Send = false, Priority priority = Priority.Normal, bool awaitOnSemaphore = true, string tranName = "", bool awaitOnSend = false)
     {
         var autoTran = string.IsNullOrEmpty(tranName);
         if (autoTran)
@@ -447,7 +447,7 @@ public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustome
 
     #endregion AsyncRepository
 
-    public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.normal)
+    public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.Normal)
     {
         ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
 
@@ -544,46 +544,46 @@ public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustome
 
                     switch (item)
                     {
-                        case EnPriceType.Sell1:
+                        case EnPriceType.sell1:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.Sell1;
                             break;
-                        case EnPriceType.Sell2:
+                        case EnPriceType.sell2:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.Sell2;
                             break;
-                        case EnPriceType.Sell3:
+                        case EnPriceType.sell3:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.Sell3;
                             break;
-                        case EnPriceType.Sell4:
+                        case EnPriceType.sell4:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.Sell4;
                             break;
-                        case EnPriceType.Sell5:
+                        case EnPriceType.sell5:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.Sell5;
                             break;
-                        case EnPriceType.Sell6:
+                        case EnPriceType.sell6:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.Sell6;
                             break;
-                        case EnPriceType.Sell7:
+                        case EnPriceType.sell7:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.Sell7;
                             break;
-                        case EnPriceType.Sell8:
+                        case EnPriceType.sell8:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.Sell8;
                             break;
                         case EnPriceType.LastSellToAll:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.LastSellToAll;
                             break;
-                        case EnPriceType.LastSellToTafsil:
+                        case EnPriceType.LastSellToCus:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.LastSellToTafsil;
                             break;
-                        case EnPriceType.LastBuyFromAll:
+                        case EnPriceType.BuyLastFromAll:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.LastBuyFromAll;
                             break;
-                        case EnPriceType.LastBuyFromTafsil:
+                        case EnPriceType.BuyLastFromCus:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.LastBuyFromTafsil;
                             break;
-                        case EnPriceType.BeginPeriod:
+                        case EnPriceType.Avale2re:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.BeginPeriod;
                             break;
-                        case EnPriceType.AverageBuy:
+                        case EnPriceType.BuyAverage:
                             existItem.PriceTypeGuid = ParentDefaults.PriceLevel.AverageBuy;
                             break;
                         case EnPriceType.Buy1:

@@ -229,7 +229,7 @@ namespace EntityCache.Business.Department
         {
             get
             {
-                return (SpecialFacilities & EnLK_SpecialFacilities.CustomerClub) == EnLK_SpecialFacilities.CustomerClub;
+                return (SpecialFacilities & EnLK_SpecialFacilities.باشگاه_مشتريان) == EnLK_SpecialFacilities.باشگاه_مشتريان;
             }
         }
         [System.Xml.Serialization.XmlIgnore]
@@ -238,7 +238,7 @@ namespace EntityCache.Business.Department
         {
             get
             {
-                return (SpecialFacilities & EnLK_SpecialFacilities.ProductSerial) == EnLK_SpecialFacilities.ProductSerial;
+                return (SpecialFacilities & EnLK_SpecialFacilities.شماره_سريالي) == EnLK_SpecialFacilities.شماره_سريالي;
             }
         }
         [System.Xml.Serialization.XmlIgnore]
@@ -256,7 +256,7 @@ namespace EntityCache.Business.Department
         {
             get
             {
-                return (SpecialFacilities & EnLK_SpecialFacilities.VoiceCall) == EnLK_SpecialFacilities.VoiceCall;
+                return (SpecialFacilities & EnLK_SpecialFacilities.تلفن_گويا) == EnLK_SpecialFacilities.تلفن_گويا;
             }
         }
         [System.Xml.Serialization.XmlIgnore]
@@ -274,7 +274,7 @@ namespace EntityCache.Business.Department
         {
             get
             {
-                return (SpecialFacilities & EnLK_SpecialFacilities.MultiCurrency) == EnLK_SpecialFacilities.MultiCurrency;
+                return (SpecialFacilities & EnLK_SpecialFacilities.چند_نرخی_ارزی) == EnLK_SpecialFacilities.چند_نرخی_ارزی;
             }
         }
         [System.Xml.Serialization.XmlIgnore]
@@ -617,7 +617,7 @@ namespace EntityCache.Business.Department
                 {
                     CashierGuid = cashierGuid,
                     Action = ENAction.Edit,
-                    ChangeStatus = EntityChangeSt.Update,
+                    ChangeStatus = EntityChangeSt.Edited,
                     ContextGuid = contextGuid,
                     DateM = DateTime.Now,
                     Title = $"ویرایش قفل {newLkInfo.LKSerial} \r\n {Changes}",
@@ -1030,7 +1030,7 @@ namespace EntityCache.Business.Department
                 if (LkInfoCtrl != null)
                 {
                     LkInfoCtrl.ShortMessage = "در حال ارسال قفل ها";
-                    LkInfoCtrl.Status = SyncStatus.Processing;
+                    LkInfoCtrl.Status = SyncStatus.Syncing;
                     // The same ret instance is handed to the sync status, so the result it shows
                     // keeps filling in as the run goes on.
                     LkInfoCtrl.FinalStatus = ret;
@@ -1166,13 +1166,13 @@ namespace EntityCache.Business.Department
                     {
 
                         LkInfoCtrl.ShortMessage = $"با شکست مواجه شد";
-                        LkInfoCtrl.Status = SyncStatus.Faild;
+                        LkInfoCtrl.Status = SyncStatus.Failed;
 
                     }
                     else
                     {
                         LkInfoCtrl.ShortMessage = $"با موفقیت انجام شد.";
-                        LkInfoCtrl.Status = SyncStatus.Finished;
+                        LkInfoCtrl.Status = SyncStatus.Success;
 
                     }
 

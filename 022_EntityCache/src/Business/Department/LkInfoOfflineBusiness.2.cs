@@ -129,7 +129,7 @@ namespace EntityCache.Business.Department
                         CashierGuid = CashierGuid,
                         Guid = System.Guid.NewGuid(),
                         CashierName = cashier?.Name,
-                        ChangeStatus = PacketParser.Entities.EntityChangeSt.Inserted,
+                        ChangeStatus = PacketParser.Entities.EntityChangeSt.New,
                         ContextGuid = ContextGuid,
                         DateM = DateTime.Now,
                         Level = PacketParser.Entities.ReturnedState.Information,

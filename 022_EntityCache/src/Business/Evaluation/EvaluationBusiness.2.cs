@@ -100,7 +100,7 @@ namespace EntityCache.Business.Evaluation
         private EvaluationBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Added;
+            ChangeStatus = EntityChangeSt.New;
         }
 
         #region Database Related
@@ -440,7 +440,7 @@ namespace EntityCache.Business.Evaluation
                 // Once the shared voucher is Certain, neither the document nor its movements can
                 // be edited or removed.
                 var sanad = await SanadBusiness.GetAsync(ContextGuid, SanadNo, token).ConfigureAwait(false);
-                if (sanad?.SanadSt == SanadSt.Certain)
+                if (sanad?.SanadSt == SanadSt.Daemi)
                     return await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("این برگه به علت دائمی شدن سند غیر قابل ویرایش و ابطال می باشد")).ConfigureAwait(false);
                 
                 // On delete this only loads the stored movements and caches them. RemoveAsync

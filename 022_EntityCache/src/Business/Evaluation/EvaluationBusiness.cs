@@ -61,7 +61,7 @@ namespace EntityCache.Business.Evaluation
         private EvaluationBusiness(String contextGuid)
         {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Insert;
+            ChangeStatus = EntityChangeSt.New;
         }
 
         #endregion

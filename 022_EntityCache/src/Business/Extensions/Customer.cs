@@ -23,7 +23,7 @@ namespace EntityCache.Business.Extensions
 				// picture but no PicSign gets an empty path.
 				if (string.IsNullOrEmpty(entity.PicSign))
 					return "";
-				var pic = (await FileInfoBusiness.GetAsync(contextGuid, entity.Guid, FileManagement_Parts.Picture_Face, token));
+				var pic = (await FileInfoBusiness.GetAsync(contextGuid, entity.Guid, FileManagement_Parts.CustomerPicFace, token));
 				// SingleOrDefault throws if more than one face file is stored for the customer;
 				// that exception is logged and rethrown.
 				return pic?.SingleOrDefault()?.GetLocalFilePath() ?? "";
@@ -45,7 +45,7 @@ namespace EntityCache.Business.Extensions
 			{
 				if (string.IsNullOrEmpty(entity.PicSign))
 					return "";
-				var pic = (await FileInfoBusiness.GetAsync(contextGuid, entity.Guid, FileManagement_Parts.Picture_Signature, token));
+				var pic = (await FileInfoBusiness.GetAsync(contextGuid, entity.Guid, FileManagement_Parts.CustomerPicSign, token));
 				// More than one stored signature file makes SingleOrDefault throw, which is logged
 				// and rethrown.
 				return pic?.SingleOrDefault()?.GetLocalFilePath() ?? "";

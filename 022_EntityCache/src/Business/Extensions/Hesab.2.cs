@@ -86,7 +86,7 @@ namespace EntityCache.Business.Extensions
                 var balanceChanges = lstChange.Where(p => p.TafsilGuid == item.TafsilGuid).Sum(p => p.Account);
                 var source = ClsCache.GetCache(contextGuid).Source;
 
-                if (tafsil.HType == HesabType.HesabPerson)
+                if (tafsil.HType == HesabType.Customers)
                 {
                     // Stored balance for this moein and detail pair. The result is then the stored
                     // balance plus the batch total.
@@ -306,7 +306,7 @@ namespace EntityCache.Business.Extensions
                 if (tafsil == null)
                     return res;
 
-                if (tafsil.HType == HesabType.Bank || tafsil.HType == HesabType.Sandouq || tafsil.HType == HesabType.HesabPerson)
+                if (tafsil.HType == HesabType.Bank || tafsil.HType == HesabType.Sandouq || tafsil.HType == HesabType.Customers)
                 {
                     // Here banks and cash boxes are also measured by the ledger sum for the moein
                     // and detail pair, not by their own stored Account.
@@ -355,7 +355,7 @@ namespace EntityCache.Business.Extensions
                         }
                     }
 
-                    if (tafsil.HType == HesabType.HesabPerson)
+                    if (tafsil.HType == HesabType.Customers)
                     {
                         // Same exemption as the batch path: invoices, contracts and opening
                         // documents skip the credit limit unless they are being deleted.

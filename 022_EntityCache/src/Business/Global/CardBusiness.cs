@@ -257,7 +257,7 @@ namespace EntityCache.Business.Global
                 {
                     return;
                 }
-                _title = await GetTargetAsync(ContextGuid, Type, TargetGuidList, EnSystem.SERVER, token);
+                _title = await GetTargetAsync(ContextGuid, Type, TargetGuidList, EnSystem.Server, token);
                 // This check only suppresses the notification, because _title has already been
                 // assigned.
                 if (token.IsCancellationRequested || IsDisposed)
@@ -313,7 +313,7 @@ namespace EntityCache.Business.Global
                     switch (type)
                     {
                         case EnCardType.محصول:
-                            var prd = await ProductCompactBusiness.GetAsync(contextGuid, targetGuid.Value, EnSystem.SERVER, token: token, include_Prices: true);
+                            var prd = await ProductCompactBusiness.GetAsync(contextGuid, targetGuid.Value, EnSystem.Server, token: token, include_Prices: true);
                             name = prd?.Name;
                             if (prd != null && priceTypeGuid != null && priceTypeGuid != Guid.Empty)
                             {

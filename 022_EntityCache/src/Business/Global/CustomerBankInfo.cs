@@ -92,7 +92,7 @@ namespace EntityCache.Business.Global
                         return ImageResourceManager.BankLogo_Parsian;
                     case EnBank.Pasargad:
                         return ImageResourceManager.BankLogo_Pasargad;
-                    case EnBank.Post:
+                    case EnBank.PostBank:
                         return ImageResourceManager.BankLogo_Post;
                     case EnBank.Refah:
                         return ImageResourceManager.BankLogo_Refah;
@@ -102,7 +102,7 @@ namespace EntityCache.Business.Global
                         return ImageResourceManager.BankLogo_Saderat;
                     case EnBank.Saman:
                         return ImageResourceManager.BankLogo_Saman;
-                    case EnBank.SanadMadan:
+                    case EnBank.SanatMadan:
                         return ImageResourceManager.BankLogo_SanadMadan;
                     case EnBank.Sepah:
                         return ImageResourceManager.BankLogo_Sepah;
@@ -152,12 +152,12 @@ namespace EntityCache.Business.Global
                 new BankLogoModel(){BankType=EnBank.Melli,Image=CustomerBankInfo.GetBankLogo(EnBank.Melli)},
                 new BankLogoModel(){BankType=EnBank.Parsian,Image=CustomerBankInfo.GetBankLogo(EnBank.Parsian)},
                 new BankLogoModel(){BankType=EnBank.Pasargad,Image=CustomerBankInfo.GetBankLogo(EnBank.Pasargad)},
-                new BankLogoModel(){BankType=EnBank.Post,Image=CustomerBankInfo.GetBankLogo(EnBank.Post)},
+                new BankLogoModel(){BankType=EnBank.PostBank,Image=CustomerBankInfo.GetBankLogo(EnBank.PostBank)},
                 new BankLogoModel(){BankType=EnBank.Refah,Image=CustomerBankInfo.GetBankLogo(EnBank.Refah)},
                 new BankLogoModel(){BankType=EnBank.Resalat,Image=CustomerBankInfo.GetBankLogo(EnBank.Resalat)},
                 new BankLogoModel(){BankType=EnBank.Saderat,Image=CustomerBankInfo.GetBankLogo(EnBank.Saderat)},
                 new BankLogoModel(){BankType=EnBank.Saman,Image=CustomerBankInfo.GetBankLogo(EnBank.Saman)},
-                new BankLogoModel(){BankType=EnBank.SanadMadan,Image=CustomerBankInfo.GetBankLogo(EnBank.SanadMadan)},
+                new BankLogoModel(){BankType=EnBank.SanatMadan,Image=CustomerBankInfo.GetBankLogo(EnBank.SanatMadan)},
                 new BankLogoModel(){BankType=EnBank.Sepah,Image=CustomerBankInfo.GetBankLogo(EnBank.Sepah)},
                 new BankLogoModel(){BankType=EnBank.Sarmaye,Image=CustomerBankInfo.GetBankLogo(EnBank.Sarmaye)},
                 new BankLogoModel(){BankType=EnBank.Shahr,Image=CustomerBankInfo.GetBankLogo(EnBank.Shahr)},

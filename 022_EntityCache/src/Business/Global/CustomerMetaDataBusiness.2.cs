@@ -199,12 +199,12 @@ namespace EntityCache.Business.Global
                     case EnBank.Melli: return Utilities.ImageResourceManager.BankLogo_Melli;
                     case EnBank.Parsian: return Utilities.ImageResourceManager.BankLogo_Parsian;
                     case EnBank.Pasargad: return Utilities.ImageResourceManager.BankLogo_Pasargad;
-                    case EnBank.Post: return Utilities.ImageResourceManager.BankLogo_Post;
+                    case EnBank.PostBank: return Utilities.ImageResourceManager.BankLogo_Post;
                     case EnBank.Refah: return Utilities.ImageResourceManager.BankLogo_Refah;
                     case EnBank.Resalat: return Utilities.ImageResourceManager.BankLogo_Resalat;
                     case EnBank.Saderat: return Utilities.ImageResourceManager.BankLogo_Saderat;
                     case EnBank.Saman: return Utilities.ImageResourceManager.BankLogo_Saman;
-                    case EnBank.SanadMadan: return Utilities.ImageResourceManager.BankLogo_SanadMadan;
+                    case EnBank.SanatMadan: return Utilities.ImageResourceManager.BankLogo_SanadMadan;
                     case EnBank.Sepah: return Utilities.ImageResourceManager.BankLogo_Sepah;
                     case EnBank.Sarmaye: return Utilities.ImageResourceManager.BankLogo_Sarmaye;
                     case EnBank.Shahr: return Utilities.ImageResourceManager.BankLogo_Shahr;
@@ -264,26 +264,26 @@ namespace EntityCache.Business.Global
                         return (CustomerMetaKey)keyNumber;
                     switch (this.Key)
                     {
-                        case "نحوه آشنایی": return CustomerMetaKey.AshnaiType;
-                        case "شماره حساب 1": return CustomerMetaKey.Hesab1;
-                        case "شماره حساب 2": return CustomerMetaKey.Hesab2;
-                        case "شماره کارت 1": return CustomerMetaKey.Card1;
-                        case "شماره کارت 2": return CustomerMetaKey.Card2;
+                        case "نحوه آشنایی": return CustomerMetaKey.legalMpComeAsHear;
+                        case "شماره حساب 1": return CustomerMetaKey.bankAccountNumber1;
+                        case "شماره حساب 2": return CustomerMetaKey.bankAccountNumber2;
+                        case "شماره کارت 1": return CustomerMetaKey.bankCardNumber1;
+                        case "شماره کارت 2": return CustomerMetaKey.bankCardNumber2;
                         case "آدرس 1": return CustomerMetaKey.Address1;
                         case "آدرس 2": return CustomerMetaKey.Address2;
-                        case "آدرس ذخیره سازی آهنگ زنگ": return CustomerMetaKey.BackupAddress;
-                        case "آدرس سایت": return CustomerMetaKey.CustomerSite;
+                        case "آدرس ذخیره سازی آهنگ زنگ": return CustomerMetaKey.ringToneLocation;
+                        case "آدرس سایت": return CustomerMetaKey.webSite;
                         case "تاریخ تولد": return CustomerMetaKey.BirthDate;
                         case "تاریخ اعتبار": return CustomerMetaKey.CreditDate;
                         case "تاریخ 3": return CustomerMetaKey.Date3;
                         case "تاریخ 4": return CustomerMetaKey.Date4;
                         case "تاریخ 5": return CustomerMetaKey.Date5;
-                        case "دوره ویزیت": return CustomerMetaKey.VisitDuration;
+                        case "دوره ویزیت": return CustomerMetaKey.VisitPeriod;
                         case "اطلاعات بانکی":return CustomerMetaKey.BankInfo;
                     }
                     // Labels that are not listed map to UnKnown; the text must match exactly,
                     // including spaces.
-                    return CustomerMetaKey.UnKnown;
+                    return CustomerMetaKey.UnDefined;
                 }
                 catch (Exception exc)
                 {

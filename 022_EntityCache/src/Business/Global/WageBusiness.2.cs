@@ -36,7 +36,7 @@ namespace EntityCache.Business.Global
                 // A fixed amount is grouped with thousands separators and no decimals, so 12500
                 // shows as "12,500". Any other method keeps the decimal part and swaps the dot for
                 // a slash, so 2.5 shows as "2/5".
-                if (CalculationMethod == EnWageCalculationMethod.FixedAmount)
+                if (CalculationMethod == EnWageCalculationMethod.Price)
                     return PriceOrPercent.ToString("N0");
                 return PriceOrPercent.ToString().Replace(".", "/");
             }

@@ -390,13 +390,13 @@ namespace EntityCache.Business.LkService
 
                 if (!string.IsNullOrEmpty(lkFacility.value.TolidActivationCode))
                 {
-                    res.value.Tolid = new PackageContainer(EnLK_SpecialFacilities.Production, true,
+                    res.value.Tolid = new PackageContainer(EnLK_SpecialFacilities.توليد, true,
                         lkFacility.value.TolidActivationCode);
                 }
 
                 if (!string.IsNullOrEmpty(lkFacility.value.BarcodeActivationCode))
                 {
-                    res.value.Barcode = new PackageContainer(EnLK_SpecialFacilities.Barcode, true,
+                    res.value.Barcode = new PackageContainer(EnLK_SpecialFacilities.بارکد, true,
                         lkFacility.value.BarcodeActivationCode);
                 }
 
@@ -406,7 +406,7 @@ namespace EntityCache.Business.LkService
                 }
                 if (!string.IsNullOrEmpty(lkFacility.value.AghsatActivationCode))
                 {
-                    res.value.Installment = new PackageContainer(EnLK_SpecialFacilities.Installment, true,
+                    res.value.Installment = new PackageContainer(EnLK_SpecialFacilities.Aghsat, true,
                         lkFacility.value.AghsatActivationCode);
                 }
 
@@ -417,7 +417,7 @@ namespace EntityCache.Business.LkService
 
                 if (!string.IsNullOrEmpty(lkFacility.value.CustomerClubActivationCode))
                 {
-                    res.value.CustomerClub = new PackageContainer(EnLK_SpecialFacilities.CustomerClub, true,
+                    res.value.CustomerClub = new PackageContainer(EnLK_SpecialFacilities.باشگاه_مشتريان, true,
                         lkFacility.value.CustomerClubActivationCode);
                 }
                 if (!string.IsNullOrEmpty(lkFacility.value.ProductDepot_PishraftehActivationCode))
@@ -428,21 +428,21 @@ namespace EntityCache.Business.LkService
                 if (!string.IsNullOrEmpty(lkFacility.value.ServiceActivationCode))
                 {
                     res.value.Service =
-                        new PackageContainer(EnLK_SpecialFacilities.ServiceProduct, true, lkFacility.value.ServiceActivationCode);
+                        new PackageContainer(EnLK_SpecialFacilities.Service, true, lkFacility.value.ServiceActivationCode);
                 }
                 if (!string.IsNullOrEmpty(lkFacility.value.VoiceCallActivationCode))
                 {
                     res.value.VoiceCall =
-                        new PackageContainer(EnLK_SpecialFacilities.VoiceCall, true, lkFacility.value.VoiceCallActivationCode);
+                        new PackageContainer(EnLK_SpecialFacilities.تلفن_گويا, true, lkFacility.value.VoiceCallActivationCode);
                 }
                 if (!string.IsNullOrEmpty(lkFacility.value.ProductSerialActivationCode))
                 {
-                    res.value.Serial = new PackageContainer(EnLK_SpecialFacilities.ProductSerial, true,
+                    res.value.Serial = new PackageContainer(EnLK_SpecialFacilities.شماره_سريالي, true,
                         lkFacility.value.ProductSerialActivationCode);
                 }
                 if (!string.IsNullOrEmpty(lkFacility.value.MultiCurrencyActivationCode))
                 {
-                    res.value.MultiCurrency = new PackageContainer(EnLK_SpecialFacilities.MultiCurrency, true,
+                    res.value.MultiCurrency = new PackageContainer(EnLK_SpecialFacilities.چند_نرخی_ارزی, true,
                         lkFacility.value.MultiCurrencyActivationCode);
                 }
 
@@ -453,13 +453,13 @@ namespace EntityCache.Business.LkService
                 }
                 if (!string.IsNullOrEmpty(lkFacility.value.ScaleActivationCode))
                 {
-                    res.value.Scale = new PackageContainer(EnLK_SpecialFacilities.Scale, true,
+                    res.value.Scale = new PackageContainer(EnLK_SpecialFacilities.باسکول, true,
                         lkFacility.value.ScaleActivationCode);
                 }
 
                 if (!string.IsNullOrEmpty(lkFacility.value.CallerIdActivationCode))
                 {
-                    res.value.CallerId = new PackageContainer(EnLK_SpecialFacilities.CallerId, true,
+                    res.value.CallerId = new PackageContainer(EnLK_SpecialFacilities.شماره_گیر, true,
                         lkFacility.value.CallerIdActivationCode);
                 }
 

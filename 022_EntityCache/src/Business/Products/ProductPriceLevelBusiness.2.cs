@@ -51,7 +51,7 @@ namespace EntityCache.Business.Products
         public ProductPriceLevelBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Insert;
+            ChangeStatus = EntityChangeSt.New;
             // New instances start as inserts, with a neutral discount coefficient of 1.
             DiscountCoefficient = decimal.One;
         }
@@ -814,7 +814,7 @@ namespace EntityCache.Business.Products
                     else
                     {
                         status.ShortMessage = PacketParser.Utilities.GetTranslate("با موفقیت انجام شد.");
-                        status.Status = SyncStatus.Finished;
+                        status.Status = SyncStatus.Success;
                     }
                 }
             }

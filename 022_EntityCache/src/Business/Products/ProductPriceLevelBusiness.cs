@@ -93,7 +93,7 @@ namespace EntityCache.Business.Products {
         /// </summary>
         public ProductPriceLevelBusiness(string contextGuid) {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Add;
+            ChangeStatus = EntityChangeSt.New;
         }
 
         /// <summary>

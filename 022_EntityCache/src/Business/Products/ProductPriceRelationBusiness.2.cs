@@ -199,7 +199,7 @@ namespace EntityCache.Business.Products
             {
                 var plFilter = new ProductPriceLevelFilter
                 {
-                    Type = EnPriceLevelType.PurchasePrice,
+                    Type = EnPriceLevelType.Buy,
                     Status = true,
                     IsLoadSystem = true,
                 };
@@ -214,7 +214,7 @@ namespace EntityCache.Business.Products
 
                 ProductPriceRelationFilter filter = new ProductPriceRelationFilter
                 {
-                    Type = EnPriceLevelType.PurchasePrice,
+                    Type = EnPriceLevelType.Buy,
                     ProductGuid = productGuid,
                 };
                 var priceRelationList = await GetAllAsync(contextGuid, system, filter, token, tranName).ConfigureAwait(false);
@@ -264,7 +264,7 @@ namespace EntityCache.Business.Products
             {
                 var plFilter = new ProductPriceLevelFilter
                 {
-                    Type = EnPriceLevelType.PurchasePrice,
+                    Type = EnPriceLevelType.Buy,
                     Status = true,
                 };
                 var pls = await ProductPriceLevelBusiness.GetAllAsync(contextGuid, system, plFilter, token, tranName).ConfigureAwait(false);
@@ -276,7 +276,7 @@ namespace EntityCache.Business.Products
 
                 ProductPriceRelationFilter filter = new ProductPriceRelationFilter
                 {
-                    Type = EnPriceLevelType.PurchasePrice,
+                    Type = EnPriceLevelType.Buy,
                     ProductGuid = productGuid,
                 };
                 var priceRelationList = await GetAllAsync(contextGuid, system, filter, token, tranName).ConfigureAwait(false);
@@ -317,7 +317,7 @@ namespace EntityCache.Business.Products
             {
                 var plFilter = new ProductPriceLevelFilter
                 {
-                    Type = EnPriceLevelType.SalePrice,
+                    Type = EnPriceLevelType.Sell,
                     Status = true,
                 };
                 var pls = await ProductPriceLevelBusiness.GetAllAsync(contextGuid, system, plFilter, token, tranName).ConfigureAwait(false);
@@ -330,7 +330,7 @@ namespace EntityCache.Business.Products
 
                 ProductPriceRelationFilter filter = new ProductPriceRelationFilter
                 {
-                    Type = EnPriceLevelType.SalePrice,
+                    Type = EnPriceLevelType.Sell,
                     ProductGuid = productGuid,
                 };
 
@@ -394,7 +394,7 @@ namespace EntityCache.Business.Products
 
                 ProductPriceRelationFilter filter = new ProductPriceRelationFilter
                 {
-                    Type = EnPriceLevelType.PurchasePrice,
+                    Type = EnPriceLevelType.Buy,
                     ProductGuid = productGuid
                 };
                 // Read before the level lookup. When the level is newly created, no existing row
@@ -403,7 +403,7 @@ namespace EntityCache.Business.Products
 
                 var plFilter = new ProductPriceLevelFilter
                 {
-                    Type = EnPriceLevelType.PurchasePrice,
+                    Type = EnPriceLevelType.Buy,
                     Status = true,
                     IsLoadSystem = true,
                 };
@@ -428,12 +428,12 @@ namespace EntityCache.Business.Products
                         Name = PacketParser.Utilities.GetTranslate("آخرین خرید"),
                         Ordinal = checked((short)(pls?.Any() == true ? pls.Max(q => q.Ordinal) + 1 : 1)),
                         Status = true,
-                        Type = EnPriceLevelType.PurchasePrice,
+                        Type = EnPriceLevelType.Buy,
                     };
                     // The new level is saved in the same transaction as the price below, so a
                     // failed price save rolls back the new level too. On a save error the method
                     // returns early, but finally still runs and ends the transaction as failed.
-                    res.AddReturnedValue(await lastBuyType.SaveAsync(EnSystem.CloudServer, true, Priority.ExtremHigh, token, true, false, tranName).ConfigureAwait(false));
+                    res.AddReturnedValue(await lastBuyType.SaveAsync(EnSystem.CloudServer, true, Priority.Urgent, token, true, false, tranName).ConfigureAwait(false));
                     if (res.HasError)
                         return res;
                 }
@@ -452,7 +452,7 @@ namespace EntityCache.Business.Products
                         Price = price,
                         PriceLevelGuid = lastBuyType.Guid,
                         ProductGuid = productGuid,
-                        Type = EnPriceLevelType.PurchasePrice,
+                        Type = EnPriceLevelType.Buy,
                     };
                 }
                 // Set for both new and existing records, so an existing last-purchase row is

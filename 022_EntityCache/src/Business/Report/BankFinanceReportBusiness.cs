@@ -98,7 +98,7 @@ namespace EntityCache.Business.Report
                 // گرفتن لیست چک‌های دریافتی
                 var receptionChequeList = await ReceptionCheckBusiness.GetAllAsync(contextGuid, new ReceptionChequeFilter()
                 {
-                    Status = ENUMCheck.NezdeBank,
+                    Status = ENUMCheck.vagozarshode,
                     DateTo = dateM,
                 }, token).ConfigureAwait(false);
 

@@ -188,13 +188,13 @@ namespace EntityCache.Business.Report
                 return dateM;
             switch (tajmieeType)
             {
-                case EnAggregateReportType.Day:
+                case EnAggregateReportType.Dailly:
                     // A day runs from 00:00:00 to 23:59:59 of the same calendar date, which must
                     // match GetEndDate so grouping stays consistent.
                     return new DateTime(dateM.Value.Year, dateM.Value.Month, dateM.Value.Day, 0, 0, 0);
-                case EnAggregateReportType.Week:
+                case EnAggregateReportType.Weeklly:
                     return Calendar.GetFirstDayOfWeek(dateM.Value, "00:00:00");
-                case EnAggregateReportType.Month:
+                case EnAggregateReportType.Monthlly:
                     // Months follow the Persian calendar, so bounds do not line up with Gregorian
                     // months.
                     return Calendar.StartDayOfPersianMonth(dateM.Value, "00:00:00");
@@ -208,11 +208,11 @@ namespace EntityCache.Business.Report
             if (dateM == null) return dateM;
             switch (tajmieeType)
             {
-                case EnAggregateReportType.Day:
+                case EnAggregateReportType.Dailly:
                     return new DateTime(dateM.Value.Year, dateM.Value.Month, dateM.Value.Day, 23, 59, 59);
-                case EnAggregateReportType.Week:
+                case EnAggregateReportType.Weeklly:
                     return Calendar.GetEndDayOfWeek(dateM.Value, "23:59:59");
-                case EnAggregateReportType.Month:
+                case EnAggregateReportType.Monthlly:
                     return Calendar.EndDayOfPersianMonth(dateM.Value, "23:59:59");
                 default:
                     throw new NotImplementedException();
@@ -224,13 +224,13 @@ namespace EntityCache.Business.Report
             if (!dateM.HasValue) return "";
             switch (tajmieeType)
             {
-                case EnAggregateReportType.Day:
+                case EnAggregateReportType.Dailly:
                     return Calendar.MiladiToCalture(dateM);
-                case EnAggregateReportType.Week:
+                case EnAggregateReportType.Weeklly:
                     // The week number uses the FirstFullWeek rule and is followed by the year of
                     // the converted date and the start and end of the week.
                     return PacketParser.Utilities.GetTranslate("هفته") + $"({Calendar.GetWeekNumber(dateM.Value, CalendarWeekRule.FirstFullWeek)}){Calendar.GetYearOfDateSh(Calendar.MiladiToCalture(dateM))} (" + PacketParser.Utilities.GetTranslate("از") + " " + Calendar.MiladiToCalture(startDate) + PacketParser.Utilities.GetTranslate(" الی") + " " + Calendar.MiladiToCalture(endDate) + ")";
-                case EnAggregateReportType.Month:
+                case EnAggregateReportType.Monthlly:
                     return $"{Calendar.GetMonthName(Calendar.MiladiToCalture(dateM))} {Calendar.GetYearOfDateSh(Calendar.MiladiToCalture(dateM))}";
                 default:
                     throw new NotImplementedException();
@@ -246,11 +246,11 @@ namespace EntityCache.Business.Report
             if (dateM == null) return "";
             switch (tajmieeType)
             {
-                case EnAggregateReportType.Day:
+                case EnAggregateReportType.Dailly:
                     return PacketParser.Utilities.GetTranslate("بابت فاکتور روز") + " " + Calendar.MiladiToCalture(dateM);
-                case EnAggregateReportType.Week:
+                case EnAggregateReportType.Weeklly:
                     return PacketParser.Utilities.GetTranslate("بابت فاکتور هفته") + $" ({Calendar.GetWeekNumber(dateM.Value, CalendarWeekRule.FirstFullWeek)}) {Calendar.GetYearOfDateSh(Calendar.MiladiToCalture(dateM))}";
-                case EnAggregateReportType.Month:
+                case EnAggregateReportType.Monthlly:
                     return PacketParser.Utilities.GetTranslate("بابت فاکتور ") + " " + Calendar.GetMonthName(dateM.Value) + " " + PacketParser.Utilities.GetTranslate("ماه");
                 default:
                     throw new NotImplementedException();

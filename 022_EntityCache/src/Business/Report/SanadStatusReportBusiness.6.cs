@@ -63,14 +63,14 @@ namespace EntityCache.Business.Report
                             break;
                         }
 
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Server)
                                 newId = user.UserAccess.Reception.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 newId = user.UserAccess.Reception.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.Reception.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.PayFaktor:
@@ -84,14 +84,14 @@ namespace EntityCache.Business.Report
                             break;
                         }
 
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Server)
                                 newId = user.UserAccess.Pardakht.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 newId = user.UserAccess.Pardakht.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.Pardakht.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.OrderSell:
@@ -118,14 +118,14 @@ namespace EntityCache.Business.Report
                         }
                         else
                         {
-                            if (changeStatus == EntityChangeSt.Insert)
+                            if (changeStatus == EntityChangeSt.New)
                             {
                                 if (source == ENSource.Server)
                                     newId = user.UserAccess.Sell.SanadStatusDefaultAccess.InsertFromAccounting;
                                 else
                                     newId = user.UserAccess.Sell.SanadStatusDefaultAccess.InsertFromClients;
                             }
-                            else if (changeStatus == EntityChangeSt.Edit)
+                            else if (changeStatus == EntityChangeSt.Edited)
                                 newId = user.UserAccess.Sell.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
                         break;
@@ -135,14 +135,14 @@ namespace EntityCache.Business.Report
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
                         // This type has no SMS branch, so an SMS import still gets the insert/edit
                         // defaults here.
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Server)
                                 newId = user.UserAccess.Buy.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 newId = user.UserAccess.Buy.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.Buy.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.OrderBack_Buy:
@@ -150,14 +150,14 @@ namespace EntityCache.Business.Report
                             user.UserAccess.BackBuy.SanadStatusAccess.SingleOrDefault(q =>
                                 q.StatusId == oldStatusId);
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Server)
                                 newId = user.UserAccess.BackBuy.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 newId = user.UserAccess.BackBuy.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.BackBuy.SanadStatusDefaultAccess.StatusAfterEdit;
 
                         break;
@@ -166,14 +166,14 @@ namespace EntityCache.Business.Report
                             user.UserAccess.BackSell.SanadStatusAccess.SingleOrDefault(q =>
                                 q.StatusId == oldStatusId);
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Server)
                                 newId = user.UserAccess.BackSell.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 newId = user.UserAccess.BackSell.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.BackSell.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.PishFactor:
@@ -182,14 +182,14 @@ namespace EntityCache.Business.Report
                                 q.StatusId == oldStatusId);
 
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Server)
                                 newId = user.UserAccess.PishFacotr.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 newId = user.UserAccess.PishFacotr.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.PishFacotr.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.SefareshForosh:
@@ -197,14 +197,14 @@ namespace EntityCache.Business.Report
                             user.UserAccess.Zayeat.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
 
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Server)
                                 newId = user.UserAccess.Zayeat.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 newId = user.UserAccess.Zayeat.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.Zayeat.SanadStatusDefaultAccess.StatusAfterEdit;
 
                         break;
@@ -216,9 +216,9 @@ namespace EntityCache.Business.Report
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
                         // Inserts take InsertFromAccounting whatever the source; InsertFromClients
                         // is not read for this type.
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                             newId = user.UserAccess.AnbarGardani.SanadStatusDefaultAccess.InsertFromAccounting;
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.AnbarGardani.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.KhoroujAmani:
@@ -228,14 +228,14 @@ namespace EntityCache.Business.Report
 
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
 
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Server)
                                 newId = user.UserAccess.AmaniVarede.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 newId = user.UserAccess.AmaniVarede.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.AmaniVarede.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.DaryaftAmani:
@@ -245,14 +245,14 @@ namespace EntityCache.Business.Report
 
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
 
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Server)
                                 newId = user.UserAccess.AmaniSadere.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 newId = user.UserAccess.AmaniSadere.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.AmaniSadere.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.ManualSanad:
@@ -263,9 +263,9 @@ namespace EntityCache.Business.Report
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
 
                         // Like GuaranteeDocument, inserts ignore the source.
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                             newId = user.UserAccess.ManualSanad.SanadStatusDefaultAccess.InsertFromAccounting;
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.ManualSanad.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.ChequeSanad:
@@ -276,7 +276,7 @@ namespace EntityCache.Business.Report
 
                         // Only Insert sets a value. An edit of a cheque whose current status
                         // allows change returns 0.
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                             newId = user.UserAccess.Check.SanadStatusDefaultAccess.InsertFromAccounting;
                         break;
                     case Document.ResidFaktor:
@@ -287,9 +287,9 @@ namespace EntityCache.Business.Report
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
 
                         // Inserts ignore the source, as for ManualSanad.
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                             newId = user.UserAccess.Resid.SanadStatusDefaultAccess.InsertFromAccounting;
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.Resid.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.OrderPreBuy:
@@ -299,14 +299,14 @@ namespace EntityCache.Business.Report
 
                         changeStatusTemp = curentStatus == null || curentStatus.ChangeStatus;
 
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Server)
                                 newId = user.UserAccess.PreBuy.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 newId = user.UserAccess.PreBuy.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.PreBuy.SanadStatusDefaultAccess.StatusAfterEdit;
                         break;
                     case Document.SarNakh:
@@ -317,9 +317,9 @@ namespace EntityCache.Business.Report
 
                         // This settings group uses Add and Edit, not InsertFromAccounting,
                         // InsertFromClients or StatusAfterEdit.
-                        if (changeStatus == EntityChangeSt.Insert)
+                        if (changeStatus == EntityChangeSt.New)
                             newId = user.UserAccess.SarNakh.SanadStatusDefaultAccess.Add;
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                             newId = user.UserAccess.SarNakh.SanadStatusDefaultAccess.Edit;
                         break;
                     // These types leave changeStatusTemp false, so oldStatusId comes back
@@ -367,7 +367,7 @@ namespace EntityCache.Business.Report
             {
                 return Task.FromResult(new SanadStatusReportBusiness(contextGuid)
                 {
-                    ChangeStatus = EntityChangeSt.Insert, ContextGuid = contextGuid,
+                    ChangeStatus = EntityChangeSt.New, ContextGuid = contextGuid,
                     Guid = Guid.NewGuid(),
                     Id = NotDeterminedId,
                     Name = "تعیین وضعیت نشده (پیش فرض)", Status = true

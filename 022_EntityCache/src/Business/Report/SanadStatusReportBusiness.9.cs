@@ -85,7 +85,7 @@ namespace EntityCache.Business.Report
         {
             ContextGuid = contextGuid;
             Guid = Guid.NewGuid();
-            ChangeStatus = EntityChangeSt.Add;
+            ChangeStatus = EntityChangeSt.New;
         }
 
         public static Task<SanadStatusReportBusiness> GetAsync(string contextGuid, int id, CancellationToken token = default(CancellationToken), string tranName = "")
@@ -635,7 +635,7 @@ namespace EntityCache.Business.Report
                         {
                             status = user.UserAccess.Reception.SanadStatusDefaultAccess.StatusFromSmsParser;
                         }
-                        else if (changeStatus == EntityChangeSt.Add)
+                        else if (changeStatus == EntityChangeSt.New)
                         {
                             // New documents get a different default depending on whether this
                             // cache runs as the accounting source or as a client.
@@ -644,7 +644,7 @@ namespace EntityCache.Business.Report
                             else
                                 status = user.UserAccess.Reception.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.Reception.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -655,14 +655,14 @@ namespace EntityCache.Business.Report
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
                         if (system == EnSystem.SmsParser)
                             status = user.UserAccess.Pardakht.SanadStatusDefaultAccess.StatusFromSmsParser;
-                        else if (changeStatus == EntityChangeSt.Add)
+                        else if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Accounting)
                                 status = user.UserAccess.Pardakht.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 status = user.UserAccess.Pardakht.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.Pardakht.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -679,11 +679,11 @@ namespace EntityCache.Business.Report
                         {
                             switch (taxResult)
                             {
-                                case EnTaxResult.Send:
+                                case EnTaxResult.Sent:
                                     status = user.UserAccess.Sell.SanadStatusDefaultAccess.TaxStatusAfterSend;
                                     break;
 
-                                case EnTaxResult.Successful:
+                                case EnTaxResult.Accepted:
                                     status = user.UserAccess.Sell.SanadStatusDefaultAccess.TaxStatusAfterSuccess;
                                     break;
 
@@ -692,14 +692,14 @@ namespace EntityCache.Business.Report
                                     break;
                             }
                         }
-                        else if (changeStatus == EntityChangeSt.Add)
+                        else if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Accounting)
                                 status = user.UserAccess.Sell.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 status = user.UserAccess.Sell.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.Sell.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -708,14 +708,14 @@ namespace EntityCache.Business.Report
                     case Document.OrderBuy:
                         oldStatusAccess = user.UserAccess.Buy.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Accounting)
                                 status = user.UserAccess.Buy.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 status = user.UserAccess.Buy.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.Buy.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -724,14 +724,14 @@ namespace EntityCache.Business.Report
                     case Document.OrderBackBuy:
                         oldStatusAccess = user.UserAccess.BackBuy.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Accounting)
                                 status = user.UserAccess.BackBuy.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 status = user.UserAccess.BackBuy.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.BackBuy.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -740,14 +740,14 @@ namespace EntityCache.Business.Report
                     case Document.OrderBackSell:
                         oldStatusAccess = user.UserAccess.BackSell.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Accounting)
                                 status = user.UserAccess.BackSell.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 status = user.UserAccess.BackSell.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.BackSell.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -756,14 +756,14 @@ namespace EntityCache.Business.Report
                     case Document.OrderPreSell:
                         oldStatusAccess = user.UserAccess.PishFacotr.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Accounting)
                                 status = user.UserAccess.PishFacotr.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 status = user.UserAccess.PishFacotr.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.PishFacotr.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -772,14 +772,14 @@ namespace EntityCache.Business.Report
                     case Document.OrderZayeat:
                         oldStatusAccess = user.UserAccess.Zayeat.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Accounting)
                                 status = user.UserAccess.Zayeat.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 status = user.UserAccess.Zayeat.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.Zayeat.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -790,9 +790,9 @@ namespace EntityCache.Business.Report
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
                         // This document type has no client default, so the accounting default is
                         // used for every insert.
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                             status = user.UserAccess.AnbarGardani.SanadStatusDefaultAccess.InsertFromAccounting;
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.AnbarGardani.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -801,14 +801,14 @@ namespace EntityCache.Business.Report
                     case Document.AnbarVorodAmaniyan:
                         oldStatusAccess = user.UserAccess.AmaniVarede.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Accounting)
                                 status = user.UserAccess.AmaniVarede.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 status = user.UserAccess.AmaniVarede.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.AmaniVarede.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -817,14 +817,14 @@ namespace EntityCache.Business.Report
                     case Document.AnbarKhorujAmaniyan:
                         oldStatusAccess = user.UserAccess.AmaniSadere.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Accounting)
                                 status = user.UserAccess.AmaniSadere.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 status = user.UserAccess.AmaniSadere.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.AmaniSadere.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -833,9 +833,9 @@ namespace EntityCache.Business.Report
                     case Document.Manual:
                         oldStatusAccess = user.UserAccess.ManualSanad.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                             status = user.UserAccess.ManualSanad.SanadStatusDefaultAccess.InsertFromAccounting;
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.ManualSanad.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -846,16 +846,16 @@ namespace EntityCache.Business.Report
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
                         // Cheques only get a default on insert; an edit leaves the status at 0
                         // unless the old status forbids changes.
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                             status = user.UserAccess.Check.SanadStatusDefaultAccess.InsertFromAccounting;
                         break;
 
                     case Document.Resid:
                         oldStatusAccess = user.UserAccess.Resid.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                             status = user.UserAccess.Resid.SanadStatusDefaultAccess.InsertFromAccounting;
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.Resid.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -864,14 +864,14 @@ namespace EntityCache.Business.Report
                     case Document.OrderPreBuy:
                         oldStatusAccess = user.UserAccess.PreBuy.SanadStatusAccess.SingleOrDefault(q => q.StatusId == oldStatusId);
                         change = oldStatusAccess == null || oldStatusAccess.ChangeStatus;
-                        if (changeStatus == EntityChangeSt.Add)
+                        if (changeStatus == EntityChangeSt.New)
                         {
                             if (source == ENSource.Accounting)
                                 status = user.UserAccess.PreBuy.SanadStatusDefaultAccess.InsertFromAccounting;
                             else
                                 status = user.UserAccess.PreBuy.SanadStatusDefaultAccess.InsertFromClients;
                         }
-                        else if (changeStatus == EntityChangeSt.Edit)
+                        else if (changeStatus == EntityChangeSt.Edited)
                         {
                             status = user.UserAccess.PreBuy.SanadStatusDefaultAccess.StatusAfterEdit;
                         }
@@ -922,7 +922,7 @@ namespace EntityCache.Business.Report
             {
                 return Task.FromResult(new SanadStatusReportBusiness(contextGuid)
                 {
-                    ChangeStatus = EntityChangeSt.Add,
+                    ChangeStatus = EntityChangeSt.New,
                     ContextGuid = contextGuid,
                     Guid = Guid.NewGuid(),
                     Id = NotDeterminedId,

@@ -108,10 +108,10 @@ public class SumKolBusiness : IHasContext
             // misleading; only day grouping shows it.
             switch (this.TajmieeType)
             {
-                case EnDaftarRoznameReportType.Day:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return this.Day.ToString();
                 case EnDaftarRoznameReportType.Week:
-                case EnDaftarRoznameReportType.Month:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return "";
                 default:
                     return this.Day.ToString();
@@ -296,13 +296,13 @@ public class SumKolBusiness : IHasContext
             return dateM;
         switch (tajmieeType)
         {
-            case EnDaftarRoznameReportType.Day:
+            case EnDaftarRoznameReportType.Tajmiee_Days:
                 // Day periods run from 00:00:00 to 23:59:59 of the Gregorian day; week and month
                 // bounds come from the calendar helpers.
                 return new DateTime(dateM.Value.Year, dateM.Value.Month, dateM.Value.Day, 0, 0, 0);
             case EnDaftarRoznameReportType.Week:
                 return Calendar.GetFirstDayOfWeek(dateM.Value, "00:00:00");
-            case EnDaftarRoznameReportType.Month:
+            case EnDaftarRoznameReportType.Tajmiee_Month:
                 return Calendar.StartDayOfPersianMonth(dateM.Value, "00:00:00");
             default:
                 throw new NotImplementedException();
@@ -314,11 +314,11 @@ public class SumKolBusiness : IHasContext
             return dateM;
         switch (tajmieeType)
         {
-            case EnDaftarRoznameReportType.Day:
+            case EnDaftarRoznameReportType.Tajmiee_Days:
                 return new DateTime(dateM.Value.Year, dateM.Value.Month, dateM.Value.Day, 23, 59, 59);
             case EnDaftarRoznameReportType.Week:
                 return Calendar.GetEndDayOfWeek(dateM.Value, "23:59:59");
-            case EnDaftarRoznameReportType.Month:
+            case EnDaftarRoznameReportType.Tajmiee_Month:
                 return Calendar.EndDayOfPersianMonth(dateM.Value, "23:59:59");
             default:
                 throw new NotImplementedException();
@@ -334,13 +334,13 @@ public class SumKolBusiness : IHasContext
             return Calendar.MiladiToShamsi(dateM);
         switch (tajmieeType)
         {
-            case EnDaftarRoznameReportType.Day:
+            case EnDaftarRoznameReportType.Tajmiee_Days:
                 return Calendar.MiladiToShamsi(dateM);
             case EnDaftarRoznameReportType.Week:
                 // Label is the week number followed by the Persian year, e.g. week 12 of 1402
                 // gives هفته(12)1402.
                 return $"هفته({Calendar.GetWeekNumber(dateM.Value, System.Globalization.CalendarWeekRule.FirstFullWeek)}){Calendar.GetYearOfDateSh(Calendar.MiladiToShamsi(dateM))}";
-            case EnDaftarRoznameReportType.Month:
+            case EnDaftarRoznameReportType.Tajmiee_Month:
                 // Month periods are labelled by the Persian date of the month's last day.
                 return Calendar.MiladiToShamsi(Calendar.EndDayOfPersianMonth(dateM.Value, "23:59:59"));
             default:
@@ -355,11 +355,11 @@ public class SumKolBusiness : IHasContext
             return "بابت سند " + PacketParser.Utilities.GetDisplay(item.SanadType);
         switch (tajmieeType)
         {
-            case EnDaftarRoznameReportType.Day:
+            case EnDaftarRoznameReportType.Tajmiee_Days:
                 return "بابت سند روز " + Calendar.MiladiToShamsi(dateM);
             case EnDaftarRoznameReportType.Week:
                 return $"بابت سند هفته({Calendar.GetWeekNumber(dateM.Value, System.Globalization.CalendarWeekRule.FirstFullWeek)}){Calendar.GetYearOfDateSh(Calendar.MiladiToShamsi(dateM))}";
-            case EnDaftarRoznameReportType.Month:
+            case EnDaftarRoznameReportType.Tajmiee_Month:
                 return "بابت سند ماه " + Calendar.GetMonthName(dateM.Value);
             default:
                 throw new NotImplementedException();

@@ -71,9 +71,9 @@ namespace EntityCache.Business.Report
         {
             get
             {
-                if (SanadType == SanadType.Opening ||
-                    SanadType == SanadType.Ending ||
-                    SanadType == SanadType.Temporary)
+                if (SanadType == SanadType.Eftetahiye ||
+                    SanadType == SanadType.Ekhtetamiye ||
+                    SanadType == SanadType.Movaghat)
                     return "";
                 return Year.ToString();
             }
@@ -91,9 +91,9 @@ namespace EntityCache.Business.Report
         {
             get
             {
-                if (SanadType == SanadType.Opening ||
-                    SanadType == SanadType.Ending ||
-                    SanadType == SanadType.Temporary)
+                if (SanadType == SanadType.Eftetahiye ||
+                    SanadType == SanadType.Ekhtetamiye ||
+                    SanadType == SanadType.Movaghat)
                     return PacketParser.Utilities.GetDisplay<SanadType>(SanadType);
                 return PacketParser.Utilities.GetMonthName(Month);
             }
@@ -111,16 +111,16 @@ namespace EntityCache.Business.Report
         {
             get
             {
-                if (SanadType == SanadType.Opening ||
-                    SanadType == SanadType.Ending ||
-                    SanadType == SanadType.Temporary)
+                if (SanadType == SanadType.Eftetahiye ||
+                    SanadType == SanadType.Ekhtetamiye ||
+                    SanadType == SanadType.Movaghat)
                     return "";
                 // Week and month buckets span several days, so no single day is shown for them.
                 switch (TajmieeType)
                 {
-                    case EnDaftarRoznameReportType.Day: return Day.ToString();
+                    case EnDaftarRoznameReportType.Tajmiee_Days: return Day.ToString();
                     case EnDaftarRoznameReportType.Week:
-                    case EnDaftarRoznameReportType.Month: return "";
+                    case EnDaftarRoznameReportType.Tajmiee_Month: return "";
                     default: return Day.ToString();
                 }
             }
@@ -134,9 +134,9 @@ namespace EntityCache.Business.Report
                 // one date.
                 if (!string.IsNullOrEmpty(DateRange))
                     return DateRange;
-                if (SanadType == SanadType.Opening ||
-                    SanadType == SanadType.Ending ||
-                    SanadType == SanadType.Temporary)
+                if (SanadType == SanadType.Eftetahiye ||
+                    SanadType == SanadType.Ekhtetamiye ||
+                    SanadType == SanadType.Movaghat)
                     return PacketParser.Utilities.GetDisplay<SanadType>(SanadType);
                 return PacketParser.Calendar.MiladiToShamsi(DateM);
             }
@@ -199,7 +199,7 @@ namespace EntityCache.Business.Report
                     var ordinal = 0;
                     // This changes the caller's item, so Close and Final rows fall into the same
                     // bucket.
-                    if (item.SanadType == SanadType.Close)
+                    if (item.SanadType == SanadType.Ekhtetamiye)
                         item.SanadType = SanadType.Final;
 
                     var startDate = GetStartDate(item.DateM, tajmieeType);
@@ -333,11 +333,11 @@ namespace EntityCache.Business.Report
                 return dateM;
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Day:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return new DateTime(dateM.Value.Year, dateM.Value.Month, dateM.Value.Day, 0, 0, 0);
                 case EnDaftarRoznameReportType.Week:
                     return PacketParser.Calendar.GetFirstDayOfWeek(dateM.Value, "00:00:00");
-                case EnDaftarRoznameReportType.Month:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return PacketParser.Calendar.StartDayOfPersianMonth(dateM.Value, "00:00:00");
                 default:
                     // Any type other than Day, Week or Month throws here, inside GenerateSumAsync,
@@ -351,11 +351,11 @@ namespace EntityCache.Business.Report
                 return dateM;
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Day:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return new DateTime(dateM.Value.Year, dateM.Value.Month, dateM.Value.Day, 23, 59, 59);
                 case EnDaftarRoznameReportType.Week:
                     return PacketParser.Calendar.GetEndDayOfWeek(dateM.Value, "23:59:59");
-                case EnDaftarRoznameReportType.Month:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return PacketParser.Calendar.EndDayOfPersianMonth(dateM.Value, "23:59:59");
                 default:
                     throw new ArgumentOutOfRangeException(nameof(tajmieeType));
@@ -366,19 +366,19 @@ namespace EntityCache.Business.Report
             if (dateM == null)
                 return "";
             // Opening rows are always labelled with their own date, whatever the grouping.
-            if (item.SanadType == SanadType.Opening)
+            if (item.SanadType == SanadType.Eftetahiye)
             {
                 return PacketParser.Calendar.MiladiToShamsi(dateM);
             }
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Day:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return PacketParser.Calendar.MiladiToShamsi(dateM);
                 case EnDaftarRoznameReportType.Week:
                     // The label is the week number followed by the Shamsi year, so equal week
                     // numbers in different years stay distinct as ordinal keys.
                     return $"هفته({PacketParser.Calendar.GetWeekNumber(dateM.Value, CalendarWeekRule.FirstFullWeek)}){PacketParser.Calendar.GetYearOfDateSh(PacketParser.Calendar.MiladiToShamsi(dateM))}";
-                case EnDaftarRoznameReportType.Month:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     // A month bucket is labelled with the Shamsi date of the last day of that
                     // Persian month.
                     return PacketParser.Calendar.MiladiToShamsi(PacketParser.Calendar.EndDayOfPersianMonth(dateM.Value, "23:59:59"));
@@ -392,17 +392,17 @@ namespace EntityCache.Business.Report
                 return "";
             // Opening, Ending and Temporary rows are described by document type alone, ignoring
             // the period.
-            if (item.SanadType == SanadType.Opening ||
-                item.SanadType == SanadType.Ending ||
-                item.SanadType == SanadType.Temporary)
+            if (item.SanadType == SanadType.Eftetahiye ||
+                item.SanadType == SanadType.Ekhtetamiye ||
+                item.SanadType == SanadType.Movaghat)
                 return $"بابت سند {PacketParser.Utilities.GetDisplay<SanadType>(item.SanadType)}";
             switch (tajmieeType)
             {
-                case EnDaftarRoznameReportType.Day:
+                case EnDaftarRoznameReportType.Tajmiee_Days:
                     return $"بابت سند روز {PacketParser.Calendar.MiladiToShamsi(dateM)}";
                 case EnDaftarRoznameReportType.Week:
                     return $"بابت سند هفته({PacketParser.Calendar.GetWeekNumber(dateM.Value, CalendarWeekRule.FirstFullWeek)}){PacketParser.Calendar.GetYearOfDateSh(PacketParser.Calendar.MiladiToShamsi(dateM))}";
-                case EnDaftarRoznameReportType.Month:
+                case EnDaftarRoznameReportType.Tajmiee_Month:
                     return $"بابت سند ماه {PacketParser.Calendar.GetMonthName(dateM.Value)}";
                 default:
                     throw new ArgumentOutOfRangeException(nameof(tajmieeType));

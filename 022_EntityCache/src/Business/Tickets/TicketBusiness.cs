@@ -575,7 +575,7 @@ namespace EntityCache.Business.Tickets
                 // the database. Its sender type is Employee and its priority is Normal.
                 return new TicketBusiness(contextGuid)
                 {
-                    ChangeStatus = EntityChangeSt.RowReadFromDb,
+                    ChangeStatus = EntityChangeSt.None,
                     ContextGuid = contextGuid,
                     DateM = DateTime.Now,
                     Guid = Guid.NewGuid(),

@@ -103,7 +103,7 @@ namespace EntityCache.Business.Tickets
         public Color ForeColor { get; private set; }
 
 
-        public FileManagement_Parts Part => FileManagement_Parts.Tickets;
+        public FileManagement_Parts Part => FileManagement_Parts.Ticket;
 
         public IReadOnlyCollection<FileInfoBusiness> AddedFiles => _addedFileList;
 

@@ -246,7 +246,7 @@ namespace EntityCache.Business.Tickets
         /// آیتم مورد نظر را به سمت سرور میفرستد
         /// </summary>
         /// <returns></returns>
-        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.MustBeSentAsSoonAsPossible)
+        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority = Priority.Urgent)
         {
             using var monitor = new JaegerMonitor();
             var ret = new ReturnedSaveFuncInfo();

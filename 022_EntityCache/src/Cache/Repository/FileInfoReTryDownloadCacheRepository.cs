@@ -154,7 +154,7 @@ namespace EntityCache.Cache.Repository
             if (IsDisposed)
                 throw new ObjectDisposedException(GetType().Name);
 
-            return GetFilesByPartAsync(FileManagement_Parts.WSlider, token, tranName);
+            return GetFilesByPartAsync(FileManagement_Parts.Slider, token, tranName);
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace EntityCache.Cache.Repository
             if (IsDisposed)
                 throw new ObjectDisposedException(GetType().Name);
 
-            return GetFilesByPartAsync(FileManagement_Parts.WSlider, token, tranName);
+            return GetFilesByPartAsync(FileManagement_Parts.Slider, token, tranName);
         }
 
         public override IItemAsyncMapper<FileInfoReTryDownloadBusiness, FileInfoReTryDownloadBusiness> Mapper => FileInfoMapper.Instance;

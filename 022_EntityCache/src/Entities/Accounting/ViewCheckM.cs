@@ -20,7 +20,7 @@ namespace EntityCache.Entities.Accounting
         /// Ignore keeps the interface status out of the table; only the enum is stored.
         /// </summary>
         [Ignore]
-        bool IHasStatus.Status { get { return Status == ENUMCheck.Backes; } }
+        bool IHasStatus.Status { get { return Status == ENUMCheck.bargashti; } }
         public DateTime DateSanadM { get; set; }
         public DateTime DateCheckM { get; set; }
         public DateTime DateBargashtORVosolM { get; set; }

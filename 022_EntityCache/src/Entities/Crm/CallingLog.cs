@@ -32,7 +32,7 @@ namespace EntityCache.Entities.Crm
         /// stored.
         /// </summary>
         [Ignore]
-        bool IHasStatus.Status { get { return Status == EnumNotification.Complete; } }
+        bool IHasStatus.Status { get { return Status == EnumNotification.ConversationFinished; } }
         public bool IsIncoming { get; set; }
         public bool IsCompleteCall { get; set; }
         public string Description { get; set; }

@@ -41,7 +41,7 @@ namespace EntityCache.Entities.Details
         /// True only when the cheque state is Vosulshode; for every other state it is false.
         /// </summary>
         [Ignore]
-        bool IHasStatus.Status => Status == ENUMCheck.Vosulshode;
+        bool IHasStatus.Status => Status == ENUMCheck.vosolshode;
         public ServerStatusForClient ServerStatus { get; set; }
     }
 }

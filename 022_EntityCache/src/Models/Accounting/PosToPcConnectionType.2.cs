@@ -30,15 +30,15 @@ namespace EntityCache.Models.Accounting
                 {
                     case EnumConnectionType.None:
                         return 0;
-                    case EnumConnectionType.Parsian:
+                    case EnumConnectionType.ParsianBitellSerial:
                         return 1362;
-                    case EnumConnectionType.Melbeza:
+                    case EnumConnectionType.MelbezaTCP:
                         return 7000;
                     case EnumConnectionType.PardakhtTelvebex:
                         return 1362;
                     case EnumConnectionType.SamaKish:
                         return 1197;
-                    case EnumConnectionType.MabnaCard:
+                    case EnumConnectionType.MabnaCart:
                         // MabnaCard's default port is 1.
                         return 1;
                     case EnumConnectionType.AsanPardakht:
@@ -60,10 +60,10 @@ namespace EntityCache.Models.Accounting
                 switch (Type)
                 {
                     case EnumConnectionType.None:
-                    case EnumConnectionType.Parsian:
-                    case EnumConnectionType.Melbeza:
+                    case EnumConnectionType.ParsianBitellSerial:
+                    case EnumConnectionType.MelbezaTCP:
                     case EnumConnectionType.PardakhtTelvebex:
-                    case EnumConnectionType.MabnaCard:
+                    case EnumConnectionType.MabnaCart:
                     case EnumConnectionType.AsanPardakht:
                     case EnumConnectionType.BehPardakht:
                     case EnumConnectionType.BlueBird:
@@ -94,15 +94,15 @@ namespace EntityCache.Models.Accounting
                 {
                     case EnumConnectionType.None:
                         return ImageResourceManager.PosToPcNone;
-                    case EnumConnectionType.Parsian:
+                    case EnumConnectionType.ParsianBitellSerial:
                         return ImageResourceManager.PosToPcParsian;
-                    case EnumConnectionType.Melbeza:
+                    case EnumConnectionType.MelbezaTCP:
                         return ImageResourceManager.PosToPcMelbeza;
                     case EnumConnectionType.PardakhtTelvebex:
                         return ImageResourceManager.PosToPcPardakhtTelvebex;
                     case EnumConnectionType.SamaKish:
                         return ImageResourceManager.PosToPcSamaKishTcp;
-                    case EnumConnectionType.MabnaCard:
+                    case EnumConnectionType.MabnaCart:
                         return ImageResourceManager.PosToPcMabnaCard;
                     case EnumConnectionType.AsanPardakht:
                         return ImageResourceManager.PosToPcAsanPardakht;

@@ -31,19 +31,19 @@ namespace EntityCache.Models.Accounting
                 {
                     case EnumConnectionType.None:
                         return 0;
-                    case EnumConnectionType.Parsian:
+                    case EnumConnectionType.ParsianBitellSerial:
                         return 1362;
-                    case EnumConnectionType.Melbeza:
+                    case EnumConnectionType.MelbezaTCP:
                         return 7000;
                     case EnumConnectionType.PardakhtTelvebex:
                         return 1362;
-                    case EnumConnectionType.SamaKishTcp:
+                    case EnumConnectionType.SamanKishTCP:
                         return 1197;
-                    case EnumConnectionType.MabnaCard:
+                    case EnumConnectionType.MabnaCart:
                         return 1;
                     case EnumConnectionType.AsanPardakht:
                         return 17000;
-                    case EnumConnectionType.BehPardakhtTcpv3:
+                    case EnumConnectionType.BehPardakhtTCPV3:
                         return 1024;
                     case EnumConnectionType.Belrotor_BlueBird:
                         return 8888;
@@ -64,15 +64,15 @@ namespace EntityCache.Models.Accounting
                 switch (Type)
                 {
                     case EnumConnectionType.None:
-                    case EnumConnectionType.Parsian:
-                    case EnumConnectionType.Melbeza:
+                    case EnumConnectionType.ParsianBitellSerial:
+                    case EnumConnectionType.MelbezaTCP:
                     case EnumConnectionType.PardakhtTelvebex:
-                    case EnumConnectionType.MabnaCard:
+                    case EnumConnectionType.MabnaCart:
                     case EnumConnectionType.AsanPardakht:
-                    case EnumConnectionType.BehPardakhtTcpv3:
+                    case EnumConnectionType.BehPardakhtTCPV3:
                     case EnumConnectionType.Belrotor_BlueBird:
                         return "آدرس شبکه:";
-                    case EnumConnectionType.SamaKishTcp:
+                    case EnumConnectionType.SamanKishTCP:
                         return "آدرس کامپیوتر سرور:";
                     default:
                         throw new NotImplementedException();
@@ -94,19 +94,19 @@ namespace EntityCache.Models.Accounting
                 {
                     case EnumConnectionType.None:
                         return EntityCache.Utilities.ImageResourceManager.PosToPcNone;
-                    case EnumConnectionType.Parsian:
+                    case EnumConnectionType.ParsianBitellSerial:
                         return EntityCache.Utilities.ImageResourceManager.PosToPcParsian;
-                    case EnumConnectionType.Melbeza:
+                    case EnumConnectionType.MelbezaTCP:
                         return EntityCache.Utilities.ImageResourceManager.PosToPcMelbeza;
                     case EnumConnectionType.PardakhtTelvebex:
                         return EntityCache.Utilities.ImageResourceManager.PosToPcPardakhtTelvebex;
-                    case EnumConnectionType.SamaKishTcp:
+                    case EnumConnectionType.SamanKishTCP:
                         return EntityCache.Utilities.ImageResourceManager.PosToPcSamaKishTcp;
-                    case EnumConnectionType.MabnaCard:
+                    case EnumConnectionType.MabnaCart:
                         return EntityCache.Utilities.ImageResourceManager.PosToPcMabnaCard;
                     case EnumConnectionType.AsanPardakht:
                         return EntityCache.Utilities.ImageResourceManager.PosToPcAsanPardakht;
-                    case EnumConnectionType.BehPardakhtTcpv3:
+                    case EnumConnectionType.BehPardakhtTCPV3:
                         return EntityCache.Utilities.ImageResourceManager.PosToPcBehPardakhtTcpv3;
                     case EnumConnectionType.Belrotor_BlueBird:
                         return EntityCache.Utilities.ImageResourceManager.PosToPcBelrotor_BlueBird;

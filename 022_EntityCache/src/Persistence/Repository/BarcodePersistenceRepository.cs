@@ -287,7 +287,7 @@ namespace EntityCache.Persistence.Repository
                     destination.Type = source.Type;
                     // Rows just read from the store are marked Fine, so they count as unchanged
                     // until edited.
-                    destination.ChangeStatus = EntityChangeSt.Fine;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (Exception e)
                 {

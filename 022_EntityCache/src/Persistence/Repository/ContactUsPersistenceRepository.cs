@@ -240,7 +240,7 @@ namespace EntityCache.Persistence.Repository
                     destination.HostRefrenced = source.HostRefrenced;
                     // Marking the object as Loaded records that it matches the stored row, so it
                     // starts with no pending changes.
-                    destination.ChangeStatus = EntityChangeSt.Loaded;
+                    destination.ChangeStatus = EntityChangeSt.None;
                     
                     return destination;
                 }

@@ -166,7 +166,7 @@ namespace EntityCache.Persistence.Repository
                     // Every record read from the local store is marked Downloaded, whatever change
                     // state it had before it was saved, so callers see a freshly loaded group as
                     // unchanged.
-                    destination.ChangeStatus = EntityChangeSt.Downloaded;
+                    destination.ChangeStatus = EntityChangeSt.None;
                         return destination;
                 }
                 catch (Exception ex)

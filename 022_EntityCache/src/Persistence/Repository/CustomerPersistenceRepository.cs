@@ -152,7 +152,7 @@ namespace EntityCache.Persistence.Repository
                     destination.HostRefrenced = source.HostRefrenced;
                     destination.FullName = source.FullName;
                     #endregion
-                    destination.ChangeStatus = EntityChangeSt.Database;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
             }
             catch (Exception ex)

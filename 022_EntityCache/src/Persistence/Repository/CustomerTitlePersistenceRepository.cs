@@ -185,7 +185,7 @@ namespace EntityCache.Persistence.Repository
                     destination.DeliveryDate = source.DeliveryDate;
                     // Every object loaded from the database is marked InitialByFilter, whatever
                     // its state was before, so rereading a row resets its change tracking.
-                    destination.ChangeStatus = EntityChangeSt.InitialByFilter;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (Exception ex)
                 {

@@ -187,7 +187,7 @@ namespace EntityCache.Persistence.Repository
                     destination.DeliveryDate = source.DeliveryDate;
                     // Loaded depots always start as InitialByFilter, so a fresh read never shows
                     // as a pending change.
-                    destination.ChangeStatus = EntityChangeSt.InitialByFilter;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (Exception ex)
                 {

@@ -238,7 +238,7 @@ namespace EntityCache.Persistence.Repository
                     destination.HostRefrenced = source.HostRefrenced;
                     // Objects just loaded from the database are marked unchanged, so they do not
                     // count as pending edits.
-                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.__OK;
+                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.None;
                 }
                 catch (Exception exp)
                 {

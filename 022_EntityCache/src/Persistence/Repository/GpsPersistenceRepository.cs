@@ -135,7 +135,7 @@ namespace EntityCache.Persistence.Repository
 
                     // The object is marked Loaded after the copy, because it now matches the
                     // stored row.
-                    destination.ChangeStatus = EntityChangeSt.Loaded;
+                    destination.ChangeStatus = EntityChangeSt.None;
                     return destination;
 
                 }

@@ -504,7 +504,7 @@ namespace EntityCache.Persistence.Repository
                     {
                         // Marks the loaded voucher as freshly read so that later change tracking
                         // starts from this state.
-                        ret.ChangeStatus = EntityChangeSt.Get;
+                        ret.ChangeStatus = EntityChangeSt.None;
                         ret.AddRangeToDetList(await _pardakhtBankRepo.GetAllAsync(ret.Guid, tranName));
                         line = 3;
                         ret.AddRangeToDetList(await _pardakhtCheckMRepo.GetAllAsync(ret.Guid, tranName));
@@ -880,7 +880,7 @@ namespace EntityCache.Persistence.Repository
                     destination.AndroidIme = source.AndroidIme;
                     // FullName, Id2 and the account balances are computed by the business object,
                     // possibly with database lookups, rather than copied.
-                    destination.FullName = await source.GetFullNameAsync(EnSystem.ACC, tranName);
+                    destination.FullName = await source.GetFullNameAsync(EnSystem.Acc, tranName);
                     destination.CpuSerial = source.CpuSerial;
                     destination.Date = source.Date;
                     destination.DateSabt = source.DateSabt;
@@ -954,7 +954,7 @@ namespace EntityCache.Persistence.Repository
                     // account data.
                     destination.SetId2(source.Id2);
                     destination.MoeinGuid = source.MoeinGuid;
-                    await destination.SetTafsilGuidAsync(source.TafsilGuid, EnSystem.ACC, tranName);
+                    await destination.SetTafsilGuidAsync(source.TafsilGuid, EnSystem.Acc, tranName);
                     destination.UserGuid = source.UserGuid;
                     destination.Ip = source.Ip;
                     destination.IsRead = source.IsRead;

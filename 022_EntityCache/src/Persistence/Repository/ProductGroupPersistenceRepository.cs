@@ -108,7 +108,7 @@ namespace EntityCache.Persistence.Repository
                     destination.Slug = source.Slug;
                     // Objects freshly read from storage are marked Clean so they are not counted
                     // as pending changes until edited.
-                    destination.ChangeStatus = EntityChangeSt.Clean;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (Exception ex)
                 {

@@ -698,7 +698,7 @@ namespace EntityCache.Persistence.Repository
                     destination.ImageListData = source.ImageList != null ? PacketParser.Text.SplitString(source.ImageList, ",") : null;
                     // Marks the object as freshly loaded, so later change tracking starts from
                     // this state.
-                    destination.ChangeStatus = EntityChangeSt.Fetched;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (Exception e)
                 {

@@ -110,7 +110,7 @@ namespace EntityCache.Persistence.Repository
 
                     // The object has just been read from storage, so it starts with no pending
                     // changes; without this, a fresh load could look like an edit.
-                    destination.ChangeStatus = EntityChangeSt.Unchanged;
+                    destination.ChangeStatus = EntityChangeSt.None;
 
                 }
                 catch (Exception ex)

@@ -463,7 +463,7 @@ using EntityCache.Repository;
                         destination.IsTemp = source.IsTemp;
                         // Marks the object as freshly loaded, so an unchanged voucher is not
                         // treated as edited.
-                        destination.ChangeStatus = EntityChangeSt.Load;
+                        destination.ChangeStatus = EntityChangeSt.None;
                     }
                     catch (Exception e)
                     {

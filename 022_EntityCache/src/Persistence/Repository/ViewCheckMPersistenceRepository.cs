@@ -337,7 +337,7 @@ namespace EntityCache.Persistence.Repository
                     // Records loaded from the cache are marked Updated, meaning they already exist
                     // in storage rather than being new. This is set last, so if a field assignment
                     // throws it stays unset.
-                    destination.ChangeStatus = EntityChangeSt.Updated;
+                    destination.ChangeStatus = EntityChangeSt.Edited;
                 }
                 catch (Exception ex)
                 {

@@ -150,7 +150,7 @@ namespace EntityCache.Persistence.Repository
                     destination.DeliveryShortMessage = source.DeliveryShortMessage;
                     destination.HostRefrenced = source.HostRefrenced;
                     // A record read from storage starts out as unchanged.
-                    destination.ChangeStatus = EntityChangeSt.NoChange;
+                    destination.ChangeStatus = EntityChangeSt.None;
 
                     #endregion
                 }

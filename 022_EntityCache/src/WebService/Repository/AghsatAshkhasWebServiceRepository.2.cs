@@ -172,7 +172,7 @@ namespace EntityCache.WebService.Repository
                 // Records go on to the server only when this cache's source is Web; other sources
                 // save them locally only.
                 var send2Server = Cache.Source == PacketParser.Entities.ENSource.Web;
-                var result = await Business.Accounting.Aghsat.AghsatMBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.Eventual, business, send2Server);
+                var result = await Business.Accounting.Aghsat.AghsatMBusiness.SaveRangeAsync(EnSystem.WebService, e.Connection.cancellationToken, Priority.Low, business, send2Server);
                 line = 20;
                 // Once the connection is disposed or its token cancelled, the handler returns
                 // before raising save errors or confirming, so nothing is sent on a dead
@@ -238,7 +238,7 @@ namespace EntityCache.WebService.Repository
                 var business = await AghsatMMapper.Instance.MapListAsync(e.Connection.Context.Guid, packetData, null, "");
                 // The save result is not checked, so ClientSyncDoneResponse is raised even when
                 // some records fail to save.
-                await Business.Accounting.Aghsat.AghsatMBusiness.SaveRangeAsync(EnSystem.WebService, cancellationToken, Priority.Eventual, business, send2Server);
+                await Business.Accounting.Aghsat.AghsatMBusiness.SaveRangeAsync(EnSystem.WebService, cancellationToken, Priority.Low, business, send2Server);
                 ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
 
             }

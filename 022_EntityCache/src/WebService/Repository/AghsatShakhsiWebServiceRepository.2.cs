@@ -183,7 +183,7 @@ namespace EntityCache.WebService.Repository
                     (await AghsatShBusiness.SaveRangeAsync(
                         EnSystem.WebService,
                         cancellationToken,
-                        Priority.SyncQueue,
+                        Priority.Normal,
                         await AghsatShMapper.Instance.MapListAsync(e.Connection.Context.Guid, connectionDtata),
                         sendToServer)
                         ).throwExceptionIfError();
@@ -237,12 +237,12 @@ namespace EntityCache.WebService.Repository
                     CancellationToken cancellationToken = e.Connection.cancellationToken;
 
                     // Unlike sync, the save result is not checked, so ClientSyncDoneResponse is
-                    // raised even when the save fails; Priority.Queue is used here instead of
+                    // raised even when the save fails; Priority.Normal is used here instead of
                     // SyncQueue.
                     await AghsatShBusiness.SaveRangeAsync(
                         EnSystem.WebService,
                         cancellationToken,
-                        Priority.Queue,
+                        Priority.Normal,
                         await AghsatShMapper.Instance.MapListAsync(e.Connection.Context.Guid, connectionDtata),
                         sendToServer);
 

@@ -94,7 +94,7 @@ namespace EntityCache.WebService.Repository
 
                 // For the hesabyar source the raw web items are saved directly; every other source
                 // maps them to business objects first.
-                if (Cache.Source == ENSource.hesabyar)
+                if (Cache.Source == ENSource.HesabYar)
                 {
                     saveResult.AddReturnedValue(await CusGroupBusiness.SaveRangeForHesabyarAsync(ContextGuid, list,
                         e.Connection.cancellationToken));

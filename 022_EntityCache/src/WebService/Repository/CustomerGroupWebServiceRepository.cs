@@ -79,7 +79,7 @@ namespace EntityCache.WebService.Repository
 
                     ReturnedSaveFuncInfo returnedSaveFuncInfo = new ReturnedSaveFuncInfo();
 
-                    if (Cache.Source == ENSource.Hesabyar)
+                    if (Cache.Source == ENSource.HesabYar)
                     {
                         // The Hesabyar source saves the raw web records without mapping. Every
                         // other source maps them first.

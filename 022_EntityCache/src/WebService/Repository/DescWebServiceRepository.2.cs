@@ -77,12 +77,12 @@ namespace EntityCache.WebService.Repository
 					// Records are pushed back to the server only when the connection itself comes
 					// from the server.
 					var sendToServer =((BaseEventArgs)e).Connection.Source == ENSource.Server;
-					(await DescBusiness.SaveRangeAsync(EnSystem.WebService, all, sendToServer, Priority.Critical, true, 10, "", ((BaseEventArgs)e).Connection.cancellationToken)).throwExceptionIfError();
+					(await DescBusiness.SaveRangeAsync(EnSystem.WebService, all, sendToServer, Priority.Urgent, true, 10, "", ((BaseEventArgs)e).Connection.cancellationToken)).throwExceptionIfError();
 					// After cancellation no reset-done packet is sent, so the server never sees
 					// completion for an interrupted save.
 					if (((BaseEventArgs)e).Connection.cancellationToken.IsCancellationRequested)
 						return;
-					await Cache.SendData(Sync.GenerateSyncResetDone(e.EntityPart), Priority.Critical);
+					await Cache.SendData(Sync.GenerateSyncResetDone(e.EntityPart), Priority.Urgent);
 				}
 			}
 			catch (Exception ex)
@@ -126,7 +126,7 @@ namespace EntityCache.WebService.Repository
 
 					// Incoming sync data is saved without sending it back to the server, since it
 					// came from there.
-					var state= await DescBusiness.SaveRangeAsync(EnSystem.WebService, descs, false, Priority.Critical, true, 10, "", ((BaseEventArgs)e).Connection.cancellationToken);
+					var state= await DescBusiness.SaveRangeAsync(EnSystem.WebService, descs, false, Priority.Urgent, true, 10, "", ((BaseEventArgs)e).Connection.cancellationToken);
 					line = 80;
 					// Cancellation is checked before throwing on the save state, so a cancelled
 					// save returns quietly instead of logging an error.
@@ -153,7 +153,7 @@ namespace EntityCache.WebService.Repository
 						if (IsDisposed || Cache == null || Cache.IsDisposed || !Cache.BufferEnable)
 							return;
 						line = 122;
-						await Cache.SendData(pack, Priority.Critical);
+						await Cache.SendData(pack, Priority.Urgent);
 						line = 13;
 						LogBusiness.CreateLog(contextGuid: Cache.ContextGuid, message: $"DescInstance_OnSync Send SyncDone Part:{e.Part} TotalPart:{e.TotalParts}  ", userDescription: "", Part: LogPartEnum.Desc);
 					}
@@ -197,7 +197,7 @@ namespace EntityCache.WebService.Repository
 				// server.
 				var sendToServer = ((BaseEventArgs)e).Connection.Source == ENSource.Server;
 				var lst = await DescMapper.Instance.MapListAsync(((BaseEventArgs)e).Connection.Context.Guid, _Desc);
-				await DescBusiness.SaveRangeAsync(EnSystem.WebService, lst, sendToServer, Priority.Critical, true, 10, "", ((BaseEventArgs)e).Connection.cancellationToken);
+				await DescBusiness.SaveRangeAsync(EnSystem.WebService, lst, sendToServer, Priority.Urgent, true, 10, "", ((BaseEventArgs)e).Connection.cancellationToken);
 
 			}
 			catch (Exception exp)

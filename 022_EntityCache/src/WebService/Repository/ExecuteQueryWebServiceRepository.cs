@@ -107,7 +107,7 @@ namespace EntityCache.WebService.Repository
 				if (executeQueryResponseEventArgs == null)
 					return;
 
-				await Cache.SendData(lstPacket: WebExecuteQuery.GenerateQueryResponse(e: executeQueryResponseEventArgs), PriorityLevel: Priority.Critical);
+				await Cache.SendData(lstPacket: WebExecuteQuery.GenerateQueryResponse(e: executeQueryResponseEventArgs), PriorityLevel: Priority.Urgent);
 			}
 			catch (Exception exp)
 			{

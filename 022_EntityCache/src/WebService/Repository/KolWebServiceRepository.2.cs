@@ -129,7 +129,7 @@ namespace EntityCache.WebService.Repository
                 line = 4;
                 // Hesabyar sources save the raw web records through their own path and skip the
                 // mapper; every other source maps to business entities first.
-                if(Cache.Source == ENSource.Hesabyar)
+                if(Cache.Source == ENSource.HesabYar)
                 {
                     ret.AddReturnedValue(await KolBusiness.SaveRangeForHesabyarAsync(e.Connection.ContextGuid, webKol, e.Connection.cancellationToken));
                 }

@@ -179,7 +179,7 @@ namespace EntityCache.WebService.Repository
 
                 // Hesabyar saves the received WebKol list directly, while every other source maps
                 // to KolBusiness first.
-                if (Cache.Source == ENSource.Hesabyar)
+                if (Cache.Source == ENSource.HesabYar)
                 {
                     ret.AddReturnedValue(await KolBusiness.SaveRangeForHesabyarAsync(e.Connection.ContextGuid, list, e.Connection.cancellationToken));
 
@@ -281,7 +281,7 @@ namespace EntityCache.WebService.Repository
 
                 // The save result is not checked and nothing is sent back, so a failed save here
                 // is silent.
-                await KolBusiness.SaveRangeAsync(EnSystem.Basic, businessList, sendToServer, Priority.Constant, updateAccount, 10, true, e.Connection.cancellationToken);
+                await KolBusiness.SaveRangeAsync(EnSystem.Basic, businessList, sendToServer, Priority.Normal, updateAccount, 10, true, e.Connection.cancellationToken);
 
 
 

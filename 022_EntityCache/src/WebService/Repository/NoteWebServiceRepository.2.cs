@@ -197,7 +197,7 @@ namespace EntityCache.WebService.Repository
                             List<PacketParser.Packet> packets = WebDelivery.GenerateReadResponse(list2, e.PacketReferenceId, false);
                             // Deliveries go out at a higher priority than the account resends,
                             // which use Normal.
-                            await Cache.SendData(packets, PacketParser.Entities.Priority.VeryHight);
+                            await Cache.SendData(packets, PacketParser.Entities.Priority.High);
                         }
                     }
                     else

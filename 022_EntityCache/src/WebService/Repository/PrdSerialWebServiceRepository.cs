@@ -54,7 +54,7 @@ namespace EntityCache.WebService.Repository
             try
             {
                 // A backup-sourced cache neither saves incoming records nor replies to them.
-                if (Cache.Source == ENSource.Backup)
+                if (Cache.Source == ENSource.BackUp)
                     return;
                 if (e?.ConnectionData?.Any() is true)
                 {

@@ -162,7 +162,7 @@ namespace EntityCache.WebService.Repository
                 // Read responses are saved at critical priority and the save result is not
                 // checked, so listeners are notified even when some records failed.
                 await PrdVahedBusiness.SaveRangeAsync(EnSystem.WebService, lstObjectVahed, 10,
-                    send2Server, Priority.Critical, 10, "", e.Connection.cancellationToken).ConfigureAwait(false);
+                    send2Server, Priority.Urgent, 10, "", e.Connection.cancellationToken).ConfigureAwait(false);
                 ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
 
             }

@@ -199,7 +199,7 @@ namespace EntityCache.WebService.Repository
                                                             cancellationToken: new CancellationToken(),
                                                             resultClear: false,
                                                             isSync: false,
-                                                            createPackage: Priority.Non,
+                                                            createPackage: Priority.Normal,
                                                             showDebugMessages: true,
                                                             timeoutForIncompeleteMethodPerMinute: 10)
                                 );
@@ -326,7 +326,7 @@ namespace EntityCache.WebService.Repository
                                                         cancellationToken: new CancellationToken(),
                                                         resultClear: false,
                                                         isSync: false,
-                                                        createPackage: Priority.Non,
+                                                        createPackage: Priority.Normal,
                                                         showDebugMessages: true,
                                                         timeoutForIncompeleteMethodPerMinute: 10)
                             );

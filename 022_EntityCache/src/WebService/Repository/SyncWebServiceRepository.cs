@@ -263,7 +263,7 @@ namespace EntityCache.WebService.Repository
                     }
                     // Sent after the switch, so a failure in KeepRangeAsync skips the confirmation
                     // and only logs. The server then gets no reset-done message for that part.
-                    await Cache.SendData(Sync.GenerateSyncResetDone(e.EntityPart), Priority.Heigh);
+                    await Cache.SendData(Sync.GenerateSyncResetDone(e.EntityPart), Priority.High);
                 }
                 catch (System.Exception ex)
                 {

@@ -66,7 +66,7 @@ namespace EntityCache.WebService.Repository
                 // users as synced while references are still missing.
                 if (!ret2.HasError && e.Connection is not null && !e.Connection.cancellationToken.IsCancellationRequested)
                 {
-                    await Cache.SendData(Sync.GenerateSyncDone(EntityPart.UserAcc, partitionId: e.PartitionId), Priority.AfterCritical);
+                    await Cache.SendData(Sync.GenerateSyncDone(EntityPart.UserAcc, partitionId: e.PartitionId), Priority.Urgent);
                 }
             }
         }
@@ -238,7 +238,7 @@ namespace EntityCache.WebService.Repository
         private async Task Instance_OnLoginResponse(object sender, LoginResponseEventArgs e)
         {
             // Acts only when the login asked for the IUserInformation extension.
-            if (e.Extentions?.FirstOrDefault(x => x == EnCacheConfig.IUserInformation) != null)
+            if (e.Extentions?.FirstOrDefault(x => x == EnCacheConfig.Global) != null)
             {
                 var ret = await Cache.CacheRepository.IUserInformation.InitializeAsync(Instance_OnLoginResponse, default, default, default, default, token: e.Connection.cancellationToken, context: Cache.Context);
                 // Replies that belong to another web context are ignored, even though the
@@ -281,7 +281,7 @@ namespace EntityCache.WebService.Repository
                     {
                         // With no user information returned, the extension is taken off the
                         // response's list.
-                        e.Extentions.Remove(EnCacheConfig.IUserInformation);
+                        e.Extentions.Remove(EnCacheConfig.Global);
                     }
                 }
             }

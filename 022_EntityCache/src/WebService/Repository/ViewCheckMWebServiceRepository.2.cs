@@ -95,7 +95,7 @@ namespace EntityCache.WebService.Repository
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
                         var response = GenerateDeleteResponse(EntityPart.ViewCheckM, e.PartitionId);
-                        await Cache.SendData(response, Priority.Lowest);
+                        await Cache.SendData(response, Priority.Low);
                         CreateLog(Cache.ContextGuid, $"ViewCheckMInstance_Ondelete Send SyncDone ", "", LogPartEnum.ViewCheckM);
                     }
                 }
@@ -133,7 +133,7 @@ namespace EntityCache.WebService.Repository
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
                         var response = GenerateSyncDone(EntityPart.ViewCheckM, e.PartitionId);
-                        await Cache.SendData(response, Priority.Lowest);
+                        await Cache.SendData(response, Priority.Low);
                         CreateLog(Cache.ContextGuid, $"ViewCheckM_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.ViewCheckM);
 
                         ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);

@@ -103,7 +103,7 @@ namespace EntityCache.WebService.Repository
                     if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
                         var response = GenerateDeleteResponse(EntityPart.ViewCheckSh, e.PartitionId);
-                        await Cache.SendData(response, Priority.Lowest);
+                        await Cache.SendData(response, Priority.Low);
                         CreateLog(Cache.ContextGuid, $"ViewCheckShInstance_Ondelete Send SyncDone ", "", LogPartEnum.ViewCheckSh);
                     }
                 }
@@ -164,7 +164,7 @@ namespace EntityCache.WebService.Repository
                         line = 7;
                         var response = GenerateSyncDone(EntityPart.ViewCheckSh, e.PartitionId);
                         line = 8;
-                        await Cache.SendData(response, Priority.Lowest);
+                        await Cache.SendData(response, Priority.Low);
                         CreateLog(Cache.ContextGuid, $"ViewCheckSh_OnSync Send SyncDone{e.ConnectionData?.Count} ", "", LogPartEnum.ViewCheckSh);
 
                         line = 9;

@@ -76,7 +76,7 @@ namespace EntityCache.WebService.Repository
                     // the source is ApplicationEntryValidation.
                     var result = await VisitBusiness.SaveRangeAsync(EnSystem.Bot, dataPart,
                         autoFixValidationCount: 10,
-                        sendToServer: Cache.Source == ENSource.ApplicationEntryValidation, Priority.Heigh, tryCount: 10,
+                        sendToServer: Cache.Source == ENSource.ApplicationEntryValidation, Priority.High, tryCount: 10,
                         token: e.Connection.cancellationToken);
 
                     result.throwExceptionIfError();
@@ -128,7 +128,7 @@ namespace EntityCache.WebService.Repository
                 var result = await VisitBusiness.SaveRangeAsync(EnSystem.Bot, visitPart,
                     autoFixValidationCount: 10,
                     sendToServer: send2Server,
-                    Priority.Heigh
+                    Priority.High
                     , tryCount: 10,
                     token: e.Connection.cancellationToken);
                 line = 5;
@@ -180,7 +180,7 @@ namespace EntityCache.WebService.Repository
                 _ = await VisitBusiness.SaveRangeAsync(EnSystem.Bot, visitPart,
                     autoFixValidationCount: 10,
                     sendToServer: send2Server,
-                    Priority.Heigh
+                    Priority.High
                     ,
                     tryCount: 10,
                     token: e.Connection.cancellationToken

@@ -82,20 +82,20 @@ namespace SharedAccEntityFramworkPersistence.Fendador
 
 
                 // کف و سقف زیر ۲۵۰۰۰۰ پایا شخصی
-                list.Add(SetDef(contextGuid, "انتقال وجه پایا (شخصی)", EnWageCalculationMethod.Percentage, minTransaction: 200m, maxTransaction: 2500m, price: 0.01m, type: EnWageType.IbanTransfer, master: EnKhazaneMaster.Invest));
+                list.Add(SetDef(contextGuid, "انتقال وجه پایا (شخصی)", EnWageCalculationMethod.Percent, minTransaction: 200m, maxTransaction: 2500m, price: 0.01m, type: EnWageType.IbanTransfer, master: EnKhazaneMaster.Invest));
 
                 // کف و سقف پایا گروهی
                 list.Add(SetDef(contextGuid, "انتقال وجه پایا (گروهی)", EnWageCalculationMethod.Fixed, minTransaction: 0m, maxTransaction: 0m, price: 1000m, type: EnWageType.IbanTransfer_GroupTransaction, master: EnKhazaneMaster.Invest));
 
                 // کف و سقف زیر ۲۵۰۰۰۰ ساتنا
-                list.Add(SetDef(contextGuid, "انتقال وجه ساتنا", EnWageCalculationMethod.Percentage, minTransaction: 0m, maxTransaction: 250000m, price: 0.02m, type: EnWageType.SatnaTransfer, master: EnKhazaneMaster.Invest));
+                list.Add(SetDef(contextGuid, "انتقال وجه ساتنا", EnWageCalculationMethod.Percent, minTransaction: 0m, maxTransaction: 250000m, price: 0.02m, type: EnWageType.SatnaTransfer, master: EnKhazaneMaster.Invest));
 
                 // کف و سقف کارت به کارت بین یک حساب به حساب دیگر در خزانه داری
                 list.Add(SetDef(contextGuid, "کارت به کارت", EnWageCalculationMethod.Fixed, minTransaction: 0m, maxTransaction: 6000000m, price: 1200m, type: EnWageType.FundTransfer, master: EnKhazaneMaster.Income));
                 // Takes over from the fixed Income rule above at 6,000,000, switching to a
                 // percentage. maxTransaction is 0 here, the same value the group Paya rule uses
                 // for both of its bounds.
-                list.Add(SetDef(contextGuid, "کارت به کارت", EnWageCalculationMethod.Percentage, minTransaction: 6000000m, maxTransaction: 0m, price: 0.0002m, type: EnWageType.FundTransfer, master: EnKhazaneMaster.Income));
+                list.Add(SetDef(contextGuid, "کارت به کارت", EnWageCalculationMethod.Percent, minTransaction: 6000000m, maxTransaction: 0m, price: 0.0002m, type: EnWageType.FundTransfer, master: EnKhazaneMaster.Income));
 
                 // Entries are in insertion order. Nothing here sorts the list or checks for
                 // overlapping bands.

@@ -13,7 +13,7 @@ using Newtonsoft.Json;
 
 namespace PacketParser.Entities.Department
 {
-    public class LkClient
+    public partial class LkClient
     {
         public static async Task<ReturnedSaveFuncInfo> Lk_Save(string Username, string Password, List<LKInfo> lstLk)
         {

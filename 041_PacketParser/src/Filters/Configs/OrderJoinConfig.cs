@@ -16,5 +16,11 @@ namespace PacketParser.Filters.Configs
         public bool ClearCurrentOrderItems { get; set; }
 
         public EnPriceType PriceType { get; set; }
+
+        /// <summary>
+        /// Price level the joined items take their price from; Guid.Empty keeps the web order's prices,
+        /// and the ParentDefaults.PriceLevel guids choose the last sale or purchase price.
+        /// </summary>
+        public System.Guid PriceTypeGuid { get; set; }
     }
 }

@@ -487,7 +487,7 @@ namespace JallaLio.Persistence.Repositories
 
                     // Marked Loaded so the freshly mapped object does not count as a pending
                     // change when it is next saved.
-                    destination.ChangeStatus = EntityChangeSt.Loaded;
+                    destination.ChangeStatus = EntityChangeSt.None;
 
                     return Task.FromResult(destination);
                 }

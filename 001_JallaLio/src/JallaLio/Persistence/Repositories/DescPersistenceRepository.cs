@@ -140,7 +140,7 @@ namespace JallaLio.Persistence.Repositories
                     }
                     // Unknown means any section, unlike the other overload, which always filters
                     // by section.
-                    if (section != DescSection.Unknown)
+                    if (section != DescSection.None)
                     {
                         query = query.Where(p => (int)p.Section == (int)section);
                     }

@@ -44,7 +44,7 @@ namespace JallaLio.Persistence.Repositories
                     // already contains this message serialized as JSON, the method returns an
                     // empty result and writes nothing. Later edits of a loaded voucher skip this
                     // check.
-                    if (ClsCache.GetCache(ContextGuid).Source == ENSource.BankStatment && item.ChangeStatus == EntityChangeSt.Added)
+                    if (ClsCache.GetCache(ContextGuid).Source == ENSource.BankStatment && item.ChangeStatus == EntityChangeSt.New)
                     {
                         string tmp = item?.MetaData?.Message;
                         if (!string.IsNullOrEmpty(tmp))
@@ -221,7 +221,7 @@ namespace JallaLio.Persistence.Repositories
                     PardakhtBusiness businessPardakht = await MapFromDatabase.MapAsync(ContextGuid, res, (PardakhtBusiness)null, tranName, token).ConfigureAwait(false);
                     // Marked as Loaded, so a later save of this object is not treated as Added and
                     // skips the bank statement duplicate check.
-                    businessPardakht.ChangeStatus = EntityChangeSt.Loaded;
+                    businessPardakht.ChangeStatus = EntityChangeSt.None;
                     businessPardakht.AddRangeToBankList(await pardakhtBankRepo.GetAllAsync(businessPardakht.Guid, token, tranName).ConfigureAwait(false), true, EnSystem.Allways, token);
                     businessPardakht.AddRangeToChequeMList(await pardakhtCheckMRepo.GetAllAsync(businessPardakht.Guid, token, tranName).ConfigureAwait(false), true, EnSystem.Allways, token);
                     System.Collections.Generic.List<PardakhtCheckShBusiness> o1 = await pardakhtCheckShRepo.GetAllAsync(businessPardakht.Guid, token, tranName).ConfigureAwait(false);

@@ -168,7 +168,7 @@ namespace JallaLio.Persistence.Repositories
                 if (dbPriceList?.Any() == true) await mappedData.AddRangeToPriceListAsync(dbPriceList?.ToList(), token);
 
                 //--------------Attribute--------------
-                if (mappedData.Kind == EnProductKind.Master)
+                if (mappedData.Kind == EnProductKind.Variation)
                 {
 
                     //--------------Variation--------------                                       

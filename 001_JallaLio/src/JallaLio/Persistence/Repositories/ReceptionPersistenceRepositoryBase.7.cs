@@ -92,7 +92,7 @@ namespace JallaLio.Persistence.Repositories
                         if (dr.DebitMoeinGuid==Guid.Empty)
                             dr.DebitMoeinGuid =MoeinCoding.CLSMoein29976;
                         if (dr.Status==ENUMCheck.UnDefined)
-                            dr.Status=ENUMCheck.Vosol;
+                            dr.Status=ENUMCheck.vosolshode;
                     }
 
                     res.AddReturnedValue(

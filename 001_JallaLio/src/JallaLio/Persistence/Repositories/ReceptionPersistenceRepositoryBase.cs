@@ -142,7 +142,7 @@ namespace JallaLio.Persistence.Repositories
                     // line records the last step reached so the error log shows where loading
                     // failed; it is not updated after the ledger-line step.
                     line = 1;
-                    ret.ChangeStatus = EntityChangeSt.NoChange;
+                    ret.ChangeStatus = EntityChangeSt.None;
                     var tmpListRecCheq = await _receptionCheckRepo.GetAllAsync(ret.Guid, token, tranName);
                     if (system == EnSystem.Web)
                     {

@@ -313,7 +313,7 @@ namespace JallaLio.Persistence.Repositories
                             // A nonzero number marks the synthesized header as Changed so it is
                             // saved as an update; number 0 marks it New.
                             if (sanadNo != 0)
-                                retItem.ChangeStatus = EntityChangeSt.Changed;
+                                retItem.ChangeStatus = EntityChangeSt.Edited;
                             else
                                 retItem.ChangeStatus = EntityChangeSt.New;
                             retItem.SanadNo = sanadNo;

@@ -205,7 +205,7 @@ namespace JallaLio.Persistence.Repositories
                     if (first.SanadNo != 0)
                     {
                         if (lst == null || !lst.Any(q => q.AsType == Document.ManualSanad))
-                            ret.ChangeStatus = EntityChangeSt.Modified;
+                            ret.ChangeStatus = EntityChangeSt.Edited;
                     }
                     // The requested number overrides the one taken from the first line, so the
                     // result always carries the number the caller asked for.
@@ -619,7 +619,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.MetaData = Json.FromJson<SanadMetaData>(source.MetaData);
                     // Every voucher read from the database is marked Modified, so saving it again
                     // updates the existing row instead of inserting a new one.
-                    destination.ChangeStatus = EntityChangeSt.Modified;
+                    destination.ChangeStatus = EntityChangeSt.Edited;
                     return Task.FromResult(destination);
                 }
                 catch (OperationCanceledException)

@@ -281,7 +281,7 @@ namespace JallaLio.Persistence.Repository
                         destination.Status = source.Status;
                         // Loaded marks the object as read from the database rather than new or
                         // edited by the user.
-                        destination.ChangeStatus = EntityChangeSt.Loaded;
+                        destination.ChangeStatus = EntityChangeSt.None;
 
                         return Task.FromResult(destination);
                     }

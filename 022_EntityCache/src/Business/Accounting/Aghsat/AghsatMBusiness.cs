@@ -101,7 +101,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                     // Any value whose integer is not 1 or 2 is stored as NotReceipt.
                     if ((int) value is < 1 or > 2)
                     {
-                        aghsatStatus = EnAghsatMStatus.NotReceipt;
+                        aghsatStatus = EnAghsatMStatus.NotRecieved;
                     }
                     else
                     {
@@ -831,7 +831,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                     case EnAghsatMStatus.ElamPardakht:
                         return Task.FromResult(@"اقساط مشتری دریافت شده" +
                                                (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
-                    case EnAghsatMStatus.NotReceipt:
+                    case EnAghsatMStatus.NotRecieved:
                         return Task.FromResult(@"اقساط مشتری دریافت نشده" +
                                                (string.IsNullOrEmpty(Description) ? "" : "\r\n" + Description));
                     default:
@@ -935,7 +935,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 {
                     line = 1;
                     sendData2Server.ShortMessage = "در حال ارسال اقساط اشخاص";
-                    sendData2Server.Status = SyncStatus.Run;
+                    sendData2Server.Status = SyncStatus.Syncing;
                     // FinalStatus holds this same res object, so results added later show through
                     // it.
                     sendData2Server.FinalStatus = res;
@@ -1071,7 +1071,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                     if (res.HasError)
                     {
                         sendData2Server.ShortMessage = "با شکست مواجه شد";
-                        sendData2Server.Status = SyncStatus.IsFailed;
+                        sendData2Server.Status = SyncStatus.Failed;
                     }
                     else
                     {

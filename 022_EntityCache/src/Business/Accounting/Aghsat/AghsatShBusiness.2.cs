@@ -282,7 +282,7 @@ namespace EntityCache.Business.Accounting.Aghsat
 
                     transactionHasBeenCreated = true;
 
-                    if (ChangeStatus == EntityChangeSt.Modified && system != EnSystem.OpServer &&
+                    if (ChangeStatus == EntityChangeSt.Edited && system != EnSystem.OpServer &&
                         cache.Source == ENSource.Local)
                     {
                         var obj = await GetFromDatabaseAsync(ContextGuid, Guid, token, tranName);
@@ -736,7 +736,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 if (par != null)
                 {
                     par.ShortMessage = "در حال ارسال اقساط شخصی";
-                    par.Status = SyncStatus.Processing;
+                    par.Status = SyncStatus.Syncing;
                     par.FinalStatus = ret;
                     par.Group = SyncPart.Godowns;
                 }

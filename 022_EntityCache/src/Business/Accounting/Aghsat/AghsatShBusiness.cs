@@ -143,7 +143,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             try
             {
                 ContextGuid = contextGuid;
-                ChangeStatus = EntityChangeSt.NewEntity;
+                ChangeStatus = EntityChangeSt.New;
             }
             catch (Exception e)
             {
@@ -298,7 +298,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 // On an update, the price of the stored copy is added back to the party's
                 // installment sum first. The current price is subtracted again further down, but
                 // only while no payment is linked. The Server side never touches the sum.
-                if (ChangeStatus == EntityChangeSt.Update && system != EnSystem.Server && cache.Source == ENSource.Fenteno)
+                if (ChangeStatus == EntityChangeSt.Edited && system != EnSystem.Server && cache.Source == ENSource.Fenteno)
                 {
                     var oldItem = await GetFromDatabaseAsync(ContextGuid, Guid, token, tranName);
                     if (oldItem != null)
@@ -708,7 +708,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                         return Task.FromResult("اقساط شخصی پرداخت شده" + (string.IsNullOrEmpty(Description) ? "" : ("\r\n" + Description)));
                     case EnAghsatShStatus.NotPayed:
                         return Task.FromResult("اقساط شخصی پرداخت نشده" + (string.IsNullOrEmpty(Description) ? "" : ("\r\n" + Description)));
-                    case EnAghsatShStatus.Cancel:
+                    case EnAghsatShStatus.Removed:
                         return Task.FromResult("اقساط شخصی ابطال شده" + (string.IsNullOrEmpty(Description) ? "" : ("\r\n" + Description)));
                     default:
                         throw new NotImplementedException($"chequeSh status is not valid. {this.Status}");
@@ -869,7 +869,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             {
                 var ret = new AghsatShBusiness(contextGuid)
                 {
-                    ChangeStatus = EntityChangeSt.NewEntity,
+                    ChangeStatus = EntityChangeSt.New,
                     Source = ClsCache.GetCache(contextGuid).Source,
                     UserGuid = CashierBusiness.GetCurrentCashierGuid(contextGuid),
                     Price = price ?? 0

@@ -223,7 +223,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                             new BedehiTalabParams(true, HesabType.Naghd),BedehiTalabReportBusiness_NaghdKardanEvent),
                                     };
 
-                                case ENUMCheck.Vagozar:
+                                case ENUMCheck.vagozarshode:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.BargashtiToEx,
@@ -232,7 +232,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                             new BedehiTalabParams(false, null),BedehiTalabReportBusiness_OdatBargashtiEvent),
                                     };
 
-                                case ENUMCheck.Bargashti:
+                                case ENUMCheck.bargashti:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.BargashtZadan,
@@ -258,7 +258,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                     {
                                         new BedehiTalabAction(EnChequeOperation.NaghdToMojod,new BedehiTalabParams(false, null),BedehiTalabReportBusiness_NaghdToMojodEvent),
                                     };
-                                case ENUMCheck.Ebtal:
+                                case ENUMCheck.batelshode:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.BatelToMojod,new BedehiTalabParams(false, null),BedehiTalabReportBusiness_BatelToMojodEvent),

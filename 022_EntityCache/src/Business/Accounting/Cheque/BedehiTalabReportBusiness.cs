@@ -51,11 +51,11 @@ namespace EntityCache.Business.Accounting.Cheque
                 switch (Type)
                 {
 
-                    case EnBedehiTalabType.Cheque:
+                    case EnBedehiTalabType.CheckM:
                         return 3;
-                    case EnBedehiTalabType.ChequeSh:
+                    case EnBedehiTalabType.CheckSh:
                         return 1;
-                    case EnBedehiTalabType.Aghsat:
+                    case EnBedehiTalabType.AghsatM:
                         return 4;
                     case EnBedehiTalabType.AghsatSh:
                         return 2;
@@ -78,11 +78,11 @@ namespace EntityCache.Business.Accounting.Cheque
                 try
                 {
                     if (ChequeM!=null)
-                        return EnBedehiTalabType.Cheque;
+                        return EnBedehiTalabType.CheckM;
                     if (ChequeSh != null)
-                        return EnBedehiTalabType.ChequeSh;
+                        return EnBedehiTalabType.CheckSh;
                     if (AghsatM != null)
-                        return EnBedehiTalabType.Aghsat;
+                        return EnBedehiTalabType.AghsatM;
                     if (AghsatSh != null)
                         return EnBedehiTalabType.AghsatSh;
                     throw new InvalidOperationException("type sould not be detected!");
@@ -115,11 +115,11 @@ namespace EntityCache.Business.Accounting.Cheque
                     switch (Type)
                     {
 
-                        case EnBedehiTalabType.Cheque:
+                        case EnBedehiTalabType.CheckM:
                             return ChequeM.StatusOrdinal();
-                        case EnBedehiTalabType.ChequeSh:
+                        case EnBedehiTalabType.CheckSh:
                             return ChequeSh.StatusOrdinal();
-                        case EnBedehiTalabType.Aghsat:
+                        case EnBedehiTalabType.AghsatM:
                             return 1;
                         case EnBedehiTalabType.AghsatSh:
                             return 1;
@@ -148,11 +148,11 @@ namespace EntityCache.Business.Accounting.Cheque
                 {
                     switch (Type)
                     {
-                        case EnBedehiTalabType.Cheque:
+                        case EnBedehiTalabType.CheckM:
                             return ChequeM.StatusForDisplay;
-                        case EnBedehiTalabType.ChequeSh:
+                        case EnBedehiTalabType.CheckSh:
                             return ChequeSh.StatusName;
-                        case EnBedehiTalabType.Aghsat:
+                        case EnBedehiTalabType.AghsatM:
                             return AghsatM.StatusName;
                         case EnBedehiTalabType.AghsatSh:
                             return AghsatSh.StatusName;
@@ -195,7 +195,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 {
                     switch (Type)
                     {
-                        case EnBedehiTalabType.Cheque:
+                        case EnBedehiTalabType.CheckM:
 
 
                             switch (ChequeM.Status)
@@ -292,13 +292,13 @@ namespace EntityCache.Business.Accounting.Cheque
                                     throw new ArgumentOutOfRangeException(nameof(ChequeM.Status));
                             }
 
-                        case EnBedehiTalabType.ChequeSh:
+                        case EnBedehiTalabType.CheckSh:
 
                             switch (ChequeSh.Status)
                             {
                                 // An active payable cheque can be declared paid, bounced or
                                 // voided. Every other payable status offers a single step back.
-                                case ENCheckSHStatus.Zadan:
+                                case ENCheckSHStatus.Skip:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.ElamPardakht,
@@ -315,17 +315,17 @@ namespace EntityCache.Business.Accounting.Cheque
                                             new BedehiTalabParams(),
                                             BedehiTalabReportBusiness_PardakhtShodeToPardakhtaniEvent)
                                     };
-                                case ENCheckSHStatus.BatelShode:
+                                case ENCheckSHStatus.Ebtal:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.BatelToPardakhtani,
                                             new BedehiTalabParams(),
                                             BedehiTalabReportBusiness_BatelShodeToPardakhtaniEvent)
                                     };
-                                case ENCheckSHStatus.BargashtShode:
+                                case ENCheckSHStatus.Bargasht_Zadan:
                                     return new List<BedehiTalabAction>
                                     {
-                                        new BedehiTalabAction(EnChequeOperation.BargashtToPardakhtani,
+                                        new BedehiTalabAction(EnChequeOperation.BargashtiToPardakhtani,
                                             new BedehiTalabParams(),
                                             BedehiTalabReportBusiness_BargashtiToPardakhtaniEvent)
                                     };
@@ -336,7 +336,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                             new BedehiTalabParams(), 
                                             BedehiTalabReportBusiness_PardakhtEntezamiOdatToMojodEvent)
                                     };
-                                case ENCheckSHStatus.EntezamiOdat:
+                                case ENCheckSHStatus.OdatEntezami:
                                     return new List<BedehiTalabAction>
                                     {
                                         new BedehiTalabAction(EnChequeOperation.Entezami,
@@ -348,7 +348,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                             }
 
-                        case EnBedehiTalabType.Aghsat:
+                        case EnBedehiTalabType.AghsatM:
                             break;
                         case EnBedehiTalabType.AghsatSh:
                             break;
@@ -549,7 +549,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
 
                 var fsys = ClsCache.GetCache(contextGuid).Source;
-                if (filter.TypeList.Any(a => a == EnBedehiTalabType.Cheque))
+                if (filter.TypeList.Any(a => a == EnBedehiTalabType.CheckM))
                 {
                     var f = new ReceptionChequeFilter
                     {
@@ -571,13 +571,13 @@ namespace EntityCache.Business.Accounting.Cheque
                         lst.AddRange(chequeM.Select(p => new BedehiTalabReportBusiness(contextGuid, p)));
                 }
 
-                if (filter.TypeList.Any(a => a == EnBedehiTalabType.ChequeSh))
+                if (filter.TypeList.Any(a => a == EnBedehiTalabType.CheckSh))
                 {
                     var f = new PardakhtChequeFilter
                     {
                         DateFrom = filter.Date1,
                         DateTo   = filter.Date2,
-                        Status   = ENCheckSHStatus.Zadan
+                        Status   = ENCheckSHStatus.Skip
                     };
                     // Payable cheques are limited to Zadan by default; Khazane clears the status
                     // filter to see all of them.
@@ -622,7 +622,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     }
                 }
 
-                if (filter.TypeList.Any(a => a == EnBedehiTalabType.Aghsat))
+                if (filter.TypeList.Any(a => a == EnBedehiTalabType.AghsatM))
                 {
                     var f = new AghsatMFilter()
                     {
@@ -723,9 +723,9 @@ namespace EntityCache.Business.Accounting.Cheque
                 
                 // A single cheque right, Check_SeeList, hides both receivable and payable cheques.
                 if (!user.UserAccess.Check.Check_SeeList)
-                    items = items?.Where(q => q.Type != EnBedehiTalabType.Cheque && q.Type != EnBedehiTalabType.ChequeSh);
+                    items = items?.Where(q => q.Type != EnBedehiTalabType.CheckM && q.Type != EnBedehiTalabType.CheckSh);
                 if (!user.UserAccess.Aghsat.Aghsat_M_Report)
-                    items = items?.Where(q => q.Type != EnBedehiTalabType.Aghsat);
+                    items = items?.Where(q => q.Type != EnBedehiTalabType.AghsatM);
                 if (!user.UserAccess.Aghsat.Aghsat_SH_Report)
                     items = items?.Where(q => q.Type != EnBedehiTalabType.AghsatSh);
                 
@@ -753,11 +753,11 @@ namespace EntityCache.Business.Accounting.Cheque
             {
                 switch (Type)
                 {
-                    case EnBedehiTalabType.Cheque:
+                    case EnBedehiTalabType.CheckM:
                         return   await ChequeM.GetUiDescriptionAsync();
-                    case EnBedehiTalabType.ChequeSh:
+                    case EnBedehiTalabType.CheckSh:
                         return  await  ChequeSh.GetUiDescriptionAsync();
-                    case EnBedehiTalabType.Aghsat:
+                    case EnBedehiTalabType.AghsatM:
                         return  await  AghsatM.GetUiDescriptionAsync();
                     case EnBedehiTalabType.AghsatSh:
                         return  await AghsatSh.GetUiDescriptionAsync();
@@ -790,13 +790,13 @@ namespace EntityCache.Business.Accounting.Cheque
                 switch (filter.Type)
                 {
                 
-                    case EnBedehiTalabType.Cheque :
+                    case EnBedehiTalabType.CheckM :
                         res = await ReceptionCheckReportBusiness.GetAllReportAsync(contextGuid,filter,token,tranName);
                         break;
-                    case EnBedehiTalabType.ChequeSh :
+                    case EnBedehiTalabType.CheckSh :
                         res = await PardakhtCheckShReportBusiness.GetAllReportAsync(contextGuid,filter,token,tranName);
                         break;
-                    case EnBedehiTalabType.Aghsat :
+                    case EnBedehiTalabType.AghsatM :
                         res = await AghsatMBusiness.GetAllReportAsync(contextGuid,filter,token,tranName);
                         break;
                     case EnBedehiTalabType.AghsatSh :
@@ -869,7 +869,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type  == EnBedehiTalabType.ChequeSh)
+                if (Type  == EnBedehiTalabType.CheckSh)
                 {
                     var config = new ChequeShOperationConfig
                     {
@@ -879,7 +879,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     };
                     res.AddReturnedValue (await ChequeShOperationBusiness.BargashtZadanAsync(ContextGuid, config));
                 }
-                else if (Type == EnBedehiTalabType.Cheque)
+                else if (Type == EnBedehiTalabType.CheckM)
                 {
                     // For receivable cheques the caller's tafsil goes in as DebitTafsilGuid. The
                     // payable config carries no tafsil.
@@ -916,7 +916,7 @@ namespace EntityCache.Business.Accounting.Cheque
             try
             {
       
-                if (Type == EnBedehiTalabType.ChequeSh)
+                if (Type == EnBedehiTalabType.CheckSh)
                 {
                     var config = new ChequeShOperationConfig
                     {
@@ -926,7 +926,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     };
                     res.AddReturnedValue(await ChequeShOperationBusiness.EbtalAsync(ContextGuid, config));
                 }
-                else if (Type == EnBedehiTalabType.Cheque)
+                else if (Type == EnBedehiTalabType.CheckM)
                 {
                     var config = new ChequeMOperationConfig
                     {
@@ -962,7 +962,7 @@ namespace EntityCache.Business.Accounting.Cheque
             {
                 // Rejects payable cheques. The InvalidOperationException is caught below and
                 // returned inside res instead of being thrown to the caller.
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo         = e.SanadNo,
@@ -991,7 +991,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var    config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1021,7 +1021,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1047,7 +1047,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1073,7 +1073,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1103,7 +1103,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1129,7 +1129,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1155,7 +1155,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1181,7 +1181,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1206,7 +1206,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1235,7 +1235,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1261,7 +1261,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.ChequeSh) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckSh) throw new InvalidOperationException();
                 var config = new ChequeMOperationConfig
                 {
                     SanadNo = e.SanadNo,
@@ -1288,7 +1288,7 @@ namespace EntityCache.Business.Accounting.Cheque
             {
                 // Payable-cheque handlers reject receivable cheques the same way. The exception is
                 // returned in res, not thrown.
-                if (Type == EnBedehiTalabType.Cheque) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckM) throw new InvalidOperationException();
                 var config = new ChequeShOperationConfig
                 {
                     ChequeGuid = Guid,
@@ -1315,7 +1315,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-               if (Type==EnBedehiTalabType.Cheque) throw new InvalidOperationException();
+               if (Type==EnBedehiTalabType.CheckM) throw new InvalidOperationException();
                 var config = new ChequeShOperationConfig
                 {
                     ChequeGuid = Guid,
@@ -1340,7 +1340,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.Cheque) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckM) throw new InvalidOperationException();
                 var config = new ChequeShOperationConfig
                 {
                     ChequeGuid = Guid,
@@ -1365,7 +1365,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.Cheque) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckM) throw new InvalidOperationException();
                 var config = new ChequeShOperationConfig
                 {
                     ChequeGuid = Guid,
@@ -1389,7 +1389,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.Cheque) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckM) throw new InvalidOperationException();
                 var config = new ChequeShOperationConfig
                 {
                     ChequeGuid = Guid,
@@ -1419,7 +1419,7 @@ namespace EntityCache.Business.Accounting.Cheque
             if (e == null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (Type == EnBedehiTalabType.Cheque) throw new InvalidOperationException();
+                if (Type == EnBedehiTalabType.CheckM) throw new InvalidOperationException();
                 var config = new ChequeShOperationConfig
                 {
                     ChequeGuid = Guid,

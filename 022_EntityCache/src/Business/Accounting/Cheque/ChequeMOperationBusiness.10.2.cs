@@ -46,7 +46,7 @@ namespace EntityCache.Business.Accounting.Cheque
         // Defaults apply only when no earlier operation is found or the caller is the mobile app;
         // otherwise both are recomputed from the last operation below.
         int ordinal = config.Ordinal ?? 1;
-        ENUMCheck oldState = config.OldState ?? ENUMCheck.Pending;
+        ENUMCheck oldState = config.OldState ?? ENUMCheck.Mojod;
         {
           Guid? selectionCashierGuid = config.CashierGuid;
           // Only the accounting system falls back to the current cashier; for other systems a null
@@ -78,7 +78,7 @@ namespace EntityCache.Business.Accounting.Cheque
         //در سمت وب
         if (oldOperation != null && config.System != EnSystem.MobileApp)
         {
-          if (oldOperation.NewState is ENUMCheck.Pending or ENUMCheck.InCollection)
+          if (oldOperation.NewState is ENUMCheck.Mojod or ENUMCheck.vagozarshode)
           {
             // checked makes an ordinal overflow throw rather than wrap; the later short cast is
             // checked too, so ordinals above 32767 fail.
@@ -118,7 +118,7 @@ namespace EntityCache.Business.Accounting.Cheque
           IsDebitTafsilAffective = true,
           IsCreditTafsilAffective = true,
           Modified = DateTime.Now,
-          NewState = ENUMCheck.Returned,
+          NewState = ENUMCheck.bargashti,
           OldState = oldState,
           Ordinal = checked((short)ordinal),
           SanadNO = config.SanadNo,
@@ -139,7 +139,7 @@ namespace EntityCache.Business.Accounting.Cheque
         }
         // Credit side reverses whatever account last held the cheque: the reception default coding
         // when pending, the collection account when in collection, the payee when transferred.
-        if (oldState == ENUMCheck.Pending)
+        if (oldState == ENUMCheck.Mojod)
         {
           AccGlobalSettings cacheSetting =
             await LocalSettingBusiness.GetSettingAsync(contextGuid, token);
@@ -148,7 +148,7 @@ namespace EntityCache.Business.Accounting.Cheque
           op.CreditTafsilGuid = viewCheckM?.DebitTafsilGuid ??
                                 cacheSetting.CodeSetting.CheckMCoding.Debit_TafsilGuid_Reception;
         }
-        else if (oldState == ENUMCheck.InCollection)
+        else if (oldState == ENUMCheck.vagozarshode)
         {
           // The collection account is booked without a tafsil effect, though the tafsil from the
           // previous operation is still recorded.
@@ -195,7 +195,7 @@ namespace EntityCache.Business.Accounting.Cheque
         ViewChequeMForceUpdateConfig forceUpdateConfig = new()
         {
           ChequeGuid = config.ChequeGuid,
-          Status = ENUMCheck.Returned,
+          Status = ENUMCheck.bargashti,
         };
         returned.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository
           .ForceUpdateChecqueStatusAsync(forceUpdateConfig, token, tranName));

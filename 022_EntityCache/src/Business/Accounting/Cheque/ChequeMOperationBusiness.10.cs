@@ -137,7 +137,7 @@ public partial class ChequeMOperationBusiness : IChequeMOperation
                         retList.AddToDetList(receptionCheque, config.System, token: token);
                     }
 
-                    returnedValue.AddReturnedValue(await retList.SaveAsync(config.System, disableCheckDateValidation: false, priority: Priority.NotAffect, ignoreActionCheck: true, tranName: tranName, token: token));
+                    returnedValue.AddReturnedValue(await retList.SaveAsync(config.System, disableCheckDateValidation: false, priority: Priority.Normal, ignoreActionCheck: true, tranName: tranName, token: token));
                     return returnedValue;
                 }
                 else

@@ -39,7 +39,7 @@ namespace EntityCache.Business.Accounting.Cheque
             try
             {
                 int newOrdOperation = 1;
-                ENUMCheck chequeOperationState = ENUMCheck.Batel;
+                ENUMCheck chequeOperationState = ENUMCheck.batelshode;
                 var source = ClsCache.GetCache(contextGuid).Source;
                 // On POS with no cashier given, the current cashier is used. CashierGuid.Value
                 // below throws if it is still null, and the catch turns that into a returned

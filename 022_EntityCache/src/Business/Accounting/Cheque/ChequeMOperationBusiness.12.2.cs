@@ -37,7 +37,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // warning.
                 if (lst==null||!lst.Any())
                 {
-                    if (status == ENUMCheck.Daryafti || status == ENUMCheck.Odat || status == ENUMCheck.Batel)
+                    if (status == ENUMCheck.Mojod || status == ENUMCheck.Odat || status == ENUMCheck.batelshode)
                         return ret;
 
                     lst = (await GetAllAsync(contextGuid, new ChequeMOperationFilter { ChequeGuid = chequeGuid }, token, tranName))?.ToList();
@@ -98,7 +98,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 {
                     foreach (var item in gozareshKonandeCC)
                     {
-                        var lastGozareshDar = await GetLastOperationAsync(contextGuid, chequeGuid, null, ENUMCheck.DarJaryanVosool, token, tranName);
+                        var lastGozareshDar = await GetLastOperationAsync(contextGuid, chequeGuid, null, ENUMCheck.vagozarshode, token, tranName);
                         if (lastGozareshDar != null)
                         {
                             item.CreditTafsilGuid = lastGozareshDar.DebitTafsilGuid;
@@ -112,7 +112,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // A move into collection that came from a transfer must use the same tafsil on
                 // both sides; the matching collected step that follows it is updated to the same
                 // tafsil on both sides too, so the chain stays consistent.
-                var gozareshKonandeDD = lst.Where(q => q.NewState==ENUMCheck.DarJaryanVosool && (q.OldState??ENUMCheck.UN) == ENUMCheck.Enteghal && (q.DebitTafsilGuid ?? Guid.Empty) != (q.CreditTafsilGuid ?? Guid.Empty));
+                var gozareshKonandeDD = lst.Where(q => q.NewState==ENUMCheck.vagozarshode && (q.OldState??ENUMCheck.None) == ENUMCheck.Enteghal && (q.DebitTafsilGuid ?? Guid.Empty) != (q.CreditTafsilGuid ?? Guid.Empty));
                 if (gozareshKonandeDD != null && gozareshKonandeDD.Any())
                 {
                     foreach (var item in gozareshKonandeDD)
@@ -120,9 +120,9 @@ namespace EntityCache.Business.Accounting.Cheque
                         item.DebitTafsilGuid = item.CreditTafsilGuid;
                         ret.AddReturnedValue(await item.SaveAsync(system, true, token, true, 10, tranName));
                         // داده های بعدی را نیز اصلاح کن
-                        var item_Y1 = lst.FirstOrDefault(q => q.GuidCheque == item.GuidCheque && q.NewState == ENUMCheck.VosoolShode &&
+                        var item_Y1 = lst.FirstOrDefault(q => q.GuidCheque == item.GuidCheque && q.NewState == ENUMCheck.vosolshode &&
                             q.Ordinal > item.Ordinal &&
-                            q.OldState == ENUMCheck.DarJaryanVosool);
+                            q.OldState == ENUMCheck.vagozarshode);
                         if (item_Y1 != null)
                         {
                             // The follow-on step is saved only when one of its sides actually
@@ -148,14 +148,14 @@ namespace EntityCache.Business.Accounting.Cheque
                 // A collected step takes its credit tafsil from the debit of the step directly
                 // before it, but only when that earlier step is the received-to-in-collection
                 // move; any other neighbour leaves the step untouched.
-                var vosoolAzGozaresh = lst?.Where(q => q.NewState == ENUMCheck.VosoolShode && (q.OldState ?? ENUMCheck.UN) == ENUMCheck.DarJaryanVosool);
+                var vosoolAzGozaresh = lst?.Where(q => q.NewState == ENUMCheck.vosolshode && (q.OldState ?? ENUMCheck.None) == ENUMCheck.vagozarshode);
                 if (vosoolAzGozaresh != null && vosoolAzGozaresh.Any())
                 {
                     foreach (var item in vosoolAzGozaresh)
                     {
                         var prevGozaresh = lst?.FirstOrDefault(q => q.Ordinal == item.Ordinal - 1 &&
-                            (q.OldState ?? ENUMCheck.UN) == ENUMCheck.Daryafti &&
-                            q.NewState == ENUMCheck.DarJaryanVosool);
+                            (q.OldState ?? ENUMCheck.None) == ENUMCheck.Mojod &&
+                            q.NewState == ENUMCheck.vagozarshode);
                         if (prevGozaresh == null)
                             continue;
                         if (prevGozaresh.DebitTafsilGuid == item.CreditTafsilGuid)
@@ -169,7 +169,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 // A received-to-in-collection step whose two sides are equal is given the first
                 // cash box as its credit side; this is skipped when there are no cash boxes.
-                var gozareshKonandeD = lst.Where(q => q.NewState == ENUMCheck.DarJaryanVosool && (q.OldState ?? ENUMCheck.UN) == ENUMCheck.Daryafti && (q.DebitTafsilGuid ?? Guid.Empty) == (q.CreditTafsilGuid ?? Guid.Empty));
+                var gozareshKonandeD = lst.Where(q => q.NewState == ENUMCheck.vagozarshode && (q.OldState ?? ENUMCheck.None) == ENUMCheck.Mojod && (q.DebitTafsilGuid ?? Guid.Empty) == (q.CreditTafsilGuid ?? Guid.Empty));
                 if (gozareshKonandeD != null && gozareshKonandeD.Any() && (sandoghList?.Any()??false))
                 {
                     foreach (var item in gozareshKonandeD)
@@ -182,7 +182,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 // The moein on the debit side of received-to-in-collection steps is switched from
                 // one default moein code to another.
-                var gozareshKonandeM = lst.Where(q => q.NewState == ENUMCheck.DarJaryanVosool && (q.OldState ?? ENUMCheck.UN) == ENUMCheck.Daryafti && q.DebitMoeinGuid==ParentDefaults.MoeinCoding.CLSMoein29976);
+                var gozareshKonandeM = lst.Where(q => q.NewState == ENUMCheck.vagozarshode && (q.OldState ?? ENUMCheck.None) == ENUMCheck.Mojod && q.DebitMoeinGuid==ParentDefaults.MoeinCoding.CLSMoein29976);
                 if (gozareshKonandeM != null && gozareshKonandeM.Any())
                 {
                     foreach (var item in gozareshKonandeM)
@@ -256,9 +256,9 @@ namespace EntityCache.Business.Accounting.Cheque
                         ret.AddReturnedValue(await reception.SaveAsync(system, false, token: token, tranName: tranName));
                     }
                 }
-                else if (chequeMOperationBusiness.OldState != null && chequeMOperationBusiness.OldState==ENUMCheck.DarJaryanVosool &&chequeMOperationBusiness.NewState==ENUMCheck.VosoolShode)
+                else if (chequeMOperationBusiness.OldState != null && chequeMOperationBusiness.OldState==ENUMCheck.vagozarshode &&chequeMOperationBusiness.NewState==ENUMCheck.vosolshode)
                 {
-                    var last = await GetLastOperationAsync(contextGuid, chequeGuid, null, ENUMCheck.DarJaryanVosool, token, tranName);
+                    var last = await GetLastOperationAsync(contextGuid, chequeGuid, null, ENUMCheck.vagozarshode, token, tranName);
                     if (last == null)
                         return ret;
 
@@ -287,7 +287,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 }
                 else
                 {
-                    if (chequeMOperationBusiness.OldState != null && chequeMOperationBusiness.NewState == ENUMCheck.VosoolShode)
+                    if (chequeMOperationBusiness.OldState != null && chequeMOperationBusiness.NewState == ENUMCheck.vosolshode)
                     {
                         // A collected step still credited to the default tafsil is moved onto the
                         // moein and tafsil of the payment that holds the cheque, and is marked as
@@ -305,7 +305,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                                 chequeMOperationBusiness.CreditMoeinGuid = pard.MoeinGuid;
                                 chequeMOperationBusiness.CreditTafsilGuid = pard.TafsilGuid;
-                                chequeMOperationBusiness.OldState = ENUMCheck.Pardakhti;
+                                chequeMOperationBusiness.OldState = ENUMCheck.kharjshode;
                                 ret.AddReturnedValue(await chequeMOperationBusiness.SaveAsync(system, false, token, true, 10, tranName));
 
                             }
@@ -315,7 +315,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     {
                         // A paid step that is not a transfer and has no payment line for this
                         // cheque is removed.
-                        if (chequeMOperationBusiness.NewState == ENUMCheck.Pardakhti && chequeMOperationBusiness?.Avale2re_Transfer != true)
+                        if (chequeMOperationBusiness.NewState == ENUMCheck.kharjshode && chequeMOperationBusiness?.Avale2re_Transfer != true)
                         {
                             var pcheck = (await PardakhtCheckMBusiness.GetAllAsync(contextGuid, chequeGuid, token, tranName) ?? new List<PardakhtCheckMBusiness>()).FirstOrDefault();
 

@@ -49,7 +49,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 {
                     // These states may legitimately have no operations, so the method succeeds
                     // with nothing to repair.
-                    if (status == ENUMCheck.Moshtari || status == ENUMCheck.Bargashti || status == ENUMCheck.ReplaceWithPoolSaz)
+                    if (status == ENUMCheck.Moshtari || status == ENUMCheck.bargashti || status == ENUMCheck.ReplaceWithPoolSaz)
                         return retVal;
 
                     listOperations =
@@ -292,7 +292,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 if (lastOperation == null)
                     return retVal;
 
-                if (lastOperation.NewState == ENUMCheck.Bargashti)
+                if (lastOperation.NewState == ENUMCheck.bargashti)
                 {
                     if (checkReception?.MasterGuid == null)
                         return retVal;
@@ -313,7 +313,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         {
                             // The whole receipt is removed only when every cheque on it is
                             // Moshtari or Bargashti.
-                            def = !masterReception.ListCheck.Any(q => q.Status != ENUMCheck.Moshtari && q.Status != ENUMCheck.Bargashti);
+                            def = !masterReception.ListCheck.Any(q => q.Status != ENUMCheck.Moshtari && q.Status != ENUMCheck.bargashti);
                         }
 
                         if (def)

@@ -37,7 +37,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // Going from VosolShodeBargashti straight to Vosol is handled as a move to
                 // ZamaneVosol, so it takes the ZamaneVosol branch below rather than the Vosol
                 // branch.
-                if (oldSt == ENUMCheck.VosolShodeBargashti && newSt == ENUMCheck.Vosol)
+                if (oldSt == ENUMCheck.VosolShodeBargashti && newSt == ENUMCheck.vosolshode)
                 {
                     newSt = ENUMCheck.ZamaneVosol;
                 }
@@ -47,8 +47,8 @@ namespace EntityCache.Business.Accounting.Cheque
                 ENUMCheck callStatus = cheque.Status;
                 switch (newSt)
                 {
-                    case ENUMCheck.Vosol:
-                        if (oldSt == ENUMCheck.KharjShode)
+                    case ENUMCheck.vosolshode:
+                        if (oldSt == ENUMCheck.kharjshode)
                         {
                             // Each supported branch raises the ordinal first and stops on error,
                             // so no voucher is posted unless the sequence number was advanced. A
@@ -65,7 +65,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                 return result;
                             result.AddReturnedValue(await VagozarToMojodAsync(contextGuid, defConfig, lastOperation, token, tranName));
                         }
-                        else if (oldSt == ENUMCheck.Bargashti)
+                        else if (oldSt == ENUMCheck.bargashti)
                         {
                             result.AddReturnedValue(await IncreaseOrinalAsync(contextGuid, cheque.Guid, lastOperation?.Ordinal ?? 0, tranName, token));
                             if (result.HasError)
@@ -75,8 +75,8 @@ namespace EntityCache.Business.Accounting.Cheque
                         else
                             throw new NotImplementedException($"{oldSt.GetDisplay()}==>{newSt.GetDisplay()}");
                         break;
-                    case ENUMCheck.Bargashti:
-                        if (oldSt == ENUMCheck.KharjShode)
+                    case ENUMCheck.bargashti:
+                        if (oldSt == ENUMCheck.kharjshode)
                         {
                             result.AddReturnedValue(await IncreaseOrinalAsync(contextGuid, cheque.Guid, lastOperation?.Ordinal ?? 0, tranName, token));
                             if (result.HasError)
@@ -86,8 +86,8 @@ namespace EntityCache.Business.Accounting.Cheque
                         else
                             throw new NotImplementedException($"{oldSt.GetDisplay()}==>{newSt.GetDisplay()}");
                         break;
-                    case ENUMCheck.KharjShode:
-                        if (oldSt == ENUMCheck.Bargashti)
+                    case ENUMCheck.kharjshode:
+                        if (oldSt == ENUMCheck.bargashti)
                         {
                             result.AddReturnedValue(await IncreaseOrinalAsync(contextGuid, cheque.Guid, lastOperation?.Ordinal ?? 0, tranName, token));
                             if (result.HasError)
@@ -97,7 +97,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         // These checks are separate ifs, not else-ifs. Each compares the unchanged
                         // oldSt, so at most one of them runs, and any other old status falls
                         // through without posting or error.
-                        if (oldSt == ENUMCheck.Vosol)
+                        if (oldSt == ENUMCheck.vosolshode)
                         {
                             result.AddReturnedValue(await IncreaseOrinalAsync(contextGuid, cheque.Guid, lastOperation?.Ordinal ?? 0, tranName, token));
                             if (result.HasError)
@@ -143,7 +143,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         }
                         break;
                     case ENUMCheck.ZamaneVosol:
-                        if (oldSt == ENUMCheck.Vosol)
+                        if (oldSt == ENUMCheck.vosolshode)
                         {
                             result.AddReturnedValue(await IncreaseOrinalAsync(contextGuid, cheque.Guid, lastOperation?.Ordinal ?? 0, tranName, token));
                             if (result.HasError)
@@ -151,7 +151,7 @@ namespace EntityCache.Business.Accounting.Cheque
                             // This reads lastOperation without a null check, so this transition
                             // requires an existing last operation.
                             defConfig.DebitTafsilGuid = lastOperation.CreditTafsilGuid;
-                            defConfig.OldState = ENUMCheck.Vosol;
+                            defConfig.OldState = ENUMCheck.vosolshode;
                             result.AddReturnedValue(await VagozarKardanAsync(contextGuid, defConfig, token, tranName));
                         }
                         if (oldSt == ENUMCheck.VosolShodeBargashti)
@@ -164,8 +164,8 @@ namespace EntityCache.Business.Accounting.Cheque
                         break;
                     // Cancelling a cheque does not raise the ordinal, unlike the other
                     // transitions.
-                    case ENUMCheck.EbtalShode:
-                        if (oldSt == ENUMCheck.Vosol)
+                    case ENUMCheck.batelshode:
+                        if (oldSt == ENUMCheck.vosolshode)
                         {
                             result.AddReturnedValue(await EbtalAsync(contextGuid, defConfig, token, tranName, EnSystem.Accounting));
                         }

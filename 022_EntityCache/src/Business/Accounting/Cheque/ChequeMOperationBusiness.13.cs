@@ -36,7 +36,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 // The switch below handles this pair as Guaranteed to Returned_To, which records
                 // VosolToVagozarAsync.
-                if (oldSt == ENUMCheck.Guaranteed && newSt == ENUMCheck.Back)
+                if (oldSt == ENUMCheck.Guaranteed && newSt == ENUMCheck.bargashti)
                 {
                     newSt = ENUMCheck.Returned_To;//Baraye Back Be Vosol Kardan
                 }
@@ -48,7 +48,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 switch (newSt)
                 {
                     #region New State == Enteghali
-                    case ENUMCheck.Back:
+                    case ENUMCheck.bargashti:
                         if (oldSt == ENUMCheck.ToBepaid)
                         {
                             // The cheque's ordinals are raised before the new operation is
@@ -134,7 +134,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         }
 
                         // Back to ToBepaid raises ordinals only when a last operation exists.
-                        if (oldSt == ENUMCheck.Back)
+                        if (oldSt == ENUMCheck.bargashti)
                         {
                             if (lastOperation != null)
                             {
@@ -204,7 +204,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     #endregion
                     #region New State == VosolKardan 
                     case ENUMCheck.Returned_To:
-                        if (oldSt == ENUMCheck.Back)
+                        if (oldSt == ENUMCheck.bargashti)
                         {
                             retVal.AddReturnedValue(await IncreaseOrinalAsync(contextGuid, cheque.Guid,
                                 lastOperation == null ? (short)0 : lastOperation.Ordinal,
@@ -215,7 +215,7 @@ namespace EntityCache.Business.Accounting.Cheque
                             // lastOperation must be non-null here. Its credit tafsil becomes the
                             // debit side of the transfer.
                             cMO.DebitTafsilGuid = lastOperation.CreditTafsilGuid;
-                            cMO.OldState = ENUMCheck.Back;
+                            cMO.OldState = ENUMCheck.bargashti;
                             retVal.AddReturnedValue(await VagozarKardanAsync(contextGuid, cMO, token, tranName));
                         }
 
@@ -236,7 +236,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     #region New State == Delete
                     // Cancelling is recorded only from Back. No ordinal shift is done first.
                     case ENUMCheck.Deleted:
-                        if (oldSt == ENUMCheck.Back)
+                        if (oldSt == ENUMCheck.bargashti)
                         {
                             retVal.AddReturnedValue(await EbtalAsync(contextGuid, cMO, token, tranName,
                                 cMO.System));

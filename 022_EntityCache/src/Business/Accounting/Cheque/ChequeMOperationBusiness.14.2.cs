@@ -62,8 +62,8 @@ namespace EntityCache.Business.Accounting.Cheque
                     // step is then cancelled inside its own transaction, and the method returns.
                     if (chequeStatus == ENUMCheck.Pass)
                     {
-                        var psOld = lst?.OrderBy(q => q.DateM)?.FirstOrDefault(q => q.NewState == ENUMCheck.KharjShode);
-                        var pass = lst?.OrderBy(q => q.DateM)?.FirstOrDefault(q => q.NewState == ENUMCheck.Bargashti && q.OldState == ENUMCheck.KharjShode);
+                        var psOld = lst?.OrderBy(q => q.DateM)?.FirstOrDefault(q => q.NewState == ENUMCheck.kharjshode);
+                        var pass = lst?.OrderBy(q => q.DateM)?.FirstOrDefault(q => q.NewState == ENUMCheck.bargashti && q.OldState == ENUMCheck.kharjshode);
                         if (psOld != null && pass == null)
                         {
                             if (doTran)
@@ -99,9 +99,9 @@ namespace EntityCache.Business.Accounting.Cheque
                     {
                         //در بعضی از حالت ها ستاره دار چون تقلبی هستند وضعیت فعلی چک در 
                         //جدول چک ها و آخرین وضعیت ثبت شده در جدول متفاوت هستند
-                        if (!(cheque.Status == ENUMCheck.KharjShode && Lstatus == ENUMCheck.Bargashti))
+                        if (!(cheque.Status == ENUMCheck.kharjshode && Lstatus == ENUMCheck.bargashti))
                         {
-                            if (Lstatus != ENUMCheck.KharjShode)
+                            if (Lstatus != ENUMCheck.kharjshode)
                                 throw new Exception($"خطا در ثبت عملیات چک اشخاص \r\n" +
                                                     $"وضعیت چک در جدول والد :{PacketParser.Utilities.GetDisplay(cheque.Status)} \r\n" +
                                                     $"آخرین وضعیت چک در گردش :{PacketParser.Utilities.GetDisplay(Lstatus)}\r\n" +
@@ -174,12 +174,12 @@ namespace EntityCache.Business.Accounting.Cheque
                         #region MyRegion
                         switch (item.NewState)
                         {
-                            case ENUMCheck.Bargashti:
+                            case ENUMCheck.bargashti:
                                 result.AddReturnedValue(await BargashtZadanAsync(contextGuid, config2, null, token, tranName)
                                     , ReturnedState.Success);
                                 break;
 
-                            case ENUMCheck.Vagozar:
+                            case ENUMCheck.vagozarshode:
                                 result.AddReturnedValue(await VagozarKardanAsync(contextGuid, config2, token, tranName), ReturnedState.Success);
 
                                 break;
@@ -188,7 +188,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                 result.AddReturnedValue(await NaghdKardanAsync(contextGuid, config2, token, tranName), ReturnedState.Success);
                                 break;
 
-                            case ENUMCheck.Vosol:
+                            case ENUMCheck.vosolshode:
                                 result.AddReturnedValue(await VosolKardanAsync(contextGuid, config2, null, token, tranName), ReturnedState.Success);
                                 break;
 
@@ -196,7 +196,7 @@ namespace EntityCache.Business.Accounting.Cheque
                             // KharjShode. Other returns need no posting, because the reset already
                             // set this state.
                             case ENUMCheck.NazdSandogh:
-                                if (item.OldState == ENUMCheck.KharjShode)
+                                if (item.OldState == ENUMCheck.kharjshode)
                                 {
                                     result.AddReturnedValue(await OdatKharjShodeNewAsync(contextGuid, config2, token, tranName), ReturnedState.Success);
                                 }
@@ -204,7 +204,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                             // Spending posts only when a payment record links to the cheque.
                             // Otherwise the step is skipped silently.
-                            case ENUMCheck.KharjShode:
+                            case ENUMCheck.kharjshode:
                                 var pci = await PardakhtCheckMBusiness.GetAllAsync(contextGuid, chequeGuid: config2.ChequeGuid, token, tranName);
                                 PardakhtCheckMBusiness pardakhtcheck = pci?.FirstOrDefault();
                                 if (pardakhtcheck != null)
@@ -240,7 +240,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     {
                         //در بعضی از حالت ها ستاره دار چون تقلبی هستند وضعیت فعلی چک در 
                         //جدول چک ها و آخرین وضعیت ثبت شده در جدول متفاوت هستند
-                        if (!(chequeStatus == ENUMCheck.KharjShode && cheque2.Status == ENUMCheck.Bargashti))
+                        if (!(chequeStatus == ENUMCheck.kharjshode && cheque2.Status == ENUMCheck.bargashti))
                         {
                             throw new InvalidOperationException($"وضعیت نهایی چک قبل از انتقال: {chequeStatus} \r\n" +
                             $"وضعیت نهایی چک پس از انتقال : {cheque2.Status} \r\n" +

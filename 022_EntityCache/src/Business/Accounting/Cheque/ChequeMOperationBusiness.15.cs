@@ -107,7 +107,7 @@ namespace EntityCache.Business.Accounting.Cheque
                             var f = new ViewChequeMForceUpdateConfig()
                             {
                                 ChequeGuid = cheqguid,
-                                Status = ENUMCheck.Mojood_Nazad
+                                Status = ENUMCheck.Mojod
                             };
                             returnedMessage.AddReturnedValue((await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(f, token, tranName)));
                             if (returnedMessage.HasError)
@@ -147,19 +147,19 @@ namespace EntityCache.Business.Accounting.Cheque
                                     case ENUMCheck.Barg_Bl_Vasool:
                                         returnedMessage.AddReturnedValue((await BargashtZadanAsync(contextGuid, config, token: token, tranName: tranName)));
                                         break;
-                                    case ENUMCheck.Vagozar:
+                                    case ENUMCheck.vagozarshode:
                                         returnedMessage.AddReturnedValue((await VagozarKardanAsync(contextGuid, config, token, tranName)));
                                         break;
-                                    case ENUMCheck.Nagd_Shode:
+                                    case ENUMCheck.naghdshode:
                                         returnedMessage.AddReturnedValue((await NaghdKardanAsync(contextGuid, config, token, tranName)));
                                         break;
-                                    case ENUMCheck.Vasool:
+                                    case ENUMCheck.vosolshode:
                                         returnedMessage.AddReturnedValue((await VosolKardanAsync(contextGuid, config, null, token, tranName)));
                                         break;
                                     // Only a return from Pas_Haz_Vasool is replayed; other moves
                                     // to Mojood_Nazad need no work because the reset already put
                                     // the cheque there.
-                                    case ENUMCheck.Mojood_Nazad:
+                                    case ENUMCheck.Mojod:
                                         if (v.OldState == ENUMCheck.Pas_Haz_Vasool)
                                         {
                                             returnedMessage.AddReturnedValue((await OdatKharjShodeNewAsync(contextGuid, config, token, tranName)));

@@ -235,10 +235,10 @@ namespace EntityCache.Business.Accounting.Cheque
                     // Spent to Given, which does not affect the credit tafsil.
                     if (system != PacketParser.Entities.EnSystem.AutomaticSystem &&
                         system != PacketParser.Entities.EnSystem.UserCashier &&
-                        NewState != PacketParser.Entities.ENUMCheck.Back)
+                        NewState != PacketParser.Entities.ENUMCheck.bargashti)
                     {
                         IsSanadAffective = true;
-                        if (OldState == PacketParser.Entities.ENUMCheck.Spent && NewState == PacketParser.Entities.ENUMCheck.Given)
+                        if (OldState == PacketParser.Entities.ENUMCheck.kharjshode && NewState == PacketParser.Entities.ENUMCheck.Given)
                         {
                             IsCreditTafsilAffective = false;
                         }
@@ -254,7 +254,7 @@ namespace EntityCache.Business.Accounting.Cheque
                             CashierGuid,
                             PacketParser.Entities.Document.Receive,
                             StatusId,
-                            PacketParser.Entities.EntityChangeSt.Modified, system, token,
+                            PacketParser.Entities.EntityChangeSt.Edited, system, token,
                             tranName);
                     // StatusId is overwritten whenever the looked-up id is not zero, and also when
                     // it is zero but different from the current value.

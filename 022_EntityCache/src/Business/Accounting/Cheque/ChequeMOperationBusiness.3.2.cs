@@ -83,7 +83,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 var viewCheckMForceUpdateConfig = new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
-                    Status = ENUMCheck.Ebtal
+                    Status = ENUMCheck.batelshode
                 };
 
                 // Errors from this call are merged into the result but are not checked before
@@ -116,17 +116,17 @@ namespace EntityCache.Business.Accounting.Cheque
                 // as OdatKharjShode or Papas, leaves it empty.
                 switch (NewState)
                 {
-                    case ENUMCheck.BargashtZade:
+                    case ENUMCheck.bargashti:
                         state = "برگشت زدن"; break;
-                    case ENUMCheck.Kharj:
+                    case ENUMCheck.kharjshode:
                         state = "خرج کردن"; break;
-                    case ENUMCheck.Vagozar:
+                    case ENUMCheck.vagozarshode:
                         state = "واگذار کردن"; break;
                     case ENUMCheck.naghdshode:
                         state = "نقد کردن"; break;
-                    case ENUMCheck.Ebtal:
+                    case ENUMCheck.batelshode:
                         state = "ابطال"; break;
-                    case ENUMCheck.Vasol:
+                    case ENUMCheck.vosolshode:
                         state = "وصول کردن"; break;
                 }
                 // ثبت سند حسابداری
@@ -150,7 +150,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // built with ChangeStatus Add.
                 sanad = new SanadBusiness(ContextGuid, sanad?.SanadNo ?? 0)
                 {
-                    ChangeStatus = EntityChangeSt.Add,
+                    ChangeStatus = EntityChangeSt.New,
                     ContextGuid = ContextGuid,
                     Guid = oldGuid,
                     Id = 0,
@@ -282,29 +282,29 @@ namespace EntityCache.Business.Accounting.Cheque
                 // or BargashtZade. Vasol only from Vagozar.
                 switch (NewState)
                 {
-                    case ENUMCheck.BargashtZade:
-                        if (oldState == ENUMCheck.Kharj || oldState == ENUMCheck.OdatKharjShode || oldState == ENUMCheck.Vagozar)
+                    case ENUMCheck.bargashti:
+                        if (oldState == ENUMCheck.kharjshode || oldState == ENUMCheck.OdatKharjShode || oldState == ENUMCheck.vagozarshode)
                             return Task.FromResult(returned);
                         returned.AddError($"وضعیت قبلی :{oldState.GetDisplay()} \r\nوضعیت جدید :{NewState.GetDisplay()} \r\nایجاد حالت خطا در عملیات چک اشخاص");
                         break;
-                    case ENUMCheck.Vagozar:
-                        if (oldState == ENUMCheck.BargashtZade || oldState == ENUMCheck.OdatKharjShode || oldState == ENUMCheck.Vasol)
+                    case ENUMCheck.vagozarshode:
+                        if (oldState == ENUMCheck.bargashti || oldState == ENUMCheck.OdatKharjShode || oldState == ENUMCheck.vosolshode)
                             return Task.FromResult(returned);
                         returned.AddError($"وضعیت قبلی :{oldState.GetDisplay()} \r\nوضعیت جدید :{NewState.GetDisplay()} \r\nایجاد حالت خطا در عملیات چک اشخاص");
                         break;
-                    case ENUMCheck.Kharj:
+                    case ENUMCheck.kharjshode:
                     case ENUMCheck.naghdshode:
-                        if (oldState == ENUMCheck.OdatKharjShode || oldState == ENUMCheck.BargashtZade)
+                        if (oldState == ENUMCheck.OdatKharjShode || oldState == ENUMCheck.bargashti)
                             return Task.FromResult(returned);
                         returned.AddError($"وضعیت قبلی :{oldState.GetDisplay()} \r\nوضعیت جدید :{NewState.GetDisplay()} \r\nایجاد حالت خطا در عملیات چک اشخاص");
                         break;
-                    case ENUMCheck.Vasol:
-                        if (oldState == ENUMCheck.Vagozar)
+                    case ENUMCheck.vosolshode:
+                        if (oldState == ENUMCheck.vagozarshode)
                             return Task.FromResult(returned);
                         returned.AddError($"وضعیت قبلی :{oldState.GetDisplay()} \r\nوضعیت جدید :{NewState.GetDisplay()} \r\nایجاد حالت خطا در عملیات چک اشخاص");
                         break;
                     case ENUMCheck.OdatKharjShode:
-                    case ENUMCheck.Ebtal:
+                    case ENUMCheck.batelshode:
                     case ENUMCheck.Papas:
                     // These target states, and any state not listed, pass with no transition
                     // check.
@@ -397,7 +397,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     IsCreditTafsilAffective = true,
                     IsDebitTafsilAffective = false,
                     Modified = DateTime.Now,
-                    NewState = ENUMCheck.Vagozar,
+                    NewState = ENUMCheck.vagozarshode,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
                     SanadNO = config.SanadNo,
@@ -426,11 +426,11 @@ namespace EntityCache.Business.Accounting.Cheque
                 var forceUpdateConfig = new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
-                    Status = ENUMCheck.Vagozar
+                    Status = ENUMCheck.vagozarshode
                 };
                 // When handing over from Vasol, the new place is the credit-side tafsil. Otherwise
                 // it is the receiving party passed in DebitTafsilGuid.
-                if (oldState == ENUMCheck.Vasol)
+                if (oldState == ENUMCheck.vosolshode)
                 {
                     forceUpdateConfig.Place = (await TafsilBusiness.GetAsync(contextGuid, EnSystem.Undefined, chequeM.CreditTafsilGuid ?? Guid.Empty, tranName, token, "VagozarKardanAsync"))?.Name ?? "";
                     forceUpdateConfig.DateToPlace = chequeM.DateM;

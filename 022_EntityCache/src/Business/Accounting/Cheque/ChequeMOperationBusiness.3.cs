@@ -161,7 +161,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
 				SanadBusiness sanad = new SanadBusiness(ContextGuid, oldsanad?.SanadNo ?? 0)
 				{
-					ChangeStatus = EntityChangeSt.NewSanad,
+					ChangeStatus = EntityChangeSt.New,
 					ContextGuid = ContextGuid,
 					Guid = oldGuid,
 					Id = 0,

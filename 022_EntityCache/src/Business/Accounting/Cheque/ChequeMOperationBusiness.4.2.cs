@@ -43,7 +43,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // Ordinal 1 and this default old state apply only when the cheque has no earlier
                 // operation.
                 int ordinal = 1;
-                ENUMCheck oldState = ENUMCheck.UnderCollectionNotLinkToSanadChange;
+                ENUMCheck oldState = ENUMCheck.vagozarshode;
                 // Only the desktop system falls back to the current cashier. Other systems must
                 // supply CashierGuid, or the later CashierGuid.Value throws and the error is
                 // returned through the catch.
@@ -82,7 +82,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 ViewChequeMForceUpdateConfig forceUpdateConfig = new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
-                    Status = ENUMCheck.UnderCollectionNotLinkToSanadChange,
+                    Status = ENUMCheck.vagozarshode,
                 };
                 // Applies only outside the server and the WhatsApp service. A cheque still booked
                 // to the placeholder tafsil CLSTafsil29766 is moved to the first sandogh returned,
@@ -121,7 +121,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     IsCreditTafsilAffective = false,
                     IsDebitTafsilAffective = true,
                     Modified = DateTime.Now,
-                    NewState = ENUMCheck.UnderCollectionNotLinkToSanadChange,
+                    NewState = ENUMCheck.vagozarshode,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
                     SanadNO = config.SanadNo,
@@ -203,7 +203,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // The caller's ordinal and old state are kept when no earlier operation exists,
                 // and always on the server.
                 int ordinal = config.Ordinal ?? 1;
-                ENUMCheck oldState = config.OldState ?? ENUMCheck.UnderCollectionNotLinkToSanadChange;
+                ENUMCheck oldState = config.OldState ?? ENUMCheck.vagozarshode;
                 if (config.CashierGuid == null && config.System == EnSystem.Desktop)
                 {
                     config.CashierGuid = CashierBusiness.GetCurrentCashierGuid(contextGuid);
@@ -247,7 +247,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     IsCreditTafsilAffective = false,
                     IsDebitTafsilAffective = true,
                     Modified = DateTime.Now,
-                    NewState = ENUMCheck.Cashed,
+                    NewState = ENUMCheck.naghdshode,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
                     SanadNO = config.SanadNo,
@@ -277,7 +277,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 ViewChequeMForceUpdateConfig forceUpdateConfig = new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
-                    Status = ENUMCheck.Cashed,
+                    Status = ENUMCheck.naghdshode,
                 };
                 // The place and place date are updated only when the debit tafsil is set. An
                 // unknown tafsil leaves an empty place name.

@@ -84,7 +84,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     IsCreditTafsilAffective = false,
                     IsDebitTafsilAffective = true,
                     Modified = DateTime.Now,
-                    NewState = ENUMCheck.CheqDarJaryan,
+                    NewState = ENUMCheck.vagozarshode,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
                     SanadNO = config.SanadNo,
@@ -126,7 +126,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 var fu = new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
-                    Status = ENUMCheck.CheqDarJaryan,
+                    Status = ENUMCheck.vagozarshode,
                     DateToPlace = op.DateM,
                     Place = bankTafsil?.Name,
                 };

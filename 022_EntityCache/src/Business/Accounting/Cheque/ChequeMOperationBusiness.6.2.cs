@@ -88,11 +88,11 @@ namespace EntityCache.Business.Accounting.Cheque
                 IsCreditTafsilAffective = false,
                 IsDebitTafsilAffective = true,
                 Modified = DateTime.Now,
-                NewState = ENUMCheck.Refuse,
+                NewState = ENUMCheck.bargashti,
                 OldState = oldState,
                 Ordinal = (Int16)ordinal,
                 SanadNO = config.SanadNo,
-                SanadSt = SanadSt.Muqat,
+                SanadSt = SanadSt.Movaghat,
                 Status = true,
 				Description = "",
                 SanadDesc = config.SanadDesc,
@@ -112,7 +112,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         var cfg = new ViewChequeMForceUpdateConfig
                         {
                             ChequeGuid = config.ChequeGuid,
-                            Status = ENUMCheck.Refuse
+                            Status = ENUMCheck.bargashti
                         };
                         res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(cfg, token,tranName));
                         if (res.HasError)
@@ -230,7 +230,7 @@ namespace EntityCache.Business.Accounting.Cheque
 			var cfg2 = new ViewChequeMForceUpdateConfig
 			{
 				ChequeGuid = config.ChequeGuid,
-				Status = ENUMCheck.Refuse
+				Status = ENUMCheck.bargashti
 			};
             res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(cfg2, token, tranName));
 			if (res.HasError)

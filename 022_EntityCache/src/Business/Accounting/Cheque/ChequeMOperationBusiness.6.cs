@@ -131,12 +131,12 @@ namespace EntityCache.Business.Accounting.Cheque
                     }
 
                 }
-                else if (oldState == ENUMCheck.Vosoul)
+                else if (oldState == ENUMCheck.vosolshode)
                 {
                     op.DebitMoeinGuid = reception?.MoeinGuid ?? ParentDefaults.MoeinCoding.CLSMoein9;
                     op.DebitTafsilGuid = reception?.TafsilGuid;
                 }
-                else if (oldState == ENUMCheck.KhatKhordeh)
+                else if (oldState == ENUMCheck.batelshode)
                 {
                     op.DebitMoeinGuid = ParentDefaults.MoeinCoding.CLSMoein29978;
                     op.DebitTafsilGuid = null;
@@ -305,7 +305,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 }
 
-                else if (newState == ENUMCheck.Vosoul)
+                else if (newState == ENUMCheck.vosolshode)
                 {
                     // For Aval2re cheques, a move from NotPresented credits the A2re_Pardazande
                     // accounts and debits the CreditA2re accounts. Any other old state reverses
@@ -363,7 +363,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
 
                 }
-                else if (newState == ENUMCheck.KhatKhordeh)
+                else if (newState == ENUMCheck.batelshode)
                 {
                     op.IsDebitTafsilAffective = false;
                     // Debits the last operation's credit account, or a default moein when there is

@@ -44,7 +44,7 @@ namespace EntityCache.Business.Accounting.Cheque
             try
             {
                 var ordinal = 1;
-                ENUMCheck oldState = ENUMCheck.Naghd;
+                ENUMCheck oldState = ENUMCheck.naghdshode;
                 if (!config.CashierGuid.HasValue)
                 {
                     // A cashier is looked up only for the Cartabl system. Every other system must
@@ -184,7 +184,7 @@ namespace EntityCache.Business.Accounting.Cheque
             try
             {
                 var ordinal = 1;
-                ENUMCheck oldState = ENUMCheck.Vosol;
+                ENUMCheck oldState = ENUMCheck.vosolshode;
                 if (!config.CashierGuid.HasValue)
                 {
                     if (config.System == EnSystem.Cartabl)
@@ -300,7 +300,7 @@ namespace EntityCache.Business.Accounting.Cheque
             try
             {
                 var ordinal = 1;
-                ENUMCheck oldState = ENUMCheck.Spent;
+                ENUMCheck oldState = ENUMCheck.kharjshode;
                 if (!config.CashierGuid.HasValue)
                 {
                     if (config.System == EnSystem.Cartabl)
@@ -367,7 +367,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     IsCreditTafsilAffective = true,
                     IsDebitTafsilAffective = false,
                     Modified = DateTime.Now,
-                    NewState = ENUMCheck.Spent,
+                    NewState = ENUMCheck.kharjshode,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
                     SanadNO = config.SanadNo,

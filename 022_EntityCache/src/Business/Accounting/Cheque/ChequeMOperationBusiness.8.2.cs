@@ -37,7 +37,7 @@ namespace EntityCache.Business.Accounting.Cheque
             {
                 Int32 ordinal = 1;
                 ChequeMOperationBusiness oldOperation;
-                ENUMCheck oldState = ENUMCheck.WaitToTransfer_5;
+                ENUMCheck oldState = ENUMCheck.naghdshode;
                 // The current cashier is filled in only for the documents system. Any other system
                 // with a null CashierGuid reaches .Value in the initializer and throws, which the
                 // catch turns into an error result.
@@ -62,7 +62,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(new ViewChequeMForceUpdateConfig()
                     {
                         ChequeGuid = config.ChequeGuid,
-                        Status = ENUMCheck.Paid_1
+                        Status = ENUMCheck.Mojod
                     }, token, tranName));
                     return res;
                 }
@@ -80,7 +80,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     IsCreditTafsilAffective = true,
                     IsDebitTafsilAffective = false,
                     Modified = DateTime.Now,
-                    NewState = ENUMCheck.Paid_1,
+                    NewState = ENUMCheck.Mojod,
                     OldState = oldState,
                     Ordinal = (Int16)ordinal,
                     SanadNO = config.SanadNo,
@@ -116,7 +116,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
-                    Status = ENUMCheck.Paid_1
+                    Status = ENUMCheck.Mojod
                 }, token, tranName));
                 if (res.HasError)
                     return res;
@@ -159,7 +159,7 @@ namespace EntityCache.Business.Accounting.Cheque
             {
                 Int32 ordinal = 1;
                 ChequeMOperationBusiness lastCheckOp;
-                ENUMCheck oldState = ENUMCheck.ChequeWithDrawn_7;
+                ENUMCheck oldState = ENUMCheck.vosolshode;
                 if (config.CashierGuid == null && config.System == EnSystem.AccDocuments_2)
                     config.CashierGuid = CashierBusiness.GetCurrentCashierGuid(contextGuid);
                 if (autoTran)
@@ -187,7 +187,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     IsCreditTafsilAffective = true,
                     IsDebitTafsilAffective = false,
                     Modified = DateTime.Now,
-                    NewState = ENUMCheck.Received_2,
+                    NewState = ENUMCheck.bargashti,
                     OldState = oldState,
                     Ordinal = (Int16)ordinal,
                     SanadNO = config.SanadNo,
@@ -219,7 +219,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
-                    Status = ENUMCheck.Paid_1
+                    Status = ENUMCheck.Mojod
                 }, token, tranName));
                 if (res.HasError)
                     return res;
@@ -256,7 +256,7 @@ namespace EntityCache.Business.Accounting.Cheque
             {
                 Int32 ordinal = 1;
                 ChequeMOperationBusiness lastOperation;
-                ENUMCheck oldState = ENUMCheck.ChequeWithDrawn_7;
+                ENUMCheck oldState = ENUMCheck.vosolshode;
                 if (config.CashierGuid == null && config.System == EnSystem.AccDocuments_2)
                     config.CashierGuid = CashierBusiness.GetCurrentCashierGuid(contextGuid);
                 if (autoTran)
@@ -273,7 +273,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // This is a separate lookup, filtered to the BankTransfered_4 state and not
                 // excluding config.Guid. It supplies the bank detail account for both voucher
                 // sides.
-                ChequeMOperationBusiness bankVagozarOperation = await ChequeMOperationBusiness.GetLastOperationAsync(contextGuid, config.ChequeGuid, null, ENUMCheck.BankTransfered_4, token, tranName);
+                ChequeMOperationBusiness bankVagozarOperation = await ChequeMOperationBusiness.GetLastOperationAsync(contextGuid, config.ChequeGuid, null, ENUMCheck.vagozarshode, token, tranName);
 
                 ReceptionCheckBusiness ReceptionCheck = await ReceptionCheckBusiness.GetAsync(contextGuid, config.ChequeGuid, token, tranName);
                 // Without an earlier bank-transfer operation there is no bank detail account. The
@@ -293,7 +293,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     IsCreditTafsilAffective = true,
                     IsDebitTafsilAffective = false,
                     Modified = DateTime.Now,
-                    NewState = ENUMCheck.BankTransfered_4,
+                    NewState = ENUMCheck.vagozarshode,
                     OldState = oldState,
                     Ordinal = (Int16)ordinal,
                     SanadNO = config.SanadNo,
@@ -334,7 +334,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
-                    Status = ENUMCheck.BankTransfered_4,
+                    Status = ENUMCheck.vagozarshode,
                     Place = tafsil?.Name ?? "",
                     DateToPlace = Op.DateM
                 }, token, tranName));
@@ -372,7 +372,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 ChequeMOperationBusiness lastOperation;
                 // new_0 remains the old state only when the cheque has no earlier operation. The
                 // voucher accounts here do not depend on that operation.
-                ENUMCheck oldState = ENUMCheck.new_0;
+                ENUMCheck oldState = ENUMCheck.None;
                 if (config.CashierGuid == null && config.System == EnSystem.AccDocuments_2)
                     config.CashierGuid = CashierBusiness.GetCurrentCashierGuid(contextGuid);
                 if (autoTran)
@@ -398,7 +398,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     IsCreditTafsilAffective = true,
                     IsDebitTafsilAffective = false,
                     Modified = DateTime.Now,
-                    NewState = ENUMCheck.WaitToTransfer_5,
+                    NewState = ENUMCheck.naghdshode,
                     OldState = oldState,
                     Ordinal = (Int16)ordinal,
                     SanadNO = config.SanadNo,
@@ -434,7 +434,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
-                    Status = ENUMCheck.WaitToTransfer_5
+                    Status = ENUMCheck.naghdshode
                 }, token, tranName));
                 if (res.HasError)
                     return res;

@@ -44,7 +44,7 @@ namespace EntityCache.Business.Accounting.Cheque
 			try
 			{
 				int ordinal = 1;
-				ENUMCheck? oldState = ENUMCheck.Pending;
+				ENUMCheck? oldState = ENUMCheck.Mojod;
 				var source = ClsCache.GetCache(contextGuid).Source;
 
 
@@ -99,7 +99,7 @@ namespace EntityCache.Business.Accounting.Cheque
 				st.IsCreditTafsilAffective = true;
 				st.IsDebitTafsilAffective = true;								
 				st.Modified = DateTime.Now;
-				st.NewState = ENUMCheck.Pending;
+				st.NewState = ENUMCheck.Mojod;
 				st.OldState = oldState;
 				st.Ordinal = (short)ordinal;
 				st.SanadNO = config.SanadNo;
@@ -138,7 +138,7 @@ namespace EntityCache.Business.Accounting.Cheque
 							return res;
 						// The freed cheque goes back to Pending and is marked to be created on the
 						// server.
-						receptionCheque.Status = ENUMCheck.Pending;
+						receptionCheque.Status = ENUMCheck.Mojod;
 						receptionCheque.ServerStatus = ServerStatusForClient.Create;
 						res.AddReturnedValue(await receptionCheque.SaveAsync(config.System, token: token, tranName: tranName));
 					}
@@ -160,7 +160,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
 				if (config.System != EnSystem.PardakhtYar)//be khatere inke moredi barae barname pardakhteYar dar view bud
 				{
-					var forceUpdate = new ViewChequeMForceUpdateConfig() { ChequeGuid = config.ChequeGuid, Status = ENUMCheck.Pending };
+					var forceUpdate = new ViewChequeMForceUpdateConfig() { ChequeGuid = config.ChequeGuid, Status = ENUMCheck.Mojod };
 					res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(forceUpdate, token, tranName));
 					if (res.HasError)
 						return res;

@@ -119,7 +119,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     OldState = oldState,
                     Ordinal = (short)ordinal,
                     SanadNO = config.SanadNo,
-                    SanadSt = SanadSt.emMovaqat,
+                    SanadSt = SanadSt.Movaghat,
                     Status = true,
                     Description = config.Description,
                     DebitMoeinGuid = receptionCheque?.DebitMoeinGuid ?? l.CodeSetting.CheckMCoding.Debit_MoeinGuid_Reception,
@@ -168,7 +168,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     else
                     {
                         // A payment that still has other lines is saved without the cheque.
-                        res.AddReturnedValue(await pardakht.SaveAsync(config.System, false, Priority.emNormal, token, true, 10, tranName));
+                        res.AddReturnedValue(await pardakht.SaveAsync(config.System, false, Priority.Normal, token, true, 10, tranName));
                     }
 
                     return res;
@@ -299,7 +299,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     OldState = ENUMCheck.emEntezamiAz2Da,
                     Ordinal = (short)ordinal,
                     SanadNO = config.SanadNo,
-                    SanadSt = SanadSt.emMovaqat,
+                    SanadSt = SanadSt.Movaghat,
                     Status = true,
                     Description = config.Description,
                     DebitMoeinGuid = receptionChequeEntezami?.CreditMoeinGuid ?? ParentDefaults.MoeinCoding.CLSMoein29994,

@@ -69,7 +69,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     DebitMoeinGuid = pardakhtCheque.CreditMoeinGuid,
                     DebitTafsilGuid = pardakhtCheque.CreditTafsilGuid,
                     Modified = DateTime.Now,
-                    NewState = ENCheckSHStatus.ElamPardakht,
+                    NewState = ENCheckSHStatus.Elam_Vosol,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
                     SanadSt = SanadSt.NOTMOVAZANA,

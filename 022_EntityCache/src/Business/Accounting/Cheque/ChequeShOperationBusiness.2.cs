@@ -36,7 +36,7 @@ namespace EntityCache.Business.Accounting.Cheque
             try
             {
                 int ordinal = 1;
-                ENCheckSHStatus oldState = ENCheckSHStatus.SabtShode;
+                ENCheckSHStatus oldState = ENCheckSHStatus.Skip;
                 if (autoTran)
                 {
                     res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
@@ -87,7 +87,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     NewState = ENCheckSHStatus.PardakhtShode,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
-                    SanadSt = SanadSt.Approved,
+                    SanadSt = SanadSt.Confirmed,
                     Status = true,
                     SanadDescription = config.SanadDesc,
                     StatusId = config.SanadStatusId,
@@ -160,7 +160,7 @@ namespace EntityCache.Business.Accounting.Cheque
             try
             {
                 int ordinal = 1;
-                ENCheckSHStatus oldState = ENCheckSHStatus.SabtShode;
+                ENCheckSHStatus oldState = ENCheckSHStatus.Skip;
                 if (autoTran)
                 {
                     res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
@@ -194,10 +194,10 @@ namespace EntityCache.Business.Accounting.Cheque
                     ContextGuid = contextGuid,
                     DateM = config.DateM,
                     Modified = DateTime.Now,
-                    NewState = ENCheckSHStatus.SabtAstPardakhtShode,
+                    NewState = ENCheckSHStatus.Pardakht_Shode,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
-                    SanadSt = SanadSt.Approved,
+                    SanadSt = SanadSt.Confirmed,
                     Status = true,
                     SanadDescription = config.SanadDesc,
                     StatusId = config.SanadStatusId,
@@ -238,7 +238,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 SanadBusiness sanad = sanadres.value;
                 res.value = sanad;
-                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.SabtAstPardakhtShode, token: token, tranName: tranName));
+                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.Pardakht_Shode, token: token, tranName: tranName));
 
                 if (res.HasError)
                     return res;
@@ -276,7 +276,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // cancelling posts a voucher or undoes the original records.
                 var source = ClsCache.GetCache(contextGuid).Source;
                 int ordinal = 1;
-                ENCheckSHStatus oldState = ENCheckSHStatus.SabtShode;
+                ENCheckSHStatus oldState = ENCheckSHStatus.Skip;
                 if (autoTran)
                 {
                     res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
@@ -313,7 +313,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     NewState = ENCheckSHStatus.Ebtal,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
-                    SanadSt = SanadSt.Approved,
+                    SanadSt = SanadSt.Confirmed,
                     Status = true,
                     SanadDescription = config.SanadDesc,
                     StatusId = config.SanadStatusId,

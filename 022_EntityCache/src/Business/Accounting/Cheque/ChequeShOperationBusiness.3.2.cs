@@ -32,7 +32,7 @@ namespace EntityCache.Business.Accounting.Cheque
             try
             {
                 var ordinal = 1;
-                var oldState = ENCheckSHStatus.pardakhti;
+                var oldState = ENCheckSHStatus.Pardakht_Shode;
                 if (autoTran)
                     res.AddReturnedValue(await ClsCache.GetCache(contextGuid)
                         .AccDatabaseManager.BeginTransactionAsync(tranName));
@@ -73,7 +73,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     ContextGuid = contextGuid,
                     DateM = config.DateM,
                     Modified = DateTime.Now,
-                    NewState = ENCheckSHStatus.pardakhtani,
+                    NewState = ENCheckSHStatus.Skip,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
                     SanadSt = SanadSt.Daemi,
@@ -106,7 +106,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // leaves the cheque marked payable.
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository
                     .IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid,
-                        ENCheckSHStatus.pardakhtani, token: token, tranName: tranName));
+                        ENCheckSHStatus.Skip, token: token, tranName: tranName));
                 if (res.HasError) return res;
 
                 /* Set Number For Sanad Operation*/
@@ -145,7 +145,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 var ordinal = 1;
                 // With no prior operation the cheque is assumed to have been in the bargashti
                 // state.
-                var oldState = ENCheckSHStatus.bargashti;
+                var oldState = ENCheckSHStatus.Bargasht_Zadan;
                 if (autoTran)
                     res.AddReturnedValue(await ClsCache.GetCache(contextGuid)
                         .AccDatabaseManager.BeginTransactionAsync(tranName));
@@ -177,7 +177,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     ContextGuid = contextGuid,
                     DateM = config.DateM,
                     Modified = DateTime.Now,
-                    NewState = ENCheckSHStatus.pardakhtani,
+                    NewState = ENCheckSHStatus.Skip,
                     OldState = oldState,
                     Ordinal = (short)ordinal,
                     SanadSt = SanadSt.Daemi,
@@ -235,7 +235,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository
                     .IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid,
-                        ENCheckSHStatus.pardakhtani, token: token, tranName: tranName));
+                        ENCheckSHStatus.Skip, token: token, tranName: tranName));
                 if (res.HasError) return res;
 
                 /* Set Number For Sanad Operation*/
@@ -305,7 +305,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     ContextGuid = contextGuid,
                     DateM = config.DateM,
                     Modified = DateTime.Now,
-                    NewState = ENCheckSHStatus.odatAzHesabeEntezami,
+                    NewState = ENCheckSHStatus.OdatEntezami,
                     OldState = ENCheckSHStatus.eghdameAzHesabeEntezami,
                     Ordinal = (short)ordinal,
                     SanadSt = SanadSt.Daemi,
@@ -330,7 +330,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository
                         .IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid,
-                            ENCheckSHStatus.odatAzHesabeEntezami, token: token, tranName: tranName));
+                            ENCheckSHStatus.OdatEntezami, token: token, tranName: tranName));
                 if (res.HasError) return res;
 
                 /* Set Number For Sanad Operation*/

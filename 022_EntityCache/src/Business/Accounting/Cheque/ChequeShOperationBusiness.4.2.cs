@@ -96,7 +96,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     Modified = DateTime.Now,
 
                     OldState = ENCheckSHStatus.ApprovedEntezami,
-                    NewState = ENCheckSHStatus.BackFromEntezami,
+                    NewState = ENCheckSHStatus.OdatEntezami,
 
                     Ordinal = (short)ordinal,
                     SanadSt = SanadSt.Done,
@@ -131,7 +131,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // The order is save voucher, force the cheque status to BackFromEntezami, then
                 // copy the voucher number onto the operation. Each step stops on the first error
                 // so the transaction rolls back.
-                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.BackFromEntezami, token, tranName));
+                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.ForceUpdateChecqueStatusAsync(config.ChequeGuid, ENCheckSHStatus.OdatEntezami, token, tranName));
                 if (res.HasError)
                 {
                     return res;

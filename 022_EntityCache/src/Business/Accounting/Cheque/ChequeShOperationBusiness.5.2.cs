@@ -185,7 +185,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 switch (NewState)
                 {
                     // الم پرداخت
-                    case ENCheckSHStatus.ElamPardakht:
+                    case ENCheckSHStatus.Elam_Vosol:
                         if (OldState == ENCheckSHStatus.PardakhtShode) // 102
                             res.AddReturnedValue(await PardakhtShodeToPardakhtaniAsync(ContextGuid, config, token));
                         else if (OldState == ENCheckSHStatus.Bargashti) // 103

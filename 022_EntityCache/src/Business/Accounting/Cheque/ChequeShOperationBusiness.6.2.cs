@@ -92,7 +92,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         NewState = ENCheckSHStatus.PardakhtShode, 
                         OldState = oldState,
                         Ordinal = ordinal,
-                        SanadSt = SanadSt.Sabt,
+                        SanadSt = SanadSt.Registered,
                         Status = true,
                         CreditMoeinGuid = pardakhtCheque.CreditMoeinGuid,
                         CreditTafsilGuid = pardakhtCheque.CreditTafsilGuid,

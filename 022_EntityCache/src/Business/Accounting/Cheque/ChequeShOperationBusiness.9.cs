@@ -259,13 +259,13 @@ namespace EntityCache.Business.Accounting.Cheque
                 // transaction is still ended with success.
                 switch (operation.NewState)
                 {
-                    case ENCheckSHStatus.Return:
+                    case ENCheckSHStatus.Bargasht_Zadan:
                         res.AddReturnedValue(await BargashtZadanAsync(
                             contextGuid,
                             config,
                             token, tranName));
                         break;
-                    case ENCheckSHStatus.Paied:
+                    case ENCheckSHStatus.Pardakht_Shode:
                         res.AddReturnedValue(await ElamPardakhtAsync(
                                 contextGuid,
                                 config,
@@ -307,8 +307,8 @@ namespace EntityCache.Business.Accounting.Cheque
                 // Any state outside the three handled ones leaves the description prefix empty.
                 var state = NewState switch
                 {
-                    ENCheckSHStatus.Return => "اعلام برگشت چک شخصی",
-                    ENCheckSHStatus.Paied => "اعلام پرداخت چک شخصی",
+                    ENCheckSHStatus.Bargasht_Zadan => "اعلام برگشت چک شخصی",
+                    ENCheckSHStatus.Pardakht_Shode => "اعلام پرداخت چک شخصی",
                     ENCheckSHStatus.Ebtal => "ابطال چک شخصی",
                     _ => ""
                 };

@@ -132,7 +132,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         CashierGuid,
                         Document.CHECK_SH,
                         StatusId,
-                        EntityChangeSt.Add,
+                        EntityChangeSt.New,
                         system,
                         token,
                         tranName);
@@ -332,7 +332,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // Id is 0 and ChangeStatus is Add even when an existing voucher's Guid is reused.
                 sanad = new SanadBusiness(ContextGuid,sanad?.SanadNo??0)
                 {
-                    ChangeStatus = EntityChangeSt.Add,
+                    ChangeStatus = EntityChangeSt.New,
                     ContextGuid = ContextGuid,
                     DateM = DateM,
                     Guid = oldGuid,

@@ -193,7 +193,7 @@ namespace EntityCache.Business.Accounting.Coding
 
         public Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName = "", short maxparalelTask = 20)
         {
-            return ResendNotSentsAsync(contextGuid, EnSystem.ACC, token, tranName, maxparalelTask);
+            return ResendNotSentsAsync(contextGuid, EnSystem.Acc, token, tranName, maxparalelTask);
         }
 
         public static async Task<ReturnedSaveFuncInfo> ResendNotSentsAsync(string contextGuid, EnSystem system, CancellationToken token = default, string tranName = "", short maxParalelTask = 10)
@@ -224,7 +224,7 @@ namespace EntityCache.Business.Accounting.Coding
                 // A cache without a buffer token is treated as offline, and nothing is sent.
                 if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken == null)
                 {
-                    return returned.AddError(EnSystem.ACC, "کش آنلاین نیست!!");
+                    return returned.AddError(EnSystem.Acc, "کش آنلاین نیست!!");
                 }
 
                 __line__ = 5;
@@ -258,7 +258,7 @@ namespace EntityCache.Business.Accounting.Coding
                                 $"EntityGuid:{obj?.Guid}");
                             continue;
                         }
-                        var tafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.ACC, obj.TafsilGuid, tranName, token);
+                        var tafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.Acc, obj.TafsilGuid, tranName, token);
                         if (tafsil != null)
                         {
                             // The tafsil balance is taken from its default moein: CLSMoein7 for a
@@ -322,7 +322,7 @@ namespace EntityCache.Business.Accounting.Coding
                     if (returned.HasError)
                     { vm.ShortMessage = "با شکست مواجه شد"; vm.Status = SyncStatus.Failed; }
                     else
-                    { vm.ShortMessage = "با موفقیت انجام شد."; vm.Status = SyncStatus.Finished; }
+                    { vm.ShortMessage = "با موفقیت انجام شد."; vm.Status = SyncStatus.Success; }
                 }
             }
             return returned;
@@ -433,7 +433,7 @@ namespace EntityCache.Business.Accounting.Coding
                     Log.Error("یک اکانت آمده که دسترسی به معین اش احتمالا وجود مداره!");
                     return ret;
                 }
-                if (await TafsilBusiness.GetAsync(ContextGuid, EnSystem.ACC, TafsilGuid) == null)
+                if (await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Acc, TafsilGuid) == null)
                 {
                     Log.Error("یک اکانت آمده که دسترسی به تفصیل اش احتمالا وجود نداره!");
                     return ret;

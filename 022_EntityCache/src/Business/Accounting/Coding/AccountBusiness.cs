@@ -234,7 +234,7 @@ namespace EntityCache.Business.Accounting.Coding
                     if (sender != null)
                     {
                         sender.ShortMessage = "در حال ارسال مانده حساب ها";
-                        sender.Status = SyncStatus.Runing;
+                        sender.Status = SyncStatus.Syncing;
                         sender.FinalStatus = ret2;
                         sender.Group = SyncPart.NahaiAccountAndTafsil;
                     }
@@ -436,7 +436,7 @@ namespace EntityCache.Business.Accounting.Coding
                     {
 
                         sender.ShortMessage = "با موفقیت انجام شد.";
-                        sender.Status = SyncStatus.Completed;
+                        sender.Status = SyncStatus.Success;
                     }
                 }
 

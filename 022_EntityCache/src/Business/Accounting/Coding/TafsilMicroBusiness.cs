@@ -151,12 +151,12 @@ namespace EntityCache.Business.Accounting.Coding
                     {
                         // No matching customers leaves no customer accounts at all; other account
                         // types pass through.
-                        items = items?.Where(p => p != null && p.HType != PacketParser.Entities.HesabType.Customer_Coding);
+                        items = items?.Where(p => p != null && p.HType != PacketParser.Entities.HesabType.Customers);
                         sb.AppendLine(string.Format("after cod1 apply access=> Items Count:{0}", items?.Count() ?? 0));
                     }
                     else
                     {
-                        items = items?.Where(p => p != null && (p.HType != PacketParser.Entities.HesabType.Customer_Coding || accessedCus.Contains(p.Guid)));
+                        items = items?.Where(p => p != null && (p.HType != PacketParser.Entities.HesabType.Customers || accessedCus.Contains(p.Guid)));
                         sb.AppendLine(string.Format("after cod2 apply access=> Items Count:{0}", items?.Count() ?? 0));
                     }
                     line = 8;
@@ -173,7 +173,7 @@ namespace EntityCache.Business.Accounting.Coding
                     {
                         if (p != null)
                         {
-                            if (p.HType == PacketParser.Entities.HesabType.Sandogh_Coding)
+                            if (p.HType == PacketParser.Entities.HesabType.Sandogh)
                                 return p.Guid == (currentCashier.SandoghGuid ?? Guid.Empty);
                             return true;
                         }
@@ -192,7 +192,7 @@ namespace EntityCache.Business.Accounting.Coding
                     {
                         if (p != null)
                         {
-                            if (p.HType == PacketParser.Entities.HesabType.Bank_Coding)
+                            if (p.HType == PacketParser.Entities.HesabType.Bank)
                                 return p.Guid == (currentCashier.BankGuid1 ?? Guid.Empty)
                                 || p.Guid == (currentCashier.BankGuid2 ?? Guid.Empty)
                                 || p.Guid == (currentCashier.BankGuid3 ?? Guid.Empty)
@@ -210,7 +210,7 @@ namespace EntityCache.Business.Accounting.Coding
                 // non-customer types are unaffected.
                 if (user.UserAccess.Customers.Customer_DastrasiBeAshkhaseKhas == false)
                 {
-                    items = items?.Where(p => p != null && (p.HType != PacketParser.Entities.HesabType.Customer_Coding || p.IsSpecial == false));
+                    items = items?.Where(p => p != null && (p.HType != PacketParser.Entities.HesabType.Customers || p.IsSpecial == false));
                     sb.AppendLine(string.Format("after cod4 apply access=> Items Count:{0}", items?.Count() ?? 0));
                 }
                 #endregion

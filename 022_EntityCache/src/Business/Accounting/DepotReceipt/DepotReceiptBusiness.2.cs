@@ -75,9 +75,9 @@ namespace EntityCache.Business.Accounting.DepotReceipt
         public string BarnameNo { get; set; }
         public string RefrencedNumber { get; set; }
 
-        public Document Document => Type == EnDepotReceiptType.Receitp
-            ? Document.Depot_Receipt
-            : Document.DepotHavale_Receipt;
+        public Document Document => Type == EnDepotReceiptType.Receipt
+            ? Document.DepotReceipt
+            : Document.DepotHavale;
 
         public override string ContextGuid { get; set; }
         public bool IsDisposed => (_isDisposed || base.IsDisposed);
@@ -418,8 +418,8 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                     res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid: ContextGuid,
                         tranName: tranName,
                         isRollBack: res.HasError,
-                        saveChanges: true));
-                if (!res.HasError) ChangeStatus = EntityChangeSt.Update;
+                        disposeContext: true));
+                if (!res.HasError) ChangeStatus = EntityChangeSt.Edited;
             }
 
             return res;
@@ -466,7 +466,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                     res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid: ContextGuid,
                         tranName: tranName,
                         isRollBack: res.HasError,
-                        saveChanges: true));
+                        disposeContext: true));
             }
 
             return res;
@@ -556,7 +556,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 AccessLevel access = await cashier.GetUserAccessAsync(token);
                 switch (Type)
                 {
-                    case EnDepotReceiptType.Receitp:
+                    case EnDepotReceiptType.Receipt:
                         return access.DepotReceipt.Report
                             || (access.DepotReceipt.ReportSelf && CashierGuid == cashier.Guid);
 
@@ -584,7 +584,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 AccessLevel access = await cashier.GetUserAccessAsync(token);
                 switch (Type)
                 {
-                    case EnDepotReceiptType.Receitp:
+                    case EnDepotReceiptType.Receipt:
                         return access.DepotReceipt.Insert;
 
                     case EnDepotReceiptType.Havale:
@@ -610,7 +610,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 AccessLevel access = await cashier.GetUserAccessAsync(token);
                 switch (Type)
                 {
-                    case EnDepotReceiptType.Receitp:
+                    case EnDepotReceiptType.Receipt:
                         return access.DepotReceipt.Update
                             || (access.DepotReceipt.Update_Self && CashierGuid == cashier.Guid);
 
@@ -638,7 +638,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 AccessLevel access = await cashier.GetUserAccessAsync(token);
                 switch (Type)
                 {
-                    case EnDepotReceiptType.Receitp:
+                    case EnDepotReceiptType.Receipt:
                         return access.DepotReceipt.Delete
                             || (access.DepotReceipt.Delete_Self && CashierGuid == cashier.Guid);
 
@@ -666,7 +666,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 AccessLevel access = await cashier.GetUserAccessAsync(token);
                 switch (Type)
                 {
-                    case EnDepotReceiptType.Receitp:
+                    case EnDepotReceiptType.Receipt:
                         return access.DepotReceipt.Print;
 
                     case EnDepotReceiptType.Havale:
@@ -692,7 +692,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 AccessLevel access = await cashier.GetUserAccessAsync(token);
                 switch (Type)
                 {
-                    case EnDepotReceiptType.Receitp:
+                    case EnDepotReceiptType.Receipt:
                         return access.DepotReceipt.ChangeToOrder;
 
                     case EnDepotReceiptType.Havale:
@@ -751,7 +751,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                     res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid: contextGuid,
                         tranName: tranName,
                         isRollBack: res.HasError,
-                        saveChanges: true));
+                        disposeContext: true));
             }
 
             return res;

@@ -47,13 +47,13 @@ namespace EntityCache.Business.Accounting.Gift
                 {
                     switch (Type)
                     {
-                        case EnTypeChose.A:
+                        case EnTypeChose.GiftPackageForProduct:
                             _typeClasses = new GiftPackageForProduct()
                             {
                                 ListGift = new List<GiftForProduct>()
                             };
                             break;
-                        case EnTypeChose.C:
+                        case EnTypeChose.SelectGiftByCustomer:
                             _typeClasses = new SelectGiftByCustomer()
                             {
                                 ListGift = new List<GiftForProduct>()
@@ -169,13 +169,13 @@ namespace EntityCache.Business.Accounting.Gift
                 }
                 // The cast throws if TypeClass holds another type. The catch turns that into an
                 // error.
-                if (Type == EnTypeChose.C && ((SelectGiftByCustomer)TypeClass).ListGift.Count() < 1)
+                if (Type == EnTypeChose.SelectGiftByCustomer && ((SelectGiftByCustomer)TypeClass).ListGift.Count() < 1)
                 {
                     returnInfo.AddError("حداقل یک کالا را به عنوان هدیه انتخاب کنید.");
 
                 }
 
-                if (Type == EnTypeChose.A && ((GiftPackageForProduct)TypeClass).ListGift.Count() < 1)
+                if (Type == EnTypeChose.GiftPackageForProduct && ((GiftPackageForProduct)TypeClass).ListGift.Count() < 1)
                 {
                     returnInfo.AddError("حداقل یک کالا را به عنوان هدیه انتخاب کنید.");
 

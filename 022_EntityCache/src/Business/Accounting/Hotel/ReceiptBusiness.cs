@@ -159,7 +159,7 @@ namespace EntityCache.Business.Accounting.Hotel
         {
             ContextGuid = contextGuid;
             Guid = Guid.NewGuid();
-            ChangeStatus = EntityChangeSt.Add;
+            ChangeStatus = EntityChangeSt.New;
         }
 
 

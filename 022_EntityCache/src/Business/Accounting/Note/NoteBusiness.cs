@@ -36,7 +36,7 @@ namespace EntityCache.Business.Accounting.Note
         /// <summary>
         /// Through IHasStatus, a note reports true only when it is cancelled.
         /// </summary>
-        bool PacketParser.Entities.Interfaces.IHasStatus.Status => Status == NoteStatus.Cancel;
+        bool PacketParser.Entities.Interfaces.IHasStatus.Status => Status == NoteStatus.Closed;
 
         public string Title { get; set; }
         public string Text { get; set; }
@@ -204,7 +204,7 @@ namespace EntityCache.Business.Accounting.Note
             }
         }
 
-        public static async Task<IEnumerable<NoteBusiness>> GetAllAsync(string contextGuid, EnSystem system, Guid groupGuid, NoteStatus? status = NoteStatus.New, CancellationToken token = default, string tranName = "")
+        public static async Task<IEnumerable<NoteBusiness>> GetAllAsync(string contextGuid, EnSystem system, Guid groupGuid, NoteStatus? status = NoteStatus.UnRead, CancellationToken token = default, string tranName = "")
         {
             try
             {
@@ -804,7 +804,7 @@ namespace EntityCache.Business.Accounting.Note
                     Modified = DateTime.Now,
                     CashierGuid = CashierBusiness.GetCurrentCashierGuid(contextGuid),
                     ChangeStatus = PacketParser.Entities.EntityChangeSt.New,
-                    Pirority = NotePirority.Normal,
+                    Pirority = NotePirority.Mamoli,
                     DisplayState = NoteDisplayState.ShowForAll | NoteDisplayState.ShowForCashier,
                 };
                 // Empty Guids and Document.NotSet are treated like null, leaving the property

@@ -101,7 +101,7 @@ namespace EntityCache.Business.Accounting.Reservation
         public ReservationBusiness(string contextGuid) : base()
         {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Add;
+            ChangeStatus = EntityChangeSt.New;
         }
         #endregion
        

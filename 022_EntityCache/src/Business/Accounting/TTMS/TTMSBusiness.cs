@@ -34,12 +34,12 @@ namespace EntityCache.Business.Accounting.TTMS
     public IReadOnlyList<TTMSDetBusiness> DetailList => _detList; 
     
     /// <summary>
-    /// A new batch starts as EntityChangeSt.Add; the list stays null until the first add or clear.
+    /// A new batch starts as EntityChangeSt.New; the list stays null until the first add or clear.
     /// </summary>
     public TTMSBusiness(string contextGuid )
     {
       ContextGuid = contextGuid;
-      ChangeStatus=EntityChangeSt.Add;
+      ChangeStatus=EntityChangeSt.New;
     }
     
     /// <summary>

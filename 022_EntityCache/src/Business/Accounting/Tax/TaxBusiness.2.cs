@@ -36,7 +36,7 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
     {
         ContextGuid = contextGuid;
         Guid = System.Guid.NewGuid();
-        ChangeStatus = EntityChangeSt.Added;
+        ChangeStatus = EntityChangeSt.New;
         Modified = DateTime.Now;
         Status = true;
     }

@@ -71,7 +71,7 @@ namespace EntityCache.Business.Accounting.Tax
                 ContextGuid = contextGuid;
                 // A new row starts out flagged as modified, so it is picked up as a change even
                 // before any field is set.
-                ChangeStatus = EntityChangeSt.ItemIsModified;
+                ChangeStatus = EntityChangeSt.Edited;
                 DigitForRound = ClsCache.GetCache(ContextGuid)?.MultiLanguageConfig?.DigitForRound ?? 3;
             }
             catch (Exception exception)

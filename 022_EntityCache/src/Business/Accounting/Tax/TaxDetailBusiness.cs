@@ -78,7 +78,7 @@ namespace EntityCache.Business.Accounting.Tax
 
         internal TaxDetailBusiness() : base()
         {
-            ChangeStatus = EntityChangeSt.Add;
+            ChangeStatus = EntityChangeSt.New;
         }
 
         #endregion

@@ -28,7 +28,7 @@ namespace EntityCache.Business.Accounting.Tolid
         private int _id2;
         private readonly SemaphoreSlim _databaseSemaphore = new(1, 1);
 
-        public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.Add;
+        public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.New;
         public int SanadNo { get; set; }
         public SanadSt SanadSt { get; set; }
         public Guid CashierGuid { get; set; }

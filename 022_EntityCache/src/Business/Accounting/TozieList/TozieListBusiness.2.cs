@@ -76,7 +76,7 @@ namespace EntityCache.Business.Accounting.TozieList
 
 		public DateTime Modified { get; set; } = DateTime.Now;
 		public bool Status { get; set; } = true;
-		public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.Modified;
+		public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.Edited;
 
 		public string ContextGuid { get; set; }
 

@@ -72,7 +72,7 @@ namespace EntityCache.Business.Accounting.TozieList
         /// حذف شده با خیر
         /// </summary>
         public bool Status { get; set; } = true;
-        public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.ChangeRequested;
+        public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.Edited;
         public string ContextGuid { get; set; }
 
         /// <summary>

@@ -57,13 +57,13 @@ namespace EntityCache.Business.Crm.Report
                 {
                     // Ringing maps to Answered and Trying maps to Completed; the image below
                     // follows this mapping.
-                    if (IsIncoming && !IsCompleteCall && Status == EnumNotification.Ringing)
+                    if (IsIncoming && !IsCompleteCall && Status == EnumNotification.IncommingCall)
                         return EnConversation.IncomingCallAnswered;   //'تماس ورودی با پاسخ
 
                     if (IsIncoming && !IsCompleteCall && Status == EnumNotification.Trying)
                         return EnConversation.IncomingCallCompleted;  //'تماس ورودی با پایان
 
-                    if (!IsIncoming && !IsCompleteCall && Status == EnumNotification.Ringing)
+                    if (!IsIncoming && !IsCompleteCall && Status == EnumNotification.IncommingCall)
                         return EnConversation.OutCominigCallAnswered;
 
                     if (!IsIncoming && !IsCompleteCall && Status == EnumNotification.Trying)

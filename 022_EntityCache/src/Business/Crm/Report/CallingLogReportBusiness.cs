@@ -83,30 +83,30 @@ namespace EntityCache.Business.Crm.Report
             {
                 try
                 {
-                    if (IsIncoming && !IsCompleteCall && Status == EnumNotification.BridgeExec)
+                    if (IsIncoming && !IsCompleteCall && Status == EnumNotification.ConversationStarted)
                     {
-                        return EnConversation.IncomingAnswered;
+                        return EnConversation.IncomingCallAnswered;
                     }
                     if (IsIncoming && !IsCompleteCall && Status == EnumNotification.CdrRxStart)
                     {
-                        return EnConversation.Incoming;
+                        return EnConversation.IncomingCallCompleted;
                     }
-                    if (!IsIncoming && !IsCompleteCall && Status == EnumNotification.BridgeExec)
+                    if (!IsIncoming && !IsCompleteCall && Status == EnumNotification.ConversationStarted)
                     {
-                        return EnConversation.OutcomingAnswered;
+                        return EnConversation.OutCominigCallAnswered;
                     }
                     if (!IsIncoming && !IsCompleteCall && Status == EnumNotification.CdrRxStart)
                     {
-                        return EnConversation.Outcoming;
+                        return EnConversation.OutCominigCallCompleted;
                     }
                     if (!IsIncoming && !IsCompleteCall && Status == EnumNotification.CallCreate)
                     {
                         return EnConversation.OutcomingCalling;
                     }
                     // Missing applies to both incoming and outgoing calls.
-                    if (!IsCompleteCall && Status == EnumNotification.Missing)
+                    if (!IsCompleteCall && Status == EnumNotification.MissedCall)
                     {
-                        return EnConversation.Missing;
+                        return EnConversation.MissedCall;
                     }
                 }
                 catch (Exception ex)
@@ -130,15 +130,15 @@ namespace EntityCache.Business.Crm.Report
                 {
                     switch (StatusConversation)
                     {
-                        case EnConversation.Missing:
+                        case EnConversation.MissedCall:
                             return ImageResourceManager.MissedCall;
-                        case EnConversation.IncomingAnswered:
+                        case EnConversation.IncomingCallAnswered:
                             return ImageResourceManager.IncomingCallAnswered;
-                        case EnConversation.Incoming:
+                        case EnConversation.IncomingCallCompleted:
                             return ImageResourceManager.IncomingCallCompleted;
-                        case EnConversation.OutcomingAnswered:
+                        case EnConversation.OutCominigCallAnswered:
                             return ImageResourceManager.OutCominigCallAnswered;
-                        case EnConversation.Outcoming:
+                        case EnConversation.OutCominigCallCompleted:
                             return ImageResourceManager.OutCominigCallCompleted;
                         case EnConversation.OutcomingCalling:
                             return ImageResourceManager.Ringing;

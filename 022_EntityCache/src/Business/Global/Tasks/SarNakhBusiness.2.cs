@@ -87,7 +87,7 @@ namespace EntityCache.Business.Global.Tasks
                     Status = true,
                     Modified = DateTime.Now,
                     CreationDate = DateTime.Now,
-                    ChangeStatus = EntityChangeSt.Add,
+                    ChangeStatus = EntityChangeSt.New,
                     CashierGuid = CashierBusiness.GetCurrentCashierGuid(contextGuid)
                     
                 };

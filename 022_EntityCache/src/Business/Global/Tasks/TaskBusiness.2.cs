@@ -144,7 +144,7 @@ namespace EntityCache.Business.Global.Tasks
 			// changed.
 			Guid = Guid.NewGuid();
 			//---
-			ChangeStatus = EntityChangeSt.Add;
+			ChangeStatus = EntityChangeSt.New;
 		}
 
 

@@ -792,7 +792,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                         UserGuid = CashierGuid,
                         Date = DateM.AddSeconds(1),
                         Status = Status,
-                        ChangeStatus = EntityChangeSt.Add,
+                        ChangeStatus = EntityChangeSt.New,
                         Description = PacketParser.Utilities.GetTranslate("بابت تسویه صورتحساب شماره") + $" {Number}",
                     };
                     await _reception.SetTafsilGuidAsync(TafsilGuid, system, token, tranName).ConfigureAwait(false);

@@ -27,7 +27,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
             {
                 // The voucher is marked confirmed before any row is built, so a failure part way
                 // still leaves it in the confirmed state.
-                sanad.SanadSt = SanadSt.Confirm;
+                sanad.SanadSt = SanadSt.Confirmed;
 
                 // A zero total adds no customer row. A negative total is still posted, as a debit
                 // below zero.

@@ -36,7 +36,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
 
 				SanadBusiness s = await SanadBusiness.GetAsync(order.ContextGuid, order.SanadNo, token, tranName).ConfigureAwait(false);
 				sanad = s;
-				if (order.ChangeStatus == EntityChangeSt.Add)
+				if (order.ChangeStatus == EntityChangeSt.New)
 				{
 					SanadBusiness ss = new SanadBusiness(order.ContextGuid, order.SanadNo);
 					ss.Description = await OrderDescParser.GetOrderDescAsync(order, accSetting, system, order.ContextGuid, tranName, token).ConfigureAwait(false);
@@ -50,7 +50,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
 					// duplicated.
 					ss.Guid = sanad?.Guid ?? Guid.NewGuid();
 					ss.SanadNo = order.SanadNo;
-					ss.SanadType = SanadType.Auto;
+					ss.SanadType = SanadType.Automatic;
 					sanad = ss;
 				}
 				else
@@ -68,7 +68,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
 					ss.Guid = sanad?.Guid ?? Guid.NewGuid();
 					// The number is overwritten with the current order's number either way.
 					ss.SanadNo = order.SanadNo;
-					ss.SanadType = SanadType.Auto;
+					ss.SanadType = SanadType.Automatic;
 					sanad = ss;
 				}
 

@@ -35,7 +35,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
 
                 // A delete builds from the order's own voucher number and never loads the old
                 // order.
-                if (order.ChangeStatus == EntityChangeSt.Delete)
+                if (order.ChangeStatus == EntityChangeSt.Deleted)
                 {
                     sanad = new SanadBusiness(order.ContextGuid, order.SanadNo)
                     {

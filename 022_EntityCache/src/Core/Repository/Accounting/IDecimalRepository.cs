@@ -10,5 +10,6 @@ namespace EntityCache.Core.Repository.Accounting
     public interface IDecimalRepository : IRepository<DecimalBusiness>
     {
         Task<DecimalBusiness> GetAsync(string name, string country, CancellationToken token, string tranName = "");
+        Task<DecimalBusiness> GetAsync(string slug, CancellationToken token, string tranName = "");
     }
 }

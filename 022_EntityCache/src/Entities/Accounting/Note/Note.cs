@@ -34,7 +34,7 @@ namespace EntityCache.Entities.Accounting.Note
         /// SQLite does not store it.
         /// </summary>
         [Ignore]
-        bool IHasStatus.Status => Status == NoteStatus.انجام_شده;
+        bool IHasStatus.Status => Status == NoteStatus.Closed;
         public NoteDisplayState DisplayState { get; set; }
     }
 }

@@ -160,7 +160,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 // The product is set through an async setter that takes the shop system, the token
                 // and the transaction name. Passing tranName lets that setter run inside the
                 // caller's open transaction, and the token can cancel it.
-                await destination.SetProductGuidAsync(source.GetProductGuid(), PacketParser.Entities.EnSystem.shop, token, tranName);
+                await destination.SetProductGuidAsync(source.GetProductGuid(), PacketParser.Entities.EnSystem.Shop, token, tranName);
                 destination.DepotGuid = source.DepotGuid;
                 destination.DateM = source.DateM;
                 destination.Discount = source.Discount;
@@ -249,7 +249,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.ContextGuid = contextGuid;
                 // The web ProductGuid is resolved through the async setter in the shop system,
                 // under the caller's transaction.
-                await destination.SetProductGuidAsync(source.ProductGuid, PacketParser.Entities.EnSystem.shop, token, tranName);
+                await destination.SetProductGuidAsync(source.ProductGuid, PacketParser.Entities.EnSystem.Shop, token, tranName);
                 destination.DepotGuid = source.DepotGuid;
                 destination.DateM = source.DateM;
                 destination.Discount = source.Discount;

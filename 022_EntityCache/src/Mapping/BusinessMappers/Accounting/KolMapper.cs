@@ -131,7 +131,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.Name = source.Name;
                 // The group goes through a setter tied to the shop system, so the same GroupGuid
                 // may be stored differently than a plain copy would store it.
-                destination.SetGroupGuid(PacketParser.Entities.EnSystem.shop, source.GroupGuid);
+                destination.SetGroupGuid(PacketParser.Entities.EnSystem.Shop, source.GroupGuid);
                 destination.Code = source.Code;
                 destination.Status = source.Status;
                 destination.Description = source.Description;
@@ -198,7 +198,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.Name = source.Name;
                 // The web GroupGuid is passed through the same shop-system setter as in the
                 // business-to-business copy.
-                destination.SetGroupGuid(PacketParser.Entities.EnSystem.shop, source.GroupGuid);
+                destination.SetGroupGuid(PacketParser.Entities.EnSystem.Shop, source.GroupGuid);
                 destination.Code = source.Code;
                 destination.Status = source.Status;
                 destination.Description = source.Description;

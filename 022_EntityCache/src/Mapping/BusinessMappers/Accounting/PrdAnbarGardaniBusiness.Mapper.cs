@@ -52,8 +52,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
 				// The department reference travels with each line, so a count done for another
 				// department is charged there.
 				destination.DptGuid = source.DptGuid;//گردانی که انجام میشود اگر مربوط به مرکز دیگری باشد کسر و اضافه به مرکز دیگری می رود با دبرو گردانی هذا
-				destination.QtKasr = source.QtKasr;
-				destination.QtEzafe = source.QtEzafe;
+				destination.QtKasr = (double)source.QtKasr;
+				destination.QtEzafe = (double)source.QtEzafe;
 				destination.UnitPrice = source.UnitPrice;
 				destination.PrdGuid = source.PrdGuid;
 				destination.Status = source.Status;
@@ -138,8 +138,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
 
 				destination.MasterGuid = source.MasterGuid;
 				destination.DptGuid = source.DptGuid;//گردانی که انجام میشود اگر مربوط به مرکز دیگری باشد کسر و اضافه به مرکز دیگری می رود با دبرو گردانی هذا
-				destination.QtKasrForDisplay = source.QtKasr;
-				destination.QtEzafeForDisplay = source.QtEzafe;
+				destination.QtKasrForDisplay = (decimal)source.QtKasr;
+				destination.QtEzafeForDisplay = (decimal)source.QtEzafe;
 				destination.UnitPrice = source.UnitPrice;
 				destination.PrdGuid = source.PrdGuid;
 				destination.Status = source.Status;

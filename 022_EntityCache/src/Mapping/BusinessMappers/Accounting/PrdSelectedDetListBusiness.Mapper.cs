@@ -48,7 +48,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
 				destination.Modified = source.Modified;
 				// The product reference goes through an awaited setter rather than a plain
 				// assignment, so any work the setter does completes before the entry is returned.
-				await destination.SetPrdGuid(source.GetPrdGuid(), EnSystem.acc);
+				await destination.SetPrdGuid(source.GetPrdGuid(), EnSystem.Acc);
 				destination.MasterGuid = source.MasterGuid;
 				destination.Description = source.Description;
 
@@ -131,7 +131,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
 
 				destination.Guid = source.Guid;
 				destination.Modified = source.Modified;
-				await destination.SetPrdGuid(source.PrdGuid, EnSystem.acc);
+				await destination.SetPrdGuid(source.PrdGuid, EnSystem.Acc);
 				
 				destination.MasterGuid = source.MasterGuid;
 				destination.Description = source.Description;

@@ -76,7 +76,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 // transaction name, not by plain assignment, so this mapping can take real time
                 // and can fail. If it throws, the destination is left partly filled: context, Guid
                 // and Modified set, later fields not yet copied.
-                await destination.SetHGuidAsync(source.HGuid, EnSystem.acc, token, tranName);
+                await destination.SetHGuidAsync(source.HGuid, EnSystem.Acc, token, tranName);
                 destination.HType = source.HType;
                 destination.MasterGuid = source.MasterGuid;
                 destination.Description = source.Description;
@@ -126,7 +126,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.Modified = source.Modified;
                 // Same ordering as the business-to-business copy: context first, then the awaited
                 // HGuid set.
-                await destination.SetHGuidAsync(source.HGuid, EnSystem.acc, token, tranName);
+                await destination.SetHGuidAsync(source.HGuid, EnSystem.Acc, token, tranName);
                 destination.HType = source.HType;
                 destination.MasterGuid = source.MasterGuid;
                 destination.Description = source.Description;

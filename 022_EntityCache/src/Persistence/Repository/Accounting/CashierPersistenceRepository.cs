@@ -372,7 +372,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
                     // An object just loaded from the cache is marked Synced, so it does not count
                     // as a pending change.
-                    destination.ChangeStatus = EntityChangeSt.Synced;
+                    destination.ChangeStatus = EntityChangeSt.None;
 
                 }
                 catch (Exception ex)

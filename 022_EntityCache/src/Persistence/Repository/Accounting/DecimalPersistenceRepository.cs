@@ -219,6 +219,9 @@ namespace EntityCache.Persistence.Repository.Accounting
         // The repository contract takes a CancellationToken; these forms hand each call to the
         // method of the same name that takes only the transaction name.
         public Task<DecimalBusiness> GetAsync(string name, string country, CancellationToken token, string tranName = null) => GetAsync(name, country, tranName);
+        // The local table keeps no Symbol column, so the slug is matched on the mapped rows.
+        public async Task<DecimalBusiness> GetAsync(string slug, CancellationToken token, string tranName = null)
+            => System.Linq.Enumerable.FirstOrDefault(await GetAllAsync(token, tranName) ?? new List<DecimalBusiness>(), q => !string.IsNullOrEmpty(q.Symbol) && q.Symbol == slug);
 
     }
 }

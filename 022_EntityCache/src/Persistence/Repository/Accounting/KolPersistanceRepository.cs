@@ -432,7 +432,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
                     // A freshly read object is marked Original, so it does not count as a pending
                     // change.
-                    destination.ChangeStatus = EntityChangeSt.Original;
+                    destination.ChangeStatus = EntityChangeSt.None;
 
                 
                 }

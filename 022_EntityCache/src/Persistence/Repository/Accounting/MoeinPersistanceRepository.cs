@@ -379,8 +379,8 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.HostRefrenced = source.HostRefrenced;
                     // The turnover data is not copied in this direction, so objects mapped here do
                     // not carry GardeshHesab. GetGardeshHesabAsync reads that data separately.
-                    // Each mapped object is marked with EntityChangeSt.Copy.
-                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Copy;
+                    // Each mapped object is marked with EntityChangeSt.New.
+                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.New;
                 }
                 catch (Exception e)
                 {

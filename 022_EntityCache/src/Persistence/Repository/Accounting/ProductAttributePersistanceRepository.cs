@@ -160,7 +160,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
                     // Marked unchanged last, after all the property assignments, so that the
                     // assignments themselves do not leave it looking modified.
-                    destination.ChangeStatus = EntityChangeSt.NotChange;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (Exception ex)
                 {

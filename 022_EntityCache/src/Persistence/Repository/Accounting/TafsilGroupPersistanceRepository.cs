@@ -296,7 +296,7 @@ namespace EntityCache.Persistence.Repository.Accounting
           destination.HostRefrenced = source.HostRefrenced;
           destination.DeliveryDate = source.DeliveryDate;
           // Marks the object as just read from the cache, so it starts out unchanged.
-          destination.ChangeStatus = EntityChangeSt.Fetched;
+          destination.ChangeStatus = EntityChangeSt.None;
           // Rebuilds the default Bazaryab setting from the JSON text written by the other
           // direction.
           destination.BazaryabDefaultGuid = PacketParser.Json.FromJson<DefualtBazaryabGuidInTafsilGroup>(source.BazaryabDefaultGuidData);

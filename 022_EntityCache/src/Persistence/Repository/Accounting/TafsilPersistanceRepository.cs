@@ -288,7 +288,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     // Sums the Account column of all cash-box accounts in memory; no rows gives 0,
                     // and an error also gives 0, so callers cannot tell failure from an empty
                     // table.
-                    var query = $"{Query} where HType='{HesabType.Sandoogh}'";
+                    var query = $"{Query} where HType='{HesabType.Sandogh}'";
                     var response = await this.AsyncConnection.QueryAsync<TafsilBusinessWithEmptyConstructor>(query);
                     return response?.Sum(q => q.Account) ?? 0;
                     }

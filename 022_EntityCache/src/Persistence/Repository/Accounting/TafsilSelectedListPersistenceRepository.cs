@@ -175,7 +175,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.Description = source.Description;
                     #endregion Map Entity properties
                     // Set last, so loading a row never marks it as changed.
-                    destination.ChangeStatus = EntityChangeSt.Unchanged;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (Exception ex)
                 {

@@ -100,7 +100,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     // packet by its reference id.
                     Cache.SendData(
 PacketParser.Entities.WebDelivery.GenerateReadResponse(responses, e.PacketReferenceId),
-PacketParser.Entities.Priority.NonCritical);
+PacketParser.Entities.Priority.Low);
 
                     // Fire-and-forget: the resend runs after the acknowledgment is queued and is
                     // not awaited, so its errors are not caught here.

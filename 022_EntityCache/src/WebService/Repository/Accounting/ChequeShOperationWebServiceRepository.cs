@@ -93,7 +93,7 @@ namespace EntityCache.WebService.Repository.Accounting
 
                     Cache.SendData(
 PacketParser.Entities.WebDelivery.GenerateReadResponse(responses, e.PacketReferenceId),
-PacketParser.Entities.Priority.NonCritical);
+PacketParser.Entities.Priority.Low);
 
 
                     // Started without awaiting, after the acknowledgment; its failures are not

@@ -49,7 +49,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 list).ConfigureAwait(false);
 
                 var saveStatus = await EntityCache.Business.Accounting.Hotel.HallBusiness.SaveRangeAsync(
-                PacketParser.Entities.EnSystem.account,
+                PacketParser.Entities.EnSystem.Account,
                 isSaveToDatabase,
                 e.Connection.cancellationToken,
                 newList).ConfigureAwait(false);
@@ -95,7 +95,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     list).ConfigureAwait(false);
 
                 await EntityCache.Business.Accounting.Hotel.HallBusiness.SaveRangeAsync(
-                    PacketParser.Entities.EnSystem.account,
+                    PacketParser.Entities.EnSystem.Account,
                     isSaveToDatabase,
                     e.Connection.cancellationToken,
                     newList).ConfigureAwait(false);
@@ -138,7 +138,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         item).ConfigureAwait(false);
 
                     bool isSaveToDatabase = Cache.Source == PacketParser.Entities.ENSource.account;
-                    var status = await mappedHall.SaveAsync(PacketParser.Entities.EnSystem.account, isSaveToDatabase, cancellationToken: e.Connection.cancellationToken).ConfigureAwait(false);
+                    var status = await mappedHall.SaveAsync(PacketParser.Entities.EnSystem.Account, isSaveToDatabase, cancellationToken: e.Connection.cancellationToken).ConfigureAwait(false);
 
                     // Both message fields hold the error text followed by the information text.
                     var delivery = new PacketParser.Entities.WebDelivery()

@@ -97,7 +97,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         }
                         // All the statuses go back in one response, tied to the request's
                         // PacketReferenceId.
-                        Cache.SendData(WebDelivery.GenerateReadResponse(Deliveryลdata, e.PacketReferenceId), PriorityLevel: Priority.HIGHEST);
+                        Cache.SendData(WebDelivery.GenerateReadResponse(Deliveryลdata, e.PacketReferenceId), PriorityLevel: Priority.Urgent);
                     }
 
                 }

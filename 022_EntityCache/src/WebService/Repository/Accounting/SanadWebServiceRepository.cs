@@ -65,7 +65,7 @@ namespace EntityCache.WebService.Repository.Accounting
 
                     // Every incoming voucher is marked Add before mapping, whatever its change
                     // status was.
-                    e.ConnectionData.ForEach(x => { x.ChangeStatus = EntityChangeSt.Add; });
+                    e.ConnectionData.ForEach(x => { x.ChangeStatus = EntityChangeSt.New; });
 
                     // Mapping uses the connection's context Guid, not Cache.ContextGuid, even
                     // though that value is read just above.
@@ -89,7 +89,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         }
                         // One response carries every status and is tied to the request's
                         // PacketReferenceId.
-                        Cache.SendData(WebDelivery.GenerateReadResponse(Deliveryลdata, e.PacketReferenceId), PriorityLevel: Priority.HIGHEST);
+                        Cache.SendData(WebDelivery.GenerateReadResponse(Deliveryลdata, e.PacketReferenceId), PriorityLevel: Priority.Urgent);
                     }
                 }
             }

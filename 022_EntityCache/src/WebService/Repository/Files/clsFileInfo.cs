@@ -63,16 +63,16 @@ namespace EntityCache.WebService.Repository.Files
                             err = 5;
                             err = 6;
                             break;
-                        case FileManagement_Parts.CustomerPic:
+                        case FileManagement_Parts.PicCustomer:
                             err = 24;
                             path = Path.Combine(path, "Pictures\\Persons");
                             err = 7;
                             break;
-                        case FileManagement_Parts.SignPic:
+                        case FileManagement_Parts.PicSign:
                             path = Path.Combine(path, "Pictures\\Signs");
                             err = 8;
                             break;
-                        case FileManagement_Parts.PrdGroupPic:
+                        case FileManagement_Parts.PicPrdGroup:
                             err = 25;
                             path = Path.Combine(path, "Pictures\\PRDGroup");
                             err = 9;
@@ -105,15 +105,15 @@ namespace EntityCache.WebService.Repository.Files
                             path = Path.Combine(path, "PicPrd");
                             err = 13;
                             break;
-                        case FileManagement_Parts.CustomerPic:
+                        case FileManagement_Parts.PicCustomer:
                             path = Path.Combine(path, "PicCustomer");
                             err = 14;
                             break;
-                        case FileManagement_Parts.SignPic:
+                        case FileManagement_Parts.PicSign:
                             path = Path.Combine(path, "PicSign");
                             err = 15;
                             break;
-                        case FileManagement_Parts.PrdGroupPic:
+                        case FileManagement_Parts.PicPrdGroup:
                             path = Path.Combine(path, "PicPrdGroup");
                             err = 16;
                             break;

@@ -365,7 +365,7 @@ namespace JallaLio.Persistence.Repositories
 
                     // Freshly loaded items are marked Unchanged so they are not treated as pending
                     // edits until the caller modifies them.
-                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Unchanged;
+                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.None;
                 }
                 catch (Exception ex)
                 {

@@ -344,7 +344,7 @@ namespace JallaLio.Persistence.Repositories
                     // Every order loaded through this mapper is flagged Modified. Code that relies
                     // on ChangeStatus to tell new orders from loaded ones sees loaded rows as
                     // modified.
-                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Modified;
+                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Edited;
                     destination.ProductMoeinGuid = source.ProductMoeinGuid  ;
                     destination.ProductTafsilGuid = source.ProductTafsilGuid  ;
                     destination.DiscountTafsilGuid = source.DiscountTafsilGuid  ;

@@ -245,7 +245,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.SetOrdinal(EnSystem.KhazaneDari, source.Ordinal);
                     // A freshly loaded object is marked Unchanged, so mapping alone does not make
                     // it count as modified.
-                    destination.ChangeStatus = EntityChangeSt.Unchanged;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (Exception exception)
                 {

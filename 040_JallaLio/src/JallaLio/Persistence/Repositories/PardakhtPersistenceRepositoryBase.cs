@@ -809,13 +809,13 @@ namespace JallaLio.Persistence.Repositories
                     // is not Local. Otherwise the destination keeps whatever values it had.
                     if (ClsCache.GetCache(contextGuid).Source != ENSource.Local)
                     {
-                        destination.AfterAccount =await source.GetAfterAccountAsync(EnSystem.acc, token,tranName);
-                        destination.BeforeAccount = await source.GetBeforeAccountAsync(EnSystem.acc, token,tranName);
+                        destination.AfterAccount =await source.GetAfterAccountAsync(EnSystem.Acc, token,tranName);
+                        destination.BeforeAccount = await source.GetBeforeAccountAsync(EnSystem.Acc, token,tranName);
                     }
                     destination.IsTemp = source.IsTemp;
                     destination.AndroidIme = source.AndroidIme;
 
-                    destination.FullName = await source.GetFullNameAsync(EnSystem.acc, token, tranName);
+                    destination.FullName = await source.GetFullNameAsync(EnSystem.Acc, token, tranName);
 
                     destination.CpuSerial = source.CpuSerial;
                     destination.Date = source.Date;
@@ -905,7 +905,7 @@ namespace JallaLio.Persistence.Repositories
                     // related data for it. The other fields are plain copies.
                     destination.SetId2(source.Id2, token);
                     destination.MoeinGuid = source.MoeinGuid;
-                    await destination.SetTafsilGuidAsync(source.TafsilGuid, EnSystem.acc, token, tranName);
+                    await destination.SetTafsilGuidAsync(source.TafsilGuid, EnSystem.Acc, token, tranName);
                     destination.UserGuid = source.UserGuid;
                     destination.Ip = source.Ip;
                     destination.IsRead = source.IsRead;

@@ -429,7 +429,7 @@ namespace JallaLio.Persistence.Repositories
                 ProductBusiness ret = await MapFromDatabase.MapAsync(ContextGuid, m, null, tranName, token);
                 // Only master products load their attribute relations and their variations. Other
                 // kinds are returned as plain mapped rows.
-                if (ret.Kind == EnProductKind.Master)
+                if (ret.Kind == EnProductKind.Variation)
                 {
                     var vardesc = await _relationRepo.GetAllWithMasterProductGuidAsync(ret.Guid, token, tranName);
                     if (vardesc != null && vardesc.Any())

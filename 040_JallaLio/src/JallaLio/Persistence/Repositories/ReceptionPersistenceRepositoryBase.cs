@@ -695,7 +695,7 @@ namespace JallaLio.Persistence.Repositories
                 ReceptionBusiness ret = await MapFromDatabase!.MapAsync(ContextGuid, res, new ReceptionBusiness(ContextGuid, order), tranName, token);
 
                 line = 1;
-                ret.ChangeStatus = EntityChangeSt.Loaded;
+                ret.ChangeStatus = EntityChangeSt.None;
 
                 var lst = await _receptionCheckRepo!.GetAllAsync(ret.Guid, token, tranName);
 

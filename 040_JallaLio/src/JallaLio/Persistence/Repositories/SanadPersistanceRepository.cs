@@ -1285,18 +1285,18 @@ namespace JallaLio.Persistence.Repositories
                     // fall back to Normal.
                     switch ((short)dr["SANADTYPE"])
                     {
-                        case 1: item.SanadType = SanadType.Opening; break;
-                        case 2: item.SanadType = SanadType.Normal; break;
+                        case 1: item.SanadType = SanadType.Eftetahiye; break;
+                        case 2: item.SanadType = SanadType.Movaghat; break;
                         case 3: item.SanadType = SanadType.ClosingTrial; break;
                         case 4: item.SanadType = SanadType.ClosingReal; break;
                         case 6: item.SanadType = SanadType.CarryForward; break;
                         case 7: item.SanadType = SanadType.ToCurrentPeriod; break;
-                        default: item.SanadType = SanadType.Normal; break;
+                        default: item.SanadType = SanadType.Movaghat; break;
                     }
                 }
                 else
                 {
-                    item.SanadType = SanadType.Normal;
+                    item.SanadType = SanadType.Movaghat;
                 }
                 if (dr["DATEM"] != DBNull.Value)
                 {

@@ -195,7 +195,7 @@ internal class RasGiriPersistanceRepository : PersistenceRepository<RasGiriBusin
 				
 				// A freshly loaded object is marked Unchanged so it does not count as a pending
 				// change.
-				destination.ChangeStatus = EntityChangeSt.Unchanged;
+				destination.ChangeStatus = EntityChangeSt.None;
 			}
 			catch(Exception ex)
 			{

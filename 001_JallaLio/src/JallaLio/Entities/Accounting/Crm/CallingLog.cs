@@ -80,13 +80,13 @@ namespace JallaLio.Entities.Accounting.Crm
             switch (Status)
             {
                 case EnumNotification.RegisterResponse:
-                    return EnAgentStatus.Busy;
+                    return EnAgentStatus.Bussy;
                 case EnumNotification.NewCall: return EnAgentStatus.RingWaiting;
-                case EnumNotification.Hangup: return EnAgentStatus.Idle;
+                case EnumNotification.ConversationFinished: return EnAgentStatus.Ready;
                 case EnumNotification.Other:
                 case EnumNotification.Invite: return EnAgentStatus.Ringing;
                 case EnumNotification.Response:
-                    return EnAgentStatus.Busy;
+                    return EnAgentStatus.Bussy;
                 case EnumNotification.Sent:
                     return EnAgentStatus.SendEvent;
                 default: throw new NotImplementedException($"Status:{Status}");

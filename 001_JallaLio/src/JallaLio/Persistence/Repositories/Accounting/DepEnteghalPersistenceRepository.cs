@@ -657,7 +657,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.CreditTafsilGuid = source.CreditTafsilGuid;
                     destination.SanadNo = source.SanadNo;
                     // Marked Loaded so a freshly read object is not taken as changed.
-                    destination.ChangeStatus = EntityChangeSt.Loaded;
+                    destination.ChangeStatus = EntityChangeSt.None;
                     return destination;
                 }
                 catch (OperationCanceledException)//each body can be is cancelled

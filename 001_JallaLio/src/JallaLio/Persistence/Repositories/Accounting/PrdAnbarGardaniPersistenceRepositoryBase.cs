@@ -636,7 +636,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 // Only one document may hold a Checkout type and only one may hold a Closing type.
                 // Any existing holder of the requested type is set back to Precheck before the
                 // target document takes it.
-                if (type == SanadType.Checkout || type == SanadType.Closing)
+                if (type == SanadType.Checkout || type == SanadType.Ekhtetamiye)
                 {
                     var x = context.PrdAnbarGardani.Where(q => (int) q.Type == (int) type);
                     if (x != null && x.Any())
@@ -893,7 +893,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.Description = source.Description;
                     // An entity freshly loaded from the database counts as synced with its stored
                     // state.
-                    destination.ChangeStatus = EntityChangeSt.Synced;
+                    destination.ChangeStatus = EntityChangeSt.None;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;

@@ -462,7 +462,7 @@ internal class TafsilSelectedListPersistenceRepository : PersistenceRepository<T
                 destination.Modified = source.Modified;
                 // Objects read from the database are marked Loaded, which keeps them from being
                 // treated as new or changed until they are edited.
-                destination.ChangeStatus = EntityChangeSt.Loaded;
+                destination.ChangeStatus = EntityChangeSt.None;
                 return Task.FromResult(destination);
             }
             catch (OperationCanceledException)

@@ -654,7 +654,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
 
                     // Marks the object as freshly loaded, so it is not taken to be a new or
                     // changed entity.
-                    destination.ChangeStatus = EntityChangeSt.Get;
+                    destination.ChangeStatus = EntityChangeSt.None;
                     return Task.FromResult(destination);
                 }
                 catch (OperationCanceledException)

@@ -94,7 +94,7 @@ internal class NotePersistenceRepository : PersistenceSyncRepository<NoteBusines
                 destination.EntityType = source.EntityType;
                 // An object filled from the database is marked as Loaded, so it does not count as
                 // a pending change. The business-to-row direction sets no such flag.
-                destination.ChangeStatus = EntityChangeSt.Loaded;
+                destination.ChangeStatus = EntityChangeSt.None;
                 destination.ServerStatus = source.ServerStatus;
 				destination.DeliveryDate = source.DeliveryDate;
 				destination.DeliveryId = source.DeliveryId;

@@ -142,7 +142,7 @@ namespace JallaLio.Persistence.Repository.Accounting
                     // does not count as a pending edit; moving this line above the assignments
                     // would not change that, but removing it would leave the state whatever it was
                     // on a reused object.
-                    destination.ChangeStatus = EntityChangeSt.Unchanged;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (OperationCanceledException)
                 {

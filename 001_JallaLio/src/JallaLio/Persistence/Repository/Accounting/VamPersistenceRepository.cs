@@ -256,7 +256,7 @@ namespace JallaLio.Persistence.Repository.Accounting
                     destination.ProfitPercent = source.ProfitPercent;
                     // A freshly loaded object is marked as fetched, which means it holds no
                     // pending change until it is edited.
-                    destination.ChangeStatus = EntityChangeSt.Fetched;
+                    destination.ChangeStatus = EntityChangeSt.None;
                     return Task.FromResult(destination);
                 }
                 catch (OperationCanceledException)

@@ -202,7 +202,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.AI
                     destination.IsSystem = source.IsSystem;
                     // An object just loaded from the database is marked NoChange so it is not seen
                     // as pending a save.
-                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.NoChange;
+                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.None;
 
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryShortMessage = source.DeliveryShortMessage;

@@ -264,7 +264,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
                     destination.Status = source.Status;
                     // Freshly loaded values are marked Unchanged so the object is not treated as
                     // pending save until a caller edits it.
-                    destination.ChangeStatus = EntityChangeSt.Unchanged;
+                    destination.ChangeStatus = EntityChangeSt.None;
                     return destination;
                 }
                 catch (Exception ex)

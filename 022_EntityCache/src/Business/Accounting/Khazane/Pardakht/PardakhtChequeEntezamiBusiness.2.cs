@@ -209,7 +209,7 @@ namespace EntityCache.Business.Accounting.Khazane.Pardakht
                     Modified = DateTime.Now,
                     SanadNo = SanadNo,
                     SanadSt = SanadSt.Confirmed,
-                    SanadType = SanadType.Auto,
+                    SanadType = SanadType.Automatic,
                     Source = src,
                     UserGuid = CashierGuid,
                     Status = true

@@ -52,7 +52,7 @@ public class PardakhtChequeEntezamiBusiness : IPardakhtChequeEntezami
     {
         this.ContextGuid = contextGuid;
         // Every new instance starts as a record to be added.
-        this.ChangeStatus = EntityChangeSt.Add;
+        this.ChangeStatus = EntityChangeSt.New;
     }
 
     /// <summary>
@@ -189,7 +189,7 @@ public class PardakhtChequeEntezamiBusiness : IPardakhtChequeEntezami
             var Bank = await BankBusiness.GetAsync(ContextGuid, _cheque.BankTafsilGuid, token, tranName);
             var Sanad = new SanadBusiness(ContextGuid, 0)
             {
-                ChangeStatus = EntityChangeSt.Add,
+                ChangeStatus = EntityChangeSt.New,
                 ContextGuid = ContextGuid,
                 DateM = DateTime.Now,
                 Description = "چک پرداختی انتظامی (" + Bank?.Name + " - " + _cheque.Number + ") ** طرف حساب " + tafsil.Name,

@@ -32,7 +32,7 @@ public class ReceptionChequeEntezamiBusiness : IReceptionChequeEntezami, PacketP
     public DateTime ReceptionDateM { get; set; } = DateTime.Now;
     public string Description { get; set; }
     public string ContextGuid { get; set; }
-    public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.Added;
+    public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.New;
 
     public ReceptionChequeEntezamiBusiness(string contextGuid)
     {
@@ -158,7 +158,7 @@ public class ReceptionChequeEntezamiBusiness : IReceptionChequeEntezami, PacketP
                 DebitTafsilGuid.Value, tranName, token);
             var sanad = new SanadBusiness(ContextGuid)
             {
-                ChangeStatus = EntityChangeSt.Added,
+                ChangeStatus = EntityChangeSt.New,
                 ContextGuid = ContextGuid,
                 DateM = DateTime.Now,
                 Description = $"چک دریافتی انتظامی ({_cheque.BankName} - {_cheque.Number}) ** طرف حساب {debotTafsilAcc.Name}",
@@ -340,7 +340,7 @@ public class ReceptionChequeEntezamiBusiness : IReceptionChequeEntezami, PacketP
 
             filter = new ReceptionChequeFilter()
             {
-                Status = ENUMCheck.ReceiptedVosol
+                Status = ENUMCheck.vosolshode
             };
             var retList2 = await ReceptionCheckBusiness.GetAllAsync(contextGuid, filter);
             if (retList2 is not null && retList2.Any()) list.AddRange(retList2);

@@ -32,7 +32,7 @@ namespace EntityCache.Business.Accounting.Khazane.Reception
         public DateTime ReceptionDateM { get; set; } = DateTime.Now;
         public string Description { get; set; }
         public string ContextGuid { get; set; }
-        public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.Add;
+        public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.New;
 
         public ReceptionChequeEntezamiBusiness(string contextGuid)
         {
@@ -149,7 +149,7 @@ namespace EntityCache.Business.Accounting.Khazane.Reception
                 var debitTafsil = await TafsilBusiness.GetAsync(ContextGuid, default(EnSystem), DebitTafsilGuid.Value, tranName, token);
                 var Sanad = new SanadBusiness(ContextGuid)
                 {
-                    ChangeStatus = EntityChangeSt.Add,
+                    ChangeStatus = EntityChangeSt.New,
                     ContextGuid = ContextGuid,
                     DateM = DateTime.Now,
                     Description = "چک دریافتی انتظامی (" + _cheque.BankName + " - " + _cheque.Number + ") ** طرف حساب " + debitTafsil.Name,

@@ -27,7 +27,7 @@ namespace EntityCache.Business.Accounting.Selection.ProductGroup
    
             ContextGuid = contextGuid;
             // A new instance starts marked as Modified.
-            ChangeStatus = EntityChangeSt.Modified;
+            ChangeStatus = EntityChangeSt.Edited;
         }
 
         #endregion

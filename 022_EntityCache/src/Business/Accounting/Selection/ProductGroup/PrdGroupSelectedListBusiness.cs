@@ -85,7 +85,7 @@ namespace EntityCache.Business.Accounting.Selection.ProductGroup
         public PrdGroupSelectedListBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
-            ChangeStatus = EntityChangeSt.Add;
+            ChangeStatus = EntityChangeSt.New;
         }
         #endregion
 

@@ -159,7 +159,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                     // Every object read back through this mapper is marked Changed, whatever the
                     // stored row held. Code that uses ChangeStatus to decide what to save will
                     // treat a freshly loaded loan as modified.
-                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Changed;
+                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Edited;
 
                 }
                 catch (Exception ex)

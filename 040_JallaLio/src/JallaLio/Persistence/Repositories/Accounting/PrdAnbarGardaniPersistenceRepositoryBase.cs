@@ -529,7 +529,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     if (query != null && query.Any())
                         foreach (var item in query)
                         {
-                            item.Type = SanadType.Temporary;
+                            item.Type = SanadType.Movaghat;
                             res.AddReturnedValue(await dbcontext.AddOrUpdateAsync(item, item.Guid));
                         }
                 }

@@ -208,7 +208,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.SubItems = source.SubItems;
                     // Marks the freshly loaded object as unchanged, so values copied from the row
                     // are not seen as edits. The print mapper does not set this.
-                    destination.ChangeStatus = EntityChangeSt.Original;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (Exception ex)
                 {

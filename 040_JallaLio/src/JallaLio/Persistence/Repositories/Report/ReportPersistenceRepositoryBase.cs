@@ -114,7 +114,7 @@ namespace JallaLio.Persistence.Repositories.Report
                                 }).OrderBy(q => q.DateSh);
                             return null;
                         }
-                    case EnBedehiTalabType.Aghsat:
+                    case EnBedehiTalabType.AghsatM:
                         {
                             // A status of zero or below means no status was chosen, so customer
                             // instalments default to settled ones.

@@ -70,7 +70,7 @@ internal class CustomerRolePersistenceRepository : PersistenceSyncRepository<Cus
             var result = await MapFromDatabase.MapAsync(ContextGuid, dbresult, null, tranName, token);
             // A freshly loaded role is marked Unchanged so a later save does not treat it as
             // edited.
-            result.ChangeStatus = EntityChangeSt.Unchanged;
+            result.ChangeStatus = EntityChangeSt.None;
             return result;
         }
         catch (Exception er)

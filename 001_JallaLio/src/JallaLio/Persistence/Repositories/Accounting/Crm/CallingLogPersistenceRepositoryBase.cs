@@ -967,7 +967,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                             oldCall.CurrentStatus = call.GetStatus();
                         }
 
-                        if (call.Status == EnumNotification.Hangup)
+                        if (call.Status == EnumNotification.ConversationFinished)
                         {
                             oldCall.MissedCallCallCount += 1;
                         }

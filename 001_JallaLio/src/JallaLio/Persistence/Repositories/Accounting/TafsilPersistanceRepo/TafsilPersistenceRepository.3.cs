@@ -72,7 +72,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     // below.
                     var accounts = context.Tafsil.Select(u => new TafsilBusinessWithEmptyConstructor()
                     {
-                        ChangeStatus = PacketParser.Entities.EntityChangeSt.Load,
+                        ChangeStatus = PacketParser.Entities.EntityChangeSt.None,
                         ContextGuid = ContextGuid,
                         Status = u.Status,
                         Guid = u.Guid,
@@ -149,7 +149,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     // here.
                     return tafsil.Select(u => new TafsilBusinessWithEmptyConstructor()
                     {
-                        ChangeStatus = PacketParser.Entities.EntityChangeSt.Load,
+                        ChangeStatus = PacketParser.Entities.EntityChangeSt.None,
                         ContextGuid = ContextGuid,
 
                         Status = u.Status,

@@ -44,7 +44,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                         return null;
                     var qur = tbl.Tafsil.Select(u => new TafsilBusinessWithEmptyConstructor()
                     {
-                        ChangeStatus = EntityChangeSt.Fetched,
+                        ChangeStatus = EntityChangeSt.None,
                         ContextGuid = ContextGuid,
                         Status = u.Status,
                         Guid = u.Guid,

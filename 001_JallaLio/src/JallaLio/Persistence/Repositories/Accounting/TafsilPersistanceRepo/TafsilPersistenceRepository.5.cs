@@ -36,7 +36,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     IQueryable<TafsilBusinessWithEmptyConstructor> qeury = context.Tafsil
                         .Select(u => new TafsilBusinessWithEmptyConstructor
                         {
-                            ChangeStatus = EntityChangeSt.NoChange,
+                            ChangeStatus = EntityChangeSt.None,
                             ContextGuid = ContextGuid,
                             Status = u.Status,
                             Guid = u.Guid,

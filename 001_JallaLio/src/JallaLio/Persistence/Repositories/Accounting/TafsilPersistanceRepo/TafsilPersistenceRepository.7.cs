@@ -45,7 +45,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     .Select(u => new TafsilBusinessWithEmptyConstructor
                     {
                         ContextGuid = ContextGuid,
-                        ChangeStatus = EntityChangeSt.Unchanged,
+                        ChangeStatus = EntityChangeSt.None,
                         Status = u.Status,
                         Guid = u.Guid,
                         DeliveryMessage = u.DeliveryMessage,
@@ -100,7 +100,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     .Select(u => new TafsilBusinessWithEmptyConstructor
                     {
                         ContextGuid = ContextGuid,
-                        ChangeStatus = EntityChangeSt.Unchanged,
+                        ChangeStatus = EntityChangeSt.None,
                         Status = u.Status,
                         Guid = u.Guid,
                         DeliveryMessage = u.DeliveryMessage,

@@ -34,7 +34,7 @@ internal partial class TafsilPersistenceRepository : PersistenceSyncRepository<T
                 var result = db.Tafsil.Where(p => p.Guid == hesabGuid)
                     .Select(u => new TafsilBusinessWithEmptyConstructor
                     {
-                        ChangeStatus = EntityChangeSt.Default,
+                        ChangeStatus = EntityChangeSt.None,
                         ContextGuid = ContextGuid,
                         Status = u.Status,
                         Guid = u.Guid,
@@ -131,7 +131,7 @@ internal partial class TafsilPersistenceRepository : PersistenceSyncRepository<T
                 var result = db.Tafsil.Where(p => p.HType == hesabType && p.Code == code)
                     .Select(u => new TafsilBusinessWithEmptyConstructor
                     {
-                        ChangeStatus = EntityChangeSt.Default,
+                        ChangeStatus = EntityChangeSt.None,
                         ContextGuid = ContextGuid,
                         Status = u.Status,
                         Guid = u.Guid,

@@ -236,7 +236,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                         // Entities are tagged with this context and marked Fetched so that later
                         // saves do not treat them as new or changed.
                         item.ContextGuid = ContextGuid;
-                        item.ChangeStatus = EntityChangeSt.Fetched;
+                        item.ChangeStatus = EntityChangeSt.None;
                     }
                 }
                 token.ThrowIfCancellationRequested();

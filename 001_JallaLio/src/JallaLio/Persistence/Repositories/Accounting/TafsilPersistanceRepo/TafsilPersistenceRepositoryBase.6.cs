@@ -34,7 +34,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     // none does.
                     return await model1.Tafsil.Where<Tafsil>((p => p.Guid == hesabGuid)).Select((u => new TafsilBusinessWithEmptyConstructor()
                     {
-                        ChangeStatus = EntityChangeSt.Load,
+                        ChangeStatus = EntityChangeSt.None,
                         ContextGuid = ContextGuid,
                         Status = u.Status,
                         Guid = u.Guid,
@@ -99,7 +99,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     // stay in step with it so both lookups return the same fields.
                     return await model1.Tafsil.Where<Tafsil>((p => p.Code == tafsilCode)).Select((u => new TafsilBusinessWithEmptyConstructor()
                     {
-                        ChangeStatus = EntityChangeSt.Load,
+                        ChangeStatus = EntityChangeSt.None,
                         ContextGuid = ContextGuid,
                         Status = u.Status,
                         Guid = u.Guid,

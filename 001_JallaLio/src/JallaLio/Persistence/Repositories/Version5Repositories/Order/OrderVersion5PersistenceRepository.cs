@@ -167,7 +167,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
                     return null;
 
 
-                item.ChangeStatus = EntityChangeSt.NoChange;
+                item.ChangeStatus = EntityChangeSt.None;
                 result = await EntityCache.Mapping.BusinessMappers.OrderDepot.OrderMapper.Instance.MapAsync(ContextGuid, item, null, tranName, token).ConfigureAwait(false);
                 await result.SetDateAsync(item.Date, EnSystem.System, token, tranName).ConfigureAwait(false);
 
@@ -753,7 +753,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
             var item = new WebOrder();
             try
             {
-                item.ChangeStatus = EntityChangeSt.NoChange;
+                item.ChangeStatus = EntityChangeSt.None;
                 #region لود اطلاعات
 
                 // A row without a Guid fails the load, because the details and ledger entries

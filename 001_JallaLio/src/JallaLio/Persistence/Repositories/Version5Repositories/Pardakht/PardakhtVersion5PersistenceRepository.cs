@@ -386,7 +386,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                     {
                         throw new Exception(Utilities.GetTranslate("حساب معین طرف حساب انتخاب شده معتبر نمی باشد"));
                     }
-                    var tafsils = await TafsilBusiness.GetAllAsync(ContextGuid, EnSystem.acc
+                    var tafsils = await TafsilBusiness.GetAllAsync(ContextGuid, EnSystem.Acc
                         , new TafsilFilter { NameSearchString = moein.Name, NameSearchLocation = SearchLocation.Equals }, token, tranName).ConfigureAwait(false);
                     // When several sub-ledger accounts share the name, the first one returned is
                     // used.
@@ -453,7 +453,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                             // point at its Guid. A failed save throws, and the account is never
                             // created.
                             tafsilGroup.SetMoeinGuid(moein.Guid);
-                            var resulttafsilGroup = await tafsilGroup.SaveAsync(EnSystem.acc, false, null, Priority.Normal, true, false, false, "", token).ConfigureAwait(false);
+                            var resulttafsilGroup = await tafsilGroup.SaveAsync(EnSystem.Acc, false, null, Priority.Normal, true, false, false, "", token).ConfigureAwait(false);
                             resulttafsilGroup.throwExceptionIfError();
                             tafsil.TafsilGroupGuid = tafsilGroup.Guid;
                         }
@@ -464,12 +464,12 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                         }
                         // The code is drawn per group, so it can only be requested once the group
                         // Guid is set on the account.
-                        var tafsilNumber = await TafsilBusiness.NextCodeInGroupAsync(ContextGuid, EnSystem.acc, tafsil.TafsilGroupGuid, token, tranName).ConfigureAwait(false);
+                        var tafsilNumber = await TafsilBusiness.NextCodeInGroupAsync(ContextGuid, EnSystem.Acc, tafsil.TafsilGroupGuid, token, tranName).ConfigureAwait(false);
                         tafsil.Code = tafsilNumber.value;
                         // The voucher takes the new Guid before the save. A failed save throws, so
                         // the voucher is not returned with that Guid.
                         item.TafsilGuid = tafsil.Guid;
-                        var resultTafsil = await tafsil.SaveAsync(EnSystem.acc, false, token, true, true, (short)10, false, false, "").ConfigureAwait(false);
+                        var resultTafsil = await tafsil.SaveAsync(EnSystem.Acc, false, token, true, true, (short)10, false, false, "").ConfigureAwait(false);
                         resultTafsil.throwExceptionIfError();
                     }
                 }

@@ -496,7 +496,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                             // A non-zero number means the voucher is already numbered, so it is
                             // marked NotChanged. A zero number marks it Inserted, so it will be
                             // saved as new.
-                            if (sanadNo != 0)  item.ChangeStatus = EntityChangeSt.NotChanged;  else  item.ChangeStatus= EntityChangeSt.Inserted;
+                            if (sanadNo != 0)  item.ChangeStatus = EntityChangeSt.NotChanged;  else  item.ChangeStatus= EntityChangeSt.New;
                             item.SanadNo = sanadNo;
                         }
 

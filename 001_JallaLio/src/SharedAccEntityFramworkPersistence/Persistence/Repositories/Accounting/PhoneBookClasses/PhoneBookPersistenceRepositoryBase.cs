@@ -247,7 +247,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 
 						// A freshly loaded contact is marked as unchanged, so it starts out with
 						// no pending edits.
-						destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.NoChange;
+						destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.None;
 
 						return Task.FromResult(destination);
 					}

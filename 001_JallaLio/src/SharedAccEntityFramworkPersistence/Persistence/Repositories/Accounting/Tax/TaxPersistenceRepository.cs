@@ -113,7 +113,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 
                     // Marks the object as loaded from the database, so later change tracking
                     // treats it as unchanged until edited.
-                    destination.ChangeStatus = EntityChangeSt.Fetched;
+                    destination.ChangeStatus = EntityChangeSt.None;
 
                     return Task.FromResult(destination);
 

@@ -48,7 +48,7 @@ internal abstract partial class TafsilPersistenceRepositoryBase : PersistenceSyn
                 var ent = await baseDB.Tafsil.Where(p => p.Guid == hesabGuid && (int)p.HType == (int)hesabtype)
                         .Select(u => new TafsilBusinessWithEmptyConstructor
                         {
-                            ChangeStatus = PacketParser.Entities.EntityChangeSt.Loaded,
+                            ChangeStatus = PacketParser.Entities.EntityChangeSt.None,
                             ContextGuid = ContextGuid,
                             Status = u.Status,
                             Guid = u.Guid,
@@ -113,7 +113,7 @@ internal abstract partial class TafsilPersistenceRepositoryBase : PersistenceSyn
             var ent = await baseDB.Tafsil.Where(p => p.Guid == hesabGuid)
                 .Select(u => new TafsilBusinessWithEmptyConstructor
                 {
-                    ChangeStatus = PacketParser.Entities.EntityChangeSt.Loaded,
+                    ChangeStatus = PacketParser.Entities.EntityChangeSt.None,
                     ContextGuid = ContextGuid,
                     Status = u.Status,
                     Guid = u.Guid,

@@ -392,7 +392,7 @@ public class ViewCheckMVersion5PersistenceRepository : IViewCheckMRepository
             // gets its own credit side below, while the debit side is always the payer's moein and
             // tafsil.
             foreach (var item in checkList.Where(q =>
-                         q.Status == ENUMCheck.Reception || q.Status == ENUMCheck.Vagozar ||
+                         q.Status == ENUMCheck.Reception || q.Status == ENUMCheck.vagozarshode ||
                          q.Status == ENUMCheck.Pardakht))
             {
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token);
@@ -420,7 +420,7 @@ public class ViewCheckMVersion5PersistenceRepository : IViewCheckMRepository
                         break;
                     // A deposited cheque is credited to the same moein constant that
                     // VagozarKardanAsync debits, and no @CreditTafsilGuid is sent.
-                    case ENUMCheck.Vagozar:
+                    case ENUMCheck.vagozarshode:
                         parameters.Add(new SqlParameter("@CreditMoeinGuid", MoeinCoding.CLSMoein29978));
                         break;
                     // For a cheque spent on a payment, the credit moein and tafsil come from the
@@ -604,7 +604,7 @@ public class ViewCheckMVersion5PersistenceRepository : IViewCheckMRepository
             SqlParameter spSanadNo = null;
             // Only Vagozar cheques are collected; the credit side is the moein constant that the
             // deposit step debits.
-            foreach (var item in checkList.Where(q => q.Status == ENUMCheck.Vagozar))
+            foreach (var item in checkList.Where(q => q.Status == ENUMCheck.vagozarshode))
             {
                 var parameters = new List<SqlParameter>
                 {
@@ -791,7 +791,7 @@ public class ViewCheckMVersion5PersistenceRepository : IViewCheckMRepository
             SqlParameter spSanadNo = null;
             // Reverses the deposit step for Vagozar cheques through sp_BankCheck_DeleteRow; other
             // statuses are skipped.
-            foreach (var item in checkList.Where(q => q.Status == ENUMCheck.Vagozar))
+            foreach (var item in checkList.Where(q => q.Status == ENUMCheck.vagozarshode))
             {
                 var parameters = new List<SqlParameter>
                 {
@@ -922,7 +922,7 @@ public class ViewCheckMVersion5PersistenceRepository : IViewCheckMRepository
             }
 
             // Only Spent cheques are passed on, and no date or voucher number is sent.
-            foreach (var item in checkList.Where(q => q.Status == ENUMCheck.Spent))
+            foreach (var item in checkList.Where(q => q.Status == ENUMCheck.kharjshode))
             {
                 var parameters = new List<SqlParameter>
                 {
@@ -972,7 +972,7 @@ public class ViewCheckMVersion5PersistenceRepository : IViewCheckMRepository
             SqlParameter spSanadNo = null;
             // Reverses collection for Vosol cheques, chaining the voucher number like the deposit
             // step.
-            foreach (var item in checkList.Where(q => q.Status == ENUMCheck.Vosol))
+            foreach (var item in checkList.Where(q => q.Status == ENUMCheck.vosolshode))
             {
                 var parameters = new List<SqlParameter>
                 {
@@ -1038,7 +1038,7 @@ public class ViewCheckMVersion5PersistenceRepository : IViewCheckMRepository
 
             // Only Spent cheques are reported; each one costs an extra id lookup before its own
             // call.
-            foreach (var item in checkList.Where(q => q.Status == ENUMCheck.Spent))
+            foreach (var item in checkList.Where(q => q.Status == ENUMCheck.kharjshode))
             {
                 // The procedure is keyed by the integer id, so the guid is mapped first. Passing
                 // tranName keeps the lookup on the same transaction and stops Guid_To_IdAsync from

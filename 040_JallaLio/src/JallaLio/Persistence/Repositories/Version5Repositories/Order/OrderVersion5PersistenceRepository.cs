@@ -285,7 +285,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
 
                 // The entity is marked as fetched before mapping, so the business object does not
                 // see it as new or changed.
-                data.ChangeStatus = EntityChangeSt.Fetched;
+                data.ChangeStatus = EntityChangeSt.None;
 
                 item = await OrderMapper.Instance.MapAsync(ContextGuid, data, tranName: tranName, token: token);
 
@@ -802,7 +802,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
             WebOrder item = new WebOrder();
             try
             {
-                item.ChangeStatus = EntityChangeSt.Fetched;
+                item.ChangeStatus = EntityChangeSt.None;
 
                 #region Order.Sell
 

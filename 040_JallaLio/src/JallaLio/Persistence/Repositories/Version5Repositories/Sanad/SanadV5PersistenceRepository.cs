@@ -185,7 +185,7 @@ public class SanadV5PersistenceRepository
 
             // Marks the voucher as Loaded after all fields are set, so the assignments above are
             // not recorded as edits.
-            item.ChangeStatus = EntityChangeSt.Loaded;
+            item.ChangeStatus = EntityChangeSt.None;
 
             // Callers that build the lines themselves pass false and get a header with no lines.
             if (!isLoadDets)

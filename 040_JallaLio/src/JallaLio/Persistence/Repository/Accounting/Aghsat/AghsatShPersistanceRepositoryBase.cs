@@ -361,7 +361,7 @@ public class AghsatShPersistanceRepositoryBase
                 destination.Source = source.Source;
 
                 // A freshly loaded record starts as NoChange, whatever the stored value is.
-                destination.ChangeStatus = EntityChangeSt.NoChange;
+                destination.ChangeStatus = EntityChangeSt.None;
                 destination.MetaData = PacketParser.Json.FromJson<PardakhtChequeShMetaData>(source.MetaData);
 
             }

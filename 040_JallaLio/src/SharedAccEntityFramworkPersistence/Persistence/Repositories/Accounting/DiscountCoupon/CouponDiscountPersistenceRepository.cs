@@ -212,7 +212,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     var ret = await MapFromDatabase.MapAsync(ContextGuid, acc,tranName:tranName,token: token);
                     // A freshly loaded coupon is marked NoChange, so a later save can tell
                     // untouched records from edited ones.
-                    ret.ChangeStatus = EntityChangeSt.NoChange;
+                    ret.ChangeStatus = EntityChangeSt.None;
                     // Loads the coupon's detail rows into the returned business object through the
                     // same transaction name.
                     await _detRep.GetAllAsync(ret, token, tranName);

@@ -122,7 +122,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.ReceptionDateM = source.ReceptionDateM;
                     // Set last, so the object loaded from the row counts as unchanged with respect
                     // to storage.
-                    destination.ChangeStatus = EntityChangeSt.Synced;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (OperationCanceledException)
                 {

@@ -84,7 +84,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.Description = source.Description;
                     // Every record loaded from the database is marked Modified, so saving it again
                     // goes through the update path.
-                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Modified;
+                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Edited;
                 }
                 catch (OperationCanceledException)
                 {

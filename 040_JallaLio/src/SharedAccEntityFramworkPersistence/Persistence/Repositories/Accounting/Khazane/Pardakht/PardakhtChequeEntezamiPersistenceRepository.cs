@@ -186,7 +186,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.PardakhtDateM = source.PardakhtDateM;
                     // Marks the object as freshly loaded so it is not treated as changed until
                     // edited.
-                    destination.ChangeStatus = EntityChangeSt.Loaded;
+                    destination.ChangeStatus = EntityChangeSt.None;
 
                 }
                 catch (Exception ex)

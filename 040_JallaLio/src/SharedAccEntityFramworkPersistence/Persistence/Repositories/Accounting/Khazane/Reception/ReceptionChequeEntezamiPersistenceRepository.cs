@@ -195,7 +195,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.ReceptionDateM = source.ReceptionDateM;
                     // Marks the object as freshly loaded so it is not treated as changed until it
                     // is edited.
-                    destination.ChangeStatus = EntityChangeSt.Loaded;
+                    destination.ChangeStatus = EntityChangeSt.None;
 
                 }
                 catch (Exception ex)
