@@ -2,14 +2,12 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 
-using AccountingDal.Assistance;
 using AccountingUi.Assistance;
 
 using AccountingDal.Settings.Version;
 using System.Reflection;
 using FormCustom.Forms;
 using FormCustom.Assistance;
-using FormCustom.RestrictionDuplicate;
 using AccountingDal.Logger;
 using System.Threading;
 using System.Threading.Tasks;
@@ -19,14 +17,13 @@ using System.Runtime.ConstrainedExecution;
 using System.Runtime;
 using PacketParser;
 using PacketParser.Assistance.MultiLingual;
-using PacketParser.Collections;
 using PacketParser.Entities;
 using System.Windows.Forms.VisualStyles;
-using FormCustom.General;
 using FormCustom.Fonts;
 using AccountingUi.FrmMainPartials;
 using WeltaTix;
 using FormCustom;
+using FormCustom.ServiceManagement;
 
 
 

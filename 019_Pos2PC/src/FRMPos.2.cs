@@ -663,7 +663,7 @@ namespace Pos2PC
                         pardakhtTelvebex.Send_transaction();
                     }));
                 }
-                else if (_ConnectionType == EnumConnectionType.Melbeza)
+                else if (_ConnectionType == EnumConnectionType.MelbezaTCP)
                 {
                     Line = 6;
                     POS_Melbeza = new MelbezaPos((int)BaudRate_TCPPortNO, SerialPortName_IP);

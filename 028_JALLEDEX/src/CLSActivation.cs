@@ -452,7 +452,7 @@ namespace JALLEDEX
                 result.AddReturnedValue(resultGetActivationCode, ReturnedState.Normal);
                 var activationCode = resultGetActivationCode.value;
                     
-                var applicationType = ApplicationType(softwarerSerial, returnedInfo.value == true ? Demo.LKSerial : JALLEDEX.GetSerialNumber(Package.Accounting).ToString(), activationCode, owner);
+                var applicationType = ApplicationType(softwarerSerial, returnedInfo.value == true ? Demo.LKSerial : JALLEDEX.LK.GetSerialNumber(Package.Accounting).ToString(), activationCode, owner);
                 result.AddReturnedValue(applicationType, ReturnedState.Normal);
 
                 result.value = applicationType.value;
@@ -565,7 +565,7 @@ namespace JALLEDEX
 
                     if (resultIsDemo.value == true)
                     {
-                        result.value = Level_Hozor.Level_4;
+                        result.value = Level_Hozor.Level4;
                     }
                     else
                     {
@@ -578,28 +578,28 @@ namespace JALLEDEX
 
                 if (ActivationCode == ActivationCodeClass.ReturnActiveCode(ClsActivation.Level1(SoftwareSerial, HardwareSerial, default(HozoorPackage), 0, 0, DateTime.Now)))
                 {
-                    result.value = Level_Hozor.Level_1;
+                    result.value = Level_Hozor.Level1;
 
 
                 }
                 else if (ActivationCode == ActivationCodeClass.ReturnActiveCode(ClsActivation.Level2(SoftwareSerial, HardwareSerial, default(HozoorPackage), 0, 0, DateTime.Now)))
                 {
-                    result.value = Level_Hozor.Level_2;
+                    result.value = Level_Hozor.Level2;
                 }
 
                 else if (ActivationCode == ActivationCodeClass.ReturnActiveCode(ClsActivation.Level3(SoftwareSerial, HardwareSerial, default(HozoorPackage), 0, 0, DateTime.Now)))
                 {
-                    result.value = Level_Hozor.Level_3;
+                    result.value = Level_Hozor.Level3;
                 }
 
                 else if (ActivationCode == ActivationCodeClass.ReturnActiveCode(ClsActivation.Level4(SoftwareSerial, HardwareSerial, default(HozoorPackage), 0, 0, DateTime.Now)))
                 {
-                    result.value = Level_Hozor.Level_4;
+                    result.value = Level_Hozor.Level4;
                 }
 
                 else if (ActivationCode == ActivationCodeClass.ReturnActiveCode(ClsActivation.Level5(SoftwareSerial, HardwareSerial, default(HozoorPackage), 0, 0, DateTime.Now)))
                 {
-                    result.value = Level_Hozor.Level_5;
+                    result.value = Level_Hozor.Level5;
                 }
 
                 else
@@ -1086,7 +1086,7 @@ namespace JALLEDEX
 
             try
             {
-                var returnedInfo = CLSRegistry.GetRegObject(Package.CallID);
+                var returnedInfo = CLSRegistry.GetRegObject(Package.CallerId);
                 result.AddReturnedValue(returnedInfo, ReturnedState.Normal);
 
                 RegistryObject regobj = returnedInfo.value;

@@ -1,4 +1,3 @@
-using LK.Properties;
 using Microsoft.Win32;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -9,16 +8,13 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Web.Services.Protocols;
-using PacketParser.ResourceManagement;
 using PacketParser;
 using System.Diagnostics;
 using PacketParser.Entities.Department;
 using Serilog;
-using PacketParser.Entities.Payroll.ForPhone;
 using Serilog.Events;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
-using PacketParser.Security;
 
 namespace JALLEDEX
 {
@@ -74,30 +70,30 @@ namespace JALLEDEX
             ReturnedSaveFuncInfoWithValue<Level_Hozor> ret = new ReturnedSaveFuncInfoWithValue<Level_Hozor>();
             try
             {
-                Task.Run(() => CheckLkWithWebServiceAsync(Package.Hoghogh, ignoreHttpExceptions));
+                Task.Run(() => CheckLkWithWebServiceAsync(Package.HoghoghVaDastmozd, ignoreHttpExceptions));
 
-                var checkDemoRes = Demo.IsDemo(owner, Package.Hoghogh);
+                var checkDemoRes = Demo.IsDemo(owner, Package.HoghoghVaDastmozd);
                 ret.AddReturnedValue(checkDemoRes);
                 flag = checkDemoRes.value;
 
-                var regObjectRes = CLSRegistry.GetRegObject(Package.Hoghogh);
+                var regObjectRes = CLSRegistry.GetRegObject(Package.HoghoghVaDastmozd);
                 ret.AddReturnedValue(regObjectRes);
                 RegistryObject regObject = regObjectRes.value;
 
-                var clientNumberRes = GetClientNumber(Package.Hoghogh);
+                var clientNumberRes = GetClientNumber(Package.HoghoghVaDastmozd);
                 ret.AddReturnedValue(clientNumberRes);
 
                 // Same network-lock condition as the accounting check. The local path below runs
                 // only when this block does not return or kill the process.
                 if (Demo.TinyErrCode != "0" && !String.IsNullOrEmpty(Demo.TinyErrCode) && !regObject.GetIsDemo())
                 {
-                    var pingSocketSuccess = await PreClientConnect.ConnectAsync(contextGuid, owner, Package.Hoghogh) ;
-                    var clientSetRes = CLSActivation.GetClientSet(Package.Hoghogh);
+                    var pingSocketSuccess = await PreClientConnect.ConnectAsync(contextGuid, owner, Package.HoghoghVaDastmozd) ;
+                    var clientSetRes = CLSActivation.GetClientSet(Package.HoghoghVaDastmozd);
                     ret.AddReturnedValue(clientSetRes);
                     string check = clientSetRes.value;
                     if (pingSocketSuccess)
                     {
-                        ret.AddReturnedValue(CLSActivation.SetClientSet("1", Package.Hoghogh));
+                        ret.AddReturnedValue(CLSActivation.SetClientSet("1", Package.HoghoghVaDastmozd));
                         _softwareSerial_Hozor = Client.SoftSerial;
                         _ClientlkSerial = Client.LkSerial;
                         return CLSActivation.ApplicationHozorType(Client.SoftSerial, Client.LkSerial.ToString(), Client.ActiveCode, owner, true);
@@ -115,18 +111,18 @@ namespace JALLEDEX
                 // x is the software serial and y is the lock serial, both reduced to digits. Their
                 // joined form y + x is the value passed to RunProcess.
                 string x = Text.RemoveNoNumbers(SoftwareSerialManager.GetSoftwareSerial_Hozor().value, "");
-                string y = Text.RemoveNoNumbers(JALLEDEX.GetSerialNumber(Package.Hoghogh).ToString(), "").Trim();
+                string y = Text.RemoveNoNumbers(JALLEDEX.LK.GetSerialNumber(Package.HoghoghVaDastmozd).ToString(), "").Trim();
                 if (flag)
                 {
                     Process.Start("http://" + TextBrandResourceManagement.Url1);
                     Process.Start("http://" + TextBrandResourceManagement.Url2);
                     Process.Start("http://" + TextBrandResourceManagement.Url3);
-                    var owner2 = owner.NewFrmDemo(contextGuid, Package.Hoghogh);
+                    var owner2 = owner.NewFrmDemo(contextGuid, Package.HoghoghVaDastmozd);
                     if (((System.Windows.Forms.Form)owner2).ShowDialog((System.Windows.Forms.IWin32Window)((System.Windows.Forms.Form)owner)) == System.Windows.Forms.DialogResult.OK)
                     {
-                        ret.AddReturnedValue(regObject.SetIsDemo(true, Package.Hoghogh));
-                        CLSRegistry.SetRegObject(regObject, Package.Hoghogh);
-                        ret.AddReturnedValue(CLSRegistry.SaveObject(Package.Hoghogh));
+                        ret.AddReturnedValue(regObject.SetIsDemo(true, Package.HoghoghVaDastmozd));
+                        CLSRegistry.SetRegObject(regObject, Package.HoghoghVaDastmozd);
+                        ret.AddReturnedValue(CLSRegistry.SaveObject(Package.HoghoghVaDastmozd));
                         ret.value = Level_Hozor.demo;
                         return ret;
                     }
@@ -152,7 +148,7 @@ namespace JALLEDEX
 
                 // The lock server is started before the codes are compared. Every failure path
                 // after this point stops it again.
-                ServerTCP.StartServer(Package.Hoghogh);
+                ServerTCP.StartServer(Package.HoghoghVaDastmozd);
 
                 string serialLK = y;
                 // All five tier codes use HozoorPackage.NotSpecified and zero counts. The stored
@@ -163,7 +159,7 @@ namespace JALLEDEX
                 string code3 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Level3(x, serialLK, HozoorPackage.NotSpecified, 0, 0, DateTime.Now));
                 string code4 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Level4(x, serialLK, HozoorPackage.NotSpecified, 0, 0, DateTime.Now));
                 string code5 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Level5(x, serialLK, HozoorPackage.NotSpecified, 0, 0, DateTime.Now));
-                var checkDaysOut = checkDays(Package.Hoghogh);
+                var checkDaysOut = checkDays(Package.HoghoghVaDastmozd);
                 ret.AddReturnedValue(checkDaysOut);
                 var resHoghoghActRes = CLSActivation.GetHoghoghActivationCode();
                 ret.AddReturnedValue(resHoghoghActRes);
@@ -173,35 +169,35 @@ namespace JALLEDEX
                 {
                     if (resHoghoghAct == code1)
                     {
-                        ret.value = Level_Hozor.ultimate;
+                        ret.value = Level_Hozor.Level1;
                         return ret;
                     }
                     else if (resHoghoghAct == code2)
                     {
-                        ret.value = Level_Hozor.Pishrafteh;
+                        ret.value = Level_Hozor.Level2;
                         return ret;
                     }
                     else if (resHoghoghAct == code3)
                     {   
-                        ret.value = Level_Hozor.motavaset;
+                        ret.value = Level_Hozor.Level3;
                         return ret;
                     }
                     else if (resHoghoghAct == code4)
                     {
-                        ret.value = Level_Hozor.sade;
+                        ret.value = Level_Hozor.Level4;
                         return ret;
                     }
                     else if (resHoghoghAct == code5)
                     {
-                        ret.value = Level_Hozor.noAuto;
+                        ret.value = Level_Hozor.Level5;
                         return ret;
                     }
                 }
 
-                var owner3 = owner.NewFrmActivation(contextGuid, Package.Hoghogh);
+                var owner3 = owner.NewFrmActivation(contextGuid, Package.HoghoghVaDastmozd);
                 if (((System.Windows.Forms.Form)owner3).ShowDialog((System.Windows.Forms.IWin32Window)((System.Windows.Forms.Form)owner)) == System.Windows.Forms.DialogResult.OK)
                 {
-                    checkDaysOut = checkDays(Package.Hoghogh);
+                    checkDaysOut = checkDays(Package.HoghoghVaDastmozd);
                     ret.AddReturnedValue(checkDaysOut);
                     // An empty stored code counts as inactive even when the day check passes. This
                     // comparison uses the code read before the dialog, not a new read.
@@ -214,27 +210,27 @@ namespace JALLEDEX
                     }
                     else if (resHoghoghAct == code1)
                     {
-                        ret.value = Level_Hozor.ultimate;
+                        ret.value = Level_Hozor.Level1;
                         return ret;
                     }
                     else if (resHoghoghAct == code2)
                     {
-                        ret.value = Level_Hozor.Pishrafteh;
+                        ret.value = Level_Hozor.Level2;
                         return ret;
                     }
                     else if (resHoghoghAct == code3)
                     {
-                        ret.value = Level_Hozor.motavaset;
+                        ret.value = Level_Hozor.Level3;
                         return ret;
                     }
                     else if (resHoghoghAct == code4)
                     {
-                        ret.value = Level_Hozor.sade;
+                        ret.value = Level_Hozor.Level4;
                         return ret;
                     }
                     else if (resHoghoghAct == code5)
                     {
-                        ret.value = Level_Hozor.noAuto;
+                        ret.value = Level_Hozor.Level5;
                         return ret;
                     }
                 }
@@ -276,12 +272,12 @@ namespace JALLEDEX
                     // This result is not stored in CheckActivationAccounting.
                     case ENSource.NPJobOMSClient:
                         {
-                            ret.value = Level_Accounting.Demo3000;
+                            ret.value = Level_Accounting.ForoshgahiPishrafteh;
                             return ret;
                         }
                     case ENSource.NPJobOMSBahar:
                         {
-                            ret.value = Level_Accounting.Demo3000;
+                            ret.value = Level_Accounting.ForoshgahiPishrafteh;
                             return ret;
                         }
                 }
@@ -300,12 +296,12 @@ namespace JALLEDEX
                 // Runs without being awaited. CheckLkWithWebServiceAsync waits one minute first,
                 // so the web-service check happens after startup is over. Its errors are logged
                 // there and never reach this method.
-                Task.Run(() => CheckLkWithWebServiceAsync(Package.Hesabdari, true));
+                Task.Run(() => CheckLkWithWebServiceAsync(Package.Accounting, true));
 
                 line = 3;
                 line = 4;
                 sb.AppendLine($"{DateTime.Now}) checking demo...");
-                var checkDemoRes = Demo.IsDemo(owner, Package.Hesabdari);
+                var checkDemoRes = Demo.IsDemo(owner, Package.Accounting);
                 sb.AppendLine($"{DateTime.Now}) checking demo has been finished. {swStep.ElapsedMilliseconds:N0}(ms)");
                 swStep = Stopwatch.StartNew();
                 ret.AddReturnedValue(checkDemoRes);
@@ -313,20 +309,20 @@ namespace JALLEDEX
 
                 line = 5;
                 line = 6;
-                var regObjectRes = CLSRegistry.GetRegObject(Package.Hesabdari);
+                var regObjectRes = CLSRegistry.GetRegObject(Package.Accounting);
                 ret.AddReturnedValue(regObjectRes);
                 RegistryObject regObject = regObjectRes.value;
 
                 sb.AppendLine($"tiny error code is:{Demo.TinyErrCode} ");
-                sb.AppendLine($"LkSerialNumber:{JALLEDEX.GetSerialNumber(Package.Hesabdari)}");
+                sb.AppendLine($"LkSerialNumber:{JALLEDEX.LK.GetSerialNumber(Package.Accounting)}");
                 // The network-lock path is used only when the tiny lock reports a real error code
                 // (not empty and not "0") and the registry is not already marked as demo.
                 if (Demo.TinyErrCode != "0" && !String.IsNullOrEmpty(Demo.TinyErrCode) && !regObject.GetIsDemo())
                 {
                     sb.AppendLine($"{DateTime.Now}) start network lock...");
                     line = 7;
-                    bool pingSocketSuccess = await PreClientConnect.ConnectAsync(contextGuid, owner, Package.Hesabdari);
-                    var clientSetRes = CLSActivation.GetClientSet(Package.Hesabdari);
+                    bool pingSocketSuccess = await PreClientConnect.ConnectAsync(contextGuid, owner, Package.Accounting);
+                    var clientSetRes = CLSActivation.GetClientSet(Package.Accounting);
                     ret.AddReturnedValue(clientSetRes);
                     string check = clientSetRes.value;
                     // When the lock server answers, the level and the production and barcode flags
@@ -335,13 +331,13 @@ namespace JALLEDEX
                     if (pingSocketSuccess)
                     {
                         line = 8;
-                        ret.AddReturnedValue(CLSActivation.SetClientSet("1", Package.Hesabdari));
+                        ret.AddReturnedValue(CLSActivation.SetClientSet("1", Package.Accounting));
                         line = 9;
                         var applicationTypeRes = CLSActivation.ApplicationType(Client.SoftSerial, Client.LkSerial.ToString(), (Client.ActiveCode), owner);
                         ret.AddReturnedValue(applicationTypeRes);
                         CheckActivationAccounting = applicationTypeRes.value;
                         line = 10;
-                        string getResult = ActivationCodeClass.ReturnActiveCode(ClsActivation.Tolid(Client.SoftSerial.ToString(), Client.LkSerial.ToString(), AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
+                        string getResult = ActivationCodeClass.ReturnActiveCode(ClsActivation.Tolid(Client.SoftSerial.ToString(), Client.LkSerial.ToString(), AccountingPackage.General, 0, 0, DateTime.Now));
                         line = 11;
                         if (getResult == Client.TolidActiveCode)
                         {
@@ -351,7 +347,7 @@ namespace JALLEDEX
                             _tolidResult = true;
                         }
                         line = 12;
-                        string getResultBarcode = ActivationCodeClass.ReturnActiveCode(ClsActivation.BarCode(Client.SoftSerial, Client.LkSerial.ToString(), AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
+                        string getResultBarcode = ActivationCodeClass.ReturnActiveCode(ClsActivation.BarCode(Client.SoftSerial, Client.LkSerial.ToString(), AccountingPackage.General, 0, 0, DateTime.Now));
                         line = 13;
                         if (getResultBarcode == Client.BarcodeActiveCode)
                         {
@@ -390,21 +386,21 @@ namespace JALLEDEX
                     Process.Start("http://" + TextBrandResourceManagement.Url2);
                     Process.Start("http://" + TextBrandResourceManagement.Url3);
                     line = 30;
-                    var owner2 = owner.NewFrmDemo(contextGuid, Package.Hesabdari);
+                    var owner2 = owner.NewFrmDemo(contextGuid, Package.Accounting);
                     line = 31;
                     if (((System.Windows.Forms.Form)owner2).ShowDialog((System.Windows.Forms.IWin32Window)((System.Windows.Forms.Form)owner)) == System.Windows.Forms.DialogResult.OK)
                     {
                         line = 35;
-                        ret.AddReturnedValue(regObject.SetIsDemo(true, Package.Hesabdari));
-                        CLSRegistry.SetRegObject(regObject, Package.Hesabdari);
+                        ret.AddReturnedValue(regObject.SetIsDemo(true, Package.Accounting));
+                        CLSRegistry.SetRegObject(regObject, Package.Accounting);
                         line = 36;
-                        ret.AddReturnedValue(CLSRegistry.SaveObject(Package.Hesabdari));
+                        ret.AddReturnedValue(CLSRegistry.SaveObject(Package.Accounting));
                         line = 37;
                         // Accepting demo also fills the production and barcode caches with true.
                         // Their own checks then return true without showing any dialog.
                         _tolidResult = true;
                         _barcodeResult = true;
-                        CheckActivationAccounting = Level_Accounting.Demo3000;
+                        CheckActivationAccounting = Level_Accounting.ForoshgahiPishrafteh;
                         line = 38;
                         ret.value = CheckActivationAccounting;
                         return ret;
@@ -423,7 +419,7 @@ namespace JALLEDEX
                 var softwareSerialAccountingRes = SoftwareSerialManager.GetSoftwareSerial_Accounting();
                 ret.AddReturnedValue(softwareSerialAccountingRes);
                 string x = Text.RemoveNoNumbers(softwareSerialAccountingRes.value, "");
-                string y = Text.RemoveNoNumbers(JALLEDEX.GetSerialNumber(Package.Hesabdari).ToString(), "").Trim();
+                string y = Text.RemoveNoNumbers(JALLEDEX.LK.GetSerialNumber(Package.Accounting).ToString(), "").Trim();
                 line = 61;
                 // A lock serial must have exactly 12 digits once non-digits are removed. Any other
                 // length kills the process after the message box.
@@ -438,19 +434,19 @@ namespace JALLEDEX
                     line = 65;
                 }
                 line = 66;
-                ServerTCP.StartServer(Package.Hesabdari);
+                ServerTCP.StartServer(Package.Accounting);
                 line = 67;
                 // The expected codes are computed from the software serial and the lock serial.
                 // Each tier has its own generator, and the stored code is compared with each one
                 // in turn. The mapping from generator to level is not symmetric: Sade gives
                 // Sentrali1000, Motavaset gives Pishrafteh2000, and Pishrafteh gives
                 // Motavaset3000.
-                string code1 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Sade(x, y, AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
-                string code2 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Motavaset(x, y, AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
-                string code3 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Pishrafteh(x, y, AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
-                string code4 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Jame(x, y, AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
+                string code1 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Sade(x, y, AccountingPackage.General, 0, 0, DateTime.Now));
+                string code2 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Motavaset(x, y, AccountingPackage.General, 0, 0, DateTime.Now));
+                string code3 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Pishrafteh(x, y, AccountingPackage.General, 0, 0, DateTime.Now));
+                string code4 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Jame(x, y, AccountingPackage.General, 0, 0, DateTime.Now));
                 line = 68;
-                var checkDaysRes = checkDays(Package.Hesabdari);
+                var checkDaysRes = checkDays(Package.Accounting);
                 ret.AddReturnedValue(checkDaysRes);
                 var getActivationCodeRes = CLSActivation.GetAccountingActivationCode();
                 ret.AddReturnedValue(getActivationCodeRes);
@@ -463,19 +459,19 @@ namespace JALLEDEX
                     line = 69;
                     if (getActivationCode == code1)
                     {
-                        CheckActivationAccounting = Level_Accounting.Sentrali1000;
+                        CheckActivationAccounting = Level_Accounting.ForoshgahiSade;
                     }
                     else if (getActivationCode == code2)
                     {
-                        CheckActivationAccounting = Level_Accounting.Pishrafteh2000;
+                        CheckActivationAccounting = Level_Accounting.ForoshgahiMotavaset;
                     }
                     else if (getActivationCode == code3)
                     {
-                        CheckActivationAccounting = Level_Accounting.Motavaset3000;
+                        CheckActivationAccounting = Level_Accounting.ForoshgahiPishrafteh;
                     }
                     else if (getActivationCode == code4)
                     {
-                        CheckActivationAccounting = Level_Accounting.Jame10000;
+                        CheckActivationAccounting = Level_Accounting.Jame;
                     }
                     line = 90;
                 }
@@ -484,11 +480,11 @@ namespace JALLEDEX
                 if (CheckActivationAccounting == Level_Accounting.Tarh)
                 {
                     line = 100;
-                    var result = ((System.Windows.Forms.Form)owner.NewFrmActivation(contextGuid, Package.Hesabdari)).ShowDialog((System.Windows.Forms.IWin32Window)((System.Windows.Forms.Form)owner));
+                    var result = ((System.Windows.Forms.Form)owner.NewFrmActivation(contextGuid, Package.Accounting)).ShowDialog((System.Windows.Forms.IWin32Window)((System.Windows.Forms.Form)owner));
                     line = 105;
                     // The day count is read again because the dialog may have written a new period
                     // and a new active date.
-                    checkDaysRes = checkDays(Package.Hesabdari);
+                    checkDaysRes = checkDays(Package.Accounting);
                     if (result == System.Windows.Forms.DialogResult.OK && checkDaysRes.value)
                     {
                         // The stored code is read again because a successful dialog replaces it.
@@ -498,19 +494,19 @@ namespace JALLEDEX
                         line = 110;
                         if (getActivationCode2 == code1)
                         {
-                            CheckActivationAccounting = Level_Accounting.Sentrali1000;
+                            CheckActivationAccounting = Level_Accounting.ForoshgahiSade;
                         }
                         else if (getActivationCode2 == code2)
                         {
-                            CheckActivationAccounting = Level_Accounting.Pishrafteh2000;
+                            CheckActivationAccounting = Level_Accounting.ForoshgahiMotavaset;
                         }
                         else if (getActivationCode2 == code3)
                         {
-                            CheckActivationAccounting = Level_Accounting.Motavaset3000;
+                            CheckActivationAccounting = Level_Accounting.ForoshgahiPishrafteh;
                         }
                         else if (getActivationCode2 == code4)
                         {
-                            CheckActivationAccounting = Level_Accounting.Jame10000;
+                            CheckActivationAccounting = Level_Accounting.Jame;
                         }
                         else
                         {
@@ -609,7 +605,7 @@ namespace JALLEDEX
                         _ClientlkSerial = Client.LkSerial;
                         string Serial1 = Client.SoftSerial;
                     long Serial2 = Client.LkSerial;
-                        string code = ActivationCodeClass.ReturnActiveCode(ClsActivation.Tolid(Serial1, Serial2.ToString(), AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
+                        string code = ActivationCodeClass.ReturnActiveCode(ClsActivation.Tolid(Serial1, Serial2.ToString(), AccountingPackage.General, 0, 0, DateTime.Now));
                         line = 30;
                         if (code == Client.TolidActiveCode)
                         {
@@ -635,8 +631,8 @@ namespace JALLEDEX
                 // A null serial becomes "" so the code generator gets a string. Unlike the barcode
                 // and special checks, non-digit characters are not removed here.
                 string serialAccounting = softwareSerialAccountingRes.value ?? "";
-                string serialTolid = Text.RemoveNoNumbers(JALLEDEX.GetSerialNumber(Package.Tolid).ToString(), "").Trim();
-                string computedTolidActiveCode = ActivationCodeClass.ReturnActiveCode(ClsActivation.Tolid(serialAccounting, serialTolid, AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
+                string serialTolid = Text.RemoveNoNumbers(JALLEDEX.LK.GetSerialNumber(Package.Tolid).ToString(), "").Trim();
+                string computedTolidActiveCode = ActivationCodeClass.ReturnActiveCode(ClsActivation.Tolid(serialAccounting, serialTolid, AccountingPackage.General, 0, 0, DateTime.Now));
                 line = 51;
                 var tolidActiveCodeRes = CLSActivation.GetTolidActivationCode();
                 ret.AddReturnedValue(tolidActiveCodeRes);
@@ -661,7 +657,7 @@ namespace JALLEDEX
                         // In demo mode the Tolid lock serial is set to this fixed number. The
                         // local serialTolid was already read before this line, so this method
                         // keeps using the earlier value.
-                        ret.AddReturnedValue(JALLEDEX.SetSerialNumber(1234567890, Package.Tolid));
+                        ret.AddReturnedValue(JALLEDEX.LK.SetSerialNumber(1234567890, Package.Tolid));
                     }
                     line = 70;
                     // Clearing this static makes the next software-serial read load it again
@@ -678,7 +674,7 @@ namespace JALLEDEX
                         return ret;
                     }
                     line = 80;
-                    string temp2 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Tolid(serialAccounting, serialTolid, AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
+                    string temp2 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Tolid(serialAccounting, serialTolid, AccountingPackage.General, 0, 0, DateTime.Now));
                     var checkDaysResult = checkDays(Package.Tolid);
                     ret.AddReturnedValue(checkDaysResult);
                     var tolidActiveCodeRes3 = CLSActivation.GetTolidActivationCode();
@@ -694,7 +690,7 @@ namespace JALLEDEX
                     // The server is asked whether the lock has the production add-on. If it does
                     // not, no activation dialog is shown and the cache stays as it was, so the
                     // next call asks the server again.
-                    var clientInfoRes = await LkClient.GetLkAsync(JALLEDEX.GetSerialNumber(Package.Tolid), ignoreHttpExceptions);
+                    var clientInfoRes = await LkClient.GetLkAsync(JALLEDEX.LK.GetSerialNumber(Package.Tolid), ignoreHttpExceptions);
                     ret.AddReturnedValue(clientInfoRes);
                     if (!clientInfoRes.value.Tolid)
                     {
@@ -768,19 +764,19 @@ namespace JALLEDEX
                 
                 line = 3;
                 line = 4;
-                var checkDemoRes = Demo.IsDemo(owner, Package.Barcode);
+                var checkDemoRes = Demo.IsDemo(owner, Package.BarCode);
                 ret.AddReturnedValue(checkDemoRes);
                 bool checkDemoResult = checkDemoRes.value;
                 line = 5;
                 
-                var regObjectRes = CLSRegistry.GetRegObject(Package.Barcode);
+                var regObjectRes = CLSRegistry.GetRegObject(Package.BarCode);
                 ret.AddReturnedValue(regObjectRes);
                 RegistryObject regObject = regObjectRes.value;
 
                 if (Demo.TinyErrCode != "0" && !String.IsNullOrEmpty(Demo.TinyErrCode) && !regObject.GetIsDemo() && !checkDemoResult)
                 {
                     line = 6;
-                    if (await PreClientConnect.ConnectAsync(contextGuid, owner, Package.Barcode))
+                    if (await PreClientConnect.ConnectAsync(contextGuid, owner, Package.BarCode))
                     {
                         line = 7;
                         // The serials are cached only after a successful connection.
@@ -789,7 +785,7 @@ namespace JALLEDEX
                         line = 10;
                         string Clientso = Client.SoftSerial.ToString();
                     long Client1 = Client.LkSerial;
-                        if (ActivationCodeClass.ReturnActiveCode(ClsActivation.BarCode(Clientso, Client1.ToString(), AccountingPackage.NotSpecified, 0, 0, DateTime.Now)) == Client.BarcodeActiveCode)
+                        if (ActivationCodeClass.ReturnActiveCode(ClsActivation.BarCode(Clientso, Client1.ToString(), AccountingPackage.General, 0, 0, DateTime.Now)) == Client.BarcodeActiveCode)
                         {
                             line = 15;
                             _barcodeResult = true;
@@ -814,8 +810,8 @@ namespace JALLEDEX
                 // Both serials are reduced to digits and trimmed here. RunProcess needs that
                 // later, and it throws on any other character.
                 string serialAccounting = Text.RemoveNoNumbers(softwareSerialAccountingRes.value, "").Trim();
-                string serialBarcode = Text.RemoveNoNumbers(JALLEDEX.GetSerialNumber(Package.Barcode).ToString(), "").Trim();
-                string computedBarcodeActiveCode = ActivationCodeClass.ReturnActiveCode(ClsActivation.BarCode(serialAccounting, serialBarcode, AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
+                string serialBarcode = Text.RemoveNoNumbers(JALLEDEX.LK.GetSerialNumber(Package.BarCode).ToString(), "").Trim();
+                string computedBarcodeActiveCode = ActivationCodeClass.ReturnActiveCode(ClsActivation.BarCode(serialAccounting, serialBarcode, AccountingPackage.General, 0, 0, DateTime.Now));
                 var barcodeActiveCodeRes = CLSActivation.GetBarCodeActivationCode();
                 ret.AddReturnedValue(barcodeActiveCodeRes);
                 if (barcodeActiveCodeRes.value == computedBarcodeActiveCode)
@@ -828,12 +824,12 @@ namespace JALLEDEX
                 line = 35;
                 ret.AddReturnedValue(CLSActivation.SetBarCodeActivationCode(""));
                 line = 40;
-                var demoRes = Demo.IsDemo(owner, Package.Barcode);
+                var demoRes = Demo.IsDemo(owner, Package.BarCode);
                 ret.AddReturnedValue( demoRes);
                 if (demoRes.value)
                 {
                     line = 45;
-                    ret.AddReturnedValue(JALLEDEX.SetSerialNumber(1234567890, Package.Barcode));
+                    ret.AddReturnedValue(JALLEDEX.LK.SetSerialNumber(1234567890, Package.BarCode));
                 }
                 line = 50;
                 SoftwareSerialManager._SoftwareSerial_Accounting = "";
@@ -849,7 +845,7 @@ namespace JALLEDEX
                 }
 
                 line = 55;
-                string temp2 = ActivationCodeClass.ReturnActiveCode(ClsActivation.BarCode(serialAccounting, serialBarcode, AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
+                string temp2 = ActivationCodeClass.ReturnActiveCode(ClsActivation.BarCode(serialAccounting, serialBarcode, AccountingPackage.General, 0, 0, DateTime.Now));
                 var barcodeActiveCodeRes3 = CLSActivation.GetBarCodeActivationCode();
                 ret.AddReturnedValue(barcodeActiveCodeRes3);
                 if (barcodeActiveCodeRes3.value == temp2 )
@@ -860,7 +856,7 @@ namespace JALLEDEX
                     return ret;
                 }
                 line = 70;
-                var clientInfoRes = await LkClient.GetLkAsync(JALLEDEX.GetSerialNumber(Package.Barcode), ignoreHttpExceptions);
+                var clientInfoRes = await LkClient.GetLkAsync(JALLEDEX.LK.GetSerialNumber(Package.BarCode), ignoreHttpExceptions);
                 ret.AddReturnedValue( clientInfoRes);
                 if (!clientInfoRes?.value.BarCode == true)
                 {
@@ -871,7 +867,7 @@ namespace JALLEDEX
                     return ret;
                 }
                 line = 80;
-                var frmActivation = owner.NewFrmActivation(contextGuid, Package.Barcode);
+                var frmActivation = owner.NewFrmActivation(contextGuid, Package.BarCode);
                 var result = ((System.Windows.Forms.Form)frmActivation).ShowDialog((System.Windows.Forms.IWin32Window)((System.Windows.Forms.Form)owner));
                 line = 85;
                 if (result == System.Windows.Forms.DialogResult.OK)
@@ -879,7 +875,7 @@ namespace JALLEDEX
                     line = 90;
                     var barcodeActiveCodeRes4 = CLSActivation.GetBarCodeActivationCode();
                     ret.AddReturnedValue(barcodeActiveCodeRes4);
-                    var checkDaysResult = checkDays(Package.Barcode);
+                    var checkDaysResult = checkDays(Package.BarCode);
                     ret.AddReturnedValue( checkDaysResult);
                     if (barcodeActiveCodeRes4.value == temp2 && checkDaysResult.value)
                     {
@@ -985,14 +981,14 @@ namespace JALLEDEX
                 string x = Text.RemoveNoNumbers(softwareSerialScaleRes.value.ToString(), "").Trim();
                 // A lock serial of zero or less ends the check with an empty result. No dialog is
                 // shown and the process is not killed.
-                if (JALLEDEX.GetSerialNumber(Package.Scale) <= 0)
+                if (JALLEDEX.LK.GetSerialNumber(Package.Scale) <= 0)
                 {
                     Log.Error("باید یک فکری برای فعالسازی ترازو بشه به شکلی که :\r\n1-نرم افزار حسابداری یا باجه بدون نیاز به فعال کردن فقط بتونه مطلع بشه که آیا زیر بسته ترازو فعال هسا یا خیر\r\n2-زیر بسته ترازو در صورتی که فعال نشد نباید برنامه باجه یا اکتیویشین بسته بشه به عبارتی استفاده از توابلغ ذیل غیر مجاز است:-process.Kill-Thread.Kill-Application.Kill ,...");
                     ret.value = "";
                     return ret;
                 }
                 ServerTCP.StartServer(Package.Scale);
-                string serialLK = Text.RemoveNoNumbers(JALLEDEX.GetSerialNumber(Package.Scale).ToString(), "").Trim();
+                string serialLK = Text.RemoveNoNumbers(JALLEDEX.LK.GetSerialNumber(Package.Scale).ToString(), "").Trim();
                 // The scale code uses ReturnScaleActiveCode and zero counts, so its format can
                 // differ from the other packages' codes.
                 string code3 = ActivationCodeClass.ReturnScaleActiveCode(ClsActivation.Scale(x, serialLK,  0, 0, 0, DateTime.Now));
@@ -1057,9 +1053,9 @@ namespace JALLEDEX
                 var softwareSerialAccountingRes = SoftwareSerialManager.GetSoftwareSerial_Accounting();
                 ret.AddReturnedValue(softwareSerialAccountingRes);
                 string x = Text.RemoveNoNumbers(softwareSerialAccountingRes.value, "").Trim();
-                string y = Text.RemoveNoNumbers(JALLEDEX.GetSerialNumber(Package.Callerid).ToString(), "").Trim();
+                string y = Text.RemoveNoNumbers(JALLEDEX.LK.GetSerialNumber(Package.CallerId).ToString(), "").Trim();
                 string code1 = ActivationCodeClass.ReturnActiveCode(ClsActivation.CallerID(x, y,  0, 0, DateTime.Now));
-                var checkDaysRes = checkDays(Package.Callerid);
+                var checkDaysRes = checkDays(Package.CallerId);
                 ret.AddReturnedValue(checkDaysRes);
                 var activationCodeRes = CLSActivation.GetCallerIDActivationCode();
                 ret.AddReturnedValue(activationCodeRes);
@@ -1108,7 +1104,7 @@ namespace JALLEDEX
                         _ClientlkSerial = Client.LkSerial;
                         string Serial1 = Client.SoftSerial;
                     long Serial2 = Client.LkSerial;
-                        if (ActivationCodeClass.ReturnActiveCode(ClsActivation.Special(Serial1, Serial2.ToString(), AccountingPackage.NotSpecified, 0, 0, DateTime.Now)) == Client.SpecialActiveCode)
+                        if (ActivationCodeClass.ReturnActiveCode(ClsActivation.Special(Serial1, Serial2.ToString(), AccountingPackage.General, 0, 0, DateTime.Now)) == Client.SpecialActiveCode)
                         {
                             SpecialResult = true;
                             ret.value = true;
@@ -1124,9 +1120,9 @@ namespace JALLEDEX
                 var softwareSerialAccountingRes = SoftwareSerialManager.GetSoftwareSerial_Accounting();
                 ret.AddReturnedValue(softwareSerialAccountingRes);
                 string x = Text.RemoveNoNumbers(softwareSerialAccountingRes.value, "").Trim();
-                long Serial3 = JALLEDEX.GetSerialNumber(Package.Special);
+                long Serial3 = JALLEDEX.LK.GetSerialNumber(Package.Special);
             string y = Text.RemoveNoNumbers(Serial3.ToString(), "").Trim();
-                string code1 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Special(x, y, AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
+                string code1 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Special(x, y, AccountingPackage.General, 0, 0, DateTime.Now));
                 var getActivationCodeRes = CLSActivation.GetSpecialActivationCode();
                 ret.AddReturnedValue(getActivationCodeRes);
                 string getActivationCode = getActivationCodeRes.value;
@@ -1141,7 +1137,7 @@ namespace JALLEDEX
                 ret.AddReturnedValue(demoRes);
                 if (demoRes.value)
                 {
-                    ret.AddReturnedValue(JALLEDEX.SetSerialNumber(1234567890, Package.Special));
+                    ret.AddReturnedValue(JALLEDEX.LK.SetSerialNumber(1234567890, Package.Special));
                 }
                 SoftwareSerialManager._SoftwareSerial_Accounting = "";
                 var getActivationCode2Res = CLSActivation.GetSpecialActivationCode();
@@ -1158,9 +1154,9 @@ namespace JALLEDEX
                 // This second code is built from the accounting lock serial. A code issued for the
                 // accounting lock is accepted here, and the dialog result is compared with this
                 // code as well.
-                var y2Res = JALLEDEX.GetSerialNumber(Package.Hesabdari);
+                var y2Res = JALLEDEX.LK.GetSerialNumber(Package.Accounting);
                 string y2 = Text.RemoveNoNumbers(y2Res.ToString(), "").Trim();
-                string code2 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Special(x, y2, AccountingPackage.NotSpecified, 0, 0, DateTime.Now));
+                string code2 = ActivationCodeClass.ReturnActiveCode(ClsActivation.Special(x, y2, AccountingPackage.General, 0, 0, DateTime.Now));
                 if (getActivationCode2 == code2)
                 {
                     SpecialResult = true;
@@ -1258,7 +1254,7 @@ namespace JALLEDEX
             }
             catch (Exception ex)
             {
-                ret.value = AccountingPackage.NotSpecified;
+                ret.value = AccountingPackage.General;
                 ret.AddReturnedValue(ex);
                 Log.Error(ex, "");
             }
@@ -1440,7 +1436,7 @@ namespace JALLEDEX
                     string getSoftwareSerial = getSoftwareSerialRes.value;
                     // RunProcess throws if this string has any non-digit character. The catch
                     // below turns that into a false result.
-                    RunProcess(string.Format("{0}{1}", JALLEDEX.GetSerialNumber(package), getSoftwareSerial).Trim());
+                    RunProcess(string.Format("{0}{1}", JALLEDEX.LK.GetSerialNumber(package), getSoftwareSerial).Trim());
                     line = 30;
                     ret.value = false;
                     return ret;
@@ -1487,11 +1483,11 @@ namespace JALLEDEX
             {
                 switch (packageName)
                 {
-                    case Package.Hesabdari:
+                    case Package.Accounting:
                         {
                             return "حسابداری  ";
                         }
-                    case Package.Barcode:
+                    case Package.BarCode:
                         {
                             return " بارکد ";
                         }
@@ -1499,11 +1495,11 @@ namespace JALLEDEX
                         {
                             return " ترازو ";
                         }
-                    case Package.Callerid:
+                    case Package.CallerId:
                         {
                             return "کالر آی دی   ";
                         }
-                    case Package.Hoghogh:
+                    case Package.HoghoghVaDastmozd:
                         {
                             return "  حقوق و دستمزد ";
                         }

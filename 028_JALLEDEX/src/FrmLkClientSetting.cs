@@ -15,7 +15,7 @@ using ContentAlignment = System.Drawing.ContentAlignment;
 namespace JALLEDEX
 {
     [DesignerGenerated]
-    public class FrmLkClientSetting : CacheBaseForm
+    public partial class FrmLkClientSetting : FormCustom.Froms.LkManage.LkUiFactory
     {
         private Container components;
         internal CheckBox ChBox_enabled;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Microsoft.Win32;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -29,6 +30,8 @@ namespace JALLEDEX
         public DateTime? ActiveDate { get; set; }
         public DateTime? X12mx { get; set; }
         public Guid GuidClient { get; set; }
+        /// <summary>The network clients that took this package's licence (FRMActivation clears it on a new activation).</summary>
+        public List<Guid> ListOfClient { get; set; } = new List<Guid>();
         public string AccountingActivationCode { get; set; } = "";
         public string TolidActivationCode { get; set; } = "";
         public string BarcodeActivationCode { get; set; } = "";
@@ -148,7 +151,8 @@ namespace JALLEDEX
         public string GetTolidActivationCode() => TolidActivationCode;
         public ReturnedSaveFuncInfo SetTolidActivationCode(string value) => Set(() => TolidActivationCode = value);
 
-        public string GetBarcodeActivationCode() => BarcodeActivationCode;
+        /// <summary>Wrapped, as CLSActivation.GetBarCodeActivationCode reads it.</summary>
+        public ReturnedSaveFuncInfoWithValue<string> GetBarcodeActivationCode() => new ReturnedSaveFuncInfoWithValue<string> { value = BarcodeActivationCode };
         public ReturnedSaveFuncInfo SetBarcodeActivationCode(string value, Package package) => Save(() => BarcodeActivationCode = value, package);
 
         public string GetScaleActivationCode() => ScaleActivationCode;

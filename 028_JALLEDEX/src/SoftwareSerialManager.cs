@@ -35,6 +35,33 @@ namespace JALLEDEX
 
         public static ReturnedSaveFuncInfoWithValue<string> GetSoftwareSerial_Scale() => Get(ScaleName);
 
+        /// <summary>Keeps the serial given (a typed or a newly made one) under its name.</summary>
+        public static ReturnedSaveFuncInfo SetSoftwareSerial_Accounting(string value)
+        {
+            var ret = Set(AccountingName, value);
+            if (!ret.HasError) _SoftwareSerial_Accounting = value ?? "";
+            return ret;
+        }
+
+        public static ReturnedSaveFuncInfo SetSoftwareSerial_Hozor(string value) => Set(HozorName, value);
+
+        public static ReturnedSaveFuncInfo SetSoftwareSerial_Scale(string value) => Set(ScaleName, value);
+
+        private static ReturnedSaveFuncInfo Set(string name, string value)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                ret.AddReturnedValue(RegistryObject.WriteRegistryKey(value ?? "", name));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
+        }
+
         /// <summary>The kept serial; a new one is made when none is kept yet.</summary>
         private static ReturnedSaveFuncInfoWithValue<string> Get(string name)
         {

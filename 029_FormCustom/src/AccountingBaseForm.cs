@@ -1,16 +1,8 @@
 using FormCustom.Forms;
-using FormCustom.Froms.Kernel;
 using FormCustom.Froms.LkManage;
-using FormCustom.ManageUi;
 using PacketParser;
 using PacketParser.Attendance.Access;
-using PacketParser.Attendance.Cache;
-using PacketParser.DataBase;
 using PacketParser.Entities;
-using PacketParser.Processes;
-using PacketParser.Processes.Extentions;
-using PacketParser.Utilities.Extentions;
-using PacketParser.Utilities.Validations;
 using System.Windows.Forms;
 
 namespace FormCustom

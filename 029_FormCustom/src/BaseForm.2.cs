@@ -10,11 +10,7 @@ using System.Threading;
 using System.IO;
 using System.Threading.Tasks;
 using DevComponents.DotNetBar.Controls;
-using SVGUtilities;
 using FormCustom.CurrencyTextBox;
-using PacketParser.Cache.Interfaces.Base;
-using PacketParser.Cache.Interfaces.Main;
-using PacketParser.Cache.Services;
 using Serilog;
 
 namespace FormCustom

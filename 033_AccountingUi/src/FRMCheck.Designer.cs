@@ -258,7 +258,7 @@ namespace AccountingUi
                                     break;
                                 }
 
-                            case PacketParser.Entities.ENUMCheck.Vagozar:
+                            case PacketParser.Entities.ENUMCheck.vagozarshode:
                                 {
                                     dgCheckMPlace.Visible = true;
                                     dgCheckMPlace.HeaderText = PacketParser.Utilities.GetTranslate("بانک مقصد");
@@ -269,7 +269,7 @@ namespace AccountingUi
                                     break;
                                 }
 
-                            case PacketParser.Entities.ENUMCheck.Naghd:
+                            case PacketParser.Entities.ENUMCheck.naghdshode:
                                 {
                                     dgCheckMPlace.Visible = true;
                                     dgCheckMPlace.HeaderText = PacketParser.Utilities.GetTranslate("صندوق");
@@ -279,7 +279,7 @@ namespace AccountingUi
                                     break;
                                 }
 
-                            case PacketParser.Entities.ENUMCheck.Batel:
+                            case PacketParser.Entities.ENUMCheck.batelshode:
                                 {
                                     DgR_DateSh.HeaderText = PacketParser.Utilities.GetTranslate("ت ابطال");
                                     break;

@@ -1,3 +1,4 @@
+namespace FenviRel;
 using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.Http.Connections.Features;
 using Microsoft.AspNetCore.SignalR;
@@ -249,18 +250,18 @@ public class BaseHub<T> : Hub where T : BaseConnectionInfo, new()
           await Task.Delay(200);
         }
       }
-      if (instruction == EnServerMessageInstruction.CLIENT_SETTING)
+      if (instruction == EnServerMessageInstruction.setting)
         semaphoreHasBeenTaken = await _connectionSemaphore.WaitAsync(10000);
       line = 1;
       line = 2;
 
       switch (instruction)
       {
-        case EnServerMessageInstruction.PING:
+        case EnServerMessageInstruction.ping:
           line = 5;
           await PongAsync(connectionUniqueId);
           break;
-        case EnServerMessageInstruction.CLIENT_SETTING:
+        case EnServerMessageInstruction.setting:
           line = 40;
           Connection.ClientConnectionSettings recSetting = Json.FromJson<Connection.ClientConnectionSettings>(data);
           var outConnection = await GetConnectionInfoAsync(connectionUniqueId);
@@ -329,10 +330,10 @@ public class BaseHub<T> : Hub where T : BaseConnectionInfo, new()
 
       if (connection is null)
       {
-        await SendSystemMessageAsync(connectionUniqueId, Entities.EnServerMessageInstruction.UNKNOW_CLIENT, null);
+        await SendSystemMessageAsync(connectionUniqueId, Entities.EnServerMessageInstruction.pongNotExists, null);
         return;
       }
-      await SendSystemMessageAsync(connectionUniqueId, Entities.EnServerMessageInstruction.PONG, null);
+      await SendSystemMessageAsync(connectionUniqueId, Entities.EnServerMessageInstruction.pongExists, null);
     }
     catch (Exception e)
     {

@@ -32,6 +32,7 @@ internal static class Program
     private static IConfigurationRoot configuration;
     private static string ipParam;
     private static int portParam;
+    private static FileInfo settingsParam;
     private static CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
 
 
@@ -53,13 +54,13 @@ internal static class Program
                 MinimumLevel.Override("System", Serilog.Events.LogEventLevel.Warning).
                 Enrich.FromLogContext().
                 Enrich.With(new CallerEnricher()).
-                Enrich.WithProperty("Source", ENSource.LkService).
+                Enrich.WithProperty("Source", ENSource.LKService).
                 Enrich.WithProperty("Version", currentVersion).
                 Enrich.WithProperty("Path", "LockService").
                 Enrich.WithProperty("LkSerial", lkSerial).
                 WriteTo.Console().
                 WriteTo.EventLog(
-                    source: ENSource.LkService.ToString(),
+                    source: ENSource.LKService.ToString(),
                     logName: "LockService",
                     manageEventSource: true).
                 CreateLogger();
@@ -67,7 +68,7 @@ internal static class Program
             WebErrorLog.Instance.Information("lkService started.");
 
             ErrorHandler.AddHandler(ErroHandler.Logger.LoggerInstance, useEmail: false, useFile: false, useGraylog: false,
-                currentVersion, ENSource.LkService, AppDomain.CurrentDomain.BaseDirectory, lkSerial: lkSerial,
+                currentVersion, ENSource.LKService, AppDomain.CurrentDomain.BaseDirectory, lkSerial: lkSerial,
                 cancellationToken: token);
 
             try
@@ -75,9 +76,9 @@ internal static class Program
                 var jaegerBuilder = new JaegerBuilder()
                     .SetEnabled(true)
                     .SetVersion(currentVersion)
-                    .SetSource(ENSource.LkService)
-                    .SetServiceName(ENSource.LkService.GetDisplay())
-                    .SetLock(lkSerial)
+                    .SetSource(ENSource.LKService)
+                    .SetServiceName(ENSource.LKService.GetDisplay())
+                    .SetLock(lkSerial.ToString())
                     .SetExpireDate(new DateTime(2026, 9, 20));
 
 
@@ -221,6 +222,7 @@ internal static class Program
             {
                 var ip = result.GetValue<string>("--ip");
                 var port = result.GetValue<int>("--port");
+                settingsParam = result.GetValue<FileInfo>("--settings");
                 try
                 {
                     ipParam = ip;
@@ -300,6 +302,7 @@ internal static class Program
 
             var builder = WebApplication.CreateBuilder();
             configuration = builder.Configuration;
+            builder.Configuration.AddJsonFile(settingsParam?.FullName ?? "appsettings.json", optional: true);
             var serverOptions = ConfigureHostingOptions(builder.Services);
             ConfigureServices(builder.Services, serverOptions);
 
@@ -345,18 +348,18 @@ internal static class Program
 
 
 
-            var settings = await EnvironmentBusiness.GetLockInformationAsync(Package.IntegratedEntrance, token).ConfigureAwait(false);
+            var settings = await EnvironmentBusiness.GetLockInformationAsync(Package.Accounting, token).ConfigureAwait(false);
 
             if (settings != null)
             {
                 settings.ListOfClient.Clear();
-                await EnvironmentBusiness.SetLockInformationAsync(settings, Package.IntegratedEntrance, token).ConfigureAwait(false);
+                await EnvironmentBusiness.SetLockInformationAsync(settings, Package.Accounting, token).ConfigureAwait(false);
             }
-            var lockInformation = await EnvironmentBusiness.GetLockInformationAsync(Package.EcrDeposit, token).ConfigureAwait(false);
+            var lockInformation = await EnvironmentBusiness.GetLockInformationAsync(Package.Hozoor, token).ConfigureAwait(false);
             if (lockInformation != null)
             {
                 lockInformation.ListOfClient.Clear();
-                await EnvironmentBusiness.SetLockInformationAsync(lockInformation, Package.EcrDeposit, token).ConfigureAwait(false);
+                await EnvironmentBusiness.SetLockInformationAsync(lockInformation, Package.Hozoor, token).ConfigureAwait(false);
             }
             _ = Task.Run(() => ChechLkWithWebService.CheckLKWithWebServiceAsync(token: token).ConfigureAwait(false));
 
@@ -431,6 +434,11 @@ internal static class Program
             services.Configure<FenviRel.Services.LkCacheOptions>(configuration.GetSection("LkCache"));
             services.AddSingleton<FenviRel.Services.LkServerClientCache>();
             services.AddHostedService<FenviRel.Services.LkServerCacheCleanupService>();
+            services.AddHttpContextAccessor();
+            services.AddSingleton<FenviRel.LockV2.Services.LockV2Service>();
+            services.AddSingleton<FenviRel.LockV2.Services.ILockV2Service>(p => p.GetRequiredService<FenviRel.LockV2.Services.LockV2Service>());
+            services.AddSingleton<FenviRel.LockV2.Services.ITaskServices>(p => p.GetRequiredService<FenviRel.LockV2.Services.LockV2Service>());
+            services.AddScoped<FenviRel.LockV2.Services.IHttpContextService, FenviRel.LockV2.Services.HttpContextService>();
 
             services.AddControllers().AddNewtonsoftJson(@as =>
             {

@@ -15,9 +15,8 @@ using EntityCache.Business.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using static PacketParser.DefaultsCoding.ParentDefaults;
+using DefaultsCoding = PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-using PacketParser.Entities.AccountingRelatedEntities.Defaults;
-using PacketParser.ResourceManagement;
 using Serilog;
 using SolraTix;
 
@@ -450,7 +449,7 @@ namespace AccountingDal
 
                 var Name = "کالای جایگزین برای کالای حذف شده";
                 var bus = new ProductBusiness(ContextGuidVersion6);
-                bus.ChangeStatus = EntityChangeSt.Add;
+                bus.ChangeStatus = EntityChangeSt.New;
                 bus.Code = code;
                 bus.CreateDate = DateTime.Now;
                 bus.Description =
@@ -466,7 +465,7 @@ namespace AccountingDal
                 bus.Sku = Text.WordPressFixSlugOrSku(Name);
                 bus.Slug = Text.WordPressFixSlugOrSku(Name);
                 bus.Status = true;
-                bus.Type = EnProductType.Good;
+                bus.Type = EnProductType.Product;
 
                 res.AddReturnedValue(await bus.SaveAsync());
 

@@ -1,5 +1,4 @@
 using AccountingDal;
-using AccountingDal.Settings.BazsaziData.Bazsazi;
 using BackUpDLL;
 using EntityCache;
 using EntityCache.Business.Accounting;
@@ -17,21 +16,16 @@ using JallaLio.Fendador;
 using EntityCache.Interfaces.Sync;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessMethodType;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using AccountingDal.Fendador;
-using EntityCache.Business.Accounting.SanadSelection;
 using PacketParser.Filters.Configs;
-using PacketParser.Languages;
 using Serilog;
 using SolraTix.Sanad;
 using SolraTix.Tolid;
 using SolraTix.ChequeOperation;
 using SolraTix.TableRelationShip;
-using PacketParser.BusinessMethodType.Reception.Create;
-using PacketParser.BusinessLayer.Tolid;
 
 namespace SolraTix;
 

@@ -1,5 +1,3 @@
-using PacketParser.Collections;
-using PacketParser.Core.Log;
 using PacketParser.Entities;
 using System;
 using System.Data;

@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using PacketParser.Entities;
-using PacketParser.Core.Log;
 using Serilog;
 
 namespace SolraTix

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using PacketParser.Entities;
-using PacketParser.Core.Log;
 using Serilog;
 
 namespace SolraTix

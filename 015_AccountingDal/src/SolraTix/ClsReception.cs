@@ -1,5 +1,4 @@
 using BackUpDLL.Assistance;
-using ClsOne;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Mapping.BusinessMappers;

@@ -16,7 +16,6 @@ using Serilog;
 using ClientHub;
 using PacketParser.Entities;
 using JallaLio;
-using ClientHub.PacketParser.Entities;
 using Newtonsoft.Json.Linq;
 
 namespace SolraTix

@@ -1,5 +1,4 @@
 using ClientHub;
-using ClientHub.PacketParser.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;
 using PacketParser.Settings.Accounting;
@@ -15,7 +14,6 @@ using JallaLio.AssistanceClasses;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.MessageItems;
 
 namespace SolraTix
 {
@@ -143,7 +141,7 @@ namespace SolraTix
                                     DeliveryStatus = true,
                                     DeliveryDate = DateTime.Now,
                                     ShortMessage = "",
-                                    Part = EntityPart.WebVisit
+                                    Part = EntityPart.Visit
 
                                 };
                                 lstDelivery.Add(del);
@@ -159,7 +157,7 @@ namespace SolraTix
                                     DeliveryStatus = false,
                                     DeliveryDate = DateTime.Now,
                                     ShortMessage = ex.Message,
-                                    Part = EntityPart.WebVisit
+                                    Part = EntityPart.Visit
 
                                 };
                                 lstDelivery.Add(del);

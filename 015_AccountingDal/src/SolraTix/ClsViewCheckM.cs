@@ -4,14 +4,12 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Packets;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks;
-using static PacketParser.Program;
 using Buffer = ClientHub.Buffer;
 
 namespace SolraTix
@@ -256,7 +254,7 @@ namespace SolraTix
                         // Waits up to 20 minutes (20 * 60 * 1000 ms) for the server's done packet.
                         // On timeout or a false result the partition is not saved and is sent
                         // again on the next run.
-                        if (await new WaitForSaveResponse(Partition, 20 * 60 * 1000, buffer, token).WaitForViewCheckMSyncDonePacket(buffer.Context))
+                        if (await new WaitForSaveResponse(Partition, 20 * 60 * 1000, buffer, token).WaitForViewCheckMSyncDonePacket(buffer.ContextHolder))
                         {
                             ClsSyncPartition.Save(Partition, EntityPart.ViewCheckM, syncing, connectionString, updateSyncTime);
                         }

@@ -4,14 +4,12 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Packets;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks;
-using static PacketParser.Program;
 using Buffer = ClientHub.Buffer;
 
 
@@ -206,7 +204,7 @@ namespace SolraTix
                         // the done packet.
                         _ = Task.Run(() => buffer.SendAndWaitForResponse(
                              WebViewCheckSh.GenerateSaveRequest(lstPrd, Partition), token, 20, 2, 10, 10));
-                        if (await new WaitForSaveResponse(Partition, 20 * 60 * 1000, buffer, token).WaitForViewCheckShSyncDonePacket(buffer.Context))
+                        if (await new WaitForSaveResponse(Partition, 20 * 60 * 1000, buffer, token).WaitForViewCheckShSyncDonePacket(buffer.ContextHolder))
                         {
                             ClsSyncPartition.Save(Partition, EntityPart.ViewCheckSh, syncing, connectionString, updateSyncTime);
                         }

@@ -1,5 +1,6 @@
 using JallaLio.AssistanceClasses;
 using ClientHub;
+using Buffer = ClientHub.Buffer;
 using EntityCache;
 using EntityCache.Mapping.BusinessMappers.Customer;
 using PacketParser.BusinessLayer;

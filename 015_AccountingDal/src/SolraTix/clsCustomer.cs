@@ -5,8 +5,6 @@ using EntityCache;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.PacketInformation;
-using PacketParser.PacketInformation.Accounting;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using System;
@@ -17,7 +15,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
-using EntityCache.Business.Phone;
 
 
 namespace SolraTix

@@ -5,12 +5,9 @@ using System.Threading.Tasks;
 using System.Data.SqlClient;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Messages;
 using PacketParser.Entities;
-using PacketParser.Tables;
 using EntityCache;
 using EntityCache.Business;
-using PacketParser.Settings.Local;
 using PacketParser.Settings.Accounting;
 
 namespace SolraTix

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EntityCache;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.Commodity.Order;
 using System.Data.SqlClient;
 using System.Threading;
 using PacketParser.BusinessLayer;

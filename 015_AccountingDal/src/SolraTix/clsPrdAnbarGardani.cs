@@ -1,20 +1,12 @@
 using EntityCache;
-using EntityCache.AccessManagement;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Traffic;
-using EntityCache.Enums;
 using EntityCache.Mapping.BusinessMappers.Accounting;
-using EntityCache.ViewModels.Accounting;
 using PacketParser;
-using PacketParser.Audit;
-using PacketParser.BackUp;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Extensions;
-using PacketParser.Interfaces;
 using PacketParser.Settings.Accounting;
 using System;
 using System.Collections.Generic;
@@ -343,7 +335,7 @@ namespace SolraTix
                 item.EzafeCreditMoeinGuid = ParentDefaults.MoeinCoding.CLSMoein50;
                 item.UserGuid = cashierGuid;
                 item.Description = "انتقال موجودی اول دوره";
-                item.Type = SanadType.OpenningBalance;
+                item.Type = SanadType.Eftetahiye;
                 // A null detail list from VirtualDetsAsync is passed straight on here.
                 item.AddRangeToDetList(await VirtualDetsAsync(contextGuid), true);
             }

@@ -15,7 +15,7 @@ using PacketParser.EventArgs;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using System.Data.SqlClient;
-using MessageDisplay;
+using static SolraTix.MessageDisplay;
 
 namespace SolraTix
 {
@@ -332,7 +332,7 @@ namespace SolraTix
                 // The image list is stored as one comma-separated string and split into a list
                 // here.
                 if (dr["ImageList"] != DBNull.Value) w.ImageListData = dr["ImageList"]?.ToString()?.SplitString(",");
-                w.Type = EnProductType.Normal;
+                w.Type = EnProductType.Product;
 
                 ret.value = w;
 
@@ -480,10 +480,10 @@ namespace SolraTix
 
 
                             MessageDisplayInstance.SetNotification(
-                                EntityPart.ProductServer,
+                                EntityPart.Product,
                                 "ذخیره سازی کالای  " + item.Name,
                                 "با موفقیت انجام شد",
-                                MessageStatus.Ok);
+                                MessageStatus.Accept);
 
                             var q = new WebDelivery
                             {
@@ -492,7 +492,7 @@ namespace SolraTix
                                 DeliveryStatus = true,
                                 DeliveryDate = DateTime.Now,
                                 ShortMessage = "",
-                                Part = EntityPart.ProductServer
+                                Part = EntityPart.Product
                             };
 
                             ret.Add(q);
@@ -511,16 +511,16 @@ namespace SolraTix
                                 DeliveryStatus = false,
                                 DeliveryDate = DateTime.Now,
                                 ShortMessage = e.Message,
-                                Part = EntityPart.ProductServer
+                                Part = EntityPart.Product
                             };
 
 
                             MessageDisplay.MessageDisplayInstance.SetMessage("خطا در ذخیره سازی کالا با نام   " + item.Name + " === " + e.Message);
                             MessageDisplayInstance.SetNotification(
-                                EntityPart.ProductServer,
+                                EntityPart.Product,
                                 "  ذخیره سازی کالای  " + item.Name,
                                 "خطا در ذخیره سازی به علت" + e.Message,
-                                MessageStatus.Err);
+                                MessageStatus.Reject);
                             ret.Add(dl);
 
                         }

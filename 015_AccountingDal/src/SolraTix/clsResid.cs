@@ -7,7 +7,6 @@ using EntityCache.Mapping.BusinessMappers.Accounting;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using System;

@@ -386,8 +386,8 @@ namespace SolraTix
                 cashier.BankGuid3 = new HesabTreeHelper(PacketParser.Entities.HesabType.Bank, item.BankId3, connectionString).Guid;
                 cashier.BankGuid4 = new HesabTreeHelper(PacketParser.Entities.HesabType.Bank, item.BankId4, connectionString).Guid;
                 cashier.SandoghGuid = new HesabTreeHelper(PacketParser.Entities.HesabType.Sandogh, item.SandoghId, connectionString).Guid;
-                cashier.VisitorGuid = new HesabTreeHelper(PacketParser.Entities.HesabType.Ashkhas, item.VisitorId, connectionString).Guid;
-                cashier.CusGuid = new HesabTreeHelper(PacketParser.Entities.HesabType.Ashkhas, item.CusId, connectionString).Guid;
+                cashier.VisitorGuid = new HesabTreeHelper(PacketParser.Entities.HesabType.Customers, item.VisitorId, connectionString).Guid;
+                cashier.CusGuid = new HesabTreeHelper(PacketParser.Entities.HesabType.Customers, item.CusId, connectionString).Guid;
                 // The all-cash, all-bank and all-depot flags default to true when no setting
                 // exists.
                 cashier.AllSandoghsAccess = await clsApplicationSettings.GetboolValueAsync("US" + item.Id, true, cn);
@@ -455,8 +455,8 @@ namespace SolraTix
                         return;
                     // Unsubscribing before subscribing keeps exactly one handler attached across
                     // repeated calls.
-                    buffer.Context.WebUserAcc.OnSaveResponse -= UserAccInstance_OnSaveResponse;
-                    buffer.Context.WebUserAcc.OnSaveResponse += UserAccInstance_OnSaveResponse;
+                    buffer.ContextHolder.WebUserAcc.OnSaveResponse -= UserAccInstance_OnSaveResponse;
+                    buffer.ContextHolder.WebUserAcc.OnSaveResponse += UserAccInstance_OnSaveResponse;
                     if (token.IsCancellationRequested)
                         return;
                     await buffer.SendAndWaitForResponse(PacketParser.Entities.WebUserAcc.GenerateSaveRequest(lstuser)   , token);

@@ -110,7 +110,7 @@ namespace Pos2PC.Classes
             try
             {
                 await sem.WaitAsync();
-                if (Config.ConnectionType == EnumConnectionType.Parsian)
+                if (Config.ConnectionType == EnumConnectionType.ParsianBitellSerial)
                 {
                     // Parsian and Pardakht Telvebex share ResponseReady, which parses every reply
                     // through a Parsian response object.

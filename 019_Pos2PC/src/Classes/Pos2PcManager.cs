@@ -121,7 +121,7 @@ namespace Pos2PC.Classes
                     ppos.GetResponse += ResponseReady;
                     ppos.Send_transaction();
                 }
-                else if (Config.ConnectionType == EnumConnectionType.Melbeza)
+                else if (Config.ConnectionType == EnumConnectionType.MelbezaTCP)
                 {
                     POS_Melbeza = new MelbezaPos((int)Config.BaudRateTcpPortNo, Config.SerialPortNameIp);
                     POS_Melbeza.pos_DataRecived += Melbeza_DataRecived;

@@ -99,7 +99,7 @@ namespace EntityCache.Business
             {
                 switch (BackupType)
                 {
-                    case BackupType.AfterXday:
+                    case BackupType.SpecialTime:
                         return "در زمان های مشخص";
                     case BackupType.TimeSpan:
                         return "بازه زمانی";

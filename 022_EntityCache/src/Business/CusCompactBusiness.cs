@@ -281,6 +281,12 @@ namespace EntityCache.Business
         private static SemaphoreSlim _connectionPoolSemaphore = new SemaphoreSlim(1, 10);
 
         /// <summary>
+        /// The Guids of the customers whose role is roleGuid.
+        /// </summary>
+        public static async Task<List<Guid>> GetCustomerGuidListinRoleAsync(string contextGuid, Guid roleGuid, CancellationToken token = default, string tranName = "")
+            => (await GetAllAsync(contextGuid, EnSystem.None, token, tranName: tranName))?.Where(q => q.RoleGuid == roleGuid).Select(q => q.Guid).ToList();
+
+        /// <summary>
         /// نمایش بدون اعمال تنظیمات شبکه مشتریان
         /// </summary>
         /// <param name="contextGuid"></param>

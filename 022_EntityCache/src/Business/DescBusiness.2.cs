@@ -284,7 +284,7 @@ namespace EntityCache.Business
                     line = 990;
                     sender.ShortMessage = "در حال ارسال شرح های آماده";
                     line = 991;
-                    sender.Status = SyncStatusEnum.Running;
+                    sender.Status = SyncStatusEnum.Syncing;
                     line = 992;
                     sender.FinalStatus = ret;
                     line = 993;
@@ -386,12 +386,12 @@ namespace EntityCache.Business
                     if (ret.HasError)
                     {
                         ClsCache.GetCache(contextGuid).SendData2ServerInstance.Desc.ShortMessage = "با شکست مواجه شد";
-                        ClsCache.GetCache(contextGuid).SendData2ServerInstance.Desc.Status = SyncStatusEnum.FaildByErrors;
+                        ClsCache.GetCache(contextGuid).SendData2ServerInstance.Desc.Status = SyncStatusEnum.Failed;
                     }
                     else
                     {
                         ClsCache.GetCache(contextGuid).SendData2ServerInstance.Desc.ShortMessage = $"با موفقیت انجام شد.";
-                        ClsCache.GetCache(contextGuid).SendData2ServerInstance.Desc.Status = SyncStatusEnum.SuccessfullyFinished;
+                        ClsCache.GetCache(contextGuid).SendData2ServerInstance.Desc.Status = SyncStatusEnum.Success;
                     }
                 }
             }

@@ -39,6 +39,21 @@ namespace EntityCache.Business
             Modified = DateTime.Now;
         }
 
+        /// <summary>
+        /// سفارش انبار (امانی بازاریاب/فروشنده) ساخته از گردش یک حساب: طرف حساب، معین، شماره، تاریخ و
+        /// شرح از گردش برداشته می شود؛ ردیف ها را GetDepotOrder از ردیف های گردش می افزاید
+        /// </summary>
+        public OrderBusiness(GardeshHesabBusiness host, CancellationToken token = default, string tranName = "")
+            : this(host.ContextGuid)
+        {
+            _guid = host.AsGuid ?? Guid.NewGuid();
+            _tafsilGuid = host.TafsilGuid ?? Guid.Empty;
+            MoeinGuid = host.MoeinGuid;
+            _Id2 = host.Id2;
+            SanadNo = host.SanadNO;
+            _dateM = host.Date == default ? DateTime.Now : host.Date;
+            Description = host.Description;
+        }
         #endregion
 
         #region ========== فیلدها
@@ -371,6 +386,11 @@ namespace EntityCache.Business
         public static Task<ReturnedSaveFuncInfo> UpdateDateMoaserAsync(string contextGuid, Guid? guid, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.IOrder.UpdateDateMoaserAsync(guid, token, tranName);
 
+        /// <summary>گزارش سامانه جامع تجارت (TTMS) فاکتورهای orderGuidList</summary>
+        public static Task<IEnumerable<OrderTtmsReport>> GetOrderTtmsReportAsync(string contextGuid, List<Guid> orderGuidList,
+            CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IOrder.GetOrderTtmsReportAsync(orderGuidList, token, tranName);
+
         /// <summary>نوع لاگ صندوقدار برای نوع این فاکتور</summary>
         public EnLog GetLogType()
         {
@@ -539,6 +559,26 @@ namespace EntityCache.Business
         {
             var det = await OrderDetailBusiness.OrderDetailFactoryAsync(ContextGuid, this, token, tranName);
             await AddDetAsync(det, system, reCalcAcc, token);
+            return det;
+        }
+
+        /// <summary>ردیف کالای یک ردیف گردش (کالای امانی بازاریاب/فروشنده) را به این سفارش می افزاید</summary>
+        public async Task<OrderDetailBusiness> AddDetAsync(GardeshTafsilBusiness item, EnSystem system, bool isLoadOriginalPrice = false,
+            CancellationToken token = default, string tranName = "")
+        {
+            var det = await OrderDetailBusiness.OrderDetailFactoryAsync(ContextGuid, this, token, tranName);
+            await det.SetProductGuidAsync(item.PrdGuid ?? Guid.Empty, system, isLoadOriginalPrice, token, tranName);
+            if ((item.DepotGuid ?? Guid.Empty) != Guid.Empty)
+                await det.SetDepotGuidAsync(item.DepotGuid.Value, token, tranName);
+            if ((item.VGuid ?? Guid.Empty) != Guid.Empty)
+                await det.SetVGuidAsync(system, item.VGuid, token, tranName);
+            await det.SetQuantityAsync(system, (decimal)item.QT, token, tranName);
+            await det.SetPriceAsync(system, item.Price, token, tranName);
+            await det.SetDiscountAsync(system, item.Discount, token, tranName);
+            det.Description = string.IsNullOrEmpty(item.RowDesc) ? item.Description : item.RowDesc;
+            det.Serial = item.Serial;
+            det.DecimalGuid = item.DecimalGuid;
+            await AddDetAsync(det, system, true, token);
             return det;
         }
 

@@ -8,7 +8,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
-using PacketParser.Utilities.String;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -205,7 +204,7 @@ EntityName:{obj?.Name}");
             {
                 MetaDataFilter filter = new MetaDataFilter() { EntityGuid = prdGuid, EntityType = EntityPart.Product, Key = "درصد مالیات کالا" };
 
-                var metaDataGt = await ClsCache.GetCache(contextGuid).CacheRepository.MetaData.GetAllAsync(filter, token);
+                var metaDataGt = await ClsCache.GetCache(contextGuid).CacheRepository.MetaData.GetAllAsync(filter, token, "");
 
                 // Only the first matching metadata entry is used when several share the key.
                 return metaDataGt?.FirstOrDefault()?.Value?.ParseToDecimal(decimal.Zero) ?? decimal.Zero;

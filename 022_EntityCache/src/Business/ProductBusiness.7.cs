@@ -266,7 +266,7 @@ namespace EntityCache.Business
                                 foreach (var item in prdAnbarRalationList)
                                 {
                                     if (item.Value == null) { continue; }
-                                    var prdAnbarRelationsFiltered = item.Value.Where(p => depotsGuid.Contains(p.DepotGuid)).ToList();
+                                    var prdAnbarRelationsFiltered = item.Value.Where(p => depotsGuid.Contains(p.AnbarGuid)).ToList();
                                     retSaveFunc.AddReturnedValue(await PrdAnbarRelationBusiness.SaveRangeAsync(
                                                     prdAnbarRelationsFiltered,
                                                     item.Key,

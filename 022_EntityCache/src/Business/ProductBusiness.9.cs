@@ -65,7 +65,7 @@ namespace EntityCache.Business
         public static async Task<decimal> GetVat(Guid guid, string contextGuid, CancellationToken token)
         {
             try {
-                var metadata = await ClsCache.GetCache(contextGuid).CacheRepository.MetaData.GetAllAsync(new MetaDataFilter { EntityGuid = guid, EntityType = EntityPart.Product, Key = "درصد عوارض کالا" }, token);
+                var metadata = await ClsCache.GetCache(contextGuid).CacheRepository.MetaData.GetAllAsync(new MetaDataFilter { EntityGuid = guid, EntityType = EntityPart.Product, Key = "درصد عوارض کالا" }, token, "");
                 // With no matching metadata the result is 0. SingleOrDefault throws when more than
                 // one entry matches; that exception is logged and rethrown.
                 return metadata?.SingleOrDefault()?.Value == null ? 0 : PacketParser.Utilities.ParseToDecimal(metadata.SingleOrDefault().Value);

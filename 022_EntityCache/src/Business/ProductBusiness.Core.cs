@@ -239,6 +239,26 @@ namespace EntityCache.Business
         public Task<WebProduct> ToWebItemAsync(CancellationToken token = default, string tranName = "")
             => Mapping.BusinessMappers.ProductMapper.Instance.MapAsync(ContextGuid, this, new WebProduct(), tranName, token);
 
+        /// <summary>
+        /// تغییر موجودی prd (کالا و انبار) را اعمال یا (rollBack) برمی گرداند: موجودی کالا در انبار
+        /// در مخزن انبارهای کالا و موجودی کالای نگه داشته در کش فهرست کالاها
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> UpdateAmountAsync(string contextGuid, PacketParser.BusinessLayer.ProductsChanges prd,
+            bool rollBack, short tryCount = 10, string tranName = "", CancellationToken token = default)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            if (prd == null || prd.PrdGuid == Guid.Empty)
+                return ret;
+            ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IPrdAnbarRelation
+                .UpdateAccountAsync(prd, rollBack, tryCount, token, tranName));
+            if (ret.HasError)
+                return ret;
+            var compact = await ProductCompactBusiness.GetAsync(contextGuid, prd.PrdGuid, token, tranName);
+            if (compact != null)
+                compact.Amount = rollBack ? compact.Amount - prd.qt : compact.Amount + prd.qt;
+            return ret;
+        }
+
         public Task AddFileAsync(FileInfoBusiness file)
         {
             if (file != null) _addedFileList.Add(file);

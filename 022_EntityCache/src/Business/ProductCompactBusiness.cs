@@ -57,6 +57,10 @@ namespace EntityCache.Business
         /// The name of the product's unit (GuidVahed), read from the unit cache.
         /// </summary>
         public string VahedName => GuidVahed == Guid.Empty ? "" : PrdVahedBusiness.Get(ContextGuid, GuidVahed)?.Name ?? "";
+        /// <summary>
+        /// The name of the product's group (GuidGroup), read from the group cache.
+        /// </summary>
+        public string GroupName => GuidGroup == Guid.Empty ? "" : PrdGroupBusiness.Get(ContextGuid, GuidGroup)?.Name ?? "";
         public bool IsTax { get; set; }
         public string Tags { get; set; }
         public EnProductType Type { get; set; }

@@ -90,7 +90,7 @@ namespace EntityCache.Business
                         if (retInfo.IsSuccess)
                         {
                             r.ServerStatus = ServerStatusForClient.Sent;
-                            r.SyncStatus = EntityChangeSt.None;
+                            r.SyncStatus = EntityChangeSt.Synced;
                             // The report has just reached the server, so saving it locally must
                             // not send it again.
                             await c1.CacheRepository.IReceptionReport.SaveOrUpdateAndSendAsync(r, "", cancellationToken,

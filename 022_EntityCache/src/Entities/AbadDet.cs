@@ -12,10 +12,10 @@ namespace EntityCache.Entities
     /// </summary>
     public class AbadDet : IAbadDet, IHasGuid, IHasMasterGuid
     {
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Z { get; set; }
-        public double Count { get; set; }
+        public decimal X { get; set; }
+        public decimal Y { get; set; }
+        public decimal Z { get; set; }
+        public decimal Count { get; set; }
         public Shape ShapeType { get; set; }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace EntityCache.Entities
         public string Name { get; set; }
         public decimal Price { get; set; }
         public EnPriceType PriceType { get; set; }
-        public double Quantity { get; set; }
+        public decimal Quantity { get; set; }
         public BarcodePriceType Type { get; set; }
     }
 }

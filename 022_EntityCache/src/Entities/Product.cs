@@ -55,37 +55,62 @@ namespace EntityCache.Entities
         public bool ScaleSt { get; set; }
         public decimal Score { get; set; }
         public decimal Sell1 { get; set; }
-        public float Sell1Qt { get; set; }
+        public decimal Sell1Qt { get; set; }
         public decimal Sell2 { get; set; }
-        public float Sell2Qt { get; set; }
+        public decimal Sell2Qt { get; set; }
         public decimal Sell3 { get; set; }
-        public float Sell3Qt { get; set; }
+        public decimal Sell3Qt { get; set; }
         public decimal Sell4 { get; set; }
-        public float Sell4Qt { get; set; }
+        public decimal Sell4Qt { get; set; }
         public decimal Sell5 { get; set; }
-        public float Sell5Qt { get; set; }
+        public decimal Sell5Qt { get; set; }
         public decimal Sell6 { get; set; }
-        public float Sell6Qt { get; set; }
+        public decimal Sell6Qt { get; set; }
         public decimal Sell7 { get; set; }
-        public float Sell7Qt { get; set; }
+        public decimal Sell7Qt { get; set; }
         public decimal Sell8 { get; set; }
-        public float Sell8Qt { get; set; }
-        public double SellKasr1 { get; set; }
-        public double SellKasr2 { get; set; }
-        public double SellKasr3 { get; set; }
-        public double SellKasr4 { get; set; }
-        public double SellKasr5 { get; set; }
-        public double SellKasr6 { get; set; }
-        public double SellKasr7 { get; set; }
-        public double SellKasr8 { get; set; }
-        public double SellSood1 { get; set; }
-        public double SellSood2 { get; set; }
-        public double SellSood3 { get; set; }
-        public double SellSood4 { get; set; }
-        public double SellSood5 { get; set; }
-        public double SellSood6 { get; set; }
-        public double SellSood7 { get; set; }
-        public double SellSood8 { get; set; }
+        public decimal Sell8Qt { get; set; }
+        public decimal SellKasr1 { get; set; }
+        public decimal SellKasr2 { get; set; }
+        public decimal SellKasr3 { get; set; }
+        public decimal SellKasr4 { get; set; }
+        public decimal SellKasr5 { get; set; }
+        public decimal SellKasr6 { get; set; }
+        public decimal SellKasr7 { get; set; }
+        public decimal SellKasr8 { get; set; }
+        public decimal SellSood1 { get; set; }
+        public decimal SellSood2 { get; set; }
+        public decimal SellSood3 { get; set; }
+        public decimal SellSood4 { get; set; }
+        public decimal SellSood5 { get; set; }
+        public decimal SellSood6 { get; set; }
+        public decimal SellSood7 { get; set; }
+        public decimal SellSood8 { get; set; }
+        // The columns hold decimals like ProductBusiness; the older interfaces still declare double/float.
+        float IProductCompact.Sell1Qt { get => (float)Sell1Qt; set => Sell1Qt = (decimal)value; }
+        float IProductCompact.Sell2Qt { get => (float)Sell2Qt; set => Sell2Qt = (decimal)value; }
+        float IProductCompact.Sell3Qt { get => (float)Sell3Qt; set => Sell3Qt = (decimal)value; }
+        float IProductCompact.Sell4Qt { get => (float)Sell4Qt; set => Sell4Qt = (decimal)value; }
+        float IProductCompact.Sell5Qt { get => (float)Sell5Qt; set => Sell5Qt = (decimal)value; }
+        float IProductCompact.Sell6Qt { get => (float)Sell6Qt; set => Sell6Qt = (decimal)value; }
+        float IProductCompact.Sell7Qt { get => (float)Sell7Qt; set => Sell7Qt = (decimal)value; }
+        float IProductCompact.Sell8Qt { get => (float)Sell8Qt; set => Sell8Qt = (decimal)value; }
+        double IProduct.SellKasr1 { get => (double)SellKasr1; set => SellKasr1 = (decimal)value; }
+        double IProduct.SellKasr2 { get => (double)SellKasr2; set => SellKasr2 = (decimal)value; }
+        double IProduct.SellKasr3 { get => (double)SellKasr3; set => SellKasr3 = (decimal)value; }
+        double IProduct.SellKasr4 { get => (double)SellKasr4; set => SellKasr4 = (decimal)value; }
+        double IProduct.SellKasr5 { get => (double)SellKasr5; set => SellKasr5 = (decimal)value; }
+        double IProduct.SellKasr6 { get => (double)SellKasr6; set => SellKasr6 = (decimal)value; }
+        double IProduct.SellKasr7 { get => (double)SellKasr7; set => SellKasr7 = (decimal)value; }
+        double IProduct.SellKasr8 { get => (double)SellKasr8; set => SellKasr8 = (decimal)value; }
+        double IProduct.SellSood1 { get => (double)SellSood1; set => SellSood1 = (decimal)value; }
+        double IProduct.SellSood2 { get => (double)SellSood2; set => SellSood2 = (decimal)value; }
+        double IProduct.SellSood3 { get => (double)SellSood3; set => SellSood3 = (decimal)value; }
+        double IProduct.SellSood4 { get => (double)SellSood4; set => SellSood4 = (decimal)value; }
+        double IProduct.SellSood5 { get => (double)SellSood5; set => SellSood5 = (decimal)value; }
+        double IProduct.SellSood6 { get => (double)SellSood6; set => SellSood6 = (decimal)value; }
+        double IProduct.SellSood7 { get => (double)SellSood7; set => SellSood7 = (decimal)value; }
+        double IProduct.SellSood8 { get => (double)SellSood8; set => SellSood8 = (decimal)value; }
         public bool Special { get; set; }
         public bool Status { get; set; }
         public string T1 { get; set; }

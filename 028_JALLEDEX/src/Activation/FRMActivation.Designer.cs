@@ -3,12 +3,11 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using PacketParser.ResourceManagement;
 
 namespace JALLEDEX.Activation;
 
 [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
-public partial class FRMActivation : FormCustom.Cache.CacheBaseForm
+public partial class FRMActivation : FormCustom.Froms.LkManage.LkUiFactory
 {
 
 	private Container components;

@@ -11,12 +11,11 @@ using PacketParser.BusinessLayer;
 using PacketParser.DepartmentApiModel;
 using PacketParser.Entities;
 using PacketParser.Entities.Department;
-using PacketParser.ResourceManagement;
 using SharedActivation.LKLogics;
 
 namespace JALLEDEX.Activation;
 
-public partial class FRMActivation : CacheBaseForm
+public partial class FRMActivation : FormCustom.Froms.LkManage.LkUiFactory
 {
 	private string softwareSerial;
 
@@ -93,7 +92,7 @@ public partial class FRMActivation : CacheBaseForm
 		ReturnedSaveFuncInfo ret = new();
 		try
 		{
-			if (_Package == Package.AccountingInventory)
+			if (_Package == Package.Accounting)
 			{
 				var r = SoftwareSerialManager.GetSoftwareSerial_Accounting();
 				ret.AddReturnedValue(r);
@@ -102,7 +101,7 @@ public partial class FRMActivation : CacheBaseForm
 				softwareSerial = r.value.Replace("-", "");
 				Text = "فعال سازی نرم افزارحسابداری ";
 			}
-			else if (_Package == Package.AccountingTolid)
+			else if (_Package == Package.Tolid)
 			{
 				var r = SoftwareSerialManager.GetSoftwareSerial_Accounting();
 				ret.AddReturnedValue(r);
@@ -123,28 +122,28 @@ public partial class FRMActivation : CacheBaseForm
 				softwareSerial = r.value.Replace("-", "");
 				Text = "امکانات ویژه";
 			}
-			else if (_Package == Package.CallerID)
+			else if (_Package == Package.CallerId)
 			{
 				var r = SoftwareSerialManager.GetSoftwareSerial_Accounting();
 				ret.AddReturnedValue(r);
 				softwareSerial = r.value.Replace("-", "");
 				Text = "کالر آی دی";
 			}
-			else if (_Package == Package.AccountingInventoryDemoTool)
+			else if (_Package == Package.TamdideAccounting)
 			{
 				var r = SoftwareSerialManager.GetSoftwareSerial_Accounting();
 				ret.AddReturnedValue(r);
 				softwareSerial = r.value.Replace("-", "");
 				Text = "تمدید نسخه آزمایشی نرم افزار حسابداری";
 			}
-			else if (_Package == Package.Hoghogh)
+			else if (_Package == Package.HoghoghVaDastmozd)
 			{
 				var r = SoftwareSerialManager.GetSoftwareSerial_Hozor();
 				ret.AddReturnedValue(r);
 				softwareSerial = r.value.Replace("-", "");
 				Text = "فعال سازی سیستم حقوق و دستمزد";
 			}
-			else if (_Package == Package.HozoorDemoTool)
+			else if (_Package == Package.TamdideHozor)
 			{
 				var r = SoftwareSerialManager.GetSoftwareSerial_Hozor();
 				ret.AddReturnedValue(r);
@@ -158,7 +157,7 @@ public partial class FRMActivation : CacheBaseForm
 				softwareSerial = r.value.Replace("-", "");
 				Text = "ارتباط با ترازوی دیجیتال";
 			}
-			else if (_Package == Package.ScaleDemoTool)
+			else if (_Package == Package.TamdideScale)
 			{
 				var r = SoftwareSerialManager.GetSoftwareSerial_Scale();
 				ret.AddReturnedValue(r);
@@ -184,12 +183,12 @@ public partial class FRMActivation : CacheBaseForm
 			{
 				// A zero lock serial means it was not read yet. Calling IsDemo again gives it a
 				// second chance to be filled in before it is read back.
-				if (JALLEDEX.GetSerialNumber(_Package) == 0L)
+				if (JALLEDEX.LK.GetSerialNumber(_Package) == 0L)
 				{
 					Demo.IsDemo(this, _Package, false);
 				}
 
-				lkSerial = JALLEDEX.GetSerialNumber(_Package).ToString();
+				lkSerial = JALLEDEX.LK.GetSerialNumber(_Package).ToString();
 			}
 
 			// For Accounting, an empty lock serial falls back to the same fixed prefix as the
@@ -212,7 +211,7 @@ public partial class FRMActivation : CacheBaseForm
 
 			// Demo-extension packages can only be extended with a typed code. Online activation is
 			// attempted only for the real packages.
-			if (!(_Package == Package.AccountingInventoryDemoTool | _Package == Package.HozoorDemoTool | _Package == Package.ScaleDemoTool))
+			if (!(_Package == Package.TamdideAccounting | _Package == Package.TamdideHozor | _Package == Package.TamdideScale))
 			{
 				// A failed online attempt, including the user answering No, leaves ret in error.
 				// The dialog then stays open for manual entry after the error is shown.
@@ -223,7 +222,7 @@ public partial class FRMActivation : CacheBaseForm
 					{
 						// These three main packages get their client list cleared after a fresh
 						// activation. Sub-packages keep theirs.
-						case Package.AccountingInventory or Package.Hoghogh or Package.Scale:
+						case Package.Accounting or Package.HoghoghVaDastmozd or Package.Scale:
 							var r = CLSRegistry.GetRegObject(_Package);
 							ret.AddReturnedValue(r);
 							var rr = r.value;
@@ -265,7 +264,7 @@ public partial class FRMActivation : CacheBaseForm
 			// Counts presses of the OK button.
 			Counter += 1;
 
-			if (_Package == Package.AccountingInventory)
+			if (_Package == Package.Accounting)
 			{
 				var r = CLSActivation.RemoveDays(TXTActive.Text, _Package);
 				ret.AddReturnedValue(r);
@@ -368,7 +367,7 @@ public partial class FRMActivation : CacheBaseForm
 						MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
 				}
 			}
-			else if (_Package == Package.AccountingTolid)
+			else if (_Package == Package.Tolid)
 			{
 				var r = CLSActivation.RemoveDays(TXTActive.Text, _Package);
 				ret.AddReturnedValue(r);
@@ -421,7 +420,7 @@ public partial class FRMActivation : CacheBaseForm
 					Close();
 				}
 			}
-			else if (_Package == Package.Hoghogh)
+			else if (_Package == Package.HoghoghVaDastmozd)
 			{
 				var r = CLSActivation.RemoveDays(TXTActive.Text, _Package);
 				ret.AddReturnedValue(r);
@@ -484,7 +483,7 @@ public partial class FRMActivation : CacheBaseForm
 					Close();
 				}
 			}
-			else if (_Package == Package.AccountingInventoryDemoTool)
+			else if (_Package == Package.TamdideAccounting)
 			{
 				var r = CLSActivation.RemoveDays(TXTActive.Text, _Package);
 				ret.AddReturnedValue(r);
@@ -507,7 +506,7 @@ public partial class FRMActivation : CacheBaseForm
 					Close();
 				}
 			}
-			else if (_Package == Package.HozoorDemoTool)
+			else if (_Package == Package.TamdideHozor)
 			{
 				var r = CLSActivation.RemoveDays(TXTActive.Text, _Package);
 				ret.AddReturnedValue(r);
@@ -528,7 +527,7 @@ public partial class FRMActivation : CacheBaseForm
 					Close();
 				}
 			}
-			else if (_Package == Package.ScaleDemoTool)
+			else if (_Package == Package.TamdideScale)
 			{
 				var r = CLSActivation.RemoveDays(TXTActive.Text, _Package);
 				ret.AddReturnedValue(r);
@@ -586,7 +585,7 @@ public partial class FRMActivation : CacheBaseForm
 					Close();
 				}
 			}
-			else if (_Package == Package.CallerID)
+			else if (_Package == Package.CallerId)
 			{
 				var r = CLSActivation.RemoveDays(TXTActive.Text, _Package);
 				ret.AddReturnedValue(r);
@@ -716,7 +715,7 @@ public partial class FRMActivation : CacheBaseForm
 			string code = "";
 			switch (_Package)
 			{
-				case Package.Hoghogh:
+				case Package.HoghoghVaDastmozd:
 				{
 					line = 8;
 					ret.AddReturnedValue(SoftwareSerialManager.SetSoftwareSerial_Hozor(soft));
@@ -861,7 +860,7 @@ public partial class FRMActivation : CacheBaseForm
 						MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
 					return ret.AddError("خطا در فعالسازی اینترنتی زیر بسته امکانات ویژه\r\n" + code);
 				}
-				case Package.AccountingTolid:
+				case Package.Tolid:
 				{
 					line = 44;
 					ret.AddReturnedValue(SoftwareSerialManager.SetSoftwareSerial_Accounting(soft));
@@ -1067,7 +1066,7 @@ public partial class FRMActivation : CacheBaseForm
 		{
 			switch (packageName)
 			{
-				case Package.AccountingInventory:
+				case Package.Accounting:
 					return "حسابداری  ";
 
 				case Package.BarCode:
@@ -1076,22 +1075,22 @@ public partial class FRMActivation : CacheBaseForm
 				case Package.Scale:
 					return " ترازو ";
 
-				case Package.CallerID:
+				case Package.CallerId:
 					return "کالر آی دی   ";
 
-				case Package.Hoghogh:
+				case Package.HoghoghVaDastmozd:
 					return "  حقوق و دستمزد ";
 
-				case Package.AccountingInventoryDemoTool:
+				case Package.TamdideAccounting:
 					return "  حسابداری ";
 
-				case Package.AccountingTolid:
+				case Package.Tolid:
 					return " تولید ";
 
-				case Package.ScaleDemoTool:
+				case Package.TamdideScale:
 					return " ترازو ";
 
-				case Package.HozoorDemoTool:
+				case Package.TamdideHozor:
 					return "حضور و غیاب   ";
 
 				case Package.Special:

@@ -5,6 +5,7 @@ using PacketParser.Settings.Accounting;
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace FormCustom.Cache
@@ -62,6 +63,10 @@ namespace FormCustom.Cache
                 WebErrorLog.Instance.StartLog(ex);
             }
         }
+
+        /// <summary>Shows the form as a dialog of owner; the task ends with the dialog's result.</summary>
+        public Task<DialogResult> ShowAsync(IWin32Window owner = null)
+            => Task.FromResult(owner == null ? ShowDialog() : ShowDialog(owner));
 
         bool INpDisposable.IsDisposed => IsDisposed;
     }

@@ -16,5 +16,11 @@ namespace FormCustom.Properties
         internal static Bitmap down => Blank();
         internal static Bitmap help => Blank();
         internal static Bitmap copy_Blue => Blank();
+
+        // The lock hub's tray icons (frmLockNotify).
+        private static Icon BlankIcon() => Icon.FromHandle(Blank().GetHicon());
+        internal static Icon LockDisconnected => BlankIcon();
+        internal static Icon LockConnecting => BlankIcon();
+        internal static Icon LockConnected => BlankIcon();
     }
 }

@@ -18,7 +18,7 @@ namespace FormCustom.ServiceManagement
     /// Drives the service wrapper and sc through a hidden cmd.exe whose standard input receives one
     /// command per line. Each operation returns a ReturnedSaveFuncInfo rather than throwing.
     /// </summary>
-    public class NssmServiceManager
+    public partial class NssmServiceManager
     {
         #region Fields
 

@@ -10,6 +10,8 @@ namespace FormCustom.ServiceManagement
         درحال_توقف,
         متوقف_شده,
         در_حال_توقف,
-        توقف_شده
+        توقف_شده,
+        // The name frmLockSetting asks with.
+        NotInstalled = یافت_نشد
     }
 }

@@ -19,6 +19,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using static PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace FormCustom.ServiceManagement
 {

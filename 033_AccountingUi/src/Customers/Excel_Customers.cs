@@ -118,7 +118,7 @@ namespace AccountingUi.Customers
                 // The ledger numbers are handed to the customer's own save, so they are stored
                 // together with it rather than in a separate step.
                 var scf = await Customer.SaveAsync(EnSystem.Accounting, false, false, (short)EnMessageType.AddCustomerInServer, true
-                    , Priority.Critical, true, cancellationToken: token
+                    , Priority.Urgent, true, cancellationToken: token
                     , lstNumbers: lstNumbers);
 
                 res.AddReturnedValue(scf);

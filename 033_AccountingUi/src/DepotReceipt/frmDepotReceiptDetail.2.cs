@@ -131,7 +131,7 @@ namespace AccountingUi.DepotReceipt
                     {
                         // The edit title is used for a line with ChangeStatus Update, the add
                         // title for any other status.
-                        Text = Current.ChangeStatus == EntityChangeSt.Update ? "ویرایش کالا" : "افزودن کالا";
+                        Text = Current.ChangeStatus == EntityChangeSt.Edited ? "ویرایش کالا" : "افزودن کالا";
                         txtIdProduct.Text = Current.ProductCode;
                         txtProductName.Text = Current.ProductName;
                         PIC.Visible = setting.Factors.PicMojodi;

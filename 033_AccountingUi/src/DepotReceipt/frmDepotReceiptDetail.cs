@@ -158,7 +158,7 @@ namespace AccountingUi.DepotReceipt
                                  
                         // Lines with ChangeStatus Modified get one title, and every other status
                         // gets the other.
-                        Text = Current.ChangeStatus == EntityChangeSt.Modified ? PacketParser.Utilities.GetTranslate("ویرایش کالا") : PacketParser.Utilities.GetTranslate("افزودن کالا");
+                        Text = Current.ChangeStatus == EntityChangeSt.Edited ? PacketParser.Utilities.GetTranslate("ویرایش کالا") : PacketParser.Utilities.GetTranslate("افزودن کالا");
                                 
                         txtIdProduct.Text = Current.ProductCode;
                         txtProductName.Text = Current.ProductName;

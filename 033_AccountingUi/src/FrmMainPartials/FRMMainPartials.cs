@@ -553,7 +553,7 @@ namespace AccountingUi.FrmMainPartials
                         list.Add(Package.Tolid);
 
                     if ((await CheckActivation.CheckActivation_BarcodeAsync(ContextGuid, this, true)).value)
-                        list.Add(Package.Barcode);
+                        list.Add(Package.BarCode);
 
                     config.ActivePackages = list;
 

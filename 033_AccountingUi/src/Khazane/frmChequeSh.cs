@@ -402,7 +402,7 @@ public class frmChequeSh : AccountingBaseForm
                     // Only a new cheque takes the bank and cheque type last saved under BankKey
                     // and ChequeTypeKey. This is applied after the cheque's own values, so those
                     // defaults win.
-                    if (Master.ChangeStatus == EntityChangeSt.Add)
+                    if (Master.ChangeStatus == EntityChangeSt.New)
                     {
                         await CMBCheckSHBank.SetSelectedValueAsync(ContextGuid, BankKey);
                         await cmbChequeType.SetSelectedValueAsync(ContextGuid, ChequeTypeKey);
@@ -1046,7 +1046,7 @@ public class frmChequeSh : AccountingBaseForm
         {
             // Suggesting a serial applies only when adding a paid cheque; received cheques and
             // edits keep their own number.
-            if (Master.Type == EnKhazaneMaster.Vasol || Master.ChangeStatus != EntityChangeSt.Add)
+            if (Master.Type == EnKhazaneMaster.Vasol || Master.ChangeStatus != EntityChangeSt.New)
             {
                 return;
             }

@@ -263,7 +263,7 @@ namespace AccountingUi.Khazane
                         else
                         {
                             if (bankGuid != Guid.Empty) CMBBank.SelectedValue = bankGuid;
-                            if (Master.ChangeStatus == EntityChangeSt.Delete)
+                            if (Master.ChangeStatus == EntityChangeSt.Deleted)
                             {
                                 // HavaleKey keeps receipts and payments under separate keys.
                                 await CMBBank.SetSelectedValueAsync(ContextGuid, HavaleKey);

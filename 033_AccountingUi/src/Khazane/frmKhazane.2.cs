@@ -61,7 +61,7 @@ public partial class frmKhazane : MessageSenderCacheBaseForm
             if (Price != null || FactorSum != 0)
                 Task.Run(() => ShowPardakhtDetailAsync());
 
-            if (KhazaneItem.ChangeStatus == EntityChangeSt.NewAdded)
+            if (KhazaneItem.ChangeStatus == EntityChangeSt.New)
             {
                 Text = Utilities.GetTranslate($"افزودن سند {Utilities.GetDisplay((EnKhazaneMaster)KhazaneItem.Type)}");
                 lblDelete.Enabled = false;

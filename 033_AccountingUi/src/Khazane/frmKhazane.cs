@@ -46,7 +46,7 @@ namespace AccountingUi.Khazane
 
                             // Cheque lines whose status report says Return are refused here and
                             // must be handled from the cheque book.
-                            if (Current.Type == KhazaneType.Cheque && ((IHasSanadStatusReport)KhazaneItem).ChangeStatus == EntityChangeSt.Return)
+                            if (Current.Type == KhazaneType.ChequeSh && ((IHasSanadStatusReport)KhazaneItem).ChangeStatus == EntityChangeSt.Return)
                                 rInfo.AddError(Utilities.GetTranslate("جهت ابطال چک به دفتر چک مراجعه نمایید"), FunctionName: nameof(BTNDelete_OnClick));
                             // Leaving the try block here still runs the finally block, so the
                             // collected error is shown to the user.
@@ -117,7 +117,7 @@ namespace AccountingUi.Khazane
                     if (KhazaneItem.Type == EnKhazaneMaster.Payment)
                     {
                         var tafsil = await TafsilBusiness.GetAsync(ContextGuid, system, ucMoeinTafsil.GetTafsilGuid());
-                        if (Current.Type == KhazaneType.Cheque)
+                        if (Current.Type == KhazaneType.ChequeSh)
                         {
                             // Single throws if the current guid matches no issued cheque, or more
                             // than one; the outer catch only logs this.

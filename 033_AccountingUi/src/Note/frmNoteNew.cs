@@ -96,7 +96,7 @@ namespace AccountingUi.Note
 
                         CashierBindingSource.DataSource = cashierList?.ToSortableBindingList(token);
 
-                        if (Note.ChangeStatus == EntityChangeSt.Add)
+                        if (Note.ChangeStatus == EntityChangeSt.New)
                         {
                             Text = PacketParser.Utilities.GetTranslate("افــزودن یــادداشــت");
                             btnDelete.Enabled = false;
@@ -143,7 +143,7 @@ namespace AccountingUi.Note
                             case NotePirority.Important:
                                 rbtnImportant.Checked = true;
                                 break;
-                            case NotePirority.Normal:
+                            case NotePirority.Mamoli:
                                 rbtnNormal.Checked = true;
                                 break;
                             default:
@@ -265,7 +265,7 @@ namespace AccountingUi.Note
 
                 // Priority falls back to Essential when neither Normal nor Important is checked.
                 if (rbtnNormal.Checked)
-                    Note.Pirority = NotePirority.Normal;
+                    Note.Pirority = NotePirority.Mamoli;
                 else if (rbtnImportant.Checked)
                     Note.Pirority = NotePirority.Important;
                 else

@@ -44,7 +44,7 @@ namespace AccountingUi.SanadStatusReport
                 // A document being deleted asks for statuses under UpdateStatus; any other state
                 // asks under UpdateInfo.
                 _sanadList = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, data.AsType,
-                    data.ChangeStatus == EntityChangeSt.Delete ? ENAction.UpdateStatus : ENAction.UpdateInfo, true);
+                    data.ChangeStatus == EntityChangeSt.Deleted ? ENAction.UpdateStatus : ENAction.UpdateInfo, true);
 
                 var internalList = _sanadList?.ToList() ?? new List<SanadStatusReportBusiness>();
                 // The placeholder with an empty Guid is added only when the fetched list has no

@@ -534,7 +534,7 @@ namespace AccountingUi.SanadUi
                 // stored.
                 var retVal = new SanadBusiness(contextGuid, 0)
                 {
-                    ChangeStatus = EntityChangeSt.NewEntity,
+                    ChangeStatus = EntityChangeSt.New,
                     ContextGuid = contextGuid,
                     DateM = source.DateM,
                     Description = source.Description,

@@ -433,7 +433,7 @@ namespace AccountingUi.SarNakh
 
                 // Confirmation is asked only when an existing lead is being edited. New leads save
                 // without a prompt.
-                if (CurrentObject.ChangeStatus == EntityChangeSt.Edit)
+                if (CurrentObject.ChangeStatus == EntityChangeSt.Edited)
                 {
                     string question = Utilities.GetTranslate("مایل به اعمال تغییرات هستید ؟");
                     FrmShowErrorMessage frm = new FrmShowErrorMessage(ContextGuid, question,

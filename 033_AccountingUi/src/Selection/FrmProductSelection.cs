@@ -446,7 +446,7 @@ namespace AccountingUi.Selection
                 RefreshLabelsRight();
                 RefreshLabelsLeft();
                 // The window title prefix depends on whether cls is being edited or added.
-                if (cls.ChangeStatus == EntityChangeSt.Edit)
+                if (cls.ChangeStatus == EntityChangeSt.Edited)
                     Text = PacketParser.Utilities.GetTranslate(" ویرایش : " + cls?.Title + " ");
                 else
                     Text = PacketParser.Utilities.GetTranslate(" اضافه : " + cls?.Title + " ");

@@ -33,7 +33,7 @@ namespace AccountingUi.Setting
                 bool? npVariableParentEnable = cashier?.Settings?.OtherSettings?.NPACCEnable;
                 if (npVariableParentEnable != true)
                 {
-                    res.value = new LoginResponseEventArgs() { Status = EnLoginResult.UnknownError, LoginResultMessage = $"تیک مربوط به تبادلات برای کاربر جاری غیر فعال میباشد." };
+                    res.value = new LoginResponseEventArgs() { Status = EnLoginResult.Unknown, LoginResultMessage = $"تیک مربوط به تبادلات برای کاربر جاری غیر فعال میباشد." };
                     _connectToken?.Cancel();
 
                     EntityCache.ClsCache.GetCache(contextGuid).DisposeBuffer();

@@ -71,7 +71,7 @@ namespace AccountingUi.Setting
                     _kosoratDebitTafsilGuid = Frm.SelectedGuid;
 
                     // The detail account is looked up in the accounting system's set.
-                    var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.acc, _kosoratDebitTafsilGuid);
+                    var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Acc, _kosoratDebitTafsilGuid);
                     LBLDebitKosoratTafsil.Text = tafsil?.Name;
                     LBLDebitKosorat_CodeTafsil.Text = tafsil?.Code.ToString();
                 }
@@ -93,8 +93,8 @@ namespace AccountingUi.Setting
                 {
                     _KerayeTafsilGuid = frm.SelectedGuid;
 
-                    LBLCodeKeraye_Foroshgahi.Text = (await TafsilBusiness.GetAsync(ContextGuid, EnSystem.acc, _KerayeTafsilGuid))?.Code.ToString();
-                    LBLNameKeraye_Foroshgahi.Text = (await TafsilBusiness.GetAsync(ContextGuid, EnSystem.acc, _KerayeTafsilGuid))?.Name;
+                    LBLCodeKeraye_Foroshgahi.Text = (await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Acc, _KerayeTafsilGuid))?.Code.ToString();
+                    LBLNameKeraye_Foroshgahi.Text = (await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Acc, _KerayeTafsilGuid))?.Name;
                 }
 
                 frm.Dispose();

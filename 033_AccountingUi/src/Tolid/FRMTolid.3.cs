@@ -687,7 +687,7 @@ namespace AccountingUi.Tolid
             DataGridViewRow1.Height = 29;
             this.DGridExport.RowTemplate = DataGridViewRow1;
             this.DGridExport.Size = new System.Drawing.Size(700, 312);
-            this.DGridExport.Status = PacketParser.Entities.EntityChangeSt.Insert;
+            this.DGridExport.Status = PacketParser.Entities.EntityChangeSt.New;
             this.DGridExport.TabIndex = 53;
             this.TBMavad.BackColor = System.Drawing.Color.Transparent;
             this.TBMavad.Controls.Add(this.DGridMavad);
@@ -714,7 +714,7 @@ namespace AccountingUi.Tolid
             DataGridViewRow2.Height = 29;
             this.DGridMavad.RowTemplate = DataGridViewRow2;
             this.DGridMavad.Size = new System.Drawing.Size(700, 312);
-            this.DGridMavad.Status = PacketParser.Entities.EntityChangeSt.Insert;
+            this.DGridMavad.Status = PacketParser.Entities.EntityChangeSt.New;
             this.DGridMavad.TabIndex = 53;
             this.TBHazine.BackColor = System.Drawing.Color.Peru;
             this.TBHazine.Controls.Add(this.DGHazine);

@@ -87,7 +87,7 @@ namespace AccountingUi.TransferMali
 
 
                     m = await EntityCache.Business.ReceptionCheckBusiness
-                        .GetAllAsync(oldContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.Vasool });
+                        .GetAllAsync(oldContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.vosolshode });
 
                     t = await EntityCache.Mapping.BusinessMappers.ReceptionCheckMapper.Instance
                         .MapListAsync(newContextGuid, m, new List<ReceptionCheckBusiness>());
@@ -103,7 +103,7 @@ namespace AccountingUi.TransferMali
                             .GetAllAsync(oldContextGuid, new ChequeMOperationFilter { ChequeGuid = item.Guid });
                         if (md != null && md.Any())
                         {
-                            var mdItem = md.OrderByDescending(q => q.Ordinal).FirstOrDefault(q => q.NewState == ENUMCheck.Vasool);
+                            var mdItem = md.OrderByDescending(q => q.Ordinal).FirstOrDefault(q => q.NewState == ENUMCheck.vosolshode);
                             if (mdItem != null)
                             {
                                 // DebitTafsilGuid is read with .Value, so a matching operation
@@ -130,7 +130,7 @@ namespace AccountingUi.TransferMali
                         item.CreditA2reTafsilGuid = item.DebitTafsilGuid;
                         item.MasterGuid = null;
                         item.SanadNo = null;
-                        item.Status = ENUMCheck.Vasool;
+                        item.Status = ENUMCheck.vosolshode;
                         if ((item?.UserGuid ?? Guid.Empty) == Guid.Empty)
                         {
                             item.UserGuid = cashierGuid;
@@ -204,7 +204,7 @@ namespace AccountingUi.TransferMali
                 if (config.ChequeKharjShode)
                 {
                     var m = await EntityCache.Business.ReceptionCheckBusiness
-                        .GetAllAsync(oldContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.Kharj });
+                        .GetAllAsync(oldContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.kharjshode });
                     var t = await EntityCache.Mapping.BusinessMappers.ReceptionCheckMapper.Instance
                     .MapListAsync(newContextGuid, m, new List<ReceptionCheckBusiness>());
                     countReturned = t?.Count ?? 0;
@@ -220,7 +220,7 @@ namespace AccountingUi.TransferMali
                         // and no tafsil.
                         if (md != null && md.Any())
                         {
-                            var mdItem = md.OrderByDescending(q => q.Ordinal).FirstOrDefault(q => q.NewState == ENUMCheck.Kharj);
+                            var mdItem = md.OrderByDescending(q => q.Ordinal).FirstOrDefault(q => q.NewState == ENUMCheck.kharjshode);
                             if (mdItem != null)
                             {
                                 cashierGuid = mdItem.CashierGuid;
@@ -271,7 +271,7 @@ namespace AccountingUi.TransferMali
                         item.CreditA2reMoeinGuid = MoeinCoding.CLSMoein15;
                         item.CreditA2reTafsilGuid = null;
                         item.MasterGuid = null;
-                        item.Status = ENUMCheck.Kharj;
+                        item.Status = ENUMCheck.kharjshode;
 
                         returnedValue.AddReturnedValue(await item.SaveAsync(EnSystem.Accounting, 10));
 

@@ -40,7 +40,7 @@ namespace AccountingUi.TransferMali
                 var shrhTameenAvalKol = await CLSTransfer.GetSanadEftetahieRowDesAsync(oldContextGuid);
 
                 // Reverses the old voucher into the new year, dated at the new year's start.
-                var _sanadEftetahieJadid = await SanadBusiness.InverseAsync(newContextGuid, _sanadEFtetahieKohne, CLSTransfer.sanad_Eftetahie_Des, CLSTransfer.DateStart.Value, 1, SanadType.Normal, shrhTameenAvalKol);
+                var _sanadEftetahieJadid = await SanadBusiness.InverseAsync(newContextGuid, _sanadEFtetahieKohne, CLSTransfer.sanad_Eftetahie_Des, CLSTransfer.DateStart.Value, 1, SanadType.Movaghat, shrhTameenAvalKol);
 
                 var _sanadEFtetahieJadid=_sanadEftetahieJadid;
 

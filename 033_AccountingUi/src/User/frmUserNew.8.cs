@@ -1106,11 +1106,11 @@ namespace AccountingUi.User
                     try
                     {
                         ucSanadInsert.Init(ContextGuid, SanadStatus.Sanad, listStatus,
-                            "Sanad_Insert_New_Sanad_Insert", null, null, null, SanadType.Normal);
+                            "Sanad_Insert_New_Sanad_Insert", null, null, null, SanadType.Movaghat);
                         ucSanadAfterEdit.Init(ContextGuid, SanadStatus.Sanad, listStatus,
-                            "Sanad_AfterEdit_New_Sanad_AfterEditSanad", null, null, null, SanadType.Normal);
+                            "Sanad_AfterEdit_New_Sanad_AfterEditSanad", null, null, null, SanadType.Movaghat);
                         // SanadType.Cheque separates this selector from ucSanadInsert, which uses
-                        // the same status with SanadType.Normal.
+                        // the same status with SanadType.Movaghat.
                         ucSanadChequeInsert.Init(ContextGuid, SanadStatus.Sanad, listStatus,
                             "Sanad_ChequeInsert_New_Sanad_Insert", null, null, null, SanadType.Cheque);
                     }

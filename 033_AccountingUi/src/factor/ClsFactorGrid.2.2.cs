@@ -93,7 +93,7 @@ namespace AccountingUi.factor
 
 				// After a delete the current row no longer exists, so focus goes to the last line
 				// by Ordinal instead; with no lines this stays null.
-				if (Status == EntityChangeSt.Delete) focusedItem = null;
+				if (Status == EntityChangeSt.Deleted) focusedItem = null;
 
 				if (focusedItem is null)
 					focusedItem = _order?.ListKala?
@@ -151,7 +151,7 @@ namespace AccountingUi.factor
 				// handle, and no check is made that the line belongs to this order.
 				var focusedItem = Current;
 
-				if (Status == EntityChangeSt.Delete) focusedItem = null;
+				if (Status == EntityChangeSt.Deleted) focusedItem = null;
 
 				if (focusedItem is null)
 					focusedItem = _order?.ListKala?

@@ -46,7 +46,7 @@ namespace AccountingUi.factor
         {
             try
             {
-                Status = EntityChangeSt.Insert;
+                Status = EntityChangeSt.New;
                 // This looks the product up before GetAsync, so it shows whether the product was
                 // already on the order.
                 var e = _order?.ListKala?.FirstOrDefault(p => p.ProductGuid == prdGuid);
@@ -77,7 +77,7 @@ namespace AccountingUi.factor
 
                 if (e is null)
                 {
-                    Status = EntityChangeSt.Insert;
+                    Status = EntityChangeSt.New;
 
                 }
                 // A nonzero discount or tax changes amounts on other lines, so the whole grid is
@@ -96,7 +96,7 @@ namespace AccountingUi.factor
                     var focusedItem = Current;
                     // On insert the current row is ignored and focus moves to the line with the
                     // highest Ordinal. If ListKala is empty this gives null.
-                    if (Status == EntityChangeSt.Insert)
+                    if (Status == EntityChangeSt.New)
                     {
                         focusedItem = null;
                     }
@@ -153,10 +153,10 @@ namespace AccountingUi.factor
 
                     // Only the first add outside insert mode moves focus to the last line. Later
                     // adds keep the current row.
-                    if (Status != EntityChangeSt.Insert)
+                    if (Status != EntityChangeSt.New)
                     {
                         focusedItem = _order?.ListKala?.OrderBy(q => q.Ordinal)?.ToSortableBindingList()?.LastOrDefault();
-                        Status = EntityChangeSt.Insert;
+                        Status = EntityChangeSt.New;
                     }
                 }
 

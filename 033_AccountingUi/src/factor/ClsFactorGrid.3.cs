@@ -257,12 +257,12 @@ public partial class ClsFactorGrid : UserControl, ISupportInitialize, IHasContex
 						{
 							Current.Dispose();
 						}
-						Status = EntityChangeSt.Update;
+						Status = EntityChangeSt.Edited;
 					}
 					else if (e.KeyCode == Keys.Add || e.KeyCode == Keys.Oemplus || (e.Modifiers == Keys.Shift && e.KeyCode == Keys.Oemplus))
 					{
 						await Current.SetQuantityStringAsync(EnSystem.WinApplication, (Current.Quantity + decimal.One).ToString(), default(CancellationToken));
-						Status = EntityChangeSt.Update;
+						Status = EntityChangeSt.Edited;
 					}
 					break;
 				case Keys.Up:

@@ -139,7 +139,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
 					filter.IsMojod = true;
 				}
 				line = 90;
-				if (_str.MasterOrder.ChangeStatus == EntityChangeSt.Updated)
+				if (_str.MasterOrder.ChangeStatus == EntityChangeSt.Edited)
 				{
 					line = 95;
 					if (_str.MasterOrder.FactorType != Document.KharidFactor && _str.MasterOrder.FactorType == Document.SefareshKharid)

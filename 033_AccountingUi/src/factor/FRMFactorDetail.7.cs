@@ -336,7 +336,7 @@ namespace AccountingUi.factor
                     }
 
                     line = 90;
-                    if (_str.MasterOrder.ChangeStatus == EntityChangeSt.Update)
+                    if (_str.MasterOrder.ChangeStatus == EntityChangeSt.Edited)
                     {
                         line = 95;
                         if (_str.MasterOrder.FactorType != Document.Faktor_BuyOrder )

@@ -108,7 +108,7 @@ namespace AccountingUi.factor
                             if (SelectedOrder.TaxSendDate.HasValue)
                                 this.ShowMessage(PacketParser.Utilities.GetTranslate($"صورتحساب مورد نظر در تاریخ {SelectedOrder.TaxSendDate.Value.Hour}:{SelectedOrder.TaxSendDate.Value.Minute} {SelectedOrder.TaxSendDate.Value.MiladiToShamsi()} به سامانه مودیان ارسال شد و منتظر پاسخ از طرف سامانه می باشد"), "پیغام سیستم");
                         }
-                        else if(taxResult == EnTaxResult.Successful)
+                        else if(taxResult == EnTaxResult.Success)
                         {
                             if (SelectedOrder.TaxSendDate.HasValue)
                                 this.ShowMessage(PacketParser.Utilities.GetTranslate($"صورتحساب مورد نظر در تاریخ {SelectedOrder.TaxSendDate.Value.Hour}:{SelectedOrder.TaxSendDate.Value.Minute} {SelectedOrder.TaxSendDate.Value.MiladiToShamsi()} به سامانه مودیان ارسال شد و در کارپوشه قابل مشاهده خواهد بود"), "پیغام سیستم");

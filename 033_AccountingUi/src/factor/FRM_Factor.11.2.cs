@@ -71,7 +71,7 @@ namespace AccountingUi.factor
                 // A deleted document shows the cashier who recorded it, or an empty name if that
                 // cashier is gone. Any other status shows the current cashier and writes the name
                 // to the label.
-                if (_order.ChangeStatus == EntityChangeSt.Delete)
+                if (_order.ChangeStatus == EntityChangeSt.Deleted)
                     cashierName = (await CashierBusiness.GetAsync(ContextGuid, _order.UserAccGuid))?.Name ?? "";
                 else
                     cashierName = LBLUserFactor.Text = (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).Name;

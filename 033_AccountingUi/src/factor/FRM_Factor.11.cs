@@ -79,7 +79,7 @@ namespace AccountingUi.factor
                 // When editing, the cashier name comes from the user stored on the order, and a
                 // missing cashier gives "". For a new order it is the current cashier, and that
                 // name is also written to the label.
-                if (_order.ChangeStatus == EntityChangeSt.Edit)
+                if (_order.ChangeStatus == EntityChangeSt.Edited)
                 {
                     cashierName =  (await CashierBusiness.GetAsync(ContextGuid, _order.UserAccGuid))?.Name??"";
                 }
@@ -623,7 +623,7 @@ namespace AccountingUi.factor
                     {
                         _backUpOrder = _order.GetClone();
                         _order.Status = EnOrderSt.Sales_Order;
-                        _order.ChangeStatus = EntityChangeSt.Add;
+                        _order.ChangeStatus = EntityChangeSt.New;
                         _order.IsTempOrder = null;
                         _order.AQ_TempOrder_Guid = Guid.Empty;
                         _order.Fk_TempOrder = (int?)null;

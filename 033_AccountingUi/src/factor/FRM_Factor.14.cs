@@ -92,7 +92,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                     if (drPrd == null)
                         continue;
                     ProductCompactBusiness pro =
-                        await drPrd.GetPrdInfoAsync(PacketParser.Entities.EnSystem.ACC);
+                        await drPrd.GetPrdInfoAsync(PacketParser.Entities.EnSystem.Acc);
                     if (pro != null && pro.IsTax)
                     {
                         decimal tax = await pro.GetTaxPercentAsync();

@@ -496,7 +496,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             {
                 return;
             }
-            else if (_order.ChangeStatus == EntityChangeSt.Add)
+            else if (_order.ChangeStatus == EntityChangeSt.New)
             {
                 if (MessageBox.Show(this, GetTranslate("مایل به ثبت فاکتور هستید ؟"), GetTranslate("پیغام سیستم"),
                         MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2,

@@ -481,7 +481,7 @@ namespace AccountingUi.factor
 						}
 					}
 				}
-				newOrder.ChangeStatus = PacketParser.Entities.EntityChangeSt.Add;
+				newOrder.ChangeStatus = PacketParser.Entities.EntityChangeSt.New;
 				newOrder.KardexAffective = true;
 				newOrder.SanadAffective = true;
 				FRM_Factor factorForm = new FRM_Factor(await CashierBusiness.GetCurrentCashierAsync(ContextGuid, System.Threading.CancellationToken.None, ""), ContextGuid, newOrder, Access, isProt: true);

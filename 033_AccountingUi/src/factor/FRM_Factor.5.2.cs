@@ -145,7 +145,7 @@ namespace AccountingUi.factor
                 var frm = new FrmBazaryabList(ContextGuid);
                 // Only newly edited sales and R/P orders ask for a marketer, and only when the
                 // setting enables the form.
-                if (_order.ChangeStatus == EntityChangeSt.Edit && setting.Factors.Show_BazaryabForm &&
+                if (_order.ChangeStatus == EntityChangeSt.Edited && setting.Factors.Show_BazaryabForm &&
                     (_order.FactorType == Document.Sell || _order.FactorType == Document.OrderR ||
                      _order.FactorType == Document.OrderP))
                 {
@@ -241,7 +241,7 @@ namespace AccountingUi.factor
                 }
 
                 line = 120;
-                if (_order.ChangeStatus == EntityChangeSt.Edit &&
+                if (_order.ChangeStatus == EntityChangeSt.Edited &&
                     (_order.FactorType == Document.Sell || _order.FactorType == Document.OrderR ||
                      _order.FactorType == Document.OrderP))
                 {
@@ -316,7 +316,7 @@ namespace AccountingUi.factor
                     btnSaveCash.Visible = true;
                 }
 
-                if (_order.ChangeStatus == EntityChangeSt.Edit)
+                if (_order.ChangeStatus == EntityChangeSt.Edited)
                 {
                     line = 160;
                     TSBDelete.Enabled = false;
@@ -415,7 +415,7 @@ namespace AccountingUi.factor
                 TXTDescription.Section = sect;
                 cmbStatus.SelectedValue = (int)_order.StatusId;
 
-                if (_order.ChangeStatus == EntityChangeSt.Edit && setting.Factors.BackSell2Sell &&
+                if (_order.ChangeStatus == EntityChangeSt.Edited && setting.Factors.BackSell2Sell &&
                     _order.FactorType == Document.OrderR)
                 {
                     // The grid is refreshed only when linking the order reports no error.

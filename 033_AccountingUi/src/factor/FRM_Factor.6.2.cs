@@ -173,7 +173,7 @@ namespace AccountingUi.factor
                         // For customers in CustomerMotefaregheList, contact details come from the
                         // last printed document, since the account's own numbers and address are
                         // not used. A deleted order always takes the else branch.
-                        if (_order.ChangeStatus != PacketParser.Entities.EntityChangeSt.Delete &&
+                        if (_order.ChangeStatus != PacketParser.Entities.EntityChangeSt.Deleted &&
                             setting.Customers.CustomerMotefaregheList.Contains(_order.GetTafsilGuid()))
                         {
                             line = 12;
@@ -285,7 +285,7 @@ namespace AccountingUi.factor
                         if (user != null)
                         {
 
-                            if (EntityChangeSt.Delete == _order.ChangeStatus)
+                            if (EntityChangeSt.Deleted == _order.ChangeStatus)
                                 return;
 
 
@@ -305,8 +305,8 @@ namespace AccountingUi.factor
 
                             // Any status other than Delete, Edit or Empty means unsaved changes,
                             // so the form is closed with an error.
-                            if (EntityChangeSt.Delete != (EntityChangeSt)_order.ChangeStatus &&
-                                EntityChangeSt.Edit != (EntityChangeSt)_order.ChangeStatus &&
+                            if (EntityChangeSt.Deleted != (EntityChangeSt)_order.ChangeStatus &&
+                                EntityChangeSt.Edited != (EntityChangeSt)_order.ChangeStatus &&
                                 EntityChangeSt.Empty != (EntityChangeSt)_order.ChangeStatus
                                 )
                             {

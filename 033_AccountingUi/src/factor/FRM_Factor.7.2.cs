@@ -119,7 +119,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             line = 9;
 
 
-            Text = _order.ChangeStatus == EntityChangeSt.Edit
+            Text = _order.ChangeStatus == EntityChangeSt.Edited
                 ? Utilities.GetTranslate($" ویرایش {Utilities.GetDisplay(_order.FactorType)} شماره {orderId}")
                 : Utilities.GetTranslate($"صدور  {Utilities.GetDisplay(_order.FactorType)}");
             line = 10;
@@ -213,8 +213,8 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                     Lbl_UcSellSandoogh2.Visible = true;
                     // On a pro-forma, the save-cash button becomes a "convert" button and shows
                     // only when editing an existing document.
-                    btnSaveCash.Visible = _order.ChangeStatus == EntityChangeSt.Edit;
-                    btnSaveCash.Enabled = _order.ChangeStatus == EntityChangeSt.Edit;
+                    btnSaveCash.Visible = _order.ChangeStatus == EntityChangeSt.Edited;
+                    btnSaveCash.Enabled = _order.ChangeStatus == EntityChangeSt.Edited;
                     PnlTax.Visible = false;
                     BTN_AddKhazane.Visible = false;
                     BTNListAsnad.Visible = false;
@@ -230,7 +230,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
 
                 case Document.فاکتور_خرید:
-                    if (_order.ChangeStatus == EntityChangeSt.Edit)
+                    if (_order.ChangeStatus == EntityChangeSt.Edited)
                     {
                         btnSaveCash.Visible = true;
                         btnSaveCash.Enabled = true;
@@ -273,7 +273,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
 
                 case Document.برگشت_از_فروش:
-                    if (_order.ChangeStatus == EntityChangeSt.Edit)
+                    if (_order.ChangeStatus == EntityChangeSt.Edited)
                     {
                         btnSaveCash.Visible = true;
                         btnSaveCash.Enabled = true;
@@ -295,7 +295,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                     line = 17;
                     break;
                 case Document.برگشت_از_خرید:
-                    if (_order.ChangeStatus == EntityChangeSt.Edit)
+                    if (_order.ChangeStatus == EntityChangeSt.Edited)
                     {
                         btnSaveCash.Visible = true;
                         btnSaveCash.Enabled = true;
@@ -327,7 +327,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
             // This overrides the Enabled values set in the switch: when editing it follows
             // canUpdateAsync, and for a new document it follows CanInsertAsync.
-            if (_order.ChangeStatus == EntityChangeSt.Edit)
+            if (_order.ChangeStatus == EntityChangeSt.Edited)
             {
                 btnSaveCash.Enabled = BTNSave.Enabled = canUpdateAsync;
             }

@@ -62,7 +62,7 @@ namespace AccountingUi.factor
         this.UC_SellSandogh2.OnFareChanged -= new UC_SellSandogh.OnFareChangedDelegate(this.UC_SellSandogh2_OnFareChanged);
         this.UC_SellSandogh2.OnFareChanged += new UC_SellSandogh.OnFareChangedDelegate(this.UC_SellSandogh2_OnFareChanged);
         line = 9;
-        this.Text = this._order.ChangeStatus == EntityChangeSt.Edit ? PacketParser.Utilities.GetTranslate(string.Format(" ویرایش {0} شماره {1}", (object) PacketParser.Utilities.GetDisplay(this._order.FactorType), (object) this.orderId)) : PacketParser.Utilities.GetTranslate("صدور  " + PacketParser.Utilities.GetDisplay(this._order.FactorType));
+        this.Text = this._order.ChangeStatus == EntityChangeSt.Edited ? PacketParser.Utilities.GetTranslate(string.Format(" ویرایش {0} شماره {1}", (object) PacketParser.Utilities.GetDisplay(this._order.FactorType), (object) this.orderId)) : PacketParser.Utilities.GetTranslate("صدور  " + PacketParser.Utilities.GetDisplay(this._order.FactorType));
         line = 10;
         this.mnuDataCollector.Enabled = await DataCollectorDataParser.CheckAccessAsync(this.ContextGuid, this);
         // Defaults set before the switch. Each document type then turns on only what it needs, so
@@ -143,7 +143,7 @@ namespace AccountingUi.factor
             this.Lbl_UcSellSandoogh2.Visible = true;
             // For these conversion types the button appears only when editing an existing order. A
             // new order has nothing to convert yet.
-            if (this._order.ChangeStatus == EntityChangeSt.Edit)
+            if (this._order.ChangeStatus == EntityChangeSt.Edited)
               this.btnSaveCash.Enabled = this.btnSaveCash.Visible = true;
             else
               this.btnSaveCash.Visible = false;
@@ -162,7 +162,7 @@ namespace AccountingUi.factor
             line = 15;
             break;
           case Document.EntryBuyService:
-            if (this._order.ChangeStatus == EntityChangeSt.Edit)
+            if (this._order.ChangeStatus == EntityChangeSt.Edited)
               this.btnSaveCash.Enabled = this.btnSaveCash.Visible = true;
             else
               this.btnSaveCash.Visible = false;
@@ -192,7 +192,7 @@ namespace AccountingUi.factor
             line = 16;
             break;
           case Document.SellReturn:
-            if (this._order.ChangeStatus == EntityChangeSt.Edit)
+            if (this._order.ChangeStatus == EntityChangeSt.Edited)
               this.btnSaveCash.Enabled = this.btnSaveCash.Visible = true;
             else
               this.btnSaveCash.Visible = false;
@@ -207,7 +207,7 @@ namespace AccountingUi.factor
             line = 17;
             break;
           case Document.BuyReturn:
-            if (this._order.ChangeStatus == EntityChangeSt.Edit)
+            if (this._order.ChangeStatus == EntityChangeSt.Edited)
               this.btnSaveCash.Enabled = this.btnSaveCash.Visible = true;
             else
               this.btnSaveCash.Visible = false;
@@ -229,7 +229,7 @@ namespace AccountingUi.factor
         // This overrides every Enabled value the switch gave btnSaveCash, including the
         // reception-sum check for SellService. Both buttons end up with the update permission when
         // editing and the insert permission otherwise.
-        if (this._order.ChangeStatus == EntityChangeSt.Edit)
+        if (this._order.ChangeStatus == EntityChangeSt.Edited)
           this.btnSaveCash.Enabled = this.BTNSave.Enabled = this.canUpdateAsync;
         else
           this.btnSaveCash.Enabled = this.BTNSave.Enabled = await this._order.CanInsertAsync();

@@ -121,7 +121,7 @@ namespace AccountingUi.factor
                 i = 40;
                 // A new order keeps a sanad number only if the user typed it in. Otherwise it is
                 // reset to 0.
-                if (this._order.ChangeStatus == EntityChangeSt.Insert && !this._userChangedSanadNo && this._order.SanadNo!=0)
+                if (this._order.ChangeStatus == EntityChangeSt.New && !this._userChangedSanadNo && this._order.SanadNo!=0)
                     this._order.SanadNo = 0;
                 // On a failed check the button is re-enabled and the form marked dirty so the user
                 // can correct and retry. btnSaveCash stays disabled here.
@@ -175,7 +175,7 @@ namespace AccountingUi.factor
                 i = 90;
                 // The extra services form opens only for new sales invoices. Its result does not
                 // block the save.
-                if (this._order.FactorType == Document.SallInvoice && this._order.ChangeStatus == EntityChangeSt.Insert && setting.Factors.OrderSellShowOtherInformations)
+                if (this._order.FactorType == Document.SallInvoice && this._order.ChangeStatus == EntityChangeSt.New && setting.Factors.OrderSellShowOtherInformations)
                 {
                     var form = new frmOrderExcessService(ContextGuid, this._order, Access);
                     form.ShowDialog(this);

@@ -150,7 +150,7 @@ namespace AccountingUi.factor
 
                     // A new invoice keeps a non-zero document number only when the user entered it
                     // by hand.
-                    if (_order.ChangeStatus == EntityChangeSt.Insert && !_userChangedSanadNo && _order.SanadNo != 0)
+                    if (_order.ChangeStatus == EntityChangeSt.New && !_userChangedSanadNo && _order.SanadNo != 0)
                         _order.SanadNo = 0;
 
                     if (!await TaxOKAsync())
@@ -236,7 +236,7 @@ namespace AccountingUi.factor
 
 
                     step = 90;
-                    if (_order.FactorType == Document.SellFactor && _order.ChangeStatus == EntityChangeSt.Insert && global.Factors.OrderSellShowOtherInformations)
+                    if (_order.FactorType == Document.SellFactor && _order.ChangeStatus == EntityChangeSt.New && global.Factors.OrderSellShowOtherInformations)
                     {
                         var frmc1 = new frmOrderExcessService(ContextGuid, _order, Access);
                         frmc1.ShowDialog(this);
@@ -304,7 +304,7 @@ namespace AccountingUi.factor
 
                     await PrintAsync();
 
-                    if (info.HasError == false && isSuccess && status == EntityChangeSt.Insert)
+                    if (info.HasError == false && isSuccess && status == EntityChangeSt.New)
                     {
                         // Only walk-in customers on a newly inserted invoice are notified.
                         if (ucTafsilSelecteor.CustomerMotefareghe)

@@ -419,7 +419,7 @@ namespace AccountingUi.factor
                 #region خطا
                 // A new order cannot be printed. Answering Yes saves instead of printing, and the
                 // user must print again afterwards.
-                if (_order.ChangeStatus == EntityChangeSt.Add)
+                if (_order.ChangeStatus == EntityChangeSt.New)
                 {
                     if (MessageBox.Show(this, GetTranslate("مایل به ثبت فاکتور هستید ؟"),
                         GetTranslate("پیغام سیستم"),
@@ -484,7 +484,7 @@ namespace AccountingUi.factor
                 {
                     if (LocalSettingBusiness.GetSetting(ContextGuid).Factors.Tasviye &&
                          ParseToDecimal(TXTTasviye.Text) <= 0 &&
-                         _order.ChangeStatus == EntityChangeSt.Add)
+                         _order.ChangeStatus == EntityChangeSt.New)
                     {
                         return MessageBox.Show(this,
                             GetTranslate("تاریخ تسویه فاکتور مشخص نشده است ، آیا ادامه می دهید؟"),

@@ -100,7 +100,7 @@ namespace AccountingUi.factor
 
                     //? برای تغییر به نوی دیگر باید گلبال یونیک ایدی تغییر کند
                     ((BaseSanadBusiness<OrderBusiness>)ordernew).Guid = newGuid;
-                    ((BaseBusiness<OrderBusiness>)ordernew).ChangeStatus = EntityChangeSt.Add;
+                    ((BaseBusiness<OrderBusiness>)ordernew).ChangeStatus = EntityChangeSt.New;
                     // Both flags are set so the final invoice affects the kardex and the
                     // accounting document.
                     ordernew.KardexAffective = true;

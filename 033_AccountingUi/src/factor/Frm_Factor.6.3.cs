@@ -145,7 +145,7 @@ namespace AccountingUi.factor
 					// For a saved invoice of a customer in the CustomerMotefaregheList, contact
 					// details come from the last printed document rather than the party's record,
 					// since such a shared customer carries no fixed details.
-					if (base._order.ChangeStatus != EntityChangeSt.Added && _setting.Customers.CustomerMotefaregheList.Contains(_order.GetTafsilGuid()))
+					if (base._order.ChangeStatus != EntityChangeSt.New && _setting.Customers.CustomerMotefaregheList.Contains(_order.GetTafsilGuid()))
 					{
 						line = 12;
 						this.LblTel1_value.Text = lastSanadPrintInfo?.Mob;

@@ -167,7 +167,7 @@ namespace AccountingUi.factor
                             i2 = 40;
                             // A new invoice whose document number the user did not set by hand
                             // gets 0, so a number carried over from earlier is not reused.
-                            if (_order.ChangeStatus == EntityChangeSt.Add && _userChangedSanadNo == false && _order.SanadNo != 0)
+                            if (_order.ChangeStatus == EntityChangeSt.New && _userChangedSanadNo == false && _order.SanadNo != 0)
                             {
                                 _order.SanadNo = 0;
                             }
@@ -256,7 +256,7 @@ namespace AccountingUi.factor
                             i2 = 90;
                             // The extra service form is shown only when a new sell order is added,
                             // not when an existing one is edited.
-                            if (_order.FactorType == Document.SellOrder && _order.ChangeStatus == EntityChangeSt.Add && accPerSetting.Factors.OrderSellShowOtherInformations)
+                            if (_order.FactorType == Document.SellOrder && _order.ChangeStatus == EntityChangeSt.New && accPerSetting.Factors.OrderSellShowOtherInformations)
                             {
                                 //این فرم برای محاسبه رانندگی فاکتور فروش هست
                                 var f1 = new frmOrderExcessService(ContextGuid, _order, Access);
@@ -328,7 +328,7 @@ namespace AccountingUi.factor
                             // The message goes only to a new invoice for a miscellaneous customer,
                             // and only if nothing failed and the user did not cancel.
                             // IsFormContentsChanged is cleared before sending.
-                            if (info.HasError == false && printResult && changeStatus == EntityChangeSt.Add && ucTafsilSelecteor.CustomerMotefareghe == true)
+                            if (info.HasError == false && printResult && changeStatus == EntityChangeSt.New && ucTafsilSelecteor.CustomerMotefareghe == true)
                             {
                                 IsFormContentsChanged = false;
                                 await _order.SendMessageAsync(system, changeStatus, this);

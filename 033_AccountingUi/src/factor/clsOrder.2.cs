@@ -70,21 +70,21 @@ namespace AccountingUi.factor
                     var orderBusiness = await OrderBusiness.GetAsync(contextGuid, v, factorType);
                     if (orderBusiness == null)
                     {
-                        res.AddError(EnSystem.acc, "فاکتور موردنظر یافت نشد");
+                        res.AddError(EnSystem.Acc, "فاکتور موردنظر یافت نشد");
                         return res;
                     }
                     var num = await orderBusiness.GetSanadNumberAsync();
                     var sanadStatus =
-                        await SanadBusiness.GetSanadStBySanadNoAsync(contextGuid, EnSystem.acc, num);
+                        await SanadBusiness.GetSanadStBySanadNoAsync(contextGuid, EnSystem.Acc, num);
                     if (sanadStatus == SanadSt.Daemi)
                     {
-                        res.AddError(EnSystem.acc, "سند مربوط به این برگه(ها) ی فاکتور دائمی شده است،امکان حذف وجود ندارد");
+                        res.AddError(EnSystem.Acc, "سند مربوط به این برگه(ها) ی فاکتور دائمی شده است،امکان حذف وجود ندارد");
                         return res;
                     }
 
                     if (! await orderBusiness.CanDeleteAsync())
                     {
-                        res.AddError(EnSystem.acc,
+                        res.AddError(EnSystem.Acc,
                             $"شما سطح دسترسی جهت حذف فاکتور شماره{await orderBusiness.GetId2Async()} را ندارید.");
                         return res;
                     }
@@ -98,7 +98,7 @@ namespace AccountingUi.factor
                             orderBusiness.ServerStatus == ServerStatusForClient.ConfirmedByWebService ||
                             orderBusiness.ServerStatus == ServerStatusForClient.UnConfirmedByWebService)
                         {
-                            res.AddError(EnSystem.acc, $" شما مجاز به ابطال فاکتور با وضعیت {PacketParser.Utilities.GetDisplay(orderBusiness.ServerStatus)} (فاکتور شماره {await orderBusiness.GetId2Async()}) نمی باشید");
+                            res.AddError(EnSystem.Acc, $" شما مجاز به ابطال فاکتور با وضعیت {PacketParser.Utilities.GetDisplay(orderBusiness.ServerStatus)} (فاکتور شماره {await orderBusiness.GetId2Async()}) نمی باشید");
                             return res;
                         }
                     }
@@ -519,7 +519,7 @@ namespace AccountingUi.factor
                     order.SanadAffective = true;
                     // SanadNo is reset to 0 whenever the flag is newly set.
                     order.SanadNo = 0;
-                    res.AddReturnedValue(await order.SaveAsync(EnSystem.acc,true,false));
+                    res.AddReturnedValue(await order.SaveAsync(EnSystem.Acc,true,false));
                 }
             }
             catch (Exception exception)
@@ -555,7 +555,7 @@ namespace AccountingUi.factor
                         order.SanadNo = 0;
                     }
 
-                    res.AddReturnedValue(await order.SaveAsync(EnSystem.acc,true,false));
+                    res.AddReturnedValue(await order.SaveAsync(EnSystem.Acc,true,false));
                 }
             }
             catch (Exception exception)

@@ -98,7 +98,7 @@ namespace AccountingUi.factor
                 // Customers in the CustomerMotefaregheList take phone and address from
                 // lastSanadPrintInfo instead of stored numbers. This branch leaves the phone
                 // titles unchanged.
-                if (_order.ChangeStatus != EntityChangeSt.Delete && setting.Customers.CustomerMotefaregheList.Contains(_order.GetTafsilGuid()))
+                if (_order.ChangeStatus != EntityChangeSt.Deleted && setting.Customers.CustomerMotefaregheList.Contains(_order.GetTafsilGuid()))
                 {
                     line = 12;
                     LblTel1_value.Text = lastSanadPrintInfo?.Mob;

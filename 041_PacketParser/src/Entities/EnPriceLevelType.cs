@@ -10,5 +10,6 @@ namespace PacketParser.Entities
     {
         [PersianName("فروش")] Sell = 0,
         [PersianName("خرید")] Buy = 1,
+        PriceOwned = 2,
     }
 }

@@ -410,21 +410,6 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("بایگانی مدارک")] بایگانی_مدارک = short.MinValue,
         // No facility at all (AccountingPackageClass, 028).
         Nothing = 0,
-        // The names of the package-code boxes of frmActivationPackages (029).
-        LK_Sp_BarCode = بارکد,
-        LK_Sp_Tolid = توليد,
-        LK_Sp_Special = AdvancedFinance,
-        LK_Sp_Tax = Tax,
-        LK_Sp_Instalments = Aghsat,
-        LK_Sp_ChequeKhazane = Cheque,
-        LK_Sp_CustomerClub = باشگاه_مشتريان,
-        LK_Sp_Product = Depot,
-        LK_Sp_Service = Service,
-        LK_Sp_VoiceCall = تلفن_گويا,
-        LK_Sp_ProductSerialize = شماره_سريالي,
-        LK_Sp_MultiCurrency = چند_نرخی_ارزی,
-        LK_Sp_FileInfoArchive = بایگانی_مدارک,
-
     }
 
     public enum EnMenuItemType : short

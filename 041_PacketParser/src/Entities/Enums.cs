@@ -877,6 +877,7 @@ namespace PacketParser.Entities
         Main = 28,
         PhoneBook = 29,
         attendanceDb = 30,
+        IUserInformation = 31,
 
     }
 
@@ -929,6 +930,7 @@ namespace PacketParser.Entities
         WaitToSave = 5,
         new_enset = 6,
         EndSaveAndCommit = 7,
+        Synced = 8,
     }
 
     public enum EntityPart : short
@@ -1121,8 +1123,6 @@ namespace PacketParser.Entities
         TicketsFreeUsesParts = 200,
         TicketsMainUsesParts = 201,
         Sessions = 202,
-        // AccountingDal (015) names the visits part so (the version-5 tour visits).
-        WebVisit = Visit,
     }
 
     public enum EnServerMessageInstruction

@@ -16,11 +16,5 @@ namespace PacketParser.Entities
         [PersianName("سطح پنج")] Level5 = 5,
         // The licence is in its demo period (EntityCache AttendanceLkActivatorBusiness).
         [PersianName("آزمایشی")] Demo = 6,
-        // The names the online attendance activation (029 ActivationPackage) gives the five levels.
-        Basic = Level1,
-        SoftSoft = Level2,
-        SoftHard = Level3,
-        Networking = Level4,
-        NetworkingHard = Level5,
     }
 }

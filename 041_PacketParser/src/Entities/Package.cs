@@ -63,6 +63,6 @@ public enum Package
     MizanKol = 50,
     HozorOfflineWeb = 51,
     // The two edition packages the Baje access set of AccountingDal (clsBajeLevel1) checks.
-    نسخه_فرهنگی = 50,
-    نسخه_حرفه_ای = 51,
+    نسخه_فرهنگی = 52,
+    نسخه_حرفه_ای = 53,
 }

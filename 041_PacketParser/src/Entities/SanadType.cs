@@ -39,5 +39,6 @@ namespace PacketParser.Entities
     SanadNabshe = 16,
     [PersianName("فرمول اقساط مشتری")]
     FormulaAghsaMoshtari = 17,
+    Pettycash = 18,
   }
 }

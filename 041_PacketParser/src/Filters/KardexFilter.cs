@@ -32,5 +32,9 @@ namespace PacketParser.Filters
         /// </summary>
         public short? CountForDisplay { get; set; }
         public IOrder Order { get; set; }
+        /// <summary>
+        /// Product groups whose rows are kept; null or empty keeps every group.
+        /// </summary>
+        public System.Collections.Generic.List<Guid> ProductGroupList { get; set; }
     }
 }

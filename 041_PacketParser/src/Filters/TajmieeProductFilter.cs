@@ -86,6 +86,15 @@ namespace PacketParser.Filters
         /// </summary>
         public bool? KardexAffective { get; set; } = true;
 
+        public Guid? DepotGuid { get; set; }
+
+        /// <summary>
+        /// Product groups and document types to keep; null or empty keeps them all.
+        /// </summary>
+        public List<Guid> ProductGroupGuidList { get; set; }
+
+        public List<Entities.Document> DocumentList { get; set; }
+
         #endregion
     }
 }

@@ -12,7 +12,7 @@ namespace PacketParser.TransferLayer
     /// <summary>
     /// Waits for save confirmations of call logs, either for one Guid or for a set of Guids.
     /// </summary>
-    public class CallingLogWaiter
+    public class CallingLogWaiter : IDisposable
     {
         private Guid _guid;
         private int TimeOut;
@@ -20,6 +20,7 @@ namespace PacketParser.TransferLayer
         private IEnumerable<Guid> _guids;
         private TaskCompletionSource<bool> TaskCompletion = new TaskCompletionSource<bool>();
         private TaskCompletionSource<IEnumerable<Guid>> TaskCompletionlst = new TaskCompletionSource<IEnumerable<Guid>>();
+        private readonly List<WebCallingLog> _hooked = new List<WebCallingLog>();
 
         public CallingLogWaiter(int timeOut, CancellationToken token)
         {
@@ -39,6 +40,7 @@ namespace PacketParser.TransferLayer
                 TimeOut = timeOutMiliSeconds;
                 this.token = token;
                 instance.OnSaveResponse += WebCallingLogInstance_OnSaveResponse1;
+                _hooked.Add(instance);
             }
             catch (Exception ex)
             {
@@ -57,6 +59,7 @@ namespace PacketParser.TransferLayer
                 // the same event.
                 context.WebCallingLog.OnSaveResponse -= CallingLogInstance_OnSaveResponse;
                 context.WebCallingLog.OnSaveResponse += CallingLogInstance_OnSaveResponse;
+                _hooked.Add(context.WebCallingLog);
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
                 // A fresh source per call, so a result from an earlier wait cannot satisfy this
@@ -88,6 +91,7 @@ namespace PacketParser.TransferLayer
             {
                 _guids = guids;
                 context.WebCallingLog.OnSaveResponse += WebCallingLogInstance_OnSaveResponse1;
+                _hooked.Add(context.WebCallingLog);
                 TaskCompletionlst = new TaskCompletionSource<IEnumerable<Guid>>();
                 // This delay takes no token, so only the timeout ends the wait early.
                 var result = await Task.WhenAny(TaskCompletionlst.Task, Task.Delay(TimeOut));
@@ -148,6 +152,19 @@ namespace PacketParser.TransferLayer
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
+        }
+
+        /// <summary>
+        /// Unhooks the handlers this waiter put on the call-log instances.
+        /// </summary>
+        public void Dispose()
+        {
+            foreach (var instance in _hooked)
+            {
+                instance.OnSaveResponse -= CallingLogInstance_OnSaveResponse;
+                instance.OnSaveResponse -= WebCallingLogInstance_OnSaveResponse1;
+            }
+            _hooked.Clear();
         }
     }
 }

@@ -209,28 +209,28 @@ namespace SharedWpApi
                     // setting. A value outside Sell1–Sell8 leaves every slot unset.
                     switch (sellType)
                     {
-                        case EnPriceType.Sell1:
+                        case EnPriceType.sell1:
                             webProduct2.Sell1 = getWpProductRes.value.price.Value;
                             break;
-                        case EnPriceType.Sell2:
+                        case EnPriceType.sell2:
                             webProduct2.Sell2 = getWpProductRes.value.price.Value;
                             break;
-                        case EnPriceType.Sell3:
+                        case EnPriceType.sell3:
                             webProduct2.Sell3 = getWpProductRes.value.price.Value;
                             break;
-                        case EnPriceType.Sell4:
+                        case EnPriceType.sell4:
                             webProduct2.Sell4 = getWpProductRes.value.price.Value;
                             break;
-                        case EnPriceType.Sell5:
+                        case EnPriceType.sell5:
                             webProduct2.Sell5 = getWpProductRes.value.price.Value;
                             break;
-                        case EnPriceType.Sell6:
+                        case EnPriceType.sell6:
                             webProduct2.Sell6 = getWpProductRes.value.price.Value;
                             break;
-                        case EnPriceType.Sell7:
+                        case EnPriceType.sell7:
                             webProduct2.Sell7 = getWpProductRes.value.price.Value;
                             break;
-                        case EnPriceType.Sell8:
+                        case EnPriceType.sell8:
                             webProduct2.Sell8 = getWpProductRes.value.price.Value;
                             break;
                     }

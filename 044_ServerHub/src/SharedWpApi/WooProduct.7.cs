@@ -319,31 +319,31 @@ namespace SharedWpApi
                 // Sell1 or any unlisted tier falls back to Sell_Discount_1.
                 switch (priceType)
                 {
-                    case EnPriceType.Sell2:
+                    case EnPriceType.sell2:
                         stepLine = 9;
                         sell_Discount_percent = setting.Products.Sell_Discount_2;
                         break;
-                    case EnPriceType.Sell3:
+                    case EnPriceType.sell3:
                         stepLine = 10;
                         sell_Discount_percent = setting.Products.Sell_Discount_3;
                         break;
-                    case EnPriceType.Sell4:
+                    case EnPriceType.sell4:
                         stepLine = 11;
                         sell_Discount_percent = setting.Products.Sell_Discount_4;
                         break;
-                    case EnPriceType.Sell5:
+                    case EnPriceType.sell5:
                         stepLine = 12;
                         sell_Discount_percent = setting.Products.Sell_Discount_5;
                         break;
-                    case EnPriceType.Sell6:
+                    case EnPriceType.sell6:
                         stepLine = 13;
                         sell_Discount_percent = setting.Products.Sell_Discount_6;
                         break;
-                    case EnPriceType.Sell7:
+                    case EnPriceType.sell7:
                         stepLine = 14;
                         sell_Discount_percent = setting.Products.Sell_Discount_7;
                         break;
-                    case EnPriceType.Sell8:
+                    case EnPriceType.sell8:
                         stepLine = 15;
                         sell_Discount_percent = setting.Products.Sell_Discount_8;
                         break;

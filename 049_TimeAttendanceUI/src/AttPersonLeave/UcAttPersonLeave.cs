@@ -508,7 +508,7 @@ public partial class UcAttPersonLeave : UserControl
                 // approval. The request is marked Accepted and saved here, whereas leave is saved
                 // by its own form.
                 CurrentItem.LeaveStatus = EnPersonLeaveStatus.Accepted;
-                await CurrentItem.SaveAsync(EnSystem.ACC);
+                await CurrentItem.SaveAsync(EnSystem.Acc);
             }
 
 
@@ -765,7 +765,7 @@ public partial class UcAttPersonLeave : UserControl
             // Removal is a status change that is saved, not a deletion, so removed requests can
             // still be listed with the Removed filter.
             CurrentItem.LeaveStatus = EnPersonLeaveStatus.Remved;
-            res.AddReturnedValue(await CurrentItem.SaveAsync(EnSystem.ACC));
+            res.AddReturnedValue(await CurrentItem.SaveAsync(EnSystem.Acc));
         }
         catch (Exception ex)
         {

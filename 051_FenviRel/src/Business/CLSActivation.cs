@@ -4,9 +4,10 @@ using System.Threading;
 using PacketParser.Entities;
 using PacketParser;
 using PacketParser.LkService;
+using PacketParser.Entities.Department;
 using PacketParser.BusinessLayer;
 using SharedActivation.LKLogics.ActivationClass;
-using PacketParser.Structurs;
+using JALLEDEX;
 
 namespace FenviRel.Business
 {
@@ -31,9 +32,9 @@ namespace FenviRel.Business
                     if (string.IsNullOrEmpty(hardwareSerial))
                     {
                         if (isDemo)
-                            ret.value = LevelHozor.Admin;
+                            ret.value = LevelHozor.Level4;
                         else
-                            ret.value = LevelHozor.Unknown;
+                            ret.value = LevelHozor.None;
                         return ret;
                     }
                     IActivation result = clsActivationBase.GetInstance(softwareSerial);
@@ -59,32 +60,32 @@ namespace FenviRel.Business
                     // code.
                     if (activationCode == ActivationCodeClass.ReturnActiveCode(result.AttendanceLevel1(rec)))
                     {
-                        ret.value = LevelHozor.OneDay;
+                        ret.value = LevelHozor.Level1;
                         return ret;
                     }
                     if (activationCode == ActivationCodeClass.ReturnActiveCode(result.AttendanceLevel2(rec)))
                     {
-                        ret.value = LevelHozor.TwoDay;
+                        ret.value = LevelHozor.Level2;
                         return ret;
                     }
                     if (activationCode == ActivationCodeClass.ReturnActiveCode(result.AttendanceLevel3(rec)))
                     {
-                        ret.value = LevelHozor.Commander;
+                        ret.value = LevelHozor.Level3;
                         return ret;
                     }
                     // Levels 4 and 5 also fold the surplus device count into the expected code, so
                     // a change in that count makes earlier codes stop matching.
                     if (activationCode == ActivationCodeClass.ReturnActiveCode(result.AttendanceLevel4(rec, LkDeviceCount)))
                     {
-                        ret.value = LevelHozor.Admin;
+                        ret.value = LevelHozor.Level4;
                         return ret;
                     }
                     if (activationCode == ActivationCodeClass.ReturnActiveCode(result.AttendanceLevel5(rec, LkDeviceCount)))
                     {
-                        ret.value = LevelHozor.UnsoftwareAuthorization;
+                        ret.value = LevelHozor.Level5;
                         return ret;
                     }
-                    ret.value = LevelHozor.Unknown;
+                    ret.value = LevelHozor.None;
                     result = null;
                     rec = null;
                 }
@@ -92,7 +93,7 @@ namespace FenviRel.Business
                 {
                     ret.AddReturnedValue(ex);
                     WebErrorLog.Instance.StartLog(ex);
-                    ret.value = LevelHozor.Unknown;
+                    ret.value = LevelHozor.None;
                 }
                 return ret;
             }
@@ -118,46 +119,46 @@ namespace FenviRel.Business
                     {
                         SoftwareSerial = softwareSerial,
                         HardwareSerial = hardwareSerial,
-                        AccountingPack = AccountingPackage.Simple,
+                        AccountingPack = AccountingPackage.General,
                         Days = Days,
                         ClientNetNumber = wInfo != null ? wInfo.Net_Accounting : (short)0,
                         ExpiredDate = wInfo?.EffectiveExpireDate ?? DateTime.Now.AddYears(-1)
                     };
                     if (activationCode == ActivationCodeClass.ReturnActiveCode(result.AccountingSimpleVersion(rec)))
                     {
-                        ret.value = Level_Accounting.Simple;
+                        ret.value = Level_Accounting.ForoshgahiSade;
                         return ret;
                     }
                     if (activationCode == ActivationCodeClass.ReturnActiveCode(result.AccountingMediumVersion(rec)))
                     {
-                        ret.value = Level_Accounting.Medium;
+                        ret.value = Level_Accounting.ForoshgahiMotavaset;
                         return ret;
                     }
                     // Only this comparison strips non-digit characters from the given code before
                     // matching.
                     if (Text.RemoveNoNumbers(activationCode, "") == ActivationCodeClass.ReturnActiveCode(result.AccountingAdvancedVersion(rec)))
                     {
-                        ret.value = Level_Accounting.Advanced;
+                        ret.value = Level_Accounting.ForoshgahiPishrafteh;
                         return ret;
                     }
                     if (activationCode == ActivationCodeClass.ReturnActiveCode(result.AccountingFullVersion(rec)))
                     {
-                        ret.value = Level_Accounting.Full;
+                        ret.value = Level_Accounting.Jame;
                         return ret;
                     }
                     if (activationCode == ActivationCodeClass.ReturnActiveCode(result.AccountingEducationalVersion(rec)))
                     {
-                        ret.value = Level_Accounting.Educational;
+                        ret.value = Level_Accounting.none;
                         return ret;
                     }
-                    ret.value = Level_Accounting.Unknown;
+                    ret.value = Level_Accounting.none;
                     result = null;
                 }
                 catch (Exception ex)
                 {
                     ret.AddReturnedValue(ex);
                     WebErrorLog.Instance.StartLog(ex);
-                    ret.value = Level_Accounting.Unknown;
+                    ret.value = Level_Accounting.none;
                 }
                 return ret;
             }
@@ -168,7 +169,7 @@ namespace FenviRel.Business
         /// code, so the bare code can be compared. ret.value holds the input code until stripping
         /// succeeds. Errors other than cancellation are logged and rethrown, not reported in ret.
         /// </summary>
-        public static async Task<ReturnedSaveFuncInfoWithValue<string>> RemoveDaysAsync(string activationCode, Package? package, LockInformation lkInfo, bool isInherited, CancellationToken token)
+        public static async Task<ReturnedSaveFuncInfoWithValue<string>> RemoveDaysAsync(string activationCode, Package? package, LockInformation lkInfo = null, bool isInherited = false, CancellationToken token = default)
         {
             ReturnedSaveFuncInfoWithValue<string> ret = new ReturnedSaveFuncInfoWithValue<string>() { value = activationCode };
             using (JaegerMonitor monitor = new JaegerMonitor())
@@ -180,7 +181,7 @@ namespace FenviRel.Business
                     // Codes of 10 to 12 characters are taken as already bare and come back
                     // unchanged. Shorter codes come back unchanged too, with an information note.
                     if (activationCode.Length < 10)
-                        return ret.AddInformation("activationCode.Length < 10");
+                        { ret.AddInformation("activationCode.Length < 10"); return ret; }
                     // Codes longer than 12 characters carry extra digits wrapped around the
                     // 12-character core. Each wrapping layer is one character at the front and one
                     // at the back, read back-to-front as a two-character field. For a 14-character
@@ -487,7 +488,7 @@ namespace FenviRel.Business
                     // Packages other than Hoghogh and Accounting leave ret.value null.
                     switch (package)
                     {
-                        case Package.Hoghogh:
+                        case Package.HoghoghVaDastmozd:
                             ret.value = lkInfo?.HoghoghActivationCode ?? "";
                             break;
                         case Package.Accounting:
@@ -525,7 +526,7 @@ namespace FenviRel.Business
                     // For other packages, the record is saved back without any change.
                     switch (package)
                     {
-                        case Package.Hoghogh:
+                        case Package.HoghoghVaDastmozd:
                             lkInfo.HoghoghActivationCode = value;
                             break;
                         case Package.Accounting:

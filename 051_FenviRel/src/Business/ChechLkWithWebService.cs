@@ -44,7 +44,7 @@ namespace FenviRel.Business
             }
         }
 
-        public static async Task CheckLKWithWebServiceAsync(PacketParser.Entities.Package? package ,  CancellationToken token)
+        public static async Task CheckLKWithWebServiceAsync(PacketParser.Entities.Package? package = null,  CancellationToken token = default)
         {
             try
             {
@@ -94,7 +94,7 @@ namespace FenviRel.Business
             {
                 using var jaegerMonitor = new PacketParser.Entities.JaegerMonitor();
 
-                Department.WebLkInfo? webserviceResult = await EnvironmentBusiness.GetLkInfoAsync().ConfigureAwait(false);
+                WebLkInfo? webserviceResult = await EnvironmentBusiness.GetLkInfoAsync().ConfigureAwait(false);
 
                 // Uses the serial from the stored web info first and falls back to the lock. A
                 // nonzero lock serial always wins. For example, web 100 and lock 200 gives 200,
@@ -149,8 +149,8 @@ namespace FenviRel.Business
                 {
                     await EnvironmentBusiness.GetLockInformationAsync(PacketParser.Entities.Package.None, token).ConfigureAwait(false);
                     await EnvironmentBusiness.CleanActivationCodesAsync(PacketParser.Entities.Package.None, token).ConfigureAwait(false);
-                    await EnvironmentBusiness.GetLockInformationAsync(PacketParser.Entities.Package.NoSaving, token).ConfigureAwait(false);
-                    await EnvironmentBusiness.CleanActivationCodesAsync(PacketParser.Entities.Package.NoSaving, token).ConfigureAwait(false);
+                    await EnvironmentBusiness.GetLockInformationAsync(PacketParser.Entities.Package.Unknown, token).ConfigureAwait(false);
+                    await EnvironmentBusiness.CleanActivationCodesAsync(PacketParser.Entities.Package.Unknown, token).ConfigureAwait(false);
 
                 }
                 else if (package != null && webserviceResult != null && DateTime.Now.AddDays(1) > webserviceResult.EffectiveExpireDate && DateTime.Now.DayOfWeek != DayOfWeek.Friday || (webserviceResult?.IsFailed ?? false))

@@ -115,8 +115,8 @@ namespace FenviRel.Business
                 {
                     // Only error codes of zero or below count as a readable key here.
                     if (tiny.TinyErrCode <= 0)
-                    {if (package == Package.NpNegarHoshmandKhanayar){  await SoftwareSerialManager.Generate_SoftwareSerial_AccountingAsync(version, token).ConfigureAwait(false); }
-                        if (package == Package.NpHakeemKhatibHozor) { await SoftwareSerialManager.Generate_SoftwareSerial_HozorAsync(version, token).ConfigureAwait(false); }
+                    {if (package == Package.Accounting){  await SoftwareSerialManager.Generate_SoftwareSerial_AccountingAsync(version, token).ConfigureAwait(false); }
+                        if (package == Package.Hozoor) { await SoftwareSerialManager.Generate_SoftwareSerial_HozorAsync(version, token).ConfigureAwait(false); }
                             returnedSaveFuncInfoWithValue.AddReturnedValue(await LKBusiness.SetSerialNumberAsync(lkInfo, tempserial, package, token).ConfigureAwait(false));
                         returnedSaveFuncInfoWithValue.AddInformation("Changed Lock");
                     }

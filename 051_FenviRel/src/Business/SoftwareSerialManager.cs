@@ -1,6 +1,7 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.LkService;
+using JALLEDEX;
 
 namespace FenviRel.Business
 {
@@ -71,7 +72,7 @@ namespace FenviRel.Business
             try
             {
                 bool SoftwareSerialHasBeenChanged = false;
-                var r = await EnvironmentBusiness.GetLockInformationAsync(Package.LockServicePackage, token).ConfigureAwait(false);
+                var r = await EnvironmentBusiness.GetLockInformationAsync(Package.Accounting, token).ConfigureAwait(false);
                 var shoghol = PacketParser.Text.RemoveNoNumbers(r?.SoftwareSerialAccounting ?? "");
 
                 if (shoghol.Length == 17 && shoghol.Substring(2, 4) == version)
@@ -80,7 +81,7 @@ namespace FenviRel.Business
                     return ret;
                 }
 
-                await CountAsync(version, Package.LockServicePackage, token).ConfigureAwait(false);
+                await CountAsync(version, Package.Accounting, token).ConfigureAwait(false);
                 if (shoghol.Length != 17)
                 {
                     var temp = await Generate_SoftwareSerial_AccountingAsync(version, token).ConfigureAwait(false);
@@ -105,7 +106,7 @@ namespace FenviRel.Business
                     }
                 }
                 if (SoftwareSerialHasBeenChanged && r != null)
-                    await EnvironmentBusiness.SetLockInformationAsync(r, Package.LockServicePackage, token).ConfigureAwait(false);
+                    await EnvironmentBusiness.SetLockInformationAsync(r, Package.Accounting, token).ConfigureAwait(false);
                 ret.value = shoghol;
             }
             catch (OperationCanceledException)
@@ -131,7 +132,7 @@ namespace FenviRel.Business
             ReturnedSaveFuncInfoWithValue<string> ret = new();
             try
             {
-                ret.AddReturnedValue(await ResetCountAsync(Package.LockServicePackage, token).ConfigureAwait(false));
+                ret.AddReturnedValue(await ResetCountAsync(Package.Accounting, token).ConfigureAwait(false));
                 ret.value = Guid.NewGuid().ToString();
                 var r = SharedActivation.LKLogics.SoftwareSerialManager.Conv2Number(ret.value).ToString();
                 ret.value = Microsoft.VisualBasic.Strings.Right(r, 10);
@@ -158,9 +159,9 @@ namespace FenviRel.Business
             ReturnedSaveFuncInfo ret = new();
             try
             {
-                var r = await EnvironmentBusiness.GetLockInformationAsync(Package.LockServicePackage, token).ConfigureAwait(false);
+                var r = await EnvironmentBusiness.GetLockInformationAsync(Package.Accounting, token).ConfigureAwait(false);
                 r.SoftwareSerialAccounting = value;
-                await EnvironmentBusiness.SetLockInformationAsync(r, Package.LockServicePackage, token).ConfigureAwait(false);
+                await EnvironmentBusiness.SetLockInformationAsync(r, Package.Accounting, token).ConfigureAwait(false);
             }
             catch (OperationCanceledException)
             {
@@ -180,10 +181,10 @@ namespace FenviRel.Business
             ReturnedSaveFuncInfoWithValue<AccountingPackageClass> res = new() { value = new AccountingPackageClass() };
             try
             {
-                var lkInfo = await EnvironmentBusiness.GetLockInformationAsync(Package.LockServicePackage, token).ConfigureAwait(false) ?? new();
+                var lkInfo = await EnvironmentBusiness.GetLockInformationAsync(Package.Accounting, token).ConfigureAwait(false) ?? new();
                 lkInfo.SoftwareSerialAccounting = softwareSerial;
 
-                var access_remove_days = await CLSActivation.RemoveDaysAsync(activationCode, Package.LockServicePackage, lkInfo, true, token).ConfigureAwait(false);
+                var access_remove_days = await CLSActivation.RemoveDaysAsync(activationCode, Package.Accounting, lkInfo, true, token).ConfigureAwait(false);
                 res.AddReturnedValue(access_remove_days);
                 lkInfo.AccountingActivationCode = access_remove_days.value;
 
@@ -194,13 +195,13 @@ namespace FenviRel.Business
                 res.value.LkSerial = lkInfo.LkSerial;
                 res.value.SoftwareSerial = softwareSerial;
 
-                if (appType.value == Level_Accounting.ProductAndHesabok_MulticurrencyAndOffice_BarcodeAndCallerId_Demo ||
-                    appType.value == Level_Accounting.JamehDaryaft_Demo ||
-                    appType.value == Level_Accounting.JamehPardakht_Demo ||
-                    appType.value == Level_Accounting.JamehDaryaft ||
-                    appType.value == Level_Accounting.JamehPardakht)
+                if (appType.value == Level_Accounting.ForoshgahiSade ||
+                    appType.value == Level_Accounting.ForoshgahiMotavaset ||
+                    appType.value == Level_Accounting.ForoshgahiPishrafteh ||
+                    appType.value == Level_Accounting.Jame ||
+                    appType.value == Level_Accounting.Jame)
                 {
-                    var setActiveDate = await CLSActivation.SetActiveDateAsync(DateTime.Now, Package.LockServicePackage, token).ConfigureAwait(false);
+                    var setActiveDate = await CLSActivation.SetActiveDateAsync(DateTime.Now, Package.Accounting, token).ConfigureAwait(false);
                     res.AddReturnedValue(setActiveDate);
                 }
                 if (res.HasError)
@@ -219,91 +220,91 @@ namespace FenviRel.Business
 
                         switch (item.Facility)
                         {
-                            case EnLK_SpecialFacilities.Cheque_Khazaneh:
+                            case EnLK_SpecialFacilities.Cheque:
                                 lkInfo.Cheque_KhazaneActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationCheque_Khazane(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationCheque_Khazane(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.Cheque = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
                             case EnLK_SpecialFacilities.Aghsat:
                                 lkInfo.AghsatActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationAghsat(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationAghsat(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.Installment = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.FinanceAccounting_Pishrafte:
+                            case EnLK_SpecialFacilities.AdvancedFinance:
                                 lkInfo.SpecialActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationAccountingPishrafte(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationAccountingPishrafte(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.AdvanceFinance = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.ProductDepot_Pishrafteh:
+                            case EnLK_SpecialFacilities.Depot:
                                 lkInfo.ProductDepot_PishraftehActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationProductDepot_Pishrafteh(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationProductDepot_Pishrafteh(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.Depot = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.ReceiveTransfer:
+                            case EnLK_SpecialFacilities.Service:
                                 lkInfo.ServiceActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationService(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationService(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.Service = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.TaxCalculator:
+                            case EnLK_SpecialFacilities.Tax:
                                 lkInfo.TaxActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationTax(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationTax(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.Tax = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.CustomerClub:
+                            case EnLK_SpecialFacilities.باشگاه_مشتريان:
                                 lkInfo.CustomerClubActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationCustomerClub(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationCustomerClub(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.CustomerClub = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.PhoneCall:
+                            case EnLK_SpecialFacilities.شماره_گیر:
                                 lkInfo.CallerIdActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationCallerId(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationCallerId(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.CallerId = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.SerialNumber:
+                            case EnLK_SpecialFacilities.شماره_سريالي:
                                 lkInfo.ProductSerialActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationProductSerial(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationProductSerial(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.Serial = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.MultiCurrency:
+                            case EnLK_SpecialFacilities.چند_نرخی_ارزی:
                                 lkInfo.MultiCurrencyActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationMultiCurrency(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationMultiCurrency(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.MultiCurrency = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.DaySound:
+                            case EnLK_SpecialFacilities.تلفن_گويا:
                                 lkInfo.VoiceCallActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationVoiceCall(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationVoiceCall(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.VoiceCall = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.InvoiceElements:
+                            case EnLK_SpecialFacilities.توليد:
                                 lkInfo.TolidActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationTolid(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationTolid(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.Tolid = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.BarcodePrinter:
+                            case EnLK_SpecialFacilities.بارکد:
                                 lkInfo.BarcodeActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationBarcode(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationBarcode(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.Barcode = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.ScaleDevice:
+                            case EnLK_SpecialFacilities.باسکول:
                                 lkInfo.ScaleActivationCode = access_rd.value;
                                 res.value.Scale = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
-                            case EnLK_SpecialFacilities.OCREngine:
+                            case EnLK_SpecialFacilities.بایگانی_مدارک:
                                 lkInfo.FileInfoArchiveActivationCode = access_rd.value;
-                                originalActivationCode = ActivationCodeClass.GetActivationFileInfoArchive(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.Basic);
+                                originalActivationCode = ActivationCodeClass.GetActivationFileInfoArchive(softwareSerial, lkInfo.LkSerial.ToString(), DateTime.Now, AccountingPackage.General);
                                 if (originalActivationCode == access_rd.value)
                                     res.value.FileInfoArchive = new PackageContainer(item.Facility, true, originalActivationCode);
                                 break;
@@ -313,7 +314,7 @@ namespace FenviRel.Business
                 if (res.HasError)
                     return res;
 
-                await EnvironmentBusiness.SetLockInformationAsync(lkInfo, Package.LockServicePackage, token).ConfigureAwait(false);
+                await EnvironmentBusiness.SetLockInformationAsync(lkInfo, Package.Accounting, token).ConfigureAwait(false);
             }
             catch (OperationCanceledException)
             {
@@ -333,10 +334,10 @@ namespace FenviRel.Business
             ReturnedSaveFuncInfoWithValue<AttendancePackageClass> res = new() { value = new AttendancePackageClass() };
             try
             {
-                var lkInfo = await EnvironmentBusiness.GetLockInformationAsync(Package.PersonalHozor, token).ConfigureAwait(false) ?? new();
+                var lkInfo = await EnvironmentBusiness.GetLockInformationAsync(Package.Hozoor, token).ConfigureAwait(false) ?? new();
                 lkInfo.SoftwareSerialHozor = softwareSerial;
 
-                var access_remove_days = await CLSActivation.RemoveDaysAsync(activationCode, Package.PersonalHozor, lkInfo, true, token).ConfigureAwait(false);
+                var access_remove_days = await CLSActivation.RemoveDaysAsync(activationCode, Package.Hozoor, lkInfo, true, token).ConfigureAwait(false);
                 res.AddReturnedValue(access_remove_days);
                 lkInfo.HoghoghActivationCode = access_remove_days.value;
 
@@ -346,15 +347,15 @@ namespace FenviRel.Business
                 res.value.LevelHozor = access_levelHozor.value;
                 res.value.LkSerial = lkInfo.LkSerial;
                 res.value.SoftwareSerialHozor = softwareSerial;
-                if (access_levelHozor.value != LevelHozor.Unknown)
+                if (access_levelHozor.value != LevelHozor.None)
                 {
-                    var setActiveDate = await CLSActivation.SetActiveDateAsync(DateTime.Now, Package.PersonalHozor, token).ConfigureAwait(false);
+                    var setActiveDate = await CLSActivation.SetActiveDateAsync(DateTime.Now, Package.Hozoor, token).ConfigureAwait(false);
                     res.AddReturnedValue(setActiveDate);
                 }
                 if (res.HasError)
                     return res;
 
-                await EnvironmentBusiness.SetLockInformationAsync(lkInfo, Package.PersonalHozor, token).ConfigureAwait(false);
+                await EnvironmentBusiness.SetLockInformationAsync(lkInfo, Package.Hozoor, token).ConfigureAwait(false);
             }
             catch (OperationCanceledException)
             {
@@ -373,7 +374,7 @@ namespace FenviRel.Business
             ReturnedSaveFuncInfoWithValue<string> ret = new();
             try
             {
-                ret.AddReturnedValue(await ResetCountAsync(Package.PersonalHozor, token).ConfigureAwait(false));
+                ret.AddReturnedValue(await ResetCountAsync(Package.Hozoor, token).ConfigureAwait(false));
                 ret.value = Guid.NewGuid().ToString();
                 var r = SharedActivation.LKLogics.SoftwareSerialManager.Conv2Number(ret.value).ToString();
                 ret.value = Microsoft.VisualBasic.Strings.Right(r, 10);
@@ -402,7 +403,7 @@ namespace FenviRel.Business
             ReturnedSaveFuncInfoWithValue<string> ret = new();
             try
             {
-                ret.AddReturnedValue(await ResetCountAsync(Package.PersonalHozor, token).ConfigureAwait(false));
+                ret.AddReturnedValue(await ResetCountAsync(Package.Hozoor, token).ConfigureAwait(false));
                 ret.value = Guid.NewGuid().ToString();
                 ret.value = Microsoft.VisualBasic.Strings.Right(Microsoft.VisualBasic.Conversion.Fix(SharedActivation.LKLogics.SoftwareSerialManager.Conv2Number(ret.value).ToString()).ToString(), 10);
                 ret.value = "05" + version + ret.value;
@@ -427,9 +428,9 @@ namespace FenviRel.Business
             ReturnedSaveFuncInfo ret = new();
             try
             {
-                var r = await EnvironmentBusiness.GetLockInformationAsync(Package.PersonalHozor, token).ConfigureAwait(false);
+                var r = await EnvironmentBusiness.GetLockInformationAsync(Package.Hozoor, token).ConfigureAwait(false);
                 r.SoftwareSerialHozor = value;
-                await EnvironmentBusiness.SetLockInformationAsync(r, Package.PersonalHozor, token).ConfigureAwait(false);
+                await EnvironmentBusiness.SetLockInformationAsync(r, Package.Hozoor, token).ConfigureAwait(false);
             }
             catch (Exception ex)
             {

@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.Mvc;
 using FenviRel.Business;
 using PacketParser.Attendance.Entities;
 using PacketParser.Entities;
+using JALLEDEX;
 
 namespace FenviRel.Controllers;
 
@@ -26,7 +27,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "ReturnActiveCode");
+            WebErrorLog.Instance.StartLog(ex, memberName: "ReturnActiveCode");
             throw;
         }
     }
@@ -52,7 +53,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetAccountingSadeActivationCode");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetAccountingSadeActivationCode");
             throw;
         }
     }
@@ -78,7 +79,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetAccountingMotevasetActivationCode");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetAccountingMotevasetActivationCode");
             throw;
         }
     }
@@ -104,7 +105,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetAccountingPishrafteActivationCode");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetAccountingPishrafteActivationCode");
             throw;
         }
     }
@@ -130,7 +131,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetAccountingJameActivationCode");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetAccountingJameActivationCode");
             throw;
         }
     }
@@ -156,7 +157,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetAccountingEducationalActivationCode");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetAccountingEducationalActivationCode");
             throw;
         }
     }
@@ -182,7 +183,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetAccountingSpecialActivationCode");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetAccountingSpecialActivationCode");
             throw;
         }
     }
@@ -208,7 +209,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetTamdidActivationCode");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetTamdidActivationCode");
             throw;
         }
     }
@@ -236,7 +237,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetAttendanceActivationCode");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetAttendanceActivationCode");
             throw;
         }
     }
@@ -261,7 +262,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetCallerIdActivationCode");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetCallerIdActivationCode");
             throw;
         }
     }
@@ -287,7 +288,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetActivationAttendanceLevel1");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetActivationAttendanceLevel1");
             throw;
         }
     }
@@ -313,7 +314,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetActivationAttendanceLevel2");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetActivationAttendanceLevel2");
             throw;
         }
     }
@@ -339,7 +340,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetActivationAttendanceLevel3");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetActivationAttendanceLevel3");
             throw;
         }
     }
@@ -366,7 +367,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetActivationAttendanceLevel4");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetActivationAttendanceLevel4");
             throw;
         }
     }
@@ -393,7 +394,7 @@ public class ActivationCodeController : ControllerBase
         }
         catch (Exception ex)
         {
-            WebErrorLog.Instance.StartLog(ex, methodName: "GetActivationAttendanceLevel5");
+            WebErrorLog.Instance.StartLog(ex, memberName: "GetActivationAttendanceLevel5");
             throw;
         }
     }

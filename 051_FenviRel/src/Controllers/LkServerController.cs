@@ -1,7 +1,6 @@
 using Asp.Versioning;
 using Microsoft.AspNetCore.Mvc;
 using FenviRel.Business;
-using FenviRel.Components;
 using FenviRel.Services;
 using PacketParser.Attendance.Entities;
 using PacketParser.BusinessLayer.Models.LkService;
@@ -9,7 +8,6 @@ using PacketParser.DepartmentApiModel;
 using PacketParser.Entities;
 using PacketParser.Entities.Department;
 using PacketParser.LkService;
-using PacketParser.LkService.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +33,7 @@ public class LkServerController : ControllerBase
     {
         WebErrorLog.Instance.Information("CheckValidLkClientAsync called");
         var res = new WebResponseModel<clsLkError>();
-        res.Value = new clsLkError(true, LkClientServerErrors.NoError);
+        res.Value = new clsLkError(true, LkClientServerErrors.None);
 
         try
         {
@@ -51,14 +49,14 @@ public class LkServerController : ControllerBase
                 if (lk.ListOfClient.Count < acc.Net_Accounting)
                 {
                     res.Value.HasError = false;
-                    res.Value.Error = LkClientServerErrors.NoError;
+                    res.Value.Error = LkClientServerErrors.None;
                     await LkServerBusiness.AddClientAsync(clientUniqueId, package, token).ConfigureAwait(false);
                 }
                 else
                 {
                     _cache.Remove(clientUniqueId, out _);
                     res.Value.HasError = true;
-                    res.Value.Error = LkClientServerErrors.TooManyClients;
+                    res.Value.Error = LkClientServerErrors.ClientListIsFull;
                     await LkServerBusiness.RemoveClientAsync(clientUniqueId, package, token).ConfigureAwait(false);
                 }
             }

@@ -1,14 +1,12 @@
 using Asp.Versioning;
 using Microsoft.AspNetCore.Mvc;
 using FenviRel.Business;
-using FenviRel.Components;
 using FenviRel.Services;
 using PacketParser;
 using PacketParser.Attendance.Entities;
 using PacketParser.Entities;
 using PacketParser.Entities.Department;
 using PacketParser.LkService;
-using PacketParser.LkService.Entities;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,9 +1,7 @@
 using FenviRel.Business;
-using FenviRel.CheckLimit;
-using FenviRel.ErrorDescribe;
-using FenviRel.Providers;
 using PacketParser.DepartmentApiModel;
 using PacketParser.Entities;
+using JALLEDEX;
 using PacketParser.Issabel;
 using System;
 using System.Threading;
@@ -213,7 +211,7 @@ public class ActivationCodeHub : BaseHub<BaseConnectionInfo>
 
         try
         {
-            r.Value = ActivationCodeClass.GetActivationCallerId(softwareSerial, lkSerial, expiredDate, AccountingPackage.None, days, clientNetNumber);
+            r.Value = ActivationCodeClass.GetActivationCallerId(softwareSerial, lkSerial, expiredDate, AccountingPackage.General, days, clientNetNumber);
         }
         catch (Exception ex)
         {

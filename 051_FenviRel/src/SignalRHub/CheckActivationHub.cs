@@ -9,7 +9,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.DepartmentApiModel;
 using PacketParser.Entities;
 using PacketParser.Issabel;
-using PacketParser.SQLTools;
+using PacketParser.Utility.Extensions;
 
 
 namespace FenviRel.SignalRHub;

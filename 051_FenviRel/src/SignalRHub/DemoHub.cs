@@ -8,6 +8,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.DepartmentApiModel;
 using PacketParser.Entities;
 using PacketParser.Issabel;
+using PacketParser.Utility.Extensions;
 
 
 namespace FenviRel.SignalRHub;

@@ -1037,7 +1037,7 @@ namespace Server.Core.Connection
                 {
                     // The device's log level goes only into failed results. A successful result
                     // keeps its own.
-                    if (extension != null && extension.Status != EnLoginResult.Successful)
+                    if (extension != null && extension.Status != EnLoginResult.Success)
                     {
                         extension.MinLogLevel = minLogLevel;
                     }
@@ -1048,7 +1048,7 @@ namespace Server.Core.Connection
 
         LoginExtention Status_Success(LoginRequestEventArgs e, out LoginExtention extension, WebUserInformation userInfo)
         {
-            extension = new LoginExtention(EnLoginResult.Successful, "", userInfo, e.ConnectionData.CustomerUsername, e.ConnectionData.CustomerPassword,
+            extension = new LoginExtention(EnLoginResult.Success, "", userInfo, e.ConnectionData.CustomerUsername, e.ConnectionData.CustomerPassword,
                 e.ConnectionData.CashierGuid, e.ConnectionData.ClientContextGuid);
             Serilog.Log.Debug("successful login. user: {@user_id}", userInfo?.UserId);
 

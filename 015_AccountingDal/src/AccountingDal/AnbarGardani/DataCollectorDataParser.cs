@@ -2,7 +2,6 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Packet;
 using Serilog;
 using System;
 using System.Collections.Generic;

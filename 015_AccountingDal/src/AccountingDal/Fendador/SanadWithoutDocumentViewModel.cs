@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
-using QueryController;
 
 namespace AccountingDal.Fendador
 {

@@ -6,7 +6,6 @@ using PacketParser;
 using System;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
-using QueryController;
 using PacketParser.BusinessLayer;
 
 namespace AccountingDal.Fendador

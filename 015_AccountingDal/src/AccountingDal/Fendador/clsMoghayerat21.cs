@@ -1,5 +1,4 @@
 using PacketParser;
-using PacketParser.DirectQueryEngine;
 using PacketParser.Entities;
 using System;
 using System.Collections.Generic;
@@ -194,7 +193,7 @@ namespace AccountingDal.Fendador
             try
             {
                 var prc = "sp_Moghayerat21_MoeinDetails";
-                if (level == ENHesabLevel.TafsilLevel) { prc = "sp_Moghayerat21_TafsilDetails"; }
+                if (level == ENHesabLevel.Tafsil) { prc = "sp_Moghayerat21_TafsilDetails"; }
                 using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
                 {
                     using (SqlCommand cmd = new SqlCommand(prc, cn) { CommandType = CommandType.StoredProcedure })

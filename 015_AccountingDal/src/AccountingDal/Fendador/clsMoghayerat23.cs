@@ -1,5 +1,4 @@
 using PacketParser;
-using PacketParser.DirectQueryEngine;
 using PacketParser.Entities;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using PacketParser;
-using PacketParser.BaseClasses;
 using PacketParser.BusinessLayer;
-using PacketParser.DirectQueryEngine;
 using PacketParser.Entities;
 using System;
 using System.Data.SqlClient;

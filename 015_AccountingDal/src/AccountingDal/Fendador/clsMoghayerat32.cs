@@ -1,6 +1,4 @@
 using EntityCache.Business.Accounting;
-using EntityCache.Business.General;
-using EntityCache.EntityCache.Business;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;

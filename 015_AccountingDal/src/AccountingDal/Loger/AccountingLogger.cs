@@ -4,7 +4,6 @@ using System;
 using System.Data.SqlClient;
 using Serilog;
 using PacketParser.Entities;
-using PacketParser.DataLayer;
 using PacketParser.Performance;
 
 namespace AccountingDal.Loger

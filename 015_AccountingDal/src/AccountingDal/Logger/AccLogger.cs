@@ -49,7 +49,7 @@ namespace AccountingDal.Logger
                         .Enrich.WithProperty("Version", _assembleVersion)
                         .Enrich.WithProperty("Lk", FormCustom.RegistryManager.GetLkSerial())
                         .Enrich.WithProperty("Path", Application.StartupPath)
-                        .WriteTo.Async(a => a.File($"logger/log/Accounting/UiLogger/{JALLEDEX.LK.GetSerialNumber(Package.Accounting6)}/log.log",
+                        .WriteTo.Async(a => a.File($"logger/log/Accounting/UiLogger/{JALLEDEX.LK.GetSerialNumber(Package.Accounting)}/log.log",
                                                 Serilog.Events.LogEventLevel.Debug,
                                                 outputTemplate: "{Timestamp:yyyy-MM-dd HH:mm:ss.fff zzz} [{Level:u3}] {Message:lj}{NewLine}{Exception}",
                                                 fileSizeLimitBytes: 1073741824,

@@ -1,5 +1,4 @@
 using PacketParser.Entities.Interfaces;
-using Accounting.CommonBussiness.Acc;
 using System;
 using System.Data.SqlClient;
 using System.Data;

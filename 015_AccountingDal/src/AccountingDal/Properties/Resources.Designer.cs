@@ -412,5 +412,29 @@ namespace AccountingDal.Properties {
                 return ResourceManager.GetString("UpdateWages", resourceCulture);
             }
         }
+        
+        public static string Moghayerat17 {
+            get {
+                return ResourceManager.GetString("Moghayerat17", resourceCulture);
+            }
+        }
+        
+        public static string Moghayerat19 {
+            get {
+                return ResourceManager.GetString("Moghayerat19", resourceCulture);
+            }
+        }
+        
+        public static string Moghayerat20 {
+            get {
+                return ResourceManager.GetString("Moghayerat20", resourceCulture);
+            }
+        }
+        
+        public static string Moghayerat46 {
+            get {
+                return ResourceManager.GetString("Moghayerat46", resourceCulture);
+            }
+        }
     }
 }

@@ -3,7 +3,6 @@ using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using PacketParser.BusinessLayer;
 using System.Threading.Tasks;
-using PayamakDAL.Payamaks;
 using PayamakDAL.Database;
 
 namespace AccountingDal.SMS

@@ -9,8 +9,6 @@ using PacketParser;
 using System.Threading.Tasks;
 using PacketParser.Entities;
 using PayamakDAL.Database;
-using PayamakDAL.Payamaks;
-using PacketParser.Extensions;
 
 namespace AccountingDal.SMS
 {

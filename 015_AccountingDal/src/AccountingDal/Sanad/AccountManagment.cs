@@ -1,6 +1,5 @@
 using System;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using System.Threading.Tasks;
 using EntityCache.Business;
 

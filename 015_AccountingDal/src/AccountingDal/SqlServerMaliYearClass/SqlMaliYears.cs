@@ -58,7 +58,7 @@ namespace AccountingDal.SqlServerMaliYearClass
                 // that fallback is cached in the field.
                 if (string.IsNullOrEmpty(_connecitonString))
                 {
-                    _connecitonString = Settings.ServerConnectionsString;
+                    _connecitonString = JallaLio.AssistanceClasses.Settings.ServerConnectionsString;
                 }
                 // The stored string is run through FixSqlServerConnectionString on every read;
                 // only the raw value is kept.
@@ -80,7 +80,7 @@ namespace AccountingDal.SqlServerMaliYearClass
             {
                 if (string.IsNullOrEmpty(_connecitonString))
                 {
-                    _connecitonString = Settings.ServerConnectionsString;
+                    _connecitonString = JallaLio.AssistanceClasses.Settings.ServerConnectionsString;
                 }
                 return _connecitonString.FixSqlServerConnectionString();
             }
@@ -133,6 +133,12 @@ namespace AccountingDal.SqlServerMaliYearClass
         public bool? DatabaseIsAccessible { get;private set; }
 
         public int MaliYear { get; set; }
+        // The year's place in its company's list, its period policy, the global settings read with it and
+        // the file of its last backup (SqlCompany, SqlMaliYearMapper and the fiscal-year forms use them).
+        public short Ordinal { get; set; }
+        public MaliYearPolicy Policy { get; set; }
+        public PacketParser.Settings.Accounting.AccGlobalSettings GlobalSetting { get; set; }
+        public string BackUpFullName { get; set; } = "";
         /// <summary>
         /// Opens the connection first and returns without any record checks if that fails. A null
         /// or empty list returns only the connection result. Null items and entity kinds other than

@@ -7,7 +7,6 @@ using System.Threading;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities;
 using EntityCache.Business;
-using PacketParser.Extensions;
 using EntityCache.Business.Accounting;
 
 

@@ -1,5 +1,6 @@
 using PacketParser;
 using PacketParser.Entities;
+using PacketParser.Entities.Synchronization;
 using System;
 using System.Collections.Generic;
 using System.Data;

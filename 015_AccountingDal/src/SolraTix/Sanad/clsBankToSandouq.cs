@@ -75,7 +75,7 @@ namespace SolraTix.Sanad
                     }
                     sanad.IsTemp = false;
                     sanad.Modified = System.DateTime.Now;
-                    sanad.SanadSt = SanadSt.Final;
+                    sanad.SanadSt = SanadSt.Daemi;
                     sanad.Status = true;
                     if (dr["CashierGuid"] != System.DBNull.Value)
                     {

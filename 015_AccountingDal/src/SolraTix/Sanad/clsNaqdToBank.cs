@@ -50,7 +50,7 @@ namespace SolraTix.Sanad
                 {
                     sanadBusiness = await SanadMapper.Instance.MapAsync(contextGuid, oldSanad,
                                                                         new SanadBusiness(contextGuid, oldSanad.SanadNo));
-                    sanadBusiness.ChangeStatus = EntityChangeSt.Modified;
+                    sanadBusiness.ChangeStatus = EntityChangeSt.Edited;
                 }
                 else
                 {

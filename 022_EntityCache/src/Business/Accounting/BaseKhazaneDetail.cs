@@ -121,7 +121,7 @@ namespace EntityCache.Business.Accounting
 
         public Task AddFileAsync(FileInfoBusiness file)
         {
-            return file.AddFileAsync(_addedFileList);
+            return Core.BaseFileAttachmentBusiness.AddFileAsync(file, _addedFileList);
         }
 
         public abstract Task<string> GetShortDescriptionAsync(EnSystem system, CancellationToken token = default,
@@ -129,7 +129,7 @@ namespace EntityCache.Business.Accounting
 
         public Task RemoveFileAsync(FileInfoBusiness file)
         {
-            return file.RemoveFileAsync(_removedFileList);
+            return Core.BaseFileAttachmentBusiness.RemoveFileAsync(file, _removedFileList);
         }
 
         public void SetPrice(EnSystem system, decimal value, CancellationToken token = default)

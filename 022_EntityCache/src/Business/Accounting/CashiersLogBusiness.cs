@@ -435,7 +435,7 @@ namespace EntityCache.Business.Accounting
                     var typeDisplay = PacketParser.Utilities.GetDisplay(type);
                     // Unlike PardakhtLogerAsync, the tafsil is resolved under the system passed
                     // in.
-                    var title = $"*{typeDisplay} ** شماره({await reception.GetId2Async(token, tranName)}) به مبلغ{reception.Sum:N0} ** از {reception.GetTafsil(system, token, tranName).Name}";
+                    var title = $"*{typeDisplay} ** شماره({await reception.GetId2Async(token, tranName)}) به مبلغ{reception.Sum:N0} ** از {(await reception.GetTafsilAsync(system, token, tranName))?.Name}";
                     line = 4;
                     var log = new CashiersLogBusiness(contextGuid)
                     {

@@ -171,7 +171,7 @@ namespace EntityCache.Business.Accounting
 
                 };
 
-                res.AddReturnedValue(await Product.CheckPrdAmountAsync(lstPrds, config, token, tranName));
+                res.AddReturnedValue(await EntityCache.Business.Extensions.Product.CheckPrdAmountAsync(lstPrds, config, token, tranName));
             }
             catch (Exception ex)
             {

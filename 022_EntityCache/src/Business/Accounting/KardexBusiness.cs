@@ -5,6 +5,7 @@ using PacketParser.Filters;
 using Serilog;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -118,6 +119,18 @@ namespace EntityCache.Business.Accounting
                 Log.Error(ex, "");
                 V2Vahed = null;
             }
+        }
+
+        /// <summary>
+        /// The last kardex rows of a product in a depot up to the given date (all dates when null),
+        /// newest first; maxItem limits their count. A failed read gives null.
+        /// </summary>
+        public static async Task<IEnumerable<KardexBusiness>> GetLastRecordsByDateAsync(string contextGuid, DateTime? date, Guid? prdGuid = null,
+            Guid? depotGuid = null, CancellationToken token = default, string tranName = "", int? maxItem = null)
+        {
+            var res = await GetAllAsync(contextGuid, new KardexFilter { PrdGuid = prdGuid, DepotGuid = depotGuid, Date2 = date }, token, tranName);
+            var list = res.value?.OrderByDescending(q => q.DateM).ThenByDescending(q => q.Ordinal);
+            return list == null ? null : maxItem == null ? list.ToList() : list.Take(maxItem.Value).ToList();
         }
 
         /// <summary>

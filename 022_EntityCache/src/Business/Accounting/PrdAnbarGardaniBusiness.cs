@@ -698,8 +698,8 @@ namespace EntityCache.Business.Accounting
                         // tagged with this sheet as their source. RemoveAsync passes the same pair
                         // when it deletes them.
                         ret.AddReturnedValue(await sanad.SaveAsync(system, dis.Token, true,
-                          tranName: tranName,listAdditionalViewRows: await GetSanadCoverListAsync(system, tranName),
-                            sourceIdAndGuid: new Tuple<Document, Guid>(Document.Anbargardani, this.Guid)));
+                          tranName: tranName,lst: await GetSanadCoverListAsync(system, tranName),
+                            autoSanadItemsForSave: new[] { new Tuple<Document, Guid>(Document.Anbargardani, this.Guid) }));
                     }
                     else
                     {
@@ -1574,7 +1574,7 @@ namespace EntityCache.Business.Accounting
                 item.Number = await NextNumberAsync(contextGuid, null, token, tranName);
     
                 item.SanadNo = 0;
-                await SanadStatusReportBusiness.ApplySanadStatusIdAsync(contextGuid, item, token: token, tranName: tranName);
+                await SanadStatusReportBusiness.ApplySanadStatusIdAsync(contextGuid, item, EnSystem.None, token: token, tranName: tranName);
                 return item;
             }
             catch (Exception e)
@@ -1761,7 +1761,7 @@ namespace EntityCache.Business.Accounting
                 var ws = new List<WebPrdAnbarGardani>();
                 ws.Add(await PrdAnbarGardaniMapper.Instance.MapAsync(this.ContextGuid, this,
                     new WebPrdAnbarGardani(), token: token));
-                var requests = PacketParser.Entities.WebPrdAnbarGardani.GenerateSaveRequest(ws, Guid.NewGuid());
+                var requests = PacketParser.Entities.WebPrdAnbarGardani.GenerateSaveRequest(ws);
                 if (dis.Token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled();

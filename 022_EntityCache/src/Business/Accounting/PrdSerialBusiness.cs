@@ -1,5 +1,6 @@
 using EntityCache.Business;
 using EntityCache.Core;
+using EntityCache.Business.Products.ProductSerial;
 using EntityCache.Interfaces;
 using EntityCache.Interfaces.Sync;
 using EntityCache.Mapping.BusinessMappers.Accounting;
@@ -27,7 +28,7 @@ using System.Xml.Serialization;
 
 namespace EntityCache.Business.Accounting
 {
-    public class PrdSerialBusiness : Serializable<PrdSerialBusiness>, IPrdSerial, INotifyPropertyChanged, ISyncFromClient2Server<PrdSerialBusiness>, IHasContext
+    public partial class PrdSerialBusiness : Serializable<PrdSerialBusiness>, IPrdSerial, INotifyPropertyChanged, ISyncFromClient2Server<PrdSerialBusiness>, IHasContext
     {
         private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
         private static SemaphoreSlim _resendToServerSemaphore = new SemaphoreSlim(1, 1);
@@ -213,7 +214,7 @@ namespace EntityCache.Business.Accounting
                     // Each serial is checked both as a product code (package system only) and as a
                     // barcode. One serial can add two errors, and all serials are checked before
                     // returning.
-                    var prd = await ProductCompactBusiness.GetAsync(contextGuid, serial.Serial, system, pakageSystemOnly: true, tranName, null, token);
+                    var prd = await ProductCompactBusiness.GetAsync(contextGuid, serial.Serial, system, true, tranName, null, token);
                     if (prd != null)
                     {
                         res.AddError($"سریال {serial.Serial} با کد کالای {prd.Name} تداخل دارد");

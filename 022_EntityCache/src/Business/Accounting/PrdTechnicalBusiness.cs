@@ -94,7 +94,7 @@ namespace EntityCache.Business.Accounting
                 if (res.HasError)
                     return res;
 
-                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IPrdTechnical.RemoveByProductGuidAsync(productGuid:productGuid, token:token, tranName));
+                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IPrdTechnical.RemoveByProductGuidAsync(prdGuid:productGuid, token:token, tranName));
             }
             catch (Exception err)
             {

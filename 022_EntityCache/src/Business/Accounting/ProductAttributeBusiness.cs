@@ -137,10 +137,10 @@ namespace EntityCache.Business.Accounting
         }
 
 
-        public static Task<ProductAttributeBusiness> GetAsync(string contextGuid, string name
+        public static async Task<ProductAttributeBusiness> GetAsync(string contextGuid, string name
             , CancellationToken token = new CancellationToken(), string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.ProductAttributeRepository.GetAsync(name, token, tranName);
+            return (await ClsCache.GetCache(contextGuid).CacheRepository.ProductAttributeRepository.GetAllAsync(token, tranName))?.FirstOrDefault(q => q.Name == name);
         }
         public static Task<IEnumerable<ProductAttributeReportBusiness>> GetAllAsync(string contextGuid, bool? status = true
             , CancellationToken token = new CancellationToken(), string tranName = "")

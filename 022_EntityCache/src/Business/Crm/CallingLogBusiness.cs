@@ -831,7 +831,7 @@ namespace EntityCache.Business.Crm
                 ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
                 try
                 {
-                    using (var fsu = await SemaphoreUtil.LockAsync())
+                    using (var fsu = await PacketParser.Utilities.GaurdAsync(_connectionPoolSemaphore, true, "CallingLogBusiness/Send2ServerAsync", 300_000, token))
                     {
                         var currentLog = await GetAsync(ContextGuid, Guid, token);
                         // The stored row is read under the lock, not this instance, so a send
@@ -930,7 +930,7 @@ namespace EntityCache.Business.Crm
                 ISendData2Server sendData2Server = ClsCache.GetCache(contextGuid)?.SendData2ServerInstance?.CallingLog;
                 try
                 {
-                    List<CallingLogBusiness> unsyncedCallingLogs = await ClsCache.GetCache(contextGuid).CacheRepository.ICallingLog.GetAllAsync(EnumSyncStatus.Sending, token: token);
+                    List<CallingLogBusiness> unsyncedCallingLogs = (await Task.WhenAll((await ClsCache.GetCache(contextGuid).CacheRepository.ICallingLog.GetAllNotSentAsync(token, tranName) ?? new List<Guid>()).Select(g => ClsCache.GetCache(contextGuid).CacheRepository.ICallingLog.GetAsync(g, token, tranName)))).Where(q => q != null).ToList();
                     if (sendData2Server != null)
                     {
                         sendData2Server.TotalCount = unsyncedCallingLogs?.Count ?? 0;
@@ -1024,15 +1024,15 @@ namespace EntityCache.Business.Crm
                     {
                         Logs.Add(await CallingLogMapper.Instance.MapAsync(contextGuid, callingLogBusiness, new WebCallingLog(), "", token));
                     }
-                    var paks = WebCallingLog.GenerateSaveRequest(Logs, RequestType.Tcp);
+                    var paks = WebCallingLog.GenerateSaveRequest(Logs);
                     using (CallingLogWaiter waiter = new CallingLogWaiter(
                         WebContextHolder.GetWebContextHolder(contextGuid).WebCallingLog, token, 300_000))
                     {
                         // The send runs in the background. The result comes only from the waiter,
                         // which was registered first.
                         _ = Task.Run(() => ClsCache.GetCache(contextGuid).SendAndWaitForResponse(
-                            paks, token, waitingTimeout:20));
-                        ret.AddReturnedValue(await waiter.WaitForSaveResponse(WebContextHolder.GetWebContextHolder(contextGuid)));
+                            paks, token, TimeOutSeconds:20));
+                        ret.value = (await waiter.WaitForSaveResponse(callingLogBusinesses.Select(q => q.Guid).ToList(), WebContextHolder.GetWebContextHolder(contextGuid)))?.ToList();
                     }
                 }
                 catch (Exception ex)

@@ -202,7 +202,7 @@ public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustome
                             // on Sell2, even saving C on Sell1 fails.
                             if (!(prs.Select(q => q.PriceTypeGuid)?.Distinct()?.Count() <= 1 && prs.FirstOrDefault().PriceTypeGuid == PriceTypeGuid))
                             {
-                                var priceType = await ProductPriceLevelBusiness.GetAsync(ContextGuid, PriceTypeGuid.Value, token, tranName);
+                                var priceType = await ProductPriceLevelBusiness.GetAsync(ContextGuid, PriceTypeGuid.Value, system, token, tranName);
                                 await res.AddErrorAsync($"برای نقش {WordPressName} سابقا سطح قیمت {priceType?.Name} تعیین شده است و هر نقش صرفا باید یک سطح قیمت داشته باشد");
                             }
                         }

@@ -172,7 +172,7 @@ namespace EntityCache.Business.Products
                 // The placeholder prompt entry has Guid.Empty and Ordinal -1, so after sorting it
                 // comes first. Callers that look up by ordinal or guid must not treat it as a real
                 // level.
-                if (filter != null && filter.IsLoadDefault)
+                if (filter != null && filter.IsLoadDefault == true)
                 {
                     if (appItems == null)
                     {
@@ -253,7 +253,7 @@ namespace EntityCache.Business.Products
                     // if transaction has not begin we must begin it
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, 60000).ConfigureAwait(false));
                     transactionHasBeenCreated = true;
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ProductPriceLevel.SetSaveResult(item, token, tranName).ConfigureAwait(false));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ProductPriceLevel.SetSaveResult(item, token, 10, tranName).ConfigureAwait(false));
                 }
             }
             catch (OperationCanceledException)

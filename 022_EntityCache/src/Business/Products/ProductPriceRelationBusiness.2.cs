@@ -20,7 +20,7 @@ namespace EntityCache.Business.Products
     /// Cached price of one product at one price level. Static members read and write these records
     /// through the cache of the context named by contextGuid.
     /// </summary>
-    public class ProductPriceRelationBusiness : BaseBusiness<ProductPriceRelationBusiness>,
+    public partial class ProductPriceRelationBusiness : BaseBusiness<ProductPriceRelationBusiness>,
         IProductPriceRelation,
         ISyncFromClient2Server<ProductPriceRelationBusiness>
     {

@@ -683,7 +683,7 @@ namespace EntityCache.Business.Report
                                     status = user.UserAccess.Sell.SanadStatusDefaultAccess.TaxStatusAfterSend;
                                     break;
 
-                                case EnTaxResult.Accepted:
+                                case EnTaxResult.Success:
                                     status = user.UserAccess.Sell.SanadStatusDefaultAccess.TaxStatusAfterSuccess;
                                     break;
 

@@ -374,6 +374,11 @@ namespace EntityCache.Cache.Repository
             return DbRepository.GetAllForIndexingAsync(guids,token,tranName);
         }
 
+        public Task<IEnumerable<ProductReportBusiness>> GetAllWebProductsAsync(ProductBusiness filter, CancellationToken token, string tranName)
+        {
+            return DbRepository.GetAllWebProductsAsync(filter, token, tranName);
+        }
+
         public Task<ReturnedSaveFuncInfo> UpdateIndexTypeAsync(HashSet<Guid> guids, EnProductIndex mode, CancellationToken token, string tranName)
         {
             return DbRepository.UpdateIndexTypeAsync(guids,mode,token,tranName);

@@ -17,8 +17,10 @@ namespace EntityCache.Entities.Accounting
         /// QtKasr and QtEzafe are separate columns, so shortfall and surplus are recorded side by
         /// side rather than as one signed value.
         /// </summary>
-        public double QtKasr { get; set; }
-        public double QtEzafe { get; set; }
+        public decimal QtKasr { get; set; }
+        public decimal QtEzafe { get; set; }
+        double IPrdAnbarGardaniDet.QtKasr { get => (double)QtKasr; set => QtKasr = (decimal)value; }
+        double IPrdAnbarGardaniDet.QtEzafe { get => (double)QtEzafe; set => QtEzafe = (decimal)value; }
         public decimal UnitPrice { get; set; }
 
         [SQLite.PrimaryKey]

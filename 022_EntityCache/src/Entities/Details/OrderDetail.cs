@@ -21,14 +21,14 @@ namespace EntityCache.Entities.Details
         /// Quantities are double while money fields are decimal; keep that split when adding
         /// fields.
         /// </summary>
-        public Double Quantity { get; set; }
+        public decimal Quantity { get; set; }
         public Decimal Price { get; set; }
         public decimal? Price2 { get; set; }
         public Guid DepotGuid { get; set; }
         public String Description { get; set; }
         public Decimal Discount { get; set; }
         public Guid? VGuid { get; set; }
-        public Double? V2Qt { get; set; }
+        public decimal? V2Qt { get; set; }
         public String Serial { get; set; }
         public Decimal VisitorPrice1 { get; set; }
         public Decimal VisitorPrice2 { get; set; }

@@ -13,7 +13,7 @@ using PacketParser.Mapping;
 namespace EntityCache.Persistence.Repository
 {
     /// <inheritdoc cref="ICustomerGroupRepository"/>  
-    class CustomerGroupPersistenceRepository : PersistenceSyncRepository<CusGroupBusiness, CustomerGroup>, ICustomerGroupRepository
+    partial class CustomerGroupPersistenceRepository : PersistenceSyncRepository<CusGroupBusiness, CustomerGroup>, ICustomerGroupRepository
     {
         #region Constructor(s)
         public CustomerGroupPersistenceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context) 

@@ -515,5 +515,28 @@ namespace EntityCache.Persistence.Repository
         public Task<CusBusiness> GetFromDatabaseAsync(Guid guid, CancellationToken token, string tranName = null) => GetFromDatabaseAsync(guid, tranName);
         public Task<ReturnedSaveFuncInfo> UpdateGroupAsync(IEnumerable<Guid> customerGuids, Guid groupGuid, CancellationToken token, string tranName = null) => UpdateGroupAsync(customerGuids, groupGuid, tranName);
 
+        /// <summary>
+        /// The database repository keeps no cache of its own, so there is nothing to clear here.
+        /// </summary>
+        public void ResetCache(CancellationToken token, string tranName) { }
+
+        public async Task<CusBusiness> GetByNationalCodeAsync(string nationalCode, CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            if (string.IsNullOrWhiteSpace(nationalCode))
+                return null;
+            try
+            {
+                var ret = await AsyncConnection.Table<Customer>().FirstOrDefaultAsync(x => x.CodeMeli == nationalCode);
+                return ret == null ? null : await MapFromDatabase.MapAsync(ContextGuid, ret, new CusBusiness(ContextGuid));
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
+
     }
 }

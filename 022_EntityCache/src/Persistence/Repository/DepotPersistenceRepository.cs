@@ -24,6 +24,10 @@ namespace EntityCache.Persistence.Repository
         public override bool HasStatus => true;
 
         public override bool HasModified => true;
+        /// <summary>
+        /// The database repository keeps no cache of its own, so there is nothing to clear here.
+        /// </summary>
+        public void ResetCache(CancellationToken token, string tranName = "") { }
 
         /// <summary>
         /// One mapper instance serves both directions. After Dispose both properties return null.

@@ -11,8 +11,22 @@ using PacketParser.Entities;
 
 namespace EntityCache.Persistence.Repository
 {
-    internal partial class En2FaPersistenceRepository : PersistenceNoGuidRepository<En2FaBusiness, En2Fa>, IEn2FaRepositpry
+    internal partial class En2FaPersistenceRepository : PersistenceRepository<En2FaBusiness, En2Fa>, IEn2FaRepositpry
     {
+        public override bool HasStatus => true;
+        public override bool HasModified => true;
+
+        /// <summary>
+        /// The Persian name whose LName is en, or "" when no row has it.
+        /// </summary>
+        public async Task<string> ConvertFa(string en, CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new System.ObjectDisposedException(GetType().Name);
+            var ent = await AsyncConnection.Table<En2Fa>().FirstOrDefaultAsync(x => x.LName == en);
+            return ent?.FName ?? "";
+        }
+
         public En2FaPersistenceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)
         {
             

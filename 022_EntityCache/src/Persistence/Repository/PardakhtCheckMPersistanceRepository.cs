@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
+using PacketParser.BusinessLayer;
 using System.Threading.Tasks;
 using Core.Repository;
 using PacketParser.Entities;
@@ -67,6 +69,32 @@ namespace EntityCache.Persistence.Repository
                 WebErrorLog.ErrorLogInstance.StartLog(e);
             }
 }
+        #endregion
+
+        #region IPardakhtCheckMRepository
+
+        public async Task<IEnumerable<PardakhtCheckMBusiness>> GetAllWithChequeGuidAsync(Guid chequeGuid, CancellationToken token, string tranName = null)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            var rows = await AsyncConnection.Table<PardakhtCheckM>().Where(x => x.GuidCheck == chequeGuid).ToListAsync();
+            return await MapFromDatabase.MapListAsync(Context.Guid, rows, tranName: tranName, token: token);
+        }
+
+        public async Task<IEnumerable<PardakhtCheckMBusiness>> GetAllAsync(CancellationToken token, string tranName = null)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            var rows = await AsyncConnection.Table<PardakhtCheckM>().ToListAsync();
+            return await MapFromDatabase.MapListAsync(Context.Guid, rows, tranName: tranName, token: token);
+        }
+
+        /// <summary>
+        /// The rows are stored under the master's Guid; the system is not needed by this store.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<PardakhtCheckMBusiness> items, PardakhtBusiness masterItem, EnSystem system, short trycount, CancellationToken token, string tranName = null)
+            => SaveAsync(items, masterItem.Guid, trycount, token, tranName);
+
         #endregion
 
         #region MapFromDatabase & MapToDatabase

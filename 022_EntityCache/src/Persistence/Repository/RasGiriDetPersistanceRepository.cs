@@ -195,6 +195,42 @@ namespace EntityCache.Persistence.Repository
         // method of the same name that takes only the transaction name.
         public Task<IEnumerable<RasGiriDetBusiness>> GetAllByMasterGuidAsync(Guid masterGuid, CancellationToken token, string tranName = null) => GetAllByMasterGuidAsync(masterGuid, tranName);
 
+        /// <summary>
+        /// Deletes every detail row of the master, retrying up to tryCount times after a failure.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> RemoveAllByMasterGuidAsync(Guid masterGuid, short tryCount = 0, CancellationToken token = default, string tranName = "")
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            try
+            {
+                await Locks.DbSemaphore.WaitAsync(token);
+                try
+                {
+                    await connectionAync.Table<RasGiriDet>().DeleteAsync(x => x.MasterGuid == masterGuid);
+                }
+                finally
+                {
+                    Locks.DbSemaphore.Release();
+                }
+                return new ReturnedSaveFuncInfo();
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                if (tryCount > 0)
+                {
+                    await Task.Delay(1000, token);
+                    return await RemoveAllByMasterGuidAsync(masterGuid, (short)(tryCount - 1), token, tranName);
+                }
+                Serilog.Log.Error(ex, "");
+                return new ReturnedSaveFuncInfo(ex: ex);
+            }
+        }
+
     }
 
 }

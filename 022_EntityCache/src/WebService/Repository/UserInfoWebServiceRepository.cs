@@ -238,7 +238,7 @@ namespace EntityCache.WebService.Repository
         private async Task Instance_OnLoginResponse(object sender, LoginResponseEventArgs e)
         {
             // Acts only when the login asked for the IUserInformation extension.
-            if (e.Extentions?.FirstOrDefault(x => x == EnCacheConfig.Global) != null)
+            if (e.Extentions?.FirstOrDefault(x => x == EnCacheConfig.IUserInformation) != null)
             {
                 var ret = await Cache.CacheRepository.IUserInformation.InitializeAsync(Instance_OnLoginResponse, default, default, default, default, token: e.Connection.cancellationToken, context: Cache.Context);
                 // Replies that belong to another web context are ignored, even though the
@@ -281,7 +281,7 @@ namespace EntityCache.WebService.Repository
                     {
                         // With no user information returned, the extension is taken off the
                         // response's list.
-                        e.Extentions.Remove(EnCacheConfig.Global);
+                        e.Extentions.Remove(EnCacheConfig.IUserInformation);
                     }
                 }
             }

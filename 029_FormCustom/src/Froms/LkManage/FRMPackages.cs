@@ -1,8 +1,8 @@
 using JALLEDEX;
 
 using PacketParser.Entities;
-using PacketParser.PacketProducer;
-using PacketParser.Utilities;
+using JALLEDEX.Activation;
+using PacketParser;
 
 using Serilog;
 
@@ -62,7 +62,7 @@ namespace FormCustom.Froms.LkManage
 				// Each activation handler differs only in the Package value passed and the name
 				// given to CheckVisibility. The dialog is disposed right after ShowDialog because
 				// a modal form is not disposed on close.
-				FRMActivation activationFrm = new FRMActivation(ContextGuid, PacketParser.Entities.Package.ToolidModuleh);
+				FRMActivation activationFrm = new FRMActivation(ContextGuid, PacketParser.Entities.Package.Tolid);
 				Utilities.CheckVisibility(this, "BTNTolid_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\FormCustom\\Forms\\LkManage\\FRMPackages.cs");
 				activationFrm.ShowDialog(this);
 				activationFrm.Dispose();
@@ -79,7 +79,7 @@ namespace FormCustom.Froms.LkManage
 			try
 			{
 				BTNCancel.Focus();
-				FRMActivation _frmActivation = new FRMActivation(ContextGuid, Package.Application);
+				FRMActivation _frmActivation = new FRMActivation(ContextGuid, Package.Accounting);
 				Utilities.CheckVisibility(this, "BTNApplication_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\FormCustom\\Forms\\LkManage\\FRMPackages.cs");
 				_frmActivation.ShowDialog(this);
 				_frmActivation.Dispose();
@@ -95,7 +95,7 @@ namespace FormCustom.Froms.LkManage
 			try
 			{
 				BTNCancel.Focus();
-				FRMActivation _frmActivation = new FRMActivation(ContextGuid, Package.ModuleBarcode);
+				FRMActivation _frmActivation = new FRMActivation(ContextGuid, Package.BarCode);
 				Utilities.CheckVisibility(this, "BTNBarcode_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\FormCustom\\Forms\\LkManage\\FRMPackages.cs");
 				_frmActivation.ShowDialog(this);
 				_frmActivation.Dispose();
@@ -111,7 +111,7 @@ namespace FormCustom.Froms.LkManage
 			try
 			{
 				BTNCancel.Focus();
-				FRMActivation _frmActivation = new FRMActivation(ContextGuid, Package.TarazoModuleh);
+				FRMActivation _frmActivation = new FRMActivation(ContextGuid, Package.Scale);
 				Utilities.CheckVisibility(this, "BTNTarazo_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\FormCustom\\Forms\\LkManage\\FRMPackages.cs");
 				_frmActivation.ShowDialog(this);
 				_frmActivation.Dispose();
@@ -144,7 +144,7 @@ namespace FormCustom.Froms.LkManage
 			try
 			{
 				BTNCancel.Focus();
-				FRMActivation _frmActivation = new FRMActivation(ContextGuid, Package.HoghoghVaDEstMozd);
+				FRMActivation _frmActivation = new FRMActivation(ContextGuid, Package.HoghoghVaDastmozd);
 				Utilities.CheckVisibility(this, "BTNHoghogh_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\FormCustom\\Forms\\LkManage\\FRMPackages.cs");
 				_frmActivation.ShowDialog(this);
 				_frmActivation.Dispose();

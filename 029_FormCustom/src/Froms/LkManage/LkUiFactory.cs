@@ -5,12 +5,14 @@ using LockService.Forms;
 using PacketParser.Assistance;
 using PacketParser.LkService;
 using PacketParser.Entities;
+using JALLEDEX;
+using JALLEDEX.Activation;
 
 /// <summary>
 /// Creates the licensing and activation windows. Each one is returned as ILkUiFactory, so those
 /// forms implement the interface themselves.
 /// </summary>
-public class LkUiFactory : BaseForm, ILkUiFactory
+public partial class LkUiFactory : BaseForm, ILkUiFactory
 {
     public long LkSerial { get; set; }
 
@@ -25,7 +27,7 @@ public class LkUiFactory : BaseForm, ILkUiFactory
     {
     }
 
-    public LkUiFactory(string contextGuid, BaseFormConfig config) : base(contextGuid, config)
+    public LkUiFactory(string contextGuid, FormCustom.BaseFormConfig config) : base(contextGuid, config)
     {
     }
 
@@ -46,7 +48,7 @@ public class LkUiFactory : BaseForm, ILkUiFactory
 
     public ILkUiFactory NewFrmLkClientSetting(string contextGuid, Package package, string message = "")
     {
-        return new FrmLkClientSetting(contextGuid, package, message, false);
+        return new FrmLkClientSetting(contextGuid, package, message);
     }
 
     /// <summary>

@@ -51,7 +51,7 @@ namespace FormCustom.LockService.Class
         /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<ActivationPackage>> GetFactoryAsync(string contextGuid,
             string version, AccountingPackageClass packageClass, long lk, Package package, string soft, bool ignoreHttpExceptions,
-            CancellationToken token)
+            CancellationToken token = default)
         {
             var res = new ReturnedSaveFuncInfoWithValue<ActivationPackage>();
             try
@@ -84,7 +84,7 @@ namespace FormCustom.LockService.Class
                 {
                     case Package.Accounting:
                         return "حسابداری  ";
-                    case Package.Hoghogh:
+                    case Package.HoghoghVaDastmozd:
                         return "  حقوق و دستمزد ";
                     case Package.MizanKol:
                         return "  حسابداری ";
@@ -254,7 +254,7 @@ namespace FormCustom.LockService.Class
         /// by LevelHozor rather than Level_Accounting.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> HoghoghVaDastmozdActivationAsync(LkActivationCodeModel model,
-            string activationCode, CancellationToken token)
+            string activationCode, CancellationToken token = default)
         {
             var res = new ReturnedSaveFuncInfo();
             try
@@ -304,11 +304,11 @@ namespace FormCustom.LockService.Class
                 // an error that includes the earlier messages.
                 switch (result.value.LevelHozor)
                 {
-                    case LevelHozor.Basic:
-                    case LevelHozor.SoftSoft:
-                    case LevelHozor.SoftHard:
-                    case LevelHozor.Networking:
-                    case LevelHozor.NetworkingHard:
+                    case LevelHozor.Level1:
+                    case LevelHozor.Level2:
+                    case LevelHozor.Level3:
+                    case LevelHozor.Level4:
+                    case LevelHozor.Level5:
                         break;
                     default:
                         res.AddError("خطا در فعالسازی اینترنتی زیر بسته حقوق و دستمزد \r\n " + res.GetErrorMessage());

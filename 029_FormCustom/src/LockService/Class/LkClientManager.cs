@@ -66,7 +66,7 @@ namespace FormCustom.LockService.Class
             }
         }
 
-        public bool ShowActivationForm(AttendancePackageClass cls, Package package)
+        public bool ShowActivationForm(AttendancePackageClass cls, Package package, bool isDemo = false)
         {
             try
             {

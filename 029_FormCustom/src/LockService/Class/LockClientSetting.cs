@@ -50,7 +50,7 @@ namespace FormCustom.LockService.Class
             {
                 using (new PacketParser.Entities.JaegerMonitor())
                 {
-                   EnvironmentManager<LockClientSetting>.SetValue(key: KeyName, value: lockInfo);
+                   EnvironmentManager<LockClientSetting>.SetValue(key: KeyName, obj: lockInfo);
                 }
             }
             catch (Exception ex) 

@@ -73,9 +73,9 @@ namespace FormCustom.LockService.Class
                 if (res.HasError) return res;
 
                 res.AddReturnedValue(await Manager.InstallServiceAsync(
-                    hubBaseAddress: signalRHubBaseAddress,
-                    hubPortNumber: signalRHubPortNumber,
-                    sqlConnectionString: sqlConnectionString));
+                    signalRHubBaseAddress,
+                    signalRHubPortNumber,
+                    sqlConnectionString));
                 res.AddReturnedValue(await Manager.SetFailureConfigAsync());
                 if (!res.HasError)
                 {

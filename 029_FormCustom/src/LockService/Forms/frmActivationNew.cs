@@ -18,6 +18,7 @@ using PacketParser.Entities.Department;
 using PacketParser.LkService;
 using Serilog;
 using Timer = System.Windows.Forms.Timer;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace FormCustom.LockService.Forms
 {
@@ -192,7 +193,7 @@ namespace FormCustom.LockService.Forms
                 var activationCode = "";
                 if (Package == Package.LkServices)
                     ret.AddReturnedValue(
-                        await pkg.value.HoghoghVaDastmozdActivationAsync(activationCode, token));
+                        await pkg.value.HoghoghVaDastmozdActivationAsync(customer, activationCode, token));
                 else
                     ret.AddReturnedValue(
                         await pkg.value.AccountingActivationAsync(customer, activationCode, null, token));
@@ -413,7 +414,7 @@ namespace FormCustom.LockService.Forms
                     var level1 = await ObdaDexInstances.Instance.CheckActivation.GetApplicationTypeAsync(SoftwareSerial,  LkSerial.ToString(), activationCode.value, new CancellationToken());
                     ret.AddReturnedValue(level1);
                     // None means the code matched no accounting level.
-                    if (level1.value != Level_Accounting.None)
+                    if (level1.value != Level_Accounting.none)
                     {
                         var frm = new frmActivationPackages(ContextGuid);
                         Utilities.CheckVisibility(this);
@@ -458,7 +459,7 @@ namespace FormCustom.LockService.Forms
                     {
                         // Digits only are passed on, so separators typed by the user do not
                         // matter.
-                        await pkg.value.HoghoghVaDastmozdActivationAsync(PacketParser.Text.RemoveNoNumbers(TXTActive.Text, ""), new CancellationToken());
+                        await pkg.value.HoghoghVaDastmozdActivationAsync(null, PacketParser.Text.RemoveNoNumbers(TXTActive.Text, ""), new CancellationToken());
                     }
 
                 }

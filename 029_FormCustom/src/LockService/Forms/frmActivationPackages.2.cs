@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using PacketParser.Entities;
 using PacketParser.LkService;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 
 namespace FormCustom.LockService.Forms
@@ -146,31 +147,31 @@ namespace FormCustom.LockService.Forms
 				// is skipped silently, with no message to the user. The content is never checked,
 				// only the length, so 14 spaces would still be accepted.
 				if (!string.IsNullOrEmpty(TxT_Barcode.Text) && TxT_Barcode.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_BarCode, true, TxT_Barcode.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.بارکد, true, TxT_Barcode.Text));
 				if (!string.IsNullOrEmpty(Txt_Tolid.Text) && Txt_Tolid.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_Tolid, true, Txt_Tolid.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.توليد, true, Txt_Tolid.Text));
 				if (!string.IsNullOrEmpty(TXT_Special.Text) && TXT_Special.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_Special, true, TXT_Special.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.AdvancedFinance, true, TXT_Special.Text));
 				if (!string.IsNullOrEmpty(txtTax.Text) && txtTax.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_Tax, true, txtTax.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.Tax, true, txtTax.Text));
 				if (!string.IsNullOrEmpty(txtAghsat.Text) && txtAghsat.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_Instalments, true, txtAghsat.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.Aghsat, true, txtAghsat.Text));
 				if (!string.IsNullOrEmpty(txtCheque_Khazane.Text) && txtCheque_Khazane.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_ChequeKhazane, true, txtCheque_Khazane.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.Cheque, true, txtCheque_Khazane.Text));
 				if (!string.IsNullOrEmpty(txtCustomerClub.Text) && txtCustomerClub.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_CustomerClub, true, txtCustomerClub.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.باشگاه_مشتريان, true, txtCustomerClub.Text));
 				if (!string.IsNullOrEmpty(txtProductDepot_Pishrafteh.Text) && txtProductDepot_Pishrafteh.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_Product, true, txtProductDepot_Pishrafteh.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.Depot, true, txtProductDepot_Pishrafteh.Text));
 				if (!string.IsNullOrEmpty(txtService.Text) && txtService.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_Service, true, txtService.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.Service, true, txtService.Text));
 				if (!string.IsNullOrEmpty(txtVoiceCall.Text) && txtVoiceCall.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_VoiceCall, true, txtVoiceCall.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.تلفن_گويا, true, txtVoiceCall.Text));
 				if (!string.IsNullOrEmpty(txtProductSerial.Text) && txtProductSerial.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_ProductSerialize, true, txtProductSerial.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.شماره_سريالي, true, txtProductSerial.Text));
 				if (!string.IsNullOrEmpty(txtMultiCurrency.Text) && txtMultiCurrency.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_MultiCurrency, true, txtMultiCurrency.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.چند_نرخی_ارزی, true, txtMultiCurrency.Text));
 				if (!string.IsNullOrEmpty(txtFileInfoArchive.Text) && txtFileInfoArchive.Text.Length == 14)
-					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.LK_Sp_FileInfoArchive, true, txtFileInfoArchive.Text));
+					Packages.Add(new PackageContainer(EnLK_SpecialFacilities.بایگانی_مدارک, true, txtFileInfoArchive.Text));
 
 				// DialogResult is set only when the list was built without an exception. If an
 				// exception occurs, it is logged and the form stays open, with Packages possibly

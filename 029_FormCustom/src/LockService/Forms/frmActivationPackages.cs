@@ -131,7 +131,7 @@ namespace FormCustom.LockService.Forms
                 if (!string.IsNullOrEmpty(TxT_Barcode.Text) && TxT_Barcode.Text.Length == 14)
                 {
                     // The order of these blocks fixes the order of entries in Packages.
-                    Packages.Add(new PackageContainer(EnLK_SpecialFacilities.Barcode, true, TxT_Barcode.Text));
+                    Packages.Add(new PackageContainer(EnLK_SpecialFacilities.بارکد, true, TxT_Barcode.Text));
                 }
 
                 if (!string.IsNullOrEmpty(Txt_Tolid.Text) && Txt_Tolid.Text.Length == 14)
@@ -161,7 +161,7 @@ namespace FormCustom.LockService.Forms
 
                 if (!string.IsNullOrEmpty(txtCustomerClub.Text) && txtCustomerClub.Text.Length == 14)
                 {
-                    Packages.Add(new PackageContainer(EnLK_SpecialFacilities.CustomerClub, true, txtCustomerClub.Text));
+                    Packages.Add(new PackageContainer(EnLK_SpecialFacilities.باشگاه_مشتريان, true, txtCustomerClub.Text));
                 }
 
                 if (!string.IsNullOrEmpty(txtProductDepot_Pishrafteh.Text) && txtProductDepot_Pishrafteh.Text.Length == 14)
@@ -176,7 +176,7 @@ namespace FormCustom.LockService.Forms
 
                 if (!string.IsNullOrEmpty(txtVoiceCall.Text) && txtVoiceCall.Text.Length == 14)
                 {
-                    Packages.Add(new PackageContainer(EnLK_SpecialFacilities.VoiceCall, true, txtVoiceCall.Text));
+                    Packages.Add(new PackageContainer(EnLK_SpecialFacilities.تلفن_گويا, true, txtVoiceCall.Text));
                 }
 
                 if (!string.IsNullOrEmpty(txtProductSerial.Text) && txtProductSerial.Text.Length == 14)
@@ -186,7 +186,7 @@ namespace FormCustom.LockService.Forms
 
                 if (!string.IsNullOrEmpty(txtMultiCurrency.Text) && txtMultiCurrency.Text.Length == 14)
                 {
-                    Packages.Add(new PackageContainer(EnLK_SpecialFacilities.MultiCurrency, true, txtMultiCurrency.Text));
+                    Packages.Add(new PackageContainer(EnLK_SpecialFacilities.چند_نرخی_ارزی, true, txtMultiCurrency.Text));
                 }
 
                 this.DialogResult = System.Windows.Forms.DialogResult.OK;

@@ -111,7 +111,7 @@ namespace FormCustom.SignalRConnection.Uc {
 						// failure cases are left to ViewMessage just below, so the icon is not set
 						// twice.
 						switch (loginState.Status) {
-							case EnLoginResult.Successful:
+							case EnLoginResult.Success:
 								Task.Run(() => CreateMessageAsync("ارتباط  با سرور برقرار است", Resources.connection_succsess, Color.Blue, default));
 								break;
 							case EnLoginResult.ClientNotInitialized:
@@ -269,7 +269,7 @@ namespace FormCustom.SignalRConnection.Uc {
 					case EnLoginResult.ClientNotInitialized:
 						Task.Run(() => CreateMessageAsync("عدم برقراری ارتباط از سمت کلاینت", Resources.connection_failed, Color.Red, token));
 						break;
-					case EnLoginResult.Successful:
+					case EnLoginResult.Success:
 						Task.Run(() => CreateMessageAsync("ارتباط  با سرور برقرار است", Resources.connection_succsess, Color.Blue, token));
 						break;
 					case EnLoginResult.WrongServer:

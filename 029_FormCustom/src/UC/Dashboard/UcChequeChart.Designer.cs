@@ -53,7 +53,7 @@ namespace FormCustom.UC.Dashboard
         filter.DateFrom = nullable;
         nullable = new DateTime?(this.Date2);
         filter.DateTo = nullable;
-        filter.Type = PacketParser.Entities.EnBedehiTalabType.Cheque;
+        filter.Type = PacketParser.Entities.EnBedehiTalabType.CheckM;
         IEnumerable<PacketParser.BusinessLayer.Models.BedehiTalabModel> all = await EntityCache.Business.Accounting.Cheque.BedehiTalabReportBusiness.GetAllReportAsync(contextGuid, filter);
         List<PacketParser.BusinessLayer.Models.BedehiTalabModel> chequeMList = all != null ? all.OrderBy<PacketParser.BusinessLayer.Models.BedehiTalabModel, string>((Func<PacketParser.BusinessLayer.Models.BedehiTalabModel, string>) (q => q.DateSh)).ToList<PacketParser.BusinessLayer.Models.BedehiTalabModel>() : (List<PacketParser.BusinessLayer.Models.BedehiTalabModel>) null;
         filter.Type = PacketParser.Entities.EnBedehiTalabType.ChequeSH;

@@ -30,7 +30,7 @@ namespace AccountingUi.Check.Check
 				ChequeMOperationFilter filter = new ChequeMOperationFilter
 				{
 					ChequeGuid = new Guid?(SelectedVCheckMGuid),
-					LastStatus = new ENUMCheck?(ENUMCheck.Returned)
+					LastStatus = new ENUMCheck?(ENUMCheck.bargashti)
 				};
 				IEnumerable<ChequeMOperationBusiness> enumerable = await ChequeMOperationBusiness.GetAllAsync(ContextGuid, filter, default(CancellationToken), "");
 				Guid guid = Guid.Empty;

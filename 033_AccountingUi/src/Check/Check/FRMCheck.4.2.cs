@@ -108,7 +108,7 @@ namespace AccountingUi.Check.Check
                         this.CMACheckVisitor_ElamTahvil.Visible = true;
                         this.mnuChangeSandouq.Visible = source == ENSource.AccountDaemi;
                         break;
-                    case ENUMCheck.Vagozar:
+                    case ENUMCheck.vagozarshode:
                         this.CMACheck.Visible = true;
                         this.CMAPreviewReception.Visible = true;
                         this.CMAPardazandeInfo.Visible = true;
@@ -131,7 +131,7 @@ namespace AccountingUi.Check.Check
                         else
                             this.CMAOdatKharjShode.Visible = false;
                         break;
-                    case ENUMCheck.Vosoli:
+                    case ENUMCheck.vosolshode:
                         this.CMACheck.Visible = true;
                         this.CMAPreviewReception.Visible = true;
                         this.CMAPardazandeInfo.Visible = true;
@@ -141,7 +141,7 @@ namespace AccountingUi.Check.Check
                         this.CMAPayamak_Send.Visible = true;
                         this.CMSabeghe.Visible = true;
                         break;
-                    case ENUMCheck.Naghd:
+                    case ENUMCheck.naghdshode:
                         this.CMACheck.Visible = true;
                         this.CMAPreviewReception.Visible = true;
                         this.CMAPardazandeInfo.Visible = true;
@@ -150,7 +150,7 @@ namespace AccountingUi.Check.Check
                         break;
                     // A Batel cheque gets only its conversion back to Mojood and its history; the
                     // general cheque actions stay hidden.
-                    case ENUMCheck.Batel:
+                    case ENUMCheck.batelshode:
                         this.CMAConvertBatel2Mojood.Visible = true;
                         this.CMSabeghe.Visible = true;
                         break;

@@ -97,7 +97,7 @@ namespace AccountingUi.Check.Check
                     {
                         switch (_st)
                         {
-                            case PacketParser.Entities.ENUMCheck.VosoolShode:
+                            case PacketParser.Entities.ENUMCheck.vosolshode:
                                 {
                                     dgCheckMPlace.Visible = true;
                                     dgCheckMPlace.HeaderText = PacketParser.Utilities.GetTranslate("صندوق پذیرنده");
@@ -118,7 +118,7 @@ namespace AccountingUi.Check.Check
                                     dgCheckMDateToPlace.HeaderText = PacketParser.Utilities.GetTranslate("ت پرداخت");
                                     break;
                                 }
-                            case PacketParser.Entities.ENUMCheck.Vagozar:
+                            case PacketParser.Entities.ENUMCheck.vagozarshode:
                                 {
                                     dgCheckMPlace.Visible = true;
                                     dgCheckMPlace.HeaderText = PacketParser.Utilities.GetTranslate("بانک مقصد");
@@ -129,7 +129,7 @@ namespace AccountingUi.Check.Check
                                     break;
                                 }
 
-                            case PacketParser.Entities.ENUMCheck.Naghd:
+                            case PacketParser.Entities.ENUMCheck.naghdshode:
                                 {
                                     dgCheckMPlace.Visible = true;
                                     dgCheckMPlace.HeaderText = PacketParser.Utilities.GetTranslate("صندوق");
@@ -138,7 +138,7 @@ namespace AccountingUi.Check.Check
                                     break;
                                 }
 
-                            case PacketParser.Entities.ENUMCheck.Batel:
+                            case PacketParser.Entities.ENUMCheck.batelshode:
                                 {
                                     DgR_DateSh.HeaderText = PacketParser.Utilities.GetTranslate("ت ابطال");
                                     break;
@@ -203,7 +203,7 @@ namespace AccountingUi.Check.Check
         {
             try
             {
-                StatusCheckM = PacketParser.Entities.ENUMCheck.VosoolShode;
+                StatusCheckM = PacketParser.Entities.ENUMCheck.vosolshode;
                 PictureBox1.Image = (Image)Properties.Resources.Search_Image;
                 DGCheckM.Font = AccountingDal.Settings.ApllicationSettings.APPSettings.Font;
                 DGCheckSH.Font = AccountingDal.Settings.ApllicationSettings.APPSettings.Font;

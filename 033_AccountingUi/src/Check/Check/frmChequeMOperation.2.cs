@@ -330,7 +330,7 @@ public partial class frmChequeMOperation : AccountingBaseForm
                         break;
 
 
-                    case ENUMCheck.Vosol:
+                    case ENUMCheck.vosolshode:
                         // The status is changed only on this in-memory copy. It reaches storage
                         // through SetReception and SaveAsync on the Entezami record.
                         _cheque.Status = ENUMCheck.Vasoliashokhodar;

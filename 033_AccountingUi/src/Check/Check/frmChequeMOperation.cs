@@ -22,7 +22,7 @@ namespace AccountingUi.Check.Check
 {
     public partial class frmChequeMOperation : AccountingBaseForm
     {
-        public PacketParser.Entities.ENUMCheck LastStatus { get; private set; } = PacketParser.Entities.ENUMCheck.Pending;
+        public PacketParser.Entities.ENUMCheck LastStatus { get; private set; } = PacketParser.Entities.ENUMCheck.Mojod;
         private CancellationTokenSource _loadDataToken = new CancellationTokenSource();
         public ChequeMOperationReportBusiness Current { get; private set; }
         public IMenuAccess Access { get; private set; }

@@ -248,7 +248,7 @@ namespace AccountingUi.Customers.Customers
                             // The server status is reset to the enum's zero value before the
                             // edited record is saved.
                             Str.ServerStatus = (PacketParser.Entities.ServerStatusForClient)0;
-                            result.AddReturnedValue(await Str.SaveAsync(PacketParser.Entities.EnSystem.Public, false, false, 0, true, PacketParser.Entities.Priority.Critical, true, "", "", 60000, false, ucNumbers.List, 10, "", PicFaceFileInfo, PicSignFileInfo));
+                            result.AddReturnedValue(await Str.SaveAsync(PacketParser.Entities.EnSystem.Public, false, false, 0, true, PacketParser.Entities.Priority.Urgent, true, "", "", 60000, false, ucNumbers.List, 10, "", PicFaceFileInfo, PicSignFileInfo));
                         }
                         faServerSave.Dispose();
                     }

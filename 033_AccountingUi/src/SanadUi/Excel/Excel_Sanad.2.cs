@@ -92,7 +92,7 @@ namespace AccountingUi.SanadUi.Excel
                     var inSanad = await SanadBusiness.GetAsync(contextGuid, item.Key.SanadNo, token);
                     if (inSanad != null)
                     {
-                        if (inSanad.SanadSt == SanadSt.Final)
+                        if (inSanad.SanadSt == SanadSt.Daemi)
                             res.AddError($"سندشماره {inSanad.SanadNo} دائمی می باشد و امکان تغییر وجود ندارد");
                         // Existing vouchers store a Shamsi date string, so the spreadsheet's
                         // Gregorian date is converted before comparing; rows for an existing

@@ -232,7 +232,7 @@ namespace AccountingUi.Sell_.Forms
 
                 // Marks the copy as a new record for saving, whatever change status the mapper
                 // left on it.
-                newOrder.ChangeStatus = EntityChangeSt.Insert;
+                newOrder.ChangeStatus = EntityChangeSt.New;
 
                 var frm = new FRM_Factor(
                     await EntityCache.Business.Accounting.CashierBusiness.GetCurrentCashierAsync(ContextGuid),

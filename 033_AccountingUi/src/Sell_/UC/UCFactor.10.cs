@@ -43,7 +43,7 @@ namespace AccountingUi.Sell_.UC
                     if (_order.FactorType == Document.Sell)
                     {
                         var recep = await _order.GetReceptionAsync().ConfigureAwait(false);
-                        recep.ChangeStatus = EntityChangeSt.Changed;
+                        recep.ChangeStatus = EntityChangeSt.Edited;
                         // Kept from before the dialog so the receipt can still be unlinked by this
                         // Guid after editing.
                         var guid = recep.Guid;
@@ -87,7 +87,7 @@ namespace AccountingUi.Sell_.UC
                     else
                     {
                         var pardakht = await _order.GetPardakhtAsync().ConfigureAwait(false);
-                        pardakht.ChangeStatus = EntityChangeSt.Changed;
+                        pardakht.ChangeStatus = EntityChangeSt.Edited;
                         var khazane = new frmKhazane(ContextGuid, pardakht, Access, factorForm: false)
                         {
                             FactorSum = TXTTotalSum.Text == "" ? 0 : Utilities.ParseToDecimal(TXTTotalSum.Text)

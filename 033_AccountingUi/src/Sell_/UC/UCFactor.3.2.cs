@@ -79,7 +79,7 @@ namespace AccountingUi.Sell_.UC
                         if (DGrid.Current == null) return;
                         // Percent strings take "/" as the decimal separator, so the "." from
                         // ToString is swapped before being handed over.
-                        await DGrid.Current.SetDiscountPersentStringAsync(EnSystem.ACC,
+                        await DGrid.Current.SetDiscountPersentStringAsync(EnSystem.Acc,
                             T.ToString().Replace(".", "/"), default, "");
                         break;
 
@@ -94,7 +94,7 @@ namespace AccountingUi.Sell_.UC
                         // becomes 5. A zero quantity or price makes the decimal division throw;
                         // that is logged and the line is left unchanged.
                         var Taf = Math.Round(T * 100 / FaktoriAsl, 2);
-                        await DGrid.Current.SetDiscountPersentStringAsync(EnSystem.ACC,
+                        await DGrid.Current.SetDiscountPersentStringAsync(EnSystem.Acc,
                             Taf.ToString().Replace(".", "/"), default, "");
                         break;
 
@@ -265,7 +265,7 @@ namespace AccountingUi.Sell_.UC
 
                     foreach (var item in this._listScaleFactors)
                         await reportsService.ACC_InsertRegisterInfoAsync(item, _order.Guid, _order.GetDate(),
-                            await _order.GetFullNameAsync(EnSystem.ACC, "", default), await _order.GetId2Async(EnSystem.ACC, "", default));
+                            await _order.GetFullNameAsync(EnSystem.Acc, "", default), await _order.GetId2Async(EnSystem.Acc, "", default));
                 }
             }
             catch (Exception ex)
@@ -563,12 +563,12 @@ namespace AccountingUi.Sell_.UC
                     // current detail account.
                     if (TxtCustomer.Text.Trim() == "") return;
                     string _ContextGuid = ContextGuid;
-                    var get = await EntityCache.Business.CusBusiness.GetAsync(ContextGuid, EnSystem.ACC, _order.GetTafsilGuid(), default, "");
+                    var get = await EntityCache.Business.CusBusiness.GetAsync(ContextGuid, EnSystem.Acc, _order.GetTafsilGuid(), default, "");
                     frmCustomerNewMaster frm = new frmCustomerNewMaster(_ContextGuid, get);
                     this.CheckVisibility(nameof(TxtCode_KeyDown));
                     if (frm.ShowDialog(this) == DialogResult.OK)
                     {
-                        TxtCode.Text = (await frm.Str.GetCodeAsync(EnSystem.ACC, "")).ToString();
+                        TxtCode.Text = (await frm.Str.GetCodeAsync(EnSystem.Acc, "")).ToString();
                     }
                 }
                 else if (e.KeyCode == Keys.Insert)
@@ -576,7 +576,7 @@ namespace AccountingUi.Sell_.UC
                     frmCustomerNewMaster frm = new frmCustomerNewMaster(ContextGuid, new CusBusiness(ContextGuid));
                     this.CheckVisibility(nameof(TxtCode_KeyDown));
                     if (frm.ShowDialog(this) == DialogResult.OK)
-                        TxtCode.Text = (await frm.Str.GetCodeAsync(EnSystem.ACC, "")).ToString();
+                        TxtCode.Text = (await frm.Str.GetCodeAsync(EnSystem.Acc, "")).ToString();
                 }
             }
             catch (Exception exception)

@@ -137,7 +137,7 @@ public partial class UCFactor : UserControl, INpDisposable
             if (res.HasError)
             {
                 res.ShowReturnedSavedFuncInfoForUserControl(this, "خطا در ذخیره فاکتور فروشگاهی");
-                if (_order.ChangeStatus == EntityChangeSt.Add)
+                if (_order.ChangeStatus == EntityChangeSt.New)
                     _order.SetReception(null);
             }
             else if (res.HasWarning)

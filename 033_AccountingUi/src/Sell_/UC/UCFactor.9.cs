@@ -161,7 +161,7 @@ namespace AccountingUi.Sell_.UC
                     this.ShowReturnedSavedFuncInfoForUserControl(rrr, 
                         Utilities.GetTranslate("خطا در ذخیره فاکتور فروشگاهی"));
                     // A new order that failed to save has its reception reset to null.
-                    if (_order.ChangeStatus == EntityChangeSt.Add)
+                    if (_order.ChangeStatus == EntityChangeSt.New)
                         _order.SetReception(null);
                 }
               

@@ -81,28 +81,28 @@ namespace AccountingUi.Sell_.UC
                     // Sell1 to Sell8 each map to the name set for that price in the product
                     // settings; the configured value is used as it is, so an empty name shows as
                     // an empty label.
-                    case EnPriceType.Sell1:
+                    case EnPriceType.sell1:
                         this.TypeForDisplay = setting.Products.Sell1Name;
                         break;
-                    case EnPriceType.Sell2:
+                    case EnPriceType.sell2:
                         this.TypeForDisplay = setting.Products.Sell2Name;
                         break;
-                    case EnPriceType.Sell3:
+                    case EnPriceType.sell3:
                         this.TypeForDisplay = setting.Products.Sell3Name;
                         break;
-                    case EnPriceType.Sell4:
+                    case EnPriceType.sell4:
                         this.TypeForDisplay = setting.Products.Sell4Name;
                         break;
-                    case EnPriceType.Sell5:
+                    case EnPriceType.sell5:
                         this.TypeForDisplay = setting.Products.Sell5Name;
                         break;
-                    case EnPriceType.Sell6:
+                    case EnPriceType.sell6:
                         this.TypeForDisplay = setting.Products.Sell6Name;
                         break;
-                    case EnPriceType.Sell7:
+                    case EnPriceType.sell7:
                         this.TypeForDisplay = setting.Products.Sell7Name;
                         break;
-                    case EnPriceType.Sell8:
+                    case EnPriceType.sell8:
                         this.TypeForDisplay = setting.Products.Sell8Name;
                         break;
                     // Any other type keeps its enum display text, even when settings exist.

@@ -81,28 +81,28 @@ public class FRMSellprice : AccountingBaseForm
                 {
                     switch (role.PriceType)
                     {
-                        case EnPriceType.Sell1:
+                        case EnPriceType.sell1:
                             Sell1.Focus();
                             break;
-                        case EnPriceType.Sell2:
+                        case EnPriceType.sell2:
                             Sell2.Focus();
                             break;
-                        case EnPriceType.Sell3:
+                        case EnPriceType.sell3:
                             Sell3.Focus();
                             break;
-                        case EnPriceType.Sell4:
+                        case EnPriceType.sell4:
                             Sell4.Focus();
                             break;
-                        case EnPriceType.Sell5:
+                        case EnPriceType.sell5:
                             Sell5.Focus();
                             break;
-                        case EnPriceType.Sell6:
+                        case EnPriceType.sell6:
                             Sell6.Focus();
                             break;
-                        case EnPriceType.Sell7:
+                        case EnPriceType.sell7:
                             Sell7.Focus();
                             break;
-                        case EnPriceType.Sell8:
+                        case EnPriceType.sell8:
                             Sell8.Focus();
                             break;
                         case EnPriceType.AllCustomer:
@@ -178,7 +178,7 @@ public class FRMSellprice : AccountingBaseForm
     {
         try
         {
-            PriceType = EnPriceType.Sell1;
+            PriceType = EnPriceType.sell1;
             DialogResult = DialogResult.OK;
         }
         catch (Exception ex)
@@ -191,7 +191,7 @@ public class FRMSellprice : AccountingBaseForm
     {
         try
         {
-            PriceType = EnPriceType.Sell2;
+            PriceType = EnPriceType.sell2;
             DialogResult = DialogResult.OK;
         }
         catch (Exception ex)
@@ -204,7 +204,7 @@ public class FRMSellprice : AccountingBaseForm
     {
         try
         {
-            PriceType = EnPriceType.Sell3;
+            PriceType = EnPriceType.sell3;
             DialogResult = DialogResult.OK;
         }
         catch (Exception ex)
@@ -217,7 +217,7 @@ public class FRMSellprice : AccountingBaseForm
     {
         try
         {
-            PriceType = EnPriceType.Sell4;
+            PriceType = EnPriceType.sell4;
             DialogResult = DialogResult.OK;
         }
         catch (Exception ex)
@@ -230,7 +230,7 @@ public class FRMSellprice : AccountingBaseForm
     {
         try
         {
-            PriceType = EnPriceType.Sell5;
+            PriceType = EnPriceType.sell5;
             DialogResult = DialogResult.OK;
         }
         catch (Exception ex)
@@ -243,7 +243,7 @@ public class FRMSellprice : AccountingBaseForm
     {
         try
         {
-            PriceType = EnPriceType.Sell6;
+            PriceType = EnPriceType.sell6;
             DialogResult = DialogResult.OK;
         }
         catch (Exception ex)
@@ -256,7 +256,7 @@ public class FRMSellprice : AccountingBaseForm
     {
         try
         {
-            PriceType = EnPriceType.Sell7;
+            PriceType = EnPriceType.sell7;
             DialogResult = DialogResult.OK;
         }
         catch (Exception ex)
@@ -269,7 +269,7 @@ public class FRMSellprice : AccountingBaseForm
     {
         try
         {
-            PriceType = EnPriceType.Sell8;
+            PriceType = EnPriceType.sell8;
             DialogResult = DialogResult.OK;
         }
         catch (Exception ex)
@@ -353,38 +353,38 @@ public class FRMSellprice : AccountingBaseForm
             Sell7.Text = setting.Products.Sell7Name;
             Sell8.Text = setting.Products.Sell8Name;
 
-            var priceTypeCh = EnPriceType.None;
+            var priceTypeCh = EnPriceType.none;
 
             var tafsil = await stCustomer.GetTafsilAsync();
             CustomerRoleBusiness CusRole = null;
             var cus = await CusBusiness.GetAsync(ContextGuid, system, tafsil?.Guid ?? Guid.Empty);
             if (cus is not null)
                 CusRole = await cus.GetRoleAsync();
-            priceTypeCh = CusRole?.PriceType ?? EnPriceType.None;
+            priceTypeCh = CusRole?.PriceType ?? EnPriceType.none;
             switch (priceTypeCh)
             {
-                case EnPriceType.Sell1:
+                case EnPriceType.sell1:
                     Sell1.Select();
                     break;
-                case EnPriceType.Sell2:
+                case EnPriceType.sell2:
                     Sell2.Select();
                     break;
-                case EnPriceType.Sell3:
+                case EnPriceType.sell3:
                     Sell3.Select();
                     break;
-                case EnPriceType.Sell4:
+                case EnPriceType.sell4:
                     Sell4.Select();
                     break;
-                case EnPriceType.Sell5:
+                case EnPriceType.sell5:
                     Sell5.Select();
                     break;
-                case EnPriceType.Sell6:
+                case EnPriceType.sell6:
                     Sell6.Select();
                     break;
-                case EnPriceType.Sell7:
+                case EnPriceType.sell7:
                     Sell7.Select();
                     break;
-                case EnPriceType.Sell8:
+                case EnPriceType.sell8:
                     Sell8.Select();
                     break;
                 case EnPriceType.AllCustomer:

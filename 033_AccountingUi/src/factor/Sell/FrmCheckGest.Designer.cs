@@ -201,8 +201,8 @@ namespace AccountingUi.factor.Sell
             {
                 var mojod = _chequeList?.Where(q => q.Status == ENUMCheck.Mojod).Sum(q => q.Price) ?? 0;
                 var bargasht = _chequeList?.Where(q => q.Status == ENUMCheck.Bargasht).Sum(q => q.Price) ?? 0;
-                var kharj = _chequeList?.Where(q => q.Status == ENUMCheck.KharjShode).Sum(q => q.Price) ?? 0;
-                var vagozar = _chequeList?.Where(q => q.Status == ENUMCheck.Vagozar).Sum(q => q.Price) ?? 0;
+                var kharj = _chequeList?.Where(q => q.Status == ENUMCheck.kharjshode).Sum(q => q.Price) ?? 0;
+                var vagozar = _chequeList?.Where(q => q.Status == ENUMCheck.vagozarshode).Sum(q => q.Price) ?? 0;
                 var check = _chequeList?.Sum(q => q.Price) ?? 0;
 
                 var customer = await _order.GetCusInfoAsync(system);
@@ -402,7 +402,7 @@ namespace AccountingUi.factor.Sell
                     DGDateBargasht.Visible = false;
                     DGDateST.Visible = false;
                     dgBankName.Visible = false;
-                    status = ENUMCheck.KharjShode;
+                    status = ENUMCheck.kharjshode;
                 }
                 else if (TCCheckM.TabPages[TCCheckM.SelectedIndex].Text == sar_vagozarshode.Text)
                 {
@@ -412,7 +412,7 @@ namespace AccountingUi.factor.Sell
                     DGDateBargasht.Visible = false;
                     DGDateST.Visible = false;
                     dgBankName.Visible = true;
-                    status = ENUMCheck.Vagozar;
+                    status = ENUMCheck.vagozarshode;
                 }
 
 

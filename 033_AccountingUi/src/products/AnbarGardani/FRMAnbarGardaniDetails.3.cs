@@ -92,7 +92,7 @@ public partial class FRMAnbarGardaniDetails : LkUiFactory
                 Document.SnadAnbarGardaniPishnevis, CancellationToken.None);
             // A Final state on either the accounting document or the sheet itself makes the form
             // view-only by disabling save, price update and zeroing of negative amounts.
-            if (sanad == SanadSt.Final || _cls.SanadSt == SanadSt.Final)
+            if (sanad == SanadSt.Daemi || _cls.SanadSt == SanadSt.Daemi)
             {
                 await this.ShowWarningAsync(
                     "این سند دائم شده و در این حالت فقط قادر به مشاهده و چاپ اطلاعات می باشید", "هشدار");

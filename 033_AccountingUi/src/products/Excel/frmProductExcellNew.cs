@@ -201,7 +201,7 @@ namespace AccountingUi.Products.Excel
                 if (!kindsT.OutState.HasError && kindsT.ReturnedList is { Count: > 0 })
                 {
                     // Master kinds are left out of the combo.
-                    ProductKindBindingSource.DataSource = kindsT.ReturnedList.Where(t => t.Kind != EnProductKind.Master);
+                    ProductKindBindingSource.DataSource = kindsT.ReturnedList.Where(t => t.Kind != EnProductKind.Variation);
                     CurrentKind = kindsT.ReturnedList.FirstOrDefault();
                 }
             }

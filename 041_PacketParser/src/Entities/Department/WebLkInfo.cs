@@ -92,6 +92,8 @@ namespace PacketParser.Entities.Department
 
         public short DepID { get; set; }
         public DateTime? DisableActivationCodeDate { get; set; }
+        /// <summary>The date the activation codes stop: DisableActivationCodeDate when the licence server set one, else ExpireDate.</summary>
+        public DateTime EffectiveExpireDate => DisableActivationCodeDate ?? ExpireDate;
         public Customer Customer_CLS { get; set; }
         public LkInfoMeta MetaData { get; set; }
         public EnLK_SpecialFacilities SpecialFacilities { get; set; }

@@ -39,5 +39,11 @@ namespace PacketParser.Filters.Crm
         public DateTime? DateFrom { get; set; }
 
         public DateTime? DateTo { get; set; }
+
+        /// <summary>
+        /// Calls whose caller or dialed number, as a number, is one of these; null adds no
+        /// condition.
+        /// </summary>
+        public List<long> Numbers { get; set; }
     }
 }

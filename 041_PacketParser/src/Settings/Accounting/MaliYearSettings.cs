@@ -75,6 +75,11 @@ namespace PacketParser.Settings.Accounting
 
         public Guid MaliyearGuidOld { get; set; }
 
+        /// <summary>
+        /// The year's closing stock count sheet; Guid.Empty when there is none.
+        /// </summary>
+        public Guid AnbarGardaniEkhtetamiyeGuid { get; set; }
+
         private Guid _maliYearGuid = Guid.Empty;
         /// <summary>
         /// The first read on an empty value generates a new Guid and keeps it. Assigning Guid.Empty

@@ -124,5 +124,16 @@ namespace PacketParser.Settings.Accounting
       /// </summary>
       [DefaultValue(true)]
       public bool Sell_Resturan_AlbaghiVajh { get; set; } = true;
+
+      /// <summary>
+      /// اقلامی که به فاکتور افزوده می شوند (پیوستن سفارش) قیمت اصلی کالا را بگیرند
+      /// </summary>
+      public bool AddOriginalPriceToOrder { get; set; }
+
+      /// <summary>
+      /// مالیات ارزش افزوده برای مشتری حقیقی هم حساب شود
+      /// </summary>
+      [DefaultValue(true)]
+      public bool CustomerTaxEnable { get; set; } = true;
    }
 }

@@ -137,7 +137,7 @@ namespace ServerHub.Dal
                     // skipped too.
                     if (sendConnection?.IsDisposed ?? true)
                         return;
-                    await sendConnection.SendPacketAsync(WebMoein.GenerateSaveResponse(trueSaved), Priority.Lowest);
+                    await sendConnection.SendPacketAsync(WebMoein.GenerateSaveResponse(trueSaved), Priority.Low);
                 }
 
                 // Only accounts whose save succeeded are forwarded. They are matched back to the

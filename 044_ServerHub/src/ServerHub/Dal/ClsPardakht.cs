@@ -91,7 +91,7 @@ namespace ServerHub.Dal
                         }
                         var pack2 = WebPardakht.GenerateSaveResponse(responses);
                         ConnectionManager.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(pack2
-                                                                    , PacketParser.Entities.Priority.VeryHigh);
+                                                                    , PacketParser.Entities.Priority.High);
 
                         // Only items that saved without an exception are forwarded. The department
                         // may have no accounting connection, in which case nothing is sent.
@@ -122,7 +122,7 @@ namespace ServerHub.Dal
                     var ret =await Initializer.Dal.Pardakht.GetAllAsync(e.Connection.DepId, changeReadStatus: e.ChangeReadST
                         ,status: e.Status, top: e.Top) ;
                     ConnectionManager.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebPardakht.GenerateReadResponse(ret),
-                                                                PacketParser.Entities.Priority.VeryHigh);
+                                                                PacketParser.Entities.Priority.High);
                 }
                 catch (Exception ex)
                 {

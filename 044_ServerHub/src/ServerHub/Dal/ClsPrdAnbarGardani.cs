@@ -125,7 +125,7 @@ namespace ServerHub.Dal
 							if (conn?.IsDisposed ?? true) continue;
 							partNumber = 17;
 							var readAbleData = await PrdAnbarGardaniInstance.ApplyAccessAsync(e.ConnectionData, conn);
-							if (readAbleData?.Any() ?? false) conn.SendPacketAsync(WebPrdAnbarGardani.GenerateReadResponse(readAbleData), Priority.Lowest, 0, conn.cancellationToken);
+							if (readAbleData?.Any() ?? false) conn.SendPacketAsync(WebPrdAnbarGardani.GenerateReadResponse(readAbleData), Priority.Low, 0, conn.cancellationToken);
 							partNumber = 18;
 						}
 				}

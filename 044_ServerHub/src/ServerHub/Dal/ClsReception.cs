@@ -136,7 +136,7 @@ namespace ServerHub.Dal
 
                                 ConnectionManager.GetAccountingConnection(
                                  e.Connection.DepId)?.SendPacketAsync(packetsOrder
-                                , Priority.MEDIUM, 0);
+                                , Priority.Normal, 0);
                                 // The order is pushed to every live connection of the same
                                 // department and customer, so the customer's other sessions see it
                                 // too.
@@ -145,7 +145,7 @@ namespace ServerHub.Dal
                                 if (lstCon?.Count > 0)
                                     foreach (var con in lstCon)
                                         con?.SendPacketAsync(packetsOrder,
-                                        Priority.MEDIUM, 0);
+                                        Priority.Normal, 0);
                             }
                             // Skips the separate receipt save and the success response below. On a
                             // successful order save, no SaveResponse is added for this item.
@@ -210,12 +210,12 @@ namespace ServerHub.Dal
                 }
                 // پاسخ به درخواست کننده ارسال میگردد به همراه وضعیت ذخیره سازی      
 
-                ConnectionManager.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebReception.GenerateSaveResponse(lstSaveResponse), Priority.MEDIUM, 0);
+                ConnectionManager.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebReception.GenerateSaveResponse(lstSaveResponse), Priority.Normal, 0);
 
                 // Only receipts saved without error are forwarded to accounting, and all of them
                 // go in a single packet after the requester has been answered.
                 if (lstSenToAccounting.Count > 0)
-                    ConnectionManager.GetAccountingConnection(e.Connection.DepId)?.SendPacketAsync(WebReception.GenerateSaveRequest(lstSenToAccounting), Priority.MEDIUM, 0);
+                    ConnectionManager.GetAccountingConnection(e.Connection.DepId)?.SendPacketAsync(WebReception.GenerateSaveRequest(lstSenToAccounting), Priority.Normal, 0);
 
             }
             catch (OperationCanceledException) { throw; }
@@ -242,7 +242,7 @@ namespace ServerHub.Dal
                 IEnumerable<WebReception> ret = await Initializer.Dal.Reception.GetAllAsync(e.Connection.DepId, e.Status, e.ChangeReadST, (int)e.Top);
 
                 ConnectionManager.GetConnection(e.ConnectionUniqueId)?
-                    .SendPacketAsync(WebReception.GenerateReadResponse(ret), Priority.MEDIUM, 0);
+                    .SendPacketAsync(WebReception.GenerateReadResponse(ret), Priority.Normal, 0);
 
 
 

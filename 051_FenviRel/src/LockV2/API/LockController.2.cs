@@ -5,7 +5,6 @@ using FenviRel.Helpers;
 using FenviRel.LockV2.Services;
 using PacketParser.DepartmentApiModel.LockModels;
 using PacketParser.Entities.LockModels;
-using PacketParser.Errors;
 using static PacketParser.DepartmentApiModel.LockModels.ApiDataModels;
 
 namespace FenviRel.LockV2.API;

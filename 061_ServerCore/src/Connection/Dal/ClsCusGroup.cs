@@ -134,7 +134,7 @@ namespace Server.Core.Connection.Dal
                             // The waiter is created before the packet is sent so a fast SyncDone
                             // reply cannot arrive before anyone listens for it; the sync-done mark
                             // is stored only after that reply.
-                            connection.SendPacketAsync(PacketParser.Entities.Sync.GenerateSyncReset(EntityPart.CustomerGroup, list), Priority.Heigh);
+                            connection.SendPacketAsync(PacketParser.Entities.Sync.GenerateSyncReset(EntityPart.CustomerGroup, list), Priority.High);
                             line = 9;
                             if (await waiter.WaitForSyncDonePacket())
                             {
@@ -503,7 +503,7 @@ namespace Server.Core.Connection.Dal
                         {
                             ClsConnectionData connection = ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId);
                             if (connection != null)
-                                await connection.SendPacketAsync(WebCusGroup.GenerateSaveResponse(saveResponse), Priority.Heigh);
+                                await connection.SendPacketAsync(WebCusGroup.GenerateSaveResponse(saveResponse), Priority.High);
                         }
 
                         // Only guids the store confirmed as saved are forwarded, either to the

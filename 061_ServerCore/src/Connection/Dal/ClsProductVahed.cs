@@ -266,7 +266,7 @@ namespace Server.Core.Connection.Dal
                             line = 12;
                             Task.Run(() => connection.SendPacketAsync(PacketParser.Entities.WebPrdVahed
                                 .GenerateReadResponse(lst, true), PacketParser
-                                .Entities.Priority.VeryHigh));
+                                .Entities.Priority.High));
                             line = 13;
                             // The sync date is saved only after the client confirms it received
                             // the data; on timeout it stays unchanged and the same units are sent

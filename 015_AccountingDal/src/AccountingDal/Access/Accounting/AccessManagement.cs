@@ -266,10 +266,10 @@ namespace AccountingDal.Access.Accounting
                 // An absent or null package list gives false rather than throwing, because the
                 // null-conditional result is compared with true; a duplicate entry changes
                 // nothing.
-                HasTolidPackage = config.ActivePackages?.Any(q => q == Package.Accounting_Tolid) == true;
+                HasTolidPackage = config.ActivePackages?.Any(q => q == Package.Tolid) == true;
                 // Same rule as the production package: only an installed package sets the flag,
                 // and a null list leaves it false.
-                HasBarcodePackage = config.ActivePackages?.Any(q => q == Package.Accounting_Bascoole) == true;
+                HasBarcodePackage = config.ActivePackages?.Any(q => q == Package.Scale) == true;
                 // Every permission group is read through this object without a null check, so a
                 // null group throws and the catch below stops the remaining assignments.
                 var accessLevel = config.UserAccess;
@@ -405,7 +405,7 @@ namespace AccountingDal.Access.Accounting
                 Restore = accessLevel.Emkanat.Emkanat_Restore;
                 SetDateTime = accessLevel.Emkanat.Emkanat_DateTime;
                 SanadSort = accessLevel.Emkanat.Emkanat_SanadSort;
-                SanadRecovery = accessLevel.Emkanat.Bazyabi;
+                SanadRecovery = accessLevel.Emkanat.Emkanat_Bazyabi;
 
                 Calc = accessLevel.Tools.Tools_Calculator;
                 Note = accessLevel.Tools.Tools_Notebook;

@@ -432,7 +432,7 @@ namespace AccountingDal.Access.Baje
                 SetDateTime = acc.Emkanat.Emkanat_DateTime;
                 SanadSort = false;
                 // Voucher recovery follows Emkanat.Bazyabi, but voucher sorting stays off.
-                SanadRecovery = acc.Emkanat.Bazyabi;
+                SanadRecovery = acc.Emkanat.Emkanat_Bazyabi;
                 Calc = acc.Tools.Tools_Calculator;
                 Note = acc.Tools.Tools_Notebook;
                 HelpBook = acc.Tools.Tools_Rahnama;

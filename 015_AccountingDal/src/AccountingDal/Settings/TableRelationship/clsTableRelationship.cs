@@ -1,4 +1,3 @@
-using JallaLio.BaseInfoLoader;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;

@@ -1,4 +1,5 @@
 using ClientHub;
+using Microsoft.AspNetCore.SignalR.Client;
 using EntityCache.Business.Customers;
 using EntityCache.Mapping.BusinessMappers.Customer;
 using PacketParser.BusinessLayer;
@@ -56,7 +57,7 @@ namespace AccountingDal.SignalRHubs.Customer
             var res = new ReturnedSaveFuncInfoWithValue<List<PacketParser.Entities.WordPress.WebCustomerRole>>();
             try // For Catch Unhandled Exception When SignalR Method Is Called
             {
-                res.AddReturnedValue(CheckConnection());
+                res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                 {
                     return res;

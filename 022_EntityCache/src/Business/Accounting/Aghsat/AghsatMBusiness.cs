@@ -504,7 +504,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 await GetGroupAsync(token, tranName);
                 if ((ReceptionGuid ?? Guid.Empty) != Guid.Empty)
                 {
-                    var current = await ReceptionBusiness.GetAsync(ContextGuid,ReceptionGuid.Value, system, onlyLoadMainFields: true,
+                    var current = await ReceptionBusiness.GetAsync(ContextGuid,ReceptionGuid.Value, system,
                         token: token, tranName: tranName);
                     if (current != null)
                         ret.AddReturnedValue(await current.RemoveAsync(system, true, 10, token,tranName));
@@ -1106,7 +1106,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 if (qest == null)
                     return res;
                 var qestPrice = qest.TotalPrice;
-                var reception = await ReceptionBusiness.GetAsync(contextGuid,receptionGuid, EnSystem.ClientWithInternet, onlyLoadMainFields:true, token:token,tranName:tranName);
+                var reception = await ReceptionBusiness.GetAsync(contextGuid,receptionGuid, EnSystem.ClientWithInternet, token:token,tranName:tranName);
                 if (reception == null)
                     return res;
                 var receptionSum = reception.Sum;
@@ -1201,7 +1201,7 @@ namespace EntityCache.Business.Accounting.Aghsat
             {
                 var cls = await GetAsync(contextGuid,guid, token,tranName);
                 cls.ReceptionGuid = (await ReceptionBusiness.GetAsync(contextGuid, recGuid,
-                    EnSystem.ClientWithInternet, onlyLoadMainFields: true, token: token, tranName: tranName)).Guid;
+                    EnSystem.ClientWithInternet, token: token, tranName: tranName)).Guid;
                 res.AddReturnedValue(await cls.SaveAsync(EnSystem.ClientWithInternet,token,Priority.High,true,true,false,10,tranName));
             }
             catch (Exception e)
@@ -1606,8 +1606,8 @@ namespace EntityCache.Business.Accounting.Aghsat
                             sanad.SanadNo = installment.SanadNo.Value;
                             var coverList = await installment.GetSanadCoverListAsync(item, system, token, tranName);
                             res.AddReturnedValue(
-                                await sanad.SaveAsync(system, token, true, true, tranName, coverList,
-                                    new Tuple<Document, Guid>(Document.SaleAhsatM, installment.Guid)));
+                                await sanad.SaveAsync(system, token, true, tranName, coverList, true,
+                                    new[] { new Tuple<Document, Guid>(Document.SaleAhsatM, installment.Guid) }));
                             if (!res.HasError)
                             {
                                 // Written through the repository, not SaveAsync. SaveAsync would

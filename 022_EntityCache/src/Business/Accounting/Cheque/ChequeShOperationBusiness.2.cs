@@ -336,7 +336,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         if (res.HasError)
                             return res;
 
-                        var chequeSanad = await SanadBusiness.GetAsync(contextGuid, pardakhtCheque.SanadNo.GetValueOrDefault(), cancellationToken: token, tranName: tranName);
+                        var chequeSanad = await SanadBusiness.GetAsync(contextGuid, pardakhtCheque.SanadNo, token, tranName);
                         if (chequeSanad != null)
                             res.AddReturnedValue(await chequeSanad.RemoveAsync(config.System, cancellationToken: token, tranName: tranName, details: new Tuple<Document, Guid>(Document.CheckSheck, pardakhtCheque.Guid)));
 
@@ -358,7 +358,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         // is saved again with the reduced totals. The cheque's own status is not
                         // force-updated on this path.
                         if (master.Sum == 0 && master.SumBank == 0 && master.SumNaghd == 0 && master.SumCheckM == 0 && master.SumCheckSh == 0 && master.SumEnteghal == 0)
-                            res.AddReturnedValue(await master.RemoveAsync(config.System, tranName: tranName, cancellationToken: token));
+                            res.AddReturnedValue(await master.RemoveAsync(config.System, tranName: tranName, token: token));
                         else
                             res.AddReturnedValue(await master.SaveAsync(config.System, false, Priority.Normal, token: token, tranName: tranName));
                         return res;

@@ -373,7 +373,8 @@ namespace EntityCache.Business.Accounting.Cheque
             CancellationToken token = default, string tranName = "", short maxparalelTask = 20)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
-            var list = await ClsCache.GetCache(contextGuid).CacheRepository.ChequeShOperation.GetNotSentsAsync(token, 10, tranName);
+            var repo = ClsCache.GetCache(contextGuid).CacheRepository.ChequeShOperation;
+            var list = (await Task.WhenAll((await repo.GetAllNotSentAsync(token, tranName) ?? new List<Guid>()).Select(g => repo.GetAsync(g, token, tranName)))).Where(q => q != null).ToList();
 
             // An empty list returns an empty result with no semaphore or tasks created.
             if (!list.Any())
@@ -385,11 +386,11 @@ namespace EntityCache.Business.Accounting.Cheque
             var taskList = new List<Task>();
             TaskCompletionSource<ReturnedSaveFuncInfo> lastTaskCompletion = null;
             TaskCompletionSource<ReturnedSaveFuncInfo> preTaskCompletion = null;
-            using (SemaphoreUtil semaphoreUtil = new SemaphoreUtil(maxparalelTask))
+            using (var semaphoreUtil = new SemaphoreSlim(maxparalelTask))
             {
                 for (int i = 0; i < list.Count; i++)
                 {
-                    if (semaphoreUtil.IsFull())
+                    if (semaphoreUtil.CurrentCount == 0)
                     {
                         // When every slot is taken, this waits for any running send to finish
                         // before asking the semaphore for a slot, and the outer await passes on
@@ -415,7 +416,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                     // has reported its result, and it returns an error without
                                     // sending if that previous result had an error. The first item
                                     // gets null and does not wait.
-                                    res.AddReturnedValue(await item.Send2ServerAsync(token, contextGuid.GetEnSystem(), preTaskCompletion));
+                                    res.AddReturnedValue(await item.Send2ServerAsync(token, EnSystem.None, preTaskCompletion));
                                     lastTaskCompletion.SetResult(res);
                                     // This hands the current completion source to the next item;
                                     // it is set only after the result is stored, so the next item

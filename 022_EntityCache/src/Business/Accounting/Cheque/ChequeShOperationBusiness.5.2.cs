@@ -142,7 +142,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                                 if (hasChanged)
                                 {
-                                    res.AddReturnedValue(await lastOperation.SaveAsync(system, token: token));
+                                    res.AddReturnedValue(await lastOperation.SaveAsync(system, true, token));
                                 }
                             }
                         }

@@ -52,7 +52,7 @@ namespace EntityCache.Business.Accounting.Cheque
         public string SanadDescription { get; private set; } = "";
 
         readonly SemaphoreSlim _sendToServerSemaphore = new(1, 1);
-        readonly CancellationTokenSource _sendToken = new();
+        CancellationTokenSource _sendToken = new();
 
         public ChequeShOperationBusiness(string contextGuid)
         {

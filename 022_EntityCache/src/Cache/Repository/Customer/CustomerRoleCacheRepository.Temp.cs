@@ -82,5 +82,10 @@ namespace EntityCache.Cache.Repository.Customer
         {
             return _dbRepository.GetAsync(name, token, tranName);
         }
+
+        public Task<System.Collections.Generic.IEnumerable<EntityCache.Models.Accounting.CustomerRoleModel>> GetAllModelAsync(bool? status, CancellationToken token, string tranName)
+        {
+            return _dbRepository.GetAllModelAsync(status, token, tranName);
+        }
     }
 }

@@ -76,5 +76,16 @@ namespace EntityCache.Cache.Repository.Global
         {
             return _dbRepository.GetNextRefrenced(token, tranName);
         }
+
+        /// <summary>
+        /// Empties the table; the cached queries go with it once the database has done so.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> TruncateAsync(CancellationToken token, string tranName)
+        {
+            var ret = await _dbRepository.TruncateAsync(token, tranName);
+            if (!ret.HasError)
+                TimingCache?.ClearAll();
+            return ret;
+        }
     }
 }

@@ -109,5 +109,23 @@ namespace EntityCache.Cache.Repository.Report
         {
             return _dbRepository.GetDepartmentEntitySummeryAsync(token, tranName);
         }
+
+        public Task<List<global::PacketParser.Records.OccasionCalendar.OccasionCalendarRecord>> GetOccasionCalendarListAsync(CancellationToken token, string tranName)
+        {
+            if (IsDisposed) throw new ObjectDisposedException(this.GetType().Name);
+            return _dbRepository.GetOccasionCalendarListAsync(token, tranName);
+        }
+
+        public Task<List<ServerStatusReportModel>> GetServerStatusAsync(ENSource source, List<ServerStatusForClient> serverStatuses, CancellationToken token, string tranName)
+        {
+            if (IsDisposed) throw new ObjectDisposedException(this.GetType().Name);
+            return _dbRepository.GetServerStatusAsync(source, serverStatuses, token, tranName);
+        }
+
+        public Task<global::PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateServerStatusAsync(List<ServerStatusReportModel> list, CancellationToken token, string tranName)
+        {
+            if (IsDisposed) throw new ObjectDisposedException(this.GetType().Name);
+            return _dbRepository.UpdateServerStatusAsync(list, token, tranName);
+        }
     }
 }

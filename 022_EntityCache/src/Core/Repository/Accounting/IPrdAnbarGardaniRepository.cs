@@ -23,7 +23,7 @@ namespace EntityCache.Core.Repository.Accounting
         /// <summary>
         /// Returns the next document number to give out.
         /// </summary>
-        Task<int> NextNumberAsync(CancellationToken token, string tranName);
+        Task<int> NextNumberAsync(int? statusId, CancellationToken token, string tranName);
 		/// <summary>
 		/// Fills or reads the detail lines of the given master, using a filter.
 		/// </summary>
@@ -39,6 +39,8 @@ namespace EntityCache.Core.Repository.Accounting
 		/// Changes only the SanadType of the document; tryCount comes after the token here.
 		/// </summary>
 		Task<ReturnedSaveFuncInfo> UpdateTypeAsync(System.Guid guid, SanadType type, CancellationToken token, short tryCount, string tranName);
+		Task<ReturnedSaveFuncInfo> UpdateDateAsync(System.Guid guid, System.DateTime date, CancellationToken token, string tranName);
+		Task<List<PacketParser.Records.AnbarGardani.AnbarGardaniEkhtetamRecord>> GetAllEkhtetamRecordsAsync(CancellationToken token = default, string tranName = "");
 	}
 
 }

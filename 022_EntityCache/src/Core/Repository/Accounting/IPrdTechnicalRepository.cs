@@ -24,6 +24,6 @@ namespace EntityCache.Core.Repository.Accounting
 		/// <summary>
 		/// Removes all technical records of one product.
 		/// </summary>
-		Task<ReturnedSaveFuncInfo> RemoveByProductGuid(Guid prdGuid, CancellationToken token, string tranName);
+		Task<ReturnedSaveFuncInfo> RemoveByProductGuidAsync(Guid prdGuid, CancellationToken token, string tranName);
 	}
 }

@@ -15,5 +15,10 @@ namespace EntityCache.Core.Repository.Customer
         /// Looks a role up by name instead of by Guid.
         /// </summary>
         Task<CustomerRoleBusiness> GetAsync(string name, CancellationToken token, string tranName);
+
+        /// <summary>
+        /// Rows of the role list with the price level name; a null status returns every role.
+        /// </summary>
+        Task<System.Collections.Generic.IEnumerable<EntityCache.Models.Accounting.CustomerRoleModel>> GetAllModelAsync(bool? status, CancellationToken token, string tranName);
     }
 }

@@ -16,5 +16,10 @@ namespace EntityCache.Core.Repository.Global
         /// The next reference number is wrapped in a result object that the caller checks.
         /// </summary>
         Task<ReturnedSaveFuncInfoWithValue<int>> GetNextRefrenced(CancellationToken token, string tranName);
+
+        /// <summary>
+        /// Removes every stored query.
+        /// </summary>
+        Task<ReturnedSaveFuncInfo> TruncateAsync(CancellationToken token, string tranName);
     }
 }

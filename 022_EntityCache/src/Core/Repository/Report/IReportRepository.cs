@@ -46,5 +46,8 @@ namespace EntityCache.Core.Repository.Report
         /// </summary>
         Task<WebDepartmentEntitySummery> GetDepartmentEntitySummeryAsync(CancellationToken token,
             string tranName);
+        Task<List<global::PacketParser.Records.OccasionCalendar.OccasionCalendarRecord>> GetOccasionCalendarListAsync(CancellationToken token, string tranName);
+        Task<List<ServerStatusReportModel>> GetServerStatusAsync(ENSource source, List<ServerStatusForClient> serverStatuses, CancellationToken token, string tranName);
+        Task<global::PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateServerStatusAsync(List<ServerStatusReportModel> list, CancellationToken token, string tranName);
     }
 }

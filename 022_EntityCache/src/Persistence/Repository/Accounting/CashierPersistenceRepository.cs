@@ -45,6 +45,11 @@ namespace EntityCache.Persistence.Repository.Accounting
 
         SQLiteAsyncConnection connectionAync;
 
+        /// <summary>
+        /// The database repository keeps no cache of its own, so there is nothing to clear here.
+        /// </summary>
+        public void ResetCache(CancellationToken token, string tranName = "") { }
+
         private mapper Mapper { get; set; } = new mapper();
 
         #region Ctor
@@ -372,7 +377,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
                     // An object just loaded from the cache is marked Synced, so it does not count
                     // as a pending change.
-                    destination.ChangeStatus = EntityChangeSt.None;
+                    destination.ChangeStatus = EntityChangeSt.Synced;
 
                 }
                 catch (Exception ex)

@@ -174,7 +174,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.Action = source.Action;
                     // A log loaded from the cache is marked Synced, so it is not sent back as a
                     // change.
-                    destination.ChangeStatus = EntityChangeSt.None;
+                    destination.ChangeStatus = EntityChangeSt.Synced;
 
 
                 }

@@ -10,6 +10,7 @@ using Serilog;
 using SQLite;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace EntityCache.Persistence.Repository.Accounting
@@ -57,6 +58,55 @@ namespace EntityCache.Persistence.Repository.Accounting
                 WebErrorLog.ErrorLogInstance.StartLog(e);
             }
         }
+
+        #region IDepEnteghalRepository
+
+        public async Task<DepEnteghalBusiness> GetAsync(int no, System.Threading.CancellationToken token, string tranName)
+        {
+            var row = await AsyncConnection.Table<EntityCache.Entities.Accounting.DepEnteghal>().FirstOrDefaultAsync(x => x.No == no);
+            return row == null ? null : await Mapper.MapAsync(ContextGuid, row, null, tranName, token);
+        }
+
+        public Task<DepEnteghalBusiness> GetFromDbAsync(Guid guid, System.Threading.CancellationToken token, string tranName)
+            => GetAsync(guid, tranName);
+
+        /// <summary>
+        /// The next transfer number: the highest stored one plus 1 (1 when there is none).
+        /// </summary>
+        public async Task<int> SelectLastIdGAsync(System.Threading.CancellationToken token, string tranName)
+        {
+            var last = await AsyncConnection.Table<EntityCache.Entities.Accounting.DepEnteghal>().OrderByDescending(x => x.No).FirstOrDefaultAsync();
+            return (last?.No ?? 0) + 1;
+        }
+
+        /// <summary>
+        /// The number of detail rows of the transfer.
+        /// </summary>
+        public Task<int> CountQtByMasterGuidAsync(Guid masterGuid, System.Threading.CancellationToken token, string tranName)
+            => AsyncConnection.Table<EntityCache.Entities.Accounting.DepEnteghalDet>().Where(x => x.MasterGuid == masterGuid).CountAsync();
+
+        public async Task<IEnumerable<DepEnteghalReportBusiness>> GetAllAsync(PacketParser.Filters.DepEnteghalFilter filter, System.Threading.CancellationToken token, string tranName)
+        {
+            var masters = await AsyncConnection.Table<EntityCache.Entities.Accounting.DepEnteghal>().ToListAsync();
+            var dets = await AsyncConnection.Table<EntityCache.Entities.Accounting.DepEnteghalDet>().ToListAsync();
+            return masters
+                .Where(q => (filter?.Status == null || q.Status == filter.Status.Value)
+                            && (filter?.DateFrom == null || q.DateM >= filter.DateFrom.Value)
+                            && (filter?.DateTo == null || q.DateM <= filter.DateTo.Value))
+                .Select(q => new DepEnteghalReportBusiness
+                {
+                    Guid = q.Guid,
+                    Date = q.DateM,
+                    Number = q.No,
+                    Description = q.Description,
+                    ReceiverName = q.GirandeName,
+                    DriverName = q.RanandehName,
+                    SumQuantity = (double)dets.Where(d => d.MasterGuid == q.Guid).Sum(d => d.Quantity),
+                    SumPrice = dets.Where(d => d.MasterGuid == q.Guid).Sum(d => d.Price * d.Quantity)
+                }).ToList();
+        }
+
+        #endregion
 
         public override IItemAsyncMapper<EntityCache.Entities.Accounting.DepEnteghal, DepEnteghalBusiness> MapFromDatabase => Mapper;
         public override IItemAsyncMapper<DepEnteghalBusiness, EntityCache.Entities.Accounting.DepEnteghal> MapToDatabase => Mapper;

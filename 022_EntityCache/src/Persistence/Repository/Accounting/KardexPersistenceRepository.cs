@@ -124,7 +124,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                 var list = await _anbarRelation.GetAnbarRelationsAsync(prdGuid, depotGuid, tranName);
                 // A null relation list gives 0, and so does an empty one. For example, rows
                 // holding 5 and 2.5 give 7.5.
-                return list?.Sum(q => q.Amount) ?? 0;
+                return (double)(list?.Sum(q => q.Amount) ?? 0);
             }
             catch (Exception e)
             {

@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Persistence.Repository.Accounting
 {
-    internal class KolPersistanceRepository : PersistenceSyncRepository<KolBusiness, Kol>, IKolRepository
+    internal partial class KolPersistanceRepository : PersistenceSyncRepository<KolBusiness, Kol>, IKolRepository
     {
         private SQLiteAsyncConnection connectionAync;
 

@@ -250,6 +250,24 @@ namespace EntityCache.Persistence.Repository.Accounting
         // method of the same name that takes only the transaction name.
         public Task<IEnumerable<PrdTechnicalBusiness>> GetAllAsync(Guid prdGuid, bool? status, CancellationToken token, string tranName = null) => GetAllAsync(prdGuid, status, tranName);
         public Task<IEnumerable<PrdTechnicalBusiness>> GetAllAsync(short technicalType, bool? status, CancellationToken token, string tranName = null) => GetAllAsync(technicalType, status, tranName);
+        public async Task<PrdTechnicalBusiness> GetAsync(Guid guid, short technicalType, CancellationToken token, string tranName)
+        {
+            var row = await AsyncConnection.Table<PrdTechnical>().FirstOrDefaultAsync(q => q.Guid == guid && q.TechnicalType == technicalType);
+            return row == null ? null : await Mapper.MapAsync(ContextGuid, row, null, tranName, token);
+        }
+        public async Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> RemoveByProductGuidAsync(Guid prdGuid, CancellationToken token, string tranName)
+        {
+            try
+            {
+                await AsyncConnection.Table<PrdTechnical>().DeleteAsync(q => q.ProductGuid == prdGuid);
+                return new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return new PacketParser.BusinessLayer.ReturnedSaveFuncInfo(ex);
+            }
+        }
 
     }
 

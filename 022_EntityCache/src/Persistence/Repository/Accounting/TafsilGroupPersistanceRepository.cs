@@ -23,7 +23,7 @@ namespace EntityCache.Persistence.Repository.Accounting
   /// Local SQLite cache for detail-account groups; every public member throws
   /// ObjectDisposedException once Dispose has run.
   /// </summary>
-  internal class TafsilGroupPersistanceRepository : PersistenceSyncRepository<TafsilGroupBusiness, TafsilGroup>, ITafsilGroupRepository
+  internal partial class TafsilGroupPersistanceRepository : PersistenceSyncRepository<TafsilGroupBusiness, TafsilGroup>, ITafsilGroupRepository
   {
     private SQLiteAsyncConnection connectionAync = null;
 

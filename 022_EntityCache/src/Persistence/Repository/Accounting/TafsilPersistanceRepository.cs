@@ -18,7 +18,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Persistence.Repository.Accounting
 {
-    class TafsilPersistanceRepository : PersistenceSyncRepository<TafsilBusiness, Tafsil>, ITafsilRepository
+    partial class TafsilPersistanceRepository : PersistenceSyncRepository<TafsilBusiness, Tafsil>, ITafsilRepository
         {
         private SQLiteAsyncConnection connectionAync;
 

@@ -421,7 +421,7 @@ namespace EntityCache.Persistence.Repository.Crm
                     destination.Version = source.Version;
 
                     //با توجه به اینکه از درون دیتابیس می آید نیاز به چک کردن کارکتر غیر مجاز نیست
-                    destination.ChangeStatus = EntityChangeSt.None;
+                    destination.ChangeStatus = EntityChangeSt.Synced;
                 }
                 catch (Exception ex)
                 {

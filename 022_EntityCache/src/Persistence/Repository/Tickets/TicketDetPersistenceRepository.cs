@@ -175,7 +175,7 @@ namespace EntityCache.Persistence.Repository.Tickets
                     destination.HostRefrenced = source.HostRefrenced;
                     // An entry just read from the database is marked as synchronized. Only this
                     // direction sets ChangeStatus, and the record side does not store it.
-                    destination.ChangeStatus = EntityChangeSt.None;
+                    destination.ChangeStatus = EntityChangeSt.Synced;
                 }
 
                 catch (Exception e)

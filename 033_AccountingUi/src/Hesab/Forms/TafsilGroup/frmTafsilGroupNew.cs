@@ -216,7 +216,7 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
                 MoeinBusiness moein = null;
                 // Only an existing group of the related type reads its own account; new groups and
                 // other types fall back to the first related account below.
-                if (_currentObject.Type == EnTafsilGroupType.RelatedToLoeinAccount && _currentObject.ChangeStatus == EntityChangeSt.Update)
+                if (_currentObject.Type == EnTafsilGroupType.RelatedToLoeinAccount && _currentObject.ChangeStatus == EntityChangeSt.Edited)
                 {
                     Guid tempMoeinGuid = await _currentObject.GetMoeinGuidAsync(token);
                     moein = await MoeinBusiness.GetAsync(ContextGuid, tempMoeinGuid, token: token);

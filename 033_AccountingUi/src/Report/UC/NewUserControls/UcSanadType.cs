@@ -66,12 +66,12 @@ namespace AccountingUi.Report.UC.NewUserControls
 
                 if (chbAuto.Checked)
                 {
-                    vSanadTypeList.Add(SanadType.Auto);
+                    vSanadTypeList.Add(SanadType.Automatic);
                 }
 
                 if (chbEkhtetam.Checked)
                 {
-                    vSanadTypeList.Add(SanadType.Close);
+                    vSanadTypeList.Add(SanadType.Ekhtetamiye);
                 }
 
                 if (chbNote.Checked)
@@ -97,8 +97,8 @@ namespace AccountingUi.Report.UC.NewUserControls
                     chbEftetah.Checked = value.Any(q => q == SanadType.Open);
                     chbMovaghat.Checked = value.Any(q => q == SanadType.Moavaghat);
                     chbCostAndBenefit.Checked = value.Any(q => q == SanadType.CostAndBenefit);
-                    chbAuto.Checked = value.Any(q => q == SanadType.Auto);
-                    chbEkhtetam.Checked = value.Any(q => q == SanadType.Close);
+                    chbAuto.Checked = value.Any(q => q == SanadType.Automatic);
+                    chbEkhtetam.Checked = value.Any(q => q == SanadType.Ekhtetamiye);
                     chbNote.Checked = value.Any(q => q == SanadType.JournalNote);
 
                 }

@@ -36,7 +36,7 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
                 // Deletion is refused once the linked document has this state, before the user is
                 // even asked to confirm.
                 var document = await SanadBusiness.GetSanadSTByGuidTypeAsync(ContextGuid, _cls.Guid, Document.AnbarGardaniDaeemi);
-                if (document == SanadSt.Sabt)
+                if (document == SanadSt.Registered)
                 {
                     res.AddError(system, "سند مربوط به این برگه ی انبارگردانی دائمی شده است،امکان حذف وجود ندارد".Translate());
                     return;

@@ -292,7 +292,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.ParentGuid = source.ParentGuid;
                     // Every copy made by this overload is marked Synced, whatever the source's
                     // ChangeStatus was.
-                    destination.ChangeStatus = EntityChangeSt.None;
+                    destination.ChangeStatus = EntityChangeSt.Synced;
                     destination.FullCode = source.FullCode;
                     destination.Code = source.Code;
                     destination.ServerStatus = source.ServerStatus;

@@ -893,7 +893,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.Description = source.Description;
                     // An entity freshly loaded from the database counts as synced with its stored
                     // state.
-                    destination.ChangeStatus = EntityChangeSt.None;
+                    destination.ChangeStatus = EntityChangeSt.Synced;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;

@@ -1,13 +1,7 @@
 using FormCustom;
-using FormCustom.Model;
-using Accounting.CommonBussiness.Prd;
 using PacketParser;
 using System.Windows.Forms;
 using PacketParser.Entities;
-using Entity.Helpers;
-using PacketParser.App;
-using AccountingSettings;
-using static PacketParser.App.AccessValidator;
 using static System.Windows.Forms.Control;
 
 namespace AccountingDal.Settings.ApllicationSettings.Factor

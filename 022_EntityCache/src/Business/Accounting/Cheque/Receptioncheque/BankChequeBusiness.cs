@@ -45,7 +45,7 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
         public static Task<BankChequeBusiness> GetAsync(string contextGuid, Guid guid, string tranName = "")
         {
             // Reads run in the named transaction, or with none when the name is empty.
-            return ClsCache.GetCache(contextGuid).CacheRepository.IBankCheque.GetAsync(guid, tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.IBankCheque.GetAsync(guid, default, tranName);
         }
         /// <summary>
         /// این متد جهت دریافت همه داده ها استفاده میشود.
@@ -55,7 +55,7 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
         /// <returns></returns>
         public static Task<IEnumerable<BankChequeBusiness>> GetAllAsync(string contextGuid, bool? status = true, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.IBankCheque.GetAllAsync(status, tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.IBankCheque.GetAllAsync(status, default, tranName);
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
             {
                 if (autoTran)
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IBankCheque.RemoveAsync(Guid, tryCount, tranName));
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IBankCheque.RemoveAsync(Guid, tryCount, default, tranName));
             }
             catch (Exception ex)
             {
@@ -116,7 +116,7 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
                     // The flag lets the finally block skip ending a transaction that was never
                     // begun, such as when the guard throws.
                     transactionHasBeenCreated = true;
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IBankCheque.SaveAsync(this, tryCount, tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IBankCheque.SaveAsync(this, tryCount, token, tranName));
                 }
             }
             catch (Exception ex)

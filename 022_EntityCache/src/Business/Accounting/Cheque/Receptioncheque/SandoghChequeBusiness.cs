@@ -38,11 +38,11 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
         }
         public static Task<SandoghChequeBusiness> GetAsync(string contextGuid, Guid guid, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.ISandoghCheque.GetAsync(guid, tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.ISandoghCheque.GetAsync(guid, default, tranName);
         }
         public static Task<IEnumerable<SandoghChequeBusiness>> GetAllAsync(string contextGuid, bool? status = true, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.ISandoghCheque.GetAllAsync(status, tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.ISandoghCheque.GetAllAsync(status, default, tranName);
         }
         /// <summary>
         /// No lock is taken here, so a remove can overlap a save of this type.
@@ -57,7 +57,7 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
             {
                 if (autoTran)
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ISandoghCheque.RemoveAsync(Guid, tryCount, tranName));
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ISandoghCheque.RemoveAsync(Guid, tryCount, default, tranName));
             }
             catch (Exception ex)
             {
@@ -100,7 +100,7 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
                     if (autoTran)
                         ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                     transactionHasBeenCreated = true;
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ISandoghCheque.SaveAsync(this, tryCount, tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.ISandoghCheque.SaveAsync(this, tryCount, token, tranName));
                 }
             }
             catch (Exception ex)

@@ -140,6 +140,10 @@ namespace EntityCache.Cache.Repository.Accounting.Coding
         /// <param name="token">cancellation token, maybe cause operation cancelled exc</param>
         /// <param name="status">state whether deleted or not</param>
         /// <returns>list of account records</returns>
+        public Task<IEnumerable<AccountBusiness>> GetAllAsync(Guid? moeinGuid, Guid? tafsilGuid, bool? status, CancellationToken token, string tranName)
+            => _dbRepository.GetAllAsync(moeinGuid, tafsilGuid, status, token, tranName);
+        public Task<IEnumerable<AccountBusiness>> GetAllAsync(List<Guid> tafsilGuidList, bool? status, CancellationToken token, string tranName)
+            => _dbRepository.GetAllAsync(tafsilGuidList, status, token, tranName);
         public Task<IEnumerable<PacketParser.BusinessLayer.Models.AccountTableViewModel>> GetAllAsync(Guid tafsilGuid, bool? status, string tranName, CancellationToken token)
         {
             // A null status is passed through unchanged to the database store.

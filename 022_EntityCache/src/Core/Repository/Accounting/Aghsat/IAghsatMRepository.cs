@@ -20,6 +20,8 @@ namespace EntityCache.Core.Repository.Accounting.Aghsat
         /// </summary>
         Task<int> NextId2Async(CancellationToken token,string tranName);
         Task<AghsatMBusiness> GetByGroupGuidAsync(Guid groupGuid,CancellationToken token,string tranName);
+        Task<IEnumerable<AghsatMBusiness>> GetAllByGroupGuidAsync(Guid groupGuid, CancellationToken token, string tranName);
+        Task<IEnumerable<AghsatMDelayModel>> GetAllDelayedInstallmentsAsync(PacketParser.Filters.Configs.AghsatMDelayedConfig config, CancellationToken token, string tranName);
         /// <summary>
         /// Either filter may be null, which leaves that filter off.
         /// </summary>

@@ -22,6 +22,8 @@ namespace EntityCache.Core.Repository.Accounting.Coding
         /// </summary>
         Task<ReturnedSaveFuncInfo> RemoveAsync(Guid moeinGuid, Guid tafsilGuid, decimal account,string tranName,CancellationToken token);
         Task<IEnumerable<AccountTableViewModel>> GetAllAsync(Guid tafsilGuid,bool? status,string tranName,CancellationToken token);
+        Task<IEnumerable<AccountBusiness>> GetAllAsync(Guid? moeinGuid, Guid? tafsilGuid, bool? status, CancellationToken token, string tranName);
+        Task<IEnumerable<AccountBusiness>> GetAllAsync(List<Guid> tafsilGuidList, bool? status, CancellationToken token, string tranName);
         /// <summary>
         /// A null status leaves status unfiltered. The sum covers every pairing in the two Guid
         /// lists.

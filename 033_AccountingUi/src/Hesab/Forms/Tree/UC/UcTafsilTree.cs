@@ -63,7 +63,7 @@ public class UcTafsilTree : UserControl
 			{
 				return;
 			}
-			TafsilBusiness tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.acc, tafsilGuid);
+			TafsilBusiness tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Acc, tafsilGuid);
 			TafsilBusiness tafsil2 = tafsil;
 			// No account found: the labels stay blank.
 			if (tafsil2 == null)

@@ -11,7 +11,7 @@ namespace PacketParser.Entities.Interfaces.Accounting.Crm
     {
         string CallerIdNumber { get; set; }
         string DialedNumber { get; set; }
-        long CalcedNumber { get; set; }
+        long CalcedNumber { get; }
         Guid? CoGuid { get; set; }
         Guid? ExGuid { get; set; }
         DateTime DateM { get; set; }

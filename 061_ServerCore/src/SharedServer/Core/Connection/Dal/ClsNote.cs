@@ -165,7 +165,7 @@ namespace SharedServer.Core.Connection.Dal
                                                         WebNote.GenerateReadResponse(dataForSend,
                                                         /*IsReadRequest:*/ false,
                                                         e.PartitionId),
-                                                        priorityLevel: Priority.VeryHigh)
+                                                        priorityLevel: Priority.High)
                                                         );
                                             }
                                         }

@@ -303,7 +303,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Aghsat
                         TypePardakht = p.TypePardakht,
                         CustomerFirstNumber = p.Groups.Tafsils.TafsilNumber.FirstOrDefault().CalcedNumber.ToString(),
                         UserName = p.Groups.CashierItem.Name,
-                        ChangeStatus = PacketParser.Entities.EntityChangeSt.None,
+                        ChangeStatus = PacketParser.Entities.EntityChangeSt.Synced,
                         VajhEltezam = p.VajhEltezam,
                         SanadNo = p.SanadNo,
                         CreditMoeinGuid = p.CreditMoeinGuid,
@@ -640,7 +640,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Aghsat
                     destination.HostRefrenced = source.HostRefrenced;
                     // Items loaded from the database start as Synced, since they match the stored
                     // row.
-                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.None;
+                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Synced;
                     // MetaData is read back from the JSON text written by the other mapping
                     // direction.
                     destination.MetaData = source.MetaData.FromJson<AghsatMMetaData>();

@@ -137,7 +137,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.ReferenceGuid = source.ReferenceGuid;
                     // Set after every setter has run, so the line is marked Synced only once it is
                     // fully loaded.
-                    destination.ChangeStatus = EntityChangeSt.None;
+                    destination.ChangeStatus = EntityChangeSt.Synced;
                     return destination;
                 }
                 catch (OperationCanceledException)

@@ -46,7 +46,7 @@ internal abstract partial class TafsilPersistenceRepositoryBase : PersistenceSyn
             // covers all related ledger rows, otherwise only rows whose MoeinGuid is in the list.
             var query = dbctx.Tafsil.Select(u => new TafsilBusinessWithEmptyConstructor()
             {
-                ChangeStatus = EntityChangeSt.None,
+                ChangeStatus = EntityChangeSt.Synced,
                 ContextGuid = this.ContextGuid,
                 Status = u.Status,
                 Guid = u.Guid,

@@ -129,7 +129,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.PardakhtDateM = source.PardakhtDateM;
                     // Marks the loaded object as Synced so it is not seen as a pending local
                     // change right after the read.
-                    destination.ChangeStatus = EntityChangeSt.None;
+                    destination.ChangeStatus = EntityChangeSt.Synced;
                 }
                 catch (OperationCanceledException)
                 {

@@ -122,7 +122,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.ReceptionDateM = source.ReceptionDateM;
                     // Set last, so the object loaded from the row counts as unchanged with respect
                     // to storage.
-                    destination.ChangeStatus = EntityChangeSt.None;
+                    destination.ChangeStatus = EntityChangeSt.Synced;
                 }
                 catch (OperationCanceledException)
                 {
