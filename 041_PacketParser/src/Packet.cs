@@ -532,6 +532,10 @@ namespace PacketParser
                     case PacketType.AttPersonLeave:
                         await context.AttPersonLeave.DataReceived(packet, ConnectionUniqueId, connection);
                         break;
+                    case PacketType.BioMetric:
+                    case PacketType.BioWriteMetric:
+                        await context.BioWriteDevice.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
                     case PacketType.CustomerRole:
                         await context.CustomerRole.DataReceived(packet, ConnectionUniqueId, connection);
                         break;
@@ -979,6 +983,9 @@ namespace PacketParser
                         return new WebAttDepartment().GetPacketActionEnumName(action);
                     case PacketType.AttPersonLeave:
                         return new WebAttPersonLeave().GetPacketActionEnumName(action);
+                    case PacketType.BioMetric:
+                    case PacketType.BioWriteMetric:
+                        return new WebBioWriteDevice().GetPacketActionEnumName(action);
                     case PacketType.CustomerRole:
                         return new Entities.WordPress.WebCustomerRole().GetPacketActionEnumName(action);
                     case PacketType.AttendanceDeviceLogOnPersonel:
@@ -1153,6 +1160,9 @@ namespace PacketParser
                         return new WebAttDepartment().GetPacketActionName(action);
                     case PacketType.AttPersonLeave:
                         return new WebAttPersonLeave().GetPacketActionName(action);
+                    case PacketType.BioMetric:
+                    case PacketType.BioWriteMetric:
+                        return new WebBioWriteDevice().GetPacketActionName(action);
                     case PacketType.CustomerRole:
                         return new Entities.WordPress.WebCustomerRole().GetPacketActionName(action);
                     case PacketType.AttendanceDeviceLogOnPersonel:

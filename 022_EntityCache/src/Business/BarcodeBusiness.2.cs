@@ -64,6 +64,8 @@ namespace EntityCache.Business
         /// </summary>
         public Guid? DepotGuid { get => (_depotGuid ?? Guid.Empty) == Guid.Empty ? null : _depotGuid; set => _depotGuid = value; }
         public Guid PrdGuid { get; set; }
+        public Guid Guid { get; set; }
+        public short Ordinal { get; set; }
         public string ContextGuid { get; set; }
         public EntityChangeSt ChangeStatus { get; set; }
 

@@ -25,24 +25,24 @@ namespace EntityCache.Business
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }
         public bool Status { get; set; } = true;
-        public double Accuracy { get; set; }
+        public decimal Accuracy { get; set; }
         public EnGpsActivity Activity { get; set; }
-        public double Altitude { get; set; }
-        public double Bearing { get; set; }
+        public decimal Altitude { get; set; }
+        public decimal Bearing { get; set; }
         public string ColorHex { get; set; }
         public DateTime DateM { get; set; }
         public string Description { get; set; }
-        public double Distance { get; set; }
-        public double FromLastPointDistance { get; set; }
-        public double FromStartPointDistance { get; set; }
+        public decimal Distance { get; set; }
+        public decimal FromLastPointDistance { get; set; }
+        public decimal FromStartPointDistance { get; set; }
         public DateTime GPSTime { get; set; }
         public string Icon { get; set; }
-        public double Latitude { get; set; }
-        public double Longitude { get; set; }
-        public double PointDurationSeconds { get; set; }
+        public decimal Latitude { get; set; }
+        public decimal Longitude { get; set; }
+        public decimal PointDurationSeconds { get; set; }
         public int PreviewsID { get; set; }
-        public double Speed { get; set; }
-        public double Time { get; set; }
+        public decimal Speed { get; set; }
+        public decimal Time { get; set; }
         public int UId { get; set; }
         public Guid UserAccGuid { get; set; }
         public ServerStatusForClient ServerStatus { get; set; }

@@ -58,7 +58,7 @@ namespace EntityCache.Business
 
         #region ========== فیلدها
 
-        private readonly SemaphoreSlim _modifiedDetListSemaphore = new SemaphoreSlim(1, 1);
+        internal readonly SemaphoreSlim _modifiedDetListSemaphore = new SemaphoreSlim(1, 1);
         private readonly SemaphoreSlim _setTolidSemaphore = new SemaphoreSlim(1, 1);
         private static readonly SemaphoreSlim _setTaxResultSemaphore = new SemaphoreSlim(1, 1);
         private readonly SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);

@@ -125,7 +125,7 @@ namespace EntityCache.Business
                     // which disables the discount.
                     if (!this.ChangeInDiscount && (this.PriceTypeGuid ?? Guid.Empty) != Guid.Empty)
                     {
-                        var priceLevel = await ProductPriceLevelBusiness.GetAsync(this.ContextGuid, this.PriceTypeGuid.Value, token, tranName);
+                        var priceLevel = await ProductPriceLevelBusiness.GetAsync(this.ContextGuid, this.PriceTypeGuid.Value, system, token, tranName);
                         discount = priceLevel?.DiscountCoefficient ?? 0;
                     }
 
@@ -144,12 +144,11 @@ namespace EntityCache.Business
 
                         if (customer != null)
                         {
-                            // Natural customers are taxed only when CustomerTaxEnable is on. Legal
-                            // customers are always 0, and Noghti gets the product rate. Any other
-                            // TaxType leaves TaxPercentString untouched.
+                            // Customers with no tax type set are taxed only when CustomerTaxEnable is on.
+                            // Exempt (NotContains) customers are always 0, and Contains gets the product rate.
                             switch (customer.TaxType)
                             {
-                                case TypeTax.Natural:
+                                default:
                                     {
                                         if (setting?.Sells?.CustomerTaxEnable ?? false)
                                         {
@@ -161,12 +160,12 @@ namespace EntityCache.Business
                                         }
                                         break;
                                     }
-                                case TypeTax.Legal:
+                                case EnTaxType.NotContains:
                                     {
                                         this.TaxPercentString = "0";
                                         break;
                                     }
-                                case TypeTax.Noghti:
+                                case EnTaxType.Contains:
                                     this.TaxPercentString = PacketParser.Utilities.ToString(taxPercent, 3);
                                     break;
                             }

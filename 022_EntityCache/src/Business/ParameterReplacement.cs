@@ -25,6 +25,19 @@ namespace EntityCache.Business
         public static string SetParameter_DecimalImage(string name, decimal value, string template)
             => SetParameter_StringImage(name, value.ToString("N0", FaCulture), template);
 
+        /// <summary>
+        /// isAccount: the value is an account balance; it is written as its size with its side, as
+        /// CusCompactBusiness.AccountHorofiLong writes a customer's balance (positive: بستانکار).
+        /// </summary>
+        public static string SetParameter_DecimalImage(string name, decimal value, string template, bool isAccount)
+        {
+            if (!isAccount)
+                return SetParameter_DecimalImage(name, value, template);
+            var text = value == 0 ? "بی حساب"
+                : Math.Abs(value).ToString("N0", FaCulture) + (value > 0 ? " بستانکار" : " بدهکار");
+            return SetParameter_StringImage(name, text, template);
+        }
+
         public static string SetParameter_StringText(string name, string value, string template)
         {
             if (string.IsNullOrEmpty(template) || string.IsNullOrEmpty(name))

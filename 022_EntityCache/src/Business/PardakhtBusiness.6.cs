@@ -464,7 +464,7 @@ namespace EntityCache.Business
                             // with the corrected account codes.
                             PardakhtBusiness master = await PardakhtBusiness.GetAsync(contextGuid, item.MasterGuid, true, token, "");
                             if ((object)master != null)
-                                res.AddReturnedValue(await master.SaveAsync(PacketParser.Entities.EnSystem.Client, false, Priority.Normal, token, true, (short)10, "", false, (SanadBusiness)null, (IMessageSender)null), PacketParser.Entities.ReturnedState.Success, "FixDataAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\SharedEntityCache\\Business\\Accounting\\Khazane\\Pardakht\\PardakhtCheckMBusiness.cs", 177);
+                                res.AddReturnedValue(await master.SaveAsync(PacketParser.Entities.EnSystem.Client, false, Priority.Normal, token: token, awaitOnSemaphore: true, tryCount: (short)10, tranName: "", await4send: false, orderSanad: (SanadBusiness)null, messageSender: (IMessageSender)null), PacketParser.Entities.ReturnedState.Success, "FixDataAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\SharedEntityCache\\Business\\Accounting\\Khazane\\Pardakht\\PardakhtCheckMBusiness.cs", 177);
                         }
                     }
                 }

@@ -169,8 +169,8 @@ namespace EntityCache.Business
                     return null;
                 }
 
-                var items = await ClsCache.GetCache(contextGuid).CacheRepository.IPrdAnbarRelation
-                    .GetAllAsync(list, token, tranName);
+                var repo = ClsCache.GetCache(contextGuid).CacheRepository.IPrdAnbarRelation;
+                var items = (await Task.WhenAll(list.Select(q => repo.GetAnbarRelationsAsync(q.PrdGuid, q.depGuid, token, tranName)))).Where(r => r != null).SelectMany(r => r).ToList();
 
                 if (items == null || !items.Any())
                 {
@@ -508,7 +508,7 @@ namespace EntityCache.Business
 
                 foreach (PrdAnbarRelationBusiness item in list)
                 {
-                    var p = await ProductCompactBusiness.GetAsync(contextGuid, item.PrdGuid, system, tranName: "", token: token, justCode: true);
+                    var p = await ProductCompactBusiness.GetAsync(contextGuid, item.PrdGuid, system, tranName: "", token: token, ignorePriceCalculation: true);
 
                     // A single product that cannot be loaded makes the whole message empty.
                     if (p == null)

@@ -20,6 +20,7 @@ namespace EntityCache.Business
 {
     public partial class ProductBusiness : BaseBusiness<ProductBusiness>, IProduct, IFileAttachment
     {
+        private static readonly BaseLocks _send2ServerSemaphores = new BaseLocks(60);
         /// <summary>
         /// Sends this one product to the server over the buffered connection and waits for the save
         /// confirmation. Errors and cancellations come back inside the returned info rather than
@@ -59,9 +60,9 @@ namespace EntityCache.Business
                         throw new Exception(
                             "ارسال با بافر کاستومر فعلا غیر فعال شده است.");
                     }
-                    // From here on the lock item's token replaces the caller's, so the checks
-                    // below follow that token.
-                    token = lockItem.Token;
+                    // From here on a token linked from the buffer's, the caller's and this send's
+                    // tokens (those the lock item was asked with) replaces the caller's.
+                    token = CancellationTokenSource.CreateLinkedTokenSource(ClsCache.GetCache(ContextGuid)?.BufferCancellationToken ?? new CancellationToken(), token, tokenInternal).Token;
                     using (var guard = await PacketParser.Utilities.GaurdAsync(lockItem.Semaphore, true,
                                $"{nameof(ProductBusiness)}/{nameof(Send2ServerAsync)}", 60000,
                                token, _send2ServerToken.Token))
@@ -110,7 +111,7 @@ namespace EntityCache.Business
                                 }
                             }
                         }
-                        sb.AppendLine("message:" + ret.Messages);
+                        sb.AppendLine("message:" + ret.GetInformationMessage());
                         sb.AppendLine("error:" + ret.GetErrorMessage());
                     }
                 }

@@ -121,7 +121,7 @@ namespace EntityCache.Business
                         // Throttle: once the in-flight count reaches maxParalelTask, wait for one
                         // send to finish before queuing the next. With 1 the sends run one after
                         // another, and a value of 0 or less behaves the same way.
-                        tasks.Add(Task.Run(() => prd.SaveToServerAsync(null, token), token));
+                        tasks.Add(Task.Run(() => prd.Send2ServerAsync(token), token));
                         if (tasks.Count >= maxParalelTask)
                         {
                             var finishedTask = await Task.WhenAny(tasks);

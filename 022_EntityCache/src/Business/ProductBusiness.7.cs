@@ -244,7 +244,7 @@ namespace EntityCache.Business
                     }
                     // A failure here returns at once, so no relations, files, barcodes or metadata
                     // are written for a product that was not stored.
-                    retSaveFunc.AddReturnedValue(await ClsCache.GetCache(this.ContextGuid).CacheRepository.IProduct.SaveAsync(this, tryCount, token, tranName));
+                    retSaveFunc.AddReturnedValue(await ClsCache.GetCache(this.ContextGuid).CacheRepository.IProduct.SaveAsync(this, (short)tryCount, token, tranName));
                     if (retSaveFunc.HasError)
                     {
                         return retSaveFunc;
@@ -291,7 +291,7 @@ namespace EntityCache.Business
                         {
                             // Unlike the other writes, file info is saved with an empty
                             // transaction name.
-                            retSaveFunc.AddReturnedValue(await FileInfoBusiness.SaveRangeAsync(system, cts.Token, autoFixValidationErrorsCount, item.Value, sendToServer, 0, 10, ""));
+                            retSaveFunc.AddReturnedValue(await FileInfoBusiness.SaveRangeAsync(system, cts.Token, (short)autoFixValidationErrorsCount, item.Value, sendToServer, 0, 10, ""));
                         }
                         if (retSaveFunc.HasError)
                         {
@@ -312,7 +312,7 @@ namespace EntityCache.Business
                     // removed first. An empty dictionary therefore clears them.
                     if (barcodes != null)
                     {
-                        retSaveFunc.AddReturnedValue(await BarcodeBusiness.RemoveRangeAsync(this.ContextGuid, new List<Guid>() { this.Guid }, token, tryCount, tranName));
+                        retSaveFunc.AddReturnedValue(await BarcodeBusiness.RemoveRangeAsync(this.ContextGuid, new List<Guid>() { this.Guid }, token, (short)tryCount, tranName));
                         retSaveFunc.AddReturnedValue(await ClsCache.TransactionDestiny(this.ContextGuid, tranName, retSaveFunc.HasError, false));
 
                         foreach (var barItem in barcodes)
@@ -464,7 +464,7 @@ namespace EntityCache.Business
 
                     if (!retSaveFunc.HasError && system == EnSystem.Server)
                     {
-                        ClsCache.GetCache(ContextGuid).BusinessAggregator.FullTextWordsBusiness.ForceUpdateFullTextSearchIndex();
+                        _ = ClsCache.GetCache(ContextGuid).CacheRepository.IProduct.UpdateIndexTypeAsync(new HashSet<Guid> { Guid }, EnProductIndex.AllFields, CancellationToken.None, "");
                     }
                 }
 
@@ -475,11 +475,11 @@ namespace EntityCache.Business
                 {
                     if (await4send)
                     {
-                        retSaveFunc.AddReturnedValue(await this.Send2ServerAsync(customerUserName, customerPassword, timeout, token, system));
+                        retSaveFunc.AddReturnedValue(await this.Send2ServerAsync(token, customerPassword, customerUserName));
                     }
                     else
                     {
-                        _ = Task.Run(() => this.Send2ServerAsync(customerUserName, customerPassword, timeout, token, system));
+                        _ = Task.Run(() => this.Send2ServerAsync(token, customerPassword, customerUserName));
                     }
 
                     // The variations send is awaited, but its outcome is not added to the result.

@@ -211,7 +211,7 @@ namespace EntityCache.Business
 
                 // The current product is saved before the master. An error here returns early, and
                 // the finally block passes the error state to the automatic transaction.
-                res.AddReturnedValue(await SaveAsync(true, 1, token, EnSystem.Accounting, true,false,"","",60000,null,null,10, tranName), ReturnedState.NewCalling);
+                res.AddReturnedValue(await SaveAsync(true, "", "", 60000, token, EnSystem.Accounting, true, autoFixValidationErrorsCount: 1, tryCount: 10, tranName: tranName), ReturnedState.NewCalling);
 
                 if (res.HasError)
                 {
@@ -226,7 +226,7 @@ namespace EntityCache.Business
                     return res;
                 }
              
-                res.AddReturnedValue(await mappedProduct.SaveAsync(true, 1, token, EnSystem.Accounting, true,false,"","",60000,masterTechnicalDic,null,10, tranName,masterFileInfoDic), ReturnedState.NewCalling);
+                res.AddReturnedValue(await mappedProduct.SaveAsync(true, "", "", 60000, token, EnSystem.Accounting, true, autoFixValidationErrorsCount: 1, tryCount: 10, tranName: tranName, prdTechnicalList: masterTechnicalDic, fileInfo: masterFileInfoDic), ReturnedState.NewCalling);
 
                 // Set even when the master save added an error, so callers must check HasError.
                 res.value = mappedProduct;

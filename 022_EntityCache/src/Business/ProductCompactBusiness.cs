@@ -61,6 +61,11 @@ namespace EntityCache.Business
         /// The name of the product's group (GuidGroup), read from the group cache.
         /// </summary>
         public string GroupName => GuidGroup == Guid.Empty ? "" : PrdGroupBusiness.Get(ContextGuid, GuidGroup)?.Name ?? "";
+        private object _codeForDisplay;
+        /// <summary>
+        /// The code shown for the product: the numeric Code until a barcode text is set in its place.
+        /// </summary>
+        public object CodeForDisplay { get => _codeForDisplay ?? Code; set => _codeForDisplay = value; }
         public bool IsTax { get; set; }
         public string Tags { get; set; }
         public EnProductType Type { get; set; }
@@ -114,6 +119,111 @@ namespace EntityCache.Business
         public static Task<List<Guid>> CheckExistAsync(string contextGuid, List<Guid> guids, CancellationToken token = default, string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.IProductCompact.CheckExistAsync(guids, token, tranName);
+        }
+
+        /// <summary>
+        /// The full product row of this compact one (null when it is no longer stored).
+        /// </summary>
+        public Task<ProductBusiness> GetFullProductAsync(CancellationToken token = default, string tranName = "")
+        {
+            return ProductBusiness.GetAsync(ContextGuid, Guid, token, tranName);
+        }
+
+        /// <summary>
+        /// The sell price of the product at the price level priceLevelGuid: the price stored for that
+        /// level, else the compact row's Sell field of the level's ordinal (1..8), else 0. The compact
+        /// row carries no computed prices, so the stored (original) price is returned either way.
+        /// </summary>
+        public async Task<decimal> GetSellAsync(Guid priceLevelGuid, bool isLoadOriginalPrice = false, CancellationToken token = default, string tranName = "")
+        {
+            var prices = await Products.ProductPriceRelationBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting,
+                new PacketParser.Filters.ProductPriceRelationFilter { ProductGuid = Guid }, token, tranName);
+            var price = prices?.FirstOrDefault(p => p != null && p.Status && p.PriceLevelGuid == priceLevelGuid);
+            if (price != null) return price.Price;
+            var level = await Products.ProductPriceLevelBusiness.GetAsync(ContextGuid, priceLevelGuid, EnSystem.Accounting, token, tranName);
+            return GetSell(level?.Ordinal ?? 0);
+        }
+
+        /// <summary>
+        /// The compact row's sell price of the level priceType (the first level for none).
+        /// </summary>
+        public Task<decimal> GetSellAsync(EnPriceType priceType)
+        {
+            return Task.FromResult(GetSell(priceType == EnPriceType.none ? 1 : (int)priceType));
+        }
+
+        private decimal GetSell(int ordinal)
+        {
+            switch (ordinal)
+            {
+                case 1: return Sell1;
+                case 2: return Sell2;
+                case 3: return Sell3;
+                case 4: return Sell4;
+                case 5: return Sell5;
+                case 6: return Sell6;
+                case 7: return Sell7;
+                case 8: return Sell8;
+                default: return 0;
+            }
+        }
+
+        /// <summary>
+        /// The tax percent of the product's tax record: 0 when the product or its tax record is
+        /// missing or the record has no detail row, the first row's percent otherwise.
+        /// </summary>
+        public async Task<decimal> GetTaxPercentAsync(CancellationToken token = default, string tranName = "")
+        {
+            var product = await GetFullProductAsync(token, tranName);
+            if ((product?.TaxGuid ?? Guid.Empty) == Guid.Empty) return 0;
+            var tax = await Accounting.Tax.TaxBusiness.GetAsync(ContextGuid, product.TaxGuid.Value, token, tranName);
+            return tax?.DetailList?.FirstOrDefault()?.ProductTaxPercent ?? 0;
+        }
+
+        /// <summary>
+        /// The quantity of the third unit in the main unit, read from the full product (0 without it).
+        /// </summary>
+        public async Task<decimal> GetV3QtAsync(CancellationToken token = default, string tranName = "")
+        {
+            return (await GetFullProductAsync(token, tranName))?.V3Qt ?? 0;
+        }
+
+        /// <summary>
+        /// The quantity of the fourth unit in the main unit, read from the full product (0 without it).
+        /// </summary>
+        public async Task<decimal> GetV4QtAsync(CancellationToken token = default, string tranName = "")
+        {
+            return (await GetFullProductAsync(token, tranName))?.V4Qt ?? 0;
+        }
+
+        /// <summary>
+        /// The production formula of the product, read from the full product (null without one).
+        /// </summary>
+        public async Task<Guid?> GetTolidFormulaGuidAsync(CancellationToken token = default, string tranName = "")
+        {
+            return (await GetFullProductAsync(token, tranName))?.TolidFormulaGuid;
+        }
+
+        /// <summary>
+        /// The technical specifications of the product.
+        /// </summary>
+        public Task<IReadOnlyList<Accounting.PrdTechnicalBusiness>> GetPrdTechnicalListAsync(CancellationToken token = default)
+        {
+            return ProductBusiness.GetPrdTechnicalListAsync(ContextGuid, Guid, token);
+        }
+
+        public Task<IReadOnlyList<Accounting.PrdTechnicalBusiness>> GetPrdTechnicalListAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            return ProductBusiness.GetPrdTechnicalListAsync(ContextGuid, Guid, token);
+        }
+
+        /// <summary>
+        /// The relation of the product to the depot depotGuid (null when there is none).
+        /// </summary>
+        public async Task<PrdAnbarRelationBusiness> GetAnbarRelationAsync(string contextGuid, Guid depotGuid, CancellationToken token = default, string tranName = "")
+        {
+            var lst = await ClsCache.GetCache(contextGuid).CacheRepository.IPrdAnbarRelation.GetAnbarRelationsAsync(Guid, depotGuid, token, tranName);
+            return lst?.SingleOrDefault();
         }
     }
 }

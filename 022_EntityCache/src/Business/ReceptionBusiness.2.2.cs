@@ -42,7 +42,7 @@ namespace EntityCache.Business
                 // If there is no current cashier, cashierUser is null and the next line throws a
                 // NullReferenceException. The catch block logs it and rethrows.
                 UserAccBusiness cashierUser = await cashier?.GetUserAsync(token, tranName);
-                UserAccessReception receptionAccess = cashierUser.UserAccess.Reception;
+                PacketParser.Access.ReceptionAccess receptionAccess = cashierUser.UserAccess.Reception;
 
                 // SingleOrDefault throws if more than one status rule matches StatusId. With no
                 // matching rule, the status does not block the delete.
@@ -72,7 +72,7 @@ namespace EntityCache.Business
                 CashierBusiness cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token,
                     tranName);
                 UserAccBusiness cashierUser = await cashier?.GetUserAsync(token, tranName);
-                UserAccessReception receptionAccess = cashierUser.UserAccess.Reception;
+                PacketParser.Access.ReceptionAccess receptionAccess = cashierUser.UserAccess.Reception;
 
                 //چک شود که تاریخ سند همان امروز نباشد
                 if (!cashierUser.UserAccess.Reception.Reception_Update_NODate)
@@ -244,7 +244,7 @@ namespace EntityCache.Business
 
                 sanad = new SanadBusiness(ContextGuid, oldSanadNumber)
                 {
-                    Description = await KhazaneDescParser.GetReceptionDescAsync(this, token, tranName),
+                    Description = await DescriptionParser.KhazaneDescParser.GetReceptionDescAsync(this, token, tranName),
                     DateM = Date,
                     UserGuid = UserGuid,
                     Guid = oldGuid,
@@ -260,7 +260,7 @@ namespace EntityCache.Business
                         {
                             Credit = 0,
                             Debit = naghd.Price,
-                            RowDesc = await KhazaneDescParser.GetReceptionNaghdDescAsync(naghd, this, token, tranName),
+                            RowDesc = await DescriptionParser.KhazaneDescParser.GetReceptionNaghdDescAsync(naghd, this, token, tranName),
                             DecimalGuid = naghd.DecimalGuid,
                             Guid = Guid.NewGuid(),
                             Qt = 0,
@@ -283,7 +283,7 @@ namespace EntityCache.Business
                         {
                             Credit = 0,
                             Debit = bank.Price,
-                            RowDesc = await KhazaneDescParser.GetReceptionBankDescAsync(bank, this, token, tranName),
+                            RowDesc = await DescriptionParser.KhazaneDescParser.GetReceptionBankDescAsync(bank, this, token, tranName),
                             DecimalGuid = bank.DecimalGuid,
                             Guid = Guid.NewGuid(),
                             Qt = bank.Qt,
@@ -304,7 +304,7 @@ namespace EntityCache.Business
                             {
                                 Credit = 0,
                                 Debit = bank.WagePrice,
-                                RowDesc = await KhazaneDescParser.GetReceptionBankDescAsync(bank, this, token, tranName),
+                                RowDesc = await DescriptionParser.KhazaneDescParser.GetReceptionBankDescAsync(bank, this, token, tranName),
                                 Guid = Guid.NewGuid(),
                                 Qt = 0,
                             };
@@ -332,7 +332,7 @@ namespace EntityCache.Business
                         {
                             Credit = 0,
                             Debit = check.Price,
-                            RowDesc = await KhazaneDescParser.GetReceptionCheckDescAsync(check, this, token, tranName),
+                            RowDesc = await DescriptionParser.KhazaneDescParser.GetReceptionCheckDescAsync(check, this, token, tranName),
                             Guid = Guid.NewGuid(),
                             Qt = 0,
                             MasterGuid = sanad.Guid
@@ -377,7 +377,7 @@ namespace EntityCache.Business
                 {
                     Credit = Sum,
                     Debit = 0,
-                    RowDesc = await KhazaneDescParser.GetReceptionDescAsync(this, token, tranName),
+                    RowDesc = await DescriptionParser.KhazaneDescParser.GetReceptionDescAsync(this, token, tranName),
                     DecimalGuid = Guid.Empty,
                     Guid = Guid.NewGuid(),
                     Qt = 0,
@@ -403,7 +403,7 @@ namespace EntityCache.Business
                             {
                                 Credit = bank.WagePrice,
                                 Debit = 0,
-                                RowDesc = await KhazaneDescParser.GetReceptionBankDescAsync(bank, this, token, tranName),
+                                RowDesc = await DescriptionParser.KhazaneDescParser.GetReceptionBankDescAsync(bank, this, token, tranName),
                                 Guid = Guid.NewGuid(),
                                 Qt = 0
                             };

@@ -85,7 +85,7 @@ namespace EntityCache.Business
                     style.Html = ParameterReplacement.SetParameter_DecimalImage("CurrentAccount", cus.Account, style.Html, true);
                     style.Html = ParameterReplacement.SetParameter_DecimalImage("SumKhadamat", 0, style.Html, false);
                     style.Html = ParameterReplacement.SetParameter_DecimalImage("TotalSum", Sum, style.Html, false);
-                    style.Html = ParameterReplacement.SetParameter_StringImage("FooterString", setting.printSettings.GetFooterString(style.PrintType), style.Html);
+                    style.Html = ParameterReplacement.SetParameter_StringImage("FooterString", setting.PrintSettings.GetFooterString(style.PrintType), style.Html);
                     style.Html = await SetParameters_AghlamImageAsync(style.Html, system,token, tranName);
                     // Lowercasing runs after every substitution, so the filled-in values are
                     // lowercased along with the markup. A placeholder set after this line would
@@ -332,7 +332,7 @@ namespace EntityCache.Business
                         // This call is not awaited, so the removal result does not wait for the
                         // cache to be cleared.
                         ClsCache.GetCache(ContextGuid).CacheRepository.IReception.ClearCachedItemAsync(Guid,token,"");
-                        CashiersLogBusiness.Logger(ContextGuid, system, true, EnLog.Remove, ENAction.Insert, bus);
+                        CashiersLogBusiness.Logger(ContextGuid, system, true, EnLog.Reception, ENAction.Delete, bus);
                         if (!ret.HasError && ClsCache.GetCache(ContextGuid).Source == ENSource.V5server && system != EnSystem.Client)
                         {
                             // This runs in the background and its outcome is never observed here.
@@ -383,7 +383,7 @@ namespace EntityCache.Business
 
         #region متد های قدیمی
         public static Task<int> NextId2Async(string contextGuid, int? statusId, CancellationToken token = new CancellationToken(), string tranName = "")
-                        => ClsCache.GetCache(contextGuid).CacheRepository.IReception.NextId2Async(statusId, token, tranName);
+                        => ClsCache.GetCache(contextGuid).CacheRepository.IReception.NextId2Async(token, tranName);
 
         public Task<int> NextId2Async(short? statusId, CancellationToken token = new CancellationToken(), string tranName = "")
             => NextId2Async(ContextGuid, statusId, token, tranName);

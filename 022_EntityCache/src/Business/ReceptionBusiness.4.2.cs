@@ -4,7 +4,6 @@ using EntityCache.Business.Core;
 using EntityCache.Entities;
 using EntityCache.Interfaces;
 using EntityCache.Models;
-using HType;
 using Newtonsoft.Json;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
@@ -15,7 +14,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Toolbox;
 using DocumentDet = PacketParser.Entities.DocumentDet;
 
 namespace EntityCache.Business

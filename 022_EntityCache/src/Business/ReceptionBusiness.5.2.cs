@@ -23,14 +23,11 @@ namespace EntityCache.Business
     {
         #region Operator
 
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(
-            bool priority = false, int timeout = 0,
-            MessageSender messageSender = MessageSender.Defult,
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool sendToServer, Priority priority = Priority.Normal,
+            bool awaitOnSemaphore = true,
             string CustomerUserName = "", string CustomerPassword = "",
-            int tryCount = 10,
-            async4send await4send = null, EnSystem system = EnSystem.Client,
-            bool sendToServer = true, CancellationToken token = default, Action<ReceptionBusiness> awaitOnSemaphore = null,
-            string tranName = "", bool flushSanadDocumentAction = false)
+            int timeout = 60000, bool await4send = false, short tryCount = 10, string tranName = "",
+            CancellationToken token = default, SanadBusiness orderSanad = null, PacketParser.BusinessLayer.Interfaces.IMessageSender messageSender = null)
         {
             using var jaegermonitor = new JaegerMonitor("SaveAsync");
 
@@ -46,7 +43,7 @@ namespace EntityCache.Business
             }
 
             var result = false;
-            var tranAction = ENAction.NoAction;
+            var tranAction = ENAction.None;
             var res = new TaskCompletionSource<bool>();
             try
             {
@@ -87,7 +84,7 @@ namespace EntityCache.Business
                         if (isTransactionOwner)
                         {
                             returnedValue.AddReturnedValue(await ClsCache.GetCache(this.ContextGuid).AccDatabaseManager
-                                .BeginTransactionAsync(tranName, sourceInfo: "SaveAsync"), sourceInfo: "SaveAsync");
+                                .BeginTransactionAsync(tranName, memberName: "SaveAsync"), memberName: "SaveAsync");
                         }
 
                         result = true;
@@ -101,10 +98,10 @@ namespace EntityCache.Business
                             // If the proposed id already belongs to a stored receipt, the next
                             // free id replaces it before validation and saving.
                             int id = await this.GetId2Async(token, tranName);
-                            if (await GetAsync(this.ContextGuid, id, system,
-                                    token, tranName) != null)
+                            if (await GetAsync(this.ContextGuid, await Id2ToGuidAsync(this.ContextGuid, id, token, tranName), system,
+                                    token: token, tranName: tranName) != null)
                             {
-                                id = await NextId2Async(this.ContextGuid, token, tranName);
+                                id = await NextId2Async(this.ContextGuid, StatusId, token, tranName);
                                 SetId2(id, token);
                             }
                         }
@@ -120,7 +117,7 @@ namespace EntityCache.Business
 
                         returnedValue.AddReturnedValue(
                             await this.CheckValidationAsync(system, false, tranName, masterOrder, token),
-                            sourceInfo: "SaveAsync");
+                            memberName: "SaveAsync");
 
                         // Only the FiscalPeriod system may continue past validation errors by
                         // collecting them; every other system throws here, and the catch below
@@ -158,7 +155,7 @@ namespace EntityCache.Business
                         returnedValue.AddReturnedValue(
                             await ((IEntityRepository<ReceptionBusiness, ReceptionReportBusiness>) ClsCache.GetCache(this.ContextGuid).CacheRepository.IReception)
                                 .SaveAsync(this, tryCount, token, tranName),
-                            sourceInfo: "SaveAsync");
+                            memberName: "SaveAsync");
 
                         if (returnedValue.HasError)
                         {
@@ -168,8 +165,8 @@ namespace EntityCache.Business
                         // Cheque statuses are updated after the receipt row is stored and before
                         // the voucher is built.
                         returnedValue.AddReturnedValue(
-                            await this.UpdateCheckStatusAsync(system, tranName,
-                                token: token), sourceInfo: "SaveAsync");
+                            await this.UpdateCheckStatusAsync(system, tranName, false,
+                                token: token), memberName: "SaveAsync");
                         if (returnedValue.HasError)
                         {
                             return returnedValue; // be tori baashe ke transaction rebck bzane 
@@ -180,12 +177,11 @@ namespace EntityCache.Business
                         if (IsTemp == false)
                         {
                             var data = await GenerateSanadAsync(system, token, tranName);
-                            var orderSanad = data;
                             if (orderSanad == null)
                             {
                                 if (system != EnSystem.Order2Sanad && system != EnSystem.Client)
                                 {
-                                    await orderSanad.CheckValidationAsync(
+                                    await data.CheckValidationAsync(
                                             system, true, tranName, false,
                                             token, new Tuple<Document, Guid>(Document.Reception, this.Guid));
                                 }
@@ -201,24 +197,24 @@ namespace EntityCache.Business
                                     returnedValue.AddReturnedValue(
                                         await ((IEntityRepository<ReceptionBusiness, ReceptionReportBusiness>) ClsCache.GetCache(this.ContextGuid).CacheRepository.IReception)
                                             .SetSanadNoAsync(this.Guid,
-                                                this.SanadNo, token, tranName), sourceInfo: "SaveAsync");
+                                                this.SanadNo, token, tranName), memberName: "SaveAsync");
                                 }
 
-                                orderSanad.SanadNo = SanadNo;
+                                data.SanadNo = SanadNo;
                                 // The cover list is built with the same system and transaction, so
                                 // its details go into the same save as the voucher.
                                 var listSanadDetails = await this.GetSanadCoverListAsync(system, tranName);
                                 returnedValue.AddReturnedValue(
-                                    await orderSanad.SaveAsync(system, token, true, true, tranName,
-                                        listSanadDetails,
-                                        new Tuple<Document, Guid>(Document.Reception, this.Guid)));
+                                    await data.SaveAsync(system, token, true, tranName,
+                                        listSanadDetails, true,
+                                        new[] { new Tuple<Document, Guid>(Document.Reception, this.Guid) }));
                             }
                             else
                             {
-                                returnedValue.AddReturnedValue(await orderSanad.JoinAsync(orderSanad,
+                                returnedValue.AddReturnedValue(await orderSanad.JoinAsync(data,
                                         system,
                                         token),
-                                    sourceInfo: "SaveAsync");
+                                    memberName: "SaveAsync");
                             }
                         }
                         
@@ -235,7 +231,7 @@ namespace EntityCache.Business
                                 if (item?.AddedFiles?.Any() == true || item?.RemovedFiles?.Any() == true)
                                     returnedValue.AddReturnedValue(
                                         await BaseFileAttachmentBusiness.SaveAsync(this.ContextGuid, item.AddedFiles,
-                                            item.RemovedFiles, token, ""), sourceInfo: "SaveAsync");
+                                            item.RemovedFiles, token, ""), memberName: "SaveAsync");
                             }
                         }
 
@@ -247,8 +243,8 @@ namespace EntityCache.Business
                         // Due dates are not updated for Order2Sanad.
                         if (system != EnSystem.Order2Sanad)
                         {
-                            returnedValue.AddReturnedValue(await UpdateDateMoaserAsync(ContextGuid, this.Guid,
-                                false, token, tranName));
+                            returnedValue.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IReception.UpdateDateMoaserAsync(this.Guid,
+                                token, tranName));
                         }
 
                         if (returnedValue.HasError)
@@ -264,7 +260,7 @@ namespace EntityCache.Business
                     // The exception is logged and recorded in returnedValue, so the method returns
                     // the error instead of throwing it.
                     Log.Error(ex, "");
-                    returnedValue.AddReturnedValue(ex, "", sourceInfo: "SaveAsync");
+                    returnedValue.AddReturnedValue(ex, "", memberName: "SaveAsync");
                 }
             }
             finally
@@ -284,7 +280,7 @@ namespace EntityCache.Business
                     returnedValue.AddReturnedValue(
                         await ClsCache.TransactionDestiny(this.ContextGuid,
                             tranName,
-                            returnedValue.HasError, true, "SaveAsync"), sourceInfo: "SaveAsync");
+                            returnedValue.HasError, true, "SaveAsync"), memberName: "SaveAsync");
                 }
 
                 if (returnedValue.HasError == false)

@@ -165,7 +165,7 @@ namespace EntityCache.Business
                     // This call is not awaited, so the cache clear may still be running when the
                     // code below continues.
                     ClsCache.GetCache(ContextGuid).CacheRepository.IReception.ClearCachedItemAsync(Guid, token, "");
-                    CashiersLogBusiness.Logger(ContextGuid, system, sendToServer, Document.SanadKhazane, action, this, "", null, CancellationToken.None);
+                    CashiersLogBusiness.Logger(ContextGuid, system, sendToServer, EnLog.Reception, action, this, null, "", null, CancellationToken.None);
                 }
                 if (ClsCache.GetCache(ContextGuid).Source != ENSource.Server)
                 {
@@ -403,7 +403,7 @@ namespace EntityCache.Business
                             continue;
                         }
 
-                        res.AddReturnedValue(await item.CheckValidationAsync(system, token, tranName),
+                        res.AddReturnedValue(await item.CheckValidationAsync(system, false, token, tranName),
                             ReturnedState.Successful, nameof(CheckValidationChequeAsync), MasterFile);
                     }
 

@@ -610,7 +610,7 @@ namespace EntityCache.Business
             }
         }
 
-        readonly List<ProductsChanges> _lstProductsAnbarChanges = new();
+        List<ProductsChanges> _lstProductsAnbarChanges = new();
 
         /// <summary>
         /// Builds a new list on each read, in the order cash, bank, check, transfer. Errors are

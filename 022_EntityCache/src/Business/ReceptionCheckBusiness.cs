@@ -31,7 +31,6 @@ namespace EntityCache.Business
         public new decimal Price { get => base.Price; set => SetPrice(EnSystem.None, value); }
         public string ShortDescription => Description;
         Guid IReceptionCheck.MasterGuid { get => MasterGuid ?? Guid.Empty; set => MasterGuid = value; }
-        Guid IHasMasterGuid.MasterGuid { get => MasterGuid ?? Guid.Empty; set => MasterGuid = value; }
         public override KhazaneType Type
         {
             // Personal cheques map to Shakhsi and all others to Eshkhas.
@@ -398,7 +397,7 @@ namespace EntityCache.Business
                     var sanad = await GenerateSanadA2reAsync(system, token, tranName);
 
                     list = await GetSanadCoverListAsync(system);
-                    ret.AddReturnedValue(await sanad.SaveAsync(system, token: token, tranName: tranName, tuples: new[] { new Tuple<Document, Guid>(Document.ReceptionCheck, Guid) }, viewSanadOperations: list), ReturnedState.True);
+                    ret.AddReturnedValue(await sanad.SaveAsync(system, token, true, tranName, lst: list, autoSanadItemsForSave: new[] { new Tuple<Document, Guid>(Document.ReceptionCheck, Guid) }), ReturnedState.True);
                 }
 
                 // The cheque row is not written when the voucher save failed. The error then makes
@@ -530,8 +529,8 @@ namespace EntityCache.Business
                 };
 
 
-                var debit = new Sanad_DetBusiness(ContextGuid: ContextGuid,
-                           system: system, detGuid: Guid, detType: Document.ReceptionCheck, ordinal: sanad.NextOrdinal())
+                var debit = new Sanad_DetBusiness(contextGuid: ContextGuid,
+                           system: system, asGuid: Guid, asType: Document.ReceptionCheck, ordinal: sanad.NextOrdinal())
                 {
                     Credit = decimal.Zero,
                     Debit = Price,
@@ -548,9 +547,9 @@ namespace EntityCache.Business
                 await debit.SetTafsilGuidAsync(DebitTafsilGuid, "", token);
                 await sanad.AddToListSanadAsync(debit, system, token);
 
-                var credit = new Sanad_DetBusiness(ContextGuid: ContextGuid,
+                var credit = new Sanad_DetBusiness(contextGuid: ContextGuid,
                                     system: system,
-                                    detGuid: Guid, Document.ReceptionCheck, sanad.NextOrdinal())
+                                    asGuid: Guid, Document.ReceptionCheck, sanad.NextOrdinal())
                 {
                     Credit = Price,
                     Debit = decimal.Zero,
@@ -795,7 +794,7 @@ namespace EntityCache.Business
                         var reception = await ReceptionBusiness.GetAsync(contextGuid, receptionCheque.MasterGuid.Value, EnSystem.UnknownOrAll, token: token);
                         if (reception == null) continue;
 
-                        res.AddReturnedValue(await reception.SaveAsync(EnSystem.UnknownOrAll, token: token), ReturnedState.True);
+                        res.AddReturnedValue(await reception.SaveAsync(EnSystem.UnknownOrAll, true, token: token), ReturnedState.True);
                     }
 
                     var listOperation = await ChequeMOperationBusiness.GetAllAsync(contextGuid, new ChequeMOperationFilter { ChequeGuid = item.Guid }, token);

@@ -11,13 +11,13 @@ namespace EntityCache.Entities
 	/// </summary>
 	public class Gps : IGPS, IDeliverableEntity, IHasJustGuid
 	{
-		public double Accuracy { get; set; }
+		public decimal Accuracy { get; set; }
 
 		public EnGpsActivity Activity { get; set; }
 
-		public double Altitude { get; set; }
+		public decimal Altitude { get; set; }
 
-		public double Bearing { get; set; }
+		public decimal Bearing { get; set; }
 
         public string ColorHex { get; set; }
 
@@ -63,21 +63,21 @@ namespace EntityCache.Entities
 			set { }
 		}
 
-		public double Distance { get; set; }
+		public decimal Distance { get; set; }
 
-		public double FromLastPointDistance { get; set; }
+		public decimal FromLastPointDistance { get; set; }
 
-		public double FromStartPointDistance { get; set; }
+		public decimal FromStartPointDistance { get; set; }
 
 		public DateTime GPSTime { get; set; }
 
 		public string Icon { get; set; }
 
-		public double Latitude { get; set; }
+		public decimal Latitude { get; set; }
 
-		public double Longitude { get; set; }
+		public decimal Longitude { get; set; }
 
-		public double PointDurationSeconds { get; set; }
+		public decimal PointDurationSeconds { get; set; }
 
 		/// <summary>
 		/// Converts seconds to whole minutes, truncating; 150 seconds gives 2 minutes.
@@ -87,14 +87,14 @@ namespace EntityCache.Entities
 
         public int PreviewsID { get; set; }
 
-		public double Speed { get; set; }
+		public decimal Speed { get; set; }
 
 		/// <summary>
 		/// New points start active.
 		/// </summary>
 		public bool Status { get; set; } = true;
 
-		public double Time { get; set; }
+		public decimal Time { get; set; }
 
 		public int UId { get; set; }
 

@@ -187,5 +187,13 @@ namespace EntityCache.Persistence
         {
             throw new NotImplementedException();
         }
+
+        // The repository contract takes a CancellationToken; these forms hand each call to the
+        // method of the same name that takes only the transaction name.
+        public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName = null) => DbCountAsync(status, tranName);
+        public Task<T> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
+        public T Get(Guid guid, CancellationToken token, string tranName = null) => Get(guid, tranName);
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => KeepRangeAsync(items, tryCount, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveRangeFromEntitiesAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => RemoveRangeFromEntitiesAsync(items, tryCount, tranName);
     }
 }

@@ -17,7 +17,7 @@ using static EntityCache.Business.Accounting.Aghsat.AghsatMBusiness;
 
 namespace AccountingUi.Aghsat
 {
-    public class clsAghsatM
+    public partial class clsAghsatM
     {
         /// <summary>
         /// Records payment for the given installments; errors, including caught exceptions, are

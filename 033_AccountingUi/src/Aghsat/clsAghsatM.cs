@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 
 namespace AccountingUi.Aghsat
 {
-    public class clsAghsatM
+    public partial class clsAghsatM
 
     {
         /// <summary>

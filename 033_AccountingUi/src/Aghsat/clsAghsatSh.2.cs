@@ -17,7 +17,7 @@ using static PacketParser.Utilities;
 
 namespace AccountingUi.Aghsat;
 
-public class clsAghsatSh
+public partial class clsAghsatSh
 {
     #region Async
 

@@ -16,7 +16,7 @@ using PacketParser.Entities;
 
 namespace AccountingUi.Aghsat
 {
-    public class clsAghsatSh
+    public partial class clsAghsatSh
     {
         public static async Task<ReturnedSaveFuncInfo> PardakhtAsync(string contextGuid, Guid installmentGuid
             ,IMenuAccess access

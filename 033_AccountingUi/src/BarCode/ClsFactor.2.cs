@@ -40,6 +40,7 @@ using PacketParser.Plugin.AccountingInvoice;
 using PacketParser.Services;
 using ProductDAL.Access.Road;
 using ScaleUi_CSharp.Services.Entites;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.BarCode
 {

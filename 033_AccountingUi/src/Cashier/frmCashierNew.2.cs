@@ -11,6 +11,7 @@ using Pos2PC.Scale;
 using Serilog;
 using System;
 using System.Windows.Forms;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Cashier
 {

@@ -20,6 +20,7 @@ using EntityCache.Cache.Accounting.DepotReceipt;
 using EntityCache.Cache.Accounting.Tafsil;
 using EntityCache.Cache.MetadataAccounting.Tafsil;
 using FormCustom.Cache;
+using Utilities = PacketParser.Utilities;
 
 
 namespace AccountingUi.DepotReceipt

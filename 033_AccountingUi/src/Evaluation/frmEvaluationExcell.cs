@@ -15,6 +15,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models.Evaluation;
 using PacketParser.Entities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Evaluation
 {

@@ -16,6 +16,8 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.IO;
 using System.Drawing;
+using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.FileInfoo;
 

@@ -32,6 +32,7 @@ using System.Threading;
 using FormCustom;
 using System.Threading.Tasks;
 using AccountingUi.Crm;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.FrmMainPartials
 {

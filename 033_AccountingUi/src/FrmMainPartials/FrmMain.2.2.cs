@@ -51,6 +51,7 @@ using PacketParser.Payamak.PayamakServiceGeneralLog;
 using PacketParser.Settings.Accounting;
 using PayamakUi.Classes.Entities;
 using PayamakUi.Classes.Entities.New;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.FrmMainPartials
 {

@@ -56,6 +56,7 @@ using PacketParser.Entities;
 using PacketParser.Payamak.Entities;
 using PacketParser.Records;
 using PayamakUi;
+using Utilities = PacketParser.Utilities;
 
 #pragma warning disable CS0108, CS0114, CS0649
 

@@ -19,6 +19,7 @@ using Serilog;
 using System.Threading;
 using System.Threading.Tasks;
 using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Khazane
 {

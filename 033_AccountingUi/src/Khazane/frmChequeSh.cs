@@ -39,6 +39,7 @@ using PacketParser.Entities.MetaData;
 using PacketParser.Entities.MetaData.BankCheqModels;
 using PacketParser.Entities.MetaData.Models;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Khazane;
 

@@ -25,6 +25,7 @@ using PacketParser.Filters;
 using Pos2PC;
 using Serilog;
 using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Khazane
 {

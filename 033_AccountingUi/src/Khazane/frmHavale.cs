@@ -40,6 +40,7 @@ using PacketParser.Utilities;
 using Pos2PC;
 using Serilog;
 using Calendar = PacketParser.Calendar;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 #endregion
 

@@ -6,6 +6,7 @@ using Serilog;
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Khazane
 {

@@ -20,6 +20,7 @@ using PacketParser.Predefined;
 using FormCustom.UC;
 using PacketParser.Enums;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Khazane
 {

@@ -14,6 +14,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using SmartAssembly.Attributes;
+using Utilities = PacketParser.Utilities;
 
 
 

@@ -27,6 +27,7 @@ using FormCustom.Extintion;
 using FormCustom.Styles;
 using FormCustom.Types;
 using PrintV6;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Note
 {

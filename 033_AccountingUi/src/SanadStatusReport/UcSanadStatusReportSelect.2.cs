@@ -10,6 +10,7 @@ using FormCustom;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.SanadStatusReport
 {

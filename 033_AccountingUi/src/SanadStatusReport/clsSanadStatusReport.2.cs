@@ -12,7 +12,7 @@ using System.Windows.Forms;
 
 namespace AccountingUi.SanadStatusReport;
 
-public static class clsSanadStatusReport
+public static partial class clsSanadStatusReport
 {
     /// <summary>
     /// تغییر وضعیت سند

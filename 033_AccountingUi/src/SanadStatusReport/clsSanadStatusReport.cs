@@ -14,7 +14,7 @@ using System.Windows.Forms;
 
 namespace AccountingUi.SanadStatusReport;
 
-public static class clsSanadStatusReport
+public static partial class clsSanadStatusReport
 {
     #region ChangeStatusAsync
 

@@ -19,6 +19,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.SanadStatusReport
 {

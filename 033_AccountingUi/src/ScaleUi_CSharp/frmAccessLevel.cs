@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
+using Utilities = PacketParser.Utilities;
 
 namespace ScaleUi_CSharp
 {

@@ -20,6 +20,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 namespace AccountingUi.Selection
 {
     /// <summary>

@@ -22,7 +22,6 @@ using System.Windows.Forms;
 
 namespace AccountingUi.Setting
 {
-    [Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
     public partial class FRMSettings : CacheBaseForm
     {
         

@@ -13,7 +13,6 @@ namespace AccountingUi.Setting
     using System.Drawing;
     using System.Windows.Forms;
 
-    [DesignerGenerated]
     public partial class FrmSettings : CacheBaseForm
     {
         /// <summary>

@@ -6,7 +6,6 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace AccountingUi.Setting
 {
-	[DesignerGenerated()]
 	public partial class FrmSettings : CacheBaseForm
 	{
 		private TextBox _lastSmsTemplateFocusedTextControl;

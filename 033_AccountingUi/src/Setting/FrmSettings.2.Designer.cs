@@ -7,7 +7,6 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace AccountingUi.Setting;
 
-[DesignerGenerated]
 public partial class FrmSettings : AccountingBaseForm
 {
 	[DebuggerStepThrough]

@@ -18,6 +18,7 @@ using PacketParser.Entities.WebApi;
 using AccountingUi.SiteManagement.ApiConsumers;
 using AccountingUi.Properties;
 using PacketParser.DepartmentApiModel;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.SiteManagement
 {

@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.SiteManagement
 {

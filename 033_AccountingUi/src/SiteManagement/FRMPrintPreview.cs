@@ -7,6 +7,7 @@ using PacketParser;
 using Serilog;
 using Stimulsoft.Report;
 using Telerik.WinControls.UI;
+using Utilities = PacketParser.Utilities;
 namespace AccountingUi.SiteManagement
 {
 	public class FRMPrintPreview : AccountingBaseForm

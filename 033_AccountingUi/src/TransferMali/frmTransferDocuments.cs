@@ -14,6 +14,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.WizardForms;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.TransferMali
 {

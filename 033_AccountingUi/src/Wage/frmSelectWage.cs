@@ -19,6 +19,8 @@ using PacketParser.Entities.Interfaces.Accounting.Khazane;
 using PacketParser.Filters.Khazane;
 using PacketParser.Settings.Accounting;
 using Serilog;
+using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Wage;
 

@@ -38,6 +38,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Forms = System.Windows.Forms;
+using Utilities = PacketParser.Utilities;
 
 // ReSharper disable once CheckNamespace
 namespace AccountingUi.WizardForms;

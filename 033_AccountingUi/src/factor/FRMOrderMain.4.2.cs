@@ -30,6 +30,7 @@ using EntityCache.BusinessQuery;
 using PayamakHesabdari;
 using AccountingUi.factor;
 using FormCustom.Extentions;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.factor
 {

@@ -11,6 +11,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.factor
 {

@@ -42,6 +42,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using ParameterType = PacketParser.Entities.ParameterType;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.factor
 {

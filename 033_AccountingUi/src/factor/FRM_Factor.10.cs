@@ -37,6 +37,7 @@ using PayamakUi;
 using PayamakUi.Bomises;
 using PayamakUi.Extentions;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.factor
 {

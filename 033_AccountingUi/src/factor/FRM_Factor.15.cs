@@ -16,6 +16,7 @@ using PacketParser.BusinessLayer.Models.Order;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using PacketParser.Settings.Accounting;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.factor;
 

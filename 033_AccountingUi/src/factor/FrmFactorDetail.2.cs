@@ -9,6 +9,7 @@ using EntityCache.Business.Products;
 using FormCustom;
 using PacketParser;
 using PacketParser.Assistance;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.factor;
 

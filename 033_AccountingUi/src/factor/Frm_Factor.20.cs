@@ -41,6 +41,7 @@ using PayamakUi;
 using Timer = System.Windows.Forms.Timer;
 using PayamakDAL.Repositories.Acc;
 using static FormCustom.Frm_Wait;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.factor
 {

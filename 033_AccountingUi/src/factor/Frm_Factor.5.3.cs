@@ -47,6 +47,7 @@ using AccountingUi.Factor.Forms;
 using Payamak_Hesabdari.Factor.Model;
 using CheckPrint.Entity;
 using AccountingUi.Bazaryab.Forms;
+using Utilities = PacketParser.Utilities;
 namespace AccountingUi.factor
 {
     public partial class Frm_Factor : PayamakUi.MessageSenderCacheBaseForm

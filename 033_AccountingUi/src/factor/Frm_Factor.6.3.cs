@@ -26,6 +26,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.factor
 {

@@ -63,6 +63,7 @@ using SWC = System.Windows.Controls;
 using System.Threading;
 using AccountingUi.Users;
 using AccountingUi.Product.BarcodePrinting;
+using Utilities = FormCustom.Utilities;
 
 namespace AccountingUi.factor
 {

@@ -17,6 +17,7 @@ using PacketParser.EntityLayer.Entities;
 using PacketParser.Language;
 using Serilog;
 using Task = System.Threading.Tasks.Task;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.factor
 {

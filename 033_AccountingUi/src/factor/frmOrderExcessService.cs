@@ -13,6 +13,7 @@ using FormCustom.CurrencyTextBox;
 using FormCustom.UC;
 using PacketParser.Entities;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.factor
 {

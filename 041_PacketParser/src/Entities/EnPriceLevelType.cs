@@ -11,5 +11,7 @@ namespace PacketParser.Entities
         [PersianName("فروش")] Sell = 0,
         [PersianName("خرید")] Buy = 1,
         PriceOwned = 2,
+        /// <summary>The sale price the system derives for a product (the lowest price of its Ordinal-2 price level).</summary>
+        SystemDefault = 3,
     }
 }

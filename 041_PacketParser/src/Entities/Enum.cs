@@ -224,7 +224,8 @@ namespace PacketParser.Entities
     {
         [PersianNameAttribute.PersianName("سنتی")] Traditional = 0,
         [PersianNameAttribute.PersianName("یکپارچه")] Integrated = 1,
-        [PersianNameAttribute.PersianName("صیادی")] Sayadi = 2
+        [PersianNameAttribute.PersianName("صیادی")] Sayadi = 2,
+        Unknown = 3
     }
 
     /// <summary>
@@ -733,6 +734,9 @@ namespace PacketParser.Entities
         IndexingSend = 7,
         ReferredToTaxSystem = 8,
         Success = 9,
+        // Members the order list (033) names.
+        WaitReceive = 10,
+        HaveError = 11,
 
 
     }

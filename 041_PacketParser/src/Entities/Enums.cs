@@ -53,6 +53,13 @@ namespace PacketParser.Entities
         OdatResidPishVosul = 34,
         Given = 35,
         NaghlShodeAstPasAzVosol = 36,
+        A_Returned_Buyer = 37,
+        A_Returned_Supplier = 38,
+        Hozouri = 39,
+        A_Return_Confirmation_Of_Payment = 40,
+        ReceiptedEntezami = 41,
+        كسر_شده = 42,
+        HazineKhedmatBank = 43,
     }
 
     public enum EnDaftarRoznameReportType
@@ -573,6 +580,18 @@ namespace PacketParser.Entities
         SoftAndroidEMT = 196,
         SoftAndroidMGR = 197,
         SoftAndroidOprt = 198,
+        // Sources the accounting desktop (033, 009) names: its programs, the imported years and the restart.
+        Hotel = 199,
+        Reminder = 200,
+        AccountingWeb = 201,
+        Accounting_6_Only = 202,
+        Barg = 203,
+        AfterRestartProgram = 204,
+        SalonObnenix = 205,
+        Rahkaran = 206,
+        PishKhan = 207,
+        PishKhanBazaryab = 208,
+        accounting_v = 209,
     }
     public enum EnumConnectionType : short
     {

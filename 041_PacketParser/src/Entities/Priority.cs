@@ -37,6 +37,7 @@ namespace PacketParser.Entities
         WaitForPreSent = 12,
         Worker = 13,
         _2 = 14,
+        SaveIntoFailedList = 15,
 
     }
 }

@@ -46,6 +46,8 @@ namespace PacketParser.Entities
         DontCreated = 10,
         New = 11,
         Sanad = 12,
+        // Member AccountingDal (015) names.
+        Edited = 13,
 
 
     }

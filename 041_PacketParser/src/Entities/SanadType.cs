@@ -40,5 +40,10 @@ namespace PacketParser.Entities
     [PersianName("فرمول اقساط مشتری")]
     FormulaAghsaMoshtari = 17,
     Pettycash = 18,
+    FurmSanadAwla = 19,
+    [PersianName("دریافت")]
+    Reception = 20,
+    [PersianName("پرداخت")]
+    Pardakht = 21,
   }
 }

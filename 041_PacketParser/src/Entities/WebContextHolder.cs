@@ -54,6 +54,7 @@ namespace PacketParser.Entities
         public WebApplicationSetting WebApplicationSetting { get; } = new WebApplicationSetting();
         public WebAttDepartment AttDepartment { get; } = new WebAttDepartment();
         public WebAttPersonLeave AttPersonLeave { get; } = new WebAttPersonLeave();
+        public WebBioWriteDevice BioWriteDevice { get; } = new WebBioWriteDevice();
         public WebAttendanceLogOnPerson WebAttendanceLogOnPerson { get; } = new WebAttendanceLogOnPerson();
         public WebCallingLog WebCallingLog { get; } = new WebCallingLog();
         public WebChequeMOperation WebChequeMOperation { get; } = new WebChequeMOperation();

@@ -17,6 +17,7 @@ namespace PacketParser.Entities
         public event Func<object, ConnectionEventArgs<WebNote>, Task> OnSaveRequest;
         public event Func<object, ConnectionEventArgs<WebNote>, Task> OnReadResponse;
         public event Func<object, ConnectionEventArgs<WebNote>, Task> OnSync;
+        public event Func<object, SaveResponseEventArgs, Task> OnSaveResponse;
 
         /// <summary>
         /// Excluded from XML and JSON so a disposed state never travels with the record.
@@ -120,6 +121,10 @@ namespace PacketParser.Entities
                         if (OnSaveRequest != null)
                             await Utilities.RaiseEvent(OnSaveRequest, this, new ConnectionEventArgs<WebNote>(pack, connectionUniqueId, connection), connection.cancellationToken);
                         break;
+                    case NoteActions.SaveResponse:
+                        if (OnSaveResponse != null)
+                            await Utilities.RaiseEvent(OnSaveResponse, this, new SaveResponseEventArgs(pack, connectionUniqueId, connection), connection.cancellationToken);
+                        break;
                     case NoteActions.ReadResponse:
                         // A synced read response goes to OnSync, any other to OnReadResponse.
                         var args = new ConnectionEventArgs<WebNote>(pack, connectionUniqueId, connection);
@@ -153,6 +158,7 @@ namespace PacketParser.Entities
             OnSaveRequest = null;
             OnReadResponse = null;
             OnSync = null;
+            OnSaveResponse = null;
         }
     }
 }

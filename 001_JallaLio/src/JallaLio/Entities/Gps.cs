@@ -37,7 +37,7 @@ public class Gps : IGPS, IDeliverableEntity
             try
             {
                 // GPSTime is turned into minutes since midnight, e.g. 14:35 gives 875.
-                var result = $"زمان:{Calendar.Minutes2TimeFormat(GPSTime.Hour * 60 + GPSTime.Minute)}";
+                var result = $"زمان:{PacketParser.Calendar.Minutes2TimeFormat(GPSTime.Hour * 60 + GPSTime.Minute)}";
 
                 // Stop time is added only past two minutes; exactly 120 seconds is left out.
                 if (PointDurationSeconds > 120)
@@ -78,7 +78,7 @@ public class Gps : IGPS, IDeliverableEntity
     /// Seconds are cut to whole minutes, e.g. 179 seconds gives 2.
     /// </summary>
     [NotMapped]
-    public string PointDurationTime => Calendar.Minutes2TimeFormat((int)(PointDurationSeconds / 60));
+    public string PointDurationTime => PacketParser.Calendar.Minutes2TimeFormat((int)(PointDurationSeconds / 60));
     public int PreviewsID { get; set; }
     public decimal Speed { get; set; }
     public decimal Time { get; set; }

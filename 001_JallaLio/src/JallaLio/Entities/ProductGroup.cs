@@ -14,7 +14,7 @@ namespace JallaLio.Entities
     /// walked by key.
     /// </summary>
     [Table("Acc_ProductGroup")]
-    public class ProductGroup : Serializable<IPrdGroup>, IPrdGroup
+    public class ProductGroup : Serializable<IPrdGroup>, IPrdGroup, IDeliverableEntity
     {
 
         [Key]

@@ -16,7 +16,7 @@ namespace JallaLio.Entities
     /// movements.
     /// </summary>
     [Table("Acc_ProductVahed")]
-    public class ProductVahed : IPrdVahed
+    public class ProductVahed : IPrdVahed, IDeliverableEntity
     {
         [Required]
         public string Description { get; set; }

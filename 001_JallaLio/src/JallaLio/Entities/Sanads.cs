@@ -10,7 +10,7 @@ using JallaLio.Entities.Accounting;
 namespace JallaLio.Entities;
 
 [Table("Acc_Sanad")]
-public class Sanads : ISanad
+public class Sanads : ISanad, IDeliverableEntity
 {
   public int Id { get; set; }
   public DateTime DateM { get; set; }

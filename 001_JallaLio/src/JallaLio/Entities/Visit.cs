@@ -8,7 +8,7 @@ using PacketParser.Entities.Interfaces;
 namespace JallaLio.Entities
 { 
   [Table("Acc_Visit")]
-  public class Visit : Serializable<IVisit>, IVisit
+  public class Visit : Serializable<IVisit>, IVisit, IDeliverableEntity
   {
     [Key]
     public Guid Guid { get; set; }

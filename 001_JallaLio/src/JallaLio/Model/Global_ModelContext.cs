@@ -15,6 +15,7 @@ using System;
 using System.Runtime.CompilerServices;
 
 using FileInfo = JallaLio.Entities.FileInfo;
+using Calendar = JallaLio.Entities.Calendar;
 
 namespace JallaLio.Model
 {

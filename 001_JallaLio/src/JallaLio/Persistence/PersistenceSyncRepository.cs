@@ -3,6 +3,7 @@ using EntityCache.Core.Repository;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
 using System;
 using System.Collections.Generic;

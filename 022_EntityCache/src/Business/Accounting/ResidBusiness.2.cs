@@ -303,8 +303,7 @@ namespace EntityCache.Business.Accounting
                           ContextGuid,
                           _prdGuid.Value,
                           system,
-                          token: token,
-                          fromDatabase: true);
+                          token: token);
             }
             catch (Exception e)
             {
@@ -402,8 +401,7 @@ namespace EntityCache.Business.Accounting
                         _order = await OrderBusiness.GetAsync(
                                      ContextGuid,
                                      this.OrderGuid.Value,
-                                     docType: Document.Sell,
-                                     fromDatabase: fromDatabase,
+                                     factorType: Document.Sell,
                                      token: token,
                                      tranName: tranName);
                 }
@@ -437,7 +435,7 @@ namespace EntityCache.Business.Accounting
                     if ((_prdGuid ?? Guid.Empty) != Guid.Empty)
                     {
                         var orderDetail = await OrderDetailBusiness.OrderDetailFactoryAsync(ContextGuid, _order, token, tranName);
-                        await orderDetail.SetProductGuidAsync(system, _prdGuid.Value, true, tranName: tranName, token: token);
+                        await orderDetail.SetProductGuidAsync(_prdGuid.Value, system, true, tranName: tranName, token: token);
                         await orderDetail.SetQuantityAsync(system, this.Qt, token: token, tranName: tranName);
                         await orderDetail.SetPriceAsync(system, this.Price, token: token, tranName: tranName);
                         _order.AddDet(orderDetail, system, token: token);
@@ -538,7 +536,6 @@ namespace EntityCache.Business.Accounting
                                 return ret;
                             ret.AddReturnedValue(await receptionOnDb.RemoveAsync(
                                 system: system,
-                                checkRequest: false,
                                 tryCount: tryCount,
                                 token: token,
                                 tranName: tranName));
@@ -553,13 +550,8 @@ namespace EntityCache.Business.Accounting
                         ret.AddReturnedValue(
                             await _reception.SaveAsync(
                                 system: system,
-                                saveSanad: true,
-                                sanadPriority: Priority.Normal,
-                                yearCheck: true,
-                                printerName: "",
-                                printerType: "",
-                                sendingMessageTimeout: 60 * 1000,
-                                deferred: false,
+                                sendToServer: true,
+                                timeout: 60 * 1000,
                                 tryCount: tryCount,
                                 tranName: tranName,
                                 token: token,

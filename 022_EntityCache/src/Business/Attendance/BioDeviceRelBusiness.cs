@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
 using PacketParser;
@@ -20,9 +21,9 @@ namespace EntityCache.Business.Attendance
 
         public Guid BioGuid { get; set; }
         public Guid DeviceGuid { get; set; }
-        public string HardwareCode { get; set; }
-        public char Privilage { get; set; }
-        public DateTime FromDateM { get; set; }
+        public int HardwareCode { get; set; }
+        public short Privilage { get; set; }
+        public DateTime? FromDateM { get; set; }
         /// <summary>
         /// A null ToDateM leaves the end of the window open.
         /// </summary>
@@ -87,13 +88,13 @@ namespace EntityCache.Business.Attendance
         /// Returns every link whose BioGuid equals uId, which is all the device links of one
         /// biometric record.
         /// </summary>
-        public static Task<List<BioDeviceRelBusiness>> GetByFilterByPropAsync(string contextGuid, Guid uId, CancellationToken token = default, string tranName = "")
+        public static async Task<List<BioDeviceRelBusiness>> GetByFilterByPropAsync(string contextGuid, Guid uId, CancellationToken token = default, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.BioDeviceRel.GetByFilterByPropAsync(x => x.BioGuid == uId, token, tranName);
+            return (await ClsCache.GetCache(contextGuid).CacheRepository.BioDeviceRel.GetByBioGuidAsync(uId, token, tranName))?.ToList();
         }
 
         /// <summary>
-        /// The default has empty Guids, an empty HardwareCode and Privilage '\0', and each of these
+        /// The default has empty Guids, HardwareCode 0 and Privilage 0, and each of these
         /// fails validation. FromDateM starts at the local current time, and ToDateM stays null, so
         /// the window is open.
         /// </summary>
@@ -107,9 +108,9 @@ namespace EntityCache.Business.Attendance
                     Modified = DateTime.Now,
                     Status = true,
                     DeviceGuid = Guid.Empty,
-                    HardwareCode = "",
+                    HardwareCode = 0,
                     FromDateM = DateTime.Now,
-                    Privilage = '\0'
+                    Privilage = 0
                 };
 
                 return res;
@@ -213,13 +214,13 @@ namespace EntityCache.Business.Attendance
                     await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("شناسه دستگاه بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
                 }
 
-                if (string.IsNullOrEmpty(HardwareCode))
+                if (HardwareCode == 0)
                 {
                     await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("کد سخت افزاری بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
                 }
 
-                // '\0' is the unset value from GenerateDefaultAsync. Any other char passes.
-                if (Privilage == '\0')
+                // 0 is the unset value from GenerateDefaultAsync. Any other value passes.
+                if (Privilage == 0)
                 {
                     await res.AddErrorAsync(PacketParser.Utilities.GetTranslate("مجوز بیومتریک معتبر نمی باشد")).ConfigureAwait(false);
                 }
@@ -306,8 +307,8 @@ namespace EntityCache.Business.Attendance
                     return res;
                 }
 
-                // The repository removal is keyed by BioGuid, not by DeviceGuid or HardwareCode.
-                res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.BioDeviceRel.RemoveAsync(BioGuid, 1, token, tranName).ConfigureAwait(false));
+                // The repository removal is keyed by BioGuid and DeviceGuid, not by HardwareCode.
+                res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.BioDeviceRel.RemoveAsync(BioGuid, DeviceGuid, 1, token, tranName).ConfigureAwait(false));
             }
             catch (Exception ex)
             {

@@ -450,7 +450,7 @@ using Buffer = ClientHub.Buffer;
                     using var waiter = new AttBioWriteDeviceWaiters(webHolder, null, token);
                     // The send is not awaited; the wait below relies on the waiter registered just
                     // above.
-                    buffer.SendData(disconnectRequest).ConfigureAwait(false);
+                    buffer.SendData(disconnectRequest, Priority.Normal).ConfigureAwait(false);
                     var disconnected = await waiter.WaitForDisconnectResponse().ConfigureAwait(false);
                     // Transport errors and the device's own disconnect error are logged
                     // separately. Neither one stops the caller.

@@ -1,5 +1,6 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Interfaces;
+using EntityCache.Mapping.BusinessMappers;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using EntityCache.Mapping.BusinessMappers.OrderDepot;
 using EntityCache.Mapping.BusinessMappers.Sanad;

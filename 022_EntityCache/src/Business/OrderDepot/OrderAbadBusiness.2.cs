@@ -91,16 +91,15 @@ namespace EntityCache.Business.OrderDepot
                     {
                         if (item != null)
                         {
-                            // Only these shape kinds contribute: Abad_Bank_Naghdi and Abad_Sabet
-                            // add area (TotalMasahat), Abad_Wight adds perimeter (TotalMohit), and
-                            // any other shape leaves the total at 0.
+                            // Area and MohitAndArea add area (TotalMasahat), Mohit adds perimeter
+                            // (TotalMohit), and any other value leaves the total at 0.
                             switch (ShapeInfo)
                             {
-                                case ShapeInfo.Abad_Bank_Naghdi:
-                                case ShapeInfo.Abad_Sabet:
+                                case ShapeInfo.Area:
+                                case ShapeInfo.MohitAndArea:
                                     qty += item.TotalMasahat;
                                     break;
-                                case ShapeInfo.Abad_Wight:
+                                case ShapeInfo.Mohit:
                                     qty += item.TotalMohit;
                                     break;
                             }

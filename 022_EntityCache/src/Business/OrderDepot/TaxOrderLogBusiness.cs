@@ -283,7 +283,7 @@ namespace EntityCache.Business.OrderDepot
                     if (token.IsCancellationRequested)
                         return res.AddErrorTokenIsCancelled();
                     // A missing buffer token is treated as no connection to the server.
-                    if (ClsCache.GetCache(contextGuid) is not { BufferCancellationToken: not null })
+                    if (ClsCache.GetCache(contextGuid)?.BufferCancellationToken == null)
                         return res.AddError(EnSystem.Client, "ارتباط با سرور برقرار نیست!");
                     if (token.IsCancellationRequested)
                         return res.AddErrorTokenIsCancelled();
@@ -413,8 +413,8 @@ namespace EntityCache.Business.OrderDepot
                     if (_.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
                     var item = await TaxOrderLogMapper.Instance.MapAsync(ContextGuid, this,
-                        new WebTaxOrderLog(), cancellationToken: token);
-                    var paks = WebTaxOrderLog.GenerateSaveRequest(new List<WebTaxOrderLog>() { item });
+                        new WebTaxOrderLog(), token: token);
+                    var paks = WebTaxOrderLog.GenerateSaveRequest(new List<WebTaxOrderLog>() { item }, 0);
                     if (_.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
                     // The waiter is created before the packet is sent, so a quick reply keyed by
@@ -426,7 +426,7 @@ namespace EntityCache.Business.OrderDepot
                         // The send runs in the background. The outcome comes only through the
                         // waiter's response, not from SendData itself.
                         Task.Run(() => cache.SendData(paks,priority), token);
-                        var response = await waiter.WaitForSaveResponse();
+                        var response = await waiter.WaitForSaveResponse("TaxOrderLogBusinessWaiter");
                         ret.AddReturnedValue(response);
                         // The server's result is written back only when the reply carried no error
                         // and has a value.

@@ -42,10 +42,10 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = new PacketParser.Entities.WebGPS();
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-                destination.Accuracy = source.Accuracy;
+                destination.Accuracy = (double)source.Accuracy;
                 destination.Activity = source.Activity;
-                destination.Altitude = source.Altitude;
-                destination.Bearing = source.Bearing;
+                destination.Altitude = (double)source.Altitude;
+                destination.Bearing = (double)source.Bearing;
                 destination.ColorHex = source.ColorHex;
                 destination.DateM = source.DateM;
                 // DateMUtc is filled from DateM converted with ToLocalTime, not ToUniversalTime. A
@@ -54,17 +54,17 @@ namespace EntityCache.Mapping.BusinessMappers
                 // DateMUtc, so changing either side changes what DateM holds after a round trip.
                 destination.DateMUtc = source.DateM.ToLocalTime();
                 destination.Description = source.Description;
-                destination.Distance = source.Distance;
-                destination.FromLastPointDistance = source.FromLastPointDistance;
-                destination.FromStartPointDistance = source.FromStartPointDistance;
+                destination.Distance = (double)source.Distance;
+                destination.FromLastPointDistance = (double)source.FromLastPointDistance;
+                destination.FromStartPointDistance = (double)source.FromStartPointDistance;
                 destination.GPSTime = source.GPSTime;
                 destination.Icon = source.Icon;
-                destination.Latitude = source.Latitude;
-                destination.Longitude = source.Longitude;
-                destination.PointDurationSeconds = source.PointDurationSeconds;
+                destination.Latitude = (double)source.Latitude;
+                destination.Longitude = (double)source.Longitude;
+                destination.PointDurationSeconds = (double)source.PointDurationSeconds;
                 destination.PreviewsID = source.PreviewsID;
-                destination.Speed = source.Speed;
-                destination.Time = source.Time;
+                destination.Speed = (double)source.Speed;
+                destination.Time = (double)source.Time;
                 destination.UId = source.UId;
                 destination.UserAccGuid = source.UserAccGuid;
             }
@@ -166,27 +166,27 @@ namespace EntityCache.Mapping.BusinessMappers
                     destination = new GPSBusiness(contextGuid);
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
-                destination.Accuracy = source.Accuracy;
+                destination.Accuracy = (decimal)source.Accuracy;
                 destination.Activity = source.Activity;
-                destination.Altitude = source.Altitude;
-                destination.Bearing = source.Bearing;
+                destination.Altitude = (decimal)source.Altitude;
+                destination.Bearing = (decimal)source.Bearing;
                 destination.ColorHex = source.ColorHex;
                 // Prefers DateMUtc whenever it is present. Example: a DateMUtc of 10:00 UTC read
                 // at UTC+3 becomes a DateM of 13:00 local. Only when DateMUtc is null does the
                 // plain DateM pass through as sent.
                 destination.DateM = source.DateMUtc != null ? source.DateMUtc.Value.ToLocalTime() : source.DateM;
                 destination.Description = source.Description;
-                destination.Distance = source.Distance;
-                destination.FromLastPointDistance = source.FromLastPointDistance;
-                destination.FromStartPointDistance = source.FromStartPointDistance;
+                destination.Distance = (decimal)source.Distance;
+                destination.FromLastPointDistance = (decimal)source.FromLastPointDistance;
+                destination.FromStartPointDistance = (decimal)source.FromStartPointDistance;
                 destination.GPSTime = source.GPSTime;
                 destination.Icon = source.Icon;
-                destination.Latitude = source.Latitude;
-                destination.Longitude = source.Longitude;
-                destination.PointDurationSeconds = source.PointDurationSeconds;
+                destination.Latitude = (decimal)source.Latitude;
+                destination.Longitude = (decimal)source.Longitude;
+                destination.PointDurationSeconds = (decimal)source.PointDurationSeconds;
                 destination.PreviewsID = source.PreviewsID;
-                destination.Speed = source.Speed;
-                destination.Time = source.Time;
+                destination.Speed = (decimal)source.Speed;
+                destination.Time = (decimal)source.Time;
                 destination.UId = source.UId;
                 destination.UserAccGuid = source.UserAccGuid;
                 destination.ContextGuid = contextGuid;

@@ -18,7 +18,7 @@ namespace EntityCache.Persistence.Repository
     /// Read-only repository of compact customer records, joined with Tafsil for account and code.
     /// Several interface members are deliberately not served here and throw.
     /// </summary>
-    internal class CustomerCompactPersistenceRepository : PersistenceCompactRepository<CusCompactBusiness, Customer>,
+    internal partial class CustomerCompactPersistenceRepository : PersistenceCompactRepository<CusCompactBusiness, Customer>,
         ICustomerCompactRepository
     {
         private mapper Mapper { get; set; } = new mapper();
@@ -254,7 +254,7 @@ namespace EntityCache.Persistence.Repository
         }
         // The repository contract takes a CancellationToken; these forms hand each call to the
         // method of the same name that takes only the transaction name.
-        public Task<IEnumerable<CusCompactBusiness>> GetAllAsync(bool? status, CancellationToken token, string tranName = null) => GetAllAsync(status, tranName);
+        public async Task<List<CusCompactBusiness>> GetAllAsync(bool? status, CancellationToken token, string tranName = null) => (await GetAllAsync(status, tranName))?.ToList();
         public Task<int> CountWithThisTitleAsync(Guid guid, CancellationToken token, string tranName = null) => CountWithThisTitleAsync(guid, tranName);
         public void ResetCache(CancellationToken token, string tranName = null) => ResetCache(tranName);
         public Task UpdateAccountAsync(Guid guid, decimal account, CancellationToken token, string tranName = null) => UpdateAccountAsync(guid, account, tranName);

@@ -16,7 +16,7 @@ namespace EntityCache.Persistence.Repository
     /// Repository for cached file records, mapping between stored FileInfo rows and
     /// FileInfoBusiness objects.
     /// </summary>
-    internal class FileInfoPersistenceRepository : PersistenceSyncRepository<FileInfoBusiness, EntityCache.Entities.FileInfo>, IFileInfoRepository
+    internal partial class FileInfoPersistenceRepository : PersistenceSyncRepository<FileInfoBusiness, EntityCache.Entities.FileInfo>, IFileInfoRepository
     {
         #region Public Override Properties
         public override bool HasStatus => true;

@@ -97,6 +97,22 @@ namespace EntityCache.Persistence.Repository
         /// makes the lookup, the max-id read and the insert a single step; without it, two callers
         /// could take the same next id. Returns 0 on failure, since stored ids start at 1.
         /// </summary>
+        /// <summary>
+        /// The id of every distinct word of the list, saving the words not stored yet.
+        /// </summary>
+        public async Task<Dictionary<string, int>> GetOrSaveAsync(List<string> words, System.Threading.CancellationToken token, string tranName)
+        {
+            var ret = new Dictionary<string, int>();
+            foreach (var word in words ?? new List<string>())
+            {
+                if (word == null || ret.ContainsKey(word))
+                    continue;
+                token.ThrowIfCancellationRequested();
+                ret[word] = await GetOrSaveAsync(word, tranName);
+            }
+            return ret;
+        }
+
         public async Task<int> GetOrSaveAsync(string word, string tranName)
         {
             // line records the last step reached, so the logged message shows where the failure

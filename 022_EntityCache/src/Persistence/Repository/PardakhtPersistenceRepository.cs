@@ -1085,6 +1085,48 @@ namespace EntityCache.Persistence.Repository
         public Task<PardakhtBusiness> GetFromDbAsync(Guid guid, CancellationToken token, string tranName = null) => GetFromDbAsync(guid, tranName);
         public Task<Guid> Id2ToGuidAsync(int id2, CancellationToken token, string tranName = null) => Id2ToGuidAsync(id2, tranName);
         public Task<int> NextId2Async(CancellationToken token, string tranName = null) => NextId2Async(tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(PardakhtBusiness item, EnSystem system, short tryCount = 0, CancellationToken token = default, string tranName = "") => SaveAsync(item, tryCount, tranName);
+
+        /// <summary>
+        /// Sets the accounting document number of one payment.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> SetSanadNoAsync(Guid guid, int sanadNo, CancellationToken token, string tranName = null)
+            => ExecuteUpdateAsync("UPDATE Pardakht SET SanadNo = ? WHERE Guid = ?", token, sanadNo, guid);
+
+        /// <summary>
+        /// Writes the customer's new name on every payment of the account.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> UpdateCustomerFullNameAsync(Guid tafsilGuid, string name, CancellationToken token = default, string tranName = "")
+            => ExecuteUpdateAsync("UPDATE Pardakht SET FullName = ? WHERE TafsilGuid = ?", token, name ?? "", tafsilGuid);
+
+        private async Task<ReturnedSaveFuncInfo> ExecuteUpdateAsync(string query, CancellationToken token, params object[] args)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                await Locks.DbSemaphore.WaitAsync(token);
+                try
+                {
+                    await AsyncConnection.ExecuteAsync(query, args);
+                }
+                finally
+                {
+                    Locks.DbSemaphore.Release();
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
+        }
 
     }
 }

@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Persistence.Repository
 {
-    internal class PrdAnbarRelationPersistenceRepository : PersistenceNoGuidRepository<EntityCache.Business.PrdAnbarRelationBusiness, EntityCache.Entities.Anbar.PrdAnbarRelation>, IPrdAnbarRelationRepository
+    internal partial class PrdAnbarRelationPersistenceRepository : PersistenceNoGuidRepository<EntityCache.Business.PrdAnbarRelationBusiness, EntityCache.Entities.Anbar.PrdAnbarRelation>, IPrdAnbarRelationRepository
     {
         private mapper Mapper { get; set; } = new mapper();
 

@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Persistence.Repository
 {
-    public class ProductAttributeRelationPersistenceRepository : PersistenceNoGuidRepository<ProductAttributeRelationBusiness, ProductAttributeRelation>, IProductAttributeRelationRepository
+    public partial class ProductAttributeRelationPersistenceRepository : PersistenceNoGuidRepository<ProductAttributeRelationBusiness, ProductAttributeRelation>, IProductAttributeRelationRepository
     {
         private Mapper mapper { get; set; } = new Mapper();
         public ProductAttributeRelationPersistenceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)

@@ -53,21 +53,21 @@ namespace EntityCache.Persistence.Repository
                     destination.Name = source.Name;
                     destination.Pic = source.Pic;
                     destination.Sell1 = source.Sell1;
-                    destination.Sell1Qt = source.Sell1Qt;
+                    destination.Sell1Qt = (float)source.Sell1Qt;
                     destination.Sell2 = source.Sell2;
-                    destination.Sell2Qt = source.Sell2Qt;
+                    destination.Sell2Qt = (float)source.Sell2Qt;
                     destination.Sell3 = source.Sell3;
-                    destination.Sell3Qt = source.Sell3Qt;
+                    destination.Sell3Qt = (float)source.Sell3Qt;
                     destination.Sell4 = source.Sell4;
-                    destination.Sell4Qt = source.Sell4Qt;
+                    destination.Sell4Qt = (float)source.Sell4Qt;
                     destination.Sell5 = source.Sell5;
-                    destination.Sell5Qt = source.Sell5Qt;
+                    destination.Sell5Qt = (float)source.Sell5Qt;
                     destination.Sell6 = source.Sell6;
-                    destination.Sell6Qt = source.Sell6Qt;
+                    destination.Sell6Qt = (float)source.Sell6Qt;
                     destination.Sell7 = source.Sell7;
-                    destination.Sell7Qt = source.Sell7Qt;
+                    destination.Sell7Qt = (float)source.Sell7Qt;
                     destination.Sell8 = source.Sell8;
-                    destination.Sell8Qt = source.Sell8Qt;
+                    destination.Sell8Qt = (float)source.Sell8Qt;
                     destination.Special = source.Special;
                     destination.Status = source.Status;
                     destination.V2Qt = source.V2Qt;
@@ -421,7 +421,7 @@ namespace EntityCache.Persistence.Repository
 
         // The repository contract takes a CancellationToken; these forms hand each call to the
         // method of the same name that takes only the transaction name.
-        public Task<IEnumerable<ProductCompactBusiness>> GetAllAsync(bool? status, CancellationToken token, string tranName = null) => GetAllAsync(status, tranName);
+        public async Task<List<ProductCompactBusiness>> GetAllAsync(bool? status, CancellationToken token, string tranName = null) => (await GetAllAsync(status, tranName))?.ToList();
         public Task<ProductCompactBusiness> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
         public Task<IEnumerable<ProductPriceReportBusiness>> GetAllProductPriceModelAsync(int refId, bool isKardexMeyar, CancellationToken token, string tranName = null) => GetAllProductPriceModelAsync(refId, isKardexMeyar, tranName);
         public Task<ProductCompactBusiness> GetAsync(Guid? depotGuid, string code, bool status, CancellationToken token, string tranName = null) => GetAsync(depotGuid, code, status, tranName);

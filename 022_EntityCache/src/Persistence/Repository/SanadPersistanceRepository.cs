@@ -652,6 +652,7 @@ using EntityCache.Repository;
         public Task<int> NextIdAsync(CancellationToken token, string traName = null) => NextIdAsync(traName);
         public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid asGuid, Document asType, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(asGuid, asType, tryCount, tranName);
         public Task<ReturnedSaveFuncInfo> SanadSortAsync(CancellationToken token, string tranName = null) => SanadSortAsync(tranName);
+        public async Task<Guid> GetGuidBySanadNoAsync(int sanadNo, CancellationToken token, string tranName = "") => (await GetAsync(sanadNo, tranName))?.Guid ?? Guid.Empty;
 
         }
     }

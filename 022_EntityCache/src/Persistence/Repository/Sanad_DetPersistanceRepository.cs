@@ -351,5 +351,37 @@ namespace EntityCache.Persistence.Repository
         public Task<ReturnedSaveFuncInfo> SaveListToSanadDetAsync(int SanadGuid, Document SanadType, List<Sanad_DetBusiness> lst, Guid SanadMoeinGuid, Guid SanadTafsilGuid, short tryCount, CancellationToken token, string tranName = null) => SaveListToSanadDetAsync(SanadGuid, SanadType, lst, SanadMoeinGuid, SanadTafsilGuid, tryCount, tranName);
         public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<Sanad_DetBusiness> items, SanadBusiness master, CancellationToken token, string tranName = null) => SaveRangeAsync(items, master, tranName);
 
+        /// <summary>
+        /// Deletes the voucher lines written for one document (AsGuid and AsType).
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> RemoveRangeAsync(Guid asGuid, Document asType, CancellationToken token, string tranName = "")
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(this.GetType().Name);
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                await Locks.DbSemaphore.WaitAsync(token);
+                try
+                {
+                    await AsyncConnection.Table<Sanad_Det>().DeleteAsync(x => x.AsGuid == asGuid && x.AsType == asType);
+                }
+                finally
+                {
+                    Locks.DbSemaphore.Release();
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
+        }
+
     }
 }

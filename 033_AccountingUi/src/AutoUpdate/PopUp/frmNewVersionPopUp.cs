@@ -10,6 +10,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using InformationIco = AccountingUi.Properties.Resources;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 
 

@@ -5,6 +5,7 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using FormCustom;
 using PacketParser;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Check.Check;
 

@@ -9,6 +9,7 @@ using FormCustom;
 using PacketParser;
 using PacketParser.Entities;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Check.Check
 {

@@ -6,6 +6,7 @@ using PacketParser;
 using PacketParser.Entities;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI;
+using Utilities = PacketParser.Utilities;
 namespace AccountingUi.Check.Check;
 
 partial class FRMCheck

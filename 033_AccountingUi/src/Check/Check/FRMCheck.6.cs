@@ -40,6 +40,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using TimeAttendanceDAL;
 using static FormCustom.AccountingBaseForm;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Check.Check
 {

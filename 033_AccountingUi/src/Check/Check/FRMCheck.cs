@@ -28,6 +28,7 @@ using PacketParser.LkService;
 using PacketParser.Query.Accounting;
 using Serilog;
 using UiInterface;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Check.Check;
 

@@ -18,6 +18,7 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Check.Check;
 

@@ -36,6 +36,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Base.Drawing;
 using WeltaTix.Common;
 using WeltaTix;
+using Utilities = PacketParser.Utilities;
 
 
 namespace AccountingUi.Check.Report

@@ -18,6 +18,7 @@ using PacketParser.Entities;
 using Serilog;
 using AccountingUi.Customers.Customers;
 using DevComponents.DotNetBar;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Customers.Cards;
 

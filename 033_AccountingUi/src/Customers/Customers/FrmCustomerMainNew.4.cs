@@ -63,6 +63,7 @@ using System.Web.UI.WebControls;
 using System.Windows.Forms;
 using static EntityCache.ClsMessageMHT;
 using static PacketParser.Settings.Global.GlobalExpressions;
+using Utilities = FormCustom.Utilities;
 
 namespace AccountingUi.Customers.Customers;
 

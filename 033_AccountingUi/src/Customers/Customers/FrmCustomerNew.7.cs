@@ -12,6 +12,7 @@ using PacketParser.Settings.Accounting;
 using System;
 using System.Windows.Forms;
 using CustomerEntity = EntityCache.Business.CusBusiness;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Customers.Customers
 {

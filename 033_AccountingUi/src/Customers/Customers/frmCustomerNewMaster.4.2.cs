@@ -26,6 +26,7 @@ using PacketParser.Settings.Accounting;
 using PacketParser.Settings.Accounting.Sales;
 using PacketParser.Settings.System;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Customers.Customers
 {

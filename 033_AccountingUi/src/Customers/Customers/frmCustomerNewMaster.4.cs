@@ -8,6 +8,7 @@ using Pos2PC;
 using FormCustom;
 using PacketParser;
 using PacketParser.BusinessLayer;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Customers.Customers
 {

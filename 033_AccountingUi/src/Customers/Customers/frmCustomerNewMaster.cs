@@ -38,6 +38,7 @@ using PayamakDAL.Models.MessageSystem.Models;
 using PayamakUi.MessageSystem.Settings.OccasionCalendar;
 using AccountingUi.Customers.Customers.UC;
 using System.Threading.Tasks;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Customers.Customers
 {

@@ -13,6 +13,7 @@ using System.Linq;
 using System.Windows.Forms;
 using EntityCache.Business.Accounting.DiscountCoupon;
 using FormCustom.Cache;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.DiscountCoupon.Coupon
 {

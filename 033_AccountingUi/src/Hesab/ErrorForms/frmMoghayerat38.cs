@@ -16,6 +16,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Hesab.ErrorForms
 {

@@ -16,6 +16,7 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Hesab.ErrorForms
 {

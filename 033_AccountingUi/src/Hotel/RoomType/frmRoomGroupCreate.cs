@@ -13,6 +13,8 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Serilog;
+using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Hotel.RoomType
 {

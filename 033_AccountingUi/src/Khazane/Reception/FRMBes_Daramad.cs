@@ -3,6 +3,7 @@ using PacketParser.Entities;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Khazane.Reception
 {

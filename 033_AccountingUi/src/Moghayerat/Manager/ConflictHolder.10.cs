@@ -14,6 +14,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using static AccountingUi.Hesab.ErrorForms.FrmSucess;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Moghayerat.Manager
 {

@@ -9,6 +9,7 @@ using PacketParser;
 using PacketParser.Entities;
 
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Moghayerat.Manager
 {
@@ -17,7 +18,7 @@ namespace AccountingUi.Moghayerat.Manager
     /// and owner form, and produces the list. Each listed entry carries only a title and an action,
     /// and that action's delegate is bound to the instance that produced the list.
     /// </summary>
-    public class ConflictHolder
+    public partial class ConflictHolder
     {
         /// <summary>
         /// Assigned a fresh value for every entry on every GetAll call, so two calls never yield

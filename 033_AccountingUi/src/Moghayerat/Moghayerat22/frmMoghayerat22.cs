@@ -19,6 +19,7 @@ using PacketParser;
 using PacketParser.BusinessLayer.Sanad;
 using Serilog;
 using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Moghayerat.Moghayerat22
 {

@@ -18,6 +18,8 @@ using PacketParser.DAL.Persistence.Mssql.AccSqlServer;
 using PacketParser.Entities;
 using Serilog;
 using Serilog.Events;
+using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Moghayerat.Moghayerat40
 {

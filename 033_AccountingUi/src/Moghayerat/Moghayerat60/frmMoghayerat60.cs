@@ -23,6 +23,8 @@ using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.BusinessLayer.Models.Product;
 using PacketParser.Entities;
+using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Moghayerat.Moghayerat60
 {

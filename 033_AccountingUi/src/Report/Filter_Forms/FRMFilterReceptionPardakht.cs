@@ -16,6 +16,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Report.Filter_Forms
 {

@@ -8,6 +8,7 @@ namespace AccountingUi.Report.UC
     using System.Diagnostics;
     using System.Drawing;
     using System.Windows.Forms;
+    using ContentAlignment = System.Drawing.ContentAlignment;
     [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
     public class UCSource : UserControl, PacketParser.Entities.Interfaces.IHasContext
     {

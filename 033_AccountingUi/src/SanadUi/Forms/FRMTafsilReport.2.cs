@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using PacketParser.Entities;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.SanadUi.Forms
 {

@@ -18,6 +18,7 @@ using PacketParser.Extentions;
 using PacketParser.Filters;
 using PacketParser.Utilities;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.SanadUi.Forms
 {

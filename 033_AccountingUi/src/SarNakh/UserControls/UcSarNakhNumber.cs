@@ -9,6 +9,7 @@ using EntityCache.Business.Global.Tasks;
 using FormCustom;
 using PacketParser;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.SarNakh.UserControls;
 

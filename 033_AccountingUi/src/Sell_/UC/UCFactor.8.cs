@@ -32,6 +32,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using static PacketParser.Utilities.EnumStatus;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Sell_.UC
 {

@@ -40,6 +40,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.WizardForms.New_Version;
 

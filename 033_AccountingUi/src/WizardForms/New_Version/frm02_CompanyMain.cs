@@ -9,6 +9,8 @@ using FormCustom;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.WizardForms.New_Version;
 

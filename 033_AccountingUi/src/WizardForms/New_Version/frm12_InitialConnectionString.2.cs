@@ -24,6 +24,7 @@ using PacketParser.Entities;
 using PacketParser.Extentions;
 using PacketParser.Interface;
 using PacketParser.Settings.Accounting;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.WizardForms.New_Version
 {

@@ -43,6 +43,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using MouseAction = AccountingUi.FrmMainPartials.MouseAction;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.WizardForms.New_Version
 {
@@ -294,7 +295,7 @@ namespace AccountingUi.WizardForms.New_Version
                 // yields null.
                 return source switch
                 {
-                    ENSource.BAJEH => new BajeInitializer(),
+                    ENSource.Baje => new BajeInitializer(),
                     ENSource.Accounting_6_Only or ENSource.accounting_v => new AccountingInitializer(),
                     _ =>
                         null

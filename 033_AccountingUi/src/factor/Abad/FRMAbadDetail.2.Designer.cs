@@ -9,6 +9,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using EntityCache.Business.OrderDepot;
 using PacketParser;
 using PacketParser.Entities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 namespace AccountingUi.factor.Abad
 {
     public partial class FRMAbadDetail : AccountingBaseForm

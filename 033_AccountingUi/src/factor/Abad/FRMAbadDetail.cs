@@ -9,6 +9,7 @@ using Serilog;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.factor.Abad
 {

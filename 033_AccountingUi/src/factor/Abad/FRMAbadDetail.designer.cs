@@ -18,6 +18,7 @@ using FormCustom;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using AccountingUi.Setting.Key;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.factor.Abad
 {

@@ -7,6 +7,7 @@ using FormCustom;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.factor.Sell
 {

@@ -19,6 +19,7 @@ using PacketParser.Entities;
 using PacketParser.Settings;
 using PacketParser.Settings.Accounting;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.factor.Sell;
 

@@ -40,6 +40,7 @@ using FormCustom.Utility;
 using PacketParser.Entities.Basic;
 using SearchTafsiliFilter = EntityCache.Business.SearchTafsiliFilter;
 using ExtensionMethods = EntityCache.Utility.ExtensionMethods;
+using Utilities = FormCustom.Utilities;
 
 #endregion
 

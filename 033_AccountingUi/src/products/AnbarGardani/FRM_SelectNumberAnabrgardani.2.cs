@@ -4,6 +4,7 @@ using EntityCache.Business.Accounting;
 using FormCustom;
 using PacketParser;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.AnbarGardani
 {

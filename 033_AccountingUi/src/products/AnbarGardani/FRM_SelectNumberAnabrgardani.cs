@@ -7,6 +7,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using Serilog;
 using Stimulsoft.Base;
 using PacketParser;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.AnbarGardani
 {

@@ -17,6 +17,7 @@ using PacketParser.DataLayer;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using PermissionDecode;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.AnbarGardani
 {

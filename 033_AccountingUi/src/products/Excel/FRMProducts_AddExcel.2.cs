@@ -7,6 +7,7 @@ using FormCustom;
 using PacketParser;
 using PacketParser.Entities;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.Excel;
 

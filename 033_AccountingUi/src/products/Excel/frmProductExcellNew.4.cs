@@ -12,6 +12,7 @@ using PacketParser;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.Excel
 {

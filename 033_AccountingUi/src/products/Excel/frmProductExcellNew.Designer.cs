@@ -11,27 +11,6 @@ namespace AccountingUi.Products.Excel
     public partial class frmProductExcellNew : FormCustom.AccountingBaseForm
     {
 
-        //Form overrides dispose to clean up the component list.
-        [DebuggerNonUserCode()]
-        protected override void Dispose(bool disposing)
-        {
-            try
-            {
-                if (disposing && components is object)
-                {
-                    components.Dispose();
-                }
-            }
-            finally
-            {
-                base.Dispose(disposing);
-            }
-        }
-
-
-        //Required by the Windows Form Designer
-
-        private System.ComponentModel.IContainer components;
         // NOTE: The following procedure is required by the Windows Form Designer
         // It can be modified using the Windows Form Designer.  
         // Do not modify it using the code editor.

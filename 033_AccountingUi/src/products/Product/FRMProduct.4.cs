@@ -13,6 +13,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.Product
 {

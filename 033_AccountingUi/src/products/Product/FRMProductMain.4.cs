@@ -26,10 +26,10 @@ using PacketParser.Settings.Common;
 using PacketParser.Tools;
 using PacketParser.WebApi;
 using PayamakDAL.Models;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.Product;
 
-[DesignerGenerated]
 public partial class FrmProductMain : AccountingBaseForm
 {
     /// <summary>

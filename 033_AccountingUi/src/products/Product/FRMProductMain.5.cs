@@ -14,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Utilities = PacketParser.Utilities;
 namespace AccountingUi.Products.Product;
 
 public partial class FrmProductMain : AccountingBaseForm

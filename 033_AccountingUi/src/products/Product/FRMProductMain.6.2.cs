@@ -34,6 +34,7 @@ namespace AccountingUi.Products.Product
     using System.Linq;
     using System.Threading.Tasks;
     using System.Windows.Forms;
+    using Utilities = PacketParser.Utilities;
 
     public partial class FrmProductMain : AccountingBaseForm
     {

@@ -70,7 +70,6 @@ using Serilog;
 
 namespace AccountingUi.Products.Product
 {
-    [DesignerGenerated()]
     public partial class FrmProductMain : AccountingBaseForm
     {
         /// <summary>

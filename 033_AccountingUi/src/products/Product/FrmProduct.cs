@@ -286,7 +286,6 @@ namespace AccountingUi.Products.Product
         internal TextBox TxtBox_V4name;
         internal TextBox TxtBox_V3name;
         internal TextBox TxtBox_V2name;
-        private IContainer components;
         private DevComponents.DotNetBar.SuperTabItem TP7;
         private BindingSource modelBindingSource;
         private BindingSource fileInfoBusinessBindingSource;

@@ -15,6 +15,7 @@ using PacketParser.Access;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.Product;
 

@@ -3,7 +3,6 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace AccountingUi.Products.Product
 {
-    [DesignerGenerated]
     public partial class FrmProductMain : FormCustom.AccountingBaseForm
     {
         private async System.Threading.Tasks.Task<string> PrdFullCode(System.Guid guid, System.Threading.CancellationToken token)

@@ -43,10 +43,10 @@ using PacketParser.Settings.Accounting;
 using PacketParser.Data;
 using PacketParser.Utilities;
 using AccountingUi.Products.Product;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.Product
 {
-    [DesignerGenerated()]
     public partial class FrmProductMain : AccountingBaseForm
     {
         /// <summary>

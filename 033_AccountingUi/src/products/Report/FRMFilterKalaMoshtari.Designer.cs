@@ -17,6 +17,7 @@ using Serilog;
 using EntityCache.Business;
 using FormCustom.Cache;
 using PacketParser.BusinessLayer;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Products.Report
 {

@@ -105,7 +105,7 @@ namespace JallaLio.AssistanceClasses
 
             if (string.IsNullOrEmpty(dbName))
             {
-                ret.Status = EnCreateDataBase.DatabaseNameIsEmpty;
+                ret.Status = EnCreateDataBase.databaseNameEmpty;
                 ret.ReturnedSaveFuncInfo.AddReturnedValue(ReturnedState.Error, "نام بانک اطلاعاتی خالی است.");
 
                 return ret;
@@ -113,7 +113,7 @@ namespace JallaLio.AssistanceClasses
 
             if (string.IsNullOrEmpty(serverConnectionString))
             {
-                ret.Status = EnCreateDataBase.ServerConnectionNameIsEmpty;
+                ret.Status = EnCreateDataBase.serverConnectionStringError;
                 ret.ReturnedSaveFuncInfo.AddReturnedValue(ReturnedState.Error, "رشته اتصال به سرور خالی است.");
                 return ret;
 
@@ -131,7 +131,7 @@ namespace JallaLio.AssistanceClasses
                 if (!rs.HasError)
                 {
                     ret.ReturnedSaveFuncInfo.AddReturnedValue(ReturnedState.Error, $"بانک اطلاعاتی با نام {dbName} \r\nدر سرویس {serverConnectionString}\r\n در حال حاضر وجود دارد.");
-                    ret.Status = EnCreateDataBase.DatabaseIsExist;
+                    ret.Status = EnCreateDataBase.DatabaseExists;
                     return ret;
 
                 }
@@ -174,7 +174,7 @@ namespace JallaLio.AssistanceClasses
                 ReturnedSaveFuncInfo m = await SqlServerValidation.IsSqlVersionBiggerOrEqualThan2016Async(repo, cn.ConnectionString);
                 if (m is { HasError: true })
                 {
-                    ret.Status = EnCreateDataBase.LowerVersion;
+                    ret.Status = EnCreateDataBase.SqlServerIsOld;
                     ret.ReturnedSaveFuncInfo.AddError(m.ErrorMessage);
 
                     return ret;
@@ -189,7 +189,7 @@ namespace JallaLio.AssistanceClasses
                 await cmd.ExecuteNonQueryAsync();
                 cn.Close();
                 ret.ConnectionString = constr;
-                ret.Status = EnCreateDataBase.CreatedSuccessful;
+                ret.Status = EnCreateDataBase.Success;
 
             }
             catch (Exception x)
@@ -198,7 +198,7 @@ namespace JallaLio.AssistanceClasses
                 // DatabaseIsExist without logging it.
                 if (x.Message.ToLower().Contains("because it already exists".ToLower()))
                 {
-                    ret.Status = EnCreateDataBase.DatabaseIsExist;
+                    ret.Status = EnCreateDataBase.DatabaseExists;
                 }
                 else
                 {

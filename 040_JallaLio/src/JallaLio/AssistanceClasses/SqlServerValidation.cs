@@ -8,7 +8,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.DalInterfaces;
 using PacketParser.Entities;
-using PacketParser.ResourceManagement;
 
 namespace JallaLio.AssistanceClasses
 {
@@ -43,7 +42,7 @@ namespace JallaLio.AssistanceClasses
                 {
                     StringBuilder sb = new();
                     sb.AppendLine($"مشترک گرامی در حال حاضر شما از نسخه {version} SqlServer استفاده میکنید.");
-                    sb.AppendLine($"با توجه به اینکه مجموعه نرم افزار های {TextBrandResourceManagement.CompanyName} نیازمند نسخه 2016 یا بالاتر از Sql هستند؛");
+                    sb.AppendLine($"با توجه به اینکه مجموعه نرم افزار های {ResourceManagement.TextBrandResourceManagement.CompanyName} نیازمند نسخه 2016 یا بالاتر از Sql هستند؛");
                     sb.AppendLine("لذا خواهشمندیم با استفاده از لینک ذیل اقدام به بروز رسانی نسخه Sql خود نمایید.");
                     sb.AppendLine("https://updates.example/lastarticle/sqlserver2019tips");
                     sb.AppendLine($"{sqlConnection}");

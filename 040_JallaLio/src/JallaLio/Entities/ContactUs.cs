@@ -12,7 +12,7 @@ namespace JallaLio.Entities
     /// A contact or sign-up request. Guid is the key and Id is a separate int column.
     /// </summary>
     [Table("Acc_ContactUs")]
-    public class ContactUs : Serializable<ContactUs>, IContactUs
+    public class ContactUs : Serializable<ContactUs>, IContactUs, IDeliverableEntity
     {
         public int Id { get; set; }
 

@@ -17,7 +17,7 @@ namespace JallaLio.Entities
     /// refer to.
     /// </summary>
     [Table("Acc_Depot")]
-    public class Depot : IDepot
+    public class Depot : IDepot, IDeliverableEntity
     {
 
         [Key]

@@ -181,7 +181,7 @@ namespace JallaLio.Model
 
         public bool IsDisposed => _isDisposed;
 
-        public ValueTask DisposeAsync([CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "")
+        public ValueTask DisposeAsync([CallerMemberName] string methodName = "", [CallerFilePath] string sourceFilePath = "")
         {
             ValueTask res;
 
@@ -190,7 +190,7 @@ namespace JallaLio.Model
                 // Checked here and again inside DisposeAsync(bool), so a repeat call returns
                 // default without touching the base context.
                 if (_isDisposed) { return res = default; }
-                res = DisposeAsync(true, memberName, sourceFilePath);
+                res = DisposeAsync(true, methodName, sourceFilePath);
             }
             return res;
         }

@@ -77,7 +77,9 @@ namespace PacketParser.Assistance.Net
         {
             try
             {
-                List<Task<bool>> lst = new List<Task<bool>>()
+                // PACKETPARSER_PING_HOSTS (comma-separated) replaces the hosts below, e.g. 127.0.0.1 on a machine
+                // that must not reach outside addresses.
+                List<Task<bool>> lst = Environment.GetEnvironmentVariable("PACKETPARSER_PING_HOSTS")?.Split(',').Select(PingHost).ToList() ?? new List<Task<bool>>()
                 {
                     PingHost("203.0.113.1"),
                     PingHost("203.0.113.15"),

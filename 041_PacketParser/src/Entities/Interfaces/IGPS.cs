@@ -11,17 +11,17 @@ namespace PacketParser.Entities.Interfaces
         Guid UserAccGuid { get; set; }
         DateTime DateM { get; set; }
         DateTime GPSTime { get; set; }
-        double Latitude { get; set; }
-        double Longitude { get; set; }
-        double Altitude { get; set; }
-        double Accuracy { get; set; }
-        double Bearing { get; set; }
-        double Speed { get; set; }
-        double Distance { get; set; }
-        double FromLastPointDistance { get; set; }
-        double FromStartPointDistance { get; set; }
-        double PointDurationSeconds { get; set; }
-        double Time { get; set; }
+        decimal Latitude { get; set; }
+        decimal Longitude { get; set; }
+        decimal Altitude { get; set; }
+        decimal Accuracy { get; set; }
+        decimal Bearing { get; set; }
+        decimal Speed { get; set; }
+        decimal Distance { get; set; }
+        decimal FromLastPointDistance { get; set; }
+        decimal FromStartPointDistance { get; set; }
+        decimal PointDurationSeconds { get; set; }
+        decimal Time { get; set; }
         EnGpsActivity Activity { get; set; }
         string Description { get; set; }
         string ColorHex { get; set; }

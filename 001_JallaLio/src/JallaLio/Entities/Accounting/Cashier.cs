@@ -30,7 +30,7 @@ namespace JallaLio.Entities.Accounting
     /// records tied to it.
     /// </summary>
     [Table("Acc_Cashier")]
-    public class Cashier : ICashier
+    public class Cashier : ICashier, IDeliverableEntity
     {
         [Key]
         public Guid Guid { get; set; }

@@ -8,7 +8,7 @@ using PacketParser.Entities.Interfaces.Accounting;
 namespace JallaLio.Entities.Accounting
 {
     [Table("Acc_CashiersLog")]
-    public class CashiersLog : ICashierLog
+    public class CashiersLog : ICashierLog, IDeliverableEntity
     {
         [Key]
         public Guid Guid { get; set; }

@@ -13,7 +13,7 @@ namespace JallaLio.Entities.Accounting
     /// Top-level ledger account inside a HesabGroup, parent of Moein rows.
     /// </summary>
     [Table("Acc_Kol")]
-    public class Kol : IKol
+    public class Kol : IKol, IDeliverableEntity
     {
         [Key]
         public Guid Guid { get; set; }

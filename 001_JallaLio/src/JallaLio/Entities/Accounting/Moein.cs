@@ -22,7 +22,7 @@ namespace JallaLio.Entities.Accounting
     /// per foreign-key role.
     /// </summary>
     [Table("Acc_Moein")]
-    public class Moein: IMoein
+    public class Moein: IMoein, IDeliverableEntity
     {
         [Key]
         public Guid Guid { get; set; }

@@ -14,7 +14,7 @@ namespace JallaLio.Entities.Accounting
     /// amounts, each with its own debit and credit accounts.
     /// </summary>
     [Table("Acc_PrdAnbarGardani")]
-    public class PrdAnbarGardani : IPrdAnbarGardani
+    public class PrdAnbarGardani : IPrdAnbarGardani, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         [NotMapped]
         private DateTime _modified;

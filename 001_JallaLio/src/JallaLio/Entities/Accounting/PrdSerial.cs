@@ -13,7 +13,7 @@ namespace JallaLio.Entities.Accounting
     /// DetailItem.
     /// </summary>
     [Table("Acc_PrdSerial")]
-    public class PrdSerial : IPrdSerial
+    public class PrdSerial : IPrdSerial, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         [NotMapped]
         private DateTime _modified;

@@ -12,7 +12,7 @@ namespace JallaLio.Entities.Accounting
     /// Group of detail accounts, with default ledger (Moein) links used by its members.
     /// </summary>
     [Table("Acc_TafsilGroup")]
-    public class TafsilGroup : ITafsilGroup
+    public class TafsilGroup : ITafsilGroup, IDeliverableEntity
     {
         /// <summary>
         /// The backing field is private, so EF maps the Modified property rather than this field.

@@ -14,7 +14,7 @@ namespace JallaLio.Entities.Accounting
     /// columns, while the typed forms stay unmapped.
     /// </summary>
     [Table("Acc_UserAcc")]
-    public class UserAcc : Serializable<IUserAcc>, IUserAcc
+    public class UserAcc : Serializable<IUserAcc>, IUserAcc, IDeliverableEntity
     {
         [Key]
         public Guid Guid { get; set; }

@@ -12,7 +12,7 @@ namespace JallaLio.Entities.Accounting
     /// </summary>
     [Table("Acc_ViewCheckM")]
 
-    public class ViewCheckM : PacketParser.Entities.IViewCheckM
+    public class ViewCheckM : PacketParser.Entities.IViewCheckM, IDeliverableEntity
     {
 
 
@@ -97,7 +97,7 @@ namespace JallaLio.Entities.Accounting
     }
 
     [Table("Acc_ViewCheckSh")]
-    public class ViewCheckSh : PacketParser.Entities.IViewCheckSh
+    public class ViewCheckSh : PacketParser.Entities.IViewCheckSh, IDeliverableEntity
     {
         #region Properties
         [Key]

@@ -12,7 +12,7 @@ namespace JallaLio.Entities.Accounting
     /// signed amount.
     /// </summary>
     [Table("Acc_ViewSanadDetail")]
-    public class ViewSanadDetail : IViewSanadDetail
+    public class ViewSanadDetail : IViewSanadDetail, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         /// <summary>
         /// Backing field for Modified; the clamp in the setter runs whenever EF or code assigns the

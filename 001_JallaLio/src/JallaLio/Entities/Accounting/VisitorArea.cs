@@ -12,7 +12,7 @@ namespace JallaLio.Entities.Accounting
     /// root.
     /// </summary>
     [Table("Acc_VisitorArea")] 
-    public class VisitorArea : Serializable<IVisitorArea>, PacketParser.Entities.Interfaces.IVisitorArea
+    public class VisitorArea : Serializable<IVisitorArea>, PacketParser.Entities.Interfaces.IVisitorArea, IDeliverableEntity
     {
         [NotMapped]
         DateTime _modified;

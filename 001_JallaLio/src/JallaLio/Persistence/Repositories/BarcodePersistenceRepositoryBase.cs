@@ -40,7 +40,7 @@ namespace JallaLio.Persistence.Repositories
 
         public async Task<ReturnedSaveFuncInfo> RemoveAsync(string barCode, string tranName, CancellationToken token)
         {
-            using JaegerMonitor monitor = new(name: "RemoveAsync", file: "BarcodePersistenceRepositoryBase.cs");
+            using JaegerMonitor monitor = new(methodName: "RemoveAsync", filePath: "BarcodePersistenceRepositoryBase.cs");
 
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
@@ -89,7 +89,7 @@ namespace JallaLio.Persistence.Repositories
             {
                 throw new ArgumentNullException(nameof(tranName));
             }
-            using JaegerMonitor monitor = new(name: "RemoveAsync", file: "BarcodePersistenceRepositoryBase.cs");
+            using JaegerMonitor monitor = new(methodName: "RemoveAsync", filePath: "BarcodePersistenceRepositoryBase.cs");
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
@@ -130,7 +130,7 @@ namespace JallaLio.Persistence.Repositories
         }
         public async Task<ReturnedSaveFuncInfo> RemoveRangeAsync(List<Guid> prdGuid, string tranName, CancellationToken token)
         {
-            using JaegerMonitor monitor = new(name: "RemoveRangeAsync", file: "BarcodePersistenceRepositoryBase.cs");
+            using JaegerMonitor monitor = new(methodName: "RemoveRangeAsync", filePath: "BarcodePersistenceRepositoryBase.cs");
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
@@ -175,7 +175,7 @@ namespace JallaLio.Persistence.Repositories
 
         public async Task<List<BarcodeBusiness>> GetByPrdGuidAsync(List<Guid> prdGuid, CancellationToken token, string tranName)
         {
-            using JaegerMonitor monitor = new(name: "GetByPrdGuidAsync", file: "BarcodePersistenceRepositoryBase.cs");
+            using JaegerMonitor monitor = new(methodName: "GetByPrdGuidAsync", filePath: "BarcodePersistenceRepositoryBase.cs");
             // The context is obtained outside the try, so a failure here reaches the caller
             // unlogged, and the finally block does not run for it.
             Acc_ModelContext dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
@@ -219,7 +219,7 @@ namespace JallaLio.Persistence.Repositories
         public async Task<BarcodeBusiness?> GetAsync(string barcode, CancellationToken token, string tranName)
         {
             Acc_ModelContext dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
-            using JaegerMonitor monitor = new(name: "GetAsync", file: "BarcodePersistenceRepositoryBase.cs");
+            using JaegerMonitor monitor = new(methodName: "GetAsync", filePath: "BarcodePersistenceRepositoryBase.cs");
             try
             {
                 // FirstOrDefault returns one row even when several rows share the code. When none
@@ -275,7 +275,7 @@ namespace JallaLio.Persistence.Repositories
 
         public override async Task<ReturnedSaveFuncInfo> SaveAsync(BarcodeBusiness item, CancellationToken token, string tranName)
         {
-            using JaegerMonitor monitor = new(name: "SaveAsync", file: "BarcodePersistenceRepositoryBase.cs");
+            using JaegerMonitor monitor = new(methodName: "SaveAsync", filePath: "BarcodePersistenceRepositoryBase.cs");
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
@@ -303,7 +303,7 @@ namespace JallaLio.Persistence.Repositories
         public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<BarcodeBusiness> items, CancellationToken token, string tranName)
         {
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
-            using JaegerMonitor monitor = new(name: "SaveRangeAsync", file: "BarcodePersistenceRepositoryBase.cs");
+            using JaegerMonitor monitor = new(methodName: "SaveRangeAsync", filePath: "BarcodePersistenceRepositoryBase.cs");
             try
             {
                 // Items are saved one at a time in the same transaction. The first failure stops
@@ -341,7 +341,7 @@ namespace JallaLio.Persistence.Repositories
         {
             Task<JallaLio.Entities.Barcode> IItemAsyncMapper<BarcodeBusiness, JallaLio.Entities.Barcode>.MapAsync(string contextGuid, BarcodeBusiness source, JallaLio.Entities.Barcode destination, string tranName, CancellationToken token)
             {
-                using JaegerMonitor monitor = new(name: "Source: Business Dest: DataBase", file: "BarcodePersistenceRepositoryBase.cs");
+                using JaegerMonitor monitor = new(methodName: "Source: Business Dest: DataBase", filePath: "BarcodePersistenceRepositoryBase.cs");
                 try
                 {
                     // A null source maps to null rather than to an empty entity, so SaveAsync
@@ -390,7 +390,7 @@ namespace JallaLio.Persistence.Repositories
 
             Task<BarcodeBusiness> IItemAsyncMapper<JallaLio.Entities.Barcode, BarcodeBusiness>.MapAsync(string contextGuid, JallaLio.Entities.Barcode source, BarcodeBusiness destination, string tranName, CancellationToken token)
             {
-                using JaegerMonitor monitor = new(name: "Source: DataBase Dest: Business", file: "BarcodePersistenceRepositoryBase.cs");
+                using JaegerMonitor monitor = new(methodName: "Source: DataBase Dest: Business", filePath: "BarcodePersistenceRepositoryBase.cs");
                 try
                 {
                     if (source == null)

@@ -12,6 +12,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Calendar = JallaLio.Entities.Calendar;
 
 namespace JallaLio.Persistence.Repositories
 {

@@ -65,7 +65,7 @@ namespace JallaLio.Persistence.Repositories
                                             timeOut: 300000)
                                         .ConfigureAwait(false);
             Acc_ModelContext context = (Acc_ModelContext)_context;
-            var jaegerMonitor = new JaegerMonitor(OperationOfName: nameof(GetOrSaveAsync));
+            var jaegerMonitor = new JaegerMonitor(methodName: nameof(GetOrSaveAsync));
             try
             {
                 if (IsDisposed)

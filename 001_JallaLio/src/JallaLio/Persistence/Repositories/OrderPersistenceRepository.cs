@@ -917,7 +917,7 @@ namespace JallaLio.Persistence.Repositories
                 }
                 // DateSh is converted even when the Date column was DBNull, in which case
                 // entity.Date keeps its constructor default.
-                entity.DateSh = Calendar.MiladiToCalture(entity.Date);
+                entity.DateSh = PacketParser.Calendar.MiladiToCalture(entity.Date);
 
                 #endregion Context
 

@@ -145,7 +145,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.B4 = source.B4;
                     destination.CustomerFullName = source.CustomerFullName;
                     // DateSh is the display form of Date from Calendar.MiladiToCalture.
-                    destination.DateSh = Calendar.MiladiToCalture(source.Date);
+                    destination.DateSh = PacketParser.Calendar.MiladiToCalture(source.Date);
                     destination.Status = source.Status;
                     destination.Sum = source.Sum;
                     destination.SumKala = source.SumKala;

@@ -659,7 +659,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.Credit = source.Credit;
                     // The row carries only a Shamsi date string, which is converted to a Miladi
                     // DateTime here; a malformed string fails inside the conversion.
-                    destination.DateM = Calendar.ShamsiToMiladi(source.Datesh);
+                    destination.DateM = PacketParser.Calendar.ShamsiToMiladi(source.Datesh);
                     destination.Debit = source.Debit;
                     destination.SanadNo = source.SanadNo;
                     destination.KolName = source.KolName;

@@ -15,7 +15,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting
     /// MetaData holds the report's settings as JSON.
     /// </summary>
     [Table("Acc_SanadStatusReport")]
-    public class SanadStatusReport : ISanadStatusReport
+    public class SanadStatusReport : ISanadStatusReport, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         [Key]
         public int Id { get; set; }

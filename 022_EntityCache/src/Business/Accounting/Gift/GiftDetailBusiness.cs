@@ -91,7 +91,7 @@ public class GiftDetailBusiness : Serializable<GiftDetailBusiness>, IHasContext,
 
             // The token is checked only before the fetch. A load that is already running still
             // overwrites _product when it finishes.
-            _product = await ProductCompactBusiness.GetAsync(ContextGuid, ProductGuid, PacketParser.Entities.EnSystem.Checkout, ignoreUseConfig: true).ConfigureAwait(false);
+            _product = await ProductCompactBusiness.GetAsync(ContextGuid, ProductGuid, PacketParser.Entities.EnSystem.Checkout).ConfigureAwait(false);
             // Name and Code are computed from _product, so bound controls are notified on the UI
             // thread, and only when there is a listener and a UI invoker.
             if (PropertyChanged != null && UiInvokerHolder.Instance != null)

@@ -84,7 +84,7 @@ namespace EntityCache.Business.Accounting.Hotel
                     {
                         // A new product takes the first group and unit returned, or Guid.Empty
                         // when there are none.
-                        var group = await PrdGroupBusiness.GetAllAsync(ContextGuid, system, false, true, false, "");
+                        var group = await PrdGroupBusiness.GetAllAsync(ContextGuid, new ProductGroupFilter { System = system, LoadJustParents = false, LoadParentWithGuidEmpty = false }, default, "");
                         var vahed = await PrdVahedBusiness.GetAllAsync(ContextGuid, true, "");
 
                         prd = new ProductBusiness(ContextGuid)

@@ -854,7 +854,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
             {
                 // The semaphore is static, so settlements and saves of every invoice in every
                 // context run one at a time.
-                using (var dis = await databaseSemaphor.GaurdAsync("OpenInvoiceBusiness/SettlementAsync",token: token))
+                using (var dis = await databaseSemaphor.GaurdAsync(true, "OpenInvoiceBusiness/SettlementAsync",token: token))
                 {
                     var t = dis.Token;
                     // A cancelled token only records an error. Because of this, the later HasError
@@ -923,7 +923,7 @@ namespace EntityCache.Business.OrderDepot.OpenInvoices
                             foreach (var ordert in OrderRelationList)
                             {
                                 if ((ordert?.OrderGuid ?? Guid.Empty) == Guid.Empty) continue;
-                                res.AddReturnedValue(await OrderBusiness.ChangeStatusIdAsync(ContextGuid, ordert.OrderGuid, setting.Reservation.StatusId, token, tranName));
+                                res.AddReturnedValue(await OrderBusiness.ChangeStatusIdAsync(ContextGuid, ordert.OrderGuid, (short)setting.Reservation.StatusId, token, tranName));
                             }
                         }
                     }

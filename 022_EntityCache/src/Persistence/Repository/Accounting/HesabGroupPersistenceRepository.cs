@@ -17,7 +17,7 @@ namespace EntityCache.Persistence.Repository.Accounting
     /// Repository for account group records. It reports both a status and a modification time to
     /// the base repository. It keeps its own reference to the async connection.
     /// </summary>
-    internal class HesabGroupPersistenceRepository : PersistenceRepository<EntityBusiness, Entity>, EntityRepo
+    internal partial class HesabGroupPersistenceRepository : PersistenceRepository<EntityBusiness, Entity>, EntityRepo
     {
         SQLiteAsyncConnection connectionAync;
         public override bool HasStatus { get { return true; } }

@@ -222,6 +222,18 @@ namespace EntityCache.Persistence.Repository.Accounting
         // The repository contract takes a CancellationToken; these forms hand each call to the
         // method of the same name that takes only the transaction name.
         public Task<long> GetNextId2Async(CancellationToken token, string tranName = null) => GetNextId2Async(tranName);
+        public async Task<ResidBusiness> GetAsync(long Id2, CancellationToken token, string tranName) => (await GetResidsById2Async(Id2, tranName))?.FirstOrDefault();
+
+        /// <summary>
+        /// The receipt whose invoice (FactorGuid) is the given order, or null.
+        /// </summary>
+        public async Task<ResidBusiness> GetByOrderGuidAsync(Guid guid, CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            var row = await asyncConnection.Table<EntityCache.Entities.Accounting.Resid>().FirstOrDefaultAsync(p => p.FactorGuid == guid);
+            return row == null ? null : await MapFromDatabase.MapAsync(ContextGuid, row, null, tranName, token);
+        }
 
     }
 }

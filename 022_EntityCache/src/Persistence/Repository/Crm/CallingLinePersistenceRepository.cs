@@ -212,6 +212,7 @@ namespace EntityCache.Persistence.Repository.Crm
         // The repository contract takes a CancellationToken; these forms hand each call to the
         // method of the same name that takes only the transaction name.
         public Task<CallingLineBusiness> GetAsync(string number, CancellationToken token, string tranName = null) => GetAsync(number, tranName);
+        public Task<CallingLineBusiness> GetAsync(string ComputerName, Int16 DeviceNumber, Int16 LineNumber, CancellationToken token, string tranName) => GetAsync(ComputerName, DeviceNumber, LineNumber, tranName);
 
     }
 }

@@ -40,6 +40,18 @@ namespace EntityCache.Persistence.Repository.Indexes
         /// Empty input, or input holding only null items, returns an empty result without touching
         /// the database; failures are logged and added to the result rather than thrown.
         /// </summary>
+        /// <summary>
+        /// The map holds, per entity Guid, the ids of the words it is indexed under; each pair
+        /// becomes one index row.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> SaveListAsync(Dictionary<Guid, HashSet<int>> lst, string tranName, CancellationToken token)
+        {
+            var rows = (lst ?? new Dictionary<Guid, HashSet<int>>())
+                .SelectMany(p => (p.Value ?? new HashSet<int>()).Select(w => new IndexEntityBusiness(ContextGuid) { EntityGuid = p.Key, WordId = w }))
+                .ToList();
+            return SaveListAsync(rows, 10, tranName, token);
+        }
+
         public async Task<ReturnedSaveFuncInfo> SaveListAsync(IEnumerable<IndexEntityBusiness> e, short tryCount, string tranName, CancellationToken token)
         {
             int Line = 0;

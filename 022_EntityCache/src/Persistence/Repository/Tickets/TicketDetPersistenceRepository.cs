@@ -16,7 +16,7 @@ namespace EntityCache.Persistence.Repository.Tickets
     /// Repository for ticket follow-up entries. Each entry points to its ticket through MasterGuid,
     /// and entries can be listed per ticket.
     /// </summary>
-    internal class TicketDetPersistenceRepository : PersistenceSyncRepository<TicketDetBusiness, TicketDet>,
+    internal partial class TicketDetPersistenceRepository : PersistenceSyncRepository<TicketDetBusiness, TicketDet>,
         ITicketDetRepository
     {
         public override bool HasStatus => true;

@@ -15,7 +15,7 @@ namespace EntityCache.Persistence.Repository.Tickets
     /// Repository for ticket categories (TicketPart rows); the nested mapper converts rows to
     /// business objects and back in both directions.
     /// </summary>
-    internal class TicketPartPersistenceRepository : PersistenceSyncRepository<TicketPartBusiness, TicketPart>, ITicketPartRepository
+    internal partial class TicketPartPersistenceRepository : PersistenceSyncRepository<TicketPartBusiness, TicketPart>, ITicketPartRepository
     {
         private mapper Mapper { get; set; } = new mapper();
         public TicketPartPersistenceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)

@@ -17,7 +17,7 @@ namespace EntityCache.Persistence.Repository.Tickets
     /// Repository for tickets. Besides base CRUD it offers title search, newest-first listing,
     /// predicate search and a last-message update.
     /// </summary>
-    internal class TicketPersistenceRepository : PersistenceSyncRepository<TicketBusiness, Ticket>, ITicketRepository
+    internal partial class TicketPersistenceRepository : PersistenceSyncRepository<TicketBusiness, Ticket>, ITicketRepository
     {
         private mapper Mapper { get; set; } = new mapper();
         public TicketPersistenceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)

@@ -11,6 +11,8 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Utilities = PacketParser.Utilities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Aghsat.AghsatM.DelayedInstallments
 {

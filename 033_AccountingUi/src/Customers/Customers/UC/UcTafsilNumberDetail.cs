@@ -8,6 +8,7 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Customers.Customers.UC
 {

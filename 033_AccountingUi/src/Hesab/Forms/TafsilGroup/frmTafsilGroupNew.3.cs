@@ -17,6 +17,7 @@ using EntityCache.Business.Accounting;
 using AccoututingDataAccess.Provider;
 using ClientHub;
 using EntityCache.Business.TafsilGroup;
+using Utilities = FormCustom.Utilities;
 namespace AccountingUi.Hesab.Forms.TafsilGroup
 {
     public partial class frmTafsilGroupNew : AccountingBaseForm

@@ -17,6 +17,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ServerStatusForClient = PacketParser.Entities.ServerStatusForClient;
+using Utilities = PacketParser.Utilities;
 
 #endregion
 

@@ -16,6 +16,7 @@ using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
 using EntityCache.Business.Core;
 using Serilog;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Hesab.Forms.TafsilGroup
 {

@@ -7,6 +7,7 @@ using FormCustom.Cache;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser;
 using PacketParser.Entities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Report.Sorthaye_Mali.TarazTest
 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using PacketParser;
 using FormCustom;
 using FormCustom.Forms;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Report.UC.NewUserControls {
     public partial class UcCount : UserControl {

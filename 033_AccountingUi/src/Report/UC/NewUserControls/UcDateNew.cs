@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using PacketParser;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Report.UC.NewUserControls
 {

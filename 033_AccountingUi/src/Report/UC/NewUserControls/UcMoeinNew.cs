@@ -6,6 +6,7 @@ using PacketParser.Entities;
 using FormCustom;
 using FormCustom.Forms;
 using FormCustom.UC;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Report.UC.NewUserControls
 {

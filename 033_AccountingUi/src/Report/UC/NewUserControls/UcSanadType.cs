@@ -4,6 +4,7 @@ using System.Linq;
 using FormCustom;
 using PacketParser;
 using PacketParser.Entities;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Report.UC.NewUserControls
 {

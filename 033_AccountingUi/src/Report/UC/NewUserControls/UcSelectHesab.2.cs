@@ -12,6 +12,7 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Serilog;
+using ContentAlignment = System.Drawing.ContentAlignment;
 // ReSharper disable InconsistentNaming
 
 namespace AccountingUi.Report.UC.NewUserControls

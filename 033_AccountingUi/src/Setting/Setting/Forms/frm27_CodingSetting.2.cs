@@ -15,6 +15,7 @@ using FormCustom.UC;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using PacketParser.Settings.Accounting.UserSettings;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 #endregion
 

@@ -11,6 +11,7 @@ using EntityCache.Entities.Accounting.Interface;
 using FormCustom;
 using PacketParser;
 using Telerik.WinControls.UI;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.User.Forms.SubForms
 {

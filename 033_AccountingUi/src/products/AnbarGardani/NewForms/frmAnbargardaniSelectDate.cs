@@ -7,6 +7,7 @@ using FormCustom;
 using FormCustom.UC;
 using PacketParser;
 using PacketParser.Entities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Products.AnbarGardani.NewForms
 {

@@ -11,6 +11,7 @@ using PacketParser;
 using PacketParser.Entities;
 using FormCustom;
 using FormCustom.Forms;
+using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.Product.UC
 {

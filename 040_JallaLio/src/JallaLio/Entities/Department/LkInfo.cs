@@ -55,7 +55,7 @@ namespace JallaLio.Entities.Department
         /// Not stored, and recomputed from ExpireDate on every read.
         /// </summary>
         [NotMapped]
-        public string ExpireDateSh => Calendar.MiladiToCalture(ExpireDate);
+        public string ExpireDateSh => PacketParser.Calendar.MiladiToCalture(ExpireDate);
         #endregion
 
         #region IntSync

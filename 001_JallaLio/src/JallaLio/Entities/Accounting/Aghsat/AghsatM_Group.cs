@@ -13,7 +13,7 @@ namespace JallaLio.Entities.Accounting.Aghsat
     /// as they are and are not recomputed from the instalments in this class.
     /// </summary>
     [Table("Acc_AghsatM_Group")]
-    public class AghsatM_Group : IAghsatM_Group
+    public class AghsatM_Group : IAghsatM_Group, IDeliverableEntity
     {
         [Key]
         public Guid Guid { get; set; }

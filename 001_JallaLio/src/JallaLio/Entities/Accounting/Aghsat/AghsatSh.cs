@@ -13,7 +13,7 @@ namespace JallaLio.Entities.Accounting.Aghsat;
 /// navigations alongside the matching Guid columns.
 /// </summary>
 [Table("Acc_AghsatShakhsi")]
-public class AghsatSh : IAghsatShakhsi
+public class AghsatSh : IAghsatShakhsi, IDeliverableEntity
 {
     [Key]
     public Guid Guid { get; set; }

@@ -14,7 +14,7 @@ namespace JallaLio.Entities.Accounting.Cheque
     /// moving from OldState to NewState and posted as debit and credit entries.
     /// </summary>
     [Table("Acc_ChequeMOperation")]
-    public class ChequeMOperation : IChequeMOperation
+    public class ChequeMOperation : IChequeMOperation, IDeliverableEntity
     {
         [Key]
         public Guid Guid { get; set; }

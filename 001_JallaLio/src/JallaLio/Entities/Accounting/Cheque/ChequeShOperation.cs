@@ -12,7 +12,7 @@ namespace JallaLio.Entities.Accounting.Cheque
     /// moving from OldState to NewState with its debit and credit accounts.
     /// </summary>
     [Table("Acc_ChequeShOperation")]
-    public class ChequeShOperation : IChequeShOperation
+    public class ChequeShOperation : IChequeShOperation, IDeliverableEntity
     {
         [Key]
         public Guid Guid { get; set; }

@@ -12,7 +12,7 @@ namespace JallaLio.Entities.Accounting.Note
     /// cashier, a Tafsil or a document.
     /// </summary>
     [Table("Acc_Note")]
-    public class Note : INote
+    public class Note : INote, IDeliverableEntity, IHasJustGuid
     {
         [Key]
         public Guid Guid { get; set; }

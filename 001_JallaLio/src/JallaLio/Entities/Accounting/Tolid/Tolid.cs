@@ -13,7 +13,7 @@ namespace JallaLio.Entities.Accounting.Tolid
     /// step.
     /// </summary>
     [Table("Acc_Tolid")]
-    public class Tolid : ITolid
+    public class Tolid : ITolid, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         [Key]
         public Guid Guid { get; set; }

@@ -124,7 +124,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
         public async Task<EntityCache.Business.LastPriceBusiness> GetAsync(LastPriceCompositeKey key, CancellationToken token, string tranName)
         {
             // Timing monitor for the call, with a limit of 60000 ms (one minute).
-            using var monitor = new JaegerMonitor(timeLimitMsec: 60000);
+            using var monitor = new JaegerMonitor(timeout: 60000);
             var _context =  await _DbContext.GetContextAsync(tranName).ConfigureAwait(false);
             var context = (Acc_ModelContext)_context;
             try
@@ -166,7 +166,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
             // is why it is not disposed at the end.
             if (string.IsNullOrEmpty(tranName)) throw new ArgumentNullException("tranName");
 
-            using var monitor = new JaegerMonitor(timeLimitMsec: 60000);
+            using var monitor = new JaegerMonitor(timeout: 60000);
             var ret = new ReturnedSaveFuncInfo();
             try
             {
@@ -216,7 +216,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
         {
             if (string.IsNullOrEmpty(tranName)) throw new ArgumentNullException("tranName");
 
-            using var monitor = new JaegerMonitor(timeLimitMsec: 60000);
+            using var monitor = new JaegerMonitor(timeout: 60000);
             var ret = new ReturnedSaveFuncInfo();
             try
             {
@@ -245,7 +245,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
         {
             if (string.IsNullOrEmpty(tranName)) throw new ArgumentNullException("tranName");
             var ret = new ReturnedSaveFuncInfo();
-            using var monitor = new JaegerMonitor(timeLimitMsec: 60000);
+            using var monitor = new JaegerMonitor(timeout: 60000);
             try
             {
                 // Items are saved one at a time; an exception from SaveAsync stops the loop, and
@@ -270,7 +270,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
             if (string.IsNullOrEmpty(tranName)) throw new ArgumentNullException("tranName");
 
             var context = await _DbContext.GetContextAsync(tranName).ConfigureAwait(false);
-            using var monitor = new JaegerMonitor(timeLimitMsec: 60000);
+            using var monitor = new JaegerMonitor(timeout: 60000);
             var ret = new ReturnedSaveFuncInfo();
             try
             {
@@ -308,7 +308,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
 
         public virtual async Task<List<LastPriceCompositeKey>> GetAllNotSentAsync(CancellationToken token, string tranName)
         {
-            using var monitor = new JaegerMonitor(timeLimitMsec: 60000);
+            using var monitor = new JaegerMonitor(timeout: 60000);
             var context = await _DbContext.GetContextAsync(tranName).ConfigureAwait(false);
             try
             {
@@ -438,7 +438,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
             public Task<Entities.LastPrice> MapAsync(string contextGuid, EntityCache.Business.LastPriceBusiness source, Entities.LastPrice destination = null,
                 string tranName ="", CancellationToken token = default)
             {
-                using var monitor = new JaegerMonitor(timeLimitMsec: 60000);
+                using var monitor = new JaegerMonitor(timeout: 60000);
                 try
                 {
                     // A null source maps to null instead of an empty entity.
@@ -488,7 +488,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
             public Task<EntityCache.Business.LastPriceBusiness> MapAsync(string contextGuid, Entities.LastPrice source, EntityCache.Business.LastPriceBusiness destination = null,
                 string tranName ="", CancellationToken token = default)
             {
-                using var monitor = new JaegerMonitor(timeLimitMsec: 60000);
+                using var monitor = new JaegerMonitor(timeout: 60000);
                 try
                 {
                     if (source == null)

@@ -1,3 +1,4 @@
+using PacketParser.BusinessLayer;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
 using PacketParser.BusinessLayer.Models.Product;

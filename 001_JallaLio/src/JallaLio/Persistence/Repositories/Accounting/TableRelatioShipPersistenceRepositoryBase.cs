@@ -12,7 +12,7 @@ using PacketParser.BackEndMapping.Service.Accounting.Warehouse;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

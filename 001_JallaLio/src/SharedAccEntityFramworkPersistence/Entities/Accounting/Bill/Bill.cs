@@ -123,7 +123,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.Bill
 
 
     [Table("Acc_Placement")]
-    public class Placement : IPlacement
+    public class Placement : IPlacement, IDeliverableEntity
     {
 
         #region PublicProperties

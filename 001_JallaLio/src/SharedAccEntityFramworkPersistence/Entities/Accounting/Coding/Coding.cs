@@ -27,7 +27,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.Coding
 
 
     [Table("Acc_Accounts")]
-    public class AccountClass : IAccount
+    public class AccountClass : IAccount, IDeliverableEntity
     {
 
         #region PublicProperties

@@ -14,7 +14,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.DiscountCoupon
     /// CouponDiscountUsages.
     /// </summary>
     [Table("Acc_CouponDiscount")]
-    public class CouponDiscount : ICouponDiscount
+    public class CouponDiscount : ICouponDiscount, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         [NotMapped]
         private DateTime _modified;

@@ -11,7 +11,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.Gift
 {
 
     [Table("Acc_Gift")]
-    public class Gift : IGift
+    public class Gift : IGift, IDeliverableEntity
     {
 
         #region PublicProperties

@@ -11,7 +11,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.Hotel
     /// A hotel hall. MasterGuid is nullable, so a hall may stand alone.
     /// </summary>
     [Table("Acc_Hall")]
-    public class Hall : IHall
+    public class Hall : IHall, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         #region Base Properties
         [NotMapped] private DateTime _modified;

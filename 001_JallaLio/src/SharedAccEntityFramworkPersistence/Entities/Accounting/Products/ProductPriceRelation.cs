@@ -11,7 +11,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.Products
     /// is left to the model configuration.
     /// </summary>
     [Table("Acc_ProductPriceRelation")]
-    public class ProductPriceRelation : IProductPriceRelation
+    public class ProductPriceRelation : IProductPriceRelation, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
 
         [NotMapped]

@@ -13,7 +13,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.ReservationClas
     /// Maps to the Acc_Reservation table; one reservation owns its detail rows through Details.
     /// </summary>
     [Table("Acc_Reservation")]
-    public class Reservation : IReservation
+    public class Reservation : IReservation, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         [NotMapped]
         private DateTime _modified;

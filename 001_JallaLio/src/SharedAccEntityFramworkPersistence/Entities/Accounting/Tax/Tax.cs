@@ -9,7 +9,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace SharedAccEntityFramworkPersistence.Entities.Accounting.Tax
 {
     [Table("Acc_Tax")]
-    public class TaxClass : ITax
+    public class TaxClass : ITax, IDeliverableEntity
     {
 
         #region PublicProperties

@@ -1,3 +1,4 @@
+using JallaLio;
 using JallaLio.Model;
 using JallaLio.Persistence;
 using EntityCache.Business.Attendance;

@@ -1,3 +1,4 @@
+using JallaLio;
 using JallaLio.Persistence;
 using EntityCache.Business.Scale;
 using EntityCache.Core;

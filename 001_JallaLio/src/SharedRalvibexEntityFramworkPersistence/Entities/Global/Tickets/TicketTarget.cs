@@ -4,7 +4,7 @@ using PacketParser.Entities.Interfaces.Global.Tickets;
 using System;
 using System.Collections.Generic;
 
-namespace SharedRalvibexEntityFramworkPersistence.Entities.Global.Tickets
+namespace SharedAccEntityFramworkPersistence.Entities.Global.Tickets
 {
     [System.ComponentModel.DataAnnotations.Schema.Table("Global_TicketTarget")]
     public class TicketTarget : ITicketTarget

@@ -167,7 +167,7 @@ public class ReceptionChequeEntezamiBusiness : IReceptionChequeEntezami, PacketP
                 Modified = DateTime.Now,
                 SanadNo = SanadNo,
                 SanadSt = SanadSt.OK,
-                SanadType = SanadType.Automan,
+                SanadType = SanadType.Automatic,
                 Source = source,
                 UserGuid = CashierGuid,
                 Status = true

@@ -116,5 +116,27 @@ namespace EntityCache.Cache.Repository.Accounting.Order
             // so it can only come from the database.
             return _dbRepository.GetAllReportAsync(orderGuid, token, tranName);
         }
+
+        public Task<IEnumerable<TaxOrderLogBusiness>> GetAllAsync(PacketParser.Filters.TaxOrderLogFilter filter, CancellationToken token, string tranName)
+            => _dbRepository.GetAllAsync(filter, token, tranName);
+
+        public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> RemoveRangAsync(List<Guid> lstGuid, CancellationToken token, string tranName)
+            => _dbRepository.RemoveRangAsync(lstGuid, token, tranName);
+
+        public Task<short> GetNextOrdinalAsync(Guid orderGuid, CancellationToken token, string tranName)
+            => _dbRepository.GetNextOrdinalAsync(orderGuid, token, tranName);
+
+        // The sync state lives in the database store only.
+        public Task<List<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName = "")
+            => _dbRepository.GetAllNotSentAsync(token, tranName);
+
+        public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SetSaveResult(PacketParser.EventArgs.SaveResponse item, CancellationToken token, short tryCount, string tranName = "")
+            => _dbRepository.SetSaveResult(item, token, tryCount, tranName);
+
+        public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateServerStatusAsync(Guid guid, PacketParser.Entities.ServerStatusForClient status, CancellationToken token, string tranName = "")
+            => _dbRepository.UpdateServerStatusAsync(guid, status, token, tranName);
+
+        public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SetDeliveryAsync(PacketParser.Entities.WebDelivery del, CancellationToken token, short tryCount, string tranName)
+            => _dbRepository.SetDeliveryAsync(del, token, tryCount, tranName);
     }
 }

@@ -15,7 +15,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
     /// Sync repository for instalment rows; the stored row keeps flattened copies of account and
     /// receipt details, so mapping to the database reads them from the business object.
     /// </summary>
-    public class AghsatMPersistanceRepository :
+    public partial class AghsatMPersistanceRepository :
         PersistenceSyncRepository<AghsatMBusiness, AghsatM>,
         IAghsatMRepository
     {

@@ -16,7 +16,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
     /// <summary>
     /// جدول اقساط
     /// </summary>
-    public class AghsatShPersistanceRepository : PersistenceSyncRepository<AghsatShBusiness, EntityCache.Entities.Accounting.Aghsat.AghsatSh>, EntityCache.Core.Repository.Accounting.Aghsat.IAghsatShRepository
+    public partial class AghsatShPersistanceRepository : PersistenceSyncRepository<AghsatShBusiness, EntityCache.Entities.Accounting.Aghsat.AghsatSh>, EntityCache.Core.Repository.Accounting.Aghsat.IAghsatShRepository
     {
         #region Protected Section
 

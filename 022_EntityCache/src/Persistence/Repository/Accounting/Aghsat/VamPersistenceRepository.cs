@@ -15,7 +15,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
     /// <summary>
     /// جدول بدهی و طلب عمومی
     /// </summary>
-    public class VamPersistenceRepository : PersistenceRepository<VamBusiness, EntityCache.Entities.Accounting.Vam>, EntityCache.Core.Repository.Accounting.IVamRepository
+    public partial class VamPersistenceRepository : PersistenceRepository<VamBusiness, EntityCache.Entities.Accounting.Vam>, EntityCache.Core.Repository.Accounting.IVamRepository
     {
         #region Protected Section
 

@@ -253,5 +253,76 @@ namespace EntityCache.Persistence.Repository.Accounting.Cheque
         public Task<ChequeBookBusiness> GetAsync(string serialNumber, Guid bankGuid, CancellationToken token, string tranName = null) => GetAsync(serialNumber, bankGuid, tranName);
         public Task<string> NextSerialAsync(Guid BankGuid, CancellationToken token, string tranName = null) => NextSerialAsync(BankGuid, tranName);
 
+        /// <summary>
+        /// Deletes the leaves of one bank, or of every bank when bankGuid is null or empty.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> RemoveAllAsync(Guid? bankGuid, short tryCount, CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            try
+            {
+                await Locks.DbSemaphore.WaitAsync(token);
+                try
+                {
+                    if (bankGuid == null || bankGuid == Guid.Empty)
+                        await AsyncConnection.DeleteAllAsync<ChequeBook>();
+                    else
+                        await AsyncConnection.Table<ChequeBook>().DeleteAsync(x => x.BankGuid == bankGuid.Value);
+                }
+                finally
+                {
+                    Locks.DbSemaphore.Release();
+                }
+                return new ReturnedSaveFuncInfo();
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                if (tryCount > 0)
+                {
+                    await Task.Delay(1000, token);
+                    return await RemoveAllAsync(bankGuid, (short)(tryCount - 1), token, tranName);
+                }
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return new ReturnedSaveFuncInfo(ex: ex);
+            }
+        }
+
+        /// <summary>
+        /// Saves one leaf per number from number1 to number2 for the bank; numbers the bank already
+        /// has are left as they are.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SaveRangeAsync(long number1, long number2, Guid bankGuid, bool isSadershode, short tryCount, CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            if (number2 < number1)
+                (number1, number2) = (number2, number1);
+            var existing = new HashSet<string>((await AsyncConnection.Table<ChequeBook>().Where(x => x.BankGuid == bankGuid).ToListAsync()).Select(q => q.SerialNumber));
+            var items = new List<ChequeBookBusiness>();
+            for (var n = number1; n <= number2; n++)
+            {
+                var serial = n.ToString();
+                if (existing.Contains(serial))
+                    continue;
+                items.Add(new ChequeBookBusiness(ContextGuid)
+                {
+                    Guid = Guid.NewGuid(),
+                    Modified = DateTime.Now,
+                    SerialNumber = serial,
+                    BankGuid = bankGuid,
+                    Status = true,
+                    IsSaderShode = isSadershode
+                });
+            }
+            if (items.Count == 0)
+                return new ReturnedSaveFuncInfo();
+            return await SaveRangeAsync(items, tryCount, tranName);
+        }
+
     }
 }

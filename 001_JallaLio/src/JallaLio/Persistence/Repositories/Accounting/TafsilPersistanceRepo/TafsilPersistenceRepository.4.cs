@@ -20,6 +20,7 @@ using EntityCache.Business.Core;
 using static JallaLio.Model.Acc_ModelContext;
 using System.Runtime.ExceptionServices;
 using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 
 namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
 {

@@ -83,7 +83,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TozieLists
                 throw new ArgumentNullException("TranName");
             }
             var res = new ReturnedSaveFuncInfo();
-            using (var monitor = new JaegerMonitor("RemoveAsync", maxVal: 60000))
+            using (var monitor = new JaegerMonitor("RemoveAsync", timeout: 60000))
             {
                 try
                 {
@@ -217,7 +217,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TozieLists
         {
             var context = await dbContext.GetContextAsync(tranName, 60000, "GetNextNumberAsync").ConfigureAwait(false);
             var dbcontext = (Acc_ModelContext)context;
-            using (new JaegerMonitor("GetNextNumberAsync", maxVal: 60000))
+            using (new JaegerMonitor("GetNextNumberAsync", timeout: 60000))
             {
                 try
                 {
@@ -269,7 +269,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TozieLists
             {
                 throw new ArgumentNullException("tranName");
             }
-            using (var monitor = new JaegerMonitor("SaveAsync", maxVal: 60000))
+            using (var monitor = new JaegerMonitor("SaveAsync", timeout: 60000))
             {
                 var ret = new ReturnedSaveFuncInfo();
                 // Failures other than ThreadAbortException, cancellation included, are logged and
@@ -315,7 +315,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TozieLists
         {
             var context = await dbContext.GetContextAsync(tranName, 60000, "GetAsync").ConfigureAwait(false);
             var dbcontext = (Acc_ModelContext)context;
-            using (new JaegerMonitor("GetAsync", maxVal: 60000))
+            using (new JaegerMonitor("GetAsync", timeout: 60000))
             {
                 try
                 {

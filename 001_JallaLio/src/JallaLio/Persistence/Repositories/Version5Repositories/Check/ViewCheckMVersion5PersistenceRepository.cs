@@ -340,7 +340,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("VagozarKardanAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("VagozarKardanAsync", timeout: 60000))
             {
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
                 try
@@ -437,7 +437,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("BargashtZadanAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("BargashtZadanAsync", timeout: 60000))
             {
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
                 try
@@ -536,7 +536,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("NaghdKardanAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("NaghdKardanAsync", timeout: 60000))
             {
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
                 try
@@ -603,7 +603,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("EbtalAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("EbtalAsync", timeout: 60000))
             {
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
                 try
@@ -648,7 +648,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("VosolKardanAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("VosolKardanAsync", timeout: 60000))
             {
                 SqlParameter sanadNoSqlParam = null;
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
@@ -711,7 +711,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("OdatBargashtiAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("OdatBargashtiAsync", timeout: 60000))
             {
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
                 try
@@ -756,7 +756,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("Bargashty2GhablAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("Bargashty2GhablAsync", timeout: 60000))
             {
                 SqlParameter sanadNoSqlParam = null;
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
@@ -818,7 +818,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("Vagozar2MojoodAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("Vagozar2MojoodAsync", timeout: 60000))
             {
                 SqlParameter sanadNoSqlParam = null;
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
@@ -881,7 +881,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("Naghd2MojoodAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("Naghd2MojoodAsync", timeout: 60000))
             {
                 SqlParameter sanadNoSqlParam = null;
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
@@ -944,7 +944,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("Batel2MojoodAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("Batel2MojoodAsync", timeout: 60000))
             {
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
                 try
@@ -989,7 +989,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("Vosol2VagozarAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("Vosol2VagozarAsync", timeout: 60000))
             {
                 SqlParameter sanadNoSqlParam = null;
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
@@ -1052,7 +1052,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("ElamTahvilAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("ElamTahvilAsync", timeout: 60000))
             {
                 BaseModelContext context = await DatabaseContext.GetContextAsync(tranName).ConfigureAwait(false);
                 try
@@ -1249,7 +1249,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (del == null)
                 throw new ArgumentNullException($"Delivery is null!! {nameof(del)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("SetDeliveryAsync", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("SetDeliveryAsync", timeout: 60000))
             {
                 ReturnedSaveFuncInfo ret = new();
                 try
@@ -1353,7 +1353,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException($"tranName is null!! {nameof(tranName)}");
 
-            using (JaegerMonitor monitor = new JaegerMonitor("SetSaveResult", timeoutSecond: 60000))
+            using (JaegerMonitor monitor = new JaegerMonitor("SetSaveResult", timeout: 60000))
             {
                 ReturnedSaveFuncInfo ret = new();
                 try

@@ -15,7 +15,7 @@ using PacketParser.Mapping;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
-
+using PacketParser;
 using System.Linq;
 using System.Runtime.CompilerServices;
 

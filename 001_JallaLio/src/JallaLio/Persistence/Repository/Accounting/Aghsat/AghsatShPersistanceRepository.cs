@@ -13,6 +13,7 @@ using PacketParser;
 using PacketParser.Entities.WebErrorLog;
 using PacketParser.Entities;
 using EntityCache.Business.Core;
+using static PacketParser.Entities.WebErrorLog;
 
 namespace JallaLio.Persistence.Repository.Accounting.Aghsat
 {

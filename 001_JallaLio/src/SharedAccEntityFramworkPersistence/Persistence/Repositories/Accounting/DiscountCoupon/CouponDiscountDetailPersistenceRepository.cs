@@ -80,7 +80,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
         {
             if (IsDisposed)
                 throw new ObjectDisposedException(GetType().Name);
-            using (JaegerMonitor item = new JaegerMonitor(contextGuid: nameof(GetAllAsync)))
+            using (JaegerMonitor item = new JaegerMonitor(methodName: nameof(GetAllAsync)))
             {
                 var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName: tranName, contextGuid: nameof(GetAllAsync))
                     .ConfigureAwait(false);
@@ -153,7 +153,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
             // commit or roll back together; a null or empty name throws at once.
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException(nameof(tranName));
-            using (JaegerMonitor item = new JaegerMonitor(contextGuid: nameof(SaveAsync)))
+            using (JaegerMonitor item = new JaegerMonitor(methodName: nameof(SaveAsync)))
             {
                 var ret = new ReturnedSaveFuncInfo();
                 // A detail with an empty Guid cannot be matched by the removal query or by

@@ -1,3 +1,4 @@
+using JallaLio;
 using JallaLio.Entities;
 using JallaLio.Model;
 using JallaLio.Persistence;

@@ -1,3 +1,4 @@
+using JallaLio;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,3 +1,4 @@
+using JallaLio;
 using System;
 using System.Linq;
 using System.Collections.Generic;

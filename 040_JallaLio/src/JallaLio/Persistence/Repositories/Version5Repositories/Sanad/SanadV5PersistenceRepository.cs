@@ -1142,7 +1142,7 @@ public class SanadV5PersistenceRepository
 
             if (dr["Date"] != DBNull.Value)
             {
-                item.DateSh = Calendar.MiladiToShamsi((DateTime)dr["Date"]);
+                item.DateSh = PacketParser.Calendar.MiladiToShamsi((DateTime)dr["Date"]);
             }
 
             if (dr["DecimalGuid"] != DBNull.Value)

@@ -1,6 +1,6 @@
 using static PacketParser.PersianNameAttribute;
 
-namespace EntityCache.Business.Accounting.Tolid.Base
+namespace PacketParser.Entities
 {
     /// <summary>
     /// Kind of a production cost row: a cost the user enters, or the balancing row that makes the
