@@ -71,7 +71,7 @@ namespace EntityCache
             }
         }
 
-        private async Task FlushAsync()
+        public async Task FlushAsync()
         {
             var batch = new List<T>();
             foreach (var key in _items.Keys.ToList())

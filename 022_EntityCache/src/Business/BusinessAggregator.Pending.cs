@@ -46,5 +46,8 @@ namespace EntityCache.Business
         public global::EntityCache.Business.Accounting.KolBusiness KolBusiness => Get(() => new global::EntityCache.Business.Accounting.KolBusiness(ContextGuid));
         public global::EntityCache.Business.Global.StimulQueryBusiness StimulQuery => Get(() => new global::EntityCache.Business.Global.StimulQueryBusiness(ContextGuid));
         public global::EntityCache.Business.Accounting.Tax.TaxBusiness TaxBusiness => Get(() => new global::EntityCache.Business.Accounting.Tax.TaxBusiness(ContextGuid));
+        public global::EntityCache.Business.PrdGroupBusiness PrdGroupBusiness => Get(() => new global::EntityCache.Business.PrdGroupBusiness(ContextGuid));
+        public global::EntityCache.Business.PrdVahedBusiness PrdVahedBusiness => Get(() => new global::EntityCache.Business.PrdVahedBusiness(ContextGuid));
+        public global::EntityCache.Business.GPSBusiness GpsBusiness => Get(() => new global::EntityCache.Business.GPSBusiness(ContextGuid));
     }
 }

@@ -37,6 +37,8 @@ namespace EntityCache.Business
         /// The one instance of T for this context. A business object that cannot be built is
         /// logged and null is returned; the next call tries again.
         /// </summary>
+        public global::EntityCache.Business.Accounting.Cheque.BedehiTalabReportBusiness BedehiTalab => Get(() => new global::EntityCache.Business.Accounting.Cheque.BedehiTalabReportBusiness(ContextGuid));
+
         private T Get<T>(Func<T> factory) where T : class
         {
             try

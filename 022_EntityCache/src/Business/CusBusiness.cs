@@ -448,10 +448,10 @@ namespace EntityCache.Business
         /// in one transaction; otherwise each goes through SaveAsync (account, metadata) and is sent
         /// on to the main web service when saveToMasterWebservice is set.
         /// </summary>
-        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(string contextGuid, bool isSync, bool saveToMasterWebservice,
+        public static async Task<ReturnedSaveFuncInfoWithValue<List<SaveResponse>>> SaveRangeAsync(string contextGuid, bool isSync, bool saveToMasterWebservice,
             IEnumerable<WebCus> data, CancellationToken token = default, bool OnlyDatabase = true)
         {
-            var ret = new ReturnedSaveFuncInfo();
+            var ret = new ReturnedSaveFuncInfoWithValue<List<SaveResponse>> { value = new List<SaveResponse>() };
             var items = data?.Where(q => q != null).ToList();
             if (items == null || items.Count == 0)
                 return ret;
@@ -476,6 +476,7 @@ namespace EntityCache.Business
                     if (transactionHasBeenCreated)
                         ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError, true));
                 }
+                ret.value.AddRange(items.Select(q => new SaveResponse(0, q.Guid, DateTime.Now, !ret.HasError, ret.ErrorMessage, ret.ErrorMessage) { HostRefrenced = q.HostRefrenced }));
                 return ret;
             }
             foreach (var web in items)
@@ -485,7 +486,9 @@ namespace EntityCache.Business
                 var bus = await CustomerMapper.Instance.MapAsync(contextGuid, web, (CusBusiness)null, "", token);
                 if (bus == null)
                     continue;
-                ret.AddReturnedValue(await bus.SaveAsync(isSync ? EnSystem.Server : EnSystem.WebService, token, saveToMasterWebservice));
+                var saved = await bus.SaveAsync(isSync ? EnSystem.Server : EnSystem.WebService, token, saveToMasterWebservice);
+                ret.AddReturnedValue(saved);
+                ret.value.Add(new SaveResponse(0, web.Guid, DateTime.Now, !saved.HasError, saved.ErrorMessage, saved.ErrorMessage) { HostRefrenced = web.HostRefrenced });
             }
             return ret;
         }

@@ -288,6 +288,9 @@ namespace EntityCache.Business
         /// </summary>
         public string FileName { get => _fileName; set => _fileName = value?.FixString() ?? ""; }
         public string FullPath { get; set; }
+        /// <summary>Where the file lies on this machine: the stored path, or else the cache's image folder with the subdirectory and file name.</summary>
+        public string GetLocalFilePath() => !string.IsNullOrEmpty(FullPath) ? FullPath
+            : System.IO.Path.Combine(ClsCache.GetCache(ContextGuid)?.ImagePath ?? "", SubDirectory ?? "", FileName ?? "");
         public DateTime Modified { get; set; }
         public FileManagement_Parts Part { get; set; }
         public bool Status { get; set; }

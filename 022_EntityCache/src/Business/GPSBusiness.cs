@@ -46,6 +46,7 @@ namespace EntityCache.Business
         public int UId { get; set; }
         public Guid UserAccGuid { get; set; }
         public ServerStatusForClient ServerStatus { get; set; }
+        public EntityChangeSt ChangeStatus { get; set; }
         public DateTime? DeliveryDate { get; set; }
         public int DeliveryId { get; set; }
         public string DeliveryMessage { get; set; }
@@ -85,6 +86,14 @@ namespace EntityCache.Business
                 }
             }
             return ret;
+        }
+
+        /// <summary>
+        /// Stores the server's delivery answer for the point it names.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount = 10, string tranName = "")
+        {
+            return ClsCache.GetCache(ContextGuid).CacheRepository.IGps.SetDeliveryAsync(del, token, tryCount, tranName);
         }
     }
 }

@@ -136,7 +136,7 @@ namespace EntityCache.Business
                 // positive sum.
                 if (pard != null && pard.Sum > 0 && (FactorType == Document.OrderBuy || FactorType == Document.OrderBuyBack))
                     returnValue.AddReturnedValue(
-                        await pard.CheckValidationAsync(system, tranName, isDeleteAction,
+                        await pard.CheckValidationAsync(system, isDeleteAction, tranName,
                             new Tuple<Document, Guid>(FactorType, Guid), token));
             }
             catch (Exception ex)

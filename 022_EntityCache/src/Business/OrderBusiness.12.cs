@@ -160,7 +160,7 @@ namespace EntityCache.Business
                                 // SingleOrDefault throws if more than one price relation matches
                                 // the level and product. The catch below then ends the merge
                                 // partway. If no relation matches, the price becomes 0.
-                                var prdPriceRl = (await ProductPriceRelationBusiness.GetAllAsync(ContextGuid,
+                                var prdPriceRl = (await ProductPriceRelationBusiness.GetAllAsync(ContextGuid, system,
                                     new ProductPriceRelationFilter
                                     {
                                         PriceLevelGuid = config.PriceTypeGuid,

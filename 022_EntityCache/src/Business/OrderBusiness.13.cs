@@ -88,13 +88,13 @@ namespace EntityCache.Business
                             {
                                 if (summary.ToString() == "")
                                 {
-                                    // Cheque text comes from a property, not from the awaited
-                                    // print method that cash and bank lines use.
-                                    summary.Append($"{check.AndroidPrintText}    مبلغ:{check.PriceString}");
+                                    // Cheque text is its number, not the awaited print method that
+                                    // cash and bank lines use.
+                                    summary.Append($"چک {check.Number}    مبلغ:{check.Price:N0}");
                                 }
                                 else
                                 {
-                                    summary.Append($"<br/>{check.AndroidPrintText}     مبلغ:{check.PriceString}");
+                                    summary.Append($"<br/>چک {check.Number}     مبلغ:{check.Price:N0}");
                                 }
                             }
                         }
@@ -206,10 +206,10 @@ namespace EntityCache.Business
                         // The relationship list is created on first use and bound to this order's
                         // ContextGuid.
                         if (_linkedSanad == null) _linkedSanad = new TableRelationShipBusiness(this.ContextGuid);
-                        // Only a link back to an order detail of the given document type and id is
-                        // removed; with no match, nothing is removed.
+                        // Only the link to the document of the given id and type is removed; with
+                        // no match, nothing is removed.
                         var item = _linkedSanad?.ChildList?.FirstOrDefault(k =>
-                            k.RefId == sanadGuid && k.RefType == (int) sanadType && k.RefRemType == (int) Document.OrderDetail);
+                            k.SanadGuid == sanadGuid && k.SanadType == sanadType);
                         if (item != null)
                         {
                             _linkedSanad.RemoveFromDets(item);

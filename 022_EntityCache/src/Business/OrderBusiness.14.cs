@@ -122,8 +122,6 @@ namespace EntityCache.Business
                     {
                         #region جستجوی فاکتور توسط گوید
 
-                        retVal.AddReturnedValue(
-                            await GetRepository().RunOnServerAsync(null, null, tranName: tranName, tryCount: 1, token: token));
 
                         #endregion
 

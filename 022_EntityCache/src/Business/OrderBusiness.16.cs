@@ -103,7 +103,7 @@ namespace EntityCache.Business
 
                                     log.ServerStatus = ServerStatusForClient.Editted;
                                     err.AddReturnedValue(
-                                        await log.SaveAsync(system, forceToSaveHistory: true, token: token, tranName: tranName));
+                                        await log.SaveAsync(system, true, token: token, tranName: tranName));
                                     // The first failed save ends the loop, and the remaining items
                                     // are not processed.
                                     if (err.HasError)

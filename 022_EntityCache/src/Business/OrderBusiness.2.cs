@@ -249,7 +249,7 @@ namespace EntityCache.Business
                 {
                     // Rows come out in a fixed order: cheques, then bank transfers, then cash.
                     // Each row fills only Description and Price.
-                    if (reception != null && reception.AllItems(ContextGuid).Count > 0)
+                    if (reception != null && reception.CountCheck + reception.CountBank + reception.CountNaghd > 0)
                     {
                         foreach (var item in reception.ListCheck)
                         {

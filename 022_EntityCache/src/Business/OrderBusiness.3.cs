@@ -39,7 +39,7 @@ public partial class OrderBusiness : BaseSanadBusiness<OrderBusiness>, IOrder
             var reception = await ReceptionBusiness.GetAsync(ContextGuid,ReceptionGuid!.Value, EnSystem.Android, this, false, token);
             var testNumberFormatInfo = CultureInfo.CreateSpecificCulture("fa-IR");
             // With no reception or no items, the block is replaced by an empty string.
-            if (reception != null && reception.AllItems(ContextGuid).Count > 0)
+            if (reception != null && reception.CountCheck + reception.CountBank + reception.CountNaghd > 0)
             {
                 foreach (var chk in reception.ListCheck)
                 {
@@ -114,7 +114,7 @@ public partial class OrderBusiness : BaseSanadBusiness<OrderBusiness>, IOrder
             {
                 SanadNo = oldSanadNumber
             };
-            return await SaveAsync(system, toSave: true, createHistory: true, oldGuid: false, 
+            return await SaveAsync(system, 
                 token: token);
         }
 

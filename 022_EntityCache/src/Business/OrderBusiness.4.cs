@@ -360,8 +360,8 @@ namespace EntityCache.Business
                                 // invoice at 10:00:00 gives 10:00:01.
                                 pardakht.Date = GetDate().AddSeconds(1);
                                 pardakht.SetId2(0, token);
-                                ret.AddReturnedValue(await pardakht.SaveAsync(system, sendToServer, Priority.Low,
-                                    token, awaitOnSemaphore, tryCount, tranName, false, sanad, messageSender));
+                                ret.AddReturnedValue(await pardakht.SaveAsync(system, token, awaitOnSemaphore, tryCount,
+                                    sendToServer, false, Priority.Low, messageSender, sanad, tranName));
                                 line = 25;
                                 if (ret.HasError)
                                 {
@@ -558,7 +558,7 @@ namespace EntityCache.Business
 
                     if (OpenInvoice != null)
                     {
-                        ret.AddReturnedValue(await OpenInvoice.SaveAsync(system, Guid, token: token, saveNegative: true, tranName: tranName));
+                        ret.AddReturnedValue(await OpenInvoice.SaveAsync(system, Guid, token: token, tranName: tranName));
                     }
 
                     sb.AppendLine($"OrderSave Finished {tempSw.ElapsedMilliseconds} ms");

@@ -102,7 +102,7 @@ namespace EntityCache.Business
             var personal = await UserInformationBusiness.GetAsync(ContextGuid);
             var printtypes = personal
                 ?.AndroidPrintStyles
-                ?.Where(p => p.PrintType == PrintType.سند_پرداختی
+                ?.Where(p => p.PrintType == PrintType.Payement
                     && !string.IsNullOrEmpty(p.Html));
 
             if (printtypes != null)

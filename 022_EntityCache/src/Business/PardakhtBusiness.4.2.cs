@@ -27,9 +27,9 @@ namespace EntityCache.Business
         /// one unit. Errors are collected in the returned result rather than thrown, except
         /// cancellation, which propagates.
         /// </summary>
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token, bool awaitOnSemaphore = true, int tryCount = 0,
-                                                          bool sendToServer = true, bool await4Sent = false, int priority = 0,
-                                                          string messageSender = null, SanadBusiness orderSanad = null, string tranName = "")
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token, bool awaitOnSemaphore = true, short tryCount = 0,
+                                                          bool sendToServer = true, bool await4Sent = false, Priority priority = Priority.Normal,
+                                                          PacketParser.BusinessLayer.Interfaces.IMessageSender messageSender = null, SanadBusiness orderSanad = null, string tranName = "")
         {
             using var monitor = new JaegerMonitor();
 
@@ -126,7 +126,7 @@ namespace EntityCache.Business
                         if (result.HasError)
                             return result;
 
-                        result.AddReturnedValue(await UpdateCheckStatusAsync(system, token, tranName));
+                        result.AddReturnedValue(await UpdateCheckStatusAsync(system, false, token, tranName));
                         if (result.HasError)
                             return result;
 
@@ -167,7 +167,7 @@ namespace EntityCache.Business
                                 pardakhtSanadBusiness.SanadNo = SanadNo;
 
                                 var sanadCovers = await GetSanadCoverListAsync(system, token, tranName);
-                                result.AddReturnedValue(await pardakhtSanadBusiness.SaveAsync(system, token, true, true, tranName, sanadCovers, new Tuple<PacketParser.Entities.Document, Guid>(PacketParser.Entities.Document.JaJameVajh, base.Guid)));
+                                result.AddReturnedValue(await pardakhtSanadBusiness.SaveAsync(system, token, true, tranName, sanadCovers, true, new[] { new Tuple<PacketParser.Entities.Document, Guid>(PacketParser.Entities.Document.JaJameVajh, Guid) }));
                                 if (result.HasError)
                                     return result;
                             }

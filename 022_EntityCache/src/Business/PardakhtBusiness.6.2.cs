@@ -15,9 +15,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Entities;
-using Error = PacketParser.Response.Error;
+using PacketParser;
 using static EntityCache.Business.Core.BaseSanadBusiness<EntityCache.Business.PardakhtBusiness>;
-using static EntityCache.Business.Core.BaseBusiness;
 using Entities = PacketParser.Entities;
 
 namespace EntityCache.Business
@@ -78,7 +77,7 @@ namespace EntityCache.Business
                         // history matches its restored status. A null OldState counts as
                         // registered and is not matched.
                         var drl = (await ChequeMOperationBusiness.GetAllAsync(ContextGuid, increase, token, tranName))
-                            ?.Where(q => q.OldState.GetValueOrDefault(ENUMCheck.ثبت) == ENUMCheck.vagozarshode &&
+                            ?.Where(q => q.OldState.GetValueOrDefault(ENUMCheck.None) == ENUMCheck.vagozarshode &&
                                          q.NewState == ENUMCheck.تبدیل_به_سند);
                         if (drl is not null && drl.Any())
                             foreach (var old in drl)

@@ -50,6 +50,18 @@ namespace EntityCache.Business
         }
 
         /// <summary>
+        /// The balances as stored with the payment, so a loaded payment does not read them again.
+        /// </summary>
+        public void SetBeforeAccount(decimal value) => _beforeAccount = value;
+        public void SetAfterAccount(decimal value) => _afterAccount = value;
+
+        /// <summary>
+        /// The name of the party (detail account) the payment is to.
+        /// </summary>
+        public async Task<string> GetFullNameAsync(EnSystem system, string tranName = "", CancellationToken token = default)
+            => (await GetTafsilAsync(system, token, tranName))?.Name ?? "";
+
+        /// <summary>
         /// Reads the payee's balance up to this payment again, and the balance after it.
         /// </summary>
         public async Task UpdateBeforeAccountAsync(EnSystem system, CancellationToken token = default, string tranName = "")

@@ -69,9 +69,8 @@ namespace EntityCache.Business
             SanadBusiness orderSanad = null,
             IMessageSender messageSender = null)
         {
-            // The token moves ahead of awaitOnSemaphore here, so the target overload's argument
-            // order must be matched exactly.
-            return SaveAsync(system, sendToServer, priority, token, awaitOnSemaphore, tryCount, tranName, await4send, orderSanad, messageSender);
+            // The target overload takes the token second, so the arguments are passed in its order.
+            return SaveAsync(system, token, awaitOnSemaphore, tryCount, sendToServer, await4send, priority, messageSender, orderSanad, tranName);
         }
 
 

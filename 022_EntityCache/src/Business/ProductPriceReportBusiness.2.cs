@@ -1573,7 +1573,7 @@ namespace EntityCache.Business
                     // result is added to res with ReturnedState.Send. Products saved before a
                     // later failure stay saved.
                     res.AddReturnedValue(
-                             await savedItem.SaveAsync(true, 0, token, system),
+                             await savedItem.SaveAsync(true, "", "", 60000, token, system, true),
                              ReturnedState.Send);
                 }
             }

@@ -285,7 +285,7 @@ namespace EntityCache.Business
                 // Placeholders are filled before the emptiness and settings checks, so the lookups
                 // run even when sending is disabled.
                 message = await FillSsmsParametersAsync(system, message);
-                if (string.IsNullOrEmpty(message) || settings.Payamak.DaryaftAccountStatus == PayamakSendStatus.DisSend || settings.Payamak.RunAfterInitializeProgram == false)
+                if (string.IsNullOrEmpty(message) || settings.Payamak.DaryaftAccountStatus == PayamakSendStatus.Disable || settings.Payamak.RunAfterInitializeProgram == false)
                 {
                     return;
                 }

@@ -87,7 +87,7 @@ namespace EntityCache.Business
                     {
                         var (requestBody, retInfo) =
                             await _SendToServer(r, "", cancellationToken, true, false, tranName);
-                        if (retInfo.IsSuccess)
+                        if (!retInfo.HasError)
                         {
                             r.ServerStatus = ServerStatusForClient.Sent;
                             r.SyncStatus = EntityChangeSt.Synced;

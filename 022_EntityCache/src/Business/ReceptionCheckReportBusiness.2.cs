@@ -121,6 +121,8 @@ namespace EntityCache.Business
         }
 
         public string Place { get; set; }
+        public Guid? PlaceGuid { get; set; }
+        internal short StatusOrdinal() => (short)Status;
         public DateTime? DateToPlace { get; set; }
         public string DateToPlaceSh
         {

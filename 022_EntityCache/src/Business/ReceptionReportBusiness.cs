@@ -392,6 +392,14 @@ namespace EntityCache.Business
             return ret;
         }
 
+        /// <summary>Local sync state of the report, set by the resend pass.</summary>
+        public EntityChangeSt SyncStatus { get; set; }
+        Task<ReturnedSaveFuncInfo> ISyncFromClient2Server<ReceptionBusiness>.Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority)
+            => SendAsync(system, token, priority);
+        public Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName, short maxparalelTask)
+            => ReceptionBusiness.ResendNotSentsAsync(contextGuid, token, tranName, maxparalelTask);
+        Task<ReturnedSaveFuncInfo> IDataItem.RemoveAsync(EnSystem system, short tryCount, string tranName)
+            => RemoveAsync(system, tryCount, CancellationToken.None, tranName);
         static SemaphoreSlim _connectionPoolSemaphore =
     new SemaphoreSlim(1, 1);
         public async Task<ReturnedSaveFuncInfo> SendAsync(EnSystem system, CancellationToken token = default(CancellationToken), Priority priority = Priority.Normal)

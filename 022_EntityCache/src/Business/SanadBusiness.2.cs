@@ -86,6 +86,14 @@ namespace EntityCache.Business
 		{
 			return ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetAsync(guid, token,tranName);
 		}
+		/// <summary>
+		/// Voucher lines of the accounts between code1 and code2 (0 or null: all) at the given level,
+		/// within the dates, optionally of one moein code.
+		/// </summary>
+		public static Task<List<SanadDetReportBusiness>> GetAllGardeshSanadAsync(string contextGuid, ENHesabLevel level, DateTime? date1, DateTime? date2, long? code1, long? code2, long? codeMoein, Guid? kolGuid = null, int? maxCount = null, short maxParalelThreads = 1, CancellationToken token = default, string tranName = "")
+		{
+			return ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetAllGardeshSanadAsync(level, date1, date2, code1, code2, codeMoein, kolGuid, tranName, maxCount, maxParalelThreads, token);
+		}
 		public static Task<SanadBusiness> GetEkhtetamieSanadAsync(string contextGuid, CancellationToken token = new CancellationToken(), string tranName = "")
 		{
 			return ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetEkhtetamieSanadAsync(token,tranName);

@@ -55,6 +55,7 @@ namespace EntityCache.Core
         public global::EntityCache.Core.Repository.Advertise.ICategoryGroupRepository CategoryGroupRepository { get; set; }
         public global::EntityCache.Core.Repository.Global.IMenuRepository Menu { get; set; }
         public global::EntityCache.Core.Repository.Global.ICardRepository Card { get; set; }
+        public global::EntityCache.Core.Repository.IReferencedDeletedRepository ReferencedDeleted { get; set; } = new global::EntityCache.Cache.Repository.ReferencedDeletedCacheRepository();
 
         public virtual void Dispose()
         {

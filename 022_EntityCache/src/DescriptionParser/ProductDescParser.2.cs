@@ -239,7 +239,7 @@ public static class ProductDescParser {
                 #region Technicals
 
                 // A null list leaves every technical placeholder empty.
-                var list = await p.GetPrdTechnicalListAsync(token);
+                var list = await p.GetPrdTechnicalListAsync(EnSystem.Shop, token);
                 // SingleOrDefault throws if two specs share a type, which lands in the catch and
                 // leaves the later placeholders unfilled.
                 var t1 = list?.SingleOrDefault(q => q.TechnicalType == 1)?.Name ?? "";

@@ -36,7 +36,7 @@ namespace EntityCache.Entities
         public int GetSanadNo() => this.sanadNo;
         public void SetSanadNo(int value) => this.sanadNo = value;
 
-        public string SanadStName => SanadSt.GetName();
+        public string SanadStName => PacketParser.UtilitiesExtensions.GetDisplay(SanadSt);
         private string DebuggerDisplay => $"Sanad {GetSanadNo()} {DateSh} {SanadSt}";
         public SanadSt SanadSt { get; set; }
         public Guid UserGuid { get; set; }

@@ -11,7 +11,7 @@ namespace EntityCache.Entities
     /// <summary>
     /// Tracks a customer visit together with its sync delivery state.
     /// </summary>
-    public class Visit : Serializable<IVisit>, IVisit, ISyncFromClient2Server<Visit>
+    public class Visit : Serializable<IVisit>, IVisit, IDeliverableEntity
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

@@ -7,7 +7,7 @@ namespace EntityCache.Persistence
     {
         private SQLite.SQLiteAsyncConnection _asyncConnection;
 
-        private PacketParser.CollectionWatcher<string, EntityCache.Business.LastPriceBusiness> _collectionWatcher;
+        private EntityCache.CollectionWatcher<string, EntityCache.Business.LastPriceBusiness> _collectionWatcher;
         public PacketParser.Mapping.IItemAsyncMapper<EntityCache.Entities.LastPrice, EntityCache.Business.LastPriceBusiness> MapFromDatabase
         {
             get
@@ -63,7 +63,7 @@ namespace EntityCache.Persistence
                     // DataReady has a single handler.
                     if (_collectionWatcher == null)
                     {
-                        _collectionWatcher = new PacketParser.CollectionWatcher<string, EntityCache.Business.LastPriceBusiness>(60000, 10000, EntityCache.Mapping.BusinessMappers.LastPriceMapper.Instance);
+                        _collectionWatcher = new EntityCache.CollectionWatcher<string, EntityCache.Business.LastPriceBusiness>(60000, 10000, EntityCache.Mapping.BusinessMappers.LastPriceMapper.Instance);
                         _collectionWatcher.DataReady += _collectionWatcher_DataReady;
                     }
 
@@ -690,6 +690,51 @@ namespace EntityCache.Persistence
         // method of the same name that takes only the transaction name.
         public System.Threading.Tasks.Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName = null) => DbCountAsync(status, tranName);
         public System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<EntityCache.Business.LastPriceBusiness>> GetAllAsync(CancellationToken token, string tranName = null) => GetAllAsync(tranName);
+
+        /// <summary>
+        /// The last price kept for the product and account pair (one row at most, as the pair is
+        /// the key). The store keeps no document type, so asType does not narrow the result.
+        /// </summary>
+        public async System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<EntityCache.Business.LastPriceBusiness>> GetAllAsync(System.Guid productGuid, System.Guid tafsilGuid, PacketParser.Entities.Document asType, CancellationToken token, string tranName)
+        {
+            try
+            {
+                var rows = await _asyncConnection.Table<EntityCache.Entities.LastPrice>().Where(q => q.PrdGuid == productGuid && q.TafsilGuid == tafsilGuid).ToListAsync();
+                return await MapFromDatabase.MapListAsync(Context.Guid, rows);
+            }
+            catch (System.Exception ex)
+            {
+                PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The last prices kept for the order's account and each product of its lines. The store
+        /// keeps no document type, so asType does not narrow the result.
+        /// </summary>
+        public async System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<EntityCache.Business.LastPriceBusiness>> GetAllAsync(System.Guid orderGuid, PacketParser.Entities.Document asType, CancellationToken token, string tranName)
+        {
+            try
+            {
+                var order = await _asyncConnection.Table<EntityCache.Entities.Order>().FirstOrDefaultAsync(q => q.Guid == orderGuid);
+                if (order == null)
+                {
+                    return new System.Collections.Generic.List<EntityCache.Business.LastPriceBusiness>();
+                }
+                var tafsilGuid = order.TafsilGuid;
+                var products = (await _asyncConnection.Table<EntityCache.Entities.Details.OrderDetail>().Where(q => q.MasterGuid == orderGuid).ToListAsync())
+                    .Select(q => q.ProductGuid).Distinct().ToList();
+                var rows = (await _asyncConnection.Table<EntityCache.Entities.LastPrice>().Where(q => q.TafsilGuid == tafsilGuid).ToListAsync())
+                    .Where(q => products.Contains(q.PrdGuid)).ToList();
+                return await MapFromDatabase.MapListAsync(Context.Guid, rows);
+            }
+            catch (System.Exception ex)
+            {
+                PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
         public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SaveAsync(EntityCache.Business.LastPriceBusiness item, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, tryCount, tranName);
         public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SaveRangeAsync(System.Collections.Generic.IEnumerable<EntityCache.Business.LastPriceBusiness> items, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(items, tryCount, tranName);
         public System.Threading.Tasks.Task<System.Collections.Generic.List<PacketParser.Entities.CompositeKeys.LastPriceCompositeKey>> GetAllNotSentAsync(CancellationToken token, string tranName = null) => GetAllNotSentAsync(tranName);

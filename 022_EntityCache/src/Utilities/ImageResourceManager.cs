@@ -200,6 +200,12 @@ namespace EntityCache.Utilities
         public static byte[] OpenInvoiceEdit { get; set; }
         public static byte[] OpenInvoiceDelete { get; set; }
         public static byte[] OpenInvoiceSettlement { get; set; }
+        public static byte[] OpenInvoiceNotSettled { get; set; }
+        public static byte[] OpenInvoiceNotReceived { get; set; }
+        /// <summary>فلش سبز رو به بالا و قرمز رو به پایین برای افزایش و کاهش</summary>
+        public static byte[] UpGreen { get; set; }
+        public static byte[] DownRed { get; set; }
+        public static byte[] Information { get; set; }
 
         public static byte[] MatchCompare { get; set; }
     }

@@ -14,7 +14,12 @@ namespace EntityCache
         {
             Cache = cache;
             ImagePath = imagePath;
+            Reception = Create(() => new WebService.Repository.ReceptionWebServiceRepository(cache));
+            Pardakht = Create(() => new WebService.Repository.PardakhtWebServiceRepository(cache));
         }
+
+        public WebService.Repository.ReceptionWebServiceRepository Reception { get; }
+        public WebService.Repository.PardakhtWebServiceRepository Pardakht { get; }
 
         public ClsCache Cache { get; }
         public string ImagePath { get; }
@@ -38,6 +43,8 @@ namespace EntityCache
             if (IsDisposed)
                 return;
             IsDisposed = true;
+            DisposeItem(Reception);
+            DisposeItem(Pardakht);
         }
 
         private static void DisposeItem(object item)

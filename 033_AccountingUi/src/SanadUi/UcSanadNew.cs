@@ -62,6 +62,7 @@ namespace AccountingUi.SanadUi
         internal ToolStripMenuItem CMMoveUP;
         internal ToolStripMenuItem CMMoveDown;
         private ToolStripSeparator toolStripMenuItem1;
+        private ToolStripSeparator toolStripMenuItem2;
         private ToolStripMenuItem mnuDeleteAll;
         private ToolStripMenuItem mnuAddRow;
         private ToolStripSeparator toolStripMenuItem3;

@@ -5,6 +5,7 @@ namespace AccountingUi.Setting
 {
     public partial class FRMSettings : FormCustom.Cache.CacheBaseForm
     {
+        public enum Part : short { OnvaneSaleMali = 1, Coding_Sanad = 2 }
         /// <summary>
         /// These ledger account ids start as Guid.Empty, meaning that no account has been chosen
         /// yet.

@@ -48,6 +48,7 @@ namespace AccountingUi.User
 {
     public partial class frmUserNew : AccountingBaseForm
     {
+        private async void UC_Groupping_SelectedGroupChanged() { }
         #region Field
 
         private string _version;

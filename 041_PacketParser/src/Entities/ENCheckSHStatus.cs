@@ -58,5 +58,8 @@ namespace PacketParser.Entities
         eghdameAzHesabeEntezami = 12,
         ApprovedEntezami = 13,
         OdatEntezamiToMojod = 14,
+        PardakhtAzDastRafteh = 15,
+        OdatBedehkar = 16,
+        Aghab = 17,
     }
 }

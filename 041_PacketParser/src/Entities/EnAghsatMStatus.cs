@@ -17,5 +17,8 @@ namespace PacketParser.Entities
         Removed = 3,
         [PersianName("اعلام پرداخت")]
         ElamPardakht = 4
+        ,
+        [PersianName("قابل پرداخت")]
+        Payable = 5
     }
 }

@@ -13,5 +13,7 @@ namespace PacketParser.Entities
         NotPayed = 2,
         [PersianName("باطل شده")]
         Removed = 3,
+        // A status callers name when no filter on status is set.
+        None = 4,
     }
 }

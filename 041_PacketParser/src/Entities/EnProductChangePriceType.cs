@@ -10,5 +10,6 @@ namespace PacketParser.Entities
     {
         [PersianName("افزایش")] Increase = 1,
         [PersianName("کاهش")] Decrease = 2,
+        [PersianName("سود")] Profit = 3,
     }
 }

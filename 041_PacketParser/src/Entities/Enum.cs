@@ -320,6 +320,14 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("مبلغ")] Price = 6,
         [PersianNameAttribute.PersianName("درصد هدیه")] PercentForGift = 7,
         [PersianNameAttribute.PersianName("مبلغ هدیه")] PriceForGift = 8
+        ,
+        Amount = 9,
+        Flat = 10,
+        PerItem = 11,
+        Percentage = 12,
+        Morror = 13,
+        ProductPercentage = 14,
+        ProductMorror = 15
     }
 
 

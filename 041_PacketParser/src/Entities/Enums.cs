@@ -60,6 +60,10 @@ namespace PacketParser.Entities
         ReceiptedEntezami = 41,
         كسر_شده = 42,
         HazineKhedmatBank = 43,
+        OriginallyImported = 44,
+        NotCheij = 45,
+        Risu = 46,
+        ReturnedFromAccounting = 47,
     }
 
     public enum EnDaftarRoznameReportType
@@ -1479,6 +1483,7 @@ namespace PacketParser.Entities
         OnlyAccounting = 263,
         SystemBackOffice = 264,
         Version5 = 265,
+        Jwebapi = 266,
     }
     public enum EnDataType : short
     {

@@ -45,5 +45,7 @@ namespace PacketParser.Entities
     Reception = 20,
     [PersianName("پرداخت")]
     Pardakht = 21,
+    [PersianName("سند")]
+    Sanad = 22,
   }
 }

@@ -49,6 +49,9 @@ namespace EntityCache.Business.Accounting
         public string Time => $"{DateM.Hour}:{DateM.Minute}:{DateM.Second}";
         public Guid CashierGuid { get; set; }
         public string CashierName { get; set; }
+        /// <summary>Version of the application and source system that wrote the entry.</summary>
+        public string ApplicationVersion { get; set; }
+        public ENSource Source { get; set; }
         public string Ser_OLD { get; set; }
         public string Ser_New { get; set; }
         public byte[] OldSerializedData { get; set; }

@@ -134,6 +134,17 @@ namespace EntityCache.Business.Accounting
         }
 
         /// <summary>
+        /// The newest kardex row of a product in documents of docType, of the given tafsil only when
+        /// one is given; null when there is none or the read fails.
+        /// </summary>
+        public static async Task<KardexBusiness> GetLastAsync(string contextGuid, Guid? tafsilGuid = null, Guid prdGuid = default,
+            Document docType = default, CancellationToken token = default, string tranName = "")
+        {
+            var res = await GetAllAsync(contextGuid, new KardexFilter { TafsilGuid = tafsilGuid, PrdGuid = prdGuid, FactorType = docType }, token, tranName);
+            return res.value?.OrderByDescending(q => q.DateM).ThenByDescending(q => q.Ordinal).FirstOrDefault();
+        }
+
+        /// <summary>
         /// The kardex rows matching the filter; the result carries the error when the read fails.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<IEnumerable<KardexBusiness>>> GetAllAsync(string contextGuid, KardexFilter filter, CancellationToken token = default, string tranName = "")

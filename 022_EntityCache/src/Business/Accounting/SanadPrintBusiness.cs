@@ -106,6 +106,39 @@ namespace EntityCache.Business.Accounting
         }
 
         /// <summary>
+        /// Saves the items, each in the context it carries, in one transaction per context. A
+        /// failed context is rolled back and its error returned.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(System.Collections.Generic.IEnumerable<SanadPrintBusiness> list, CancellationToken cancellationToken = default, short tryCount = 10)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            foreach (var group in System.Linq.Enumerable.GroupBy(System.Linq.Enumerable.Where(list ?? new SanadPrintBusiness[0], p => p != null), p => p.ContextGuid))
+            {
+                if (cancellationToken.IsCancellationRequested)
+                    return ret.AddErrorTokenIsCancelled();
+                var tranName = Guid.NewGuid().ToString();
+                var part = new ReturnedSaveFuncInfo();
+                try
+                {
+                    part.AddReturnedValue(await ClsCache.GetCache(group.Key).AccDatabaseManager.BeginTransactionAsync(tranName));
+                    if (!part.HasError)
+                        part.AddReturnedValue(await ClsCache.GetCache(group.Key).CacheRepository.ISanaDPrint.SaveRangeAsync(System.Linq.Enumerable.ToList(group), tryCount, cancellationToken, tranName));
+                }
+                catch (Exception e)
+                {
+                    Log.Error(e, "");
+                    part.AddReturnedValue(e);
+                }
+                finally
+                {
+                    part.AddReturnedValue(await ClsCache.TransactionDestiny(group.Key, tranName, part.HasError, true));
+                }
+                ret.AddReturnedValue(part);
+            }
+            return ret;
+        }
+
+        /// <summary>
         /// Unlike SaveAsync, this takes no semaphore. Finally settles its own transaction whenever
         /// one was meant to be opened, even if beginning it failed.
         /// </summary>

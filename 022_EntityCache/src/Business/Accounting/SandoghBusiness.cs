@@ -323,7 +323,7 @@ namespace EntityCache.Business.Accounting
                 
                 ret.AddReturnedValue(await Tafsil.SaveAsync(system, false, dis.Token,updateAccount,false
                     ,autoFixValidationErrorsCount,
-                    send2Server,tryCount: tryCount, tran: tranName));
+                    send2Server,tryCount: tryCount, tranName: tranName));
                 if (ret.HasError)
                     return ret;
             }

@@ -93,6 +93,9 @@ namespace EntityCache.Business.Attendance
             }
         }
 
+        /// <summary>The group repository is not an editable delivery, so this is null for it.</summary>
+        public override IEditableDelivery GetRepository() => ClsCache.GetCache(ContextGuid).CacheRepository.PersonGroup as IEditableDelivery;
+
         public static async Task<int> CountGroupIDAsync(string contextGuid, short ID, CancellationToken token)
         {
             return await ClsCache.GetCache(contextGuid).CacheRepository.PersonGroup.CountGroupIDAsync(ID, "", token).ConfigureAwait(false);

@@ -40,7 +40,7 @@ namespace EntityCache.Business.Department
             {
                 LkInfoOfflineBusiness self = new LkInfoOfflineBusiness(contextGuid);
                 self.LkInfo = lk;
-                self.FileInfo = await FileInfoBusiness.GetAsync(contextGuid, lk.Guid).ConfigureAwait(false);
+                self.FileInfo = await FileInfoBusiness.GetAsync(contextGuid, lk.Guid).ConfigureAwait(false) is { } file ? new List<FileInfoBusiness> { file } : null;
                 self.CashierGuid = CashierBusiness.GetCurrentCashierGuid(contextGuid);
                 return self;
             }
@@ -102,8 +102,8 @@ namespace EntityCache.Business.Department
                     // The lock is saved first; on error the method returns early and the finally
                     // block rolls back because ret.HasError is true.
                     ret.AddReturnedValue(await LkInfo.SaveAsync(PacketParser.Utilities.GetTranslate("قفل آفلاین شد"), system,
-                        CashierGuid, true, PacketParser.Entities.Priority.PrimaryDatabase, true, false, tranName,
-                        dis.Token).ConfigureAwait(false));
+                        CashierGuid, true, PacketParser.Entities.Priority.PrimaryDatabase, true, false, tranName: tranName,
+                        token: dis.Token).ConfigureAwait(false));
                     if (ret.HasError)
                         return ret;
 
@@ -160,7 +160,7 @@ namespace EntityCache.Business.Department
                     };
                     // Its result is added to ret, so a failed log save makes the finally block
                     // roll back the lock and file changes as well.
-                    ret.AddReturnedValue(await log.SaveAsync(system, true, dis.Token).ConfigureAwait(false));
+                    ret.AddReturnedValue(await log.SaveAsync(system, true, token: dis.Token).ConfigureAwait(false));
                 }
             }
             catch (OperationCanceledException ex)

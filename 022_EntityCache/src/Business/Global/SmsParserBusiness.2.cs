@@ -257,7 +257,7 @@ namespace EntityCache.Business.Global
                 };
 
                 det.SetPrice(PacketParser.Entities.EnSystem.SadraCore, parser.Amount);
-                en.AddToDetList(det, token: token);
+                en.AddToDetList(det, PacketParser.Entities.EnSystem.SadraCore, token: token);
                 en.MetaData.Message = parser.SmsMessage;
                 // When the save reports an error, the exception thrown next skips adding the
                 // message to the processed list.

@@ -9,13 +9,13 @@ namespace EntityCache.Entities.Accounting
     /// Sent from client to server; the Delivery fields and ServerStatus record the outcome of that
     /// send.
     /// </summary>
-    public class CashierLogs : ISyncFromClient2Server<CashierLogs>, IHasJustGuid
+    public class CashierLogs : IDeliverableEntity, IHasJustGuid
     {
         [PrimaryKey]
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
         public Guid SanadGuid { get; set; }
-        public Document SanadType { get; set; }
+        public EnLog SanadType { get; set; }
         public string Title { get; set; }
         public string Description { get; set; }
         public DateTime DateM { get; set; }

@@ -22,6 +22,7 @@ namespace EntityCache.Entities.Accounting
         public Guid TafsilGroupGuid { get; set; }
         public HesabType HType { get; set; }
         public decimal Account { get; set; }
+        public decimal SumAghsat { get; set; }
         public DateTime DateM { get; set; }
         /// <summary>
         /// Stored as plain text and not parsed by this class.

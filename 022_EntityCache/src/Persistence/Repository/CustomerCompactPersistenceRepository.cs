@@ -212,7 +212,6 @@ namespace EntityCache.Persistence.Repository
 
                     destination.Address1 = source.Address1;
                     destination.Address2 = source.Address2;
-                    destination.DefPrice = source.DefPrice;
                     destination.Description = source.Description;
                     destination.Family = source.Family;
                     destination.IsBazaryab = source.IsBazaryab;

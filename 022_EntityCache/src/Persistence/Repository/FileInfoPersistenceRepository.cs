@@ -208,8 +208,8 @@ namespace EntityCache.Persistence.Repository
                     destination.EntityGuid = source.EntityGuid;
                     // Both paths are computed from the business object at save time and stored
                     // with the row. Of the two, only FullPath is read back when loading.
-                    destination.LocalFullPath = await source.GetLocalFullPathAsync();
-                    destination.FullPath = await source.GetFullPathAsync();
+                    destination.LocalFullPath = source.GetLocalFilePath();
+                    destination.FullPath = source.FullPath;
                     destination.Modified = source.Modified;
                     destination.Url = source.Url;
                     destination.FileContent = source.FileContent;
@@ -297,6 +297,25 @@ namespace EntityCache.Persistence.Repository
         // method of the same name that takes only the transaction name.
         public Task<FileInfoBusiness> GetAsync(string name, string subDirectory, FileManagement_Parts part, CancellationToken token, string tranName = null) => GetAsync(name, subDirectory, part, tranName);
         public Task<List<FileInfoBusiness>> GetFilesByPartAsync(FileManagement_Parts part, CancellationToken token, string tranName = null) => GetFilesByPartAsync(part, tranName);
+
+        /// <summary>
+        /// Every file record whose content is stored compressed (GZip or Brotli). Failures are
+        /// logged and give null.
+        /// </summary>
+        public async Task<List<FileInfoBusiness>> GetAllCompressedImageAsync(CancellationToken token, string tranName)
+        {
+            try
+            {
+                var dbItem = await AsyncConnection.Table<EntityCache.Entities.FileInfo>()
+                    .Where(x => x.CompressMode == ENCompressedMode.GZip || x.CompressMode == ENCompressedMode.Brotli).ToListAsync();
+                return await MapFromDatabase.MapListAsync(ContextGuid, dbItem, new List<FileInfoBusiness>());
+            }
+            catch (Exception exp)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(exp);
+                return default;
+            }
+        }
 
     }
 }

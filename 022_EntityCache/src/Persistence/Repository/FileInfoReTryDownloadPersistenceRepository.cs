@@ -212,7 +212,7 @@ namespace EntityCache.Persistence.Repository
                     destination.SubDirectory = source.SubDirectory;
                     destination.Status = source.Status;
                     destination.EntityGuid = source.EntityGuid;
-                    destination.LocalFullPath = await source.GetLocalFullPathAsync().ConfigureAwait(false);
+                    destination.LocalFullPath = source.GetLocalFilePath();
                     destination.FullPath = source.FullPath;
                     destination.Modified = source.Modified;
                     destination.Url = source.Url;

@@ -41,8 +41,11 @@ namespace EntityCache.Persistence.Repository
                     .Where(p => (filter.TafsilGuid == null || p.TafsilGuid == filter.TafsilGuid) 
                     && (filter.Date1 == null || p.Date > filter.Date1)
                     && (filter.Date2 == null || p.Date < filter.Date2)
-                    && (filter.MoeinGuid == null||p.MoeinGuid==filter.MoeinGuid)
                     && (filter.KolGuid == null||p.KolGuid==filter.KolGuid)).ToListAsync();
+                if (filter.MoeinGuids?.Count > 0)
+                {
+                    temp = temp.Where(p => filter.MoeinGuids.Contains(p.MoeinGuid)).ToList();
+                }
                 if (temp != null && temp.Any())
                 {
                     for (int i = 0; i < temp.Count; i++)
@@ -62,6 +65,33 @@ namespace EntityCache.Persistence.Repository
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(e);
                 // Any failure, including use after disposal, yields null rather than an empty
                 // list. Callers must tell the two apart.
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Movements of the given accounts (all when the list is null or empty), between the dates
+        /// (inclusive, a null bound is open), of the given moeins and kol and status when given,
+        /// by date; top above zero keeps only the first rows. Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<GardeshTafsilBusiness>> GetAllFromVSanadDetAsync(List<Guid> listTafsilGuid, EnSystem system, int top, DateTime? date1, DateTime? date2, List<Guid> listMoeinGuid = null, Guid? kolGuid = null, bool? status = null, string tranName = "", CancellationToken token = default)
+        {
+            try
+            {
+                var query = connectionAync.Table<GardeshTafsil>();
+                if (date1.HasValue) { var d = date1.Value; query = query.Where(p => p.Date >= d); }
+                if (date2.HasValue) { var d = date2.Value; query = query.Where(p => p.Date <= d); }
+                if (kolGuid.HasValue) { var k = kolGuid.Value; query = query.Where(p => p.KolGuid == k); }
+                if (status.HasValue) { var st = status.Value; query = query.Where(p => p.Status == st); }
+                IEnumerable<GardeshTafsil> rows = await query.OrderBy(p => p.Date).ToListAsync();
+                if (listTafsilGuid?.Count > 0) rows = rows.Where(p => p.TafsilGuid != null && listTafsilGuid.Contains(p.TafsilGuid.Value));
+                if (listMoeinGuid?.Count > 0) rows = rows.Where(p => listMoeinGuid.Contains(p.MoeinGuid));
+                if (top > 0) rows = rows.Take(top);
+                return await MapFromDatabase.MapListAsync(ContextGuid, rows.ToList(), null);
+            }
+            catch (Exception e)
+            {
+                PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(e);
                 return null;
             }
         }

@@ -238,7 +238,7 @@ namespace EntityCache.Persistence.Repository
         }
         // The repository contract takes a CancellationToken; these forms hand each call to the
         // method of the same name that takes only the transaction name.
-        public Task<List<OrderAbadBusiness>> GetAsync(Guid DetailGuid, Document OrderType, CancellationToken token, string tranName = null) => GetAsync(DetailGuid, OrderType, tranName);
+        public async Task<OrderAbadBusiness> GetAsync(Guid DetailGuid, Document OrderType, CancellationToken token, string tranName = null) => (await GetAsync(DetailGuid, OrderType, tranName))?.FirstOrDefault();
 
     }
 }

@@ -65,7 +65,7 @@ namespace EntityCache.Persistence.Repository
                             // Each stored row becomes a new line created through the order itself,
                             // then filled from the row. If a later row fails, the lines added so
                             // far stay in the order. The error is logged and not rethrown.
-                            var newItem = await order.AddDetAsync();
+                            var newItem = await order.AddDetAsync(PacketParser.Entities.EnSystem.First, reCalcAcc: false);
                             await MapFromDatabase.MapAsync(Context.Guid, det, newItem);
                         }
                     }
@@ -306,7 +306,7 @@ namespace EntityCache.Persistence.Repository
                     line = 13;
                     destination.Price2 = source.Price2;
                     line = 14;
-                    destination.SetDepotGuid(source.DepotGuid);
+                    destination.SetDepotGuid(source.DepotGuid, PacketParser.Entities.EnSystem.First);
                     line = 15;
                     destination.Description = source.Description;
                     line = 16;
@@ -326,7 +326,7 @@ namespace EntityCache.Persistence.Repository
                     line = 25;
                     destination.TotalHazinePrice = source.TotalHazinePrice;
                     line = 26;
-                    destination.Tax = source.Tax;
+                    destination.SetTax(PacketParser.Entities.EnSystem.First, source.Tax);
                     line = 27;
                     destination.Avarez = source.Avarez;
                     line = 28;

@@ -176,10 +176,10 @@ namespace EntityCache.Persistence.Repository
                     destination.Description = source.Description;
                     destination.Number = source.Number;
                     destination.Price = source.Price;
-                    destination.Status = source.Status;
+                    destination.Status = (short)source.Status;
                     destination.BankTafsilGuid = source.BankTafsilGuid;
                     destination.BankMoeinGuid = source.BankMoeinGuid;
-                    destination.MasterGuid = source.MasterGuid;
+                    destination.MasterGuid = source.MasterGuid.GetValueOrDefault();
                     destination.PardakhtDate = source.PardakhtDate;
                     destination.Aval2re = source.Aval2re;
                     destination.A2re_TafsilGuid = source.A2re_TafsilGuid;
@@ -222,7 +222,7 @@ namespace EntityCache.Persistence.Repository
                     destination.Description = source.Description;
                     destination.Number = source.Number;
                     destination.Price = source.Price;
-                    destination.Status = source.Status;
+                    destination.Status = (ENCheckSHStatus)source.Status;
                     destination.BankTafsilGuid = source.BankTafsilGuid;
                     destination.BankMoeinGuid = source.BankMoeinGuid;
                     destination.MasterGuid = source.MasterGuid;

@@ -56,7 +56,6 @@ namespace EntityCache.Persistence.Repository
                     destination.Guid = source.Guid;
                     destination.DateM = source.DateM;
                     destination.Price = source.Price;
-                    destination.Enheraf = source.Enheraf;
                     destination.Description = source.Description;
                     destination.Modified = source.Modified;
                     destination.MasterGuid = source.MasterGuid;
@@ -92,7 +91,6 @@ namespace EntityCache.Persistence.Repository
                     destination.Guid = source.Guid;
                     destination.DateM = source.DateM;
                     destination.Price = source.Price;
-                    destination.Enheraf = source.Enheraf;
                     destination.Description = source.Description;
                     destination.Modified = source.Modified;
                     destination.MasterGuid = source.MasterGuid;

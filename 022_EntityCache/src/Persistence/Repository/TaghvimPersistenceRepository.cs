@@ -6,6 +6,10 @@ using PacketParser.Entities;
 using PacketParser.Mapping;
 using SQLite;
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace EntityCache.Persistence.Repository
 {
@@ -29,5 +33,30 @@ namespace EntityCache.Persistence.Repository
         public override IItemAsyncMapper<Taghvim, TaghvimBusiness> MapFromDatabase => throw new NotImplementedException();
 
         public override IItemAsyncMapper<TaghvimBusiness, Taghvim> MapToDatabase => throw new NotImplementedException();
+
+        /// <summary>
+        /// Days between the bounds (a null bound is open), mapped by hand since this repository
+        /// has no mapper.
+        /// </summary>
+        public async Task<IEnumerable<TaghvimBusiness>> GetAllAsync(DateTime? d1, DateTime? d2, CancellationToken token, string tranName = "")
+        {
+            try
+            {
+                var query = AsyncConnection.Table<Taghvim>();
+                if (d1.HasValue) { var from = d1.Value; query = query.Where(q => q.DateM >= from); }
+                if (d2.HasValue) { var to = d2.Value; query = query.Where(q => q.DateM <= to); }
+                var rows = await query.ToListAsync();
+                return rows.Select(q => new TaghvimBusiness(Context.Guid)
+                {
+                    Guid = q.Guid, DateM = q.DateM, Monasebat = q.Monasebat, Description = q.Description,
+                    STRasmi = q.STRasmi, Modified = q.Modified, Status = q.Status
+                }).ToList();
+            }
+            catch (Exception e)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(e);
+                return null;
+            }
+        }
     }
 }

@@ -66,7 +66,7 @@ namespace EntityCache.WebService.Repository
                     var saveResult = await item.SaveAsync(EnSystem.WebService, e.Connection.cancellationToken);
                     // The same save messages fill both Message and Shortmessage; SaveResultStatus
                     // is true only when the save had no error.
-                    responses.Add(new SaveResponse() { Date = DateTime.Now, Guid = item.Guid, HostRefrenced = item.HostRefrenced, Message = saveResult.Messages, PartitionId = e.PartitionId, RequestPart = e.Part, RequestRefrencedId = e.PacketReferenceId, Shortmessage = saveResult.Messages, SaveResultStatus = !saveResult.HasError });
+                    responses.Add(new SaveResponse() { Date = DateTime.Now, Guid = item.Guid, HostRefrenced = item.HostRefrenced, Message = saveResult.GetErrorMessage(), PartitionId = e.PartitionId, RequestPart = e.Part, RequestRefrencedId = e.PacketReferenceId, Shortmessage = saveResult.GetErrorMessage(), SaveResultStatus = !saveResult.HasError });
                     ret.AddReturnedValue(saveResult);
                 }
                 // All per-record responses go in one packet after the loop, so if any earlier step

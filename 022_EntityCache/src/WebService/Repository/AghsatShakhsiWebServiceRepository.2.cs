@@ -65,11 +65,11 @@ namespace EntityCache.WebService.Repository
                             Date = DateTime.Now,
                             Guid = item.Guid,
                             HostRefrenced = item.HostRefrenced,
-                            Message = retInserted.Messages,
+                            Message = retInserted.GetErrorMessage(),
                             PartitionId = e.PartitionId,
                             RequestPart = e.Part,
                             RequestRefrencedId = e.PacketReferenceId,
-                            Shortmessage = retInserted.Messages,
+                            Shortmessage = retInserted.GetErrorMessage(),
                             SaveResultStatus = !retInserted.HasError
                         });
                         // ret only gathers results here; nothing reads it after the loop.

@@ -202,7 +202,7 @@ namespace EntityCache.WebService.Repository
                             break;
                         // A save response for a record not in the cache is skipped.
                         if (calling is null) continue;
-                        var result = await calling.SetSaveResultAsync(item, e.Connection.cancellationToken, 10);
+                        var result = await calling.SetSaveResultAsync(item, e.Connection.cancellationToken, 10, "");
                     }
             }
             catch (OperationCanceledException) { }

@@ -90,7 +90,7 @@ namespace EntityCache.WebService.Repository
                             if (instance != null)
                             {
                                 // -- === set save result to instance === -- //
-                                instance.SetSaveResultAsync(resopnse, e.Connection.cancellationToken, 10);
+                                instance.SetSaveResultAsync(resopnse, e.Connection.cancellationToken, 10, "");
                             }
                         }
                     }
@@ -231,7 +231,7 @@ namespace EntityCache.WebService.Repository
                 {
                     // -- == Save it to Web service == -- //
                     // This will be updated from cis
-                    await instance.SaveAsync(requestedBy: EnSystem.WebService, token, Priority.High);
+                    await instance.SaveAsync(EnSystem.WebService, token, Priority.High, false);
                 }
 
 

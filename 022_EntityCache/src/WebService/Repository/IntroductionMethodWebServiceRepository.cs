@@ -32,17 +32,17 @@ namespace EntityCache.WebService.Repository
                 // reports an error still yields a response, with SaveResultStatus false.
                 foreach (var item in x)
                 {
-                    var o = await item.SaveAsync(EnSystem.WebEntityCache, false, e.Connection.cancellationToken);
+                    var o = await IntroductionMethodBusiness.SaveRangeAsync(EnSystem.WebEntityCache, e.Connection.cancellationToken, new[] { item });
                     responses.Add(new SaveResponse()
                     {
                         Date = DateTime.Now,
                         Guid = item.Guid,
                         HostRefrenced = item.HostRefrenced,
-                        Message = o.Messages,
+                        Message = o.GetErrorMessage(),
                         PartitionId = e.PartitionId,
                         RequestPart = e.Part,
                         RequestRefrencedId = e.PacketReferenceId,
-                        Shortmessage = o.Messages,
+                        Shortmessage = o.GetErrorMessage(),
                         SaveResultStatus = !o.HasError
                     });
                     ret.AddReturnedValue(o);

@@ -184,7 +184,7 @@ public class PardakhtWebServiceRepository : PacketParser.Entities.Interfaces.INp
                     // An unknown cashier is replaced by the first active cashier. If there are
                     // none, the original UserGuid is kept.
                     obj.UserGuid = (await EntityCache.Business.Accounting.CashierBusiness
-                        .GetAllAsync(Cache.ContextGuid, onlyActives: true, CancellationToken.None))?.FirstOrDefault()
+                        .GetAllAsync(Cache.ContextGuid, status: true, CancellationToken.None))?.FirstOrDefault()
                         ?.Guid ?? obj.UserGuid;
                 }
 
@@ -207,7 +207,7 @@ public class PardakhtWebServiceRepository : PacketParser.Entities.Interfaces.INp
                 // SanadNo is reset to 0 before saving, so the received number is not kept locally.
                 obj.SanadNo = 0;
                 var result = await obj.SaveAsync(PacketParser.Entities.EnSystem.Cache, false,
-                    PacketParser.Entities.Priority.Low, e.Connection.cancellationToken, true);
+                    PacketParser.Entities.Priority.Low, token: e.Connection.cancellationToken, awaitOnSemaphore: true);
 
                 var items2 = new List<PacketParser.Entities.WebDelivery>
                 {

@@ -130,7 +130,7 @@ namespace EntityCache.WebService.Repository
 
                 List<AttPersonLeaveBusiness> loadedLeaves = await AttPersonLeaveMapper.Instance.MapListAsync(e.Connection.Context.Guid, wtt, new List<AttPersonLeaveBusiness>(), "", default);
                 ReturnedSaveFuncInfo result = await AttPersonLeaveBusiness
-                         .SaveRangeAsync(EnSystem.WebService, loadedLeaves, isMaster, responseMessaging: true);
+                         .SaveRangeAsync(EnSystem.WebService, loadedLeaves, isMaster);
 
             }
             catch (Exception ex)
@@ -181,7 +181,7 @@ namespace EntityCache.WebService.Repository
                     }
                     // One entry per item, with the error message used for both the long and the
                     // short text.
-                    listResponse.Add(new SaveResponse(0, person.Guid, DateTime.Now, !res.HasError, res.ErrorMessage, res.ErrorMessage));
+                    listResponse.Add(new SaveResponse(0, person.Guid, DateTime.Now, !res.HasError, res.ErrorMessage, res.ErrorMessage) { RequestRefrencedId = e.PacketReferenceId });
                 }
 
                 if (e.Connection.cancellationToken.IsCancellationRequested)
@@ -189,7 +189,7 @@ namespace EntityCache.WebService.Repository
 
                 // The save response, keyed to the request's packet id, is sent first. Delivery
                 // records built from the same list follow it.
-                await Cache.SendData(WebAttPersonLeave.GenerateSaveResponse(listResponse, e.PacketReferenceId), Priority.High);
+                await Cache.SendData(WebAttPersonLeave.GenerateSaveResponse(listResponse), Priority.High);
 
                 await Cache.SendData(
                     WebDelivery.GenerateReadResponse(

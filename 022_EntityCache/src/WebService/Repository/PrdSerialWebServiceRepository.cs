@@ -38,7 +38,7 @@ namespace EntityCache.WebService.Repository
             {
                 foreach (SaveResponse res in e.SaveResponses)
                 {
-                    (await Cache.CacheRepository.IPrdSerial.GetAsync(res.Guid))?.SetSaveResultAsync(res, token: e.Connection.cancellationToken);
+                    (await Cache.CacheRepository.IPrdSerial.GetAsync(res.Guid, e.Connection.cancellationToken))?.SetSaveResultAsync(res, token: e.Connection.cancellationToken);
                 }
             }
             catch (Exception ex)
@@ -58,7 +58,7 @@ namespace EntityCache.WebService.Repository
                     return;
                 if (e?.ConnectionData?.Any() is true)
                 {
-                    Guid cacheGuid = Cache.ContextGuid;
+                    string cacheGuid = Cache.ContextGuid;
                     List<WebDelivery> responses = new();
                     List<Business.Accounting.PrdSerialBusiness> list = await Mapping.BusinessMappers.Accounting.PrdSerialMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData.ToList(), null, "", default);
 

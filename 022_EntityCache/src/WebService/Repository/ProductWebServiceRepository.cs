@@ -195,7 +195,7 @@ namespace EntityCache.WebService.Repository
 
                         var biz = await ProductBusiness.GetAsync(Cache.ContextGuid, resopnse.Guid, default, "");
                         if (biz != null)
-                            await biz.SetSaveResultAsync(resopnse, e.Connection.cancellationToken, tryCount: 10);
+                            await biz.SetSaveResultAsync(resopnse, e.Connection.cancellationToken, tryCount: 10, tranName: "");
                     }
                 }
             }

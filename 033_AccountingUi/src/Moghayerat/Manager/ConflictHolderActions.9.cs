@@ -46,7 +46,7 @@ namespace AccountingUi.Moghayerat.Manager;
 /// result to a form, a confirmation or a message, and drives the ConflictHolder from one task to
 /// the next.
 /// </summary>
-public class ConflictHolderActions
+public partial class ConflictHolderActions
 {
     #region Constant
 

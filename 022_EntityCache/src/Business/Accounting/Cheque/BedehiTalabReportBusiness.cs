@@ -29,7 +29,7 @@ namespace EntityCache.Business.Accounting.Cheque
     {
         #region Fields
         public readonly ReceptionCheckReportBusiness ChequeM;
-        public readonly EntityCache.Business.Accounting.Cheque.PardakhtCheckShReportBusiness ChequeSh;
+        public readonly EntityCache.Business.PardakhtCheckShReportBusiness ChequeSh;
         public readonly AghsatMBusiness AghsatM;
         public readonly AghsatShBusiness AghsatSh;
         #endregion
@@ -613,10 +613,10 @@ namespace EntityCache.Business.Accounting.Cheque
                         // The due-date range is checked again in memory on DateSarResid, with both
                         // ends inclusive. This runs only when Date1 is set.
                         if (filter.Date1.HasValue)
-                            aghsatSh = aghsatSh.Where(w => w.DateSarResid >= filter.Date1.Value && w.DateSarResid <= filter.Date2.Value);
+                            aghsatSh = aghsatSh.Where(w => w.DateSarResid >= filter.Date1.Value && w.DateSarResid <= filter.Date2.Value).ToList();
                         // Only payable installments with nothing paid yet (PardakhtSum == 0) are
                         // kept, whatever the source.
-                        aghsatSh = aghsatSh?.Where(q => q.PardakhtSum == 0);
+                        aghsatSh = aghsatSh?.Where(q => q.PardakhtSum == 0).ToList();
 
                         lst.AddRange(aghsatSh.Select(p => new BedehiTalabReportBusiness(contextGuid, p)));
                     }

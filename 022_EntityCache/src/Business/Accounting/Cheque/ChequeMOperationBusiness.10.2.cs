@@ -16,7 +16,6 @@ using PacketParser.Filters.Configs;
 using PacketParser.Settings.Accounting;
 using static PacketParser.Utilities;
 using Serilog;
-using TypeCode = PacketParser.Entities.Enums.TypeCode;
 
 namespace EntityCache.Business.Accounting.Cheque
 {

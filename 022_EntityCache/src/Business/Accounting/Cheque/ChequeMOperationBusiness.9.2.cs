@@ -168,7 +168,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     else
                     {
                         // A payment that still has other lines is saved without the cheque.
-                        res.AddReturnedValue(await pardakht.SaveAsync(config.System, false, Priority.Normal, token, true, 10, tranName));
+                        res.AddReturnedValue(await pardakht.SaveAsync(config.System, token, true, 10, false, priority: Priority.Normal, tranName: tranName));
                     }
 
                     return res;

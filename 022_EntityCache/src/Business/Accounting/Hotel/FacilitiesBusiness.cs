@@ -37,14 +37,14 @@ namespace EntityCache.Business.Accounting.Hotel
         }
 
         public static Task<FacilitiesBusiness> GetAsync(string contextGuid, System.Guid guid, string tranName = "")
-            => ClsCache.GetCache(contextGuid).CacheRepository.Facilities.GetAsync(guid, tranName);
+            => ClsCache.GetCache(contextGuid).CacheRepository.Facilities.GetAsync(guid, default, tranName);
 
         /// <summary>
         /// The cast selects the status-filtered GetAllAsync; passing null as status skips the
         /// filter, while the default true returns active facilities only.
         /// </summary>
         public static Task<IEnumerable<FacilitiesBusiness>> GetAllAsync(string contextGuid, bool? status = true, string tranName = "")
-            => ((IRepository<FacilitiesBusiness>)ClsCache.GetCache(contextGuid).CacheRepository.Facilities).GetAllAsync(status, tranName);
+            => ((IRepository<FacilitiesBusiness>)ClsCache.GetCache(contextGuid).CacheRepository.Facilities).GetAllAsync(status, default, tranName);
 
         public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token = default(CancellationToken), string tranName = "")
         {
@@ -76,7 +76,7 @@ namespace EntityCache.Business.Accounting.Hotel
                         return ret;
                     }
                     //save object
-                    ret.AddReturnedValue(await ClsCache.GetCache(this.ContextGuid).CacheRepository.Facilities.SaveAsync(this, tranName: tranName));
+                    ret.AddReturnedValue(await ClsCache.GetCache(this.ContextGuid).CacheRepository.Facilities.SaveAsync(this, 0, token, tranName));
                 }
             }
             catch (OperationCanceledException ex)

@@ -520,7 +520,7 @@ namespace EntityCache.Business.Accounting.Hotel
                     if ((item?.Guid ?? Guid.Empty) != Guid.Empty)
                     {
                         var det = await OrderDetailBusiness.GetOrderDetailBusinessAsync(ContextGuid, _order, token, tranName);
-                        await det.SetProductGuidAsync(system, item.RoomGuid, true, tranName, token);
+                        await det.SetProductGuidAsync(item.RoomGuid, system, token, tranName);
                         await det.SetDepotGuidAsync(item.RoomGuid, token);
                         await det.SetQuantityAsync(system, 1, token, tranName);
                         await det.SetPriceAsync(system, item.TotalPrice, token, tranName);

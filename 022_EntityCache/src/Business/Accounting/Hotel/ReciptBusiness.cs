@@ -321,11 +321,11 @@ namespace EntityCache.Business.Accounting.Hotel
                 // An existing invoice with this OrderGuid is loaded and reused. Only when none is
                 // found is a new one generated under the same Guid, so repeated saves keep
                 // pointing at one invoice.
-                _order = await OrderBusiness.GetAsync(ContextGuid, OrderGuid, Document.OrderHotel, true, tranName);
+                _order = await OrderBusiness.GetAsync(ContextGuid, OrderGuid, Document.OrderHotel, true, tranName: tranName);
                 string desc = string.Format("فاکتور متصل به پذیرش شماره {0}", Number);
-                var order = _order ?? (_order = await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, system, Document.OrderHotel, ENSource.Galnorix, CustomerGuid, desc, orderGuid: OrderGuid, tranName: tranName));
+                var order = _order ?? (_order = await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, system, Document.OrderHotel, ENSource.Galnorix, CustomerGuid, desc, guid: OrderGuid, tranName: tranName));
                 order.SetId2(Number);
-                await _order.SetDateAsync(DateM, system, tranName);
+                await _order.SetDateAsync(DateM, system, tranName: tranName);
                 // The invoice lines are cleared and rebuilt from the current room rows on every
                 // save, so rooms removed from the receipt do not stay on the invoice.
                 _order.ClearListKala();
@@ -333,15 +333,15 @@ namespace EntityCache.Business.Accounting.Hotel
                 {
                     // Rows with a null entry or an empty Guid get no invoice line.
                     if ((item?.Guid ?? Guid.Empty) == Guid.Empty) continue;
-                    var det = await OrderDetailBusiness.GetOrderDetailBusinessAsync(ContextGuid, _order, tranName);
+                    var det = await OrderDetailBusiness.GetOrderDetailBusinessAsync(ContextGuid, _order, tranName: tranName);
                     // Each room becomes one invoice line. The room Guid is used as both the
                     // product and the depot, with quantity 1 at the row's total price. For
                     // example, a row totalling 1,500,000 gives a line of 1 × 1,500,000.
-                    await det.SetProductGuidAsync(system, item.RoomGuid, true, tranName, default);
-                    det.SetDepotGuid(item.RoomGuid);
-                    await det.SetQuantityAsync(system, decimal.One, tranName);
-                    await det.SetPriceAsync(system, item.TotalPrice, tranName);
-                    _order.AddDet(det);
+                    await det.SetProductGuidAsync(item.RoomGuid, system, default, tranName);
+                    det.SetDepotGuid(item.RoomGuid, system);
+                    await det.SetQuantityAsync(system, decimal.One, tranName: tranName);
+                    await det.SetPriceAsync(system, item.TotalPrice, tranName: tranName);
+                    _order.AddDet(det, system);
                 }
                 return _order;
             }

@@ -17,7 +17,7 @@ using System.Threading;
 using System.Threading.Tasks;
 namespace EntityCache.Business.Accounting.Note
 {
-    public class NoteBusiness : BaseBusiness<NoteBusiness>, PacketParser.Entities.Interfaces.Accounting.Note.INote, INotifyPropertyChanged
+    public class NoteBusiness : BaseBusiness<NoteBusiness>, PacketParser.Entities.Interfaces.Accounting.Note.INote, PacketParser.Entities.Interfaces.IHasGuid, PacketParser.Entities.Interfaces.ISyncFromClient2Server<NoteBusiness>, INotifyPropertyChanged
     {
         #region Properties
         /// <summary>

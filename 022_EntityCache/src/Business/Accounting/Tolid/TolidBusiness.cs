@@ -18,7 +18,7 @@ namespace EntityCache.Business.Accounting.Tolid
     /// costs, saved through the shared cache repository. It is built by hand or from a production
     /// formula (GenerateToliBusiness), and a sales invoice keeps one for the products it makes.
     /// </summary>
-    public class TolidBusiness : BaseTolidBusiness, IEntityCache
+    public class TolidBusiness : BaseTolidBusiness, IEntityCache, PacketParser.Entities.Interfaces.IHasSanadNo
     {
         #region Properties
 

@@ -53,7 +53,7 @@ namespace EntityCache.Cache.Repository.Advertise
             if (IsDisposed)
                 throw new ObjectDisposedException(GetType().Name);
 
-            return (await GetAllAsync(tranName: tranName))
+            return (await GetAllAsync(simCardNumber, type, null, tranName))
                  .FirstOrDefault(q => q.Number == simCardNumber && q.Type == type);
         }
 

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using EntityCache.Business.Global;
 using EntityCache.Core;
 using PacketParser.Caching;
@@ -49,6 +52,24 @@ namespace EntityCache.Cache.Repository.Global
             TimingCache = new TimingCache<Guid, PostBusiness>(ContextGuid, Mapper, CachingTime);
 
             #endregion
+        }
+
+        /// <summary>
+        /// Posts of one kind, read from the database.
+        /// </summary>
+        public Task<List<PostBusiness>> GetAllAsync(EnPostKind kind, CancellationToken token, string tranName)
+        {
+            return _dbRepository.GetAllAsync(kind, token, tranName);
+        }
+
+        /// <summary>
+        /// Removes the posts from the database, then drops them from the cache.
+        /// </summary>
+        public async Task RemoveRangeAsync(List<Guid> guids, CancellationToken token, string tranName)
+        {
+            await _dbRepository.RemoveRangeAsync(guids, token, tranName);
+            if (guids != null)
+                TimingCache?.Clear(guids);
         }
     }
 }

@@ -22,6 +22,10 @@ namespace EntityCache.Core.Repository.Accounting
 		Task<IEnumerable<MoeinBusiness>> GetAllBetweenCodesAsync(long? code1, long? code2,
 			CancellationToken token, string tranName);
 		/// <summary>
+		/// The tafsil groups linked to one Moein Guid.
+		/// </summary>
+		Task<List<TafsilGroupBusiness>> GetAllMoeinRelationTafsilLevelAsync(Guid moeinGuid);
+		/// <summary>
 		/// Replaces or saves the tafsil group links for one Moein Guid.
 		/// </summary>
 		Task<ReturnedSaveFuncInfo> SaveMoeinRelationTafsilLevelAsync(Guid moeinGuid,

@@ -88,6 +88,36 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
             throw new NotImplementedException();
         }
+
+        /// <summary>
+        /// Logs that match every filter value given (sanad, cashier, date range, text in title or
+        /// description, document type by the log type of the same name). Failures are logged and
+        /// give null.
+        /// </summary>
+        public async Task<List<CashiersLogBusiness>> GetAllAsync(PacketParser.Filters.CashierLogFilter filter, CancellationToken token, string tranName = "")
+        {
+            try
+            {
+                var query = AsyncConnection.Table<CashierLogs>();
+                if (filter?.SanadGuid != null) { var g = filter.SanadGuid.Value; query = query.Where(q => q.SanadGuid == g); }
+                if (filter?.CashierGuid != null) { var g = filter.CashierGuid.Value; query = query.Where(q => q.CashierGuid == g); }
+                if (filter?.Date1 != null) { var d = filter.Date1.Value; query = query.Where(q => q.DateM >= d); }
+                if (filter?.Date2 != null) { var d = filter.Date2.Value; query = query.Where(q => q.DateM <= d); }
+                if (!string.IsNullOrWhiteSpace(filter?.Description)) { var t = filter.Description; query = query.Where(q => q.Title.Contains(t) || q.Description.Contains(t)); }
+                var rows = await query.OrderByDescending(q => q.DateM).ToListAsync();
+                if (filter?.SanadType != null)
+                {
+                    var name = filter.SanadType.Value.ToString();
+                    rows = rows.FindAll(q => q.SanadType.ToString() == name);
+                }
+                return await MapFromDatabase.MapListAsync(Context.Guid, rows);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
         #endregion
 
         public override IItemAsyncMapper<CashierLogs, CashiersLogBusiness> MapFromDatabase
@@ -196,9 +226,6 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
         }
-        // The repository contract takes a CancellationToken; these forms hand each call to the
-        // method of the same name that takes only the transaction name.
-        public Task<List<CashiersLogBusiness>> GetAllAsync(CashierLogFilter filter, CancellationToken token, string tranName = null) => GetAllAsync(filter, tranName);
 
     }
 }

@@ -29,6 +29,23 @@ namespace EntityCache.Persistence.Repository.Accounting
         }
 
         /// <summary>
+        /// The tafsil groups linked to the ledger, read through the group business (and its cache).
+        /// </summary>
+        public async Task<List<TafsilGroupBusiness>> GetAllMoeinRelationTafsilLevelAsync(Guid moeinGuid)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            var ret = new List<TafsilGroupBusiness>();
+            var rows = await AsyncConnection.Table<MoeinTafsilGroupRelations>().Where(q => q.MoeinGuid == moeinGuid).ToListAsync();
+            foreach (var row in rows)
+            {
+                var group = await TafsilGroupBusiness.GetAsync(ContextGuid, row.TafsilGroupGuid);
+                if (group != null) ret.Add(group);
+            }
+            return ret;
+        }
+
+        /// <summary>
         /// Replaces the tafsil groups linked to the ledger with the given ones, in one transaction.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> SaveMoeinRelationTafsilLevelAsync(Guid moeinGuid, List<TafsilGroupBusiness> tafsilGroups, short tryCount, CancellationToken token, string tranName)

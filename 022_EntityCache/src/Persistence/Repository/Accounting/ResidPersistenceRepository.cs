@@ -183,7 +183,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.Description = source.Description;
                     destination.Date1 = source.Date1;
                     destination.Date2 = source.Date2;
-                    destination.GuidVahed = source.GuidVahed;
+                    await destination.SetGuidVahedAsync(source.GuidVahed);
                     destination.State = source.State;
                     destination.Price = source.Price;
                     destination.Qt = source.Qt;
@@ -192,11 +192,11 @@ namespace EntityCache.Persistence.Repository.Accounting
                     // This is the only awaited step in either mapping direction. Because it runs
                     // inside the try, a failure is logged and the fields after it stay unset on a
                     // partly mapped object that is still returned.
-                    await destination.SetPrdGuidAsync(source.PrdGuid);
+                    await destination.SetPrdGuidAsync(source.PrdGuid, EnSystem.First);
                     destination.PrdModel = source.PrdModel;
                     destination.PrdColor = source.PrdColor;
                     destination.PrdSerial = source.PrdSerial;
-                    destination.TafsilGuid = source.TafsilGuid;
+                    await destination.SetTafsilGuidAsync(source.TafsilGuid, EnSystem.First);
                     destination.Problems = source.Problems;
                     destination.Darkhast = source.Darkhast;
                 }

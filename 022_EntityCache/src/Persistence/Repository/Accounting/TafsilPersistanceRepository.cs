@@ -637,6 +637,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.TafsilGroupGuid = source.TafsilGroupGuid;
                     destination.HType = source.HType;
                     destination.Account = source.Account;
+                    destination.SumAghsat = source.SumAghsat;
                     destination.DateM = source.DateM;
                     destination.Modified = source.Modified;
 
@@ -684,6 +685,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.TafsilGroupGuid = source.TafsilGroupGuid;
                     destination.HType = source.HType;
                     destination.Account = source.Account;
+                    destination.SumAghsat = source.SumAghsat;
                     destination.DateM = source.DateM;
                     destination.Modified = source.Modified;
 
@@ -728,6 +730,36 @@ namespace EntityCache.Persistence.Repository.Accounting
         public Task<ReturnedSaveFuncInfo> SaveAsync(TafsilBusiness tafsil, bool updateAccount, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(tafsil, updateAccount, tryCount, tranName);
         public Task<decimal> TotalAccountAsync(HesabType type, CancellationToken token, string tranName = null) => TotalAccountAsync(type, tranName);
         public Task<ReturnedSaveFuncInfo> UpdateAccountAsync(Guid guid, decimal p0, short tryCount, CancellationToken token, string tranName = null) => UpdateAccountAsync(guid, p0, tryCount, tranName);
+
+        /// <summary>
+        /// Adds p0 to the stored instalment sum of the account in one statement, as UpdateAccountAsync does for the balance.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> UpdateSumAghsatAsync(Guid guid, decimal p0, short tryCount, CancellationToken token, string tranName = null)
+        {
+            try
+            {
+                await Locks.DbSemaphore.WaitAsync();
+                try
+                {
+                    await this.AsyncConnection.ExecuteAsync("Update Tafsil set SumAghsat=SumAghsat+? where Guid = ?", p0, guid);
+                }
+                finally
+                {
+                    Locks.DbSemaphore.Release();
+                }
+                return new ReturnedSaveFuncInfo();
+            }
+            catch (Exception ex)
+            {
+                if (tryCount > 0)
+                {
+                    await Task.Delay(1000);
+                    return await UpdateSumAghsatAsync(guid, p0, (short)(tryCount - 1), token, tranName);
+                }
+                Log.Error(ex, "");
+                return new ReturnedSaveFuncInfo(ex: ex);
+            }
+        }
 
         }
     }

@@ -82,9 +82,9 @@ namespace EntityCache.Persistence.Repository.Tickets
                     destination.Modified = source.Modified;
                     destination.Name = source.Name;
                     destination.ParentGuid = source.ParentGuid;
-                    destination.Desc = source.Desc;
+                    destination.Desc = source.Description;
                     destination.Status = source.Status;
-                    destination.Index = source.Index;
+                    destination.Index = source.Ordinal;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;
@@ -128,9 +128,9 @@ namespace EntityCache.Persistence.Repository.Tickets
                     destination.Modified = source.Modified;
                     destination.Name = source.Name;
                     destination.ParentGuid = source.ParentGuid;
-                    destination.Desc = source.Desc;
+                    destination.Description = source.Desc;
                     destination.Status = source.Status;
-                    destination.Index = source.Index;
+                    destination.Ordinal = source.Index;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;

@@ -86,11 +86,11 @@ namespace EntityCache.WebService.Repository.Accounting
                             // without sending deliveries for the items already saved.
                             if (e?.Connection?.IsDisposed ?? true)
                                 return;
-                            // A Type of zero or below is treated as unset and defaults to Document
-                            // before saving.
+                            // A Type of zero or below is treated as unset and defaults to Movaghat
+                            // (an ordinary document) before saving.
                             if (item.Type <= 0)
-                                item.Type = SanadType.Document;
-                            var saveRes = await item.SaveAsync(isCompleteable: true, cancellationToken: e.Connection.cancellationToken, resultActions: false, addSanadView: true);
+                                item.Type = SanadType.Movaghat;
+                            var saveRes = await item.SaveAsync(EnSystem.WebService, token: e.Connection.cancellationToken);
                             // A save error produces a delivery record with DeliveryStatus false.
                             // It does not throw, so the rest of the batch still gets saved.
                             Deliveryลdata.Add(GenerateDelveryResponce(saveRes, item.Guid, !saveRes.HasError));

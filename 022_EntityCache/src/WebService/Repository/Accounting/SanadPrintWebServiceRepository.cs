@@ -50,7 +50,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         throw new InvalidOperationException("Instance_OnSync sync received but data is empty!");
                     List<WebSanadPrint> data = e.ConnectionData.ToList();
                     List<SanadPrintBusiness> list = await SanadPrintMapper.Instance.MapListAsync(e.Connection.Context.Guid, data).ConfigureAwait(false);
-                    ReturnedSaveFuncInfo returnData = await SanadPrintBusiness.SaveRangeAsync(isFromClient: false, cancellationToken: e.Connection.cancellationToken, list: list).ConfigureAwait(false);
+                    ReturnedSaveFuncInfo returnData = await SanadPrintBusiness.SaveRangeAsync(cancellationToken: e.Connection.cancellationToken, list: list).ConfigureAwait(false);
                     // The sync-done reply goes out only when PacketManager accepts this part,
                     // given its part number, total parts and reference id. Other parts are saved
                     // with no reply.
@@ -92,7 +92,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     return;
                 List<WebSanadPrint> data = e.ConnectionData.ToList();
                 List<SanadPrintBusiness> list = await SanadPrintMapper.Instance.MapListAsync(e.Connection.Context.Guid, data).ConfigureAwait(false);
-                _ = await SanadPrintBusiness.SaveRangeAsync(isFromClient: false, cancellationToken: e.Connection.cancellationToken, list: list).ConfigureAwait(false);
+                _ = await SanadPrintBusiness.SaveRangeAsync(cancellationToken: e.Connection.cancellationToken, list: list).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
@@ -138,7 +138,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     }
                     // Each item is saved on its own, so one failure still yields a receipt for
                     // every other item.
-                    ReturnedSaveFuncInfo result = await item.SaveAsync(isFromClient: IsAccounting, cancellationToken: e.Connection.cancellationToken, execute: false).ConfigureAwait(false);
+                    ReturnedSaveFuncInfo result = await item.SaveAsync(token: e.Connection.cancellationToken).ConfigureAwait(false);
                     // Message and ShortMessage hold the same text: the errors followed by the
                     // information messages. An empty text with DeliveryStatus true means a clean
                     // save.

@@ -57,7 +57,7 @@ namespace EntityCache.Business.Accounting.Cheque.Pardakhtcheque
         /// <returns></returns>
         public static Task<bool> CheckSHA2re_ISEnteghaliAsync(string contextGuid, Guid guid, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.CheckSHA2re_ISEnteghaliAsync(guid, tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckShRepository.CheckSHA2re_ISEnteghaliAsync(guid, default, tranName);
         }
         /// <summary>
         /// One lock shared by every instance of this type, but no method in this type takes it.

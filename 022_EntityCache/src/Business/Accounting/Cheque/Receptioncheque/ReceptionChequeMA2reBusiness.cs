@@ -42,7 +42,7 @@ namespace EntityCache.Business.Accounting.Cheque.Receptioncheque
         /// <returns></returns>
         public static Task<bool> CheckMA2re_ISEnteghaliAsync(string contextGuid, Guid guid, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.CheckMA2re_ISEnteghaliAsync(guid, tranName);
+            return ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.CheckMA2re_ISEnteghaliAsync(guid, default, tranName);
         }
         /// <summary>
         /// این متد جهت دریافت اطلاعات وضعیت چک دریافتی برای پر کردن صفحه فرم انتقالی شده استفاده می گردد

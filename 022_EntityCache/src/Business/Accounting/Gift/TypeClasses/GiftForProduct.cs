@@ -66,7 +66,7 @@ namespace EntityCache.Business.Accounting.Gift.TypeClasses
 
                 if (token.IsCancellationRequested)
                     return;
-                _product = await ProductCompactBusiness.GetAsync(ContextGuid, ProductGuid, tactiveChannel: EnSystem.Accounting);
+                _product = await ProductCompactBusiness.GetAsync(ContextGuid, ProductGuid, system: EnSystem.Accounting, token: token);
 
             }
             catch (Exception e)

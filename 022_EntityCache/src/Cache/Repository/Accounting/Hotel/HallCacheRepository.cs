@@ -30,5 +30,11 @@ namespace EntityCache.Cache.Repository.Accounting.Hotel
             // body.
             TimingCache = new TimingCache<Guid, HallBusiness>(this.ContextGuid, this.Mapper, CachingTime);
         }
+
+        public System.Threading.Tasks.Task<HallBusiness> GetAsync(string title, System.Threading.CancellationToken token, string tranName)
+            => _dbRepository.GetAsync(title, token, tranName);
+
+        public System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<HallBusiness>> GetAllAsync(HallFilter filter, System.Threading.CancellationToken token, string tranName)
+            => _dbRepository.GetAllAsync(filter, token, tranName);
     }
 }

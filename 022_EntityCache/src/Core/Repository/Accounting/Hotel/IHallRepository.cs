@@ -10,5 +10,7 @@ namespace EntityCache.Core.Repository.Accounting.Hotel
 {
     public interface IHallRepository : IRepository<HallBusiness>
     {
+        Task<HallBusiness> GetAsync(string title, CancellationToken token, string tranName);
+        Task<IEnumerable<HallBusiness>> GetAllAsync(PacketParser.Filters.Hotel.HallFilter filter, CancellationToken token, string tranName);
     }
 }

@@ -13,7 +13,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Hotel
     /// <summary>
     /// Copies a hall, keeping its Guid and MasterGuid, so parent links survive the copy unchanged.
     /// </summary>
-    public class HallMapper : IItemAsyncMapper<HallBusiness, HallBusiness>
+    public class HallMapper : IItemAsyncMapper<HallBusiness, HallBusiness>, IItemAsyncMapper<WebHall, HallBusiness>
 
 
 
@@ -65,6 +65,30 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Hotel
 
         }
 
+
+        /// <summary>
+        /// A hall received from the web service, in the given context.
+        /// </summary>
+        public Task<HallBusiness> MapAsync(string contextGuid, WebHall source, HallBusiness destination = default,
+            string tranName = "", CancellationToken token = default)
+        {
+            if (source is null)
+                return Task.FromResult<HallBusiness>(null);
+            destination ??= new HallBusiness(contextGuid);
+            destination.ContextGuid = contextGuid;
+            destination.Guid = source.Guid;
+            destination.Modified = source.Modified;
+            destination.Status = source.Status;
+            destination.Title = source.Title;
+            destination.MasterGuid = source.MasterGuid;
+            return Task.FromResult(destination);
+        }
+
+        public Task<List<HallBusiness>> MapListAsync(string contextGuid, IEnumerable<WebHall> source,
+            List<HallBusiness> destination = default, string tranName = "", CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        }
 
         public static HallMapper Instance { get; private set; } = new HallMapper();
     }

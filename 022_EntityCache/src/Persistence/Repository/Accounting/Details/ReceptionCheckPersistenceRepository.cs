@@ -116,7 +116,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
                         destination.Personal = source.Personal;
                         destination.PoshtNomreh = source.PoshtNomreh;
                         destination.Price = source.Price;
-                        destination.MasterGuid = source.MasterGuid;
+                        destination.MasterGuid = source.MasterGuid.GetValueOrDefault();
                         destination.A2re_PardazandeTafsilGuid = source.A2re_PardazandeTafsilGuid;
                         destination.A2re_PardazandeMoeinGuid = source.A2re_PardazandeMoeinGuid;
                         destination.Aval2re = source.Aval2re;

@@ -82,6 +82,33 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
             }
         }
 
+        /// <summary>
+        /// Whether another transfer (not the row with this guid) of the same bank account
+        /// (TafsilGuid; an empty bankGuid means any bank) already carries this tracking number.
+        /// An empty number is never a repeat; a failure is logged and reported as no repeat.
+        /// </summary>
+        public async Task<bool> IsPeygiriNumberTekrariAsync(string number, Guid guid, Guid bankGuid, CancellationToken token, string tranName = "")
+        {
+            if (string.IsNullOrEmpty(number))
+            {
+                return false;
+            }
+            try
+            {
+                var query = AsyncConnection.Table<ReceptionHavale>().Where(x => x.Number == number && x.Guid != guid);
+                if (bankGuid != Guid.Empty)
+                {
+                    query = query.Where(x => x.TafsilGuid == bankGuid);
+                }
+                return await query.CountAsync() > 0;
+            }
+            catch (Exception exx)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(exx);
+                return false;
+            }
+        }
+
         public bool IsDisposed
         {
             set; get;
@@ -155,7 +182,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
                     destination.MoeinGuid = source.MoeinGuid;
                     destination.Number = source.Number;
                     destination.Price = source.Price;
-                    destination.Type = source.Type;
+                    destination.Type = source.HavaleType;
                     destination.TerminalId = source.TerminalId;
                     destination.PAN = source.PAN;
                     destination.STAN = source.STAN;
@@ -208,7 +235,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
                     destination.MoeinGuid = source.MoeinGuid;
                     destination.Number = source.Number;
                     destination.Price = source.Price;
-                    destination.Type = source.Type;
+                    destination.HavaleType = source.Type;
                     destination.TerminalId = source.TerminalId;
                     destination.PAN = source.PAN;
                     destination.STAN = source.STAN;

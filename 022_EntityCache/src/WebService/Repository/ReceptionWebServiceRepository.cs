@@ -1,0 +1,113 @@
+namespace EntityCache.WebService.Repository;
+
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using Business;
+using PacketParser.EventArgs;
+
+/// <summary>
+/// The receipts' side of the web service: stores the server's save answers on the receipts and
+/// resends what has not reached the server, once a minute, after each login, and at once when
+/// ForceToSendDataToServer is called (as after each receipt save).
+/// </summary>
+public class ReceptionWebServiceRepository : PacketParser.Entities.Interfaces.INpDisposable
+{
+    private bool _isDisposed;
+    private ClsCache Cache;
+    public string ContextGuid => Cache.ContextGuid;
+    public PacketParser.Entities.WebContextHolder Context => Cache.Context;
+
+    private TaskCompletionSource<bool> _newReceptionAvailable = new TaskCompletionSource<bool>();
+
+    public ReceptionWebServiceRepository(ClsCache cache)
+    {
+        Cache = cache;
+        Cache.Context.WebReception.OnSaveResponse += ReceptionInstance_OnSaveResponse;
+        Context.LoginExtention.OnLoginResponse += LoginExtention_OnLoginResponse;
+        Task.Run(() => SendToServerAsync(cache.BufferCancellationToken));
+    }
+
+    public bool IsDisposed => _isDisposed;
+
+    /// <summary>
+    /// Releases the waiting resend loops at once; a fresh source makes later waits block again.
+    /// </summary>
+    public void ForceToSendDataToServer()
+    {
+        _newReceptionAvailable?.TrySetResult(true);
+        _newReceptionAvailable = new TaskCompletionSource<bool>();
+    }
+
+    private Task LoginExtention_OnLoginResponse(object? sender, LoginResponseEventArgs e)
+    {
+        try
+        {
+            if (!IsDisposed)
+                Task.Run(() => SendToServerAsync(e.connection.cancellationToken));
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, "");
+        }
+        return Task.CompletedTask;
+    }
+
+    private async Task SendToServerAsync(CancellationToken token)
+    {
+        while (!IsDisposed && !token.IsCancellationRequested)
+        {
+            try
+            {
+                await ReceptionBusiness.ResendNotSentsAsync(ContextGuid, token);
+            }
+            catch (Exception e)
+            {
+                Serilog.Log.Error(e, "");
+            }
+            finally
+            {
+                var wait = _newReceptionAvailable;
+                if (!IsDisposed && !token.IsCancellationRequested && wait != null)
+                    await Task.WhenAny(Task.Delay(60000), wait.Task);
+            }
+        }
+    }
+
+    private async Task ReceptionInstance_OnSaveResponse(object? sender, SaveResponseEventArgs e)
+    {
+        try
+        {
+            foreach (var response in e.SaveResponses)
+            {
+                var entityObj = await ReceptionBusiness.GetAsync(ContextGuid, response.Guid, token: e.Connection.cancellationToken);
+                if (entityObj != null)
+                    await entityObj.SetSaveResultAsync(response, e.Connection.cancellationToken);
+            }
+        }
+        catch (Exception ex)
+        {
+            Serilog.Log.Error(ex, "");
+        }
+    }
+
+    public void Dispose()
+    {
+        try
+        {
+            if (_isDisposed)
+                return;
+            _isDisposed = true;
+            _newReceptionAvailable?.TrySetCanceled();
+            _newReceptionAvailable = null;
+            Context.LoginExtention.OnLoginResponse -= LoginExtention_OnLoginResponse;
+            if (Cache.Context.WebReception != null)
+                Cache.Context.WebReception.OnSaveResponse -= ReceptionInstance_OnSaveResponse;
+            Cache = null;
+        }
+        catch (Exception e)
+        {
+            Serilog.Log.Error(e, "");
+        }
+    }
+}
