@@ -197,7 +197,7 @@ namespace EntityCache.Business
                 _ = OnSumChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        public void AddRangeToDetList(IEnumerable<BaseKhazaneDetail> items, EnSystem system, CancellationToken token = default)
+        public void AddRangeToDetList(IEnumerable<BaseKhazaneDetail> items, EnSystem system = EnSystem.None, CancellationToken token = default)
         {
             foreach (var item in items ?? Enumerable.Empty<BaseKhazaneDetail>())
                 AddToDetList(item, system, token);
@@ -219,7 +219,7 @@ namespace EntityCache.Business
         /// <summary>
         /// The payment number; a new payment that has none yet takes the next free one.
         /// </summary>
-        public async Task<int> GetId2Async(CancellationToken token, string tranName = "")
+        public async Task<int> GetId2Async(CancellationToken token = default, string tranName = "")
         {
             if (_id2 == 0 && ChangeStatus == EntityChangeSt.New)
                 _id2 = await ClsCache.GetCache(ContextGuid).CacheRepository.IPardakht.NextId2Async(token, tranName);

@@ -18,7 +18,7 @@ namespace EntityCache.Business
     /// IPardakhtCheckShRepository under its payment's MasterGuid; the personal-cheque counterpart
     /// of PardakhtCheckMBusiness.
     /// </summary>
-    public class PardakhtCheckShBusiness : BaseKhazaneDetail, IPardakhtCheckSh
+    public partial class PardakhtCheckShBusiness : BaseKhazaneDetail, IPardakhtCheckSh
     {
         public override KhazaneType Type => KhazaneType.ChequeSh;
         public override FileManagement_Parts Part => FileManagement_Parts.Pardakht_CheckSh;

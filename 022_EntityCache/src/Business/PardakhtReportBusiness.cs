@@ -354,6 +354,10 @@ namespace EntityCache.Business
         /// Resends by reloading the full payment with the same Guid and saving it again. Failures
         /// are returned in the result, not thrown.
         /// </summary>
+        Task<ReturnedSaveFuncInfo> ISyncFromClient2Server<PardakhtReportBusiness>.Send2ServerAsync(CancellationToken token, EnSystem system, Priority priority)
+            => SendAsync(token, system, priority);
+        public Task<ReturnedSaveFuncInfo> ResendNotSents(string contextGuid, CancellationToken token, string tranName, short maxparalelTask)
+            => PardakhtBusiness.ResendNotSentsAsync(contextGuid, token, tranName, maxparalelTask);
         public async Task<ReturnedSaveFuncInfo> SendAsync(CancellationToken token, EnSystem system, Priority priority)
         {
             var ret = new ReturnedSaveFuncInfo();
@@ -361,7 +365,7 @@ namespace EntityCache.Business
             {
                 var p = await PardakhtBusiness.GetAsync(ContextGuid, Guid, true, token);
 
-                ret.AddReturnedValue(await p.SaveAsync(system, false, priority, token, true));
+                ret.AddReturnedValue(await p.SaveAsync(system, false, priority, token: token, awaitOnSemaphore: true));
             }
             catch (Exception e)
             {

@@ -94,6 +94,53 @@ namespace EntityCache.Business
 		{
 			return ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetAllGardeshSanadAsync(level, date1, date2, code1, code2, codeMoein, kolGuid, tranName, maxCount, maxParalelThreads, token);
 		}
+		/// <summary>
+		/// A definitive or closing voucher must balance: its debit total equals its credit total.
+		/// </summary>
+		private Task<ReturnedSaveFuncInfo> CheckTarazAccountAsync(CancellationToken token, string tranName = "")
+		{
+			var ret = new ReturnedSaveFuncInfo();
+			if (token.IsCancellationRequested)
+				return Task.FromResult(ret.AddErrorTokenIsCancelled());
+			if (Debit != Credit)
+				ret.AddError($"سند {SanadNo} تراز نیست. بدهکار: {Debit:N0} بستانکار: {Credit:N0}");
+			return Task.FromResult(ret);
+		}
+		/// <summary>
+		/// The cover lines of this voucher: one per row, on the debit side for a debit row and on the
+		/// credit side for a credit row.
+		/// </summary>
+		public Task<List<ViewSanadDetailCoverBusiness>> GetSanadCoverListAsync(EnSystem system = default, CancellationToken token = default, string tranName = "")
+		{
+			var list = (ListSanad_Det ?? new List<Sanad_DetBusiness>()).Where(det => det != null).Select(det => new ViewSanadDetailCoverBusiness(ContextGuid)
+			{
+				DebitMoeinGuid = det.Debit != 0 ? det.MoeinGuid : (Guid?)null,
+				DebitTafsilGuid = det.Debit != 0 ? det.TafsilGuid : null,
+				CreditMoeinGuid = det.Credit != 0 ? det.MoeinGuid : (Guid?)null,
+				CreditTafsilGuid = det.Credit != 0 ? det.TafsilGuid : null,
+				Date = DateM,
+				DateMoaser = DateM,
+				AsGuid = Guid,
+				AsTypeDocument = Document.Sanad,
+				Debit = det.Debit,
+				Credit = det.Credit,
+				CashierGuid = CashierGuid,
+				SanadNo = SanadNo,
+				SanadSt = SanadSt,
+				SanadDesc = Description,
+				RDesc = det.RowDesc,
+				Serial = det.Serial,
+				DetailGuid = det.Guid,
+				Guid = System.Guid.NewGuid(),
+				Modified = DateTime.Now,
+				Status = true
+			}).ToList();
+			return Task.FromResult(list);
+		}
+		public static Task<ReturnedSaveFuncInfo> RemoveDuplicateSanadNoAsync(string contextGuid, CancellationToken token = default, string tranName = "")
+		{
+			return ClsCache.GetCache(contextGuid).CacheRepository.ISanad.RemoveDuplicateSanadNoAsync(token, tranName);
+		}
 		public static Task<SanadBusiness> GetEkhtetamieSanadAsync(string contextGuid, CancellationToken token = new CancellationToken(), string tranName = "")
 		{
 			return ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetEkhtetamieSanadAsync(token,tranName);

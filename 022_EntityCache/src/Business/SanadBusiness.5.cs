@@ -51,9 +51,9 @@ namespace EntityCache.Business
                 var viewCover = await entity.GetSanadCoverListAsync(EnSystem.Acc);
                 // The history entry marks the new voucher as the new year's opening voucher.
                 returned.AddReturnedValue
-              (await entity.SaveAsync(EnSystem.Accounting,
-              systemHistories: [new(PacketParser.Entities.Document.SanadEftetahi, entity.Guid)],
-              remoteCovers: viewCover));
+              (await entity.SaveAsync(EnSystem.Accounting, default, true,
+              autoSanadItemsForSave: [new(PacketParser.Entities.Document.SanadEftetahi, entity.Guid)],
+              lst: viewCover));
 
             }
             catch (Exception ex)

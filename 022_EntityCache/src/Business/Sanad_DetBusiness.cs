@@ -212,6 +212,8 @@ namespace EntityCache.Business
         public Guid AsGuid { get; set; }
         public Tuple<Guid,Document> AsGuidAsType => new (AsGuid, AsType);
         public string Serial { get; set; }
+        /// <summary>Number of the voucher this line is stored under.</summary>
+        public int SanadNo { get; set; }
         private string _codeMoeinForUi;
         public string CodeMoeinForUi
         {

@@ -49,6 +49,35 @@ namespace EntityCache.Business
             => guid == Guid.Empty ? Task.FromResult((VisitorAreaBusiness)null) : Repository(contextGuid).GetAsync(guid, token, tranName);
 
         /// <summary>
+        /// Stores this area; an empty tranName opens and settles its own transaction.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token = default, short tryCount = 10, string tranName = "")
+        {
+            bool autoTran = string.IsNullOrEmpty(tranName);
+            if (autoTran)
+                tranName = Guid.NewGuid().ToString();
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                if (autoTran)
+                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                if (!ret.HasError)
+                    ret.AddReturnedValue(await Repository(ContextGuid).SaveAsync(this, tryCount, token, tranName));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, $"system:{system}");
+                ret.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (autoTran)
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
+            }
+            return ret;
+        }
+
+        /// <summary>
         /// Stores the server's answer to the save of this area (its delivery and server state).
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token = default, short tryCount = 10, string tranName = "")

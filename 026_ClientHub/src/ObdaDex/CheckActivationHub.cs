@@ -349,6 +349,23 @@ namespace ClientHub.ObdaDex
             return res;
         }
 
+        public async Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SetClientSetAsync(string value, PacketParser.Entities.Package package, CancellationToken token)
+        {
+            PacketParser.BusinessLayer.ReturnedSaveFuncInfo res = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            try
+            {
+                res.AddReturnedValue(await CheckConnectionAsync());
+                if (res.HasError) return res;
+                res.AddReturnedValue(await Connection.InvokeAsync<PacketParser.BusinessLayer.ReturnedSaveFuncInfo>(nameof(SetClientSetAsync), value, package, token));
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+                res.AddReturnedValue(ex);
+            }
+            return res;
+        }
+
         public async Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<short>> GetNumberOfDaysAsync(PacketParser.Entities.Package package, CancellationToken token)
         {
             PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<short> res = new PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<short>();

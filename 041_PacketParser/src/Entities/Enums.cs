@@ -1146,6 +1146,7 @@ namespace PacketParser.Entities
         TicketsFreeUsesParts = 200,
         TicketsMainUsesParts = 201,
         Sessions = 202,
+        InnerData = 203,
     }
 
     public enum EnServerMessageInstruction

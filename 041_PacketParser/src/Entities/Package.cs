@@ -65,4 +65,6 @@ public enum Package
     // The two edition packages the Baje access set of AccountingDal (clsBajeLevel1) checks.
     نسخه_فرهنگی = 52,
     نسخه_حرفه_ای = 53,
+    // The services add-on whose code ServiceLkActivatorBusiness (EntityCache) asks for.
+    Service = 54,
 }

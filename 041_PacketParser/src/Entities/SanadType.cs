@@ -45,6 +45,8 @@ namespace PacketParser.Entities
     Reception = 20,
     [PersianName("پرداخت")]
     Pardakht = 21,
+    [PersianName("گروهی")]
+    Grouping = 23,
     [PersianName("سند")]
     Sanad = 22,
   }

@@ -142,6 +142,11 @@ namespace PacketParser.EventArgs
         /// </summary>
         public int ReferencedId { get; set; }
         public Guid Guid { get; set; } = Guid.Empty;
+        /// <summary>
+        /// The kind of record confirmed, for responses that carry several kinds (the sync of
+        /// entities); default when the response names none.
+        /// </summary>
+        public Entities.EntityPart EntityPart { get; set; }
         public SaveResponse()
         {
 

@@ -147,6 +147,8 @@ namespace EntityCache.Business.Accounting
         public string Number { get; set; }
 
         public Guid GuidSanad { get; set; }
+        /// <summary>Number of the voucher the cheque was recorded in.</summary>
+        public int IDSanad { get; set; }
 
         public Guid PardakhtGuid { get; set; }
 

@@ -517,6 +517,71 @@ namespace EntityCache.Business.LkService
       return ret;
     }
 
+    /// <summary>
+    /// The code the licence service derives for an add-on package from the two serials.
+    /// </summary>
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetPackageActivationCodeAsync(Package package, string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+    {
+      return Services.LockApiCollectionWithHealth.Instance.ActivationCodeService.GetPackageActivationCodeAsync(package, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+    }
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetAghsatActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.aghsat, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetBarcodeActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.BarCode, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetCheque_KhazaneActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.Cheque_Khazane, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetCustomerClubActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.CustomerClub, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetMultiCurrencyActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.MultiCurrency, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetProductDepot_PishraftehActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.ProductDepot_Pishrafteh, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetProductSerialActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.ProductSerial, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetServiceActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.Service, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetTaxActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.Tax, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetTolidActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.Tolid, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetVoiceCallActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.VoiceCall, softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetCallerIdActivationCodeAsync(string softwareSerial, string lkSerial, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.CallerId, softwareSerial, lkSerial, AccountingPackage.General, days, clientNetNumber, expiredDate, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetScaleActivationCodeAsync(string softwareSerial, string lkSerial, CancellationToken token)
+      => GetPackageActivationCodeAsync(Package.Scale, softwareSerial, lkSerial, AccountingPackage.General, 0, 0, DateTime.Now, token);
+
+    /// <summary>
+    /// The caller-ID code stored on the lock.
+    /// </summary>
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetCallerIDActivationCodeAsync(CancellationToken token)
+      => GetActivationCodeAsync(Package.CallerId, token);
+
+    protected Task<ReturnedSaveFuncInfoWithValue<string>> GetSoftwareSerialScaleAsync(CancellationToken token)
+      => Services.LockApiCollectionWithHealth.Instance.SoftwareSerialService.GetSoftwareSerial_ScaleAsync(VersionScale, token);
+
+    /// <summary>
+    /// Stores the accounting software serial as given; an empty value clears it.
+    /// </summary>
+    protected Task<ReturnedSaveFuncInfo> SetSoftwareSerialAccounting(string value, CancellationToken token)
+      => Services.LockApiCollectionWithHealth.Instance.SoftwareSerialService.SetSoftwareSerial_AccountingAsync(value, token);
+
+    protected Task<ReturnedSaveFuncInfo> SetClientSetAsync(Package package, string value, CancellationToken token)
+      => Services.LockApiCollectionWithHealth.Instance.CheckActivationService.SetClientSetAsync(value, package, token);
+
     protected Task<ReturnedSaveFuncInfoWithValue<string>> GetAccountingSadeActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, DateTime expiredDate, CancellationToken token)
     {
       return Services.LockApiCollectionWithHealth.Instance.ActivationCodeService.GetAccountingSadeActivationCodeAsync(softwareSerial, lkSerial, accountingPack, days, clientNetNumber, expiredDate, token);

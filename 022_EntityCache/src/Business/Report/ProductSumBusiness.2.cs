@@ -144,8 +144,8 @@ namespace EntityCache.Business.Report
                             EnterQuantity = kardexBusiness.VorodQT,
                             ExitQuantity = kardexBusiness.KhorojQT,
                             DateM = kardexBusiness.DateM,
-                            EnterSum = kardexBusiness.VorodQT > 0 ? kardexBusiness?.RowSumForDiplay ?? 0 : 0,
-                            ExitSum = kardexBusiness.KhorojQT > 0 ? kardexBusiness?.RowSumForDiplay ?? 0 : 0,
+                            EnterSum = kardexBusiness.VorodQT > 0 ? kardexBusiness?.RowSum ?? 0 : 0,
+                            ExitSum = kardexBusiness.KhorojQT > 0 ? kardexBusiness?.RowSum ?? 0 : 0,
                             Description = GetDescription(startDate, endDate, aggregateType),
                             EnterDiscount = kardexBusiness.VorodQT > 0 ? kardexBusiness.Discount : 0,
                             ExitDiscount = kardexBusiness.KhorojQT > 0 ? kardexBusiness.Discount : 0,
@@ -157,8 +157,8 @@ namespace EntityCache.Business.Report
                         // created. Both places must change together.
                         currSelectedList.EnterQuantity += kardexBusiness.VorodQT;
                         currSelectedList.ExitQuantity += kardexBusiness.KhorojQT;
-                        currSelectedList.EnterSum += kardexBusiness.VorodQT > 0 ? kardexBusiness?.RowSumForDiplay ?? 0 : 0;
-                        currSelectedList.ExitSum += kardexBusiness.KhorojQT > 0 ? kardexBusiness?.RowSumForDiplay ?? 0 : 0;
+                        currSelectedList.EnterSum += kardexBusiness.VorodQT > 0 ? kardexBusiness?.RowSum ?? 0 : 0;
+                        currSelectedList.ExitSum += kardexBusiness.KhorojQT > 0 ? kardexBusiness?.RowSum ?? 0 : 0;
                         currSelectedList.EnterDiscount += kardexBusiness.VorodQT > 0 ? kardexBusiness.Discount : 0;
                         currSelectedList.ExitDiscount += kardexBusiness.KhorojQT > 0 ? kardexBusiness.Discount : 0;
                         currSelectedList.VisitorSum += kardexBusiness.VisitorPrice;

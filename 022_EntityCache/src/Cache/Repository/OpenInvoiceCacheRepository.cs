@@ -69,6 +69,18 @@ namespace EntityCache.Cache.Repository
         {
             return _dbRepository.GetByOrderGuidAsync(orderGuid, token, tranName);
         }
+
+        /// <summary>
+        /// Records the server's delivery answer in the database, then drops the cached copy so the
+        /// next read takes the updated row.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount, string tranName)
+        {
+            var ret = await _dbRepository.SetDeliveryAsync(del, token, tryCount, tranName);
+            if (del != null)
+                TimingCache?.TryRemove(del.Guid, out _);
+            return ret;
+        }
     }
 
 }

@@ -103,6 +103,14 @@ namespace EntityCache.Cache.Repository
             return _dbRepository.GetAllAsync(new PacketParser.Filters.ProductPriceRelationFilter { ProductGuid = productGuid }, token, tranName);
         }
 
+        /// <summary>
+        /// Relations that match the filter, read from the database on each call.
+        /// </summary>
+        public Task<IEnumerable<ProductPriceRelationBusiness>> GetAllAsync(PacketParser.Filters.ProductPriceRelationFilter filter, CancellationToken token, string tranName)
+        {
+            return _dbRepository.GetAllAsync(filter, token, tranName);
+        }
+
         #endregion Functions Same with IRepository
 
         #region Functions Same with IContextRepository

@@ -98,5 +98,36 @@ namespace EntityCache.Cache.Repository
             }
             return dbRepository.RemoveRangeAsync(asGuid, asType, token, tranName);
         }
+
+
+        /// <summary>
+        /// Lines of one voucher, optionally of one moein and/or tafsil, from the database.
+        /// </summary>
+        public Task<List<Sanad_DetBusiness>> GetAllAsync(Guid SanadGuid, Document SanadType, Guid? MoeinGuid, Guid? TafsilGuid, CancellationToken token, string tranName = "")
+        {
+            if (IsDisposed)
+            {
+                throw new ObjectDisposedException(GetType().Name);
+            }
+            return dbRepository.GetAllAsync(SanadGuid, SanadType, MoeinGuid, TafsilGuid, token, tranName);
+        }
+
+        public Task<ReturnedSaveFuncInfo> SaveListToSanadDetAsync(int SanadGuid, Document SanadType, List<Sanad_DetBusiness> lst, Guid SanadMoeinGuid, Guid SanadTafsilGuid, short tryCount, CancellationToken token, string tranName = "")
+        {
+            if (IsDisposed)
+            {
+                throw new ObjectDisposedException(GetType().Name);
+            }
+            return dbRepository.SaveListToSanadDetAsync(SanadGuid, SanadType, lst, SanadMoeinGuid, SanadTafsilGuid, tryCount, token, tranName);
+        }
+
+        public Task<ReturnedSaveFuncInfo> DeleteBySanadNoAsync(int SanadNo, Guid SanadGuid, short tryCount, CancellationToken token, string tranName = "")
+        {
+            if (IsDisposed)
+            {
+                throw new ObjectDisposedException(GetType().Name);
+            }
+            return dbRepository.DeleteBySanadNoAsync(SanadNo, SanadGuid, tryCount, token, tranName);
+        }
     }
 }

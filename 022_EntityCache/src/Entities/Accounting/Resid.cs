@@ -57,6 +57,7 @@ namespace EntityCache.Entities.Accounting
         public float Service3Percent { get; set; }
         public float Service4Percent { get; set; }
         public Guid? FactorGuid { get; set; }
+        public Guid? ReceptionGuid { get; set; }
         public bool Status { get; set; } = true;
     }
 }

@@ -253,5 +253,70 @@ namespace EntityCache.Persistence.Repository
         // method of the same name that takes only the transaction name.
         public Task<PardakhtCheckShBusiness> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
 
+
+
+        /// <summary>
+        /// Count and sum of the issued cheques per due date (Persian date), between the filter's dates when
+        /// given, by date. Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<PacketParser.BusinessLayer.Models.BedehiTalabModel>> GetAllReportAsync(PacketParser.Filters.BedehiTalabReportFilter filter, System.Threading.CancellationToken token, string tranName)
+        {
+            try
+            {
+                var query = AsyncConnection.Table<PardakhtCheckSh>();
+                if (filter?.DateFrom != null) { var d1 = filter.DateFrom.Value; query = query.Where(q => q.DateSaresid >= d1); }
+                if (filter?.DateTo != null) { var d2 = filter.DateTo.Value; query = query.Where(q => q.DateSaresid <= d2); }
+                var rows = await query.OrderBy(q => q.DateSaresid).ToListAsync();
+                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(
+                    System.Linq.Enumerable.GroupBy(rows, q => PacketParser.Calendar.MiladiToShamsi(q.DateSaresid.Date)),
+                    g => new PacketParser.BusinessLayer.Models.BedehiTalabModel { DateSh = g.Key, Count = System.Linq.Enumerable.Count(g), Sum = System.Linq.Enumerable.Sum(g, p => p.Price) }));
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
+
+
+        /// <summary>
+        /// Issued cheque report rows that match the filter: cheque, status, due date range and
+        /// number on the row; payment date range through the master payment. The store keeps no
+        /// Sayadi registration, so that value does not filter. Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<PardakhtCheckShReportBusiness>> GetAllAsync(PacketParser.Filters.PardakhtChequeFilter filter, System.Threading.CancellationToken token, string tranName = null)
+        {
+            try
+            {
+                var query = AsyncConnection.Table<PardakhtCheckSh>();
+                if (filter?.ChequeGuid != null) { var g = filter.ChequeGuid.Value; query = query.Where(q => q.Guid == g); }
+                if (filter?.Status != null) { var st = (short)filter.Status.Value; query = query.Where(q => q.Status == st); }
+                if (filter?.DateFrom != null) { var d1 = filter.DateFrom.Value; query = query.Where(q => q.DateSaresid >= d1); }
+                if (filter?.DateTo != null) { var d2 = filter.DateTo.Value; query = query.Where(q => q.DateSaresid <= d2); }
+                if (!string.IsNullOrEmpty(filter?.Number)) { var n = filter.Number; query = query.Where(q => q.Number == n); }
+                var rows = await query.OrderBy(q => q.DateSaresid).ToListAsync();
+                var masters = (await AsyncConnection.Table<EntityCache.Entities.Pardakht>().ToListAsync()).ToDictionary(q => q.Guid);
+                var ret = new List<PardakhtCheckShReportBusiness>();
+                foreach (var q in rows)
+                {
+                    masters.TryGetValue(q.MasterGuid, out var master);
+                    if (filter?.MasterDateFrom != null && (master == null || master.Date < filter.MasterDateFrom)) continue;
+                    if (filter?.MasterDateTo != null && (master == null || master.Date > filter.MasterDateTo)) continue;
+                    ret.Add(new PardakhtCheckShReportBusiness
+                    {
+                        ContextGuid = Context.Guid, Guid = q.Guid, MasterGuid = q.MasterGuid, Modified = q.Modified,
+                        DateSaresid = q.DateSaresid, PardakhtDate = q.PardakhtDate, Description = q.Description,
+                        Number = q.Number, Price = q.Price, Status = (ENCheckSHStatus)q.Status, BankTafsilGuid = q.BankTafsilGuid,
+                        Aval2re = q.Aval2re, ServerStatus = q.ServerStatus, TafsilGuid = master?.TafsilGuid
+                    });
+                }
+                return ret;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
     }
 }

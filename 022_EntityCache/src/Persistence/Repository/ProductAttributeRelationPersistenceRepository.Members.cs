@@ -56,5 +56,31 @@ namespace EntityCache.Persistence.Repository
             }
             return ret;
         }
+
+
+        /// <summary>
+        /// The attribute links of one product as flat models. Each stored attribute row holds both
+        /// its name and its value, so its Guid is given as the attribute and as the value Guid.
+        /// </summary>
+        public async Task<IEnumerable<PacketParser.BusinessLayer.Models.ProductAttributeRelationModel>> GetAllModelAsync(Guid productGuid, CancellationToken token = default, string tranName = "")
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            var ret = new List<PacketParser.BusinessLayer.Models.ProductAttributeRelationModel>();
+            var rows = await AsyncConnection.Table<ProductAttributeRelation>().Where(x => x.ProductGuid == productGuid).ToListAsync();
+            foreach (var row in rows)
+            {
+                var attributeGuid = row.AttributeGuid;
+                var attribute = await AsyncConnection.Table<ProductAttribute>().FirstOrDefaultAsync(x => x.Guid == attributeGuid);
+                ret.Add(new PacketParser.BusinessLayer.Models.ProductAttributeRelationModel
+                {
+                    ProductGuid = row.ProductGuid,
+                    AttributeGuid = row.AttributeGuid,
+                    AttributeValueGuid = row.AttributeGuid,
+                    AttributeValue = attribute?.Value
+                });
+            }
+            return ret;
+        }
     }
 }

@@ -276,7 +276,7 @@ namespace EntityCache.Persistence.Repository
                     destination.Credit = source.Credit;
                     destination.DecimalGuid = source.DecimalGuid;
                     destination.Qt = source.Qt;
-                    destination.Description = source.Description;
+                    destination.Description = source.RowDesc;
                     destination.AsType = source.AsType;
                     destination.AsGuid = source.AsGuid;
                     destination.SanadNo = source.SanadNo;
@@ -302,20 +302,20 @@ namespace EntityCache.Persistence.Repository
                     {
                         // New business objects are always created under EnSystem.Accounting with
                         // the stored AsGuid and AsType.
-                        destination = new Sanad_DetBusiness(contextGuid, EnSystem.Accounting, source.AsGuid, source.AsType);
+                        destination = new Sanad_DetBusiness(contextGuid, EnSystem.Accounting, source.AsGuid, source.AsType, 0);
                     }
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
                     // Moein and Tafsil go through async setters with tranName, unlike the plain
                     // copies around them, so these two fields can fail apart from the rest.
-                    await destination.SetMoeinGuidAsync(source.MoeinGuid, tranName);
+                    await destination.SetMoeinGuidAsync(source.MoeinGuid, token, tranName);
                     await destination.SetTafsilGuidAsync(source.TafsilGuid, tranName);
                     destination.Debit = source.Debit;
                     destination.Credit = source.Credit;
                     destination.DecimalGuid = source.DecimalGuid;
                     destination.Qt = source.Qt;
-                    destination.Description = source.Description;
+                    destination.RowDesc = source.Description;
                     destination.AsType = source.AsType;
                     destination.AsGuid = source.AsGuid;
                     destination.SanadNo = source.SanadNo;

@@ -1,3 +1,6 @@
+using PacketParser.BusinessLayer.Models;
+using PacketParser.Filters.Configs;
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -44,7 +47,7 @@ namespace EntityCache.Persistence.Repository
                     // passing all nulls returns every cached cheque. tranName is not used in the
                     // query.
                     var val = await query.Where(x =>
-                    (status == null || x.Status == (int?) status) &&
+                    (status == null || x.Status == status) &&
                     (pardazandeGuid == null || x.PardazandeTafsilGuid == pardazandeGuid) &&
                     (dateSarresid1 == null || x.DateCheckM >= dateSarresid1) &&
                     (dateSarresid2 == null || x.DateCheckM <= dateSarresid2)).ToListAsync();
@@ -378,6 +381,52 @@ namespace EntityCache.Persistence.Repository
         public Task<ReturnedSaveFuncInfoWithValue<int>> Vosol2VagozarAsync(List<ViewCheckMBusiness> checkList, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => Vosol2VagozarAsync(checkList, dateM, sanadNo, tranName);
         public Task<ReturnedSaveFuncInfoWithValue<int>> VosolKardanAsync(List<ViewCheckMBusiness> checkList, DateTime dateM, int sanadNo, CancellationToken token, string tranName = null) => VosolKardanAsync(checkList, dateM, sanadNo, tranName);
 
+
+
+        /// <summary>
+        /// Sync tracking is not supported by this repository, like the delivery members above.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> UpdateServerStatusAsync(Guid guid, ServerStatusForClient status, CancellationToken token, string tranName = "")
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// A cheque operation, so not supported here like the others; the local view keeps no
+        /// transfer bank either.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> ForceUpdateChecqueStatusAsync(ViewChequeMForceUpdateConfig config, CancellationToken token, string tranName = "")
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<Guid> GetBankVagozarGuidAsync(Guid chequeGuid, CancellationToken token, string tranName = "")
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Count and sum of the cached cheques per status, due between the dates (a null date
+        /// leaves that end open). Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<ChequeMSummaryViewModel>> GetSummaryAsync(DateTime? date1, DateTime? date2, CancellationToken token, string tranName = "")
+        {
+            if (IsDisposed) throw new ObjectDisposedException(GetType().Name);
+            try
+            {
+                var query = AsyncConnection.Table<ViewCheckM>();
+                if (date1.HasValue) { var d1 = date1.Value; query = query.Where(x => x.DateCheckM >= d1); }
+                if (date2.HasValue) { var d2 = date2.Value; query = query.Where(x => x.DateCheckM <= d2); }
+                var rows = await query.ToListAsync();
+                return rows.GroupBy(x => x.Status)
+                    .Select(g => new ChequeMSummaryViewModel { Status = g.Key, Count = g.Count(), Sum = g.Sum(x => x.Price) }).ToList();
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
     }
 
 }

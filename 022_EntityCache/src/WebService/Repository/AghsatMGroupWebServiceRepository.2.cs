@@ -66,20 +66,18 @@ namespace EntityCache.WebService.Repository
                     // The record is saved locally only; it is not forwarded to the server.
                     var saveResult = await item.SaveAsync(EnSystem.NewService,
                                                           e.Connection.cancellationToken,
-                                                          forceSave: false,
-                                                          sendToServer: false,
-                                                          doNotWait: true).ConfigureAwait(false);
+                                                          awaitOnSemaphore: false).ConfigureAwait(false);
 
                     responses.Add(new SaveResponse()
                     {
                         Date = DateTime.Now,
                         Guid = item.Guid,
                         HostRefrenced = item.HostRefrenced,
-                        Message = saveResult.Messages,
+                        Message = saveResult.GetErrorMessage(),
                         PartitionId = e.PartitionId,
                         RequestPart = e.Part,
                         RequestRefrencedId = e.PacketReferenceId,
-                        Shortmessage = saveResult.Messages,
+                        Shortmessage = saveResult.GetErrorMessage(),
                         SaveResultStatus = saveResult.HasError == false,
                     });
 

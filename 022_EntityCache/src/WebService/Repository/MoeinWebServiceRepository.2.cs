@@ -224,7 +224,7 @@ namespace EntityCache.WebService.Repository
 
                         var result1 = await MoeinMapper.Instance.MapAsync(ContextGuid, item, null);
 
-                        var result2 = await result1.SaveAsync(EnSystem.Accounting, updateAccount, sendToServer, Priority.Low, null, 10, true, false, 10, "");
+                        var result2 = await result1.SaveAsync(EnSystem.Accounting, updateAccount, 10, sendToServer, Priority.Low, 10, "", default, true, false);
 
                         // Group links are saved only when the record carries any, and their
                         // outcome is merged into the record's result so the delivery status covers

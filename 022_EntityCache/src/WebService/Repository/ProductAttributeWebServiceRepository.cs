@@ -76,7 +76,7 @@ namespace EntityCache.WebService.Repository
 
                 // Sync data is saved at normal priority, while read responses further down are
                 // saved at low priority.
-                var res1 = await ProductAttributeBusiness.SaveRangeAsync(PacketParser.Entities.EnSystem.Operation, e.Connection.cancellationToken, list, Cache.Source == PacketParser.Entities.ENSource.Client, PacketParser.Entities.Priority.Normal);
+                var res1 = await ProductAttributeBusiness.SaveRangeAsync(Cache.ContextGuid, PacketParser.Entities.EnSystem.Operation, list, PacketParser.Entities.Priority.Normal, token: e.Connection.cancellationToken);
                 // A failed save throws here, so the catch below logs it and the part is not
                 // counted or acknowledged.
                 res1.throwExceptionIfError();
@@ -114,7 +114,7 @@ namespace EntityCache.WebService.Repository
                 var entityList = e.ConnectionData.ToList();
 
                 var list = await EntityCache.Mapping.BusinessMappers.Accounting.ProductAttributeMapper.Instance.MapListAsync(e.Connection.Context.Guid, entityList);
-                _ = await ProductAttributeBusiness.SaveRangeAsync(PacketParser.Entities.EnSystem.Operation, e.Connection.cancellationToken, list, Cache.Source == PacketParser.Entities.ENSource.Client, PacketParser.Entities.Priority.Low);
+                _ = await ProductAttributeBusiness.SaveRangeAsync(Cache.ContextGuid, PacketParser.Entities.EnSystem.Operation, list, PacketParser.Entities.Priority.Low, token: e.Connection.cancellationToken);
             }
             catch (Exception ex)
             {

@@ -286,7 +286,7 @@ namespace EntityCache.WebService.Repository
                         // error result gives DeliveryStatus false, but an exception ends the loop
                         // and no response is sent.
                         var rslt = await webPrdGroup.SaveAsync(EnSystem.MridcCore,
-                            e.Connection.cancellationToken, 10, send2Server, Priority.Low, true,10);
+                            send2Server, Priority.Low, true, tryCount: 10, token: e.Connection.cancellationToken);
 
 
 

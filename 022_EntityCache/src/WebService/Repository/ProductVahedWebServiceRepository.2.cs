@@ -217,8 +217,8 @@ namespace EntityCache.WebService.Repository
                         var send2Server = Cache.Source == ENSource.Accounting;
                         // Each record is saved on its own so its outcome can go into its own
                         // delivery entry; one failed record does not stop the rest.
-                        var saveResult = await webPrdVahed.SaveAsync(EnSystem.WebService, 10, true,
-                                send2Server, Priority.Low, false, e.Connection.cancellationToken, 10, "")
+                        var saveResult = await webPrdVahed.SaveAsync(EnSystem.WebService,
+                                send2Server, Priority.Low, true, false, 10, "", e.Connection.cancellationToken)
                             ;
 
                         // Status is true only when the save reported no error; the error and

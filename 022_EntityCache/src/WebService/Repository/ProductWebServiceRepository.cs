@@ -362,7 +362,7 @@ namespace EntityCache.WebService.Repository
 
                     foreach (var prd in lst)
                     {
-                        var technicals = await prd.GetPrdTechnicalListAsync(token);
+                        var technicals = await prd.GetPrdTechnicalListAsync(EnSystem.WebService, token);
                         // SingleOrDefault throws if a product has two technicals of the same type;
                         // the exception fails the whole batch and triggers the split retry.
                         var t1 = technicals?.SingleOrDefault(q => q.TechnicalType == 1)?.Name ?? "";

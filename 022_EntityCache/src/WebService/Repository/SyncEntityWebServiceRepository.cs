@@ -168,13 +168,7 @@ namespace EntityCache.WebService.Repository
                                 // checked between items, never during a save.
                                 saveResult.AddReturnedValue
                                 (
-                                    await acc.SaveAsync(EnSystem.Accounting,
-                                                        dataNewAddition: false,
-                                                        asynchronousStringCreator: null,
-                                                        isSync: false,
-                                                        cancellationToken: new CancellationToken(),
-                                                        timeoutForIncompeleteMethodPerMinute: 10,
-                                                        userName: "")
+                                    await acc.SaveAsync(EnSystem.Accounting, false, token: new CancellationToken())
                                 );
                                 break;
 
@@ -195,13 +189,7 @@ namespace EntityCache.WebService.Repository
 
                                 saveResult.AddReturnedValue
                                 (
-                                    await descVis.SaveAsync(EnSystem.Accounting,
-                                                            cancellationToken: new CancellationToken(),
-                                                            resultClear: false,
-                                                            isSync: false,
-                                                            createPackage: Priority.Normal,
-                                                            showDebugMessages: true,
-                                                            timeoutForIncompeleteMethodPerMinute: 10)
+                                    await descVis.SaveAsync(EnSystem.Accounting, new CancellationToken())
                                 );
                                 
                                 break;
@@ -304,13 +292,7 @@ namespace EntityCache.WebService.Repository
 
                             result.AddReturnedValue
                             (
-                                await acc.SaveAsync(EnSystem.Accounting,
-                                                    dataNewAddition: false,
-                                                    asynchronousStringCreator: null,
-                                                    isSync: false,
-                                                    cancellationToken: new CancellationToken(),
-                                                    timeoutForIncompeleteMethodPerMinute: 10,
-                                                    userName: ""));
+                                await acc.SaveAsync(EnSystem.Accounting, false, token: new CancellationToken()));
                             break;
 
                         case PacketType.VisitorArea:
@@ -322,13 +304,7 @@ namespace EntityCache.WebService.Repository
 
                             result.AddReturnedValue
                             (
-                                await descVis.SaveAsync(EnSystem.Accounting,
-                                                        cancellationToken: new CancellationToken(),
-                                                        resultClear: false,
-                                                        isSync: false,
-                                                        createPackage: Priority.Normal,
-                                                        showDebugMessages: true,
-                                                        timeoutForIncompeleteMethodPerMinute: 10)
+                                await descVis.SaveAsync(EnSystem.Accounting, new CancellationToken())
                             );
                             break;
 

@@ -169,7 +169,7 @@ namespace EntityCache.WebService.Repository
                                 var kolItem = item;
                                 // The default Kol is looked up per item, so N orphaned items cause
                                 // N lookups.
-                                item.KolGuid = (await KolBusiness.GetAllAsync(contextGuid, "", token, showDefaulKol: true))?.FirstOrDefault()?.Guid ?? Guid.Empty;
+                                item.KolGuid = (await KolBusiness.GetAsync(contextGuid, PacketParser.DefaultsCoding.ParentDefaults.KolCoding.ClsKol8, token))?.Guid ?? Guid.Empty;
                                 if (item.KolGuid == Guid.Empty)
                                 {
                                     var aa = await KolBusiness.SaveAsnadDaryaftaniDefaultsync(contextGuid, system);

@@ -27,6 +27,7 @@ namespace ClientHub.WelreTra.LockApi
       const string accountingSpecialEndpoint = "api/v1/activationcode/accounting-special";
       const string tamdidEndpoint = "api/v1/activationcode/tamdid";
       const string attendanceEndpoint = "api/v1/activationcode/attendance";
+      const string packageEndpoint = "api/v1/activationcode/package";
       const string callerIdEndpoint = "api/v1/activationcode/callerid";
       const string attendanceLevel1Endpoint = "api/v1/activationcode/attendance-level1";
       const string attendanceLevel2Endpoint = "api/v1/activationcode/attendance-level2";
@@ -44,6 +45,27 @@ namespace ClientHub.WelreTra.LockApi
       /// Requests an activation code for this accounting tier. Returns the code text in value on
       /// success, or error entries on failure.
       /// </summary>
+      /// <summary>
+      /// The code of an add-on package, asked by package name with the accounting tier fields.
+      /// </summary>
+      public async Task<ReturnedSaveFuncInfoWithValue<string>> GetPackageActivationCodeAsync(Package package, string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days
+                                                                                          , short clientNetNumber, DateTime expiredDate, CancellationToken token)
+      {
+         var ret = new ReturnedSaveFuncInfoWithValue<string>();
+         try
+         {
+            var t = await HttpHelpers.GetStreamAsync(baseAddress + $"{packageEndpoint}?package={package}&softwareSerial={softwareSerial}&lkSerial={lkSerial}&accountingPack={accountingPack}&days={days}&clientNetNumber={clientNetNumber}&expiredDate={expiredDate}", new HttpClient(), null, token, true);
+            ret.AddReturnedValue(t);
+            ret.value = Json.FromJson<ApiWrapperResponseEntity<string>>(await t.value.Content.ReadAsStringAsync()).Message;
+            reporter.ReportSuccess();
+         }
+         catch (Exception ex)
+         {
+            ret.AddError(ex.Message);
+         }
+         return ret;
+      }
+
       public async Task<ReturnedSaveFuncInfoWithValue<string>> GetAccountingJameActivationCodeAsync(string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days
                                                                                                   , short clientNetNumber, DateTime expiredDate, CancellationToken token)
       {

@@ -315,6 +315,29 @@ namespace ClientHub.WelreTra.LockApi
             return ret;
         }
 
+        public async Task<ReturnedSaveFuncInfo> SetClientSetAsync(string value, Package package, CancellationToken token)
+        {
+            using var monitor = new JaegerMonitor(nameof(SetClientSetAsync));
+            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                string url = $"{baseAddress + clientSetEndpoint}" + $"?value={Uri.EscapeDataString(value ?? "")}&package={package}";
+                var response = await HttpHelpers.PostStreamAsync("", url, token);
+                if (response == null)
+                    return ret.AddError("No answer from the licence service.");
+                var jsonResult = await response.Content.ReadAsStringAsync();
+                if (!response.IsSuccessStatusCode || Json.FromJson<ApiWrapperResponseEntity<string>>(jsonResult)?.Message != "Ok")
+                    ret.AddError(jsonResult);
+                else
+                    reporter.ReportSuccess();
+            }
+            catch (Exception e1)
+            {
+                ret.AddError(e1.Message);
+            }
+            return ret;
+        }
+
         public async Task<ReturnedSaveFuncInfo> SetActivationCodeAsync(string value, Package package, CancellationToken token)
         {
             using var monitor = new JaegerMonitor(nameof(SetActivationCodeAsync));

@@ -32,6 +32,7 @@ namespace ClientHub.WelreTra.LockApi
 
         private const string accountingEndpoint = "api/v1/softwareserial/accounting";
         private const string attendanceEndpoint = "api/v1/softwareserial/attendance";
+        private const string scaleEndpoint = "api/v1/softwareserial/scale";
 
         private readonly ISuccessReporter reporter;
 
@@ -162,6 +163,50 @@ namespace ClientHub.WelreTra.LockApi
         /// The declared return type is the base result, so the package parsed into ret.value cannot
         /// be reached by the caller without a cast.
         /// </summary>
+        public async Task<ReturnedSaveFuncInfoWithValue<string>> GetSoftwareSerial_ScaleAsync(string version, CancellationToken token)
+        {
+            using JaegerMonitor jm = new(nameof(GetSoftwareSerial_ScaleAsync));
+            ReturnedSaveFuncInfoWithValue<string> ret = new();
+            try
+            {
+                var res = await HttpHelpers.GetStreamAsync($"{baseAddress}{scaleEndpoint}?version={version}", new HttpClient(), null, token);
+                ret.AddReturnedValue(res);
+                if (res?.value?.IsSuccessStatusCode == true)
+                {
+                    ret.value = Json.FromJson<ApiWrapperResponseEntity<string>>(await res.value.Content.ReadAsStringAsync()).Message;
+                    reporter.ReportSuccess();
+                }
+            }
+            catch (Exception ex)
+            {
+                return ret.AddError(ex.Message);
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// Stores the accounting serial as given; an empty value clears it.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SetSoftwareSerial_AccountingAsync(string value, CancellationToken token)
+        {
+            using JaegerMonitor jm = new(nameof(SetSoftwareSerial_AccountingAsync));
+            ReturnedSaveFuncInfo ret = new();
+            try
+            {
+                var response = await HttpHelpers.PostStreamAsync("", $"{baseAddress}{accountingEndpoint}?value={Uri.EscapeDataString(value ?? "")}", token);
+                if (response == null)
+                    return ret.AddError("No answer from the licence service.");
+                if (!response.IsSuccessStatusCode)
+                    return ret.AddError(await response.Content.ReadAsStringAsync());
+                reporter.ReportSuccess();
+            }
+            catch (Exception ex)
+            {
+                return ret.AddError(ex.Message);
+            }
+            return ret;
+        }
+
         public async Task<ReturnedSaveFuncInfo> SetSoftwareSerial_HozorAsync(string softwareSerial,CancellationToken token)
         {
             using JaegerMonitor jm = new(nameof(SetSoftwareSerial_HozorAsync));

@@ -66,6 +66,41 @@ namespace FormCustom.LockService.Class
             }
         }
 
+        public Tuple<string, short> LoadIpPort(Package package)
+        {
+            // Read again, so settings saved by GetLkClientSetting are used by the next connect.
+            LkClient = LockClientSetting.GetSetting() ?? LkClient;
+            return Tuple.Create(LkClient?.Ip, (short)(LkClient?.Port ?? 0));
+        }
+
+        public bool GetLkClientSetting(Package package, string message)
+        {
+            try
+            {
+                var form = Owner.NewFrmLkClientSetting(ContextGuid, package, message);
+                return ((Form)form).ShowDialog((Form)Owner) == DialogResult.OK;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                return false;
+            }
+        }
+
+        public bool GetNotConnect(string ip, short port)
+        {
+            try
+            {
+                var form = Owner.NewFrmNotConnect(ContextGuid, ip, port, "");
+                return ((Form)form).ShowDialog((Form)Owner) == DialogResult.OK;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                return false;
+            }
+        }
+
         public bool ShowActivationForm(AttendancePackageClass cls, Package package, bool isDemo = false)
         {
             try

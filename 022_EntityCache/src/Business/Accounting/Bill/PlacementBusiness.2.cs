@@ -193,6 +193,21 @@ namespace EntityCache.Business.Accounting.Bill
         }
 
         #region Save
+        /// <summary>
+        /// Saves the placements one by one, each in its own transaction.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, IEnumerable<PlacementBusiness> items, CancellationToken token = default)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            foreach (var item in (items ?? Enumerable.Empty<PlacementBusiness>()).Where(q => q != null))
+            {
+                if (token.IsCancellationRequested)
+                    return ret.AddErrorTokenIsCancelled();
+                ret.AddReturnedValue(await item.SaveAsync(system, token));
+            }
+            return ret;
+        }
+
         public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token = default, string tranName = "")
         {
             var ret = new ReturnedSaveFuncInfo();

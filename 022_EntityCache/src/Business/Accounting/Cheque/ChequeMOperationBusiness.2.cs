@@ -23,6 +23,22 @@ namespace EntityCache.Business.Accounting.Cheque
         #region private methods
 
         /// <summary>
+        /// Moves item to stand right after the step it must follow, no earlier in time, then
+        /// renumbers the history and chains each OldState to the NewState before it.
+        /// </summary>
+        private static void ReOrderItems(List<ChequeMOperationVersion5> lst, ChequeMOperationVersion5 item, ChequeMOperationVersion5 after)
+        {
+            var ordered = lst.Where(q => q != null && q != item).OrderBy(q => q.Ordinal).ToList();
+            ordered.Insert(ordered.IndexOf(after) + 1, item);
+            if (item.DateM < after.DateM)
+                item.DateM = after.DateM.AddSeconds(1);
+            short ordinal = 1;
+            foreach (var q in ordered)
+                q.Ordinal = ordinal++;
+            SetStatus(ordered.OrderBy(q => q.Ordinal));
+        }
+
+        /// <summary>
         /// Repairs one cheque's status history in place by inserting missing transitions and
         /// rewriting or reordering entries, then recursing until a pass makes no insert. It returns
         /// the same list instance. Failures are logged and reported in the result, not thrown.

@@ -132,7 +132,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         var moeinCheque = await MoeinBusiness.GetAsync(contextGuid, receptionCheque.DebitMoeinGuid,tranName,token);
                         var moeinSarmaye = await MoeinBusiness.GetAsync(contextGuid, receptionCheque.CreditA2reMoeinGuid.Value,tranName,token);
                         var sanadDataList = await SanadBusiness.GetAllGardeshSanadAsync(contextGuid, ENHesabLevel.Tafsil, null, null, 0, 0, moeinCheque.Code);
-                        var defaultSanads = sanadDataList?.Where(q => q.AsType == Document.Sanad_Eftetahiye || q.AsType == Document.Sanad_Op).ToList();
+                        var defaultSanads = sanadDataList?.Where(q => (Document)q.AsType == Document.Sanad_Eftetahiye || (Document)q.AsType == Document.Sanad_Op).ToList();
 						// The opening voucher is corrected only when exactly one opening or Op
 						// voucher exists for the cheque account. Otherwise nothing changes and no
 						// operation is recorded.
@@ -190,7 +190,7 @@ namespace EntityCache.Business.Accounting.Cheque
 								detSarmaye.Credit += receptionCheque.Price;
 							}
 						    var config1 = await sanadEftetahiye.GetSanadCoverListAsync(config.System);
-							res.AddReturnedValue(await sanadEftetahiye.SaveAsync(config.System, token, false, true, tranName, config1, Tuple.Create(Document.Sanad_Op, sanadEftetahiye.Guid)));
+							res.AddReturnedValue(await sanadEftetahiye.SaveAsync(config.System, token, false, tranName, config1, true, new[] { Tuple.Create(Document.Sanad_Op, sanadEftetahiye.Guid) }));
 						}
 						return res;
 					}

@@ -103,7 +103,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     Op.SanadDesc = $"تبدیل چک نقد شده به موجود چک ({ReceptionCheck?.Number}) {ReceptionCheck?.BankName} سررسید {ReceptionCheck?.DateSh}";
                 // The voucher must be saved before the status update and before SetSanadNoAsync,
                 // because the voucher number is read from the saved voucher.
-                var rSanad = await Op.SaveAsync(config.System, debitCreditIsOrginal: true, token, true, tranName: tranName);
+                var rSanad = await Op.SaveAsync(config.System, true, token, true, tranName: tranName);
                 res.AddReturnedValue(rSanad);
                 if (res.HasError)
                     return res;
@@ -207,7 +207,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     Op.SanadDesc = $"تبدیل چک باطل شده به موجود چک ({ReceptionCheck?.Number}) {ReceptionCheck?.BankName} سررسید {ReceptionCheck?.DateSh}";
                 // Same order as in the cashed case: save the voucher, record the result, then
                 // update the status and store the voucher number.
-                var rSanad = await Op.SaveAsync(config.System, debitCreditIsOrginal: true, token, true, tranName: tranName);
+                var rSanad = await Op.SaveAsync(config.System, true, token, true, tranName: tranName);
                 res.AddReturnedValue(rSanad);
                 if (res.HasError)
                     return res;
@@ -318,7 +318,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     Op.CreditTafsilGuid = bankVagozarOperation.CreditTafsilGuid;
                 }
                 // No cancellation token is passed to this save, unlike the other moves.
-                var rSanad = await Op.SaveAsync(config.System, debitCreditIsOrginal: true, tranName: tranName);
+                var rSanad = await Op.SaveAsync(config.System, true, tranName: tranName);
                 res.AddReturnedValue(rSanad);
                 if (res.HasError)
                     return res;

@@ -121,8 +121,8 @@ namespace EntityCache.Business.Accounting.Cheque
                             var sanad = await pardakhtCheque.GenerateSanadA2reAsync(config.System, token, tranName);
                             var sanadCoverWithBlocks = await sanad.GetSanadCoverListAsync(config.System);
                             returnValue.AddReturnedValue(
-                                await sanad.SaveAsync(config.System, token, true, true, tranName, sanadCoverWithBlocks,
-                                    new Tuple<Document, Guid>(Document.SanadCheqValidityDelay, sanad.Guid)));
+                                await sanad.SaveAsync(config.System, token, true, tranName, sanadCoverWithBlocks, true,
+                                    new[] { new Tuple<Document, Guid>(Document.SanadCheqValidityDelay, sanad.Guid) }));
                             // In the Public source with Aval2re set, the method stops here. No
                             // status-change operation is saved and the cheque book is not updated
                             // on this branch.
@@ -132,7 +132,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         {
                             // The operation is debited to the cheque's A2re accounts. The .Value
                             // throws when DebitA2reMoeinGuid is null.
-                            bus.DebitMoeinGuid = pardakhtCheque.DebitA2reMoeinGuid.Value;
+                            bus.DebitMoeinGuid = pardakhtCheque.DebitA2reMoeinGuid;
                             bus.DebitTafsilGuid = pardakhtCheque.DebitA2reTafsiGuid;
                         }
                     }
@@ -160,8 +160,8 @@ namespace EntityCache.Business.Accounting.Cheque
                                      sanadMaster?.AddToDetList(pardakhtCheque, config.System, token);
                                  }
                                  returnValue.AddReturnedValue(
-                                     await sanadMaster.SaveAsync(config.System, false, prior: Priority.High,
-                                         token: token, showInDesktop: true, transactionName: tranName));
+                                     await sanadMaster.SaveAsync(config.System, false, Priority.High,
+                                         token: token, tranName: tranName));
                                  // The Public source also stops here after saving the master. The
                                  // operation record, sanad number update and cheque-book release
                                  // below are skipped.
@@ -179,7 +179,7 @@ namespace EntityCache.Business.Accounting.Cheque
 
                     if (bus.CreditMoeinGuid == Guid.Empty)
                         bus.CreditMoeinGuid = ParentDefaults.MoeinCoding.CLSMoein9;
-                    var busSave = await bus.SaveAsync(config.System,  token: token, transactionName:  tranName);
+                    var busSave = await bus.SaveAsync(config.System, true, token: token, tranName: tranName);
                     returnValue.AddReturnedValue(busSave);
                     if (returnValue.HasError)
                         return returnValue;
@@ -204,7 +204,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     if (chequeBook != null)
                     {
                         chequeBook.IsSaderShode = false;
-                        returnValue.AddReturnedValue(await chequeBook.SaveAsync(token,  transactionName:  tranName));
+                        returnValue.AddReturnedValue(await chequeBook.SaveAsync(token, tranName: tranName));
                     }
                 }
                 catch (Exception e)

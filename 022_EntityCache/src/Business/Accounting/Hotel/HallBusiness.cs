@@ -101,6 +101,30 @@ namespace EntityCache.Business.Accounting.Hotel
 
         #region Save
         /// <summary>
+        /// Saves the halls one by one, each in its own transaction, when saveToDatabase is set;
+        /// otherwise nothing is written.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, bool saveToDatabase, System.Threading.CancellationToken token, System.Collections.Generic.IEnumerable<HallBusiness> items)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            foreach (var item in (items ?? Enumerable.Empty<HallBusiness>()).Where(q => q != null))
+            {
+                if (token.IsCancellationRequested)
+                    return ret.AddErrorTokenIsCancelled();
+                ret.AddReturnedValue(await item.SaveAsync(system, saveToDatabase, token));
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// Saves this hall when saveToDatabase is set; otherwise nothing is written.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool saveToDatabase, System.Threading.CancellationToken cancellationToken)
+        {
+            return saveToDatabase ? SaveAsync(system, cancellationToken) : Task.FromResult(new ReturnedSaveFuncInfo());
+        }
+
+        /// <summary>
         /// ذخیره سالن
         /// </summary>
         /// <param name="system">سیستم</param>

@@ -195,7 +195,7 @@ namespace EntityCache.Business.Products.ProductPrices
                                     // kardex record. When that is zero or missing, the latest
                                     // purchase price is used. A product with neither is skipped
                                     // and gets no prices.
-                                    var price = await KardexBusiness.GetLastEnteredRecordAsync(contextGuid, prd.Guid, null, token, tranName).ConfigureAwait(false);
+                                    var price = (await KardexBusiness.GetLastRecordsByDateAsync(contextGuid, null, prd.Guid, null, token, tranName, 1).ConfigureAwait(false))?.FirstOrDefault();
 
                                     var lastBuy = price?.RemUnitPrice ?? decimal.Zero;
 

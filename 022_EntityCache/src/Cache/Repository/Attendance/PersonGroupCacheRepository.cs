@@ -154,6 +154,14 @@ namespace EntityCache.Cache.Repository.Attendance
 
         #region ICachableRepository
 
+        // The forms of the general repository contract (with a try count) forward the same way.
+        public Task<ReturnedSaveFuncInfo> SaveAsync(PersonGroupBusiness item, short tryCount, CancellationToken token, string tranName) => DbRepository.SaveAsync(item, tryCount, token, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<PersonGroupBusiness> items, short tryCount, CancellationToken token, string tranName) => DbRepository.SaveRangeAsync(items, tryCount, token, tranName);
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => DbRepository.DeleteRangeAsync(items, tryCount, token, tranName);
+        public PersonGroupBusiness Get(Guid guid, CancellationToken token, string tranName) => DbRepository.Get(guid, token, tranName);
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => DbRepository.KeepRangeAsync(items, tryCount, token, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => DbRepository.RemoveAsync(guid, tryCount, token, tranName);
+
         /// <summary>
         /// Dispose disposes the database repository it was given and has no guard; a second call
         /// disposes it again, and a null repository throws NullReferenceException.

@@ -25,6 +25,7 @@ namespace EntityCache.Entities.Accounting.Aghsat
         /// </summary>
         public Guid? PardakhtGuid { get; set; }
         public decimal Price { get; set; }
+        public EnAghsatShStatus St { get; set; }
         public ServerStatusForClient ServerStatus { get; set; }
         public DateTime? DeliveryDate { get; set; }
         public int DeliveryId { get; set; }

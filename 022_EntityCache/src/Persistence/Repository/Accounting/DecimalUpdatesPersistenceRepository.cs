@@ -173,5 +173,25 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
         }
+
+        /// <summary>
+        /// Price changes of one decimal value, newest first; a null status takes every row.
+        /// Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<DecimalUpdatesBusiness>> GetAllByDecimalGuidAsync(Guid decimalGuid, bool? status, System.Threading.CancellationToken token, string tranName = "")
+        {
+            try
+            {
+                var query = AsyncConnection.Table<DecimalUpdates>().Where(q => q.DecimalGuid == decimalGuid);
+                if (status.HasValue) { var st = status.Value; query = query.Where(q => q.Status == st); }
+                var rows = await query.OrderByDescending(q => q.DateM).ToListAsync();
+                return await MapFromDatabase.MapListAsync(Context.Guid, rows);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
@@ -139,7 +140,41 @@ namespace EntityCache.Persistence.Repository.Accounting
         }
         // The repository contract takes a CancellationToken; these forms hand each call to the
         // method of the same name that takes only the transaction name.
-        public Task<IEnumerable<MetaDataBusiness>> GetAllAsync(MetaDataFilter filter, CancellationToken token, string tranName = null) => GetAllAsync(filter, tranName);
+        /// <summary>
+        /// Meta data rows that match every filter value given (empty text and null values do not
+        /// filter). Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<MetaDataBusiness>> GetAllAsync(PacketParser.Filters.MetaDataFilter filter, CancellationToken token, string tranName = null)
+        {
+            try
+            {
+                var query = AsyncConnection.Table<MetaData>();
+                if (!string.IsNullOrEmpty(filter?.Key)) { var k = filter.Key; query = query.Where(q => q.Key == k); }
+                if (!string.IsNullOrEmpty(filter?.Value)) { var v = filter.Value; query = query.Where(q => q.Value == v); }
+                if (filter?.EntityGuid != null) { var g = filter.EntityGuid.Value; query = query.Where(q => q.EntityGuid == g); }
+                if (filter?.EntityType != null) { var t = filter.EntityType.Value; query = query.Where(q => q.EntityType == t); }
+                if (filter?.DataType != null) { var d = filter.DataType.Value; query = query.Where(q => q.DataType == d); }
+                return await Mapper.MapListAsync(ContextGuid, await query.ToListAsync());
+            }
+            catch (Exception exc)
+            {
+                Log.Error(exc, "");
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Guids of the records whose inner data holds a non-empty value under one of the keys
+        /// "1" to "4", each once; null when there is none.
+        /// </summary>
+        public async Task<List<Guid>> GetGuidListForFixAsync(CancellationToken token, string tranName)
+        {
+            var part = EntityPart.InnerData;
+            var rows = await AsyncConnection.Table<MetaData>()
+                .Where(q => q.EntityType == part && (q.Key == "1" || q.Key == "2" || q.Key == "3" || q.Key == "4")).ToListAsync();
+            var ret = rows.Where(q => !string.IsNullOrEmpty(q.Value)).Select(q => q.EntityGuid).Distinct().ToList();
+            return ret.Count == 0 ? null : ret;
+        }
         public Task<ReturnedSaveFuncInfo> RemoveRangeAsync(Guid entityGuid, EntityPart part, CancellationToken token, string tranName = null) => RemoveRangeAsync(entityGuid, part, tranName);
 
     }

@@ -152,5 +152,31 @@ namespace EntityCache.Persistence.Repository.Accounting
             #endregion OperationalEntity
         }
         #endregion Mapper
+
+
+        /// <summary>
+        /// Reads the stored lines of the sheet and adds each to it. A failure is logged and leaves
+        /// the lines read so far on the sheet.
+        /// </summary>
+        public async Task GetAllAsync(PrdAnbarGardaniBusiness master, System.Threading.CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            if (master == null)
+                return;
+            try
+            {
+                var masterGuid = master.Guid;
+                var rows = await AsyncConnection.Table<PrdAnbarGardaniDet>().Where(x => x.MasterGuid == masterGuid).ToListAsync();
+                foreach (var row in rows)
+                {
+                    master.AddToDetList(await MapFromDatabase.MapAsync(Context.Guid, row, null, tranName, token));
+                }
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+            }
+        }
     }
 }

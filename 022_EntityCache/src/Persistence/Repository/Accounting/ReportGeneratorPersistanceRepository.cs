@@ -32,5 +32,34 @@ namespace EntityCache.Persistence.Repository.Accounting
         public override IItemAsyncMapper<ReportGenerator, ReportGeneratorBusiness> MapFromDatabase => throw new NotImplementedException();
 
         public override IItemAsyncMapper<ReportGeneratorBusiness, ReportGenerator> MapToDatabase => throw new NotImplementedException();
+
+
+        /// <summary>
+        /// Every stored report layout, copied by hand since this repository has no mapper. The
+        /// table keeps neither type nor status, so the filter does not narrow the rows. Failures
+        /// are logged and give null.
+        /// </summary>
+        public async System.Threading.Tasks.Task<System.Collections.Generic.List<ReportGeneratorBusiness>> GetAllAsync(PacketParser.Filters.ReportGeneratorFilter filter, System.Threading.CancellationToken token, string tranName)
+        {
+            try
+            {
+                var rows = await AsyncConnection.Table<ReportGenerator>().ToListAsync();
+                var ret = new System.Collections.Generic.List<ReportGeneratorBusiness>();
+                foreach (var q in rows)
+                {
+                    ret.Add(new ReportGeneratorBusiness(Context.Guid)
+                    {
+                        Guid = q.Guid, Title = q.Title, Description = q.Description, Rpt = q.Rpt,
+                        Version = q.Version, Modified = q.Modified, LastUpdate = q.LastUpdate
+                    });
+                }
+                return ret;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
     }
 }

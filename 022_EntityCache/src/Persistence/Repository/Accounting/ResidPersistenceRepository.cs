@@ -154,6 +154,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.TafsilGuid = source.TafsilGuid;
                     destination.Problems = source.Problems;
                     destination.Darkhast = source.Darkhast;
+                    destination.ReceptionGuid = source.ReceptionGuid;
                 }
                 catch (Exception ex)
                 {
@@ -199,6 +200,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     await destination.SetTafsilGuidAsync(source.TafsilGuid, EnSystem.First);
                     destination.Problems = source.Problems;
                     destination.Darkhast = source.Darkhast;
+                    destination.ReceptionGuid = source.ReceptionGuid;
                 }
                 catch (Exception ex)
                 {
@@ -235,5 +237,84 @@ namespace EntityCache.Persistence.Repository.Accounting
             return row == null ? null : await MapFromDatabase.MapAsync(ContextGuid, row, null, tranName, token);
         }
 
+
+
+        /// <summary>
+        /// The receipt made for the given reception, or null.
+        /// </summary>
+        public async Task<ResidBusiness> GetByReceptionGuidAsync(Guid guid, CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            var row = await asyncConnection.Table<EntityCache.Entities.Accounting.Resid>().FirstOrDefaultAsync(p => p.ReceptionGuid == guid);
+            return row == null ? null : await MapFromDatabase.MapAsync(ContextGuid, row, null, tranName, token);
+        }
+
+        /// <summary>
+        /// Non-empty texts of the model, colour, serial, problems and request of every receipt, in
+        /// that order, as input suggestions; null when there is no receipt.
+        /// </summary>
+        public async Task<List<string>> GetSuggestionListAsync(CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            var rows = await asyncConnection.Table<EntityCache.Entities.Accounting.Resid>().ToListAsync();
+            if (rows.Count == 0)
+                return null;
+            var ret = new List<string>();
+            foreach (var column in new Func<EntityCache.Entities.Accounting.Resid, string>[] { q => q.PrdModel, q => q.PrdColor, q => q.PrdSerial, q => q.Problems, q => q.Darkhast })
+                ret.AddRange(rows.Select(column).Where(q => !string.IsNullOrEmpty(q)));
+            return ret;
+        }
+
+
+        /// <summary>
+        /// Compact receipt rows dated between the filter's dates, of the product group and states
+        /// given (empty or null values do not filter), with product, unit and account names.
+        /// Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<ResidCompactBusiness>> GetAllCompactAsync(PacketParser.Filters.ResidFilter filter, CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            try
+            {
+                var query = asyncConnection.Table<EntityCache.Entities.Accounting.Resid>();
+                if (filter?.DateFrom != null) { var d1 = filter.DateFrom.Value; query = query.Where(q => q.DateM >= d1); }
+                if (filter?.DateTo != null) { var d2 = filter.DateTo.Value; query = query.Where(q => q.DateM <= d2); }
+                var rows = await query.OrderBy(q => q.DateM).ToListAsync();
+                if (filter?.SelectedStatus?.Count > 0)
+                    rows = rows.Where(q => filter.SelectedStatus.Contains((int)q.State)).ToList();
+                var products = (await asyncConnection.Table<EntityCache.Entities.Product>().ToListAsync()).ToDictionary(q => q.Guid);
+                var units = (await asyncConnection.Table<EntityCache.Entities.ProductVahed>().ToListAsync()).ToDictionary(q => q.Guid);
+                var tafsils = (await asyncConnection.Table<EntityCache.Entities.Accounting.Tafsil>().ToListAsync()).ToDictionary(q => q.Guid);
+                var ret = new List<ResidCompactBusiness>();
+                foreach (var q in rows)
+                {
+                    EntityCache.Entities.Product prd = null;
+                    if (q.PrdGuid != null) products.TryGetValue(q.PrdGuid.Value, out prd);
+                    if (filter?.GroupGuid != null && prd?.GuidGroup != filter.GroupGuid) continue;
+                    EntityCache.Entities.ProductVahed unit = null;
+                    if (q.GuidVahed != null) units.TryGetValue(q.GuidVahed.Value, out unit);
+                    EntityCache.Entities.Accounting.Tafsil tafsil = null;
+                    if (q.TafsilGuid != null) tafsils.TryGetValue(q.TafsilGuid.Value, out tafsil);
+                    ret.Add(new ResidCompactBusiness(ContextGuid)
+                    {
+                        Guid = q.Guid, Modified = q.Modified, ID2 = q.ID2, Status = q.Status, DateM = q.DateM, Date1 = q.Date1, Date2 = q.Date2,
+                        Description = q.Description, ProductGuid = q.PrdGuid ?? Guid.Empty, PrdName = prd?.Name, PrdGroupGuid = prd?.GuidGroup ?? Guid.Empty,
+                        GuidVahed = q.GuidVahed ?? Guid.Empty, VahedName = unit?.Name, Price = q.Price, Qt = q.Qt, Beyane = q.Beyane, Mandeh = q.Mandeh,
+                        PrdModel = q.PrdModel, PrdColor = q.PrdColor, PrdSerial = q.PrdSerial, TafsilGuid = q.TafsilGuid ?? Guid.Empty, TafsilName = tafsil?.Name,
+                        Problems = q.Problems, Darkhast = q.Darkhast, StateDisplay = PacketParser.UtilitiesExtensions.GetDisplay(q.State),
+                        StatusId = (short)q.State, ReceptionGuid = q.ReceptionGuid, OrderGuid = q.FactorGuid
+                    });
+                }
+                return ret;
+            }
+            catch (Exception ex)
+            {
+                ex.StartLog();
+                return null;
+            }
+        }
     }
 }

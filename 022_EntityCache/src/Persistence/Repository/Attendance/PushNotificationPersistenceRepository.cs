@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading;
 namespace EntityCache.Persistence.Repository.Attendance
 {
@@ -66,5 +67,35 @@ namespace EntityCache.Persistence.Repository.Attendance
         // method of the same name that takes only the transaction name.
         public Task<DateTime> GetLastModifiedDate(CancellationToken token, string tranName = null) => GetLastModifiedDate(tranName);
 
+
+        /// <summary>
+        /// Notifications of the source that have started and not yet expired, newest first,
+        /// copied by hand since this repository has no mapper. Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<PushNotificationBusiness>> GetActiveNotifcation(ENSource source, CancellationToken token, string tranName)
+        {
+            try
+            {
+                var now = DateTime.Now;
+                var rows = await AsyncConnection.Table<PushNotification>()
+                    .Where(q => q.Source == source && q.Date <= now && q.ExpireDate >= now)
+                    .OrderByDescending(q => q.Date).ToListAsync();
+                var ret = new List<PushNotificationBusiness>();
+                foreach (var q in rows)
+                {
+                    ret.Add(new PushNotificationBusiness(Context.Guid)
+                    {
+                        Guid = q.Guid, Message = q.Message, Title = q.Title, Type = q.Type, DisplayCount = q.DisplayCount,
+                        Source = q.Source, Date = q.Date, ExpireDate = q.ExpireDate, ModifiedDate = q.ModifiedDate
+                    });
+                }
+                return ret;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
     }
 }

@@ -74,7 +74,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         if (messageOwnerSenderCache == null)
                         {
                             var cheque = await EntityCache.Mapping.BusinessMappers.Accounting.Cheque.ChequeMOperationMapper.Instance.MapAsync(CacheGuid, item, new Business.Accounting.Cheque.ChequeMOperationBusiness(Cache.ContextGuid));
-                            var res = await cheque.CheckValidationAsync(PacketParser.Entities.EnSystem.WebService);
+                            var res = await cheque.CheckValidationAsync(PacketParser.Entities.EnSystem.WebService, false, "");
                             // Records that fail validation get a failed delivery carrying the
                             // error message and are never saved.
                             if (res.HasError)
@@ -84,7 +84,7 @@ namespace EntityCache.WebService.Repository.Accounting
                             }
                             else if (cheque.OldState != null)
                             {
-                                res.AddReturnedValue(await cheque.SaveFromWebAsync(PacketParser.Entities.EnSystem.WebService)
+                                res.AddReturnedValue(await cheque.SaveAsync(PacketParser.Entities.EnSystem.WebService, false)
                 , PacketParser.Entities.ReturnedState.None, nameof(WebChequeM_OnSaveRequest));
 
                                 responses.Add(GenerateDelveryResponce(res, cheque.Guid, !res.HasError));

@@ -53,7 +53,7 @@ namespace EntityCache.WebService.Repository.Accounting
 
                         var mapped = await PlacementMapper.Instance.MapListAsync(e.Connection.Context.Guid, entities).ConfigureAwait(false);
 
-                        var resultSave = await PlacementBusiness.SaveRangeAsync(EnSystem.Blocks, mapped, fromAccounting, e.Connection.cancellationToken).ConfigureAwait(false);
+                        var resultSave = await PlacementBusiness.SaveRangeAsync(EnSystem.Blocks, mapped, e.Connection.cancellationToken).ConfigureAwait(false);
 
                         // The save result is marked as cancelled here, and it is still reported,
                         // so the hub learns that the batch was cut short rather than seeing it as
@@ -107,7 +107,7 @@ namespace EntityCache.WebService.Repository.Accounting
 
                         var mapped = await PlacementMapper.Instance.MapListAsync(e.Connection.Context.Guid, entities).ConfigureAwait(false);
 
-                        await PlacementBusiness.SaveRangeAsync(EnSystem.Blocks, mapped, fromAccounting, e.Connection.cancellationToken).ConfigureAwait(false);
+                        await PlacementBusiness.SaveRangeAsync(EnSystem.Blocks, mapped, e.Connection.cancellationToken).ConfigureAwait(false);
                     }
                 }
                 catch (Exception exp)
@@ -147,7 +147,7 @@ namespace EntityCache.WebService.Repository.Accounting
                         var mappedPlacement = await PlacementMapper.Instance.MapAsync(e.Connection.Context.Guid, incomingEntity).ConfigureAwait(false);
 
                         bool fromAccounting = Cache.Source == ENSource.Accounting;
-                        var saveResult = await mappedPlacement.SaveAsync(EnSystem.Blocks, fromAccounting, e.Connection.cancellationToken).ConfigureAwait(false);
+                        var saveResult = await mappedPlacement.SaveAsync(EnSystem.Blocks, e.Connection.cancellationToken).ConfigureAwait(false);
 
                         // DeliveryStatus is true only when the save has no error; Message and
                         // ShortMessage carry the error text followed by the information text.

@@ -84,7 +84,7 @@ namespace EntityCache.WebService.Repository.Accounting
                             // The cover list is read before the save and is passed to it.
                             var DocumentData = await item.GetSanadCoverListAsync();
                             // Each voucher is saved as a PermanentSanad linked to its own Guid.
-                            var saveRes = await item.SaveAsync(EnSystem.Accounting, e.Connection.cancellationToken, false, true, "", DocumentData, new Tuple<PacketParser.Entities.Document, Guid>(Document.PermanentSanad, item.Guid));
+                            var saveRes = await item.SaveAsync(EnSystem.Accounting, e.Connection.cancellationToken, false, "", DocumentData, true, new[] { new Tuple<PacketParser.Entities.Document, Guid>(Document.PermanentSanad, item.Guid) });
                             Deliveryลdata.Add(GenerateDelveryResponce(saveRes, item.Guid, !saveRes.HasError));
                         }
                         // One response carries every status and is tied to the request's

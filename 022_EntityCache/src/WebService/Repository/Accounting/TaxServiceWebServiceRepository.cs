@@ -231,7 +231,7 @@ namespace EntityCache.WebService.Repository.Accounting
                     PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, msg);
                 }
 
-                result.AddReturnedValue(await OrderBusiness.SetTaxResultAsync(ContextGuid, EnSystem.Dolphin, res), ReturnedState.Normal);
+                result.AddReturnedValue(await OrderBusiness.SetTaxResultAsync(ContextGuid, res, EnSystem.Dolphin, default), ReturnedState.Normal);
             }
             catch (Exception e)
             {

@@ -159,10 +159,10 @@ namespace EntityCache.Business.Accounting.Khazane.Pardakht
                 _cheque.SanadNo = SanadNo;
                 _cheque.UserGuid = CashierGuid;
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IPardakhtCheckSh.SaveAsync(new List<PardakhtCheckShBusiness> { _cheque }, _cheque.MasterGuid ?? Guid.Empty
-                    , EnumSaveType.Insert, token, tranName));
+                    , 10, token, tranName));
                 if (ret.HasError) return ret;
 
-                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.PardakhtChequeEntezami.SaveAsync(this, EnumSaveType.Insert, token, tranName));
+                ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.PardakhtChequeEntezami.SaveAsync(this, 10, token, tranName));
 
             }
             catch (Exception e)
@@ -198,7 +198,7 @@ namespace EntityCache.Business.Accounting.Khazane.Pardakht
                 var src = ClsCache.GetCache(ContextGuid).Source;
                 var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.None, DebitTafsilGuid.Value, tranName, token);
                 var bank = await BankBusiness.GetAsync(ContextGuid, _cheque.BankTafsilGuid, token, tranName);
-                var Sanad = new SanadBusiness(ContextGuid, EnumSaveType.Insert)
+                var Sanad = new SanadBusiness(ContextGuid)
                 {
                     ChangeStatus = EntityChangeSt.New,
                     ContextGuid = ContextGuid,

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Runtime;
 using PacketParser.BusinessLayer;
 using PacketParser.Caching;
@@ -58,6 +61,26 @@ namespace EntityCache.Cache.Repository.Accounting.Selection
                 Log.Error(ex, "");
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Links of a product and/or a group (a null Guid leaves that side open), from the database.
+        /// </summary>
+        public Task<IEnumerable<ProductGroupRelationBusiness>> GetAllAsync(Guid? productGuid, Guid? groupGuid, CancellationToken token, string tranName)
+        {
+            return _dbRepository.GetAllAsync(productGuid, groupGuid, token, tranName);
+        }
+
+        /// <summary>
+        /// Removes every link of the product from the database; the cache is then emptied, as its
+        /// keys do not tell which entries belong to the product.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> RemoveRangeAsync(Guid productGuid, CancellationToken token, string tranName)
+        {
+            var ret = await _dbRepository.RemoveRangeAsync(productGuid, token, tranName);
+            if (!ret.HasError)
+                TimingCache?.ClearAll();
+            return ret;
         }
     }
 }

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Mapping.BusinessMappers.Accounting.Bill
 {
-    public class PlacementMapper : IItemAsyncMapper<PlacementBusiness, PlacementBusiness>
+    public class PlacementMapper : IItemAsyncMapper<PlacementBusiness, PlacementBusiness>, IItemAsyncMapper<WebPlacement, PlacementBusiness>
     {
 
         /// <summary>
@@ -62,6 +62,33 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Bill
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
 
+
+        /// <summary>
+        /// A placement received from the web service, in the given context.
+        /// </summary>
+        public Task<PlacementBusiness> MapAsync(string contextGuid, WebPlacement source, PlacementBusiness destination = null, string tranName = "", CancellationToken token = default)
+        {
+            if (source == null)
+                return Task.FromResult<PlacementBusiness>(null);
+            destination ??= new PlacementBusiness(contextGuid);
+            destination.ContextGuid = contextGuid;
+            destination.Guid = source.Guid;
+            destination.Modified = source.Modified;
+            destination.Status = source.Status;
+            destination.MasterGuid = source.MasterGuid ?? Guid.Empty;
+            destination.SetNumber(source.Number);
+            destination.GroupGuid = source.GroupGuid ?? Guid.Empty;
+            destination.ItemCount = source.ItemCount;
+            destination.Price = source.Price;
+            destination.ExtraPrice = source.ExtraPrice;
+            destination.Title = source.Title;
+            return Task.FromResult(destination);
+        }
+
+        public Task<List<PlacementBusiness>> MapListAsync(string contextGuid, IEnumerable<WebPlacement> source, List<PlacementBusiness> destination = null, string tranName = "", CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        }
 
         public static PlacementMapper Instance { get; private set; } = new PlacementMapper();
     }

@@ -114,6 +114,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                     destination.UserGuid = source.UserGuid;
                     destination.PardakhtGuid = source.PardakhtGuid;
                     destination.Price = source.Price;
+                    destination.St = source.St;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;
@@ -165,6 +166,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                     destination.UserGuid = source.UserGuid;
                     destination.PardakhtGuid = source.PardakhtGuid;
                     destination.Price = source.Price;
+                    destination.St = source.St;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;
@@ -194,6 +196,53 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             public Task<List<AghsatShBusiness>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Entities.Accounting.Aghsat.AghsatSh> source, List<AghsatShBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+            }
+        }
+
+
+        /// <summary>
+        /// Count and sum of the instalments per due date (Persian date), between the filter's dates when
+        /// given, by date. Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<PacketParser.BusinessLayer.Models.BedehiTalabModel>> GetAllReportAsync(PacketParser.Filters.BedehiTalabReportFilter filter, System.Threading.CancellationToken token, string tranName)
+        {
+            try
+            {
+                var query = AsyncConnection.Table<EntityCache.Entities.Accounting.Aghsat.AghsatSh>();
+                if (filter?.DateFrom != null) { var d1 = filter.DateFrom.Value; query = query.Where(q => q.DateSarResid >= d1); }
+                if (filter?.DateTo != null) { var d2 = filter.DateTo.Value; query = query.Where(q => q.DateSarResid <= d2); }
+                var rows = await query.OrderBy(q => q.DateSarResid).ToListAsync();
+                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(
+                    System.Linq.Enumerable.GroupBy(rows, q => PacketParser.Calendar.MiladiToShamsi(q.DateSarResid.Date)),
+                    g => new PacketParser.BusinessLayer.Models.BedehiTalabModel { DateSh = g.Key, Count = System.Linq.Enumerable.Count(g), Sum = System.Linq.Enumerable.Sum(g, p => p.Price) }));
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
+
+
+        /// <summary>
+        /// Count and sum of the instalments per state, due between the dates (a null date leaves
+        /// that end open). Failures are logged and give null.
+        /// </summary>
+        public async Task<List<PacketParser.BusinessLayer.Models.AghsatSHSummaryViewModel>> GetSummaryAsync(DateTime? date1, DateTime? date2, System.Threading.CancellationToken token, string tranName)
+        {
+            try
+            {
+                var query = AsyncConnection.Table<EntityCache.Entities.Accounting.Aghsat.AghsatSh>();
+                if (date1.HasValue) { var d1 = date1.Value; query = query.Where(q => q.DateSarResid >= d1); }
+                if (date2.HasValue) { var d2 = date2.Value; query = query.Where(q => q.DateSarResid <= d2); }
+                var rows = await query.ToListAsync();
+                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.GroupBy(rows, q => q.St),
+                    g => new PacketParser.BusinessLayer.Models.AghsatSHSummaryViewModel { Status = g.Key, Count = System.Linq.Enumerable.Count(g), Sum = System.Linq.Enumerable.Sum(g, p => p.Price) }));
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
             }
         }
     }

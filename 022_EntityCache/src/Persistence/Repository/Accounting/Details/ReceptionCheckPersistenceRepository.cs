@@ -373,6 +373,84 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
         public Task<ReceptionCheckBusiness> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
         public Task<string> NextPoshtNomreAsync(int checkCount, CancellationToken token, string tranName = null) => NextPoshtNomreAsync(checkCount, tranName);
 
+
+
+        /// <summary>
+        /// Count and sum of the received cheques per due date (Persian date), between the filter's dates when
+        /// given, by date. Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<PacketParser.BusinessLayer.Models.BedehiTalabModel>> GetAllReportAsync(PacketParser.Filters.BedehiTalabReportFilter filter, System.Threading.CancellationToken token, string tranName)
+        {
+            try
+            {
+                var query = AsyncConnection.Table<ReceptionCheck>();
+                if (filter?.DateFrom != null) { var d1 = filter.DateFrom.Value; query = query.Where(q => q.Date >= d1); }
+                if (filter?.DateTo != null) { var d2 = filter.DateTo.Value; query = query.Where(q => q.Date <= d2); }
+                var rows = await query.OrderBy(q => q.Date).ToListAsync();
+                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(
+                    System.Linq.Enumerable.GroupBy(rows, q => PacketParser.Calendar.MiladiToShamsi(q.Date.Date)),
+                    g => new PacketParser.BusinessLayer.Models.BedehiTalabModel { DateSh = g.Key, Count = System.Linq.Enumerable.Count(g), Sum = System.Linq.Enumerable.Sum(g, p => p.Price) }));
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
+
+
+        /// <summary>
+        /// Looks the cheque up by number; a null status leaves status unfiltered.
+        /// </summary>
+        public async Task<ReceptionCheckBusiness> GetAsync(string number, CancellationToken token, ENUMCheck? status, string tranName)
+        {
+            return (await GetAllAsync(number, status, tranName))?.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Cheque report rows that match the filter: status, due date range, number, back number
+        /// and master on the row; payer account and receipt date range through the master receipt.
+        /// The store keeps neither the debit account nor the Sayadi registration, so those two do
+        /// not filter.
+        /// Failures are logged and give null.
+        /// </summary>
+        public async Task<IEnumerable<ReceptionCheckReportBusiness>> GetAllAsync(PacketParser.Filters.ReceptionChequeFilter filter, CancellationToken token, string tranName)
+        {
+            try
+            {
+                var query = AsyncConnection.Table<ReceptionCheck>();
+                if (filter?.Status != null) { var st = filter.Status.Value; query = query.Where(q => q.Status == st); }
+                if (filter?.DateFrom != null) { var d1 = filter.DateFrom.Value; query = query.Where(q => q.Date >= d1); }
+                if (filter?.DateTo != null) { var d2 = filter.DateTo.Value; query = query.Where(q => q.Date <= d2); }
+                if (!string.IsNullOrEmpty(filter?.Number)) { var n = filter.Number; query = query.Where(q => q.Number == n); }
+                if (filter?.PoshtNomre > 0) { var p = filter.PoshtNomre; query = query.Where(q => q.PoshtNomreh == p); }
+                if (filter?.MasterGuid != null) { var m = filter.MasterGuid.Value; query = query.Where(q => q.MasterGuid == m); }
+                var rows = await query.OrderBy(q => q.Date).ToListAsync();
+                var masters = (await AsyncConnection.Table<EntityCache.Entities.Reception>().ToListAsync()).ToDictionary(q => q.Guid);
+                var ret = new List<ReceptionCheckReportBusiness>();
+                foreach (var q in rows)
+                {
+                    masters.TryGetValue(q.MasterGuid, out var master);
+                    if (filter?.TafsilGuid != null && master?.TafsilGuid != filter.TafsilGuid) continue;
+                    if (filter?.MasterDateFrom != null && (master == null || master.Date < filter.MasterDateFrom)) continue;
+                    if (filter?.MasterDateTo != null && (master == null || master.Date > filter.MasterDateTo)) continue;
+                    ret.Add(new ReceptionCheckReportBusiness
+                    {
+                        ContextGuid = Context.Guid, Guid = q.Guid, MasterGuid = q.MasterGuid, Modified = q.Modified,
+                        BankName = q.BankName, Date = q.Date, Status = q.Status, Description = q.Description,
+                        HesabNum = q.HesabNum, Number = q.Number, Personal = q.Personal, PoshtNomreh = q.PoshtNomreh,
+                        Price = q.Price, A2re_ReceptionDate = q.A2re_ReceptionDate, Aval2re = q.Aval2re,
+                        TafsilGuid = master?.TafsilGuid, ReceptionDate = master?.Date
+                    });
+                }
+                return ret;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                return null;
+            }
+        }
     }
 
     #endregion IBanks

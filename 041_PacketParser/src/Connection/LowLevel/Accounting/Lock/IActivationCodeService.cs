@@ -39,5 +39,10 @@ namespace PacketParser.Connection.LowLevel.Accounting.Lock
         /// </summary>
         Task<ReturnedSaveFuncInfoWithValue<string>> GetActivationAttendanceLevel4(string softwareSerial, string lkSerial, short extraDeviceCount, HozoorPackage package, short days, short clientNetNumber, System.DateTime expiredDate, CancellationToken token);
         Task<ReturnedSaveFuncInfoWithValue<string>> GetActivationAttendanceLevel5(string softwareSerial, string lkSerial, short extraDeviceCount, HozoorPackage package, short days, short clientNetNumber, System.DateTime expiredDate, CancellationToken token);
+        /// <summary>
+        /// The code of an add-on package (aghsat, barcode, scale, caller id, tax...), asked of the
+        /// licence service by package name with the same fields as the accounting tiers.
+        /// </summary>
+        Task<ReturnedSaveFuncInfoWithValue<string>> GetPackageActivationCodeAsync(Package package, string softwareSerial, string lkSerial, AccountingPackage accountingPack, short days, short clientNetNumber, System.DateTime expiredDate, CancellationToken token);
     }
 }

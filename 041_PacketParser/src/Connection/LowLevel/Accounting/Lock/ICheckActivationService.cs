@@ -77,6 +77,10 @@ namespace PacketParser.Connection.LowLevel.Accounting.Lock
         /// </summary>
         /// <returns></returns>
         Task<ReturnedSaveFuncInfoWithValue<string>> GetClientSetAsync(Package package, CancellationToken token);
+        /// <summary>
+        /// Stores the client mark of a package, the value GetClientSetAsync reads.
+        /// </summary>
+        Task<ReturnedSaveFuncInfo> SetClientSetAsync(string value, Package package, CancellationToken token);
 
         /// <summary>
         /// دریافت تعداد روز های فعال بودن لایسنس از کد فعالسازی

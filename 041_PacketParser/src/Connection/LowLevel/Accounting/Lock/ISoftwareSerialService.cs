@@ -31,6 +31,16 @@ namespace PacketParser.Connection.LowLevel.Accounting.Lock
             CancellationToken token);
 
         /// <summary>
+        /// The scale's serial, and the plain store of the accounting serial (an empty value clears it).
+        /// </summary>
+        Task<ReturnedSaveFuncInfoWithValue<string>> GetSoftwareSerial_ScaleAsync(
+            string version,
+            CancellationToken token);
+        Task<ReturnedSaveFuncInfo> SetSoftwareSerial_AccountingAsync(
+            string value,
+            CancellationToken token);
+
+        /// <summary>
         /// Activation takes both the serial and its activation code, plus the package list, and
         /// returns the resulting accounting package.
         /// </summary>
