@@ -249,6 +249,11 @@ namespace EntityCache.Entities
         /// The spelling HostRefrenced is the column and JSON name.
         /// </summary>
         public string HostRefrenced { get; set; }
+        public string PhoneNumbers { get; set; }
+        public Guid? RoleGuid { get; set; }
+        public ReturnedState ChequeBargashtiValidation { get; set; }
+        public ReturnedState OrderTasvieTimeValidation { get; set; }
+        public DateTime? SendToServerDate { get; set; }
 
 
         #endregion

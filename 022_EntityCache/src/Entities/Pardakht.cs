@@ -108,6 +108,9 @@ namespace EntityCache.Entities
 
 		public bool IsTemp { get; set; } = false;
 
+		/// <summary>When the payment was transferred to the other database; null until then.</summary>
+		public DateTime? TransferDate { get; set; }
+
 		/// <summary>
 		/// The title depends only on the action, not on payment data.
 		/// </summary>

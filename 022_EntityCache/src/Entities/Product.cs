@@ -156,5 +156,11 @@ namespace EntityCache.Entities
         public string Tags { get; set; }
         public EnProductType Type { get; set; }
         public Guid? MasterGuid { get; set; }
+        /// <summary>When the product was last sent to the web shop.</summary>
+        public DateTime? SendToServerDate { get; set; }
+        /// <summary>The full-text index the product waits for (None when indexed).</summary>
+        public EnProductIndex IndexType { get; set; }
+        /// <summary>The regular (list) price shown by the web shop.</summary>
+        public decimal RegularPrice { get; set; }
     }
 }

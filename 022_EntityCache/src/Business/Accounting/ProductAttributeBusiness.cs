@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 using Text = PacketParser.Text;
 namespace EntityCache.Business.Accounting
 {
-    public class ProductAttributeBusiness : Serializable<ProductAttributeBusiness>, IProductAttribute, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IHasContext
+    public class ProductAttributeBusiness : Serializable<ProductAttributeBusiness>, IProductAttribute, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IHasContext, IDeliverableEntity
     {
         /// <summary>
         /// Static, so one SaveAsync runs at a time across every instance and every context in the
@@ -37,6 +37,13 @@ namespace EntityCache.Business.Accounting
 
 
         public EntityChangeSt ChangeStatus { get; set; }
+        public string Value { get; set; }
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
 
         private List<ProductAttributeValueBusiness> _detailList;
 

@@ -417,6 +417,7 @@ namespace EntityCache.Business.Crm
         public string DeliveryShortMessage { get; set; }
         public string HostRefrenced { get; set; }
         public string Uuid { get; set; }
+        public Guid? TicketGuid { get; set; }
         public DateTime? DateUtc { get; set; }
         #endregion
 

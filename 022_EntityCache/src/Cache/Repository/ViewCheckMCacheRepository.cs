@@ -113,6 +113,10 @@ namespace EntityCache.Cache.Repository
         {
             return this.DbRepository.CheckMA2re_ISEnteghaliAsync(guid, token, tranName);
         }
+        public Task<EntityCache.Business.Accounting.Cheque.Receptioncheque.ReceptionChequeMA2reBusiness> GetByGuidChequeAsync(Guid guidCheque, string tranName)
+            => this.DbRepository.GetByGuidChequeAsync(guidCheque, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveA2reAsync(EntityCache.Business.Accounting.Cheque.Receptioncheque.ReceptionChequeMA2reBusiness item, short tryCount, string tranName)
+            => this.DbRepository.SaveA2reAsync(item, tryCount, tranName);
         /// <summary>
         /// The batch actions below take a list of cheques and a document date and number. None of
         /// them updates the timing cache, so cached copies of the affected cheques can stay out of

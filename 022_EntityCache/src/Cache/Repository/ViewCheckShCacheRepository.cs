@@ -108,6 +108,8 @@ namespace EntityCache.Cache.Repository
         {
             return Dbrepository.CheckSHA2re_ISEnteghaliAsync(guid, token, tranName);
         }
+        public Task<EntityCache.Business.Accounting.Cheque.Pardakhtcheque.PardakhtChequeSHA2reBusiness> GetA2reAsync(Guid guid, string tranName = "")
+            => Dbrepository.GetA2reAsync(guid, tranName);
 
 
         /// <summary>

@@ -23,6 +23,8 @@ namespace EntityCache.Core.Repository
         /// Reports whether the cheque was carried over, which may change which actions are allowed.
         /// </summary>
         Task<bool> CheckMA2re_ISEnteghaliAsync(Guid guid, CancellationToken token, string tranName = "");
+        Task<EntityCache.Business.Accounting.Cheque.Receptioncheque.ReceptionChequeMA2reBusiness> GetByGuidChequeAsync(Guid guidCheque, string tranName);
+        Task<ReturnedSaveFuncInfo> SaveA2reAsync(EntityCache.Business.Accounting.Cheque.Receptioncheque.ReceptionChequeMA2reBusiness item, short tryCount, string tranName);
         /// <summary>
         /// The int result returns a value, likely the voucher number used; the same holds for the
         /// other WithValue methods.

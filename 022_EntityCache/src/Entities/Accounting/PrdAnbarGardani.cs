@@ -47,6 +47,14 @@ namespace EntityCache.Entities.Accounting
         public Guid UserGuid { get; set; }
         public string Description { get; set; }
         public bool Status { get; set; } = true;
+        public SanadType Type { get; set; }
+        public short StatusId { get; set; }
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
 
         #endregion
     }

@@ -44,5 +44,11 @@ namespace EntityCache.Entities.Accounting
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
         public bool Status { get; set; } = true;
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
     }
 }

@@ -14,6 +14,7 @@ namespace EntityCache.Entities.Crm
         [PrimaryKey]
         public Guid Guid { get; set; }
         public Guid? TicketGuid { get; set; }
+        public string Uuid { get; set; }
         public string CallerIdNumber { get; set; }
         public short Rings { get; set; }
         public string DialedNumber { get; set; }

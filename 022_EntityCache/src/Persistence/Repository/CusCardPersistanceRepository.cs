@@ -191,6 +191,28 @@ namespace EntityCache.Persistence.Repository
         public override IItemAsyncMapper<CusCardBusiness, CusCard> MapToDatabase => Mapper;
 
         /// <summary>
+        /// Every card with the code and full name of its customer (from Customer and its Tafsil row).
+        /// </summary>
+        public async Task<IEnumerable<PacketParser.BusinessLayer.Models.CustomerCardModel>> GetAllModelAsync(CancellationToken token, string tranName)
+        {
+            var cards = await AsyncConnection.Table<CusCard>().ToListAsync();
+            var customers = (await AsyncConnection.Table<Customer>().ToListAsync()).ToDictionary(q => q.Guid);
+            var codes = (await AsyncConnection.Table<EntityCache.Entities.Accounting.Tafsil>().ToListAsync()).GroupBy(q => q.Guid).ToDictionary(q => q.Key, q => q.First().Code);
+            return cards.Select(c => new PacketParser.BusinessLayer.Models.CustomerCardModel
+            {
+                Guid = c.Guid,
+                CustomerGuid = c.CusGuid,
+                CustomerName = customers.TryGetValue(c.CusGuid, out var cus) ? cus.FullName : "",
+                CustomerCode = codes.TryGetValue(c.CusGuid, out var code) ? code : 0,
+                CardName = c.CardName,
+                CardNo = c.CardNO,
+                Pass = c.Pass,
+                Description = c.Description,
+                Status = c.Status
+            }).ToList();
+        }
+
+        /// <summary>
         /// Copies the same fourteen card fields in each direction. A field added to CusCard must be
         /// added to both methods to survive a round trip.
         /// </summary>
@@ -209,12 +231,8 @@ namespace EntityCache.Persistence.Repository
                     destination.Modified = source.Modified;
                     destination.CusGuid = source.CusGuid;
                     destination.CardName = source.CardName;
-                    destination.CardNO = source.CardNO;
+                    destination.CardNO = source.CardNo;
                     destination.Status = source.Status;
-                    destination.STDesc = source.STDesc;
-                    destination.STName = source.STName;
-                    destination.CusCode = source.CusCode;
-                    destination.CusName = source.CusName;
                     destination.Pass = source.Pass;
                     destination.DateStart = source.DateStart;
                     destination.DateExpire = source.DateExpire;
@@ -247,12 +265,8 @@ namespace EntityCache.Persistence.Repository
                     destination.Modified = source.Modified;
                     destination.CusGuid = source.CusGuid;
                     destination.CardName = source.CardName;
-                    destination.CardNO = source.CardNO;
+                    destination.CardNo = source.CardNO;
                     destination.Status = source.Status;
-                    destination.STDesc = source.STDesc;
-                    destination.STName = source.STName;
-                    destination.CusCode = source.CusCode;
-                    destination.CusName = source.CusName;
                     destination.Pass = source.Pass;
                     destination.DateStart = source.DateStart;
                     destination.DateExpire = source.DateExpire;

@@ -1,6 +1,7 @@
 using EntityCache.Business;
 using EntityCache.Entities;
 using EntityCache.Entities.Accounting;
+using EntityCache.Filters;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,5 +48,44 @@ namespace EntityCache.Persistence.Repository
 
         public CusCompactBusiness Get(Guid guid, List<Guid> lstMoeinGuids, CancellationToken token, string tranName)
             => GetAsync(guid, lstMoeinGuids, token, tranName).GetAwaiter().GetResult();
+
+        /// <summary>
+        /// Compact customers by the list filter: status, group, debtor/creditor balance, a search text
+        /// over code, name and family, the ledgers (moein) and a row limit; each unset part is skipped.
+        /// </summary>
+        public async Task<IEnumerable<CusCompactBusiness>> GetAllAsync(CustomerCompactFilter filter, CancellationToken token, string tranName)
+        {
+            filter = filter ?? new CustomerCompactFilter();
+            var list = await GetAllAsync(filter.Status, tranName);
+            if (list == null)
+                return null;
+            if (filter.GroupGuid.HasValue)
+                list = list.Where(q => q.GroupGuid == filter.GroupGuid.Value);
+            if (filter.Debit && !filter.Credit)
+                list = list.Where(q => q.Account < 0);
+            else if (filter.Credit && !filter.Debit)
+                list = list.Where(q => q.Account > 0);
+            if (!string.IsNullOrWhiteSpace(filter.SearchString))
+            {
+                var text = filter.SearchString.Trim();
+                list = list.Where(q => q.Code.ToString() == text || (q.Name ?? "").Contains(text) || (q.Family ?? "").Contains(text));
+            }
+            list = await UnderMoeinsAsync(list, filter.MoeinGuidList);
+            if (filter.TakeCount.HasValue)
+                list = list.Take(filter.TakeCount.Value);
+            return list.ToList();
+        }
+
+        /// <summary>
+        /// Adds the change to the stored instalment sum of the customer's account (Tafsil) in one statement.
+        /// </summary>
+        public Task UpdateSumAghsatAsync(Guid guid, decimal account, CancellationToken token, string tranName)
+            => AsyncConnection.ExecuteAsync("Update Tafsil set SumAghsat=SumAghsat+? where Guid = ?", account, guid);
+
+        /// <summary>
+        /// Every customer not marked deleted, for the snapshot sent to the server.
+        /// </summary>
+        public async Task<IEnumerable<CusCompactBusiness>> GetAllForSendToServerSniftsAsync(CancellationToken token, string tranName)
+            => (await GetAllAsync(null, tranName))?.Where(q => q.ServerStatus != PacketParser.Entities.ServerStatusForClient.Deleted).ToList();
     }
 }

@@ -15,7 +15,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Persistence.Repository
 {
-    class CustomerPersistenceRepository : PersistenceDetailRepository<CusBusiness, Customer>, ICustomerRepository
+    partial class CustomerPersistenceRepository : PersistenceDetailRepository<CusBusiness, Customer>, ICustomerRepository
     {        
 
         public override PacketParser.Mapping.IItemAsyncMapper<Customer, CusBusiness> MapFromDatabase { get; set; } = new mapper();
@@ -82,6 +82,10 @@ namespace EntityCache.Persistence.Repository
                     destination.DeliveryMessage = source.DeliveryMessage;
                     destination.DeliveryShortMessage = source.DeliveryShortMessage;
                     destination.HostRefrenced = source.HostRefrenced;
+                    destination.PhoneNumbers = source.PhoneNumbers;
+                    destination.RoleGuid = source.RoleGuid;
+                    destination.ChequeBargashtiValidation = source.ChequeBargashtiValidation;
+                    destination.OrderTasvieTimeValidation = source.OrderTasvieTimeValidation;
                     destination.FullName = source.FullName;
                     #endregion
                 }
@@ -150,6 +154,10 @@ namespace EntityCache.Persistence.Repository
                     destination.DeliveryMessage = source.DeliveryMessage;
                     destination.DeliveryShortMessage = source.DeliveryShortMessage;
                     destination.HostRefrenced = source.HostRefrenced;
+                    destination.PhoneNumbers = source.PhoneNumbers;
+                    destination.RoleGuid = source.RoleGuid;
+                    destination.ChequeBargashtiValidation = source.ChequeBargashtiValidation;
+                    destination.OrderTasvieTimeValidation = source.OrderTasvieTimeValidation;
                     destination.FullName = source.FullName;
                     #endregion
                     destination.ChangeStatus = EntityChangeSt.None;

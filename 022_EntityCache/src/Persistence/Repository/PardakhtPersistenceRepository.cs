@@ -19,7 +19,7 @@ using SQLite;
 
 namespace EntityCache.Persistence.Repository
 {
-    internal class PardakhtPersistenceRepository : IPardakhtRepository
+    internal partial class PardakhtPersistenceRepository : IPardakhtRepository
     {
         private PardakhtBankPersistenceRepository _pardakhtBankRepo;
         private PardakhtCheckMPersistanceRepository _pardakhtCheckMRepo;
@@ -908,8 +908,8 @@ namespace EntityCache.Persistence.Repository
                     destination.DeliveryId = source.DeliveryId;
                     destination.DeliveryMessage = source.DeliveryMessage;
                     destination.DeliveryShortMessage = source.DeliveryShortMessage;
-                    destination.AfterAccount = await source.GetAfterAccountAsync(tranName);
-                    destination.BeforeAccount = await source.GetBeforeAccountAsync(tranName);
+                    destination.AfterAccount = await source.GetAfterAccountAsync(EnSystem.Acc, token, tranName);
+                    destination.BeforeAccount = await source.GetBeforeAccountAsync(EnSystem.Acc, token, tranName);
                     destination.IsTemp = source.IsTemp;
                     // The existing detail lists of the destination are passed in as targets so the
                     // child mappers can reuse their items.
@@ -954,7 +954,7 @@ namespace EntityCache.Persistence.Repository
                     // account data.
                     destination.SetId2(source.Id2);
                     destination.MoeinGuid = source.MoeinGuid;
-                    await destination.SetTafsilGuidAsync(source.TafsilGuid, EnSystem.Acc, tranName);
+                    await destination.SetTafsilGuidAsync(source.TafsilGuid, EnSystem.Acc, token, tranName);
                     destination.UserGuid = source.UserGuid;
                     destination.Ip = source.Ip;
                     destination.IsRead = source.IsRead;
@@ -1007,27 +1007,25 @@ namespace EntityCache.Persistence.Repository
                     destination.ContextGuid = contextGuid;
                     destination.AndroidIme = source.AndroidIme;
                     destination.CpuSerial = source.CpuSerial;
-                    destination.Date = source.Date;
+                    destination.DateM = source.Date;
                     destination.DateSabt = source.DateSabt;
-                    // Unlike the other mappers, the report form also copies the stored DateSh
-                    // field, but not Sum.
-                    destination.DateSh = source.DateSh;
+                    // The report row computes DateSh (and Sum) from its own fields.
                     destination.Description = source.Description;
                     destination.HddSerial = source.HddSerial;
                     destination.Id2 = source.Id2;
                     destination.MoeinGuid = source.MoeinGuid;
                     destination.TafsilGuid = source.TafsilGuid;
-                    destination.UserGuid = source.UserGuid;
+                    destination.CashierGuid = source.UserGuid;
                     destination.Ip = source.Ip;
                     destination.IsRead = source.IsRead;
                     destination.LkSerial = source.LkSerial;
                     destination.HostRefrenced = source.HostRefrenced;
                     destination.SanadNo = source.SanadNo;
-                    destination.SanadSt = source.SanadSt;
-                    destination.SumCheckM = source.SumCheckM;
-                    destination.SumCheckSh = source.SumCheckSh;
+                    destination.SanadSt = (short)source.SanadSt;
+                    destination.SumChequeM = source.SumCheckM;
+                    destination.SumChequeSh = source.SumCheckSh;
                     destination.SumEnteghal = source.SumEnteghal;
-                    destination.SumBank = source.SumBank;
+                    destination.SumHavale = source.SumBank;
                     destination.SumNaghd = source.SumNaghd;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;

@@ -19,7 +19,7 @@ namespace EntityCache.Persistence.Repository
     /// Read-only cache repository for compact product records; the save, price and image operations
     /// are not implemented here and throw NotImplementedException.
     /// </summary>
-    public class ProductCompactPersistenceRepository : PersistenceCompactRepository<ProductCompactBusiness, Product>, IProductCompactRepository
+    public partial class ProductCompactPersistenceRepository : PersistenceCompactRepository<ProductCompactBusiness, Product>, IProductCompactRepository
     {
         /// <summary>
         /// Maps a stored Product row to a business object. Unlike the SQL query, this path carries

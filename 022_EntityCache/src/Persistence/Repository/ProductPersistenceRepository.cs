@@ -23,7 +23,7 @@ namespace EntityCache.Persistence.Repository
     /// by MasterGuid, and saves, deletes and records results with retries. Lookups log any
     /// exception and return null, so a null result can mean either no row or a failure.
     /// </summary>
-    internal class ProductPersistenceRepository :
+    internal partial class ProductPersistenceRepository :
         PersistenceDetailRepository<ProductBusiness, Product>,
         IProductRepository
     {

@@ -25,7 +25,7 @@ using EntityCache.Repository;
         /// through its own Sanad_DetPersistanceRepository, so a save or delete here covers the
         /// header together with its lines.
         /// </summary>
-        internal class SanadPersistanceRepository : PersistenceRepository<SanadBusiness, Sanad>, ISanadRepository
+        internal partial class SanadPersistanceRepository : PersistenceRepository<SanadBusiness, Sanad>, ISanadRepository
         {
 
             #region Getter & Setter
@@ -77,7 +77,7 @@ using EntityCache.Repository;
 
                         // The false argument is passed through to AddRangeToListSanadAsync when
                         // the loaded lines are attached to the voucher.
-                        await ret.AddRangeToListSanadAsync(await detRepo.GetAllAsync(await ret.GetSanadNoAsync(), tranName), false);
+                        await ret.AddRangeToListSanadAsync(await detRepo.GetAllAsync(await ret.GetSanadNoAsync(), tranName), EnSystem.Accounting, false);
 
                         return ret;
                     }
@@ -111,7 +111,7 @@ using EntityCache.Repository;
 
                         var ret = await MapFromDatabase.MapAsync(ContextGuid, d, tranName: tranName);
                         if (ret != null)
-                            await ret.AddRangeToListSanadAsync(await detRepo.GetAllAsync(await ret.GetSanadNoAsync(), tranName), false);
+                            await ret.AddRangeToListSanadAsync(await detRepo.GetAllAsync(await ret.GetSanadNoAsync(), tranName), EnSystem.Accounting, false);
 
                         return ret;
                     }

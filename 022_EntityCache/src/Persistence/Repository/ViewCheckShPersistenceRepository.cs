@@ -17,7 +17,7 @@ namespace EntityCache.Persistence.Repository
     /// Cache repository for issued payment cheques; a single private mapper converts records in
     /// both directions between ViewCheckSh and ViewCheckShBusiness.
     /// </summary>
-    internal class ViewCheckShPersistenceRepository : PersistenceSyncRepository<ViewCheckShBusiness, ViewCheckSh>, IViewCheckShRepository
+    internal partial class ViewCheckShPersistenceRepository : PersistenceSyncRepository<ViewCheckShBusiness, ViewCheckSh>, IViewCheckShRepository
     {
         public ViewCheckShPersistenceRepository(SQLiteAsyncConnection asyncConnection, WebContextHolder context) : base(asyncConnection, context)
         {

@@ -71,7 +71,7 @@ public partial class ChequeMOperationBusiness : IChequeMOperation, IHasGuid, IHa
             if (token.IsCancellationRequested)
               return localLogger.AddErrorTokenIsCancelled();
 
-            localStartedTasksLst.Add(Task.Run(() => SyncOutOfDateWithServerAsync(obj, token), token));
+            localStartedTasksLst.Add(Task.Run(() => obj.Send2ServerAsync(token, EnSystem.None, null, Priority.Low), token));
 
             // Throttle: once maxparalelTask sends are in flight, wait for any one to finish,
             // record its result and drop it. With a limit of 4 and 10 records, at most 4 run at

@@ -162,7 +162,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                     case ENUMCheck.Mojod:
                                         if (v.OldState == ENUMCheck.Pas_Haz_Vasool)
                                         {
-                                            returnedMessage.AddReturnedValue((await OdatKharjShodeNewAsync(contextGuid, config, token, tranName)));
+                                            returnedMessage.AddReturnedValue((await OdatKharjShodeAsync(contextGuid, config, null, token, tranName)));
                                             break;
                                         }
                                         break;

@@ -419,11 +419,9 @@ namespace EntityCache.Business.Accounting.Cheque
                 // pardakhtGuid.
                 if (autoFixTryCount > 0)
                 {
-                    Op.ChequeMovingGuid = pardakhtGuid;
+                    Op.AsGuid = pardakhtGuid;
                 }
-                // foreUpdate is passed through as forceUpdate, which lets the caller re-save an
-                // existing operation.
-                var rSanad = await Op.SaveAsync(config.System, debitCreditIsOrginal: true, forceUpdate: foreUpdate, token: token, tranName: tranName);
+                var rSanad = await Op.SaveAsync(config.System, true, token, tranName: tranName);
                 res.AddReturnedValue(rSanad);
                 if (res.HasError)
                     return res;

@@ -243,7 +243,7 @@ namespace EntityCache.Business.Accounting.Coding
         {
             try
             {
-                IEnumerable<TafsilMicroBusiness> tafsil = await ClsCache.GetCache(contextGuid).CacheRepository.ITafsil.GetAllMicroAsync(status, token, tranName).ConfigureAwait(false);
+                IEnumerable<TafsilMicroBusiness> tafsil = await ClsCache.GetCache(contextGuid).CacheRepository.ITafsil.GetAllMicroAsync(status, tranName, token).ConfigureAwait(false);
                 tafsil = await ApplyAccessMicroAsync(contextGuid, $"{nameof(TafsilMicroBusiness)}==>GetAllAsync", tafsil, system, token, tranName).ConfigureAwait(false);
                 return tafsil;
             }

@@ -59,6 +59,7 @@ namespace EntityCache.Core.Repository.Accounting
         /// what was asked for.
         /// </summary>
         Task<List<Guid>> CheckExistAsync(List<Guid> lst,CancellationToken token,string tranName);
+        Task<IEnumerable<Business.Accounting.Coding.TafsilMicroBusiness>> GetAllMicroAsync(bool? status, string tranName, CancellationToken token);
 
 
     }

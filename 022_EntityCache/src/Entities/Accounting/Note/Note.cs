@@ -36,5 +36,11 @@ namespace EntityCache.Entities.Accounting.Note
         [Ignore]
         bool IHasStatus.Status => Status == NoteStatus.Closed;
         public NoteDisplayState DisplayState { get; set; }
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
     }
 }

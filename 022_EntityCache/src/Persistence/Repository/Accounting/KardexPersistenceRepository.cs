@@ -275,6 +275,52 @@ namespace EntityCache.Persistence.Repository.Accounting
         public Task<IEnumerable<KardexBusiness>> GetAllAsync(KardexFilter filter, CancellationToken token, string tranName = null) => GetAllAsync(filter, tranName);
         public Task<ReturnedSaveFuncInfoWithValue<IEnumerable<KardexInvalidatedModel>>> GetAllInvalidated_PrdId_DepotId_Async(CancellationToken token, string tranName = null) => GetAllInvalidated_PrdId_DepotId_Async(tranName);
         public Task<ReturnedSaveFuncInfo> ProgressRemAsync(Guid prdGuid, Guid dptGuid, CancellationToken token, string tranName = null) => ProgressRemAsync(prdGuid, dptGuid, tranName);
+        // The newer contract adds kardexAffective; this local ledger keeps only affecting rows, so it is not a filter here.
+        public Task<decimal> LastVorodPriceAvgAsync(Guid prdGuid, DateTime? Date, Guid? depotGuid, bool? kardexAffective, CancellationToken token, string tranName) => LastVorodPriceAvgAsync(prdGuid, Date, depotGuid, tranName);
+        public Task<double> GetPrdAmountAsync(Guid prdGuid, Guid depotGuid, DateTime date, bool? kardexAffective, CancellationToken token, string tranName) => GetPrdAmountAsync(prdGuid, depotGuid, date, tranName);
+
+        /// <summary>
+        /// Ledger rows by product, depot, voucher type, user, date and unit-price range, newest first;
+        /// each unset part of the filter is skipped and CountForDisplay caps the rows.
+        /// </summary>
+        public async Task<IEnumerable<KardexBusiness>> GetAllAsync(PacketParser.Filters.KardexFilter filter, CancellationToken token, string tranName)
+        {
+            if (IsDisposed) throw new ObjectDisposedException(GetType().Name);
+            filter = filter ?? new PacketParser.Filters.KardexFilter();
+            var rows = (await AsyncConnection.Table<EntityCache.Entities.Accounting.Kardex>().ToListAsync()).AsEnumerable();
+            if (filter.PrdGuid.HasValue) rows = rows.Where(x => x.GetProductGuid() == filter.PrdGuid.Value);
+            if (filter.DepotGuid.HasValue) rows = rows.Where(x => x.DepotGuid == filter.DepotGuid.Value);
+            if (filter.FactorType.HasValue) rows = rows.Where(x => x.SanadType == filter.FactorType.Value);
+            if (filter.UserGuid.HasValue) rows = rows.Where(x => x.UserGuid == filter.UserGuid);
+            if (filter.Date1.HasValue) rows = rows.Where(x => x.DateM >= filter.Date1.Value);
+            if (filter.Date2.HasValue) rows = rows.Where(x => x.DateM <= filter.Date2.Value);
+            if (filter.UnitPrice1.HasValue) rows = rows.Where(x => x.UnitPrice >= filter.UnitPrice1.Value);
+            if (filter.UnitPrice2.HasValue) rows = rows.Where(x => x.UnitPrice <= filter.UnitPrice2.Value);
+            if (!string.IsNullOrWhiteSpace(filter.Description)) rows = rows.Where(x => (x.Description ?? "").Contains(filter.Description.Trim()));
+            rows = rows.OrderByDescending(x => x.DateM);
+            if (filter.CountForDisplay > 0) rows = rows.Take(filter.CountForDisplay.Value);
+            return await MapFromDatabase.MapListAsync(ContextGuid, rows.ToList(), null, tranName, token);
+        }
+
+        /// <summary>
+        /// Date of the newest ledger row, or null when the ledger is empty.
+        /// </summary>
+        public async Task<DateTime?> GetLastRecordDateAsync(bool? kardexAffective, CancellationToken token, string tranName)
+        {
+            if (IsDisposed) throw new ObjectDisposedException(GetType().Name);
+            var row = await AsyncConnection.Table<EntityCache.Entities.Accounting.Kardex>().OrderByDescending(x => x.DateM).FirstOrDefaultAsync();
+            return row?.DateM;
+        }
+
+        // Like GetLastRecordsByDateAsync above, the report queries are not computed in this local
+        // store: each completes with an empty result, never with null.
+        public Task<KardexSumModel> GetSummaryInfoAsync(PacketParser.Filters.KardexSummaryFilter filter, CancellationToken token, string tranName) => Task.FromResult(new KardexSumModel());
+        public Task<List<KardexViewModel>> GetAllViewModelAsync(CancellationToken token, DateTime? date1, DateTime? date2, bool GardeshManfi, bool NoghteSefaresh, bool? kardexAffective, string tranName) => Task.FromResult(new List<KardexViewModel>());
+        public Task<List<KardexCustomerModel>> GetAllCustomerGardeshBetweenAsync(CancellationToken token, DateTime date1, DateTime date2, bool? kardexAffective, string tranName) => Task.FromResult(new List<KardexCustomerModel>());
+        public Task<List<KardexTajmieReportBusiness>> GetAllTajmieProductAsync(CancellationToken token, PacketParser.Filters.TajmieeProductFilter filter, string tranName) => Task.FromResult(new List<KardexTajmieReportBusiness>());
+        public Task<List<KardexTajmieReportBusiness>> GetAllGardeshProductAsync(DateTime date1, DateTime date2, bool? kardexAffective, CancellationToken token, string tranName) => Task.FromResult(new List<KardexTajmieReportBusiness>());
+        public Task<List<OrderMoghayeratModel>> GetAllOrderMoghayeratAsync(CancellationToken token, string tranName) => Task.FromResult(new List<OrderMoghayeratModel>());
+        public Task<IEnumerable<KardexLinkedOrder>> GetAllLinkSellAsync(Guid tafsilGuid, Guid productGuid, DateTime dateM, CancellationToken token, string tranName) => Task.FromResult<IEnumerable<KardexLinkedOrder>>(new List<KardexLinkedOrder>());
 
     }
 }

@@ -110,6 +110,14 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.EzafeSum = source.EzafeSum;
                     destination.UserGuid = source.UserGuid;
                     destination.Description = source.Description;
+                    destination.Type = source.Type;
+                    destination.StatusId = source.StatusId;
+                    destination.ServerStatus = source.ServerStatus;
+                    destination.DeliveryDate = source.DeliveryDate;
+                    destination.DeliveryId = source.DeliveryId;
+                    destination.DeliveryMessage = source.DeliveryMessage;
+                    destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                    destination.HostRefrenced = source.HostRefrenced;
 
 
                 }
@@ -160,6 +168,14 @@ namespace EntityCache.Persistence.Repository.Accounting
 
                     destination.UserGuid = source.UserGuid;
                     destination.Description = source.Description;
+                    destination.Type = source.Type;
+                    destination.StatusId = source.StatusId;
+                    destination.ServerStatus = source.ServerStatus;
+                    destination.DeliveryDate = source.DeliveryDate;
+                    destination.DeliveryId = source.DeliveryId;
+                    destination.DeliveryMessage = source.DeliveryMessage;
+                    destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                    destination.HostRefrenced = source.HostRefrenced;
                 }
                 catch (Exception ex)
                 {

@@ -21,7 +21,7 @@ namespace EntityCache.Persistence.Repository.Accounting
     /// <summary>
     /// PrdSerialRepository class.
     /// </summary>
-    internal class PrdSerialPersistanceRepository : PersistenceRepository<PrdSerialBusiness, PrdSerial>, IPrdSerialRepository
+    internal partial class PrdSerialPersistanceRepository : PersistenceRepository<PrdSerialBusiness, PrdSerial>, IPrdSerialRepository
     {
         public override bool HasStatus => true;
         public override bool HasModified => true;
@@ -346,19 +346,22 @@ namespace EntityCache.Persistence.Repository.Accounting
                     {
                         destination = new PrdSerial();
                     }
-                    destination.SetPrdGuid(source.GetPrdGuid());
-                    destination.DetailGuid = source.DetailGuid;
-                    destination.RefrencedGuid = source.RefrencedGuid;
-                    destination.OrderGuid = source.OrderGuid;
+                    // The row is flat: the product and the first detail line (document, in or out) are kept on it.
+                    destination.SetPrdGuid(source.ProductGuid);
+                    var det = source.DetList.FirstOrDefault();
+                    destination.DetailGuid = det?.DetailGuid ?? Guid.Empty;
                     destination.Serial = source.Serial;
                     destination.GarrantyCode = source.GarrantyCode;
                     destination.StartDate = source.StartDate;
                     destination.EndDate = source.EndDate;
-                    destination.Sms = source.Sms;
-                    destination.SmsMob = source.SmsMob;
-                    destination.Description = source.Description;
-                    destination.IsKhoroj = source.IsKhoroj;
-                    destination.DetailType = source.DetailType;
+                    destination.IsKhoroj = det != null && !det.IsVorod;
+                    destination.DetailType = det?.AsType ?? default(Document);
+                    destination.ServerStatus = source.ServerStatus;
+                    destination.DeliveryDate = source.DeliveryDate;
+                    destination.DeliveryId = source.DeliveryId;
+                    destination.DeliveryMessage = source.DeliveryMessage;
+                    destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                    destination.HostRefrenced = source.HostRefrenced;
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
                 }
@@ -387,19 +390,19 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.ContextGuid = contextGuid;
                     // SetPrdGuid is awaited on the business object, while on the row the same
                     // setter is a plain synchronous call.
-                    await destination.SetPrdGuid(source.GetPrdGuid());
-                    destination.DetailGuid = source.DetailGuid;
-                    destination.RefrencedGuid = source.RefrencedGuid;
-                    destination.OrderGuid = source.OrderGuid;
+                    destination.ProductGuid = source.GetPrdGuid();
+                    if (source.DetailGuid != Guid.Empty)
+                        destination.AddDet(new PrdSerialDetailBusiness(contextGuid) { Guid = source.Guid, MasterGuid = source.Guid, DetailGuid = source.DetailGuid, AsType = source.DetailType, IsVorod = !source.IsKhoroj, Modified = source.Modified });
                     destination.Serial = source.Serial;
                     destination.GarrantyCode = source.GarrantyCode;
                     destination.StartDate = source.StartDate;
                     destination.EndDate = source.EndDate;
-                    destination.Sms = source.Sms;
-                    destination.SmsMob = source.SmsMob;
-                    destination.Description = source.Description;
-                    destination.IsKhoroj = source.IsKhoroj;
-                    destination.DetailType = source.DetailType;
+                    destination.ServerStatus = source.ServerStatus;
+                    destination.DeliveryDate = source.DeliveryDate;
+                    destination.DeliveryId = source.DeliveryId;
+                    destination.DeliveryMessage = source.DeliveryMessage;
+                    destination.DeliveryShortMessage = source.DeliveryShortMessage;
+                    destination.HostRefrenced = source.HostRefrenced;
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
                 }

@@ -1,4 +1,5 @@
 using EntityCache.Business.Accounting;
+using EntityCache.Business.Accounting.ProductAttrebutes;
 using EntityCache.Core.Repository;
 using EntityCache.Entities.Accounting;
 using PacketParser.Entities;
@@ -61,6 +62,34 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
             }
         }
+
+        /// <summary>
+        /// Report rows of the stored attributes, in name order; a null status returns every state.
+        /// </summary>
+        public async Task<IEnumerable<ProductAttributeReportBusiness>> GetAllModelAsync(bool? status = null, System.Threading.CancellationToken token = default, string tranName = "")
+        {
+            var rows = await AsyncConnection.Table<ProductAttribute>().ToListAsync();
+            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.OrderBy(
+                System.Linq.Enumerable.Where(rows, x => !status.HasValue || x.Status == status.Value), x => x.Name),
+                x => new ProductAttributeReportBusiness { Guid = x.Guid, Name = x.Name, Modified = x.Modified, Status = x.Status }));
+        }
+
+        /// <summary>
+        /// The values held by the stored attributes (each row keeps its own value), with the attribute name.
+        /// </summary>
+        public async Task<IEnumerable<ProductAttributeValueReportBusiness>> GetAllValueAsync(System.Threading.CancellationToken token = default, string tranName = "")
+        {
+            var rows = await AsyncConnection.Table<ProductAttribute>().ToListAsync();
+            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(
+                System.Linq.Enumerable.Where(rows, x => !string.IsNullOrEmpty(x.Value)),
+                x => new ProductAttributeValueReportBusiness(ContextGuid) { ValueGuid = x.Guid, MasterGuid = x.Guid, Value = x.Value, AttributeName = x.Name }));
+        }
+
+        /// <summary>
+        /// The local table keeps no ordinal column, so the next ordinal is the attribute count plus one.
+        /// </summary>
+        public async Task<short> GetNextOrdinalAsync(System.Threading.CancellationToken token = default, string tranName = "")
+            => (short)(await AsyncConnection.Table<ProductAttribute>().CountAsync() + 1);
 
         #region Overrides
         /// <summary>

@@ -54,5 +54,17 @@ namespace EntityCache.Persistence.Repository.Accounting
         public Task<TolidBusiness> GetFromDbAsync(Guid guid, CancellationToken token, string tranName = null) => GetFromDbAsync(guid, tranName);
         public Task<int> NextId2Async(CancellationToken token, string tranName = null) => NextId2Async(tranName);
 
+        // Like the members above, the production voucher is not kept in this local store, so these throw too.
+        public Task<IEnumerable<TolidReportBusiness>> GetAllReportAsync(DateTime? date1, DateTime? date2, CancellationToken token, string tranName) => throw new NotImplementedException();
+        public Task<TolidReportBusiness> GetReportAsync(Guid guid, CancellationToken token, string tranName = null) => throw new NotImplementedException();
+        public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(PacketParser.EventArgs.SaveResponse item, CancellationToken token, short tryCount, string tranName = null) => throw new NotImplementedException();
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount = 10, string tranName = "") => throw new NotImplementedException();
+        public Task<List<TolidBusiness>> GetAllNotSentAsync(CancellationToken token, string tranName = null) => throw new NotImplementedException();
+        public Task<ReturnedSaveFuncInfo> SetSanadNoAsync(Guid guid, int sanadNo, CancellationToken token, string tranName = null) => throw new NotImplementedException();
+        // The persistence layer keeps no cache; as in the other persistence repositories these are not supported.
+        public Task Add2CacheAsync(TolidBusiness item, CancellationToken token, string tranName = null) => throw new NotSupportedException();
+        public Task ClearCachedItemAsync(Guid guid, CancellationToken token, string tranName = null) => throw new NotSupportedException();
+        public Task ClearCachedAsync(CancellationToken token, string tranName = null) => throw new NotSupportedException();
+
     }
 }

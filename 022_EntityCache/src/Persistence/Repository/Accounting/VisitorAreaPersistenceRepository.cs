@@ -45,5 +45,16 @@ namespace EntityCache.Persistence.Repository.Accounting
         {
             throw new NotImplementedException();
         }
+
+        // Like the members above (and both mappers), visitor areas are not served by this local
+        // store, so the members of the newer contract throw too.
+        public Task<VisitorAreaBusiness> GetAsync(long code, Guid? parentGuid, System.Threading.CancellationToken token, string tranName = "") => throw new NotImplementedException();
+        public Task<IEnumerable<VisitorAreaBusiness>> GetAllAsync(Guid? parentGuid, bool status, System.Threading.CancellationToken token, string tranName = "") => throw new NotImplementedException();
+        public Task<long> GetNextCodeAsync(short level, System.Threading.CancellationToken token, string tranName = "") => throw new NotImplementedException();
+        public Task<IEnumerable<VisitorAreaBusiness>> GetChildrenAsync(Guid parentGuid, System.Threading.CancellationToken token, string tranName = "") => throw new NotImplementedException();
+        public Task<List<Guid>> GetAllNotSentAsync(System.Threading.CancellationToken token, string tranName = "") => throw new NotImplementedException();
+        public Task<ReturnedSaveFuncInfo> SetSaveResult(PacketParser.EventArgs.SaveResponse item, System.Threading.CancellationToken token, short tryCount, string tranName = "") => throw new NotImplementedException();
+        public Task<ReturnedSaveFuncInfo> UpdateServerStatusAsync(Guid guid, ServerStatusForClient status, System.Threading.CancellationToken token, string tranName = "") => throw new NotImplementedException();
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, System.Threading.CancellationToken token, short tryCount = 10, string tranName = "") => throw new NotImplementedException();
     }
 }

@@ -122,9 +122,9 @@ namespace EntityCache.Persistence.Repository.Crm
                     // && binds tighter than ||, so this reads as SentFromClient OR (neither
                     // ReceivedByHost nor TimeOut). No ordering is applied, so which rows fill the
                     // count limit is not defined.
-                    var resultFromDb = await AsyncConnection.Table<CallingLog>().Where(x => x.ServerStatus == (int)ServerStatusForClient.SentFromClient
-                    || x.ServerStatus != (int)EnumServerStatus.ReceivedByHost
-                    && x.ServerStatus != (int)EnumServerStatus.TimeOut).Take(count).ToListAsync();
+                    var resultFromDb = await AsyncConnection.Table<CallingLog>().Where(x => x.ServerStatus == ServerStatusForClient.SentFromClient
+                    || x.ServerStatus != ServerStatusForClient.ServerReceived
+                    && x.ServerStatus != ServerStatusForClient.DeliveryFailed).Take(count).ToListAsync();
 
                     if (resultFromDb == null || resultFromDb.Count <= 0)
                     {
@@ -236,7 +236,7 @@ namespace EntityCache.Persistence.Repository.Crm
 
                     // The predicate is written against the ICallingLog interface. It is rewritten
                     // onto the concrete stored type so SQLite-net can translate it to SQL.
-                    var filterExpr = predicate.ConvertToConcreteExpression<CallingLog, ICallingLog>();
+                    var filterExpr = ExtensionUtilities.ConvertToConcreteExpression<CallingLog, ICallingLog>(predicate);
 
                     #endregion
 
@@ -346,6 +346,7 @@ namespace EntityCache.Persistence.Repository.Crm
 
                     destination.Guid = source.Guid;
                     destination.TicketGuid = source.TicketGuid;
+                    destination.Uuid = source.Uuid;
                     destination.CallerIdNumber = source.CallerIdNumber;
                     destination.Rings = source.Rings;
                     destination.DialedNumber = source.DialedNumber;
@@ -397,6 +398,7 @@ namespace EntityCache.Persistence.Repository.Crm
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
                     destination.TicketGuid = source.TicketGuid;
+                    destination.Uuid = source.Uuid;
                     destination.CallerIdNumber = source.CallerIdNumber;
                     destination.Rings = source.Rings;
                     destination.DialedNumber = source.DialedNumber;
@@ -449,6 +451,55 @@ namespace EntityCache.Persistence.Repository.Crm
         // The repository contract takes a CancellationToken; these forms hand each call to the
         // method of the same name that takes only the transaction name.
         public Task<List<CallingLogBusiness>> GetAllNotSentAsync(int count, CancellationToken token, string tranName = null) => GetAllNotSentAsync(count, tranName);
+        public Task<List<CallingLogBusiness>> SearchAsync<TKey>(Expression<Func<ICallingLog, bool>> predicate, Expression<Func<ICallingLog, TKey>> orderby, int takeCount, bool descending, CancellationToken token, string tranName)
+            => SearchAsync(predicate, orderby, takeCount, descending, tranName);
+
+        /// <summary>
+        /// The log row of one call, found by the call id (uuid) the telephony side gave it; null when none.
+        /// </summary>
+        public async Task<CallingLogBusiness> GetAsync(string uuid, CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            if (string.IsNullOrEmpty(uuid))
+                return null;
+            var row = await AsyncConnection.Table<CallingLog>().Where(x => x.Uuid == uuid).FirstOrDefaultAsync();
+            return await MapFromDatabase.MapAsync(ContextGuid, row, null, tranName, token);
+        }
+
+        /// <summary>
+        /// Report rows of the calls matching the filter; each unset part of the filter is skipped.
+        /// </summary>
+        public async Task<IEnumerable<Business.Crm.Report.CallingLogReportBusiness>> GetAllAsync(PacketParser.Filters.Crm.CallingLogFilter filter, CancellationToken token, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            filter = filter ?? new PacketParser.Filters.Crm.CallingLogFilter();
+            var rows = (await AsyncConnection.Table<CallingLog>().ToListAsync()).AsEnumerable();
+            if (filter.Status.HasValue) rows = rows.Where(x => x.Status == filter.Status.Value);
+            if (filter.IsIncoming.HasValue) rows = rows.Where(x => x.IsIncoming == filter.IsIncoming.Value);
+            if (filter.IsCompleteCall.HasValue) rows = rows.Where(x => x.IsCompleteCall == filter.IsCompleteCall.Value);
+            if (filter.TicketGuid.HasValue) rows = rows.Where(x => x.TicketGuid == filter.TicketGuid);
+            if (filter.DateFrom.HasValue) rows = rows.Where(x => x.DateM >= filter.DateFrom.Value);
+            if (filter.DateTo.HasValue) rows = rows.Where(x => x.DateM <= filter.DateTo.Value);
+            if (filter.Numbers?.Count > 0) rows = rows.Where(x => filter.Numbers.Contains(x.CalcedNumber));
+            if (filter.Duration.HasValue) rows = rows.Where(x => x.PickUpDateM.HasValue && x.HangUpDateM.HasValue && x.HangUpDateM.Value - x.PickUpDateM.Value >= filter.Duration.Value);
+            return rows.OrderByDescending(x => x.DateM).Select(x => new Business.Crm.Report.CallingLogReportBusiness
+            {
+                Uuid = x.Uuid,
+                Guid = x.Guid,
+                CallerIdNumber = x.CallerIdNumber,
+                DialedNumber = x.DialedNumber,
+                TicketGuid = x.TicketGuid,
+                PickUpTime = x.PickUpDateM?.TimeOfDay,
+                HangUpTime = x.HangUpDateM?.TimeOfDay,
+                DateM = x.DateM,
+                Status = x.Status,
+                IsIncoming = x.IsIncoming,
+                IsCompleteCall = x.IsCompleteCall,
+                CalcedNumber = x.CalcedNumber
+            }).ToList();
+        }
         public Task<CallingLogBusiness> GetLast(Guid coGuid, CancellationToken token, string tranName = null) => GetLast(coGuid, tranName);
         public Task<List<CallingLogBusiness>> GetLastRecordsByTime(int count, CancellationToken token, string tranName = null) => GetLastRecordsByTime(count, tranName);
 

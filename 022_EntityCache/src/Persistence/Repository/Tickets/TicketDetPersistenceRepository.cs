@@ -108,18 +108,15 @@ namespace EntityCache.Persistence.Repository.Tickets
                         destination = new TicketDet();
 
                     destination.Guid = source.Guid;
-                    destination.Seen = source.Seen;
+                    destination.Seen = source.IsSeen;
                     destination.Modified = source.Modified;
                     destination.MasterGuid = source.MasterGuid;
                     destination.DateM = source.DateM;
                     destination.SourceType = source.SourceType;
-                    destination.Source = source.Source;
-                    destination.SourceName = source.SourceName;
-                    destination.Desc = source.Desc;
-                    destination.NextDateM = source.NextDateM;
-                    destination.DestinationType = source.DestinationType;
-                    destination.InsertDate = source.InsertDate;
-                    destination.Destination = source.Destination;
+                    destination.Source = source.SourceGuid.ToString();
+                    destination.Desc = source.Description;
+                    destination.InsertDate = destination.InsertDate == default ? DateTime.Now : destination.InsertDate;
+                    destination.Destination = source.TargetGuid.ToString();
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;
@@ -155,18 +152,14 @@ namespace EntityCache.Persistence.Repository.Tickets
                     // Overwrites the context even on a destination the caller passed in.
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
-                    destination.Seen = source.Seen;
+                    destination.IsSeen = source.Seen;
                     destination.Modified = source.Modified;
                     destination.MasterGuid = source.MasterGuid;
                     destination.DateM = source.DateM;
                     destination.SourceType = source.SourceType;
-                    destination.Source = source.Source;
-                    destination.SourceName = source.SourceName;
-                    destination.Desc = source.Desc;
-                    destination.NextDateM = source.NextDateM;
-                    destination.DestinationType = source.DestinationType;
-                    destination.InsertDate = source.InsertDate;
-                    destination.Destination = source.Destination;
+                    destination.SourceGuid = Guid.TryParse(source.Source, out var sourceGuid) ? sourceGuid : Guid.Empty;
+                    destination.Description = source.Desc;
+                    destination.TargetGuid = Guid.TryParse(source.Destination, out var targetGuid) ? targetGuid : Guid.Empty;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;

@@ -85,7 +85,7 @@ namespace EntityCache.Persistence.Repository.Tickets
 
                     // Modified is stored as the local time's string form, so its format follows
                     // the current culture.
-                    await AsyncConnection.ExecuteAsync(sql, DateTime.Now.ToString(), ticketDet.ShortDesc(), ticketDet.MasterGuid);
+                    await AsyncConnection.ExecuteAsync(sql, DateTime.Now.ToString(), ticketDet.Description, ticketDet.MasterGuid);
                 }
                 finally
                 {
@@ -183,7 +183,7 @@ namespace EntityCache.Persistence.Repository.Tickets
                 {
                     takeCount = 1000;
                 }
-                var exp = predicate.ConvertToConcreteExpression<Ticket, ITicket>();
+                var exp = ExtensionUtilities.ConvertToConcreteExpression<Ticket, ITicket>(predicate);
                 // Orderby and descending are not applied here, so which rows fall inside the cap
                 // follows the table's natural order.
                 var rtnList = await AsyncConnection.Table<Ticket>().Where(exp).Take(takeCount).ToListAsync();
@@ -229,25 +229,20 @@ namespace EntityCache.Persistence.Repository.Tickets
                     }
                     destination.Guid = source.Guid;
                     destination.SourceType = source.SourceType;
-                    destination.Source = source.Source;
+                    destination.Source = source.SourceGuid.ToString();
                     destination.Title = source.Title;
                     destination.DateM = source.DateM;
                     destination.DateSh = source.DateSh;
-                    destination.Desc = source.Desc;
+                    destination.Desc = source.Description;
                     destination.PartGuid = source.PartGuid;
-                    destination.DestinationType = source.DestinationType;
-                    destination.Destination = source.Destination;
-                    destination.TicketStatus = source.TicketStatus;
+                    destination.TicketStatus = (TicketStatusEnum)source.StatusId;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;
                     destination.DeliveryMessage = source.DeliveryMessage;
                     destination.DeliveryShortMessage = source.DeliveryShortMessage;
                     destination.HostRefrenced = source.HostRefrenced;
-                    destination.SecondSide = source.SecondSide;
-                    destination.DescSecondSide = source.DescSecondSide;
                     destination.Modified = source.Modified;
-                    destination.LastConversation = source.LastConversation;
 
                 }
                 catch (Exception ex)
@@ -279,25 +274,20 @@ namespace EntityCache.Persistence.Repository.Tickets
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
                     destination.SourceType = source.SourceType;
-                    destination.Source = source.Source;
+                    destination.SourceGuid = Guid.TryParse(source.Source, out var sourceGuid) ? sourceGuid : Guid.Empty;
                     destination.Title = source.Title;
                     destination.DateM = source.DateM;
 
-                    destination.Desc = source.Desc;
+                    destination.Description = source.Desc;
                     destination.PartGuid = source.PartGuid;
-                    destination.DestinationType = source.DestinationType;
-                    destination.Destination = source.Destination;
-                    destination.TicketStatus = source.TicketStatus;
+                    destination.StatusId = (short)source.TicketStatus;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;
                     destination.DeliveryMessage = source.DeliveryMessage;
                     destination.DeliveryShortMessage = source.DeliveryShortMessage;
                     destination.HostRefrenced = source.HostRefrenced;
-                    destination.SecondSide = source.SecondSide;
-                    destination.DescSecondSide = source.DescSecondSide;
                     destination.Modified = source.Modified;
-                    destination.LastConversation = source.LastConversation;
                     // Every object loaded from the database is marked Edited, so a later save
                     // treats it as an update and not as a new insert.
                     destination.ChangeStatus = EntityChangeSt.Edited;

@@ -122,5 +122,62 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
             }
             return await MapFromDatabase.MapListAsync(ContextGuid, rows.OrderBy(q => q.DateSarResid).ThenBy(q => q.Id2), null, tranName, token);
         }
+
+        /// <summary>
+        /// Unpaid instalments already due on config.DateM (for one account when TafsilGuid is set).
+        /// A delay of MaxDelayDayCount days or less is within grace and left out unless
+        /// IsLoadAllPenalties; the penalty is PenaltyPercent of the instalment.
+        /// </summary>
+        public async Task<IEnumerable<AghsatMDelayModel>> GetAllDelayedInstallmentsAsync(PacketParser.Filters.Configs.AghsatMDelayedConfig config, CancellationToken token, string tranName)
+        {
+            config = config ?? new PacketParser.Filters.Configs.AghsatMDelayedConfig();
+            var date = config.DateM;
+            var rows = await AsyncConnection.Table<AghsatM>().Where(q => q.DateSarResid < date).ToListAsync();
+            var tafsilGuid = config.TafsilGuid ?? Guid.Empty;
+            return rows.Where(q => (q.ReceptionGuid ?? Guid.Empty) == Guid.Empty && (tafsilGuid == Guid.Empty || q.TafsilGuid == tafsilGuid))
+                .Select(q => new { Row = q, Days = (int)(date.Date - q.DateSarResid.Date).TotalDays })
+                .Where(q => config.IsLoadAllPenalties || q.Days > config.MaxDelayDayCount)
+                .Select(q => new AghsatMDelayModel
+                {
+                    Guid = q.Row.Guid,
+                    DateSarresidM = q.Row.DateSarResid,
+                    EltezamStartDateM = q.Row.DateSarResid,
+                    DelayDayCount = q.Days,
+                    TafsilGuid = q.Row.TafsilGuid,
+                    TafsilName = q.Row.FullName,
+                    MoeinGuid = q.Row.MoeinGuid,
+                    Id2 = q.Row.Id2,
+                    Description = q.Row.Description,
+                    Price = q.Row.Price,
+                    PenaltyPrice = Math.Round(q.Row.Price * config.PenaltyPercent / 100, 0)
+                }).ToList();
+        }
+
+        /// <summary>
+        /// Count and sum of the instalments per due day (shamsi), due between the filter's dates.
+        /// </summary>
+        public async Task<IEnumerable<PacketParser.BusinessLayer.Models.BedehiTalabModel>> GetAllReportAsync(BedehiTalabReportFilter filter, CancellationToken token, string tranName)
+        {
+            var query = AsyncConnection.Table<AghsatM>();
+            if (filter?.DateFrom != null) { var d1 = filter.DateFrom.Value; query = query.Where(q => q.DateSarResid >= d1); }
+            if (filter?.DateTo != null) { var d2 = filter.DateTo.Value; query = query.Where(q => q.DateSarResid <= d2); }
+            var rows = await query.OrderBy(q => q.DateSarResid).ToListAsync();
+            return rows.GroupBy(q => PacketParser.Calendar.MiladiToShamsi(q.DateSarResid.Date))
+                .Select(g => new PacketParser.BusinessLayer.Models.BedehiTalabModel { DateSh = g.Key, Count = g.Count(), Sum = g.Sum(p => p.Price) }).ToList();
+        }
+
+        /// <summary>
+        /// Count and sum of the instalments due between the dates, split into received (a receipt is
+        /// linked) and not received.
+        /// </summary>
+        public async Task<IEnumerable<PacketParser.BusinessLayer.Models.AghsatMSummaryViewModel>> GetSummaryAsync(DateTime? date1, DateTime? date2, CancellationToken token, string tranName)
+        {
+            var query = AsyncConnection.Table<AghsatM>();
+            if (date1.HasValue) { var d1 = date1.Value; query = query.Where(q => q.DateSarResid >= d1); }
+            if (date2.HasValue) { var d2 = date2.Value; query = query.Where(q => q.DateSarResid <= d2); }
+            var rows = await query.ToListAsync();
+            return rows.GroupBy(q => (q.ReceptionGuid ?? Guid.Empty) == Guid.Empty ? EnAghsatMStatus.NotRecieved : EnAghsatMStatus.Recieved)
+                .Select(g => new PacketParser.BusinessLayer.Models.AghsatMSummaryViewModel { Status = g.Key, Count = g.Count(), Sum = g.Sum(p => p.Price) }).ToList();
+        }
     }
 }

@@ -96,40 +96,30 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
                     destination.Id2 = source.Id2;
-                    destination.TafsilGuid = source.TafsilGuid;
-                    // The account key is resolved for the accounting system instead of copied, so
-                    // it can differ from the value held on the business object.
-                    destination.MoeinGuid = await source.GetMoeinGuidAsync(EnSystem.Accounting);
-                    destination.HType = source.HType;
+                    // Account, ledger, cashier and totals belong to the instalment group the row is part of.
+                    var group = source.GuidGroup == Guid.Empty ? null : await source.GetGroupAsync(token, tranName);
+                    destination.TafsilGuid = group?.TafsilGuid ?? Guid.Empty;
+                    destination.MoeinGuid = group?.MoeinGuid ?? Guid.Empty;
                     destination.Description = source.Description;
                     destination.DateSarResid = source.DateSarResid;
                     destination.Date = source.Date;
-                    destination.UserGuid = source.UserGuid;
+                    destination.UserGuid = group?.CashierGuid ?? Guid.Empty;
                     destination.ReceptionGuid = source.ReceptionGuid;
-                    destination.Price = source.Price;
-                    // With no receipt the sum is stored as 0, while the receipt description below
-                    // becomes null.
-                    destination.ReceptionSum = (await source.GetReception(tranName))?.Sum ?? 0;
-                    // The receipt is fetched a second time here; sum and description come from
-                    // separate calls.
-                    destination.ReceptionDescription = (await source.GetReception(tranName))?.Description;
+                    destination.Price = source.GetPrice();
+                    destination.ReceptionSum = source.ReceptionSum;
                     destination.Checked = source.Checked;
-                    destination.ReceptionId2 = await source.GetReceptionId2Async(tranName);
                     destination.UserName = source.UserName;
-                    destination.FullCode = source.FullCode;
-                    destination.Code = source.Code;
+                    destination.FullCode = source.TafsilCode;
+                    destination.Code = source.TafsilCode;
                     destination.FullName = source.FullName;
-                    destination.ReceptionSanadNo = await source.GetReceptionSanadNoAsync(tranName);
-                    destination.ReceptionDateSh = await source.GetReceptionDateShAsync(tranName);
-                    destination.ReceptionDateM = await source.GetReceptionDateMAsync(tranName);
+                    destination.ReceptionDateSh = source.ReceptionDateSh;
                     destination.DateSh = source.DateSh;
                     destination.DateSarResidSh = source.DateSarResidSh;
                     destination.TypePardakht = source.TypePardakht;
                     destination.Mounth = source.Mounth;
-                    destination.Count = source.Count;
+                    destination.Count = group?.Count ?? 0;
                     destination.GuidGroup = source.GuidGroup;
-                    destination.PriceMande = source.PriceMande;
-                    destination.PriceSum = source.PriceSum;
+                    destination.PriceSum = group?.Sum ?? 0;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;
@@ -167,22 +157,15 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
                     destination.Id2 = source.Id2;
-                    destination.TafsilGuid = source.TafsilGuid;
-                    destination.MoeinGuid = source.MoeinGuid;
-                    destination.HType = source.HType;
                     destination.Description = source.Description;
                     destination.DateSarResid = source.DateSarResid;
                     destination.Date = source.Date;
-                    destination.UserGuid = source.UserGuid;
                     destination.ReceptionGuid = source.ReceptionGuid;
                     destination.Price = source.Price;
                     destination.Checked = source.Checked;
                     destination.TypePardakht = source.TypePardakht;
                     destination.Mounth = source.Mounth;
-                    destination.Count = source.Count;
                     destination.GuidGroup = source.GuidGroup;
-                    destination.PriceMande = source.PriceMande;
-                    destination.PriceSum = source.PriceSum;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;

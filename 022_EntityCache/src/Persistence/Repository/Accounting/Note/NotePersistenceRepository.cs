@@ -131,14 +131,14 @@ namespace EntityCache.Persistence.Repository.Accounting.Note
                     destination.Title = source.Title;
                     destination.Text = source.Text;
                     destination.DateM = source.DateM;
-                    destination.DateSarResidM = source.DateSarResidM;
+                    destination.DateSarResidM = source.DateSarResidM ?? default(DateTime);
                     destination.Pirority = source.Pirority;
                     destination.Status = source.Status;
                     destination.CashierGuid = source.CashierGuid;
                     destination.GroupGuid = source.GroupGuid;
                     destination.DisplayState = source.DisplayState;
-                    destination.EntityGuid = source.EntityGuid;
-                    destination.EntityType = source.EntityType;
+                    destination.EntityGuid = source.EntityGuid ?? Guid.Empty;
+                    destination.EntityType = (EntityPart)(short)(source.EntityType ?? 0);
 
                     // The names are copied as stored, not derived from Pirority or Status. If they
                     // disagree with the codes, the mismatch carries through.
@@ -185,10 +185,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Note
                     destination.GroupGuid = source.GroupGuid;
                     destination.DisplayState = source.DisplayState;
                     destination.EntityGuid = source.EntityGuid;
-                    destination.EntityType = source.EntityType;
-
-                    destination.PirorityName = source.PirorityName;
-                    destination.StatusName=    source.StatusName;
+                    destination.EntityType = (Document?)(short)source.EntityType;
                 }
                 catch (Exception ex)
                 {

@@ -13,7 +13,7 @@ using PacketParser.Mapping;
 using System.Linq;
 using System.Threading;
 using Microsoft.EntityFrameworkCore;
-using EntityCache.Business.OrderDepot.OrderCouponCalculation;
+using EntityCache.Business.OrderDepot;
 
 namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting.Order
 {

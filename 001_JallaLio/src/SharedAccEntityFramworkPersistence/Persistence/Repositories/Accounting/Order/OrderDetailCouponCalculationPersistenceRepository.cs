@@ -8,7 +8,7 @@ using Microsoft.EntityFrameworkCore;
 using JallaLio;
 using JallaLio.Model;
 using JallaLio.Persistence;
-using EntityCache.Business.OrderDepot.OrderCouponCalculation;
+using EntityCache.Business.OrderDepot;
 using EntityCache.Core.Repository.Accounting.Order;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
