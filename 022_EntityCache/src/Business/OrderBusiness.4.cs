@@ -431,9 +431,10 @@ namespace EntityCache.Business
                         {
                             installment.ServerStatus = ServerStatusForClient.UpdatedWithoutLink;
                             var sanadRecord = new AghsatMSanadRecord { DateM = GetDate().AddSeconds(1) };
-                            ret.AddReturnedValue(await installment.SaveAsync(system, token, sendToServerPriority: Priority.Urgent, sendToServer: sendToServer, await4sent: await4sent, awaitOnDatabaseSemaphore: awaitOnSemaphore, tranName: tranName, sanad: sanad, sanadRecord: sanadRecord));
+                            ret.AddReturnedValue(await installment.SaveAsync(system, token, tranName, updateSum: false, awaitOnSemaphore: awaitOnSemaphore));
                             ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, false));
                             ret.AddReturnedValue(await installment.UpdateSumAsync(token, tranName));
+                            if (sendToServer && !ret.HasError) _ = Task.Run(() => installment.Send2ServerAsync(token, system, Priority.Urgent));
                             if (ret.HasError)
                             {
                                 ret.AddReturnedValue(await installment.RemoveAsync(system,
@@ -705,9 +706,9 @@ namespace EntityCache.Business
 
                             sb.AppendLine($"before save sanad {tempSw.ElapsedMilliseconds} ms");
 
-                            // The voucher is always flagged for sending, whatever sendToServer is.
-                            var res = await sanad.SaveAsync(system, token, sendToServer: true, tranName: tranName,
-                                lstSanadArticleCover: lstSanadCover, tupleParams: GetTupleParams(system));
+                            // The voucher is saved as an automatic one, with the invoice and its linked documents.
+                            var res = await sanad.SaveAsync(system, token, true, tranName,
+                                lst: lstSanadCover, autoSanadItemsForSave: GetTupleParams(system));
 
                             ret.AddReturnedValue(res);
 
@@ -836,9 +837,9 @@ namespace EntityCache.Business
                     if (sendToServer && !isTemp && system != EnSystem.Bindar)
                     {
                         if (await4sent)
-                            ret.AddReturnedValue(await Sed2ServerAsync(sendToServer, isTemp, await4sent, CustomerUserName, CustomerPassword, timeout, autoCommit ? "" : tranName, token));
+                            ret.AddReturnedValue(await Send2ServerAsync(sendToServer, isTemp, await4sent, CustomerUserName, CustomerPassword, timeout, autoCommit ? "" : tranName, token));
                         else
-                            Task.Run(() => Sed2ServerAsync(sendToServer, isTemp, await4sent, CustomerUserName, CustomerPassword, timeout, "", token));
+                            Task.Run(() => Send2ServerAsync(sendToServer, isTemp, await4sent, CustomerUserName, CustomerPassword, timeout, "", token));
                     }
 
                     // After a successful save the entity counts as Edited. The status on entry is

@@ -16,10 +16,12 @@ namespace EntityCache
             ImagePath = imagePath;
             Reception = Create(() => new WebService.Repository.ReceptionWebServiceRepository(cache));
             Pardakht = Create(() => new WebService.Repository.PardakhtWebServiceRepository(cache));
+            Order = Create(() => new WebService.Repository.OrderWebServiceRepository(cache));
         }
 
         public WebService.Repository.ReceptionWebServiceRepository Reception { get; }
         public WebService.Repository.PardakhtWebServiceRepository Pardakht { get; }
+        public WebService.Repository.OrderWebServiceRepository Order { get; }
 
         public ClsCache Cache { get; }
         public string ImagePath { get; }
@@ -45,6 +47,7 @@ namespace EntityCache
             IsDisposed = true;
             DisposeItem(Reception);
             DisposeItem(Pardakht);
+            DisposeItem(Order);
         }
 
         private static void DisposeItem(object item)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using EntityCache.Business.Accounting.Sanad;
 using EntityCache.Core;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -213,6 +214,53 @@ namespace EntityCache.Business.Accounting.Aghsat
             if (!ret.HasError && updateSum)
                 ret.AddReturnedValue(await UpdateSumAsync(token, tranName));
             return ret;
+        }
+
+        /// <summary>
+        /// The cover rows the group's instalments add to the voucher of its invoice: per
+        /// instalment a debit row and a credit row of its price, the group's Moein and debtor on
+        /// the debit side, the debtor's own Moein on the credit side, dated as the record says.
+        /// </summary>
+        public async Task<List<ViewSanadDetailCoverBusiness>> GetSanadCoverListAsync(EnSystem system, PacketParser.Records.Aghsat.AghsatMSanadRecord record,
+            CancellationToken token, string tranName)
+        {
+            var list = new List<ViewSanadDetailCoverBusiness>();
+            var debitMoeinGuid = await GetMoeinGuidAsync(system, token, tranName);
+            var tafsil = await GetTafsilAsync(system, token, tranName);
+            var tafsilGroup = tafsil == null ? null : await tafsil.GetTafsilGroupAsync(system, token, tranName);
+            var creditMoeinGuid = tafsilGroup == null ? Guid.Empty : await tafsilGroup.GetMoeinGuidAsync(token, tranName);
+            var items = (await AghsatMBusiness.GetAllByGroupGuidAsync(ContextGuid, Guid, token, tranName))?.Where(q => q != null)
+                        ?? Enumerable.Empty<AghsatMBusiness>();
+            foreach (var item in items)
+            {
+                foreach (var debitSide in new[] { true, false })
+                {
+                    list.Add(new ViewSanadDetailCoverBusiness(ContextGuid)
+                    {
+                        DebitMoeinGuid = debitMoeinGuid,
+                        DebitTafsilGuid = TafsilGuid,
+                        CreditMoeinGuid = creditMoeinGuid,
+                        CreditTafsilGuid = TafsilGuid,
+                        Date = record?.DateM ?? DateTime.Now,
+                        AsGuid = Guid,
+                        AsType = DocumentDet.SaleAhsatMDetail,
+                        AsTypeDocument = Document.SaleAhsatM,
+                        Debit = debitSide ? item.GetPrice() : 0,
+                        Credit = debitSide ? 0 : item.GetPrice(),
+                        CashierGuid = CashierGuid,
+                        SanadNo = SanadNo ?? 0,
+                        Id2 = item.Id2,
+                        SanadDesc = record?.Description ?? item.Description,
+                        RDesc = item.Description,
+                        DateMoaser = item.DateSarResid,
+                        DetailGuid = item.Guid,
+                        Guid = Guid.NewGuid(),
+                        Modified = DateTime.Now,
+                        Status = true
+                    });
+                }
+            }
+            return list;
         }
 
         public Task<ReturnedSaveFuncInfo> RemoveAsync(EnSystem system, bool awaitOnSemaphore, CancellationToken token = default, string tranName = "")
