@@ -33,6 +33,10 @@ namespace PacketParser
         public static decimal ParseToDecimal(this string text, decimal handleError = 0, int digitAfterPoint = -1, bool safeMode = true)
             => Utilities.ParseToDecimal(text, handleError, digitAfterPoint, safeMode);
 
+        /// <summary>A number, a numeric text or a grid cell's value as decimal; null and DBNull give 0.</summary>
+        public static decimal ToDecimal(this object value) =>
+            value == null || value is DBNull ? 0 : Convert.ToDecimal(value);
+
         public static double ParseToDouble(this string text, double defaultValue = 0, int digitAfterPoint = -1)
             => Utilities.ParseToDouble(text, defaultValue, digitAfterPoint);
 

@@ -1,3 +1,5 @@
+// The services LockV2/API's controllers take. LockV2Service here is a STAND-IN for the locker devices (none is
+// connected to this machine): every locker command is refused.
 using Microsoft.AspNetCore.Http;
 using PacketParser.DepartmentApiModel;
 using PacketParser.DepartmentApiModel.LockModels;
