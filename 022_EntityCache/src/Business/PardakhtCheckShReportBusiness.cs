@@ -205,6 +205,9 @@ namespace EntityCache.Business
             return ClsCache.GetCache(contextGuid).CacheRepository.IPardakhtCheckSh.GetAllReportAsync(filter, token, tranName);
         }
 
+        public static Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateAsync(string contextGuid, Guid chequeGuid, string tranName = "", CancellationToken token = default) =>
+            ClsCache.GetCache(contextGuid).CacheRepository.IPardakhtCheckSh.UpdateReportAsync(chequeGuid, token, tranName);
+
         public override Task<string> GetShortDescriptionAsync(EnSystem system, CancellationToken token = default(CancellationToken), string tranName = "")
         {
             throw new NotImplementedException();

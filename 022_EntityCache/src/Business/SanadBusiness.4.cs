@@ -248,6 +248,32 @@ namespace EntityCache.Business
                 return valueToReturn;
             }
         }
+
+        /// <summary>
+        /// Moves every voucher that the status rules mark as due (inactive past its status's time)
+        /// to its target status.
+        /// </summary>
+        private async Task UpdateAllStatusReportAsync()
+        {
+            try
+            {
+                var repository = ClsCache.GetCache(ContextGuid).CacheRepository;
+                var dueList = await repository.SanadStatusReport.GetAllForceUpdateAsync(DateTime.Now, default, "");
+                foreach (var due in dueList ?? Enumerable.Empty<PacketParser.BusinessLayer.Models.Sanad.SanadStatusReportForceUpdateModel>())
+                {
+                    var sanad = await repository.ISanad.GetAsync(due.SanadGuid, due.SanadType, true, default);
+                    if (sanad == null || sanad.StatusId != due.CurrentStatusId)
+                        continue;
+                    sanad.StatusId = (short)due.TargetStatusId;
+                    await repository.ISanad.SaveAsync(sanad, EnSystem.Accounting, sanad.SanadNo, default, "", null,
+                        Tuple.Create(due.SanadType, due.SanadGuid));
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, nameof(UpdateAllStatusReportAsync));
+            }
+        }
         #endregion
     }
 }

@@ -44,6 +44,9 @@ namespace EntityCache.Cache.Repository
             return dbRepository.GetAsync(guid, token, tranName);
         }
 
+        public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateReportAsync(Guid chequeGuid, CancellationToken token, string tranName) =>
+            dbRepository.UpdateReportAsync(chequeGuid, token, tranName);
+
         /// <summary>
         /// No disposal check here, so after Dispose this fails on the null dbRepository instead of
         /// raising ObjectDisposedException.

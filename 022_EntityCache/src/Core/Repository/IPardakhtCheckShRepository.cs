@@ -25,5 +25,9 @@ namespace Core.Repository
         /// Debt and credit report rows built from the given filter.
         /// </summary>
         Task<IEnumerable<BedehiTalabModel>> GetAllReportAsync(BedehiTalabReportFilter filter, CancellationToken token, string tranName = null);
+        /// <summary>
+        /// Rebuilds the report row of one cheque from its operations.
+        /// </summary>
+        Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateReportAsync(Guid chequeGuid, CancellationToken token, string tranName = null);
     }
 }

@@ -91,6 +91,9 @@ namespace EntityCache.Cache.Repository.Accounting
         {
             return _dbRepository.GetMinErrorTimeAsync(token, tranName);
         }
+
+        public Task<IEnumerable<PacketParser.BusinessLayer.Models.Sanad.SanadStatusReportForceUpdateModel>> GetAllForceUpdateAsync(DateTime dateMoasser, CancellationToken token, string tranName) =>
+            _dbRepository.GetAllForceUpdateAsync(dateMoasser, token, tranName);
         #endregion
     }
 }

@@ -27,5 +27,6 @@ namespace EntityCache.Core.Repository.Accounting
         /// Returns an int minimum over the error times.
         /// </summary>
         Task<int> GetMinErrorTimeAsync(CancellationToken token, string tranName);
+        Task<IEnumerable<PacketParser.BusinessLayer.Models.Sanad.SanadStatusReportForceUpdateModel>> GetAllForceUpdateAsync(System.DateTime dateMoasser, CancellationToken token, string tranName);
     }
 }

@@ -5,6 +5,7 @@ using EntityCache.Mapping.BusinessMappers.Accounting.Cheque;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Caching;
+using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
 using System;
@@ -76,5 +77,17 @@ namespace EntityCache.Cache.Repository.Accounting.Cheque
         public Task<IEnumerable<ChequeShOperationReportBusiness>> GetAllReportAsync(
              Guid chequeGuid, CancellationToken token, string tranName = null) =>
                   dbRepository.GetAllReportAsync(chequeGuid, token, tranName);
+
+        public Task<IEnumerable<ChequeShOperationBusiness>> GetDepositsAsync(long code, CancellationToken token, string tranName, DateTime dateChange) =>
+            dbRepository.GetDepositsAsync(code, token, tranName, dateChange);
+
+        public Task<IEnumerable<ChequeShOperationBusiness>> GetVosooliesAsync(long code, CancellationToken token, string tranName) =>
+            dbRepository.GetVosooliesAsync(code, token, tranName);
+
+        public Task<IEnumerable<ChequeShOperationBusiness>> GetBargashtiesAsync(long code, CancellationToken token, string tranName) =>
+            dbRepository.GetBargashtiesAsync(code, token, tranName);
+
+        public Task<IEnumerable<ChequeShOperationBusiness>> GetPardakhtiByStatusAsync(long code, ENCheckSHStatus status, CancellationToken token, string tranName) =>
+            dbRepository.GetPardakhtiByStatusAsync(code, status, token, tranName);
     }
 }

@@ -18,6 +18,14 @@ namespace EntityCache.Core.Repository.Accounting.Cheque
     {
         Task<IEnumerable<ChequeShOperationBusiness>> GetAllAsync(ChequeShOperationFilter filter,CancellationToken token,string tranName);
         /// <summary>
+        /// Operations of the cheque with this code: its deposits since dateChange, its collections,
+        /// its returns, and its payments in the given states.
+        /// </summary>
+        Task<IEnumerable<ChequeShOperationBusiness>> GetDepositsAsync(long code, CancellationToken token, string tranName, DateTime dateChange);
+        Task<IEnumerable<ChequeShOperationBusiness>> GetVosooliesAsync(long code, CancellationToken token, string tranName);
+        Task<IEnumerable<ChequeShOperationBusiness>> GetBargashtiesAsync(long code, CancellationToken token, string tranName);
+        Task<IEnumerable<ChequeShOperationBusiness>> GetPardakhtiByStatusAsync(long code, PacketParser.Entities.ENCheckSHStatus status, CancellationToken token, string tranName);
+        /// <summary>
         /// Updates only the sanad number of one operation.
         /// </summary>
         Task<ReturnedSaveFuncInfo> SetSanadNoAsync(Guid guid,int sanadNo,CancellationToken token,string tranName);
