@@ -12,7 +12,7 @@ namespace FormCustom.CurrencyTextBox
     /// A TextBox that holds a Shamsi date as text. DateKeyNavigator handles the keystrokes instead
     /// of the box. Every text change re-derives year, Month and Day and refreshes the tooltip.
     /// </summary>
-    public class DateBoxFa : TextBox
+    public partial class DateBoxFa : TextBox
     {
         public enum ENFarsyDateStyle : short
         {

@@ -210,6 +210,8 @@ namespace EntityCache
         public ENSource Source { get; protected set; }
         public IImageResizer Resizer { get; set; }
         public bool IsDisposed { get; protected set; }
+        /// <summary>Whether the database server has full-text search; set by JallaLio's BaseDataBaseAction.GetFullSearchTextStateAsync.</summary>
+        public bool? FullTextSearchState { get; set; }
 
         public IOrderSanadGenerator OrderSanadGenerator { get; set; }
         /// <summary>

@@ -4,7 +4,7 @@ internal class AghsatMBusinessWithEmptyConstructor : EntityCache.Business.Accoun
     /// <summary>
     /// Passes the empty Guid as text so the base can be built with no arguments.
     /// </summary>
-    public AghsatMBusinessWithEmptyConstructor() : base(Guid.Empty.ToString())
+    public AghsatMBusinessWithEmptyConstructor() : base(System.Guid.Empty.ToString())
     {
     }
 

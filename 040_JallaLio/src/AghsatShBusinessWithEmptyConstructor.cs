@@ -4,7 +4,7 @@ internal class AghsatShBusinessWithEmptyConstructor : EntityCache.Business.Accou
     /// <summary>
     /// Passes the empty Guid as text so the base can be built with no arguments.
     /// </summary>
-    public AghsatShBusinessWithEmptyConstructor() : base(Guid.Empty.ToString())
+    public AghsatShBusinessWithEmptyConstructor() : base(System.Guid.Empty.ToString())
     {
     }
 

@@ -19,7 +19,7 @@ namespace PacketParser
         private const int KeySize = 32;
         private const int Iterations = 10000;
 
-        public static string EncryptData(string data, string key = DefaultKey)
+        public static string EncryptData(this string data, string key = DefaultKey)
         {
             if (data == null)
                 return null;
@@ -43,7 +43,7 @@ namespace PacketParser
         }
 
         /// <summary>Reverses EncryptData; a wrong pass phrase or damaged text throws CryptographicException.</summary>
-        public static string DecryptString(string data, string key = DefaultKey)
+        public static string DecryptString(this string data, string key = DefaultKey)
         {
             if (data == null)
                 return null;

@@ -560,6 +560,9 @@ namespace PacketParser
                     case PacketType.Serials:
                         await context.WebPrdSerial.DataReceived(packet, ConnectionUniqueId, connection);
                         break;
+                    case PacketType.TalaVaArz:
+                        await context.TalaVaArz.DataReceived(packet, ConnectionUniqueId, connection);
+                        break;
                     case PacketType.LkInfo:
                         await context.WebLkInfo.DataReceived(packet, ConnectionUniqueId, connection);
                         break;
@@ -1002,6 +1005,8 @@ namespace PacketParser
                         return new WebNote().GetPacketActionEnumName(action);
                     case PacketType.Serials:
                         return new WebPrdSerial().GetPacketActionEnumName(action);
+                    case PacketType.TalaVaArz:
+                        return new Web_TalaVaArz().GetPacketActionEnumName(action);
                     case PacketType.LkInfo:
                         return new Entities.Department.WebLkInfo().GetPacketActionEnumName(action);
                     case PacketType.Placement:
@@ -1179,6 +1184,8 @@ namespace PacketParser
                         return new WebNote().GetPacketActionName(action);
                     case PacketType.Serials:
                         return new WebPrdSerial().GetPacketActionName(action);
+                    case PacketType.TalaVaArz:
+                        return new Web_TalaVaArz().GetPacketActionName(action);
                     case PacketType.LkInfo:
                         return new Entities.Department.WebLkInfo().GetPacketActionName(action);
                     case PacketType.Placement:

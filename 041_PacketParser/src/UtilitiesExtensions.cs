@@ -73,6 +73,13 @@ namespace PacketParser
         public static string KeepCharacters(this string text, string allowed)
             => Utilities.KeepCharacters(text, allowed);
 
+        /// <summary>
+        /// The text cut to at most maxLength characters (a column's width); null and shorter texts
+        /// come back unchanged.
+        /// </summary>
+        public static string FixLength(this string text, int maxLength)
+            => text == null || text.Length <= maxLength ? text : text.Substring(0, Math.Max(0, maxLength));
+
         public static string RemoveCharactersForLinkSearch(this string text, string allowed = null)
             => Utilities.RemoveCharactersForLinkSearch(text, allowed);
 

@@ -13,7 +13,11 @@ namespace Ninject
 {
     public interface INinjectSettings { }
 
-    public class NinjectSettings : INinjectSettings { }
+    public class NinjectSettings : INinjectSettings
+    {
+        /// <summary>Whether the kernel looks for extension assemblies; the stand-in has none to load.</summary>
+        public bool LoadExtensions { get; set; } = true;
+    }
 
     public class ActivationException : Exception
     {

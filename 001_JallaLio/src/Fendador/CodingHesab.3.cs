@@ -1,5 +1,4 @@
 using EntityCache.Business.Accounting;
-using PacketParser.Collection;
 using PacketParser.Entities;
 using System;
 using System.Collections.Generic;
@@ -362,15 +361,15 @@ namespace Fendador
         {
             try
             {
-                // No null check is made on the result. Whatever GetAsync returns for an unknown
-                // kolGuid is stored in Kol as it is.
+                // No null check is made on the result: an unknown kolGuid fails on kol.Guid below,
+                // which the catch logs and rethrows.
                 KolBusiness kol = await KolBusiness.GetAsync(contextGuid, kolGuid).ConfigureAwait(false);
 
                 MoeinBusiness item = new MoeinBusiness(contextGuid)
                 {
                     Guid = guid,
                     Name = name,
-                    Kol = kol,
+                    KolGuid = kol.Guid,
                     Status = st,
                     Description = description,
                     Mahiat = mahiat,

@@ -6,7 +6,7 @@ using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace JallaLio
+namespace JallaLio.AssistanceClasses
 {
     /// <summary>
     /// One instance per context Guid. Each call hands in the connection string, and the static

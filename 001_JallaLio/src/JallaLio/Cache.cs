@@ -174,7 +174,7 @@ namespace JallaLio
                         // This builds the cache for this context from one ContextHolder per
                         // config, in the same order as configs.
                         ret.value = await ClsCache.GetCacheAsync(sb, imagePath, cachingTimeSeconds, source, uiAggregator.ImageResizer,
-                                uiAggregator.GetPersistenceAggregator(connectionString, webContextHolder, contexts), contexts, DI.Kernel, uiAggregator.SendData2Server, uiAggregator.ExeVersion,
+                                uiAggregator.GetPersistenceAggregator(connectionString, webContextHolder, contexts), contexts, DI.Kernel, uiAggregator.SendData2Server, uiAggregator.MasterSendData2Server,
                                 uiAggregator.Notification).ConfigureAwait(false);
                         sb.AppendLine("cache has been created. " + sw.ElapsedMilliseconds.ToString("N0") + "(ms)");
                         sw = Stopwatch.StartNew();
@@ -258,7 +258,7 @@ namespace JallaLio
                 }
 
                 // Truncation is queued whatever the outcome of initialisation.
-                SafeTask.Run(() => { ClsCache.GetCache(contextGuid).BusinessAggregator.StimulQuery.TruncateAsync(); });
+                SafeTask.Run(() => { EntityCache.Business.Global.StimulQueryBusiness.TruncateAsync(contextGuid); });
             }
 
             return ret;

@@ -147,7 +147,7 @@ namespace JallaLio
                     line = 150;
                     sb.AppendLine($"getting cache... {sw2.ElapsedMilliseconds:N0}(ms)");
                     line = 151;
-                    ret.value = await EntityCache.ClsCache.GetCacheAsync(sb, imagePath, cachingTimeSeconds, source, uiAggregator.ImageResizer, uiAggregator.GetPersistenceAggregator(connectionString, webContextHolder, databases), databases, EntityCache.DI.Kernel, uiAggregator.SendData2Server, uiAggregator.ExeVersion, uiAggregator.Notification).ConfigureAwait(false);
+                    ret.value = await EntityCache.ClsCache.GetCacheAsync(sb, imagePath, cachingTimeSeconds, source, uiAggregator.ImageResizer, uiAggregator.GetPersistenceAggregator(connectionString, webContextHolder, databases), databases, EntityCache.DI.Kernel, uiAggregator.SendData2Server, uiAggregator.MasterSendData2Server, uiAggregator.Notification).ConfigureAwait(false);
                     line = 152;
                     sb.AppendLine($"cache has been created. {sw2.ElapsedMilliseconds:N0}(ms)");
                     line = 153;

@@ -152,9 +152,14 @@ namespace JallaLio
         /// Unlike the transaction methods, this passes the service's task straight through, so
         /// exceptions reach the caller unwrapped and unlogged.
         /// </summary>
-        public Task<ReturnedSaveFuncInfoWithValue<bool>> ExistsAsync(CancellationToken token, string tranName)
+        public async Task<ReturnedSaveFuncInfoWithValue<bool>> ExistsAsync(CancellationToken token, string tranName)
         {
-          return _service.ExistsAsync(Config, token, tranName);
+          return new ReturnedSaveFuncInfoWithValue<bool> { value = await ExistsAsync(tranName) };
+        }
+
+        public Task<bool> ExistsAsync(string tranName)
+        {
+          return _service.ExistsAsync(tranName);
         }
     }
 }

@@ -272,7 +272,7 @@ namespace AccountingDal
                 bus.ServerStatus = ServerStatusForClient.None;
 
                 res.AddReturnedValue(
-                    await bus.SaveAsync(EnSystem.AccountingSystem));
+                    await bus.SaveAsync(EnSystem.AccountingSystem, CancellationToken.None, true, true, true));
 
             }
             catch (Exception ex)
@@ -467,7 +467,7 @@ namespace AccountingDal
                 bus.Status = true;
                 bus.Type = EnProductType.Product;
 
-                res.AddReturnedValue(await bus.SaveAsync());
+                res.AddReturnedValue(await bus.SaveAsync(true, "", "", 60000, CancellationToken.None, EnSystem.AccountingSystem, true));
 
             }
             catch (Exception ex)
@@ -531,8 +531,8 @@ namespace AccountingDal
                         if (counter > 0)
                         {
                             res.AddError($"در جدول انتقال حساب ها(SanadDet) تعداد {counter} داده نامعتبر وجود دارد. {Environment.NewLine}" +
-                                       $"لطفا جهت رفع خطا، با پشتیبانی {TextBrandResourceManagement.CompanyName} تماس بگیرید {Environment.NewLine}" +
-                                       $"{TextBrandResourceManagement.Tel} {Environment.NewLine}" +
+                                       $"لطفا جهت رفع خطا، با پشتیبانی {ResourceManagement.TextBrandResourceManagement.CompanyName} تماس بگیرید {Environment.NewLine}" +
+                                       $"{ResourceManagement.TextBrandResourceManagement.Tel} {Environment.NewLine}" +
                                        $"(select * from SanadDet where SanadGuid is null)");
                         }
                     }

@@ -181,14 +181,14 @@ namespace SolraTix
                 // Every getter opens its own connection and runs one query, so this method makes
                 // dozens of round trips. Each getter swallows its own errors and returns its
                 // default.
-                setting.Products.Sell_Discount_1 = GetDecimalValue("Sell_Discount_001", 0, connectionString);
-                setting.Products.Sell_Discount_2 = GetDecimalValue("Sell_Discount_002", 0, connectionString);
-                setting.Products.Sell_Discount_3 = GetDecimalValue("Sell_Discount_003", 0, connectionString);
-                setting.Products.Sell_Discount_4 = GetDecimalValue("Sell_Discount_004", 0, connectionString);
-                setting.Products.Sell_Discount_5 = GetDecimalValue("Sell_Discount_005", 0, connectionString);
-                setting.Products.Sell_Discount_6 = GetDecimalValue("Sell_Discount_006", 0, connectionString);
-                setting.Products.Sell_Discount_7 = GetDecimalValue("Sell_Discount_007", 0, connectionString);
-                setting.Products.Sell_Discount_8 = GetDecimalValue("Sell_Discount_008", 0, connectionString);
+                setting.Products.Sell_Discount_1 = (float)GetDecimalValue("Sell_Discount_001", 0, connectionString);
+                setting.Products.Sell_Discount_2 = (float)GetDecimalValue("Sell_Discount_002", 0, connectionString);
+                setting.Products.Sell_Discount_3 = (float)GetDecimalValue("Sell_Discount_003", 0, connectionString);
+                setting.Products.Sell_Discount_4 = (float)GetDecimalValue("Sell_Discount_004", 0, connectionString);
+                setting.Products.Sell_Discount_5 = (float)GetDecimalValue("Sell_Discount_005", 0, connectionString);
+                setting.Products.Sell_Discount_6 = (float)GetDecimalValue("Sell_Discount_006", 0, connectionString);
+                setting.Products.Sell_Discount_7 = (float)GetDecimalValue("Sell_Discount_007", 0, connectionString);
+                setting.Products.Sell_Discount_8 = (float)GetDecimalValue("Sell_Discount_008", 0, connectionString);
                 #endregion
                 #region Product_TechnicalInfo
 
@@ -237,8 +237,8 @@ namespace SolraTix
                 setting.CompanyInfo.CompanyEmail = GetStringvalue("CompanyEmail", "", connectionString);
                 setting.CompanyInfo.Web_Pages_About = GetStringvalue("Web_Pages_About", "", connectionString);
                 setting.CompanyInfo.Web_Pages_ContactUS = GetStringvalue("Web_Pages_ContactUS", "", connectionString);
-                setting.CompanyInfo.Latitude = GetDecimalValue("Latitude", 0, connectionString);
-                setting.CompanyInfo.Longitude = GetDecimalValue("Longitude", 0, connectionString);
+                setting.CompanyInfo.Latitude = (float)GetDecimalValue("Latitude", 0, connectionString);
+                setting.CompanyInfo.Longitude = (float)GetDecimalValue("Longitude", 0, connectionString);
                 setting.CompanyInfo.CompanyInfo = GetStringvalue("CompanyInfo", "", connectionString);
 
                 #endregion
@@ -573,7 +573,7 @@ namespace SolraTix
                 // When the filter leaves null or empty, Default is returned; otherwise the
                 // unfiltered value ret is returned as stored.
                 var ret = RetriveFromDataBase(Key, connectionString);
-                return (string.IsNullOrEmpty(ret?.KeepPersianCharacters("1234567890abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZآئبپتثحخدذرزژسشصضطظعغفقکگلمنوهیءا")) ? Default : ret);
+                return (string.IsNullOrEmpty(ret?.KeepCharacters("1234567890abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZآئبپتثحخدذرزژسشصضطظعغفقکگلمنوهیءا")) ? Default : ret);
 
             }
             catch (Exception ex)

@@ -57,7 +57,7 @@ namespace SolraTix
                                 // and PriceT and decimal for Price; any other stored type throws
                                 // and lands in the catch.
                                 if (dr["DPTID"] != DBNull.Value)
-                                    rw.DepotId = (int)(short)dr["DPTID"];
+                                    rw.DepotId = (short)dr["DPTID"];
                                 if (dr["PriceType"] != DBNull.Value)
                                     rw.PriceType = (EnPriceType)(int)(short)dr["PriceType"];
                                 if (dr["Price"] != DBNull.Value)

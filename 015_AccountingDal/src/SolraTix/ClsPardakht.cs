@@ -163,7 +163,7 @@ namespace SolraTix
                 var message=string.Format("{0} شماره ({1}) {2} جمع: {3:N0}", PacketParser.Utilities.GetDisplay(Document.Pardakht), id2, FullName, sum);
                 percentCompleted(new PacketParser.EventArgs.PercenteCompletedEventArgs
                     (ordersCount, current,
-                message));
+                message, default));
             }
             catch (Exception ex)
             {
@@ -203,7 +203,7 @@ namespace SolraTix
 
                 // The old voucher number is passed to the save so the new record keeps the same
                 // document number.
-                int oldSanadNo = await Pardakht.GetSanadNumberAsync();
+                int oldSanadNo = await Pardakht.GetSanadNumberAsync(default);
                 var tr = await EntityCache.Mapping.BusinessMappers.PardakhtMapper.Instance.MapAsync(contextGuid, Pardakht, new PardakhtBusiness(contextGuid));
                 ret.AddReturnedValue(await tr.SaveAsync(EnSystem.Accounting, oldSanadNo));
                 var filter = new OperationTransfer
@@ -255,7 +255,7 @@ namespace SolraTix
                         {
                             // A Tafsil Guid that cannot be resolved leaves BankId at 0 rather than
                             // failing the payment.
-                            itm.BankId = new HesabTreeHelper(itm.TafsilGuid, connectionString)?.HId ?? 0;
+                            itm.BankId = (short)(new HesabTreeHelper(itm.TafsilGuid, connectionString)?.HId ?? 0);
                         }
                     }
                 }

@@ -132,11 +132,11 @@ namespace SolraTix
                     return;
                 if (rec == null)
                     return;
-                int Id2 = await rec.GetId2Async();
+                int Id2 = await rec.GetId2Async(default);
                 decimal sum = rec.Sum;
                 string tafsilName = await rec.GetFullNameAsync(EnSystem.Accounting);
                 string uiupdate = string.Format("{0} شماره ({1}) {2} جمع: {3:N0}", Document.Reception.GetDisplay(), Id2, tafsilName, sum);
-                percentCompleted.Invoke(new PacketParser.EventArgs.PercenteCompletedEventArgs(ordersCount, current, uiupdate));
+                percentCompleted.Invoke(new PacketParser.EventArgs.PercenteCompletedEventArgs(ordersCount, current, uiupdate, default));
             }
             catch (Exception exc)
             {
@@ -169,7 +169,7 @@ namespace SolraTix
 
                 // The existing document number is read before mapping so the accounting save can
                 // reuse it.
-                var oldSanadNo = await rec.GetSanadNumberAsync();
+                var oldSanadNo = await rec.GetSanadNumberAsync(default);
                 var accTrans = await ReceptionMapper.Instance.MapAsync(contextGuid, rec, new ReceptionBusiness(contextGuid));
                 ret.AddReturnedValue(await accTrans.SaveAsync(EnSystem.Accounting, oldSanadNo));
                 var od = new OperationTransfer

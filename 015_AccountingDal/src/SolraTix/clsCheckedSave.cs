@@ -1,6 +1,7 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using JallaLio.AssistanceClasses;
+using Extensions = PacketParser.Extensions;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser;
 using PacketParser.Settings.Accounting;

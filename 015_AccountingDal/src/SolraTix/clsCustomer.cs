@@ -256,7 +256,7 @@ namespace SolraTix
                                     if (dr["Guid_Title"] != DBNull.Value) newObj.TitleGuid = (Guid)dr["Guid_Title"];
                                     line = 80;
                                     if (dr["Guid_Visitor"] != DBNull.Value) newObj.VisitorGuid = (Guid)dr["Guid_Visitor"];
-                                    if (dr["BPercent"] != DBNull.Value) newObj.BPercent = Utilities.ParseToDecimal(dr["BPercent"].ToString());
+                                    if (dr["BPercent"] != DBNull.Value) newObj.BPercent = (float)Utilities.ParseToDecimal(dr["BPercent"].ToString());
 
                                     newObj.Special = clsCusGroup.CheckIsSpecial(newObj, connectionString);
                                     newObj.ServerStatus = ServerStatusForClient.ExistInServer;

@@ -8,6 +8,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using EntityCache;
 using EntityCache.Business;
+using PacketParser.Settings;
 using PacketParser.Settings.Accounting;
 
 namespace SolraTix
@@ -102,7 +103,7 @@ namespace SolraTix
                         sellssettings.Sell_Resturan_AlbaghiVajh = await UserAccess.GetBoolValueAsync(contextGuid.GetSqlConnectionString(), conn, "_Sell_Resturan_AlbaghiVajh2", false);
                         sellssettings = null;
                         sellssettings = setting.Sells;
-                        sellssettings.OrderSellDefaultQT = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_QT_Def", Decimal.Zero);
+                        sellssettings.OrderSellDefaultQT = (double)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_QT_Def", Decimal.Zero);
                         sellssettings = null;
                         sellssettings = setting.Sells;
                         sellssettings.FactorByCode = await UserAccess.GetBoolValueAsync(contextGuid.GetSqlConnectionString(), conn, "FactorByCode", false);
@@ -301,28 +302,28 @@ namespace SolraTix
                         productssettings.ResidT5Name = await UserAccess.GetStringValueAsync(contextGuid.GetSqlConnectionString(), conn, "Resid_T5");
                         productssettings = null;
                         productssettings = setting.Products;
-                        productssettings.Sell_Discount_1 = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_001", Decimal.Zero);
+                        productssettings.Sell_Discount_1 = (float)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_001", Decimal.Zero);
                         productssettings = null;
                         productssettings = setting.Products;
-                        productssettings.Sell_Discount_2 = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_002", Decimal.Zero);
+                        productssettings.Sell_Discount_2 = (float)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_002", Decimal.Zero);
                         productssettings = null;
                         productssettings = setting.Products;
-                        productssettings.Sell_Discount_3 = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_003", Decimal.Zero);
+                        productssettings.Sell_Discount_3 = (float)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_003", Decimal.Zero);
                         productssettings = null;
                         productssettings = setting.Products;
-                        productssettings.Sell_Discount_4 = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_004", Decimal.Zero);
+                        productssettings.Sell_Discount_4 = (float)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_004", Decimal.Zero);
                         productssettings = null;
                         productssettings = setting.Products;
-                        productssettings.Sell_Discount_5 = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_005", Decimal.Zero);
+                        productssettings.Sell_Discount_5 = (float)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_005", Decimal.Zero);
                         productssettings = null;
                         productssettings = setting.Products;
-                        productssettings.Sell_Discount_6 = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_006", Decimal.Zero);
+                        productssettings.Sell_Discount_6 = (float)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_006", Decimal.Zero);
                         productssettings = null;
                         productssettings = setting.Products;
-                        productssettings.Sell_Discount_7 = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_007", Decimal.Zero);
+                        productssettings.Sell_Discount_7 = (float)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_007", Decimal.Zero);
                         productssettings = null;
                         productssettings = setting.Products;
-                        productssettings.Sell_Discount_8 = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_008", Decimal.Zero);
+                        productssettings.Sell_Discount_8 = (float)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Sell_Discount_008", Decimal.Zero);
                         productssettings = null;
                         productssettings = setting.Products;
                         productssettings.Serial_Caption = await UserAccess.GetStringValueAsync(contextGuid.GetSqlConnectionString(), conn, "Serial_Caption");
@@ -389,10 +390,10 @@ namespace SolraTix
                         compsetting.CompanyZip = await UserAccess.GetStringValueAsync(contextGuid.GetSqlConnectionString(), conn, "CompanyZip");
                         compsetting = null;
                         compsetting = setting.CompanyInfo;
-                        compsetting.Latitude = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Latitude", Decimal.Zero);
+                        compsetting.Latitude = (float)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Latitude", Decimal.Zero);
                         compsetting = null;
                         compsetting = setting.CompanyInfo;
-                        compsetting.Longitude = await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Longitude", Decimal.Zero);
+                        compsetting.Longitude = (float)await UserAccess.GetDecimalValueAsync(contextGuid.GetSqlConnectionString(), conn, "Longitude", Decimal.Zero);
                         compsetting = null;
 
                         CustomerSettings custsett = setting.Customers;

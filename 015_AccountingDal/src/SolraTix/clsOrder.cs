@@ -245,7 +245,7 @@ namespace SolraTix
 
                 // The document number is read from the source order before mapping and is passed
                 // to the save, so the target keeps the old number.
-                int oldSanadNo = await order.GetSanadNumberAsync();
+                int oldSanadNo = await order.GetSanadNumberAsync(default);
                 OrderBusiness tr = await OrderMapper.Instance.MapAsync(contextGuid, order, new OrderBusiness(contextGuid));
                 ret.AddReturnedValue(await tr.SaveAsync(EnSystem.Accounting, oldSanadNo));
                 OperationTransfer opTr = new OperationTransfer

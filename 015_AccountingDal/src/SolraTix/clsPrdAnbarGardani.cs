@@ -55,7 +55,7 @@ namespace SolraTix
                 // completion.
                 await Task.WhenAll(moein, tafsil, user, product, depot);
 
-                var monitor = new JaegerMonitor("SaveOnAccountingV5", telemetryTreshold: 60000);
+                var monitor = new JaegerMonitor("SaveOnAccountingV5", 60000);
                 try
                 {
                     transferwaiter.AddProductInformation("شروع عملیات انتقال انبارگردانی");

@@ -1,4 +1,5 @@
 using JallaLio.AssistanceClasses;
+using Extensions = PacketParser.Extensions;
 using PacketParser;
 using PacketParser.Entities;
 using Serilog;
@@ -107,11 +108,11 @@ namespace SolraTix
                 {
                     // QTEzafe and QTKasr come back as SQL float, so they must be unboxed as double
                     // before converting; a direct decimal cast throws InvalidCastException.
-                    item.QtEzafe = (decimal)(double)dr["QTEzafe"];
+                    item.QtEzafe = (double)dr["QTEzafe"];
                 }
                 if (dr["QTKasr"] != DBNull.Value)
                 {
-                    item.QtKasr = (decimal)(double)dr["QTKasr"];
+                    item.QtKasr = (double)dr["QTKasr"];
                 }
 
             }

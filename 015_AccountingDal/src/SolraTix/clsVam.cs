@@ -157,7 +157,7 @@ namespace SolraTix
                 if (dr["SepordeGuid"] != DBNull.Value)
                     res.SepordeTafsilGuid = (Guid)dr["SepordeGuid"];
                 res.Sum = (decimal)dr["Sum"];
-                res.Zarib = Utilities.ParseToDecimal(dr["Zarib"].ToString());
+                res.Zarib = (float)Utilities.ParseToDecimal(dr["Zarib"].ToString());
                 res.Date1 = (DateTime)dr["Date1"];
                 res.Date2 = (DateTime)dr["Date2"];
                 if (dr["Zamen1Guid"] != DBNull.Value)

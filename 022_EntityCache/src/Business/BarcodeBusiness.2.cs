@@ -58,6 +58,7 @@ namespace EntityCache.Business
         public decimal Price { get; set; }
         public EnPriceType PriceType { get; set; }
         public decimal Quantity { get; set; }
+        public Guid? PriceTypeGuid { get; set; }
         public BarcodePriceType Type { get; set; }
         /// <summary>
         /// Guid.Empty is read back as null, so "no depot" has a single form for callers.

@@ -75,6 +75,8 @@ namespace EntityCache.Business
         public global::EntityCache.Business.Accounting.DecimalBusiness DecimalBusiness => Get(() => new global::EntityCache.Business.Accounting.DecimalBusiness(ContextGuid));
         public global::EntityCache.Business.DescBusiness DescBusiness => Get(() => new global::EntityCache.Business.DescBusiness(ContextGuid));
         public global::EntityCache.Business.Accounting.KolBusiness KolBusiness => Get(() => new global::EntityCache.Business.Accounting.KolBusiness(ContextGuid));
+        /// <summary>Rebuilds the products' full-text word index (after the cache is built).</summary>
+        public global::EntityCache.Business.Indexes.FullTextWordBusiness FullTextWordsBusiness => Get(() => new global::EntityCache.Business.Indexes.FullTextWordBusiness(ContextGuid));
         public global::EntityCache.Business.Global.StimulQueryBusiness StimulQuery => Get(() => new global::EntityCache.Business.Global.StimulQueryBusiness(ContextGuid));
         public global::EntityCache.Business.Accounting.Tax.TaxBusiness TaxBusiness => Get(() => new global::EntityCache.Business.Accounting.Tax.TaxBusiness(ContextGuid));
         public global::EntityCache.Business.PrdGroupBusiness PrdGroupBusiness => Get(() => new global::EntityCache.Business.PrdGroupBusiness(ContextGuid));

@@ -52,6 +52,7 @@ namespace EntityCache.Business
         ///<summary>
         ///<para>گروه تفصیلی اشخاص</para>
         ///</summary>
+        public EnCustomerGroupType Type { get; set; }
         public Guid TafsilGroupGuid { get; set; }
 
         public DateTime Modified { get; set; } = DateTime.Now;

@@ -47,6 +47,8 @@ namespace EntityCache.Business
         /// </summary>
         public bool Manfi { get => _Manfi == null? false :_Manfi??false; set => _Manfi = value; }
 
+        /// <summary>How a sale past zero stock is treated (the Acc_Depot column that replaced Manfi).</summary>
+        public ReturnedState NegativeAmount { get; set; }
         string _Name;
         public string Name { get => _Name; set => _Name = (value != null ? PacketParser.Text.FixString(value) : null) ?? ""; }
 

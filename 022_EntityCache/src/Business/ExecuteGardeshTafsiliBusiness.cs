@@ -25,24 +25,24 @@ namespace EntityCache.Business
         /// </summary>
         internal static async Task<ReturnedSaveFuncInfoWithValue<IEnumerable<GardeshTafsilBusiness>>> GetGardehHesabAsync(string contextGuid, GardeshTafsiliFilter filter, EnSystem system, CancellationToken token, int timeOutMiliSeconds = 30000)
         {
-            var SaveFuncInfoWithValue = new ReturnedSaveFuncInfoWithValue<IEnumerable<GardeshTafsilBusiness>>(EnHasError.No);
+            var SaveFuncInfoWithValue = new ReturnedSaveFuncInfoWithValue<IEnumerable<GardeshTafsilBusiness>>();
 
             var executeQueryRequestEventArgs = GardeshTafsiliFilter.GetPacket(filter);
             var result = await GetQueryResponseAsync(contextGuid, executeQueryRequestEventArgs, token, timeOutMiliSeconds);
 
             if (result.Messages.HasError)
-                return SaveFuncInfoWithValue.CloneMessage(result.Messages);
+                return SaveFuncInfoWithValue.AddReturnedValue(result.Messages);
 
-            // Cast throws if the response holds an item of another type; that exception is not
-            // caught here.
-            var lstGardeshTafsil = result.Response.Cast<GardeshTafsilBusiness>().ToList();
+            // The answer is the JSON list of compact rows the accounting side sends; an empty
+            // answer gives an empty list.
+            var lstGardeshTafsil = await Mapping.BusinessMappers.GardeshTafsilMapper.Instance.MapListAsync(contextGuid, PacketParser.Json.FromJson<List<WebGardeshTafsiliCompact>>(result.JsonResult) ?? new List<WebGardeshTafsiliCompact>(), new List<GardeshTafsilBusiness>());
             // All SetPrdAsync calls run concurrently and must all finish before ordering, so every
             // item is complete when returned.
             await Task.WhenAll(lstGardeshTafsil.Select(p => p.SetPrdAsync(system)));
 
             // Ordering is deferred: the returned sequence sorts highest RowIndex first each time
             // it is enumerated.
-            SaveFuncInfoWithValue.Value = lstGardeshTafsil.OrderByDescending(p => p.RowIndex);
+            SaveFuncInfoWithValue.value = lstGardeshTafsil.OrderByDescending(p => p.RowIndex);
 
             return SaveFuncInfoWithValue;
         }

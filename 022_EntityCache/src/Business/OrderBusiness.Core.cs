@@ -426,6 +426,12 @@ namespace EntityCache.Business
         public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, bool isDeleteAction, string tranName, CancellationToken token)
             => await CheckSanadValidationAsync(system, isDeleteAction, await GetId2Async(token, tranName), tranName, token, GetTupleParams(system));
 
+        /// <summary>
+        /// The name of the invoice's party (detail account), as ReceptionBusiness gives it.
+        /// </summary>
+        public async Task<string> GetFullNameAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+            => (await GetTafsilAsync(system, tranName, token))?.Name ?? "";
+
         /// <summary>شرح سند دریافت/پرداختی که همراه این فاکتور ساخته می شود</summary>
         public async Task<string> SetKhazanehDescriptionAsync(EnSystem system, CancellationToken token = default, string tranName = "")
         {

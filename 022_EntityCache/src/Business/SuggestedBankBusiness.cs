@@ -29,6 +29,44 @@ namespace EntityCache.Business
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }
         public bool Status { get; set; } = true;
+
+        /// <summary>The suggested banks of a context; inactive ones too when showNotOperational.</summary>
+        public static Task<IEnumerable<SuggestedBankBusiness>> GetAllAsync(string contextGuid, bool showNotOperational = false, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.ISuggestedBank.GetAllAsync(showNotOperational ? (bool?)null : true, token, tranName);
+
+        /// <summary>
+        /// Saves the banks through the repository of their context; an empty tranName opens and
+        /// finishes a transaction of its own.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(CancellationToken token, IEnumerable<SuggestedBankBusiness> objs, short tryCount = 10, string tranName = "")
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            if (!(objs?.Any() == true)) return ret;
+            foreach (var group in objs.GroupBy(q => q.ContextGuid))
+            {
+                var autoTran = string.IsNullOrEmpty(tranName);
+                var tran = autoTran ? Guid.NewGuid().ToString() : tranName;
+                var partial = new ReturnedSaveFuncInfo();
+                try
+                {
+                    if (autoTran)
+                        partial.AddReturnedValue(await ClsCache.GetCache(group.Key).AccDatabaseManager.BeginTransactionAsync(tran));
+                    partial.AddReturnedValue(await ClsCache.GetCache(group.Key).CacheRepository.ISuggestedBank.SaveRangeAsync(group, tryCount, token, tran));
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+                    partial.AddReturnedValue(ex);
+                }
+                finally
+                {
+                    if (autoTran)
+                        partial.AddReturnedValue(await ClsCache.TransactionDestiny(group.Key, tran, partial.HasError));
+                }
+                ret.AddReturnedValue(partial);
+            }
+            return ret;
+        }
         #endregion
     }
 }

@@ -95,5 +95,30 @@ namespace EntityCache.Business
         /// </summary>
         public static Task<IEnumerable<TableRelationShipBusiness>> GetAllInRelationSanadAsync(string contextGuid, Guid sanadGuid, Document sanadType, CancellationToken token = default, string tranName = "")
             => Repository(contextGuid).GetAllInRelationSanadAsync(sanadGuid, sanadType, token, tranName);
+
+        /// <summary>
+        /// Saves this container: the document's saved links become its ChildList.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> SaveAsync(short tryCount = 10, CancellationToken token = default, string tranName = "")
+            => Repository(ContextGuid).SaveAsync(this, tryCount, token, tranName);
+
+        /// <summary>
+        /// Removes every link of one document (callers without async).
+        /// </summary>
+        public static ReturnedSaveFuncInfo Remove(string contextGuid, Guid sanadGuid, Document sanadType)
+            => Task.Run(() => Repository(contextGuid).RemoveRangeAsync(sanadGuid, sanadType, default, "")).GetAwaiter().GetResult();
+
+        /// <summary>
+        /// Adds links from one document to the given ones, keeping the links it already has (a save
+        /// replaces the whole set, so the saved ones are read back first).
+        /// </summary>
+        public static ReturnedSaveFuncInfo Save(string contextGuid, IEnumerable<TableRelationShipBusiness> list, Guid sanadGuid, Document sanadType)
+            => Task.Run(async () =>
+            {
+                var container = new TableRelationShipBusiness(contextGuid) { SanadGuid = sanadGuid, SanadType = sanadType };
+                await container.AddChildListAsync(await GetAllRelatedSanadAsync(contextGuid, sanadGuid, sanadType));
+                await container.AddChildListAsync(list);
+                return await container.SaveAsync();
+            }).GetAwaiter().GetResult();
     }
 }

@@ -40,6 +40,8 @@ namespace EntityCache.Business
         public int DeliveryId { get; set; }
         public string DeliveryMessage { get; set; }
         public string DeliveryShortMessage { get; set; }
+        /// <summary>New for the default areas and cities; the repository marks rows read back as Synced.</summary>
+        public EntityChangeSt ChangeStatus { get; set; }
         #endregion
 
         private static IVistorAreaRepository Repository(string contextGuid)

@@ -56,7 +56,9 @@ namespace EntityCache.Core
         public global::EntityCache.Core.Repository.Global.IMenuRepository Menu { get; set; }
         public global::EntityCache.Core.Repository.Global.ICardRepository Card { get; set; }
         public global::EntityCache.Core.Repository.Accounting.ITableRelationShipRepository TableRelationShip { get; set; }
-        public global::EntityCache.Core.Repository.IGardeshTafsilRepository GardeshTafsil { get; set; }
+        /// <summary>The persistence aggregators fill IGardeshTafil; this reads it when nothing set this one.</summary>
+        public global::EntityCache.Core.Repository.IGardeshTafsilRepository GardeshTafsil { get => gardeshTafsil ?? IGardeshTafil; set => gardeshTafsil = value; }
+        private global::EntityCache.Core.Repository.IGardeshTafsilRepository gardeshTafsil;
         public global::EntityCache.Core.Repository.ICustomerGroupRepository ICustomerGroup { get; set; }
         public global::EntityCache.Core.Repository.ICustomerRepository ICustomer { get; set; }
         public global::EntityCache.Core.Repository.ICustomerTitleRepository ICustomerTitle { get; set; }
@@ -174,10 +176,10 @@ namespace EntityCache.Core
         public global::EntityCache.Core.Repository.Accounting.DepotReceipt.IDepotReceiptRepository DepotReceipt { get; set; }
         public global::EntityCache.Core.Repository.ILogRepository ILog { get; set; }
         public global::EntityCache.Core.Repository.INewsRepository INews { get; set; }
-        public global::EntityCache.Core.Repository.IOrderRepository IOrder { get; set; }
-        public global::Core.Repository.IPardakhtCheckShRepository IPardakhtCheckSh { get; set; }
+        public virtual global::EntityCache.Core.Repository.IOrderRepository IOrder { get; set; }
+        public virtual global::Core.Repository.IPardakhtCheckShRepository IPardakhtCheckSh { get; set; }
         public global::EntityCache.Core.Repository.Accounting.IPrdAnbarGardaniRepository IPrdAnbarGardani { get; set; }
-        public global::EntityCache.Core.Repository.Accounting.Details.IReceptionCheckRepository IReceptionCheckRepository { get; set; }
+        public virtual global::EntityCache.Core.Repository.Accounting.Details.IReceptionCheckRepository IReceptionCheckRepository { get; set; }
         public global::EntityCache.Core.Repository.Global.Tasks.ISarNakhRepository ISarNakh { get; set; }
         public global::EntityCache.Core.Repository.Department.ILkInfoOfflineRepository LkInfoOffline { get; set; }
         public global::EntityCache.Core.Repository.IProductPriceLevelRepository ProductPriceLevel { get; set; }
@@ -186,14 +188,14 @@ namespace EntityCache.Core
         public global::EntityCache.Core.Repository.Accounting.Hotel.IRoomFacilitiesRepository RoomFacilities { get; set; }
         public global::EntityCache.Core.Repository.ITaghvimRepository Taghvim { get; set; }
         public global::EntityCache.Core.Repository.Global.Ticket.ITicketTargetRepository TicketTarget { get; set; }
-        public global::EntityCache.Core.Repository.Accounting.Tolid.ITolidRepository Tolid { get; set; }
+        public virtual global::EntityCache.Core.Repository.Accounting.Tolid.ITolidRepository Tolid { get; set; }
         public global::EntityCache.Core.Repository.Accounting.TozieList.ITozieListRepository TozieList { get; set; }
         public global::EntityCache.Core.Repository.IBarcodeRepository IBarcode { get; set; }
         public global::EntityCache.Core.Repository.ICustomerCompactRepository ICustomerCompact { get; set; }
         public global::EntityCache.Core.Repository.IPrdAnbarRelationRepository IPrdAnbarRelation { get; set; }
         public global::EntityCache.Core.Repository.IUserInformationRepository IUserInformation { get; set; }
-        public global::EntityCache.Core.Repository.ITicketRepository Ticket { get; set; }
-        public global::EntityCache.Core.Repository.Tickets.ITicketDetRepository TicketDet { get; set; }
+        public virtual global::EntityCache.Core.Repository.ITicketRepository Ticket { get; set; }
+        public virtual global::EntityCache.Core.Repository.Tickets.ITicketDetRepository TicketDet { get; set; }
         public global::EntityCache.Core.Repository.Tickets.ITicketPartRepository TicketPart { get; set; }
         public global::EntityCache.Core.Repository.Accounting.IHesabGroupRepository IHesabGroup { get; set; }
         public global::EntityCache.Core.Repository.Advertise.IOwnerRepository IOwner { get; set; }
@@ -208,16 +210,16 @@ namespace EntityCache.Core
         public global::EntityCache.Core.Repository.AI.IAIPromptRepository AIPrompt { get; set; }
         public global::EntityCache.Core.Repository.Attendance.IBioWriteDeviceRepository BioWriteDevice { get; set; }
         public global::EntityCache.Core.Repository.Attendance.IPersonGroupRepository PersonGroup { get; set; }
-        public global::EntityCache.Core.Repository.IPardakhtRepository IPardakht { get; set; }
-        public global::Core.Repository.IPardakhtCheckMRepository IPardakhtCheckM { get; set; }
-        public global::EntityCache.Core.Repository.IReceptionRepository IReception { get; set; }
-        public global::EntityCache.Core.Repository.Accounting.Details.IReceptionHavaleRepository IReceptionHavale { get; set; }
-        public global::EntityCache.Core.Repository.ISanadRepository ISanad { get; set; }
+        public virtual global::EntityCache.Core.Repository.IPardakhtRepository IPardakht { get; set; }
+        public virtual global::Core.Repository.IPardakhtCheckMRepository IPardakhtCheckM { get; set; }
+        public virtual global::EntityCache.Core.Repository.IReceptionRepository IReception { get; set; }
+        public virtual global::EntityCache.Core.Repository.Accounting.Details.IReceptionHavaleRepository IReceptionHavale { get; set; }
+        public virtual global::EntityCache.Core.Repository.ISanadRepository ISanad { get; set; }
         public global::EntityCache.Core.Repository.IViewCheckMRepository IViewCheckM { get; set; }
-        public global::EntityCache.Core.Repository.IViewCheckMRepository IViewCheckMRepository { get; set; }
+        public virtual global::EntityCache.Core.Repository.IViewCheckMRepository IViewCheckMRepository { get; set; }
         public global::EntityCache.Core.Repository.IViewCheckShRepository IViewCheckSh { get; set; }
-        public global::EntityCache.Core.Repository.IViewCheckShRepository IViewCheckShRepository { get; set; }
-        public global::EntityCache.Core.Repository.Accounting.Tolid.ITolidFormulaRepository TolidFormula { get; set; }
+        public virtual global::EntityCache.Core.Repository.IViewCheckShRepository IViewCheckShRepository { get; set; }
+        public virtual global::EntityCache.Core.Repository.Accounting.Tolid.ITolidFormulaRepository TolidFormula { get; set; }
         public global::EntityCache.Core.Repository.Accounting.Cheque.IChequeMOperationRepository ChequeMOperation { get; set; }
         public global::EntityCache.Core.Repository.IDescRepository IDesc { get; set; }
         public global::EntityCache.Core.Repository.IFileInfoReTryDownloadRepository IFileInfoReTryDownload { get; set; }
@@ -239,7 +241,7 @@ namespace EntityCache.Core
         public global::EntityCache.Core.Repository.IContactUsRepository IContact { get; set; }
         public global::EntityCache.Core.Repository.IDeviceInfoRepository IDeviceInfo { get; set; }
         public global::EntityCache.Core.Repository.IHyperLinkRepository IHyperLink { get; set; }
-        public global::EntityCache.Core.Repository.IOrderAbadRepository IOrderAbad { get; set; }
+        public virtual global::EntityCache.Core.Repository.IOrderAbadRepository IOrderAbad { get; set; }
         public global::EntityCache.Core.Repository.IReferencedDeletedRepository ReferencedDeleted { get; set; } = new global::EntityCache.Cache.Repository.ReferencedDeletedCacheRepository();
 
         public virtual void Dispose()

@@ -26,7 +26,7 @@ namespace FormCustom.Activation
 					throw new InvalidOperationException("config for activation is null oe empty!!");
 				// The connect runs without being awaited, so the returned task completes at once
 				// and connection failures never reach the caller.
-				_ = SafeTask.Run(() => instance.ConnectAsync(EnConnectionType.Assistance, cFList, token, false));
+				SafeTask.Run(() => instance.ConnectAsync(EnConnectionType.Assistance, cFList, token, false));
 			}
 			catch (Exception ex)
 			{

@@ -10,7 +10,6 @@ using FormCustom.UC.Calendar;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData.Calendar;
-using PacketParser.IConfig;
 
 namespace FormCustom.Calender
 {

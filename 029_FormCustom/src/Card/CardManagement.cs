@@ -16,16 +16,16 @@ namespace FormCustom.Card
             {
                 switch (theme)
                 {
-                    case EnCardTheme.Template_1: return new UcCardTemplate1();
-                    case EnCardTheme.Template_2: return new UcCardTemplate2();
-                    case EnCardTheme.Template_3: return new UcCardTemplate3();
-                    case EnCardTheme.Template_4: return new UcCardTemplate4();
-                    case EnCardTheme.Template_5: return new UcCardTemplate5();
-                    case EnCardTheme.Template_6: return new UcCardTemplate6();
-                    case EnCardTheme.Template_7: return new UcCardTemplate7();
-                    case EnCardTheme.Template_8: return new UcCardTemplate8();
-                    case EnCardTheme.Template_9: return new UcCardTemplate9();
-                    case EnCardTheme.Template_10: return new UcCardTemplate10();
+                    case EnCardTheme.Theme1: return new UcCardTemplate1();
+                    case EnCardTheme.Theme2: return new UcCardTemplate2();
+                    case EnCardTheme.Theme3: return new UcCardTemplate3();
+                    case EnCardTheme.Theme4: return new UcCardTemplate4();
+                    case EnCardTheme.Theme5: return new UcCardTemplate5();
+                    case EnCardTheme.Theme6: return new UcCardTemplate6();
+                    case EnCardTheme.Theme7: return new UcCardTemplate7();
+                    case EnCardTheme.Theme8: return new UcCardTemplate8();
+                    case EnCardTheme.Theme9: return new UcCardTemplate9();
+                    case EnCardTheme.Theme10: return new UcCardTemplate10();
                     // An unmapped theme falls through and returns null. Callers need to handle
                     // that case, since only constructor failures are rethrown.
                     default:

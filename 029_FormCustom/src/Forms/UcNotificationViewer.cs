@@ -101,7 +101,7 @@ namespace FormCustom.Forms
                 var itemApi = await WebPushNotificationClient.GetFromApi(latestDateTime,
                     NotificationSource);
 
-                var retValItem = await MapperUtilities.MapListAsync(itemApi.value, ContextGuid,
+                var retValItem = await MapperUtilities.MapListAsync<PacketParser.Entities.Global.WebPushNotification, PushNotificationBusiness>(itemApi.value, ContextGuid,
                     PushNotificationMapper.Instance);
 
                 // Checked after the fetch and mapping, so nothing is saved once the control is
@@ -213,7 +213,7 @@ namespace FormCustom.Forms
                                         LblDescription.ForeColor = Color.Blue;
                                         break;
 
-                                    case PacketParser.Entities.EnPushNotificationType.Monasebat:
+                                    case PacketParser.Entities.EnPushNotificationType.Monasbat:
                                         if (MonasebatView)
                                         {
                                             LblDescription.Text = "(" + notifaction.Title + "):  " + notifaction.Message;

@@ -7,7 +7,7 @@ namespace FormCustom.Forms;
 /// Holds a server address together with its last checked reachability and a Persian status label
 /// for display.
 /// </summary>
-public class UrlView
+public partial class UrlView
 {
     #region Property
 

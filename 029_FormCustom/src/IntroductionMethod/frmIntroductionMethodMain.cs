@@ -66,7 +66,7 @@ public partial class frmIntroductionMethodMain : AccountingBaseForm
             _cls.Name = txtName.Text;
             _cls.ServerStatus = ServerStatusForClient.DoOperationInOwnServer;
 
-            res.AddReturnedValue(await _cls.SaveAsync(system));
+            res.AddReturnedValue(await IntroductionMethodBusiness.SaveRangeAsync(system, default, new[] { _cls }));
         }
         catch (Exception ex)
         {

@@ -74,6 +74,7 @@ namespace FormCustom.Notification {
             try {
                 _clickAction = clickAction;
                 _doubleClickAction = doubleClickAction;
+                _title = title; _message = message; _status = icon;
                 _autoDisposedToken?.Cancel();
                 _autoDisposedToken = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
                 var token = _autoDisposedToken.Token;

@@ -1,6 +1,5 @@
 using EntityCache.Interfaces;
 using FormCustom.Cache;
-using FormCustom.Context;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;

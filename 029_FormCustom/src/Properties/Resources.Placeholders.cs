@@ -17,6 +17,14 @@ namespace FormCustom.Properties
         internal static Bitmap help => Blank();
         internal static Bitmap copy_Blue => Blank();
 
+        // Images of the calendar window (frmCalendar).
+        internal static Bitmap Border2 => Blank();
+        internal static Bitmap _41 => Blank();
+        internal static Bitmap Untitled_11 => Blank();
+        internal static Bitmap Tell => Blank();
+        internal static Bitmap PublicInfoAccess => Blank();
+        internal static Bitmap Logo55 => Blank();
+
         // The lock hub's tray icons (frmLockNotify).
         private static Icon BlankIcon() => Icon.FromHandle(Blank().GetHicon());
         internal static Icon LockDisconnected => BlankIcon();

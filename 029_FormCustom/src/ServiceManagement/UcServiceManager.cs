@@ -5,7 +5,7 @@ using FormCustom.ExtendedControls.Notification;
 using FormCustom.ManagementPassword;
 using FormCustom.PortStore;
 using FormCustom.Properties;
-using FormCustom.UrlBuilder;
+using FormCustom.Forms;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -154,9 +154,9 @@ namespace FormCustom.ServiceManagement
                 picInstall.Image = Resources.WinService_install_disable;
                 switch (Config.Manager.CheckService())
                 {
-                    case ServiceStatus.Stopped:
-                    case ServiceStatus.ContinuePending:
-                    case ServiceStatus.PausePending:
+                    case ServiceStatus.توقف_شده:
+                    case ServiceStatus.درحال_ازسرگیری:
+                    case ServiceStatus.درحال_توقف:
                         lblStart.Enabled = true;
                         picStart.Enabled = true;
                         picStart.Image = Resources.WinService_start;
@@ -167,15 +167,15 @@ namespace FormCustom.ServiceManagement
                         picRestart.Enabled = true;
                         picRestart.Image = Resources.WinService_restart;
                         break;
-                    case ServiceStatus.Uninstalled:
+                    case ServiceStatus.یافت_نشد:
                         lblInstall.Enabled = true;
                         picInstall.Enabled = true;
                         picInstall.Image = Resources.WinService_install;
                         break;
                     // StopPending is grouped with Running, so Stop stays available while a stop is
                     // in progress.
-                    case ServiceStatus.StopPending:
-                    case ServiceStatus.Running:
+                    case ServiceStatus.در_حال_توقف:
+                    case ServiceStatus.در_حال_اجرا:
                         lblUninstall.Enabled = true;
                         picUninstall.Enabled = true;
                         picUninstall.Image = Resources.WinService_Uninstall;
@@ -447,7 +447,7 @@ namespace FormCustom.ServiceManagement
                 if (string.IsNullOrEmpty(lblUrl.Text))
                     return;
                 Clipboard.SetText(lblUrl.Text);
-                NotificationManager.MessageBoxShowByNotif(true, EnNotification.Info, GetTranslate("ادرس HUB در کلیپ بورد کپی شد"));
+                NotificationManager.MessageBoxShowByNotif(true, EnNotification.Information, GetTranslate("ادرس HUB در کلیپ بورد کپی شد"));
                 Process.Start(lblUrl.Text);
             }
             catch (Exception ex)
@@ -555,7 +555,7 @@ namespace FormCustom.ServiceManagement
             {
                 // The install IP can be changed only after the management password dialog returns
                 // OK. An empty IP from frmChangeIp is ignored.
-                var _frm = new frmManagementPass(ContextGuid, false);
+                var _frm = new frmManagementPass(ContextGuid);
                 if (_frm.ShowDialog() != DialogResult.OK)
                     return;
                 var frm = new frmChangeIp(ContextGuid, lblSetUpIp.Text);

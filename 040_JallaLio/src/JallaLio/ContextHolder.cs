@@ -1,6 +1,5 @@
 using EntityCache.Business;
 using EntityCache.Core;
-using EntityCache.Utility;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using PacketParser;
@@ -8,9 +7,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Exceptions;
-using PacketParser.StructuringStorage.Utility;
-using PacketParser.Utilities;
-using PacketParser.Utilities.RetryPolicy;
 using Serilog;
 using SignalRCoreConnectionCore;
 using System;
@@ -21,13 +17,9 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Runtime.Loader;
 using System.Threading;
 using System.Threading.Tasks;
-using WebSmsStandardEntities;
 using Task = System.Threading.Tasks.Task;
-using EntityCache.Caching.Managers;
-using ClientHubStandard;
 using JallaLio.Model;
 using System.Reflection.Emit;
 using System.Text.Json.Nodes;
@@ -335,7 +327,7 @@ public class ContextHolder : IDatabaseManager, IDisposable, INpDisposable
 
                     try
                     {
-                        await context.SaveChangesAsync(debugInfo: debugInfo);
+                        await context.SaveChangesAsync(CancellationToken.None, debugInfo);
                     }
                     catch (Exception exp)
                     {
@@ -670,6 +662,10 @@ public class ContextHolder : IDatabaseManager, IDisposable, INpDisposable
     {
         return LocalSettingBusiness.GetSetting(contextGuid);
     }
+
+    public Task<bool> ExistsAsync(string tranName) => Task.FromResult(Exists(tranName));
+
+    public Task<AccGlobalSettings> GetLocalSettingAsync(string contextGuid) => Task.FromResult(GetLocalSetting(contextGuid));
 
     /// <summary>
     /// Marks the holder disposed before starting the disposals, so a repeated call returns

@@ -25,6 +25,17 @@ namespace PacketParser.BusinessLayer
         {
         }
 
+        private readonly Interfaces.IReturnedSaveFuncInfo _owner;
+
+        /// <summary>
+        /// A result that also hands every message added to it on to owner (a window that lists them,
+        /// such as the sync status window), each at its own severity.
+        /// </summary>
+        public ReturnedSaveFuncInfo(Interfaces.IReturnedSaveFuncInfo owner)
+        {
+            _owner = owner;
+        }
+
         /// <summary>A result holding the exception as its error (see AddReturnedValue).</summary>
         public ReturnedSaveFuncInfo(Exception ex, string descriptions = "",
             [CallerMemberName] string memberName = "",
@@ -303,6 +314,7 @@ namespace PacketParser.BusinessLayer
         {
             lock (_lock)
                 ListOf(type).Add(Tuple.Create(key ?? "", message ?? ""));
+            Tell(type, key, message);
             Log.Debug("{Type} at {MemberName} ({SourceFilePath}:{SourceLineNumber}) [{Key}]: {Message}", type, memberName, sourceFilePath, sourceLineNumber, key, message);
             return this;
         }
@@ -314,6 +326,18 @@ namespace PacketParser.BusinessLayer
                 items = source.ListOf(type).ToArray();
             lock (_lock)
                 ListOf(type).AddRange(items);
+            foreach (var item in items)
+                Tell(type, item.Item1, item.Item2);
+        }
+
+        /// <summary>Hands one message on to the owner, when the result has one.</summary>
+        private void Tell(ReturnSaveFuncInfoType type, string key, string message)
+        {
+            if (_owner == null)
+                return;
+            _ = type == ReturnSaveFuncInfoType.Error ? _owner.AddErrorAsync(message, key ?? "")
+                : type == ReturnSaveFuncInfoType.Warning ? _owner.AddWarningAsync(message, key ?? "")
+                : _owner.AddInformationAsync(message, key ?? "");
         }
 
         private int Count(List<Tuple<string, string>> list)

@@ -37,5 +37,7 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("منتظر پرداخت")]
 
         None = 0,
+        // Counted by day for the daily limit of ads sent for confirmation (JallaLio's ad log).
+        PreConfirm = 9,
     }
 }

@@ -19,6 +19,8 @@ namespace PacketParser.Entities
         ElamPardakht = 4
         ,
         [PersianName("قابل پرداخت")]
-        Payable = 5
+        Payable = 5,
+        // Instalments not yet concluded (the default of the debt report).
+        NotConfirmed = 6
     }
 }

@@ -15,5 +15,7 @@ namespace PacketParser.Entities
         Removed = 3,
         // A status callers name when no filter on status is set.
         None = 4,
+        // Instalments not yet concluded (the default of the debt report).
+        NotConfirmed = 5,
     }
 }

@@ -22,5 +22,13 @@ namespace PacketParser.Entities
         [PersianName("بافر")] Buffer = 10,
         [PersianName("موفق")] Success = 11,
         [PersianName("کپی")] Copy = 12,
+        // States of a login answer (the tax service's login).
+        [PersianName("وارد شده")] LoggedIn = 13,
+        [PersianName("محدودیت دسترسی")] LimitAccess = 14,
+        [PersianName("محدودیت پایگاه داده")] LimitDataBase = 15,
+        [PersianName("پایان دوره آزمایشی")] ExpiredTrial = 16,
+        [PersianName("پایان تاریخ اعتبار")] ExpiredDate = 17,
+        [PersianName("ورود از جای دیگر")] AnotherStart = 18,
+        [PersianName("اجازه ورود ندارد")] NotAllowToLogin = 19,
     }
 }

@@ -10,5 +10,6 @@ namespace PacketParser.Entities
         [PersianName("سرویس")] Service = 1,
         [PersianName("کارتخوان")] PcPoss = 2,
         [PersianName("ترازو")] Scale = 3,
+        [PersianName("هاب")] HUB = 4,
     }
 }

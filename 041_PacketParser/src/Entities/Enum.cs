@@ -379,7 +379,10 @@ namespace PacketParser.Entities
     {
         [PersianNameAttribute.PersianName("دریافت")] Reception = 1,
         [PersianNameAttribute.PersianName("پرداخت")] Pardakht = 2,
-        Wage = 3
+        Wage = 3,
+        // Kinds of bank wage rule DefaultWages names: core-banking transfers and card (import/export) transfers.
+        Core = 4,
+        ImportExport = 5
     }
 
     /// <summary>

@@ -64,6 +64,14 @@ namespace PacketParser.Entities
         NotCheij = 45,
         Risu = 46,
         ReturnedFromAccounting = 47,
+        // Where a version-5 cheque stands (its table), as the version-5 move names them.
+        Bank = 48,
+        Sandogh = 49,
+        OtherSanadOmoomi = 50,
+        // Version-5 cheque states: received, paid, rejected.
+        Daryafty = 51,
+        Pardakhty = 52,
+        Mardody = 53,
     }
 
     public enum EnDaftarRoznameReportType
@@ -96,7 +104,10 @@ namespace PacketParser.Entities
         Warning,
         UpdateVersion,
         Monasbat,
-        All
+        All,
+        // Types the notification viewer (FormCustom) shows in colours of their own.
+        Error = 6,
+        Notification = 7,
     }
 
     public enum EnLoginResult : short
@@ -149,6 +160,23 @@ namespace PacketParser.Entities
         Connection_Disconnected,
         // Members EntityCache callers name.
         ServerToken = 22,
+        // States of the server link that FormCustom's cache status control (UcCacheStatus) tells apart.
+        Failed = 23,
+        NotFound = 24,
+        Locked = 25,
+        Unexpected = 26,
+        Closed = 27,
+        ServerToMuchRequests = 28,
+        ReConnectionCountExceLimit = 29,
+        SrvNoConAvailalble = 30,
+        NotSynced = 31,
+        ClientAllSitsCountExceedLimit = 32,
+        Banned = 33,
+        FullHardNo = 34,
+        StoreSendQueue = 35,
+        CheckUserPass = 36,
+        DeviceReplaced = 37,
+        ServerSetManually = 38,
 
 
     }
@@ -647,6 +675,10 @@ namespace PacketParser.Entities
         Invite = 19,
         Response = 20,
         Sent = 21,
+        // Call-centre states the calling log and the modem window name.
+        PickUp = 22,
+        DND = 23,
+        HangupAndLeaveMessage = 24,
 
     }
 
@@ -954,6 +986,10 @@ namespace PacketParser.Entities
         new_enset = 6,
         EndSaveAndCommit = 7,
         Synced = 8,
+        // A row read back from the database, untouched since (JallaLio's mappers).
+        NotChanged = 9,
+        Lazy = 10,
+        Valid = 11,
     }
 
     public enum EntityPart : short
@@ -1147,6 +1183,8 @@ namespace PacketParser.Entities
         TicketsMainUsesParts = 201,
         Sessions = 202,
         InnerData = 203,
+        // Order work-flow step names kept as metadata (keys 1 to 4).
+        OrderWorkFlow = 204,
     }
 
     public enum EnServerMessageInstruction
@@ -1485,6 +1523,8 @@ namespace PacketParser.Entities
         SystemBackOffice = 264,
         Version5 = 265,
         Jwebapi = 266,
+        // The point-of-sale system FormCustom's customer summary reads customers for.
+        IsPOS = 267,
     }
     public enum EnDataType : short
     {
@@ -1503,7 +1543,13 @@ namespace PacketParser.Entities
         Bool = 13,
         Object = 14,
         String = 15,
-        DateTime = 16
+        DateTime = 16,
+        // SQL column types the saved combo-box choices name (FormCustom's CustomeComboBox).
+        TinyInt = 17,
+        BigInt = 18,
+        Money = 19,
+        SmallInt = 20,
+        UniqueId = 21
     }
     public enum EventLoggerType
     {
@@ -1515,6 +1561,9 @@ namespace PacketParser.Entities
         SignalRClassic,
         SignalRCore,
         DedicatedTcpConnection,
-        None
+        None,
+        // Connections FormCustom starts: the reconnect of the cache status control, the activation buffer.
+        WebAutoSync = 4,
+        Assistance = 5
     }
 }

@@ -52,6 +52,11 @@ namespace PacketParser.Entities
         SiteSetting = 31,
         SubProduct = 32,
         Targets = 33,
+        // Parts of the store side that JallaLio's file repository lists with the product photos.
+        Store = 34,
+        Brand = 35,
+        FactorAccessoriesPhoto = 36,
+        StoreItemReferencePhoto = 37,
 
     }
 }

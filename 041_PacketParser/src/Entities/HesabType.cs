@@ -44,5 +44,8 @@ namespace PacketParser.Entities
         LoanTafsil = 10,
         None = 11,
         WarrantyTafsil = 12,
+        // Heading accounts (سرفصل‌ها): the detail accounts of the Others group that CodingHesab creates.
+        [PersianName("سرفصل ها")]
+        Sarfaslha = 13,
     }
 }

@@ -28,4 +28,8 @@ public enum Level_Accounting
     HesabJameAdvance = 15,
     AutomationAdari = 16,
     Inactive5000 = 5000,
+    // Levels the data-collector access check (015 DataCollectorDataParser) names.
+    lbl3Try = 17,
+    Gheymat_License = 18,
+    All = 19,
 }

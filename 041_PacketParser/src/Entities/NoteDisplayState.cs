@@ -18,5 +18,7 @@ public enum NoteDisplayState
     [PersianName("همه کاربران")]
     ShowForAll = 8,
     [PersianName("صندوقدار")]
-    ShowForCashier = 16
+    ShowForCashier = 16,
+    // Shown to cashiers other than the note's own (JallaLio's note search).
+    TahvilNaDarKhazaneh = 32
 }

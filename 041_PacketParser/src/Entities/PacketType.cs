@@ -377,5 +377,8 @@ public enum PacketType
     Note = 223,
 
     [PersianName("سریال کالا")]
-    Serials = 224
+    Serials = 224,
+
+    [PersianName("طلا و ارز")]
+    TalaVaArz = 225
 }

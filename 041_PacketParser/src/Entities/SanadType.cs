@@ -49,5 +49,9 @@ namespace PacketParser.Entities
     Grouping = 23,
     [PersianName("سند")]
     Sanad = 22,
+    // Members JallaLio's voucher readers name.
+    Checkpayable = 24,
+    Checkreceivable = 25,
+    Updateinvoice = 26,
   }
 }

@@ -103,6 +103,7 @@ namespace PacketParser.Entities
         public WebSyncEntityChangeHistory SyncEntityChangeHistory { get; } = new WebSyncEntityChangeHistory();
         public WebTafsil WebTafsil { get; } = new WebTafsil();
         public WebTafsilGroup WebTafsilGroup { get; } = new WebTafsilGroup();
+        public Web_TalaVaArz TalaVaArz { get; } = new Web_TalaVaArz();
         public WebTax Tax { get; } = new WebTax();
         public WebTaxLogin TaxLogin { get; } = new WebTaxLogin();
         public WebTaxOrderLog TaxOrderLog { get; } = new WebTaxOrderLog();

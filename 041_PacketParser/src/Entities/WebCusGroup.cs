@@ -23,6 +23,7 @@ namespace PacketParser.Entities
         public string Name { get; set; }
         public string Description { get; set; }
         public bool Special { get; set; }
+        public EnCustomerGroupType Type { get; set; }
         public Guid TafsilGroupGuid { get; set; }
         public short TafsilLevelId { get; set; }
         public Guid MoeinDefaultGuid { get; set; }

@@ -54,6 +54,13 @@ namespace PacketParser.Entities
         public static Packet GenerateSendToTaxServiceResponse(TaxInvoiceResultEventArgs result)
             => SinglePacket(result, OrderActions.TaxSendOrderResponse);
 
+        /// <summary>
+        /// Asks the server to track invoices already sent to the tax system, under the tax client id
+        /// of the sender; the answer comes back as TaxOrderTrackResponse.
+        /// </summary>
+        public static Packet GenerateTaxTrackingRequest(string clientId, List<InvoiceTrackingEventArgs> list)
+            => SinglePacket(new Tuple<string, List<InvoiceTrackingEventArgs>>(clientId ?? "", list ?? new List<InvoiceTrackingEventArgs>()), OrderActions.TaxOrderTrackRequest);
+
         public static List<Packet> GenerateTaxTrackingResponse(List<TaxInvoiceTrackingEventArgs> results)
             => (results ?? new List<TaxInvoiceTrackingEventArgs>()).GeneratePackets(PacketType.PishFactor, (short)OrderActions.TaxOrderTrackResponse);
 

@@ -14,6 +14,8 @@ namespace PacketParser.Entities
         RemoveContext = 3,
         UserInfo = 4,
         WriteContext = 5,
+        // A device command read back with its queue row (JallaLio's attendance repository).
+        Cmd = 6,
 
     }
 }

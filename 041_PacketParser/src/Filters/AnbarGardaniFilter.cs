@@ -15,5 +15,6 @@ namespace PacketParser.Filters
         public SanadType? Type { get; set; }
         public bool? Status { get; set; }
         public string Description { get; set; } = "";
+        public short? StatusId { get; set; }
     }
 }

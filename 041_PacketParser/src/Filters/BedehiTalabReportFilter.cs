@@ -12,5 +12,9 @@ namespace PacketParser.Filters
         public EnBedehiTalabType Type { get; set; }
         public DateTime? DateFrom { get; set; }
         public DateTime? DateTo { get; set; }
+        /// <summary>
+        /// Most rows to return; zero returns all.
+        /// </summary>
+        public int Count { get; set; }
     }
 }

@@ -16,5 +16,6 @@ namespace PacketParser.Filters
         public Document? AsType { get; set; }
         public DateTime? DateFrom { get; set; }
         public DateTime? DateTo { get; set; }
+        public short? StatusId { get; set; }
     }
 }

@@ -13,5 +13,6 @@ namespace PacketParser.Filters
         public ENCheckSHStatus? LastStatus { get; set; }
         public DateTime? DateFrom { get; set; }
         public DateTime? DateTo { get; set; }
+        public short? StatusId { get; set; }
     }
 }

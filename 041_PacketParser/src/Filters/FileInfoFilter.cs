@@ -8,6 +8,8 @@ namespace PacketParser.Filters
     public class FileInfoFilter
     {
         public bool? Status { get; set; }
+        /// <summary>Keywords searched in the stored files; null or empty leaves the search off.</summary>
+        public string SearchString { get; set; }
         public FileManagement_Parts? Part { get; set; }
     }
 }

@@ -45,5 +45,24 @@ namespace PacketParser.Filters
 
         public Guid? ChequeMGuid { get; set; }
         public bool? HasSumNaghd { get; set; }
+        // Fields JallaLio's receipt and payment searches read: the state, the kinds of payment by amount, and the checks of the search form.
+        public int? StatusId { get; set; }
+        public List<ServerStatusForClient> ServerStatuses { get; set; }
+        public decimal? NaghdFrom { get; set; }
+        public decimal? NaghdTo { get; set; }
+        public decimal? HavaleFrom { get; set; }
+        public decimal? HavaleTo { get; set; }
+        public decimal? ChequeFrom { get; set; }
+        public decimal? ChequeTo { get; set; }
+        public decimal? ChequeMFrom { get; set; }
+        public decimal? ChequeMTo { get; set; }
+        public Guid? MoeinGuid { get; set; }
+        public string AmniatDocInfo { get; set; }
+        public bool ChkIsAccepted { get; set; }
+        public bool ChkIsNotAccepted { get; set; }
+        public bool ChkIsAmani { get; set; }
+        public bool ChkIsNotAmani { get; set; }
+        public bool ChkNoEmpty { get; set; }
+        public bool ChkNoMoein { get; set; }
     }
 }

@@ -18,5 +18,15 @@ namespace PacketParser.Filters
 		/// Null by default.
 		/// </summary>
 		public List<Guid> GroupGuids { get; set; }
+		/// <summary>
+		/// The document a note is linked to, and its kind; null (or Document.None) leaves it off.
+		/// </summary>
+		public Guid? AsGuid { get; set; }
+		public Document? AsType { get; set; }
+		/// <summary>
+		/// Bounds of the due date, both inclusive; null leaves a bound off.
+		/// </summary>
+		public DateTime? DateSarresidFrom { get; set; }
+		public DateTime? DateSarresidTo { get; set; }
 	}
 }

@@ -15,5 +15,6 @@ namespace PacketParser.Filters
         public bool LoadJustParents { get; set; }
         public bool LoadParentWithGuidEmpty { get; set; } = true;
         public bool? Status { get; set; } = true;
+        public System.Collections.Generic.List<EnProductType> TypeList { get; set; }
     }
 }

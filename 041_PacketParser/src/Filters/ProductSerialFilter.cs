@@ -23,5 +23,9 @@ namespace PacketParser.Filters
         public bool? Status { get; set; }
         public Document AsType { get; set; }
         public bool? IsMojod { get; set; }
+        public DateTime? DateM { get; set; }
+        public Guid? ProductGroupGuid { get; set; }
+        public DateTime? GarrantyStartDate { get; set; }
+        public DateTime? GarrantyEndDate { get; set; }
     }
 }

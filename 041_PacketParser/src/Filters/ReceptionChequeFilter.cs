@@ -32,5 +32,9 @@ namespace PacketParser.Filters
         public Guid? DebitTafsilGuid { get; set; }
 
         public bool? IsSayadiRegistered { get; set; }
+
+        public Guid? PlaceGuid { get; set; }
+
+        public bool? IsPersonal { get; set; }
     }
 }

@@ -13,5 +13,9 @@ namespace PacketParser.Filters
         public DateTime? DateTo { get; set; }
         public Guid? GroupGuid { get; set; }
         public List<int> SelectedStatus { get; set; }
+        /// <summary>
+        /// Live (true) or removed (false) documents; live by default.
+        /// </summary>
+        public bool Status { get; set; } = true;
     }
 }

@@ -34,5 +34,7 @@ namespace PacketParser.Filters
         public long? EndCode { get; set; }
 
         public List<Guid> MoeinGuidList { get; set; }
+
+        public EnTafsilLevel TafsilLevel { get; set; } = EnTafsilLevel.None;
     }
 }

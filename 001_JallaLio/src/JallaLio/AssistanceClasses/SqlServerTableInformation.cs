@@ -57,6 +57,9 @@ namespace JallaLio.AssistanceClasses
             return GetAllAsync(ContextGuid.GetSqlConnectionString(), token, tableNames);
         }
 
+        Task<List<ISqlServerTableInformation>> ISqlServerTableInformation.GetAllAsync(params string[] tableNames)
+            => GetAllAsync(CancellationToken.None, tableNames);
+
         public static async Task<List<ISqlServerTableInformation>> GetAllAsync(string connectionString,
             CancellationToken token,
             params string[] tableNames)

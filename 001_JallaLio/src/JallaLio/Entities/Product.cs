@@ -21,7 +21,7 @@ namespace JallaLio.Entities
     /// pricing tables.
     /// </summary>
     [Table("Acc_Product")]
-    public class Product : IProduct
+    public partial class Product : IProduct
     {
         [Key]
         public Guid Guid { get; set; }

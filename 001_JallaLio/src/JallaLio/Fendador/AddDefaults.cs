@@ -56,11 +56,11 @@ namespace JallaLio.Fendador
                         var tafsilGroupAllList = TafsilLevelDefultObjs.ListAllTafsilGroupsDefault(contextGuid);
                         foreach (var tafsilGroupBusiness in tafsilGroupAllList)
                         {
-                            var a = await TafsilGroupBusiness.GetAsync(contextGuid, tafsilGroupBusiness.Guid, system, cancellationToken: default(System.Threading.CancellationToken))
+                            var a = await TafsilGroupBusiness.GetAsync(contextGuid, tafsilGroupBusiness.Guid, system, token: default(System.Threading.CancellationToken))
                            .ConfigureAwait(false);
                             if (a == null)
                             {
-                                ret.AddReturnedValue(await tafsilGroupBusiness.SaveAsync(system, updateAccount, priority: Priority.Normal, cancellationToken: token)
+                                ret.AddReturnedValue(await tafsilGroupBusiness.SaveAsync(system, updateAccount, priority: Priority.Normal, token: token)
                                     .ConfigureAwait(false));
                             }
                         }
@@ -77,10 +77,10 @@ namespace JallaLio.Fendador
                     var listHesabTypeAllDefault = DefualtHesabTypeObjs.ListAllHesabTypeDefault(contextGuid);
                     foreach (var hesabTypeBusinessDefault in listHesabTypeAllDefault)
                     {
-                        var a = await HesabTypeBusiness.GetAsync(contextGuid, hesabTypeBusinessDefault.Guid, cancellationToken: token)
+                        var a = await HesabTypeBusiness.GetAsync(contextGuid, hesabTypeBusinessDefault.Guid, token: token)
                        .ConfigureAwait(false);
                         if (a == null)
-                            ret.AddReturnedValue(await hesabTypeBusinessDefault.SaveAsync(cancellationToken: token, cleanCacheWhenFinish: true)
+                            ret.AddReturnedValue(await hesabTypeBusinessDefault.SaveAsync(token: token, cleanCacheWhenFinish: true)
                                 .ConfigureAwait(false));
                     }
 
@@ -94,10 +94,10 @@ namespace JallaLio.Fendador
                     foreach (var hesabGroupBusiness in listHesabGroupDefault)
                     {
                         var a = await HesabGroupBusiness.GetAsync(contextGuid, hesabGroupBusiness.Guid,
-                            cancellationToken: default(System.Threading.CancellationToken)).ConfigureAwait(false);
+                            token: default(System.Threading.CancellationToken)).ConfigureAwait(false);
 
                         if (a == null)
-                            ret.AddReturnedValue(await hesabGroupBusiness.SaveAsync(system, cancellationToken: token, cleanCacheWhenFinish: true)
+                            ret.AddReturnedValue(await hesabGroupBusiness.SaveAsync(system, token: token, cleanCacheWhenFinish: true)
                                 .ConfigureAwait(false));
                     }
 
@@ -114,11 +114,11 @@ namespace JallaLio.Fendador
                         var listKolServerBase = codingHesab.GetListKol(system);
                         foreach (var kolBusinessServerBase in listKolServerBase)
                         {
-                            var a = await KolBusiness.GetAsync(contextGuid, kolBusinessServerBase.Guid, cancellationToken: token)
+                            var a = await KolBusiness.GetAsync(contextGuid, kolBusinessServerBase.Guid, token: token)
                             .ConfigureAwait(false);
                             if (a == null)
                             {
-                                ret.AddReturnedValue(await kolBusinessServerBase.SaveAsync(system, true, updateAccount, cancellationToken: token, priority: Priority.High)
+                                ret.AddReturnedValue(await kolBusinessServerBase.SaveAsync(system, true, updateAccount, token: token, priority: Priority.High)
                                     .ConfigureAwait(false));
                             }
                         }
@@ -132,7 +132,7 @@ namespace JallaLio.Fendador
                         var listMoeinServerBase = await codingHesab.GetListMoeinAsync().ConfigureAwait(false);
                         foreach (var moeinBusiness in listMoeinServerBase)
                         {
-                            var a = await MoeinBusiness.GetAsync(contextGuid, moeinBusiness.Guid, cancellationToken: default(System.Threading.CancellationToken))
+                            var a = await MoeinBusiness.GetAsync(contextGuid, moeinBusiness.Guid, token: default(System.Threading.CancellationToken))
                             .ConfigureAwait(false);
                             if (a == null)
                             {
@@ -140,8 +140,8 @@ namespace JallaLio.Fendador
                                 // Kol. This must run before SaveAsync, and it only works because
                                 // the Kol level was saved first.
                                 if (moeinBusiness.Code == 0)
-                                    moeinBusiness.Code = await MoeinBusiness.NextCodeInGroupAsync(contextGuid, system: system, kolGuid: moeinBusiness.KolGuid, cancellationToken: default(System.Threading.CancellationToken)).ConfigureAwait(false);
-                                ret.AddReturnedValue(await moeinBusiness.SaveAsync(system, updateAccount, refreshCacheSaveBit: false, priority: Priority.Normal, cancellationToken: token).ConfigureAwait(false));
+                                    moeinBusiness.Code = await MoeinBusiness.NextCodeInGroupAsync(contextGuid, system: system, kolGuid: moeinBusiness.KolGuid, token: default(System.Threading.CancellationToken)).ConfigureAwait(false);
+                                ret.AddReturnedValue(await moeinBusiness.SaveAsync(system, updateAccount, refreshCacheSaveBit: false, priority: Priority.Normal, token: token).ConfigureAwait(false));
                             }
                         }
                         if (ret.HasError)
@@ -153,11 +153,11 @@ namespace JallaLio.Fendador
                         foreach (var tafsilBusinessServerBase in listTafsilServerBase)
                         {
                             var model = await TafsilBusiness.GetAsync(contextGuid, system, tafsilBusinessServerBase.Guid,
-                                cancellationToken: default(System.Threading.CancellationToken), nameEF: "InsertDefaultDataAsync").ConfigureAwait(false);
+                                token: default(System.Threading.CancellationToken), nameEF: "InsertDefaultDataAsync").ConfigureAwait(false);
 
                             if (model == null)
                             {
-                                ret.AddReturnedValue(await tafsilBusinessServerBase.SaveAsync(system, isSaveMoein: false, cancellationToken: token, updateAccount: updateAccount,
+                                ret.AddReturnedValue(await tafsilBusinessServerBase.SaveAsync(system, isSaveMoein: false, token: token, updateAccount: updateAccount,
                                cleanCacheWhenFinish: true).ConfigureAwait(false));
                             }
                         }
@@ -173,7 +173,7 @@ namespace JallaLio.Fendador
                         // when their table is completely empty; a partly filled table is left
                         // untouched.
                         if (naghzBusiness == null || !naghzBusiness.Any())
-                            ret.AddReturnedValue(await NaghzBusiness.SaveRangeAsync(cancellationToken: token,
+                            ret.AddReturnedValue(await NaghzBusiness.SaveRangeAsync(token: token,
                                 objs: DefualtNaghzObjs.ListAllNaghzDefault(contextGuid)).ConfigureAwait(false));
 
                         if (ret.HasError)
@@ -183,7 +183,7 @@ namespace JallaLio.Fendador
                         ///اضافه کردن بانک پیشنهادی به صورت پیش فرض------------------------------begin
                         var suggestedBankBusiness = await SuggestedBankBusiness.GetAllAsync(contextGuid, showNotOperational: true).ConfigureAwait(false);
                         if (suggestedBankBusiness == null || !suggestedBankBusiness.Any())
-                            ret.AddReturnedValue(await SuggestedBankBusiness.SaveRangeAsync(cancellationToken: token,
+                            ret.AddReturnedValue(await SuggestedBankBusiness.SaveRangeAsync(token: token,
                                 objs: DefaultBankSegestObjs.ListAllSugBanksDefault(contextGuid)).ConfigureAwait(false));
 
                         if (ret.HasError)
@@ -193,7 +193,7 @@ namespace JallaLio.Fendador
                         ///اضافه کردن متن های دو فابتی به صورت پیش فرض------------------------------begin
                         var en2FaBusiness = await En2FaBusiness.GetAllAsync(contextGuid).ConfigureAwait(false);
                         if (en2FaBusiness == null || !en2FaBusiness.Any())
-                            ret.AddReturnedValue(await En2FaBusiness.SaveRangeAsync(cancellationToken: token,
+                            ret.AddReturnedValue(await En2FaBusiness.SaveRangeAsync(token: token,
                                 objs: DefaultEn2FaObjs.ListAllL2FDefault(contextGuid)).ConfigureAwait(false));
 
                         if (ret.HasError)
@@ -208,7 +208,7 @@ namespace JallaLio.Fendador
                         if (listMoeinTafsilGroupRelationsBusinessAll == null || !listMoeinTafsilGroupRelationsBusinessAll.Any())
                             foreach (var moeinTafsilGroupRelationsBusinessDefault in DefaultMoeinTafsilLevelRelationsObjs.ListAllMoeinTafsilGroupRelationsDefault(contextGuid))
                             {
-                                ret.AddReturnedValue(await moeinTafsilGroupRelationsBusinessDefault.SaveAsync(cancellationToken: token)
+                                ret.AddReturnedValue(await moeinTafsilGroupRelationsBusinessDefault.SaveAsync(token: token)
                                     .ConfigureAwait(false));
                             }
 
@@ -230,11 +230,11 @@ namespace JallaLio.Fendador
                     foreach (var tafsilBusinessServerBase in listHazineTafsils)
                     {
                         var model = await TafsilBusiness.GetAsync(contextGuid, system, tafsilBusinessServerBase.Guid,
-                            cancellationToken: default(System.Threading.CancellationToken), nameEF: "InsertDefaultDataAsync").ConfigureAwait(false);
+                            token: default(System.Threading.CancellationToken), nameEF: "InsertDefaultDataAsync").ConfigureAwait(false);
 
                         if (model == null)
                         {
-                            ret.AddReturnedValue(await tafsilBusinessServerBase.SaveAsync(system, isSaveMoein: false, cancellationToken: token, updateAccount: updateAccount,
+                            ret.AddReturnedValue(await tafsilBusinessServerBase.SaveAsync(system, isSaveMoein: false, token: token, updateAccount: updateAccount,
                                 cleanCacheWhenFinish: true).ConfigureAwait(false));
                         }
                     }
@@ -398,7 +398,7 @@ namespace JallaLio.Fendador
                         par.Description = Utilities.GetTranslate("[پیش فرض سیستم]");
                         par.TafsilGroupGuid = ParentDefaults.TafsilLevelGuids.Sandooghs;
                         par.Status = true;
-                        var model = await SandoghBusiness.GetFactoryAsync(par, system, cancellationToken: default(System.Threading.CancellationToken)).ConfigureAwait(false);
+                        var model = await SandoghBusiness.GetFactoryAsync(par, system, token: default(System.Threading.CancellationToken)).ConfigureAwait(false);
                         // The code is set after GetFactoryAsync, which would otherwise leave its
                         // own code on the model; it must match the 202000 looked up above so a
                         // rerun finds this row.
@@ -542,7 +542,7 @@ namespace JallaLio.Fendador
                         v.TafsilGroupGuid = ParentDefaults.TafsilLevelGuids.Bardashts;
                         v.Description = Utilities.GetTranslate("[پیش فرض سیستم]");
                         v.Code = 205000;
-                        ret.AddReturnedValue(await v.SaveAsync(system, isSaveMoein: false, cancellationToken: token, updateAccount: updateAccount, cleanCacheWhenFinish: true).ConfigureAwait(false));
+                        ret.AddReturnedValue(await v.SaveAsync(system, isSaveMoein: false, token: token, updateAccount: updateAccount, cleanCacheWhenFinish: true).ConfigureAwait(false));
 
                         if (ret.HasError)
                         {

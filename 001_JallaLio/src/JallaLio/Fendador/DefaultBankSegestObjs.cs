@@ -1,4 +1,3 @@
-using JallaLio.Fendador.SqlServer;
 using EntityCache.Business;
 using PacketParser.Entities;
 using System;

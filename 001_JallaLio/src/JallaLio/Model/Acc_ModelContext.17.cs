@@ -3,22 +3,12 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Entities.Accounting.Cheque;
-using JallaLio.Entities.Accounting.Payment;
-using JallaLio.Entities.Accounting.Product;
-using JallaLio.Entities.Reservation;
-using JallaLio.Entities.Codings;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.Entities;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Bill;
-using SharedAccEntityFramworkPersistence.Entities.Accounting.CashierClass;
-using SharedAccEntityFramworkPersistence.Entities.Accounting.LogClass;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.ReservationClass;
-using SharedAccEntityFramworkPersistence.Entities.Accounting.SubjectClass;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Tax;
-using SharedAccEntityFramworkPersistence.Entities.Admin;
-using SharedAccEntityFramworkPersistence.Entities.CustomerClub;
-using SharedAccEntityFramworkPersistence.Entities.Log;
 using System;
 
 #endregion using

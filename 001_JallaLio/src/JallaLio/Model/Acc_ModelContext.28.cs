@@ -69,7 +69,7 @@ namespace JallaLio.Model
                 // lets a query that reads just the Guids of those rows be served from the index
                 // alone. The filter text uses nameof, so it matches only while the column keeps
                 // the property's name.
-                modelBuilder.Entity<PrdAnbarGardani>().HasIndex(p => p.ServerStatus).HasFilter($"[{nameof(PrdAnbarGardani.ServerStatus)}] IN (0,3)").IncludeProperties(p => p.Guid);
+                modelBuilder.Entity<PrdAnbarGardani>().HasIndex(p => p.ServerStatus).HasFilter($"[{nameof(Entities.Accounting.PrdAnbarGardani.ServerStatus)}] IN (0,3)").IncludeProperties(p => p.Guid);
             }
             catch (Exception ex)
             {

@@ -34,7 +34,7 @@ namespace JallaLio.Model
                 .HasForeignKey(x => x.UserGuid)
                 .OnDeleteNoAction();
 
-                modelBuilder.Entity<Sanads>().HasIndex(p => p.ServerStatus).HasFilter($"[{nameof(Sanads.ServerStatus)}] IN (0,3)").IncludeProperties(p => new { p.Guid });
+                modelBuilder.Entity<Sanads>().HasIndex(p => p.ServerStatus).HasFilter($"[{nameof(Entities.Sanads.ServerStatus)}] IN (0,3)").IncludeProperties(p => new { p.Guid });
             }
             catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); }
 

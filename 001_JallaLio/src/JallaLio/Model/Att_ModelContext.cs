@@ -32,7 +32,7 @@ namespace JallaLio.Model {
             options.ConfigureWarnings(warnings => warnings.Throw(RelationalEventId.BoolWithDefaultWarning));
         }
         public Att_ModelContext(string connectionString,
-            string tranName ,string debugerMessage, int timeout = 60000,
+            string tranName = "", string debugerMessage = "", int timeout = 60000,
             [CallerMemberName] string memberName="",
             [CallerFilePath] string sourceFilePath = "",
             [CallerLineNumber] int sourceLineNumber = 0) : base(connectionString, tranName,timeout, debugerMessage,memberName,sourceFilePath,sourceLineNumber) {

@@ -47,8 +47,8 @@ namespace JallaLio.Model
         /// file and line, and are passed to the base context with the other values.
         /// </summary>
         public Global_ModelContext(string connectionString
-            , string tranName
-            , string debugerMessage
+            , string tranName = ""
+            , string debugerMessage = ""
             , int timeout = 60000
             , [CallerMemberName] string memberName = ""
             , [CallerFilePath] string sourceFilePath = ""
@@ -234,6 +234,14 @@ namespace JallaLio.Model
                 modelBuilder.Entity<TicketDet>()
                     .Property(x => x.DateM)
                     .HasDefaultValueSql("getdate()");
+
+                // Keys Add_Task_and_Sarnakh gives the contact (SarNakh) detail tables.
+                modelBuilder.Entity<SharedAccEntityFramworkPersistence.Entities.Global.Tasks.SarNakhLocation>()
+                    .HasKey(k => new { k.SarNakhGuid, k.Ordinal });
+                modelBuilder.Entity<SharedAccEntityFramworkPersistence.Entities.Global.Tasks.SarNakhNumbers>()
+                    .HasKey(k => new { k.SarNakhGuid, k.Number });
+                modelBuilder.Entity<SharedAccEntityFramworkPersistence.Entities.Global.Tasks.SarNakhCashierRelation>()
+                    .HasKey(k => new { k.SarNakhGuid, k.CashierGuid });
             }
             catch (Exception ex)
             {
@@ -258,6 +266,9 @@ namespace JallaLio.Model
         public virtual DbSet<BackupSettings> BackupSettings { get; set; }
         public virtual DbSet<BackupTime> BackupTimes { get; set; }
         public virtual DbSet<JallaLio.Entities.Desc> Desc { get; set; }
+        public virtual DbSet<SharedAccEntityFramworkPersistence.Entities.Global.Tasks.SarNakh> SarNakhs { get; set; }
+        public virtual DbSet<SharedAccEntityFramworkPersistence.Entities.Global.Tasks.SarNakhLocation> SarNakhLocations { get; set; }
+        public virtual DbSet<SharedAccEntityFramworkPersistence.Entities.Global.Tasks.SarNakhNumbers> SarNakhNumbers { get; set; }
         public virtual DbSet<Entities.Accounting.En2Fa> En2Fa { get; set; }
         public virtual DbSet<Entities.Accounting.Naghz> Naghz { get; set; }
         public virtual DbSet<CheckedSave> CheckedSaves { get; set; }

@@ -10,7 +10,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Mapping;
-using PacketParser.NeutralEntities;
 
 namespace JallaLio.Persistence
 {
@@ -252,6 +251,9 @@ namespace JallaLio.Persistence
         {
             throw new NotImplementedException();
         }
+        // The interface's forms: tryCount is taken and not used, as this layer does not retry.
+        public virtual Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => KeepRangeAsync(items, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> RemoveRangeFromEntitiesAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => RemoveRangeFromEntitiesAsync(items, token, tranName);
         #region bool Dispose
         public bool IsDisposed { get; private set; } = false;
         bool _isDisposed = false;

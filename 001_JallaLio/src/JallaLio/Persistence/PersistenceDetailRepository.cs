@@ -404,6 +404,15 @@ namespace JallaLio.Persistence
             }
 
         }
+        // The interface's forms: tryCount is taken and not used, as this layer does not retry.
+        public virtual Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => DeleteRangeAsync(items, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => KeepRangeAsync(items, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(item, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> SaveAsync(T item, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<T> items, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(items, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName = null) => SetSaveResultAsync(item, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount = 10, string tranName = "") => SetDeliveryAsync(del, token, tranName);
+        public virtual T Get(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, token, tranName).GetAwaiter().GetResult();
         public virtual async Task<List<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName)
         {
             using (JaegerMonitor _ = new JaegerMonitor(nameof(GetAllNotSentAsync)))

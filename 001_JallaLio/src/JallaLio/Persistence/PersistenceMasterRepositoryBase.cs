@@ -58,6 +58,9 @@ namespace JallaLio.Persistence
 
         public abstract Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<T> items, Guid masterGuid, CancellationToken token, string tranName);
         public abstract Task<ReturnedSaveFuncInfo> RemoveAsync(Guid masterGuid, CancellationToken token, string tranName);
+        // The interface's forms: tryCount is taken and not used, as this layer does not retry.
+        public virtual Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<T> items, Guid masterGuid, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(items, masterGuid, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> RemoveAsync(Guid masterGuid, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(masterGuid, token, tranName);
         public abstract Task<List<T>> GetAllAsync(Guid masterGuid, CancellationToken token, string tranName);
 
 

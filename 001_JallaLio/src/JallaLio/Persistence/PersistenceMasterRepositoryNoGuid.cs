@@ -81,7 +81,7 @@ namespace JallaLio.Persistence
         {
             // The context is fetched outside the try block, so a failure here skips the logging
             // and the dispose in finally.
-            var db = await dbContext.GetContextAsync(tranName, (long)(10000* 6), "GetAllAsync").ConfigureAwait(false);
+            var db = await dbContext.GetContextAsync(tranName, 10000* 6, "GetAllAsync").ConfigureAwait(false);
             using (var jaeger = new JaegerMonitor())
             {
                 try

@@ -38,6 +38,9 @@ namespace JallaLio.Persistence
         public abstract Task<ReturnedSaveFuncInfo> SaveAsync(T item, CancellationToken token, string tranName);
 
         public abstract Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<T> items, CancellationToken token, string tranName);
+        // The interface's forms: tryCount is taken and not used, as this layer does not retry.
+        public virtual Task<ReturnedSaveFuncInfo> SaveAsync(T item, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<T> items, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(items, token, tranName);
 
         protected string ContextGuid => dbContext?.Context?.Guid;
 

@@ -37,6 +37,8 @@ namespace JallaLio.Persistence
 
         public abstract bool HasModified { get; }
 
+        public virtual IItemMapper<U, T> MapFromDatabaseNoneAsync => null;
+
         #endregion
 
         #region public properties
@@ -383,6 +385,13 @@ namespace JallaLio.Persistence
         }
         #endregion
 
+        // The interface's forms: tryCount is taken and not used, as this layer does not retry.
+        public virtual Task<ReturnedSaveFuncInfo> SaveAsync(T item, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<T> items, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(items, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => KeepRangeAsync(items, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => DeleteRangeAsync(items, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(guid, token, tranName);
+        public virtual T Get(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, token, tranName).GetAwaiter().GetResult();
 
         #region public action
 

@@ -184,6 +184,9 @@ public abstract class PersistenceSyncRepository<T, U> : PersistenceRepository<T,
             }
             
         }
+        // The interface's forms: tryCount is taken and not used, as this layer does not retry.
+        public virtual Task<ReturnedSaveFuncInfo> SetSaveResult(SaveResponse item, CancellationToken token, short tryCount, string tranName = "") => SetSaveResult(item, token, tranName);
+        public virtual Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount = 10, string tranName = "") => SetDeliveryAsync(del, token, tranName);
         public virtual async Task<List<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName)
         {
             List<Guid> retObject = null;
@@ -194,20 +197,16 @@ public abstract class PersistenceSyncRepository<T, U> : PersistenceRepository<T,
                     var ret = new ReturnedSaveFuncInfo();
                     token.ThrowIfCancellationRequested();
                     BaseModelContext Context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
-                    // GetAllAsync reads through changeDbContext, so the transaction's context must
-                    // be set before the query and cleared after it. On an exception the field is
-                    // not cleared and keeps this context.
-                    changeDbContext = Context;
+                    // GetAllAsync reads in the transaction's context, found by its name.
                     retObject = await Task.Run(async () =>
                     {
-                        var result = await GetAllAsync().ConfigureAwait(false);
+                        var result = await GetAllAsync(token, tranName).ConfigureAwait(false);
 
                         // Filters in memory after loading every record; only records still in
                         // ClientSending count as not sent.
                         return result.Where(x => x.ServerStatus == ServerStatusForClient.ClientSending).Select(x => x.Guid)
                           .ToList();
                     }, token).ConfigureAwait(false);
-                    changeDbContext = null;
 
 
                 }

@@ -40,7 +40,7 @@ namespace SharedAccEntityFramworkPersistence.Fendador
                 };
                 // Marks the row as new, so whatever persists it treats it as an insert rather than
                 // an update of an existing area.
-                item.ChangeStatus = EntityChangeSt.added;
+                item.ChangeStatus = EntityChangeSt.New;
                 // Every default city gets Code 0. Code is therefore not unique among these rows;
                 // Guid is the only distinguishing key set here.
                 item.Code = 0;

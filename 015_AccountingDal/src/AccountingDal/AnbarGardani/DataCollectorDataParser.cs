@@ -67,7 +67,7 @@ namespace AccountingDal.AnbarGardani
                                     // rel is dereferenced without a null check, so a product with
                                     // no relation to this depot for the given system throws and
                                     // ends the parse.
-                                    var rel = await PrdAnbarRelationBusiness.GetAsync(contextGuid, system, product.Guid, depotGuid);
+                                    var rel = await PrdAnbarRelationBusiness.GetAsync(contextGuid, system, product.Guid, depotGuid, default);
                                     // Only the latest kardex record is fetched, and its remaining
                                     // unit price becomes the line price, or 0 when there is no
                                     // record.
@@ -141,13 +141,13 @@ namespace AccountingDal.AnbarGardani
                             // through leaves the earlier lines on the order.
                             var det = await master.AddDetAsync(system,true,setting.Sells.AddOriginalPriceToOrder);
                             det.Guid = Guid.NewGuid();
-                            await det.SetProductGuidAsync(system, product.Guid, setting.Sells.AddOriginalPriceToOrder);
+                            await det.SetProductGuidAsync(product.Guid, system);
                             await det.SetQuantityAsync(system,quantity);
                             await det.SetDepotGuidAsync(depotGuid);
                             // The price is set after the product and quantity, so it overrides
                             // whatever price SetProductGuidAsync filled in, using the order's
                             // price type.
-                            var price =await product.GetSellAsync(master.PriceType, setting.Sells.AddOriginalPriceToOrder);
+                            var price =await product.GetSellAsync(master.PriceType);
                             await det.SetPriceAsync(system, price);
                         }
                     }
@@ -209,7 +209,7 @@ namespace AccountingDal.AnbarGardani
         {
             try
             {
-                var product = await ProductCompactBusiness.GetAsync(contextGuid, barcodeString, system);
+                var product = await ProductCompactBusiness.GetAsync(contextGuid, barcodeString, system, true);
                 if (product == null)//شاید برچسب میباشد
                 {
                     var bc = await BarcodeBusiness.GetAsync(contextGuid, barcodeString);
@@ -268,8 +268,8 @@ namespace AccountingDal.AnbarGardani
                             }
                             else
                             {                                
-                                var price = await ProductCompactBusiness.LastVorodPriceAvgAsync(contextGuid, product.Guid, sourceDepotGuid);
-                                det = new DepEnteghalDetBusiness(contextGuid, "")
+                                var price = await EntityCache.ClsCache.GetCache(contextGuid).CacheRepository.Ikardex.LastVorodPriceAvgAsync(product.Guid, null, sourceDepotGuid, null, default, "");
+                                det = new DepEnteghalDetBusiness(contextGuid)
                                 {
                                     Guid = Guid.NewGuid(),
                                     Quantity = qtRealAmount,

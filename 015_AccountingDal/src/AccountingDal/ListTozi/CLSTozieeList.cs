@@ -207,7 +207,7 @@ namespace AccountingDal.ListTozi
                 Guid sanadGuid = Guid;
                 // Old links are removed before the three sets are written again, so the saved
                 // links always equal the lists passed in.
-                TableRelationShipBusiness.Remove(sanadGuid, Document.تخلیه);
+                TableRelationShipBusiness.Remove(ContextGuid, sanadGuid, Document.تخلیه);
                 // The link helpers catch and log their own errors, so a failed link write does not
                 // roll back the transaction.
                 SaveSell(sanadGuid, sellGuids);
@@ -248,7 +248,7 @@ namespace AccountingDal.ListTozi
                     relations.Add(relation);
                 }
 
-                TableRelationShipBusiness.Save(relations, guid, Document.تخلیه);
+                TableRelationShipBusiness.Save(ContextGuid, relations, guid, Document.تخلیه);
 
             }
             catch (Exception ex)
@@ -277,7 +277,7 @@ namespace AccountingDal.ListTozi
                     relations.Add(relation);
                 }
 
-                TableRelationShipBusiness.Save(relations, guid, Document.تخلیه);
+                TableRelationShipBusiness.Save(ContextGuid, relations, guid, Document.تخلیه);
 
             }
             catch (Exception ex)
@@ -306,7 +306,7 @@ namespace AccountingDal.ListTozi
                     relations.Add(relation);
                 }
 
-                TableRelationShipBusiness.Save(relations, guid, Document.تخلیه);
+                TableRelationShipBusiness.Save(ContextGuid, relations, guid, Document.تخلیه);
 
             }
             catch (Exception ex)

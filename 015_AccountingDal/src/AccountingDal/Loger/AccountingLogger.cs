@@ -29,7 +29,7 @@ namespace AccountingDal.Loger
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Serilog.Log.Error(ex, "");
             }
         }
         public AccountingLogger(string contextGuid, int sanadId, Document sanadType, string title, string description, DateTime dateM, short uid, ENAction action, Document part)
@@ -49,7 +49,7 @@ namespace AccountingDal.Loger
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Serilog.Log.Error(ex, "");
             }
         }
 
@@ -72,7 +72,7 @@ namespace AccountingDal.Loger
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Serilog.Log.Error(ex, "");
             }
         }
         /// <summary>
@@ -98,7 +98,7 @@ namespace AccountingDal.Loger
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Serilog.Log.Error(ex, "");
             }
         }
         /// <summary>
@@ -115,7 +115,7 @@ namespace AccountingDal.Loger
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Serilog.Log.Error(ex, "");
             }
         }
         public int ID { get; set; }
@@ -195,7 +195,7 @@ namespace AccountingDal.Loger
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Serilog.Log.Error(ex, "");
                 return false;
             }
         }
@@ -218,7 +218,7 @@ namespace AccountingDal.Loger
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "");
+                Serilog.Log.Error(ex, "");
                 return false;
             }
         }

@@ -34,7 +34,7 @@ namespace AccountingDal.Sanad
                     CodeMoeinForUi = CodeMoein,
                     CodeTafsilForUi = CodeTafsil
                 };
-                await master.AddToListSanadAsync(a);
+                await master.AddToListSanadAsync(a, EnSystem.Accounting);
             }
             catch (Exception ex)
             {

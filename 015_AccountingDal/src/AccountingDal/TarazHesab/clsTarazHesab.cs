@@ -4,6 +4,7 @@ using System.Data;
 using System.Threading.Tasks;
 using System.Data.SqlClient;
 using System.Threading;
+using PacketParser;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities;
 using EntityCache.Business;
@@ -37,9 +38,9 @@ namespace AccountingDal.TarazHesab
         /// Each read calls the business Get again, so Code and Name can trigger several lookups per
         /// access.
         /// </summary>
-        public KolBusiness Kol { get { return KolBusiness.Get(ContextGuid, KolGuid, ""); } }
-        public MoeinBusiness Moein { get { return MoeinBusiness.Get(ContextGuid, MoeinGuid, ""); } }
-        public TafsilBusiness Tafsil { get { return TafsilBusiness.Get(ContextGuid, TafsilGuid, ""); }}
+        public KolBusiness Kol { get { return KolBusiness.Get(ContextGuid, KolGuid); } }
+        public MoeinBusiness Moein { get { return MoeinBusiness.Get(ContextGuid, MoeinGuid); } }
+        public TafsilBusiness Tafsil { get { return TafsilBusiness.Get(ContextGuid, TafsilGuid); }}
 
         public Guid KolGuid { get; set; }
         public int CodeKol { get { return Kol?.Code ?? 0; } }

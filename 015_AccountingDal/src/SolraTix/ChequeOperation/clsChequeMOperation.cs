@@ -64,7 +64,7 @@ namespace SolraTix.ChequeOperation
                         }
 
                         var newList = list.Where(q => q.ChequeGuid == itemGuid);
-                        ret.AddReturnedValue(await ChequeMOperationBusiness.SaveRangeAsync(contextGuid, EnSystem.Sepidar, newList));
+                        ret.AddReturnedValue(await ChequeMOperationBusiness.SaveRangeAsync(contextGuid, newList, EnSystem.Sepidar, default));
                         // Stops at the first cheque that fails. Cheques saved before it are not
                         // rolled back.
                         if (ret.HasError)
@@ -244,7 +244,7 @@ namespace SolraTix.ChequeOperation
                 string cmdText = "";
                 switch (state)
                 {
-                    case ENUMCheck.Bargasht:
+                    case ENUMCheck.bargashti:
                         cmdText = "Update CheckMBargasht Set TransferDate=GetDate() Where Guid=@guid";
                         break;
                     case ENUMCheck.Bank:

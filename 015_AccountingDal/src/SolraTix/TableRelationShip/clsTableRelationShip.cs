@@ -142,7 +142,7 @@ namespace SolraTix.TableRelationShip
                     };
 
                     await v.AddChildListAsync(businessRelations);
-                    ret.AddReturnedValue(await v.SaveAsync(true));
+                    ret.AddReturnedValue(await v.SaveAsync());
                 }
 
             }

@@ -65,7 +65,7 @@ namespace SolraTix.Tolid
                             // Errors from each save are gathered into res instead of thrown, so
                             // one failed sheet does not stop the others.
                             res.AddReturnedValue(await tolidCloned.SaveAsync(EnSystem.Version5, save_call_sever: true));
-                            percentCompleted.Invoke(new PercenteCompletedEventArgs(list.Count(), current, $"برگه تولید شماره ({tolid.Id2})"));
+                            percentCompleted.Invoke(new PercenteCompletedEventArgs(list.Count(), current, $"برگه تولید شماره ({tolid.Id2})", default));
                         }
                     }
                 }

@@ -65,7 +65,7 @@ namespace SolraTix.Tolid
                             // Each save result is merged into res, so failures pile up without
                             // ending the loop.
                             res.AddReturnedValue(await tolidCloned.SaveAsync(EnSystem.Version5, save_call_sever: true));
-                            percentCompleted.Invoke(new PercenteCompletedEventArgs(list.Count(), current, $"فرمول تولید ({formula.Title})"));
+                            percentCompleted.Invoke(new PercenteCompletedEventArgs(list.Count(), current, $"فرمول تولید ({formula.Title})", default));
                         }
                     }
                 }

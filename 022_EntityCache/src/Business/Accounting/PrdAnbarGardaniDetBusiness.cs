@@ -38,6 +38,12 @@ namespace EntityCache.Business.Accounting
         public bool Status { get; set; } = true;
         public Guid MasterGuid { get; set; }
         public Guid PrdGuid { get; set; }
+        /// <summary>
+        /// Date of the product's last stock count, and of its first and last vouchers, as the stock-count detail report reads them.
+        /// </summary>
+        public DateTime? LastAnbarGardaniDate { get; set; }
+        public DateTime? FirstSanadDate { get; set; }
+        public DateTime? LastSanadDate { get; set; }
         public Guid DptGuid { get; set; }
         public decimal QtKasr { get; set; }
         public decimal QtEzafe { get; set; }

@@ -146,6 +146,10 @@ namespace EntityCache.Business.Accounting
         public DateTime? DeliveryDate { get; set; }
         public int DeliveryId { get; set; }
         public bool IsTransfer { get; set; }
+        public string TechnicalInfo1 { get; set; }
+        public string TechnicalInfo2 { get; set; }
+        public string TechnicalInfo3 { get; set; }
+        public DateTime InsertDate { get; set; }
         public string HostRefrenced { get; set; } = "";
 
         public PrdSerialBusiness(string contextGuid)

@@ -44,6 +44,8 @@ namespace EntityCache.Business.Accounting
         public bool IsDisposed => _isDisposed || base.IsDisposed;
 
         public short Ordinal { get; set; }
+        public DateTime? SanadDate { get; set; }
+        public Guid? DepotGuid { get; set; }
 
         public override void Dispose(bool disposing)
         {

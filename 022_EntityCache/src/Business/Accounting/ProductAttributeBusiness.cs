@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 using Text = PacketParser.Text;
 namespace EntityCache.Business.Accounting
 {
-    public class ProductAttributeBusiness : Serializable<ProductAttributeBusiness>, IProductAttribute, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IHasContext, IDeliverableEntity
+    public partial class ProductAttributeBusiness : Serializable<ProductAttributeBusiness>, IProductAttribute, IHasGuid, IHasModified, IHasStatus, IHasJustGuid, IHasContext, IDeliverableEntity
     {
         /// <summary>
         /// Static, so one SaveAsync runs at a time across every instance and every context in the

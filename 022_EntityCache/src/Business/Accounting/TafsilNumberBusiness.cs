@@ -30,6 +30,10 @@ namespace EntityCache.Business.Accounting
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }
         public bool Status { get; set; } = true;
+        /// <summary>
+        /// Whether text messages are sent to this number.
+        /// </summary>
+        public bool IsSmsActive { get; set; }
         public Guid TafsilGuid { get; set; }
         public string Title { get; set; }
         public long OriginalNumber { get; set; }

@@ -38,6 +38,8 @@ namespace EntityCache.Business.Global
         public DateTime Modified { get; set; } = DateTime.Now;
         public bool Status { get; set; } = true;
         public string Title { get; set; } = "";
+        /// <summary>The parent menu of a sub-menu (the menu table is a tree); null for a top menu.</summary>
+        public Guid? MasterGuid { get; set; }
         public string Description { get; set; } = "";
 
         public MenuBusiness(string contextGuid)

@@ -74,6 +74,7 @@ namespace EntityCache.Business.Tickets
         public Guid SourceGuid { get; set; }
 
         public string Title { get; set; }
+        public int Number { get; set; }
 
         public DateTime DateM { get; set; } = DateTime.Now;
 

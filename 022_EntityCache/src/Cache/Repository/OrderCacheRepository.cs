@@ -470,5 +470,11 @@ namespace EntityCache.Cache.Repository
         {
             return dbRepository.GetReportById2Async(id2, type, status, token, tranName);
         }
+
+        /// <summary>
+        /// The tax fields live in the database row only, so the call goes straight to it.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> SetTaxResultAsync(PacketParser.EventArgs.TaxService.TaxInvoiceResultEventArgs result, CancellationToken token, string tranName)
+            => dbRepository.SetTaxResultAsync(result, token, tranName);
     }
 }

@@ -121,6 +121,8 @@ namespace EntityCache.Cache.Repository
                 try
                 {
 
+                    CustomerUsername = username;
+                    CustomerPassword = password;
                     Credential cred = new Credential() { Password = password, Username = username };
                     // Any lookup more than three minutes after the last database refresh goes to
                     // the database even on a cache hit, and a successful fetch resets the clock
@@ -190,6 +192,28 @@ namespace EntityCache.Cache.Repository
         }
 
         #endregion
+
+        public string CustomerUsername { get; private set; }
+        public string CustomerPassword { get; private set; }
+
+        /// <summary>
+        /// Stored in the database first; the cache entry of the credentials then holds the new record.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfoWithValue<UserInformationBusiness>> InitializeAsync(PacketParser.EventArgs.LoginResponseEventArgs login,
+            string customerUsername = null, string customerPassword = null, short tryCount = 10, string tranName = "",
+            CancellationToken token = default, WebContextHolder context = null)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            customerUsername = customerUsername ?? CustomerUsername ?? "";
+            customerPassword = customerPassword ?? CustomerPassword ?? "";
+            var ret = await dbRepository.InitializeAsync(login, customerUsername, customerPassword, tryCount, tranName, token, context);
+            CustomerUsername = customerUsername;
+            CustomerPassword = customerPassword;
+            if (ret?.value != null && !ret.HasError)
+                await TimingCache.UpdateTimeAsync(new Credential() { Username = customerUsername, Password = customerPassword }, ret.value, tranName);
+            return ret;
+        }
 
         public override IItemAsyncMapper<UserInformationBusiness, UserInformationBusiness> Mapper => UserInformationMapper.Instance;
 

@@ -242,5 +242,9 @@ namespace EntityCache.Core.Repository
         /// بدست آوردن کد در خروجی ایتی
         /// </summary>
         Task<OrderReportBusiness> GetReportById2Async(int id2, Document type, bool status, CancellationToken token = default, string tranName = "");
+        /// <summary>
+        /// ثبت نتیجه ارسال فاکتور به سامانه مودیان روی فاکتور (وضعیت، شماره مرجع، خطا، تاریخ ارسال)
+        /// </summary>
+        Task<ReturnedSaveFuncInfo> SetTaxResultAsync(PacketParser.EventArgs.TaxService.TaxInvoiceResultEventArgs result, CancellationToken token, string tranName);
     }
 }

@@ -23,5 +23,19 @@ namespace EntityCache.Core.Repository
         /// شماره کاربری جدید بایستی علاوه بر سرور در دیتابیس ذخیره شود
         /// </summary>
         Task<ReturnedSaveFuncInfo> SaveAsync(UserInformationBusiness item, CancellationToken token, short tryCount, string tranName = "");
+        /// <summary>
+        /// Customer credentials of the last lookup by credential (or of the last login stored); a
+        /// login answer that names no credentials is stored under them.
+        /// </summary>
+        string CustomerUsername { get; }
+        string CustomerPassword { get; }
+        /// <summary>
+        /// Stores the user information a login answer carries under the given customer credentials
+        /// (null: CustomerUsername/CustomerPassword) and returns it; value stays null when the answer
+        /// holds no user information.
+        /// </summary>
+        Task<ReturnedSaveFuncInfoWithValue<UserInformationBusiness>> InitializeAsync(PacketParser.EventArgs.LoginResponseEventArgs login,
+            string customerUsername = null, string customerPassword = null, short tryCount = 10, string tranName = "",
+            CancellationToken token = default, PacketParser.Entities.WebContextHolder context = null);
     }
 }

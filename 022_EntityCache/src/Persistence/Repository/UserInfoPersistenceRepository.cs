@@ -83,6 +83,8 @@ namespace EntityCache.Persistence.Repository
                 {
                     // The password is compared as stored; the to-database mapper stores
                     // HashedPassword as Base64, so callers must pass it in that same form.
+                    CustomerUsername = username;
+                    CustomerPassword = password;
                     UserInformation user = await asyncConnection.Table<UserInformation>().Where(x => x.Username == username && x.Password == password).FirstOrDefaultAsync();
                     if (user == null) { return null; }
                     // Unlike GetAsync, the result gets no ContextGuid here.
@@ -188,6 +190,44 @@ namespace EntityCache.Persistence.Repository
                 }
                 return ret;
             }
+        }
+
+        public string CustomerUsername { get; private set; }
+        public string CustomerPassword { get; private set; }
+
+        /// <summary>
+        /// Maps the user information of a login answer and stores it (insert or replace) under the
+        /// customer credentials; null credentials take the last ones looked up.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfoWithValue<UserInformationBusiness>> InitializeAsync(PacketParser.EventArgs.LoginResponseEventArgs login,
+            string customerUsername = null, string customerPassword = null, short tryCount = 10, string tranName = "",
+            CancellationToken token = default, WebContextHolder context = null)
+        {
+            if (IsDisposed) { throw new ObjectDisposedException(GetType().Name); }
+            var ret = new ReturnedSaveFuncInfoWithValue<UserInformationBusiness>();
+            try
+            {
+                if (login?.UserInfo == null)
+                    return ret;
+                if (token.IsCancellationRequested)
+                    return ret.AddErrorTokenIsCancelled();
+                customerUsername = customerUsername ?? CustomerUsername ?? "";
+                customerPassword = customerPassword ?? CustomerPassword ?? "";
+                var contextGuid = context?.Guid ?? ContextGuid;
+                var item = await Mapping.BusinessMappers.UserInformationMapper.Instance.MapAsync(contextGuid, login.UserInfo,
+                    new UserInformationBusiness(contextGuid), tranName, token);
+                ret.AddReturnedValue(await UpdateAsync(item, customerUsername, customerPassword, tryCount, tranName));
+                CustomerUsername = customerUsername;
+                CustomerPassword = customerPassword;
+                if (!ret.HasError)
+                    ret.value = item;
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
         }
 
         #endregion IUserInformationRepository Members

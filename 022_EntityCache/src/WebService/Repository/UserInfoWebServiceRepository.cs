@@ -240,7 +240,7 @@ namespace EntityCache.WebService.Repository
             // Acts only when the login asked for the IUserInformation extension.
             if (e.Extentions?.FirstOrDefault(x => x == EnCacheConfig.IUserInformation) != null)
             {
-                var ret = await Cache.CacheRepository.IUserInformation.InitializeAsync(Instance_OnLoginResponse, default, default, default, default, token: e.Connection.cancellationToken, context: Cache.Context);
+                var ret = await Cache.CacheRepository.IUserInformation.InitializeAsync(e, default, default, default, default, token: e.Connection.cancellationToken, context: Cache.Context);
                 // Replies that belong to another web context are ignored, even though the
                 // initialization above has already run for them.
                 if (e.WebContextGuid == Cache.ContextGuid)

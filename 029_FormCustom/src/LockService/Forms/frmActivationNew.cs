@@ -19,6 +19,7 @@ using PacketParser.LkService;
 using Serilog;
 using Timer = System.Windows.Forms.Timer;
 using ContentAlignment = System.Drawing.ContentAlignment;
+using ObdaDexInstances = EntityCache.Services.ObdaDexInstances;
 
 namespace FormCustom.LockService.Forms
 {

@@ -114,14 +114,14 @@ namespace FormCustom.SignalRConnection.Uc
                             switch (loginState.Status)
                             {
 
-                                case EnLoginResult.Ok:
+                                case EnLoginResult.Success:
                                     Task.Run(() => CreateMessageAsync("ارتباط  با سرور برقرار است",
                                         Resources.connection_succsess, Color.Blue));
                                     break;
                                 case EnLoginResult.Failed:
                                 case EnLoginResult.NotFound:
                                 case EnLoginResult.Locked:
-                                case EnLoginResult.Timeout:
+                                case EnLoginResult.TimeOut:
                                 case EnLoginResult.Unexpected:
                                 case EnLoginResult.Closed:
                                 case EnLoginResult.ServerToMuchRequests:
@@ -129,7 +129,7 @@ namespace FormCustom.SignalRConnection.Uc
                                 case EnLoginResult.SrvNoConAvailalble:
                                 case EnLoginResult.NotSynced:
                                 case EnLoginResult.ClientAllSitsCountExceedLimit:
-                                case EnLoginResult.WrongUserPass:
+                                case EnLoginResult.NotExists:
                                 case EnLoginResult.Banned:
                                 case EnLoginResult.FullHardNo:
                                 case EnLoginResult.StoreSendQueue:
@@ -327,7 +327,7 @@ namespace FormCustom.SignalRConnection.Uc
                             Resources.connection_failed, Color.Red, token));
                         _errorMessage = "";
                         break;
-                    case EnLoginResult.Ok:
+                    case EnLoginResult.Success:
                         Task.Run(() => CreateMessageAsync("ارتباط  با سرور برقرار است",
                             Resources.connection_succsess, Color.Blue, token));
                         _errorMessage = "";
@@ -342,14 +342,14 @@ namespace FormCustom.SignalRConnection.Uc
                     case EnLoginResult.Failed:
                     case EnLoginResult.NotFound:
                     case EnLoginResult.Locked:
-                    case EnLoginResult.Timeout:
+                    case EnLoginResult.TimeOut:
                     case EnLoginResult.Closed:
                     case EnLoginResult.ServerToMuchRequests:
                     case EnLoginResult.ReConnectionCountExceLimit:
                     case EnLoginResult.SrvNoConAvailalble:
                     case EnLoginResult.NotSynced:
                     case EnLoginResult.ClientAllSitsCountExceedLimit:
-                    case EnLoginResult.WrongUserPass:
+                    case EnLoginResult.NotExists:
                     case EnLoginResult.Banned:
                     case EnLoginResult.FullHardNo:
                     case EnLoginResult.StoreSendQueue:
@@ -474,7 +474,7 @@ namespace FormCustom.SignalRConnection.Uc
                 {
                     // The status item is hidden when this control sits on the sync status window
                     // itself, because clicking it would target its own parent.
-                    CmDisplayStatus.Visible = FrmConnectionSyncStatus.GetInstance(ContextGuid) != FindForm();
+                    CmDisplayStatus.Visible = frmMasterConnectionSyncStatus.GetInstance(ContextGuid) != FindForm();
                 }
                 else
                 {
@@ -492,7 +492,7 @@ namespace FormCustom.SignalRConnection.Uc
         {
             try
             {
-                var wnd = FrmConnectionSyncStatus.GetInstance(ContextGuid);
+                var wnd = frmMasterConnectionSyncStatus.GetInstance(ContextGuid);
                 if (wnd == FindForm())
                 {
                     // Throws only so the catch below logs it and the window is left alone.

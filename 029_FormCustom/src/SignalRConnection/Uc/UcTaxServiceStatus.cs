@@ -83,12 +83,12 @@ namespace FormCustom.SignalRConnection.Uc
                     }
                     switch(loginState.Type)
                     {
-                        case EnNotification.successfully:
+                        case EnNotification.Success:
                             SafeTask.Run(() => CreateMessageAsync("ارتباط  با سامانه مودیان برقرار است", Resources.connection_succsess, Color.Blue));
                             break;
-                        case EnNotification.information:
+                        case EnNotification.Information:
                         case EnNotification.question:
-                        case EnNotification.warning:
+                        case EnNotification.Exclamtion:
                         case EnNotification.LoggedIn:
                         case EnNotification.LimitAccess:
                         case EnNotification.LimitDataBase:
@@ -121,7 +121,7 @@ namespace FormCustom.SignalRConnection.Uc
             try
             {
                 if(e == null) return Task.CompletedTask;
-                if(e.Type == EnNotification.successfully)
+                if(e.Type == EnNotification.Success)
                 {
                     SafeTask.Run(() => CreateMessageAsync(e.Message.GetTranslate(), Resources.connection_succsess, Color.Green));
                 }

@@ -34,7 +34,7 @@ namespace FormCustom.UC.Cards
 
         public CardBusiness Data => _card;
 
-        public EnCardTheme Theme => EnCardTheme.Template1;
+        public EnCardTheme Theme => EnCardTheme.Theme1;
 
         public UserControl Control => this;
 
@@ -48,7 +48,7 @@ namespace FormCustom.UC.Cards
             {
                 // A null Text1 leaves the designer text in place.
                 if (_card.Text1 != null)
-                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid, EnSystem.User, _card.Type, TargetGuid);
+                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid,  _card.Type, TargetGuid);
             }
             catch (Exception ex)
             {
@@ -144,7 +144,7 @@ namespace FormCustom.UC.Cards
                         );
                         ContextMenu.Items.Add(menuItem);
                     }
-                    else if (_card.Type == EnCardType.ProductGroup)
+                    else if (_card.Type == EnCardType.PrdGroup)
                     {
                         var menuItem = new ToolStripMenuItem(
                             "ویرایش گروه کالای جاری",

@@ -80,7 +80,7 @@ namespace FormCustom.UC.Cards
                     var mnuMenuItem = new ToolStripMenuItem("ویرایش کالای جاری", null, MenuItem_Click);
                     ContextMenu.Items.Add(mnuMenuItem);
                 }
-                else if (_card.Type == EnCardType.ProductGroup)
+                else if (_card.Type == EnCardType.PrdGroup)
                 {
                     var mnuMenuItem = new ToolStripMenuItem("ویرایش گروه کالای جاری", null, MenuItem_Click);
                     ContextMenu.Items.Add(mnuMenuItem);
@@ -121,9 +121,9 @@ namespace FormCustom.UC.Cards
             try
             {
                 if (_card.Text1 != null)
-                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid, EnSystem.Sell, _card.Type, TargetGuid);
+                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid,  _card.Type, TargetGuid);
                 if (_card.Text2 != null)
-                    lblText2.Text = await _card.Text2.GetTextStringAsync(_card.ContextGuid, EnSystem.Sell, _card.Type, TargetGuid);
+                    lblText2.Text = await _card.Text2.GetTextStringAsync(_card.ContextGuid,  _card.Type, TargetGuid);
             }
             catch (Exception exception)
             {
@@ -204,10 +204,10 @@ namespace FormCustom.UC.Cards
             try
             {
                 // NotSet keeps the designer's MiddleCenter.
-                if (_card.Text1 != null && _card.Text1.TextAlign != PacketParser.Entities.ContentAlignment.NotSet)
-                    lblText1.TextAlign = _card.Text1.TextAlign;
-                if (_card.Text2 != null && _card.Text2.TextAlign != PacketParser.Entities.ContentAlignment.NotSet)
-                    lblText2.TextAlign = _card.Text2.TextAlign;
+                if (_card.Text1 != null && _card.Text1.TextAlign != PacketParser.Entities.ContentAlignment.None)
+                    lblText1.TextAlign = (System.Drawing.ContentAlignment)_card.Text1.TextAlign;
+                if (_card.Text2 != null && _card.Text2.TextAlign != PacketParser.Entities.ContentAlignment.None)
+                    lblText2.TextAlign = (System.Drawing.ContentAlignment)_card.Text2.TextAlign;
             }
             catch (Exception exception)
             {

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using EntityCache.Business.Global;
-using EntityCache.GlobalInfo;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Events;
@@ -34,7 +33,7 @@ namespace FormCustom.UC.Cards
 
         public CardBusiness Data => _card;
 
-        public EnCardTheme Theme => EnCardTheme.Template2;
+        public EnCardTheme Theme => EnCardTheme.Theme2;
 
         public UserControl Control => this;
 
@@ -85,7 +84,7 @@ namespace FormCustom.UC.Cards
                         new ToolStripMenuItem("ویرایش کالای جاری", null, MenuItem_Click);
                     ContextMenu.Items.Add(MenuItem);
                 }
-                else if (_card.Type == EnCardType.GroupProduct)
+                else if (_card.Type == EnCardType.PrdGroup)
                 {
                     var MenuItem =
                         new ToolStripMenuItem("ویرایش گروه کالای جاری", null, MenuItem_Click);
@@ -130,7 +129,7 @@ namespace FormCustom.UC.Cards
 
                 if (_card.Text1 != null)
                 {
-                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid,EnSystem.AirPortTV,_card.Type,TargetGuid);
+                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid, _card.Type,TargetGuid);
                 }
             }
             catch (Exception ex)
@@ -207,9 +206,9 @@ namespace FormCustom.UC.Cards
             try
             {
                 // NotSet keeps the designer's MiddleCenter alignment.
-                if (_card.Text1 != null && _card.Text1.TextAlign != PacketParser.Entities.ContentAlignment.NotSet)
+                if (_card.Text1 != null && _card.Text1.TextAlign != PacketParser.Entities.ContentAlignment.None)
                 {
-                    lblText1.TextAlign = _card.Text1.TextAlign;
+                    lblText1.TextAlign = (System.Drawing.ContentAlignment)_card.Text1.TextAlign;
                 }
             }
             catch (Exception ex)

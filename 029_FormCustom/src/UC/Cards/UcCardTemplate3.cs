@@ -28,7 +28,7 @@ namespace FormCustom.UC.Cards
         public CardBusiness Data => _card;
 
       
-        public EnCardTheme Theme => EnCardTheme.Template3;
+        public EnCardTheme Theme => EnCardTheme.Theme3;
 
         public new UserControl Control => this;
 
@@ -75,7 +75,7 @@ namespace FormCustom.UC.Cards
                         ContextMenu.Items.Add(item);
                     }
 
-                    else if (_card.Type == EnCardType.ProductGroup)
+                    else if (_card.Type == EnCardType.PrdGroup)
                     {
                         ToolStripMenuItem item =
                             new ToolStripMenuItem("ویرایش گروه کالای جاری", null, MenuItem_Click);

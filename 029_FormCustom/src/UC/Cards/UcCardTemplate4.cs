@@ -81,7 +81,7 @@ namespace FormCustom.UC.Cards
                     var Menu = new ToolStripMenuItem("ویرایش کالای جاری", null, MenuItem_Click);
                     ContextMenu.Items.Add(Menu);
                 }
-                else if (_card.Type == EnCardType.ProductGroup)
+                else if (_card.Type == EnCardType.PrdGroup)
                 {
                     var Menu = new ToolStripMenuItem("ویرایش گروه کالای جاری", null, MenuItem_Click);
                     ContextMenu.Items.Add(Menu);
@@ -126,7 +126,7 @@ namespace FormCustom.UC.Cards
             try
             {
                 if (_card.Text1 is not null)
-                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid, EnSystem.Client, _card.Type, TargetGuid); ;
+                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid,  _card.Type, TargetGuid); ;
 
             }
             catch (Exception ex)

@@ -69,12 +69,12 @@ namespace FormCustom.UC.Cards
                 {
                     // Only commodity and sub-group cards get the extra item. Both report
                     // TargetGuid with the card type.
-                    if (_card.Type == EnCardType.Commodity)
+                    if (_card.Type == EnCardType.Product)
                     {
                         var menu = new ToolStripMenuItem("ویرایش کالای جاری", null, MenuItem_Click);
                         ContextMenu.Items.Add(menu);
                     }
-                    else if (_card.Type == EnCardType.SubCommodityGroup)
+                    else if (_card.Type == EnCardType.PrdGroup)
                     {
                         var menu = new ToolStripMenuItem("ویرایش گروه کالای جاری", null, MenuItem_Click);
                         ContextMenu.Items.Add(menu);
@@ -114,10 +114,10 @@ namespace FormCustom.UC.Cards
             {
                 // A null text leaves the label's existing text.
                 if (_card.Text1 != null)
-                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid, EnSystem.Trash, _card.Type, targetGuid: TargetGuid);
+                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid,  _card.Type, TargetGuid);
 
                 if (_card.Text2 != null)
-                    lblText2.Text = await _card.Text2.GetTextStringAsync(_card.ContextGuid, EnSystem.Trash, _card.Type, targetGuid: TargetGuid);
+                    lblText2.Text = await _card.Text2.GetTextStringAsync(_card.ContextGuid,  _card.Type, TargetGuid);
             }
             catch (Exception ex)
             {
@@ -206,11 +206,11 @@ namespace FormCustom.UC.Cards
                 // BottomCenter is never applied. The label then keeps its designer MiddleCenter.
                 if (_card.Text1 != null && _card.Text1.TextAlign != PacketParser.Entities.ContentAlignment.BottomCenter)
                 {
-                    lblText1.TextAlign = _card.Text1.TextAlign;
+                    lblText1.TextAlign = (System.Drawing.ContentAlignment)_card.Text1.TextAlign;
                 }
                 if (_card.Text2 != null && _card.Text2.TextAlign != PacketParser.Entities.ContentAlignment.BottomCenter)
                 {
-                    lblText2.TextAlign = _card.Text2.TextAlign;
+                    lblText2.TextAlign = (System.Drawing.ContentAlignment)_card.Text2.TextAlign;
                 }
             }
             catch (Exception ex)

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.Metro;
 using EntityCache.Business.Global;
 using PacketParser.Entities;
 using PacketParser.BusinessLayer;
@@ -81,12 +80,12 @@ namespace FormCustom.UC.Cards
 
                         // Items are appended on each call with context shown, after the designer's
                         // edit-card item. Other card types get only that item.
-                        if (_card.Type == EnCardType.Goods)
+                        if (_card.Type == EnCardType.Product)
                         {
                             ToolStripMenuItem mnuEditGoods = new ToolStripMenuItem("ویرایش کالای جاری", null, MenuItem_Click);
                             ContextMenu.Items.Add(mnuEditGoods);
                         }
-                        else if (_card.Type == EnCardType.GoodsGroup)
+                        else if (_card.Type == EnCardType.PrdGroup)
                         {
                             ToolStripMenuItem mnuEditGoodsGroup = new ToolStripMenuItem("ویرایش گروه کالای جاری", null, MenuItem_Click);
                             ContextMenu.Items.Add(mnuEditGoodsGroup);
@@ -119,12 +118,12 @@ namespace FormCustom.UC.Cards
                 // system against this card's context and target.
                 if (_card.Text1 != null)
                 {
-                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid, EnSystem.POS, _card.Type, TargetGuid); ;
+                    lblText1.Text = await _card.Text1.GetTextStringAsync(_card.ContextGuid,  _card.Type, TargetGuid); ;
                 }
 
                 if (_card.Text2 != null)
                 {
-                    lblText2.Text = await _card.Text2.GetTextStringAsync(_card.ContextGuid, EnSystem.POS, _card.Type, TargetGuid); ;
+                    lblText2.Text = await _card.Text2.GetTextStringAsync(_card.ContextGuid,  _card.Type, TargetGuid); ;
                 }
             }
             catch (Exception e)
@@ -242,12 +241,12 @@ namespace FormCustom.UC.Cards
                 // MiddleCenter.
                 if (_card.Text1 != null && _card.Text1.TextAlign != ContentAlignment.BottomCenter)
                 {
-                    lblText1.TextAlign = _card.Text1.TextAlign;
+                    lblText1.TextAlign = (System.Drawing.ContentAlignment)_card.Text1.TextAlign;
                 }
 
                 if (_card.Text2 != null && _card.Text2.TextAlign != ContentAlignment.BottomCenter)
                 {
-                    lblText2.TextAlign = _card.Text2.TextAlign;
+                    lblText2.TextAlign = (System.Drawing.ContentAlignment)_card.Text2.TextAlign;
                 }
             }
             catch (Exception e)

@@ -56,7 +56,7 @@ namespace FormCustom.UC.Dashboard
         filter.Type = PacketParser.Entities.EnBedehiTalabType.CheckM;
         IEnumerable<PacketParser.BusinessLayer.Models.BedehiTalabModel> all = await EntityCache.Business.Accounting.Cheque.BedehiTalabReportBusiness.GetAllReportAsync(contextGuid, filter);
         List<PacketParser.BusinessLayer.Models.BedehiTalabModel> chequeMList = all != null ? all.OrderBy<PacketParser.BusinessLayer.Models.BedehiTalabModel, string>((Func<PacketParser.BusinessLayer.Models.BedehiTalabModel, string>) (q => q.DateSh)).ToList<PacketParser.BusinessLayer.Models.BedehiTalabModel>() : (List<PacketParser.BusinessLayer.Models.BedehiTalabModel>) null;
-        filter.Type = PacketParser.Entities.EnBedehiTalabType.ChequeSH;
+        filter.Type = PacketParser.Entities.EnBedehiTalabType.CheckSh;
         all = await EntityCache.Business.Accounting.Cheque.BedehiTalabReportBusiness.GetAllReportAsync(contextGuid, filter);
         List<PacketParser.BusinessLayer.Models.BedehiTalabModel> chequeShList = all != null ? all.OrderBy<PacketParser.BusinessLayer.Models.BedehiTalabModel, string>((Func<PacketParser.BusinessLayer.Models.BedehiTalabModel, string>) (q => q.DateSh)).ToList<PacketParser.BusinessLayer.Models.BedehiTalabModel>() : (List<PacketParser.BusinessLayer.Models.BedehiTalabModel>) null;
         int num;
@@ -143,13 +143,13 @@ namespace FormCustom.UC.Dashboard
       {
         switch (_type)
         {
-          case PacketParser.Entities.ChartType.Point:
+          case PacketParser.Entities.ChartType.FastPoint:
             return SeriesChartType.FastPoint;
           case PacketParser.Entities.ChartType.Bubble:
             return SeriesChartType.Bubble;
-          case PacketParser.Entities.ChartType.Line:
+          case PacketParser.Entities.ChartType.Spline:
             return SeriesChartType.Spline;
-          case PacketParser.Entities.ChartType.Bar:
+          case PacketParser.Entities.ChartType.StackedBar:
             return SeriesChartType.StackedBar;
           case PacketParser.Entities.ChartType.Column:
             return SeriesChartType.Column;
@@ -176,7 +176,7 @@ namespace FormCustom.UC.Dashboard
         foreach (PacketParser.Entities.ChartType enumValue in Enum.GetValues(typeof (PacketParser.Entities.ChartType)))
           chartTypeForDisplayList.Add(new ChartTypeForDisplay(enumValue));
         this.ChartTypeBindingSource.DataSource = (object) chartTypeForDisplayList;
-        this.cmbChartType.SelectedValue = (object) PacketParser.Entities.ChartType.Bar;
+        this.cmbChartType.SelectedValue = (object) PacketParser.Entities.ChartType.StackedBar;
       }
       catch (Exception ex)
       {

@@ -239,7 +239,7 @@ public class FiscalYearHolder
                 {
                     ConnectionString = year.Connection, CreateTime = DateTime.Now, MaliYearName = year.Title,
                     TypeApp = ENSource.Accounting, Guid = Guid.NewGuid(), Ordinal = 1,
-                    Policy = MaliYearPolicy.None
+                    Policy = MaliYearPolicy.Sanadmali
                 };
                 var company = new SqlCompany()
                 {

@@ -1,5 +1,4 @@
 using AccountingUi.Properties;
-using AccountingUi.Tools;
 using AccountingDal.Settings.ApllicationSettings;
 using FormCustom.UC;
 using PacketParser;
@@ -9,9 +8,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using AccountingDal.Classes;
-using AccountingDal.DataModelWebService;
-using AccountingDal.Repositories;
 
 namespace AccountingUi.WizardForms.New_Version
 {

@@ -134,10 +134,10 @@ namespace AccountingUi.WizardForms.New_Version
                                 {
                                     string maliYearName = string.Format("Telvebex{0}", index);
                                     newCreateDatabaseResult = await ((BaseDataBaseAction)DataBaseAction.Instance).CreateDataBaseAsync(BackupSettingsRepo.GetInstance(this.ContextGuid), maliYearName);
-                                    // A failure with status HasNotSetup moves on to the next name.
+                                    // A failure because the database already exists moves on to the next name.
                                     // Any other result overwrites ConnectionString, even if the
                                     // result is not accepted.
-                                    if (newCreateDatabaseResult.ReturnedSaveFuncInfo.HasError && newCreateDatabaseResult.Status == EnCreateDataBase.HasNotSetup)
+                                    if (newCreateDatabaseResult.ReturnedSaveFuncInfo.HasError && newCreateDatabaseResult.Status == EnCreateDataBase.DatabaseExists)
                                         continue;
                                     this._cls.ConnectionString = newCreateDatabaseResult.ConnectionString;
                                     item = new TransferDefault(true);
@@ -145,7 +145,7 @@ namespace AccountingUi.WizardForms.New_Version
                                     // connection string, and only after a test open succeeds. If
                                     // OpenAsync throws, the outer catch reports a SQL Server
                                     // connection error instead of trying the next name.
-                                    if (this._cls.ConnectionString != "" && newCreateDatabaseResult.Status == EnCreateDataBase.Setup)
+                                    if (this._cls.ConnectionString != "" && newCreateDatabaseResult.Status == EnCreateDataBase.Success)
                                     {
                                         using (SqlConnection sqlConnection = new SqlConnection(this._cls.ConnectionString))
                                         {

@@ -1,35 +1,19 @@
 using AccountingDal.Interfaces;
 using AccountingDal.SqlServerMaliYearClass;
 using AccountingUi.Setting.Database;
-using AccService.Account.Interface.Implement;
-using App.Logger;
 using BackUpDLL;
 using BackUpDLL.Assistance;
-using Bajeh.Editable;
-using Bajeh.Service.Components;
-using Bajeh.Services.Settings.ProgramSettings.Schema;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Extensions;
 using FormCustom.ManagementPassword;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Payamak_Hesabdari;
-using Payamak_Hesabdari.Services.NotifComponents;
-using PayamakDal.Trans.Provider.ReceiveMessageProvider;
 using PayamakDAL;
-using PayamakDAL.Enum;
-using PayamakDAL.Trans;
-using PayamakHesabdari.Service.NotifComponents;
 using PayamakUi;
-using PayamakUi.ErrorMonitor;
 using PrintV6;
-using PrintV6.ReportHandler;
-using PrintV6.ReportHandler.ActionOnReports;
-using PrintV6.ReportHandler.ReportForms;
 using Serilog;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Components;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -78,6 +62,10 @@ namespace AccountingUi.WizardForms.New_Version
 
 
         private SqlMaliYears CurrentMaliYear { get; set; }
+
+        // The context the chosen year opens in; a new one becomes the form's ContextGuid, where the year is set up.
+        private CacheContext _context;
+        private CacheContext Context { get => _context ??= new CacheContext(ContextGuid); set { _context = value; ContextGuid = value?.ContextGuid; } }
 
         /// <summary>
         /// The select link's Enabled state doubles as the form's busy flag. SetEnableForm changes

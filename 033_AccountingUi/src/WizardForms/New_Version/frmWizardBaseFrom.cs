@@ -1,4 +1,5 @@
 using FormCustom;
+using FormCustom.Cache;
 
 namespace AccountingUi.WizardForms.New_Version
 {
@@ -9,7 +10,16 @@ namespace AccountingUi.WizardForms.New_Version
     /// </summary>
     public class frmWizardBaseFrom : AccountingBaseForm
     {
+        private CacheContext _context;
+
         public FiscalYearHolder FiscalYear { get; }
+
+        /// <summary>The context the step works in (the login's); it follows ContextGuid.</summary>
+        public CacheContext Context
+        {
+            get => _context?.ContextGuid == ContextGuid ? _context : _context = new CacheContext(ContextGuid);
+            set { _context = value; ContextGuid = value?.ContextGuid; }
+        }
 
         public frmWizardBaseFrom(string contextGuid, FiscalYearHolder holder) : base(contextGuid)
         {

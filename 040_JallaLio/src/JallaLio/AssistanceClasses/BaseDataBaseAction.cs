@@ -32,7 +32,7 @@ namespace JallaLio.AssistanceClasses
             {
                 // An empty connection string is ignored without any log entry.
                 if (string.IsNullOrEmpty(connectionString)) return;
-                await using SqlConnection cn = new SqlConnection(connectionString);
+                using SqlConnection cn = new SqlConnection(connectionString);
                 var cmd = new SqlCommand("ALTER DATABASE SCOPED CONFIGURATION SET TSQL_SCALAR_UDF_INLINING = OFF", cn);
                 // The token cancels only the open after 60000 ms (one minute). The command runs
                 // under its own command timeout.
@@ -52,8 +52,8 @@ namespace JallaLio.AssistanceClasses
                 // This stays empty if the reader gives no row or a DBNull, and the method then
                 // returns 0.
                 string version = "";
-                await using SqlConnection cn = new SqlConnection(connctionString);
-                await using SqlCommand cmd = new SqlCommand("Select SERVERPROPERTY('ProductVersion')", cn);
+                using SqlConnection cn = new SqlConnection(connctionString);
+                using SqlCommand cmd = new SqlCommand("Select SERVERPROPERTY('ProductVersion')", cn);
                 await cn.OpenAsync(new CancellationTokenSource(60000).Token);
 
                 var dr = await cmd.ExecuteReaderAsync();
@@ -135,7 +135,7 @@ namespace JallaLio.AssistanceClasses
                     return ret;
 
                 }
-                await using SqlConnection cn = new SqlConnection(cbs.ConnectionString);
+                using SqlConnection cn = new SqlConnection(cbs.ConnectionString);
                 var cmd = new SqlCommand("", cn) { CommandType = CommandType.Text };
                 var path = Assembly.GetEntryAssembly()?.Location;
                 string dbPath = "";
@@ -216,8 +216,8 @@ namespace JallaLio.AssistanceClasses
 
             try
             {
-                await using SqlConnection cn = new SqlConnection(connectionString);
-                await using var cmd = new SqlCommand("SELECT case when exists (select 1 from sys.Databases where Name = @DbName) then 1 else 0 end as DbExists", cn);
+                using SqlConnection cn = new SqlConnection(connectionString);
+                using var cmd = new SqlCommand("SELECT case when exists (select 1 from sys.Databases where Name = @DbName) then 1 else 0 end as DbExists", cn);
                 cmd.Parameters.AddWithValue("@DbName", dbName);
                 await cn.OpenAsync(new CancellationTokenSource(60000).Token);
                 // Parsing the 0 or 1 from the CASE expression. An exception here is caught and
@@ -266,7 +266,7 @@ namespace JallaLio.AssistanceClasses
             try
             {
                 if (string.IsNullOrEmpty(dbName) || string.IsNullOrEmpty(connectionString)) return;
-                await using SqlConnection cn = new SqlConnection(connectionString);
+                using SqlConnection cn = new SqlConnection(connectionString);
                 var cmd = new SqlCommand("ALTER DATABASE [DBName] SET RECOVERY SIMPLE", cn);
                 // Only ']' needs escaping, since the name is placed inside square brackets.
                 cmd.CommandText = cmd.CommandText.Replace("DBName", dbName.Replace("]", "]]"));
@@ -284,7 +284,7 @@ namespace JallaLio.AssistanceClasses
             try
             {
                 if (string.IsNullOrEmpty(dbName) || string.IsNullOrEmpty(connectionString)) return;
-                await using SqlConnection cn = new SqlConnection(connectionString);
+                using SqlConnection cn = new SqlConnection(connectionString);
                 // The level is an int, so concatenating it adds no quoting concerns. The server
                 // rejects any level it does not support.
                 var cmd = new SqlCommand("ALTER DATABASE [DBName] SET COMPATIBILITY_LEVEL = " + compatibilityLevel, cn);
@@ -302,7 +302,7 @@ namespace JallaLio.AssistanceClasses
             try
             {
                 if (string.IsNullOrEmpty(dbName) || string.IsNullOrEmpty(connectionString)) return;
-                await using SqlConnection cn = new SqlConnection(connectionString);
+                using SqlConnection cn = new SqlConnection(connectionString);
                 var cmd = new SqlCommand("ALTER DATABASE [DBName] SET NUMERIC_ROUNDABORT OFF", cn);
                 cmd.CommandText = cmd.CommandText.Replace("DBName", dbName.Replace("]", "]]"));
                 await cn.OpenAsync(new CancellationTokenSource(60000).Token);
@@ -312,6 +312,29 @@ namespace JallaLio.AssistanceClasses
             {
                 Serilog.Log.Error(e, "");
             }
+        }
+        /// <summary>
+        /// Whether the server has full-text search installed; the answer is kept on the context's cache
+        /// (ClsCache.FullTextSearchState) when that cache exists. Null when the server cannot be asked.
+        /// </summary>
+        public async Task<bool?> GetFullSearchTextStateAsync(string contextGuid, string connectionString)
+        {
+            bool? state = null;
+            try
+            {
+                if (string.IsNullOrEmpty(connectionString)) return null;
+                using SqlConnection cn = new SqlConnection(connectionString);
+                var cmd = new SqlCommand("SELECT CAST(FULLTEXTSERVICEPROPERTY('IsFullTextInstalled') AS int)", cn);
+                await cn.OpenAsync(new CancellationTokenSource(60000).Token);
+                state = Convert.ToInt32(await cmd.ExecuteScalarAsync()) == 1;
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
+            var cache = EntityCache.ClsCache.GetCache(contextGuid);
+            if (cache != null) cache.FullTextSearchState = state;
+            return state;
         }
         public static BaseDataBaseAction Instance { get; } = new BaseDataBaseAction();
 

@@ -6,7 +6,7 @@ using PacketParser.Entities.Interfaces;
 namespace JallaLio.Entities;
 
 [Table("Acc_AbadDet")]
-public class AbadDet: IAbadDet
+public class AbadDet: IAbadDet, IHasMasterGuid
 {
     [Key]
     public Guid Guid { get; set; }

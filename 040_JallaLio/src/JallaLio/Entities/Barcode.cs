@@ -32,8 +32,11 @@ namespace JallaLio.Entities
         public decimal Price { get; set; }
         public EnPriceType PriceType { get; set; }
         public decimal Quantity { get; set; }
+        public Guid? PriceTypeGuid { get; set; }
         public BarcodePriceType Type { get; set; }
         public string MetaData { get; set; }
+        // Fix_Barcode adds Ordinal (short, unique per product with PrdGuid).
+        public short Ordinal { get; set; }
      
         /// <summary>
         /// Navigation to the product matching PrdGuid.

@@ -29,6 +29,7 @@ namespace JallaLio.Entities
         /// is only a stored bool here.
         /// </summary>
         public bool Manfi { get; set; }
+        public ReturnedState NegativeAmount { get; set; }
         [Required]
         public string Name { get; set; }
         public bool Status { get; set; }
@@ -52,6 +53,7 @@ namespace JallaLio.Entities
         public ICollection<PrdAnbarRelation> PrdAnbarRelations { get; set; }
         public ICollection<OrderDetail> OrderDetailItem { get; set; }
         public ICollection<Barcode> Barcodes { get; set; }
+        public ICollection<SharedAccEntityFramworkPersistence.Entities.Accounting.DepotReceiptClass.DepotReceiptDetail> DepotReceiptDetail { get; set; }
         public ICollection<DepEnteghalDet> DepEnteghalDets { get; set; }
         public ICollection<GardeshTafsil> GardeshTafsils { get; set; }
 

@@ -366,6 +366,11 @@ namespace JallaLio.Entities
         public ICollection<TempBill> TempBills { get; set; }
         public ICollection<Resid> Resid { get; set; }
         public ICollection<BillDetail> BillDetail { get; set; }
+        // Relations 001's model maps on Order (reservations, depot receipts, price level by PriceTypeGuid).
+        public ICollection<SharedAccEntityFramworkPersistence.Entities.Accounting.ReservationClass.Reservation> Reservation { get; set; }
+        public ICollection<SharedAccEntityFramworkPersistence.Entities.Accounting.ReservationClass.ReservationDetail> ReservationDetail { get; set; }
+        public ICollection<SharedAccEntityFramworkPersistence.Entities.Accounting.DepotReceiptClass.DepotReceipt> DepotReceipts { get; set; }
+        public SharedAccEntityFramworkPersistence.Entities.Accounting.Products.ProductPriceLevel ProductPriceLevel { get; set; }
 
         /// <summary>
         /// Only format, Contorol, ZaribRial and cashierCode are passed on; BarcodeTotalEnable and

@@ -22,6 +22,9 @@ namespace JallaLio.Entities
         /// </summary>
         public decimal Min { get; set; }
         public decimal Amount { get; set; }
+        // Stock maximum, added by 001's Add_Max_to_PrdAnbarRelation (nullable since Fix_Min_in_PrdAnbarRelation).
+        [Column(TypeName = "decimal(18, 3)")]
+        public decimal? Max { get; set; }
         public DateTime Modified { get; set; }
         public Product Product { get; set; }
         public Depot Depot { get; set; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using static PacketParser.DefaultsCoding.ParentDefaults;
 using Serilog;
 using EntityCache.Business.Accounting;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using JallaLio.Utility.ContextAndBusiness;
+using System.Linq;
 using PacketParser;
 using static PacketParser.DefaultsCoding.ParentDefaults;
 using Serilog;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using EntityCache.Business;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using EntityCache.Business.Accounting;
 using PacketParser;
 using PacketParser.DefaultsCoding;

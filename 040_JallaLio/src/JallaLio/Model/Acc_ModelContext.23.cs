@@ -15,9 +15,9 @@ namespace JallaLio.Model
     public partial class Acc_ModelContext : BaseModelContext
     {
         public Acc_ModelContext(string connectionString,
-            string tranName,
-            int timeout,
-            string debugerMessage,
+            string tranName = "",
+            int timeout = 60000,
+            string debugerMessage = "",
             [CallerMemberName] string memberName = "",
             [CallerFilePath] string sourceFilePath = "",
             [CallerLineNumber] int sourceLineNumber = 0)

@@ -5,8 +5,6 @@ using Serilog;
 using Log = Serilog.Log;
 using JallaLio.Entities.Accounting;
 using JallaLio.Entities.Accounting.Tolid;
-using JallaLio.Services;
-using JallaLio.Entities.Accounting.Online;
 using Microsoft.Data.SqlClient;
 using SignalRCoreConnectionCore;
 using System.Collections.Concurrent;
@@ -104,8 +102,10 @@ namespace JallaLio.Model
                 OnModelCreatingTolidFormulaMavad(modelBuilder);
                 OnModelCreatingTolidFormulaHazine(modelBuilder);
                 OnModelCreatingDiscountCoupon(modelBuilder);
+#if false // 001's Add_CouponEntityRelation drops these two tables (CouponEntityRelation replaces them)
                 OnModelCreatingProductCouponRelation(modelBuilder);
                 OnModelCreatingCustomerCouponRelation(modelBuilder);
+#endif
                 OnModelCreatingDecimal(modelBuilder);
                 OnModelCreatingFullTextWord(modelBuilder);
                 OnModelCreatingGps(modelBuilder);
@@ -122,6 +122,22 @@ namespace JallaLio.Model
                 OnModelCreatingCustomerReceiptRelation(modelBuilder);
                 OnModelCreatingPlacement(modelBuilder);
                 OnModelCreatingReceipt(modelBuilder);
+                // The steps 001's pieces of this context add.
+                OnModelCreatingAIPrompt(modelBuilder);
+                OnModelCreatingCustomerGroupRelation(modelBuilder);
+                OnModelCreatingDepotReceipt(modelBuilder);
+                OnModelCreatingEvaluation(modelBuilder);
+                OnModelCreatingOpenInvoice(modelBuilder);
+                OnModelCreatingProductPriceLevel(modelBuilder);
+                OnModelCreatingProductPriceRelation(modelBuilder);
+                OnModelCreatingReservation(modelBuilder);
+                OnModelCreatingSanadStatusReportUpdates(modelBuilder);
+                OnModelCreatingShippingMark(modelBuilder);
+                OnModelCreatingShortCut(modelBuilder);
+                OnModelCreatingTax(modelBuilder);
+                OnModelCreatingTempBarcodePrint(modelBuilder);
+                OnModelCreatingViewChequeM(modelBuilder);
+                OnModelCreatingViewChequeSh(modelBuilder);
             }
             catch (Exception e)
             {

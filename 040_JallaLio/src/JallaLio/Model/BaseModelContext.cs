@@ -623,7 +623,7 @@ namespace JallaLio.Model
         }
 
 
-        public async Task<T> ExecuteScalarAsync<T>(string spName, List<SqlParameter> parameters, string tranName, CancellationToken token = new CancellationToken(), int timeout = 30, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "")
+        public async Task<T> ExecuteScalarAsync<T>(string spName, List<SqlParameter> parameters, string tranName, CancellationToken token = new CancellationToken(), int timeout = 30, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "", CommandType cmdType = CommandType.StoredProcedure)
         {
 
             using (JaegerMonitor monitor = new JaegerMonitor())
@@ -636,7 +636,7 @@ namespace JallaLio.Model
 
                     var cmd = this.Database.GetDbConnection().CreateCommand();
                     cmd.CommandText = spName;
-                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.CommandType = cmdType;
                     cmd.CommandTimeout = timeout;
                     if (cmd.Connection.State == ConnectionState.Closed)
                     {

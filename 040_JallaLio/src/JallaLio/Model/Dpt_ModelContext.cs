@@ -39,7 +39,7 @@ namespace JallaLio.Model
         #endregion
 
         public Dpt_ModelContext(
-           string connectionString, string tranName, string debugerMessage,
+           string connectionString, string tranName = "", string debugerMessage = "",
            int timeout = 60000,
            [CallerMemberName] string memberName = "",
            [CallerFilePath] string sourceFilePath = "",

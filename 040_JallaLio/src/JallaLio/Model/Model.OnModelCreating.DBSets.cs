@@ -7,8 +7,6 @@ using SharedAccEntityFramworkPersistence.Entities.Accounting.Bill;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Hotel;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Khazane.Pardakht;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Khazane.Reception;
-using SharedAccEntityFramworkPersistence.Entities.LogModels;
-using SharedAccEntityFramworkPersistence.Model;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using PacketParser;
 
@@ -16,6 +14,7 @@ namespace JallaLio.Model;
 
 public partial class Acc_ModelContext : BaseModelContext
 {
+#if false // ServiceReceiptDetailRelation, PardakhtChequeEntezami and ReceptionChequeEntezami's DbSet: 001 declares them (Acc_ModelContext.22.cs and others), that copy is built
     public void OnModelCreatingServiceReceiptDetailRelation(ModelBuilder modelBuilder)
     {
         try
@@ -101,6 +100,7 @@ public partial class Acc_ModelContext : BaseModelContext
         }
     }
     public virtual DbSet<ReceptionChequeEntezami> ReceptionChequeEntezami { get; set; }
+#endif
 
     public void OnModelCreatingReceptionChequeEntezami(ModelBuilder modelBuilder)
     {
@@ -247,7 +247,9 @@ public partial class Acc_ModelContext : BaseModelContext
         }
     }
 
+#if false // ProductPrices: 001 declares it, that copy is built
     public virtual DbSet<SharedAccEntityFramworkPersistence.Entities.Accounting.ProductDecimalRelation> ProductPrices { get; set; }
+#endif
 
 
 }

@@ -22,6 +22,7 @@ namespace PacketParser.Entities.DepartmentEntitySummery
         public WebProductEntitySummery Product { get; set; } = new WebProductEntitySummery();
         public WebProductGroupEntitySummery ProductGroup { get; set; } = new WebProductGroupEntitySummery();
         public WebProductVahedEntitySummery ProductVahed { get; set; } = new WebProductVahedEntitySummery();
+        public Entities.WebIntroductionMethodSummery IntroductionMethod { get; set; } = new Entities.WebIntroductionMethodSummery();
         public WebFileInfoEntitySummery FileInfo { get; set; } = new WebFileInfoEntitySummery();
     }
 }

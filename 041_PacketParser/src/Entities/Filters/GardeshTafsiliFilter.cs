@@ -24,5 +24,17 @@ namespace PacketParser.Entities.Filters
         /// </summary>
         public bool IsLoadSood { get; set; }
         public bool IsLoadTafsilName { get; set; }
+
+        /// <summary>
+        /// The execute-query request that asks the accounting side for this turnover; the answer is
+        /// matched to it by its new PacketReferenceId.
+        /// </summary>
+        public static PacketParser.EventArgs.ExecuteQueryRequestEventArgs GetPacket(GardeshTafsiliFilter filter)
+            => new PacketParser.EventArgs.ExecuteQueryRequestEventArgs
+            {
+                Type = PacketType.GardeshTafsili,
+                JsonRequest = Json.ToStringJson(filter ?? new GardeshTafsiliFilter()),
+                PacketReferenceId = Guid.NewGuid()
+            };
     }
 }

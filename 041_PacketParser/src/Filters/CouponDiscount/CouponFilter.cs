@@ -15,5 +15,16 @@ namespace PacketParser.Filters.CouponDiscount
         public DateTime? DateFrom { get; set; }
 
         public DateTime? DateTo { get; set; }
+
+        public System.Collections.Generic.List<PacketParser.Entities.EnCouponMode> ModeList { get; set; }
+
+        public bool? AutoGenerate { get; set; }
+
+        public bool? IsExpired { get; set; }
+
+        /// <summary>
+        /// The mode, generation and expiry filters apply only once a mode list is set.
+        /// </summary>
+        public bool IsValid() => ModeList != null;
     }
 }

@@ -45,5 +45,26 @@ namespace PacketParser.Filters.Crm
         /// condition.
         /// </summary>
         public List<long> Numbers { get; set; }
+
+        public List<long> ExtentionNumberList { get; set; }
+
+        public List<string> NumberString { get; set; }
+
+        /// <summary>
+        /// True keeps the calls whose StatusId is StatusId, false the others.
+        /// </summary>
+        public bool? HasTicket { get; set; }
+
+        public short StatusId { get; set; }
+
+        public bool? IsNullMessage { get; set; }
+
+        public string Message { get; set; }
+
+        public TimeSpan? DurationFrom { get; set; }
+
+        public TimeSpan? DurationTo { get; set; }
+
+        public int? TakeCount { get; set; }
     }
 }

@@ -38,7 +38,7 @@ namespace JallaLio.Entities.Accounting
     }
 
     [Table("Global_ReportGeneratorDet")]
-    public class ReportGeneratorDet : IReportGeneratorDet
+    public class ReportGeneratorDet : IReportGeneratorDet, PacketParser.Entities.Interfaces.IHasMasterGuid
     {
         [Key]
         public Guid Guid { get; set; }

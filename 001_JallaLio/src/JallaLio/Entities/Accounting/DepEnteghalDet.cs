@@ -9,7 +9,7 @@ namespace JallaLio.Entities.Accounting
     /// One product line of a depot transfer, tied to its header through MasterGuid.
     /// </summary>
     [Table("Acc_DepEnteghalDet")]
-    public class DepEnteghalDet : IDepEnteghalDet
+    public class DepEnteghalDet : IDepEnteghalDet, PacketParser.Entities.Interfaces.IHasMasterGuid
     {
         /// <summary>
         /// Only the Modified property is mapped; the attribute on this private field changes

@@ -9,7 +9,7 @@ namespace JallaLio.Entities.Accounting
     /// One line of a stock-count adjustment, linked to its header through MasterGuid.
     /// </summary>
     [Table("Acc_PrdAnbarGardaniDet")]
-    public class PrdAnbarGardaniDet : IPrdAnbarGardaniDet
+    public class PrdAnbarGardaniDet : IPrdAnbarGardaniDet, PacketParser.Entities.Interfaces.IHasMasterGuid
     {
         [NotMapped]
         private DateTime _modified;

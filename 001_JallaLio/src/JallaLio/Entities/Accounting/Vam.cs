@@ -27,6 +27,8 @@ namespace JallaLio.Entities.Accounting
         public string Description { get; set; }
 
         public DateTime DateM { get; set; }
+        // DateM in the Shamsi calendar, as VamBusiness gives it; not a column.
+        string IVam.DateSh { get => PacketParser.Calendar.MiladiToShamsi(DateM); set { } }
 
         /// <summary>
         /// Nullable because a loan can exist without a linked payment.

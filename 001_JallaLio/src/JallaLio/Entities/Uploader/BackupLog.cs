@@ -3,6 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using PacketParser;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
 
 namespace JallaLio.Entities.Uploader;
 

@@ -98,6 +98,7 @@ namespace JallaLio.Persistence.Repositories
         /// Saves a single entry inside an existing named transaction; without a tranName it throws
         /// before touching the database.
         /// </summary>
+        public Task<ReturnedSaveFuncInfo> RemoveAllAsync(int tryCount, CancellationToken token, string tranName) => RemoveAllAsync(token, tranName);
         public override async Task<ReturnedSaveFuncInfo> SaveAsync(BackupLogBusiness item, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))

@@ -326,6 +326,9 @@ namespace JallaLio.Persistence.Repositories
         #endregion
 
         #region SaveUpdate
+        // The token-only forms hand on to the forms with a retry budget, given none.
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(BarcodeBusiness item, System.Threading.CancellationToken token, string tranName) => SaveAsync(item, (short)0, token, tranName);
+        public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<BarcodeBusiness> items, System.Threading.CancellationToken token, string tranName) => SaveRangeAsync(items, (short)0, token, tranName);
         public override async Task<ReturnedSaveFuncInfo> SaveAsync(BarcodeBusiness item, short TryCount, System.Threading.CancellationToken token, string tranName)
         {
 

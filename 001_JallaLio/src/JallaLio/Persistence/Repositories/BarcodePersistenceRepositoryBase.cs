@@ -33,11 +33,13 @@ namespace JallaLio.Persistence.Repositories
         {
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsyncByPrdGuid(Guid prdGuid, short tryCount, string tranName, CancellationToken token) => RemoveAsyncByPrdGuid(prdGuid, tranName, token);
         public Task<ReturnedSaveFuncInfo> RemoveAsyncByPrdGuid(Guid prdGuid, string tranName, CancellationToken token)
         {
             return RemoveAsync(prdGuid: prdGuid, tranName: tranName, token: token);
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(string barCode, short tryCount, string tranName, CancellationToken token) => RemoveAsync(barCode, tranName, token);
         public async Task<ReturnedSaveFuncInfo> RemoveAsync(string barCode, string tranName, CancellationToken token)
         {
             using JaegerMonitor monitor = new(methodName: "RemoveAsync", filePath: "BarcodePersistenceRepositoryBase.cs");
@@ -128,6 +130,7 @@ namespace JallaLio.Persistence.Repositories
             }
             return ret;
         }
+        public Task<ReturnedSaveFuncInfo> RemoveRangeAsync(List<Guid> prdGuid, short tryCount, string tranName, CancellationToken token) => RemoveRangeAsync(prdGuid, tranName, token);
         public async Task<ReturnedSaveFuncInfo> RemoveRangeAsync(List<Guid> prdGuid, string tranName, CancellationToken token)
         {
             using JaegerMonitor monitor = new(methodName: "RemoveRangeAsync", filePath: "BarcodePersistenceRepositoryBase.cs");
@@ -283,7 +286,7 @@ namespace JallaLio.Persistence.Repositories
                 JallaLio.Entities.Barcode db = await MapToDatabase.MapAsync(ContextGuid, item, tranName: tranName, token: token);
                 // AddOrUpdateAsync is keyed on BarCode alone, so saving an item whose code already
                 // exists updates that row, even if it belongs to another product.
-                ret.AddReturnedValue(await dbcontext.AddOrUpdateAsync(db, keys: db.BarCode));
+                ret.AddReturnedValue(await dbcontext.AddOrUpdateAsync(db, db.BarCode));
             }
             catch (OperationCanceledException)
             {
@@ -419,7 +422,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.Type = source.Type;
                     // Freshly loaded objects are marked unmodified so they count as matching the
                     // database until a caller edits them.
-                    destination.ChangeStatus = EntityChangeSt.UnModified;
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
                     return Task.FromResult(destination);
                 }
                 catch (OperationCanceledException)

@@ -17,7 +17,6 @@ using JallaLio.Model;
 using static EntityCache.ClsCache;
 using EntityCache.Core.Repository;
 using EntityCache.Core;
-using EntityCache.Core.BusinessLayer;
 using PacketParser.BusinessLayer;
 using PacketParser.Filters;
 using JallaLio.Entities;
@@ -512,11 +511,11 @@ namespace JallaLio.Persistence.Repositories
                     List<JallaLio.Entities.FileInfo> fileInfo = (from p in db.FileInfoEntity
                                                                                 where (p.CompressMode != Compression_Mode.NoNeedToChange) &&
                                                                                         (p.Status == true) && (p.FileContent != null)
-                                                                                        && ((p.Part == FileManagement_Parts.ProductPhoto)
+                                                                                        && ((p.Part == FileManagement_Parts.PicPrd)
                                                                                         || (p.Part == FileManagement_Parts.Store)
                                                                                         || (p.Part == FileManagement_Parts.FactorAccessoriesPhoto)
                                                                                         || (p.Part == FileManagement_Parts.Brand)
-                                                                                        || (p.Part == FileManagement_Parts.CustomerPhoto))
+                                                                                        || (p.Part == FileManagement_Parts.PicCustomer))
                                                                                 select p).ToList();
 
                     return await MapFromDatabase.MapListAsync(ContextGuid, fileInfo, null, tranName, token).ConfigureAwait(false);
@@ -596,10 +595,10 @@ namespace JallaLio.Persistence.Repositories
                                           where (!((p.FileName.ToLower().EndsWith(".jpg")) || (p.FileName.ToLower().EndsWith(".jpeg"))
                                           || (p.FileName.ToLower().EndsWith(".gif")) || (p.FileName.ToLower().EndsWith(".png")) || (p.FileName.ToLower().EndsWith(".webp")) || (p.FileName.ToLower().EndsWith(".bmp"))) &&
                                                   (p.Status == true) && (p.FileContent != null) &&
-                                                  ((p.Part == FileManagement_Parts.ProductPhoto)
+                                                  ((p.Part == FileManagement_Parts.PicPrd)
                                                   || (p.Part == FileManagement_Parts.Store)
                                                   || (p.Part == FileManagement_Parts.FactorAccessoriesPhoto)
-                                                  || (p.Part == FileManagement_Parts.CustomerPhoto)
+                                                  || (p.Part == FileManagement_Parts.PicCustomer)
                                                   || (p.Part == FileManagement_Parts.Brand)))
                                           select p).ToListAsync(token).ConfigureAwait(false);
                     return await MapFromDatabase.MapListAsync(ContextGuid, fileInfo, null, tranName, token).ConfigureAwait(false);

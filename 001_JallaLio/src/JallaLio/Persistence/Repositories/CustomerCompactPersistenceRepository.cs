@@ -1,7 +1,4 @@
-using JallaLio.Entities.ChartOfAccounts.ArticleCategoryCategories;
 using JallaLio.Model;
-using JallaLio.Schema._40Schema.ChartOfAccounts.P20;
-using BackUpDLL.Json.P90.Schema0;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;

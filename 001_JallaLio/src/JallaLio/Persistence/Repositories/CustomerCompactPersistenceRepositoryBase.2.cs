@@ -3,6 +3,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using PacketParser.Entities;
 using EntityCache.Filters;
+using CustomerCompactFilter = EntityCache.Filters.CustomerCompactFilter;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -2,6 +2,7 @@ using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;
+using Customer = JallaLio.Entities.Customer;
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
@@ -34,7 +35,7 @@ namespace JallaLio.Persistence.Repositories
         {
             using JaegerMonitor jaegerMonitor = new JaegerMonitor(nameof(GetAllAsync));
 
-            Acc_ModelContext db = (Acc_ModelContext)await this.dbContext.GetContextAsync(tranName, methodName: nameof(GetAllAsync)).ConfigureAwait(false);
+            Acc_ModelContext db = (Acc_ModelContext)await this.dbContext.GetContextAsync(tranName, memberName: nameof(GetAllAsync)).ConfigureAwait(false);
 
             Stopwatch sw = Stopwatch.StartNew();
             Exception? tempException = null;

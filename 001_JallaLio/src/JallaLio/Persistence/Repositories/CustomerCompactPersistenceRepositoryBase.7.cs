@@ -21,7 +21,7 @@ namespace JallaLio.Persistence.Repositories
         {
             using var jaegerMonitor = new JaegerMonitor();
 
-            var contextWebDto = (Acc_ModelContext)await this.dbContext.GetContextAsync(tranName, JaegerMonitor.timeOut).ConfigureAwait(false);
+            var contextWebDto = (Acc_ModelContext)await this.dbContext.GetContextAsync(tranName, JaegerMonitor.TimeOutOfMethod).ConfigureAwait(false);
 
             CusCompactBusiness res = null;
             try

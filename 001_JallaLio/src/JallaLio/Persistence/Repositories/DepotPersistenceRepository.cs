@@ -88,6 +88,8 @@ namespace JallaLio.Persistence.Repositories
         /// Maps the depot and inserts or updates it by its Guid within the named transaction. An
         /// empty tranName throws before any database access.
         /// </summary>
+        // The database holds no cache of its own, so there is nothing to reset here; the cache layer resets its copy.
+        public void ResetCache(CancellationToken token, string tranName) { }
         public override async Task<ReturnedSaveFuncInfo> SaveAsync(DepotBusiness item, CancellationToken token, string tranName)
         {
             using (var l_oJaegerMonitor = new JaegerMonitor())

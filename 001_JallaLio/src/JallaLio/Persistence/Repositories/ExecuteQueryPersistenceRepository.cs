@@ -23,6 +23,7 @@ namespace JallaLio.Persistence.Repositories
 
         }
 
+        public Task<List<List<string>>> executeAsync(string query, CancellationToken token, string tranName) => executeAsync(query, false, token, tranName);
         public  async Task<List<List<string>>> executeAsync(string query,bool includeColumnNamesAsFirstRow, CancellationToken token, string tranName)
         {
 

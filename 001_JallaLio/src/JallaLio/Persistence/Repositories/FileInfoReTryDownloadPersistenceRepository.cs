@@ -117,6 +117,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+        public Task<List<FileInfoReTryDownloadBusiness>> GetAllForDownloadAsync(short tryCount, CancellationToken token, string tranName) => GetAllForDownloadAsync(token, tranName);
         public async Task<List<FileInfoReTryDownloadBusiness>> GetAllForDownloadAsync(CancellationToken token, string tranName)
         {
             var baseContext = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);

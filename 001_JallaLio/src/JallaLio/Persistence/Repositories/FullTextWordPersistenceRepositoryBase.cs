@@ -5,7 +5,6 @@ using EntityCache.Core.Repository;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Enums;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;
@@ -13,7 +12,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using CommandType=PacketParser.Enums.CommandType;
 
 namespace JallaLio.Persistence.Repositories
 {
@@ -61,8 +59,8 @@ namespace JallaLio.Persistence.Repositories
         {
             System.Diagnostics.Stopwatch.StartNew();
             var _context = await dbContext.GetContextAsync(
-                transactionName: tranName,
-                                            timeOut: 300000)
+                tranName: tranName,
+                                            timeout: 300000)
                                         .ConfigureAwait(false);
             Acc_ModelContext context = (Acc_ModelContext)_context;
             var jaegerMonitor = new JaegerMonitor(methodName: nameof(GetOrSaveAsync));
@@ -105,7 +103,7 @@ namespace JallaLio.Persistence.Repositories
                     // asked for.
                     await TruncateTempWordsAsync(token, tranName).ConfigureAwait(false);
                     token.ThrowIfCancellationRequested();
-                    (await context.ExecuteNoneQueryAsync(query, tranName: tranName, token: token).ConfigureAwait(false)).throwExceptionIfError();
+                    (await context.ExecuteNoneQueryAsync(query, null, tranName: tranName, token: token, commandType: System.Data.CommandType.Text).ConfigureAwait(false)).throwExceptionIfError();
                     token.ThrowIfCancellationRequested();
 
                     // DISTINCT collapses repeated words in the batch, so each stored word comes
@@ -120,7 +118,7 @@ from (
     ) as  temp
     inner join Acc_FullTextWords on
     temp.word=Acc_FullTextWords.Word",
-                                                                                                        tranName: tranName,
+                                                                                                        null, tranName: tranName, commandType: System.Data.CommandType.Text,
                                                                                                         token: token).ConfigureAwait(false))
                     {
                         line = 13;
@@ -143,7 +141,7 @@ from (
                                     $@"این خطا منطقا باید رفع شده باشه و برای داده های قدیمی کاربران یکبار میخوره و باید اصلاح بشه
 word on database:{msg} indexed for word for indexing:{wordForIndexing}. but this tow words are not as same as others.");
                                 await context.ExecuteNoneQueryAsync($@"update Acc_FullTextWords set word=N'{wordForIndexing.Replace("'", "''")}' where id={id}",
-                                    tranName: tranName,
+                                    null, tranName: tranName, commandType: System.Data.CommandType.Text,
                                     token: token).ConfigureAwait(false);
                             }
                             existsKeys.Add(new FullTextWordBusiness(ContextGuid)
@@ -295,7 +293,7 @@ word on database:{msg} indexed for word for indexing:{wordForIndexing}. but this
                 var _context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                 Acc_ModelContext context = (Acc_ModelContext)_context;
                 token.ThrowIfCancellationRequested();
-                (await context.ExecuteNoneQueryAsync(@"delete from Acc_FullTextWords_temp", tranName: tranName, token: token).ConfigureAwait(false)).throwExceptionIfError();
+                (await context.ExecuteNoneQueryAsync(@"delete from Acc_FullTextWords_temp", null, tranName: tranName, token: token, commandType: System.Data.CommandType.Text).ConfigureAwait(false)).throwExceptionIfError();
             }
             catch (OperationCanceledException) { throw; }
             catch (Exception ex)

@@ -252,6 +252,7 @@ namespace JallaLio.Persistence.Repositories
         /// deletes already sent stay in the caller's transaction. An empty sequence sends nothing
         /// and returns an empty result.
         /// </summary>
+        public Task<ReturnedSaveFuncInfo> RemoveAllAsync(IEnumerable<Guid> res, short tryCount, CancellationToken token, string tranName) => RemoveAllAsync(res, token, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveAllAsync(IEnumerable<Guid> res, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))

@@ -36,6 +36,7 @@ namespace JallaLio.Persistence.Repositories
         /// Returns the stored value for the key, or null when no row matches. SingleOrDefaultAsync
         /// throws if two rows share the key.
         /// </summary>
+        public string Get(string name, CancellationToken token, string tranName) => GetAsync(name, token, tranName).GetAwaiter().GetResult();
         public async Task<string> GetAsync(string Name, CancellationToken token, string tranName)
         {
             // Every method in this class passes the same 60000 when it asks for a context.
@@ -164,6 +165,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(string name, string value, short tryCount, CancellationToken token, string tranName) => SaveAsync(name, value, token, tranName);
         /// <summary>
         /// Unlike the overload above, failures here are logged and returned in the result, not
         /// thrown. The caller must inspect the returned info.
@@ -205,6 +207,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(string name, short tryCount, CancellationToken token, string tranName) => RemoveAsync(name, token, tranName);
         /// <summary>
         /// Removing a key that does not exist succeeds with an empty result. The removal is only
         /// marked on the context, and the row is deleted when the transaction's changes are saved.

@@ -129,7 +129,7 @@ namespace JallaLio.Persistence.Repositories
                         OpenInvoiceOrderRelationBusiness rel = await MapFromDatabase.
                             MapAsync(this.Context.Guid, source: relation, tranName: tranName, token: token).
                             ConfigureAwait(false);
-                        await master.AddOrderRelationAsync(relation: rel, token: token).ConfigureAwait(false);
+                        await master.AddOrderRelationAsync(rel, token: token).ConfigureAwait(false);
                     }
                 }
                 catch (System.Threading.ThreadAbortException)

@@ -128,7 +128,7 @@ namespace JallaLio.Persistence.Repositories
         /// <summary>
         /// This repository does not accept deliveries, so every call throws NotSupportedException.
         /// </summary>
-        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, string tranName = "")
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount = 10, string tranName = "")
         {
             throw new NotSupportedException();
         }

@@ -1,6 +1,5 @@
 using JallaLio.Entities;
 using JallaLio.Model;
-using EntityCache.Core.Infastructure.DatabaseAccess;
 using EntityCache.Core.Repository.Accounting.Order.OpenInvoices;
 using EntityCache.Business.OrderDepot.OpenInvoices;
 using Microsoft.EntityFrameworkCore;
@@ -57,6 +56,8 @@ namespace JallaLio.Persistence.Repositories
         #region Methods
 
         #region Save
+        // One row is saved as a range of one.
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(OpenInvoicePlacementRelationBusiness item, CancellationToken token, string tranName) => SaveRangeAsync(new List<OpenInvoicePlacementRelationBusiness> { item }, token, tranName);
         public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<OpenInvoicePlacementRelationBusiness> items, CancellationToken token, string tranName)
         {
             // A transaction name is required here, unlike GetAllAsync, because the saved rows must

@@ -74,7 +74,7 @@ namespace JallaLio.Persistence.Repositories
                         // The mapped details are added to the business object only when at least
                         // one row exists. With no rows, the detail list stays as the mapper left
                         // it.
-                        mappedItem.AddRangeToDetList(mappedDetails, true);
+                        mappedItem.AddRangeToDetList(mappedDetails);
                     }
                     return mappedItem;
                 }

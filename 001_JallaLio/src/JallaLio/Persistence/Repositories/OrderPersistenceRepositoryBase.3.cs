@@ -15,7 +15,6 @@ using EntityCache.Interfaces;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.Core;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
 

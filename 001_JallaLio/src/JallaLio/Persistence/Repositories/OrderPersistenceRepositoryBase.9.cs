@@ -7,13 +7,11 @@ using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser;
-using PacketParser.Utilities;
 using System;
 using System.Data;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Collections = EntityCache.Extensions.Collections;
 
 namespace JallaLio.Persistence.Repositories
 {

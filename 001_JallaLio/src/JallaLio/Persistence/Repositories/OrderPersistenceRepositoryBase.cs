@@ -9,7 +9,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
 using PacketParser.Mapping;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.OrderClass;
-using SharedAccEntityFramworkPersistence.Persistence.Repositories.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,16 +17,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
-using JallaLio.Entities.Util;
-using EntityCache.Business.Accounting.BaseSanads;
 using EntityCache.Business.Core;
 using EntityCache.Business.Global;
 using JallaLio.Persistence.Repositories;
-using JallaLio.Entities.Accounting.LargeAccounting;
-using EntityCache.AnnualLog.Accounting;
-using EntityCache.Business.Accounting.BaseSanads.LargeAccounting;
 using Newtonsoft.Json;
-using PacketParser.Entities.Document;
 using EntityCache.Core.Repository;
 
 namespace JallaLio.Persistence.Repositories

@@ -1,7 +1,5 @@
 using JallaLio.Entities.Details;
-using JallaLio.KhazaneCoding.Persistence.PrivateRepo.Details;
 using JallaLio.Model;
-using JallaLio.Persistence.Repositories.Accounting.BankTicket;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Core;
@@ -13,7 +11,6 @@ using static PacketParser.DefaultsCoding.ParentDefaults;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
 using PacketParser.Filters;
-using PacketParser.Interfaces.Commands.KhazaneCommands;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;
@@ -95,7 +92,7 @@ namespace JallaLio.Persistence.Repositories
                 {
                     // Failures other than the argument check are logged into the returned info, so
                     // the caller must inspect it rather than expect an exception.
-                    exp.StartLog(ret);
+                    WebErrorLog.Instance.StartLog(exp); ret.AddReturnedValue(exp);
                 }
                 return ret;
             }
@@ -219,12 +216,10 @@ namespace JallaLio.Persistence.Repositories
                             destination.DateM = source.DateM;
                             destination.RowDesc = source.Description;
                             destination.Number = source.Number;
-                            // Price, tafsil and ordinal go through setters taking the system, not
-                            // plain assignment, so the business object can apply its own logic;
-                            // the tafsil one is async and can touch data.
+                            // Price and ordinal go through setters taking the system, not plain
+                            // assignment, so the business object can apply its own logic.
                             destination.SetPrice(EnSystem.Parsian, source.Price);
-                            await destination.SetTafsilGuidAsync(EnSystem.Parsian, source.TafsilGuid,
-                                token, tranName).ConfigureAwait(false);
+                            destination.TafsilGuid = source.TafsilGuid;
                             destination.MoeinGuid = source.MoeinGuid;
                             destination.DecimalGuid = source.DecimalGuid;
                             destination.BankRealAccount = source.BankRealAccount;

@@ -1,5 +1,4 @@
 using JallaLio.Entities.Details;
-using JallaLio.KhazaneCoding.Persistence.PrivateRepo;
 using JallaLio.Model;
 using JallaLio.Persistence.Repositories.Accounting;
 using EntityCache.Business;

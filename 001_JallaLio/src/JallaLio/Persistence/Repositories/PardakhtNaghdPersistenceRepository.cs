@@ -123,7 +123,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.Modified = source.Modified;
                     destination.RowDesc = source.Description;
                     destination.SetPrice(EnSystem.Sherkat, source.Price);
-                    await destination.SetTafsilGuidAsync(EnSystem.Sherkat, source.TafsilGuid, token, tranName).ConfigureAwait(false);
+                    destination.TafsilGuid = source.TafsilGuid;
                     destination.MoeinGuid = source.MoeinGuid;
                     destination.MasterGuid = source.MasterGuid;
                     destination.SetOrdinal(EnSystem.Sherkat, source.Ordinal);

@@ -21,6 +21,7 @@ namespace JallaLio.Persistence.Repositories
         IPardakhtRepository,
         IEditableDelivery
     {
+        public System.Threading.Tasks.Task<ReturnedSaveFuncInfo> SaveAsync(PardakhtBusiness item, EnSystem system, short tryCount, System.Threading.CancellationToken token, string tranName) => SaveAsync(item, system, token, tranName);
         public async System.Threading.Tasks.Task<ReturnedSaveFuncInfo> SaveAsync(
           PardakhtBusiness item,
           EnSystem system,

@@ -24,6 +24,7 @@ namespace JallaLio.Persistence.Repositories {
     {
         #region Properties
 
+        public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName) => SetSaveResultAsync(item, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, string tranName)
         {
             // A named transaction is required because the changes are left on that shared context
@@ -64,6 +65,7 @@ namespace JallaLio.Persistence.Repositories {
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount, string tranName) => SetDeliveryAsync(del, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))

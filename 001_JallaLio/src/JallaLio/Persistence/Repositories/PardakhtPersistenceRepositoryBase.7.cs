@@ -17,6 +17,7 @@ namespace JallaLio.Persistence.Repositories
 {
     public abstract partial class PardakhtPersistenceRepositoryBase : IPardakhtRepository, IEntityRepository<PardakhtBusiness, PardakhtReportBusiness>, IEditableDelivery, IDisposable
     {
+        public Task<int> NextId2Async(CancellationToken token, string tranName) => NextId2Async(tranName, null, token);
         public virtual async Task<int> NextId2Async(string tranName = null, int? statusId = null, CancellationToken token = default)
         {
             Acc_ModelContext context = (Acc_ModelContext)await this.dbContext.GetContextAsync(tranName).ConfigureAwait(false);

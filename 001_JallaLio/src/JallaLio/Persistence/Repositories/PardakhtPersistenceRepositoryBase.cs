@@ -121,6 +121,7 @@ namespace JallaLio.Persistence.Repositories
                 return ret;
             }
         }
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, short tryCount, CancellationToken token, string tranName) => RemoveAsync(item, token, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName)) throw new ArgumentNullException(nameof(tranName));
@@ -169,6 +170,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(PardakhtBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         /// <summary>
         /// A save with no system given defaults to EnSystem.AccDraft.
         /// </summary>

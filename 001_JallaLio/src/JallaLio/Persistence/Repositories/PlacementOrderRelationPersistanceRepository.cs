@@ -1,7 +1,5 @@
-using JallaLio.Common.StaticValue;
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
-using JallaLio.Entities.Accounting.Cash;
 using JallaLio.Model;
 using EntityCache.Business.OrderDepot;
 using EntityCache.Business.OrderDepot.OpenInvoices;
@@ -11,11 +9,8 @@ using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Storage;
 using PacketParser.BusinessLayer;
-using PacketParser.Common.UtilityTools;
 using PacketParser.Entities;
-using PacketParser.Entities.UtilityTools;
 using PacketParser.Mapping;
-using PacketParser.Persistence.Repositories;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Bill;
 using System;
 using System.Collections.Generic;
@@ -58,6 +53,8 @@ namespace JallaLio.Persistence.Repositories
                 WebErrorLog.Instance.StartLog(ex);
             }
         }
+        // One row is saved as a range of one.
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(PlacementOrderRelationBusiness item, CancellationToken token, string tranName) => SaveRangeAsync(new List<PlacementOrderRelationBusiness> { item }, token, tranName);
         public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<PlacementOrderRelationBusiness> items, CancellationToken token, string tranName)
         {
             // Saving requires a named transaction so the writes join a caller-managed context and

@@ -34,7 +34,9 @@ namespace JallaLio.Persistence.Repositories
 
         #region Methods 
 
+        public Task<ReturnedSaveFuncInfo> UpdateAccountAsync(ProductsChanges productsChanges, bool rollback, short tryCount, CancellationToken token, string tranName) => UpdateAccountAsync(productsChanges, rollback, token, tranName);
         public abstract Task<ReturnedSaveFuncInfo> UpdateAccountAsync(ProductsChanges productsChanges, bool rollback, CancellationToken token, string tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAnbarRelationsAsync(IEnumerable<Guid> prdGuids, short tryCount, CancellationToken token, string tranName) => RemoveAnbarRelationsAsync(prdGuids, token, tranName);
         public abstract Task<ReturnedSaveFuncInfo> RemoveAnbarRelationsAsync(IEnumerable<Guid> prdGuids, CancellationToken token, string tranName = null);
         public abstract Task<IEnumerable<ProductOrderPointModel>> GetAllProductOrderpointsAsync(CancellationToken token, string tranName);
 
@@ -93,6 +95,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<PrdAnbarRelationBusiness> items, bool updateAmount, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(items, updateAmount, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<PrdAnbarRelationBusiness> items, bool updateAmount, CancellationToken token, string tranName)
         {
             // A named transaction is required because each item is only staged in that shared
@@ -141,6 +144,7 @@ namespace JallaLio.Persistence.Repositories
         {
             throw new NotImplementedException("Use Method With UpdateAmount Parameter");
         }
+        public Task<ReturnedSaveFuncInfo> SaveAsync(PrdAnbarRelationBusiness item, bool updateAmount, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, updateAmount, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveAsync(PrdAnbarRelationBusiness item, bool updateAmount, CancellationToken token, string tranName)
         {
             using var monitor = new JaegerMonitor();

@@ -6,7 +6,6 @@ using EntityCache.Core.Repository;
 using EntityCache.Business;
 using EntityCache.Business.Core;
 using EntityCache.Core;
-using EntityCache.Model.Request;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -79,7 +78,7 @@ namespace JallaLio.Persistence.Repositories
                 {
                     throw new OperationCanceledException();
                 }
-                WebErrorLog.Instance.StartLog(exception: ex);
+                WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
             finally
@@ -121,7 +120,7 @@ namespace JallaLio.Persistence.Repositories
             }
             catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(exception: ex);
+                WebErrorLog.Instance.StartLog(ex);
                 // The exception is recorded on ret, but because it is rethrown the caller never
                 // receives this ret.
                 ret.AddReturnedValue(exception: ex);
@@ -146,7 +145,7 @@ namespace JallaLio.Persistence.Repositories
             }
             catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(exception: ex);
+                WebErrorLog.Instance.StartLog(ex);
             }
         }
 
@@ -204,7 +203,7 @@ if (source == null)
                     {
                         throw new OperationCanceledException();
                     }
-                    WebErrorLog.Instance.StartLog(exception: ex);
+                    WebErrorLog.Instance.StartLog(ex);
                     throw;
                 }
             }
@@ -233,7 +232,7 @@ using var monitor = new JaegerMonitor();
                         // the result always belongs to the requesting context.
                         destination = new PrdVahedBusiness(contextGuid);
                     }
-                    ((BaseBusiness<PrdVahedBusiness>)destination).ContextGuid = contextGuid;
+                    destination.ContextGuid = contextGuid;
                     destination.Description = source.Description;
                     destination.Name = source.Name;
                     destination.Status = source.Status;
@@ -258,7 +257,7 @@ using var monitor = new JaegerMonitor();
                     {
                         throw new OperationCanceledException();
                     }
-                    WebErrorLog.Instance.StartLog(exception: ex);
+                    WebErrorLog.Instance.StartLog(ex);
                     throw;
                 }
                 return Task.FromResult(destination);
@@ -273,7 +272,7 @@ using var monitor = new JaegerMonitor();
                 // List mapping uses the shared helper with recordcount 20. Each element goes
                 // through the single-item MapAsync above. The token is not forwarded to the
                 // helper.
-                return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName, recordcount: 20);
+                return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName, maxParalelAsyncTasks: 20);
             }
 
             public Task<List<PrdVahedBusiness>> MapListAsync(string contextGuid,
@@ -282,7 +281,7 @@ using var monitor = new JaegerMonitor();
         string tranName = "",
         CancellationToken token = default)
             {
-                return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName, recordcount: 20);
+                return MapperUtilities.MapListAsync(source: source, contextGuid: contextGuid, mapper: this, destination: destination, tranName: tranName, maxParalelAsyncTasks: 20);
             }
 
         }

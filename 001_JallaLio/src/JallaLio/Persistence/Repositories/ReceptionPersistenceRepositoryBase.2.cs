@@ -90,6 +90,7 @@ namespace JallaLio.Persistence.Repositories
                 return ret;
             }
         }
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(guid, token, tranName);
         /// <summary>
         /// Deletes the receipt, or voids it when it has checks. An unknown guid returns an empty
         /// result and does nothing.

@@ -49,6 +49,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+        public Task<int> NextId2Async(CancellationToken token, string tranName) => NextId2Async(null, token, tranName);
         public async Task<int> NextId2Async(int? statusId, CancellationToken token = default(CancellationToken), string tranName = null)
         {
             var db = (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false);

@@ -308,8 +308,8 @@ namespace JallaLio.Persistence.Repositories
                                    from moein in f.DefaultIfEmpty()
                                    where
                             (b.Type == (short)Document.Khazane) &&
-                            (b.Date >= filter.DateBegin) &&
-                            (b.Date <= filter.DateEnd) &&
+                            (b.Date >= filter.DateFrom) &&
+                            (b.Date <= filter.DateTo) &&
                             (filter.ChkIsAmani == false || b.IsAmani == true) &&
                             (filter.ChkIsNotAmani == false || b.IsAmani == false) &&
                             (string.IsNullOrEmpty(filter.AmniatDocInfo) || b.AmniatDocInfo.Contains(filter.AmniatDocInfo)) &&
@@ -361,6 +361,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(ReceptionBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveAsync(ReceptionBusiness item, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))
@@ -411,6 +412,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName) => SetSaveResultAsync(item, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))
@@ -452,6 +454,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery item, CancellationToken token, short tryCount, string tranName) => SetDeliveryAsync(item, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery item, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))

@@ -161,6 +161,8 @@ namespace JallaLio.Persistence.Repositories
         /// Marks every line of the voucher for deletion in the transaction's context. The rows are
         /// removed only when the caller saves.
         /// </summary>
+        // As in the cache side, the line is removed by its Guid; the voucher number only names it.
+        public Task<ReturnedSaveFuncInfo> DeleteBySanadNoAsync(int SanadNo, Guid SanadGuid, short tryCount, CancellationToken token, string tranName = "") => RemoveAsync(SanadGuid, tryCount, token, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveRangeAsync(Guid asGuid, Document asType, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))

@@ -1,14 +1,9 @@
 using JallaLio.Model;
-using JallaLio.Models;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Accounting.Bank;
 using EntityCache.Business.Accounting.Coding;
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Business.BaseInformation;
-using EntityCache.Business.Common;
-using EntityCache.Business.Securitys;
 using EntityCache.Mapping.BusinessMappers;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting.Coding;
@@ -16,7 +11,6 @@ using EntityCache.Mapping.BusinessMappers.Accounting.Sanad;
 using EntityCache.Mapping.BusinessMappers.Sanad;
 using PacketParser;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.Context;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using System;
@@ -176,8 +170,8 @@ namespace JallaLio.Persistence.Repositories
             // parallel; otherwise only the one tafsil is queried.
             if (filter.TafsilCode == null)
             {
-                ret = await GetTafsilGardeshAsync(tafsilCode1: filter.TafsilCode1, tafsilCode2: filter.TafsilCode2,
-                              date1: filter.Date1, date2: filter.Date2, maxCount: filter.MaxCount,
+                ret = await GetTafsilGardeshAsync(tafsilCode1: filter.TafsilCodeFrom, tafsilCode2: filter.TafsilCodeTo,
+                              date1: filter.DateFrom, date2: filter.DateTo, maxCount: filter.MaxCount,
                               moeinCode: filter.MoeinCode,
                               maxParalelThreads: filter.MaxParalellThreads, tranName: tranName, token: token);
             }
@@ -185,7 +179,7 @@ namespace JallaLio.Persistence.Repositories
             {
                 // The result is dereferenced directly, so an unknown tafsil code throws here.
                 var tafsil = await TafsilBusiness.GetAsync(ContextGuid, filter.TafsilCode.Value, token: token);
-                ret = await GetReportAsync(tafsilGuid: tafsil.Guid, moeinGuid: moeinGuid, kolGuid: null, date1: filter.Date1, date2: filter.Date2,
+                ret = await GetReportAsync(tafsilGuid: tafsil.Guid, moeinGuid: moeinGuid, kolGuid: null, date1: filter.DateFrom, date2: filter.DateTo,
                                 maxCount: filter.MaxCount, tranName: tranName, token: token);
             }
 
@@ -362,7 +356,7 @@ namespace JallaLio.Persistence.Repositories
                 new SqlParameter("@AsGuid", asGuid),
                     new SqlParameter("@AsType", (short)asType)
                 };
-                var ret = await db.ExecuteScalarAsync<object>("sp_GetBeforeAccount", comParms, tranName, token, commandType: CommandType.StoredProcedure).ConfigureAwait(false);
+                var ret = await db.ExecuteScalarAsync<object>("sp_GetBeforeAccount", comParms, tranName, token, cmdType: CommandType.StoredProcedure).ConfigureAwait(false);
                 // The scalar is parsed through its string form, rounded to the company's
                 // configured digits after the point. A DBNull result is not null here and goes
                 // through this parse.

@@ -101,7 +101,7 @@ namespace JallaLio.Persistence.Repositories
                 {
                     // The voucher header is created only once, on the first row. Every later line
                     // is attached to that same voucher, with ordinals taken from NextOrdinal.
-                    ret = ret ?? await SanadBusiness.GenerateNewWithDefaultsAsync(dbContext.Context.Guid, "", null, default(CancellationToken), tranName, SanadType.Ekhtetami).ConfigureAwait(false);
+                    ret = ret ?? await SanadBusiness.GenerateNewWithDefaultsAsync(dbContext.Context.Guid, "", default(CancellationToken), tranName, SanadType.Ekhtetamiye).ConfigureAwait(false);
                     var det = await ret.AddToListSanadAsync(new Sanad_DetBusiness(dbContext.Context.Guid, EnSystem.Global, ret.Guid, Document.Hesab, ret.NextOrdinal()), EnSystem.Global, token).ConfigureAwait(false);
                     // A positive balance becomes a debit and a negative one becomes a credit of
                     // its absolute value. For example, -250 gives Credit 250 and Debit 0. A zero

@@ -90,20 +90,20 @@ on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid 
                 {
                     switch ((Int16)dr["SANADTYPE"])
                     {
-                        case (short)SanadType.Rooznameh: row.SanadType = SanadType.Rooznameh; break;
+                        case (short)SanadType.Movaghat: row.SanadType = SanadType.Movaghat; break;
                         case (short)SanadType.Pettycash: row.SanadType = SanadType.Pettycash; break;
                         case (short)SanadType.Checkpayable: row.SanadType = SanadType.Checkpayable; break;
                         case (short)SanadType.Checkreceivable: row.SanadType = SanadType.Checkreceivable; break;
                         case (short)SanadType.Updateinvoice: row.SanadType = SanadType.Updateinvoice; break;
-                        case (short)SanadType.ClosedTemporaryAccount: row.SanadType = SanadType.ClosedTemporaryAccount; break;
-                        case (short)SanadType.Openingcount: row.SanadType = SanadType.Openingcount; break;
-                        // Any type code not listed here, and a null type, are read as Rooznameh. A
+                        case (short)SanadType.CostAndBenefit: row.SanadType = SanadType.CostAndBenefit; break;
+                        case (short)SanadType.Eftetahiye: row.SanadType = SanadType.Eftetahiye; break;
+                        // Any type code not listed here, and a null type, are read as Movaghat. A
                         // voucher is never left with an unmapped type.
-                        default: row.SanadType = SanadType.Rooznameh; break;
+                        default: row.SanadType = SanadType.Movaghat; break;
                     }
                 }
                 else
-                    row.SanadType = SanadType.Rooznameh;
+                    row.SanadType = SanadType.Movaghat;
                 if (dr["DATEM"] != DBNull.Value)
                     row.DateM = (DateTime)dr["DATEM"];
                 if (dr["DESCRIPTION"] != DBNull.Value)
@@ -350,18 +350,18 @@ on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid 
                 {
                     switch ((short)dr["SANADTYPE"])
                     {
-                        case (short)SanadType.Rooznameh: row.SanadType = SanadType.Rooznameh; break;
+                        case (short)SanadType.Movaghat: row.SanadType = SanadType.Movaghat; break;
                         case (short)SanadType.Pettycash: row.SanadType = SanadType.Pettycash; break;
                         case (short)SanadType.Checkpayable: row.SanadType = SanadType.Checkpayable; break;
                         case (short)SanadType.Checkreceivable: row.SanadType = SanadType.Checkreceivable; break;
                         case (short)SanadType.Updateinvoice: row.SanadType = SanadType.Updateinvoice; break;
-                        case (short)SanadType.ClosedTemporaryAccount: row.SanadType = SanadType.ClosedTemporaryAccount; break;
-                        case (short)SanadType.Openingcount: row.SanadType = SanadType.Openingcount; break;
-                        default: row.SanadType = SanadType.Rooznameh; break;
+                        case (short)SanadType.CostAndBenefit: row.SanadType = SanadType.CostAndBenefit; break;
+                        case (short)SanadType.Eftetahiye: row.SanadType = SanadType.Eftetahiye; break;
+                        default: row.SanadType = SanadType.Movaghat; break;
                     }
                 }
                 else
-                    row.SanadType = SanadType.Rooznameh;
+                    row.SanadType = SanadType.Movaghat;
                 if (dr["DATEM"] != DBNull.Value)
                     row.DateM = (DateTime)dr["DATEM"];
                 if (dr["DESCRIPTION"] != DBNull.Value)

@@ -67,7 +67,7 @@ namespace JallaLio.Persistence.Repositories
 
 
                     var lstDets = await SanadDetMapper.Instance.MapListAsync(ContextGuid, list, new List<Sanad_DetBusiness>(), tranName, token);
-                    await model.AddRangeToListSanadAsync(lstDets, token: token);
+                    await model.AddRangeToListSanadAsync(lstDets, EnSystem.Accounting, token: token);
                 }
 
                 return model;
@@ -110,7 +110,7 @@ namespace JallaLio.Persistence.Repositories
                     };
 
                     // The timeout is 1800, longer than the 30 used for the lookup below.
-                    var res = await _dbContext.ExecuteScalarAsync<object>("SP_Acc_Sanad_Update_50_Manual", parametersSq, tranName, token, timeOut: 1800, caller: "UpdateVSanadDetailAsync");
+                    var res = await _dbContext.ExecuteScalarAsync<object>("SP_Acc_Sanad_Update_50_Manual", parametersSq, tranName, token, timeout: 1800, memberName: "UpdateVSanadDetailAsync");
 
                     // A null scalar leaves the result at 0. A non-null value must be a boxed int,
                     // or the cast throws.

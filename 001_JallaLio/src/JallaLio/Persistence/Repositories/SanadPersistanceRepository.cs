@@ -105,7 +105,7 @@ namespace JallaLio.Persistence.Repositories
                     new SqlParameter("@SanadGuid", sanadGuid)
                 };
                 var exresult = await context.ExecuteScalarAsync<object>("sp_Sanad_CheckGhest", parameters, tranName, token,
-                   commandType: CommandType.StoredProcedure).ConfigureAwait(false);
+                   cmdType: CommandType.StoredProcedure).ConfigureAwait(false);
                 // No row from the procedure means no instalments.
                 if (exresult == null)
                 {
@@ -169,7 +169,7 @@ namespace JallaLio.Persistence.Repositories
                     new SqlParameter("@ASType2", asType2)
                 };
                 var exresult = await context.ExecuteScalarAsync<object>("sp_Sanad_CountOFAutoSanadWithDiffrentDate", parameters, tranName, token,
-                   commandType: CommandType.StoredProcedure).ConfigureAwait(false);
+                   cmdType: CommandType.StoredProcedure).ConfigureAwait(false);
                 // A null scalar means the procedure returned no row, and it is counted as 0.
                 if (exresult == null)
                 {

@@ -41,6 +41,7 @@ namespace JallaLio.Persistence.Repositories
 
         public abstract Task<ReturnedSaveFuncInfo> SanadSortAsync(CancellationToken token, string tranName);
 
+        public Task<int> UpdateVSanadDetailAsync(short mode, Guid asGuid, int sanadNo, int oldSanadNo, string oldDateSh, Guid cashierGuid, short tryCount, CancellationToken token, string tranName) => UpdateVSanadDetailAsync(mode, asGuid, sanadNo, oldSanadNo, oldDateSh, cashierGuid, token, tranName);
         public abstract Task<int> UpdateVSanadDetailAsync(short mode, Guid asGuid, int sanadNo, int oldSanadNo, string oldDateSh, Guid cashierGuid,
             CancellationToken token, string tranName);
 
@@ -70,6 +71,7 @@ namespace JallaLio.Persistence.Repositories
             long? code1, long? code2, long? codeMoein, Guid? kolGuid,
        string tranName, int? maxCount, short maxParalelThreads, CancellationToken token);
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid asGuid, Document asType, short tryCount, CancellationToken token, string tranName) => RemoveAsync(asGuid, asType, token, tranName);
         public abstract Task<ReturnedSaveFuncInfo> RemoveAsync(Guid asGuid, Document asType, CancellationToken token, string tranName);
 
         public abstract Task<List<MoeinTafsilReportModel>> GetTafsilTajmeeReportAsync(DateTime date1, DateTime date2, string moeinCode1, string moeinCode2,
@@ -81,6 +83,7 @@ namespace JallaLio.Persistence.Repositories
         public abstract Task<ReturnedSaveFuncInfo> ChangeSanadNoAsync(List<int> oldSanadNo, int newSanadNo, string description,
             DateTime date, CancellationToken token, string tranName);
 
+        public Task<ReturnedSaveFuncInfo> ChangeSanadStatusAsync(string sansdNos, SanadSt st, short tryCount, CancellationToken token, string tranName) => ChangeSanadStatusAsync(sansdNos, st, token, tranName);
         public abstract Task<ReturnedSaveFuncInfo> ChangeSanadStatusAsync(string sansdNos, SanadSt st, CancellationToken token, string tranName);
 
         public abstract Task<int> CountOfAutoSanadWithDiffrentDateAsync(int sanadNo,

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EntityCache.Core.Exception;
 using EntityCache.Core.Repository;
 using JallaLio.Model;
 using EntityCache.Business;

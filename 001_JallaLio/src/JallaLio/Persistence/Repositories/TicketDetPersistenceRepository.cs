@@ -162,7 +162,7 @@ namespace JallaLio.Persistence.Repositories
 
                 if (dr["SourceType"] != DBNull.Value)
                 {
-                    eob.SourceType = (PacketParser.Entities.EnTargetType)dr["SourceType"];
+                    eob.SourceType = (PacketParser.Entities.TicketTargetEnum)dr["SourceType"];
                 }
 
                 if (dr["StatusId"] != DBNull.Value)

@@ -253,7 +253,7 @@ namespace JallaLio.Persistence.Repositories
                 }
                 if (dr["SourceType"] != DBNull.Value)
                 {
-                    result.SourceType = (EnTargetType)dr["SourceType"];
+                    result.SourceType = (TicketTargetEnum)dr["SourceType"];
                 }
                 if (dr["Status"] != DBNull.Value)
                 {

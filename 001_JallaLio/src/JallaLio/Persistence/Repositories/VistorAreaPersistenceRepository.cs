@@ -88,7 +88,7 @@ namespace JallaLio.Persistence.Repositories
                     }
                     if (destination == null)
                         destination = new VisitorAreaBusiness(contextGuid);
-                     ((BaseBusiness<VisitorAreaBusiness>)destination).ContextGuid = contextGuid;
+                     destination.ContextGuid = contextGuid;
                      // Values are copied back without null replacement, so an empty string stored
                      // in the database stays empty here.
                      destination.Description = source.Description;
@@ -121,8 +121,8 @@ namespace JallaLio.Persistence.Repositories
             /// Lists of 20 or more items may be mapped in parallel. The cancellation token is not
             /// passed on to the list mapping.
             /// </summary>
-            public Task<List<VisitorArea>> MapListAsync(String contextGuid, IEnumerable<VisitorAreaBusiness> source, List<VisitorArea> destination = null, String tranName = "", CancellationToken token = default) => source.MapListAsync(contextGuid, this, destination, tranName, minParallelSize: 20);
-            public Task<List<VisitorAreaBusiness>> MapListAsync(String contextGuid, IEnumerable<VisitorArea> source, List<VisitorAreaBusiness> destination = null, String tranName = "", CancellationToken token = default) => source.MapListAsync(contextGuid, this, destination, tranName, minParallelSize: 20);
+            public Task<List<VisitorArea>> MapListAsync(String contextGuid, IEnumerable<VisitorAreaBusiness> source, List<VisitorArea> destination = null, String tranName = "", CancellationToken token = default) => source.MapListAsync(contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
+            public Task<List<VisitorAreaBusiness>> MapListAsync(String contextGuid, IEnumerable<VisitorArea> source, List<VisitorAreaBusiness> destination = null, String tranName = "", CancellationToken token = default) => source.MapListAsync(contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
         }
         #endregion
         #region Read Functions
@@ -162,6 +162,7 @@ namespace JallaLio.Persistence.Repositories
                 }
             }
         }
+        public Task<IEnumerable<VisitorAreaBusiness>> GetAllAsync(Guid? parentGuid, bool status, CancellationToken token, string tranName) => GetAllAsync(parentGuid, (bool?)status, token, tranName);
         public async Task<IEnumerable<VisitorAreaBusiness>> GetAllAsync(Guid? parentGuid, bool? status, CancellationToken token, string tranName)
         {
             BaseModelContext m = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
@@ -196,6 +197,7 @@ namespace JallaLio.Persistence.Repositories
                 }
             }
         }
+        public Task<long> GetNextCodeAsync(short level, CancellationToken token, string tranName) => GetNextCodeAsync((short?)level, token, tranName);
         public async Task<Int64> GetNextCodeAsync(Int16? level, CancellationToken token, string tranName)
         {
             BaseModelContext m = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);

@@ -7,7 +7,6 @@ using JallaLio.Entities;
 using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
-using EntityCache.DTOs;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Conventions;
 using PacketParser.BusinessLayer;
@@ -327,8 +326,8 @@ namespace JallaLio.Persistence.Repository
                     // Discount, Id2 and the other fields copy straight across; DiscountPercent is
                     // written here but is not copied back when reading from the database.
                     destination.Id2 = source.Id2;
-                    destination.QT= source.QT;
-                    destination.QT2= source.QT2;
+                    destination.QT= (decimal)source.QT;
+                    destination.QT2= (decimal)source.QT2;
                     destination.Bazaryab= source.Bazaryab;
                     destination.VGuid = source.VGuid;
                     // PrdGuid is taken from GetPrdGuid() rather than a plain property, and on
@@ -344,7 +343,7 @@ namespace JallaLio.Persistence.Repository
                     destination.MoeinGuid = source.MoeinGuid;
                     destination.KolGuid = source.KolGuid;
                     destination.UGuid = source.UGuid;
-                    destination.DecimalQt = source.DecimalQt;
+                    destination.DecimalQt = (decimal)source.DecimalQt;
                 }
                 catch (OperationCanceledException) { throw; }
                 catch (Exception ex)
@@ -401,8 +400,8 @@ namespace JallaLio.Persistence.Repository
                         destination.Price = source.Price;
                         destination.Discount = source.Discount;
                         destination.Id2 = source.Id2;
-                        destination.QT= source.QT;
-                        destination.QT2= source.QT2;
+                        destination.QT= (float)source.QT;
+                        destination.QT2= (float)source.QT2;
                         destination.Bazaryab= source.Bazaryab;
                         destination.VGuid = source.VGuid;
                         destination.SanadDesc = source.SanadDesc;
@@ -415,7 +414,7 @@ namespace JallaLio.Persistence.Repository
                         destination.MoeinGuid = source.MoeinGuid;
                         destination.KolGuid = source.KolGuid;
                         destination.UGuid = source.UGuid;
-                        destination.DecimalQt = source.DecimalQt;
+                        destination.DecimalQt = (double)source.DecimalQt;
                     }
                     catch (OperationCanceledException) { throw; }
                     catch (Exception ex)

@@ -111,6 +111,7 @@ namespace JallaLio.Persistence.Repository
 
 
         }
+        public Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<PardakhtCheckMBusiness> items, PardakhtBusiness masterItem, EnSystem system, short tryCount, CancellationToken token, string tranName) => SaveAsync(items, masterItem, system, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<PardakhtCheckMBusiness> items,
             PardakhtBusiness masterItem, EnSystem system, CancellationToken token, string tranName)
         {

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using JallaLio.Entities.Details;
 using JallaLio.Model;
 using JallaLio.Persistence.Repositories;
-using JallaLio.PersistenceCenter;
 using EntityCache.Business;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer.Models;

@@ -1,7 +1,6 @@
 using JallaLio.Entities.Details;
 using JallaLio.Model;
 using EntityCache.Business;
-using EntityCache.Core.Caching;
 using EntityCache.Core.Repository;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Entities;
@@ -159,7 +158,7 @@ namespace JallaLio.Persistence.Repository
         /// </summary>
         private class mapper : IItemAsyncMapper<PardakhtCheckShBusiness, PardakhtCheckSh>, IItemAsyncMapper<PardakhtCheckSh, PardakhtCheckShBusiness>
         {
-            public async Task<PardakhtCheckSh> MapAsync(string contextGuid, PardakhtCheckShBusiness source, PardakhtCheckSh destination = null, string tranName = "")
+            public async Task<PardakhtCheckSh> MapAsync(string contextGuid, PardakhtCheckShBusiness source, PardakhtCheckSh destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 using var monitor = new JaegerMonitor(nameof(MapAsync));
                 try
@@ -204,7 +203,7 @@ namespace JallaLio.Persistence.Repository
                 return destination;
             }
 
-            public async Task<PardakhtCheckShBusiness> MapAsync(string contextGuid, PardakhtCheckSh source, PardakhtCheckShBusiness destination = null, string tranName = "")
+            public async Task<PardakhtCheckShBusiness> MapAsync(string contextGuid, PardakhtCheckSh source, PardakhtCheckShBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 using var monitor = new JaegerMonitor(nameof(MapAsync));
                 try
@@ -246,10 +245,10 @@ namespace JallaLio.Persistence.Repository
                 return destination;
             }
 
-            public Task<List<PardakhtCheckSh>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckShBusiness> source, List<PardakhtCheckSh> destination = null, string tranName = "")
+            public Task<List<PardakhtCheckSh>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckShBusiness> source, List<PardakhtCheckSh> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
-            public Task<List<PardakhtCheckShBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckSh> source, List<PardakhtCheckShBusiness> destination = null, string tranName = "")
+            public Task<List<PardakhtCheckShBusiness>> MapListAsync(string contextGuid, IEnumerable<PardakhtCheckSh> source, List<PardakhtCheckShBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
     }

@@ -90,6 +90,7 @@ namespace JallaLio.Persistence.Repository
         /// is only staged on the transaction's context and needs that transaction's save to reach
         /// the database.
         /// </summary>
+        public Task<ReturnedSaveFuncInfo> RemoveAllByMasterGuidAsync(Guid masterGuid, short tryCount, CancellationToken token, string tranName) => RemoveAllByMasterGuidAsync(masterGuid, token, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveAllByMasterGuidAsync(Guid masterGuid, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))
@@ -271,14 +272,13 @@ namespace JallaLio.Persistence.Repository
                 string tranName = "",
                 CancellationToken token = default(CancellationToken))
             {
-                // Both list mappings hand off to a shared extension with MapperTypes.Distinct. The
+                // Both list mappings hand off to the shared list extension. The
                 // cancellation token is not passed on.
                 return
                     source.MapListAsync(contextGuid,
                         this,
                         destination,
-                        tranName,
-                        MapperTypes.Distinct);
+                        tranName);
             }
 
             #endregion
@@ -296,8 +296,7 @@ namespace JallaLio.Persistence.Repository
                     source.MapListAsync(contextGuid,
                         this,
                         destination,
-                        tranName,
-                        MapperTypes.Distinct);
+                        tranName);
             } 
             #endregion
         }

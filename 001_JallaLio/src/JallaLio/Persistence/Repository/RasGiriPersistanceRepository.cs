@@ -141,7 +141,7 @@ namespace JallaLio.Persistence.Repository
                 var dbDet = await _detRepo.GetAllByMasterGuidAsync(guid, token, tranName);
                 // A record with no detail rows is returned without calling AddItem.
                 if (dbDet != null && dbDet.Any())
-                    mappedData.AddItem(dbDet.ToList(), token);
+                    foreach (var det in dbDet) mappedData.AddItem(det, token);
 
                 return mappedData;
             }

@@ -48,11 +48,11 @@ namespace AccountingDal.Settings.ApllicationSettings
                 // The cached name is reused only while the current connection string matches the
                 // one it came from, and only if it is non-empty. Switching to a context with a
                 // different string forces a re-parse.
-                if (_conn == GetSqlConnectionString(contextGuid) && !string.IsNullOrEmpty(_db))
+                if (_conn == contextGuid.GetSqlConnectionString() && !string.IsNullOrEmpty(_db))
                 {
                     return _db;
                 }
-                _conn = GetSqlConnectionString(contextGuid);
+                _conn = contextGuid.GetSqlConnectionString();
                 var x = new SqlConnectionStringBuilder(_conn);
                 _db = x.InitialCatalog;
                 return _db;

@@ -19,7 +19,7 @@ namespace AccountingDal.Settings.ApllicationSettings
         {
             try
             {
-                var cn = new SqlConnection(GetSqlConnectionString(contextGuid));
+                var cn = new SqlConnection(contextGuid.GetSqlConnectionString());
                 var cmd = new SqlCommand("sp_ServerDate", cn);
 
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -61,7 +61,7 @@ namespace AccountingDal.Settings.ApllicationSettings
             try
             {
                 var date = DateTime.Now;
-                var cn = new SqlConnection(GetSqlConnectionString(contextGuid));
+                var cn = new SqlConnection(contextGuid.GetSqlConnectionString());
 
                 var cmd = new SqlCommand("SP_MaxDateTime", cn) { CommandType = CommandType.StoredProcedure };
                 cn.Open();

@@ -13,6 +13,7 @@ using System.Data.SqlClient;
 using System.Threading.Tasks;
 using JallaLio.Entities;
 using Serilog;
+using Log = Serilog.Log;
 using static PacketParser.Extensions;
 using Exception = System.Exception;
 

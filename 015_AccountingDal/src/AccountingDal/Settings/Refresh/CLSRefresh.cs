@@ -11,6 +11,7 @@ using PacketParser.Entities.Settings;
 using System;
 using System.Threading.Tasks;
 using Serilog;
+using Log = Serilog.Log;
 using Exception = System.Exception;
 
 namespace AccountingDal.Settings.Refresh

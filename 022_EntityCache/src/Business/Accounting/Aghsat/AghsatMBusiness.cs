@@ -142,6 +142,8 @@ namespace EntityCache.Business.Accounting.Aghsat
         public string ReceptionDateSh { get; set; }
 
         public decimal ReceptionSum { get; set; }
+        public DateTime? ReceptionDateM { get; set; }
+        public decimal PenaltyRelief { get; set; }
         public string UserName { get; set; }
         public string TafsilCode { get; set; }
         public string FullName { get; set; }

@@ -27,6 +27,7 @@ public class TicketReportBusiness : ITicket
     public string SourceName { get; set; }
 
     public string Title { get; set; }
+    public int Number { get; set; }
 
     public DateTime DateM { get; set; }
 

@@ -20,5 +20,10 @@ namespace EntityCache.Core.Repository.Accounting
 		/// Both keys are nullable, so a single call can remove by either side of the link.
 		/// </summary>
 		Task<ReturnedSaveFuncInfo> RemoveAsync(Guid? moeinGuid, Guid? tafsilGroupGuid, short tryCount, CancellationToken token, string tranName);
+		/// <summary>
+		/// The links of one moein, read with up to tryCount retries; the result is a
+		/// ReturnedSaveFuncInfoWithValue of the list, with the error of the last try when every try failed.
+		/// </summary>
+		Task<ReturnedSaveFuncInfo> GetAsync(Guid moeinGuid, short tryCount, string tranName);
 	}
 }

@@ -19,6 +19,27 @@ namespace EntityCache.Models.Accounting.Prd
         public string ProductName { get; set; }
         [DataMember]
         public string ProductDescription { get; set; }
+        // Prices, texts T1..T8 and group of the product, as the order point report reads them.
+        [DataMember] public decimal Buy1 { get; set; }
+        [DataMember] public decimal Buy2 { get; set; }
+        [DataMember] public decimal Buy3 { get; set; }
+        [DataMember] public decimal Sell1 { get; set; }
+        [DataMember] public decimal Sell2 { get; set; }
+        [DataMember] public decimal Sell3 { get; set; }
+        [DataMember] public decimal Sell4 { get; set; }
+        [DataMember] public decimal Sell5 { get; set; }
+        [DataMember] public decimal Sell6 { get; set; }
+        [DataMember] public decimal Sell7 { get; set; }
+        [DataMember] public decimal Sell8 { get; set; }
+        [DataMember] public string T1 { get; set; }
+        [DataMember] public string T2 { get; set; }
+        [DataMember] public string T3 { get; set; }
+        [DataMember] public string T4 { get; set; }
+        [DataMember] public string T5 { get; set; }
+        [DataMember] public string T6 { get; set; }
+        [DataMember] public string T7 { get; set; }
+        [DataMember] public string T8 { get; set; }
+        [DataMember] public Guid GroupGuid { get; set; }
         [DataMember]
         public string Pic { get; set; }
         [DataMember]

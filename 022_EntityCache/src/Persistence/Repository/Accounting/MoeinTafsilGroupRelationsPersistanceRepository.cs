@@ -130,6 +130,32 @@ namespace EntityCache.Persistence.Repository.Accounting
                 return ret;
             }
         }
+        /// <summary>
+        /// Reads the links of one moein; a failed read is retried after one second while tryCount
+        /// lasts. The rows travel in the value of the returned ReturnedSaveFuncInfoWithValue.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> GetAsync(Guid moeinGuid, short tryCount, string tranName)
+        {
+            if (IsDisposed)
+                throw new ObjectDisposedException(GetType().Name);
+            var ret = new ReturnedSaveFuncInfoWithValue<List<MoeinTafsilGroupRelationsBusiness>>();
+            try
+            {
+                var rows = await AsyncConnection.Table<MoeinTafsilGroupRelations>().Where(x => x.MoeinGuid == moeinGuid).ToListAsync();
+                ret.value = await MapFromDatabase.MapListAsync(ContextGuid, rows);
+            }
+            catch (Exception ex)
+            {
+                if (tryCount > 0)
+                {
+                    await Task.Delay(1000);
+                    return await GetAsync(moeinGuid, --tryCount, tranName);
+                }
+                WebErrorLog.ErrorLogInstance.StartLog(ex, "", "GetAsync");
+                ret.AddReturnedValue(ex, "", "GetAsync");
+            }
+            return ret;
+        }
         public bool IsDisposed { get; private set; }
 
         /// <summary>

@@ -127,7 +127,7 @@ namespace EntityCache.WebService.Repository.Accounting
                 if (res == null)
                     return;
 
-                result.AddReturnedValue(await OrderBusiness.SetTaxResultAsync(ContextGuid, EnSystem.Dolphin, res), ReturnedState.Normal);
+                result.AddReturnedValue(await OrderBusiness.SetTaxResultAsync(ContextGuid, res, EnSystem.Dolphin), ReturnedState.Normal);
             }
             catch (Exception e)
             {

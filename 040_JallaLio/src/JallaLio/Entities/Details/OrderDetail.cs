@@ -98,5 +98,14 @@ namespace JallaLio.Entities.Details
         public OrderDetail Reference { get; set; }
         public CouponDiscountDetail Coupon { get; set; }
         public ICollection<OrderDetail> ReferenceDetail { get; set; }
+        // Columns 001's migrations add to Acc_OrderDetail (Add_ProductTafsilGuid_to_OrderDetail, Fix_Barcode,
+        // Fix_PriceType_in_OrderDetail) and the relations 001's model maps on them.
+        public Guid? ProductTafsilGuid { get; set; }
+        public Guid? GrouppingGuid { get; set; }
+        public Guid? PriceTypeGuid { get; set; }
+        public Tafsil ProductTafsilItem { get; set; }
+        public OrderDetail Group { get; set; }
+        public ICollection<OrderDetail> GrouppedDetail { get; set; }
+        public SharedAccEntityFramworkPersistence.Entities.Accounting.Products.ProductPriceLevel ProductPriceLevel { get; set; }
     }
 }

@@ -9,13 +9,15 @@ using JallaLio.Entities.Accounting;
 namespace JallaLio.Entities.Details
 {
     [Table("Acc_PardakhtBank")]
-    public class PardakhtBank : IPardakhtBank
+    public class PardakhtBank : IPardakhtBank, PacketParser.Entities.Interfaces.IHasMasterGuid
     {
         private DateTime _modified;
         private DateTime _dateM;
 
         [Key]
         public Guid Guid { get; set; }
+        // Add_UtcDate: the row's time, filled by the database (getdate()) when an insert leaves it unset.
+        public DateTime? DateUtc { get; set; }
         /// <summary>
         /// A value earlier than twenty years before now is replaced by the current time, not by the
         /// bound.

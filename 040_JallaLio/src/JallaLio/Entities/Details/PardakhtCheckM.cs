@@ -12,7 +12,7 @@ namespace JallaLio.Entities.Details
     /// so one cheque can be referenced by several payment rows.
     /// </summary>
     [Table("Acc_PardakhtCheckM")]
-    public class PardakhtCheckM: IPardakhtCheckM
+    public class PardakhtCheckM: IPardakhtCheckM, PacketParser.Entities.Interfaces.IHasMasterGuid
     {
         #region IHasPK
         [Key]

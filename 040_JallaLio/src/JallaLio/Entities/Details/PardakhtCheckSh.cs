@@ -24,6 +24,8 @@ namespace JallaLio.Entities.Details
         public Guid Guid { get; set; }
 
         private DateTime _modified;
+        // Add_UtcDate: the row's time, filled by the database (getdate()) when an insert leaves it unset.
+        public DateTime? DateUtc { get; set; }
         /// <summary>
         /// Values earlier than twenty years before now, such as an unset default(DateTime), are
         /// replaced by DateTime.Now when assigned.

@@ -14,7 +14,7 @@ namespace JallaLio.Entities.Details
     /// the current time.
     /// </summary>
     [Table("Acc_PardakhtNaghd")]
-    public class PardakhtNaghd: IPardakhtNaghd
+    public class PardakhtNaghd: IPardakhtNaghd, PacketParser.Entities.Interfaces.IHasMasterGuid
     {
         #region IHasPK
         [Key]
@@ -22,6 +22,8 @@ namespace JallaLio.Entities.Details
 
 
         private DateTime _modified;
+        // Add_UtcDate: the row's time, filled by the database (getdate()) when an insert leaves it unset.
+        public DateTime? DateUtc { get; set; }
         public DateTime Modified
         {
             get => _modified;

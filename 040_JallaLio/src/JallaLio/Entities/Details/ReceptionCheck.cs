@@ -25,6 +25,8 @@ namespace JallaLio.Entities.Details
 
 
         private DateTime _modified;
+        // Add_UtcDate: the row's time, filled by the database (getdate()) when an insert leaves it unset.
+        public DateTime? DateUtc { get; set; }
         public DateTime Modified
         {
             get => _modified;

@@ -15,7 +15,7 @@ namespace JallaLio.Entities.Details
     /// years with the current time.
     /// </summary>
     [Table("Acc_ReceptionHavale")]
-    public class ReceptionHavale : IReceptionHavale
+    public class ReceptionHavale : IReceptionHavale, PacketParser.Entities.Interfaces.IHasMasterGuid
     {
         #region IHasPK
         [Key]
@@ -23,6 +23,8 @@ namespace JallaLio.Entities.Details
 
 
         private DateTime _modified;
+        // Add_UtcDate: the row's time, filled by the database (getdate()) when an insert leaves it unset.
+        public DateTime? DateUtc { get; set; }
         public DateTime Modified
         {
             get => _modified;

@@ -1,10 +1,8 @@
 using JallaLio.Entities.Uploader;
 using JallaLio.Model;
-using Acc.WebService.Core.Repository;
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
-using EntityFrameworkCore.EntityFrameworkCore.BulkExtension;
 using System.Runtime.CompilerServices;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -47,6 +45,9 @@ namespace JallaLio.Persistence.Repositories
       }
     }
 
+    // The token-only forms hand on to the forms with a retry budget, given none.
+    public override Task<ReturnedSaveFuncInfo> SaveAsync(BackupSettingsBusiness item, CancellationToken token, string tranName) => SaveAsync(item, (short)0, token, tranName);
+    public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<BackupSettingsBusiness> items, CancellationToken token, string tranName) => SaveRangeAsync(items, (short)0, token, tranName);
     public async override Task<ReturnedSaveFuncInfo> SaveAsync(BackupSettingsBusiness item, short TryCount, CancellationToken token, string tranName)
     {
       // A named transaction is required; null or empty names are rejected before any context is

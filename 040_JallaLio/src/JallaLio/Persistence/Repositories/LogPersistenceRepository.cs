@@ -8,6 +8,7 @@ using PacketParser.Entities;
 using PacketParser.Exceptions;
 using PacketParser.Mapping;
 using Serilog;
+using Log = Serilog.Log;
 using System;
 using System.Collections.Generic;
 using System.Linq;

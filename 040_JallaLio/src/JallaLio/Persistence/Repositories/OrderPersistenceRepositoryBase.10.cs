@@ -1,6 +1,4 @@
 using JallaLio.Entities;
-using JallaLio.Entities.Core;
-using JallaLio.ManagmentSystem;
 using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -21,14 +19,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using Ty = JallaLio.Entities.Order;
 using IEditableEntity = PacketParser.Entities.Interfaces.IEditableDelivery;
-using EntityCache.Tools;
-using PacketParser.BusinessLayer.BATCHPayment;
-using PacketParser.Models._Partial._DeliveryServices._TaxService;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using PacketParser.Models._Partial._DeliveryServices;
 using System.ComponentModel.Design.Serialization;
-using EntityCache.Business.Product;
 using PacketParser.Models;
 
 namespace JallaLio.Persistence.Repositories

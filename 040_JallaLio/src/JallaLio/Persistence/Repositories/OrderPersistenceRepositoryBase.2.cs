@@ -1,16 +1,13 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Details;
 using JallaLio.Model;
-using JallaLio.Persistence.Mappers;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
 
 using Microsoft.EntityFrameworkCore;
 
 using PacketParser.BusinessLayer;
-using PacketParser.DataLayer.DataBaseEvents;
 using PacketParser.Entities;
-using PacketParser.Entities.Core;
 using PacketParser.Entities.Interfaces;
 
 using Serilog;
@@ -282,7 +279,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
-        public async Task<OrderReportBusiness> GetReportAsync(Guid guid, CancellationToken token, string tranName)
+        public virtual async Task<OrderReportBusiness> GetReportAsync(Guid guid, CancellationToken token, string tranName)
         {
             var m = await dbContext.GetContextAsync(tranName);
             var c = (Acc_ModelContext)m;

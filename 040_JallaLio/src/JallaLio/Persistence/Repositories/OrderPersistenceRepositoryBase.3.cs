@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using JallaLio.Dapper;
 using JallaLio.Entities;
 using JallaLio.Model;
 using EntityCache.Business;
@@ -14,7 +13,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
-using PacketParser.Stiizer;
 using Serilog;
 using Log = Serilog.Log;
 

@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using Debug = System.Diagnostics.Debug;
 using EntityCache.Core.Repository;
 using EntityCache.Core;
+using EntityCache.Business;
 using EntityCache.Business.Core;
 using System.Threading;
 

@@ -2,8 +2,6 @@ using JallaLio.Model;
 using JallaLio.Persistence.Repositories.Accounting;
 using EntityCache.Business;
 using EntityCache.Core.Repository;
-using EntityCache.Core.Repository.Q;
-using EntityCache.Tools;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage;
 using Newtonsoft.Json;
@@ -646,7 +644,7 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
     /// PageNumber starts at 1. For example, page 3 with 20 per page skips 40 rows. The results go
     /// into a bag, so their order is not kept.
     /// </summary>
-    public async Task<IEnumerable<OrderReportBusiness>> GetAllAsync(OrderFilter filter, CancellationToken token, string tranName)
+    public virtual async Task<IEnumerable<OrderReportBusiness>> GetAllAsync(OrderFilter filter, CancellationToken token, string tranName)
     {
         var ret = new ConcurrentBag<OrderReportBusiness>();
         var con = await dbContext.GetContextAsync(tranName);

@@ -32,6 +32,9 @@ namespace JallaLio.Persistence.Repositories
 
 
 
+        // The token-only forms hand on to the forms with a retry budget, given none.
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(ProductAttributeRelationBusiness item, CancellationToken token, string tranName) => SaveAsync(item, (short)0, token, tranName);
+        public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<ProductAttributeRelationBusiness> items, CancellationToken token, string tranName) => SaveRangeAsync(items, (short)0, token, tranName);
         public override async Task<ReturnedSaveFuncInfo> SaveAsync(ProductAttributeRelationBusiness item, short TryCount, CancellationToken token, string tranName)
         {
             // A transaction name is required. Writes only join the named transaction and never
@@ -241,7 +244,7 @@ namespace JallaLio.Persistence.Repositories
                             AttributeValueGuid = q.AttributeValueGuid,
                             AttributeValue = string.Format("{0} {1}", q.ProductAttributeValue.MasterItem.Name, q.ProductAttributeValue.Name),
                             DeleteImage = ImageResourceManager.OrderDeleteImage,
-                        }).ToListAsync(token: token);
+                        }).ToListAsync(token);
                     }
                     catch (Exception e)
                     {

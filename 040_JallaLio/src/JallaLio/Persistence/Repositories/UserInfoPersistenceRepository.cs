@@ -216,6 +216,9 @@ namespace JallaLio.Persistence.Repositories
                 Serilog.Log.Error(e, "");
             }
         }
+        // The token-only forms hand on to the forms with a retry budget, given none.
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(UserInformationBusiness item, CancellationToken token, string tranName) => SaveAsync(item, (short)0, token, tranName);
+        public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<UserInformationBusiness> items, CancellationToken token, string tranName) => SaveRangeAsync(items, (short)0, token, tranName);
         public override async Task<ReturnedSaveFuncInfo> SaveAsync(UserInformationBusiness item, short TryCount,
                                                           CancellationToken token, string tranName)
         {

@@ -11,7 +11,7 @@ namespace JallaLio.Entities.Accounting.Note
     /// nullable, so a root group still needs some Guid value.
     /// </summary>
     [Table("Acc_NoteGroup")]
-    public class NoteGroup : INoteGroup
+    public class NoteGroup : INoteGroup, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         [Key]
         public Guid Guid { get; set; }

@@ -1,7 +1,5 @@
 using System;
-using PacketParser.Cache.Core;
 using PacketParser.Entities;
-using PacketParser.Entities.CachedEntities.Core;
 using PacketParser.Mapping;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -498,7 +496,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     }
                     // A new business object is created through its factory so that it is bound to
                     // the context Guid.
-                    if (destination == null) destination = await CashierBusiness.FactoryAsync(contextGuid, null, token, tranName).ConfigureAwait(false);
+                    if (destination == null) destination = await CashierBusiness.FactoryAsync(contextGuid, token, tranName).ConfigureAwait(false);
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
                     destination.UserGuid = source.UserGuid;
@@ -551,7 +549,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     if (source.SideBarMenu != null)
                     {
                         var bytes = await GZip.Decompress(source.SideBarMenu);
-                        destination.SetSideBarMenu(bytes.FromJson<SideBarMenu>());
+                        destination.SetSideBarMenu(Json.FromJson<SideBarMenu>(bytes));
                     }
                     return destination;
                 }

@@ -23,6 +23,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
     {
         public abstract Task<ReturnedSaveFuncInfo> DeleteAsync
             (checkedTablReportType reportType, Guid hesabGuid, Guid detailGuid, CancellationToken token, string tranName);
+        public Task<ReturnedSaveFuncInfo> DeleteAsync(checkedTablReportType reportType, Guid hesabGuid, Guid detailGuid, short tryCount, CancellationToken token, string tranName) => DeleteAsync(reportType, hesabGuid, detailGuid, token, tranName);
         public override bool HasStatus => true;
         public override bool HasModified => true;
         private mapper Mapper { get; set; } = new();

@@ -16,7 +16,6 @@ using Microsoft.EntityFrameworkCore.ChangeTracking.Internal;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Model;
 using Ninject;
 
 namespace JallaLio.Persistence.Repositories.Accounting;

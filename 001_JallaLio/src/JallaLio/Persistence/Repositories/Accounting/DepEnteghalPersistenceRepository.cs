@@ -223,6 +223,11 @@ namespace JallaLio.Persistence.Repositories.Accounting
             }
 
         }
+        public Task<ReturnedSaveFuncInfo> SaveAsync(DepEnteghalBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<DepEnteghalBusiness> items, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(items, token, tranName);
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => KeepRangeAsync(items, token, tranName);
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => DeleteRangeAsync(items, token, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(guid, token, tranName);
         public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();

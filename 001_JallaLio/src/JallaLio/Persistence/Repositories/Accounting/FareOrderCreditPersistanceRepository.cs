@@ -111,11 +111,9 @@ namespace JallaLio.Persistence.Repositories.Accounting
                             destination = new FareOrderCreditBusiness(contextGuid);
                         destination.ContextGuid = contextGuid;
                         destination.Guid = source.Guid;
-                        // Tafsil is looked up under the Account system, and it and Moein share the
-                        // caller's context, token and transaction; either result may be whatever
-                        // GetAsync returns for a GUID with no match.
-                        destination.Tafsil = await TafsilBusiness.GetAsync(contextGuid, PacketParser.Entities.EnSystem.Account, source.TafsilGuid, token, tranName).ConfigureAwait(false);
-                        destination.Moein = await MoeinBusiness.GetAsync(contextGuid, source.MoeinGuid, token, tranName).ConfigureAwait(false);
+                        // The business object resolves its Tafsil and Moein from these guids.
+                        destination.TafsilGuid = source.TafsilGuid;
+                        destination.MoeinGuid = source.MoeinGuid;
                         destination.Status = source.Status;
                         destination.ViewOrder = source.ViewOrder;
                         destination.Modified = source.Modified;

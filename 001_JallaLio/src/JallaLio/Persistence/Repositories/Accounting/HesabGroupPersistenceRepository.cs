@@ -197,7 +197,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
 
                         if (filter.Status != null)
                         {
-                            q1 = q1?.Where(q => q.Status == filter.Status.Value);
+                            q1 = q1?.Where(q => q.Status == filter.Status);
                         }
                     }
 

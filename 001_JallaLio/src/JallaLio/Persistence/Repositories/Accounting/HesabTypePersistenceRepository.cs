@@ -93,7 +93,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
 
                         destination.Guid = source.Guid;
                         destination.Name = source.Name;
-                        destination.Code = source.Code;
+                        destination.Code = (short)source.Code;
                     }
                     catch (OperationCanceledException oexp)
                     {

@@ -1,4 +1,5 @@
 using JallaLio.AssistanceClasses;
+using Locks = JallaLio.AssistanceClasses.Locks;
 using JallaLio.Entities.Accounting;
 using JallaLio.Entities.Global;
 using JallaLio.Model;
@@ -13,7 +14,6 @@ using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using PacketParser.Records.Kardex;
-using SharedPersistence.Interfaces.Specific.Accounting.Repositories;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -22,10 +22,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Entities.Products;
 using EntityCache.Business.Products;
-using Entities.Global;
-using JallaLio.Entities.Products;
 
 namespace JallaLio.Persistence.Repositories.Accounting
 {
@@ -67,7 +64,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     // in one depot can still take a long time to recalculate. Rounding digits from
                     // the language settings go to the procedure, so its stored amounts follow the
                     // same precision as the UI.
-                    ret.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync("sp_acc_kardex_UpdatePrdocustWithOneDepot", sqlParameters, tranName, token, commandTimeout: 300000));
+                    ret.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync("sp_acc_kardex_UpdatePrdocustWithOneDepot", sqlParameters, tranName, token, timeout: 300000));
                 }
                 catch (OperationCanceledException)
                 {
@@ -140,7 +137,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     if (newDate != null)
                         sqlParameters.Add(new SqlParameter("@newDate", newDate));
 
-                    ret.AddReturnedValue(await context.ExecuteNoneQueryAsync("sp_Acc_Kardex_FillAll", sqlParameters, tranName, token, commandType: CommandType.StoredProcedure, commandTimeout: Constants.Data_Command_TimeOut_LongTimeAsFilling));
+                    ret.AddReturnedValue(await context.ExecuteNoneQueryAsync("sp_Acc_Kardex_FillAll", sqlParameters, tranName, token, commandType: CommandType.StoredProcedure, timeout: Constants.Data_Command_TimeOut_LongTimeAsFilling));
 
                 }
                 catch (OperationCanceledException)
@@ -281,7 +278,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         sqlParameters.Add(new SqlParameter("@KardexAffective", kardexAffective.Value));
                     }
                     using (DbDataReader dr = await context.ExecuteReaderAsync("sp_Acc_Kardex_Sum", sqlParameters, tranName,
-                          token, commandType: CommandType.StoredProcedure, commandTimeout: SqlCommandSingletonBusiness.Data_Command_TimeOut_Normal))
+                          token, commandType: CommandType.StoredProcedure, timeOut: SqlCommandSingletonBusiness.Data_Command_TimeOut_Normal))
                     {
                         while (await dr.ReadAsync(token))
                         {
@@ -348,7 +345,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     using (DbDataReader dr = await context.ExecuteReaderAsync("sp_KardexCustomer_GardeshBetween", sqlParameters, tranName,
                         token,
                         commandType: CommandType.StoredProcedure,
-                        commandTimeout: SqlCommandSingletonBusiness.Data_Command_TimeOut_Normal))
+                        timeOut: SqlCommandSingletonBusiness.Data_Command_TimeOut_Normal))
                     {
                         while (await dr.ReadAsync(token))
                         {
@@ -472,7 +469,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     }
 
                     using (DbDataReader dr = await context.ExecuteReaderAsync("sp_Kardex_GetAllTajmieeProduct", sqlParameters, tranName, token, commandType: CommandType.StoredProcedure
-                        , commandTimeout: Constants.Data_Command_TimeOut_Normal))
+                        , timeOut: Constants.Data_Command_TimeOut_Normal))
                     {
                         while (await dr.ReadAsync(token))
                         {
@@ -537,7 +534,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     using (DbDataReader dr = await context.ExecuteReaderAsync("sp_Kardex_RPT_GardeshBetween", sqlParameters, tranName,
                        token,
                        commandType: CommandType.StoredProcedure
-                        , commandTimeout: SqlCommandSingletonBusiness.Data_Command_TimeOut_Normal))
+                        , timeOut: SqlCommandSingletonBusiness.Data_Command_TimeOut_Normal))
                     {
                         while (await dr.ReadAsync(token))
                         {
@@ -584,8 +581,8 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 try
                 {
 
-                    using (DbDataReader dr = await context.ExecuteReaderAsync("sp_Acc_Order_GetSellMoghayerat", tranName: tranName, token: token, commandType: CommandType.StoredProcedure
-                        , commandTimeout: Constants.Data_Command_TimeOut_Normal))
+                    using (DbDataReader dr = await context.ExecuteReaderAsync("sp_Acc_Order_GetSellMoghayerat", null, tranName: tranName, token: token, commandType: CommandType.StoredProcedure
+                        , timeOut: Constants.Data_Command_TimeOut_Normal))
                     {
                         while (await dr.ReadAsync(token))
                         {
@@ -679,7 +676,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 {
                     sqlParameters.Add(new SqlParameter("@KardexAffective", kardexAffective.Value));
                 }
-                var resObject = await context.ExecuteScalarAsync<object>("sp_Kardex_GetPrdAmount", sqlParameters, tranName, token, commandType: CommandType.StoredProcedure, commandTimeout: SqlCommandSingletonBusiness.Data_Command_TimeOut_Normal);
+                var resObject = await context.ExecuteScalarAsync<object>("sp_Kardex_GetPrdAmount", sqlParameters, tranName, token, timeout: SqlCommandSingletonBusiness.Data_Command_TimeOut_Normal);
                 if (resObject != null)
                 {
                     // Unboxing to double works only if the procedure returns a SQL float. A
@@ -730,7 +727,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     new SqlParameter("@DateM",dateM),
                 };
                     using (DbDataReader dr = await context.ExecuteReaderAsync("sp_Kardex_LinkSellToBackSell", sqlParameters, tranName, token, commandType: CommandType.StoredProcedure
-                        , commandTimeout: SqlCommandSingletonBusiness.Data_Command_TimeOut_Normal))
+                        , timeOut: SqlCommandSingletonBusiness.Data_Command_TimeOut_Normal))
                     {
                         while (await dr.ReadAsync(token))
                         {
@@ -785,7 +782,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     new SqlParameter("@MaliYearSanadType",(short)sanadType),
                 };
                 using (DbDataReader dr = await context.ExecuteReaderAsync("sp_Acc_Kardex_Conflict", sqlParameters, tranName, token, commandType: CommandType.StoredProcedure
-                    , commandTimeout: SqlCommandSingletonBusiness.Data_Command_TimeOut_LongTime))
+                    , timeOut: SqlCommandSingletonBusiness.Data_Command_TimeOut_LongTime))
                 {
                     while (await dr.ReadAsync(token))
                     {

@@ -43,7 +43,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     // whichever row the database returns first is used.
                     var data = await db.Kol.Where(x => x.Code == codeKol).Select(u => new KolBusinessWithEmptyConstructor()
                     {
-                        ChangeStatus = EntityChangeSt.Fresh,
+                        ChangeStatus = EntityChangeSt.NotChanged,
                         ContextGuid = ContextGuid,
                         Status = u.Status,
                         Guid = u.Guid,
@@ -128,6 +128,8 @@ namespace JallaLio.Persistence.Repositories.Accounting
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(KolBusiness kol, bool updateAccount, short tryCount, CancellationToken token, string tranName) => SaveAsync(kol, updateAccount, token, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(List<KolBusiness> lstHesabsListKol, bool updateAccount, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(lstHesabsListKol, updateAccount, token, tranName);
         public override Task<ReturnedSaveFuncInfo> SaveAsync(KolBusiness kol, CancellationToken token, string tranName)
         {
             // The base overload is blocked so every save must state explicitly whether the stored
@@ -227,7 +229,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                             // Null entries are skipped silently.
                             if (item != null)
                             {
-                                ret.AddReturnedValue(await SaveAsync(item, updateAccount, token, tranName).ConfigureAwait(false), returnedState: ReturnedState.JustMessegeInfo);
+                                ret.AddReturnedValue(await SaveAsync(item, updateAccount, token, tranName).ConfigureAwait(false), ignoreStates: ReturnedState.JustMessegeInfo);
                                 // Stops at the first item whose save reports an error; items
                                 // before it stay tracked on the transaction's context, items after
                                 // it are never processed.
@@ -265,7 +267,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     var q = db.Kol.Select(u => new KolBusinessWithEmptyConstructor()
                     {
                         ContextGuid = ContextGuid,
-                        ChangeStatus = EntityChangeSt.Fresh,
+                        ChangeStatus = EntityChangeSt.NotChanged,
                         Status = u.Status,
                         Guid = u.Guid,
                         DeliveryMessage = u.DeliveryMessage,
@@ -416,7 +418,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     var q = await db.Kol.Select(u => new KolBusinessWithEmptyConstructor()
                     {
                         ContextGuid = ContextGuid,
-                        ChangeStatus = EntityChangeSt.Fresh,
+                        ChangeStatus = EntityChangeSt.NotChanged,
                         Status = u.Status,
                         Guid = u.Guid,
                         DeliveryMessage = u.DeliveryMessage,
@@ -488,7 +490,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     var x = await db.Kol.Select(u => new KolBusinessWithEmptyConstructor()
                     {
                         ContextGuid = ContextGuid,
-                        ChangeStatus = EntityChangeSt.Fresh,
+                        ChangeStatus = EntityChangeSt.NotChanged,
                         Status = u.Status,
                         Guid = u.Guid,
                         DeliveryMessage = u.DeliveryMessage,
@@ -626,7 +628,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     {
                         // Unlike SaveAsync, this path keeps the incoming Account and turnover
                         // bytes with no updateAccount choice.
-                        ret.AddReturnedValue(await db.AddOrUpdateAsync(item, token, item.Guid).ConfigureAwait(false), returnedState: ReturnedState.JustMessegeInfo);
+                        ret.AddReturnedValue(await db.AddOrUpdateAsync(item, token, item.Guid).ConfigureAwait(false), ignoreStates: ReturnedState.JustMessegeInfo);
                     }
                 }
                 catch (Exception ex)
@@ -653,7 +655,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     var x = await db.Kol.Select(u => new KolBusinessWithEmptyConstructor()
                     {
                         ContextGuid = ContextGuid,
-                        ChangeStatus = EntityChangeSt.Fresh,
+                        ChangeStatus = EntityChangeSt.NotChanged,
                         Status = u.Status,
                         Guid = u.Guid,
                         DeliveryMessage = u.DeliveryMessage,
@@ -798,7 +800,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         destination.HostRefrenced = source.HostRefrenced;
                         destination.DeliveryDate = source.DeliveryDate;
                         // Mapped objects are marked Fresh, meaning unchanged since loading.
-                        destination.ChangeStatus = EntityChangeSt.Fresh;
+                        destination.ChangeStatus = EntityChangeSt.NotChanged;
                     }
                     catch (Exception ex)
                     {

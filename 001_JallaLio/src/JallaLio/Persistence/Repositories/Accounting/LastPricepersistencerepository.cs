@@ -241,6 +241,10 @@ namespace JallaLio.Persistence.Repositories.Accounting
             return ret;
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAllAsync(List<EntityCache.Business.LastPriceBusiness> lst, bool flush, short tryCount, CancellationToken token, string tranName) => SaveAllAsync(lst, flush, token, tranName);
+        public Task<ReturnedSaveFuncInfo> SetSaveResult(SaveResponse<LastPriceCompositeKey> item, CancellationToken token, short tryCount, string tranName) => SetSaveResult(item, token, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveAsync(EntityCache.Business.LastPriceBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<EntityCache.Business.LastPriceBusiness> items, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(items, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<EntityCache.Business.LastPriceBusiness> items, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName)) throw new ArgumentNullException("tranName");

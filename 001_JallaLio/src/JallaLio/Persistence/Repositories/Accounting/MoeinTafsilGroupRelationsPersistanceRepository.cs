@@ -106,6 +106,30 @@ namespace JallaLio.Persistence.Repositories.Accounting
         /// only tracked on the shared context and committed by the caller. When moeinGuid is given,
         /// tafsilGroupGuid is ignored and all links of that Moein are removed.
         /// </summary>
+        /// <summary>
+        /// The links of one moein, read with up to tryCount tries; the error of the last try is returned when every try failed.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> GetAsync(Guid moeinGuid, short tryCount, string tranName)
+        {
+            var ret = new ReturnedSaveFuncInfoWithValue<IEnumerable<MoeinTafsilGroupRelationsBusiness>>();
+            for (var i = 0; ; i++)
+            {
+                try
+                {
+                    ret.value = await GetAllAsync(moeinGuid, null, default, tranName).ConfigureAwait(false);
+                    return ret;
+                }
+                catch (Exception ex) when (!(ex is OperationCanceledException) && i + 1 < tryCount)
+                {
+                }
+                catch (Exception ex)
+                {
+                    ret.AddReturnedValue(ex);
+                    return ret;
+                }
+            }
+        }
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid? moeinGuid, Guid? tafsilGroupGuid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(moeinGuid, tafsilGroupGuid, token, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveAsync(Guid? moeinGuid, Guid? tafsilGroupGuid, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))

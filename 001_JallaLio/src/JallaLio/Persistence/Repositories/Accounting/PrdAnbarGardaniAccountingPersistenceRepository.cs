@@ -1,4 +1,3 @@
-using JallaLio.DataLayerException;
 using JallaLio.Model;
 using System.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
@@ -7,7 +6,6 @@ using EntityCache.Business.Accounting;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Filters;
-using PacketParser.IFlow;
 using PacketParser.Records.AnbarGardani;
 using System;
 using System.Collections.Generic;
@@ -40,7 +38,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
             List<PrdAnbarGardaniDetBusiness> list = new List<PrdAnbarGardaniDetBusiness>();
             // The timeout is 600000, that is 60000 × 10. The stored procedure can run long on
             // large product lists.
-            var context = await dbContext.GetContextAsync(tranName, 60000 * 10, source: nameof(GetAllAsync)).ConfigureAwait(false);
+            var context = await dbContext.GetContextAsync(tranName, 60000 * 10, memberName: nameof(GetAllAsync)).ConfigureAwait(false);
             Acc_ModelContext db = (Acc_ModelContext)context;
             try
             {
@@ -131,7 +129,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
             Acc_ModelContext db = (Acc_ModelContext)context;
             try
             {
-                var all = db.PrdAnbarGardani;
+                IQueryable<JallaLio.Entities.Accounting.PrdAnbarGardani> all = db.PrdAnbarGardani;
 
                 if (!string.IsNullOrEmpty(filter.Description))
                 {
@@ -261,7 +259,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
         {
             // Same 600000 ms timeout as the detail load, because the closing-count procedure scans
             // all stock.
-            var context = await dbContext.GetContextAsync(tranName, 60000 * 10, source: nameof(GetAllEkhtetamRecordsAsync)).ConfigureAwait(false);
+            var context = await dbContext.GetContextAsync(tranName, 60000 * 10, memberName: nameof(GetAllEkhtetamRecordsAsync)).ConfigureAwait(false);
             try
             {
                 List<AnbarGardaniEkhtetamRecord> list = new List<AnbarGardaniEkhtetamRecord>();

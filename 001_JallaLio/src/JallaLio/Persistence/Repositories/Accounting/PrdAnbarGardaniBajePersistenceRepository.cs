@@ -13,6 +13,7 @@ using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Filters;
+using AnbarGardaniFilter = PacketParser.Filters.AnbarGardaniFilter;
 
 namespace JallaLio.Persistence.Repositories.Accounting
 {
@@ -25,6 +26,9 @@ namespace JallaLio.Persistence.Repositories.Accounting
         public PrdAnbarGardaniBajePersistenceRepository(ContextHolder db) : base(db, new PrdAnbarGardaniDetBajePersistenceRepository(db, new PrdSerialPersistanceRepository(db)))
         {
         }
+        // The closing-count records come from the same stored procedure for both systems.
+        public override Task<List<PacketParser.Records.AnbarGardani.AnbarGardaniEkhtetamRecord>> GetAllEkhtetamRecordsAsync(CancellationToken token, string tranName) =>
+            new PrdAnbarGardaniAccountingPersistenceRepository(dbContext).GetAllEkhtetamRecordsAsync(token, tranName);
 
         /// <summary>
         /// Builds a count sheet: rows already stored for the master come first, then one
@@ -44,7 +48,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 {
                     System = EnSystem.Accounting,
                     LoadJustParents = false,
-                    TypeList = [EnProductType.Kala]
+                    TypeList = [EnProductType.Product]
                 };
 
                 var prds = await ProductCompactBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting, prdFilter, token,

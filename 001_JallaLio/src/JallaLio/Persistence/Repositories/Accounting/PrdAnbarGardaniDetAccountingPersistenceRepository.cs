@@ -51,7 +51,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                                 {
                                     // Looks up the latest ledger record for this product and depot
                                     // as of the master's date.
-                                    var kardex = await KardexBusiness.GetLastRecordsByDateAsync(ContextGuid, master.DateM, anbarGardaniDetMapped.PrdGuid, anbarGardaniDetMapped.DptGuid, token, tranName).ConfigureAwait(false);
+                                    var kardex = (await KardexBusiness.GetLastRecordsByDateAsync(ContextGuid, master.DateM, anbarGardaniDetMapped.PrdGuid, anbarGardaniDetMapped.DptGuid, token, tranName, 1).ConfigureAwait(false))?.FirstOrDefault();
                                     if(kardex != null)
                                     {
                                         // The remaining quantity is rounded to 3 decimals, and a

@@ -1,6 +1,5 @@
 using System;
 using JallaLio.Entities.Accounting;
-using JallaLio.PacketUtility.Mapping;
 using System.Threading.Tasks;
 using System.Threading;
 using PacketParser.Mapping;
@@ -9,10 +8,8 @@ using JallaLio.Model;
 using EntityCache.Core;
 using JallaLio.Entities;
 using System.Linq;
-using JallaLio.Interfaces;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
-using EntityCache.Core.Repository.Base;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 

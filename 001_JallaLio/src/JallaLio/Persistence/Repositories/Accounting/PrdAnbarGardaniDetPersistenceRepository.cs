@@ -45,7 +45,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         .Where(x => x.MasterGuid == master.Guid);
                     if (items != null && items.Any())
                     {
-                        var serials = c.PrdSerialDetails?.Where(q => (EnSerialAsType)q.AsType == EnSerialAsType.Anbargardani);
+                        var serials = c.PrdSerialDetails?.Where(q => q.AsType == Document.AnbarGardani);
 
                         foreach (var anbarGardaniDet in items)
                         {
@@ -56,7 +56,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                                 // has only one of them keeps its stored values.
                                 if (anbarGardaniDetMapped.Amount <= 0 && anbarGardaniDetMapped.UnitPrice <= 0)
                                 {
-                                    var _lastKardexRecord = await KardexBusiness.GetLastRecordsByDateAsync(ContextGuid, master.DateM, anbarGardaniDetMapped.PrdGuid, anbarGardaniDetMapped.DptGuid, token, tranName);
+                                    var _lastKardexRecord = (await KardexBusiness.GetLastRecordsByDateAsync(ContextGuid, master.DateM, anbarGardaniDetMapped.PrdGuid, anbarGardaniDetMapped.DptGuid, token, tranName, 1))?.FirstOrDefault();
                                     if (_lastKardexRecord != null)
                                     {
                                         // When both amount and unit price are zero or negative,
@@ -96,7 +96,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                             {
                                 var relatedSerials = c.PrdSerialDetails
                                     .Where(q => q.DetailGuid == anbarGardaniDet.Guid
-                                                && (EnSerialAsType)q.AsType == EnSerialAsType.Anbargardani)
+                                                && q.AsType == Document.AnbarGardani)
                                     ?.Select(q => q.MasterGuid);
 
                                 if (relatedSerials != null && relatedSerials.Any())

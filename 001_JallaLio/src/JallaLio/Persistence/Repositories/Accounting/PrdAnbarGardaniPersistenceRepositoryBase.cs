@@ -134,7 +134,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 // Details are replaced wholesale: every existing line for this master is deleted
                 // first and then the current list is inserted. Saving with an empty or null list
                 // therefore leaves the document with no lines.
-                ret.AddReturnedValue(await prdAnbarGardaniDet.RemoveAsync(item.Guid, token, tranName)
+                ret.AddReturnedValue(await prdAnbarGardaniDet.RemoveAsync(item.Guid, 0, token, tranName)
                                                            .ConfigureAwait(false));
                 var listDet = item.ListAnbarGardaniDet;
                 if (listDet?.Any() == true)
@@ -149,7 +149,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     ret.AddReturnedValue(await prdAnbarGardaniDet
                                                .SaveAsync(item.ListAnbarGardaniDet
                                                               .ToList(), item.Guid,
-                                                          token, tranName).ConfigureAwait(false));
+                                                          0, token, tranName).ConfigureAwait(false));
                 }
             }
             catch (ThreadAbortException)
@@ -583,6 +583,14 @@ namespace JallaLio.Persistence.Repositories.Accounting
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName) => SetSaveResultAsync(item, token, tranName);
+        public Task<ReturnedSaveFuncInfo> UpdateTypeAsync(Guid guid, SanadType type, CancellationToken token, short tryCount, string tranName) => UpdateTypeAsync(guid, type, token, tranName);
+        public abstract Task<List<PacketParser.Records.AnbarGardani.AnbarGardaniEkhtetamRecord>> GetAllEkhtetamRecordsAsync(CancellationToken token, string tranName);
+        // The database store keeps no cache of its own; the cache repository in front of it does.
+        public Task Add2CacheAsync(PrdAnbarGardaniBusiness item, CancellationToken token, string tranName) => Task.CompletedTask;
+        public Task ClearCachedItemAsync(Guid guid, CancellationToken token, string tranName) => Task.CompletedTask;
+        public Task ClearCachedAsync(CancellationToken token, string tranName) => Task.CompletedTask;
+
         public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token,
             string tranName)
         {
@@ -633,17 +641,17 @@ namespace JallaLio.Persistence.Repositories.Accounting
             try
             {
                 var context = (Acc_ModelContext) await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
-                // Only one document may hold a Checkout type and only one may hold a Closing type.
-                // Any existing holder of the requested type is set back to Precheck before the
+                // Only one document may hold the opening type and only one the closing type.
+                // Any existing holder of the requested type is set back to temporary before the
                 // target document takes it.
-                if (type == SanadType.Checkout || type == SanadType.Ekhtetamiye)
+                if (type == SanadType.Eftetahiye || type == SanadType.Ekhtetamiye)
                 {
                     var x = context.PrdAnbarGardani.Where(q => (int) q.Type == (int) type);
                     if (x != null && x.Any())
                     {
                         foreach (var i in x)
                         {
-                            i.Type = SanadType.Precheck;
+                            i.Type = SanadType.Movaghat;
                             res.AddReturnedValue(await context.AddOrUpdateAsync(i, i.Guid).ConfigureAwait(false));
                         }
                     }
@@ -871,8 +879,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         return destination;
                     }
 
-                    destination ??= await PrdAnbarGardaniBusiness.FactoryAsync(contextGuid, token, tranName)
-                                                                 .ConfigureAwait(false);
+                    destination ??= new PrdAnbarGardaniBusiness(contextGuid);
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;

@@ -360,7 +360,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.Modified = source.Modified;
                     // Marks the object as unchanged since loading, so later edits can be detected
                     // against the stored state.
-                    destination.ChangeStatus = EntityChangeSt.LoadedFromDatabase;
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
 
                 }
                 catch (OperationCanceledException)

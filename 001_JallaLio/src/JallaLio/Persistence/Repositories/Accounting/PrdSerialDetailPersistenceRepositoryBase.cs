@@ -12,9 +12,6 @@ using EntityCache.Persistence;
 using EntityCache.Core;
 using EntityCache.Entities;
 using PacketParser.Mapping;
-using PacketParser.UserManagement;
-using PacketParser.Monitor;
-using PacketParser.Services;
 using System.Runtime.CompilerServices;
 
 namespace JallaLio.Persistence.Repositories.Accounting

@@ -136,6 +136,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveByPrdGuidAsync(Guid prdGuid, short tryCount, CancellationToken token, string tranName) => RemoveByPrdGuidAsync(prdGuid, token, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveByPrdGuidAsync(Guid prdGuid, CancellationToken token, string tranName)
         {
             // Writes need a named transaction. The context belongs to that transaction, so it is
@@ -491,6 +492,12 @@ namespace JallaLio.Persistence.Repositories.Accounting
         }
 
         public abstract Task<IEnumerable<PrdSerialReportBusiness>> GetAllModelAsync(ProductSerialFilter filter, CancellationToken token, string tranName);
+        /// <summary>
+        /// The serial rows whose serial is the given one (every row for an empty serial).
+        /// </summary>
+        public async Task<IEnumerable<PrdSerialReportBusiness>> GetAllAsync(string serial, CancellationToken token, string tranName) =>
+            (await GetAllModelAsync(null, token, tranName).ConfigureAwait(false))?
+                .Where(q => string.IsNullOrEmpty(serial) || q.Serial == serial).ToList();
 
         /// <summary>
         /// The mapper copies fields both ways between the entity and the business model. A null

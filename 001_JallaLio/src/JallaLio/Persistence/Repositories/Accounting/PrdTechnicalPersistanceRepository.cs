@@ -6,7 +6,7 @@ using JallaLio.Model;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

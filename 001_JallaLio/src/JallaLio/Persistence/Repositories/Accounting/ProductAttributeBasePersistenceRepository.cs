@@ -18,9 +18,10 @@ using System.Threading.Tasks;
 
 namespace JallaLio.Persistence.Repositories.Accounting
 {
-    internal class ProductAttributeBasePersistenceRepository : PersistenceRepository<ProductAttributeBusiness, ProductAttribute>
+    internal abstract class ProductAttributeBasePersistenceRepository : PersistenceRepository<ProductAttributeBusiness, ProductAttribute>
         , IProductAttributeRepository
     {
+        public abstract Task<IEnumerable<ProductAttributeValueReportBusiness>> GetAllValueAsync(CancellationToken token, string tranName);
         #region Property
         public override bool HasStatus => true;
 
@@ -380,8 +381,8 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.Status = source.Status;
                     destination.Slug = source.Slug;
                     // Every business object built from a database row starts with ChangeStatus set
-                    // to BeingBorn, even when the destination object was passed in.
-                    destination.ChangeStatus = EntityChangeSt.BeingBorn;
+                    // to NotChanged, even when the destination object was passed in.
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
                     return Task.FromResult(destination);
                 }
                 catch (OperationCanceledException)

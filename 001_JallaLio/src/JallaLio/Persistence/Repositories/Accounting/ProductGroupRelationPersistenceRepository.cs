@@ -15,14 +15,14 @@ using System.Threading.Tasks;
 
 namespace JallaLio.Persistence.Repositories.Accounting
 {
-    class ProductGroupRelationPersistenceRepository : ProductGroupRelationPersistenceRepositoryBase
+    class ProductGroupRelationPersistenceRepository : SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting.Selection.ProductGroupRelationPersistenceRepository
     {
         #region -- Constructor -- 
 
         public ProductGroupRelationPersistenceRepository(ContextHolder db) : base(db) { }
         #endregion
 
-        public override async Task<ConcurrentDictionary<Guid, List<Guid>>> GetDictionaryAsync(
+        public async Task<ConcurrentDictionary<Guid, List<Guid>>> GetDictionaryAsync(
             List<Guid> productGuidList, CancellationToken token, string tranName)
         {
             var useConnection = await dbContext.GetContextAsync(tranName, 60000);

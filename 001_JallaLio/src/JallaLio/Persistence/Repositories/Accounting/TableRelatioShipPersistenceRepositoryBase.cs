@@ -1,14 +1,11 @@
 #region
 
-using Accounting.BaseModel.Accounting;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;
-using PacketParser.BackEndMapping.Service.Accounting;
-using PacketParser.BackEndMapping.Service.Accounting.Warehouse;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;

@@ -1,5 +1,6 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting;
+using PacketParser;
 using PacketParser.BusinessLayer;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
@@ -362,11 +363,11 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     // with FromJson in the reverse mapping.
                     destination.BazaryabDefaultGuidData = source.BazaryabDefaultGuid.ToStringJson();
                     destination.Type = source.Type;
-                    // A business object without MetaData is given a Coding2 level here, and the
+                    // A business object without MetaData is given a Level2 level here, and the
                     // source object itself is changed, so the caller sees the default afterwards.
                     if (source.MetaData == null)
                         source.MetaData = new PacketParser.Entities.MetaData.TafsilGroupMetaData()
-                        { Level = EnTafsilLevel.Coding2 };
+                        { Level = EnTafsilLevel.Level2 };
                     destination.MetaData = source.MetaData.ToStringJson();
                     return destination;
                 }
@@ -426,7 +427,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.DeliveryDate = source.DeliveryDate;
                     // A group freshly read from the database is marked unchanged so it is not
                     // treated as a pending edit.
-                    destination.ChangeStatus = EntityChangeSt.Normal;
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
                     destination.BazaryabDefaultGuid =
                                source.BazaryabDefaultGuidData.FromJson<DefualtBazaryabGuidInTafsilGroup>();
                     destination.Type = source.Type;

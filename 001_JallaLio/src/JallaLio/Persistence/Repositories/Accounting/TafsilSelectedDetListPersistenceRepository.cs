@@ -165,7 +165,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
             {
                 // Each item goes through this same mapper, up to 20 at a time, so the per-item
                 // MapAsync must not depend on list order or shared mutable state.
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxDegreeOfParallelism: 20);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
 
             #endregion
@@ -178,7 +178,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 string tranName = "",
                 CancellationToken token = default(CancellationToken))
             {
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxDegreeOfParallelism: 20);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
             #endregion
         }

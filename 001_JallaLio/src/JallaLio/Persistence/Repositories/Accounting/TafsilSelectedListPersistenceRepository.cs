@@ -323,6 +323,15 @@ internal class TafsilSelectedListPersistenceRepository : PersistenceRepository<T
     }
 
     /// <summary>
+    /// The lists whose title and description hold the given texts; an empty text leaves that side unfiltered.
+    /// </summary>
+    public async Task<List<TafsilSelectedBusiness>> GetAllAsync(string title, string description, CancellationToken token, string tranName) =>
+        (await GetAllAsync((TafsilSelectedFilter)null, token, tranName).ConfigureAwait(false))?
+            .Where(q => (string.IsNullOrEmpty(title) || (q.Title?.Contains(title) ?? false))
+                        && (string.IsNullOrEmpty(description) || (q.Description?.Contains(description) ?? false)))
+            .ToList();
+
+    /// <summary>
     /// A null filter, or a filter whose TafsilGuid is null or Guid.Empty, returns every list. Each
     /// list then gets its detail rows from a separate query, one query per list.
     /// </summary>

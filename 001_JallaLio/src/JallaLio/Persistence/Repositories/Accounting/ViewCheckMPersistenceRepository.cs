@@ -11,7 +11,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
     /// Cheque summary repository for this provider; all behaviour comes from the base class, which
     /// is given the shared ContextHolder.
     /// </summary>
-    internal class ViewCheckMPersistenceRepository : ViewCheckMBasePersistenceRepository
+    internal partial class ViewCheckMPersistenceRepository : ViewCheckMBasePersistenceRepository
     {
         public ViewCheckMPersistenceRepository(ContextHolder db) : base(db)
         {

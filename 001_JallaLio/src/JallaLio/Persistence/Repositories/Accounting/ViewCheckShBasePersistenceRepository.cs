@@ -232,6 +232,36 @@ namespace JallaLio.Persistence.Repositories.Accounting
 
         #region Implementation of IViewCheckShRepository
 
+        /// <summary>
+        /// The transfer (A2re) side of one issued cheque, read from the cheque row; null when the
+        /// cheque is unknown or was not issued by transfer.
+        /// </summary>
+        public async Task<EntityCache.Business.Accounting.Cheque.Pardakhtcheque.PardakhtChequeSHA2reBusiness> GetA2reAsync(Guid guid, string tranName = "")
+        {
+            var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            try
+            {
+                var cheque = await context.PardakhtCheckSh.AsNoTracking().FirstOrDefaultAsync(q => q.Guid == guid && q.Aval2re).ConfigureAwait(false);
+                if (cheque == null)
+                    return null;
+                return new EntityCache.Business.Accounting.Cheque.Pardakhtcheque.PardakhtChequeSHA2reBusiness(ContextGuid)
+                {
+                    Guid = cheque.Guid,
+                    TafsilGuid = cheque.A2re_TafsilGuid ?? Guid.Empty,
+                    MoeinGuid = cheque.A2re_MoeinGuid ?? Guid.Empty,
+                    UserGuid = cheque.UserGuid ?? Guid.Empty,
+                    Is_Enteghali = cheque.IsEnteghali,
+                    PardakhtDate = cheque.PardakhtDate,
+                    Modified = cheque.Modified
+                };
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync().ConfigureAwait(false);
+            }
+        }
+
         public Task<bool> CheckSHA2re_ISEnteghaliAsync(Guid guid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();

@@ -11,7 +11,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
     /// Cheque detail repository for this provider; all behaviour comes from the base class, which
     /// is given the shared ContextHolder.
     /// </summary>
-    internal class ViewCheckShPersistenceRepository : ViewCheckShBasePersistenceRepository
+    internal partial class ViewCheckShPersistenceRepository : ViewCheckShBasePersistenceRepository
     {
         public ViewCheckShPersistenceRepository(ContextHolder db) : base(db)
         {

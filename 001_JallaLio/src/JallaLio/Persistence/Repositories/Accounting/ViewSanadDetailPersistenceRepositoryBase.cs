@@ -4,15 +4,12 @@ using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Sanad.Models;
-using EntityCache.Converter.Accounting;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting;
-using EntityCache.DependencyInjection;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters.Sanads;
-using PacketParser.Interfaces;
 using PacketParser.Mapping;
 using PacketParser.Records.Sanad;
 using System;
@@ -210,6 +207,23 @@ namespace JallaLio.Persistence.Repositories.Accounting
             }
         }
 
+        /// <summary>
+        /// Counts the live vouchers dated after lastDate.
+        /// </summary>
+        public async Task<int> GetFutureSanadCountAsync(DateTime lastDate, CancellationToken token, string tranName)
+        {
+            var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            try
+            {
+                return await context.Sanads.CountAsync(q => q.Status && q.DateM > lastDate, token).ConfigureAwait(false);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync(nameof(GetFutureSanadCountAsync)).ConfigureAwait(false);
+            }
+        }
+
         public abstract Task<List<WebSanad_Det>> GetAllSanadDetailsAsync(int sanadNo, CancellationToken token, string tranName = "");
         public abstract Task<ReturnedSaveFuncInfo> RemoveAutoArticlesAsync(Document asType, Guid asGuid, IEnumerable<Sanad_DetBusiness> containsItems, string tranName, CancellationToken token);
         public abstract Task<ReturnedSaveFuncInfo> SaveRangeAsync(string caller, SanadBusiness sanadMaster, string tranName, CancellationToken token);
@@ -230,9 +244,9 @@ namespace JallaLio.Persistence.Repositories.Accounting
 
                 IQueryable<ViewSanadDetail> books = context.ViewSanadDetail;
 
-                // The enum is cast to int because the view stores the document type as a number.
+                // The view maps the document type to the same enum, so the two compare directly.
                 if (filter?.AsType != Document.None)
-                    books = books?.Where(q => q.AsType == (int)filter.AsType);
+                    books = books?.Where(q => q.AsType == filter.AsType);
 
                 if ((filter?.TafsilGuid ?? Guid.Empty) != Guid.Empty)
                     books = books?.Where(q => q.TafsilGuid == filter.TafsilGuid);

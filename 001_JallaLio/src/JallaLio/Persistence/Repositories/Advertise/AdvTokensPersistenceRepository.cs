@@ -65,14 +65,14 @@ namespace JallaLio.Persistence.Repositories.Advertise
                     {
                         // The lookup here has no status filter, so with one active row it can
                         // still return an inactive row for the same number and type.
-                        tokens = db.AdvTokens.FirstOrDefault(q => q.Number == simCardNumber && q.Type == (byte)type);
+                        tokens = db.AdvTokens.FirstOrDefault(q => q.Number == simCardNumber && q.Type == type);
                     }
                     else if (existToken.Count() > 1)
                     {
                         // Ordering by Modified descending makes First pick the most recently
                         // changed row; First cannot throw here because at least two rows matched
                         // the count.
-                        tokens = db.AdvTokens.OrderByDescending(q => q.Modified).First(q => q.Number == simCardNumber && q.Type == (byte)type);
+                        tokens = db.AdvTokens.OrderByDescending(q => q.Modified).First(q => q.Number == simCardNumber && q.Type == type);
                     }
                     // When no active row exists, tokens is still the freshly constructed entity,
                     // so the caller gets a business object with default fields rather than null.
@@ -156,7 +156,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
 
                 try
                 {
-                    var query = db.AdvTokens.Where(q => q.Number == simcardNumber && q.Type == (byte)type);
+                    var query = db.AdvTokens.Where(q => q.Number == simcardNumber && q.Type == type);
                     if (status != null)
                     {
                         query = query?.Where(q => q.Status == status);
@@ -198,7 +198,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                 Adv_ModelContext db = (Adv_ModelContext)tempRef_db;
                 try
                 {
-                    var query = db.AdvTokens.Where(q =>  q.Type == (byte)type);
+                    var query = db.AdvTokens.Where(q =>  q.Type == type);
                     if (status != null)
                     {
                         query = query?.Where(q => q.Status == status);

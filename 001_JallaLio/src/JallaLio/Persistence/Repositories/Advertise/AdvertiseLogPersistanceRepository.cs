@@ -1,6 +1,4 @@
 using EntityCache.Business.Advertise;
-using EntityCache.Business.Advertise.NoBisunessModels;
-using EntityCache.Core.IServices.Advertise;
 using EntityCache.Core.Repository.Advertise;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -8,7 +6,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces.Advertise;
 using PacketParser.Mapping;
 using PacketParser.Models.NoBisunessModels.Advertise;
-using EntityCache.Core.IServices.SMS;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
@@ -561,6 +558,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveRangeByDateAsync(short tryCount, string tranName) => RemoveRangeByDateAsync(tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveRangeByDateAsync(string tranName)
         {
             // The purge runs only inside a caller's transaction. An empty or null tranName throws
@@ -636,6 +634,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         /// string, rather than through the EF context. The EF context is still obtained only so
         /// that the usual dispose rule in finally applies.
         /// </summary>
+        public Task<IEnumerable<AdvertiseLogViewModel>> GetAllAsync(long number, DateTime d1, DateTime d2, AdvStatusCode statusCode, AdvertiseType type, string tranName) => GetAllAsync(number, d1, d2, statusCode, type, tranName, default);
         public async Task<IEnumerable<AdvertiseLogViewModel>> GetAllAsync(long number, DateTime d1, DateTime d2,
             AdvStatusCode statusCode, AdvertiseType type, string tranName, CancellationToken token)
         {

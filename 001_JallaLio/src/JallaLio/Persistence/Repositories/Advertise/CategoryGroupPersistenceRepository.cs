@@ -1,6 +1,5 @@
 using EntityCache.Business.Advertise;
 using EntityCache.Core.Repository.Advertise;
-using EntityCache.Utility;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;

@@ -85,6 +85,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         /// Uses a separate SqlConnection from the connection string, so the tranName argument has
         /// no effect and the query runs outside any transaction held by the context.
         /// </summary>
+        public Task<List<string>> GetAllCities(string tranName) => GetAllCities(tranName, default);
         public async Task<List<string>> GetAllCities(string tranName, CancellationToken token)
         {
             using var monitor = new JaegerMonitor();
@@ -114,6 +115,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             }
         }
 
+        public Task<List<string>> GetAllCategories(string tranName) => GetAllCategories(tranName, default);
         public async Task<List<string>> GetAllCategories(string tranName, CancellationToken token)
         {
             using var monitor = new JaegerMonitor();

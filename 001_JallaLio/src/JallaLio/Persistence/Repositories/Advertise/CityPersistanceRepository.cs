@@ -181,6 +181,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         /// the {0} placeholder, which ExecuteSqlRawAsync sends as a parameter rather than splicing
         /// it into the SQL text.
         /// </summary>
+        public Task UpdateAllCityChecked(AdvertiseType type, short tryCount, string tranName) => UpdateAllCityChecked(type, tranName);
         public async Task UpdateAllCityChecked(AdvertiseType type, string tranName)
         {
             using var monitor = new JaegerMonitor("UpdateAllCityChecked", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\SharedAccAdvertiseSqlServerPersistence\\Advertise\\CityPersistanceRepository.cs", 60000);

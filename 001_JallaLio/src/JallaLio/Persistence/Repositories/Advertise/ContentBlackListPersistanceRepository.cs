@@ -39,7 +39,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         {
             // The context is fetched before the try block, so a failure here is not logged by the
             // catch below and nothing is disposed.
-            var _dbContext = (Adv_ModelContext)await dbContext.GetContextAsync(tranName, referer: "GetAllAsync").ConfigureAwait(false);
+            var _dbContext = (Adv_ModelContext)await dbContext.GetContextAsync(tranName, memberName: "GetAllAsync").ConfigureAwait(false);
             using (var tracker = new JaegerMonitor("GetAllAsync"))
             {
                 try

@@ -39,7 +39,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         {
             // This call is outside the try block, so a failure to get the context is neither
             // logged nor followed by disposal.
-            var _dbContext = (Adv_ModelContext)await dbContext.GetContextAsync(tranName, referer: "GetAllAsync").ConfigureAwait(false);
+            var _dbContext = (Adv_ModelContext)await dbContext.GetContextAsync(tranName, memberName: "GetAllAsync").ConfigureAwait(false);
             using (var tracker = new JaegerMonitor("GetAllAsync"))
             {
                 try

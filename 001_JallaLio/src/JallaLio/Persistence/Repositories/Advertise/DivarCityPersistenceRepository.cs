@@ -39,7 +39,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         {
             // The context is obtained before the try, so errors here escape both logging and
             // disposal.
-            var _dbContext = (Adv_ModelContext)await dbContext.GetContextAsync(tranName, referer: "GetAllAsync").ConfigureAwait(false);
+            var _dbContext = (Adv_ModelContext)await dbContext.GetContextAsync(tranName, memberName: "GetAllAsync").ConfigureAwait(false);
             using (var tracker = new JaegerMonitor("GetAllAsync"))
             {
                 try

@@ -91,6 +91,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
 
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveByTypeAsync(AdvertiseType type, short tryCount, string tranName) => RemoveByTypeAsync(type, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveByTypeAsync(AdvertiseType type, string tranName)
         {
             // Removal only stages deletions on the transaction's context, so a transaction name is

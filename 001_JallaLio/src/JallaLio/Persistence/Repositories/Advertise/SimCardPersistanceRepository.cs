@@ -44,6 +44,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         /// for each site: per-card daily count, per-card monthly count, and the number of ads per
         /// IP per day. Failures are logged and then rethrown.
         /// </summary>
+        public Task<long> GetNextNumberAsync(short advType, short maxDailyCountDivar, short maxDailyCountSheypoor, string IP, short maxMountlyCountDivar, short maxMountlyCountSheypoor, int maxAdvCountInIpInDayDivar, int maxAdvCountInIpInDaySheypoor, string tranName) => GetNextNumberAsync(advType, maxDailyCountDivar, maxDailyCountSheypoor, IP, maxMountlyCountDivar, maxMountlyCountSheypoor, maxAdvCountInIpInDayDivar, maxAdvCountInIpInDaySheypoor, tranName, default);
         public async Task<long> GetNextNumberAsync(short advType, short maxDailyCountDivar, short maxDailyCountSheypoor, string IP,
                                                     short maxMountlyCountDivar, short maxMountlyCountSheypoor, int maxAdvCountInIpInDayDivar, int maxAdvCountInIpInDaySheypoor, string tranName, System.Threading.CancellationToken token)
         {
@@ -100,6 +101,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             return ret;
         }
 
+        public Task<List<long>> GetSimCardsForSendAdvAsync(string tranName) => GetSimCardsForSendAdvAsync(tranName, default);
         public async Task<List<long>> GetSimCardsForSendAdvAsync(string tranName, System.Threading.CancellationToken token)
         {
             using JaegerMonitor jm = new(nameof(GetSimCardsForSendAdvAsync));
@@ -146,6 +148,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
 
         }
 
+        public Task<string> GetOwnerNameAsync(long simCardNumber, string tranName) => GetOwnerNameAsync(simCardNumber, tranName, default);
         public async Task<string> GetOwnerNameAsync(long simCardNumber, string tranName, System.Threading.CancellationToken token)
         {
             using JaegerMonitor jm = new(nameof(GetOwnerNameAsync));
@@ -182,6 +185,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(List<SimCardBusiness> lst, short tryCount, string tranName) => SaveAsync(lst, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveAsync(List<SimCardBusiness> lst, string tranName)
         {
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
@@ -252,7 +256,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                 // The context is disposed only when no transaction name was given. A named context
                 // belongs to its transaction and must stay open for later calls.
                 if (string.IsNullOrEmpty(tranName))
-                    await dbcontext.DisposeAsync(nameof(GetAsync), PacketParser.Constants.SourceFile).ConfigureAwait(false);
+                    await dbcontext.DisposeAsync().ConfigureAwait(false);
             }
         }
 
@@ -279,7 +283,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             finally
             {
                 if (string.IsNullOrEmpty(tranName))
-                    await dbcontext.DisposeAsync(nameof(CheckNumberAsync), PacketParser.Constants.SourceFile).ConfigureAwait(false);
+                    await dbcontext.DisposeAsync().ConfigureAwait(false);
             }
         }
 
@@ -304,7 +308,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             finally
             {
                 if (string.IsNullOrEmpty(tranName))
-                    await dbcontext.DisposeAsync(nameof(CheckUserNameAsync), PacketParser.Constants.SourceFile).ConfigureAwait(false);
+                    await dbcontext.DisposeAsync().ConfigureAwait(false);
             }
         }
 
@@ -338,10 +342,11 @@ namespace JallaLio.Persistence.Repositories.Advertise
             finally
             {
                 if (string.IsNullOrEmpty(tranName))
-                    await dbcontext.DisposeAsync(nameof(GetAllSpecialAsync), PacketParser.Constants.SourceFile).ConfigureAwait(false);
+                    await dbcontext.DisposeAsync().ConfigureAwait(false);
             }
         }
 
+        public Task<IEnumerable<SimCardBusiness>> GetAllAsync(Guid? ownerGuid, string tranName) => GetAllAsync(ownerGuid, tranName, default);
         public async Task<IEnumerable<SimCardBusiness>> GetAllAsync(Guid? ownerGuid, string tranName, System.Threading.CancellationToken token)
         {
             using (System.Data.SqlClient.SqlConnection connection = new System.Data.SqlClient.SqlConnection(dbContext.ConnectionString))
@@ -412,7 +417,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             finally
             {
                 if (string.IsNullOrEmpty(tranName))
-                    await dbcontext.DisposeAsync(nameof(DeleteCountAsync), PacketParser.Constants.SourceFile).ConfigureAwait(false);
+                    await dbcontext.DisposeAsync().ConfigureAwait(false);
             }
         }
 
@@ -420,6 +425,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         /// Sets the Sheypoor block flag to the given state for every SIM card in one procedure
         /// call.
         /// </summary>
+        public Task<ReturnedSaveFuncInfo> UpdateAllSheypoorBlocks(bool state, short tryCount, string tranName) => UpdateAllSheypoorBlocksAsync(state, tranName, default);
         public async Task<ReturnedSaveFuncInfo> UpdateAllSheypoorBlocksAsync(bool state, string tranName, System.Threading.CancellationToken token)
         {
             // A transaction name is required here. The procedure runs on its own SqlConnection

@@ -176,7 +176,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             {
                 // The per-item work is delegated to the shared list mapping helper with a limit of
                 // 20 passed through. Each item goes back through MapAsync on this instance.
-                return source.MapListAsync(contextGuid, this, destination, tranName, limitThread: 20);
+                return source.MapListAsync(contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
 
             }
             #endregion Async
@@ -186,7 +186,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             public Task<List<TitleBlackListBusiness>> MapListAsync(string contextGuid, IEnumerable<TitleBlackList> source, List<TitleBlackListBusiness> destination = null, String tranName = "", CancellationToken token = default)
             {
                 // This is the same helper as above, in the record-to-business direction.
-                return source.MapListAsync(contextGuid, this, destination, tranName, limitThread: 20);
+                return source.MapListAsync(contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
             #endregion Async
             #endregion BusinessListTo FileList

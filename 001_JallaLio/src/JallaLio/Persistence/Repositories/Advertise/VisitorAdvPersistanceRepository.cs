@@ -43,6 +43,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
 		/// A failure is logged and returned in the result instead of thrown, so callers must check
 		/// the returned info. The transaction name is required, unlike GetAllAsync.
 		/// </summary>
+		public Task<ReturnedSaveFuncInfo> RemoveByVisitorGuidAsync(Guid visitorGuid, short tryCount, string tranName) => RemoveByVisitorGuidAsync(visitorGuid, tranName);
 		public async Task<ReturnedSaveFuncInfo> RemoveByVisitorGuidAsync(Guid visitorGuid, string tranName)
 		{
 			if (string.IsNullOrEmpty(tranName))

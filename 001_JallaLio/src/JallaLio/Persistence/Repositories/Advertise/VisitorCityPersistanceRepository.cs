@@ -19,7 +19,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         /// after the repository is disposed.
         /// </summary>
         private mapper Mapper { get; set; } = new mapper();
-        public VisitorCityPersistanceRepository(EntityCache.Core.ContextHolder db) : base(db) { }
+        public VisitorCityPersistanceRepository(ContextHolder db) : base(db) { }
         public override bool HasStatus => true;
         public override bool HasModified => true;
 
@@ -63,6 +63,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             }
             return query;
         }
+        public Task<ReturnedSaveFuncInfo> RemoveByVisitorGuidAsync(Guid visitorGuid, short tryCount, string tranName) => RemoveByVisitorGuidAsync(visitorGuid, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveByVisitorGuidAsync(Guid visitorGuid, string tranName)
         {
             // Removal is only allowed inside a named transaction. A null or empty name throws

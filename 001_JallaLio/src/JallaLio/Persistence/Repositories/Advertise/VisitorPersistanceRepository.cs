@@ -50,6 +50,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
             }
         }
 
+        public Task<MasterSlaveAdvReplacementsModel> GetMasterSlaveAdvReplacementsAsync(long simcardNumber, string tranName) => GetMasterSlaveAdvReplacementsAsync(simcardNumber, tranName, default);
         public async Task<MasterSlaveAdvReplacementsModel> GetMasterSlaveAdvReplacementsAsync(long simcardNumber, string tranName, CancellationToken token)
         {
             // The context is fetched only so it can be disposed in the finally block; the query
@@ -193,6 +194,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
 
         }
 
+        public Task<ReturnedSaveFuncInfo> ChangeEnableStatusAsync(Guid guid, string status, short tryCount, string tranName) => ChangeEnableStatusAsync(guid, status, tranName);
         public async Task<ReturnedSaveFuncInfo> ChangeEnableStatusAsync(Guid guid, string status, string tranName)
         {
             // This method only works inside a named transaction because it never saves or disposes
@@ -234,6 +236,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         /// Counts visitors with Status false, excluding the empty GUID row. Any error is logged and
         /// reported as zero, so zero does not prove there are no such rows.
         /// </summary>
+        public Task<int> DeleteCountAsync(short tryCount, string tranName) => DeleteCountAsync(tranName);
         public async Task<int> DeleteCountAsync(string tranName)
         {
             if (string.IsNullOrEmpty(tranName))

@@ -1,14 +1,11 @@
 using JallaLio.Entities.Department;
-using JallaLio.Persistence.Repositories.Utils;
 using PacketParser.Mapping;
 using EntityCache.Business.Department;
 using EntityCache.Core.Repository.Department;
-using PacketParser.Enums;
 using Serilog;
 using System;
 using System.Threading.Tasks;
 using System.Threading;
-using JallaLio.Persistence.Repositories.Common;
 
 namespace JallaLio.Persistence.Repositories.Department
 {

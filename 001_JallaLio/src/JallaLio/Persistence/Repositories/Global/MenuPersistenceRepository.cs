@@ -329,7 +329,7 @@ namespace JallaLio.Persistence.Repositories.Global
                 // Lists are mapped through the single-item MapAsync with up to 20 items in
                 // parallel. The casts pick the overload for the wanted direction. The token is not
                 // forwarded.
-                return MapperUtilities.MapListAsync((IEnumerable<MenuBusiness>)source, contextGuid, (IItemAsyncMapper<MenuBusiness, Entities.Global.Menu>)this, destination, tranName: tranName, degreeOfParallelism: 20);
+                return MapperUtilities.MapListAsync((IEnumerable<MenuBusiness>)source, contextGuid, (IItemAsyncMapper<MenuBusiness, Entities.Global.Menu>)this, destination, tranName: tranName, maxParalelAsyncTasks: 20);
             }
 
             public Task<List<MenuBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.Global.Menu> source, List<MenuBusiness> destination = null
@@ -337,7 +337,7 @@ namespace JallaLio.Persistence.Repositories.Global
                 , CancellationToken token = default
                 )
             {
-                return MapperUtilities.MapListAsync((IEnumerable<Entities.Global.Menu>)source, contextGuid, (IItemAsyncMapper<Entities.Global.Menu, MenuBusiness>)this, destination, tranName: tranName, degreeOfParallelism: 20);
+                return MapperUtilities.MapListAsync((IEnumerable<Entities.Global.Menu>)source, contextGuid, (IItemAsyncMapper<Entities.Global.Menu, MenuBusiness>)this, destination, tranName: tranName, maxParalelAsyncTasks: 20);
             }
 
             #endregion

@@ -412,7 +412,7 @@ namespace JallaLio.Persistence.Repositories.NoteRepo
                     destination.EntityType = source.EntityType;
                     // Freshly loaded objects are marked unchanged, so only later edits count as
                     // changes.
-                    destination.ChangeStatus = EntityChangeSt.NothingChange;
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;

@@ -1,6 +1,4 @@
-using JallaLio.Extension;
 using JallaLio.Model;
-using JallaLio.Tools;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Global;
 using EntityCache.Business.Report;
@@ -55,7 +53,7 @@ internal class ReportPersistenceRepository : ReportPersistenceRepositoryBase
             var items = new List<AccountTreeModel>();
             const string storedProcedureName = "sp_AccountTree";
 
-            using var dr = await context.ExecuteReaderAsync(storedProcedureName, token: token, tranName: tranName).ConfigureAwait(false);
+            using var dr = await context.ExecuteReaderAsync(storedProcedureName, null, token: token, tranName: tranName).ConfigureAwait(false);
             while (await dr.ReadAsync(token).ConfigureAwait(false))
             {
                 items.Add(LoadDataAccountTree(dr));
@@ -231,7 +229,7 @@ internal class ReportPersistenceRepository : ReportPersistenceRepositoryBase
         {
             var item = new WebDepartmentEntitySummery();
             const string storedProcedureName = "sp_DepartmentEntitySummery";
-            using var dr = await context.ExecuteReaderAsync(storedProcedureName, token: token, tranName: tranName).ConfigureAwait(false);
+            using var dr = await context.ExecuteReaderAsync(storedProcedureName, null, token: token, tranName: tranName).ConfigureAwait(false);
             // Only the first row is read; any further rows are ignored.
             if (await dr.ReadAsync(token).ConfigureAwait(false))
             {

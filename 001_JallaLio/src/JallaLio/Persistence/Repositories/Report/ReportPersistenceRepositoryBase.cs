@@ -98,13 +98,13 @@ namespace JallaLio.Persistence.Repositories.Report
                     // that type's default. The filter is built from the date range and status. The
                     // rows are grouped by due date, each group gets a count and a price total, and
                     // the groups are sorted by date.
-                    case EnBedehiTalabType.ReceptionCheque:
+                    case EnBedehiTalabType.CheckM:
                     {
                         // بدهکار بابت دسته چک دریافتی
                         // پیش فرض: چک جمع نشده
 
                         if (status <= 0)
-                            status = (short)ENUMCheck.Collective;
+                            status = (short)ENUMCheck.Mojod;
 
                         // The short status is cast straight to the enum with no range check. Any
                         // positive value outside the enum still reaches the filter.
@@ -135,13 +135,13 @@ namespace JallaLio.Persistence.Repositories.Report
 
                         break;
                     }
-                    case EnBedehiTalabType.PardakhtCheque:
+                    case EnBedehiTalabType.CheckSh:
                     {
                         // بدهکار بابت دسته چک پرداختی
                         // پیش فرض: چک جمع نشده
 
                         if (status <= 0)
-                            status = (short)ENCheckSHStatus.Raw;
+                            status = (short)ENCheckSHStatus.Skip;
 
                         var filter = new PardakhtChequeFilter()
                         {
@@ -302,13 +302,13 @@ namespace JallaLio.Persistence.Repositories.Report
                 res.CheckCount = await context.ReceptionCheck
                      .Include(q => q.ReceptionItem)
                     .Where(x => x.ReceptionItem.Date >= d1 && x.ReceptionItem.Date <= d2 &&
-                                x.Status != ENUMCheck.Canceled)
+                                x.Status != ENUMCheck.batelshode)
                     .CountAsync(cancellationToken: token).ConfigureAwait(false);
 
                 res.CheckSum = await context.ReceptionCheck
                      .Include(q => q.ReceptionItem)
                     .Where(x => x.ReceptionItem.Date >= d1 && x.ReceptionItem.Date <= d2 &&
-                                x.Status != ENUMCheck.Canceled)
+                                x.Status != ENUMCheck.batelshode)
                     .SumAsync(w => w.Price, cancellationToken: token).ConfigureAwait(false);
 
                 return res;
@@ -691,7 +691,7 @@ namespace JallaLio.Persistence.Repositories.Report
                             }
                             // This is the one case that reads from and updates globalContext
                             // instead of accountingContext.
-                            case EntityPart.FileInfo:
+                            case EntityPart.FileInformations:
                             {
                                 var ls = await globalContext.FileInfoEntity
                                         .Where(q => guidList.Contains(q.Guid))

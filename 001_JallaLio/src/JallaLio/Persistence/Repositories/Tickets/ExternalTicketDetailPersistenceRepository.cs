@@ -56,6 +56,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
             }
             catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); throw; }
         }
+        public Task<ReturnedSaveFuncInfo> SaveAsync(TicketDetBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         /// <summary>
         /// Unlike the read methods, failures are not thrown; they are logged and carried back
         /// inside the returned result, so callers must check it.

@@ -125,6 +125,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
             catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); throw; }
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(TicketBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         /// <summary>
         /// Save mirrors ChangeStatusAsync: mapping and remote failures are logged and folded into
         /// the result instead of being thrown.

@@ -127,7 +127,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
                 var result = await query.Select(q => new TicketReportBusiness
                 {
                     Guid = q.Ticket.Guid,
-                    SourceType = q.SourceType,
+                    SourceType = (PacketParser.Entities.TicketTargetEnum)q.SourceType,
                     Title = q.Ticket.Title,
                     DateM = q.DateM,
                     PartGuid = q.Ticket.PartGuid,

@@ -44,7 +44,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
                     destination.Modified = source.Modified;
                     destination.Status = source.Status;
                     destination.IsSeen = source.IsSeen;
-                    destination.SourceType = source.SourceType;
+                    destination.SourceType = (PacketParser.Entities.EnTargetType)source.SourceType;
                     destination.SourceGuid = source.SourceGuid;
                     // DateM is not copied here, so writing a business object back leaves the
                     // entity's DateM as it was, or at its default on a new entity.
@@ -113,7 +113,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
                     destination.Modified = source.Modified;
                     destination.Status = source.Status;
                     destination.IsSeen = source.IsSeen;
-                    destination.SourceType = source.SourceType;
+                    destination.SourceType = (PacketParser.Entities.TicketTargetEnum)source.SourceType;
                     destination.SourceGuid = source.SourceGuid;
                     destination.Description = source.Description;
                     destination.DateM = source.DateM;

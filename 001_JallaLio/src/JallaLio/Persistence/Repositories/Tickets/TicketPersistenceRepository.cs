@@ -60,7 +60,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
                     if (source == null) { destination = null; return Task.FromResult(destination); }
                     if (destination == null) destination = new();
                     destination.Guid = source.Guid;
-                    destination.SourceType = source.SourceType;
+                    destination.SourceType = (EnTargetType)source.SourceType;
                     destination.SourceGuid = source.SourceGuid;
                     destination.Title = source.Title;
                     destination.DateM = source.DateM;
@@ -91,7 +91,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
                     // side at line 47 is built without one.
                     if (destination == null) destination = new(contextGuid);
                     destination.Guid = source.Guid;
-                    destination.SourceType = source.SourceType;
+                    destination.SourceType = (TicketTargetEnum)source.SourceType;
                     destination.SourceGuid = source.SourceGuid;
                     destination.Title = source.Title;
                     destination.DateM = source.DateM;

@@ -309,7 +309,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
                         destination.Modified = source.Modified;
                         destination.Status = source.Status;
                         destination.Number = source.Number;
-                        destination.SourceType = source.SourceType;
+                        destination.SourceType = (EnTargetType)source.SourceType;
                         destination.Priority = source.Priority;
                         return Task.FromResult(destination);
                     }
@@ -359,7 +359,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
                         destination.Status = source.Status;
                         destination.Number = source.Number;
                         destination.Priority = source.Priority;
-                        destination.SourceType = source.SourceType;
+                        destination.SourceType = (TicketTargetEnum)source.SourceType;
                         return Task.FromResult(destination);
                     }
                     catch (OperationCanceledException)

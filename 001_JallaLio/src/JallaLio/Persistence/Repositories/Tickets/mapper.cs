@@ -32,7 +32,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
 
                 destination.IsSeen = source.IsSeen;
                 destination.SourceGuid = source.SourceGuid;
-                destination.SourceType = source.SourceType;
+                destination.SourceType = (EnTargetType)source.SourceType;
                 destination.Description = source.Description;
                 destination.DateM = source.DateM;
 
@@ -76,7 +76,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
 
                     destination.IsSeen = source.IsSeen;
                     destination.SourceGuid = source.SourceGuid;
-                    destination.SourceType = source.SourceType;
+                    destination.SourceType = (TicketTargetEnum)source.SourceType;
                     destination.Description = source.Description;
                     destination.DateM = source.DateM;
                     // An empty or null string leaves the destination's existing extra data

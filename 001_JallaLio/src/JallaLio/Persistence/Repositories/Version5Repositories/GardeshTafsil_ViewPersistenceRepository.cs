@@ -20,7 +20,6 @@ using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Products;
 using EntityCache.Core.Repository;
-using PacketParser.Entities.Currency;
 using JallaLio.Entities;
 using GardeshTafsil = JallaLio.Entities.GardeshTafsil;
 
@@ -210,6 +209,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
 
         }
 
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> kolGuid, IEnumerable<Guid> moeinGuid, IEnumerable<Guid?> tafsilGuid, short tryCount, string tranName, CancellationToken token) => DeleteRangeAsync(kolGuid, moeinGuid, tafsilGuid, tranName, token);
         public async Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> kolGuid, IEnumerable<Guid> moeinGuid, IEnumerable<Guid?> tafsilGuid, string tranName, CancellationToken token)
         {
             // Checked before any work starts. A null or empty tranName throws at once and is not
@@ -879,8 +879,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
                     destination.DiscountPercent = source.DiscountPercent;
                     destination.Id2 = source.Id2;
 
-                    destination.QT = source.QT;
-                    destination.QT2 = source.QT2;
+                    destination.QT = (decimal)source.QT;
+                    destination.QT2 = (decimal)source.QT2;
                     destination.Bazaryab = source.Bazaryab;
                     destination.VGuid = source.VGuid;
                     // The product guid is taken from GetPrdGuid(), not from a plain property.
@@ -895,7 +895,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
                     destination.KolGuid = source.KolGuid;
                     destination.UGuid = source.UGuid;
                     destination.DecimalPrice = source.DecimalPrice;
-                    destination.DecimalQt = source.DecimalQt;
+                    destination.DecimalQt = (decimal)source.DecimalQt;
                     return Task.FromResult(destination);
                 }
                 catch (OperationCanceledException)
@@ -958,8 +958,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
                     destination.Price = source.Price;
                     destination.Discount = source.Discount;
                     destination.Id2 = source.Id2;
-                    destination.QT = source.QT;
-                    destination.QT2 = source.QT2;
+                    destination.QT = (float)source.QT;
+                    destination.QT2 = (float)source.QT2;
                     destination.Bazaryab = source.Bazaryab;
                     destination.VGuid = source.VGuid;
                     destination.SanadDesc = source.SanadDesc;
@@ -972,8 +972,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
                     destination.KolGuid = source.KolGuid;
                     destination.UGuid = source.UGuid;
                     destination.DecimalPrice = source.DecimalPrice;
-                    destination.DecimalQt = source.DecimalQt;
-                    destination.DecimalQt = source.DecimalQt;
+                    destination.DecimalQt = (double)source.DecimalQt;
+                    destination.DecimalQt = (double)source.DecimalQt;
                     // RowIndex is copied in this direction only. The reverse map does not set it.
                     destination.RowIndex = source.RowIndex;
                     return destination;

@@ -174,11 +174,13 @@ namespace JallaLio.Persistence.Repository.Accounting
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveMoeinRelationTafsilLevelAsync(Guid moeinGuid, List<TafsilGroupBusiness> lst, short tryCount, CancellationToken token, string tranName) => SaveMoeinRelationTafsilLevelAsync(moeinGuid, lst, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveMoeinRelationTafsilLevelAsync(Guid moeinGuid, List<TafsilGroupBusiness> lst, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<MoeinBusiness> lstHesabsListMoein, bool updateAccount, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(lstHesabsListMoein, updateAccount, token, tranName);
         /// <summary>
         /// Items are saved one by one in the given order, and null items are skipped. The loop
         /// stops at the first item that reports an error, and the items before it stay in the
@@ -239,6 +241,7 @@ namespace JallaLio.Persistence.Repository.Accounting
             throw new ArgumentException("please fill parameter updateAccount!");
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(MoeinBusiness moein, bool updateAccount, short tryCount, CancellationToken token, string tranName) => SaveAsync(moein, updateAccount, token, tranName);
         /// <summary>
         /// Nothing is saved here. The entity is only added or attached to the context of tranName,
         /// so the caller's transaction has to commit it. Errors are logged and returned in the
@@ -298,6 +301,7 @@ namespace JallaLio.Persistence.Repository.Accounting
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> UpdateAccountAsync(Guid guid, decimal p0, short tryCount, CancellationToken token, string tranName) => UpdateAccountAsync(guid, p0, token, tranName);
         public async Task<ReturnedSaveFuncInfo> UpdateAccountAsync(Guid guid, decimal p0, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))

@@ -91,6 +91,29 @@ namespace JallaLio.Persistence.Repository.Accounting
                     await acc.DisposeAsync().ConfigureAwait(false);
             }
         }
+        /// <summary>
+        /// Loans as business objects, by status (null: all) and a search over the description and
+        /// the borrower's name (empty: no search), in date then Id2 order.
+        /// </summary>
+        public async Task<List<VamBusiness>> GetAllAsync(string search, CancellationToken token, bool? status, string tranName)
+        {
+            var acc = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            try
+            {
+                var query = acc.Vam.Include(q => q.VamGirandeTafsil).AsQueryable();
+                if (status != null)
+                    query = query.Where(p => p.Status == status.Value);
+                if (!string.IsNullOrWhiteSpace(search))
+                    query = query.Where(p => p.Description.Contains(search) || p.VamGirandeTafsil.Name.Contains(search));
+                var list = await query.OrderBy(q => q.DateM).ThenBy(q => q.Id2).ToListAsync(token).ConfigureAwait(false);
+                return await MapFromDatabase.MapListAsync(ContextGuid, list, null, tranName, token).ConfigureAwait(false);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await acc.DisposeAsync().ConfigureAwait(false);
+            }
+        }
         public async Task<IEnumerable<VamModel>> GetAllModelAsync(bool? status, CancellationToken token, string tranName)
         {
             var context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
@@ -178,7 +201,7 @@ namespace JallaLio.Persistence.Repository.Accounting
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
                     destination.Id2 = source.Id2;
-                    destination.Zarib = source.Zarib;
+                    destination.Zarib = (decimal)source.Zarib;
                     destination.Description = source.Description;
                     destination.DateM = source.DateM;
                     destination.PardakhtGuid = source.PardakhtGuid;
@@ -233,7 +256,7 @@ namespace JallaLio.Persistence.Repository.Accounting
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
                     destination.Id2 = source.Id2;
-                    destination.Zarib = source.Zarib;
+                    destination.Zarib = (float)source.Zarib;
                     destination.Description = source.Description;
                     destination.DateM = source.DateM;
                     destination.PardakhtGuid = source.PardakhtGuid;

@@ -243,12 +243,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.AI
             {
                 // Both list overloads pass the work to MapperUtilities with up to 20 concurrent
                 // tasks. The token parameter is not passed along, so it has no effect there.
-                return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, taskCount: 20);
+                return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
             public async Task<List<EntityCache.Business.AI.AIPromptBusiness>> MapListAsync(string contextGuid, IEnumerable<SharedAccEntityFramworkPersistence.Entities.AI.AIPrompt> source,
                 List<EntityCache.Business.AI.AIPromptBusiness>? destination = null, string tranName = "", CancellationToken token = new CancellationToken())
             {
-                return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, taskCount: 20);
+                return await MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
         }
     }

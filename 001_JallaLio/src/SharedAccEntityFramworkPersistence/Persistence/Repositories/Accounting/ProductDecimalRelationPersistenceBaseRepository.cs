@@ -1,6 +1,4 @@
 using JallaLio;
-using JallaLio.HelperStateMangment;
-using JallaLio.Persistence.RepoExtensions;
 using JallaLio.Persistence;
 using JallaLio.Model;
 using EntityCache.Business.Accounting;
@@ -9,7 +7,6 @@ using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.Core.Data;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using SharedAccEntityFramworkPersistence.Entities.Accounting;

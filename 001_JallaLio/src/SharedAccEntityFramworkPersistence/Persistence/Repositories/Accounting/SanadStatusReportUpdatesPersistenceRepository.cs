@@ -1,6 +1,4 @@
 using JallaLio;
-using JallaLio.HelperStateMangment;
-using JallaLio.Persistence.RepoExtensions;
 using JallaLio.Persistence;
 using JallaLio.Model;
 using EntityCache.Business.Accounting.Sanad;
@@ -15,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Core.Data;
 using Microsoft.EntityFrameworkCore;
 using System.Linq;
 

@@ -132,7 +132,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
                     // MetaData is serialised without null members; a null source MetaData leaves
                     // the destination's existing value unchanged.
                     if (source.MetaData != null)
-                        destination.MetaData = Json.ToStringJson(source.MetaData, includeNull: false);
+                        destination.MetaData = Json.ToStringJson(source.MetaData);
                 }
                 catch (Exception ex)
                 {

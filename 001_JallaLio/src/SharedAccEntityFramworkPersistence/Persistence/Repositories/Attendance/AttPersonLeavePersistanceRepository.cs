@@ -241,12 +241,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
 			public Task<List<AttPersonLeave>> MapListAsync(string contextGuid, IEnumerable<AttPersonLeaveBusiness> source, List<AttPersonLeave> destination = null, string tranName = "", CancellationToken token = default)
 			{
 				// Note: Increase NumberOfMap in case of needmore tasks
-				return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, NumberOfMap: 20);
+				return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
 			}
 			public Task<List<AttPersonLeaveBusiness>> MapListAsync(string contextGuid, IEnumerable<AttPersonLeave> source, List<AttPersonLeaveBusiness> destination = null, string tranName = "", CancellationToken token = default)
 			{
 				// Note: Increase NumberOfMap in case of needmore tasks
-				return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, NumberOfMap: 20);
+				return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
 			}
 		}
 

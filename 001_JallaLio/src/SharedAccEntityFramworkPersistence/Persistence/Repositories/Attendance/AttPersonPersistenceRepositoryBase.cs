@@ -64,6 +64,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => DeleteRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -97,21 +98,25 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => KeepRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(guid, token, tranName);
         public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(AttPersonBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveAsync(AttPersonBusiness item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<AttPersonBusiness> items, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<AttPersonBusiness> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();

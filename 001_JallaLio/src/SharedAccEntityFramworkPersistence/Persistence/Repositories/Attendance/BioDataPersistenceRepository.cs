@@ -4,7 +4,6 @@ using EntityCache.Business.Attendance;
 using EntityCache.Core.Repository.Attendance;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Entities;
-using PacketParser.Entities.Exceptions;
 using PacketParser.Mapping;
 using System;
 using System.Collections.Generic;

@@ -29,6 +29,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
         private mapper Mapper { get; set; } = new mapper();
         public override IItemAsyncMapper<BioDeviceRelation, BioDeviceRelationBusiness> MapFromDatabase => Mapper;
         public override IItemAsyncMapper<BioDeviceRelationBusiness, BioDeviceRelation> MapToDatabase => Mapper;
+        public abstract Task<IEnumerable<BioDeviceRelationModel>> GetAllAsync(Guid deviceGuid, CancellationToken token, string tranName);
         #region Implments IDisposable
         public bool IsDisposed { get; private set; }
         #endregion Implments

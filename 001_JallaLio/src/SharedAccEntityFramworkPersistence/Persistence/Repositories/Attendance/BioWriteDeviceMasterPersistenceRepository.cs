@@ -30,6 +30,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
         public override IItemAsyncMapper<BioWriteDevice, BioWriteDeviceBusiness> MapFromDatabase { get => Mapper; }
         public override IItemAsyncMapper<BioWriteDeviceBusiness, BioWriteDevice> MapToDatabase { get => Mapper; }
 
+        public abstract Task<BioWriteDeviceBusiness> FetchNextForSendAsync(Guid deviceGuid, CancellationToken token, string tranName);
+        public abstract Task<IEnumerable<BioWriteDeviceModel>> GetAllAync(string contextGuid, CancellationToken token, string tranName);
         public bool IsDisposed { get; private set; } = false;
 
         public BioWriteDeviceMasterPersistenceRepository(ContextHolder db) : base(db)

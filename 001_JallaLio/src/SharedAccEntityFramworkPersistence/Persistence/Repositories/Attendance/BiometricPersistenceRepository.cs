@@ -1,6 +1,4 @@
-using EntityCache.Business.Acc;
 using EntityCache.Business.Attendance;
-using EntityCache.Core.Repository.Acc;
 using EntityCache.Core.Repository.Attendance;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;

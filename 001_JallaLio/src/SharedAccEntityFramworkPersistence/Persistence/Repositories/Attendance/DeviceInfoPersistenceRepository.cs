@@ -303,6 +303,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => DeleteRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -333,11 +334,13 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => KeepRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(guid, token, tranName);
         public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -348,21 +351,25 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(DeviceInfoBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveAsync(DeviceInfoBusiness item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<DeviceInfoBusiness> items, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<DeviceInfoBusiness?> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount, string tranName) => SetDeliveryAsync(del, token, tranName);
         public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery? del, CancellationToken token, string tranName = "")
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SetSaveResult(SaveResponse item, CancellationToken token, short tryCount, string tranName) => SetSaveResult(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> SetSaveResult(SaveResponse item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();

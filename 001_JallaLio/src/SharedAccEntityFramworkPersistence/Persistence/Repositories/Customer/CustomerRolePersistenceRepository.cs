@@ -75,7 +75,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Customer
                     CustomerRoleBusiness ret = await MapFromDatabase.MapAsync(ContextGuid, dbResource, tranName: tranName, token: token).ConfigureAwait(false);
                     // A freshly read role matches its stored row, so it is marked Synchronized
                     // before being returned.
-                    ret.ChangeStatus = EntityChangeSt.Synchronized;
+                    ret.ChangeStatus = EntityChangeSt.Synced;
                     return ret;
                 }
                 catch (System.OperationCanceledException)

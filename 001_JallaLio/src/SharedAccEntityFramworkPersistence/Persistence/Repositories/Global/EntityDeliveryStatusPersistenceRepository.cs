@@ -152,12 +152,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global
             {
                 // The list starts with room for 20 items when no destination list is given. It
                 // still grows past that.
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, defaultListCapacity: 20);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
 
             public Task<List<EntityDeliveryStatus>> MapListAsync(string contextGuid, IEnumerable<EntityDeliveryStatusBusiness> source, List<EntityDeliveryStatus> destination = null, string tranName = "", CancellationToken token = default)
             {
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, defaultListCapacity: 20);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
         }
         //#####################

@@ -175,12 +175,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global
             {
                 // The list starts with room for 20 items. The capacity only sizes the first
                 // allocation.
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, defaultListCapacity: 20);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
 
             public Task<List<Post>> MapListAsync(string contextGuid, IEnumerable<PostBusiness> source, List<Post> destination = null, string tranName = "", CancellationToken token = default)
             {
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, defaultListCapacity: 20);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
         }
         //#####################

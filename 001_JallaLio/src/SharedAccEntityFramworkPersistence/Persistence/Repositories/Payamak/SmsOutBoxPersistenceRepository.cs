@@ -5,8 +5,6 @@ using EntityCache.Mapping.BusinessMappers.Payamak;
 using PacketParser.BusinessLayer;
 using PacketParser.Connection.LowLevel.Payamak;
 using PacketParser.Entities;
-using PacketParser.Entities.UncentralizedEntities;
-using PacketParser.QueryModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,6 +53,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Payamak
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(SmsOutBoxBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         /// <summary>
         /// Sends one outgoing message through the messaging hub registered for this context,
         /// stamping it with the sender number of the chosen account.
@@ -105,6 +104,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Payamak
             return res;
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<SmsOutBoxBusiness> items, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(items, token, tranName);
         /// <summary>
         /// Sends each non-null item in turn; null entries are skipped and an empty or null sequence
         /// returns an empty result.

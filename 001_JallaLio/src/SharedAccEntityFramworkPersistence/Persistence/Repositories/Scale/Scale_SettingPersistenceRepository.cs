@@ -8,10 +8,7 @@ using JallaLio.Persistence;
 using EntityCache.Core.Repository.Scale;
 using EntityCache.Business.Scale;
 using SharedAccEntityFramworkPersistence.Entities.Scale;
-using EntityCache.Core.Repository.pbl;
 using PacketParser.Mapping;
-using PacketParser.Core;
-using PacketParser.Services;
 using PacketParser.Entities;
 using Microsoft.EntityFrameworkCore;
 

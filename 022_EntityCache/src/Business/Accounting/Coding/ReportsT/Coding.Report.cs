@@ -12,6 +12,7 @@ namespace EntityCache.Business.Accounting.Coding.ReportsT
         public int Code { get; set; }
         public string Name { get; set; }
         public string TypeGuid { get; set; }        
+        public string TypeName { get; set; }
         public bool Status { get; set; }
     }
 }

@@ -31,6 +31,13 @@ namespace EntityCache.Business.Accounting.DiscountCoupon.Reports
         
         public ServerStatusForClient ServerStatus { get; set; }
         public EnCouponType Type { get; set; }
+        public EnCouponMode Mode { get; set; }
+        public Int32 UsedCount { get; set; }
+        public Boolean AutoGenerate { get; set; }
+        /// <summary>
+        /// True once the coupon's end date has passed.
+        /// </summary>
+        public Boolean IsExpired => DateTo.HasValue && DateTo.Value < DateTime.Now;
         /// <summary>
         /// Delivered and PartiallyDelivered share one image. Any status not listed falls back to
         /// the none image.

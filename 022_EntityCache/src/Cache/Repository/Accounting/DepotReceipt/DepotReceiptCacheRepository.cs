@@ -125,5 +125,11 @@ namespace EntityCache.Cache.Repository.Accounting.DepotReceipt
             // DepotReceiptBusiness, so cached copies may be stale until they expire.
             return _dbRepository.UpdateRefrenceGuidAsync(model, token, tranName);
         }
+
+        /// <summary>
+        /// Receipts of an order are read from the database only.
+        /// </summary>
+        public Task<IEnumerable<Guid>> GetAllByOrderGuidAsync(Guid orderGuid, CancellationToken token, string tranName)
+            => _dbRepository.GetAllByOrderGuidAsync(orderGuid, token, tranName);
     }
 }

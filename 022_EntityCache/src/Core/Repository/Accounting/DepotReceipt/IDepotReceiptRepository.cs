@@ -30,5 +30,10 @@ namespace EntityCache.Core.Repository.Accounting.DepotReceipt
         /// Updates the reference Guids from a list of SanadAttchmentModel items.
         /// </summary>
         Task<ReturnedSaveFuncInfo> UpdateRefrenceGuidAsync(List<SanadAttchmentModel> model,CancellationToken token,string tranName);
+
+        /// <summary>
+        /// Guids of the receipts made from the order (invoice) with this Guid.
+        /// </summary>
+        Task<IEnumerable<Guid>> GetAllByOrderGuidAsync(Guid orderGuid, CancellationToken token, string tranName);
     }
 }

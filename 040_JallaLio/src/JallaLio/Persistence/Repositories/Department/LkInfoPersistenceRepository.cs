@@ -1,6 +1,5 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Department;
-using JallaLio.Mapping.Department;
 using JallaLio.Model;
 using EntityCache.Business.Department;
 using EntityCache.Core;
@@ -31,6 +30,9 @@ namespace JallaLio.Persistence.Repositories.Department
 
         }
 
+        // The token-only forms hand on to the forms with a retry budget, given none.
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(LkInfoBusiness item, CancellationToken token, string tranName) => SaveAsync(item, (short)0, token, tranName);
+        public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<LkInfoBusiness> items, CancellationToken token, string tranName) => SaveRangeAsync(items, (short)0, token, tranName);
         /// <summary>
         /// Saves one licence record by mapping it to its database form and adding or updating it;
         /// tryCount is not used here.
@@ -448,9 +450,9 @@ namespace JallaLio.Persistence.Repositories.Department
                     destination.DeliveryMessage = source.DeliveryMessage;
                     destination.DeliveryShortMessage = source.DeliveryShortMessage;
                     destination.HostRefrenced = source.HostRefrenced;
-                    // Freshly loaded records are marked Keep, so they read as unchanged until
+                    // Freshly loaded records are marked NotChanged, so they read as unchanged until
                     // edited.
-                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Keep;
+                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.NotChanged;
                     destination.DisableActivationCodeDate = source.DisableActivationCodeDate;
                     destination.SpecialFacilities = source.SpecialFacilities;
 

@@ -17,6 +17,6 @@ public class CustomerCouponRelation : ICustomerCouponRelation
     public Guid CustomerGuid { get; set; }
     public Guid DiscountCouponDetailGuid { get; set; }
     public EnDiscountCoupon Type { get; set; }
-    public Customer Customer { get; set; }
+    public JallaLio.Entities.Customer Customer { get; set; }
     public CouponDiscountDetail Coupon { get; set; }
 }

@@ -1,9 +1,6 @@
-using Accounting.Standard.Entities;
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Entities.Accounting.Aghsat;
-using JallaLio.Entities.Accounting.Reception;
-using JallaLio.Entities.Accounting.Sanad;
 using JallaLio.Model;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Aghsat;
@@ -13,10 +10,8 @@ using Newtonsoft.Json.Linq;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.Common.Utils;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.SaleReport;
 using PacketParser.Filters;
 using PacketParser.Filters.Configs;
 using PacketParser.Mapping;
@@ -127,6 +122,12 @@ namespace JallaLio.Persistence.Repositories.Accounting.Aghsat
                 }
             }
         }
+
+        /// <summary>
+        /// The first instalment of the group, or null when the group has none.
+        /// </summary>
+        public async Task<AghsatMBusiness> GetByGroupGuidAsync(Guid groupGuid, CancellationToken token, string tranName) =>
+            (await GetAllByGroupGuidAsync(groupGuid, token, tranName).ConfigureAwait(false))?.FirstOrDefault();
 
         public async Task<IEnumerable<AghsatMBusiness>> GetAllByGroupGuidAsync(Guid groupGuid, CancellationToken token,
             string tranName)
@@ -294,8 +295,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.Aghsat
                         ReceptionGuid = p.ReceptionGuid,
                         ReceptionDateM = p.ReceptionDateM,
                         ReceptionSum = p.ReceptionSum,
-                        AghsatStatus = !p.Status ? EnAghsatMStatus.Cancelled :
-                            (p.ReceptionGuid == Guid.Empty || p.ReceptionGuid == null || p.ReceptionSum <= 0) ? EnAghsatMStatus.WaitForPayment : EnAghsatMStatus.Payed,
+                        AghsatStatus = !p.Status ? EnAghsatMStatus.Removed :
+                            (p.ReceptionGuid == Guid.Empty || p.ReceptionGuid == null || p.ReceptionSum <= 0) ? EnAghsatMStatus.NotRecieved : EnAghsatMStatus.Recieved,
                         Date = p.Date,
                         GuidGroup = p.GuidGroup,
                         Id2 = p.Id2,

@@ -18,7 +18,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 namespace JallaLio.Persistence.Repositories.Accounting.Cheque {
-    internal abstract class ChequeMOperationPersistenceRepositoryBase :
+    internal abstract partial class ChequeMOperationPersistenceRepositoryBase :
         PersistenceSyncRepository<EntityCache.Business.Accounting.Cheque.ChequeMOperationBusiness, ChequeMOperation>,
         EntityCache.Core.Repository.Accounting.Cheque.IChequeMOperationRepository,
         PacketParser.Entities.Interfaces.IEditableDelivery {

@@ -23,7 +23,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Cheque
     /// <summary>
     /// Base class for synchronous operations pertaining to the ChequeShOperation
     /// </summary>
-    internal abstract class ChequeShOperationPersistenceRepositoryBase : PersistenceSyncRepository<ChequeShOperationBusiness, ChequeShOperation>, IChequeShOperationRepository
+    internal abstract partial class ChequeShOperationPersistenceRepositoryBase : PersistenceSyncRepository<ChequeShOperationBusiness, ChequeShOperation>, IChequeShOperationRepository
     {
         public abstract Task<List<ChequeShInstantModel>> GetAllChequeShInstantAsync(DateTime dateM, CancellationToken token, string tranName);
 

@@ -13,7 +13,6 @@ using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Settings;
 using System.Threading;
-using JallaLio.Persistence.Cache;
 using EntityCache.Business.Accounting;
 using System.Collections.Concurrent;
 using EntityCache.Business.Core;
@@ -80,7 +79,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
 
                     // The A2re_ payer fields are filled only when Aval2re is set; otherwise they
                     // stay null. The payer Moein lookup is awaited only in that case.
-                    var accRow = new ReceptionCheckBusiness()
+                    var accRow = new ReceptionCheckBusiness(ContextGuid)
                     {
                         ContextGuid = ContextGuid,
                         A2re_PardazandeMoeinGuid = viewCheckMFetch.Aval2re ? await viewCheckMFetch.GetPardazandeMoeinGuid(PacketParser.Entities.EnSystem.Khazane, token, tranName).ConfigureAwait(false) : (Guid?)null,
@@ -106,8 +105,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
                         IsEnteghali = viewCheckMFetch.IsEnteghali
                     };
                     // Price goes through SetPrice rather than a plain property set, and that call
-                    // is awaited before the object is returned.
-                    await accRow.SetPrice(EnSystem.Khazane, viewCheckMFetch.Price, default).ConfigureAwait(false);
+                    // completes before the object is returned.
+                    accRow.SetPrice(EnSystem.Khazane, viewCheckMFetch.Price, default);
 
                     accBusiness = accRow;
 

@@ -350,7 +350,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
 
                         destination.SayadiName = source.SayadiName;
                         destination.SayadiIdentity = source.SayadiIdentity;
-                        destination.SayadiNationalCode = source.SayadiNationalCode;
+                        destination.SayadiNationalCode = long.TryParse(source.SayadiNationalCode, out var sayadiNationalCode) ? sayadiNationalCode : 0;
                         // MetaData is stored as a JSON string and is read back in MapFromDatabase
                         // with FromJson<ReceptionChequeMetaData>.
                         destination.MetaData = source.MetaData.ToStringJson();
@@ -436,7 +436,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
 
                         destination.SayadiName = source.SayadiName;
                         destination.SayadiIdentity = source.SayadiIdentity;
-                        destination.SayadiNationalCode = source.SayadiNationalCode;
+                        destination.SayadiNationalCode = source.SayadiNationalCode.ToString();
                         destination.MetaData = source.MetaData.FromJson<ReceptionChequeMetaData>();
                         destination.SayadiRegistered = source.SayadiRegistered;
 

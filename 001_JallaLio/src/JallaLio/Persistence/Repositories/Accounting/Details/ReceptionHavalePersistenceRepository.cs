@@ -260,9 +260,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
                     destination.Date = source.Date;
                     destination.MasterGuid = source.MasterGuid;
                     destination.Description = source.Description;
-                    // The bank detail Guid and the price are set through setter methods tagged
-                    // with the treasury system, not by plain assignment.
-                    await destination.SetTafsilGuidAsync(PacketParser.Entities.EnSystem.AccKhazaneDari, source.TafsilGuid, token: token, tranName: tranName).ConfigureAwait(false);
+                    // The price is set through a setter tagged with the treasury system, not by
+                    // plain assignment; the bank detail Guid is a plain key.
+                    destination.TafsilGuid = source.TafsilGuid;
                     destination.MoeinGuid = source.MoeinGuid;
                     destination.Number = source.Number;
                     // Price and ordinal are set with CancellationToken.None, so the caller's token

@@ -6,11 +6,9 @@ using JallaLio.Entities.Details;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Core.Repository.Accounting.Details;
-using EntityCache.Core.Result;
 using PacketParser.Entities;
-using PacketParser.Entities_Enum_None;
 using PacketParser.Mapping;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 
 namespace JallaLio.Persistence.Repositories.Accounting.Details
 {
@@ -119,12 +117,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
                     // EnSystem.Khazaneh rather than by plain assignment, so any logic those
                     // setters run for the treasury system also runs on load.
                     destination.SetPrice(EnSystem.Khazaneh, source.Price, default);
-                    // The cash box is resolved from TafsilGuid, so the record keeps only the key
-                    // and the business object gets the full SandoghInfo back. This awaits a lookup
-                    // for every row mapped.
-                    destination.SandoghInfo =
-                        await SandoghBusiness.GetAsync(contextGuid, source.TafsilGuid, EnSystem.Khazaneh, token, tranName)
-                            .ConfigureAwait(false);
+                    // The record keeps only the cash box key; the business object resolves
+                    // SandoghInfo from TafsilGuid.
+                    destination.TafsilGuid = source.TafsilGuid;
                     destination.MoeinGuid = source.MoeinGuid;
                     destination.DecimalGuid = source.DecimalGuid;
                     destination.MasterGuid = source.MasterGuid;

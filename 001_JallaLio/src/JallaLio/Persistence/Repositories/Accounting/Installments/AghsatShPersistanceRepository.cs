@@ -25,7 +25,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Installments {
         /// tranName must name an open transaction; the procedure's outcome and any exception are
         /// both reported through the returned result.
         /// </summary>
-        public override async Task<ReturnedSaveFuncInfo> UpdatePardakhtInfoAsync(Guid? pardakhtGuid, CancellationToken token, string tranName) {
+        public async Task<ReturnedSaveFuncInfo> UpdatePardakhtInfoAsync(Guid? pardakhtGuid, CancellationToken token, string tranName) {
             if (string.IsNullOrEmpty(tranName)) {
                 throw new ArgumentNullException(nameof(tranName));
             }

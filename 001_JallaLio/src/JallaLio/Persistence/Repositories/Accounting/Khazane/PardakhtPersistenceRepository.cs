@@ -11,8 +11,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Entities.Message;
 using PacketParser.BusinessLayer;
-using StaticRepoMessage = EntityCache.Core.Cache.Messages.MessageStaticRepository;
-using StaticRepo = EntityCache.Core.Cache.Base.Repository;
 
 namespace JallaLio.Persistence.Repositories.Accounting.Khazane
 {

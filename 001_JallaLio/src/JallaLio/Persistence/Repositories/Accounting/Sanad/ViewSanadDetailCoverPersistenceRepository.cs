@@ -36,7 +36,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Sanad
                 // The result set must contain every column LoadData reads by name, or the indexer
                 // throws for the missing column.
                 DbDataReader dr = await c.ExecuteReaderAsync("sp_Acc_ViewSanadDetailCover_GetAllInvalidatedRelations",
-                            tranName: tranName, cancellationToken: token).ConfigureAwait(false);
+                            null, tranName, token).ConfigureAwait(false);
                 while (await dr.ReadAsync(token).ConfigureAwait(false))
                 {
                     list.Add(LoadData(dr));

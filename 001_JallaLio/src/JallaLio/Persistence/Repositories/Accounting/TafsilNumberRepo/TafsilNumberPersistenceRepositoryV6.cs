@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.GeneralLedger;
 using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
@@ -296,6 +295,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilNumberRepo
         #endregion
 
         #region Remove
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(List<Guid> tafsilGuids, short tryCount, CancellationToken token, string tranName) => RemoveAsync(tafsilGuids, token, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid tafsilGuid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(tafsilGuid, token, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid tafsilGuid, long Number, short tryCount, CancellationToken token, string tranName) => RemoveAsync(tafsilGuid, Number, token, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveAsync(List<Guid> tafsilGuids, CancellationToken token, string tranName)
         {
             using var monitor = new JaegerMonitor();

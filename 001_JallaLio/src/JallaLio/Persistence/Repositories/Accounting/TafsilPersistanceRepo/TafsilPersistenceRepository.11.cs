@@ -3,7 +3,6 @@ using JallaLio.Model;
 using System;
 using System.Threading.Tasks;
 using EntityCache.Core.Repository;
-using EntityCache.Enums;
 using JallaLio.Entities.Accounting;
 using PacketParser.Entities;
 using Microsoft.EntityFrameworkCore;

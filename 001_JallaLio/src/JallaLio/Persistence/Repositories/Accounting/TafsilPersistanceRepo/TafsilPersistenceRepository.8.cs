@@ -9,9 +9,6 @@ using EntityCache.Business.Core;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Core.Repository.Accounting;
-using EntityCache.Core.Repository.Storages;
-using EntityCache.Core.Service.VersionCheckSv;
-using EntityCache.Core.Utility;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
 
@@ -43,7 +40,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     )
                     .Select(u => new TafsilBusinessWithEmptyConstructor
                     {
-                        ChangeStatus = EntityChangeSt.Deliveryd,
+                        ChangeStatus = EntityChangeSt.NotChanged,
                         ContextGuid = ContextGuid,
                         Status = u.Status,
                         Guid = u.Guid,

@@ -1,15 +1,12 @@
-using JallaLio.Context;
 using JallaLio.Entities.Accounting;
 using JallaLio.Model;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Coding;
 using EntityCache.Business.Core;
-using EntityCache.Core.IListRepo;
 using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.BaseAccount;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters;
 using PacketParser.Mapping;
@@ -20,8 +17,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using JallaLio.Model.Dbo_Entity;
-using PacketParser.Enums;
 using PacketParser.Settings.Accounting;
 
 namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
@@ -116,9 +111,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
             try
             {
                 var q = db.Tafsil as IQueryable<Tafsil>;
-                // Combinition acts as "any type", so the type filter is not applied and every type
+                // All acts as "any type", so the type filter is not applied and every type
                 // is returned.
-                if (type.HasValue && type != HesabType.Combinition)
+                if (type.HasValue && type != HesabType.All)
                     q = q?.Where(q => q.HType == type.Value);
                 if (status != null) q = q?.Where(q => q.Status == status.Value);
                 // Any() runs its own query before the select, which means two round trips. When no

@@ -18,7 +18,6 @@ using System.Data.Common;
 using Microsoft.EntityFrameworkCore;
 using JallaLio.Model;
 using JallaLio.Entities.Accounting;
-using JallaLio.Persistence.Repositories.Accounting.MoeinTafsilGroupRelationsPersistanceRepo;
 using PacketParser.Settings.Accounting;
 
 namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
@@ -92,7 +91,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
 
                     if (accSetting != null)
                     {
-                        if (filter.HesabType != HesabType.Bank && filter.HesabType != HesabType.Naqd)
+                        if (filter.HesabType != HesabType.Bank && filter.HesabType != HesabType.Sandogh)
                         {
                             if (accSetting.Sanads.MoeinNotGroupTafsil)
                             {

@@ -6,7 +6,6 @@ using EntityCache.Business.Accounting.Coding;
 using EntityCache.Business.Core;
 using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;
-using PacketParser.Classes;
 using PacketParser.Entities;
 using System;
 using System.Data;
@@ -41,7 +40,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     p.HType == hesabtype).
                         Select(u => new TafsilBusinessWithEmptyConstructor
                         {
-                            ChangeStatus = EntityChangeSt.Persisted,
+                            ChangeStatus = EntityChangeSt.NotChanged,
                             ContextGuid = this.ContextGuid,
                             Status = u.Status,
                             Guid = u.Guid,
@@ -112,7 +111,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                                where hesabs.Guid == hesabGuid
                                select new TafsilBusinessWithEmptyConstructor
                                {
-                                   ChangeStatus = EntityChangeSt.Persisted,
+                                   ChangeStatus = EntityChangeSt.NotChanged,
                                    ContextGuid = this.ContextGuid,
                                    Status = hesabdetails.Status,
                                    Guid = hesabdetails.Guid,

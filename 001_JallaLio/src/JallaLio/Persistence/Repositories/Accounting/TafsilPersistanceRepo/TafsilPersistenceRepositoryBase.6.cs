@@ -1,6 +1,5 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
-using EntityCache.Core.GlableVariable;
 using EntityCache.Core.Repository;
 using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;

@@ -3,12 +3,10 @@ using System.Linq;
 using JallaLio.Model;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Coding;
-using EntityCache.Business.OrginizationChart;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Entities;
-using PacketParser.Entities.Exceptions;
 using JallaLio.Entities.Accounting;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Coding;
 using System.Threading.Tasks;
@@ -45,7 +43,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                            Select(u => new TafsilBusinessWithEmptyConstructor
                            {
                                ContextGuid = ContextGuid,
-                               ChangeStatus = EntityChangeSt.Fake,
+                               ChangeStatus = EntityChangeSt.NotChanged,
                                Status = u.Status,
                                Guid = u.Guid,
                                DeliveryMessage = u.DeliveryMessage,
@@ -123,7 +121,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                         Select(u => new TafsilBusinessWithEmptyConstructor
                         {
                             ContextGuid = ContextGuid,
-                            ChangeStatus = EntityChangeSt.Fake,
+                            ChangeStatus = EntityChangeSt.NotChanged,
                             Status = u.Status,
                             Guid = u.Guid,
                             DeliveryMessage = u.DeliveryMessage,

@@ -78,7 +78,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
 
                 if (hesabTafsil != null)
                 {
-                    ret = await MapFromDatabase.MapAsync(ContextGuid, hesabTafsil, tranName, token);
+                    ret = await MapFromDatabase.MapAsync(ContextGuid, hesabTafsil, null, tranName, token);
                     return ret;
                 }
                 else
@@ -108,7 +108,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                 var tafsil = await context.Tafsil.FirstOrDefaultAsync(p => p.Code == tafsilCode, token);
                 if (tafsil != null)
                 {
-                    ret = await MapFromDatabase.MapAsync(ContextGuid, tafsil, tranName, token);
+                    ret = await MapFromDatabase.MapAsync(ContextGuid, tafsil, null, tranName, token);
                 }
                 else
                     throw new Exception("Does Not Exists");
@@ -255,7 +255,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                 if (tafsil != null)
                 {
                    
-                    var tafsilb = await MapFromDatabase.MapAsync(ContextGuid, tafsil, tranName, token);
+                    var tafsilb = await MapFromDatabase.MapAsync(ContextGuid, tafsil, null, tranName, token);
                 
                     return tafsilb;
                 }
@@ -288,7 +288,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                 // The level row is not checked for null. An unknown guid fails at the first
                 // CodeMin access and is logged with the current line marker.
                 var tafsilLevel = await context.TafsilLevel.FindAsync(tafsilLevelGuid);
-                if (suggestionMode == EnSuggestionType.AutoFilling)
+                if (suggestionMode == EnSuggestionType.FillGaps)
                 {
                     // Codes are loaded from every Tafsil row, not only this group's, so a code
                     // used in any group counts as taken.
@@ -314,7 +314,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     line = 6;
                     return res;
                 }
-                else if (suggestionMode == EnSuggestionType.AutoIncrease)
+                else if (suggestionMode == EnSuggestionType.NextBiggest)
                 {
                     var ConTafsil = await context.Tafsil.Where(p => p.TafsilGroupGuid == tafsilLevelGuid)
                     .OrderByDescending(x => x.Code)
@@ -326,11 +326,11 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     Int64 con = ConTafsil?.Code ?? tafsilLevel.CodeMin - 1;
                     con++;
                     // Only the highest code is considered here, so gaps below it are not reused.
-                    // Once the next code passes CodeMax, the search falls back to AutoFilling,
+                    // Once the next code passes CodeMax, the search falls back to FillGaps,
                     // which scans the range for the first unused code.
                     if (con > tafsilLevel.CodeMax)
                     {
-                        return await NextCodeInGroupAsync(tafsilLevelGuid, EnSuggestionType.AutoFilling, token, tranName);
+                        return await NextCodeInGroupAsync(tafsilLevelGuid, EnSuggestionType.FillGaps, token, tranName);
                     }
                     res.value = con;
                 }

@@ -148,7 +148,7 @@ internal class
                 // Only serial details of the TolidExport type are loaded. This matches the
                 // DetailGuid that SaveAsync sets on each serial detail. Each matching MasterGuid
                 // is a serial record that is fetched and attached.
-                var dt = db.PrdSerialDetails.Where(q => q.DetailGuid == detmodel.Guid && q.AsType == EnPrdSerialType.TolidExport)?.Select(q => q.MasterGuid);
+                var dt = db.PrdSerialDetails.Where(q => q.DetailGuid == detmodel.Guid && q.AsType == Document.Tolid_Mahsul)?.Select(q => q.MasterGuid);
                 if (dt is not null)
                 {
                     if (dt.Any())

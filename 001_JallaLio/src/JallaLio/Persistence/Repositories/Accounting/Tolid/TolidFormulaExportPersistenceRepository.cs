@@ -1,7 +1,6 @@
 using JallaLio;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Tolid;
-using EntityCache.Business.Store;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Tolid;
 using PacketParser.Entities;
@@ -10,9 +9,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using JallaLio.Entities.Accounting.Tolid;
-using EntityCache.Business.Tools;
 using System.Collections.Generic;
-using JallaLio.Persistence.Repositories.Tools.Logistic;
 using EntityCache.Business;
 
 namespace JallaLio.Persistence.Repositories.Accounting.Tolid;

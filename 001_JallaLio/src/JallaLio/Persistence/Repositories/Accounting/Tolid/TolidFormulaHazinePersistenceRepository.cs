@@ -9,9 +9,7 @@ using PacketParser.Mapping;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using EntityCache.Business.Tools;
 using System.Collections.Generic;
-using JallaLio.Persistence.Repositories.Tools.Logistic;
 using EntityCache.Business;
 
 namespace JallaLio.Persistence.Repositories.Accounting.Tolid;

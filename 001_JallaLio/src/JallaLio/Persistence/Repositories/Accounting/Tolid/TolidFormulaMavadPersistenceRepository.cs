@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using JallaLio.Core.DbContext;
 using JallaLio.Entities.Accounting.Tolid;
 using EntityCache.Business.Accounting.Tolid;
 using PacketParser.Entities;

@@ -156,7 +156,7 @@ internal class TolidMavadPersistenceRepository : PersistenceMasterRepository<Tol
                     var detmodel = await MapFromDatabase.MapAsync(Context.Guid, model, new TolidMavadBusiness(ContextGuid), tranName, token).ConfigureAwait(false);
 					// Only links of type Mavad are read, so serial links of other types that share
 					// this detail Guid are ignored.
-					var serialGuids = context.PrdSerialDetails.Where(q => q.DetailGuid == detmodel.Guid && q.AsType == EnSerialType.Mavad)?.Select(q => q.MasterGuid);
+					var serialGuids = context.PrdSerialDetails.Where(q => q.DetailGuid == detmodel.Guid && q.AsType == Document.Tolid_Mavad)?.Select(q => q.MasterGuid);
                     if (serialGuids != null && serialGuids.Any())
                     {
                         foreach (var guid in serialGuids)

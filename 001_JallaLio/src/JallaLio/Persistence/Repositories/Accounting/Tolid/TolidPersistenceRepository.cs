@@ -2,30 +2,20 @@
 // File: SharedAccEntityFramworkPersistence\Persistence\Repositories\Accounting\Tolid\TolidPersistenceRepository.cs
 using JallaLio.Entities.Accounting.Tolid;
 using JallaLio.Model;
-using ClientHubStandard.Clients;
-using ClientHubStandard.Shared;
-using ClientHubStandard.TagHelpers;
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Business.Accounting.Tolid.Base;
-using EntityCache.Business.Setting.Acc;
-using EntityCache.Cache.Accounting.Tolid;
-using EntityCache.Constants.Constants;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Tolid;
-using EntityCache.DataRepository.Acc;
-using EntityCache.Handlers;
 using EntityCache.Mapping.BusinessMappers.Accounting.Tolid;
-using EntityCache.Mapping.ReportMappers.Accounting;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Delivery;
 using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
 using PacketParser.Filters;
 using PacketParser.Mapping;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,7 +49,7 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
         {
             var dbcontext =
                 (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000,
-                    methodName: nameof(SetSanadNoAsync));
+                    memberName: nameof(SetSanadNoAsync));
             var res = await dbcontext.Tolid.FindAsync(guid);
             res.SanadNo = sanadNo;
             ret.AddReturnedValue(
@@ -132,13 +122,13 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
         {
             var dbcontext =
                 (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000,
-                    methodName: nameof(SaveAsync));
+                    memberName: nameof(SaveAsync));
             // The header is written first and the children after it, in the order materials,
             // products, costs. Each step stops at the first error. Steps already written are not
             // undone here, so any rollback belongs to whoever owns the transaction.
             var db = await MapToDatabase.MapAsync(ContextGuid, item, tranName: tranName, token: token)
                 .ConfigureAwait(false);
-            ret.AddReturnedValue(await dbcontext.AddOrUpdateAsync(db, db.Guid), methodName: nameof(SaveAsync));
+            ret.AddReturnedValue(await dbcontext.AddOrUpdateAsync(db, db.Guid), memberName: nameof(SaveAsync));
             if (ret.HasError)
                 return ret;
 
@@ -211,7 +201,7 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
         // disposed only when no transaction name was given, because a named transaction owns its
         // context and must stay open.
         var dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000,
-            methodName: nameof(GetAllAsync));
+            memberName: nameof(GetAllAsync));
         try
         {
             var items = dbcontext.Tolid;
@@ -292,7 +282,7 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
         {
             var dbcontext =
                 (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000,
-                    methodName: nameof(RemoveAsync));
+                    memberName: nameof(RemoveAsync));
             var db = await dbcontext.Tolid.FirstOrDefaultAsync(q => q.Guid == guid, token)
                 .ConfigureAwait(false);
             // An unknown guid counts as success and nothing is removed.
@@ -327,7 +317,7 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
     public override async Task<TolidBusiness> GetAsync (Guid guid, CancellationToken token = new(), string tranName = "")
     {
         var dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000,
-            methodName: nameof(GetAsync));
+            memberName: nameof(GetAsync));
         TolidBusiness item = null;
         try
         {
@@ -385,7 +375,7 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
     public async Task<int> NextId2Async (CancellationToken token = new(), string tranName = "")
     {
         var dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000,
-            methodName: nameof(NextId2Async));
+            memberName: nameof(NextId2Async));
         using (new JaegerMonitor())
         {
             try
@@ -428,7 +418,7 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
         string tranName = "")
     {
         var dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName, 60000,
-            methodName: nameof(GetAllReportAsync));
+            memberName: nameof(GetAllReportAsync));
         try
         {
             IQueryable<Entities.Accounting.Tolid.Tolid> items = dbcontext.Tolid;

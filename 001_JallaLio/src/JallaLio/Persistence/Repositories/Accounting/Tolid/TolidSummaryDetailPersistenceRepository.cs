@@ -4,7 +4,6 @@ using EntityCache.Core.Repository.Accounting.Tolid;
 using Newtonsoft.Json.Linq;
 using PacketParser.Mapping;
 using PacketParser.Entities;
-using PacketParser.Extentions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

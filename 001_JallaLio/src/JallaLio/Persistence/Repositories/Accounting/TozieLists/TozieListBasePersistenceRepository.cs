@@ -94,6 +94,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TozieLists
         }
 
         public abstract Task<IEnumerable<TozieListRepostBusiness>> GetAllReportAsync(DateTime? dateFrom, DateTime? dateTo, CancellationToken token, string tranName);
+        public Task<IEnumerable<TozieListRepostBusiness>> GetAllReportAsync(CancellationToken token, string tranName) => GetAllReportAsync(null, null, token, tranName);
 
         public async Task<int> GetNextNumberAsync(CancellationToken token, string tranName)
         {
@@ -302,8 +303,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.TozieLists
                     destination.Description = source.Description;
                     destination.CashierGuid = source.CashierGuid;
                     destination.Status = source.Status;
-                    // A freshly loaded list is marked NoChanged so it starts out unmodified.
-                    destination.ChangeStatus = EntityChangeSt.NoChanged;
+                    // A freshly loaded list is marked NotChanged so it starts out unmodified.
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
 
 
                     return Task.FromResult(destination);
@@ -322,15 +323,15 @@ namespace JallaLio.Persistence.Repositories.Accounting.TozieLists
                 }
             }
             /// <summary>
-            /// List mapping delegates to MapperUtilities with a maximum depth of 20.
+            /// List mapping delegates to MapperUtilities with at most 20 mappings run at once.
             /// </summary>
             public Task<List<TozieList>> MapListAsync(string contextGuid, IEnumerable<TozieListBusiness> source, List<TozieList> destination = null, string tranName = "", CancellationToken token = default)
             {
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxLevel: 20);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
             public Task<List<TozieListBusiness>> MapListAsync(string contextGuid, IEnumerable<TozieList> source, List<TozieListBusiness> destination = null, string tranName = "", CancellationToken token = default)
             {
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxLevel: 20);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
         }
 

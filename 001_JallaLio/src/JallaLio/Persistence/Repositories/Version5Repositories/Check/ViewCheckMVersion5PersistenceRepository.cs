@@ -118,26 +118,31 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
         #endregion
 
         #region ISyncRepository<ViewCheckMBusiness>
+        public Task<ReturnedSaveFuncInfo> SaveAsync(ViewCheckMBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveAsync(ViewCheckMBusiness item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<ViewCheckMBusiness> items, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<ViewCheckMBusiness> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => KeepRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => DeleteRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(guid, token, tranName);
         public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -449,7 +454,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                         return res;
 
                     SqlParameter sanadNoSqlParam = null;
-                    foreach (var item in checkList.Where(q => (q.Status == ENUMCheck.Daryafty || q.Status == ENUMCheck.Pardakhty || q.Status == ENUMCheck.Vagozary)))
+                    foreach (var item in checkList.Where(q => (q.Status == ENUMCheck.Daryafty || q.Status == ENUMCheck.Pardakhty || q.Status == ENUMCheck.vagozarshode)))
                     {
                         var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token).ConfigureAwait(false);
 
@@ -474,7 +479,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                                 Params.Add(new SqlParameter("@CreditMoeinGuid", setting.CodeSetting.CheckMCoding.Debit_MoeinGuid_Reception));
                                 Params.Add(new SqlParameter("@CreditTafsilGuid", setting.CodeSetting.CheckMCoding.Debit_TafsilGuid_Reception));
                                 break;
-                            case ENUMCheck.Vagozary:
+                            case ENUMCheck.vagozarshode:
                                 // Cheques sent to the bank are credited to a fixed ledger account.
                                 // No credit detail parameter is sent for this case.
                                 Params.Add(new SqlParameter("@CreditMoeinGuid", MoeinCoding.CLSMoein29978));
@@ -658,7 +663,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                     if (!checkList?.Any() ?? true)
                         return res;
 
-                    foreach (var item in checkList.Where(q => q.Status == ENUMCheck.Vagozary))
+                    foreach (var item in checkList.Where(q => q.Status == ENUMCheck.vagozarshode))
                     {
                         var Params = new List<SqlParameter>() {
                             new SqlParameter("@GuidCheck", item.Guid),
@@ -719,7 +724,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                     if (!checkList?.Any() ?? true)
                         return res;
 
-                    foreach (var item in checkList.Where(q => q.Status == ENUMCheck.Bargashty))
+                    foreach (var item in checkList.Where(q => q.Status == ENUMCheck.bargashti))
                     {
                         var Params = new List<SqlParameter>() {
                             new SqlParameter("@GuidCheck", item.Guid),
@@ -765,7 +770,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                     if (!checkList?.Any() ?? true)
                         return res;
 
-                    foreach (var item in checkList.Where(q => q.Status == ENUMCheck.Bargashty))
+                    foreach (var item in checkList.Where(q => q.Status == ENUMCheck.bargashti))
                     {
                         var Params = new List<SqlParameter>() {
                             new SqlParameter("@GuidCheck", item.Guid),
@@ -827,7 +832,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                     if (!checkList?.Any() ?? true)
                         return res;
 
-                    foreach (var item in checkList.Where(q => q.Status == ENUMCheck.Vagozary))
+                    foreach (var item in checkList.Where(q => q.Status == ENUMCheck.vagozarshode))
                     {
                         var Params = new List<SqlParameter>() {
                             new SqlParameter("@GuidCheck", item.Guid),
@@ -1236,6 +1241,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
 
 
         #region IEditableDelivery
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount, string tranName) => SetDeliveryAsync(del, token, tranName);
         /// <summary>
         /// Sets the sync state of one cheque from a delivery result. The entity is only marked
         /// Modified here; nothing in this method saves it, so the change is written when the owning
@@ -1343,6 +1349,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             }
         }
 
+        public Task<ReturnedSaveFuncInfo> SetSaveResult(SaveResponse item, CancellationToken token, short tryCount, string tranName) => SetSaveResult(item, token, tranName);
         /// <summary>
         /// Records the server's save answer. A failed save sets Error_4 and a successful save sets
         /// NoImportant_2. As in SetDeliveryAsync, the entity is only marked Modified, and a missing

@@ -105,11 +105,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(ViewCheckShBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveAsync(ViewCheckShBusiness item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<ViewCheckShBusiness> items, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<ViewCheckShBusiness> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -120,16 +122,19 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             return GetAllAsync(null, token, tranName);
         }
 
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => KeepRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => DeleteRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(guid, token, tranName);
         public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -371,6 +376,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
         }
 
 
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount, string tranName) => SetDeliveryAsync(del, token, tranName);
         /// <summary>
         /// Only marks the tracked entity as modified; nothing is saved here, so the change reaches
         /// the database only when the owner of the named transaction saves and commits. A missing
@@ -483,6 +489,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             return lst?.Select(q => q.Guid)?.ToList();
         }
 
+        public Task<ReturnedSaveFuncInfo> SetSaveResult(SaveResponse item, CancellationToken token, short tryCount, string tranName) => SetSaveResult(item, token, tranName);
         /// <summary>
         /// Records the remote save outcome: true gives Saved, false gives DeliveredError. Like
         /// SetDeliveryAsync it only stages the change on the named transaction's context, and an
@@ -657,7 +664,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                         return res;
                     }
 
-                    foreach (var item in checkList.Where(item => item.ChequeStatus == ENCheckSHStatus.PardakhtNashodeh))
+                    foreach (var item in checkList.Where(item => item.ChequeStatus == ENCheckSHStatus.Skip))
                     {
                         //@SanadST   @BankMoeinGuid   @CheckGuid
                         var ls = new List<SqlParameter>();
@@ -722,7 +729,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                         return res;
                     }
 
-                    foreach (var item in checkList.Where(item => item.ChequeStatus == ENCheckSHStatus.PardakhtNashodeh))
+                    foreach (var item in checkList.Where(item => item.ChequeStatus == ENCheckSHStatus.Skip))
                     {
                         var ls = new List<SqlParameter>();
                         ls.Add(new SqlParameter("@CashierGuid", (await CashierBusiness.GetCurrentCashierAsync(this.ContextGuid, token).ConfigureAwait(false)).Guid));
@@ -780,7 +787,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                         return res;
                     }
 
-                    foreach (var item in checkList.Where(item => item.ChequeStatus == ENCheckSHStatus.PardakhtNashodeh))
+                    foreach (var item in checkList.Where(item => item.ChequeStatus == ENCheckSHStatus.Skip))
                     {
                         var ls = new List<SqlParameter>();
                         ls.Add(new SqlParameter("@CashierGuid", (await CashierBusiness.GetCurrentCashierAsync(this.ContextGuid, token).ConfigureAwait(false)).Guid));
@@ -836,7 +843,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                         return res;
                     }
 
-                    foreach (var item in checkList.Where(item => item.ChequeStatus == ENCheckSHStatus.PardakhtShodeh))
+                    foreach (var item in checkList.Where(item => item.ChequeStatus == ENCheckSHStatus.PardakhtShode))
                     {
                         var ls = new List<SqlParameter>();
                         ls.Add(new SqlParameter("@CashierGuid", (await CashierBusiness.GetCurrentCashierAsync(this.ContextGuid, token).ConfigureAwait(false)).Guid));
@@ -892,7 +899,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                         return res;
                     }
 
-                    foreach (var item in checkList.Where(item => item.ChequeStatus == ENCheckSHStatus.Bargasht))
+                    foreach (var item in checkList.Where(item => item.ChequeStatus == ENCheckSHStatus.Bargashti))
                     {
                         //@Date   @SanadST   @Guid
                         var ls = new List<SqlParameter>();

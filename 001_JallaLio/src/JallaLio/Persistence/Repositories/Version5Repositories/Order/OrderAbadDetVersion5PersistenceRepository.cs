@@ -11,7 +11,6 @@ using EntityCache.Business.OrderDepot;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using static JallaLio.Model.BaseModelContext;
-using PacketParser.Core;
 using PacketParser.Entities;
 using System.Data.SqlClient;
 
@@ -69,12 +68,12 @@ internal class OrderAbadDetVersion5PersistenceRepository :
             // Each column is assigned only when not DBNull, so a null column leaves the property
             // at its default; the casts require the exact CLR type the reader returns (decimal,
             // int), otherwise they throw and the error is logged and rethrown.
-            if (dr["Count"] != DBNull.Value) item.Count = (decimal)dr["Count"];
+            if (dr["Count"] != DBNull.Value) item.Count = (double)(decimal)dr["Count"];
             if (dr["ShapeType"] != DBNull.Value) item.ShapeType = (Shape)dr["ShapeType"];
             if (dr["DetailID"] != DBNull.Value) item.DetailID = (int)dr["DetailID"];
-            if (dr["X"] != DBNull.Value) item.X = (decimal)dr["X"];
-            if (dr["Y"] != DBNull.Value) item.Y = (decimal)dr["Y"];
-            if (dr["Z"] != DBNull.Value) item.Z = (decimal)dr["Z"];
+            if (dr["X"] != DBNull.Value) item.X = (double)(decimal)dr["X"];
+            if (dr["Y"] != DBNull.Value) item.Y = (double)(decimal)dr["Y"];
+            if (dr["Z"] != DBNull.Value) item.Z = (double)(decimal)dr["Z"];
         }
         catch (Exception ex)
         {

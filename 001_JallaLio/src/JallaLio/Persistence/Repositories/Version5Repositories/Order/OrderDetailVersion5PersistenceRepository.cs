@@ -110,8 +110,8 @@ public partial class OrderDetailVersion5PersistenceRepository :
             // Quantity, V2QT and DecimalQt come back as float columns, so they are unboxed as
             // double first and then converted; a direct decimal cast of the boxed value would
             // throw.
-            if (dr["Quantity"] != DBNull.Value) item.Quantity = (decimal)(double)dr["Quantity"];
-            if (dr["V2QT"] != DBNull.Value) item.V2Qt = (decimal?)(double)dr["V2QT"];
+            if (dr["Quantity"] != DBNull.Value) item.Quantity = (double)dr["Quantity"];
+            if (dr["V2QT"] != DBNull.Value) item.V2Qt = (double)dr["V2QT"];
             if (dr["Serial"] != DBNull.Value) item.Serial = dr["Serial"].ToString();
             if (dr["Description"] != DBNull.Value) item.Description = dr["Description"].ToString();
             // Discount, Hazine1..5 and V2Price are parsed from their string form rather than cast,

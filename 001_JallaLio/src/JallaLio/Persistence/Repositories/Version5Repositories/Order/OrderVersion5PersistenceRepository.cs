@@ -232,11 +232,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName) => SetSaveResultAsync(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery item, CancellationToken token, short tryCount, string tranName) => SetDeliveryAsync(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -1295,6 +1297,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
             return res;
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, short tryCount, CancellationToken token, string tranName) => RemoveAsync(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException("please use another overLoad and pass orderType");
@@ -1813,6 +1816,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(EntityCache.Business.OrderBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveAsync(EntityCache.Business.OrderBusiness item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();

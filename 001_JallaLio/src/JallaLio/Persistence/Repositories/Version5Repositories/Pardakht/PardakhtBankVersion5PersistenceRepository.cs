@@ -12,7 +12,6 @@ using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Details;
-using EntityCache.Enums;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;

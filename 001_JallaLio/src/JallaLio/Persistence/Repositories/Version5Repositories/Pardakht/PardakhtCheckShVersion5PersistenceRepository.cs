@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using JallaLio.Entities.Details;
 using JallaLio.Model;
-using JallaLio.Model.V2.Details;
 using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Mapping.BusinessMappers;

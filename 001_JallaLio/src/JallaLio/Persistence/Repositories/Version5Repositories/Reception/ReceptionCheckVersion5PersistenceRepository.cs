@@ -7,7 +7,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PacketParser.Entities.DisplayEntities;
 using PacketParser.Filters;
 using PacketParser.Mapping;
 using System;
@@ -328,6 +327,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid MasterGuid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(MasterGuid, token, tranName);
         public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid MasterGuid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -391,6 +391,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<ReceptionCheckBusiness> items, Guid MasterGuid, short tryCount, CancellationToken token, string tranName) => SaveAsync(items, MasterGuid, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<ReceptionCheckBusiness> items, Guid MasterGuid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();

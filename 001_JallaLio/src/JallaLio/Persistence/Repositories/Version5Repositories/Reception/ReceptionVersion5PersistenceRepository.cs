@@ -134,6 +134,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 			throw new NotSupportedException();
 		}
 
+		public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, short tryCount, CancellationToken token, string tranName) => RemoveAsync(item, token, tranName);
 		/// <summary>
 		/// Unlike the methods that throw NotSupportedException directly, this one logs the
 		/// exception and reports it through the returned result.
@@ -205,6 +206,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 			throw new NotSupportedException();
 		}
 
+		public Task<ReturnedSaveFuncInfo> SaveAsync(ReceptionBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
 		/// <summary>
 		/// The NotSupportedException is logged and returned inside the result, not thrown.
 		/// </summary>
@@ -224,11 +226,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 			return res;
 		}
 
+		public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName) => SetSaveResultAsync(item, token, tranName);
 		public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, string tranName)
 		{
 			throw new NotSupportedException();
 		}
 
+		public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery item, CancellationToken token, short tryCount, string tranName) => SetDeliveryAsync(item, token, tranName);
 		public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery item, CancellationToken token, string tranName)
 		{
 			throw new NotSupportedException();

@@ -477,11 +477,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveListToSanadDetAsync(int SanadGuid, Document SanadType, List<Sanad_DetBusiness> lst, Guid SanadMoeinGuid, Guid SanadTafsilGuid, short tryCount, CancellationToken token, string tranName) => SaveListToSanadDetAsync(SanadGuid, SanadType, lst, SanadMoeinGuid, SanadTafsilGuid, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveListToSanadDetAsync(int SanadGuid, Document SanadType, List<Sanad_DetBusiness> lst, Guid SanadMoeinGuid, Guid SanadTafsilGuid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> DeleteBySanadNoAsync(int SanadNo, Guid SanadGuid, short tryCount, CancellationToken token, string tranName) => DeleteBySanadNoAsync(SanadNo, SanadGuid, token, tranName);
         public Task<ReturnedSaveFuncInfo> DeleteBySanadNoAsync(int SanadNo, Guid SanadGuid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -497,16 +499,19 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => KeepRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => DeleteRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(guid, token, tranName);
         public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -537,11 +542,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(Sanad_DetBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveAsync(Sanad_DetBusiness item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<Sanad_DetBusiness> items, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(items, token, tranName);
         public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<Sanad_DetBusiness> items, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();

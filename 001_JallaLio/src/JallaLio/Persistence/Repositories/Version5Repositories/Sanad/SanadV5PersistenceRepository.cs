@@ -5,7 +5,6 @@ using EntityCache.Mapping.BusinessMappers.Sanad;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using EntityCache.Manager;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
@@ -23,7 +22,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using JallaLio.Entities;
 using EntityCache.Business.Accounting;
-using EntityCache.Proxy;
 
 namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
 {
@@ -215,6 +213,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             return res;
         }
 
+        public Task<int> UpdateVSanadDetailAsync(short mode, Guid guid, int sanadNo, int oldSanadNo, string oldDateSh, Guid cashierGuid, short tryCount, CancellationToken token, string tranName) => UpdateVSanadDetailAsync(mode, guid, sanadNo, oldSanadNo, oldDateSh, cashierGuid, token, tranName);
         public async Task<int> UpdateVSanadDetailAsync(short mode, Guid guid, int sanadNo, int oldSanadNo, string oldDateSh, Guid cashierGuid, CancellationToken token, string tranName)
         {
             int res = 0;
@@ -918,6 +917,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             return res;
         }
 
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid asGuid, Document asType, short tryCount, CancellationToken token, string tranName) => RemoveAsync(asGuid, asType, token, tranName);
         /// <summary>
         /// Errors are returned inside the result, not thrown. The context is not disposed here.
         /// </summary>
@@ -1685,6 +1685,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             return res;
         }
 
+        public Task<ReturnedSaveFuncInfo> ChangeSanadStatusAsync(string sansdNos, SanadSt st, short tryCount, CancellationToken token, string tranName) => ChangeSanadStatusAsync(sansdNos, st, token, tranName);
         /// <summary>
         /// sansdNos is passed to the procedure as a single string.
         /// </summary>

@@ -108,10 +108,10 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 if (dr["V2Price"] != DBNull.Value) item.V2Price = (decimal?)dr["V2Price"];
 
 
-                // Product and depot are resolved through the business layer within the same
-                // transaction name and token, not read from the row itself.
+                // The product is resolved through the business layer within the same
+                // transaction name and token; the depot is kept by its Guid and looked up when read.
                 if (dr["ProductGuid"] != DBNull.Value) await item.SetProductGuidAsync((Guid)dr["ProductGuid"], EnSystem.Accounting, token, tranName);
-                if (dr["DepotGuid"] != DBNull.Value) item.Depot = await DepotBusiness.GetAsync(ContextGuid, (Guid)dr["DepotGuid"], token, tranName);
+                if (dr["DepotGuid"] != DBNull.Value) item.DepotGuid = (Guid)dr["DepotGuid"];
                 if (dr["VGuid"] != DBNull.Value) item.V2Guid = (Guid?)dr["VGuid"];
             }
             catch (Exception ex)

@@ -2,7 +2,6 @@ using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Core;
-using EntityCache.Core.Exceptions;
 using EntityCache.Core.Repository.Accounting.Tolid;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -109,7 +108,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 if (dr["Description"] != DBNull.Value) item.Description = dr["Description"].ToString();
 
                 if (dr["ProductGuid"] != DBNull.Value) await item.SetProductGuidAsync((Guid)dr["ProductGuid"], EnSystem.Accounting, token, tranName);
-                if (dr["DepotGuid"] != DBNull.Value) item.Depot = await DepotBusiness.GetAsync(ContextGuid, (Guid)dr["DepotGuid"], token, tranName);
+                if (dr["DepotGuid"] != DBNull.Value) item.DepotGuid = (Guid)dr["DepotGuid"];
                 if (dr["VGuid"] != DBNull.Value) item.V2Guid = (Guid?)dr["VGuid"];
             }
             catch (Exception ex)

@@ -1,6 +1,5 @@
 using JallaLio.Model;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Accounting.Product;
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Tolid;

@@ -1,6 +1,5 @@
 using JallaLio.Model;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Accounting.Product;
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Tolid;
@@ -132,10 +131,10 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                     item.Description = dr["Description"].ToString();
 
                 if (dr["ProductGuid"] != DBNull.Value)
-                    await item.SetProductGuidAsync((Guid)dr["ProductGuid"], EnSystem.EnAccounting, tranName, token).ConfigureAwait(false);
+                    await item.SetProductGuid((Guid)dr["ProductGuid"], EnSystem.EnAccounting, tranName).ConfigureAwait(false);
 
                 if (dr["DepotGuid"] != DBNull.Value)
-                    await item.SetDepotGuid((Guid)dr["DepotGuid"], EnSystem.EnAccounting, tranName, token).ConfigureAwait(false);
+                    await item.SetDepotGuid((Guid)dr["DepotGuid"], EnSystem.EnAccounting, tranName).ConfigureAwait(false);
 
                 //زیر محصول
                 if (dr["VGuid"] != DBNull.Value)

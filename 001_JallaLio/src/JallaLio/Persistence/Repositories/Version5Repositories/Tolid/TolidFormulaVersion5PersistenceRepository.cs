@@ -135,9 +135,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 {
                     // These must run after Guid is read, because item.Guid is the master key for
                     // all three detail queries.
-                    var exportList = await _export.GetAllAsync(item.Guid, tranName: tranName).ConfigureAwait(false);
-                    var mavadList = await _mavad.GetAllAsync(item.Guid, tranName: tranName).ConfigureAwait(false);
-                    var hazineList = await _hazine.GetAllAsync(item.Guid, tranName: tranName).ConfigureAwait(false);
+                    var exportList = await _export.GetAllAsync(item.Guid, default, tranName).ConfigureAwait(false);
+                    var mavadList = await _mavad.GetAllAsync(item.Guid, default, tranName).ConfigureAwait(false);
+                    var hazineList = await _hazine.GetAllAsync(item.Guid, default, tranName).ConfigureAwait(false);
 
 
                     // Empty or null detail lists are skipped, so the formula keeps whatever lists

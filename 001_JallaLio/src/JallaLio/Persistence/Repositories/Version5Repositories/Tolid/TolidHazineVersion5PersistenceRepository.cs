@@ -3,7 +3,6 @@ using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Core.Repository.Accounting.Tolid;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
 using System;
 using System.Collections.Generic;
 using System.Data;

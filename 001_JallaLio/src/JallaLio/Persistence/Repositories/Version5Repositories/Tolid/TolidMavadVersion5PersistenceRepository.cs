@@ -92,10 +92,10 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                     item.V2Price = (decimal?)dr["V2Price"];
 
                 if (dr["ProductGuid"] != DBNull.Value)
-                    await item.SetProductGuidAsync((Guid)dr["ProductGuid"], PacketParser.Entities.EnSystem.Mobile, tranName, token).ConfigureAwait(false);
+                    await item.SetProductGuid((Guid)dr["ProductGuid"], PacketParser.Entities.EnSystem.Mobile, tranName).ConfigureAwait(false);
 
                 if (dr["DepotGuid"] != DBNull.Value)
-                    item.Depot = await DepotBusiness.GetAsync(ContextGuid, (Guid)dr["DepotGuid"], token, tranName).ConfigureAwait(false);
+                    await item.SetDepotGuid((Guid)dr["DepotGuid"], PacketParser.Entities.EnSystem.Mobile, tranName).ConfigureAwait(false);
 
                 if (dr["VGuid"] != DBNull.Value)
                     item.V2Guid = (Guid?)dr["VGuid"];

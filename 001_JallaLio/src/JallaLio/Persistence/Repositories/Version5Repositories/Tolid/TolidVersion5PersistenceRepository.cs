@@ -96,6 +96,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(TolidBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveAsync(TolidBusiness item, CancellationToken token, string tranName)
         {
             var res = new ReturnedSaveFuncInfo();
@@ -214,6 +215,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
             return res;
         }
 
+        public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName) => SetSaveResultAsync(item, token, tranName);
         public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -281,6 +283,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
         #endregion
 
         #region حذف
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => RemoveAsync(guid, token, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();
@@ -540,6 +543,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
             throw new NotImplementedException();
         }
 
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount, string tranName) => SetDeliveryAsync(del, token, tranName);
         public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, string tranName = "")
         {
             throw new NotImplementedException();

@@ -194,7 +194,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Aghsat
         /// </summary>
         private class mapper : IItemAsyncMapper<AghsatShBusiness, AghsatSh>, IItemAsyncMapper<AghsatSh, AghsatShBusiness>
         {
-            public async Task<AghsatSh> MapAsync(string contextGuid, AghsatShBusiness source, AghsatSh destination = null, string tranName = "")
+            public async Task<AghsatSh> MapAsync(string contextGuid, AghsatShBusiness source, AghsatSh destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // A null source yields null, not an empty object.
                 if (source is null)
@@ -234,7 +234,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Aghsat
                 return destination;
             }
 
-            public async Task<AghsatShBusiness> MapAsync(string contextGuid, AghsatSh source, AghsatShBusiness destination = null, string tranName = "")
+            public async Task<AghsatShBusiness> MapAsync(string contextGuid, AghsatSh source, AghsatShBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 if (source is null)
                     return null;
@@ -275,13 +275,13 @@ namespace JallaLio.Persistence.Repository.Accounting.Aghsat
                 return destination;
             }
 
-            public Task<List<AghsatSh>> MapListAsync(string contextGuid, IEnumerable<AghsatShBusiness> source, List<AghsatSh> destination = null, string tranName = "")
+            public Task<List<AghsatSh>> MapListAsync(string contextGuid, IEnumerable<AghsatShBusiness> source, List<AghsatSh> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 // The per-item work is done by this mapper's MapAsync.
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }
 
-            public Task<List<AghsatShBusiness>> MapListAsync(string contextGuid, IEnumerable<AghsatSh> source, List<AghsatShBusiness> destination = null, string tranName = "")
+            public Task<List<AghsatShBusiness>> MapListAsync(string contextGuid, IEnumerable<AghsatSh> source, List<AghsatShBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 return source.MapListAsync(contextGuid, this, destination, tranName);
             }

@@ -130,6 +130,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Cheque
                 }
             }
         }
+        public Task<ReturnedSaveFuncInfo> RemoveAllAsync(Guid? bankGuid, short tryCount, CancellationToken token, string tranName) => RemoveAllAsync(bankGuid, token, tranName);
         public async Task<ReturnedSaveFuncInfo> RemoveAllAsync(Guid? bankGuid, CancellationToken token, string tranName)
         {
             // The removal is only staged on a shared transaction context, so a transaction name is
@@ -272,6 +273,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Cheque
                 return ret;
             }
         }
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(long number1, long number2, Guid bankGuid, bool isSadershode, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(number1, number2, bankGuid, isSadershode, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveRangeAsync(long number1, long number2, Guid bankGuid, bool isSadershode, CancellationToken token, string tranName)
         {
             using (var j = new JaegerMonitor())

@@ -8,7 +8,6 @@ using EntityCache.Core.Repository.Accounting.Factor;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Manager;
 using PacketParser.Mapping;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Factor;
 

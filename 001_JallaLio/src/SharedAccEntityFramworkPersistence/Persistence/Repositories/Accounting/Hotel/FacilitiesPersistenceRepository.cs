@@ -3,7 +3,6 @@ using JallaLio.Model;
 using JallaLio.Persistence;
 using EntityCache.Business.Accounting.Bill;
 using EntityCache.Core;
-using EntityCache.Core.Persistence;
 using EntityCache.Core.Repository.Accounting.Bill;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Entities;

@@ -459,9 +459,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.Discount = source.Discount;
                     destination.PepolCount = source.PepolCount;
                     destination.DateM = source.DateM;
-                    // A freshly loaded receipt is marked Non_Active so it starts as unchanged
+                    // A freshly loaded receipt is marked None so it starts as unchanged
                     // against the stored row.
-                    destination.ChangeStatus = EntityChangeSt.Non_Active;
+                    destination.ChangeStatus = EntityChangeSt.None;
                     // An empty or null stored string leaves MetaData at whatever the new
                     // ReceiptBusiness set.
                     if (!string.IsNullOrEmpty(source.MetaData))

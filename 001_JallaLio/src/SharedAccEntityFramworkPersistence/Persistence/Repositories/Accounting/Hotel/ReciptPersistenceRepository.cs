@@ -15,7 +15,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Microsoft.EntityFrameworkCore;
-using JallaLio.Persistence.Repositories.Accounting.Hotel;
 using JallaLio.Model;
 using System.Threading;
 using System.Threading.Tasks;

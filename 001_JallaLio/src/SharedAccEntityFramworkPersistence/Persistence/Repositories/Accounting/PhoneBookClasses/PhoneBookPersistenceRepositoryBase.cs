@@ -27,6 +27,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 		public override IItemAsyncMapper<PhoneBookBusiness, Entities.Accounting.PhoneBook.PhoneBook> MapToDatabase { get => Mapper; }
 		public IItemAsyncMapper<Entities.Accounting.PhoneBook.PhoneBook, PhoneBookReportBusiness> MapToReport { get => Mapper; }
 
+		public abstract Task<IEnumerable<PhoneBookReportBusiness>> GetAllAsync(PacketParser.Filters.Global.PhoneBookFilter filter, CancellationToken token, string tranName = "");
 		public PhoneBookPersistenceRepositoryBase(ContextHolder db) : base(db)
 		{
 			_phoneBookNumbers = new PhoneBookNumberPersistenceRepository(db);

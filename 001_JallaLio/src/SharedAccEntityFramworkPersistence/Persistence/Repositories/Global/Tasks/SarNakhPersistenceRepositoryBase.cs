@@ -13,7 +13,6 @@ using Model = SharedAccEntityFramworkPersistence.Entities.Global.Tasks;
 using Filter = PacketParser.Filters.Global;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Logistics.Car;
 using PacketParser.Entities.MetaData;
 using PacketParser.Mapping;
 using ReportBusiness = EntityCache.Business.Global.Tasks.SarNakh.SarNakhReportBusiness;
@@ -206,7 +205,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tas
         }
 
 
-        public virtual Task<IEnumerable<ReportBusiness>> GetAllAsync(Filter.SarNakhFilter filter,
+        public virtual Task<IEnumerable<ReportBusiness>> GetAllAsync(EntityCache.Business.Global.Tasks.SarNakh.SarNakhFilter filter,
             CancellationToken token, string tranName)
         {
             throw new NotImplementedException();

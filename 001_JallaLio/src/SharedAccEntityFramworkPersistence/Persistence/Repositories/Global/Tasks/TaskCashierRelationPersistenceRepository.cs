@@ -13,7 +13,6 @@ using PacketParser.BusinessLayer;
 using SharedAccEntityFramworkPersistence.Entities.Global.Tasks;
 using SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tasks;
 using PacketParser.Mapping;
-using SharedAccEntityFramworkPersistence.Entities.Dtos;
 using PacketParser.Entities;
 
 namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tasks

@@ -13,17 +13,8 @@ using PacketParser.BusinessLayer;
 using SharedAccEntityFramworkPersistence.Entities.Global.Tasks;
 using SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tasks;
 using PacketParser.Mapping;
-using SharedAccEntityFramworkPersistence.Entities.Dtos;
 using PacketParser.Entities;
-using EntityCache.Core.Repository.AccReport;
-using PacketParser.Model.Comparing;
-using EntityCache.Business.Acc_ReportAndCashier;
 using Microsoft.EntityFrameworkCore;
-using SharedAccEntityFramworkPersistence.Entities.Global.Cashiers;
-using SharedAccEntityFramworkPersistence.Entities.Global.Currencies;
-using EntityCache.Core.Repository.Global.Currencies;
-using EntityCache.Business.Global.Currencies;
-using SharedAccEntityFramworkPersistence.Entities.Currencies;
 
 namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.tasks
 {

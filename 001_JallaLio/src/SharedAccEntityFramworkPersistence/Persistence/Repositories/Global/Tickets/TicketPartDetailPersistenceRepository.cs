@@ -4,13 +4,11 @@ using JallaLio.Persistence;
 using EntityCache.Business.Global.Tickets;
 using EntityCache.Business.Tickets;
 using EntityCache.Core;
-using EntityCache.Core.Repository.Global.Acc;
 using EntityCache.Core.Repository.Global.Ticket;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using SharedAccEntityFramworkPersistence.Entities.Acc;
 using SharedAccEntityFramworkPersistence.Entities.Global.Tickets;
 using System;
 using System.Collections.Generic;
@@ -162,6 +160,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
 
         #region Not Implemented
 
+        public Task<ReturnedSaveFuncInfo> SaveAsync(TicketPartDetailBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveAsync(TicketPartDetailBusiness item, CancellationToken token, string tranName)
         {
             using JaegerMonitor monitor = new(nameof(SaveAsync));
@@ -193,6 +192,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
             return ret;
         }
 
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<TicketPartDetailBusiness> items, short tryCount, CancellationToken token, string tranName) => SaveRangeAsync(items, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<TicketPartDetailBusiness> items, CancellationToken token, string tranName)
         {
 
@@ -311,13 +311,13 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
             {
                 // List mapping is delegated to MapperUtilities with a parallel count of 20. Each
                 // item goes through the single-item MapAsync above.
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName, parralerCount: 20);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName: tranName, maxParalelAsyncTasks: 20);
             }
 
             public Task<List<TicketPartDetailBusiness>> MapListAsync(string contextGuid, IEnumerable<TicketPartDetail> source, List<TicketPartDetailBusiness> destination = null,
                                                                                                                     string tranName = "", CancellationToken token = default(CancellationToken))
             {
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, parralerCount: 20);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
             }
         }
     }

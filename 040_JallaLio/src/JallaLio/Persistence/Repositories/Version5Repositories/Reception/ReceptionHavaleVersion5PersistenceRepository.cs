@@ -12,8 +12,6 @@ using EntityCache.Core.Repository.Accounting.Details;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Text;
-using PacketParser.Utilities;
 using Serilog;
 
 namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception

@@ -11,7 +11,6 @@ using EntityCache.Core.Repository.Accounting.Details;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
-using PacketParser.Text;
 using Serilog;
 
 namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception

@@ -177,9 +177,9 @@ public class AghsatShPersistanceRepositoryBase
                                 || Q.Pardakhts.SumCheckM != 0
                                 || Q.Pardakhts.SumCheckSh != 0
                                 || Q.Pardakhts.SumEnteghal != 0))
-                    ? (EnAghsatShStatus.Paid)
-                    : (EnAghsatShStatus.Valid)
-                    : (EnAghsatShStatus.Invalid),
+                    ? (EnAghsatShStatus.Payed)
+                    : (EnAghsatShStatus.NotPayed)
+                    : (EnAghsatShStatus.Removed),
 
                 MetaData = PacketParser.Json.FromJson<PardakhtChequeShMetaData>(Q.MetaData, "AghsatShPersistanceRepository", "GetAsync", 1),
             };
@@ -243,9 +243,9 @@ public class AghsatShPersistanceRepositoryBase
                                 || Q.Pardakhts.SumCheckM != 0
                                 || Q.Pardakhts.SumCheckSh != 0
                                 || Q.Pardakhts.SumEnteghal != 0))
-                    ? (EnAghsatShStatus.Paid)
-                    : (EnAghsatShStatus.Valid)
-                    : (EnAghsatShStatus.Invalid),
+                    ? (EnAghsatShStatus.Payed)
+                    : (EnAghsatShStatus.NotPayed)
+                    : (EnAghsatShStatus.Removed),
                 MetaData = PacketParser.Json.FromJson<PardakhtChequeShMetaData>(Q.MetaData, "AghsatShPersistanceRepository", "GetAsync", 1),
             };
 

@@ -1,6 +1,5 @@
 using JallaLio.Entities.Accounting.Cheque.Receptioncheque;
 using EntityCache.Business.Accounting.Cheque.Receptioncheque;
-using EntityCache.Core.Caching;
 using PacketParser.Entities;
 using PacketParser.Mapping;
 using System;
@@ -67,7 +66,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Cheque.Receptioncheque
 
         private class mapper : IItemAsyncMapper<BankChequeBusiness, BankCheque>, IItemAsyncMapper<BankCheque, BankChequeBusiness>
         {
-            public async Task<BankCheque> MapAsync(string contextGuid, BankChequeBusiness source, BankCheque destination = null, string tranName = "")
+            public async Task<BankCheque> MapAsync(string contextGuid, BankChequeBusiness source, BankCheque destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 using var monitor = new JaegerMonitor(nameof(MapAsync));
                 try
@@ -102,7 +101,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Cheque.Receptioncheque
                 return destination;
             }
 
-            public async Task<BankChequeBusiness> MapAsync(string contextGuid, BankCheque source, BankChequeBusiness destination = null, string tranName = "")
+            public async Task<BankChequeBusiness> MapAsync(string contextGuid, BankCheque source, BankChequeBusiness destination = null, string tranName = "", System.Threading.CancellationToken token = default)
             {
                 using var monitor = new JaegerMonitor(nameof(MapAsync));
                 try
@@ -137,10 +136,10 @@ namespace JallaLio.Persistence.Repository.Accounting.Cheque.Receptioncheque
                 return destination;
             }
 
-            public Task<List<BankCheque>> MapListAsync(string contextGuid, IEnumerable<BankChequeBusiness> source, List<BankCheque> destination = null, string tranName = "")
+            public Task<List<BankCheque>> MapListAsync(string contextGuid, IEnumerable<BankChequeBusiness> source, List<BankCheque> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
-            public Task<List<BankChequeBusiness>> MapListAsync(string contextGuid, IEnumerable<BankCheque> source, List<BankChequeBusiness> destination = null, string tranName = "")
+            public Task<List<BankChequeBusiness>> MapListAsync(string contextGuid, IEnumerable<BankCheque> source, List<BankChequeBusiness> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
                 => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
         }
     }

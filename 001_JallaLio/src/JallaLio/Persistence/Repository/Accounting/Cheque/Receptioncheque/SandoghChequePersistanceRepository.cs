@@ -50,7 +50,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Cheque.Receptioncheque
 
         private class mapper : PacketParser.Mapping.IItemAsyncMapper<SandoghChequeBusiness, JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque>, PacketParser.Mapping.IItemAsyncMapper<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque, SandoghChequeBusiness>
         {
-            async Task<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque> PacketParser.Mapping.IItemAsyncMapper<SandoghChequeBusiness, JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque>.MapAsync(string contextGuid, SandoghChequeBusiness source, JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque destination, string tranName)
+            async Task<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque> PacketParser.Mapping.IItemAsyncMapper<SandoghChequeBusiness, JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque>.MapAsync(string contextGuid, SandoghChequeBusiness source, JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque destination, string tranName, System.Threading.CancellationToken token)
             {
                 using (var monitor = new JaegerMonitor())
                 {
@@ -84,7 +84,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Cheque.Receptioncheque
                 }
             }
 
-            async Task<SandoghChequeBusiness> PacketParser.Mapping.IItemAsyncMapper<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque, SandoghChequeBusiness>.MapAsync(string contextGuid, JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque source, SandoghChequeBusiness destination, string tranName)
+            async Task<SandoghChequeBusiness> PacketParser.Mapping.IItemAsyncMapper<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque, SandoghChequeBusiness>.MapAsync(string contextGuid, JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque source, SandoghChequeBusiness destination, string tranName, System.Threading.CancellationToken token)
             {
                 using (var monitor = new JaegerMonitor())
                 {
@@ -117,14 +117,14 @@ namespace JallaLio.Persistence.Repository.Accounting.Cheque.Receptioncheque
                 }
             }
 
-            Task<List<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque>> PacketParser.Mapping.IItemAsyncMapper<SandoghChequeBusiness, JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque>.MapListAsync(string contextGuid, IEnumerable<SandoghChequeBusiness> source, List<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque> destination, string tranName)
+            Task<List<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque>> PacketParser.Mapping.IItemAsyncMapper<SandoghChequeBusiness, JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque>.MapListAsync(string contextGuid, IEnumerable<SandoghChequeBusiness> source, List<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque> destination, string tranName, System.Threading.CancellationToken token)
             {
                 // Each item is mapped through this same mapper, so the null and error rules above
                 // apply per element.
                 return PacketParser.Mapping.MapperUtilities.MapListAsync<SandoghChequeBusiness, JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque>(source, contextGuid, this, destination, tranName);
             }
 
-            Task<List<SandoghChequeBusiness>> PacketParser.Mapping.IItemAsyncMapper<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque, SandoghChequeBusiness>.MapListAsync(string contextGuid, IEnumerable<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque> source, List<SandoghChequeBusiness> destination, string tranName)
+            Task<List<SandoghChequeBusiness>> PacketParser.Mapping.IItemAsyncMapper<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque, SandoghChequeBusiness>.MapListAsync(string contextGuid, IEnumerable<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque> source, List<SandoghChequeBusiness> destination, string tranName, System.Threading.CancellationToken token)
             {
                 return PacketParser.Mapping.MapperUtilities.MapListAsync<JallaLio.Entities.Accounting.Cheque.Receptioncheque.SandoghCheque, SandoghChequeBusiness>(source, contextGuid, this, destination, tranName);
             }

@@ -213,9 +213,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.CreditTafsilGuid = source.CreditTafsilGuid;
                     destination.SanadNo = source.SanadNo;
                     destination.PardakhtDateM = source.PardakhtDateM;
-                    // A freshly read object is marked Fresh so it does not count as changed until
+                    // A freshly read object is marked None so it does not count as changed until
                     // edited.
-                    destination.ChangeStatus = EntityChangeSt.Fresh;
+                    destination.ChangeStatus = EntityChangeSt.None;
                 }
                 catch (OperationCanceledException)
                 {

@@ -252,9 +252,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     	destination.SanadNo = source.SanadNo;
                     	destination.ReceptionDateM = source.ReceptionDateM;
                     
-                    	// An object just loaded from the database is marked Fixed, meaning
+                    	// An object just loaded from the database is marked None, meaning
                     	// unchanged until it is edited.
-                    	destination.ChangeStatus = EntityChangeSt.Fixed;
+                    	destination.ChangeStatus = EntityChangeSt.None;
                     
                 }
                 catch (OperationCanceledException)
