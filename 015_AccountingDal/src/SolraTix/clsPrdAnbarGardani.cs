@@ -2,6 +2,7 @@ using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting;
+using JallaLio.AssistanceClasses;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;

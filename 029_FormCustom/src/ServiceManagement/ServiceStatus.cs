@@ -12,6 +12,10 @@ namespace FormCustom.ServiceManagement
         در_حال_توقف,
         توقف_شده,
         // The name frmLockSetting asks with.
-        NotInstalled = یافت_نشد
+        NotInstalled = یافت_نشد,
+        // The lock service as LockServiceManager reports it: installed and running here, or used
+        // from another machine (the saved lock setting is a client's).
+        InstallAndStart = 8,
+        Client = 9
     }
 }

@@ -50,6 +50,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using FRMGetPass = FormCustom.ManagementPassword.frmManagementPass;
 
 namespace AccountingUi.FrmMainPartials
 {

@@ -62,7 +62,7 @@ namespace AccountingUi.Setting
         {
             try
             {
-                var frm = new FormCustom.BackUp.Forms.FRMInitialSettings(ContextGuid, TXT_SQLCN_OLD.Text);
+                var frm = new FormCustom.BackUp.Forms.FrmSetConnectionString(ContextGuid, ENSource.Accounting, TXT_SQLCN_OLD.Text);
                 FormCustom.Utilities.CheckVisibility(this);
                 if (frm.ShowDialog(this) == DialogResult.OK)
                 {

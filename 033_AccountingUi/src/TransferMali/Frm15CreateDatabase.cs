@@ -93,7 +93,7 @@ namespace AccountingUi.TransferMali
             var ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
             try
             {
-                FRMInitialSettings frm = new FRMInitialSettings(this.ContextGuid, "");
+                FrmSetConnectionString frm = new FrmSetConnectionString(this.ContextGuid, ENSource.Accounting, "");
                 this.CheckVisibility(nameof(BTNProfesionalCN_Click));
 
                 // Cancelling still passes through finally, which re-enables both buttons.

@@ -1,12 +1,12 @@
 using AccountingDal.Interfaces;
 using AccountingDal.Settings.BazsaziData;
 using AccountingUi.Bazsazi;
-using AccountingUi.Bazsazi.BazsaziDataBaje;
+using static AccountingUi.Bazsazi.BazsaziDataBaje;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
-using PacketParser.Utilities;
+using static PacketParser.Extensions;
+using static PacketParser.Utilities;
 using Serilog;
 using System;
 using System.Data.SqlClient;
@@ -59,7 +59,7 @@ namespace AccountingUi.WizardForms
                 short defaultSource = 3;
                 await EntityCache.Business.LocalSettingBusiness.SaveAsync(contextGuid,
                     key, defaultSource.ToString(),
-                    true, expiredHours: 10, default);
+                    true, retryCount: 10, default);
             }
             catch (Exception exp)
             {
@@ -85,7 +85,7 @@ namespace AccountingUi.WizardForms
                     // The flag is saved only after the update succeeds, so a failed update is
                     // retried on the next open.
                     await EntityCache.Business.LocalSettingBusiness.SaveAsync(contextGuid,
-                        key, true.ToString(), true, expiredHours: 10, default);
+                        key, true.ToString(), true, retryCount: 10, default);
                 }
             }
             catch (Exception exp)

@@ -273,7 +273,7 @@ namespace AccountingUi.WizardForms
                     for (int databaseNumberCounter = 1; databaseNumberCounter < 5000; databaseNumberCounter++)
                     {
                         var returnCreateDatabase = await BackUpDLL.DataBaseAction.Instance.CreateDataBaseAsync(
-                            JallaLio.BackupSettingsRepo.GetInstance(this.ContextGuid),
+                            JallaLio.AssistanceClasses.BackupSettingsRepo.GetInstance(this.ContextGuid),
                             $"Telvebex{databaseNumberCounter}",
                             Settings.ServerConnectionsString);
 

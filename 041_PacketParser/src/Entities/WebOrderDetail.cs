@@ -62,6 +62,8 @@ namespace PacketParser.Entities
         public decimal Hazine4Price { get; set; }
         public decimal Hazine5Price { get; set; }
         public Guid? VGuid { get; set; } = Guid.Empty;
+        // The product side's tafsil (Acc_OrderDetail.ProductTafsilGuid), set where version-5 rows are read.
+        public Guid? ProductTafsilGuid { get; set; }
         public Guid Guid { get; set; } = Guid.NewGuid();
         public decimal DecimalQt { get; set; }
         public decimal DecimalPrice { get; set; }

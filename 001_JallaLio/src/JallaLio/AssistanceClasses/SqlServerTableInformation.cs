@@ -60,6 +60,9 @@ namespace JallaLio.AssistanceClasses
         Task<List<ISqlServerTableInformation>> ISqlServerTableInformation.GetAllAsync(params string[] tableNames)
             => GetAllAsync(CancellationToken.None, tableNames);
 
+        public static Task<List<ISqlServerTableInformation>> GetAllAsync(string sqlConnectionString, params string[] tableNames)
+            => GetAllAsync(sqlConnectionString, CancellationToken.None, tableNames);
+
         public static async Task<List<ISqlServerTableInformation>> GetAllAsync(string connectionString,
             CancellationToken token,
             params string[] tableNames)

@@ -29,7 +29,7 @@ namespace AccountingDal.Fendador
                                 true,
                                 ENSource.Automation,
                                 AccountingDal.Properties.Resources.banksegest, cn, connection,
-                 timeout: 30));
+                 timeOut: 30));
             }
             catch (Exception e)
             {

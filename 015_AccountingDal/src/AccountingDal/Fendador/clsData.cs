@@ -207,7 +207,7 @@ namespace AccountingDal.Fendador
                 ret.AddReturnedValue(await RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(contextGuid), "acc_fendadortriggers", checkCrcBeforeExecution, ENSource.Client, AccountingDal.Properties.Resources.fendadortriggers, cn, connection,null));
                 ret.AddReturnedValue(await RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(contextGuid), "acc_fendadorstoredprocedures", checkCrcBeforeExecution, ENSource.Client, AccountingDal.Properties.Resources.fendadorstoredprocedures, cn, connection,null));
                 // The data-fix script gets a longer command timeout of 300 than the other scripts.
-                ret.AddReturnedValue(await RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(contextGuid), "acc_fixdata", checkCrcBeforeExecution, ENSource.Client, AccountingDal.Properties.Resources.fixdata, cn, connection,null, commandTimeout:300));
+                ret.AddReturnedValue(await RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(contextGuid), "acc_fixdata", checkCrcBeforeExecution, ENSource.Client, AccountingDal.Properties.Resources.fixdata, cn, connection,null, timeOut:300));
                 
                 // FixResidStAsync
                 ret.AddReturnedValue(await FixResidStAsync(connection));

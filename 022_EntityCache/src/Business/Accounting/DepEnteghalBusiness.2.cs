@@ -22,6 +22,21 @@ namespace EntityCache.Business.Accounting
     public class DepEnteghalBusiness : Serializable<DepEnteghalBusiness>,
         IDepEnteghal, IChangeIntegrity, IHasContext
     {
+        // The transfer's document: its ledger accounts (debit and credit) and number, as stored with the row.
+        public Guid? DebitMoeinGuid { get; set; }
+        public Guid? DebitTafsilGuid { get; set; }
+        public Guid? CreditMoeinGuid { get; set; }
+        public Guid? CreditTafsilGuid { get; set; }
+        public int SanadNo { get; set; }
+        public EntityChangeSt ChangeStatus { get; set; }
+        public Task<Guid?> GetDebitMoeinGuidAsync(CancellationToken token = default, string tranName = "") => Task.FromResult(DebitMoeinGuid);
+        public Task<Guid?> GetDebitTafsilGuidAsync(CancellationToken token = default, string tranName = "") => Task.FromResult(DebitTafsilGuid);
+        public Task<Guid?> GetCreditMoeinGuidAsync(CancellationToken token = default, string tranName = "") => Task.FromResult(CreditMoeinGuid);
+        public Task<Guid?> GetCreditTafsilGuidAsync(CancellationToken token = default, string tranName = "") => Task.FromResult(CreditTafsilGuid);
+        /// <summary>A new, empty transfer of the given context.</summary>
+        public static Task<DepEnteghalBusiness> GetFactoryAsync(string contextGuid, EnSystem system, CancellationToken token = default, string tranName = "") =>
+            Task.FromResult(new DepEnteghalBusiness(contextGuid));
+        
         private List<DepEnteghalDetBusiness> _lstEnteghalDet;
         private DepEnteghalBusiness _oldDptEnteghal;
         /// <summary>

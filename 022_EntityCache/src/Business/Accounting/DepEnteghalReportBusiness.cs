@@ -25,6 +25,7 @@ namespace EntityCache.Business.Accounting
         /// </summary>
         public string SumQuantityForDisplay { get => this.SumQuantity.ToString().Replace(PacketParser.Text.DecimalPoint, "/"); }
         
+        public int SanadNo { get; set; }
         public decimal SumPrice { get; set; }
        
     }

@@ -118,6 +118,9 @@ namespace EntityCache.Business.Accounting
         public static Task<MoeinBusiness> GetAsync(string contextGuid, long code, CancellationToken token, string tranName)
             => Repository(contextGuid).GetAsync(code, token, tranName);
 
+        public static Task<MoeinBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token, string tranName = "")
+            => GetAsync(contextGuid, guid, tranName, token);
+
         public static Task<MoeinBusiness> LoadAsync(string contextGuid, Guid guid, CancellationToken token = default)
             => GetAsync(contextGuid, guid, "", token);
 

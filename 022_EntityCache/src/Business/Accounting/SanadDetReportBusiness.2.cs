@@ -40,6 +40,7 @@ namespace EntityCache.Business.Accounting
 
                 return _moein;
             }
+            set => _moein = value;
         }
 
         public KolBusiness Kol
@@ -66,6 +67,7 @@ namespace EntityCache.Business.Accounting
                 }
                 return _tafsil;
             }
+            set => _tafsil = value;
         }
 
         public Guid Guid { get; set; }
@@ -236,6 +238,25 @@ namespace EntityCache.Business.Accounting
         }
 
         public string ContextGuid { get; set; }
+        public DateTime DateM { get; set; }
+
+        /// <summary>
+        /// Sets the line's Moein account and loads it at once, within the given transaction.
+        /// </summary>
+        public async Task SetMoeinAsync(Guid moeinGuid, string tranName, CancellationToken token)
+        {
+            MoeinGuid = moeinGuid;
+            _moein = await MoeinBusiness.GetAsync(ContextGuid, moeinGuid, tranName, token).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Sets the line's Tafsil account and loads it at once, within the given transaction.
+        /// </summary>
+        public async Task SetTafsilAsync(EnSystem system, Guid tafsilGuid, string tranName, CancellationToken token)
+        {
+            TafsilGuid = tafsilGuid;
+            _tafsil = await TafsilBusiness.GetAsync(ContextGuid, system, tafsilGuid, token, tranName).ConfigureAwait(false);
+        }
 
         #endregion
 

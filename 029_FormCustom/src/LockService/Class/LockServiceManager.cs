@@ -31,6 +31,18 @@ namespace FormCustom.LockService.Class
             CheckServiceAsync();
         }
 
+        /// <summary>
+        /// The lock service as this machine uses it: Client when the saved lock setting is a
+        /// client's (the service runs on another machine), InstallAndStart when it is installed and
+        /// running here, otherwise the Windows service state.
+        /// </summary>
+        public new ServiceStatus CheckService()
+        {
+            if (LockClientSetting.GetSetting()?.IsClient == true) return ServiceStatus.Client;
+            var state = base.CheckService();
+            return state == ServiceStatus.در_حال_اجرا ? ServiceStatus.InstallAndStart : state;
+        }
+
         private async Task CheckServiceAsync()
         {
             try

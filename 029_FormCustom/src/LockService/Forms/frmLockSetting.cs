@@ -175,7 +175,7 @@ namespace FormCustom.LockService.Forms
                 _setting.SetUpIp = config.SetUpIp;
                 await LockClientSetting.SetSettingAsync(_setting);
 
-                if (_lockService.CheckService() != ServiceStatus.NotInstalled &&
+                if (_lockService.Manager.CheckService() != ServiceStatus.NotInstalled &&
                     (_settingOrginal.Ip != _setting.Ip || _settingOrginal.Port != _setting.Port))
                     res.AddWarning("با توجه به تغییر تنظیمات، سرویس قفل را حذف و مجددا نصب نمایید ");
             }

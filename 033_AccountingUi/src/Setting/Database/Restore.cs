@@ -15,6 +15,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using UserSettings = PacketParser.Settings.Accounting.UserSettings.UserSettings;
+using FRMGetPass = FormCustom.ManagementPassword.frmManagementPass;
 namespace AccountingUi.Setting.Database
 {
     public class Restore
@@ -82,7 +83,7 @@ namespace AccountingUi.Setting.Database
                 // A failed restore is recorded as an error and stops all later steps. Only the
                 // outcome of this call decides success.
                 res.AddReturnedValue(await BackUpDLL.DataBaseAction.Instance.ReStoreDbAsync(
-                        JallaLio.BackupSettingsRepo.GetInstance(contextGuid),
+                        JallaLio.AssistanceClasses.BackupSettingsRepo.GetInstance(contextGuid),
                         Application.StartupPath, connectionString, path, true, ENSource.UiProgram),
                     ReturnedState.Error);
                 if (res.HasError)

@@ -7,8 +7,6 @@ using AccountingDal.Interfaces;
 using AccountingDal.Settings.Version;
 using AccountingUi.Assistance;
 using AccountingUi.AutoUpdate.PopUp;
-using AccountingUi.Forms.FrmLogin;
-using AccountingUi.WizardForms.Waiting;
 using JallaLio;
 using JallaLio.AssistanceClasses;
 using JallaLio.Persistence.Repositories;
@@ -41,6 +39,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Utilities = PacketParser.Utilities;
+using ObdaDexInstances = EntityCache.Services.ObdaDexInstances;
 
 namespace AccountingUi.WizardForms.New_Version;
 
@@ -474,7 +473,7 @@ public class FiscalYearHolder
                     // successful handshake marks it as a client.
                     if (lockSvc == ServiceStatus.Client)
                     {
-                        var resShaking = await ObdaDexInstances.Instance.Environment.ShakingHandAsync();
+                        var resShaking = await ObdaDexInstances.Instance.Environment.ShakingHandAsync(default);
                         isClient = resShaking.value;
                     }
 

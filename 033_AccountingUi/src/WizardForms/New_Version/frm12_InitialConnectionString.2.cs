@@ -21,8 +21,6 @@ using JallaLio.Persistence.Repositories;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extentions;
-using PacketParser.Interface;
 using PacketParser.Settings.Accounting;
 using ContentAlignment = System.Drawing.ContentAlignment;
 
@@ -401,7 +399,7 @@ namespace AccountingUi.WizardForms.New_Version
                         // The error goes into returnValue rather than a message box, and the
                         // finally block shows it.
                         await returnValue.AddErrorAsync("بانک اطلاعاتی را باید انتخاب نمایید",
-                            methodName: nameof(btnOk_OnClick));
+                            memberName: nameof(btnOk_OnClick));
                         return;
                     }
 

@@ -333,7 +333,7 @@ namespace AccountingUi.WizardForms.New_Version
             {
                 // An empty connection string on the year means the dialog opens with the
                 // application's default server connection.
-                FRMInitialSettings frmInitialSettings = this._cls.ConnectionString == "" ? new FRMInitialSettings(this.ContextGuid, JallaLio.AssistanceClasses.Settings.ServerConnectionsString) : new FRMInitialSettings(this.ContextGuid, this._cls.ConnectionString);
+                FrmSetConnectionString frmInitialSettings = this._cls.ConnectionString == "" ? new FrmSetConnectionString(this.ContextGuid, ENSource.Accounting, JallaLio.AssistanceClasses.Settings.ServerConnectionsString) : new FrmSetConnectionString(this.ContextGuid, ENSource.Accounting, this._cls.ConnectionString);
                 this.CheckVisibility("lblPerfetional_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\WizardForms\\New Version\\frmMaliYearMain.cs");
                 if (((Form)frmInitialSettings).ShowDialog((IWin32Window)this) != DialogResult.OK)
                     return;

@@ -28,6 +28,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using MouseAction = AccountingUi.FrmMainPartials.MouseAction;
 using ContentAlignment = System.Drawing.ContentAlignment;
+using FRMGetPass = FormCustom.ManagementPassword.frmManagementPass;
 
 namespace AccountingUi.WizardForms.New_Version
 {
@@ -339,7 +340,7 @@ namespace AccountingUi.WizardForms.New_Version
                     // A server-version failure is only recorded here. The connection string is
                     // still stored and tested, and the result is checked only after that.
                     newValue.AddReturnedValue(await JallaLio.AssistanceClasses.SqlServerValidation
-                        .IsSqlVersionBiggerOrEqualThan2016Async(JallaLio.BackupSettingsRepo
+                        .IsSqlVersionBiggerOrEqualThan2016Async(JallaLio.AssistanceClasses.BackupSettingsRepo
                             .GetInstance(ContextGuid), maliYear.ConnectionString));
 
                     AccountingDal.Settings.ApllicationSettings.APPSettings.SetSQLConnectionString(ContextGuid, type, maliYear.ConnectionString);
@@ -597,7 +598,7 @@ namespace AccountingUi.WizardForms.New_Version
                     Context = new(Guid.NewGuid().ToString());
                     SetEnableForm(false);
                     await AccountingUi.Setting.Database.Restore.RestoreAsync(SqlListMaliYears.ListMaliYearsInstance.SelectMaliyears(SelectedGuid)
-                        .ConnectionString, ContextGuid, this);
+                        .ConnectionString, ContextGuid, this, true, "");
                     RefreshDb();
                 }
                 catch (Exception ex)
@@ -728,7 +729,7 @@ namespace AccountingUi.WizardForms.New_Version
 #pragma warning disable CS8604
                             var resultBackup =
                                 await DataBaseAction.Instance.BackupDbAsync(config,
-                                    JallaLio.BackupSettingsRepo.GetInstance(ContextGuid));
+                                    JallaLio.AssistanceClasses.BackupSettingsRepo.GetInstance(ContextGuid));
 #pragma warning restore CS8604
                             if (resultBackup.HasError)
                             {

@@ -21,6 +21,9 @@ namespace JallaLio.Persistence.Repositories
         IPardakhtRepository,
         IEditableDelivery
     {
+        // Written by the repository that derives from this base.
+        public abstract System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateCustomerFullNameAsync(System.Guid tafsilGuid, string name, System.Threading.CancellationToken token, string tranName = "");
+        public abstract System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateDateMoaserAsync(System.Guid? guid, System.Threading.CancellationToken token, string tranName);
         public System.Threading.Tasks.Task<ReturnedSaveFuncInfo> SaveAsync(PardakhtBusiness item, EnSystem system, short tryCount, System.Threading.CancellationToken token, string tranName) => SaveAsync(item, system, token, tranName);
         public async System.Threading.Tasks.Task<ReturnedSaveFuncInfo> SaveAsync(
           PardakhtBusiness item,

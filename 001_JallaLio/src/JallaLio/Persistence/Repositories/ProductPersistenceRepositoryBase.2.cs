@@ -18,6 +18,9 @@ namespace JallaLio.Persistence.Repositories
 {
     public abstract partial class ProductPersistenceRepositoryBase : PersistenceDetailRepository<ProductBusiness, Entities.Product>, IProductRepository, IEditableDelivery
     {
+        // Written by the repository that derives from this base.
+        public abstract System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> ReNewAllCodesAsync(System.Threading.CancellationToken token = default, string tranName = "");
+        public abstract System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> ReNewEmptyCodesAsync(System.Threading.CancellationToken token = default, string tranName = "");
         #region Selection
 
         public async Task<IEnumerable<ProductForIndexingModel>> GetAllForIndexingAsync(HashSet<Guid> guids, CancellationToken token, string tranName)

@@ -22,6 +22,9 @@ namespace JallaLio.Persistence.Repositories
 {
     public abstract partial class ReceptionPersistenceRepositoryBase : IReceptionRepository
     {
+        // Written by the repository that derives from this base.
+        public abstract System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateCustomerFullNameAsync(System.Guid tafsilGuid, string name, System.Threading.CancellationToken token, string tranName = "");
+        public abstract System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateDateMoaserAsync(System.Guid? guid, System.Threading.CancellationToken token, string tranName = "");
         #region fromDatabase
 
         private partial class mapper : IItemAsyncMapper<ReceptionBusiness, Reception>,

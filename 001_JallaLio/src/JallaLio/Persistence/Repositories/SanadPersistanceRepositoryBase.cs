@@ -26,6 +26,9 @@ namespace JallaLio.Persistence.Repositories
 {
     internal abstract class SanadPersistanceRepositoryBase : PersistenceSyncRepository<SanadBusiness, Sanads>, ISanadRepository
     {
+        // Written by the repository that derives from this base.
+        public abstract System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<PacketParser.BusinessLayer.Models.SanadGhestViewModel>> GetAllSanadGhestAsync(System.Guid sanadGuid, System.Threading.CancellationToken token, string tranName = "");
+        public abstract System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> RemoveDuplicateSanadNoAsync(System.Threading.CancellationToken token, string tranName = "");
         #region Fields
 
         /// <summary>

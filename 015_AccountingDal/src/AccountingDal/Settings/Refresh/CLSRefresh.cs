@@ -82,7 +82,7 @@ namespace AccountingDal.Settings.Refresh
             VersionModel res = null;
             try
             {
-                var repo = new LocalSettingPersistenceRepository(contextHolder: new ContextHolder(EnCacheConfig.Cache, connectionString, new WebContextHolder()));
+                var repo = new LocalSettingPersistenceRepository(contextHolder: new ContextHolder(EnCacheConfig.Global, connectionString, new WebContextHolder()));
                 
                     res = await repo.GetDbRefreshVerAsync(connectionString);
 

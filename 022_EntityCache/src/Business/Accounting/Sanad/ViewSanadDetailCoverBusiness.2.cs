@@ -108,6 +108,8 @@ namespace EntityCache.Business.Accounting.Sanad
 
 
         public decimal RDiscount { get; set; }
+        /// <summary>The stored real balance of the row's account, when the view carries one.</summary>
+        public decimal? RealAccount { get; set; }
 
 
 

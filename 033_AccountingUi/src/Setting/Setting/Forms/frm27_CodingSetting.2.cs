@@ -281,7 +281,7 @@ namespace AccountingUi.Setting.Setting.Forms
             {
                 // The dialog starts from the current value. The field is overwritten only when the
                 // dialog returns OK, so cancelling keeps the old value.
-                var fServer = new FRMInitialSettings(ContextGuid, TXT_SQLCN_OLD.Text);
+                var fServer = new FrmSetConnectionString(ContextGuid, ENSource.Accounting, TXT_SQLCN_OLD.Text);
 
                 this.CheckVisibility();
                 if (fServer.ShowDialog(this) == DialogResult.OK) TXT_SQLCN_OLD.Text = fServer.ConnectionString;

@@ -169,7 +169,7 @@ namespace AccountingUi.Setting.Setting.Forms
         {
             try
             {
-                var frm = new FormCustom.BackUp.Forms.FRMInitialSettings(ContextGuid, TXT_SQLCN_OLD.Text);
+                var frm = new FormCustom.BackUp.Forms.FrmSetConnectionString(ContextGuid, ENSource.Accounting, TXT_SQLCN_OLD.Text);
                 FormCustom.Utilities.CheckVisibility(this, "btnSelectMaliYear_OnClick");
                 // The box is disabled, so this dialog and picRemove are the only ways to change
                 // it. The text is replaced only on OK.

@@ -315,6 +315,11 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
     public Task<OrderBusiness> GetAsync(Guid guid, Document factorType, CancellationToken token, string tranName) =>
         GetAsync(guid, token, tranName);
 
+    // The interface form (IOrder.SaveAsync(order, tryCount, ...)) saves through the SaveAsync of
+    // OrderPersistenceRepositoryBase.8.cs; tryCount is not used there.
+    public Task<ReturnedSaveFuncInfo> SaveAsync(OrderBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, tranName, token);
+
+#if OLD_ORDER_SAVE // Another version's SaveAsync and SaveRemovedLastPriceAsync (the latter repeats OrderPersistenceRepositoryBase.10.cs); not built.
     /// <summary>
     /// Saves an order with its lines, accounting entries and last prices, all within the named
     /// transaction. Failures come back as a failed result, not an exception, and they also mark the
@@ -566,6 +571,7 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
             return ret;
         }
     }
+#endif
 
     /// <summary>
     /// Gives back the highest Id2 for the document type plus one. For example, if the highest is 41

@@ -65,6 +65,13 @@ namespace JallaLio.Persistence.Repositories.Accounting
         #endregion
 
         #region Methodes
+        // Saves the items one at a time on the same transaction, collecting every result.
+        public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<MetaDataBusiness> items, CancellationToken token, string tranName)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            foreach (var item in items ?? Enumerable.Empty<MetaDataBusiness>()) ret.AddReturnedValue(await SaveAsync(item, token, tranName).ConfigureAwait(false));
+            return ret;
+        }
         public override async Task<ReturnedSaveFuncInfo> SaveAsync(MetaDataBusiness item, CancellationToken token, string tranName)
         {
             using var monitor = new JaegerMonitor();

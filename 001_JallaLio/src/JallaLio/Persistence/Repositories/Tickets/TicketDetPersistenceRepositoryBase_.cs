@@ -13,6 +13,8 @@ namespace JallaLio.Persistence.Repositories.Tickets
     public abstract partial class TicketDetPersistenceRepositoryBase : PersistenceRepository<TicketDetBusiness, TicketDet>,
         ITicketDetRepository
     {
+        // Written by the repository that derives from this base.
+        public abstract System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<EntityCache.Business.Global.Tickets.TicketReportBusiness>> GetAllAsync(PacketParser.Filters.TicketDetFilter filter, System.Threading.CancellationToken token, string tranName = "");
         private mapper Mapper { get; set; } = new mapper();
         /// <summary>
         /// Ticket entries are mapped without status or modification tracking in the base

@@ -19,6 +19,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
         EvaluationBusiness, SharedAccEntityFramworkPersistence.Entities.Accounting.Evaluation>,
         IEvaluationRepository
     {
+        // Written by the repository that derives from this base.
+        public abstract System.Threading.Tasks.Task<System.Collections.Generic.List<PacketParser.BusinessLayer.Models.Evaluation.EvaluationDetailModel>> GetAllDetailsAsync(System.Guid? guid, System.DateTime dateM, System.Threading.CancellationToken token, string tranName = "");
         #region mapping model
         private partial class mapper : 
             IItemAsyncMapper<SharedAccEntityFramworkPersistence.Entities.Accounting.Evaluation, EvaluationBusiness>, // Entity To Service

@@ -67,6 +67,26 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
         }
 
         /// <summary>
+        /// Upserts the relation on its key pair (product, currency) within the named transaction.
+        /// </summary>
+        public override async Task<ReturnedSaveFuncInfo> SaveAsync(ProductDecimalRelationBusiness item, CancellationToken token, string tranName)
+        {
+            if (string.IsNullOrEmpty(tranName))
+                throw new ArgumentNullException(nameof(tranName));
+            var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            var model = await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token).ConfigureAwait(false);
+            return await context.AddOrUpdateAsync(model, model.ProductGuid, model.DecimalGuid).ConfigureAwait(false);
+        }
+        
+        public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<ProductDecimalRelationBusiness> items, CancellationToken token, string tranName)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            foreach (var item in items ?? Enumerable.Empty<ProductDecimalRelationBusiness>())
+                if (item != null) ret.AddReturnedValue(await SaveAsync(item, token, tranName).ConfigureAwait(false));
+            return ret;
+        }
+        
+        /// <summary>
         /// Marks every stored product price relation for deletion in the context of the named
         /// transaction; nothing is saved here, so the rows go only when that transaction's context
         /// is saved.

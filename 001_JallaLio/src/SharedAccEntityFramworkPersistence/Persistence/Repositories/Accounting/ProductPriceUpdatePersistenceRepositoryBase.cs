@@ -22,6 +22,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
     internal abstract class ProductPriceUpdatePersistenceRepositoryBase : PersistenceRepository<ProductPriceUpdateBusiness, Entities.Accounting.ProductPriceUpdate>,
         IProductPriceUpdateRepository
     {
+        // Written by the repository that derives from this base.
+        public abstract System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> InsertBatchAsync(System.Threading.CancellationToken token, string tranName);
         private class mapper : IItemAsyncMapper<ProductPriceUpdateBusiness, Entities.Accounting.ProductPriceUpdate>,
             IItemAsyncMapper<Entities.Accounting.ProductPriceUpdate, ProductPriceUpdateBusiness>
         {

@@ -22,6 +22,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
     /// </summary>
     internal abstract class BioWriteDeviceLogBasePersistenceRepository : PersistenceRepository<BioWriteDeviceLogBusiness, BioWriteDeviceLog>, IBioWriteDeviceLogRepository
     {
+        // Written by the repository that derives from this base.
+        public abstract System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<PacketParser.BusinessLayer.Models.Attendance.BioWriteDeviceLogModel>> GetAllAsync(PacketParser.Filters.Attendance.BioWriteDeviceLogFilter filter, System.Threading.CancellationToken token, string tranName = null);
         private mapper Mapper { get; set; } = new mapper();
         public override IItemAsyncMapper<BioWriteDeviceLog, BioWriteDeviceLogBusiness> MapFromDatabase { get => Mapper; }
         public override IItemAsyncMapper<BioWriteDeviceLogBusiness, BioWriteDeviceLog> MapToDatabase { get => Mapper; }

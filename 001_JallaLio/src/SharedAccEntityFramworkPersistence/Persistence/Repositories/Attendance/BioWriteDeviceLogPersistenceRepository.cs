@@ -48,7 +48,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
                 if (filter?.HardwareCode != null && filter.HardwareCode != 0)
                     prms.Add(new SqlParameter("@HardwareCode", filter.HardwareCode.Value));
 
-                using (DbDataReader dr = await _db.ExecuteReaderAsync(storeProcName: "sp_Att_BioWriteDeviceLog_SelectAll", parameters: prms, tranName, cancellation: token).ConfigureAwait(false))
+                using (DbDataReader dr = await _db.ExecuteReaderAsync("sp_Att_BioWriteDeviceLog_SelectAll", prms, tranName, token).ConfigureAwait(false))
                     while (await dr.ReadAsync(token).ConfigureAwait(false))
                     {
                         // Stops mid-read when the repository is disposed or cancellation is

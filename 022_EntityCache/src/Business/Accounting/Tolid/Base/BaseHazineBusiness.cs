@@ -70,5 +70,23 @@ namespace EntityCache.Business.Accounting.Tolid.Base
 
         [JsonIgnore]
         public TafsilBusiness Tafsil => TafsilGuid is null ? null : TafsilBusiness.Get(ContextGuid, TafsilGuid.Value);
+
+        /// <summary>
+        /// Sets the row's Moein account; Moein is read from the cache on first use.
+        /// </summary>
+        public System.Threading.Tasks.Task SetMoeinGuidAsync(EnSystem system, Guid moeinGuid, string tranName, System.Threading.CancellationToken token)
+        {
+            MoeinGuid = moeinGuid;
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Sets the row's Tafsil account; Guid.Empty means the row has none.
+        /// </summary>
+        public System.Threading.Tasks.Task SetTafsilGuidAsync(EnSystem system, Guid tafsilGuid, string tranName, System.Threading.CancellationToken token)
+        {
+            TafsilGuid = tafsilGuid == Guid.Empty ? null : tafsilGuid;
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
     }
 }

@@ -13,11 +13,9 @@ using EntityCache.Models.Accounting.Prd;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.Access;
-using PacketParser.Authorization;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PacketParser.Enums;
 using PacketParser.Filters;
 using PacketParser.Mapping;
 using Serilog;
@@ -245,13 +243,16 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
         return ret;
     }
 
-    public abstract Task<decimal> LastVorodPriceAvgAsync(Guid prdGuid, DateTime? Date, Guid? depotGuid,
+    public abstract Task<decimal> LastVorodPriceAvgAsync(Guid prdGuid, DateTime? Date, Guid? depotGuid, bool? kardexAffective,
         CancellationToken token, string tranName);
 
 
     public abstract Task<ReturnedSaveFuncInfo> ProgressRemAsync(Guid prdGuid, Guid dptGuid, CancellationToken token,
         string tranName);
 
+    // The base's token form; tryCount is not used by these saves.
+    public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<KardexBusiness> items, CancellationToken token, string tranName) => SaveRangeAsync(items, 0, token, tranName);
+    
     /// <summary>
     /// Saving needs an open transaction, so an empty tranName is rejected before anything is
     /// written.
@@ -347,13 +348,13 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
     /// <summary>
     /// Returns the date of the latest row, or null when the ledger has no rows.
     /// </summary>
-    public async Task<DateTime?> GetLastRecordDateAsync(CancellationToken token, string tranName)
+    public async Task<DateTime?> GetLastRecordDateAsync(bool? kardexAffective, CancellationToken token, string tranName)
     {
         var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
         
         try
         {
-            var dbr = context.Kardex?.OrderByDescending(q => q.DateM)?.FirstOrDefaultAsync(token);
+            var dbr = context.Kardex?.Where(q => kardexAffective == null || q.KardexAffective == kardexAffective.Value).OrderByDescending(q => q.DateM)?.FirstOrDefaultAsync(token);
             var fdb = await dbr;
             if (fdb == null)
                 return null;
@@ -373,18 +374,22 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
     }
 
     public abstract Task<List<KardexViewModel>> GetAllViewModelAsync(CancellationToken token, DateTime? date1,
-        DateTime? date2, bool GardeshManfi, bool NoghteSegaresh, string tranName);
+        DateTime? date2, bool GardeshManfi, bool NoghteSegaresh, bool? kardexAffective, string tranName);
 
     public abstract Task<List<KardexCustomerModel>> GetAllCustomerGardeshBetweenAsync(CancellationToken token,
-        DateTime date1, DateTime date2, string tranName);
+        DateTime date1, DateTime date2, bool? kardexAffective, string tranName);
 
 
     public abstract Task<List<KardexTajmieReportBusiness>> GetAllTajmieProductAsync(CancellationToken token,
         TajmieeProductFilter filter ,string tranName);
 
-    public abstract Task<List<KardexTajmieReportBusiness>> GetAllGardeshProductAsync(DateTime date1, DateTime date2, CancellationToken token, string tranName);
+    public abstract Task<List<KardexTajmieReportBusiness>> GetAllGardeshProductAsync(DateTime date1, DateTime date2, bool? kardexAffective, CancellationToken token, string tranName);
 
-    public abstract Task<double> GetPrdAmountAsync(Guid prdGuid, Guid depotGuid, DateTime date,  CancellationToken token,string tranName);
+    public abstract Task<double> GetPrdAmountAsync(Guid prdGuid, Guid depotGuid, DateTime date, bool? kardexAffective, CancellationToken token,string tranName);
+
+    public abstract Task<IEnumerable<KardexLinkedOrder>> GetAllLinkSellAsync(Guid tafsilGuid, Guid productGuid, DateTime dateM, CancellationToken token, string tranName);
+
+    public abstract Task<IEnumerable<PacketParser.Records.Kardex.KardexConflictRecord>> GetAllConflictsAsync(MaliYearSanadType sanadType, CancellationToken token, string tranName);
 
     public abstract Task<List<OrderMoghayeratModel>> GetAllOrderMoghayeratAsync(CancellationToken token,
         string tranName);

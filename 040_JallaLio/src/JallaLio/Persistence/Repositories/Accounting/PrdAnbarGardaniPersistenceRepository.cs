@@ -1,6 +1,5 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
-using JallaLio.Design;
 using JallaLio.Model;
 using EntityCache.Business.Accounting;
 using Microsoft.EntityFrameworkCore;

@@ -161,10 +161,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     }
                     if (destination == null) destination = new Tafsil();
 
-                    // Guid, TafsilGroupGuid, HType and IsSpecial are reached through the
-                    // TafsilMicroBusiness cast. Any source that is not that type fails here with
-                    // InvalidCastException.
-                    destination.Guid = ((TafsilMicroBusiness)source).Guid;
+                    // Guid, TafsilGroupGuid, HType and IsSpecial are read from TafsilBusiness itself.
+                    destination.Guid = source.Guid;
                     destination.Name = source.Name;
                     destination.Code = source.Code;
                     destination.Status = source.Status;
@@ -172,10 +170,10 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     // the value as it is, so a null does not survive a round trip.
                     destination.Description = source.Description ?? "";
                     destination.System = source.System;
-                    destination.TafsilGroupGuid = ((TafsilMicroBusiness)source).TafsilGroupGuid;
+                    destination.TafsilGroupGuid = source.TafsilGroupGuid;
                     // Code and IsSpecial are written to the row but are not copied back in the
                     // reverse mapping.
-                    destination.HType = ((TafsilMicroBusiness)source).HType;
+                    destination.HType = source.HType;
                     destination.DateM = source.DateM;
                     destination.Modified = source.Modified;
                     destination.SerializedData = source.SerializedData;
@@ -187,7 +185,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.SumAghsat = source.SumAghsat;
                     destination.Version = source.Version;
-                    destination.IsSpecial = ((TafsilMicroBusiness)source).IsSpecial;
+                    destination.IsSpecial = source.IsSpecial;
 
                     return Task.FromResult(destination);
                 }
@@ -220,14 +218,14 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     // A caller-supplied destination keeps any fields this method does not set. Its
                     // ContextGuid is overwritten on the next line.
                     if (destination == null) destination = new TafsilBusiness(contextGuid);
-                    ((BaseBusiness<TafsilMicroBusiness>)destination).ContextGuid = contextGuid;
-                    ((TafsilMicroBusiness)destination).Guid = source.Guid;
+                    destination.ContextGuid = contextGuid;
+                    destination.Guid = source.Guid;
                     destination.Name = source.Name;
                     destination.Status = source.Status;
                     destination.Description = source.Description;
                     destination.System = source.System;
-                    ((TafsilMicroBusiness)destination).TafsilGroupGuid = source.TafsilGroupGuid;
-                    ((TafsilMicroBusiness)destination).HType = source.HType;
+                    destination.TafsilGroupGuid = source.TafsilGroupGuid;
+                    destination.HType = source.HType;
                     destination.DateM = source.DateM;
                     destination.Modified = source.Modified;
                     destination.SerializedData = source.SerializedData;

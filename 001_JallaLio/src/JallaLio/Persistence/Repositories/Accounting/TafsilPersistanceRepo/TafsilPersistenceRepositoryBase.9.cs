@@ -82,7 +82,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                         ex.Message.Contains("Invalid operation. The connection is closed."))
                         throw new OperationCanceledException();
 
-                    WebErrorLog.Instance.StartLog(ex, routName: "GetByTypeAndCodeAsync");
+                    WebErrorLog.Instance.StartLog(ex, memberName: "GetByTypeAndCodeAsync");
                     throw;
                 }
                 finally

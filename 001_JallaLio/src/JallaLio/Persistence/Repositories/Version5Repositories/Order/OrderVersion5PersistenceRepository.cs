@@ -282,7 +282,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
                 };
 
                 using (var dr =
-                    await context.ExecuteReaderAsync("sp_Orders_GetByGuid", ps, tranName, cmdType: CommandType.StoredProcedure).ConfigureAwait(false))
+                    await context.ExecuteReaderAsync("sp_Orders_GetByGuid", ps, tranName, commandType: CommandType.StoredProcedure).ConfigureAwait(false))
                 {
                     if (await dr.ReadAsync(token).ConfigureAwait(false))
                     {
@@ -352,6 +352,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
         /// The context obtained here is never disposed in this method, even without a transaction
         /// name. The status arguments are not sent.
         /// </summary>
+        public Task<int> NextId2Async(Document factorType, bool? status, CancellationToken token = default, string tranName = "")
+            => NextId2Async(factorType, status, null, token, tranName);
         public async Task<int> NextId2Async(Document factorType,
             bool? status,
             int? statusId,
@@ -508,7 +510,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
                 #endregion
 
                 using (var dr =
-                    await context.ExecuteReaderAsync("sp_Order_SelectAll", ps, tranName, cmdType: CommandType.StoredProcedure).ConfigureAwait(false))
+                    await context.ExecuteReaderAsync("sp_Order_SelectAll", ps, tranName, commandType: CommandType.StoredProcedure).ConfigureAwait(false))
                 {
                     // Each row goes through LoadDataOrderReportAsync.
                     while (await dr.ReadAsync(token).ConfigureAwait(false))
@@ -1230,7 +1232,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
                             EnSystem.Express, null, default, tranName)
                             .ConfigureAwait(false);
 
-                        var isProductExist = checkServices?.FirstOrDefault(p => p.Type == EnProductType.Kala);
+                        var isProductExist = checkServices?.FirstOrDefault(p => p.Type == EnProductType.Product);
                         #endregion
                         var rw = new WebOrderDetail
                         {
@@ -1524,7 +1526,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
                     new SqlParameter("@FactorType", (short)factorType)
                 };
                 using (var dr =
-                    await context.ExecuteReaderAsync("sp_order_SelectNotTransfered", ps, tranName, cmdType: CommandType.StoredProcedure).ConfigureAwait(false))
+                    await context.ExecuteReaderAsync("sp_order_SelectNotTransfered", ps, tranName, commandType: CommandType.StoredProcedure).ConfigureAwait(false))
                 {
                     while (await dr.ReadAsync(token).ConfigureAwait(false))
                     {

@@ -62,6 +62,15 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 
 
         #region Save
+        // One usage, upserted on its coupon and account pair like each item of SaveRangeAsync (no removals).
+        public override async Task<ReturnedSaveFuncInfo> SaveAsync(CouponDiscountUsagesBusiness item, CancellationToken token, string tranName)
+        {
+            if (string.IsNullOrEmpty(tranName))
+                throw new ArgumentNullException(nameof(tranName));
+            var dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            var model = await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token).ConfigureAwait(false);
+            return await dbcontext.AddOrUpdateAsync(model, model.CouponGuid, model.TafsilGuid).ConfigureAwait(false);
+        }
         public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<CouponDiscountUsagesBusiness> items, CancellationToken token, string tranName)
         {
             if (string.IsNullOrEmpty(tranName))

@@ -73,6 +73,26 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 WebErrorLog.Instance.StartLog(ex);
             }
         }
+
+        /// <summary>
+        /// Upserts the link on its key pair (receipt detail, service) within the named transaction.
+        /// </summary>
+        public override async Task<ReturnedSaveFuncInfo> SaveAsync(ServiceReceiptDetailRelationBusiness item, CancellationToken token, string tranName)
+        {
+            if (string.IsNullOrEmpty(tranName))
+                throw new ArgumentNullException(nameof(tranName));
+            var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            var model = await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token).ConfigureAwait(false);
+            return await context.AddOrUpdateAsync(model, model.ReceiptDetailGuid, model.ServiceGuid).ConfigureAwait(false);
+        }
+
+        public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<ServiceReceiptDetailRelationBusiness> items, CancellationToken token, string tranName)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            foreach (var item in items ?? new List<ServiceReceiptDetailRelationBusiness>())
+                if (item != null) ret.AddReturnedValue(await SaveAsync(item, token, tranName).ConfigureAwait(false));
+            return ret;
+        }
         #endregion Methods
 
         #region Helper

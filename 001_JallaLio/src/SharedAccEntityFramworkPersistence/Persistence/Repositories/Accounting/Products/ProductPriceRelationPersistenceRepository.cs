@@ -95,7 +95,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 // ProductGuid from it.
                 var item = q.Select(q => new ProductPriceRelationModel()
                 {
-                    ProductGuid = filter.ProductGuid,
+                    ProductGuid = filter.ProductGuid.GetValueOrDefault(),
                     PriceLevelGuid = q.Guid,
                     Ordinal = q.Ordinal,
                     PriceLevelName = q.Name,

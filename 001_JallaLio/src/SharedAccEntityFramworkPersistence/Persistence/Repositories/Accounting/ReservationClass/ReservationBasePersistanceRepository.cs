@@ -22,6 +22,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
          : PersistenceSyncRepository<ReservationBusiness, Reservation>,
          IReservationRepository
     {
+        // Written by the repository that derives from this base.
+        public abstract System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<ReservationReportBusiness>> GetAllModelAsync(PacketParser.Filters.Hotel.ReservationFilter filter, System.Threading.CancellationToken token, string tranName = null);
 
         /// <summary>
         /// برای کپسوله کردن فرآیند نگاشت هم در پرسیستنس و هم در بیزنسس

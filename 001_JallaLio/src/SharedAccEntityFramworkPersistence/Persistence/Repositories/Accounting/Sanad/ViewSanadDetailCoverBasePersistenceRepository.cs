@@ -23,6 +23,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
     /// </summary>
     internal abstract class ViewSanadDetailCoverBasePersistenceRepository : PersistenceRepository<ViewSanadDetailCoverBusiness, ViewSanadDetailCover>, IViewSanadDetailCoverRepository
     {
+        // Written by the repository that derives from this base.
+        public abstract System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<ViewSanadDetailCoverBusiness>> GetAllInvalidRelationsAsync(System.Threading.CancellationToken token, string tranName);
         private bool IsDisposed;
         public override IItemAsyncMapper<ViewSanadDetailCover, ViewSanadDetailCoverBusiness> MapFromDatabase => Mapper;
         public override IItemAsyncMapper<ViewSanadDetailCoverBusiness, ViewSanadDetailCover> MapToDatabase => Mapper;

@@ -67,6 +67,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
             }
         }
 
+        // The base's token forms: TryCount is not used by these saves.
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(ProductGroupRelationBusiness item, CancellationToken token, string tranName) => SaveAsync(item, 0, token, tranName);
+        public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<ProductGroupRelationBusiness> items, CancellationToken token, string tranName) => SaveRangeAsync(items, 0, token, tranName);
         /// <summary>
         /// Requires a transaction name because the context is looked up by it; the exception is
         /// thrown before the try, so callers see it instead of a returned error.

@@ -90,7 +90,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 await ret.AddRangeToListSanadAsync(list, false).ConfigureAwait(false);
                 // Marked as loaded only after the details are attached, so attaching them does not
                 // leave the record looking changed.
-                ret.ChangeStatus = EntityChangeSt.Loaded_from_database;
+                ret.ChangeStatus = EntityChangeSt.NotChanged;
                 return ret;
             }
             catch (ThreadAbortException)
@@ -415,7 +415,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.State = source.State;
                     // Entities read from the database are flagged as loaded, so they are not
                     // treated as new on the next save.
-                    destination.ChangeStatus = EntityChangeSt.Loaded_from_database;
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
                     
                 }
                 catch (OperationCanceledException)

@@ -119,6 +119,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tas
             catch (Exception ex) { Log.Error(ex, ""); }
         }
 
+        // The base's token forms: TryCount is not used by these saves.
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(SarNakhCashierRelationBusiness item, CancellationToken token, string tranName) => SaveAsync(item, 0, token, tranName);
+        public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<SarNakhCashierRelationBusiness> items, CancellationToken token, string tranName) => SaveRangeAsync(items, 0, token, tranName);
         /// <summary>
         /// A null item gives an empty result with no error. Failures are logged and added to the
         /// result instead of being thrown, so callers must inspect the result. TryCount is not used

@@ -70,6 +70,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tas
 
         #endregion
         #region Save
+        // The base's token forms: TryCount is not used by these saves.
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(SarNakhLocationBusiness item, CancellationToken token, string tranName) => SaveAsync(item, 0, token, tranName);
+        public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<SarNakhLocationBusiness> items, CancellationToken token, string tranName) => SaveRangeAsync(items, 0, token, tranName);
         /// <summary>
         /// A null item returns an empty result without touching the database. Errors are logged and
         /// added to the result instead of being thrown.

@@ -73,6 +73,9 @@ internal class SarNakhNumbersPersistenceRepository : PersistenceNoGuidRepository
         return ret;
     }
 
+    // The base's token forms: TryCount is not used by these saves.
+    public override Task<ReturnedSaveFuncInfo> SaveAsync(SarNakhNumbersBusiness item, CancellationToken token, string tranName) => SaveAsync(item, 0, token, tranName);
+    public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<SarNakhNumbersBusiness> items, CancellationToken token, string tranName) => SaveRangeAsync(items, 0, token, tranName);
     public override async Task<ReturnedSaveFuncInfo> SaveAsync(SarNakhNumbersBusiness item, short TryCount = 20, CancellationToken token = default, string tranName = "")
     {
         using var F = new JaegerMonitor();

@@ -328,7 +328,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.tas
                         }
                         // Marks the object as loaded, not changed, so it is not treated as a
                         // pending edit.
-                        destination.ChangeStatus = EntityChangeSt.Fill;
+                        destination.ChangeStatus = EntityChangeSt.NotChanged;
                         return Task.FromResult(destination);
                     }
                     catch (OperationCanceledException) { throw; }/*#(GC)A.022*/

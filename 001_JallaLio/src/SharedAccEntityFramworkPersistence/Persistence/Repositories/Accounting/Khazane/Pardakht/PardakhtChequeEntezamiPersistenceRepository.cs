@@ -61,6 +61,13 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
             }
         }
 
+        // Saves the items one at a time on the same transaction, collecting every result.
+        public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<PardakhtChequeEntezamiBusiness> items, CancellationToken token, string tranName)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            foreach (var item in items ?? System.Linq.Enumerable.Empty<PardakhtChequeEntezamiBusiness>()) ret.AddReturnedValue(await SaveAsync(item, token, tranName).ConfigureAwait(false));
+            return ret;
+        }
         public override async Task<ReturnedSaveFuncInfo> SaveAsync(PardakhtChequeEntezamiBusiness item, CancellationToken token, string tranName)
         {
             using JaegerMonitor monitor = new("SaveAsync");
