@@ -141,10 +141,13 @@ namespace EntityCache.Business
         /// طرف حساب فاکتور را عوض می کند و شنوندگان تغییر طرف حساب را خبر می کند
         /// </summary>
         public Task SetTafsilGuid(Guid value, EnSystem system, CancellationToken token = default, string tranName = "")
+            => SetTafsilGuid(value, system, true, token, tranName);
+        /// <param name="raiseEvent">false: set the party without raising OnChangedTafsilGuid (loading a stored invoice, clearing it)</param>
+        public Task SetTafsilGuid(Guid value, EnSystem system, bool raiseEvent, CancellationToken token = default, string tranName = "")
         {
             var changed = _tafsilGuid != value;
             _tafsilGuid = value;
-            if (changed && system != EnSystem.ClientHub && eventManager?.OnChangedTafsilGuid != null)
+            if (changed && raiseEvent && system != EnSystem.ClientHub && eventManager?.OnChangedTafsilGuid != null)
                 return eventManager.OnChangedTafsilGuid.RaiseEvent(this, EventArgs.Empty, token);
             return Task.CompletedTask;
         }
