@@ -12,7 +12,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.Filters;
-using PacketParser.Utilities;
+using EntityCache.Core.Repository;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -387,7 +387,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                         throw new Exception(Utilities.GetTranslate("حساب معین طرف حساب انتخاب شده معتبر نمی باشد"));
                     }
                     var tafsils = await TafsilBusiness.GetAllAsync(ContextGuid, EnSystem.Acc
-                        , new TafsilFilter { NameSearchString = moein.Name, NameSearchLocation = SearchLocation.Equals }, token, tranName).ConfigureAwait(false);
+                        , new TafsilFilter { NameSearchString = moein.Name, NameSearchLocation = SearchLocation.Equal }, token, tranName).ConfigureAwait(false);
                     // When several sub-ledger accounts share the name, the first one returned is
                     // used.
                     if (tafsils != null && tafsils.Any())
@@ -575,11 +575,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
 
                 if (dr["MoeinGuid"] != DBNull.Value)
                 {
-                    item.Moein = await MoeinBusiness.GetAsync(ContextGuid, (Guid)dr["MoeinGuid"], token, tranName).ConfigureAwait(false);
+                    item.MoeinGuid = (Guid)dr["MoeinGuid"];
                 }
                 if (dr["TafsilGuid"] != DBNull.Value)
                 {
-                    item.Tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.all, (Guid)dr["TafsilGuid"], token, tranName).ConfigureAwait(false);
+                    item.TafsilGuid = (Guid)dr["TafsilGuid"];
                 }
                 if (dr["CashierGuid"] != DBNull.Value)
                 {

@@ -260,6 +260,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 		{
 			throw new NotSupportedException();
 		}
+		public Task<int> NextId2Async(CancellationToken token = default, string tranName = "") => NextId2Async(null, token, tranName);
 
 		public async Task<int> NextId2Async(int? statusId, CancellationToken token, string tranName)
 		{
@@ -568,9 +569,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 				item.ListEnteghal = item.ListEnteghal ?? new List<WebSanad_Det>();
 				item.ListCheck.AddRange(await _receptionV5CheckRepo.GetAllChecksAsync(item.Id, token, tranName)
 					.ConfigureAwait(false));
-				item.ListBank.AddRange(await _receptionHavaleV5Repo.GetAllHavaleAsync(item.Id, tranName, token)
+				item.ListBank.AddRange(await _receptionHavaleV5Repo.GetAllHavaleAsync(item.Id, tranName)
 					.ConfigureAwait(false));
-				item.ListNaghd.AddRange(await _receptionNaghV5Repo.GetAllNaghdAsync(item.Id, tranName, token)
+				item.ListNaghd.AddRange(await _receptionNaghV5Repo.GetAllNaghdAsync(item.Id, tranName)
 					.ConfigureAwait(false));
 				// Transfer lines are looked up by receipt Guid, document kind, Moein and Tafsil.
 				// The other line kinds are looked up by the integer Id.
@@ -617,9 +618,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 				}
 				if (dr["TafsilGuid"] != DBNull.Value)
 				{
-					// Each report row triggers its own Tafsil lookup, always with
-					// EnSystem.Partark.
-					item.Tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Partark, (Guid)dr["TafsilGuid"], token, tranName).ConfigureAwait(false);
+					// Tafsil is read from TafsilGuid when asked for.
+					item.TafsilGuid = (Guid)dr["TafsilGuid"];
 				}
 				if (dr["CashierGuid"] != DBNull.Value)
 				{
@@ -653,9 +653,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 				}
 				if (dr["MoeinGuid"] != DBNull.Value)
 				{
-					// The Moein lookup passes an empty transaction name, so it runs outside the
-					// caller's transaction.
-					item.Moein = await MoeinBusiness.GetAsync(ContextGuid, (Guid)dr["MoeinGuid"], token, "").ConfigureAwait(false);
+					// Moein is read from MoeinGuid when asked for.
+					item.MoeinGuid = (Guid)dr["MoeinGuid"];
 				}
 				if (dr["Sum_Naghd"] != DBNull.Value)
 				{
