@@ -224,6 +224,9 @@ namespace JallaLio.Persistence.Repositories
 
         public abstract Task<IEnumerable<PardakhtCheckShReportBusiness>> GetAllAsync(PardakhtChequeFilter filter, System.Threading.CancellationToken token, string tranName);
 
+        public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateReportAsync(System.Guid chequeGuid, System.Threading.CancellationToken token, string tranName = null) =>
+            JallaLio.Persistence.Repositories.Accounting.Cheque.ChequeShReport.UpdateAsync(dbContext, chequeGuid, token, tranName);
+
         public abstract Task<IEnumerable<Models.BedehiTalabModel>> GetAllReportAsync(BedehiTalabReportFilter filter, System.Threading.CancellationToken token, string tranName);
 
         #endregion

@@ -156,6 +156,9 @@ namespace JallaLio.Persistence.Repository
         /// One instance maps both directions; MapFromDatabase and MapToDatabase hand out the same
         /// object.
         /// </summary>
+        public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateReportAsync(System.Guid chequeGuid, System.Threading.CancellationToken token, string tranName = null) =>
+            JallaLio.Persistence.Repositories.Accounting.Cheque.ChequeShReport.UpdateAsync(dbContext, chequeGuid, token, tranName);
+
         private class mapper : IItemAsyncMapper<PardakhtCheckShBusiness, PardakhtCheckSh>, IItemAsyncMapper<PardakhtCheckSh, PardakhtCheckShBusiness>
         {
             public async Task<PardakhtCheckSh> MapAsync(string contextGuid, PardakhtCheckShBusiness source, PardakhtCheckSh destination = null, string tranName = "", System.Threading.CancellationToken token = default)

@@ -28,6 +28,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
         protected ContextHolder DbContext { get; private set; }
         public WebContextHolder Context => DbContext.Context;
         public string ContextGuid => Context.Guid;
+        public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateReportAsync(System.Guid chequeGuid, System.Threading.CancellationToken token, string tranName = null) =>
+            JallaLio.Persistence.Repositories.Accounting.Cheque.ChequeShReport.UpdateAsync(DbContext, chequeGuid, token, tranName);
+
         public PardakhtCheckShVersion5PersistenceRepository(ContextHolder dbContext)
         {
             using (new JaegerMonitor())
