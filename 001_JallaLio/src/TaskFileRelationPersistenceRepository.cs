@@ -70,6 +70,10 @@ namespace SharedAccEntityFramworkPersistence. Persistence.Repositories.Global.Ta
         }
 
         #region Save or Update
+        // The base's abstract forms: both go to the overrides below, which do the work.
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(TaskFileRelationBusiness item, CancellationToken token, string tranName) => SaveAsync(item, (short)0, token, tranName);
+        public override Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<TaskFileRelationBusiness> items, CancellationToken token, string tranName) => SaveRangeAsync(items, (short)0, token, tranName);
+
         /// <summary>
         /// A null item returns an empty result without touching the database; errors are logged and
         /// recorded in the result instead of being thrown, so callers must inspect the result.

@@ -15,9 +15,9 @@ namespace BackUpDLL
 {
     /// <summary>
     /// Database helpers of the backup library (one shared instance). Only what the callers in this
-    /// assembly use.
+    /// assembly use; it is JallaLio's BaseDataBaseAction with these (the login casts it to that).
     /// </summary>
-    public class DataBaseAction
+    public class DataBaseAction : BaseDataBaseAction
     {
         public static DataBaseAction Instance { get; } = new DataBaseAction();
 

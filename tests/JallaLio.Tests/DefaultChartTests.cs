@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using EntityCache.Business.Accounting;
 using Fendador;
+using JallaLio.Fendador;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
+using PacketParser.Filters;
 using Xunit;
 
 namespace JallaLio.Tests
 {
     /// <summary>
-    /// The default chart of accounts CodingHesab builds and AddDefaults saves on a new database:
+    /// The default chart of accounts CodingHesab builds and AddDefaults saves on a new database
+    /// (EntityCache's local store stands in for SQL Server):
     /// the fixed Kol (general ledger) accounts with their codes and groups, and the expense
     /// accounts.
     /// </summary>
@@ -17,10 +22,23 @@ namespace JallaLio.Tests
     {
         private const string ContextGuid = "jallalio-tests";
 
-        [Fact]
-        public void Default_kols_carry_the_fixed_guids_codes_and_groups()
+        /// <summary>
+        /// A new database (EntityCache's local store) after the defaults a new financial year takes:
+        /// the chart and the expense accounts, as AddDefaults saves them on the server.
+        /// </summary>
+        private static async Task<string> NewDatabaseWithDefaultsAsync()
         {
-            var kols = new CodingHesab(ContextGuid).GetListKol(EnSystem.Server).ToList();
+            var context = (await LocalStore.OpenAsync()).ContextGuid;
+            var ret = await AddDefaults.InsertDefaultDataAsync(EnSystem.Fendador, ENSource.ServerBase, context,
+                new TransferDefault(false) { Hesabs = true, Hazine = true }, "");
+            Assert.False(ret.HasError, ret.GetErrorMessage());
+            return context;
+        }
+
+        [Fact]
+        public async Task Default_kols_carry_the_fixed_guids_codes_and_groups()
+        {
+            var kols = (await KolBusiness.GetAllAsync(await NewDatabaseWithDefaultsAsync())).ToList();
 
             Assert.Equal(46, kols.Count);
             Assert.Equal(kols.Count, kols.Select(k => k.Guid).Distinct().Count());
@@ -65,9 +83,10 @@ namespace JallaLio.Tests
         }
 
         [Fact]
-        public void Default_expense_accounts_are_hazine_tafsils()
+        public async Task Default_expense_accounts_are_hazine_tafsils()
         {
-            var hazine = new CodingHesab(ContextGuid).GetListHazine().ToList();
+            var hazine = (await TafsilBusiness.GetAllAsync(await NewDatabaseWithDefaultsAsync(), EnSystem.Fendador,
+                new TafsilFilter { Status = null, TafsilGroupGuid = ParentDefaults.TafsilLevelGuids.Hazineha })).ToList();
 
             Assert.Equal(15, hazine.Count);
             Assert.All(hazine, t => Assert.Equal(HesabType.Hazine, t.HType));
@@ -75,6 +94,72 @@ namespace JallaLio.Tests
             Assert.Equal(hazine.Count, hazine.Select(t => t.Guid).Distinct().Count());
             Assert.Contains(hazine, t => t.Guid == ParentDefaults.TafsilCoding.clsTafsilBon);
             Assert.Contains(hazine, t => t.Guid == ParentDefaults.TafsilCoding.clsTafsilBimeBikari);
+        }
+
+        [Fact]
+        public async Task AddDefaults_saves_the_other_defaults_of_a_new_year()
+        {
+            var context = (await LocalStore.OpenAsync()).ContextGuid;
+            // Every part but the cash box, the fare account that needs it and the price levels: the
+            // local store holds no account-sum or price-level repositories.
+            var flags = new TransferDefault(true) { Sandogh = false, FareOrderCredit = false, PriceLevel = false };
+
+            var ret = await AddDefaults.InsertDefaultDataAsync(EnSystem.Fendador, ENSource.ServerBase, context, flags, "");
+            Assert.False(ret.HasError, ret.GetErrorMessage());
+
+            Assert.NotNull(await EntityCache.Business.PrdGroupBusiness.GetAsync(context, DefaultObjGuids.PrdGroup));
+            Assert.NotNull(await EntityCache.Business.PrdVahedBusiness.GetAsync(context, DefaultObjGuids.PrdVahed2));
+            Assert.NotNull(await EntityCache.Business.CusTitleBusiness.GetAsync(context, DefaultObjGuids.CusTitle2));
+            var customer = await EntityCache.Business.CusBusiness.GetAsync(context, EnSystem.Fendador, DefaultObjGuids.Cus);
+            Assert.Equal(DefaultObjGuids.CusGroupBed, customer.GroupGuid);
+            Assert.Equal(205000, (await TafsilBusiness.GetAsync(context, EnSystem.Fendador, 205000)).Code);
+
+            // Two user groups and their cashiers.
+            Assert.Equal(2, (await UserAccBusiness.GetAllAsync(context, null)).Count());
+            Assert.NotNull(await CashierBusiness.GetAsync(context, "1"));
+            Assert.NotNull(await CashierBusiness.GetAsync(context, "1000"));
+        }
+
+        [Fact]
+        public async Task AddDefaults_saves_the_default_chart_once()
+        {
+            var cache = await LocalStore.OpenAsync();
+            var context = cache.ContextGuid;
+            var coding = new CodingHesab(context);
+            var flags = new TransferDefault(false) { Hesabs = true, Hazine = true };
+
+            var first = await AddDefaults.InsertDefaultDataAsync(EnSystem.Fendador, ENSource.ServerBase, context, flags, "");
+            Assert.False(first.HasError, first.GetErrorMessage());
+
+            var kols = (await KolBusiness.GetAllAsync(context)).ToList();
+            var expectedKols = coding.GetListKol(EnSystem.Server).ToList();
+            Assert.Equal(expectedKols.Select(k => (k.Guid, k.Code, k.GroupGuid)).OrderBy(k => k.Code),
+                kols.Select(k => (k.Guid, k.Code, k.GroupGuid)).OrderBy(k => k.Code));
+
+            var moeins = (await MoeinBusiness.GetAllAsync(context)).ToList();
+            var expectedMoeins = (await coding.GetListMoeinAsync()).ToList();
+            Assert.Equal(expectedMoeins.Select(m => m.Guid).OrderBy(g => g), moeins.Select(m => m.Guid).OrderBy(g => g));
+            Assert.All(moeins, m => Assert.Contains(kols, k => k.Guid == m.KolGuid));
+            Assert.Equal(moeins.Count, moeins.Select(m => m.Code).Distinct().Count());
+
+            // Tafsils, the expense ones among them, are saved under their groups with the codes the
+            // save hands out (the defaults come coded 0); a tafsil without a fixed guid is found by name.
+            var tafsils = (await TafsilBusiness.GetAllAsync(context, EnSystem.Fendador, new TafsilFilter { Status = null })).ToList();
+            foreach (var t in (await coding.GetListTafsilAsync()).Concat(coding.GetListHazine()))
+            {
+                var saved = tafsils.Where(q => q.Guid == t.Guid).DefaultIfEmpty(tafsils.FirstOrDefault(q => q.Name == t.Name && q.TafsilGroupGuid == t.TafsilGroupGuid)).Single();
+                Assert.NotNull(saved);
+                Assert.Equal(t.TafsilGroupGuid, saved.TafsilGroupGuid);
+                Assert.True(saved.Code > 0);
+            }
+            Assert.Equal(tafsils.Count, tafsils.Select(q => (q.HType, q.Code)).Distinct().Count());
+
+            // The run the cache makes on each new program version (chart only) finds every row and adds none.
+            var second = await AddDefaults.InsertDefaultDataAsync(EnSystem.Fendador, ENSource.ServerBase, context, new TransferDefault(false) { Hesabs = true }, "");
+            Assert.False(second.HasError, second.GetErrorMessage());
+            Assert.Equal(kols.Count, (await KolBusiness.GetAllAsync(context)).Count());
+            Assert.Equal(moeins.Count, (await MoeinBusiness.GetAllAsync(context)).Count());
+            Assert.Equal(tafsils.Count, (await TafsilBusiness.GetAllAsync(context, EnSystem.Fendador, new TafsilFilter { Status = null })).Count());
         }
     }
 }

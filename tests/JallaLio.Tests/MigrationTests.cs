@@ -6,6 +6,7 @@ using JallaLio.Model;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Migrations.Operations;
 using Xunit;
 
 namespace JallaLio.Tests
@@ -62,6 +63,45 @@ namespace JallaLio.Tests
 
                 Assert.Equal(mapped, created);
                 Assert.Equal(created, dropped);
+            }
+        }
+
+        [Fact]
+        public void Global_first_migration_creates_the_tables_its_Down_drops()
+        {
+            using (var context = ModelTests.Create("Global"))
+            {
+                var assembly = context.GetService<IMigrationsAssembly>();
+                Assert.EndsWith("_Global_FirstMigration", assembly.Migrations.Keys.First());
+                var migration = assembly.CreateMigration(assembly.Migrations.Values.First(), "SqlServer");
+
+                var created = migration.UpOperations.OfType<CreateTableOperation>().Select(o => o.Name).OrderBy(n => n).ToList();
+                var dropped = migration.DownOperations.OfType<DropTableOperation>().Select(o => o.Name).OrderBy(n => n).ToList();
+
+                Assert.Equal(dropped, created);
+                Assert.All(migration.UpOperations.OfType<CreateIndexOperation>(), i => Assert.Contains(i.Table, created));
+            }
+        }
+
+        [Theory]
+        [InlineData("20221113112437_Add_SanadStatusReport")]
+        public void Acc_steps_written_from_the_model_add_columns_the_model_maps(string id)
+        {
+            using (var context = ModelTests.Create("Acc"))
+            {
+                var assembly = context.GetService<IMigrationsAssembly>();
+                var migration = assembly.CreateMigration(assembly.Migrations[id], "SqlServer");
+                var mapped = context.Model.GetEntityTypes().Where(e => e.GetTableName() != null)
+                    .SelectMany(e => e.GetProperties().Select(p => (Table: e.GetTableName(), Column: p.GetColumnName())))
+                    .ToHashSet();
+
+                var added = migration.UpOperations.OfType<AddColumnOperation>().Select(o => (o.Table, Column: o.Name))
+                    .Concat(migration.UpOperations.OfType<CreateTableOperation>().SelectMany(t => t.Columns.Select(c => (t.Name, Column: c.Name))))
+                    .ToList();
+
+                Assert.NotEmpty(added);
+                Assert.All(added, c => Assert.Contains(c, mapped));
+                Assert.NotEmpty(migration.DownOperations);
             }
         }
 

@@ -15,6 +15,9 @@ namespace SolraTix {
         {
             AccessLevel ret = new AccessLevel();
 
+            // The version-5 access model (settings A_101_U.. to A_527_U..: SellAccess.Sl_*, BuyAccess.Db_*, ...) has no
+            // counterpart in the current AccessLevel and nothing reads it; a transferred user keeps AccessLevel's defaults.
+#if false
             ret.SellAccess = new SellAccess
             {
                 Av_SellCost = await GetValueAsync(sqlConnectionString, (short)101, UserId, cn),
@@ -574,6 +577,7 @@ namespace SolraTix {
                 E_mail = await GetValueAsync(sqlConnectionString, (short)526, UserId, cn),
                 User_Name = await GetValueAsync(sqlConnectionString, (short)527, UserId, cn),
             };
+#endif
             return ret;
         }
 

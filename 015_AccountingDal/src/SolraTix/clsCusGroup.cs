@@ -57,7 +57,7 @@ namespace SolraTix
                     var lstSrcCustomersGroup = await list_Server_CustGrpAsync(DateTime.Now.AddYears(-20), default, connectionString);
                     var cusGroupLst = await CusGroupMapper.Instance.MapListAsync(contextGuid, lstSrcCustomersGroup);
                     ret.AddReturnedValue(
-                        await EntityCache.Business.CusGroupBusiness.SaveRangeAsync(system, cusGroupLst));
+                        await EntityCache.Business.CusGroupBusiness.SaveRangeAsync(system, cusGroupLst, 10, false));
                     if (ret.HasError)
                     {
                         transferwaiter.AddCustomerError("خطا در ذخیره سازی گروه اشخاص " + ret.GetErrorMessage());

@@ -48,7 +48,7 @@ namespace SolraTix
                     // Twenty years back catches almost all titles; only rows with ST=1 are read.
                     var lstCusTitle = await list_Server_CustTilteAsync(DateTime.Now.AddYears(-20), default, connectionString);
                     var cusBusiness = await CusTitleMapper.Instance.MapListAsync(contextGuid, lstCusTitle);
-                    ret.AddReturnedValue(await EntityCache.Business.CusTitleBusiness.SaveRangeAsync(system, cusBusiness));
+                    ret.AddReturnedValue(await EntityCache.Business.CusTitleBusiness.SaveRangeAsync(system, cusBusiness, 10, false));
                     if (ret.HasError)
                     {
                         transferwaiter.AddCustomerError("خطا در ذخیره سازی عناوین اشخاص " + ret.GetErrorMessage());

@@ -71,8 +71,8 @@ namespace SolraTix
 
                     #region Save To Local
 
-                    ret.AddReturnedValue(await CusBusiness.SaveRangeAsync(contextGuid, false, false, system, false, lstCust,
-                        CancellationToken.None, Priority.Normal, true, false, 10, transferwaiter.Customers.PercentageAction), ReturnedState.Warning);
+                    ret.AddReturnedValue(await CusBusiness.SaveRangeAsync(contextGuid, false, false, lstCust,
+                        CancellationToken.None), ReturnedState.Warning);
 
                     if (ret.HasError)
                     {

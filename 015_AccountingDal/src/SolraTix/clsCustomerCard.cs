@@ -44,7 +44,7 @@ namespace SolraTix
                     transferwaiter.AddCustomerInformation("شروع عملیات ذخیره سازی کارت مشتریان");
                     var business = await CusCardMapper.Instance.MapListAsync(contextGuid, lst,default,"");
 
-                    ret.AddReturnedValue(await CusCardBusiness.SaveRangeAsync(system: EnSystem.Web, list: business, saveToBackground: false, priority: Priority.Normal, timeOut: 10, method: "", token: default, percenteCompletedAction: transferwaiter.CustomerCard.PercentageAction));
+                    ret.AddReturnedValue(await CusCardBusiness.SaveRangeAsync(system: EnSystem.Web, items: business, send2server: false, priority: Priority.Normal, tryCount: 10, tranName: "", token: default, percentCompleted: transferwaiter.CustomerCard.PercentageAction));
                     if (ret.HasError)
                     {
                         transferwaiter.AddCustomerError("خطا در ذخیره سازی کارت مشتریان " + ret.GetErrorMessage());

@@ -84,7 +84,7 @@ namespace SolraTix
                 }
                 // Runs even when d is null or empty. A null here passes straight into the mapper.
                 var cusBusiness = await DepotMapper.Instance.MapListAsync(contextGuid, d);
-                ret.AddReturnedValue(await DepotBusiness.SaveRangeAsync(system, cusBusiness));
+                ret.AddReturnedValue(await DepotBusiness.SaveRangeAsync(system, cusBusiness, false));
 
                 if (ret.HasError)
                 {

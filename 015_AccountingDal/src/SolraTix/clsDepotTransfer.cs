@@ -48,7 +48,7 @@ namespace SolraTix
                 // A null result, when the table is missing, goes into SaveRangeAsync, and then
                 // lstDecimals.Count throws. That error is reported by the catch block.
                 var lstDecimals = await list_Server_EnteghalAsync(default, contextGuid);
-                ret.AddReturnedValue(await DepEnteghalBusiness.SaveRangeAsync(system, default, lstDecimals, progressBarAction: transferwaiter.DepotTransfer.PercentageAction));
+                ret.AddReturnedValue(await DepEnteghalBusiness.SaveRangeAsync(system, default, lstDecimals, percentCompleted: transferwaiter.DepotTransfer.PercentageAction));
 
                 if (ret.HasError)
                 {
@@ -230,7 +230,7 @@ namespace SolraTix
                 {
                     // Waits on setting the product, since SetPrdGuidAsync may resolve related
                     // data.
-                    await res.SetPrdGuidAsync((Guid)dr["ProductGuid"]);
+                    await res.SetPrdGuidAsync((Guid)dr["ProductGuid"], EnSystem.Accounting);
                 }
                 if (dr["Depot1Guid"] != DBNull.Value)
                 {

@@ -54,7 +54,7 @@ namespace SolraTix
                     var lstWebDesc = await list_Server_DescriptionAsync(default(CancellationToken), contextGuid);
                     var lstDescBusiness = await DescMapper.Instance.MapListAsync(contextGuid,lstWebDesc);
 
-                    ret.AddReturnedValue(await DescBusiness.SaveRangeAsync(system, lstDescBusiness));
+                    ret.AddReturnedValue(await DescBusiness.SaveRangeAsync(system, lstDescBusiness, false));
 
                     #endregion
 

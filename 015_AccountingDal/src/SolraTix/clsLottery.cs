@@ -43,7 +43,7 @@ namespace SolraTix
                     var business =
                         await LotteryMapper.Instance.MapListAsync(contextGuid, d);
                     // PercentageAction lets the aggregator show save progress for this step.
-                    ret.AddReturnedValue(await LotteryBusiness.SaveRangeAsync(business, action: transferwaiter.Lottery.PercentageAction));
+                    ret.AddReturnedValue(await LotteryBusiness.SaveRangeAsync(business, false, percentCompleted: transferwaiter.Lottery.PercentageAction));
                     if (ret.HasError)
                     {
                         transferwaiter.AddOtherError($"خطا در ذخیره سازی قرعه کشی {ret.GetErrorMessage()}");

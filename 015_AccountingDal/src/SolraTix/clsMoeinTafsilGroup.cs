@@ -50,7 +50,7 @@ namespace SolraTix
 
                     var slp = await MoeinTafsilGroupRelationMapper.Instance.MapListAsync(contextGuid, moeinDesktop);
 
-                    ret.AddReturnedValue(await slp.SaveRangeAsync(progressAction: transferwaiter.MoeinTafsliGroupRelation.PercentageAction));
+                    ret.AddReturnedValue(await MoeinTafsilGroupRelationsBusiness.SaveRangeAsync(slp, percentCompleted: transferwaiter.MoeinTafsliGroupRelation.PercentageAction));
 
                     if (ret.HasError)
                     {
@@ -138,12 +138,12 @@ namespace SolraTix
                     res.TafsilGroupGuid = tafsilGrp.Guid;
 
                 //حساب معین
-                var moeinTree = await clsHesabTree.GetAsync((int)dr["MoeinID"],connectionString, CancellationToken.None);
+                var moeinTree = new HesabTreeHelper((int)dr["MoeinID"], connectionString);
                 if (moeinTree != null)
                     res.MoeinGuid = moeinTree.Guid;
 
                 //رابطه را می سازیم سطح حساب و گرو های تفصیلی
-                res.Level = EnMoeinTafsilRelationLevel.Level1;
+                res.Level = EnMoeinTafsilRelationLevel.One;
             }
             catch(Exception ex)
             {

@@ -96,7 +96,7 @@ namespace SolraTix
                 }
 
                 // Opening document statuses are loaded once here and shared by every row.
-                var lstSanadStatus = await SanadStatusReportBusiness.GetAllAsync(contextGuid, Document.Opening, cancellationToken: token);
+                var lstSanadStatus = await SanadStatusReportBusiness.GetAllAsync(contextGuid, Document.Opening, null, token);
                 var lst = new List<WebResid>();
 
                 var sqlCon = new SqlConnection(contextGuid.GetSqlConnectionString());

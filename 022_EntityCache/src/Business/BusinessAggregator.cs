@@ -78,6 +78,8 @@ namespace EntityCache.Business
         /// <summary>Rebuilds the products' full-text word index (after the cache is built).</summary>
         public global::EntityCache.Business.Indexes.FullTextWordBusiness FullTextWordsBusiness => Get(() => new global::EntityCache.Business.Indexes.FullTextWordBusiness(ContextGuid));
         public global::EntityCache.Business.Global.StimulQueryBusiness StimulQuery => Get(() => new global::EntityCache.Business.Global.StimulQueryBusiness(ContextGuid));
+        /// <summary>The dashboard posts, taken from the service after the cache is built.</summary>
+        public global::EntityCache.Business.Global.PostBusiness Post => Get(() => new global::EntityCache.Business.Global.PostBusiness(ContextGuid));
         public global::EntityCache.Business.Accounting.Tax.TaxBusiness TaxBusiness => Get(() => new global::EntityCache.Business.Accounting.Tax.TaxBusiness(ContextGuid));
         public global::EntityCache.Business.PrdGroupBusiness PrdGroupBusiness => Get(() => new global::EntityCache.Business.PrdGroupBusiness(ContextGuid));
         public global::EntityCache.Business.PrdVahedBusiness PrdVahedBusiness => Get(() => new global::EntityCache.Business.PrdVahedBusiness(ContextGuid));

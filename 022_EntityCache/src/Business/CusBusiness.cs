@@ -25,7 +25,7 @@ namespace EntityCache.Business
     /// comes from the customer's group. Free-form fields (bank data, birth date...) are kept as
     /// metadata rows (CustomerMetaDataBusiness) of the customer.
     /// </summary>
-    public class CusBusiness : Serializable<CusBusiness>, ICus, IHasContext, IDeliverableEntity, IEditableDelivery, ISyncFromClient2Server<CusBusiness>
+    public class CusBusiness : Serializable<CusBusiness>, ICus, IHasContext, IDeliverableEntity, IEditableDelivery, ISyncFromClient2Server<CusBusiness>, IHasChangeStatus
     {
         private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
         private static SemaphoreSlim _resendToServerSemaphore = new SemaphoreSlim(1, 1);

@@ -51,6 +51,11 @@ namespace EntityCache.Business
         public string DeliveryMessage { get; set; }
         public string DeliveryShortMessage { get; set; }
         public string HostRefrenced { get; set; }
+        // Columns of Acc_FileInfo the repository maps both ways.
+        public string Title { get; set; }
+        public string Description { get; set; }
+        /// <summary>How the object stands against its stored row (set by the repository's reads).</summary>
+        public EntityChangeSt ChangeStatus { get; set; }
         #endregion
 
         public void SetFullPath(string fullPath) => FullPath = fullPath;

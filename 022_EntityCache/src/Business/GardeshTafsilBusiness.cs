@@ -46,6 +46,11 @@ namespace EntityCache.Business
         public string Serial { get; set; }
         public decimal Price { get; set; }
         public decimal Discount { get; set; }
+        public decimal DiscountPercent { get; set; }
+        // Read from the voucher-detail view: whether the row moves a balance between accounts, and its
+        // amount in the account's real (signed) direction.
+        public bool IsEnteghalHesab { get; set; }
+        public decimal? RealAccount { get; set; }
         public int Id2 { get; set; }
         public float QT { get; set; }
         public float QT2 { get; set; }
@@ -134,6 +139,23 @@ namespace EntityCache.Business
             }
         }
         #endregion
+
+        /// <summary>
+        /// A new row of the context for the document (asGuid, asType) and product a reader found,
+        /// with the product loaded; the reader sets the other columns after. The row's detail
+        /// account is not known yet here, so loadTafsil asks the reader, not the factory, for it.
+        /// </summary>
+        public static async Task<GardeshTafsilBusiness> FactoryAsync(string contextGuid, EnSystem system, Guid? prdGuid, Guid? asGuid, short asType,
+            bool loadTafsil, string tranName = "", CancellationToken token = default)
+        {
+            var ret = new GardeshTafsilBusiness(contextGuid) { AsGuid = asGuid, AsType = asType };
+            await ret.SetPrdGuidAsync(prdGuid, system, token);
+            return ret;
+        }
+
+        public static Task<GardeshTafsilBusiness> FactoryAsync(string contextGuid, EnSystem system, ProductMicroBusiness product, Guid? asGuid, short asType,
+            bool loadTafsil, string tranName = "", CancellationToken token = default)
+            => FactoryAsync(contextGuid, system, product?.Guid, asGuid, asType, loadTafsil, tranName, token);
 
         #region Read
         private static IGardeshTafsilRepository Repository(string contextGuid)

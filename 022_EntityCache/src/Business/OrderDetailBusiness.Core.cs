@@ -254,8 +254,8 @@ namespace EntityCache.Business
 
         decimal IOrderDetail.Tax { get => Tax; set => SetTax(default, value); }
 
-        public decimal TaxPercent => _tax.GetPercent(RowSum);
-        public decimal AvarezPercent => _avarez.GetPercent(RowSum);
+        public decimal TaxPercent { get => _tax.GetPercent(RowSum); set => _tax.SetPercentString(value.ToString(), RowSum); }
+        public decimal AvarezPercent { get => _avarez.GetPercent(RowSum); set => _avarez.SetPercentString(value.ToString(), RowSum); }
 
         public string TaxPercentString
         {

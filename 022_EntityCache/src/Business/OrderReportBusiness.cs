@@ -18,6 +18,22 @@ namespace EntityCache.Business
         }
 
         public string ContextGuid { get; set; }
+        // Members the order repository's mapper and report reader (001) fill.
+        private EntityCache.Business.Accounting.TafsilBusiness _tafsil;
+        /// <summary>The customer's record; setting it sets TafsilGuid as well.</summary>
+        public EntityCache.Business.Accounting.TafsilBusiness Tafsil { get => _tafsil; set { _tafsil = value; if (value != null) TafsilGuid = value.Guid; } }
+        public decimal TafsilAccount { get; set; }
+        public Guid CustomerGroupGuid { get; set; }
+        public decimal AttachmentSum { get; set; }
+        public decimal TaxImpact { get; set; }
+        public Guid? CashBackCouponGuid { get; set; }
+        public bool IsCashBackProgressed { get; set; }
+        public Guid? ServiceMoeinGuid { get; set; }
+        public DateTime? ValidityDate { get; set; }
+        /// <summary>The Guid the user's template lists (UserSettings.Order*TemplateGuidList) hold: the order's own.</summary>
+        public Guid TemplateGuid => Guid;
+        /// <summary>Set when the order is in the current user's template list of its type.</summary>
+        public bool TemplateStatus { get; set; }
         public Guid? PriceTypeGuid { get; set; }
 
         public EnTaxResult TaxResult { get; set; }

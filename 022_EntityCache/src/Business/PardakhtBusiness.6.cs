@@ -70,6 +70,16 @@ namespace EntityCache.Business
             ContextGuid = contextGuid;
         }
 
+        /// <summary>
+        /// A new payment line for the received cheque guidCheck; readers set the rest from their row.
+        /// </summary>
+        public static System.Threading.Tasks.Task<PardakhtCheckMBusiness> FactoryAsync(string contextGuid, System.Guid guidCheck, string description,
+            System.Threading.CancellationToken token = default, string tranName = "")
+        {
+            token.ThrowIfCancellationRequested();
+            return System.Threading.Tasks.Task.FromResult(new PardakhtCheckMBusiness(contextGuid) { GuidCheck = guidCheck, RowDesc = description ?? "" });
+        }
+
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         private string _desc;

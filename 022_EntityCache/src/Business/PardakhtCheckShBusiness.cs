@@ -28,6 +28,9 @@ namespace EntityCache.Business
         public string Number { get; set; }
         public Guid BankMoeinGuid { get; set; }
         public Guid BankTafsilGuid { get; set; }
+        /// <summary>Name of the party the cheque is paid to, as the cheque view gives it.</summary>
+        public string TafsilName { get; set; }
+        public EntityChangeSt ChangeStatus { get; set; }
         /// <summary>
         /// Name of the bank account the cheque is drawn on, read from its detail account.
         /// </summary>

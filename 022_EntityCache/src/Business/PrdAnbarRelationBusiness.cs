@@ -44,6 +44,16 @@ namespace EntityCache.Business
 
         public Guid AnbarGuid { get; set; }
         public Guid PrdGuid { get; set; }
+        /// <summary>نقطه سفارش بالا (حداکثر موجودی کالا در این انبار)؛ بی مقدار یعنی بی سقف</summary>
+        public decimal? Max { get; set; }
+
+        /// <summary>انبار ردیف را می نشاند (نگاشت ردیف پایگاه داده در JallaLio)</summary>
+        public Task SetDepotGuidAsync(string contextGuid, Guid value, CancellationToken token = default, string tranName = "")
+        {
+            ContextGuid ??= contextGuid;
+            AnbarGuid = value;
+            return Task.CompletedTask;
+        }
 
         public string Name
         {

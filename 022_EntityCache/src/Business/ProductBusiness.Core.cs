@@ -206,6 +206,14 @@ namespace EntityCache.Business
         public static Task<ProductBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.IProduct.GetAsync(guid, token, tranName);
 
+        /// <summary>The product of this slug (null when none has it).</summary>
+        public static Task<ProductBusiness> GetBySlugAsync(string contextGuid, string slug, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IProduct.GetBySlugAsync(slug, token, tranName);
+
+        /// <summary>The product of this sku (null when none has it).</summary>
+        public static Task<ProductBusiness> GetBySkuAsync(string contextGuid, string sku, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IProduct.GetBySkuAsync(sku, token, tranName);
+
         /// <summary>کالا را بی گذر از کش از پایگاه داده می خواند</summary>
         public static Task<ProductBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.IProduct.GetFromDatabaseAsync(guid, token, tranName);

@@ -56,11 +56,34 @@ namespace EntityCache.Business
         /// <summary>
         /// The name of the product's unit (GuidVahed), read from the unit cache.
         /// </summary>
-        public string VahedName => GuidVahed == Guid.Empty ? "" : PrdVahedBusiness.Get(ContextGuid, GuidVahed)?.Name ?? "";
+        public string VahedName
+        {
+            get => _vahedName ?? (GuidVahed == Guid.Empty ? "" : PrdVahedBusiness.Get(ContextGuid, GuidVahed)?.Name ?? "");
+            set => _vahedName = value;
+        }
+        private string _vahedName;
         /// <summary>
         /// The name of the product's group (GuidGroup), read from the group cache.
         /// </summary>
-        public string GroupName => GuidGroup == Guid.Empty ? "" : PrdGroupBusiness.Get(ContextGuid, GuidGroup)?.Name ?? "";
+        public string GroupName
+        {
+            get => _groupName ?? (GuidGroup == Guid.Empty ? "" : PrdGroupBusiness.Get(ContextGuid, GuidGroup)?.Name ?? "");
+            set => _groupName = value;
+        }
+        private string _groupName;
+        public string GroupShortName { get; set; }
+        public EnProductKind Kind { get; set; }
+        /// <summary>The product whose variation this is; null for a product of its own.</summary>
+        public Guid? MasterGuid { get; set; }
+        public Guid? TaxGuid { get; set; }
+        public Guid? TolidFormulaGuid { get; set; }
+        public DateTime? DiscountStartDate { get; set; }
+        public DateTime? DiscountEndDate { get; set; }
+        public decimal DiscountPrice { get; set; }
+        public bool IsDependentOnCurrency { get; set; }
+        /// <summary>The order the list was read for (ProductCompactFilter.Order), whose lines the prices and amounts follow.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public OrderBusiness Order { get; set; }
         private object _codeForDisplay;
         /// <summary>
         /// The code shown for the product: the numeric Code until a barcode text is set in its place.
@@ -75,6 +98,18 @@ namespace EntityCache.Business
         public ProductCompactBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
+        }
+
+        /// <summary>The compact row with the name of its unit as the product row keeps it (read lists need no unit lookup).</summary>
+        public ProductCompactBusiness(string contextGuid, string vahedName) : this(contextGuid)
+        {
+            _vahedName = vahedName;
+        }
+
+        /// <summary>The products whose sku or slug is empty.</summary>
+        public static Task<IEnumerable<ProductCompactBusiness>> GetAllEmptySkuOrSlugAsync(string contextGuid, CancellationToken token = default, string tranName = "")
+        {
+            return ClsCache.GetCache(contextGuid).CacheRepository.IProductCompact.GetAllEmptySkuOrSlugAsync(token, tranName);
         }
 
         public static Task<ProductCompactBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token, string tranName)

@@ -17,6 +17,12 @@ namespace EntityCache.Business
             ContextGuid = contextGuid;
         }
 
+        /// <summary>The micro view with the name of its unit as the product row keeps it.</summary>
+        public ProductMicroBusiness(string contextGuid, string vahedName) : this(contextGuid)
+        {
+            VahedName = vahedName;
+        }
+
         public string ContextGuid { get; set; }
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
@@ -34,6 +40,7 @@ namespace EntityCache.Business
         public string Description { get; set; }
         public decimal DiscountPercent { get; set; }
         public Guid? MasterGuid { get; set; }
+        public EnProductType Type { get; set; }
 
         /// <summary>The product guid as its micro view; null when there is no such product.</summary>
         public static async Task<ProductMicroBusiness> GetAsync(string contextGuid, Guid guid, EnSystem system = default,

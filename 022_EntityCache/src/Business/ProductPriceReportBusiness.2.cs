@@ -13,7 +13,7 @@ namespace EntityCache.Business
     /// <summary>
     /// این کلاس مبلغ کسر و اضافه بهای کالا را در خود ذخیره میکند
     /// </summary>
-    public class ProductPriceReportBusiness : System.ComponentModel.INotifyPropertyChanged
+    public partial class ProductPriceReportBusiness : System.ComponentModel.INotifyPropertyChanged
     {
         /// <summary>
         /// These backing fields exist only for the notifying properties. Each of the eight price

@@ -109,6 +109,8 @@ namespace EntityCache.Business
         public long PoshtNomreh { get; set; }
         public Guid DebitMoeinGuid { get; set; }
         public Guid? DebitTafsilGuid { get; set; }
+        /// <summary>The payer's detail account, as the cheque view gives it.</summary>
+        public Guid? TafsilGuid { get; set; }
 
         public Guid? CreditA2reMoeinGuid { get; set; }
         public Guid? CreditA2reTafsilGuid { get; set; }

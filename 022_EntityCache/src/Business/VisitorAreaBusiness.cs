@@ -51,6 +51,33 @@ namespace EntityCache.Business
             => guid == Guid.Empty ? Task.FromResult((VisitorAreaBusiness)null) : Repository(contextGuid).GetAsync(guid, token, tranName);
 
         /// <summary>
+        /// The area of this code under the given parent (a top-level area when parentGuid is null).
+        /// </summary>
+        public static Task<VisitorAreaBusiness> GetAsync(string contextGuid, long code, Guid? parentGuid = null, CancellationToken token = default, string tranName = "")
+            => Repository(contextGuid).GetAsync(code, parentGuid, token, tranName);
+
+        /// <summary>
+        /// A null status returns every area.
+        /// </summary>
+        public static Task<IEnumerable<VisitorAreaBusiness>> GetAllAsync(string contextGuid, bool? status = null, CancellationToken token = default, string tranName = "")
+            => Repository(contextGuid).GetAllAsync(status, token, tranName);
+
+        /// <summary>
+        /// Saves the areas in order (a parent before its children when the list is so ordered); each save
+        /// settles its own transaction unless tranName is given.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(EnSystem system, CancellationToken token, IEnumerable<VisitorAreaBusiness> list, short tryCount = 10, string tranName = "")
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            foreach (var item in list ?? Enumerable.Empty<VisitorAreaBusiness>())
+            {
+                if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
+                ret.AddReturnedValue(await item.SaveAsync(system, token, tryCount, tranName));
+            }
+            return ret;
+        }
+
+        /// <summary>
         /// Stores this area; an empty tranName opens and settles its own transaction.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token = default, short tryCount = 10, string tranName = "")

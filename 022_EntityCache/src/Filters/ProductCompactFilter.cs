@@ -74,5 +74,9 @@ namespace EntityCache.Filters
         [System.ComponentModel.DefaultValue(false)]
         public bool LoadBarcodeInsteadOfCode { get; set; }
         public bool LoadJustParents { get; set; } = true;
+        /// <summary>کالاهای خاص (true)، عادی (false) یا همه (null)</summary>
+        public bool? IsSpecial { get; set; }
+        /// <summary>فقط کالاهایی با یکی از این وضعیت های ارسال به سرور؛ خالی یعنی همه</summary>
+        public List<ServerStatusForClient> ServerStatusList { get; set; }
     }
 }

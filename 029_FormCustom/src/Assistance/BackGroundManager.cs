@@ -240,7 +240,7 @@ public class BackGroundManager
     {
         // The display time is in seconds, with 60 used when it is missing, zero or negative; e.g.
         // 15 gives a 15 000 ms pause.
-        short delay = post?.SlideDisplayDurationSeconds ?? 60;
+        int delay = post?.SlideDisplayDurationSeconds ?? 60;
         if (delay <= 0) delay = 60;
         try
         {

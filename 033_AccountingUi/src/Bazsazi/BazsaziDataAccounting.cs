@@ -16,8 +16,6 @@ using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.LkService;
-using EntityCache.Data;
-using EntityCache.Entities.DTO;
 using EntityCache.Interfaces.Sync;
 using FormCustom.Cache;
 using PacketParser;
@@ -38,7 +36,7 @@ namespace AccountingUi.Bazsazi
     /// Repairs and upgrades one accounting database identified by ContextGuid. Most members derive
     /// the connection string from that guid.
     /// </summary>
-    public class BazsaziDataAccounting : IBazsazi,IHasContext
+    public class BazsaziDataAccounting : IBazsazi,PacketParser.Entities.Interfaces.IHasContext
     {
 
         public string ContextGuid { get; set; }
@@ -87,7 +85,7 @@ namespace AccountingUi.Bazsazi
         public async Task<ReturnedSaveFuncInfo> UpdateDatabaseSchemaAsync(bool awaitOnShowUi, bool checkForMoghayerat, bool fillKardex,EnSystem system,bool checkCrcBeforeExecution)
         {
             using var monitor =
-                new JaegerMonitor(nameof(UpdateDatabaseSchemaAsync), showExceptionIfSlow: 60000);
+                new JaegerMonitor(nameof(UpdateDatabaseSchemaAsync), 60000);
 
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
@@ -117,7 +115,7 @@ namespace AccountingUi.Bazsazi
                 SqlConnection cn = new SqlConnection(connection);
                 cn.Open();
                 ret.AddReturnedValue(await RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(ContextGuid), "acc_GetFixDatabaseScript",
-                    true, ENSource.AccountingService, PelroTec.Scripts.GetFixDatabaseScript(), cn, ContextGuid.GetSqlConnectionString(), commandTimeoutInSeconds: 30));
+                    true, ENSource.AccountingService, AccountingDal.PelroTec.Scripts.GetFixDatabaseScript(), cn, ContextGuid.GetSqlConnectionString(), timeOut: 30));
                 cn.Close();
                 if (ret.HasError) return ret;
                 // awaitOnShowUi decides whether this check blocks the caller. When it runs
@@ -138,7 +136,7 @@ namespace AccountingUi.Bazsazi
                     LocalSettingBusiness setting = new LocalSettingBusiness(ContextGuid);
                     setting.Key = "DBRefVer";
                     setting.Value = AccountingDal.Settings.Version.VersionManagment.ExeVersion;
-                    await setting.SaveAsync();
+                    await LocalSettingBusiness.SaveAsync(ContextGuid, setting.Key, setting.Value);
                 }
 
                 // The kardex fill always runs detached, starting 50 years before now. Its result
@@ -504,6 +502,7 @@ namespace AccountingUi.Bazsazi
         /// Uses the contextGuid parameter rather than this instance's ContextGuid. The cache is
         /// returned in value only when InitAsync produced one.
         /// </summary>
+        Task<ReturnedSaveFuncInfoWithValue<ClsCache>> IBazsazi.InitCacheAsync(string contextGuid, string connectionString, bool autoConnectToServer, CacheBaseForm owner, IUserInterfaceAggregator aggregator) => InitCacheAsync(contextGuid, connectionString, autoConnectToServer, owner, aggregator);
         public async Task<ReturnedSaveFuncInfoWithValue<ClsCache>> InitCacheAsync(string contextGuid,string connectionString, bool autoConnectToServer, CacheBaseForm owner, IUserInterfaceAggregator aggregator=null,string webServiceUserName="",string webServicePassword="")
         {
             ReturnedSaveFuncInfoWithValue<ClsCache> ret = new ReturnedSaveFuncInfoWithValue<ClsCache>();

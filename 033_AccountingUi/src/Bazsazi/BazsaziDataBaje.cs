@@ -1,6 +1,5 @@
 using AccountingDal.Interfaces;
 using EntityCache;
-using EntityCache.DataBaseBaje.Pouya;
 using EntityCache.Interfaces.Sync;
 using FormCustom;
 using FormCustom.Cache;
@@ -122,6 +121,7 @@ namespace AccountingUi.Bazsazi
         /// Initializes the cache, makes sure data-exchange credentials are stored, then signs in.
         /// Exceptions are logged and returned inside the result, never thrown.
         /// </summary>
+        Task<ReturnedSaveFuncInfoWithValue<ClsCache>> IBazsazi.InitCacheAsync(string contextGuid, string connectionString, bool autoConnectToServer, CacheBaseForm owner, IUserInterfaceAggregator aggregator) => InitCacheAsync(contextGuid, connectionString, autoConnectToServer, owner, aggregator);
         public async Task<ReturnedSaveFuncInfoWithValue<ClsCache>> InitCacheAsync(string contextGuid, string sqlConnectionString, bool autoConnectToServer, CacheBaseForm owner, IUserInterfaceAggregator aggregator = null, string webserviceUserName = "", string webservicePassword = "")
         {
             var ret = new ReturnedSaveFuncInfoWithValue<ClsCache>();
@@ -138,7 +138,7 @@ namespace AccountingUi.Bazsazi
 
                 string assembelyVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
-                FrmConnectionSyncStatus frmSync = null;
+                frmMasterConnectionSyncStatus frmSync = null;
                 {
                     // Invoke needs the owner's window handle, so this polls in 100 ms steps until
                     // it exists.
@@ -148,9 +148,9 @@ namespace AccountingUi.Bazsazi
                     }
                     // The status form is fetched on the UI thread because it is a Windows Forms
                     // control.
-                    owner.Invoke((Func<FrmConnectionSyncStatus>)(() =>
+                    owner.Invoke((Func<frmMasterConnectionSyncStatus>)(() =>
                     {
-                        frmSync = FrmConnectionSyncStatus.GetInstance(ContextGuid);
+                        frmSync = frmMasterConnectionSyncStatus.GetInstance(ContextGuid);
                         return frmSync;
                     }));
                 }

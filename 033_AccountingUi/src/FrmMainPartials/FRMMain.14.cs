@@ -643,7 +643,7 @@ namespace AccountingUi.FrmMainPartials
         /// A field of this partial class is shared by all of its parts. Code in any part can read
         /// and replace this control reference.
         /// </summary>
-        private FormCustom.UC.UcLkExpireProgress ucLkExpireProgress1;
+        private FormCustom.Forms.UcLkExpireDisplay ucLkExpireProgress1;
     }
 
 }

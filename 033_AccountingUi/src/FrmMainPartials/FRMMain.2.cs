@@ -144,7 +144,7 @@ namespace AccountingUi.FrmMainPartials
                 {
                     BeginInvoke(new Action(() =>
                     {
-                        NotificationManager.MessageBoxShowByNotif(true, EnNotification.Info,
+                        NotificationManager.MessageBoxShowByNotif(true, EnNotification.Information,
                             Utilities.GetTranslate("صورت حساب (های) مورد نظر کماکان در حال بررسی می باشند. لطفا منتظر پاسخ از سمت سامانه مودیان بمانید"),
                             Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"), 3);
                     }));
@@ -155,7 +155,7 @@ namespace AccountingUi.FrmMainPartials
                 // saving fails. The error is then shown from the finally block.
                 BeginInvoke(new Action(() =>
                 {
-                    NotificationManager.MessageBoxShowByNotif(true, EnNotification.Info,
+                    NotificationManager.MessageBoxShowByNotif(true, EnNotification.Information,
                         Utilities.GetTranslate(string.Format("تعداد {0} صورت حساب تعیین تکلیف شدند. جهت مشاهده نتیجه، به صفحه لیست فاکتورها مراجعه نمایید", res.Count())),
                         Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"), 3);
                 }));
@@ -223,7 +223,7 @@ namespace AccountingUi.FrmMainPartials
                 var time = string.Format("{0}:{1}", expire.Hour, expire.Minute);
                 BeginInvoke(new Action(() =>
                 {
-                    NotificationManager.MessageBoxShowByNotif(true, EnNotification.Info,
+                    NotificationManager.MessageBoxShowByNotif(true, EnNotification.Information,
                         "ارتباط با موفقیت برقرار شد \r\n توکن در ساعت " + time + " منقضی خواهد شد",
                         Utilities.GetTranslate("اتصال به سامانه مودیان"), 3);
                 }));

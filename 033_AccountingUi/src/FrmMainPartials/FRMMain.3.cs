@@ -306,7 +306,7 @@ namespace AccountingUi.FrmMainPartials
 
                 if (_source == ENSource.Accounting)
                 {
-                    Task.Run(() => ucLkExpireProgress1.InitAsync(ContextGuid, new JALLEDEX.LockInformationManager(ContextGuid), Package.Accounting));
+                    Task.Run(() => ucLkExpireProgress1.SetContextGuidAsync(ContextGuid, new JALLEDEX.LockInformationManager(ContextGuid), Package.Accounting));
                 }
             }
             catch (Exception ex)

@@ -29,7 +29,7 @@ namespace AccountingUi.FrmMainPartials
 {
     public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
-        private async Task BazsazyDataAsync(CancellationToken token)
+        public async Task BazsazyDataAsync(CancellationToken token)
         {
             using var jaegerMonitor = new JaegerMonitor(timeout: 60000);
             ReturnedSaveFuncInfo returnedSaveFuncInfo = new();

@@ -1,9 +1,7 @@
 using AccountingDal.Access;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.Assistance;
-using AccountingUi.Print;
 using FormCustom.Menu;
-using FormCustom.UserControls.Interfaces;
 using PacketParser;
 using PacketParser.Entities;
 using System;
@@ -97,11 +95,11 @@ public partial class FRMMain
             // Only the production package decides these two entries. They are disabled when config
             // or its ActivePackages is null, or when Package1 is not in the list. For example, a
             // user with the AddTolid right but without Package1 active sees CMAADDTolid disabled.
-            this.CMAADDTolid.Enabled = config?.ActivePackages?.Any(q => q == Package.Package1) ?? false;
-            this.TolidReport.Enabled = config?.ActivePackages?.Any(q => q == Package.Package1) ?? false;
+            this.CMAADDTolid.Enabled = config?.ActivePackages?.Any(q => q == Package.Tolid) ?? false;
+            this.TolidReport.Enabled = config?.ActivePackages?.Any(q => q == Package.Tolid) ?? false;
             // "== true" turns the nullable result of the null-conditional chain into a plain
             // condition, so a missing config adds nothing to the title.
-            if (config?.ActivePackages?.Any(q => q == Package.Package1) == true)
+            if (config?.ActivePackages?.Any(q => q == Package.Tolid) == true)
                 Text += Utilities.GetTranslate("- بسته تولید فعال ");
             this.Cm_BarcodeManagement.Enabled = _menu.BarcodeManagement;
             // The barcode notice depends on the user's BarcodeManagement right, not on config. Two

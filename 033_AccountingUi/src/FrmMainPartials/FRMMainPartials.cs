@@ -2,12 +2,8 @@ using AccountingDal.Access;
 using AccountingDal.Access.Accounting;
 using AccountingDal.Access.Baje;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.FrmMainPartials.Accounting;
 using AccountingUi.FrmMainPartials.Dashboard;
-using AccountingUi.FrmMainPartials.Main;
 using AccountingUi.Setting;
-using AccountingUi.Tools.CashierSettings;
-using AccountingUi.Users;
 using AccountingUi.WizardForms.New_Version;
 using EntityCache;
 using EntityCache.Business;
@@ -16,17 +12,13 @@ using EntityCache.Business.Report;
 using EntityCache.Interfaces.Sync;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Interface;
-using FormCustom.MasterForm;
 using JALLEDEX;
 using Microsoft.AspNetCore.SignalR.Client;
-using WeltaTix.TextResourceManagement;
+using static WeltaTix.TextResourceManagement;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.BusinessLayer.Models.Sepidar;
 using PacketParser.Entities;
-using PacketParser.Network;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -523,15 +515,15 @@ namespace AccountingUi.FrmMainPartials
                         {
                             // A BajeLevel not listed here leaves _menu null, and the method
                             // returns further down without changing menus.
-                            case BajeLevel.Alaf:
+                            case BajeLevel.Level1:
                                 _menu = new clsBajeLevel1(config);
                                 break;
 
-                            case BajeLevel.Ghadam:
+                            case BajeLevel.Level2:
                                 _menu = new clsBajeLevel2(config);
                                 break;
 
-                            case BajeLevel.Donyaye_Anvat:
+                            case BajeLevel.Level3:
                                 _menu = new clsBajeLevel3(config);
                                 break;
                         }
@@ -616,7 +608,7 @@ namespace AccountingUi.FrmMainPartials
 
                 // Invoke blocks until SetMenu finishes, so the menus are in place when this method
                 // completes.
-                Invoke(() => SetMenu(_menu, config, headerText));
+                Invoke(() => ApplyMenuAccess(headerText, _menu, config));
             }
             catch (Exception ex)
             {

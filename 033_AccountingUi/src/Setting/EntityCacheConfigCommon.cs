@@ -30,7 +30,7 @@ namespace AccountingUi.Setting
 
                 var cashier = await EntityCache.Business.Accounting.CashierBusiness.GetCurrentCashierAsync(contextGuid);
 
-                bool? npVariableParentEnable = cashier?.Settings?.OtherSettings?.NPACCEnable;
+                bool? npVariableParentEnable = cashier?.Settings?.OtherSettings?.IXRIVANEnable;
                 if (npVariableParentEnable != true)
                 {
                     res.value = new LoginResponseEventArgs() { Status = EnLoginResult.Unknown, LoginResultMessage = $"تیک مربوط به تبادلات برای کاربر جاری غیر فعال میباشد." };

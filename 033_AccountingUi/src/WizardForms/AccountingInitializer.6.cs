@@ -10,14 +10,11 @@ using AccountingDal;
 using EntityCache.Business;
 using Serilog;
 using PacketParser.Entities;
-using AccountingDal.Entities.Business;
 using BackUpDLL;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.ProductAttrebutes;
-using EntityCache.Business.Shared.Doc;
 using static System.String;
 using Task = System.Threading.Tasks.Task;
-using Utilities = AccountingDal.Utilities;
 using PacketParser;
 
 namespace AccountingUi.WizardForms

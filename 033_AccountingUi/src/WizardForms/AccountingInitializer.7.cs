@@ -1,38 +1,25 @@
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.FacturAfter;
 using EntityCache.Interfaces.Sync;
-using EntityCache.SyncSettings;
-using EntityCache.Viewer;
-using EntityCache.Viewer.Helpers;
-using EntityCache.Viewer.Management;
-using EntityCacheStandard.Entities.Interfaces.AccountCheckSgp;
 using AccountingDal.Fendador;
 using AccountingDal.Interfaces;
 using AccountingDal.Settings;
 using AccountingDal.Settings.Refresh;
-using AccountingDal.Settings.Structure;
-using AccountingDal.Settings.StructureUpdate;
 using JallaLio;
 using JallaLio.AssistanceClasses;
-using JallaLio.Persistence.ConnectionRepositories;
 using JallaLio.Persistence.Repositories;
 using AccountingUi.Bazsazi;
-using FThemeDlls.GeneralContact;
 
 using Microsoft.Data.SqlClient;
 
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Settings;
-using PayamakUi.DarhastBusiness;
 using Serilog;
 using System;
 using System.Threading.Tasks;
 using EntityCache.Business.LkService;
-using EntityCache.Helpers;
-using NHibernate;
 using PacketParser;
 
 namespace AccountingUi.WizardForms

@@ -1,23 +1,13 @@
-using AccountingDal.Entities;
 using AccountingDal.Interfaces;
-using AccountingDal.MicroServices;
-using AccountingDal.Repository.Settings;
-using AccountingDal.SanadRepository;
-using AccountingDal.Services;
 using AccountingDal.Web;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.TaxCart;
 using EntityCache.Business.Products;
 using EntityCache.Utilities;
-using FormCustom.Tools;
-using FormCustom.ViewModels.Result;
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Processing.Commands.SubsystemCommands;
 using PayamakDAL.Entity;
-using PayamakUi.Tools;
-using Pos2PC.Entities;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -31,11 +21,6 @@ using System.Threading.Tasks;
 using AccountingUi.Properties;
 using Microsoft.AspNetCore.SignalR.Client;
 using Newtonsoft.Json;
-using PayamakUi.Helpers;
-using PublicStyles;
-using AccountingDal.WebSync;
-using ServerRefreshType = PublicStyles.ServerRefreshType;
-using PacketParser.Processing.Commands.RemoteUpdateCommands;
 using ExtensionMethods = PacketParser.Extensions;
 using static PacketParser.Utilities;
 using static PacketParser.Text;
@@ -58,7 +43,9 @@ namespace AccountingUi.WizardForms
 
         public async Task<ReturnedSaveFuncInfo> InitAsync(InitializerObject filter, CancellationToken token)  
         {
+#if OTHER_VERSION // AppStartUpHelper exists in no part
             await AppStartUpHelper.UpdateAppInitAsync(filter.ContextGuid);
+#endif
             await CheckPrdGroupSlugAsync(filter.ContextGuid);
             await ResendTafsilGroupToServerAsync(filter.ContextGuid);
             await ResendCustomerToServerAsync(filter.ContextGuid);
@@ -72,7 +59,9 @@ namespace AccountingUi.WizardForms
             _ = FixFileInfoAsync(filter.ContextGuid);
             _ = UpdateTafsilGroupsAsync(filter.ContextGuid);
             _ = ResendChequeAndQestToServerAsync(filter.ContextGuid);
+#if OTHER_VERSION // ReplaceAccountingTablesAsync exists in no part
             _ = ReplaceAccountingTablesAsync(filter);
+#endif
 
 
 
@@ -81,6 +70,7 @@ namespace AccountingUi.WizardForms
             var _resultValue = new ReturnedSaveFuncInfo();
             try
             {
+#if OTHER_VERSION // SettingsBusiness and AppStaticValues (and these setting keys) exist in no part
                 var webServiceAddress = await SettingsBusiness.GetAsync(AppStaticValues.WebServiceAddress, filter.ContextGuid, token);
                 if (webServiceAddress.HasValue)
                     AppStaticValues.WebServiceAddressForFileName = webServiceAddress.SettingValue;
@@ -89,16 +79,21 @@ namespace AccountingUi.WizardForms
                     await SettingsBusiness.GetAsync(AppStaticValues.RemoteUpdateFileName, filter.ContextGuid, token);
                 if (remoteUpdateFileName.HasValue)
                     AppStaticValues.RemoteUpdateFileName = remoteUpdateFileName.SettingValue;
+#endif
 
                 AppDomain.CurrentDomain.TypeResolve += CurrentDomain_TypeResolve;
                 AppDomain.CurrentDomain.FirstChanceException += CurrentDomain_FirstChanceException;
+#if OTHER_VERSION // SettingVerify009 exists in no part
                 _resultValue.AddReturnedValue(await SettingVerify009(), ReturnedState.ResultValue, "InitAsync",
                    "",
                    0);
+#endif
 
                 _ = ResendSanadsToServerAsync(filter.ContextGuid); // to allow continue
 
+#if OTHER_VERSION // HubsNotificationProvider exists in no part
                 _ = HubsNotificationProvider.Stop();
+#endif
 
 #if RELEASE
                 _ = StartNewHubConnectionAsync(filter);
@@ -152,22 +147,22 @@ namespace AccountingUi.WizardForms
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
 
-            var items = await ProductGroupBusiness.GetAllAsync(contextGuid);
+            var items = await PrdGroupBusiness.GetAllAsync(contextGuid, new PacketParser.Filters.ProductGroupFilter { Status = null });
             if (items == null || !items.Any())
                 return res;
             var beginnCount = items.Count(p => !string.IsNullOrEmpty(p.Slug));
-            foreach (var item in items.OrderBy(p => p.Deleted).Where(q => q.ParentGuid.HasValue && q.ProductType.HasValue && q.ProductType.Value == UnitType.ProductGroup))
+            foreach (var item in items.OrderBy(p => !p.Status).Where(q => q.ParentGuid.HasValue))
             {
                 item.Slug = null;
-                res.AddReturnedValue(await item.SaveAsync(false, 0, ConvertForm.EntityType.LocalSettings));
+                res.AddReturnedValue(await item.SaveAsync(EnSystem.Accounting));
 
             }
             if (res.HasError)
                 return res;
-            foreach (var item in items.OrderBy(p => p.Deleted).Where(q => q.ParentGuid is null && q.ProductType.HasValue && q.ProductType.Value == UnitType.ProductGroup))
+            foreach (var item in items.OrderBy(p => !p.Status).Where(q => q.ParentGuid is null))
             {
                 item.Slug = null;
-                res.AddReturnedValue(await item.SaveAsync(false, 0, ConvertForm.EntityType.LocalSettings));
+                res.AddReturnedValue(await item.SaveAsync(EnSystem.Accounting));
             }
 
             return res;
@@ -309,7 +304,7 @@ namespace AccountingUi.WizardForms
       
 
                 item.ServerStatus = ServerStatusForClient.ReadyToSend;
-                await item.SaveAsync(false, 0);
+                await item.SaveAsync(false, null, null, 0, default, EnSystem.Accounting, true);
 
             }
             catch (Exception e)
@@ -485,7 +480,7 @@ namespace AccountingUi.WizardForms
                     }
                     
                     item.ServerStatus = ServerStatusForClient.ReadyToSend;
-                    res.AddReturnedValue(await item.SaveAsync());
+                    res.AddReturnedValue(await item.SaveAsync(EnSystem.Accounting, 0, false));
 
                 }
             }
@@ -539,7 +534,7 @@ namespace AccountingUi.WizardForms
                 if (check?.ParseToBoolean() == true)
                     return;
                 ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
-                var items = (await TafsilGroupBusiness.GetAllAsync(contextGuid, EnSystem.Accounting, true))?.Where(q => q.Status && q.Type == EnTafsilGroupType.MultiAccount);
+                var items = (await TafsilGroupBusiness.GetAllAsync(contextGuid, EnSystem.Accounting, true))?.Where(q => q.Status && q.Type == EnTafsilGroupType.Floating);
                 if (items == null || !items.Any())
                     return;
                 foreach (var item in items)
@@ -547,7 +542,7 @@ namespace AccountingUi.WizardForms
                     var itemMoeins = await MoeinTafsilGroupRelationsBusiness.GetAllAsync(contextGuid, null, item.Guid);
                     if (itemMoeins == null || !itemMoeins.Any())
                     {
-                        item.Type = EnTafsilGroupType.MultiAccount;
+                        item.Type = EnTafsilGroupType.Floating;
                         var moeins = new List<Guid>();
                         moeins.Add(await item.GetMoeinGuidAsync());
                         moeins.Add(item.MoeinBuyGuid);
@@ -571,15 +566,15 @@ namespace AccountingUi.WizardForms
                             res.AddReturnedValue(await item.SaveAsync(EnSystem.Global, false, moeins));
                         else if (moeins.Count == 1)
                         {
-                            item.Type = EnTafsilGroupType.SingleAccount;
-                            item.SetRelatedMoeinGuid(moeins.First());
+                            item.Type = EnTafsilGroupType.Related;
+                            item.SetMoeinGuid(moeins.First());
                             res.AddReturnedValue(await item.SaveAsync(EnSystem.Global, false, moeins));
                         }
                     }
                     else if (itemMoeins.Count() == 1)
                     {
-                        item.Type = EnTafsilGroupType.SingleAccount;
-                        item.SetRelatedMoeinGuid(itemMoeins.First().MoeinGuid);
+                        item.Type = EnTafsilGroupType.Related;
+                        item.SetMoeinGuid(itemMoeins.First().MoeinGuid);
                         res.AddReturnedValue(await item.SaveAsync(EnSystem.Global, false, itemMoeins.Select(q => q.MoeinGuid).ToList()));
                     }
 

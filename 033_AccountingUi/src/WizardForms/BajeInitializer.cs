@@ -29,7 +29,7 @@ namespace AccountingUi.WizardForms
                 // The upgrade runs before the cache is loaded. Both results are collected, so the
                 // cache step still runs when the upgrade reports an error.
                 res.AddReturnedValue(await factory.Get(contextGuid, token).FendadorBeforeCacheInitAsync(filter.ConnectionString, true));
-                res.AddReturnedValue(await factory.Get(contextGuid, token).InitCacheAsync(contextGuid, filter.ConnectionString, true, filter.Owner, null, filter.WebServiceUserName, filter.WebServicePassword));
+                res.AddReturnedValue(await ((BazsaziDataBaje)factory.Get(contextGuid, token)).InitCacheAsync(contextGuid, filter.ConnectionString, true, filter.Owner, null, filter.WebServiceUserName, filter.WebServicePassword));
                 // Source and status steps run only when neither step reported an error.
                 if (res.HasError)
                     return res;

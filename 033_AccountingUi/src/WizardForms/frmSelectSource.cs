@@ -55,12 +55,12 @@ public partial class frmSelectSource : Form
     /// </summary>
     private void lblAccounting_Click(object sender, EventArgs e)
     {
-        SetSource(ENSource.Baran);
+        SetSource(ENSource.Accounting);
     }
 
     private void picAccounting_Click(object sender, EventArgs e)
     {
-        SetSource(ENSource.Baran);
+        SetSource(ENSource.Accounting);
     }
 
     private void picBaje_Click(object sender, EventArgs e)
@@ -106,8 +106,8 @@ public partial class frmSelectSource : Form
 
     private void lblHotel_Click(object sender, EventArgs e)
     {
-        // The hotel picture is wired to this same handler, so both select Dofar.
-        SetSource(ENSource.Dofar);
+        // The hotel picture is wired to this same handler, so both select Hotel.
+        SetSource(ENSource.Hotel);
 
     }
 }

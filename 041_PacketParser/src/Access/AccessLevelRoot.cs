@@ -90,6 +90,12 @@ namespace PacketParser.Access
         public SarNakhAccess SarNakh { get; set; } = new SarNakhAccess();
         public Ticket.TicketAccess TicketAccess { get; set; } = new Ticket.TicketAccess();
 
+        /// <summary>
+        /// The user sees the dashboard on the main window; the main window's background then stays
+        /// the default picture.
+        /// </summary>
+        public bool DashboardAccess { get; set; }
+
         #endregion
 
         #region Limits and defaults

@@ -151,6 +151,18 @@ namespace PacketParser.BusinessLayer
             return Add(ReturnSaveFuncInfoType.Error, key, message, memberName, sourceFilePath, sourceLineNumber);
         }
 
+        /// <summary>
+        /// Adds the cancelled-token error when the token has been cancelled; otherwise adds nothing.
+        /// </summary>
+        public ReturnedSaveFuncInfo AddReturnedValue(System.Threading.CancellationToken token,
+            [CallerMemberName] string memberName = "",
+            [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
+        {
+            return token.IsCancellationRequested
+                ? AddErrorTokenIsCancelled(memberName: memberName, sourceFilePath: sourceFilePath, sourceLineNumber: sourceLineNumber)
+                : this;
+        }
+
         public ReturnedSaveFuncInfo AddWarning(string message, string key = "",
             [CallerMemberName] string memberName = "",
             [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)

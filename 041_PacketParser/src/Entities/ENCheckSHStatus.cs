@@ -61,5 +61,7 @@ namespace PacketParser.Entities
         PardakhtAzDastRafteh = 15,
         OdatBedehkar = 16,
         Aghab = 17,
+        // A state a loaded payment leaves its cheques out for (PardakhtPersistenceRepositoryBase.GetAsync).
+        SabteOarpha = 18,
     }
 }

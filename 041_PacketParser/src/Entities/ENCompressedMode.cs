@@ -14,6 +14,8 @@ namespace PacketParser.Entities
         Disable = 5,
         Smart = 6,
         SmartZipCompress = 7,
-        Both = 8
+        Both = 8,
+        // A stored file whose compression is settled and needs no further change.
+        NoNeedToChange = 9
     }
 }

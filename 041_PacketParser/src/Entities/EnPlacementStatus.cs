@@ -11,5 +11,8 @@ namespace PacketParser.Entities
         [PersianName("خالی")] Free = 0,
         [PersianName("پر")] Full = 1,
         [PersianName("رزرو")] Reserve = 2,
+        // The hotel list's states: a placement with an order in progress, and one neither reserved nor in use.
+        Panding = 3,
+        Temporary = 4,
     }
 }

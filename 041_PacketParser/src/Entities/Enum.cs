@@ -579,7 +579,9 @@ namespace PacketParser.Entities
         T7 = 2048,
         T8 = 4096,
         // No index field chosen.
-        None = 0
+        None = 0,
+        // Saved since it was last indexed: waits for the indexer to choose its fields.
+        Need = 8192
     }
 
     /// <summary>
@@ -591,6 +593,8 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("خدمات")] Service = 1,
         [PersianNameAttribute.PersianName("کالای مرکب")] CompositeProduct = 2,
         [PersianNameAttribute.PersianName("تنوع کالایی")] Variation = 3,
+        // A service whose cost rows are grouped under it (JallaLio's order lines).
+        [PersianNameAttribute.PersianName("خدمات هزینه ای")] ServicesHazine = 4,
     }
 
     /// <summary>
@@ -748,6 +752,8 @@ namespace PacketParser.Entities
         // Members the order list (033) names.
         WaitReceive = 10,
         HaveError = 11,
+        // Answered with no error, not yet confirmed (JallaLio's tax result tracking).
+        Question = 12,
 
 
     }

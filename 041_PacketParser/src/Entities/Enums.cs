@@ -72,6 +72,9 @@ namespace PacketParser.Entities
         Daryafty = 51,
         Pardakhty = 52,
         Mardody = 53,
+        // Version-5 cheque states the version-5 cheque moves select: returned (مسترد شده), entered by hand (دستی).
+        Mostaradshode = 54,
+        Dasty = 55,
     }
 
     public enum EnDaftarRoznameReportType
@@ -624,6 +627,11 @@ namespace PacketParser.Entities
         PishKhan = 207,
         PishKhanBazaryab = 208,
         accounting_v = 209,
+        // No accounting system serves this context (JallaLio's order mapper skips the balances).
+        NoAccSystem = 210,
+        // Sources the accounting desktop (033) names: a restore started from its UI, the desktop cache.
+        UiProgram = 211,
+        Desktop = 212,
     }
     public enum EnumConnectionType : short
     {
@@ -1185,6 +1193,9 @@ namespace PacketParser.Entities
         InnerData = 203,
         // Order work-flow step names kept as metadata (keys 1 to 4).
         OrderWorkFlow = 204,
+        // Parts whose rows the report's refresh marks modified (accounts, cashiers).
+        Account = 205,
+        Cashier = 206,
     }
 
     public enum EnServerMessageInstruction
@@ -1525,6 +1536,10 @@ namespace PacketParser.Entities
         Jwebapi = 266,
         // The point-of-sale system FormCustom's customer summary reads customers for.
         IsPOS = 267,
+        // Systems the accounting desktop (033) names: the program itself (restore errors) and the
+        // financial checks of the documents' balance.
+        Application = 268,
+        Mali = 269,
     }
     public enum EnDataType : short
     {
@@ -1564,6 +1579,8 @@ namespace PacketParser.Entities
         None,
         // Connections FormCustom starts: the reconnect of the cache status control, the activation buffer.
         WebAutoSync = 4,
-        Assistance = 5
+        Assistance = 5,
+        // The connection of the logged-in user's cache (033's EntityCacheConfigCommon).
+        User = 6
     }
 }

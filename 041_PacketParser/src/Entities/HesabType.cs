@@ -47,5 +47,10 @@ namespace PacketParser.Entities
         // Heading accounts (سرفصل‌ها): the detail accounts of the Others group that CodingHesab creates.
         [PersianName("سرفصل ها")]
         Sarfaslha = 13,
+        // A detail account standing for a ledger (Moein) account, as version-5 payments create.
+        Moein = 14,
+        // Payment-list filters that add no party-type condition (all payers, all receivers).
+        HIRE_PAYER = 15,
+        HIRE_RECEVIER = 16,
     }
 }

@@ -57,6 +57,9 @@ namespace PacketParser.Entities
         {
         }
 
+        /// <summary>Set when the traced call was cancelled; the span is then tagged "canceled" when it closes.</summary>
+        public bool IsCanceled { get; set; }
+
         /// <summary>Adds a tag to the span; the value is written as text.</summary>
         public JaegerMonitor SetTag(string key, object value)
         {
@@ -74,6 +77,8 @@ namespace PacketParser.Entities
             try
             {
                 _scope?.Span.SetTag("elapsedMs", elapsed.ToString());
+                if (IsCanceled)
+                    _scope?.Span.SetTag("canceled", "true");
                 _scope?.Dispose();
                 TraceStatistician.Instance?.Ingester.Post(new TraceSummary
                 {

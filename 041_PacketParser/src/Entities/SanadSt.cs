@@ -48,6 +48,7 @@ namespace PacketParser.Entities
         Sanad = 12,
         // Member AccountingDal (015) names.
         Edited = 13,
+        Debitor = 14,
 
 
     }

@@ -53,5 +53,7 @@ namespace PacketParser.Entities
     Checkpayable = 24,
     Checkreceivable = 25,
     Updateinvoice = 26,
+    // A voucher whose lines are entered by hand and kept as its own articles (Document.ManualSanad).
+    ManualVoucher = 27,
   }
 }

@@ -400,6 +400,7 @@ namespace PacketParser.Entities
         wait = 390,
         حاوی_تغییرات = 391,
         ატვირთვილი = 392,
-        პირდაპირ = 393
+        პირდაპირ = 393,
+        CanceledBefore = 394
     }
 }

@@ -19,6 +19,11 @@ namespace PacketParser.Entities
         public bool AllDepotsAccess { get; set; }
         public bool AllVisitorAccess { get; set; }
         public Guid? VisitorGuid { get; set; }
+        public Guid? CusGuid { get; set; }
+        public Guid? DefaultCusGroup { get; set; }
+        public short LoginAccess { get; set; }
+        public Guid FareMoeinGuid { get; set; }
+        public Guid? FareTafsilGuid { get; set; }
         public short Id { get; set; }
         public Guid Guid { get; set; }
         public Guid UserGuid { get; set; }

@@ -1,6 +1,8 @@
 using PacketParser.Entities.Interfaces.Global;
 using System;
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace PacketParser.Entities
 {
@@ -18,5 +20,21 @@ namespace PacketParser.Entities
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
         public bool Status { get; set; } = true;
+
+        /// <summary>
+        /// The posts the service publishes for the given program (an empty list when it cannot be reached).
+        /// </summary>
+        public static async Task<List<WebPost>> GetAllBySourceAsync(ENSource source, CancellationToken token = default, int timeOutMilliSeconds = 15000)
+        {
+            try
+            {
+                var args = new Dictionary<string, string> { { "source", $"{(short)source}" } };
+                var response = await HttpHelpers.GetFromApi<List<WebPost>>(HttpHelpers.ApiUrl + "Post/GetAllBySource", token, (short)HttpRequestActions.ReadRequest, args, timeOutMilliSeconds);
+                if (!response.HasError && response.value?.Data != null)
+                    return response.value.Data;
+            }
+            catch (Exception ex) { Serilog.Log.Error(ex, ""); }
+            return new List<WebPost>();
+        }
     }
 }

@@ -60,5 +60,10 @@ namespace PacketParser.Filters
 		public bool? SanadAffective { get; set; }
 		public bool? KardexAffective { get; set; }
 		public EnTaxResult? TaxResult { get; set; }
+		// Criteria the order list query (JallaLio) reads: 0, null or empty means no condition.
+		public short StatusId { get; set; }
+		public string SellerOrderNumber { get; set; }
+		public List<Guid> AreaGuidList { get; set; }
+		public long CustomerMobileNumber { get; set; }
 	}
 }

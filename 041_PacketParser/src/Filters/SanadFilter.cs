@@ -69,5 +69,11 @@ namespace PacketParser.Filters
 		public bool IsSelective { get; set; }
 
 		public Document? SanadType { get; set; }
+
+		/// <summary>Voucher status report (SanadStatusReport) the vouchers stand in; null or 0 is any.</summary>
+		public int? StatusId { get; set; }
+
+		/// <summary>Kinds of voucher to keep; null or empty keeps every kind.</summary>
+		public List<SanadType> SanadTypeList { get; set; }
 	}
 }

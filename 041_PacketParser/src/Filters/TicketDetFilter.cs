@@ -9,5 +9,7 @@ namespace PacketParser.Filters
     {
         public Guid? TafsilGuid { get; set; }
         public Guid? CashierGuid { get; set; }
+        /// <summary>The ticket the details belong to.</summary>
+        public Guid? MasterGuid { get; set; }
     }
 }

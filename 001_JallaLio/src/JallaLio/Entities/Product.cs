@@ -21,7 +21,7 @@ namespace JallaLio.Entities
     /// pricing tables.
     /// </summary>
     [Table("Acc_Product")]
-    public partial class Product : IProduct
+    public partial class Product : IProduct, IDeliverableEntity
     {
         [Key]
         public Guid Guid { get; set; }

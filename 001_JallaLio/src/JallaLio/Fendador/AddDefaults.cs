@@ -80,7 +80,7 @@ namespace JallaLio.Fendador
                         var a = await HesabTypeBusiness.GetAsync(contextGuid, hesabTypeBusinessDefault.Guid, token: token)
                        .ConfigureAwait(false);
                         if (a == null)
-                            ret.AddReturnedValue(await hesabTypeBusinessDefault.SaveAsync(token: token, cleanCacheWhenFinish: true)
+                            ret.AddReturnedValue(await HesabTypeBusiness.SaveRangeAsync(token, new[] { hesabTypeBusinessDefault })
                                 .ConfigureAwait(false));
                     }
 
@@ -97,7 +97,7 @@ namespace JallaLio.Fendador
                             token: default(System.Threading.CancellationToken)).ConfigureAwait(false);
 
                         if (a == null)
-                            ret.AddReturnedValue(await hesabGroupBusiness.SaveAsync(system, token: token, cleanCacheWhenFinish: true)
+                            ret.AddReturnedValue(await hesabGroupBusiness.SaveAsync(system, token: token)
                                 .ConfigureAwait(false));
                     }
 
@@ -118,7 +118,7 @@ namespace JallaLio.Fendador
                             .ConfigureAwait(false);
                             if (a == null)
                             {
-                                ret.AddReturnedValue(await kolBusinessServerBase.SaveAsync(system, true, updateAccount, token: token, priority: Priority.High)
+                                ret.AddReturnedValue(await kolBusinessServerBase.SaveAsync(system, true, updateAccount, 0, token, Priority.High, false)
                                     .ConfigureAwait(false));
                             }
                         }
@@ -132,7 +132,7 @@ namespace JallaLio.Fendador
                         var listMoeinServerBase = await codingHesab.GetListMoeinAsync().ConfigureAwait(false);
                         foreach (var moeinBusiness in listMoeinServerBase)
                         {
-                            var a = await MoeinBusiness.GetAsync(contextGuid, moeinBusiness.Guid, token: default(System.Threading.CancellationToken))
+                            var a = await MoeinBusiness.GetAsync(contextGuid, moeinBusiness.Guid, default(System.Threading.CancellationToken))
                             .ConfigureAwait(false);
                             if (a == null)
                             {
@@ -140,8 +140,8 @@ namespace JallaLio.Fendador
                                 // Kol. This must run before SaveAsync, and it only works because
                                 // the Kol level was saved first.
                                 if (moeinBusiness.Code == 0)
-                                    moeinBusiness.Code = await MoeinBusiness.NextCodeInGroupAsync(contextGuid, system: system, kolGuid: moeinBusiness.KolGuid, token: default(System.Threading.CancellationToken)).ConfigureAwait(false);
-                                ret.AddReturnedValue(await moeinBusiness.SaveAsync(system, updateAccount, refreshCacheSaveBit: false, priority: Priority.Normal, token: token).ConfigureAwait(false));
+                                    moeinBusiness.Code = await MoeinBusiness.NextCodeInGroupAsync(contextGuid, kolGuid: moeinBusiness.KolGuid, token: default(System.Threading.CancellationToken)).ConfigureAwait(false);
+                                ret.AddReturnedValue(await moeinBusiness.SaveAsync(system, updateAccount, priority: Priority.Normal, token: token).ConfigureAwait(false));
                             }
                         }
                         if (ret.HasError)
@@ -153,12 +153,11 @@ namespace JallaLio.Fendador
                         foreach (var tafsilBusinessServerBase in listTafsilServerBase)
                         {
                             var model = await TafsilBusiness.GetAsync(contextGuid, system, tafsilBusinessServerBase.Guid,
-                                token: default(System.Threading.CancellationToken), nameEF: "InsertDefaultDataAsync").ConfigureAwait(false);
+                                token: default(System.Threading.CancellationToken), className: "InsertDefaultDataAsync").ConfigureAwait(false);
 
                             if (model == null)
                             {
-                                ret.AddReturnedValue(await tafsilBusinessServerBase.SaveAsync(system, isSaveMoein: false, token: token, updateAccount: updateAccount,
-                               cleanCacheWhenFinish: true).ConfigureAwait(false));
+                                ret.AddReturnedValue(await tafsilBusinessServerBase.SaveAsync(system, token: token, updateAccount: updateAccount, autoFixValidationErrorsCount: 1).ConfigureAwait(false));
                             }
                         }
 
@@ -174,7 +173,7 @@ namespace JallaLio.Fendador
                         // untouched.
                         if (naghzBusiness == null || !naghzBusiness.Any())
                             ret.AddReturnedValue(await NaghzBusiness.SaveRangeAsync(token: token,
-                                objs: DefualtNaghzObjs.ListAllNaghzDefault(contextGuid)).ConfigureAwait(false));
+                                lst: DefualtNaghzObjs.ListAllNaghzDefault(contextGuid)).ConfigureAwait(false));
 
                         if (ret.HasError)
                             ret.throwExceptionIfError();
@@ -194,14 +193,14 @@ namespace JallaLio.Fendador
                         var en2FaBusiness = await En2FaBusiness.GetAllAsync(contextGuid).ConfigureAwait(false);
                         if (en2FaBusiness == null || !en2FaBusiness.Any())
                             ret.AddReturnedValue(await En2FaBusiness.SaveRangeAsync(token: token,
-                                objs: DefaultEn2FaObjs.ListAllL2FDefault(contextGuid)).ConfigureAwait(false));
+                                lst: DefaultEn2FaObjs.ListAllL2FDefault(contextGuid)).ConfigureAwait(false));
 
                         if (ret.HasError)
                             ret.throwExceptionIfError();
                         ///اضافه کردن متن های دو فابتی به صورت پیش فرض------------------------------end
 
                         //MoeinTafsilGroupRelationsBusiness
-                        var listMoeinTafsilGroupRelationsBusinessAll = await MoeinTafsilGroupRelationsBusiness.GetAllAsync(contextGuid).ConfigureAwait(false);
+                        var listMoeinTafsilGroupRelationsBusinessAll = await MoeinTafsilGroupRelationsBusiness.GetAllAsync(contextGuid, null, null).ConfigureAwait(false);
                         // Relations are inserted one by one, and all of them, only when there are
                         // none at all. A save error does not stop the loop, and it is reported
                         // after the loop ends.
@@ -230,12 +229,11 @@ namespace JallaLio.Fendador
                     foreach (var tafsilBusinessServerBase in listHazineTafsils)
                     {
                         var model = await TafsilBusiness.GetAsync(contextGuid, system, tafsilBusinessServerBase.Guid,
-                            token: default(System.Threading.CancellationToken), nameEF: "InsertDefaultDataAsync").ConfigureAwait(false);
+                            token: default(System.Threading.CancellationToken), className: "InsertDefaultDataAsync").ConfigureAwait(false);
 
                         if (model == null)
                         {
-                            ret.AddReturnedValue(await tafsilBusinessServerBase.SaveAsync(system, isSaveMoein: false, token: token, updateAccount: updateAccount,
-                                cleanCacheWhenFinish: true).ConfigureAwait(false));
+                            ret.AddReturnedValue(await tafsilBusinessServerBase.SaveAsync(system, token: token, updateAccount: updateAccount, autoFixValidationErrorsCount: 1).ConfigureAwait(false));
                         }
                     }
                 }
@@ -258,7 +256,7 @@ namespace JallaLio.Fendador
                         model.Modified = DateTime.Now;
                         model.Status = true;
                         model.TechInfoData = new PrdGroupTechnicalInformations().ToString();
-                        ret.AddReturnedValue(await model.SaveAsync(system, token, 10, true, Priority.Normal, true, "", null, false).ConfigureAwait(false));
+                        ret.AddReturnedValue(await model.SaveAsync(system, false, Priority.Normal, token: token).ConfigureAwait(false));
                         if (ret.HasError)
                         {
                             ret.throwExceptionIfError();
@@ -276,7 +274,7 @@ namespace JallaLio.Fendador
                         model.Status = true;
                         model.Description = Utilities.GetTranslate("[پیش فرض سیستم]");
                         model.Modified = DateTime.Now;
-                        ret.AddReturnedValue(await model.SaveAsync(system, cleanCacheWhenfinish: true, priority: Priority.Normal, tranName: "").ConfigureAwait(false));
+                        ret.AddReturnedValue(await model.SaveAsync(system, priority: Priority.Normal, tranName: "").ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -292,7 +290,7 @@ namespace JallaLio.Fendador
                         model.Status = true;
                         model.Modified = DateTime.Now;
                         model.Description = Utilities.GetTranslate("[پیش فرض سیستم]");
-                        ret.AddReturnedValue(await model.SaveAsync(system, cleanCacheWhenfinish: true, priority: Priority.Normal, tranName: "").ConfigureAwait(false));
+                        ret.AddReturnedValue(await model.SaveAsync(system, priority: Priority.Normal, tranName: "").ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -319,7 +317,7 @@ namespace JallaLio.Fendador
                         obj.Modified = DateTime.Now;
                         obj.Status = true;
                         obj.TafsilGroupGuid = ParentDefaults.TafsilLevelGuids.PersonsAndCompany;
-                        ret.AddReturnedValue(await obj.SaveAsync(system, false).ConfigureAwait(false));
+                        ret.AddReturnedValue(await obj.SaveAsync(system, false, 0).ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -340,7 +338,7 @@ namespace JallaLio.Fendador
                         bes.Modified = DateTime.Now;
                         bes.Status = true;
                         bes.TafsilGroupGuid = ParentDefaults.TafsilLevelGuids.PersonsAndCompany;
-                        ret.AddReturnedValue(await bes.SaveAsync(system, false).ConfigureAwait(false));
+                        ret.AddReturnedValue(await bes.SaveAsync(system, false, 0).ConfigureAwait(false));
                         if (ret.HasError)
                         {
                             ret.throwExceptionIfError();
@@ -359,7 +357,7 @@ namespace JallaLio.Fendador
                         obj.Name = Utilities.GetTranslate("[آقای]");
                         obj.Status = true;
                         obj.Modified = DateTime.Now;
-                        ret.AddReturnedValue(await obj.SaveAsync(system).ConfigureAwait(false));
+                        ret.AddReturnedValue(await obj.SaveAsync(system, 0, false).ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -376,7 +374,7 @@ namespace JallaLio.Fendador
                         obj.Modified = DateTime.Now;
                         // The second customer title is not followed by an error check, so a
                         // failure here only shows up later or in the returned info.
-                        ret.AddReturnedValue(await obj.SaveAsync(system).ConfigureAwait(false));
+                        ret.AddReturnedValue(await obj.SaveAsync(system, 0, false).ConfigureAwait(false));
                     }
                 }
 
@@ -387,7 +385,7 @@ namespace JallaLio.Fendador
                     // Cash box code 202000 is the existence marker here. Its presence is checked
                     // by code, not by Guid, because a new cash box gets Guid.NewGuid() on every
                     // creation.
-                    var allItems = await EntityCache.Business.Accounting.SandoghBusiness.GetAsync(contextGuid, 202000, system, default(System.Threading.CancellationToken)).ConfigureAwait(false);
+                    var allItems = await EntityCache.Business.Accounting.SandoghBusiness.GetAsync(contextGuid, 202000, default(System.Threading.CancellationToken)).ConfigureAwait(false);
 
                     if (allItems == null)
                     {
@@ -398,7 +396,7 @@ namespace JallaLio.Fendador
                         par.Description = Utilities.GetTranslate("[پیش فرض سیستم]");
                         par.TafsilGroupGuid = ParentDefaults.TafsilLevelGuids.Sandooghs;
                         par.Status = true;
-                        var model = await SandoghBusiness.GetFactoryAsync(par, system, token: default(System.Threading.CancellationToken)).ConfigureAwait(false);
+                        var model = await SandoghBusiness.GetFactoryAsync(par, token: default(System.Threading.CancellationToken)).ConfigureAwait(false);
                         // The code is set after GetFactoryAsync, which would otherwise leave its
                         // own code on the model; it must match the 202000 looked up above so a
                         // rerun finds this row.
@@ -406,7 +404,7 @@ namespace JallaLio.Fendador
                         // Inside this block source is always ServerBase, so cleanCache is always
                         // true here.
                         var cleanCache = source == ENSource.ServerBase;
-                        ret.AddReturnedValue(await model.SaveAsync(system, cleanCacheWhenfinish: true, updateCounter: updateAccount, cleanCache: cleanCache).ConfigureAwait(false));
+                        ret.AddReturnedValue(await model.SaveAsync(system, token, true, updateAccount, false).ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -419,7 +417,7 @@ namespace JallaLio.Fendador
 
                 if (isInsertDefaultData.FareOrderCredit && source == ENSource.ServerBase)
                 {
-                    var FareOrderCredit = await FareOrderCreditBusiness.GetAllAsync(contextGuid, showComputable: true).ConfigureAwait(false);
+                    var FareOrderCredit = await FareOrderCreditBusiness.GetAllAsync(contextGuid, null).ConfigureAwait(false);
                     if (FareOrderCredit == null || FareOrderCredit.Count() <= 0)
                     {
                         // This assumes at least one cash box already exists. If the Sandogh step
@@ -434,12 +432,12 @@ namespace JallaLio.Fendador
                         FareOrderCreditBusiness fare = new FareOrderCreditBusiness(contextGuid)
                         {
                             Guid = Guid.NewGuid(),
-                            Tafsil = await TafsilBusiness.GetAsync(contextGuid, system, sandoghGuid, tranName: tranName).ConfigureAwait(false),
-                            Moein = await MoeinBusiness.GetAsync(contextGuid, await group.GetMoeinGuidAsync(tranName: tranName).ConfigureAwait(false), tranName: tranName).ConfigureAwait(false),
+                            TafsilGuid = sandoghGuid,
+                            MoeinGuid = await group.GetMoeinGuidAsync(tranName: tranName).ConfigureAwait(false),
                             ViewOrder = 1,
                             Status = true,
                         };
-                        ret.AddReturnedValue(await fare.SaveAsync(system, cleanCacheWhenfinish: true).ConfigureAwait(false));
+                        ret.AddReturnedValue(await fare.SaveAsync(system, token).ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -470,7 +468,7 @@ namespace JallaLio.Fendador
                         par.Description = Utilities.GetTranslate("[پیش فرض سیستم]");
                         par.NegativeAmount = ReturnedState.Error;
                          par.Status = true;
-                        ret.AddReturnedValue(await par.SaveAsync(system, token, false, Priority.Normal, false, true, "").ConfigureAwait(false));
+                        ret.AddReturnedValue(await par.SaveAsync(system, token, false, Priority.Normal, false, true, tranName: "").ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -499,7 +497,7 @@ namespace JallaLio.Fendador
                         // The cast to object makes sure the overridden ToString on the settings
                         // object is the one used to serialize it into Value.
                         b.Value = ((object)tbl).ToString();
-                        ret.AddReturnedValue(await b.SaveAsync(refreshCache: true).ConfigureAwait(false));
+                        ret.AddReturnedValue(await LocalSettingBusiness.SaveAsync(contextGuid, b.Key, b.Value).ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -509,7 +507,7 @@ namespace JallaLio.Fendador
                         var c = new LocalSettingBusiness(contextGuid);
                         c.Key = "CreateDefualt";
                         c.Value = false.ToString();
-                        ret.AddReturnedValue(await c.SaveAsync(refreshCache: true).ConfigureAwait(false));
+                        ret.AddReturnedValue(await LocalSettingBusiness.SaveAsync(contextGuid, c.Key, c.Value).ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -542,7 +540,7 @@ namespace JallaLio.Fendador
                         v.TafsilGroupGuid = ParentDefaults.TafsilLevelGuids.Bardashts;
                         v.Description = Utilities.GetTranslate("[پیش فرض سیستم]");
                         v.Code = 205000;
-                        ret.AddReturnedValue(await v.SaveAsync(system, isSaveMoein: false, token: token, updateAccount: updateAccount, cleanCacheWhenFinish: true).ConfigureAwait(false));
+                        ret.AddReturnedValue(await v.SaveAsync(system, token: token, updateAccount: updateAccount).ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -588,7 +586,7 @@ namespace JallaLio.Fendador
                         // unique for this one default customer.
                         temp.User = DefaultObjGuids.Cus.ToString();
 
-                        ret.AddReturnedValue(await temp.SaveAsync(system, updateCounter: updateAccount).ConfigureAwait(false));
+                        ret.AddReturnedValue(await temp.SaveAsync(system).ConfigureAwait(false));
 
                         if (ret.HasError)
                         {
@@ -602,7 +600,7 @@ namespace JallaLio.Fendador
                 #region کاربران
                 if (isInsertDefaultData.User && source == ENSource.ServerBase)
                 {
-                    var allItems = await UserAccBusiness.GetAllAsync(contextGuid, showComputable: true).ConfigureAwait(false);
+                    var allItems = await UserAccBusiness.GetAllAsync(contextGuid, null).ConfigureAwait(false);
 
                     // All user groups and cashiers are created only when no user group exists at
                     // all, so adding just one missing cashier on a rerun is not possible.
@@ -622,7 +620,7 @@ namespace JallaLio.Fendador
                         user1.HostRefrenced = "";
                         user1.DeliveryMessage = "";
                         user1.DeliveryShortMessage = "";
-                        ret.AddReturnedValue(await user1.SaveAsync(updateCounter: false, system: system, cleanCache: true).ConfigureAwait(false));
+                        ret.AddReturnedValue(await user1.SaveAsync(system: system).ConfigureAwait(false));
                         if (ret.HasError)
                         {
                             ret.throwExceptionIfError();
@@ -632,7 +630,7 @@ namespace JallaLio.Fendador
                         user2.Status = true;
                         user2.DeliveryDate = DateTime.Now;
                         user2.Modified = DateTime.Now;
-                        ret.AddReturnedValue(await user2.SaveAsync(updateCounter: false, system: system, cleanCache: true).ConfigureAwait(false));
+                        ret.AddReturnedValue(await user2.SaveAsync(system: system).ConfigureAwait(false));
                         if (ret.HasError)
                         {
                             ret.throwExceptionIfError();
@@ -671,9 +669,9 @@ namespace JallaLio.Fendador
                         // The first customer group listed becomes the default, falling back to
                         // Guid.Empty when there are none. Which group comes first depends on the
                         // order GetAllAsync returns.
-                        defCahier.DefaultCusGroup = (await CusGroupBusiness.GetAllAsync(contextGuid, system, showComputable: true, refreshCacheWhenCacheNull: true).ConfigureAwait(false))?.FirstOrDefault()?.Guid ?? Guid.Empty;
+                        defCahier.DefaultCusGroup = (await CusGroupBusiness.GetAllAsync(contextGuid, system, status: true).ConfigureAwait(false))?.FirstOrDefault()?.Guid ?? Guid.Empty;
                         defCahier.VisitorGuid = null;
-                        defCahier.Depot = (await DepotBusiness.GetAllAsync(contextGuid, system, showComputable: true).ConfigureAwait(false))?.FirstOrDefault();
+                        defCahier.Depot = (await DepotBusiness.GetAllAsync(contextGuid, system, status: true).ConfigureAwait(false))?.FirstOrDefault();
                         defCahier.LoginAccess = CashierLoginAccess.FullAccess;
                         defCahier.SetSetting(new UserSettings());
                         ret.AddReturnedValue(await defCahier.SaveAsync(false, null, 0, system, cleanCache: true).ConfigureAwait(false));
@@ -700,9 +698,9 @@ namespace JallaLio.Fendador
                         cashier1.BankGuid2 = null;
                         cashier1.BankGuid3 = null;
                         cashier1.BankGuid4 = null;
-                        cashier1.DefaultCusGroup = (await CusGroupBusiness.GetAllAsync(contextGuid, system, showComputable: true, refreshCacheWhenCacheNull: true).ConfigureAwait(false))?.FirstOrDefault()?.Guid ?? Guid.Empty;
+                        cashier1.DefaultCusGroup = (await CusGroupBusiness.GetAllAsync(contextGuid, system, status: true).ConfigureAwait(false))?.FirstOrDefault()?.Guid ?? Guid.Empty;
                         cashier1.VisitorGuid = null;
-                        cashier1.Depot = (await DepotBusiness.GetAllAsync(contextGuid, system, showComputable: true).ConfigureAwait(false))?.FirstOrDefault();
+                        cashier1.Depot = (await DepotBusiness.GetAllAsync(contextGuid, system, status: true).ConfigureAwait(false))?.FirstOrDefault();
                         cashier1.HashedPassword = CashierBusiness.CalcHashedPassword("1111", cashier1.Guid);
                         cashier1.LoginAccess = CashierLoginAccess.PartialAccess;
                         cashier1.SetSetting(new UserSettings());
@@ -737,9 +735,9 @@ namespace JallaLio.Fendador
                         cashier2.BankGuid4 = null;
                         // Unlike the two earlier cashiers, this has no "?? Guid.Empty" fallback,
                         // so DefaultCusGroup stays null when no customer group exists.
-                        cashier2.DefaultCusGroup = (await CusGroupBusiness.GetAllAsync(contextGuid, system, showComputable: true, refreshCacheWhenCacheNull: true).ConfigureAwait(false))?.FirstOrDefault()?.Guid;
+                        cashier2.DefaultCusGroup = (await CusGroupBusiness.GetAllAsync(contextGuid, system, status: true).ConfigureAwait(false))?.FirstOrDefault()?.Guid;
                         cashier2.VisitorGuid = null;
-                        cashier2.Depot = (await DepotBusiness.GetAllAsync(contextGuid, system, showComputable: true).ConfigureAwait(false))?.FirstOrDefault();
+                        cashier2.Depot = (await DepotBusiness.GetAllAsync(contextGuid, system, status: true).ConfigureAwait(false))?.FirstOrDefault();
                         cashier2.LoginAccess = CashierLoginAccess.FullAccess;
                         cashier2.SetSetting(new UserSettings() { CusMotafaregheList = { DefaultObjGuids.Cus } });
                         // The hash is computed after SetSetting and after the Guid is final;
@@ -761,9 +759,9 @@ namespace JallaLio.Fendador
                     {
                         // Each price level is checked and saved on its own, and the method stops
                         // at the first error, so the levels saved before it remain in place.
-                        if (await EntityCache.Business.Products.ProductPriceLevelBusiness.GetAsync(contextGuid, priLevel.Guid).ConfigureAwait(false) == null)
+                        if (await EntityCache.Business.Products.ProductPriceLevelBusiness.GetAsync(contextGuid, priLevel.Guid, system).ConfigureAwait(false) == null)
                         {
-                            ret.AddReturnedValue(await priLevel.SaveAsync(system, cleanCacheWhenFinish: true, tranName: "").ConfigureAwait(false));
+                            ret.AddReturnedValue(await priLevel.SaveAsync(system, false, tranName: "").ConfigureAwait(false));
                         }
 
                         if (ret.HasError) ret.throwExceptionIfError();
@@ -812,6 +810,15 @@ namespace JallaLio.Fendador
                 }
 
                 var members = Utilities.GetTranslate("[لیست اعضای پیش فرض]");
+                // The members group both departments are handed to, found by its title like the departments.
+                var target = await EntityCache.Business.Global.Tickets.TicketTargetBusiness.GetAsync(contextGuid, members).ConfigureAwait(false);
+                if (target == null)
+                {
+                    target = new EntityCache.Business.Global.Tickets.TicketTargetBusiness(contextGuid) { Guid = Guid.NewGuid(), Title = members, Modified = DateTime.Now, Status = true };
+                    res.AddReturnedValue(await target.SaveAsync(EnSystem.Global, false).ConfigureAwait(false));
+                    if (res.HasError)
+                        return res;
+                }
                 var salesTicketPartName = Utilities.GetTranslate("[واحد فروش]");
                 // Ticket departments are also matched by translated name, so changing the
                 // translation creates duplicates.
@@ -824,7 +831,8 @@ namespace JallaLio.Fendador
                     salesPart.Name = salesTicketPartName;
                     salesPart.Ordinal = 2;
                     salesPart.ParentGuid = null;
-                    res.AddReturnedValue(await salesPart.SaveAsync().ConfigureAwait(false));
+                    salesPart.TargetGuid = target.Guid;
+                    res.AddReturnedValue(await salesPart.SaveAsync(EnSystem.Global, 0, false).ConfigureAwait(false));
                 }
 
                 if (res.HasError)
@@ -841,7 +849,8 @@ namespace JallaLio.Fendador
                     salesPart.Name = supportTicketPartName;
                     salesPart.Ordinal = 1;
                     salesPart.ParentGuid = null;
-                    res.AddReturnedValue(await salesPart.SaveAsync().ConfigureAwait(false));
+                    salesPart.TargetGuid = target.Guid;
+                    res.AddReturnedValue(await salesPart.SaveAsync(EnSystem.Global, 0, false).ConfigureAwait(false));
                 }
 
                 // The completion flag is written only after both departments saved without error,

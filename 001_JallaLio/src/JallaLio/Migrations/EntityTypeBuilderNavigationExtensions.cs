@@ -1,3 +1,4 @@
+using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 
 namespace JallaLio.Migrations
@@ -11,5 +12,12 @@ namespace JallaLio.Migrations
     internal static class EntityTypeBuilderNavigationExtensions
     {
         public static EntityTypeBuilder Navigation(this EntityTypeBuilder builder, string navigationName) => builder;
+
+        /// <summary>
+        /// Newer EF Core gives a decimal column its precision with HasPrecision(precision[, scale]); on
+        /// EF Core 3.1 the same column is the SQL Server type decimal(precision, scale), scale 0 when not given.
+        /// </summary>
+        public static PropertyBuilder<T> HasPrecision<T>(this PropertyBuilder<T> builder, int precision, int scale = 0)
+            => builder.HasColumnType($"decimal({precision}, {scale})");
     }
 }

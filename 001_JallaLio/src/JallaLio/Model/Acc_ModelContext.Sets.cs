@@ -11,5 +11,7 @@ namespace JallaLio.Model
     {
         public virtual DbSet<TaxOrderLog> TaxOrderLog { get; set; }
         public virtual DbSet<OrderDetailCouponCalculation> OrderDetailCouponCalculation { get; set; }
+        /// <summary>The other delivery addresses of customers (CustomerAddressPersistenceRepository).</summary>
+        public virtual DbSet<JallaLio.Entities.CustomerAddress> CustomerAddress { get; set; }
     }
 }

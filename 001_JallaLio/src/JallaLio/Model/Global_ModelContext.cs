@@ -293,5 +293,7 @@ namespace JallaLio.Model
         public virtual DbSet<TaskCashierRelation> TaskCashierRelation { get; set; }
 
         public virtual DbSet<EntityDeliveryStatus> EntityDeliveryStatus { get; set; }
+        public virtual DbSet<ContactUs> ContactUs { get; set; }
+        public virtual DbSet<News> News { get; set; }
     }
 }

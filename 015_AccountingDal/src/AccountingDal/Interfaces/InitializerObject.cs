@@ -14,6 +14,8 @@ namespace AccountingDal.Interfaces
         public string ConnectionString { get; set; }
         public CacheBaseForm Owner { get; set; }
         public SqlServerMaliYearClass.SqlMaliYears MaliYear { get; set; }
+        public string WebServiceUserName { get; set; }
+        public string WebServicePassword { get; set; }
     }
 
 

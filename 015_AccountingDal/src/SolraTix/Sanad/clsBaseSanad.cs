@@ -140,7 +140,7 @@ namespace SolraTix.Sanad
                 sanad.Guid = System.Guid.NewGuid();
 
                 res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, 60 * 1000));
-                res.AddReturnedValue(await sanad.SaveAsync(EnSystem.Acc, token, raiseIntegrityError: false, withDetails: true, tranName: tranName, changedCoverDetails: null, specialState: new Tuple<Document, System.Guid>[]{
+                res.AddReturnedValue(await sanad.SaveAsync(EnSystem.Acc, token, isAutomaticSanad: true, tranName: tranName, lst: null, autoSanadItemsForSave: new Tuple<Document, System.Guid>[]{
                     new Tuple<Document, Guid>(Document.BankBardashteNaghd, sanad.Guid)
                 }));
                 // Old entries are removed only after the save reported no error.

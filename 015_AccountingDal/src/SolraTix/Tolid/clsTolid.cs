@@ -64,7 +64,7 @@ namespace SolraTix.Tolid
                             var tolidCloned = await TolidMapper.Instance.MapAsync(contextGuid, tolidVersion5, new EntityCache.Business.Accounting.Tolid.TolidBusiness(contextGuid));
                             // Errors from each save are gathered into res instead of thrown, so
                             // one failed sheet does not stop the others.
-                            res.AddReturnedValue(await tolidCloned.SaveAsync(EnSystem.Version5, save_call_sever: true));
+                            res.AddReturnedValue(await tolidCloned.SaveAsync(EnSystem.Version5));
                             percentCompleted.Invoke(new PercenteCompletedEventArgs(list.Count(), current, $"برگه تولید شماره ({tolid.Id2})", default));
                         }
                     }

@@ -64,7 +64,7 @@ namespace SolraTix.Tolid
                             var tolidCloned = await TolidFormulaMapper.Instance.MapAsync(contextGuid, tolidVerison5, new EntityCache.Business.Accounting.Tolid.TolidFormulaBusiness(contextGuid));
                             // Each save result is merged into res, so failures pile up without
                             // ending the loop.
-                            res.AddReturnedValue(await tolidCloned.SaveAsync(EnSystem.Version5, save_call_sever: true));
+                            res.AddReturnedValue(await tolidCloned.SaveAsync(EnSystem.Version5));
                             percentCompleted.Invoke(new PercenteCompletedEventArgs(list.Count(), current, $"فرمول تولید ({formula.Title})", default));
                         }
                     }

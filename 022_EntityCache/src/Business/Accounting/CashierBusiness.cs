@@ -403,6 +403,37 @@ namespace EntityCache.Business.Accounting
             }
             return SaveRangeAsync(items, sendToServer, system, Priority.Normal, 10, tranName, token);
         }
+
+        /// <summary>
+        /// Saves cashiers given as web rows (the version-5 user transfer builds them), keeping the links, access
+        /// flags and fare account that the mapping of server rows leaves out; they are marked to be sent.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> SaveRangeAsync(string contextGuid, IEnumerable<WebCashier> list, CancellationToken token, EnSystem system, bool sendToServer, string tranName = "")
+        {
+            var items = new List<CashierBusiness>();
+            try
+            {
+                foreach (var source in list ?? Enumerable.Empty<WebCashier>())
+                {
+                    var item = await Mapping.BusinessMappers.Accounting.CashierMapper.Instance.MapAsync(contextGuid, source, null, tranName, token);
+                    if (item == null) continue;
+                    item.ServerStatus = ServerStatusForClient.NotSent;
+                    item.BankGuid1 = source.BankGuid1; item.BankGuid2 = source.BankGuid2; item.BankGuid3 = source.BankGuid3; item.BankGuid4 = source.BankGuid4;
+                    item.SandoghGuid = source.SandoghGuid; item.DepotGuid = source.DepotGuid; item.VisitorGuid = source.VisitorGuid;
+                    item.SetCusGuid(source.CusGuid); item.DefaultCusGroup = source.DefaultCusGroup;
+                    item.AllBanksAccess = source.AllBanksAccess; item.AllSandoghsAccess = source.AllSandoghsAccess;
+                    item.AllDepotsAccess = source.AllDepotsAccess; item.AllVisitorAccess = source.AllVisitorAccess;
+                    item.LoginAccess = source.LoginAccess; item.FareMoeinGuid = source.FareMoeinGuid; item.FareTafsilGuid = source.FareTafsilGuid;
+                    items.Add(item);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                return new ReturnedSaveFuncInfo().AddReturnedValue(ex);
+            }
+            return await SaveRangeAsync(contextGuid, items, token, system, sendToServer, tranName);
+        }
         #endregion
     }
 }

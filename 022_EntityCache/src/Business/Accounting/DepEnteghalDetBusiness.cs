@@ -103,6 +103,43 @@ namespace EntityCache.Business.Accounting
             ContextGuid = contextGuid;
         }
 
+        /// <summary>ردیف تازه ای برای سند انتقال master (مخزن ردیف ها در JallaLio ردیف های خوانده شده را در آن می ریزد)</summary>
+        public static Task<DepEnteghalDetBusiness> GetFactoryAsync(string contextGuid, DepEnteghalBusiness master,
+            CancellationToken token = default, string tranName = "")
+            => Task.FromResult(new DepEnteghalDetBusiness(contextGuid) { MasterItem = master, MasterGuid = master?.Guid ?? Guid.Empty, TranName = tranName ?? "" });
+
+        /// <summary>سریال های کالای ردیف</summary>
+        public System.Collections.Generic.List<PrdSerialBusiness> SerialStr { get; set; } = new System.Collections.Generic.List<PrdSerialBusiness>();
+
+        /// <summary>
+        /// سریال را (یک بار) به سریال های ردیف می افزاید. The loader passes notify = false; adding a serial
+        /// changes nothing else on the row, so there is nothing to announce either way.
+        /// </summary>
+        public Task SetSerialAsync(PrdSerialBusiness serial, EnSystem system, bool notify = true)
+        {
+            if (serial == null) return Task.CompletedTask;
+            SerialStr ??= new System.Collections.Generic.List<PrdSerialBusiness>();
+            if (!System.Linq.Enumerable.Any(SerialStr, q => q.Guid == serial.Guid))
+                SerialStr.Add(serial);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>انبار مبدأ؛ با نشاندن آن DptGuidSrc همان می شود</summary>
+        public DepotBusiness DptSrc
+        {
+            get => DepotBusiness.Get(ContextGuid, DptGuidSrc);
+            set { if (value != null) DptGuidSrc = value.Guid; }
+        }
+
+        /// <summary>انبار مقصد؛ با نشاندن آن DptGuidDst همان می شود</summary>
+        public DepotBusiness DptDst
+        {
+            get => DepotBusiness.Get(ContextGuid, DptGuidDst);
+            set { if (value != null) DptGuidDst = value.Guid; }
+        }
+
+        public Task SetPrdGuidAsync(Guid value, EnSystem system, CancellationToken token, string tranName = "") => SetPrdGuidAsync(value, system);
+
         private ProductCompactBusiness _prd;
 
         public ProductCompactBusiness GetPrdInfo() => _prd;

@@ -76,6 +76,18 @@ namespace EntityCache.Business.Accounting
             ContextGuid = contextGuid;
         }
 
+        /// <summary>
+        /// The row as the user sees it under the kardex access of its product group (null: no limit on
+        /// the user's access).
+        /// </summary>
+        public KardexBusiness(string contextGuid, PacketParser.Access.clsKardexAccess access) : this(contextGuid)
+        {
+            KardexAccess = access;
+        }
+
+        /// <summary>The kardex access of the row's product group for the current user; null when none applies.</summary>
+        public PacketParser.Access.clsKardexAccess KardexAccess { get; set; }
+
         public Guid GetProductGuid() => _prdGuid;
 
         /// <summary>

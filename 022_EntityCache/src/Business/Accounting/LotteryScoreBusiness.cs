@@ -36,5 +36,15 @@ namespace EntityCache.Business.Accounting
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }
         #endregion
+
+        /// <summary>
+        /// Saves the scores through the cache of their context (the version-5 transfer's call).
+        /// </summary>
+        public static Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<LotteryScoreBusiness> list, short tryCount = 10, string tranName = "", CancellationToken token = default)
+        {
+            var items = list?.Where(q => q != null).ToList();
+            if (items == null || items.Count == 0) return Task.FromResult(new ReturnedSaveFuncInfo());
+            return ClsCache.GetCache(items[0].ContextGuid).CacheRepository.LotteryScoreRepository.SaveRangeAsync(items, tryCount, token, tranName);
+        }
     }
 }

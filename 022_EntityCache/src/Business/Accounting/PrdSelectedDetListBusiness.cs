@@ -13,7 +13,7 @@ using PacketParser.Assistance;
 
 namespace EntityCache.Business.Accounting
 {
-    public class PrdSelectedDetListBusiness : IPrdSelectedDetList
+    public class PrdSelectedDetListBusiness : IPrdSelectedDetList, PacketParser.Entities.Interfaces.IHasContext
     {
         public event PropertyChangedEventHandler PropertyChanged;
 

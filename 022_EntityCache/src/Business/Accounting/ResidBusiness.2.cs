@@ -160,7 +160,7 @@ namespace EntityCache.Business.Accounting
         /// </summary>
         private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
         #region  Constructor
-        internal ResidBusiness(string contextGuid)
+        public ResidBusiness(string contextGuid)
         {
             this.ContextGuid = contextGuid;
             this.ChangeStatus = EntityChangeSt.New;

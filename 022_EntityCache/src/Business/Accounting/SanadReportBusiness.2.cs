@@ -45,6 +45,8 @@ namespace EntityCache.Business.Accounting
         public string SanadTypeName { get { return PacketParser.Utilities.GetDisplay<SanadType>(SanadType); } }
 
         public string UserName { get; set; }
+        public ServerStatusForClient ServerStatus { get; set; }
+        public string DeliveryShortMessage { get; set; }
 
         public string ContextGuid { get; set; }
         public short StatusId { get; set; }

@@ -78,6 +78,15 @@ namespace EntityCache.Business.Accounting
         public Guid MoeinPardakhtGuid { get; set; }
         public Guid MoeinAmaniMaNazdDigaranGuid { get; set; }
         public Guid MoeinAmaniDigaranNazdMaGuid { get; set; }
+        // The marketer ledger accounts are kept in BazaryabDefaultGuid (stored as its JSON column).
+        public Guid MoeinBazaryabSell1 { get => BazaryabDefaultGuid?.MoeinBazaryabSell1 ?? Guid.Empty; set => (BazaryabDefaultGuid ??= new DefualtBazaryabGuidInTafsilGroup()).MoeinBazaryabSell1 = value; }
+        public Guid MoeinBazaryabSell2 { get => BazaryabDefaultGuid?.MoeinBazaryabSell2 ?? Guid.Empty; set => (BazaryabDefaultGuid ??= new DefualtBazaryabGuidInTafsilGroup()).MoeinBazaryabSell2 = value; }
+        public Guid MoeinBazaryabSell3 { get => BazaryabDefaultGuid?.MoeinBazaryabSell3 ?? Guid.Empty; set => (BazaryabDefaultGuid ??= new DefualtBazaryabGuidInTafsilGroup()).MoeinBazaryabSell3 = value; }
+        public Guid MoeinBazaryabSell4 { get => BazaryabDefaultGuid?.MoeinBazaryabSell4 ?? Guid.Empty; set => (BazaryabDefaultGuid ??= new DefualtBazaryabGuidInTafsilGroup()).MoeinBazaryabSell4 = value; }
+        public Guid MoeinBazaryabBackSell1 { get => BazaryabDefaultGuid?.MoeinBazaryabBackSell1 ?? Guid.Empty; set => (BazaryabDefaultGuid ??= new DefualtBazaryabGuidInTafsilGroup()).MoeinBazaryabBackSell1 = value; }
+        public Guid MoeinBazaryabBackSell2 { get => BazaryabDefaultGuid?.MoeinBazaryabBackSell2 ?? Guid.Empty; set => (BazaryabDefaultGuid ??= new DefualtBazaryabGuidInTafsilGroup()).MoeinBazaryabBackSell2 = value; }
+        public Guid MoeinBazaryabBackSell3 { get => BazaryabDefaultGuid?.MoeinBazaryabBackSell3 ?? Guid.Empty; set => (BazaryabDefaultGuid ??= new DefualtBazaryabGuidInTafsilGroup()).MoeinBazaryabBackSell3 = value; }
+        public Guid MoeinBazaryabBackSell4 { get => BazaryabDefaultGuid?.MoeinBazaryabBackSell4 ?? Guid.Empty; set => (BazaryabDefaultGuid ??= new DefualtBazaryabGuidInTafsilGroup()).MoeinBazaryabBackSell4 = value; }
 
         public ServerStatusForClient ServerStatus { get; set; }
         public DateTime? DeliveryDate { get; set; }
@@ -123,6 +132,9 @@ namespace EntityCache.Business.Accounting
 
         public static Task<TafsilGroupBusiness> GetAsync(string contextGuid, string name, CancellationToken token = default, string tranName = "")
             => Repository(contextGuid).GetAsync(name, token, tranName);
+
+        public static Task<TafsilGroupBusiness> GetAsync(string contextGuid, string name, EnSystem system, CancellationToken token = default, string tranName = "")
+            => GetAsync(contextGuid, name, token, tranName);
 
         public static Task<TafsilGroupBusiness> LoadAsync(string contextGuid, Guid guid, CancellationToken token = default)
             => GetAsync(contextGuid, guid, token);
@@ -222,6 +234,18 @@ namespace EntityCache.Business.Accounting
                 if (!ret.HasError && sendToServer)
                     _ = Task.Run(() => Send2ServerAsync(token, system, priority));
             }
+            return ret;
+        }
+
+        /// <summary>
+        /// Saves the group, then makes the given Moeins its only Moein links (none are changed when
+        /// the save fails).
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool sendToServer, List<Guid> moeinGuids, CancellationToken token = default)
+        {
+            var ret = await SaveAsync(system, sendToServer, token: token);
+            if (!ret.HasError && moeinGuids != null)
+                ret.AddReturnedValue(await MoeinTafsilGroupRelationsBusiness.SaveTafsilRelationsAsync(ContextGuid, Guid, moeinGuids, token: token));
             return ret;
         }
 

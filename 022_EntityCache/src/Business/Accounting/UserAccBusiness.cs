@@ -308,5 +308,13 @@ namespace EntityCache.Business.Accounting
             return ret;
         }
         #endregion
+
+        /// <summary>
+        /// The LoginAccess value of the given programs: their bits summed.
+        /// </summary>
+        public static short GenerateLevel(IEnumerable<UserLevel> levels)
+        {
+            return (short)(levels ?? Enumerable.Empty<UserLevel>()).Aggregate(0, (sum, level) => sum | (int)level);
+        }
     }
 }

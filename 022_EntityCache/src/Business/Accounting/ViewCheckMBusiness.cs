@@ -23,7 +23,7 @@ using SemaphoreUtil = PacketParser.SemaphoreUtil;
 
 namespace EntityCache.Business.Accounting
 {
-    public class ViewCheckMBusiness : BaseBusiness<ViewCheckMBusiness>, IViewCheckM
+    public class ViewCheckMBusiness : BaseBusiness<ViewCheckMBusiness>, IViewCheckM, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         #region PrivateVariable
         /// <summary>

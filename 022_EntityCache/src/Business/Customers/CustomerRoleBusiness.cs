@@ -27,7 +27,7 @@ namespace EntityCache.Business.Customers;
 /// Business object of a customer role in one cache context, with save, validation, server delivery
 /// and repair of price level roles.
 /// </summary>
-public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustomerRole
+public class CustomerRoleBusiness : BaseBusiness<CustomerRoleBusiness>, ICustomerRole, IDeliverableEntity
 {
     #region PublicProperties
 

@@ -22,7 +22,7 @@ namespace EntityCache.Business.Department
     /// Offline lock record for a department, identified by Guid for caching and looked up by
     /// LkSerial for reads and removal.
     /// </summary>
-    public class LkInfoOffLineBusiness : ILkInfoOffline, IHasContext
+    public class LkInfoOffLineBusiness : ILkInfoOffline, IHasContext, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
     {
 
         /// <summary>

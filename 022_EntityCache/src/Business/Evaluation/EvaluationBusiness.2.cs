@@ -94,10 +94,10 @@ namespace EntityCache.Business.Evaluation
         private string _cashierName;
 
         /// <summary>
-        /// The constructor is private, so instances come from GenerateDefaultAsync or the
-        /// repository. A new instance counts as Added until something else sets ChangeStatus.
+        /// Instances come from GenerateDefaultAsync or the repository's mapper (in the persistence
+        /// assembly, hence public). A new instance counts as Added until something else sets ChangeStatus.
         /// </summary>
-        private EvaluationBusiness(string contextGuid)
+        public EvaluationBusiness(string contextGuid)
         {
             ContextGuid = contextGuid;
             ChangeStatus = EntityChangeSt.New;

@@ -180,6 +180,31 @@ namespace EntityCache.Business.Global
         {
         }
 
+        private readonly List<CardTargetRelationBusiness> _detList = new List<CardTargetRelationBusiness>();
+        /// <summary>
+        /// The card's targets as the persistence keeps them, one relation row each (loaded with the
+        /// card, saved after it).
+        /// </summary>
+        public IReadOnlyCollection<CardTargetRelationBusiness> DetailList => _detList;
+        /// <summary>The targets of DetailList, in its order.</summary>
+        public List<System.Guid> TargetGuidList => _detList.Select(q => q.TargetGuid).ToList();
+
+        /// <summary>
+        /// Adds one relation (a null one is ignored); it takes this card's Guid.
+        /// </summary>
+        public Task AddToDetailListAsync(CardTargetRelationBusiness det, CancellationToken token = default)
+        {
+            if (det == null)
+                return Task.CompletedTask;
+            token.ThrowIfCancellationRequested();
+            det.CardGuid = Guid;
+            _detList.Add(det);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>The card's picture as stored.</summary>
+        public Task<byte[]> GetImageAsync() => Task.FromResult(Image);
+
         public static async Task<string> GetTargetAsync(string contextGuid, EnCardType type, System.Guid guid, EnSystem system, CancellationToken token = default, string tranName = "")
         {
             try

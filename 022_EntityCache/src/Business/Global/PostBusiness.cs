@@ -33,6 +33,52 @@ namespace EntityCache.Business.Global
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }
         public bool Status { get; set; } = true;
+        /// <summary>
+        /// Where the post shows (login slider, main background, main slider), its place among the
+        /// others and how many seconds a slide stays.
+        /// </summary>
+        public EnPostKind Kind { get; set; }
+        public int Ordinal { get; set; }
+        public int SlideDisplayDurationSeconds { get; set; }
         #endregion
+
+        /// <summary>
+        /// The main window's background posts (kind MainBackGround) whose dates cover now, in
+        /// Ordinal order.
+        /// </summary>
+        public static async Task<List<PostBusiness>> GetAllBackGroundAsync(string contextGuid, CancellationToken token = default)
+        {
+            var list = await ClsCache.GetCache(contextGuid).CacheRepository.Post.GetAllAsync(EnPostKind.MainBackGround, token, "").ConfigureAwait(false);
+            var now = DateTime.Now;
+            return list?.Where(q => q.Startdate <= now && q.EndDate >= now).OrderBy(q => q.Ordinal).ToList();
+        }
+
+        /// <summary>
+        /// Takes the posts the service publishes for the program into this context's store: the ones
+        /// received are saved, the stored ones the service no longer lists are removed. Nothing changes
+        /// when the service cannot be reached.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> GetAllDataFromServerAsync(ENSource source, CancellationToken token = default)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                var data = await WebPost.GetAllBySourceAsync(source, token).ConfigureAwait(false);
+                if (data == null || data.Count == 0)
+                    return ret;
+                var posts = await Mapping.Global.PostMapper.Instance.MapListAsync(ContextGuid, data, null, "", token).ConfigureAwait(false);
+                var repository = ClsCache.GetCache(ContextGuid).CacheRepository.Post;
+                var stale = (await repository.GetAllAsync(token).ConfigureAwait(false))?.Select(q => q.Guid).Except(posts.Select(q => q.Guid)).ToList();
+                if (stale?.Count > 0)
+                    await repository.RemoveRangeAsync(stale, token, "").ConfigureAwait(false);
+                ret.AddReturnedValue(await repository.SaveRangeAsync(posts, 10, token).ConfigureAwait(false));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
+        }
     }
 }

@@ -30,7 +30,7 @@ using PacketParser.Access.SanadStatusAccess.DefautAccess;
 
 namespace EntityCache.Business.Report
 {
-    public class SanadStatusReportBusiness : BaseBusiness<SanadStatusReportBusiness>, IHasContext, ISanadStatusReport
+    public class SanadStatusReportBusiness : BaseBusiness<SanadStatusReportBusiness>, IHasContext, ISanadStatusReport, IDeliverableEntity
     {
         private string _name;
         public Guid Guid { get; set; }
@@ -57,6 +57,13 @@ namespace EntityCache.Business.Report
         public string DeliveryMessage { get; set; }
         public string DeliveryShortMessage { get; set; }
         public string HostRefrenced { get; set; }
+        // The voucher-number range, days without activity, status to move to and voucher the
+        // status rule applies to, as its table stores them.
+        public long? Id2From { get; set; }
+        public long? Id2To { get; set; }
+        public int InactivityDays { get; set; }
+        public int TargetStatusId { get; set; }
+        public Guid SanadGuid { get; set; }
         [JsonIgnore]
         [XmlIgnore]
         public bool IsChecked { get; set; }

@@ -22,7 +22,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.Tickets
 {
-    public class TicketBusiness : BaseBusiness<TicketBusiness>, ITicket, ISyncFromClient2Server<TicketBusiness>, IFileAttachment, PacketParser.Entities.Interfaces.IDeliverableEntity
+    public partial class TicketBusiness : BaseBusiness<TicketBusiness>, ITicket, ISyncFromClient2Server<TicketBusiness>, IFileAttachment, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
 
         #region Event

@@ -16,7 +16,7 @@ using PacketParser.Entities.Interfaces;
 
 namespace EntityCache.Business.Tickets
 {
-    public class TicketPartBusiness : BaseBusiness<WebTicketPart>, ITicketPart, ISyncFromClient2Server<TicketPartBusiness>
+    public partial class TicketPartBusiness : BaseBusiness<WebTicketPart>, ITicketPart, ISyncFromClient2Server<TicketPartBusiness>
     {
         public Guid Guid
         {

@@ -2,11 +2,8 @@ using BackUpDLL;
 using BackUpDLL.Assistance;
 using DevComponents.DotNetBar;
 using PacketParser.Assistance.MultiLingual;
-using PacketParser.Attendance.InstallationService;
 using PacketParser.BusinessLayer;
-using PacketParser.Environment;
 using PacketParser.Entities;
-using PacketParser.Link;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -17,8 +14,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using WeltaTix.TextResourceManagement;
-using static JallaLio.BackupSettingsRepo;
+using static WeltaTix.TextResourceManagement;
+using JallaLio.AssistanceClasses;
 using static JallaLio.AssistanceClasses.SqlBackUpLogMaster;
 using PacketParser.Attendance;
 using JallaLio;
@@ -76,7 +73,7 @@ namespace FormCustom.BackUp.Forms
 
 				try
 				{
-					InitAsync(BackupSettingsRepo.GetInstance(contextGuid), connectionString, Guid.NewGuid(), source, EnBackUpType.Full, userAccGuid, _interface);
+					InitAsync(BackupSettingsRepo.GetInstance(contextGuid), connectionString, Guid.NewGuid(), source, EnBackUpType.BackUp, userAccGuid, _interface);
 					_source = source;
 
 					_method = zipMethod;
@@ -314,7 +311,7 @@ namespace FormCustom.BackUp.Forms
 					if (string.IsNullOrEmpty(_connectionString))
 					{
 						line = 12;
-						FRMInitialSettings frm = new FRMInitialSettings(ContextGuid, "");
+						FrmSetConnectionString frm = new FrmSetConnectionString(ContextGuid, _source, "");
 
 						Utilities.CheckVisibility(this);
 
@@ -403,7 +400,7 @@ namespace FormCustom.BackUp.Forms
 					var a = await FirstBackupAsync(ContextGuid, Application.ProductVersion ,default(CancellationToken));
 					if(a.HasError)
 					{
-						FrmShowErrorMessage frm = new FrmShowErrorMessage(ContextGuid, a, "خطای پشتیبان گیری در محل اجرای برنامه" , MessageBoxButtons.OK , false , LanguageTypes.TR);
+						FrmShowErrorMessage frm = new FrmShowErrorMessage(ContextGuid, a, "خطای پشتیبان گیری در محل اجرای برنامه" , MessageBoxButtons.OK , false , LanguageTypes.Turkish);
 						frm.Show();
 					}
 

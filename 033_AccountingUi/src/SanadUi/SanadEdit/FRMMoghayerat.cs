@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
 using FormCustom.Cache;
-using FormCustom.Dg;
 using Serilog;
 using FormCustom;
 

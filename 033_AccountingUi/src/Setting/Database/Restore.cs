@@ -289,8 +289,8 @@ namespace AccountingUi.Setting.Database
                     return;
                 }
 
-                GALTEMEX_WebServiceSettings.IXRIVANUserName = "";
-                GALTEMEX_WebServiceSettings.IXRIVANPassword = "";
+                GALTEMEX_WebServiceSettings.NPACCUserName = "";
+                GALTEMEX_WebServiceSettings.NPACCPassword = "";
 
                 await LocalSettingPersistenceRepository.SaveAsync(contextGuid, connectionString,
                     "AccGALTEMEX_WebServiceSettings", GALTEMEX_WebServiceSettings.ToStringJson(), "", "",

@@ -6,7 +6,9 @@ using System.Threading.Tasks;
 using AccountingDal.Interfaces;
 using AccountingDal.Settings.Version;
 using AccountingUi.Assistance;
+#if OTHER_VERSION // clsAutoUpdatePopUp exists in no part (nor the forms its popup opens)
 using AccountingUi.AutoUpdate.PopUp;
+#endif
 using JallaLio;
 using JallaLio.AssistanceClasses;
 using JallaLio.Persistence.Repositories;
@@ -452,7 +454,9 @@ public class FiscalYearHolder
                 var cont = newContextGuid;
                 // This runs in the background and is not awaited, so its failures do not reach
                 // res.
+#if OTHER_VERSION // clsAutoUpdatePopUp exists in no part (nor the forms its popup opens)
                 Task.Run(() => clsAutoUpdatePopUp.InitAsync(cont, CurrentMaliYear.TypeApp, Application.ProductVersion));
+#endif
 
                 // The Reminder app skips all license checks.
                 if (CurrentMaliYear.TypeApp != ENSource.Reminder)

@@ -8,7 +8,6 @@ using FormCustom.Cache;
 using FormCustom.ManagementPassword;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using Payamak_Hesabdari;
 using PayamakDAL;
 using PayamakUi;
 using PrintV6;

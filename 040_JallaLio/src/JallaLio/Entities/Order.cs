@@ -358,6 +358,8 @@ namespace JallaLio.Entities
         public Moein ServiceMoeinItem { get; set; }
         public SharedAccEntityFramworkPersistence.Entities.Accounting.DiscountCoupon.CouponDiscount CouponDiscount { get; set; }
         public ICollection<OpenInvoiceOrderRelation> OrderRelation { get; set; }
+        // The tax-office send log of this order (Add_TaxOrderLog; TaxOrderLog.OrderGuid/OrderItem).
+        public ICollection<SharedAccEntityFramworkPersistence.Entities.Accounting.OrderClass.TaxOrderLog> TaxOrderLog { get; set; }
         public ICollection<PlacementOrderRelation> PlacementOrderRelation { get; set; }
         public ICollection<SanadStatusLog> OrderStatusLog { get; set; }
         public ICollection<OrderDetail> OrderDetailItem { get; set; }

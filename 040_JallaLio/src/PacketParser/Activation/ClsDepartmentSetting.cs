@@ -9,6 +9,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks;
+using AbonmanSettings = PacketParser.Settings.Accounting.ActivationAbonmanSettings;
 
 namespace PacketParser.Activation
 {

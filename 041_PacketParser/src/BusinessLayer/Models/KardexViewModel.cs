@@ -9,6 +9,39 @@ namespace PacketParser.BusinessLayer.Models
     /// </summary>
     public class KardexViewModel
     {
+        public KardexViewModel() { }
+
+        /// <summary>A row whose figures are shown rounded to digitForRound decimal places.</summary>
+        public KardexViewModel(short digitForRound)
+        {
+            DigitForRound = digitForRound;
+        }
+
+        /// <summary>Decimal places the row's figures are shown with.</summary>
+        public short DigitForRound { get; set; } = 3;
+        /// <summary>The kind of document of the row's last entry.</summary>
+        public Document AsType { get; set; }
+        public EnProductType ProductType { get; set; }
+        public Guid? ProductV2Guid { get; set; }
+        public decimal ProductV2Qt { get; set; }
+        public string ProductV2Name { get; set; }
+        public Guid? ProductV3Guid { get; set; }
+        public decimal ProductV3Qt { get; set; }
+        public string ProductV3Name { get; set; }
+        public Guid? ProductV4Guid { get; set; }
+        public decimal ProductV4Qt { get; set; }
+        public string ProductV4Name { get; set; }
+        public decimal Sell1 { get; set; }
+        public decimal Sell2 { get; set; }
+        public decimal Sell3 { get; set; }
+        public decimal Sell4 { get; set; }
+        public decimal Sell5 { get; set; }
+        public decimal Sell6 { get; set; }
+        public decimal Sell7 { get; set; }
+        public decimal Sell8 { get; set; }
+        public decimal Buy1 { get; set; }
+        public decimal Buy2 { get; set; }
+        public decimal Buy3 { get; set; }
         public Guid ProductGroupGuid { get; set; }
         public Guid Guid { get; set; }
         public Guid ProductGuid { get; set; }

@@ -133,6 +133,12 @@ namespace PacketParser.BusinessLayer.Models
         /// </summary>
         public string PriodForDisplay => $"{PriodTypeStr} ({Term})";
         public int Term { get; set; }
+        // Columns of the customer-visit report: the customer's balance, codes and visitor.
+        public decimal Account { get; set; }
+        public long TafsilCode { get; set; }
+        public string TafsilNumber { get; set; }
+        public Guid? VisitorGuid { get; set; }
+        public string VisitorName { get; set; }
     }
 
     public class GardeshDifferenceModel
@@ -274,6 +280,8 @@ namespace PacketParser.BusinessLayer.Models
         public string Name { get; set; }
         [StringLength(5000)]
         public string Description { get; set; }
+        /// <summary>The name shown in place of Name, where the product has one.</summary>
+        public string NameForDisplay { get; set; }
         [StringLength(64)]
         public string IdProduct { get; set; }
         [StringLength(2000)]

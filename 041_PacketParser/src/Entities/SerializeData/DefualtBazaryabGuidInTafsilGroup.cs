@@ -6,5 +6,14 @@ namespace PacketParser.Entities.SerializeData
     /// </summary>
     public class DefualtBazaryabGuidInTafsilGroup
     {
+        // The ledger (Moein) accounts of the group's marketer sales and returns, slots 1 to 4.
+        public System.Guid MoeinBazaryabSell1 { get; set; }
+        public System.Guid MoeinBazaryabSell2 { get; set; }
+        public System.Guid MoeinBazaryabSell3 { get; set; }
+        public System.Guid MoeinBazaryabSell4 { get; set; }
+        public System.Guid MoeinBazaryabBackSell1 { get; set; }
+        public System.Guid MoeinBazaryabBackSell2 { get; set; }
+        public System.Guid MoeinBazaryabBackSell3 { get; set; }
+        public System.Guid MoeinBazaryabBackSell4 { get; set; }
     }
 }

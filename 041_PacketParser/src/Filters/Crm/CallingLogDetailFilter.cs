@@ -18,5 +18,8 @@ namespace PacketParser.Filters.Crm
         public Guid? TicketGuid { get; set; }
 
         public Guid? CashierGuid { get; set; }
+
+        /// <summary>Calls from or to any of these numbers; null or empty: every number.</summary>
+        public System.Collections.Generic.List<string> NumberList { get; set; }
     }
 }

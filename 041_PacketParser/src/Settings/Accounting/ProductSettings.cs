@@ -14,6 +14,8 @@ namespace PacketParser.Settings.Accounting
    public class ProductSettings
    {
       public bool PRDSite_JustMojood { get; set; } = false;
+      /// <summary>کالاها در فهرست ها با بارکد به جای کد نشان داده شوند</summary>
+      public bool LoadBarcodeInsteadOfCode { get; set; }
       private string sell1Name;
       private string sell2Name;
       private string sell3Name;

@@ -28,7 +28,7 @@ namespace JallaLio.Entities.Accounting
     /// mapping.
     /// </summary>
     [Table("Acc_Tafsil")]
-    public class Tafsil : ITafsil
+    public class Tafsil : ITafsil, IDeliverableEntity
     {
         /// <summary>
         /// Guid is the primary key that every referencing entity points to, so changing it orphans

@@ -118,7 +118,7 @@ public class BaseAggregator : AggregateSqlRepository
             var HrmSqlServerConnection = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.HrmConfig);
             var LootoContext = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.LootoConfig);
             base.TableRelationShip = new TableRelatioShipPersistenceRepository(AccContext);
-            base.IBarcode = new BarcodePersistenceRepository(AccContext);
+            base.IBarcode = new Repositories.Accounting.BarcodePersistenceRepository(AccContext);
             base.ICustomerAddress = new CustomerAddressPersistenceRepository(AccContext);
             base.ICustomerCompact = new CustomerCompactPersistenceRepositoryBase(AccContext);
             base.ICustomerGroup = new CustomerGroupPersistenceRepository(AccContext);
@@ -156,8 +156,8 @@ public class BaseAggregator : AggregateSqlRepository
             base.IBackupLog = new BackupLogPersistenceRepository(CrmContext);
             // Ticket and TicketDet are assigned without the base qualifier. Unless a derived type
             // hides these members, they resolve to the same inherited properties.
-            Ticket = new TicketPersistenceRepository(CrmContext);
-            TicketDet = new TicketDetPersistenceRepository(CrmContext);
+            Ticket = new Repositories.TicketPersistenceRepository(CrmContext);
+            TicketDet = new Repositories.TicketDetPersistenceRepository(CrmContext);
             base.TicketPart = new TicketPartPersistenceRepository(CrmContext);
             base.IIxProductAllFiels = new IxProductAllFielsPersistenceRepository(AccContext);
             base.IIxProductNameFieldRepository = new IxProductNameFieldPersistenceRepository(AccContext);
@@ -204,7 +204,7 @@ public class BaseAggregator : AggregateSqlRepository
             base.IPrdSelectedList = new PrdSelectedListPersistenceRepository(AccContext);
             base.CashiersLogRepository = new CashiersLogPersistenceRepository(AccContext);
             base.AghsatMRepository = new AghsatMPersistanceRepository(AccContext);
-            base.AghsatShRepository = new AghsatShPersistanceRepository(AccContext);
+            base.AghsatShRepository = new Repositories.Accounting.Installments.AghsatShPersistanceRepository(AccContext);
             base.AghsatMGroupRepository = new AghsatM_GroupPersistanceRepository(AccContext);
             base.IVamRepository = new VamPersistenceRepository(AccContext);
             base.IAdvertiseLog = new AdvertiseLogPersistanceRepository(AdvSqlServerConnection);

@@ -20,6 +20,7 @@ using EntityCache.Core;
 using PacketParser.BusinessLayer;
 using PacketParser.Filters;
 using JallaLio.Entities;
+using Compression_Mode = PacketParser.Entities.ENCompressedMode;
 
 namespace JallaLio.Persistence.Repositories
 {
@@ -305,7 +306,7 @@ namespace JallaLio.Persistence.Repositories
                         // The deactivation is settled in the transaction before the new photo is
                         // saved, so both changes go through the same named transaction in this
                         // order.
-                        await ClsCache.TransactionDestiny(ContextGuid, tranName).ConfigureAwait(false);
+                        await ClsCache.TransactionDestiny(ContextGuid, tranName, res.HasError).ConfigureAwait(false);
                     }
 
                 }
@@ -627,6 +628,38 @@ namespace JallaLio.Persistence.Repositories
         /// The placeholder image for a part is the active record whose EntityGuid is Guid.Empty; if
         /// there is none, null is returned.
         /// </summary>
+        /// <summary>
+        /// Every active file of one file management part.
+        /// </summary>
+        public async Task<List<FileInfoBusiness>> GetFilesByPartAsync(FileManagement_Parts part, CancellationToken token, string tranName)
+        {
+            var db = (Global_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            using (JaegerMonitor jaegerMonitor = new JaegerMonitor("GetFilesByPartAsync"))
+            {
+                try
+                {
+                    var list = await db.FileInfoEntity.Where(q => q.Part == part && q.Status == true).ToListAsync(token).ConfigureAwait(false);
+                    return await MapFromDatabase.MapListAsync(ContextGuid, list, null, tranName, token).ConfigureAwait(false);
+                }
+                catch (OperationCanceledException)
+                {
+                    throw;
+                }
+                catch (Exception ex)
+                {
+                    if ((ex.Message.Contains("Operation cancelled by user.")) ||
+                        (ex.Message.Contains("Invalid operation. The connection is closed.")))
+                        throw new OperationCanceledException();
+                    WebErrorLog.Instance.StartLog(ex);
+                    throw;
+                }
+                finally
+                {
+                    if (String.IsNullOrEmpty(tranName))
+                        await db.DisposeAsync().ConfigureAwait(false);
+                }
+            }
+        }
         public async Task<FileInfoBusiness> GetNoImageAsync(FileManagement_Parts part, CancellationToken token, string tranName)
         {
 
@@ -811,7 +844,7 @@ namespace JallaLio.Persistence.Repositories
 
                     res.Part = entity.Part;
                     res.Guid = entity.Guid;
-                    res.ChangeStatus = EntityChangeSt.Exist;
+                    res.ChangeStatus = EntityChangeSt.NotChanged;
                     res.CompressMode = entity.CompressMode;
                     res.Crc = entity.Crc;
                     res.DeliveryDate = entity.DeliveryDate;

@@ -90,6 +90,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+#if false // another version: its filter has Fields/Parameters/VisitorGuid and a Function<T> runner that exist nowhere; GetAllAsync(filter) is in CustomerCompactPersistenceRepositoryBase.Calls
         public virtual async Task<IEnumerable<CusCompactBusiness>> GetAllAsync(CustomerCompactFilter filter, CancellationToken token, string tranName)
         {
             using var log = new JaegerMonitor($"GetAllAsync");
@@ -145,6 +146,7 @@ namespace JallaLio.Persistence.Repositories
                     context.Dispose($"GetAllAsync");
             }
         }
+#endif
 
         public async Task<IEnumerable<CusCompactBusiness>> GetAllForSendToServerSniftsAsync(CancellationToken token, string tranName)
         {

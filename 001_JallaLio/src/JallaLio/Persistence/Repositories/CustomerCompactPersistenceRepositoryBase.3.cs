@@ -22,6 +22,7 @@ namespace JallaLio.Persistence.Repositories
     {
         #region Getter
 
+#if false // another version: JaegerMonitor.StartTrace, Conn, Customer.Code/AllMoeinList and ToListOfBusinessAsync exist nowhere; nothing calls it (.4 GetAllAsync serves the same filter)
         public async Task<List<CusCompactBusiness>> GetListAsync(bool? status, string name, string family, long code,
             Guid? guid, List<Guid> lstMoeinGuids, List<Guid> lstTafsilGroupGuids, string tranName = "",
             CancellationToken token = default(CancellationToken))
@@ -75,6 +76,7 @@ namespace JallaLio.Persistence.Repositories
 
             return lst;
         }
+#endif
 
         protected void ApplyTafsilGroupAccess(Acc_ModelContext c, List<Guid> tafsilGroupGuidList, IEnumerable<CusCompactBusiness> lst)
         {
@@ -128,7 +130,7 @@ namespace JallaLio.Persistence.Repositories
         }
         #endregion
 
-        private class mapper : IItemAsyncMapper<Customer, CusCompactBusiness>
+        private class mapper : IItemAsyncMapper<Customer, CusCompactBusiness>, IItemMapper<Customer, CusCompactBusiness>
         {
             /// <summary>
             /// Turning a compact record back into a full Customer is always refused with an

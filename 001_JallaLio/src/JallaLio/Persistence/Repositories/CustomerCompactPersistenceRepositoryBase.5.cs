@@ -32,7 +32,7 @@ public partial class CustomerCompactPersistenceRepositoryBase : PersistenceCompa
 
      
 
-        using var dbContext = await this.dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+        using var dbContext = (Acc_ModelContext)await this.dbContext.GetContextAsync(tranName).ConfigureAwait(false);
 
         try
         {
@@ -99,6 +99,7 @@ public partial class CustomerCompactPersistenceRepositoryBase : PersistenceCompa
         }
     }
 
+#if false // another version: GetQueryByFilter and the filter's From/Count exist nowhere; nothing calls it
     public async Task<IEnumerable<CusCompactBusiness>> GetListNotForServerAsync(string tranName, string? searchStr, CustomerCompactFilter filter, CancellationToken token)
     {
 
@@ -108,7 +109,7 @@ public partial class CustomerCompactPersistenceRepositoryBase : PersistenceCompa
 
         IEnumerable<CusCompactBusiness>? lstResult = null;
 
-        using var dbContext = await this.dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+        using var dbContext = (Acc_ModelContext)await this.dbContext.GetContextAsync(tranName).ConfigureAwait(false);
 
         try
         {
@@ -175,6 +176,7 @@ public partial class CustomerCompactPersistenceRepositoryBase : PersistenceCompa
             }
         }
     }
+#endif
 
     public async Task<IEnumerable<CusCompactBusiness>?> GetAllForSendToServerSniftsAsync(string tranName, CancellationToken token)
     {
@@ -186,7 +188,7 @@ public partial class CustomerCompactPersistenceRepositoryBase : PersistenceCompa
         IEnumerable<CusCompactBusiness>? result = null;
 
 
-        using var dbContext = await this.dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+        using var dbContext = (Acc_ModelContext)await this.dbContext.GetContextAsync(tranName).ConfigureAwait(false);
 
         try
         {

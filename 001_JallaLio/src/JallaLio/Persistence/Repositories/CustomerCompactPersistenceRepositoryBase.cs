@@ -47,7 +47,7 @@ namespace JallaLio.Persistence.Repositories
         public Task<List<CusCompactBusiness>> GetAllAsync(string name, string family, List<Guid> lstMoeinGuid, string tranName, CancellationToken token)
         {
             // Status true restricts the list to active customers.
-            return GetAllAsync(name, family, 0, null, true, lstMoeinGuid, null, tranName, token);
+            return GetAllAsync(tranName, true, name, family, 0, null, lstMoeinGuid, null, token);
         }
         public async Task<IEnumerable<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName)
         {
@@ -59,7 +59,7 @@ namespace JallaLio.Persistence.Repositories
                     dbLocal = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                     // Customers whose ServerStatus is 1, 2 or 5 are left out; every other status
                     // counts as not yet sent.
-                    var res = dbLocal.Set<Customer>().Include(p => p.Tafsil).Where(x => x.ServerStatus != 2 && x.ServerStatus != 5 && x.ServerStatus != 1);
+                    var res = dbLocal.Set<Customer>().Include(p => p.Tafsil).Where(x => x.ServerStatus != (ServerStatusForClient)2 && x.ServerStatus != (ServerStatusForClient)5 && x.ServerStatus != (ServerStatusForClient)1);
                     // Returns null, not an empty list, when no customer qualifies, so callers must
                     // check for null. The Any() call is a separate round trip before the list
                     // query. Ordering by Guid.NewGuid() gives a new random order on each call.
@@ -123,11 +123,11 @@ namespace JallaLio.Persistence.Repositories
         public Task<List<CusCompactBusiness>> GetAllAsync(List<Guid> moeinGuids, bool? status, CancellationToken token, string tranName)
         {
             // A null status leaves status out of the filter.
-            return GetAllAsync(null, null, 0, null, status, moeinGuids, null, tranName, token);
+            return GetAllAsync(tranName, status, null, null, 0, null, moeinGuids, null, token);
         }
         public override Task<List<CusCompactBusiness>> GetAllAsync(bool? status, CancellationToken token, string tranName)
         {
-            return GetAllAsync(null, null, 0, null, status, null, null, tranName, token);
+            return GetAllAsync(tranName, status, null, null, 0, null, null, null, token);
         }
         public override Task<CusCompactBusiness> GetAsync(Guid guid, CancellationToken token, string tranName)
         {

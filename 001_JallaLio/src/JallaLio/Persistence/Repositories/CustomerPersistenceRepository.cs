@@ -24,6 +24,8 @@ namespace JallaLio.Persistence.Repositories
             , ICustomerRepository
     {
         private mapper Mapper { get; set; } = new mapper();
+        // The database holds no cache of its own, so there is nothing to reset here; the cache layer resets its copy.
+        public void ResetCache(System.Threading.CancellationToken token, string tranName) { }
         public bool IsDisposed { get; private set; }
         public override IItemAsyncMapper<Customer, CusBusiness> MapFromDatabase
         {
@@ -424,7 +426,7 @@ namespace JallaLio.Persistence.Repositories
                 await dbcontext.SaveChangesAsync(token).ConfigureAwait(false);
                 refId.throwExceptionIfError();
                 var sql = $"Delete from Acc_TafsilNumbers Where TafsilGuid in (Select Guid From StimulQuery where RefrencedId={refId.value})";
-                ret.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync(sql, tranName: tranName, token: token, type: CommandType.Text).ConfigureAwait(false));
+                ret.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync(sql, null, tranName: tranName, token: token, commandType: CommandType.Text).ConfigureAwait(false));
                 token.ThrowIfCancellationRequested();
                 await dbcontext.AddRangeAsync(lstNumbers, token).ConfigureAwait(false);
             } catch (OperationCanceledException) {
@@ -439,7 +441,7 @@ namespace JallaLio.Persistence.Repositories
 
         private List<TafsilNumber> MapWebCusToTafsilNumbers(List<WebCus> lst)
         {
-            return lst.Select(cus => cus.TafsilNumbers.Select(q => new TafsilNumber() {
+            return lst.Select(cus => cus.Numbers.Select(q => new TafsilNumber() {
                 CalcedNumber = q.CalcedNumber,
                 OriginalNumber = q.OriginalNumber,
                 Prefix = q.Prefix,
@@ -466,7 +468,7 @@ namespace JallaLio.Persistence.Repositories
                 } else {
                     sql = $"update Acc_Customer set RoleGuid='{roleGuid}', ServerStatus=0, Modified=GetDate() from Acc_Customer inner join StimulQuery on StimulQuery.Guid=Acc_Customer.Guid where StimulQuery.RefrencedId={refId.value}";
                 }
-                res.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync(sql, tranName: tranName, token: token).ConfigureAwait(false));
+                res.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync(sql, null, tranName: tranName, token: token, commandType: CommandType.Text).ConfigureAwait(false));
             } catch (Exception ex) {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
@@ -552,7 +554,7 @@ namespace JallaLio.Persistence.Repositories
                 if (res.HasError) return res;
                 await dbcontext.SaveChangesAsync(token).ConfigureAwait(false);
                 string sql = $"update Acc_Customer set Etebar='{creditLimit}', ServerStatus=0, Modified=GetDate() from Acc_Customer inner join StimulQuery on StimulQuery.Guid=Acc_Customer.Guid where StimulQuery.RefrencedId={refId.value}";
-                res.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync(sql, tranName: tranName, token: token).ConfigureAwait(false));
+                res.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync(sql, null, tranName: tranName, token: token, commandType: CommandType.Text).ConfigureAwait(false));
             } catch (Exception ex) {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
@@ -699,7 +701,7 @@ namespace JallaLio.Persistence.Repositories
                         destination.ChequeBargashtiValidation = source.ChequeBargashtiValidation;
                         destination.OrderTasvieTimeValidation = source.OrderTasvieTimeValidation;
                         destination.RoleGuid = (source?.RoleGuid ?? Guid.Empty) == Guid.Empty ? null : source.RoleGuid;
-                        destination.PhoneNumbers = string.Join(",", source.TafsilNumbers.Select(s => s.CalcedNumber.ToString()) ?? new List<string>());
+                        destination.PhoneNumbers = string.Join(",", source.Numbers.Select(s => s.CalcedNumber.ToString()) ?? new List<string>());
                         return Task.FromResult(destination);
                     } catch (OperationCanceledException) {
                         throw;

@@ -161,9 +161,9 @@ namespace JallaLio.Persistence.Repositories
                             }
 
                             detmodel.AbadStr = await this._abadRepo.GetAsync(det.Guid, (order).FactorType, token, tranName).ConfigureAwait(false);
-                            // isLoad marks the line as coming from storage rather than from a user
-                            // edit.
-                            await order.AddDetAsync(nameof(OrderDetPersistenceRepository) + "=>" + nameof(GetAllAsync) + "_1", detmodel, EnSystem.Client, isLoad: true, token).ConfigureAwait(false);
+                            // The line comes from storage rather than from a user edit, so the
+                            // order's sums are not recalculated for it (reCalcAcc: false).
+                            await order.AddDetAsync(detmodel, EnSystem.Client, reCalcAcc: false, token).ConfigureAwait(false);
 
                             // Grouped cost lines are rows of the same order whose GrouppingGuid
                             // equals this row's Guid. A row whose GrouppingGuid is its own Guid is
@@ -682,10 +682,10 @@ namespace JallaLio.Persistence.Repositories
                         // A stored percentage is applied only when it is non-zero and the
                         // serialized mode is Percentage. Otherwise the value worked out by the
                         // setters stays.
-                        if (source.TaxPercent != 0 && destination.SerialzedData.TaxMode == PercentageMode.Percentage)
+                        if (source.TaxPercent != 0 && destination.SerialzedData.TaxMode == PercentageMode.Percent)
                             destination.TaxPercent = source.TaxPercent;
 
-                        if (source.AvarezPercent != 0 && destination.SerialzedData.AvarezMode == PercentageMode.Percentage)
+                        if (source.AvarezPercent != 0 && destination.SerialzedData.AvarezMode == PercentageMode.Percent)
                             destination.AvarezPercent = source.AvarezPercent;
                     }
                     else

@@ -995,7 +995,7 @@ namespace JallaLio.Persistence.Repositories
                 // entity.Tafsil through TafsilBusiness, so this value comes from whatever
                 // OrderReportBusiness derives from its own state. A missing customer leaves the
                 // account at 0 and the group at Guid.Empty.
-                var customer = await CusCompactBusiness.GetAsync(ContextGuid, EnSystem.Customer, entity.TafsilGuid, null, token, tranName).ConfigureAwait(false);
+                var customer = await CusCompactBusiness.GetAsync(ContextGuid, EnSystem.Customer, entity.TafsilGuid, null, tranName, token).ConfigureAwait(false);
                 entity.TafsilAccount = customer?.Account ?? 0;
                 entity.CustomerGroupGuid = customer?.GroupGuid ?? Guid.Empty;
                 var customerFullName = "";

@@ -2,7 +2,6 @@ using EntityCache;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Filters;
-using PacketParser.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,20 +9,15 @@ using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using EntityCache.Core.Repository;
 using PacketParser.Entities.Interfaces;
-using JallaLio.Context;
-using JallaLio.Repositories.Accounting.BalanceState;
 using System.Threading;
-using NormalInjector;
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using static PacketParser.Filters.OrderFilter;
 using EntityCache.Business;
 using SignalRCoreConnectionCore;
-using StockClientCore;
 using System.Data.SqlClient;
 using Microsoft.EntityFrameworkCore.Query;
 using PacketParser.Entities.Accounting;
-using JallaLio.Entities.Hotel;
 
 namespace JallaLio.Persistence.Repositories
 {
@@ -40,7 +34,7 @@ namespace JallaLio.Persistence.Repositories
         /// enumerates the result.
         /// </summary>
         public async Task<IQueryable<Order>> GetAllQueryAsync
-            (OrderFilter filter, int currentUserId, CancellationToken token)
+            (JallaLio.Model.Acc_ModelContext _Context, OrderFilter filter, CancellationToken token)
         {
             using var monitor = new JaegerMonitor(nameof(GetAllQueryAsync));
             try
@@ -55,7 +49,7 @@ namespace JallaLio.Persistence.Repositories
                     "ابپتثجچحخدذرزژسشصضطظعغفقکگلمنوهئیءآاًهٔة )ـ" +
                     ",აბგდევზთიკლმნოპრსტუფქღყშჩცძწჭხჯჰ") ?? "";
 
-                var Result = _Context.Order.Include(q => q.TafsilItem)
+                IQueryable<Order> Result = _Context.Order.Include(q => q.TafsilItem)
                                             .Include(q => q.TaxOrderLog);
 
                 List<long> numbers = new List<long>();

@@ -53,32 +53,32 @@ namespace JallaLio.Persistence.Repositories
                        Guid = p.Guid,
                        ProductSumWithTax = p
                        .OrderDetailItem
-                       .Where(q => q.Tax != 0 && q.ProductItem.Type == ProductTypeEnum.COMMODITY)
+                       .Where(q => q.Tax != 0 && q.ProductItem.Type == EnProductType.Product)
                        .Select(q => q.RowSum).Sum(),
 
                        ProductSumWithoutTax = p
                        .OrderDetailItem
-                      .Where(q => q.Tax == 0 && q.ProductItem.Type == ProductTypeEnum.COMMODITY)
+                      .Where(q => q.Tax == 0 && q.ProductItem.Type == EnProductType.Product)
                       .Select(q => q.RowSum).Sum(),
 
                        ServiceSumWithTax = p
                        .OrderDetailItem
-                       .Where(q => q.Tax != 0 && q.ProductItem.Type == ProductTypeEnum.DETERMINED_SERVICE)
+                       .Where(q => q.Tax != 0 && q.ProductItem.Type == EnProductType.Service)
                        .Select(q => q.RowSum).Sum(),
 
                        ServiceSumWithoutTax = p
                        .OrderDetailItem
-                      .Where(q => q.Tax == 0 && q.ProductItem.Type == ProductTypeEnum.DETERMINED_SERVICE)
+                      .Where(q => q.Tax == 0 && q.ProductItem.Type == EnProductType.Service)
                       .Select(q => q.RowSum).Sum(),
 
                        ProductTax = p
                        .OrderDetailItem
-                       .Where(q => q.ProductItem.Type == ProductTypeEnum.COMMODITY)
+                       .Where(q => q.ProductItem.Type == EnProductType.Product)
                        .Select(q => q.Tax + q.Avarez).Sum(),
 
                        ServiceTax = p
                        .OrderDetailItem
-                       .Where(q => q.ProductItem.Type == ProductTypeEnum.DETERMINED_SERVICE)
+                       .Where(q => q.ProductItem.Type == EnProductType.Service)
                        .Select(q => q.Tax + q.Avarez).Sum(),
 
                    })

@@ -1,7 +1,6 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Details;
 using JallaLio.Model;
-using JallaLio.Persistence.Repositories.Mapes;
 using EntityCache.Business;
 using EntityCache.Business.Core;
 using EntityCache.Core;
@@ -25,7 +24,7 @@ namespace JallaLio.Persistence.Repositories
         /// Saves an order with its line items, payment rows and linked document. Failures other
         /// than cancellation and thread abort are logged and returned in the result, not thrown.
         /// </summary>
-        public async System.Threading.Tasks.Task<ReturnedSaveFuncInfo> SaveAsync(OrderBusiness item, string tranName, System.Threading.CancellationToken? token, PersistenceArgumentParamaterInfo persistenceArgumentParamaters = null)
+        public async System.Threading.Tasks.Task<ReturnedSaveFuncInfo> SaveAsync(OrderBusiness item, string tranName, System.Threading.CancellationToken token)
         {
             if (string.IsNullOrEmpty(tranName))
                 throw new ArgumentNullException(nameof(tranName));
@@ -62,7 +61,7 @@ namespace JallaLio.Persistence.Repositories
                 // of them belongs to another order, saving would pull that line into this order,
                 // so the save stops here.
                 var oldDetails = await dbContext.OrderDet.Where(p => item.ListKala.Select(p => p.Guid).Contains(p.Guid)).ToListAsync(token).ConfigureAwait(false);
-                if (oldDetails != null && oldDetails.Any(p => p.OwnerGuid != item.Guid))
+                if (oldDetails != null && oldDetails.Any(p => p.MasterGuid != item.Guid))
                     throw new Exception(Utilities.GetTranslate("خطای ادغام اقلام یک فاکتور در فاکتور دیگر بوجود آمده") + "\r\n" +
                                         $"orderGuid:{item.Guid}\r\n" +
                                         $"orderType:{item.FactorType}\r\n" +
@@ -122,7 +121,7 @@ namespace JallaLio.Persistence.Repositories
                 {
                     relation.SanadGuid = item.Guid;
                     relation.SanadType = item.FactorType;
-                    returnedSaveFunc.AddReturnedValue(await ((INoGuidRepository<TableRelationShipBusiness>)orderRelationShipRepo).SaveAsync(relation, token, tranName).ConfigureAwait(false));
+                    returnedSaveFunc.AddReturnedValue(await orderRelationShipRepo.SaveAsync(relation, token, tranName).ConfigureAwait(false));
                     dbContext.SaveChanges();
                 }
                 #endregion
@@ -139,7 +138,7 @@ namespace JallaLio.Persistence.Repositories
             {
                 // The step number is logged with the error. The exception is added to the result,
                 // which the caller must inspect.
-                Entities.WebErrorLog.Instance.StartLog(ex, $"Line:{line}");
+                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex, $"Line:{line}");
                 returnedSaveFunc.AddReturnedValue(ex);
             }
             return returnedSaveFunc;

@@ -33,7 +33,7 @@ namespace JallaLio.Persistence.Repositories
             IItemAsyncMapper<JallaLio.Entities.Order, OrderReportBusiness>
         {
             //عمليات تبديل فاکتور به اينترفيس و اينترفيس به فاکتور همگي با اين تابع انجام ميشوند
-            public async Task<OrderReportBusiness> MapAsync(Order source, OrderReportBusiness destination, string contextGuid, CancellationToken token, string tranName)
+            public async Task<OrderReportBusiness> MapAsync(string contextGuid, Order source, OrderReportBusiness destination = null, string tranName = "", CancellationToken token = default)
             {
                 using var jaegerMonitor = new JaegerMonitor();
                 try
@@ -232,7 +232,7 @@ namespace JallaLio.Persistence.Repositories
                     {
                         // A NewState that is null or undefined falls back to OldState, so a
                         // pending submission still reports the last known outcome.
-                        destination.TaxResult = res.NewState.GetValueOrDefault() == EnTaxResult.undefined
+                        destination.TaxResult = res.NewState.GetValueOrDefault() == EnTaxResult.None
                             ? res.OldState
                             : res.NewState.Value;
 
@@ -269,6 +269,8 @@ namespace JallaLio.Persistence.Repositories
                     }
                 }
             }
+            public Task<List<OrderReportBusiness>> MapListAsync(string contextGuid, IEnumerable<Order> source, List<OrderReportBusiness> destination = null, string tranName = "", CancellationToken token = default)
+                => source.MapListAsync(contextGuid, this, destination, tranName, 20);
         }
         #endregion
     }

@@ -23,7 +23,7 @@ namespace JallaLio.Persistence.Repositories
     /// Cheque repository that reads its list and fallback records from the cheque view repository,
     /// which it owns and disposes.
     /// </summary>
-    internal class PardakhtCheckShBajePersistanceRepository : PardakhtCheckShMasterPersistanceRepository
+    internal partial class PardakhtCheckShBajePersistanceRepository : PardakhtCheckShMasterPersistanceRepository
     {
 
 
@@ -186,14 +186,12 @@ namespace JallaLio.Persistence.Repositories
                         var pardakhtCheck = new PardakhtCheckShBusiness(ContextGuid)
                         {
                             ContextGuid = ContextGuid,
-                            BankName = view.BankName,
-                            BankInfo = await BankBusiness.GetAsync(ContextGuid, view.BankGuid, EnSystem.Parsian,
-                                token, tranName).ConfigureAwait(false),
+                            BankTafsilGuid = view.BankGuid,
                             CreditMoeinGuid = view.CreditMoeinGuid,
                             CreditTafsilGuid = view.CreditTafsilGuid,
                             DateSaresid = view.DateSarresidM,
                             DebitA2reMoeinGuid = MoeinCoding.CLSMoein15,
-                            DebitA2reTafsiGuid = null,
+                            DebitA2reTafsiGuid = Guid.Empty,
                             RowDesc = view.AutoDescription,
                             Guid = view.Guid,
                             MasterGuid = view.GuidSanad,
@@ -213,8 +211,7 @@ namespace JallaLio.Persistence.Repositories
                         {
                             // Value assumes the view holds an A2re tafsil guid whenever this
                             // branch runs; a null here throws.
-                            pardakhtCheck.A2re_Tafsil = await TafsilBusiness.GetAsync(ContextGuid,
-                               EnSystem.Parsian, view.A2reTafsilGuid.Value, token, tranName).ConfigureAwait(false);
+                            pardakhtCheck.A2re_TafsilGuid = view.A2reTafsilGuid.Value;
 
                             pardakhtCheck.Aval2re = view.Aval2re;
                         }

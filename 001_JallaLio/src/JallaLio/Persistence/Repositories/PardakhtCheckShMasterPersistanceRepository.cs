@@ -6,6 +6,7 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
+using Core.Repository;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -84,7 +85,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.SanadNo = source.SanadNo;
                     destination.SayadiName = source.SayadiName;
                     destination.SayadiIdentity = source.SayadiIdentity;
-                    destination.SayadiNationalCode = source.SayadiNationalCode;
+                    destination.SayadiNationalCode = PacketParser.Utilities.ParseToLong(source.SayadiNationalCode);
                     // Missing metadata is stored as an empty string, not null; SaveAsync compares
                     // metadata before this mapping runs.
                     destination.MetaData = source.MetaData?.ToString(false) ?? "";
@@ -140,7 +141,7 @@ namespace JallaLio.Persistence.Repositories
                     // plain assignment, unlike the other fields.
                     destination.SetPrice(EnSystem.Sherkat, source.Price);
                     destination.Status = source.Status;
-                    destination.BankInfo = await BankBusiness.GetAsync(contextGuid, source.BankTafsilGuid, EnSystem.Sherkat, token, tranName).ConfigureAwait(false);
+                    destination.BankTafsilGuid = source.BankTafsilGuid;
                     destination.CreditMoeinGuid = source.CreditMoeinGuid;
                     destination.CreditTafsilGuid = source.CreditTafsilGuid;
                     destination.MasterGuid = source.MasterGuid;
@@ -153,16 +154,16 @@ namespace JallaLio.Persistence.Repositories
                     // InvalidOperationException, which is logged and rethrown.
                     if (source.Aval2re)
                     {
-                        destination.A2re_Tafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.Sherkat, source.A2re_TafsilGuid.Value, token, tranName).ConfigureAwait(false);
-                        destination.A2re_Moein = await MoeinBusiness.GetAsync(contextGuid, source.A2re_MoeinGuid.Value, token, tranName).ConfigureAwait(false);
+                        destination.A2re_TafsilGuid = source.A2re_TafsilGuid.Value;
+                        destination.A2re_MoeinGuid = source.A2re_MoeinGuid.Value;
                     }
                     destination.ServerStatus = source.ServerStatus;
-                    destination.DebitA2reMoeinGuid = source.DebitA2reMoeinGuid;
-                    destination.DebitA2reTafsiGuid = source.DebitA2reTafsiGuid;
-                    destination.SanadNo = source.SanadNo;
+                    destination.DebitA2reMoeinGuid = source.DebitA2reMoeinGuid ?? Guid.Empty;
+                    destination.DebitA2reTafsiGuid = source.DebitA2reTafsiGuid ?? Guid.Empty;
+                    destination.SanadNo = source.SanadNo ?? 0;
                     destination.SayadiName = source.SayadiName;
                     destination.SayadiIdentity = source.SayadiIdentity;
-                    destination.SayadiNationalCode = source.SayadiNationalCode;
+                    destination.SayadiNationalCode = source.SayadiNationalCode.ToString();
                     // Metadata is deserialized from its stored JSON text into
                     // PardakhtChequeShMetaData.
                     destination.MetaData = source.MetaData.FromJson<PardakhtChequeShMetaData>();
@@ -170,7 +171,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.SetOrdinal(EnSystem.Sherkat, source.Ordinal);
                     // Marks the object as freshly loaded, set after all the setters above so their
                     // effects do not leave it in another change state.
-                    destination.ChangeStatus = EntityChangeSt.Deserialized;
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
                     destination.DateUtc = source.DateUtc;
                 }
                 catch (OperationCanceledException)
@@ -227,7 +228,7 @@ namespace JallaLio.Persistence.Repositories
         public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateReportAsync(System.Guid chequeGuid, System.Threading.CancellationToken token, string tranName = null) =>
             JallaLio.Persistence.Repositories.Accounting.Cheque.ChequeShReport.UpdateAsync(dbContext, chequeGuid, token, tranName);
 
-        public abstract Task<IEnumerable<Models.BedehiTalabModel>> GetAllReportAsync(BedehiTalabReportFilter filter, System.Threading.CancellationToken token, string tranName);
+        public abstract Task<IEnumerable<PacketParser.BusinessLayer.Models.BedehiTalabModel>> GetAllReportAsync(BedehiTalabReportFilter filter, System.Threading.CancellationToken token, string tranName);
 
         #endregion
 

@@ -3,6 +3,7 @@ using JallaLio.Entities;
 using JallaLio.Entities.Details;
 using JallaLio.Model;
 using JallaLio.Persistence.Repository;
+using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Core;
 using EntityCache.Core;

@@ -114,7 +114,7 @@ namespace JallaLio.Persistence.Repositories
                         // constructor default when the destination is new.
                         if (!string.IsNullOrEmpty(source.MetaData))
                         {
-                            destination.MetaData = Json.FromJson<PardakhtMetaData>(source.MetaData);
+                            destination.MetaData = PacketParser.Json.FromJson<PardakhtMetaData>(source.MetaData);
                         }
                         return destination;
                     }
@@ -174,10 +174,10 @@ namespace JallaLio.Persistence.Repositories
                     destination.Description = source.Description;
                     destination.HddSerial = source.HddSerial;
                     destination.Id2 = source.Id2;
-                    // These two lookups are awaited one after the other, so each report row costs
-                    // two reads on top of the voucher itself.
-                    destination.Moein = await MoeinBusiness.GetAsync(contextGuid, source.MoeinGuid, token, tranName).ConfigureAwait(false);
-                    destination.Tafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.HesabdariShakhes4, source.TafsilGuid, token, tranName).ConfigureAwait(false);
+                    // The report keeps the accounts by Guid and reads Moein and Tafsil from the cache
+                    // when asked for them.
+                    destination.MoeinGuid = source.MoeinGuid;
+                    destination.TafsilGuid = source.TafsilGuid;
                     destination.CashierGuid = source.UserGuid;
                     destination.Ip = source.Ip;
                     destination.IsRead = source.IsRead;

@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 
 namespace JallaLio.Persistence.Repositories
 {
-    abstract class PrdAnbarRelationPersistenceRepositoryBase : PersistenceNoGuidRepository<PrdAnbarRelationBusiness, PrdAnbarRelation>, IPrdAnbarRelationRepository
+    abstract partial class PrdAnbarRelationPersistenceRepositoryBase : PersistenceNoGuidRepository<PrdAnbarRelationBusiness, PrdAnbarRelation>, IPrdAnbarRelationRepository
     {
         #region Properties 
 

@@ -12,7 +12,6 @@ namespace JallaLio.Persistence.Repositories
     using PacketParser.BusinessLayer.Models.Product;
     using PacketParser.BusinessLayer.Models.WordPressLog;
     using PacketParser.Entities;
-    using PacketParser.Enums;
     using PacketParser.Filters.Configs;
     using PacketParser.Records;
     using EntityCache.Business;
@@ -22,7 +21,6 @@ namespace JallaLio.Persistence.Repositories
     using EntityCache.Filters;
     using EntityCache.Models.Accounting.Prd;
     using JallaLio.Entities;
-    using PacketParser.Entities.Accounting.Siyan;
     using Entities.Accounting.Tolid;
     using System.Data.Common;
     using System.Data;
@@ -292,9 +290,9 @@ namespace JallaLio.Persistence.Repositories
                         //فیلتر کالاهای ریز یک مواد اولیه
                         if ((guid ?? Guid.Empty) == Guid.Empty)
                         {
-                            // Each Ravesh item is updated in place, and its ingredients are looked
+                            // Each composite item is updated in place, and its ingredients are looked
                             // up in this same filtered list first.
-                            var lst = res?.Where(q => q.Kind == EnProductKind.Ravesh)?.ToList();
+                            var lst = res?.Where(q => q.Kind == EnProductKind.CompositeProduct)?.ToList();
                             if (lst != null && lst.Any())
                                 foreach (var det in lst)
                                     await UpdateCompositeAmountsAsync(context, det, res, depotGuid, token, tranName)

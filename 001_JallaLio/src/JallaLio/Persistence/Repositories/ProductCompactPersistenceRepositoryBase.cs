@@ -9,10 +9,8 @@ using PacketParser.BusinessLayer.Models;
 using PacketParser.BusinessLayer.Models.Product;
 using PacketParser.BusinessLayer.Models.WordPressLog;
 using PacketParser.Entities;
-using PacketParser.Entities.Queries;
 using PacketParser.Filters.Configs;
 using PacketParser.Mapping;
-using PacketParser.PacketPainter.Base;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -23,16 +21,12 @@ using EntityCache.Business;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using EntityCache.Filters;
-using ClientHub.Commands;
 using EntityCache.Business.Products;
+using EntityCache.Models.Accounting.Prd;
 using Microsoft.Extensions.Logging;
 using PacketParser.Entities.Accounting;
-using PacketParser.PacketPainter.Accounting;
 using JallaLio.Entities.Accounting;
-using PacketParser.Helpers;
 using PacketParser.Settings.Accounting;
-using PacketParser.WebPage.Query.Products;
-using PacketParser.WebPage.Query.Accounting;
 
 namespace JallaLio.Persistence.Repositories
 {
@@ -43,7 +37,7 @@ namespace JallaLio.Persistence.Repositories
     /// only when tranName is empty; a named transaction keeps using the same context after the call
     /// returns.
     /// </summary>
-    internal abstract class ProductCompactPersistenceRepositoryBase : PersistenceCompactRepository<ProductCompactBusiness, Product>, IProductCompactRepository
+    internal abstract partial class ProductCompactPersistenceRepositoryBase : PersistenceCompactRepository<ProductCompactBusiness, Product>, IProductCompactRepository
     {
         /// <summary>
         /// Initial count 1, so only one GetAsync call at a time runs past WaitAsync; the others
@@ -253,7 +247,7 @@ namespace JallaLio.Persistence.Repositories
                         // the barcode-or-code choice comes from the local settings.
                         var filterIfNull = new ProductCompactFilter
                         {
-                            SearchLocation = SearchLocation.Products,
+                            SearchLocation = SearchLocation.All,
                             ProductSearchOption = ProductSearchOption.Anywhere,
                             Sort = ProductSort.Default,
                             Status = status,
@@ -299,7 +293,7 @@ namespace JallaLio.Persistence.Repositories
         /// </summary>
         public override Task<List<ProductCompactBusiness>> GetAllAsync(bool? status, CancellationToken token, string tranName)
         {
-            return GetAllAsync(null, null, Document.Sell, token, new ProductCompactFilter { Status = status, SearchLocation = SearchLocation.Products, ProductSearchOption = ProductSearchOption.Anywhere, Sort = ProductSort.Default }, tranName);
+            return GetAllAsync(null, null, Document.Sell, token, new ProductCompactFilter { Status = status, SearchLocation = SearchLocation.All, ProductSearchOption = ProductSearchOption.Anywhere, Sort = ProductSort.Default }, tranName);
         }
 
         /// <summary>
@@ -797,7 +791,9 @@ namespace JallaLio.Persistence.Repositories
         public abstract Task<IEnumerable<ProductCompactBusiness>> GetAllEmptySlugAsync(CancellationToken token, string tranName);
         public abstract Task<IEnumerable<ProductCompactBusiness>> GetAllEmptySkuAsync(CancellationToken token, string tranName);
         public abstract Task<IEnumerable<ProductCompactBusiness>> GetAllEmptySkuOrSlugAsync(CancellationToken token, string tranName);
+#if false // another version: nothing overrides or calls this list of micro products
         public abstract Task<List<ProductMicroBusiness>> GetAllAsync(ProductCompactFilter filter, Guid? guid, Guid? depotGuid, CancellationToken token, string tranName);
+#endif
 
         /// <summary>
         /// Derived repositories that support this report override it; otherwise it throws.

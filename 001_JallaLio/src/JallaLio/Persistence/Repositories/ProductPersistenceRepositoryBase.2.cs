@@ -84,7 +84,7 @@ namespace JallaLio.Persistence.Repositories
                 // id in result.value, rather than by inlining every Guid into the statement, so
                 // the statement length does not grow with the input set.
                 var query = $@"Update Acc_Product set IndexingType={(short)mode} Where Guid in (Select Guid From StimulQuery where RefrencedId={result.value})";
-                res.AddReturnedValue(await dbContext.ExecuteNoneQueryAsync(query, tranName: tranName, token: token));
+                res.AddReturnedValue(await dbContext.ExecuteNoneQueryAsync(query, null, tranName: tranName, token: token, commandType: System.Data.CommandType.Text));
 
             }
             catch (OperationCanceledException) { res.AddErrorTokenIsCancelled(); }
@@ -175,11 +175,11 @@ namespace JallaLio.Persistence.Repositories
                 {
 
                     //--------------Variation--------------                                       
-                    var priceType = await dbContext.ProductPriceLevel.FirstOrDefaultAsync(q => q.Type == PriceLevelType.Price && q.Ordinal == 1);
+                    var priceType = await dbContext.ProductPriceLevel.FirstOrDefaultAsync(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 1);
                     // Ordinals 1 and 2 of the Price level type supply VariationPrice and
                     // VariationPrice2; if a level is missing, that price is left unset on every
                     // variation.
-                    var priceType2 = await dbContext.ProductPriceLevel.FirstOrDefaultAsync(q => q.Type == PriceLevelType.Price && q.Ordinal == 2);
+                    var priceType2 = await dbContext.ProductPriceLevel.FirstOrDefaultAsync(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 2);
                     var dbAttList = await _relationRepo.GetAllWithMasterProductGuidAsync(mappedData.Guid, token, tranName);
                     if (dbAttList?.Any() == true) await mappedData.AddAttributeRelationListAsync(dbAttList, token);
 

@@ -206,6 +206,7 @@ namespace JallaLio.Persistence.Repositories
         #endregion SpecialByGroupGuid
 
         #region UpdateProductsAsync
+#if false // another version: ProductUpdateBaseModel.IsTransactional and UpdateProductAsync exist nowhere; .6 holds the UpdateProductsAsync that is built
         /// <summary>
         /// Items are applied one at a time in list order. Only items with IsTransactional set are
         /// written and the rest are skipped. The first item that fails stops the batch, and its own
@@ -249,6 +250,7 @@ namespace JallaLio.Persistence.Repositories
 
             return res;
         }
+#endif
         #endregion UpdateProductsAsync
 
         public async Task<DateTime> GetLastModifiedAsync(Guid guid, 
@@ -285,6 +287,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
         #region GetAsync
+#if false // another version: Product.ProductCategory and mapper.Instance.MapToBusiness exist nowhere; nothing calls it
         public async Task<ProductBusiness> GetAsync(Guid guid,
             Guid? depotGuid,
             System.Threading.CancellationToken token,
@@ -324,6 +327,7 @@ namespace JallaLio.Persistence.Repositories
                 }
             }
         }
+#endif
         
         private partial class mapper :
             IItemAsyncMapper<ProductBusiness, Product>,
@@ -451,6 +455,7 @@ namespace JallaLio.Persistence.Repositories
                 }
             }
 
+#if false // repeats the Product-to-ProductBusiness MapAsync of .4 (built); this one reads categories and decimal properties that exist nowhere
             /// <summary>
             /// This maps an entity to a business object and reads the category from the database.
             /// For that reason it needs its own context, which is disposed on the same tranName
@@ -606,6 +611,7 @@ namespace JallaLio.Persistence.Repositories
                     }
                 }
             }
+#endif
         }
         #endregion GetAsync
 
@@ -641,6 +647,7 @@ namespace JallaLio.Persistence.Repositories
         #endregion GetAllProductGroupConflict
 
         #region GetProductionCapacity
+#if false // repeats GetProductionCapacityAsync of .5 (built); no context holds ProductionCapacities
         public async Task<decimal?> GetProductionCapacityAsync(Guid guid, 
             System.Threading.CancellationToken token,
             string tranName)
@@ -677,6 +684,7 @@ namespace JallaLio.Persistence.Repositories
                 }
             }
         }
+#endif
         #endregion GetProductionCapacity
     }
 }

@@ -14,7 +14,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Accounting = JallaLio.Entities.Accounting;
-using PermissionTag = SharedAccEntityFramworkPersistence.Persistence.BusinessConfigBase.CompanyConfig.PermissionTag;
 using ProductGroup = JallaLio.Entities.ProductGroup;
 using JallaLio.Persistence;
 using JallaLio.Model;
@@ -145,9 +144,9 @@ namespace JallaLio.Persistence.Repositories
                     destination.NameForDisplay = source.NameForDisplay ?? "";
                     destination.DefaultVariable = source.DefaultVariable;
 
-                    // Set after all fields are copied, so the object ends up marked DbChanged
+                    // Set after all fields are copied, so the object ends up marked NotChanged (read from the database)
                     // whatever state a reused destination had before.
-                    destination.ChangeStatus = EntityChangeSt.DbChanged;
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
 
 
                     // Only a non-empty string is parsed as JSON. Malformed JSON throws, and the

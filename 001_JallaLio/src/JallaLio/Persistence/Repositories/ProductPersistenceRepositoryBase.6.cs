@@ -1,28 +1,19 @@
 using JallaLio.Entities;
 using JallaLio.Entities.Accounting;
 using JallaLio.Entities.Accounting.Selection;
-using JallaLio.Entities.Accounting.Search;
 using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Accounting.Search;
 using EntityCache.Business.Accounting.Selection;
-using EntityCache.Business.GroupReferenceNs;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Factories.RecordFactories.Products;
-using PacketParser.BusinessLayer.Models.Base;
-using PacketParser.BusinessLayer.Models.Common;
-using PacketParser.BusinessLayer.Models.MoreInfo;
 using PacketParser.BusinessLayer.Models.Product;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Logic;
 using PacketParser.Models;
-using RecordStateServer.Utils;
 using SignalRCoreConnectionCore;
 using System;
 using System.Collections.Generic;
@@ -77,16 +68,16 @@ namespace JallaLio.Persistence.Repositories
                                 // Each cast assumes the value's runtime type matches the key; a
                                 // mismatch throws InvalidCastException and is reported through the
                                 // general catch.
-                                case EnProductUpdateKeys.BPercent1:
+                                case EnProductUpdateKeys.Visitor1Percent:
                                     prd.BPercent1 = (decimal)t.Value;
                                     break;
-                                case EnProductUpdateKeys.BPercent2:
+                                case EnProductUpdateKeys.Visitor2Percent:
                                     prd.BPercent2 = (decimal)t.Value;
                                     break;
-                                case EnProductUpdateKeys.BPercent3:
+                                case EnProductUpdateKeys.Visitor3Percent:
                                     prd.BPercent3 = (decimal)t.Value;
                                     break;
-                                case EnProductUpdateKeys.BPercent4:
+                                case EnProductUpdateKeys.Visitor4Percent:
                                     prd.BPercent4 = (decimal)t.Value;
                                     break;
                                 case EnProductUpdateKeys.DiscountPercent:
@@ -98,16 +89,16 @@ namespace JallaLio.Persistence.Repositories
                                 case EnProductUpdateKeys.DiscountEndDate:
                                     prd.DiscountEndDate = (DateTime?)t.Value;
                                     break;
-                                case EnProductUpdateKeys.IsSpecial:
+                                case EnProductUpdateKeys.Special:
                                     prd.Special = (bool)t.Value;
                                     break;
-                                case EnProductUpdateKeys.Tax:
+                                case EnProductUpdateKeys.TaxClassGuid:
                                     // A null value clears the tax and turns the tax flag off; any
                                     // non-null value must be a Guid or the cast throws.
                                     prd.TaxGuid = t.Value == null ? null : (Guid?)t.Value;
                                     prd.IsTax = t.Value != null;
                                     break;
-                                case EnProductUpdateKeys.PrdGroupRelationList:
+                                case EnProductUpdateKeys.GroupGuid:
                                     var groupList = (List<ProductGroupRelationBusiness>)t.Value;
 
                                     // This continue applies to the inner foreach, so an empty or

@@ -47,7 +47,7 @@ namespace JallaLio.Persistence.Repositories
                     // the catch below turns that into an error result. For example, variant prices
                     // of 120, 95 and 110 at this level give a first sale price of 95.
                     var priceType = await dbcontext.ProductPriceLevel
-                      .SingleOrDefaultAsync(q => q.Type == EnProductType.Price && q.Ordinal == 1).ConfigureAwait(false);
+                      .SingleOrDefaultAsync(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 1).ConfigureAwait(false);
                     if (priceType != null)
                     {
                         var sellPrelist = item.ProductAttributes?.SelectMany(q => q.PriceList)
@@ -60,7 +60,7 @@ namespace JallaLio.Persistence.Repositories
                     // the lowest price any variant has at that level. If the level is absent or no
                     // variant has a price for it, the product's existing price is left as it is.
                     priceType = await dbcontext.ProductPriceLevel
-                        .SingleOrDefaultAsync(q => q.Type == EnProductType.Price && q.Ordinal == 2).ConfigureAwait(false);
+                        .SingleOrDefaultAsync(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 2).ConfigureAwait(false);
                     if (priceType != null)
                     {
                         var sellPrelist = item.ProductAttributes?.SelectMany(q => q.PriceList)
@@ -81,7 +81,7 @@ namespace JallaLio.Persistence.Repositories
                 ret.AddReturnedValue(await _priceRepo.SaveAsync(item.PriceList?.ToList(), item.Guid, token, tranName).ConfigureAwait(false), ReturnedState.Trusted, "SaveAsync", "D:\\Projects\\NPACC\\WebService_Team\\WebService\\SharedAccEntityFramworkPersistence\\Persistence\\Repositories\\ProductPersistenceRepositoryBase.cs", 183);
                 if (ret.HasError)
                     return ret;
-                ret.AddReturnedValue(await _groupRepo.SaveAsync(item.GroupList?.ToList(), item.Guid, token, tranName).ConfigureAwait(false), ReturnedState.Trusted, "SaveAsync", "D:\\Projects\\NPACC\\WebService_Team\\WebService\\SharedAccEntityFramworkPersistence\\Persistence\\Repositories\\ProductPersistenceRepositoryBase.cs", 186);
+                ret.AddReturnedValue(await SaveGroupListAsync(item.GroupList?.ToList(), item.Guid, token, tranName).ConfigureAwait(false), ReturnedState.Trusted, "SaveAsync", "D:\\Projects\\NPACC\\WebService_Team\\WebService\\SharedAccEntityFramworkPersistence\\Persistence\\Repositories\\ProductPersistenceRepositoryBase.cs", 186);
                 if (ret.HasError)
                     return ret;
                 // Saving an active variant reactivates its inactive parent. Wait marks the parent
@@ -99,7 +99,7 @@ namespace JallaLio.Persistence.Repositories
                     }
                 }
 
-                if (item.Kind == EnProductKind.variable)
+                if (item.Kind == EnProductKind.Variation)
                 {
                     if ((item.AttributeRelations?.Any() ?? false)
                        || (item.ProductAttributes?.Any() ?? false))
@@ -131,7 +131,7 @@ namespace JallaLio.Persistence.Repositories
                             ret.AddReturnedValue(await _priceRepo.SaveAsync(attribute.PriceList?.ToList(), attribute.Guid, token, tranName).ConfigureAwait(false), ReturnedState.Trusted, "SaveAsync", "D:\\Projects\\NPACC\\WebService_Team\\WebService\\SharedAccEntityFramworkPersistence\\Persistence\\Repositories\\ProductPersistenceRepositoryBase.cs", 215);
                             if (ret.HasError)
                                 return ret;
-                            ret.AddReturnedValue(await _groupRepo.SaveAsync(attribute.GroupList?.ToList(), attribute.Guid, token, tranName).ConfigureAwait(false), ReturnedState.Trusted, "SaveAsync", "D:\\Projects\\NPACC\\WebService_Team\\WebService\\SharedAccEntityFramworkPersistence\\Persistence\\Repositories\\ProductPersistenceRepositoryBase.cs", 218);
+                            ret.AddReturnedValue(await SaveGroupListAsync(attribute.GroupList?.ToList(), attribute.Guid, token, tranName).ConfigureAwait(false), ReturnedState.Trusted, "SaveAsync", "D:\\Projects\\NPACC\\WebService_Team\\WebService\\SharedAccEntityFramworkPersistence\\Persistence\\Repositories\\ProductPersistenceRepositoryBase.cs", 218);
                             if (ret.HasError)
                                 return ret;
 

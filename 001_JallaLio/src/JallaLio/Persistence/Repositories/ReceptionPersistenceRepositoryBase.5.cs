@@ -15,7 +15,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
-using Report = EntityCache.Report;
 
 
 namespace JallaLio.Persistence.Repositories
@@ -119,7 +118,7 @@ filter.Description = (filter.Description != null ? PacketParser.Text.FixString(f
 
                         foreach (var item in filter.Sources)
                         {
-                           predicate = predicate.Or(x => x.Source == (byte)item);
+                           predicate = predicate.Or(x => x.Source == item);
                         }
 
 

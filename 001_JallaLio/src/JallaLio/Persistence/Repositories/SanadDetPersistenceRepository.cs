@@ -35,6 +35,10 @@ namespace JallaLio.Persistence.Repositories
 
         public SanadDetPersistenceRepository(ContextHolder db) : base(db) { }
 
+        // Lines are kept by the voucher's Guid here (SaveRangeAsync); saving by an int voucher id is
+        // another version's form, which nothing calls.
+        public Task<ReturnedSaveFuncInfo> SaveListToSanadDetAsync(int SanadGuid, Document SanadType, List<Sanad_DetBusiness> lst, Guid SanadMoeinGuid, Guid SanadTafsilGuid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+
         /// <summary>
         /// Loads all detail lines of one voucher, matched by voucher guid and document type.
         /// </summary>

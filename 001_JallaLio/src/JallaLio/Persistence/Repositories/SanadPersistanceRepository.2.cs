@@ -35,7 +35,7 @@ namespace JallaLio.Persistence.Repositories
             try
             {
                 List<Guid> tafsilGuidList = new List<Guid>();
-                var res = await TafsilBusiness.GetAllAsync(ContextGuid, token: token, filter: new TafsilFilter() { StartCode = tafsilCode1, EndCode = tafsilCode2 }).ConfigureAwait(false);
+                var res = await TafsilBusiness.GetAllAsync(ContextGuid, EnSystem.Acc, token: token, filter: new TafsilFilter() { StartCode = tafsilCode1, EndCode = tafsilCode2 }).ConfigureAwait(false);
                 if (res != null && res.Any())
                     tafsilGuidList.AddRange(res.Select(q => q.Guid));
                 Guid? moeinGuid = null;
@@ -123,10 +123,10 @@ namespace JallaLio.Persistence.Repositories
                     while (await dr.ReadAsync(token).ConfigureAwait(false))
                     {
                         token.ThrowIfCancellationRequested();
-                        // rowindex starts at 1 and counts rows within this one query only, so
+                        // index starts at 1 and counts rows within this one query only, so
                         // indexes repeat across tafsils in the merged list.
-                        ret.Add(await LoadDataReportAsync(ContextGuid, dr, rowindex: ++index, kolGuid: kolGuid,
-                            moeinGuid: moeinGuid, tafsilGuid: tafsilGuid, isDermemList: false, token: token).ConfigureAwait(false));
+                        ret.Add(await LoadDataReportAsync(ContextGuid, dr, index: ++index, kolGuid: kolGuid,
+                            moeinGuid: moeinGuid, tafsilGuid: tafsilGuid, isFromGardesh: false, token: token).ConfigureAwait(false));
 
                     }
                     dr.Close();
@@ -178,7 +178,7 @@ namespace JallaLio.Persistence.Repositories
             else
             {
                 // The result is dereferenced directly, so an unknown tafsil code throws here.
-                var tafsil = await TafsilBusiness.GetAsync(ContextGuid, filter.TafsilCode.Value, token: token);
+                var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Acc, filter.TafsilCode.Value, token: token);
                 ret = await GetReportAsync(tafsilGuid: tafsil.Guid, moeinGuid: moeinGuid, kolGuid: null, date1: filter.DateFrom, date2: filter.DateTo,
                                 maxCount: filter.MaxCount, tranName: tranName, token: token);
             }
@@ -289,7 +289,7 @@ namespace JallaLio.Persistence.Repositories
                     using (var Sanaddr = await db.ExecuteReaderAsync("sp_Acc_Sanad_SelectRow_SanadNO", comParms, tranName, token: token, commandType: CommandType.StoredProcedure).ConfigureAwait(false))
                     {
                         if (await Sanaddr.ReadAsync(token).ConfigureAwait(false))
-                            retItem = await LoadDataAsync(Sanaddr, false, token, tranName).ConfigureAwait(false);
+                            retItem = await LoadDataAsync(token, Sanaddr, false, tranName).ConfigureAwait(false);
                         Sanaddr.Close();
                         // With no stored header a new one is built from the details. date.Value
                         // throws if no row had DateM.
@@ -316,7 +316,7 @@ namespace JallaLio.Persistence.Repositories
 
                         // The details are attached whether the header was loaded or synthesized.
                         await retItem.AddRangeToListSanadAsync(await SanadDetMapper.Instance.MapListAsync(ContextGuid, DetList, new List<Sanad_DetBusiness>(),
-                            token: token, tranName: tranName).ConfigureAwait(false), PacketParser.Entities.EnSystem.Acc, IsHistory: false, token: token).ConfigureAwait(false);
+                            token: token, tranName: tranName).ConfigureAwait(false), PacketParser.Entities.EnSystem.Acc, appendCurrentItems: false, token: token).ConfigureAwait(false);
                     }
                 }
             }

@@ -67,7 +67,7 @@ on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid 
                 Acc_ModelContext context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
                 // UpdateVSanadDetail is run with the six parameters above. Mode, the old voucher
                 // number and the old Shamsi date are passed through unchanged.
-                return await context.ExecuteNoneQueryAsync("UpdateVSanadDetail", parameters, tranName, token);
+                return Convert.ToInt32((await context.ExecuteNoneQueryAsync("UpdateVSanadDetail", parameters, tranName, token)).value ?? 0);
             }
             catch (Exception ex)
             {
@@ -332,6 +332,7 @@ on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid 
             }
         }
 
+#if false // another version's header reader (InfoKind, cheque and bill columns, coding and assigned-cheque collections); .7's LoadDataAsync is the one built and called
         private async Task<SanadBusiness> LoadDataAsync(DbDataReader dr, bool isLoadDets,
             CancellationToken token, string tranName = "")
         {
@@ -454,6 +455,7 @@ on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid 
                 throw;
             }
         }
+#endif
         private async Task<Sanad_DetBusiness> LoadDataVSanadDetail(DbDataReader dr, Guid asGuid,
             Document asType, int ordinal, CancellationToken token, string tranName)
         {
@@ -553,7 +555,7 @@ on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid 
                 // receives the id that save returns. Any error is raised here, before the
                 // procedure runs.
                 var saveListGuidResult =
-                    await Global.StimulQueryBusiness.SaveAsync(ContextGuid, guids, token, tranName).ConfigureAwait(false);
+                    await EntityCache.Business.Global.StimulQueryBusiness.SaveAsync(ContextGuid, guids, token, tranName).ConfigureAwait(false);
                 saveListGuidResult.throwExceptionIfError();
                 // The context changes are saved before the procedure runs. Otherwise it could not
                 // see the saved type list through its reference id.

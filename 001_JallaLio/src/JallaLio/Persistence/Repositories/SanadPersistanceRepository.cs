@@ -216,17 +216,17 @@ namespace JallaLio.Persistence.Repositories
                 {
                     switch (level)
                     {
-                        case ENHesabLevel.KolHesab:
+                        case ENHesabLevel.Kol:
                             {
                                 res = await GetKolGardeshAsync(code1, code2, date1, date2, maxCount, maxParalelThreads, tranName, token).ConfigureAwait(false);
                                 break;
                             }
-                        case ENHesabLevel.MoeinHesab:
+                        case ENHesabLevel.Moein:
                             {
                                 res = await GetMoeinGardeshAsync(code1, code2, date1, date2, kolGuid, maxCount, maxParalelThreads, tranName, token).ConfigureAwait(false);
                                 break;
                             }
-                        case ENHesabLevel.TafsilHesab:
+                        case ENHesabLevel.Tafsil:
                             {
                                 res = await GetTafsilGardeshAsync(code1, code2, codeMoein, date1, date2, maxCount, maxParalelThreads, tranName, token).ConfigureAwait(false);
                                 break;

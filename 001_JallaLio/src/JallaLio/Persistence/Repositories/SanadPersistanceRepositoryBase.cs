@@ -13,7 +13,6 @@ using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
 using PacketParser.EventArgs;
-using PacketParser.Extensions.ZCore.MultithreadTask;
 using PacketParser.Filters;
 using PacketParser.Mapping;
 using System;
@@ -24,7 +23,7 @@ using System.Threading.Tasks;
 
 namespace JallaLio.Persistence.Repositories
 {
-    internal abstract class SanadPersistanceRepositoryBase : PersistenceSyncRepository<SanadBusiness, Sanads>, ISanadRepository
+    internal abstract partial class SanadPersistanceRepositoryBase : PersistenceSyncRepository<SanadBusiness, Sanads>, ISanadRepository
     {
         // Written by the repository that derives from this base.
         public abstract System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<PacketParser.BusinessLayer.Models.SanadGhestViewModel>> GetAllSanadGhestAsync(System.Guid sanadGuid, System.Threading.CancellationToken token, string tranName = "");
@@ -177,7 +176,7 @@ namespace JallaLio.Persistence.Repositories
                     var autoSanadDet = await _autoArticles.GetAllSanadDetailsAsync(SanadNO, token, tranName).ConfigureAwait(false);
                     if (autoSanadDet != null && autoSanadDet.Any())
                     {
-                        var lstSanadDetOnly = await BusinessMappers.Sanad.SanadDetMapper.Instance.MapListAsync(ContextGuid, autoSanadDet, new List<Sanad_DetBusiness>(), tranName, token).ConfigureAwait(false); ;
+                        var lstSanadDetOnly = await SanadDetMapper.Instance.MapListAsync(ContextGuid, autoSanadDet, new List<Sanad_DetBusiness>(), tranName, token).ConfigureAwait(false); ;
                         await ret.AddRangeToListSanadAsync(lstSanadDetOnly, EnSystem.Accounting, false, token).ConfigureAwait(false);
                     }
                     return ret;
@@ -216,7 +215,7 @@ namespace JallaLio.Persistence.Repositories
                     // The requested number overrides the one taken from the first line, so the
                     // result always carries the number the caller asked for.
                     ret.SanadNo = SanadNO;
-                    var lstSanadDetOnly = await BusinessMappers.Sanad.SanadDetMapper.Instance.MapListAsync(ContextGuid, lst, new List<Sanad_DetBusiness>(), tranName, token).ConfigureAwait(false);
+                    var lstSanadDetOnly = await SanadDetMapper.Instance.MapListAsync(ContextGuid, lst, new List<Sanad_DetBusiness>(), tranName, token).ConfigureAwait(false);
                     // Lines rebuilt here are added under EnSystem.NA, while lines of a stored
                     // voucher are added under EnSystem.Accounting.
                     await ret.AddRangeToListSanadAsync(lstSanadDetOnly, EnSystem.NA, false, token).ConfigureAwait(false);
@@ -575,7 +574,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.IsTemp = source.IsTemp;
                     // Metadata is kept as a JSON string in the row and parsed back into
                     // SanadMetaData when read.
-                    destination.MetaData = source.MetaData.ToStringJson();
+                    destination.MetaData = PacketParser.Json.ToStringJson(source.MetaData);
                     return destination;
                 }
                 catch (OperationCanceledException)
@@ -622,7 +621,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.StatusId = source.StatusId;
                     destination.SanadType = source.SanadType;
                     destination.IsTemp = source.IsTemp;
-                    destination.MetaData = Json.FromJson<SanadMetaData>(source.MetaData);
+                    destination.MetaData = PacketParser.Json.FromJson<SanadMetaData>(source.MetaData);
                     // Every voucher read from the database is marked Modified, so saving it again
                     // updates the existing row instead of inserting a new one.
                     destination.ChangeStatus = EntityChangeSt.Edited;

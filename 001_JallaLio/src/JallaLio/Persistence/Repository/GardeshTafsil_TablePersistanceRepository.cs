@@ -202,11 +202,11 @@ namespace JallaLio.Persistence.Repository
                     if (dr["ID2"] != DBNull.Value)
                         ret.Id2 = (int)dr["ID2"];
                     if (dr["QT"] != DBNull.Value)
-                        ret.QT = (decimal)(dr["QT"]);
+                        ret.QT = (float)(decimal)(dr["QT"]);
                     if (dr["Price"] != DBNull.Value)
                         ret.Price = (decimal)(dr["Price"]);
                     if (dr["QT2"] != DBNull.Value)
-                        ret.QT2 = (decimal)(dr["QT2"]);
+                        ret.QT2 = (float)(decimal)(dr["QT2"]);
                     if (dr["RDiscount"] != DBNull.Value)
                         ret.Discount = (decimal)(dr["RDiscount"]);
                     if (dr["RBazaryab"] != DBNull.Value)
@@ -228,7 +228,7 @@ namespace JallaLio.Persistence.Repository
                     if (dr["DecimalPrice"] != DBNull.Value)
                         ret.DecimalPrice = (decimal)(dr["DecimalPrice"]);
                     if (dr["DecimalQT"] != DBNull.Value)
-                        ret.DecimalQt = (decimal)(dr["DecimalQT"]);
+                        ret.DecimalQt = (double)(decimal)(dr["DecimalQT"]);
 
                     return ret;
                 }

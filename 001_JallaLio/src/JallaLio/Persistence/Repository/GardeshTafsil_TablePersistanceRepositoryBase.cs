@@ -278,6 +278,8 @@ namespace JallaLio.Persistence.Repository
         public abstract Task<IEnumerable<GardeshTafsilBusiness?>> GetAllFromVSanadDetAsync(List<Guid>? listTafsilGuid, EnSystem system, int top, DateTime? date1, DateTime? date2, List<Guid>? listMoeinGuid, Guid? kolGuid, bool? status, string tranName, CancellationToken token);
 
         public abstract Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid>? kolGuid, IEnumerable<Guid>? moeinGuid, IEnumerable<Guid?>? tafsilGuid, string tranName, CancellationToken token);
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> kolGuid, IEnumerable<Guid> moeinGuid, IEnumerable<Guid?> tafsilGuid, short tryCount, string tranName, CancellationToken token)
+            => DeleteRangeAsync(kolGuid, moeinGuid, tafsilGuid, tranName, token);
 
         #region Mapper
         override public IItemAsyncMapper<GardeshTafsil, GardeshTafsilBusiness?>? MapFromDatabase { get { return Mapper; } }

@@ -321,7 +321,7 @@ namespace JallaLio.Persistence.Repository
 
                         destination.GuidCheck = source.GuidCheck;
                         destination.SayadiName = source.SayadiName;
-                        destination.SayadiNationalCode = source.SayadiNationalCode;
+                        destination.SayadiNationalCode = PacketParser.Utilities.ParseToLong(source.SayadiNationalCode);
                         destination.Price = source.Price;
                         destination.MasterGuid = source.MasterGuid;
                         // The credit account and detail account are resolved asynchronously from
@@ -377,7 +377,7 @@ namespace JallaLio.Persistence.Repository
                         destination.SetCreditTafsilGuid(source.CreditTafsilGuid);
                         destination.MasterGuid = source.MasterGuid;
                         destination.SayadiName = source.SayadiName;
-                        destination.SayadiNationalCode = source.SayadiNationalCode;
+                        destination.SayadiNationalCode = source.SayadiNationalCode.ToString();
                         destination.SayadiRegistered = source.SayadiRegistered;
                         // Ordinal is narrowed to short; values outside the short range are not
                         // representable here.

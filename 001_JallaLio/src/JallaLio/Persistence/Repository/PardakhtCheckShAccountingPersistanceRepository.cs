@@ -19,7 +19,7 @@ namespace JallaLio.Persistence.Repository
 	/// Repository for payment cheques that adds a per-date summary and a locking single-row read on
 	/// top of the master repository.
 	/// </summary>
-	internal class PardakhtCheckShAccountingPersistanceRepository : PardakhtCheckShMasterPersistanceRepository
+	internal partial class PardakhtCheckShAccountingPersistanceRepository : PardakhtCheckShMasterPersistanceRepository
         {
         #region Properties
 

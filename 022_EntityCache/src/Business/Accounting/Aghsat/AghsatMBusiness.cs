@@ -602,6 +602,12 @@ namespace EntityCache.Business.Accounting.Aghsat
             return ClsCache.GetCache(contextGuid).CacheRepository.AghsatMRepository.GetAllNotPayedAsync(hGuid, hesabType, token, tranName);
         }
 
+        /// <summary>
+        /// The reports' form, naming the part that asks; every part reads the same instalments.
+        /// </summary>
+        public static Task<IEnumerable<AghsatMBusiness>> GetAllAsync(string contextGuid, EnSystem system, AghsatMFilter filter,
+            CancellationToken token = default, string tranName = "") => GetAllAsync(contextGuid, filter, token, tranName);
+
         public static Task<IEnumerable<AghsatMBusiness>> GetAllAsync(string contextGuid, AghsatMFilter filter,
             CancellationToken token = default,string tranName="")
         {

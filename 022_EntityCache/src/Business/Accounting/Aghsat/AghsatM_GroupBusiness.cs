@@ -13,7 +13,7 @@ using Serilog;
 
 namespace EntityCache.Business.Accounting.Aghsat
 {
-    public  class AghsatM_GroupBusiness : PacketParser.Entities.Serializable<AghsatM_GroupBusiness>, IAghsatM_Group, PacketParser.Entities.Interfaces.IHasContext
+    public  class AghsatM_GroupBusiness : PacketParser.Entities.Serializable<AghsatM_GroupBusiness>, IAghsatM_Group, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
 
         public Guid Guid { get; set; }

@@ -478,6 +478,12 @@ namespace EntityCache.Business.Accounting.Aghsat
 
         #endregion validations
 
+        /// <summary>
+        /// The reports' form, naming the part that asks; every part reads the same instalments.
+        /// </summary>
+        public static Task<List<AghsatShBusiness>> GetAllAsync(string contextGuid, EnSystem system, AghsatShFilter filter, CancellationToken token = default, string tranName = "")
+            => GetAllAsync(contextGuid, filter, token, tranName);
+
         public static async Task<List<AghsatShBusiness>> GetAllAsync(string contextGuid, AghsatShFilter filter, CancellationToken token = default, string tranName = "")
         {
             using JaegerMonitor monitor = new();

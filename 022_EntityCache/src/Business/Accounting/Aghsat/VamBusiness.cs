@@ -57,5 +57,16 @@ namespace EntityCache.Business.Accounting
         /// </summary>
         public EntityChangeSt ChangeStatus { get; set; }
         #endregion
+
+        /// <summary>
+        /// Saves the loans through the cache of their context (the version-5 transfer's call); sendToServer and
+        /// priority are not read here.
+        /// </summary>
+        public static Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<VamBusiness> list, bool sendToServer, Priority priority = Priority.Normal, short tryCount = 10, string tranName = "", CancellationToken token = default)
+        {
+            var items = list?.Where(q => q != null).ToList();
+            if (items == null || items.Count == 0) return Task.FromResult(new ReturnedSaveFuncInfo());
+            return ClsCache.GetCache(items[0].ContextGuid).CacheRepository.IVamRepository.SaveRangeAsync(items, tryCount, token, tranName);
+        }
     }
 }

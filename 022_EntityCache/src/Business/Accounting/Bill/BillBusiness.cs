@@ -13,7 +13,7 @@ namespace EntityCache.Business.Accounting.Bill
     /// Data only, with no defaults: unlike the cheque book and facility objects, Modified starts as
     /// default(DateTime) and Status as false.
     /// </summary>
-    public class BillDetailBusiness : IBillDetail, IHasJustGuid
+    public class BillDetailBusiness : IBillDetail, IHasJustGuid, PacketParser.Entities.Interfaces.IHasContext
     {
         public Guid Guid { get; set; }
 

@@ -20,7 +20,7 @@ namespace EntityCache.Business.Accounting.Bill
     /// Room record. Saving one also writes a service product and a storage entry under the room's
     /// Guid, then replaces its amenity links, all in one transaction.
     /// </summary>
-    public class PlacementBusiness : IPlacement, PacketParser.Entities.Interfaces.IHasContext
+    public class PlacementBusiness : IPlacement, PacketParser.Entities.Interfaces.IHasContext, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         /// <summary>
         /// Static and shared, so every room save in the process is serialized, which keeps the
@@ -63,6 +63,15 @@ namespace EntityCache.Business.Accounting.Bill
         public bool Status { get; set; } = true;
 
         public DateTime Modified { get; set; } = DateTime.Now;
+
+        // Columns of Acc_Placement the repository maps both ways: the description and the delivery to the server.
+        public string Description { get; set; }
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
 
         private ProductBusiness _prd;
 

@@ -26,7 +26,7 @@ namespace EntityCache.Business.Accounting.Coding
     /// repository for ContextGuid and handles transactions, change events and sending to the
     /// server.
     /// </summary>
-    public class AccountBusiness : BaseBusiness<AccountBusiness>, IAccount
+    public class AccountBusiness : BaseBusiness<AccountBusiness>, IAccount, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         #region Properties
         public Guid Guid { get; set; }

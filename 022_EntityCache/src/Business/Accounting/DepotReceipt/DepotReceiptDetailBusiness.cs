@@ -12,7 +12,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
     /// unit, and optionally in a second unit). The receipt (MasterItem) holds the rows and drops a
     /// row when it is disposed.
     /// </summary>
-    public class DepotReceiptDetailBusiness : PacketParser.Entities.Serializable<DepotReceiptDetailBusiness>, IDepotReceiptDetail
+    public class DepotReceiptDetailBusiness : PacketParser.Entities.Serializable<DepotReceiptDetailBusiness>, IDepotReceiptDetail, PacketParser.Entities.Interfaces.IHasContext
     {
         private Guid _productGuid;
         private Guid _depotGuid;
@@ -43,6 +43,24 @@ namespace EntityCache.Business.Accounting.DepotReceipt
         public string Description { get; set; }
         public int Ordinal { get; set; }
         public Guid? ReferenceGuid { get; set; }
+        /// <summary>علامت حمل ردیف (ShippingMark رسید) و نام آن</summary>
+        public Guid? ShippingMarkGuid { get; set; }
+        public string ShippingMarkName { get; set; } = "";
+        /// <summary>وضعیت تغییر ردیف (خوانده شده از پایگاه داده، تازه، ویرایش شده)</summary>
+        public EntityChangeSt ChangeStatus { get; set; } = EntityChangeSt.New;
+
+        /// <summary>سریال های کالای ردیف</summary>
+        public System.Collections.Generic.List<PrdSerialBusiness> SerialStr { get; set; } = new System.Collections.Generic.List<PrdSerialBusiness>();
+
+        /// <summary>سریال را (یک بار) به سریال های ردیف می افزاید</summary>
+        public Task SetSerialAsync(PrdSerialBusiness serial, EnSystem system)
+        {
+            if (serial == null) return Task.CompletedTask;
+            SerialStr ??= new System.Collections.Generic.List<PrdSerialBusiness>();
+            if (!System.Linq.Enumerable.Any(SerialStr, q => q.Guid == serial.Guid))
+                SerialStr.Add(serial);
+            return Task.CompletedTask;
+        }
 
         public Guid ProductGuid => _productGuid;
         public Guid DepotGuid => _depotGuid;

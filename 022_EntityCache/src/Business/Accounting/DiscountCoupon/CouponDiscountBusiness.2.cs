@@ -19,7 +19,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.Accounting.DiscountCoupon
 {
-    public class CouponDiscountBusiness : BaseBusiness<CouponDiscountBusiness>, ICouponDiscount
+    public class CouponDiscountBusiness : BaseBusiness<CouponDiscountBusiness>, ICouponDiscount, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         private bool _isDisposed;
 
@@ -43,6 +43,24 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
         public EnCouponType Type { get; set; }
 
         public EnCouponMode Mode { get; set; }
+
+        // Columns of Acc_CouponDiscount the repository maps both ways.
+        public int DeadLineForUse { get; set; }
+        public bool IsImmediateUseAllowed { get; set; }
+        public int Version { get; set; }
+        public int UsedCount { get; set; }
+        public bool AutoGenerate { get; set; }
+        public PacketParser.Entities.Accounting.DiscountCoupon.CouponDiscountMetaData MetaData { get; set; }
+
+        /// <summary>
+        /// How many times this coupon has been used, counted from its usage rows (what a save stores
+        /// in UsedCount).
+        /// </summary>
+        public async Task<int> GetUsedCountAsync(CancellationToken token = default, string tranName = "")
+        {
+            var usages = await ClsCache.GetCache(ContextGuid).CacheRepository.CouponDiscountUsages.GetAllAsync(Guid, token, tranName).ConfigureAwait(false);
+            return usages?.Count() ?? 0;
+        }
 
         public bool SingleUse { get; set; }
 

@@ -80,6 +80,8 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
         public Int32 GardeshAffectiveDays { get; set; }
         public Decimal GardeshStartPrice { get; set; }
         public Decimal GardeshEndPrice { get; set; }
+        // The least quantity bought for the detail to apply (Acc_CouponDiscountDetail.MinBuyQuantity).
+        public decimal MinBuyQuantity { get; set; }
 
 
         private List<CouponDiscountEntityRelationBusiness> _relationList;

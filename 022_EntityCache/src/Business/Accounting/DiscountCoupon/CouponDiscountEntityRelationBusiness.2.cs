@@ -9,7 +9,7 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
     /// Links one coupon detail to a product, product group, customer or customer group, chosen by
     /// EntityType.
     /// </summary>
-    public class CouponDiscountEntityRelationBusiness : Serializable<CouponDiscountEntityRelationBusiness>, ICouponDiscountEntityRelation
+    public class CouponDiscountEntityRelationBusiness : Serializable<CouponDiscountEntityRelationBusiness>, ICouponDiscountEntityRelation, PacketParser.Entities.Interfaces.IHasContext
     {
         public Guid CouponDetailGuid { get; set; }
         public Guid EntityGuid { get; set; }

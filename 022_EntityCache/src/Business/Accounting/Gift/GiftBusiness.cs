@@ -21,7 +21,7 @@ namespace EntityCache.Business.Accounting.Gift
     /// Gift record for the accounting system. Saving is serialized through one static semaphore, so
     /// only one gift save runs at a time across all instances.
     /// </summary>
-    public class GiftBusiness : BaseBusiness<GiftBusiness> , IGift
+    public class GiftBusiness : BaseBusiness<GiftBusiness> , IGift, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         /// <summary>
         /// فقط برای حقظ سمافور
@@ -74,6 +74,24 @@ namespace EntityCache.Business.Accounting.Gift
         public bool Status { get; set; }
         public ServerStatusForClient ServerStatus { get; set; }
         public int DeliveryId { get; set; }
+        // The gift's detail rows and metadata, kept as JSON columns of the Gift row.
+        public List<GiftDetailBusiness> DetailList { get; set; } = new List<GiftDetailBusiness>();
+        public PacketParser.Entities.MetaData.GiftMetaData MetaData { get; set; }
+
+        /// <summary>
+        /// Appends the given details (nulls skipped), each taking this gift's context.
+        /// </summary>
+        public Task AddRangeToDetailListAsync(IEnumerable<GiftDetailBusiness> items, CancellationToken token = default)
+        {
+            DetailList = DetailList ?? new List<GiftDetailBusiness>();
+            foreach (var item in (items ?? Enumerable.Empty<GiftDetailBusiness>()).Where(q => q != null))
+            {
+                token.ThrowIfCancellationRequested();
+                item.ContextGuid = ContextGuid;
+                DetailList.Add(item);
+            }
+            return Task.CompletedTask;
+        }
 
         /// <summary>
         /// This class does not take a database manager directly. Saving goes through ClsCache for

@@ -17,7 +17,7 @@ namespace EntityCache.Business.Accounting.Hotel
     /// Hall entity with its own fetch, validation and save logic; all repository access goes
     /// through the cache selected by ContextGuid.
     /// </summary>
-    public class HallBusiness : IHall, IHasContext
+    public class HallBusiness : IHall, IHasContext, IDeliverableEntity, IHasJustGuid
     {
         #region Properties
         public Guid Guid { get; set; }
@@ -33,6 +33,14 @@ namespace EntityCache.Business.Accounting.Hotel
 
         [JsonIgnore]
         public bool IsChecked { get; set; }
+
+        // Delivery to the server, as the Acc_Hall row records it.
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+        public int DeliveryId { get; set; }
+        public string DeliveryMessage { get; set; }
+        public string DeliveryShortMessage { get; set; }
+        public string HostRefrenced { get; set; }
         #endregion
 
         /// <summary>

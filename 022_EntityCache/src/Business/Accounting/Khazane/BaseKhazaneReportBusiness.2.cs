@@ -31,6 +31,8 @@ namespace EntityCache.Business.Accounting.Khazane
         public Guid TafsilGroupGuid { get; set; }
         public Guid MoeinGuid { get; set; }
         public Guid CashierGuid { get; set; }
+        /// <summary>Name of the cashier, as the list query read it with the row.</summary>
+        public string CashierName { get; set; }
         /// <summary>
         /// Falls back to the Moein name when the Tafsil is missing or has an empty name, and to an
         /// empty string when both are missing; each read triggers a cache lookup.

@@ -20,7 +20,7 @@ namespace EntityCache.Business.Accounting.Reservation
     /// Reservation header with its detail lines. One instance per context is also used as
     /// EventManager, and detail events are raised on that instance.
     /// </summary>
-    public class ReservationBusiness : IReservation
+    public class ReservationBusiness : IReservation, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
        ,IHasContext
     {
 #pragma warning disable IDE0052 // Remove unread private members

@@ -15,7 +15,7 @@ namespace EntityCache.Business.Accounting.Reservation
     /// <summary>
     /// رزرو جزییات
     /// </summary>
-    public class ReservationDetailBusiness : Serializable<ReservationDetailBusiness>, IReservationDetail, INotifyPropertyChanged
+    public class ReservationDetailBusiness : Serializable<ReservationDetailBusiness>, IReservationDetail, INotifyPropertyChanged, PacketParser.Entities.Interfaces.IHasContext
     {
 
         #region Methods - Constructor

@@ -7,7 +7,7 @@ namespace EntityCache.Business.Accounting.TTMS
   /// One document link inside a batch: AsGuid and AsType identify the linked document, and
   /// MasterGuid points to the owning TTMSBusiness.
   /// </summary>
-  public class TTMSDetBusiness: Serializable<TTMSDetBusiness>,ITTMSDetail
+  public class TTMSDetBusiness: Serializable<TTMSDetBusiness>,ITTMSDetail, PacketParser.Entities.Interfaces.IHasContext
   {
     public Guid Guid{ get; set; }
     public Guid AsGuid { get; set; }

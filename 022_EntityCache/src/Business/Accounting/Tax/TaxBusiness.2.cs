@@ -22,7 +22,7 @@ namespace EntityCache.Business.Accounting.Tax;
 /// <summary>
 ///     تعیین طبقات مالیاتی کالاها
 /// </summary>
-public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax
+public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
 {
     /// <summary>
     /// One semaphore for every instance, so saves and save-result updates of all tax classes touch

@@ -16,7 +16,7 @@ namespace EntityCache.Business.Accounting.Tax
     /// A single tax-rate row under a TaxBusiness master, holding product, fee and profit
     /// percentages plus its position among the master's rows.
     /// </summary>
-    public class TaxDetailBusiness : Serializable<TaxDetailBusiness>, ITaxDetail
+    public class TaxDetailBusiness : Serializable<TaxDetailBusiness>, ITaxDetail, PacketParser.Entities.Interfaces.IHasContext
     {
 
         private bool _isDisposed = false;

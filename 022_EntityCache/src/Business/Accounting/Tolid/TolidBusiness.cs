@@ -18,7 +18,7 @@ namespace EntityCache.Business.Accounting.Tolid
     /// costs, saved through the shared cache repository. It is built by hand or from a production
     /// formula (GenerateToliBusiness), and a sales invoice keeps one for the products it makes.
     /// </summary>
-    public class TolidBusiness : BaseTolidBusiness, IEntityCache, PacketParser.Entities.Interfaces.IHasSanadNo
+    public class TolidBusiness : BaseTolidBusiness, IEntityCache, PacketParser.Entities.Interfaces.IHasSanadNo, IDeliverableEntity
     {
         #region Properties
 
@@ -43,6 +43,12 @@ namespace EntityCache.Business.Accounting.Tolid
         public string DeliveryMessage { get; set; }
         public string DeliveryShortMessage { get; set; }
         public string HostRefrenced { get; set; }
+        // Stored flags of the production sheet: whether it makes a voucher and moves the stock
+        // ledger, its status, and the system that saved it.
+        public bool SanadAffective { get; set; }
+        public bool KardexAffective { get; set; }
+        public short StatusId { get; set; }
+        public EnSystem System { get; set; }
 
         /// <summary>Products made; built once (document type Tolid_Mahsul) and then reused.</summary>
         public override async Task<OrderBusiness> GetExportListAsync(EnSystem system, string tranName = "", CancellationToken token = default)
@@ -139,6 +145,16 @@ namespace EntityCache.Business.Accounting.Tolid
         }
 
         #endregion
+
+        /// <summary>
+        /// A new, empty production sheet of the context dated now; readers fill it from their row.
+        /// The product and material lists are built when first asked for.
+        /// </summary>
+        public static Task<TolidBusiness> GenerateNewAsync(string contextGuid, EnSystem system, CancellationToken token = default)
+        {
+            token.ThrowIfCancellationRequested();
+            return Task.FromResult(new TolidBusiness(contextGuid) { DateM = DateTime.Now });
+        }
 
         #region Generate from formula
 

@@ -28,6 +28,12 @@ namespace EntityCache.Business.Accounting.Tolid
         public string SanadStName => SanadSt.GetDisplay();
         public Guid CashierGuid { get; set; }
         public string Description { get; set; }
+        // Stored flags of the production sheet: whether it makes a voucher and moves the stock
+        // ledger, its status, and the system that saved it.
+        public bool SanadAffective { get; set; }
+        public bool KardexAffective { get; set; }
+        public short StatusId { get; set; }
+        public EnSystem System { get; set; }
         public decimal SumMavad { get; set; }
         public decimal SumMahsol { get; set; }
         public decimal SumHazine { get; set; }

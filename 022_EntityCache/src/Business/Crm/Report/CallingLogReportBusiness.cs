@@ -11,7 +11,7 @@ namespace EntityCache.Business.Crm.Report
     /// One call-log row. DateM is when the call started, and pick-up and hang-up are times of day.
     /// Duration, waiting time, state and icon are all derived from these.
     /// </summary>
-    public class CallingLogReportBusiness
+    public partial class CallingLogReportBusiness
     {
         public string Uuid { get; set; }
         public Guid Guid { get; set; }

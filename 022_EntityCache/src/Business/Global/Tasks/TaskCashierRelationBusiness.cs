@@ -13,7 +13,7 @@ namespace EntityCache.Business.Global.Tasks
 	/// <summary>
 	/// وظیفه و کاربری
 	/// </summary>
-	public class TaskCashierRelationBusiness : Serializable<TaskCashierRelationBusiness>, ITaskCashierRelation
+	public class TaskCashierRelationBusiness : Serializable<TaskCashierRelationBusiness>, ITaskCashierRelation, PacketParser.Entities.Interfaces.IHasContext
 	{
 		/// <summary>
 		/// Per instance and not used by the members of this class.

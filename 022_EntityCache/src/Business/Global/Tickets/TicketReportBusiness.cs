@@ -15,7 +15,7 @@ namespace EntityCache.Business.Global.Tickets;
 /// <summary>
 /// Read-only row for ticket lists; the display and image properties are computed on every read.
 /// </summary>
-public class TicketReportBusiness : ITicket
+public partial class TicketReportBusiness : ITicket
 
 {
     public Guid Guid { get; set; }

@@ -17,5 +17,13 @@ namespace EntityCache.Models.Accounting.Prd
         public ProductCompactBusiness Product { get; set; } = null;
         [DataMember]
         public List<PriceRelationModel> PriceRelationList { get; set; }
+
+        public ProductPriceReportContainer() { }
+
+        public ProductPriceReportContainer(ProductCompactBusiness product, List<PriceRelationModel> priceRelationList)
+        {
+            Product = product;
+            PriceRelationList = priceRelationList;
+        }
     }
 }

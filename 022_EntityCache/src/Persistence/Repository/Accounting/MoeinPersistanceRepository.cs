@@ -435,10 +435,11 @@ namespace EntityCache.Persistence.Repository.Accounting
             var monitor = new PacketParser.Entities.JaegerMonitor();
             try
             {
-                var result = await AsyncConnection.ExecuteScalarAsync<long>("select max(Code) from Moein where code<? and code<?", startCode, endCode);
-                if (result > startCode || result < endCode)
-                    return startCode;
-                return result;
+                // The first code after startCode and below endCode that no Moein holds (startCode + 1 when all are taken).
+                var result = await AsyncConnection.ExecuteScalarAsync<long>("select case when not exists(select 1 from Moein where Code = ? + 1) then ? + 1 " +
+                    "else (select min(m.Code + 1) from Moein m where m.Code > ? and m.Code + 1 < ? and not exists(select 1 from Moein n where n.Code = m.Code + 1)) end",
+                    startCode, startCode, startCode, endCode);
+                return result > startCode ? result : startCode + 1;
             }
             catch (Exception e)
             {

@@ -96,7 +96,10 @@ namespace EntityCache.Persistence.Repository.Accounting
                         await Locks.DbSemaphore.WaitAsync();
                         // QueryAsync is used only to run the delete statement; its returned rows
                         // are not used.
-                        await AsyncConnection.QueryAsync<MoeinTafsilGroupRelations>("delete from MoeinTafsilGroupRelations where MoeinGuid = ?", moeinGuid);
+                        if (moeinGuid != null)
+                            await AsyncConnection.QueryAsync<MoeinTafsilGroupRelations>("delete from MoeinTafsilGroupRelations where MoeinGuid = ?", moeinGuid);
+                        else if (tafsilGroupGuid != null)
+                            await AsyncConnection.QueryAsync<MoeinTafsilGroupRelations>("delete from MoeinTafsilGroupRelations where TafsilGroupGuid = ?", tafsilGroupGuid);
                     }
                     finally
                     {

@@ -16,7 +16,7 @@ using Serilog;
 namespace EntityCache.WebService.Repository.Accounting
 {
     /// <summary>
-    /// Bridges tax-service events from the cache context to one OnTaxResponse notification event.
+    /// Bridges tax-service events from the cache context to OnTaxResponse (logins: OnTaxLoginResponse).
     /// After a successful login it starts invoice tracking and an economic code check. Dispose
     /// unsubscribes the handlers that the constructor attaches.
     /// </summary>
@@ -27,6 +27,8 @@ namespace EntityCache.WebService.Repository.Accounting
         private CancellationTokenSource _trackingTaxOrderToken;
 
         public event Func<object, TaxServiceResponse, Task> OnTaxResponse;
+        public event Func<object, TaxServiceResponse, Task> OnTaxLoginResponse;
+        public TaxServiceResponse LastLoginResponse { get; private set; }
         public bool IsDisposed { get; set; }
 
         public WebContextHolder Context
@@ -63,16 +65,16 @@ namespace EntityCache.WebService.Repository.Accounting
                 // no message, a generic translated one is used.
                 if (string.IsNullOrEmpty(response?.Token))
                 {
-                    if (OnTaxResponse != null)
+                    if (OnTaxLoginResponse != null)
                     {
-                        TaxServiceResponse res = new TaxServiceResponse()
+                        TaxServiceResponse res = LastLoginResponse = new TaxServiceResponse()
                         {
                             Message = string.IsNullOrEmpty(response?.Message) ? PacketParser.Utilities.GetTranslate("خطا در برقراری ارتباط") : response.Message,
                             Title = PacketParser.Utilities.GetTranslate("اتصال به سامانه مودیان"),
                             Type = EnNotification.Error
                         };
 
-                        PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, res);
+                        PacketParser.Utilities.RaiseEvent(OnTaxLoginResponse, this, res);
                     }
 
                     return Task.CompletedTask;
@@ -83,15 +85,15 @@ namespace EntityCache.WebService.Repository.Accounting
                 DateTimeOffset dt = DateTimeOffset.FromUnixTimeMilliseconds((response.TimeOutExpire));
                 string time = $"{dt.Hour}:{dt.Minute}";
 
-                if (OnTaxResponse != null)
+                if (OnTaxLoginResponse != null)
                 {
-                    TaxServiceResponse res = new TaxServiceResponse()
+                    TaxServiceResponse res = LastLoginResponse = new TaxServiceResponse()
                     {
                         Message = "ارتباط با موفقیت برقرار شد \r\n توکن در ساعت " + time + " منقضی خواهد شد",
                         Title = PacketParser.Utilities.GetTranslate("اتصال به سامانه مودیان"),
                         Type = EnNotification.Success
                     };
-                    PacketParser.Utilities.RaiseEvent(OnTaxResponse, this, res);
+                    PacketParser.Utilities.RaiseEvent(OnTaxLoginResponse, this, res);
                 }
 
                 // Tracking and the economic code check run only for the Dolphin source. Other

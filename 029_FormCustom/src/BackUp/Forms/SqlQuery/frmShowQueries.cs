@@ -87,7 +87,7 @@ namespace FormCustom.BackUp.Forms.SqlQuery
                 // The record is fetched again by the hidden Guid column rather than taken from the
                 // bound row.
                 var guid = (Guid)DGrid[dgGuid.Index, DGrid.CurrentRow.Index].Value;
-                var item = await JallaLio.AssistanceClasses.SqlQuery.GetAsync(BackupSettingsRepo.GetInstance(ContextGuid), guid, _connectionString, _source);
+                var item = await JallaLio.AssistanceClasses.SqlQuery.GetAsync(BackupSettingsRepo.GetInstance(ContextGuid), guid, _connectionString, _source, default);
                 var frm = new frmSqlQuery(ContextGuid, item, _source, _connectionString);
                 Utilities.CheckVisibility(this, "BTNUpdate_Click");
                 if (frm.ShowDialog(this) == DialogResult.OK)
@@ -134,7 +134,7 @@ namespace FormCustom.BackUp.Forms.SqlQuery
                     // itself. It is flipped here by hand.
                     DGrid[dgChecked.Index, DGrid.CurrentRow.Index].Value = !(bool)DGrid[dgChecked.Index, DGrid.CurrentRow.Index].Value;
                     // The new tick is mirrored onto the record fetched again by its Guid.
-                    var item = await JallaLio.AssistanceClasses.SqlQuery.GetAsync(BackupSettingsRepo.GetInstance(ContextGuid), (Guid)DGrid[dgGuid.Index, DGrid.CurrentRow.Index].Value, _connectionString, _source);
+                    var item = await JallaLio.AssistanceClasses.SqlQuery.GetAsync(BackupSettingsRepo.GetInstance(ContextGuid), (Guid)DGrid[dgGuid.Index, DGrid.CurrentRow.Index].Value, _connectionString, _source, default);
                     item.IsChecked = (bool)DGrid[dgChecked.Index, DGrid.CurrentRow.Index].Value;
                 }
                 HighLightGrid();
@@ -236,7 +236,7 @@ namespace FormCustom.BackUp.Forms.SqlQuery
                 if (DGrid.CurrentRow == null) return;
                 if (MessageBox.Show($@"آیا از حذف دستور {DGrid[dgTitle.Index, DGrid.CurrentRow.Index].Value} اطمینان دارید؟", "حذف دستور SQL", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
                 var guid = (Guid)DGrid[dgGuid.Index, DGrid.CurrentRow.Index].Value;
-                var item = await JallaLio.AssistanceClasses.SqlQuery.GetAsync(BackupSettingsRepo.GetInstance(ContextGuid), guid, _connectionString, _source);
+                var item = await JallaLio.AssistanceClasses.SqlQuery.GetAsync(BackupSettingsRepo.GetInstance(ContextGuid), guid, _connectionString, _source, default);
                 // If the record cannot be found, nothing is deleted and the grid is not reloaded.
                 if (item == null)
                 {
@@ -275,7 +275,7 @@ namespace FormCustom.BackUp.Forms.SqlQuery
                 // stop the rest. Results are collected in res and reported together.
                 foreach (var item in selected)
                 {
-                    res.AddReturnedValue(await JallaLio.AssistanceClasses.RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(ContextGuid), "customQuery_frmShowQuery", false, _source, item, _connectionString, commandTimeout: 30));
+                    res.AddReturnedValue(await JallaLio.AssistanceClasses.RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(ContextGuid), "customQuery_frmShowQuery", false, _source, item, _connectionString, timeOut: 30));
                 }
                 if (res.HasError)
                 {
@@ -302,7 +302,7 @@ namespace FormCustom.BackUp.Forms.SqlQuery
                 // stored query. The SQL text comes from the hidden dgQuery column.
                 for (int i = 0; i <= DGrid.RowCount - 1; i++)
                 {
-                    res.AddReturnedValue(await JallaLio.AssistanceClasses.RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(ContextGuid), "customQuery_frmShowQuery", false, _source, DGrid[dgQuery.Index, i].Value.ToString(), _connectionString, commandTimeout: 30));
+                    res.AddReturnedValue(await JallaLio.AssistanceClasses.RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(ContextGuid), "customQuery_frmShowQuery", false, _source, DGrid[dgQuery.Index, i].Value.ToString(), _connectionString, timeOut: 30));
                 }
                 if (res.HasError)
                 {

@@ -10,7 +10,7 @@ using SharedAccEntityFramworkPersistence.Entities.Accounting.DiscountCoupon;
 namespace JallaLio.Entities.Details
 {
     [Table("Acc_OrderDetail")]
-    public class OrderDetail : IOrderDetail
+    public class OrderDetail : IOrderDetail, PacketParser.Entities.Interfaces.IHasMasterGuid
     {
         private DateTime _modified;
 
@@ -90,6 +90,19 @@ namespace JallaLio.Entities.Details
         /// rows that point to this one.
         /// </summary>
         public Guid? ReferenceGuid { get; set; }
+        // Columns 001's migrations add to Acc_OrderDetail: Add_Fee_and_Profit_to_OrderDetail, Add_IsTaxImpactOnCost_to_Kardex,
+        // Add_CostPrice_to_OrderDetail, Add_SteppedDiscount_to_OrderDetail, Improve_Gift (the gifts as JSON).
+        [Column(TypeName = "decimal(18, 3)")]
+        public decimal FeePrice { get; set; }
+        [Column(TypeName = "decimal(18, 3)")]
+        public decimal ProfitPrice { get; set; }
+        public bool IsTaxImpactOnCost { get; set; }
+        [Column(TypeName = "decimal(18, 3)")]
+        public decimal CostPrice { get; set; }
+        [Column(TypeName = "decimal(18, 3)")]
+        public decimal TotalCostPrice { get; set; }
+        public string SteppedDiscount { get; set; }
+        public string GiftDetailList { get; set; }
         public Order OrderItem { get; set; }
         public Product ProductItem { get; set; }
         public Depot DepotItem { get; set; }

@@ -138,7 +138,7 @@ namespace JallaLio.Persistence.Repositories
                     // acceptance.
                     if (item?.Data?.Error?.Any() == true)
                     {
-                        order.TaxResult = EnTaxResult.Fail;
+                        order.TaxResult = EnTaxResult.Failed;
                         // Codes and messages are joined in the same order, one per line, so line n
                         // of each field belongs to the same error.
                         order.TaxResultErrorCode = string.Join("\r\n", item.Data.Error.Select(q => q.Code).ToList());

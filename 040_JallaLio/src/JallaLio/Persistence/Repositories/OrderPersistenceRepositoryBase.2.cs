@@ -162,12 +162,12 @@ namespace JallaLio.Persistence.Repositories
 
                 // The return value is discarded. This overload is expected to fill the details
                 // into ret itself, unlike GetLastOrderAsync, which attaches them with AddDetList.
-                _ = await orderDetRepo.GetAllAsync(ret, token, tranName);
+                await orderDetRepo.GetAllAsync(ret, token, tranName);
                 // Ledger entries are loaded by invoice Guid and FactorType, so the type must match
                 // the one stored on the row.
-                _ = await ret.AddRangeToListSanadAsync(
-                    await orderSanadDetRepo.GetAllAsync(ret.Guid, ret.FactorType, token: token, tranName: tranName),
-                    token: token);
+                await ret.AddRangeToListSanadAsync(
+                    await orderSanadDetRepo.GetAllAsync(ret.Guid, ret.FactorType, null, null, token: token, tranName: tranName),
+                    EnSystem.cmdAccounting, token: token);
 
                 return ret;
             }
@@ -218,9 +218,9 @@ namespace JallaLio.Persistence.Repositories
                 }
 
                 line = 5;
-                ret.AddDetList(await orderDetRepo.GetAllAsync(ret.Guid, token, tranName), token: token);
+                ret.AddDetList(await orderDetRepo.GetAllAsync(ret.Guid, token, tranName), true, EnSystem.cmdAccounting, token: token);
                 line = 6;
-                _ = await ret.AddRangeToListSanadAsync(await orderSanadDetRepo.GetAllAsync(ret.Guid, ret.FactorType, token: token, tranName: tranName), token: token);
+                await ret.AddRangeToListSanadAsync(await orderSanadDetRepo.GetAllAsync(ret.Guid, ret.FactorType, null, null, token: token, tranName: tranName), EnSystem.cmdAccounting, token: token);
                 line = 7;
                 return ret;
             }
@@ -258,10 +258,10 @@ namespace JallaLio.Persistence.Repositories
                     return null;
                 }
 
-                _ = await orderDetRepo.GetAllAsync(ret, token, tranName);
-                _ = await ret.AddRangeToListSanadAsync(
-                    await orderSanadDetRepo.GetAllAsync(ret.Guid, ret.FactorType, token: token, tranName: tranName),
-                    token: token);
+                await orderDetRepo.GetAllAsync(ret, token, tranName);
+                await ret.AddRangeToListSanadAsync(
+                    await orderSanadDetRepo.GetAllAsync(ret.Guid, ret.FactorType, null, null, token: token, tranName: tranName),
+                    EnSystem.cmdAccounting, token: token);
 
                 return ret;
             }
@@ -345,6 +345,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+#if OLD_ORDER_SAVE // Another product's search (ids of ProjectPrimaryId/Pezeshk_Id, MakeDbQuery): columns no Acc_Order migration has; the interface form runs the word search of OrderPersistenceRepositoryBase.6.cs.
         public async Task<IEnumerable<OrderBusiness>> GetAllAsyncSearchAsync(string search, CancellationToken token,
             short tasvieshode = 0, short printshode = -1,
             bool? status = null, string tranName = "")
@@ -520,6 +521,11 @@ namespace JallaLio.Persistence.Repositories
 
             }
         }
+#else
+        public Task<IEnumerable<OrderBusiness>> GetAllAsyncSearchAsync(string search, CancellationToken token,
+            short tasvieshode = 0, short printshode = -1,
+            bool? status = null, string tranName = "") => GetAllAsyncSearchAsync(tranName, search, status, token);
+#endif
 
         public async Task<OrderBusiness> GetFirstOrderAsync(Document factorType, DateTime fromDate,
             Guid? cashierGuid, CancellationToken token, string tranName)

@@ -1,16 +1,11 @@
 using EntityCache;
-using EntityCache.BasicInfo;
 using EntityCache.Business;
 using EntityCache.Business.Core;
 using EntityCache.Core;
 using EntityCache.Core.Repository;
-using EntityCache.InformationLayer;
-using EntityCache.Model;
-using EntityCache.TableConfig;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.BusinessLayer.Utilities;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Mapping;
@@ -131,7 +126,7 @@ namespace JallaLio.Persistence.Repositories
                     // From here the derived values (name, Id2, sums, sanad number) are awaited one
                     // after another on the same transaction name. Each may query the database, so
                     // mapping a single order can cost several round trips.
-                    destination.CustomerFullName = await source.GetFullNameAsync(PacketParser.Entities.EnSystem.Acc, tranName, token);
+                    destination.CustomerFullName = await source.GetFullNameAsync(PacketParser.Entities.EnSystem.Acc, token, tranName);
                     destination.CpuSerial = source.CpuSerial;
                     destination.Date = source.GetDate();
                     destination.DateSabt = source.DateSabt;
@@ -223,6 +218,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.MetaData = Json.ToStringJson(source.MetaData, false);
                     destination.KardexAffective = source.KardexAffective;
                     destination.SanadAffective = source.SanadAffective;
+#if OLD_ORDER_SAVE // Another version's tax columns: OrderBusiness keeps none; the results live in TaxOrderLog (Remove_Tax_Fields_from_Order).
                     destination.TaxResult = source.TaxResult;
                     // Tax text fields are written as empty strings when null. On load only
                     // TaxOrderId is converted back to empty. The others come back exactly as
@@ -233,6 +229,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.TaxSendDate = source.TaxSendDate;
                     destination.TaxUid = source.TaxUid ?? "";
                     destination.TaxOrderId = source.TaxOrderId ?? "";
+#endif
                     destination.TasvieDate = source.TasvieDate;
                     destination.TasvieDateMoaser = source.TasvieDateMoaser;
                     
@@ -356,6 +353,7 @@ namespace JallaLio.Persistence.Repositories
                     destination.MetaData = Json.FromJson< PacketParser.Entities.MetaData.OrderMetaData>(source.MetaData);
                     destination.KardexAffective = source.KardexAffective;
                     destination.SanadAffective = source.SanadAffective ;
+#if OLD_ORDER_SAVE // Another version's tax columns (see above).
                     destination.TaxResult = source.TaxResult ;
                     destination.TaxRefrenceNumber = source.TaxRefrenceNumber ;
                     destination.TaxResultErrorCode = source.TaxResultErrorCode  ;
@@ -365,6 +363,7 @@ namespace JallaLio.Persistence.Repositories
                     // Only TaxOrderId is normalised to empty here. The other tax strings keep
                     // whatever the column holds, including null.
                     destination.TaxOrderId = source.TaxOrderId ?? "";
+#endif
                     destination.TasvieDate = source.TasvieDate;
                     destination.TasvieDateMoaser = source.TasvieDateMoaser;
                 }

@@ -268,10 +268,10 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
             var ret = await MapFromDatabase.MapAsync(ContextGuid, res, null, tranName, token);
             // This marks the result as unchanged, so a later save only treats it as edited after a
             // change.
-            ret.ChangeStatus = EntityChangeSt.Noting;
+            ret.ChangeStatus = EntityChangeSt.NotChanged;
             await orderDetRepo.GetAllAsync(ret, token, tranName);
             var san =
-                await orderSanadDetRepo.GetAllAsync(ret.Guid, ret.FactorType, token: token, tranName: tranName);
+                await orderSanadDetRepo.GetAllAsync(ret.Guid, ret.FactorType, null, null, token: token, tranName: tranName);
 
             foreach (var sand in san ?? new List<Sanad_DetBusiness>())
             {
@@ -280,13 +280,13 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
                 sand.AsType = Document.OrderBama;//for check on validation
             }
 
-            await ret.AddRangeToListSanadAsync(san, token: token);
+            await ret.AddRangeToListSanadAsync(san, EnSystem.cmdAccounting, token: token);
 
             var getLinkedGood = await orderRelationShipRepo.GetAllRelatedSanadAsync(guid, res.FactorType, token, tranName);
 
             if (getLinkedGood != null && getLinkedGood.Any())
             {
-                ret.AddListToLinkedSanads(getLinkedGood);
+                await ret.AddListToLinkedSanadsAsync(getLinkedGood, false);
             }
 
             return ret;
@@ -650,6 +650,7 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
     /// PageNumber starts at 1. For example, page 3 with 20 per page skips 40 rows. The results go
     /// into a bag, so their order is not kept.
     /// </summary>
+#if OLD_ORDER_SAVE // Another version's list (an OrderFilter with CustomFilter and paging); the interface form runs the filter query of OrderPersistenceRepositoryBase.6.cs.
     public virtual async Task<IEnumerable<OrderReportBusiness>> GetAllAsync(OrderFilter filter, CancellationToken token, string tranName)
     {
         var ret = new ConcurrentBag<OrderReportBusiness>();
@@ -686,6 +687,9 @@ internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepositor
                 await context.DisposeAsync();
         }
     }
+#else
+    public virtual Task<IEnumerable<OrderReportBusiness>> GetAllAsync(OrderFilter filter, CancellationToken token, string tranName) => GetAllAsync(tranName, filter, token);
+#endif
 
     /// <summary>
     /// Records what the server said about delivery. A success marks the order Send and not

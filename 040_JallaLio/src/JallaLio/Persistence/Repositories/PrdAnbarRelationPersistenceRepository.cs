@@ -189,7 +189,7 @@ namespace JallaLio.Persistence.Repositories
             return Ordpoint;
         }
 
-        public override async Task<ReturnedSaveFuncInfo> RemoveAnbarRelationsAsync(IEnumerable<Guid> prdGuids, short tryCount, CancellationToken token, string tranName = null)
+        public override async Task<ReturnedSaveFuncInfo> RemoveAnbarRelationsAsync(IEnumerable<Guid> prdGuids, CancellationToken token, string tranName = null)
         {
             // This method only runs inside a named transaction; without one it throws before any
             // work, since the deletes must share the caller's transaction.
@@ -231,7 +231,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
-        public override async Task<ReturnedSaveFuncInfo> UpdateAccountAsync(ProductsChanges productsChanges, bool rollback, short tryCount, CancellationToken token, string tranName)
+        public override async Task<ReturnedSaveFuncInfo> UpdateAccountAsync(ProductsChanges productsChanges, bool rollback, CancellationToken token, string tranName)
         {
             // Like the relation removal, the quantity update requires a named transaction and
             // throws when none is given.

@@ -126,6 +126,8 @@ namespace JallaLio.Persistence.Repositories
             var dbcontext = (Global_ModelContext)await dbContext.GetContextAsync(tranName);
             try
             {
+                CustomerUsername = username;
+                CustomerPassword = password;
                 var userInfo = await dbcontext.UserInformation.FirstOrDefaultAsync(x => x.Username == username && x.Password == password,
                     token);
                 return userInfo != null ? Json.FromJson<UserInformationBusiness>(userInfo.UserData)
@@ -198,6 +200,52 @@ namespace JallaLio.Persistence.Repositories
             }
             return ret;
         }
+        public string CustomerUsername { get; private set; }
+        public string CustomerPassword { get; private set; }
+
+        /// <summary>
+        /// Maps the user information of a login answer and stores it under the customer credentials
+        /// (null: the last ones used); with no transaction name it runs in a transaction of its own.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfoWithValue<UserInformationBusiness>> InitializeAsync(PacketParser.EventArgs.LoginResponseEventArgs login,
+            string customerUsername = null, string customerPassword = null, short tryCount = 10, string tranName = "",
+            CancellationToken token = default, WebContextHolder context = null)
+        {
+            var ret = new ReturnedSaveFuncInfoWithValue<UserInformationBusiness>();
+            if (login?.UserInfo == null)
+                return ret;
+            var autoTran = string.IsNullOrEmpty(tranName);
+            if (autoTran)
+                tranName = Guid.NewGuid().ToString();
+            try
+            {
+                if (token.IsCancellationRequested)
+                    return ret.AddErrorTokenIsCancelled();
+                customerUsername = customerUsername ?? CustomerUsername ?? "";
+                customerPassword = customerPassword ?? CustomerPassword ?? "";
+                var contextGuid = context?.Guid ?? ContextGuid;
+                var item = await EntityCache.Mapping.BusinessMappers.UserInformationMapper.Instance.MapAsync(contextGuid, login.UserInfo,
+                    new UserInformationBusiness(contextGuid), tranName, token);
+                if (autoTran)
+                    ret.AddReturnedValue(await dbContext.BeginTransactionAsync(tranName));
+                if (!ret.HasError)
+                    ret.AddReturnedValue(await UpdateAsync(item, customerUsername, customerPassword, tryCount, token, tranName));
+                if (autoTran)
+                    ret.AddReturnedValue(ret.HasError ? await dbContext.RollBackTransactionAsync(tranName, true, nameof(InitializeAsync), "", 0)
+                                                      : await dbContext.CommitTransactionAsync(tranName, true, nameof(InitializeAsync), "", 0));
+                CustomerUsername = customerUsername;
+                CustomerPassword = customerPassword;
+                if (!ret.HasError)
+                    ret.value = item;
+            }
+            catch (Exception e)
+            {
+                Serilog.Log.Error(e, "");
+                ret.AddReturnedValue(e);
+            }
+            return ret;
+        }
+
         public bool IsDisposed { get; private set; }
 
         public override void Dispose()

@@ -12,6 +12,8 @@ namespace PacketParser.Settings.Accounting.UserSettings
     public class UserProductSettings
     {
         public bool SrchByName { set; get; } = true;
+        /// <summary>نام نمایشی کالا (NameForDisplay) به جای نام آن نشان داده شود</summary>
+        public bool ShowNameForDisplayAgainstName { set; get; }
         public bool SrchByCode { set; get; } = true;
         public bool SrchByDescription { set; get; }
         public bool SrchByTechnical1 { set; get; }

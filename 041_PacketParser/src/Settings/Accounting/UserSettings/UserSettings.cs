@@ -81,6 +81,11 @@ namespace PacketParser.Settings.Accounting.UserSettings
                 {
                     destination.CusMotafaregheList = source.CusMotafaregheList.ToString().FromJson<List<Guid>>();
                 }
+                destination.OrderSellTemplateGuidList = source.OrderSellTemplateGuidList?.ToList();
+                destination.OrderBuyTemplateGuidList = source.OrderBuyTemplateGuidList?.ToList();
+                destination.OrderBackSellTemplateGuidList = source.OrderBackSellTemplateGuidList?.ToList();
+                destination.OrderBackBuyTemplateGuidList = source.OrderBackBuyTemplateGuidList?.ToList();
+                destination.PishFatorTemplateGuidList = source.PishFatorTemplateGuidList?.ToList();
             }
             catch (Exception ex)
             {
@@ -110,5 +115,11 @@ namespace PacketParser.Settings.Accounting.UserSettings
         /// </summary>
         public DateTime Modified { set; get; } = new DateTime(2000, 1, 1);
         public List<Guid> CusMotafaregheList { set; get; } = new List<Guid>();
+        // Orders this user marked as templates, per document type (order list, 033; order repository, JallaLio).
+        public List<Guid> OrderSellTemplateGuidList { set; get; } = new List<Guid>();
+        public List<Guid> OrderBuyTemplateGuidList { set; get; } = new List<Guid>();
+        public List<Guid> OrderBackSellTemplateGuidList { set; get; } = new List<Guid>();
+        public List<Guid> OrderBackBuyTemplateGuidList { set; get; } = new List<Guid>();
+        public List<Guid> PishFatorTemplateGuidList { set; get; } = new List<Guid>();
     }
 }

@@ -64,6 +64,30 @@ namespace AccEntityFramworkPersistence.Persistence.Repositories.Attendance
             CancellationToken token,
             string tranName);
 
+        // The interface's forms: tryCount is taken and not used, as this layer does not retry.
+        public Task<ReturnedSaveFuncInfo> SaveAsync(PersonGroupBusiness item, short tryCount, CancellationToken token, string tranName = null) => SaveAsync(item, token, tranName);
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<PersonGroupBusiness> items, short tryCount, CancellationToken token, string tranName = null) => SaveRangeAsync(items, token, tranName);
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null) => DeleteRangeAsync(items, token, tranName);
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(guid, token, tranName);
+        public PersonGroupBusiness Get(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, token, tranName).GetAwaiter().GetResult();
+
+        /// <summary>
+        /// Keeps only the groups whose Guid is in items: every other group is deleted.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName = null)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            var keep = new HashSet<Guid>(items ?? new List<Guid>());
+            var all = await GetAllAsync(token, tranName).ConfigureAwait(false);
+            var remove = new List<Guid>();
+            foreach (var item in all ?? new List<PersonGroupBusiness>())
+                if (item != null && !keep.Contains(item.Guid))
+                    remove.Add(item.Guid);
+            if (remove.Count > 0)
+                ret.AddReturnedValue(await DeleteRangeAsync(remove, token, tranName).ConfigureAwait(false));
+            return ret;
+        }
+
         /// <summary>
         /// Disposing the repository disposes the shared ContextHolder it was given. Any other
         /// object using the same holder loses it too, so only the owner should dispose.

@@ -10,7 +10,7 @@ namespace JallaLio.Entities.Accounting.Crm
     /// runs on, its device number and its line number.
     /// </summary>
     [Table("Acc_CallingLine")]
-    public class CallingLine : ICallingLine
+    public class CallingLine : ICallingLine, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         [Key]
         public Guid Guid { get; set; }

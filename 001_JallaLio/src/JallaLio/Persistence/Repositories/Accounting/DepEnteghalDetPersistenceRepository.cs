@@ -169,10 +169,10 @@ internal class DepEnteghalDetPersistenceRepository : PersistenceMasterRepository
             {
                 var detmodel = await MapFromDatabase.MapAsync(Context.Guid, item, await DepEnteghalDetBusiness.GetFactoryAsync(ContextGuid, master, token, tranName), tranName,token);
 
-                // Only serial detail rows of type LendSerial are attached to a loaded line.
+                // Only serial detail rows of the transfer lines (CheckSerialFactor, as the master removes them) are attached to a loaded line.
                 var members =
                     dbContext.PrdSerialDetails.Where(q => q.DetailGuid == detmodel.Guid &&
-                                                          q.AsType == PrdSerialDetails.AsTypeDfn.LendSerial)
+                                                          q.AsType == Document.CheckSerialFactor)
                     ?.Select(q => q.MasterGuid);
 
                 if (members != null && members.Any())

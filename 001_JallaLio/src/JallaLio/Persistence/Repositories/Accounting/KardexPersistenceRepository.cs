@@ -31,7 +31,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
     /// When it is null or empty, the method opens its own context and disposes it in finally. When
     /// a name is given, the context belongs to that transaction and is left open for the caller.
     /// </summary>
-    internal class KardexPersistenceRepository : KardexPersistenceRepositoryBase
+    internal partial class KardexPersistenceRepository : KardexPersistenceRepositoryBase
     {
         internal KardexPersistenceRepository(ContextHolder context) : base(context)
         {
@@ -1589,7 +1589,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     resModel.ProductCode = dr["PrdCode"].ToString();
 
                 if (dr["OrderPoint"] != DBNull.Value)
-                    resModel.ProductOrderPoint = (decimal)dr["OrderPoint"];
+                    resModel.ProductOrderPoint = (double)(decimal)dr["OrderPoint"];
 
                 if (dr["DepotName"] != DBNull.Value)
                     resModel.DepotName = dr["DepotName"].ToString();

@@ -124,10 +124,10 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         destination.Guid = source.Guid;
                         destination.Modified = source.Modified;
 
-                        // The product guid goes through SetPrdGuidAsync rather than a plain
-                        // assignment, tagged as EnSystem.Product, and it receives the token and
-                        // transaction name so that step can be cancelled.
-                        await destination.SetPrdGuidAsync(source.PrdGuid, EnSystem.Product, token: token, tranName: tranName).ConfigureAwait(false);
+                        // The product guid goes through SetPrdGuid rather than a plain
+                        // assignment, tagged as EnSystem.Product, and it receives the token so
+                        // that step can be cancelled.
+                        await destination.SetPrdGuid(source.PrdGuid, EnSystem.Product, token).ConfigureAwait(false);
                         destination.MasterGuid = source.MasterGuid;
                         destination.Description = source.Description;
 

@@ -18,7 +18,7 @@ using System.Threading;
 using System.Threading.Tasks;
 namespace JallaLio.Persistence.Repositories.Accounting
 {
-    public abstract class ViewCheckMBasePersistenceRepository : PersistenceSyncRepository<ViewCheckMBusiness, ViewCheckM>,
+    public abstract partial class ViewCheckMBasePersistenceRepository : PersistenceSyncRepository<ViewCheckMBusiness, ViewCheckM>,
         IViewCheckMRepository
     {
         #region Properties

@@ -13,7 +13,7 @@ namespace JallaLio.Persistence.Repositories.Department
     /// Repository for LkInfoOfflineBusiness objects, backed by the LkInfoOffline database entity.
     /// Both mapping directions use the same mapper instance.
     /// </summary>
-    class LkInfoOfflinePersistenceRepository : PersistenceSyncRepository<LkInfoOffLineBusiness, LkInfoOffline>, ILkInfoOfflineRepository
+    partial class LkInfoOfflinePersistenceRepository : PersistenceSyncRepository<LkInfoOffLineBusiness, LkInfoOffline>, ILkInfoOfflineRepository
     {
         #region Properties
 

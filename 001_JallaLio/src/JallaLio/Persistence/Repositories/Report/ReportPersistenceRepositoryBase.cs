@@ -277,13 +277,13 @@ namespace JallaLio.Persistence.Repositories.Report
 
                 // Every range check here is inclusive at both ends. If d2 is midnight, rows later
                 // on that day are left out. SumDiscount and SumSell use the same filter: active
-                // orders of type Expense only.
+                // sale orders only.
                 res.SumDiscount = await context.Order
-                    .Where(x => x.Status && x.Date >= d1 && x.Date <= d2 && x.FactorType == EnOrderType.Expense)
+                    .Where(x => x.Status && x.Date >= d1 && x.Date <= d2 && x.FactorType == Document.OrderSale)
                     .SumAsync(p => p.Discount, cancellationToken: token).ConfigureAwait(false);
 
                 res.SumSell = await context.Order
-                    .Where(x => x.Status && x.Date >= d1 && x.Date <= d2 && x.FactorType == EnOrderType.Expense)
+                    .Where(x => x.Status && x.Date >= d1 && x.Date <= d2 && x.FactorType == Document.OrderSale)
                     .SumAsync(p => p.TotalSum, cancellationToken: token).ConfigureAwait(false);
 
                 // Receptions are filtered by date alone, with no status check. Cash and bank
@@ -633,7 +633,7 @@ namespace JallaLio.Persistence.Repositories.Report
                                 accountingContext.UpdateRange(ls);
                                 break;
                             }
-                            case EntityPart.TaxClass:
+                            case EntityPart.Tax:
                             {
                                 var ls = await accountingContext.Tax
                                         .Where(q => guidList.Contains(q.Guid))

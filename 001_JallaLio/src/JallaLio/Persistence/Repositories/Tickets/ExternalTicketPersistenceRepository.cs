@@ -135,7 +135,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
             ReturnedSaveFuncInfo res = new();
             try
             {
-                var x = await EntityCache.Mapping.BusinessMappers.Crm.Ticket.TicketMapper.Instance.MapAsync(ContextGuid, item, new(), tranName, token).ConfigureAwait(false);
+                var x = await EntityCache.Mapping.BusinessMappers.Crm.Ticket.TicketMapper.Instance.MapAsync(ContextGuid, item, new WebTicket(), tranName, token).ConfigureAwait(false);
                 res.AddReturnedValue(await TicketClient.SaveAsync(x).ConfigureAwait(false));
             }
             catch (Exception ex)

@@ -18,7 +18,7 @@ namespace JallaLio.Persistence.Repositories.Tickets;
 /// <summary>
 ///     TicketPart的存取器
 /// </summary>
-internal class TicketPartPersistenceRepository : PersistenceRepository<TicketPartBusiness, TicketPart>,
+internal partial class TicketPartPersistenceRepository : PersistenceRepository<TicketPartBusiness, TicketPart>,
     ITicketPartRepository
 {
     private SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tickets.TicketPartDetailPersistenceRepository? _detRepo;

@@ -21,7 +21,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
     /// Ticket repository base; subclasses supply only the filtered report query, while status
     /// changes, title suggestions, numbering and lookup by number are shared here.
     /// </summary>
-    internal abstract class TicketPersistenceRepositoryBase : PersistenceRepository<TicketBusiness, Entities.Tickets.Ticket>, ITicketRepository
+    internal abstract partial class TicketPersistenceRepositoryBase : PersistenceRepository<TicketBusiness, Entities.Tickets.Ticket>, ITicketRepository
     {
         #region Property
 

@@ -330,8 +330,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
                     param.Add(new SqlParameter("@asGuid", item.AsGuid));
                     res.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync("sp_VSanadDetail_Insert",
                                                                                 parameters: param,
-                                                                                tranName: tranName, token: token,
-                                                                                stackInfo: ""
+                                                                                tranName: tranName, token: token
                                                                             ).ConfigureAwait(false));
 
                     // Cancellation is checked after each insert, so a cancelled run may have
@@ -631,13 +630,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
                 { item.Id2 = (int)dr["ID2"]; }
 
                 if (dr["QT"] != DBNull.Value)
-                { item.QT = Utilities.ParseToDecimal(dr["QT"].ToString(), 0, 3); }
+                { item.QT = (float)Utilities.ParseToDecimal(dr["QT"].ToString(), 0, 3); }
 
                 if (dr["Price"] != DBNull.Value)
                 { item.Price = (decimal)dr["Price"]; }
 
                 if (dr["QT2"] != DBNull.Value)
-                { item.QT2 = Utilities.ParseToDecimal(dr["QT2"].ToString(), 0, 3); }
+                { item.QT2 = (float)Utilities.ParseToDecimal(dr["QT2"].ToString(), 0, 3); }
 
                 if (dr["RDiscount"] != DBNull.Value)
                 { item.Discount = (decimal)dr["RDiscount"]; }
@@ -674,7 +673,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
 
                 if (dr["DecimalQT"] != DBNull.Value)
                 {
-                    item.DecimalQt = Utilities.ParseToDecimal(dr["DecimalQT"].ToString(), 0, 3);
+                    item.DecimalQt = (double)Utilities.ParseToDecimal(dr["DecimalQT"].ToString(), 0, 3);
                 }
 
                 if (dr["DetailGuid"] != DBNull.Value)

@@ -148,7 +148,7 @@ namespace JallaLio.Persistence.Repository.Accounting
                         var item = moeinWithEmptyContructor[i];
 
                         if (item != null)
-                            item.Kol = kols.Single(p => p.Guid == item.KolGuidTempOnwithoutCtor);
+                            item.KolGuid = kols.Single(p => p.Guid == item.KolGuidTempOnwithoutCtor).Guid;
                     }
 
                     return moeinWithEmptyContructor;
@@ -172,6 +172,22 @@ namespace JallaLio.Persistence.Repository.Accounting
                         await acc_Model.DisposeAsync().ConfigureAwait(false);
                 }
             }
+        }
+
+        /// <summary>
+        /// The tafsil groups linked to the Moein, read through their relations and the group business.
+        /// </summary>
+        public async Task<List<TafsilGroupBusiness>> GetAllMoeinRelationTafsilLevelAsync(Guid moeinGuid)
+        {
+            var ret = new List<TafsilGroupBusiness>();
+            var relations = await MoeinTafsilGroupRelationsBusiness.GetAllAsync(ContextGuid, moeinGuid, null).ConfigureAwait(false);
+            foreach (var relation in relations ?? Enumerable.Empty<MoeinTafsilGroupRelationsBusiness>())
+            {
+                var group = await TafsilGroupBusiness.GetAsync(ContextGuid, relation.TafsilGroupGuid).ConfigureAwait(false);
+                if (group != null)
+                    ret.Add(group);
+            }
+            return ret;
         }
 
         public Task<ReturnedSaveFuncInfo> SaveMoeinRelationTafsilLevelAsync(Guid moeinGuid, List<TafsilGroupBusiness> lst, short tryCount, CancellationToken token, string tranName) => SaveMoeinRelationTafsilLevelAsync(moeinGuid, lst, token, tranName);
@@ -390,7 +406,7 @@ namespace JallaLio.Persistence.Repository.Accounting
                     if (moein == null)
                         return null;
 
-                    moein.Kol = await KolBusiness.GetAsync(ContextGuid, moein.KolGuidTempOnwithoutCtor, token, tranName).ConfigureAwait(false);
+                    moein.KolGuid = moein.KolGuidTempOnwithoutCtor;
 
                     return moein;
                 }
@@ -602,7 +618,7 @@ namespace JallaLio.Persistence.Repository.Accounting
                     if (moein == null)
                         return null;
 
-                    moein.Kol = await KolBusiness.GetAsync(ContextGuid, moein.KolGuidTempOnwithoutCtor, token, tranName).ConfigureAwait(false);
+                    moein.KolGuid = moein.KolGuidTempOnwithoutCtor;
 
                     return moein;
                 }
@@ -679,7 +695,7 @@ namespace JallaLio.Persistence.Repository.Accounting
                     destination.Modified = source.Modified;
                     destination.Name = source.Name;
                     // This uses the repository's ContextGuid, not the contextGuid parameter.
-                    destination.Kol = await KolBusiness.GetAsync(ContextGuid, source.KolGuid, token, tranName).ConfigureAwait(false);
+                    destination.KolGuid = source.KolGuid;
                     destination.Code = source.Code;
                     destination.Status = source.Status;
                     destination.Description = source.Description;
@@ -795,7 +811,7 @@ namespace JallaLio.Persistence.Repository.Accounting
                     if (moein == null)
                         return null;
 
-                    moein.Kol = await KolBusiness.GetAsync(ContextGuid, moein.KolGuidTempOnwithoutCtor, token, tranName).ConfigureAwait(false);
+                    moein.KolGuid = moein.KolGuidTempOnwithoutCtor;
 
                     return moein;
                 }

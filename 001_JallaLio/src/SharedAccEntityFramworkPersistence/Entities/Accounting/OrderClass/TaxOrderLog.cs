@@ -13,7 +13,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.OrderClass
     /// kept per row.
     /// </summary>
     [Table("Acc_TaxOrderLog")]
-    public class TaxOrderLog : ITaxOrderLog
+    public class TaxOrderLog : ITaxOrderLog, PacketParser.Entities.Interfaces.IHasJustGuid, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
 		#region Base Properties
 		[NotMapped] private DateTime _modified;

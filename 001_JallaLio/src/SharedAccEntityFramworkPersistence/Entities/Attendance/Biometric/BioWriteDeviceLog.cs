@@ -14,7 +14,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Attendance.Biometric
     /// written Biometric as JSON text.
     /// </summary>
     [Table("BioWriteDeviceLogs")]
-    public class BioWriteDeviceLog
+    public class BioWriteDeviceLog : PacketParser.Entities.Interfaces.IHasJustGuid
     {
         [Key]
         public Guid Guid { get; set; }

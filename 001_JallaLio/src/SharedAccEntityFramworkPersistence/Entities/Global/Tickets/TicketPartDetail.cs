@@ -10,7 +10,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Global.Tickets
     /// (MasterGuid, TargetGuid, TargetType) (Global_ModelContext).
     /// </summary>
     [Table("Global_TicketPartDetail")]
-    public class TicketPartDetail
+    public class TicketPartDetail : PacketParser.Entities.Interfaces.IHasMasterGuid
     {
         public Guid MasterGuid { get; set; }
         public Guid TargetGuid { get; set; }

@@ -9,8 +9,6 @@ using SharedAccEntityFramworkPersistence.Entities.Accounting;
 using JallaLio.Persistence;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
-using EntityCache.Core.INoGuidRepository;
-using EntityCache.Core.IRepository;
 using EntityCache.Cache.Repository.Accounting;
 
 namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting

@@ -576,7 +576,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 if (status != null)
                     qs = qs?.Where(q => q.Status == status);
                 if (sanadGuidList?.Any() == true)
-                    qs = qs?.Where(q => (q.SanadGuid ?? Guid.Empty) == Guid.Empty || sanadGuidList.Contains(q.SanadGuid));
+                    qs = qs?.Where(q => q.SanadGuid == Guid.Empty || sanadGuidList.Contains(q.SanadGuid));
                 var qbase = qs?.Any();
                 if (qbase == false || qbase == null)
                 {
@@ -718,7 +718,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 
                         // Freshly loaded objects start unchanged, so only edits made after loading
                         // count as changes.
-                        destination.ChangeStatus = EntityChangeSt.Empty;
+                        destination.ChangeStatus = EntityChangeSt.NotChanged;
                         destination.ErrorMinutes = source.ErrorMinutes;
                         destination.WarningMinutes = source.WarningMinutes;
                         destination.Id2From = source.Id2From;

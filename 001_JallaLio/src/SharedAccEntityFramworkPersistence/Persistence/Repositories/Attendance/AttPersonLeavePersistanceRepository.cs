@@ -9,6 +9,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using JallaLio.Model;
+using ServerStatus = PacketParser.Entities.ServerStatusForClient;
 
 namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
 {

@@ -49,9 +49,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
             {
                 if (_isDisposed) return;
                 _isDisposed = true;
-                // Context reaches through dbContext, so a null holder throws here; the exception
+                // The holder is disposed as the other repositories dispose theirs; an exception
                 // is logged and never propagated out of Dispose.
-                Context?.Dispose();
+                dbContext?.Dispose();
             }
             catch (Exception ex)
             {

@@ -156,9 +156,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
                     destination.EnrolType = source.EnrolType;
                     destination.Ordinal = source.Ordinal;
                     destination.Data = source.Data;
-                    // Marked Old because the value has just been read from the database and holds
+                    // Marked NotChanged because the value has just been read from the database and holds
                     // no unsaved changes.
-                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.Old;
+                    destination.ChangeStatus = PacketParser.Entities.EntityChangeSt.NotChanged;
                     return destination;
                 }
                 catch (Exception ex)

@@ -135,7 +135,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
                     destination.DateM = source.DateM;
                     destination.Result = source.Result;
                     destination.BioGuid = source.BioGuid;
-                    destination.UserGuid = source.UserGuid;
+                    destination.UserGuid = source.UserGuid ?? Guid.Empty;
                     // A null BioInfo is not written as null, so an existing destination row keeps
                     // its old JSON.
                     if (source.BioInfo != null)

@@ -167,12 +167,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance
                 if (item.SaveResultStatus)
                 {
                     // The log is written before Remove so the entry still reflects the row's data.
-                    res.AddReturnedValue(await BioWriteDeviceLogBusiness.GenerateAndSaveLogAsync(ContextGuid, model, saveType: ReturnedState.OldData, "", token, tranName));
+                    res.AddReturnedValue(await BioWriteDeviceLogBusiness.GenerateAndSaveLogAsync(ContextGuid, model, ReturnedState.OldData, "", token, tranName));
                     context.Remove(data);
                 }
                 else
                 {
-                    res.AddReturnedValue(await BioWriteDeviceLogBusiness.GenerateAndSaveLogAsync(ContextGuid, model, saveType: ReturnedState.Failed, item.Message, token, tranName));
+                    res.AddReturnedValue(await BioWriteDeviceLogBusiness.GenerateAndSaveLogAsync(ContextGuid, model, ReturnedState.Failed, item.Message, token, tranName));
 
                     // Only Message changes on failure; TryCount and NextTry are left as stored.
                     data.Message = item.Message;

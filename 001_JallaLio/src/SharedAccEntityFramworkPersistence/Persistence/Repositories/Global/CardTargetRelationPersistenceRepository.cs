@@ -42,6 +42,23 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global
         public CardTargetRelationPersistenceRepository(JallaLio.ContextHolder db) : base(db)
         {
         }
+        /// <summary>
+        /// Saves one link under the card it names (CardGuid), keyed on the card and target pair.
+        /// </summary>
+        public override Task<ReturnedSaveFuncInfo> SaveAsync(CardTargetRelationBusiness item, CancellationToken token, string tranName)
+            => item == null ? Task.FromResult(new ReturnedSaveFuncInfo()) : SaveRangeAsync(new[] { item }, item.CardGuid, token, tranName);
+
+        /// <summary>
+        /// Saves the links card by card, each under the card it names.
+        /// </summary>
+        public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<CardTargetRelationBusiness> items, CancellationToken token, string tranName)
+        {
+            var res = new ReturnedSaveFuncInfo();
+            foreach (var group in (items ?? Enumerable.Empty<CardTargetRelationBusiness>()).Where(q => q != null).GroupBy(q => q.CardGuid))
+                res.AddReturnedValue(await SaveRangeAsync(group.ToList(), group.Key, token, tranName).ConfigureAwait(false));
+            return res;
+        }
+
         public async Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<CardTargetRelationBusiness> items, Guid masterGuid, CancellationToken token, string tranName)
         {
             // A transaction name is required here, because the writes must join the caller's

@@ -47,6 +47,7 @@ namespace EntityCache.Business.Accounting.Bill.Reports
         }
         public string Description { get; set; }
         public EnPlacementStatus State { get; set; }
+        public PacketParser.Entities.ServerStatusForClient ServerStatus { get; set; }
         public string StateForDisplay => State.GetDisplay();
         public string HallName { get; set; }
         public DateTime? LastReserveStartDate { get; set; }

@@ -12,7 +12,7 @@ namespace EntityCache.Business.Accounting.Selection.ProductGroup
     /// One entry of a saved product-group list. It points to a product group by Guid and to its
     /// owning list through MasterGuid.
     /// </summary>
-    public class PrdGroupSelectedDetListBusiness : IPrdGroupSelectedDetList
+    public class PrdGroupSelectedDetListBusiness : IPrdGroupSelectedDetList, PacketParser.Entities.Interfaces.IHasContext
     {
         #region Constructor
         public PrdGroupSelectedDetListBusiness(string contextGuid)

@@ -59,6 +59,20 @@ namespace EntityCache.Business.Accounting.Tolid.Base
         public string PrdVahed => Prd?.VahedName;
 
         public Guid DepotGuid { get; set; }
+        public Guid ProductGuid => GetProductGuid();
+
+        /// <summary>Serials of the row; the repository saves them after the row.</summary>
+        public System.Collections.Generic.List<PrdSerialBusiness> SerialStr { get; set; } = new System.Collections.Generic.List<PrdSerialBusiness>();
+
+        /// <summary>Adds the serial (once) to the row's serials.</summary>
+        public Task SetSerialAsync(PrdSerialBusiness serial)
+        {
+            if (serial == null) return Task.CompletedTask;
+            SerialStr ??= new System.Collections.Generic.List<PrdSerialBusiness>();
+            if (!System.Linq.Enumerable.Any(SerialStr, q => q.Guid == serial.Guid))
+                SerialStr.Add(serial);
+            return Task.CompletedTask;
+        }
         public string DepotName => Depot?.Name;
 
         public string Description { get; set; }

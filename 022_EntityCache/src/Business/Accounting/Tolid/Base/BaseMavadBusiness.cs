@@ -71,6 +71,38 @@ namespace EntityCache.Business.Accounting.Tolid.Base
             return _depotGuid;
         }
 
+        public Guid ProductGuid => GetProductGuid();
+        public Guid DepotGuid => GetDepotGuid();
+
+        /// <summary>
+        /// The setters in the form the repositories call them; the lookups they start take their
+        /// own cancellation, so the token only stops the call before it starts.
+        /// </summary>
+        public Task SetProductGuidAsync(Guid value, EnSystem system = EnSystem.None, string tranName = "", CancellationToken token = default)
+        {
+            token.ThrowIfCancellationRequested();
+            return SetProductGuid(value, system, tranName);
+        }
+
+        public Task SetDepotGuid(Guid value, EnSystem system = EnSystem.None, string tranName = "", CancellationToken token = default)
+        {
+            token.ThrowIfCancellationRequested();
+            return SetDepotGuid(value, system, tranName);
+        }
+
+        /// <summary>Serials of the row; the repository saves them after the row.</summary>
+        public System.Collections.Generic.List<PrdSerialBusiness> SerialStr { get; set; } = new System.Collections.Generic.List<PrdSerialBusiness>();
+
+        /// <summary>Adds the serial (once) to the row's serials.</summary>
+        public Task SetSerialAsync(PrdSerialBusiness serial)
+        {
+            if (serial == null) return Task.CompletedTask;
+            SerialStr ??= new System.Collections.Generic.List<PrdSerialBusiness>();
+            if (!System.Linq.Enumerable.Any(SerialStr, q => q.Guid == serial.Guid))
+                SerialStr.Add(serial);
+            return Task.CompletedTask;
+        }
+
         /// <summary>
         /// Same refresh as for the product: a depot change makes the cached ledger row stale.
         /// </summary>

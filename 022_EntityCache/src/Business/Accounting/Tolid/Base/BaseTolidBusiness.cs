@@ -28,6 +28,21 @@ namespace EntityCache.Business.Accounting.Tolid.Base
             string tranName = "", CancellationToken token = default);
         public abstract Task AddExportListAsync(EnSystem system, IEnumerable<OrderDetailBusiness> objects, bool clearDets = false,
             string tranName = "", CancellationToken token = default);
+        /// <summary>
+        /// The same adds, traced under the name of the call site that asks for them.
+        /// </summary>
+        public async Task AddMavadListAsync(string caller, EnSystem system, IEnumerable<OrderDetailBusiness> objects, bool clearDets = false,
+            string tranName = "", CancellationToken token = default)
+        {
+            using (new JaegerMonitor(caller))
+                await AddMavadListAsync(system, objects, clearDets, tranName, token);
+        }
+        public async Task AddExportListAsync(string caller, EnSystem system, IEnumerable<OrderDetailBusiness> objects, bool clearDets = false,
+            string tranName = "", CancellationToken token = default)
+        {
+            using (new JaegerMonitor(caller))
+                await AddExportListAsync(system, objects, clearDets, tranName, token);
+        }
         public abstract Task RemoveFromListMavadAsync(EnSystem system, Guid guid, CancellationToken token = default);
         public abstract Task RemoveFromListHazineAsync(Guid guid, CancellationToken token = default);
         public string ContextGuid { get; set; }

@@ -17,7 +17,7 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
     /// One product line of a production summary, holding the produced amount checked against the
     /// available amount.
     /// </summary>
-    public class TolidSummaryDetailBusiness : Serializable<TolidSummaryDetailBusiness>, ITolidSummaryDetail
+    public class TolidSummaryDetailBusiness : Serializable<TolidSummaryDetailBusiness>, ITolidSummaryDetail, PacketParser.Entities.Interfaces.IHasContext
     {
         #region Public Prop
 

@@ -121,7 +121,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 // A SanadType of zero is treated the same as null, meaning all voucher types are
                 // listed.
                 if (filter.SanadType != null && filter.SanadType != 0)
-                    q = q?.Where(q => q.SanadType == (int)filter.SanadType);
+                    q = q?.Where(q => (int)q.SanadType == (int)filter.SanadType);
 
                 // The query executes synchronously here via ToList, and the result is then mapped
                 // to business objects; the token is passed only to the mapping step.
@@ -195,10 +195,9 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.Title = source.Title;
                     destination.DateM = source.DateM;
                     destination.CashierGuid = source.CashierGuid;
-                    destination.Ser_OLD = source.Ser_OLD;
-                    destination.Ser_New = source.Ser_New;
+                    destination.OldSerializedData = source.OldSerializedData;
+                    destination.NewSerializedData = source.NewSerializedData;
                     destination.Action = source.Action;
-                    destination.LogType = source.LogType;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;
@@ -254,10 +253,9 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     destination.Title = source.Title;
                     destination.DateM = source.DateM;
                     destination.CashierGuid = source.CashierGuid;
-                    destination.Ser_OLD = source.Ser_OLD;
-                    destination.Ser_New = source.Ser_New;
+                    destination.OldSerializedData = source.OldSerializedData;
+                    destination.NewSerializedData = source.NewSerializedData;
                     destination.Action = source.Action;
-                    destination.LogType = source.LogType;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;

@@ -82,7 +82,7 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
             if (filter.TafsilGuid.HasValue && filter.TafsilGuid != Guid.Empty)
                 query = query.Where(p => p.TafsilGuid == filter.TafsilGuid);
             if (filter.FactorType != null)
-                query = query.Where(p => p.SanadType == (int) filter.FactorType.Value);
+                query = query.Where(p => p.SanadType == filter.FactorType.Value);
             // Date1 is inclusive and Date2 is exclusive. So Date1=1st and Date2=2nd returns only
             // rows dated on the 1st.
             if (filter.Date1 != null)
@@ -124,7 +124,7 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
             // Sorting newest first before Take makes CountForDisplay keep the latest rows. With
             // 500 matches and CountForDisplay=100, the newest 100 are loaded.
             query = query.OrderByDescending(p => p.DateM)
-                .ThenByDescending(p => p.Id);
+                .ThenByDescending(p => p.Ordinal);
             if (filter.CountForDisplay != null)
                 query = query.Take(filter.CountForDisplay.Value);
 
@@ -302,7 +302,7 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
             // are skipped when empty.
             if (filter != null)
             {
-                where = where?.Where(w => w.SanadType == (int) filter.FactorType);
+                where = where?.Where(w => w.SanadType == filter.FactorType);
                 if (filter.MoeinGuid.HasValue && filter.MoeinGuid != Guid.Empty)
                     where = where.Where(w => w.MoeinGuid == filter.MoeinGuid);
                 if (filter.TafsilGuid.HasValue && filter.TafsilGuid != Guid.Empty)
@@ -323,7 +323,7 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
                 SumHazine1 = s.Sum(d => d.TotalHazine),
                 RowDiscount = s.Sum(f => f.Discount),
                 SumOfRowSumExcept_TaxAvarez = s.Sum(s => s.RowSum),
-                SumQuantity = s.Sum(d => d.KhorojQT) + s.Sum(d => d.VorodQT),
+                SumQuantity = (float)(s.Sum(d => d.KhorojQT) + s.Sum(d => d.VorodQT)),
                 TaxSum = s.Sum(d => d.Tax),
                 TotalSood = s.Sum(d => d.RowSood)
             });
@@ -450,7 +450,7 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
                 destination.Avarez = source.Avarez;
                 destination.TafsilGuid = source.TafsilGuid;
                 destination.MoeinGuid = source.MoeinGuid;
-                destination.Ordinal = source.Ordinal;
+                destination.Ordinal = (short)source.Ordinal;
                 destination.AmaniCount = source.AmaniCount;
                 destination.V2Guid = source.V2Guid;
                 destination.V2Qt = source.V2Qt;

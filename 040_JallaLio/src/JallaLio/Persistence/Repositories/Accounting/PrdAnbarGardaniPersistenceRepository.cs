@@ -27,6 +27,9 @@ namespace JallaLio.Persistence.Repositories.Accounting
         {
             _barcodeRepo = new BarcodePersistenceRepository(db);
         }
+        // The closing-count records come from the same stored procedure for every system (as in the Baje repository).
+        public override Task<List<PacketParser.Records.AnbarGardani.AnbarGardaniEkhtetamRecord>> GetAllEkhtetamRecordsAsync(CancellationToken token, string tranName) =>
+            new PrdAnbarGardaniAccountingPersistenceRepository(dbContext).GetAllEkhtetamRecordsAsync(token, tranName);
 
         public override async Task<List<PrdAnbarGardaniDetBusiness>> GetAllAsync(PrdAnbarGardaniBusiness master, AnbarGardaniFilter filter, CancellationToken token, string tranName)
         {
@@ -163,7 +166,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     // A non-numeric or empty SecondaryBarcodeCount parses to 0 and skips the
                     // barcode query, which runs once per product line that has barcodes.
                     if (Utilities.ParseToInt(dr["SecondaryBarcodeCount"].ToString(), 0) != 0)
-                        res.PrdBarcodeList = await _barcodeRepo.GetByPrdGuidAsync(new List<Guid>() { res.PrdGuid }, tranName: tranName);
+                        res.PrdBarcodeList = await _barcodeRepo.GetByPrdGuidAsync(new List<Guid>() { res.PrdGuid }, token: default, tranName: tranName);
                 }
 
                 if (dr["FirstSanadDate"] != DBNull.Value)

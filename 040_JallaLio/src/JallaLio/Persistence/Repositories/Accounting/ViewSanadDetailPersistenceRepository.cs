@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using JallaLio.Model;
 using PacketParser.Entities;
 using PacketParser.BusinessLayer;
@@ -33,7 +34,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
         {
 
             List<WebSanad_Det> res = new List<WebSanad_Det>();
-            BaseModelContext c = await dbContext.GetContextAsync(tranName: tranName, timeOut: 60000);
+            BaseModelContext c = await dbContext.GetContextAsync(tranName: tranName, timeout: 60000);
             try
             {
                 var parameters = new List<SqlParameter>()
@@ -200,11 +201,11 @@ namespace JallaLio.Persistence.Repositories.Accounting
         /// and type. Errors are not thrown; they are logged and added to the returned info.
         /// </summary>
         public override async Task<ReturnedSaveFuncInfo> RemoveAutoArticlesAsync(Document asType, Guid asGuid,
-            string tranName, CancellationToken token)
+            IEnumerable<Sanad_DetBusiness> containsItems, string tranName, CancellationToken token)
         {
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
 
-            BaseModelContext c = await dbContext.GetContextAsync(tranName: tranName, timeOut: 60000);
+            BaseModelContext c = await dbContext.GetContextAsync(tranName: tranName, timeout: 60000);
             try
             {
 
@@ -237,12 +238,12 @@ namespace JallaLio.Persistence.Repositories.Accounting
         /// goes into the result instead of being thrown, so lines already sent stay inserted unless
         /// the named transaction is rolled back.
         /// </summary>
-        public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(SanadBusiness sanadMaster,
+        public override async Task<ReturnedSaveFuncInfo> SaveRangeAsync(string caller, SanadBusiness sanadMaster,
             string tranName, CancellationToken token)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
             
-            BaseModelContext c = await dbContext.GetContextAsync(tranName: tranName, timeOut: 60000);
+            BaseModelContext c = await dbContext.GetContextAsync(tranName: tranName, timeout: 60000);
             try
             {
                 if (sanadMaster == null)

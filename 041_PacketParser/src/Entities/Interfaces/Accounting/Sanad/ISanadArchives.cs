@@ -6,7 +6,7 @@ namespace PacketParser.Entities.Interfaces.Accounting.Sanad
     /// Archived binary snapshot of a document, found by AsGuid and AsType, with price and
     /// description.
     /// </summary>
-    public interface ISanadArchives:IHasGuid,IHasModified,IHasStatus,IHasJustGuid
+    public interface ISanadArchives:IHasGuid,IHasModified,IHasStatus,IHasJustGuid,PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         Guid AsGuid { get; set; }
         Document AsType { get; set; }

@@ -70,7 +70,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                         destination.StatusId = source.StatusId;
                         destination.CalcedCallerIdNumber = source.CalcedCallerIdNumber;
                         destination.CalcedDialedNumber= source.CalcedDialedNumber;
-                        destination.Duration = source.Duration;
+                        destination.Duration = (short)source.Duration;
                         destination.TafsilGuid = source.TafsilGuid;
                         // An empty Uuid becomes null so the key is not stored as an empty string.
                         destination.Uuid = string.IsNullOrEmpty(source.Uuid) ? null : source.Uuid;

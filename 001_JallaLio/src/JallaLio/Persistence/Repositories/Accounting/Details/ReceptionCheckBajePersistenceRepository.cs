@@ -63,9 +63,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
                 try
                 {
                     var cmd = db.ReceptionCheck;
-                    // Soft-deleted rows are skipped, so a deleted cheque falls through to the
-                    // view-based build below.
-                    var finded = await cmd.FirstOrDefaultAsync(p => p.Guid == guid && !p.IsDeleted, token).ConfigureAwait(false);
+                    var finded = await cmd.FirstOrDefaultAsync(p => p.Guid == guid, token).ConfigureAwait(false);
                     if (finded != null)
                         return await MapFromDatabase.MapAsync(ContextGuid, finded, null, tranName, token).ConfigureAwait(false);
                     // No stored record exists, so a business object is built from the cheque view

@@ -84,6 +84,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
         }
 
 
+#if false // another version: reads Tafsil.SourceId/Comment/NikeName/Location and RemoveReadonlyStatus, which exist nowhere; nothing calls it
         public async Task<EntityCache.Business.Accounting.TafsilBusiness> GetByHesabTypeAndPersonGuidAsync(Guid hesabGuid, HesabType hesabtype, string tranName, CancellationToken token)
         {
             var ctx = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
@@ -141,5 +142,6 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                 }
             }
         }
+#endif
     }
 }

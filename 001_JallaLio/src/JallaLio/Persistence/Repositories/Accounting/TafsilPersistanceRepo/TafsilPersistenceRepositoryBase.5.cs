@@ -90,6 +90,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     await _dbContext.DisposeAsync().ConfigureAwait(false);
             }
         }
+#if false // another version: joins a ledger-account set (Accs, with a Details column) that no context here holds; nothing calls it
         /// <summary>
         /// Here hesabGuid is the id of a ledger account, not a detail account: the detail account
         /// is the one that ledger account's Details column points to. Returns null if no ledger
@@ -159,5 +160,6 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     await _dbContext.DisposeAsync().ConfigureAwait(false);
             }
         }
+#endif
     }
 }

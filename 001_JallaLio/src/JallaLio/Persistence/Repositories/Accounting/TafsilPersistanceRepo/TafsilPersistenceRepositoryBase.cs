@@ -98,6 +98,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
         {
             throw new ArgumentException("Should Not Delete Range Data!!!");
         }
+#if false // repeats GetAsync(long, token, tranName) of TafsilPersistenceRepositoryBase.7 (the fuller copy, built)
         public virtual async Task<TafsilBusiness> GetAsync(Int64 tafsilCode, CancellationToken token, string tranName)
         {
             TafsilBusiness ret = null;
@@ -119,6 +120,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
 
             return ret;
         }
+#endif
 
         public Task<string> NextTafsilSayerAsync(Guid ParentGuid, CancellationToken token, string tranName)
         {
@@ -244,13 +246,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
             {
                 var context = (Acc_ModelContext)(await dbContext.GetContextAsync(tranName));
 
-                // The account is resolved through HesabCoding: the type and code pair gives the
-                // TafsilGuid, and that guid is then looked up in Tafsil.
-                JallaLio.Entities.Accounting.Coding.HesabCoding tafsilCode = await context.HesabCoding.FirstOrDefaultAsync(p => p.HesabType == hesabType &&
-                        p.CodeHesab == code, token);
-
-                JallaLio.Entities.Accounting.Tafsil tafsil =
-                    tafsilCode != null && tafsilCode.TafsilGuid.HasValue ? await context.Tafsil.FindAsync(tafsilCode.TafsilGuid) : null;
+                // The account is found by its type and code pair in Tafsil.
+                JallaLio.Entities.Accounting.Tafsil tafsil = await context.Tafsil.FirstOrDefaultAsync(p => p.HType == hesabType &&
+                        p.Code == code, token);
 
                 if (tafsil != null)
                 {

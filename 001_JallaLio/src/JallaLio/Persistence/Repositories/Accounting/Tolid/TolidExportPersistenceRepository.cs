@@ -158,7 +158,7 @@ internal class
                             var ser = await _serialRepo.GetAsync(sr, token, tranName)
                                 .ConfigureAwait(false);
                             if (ser is not null)
-                                await detmodel.SetSerialAsync(ser, null, EnSystem.Acc).ConfigureAwait(false);
+                                await detmodel.SetSerialAsync(ser).ConfigureAwait(false);
                         }
                     }
                 }
@@ -174,8 +174,8 @@ internal class
                         tranName).ConfigureAwait(false), tranName, token).ConfigureAwait(false);
 
 
-                await tolid.AddExportAsync("TolidExportPersistenceRepository=>GetAllAsync", EnSystem.Acc,
-                    order1, token, tranName).ConfigureAwait(false);
+                await tolid.AddExportListAsync("TolidExportPersistenceRepository=>GetAllAsync", EnSystem.Acc,
+                    new List<OrderDetailBusiness> { order1 }, tranName: tranName, token: token).ConfigureAwait(false);
             }
         }
         catch (ThreadAbortException)
@@ -256,8 +256,7 @@ internal class
                 // Only the product Guid and depot Guid are stored. The load resolves them back
                 // into business objects, which costs extra lookups for each row.
                 await destination.SetProductGuidAsync(source.ProductGuid, EnSystem.Acc, token, tranName).ConfigureAwait(false);
-                destination.Depot = await DepotBusiness.GetAsync(contextGuid, source.DepotGuid, token, tranName)
-                    .ConfigureAwait(false);
+                destination.DepotGuid = source.DepotGuid;
                 destination.Quantity = source.Quantity;
                 destination.Serial = source.Serial;
                 destination.Price = source.Price;

@@ -90,7 +90,7 @@ internal class TolidFormulaExportPersistenceRepository : PersistenceMasterReposi
                 // The product is resolved against the accounting system, so a guid that does not
                 // resolve there surfaces through the catch below.
                 await destination.SetProductGuidAsync(source.ProductGuid, EnSystem.Acc, token, tranName).ConfigureAwait(false);
-                destination.Depot = await DepotBusiness.GetAsync(contextGuid, source.DepotGuid, token, tranName).ConfigureAwait(false);
+                destination.DepotGuid = source.DepotGuid;
                 destination.Quantity = source.Quantity;
 				destination.V2Guid = source.V2Guid;
             }
@@ -135,7 +135,7 @@ internal class TolidFormulaExportPersistenceRepository : PersistenceMasterReposi
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
                 destination.MasterGuid = source.MasterGuid;
-                destination.ProductGuid = source.ProductGuid;
+                destination.ProductGuid = source.GetProductGuid();
                 destination.DepotGuid = source.DepotGuid;
                 destination.Quantity = source.Quantity;
 				destination.V2Guid = source.V2Guid;

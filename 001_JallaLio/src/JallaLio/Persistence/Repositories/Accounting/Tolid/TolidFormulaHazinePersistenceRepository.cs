@@ -90,7 +90,7 @@ internal class TolidFormulaHazinePersistenceRepository : PersistenceMasterReposi
                 {
                     // Tafsil is cleared explicitly because a reused destination may still hold the
                     // detail account of an earlier row.
-                    destination.Tafsil = null;
+                    destination.TafsilGuid = null;
                 }
                 destination.Price = source.Price;
                 destination.Type = source.Type;

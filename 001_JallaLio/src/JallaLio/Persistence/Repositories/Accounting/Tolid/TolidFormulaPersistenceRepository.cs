@@ -125,23 +125,23 @@ internal class TolidFormulaPersistenceRepository : PersistenceRepository<TolidFo
 
             // An empty or null list saves nothing, which combined with the removal above leaves
             // the formula with no rows of that kind.
-            var mavadList = await item.GetMavadListAsync(token: token, tranName: tranName);
+            var mavadList = await item.GetMavadListAsync(EnSystem.Tolid, token: token, tranName: tranName);
 
             if (mavadList != null && mavadList.ListKala.Count > 0)
             {
                 res.AddReturnedValue(await _mavad.SaveAsync(
                     await EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidMavadMapper.Instance.MapListAsync(
-                        ContextGuid, mavadList.ListKala, null, tranName, token), item.Guid, token, tranName));
+                        ContextGuid, mavadList.ListKala, new List<TolidFormulaMavadBusiness>(), tranName, token), item.Guid, token, tranName));
             }
 
             var exportList =
-                await item.GetExportListAsync(token: token, tranName: tranName);
+                await item.GetExportListAsync(EnSystem.Tolid, token: token, tranName: tranName);
 
             if (exportList != null && exportList.ListKala.Any())
             {
                 res.AddReturnedValue(await _export.SaveAsync(
                     await EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidExportMapper.Instance.MapListAsync(
-                        ContextGuid, exportList.ListKala, null, tranName, token), item.Guid, token, tranName));
+                        ContextGuid, exportList.ListKala, new List<TolidFormulaExportBusiness>(), tranName, token), item.Guid, token, tranName));
             }
 
             // The cast yields null when HazineList is not a List<TolidFormulaHazineBusiness>, and
@@ -276,7 +276,7 @@ internal class TolidFormulaPersistenceRepository : PersistenceRepository<TolidFo
             var hazineList = await _hazine.GetAllAsync(guid, token, tranName);
             if (exportList?.Any() == true)
             {
-                var dr = await EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidExportMapper.Instance.MapListAsync(ContextGuid, exportList, [], tranName, token);
+                var dr = await EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidExportMapper.Instance.MapListAsync(ContextGuid, exportList, new List<EntityCache.Business.OrderDetailBusiness>(), tranName, token);
 
                 // The first argument is a caller tag string that identifies this call site. The
                 // false argument is passed through unchanged to the list methods.
@@ -286,7 +286,7 @@ internal class TolidFormulaPersistenceRepository : PersistenceRepository<TolidFo
 
             if (mavadList?.Any() == true)
             {
-                var dr = await EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidMavadMapper.Instance.MapListAsync(ContextGuid, mavadList, [], tranName, token);
+                var dr = await EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidMavadMapper.Instance.MapListAsync(ContextGuid, mavadList, new List<EntityCache.Business.OrderDetailBusiness>(), tranName, token);
                 await formul.AddMavadListAsync($"{nameof(TolidFormulaPersistenceRepository)}=>{nameof(GetAsync)}_2", EnSystem.Tolid,
                     dr, false, tranName, token);
             }

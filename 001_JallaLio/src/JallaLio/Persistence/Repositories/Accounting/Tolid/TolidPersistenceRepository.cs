@@ -9,6 +9,7 @@ using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Tolid;
 using EntityCache.Mapping.BusinessMappers.Accounting.Tolid;
 using Microsoft.EntityFrameworkCore;
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
@@ -28,7 +29,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Tolid;
 /// Repository for production documents. It writes the header row itself and passes the materials,
 /// output products and costs to three child repositories that share the same context holder.
 /// </summary>
-internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusiness, JallaLio.Entities.Accounting.Tolid.Tolid>, ITolidRepository, IEditableDelivery
+internal partial class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusiness, JallaLio.Entities.Accounting.Tolid.Tolid>, ITolidRepository, IEditableDelivery
 {
     #region Methods
 
@@ -133,7 +134,7 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
                 return ret;
 
             List<TolidMavadBusiness> cloneMavad = null;
-            var orderMavad = await item.GetMavadListAsync(tranName: tranName, token: token).ConfigureAwait(false);
+            var orderMavad = await item.GetMavadListAsync(EnSystem.AccPWA, tranName: tranName, token: token).ConfigureAwait(false);
             if (orderMavad?.ListKala != null && orderMavad.ListKala.Any())
             {
                 cloneMavad = await EntityCache.Mapping.BusinessMappers.Accounting.Tolid.TolidMavadMapper.Instance
@@ -152,7 +153,7 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
             if (ret.HasError)
                 return ret;
 
-            var orderExport = await item.GetExportListAsync(tranName: tranName, token: token).ConfigureAwait(false);
+            var orderExport = await item.GetExportListAsync(EnSystem.AccPWA, tranName: tranName, token: token).ConfigureAwait(false);
             List<TolidExportBusiness> cloneExport = null;
             if (orderExport?.ListKala != null && orderExport.ListKala.Any())
             {
@@ -239,7 +240,7 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
                         .ConfigureAwait(false))
                         .ConfigureAwait(false);
                 if(hazines is { Count: > 0})
-                    await item.AddHazineListAsync(hazines).ConfigureAwait(false);
+                    await item.AddHazineListAsync(hazines, EnSystem.AccPWA).ConfigureAwait(false);
             }
 
             // Sorting by DateM happens in memory after all children are attached, so the database
@@ -674,9 +675,9 @@ internal class TolidPersistenceRepository : PersistenceSyncRepository<TolidBusin
                 destination.MavadTafsilGuid = source.MavadTafsilGuid;
                 destination.SanadNo = source.SanadNo;
                 destination.SanadSt = source.SanadSt;
-                // A document read from the database is always marked as Sent, whatever state it
-                // was saved with.
-                destination.ChangeStatus = EntityChangeSt.Sent;
+                // A document read from the database is always marked as not changed, whatever state
+                // it was saved with.
+                destination.ChangeStatus = EntityChangeSt.NotChanged;
                 destination.ServerStatus = source.ServerStatus;
                 destination.DeliveryDate = source.DeliveryDate;
                 destination.DeliveryId = source.DeliveryId;

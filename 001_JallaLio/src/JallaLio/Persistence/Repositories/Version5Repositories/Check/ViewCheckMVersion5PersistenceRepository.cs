@@ -110,6 +110,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             }
         }
 
+        // Cheque a2re rows are not read from version 5.
+        public Task<EntityCache.Business.Accounting.Cheque.Receptioncheque.ReceptionChequeMA2reBusiness> GetByGuidChequeAsync(Guid guidCheque, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveA2reAsync(EntityCache.Business.Accounting.Cheque.Receptioncheque.ReceptionChequeMA2reBusiness item, short tryCount, string tranName) => throw new NotSupportedException();
         public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();

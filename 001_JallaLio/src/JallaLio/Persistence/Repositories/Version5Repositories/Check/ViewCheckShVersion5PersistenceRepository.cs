@@ -5,7 +5,6 @@ using System.Linq;
 using JallaLio.Model;
 using EntityCache.Business.Accounting;
 using EntityCache.Core;
-using EntityCache.Core.IRepository.Accounting;
 using EntityCache.Core.Repository;
 using EntityCache.Entities;
 using Microsoft.EntityFrameworkCore;
@@ -100,6 +99,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
         #region ISyncRepository
 
 
+        // Cheque a2re rows are not read from version 5.
+        public Task<EntityCache.Business.Accounting.Cheque.Pardakhtcheque.PardakhtChequeSHA2reBusiness> GetA2reAsync(Guid guid, string tranName) => throw new NotSupportedException();
         public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName)
         {
             throw new NotImplementedException();

@@ -1594,7 +1594,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> UpdateFareCreditAsync(Document factorType,
             Guid fareMoeinGuid,
-            Guid fareTafsilGuid, CancellationToken token)
+            Guid fareTafsilGuid, CancellationToken token = default)
         {
             var res = new ReturnedSaveFuncInfo();
             try

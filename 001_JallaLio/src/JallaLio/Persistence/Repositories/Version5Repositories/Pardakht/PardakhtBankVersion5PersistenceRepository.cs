@@ -58,6 +58,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
         /// <summary>
         /// Returns null when no repository was registered for the Guid.
         /// </summary>
+        // Version 5 payments are read only: the members that write, or that read by Guid, are not supported here.
+        public Task<List<PardakhtBankBusiness>> GetAllAsync(Guid masterGuid, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid masterGuid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<PardakhtBankBusiness> items, Guid masterGuid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+
         public static PardakhtBankVersion5PersistenceRepository GetInstance(string contextGuid)
         {
             PardakhtBankVersion5PersistenceRepository item = null;

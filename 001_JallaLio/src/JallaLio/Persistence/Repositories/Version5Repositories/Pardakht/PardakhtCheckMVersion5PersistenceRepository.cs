@@ -154,5 +154,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                 }
             }
         }
+        // Version 5 payments are read only: the members that write, or that read by Guid, are not supported here.
+        public Task<IEnumerable<PardakhtCheckMBusiness>> GetAllWithChequeGuidAsync(Guid chequeGuid, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<PardakhtCheckMBusiness> items, PardakhtBusiness masterItem, EnSystem system, short trycount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<IEnumerable<PardakhtCheckMBusiness>> GetAllAsync(CancellationToken token, string tranName) => throw new NotSupportedException();
     }
 }

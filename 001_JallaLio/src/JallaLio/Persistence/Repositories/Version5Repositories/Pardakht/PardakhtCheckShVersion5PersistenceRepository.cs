@@ -31,6 +31,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
         public System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateReportAsync(System.Guid chequeGuid, System.Threading.CancellationToken token, string tranName = null) =>
             JallaLio.Persistence.Repositories.Accounting.Cheque.ChequeShReport.UpdateAsync(DbContext, chequeGuid, token, tranName);
 
+        // Version 5 payments are read only: the members that write, or that read by Guid, are not supported here.
+        public Task<IEnumerable<PardakhtCheckShReportBusiness>> GetAllAsync(PardakhtChequeFilter filter, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<IEnumerable<BedehiTalabModel>> GetAllReportAsync(BedehiTalabReportFilter filter, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<List<PardakhtCheckShBusiness>> GetAllAsync(Guid masterGuid, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid masterGuid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<PardakhtCheckShBusiness> items, Guid masterGuid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+
         public PardakhtCheckShVersion5PersistenceRepository(ContextHolder dbContext)
         {
             using (new JaegerMonitor())
@@ -108,7 +115,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                 throw;
             }
 
-            return await BusinessMappers.PardakhtCheckShMapper.Instance.MapListAsync(ContextGuid,
+            return await PardakhtCheckShMapper.Instance.MapListAsync(ContextGuid,
                 listRet, null, tranName, default(CancellationToken)).ConfigureAwait(false);
         }
 
@@ -143,7 +150,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                 throw;
             }
 
-            return await BusinessMappers.PardakhtCheckShMapper.Instance.MapAsync(ContextGuid,
+            return await PardakhtCheckShMapper.Instance.MapAsync(ContextGuid,
                 resp, null, tranName, token).ConfigureAwait(false);
         }
 

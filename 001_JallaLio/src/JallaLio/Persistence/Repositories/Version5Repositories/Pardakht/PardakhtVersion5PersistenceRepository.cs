@@ -253,6 +253,28 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
             }
             return guid;
         }
+        public Task<int> NextId2Async(CancellationToken token = default, string tranName = "") => NextId2Async(null, token, tranName);
+        /// <summary>
+        /// Reads straight through GetAsync, with the same rules.
+        /// </summary>
+        public Task<PardakhtBusiness> GetFromDbAsync(Guid guid, CancellationToken token, string tranName) => GetAsync(guid, token, tranName);
+        // Version 5 payments are read only: the members that write or cache are not supported here.
+        public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<PardakhtReportBusiness> GetReportAsync(Guid guid, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveAsync(PardakhtBusiness item, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveAsync(PardakhtBusiness item, EnSystem system, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery item, CancellationToken token, short tryCount, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SetSanadNoAsync(Guid guid, int sanadNo, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> UpdateCustomerFullNameAsync(Guid tafsilGuid, string name, CancellationToken token, string tranName) => throw new NotSupportedException();
+        /// <summary>
+        /// Returns null rather than an empty list, so callers must check for null.
+        /// </summary>
+        public Task<List<PardakhtBusiness>> GetAllNotSentAsync(CancellationToken token, string tranName) => Task.FromResult<List<PardakhtBusiness>>(null);
+        public Task Add2CacheAsync(PardakhtBusiness item, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task ClearCachedItemAsync(Guid guid, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task ClearCachedAsync(CancellationToken token, string tranName) => throw new NotSupportedException();
         public async Task<int> NextId2Async(int? statusId, CancellationToken token, string tranName)
         {
             int res = 0;
@@ -447,13 +469,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                                 ServerStatus = ServerStatusForClient.Sent,
                                 Status = true,
                                 Tbl = "",
-                                Type = EnTafsilGroupType.Acc
+                                Type = EnTafsilGroupType.Related
                             };
                             // The group is saved before the sub-ledger account so the account can
                             // point at its Guid. A failed save throws, and the account is never
                             // created.
                             tafsilGroup.SetMoeinGuid(moein.Guid);
-                            var resulttafsilGroup = await tafsilGroup.SaveAsync(EnSystem.Acc, false, null, Priority.Normal, true, false, false, "", token).ConfigureAwait(false);
+                            var resulttafsilGroup = await tafsilGroup.SaveAsync(EnSystem.Acc, false, Priority.Normal, true, 10, token, "").ConfigureAwait(false);
                             resulttafsilGroup.throwExceptionIfError();
                             tafsil.TafsilGroupGuid = tafsilGroup.Guid;
                         }
@@ -469,7 +491,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                         // The voucher takes the new Guid before the save. A failed save throws, so
                         // the voucher is not returned with that Guid.
                         item.TafsilGuid = tafsil.Guid;
-                        var resultTafsil = await tafsil.SaveAsync(EnSystem.Acc, false, token, true, true, (short)10, false, false, "").ConfigureAwait(false);
+                        var resultTafsil = await tafsil.SaveAsync(EnSystem.Acc, false, token, true, true, (short)10, false, tranName: "").ConfigureAwait(false);
                         resultTafsil.throwExceptionIfError();
                     }
                 }

@@ -623,6 +623,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             return item;
         }
 
+        public Task<List<SanadDetReportBusiness>> GetAllRoznameSanadDetAsync(DateTime date1, DateTime date2, string tranName, CancellationToken token)
+            => GetAllRoznameSanadDetAsync(new RoznameFilter { DateFrom = date1, DateTo = date2 }, tranName, token);
+
         public async Task<List<SanadDetReportBusiness>> GetAllRoznameSanadDetAsync(RoznameFilter filter, string tranName, CancellationToken token)
         {
             var ret = new List<SanadDetReportBusiness>();
@@ -670,6 +673,12 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
         }
 
 
+        /// <summary>
+        /// Version 5 totals the day book per day (or per month) only; the date range is read per day.
+        /// </summary>
+        public Task<List<SanadDetRoznameKolBusiness>> GetAllSanadDetRoznameKolAsync(DateTime date1, DateTime date2, string tranName, CancellationToken token)
+            => GetAllSanadDetRoznameKolAsync(EnDaftarRoznameReportType.Tajmiee_Days, date1, date2, tranName, token);
+
         public async Task<List<SanadDetRoznameKolBusiness>> GetAllSanadDetRoznameKolAsync(EnDaftarRoznameReportType type, DateTime date1, DateTime date2, string tranName, CancellationToken token)
         {
             var ret = new List<SanadDetRoznameKolBusiness>();
@@ -680,10 +689,10 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                 string sp_Name = "";
                 switch (type)
                 {
-                    case EnDaftarRoznameReportType.DarsadGardesh:
+                    case EnDaftarRoznameReportType.Tajmiee_Days:
                         sp_Name = "sp_RoznameKOL_Tajmiee_Days";
                         break;
-                    case EnDaftarRoznameReportType.PercentdayInMonth:
+                    case EnDaftarRoznameReportType.Tajmiee_Month:
                         sp_Name = "sp_RoznameKOL_Tajmiee_Month";
                         break;
 
@@ -1246,7 +1255,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                 }
                 if (item.TafsilGuid == Guid.Empty && tafsilGuid.HasValue)
                 {
-                    item.Tafsil = await EntityCache.Business.Accounting.TafsilBusiness.GetAsync(contextGuid,EnSystem.All, tafsilGuid.Value, token, tranName, "LoadDataReportAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\SharedAccV5SqlServerPersistence\\Version5Repositories\\Sanad\\SanadV5PersistenceRepository.cs").ConfigureAwait(false);
+                    item.Tafsil = await EntityCache.Business.Accounting.TafsilBusiness.GetAsync(contextGuid,EnSystem.All, tafsilGuid.Value, token, tranName).ConfigureAwait(false);
                 }
             }
 
@@ -1424,7 +1433,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                 List<Guid> tafsilGuidList = new List<Guid>();
                 Guid? moeinGuid = null;
 
-                var tafsillist = await EntityCache.Business.Accounting.TafsilBusiness.GetAllAsync(ContextGuid, EnSystem.Acc,new TafsilFilter() { StartCode = tafsilCode1, EndCode = tafsilCode2 }, default, "", "GetTafsilGardeshAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\SharedAccV5SqlServerPersistence\\Version5Repositories\\Sanad\\SanadV5PersistenceRepository.cs").ConfigureAwait(false);
+                var tafsillist = await EntityCache.Business.Accounting.TafsilBusiness.GetAllAsync(ContextGuid, EnSystem.Acc,new TafsilFilter() { StartCode = tafsilCode1, EndCode = tafsilCode2 }, default, "").ConfigureAwait(false);
                 if (tafsillist != null && tafsillist.Any())
                 {
 
@@ -1719,6 +1728,32 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
 
         #region Dispose
 
+
+        public async Task<int> GetSanadNoByGuidAsync(Guid guid, CancellationToken token, string tranName)
+            => (await GetAsync(guid, token, tranName).ConfigureAwait(false))?.SanadNo ?? 0;
+
+        // Version 5 vouchers are read for the move to version 6: the members that write, sync,
+        // or read what version 5 does not keep are not supported here.
+        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery item, CancellationToken token, short tryCount, string tranName) => throw new NotSupportedException();
+        public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<IEnumerable<EntityCache.Business.SanadBusiness>> GetAllAsync(CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<IEnumerable<EntityCache.Business.SanadBusiness>> GetAllAsync(bool? status, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveAsync(EntityCache.Business.SanadBusiness item, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveAsync(EntityCache.Business.SanadBusiness item, EnSystem system, int oldSanadNo, CancellationToken token, string tranName, IEnumerable<EntityCache.Business.Accounting.Sanad.ViewSanadDetailCoverBusiness> lst, params Tuple<Document, Guid>[] autoSanadItemsForSave) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<EntityCache.Business.SanadBusiness> items, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public EntityCache.Business.SanadBusiness Get(Guid guid, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<IEnumerable<SanadGhestViewModel>> GetAllSanadGhestAsync(Guid sanadGuid, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<EntityCache.Business.SanadBusiness> GetEkhtetamieSanadAsync(CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<DateTime?> GetSanadBargashtDateAsync(decimal price, Guid debitTafsilGuid, Guid creditTafsilGuid, int sanadNo, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<List<EntityCache.Business.Sanad_DetBusiness>> GetSanadTempAsync(CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<List<EntityCache.Business.Sanad_DetBusiness>> GetSanadTemporaryAsync(CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> RemoveDuplicateSanadNoAsync(CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<List<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SetSaveResult(SaveResponse item, CancellationToken token, short tryCount, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> UpdateServerStatusAsync(Guid guid, ServerStatusForClient status, CancellationToken token, string tranName) => throw new NotSupportedException();
 
         public bool IsDisposed => _isDisposed;
 

@@ -12,7 +12,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks;
-using static EntityCache.Core.EntityCacheHelper;
 
 namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
 {
@@ -139,10 +138,10 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 // The account lookups receive the same transaction name, so they run inside the
                 // caller's transaction.
                 if (dr["TafsilGuid"] != DBNull.Value)
-                    item.Tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.EnAccounting, (Guid)dr["TafsilGuid"], token ,tranName).ConfigureAwait(false);
+                    await item.SetTafsilGuidAsync(EnSystem.EnAccounting, (Guid)dr["TafsilGuid"], tranName, token).ConfigureAwait(false);
 
                 if (dr["MoeinGuid"] != DBNull.Value)
-                    item.Moein = await MoeinBusiness.GetAsync(ContextGuid, (Guid)dr["MoeinGuid"],token , tranName).ConfigureAwait(false);
+                    await item.SetMoeinGuidAsync(EnSystem.EnAccounting, (Guid)dr["MoeinGuid"], tranName, token).ConfigureAwait(false);
 
                 if (dr["Type"] != DBNull.Value)
                     item.Type = (HazineType)dr["Type"];

@@ -251,6 +251,15 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
             return GetAsync(guid, token, tranName);
         }
 
+        // Version 5 formulas are read only: the members that write, count or read without waiting are not supported here.
+        public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveAsync(TolidFormulaBusiness item, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<TolidFormulaBusiness> items, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> KeepRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> DeleteRangeAsync(IEnumerable<Guid> items, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid guid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public TolidFormulaBusiness Get(Guid guid, CancellationToken token, string tranName) => throw new NotSupportedException();
+
         public Task<IEnumerable<TolidFormulaBusiness>> GetAllAsync(bool? status, CancellationToken token, string tranName)
         {
             // The status filter is ignored and all formulas are returned.

@@ -509,10 +509,10 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
         }
 
         /// <summary>
-        /// The filter is ignored, and every row is returned. This method never disposes its
-        /// context, even when tranName is empty.
+        /// Rows dated outside date1..date2 (either may be null) are left out. This method never
+        /// disposes its context, even when tranName is empty.
         /// </summary>
-        public async Task<IEnumerable<TolidReportBusiness>> GetAllReportAsync(TolidFilter filter, CancellationToken token, string tranName)
+        public async Task<IEnumerable<TolidReportBusiness>> GetAllReportAsync(DateTime? date1, DateTime? date2, CancellationToken token, string tranName)
         {
             List<TolidReportBusiness> ll = new List<TolidReportBusiness>();
             var dbconnection = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
@@ -530,7 +530,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 }
             }
             catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); throw; }
-            return ll;
+            return ll.Where(q => (date1 == null || q.DateM >= date1) && (date2 == null || q.DateM <= date2)).ToList();
         }
 
         public Task<TolidBusiness> GetFromDbAsync(Guid guid, CancellationToken token, string tranName)

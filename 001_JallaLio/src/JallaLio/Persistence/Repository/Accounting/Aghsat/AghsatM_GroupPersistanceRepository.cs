@@ -141,7 +141,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Aghsat
             try
             {
                 // Both never-saved and locally modified groups count as not sent.
-                var list = await db.AghsatM_Group.Where(x => x.ServerStatus == EnServerStatus.NotSave ||x.ServerStatus ==  EnServerStatus.Modified ).ToListAsync(token)
+                var list = await db.AghsatM_Group.Where(x => x.ServerStatus == ServerStatusForClient.NotSent ||x.ServerStatus ==  ServerStatusForClient.Edited ).ToListAsync(token)
                     .ConfigureAwait(false);
 
                 // When nothing is pending the result is null, not an empty list, so callers must

@@ -26,6 +26,42 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 
         }
 
+        /// <summary>
+        /// Saves one temporary bill row, keyed on its placement and order pair (saving the pair
+        /// again updates it); a null item saves nothing.
+        /// </summary>
+        public override async System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SaveAsync(TempBillBusiness item, System.Threading.CancellationToken token, string tranName)
+        {
+            var ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            if (item == null)
+                return ret;
+            try
+            {
+                var context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+                var row = await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token).ConfigureAwait(false);
+                ret.AddReturnedValue(await context.AddOrUpdateAsync(row, row.PlacementGuid, row.OrderGuid).ConfigureAwait(false));
+            }
+            catch (OperationCanceledException) { throw; }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex);
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// Saves the rows one at a time, in order; null items are skipped.
+        /// </summary>
+        public override async System.Threading.Tasks.Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SaveRangeAsync(System.Collections.Generic.IEnumerable<TempBillBusiness> items, System.Threading.CancellationToken token, string tranName)
+        {
+            var ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            foreach (var item in items ?? new TempBillBusiness[0])
+                if (item != null)
+                    ret.AddReturnedValue(await SaveAsync(item, token, tranName).ConfigureAwait(false));
+            return ret;
+        }
+
         public override void Dispose()
         {
             try

@@ -1,4 +1,5 @@
 using JallaLio;
+using JallaLio.Persistence;
 using EntityCache.Business.Accounting.Coding;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Coding;

@@ -288,6 +288,10 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
             return ret;
         }
 
+        // The interface's forms: tryCount is taken and not used, as this layer does not retry.
+        public Task<ReturnedSaveFuncInfo> SetAccountAsync(AccountBusiness item, short tryCount, string tranName, CancellationToken token) => SetAccountAsync(item, tranName, token);
+        public Task<ReturnedSaveFuncInfo> BallanceAccountAsync(AccountBusiness item, short tryCount, string tranName, CancellationToken token) => BallanceAccountAsync(item, tranName, token);
+
         public async Task<ReturnedSaveFuncInfo> SetAccountAsync(AccountBusiness item, string tranName, CancellationToken token)
         {
             using var mon = new JaegerMonitor();

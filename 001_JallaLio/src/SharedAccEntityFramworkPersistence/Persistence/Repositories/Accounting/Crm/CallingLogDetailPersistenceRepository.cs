@@ -173,12 +173,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     if ((filter.CashierGuid ?? Guid.Empty) != Guid.Empty)
                         queryable = queryable.Where(q => q.CashierGuid == filter.CashierGuid.Value);
 
-                    if (filter.LinkedId != null)
-                        queryable = queryable.Where(q => q.LinkedId == filter.LinkedId);
+                    if (filter.linkedId != null)
+                        queryable = queryable.Where(q => q.LinkedId == filter.linkedId);
 
                     // A single number matches calls in either direction, as caller or as callee.
-                    if (filter.Callfrom != null)
-                        queryable = queryable.Where(q => q.CallFrom_Number == filter.Callfrom || q.CallTo_Number == filter.Callfrom);
+                    if (filter.callfrom != null)
+                        queryable = queryable.Where(q => q.CallFrom_Number == filter.callfrom || q.CallTo_Number == filter.callfrom);
 
                     // A null or empty list adds no condition. Otherwise a row matches when either
                     // its caller or its callee number is in the list.

@@ -289,7 +289,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.ShippingMarkGuid = source.ShippingMarkGuid;
                     // Marks the object as freshly loaded, so its state is distinct from lines that
                     // were added or edited.
-                    destination.ChangeStatus = EntityChangeSt.LoadFromRepository;
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
                     return destination;
                 }
                 catch (OperationCanceledException) { throw; }

@@ -82,7 +82,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 throw new ObjectDisposedException(GetType().Name);
             using (JaegerMonitor item = new JaegerMonitor(methodName: nameof(GetAllAsync)))
             {
-                var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName: tranName, contextGuid: nameof(GetAllAsync))
+                var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName: tranName, memberName: nameof(GetAllAsync))
                     .ConfigureAwait(false);
                 try
                 {
@@ -166,7 +166,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 {
                     if (items?.Any() == true)
                     {
-                        var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName: tranName, contextGuid: nameof(SaveAsync))
+                        var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName: tranName, memberName: nameof(SaveAsync))
                             .ConfigureAwait(false);
                         {
                             #region Remove List
@@ -181,7 +181,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                             {
                                 foreach (Guid guid in list)
                                 {
-                                    ret.AddReturnedValue(await this._detRepo.RemoveRangeAsync(guid, token, tranName).ConfigureAwait(false), state: ReturnedState.MessageSuccessfullyRemoved);
+                                    ret.AddReturnedValue(await this._detRepo.RemoveRangeAsync(guid, token, tranName).ConfigureAwait(false), ignoreStates: ReturnedState.MessageSuccessfullyRemoved);
                                 }
                             }
                             // Stop as soon as a removal fails, so no detail is written over a
@@ -195,7 +195,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                                 // is written, so the lists on the model fully replace what was
                                 // stored; skipping this would leave stale products, groups or
                                 // customers linked.
-                                ret.AddReturnedValue(await this._detRepo.RemoveRangeAsync(p.Guid, token, tranName).ConfigureAwait(false), state: ReturnedState.MessageSuccessfullyRemoved);
+                                ret.AddReturnedValue(await this._detRepo.RemoveRangeAsync(p.Guid, token, tranName).ConfigureAwait(false), ignoreStates: ReturnedState.MessageSuccessfullyRemoved);
                                 if (ret.HasError)
                                     return ret;
 
@@ -209,7 +209,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                                     , token: token).ConfigureAwait(false);
                                 // Inserts or updates by Guid. Any error reported here ends the
                                 // save and returns what was gathered so far.
-                                ret.AddReturnedValue(await context.AddOrUpdateAsync(detEntity, detEntity.Guid).ConfigureAwait(false), state: ReturnedState.MessageSuccessfullyRemoved);
+                                ret.AddReturnedValue(await context.AddOrUpdateAsync(detEntity, detEntity.Guid).ConfigureAwait(false), ignoreStates: ReturnedState.MessageSuccessfullyRemoved);
                                 if (ret.HasError)
                                     return ret;
 
@@ -232,7 +232,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                                 // entities is never null here, so only the empty case skips the
                                 // save.
                                 if (entities != null && entities.Any())
-                                    ret.AddReturnedValue(await this._detRepo.SaveRangeAsync(entities, token, tranName).ConfigureAwait(false), state: ReturnedState.MessageSuccessfullyRemoved);
+                                    ret.AddReturnedValue(await this._detRepo.SaveRangeAsync(entities, token, tranName).ConfigureAwait(false), ignoreStates: ReturnedState.MessageSuccessfullyRemoved);
                                 if (ret.HasError)
                                     return ret;
                             }

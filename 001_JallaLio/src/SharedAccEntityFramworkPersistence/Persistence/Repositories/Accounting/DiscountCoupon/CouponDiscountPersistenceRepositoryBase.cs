@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using CouponDiscountMetaData = PacketParser.Entities.Accounting.DiscountCoupon.CouponDiscountMetaData;
 
 namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting.DiscountCoupon
 {
@@ -73,7 +74,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 var ret = await MapFromDatabase.MapAsync(ContextGuid, entity, null, tranName, token).ConfigureAwait(false);
                 // Marks the coupon as freshly loaded so later change tracking can tell it apart
                 // from new or edited coupons.
-                ret.ChangeStatus = EntityChangeSt.WasLoadedFromDatabase;
+                ret.ChangeStatus = EntityChangeSt.NotChanged;
                 // Fills the coupon's detail rows into the returned object, on the same transaction
                 // name, before it is returned.
                 await _detRep.GetAllAsync(ret, token, tranName).ConfigureAwait(false);
@@ -154,6 +155,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 
         public abstract Task<IEnumerable<Guid>> GetAllOrderRelationAsync(Guid tafsilGuid, DateTime orderDate,
             decimal orderSum, int refId, Guid? specificCouponGuid, long mobile, CancellationToken token, string tranName);
+        // The interface's form: no specific coupon, no mobile number.
+        public Task<IEnumerable<Guid>> GetAllOrderRelationAsync(Guid tafsilGuid, DateTime orderDate, decimal orderSum, int refId, CancellationToken token, string tranName)
+            => GetAllOrderRelationAsync(tafsilGuid, orderDate, orderSum, refId, null, 0, token, tranName);
 
         /// <summary>
         /// Report lookup by title; it returns a flat report object without detail rows, or null

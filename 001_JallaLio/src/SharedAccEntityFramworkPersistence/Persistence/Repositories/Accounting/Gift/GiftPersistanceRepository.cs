@@ -3,19 +3,12 @@ using JallaLio.Model;
 using JallaLio.Persistence;
 using EntityCache.Business.Accounting.Gift;
 using EntityCache.Core.Repository.Accounting.Gift;
-using Models.EndUser.Panel.Partial;
 using Newtonsoft.Json.Linq;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.Utilies;
-using PacketParser.Enums.O_Class;
 using PacketParser.Mapping;
-using PacketParser.Models.DataModels;
-using PacketParser.Models.InOutModel.Messager;
-using PacketParser.Models.Networks;
-using PacketParser.Models.Networks.Result;
 using SharedAccEntityFramworkPersistence.Entities.Accounting.Gift;
 using System;
 using System.Collections;
@@ -96,7 +89,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 					destination.Status = source.Status;
 					destination.Guid = source.Guid;
 					destination.Modified = source.Modified;
-					destination.Title = source.Title;
+					destination.Titel = source.Title;
 					destination.Discription = source.Discription;
 					destination.Type = source.Type;
 					// An empty or null DetailList column leaves the detail list as it is on the
@@ -135,7 +128,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 					destination.Status = source.Status;
 					destination.Guid = source.Guid;
 					destination.Modified = source.Modified;
-					destination.Title = source.Title;
+					destination.Title = source.Titel;
 					destination.Discription = source.Discription;
 					destination.Type = source.Type;
 					// Details and metadata are stored as JSON strings; loading reverses this with

@@ -124,7 +124,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                         // context id is reset afterwards so a reused object never keeps a previous
                         // context.
                         destination = destination ?? new HallBusiness(contextGuid);
-                        ((BaseBusiness<HallBusiness>)destination).ContextGuid = contextGuid;
+                        destination.ContextGuid = contextGuid;
                         destination.Guid = source.Guid;
                         destination.Modified = source.Modified;
                         destination.Status = source.Status;
@@ -158,13 +158,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
             public Task<List<Hall>> MapListAsync(string contextGuid, IEnumerable<HallBusiness> source, List<Hall> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
             {
                 // Both list overloads delegate to the shared utility, which reuses this instance's
-                // single-item MapAsync for each element; the origin code tags this repository in
-                // that utility.
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, (short) MapperUtilities.MapOrigin.HallPersistenceRepository);
+                // single-item MapAsync for each element.
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
             }
             public Task<List<HallBusiness>> MapListAsync(string contextGuid, IEnumerable<Hall> source, List<HallBusiness> destination = null, string tranName = "", CancellationToken token = new CancellationToken())
             {
-                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, (short) MapperUtilities.MapOrigin.HallPersistenceRepository);
+                return MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
 
             }
             #endregion

@@ -140,7 +140,7 @@ internal abstract class PlacementPersistenceRepositoryBase : PersistenceSyncRepo
                 ServerStatus = q.ServerStatus,
                 State = q.PlacementOrderRelation.Any() ? EnPlacementStatus.Panding :
                 q.ReservationDetail.Where(q => q.StartDate <= DateTime.Now && q.EndDate >= DateTime.Now && q.MasterItem.Status).Any() ?
-                EnPlacementStatus.Reserved : EnPlacementStatus.Temporary,
+                EnPlacementStatus.Reserve : EnPlacementStatus.Temporary,
                 HallName = q.Master == null ? "" : q.Master.Title,
                 LastReserveStartDate = q.ReservationDetail.Where(q => q.StartDate <= DateTime.Now && q.EndDate >= DateTime.Now && q.MasterItem.Status).OrderBy(q => q.StartDate).FirstOrDefault().StartDate,
                 LastReserveEndDate = q.ReservationDetail.Where(q => q.StartDate <= DateTime.Now && q.EndDate >= DateTime.Now && q.MasterItem.Status).OrderBy(q => q.StartDate).FirstOrDefault().EndDate,
@@ -250,6 +250,10 @@ internal abstract class PlacementPersistenceRepositoryBase : PersistenceSyncRepo
                 await dbContext.DisposeAsync().ConfigureAwait(false);
         }
     }
+    // The interface's names for GetNextNumberAsync and GetTypeRoomCountAsync.
+    public Task<int> GetNextNumber(CancellationToken token, string tranName) => GetNextNumberAsync(token, tranName);
+    public Task<List<RoomTypeModel>> GetTypeRoomCount(CancellationToken token, string tranName) => GetTypeRoomCountAsync(token, tranName);
+
     public async Task<int> GetNextNumberAsync(CancellationToken token, string tranName)
     {
         var dbContext = await this.dbContext.GetContextAsync(tranName).ConfigureAwait(false) as Acc_ModelContext;
@@ -424,9 +428,9 @@ internal abstract class PlacementPersistenceRepositoryBase : PersistenceSyncRepo
                 // The stored number is applied through SetNumber. When mapping back to the
                 // database, the number is read with GetNumberAsync.
                 destination.SetNumber(source.Number);
-                destination.GroupGuid = source.GroupGuid;
+                destination.GroupGuid = source.GroupGuid ?? Guid.Empty;
                 destination.ItemCount = source.ItemCount;
-                destination.MasterGuid = source.MasterGuid;
+                destination.MasterGuid = source.MasterGuid ?? Guid.Empty;
                 destination.Price = source.Price;
                 destination.ExtraPrice = source.ExtraPrice;
                 destination.Title = source.Title;

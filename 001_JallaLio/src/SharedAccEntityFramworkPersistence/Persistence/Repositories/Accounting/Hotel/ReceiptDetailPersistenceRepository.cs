@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Interface;
+using PacketParser;
 using PacketParser.Entities;
 using EntityCache.Business.Accounting.Hotel;
 using EntityCache.Core.Repository.Accounting.Hotel;

@@ -23,7 +23,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
     /// This repository reads and maintains tax invoice log rows through the shared ContextHolder.
     /// Reads dispose their own context only when no transaction name is given.
     /// </summary>
-    internal class TaxOrderLogPersistenceRepository : PersistenceSyncRepository<TaxOrderLogBusiness, TaxOrderLog>, ITaxOrderLogRepository
+    internal partial class TaxOrderLogPersistenceRepository : PersistenceSyncRepository<TaxOrderLogBusiness, TaxOrderLog>, ITaxOrderLogRepository
     {
 
         /// <summary>

@@ -378,9 +378,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.ReceptionGuid = source.ReceptionGuid;
 
                     destination.Number = source.Number;
-                    // Objects mapped from the database are marked Refresh, so they start out as
+                    // Objects mapped from the database are marked NotChanged, so they start out as
                     // unchanged relative to the stored row.
-                    destination.ChangeStatus = EntityChangeSt.Refresh;//FROM DATABASE
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;//FROM DATABASE
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
                     destination.DeliveryId = source.DeliveryId;
@@ -463,11 +463,10 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                IEnumerable<Reservation> source, List<ReservationBusiness> destination = null,
                string tranName = "", CancellationToken token = default)
             {
-                // Both list overloads hand the work to MapperUtilities with this mapper and the
-                // reservation repository code, so item mapping stays in the two single-item
-                // methods.
+                // Both list overloads hand the work to MapperUtilities with this mapper, so item
+                // mapping stays in the two single-item methods.
                 return MapperUtilities.MapListAsync(source, contextGuid,
-                   this, destination, tranName, (short)ERepository.ReservationRepository);
+                   this, destination, tranName);
             }
 
             #endregion
@@ -479,7 +478,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                string tranName = "", CancellationToken token = default)
             {
                 return MapperUtilities.MapListAsync(source, contextGuid, this,
-                    destination, tranName, (short)ERepository.ReservationRepository);
+                    destination, tranName);
             }
             #endregion
 

@@ -2,6 +2,7 @@
 
 using JallaLio;
 using JallaLio.Model;
+using JallaLio.Persistence;
 using EntityCache.Business.Accounting.Reservation;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Reservation;

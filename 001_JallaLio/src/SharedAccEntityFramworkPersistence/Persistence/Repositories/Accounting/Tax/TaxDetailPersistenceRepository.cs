@@ -1,5 +1,6 @@
 using JallaLio;
 using JallaLio.Model;
+using JallaLio.Persistence;
 using EntityCache.Business.Accounting.Tax;
 using EntityCache.Core;
 using EntityCache.Core.Repository.Accounting.Tax;
@@ -152,7 +153,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.Description = source.Description;
                     // A freshly loaded object matches its stored row, so it starts with no pending
                     // change.
-                    destination.ChangeStatus = EntityChangeSt.Non;
+                    destination.ChangeStatus = EntityChangeSt.NotChanged;
                     return Task.FromResult(destination);
                 }
                 catch (OperationCanceledException) { throw; }

@@ -18,7 +18,7 @@ using System.Threading.Tasks;
 
 namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tickets
 {
-    internal class TicketPartDetailPersistenceRepository : PersistenceMasterRepositoryNoGuid<TicketPartDetailBusiness, TicketPartDetail>, ITicketPartDetailRepository
+    internal partial class TicketPartDetailPersistenceRepository : PersistenceMasterRepositoryNoGuid<TicketPartDetailBusiness, TicketPartDetail>, ITicketPartDetailRepository
     {
         #region Prop&Ctor
         public bool IsDisposed { get; private set; }
@@ -50,7 +50,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
                     return res;
                 }
                 var des = await MapToDatabase.MapListAsync(ContextGuid, items, tranName: tranName, token: token).ConfigureAwait(false);
-                var dbcontext = await dbContext.GetContextAsync(tranName, 60000, nameof(SaveAsync), faLocalFilePath, monitor.MethodLine).ConfigureAwait(false);
+                var dbcontext = await dbContext.GetContextAsync(tranName, 60000, nameof(SaveAsync)).ConfigureAwait(false);
                 // Every mapped row is given the masterGuid passed in, replacing whatever
                 // MasterGuid the business item carried, so the whole batch belongs to one master.
                 foreach (TicketPartDetail p in des)
@@ -60,7 +60,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
                     // second item with the same triple updates the row instead of adding a
                     // duplicate.
                     var saveRes = await dbcontext.AddOrUpdateAsync(p, p.MasterGuid, p.TargetGuid, p.TargetType).ConfigureAwait(false);
-                    res.AddReturnedValue(saveRes, monitor: monitor);
+                    res.AddReturnedValue(saveRes);
                 }
             }
             catch (ThreadAbortException)
@@ -69,8 +69,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
             }
             catch (Exception exc)
             {
-                WebErrorLog.Instance.StartLog(exc, "", monitor: monitor);
-                res.AddReturnedValue(exc, "", monitor: monitor);
+                WebErrorLog.Instance.StartLog(exc, "");
+                res.AddReturnedValue(exc, "");
             }
             return res;
         }
@@ -83,7 +83,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
             }
             using JaegerMonitor monitor = new(nameof(GetAllAsync));
 
-            BaseModelContext cont = await dbContext.GetContextAsync(tranName, 60000, nameof(GetAllAsync), faLocalFilePath, monitor.MethodLine).ConfigureAwait(false);
+            BaseModelContext cont = await dbContext.GetContextAsync(tranName, 60000, nameof(GetAllAsync)).ConfigureAwait(false);
             Global_ModelContext context = (Global_ModelContext)cont;
             try
             {
@@ -116,7 +116,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
                 {
                     throw new OperationCanceledException();
                 }
-                WebErrorLog.Instance.StartLog(exc, "", monitor:monitor);
+                WebErrorLog.Instance.StartLog(exc, "");
                 throw;
             }
             finally
@@ -126,7 +126,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
                 // that transaction.
                 if (string.IsNullOrEmpty(tranName))
                 {
-                    await context.DisposeAsync(nameof(GetAllAsync), faLocalFilePath).ConfigureAwait(false);
+                    await context.DisposeAsync(nameof(GetAllAsync)).ConfigureAwait(false);
                 }
             }
         }
@@ -172,12 +172,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
             }
             try
             {
-                var dbcontext = await dbContext.GetContextAsync(tranName, 60000, nameof(SaveAsync), faLocalFilePath, monitor.MethodLine).ConfigureAwait(false);
+                var dbcontext = await dbContext.GetContextAsync(tranName, 60000, nameof(SaveAsync)).ConfigureAwait(false);
                 Global_ModelContext context = (Global_ModelContext)dbcontext;
                 TicketPartDetail p = await MapToDatabase.MapAsync(ContextGuid, item, tranName: tranName, token: token).ConfigureAwait(false);
                 // Unlike the batch overload, the MasterGuid comes from the item itself.
                 var res = await context.AddOrUpdateAsync(p, p.MasterGuid, p.TargetGuid, p.TargetType).ConfigureAwait(false);
-                ret.AddReturnedValue(res, monitor: monitor);
+                ret.AddReturnedValue(res);
             }
             catch (OperationCanceledException)
             {
@@ -185,8 +185,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
             }
             catch (Exception exc)
             {
-                WebErrorLog.Instance.StartLog(exc, "", monitor: monitor);
-                ret.AddReturnedValue(exc, monitor: monitor);
+                WebErrorLog.Instance.StartLog(exc, "");
+                ret.AddReturnedValue(exc);
                 throw;
             }
             return ret;
@@ -212,14 +212,14 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tic
                     foreach (TicketPartDetailBusiness row in items)
                     {
                         var res = await SaveAsync(row, token, tranName).ConfigureAwait(false);
-                        ret.AddReturnedValue(res, monitor: monitor);
+                        ret.AddReturnedValue(res);
                     }
                 }
             }
             catch (Exception exc)
             {
-                WebErrorLog.Instance.StartLog(exc, "", monitor: monitor);
-                ret.AddReturnedValue(exc, monitor: monitor);
+                WebErrorLog.Instance.StartLog(exc, "");
+                ret.AddReturnedValue(exc);
             }
             return ret;
         }

@@ -19,7 +19,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
     /// Repository for calling lines. Lookups are by computer, device and line number, or by phone
     /// number, and records are converted by the nested mapper.
     /// </summary>
-    internal class CallingLinePersistenceRepository : PersistenceRepository<EntityCache.Business.Crm.CallingLineBusiness, Entities.CallingLine>, ICallingLineRepository
+    internal class CallingLinePersistenceRepository : PersistenceRepository<EntityCache.Business.Crm.CallingLineBusiness, Entities.Accounting.Crm.CallingLine>, ICallingLineRepository
     {
         private mapper Mapper { get; set; } = new mapper();
         public CallingLinePersistenceRepository(ContextHolder db) : base(db) { }
@@ -32,8 +32,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
         public override bool HasStatus => true;
         public override bool HasModified => true;
 
-        public override IItemAsyncMapper<Entities.CallingLine, EntityCache.Business.Crm.CallingLineBusiness> MapFromDatabase => Mapper;
-        public override IItemAsyncMapper<EntityCache.Business.Crm.CallingLineBusiness, Entities.CallingLine> MapToDatabase => Mapper;
+        public override IItemAsyncMapper<Entities.Accounting.Crm.CallingLine, EntityCache.Business.Crm.CallingLineBusiness> MapFromDatabase => Mapper;
+        public override IItemAsyncMapper<EntityCache.Business.Crm.CallingLineBusiness, Entities.Accounting.Crm.CallingLine> MapToDatabase => Mapper;
         #endregion
 
         public override void Dispose()
@@ -70,7 +70,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                 // A null or empty ComputerName drops the computer filter, so the first line with
                 // the given device and line number on any computer is returned. The query runs
                 // synchronously and does not observe the token.
-                Entities.CallingLine m = db.CallingLine.FirstOrDefault(q => (string.IsNullOrEmpty(ComputerName) || q.ComputerName == ComputerName) &&
+                Entities.Accounting.Crm.CallingLine m = db.CallingLine.FirstOrDefault(q => (string.IsNullOrEmpty(ComputerName) || q.ComputerName == ComputerName) &&
                                                                             q.DeviceNumber == DeviceNumber &&
                                                                             q.LineNumber == LineNumber);
 
@@ -102,7 +102,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
             {
                 // This is an exact match on Number. Stored numbers are never null because the
                 // mapper writes an empty string instead, so a null argument finds no row.
-                Entities.CallingLine m = await db.CallingLine.FirstOrDefaultAsync(q => q.Number == number, token);
+                Entities.Accounting.Crm.CallingLine m = await db.CallingLine.FirstOrDefaultAsync(q => q.Number == number, token);
 
                 return await MapFromDatabase.MapAsync(ContextGuid, m, null, tranName, token);
             }
@@ -127,10 +127,10 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
         /// A single instance maps in both directions, so a field added in one direction must be
         /// added in the other as well.
         /// </summary>
-        private class mapper : IItemAsyncMapper<EntityCache.Business.Crm.CallingLineBusiness, Entities.CallingLine>,
-            IItemAsyncMapper<Entities.CallingLine, EntityCache.Business.Crm.CallingLineBusiness>
+        private class mapper : IItemAsyncMapper<EntityCache.Business.Crm.CallingLineBusiness, Entities.Accounting.Crm.CallingLine>,
+            IItemAsyncMapper<Entities.Accounting.Crm.CallingLine, EntityCache.Business.Crm.CallingLineBusiness>
         {
-            public Task<Entities.CallingLine> MapAsync(string contextGuid, EntityCache.Business.Crm.CallingLineBusiness source, Entities.CallingLine destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
+            public Task<Entities.Accounting.Crm.CallingLine> MapAsync(string contextGuid, EntityCache.Business.Crm.CallingLineBusiness source, Entities.Accounting.Crm.CallingLine destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
             {
                 using var monitor = new JaegerMonitor();
                 try
@@ -143,7 +143,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                         return Task.FromResult(destination);
                     }
                     else if (destination == null)
-                        destination = new Entities.CallingLine();
+                        destination = new Entities.Accounting.Crm.CallingLine();
 
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
@@ -165,7 +165,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                 return Task.FromResult(destination);
             }
 
-            public async Task<EntityCache.Business.Crm.CallingLineBusiness> MapAsync(string contextGuid, Entities.CallingLine source, EntityCache.Business.Crm.CallingLineBusiness destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
+            public async Task<EntityCache.Business.Crm.CallingLineBusiness> MapAsync(string contextGuid, Entities.Accounting.Crm.CallingLine source, EntityCache.Business.Crm.CallingLineBusiness destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
             {
                 using var monitor = new JaegerMonitor();
                 try
@@ -190,7 +190,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                     destination.LineNumber = source.LineNumber;
                     destination.DeviceNumber = source.DeviceNumber;
                     destination.IsCo = source.IsCo;
-                    destination.CashierGuid = source.CashierGuid;
+                    destination.CashierGuid = source.CashierGuid ?? Guid.Empty;
                     destination.Status = source.Status;
                     // A null Number becomes an empty string, matching what is written to the
                     // database.
@@ -207,11 +207,11 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
             /// <summary>
             /// Both list directions map through the shared utility with the same limit of 20.
             /// </summary>
-            public Task<List<Entities.CallingLine>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Business.Crm.CallingLineBusiness> source, List<Entities.CallingLine> destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
-                => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, limit: 20);
+            public Task<List<Entities.Accounting.Crm.CallingLine>> MapListAsync(string contextGuid, IEnumerable<EntityCache.Business.Crm.CallingLineBusiness> source, List<Entities.Accounting.Crm.CallingLine> destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
+                => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
 
-            public Task<List<EntityCache.Business.Crm.CallingLineBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.CallingLine> source, List<EntityCache.Business.Crm.CallingLineBusiness> destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
-                => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, limit: 20); 
+            public Task<List<EntityCache.Business.Crm.CallingLineBusiness>> MapListAsync(string contextGuid, IEnumerable<Entities.Accounting.Crm.CallingLine> source, List<EntityCache.Business.Crm.CallingLineBusiness> destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
+                => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20); 
         }
         #endregion
     }

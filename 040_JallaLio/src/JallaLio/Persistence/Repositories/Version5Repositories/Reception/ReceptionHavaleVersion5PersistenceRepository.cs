@@ -9,6 +9,7 @@ using JallaLio.Entities.Details;
 using JallaLio.Model;
 using EntityCache.Business;
 using EntityCache.Core.Repository.Accounting.Details;
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Mapping;
@@ -41,6 +42,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
         /// <summary>
         /// Returns null when no repository was built for the given context Guid.
         /// </summary>
+        // Version 5 lines are kept by the voucher's int id: the members keyed by the master Guid are not supported here.
+        public Task<List<ReceptionHavaleBusiness>> GetAllAsync(Guid masterGuid, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid masterGuid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<ReceptionHavaleBusiness> items, Guid masterGuid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+
         public static ReceptionHavaleVersion5PersistenceRepository GetInstance(string contextGuid)
         {
             ReceptionHavaleVersion5PersistenceRepository res = null;

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SqlClient;
+using System.Threading;
 using System.Threading.Tasks;
 using JallaLio.Entities.Details;
 using JallaLio.Model;
@@ -37,6 +38,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
         /// <summary>
         /// Returns null when no repository exists for contextGuid.
         /// </summary>
+        // Version 5 lines are kept by the voucher's int id: the members keyed by the master Guid are not supported here.
+        public Task<List<ReceptionNaghdBusiness>> GetAllAsync(Guid masterGuid, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid masterGuid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<ReceptionNaghdBusiness> items, Guid masterGuid, short tryCount, CancellationToken token, string tranName) => throw new NotSupportedException();
+
         public static ReceptionNaghdVersion5PersistenceRepository GetInstance(string contextGuid)
         {
             ReceptionNaghdVersion5PersistenceRepository res = null;

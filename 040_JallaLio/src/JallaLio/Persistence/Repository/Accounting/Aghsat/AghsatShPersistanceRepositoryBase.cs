@@ -131,6 +131,47 @@ public class AghsatShPersistanceRepositoryBase
     }
     #endregion
 
+    /// <summary>
+    /// The instalments that match every filter given (null ones are left out): the party, its
+    /// detail group, the payment, a text in the description, the due-date range and whether the
+    /// instalment is paid (a payment with a non-zero sum stands on it, as GetAsync reckons it).
+    /// </summary>
+    public async Task<IEnumerable<AghsatShBusiness>> GetAllAsync(PacketParser.Filters.Khazane.AghsatShFilter filter, CancellationToken token, string tranName)
+    {
+        var context = await this.dbContext.GetContextAsync(tranName, 60000) as Acc_ModelContext;
+        try {
+            IQueryable<AghsatSh> q = context.AghsatSh.Include(x => x.Tafsils).Include(x => x.Pardakhts);
+            if(filter?.TafsilGuid != null)
+                q = q.Where(x => x.TafsilGuid == filter.TafsilGuid.Value);
+            if(filter?.GroupGuid != null)
+                q = q.Where(x => x.Tafsils.TafsilGroupGuid == filter.GroupGuid.Value);
+            if(filter?.PardakhtGuid != null)
+                q = q.Where(x => x.PardakhtGuid == filter.PardakhtGuid);
+            if(!string.IsNullOrEmpty(filter?.SearchString))
+                q = q.Where(x => x.Description.Contains(filter.SearchString));
+            if(filter?.DateFrom != null)
+                q = q.Where(x => x.DateSarResid >= filter.DateFrom.Value);
+            if(filter?.DateTo != null)
+                q = q.Where(x => x.DateSarResid <= filter.DateTo.Value);
+            if(filter?.Status == EnAghsatShStatus.Payed || filter?.Status == EnAghsatShStatus.NotPayed) {
+                var payed = filter.Status == EnAghsatShStatus.Payed;
+                q = q.Where(x => ((x.PardakhtGuid ?? Guid.Empty) != Guid.Empty && x.Pardakhts != null
+                                  && (x.Pardakhts.SumNaghd != 0 || x.Pardakhts.SumBank != 0 || x.Pardakhts.SumCheckM != 0
+                                      || x.Pardakhts.SumCheckSh != 0 || x.Pardakhts.SumEnteghal != 0)) == payed);
+            }
+            var rows = await q.OrderBy(x => x.DateSarResid).ToListAsync(token);
+            return await MapFromDatabase.MapListAsync(ContextGuid, rows, new List<AghsatShBusiness>(), tranName, token);
+        }
+        catch(Exception ex) {
+            WebErrorLog.ErrorLogInstance.StartLog(ex);
+            throw;
+        }
+        finally {
+            if(string.IsNullOrEmpty(tranName))
+                await context.DisposeAsync();
+        }
+    }
+
     public async Task<AghsatShBusiness> GetAsync(int id2, CancellationToken token, string tranName)
     {
         var context = await this.dbContext.GetContextAsync(tranName, 60000) as Acc_ModelContext;

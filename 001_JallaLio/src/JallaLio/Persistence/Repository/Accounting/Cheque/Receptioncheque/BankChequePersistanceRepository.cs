@@ -17,7 +17,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Cheque.Receptioncheque
     internal class BankChequePersistanceRepository : PersistenceRepository<BankChequeBusiness, BankCheque>, EntityCache.Core.Repository.Accounting.Cheque.Receptioncheque.IBankChequeRepository
     {
         private mapper Mapper { get; set; } = new mapper();
-        internal BankChequePersistanceRepository(string connection, ContextHolder db) : base(connection, db)
+        internal BankChequePersistanceRepository(string connection, ContextHolder db) : base(db)
         {
 
         }

@@ -15,7 +15,7 @@ namespace JallaLio.Persistence.Repository.Accounting.Cheque.Receptioncheque
         /// </summary>
         private mapper Mapper { get; set; } = new mapper();
 
-        internal SandoghChequePersistanceRepository(string connection, ContextHolder db) : base(connection, db) { }
+        internal SandoghChequePersistanceRepository(string connection, ContextHolder db) : base(db) { }
         public override bool HasStatus { get { return true; } }
         public override bool HasModified { get { return true; } }
 
