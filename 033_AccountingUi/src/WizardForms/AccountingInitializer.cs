@@ -95,7 +95,7 @@ namespace AccountingUi.WizardForms
                 _ = HubsNotificationProvider.Stop();
 #endif
 
-#if RELEASE
+#if RELEASE && OTHER_VERSION // StartNewHubConnectionAsync and MessageReceivedHandlerAsync exist in no part
                 _ = StartNewHubConnectionAsync(filter);
                 _ =MessageReceivedHandlerAsync();
 
