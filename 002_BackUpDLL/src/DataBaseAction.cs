@@ -41,9 +41,6 @@ namespace BackUpDLL
             return Task.FromResult(mode);
         }
 
-        /// <summary>The database a connection string names (JallaLio's reading of it).</summary>
-        public string GetDbName(string connectionString) => BaseDataBaseAction.Instance.GetDbName(connectionString);
-
         /// <summary>
         /// Puts the database in single-user mode (open transactions of other users are rolled back)
         /// or back in multi-user mode. An empty name or connection string does nothing; a failure is

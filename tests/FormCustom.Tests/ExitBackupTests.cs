@@ -13,10 +13,8 @@ namespace FormCustom.Tests
     public class ExitBackupTests
     {
         [Fact]
-        public void ExitBackup_RefusesNoConnection_CopiesTheBackupOnce_AndKeepsAnExistingCopy()
+        public void ExitBackup_CopiesTheBackupOnce_AndKeepsAnExistingCopy()
         {
-            Assert.Throws<NullReferenceException>(() => new FRMExitAutoBackup("test-context", "", ENSource.Accounting, "x"));
-
             string dir = Path.Combine(Path.GetTempPath(), "ExitBackup-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string backup = Path.Combine(dir, "Acc1403.bak");

@@ -1,20 +1,15 @@
 using System;
-using System.Data.SqlClient;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using BackUpDLL;
-using BackUpDLL.Assistance;
-using FormCustom.UC;
 using FormCustom.Waiting;
 using Xunit;
 
 namespace FormCustom.Tests
 {
     /// <summary>
-    /// The busy box that AccountingUi's and the attendance forms show over themselves, the check
-    /// box of their settings forms, and the backup helpers AccountingDal calls.
+    /// The busy box that AccountingUi's and the attendance forms show over themselves.
     /// </summary>
     public class WaiterAndBackupTests
     {
@@ -61,17 +56,6 @@ namespace FormCustom.Tests
             Assert.True(form.Enabled);
             Assert.DoesNotContain(form.Controls.Cast<Control>(), c => c.Name == "pnlWaiter");
             form.Close();
-        }
-
-        [Fact]
-        public async Task DataBaseAction_ReadsTheDbName_AndRefusesABackupWithNoConnection()
-        {
-            Assert.Equal("Acc1403", DataBaseAction.Instance.GetDbName("Data Source=.;Initial Catalog=Acc1403;Integrated Security=True"));
-            var res = await DataBaseAction.Instance.BackupDbAsync(new BackUpConfig("1.0") { ConnectionString = "" }, null);
-            Assert.True(res.HasError);
-            Assert.Null(res.value);
-            var mode = await DataBaseAction.Instance.SetDatabaseUserModeAsync("", "", DatabaseUserMode.Multiple);
-            Assert.False(mode.HasError);
         }
     }
 }

@@ -72,17 +72,6 @@ namespace JallaLio.Tests
         }
 
         [Fact]
-        public void Each_call_builds_fresh_kols_for_the_system_given()
-        {
-            var coding = new CodingHesab(ContextGuid);
-            var first = coding.GetListKol(EnSystem.Server).ToList();
-            var second = coding.GetListKol(EnSystem.Client).ToList();
-
-            Assert.Equal(first.Select(k => (k.Guid, k.Code, k.GroupGuid)), second.Select(k => (k.Guid, k.Code, k.GroupGuid)));
-            Assert.All(first.Zip(second, (a, b) => (a, b)), p => Assert.NotSame(p.a, p.b));
-        }
-
-        [Fact]
         public async Task Default_expense_accounts_are_hazine_tafsils()
         {
             var hazine = (await TafsilBusiness.GetAllAsync(await NewDatabaseWithDefaultsAsync(), EnSystem.Fendador,

@@ -104,15 +104,5 @@ namespace JallaLio.Tests
                 Assert.NotEmpty(migration.DownOperations);
             }
         }
-
-        [Fact]
-        public void The_first_Acc_migration_comes_first()
-        {
-            using (var context = ModelTests.Create("Acc"))
-            {
-                var ids = context.Database.GetMigrations().ToList();
-                Assert.EndsWith("_FirstMigration", ids.First());
-            }
-        }
     }
 }

@@ -837,9 +837,9 @@ namespace EntityCache.Business
                     if (sendToServer && !isTemp && system != EnSystem.Bindar)
                     {
                         if (await4sent)
-                            ret.AddReturnedValue(await Send2ServerAsync(sendToServer, isTemp, await4sent, CustomerUserName, CustomerPassword, timeout, autoCommit ? "" : tranName, token));
+                            ret.AddReturnedValue(await Sed2ServerAsync(sendToServer, isTemp, await4sent, CustomerUserName, CustomerPassword, timeout, autoCommit ? "" : tranName, token));
                         else
-                            Task.Run(() => Send2ServerAsync(sendToServer, isTemp, await4sent, CustomerUserName, CustomerPassword, timeout, "", token));
+                            Task.Run(() => Sed2ServerAsync(sendToServer, isTemp, await4sent, CustomerUserName, CustomerPassword, timeout, "", token));
                     }
 
                     // After a successful save the entity counts as Edited. The status on entry is

@@ -27,7 +27,7 @@ namespace EntityCache.Business
         /// OrderWebServiceRepository. The customer's user name and password are kept for the
         /// send's log only: the company's own connection carries the packet.
         /// </summary>
-        public async Task<ReturnedSaveFuncInfo> Send2ServerAsync(bool sendToServer, bool isTemp, bool await4sent, string customerUserName,
+        public async Task<ReturnedSaveFuncInfo> Sed2ServerAsync(bool sendToServer, bool isTemp, bool await4sent, string customerUserName,
             string customerPassword, int timeout, string tranName, CancellationToken token)
         {
             var ret = new ReturnedSaveFuncInfo();
@@ -94,7 +94,7 @@ namespace EntityCache.Business
             {
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
-                ret.AddReturnedValue(await item.Send2ServerAsync(true, false, false, "", "", 60000, "", token));
+                ret.AddReturnedValue(await item.Sed2ServerAsync(true, false, false, "", "", 60000, "", token));
             }
             return ret;
         }

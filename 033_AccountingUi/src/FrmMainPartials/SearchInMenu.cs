@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
+using FormCustom.Menu;
 
-namespace FormCustom.Menu
+namespace AccountingUi.Assistance
 {
     /// <summary>
     /// The main menu as the menu search sees it: every clickable entry (an item with no sub-items) with its path for
     /// display, its own text (stretch characters dropped) for matching, its enabled state and a click.
-    /// (Kept in AccountingUi beside the main window, its only user, under the namespace of the search it feeds.)
+    /// (Under AccountingUi.Assistance, where both main-window callers look for it: FrmMainAccess names it
+    /// Assistance.SearchInMenu.)
     /// </summary>
     public class SearchInMenu : ISearchInMenu
     {

@@ -141,7 +141,7 @@ namespace AccountingDal.AnbarGardani
                             // through leaves the earlier lines on the order.
                             var det = await master.AddDetAsync(system,true,setting.Sells.AddOriginalPriceToOrder);
                             det.Guid = Guid.NewGuid();
-                            await det.SetProductGuidAsync(product.Guid, system);
+                            await det.SetProductGuidAsync(system, product.Guid, setting.Sells.AddOriginalPriceToOrder);
                             await det.SetQuantityAsync(system,quantity);
                             await det.SetDepotGuidAsync(depotGuid);
                             // The price is set after the product and quantity, so it overrides

@@ -8,7 +8,7 @@ namespace EntityCache.Entities.Accounting
     /// <summary>
     /// Serial and warranty row for one item in a document line.
     /// </summary>
-    public class PrdSerial : IPrdSerial
+    public class PrdSerial : IPrdSerial, IDeliverableEntity
     {
         /// <summary>
         /// This private field is not mapped by SQLite-net, so the product Guid is lost across a

@@ -280,17 +280,17 @@ namespace EntityCache.Persistence.Repository
 
 
         /// <summary>
-        /// Issued cheque report rows that match the filter: cheque, status, due date range and
-        /// number on the row; payment date range through the master payment. The store keeps no
-        /// Sayadi registration, so that value does not filter. Failures are logged and give null.
-        /// </summary>
-        /// <summary>
         /// The local store keeps no report rows (GetAllAsync builds them from the cheque rows on
         /// each read), so there is nothing to rebuild.
         /// </summary>
         public Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateReportAsync(Guid chequeGuid, System.Threading.CancellationToken token, string tranName = null) =>
             Task.FromResult(new PacketParser.BusinessLayer.ReturnedSaveFuncInfo());
 
+        /// <summary>
+        /// Issued cheque report rows that match the filter: cheque, status, due date range and
+        /// number on the row; payment date range through the master payment. The store keeps no
+        /// Sayadi registration, so that value does not filter. Failures are logged and give null.
+        /// </summary>
         public async Task<IEnumerable<PardakhtCheckShReportBusiness>> GetAllAsync(PacketParser.Filters.PardakhtChequeFilter filter, System.Threading.CancellationToken token, string tranName = null)
         {
             try

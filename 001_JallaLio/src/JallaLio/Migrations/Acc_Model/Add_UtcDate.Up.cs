@@ -163,6 +163,9 @@ namespace JallaLio.Migrations.Acc_Model
                 type: "datetime",
                 nullable: false,
                 defaultValueSql: "getdate()");
+
+            // The rows already there take their UTC date from their local one.
+            JallaLio.AssistanceClasses.ConnectionSqlQueries.FixUtcDates(migrationBuilder);
         }
 
         protected override void Down(MigrationBuilder migrationBuilder)

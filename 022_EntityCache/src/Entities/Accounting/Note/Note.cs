@@ -9,7 +9,7 @@ namespace EntityCache.Entities.Accounting.Note
     /// <summary>
     /// Cached reminder note; the stored Status is the note state, not the interface flag.
     /// </summary>
-    public class Note : INote, IHasJustGuid
+    public class Note : INote, IHasJustGuid, IDeliverableEntity
     {
         [PrimaryKey]
         public Guid Guid { get; set; }

@@ -1,9 +1,7 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Products.ProductSerial;
 using EntityCache.Entities.Accounting;
-using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.EventArgs;
 using PacketParser.Filters;
 using System;
 using System.Collections.Generic;
@@ -15,7 +13,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 {
     /// <summary>
     /// Members of the newer IPrdSerialRepository contract over the PrdSerial table: filtered reads,
-    /// report rows, and the send state of each serial (as PersistenceSyncRepository keeps it).
+    /// report rows (the send state of each serial comes from PersistenceSyncRepository).
     /// </summary>
     internal partial class PrdSerialPersistanceRepository
     {
@@ -73,71 +71,5 @@ namespace EntityCache.Persistence.Repository.Accounting
             list?.ForEach(q => q.ClearDetList());
             return list;
         }
-
-        public async Task<List<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName = "")
-        {
-            if (IsDisposed)
-                throw new ObjectDisposedException(GetType().Name);
-            var rows = await AsyncConnection.Table<PrdSerial>().Where(x =>
-                x.ServerStatus != ServerStatusForClient.Success && x.ServerStatus != ServerStatusForClient.GoServer &&
-                x.ServerStatus != ServerStatusForClient.Cancelled && x.ServerStatus != ServerStatusForClient.ServerSuccess).ToListAsync();
-            return rows.Select(q => q.Guid).ToList();
-        }
-
-        /// <summary>
-        /// Loads one serial row, lets change fill it and writes it back under the database semaphore.
-        /// </summary>
-        private async Task<ReturnedSaveFuncInfo> ChangeRowAsync(Guid guid, Action<PrdSerial> change, CancellationToken token)
-        {
-            if (IsDisposed)
-                throw new ObjectDisposedException(GetType().Name);
-            var ret = new ReturnedSaveFuncInfo();
-            if (token.IsCancellationRequested)
-                return ret.AddErrorTokenIsCancelled();
-            try
-            {
-                await Locks.DbSemaphore.WaitAsync();
-                try
-                {
-                    var row = await AsyncConnection.Table<PrdSerial>().Where(x => x.Guid == guid).FirstOrDefaultAsync();
-                    if (row == null)
-                        return ret;
-                    change(row);
-                    await AsyncConnection.InsertOrReplaceAsync(row);
-                }
-                finally
-                {
-                    Locks.DbSemaphore.Release();
-                }
-            }
-            catch (Exception ex)
-            {
-                WebErrorLog.ErrorLogInstance.StartLog(ex);
-                ret.AddReturnedValue(ex);
-            }
-            return ret;
-        }
-
-        public Task<ReturnedSaveFuncInfo> SetSaveResult(SaveResponse item, CancellationToken token, short tryCount, string tranName = "")
-            => ChangeRowAsync(item.Guid, row =>
-            {
-                row.HostRefrenced = item.HostRefrenced;
-                row.ServerStatus = item.SaveResultStatus ? ServerStatusForClient.ServerSuccess : ServerStatusForClient.ServerFail;
-                row.DeliveryMessage = item.Message;
-                row.DeliveryShortMessage = item.Shortmessage;
-            }, token);
-
-        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount = 10, string tranName = "")
-            => ChangeRowAsync(del.Guid, row =>
-            {
-                row.ServerStatus = del.DeliveryStatus ? ServerStatusForClient.Success : ServerStatusForClient.Fail;
-                row.DeliveryDate = DateTime.Now;
-                row.DeliveryId = del.DeliveryId;
-                row.DeliveryMessage = del.Message;
-                row.DeliveryShortMessage = del.ShortMessage;
-            }, token);
-
-        public Task<ReturnedSaveFuncInfo> UpdateServerStatusAsync(Guid guid, ServerStatusForClient status, CancellationToken token, string tranName = "")
-            => ChangeRowAsync(guid, row => row.ServerStatus = status, token);
     }
 }

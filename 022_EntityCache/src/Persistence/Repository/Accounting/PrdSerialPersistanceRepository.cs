@@ -21,7 +21,7 @@ namespace EntityCache.Persistence.Repository.Accounting
     /// <summary>
     /// PrdSerialRepository class.
     /// </summary>
-    internal partial class PrdSerialPersistanceRepository : PersistenceRepository<PrdSerialBusiness, PrdSerial>, IPrdSerialRepository
+    internal partial class PrdSerialPersistanceRepository : PersistenceSyncRepository<PrdSerialBusiness, PrdSerial>, IPrdSerialRepository
     {
         public override bool HasStatus => true;
         public override bool HasModified => true;

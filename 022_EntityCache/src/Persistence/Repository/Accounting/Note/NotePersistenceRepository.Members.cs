@@ -1,7 +1,5 @@
 using EntityCache.Business.Accounting.Note;
-using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.EventArgs;
 using PacketParser.Filters;
 using System;
 using System.Collections.Generic;
@@ -12,8 +10,8 @@ using System.Threading.Tasks;
 namespace EntityCache.Persistence.Repository.Accounting.Note
 {
     /// <summary>
-    /// Members of the newer INoteRepository contract over the Note table: group counts, filtered
-    /// lists, and the send state of each note (as PersistenceSyncRepository keeps it for other tables).
+    /// Members of the newer INoteRepository contract over the Note table: group counts and filtered
+    /// lists (the send state of each note comes from PersistenceSyncRepository).
     /// </summary>
     public partial class NotePersistenceRepository
     {
@@ -60,71 +58,5 @@ namespace EntityCache.Persistence.Repository.Accounting.Note
             }
             return await MapFromDatabase.MapListAsync(ContextGuid, rows.OrderBy(x => x.DateSarResidM).ToList(), null, tranName, token);
         }
-
-        public async Task<List<Guid>> GetAllNotSentAsync(CancellationToken token, string tranName = "")
-        {
-            if (IsDisposed)
-                throw new ObjectDisposedException(GetType().Name);
-            var rows = await AsyncConnection.Table<Entities.Accounting.Note.Note>().Where(x =>
-                x.ServerStatus != ServerStatusForClient.Success && x.ServerStatus != ServerStatusForClient.GoServer &&
-                x.ServerStatus != ServerStatusForClient.Cancelled && x.ServerStatus != ServerStatusForClient.ServerSuccess).ToListAsync();
-            return rows.Select(q => q.Guid).ToList();
-        }
-
-        /// <summary>
-        /// Loads one note row, lets change fill it and writes it back under the database semaphore.
-        /// </summary>
-        private async Task<ReturnedSaveFuncInfo> ChangeRowAsync(Guid guid, Action<Entities.Accounting.Note.Note> change, CancellationToken token)
-        {
-            if (IsDisposed)
-                throw new ObjectDisposedException(GetType().Name);
-            var ret = new ReturnedSaveFuncInfo();
-            if (token.IsCancellationRequested)
-                return ret.AddErrorTokenIsCancelled();
-            try
-            {
-                await Locks.DbSemaphore.WaitAsync();
-                try
-                {
-                    var row = await AsyncConnection.Table<Entities.Accounting.Note.Note>().Where(x => x.Guid == guid).FirstOrDefaultAsync();
-                    if (row == null)
-                        return ret;
-                    change(row);
-                    await AsyncConnection.InsertOrReplaceAsync(row);
-                }
-                finally
-                {
-                    Locks.DbSemaphore.Release();
-                }
-            }
-            catch (Exception ex)
-            {
-                WebErrorLog.ErrorLogInstance.StartLog(ex);
-                ret.AddReturnedValue(ex);
-            }
-            return ret;
-        }
-
-        public Task<ReturnedSaveFuncInfo> SetSaveResult(SaveResponse item, CancellationToken token, short tryCount, string tranName = "")
-            => ChangeRowAsync(item.Guid, row =>
-            {
-                row.HostRefrenced = item.HostRefrenced;
-                row.ServerStatus = item.SaveResultStatus ? ServerStatusForClient.ServerSuccess : ServerStatusForClient.ServerFail;
-                row.DeliveryMessage = item.Message;
-                row.DeliveryShortMessage = item.Shortmessage;
-            }, token);
-
-        public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount = 10, string tranName = "")
-            => ChangeRowAsync(del.Guid, row =>
-            {
-                row.ServerStatus = del.DeliveryStatus ? ServerStatusForClient.Success : ServerStatusForClient.Fail;
-                row.DeliveryDate = DateTime.Now;
-                row.DeliveryId = del.DeliveryId;
-                row.DeliveryMessage = del.Message;
-                row.DeliveryShortMessage = del.ShortMessage;
-            }, token);
-
-        public Task<ReturnedSaveFuncInfo> UpdateServerStatusAsync(Guid guid, ServerStatusForClient status, CancellationToken token, string tranName = "")
-            => ChangeRowAsync(guid, row => row.ServerStatus = status, token);
     }
 }

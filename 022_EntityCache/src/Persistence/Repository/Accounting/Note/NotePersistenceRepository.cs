@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Persistence.Repository.Accounting.Note
 {
-    public partial class NotePersistenceRepository : PersistenceRepository<NoteBusiness, Entities.Accounting.Note.Note>, INoteRepository
+    public partial class NotePersistenceRepository : PersistenceSyncRepository<NoteBusiness, Entities.Accounting.Note.Note>, INoteRepository
     {
         /// <summary>
         /// Kept alongside the connection handed to the base class. Nothing in this file reads it

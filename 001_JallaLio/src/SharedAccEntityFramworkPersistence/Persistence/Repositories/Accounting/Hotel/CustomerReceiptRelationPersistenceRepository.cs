@@ -182,7 +182,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 
                 // Builds a derived business type so customer name and family can travel with the
                 // link; CustomerReceiptRelationBusiness's own constructor needs a context Guid.
-                var res = tmp.Select(q => new CustomerReceiptRelationBusinessWithEmptyConstructor()
+                var res = tmp.Select(q => new CustomerReciptBusinessWithEmptyConstructor()
                 {
                     ContextGuid = ContextGuid,
  
