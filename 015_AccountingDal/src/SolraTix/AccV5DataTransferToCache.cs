@@ -206,7 +206,7 @@ public class AccV5DataTransferToCache
             // The second document pass uses the database manager from the cache created at the
             // start of the transfer.
             ret.AddReturnedValue(await clsSanadTransfer.TransferSanadAsync(_param.ContextGuid,
-                ClsCache.GetCache(_param.ContextGuid).AccDatabaseManager, Transferwaiter, settings));
+                (ContextHolder)ClsCache.GetCache(_param.ContextGuid).AccDatabaseManager, Transferwaiter, settings));
 
             if (ret.HasError)
             {
@@ -247,7 +247,7 @@ public class AccV5DataTransferToCache
 
             // The Kardex is filled after orders, receptions and payments have been written, and
             // before cheques and production are transferred.
-            await Task.Run(() => KardexBusiness.FillAsync(_param.ContextGuid));
+            await Task.Run(() => KardexBusiness.FillAsync(_param.ContextGuid, _param.System, null, null, DateTime.Now.AddYears(-50)));
             taskList = new List<Task<ReturnedSaveFuncInfo>>
             {
                 Task.Run(() => TransferChequeAsync(_param.ContextGuid, Transferwaiter, settings)),
@@ -289,7 +289,7 @@ public class AccV5DataTransferToCache
             }
 
             // Products are indexed last, once every other stage has finished without error.
-            await IndexEntityBusiness.IndexProductsAsync(_param.ContextGuid, this);
+            await IndexEntityBusiness.IndexProductsAsync(_param.ContextGuid, this, null);
         }
         catch (Exception e)
         {
@@ -338,7 +338,7 @@ public class AccV5DataTransferToCache
                 if (ob != null)
                 {
                     ob.Manfi = false;
-                    res.AddReturnedValue(await ob.SaveAsync(system));
+                    res.AddReturnedValue(await ob.SaveAsync(system, CancellationToken.None, false));
                 }
             }
         }
@@ -368,7 +368,7 @@ public class AccV5DataTransferToCache
                 if (ob != null)
                 {
                     ob.Mojodi = ProductMojodiSt.Second;
-                    res.AddReturnedValue(await ob.SaveAsync(false, 0, CancellationToken.None, system, true));
+                    res.AddReturnedValue(await ob.SaveAsync(false, "", "", 0, CancellationToken.None, system, true));
                 }
             }
         }
@@ -520,7 +520,7 @@ public class AccV5DataTransferToCache
             // Errors while building the cache are only logged here. They do not reach the result,
             // so a failed cache setup shows up later, if at all, through the pre-validation or the
             // transfer steps.
-            await AccountingBazsaziInstanceFactory.Get(contextGuidVersion5).InitCacheAsync(contextGuidVersion5,
+            await AccountingDal.Settings.BazsaziData.Bazsazi.AccountingBazsaziInstanceFactory.Get(contextGuidVersion5).InitCacheAsync(contextGuidVersion5,
                 contextGuid.GetSqlConnectionString(), false,
                 null, aggregator);
         }

@@ -91,7 +91,7 @@ namespace SolraTix
                             return ret;
                         }
 
-                        transferwaiter.AddProductSuccess($"پایان عملیات انتقال کالاها با انتقال {lstPrd.Count} کالا");
+                        transferwaiter.AddProductSuccess($"پایان عملیات انتقال کالاها با انتقال {lstPrd.value?.Count} کالا");
 
                     }
                 }

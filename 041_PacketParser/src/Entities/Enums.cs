@@ -75,6 +75,10 @@ namespace PacketParser.Entities
         // Version-5 cheque states the version-5 cheque moves select: returned (مسترد شده), entered by hand (دستی).
         Mostaradshode = 54,
         Dasty = 55,
+        // States the receipt repository names: awaiting approval (hidden from the web), unpaid, returned again by the system.
+        NotApproved = 56,
+        AmPardakhtNashode = 57,
+        BargashtTekrariAzSamaneh = 58,
     }
 
     public enum EnDaftarRoznameReportType
@@ -632,6 +636,10 @@ namespace PacketParser.Entities
         // Sources the accounting desktop (033) names: a restore started from its UI, the desktop cache.
         UiProgram = 211,
         Desktop = 212,
+        // The shared server API, whose receipts keep the balances they came with (JallaLio's receipt mapper).
+        ServerSharedApi = 213,
+        // Vouchers drafted from a plan (طرح سند): receipts keep the balance they were drafted with (JallaLio's receipt mapper).
+        SanadTarh = 214,
     }
     public enum EnumConnectionType : short
     {

@@ -74,8 +74,8 @@ namespace AccountingDal.SMS
                 // appended without duplicates.
                 if(lst != null)
                     foreach(var row in lst)
-                        if (!Customers.Contains(row.TafsilGuid))
-                            Customers.Add(row.TafsilGuid);
+                        if (!Customers.Contains((await row.GetGroupAsync()).TafsilGuid))
+                            Customers.Add((await row.GetGroupAsync()).TafsilGuid);
 
                 settings.Payamak.GhestM_PayamakMoavagh_LastSendtDateSH = Calendar.MiladiToShamsi(DateTime.Now);
 

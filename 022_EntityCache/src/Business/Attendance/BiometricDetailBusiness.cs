@@ -10,7 +10,7 @@ namespace EntityCache.Business.Attendance
     /// Holds one enrolled biometric sample of a master record; the context string selects which
     /// cache instance the record belongs to.
     /// </summary>
-    public class BiometricDetailBusiness : Serializable<BiometricDetailBusiness>, IBiometricDetail
+    public class BiometricDetailBusiness : Serializable<BiometricDetailBusiness>, IBiometricDetail, PacketParser.Entities.Interfaces.IHasContext
     {
 
         #region properties

@@ -44,7 +44,7 @@ namespace EntityCache.Business.Products
 {
     using Utilities = PacketParser.Utilities;
 
-    public class ProductPriceLevelBusiness : BaseBusiness<ProductPriceLevelBusiness>, IProductPriceLevel
+    public class ProductPriceLevelBusiness : BaseBusiness<ProductPriceLevelBusiness>, IProductPriceLevel, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         #region [-Ctor-]
 

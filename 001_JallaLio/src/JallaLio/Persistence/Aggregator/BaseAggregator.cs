@@ -315,6 +315,7 @@ public class BaseAggregator : AggregateSqlRepository
             base.AttPerson = new AttPersonPersistenceRepository(HrmSqlServerConnection);
             base.DepotReceipt = new DepotReceiptPersistenceRepository(AccContext);
             base.ITasks = new TaskPersistenceRepository(CrmContext);
+            base.ISarNakh = new JallaLio.Persistence.Repositories.SarNakhPersistenceRepository(CrmContext);
             base.PhoneBook = new PhoneBookPersistenceRepository(AccContext);
             base.OpenInvoice = new OpenInvoicePersistanceRepository(AccContext);
             base.PlacementOrderRelation = new PlacementOrderRelationPersistanceRepository(AccContext);

@@ -7,25 +7,18 @@ using System.Threading.Tasks;
 using JallaLio.Entities;
 using JallaLio.Entities.Details;
 using JallaLio.Persistence;
-using JallaLio.Persistence.Contexts;
 using JallaLio.Persistence.Repositories.Accounting.Details;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Khazane;
 using EntityCache.Core;
-using EntityCache.Core.Entites;
-using EntityCache.Core.Entites.Accounting;
-using EntityCache.Core.Entites.Accounting.Details;
-using EntityCache.Core.Entites.Accounting.Khazane;
-using EntityCache.Core.Entites.Accounting.Khazane.Details;
 using EntityCache.Core.Repository;
 using EntityCache.Core.Repository.Accounting;
 using EntityCache.Core.Repository.Accounting.Details;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.Base;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Mapping;
 
@@ -81,7 +74,7 @@ public abstract partial class
 				destination.Id2 = await source.GetId2Async(token, tranName).ConfigureAwait(false);
 				// FullName falls back to an empty string when no Tafsil is loaded, so it is never
 				// null.
-				destination.FullName = source.Tafsil?.Name ?? "";
+				destination.FullName = await source.GetFullNameAsync(EnSystem.Khazane, token, tranName).ConfigureAwait(false);
 				destination.TafsilGuid = source.TafsilGuid;
 				destination.UserGuid = source.UserGuid;
 				destination.MoeinGuid = source.MoeinGuid;
@@ -246,11 +239,9 @@ public abstract partial class
 				destination.Description = source.Description;
 				destination.HddSerial = source.HddSerial;
 				destination.Id2 = source.Id2;
-				destination.Tafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.Khazane,
-					source.TafsilGuid, token, tranName).ConfigureAwait(false);
+				destination.TafsilGuid = source.TafsilGuid;
 				destination.CashierGuid = source.UserGuid;
-				destination.Moein = await MoeinBusiness.GetAsync(contextGuid, source.MoeinGuid, token, tranName)
-					.ConfigureAwait(false);
+				destination.MoeinGuid = source.MoeinGuid;
 				destination.Ip = source.Ip;
 				destination.LkSerial = source.LkSerial;
 				destination.HostRefrenced = source.HostRefrenced;

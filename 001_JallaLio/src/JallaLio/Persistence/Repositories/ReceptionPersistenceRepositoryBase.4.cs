@@ -5,15 +5,11 @@ using System.Threading.Tasks;
 using JallaLio.Entities;
 using JallaLio.Entities.Details;
 using JallaLio.Model;
-using JallaLio.Persistence.Core;
 using JallaLio.Persistence.Repositories.Accounting.Details;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Core;
-using EntityCache.CacheRedis;
-using EntityCache.Core.QueueCore;
 using EntityCache.Core.Repository;
-using EntityCache.QueueSender;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
 using PacketParser.Entities;
@@ -21,8 +17,6 @@ using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.MetaData;
 using PacketParser.Filters;
 using PacketParser.Mapping;
-using PacketParser.Utilities;
-using PacketParser.Utilities.TransparentParameters;
 
 namespace JallaLio.Persistence.Repositories
 {

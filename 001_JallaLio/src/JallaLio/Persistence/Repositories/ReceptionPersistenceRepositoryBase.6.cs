@@ -23,6 +23,7 @@ namespace JallaLio.Persistence.Repositories
 {
     public abstract partial class ReceptionPersistenceRepositoryBase : IReceptionRepository, IEntityRepository<ReceptionBusiness, ReceptionReportBusiness>, IEditableDelivery, IDisposable
     {
+#if false // another version's report (fiscal-year ids, reason lists): the context holds no GetReceptionAccountingReport and nothing calls it
         public async Task<List<ReceptionReportBusiness>> GetReceptionAccountingReportAsync(
             int? year,
             long? yearId, 
@@ -48,6 +49,7 @@ namespace JallaLio.Persistence.Repositories
                 return await db.GetReceptionAccountingReport(year, yearId, fromDate, toDate, fromSanadId, toSanadId, accYear, accType, periodCode, reasonIdList, contractTypeId).ConfigureAwait(false);
             }
         }
+#endif
 
         public Task<int> NextId2Async(CancellationToken token, string tranName) => NextId2Async(null, token, tranName);
         public async Task<int> NextId2Async(int? statusId, CancellationToken token = default(CancellationToken), string tranName = null)

@@ -281,6 +281,7 @@ namespace JallaLio.Persistence.Repositories
             }
         }
 
+#if false // another version's list query (report fields and tables this model lacks); .5's GetAllAsync answers the interface (ReceptionPersistenceRepositoryBase.Interface.cs)
         public async Task<List<ReceptionReportBusiness>> GetAllAsync(KhazaneFilter filter, CancellationToken token ,string tranName)
         {
             var context = await dbContext.GetContextAsync(tranName);
@@ -360,6 +361,7 @@ namespace JallaLio.Persistence.Repositories
                 }
             }
         }
+#endif
 
         public Task<ReturnedSaveFuncInfo> SaveAsync(ReceptionBusiness item, short tryCount, CancellationToken token, string tranName) => SaveAsync(item, token, tranName);
         public async Task<ReturnedSaveFuncInfo> SaveAsync(ReceptionBusiness item, CancellationToken token, string tranName)
@@ -383,10 +385,11 @@ namespace JallaLio.Persistence.Repositories
                 {
                     var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
                     ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
-                    // Mapping to the database is the whole save; the context fetched above is not
-                    // used directly, and the mapper result decides success.
-                    ret.AddReturnedValue(await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token));
-                    if (ret.IsSuccess == false)
+                    // The mapped row carries its cheque, cash, bank and transfer lists, and is added
+                    // or updated with them on the transaction's context.
+                    var row = await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token);
+                    ret.AddReturnedValue(await context.AddOrUpdateAsync(row, row.Guid));
+                    if (ret.HasError)
                     {
                         return ret;
                     }

@@ -10,7 +10,7 @@ using Serilog;
 
 namespace EntityCache.Business.Accounting.ProductAttrebutes;
 
-public class ProductAttributeValueBusiness : Serializable<ProductAttributeValueBusiness>, IProductAttributeValue
+public class ProductAttributeValueBusiness : Serializable<ProductAttributeValueBusiness>, IProductAttributeValue, PacketParser.Entities.Interfaces.IHasContext
 {
 
     #region Props

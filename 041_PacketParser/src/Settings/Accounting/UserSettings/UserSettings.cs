@@ -33,6 +33,7 @@ namespace PacketParser.Settings.Accounting.UserSettings
                     destination = new UserSettings();
                 destination.Modified = source.Modified;
                 destination.CusMotafaregheList = source?.CusMotafaregheList?.ToList();
+                destination.NumberList = source.NumberList?.ToList();
                 if (source.Checks != null)
                 {
                     // This relies on ToString producing JSON for the section. The round trip gives
@@ -121,5 +122,7 @@ namespace PacketParser.Settings.Accounting.UserSettings
         public List<Guid> OrderBackSellTemplateGuidList { set; get; } = new List<Guid>();
         public List<Guid> OrderBackBuyTemplateGuidList { set; get; } = new List<Guid>();
         public List<Guid> PishFatorTemplateGuidList { set; get; } = new List<Guid>();
+        // The user's call-centre extension numbers (cashier window's number list, 033; agents' calls report, JallaLio).
+        public List<PacketParser.Issabel.SolvereneNumber> NumberList { set; get; } = new List<PacketParser.Issabel.SolvereneNumber>();
     }
 }

@@ -68,7 +68,7 @@ namespace JallaLio.Persistence.Repositories.Tickets
             {
                 // The business entry is converted to the wire model before sending; a mapping
                 // failure ends up in the returned result like a remote failure.
-                var x = await EntityCache.Mapping.BusinessMappers.Crm.Ticket.TicketDetMapper.Instance.MapAsync(ContextGuid, item, new(), tranName, token).ConfigureAwait(false);
+                var x = await EntityCache.Mapping.BusinessMappers.Crm.Ticket.TicketDetMapper.Instance.MapAsync(ContextGuid, item, new WebTicketDet(), tranName, token).ConfigureAwait(false);
                 res.AddReturnedValue(await TicketDetailClient.SaveAsync(x).ConfigureAwait(false));
 
             }

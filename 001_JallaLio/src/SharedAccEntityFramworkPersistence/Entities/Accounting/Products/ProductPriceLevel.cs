@@ -16,7 +16,7 @@ namespace SharedAccEntityFramworkPersistence.Entities.Accounting.Products
     /// to.
     /// </summary>
     [Table("Acc_ProductPriceLevel")]
-    public class ProductPriceLevel : IProductPriceLevel
+    public class ProductPriceLevel : IProductPriceLevel, PacketParser.Entities.Interfaces.IDeliverableEntity
     {
         [NotMapped]
         private DateTime _modified;

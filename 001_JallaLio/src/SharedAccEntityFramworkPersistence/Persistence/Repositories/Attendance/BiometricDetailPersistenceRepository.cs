@@ -8,20 +8,13 @@ using JallaLio.Model;
 using JallaLio.Persistence;
 using EntityCache.Business.Attendance;
 using EntityCache.Core.Repository.Attendance;
-using EntityCache.Core.Repository.Parallel;
-using EntityCache.Repository.CacheSystem;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Helpers;
 using PacketParser.Mapping;
 using SharedAccEntityFramworkPersistence.Entities.Attendance.Biometric;
-using SharedAccEntityFramworkPersistence.Entities.Attendance.Employee;
-using SharedAccEntityFramworkPersistence.Extensions;
-using SharedAccEntityFramworkPersistence.Persistence.PersistenceProvider.ThreadingHelper;
-using SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance.Attendance;
 
 namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Attendance;
 

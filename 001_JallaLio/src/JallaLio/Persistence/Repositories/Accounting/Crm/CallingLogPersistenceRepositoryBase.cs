@@ -524,8 +524,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                     if (filter.IsIncoming != null)
                         q = q?.Where(q => q.IsIncoming == filter.IsIncoming);
 
-                    if (filter.Status?.Any() == true)
-                        q = q?.Where(q => q.CallingLogDetail.Any(q => filter.Status.Contains(q.Status)));
+                    if (filter.Status != null)
+                        q = q?.Where(q => q.CallingLogDetail.Any(q => q.Status == filter.Status));
 
                     // CallToName takes the earliest PickUp detail by Modified, or an empty string
                     // when there is none. CallFromName starts as the translated "unknown" label
@@ -629,7 +629,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                 var cashierBusinesses = await new CashierPersistanceRepository(dbContext).MapFromDatabase.MapListAsync(ContextGuid, cashiers, tranName: "" ,token: token).ConfigureAwait(false);
               
 
-                var cashiersExtention =cashierBusinesses?.Select(x => new Tuple<string,List<int>>(x.Name,x.SolvereneNumbers?.Select(x => x.Number).ToList())) ;
+                var cashiersExtention =cashierBusinesses?.Select(x => new Tuple<string,List<int>>(x.Name,x.Settings?.NumberList?.Select(x => x.Number).ToList())) ;
                 // Cashiers with no extensions are dropped so the loops below never iterate a null
                 // list.
                 cashiersExtention = cashiersExtention?.Where(q => q.Item2 != null && q.Item2.Any());
@@ -800,6 +800,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
              throw new NotImplementedException();
         }
 
+#if false // another version's interface members (ICallingLogRepository holds neither); CallingLogPersistenceRepositoryBase.Interface.cs answers the ones it holds
         Task<ReturnedSaveFuncInfo> ICallingLogRepository.DeleteRangeAsync(List<Guid> eConnectionData,
             CancellationToken token, string tranName)
         {
@@ -812,6 +813,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
         {
             throw new NotImplementedException();
         }
+#endif
 
         /// <summary>
         /// Appends the message after a "***" separator and sets StatusId. Failures, including a
