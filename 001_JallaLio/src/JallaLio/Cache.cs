@@ -59,7 +59,7 @@ namespace JallaLio
                         configs = new List<EnCacheConfig>
                         {
                             EnCacheConfig.Attendance,
-                            EnCacheConfig.Acc,
+                            EnCacheConfig.Accounting,
                             EnCacheConfig.Global,
                         };
                     }
@@ -513,7 +513,7 @@ namespace JallaLio
                 // unreachable server fails fast instead of inside a script.
                 await cn.OpenAsync(new CancellationTokenSource(60000).Token).ConfigureAwait(false);
                 cn.Close();
-                if (configs.Any(x=>x == EnCacheConfig.Acc))
+                if (configs.Any(x=>x == EnCacheConfig.Accounting))
                 {
                     ret.AddReturnedValue(await RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(contextGuid), "acc_Acc_sp", false, source, Properties.Resources.Acc_sp,
                         connectionString).ConfigureAwait(false));
@@ -644,7 +644,7 @@ namespace JallaLio
                 {
                     switch (item)
                     {
-                        case EnCacheConfig.Acc:
+                        case EnCacheConfig.Accounting:
                             line = 10;
                             await new Acc_ModelContext(connectionString, "",timeout).Database.MigrateAsync(token).ConfigureAwait(false);
                             break;
@@ -702,7 +702,7 @@ namespace JallaLio
                 {
                     switch (item)
                     {
-                        case EnCacheConfig.Acc:
+                        case EnCacheConfig.Accounting:
                             line = 10;
                             var accContext = new Acc_ModelContext(connectionString, "",timeout);
                             pendingMigrations = await accContext.Database.GetPendingMigrationsAsync(token).ConfigureAwait(false);

@@ -103,14 +103,14 @@ namespace JallaLio
                         EntityCache.DI.Kernel = new NinjectLoggerKernel(settings, SignalrNinjectModule.Instance);
 
                     line = 4;
-                    if (configs.Contains(EnCacheConfig.GlobalDb))
+                    if (configs.Contains(EnCacheConfig.Global))
                     {
                         sb.AppendLine($"Start running GlobalScripts... {sw2.ElapsedMilliseconds:N0}(ms)");
                         // Global scripts run with CRC checking off and before the version checks,
                         // so the global database is ready before the program and cache versions
                         // are compared. Its result is added here but only thrown on at the next
                         // throwExceptionIfError, after the version check.
-                        ret.AddReturnedValue(await RunScripts(contextGuid, source, new List<EnCacheConfig> { EnCacheConfig.GlobalDb }, connectionString, false, token).ConfigureAwait(false));
+                        ret.AddReturnedValue(await RunScripts(contextGuid, source, new List<EnCacheConfig> { EnCacheConfig.Global }, connectionString, false, token).ConfigureAwait(false));
                         sb.AppendLine($"GlobalScripts fished. {sw2.ElapsedMilliseconds:N0}(ms)");
                         sw2 = Stopwatch.StartNew();
                     }
@@ -323,25 +323,25 @@ namespace JallaLio
                 {
                     switch (item)
                     {
-                        case EnCacheConfig.AccDb:
+                        case EnCacheConfig.Accounting:
                             line = 10;
                             // These contexts are not disposed after MigrateAsync, unlike the ones
                             // in HasPendingMigration.
                             await new Acc_ModelContext(connectionString, timeout: timeout).Database.MigrateAsync(token).ConfigureAwait(false);
                             break;
-                        case EnCacheConfig.GlobalDb:
+                        case EnCacheConfig.Global:
                             line = 15;
                             await new Global_ModelContext(connectionString, timeout: timeout).Database.MigrateAsync(token).ConfigureAwait(false);
                             break;
-                        case EnCacheConfig.AdvDb:
+                        case EnCacheConfig.Advertise:
                             line = 20;
                             await new Adv_ModelContext(connectionString, timeout: timeout).Database.MigrateAsync(token).ConfigureAwait(false);
                             break;
-                        case EnCacheConfig.attendanceDb:
+                        case EnCacheConfig.Attendance:
                             line = 20;
                             await new Att_ModelContext(connectionString, timeout: timeout).Database.MigrateAsync(token).ConfigureAwait(false);
                             break;
-                        case EnCacheConfig.DepartmentDb:
+                        case EnCacheConfig.Department:
                             line = 20;
                             await new Dpt_ModelContext(connectionString, timeout: timeout).Database.MigrateAsync(token).ConfigureAwait(false);
                             break;
@@ -385,7 +385,7 @@ namespace JallaLio
                 {
                     switch (item)
                     {
-                        case EnCacheConfig.AccDb:
+                        case EnCacheConfig.Accounting:
                             {
                                 line = 10;
                                 var accContext = new Acc_ModelContext(connectionString, timeout: timeout);
@@ -399,7 +399,7 @@ namespace JallaLio
 
                                 break;
                             }
-                        case EnCacheConfig.GlobalDb:
+                        case EnCacheConfig.Global:
                             {
                                 line = 15;
                                 var globalContext = new Global_ModelContext(connectionString, timeout: timeout);
@@ -412,7 +412,7 @@ namespace JallaLio
                                 }
                                 break;
                             }
-                        case EnCacheConfig.AdvDb:
+                        case EnCacheConfig.Advertise:
                             {
                                 line = 20;
                                 // Only the Acc and Global contexts here receive the timeout. The
@@ -428,7 +428,7 @@ namespace JallaLio
                                 }
                                 break;
                             }
-                        case EnCacheConfig.attendanceDb:
+                        case EnCacheConfig.Attendance:
                             {
                                 line = 20;
                                 var attendanceContext = new Att_ModelContext(connectionString);
@@ -441,7 +441,7 @@ namespace JallaLio
                                 }
                                 break;
                             }
-                        case EnCacheConfig.DepartmentDb:
+                        case EnCacheConfig.Department:
                             {
                                 line = 20;
                                 var dptContext = new Dpt_ModelContext(connectionString);

@@ -33,7 +33,7 @@ namespace JallaLio
                 {
                     return result;
                 }
-                if (configs.Any(x => x == EnCacheConfig.AccPersinDataModel))
+                if (configs.Any(x => x == EnCacheConfig.Accounting))
                 {
                     // Single throws if no name, or more than one, contains the text, so each
                     // fragment must match exactly one resource.
@@ -53,18 +53,18 @@ namespace JallaLio
                     }
                 }
 
-                if (configs.Any(x => x == EnCacheConfig.AdvPersinDataModel))
+                if (configs.Any(x => x == EnCacheConfig.Advertise))
                 {
                     sumCrc+= CheckCrc(allManifestResourceNames.Single(q => q.Contains("Advertise_sp")));
                 }
 
-                if (configs.Any(x => x == EnCacheConfig.GeneralPersinDataModel))
+                if (configs.Any(x => x == EnCacheConfig.Global))
                 {
                     sumCrc += CheckCrc(allManifestResourceNames.Single(q => q.Contains("Global_sp")));
                     sumCrc += CheckCrc(allManifestResourceNames.Single(q => q.Contains("FileInfo_sp")));
                 }
                 
-                if (configs.Any(x => x == EnCacheConfig.AttPersinDataModel))
+                if (configs.Any(x => x == EnCacheConfig.Attendance))
                 {
                     sumCrc += CheckCrc(allManifestResourceNames.Single(q => q.Contains("Attendance_sp")));
                 }

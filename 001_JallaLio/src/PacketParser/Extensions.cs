@@ -168,7 +168,7 @@ namespace PacketParser
             this string contextGuid,
             string tranName,
             int timeout = 60000,
-            EnCacheConfig config = EnCacheConfig.AccountType,
+            EnCacheConfig config = EnCacheConfig.Accounting,
             [CallerMemberName] string memberName = "",
             [CallerFilePath] string sourceFilePath = "",
             [CallerLineNumber] int sourceLineNumber = 0
@@ -194,13 +194,13 @@ namespace PacketParser
 
                 switch (config)
                 {
-                    case EnCacheConfig.AccountType:
+                    case EnCacheConfig.Accounting:
                         res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, timeout, memberName, sourceFilePath, sourceLineNumber).ConfigureAwait(false));
                         break;
-                    case EnCacheConfig.GlobalType:
+                    case EnCacheConfig.Global:
                         res.AddReturnedValue(await ClsCache.GetCache(contextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName, timeout, memberName, sourceFilePath, sourceLineNumber).ConfigureAwait(false));
                         break;
-                    case EnCacheConfig.AdvanceType:
+                    case EnCacheConfig.Advertise:
                         res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName, timeout, memberName, sourceFilePath, sourceLineNumber).ConfigureAwait(false));
                         break;
                     // An unrecognised config opens no transaction and returns an empty result

@@ -921,35 +921,11 @@ namespace PacketParser.Entities
         Attendance,
         Sms,
         Scale,
-        // Database a transaction is opened on (PacketParser.Extensions.BeginTransactionAsync).
-        AccountType,
-        GlobalType,
-        AdvanceType,
-        // Members EntityCache callers name.
+        // Members EntityCache and JallaLio callers name: the lock-service config, the department database,
+        // and the user-information extension a login response carries.
         locks = 10,
-        // Databases and configs JallaLio's caches and aggregators name (Cache, CacheBase, ResourceComparison, aggregators).
-        ADV = 11,
-        ATT = 12,
-        Acc = 13,
-        AccConfig = 14,
-        AccDb = 15,
-        AccPersinDataModel = 16,
-        AdvDb = 17,
-        AdvPersinDataModel = 18,
-        AttPersinDataModel = 19,
-        Crm = 20,
-        CrmConfig = 21,
         Department = 22,
-        DepartmentDb = 23,
-        GeneralPersinDataModel = 24,
-        GlobalDb = 25,
-        HrmConfig = 26,
-        LootoConfig = 27,
-        Main = 28,
-        PhoneBook = 29,
-        attendanceDb = 30,
         IUserInformation = 31,
-
     }
 
     public enum EnumRegexType

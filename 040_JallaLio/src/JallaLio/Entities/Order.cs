@@ -306,20 +306,24 @@ namespace JallaLio.Entities
         public bool SanadAffective { get; set; }
         public bool KardexAffective { get; set; }
         //ماليات
+        // 001's Remove_Tax_Fields_from_Order drops these columns; the tax state is read from TaxOrderLog.
+        [NotMapped]
         public EnTaxResult TaxResult { get; set; }
-        /// <summary>
-        /// The MaxLength values set the column sizes, and longer tax reference strings fail to
-        /// save.
-        /// </summary>
         [MaxLength(200)]
+        [NotMapped]
         public string TaxRefrenceNumber { get; set; }
         [MaxLength(200)]
+        [NotMapped]
         public string TaxResultErrorCode { get; set; }
+        [NotMapped]
         public string TaxResultMessage { get; set; }
+        [NotMapped]
         public DateTime? TaxSendDate { get; set; }
         [MaxLength(200)]
+        [NotMapped]
         public string TaxUid { get; set; }
         [MaxLength(50)]
+        [NotMapped]
         public string TaxOrderId { get; set; }
         public DateTime? TasvieDate { get; set; }
         public DateTime? TasvieDateMoaser { get; set; }

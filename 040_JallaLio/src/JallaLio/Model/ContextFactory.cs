@@ -65,13 +65,13 @@ namespace JallaLio.Model
         {
             switch (config)
             {
-                case EnCacheConfig.Acc:
+                case EnCacheConfig.Accounting:
                     return GetAccInstance(connectionString, tranName, timeout, debugerMessage, memberName: memberName, sourceFilePath: sourceFilePath, sourceLineNumber: sourceLineNumber);
-                case EnCacheConfig.ADV:
+                case EnCacheConfig.Advertise:
                     return GetAdvInstance(connectionString, tranName, timeout, debugerMessage, memberName: memberName, sourceFilePath: sourceFilePath, sourceLineNumber: sourceLineNumber);
                 case EnCacheConfig.Global:
                     return GetGlobalInstance(connectionString, tranName, timeout, debugerMessage, memberName: memberName, sourceFilePath: sourceFilePath, sourceLineNumber: sourceLineNumber);
-                case EnCacheConfig.ATT:
+                case EnCacheConfig.Attendance:
                     return GetAttInstance(connectionString, tranName, timeout, debugerMessage, memberName: memberName, sourceFilePath: sourceFilePath, sourceLineNumber: sourceLineNumber);
                 case EnCacheConfig.Department:
                     return GetDepartmentInstance(connectionString, tranName, timeout, debugerMessage, memberName: memberName, sourceFilePath: sourceFilePath, sourceLineNumber: sourceLineNumber);

@@ -109,14 +109,14 @@ public class BaseAggregator : AggregateSqlRepository
             // cast of null succeeds, and null is handed on to every repository built from that
             // variable. If the manager is not a ContextHolder, the cast throws
             // InvalidCastException.
-            var AccContext = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.AccConfig);
-            var CrmContext = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.CrmConfig);
-            // The advertising repositories all take the context registered under the PhoneBook
+            var AccContext = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.Accounting);
+            var CrmContext = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.Global);
+            // The advertising repositories all take the context registered under the Advertise
             // config. The PhoneBook repository further down does not use this one; it takes the
             // accounting context.
-            var AdvSqlServerConnection = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.PhoneBook);
-            var HrmSqlServerConnection = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.HrmConfig);
-            var LootoContext = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.LootoConfig);
+            var AdvSqlServerConnection = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.Advertise);
+            var HrmSqlServerConnection = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.Attendance);
+            var LootoContext = (ContextHolder)DbContexts.SingleOrDefault((IDatabaseManager p) => p.Config == EnCacheConfig.Department);
             base.TableRelationShip = new TableRelatioShipPersistenceRepository(AccContext);
             base.IBarcode = new Repositories.Accounting.BarcodePersistenceRepository(AccContext);
             base.ICustomerAddress = new CustomerAddressPersistenceRepository(AccContext);

@@ -26,7 +26,7 @@ using Core.Repository;
 namespace JallaLio.Persistence.Aggregator {
     /// <summary>
     /// Wires the accounting edition's repositories to the Version5 persistence classes, all sharing
-    /// the one context registered as EnCacheConfig.Main.
+    /// the one context registered as EnCacheConfig.Accounting.
     /// </summary>
     public class PersistenceAggregatorAccountingVersion5 : BaseAggregator {
 
@@ -71,10 +71,10 @@ namespace JallaLio.Persistence.Aggregator {
             }
 
             try {
-                // SingleOrDefault throws if more than one context is registered as Main and yields
+                // SingleOrDefault throws if more than one context is registered as Accounting and yields
                 // null if none is, in which case every repository below is built around a null
                 // context.
-                var Context = (ContextHolder)DbContexts.SingleOrDefault(p => p.Config == EnCacheConfig.Main);
+                var Context = (ContextHolder)DbContexts.SingleOrDefault(p => p.Config == EnCacheConfig.Accounting);
 
                 // The base setup runs before the repositories here are assigned, so these
                 // assignments win over anything the base sets for the same properties.

@@ -58,7 +58,7 @@ namespace JallaLio.Persistence.Aggregator {
 
         /// <summary>
         /// Same contract as the Version5 aggregator: the repositories are null until this runs, and
-        /// it needs exactly one Main context.
+        /// it needs exactly one Accounting context.
         /// </summary>
         public override void SetAggregator(List<IDatabaseManager> DbContexts) {
             if (string.IsNullOrEmpty(this.ConnectionString)) {
@@ -66,9 +66,9 @@ namespace JallaLio.Persistence.Aggregator {
             }
 
             try {
-                // A missing Main context is not caught here; it only surfaces when a repository
+                // A missing Accounting context is not caught here; it only surfaces when a repository
                 // uses the null context.
-                var Context = (ContextHolder)DbContexts.SingleOrDefault(p => p.Config == EnCacheConfig.Main);
+                var Context = (ContextHolder)DbContexts.SingleOrDefault(p => p.Config == EnCacheConfig.Accounting);
 
                 // The base runs first, so TableRelationShip is available to the constructors
                 // below.

@@ -58,9 +58,9 @@ namespace JallaLio.Persistence.Aggregator {
         /// </summary>
         public override void SetAggregator(List<IDatabaseManager> DbContexts) {
             try {
-                // Takes the one context registered as Main; more than one throws, and none leaves
+                // Takes the one context registered as Accounting; more than one throws, and none leaves
                 // every repository with a null context.
-                var Context = (ContextHolder)DbContexts.SingleOrDefault(p => p.Config == EnCacheConfig.Main);
+                var Context = (ContextHolder)DbContexts.SingleOrDefault(p => p.Config == EnCacheConfig.Accounting);
 
                 base.SetAggregator(DbContexts);
 

@@ -10,7 +10,7 @@ using PacketParser.Entities;
 namespace JallaLio.Persistence.Aggregator {
     /// <summary>
     /// Adds the ticket repositories on top of the full Baje wiring, and reads them from the context
-    /// registered as EnCacheConfig.Crm.
+    /// registered as EnCacheConfig.Global.
     /// </summary>
     public class PersistenceAggregatorCrm : PersistenceAggregatorBajeVersion6 {
 
@@ -24,9 +24,9 @@ namespace JallaLio.Persistence.Aggregator {
         public override void SetAggregator(List<IDatabaseManager> DbContexts) {
 
             try {
-                // The ticket repositories use the Crm context, while everything set up by the base
-                // still uses Main, so both must be registered.
-                var Context = (ContextHolder)DbContexts.SingleOrDefault(p => p.Config == EnCacheConfig.Crm);
+                // The ticket repositories use the Global context, while everything set up by the base
+                // still uses Accounting, so both must be registered.
+                var Context = (ContextHolder)DbContexts.SingleOrDefault(p => p.Config == EnCacheConfig.Global);
 
                 // A failure in the base is logged there and logged again by this catch before it
                 // is rethrown.
