@@ -17,7 +17,11 @@ namespace FormCustom.CurrencyTextBox
         public enum ENFarsyDateStyle : short
         {
             none = 0,
-            DisplayToolTip = 1
+            DisplayToolTip = 1,
+            Short = 2,
+            Normal = 3,
+            ShortDate = 4,
+            withoutTimeWithoutDayName = 5
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace PrintV6
     /// and MaliYearManager call InitAsync with the window that opened it, without waiting for it:
     /// it makes the report folder that the report layouts are written to and loaded from.
     /// </summary>
-    public class ReportGenerator
+    public partial class ReportGenerator
     {
         public static Task InitAsync(Form owner)
         {

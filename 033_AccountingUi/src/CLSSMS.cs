@@ -2,21 +2,13 @@ using EntityCache;
 using FormCustom;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
-using PacketParser.Database.Database.Test;
 using PacketParser.Entities;
 using PayamakDAL.Database;
-using PayamakDAL.Database.CLASS;
-using PayamakDAL.Database.CLASS.Bayani;
-using PayamakDAL.Database.CLASS.Amoozeshi;
-using PayamakDAL.Database.CLASS.Khastegar;
-using PayamakDAL.Database.CLASS.Haqooqi;
-using PayamakDAL.Database.Database.Test;
 using PayamakUi.Classes.GSM;
 using PayamakUi.Classes.Web;
 using Serilog;
 using System;
 using System.Threading.Tasks;
-using PayamakDAL.Database.CLASS.Sazeman;
 
 namespace AccountingUi
 {

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AccountingDAL;
 using Telerik.WinControls.UI;
 using Stimulsoft.Report;
 using AccountingUi.SiteManagement;
-using CheckRPT;
 using System.Windows.Forms;
 using PacketParser.Entities.Interfaces;
 

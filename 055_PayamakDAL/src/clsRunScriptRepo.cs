@@ -40,12 +40,12 @@ namespace PayamakDAL
         /// Both connectionString and the context are ignored; the value comes from
         /// ApplicationSetting alone.
         /// </summary>
-        public async Task<string> GetValueAsync(string connectionString, string key)
+        public async Task<string> GetValueAsync(string connectionString, string key, System.Threading.CancellationToken token = default)
         {
             return new ApplicationSetting(key).Val;
         }
 
-        public async Task<ReturnedSaveFuncInfo> SaveSettingAsync(string connectionString, string key, string value)
+        public async Task<ReturnedSaveFuncInfo> SaveSettingAsync(string connectionString, string key, string value, System.Threading.CancellationToken token = default)
 		{
 			var ReturnValue = new ReturnedSaveFuncInfo();
             try

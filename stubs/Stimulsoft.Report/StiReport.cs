@@ -113,6 +113,26 @@ namespace Stimulsoft.Report
             StiDataWindow.Open(this, "Print (" + copies + ")", false);
         }
 
+        /// <summary>Writes the registered data as a plain text listing (one block per table, columns separated by
+        /// tabs), whatever the format asked for.</summary>
+        public void ExportDocument(StiExportFormat format, string fileName)
+        {
+            Render();
+            var text = new StringBuilder();
+            text.AppendLine(ReportName + " (" + format + ")");
+            foreach (var pair in StiDataWindow.Tables(this))
+            {
+                text.AppendLine();
+                text.AppendLine(pair.Key);
+                var columns = new System.Collections.Generic.List<string>();
+                foreach (System.Data.DataColumn c in pair.Value.Columns) columns.Add(c.ColumnName);
+                text.AppendLine(string.Join("\t", columns));
+                foreach (System.Data.DataRow row in pair.Value.Rows)
+                    text.AppendLine(string.Join("\t", System.Array.ConvertAll(row.ItemArray, v => System.Convert.ToString(v))));
+            }
+            File.WriteAllText(fileName, text.ToString(), Encoding.UTF8);
+        }
+
         /// <summary>Shows the report's data for checking; the layout itself is not edited.</summary>
         public void Design()
         {

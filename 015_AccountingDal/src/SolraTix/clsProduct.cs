@@ -72,17 +72,15 @@ namespace SolraTix
                     using (var xx = new JaegerMonitor("SaveOnAccountingV5_removedDelayOfTaskComplation"))
 
                     {
-                        // The products are saved in batches of 10 with group state 1. Progress is
-                        // reported through the product percentage action.
+                        // The products are saved in one transaction (10 tries for the index
+                        // rebuild); progress shows through the product messages above and below.
                         ret.AddReturnedValue(
                             await ProductBusiness.SaveRangeAsync(
                                 contextGuid,
                                 10,
                                 lstPrd.value,
-                                updateAccount: updateAccount,
-                                groupSt: 1,
-                                system: system,
-                                percentageAction: transferwaiter.Product.PercentageAction
+                                CancellationToken.None, false, 0,
+                                system
                             ));
 
                         if (ret.HasError)

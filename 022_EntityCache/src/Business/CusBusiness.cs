@@ -183,6 +183,29 @@ namespace EntityCache.Business
             _numbersChanged = true;
         }
 
+        /// <summary>
+        /// The stored phone numbers of the customer's detail account; the customer is not changed
+        /// (the fiscal-year transfer reads them from the old year's customer).
+        /// </summary>
+        public async Task<List<TafsilNumberBusiness>> GetTafsilNumbersAsync(CancellationToken token = default, string tranName = "")
+        {
+            var numbers = await ClsCache.GetCache(ContextGuid).CacheRepository.ITafsilNumberRepository.GetAllAsync(Guid, token, tranName);
+            return numbers?.ToList() ?? new List<TafsilNumberBusiness>();
+        }
+
+        /// <summary>
+        /// Saves the customer with the given numbers as its detail account's numbers (the
+        /// fiscal-year transfer saves a customer copied into the new year this way).
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem enSystem, IEnumerable<TafsilNumberBusiness> tafsilNumbers, CancellationToken token = default)
+        {
+            TafsilNumbers.Clear();
+            foreach (var number in tafsilNumbers ?? Enumerable.Empty<TafsilNumberBusiness>())
+                AddTafsilNumbers(number);
+            _numbersChanged = true;
+            return SaveAsync(enSystem, token);
+        }
+
         public string GetDet(CustomerMetaKey key) => _metaDataList.FirstOrDefault(q => q?.MetaKey == key)?.Value;
 
         public static async Task<IEnumerable<CustomerMetaDataBusiness>> GetMetaDataListAsync(string contextGuid, Guid customerGuid, CancellationToken token = default, string tranName = "")

@@ -217,7 +217,7 @@ namespace EntityCache.Business
 
 
         public static async Task<CusCompactBusiness> GetAsync(string contextGuid, EnSystem system, Guid guid,
-            List<Guid> lstMoeinGuids, string tranName = "", CancellationToken token = default)
+            List<Guid> lstMoeinGuids = null, string tranName = "", CancellationToken token = default)
         {
             bool semaphoreHasBeenTaken = false;
             try
@@ -245,7 +245,7 @@ namespace EntityCache.Business
         }
 
         public static async Task<CusCompactBusiness> GetAsync(string contextGuid, EnSystem system, long code,
-            List<Guid> lstMoeinGuids,
+            List<Guid> lstMoeinGuids = null,
             string tranName = "", CancellationToken token = default)
         {
             bool semaphoreHasBeenTaken = false;

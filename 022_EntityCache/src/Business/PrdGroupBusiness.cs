@@ -42,6 +42,11 @@ namespace EntityCache.Business
         public string TechInfoData { get; set; }
         public PrdGroupTechnicalInformations TechInfo => PrdGroupTechnicalInformations.FromString(TechInfoData);
         public Guid? ParentGuid { get; set; }
+        /// <summary>
+        /// The group's path from the top of the tree ("Parent - Child"), filled by GetAllAsync when
+        /// the filter asks for it (FillFullGroupName); lists show it to tell same-named groups apart.
+        /// </summary>
+        public string FullGroupParentName { get; set; }
         public int Level { get; set; }
         public string Slug { get; set; }
         public EnProductType Type { get; set; }
@@ -63,6 +68,21 @@ namespace EntityCache.Business
         public static PrdGroupBusiness Get(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.IProductGroup.Get(guid, token, tranName);
+        }
+
+        /// <summary>
+        /// The names of the groups, in the given order and joined by "، " (groups not found are left out).
+        /// </summary>
+        public static async Task<string> GetGroupNameAsync(string contextGuid, IEnumerable<Guid> groupGuids, CancellationToken token = default, string tranName = "")
+        {
+            var names = new List<string>();
+            foreach (var guid in groupGuids ?? Enumerable.Empty<Guid>())
+            {
+                var name = (await GetAsync(contextGuid, guid, token, tranName))?.Name;
+                if (!string.IsNullOrEmpty(name))
+                    names.Add(name);
+            }
+            return string.Join("، ", names);
         }
 
         public static Task<PrdGroupBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
@@ -89,7 +109,32 @@ namespace EntityCache.Business
             }
             if (!filter.LoadParentWithGuidEmpty)
                 q = q.Where(p => (p.ParentGuid ?? Guid.Empty) != Guid.Empty);
-            return new ProductGroupModel { List = q.ToList() };
+            var list = q.ToList();
+            if (filter.FillFullGroupName)
+            {
+                var byGuid = all.GroupBy(p => p.Guid).ToDictionary(g => g.Key, g => g.First());
+                foreach (var item in list)
+                {
+                    var names = new List<string> { item.Name };
+                    var seen = new HashSet<Guid> { item.Guid };
+                    var parent = item.ParentGuid;
+                    while (parent != null && seen.Add(parent.Value) && byGuid.TryGetValue(parent.Value, out var p))
+                    {
+                        names.Insert(0, p.Name);
+                        parent = p.ParentGuid;
+                    }
+                    item.FullGroupParentName = string.Join(" - ", names);
+                }
+            }
+            return new ProductGroupModel { List = list };
+        }
+
+        /// <summary>
+        /// The groups directly under this one (the repository's children query).
+        /// </summary>
+        public Task<IEnumerable<PrdGroupBusiness>> GetPrdGroupBusinessesAsync(CancellationToken token = default, string tranName = "")
+        {
+            return ClsCache.GetCache(ContextGuid).CacheRepository.IProductGroup.GetChildrenAsync(Guid, token, tranName);
         }
 
         /// <summary>

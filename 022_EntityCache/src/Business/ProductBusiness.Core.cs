@@ -224,7 +224,7 @@ namespace EntityCache.Business
             => ClsCache.GetCache(contextGuid).CacheRepository.IProduct.GetNextCodeAsync(groupGuid,
                 suggestionMode ?? EnSuggestionType.NextBiggest, token, tranName);
 
-        public async Task<string> GetGroupNameAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        public async Task<string> GetGroupNameAsync(EnSystem system = default, CancellationToken token = default, string tranName = "")
             => GuidGroup == Guid.Empty ? "" : (await PrdGroupBusiness.GetAsync(ContextGuid, GuidGroup, token, tranName))?.Name ?? "";
 
         public Task<PrdVahedBusiness> GetVahedAsync(CancellationToken token = default, string tranName = "")
@@ -411,6 +411,9 @@ namespace EntityCache.Business
         }
 
         public void ClearGroupRelationList() => _prdGroupRelation = new List<ProductGroupRelationBusiness>();
+
+        /// <summary>پیوند کالا با گروه groupGuid را برمی دارد</summary>
+        public void RemoveFromGroupRelationList(Guid groupGuid) => _prdGroupRelation?.RemoveAll(q => q.GroupGuid == groupGuid);
 
         /// <summary>کالا را به گروه groupGuid می افزاید؛ گروه تکراری افزوده نمی شود</summary>
         public void AddToGroupRelationList(Guid groupGuid)

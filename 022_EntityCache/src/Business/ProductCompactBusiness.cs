@@ -53,6 +53,13 @@ namespace EntityCache.Business
         /// </summary>
         public decimal Amount { get; set; }
         public decimal Weight { get; set; }
+        /// <summary>The stock (Amount) as the product lists show it, three decimals at most.</summary>
+        public string AcountForDisplay => PacketParser.Utilities.ToString(Amount, 3);
+        /// <summary>Ticked in a list that selects products.</summary>
+        public bool IsChecked { get; set; }
+        /// <summary>Price and quantity of this product in the order the product list was opened for.</summary>
+        public string OrderPriceString { get; set; } = "";
+        public string OrderQuantityString { get; set; } = "";
         /// <summary>
         /// The name of the product's unit (GuidVahed), read from the unit cache.
         /// </summary>
@@ -112,6 +119,12 @@ namespace EntityCache.Business
             return ClsCache.GetCache(contextGuid).CacheRepository.IProductCompact.GetAllEmptySkuOrSlugAsync(token, tranName);
         }
 
+        /// <summary>The log of the products sent to the WordPress shop.</summary>
+        public static Task<IEnumerable<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>> GetAllWordPressLogAsync(string contextGuid, EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            return ClsCache.GetCache(contextGuid).CacheRepository.IProductCompact.GetAllWordPressLogAsync(token, tranName);
+        }
+
         public static Task<ProductCompactBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token, string tranName)
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.IProductCompact.GetAsync(guid, token, tranName);
@@ -130,9 +143,9 @@ namespace EntityCache.Business
         }
 
         /// <summary>
-        /// The product with this code (barcode or serial); status true reads only active products.
+        /// The product with this code (barcode or serial); status true (the default) reads only active products.
         /// </summary>
-        public static Task<ProductCompactBusiness> GetAsync(string contextGuid, string code, EnSystem system, bool status, string tranName = "", Guid? depotGuid = null, CancellationToken token = default)
+        public static Task<ProductCompactBusiness> GetAsync(string contextGuid, string code, EnSystem system = default, bool status = true, string tranName = "", Guid? depotGuid = null, CancellationToken token = default)
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.IProductCompact.GetAsync(depotGuid, code, status, token, tranName);
         }

@@ -34,6 +34,17 @@ namespace EntityCache.Business
         public static Task<IEnumerable<SuggestedBankBusiness>> GetAllAsync(string contextGuid, bool showNotOperational = false, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.ISuggestedBank.GetAllAsync(showNotOperational ? (bool?)null : true, token, tranName);
 
+        /// <summary>The suggested banks of a context by status (null: all).</summary>
+        public static Task<IEnumerable<SuggestedBankBusiness>> GetAllAsync(string contextGuid, bool? status, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.ISuggestedBank.GetAllAsync(status, token, tranName);
+
+        public static Task<SuggestedBankBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.ISuggestedBank.GetAsync(guid, token, tranName);
+
+        /// <summary>Removes this bank through the repository of its context.</summary>
+        public Task<ReturnedSaveFuncInfo> RemoveAsync(short tryCount, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(ContextGuid).CacheRepository.ISuggestedBank.RemoveAsync(Guid, tryCount, token, tranName);
+
         /// <summary>
         /// Saves the banks through the repository of their context; an empty tranName opens and
         /// finishes a transaction of its own.

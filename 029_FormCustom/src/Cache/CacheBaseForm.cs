@@ -24,6 +24,9 @@ namespace FormCustom.Cache
 
         public virtual string ContextGuid { get; set; }
 
+        /// <summary>The cache (the fiscal-year context) the form works in.</summary>
+        public global::EntityCache.ClsCache Cache => global::EntityCache.ClsCache.GetCache(ContextGuid);
+
         public virtual string ConnectionString { get; set; }
 
         public bool DataIsValid { get; set; } = true;

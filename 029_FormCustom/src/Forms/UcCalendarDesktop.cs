@@ -656,17 +656,17 @@ try
                     Search = "",
                     TypeList = new List<EnBedehiTalabType>()
                     {
-                        EnBedehiTalabType.Sandoghi,
-                        EnBedehiTalabType.OrgCheck,
-                        EnBedehiTalabType.SandoghiPayment,
-                        EnBedehiTalabType.OrgPayment
+                        EnBedehiTalabType.CheckSh,
+                        EnBedehiTalabType.CheckM,
+                        EnBedehiTalabType.AghsatSh,
+                        EnBedehiTalabType.AghsatM
                     }
                 };
 
                 // Avoids a report query when the click was superseded or the control is gone.
                 if (IsDisposed || token.IsCancellationRequested) return new List<BedehiTalabReportBusiness>();
 
-                returnValue = await BedehiTalabReportBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting, TelabFilterit, token: token);
+                returnValue = await BedehiTalabReportBusiness.GetAllAsync(ContextGuid, TelabFilterit, token: token);
             }
             catch (OperationCanceledException)
             {
@@ -699,10 +699,10 @@ try
                 {
                     switch (item.Type)
                     {
-                        case EnBedehiTalabType.Sandoghi:
+                        case EnBedehiTalabType.CheckSh:
                             // Only the first two items get full detail, and the third becomes a
                             // "show more" entry. Every case tests CheckCounter, which only this
-                            // Sandoghi case advances.
+                            // CheckSh case advances.
                             if (CheckCounter < 3)
                             {
                                 Item = new ToolStripMenuItem { Name = "CheckSh" + CheckCounter, AutoSize = true, BackColor = System.Drawing.Color.LightGoldenrodYellow, Text = "چک پرداختی به  مبلغ " + item.Price.ToString("0") + " مربوط به " + item.TafsilName + " ..." };
@@ -714,7 +714,7 @@ try
                             ReturnValue.Add(Item);
                             CheckCounter++;
                             break;
-                        case EnBedehiTalabType.OrgCheck:
+                        case EnBedehiTalabType.CheckM:
                             if (CheckCounter < 3)
                             {
                                 Item = new ToolStripMenuItem { Name = "CheckM" + AghsatSandoghiCounter, AutoSize = true, BackColor = System.Drawing.Color.LightCoral, Text = "چک دریافتی به  مبلغ " + item.Price.ToString("0") + " مربوط به " + item.TafsilName + " ..." };
@@ -724,7 +724,7 @@ try
                             }
                             ReturnValue.Add(Item); AghsatSandoghiCounter++;
                             break;
-                        case EnBedehiTalabType.OrgPayment:
+                        case EnBedehiTalabType.AghsatM:
                             if (CheckCounter < 3)
                             {
                                 Item = new ToolStripMenuItem { Name = "AghsatM" + AghsatMCounter, AutoSize = true, BackColor = System.Drawing.Color.LightCoral, Text = "قسط مشتری به مبلغ " + item.Price.ToString("0") + " مربوط به " + item.TafsilName + " ..." };
@@ -736,7 +736,7 @@ try
                             AghsatMCounter++;
                             ReturnValue.Add(Item);
                             break;
-                        case EnBedehiTalabType.SandoghiPayment:
+                        case EnBedehiTalabType.AghsatSh:
                             if (CheckCounter < 3)
                             {
                                 Item = new ToolStripMenuItem { Name = "AghsatSh" + AghsatShCounter, AutoSize = true, BackColor = System.Drawing.Color.LightCoral, Text = $"قسط شخصی به مبلغ  {item.Price} مربوط به {item.TafsilName} ..." };

@@ -59,7 +59,7 @@ public partial class FRMAghsatPrint : AccountingBaseForm
         try
         {
             await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid);
-            PrintV6.ReportGenerator reportGenerator = await PrintV6.ReportGenerator.GetFactoryAsync(ContextGuid, StiType.MonthSaveAndContract, ENPrintType.Small_A4);
+            PrintV6.ReportGenerator reportGenerator = await PrintV6.ReportGenerator.GetFactoryAsync(ContextGuid, StiType.MonthSaveAndContract, ENPrintType.AllA4Printers);
             reportGenerator.RefrenceId = _refrencedId;
             await reportGenerator.PrintAsync(this);
             base.DialogResult = DialogResult.OK;
@@ -76,7 +76,7 @@ public partial class FRMAghsatPrint : AccountingBaseForm
         try
         {
             await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid);
-            PrintV6.ReportGenerator reportGenerator = await PrintV6.ReportGenerator.GetFactoryAsync(ContextGuid, StiType.MonthSaveAndContract, ENPrintType.Middle_A5);
+            PrintV6.ReportGenerator reportGenerator = await PrintV6.ReportGenerator.GetFactoryAsync(ContextGuid, StiType.MonthSaveAndContract, ENPrintType.A5);
             reportGenerator.RefrenceId = _refrencedId;
             await reportGenerator.PrintAsync(this);
             base.DialogResult = DialogResult.OK;
@@ -93,7 +93,7 @@ public partial class FRMAghsatPrint : AccountingBaseForm
         try
         {
             await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid);
-            PrintV6.ReportGenerator reportGenerator = await PrintV6.ReportGenerator.GetFactoryAsync(ContextGuid, StiType.MonthSaveAndContract, ENPrintType.Thermal_8CM);
+            PrintV6.ReportGenerator reportGenerator = await PrintV6.ReportGenerator.GetFactoryAsync(ContextGuid, StiType.MonthSaveAndContract, ENPrintType.Thermal);
             reportGenerator.RefrenceId = _refrencedId;
             await reportGenerator.PrintAsync(this);
             base.DialogResult = DialogResult.OK;

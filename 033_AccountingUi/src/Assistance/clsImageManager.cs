@@ -99,7 +99,7 @@ public static class clsImageManager
                     // CreateFileInfo fills newFileInfo from the file, and SaveAsync writes it
                     // afterwards. The record is saved only if the result has no error at that
                     // point.
-                    res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, noImg, ENCompressedMode.Compress, Guid.Empty, FileManagement_Parts.Product, false));
+                    res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, noImg, ENCompressedMode.Compress, Guid.Empty, FileManagement_Parts.Product));
                     if (!res.HasError)
                         res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendAfterSave));
                 }
@@ -126,9 +126,9 @@ public static class clsImageManager
                     if (!string.IsNullOrEmpty(img))
                     {
                         var newFileInfo = new FileInfoBusiness(contextGuid) { Guid = Guid.NewGuid() };
-                        res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, img, ENCompressedMode.Compress, prd.Guid, FileManagement_Parts.Product, false));
+                        res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, img, ENCompressedMode.Compress, prd.Guid, FileManagement_Parts.Product));
                         if (!res.HasError)
-                            res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendAfterSave: true));
+                            res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendToServer: true));
                     }
                 }
             }
@@ -177,12 +177,12 @@ public static class clsImageManager
                     lineNum = 6;
                     var newFileInfo = new FileInfoBusiness(contextGuid) { Guid = Guid.NewGuid() };
                     lineNum = 7;
-                    res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, noImg, ENCompressedMode.Compress, Guid.Empty, FileManagement_Parts.ProductGroup, false));
+                    res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, noImg, ENCompressedMode.Compress, Guid.Empty, FileManagement_Parts.ProductGroup));
                     lineNum = 8;
                     if (!res.HasError)
                     {
                         lineNum = 9;
-                        res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendAfterSave: true));
+                        res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendToServer: true));
                     }
                 }
             }
@@ -219,12 +219,12 @@ public static class clsImageManager
                         lineNum = 18;
                         var newFileInfo = new FileInfoBusiness(contextGuid) { Guid = Guid.NewGuid() };
                         lineNum = 19;
-                        res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, img, ENCompressedMode.Compress, prd.Guid, FileManagement_Parts.ProductGroup, false));
+                        res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, img, ENCompressedMode.Compress, prd.Guid, FileManagement_Parts.ProductGroup));
                         lineNum = 20;
                         if (!res.HasError)
                         {
                             lineNum = 20;
-                            res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendAfterSave: true));
+                            res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendToServer: true));
                         }
                     }
                 }
@@ -269,9 +269,9 @@ public static class clsImageManager
                 if (!string.IsNullOrEmpty(noImg))
                 {
                     var newFileInfo = new FileInfoBusiness(contextGuid) { Guid = Guid.NewGuid() };
-                    res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, noImg, ENCompressedMode.Compress, Guid.Empty, FileManagement_Parts.CustomerFace, false));
+                    res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, noImg, ENCompressedMode.Compress, Guid.Empty, FileManagement_Parts.CustomerFace));
                     if (!res.HasError)
-                        res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendAfterSave: true));
+                        res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendToServer: true));
                 }
             }
 
@@ -291,9 +291,9 @@ public static class clsImageManager
                     if (!string.IsNullOrEmpty(img))
                     {
                         var newFileInfo = new FileInfoBusiness(contextGuid) { Guid = Guid.NewGuid() };
-                        res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, img, ENCompressedMode.Compress, cus.Guid, FileManagement_Parts.CustomerFace, false));
+                        res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, img, ENCompressedMode.Compress, cus.Guid, FileManagement_Parts.CustomerFace));
                         if (!res.HasError)
-                            res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendAfterSave: true));
+                            res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendToServer: true));
                     }
                 }
             }
@@ -333,9 +333,9 @@ public static class clsImageManager
                 if (!string.IsNullOrEmpty(noImg))
                 {
                     var newFileInfo = new FileInfoBusiness(contextGuid) { Guid = Guid.NewGuid() };
-                    res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, noImg, ENCompressedMode.Compress, Guid.Empty, FileManagement_Parts.CustomerSign, false));
+                    res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, noImg, ENCompressedMode.Compress, Guid.Empty, FileManagement_Parts.CustomerSign));
                     if (!res.HasError)
-                        res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendAfterSave: true));
+                        res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendToServer: true));
                 }
             }
 
@@ -357,9 +357,9 @@ public static class clsImageManager
                     if (!string.IsNullOrEmpty(img))
                     {
                         var newFileInfo = new FileInfoBusiness(contextGuid) { Guid = Guid.NewGuid() };
-                        res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, img, ENCompressedMode.Compress, cus.Guid, FileManagement_Parts.CustomerSign, false));
+                        res.AddReturnedValue(await FileInfoCreator.CreateFileInfo(contextGuid, newFileInfo, img, ENCompressedMode.Compress, cus.Guid, FileManagement_Parts.CustomerSign));
                         if (!res.HasError)
-                            res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendAfterSave: true));
+                            res.AddReturnedValue(await newFileInfo.SaveAsync(EnSystem.Accounting, 0, sendToServer: true));
                     }
                 }
             }

@@ -30,7 +30,7 @@ using Telerik.WinControls.UI.Docking;
 using ActivationPacketParserStandard;
 using EntityCache.Business.LkService;
 using PacketParser.Assistance.Net;
-using PacketParser.ResourceManagement;
+using static PacketParser.ResourceManagement;
 using PayamakDAL;
 using FormCustom.LockService.Class;
 

@@ -7,7 +7,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Scale;
 using PacketParser.Settings.Accounting;
-using Pos2PC.Scale;
 using Serilog;
 using System;
 using System.Windows.Forms;

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
-using AccountingDal.Base;
 using AccountingDal.Settings.ApllicationSettings;
 using AccountingDal.SqlServerMaliYearClass;
 using EntityCache.Business;

@@ -4,7 +4,6 @@ using Serilog;
 
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParserStandard.Commands.Accounting;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -298,7 +297,7 @@ namespace AccountingUi.Decimal
                     _currentObject.IconIndex = 0;
                     _currentObject.Status = true;
 
-                    res.AddReturnedValue(await _currentObject.SaveAsync(system));
+                    res.AddReturnedValue(await _currentObject.SaveAsync(system, default));
                 }
                 catch (Exception ex)
                 {

@@ -12,6 +12,7 @@ using PacketParser.BusinessLayer;
 
 namespace AccountingUi.Decimal
 {
+    using Entities = PacketParser.Entities;
     /// <summary>
     /// Dialog for one foreign-currency voucher line. After OK, Price holds the signed rate (debit
     /// negative, credit positive), Quantity holds the currency amount and FullDesc holds the line

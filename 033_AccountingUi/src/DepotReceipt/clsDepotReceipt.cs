@@ -42,7 +42,7 @@ namespace AccountingUi.DepotReceipt
                         return result;
                 }
 
-                var asType = type == EnDepotReceiptType.حواله_انبار ? PacketParser.Entities.Document.حواله_انبار : PacketParser.Entities.Document.رسید_انبار;
+                var asType = type == EnDepotReceiptType.Havale ? PacketParser.Entities.Document.حواله_انبار : PacketParser.Entities.Document.رسید_انبار;
 
                 if (((selectedSanadDetail?.Debit ?? 0) != 0 || (selectedSanadDetail?.Credit ?? 0) != 0))
                 {
@@ -59,12 +59,12 @@ namespace AccountingUi.DepotReceipt
                     {
                         switch (type)
                         {
-                            case EnDepotReceiptType.رسید_انبار:
+                            case EnDepotReceiptType.Receipt:
                                 {
                                     selectedSanadDetail.RowDesc = $"{PacketParser.Utilities.GetTranslate("بابت رسید انبار کالای")} {PacketParser.Utilities.GetTranslate(selectedItemList.Single().ProductName ?? "")}({PacketParser.Utilities.GetTranslate(selectedItemList.Single().QuantityString ?? "")}{PacketParser.Utilities.GetTranslate(selectedItemList.Single().ProductVahed ?? "")})";
                                     break;
                                 }
-                            case EnDepotReceiptType.حواله_انبار:
+                            case EnDepotReceiptType.Havale:
                                 {
                                     selectedSanadDetail.RowDesc = $"{PacketParser.Utilities.GetTranslate("بابت حواله انبار کالای")} {PacketParser.Utilities.GetTranslate(selectedItemList.Single().ProductName ?? "")} ({PacketParser.Utilities.GetTranslate(selectedItemList.Single().QuantityString ?? "")}{PacketParser.Utilities.GetTranslate(" " + selectedItemList.Single().ProductVahed)})";
                                     break;
@@ -91,12 +91,12 @@ namespace AccountingUi.DepotReceipt
                     selectedSanadDetail.Qt = del.Quantity;
                     switch (type)
                     {
-                        case EnDepotReceiptType.رسید_انبار:
+                        case EnDepotReceiptType.Receipt:
                             {
                                 selectedSanadDetail.RowDesc = $"{PacketParser.Utilities.GetTranslate("بابت رسید انبار کالای")} {PacketParser.Utilities.GetTranslate(del.ProductName ?? "")}({PacketParser.Utilities.GetTranslate(del.QuantityString ?? "")} {PacketParser.Utilities.GetTranslate(del.ProductVahed ?? "")})";
                                 break;
                             }
-                        case EnDepotReceiptType.حواله_انبار:
+                        case EnDepotReceiptType.Havale:
                             {
                                 selectedSanadDetail.RowDesc = $"{PacketParser.Utilities.GetTranslate("بابت حواله انبار کالای")} {PacketParser.Utilities.GetTranslate(del.ProductName ?? "")}({del.QuantityString}{PacketParser.Utilities.GetTranslate(del.ProductVahed ?? "")})";
                                 break;
@@ -131,12 +131,12 @@ namespace AccountingUi.DepotReceipt
                         };
                         switch (type)
                         {
-                            case EnDepotReceiptType.رسید_انبار:
+                            case EnDepotReceiptType.Receipt:
                                 {
                                     sanadDetail.RowDesc = $"{PacketParser.Utilities.GetTranslate("بابت رسید انبار کالای")} {PacketParser.Utilities.GetTranslate(item.ProductName ?? "")}({PacketParser.Utilities.GetTranslate(item.QuantityString ?? "")}{PacketParser.Utilities.GetTranslate(item.ProductVahed ?? "")})";
                                     break;
                                 }
-                            case EnDepotReceiptType.حواله_انبار:
+                            case EnDepotReceiptType.Havale:
                                 {
                                     sanadDetail.RowDesc = $"{PacketParser.Utilities.GetTranslate("بابت حواله انبار کالای")} {PacketParser.Utilities.GetTranslate(item.ProductName ?? "")}({PacketParser.Utilities.GetTranslate(item.QuantityString ?? "")}{PacketParser.Utilities.GetTranslate(item.ProductVahed ?? "")})";
                                     break;

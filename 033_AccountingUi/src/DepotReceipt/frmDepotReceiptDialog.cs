@@ -112,7 +112,7 @@ namespace AccountingUi.DepotReceipt
                 if (!(sender is FormCustom.UC.UcButtons btn)) return;
                 // The result is read by the caller after ShowDialog returns OK; it stays 0 on
                 // cancel.
-                SelectedSanadNumber = btn.Id;
+                SelectedSanadNumber = (int)btn.Id;
                 DialogResult = DialogResult.OK;
                 Close();
             }

@@ -73,11 +73,11 @@ namespace AccountingUi.DepotReceipt
                         // catch below logs it, leaving the title and captions unset.
                         switch (Filter.Type)
                         {
-                            case EnDepotReceiptType.دریافت:
+                            case EnDepotReceiptType.Receipt:
                                 Text = $"جستجوی پیشرفته رسید انبار";
                                 grpTafsil.Title = "تحویل گیرنده";
                                 break;
-                            case EnDepotReceiptType.حواله:
+                            case EnDepotReceiptType.Havale:
                                 Text = $"جستجوی پیشرفته حواله انبار";
                                 grpTafsil.Title = "ارسال کننده";
                                 break;
@@ -319,7 +319,7 @@ namespace AccountingUi.DepotReceipt
                 LBLToday.Text = Calendar.MiladitoShamsiFarsi(DateManagment.DateM);
 
 
-                var cashierList = await CashierBusiness.GetAllAsync(ContextGuid, just_active: true);
+                var cashierList = await CashierBusiness.GetAllAsync(ContextGuid, status: true);
                 var crs = cashierList?.ToList() ?? new List<CashierBusiness>();
                 // This row is added so the user can choose "no user"; its Guid.Empty value is read
                 // in btnOk_OnClick. Sorting by Name puts it among the real users rather than

@@ -270,19 +270,19 @@ namespace AccountingUi.DiscountCoupon
                             switch (_cls.GardeshAffectiveDays)
                             {
                                 case 7:
-                                    cmbAffectiveDays.SelectedValue=EnCouponGardesh.SevenDay;
+                                    cmbAffectiveDays.SelectedValue=EnCouponGardesh.Week;
                                     break;
                                 case 30:
                                     cmbAffectiveDays.SelectedValue = EnCouponGardesh.OneMonth;
                                     break;
                                 case 90:
-                                    cmbAffectiveDays.SelectedValue = EnCouponGardesh.ThreeMonths;
+                                    cmbAffectiveDays.SelectedValue = EnCouponGardesh.ThreeMonth;
                                     break;
                                 case 180:
-                                    cmbAffectiveDays.SelectedValue = EnCouponGardesh.SixMonths;
+                                    cmbAffectiveDays.SelectedValue = EnCouponGardesh.SixMonth;
                                     break;
                                 case 270:
-                                    cmbAffectiveDays.SelectedValue = EnCouponGardesh.NineMonths;
+                                    cmbAffectiveDays.SelectedValue = EnCouponGardesh.NineMonth;
                                     break;
                                 case 365:
                                     cmbAffectiveDays.SelectedValue = EnCouponGardesh.OneYear;
@@ -539,7 +539,7 @@ namespace AccountingUi.DiscountCoupon
                     else if (cmbAffectiveDays.SelectedValue != null)
                         switch ((EnCouponGardesh)cmbAffectiveDays.SelectedValue)
                         {
-                            case EnCouponGardesh.SevenDay:
+                            case EnCouponGardesh.Week:
                                 _cls.GardeshAffectiveDays = 7;
                                 break;
 
@@ -547,15 +547,15 @@ namespace AccountingUi.DiscountCoupon
                                 _cls.GardeshAffectiveDays = 30;
                                 break;
 
-                            case EnCouponGardesh.ThreeMonths:
+                            case EnCouponGardesh.ThreeMonth:
                                 _cls.GardeshAffectiveDays = 90;
                                 break;
 
-                            case EnCouponGardesh.SixMonths:
+                            case EnCouponGardesh.SixMonth:
                                 _cls.GardeshAffectiveDays = 180;
                                 break;
 
-                            case EnCouponGardesh.NineMonths:
+                            case EnCouponGardesh.NineMonth:
                                 _cls.GardeshAffectiveDays = 270;
                                 break;
 
@@ -640,7 +640,7 @@ namespace AccountingUi.DiscountCoupon
                 Current =(CouponDiscountDetailTypeForDisplay ) bindTypeUse.Current;
                 if (Current.DiscountType == EnDiscountType.Percent || Current.DiscountType == EnDiscountType.PercentWage)
                 {
-                    txtAmount.SetType(EnWageCalculationMethod.WithPercent);
+                    txtAmount.SetType(EnWageCalculationMethod.Percent);
                     txtAmount.Title =  ("درصد " + _cls.Master.Type.GetDisplay()).GetTranslate();
                     lblCouponAmount.Visible = txtAmount.Visible = true;
                     lblCouponAmount.Text = ("درصد " + _cls.Master.Type.GetDisplay()+":").GetTranslate();

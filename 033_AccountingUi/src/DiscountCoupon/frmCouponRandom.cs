@@ -1,5 +1,7 @@
+using System;
 using System.Data;
 using System.Security.Cryptography;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using FormCustom.Cache;
 using Serilog;

@@ -78,9 +78,8 @@ namespace AccountingUi.EntitiesForDisplay
                             if (token.IsCancellationRequested)
                                 return ret.AddErrorTokenIsCancelled("token is Cancelled!");
 
-                            // Validation is told not to check the database for existing entries,
-                            // so only the account's own data is checked.
-                            KolErrorView kolErr = new KolErrorView(item, await item.CheckValidationAsync(token, "", system: system, checkExitDatabase: false));
+                            // Checked as a save (not a delete), with no auto-fix.
+                            KolErrorView kolErr = new KolErrorView(item, await item.CheckValidationAsync(token, "", 0, system, false));
                             if (kolErr.HasError)
                             {
                                 lst.Add(kolErr);

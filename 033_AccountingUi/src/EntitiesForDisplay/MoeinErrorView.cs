@@ -69,7 +69,7 @@ namespace AccountingUi.EntitiesForDisplay
                 {
                     // Only activated accounts are fetched, so inactive ones never appear in the
                     // error list.
-                    var allItem = await MoeinBusiness.GetAllAsync(contextGuid, "", isActivated: true);
+                    var allItem = await MoeinBusiness.GetAllAsync(contextGuid, "", status: true);
 
                     if (allItem != null && allItem.Any())
                     {
@@ -80,9 +80,8 @@ namespace AccountingUi.EntitiesForDisplay
                             if (token.IsCancellationRequested)
                                 return ret.AddErrorTokenIsCancelled("token is Cancelled!");
 
-                            // Only the system is passed, so every other validation option keeps
-                            // its default.
-                            MoeinErrorView moinErr = new MoeinErrorView(item, await item.CheckValidationAsync(system: system));
+                            // Checked as a save (not a delete); the other options keep their defaults.
+                            MoeinErrorView moinErr = new MoeinErrorView(item, await item.CheckValidationAsync(system, false));
                             if (moinErr.HasError)
                             {
                                 lst.Add(moinErr);

@@ -120,49 +120,49 @@ public class ProductCompactForDisplay(EntityCache.Business.ProductCompactBusines
     public decimal Sell1 { get => _prdComapct.Sell1;  
         set {  _prdComapct.Sell1 = value; }
     }
-    public decimal Sell1Qt { get => _prdComapct.Sell1Qt;
+    public float Sell1Qt { get => _prdComapct.Sell1Qt;
         set { _prdComapct.Sell1Qt = value; }
     }
     public decimal Sell2 { get => _prdComapct.Sell2;
         set { _prdComapct.Sell2 = value; }
     }
-    public decimal Sell2Qt { get => _prdComapct.Sell2Qt;
+    public float Sell2Qt { get => _prdComapct.Sell2Qt;
         set { _prdComapct.Sell2Qt = value; }
     }
     public decimal Sell3 { get => _prdComapct.Sell3;  
         set {  _prdComapct.Sell3 = value; }
     }
-    public decimal Sell3Qt { get => _prdComapct.Sell3Qt;
+    public float Sell3Qt { get => _prdComapct.Sell3Qt;
         set { _prdComapct.Sell3Qt = value; }
     }
     public decimal Sell4 { get => _prdComapct.Sell4;  
         set {  _prdComapct.Sell4 = value; }
     }
-    public decimal Sell4Qt { get => _prdComapct.Sell4Qt;
+    public float Sell4Qt { get => _prdComapct.Sell4Qt;
         set { _prdComapct.Sell4Qt = value; }
     }
     public decimal Sell5 { get => _prdComapct.Sell5;  
         set {  _prdComapct.Sell5 = value; }
     }
-    public decimal Sell5Qt { get => _prdComapct.Sell5Qt;
+    public float Sell5Qt { get => _prdComapct.Sell5Qt;
         set { _prdComapct.Sell5Qt = value; }
     }
     public decimal Sell6 { get => _prdComapct.Sell6;  
         set {  _prdComapct.Sell6 = value; }
     }
-    public decimal Sell6Qt { get => _prdComapct.Sell6Qt;
+    public float Sell6Qt { get => _prdComapct.Sell6Qt;
         set { _prdComapct.Sell6Qt = value; }
     }
     public decimal Sell7 { get => _prdComapct.Sell7;  
         set {  _prdComapct.Sell7 = value; }
     }
-    public decimal Sell7Qt { get => _prdComapct.Sell7Qt;
+    public float Sell7Qt { get => _prdComapct.Sell7Qt;
         set { _prdComapct.Sell7Qt = value; }
     }
     public decimal Sell8 { get => _prdComapct.Sell8;
         set { _prdComapct.Sell8 = value; }
     }
-    public decimal Sell8Qt { get => _prdComapct.Sell8Qt;
+    public float Sell8Qt { get => _prdComapct.Sell8Qt;
         set { _prdComapct.Sell8Qt = value; }
     }
     public Guid? V2Guid { get => _prdComapct.V2Guid;

@@ -93,7 +93,7 @@ namespace AccountingUi.EntitiesForDisplay
                             // cancel cannot interrupt this one product.
                             var prd = await item.GetFullProductAsync(default);
 
-                            var saveReturn = await prd.CheckValidationAsync(system, default, default, default, default, default, "", ReturnedState.Invalid);
+                            var saveReturn = await prd.CheckValidationAsync(system, default, default, default, default, default, "");
 
                             if (token.IsCancellationRequested)
                                 return ret.AddErrorTokenIsCancelled("token is Cancelled!");

@@ -40,7 +40,7 @@ public class TafsilErrorView(TafsilBusiness tafsil, ReturnedSaveFuncInfo retuned
             {
                 foreach (var item in lstTafsilBusiness)
                 {
-                    if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled(cancellationToken: "CancellationToken");
+                    if (token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled(key: "CancellationToken");
                     TafsilBusiness tf = item;
                     var rslt = await item.CheckValidationAsync(PacketParser.Entities.EnSystem.Accounting, true, "", 0, token);
                     TafsilErrorView tv = new(tf, rslt);

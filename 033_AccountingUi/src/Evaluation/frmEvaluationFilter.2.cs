@@ -622,7 +622,7 @@ namespace AccountingUi.Evaluation
             ucNumber.NumbersList = (List<int>)resources.GetObject("ucNumber.NumbersList");
             ucNumber.NumberTo = int.MaxValue;
             ucNumber.RightToLeft = RightToLeft.Yes;
-            ucNumber.SearchType = ENNumberSelectionType.Range;
+            ucNumber.SearchType = ENNumberSelectionType.Between;
             ucNumber.Size = new Size(539, 72);
             ucNumber.TabIndex = 11;
             ucNumber.Title = "[شماره برگه]";
@@ -654,7 +654,7 @@ namespace AccountingUi.Evaluation
             ucDescription.Margin = new Padding(4, 5, 4, 5);
             ucDescription.Name = "ucDescription";
             ucDescription.RightToLeft = RightToLeft.Yes;
-            ucDescription.SearchType = ENStringSearchPosition.Contains;
+            ucDescription.SearchType = ENStringSearchPosition.Contain;
             ucDescription.Size = new Size(538, 74);
             ucDescription.TabIndex = 15;
             ucDescription.Title = "[شرح]";
@@ -674,7 +674,7 @@ namespace AccountingUi.Evaluation
             ucSanadNumber.NumbersList = (List<int>)resources.GetObject("ucSanadNumber.NumbersList");
             ucSanadNumber.NumberTo = int.MaxValue;
             ucSanadNumber.RightToLeft = RightToLeft.Yes;
-            ucSanadNumber.SearchType = ENNumberSelectionType.Range;
+            ucSanadNumber.SearchType = ENNumberSelectionType.Between;
             ucSanadNumber.Size = new Size(539, 72);
             ucSanadNumber.TabIndex = 17;
             ucSanadNumber.Title = "[شماره سند]";

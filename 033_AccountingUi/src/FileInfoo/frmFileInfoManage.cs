@@ -2,7 +2,6 @@ using AccountingDal.Settings;
 using AccountingUi.Assistance;
 using EntityCache.Business;
 using EntityCache.Business.Core;
-using EntityCache.Managers;
 using FormCustom;
 using FormCustom.UC;
 using PacketParser;
@@ -170,7 +169,7 @@ public class frmFileInfoManage : AccountingBaseForm
         {
             if (res.HasError)
             {
-                await this.ShowReturnedSavedFuncInfoAsync(res, caption: "پیغام سیستم", caller: nameof(UpdateFileInfoAsync));
+                await this.ShowReturnedSavedFuncInfoAsync(res, title: "پیغام سیستم", memberName: nameof(UpdateFileInfoAsync));
 
                 txtFileName.Text = "خطا در نمایش اطلاعات فایل";
                 selectedFilePath = "";
@@ -178,7 +177,7 @@ public class frmFileInfoManage : AccountingBaseForm
         }
     }
 
-    public AccountingUi.FileInfoo.FileDragDropPasteHandler Helper { get; private set; }
+    public AccountingUi.Ui.Accounting.Payment.FileInfo.FileDragDropPasteHandler Helper { get; private set; }
 
     private async Task Helper_FilePathChanged(string obj)
     {
@@ -231,7 +230,7 @@ public class frmFileInfoManage : AccountingBaseForm
             CurrentObject = cls;
 
             this.AllowDrop = true;
-            Helper = new FileDragDropPasteHandler();
+            Helper = new AccountingUi.Ui.Accounting.Payment.FileInfo.FileDragDropPasteHandler();
             Helper.FilePathChanged += Helper_FilePathChanged;
             this.DragEnter += Helper.HandleDragEnter;
             this.DragDrop += Helper.HandleDragDropAsync;
@@ -268,7 +267,7 @@ public class frmFileInfoManage : AccountingBaseForm
                     return;
             }
 
-            res.AddReturnedValue(await CurrentObject.SaveAsync(system));
+            res.AddReturnedValue(await CurrentObject.SaveAsync(system, 10, true));
         }
         catch (Exception ex)
         {
@@ -280,7 +279,7 @@ public class frmFileInfoManage : AccountingBaseForm
             btnSabt.Enabled = true;
 
             if (res.HasError && IsDisposed == false)
-                await this.ShowReturnedSavedFuncInfoAsync(res, caption: "پیغام سیستم", caller: nameof(btnSabt_OnClick));
+                await this.ShowReturnedSavedFuncInfoAsync(res, title: "پیغام سیستم", memberName: nameof(btnSabt_OnClick));
 
             if (IsDisposed == false && res.HasError == false)
             {

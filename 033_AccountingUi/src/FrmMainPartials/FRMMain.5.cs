@@ -23,7 +23,6 @@ using AccountingUi.SanadUi;
 using AccountingUi.ShortCutManagement;
 using AccountingUi.Visit_Tour;
 using AccountingUi.Web;
-using CheckRPT.Forms;
 using EntityCache;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Aghsat;

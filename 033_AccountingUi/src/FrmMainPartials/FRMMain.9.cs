@@ -14,8 +14,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PacketParser.Enumerator;
-using PacketParser.Models.Settings;
 using Serilog;
 using System;
 using System.Collections.Concurrent;

@@ -1,5 +1,3 @@
-using EntityCache.ApiServices.Services.ReportGenerator;
-using EntityCache.Business.LicenceApiClient;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser.DepartmentApiModel.ReportGenerator;
 using PacketParser.Entities;

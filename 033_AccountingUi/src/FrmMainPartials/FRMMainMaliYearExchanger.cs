@@ -4,9 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PacketParser.BusinessLayer;
-using PacketParser.Entities.PathInfo;
-using PacketParser.Tools;
-using EntityCache.Caching.SchemacCaching;
 using AccountingDal.SqlServerMaliYearClass;
 
 namespace AccountingUi.FrmMainPartials;

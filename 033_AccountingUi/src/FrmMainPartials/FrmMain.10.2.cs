@@ -5,10 +5,6 @@ using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.LkService;
-using EntityCache.Business.LkService.Classes;
-using EntityCache.Entity.CacheClasses;
-using EntityCache.Entity.Request;
-using EntityCache.Entity.Response;
 
 using FormCustom.LockService.Class;
 

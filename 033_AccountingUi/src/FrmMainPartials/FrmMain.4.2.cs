@@ -48,7 +48,6 @@ using EntityCache.Business.Accounting.Cheque;
 using EntityCache.Business.Customers;
 using EntityCache.Business.Products;
 using EntityCache.Business.Report;
-using EntityCache.Dal;
 using FormCustom;
 using PacketParser;
 using PacketParser.BusinessLayer;

@@ -5,7 +5,6 @@ using EntityCache;
 using EntityCache.Business;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Issabel;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
@@ -23,8 +22,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal;
 using AccountingUi.Scale.Service;
-using PayamakUi.Classes.TransmitterMessage.Send.BaseSend;
-using NPLog;
 using MenuStrip = System.Windows.Forms.MenuStrip;
 using Utilities = PacketParser.Utilities;
 

@@ -5,8 +5,6 @@ using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.LkService;
-using EntityCache.Business.LkService.Classes;
-using EntityCache.Entity.Response;
 
 using FormCustom.LockService.Class;
 
@@ -16,9 +14,6 @@ using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.SaveEntitiesType;
-using PacketParser.Entities.SendEntitiesType;
-using PacketParser.Enums;
 using PacketParser.EventArgs;
 using PacketParser.LkService;
 

@@ -1,8 +1,6 @@
 using AccountingDal.Access;
 using AccountingDal.Access.Interfaces;
-using EntityCacheStandard.Service;
 using FormCustom;
-using FormCustom.Controls.SearchRegion;
 using FormCustom.Menu;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.VisualBasic.ApplicationServices;
@@ -13,7 +11,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using WebService;
 
 namespace AccountingUi.FrmMainPartials
 {

@@ -23,7 +23,6 @@ using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Hotel;
-using EntityCache.Tools;
 using FormCustom.Cache;
 using PacketParser.Entities;
 using Serilog;
@@ -573,7 +572,7 @@ namespace AccountingUi.Hotel
         {
             try
             {
-                Master.DisplayFrm(new AccountingUi.Hesab.Forms.TafsilGroup.FRMTafsilGroupMain(ContextGuid), true);
+                Master.DisplayFrm(new AccountingUi.Hesab.Forms.TafsilGroup.FRMTafsilGroupMain(ContextGuid, false), true);
             }
             catch (Exception e)
             {

@@ -21,7 +21,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal;
 using AccountingDal.Access.Interfaces;
-using AccountingDal.Class;
 using AccountingDal.Settings;
 using AccountingUi.Khazane.Reception.BankCheck;
 using PacketParser.Assistance.MultiLingual;

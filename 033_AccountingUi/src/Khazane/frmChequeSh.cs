@@ -36,8 +36,6 @@ using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.MetaData;
-using PacketParser.Entities.MetaData.BankCheqModels;
-using PacketParser.Entities.MetaData.Models;
 using Serilog;
 using ContentAlignment = System.Drawing.ContentAlignment;
 

@@ -33,7 +33,6 @@ using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Filters;
 using PacketParser.Entities.Interfaces.Accounting.Khazane;
-using PacketParser.Excptions;
 using PacketParser.Filters;
 using PacketParser.Settings.Accounting;
 using PacketParser.Utilities;

@@ -7,7 +7,6 @@ using Utilities = PacketParser.Utilities;
 using PayamakUi;
 using CheckPrint;
 using Modem;
-using PacketParser.Constants;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Settings.Accounting;
@@ -15,10 +14,8 @@ using System.Threading;
 using EntityCache.Business.Accounting;
 using Serilog;
 using AccountingUi.Sanad;
-using CheckAccDll;
 using EntityCache.Cache;
 using PacketParser.BusinessLayer;
-using StiNetTools;
 
 namespace AccountingUi.Khazane
 {

@@ -98,7 +98,7 @@ namespace AccountingUi.Khazane
             // 
             this.btn_cancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btn_cancel.BackColor = System.Drawing.Color.Transparent;
-            this.btn_cancel.CornerType = FormCustom.UC.EnButtonCornerType.Rectangle_0;
+            this.btn_cancel.CornerType = FormCustom.UC.EnButtonCornerType.Rectangle;
             this.btn_cancel.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btn_cancel.DisplayText = "[انصراف (Esc)]";
             this.btn_cancel.Font = new System.Drawing.Font("B Yekan", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
@@ -119,7 +119,7 @@ namespace AccountingUi.Khazane
             this.btnDetailDate.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.btnDetailDate.BackColor = System.Drawing.Color.Transparent;
-            this.btnDetailDate.CornerType = FormCustom.UC.EnButtonCornerType.Rectangle_0;
+            this.btnDetailDate.CornerType = FormCustom.UC.EnButtonCornerType.Rectangle;
             this.btnDetailDate.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnDetailDate.DisplayText = "[تایید کارمزد محاسبه شده (F6)]";
             this.btnDetailDate.Font = new System.Drawing.Font("B Yekan", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
@@ -140,7 +140,7 @@ namespace AccountingUi.Khazane
             this.btnMasterDate.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.btnMasterDate.BackColor = System.Drawing.Color.Transparent;
-            this.btnMasterDate.CornerType = FormCustom.UC.EnButtonCornerType.Rectangle_0;
+            this.btnMasterDate.CornerType = FormCustom.UC.EnButtonCornerType.Rectangle;
             this.btnMasterDate.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnMasterDate.DisplayText = "[تایید تاریخ برگه (F5)]";
             this.btnMasterDate.Font = new System.Drawing.Font("B Yekan", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(178)));

@@ -10,15 +10,12 @@ using PacketParser.Entities;
 using EntityCache.Interfaces;
 using PacketParser.Entities.Interfaces;
 using EntityCache.Business;
-using EntityCache.Business.Defines;
 using EntityCache.Business.Accounting;
 using PacketParser;
 using PacketParser.Records.Cheque;
 
 using PacketParser.Utilities;
-using PacketParser.Predefined;
 using FormCustom.UC;
-using PacketParser.Enums;
 using Serilog;
 using Utilities = PacketParser.Utilities;
 

@@ -6,16 +6,13 @@ using System.Windows.Forms;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Coding;
-using EntityCache.Business.Accounting.Old;
 using EntityCache.Interfaces;
 using FormCustom;
 using FormCustom.UC;
 using PacketParser;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-using PacketParser.Entities.HozoorGhiabEntities;
 using PacketParser.Filters;
-using PacketParser.Filters.HozoorGhiabFilters;
 using FormCustom.Waiting;
 using PacketParser.BusinessLayer;
 

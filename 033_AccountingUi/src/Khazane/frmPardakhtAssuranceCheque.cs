@@ -11,7 +11,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using BehComponents.Paye;
 using FormCustom;
 using FormCustom.UC;
 using AccountingUi.Hesab.Forms.Tafsil;

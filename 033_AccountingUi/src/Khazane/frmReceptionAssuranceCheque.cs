@@ -10,7 +10,6 @@ using AccountingUi.Khazane.UserControls;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Khazane.Reception;
-using EntityCache.Business.Login.Query;
 using FormCustom;
 using PacketParser;
 using PacketParser.BusinessLayer;

@@ -1,4 +1,3 @@
-using AccountingDal.Helper;
 using EntityCache.Business.Accounting.Note;
 using FormCustom;
 using PacketParser;

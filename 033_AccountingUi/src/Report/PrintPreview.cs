@@ -5,7 +5,6 @@ using PacketParser.Entities;
 using Serilog;
 using FormCustom.Cache;
 using PacketParser.BusinessLayer;
-using PacketParser.Entities.Accounting.BalanceCheck;
 using EntityCache.Business;
 
 namespace AccountingUi.Report

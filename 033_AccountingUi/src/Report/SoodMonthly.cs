@@ -4,7 +4,6 @@ using FormCustom.Cache;
 using Serilog;
 using PrintV6;
 using PacketParser.Entities;
-using AccountingUi.Settings;
 using EntityCache.Business;
 using System.Threading.Tasks;
 
@@ -22,7 +21,7 @@ namespace AccountingUi.Report
         {
             try
             {
-                LocalSetting localSetting = await LocalSettingBusiness.GetSettingAsync(contextGuid);
+                var localSetting = await LocalSettingBusiness.GetSettingAsync(contextGuid);
 
                 var parameterValue = new Dictionary<string, string>();
                 // The report gets an empty parameter set.

@@ -44,7 +44,7 @@ namespace AccountingUi.Report
                 if (RBtnA5.Checked)
                     res = ENPrintType.A5;
                 else if (RBtn8cm.Checked)
-                    res = ENPrintType.B8cm;
+                    res = ENPrintType.Thermal;
 
                 return res;
             }
@@ -252,7 +252,7 @@ namespace AccountingUi.Report
 
                                 if (res.HasError)
                                 {
-                                    await this.ShowReturnedSavedFuncInfoAsync(res, nameMethod: nameof(PrintAsync));
+                                    await this.ShowReturnedSavedFuncInfoAsync(res, memberName: nameof(PrintAsync));
                                     return;
                                 }
 
@@ -306,11 +306,11 @@ namespace AccountingUi.Report
                             await cls.DesignAsync();
                             break;
 
-                        case EnPrintMode.PrintPreview:
+                        case EnPrintMode.Preview:
                             await cls.PrintPreviewAsync(this);
                             break;
 
-                        case EnPrintMode.NoePrint:
+                        case EnPrintMode.Print:
                             await cls.Print2PrinterAsync(this);
                             break;
 
@@ -360,12 +360,12 @@ namespace AccountingUi.Report
 
         private async void btnPrintPreview_OnClick(object sender, EventArgs e)
         {
-            await PrintAsync(EnPrintMode.PrintPreview);
+            await PrintAsync(EnPrintMode.Preview);
         }
 
         private async void btnPrint_OnClick(object sender, EventArgs e)
         {
-            await PrintAsync(EnPrintMode.NoePrint);
+            await PrintAsync(EnPrintMode.Print);
         }
 
         private void btnCancel_OnClick(object sender, EventArgs e)
@@ -399,22 +399,22 @@ namespace AccountingUi.Report
         {
             // When a format is given, mode is ignored and the report is exported instead of
             // printed.
-            await PrintAsync(EnPrintMode.NoePrint, StiExportFormat.Image);
+            await PrintAsync(EnPrintMode.Print, StiExportFormat.Image);
         }
 
         private async void picPdf_Click(object sender, EventArgs e)
         {
-            await PrintAsync(EnPrintMode.NoePrint, StiExportFormat.Pdf);
+            await PrintAsync(EnPrintMode.Print, StiExportFormat.Pdf);
         }
 
         private async void picXlsx_Click(object sender, EventArgs e)
         {
-            await PrintAsync(EnPrintMode.NoePrint, StiExportFormat.Excel);
+            await PrintAsync(EnPrintMode.Print, StiExportFormat.Excel);
         }
 
         private async void picCsv_Click(object sender, EventArgs e)
         {
-            await PrintAsync(EnPrintMode.NoePrint, StiExportFormat.Csv);
+            await PrintAsync(EnPrintMode.Print, StiExportFormat.Csv);
         }
         #endregion Event Handler
     }

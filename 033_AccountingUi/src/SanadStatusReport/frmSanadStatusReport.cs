@@ -11,13 +11,11 @@ using AccountingUi.Report.ReportGenarator.Forms;
 using EntityCache.Business;
 using EntityCache.Business.Report;
 using FormCustom.Cache;
-using FormCustom.Common;
 using FormCustom.UC;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
-using PacketParser.Logger;
 using Serilog;
 using Utilities = PacketParser.Utilities;
 
@@ -60,7 +58,7 @@ namespace AccountingUi.SanadStatusReport
             try
             {
                 // Distinct keeps repeated names from showing twice in the suggestions.
-                IEnumerable<string> listName = (await SanadStatusReportBusiness.GetAllAsync(ContextGuid, token: token))
+                IEnumerable<string> listName = (await SanadStatusReportBusiness.GetAllAsync(ContextGuid, null, null, token: token))
                     ?.Select(x => x.Name)
                     .Distinct();
 
@@ -181,10 +179,10 @@ namespace AccountingUi.SanadStatusReport
                         chbIsSendSms.Checked = CurrentObject?.MetaData?.SmsManager?.IsSendSms ?? false;
                         txtPayamakPattern.Text = CurrentObject?.MetaData?.SmsManager?.MessagePattern ?? "";
 
-                        // None keeps the combo's default item. Otherwise the enum value is used as
+                        // ShowSendForm (0) keeps the combo's default item. Otherwise the enum value is used as
                         // the index, which only lines up while the enum values run 0, 1, 2 in the
                         // order Enum.GetValues lists them.
-                        if ((CurrentObject?.MetaData?.SmsManager?.SendStatus ?? PayamakSendStatus.None) != PayamakSendStatus.None)
+                        if ((CurrentObject?.MetaData?.SmsManager?.SendStatus ?? PayamakSendStatus.ShowSendForm) != PayamakSendStatus.ShowSendForm)
                         {
                             cmbPayamakSendStatus.SelectedIndex = (int)CurrentObject.MetaData.SmsManager.SendStatus;
                         }
@@ -424,7 +422,7 @@ namespace AccountingUi.SanadStatusReport
         {
             try
             {
-                var frmSanadStatusReportMain = new frmSanadStatusReportMain(ContextGuid, onlyForSelect: true);
+                var frmSanadStatusReportMain = new frmSanadStatusReportMain(ContextGuid, isSelectMode: true);
 
                 if (frmSanadStatusReportMain.ShowDialog(this) != DialogResult.OK) return;
 
@@ -495,7 +493,7 @@ namespace AccountingUi.SanadStatusReport
         {
             try
             {
-                var frmSanadStatusReportMain = new frmSanadStatusReportMain(ContextGuid, onlyForSelect: true);
+                var frmSanadStatusReportMain = new frmSanadStatusReportMain(ContextGuid, isSelectMode: true);
 
                 if (frmSanadStatusReportMain.ShowDialog(this) != DialogResult.OK) return;
 

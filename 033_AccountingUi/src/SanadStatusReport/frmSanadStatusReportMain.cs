@@ -571,7 +571,7 @@ namespace AccountingUi.SanadStatusReport
 					// Delete flips Status rather than removing the entry.
 					item.Status = !item.Status;
 					
-                    res.AddReturnedValue(await item.SaveAsync(system));
+                    res.AddReturnedValue(await item.SaveAsync(system, true));
 				}
                 catch (Exception ex)
                 {

@@ -462,7 +462,7 @@ namespace AccountingUi.SarNakh
                 // On error the messages are shown and the form stays open, so the user can correct
                 // the input and save again.
                 if (res.HasError && !IsDisposed)
-                    await this.ShowReturnedSavedFuncInfoAsync(res: res);
+                    await this.ShowReturnedSavedFuncInfoAsync(res);
 
                 // The dialog closes with OK only when res holds no error.
                 if (!IsDisposed && !res.HasError)

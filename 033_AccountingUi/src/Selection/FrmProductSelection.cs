@@ -21,6 +21,7 @@ using PacketParser.Entities;
 using PacketParser.Filters;
 using Serilog;
 using ContentAlignment = System.Drawing.ContentAlignment;
+using KardexFilter = PacketParser.Filters.KardexFilter;
 namespace AccountingUi.Selection
 {
     /// <summary>
@@ -253,7 +254,7 @@ namespace AccountingUi.Selection
                 ProductCompactFilter filter = new ProductCompactFilter
                 {
                     SearchText = SearchText,
-                    ProductSearchOption = ProductSearchOption.Product,
+                    ProductSearchOption = ProductSearchOption.BothNameAndCode,
                     Status = true,
                     GroupGuids = groups
                 };
@@ -583,7 +584,7 @@ namespace AccountingUi.Selection
                 if (cls.UserGuid == Guid.Empty)
                     cls.UserGuid = cashier.Guid;
                 cls.Title = PacketParser.Text.FixString(TxtNameGroup.Text);
-                res.AddReturnedValue(await cls.SaveAsync(EnSystem.Accounting, default, withTransaction: true, 10));
+                res.AddReturnedValue(await cls.SaveAsync(EnSystem.Accounting, default, true, 10));
                 // The return still passes through finally, which shows the errors instead of
                 // closing.
                 if (res.HasError)

@@ -18,6 +18,9 @@ namespace AccountingUi.Setting
     /// </summary>
     public static class EntityCachConfigBaje
     {
+        /// <summary>Cancels the reconnect attempt the reminder window (FRMNotify) started last.</summary>
+        public static System.Threading.CancellationTokenSource ConnecToken { get; set; }
+
         public static async Task<ReturnedSaveFuncInfoWithValue<ClsCache>> InitAsync(string contextGuid, string connectionString, string exeVersion,
             ENSource source, frmMasterConnectionSyncStatus frmSync, CacheBaseForm owner, IUserInterfaceAggregator aggregator = null)
         {

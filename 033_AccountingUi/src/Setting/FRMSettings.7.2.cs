@@ -9,7 +9,7 @@ using EntityCache.Business.Accounting;
 using EntityCache.Entities.Accounting;
 using FormCustom.Cache;
 using FormCustom.FormContextMenuStrip;
-using FormCustom.Utilities;
+using static FormCustom.Utilities;
 using Microsoft.VisualBasic;
 using NPBackupDB;
 using Serilog;

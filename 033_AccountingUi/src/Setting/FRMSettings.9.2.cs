@@ -15,7 +15,7 @@ using EntityCache.Business.Accounting.Selection.ProductGroup;
 using EntityCache.Filters;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Utilities;
+using static FormCustom.Utilities;
 using PacketParser.Entities;
 using PacketParser.Settings;
 using PacketParser.Settings.Accounting;

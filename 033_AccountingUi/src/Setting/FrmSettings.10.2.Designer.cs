@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace AccountingUi.Setting
 {
-	public partial class FrmSettings : CacheBaseForm
+	public partial class FrmSettings : FormCustom.AccountingBaseForm
 	{
 		[DebuggerStepThrough]
 		private void InitializeComponentPart11()

@@ -13,7 +13,7 @@ namespace AccountingUi.Setting
     using System.Drawing;
     using System.Windows.Forms;
 
-    public partial class FrmSettings : CacheBaseForm
+    public partial class FrmSettings : FormCustom.AccountingBaseForm
     {
         /// <summary>
         /// Lays out the product and SMS reminder tabs. All sell-title boxes share one focus-handler

@@ -25,7 +25,7 @@ using PacketParser.Facade.LoginForm;
 using PacketParser.Payamak;
 using PacketParser.Payamak.Entities;
 using PacketParser.Settings.Accounting;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PayamakUi;
 using PersianDate.Standard;
 using Serilog;

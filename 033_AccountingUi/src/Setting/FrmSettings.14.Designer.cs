@@ -6,7 +6,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace AccountingUi.Setting
 {
-	public partial class FrmSettings : CacheBaseForm
+	public partial class FrmSettings : FormCustom.AccountingBaseForm
 	{
 		private TextBox _lastSmsTemplateFocusedTextControl;
 		private int AutoDescriptionTextType;

@@ -16,7 +16,7 @@ namespace AccountingUi.Setting
     /// <summary>
     /// فرم تنظیمات برنامه حسابداری
     /// </summary>
-    public partial class FrmSettings : CacheBaseForm
+    public partial class FrmSettings : FormCustom.AccountingBaseForm
     {
         /// <summary>
         /// The debugger steps over this layout code; the order of the TCSettings.Controls.Add calls

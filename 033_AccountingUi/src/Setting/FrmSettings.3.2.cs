@@ -53,7 +53,7 @@ using Request = ClientHubStandard.Request;
 
 namespace AccountingUi.Setting
 {
-    public partial class FrmSettings : CacheBaseForm
+    public partial class FrmSettings : FormCustom.AccountingBaseForm
 	{
 		/// <summary>
 		/// Adds one customer to the miscellaneous-customers grid. A row is added only when the

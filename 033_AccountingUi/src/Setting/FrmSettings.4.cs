@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace AccountingUi.Setting
 {
-    public partial class FrmSettings : CacheBaseForm
+    public partial class FrmSettings : FormCustom.AccountingBaseForm
     {
         /// <summary>
         /// An async void handler cannot pass exceptions to its caller, so the catch logs anything

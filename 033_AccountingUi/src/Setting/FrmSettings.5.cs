@@ -2,14 +2,14 @@ using AccountingUi.Hesab.Forms;
 using DevComponents.DotNetBar.Controls;
 using EntityCache.Business.Accounting;
 using FormCustom.Cache;
-using FormCustom.Utilities;
+using static FormCustom.Utilities;
 using Serilog;
 using System;
 using System.Windows.Forms;
 
 namespace AccountingUi.Setting
 {
-    public partial class FrmSettings : CacheBaseForm
+    public partial class FrmSettings : FormCustom.AccountingBaseForm
     {
         /// <summary>
         /// Shared Click handler for every account-picker button on the form; the branch is chosen

@@ -9,7 +9,7 @@ using Serilog;
 
 namespace AccountingUi.Setting
 {
-    public partial class FrmSettings : CacheBaseForm
+    public partial class FrmSettings : FormCustom.AccountingBaseForm
     {
 
         // Methods

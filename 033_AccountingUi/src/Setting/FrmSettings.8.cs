@@ -30,7 +30,7 @@ using CLSMoein = Payamak_Hesabdari.Model.CLSMoein;
 
 namespace AccountingUi.Setting
 {
-    public partial class FrmSettings : CacheBaseForm
+    public partial class FrmSettings : FormCustom.AccountingBaseForm
     {
         /// <summary>
         /// Loads the coding lengths, fiscal-year fields and tax/levy accounts from localSetting

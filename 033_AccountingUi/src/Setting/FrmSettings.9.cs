@@ -17,7 +17,7 @@ using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using PacketParser.Settings.Accounting.UserSettings;
 using PacketParser.TextValidation;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using PacketParser.Utilities.PrintUtility.Printers.Serial;
 using PacketParser.Utilities.PrintUtility.Printers.ThermalPrinter;
 using PacketParser.Utilities.Validation;
@@ -39,7 +39,7 @@ using Telerik.WinControls.UI;
 
 namespace AccountingUi.Setting;
 
-public partial class FrmSettings : CacheBaseForm
+public partial class FrmSettings : FormCustom.AccountingBaseForm
 {
     /// <summary>
     /// Loads the stored product price labels, discount values, grid flags, default group and unit,

@@ -5,7 +5,7 @@ using FormCustom.Cache;
 
 namespace AccountingUi.Setting;
 
-public partial class FrmSettings : CacheBaseForm
+public partial class FrmSettings : FormCustom.AccountingBaseForm
 {
     /// <summary>
     /// Radio buttons exclude each other only within their own panel or group box.

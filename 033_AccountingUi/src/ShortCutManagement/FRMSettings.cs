@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using EntityCache.Business.Accounting;
 using FormCustom.Cache;
-using FormCustom.Methods;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Serilog;
@@ -145,7 +144,7 @@ namespace AccountingUi.ShortCutManagement
                 // Only leaf commands can be edited.
                 panel1.Enabled = (e.Node.Nodes.Count == 0);
                 
-                var sh = await ShortCutBusiness.GetAsync(ContextGuid: ContextGuid, screenName: Shortcut.FormName, name: e.Node.Name);
+                var sh = await ShortCutBusiness.GetAsync(ContextGuid, Shortcut.FormName, e.Node.Name);
                 if (sh == null)
                 {
                     CHBAlt.Checked = CHBCtrl.Checked = CHBShift.Checked = false;
@@ -183,11 +182,11 @@ namespace AccountingUi.ShortCutManagement
                 // exists, nothing in the loop matches an empty name, so nothing is saved.
                 if (codekey <= 0 && string.IsNullOrEmpty(CMBKeys.Text) && TV.SelectedNode != null)
                 {
-                    var m = await ShortCutBusiness.GetAsync(ContextGuid: ContextGuid, screenName: Shortcut.FormName, name: TV.SelectedNode.Name);
+                    var m = await ShortCutBusiness.GetAsync(ContextGuid, Shortcut.FormName, TV.SelectedNode.Name);
                     if (m != null)
                     {
                         m.ShortCutKey = 0;
-                        returnedSaveFuncInfo.AddReturnedValue(await m.SaveAsync());
+                        returnedSaveFuncInfo.AddReturnedValue(await m.SaveAsync(default));
                         return;
                     }
                 }
@@ -197,7 +196,7 @@ namespace AccountingUi.ShortCutManagement
                 {
                     if (((Keys)t).ToString() != CMBKeys.Text) continue;
                     codekey += t;
-                    var sc = await ShortCutBusiness.GetAsync(ContextGuid: ContextGuid, screenName: Shortcut.FormName, name:name);
+                    var sc = await ShortCutBusiness.GetAsync(ContextGuid, Shortcut.FormName, name);
                     if (sc == null)
                     {
                         // With no stored record, the ShortCutBusiness given to the constructor is
@@ -215,7 +214,7 @@ namespace AccountingUi.ShortCutManagement
                     sc.Description = "";
                     sc.Func = "";
                     sc.Modified = DateTime.Now;
-                    returnedSaveFuncInfo.AddReturnedValue(await sc.SaveAsync());
+                    returnedSaveFuncInfo.AddReturnedValue(await sc.SaveAsync(default));
 
                 }
 
@@ -256,7 +255,7 @@ namespace AccountingUi.ShortCutManagement
                     return;
                 }
 
-                var km = new AccountingUi.Setting.Key.Key.KeyManagment(ContextGuid, this, afterSaveShowMessage: 0);
+                var km = new AccountingUi.Setting.Key.Key.KeyManagment(ContextGuid, this, 0);
                 await km.PressAsync(e);
 
             }

@@ -81,7 +81,7 @@ namespace AccountingUi.SideBar
                         if (string.IsNullOrEmpty(item.BackColor))
                             BackColor = Color.Transparent;
                         else
-                            BackColor = item.BackColor.ToColor();
+                            BackColor = item.BackColor.RGBConverter();
 
                         // Enabled is read once here to pick the enabled or disabled appearance.
                         // Changing Enabled later does not restyle the item.
@@ -122,7 +122,7 @@ namespace AccountingUi.SideBar
                             if (item.EnableAppearance.Font != null)
                             {
                                 if (!string.IsNullOrEmpty(item.EnableAppearance.Font.ForeColor))
-                                    lblShortCut.ForeColor = lblTitle.ForeColor = item.EnableAppearance.Font.ForeColor.ToColor();
+                                    lblShortCut.ForeColor = lblTitle.ForeColor = item.EnableAppearance.Font.ForeColor.RGBConverter();
 
                                 if (!string.IsNullOrEmpty(item.EnableAppearance.Font.FontName))
                                 {
@@ -187,7 +187,7 @@ namespace AccountingUi.SideBar
                             if (item.DisabledAppearance.Font != null)
                             {
                                 if (!string.IsNullOrEmpty(item.DisabledAppearance.Font.ForeColor))
-                                    lblShortCut.ForeColor = lblTitle.ForeColor = item.DisabledAppearance.Font.ForeColor.ToColor();
+                                    lblShortCut.ForeColor = lblTitle.ForeColor = item.DisabledAppearance.Font.ForeColor.RGBConverter();
 
                                 if (!string.IsNullOrEmpty(item.DisabledAppearance.Font.FontName))
                                 {

@@ -1,4 +1,3 @@
-using AccountingUi.UI;
 using System;
 using System.Windows.Forms;
 using static System.Windows.Forms.TabControl;

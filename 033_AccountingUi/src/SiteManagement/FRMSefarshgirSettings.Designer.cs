@@ -50,6 +50,9 @@ namespace AccountingUi.SiteManagement
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(800, 450);
+            // The editor the rules are written in, above the buttons.
+            this.editor2 = new Editor { Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right, Location = new System.Drawing.Point(12, 12), Name = "editor2", Size = new System.Drawing.Size(776, 388) };
+            this.Controls.Add(this.editor2);
             this.Controls.Add(this.BtnCancel);
             this.Controls.Add(this.BtnAccept);
             this.MaximizeBox = false;

@@ -1,8 +1,6 @@
 namespace AccountingUi.Tolid
 {
-    using AccountingDAL.Classes;
     using AccountingUi.Tolid;
-    using AccountingUi.My;
     using FormCustom;
     using Microsoft.VisualBasic.CompilerServices;
     using Microsoft.VisualBasic;

@@ -12,8 +12,6 @@ using EntityCache.Business;
 using AccountingUi.factor;
 using EntityCache.Business.Accounting.Tolid;
 using FormCustom.LockService.Class;
-using FormCustom.LockService.Interface;
-using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
 using PacketParser.BusinessLayer;
 using Serilog;
 using PacketParser.Entities.Interfaces;

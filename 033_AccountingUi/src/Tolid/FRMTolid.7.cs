@@ -9,17 +9,12 @@ using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Tolid;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Const;
 using FormCustom.CurrencyTextBox;
-using FormCustom.Dialogs;
 using FormCustom.Waiting;
 using Microsoft.VisualBasic;
 using PacketParser.Assistance.MultiLingual;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Accounting.Tolid;
-using PacketParser.Entities.Interfaces.Accounting.Tolid.Base;
-using PacketParser.Entities.Persistence.Statements.Tolid;
 using PacketParser.Settings.Accounting;
 using PayamakUi;
 using PrintV6.UI;
@@ -440,7 +435,7 @@ namespace AccountingUi.Tolid
                 }
 
                 _cls.Description = TXTDescription.Text;
-                res.AddReturnedValue(await _cls.CheckValidationAsync(PacketParser.Entities.EnSystem.Tolid));
+                res.AddReturnedValue(await _cls.CheckValidationAsync(PacketParser.Entities.EnSystem.Tolid, false));
                 // Errors skip saving; the finally block still runs and shows them.
                 if (res.HasError)
                     return;
@@ -743,7 +738,7 @@ AddWithFormula.Enabled = true;
         /// <summary>
         /// The source cancels itself 60 seconds after the form is created.
         /// </summary>
-        private readonly CancellationTokenSource _token = new(60000);
+        private CancellationTokenSource _token = new(60000);
 
         internal TextBoxFa TXTMavad;
 

@@ -10,7 +10,7 @@ using EntityCache.Business.Accounting;
 using FormCustom;
 using FormCustom.Cache;
 using FormCustom.Froms.LkManage;
-using FormCustom.Utilities;
+using static FormCustom.Utilities;
 using FormCustom.Waiting;
 using FormCustom.Waiting.Converter;
 using PacketParser;
@@ -298,7 +298,7 @@ public class FRMUserMain : LkUiFactory
             // use as well.
             if (!btn_add.Enabled || !btn_add.Visible) return;
             DGrid.Focus();
-            var frmUser = new FrmUser(ContextGuid, new UserAccBusiness(ContextGuid, Guid.NewGuid()), true, _version,
+            var frmUser = new frmUserNew(ContextGuid, new UserAccBusiness(ContextGuid, Guid.NewGuid()), true, _version,
                     _current, Access)
                 { Text = @"افزودن گروه کاربری" };
             // Modal. The list reloads only when the dialog returns OK.
@@ -330,7 +330,7 @@ public class FRMUserMain : LkUiFactory
             DGrid.Focus();
             if (DGrid.CurrentRow == null) return;
             var user = await UserAccBusiness.GetFromDatabaseAsync(ContextGuid, SelectedGuid);
-            var frmUser = new FrmUser(ContextGuid, user, false, _version, _current, Access);
+            var frmUser = new frmUserNew(ContextGuid, user, false, _version, _current, Access);
             frmUser.FormClosed += A_FormClosed;
             frmUser.Show(this);
         }

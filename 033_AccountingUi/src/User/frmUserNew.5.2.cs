@@ -10,7 +10,7 @@ using EntityCache;
 
 namespace AccountingUi.User
 {
-    public partial class frmUserNew : FormCustom.Cache.CacheBaseForm
+    public partial class frmUserNew : FormCustom.AccountingBaseForm
     {
         #region Sanad
  

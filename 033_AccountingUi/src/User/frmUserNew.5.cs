@@ -35,7 +35,7 @@ using PacketParser.Access.SanadStatusAccess.DefautAccess;
 using PacketParser.Access.SanadStatusAccess.DefautAccess.Other;
 using PacketParser.Dtos;
 using PacketParser.Entities;
-using PacketParser.Packet;
+using static PacketParser.Packet;
 using PacketParser.Packet.RecivePacket;
 using PacketParser.Packet.SendPacket;
 using Serilog;

@@ -35,7 +35,7 @@ using static FormCustom.Tools.Chip.ChipService;
 
 namespace AccountingUi.User
 {
-    public partial class frmUserNew : CacheBaseForm
+    public partial class frmUserNew : FormCustom.AccountingBaseForm
     {
         /// <summary>
         /// Builds the status context menu for the sales grid once the window exists. A null

@@ -19,7 +19,7 @@ using System.Windows.Forms;
 
 namespace AccountingUi.User
 {
-    public partial class frmUserNew : CacheBaseForm
+    public partial class frmUserNew : FormCustom.AccountingBaseForm
     {
         /// <summary>
         /// Splits the statuses by document type and fills the voucher and cheque access lists,

@@ -227,7 +227,7 @@ public class frmSelectWage : AccountingBaseForm
             WageGuid = starfrm.Current.Guid;
             lblTypeName.Text = starfrm?.Current?.Name ?? "";
 
-            if (starfrm.Current.CalculationMethod == EnWageCalculationMethod.FixedPrice)
+            if (starfrm.Current.CalculationMethod == EnWageCalculationMethod.Price)
             {
                 txtPrice.Value = starfrm.Current?.PriceOrPercent ?? 0;
             }

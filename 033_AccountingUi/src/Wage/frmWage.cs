@@ -148,7 +148,7 @@ namespace AccountingUi.Wage
                         txtMinTransaction.Value = CurrentObject?.MinTransaction ?? 0;
                         txtMaxTransaction.Value = CurrentObject?.MaxTransaction ?? 0;
 
-                        if (CurrentObject.CalculationMethod == EnWageCalculationMethod.BaseOnPrice)
+                        if (CurrentObject.CalculationMethod == EnWageCalculationMethod.Price)
                         {
                             pnlPrice.Visible = true;
                             pnlPercent.Visible = false;
@@ -167,7 +167,7 @@ namespace AccountingUi.Wage
                         }
 
                         // Any master type other than Dariafti selects the payment option.
-                        if (CurrentObject.MasterType == EnKhazaneMaster.Dariafti)
+                        if (CurrentObject.MasterType == EnKhazaneMaster.Reception)
                         {
                             rbtnReception.Checked = true;
                         }
@@ -238,7 +238,7 @@ namespace AccountingUi.Wage
 
                 // Only the box for the chosen method is read. A value left in the hidden box is
                 // ignored.
-                if (CurrentObject.CalculationMethod == EnWageCalculationMethod.BaseOnPrice)
+                if (CurrentObject.CalculationMethod == EnWageCalculationMethod.Price)
                 {
                     CurrentObject.PriceOrPercent = txtPrice.Value;
                 }
@@ -252,11 +252,11 @@ namespace AccountingUi.Wage
 
                 if (rbtnReception.Checked == true)
                 {
-                    CurrentObject.MasterType = EnKhazaneMaster.Dariafti;
+                    CurrentObject.MasterType = EnKhazaneMaster.Reception;
                 }
                 else
                 {
-                    CurrentObject.MasterType = EnKhazaneMaster.Pardakhti;
+                    CurrentObject.MasterType = EnKhazaneMaster.Pardakht;
                 }
 
                 res.AddReturnedValue(await CurrentObject.SaveAsync(system));
@@ -292,7 +292,7 @@ namespace AccountingUi.Wage
             {
                 CurrentWageCalculationMethod = (WageCalculationMethodForDisplay)CalculationMethodBindingSource.Current;
 
-                if (CurrentWageCalculationMethod.CalculationMethod == EnWageCalculationMethod.BaseOnPrice)
+                if (CurrentWageCalculationMethod.CalculationMethod == EnWageCalculationMethod.Price)
                 {
                     pnlPrice.Visible = true;
                     pnlPercent.Visible = false;

@@ -15,9 +15,9 @@ namespace AccountingUi.Wage
         /// </summary>
         private void InitializeComponent()
         {
-            this.btnUser = new FormCustom.UC.UcButtonsNew();
-            this.btnSystem = new FormCustom.UC.UcButtonsNew();
-            this.btnCancel = new FormCustom.UC.UcButtonsNew();
+            this.btnUser = new FormCustom.UC.UcButtons();
+            this.btnSystem = new FormCustom.UC.UcButtons();
+            this.btnCancel = new FormCustom.UC.UcButtons();
             this.SuspendLayout();
             // btnUser
             this.btnUser.BackColor = System.Drawing.Color.Transparent;
@@ -31,7 +31,7 @@ namespace AccountingUi.Wage
             this.btnUser.Size = new System.Drawing.Size(347, 42);
             this.btnUser.TabIndex = 13;
             this.btnUser.TitleFont = new System.Drawing.Font("PeydaWeb Black", 14F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
-            this.btnUser.OnClick += new FormCustom.UC.UcButtonsNew.OnClickEventHandler(this.btnHavaleWage_OnClick);
+            this.btnUser.OnClick += new FormCustom.UC.UcButtons.OnClickEventHandler(this.btnHavaleWage_OnClick);
             // btnSystem
             this.btnSystem.BackColor = System.Drawing.Color.Transparent;
             this.btnSystem.DisplayText = "";
@@ -44,7 +44,7 @@ namespace AccountingUi.Wage
             this.btnSystem.Size = new System.Drawing.Size(347, 42);
             this.btnSystem.TabIndex = 13;
             this.btnSystem.TitleFont = new System.Drawing.Font("PeydaWeb Black", 14F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
-            this.btnSystem.OnClick += new FormCustom.UC.UcButtonsNew.OnClickEventHandler(this.btnWagePrice_OnClick);
+            this.btnSystem.OnClick += new FormCustom.UC.UcButtons.OnClickEventHandler(this.btnWagePrice_OnClick);
             // btnCancel
             this.btnCancel.BackColor = System.Drawing.Color.Transparent;
             this.btnCancel.DisplayText = "انصراف (Esc)";
@@ -57,7 +57,7 @@ namespace AccountingUi.Wage
             this.btnCancel.Size = new System.Drawing.Size(347, 42);
             this.btnCancel.TabIndex = 13;
             this.btnCancel.TitleFont = new System.Drawing.Font("PeydaWeb Black", 14F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
-            this.btnCancel.OnClick += new FormCustom.UC.UcButtonsNew.OnClickEventHandler(this.btn_cancel_OnClick);
+            this.btnCancel.OnClick += new FormCustom.UC.UcButtons.OnClickEventHandler(this.btn_cancel_OnClick);
             // frmWageDialog
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 20F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -82,9 +82,9 @@ namespace AccountingUi.Wage
 
         #endregion
 
-        private FormCustom.UC.UcButtonsNew btnUser;
-        private FormCustom.UC.UcButtonsNew btnSystem;
-        private FormCustom.UC.UcButtonsNew btnCancel;
+        private FormCustom.UC.UcButtons btnUser;
+        private FormCustom.UC.UcButtons btnSystem;
+        private FormCustom.UC.UcButtons btnCancel;
 
     }
 }

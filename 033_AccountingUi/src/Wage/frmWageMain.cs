@@ -13,7 +13,6 @@ using EntityCache.Business.Global;
 using EntityCache.Mapping.Global;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Utility;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.BusinessLayer;

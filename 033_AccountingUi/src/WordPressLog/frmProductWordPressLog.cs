@@ -361,7 +361,7 @@ namespace AccountingUi.WordPressLog
                             {
                                 // The selected group expands to itself and all of its descendants,
                                 // so products in nested subgroups also match.
-                                var allGrps = await prdGroupParent.GetAllPrdGroupBusinessesAndSelfAsync(system, token).ConfigureAwait(false) ?? new List<PrdGroupBusiness>();
+                                var allGrps = await prdGroupParent.GetGroupAndChildsAsync(system, token).ConfigureAwait(false) ?? new List<PrdGroupBusiness>();
                                 groups.AddRange(allGrps.Select(p => p.Guid));
                                 if (IsDisposed || token.IsCancellationRequested)
                                     return;

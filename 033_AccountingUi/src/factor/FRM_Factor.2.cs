@@ -1,3 +1,4 @@
+using PayamakUi;
 using AccountingDal.Access.Interfaces;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;

@@ -1,3 +1,4 @@
+using PayamakUi;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;

@@ -1,3 +1,4 @@
+using PayamakUi;
 using AccountingDal.Access.Interfaces;
 using AccountingDal.Settings.ApllicationSettings.Asnaf;
 using AccountingUi.BarCode;

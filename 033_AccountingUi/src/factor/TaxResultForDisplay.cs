@@ -4,7 +4,7 @@ using EntityCache.Business;
 using FormCustom;
 using FormCustom.Cache;
 using PacketParser.Entities;
-using PacketParser.Utilities;
+using PacketParser;
 
 namespace AccountingUi.factor
 {

@@ -34,6 +34,10 @@ namespace PacketParser.Access
 		/// Created up front, so the nested defaults are never null on a new object.
 		/// </summary>
 		public SarNakhDefaultSanadStatusAccess SanadStatusDefaultAccess { get; set; } = new SarNakhDefaultSanadStatusAccess();
+		/// <summary>
+		/// Which lead statuses the user may set, as the other documents' accesses hold them.
+		/// </summary>
+		public System.Collections.Generic.List<PacketParser.Access.SanadStatusAccess.SarNakhSanadStatusAccess> SanadStatusAccess { get; set; } = new System.Collections.Generic.List<PacketParser.Access.SanadStatusAccess.SarNakhSanadStatusAccess>();
 	}
 
 }

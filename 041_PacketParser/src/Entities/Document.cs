@@ -889,5 +889,7 @@ namespace PacketParser.Entities
         پرداخت = 877,
         پرداخت_وجه = 878,
         ALL = 879,
+        // The kind the voucher statuses of tickets are kept under (the user window's ticket statuses).
+        Ticket = 880,
     }
 }

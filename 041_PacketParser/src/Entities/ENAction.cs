@@ -118,6 +118,13 @@ namespace PacketParser.Entities
         // Members EntityCache callers name.
         Edition = 39,
         NotDetermined = 40,
+        // Members the key handler (KeyManagment.Action) names.
+        [PersianName("تایید")]
+        Confirm = 41,
+        [PersianName("انتخاب پیش فرض")]
+        DefaultSelect = 42,
+        [PersianName("رها کردن")]
+        Release = 43,
 
     }
 }

@@ -31,6 +31,16 @@ namespace PacketParser.Entities
         /// </summary>
         [PersianName("سازگاری نسخه‌ها")]
         Version = 3,
+
+        // Tabs of the prompt-building screen (clsAIPromptMenu).
+        [PersianName("افزودن و ویرایش")]
+        AddAndRvise = 4,
+        [PersianName("افزودن پارامترها")]
+        AddParameters = 5,
+        [PersianName("ساخت پرامپت هوشمند")]
+        CreateSmartPrompt = 6,
+        [PersianName("ترجمه همزمان")]
+        RealTimeTranslation = 7,
         
     }
 }

@@ -57,7 +57,10 @@ namespace PacketParser.Entities
         [PersianName("کوپن تخفیف")]
         Coupon = 0,
         [PersianName("پلکان تخفیف")]
-        Discount = 1
+        Discount = 1,
+        // A coupon earned by the customer's turnover (the coupon window's turnover panel).
+        [PersianName("گردش")]
+        Gardesh = 2
     }
     /// <summary>
     /// نحوه منفعت برای کاربر

@@ -21,6 +21,7 @@ namespace PacketParser.Entities
         [PersianName("مشخصات ارزی")] DecimalInfo = 9,
         [PersianName("فرمول تولید")] TolidFormula = 10,
         [PersianName("برچسب ها")] Tag = 11,
+        [PersianName("انبار")] Warehouse = 12,
 
     }
 }

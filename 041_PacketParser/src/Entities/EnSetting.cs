@@ -39,5 +39,7 @@ namespace PacketParser.Entities
         [PersianName("تنظیمات رزرواسیون")] Reservation = 26,
         [PersianName("تاریخ و بازه های زمانی")] DateAndTime = 27,
         [PersianName("تنظیمات سرویس قفل")] LockService = 28,
+        [PersianName("تنظیمات ایزابل")] Isabel = 29,
+        [PersianName("تنظیمات جزئی")] TinySetting = 30,
     }
 }

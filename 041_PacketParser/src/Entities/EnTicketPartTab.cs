@@ -11,5 +11,7 @@ namespace PacketParser.Entities
         [PersianName("مشخصات عمومی")] PublicInfo = 0,
         [PersianName("کاربران")] Users = 1,
         [PersianName("سطوح دسترسی")] Access = 2,
+        [PersianName("اشخاص")] Person = 3,
+        [PersianName("پیامک")] Sms = 4,
     }
 }

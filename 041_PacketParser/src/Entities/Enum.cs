@@ -319,7 +319,11 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("درصد")] Percent = 5,
         [PersianNameAttribute.PersianName("مبلغ")] Price = 6,
         [PersianNameAttribute.PersianName("درصد هدیه")] PercentForGift = 7,
-        [PersianNameAttribute.PersianName("مبلغ هدیه")] PriceForGift = 8
+        [PersianNameAttribute.PersianName("مبلغ هدیه")] PriceForGift = 8,
+        // The coupon window's "no discount" and its commission (wage) kinds.
+        [PersianNameAttribute.PersianName("بدون تخفیف")] None = 9,
+        [PersianNameAttribute.PersianName("درصد کارمزد")] PercentWage = 10,
+        [PersianNameAttribute.PersianName("مبلغ کارمزد")] PriceWage = 11
         ,
         Amount = 9,
         Flat = 10,
@@ -469,6 +473,8 @@ namespace PacketParser.Entities
         MoeinWithTafsilLevel1 = 8,
         MoeinWithTafsilLevel2 = 9,
         MoeinWithTafsilLevel3 = 10,
+        // Named by the marketer pick (UCBazaryab).
+        Local = 11,
 
     }
 
@@ -595,6 +601,8 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("تنوع کالایی")] Variation = 3,
         // A service whose cost rows are grouped under it (JallaLio's order lines).
         [PersianNameAttribute.PersianName("خدمات هزینه ای")] ServicesHazine = 4,
+        // The kind frmProductDialog's gold option returns.
+        [PersianNameAttribute.PersianName("طلا و جواهر")] Gold = 5,
     }
 
     /// <summary>
@@ -754,6 +762,8 @@ namespace PacketParser.Entities
         HaveError = 11,
         // Answered with no error, not yet confirmed (JallaLio's tax result tracking).
         Question = 12,
+        // No result chosen: the report's tax-result filter is off (UcTaxResault).
+        NotSet = 13,
 
 
     }

@@ -79,6 +79,11 @@ namespace PacketParser.Entities
         NotApproved = 56,
         AmPardakhtNashode = 57,
         BargashtTekrariAzSamaneh = 58,
+        // States the fiscal-year transfer (033 TransferMali) names.
+        [PersianName("انتظامی")]
+        Entezami = 59,
+        [PersianName("صادر شده")]
+        SedorShode = 60,
     }
 
     public enum EnDaftarRoznameReportType
@@ -640,6 +645,10 @@ namespace PacketParser.Entities
         ServerSharedApi = 213,
         // Vouchers drafted from a plan (طرح سند): receipts keep the balance they were drafted with (JallaLio's receipt mapper).
         SanadTarh = 214,
+        // The SMS program's data layer (PayamakDAL 055): its setup scripts.
+        PayamakDAL = 215,
+        // The interface the fiscal-year document transfer (033 TransferDocumentConfig) opens the new year's cache with.
+        InterFace = 216,
     }
     public enum EnumConnectionType : short
     {
@@ -982,6 +991,8 @@ namespace PacketParser.Entities
         NotChanged = 9,
         Lazy = 10,
         Valid = 11,
+        // A stand-in row not yet real (a placeholder voucher kept for its number; a status with no record).
+        Fake = 12,
     }
 
     public enum EntityPart : short
@@ -1524,6 +1535,19 @@ namespace PacketParser.Entities
         // financial checks of the documents' balance.
         Application = 268,
         Mali = 269,
+        // The system FormCustom's calendar desktop names for its own errors.
+        Default = 270,
+        // Systems the fiscal-year transfer (033 TransferMali) and the settings names.
+        SysAccounting = 271,
+        Payamakcstd1 = 272,
+        Panda = 273,
+        WestAsia = 274,
+        SherkatBime = 275,
+        Management50 = 276,
+        Anbar = 277,
+        // The production window's estimate piece (033 Tolid) and the stock-count window (033 AnbarGardani).
+        BarAvardan = 278,
+        Baranameh = 279,
     }
     public enum EnDataType : short
     {
@@ -1565,6 +1589,8 @@ namespace PacketParser.Entities
         WebAutoSync = 4,
         Assistance = 5,
         // The connection of the logged-in user's cache (033's EntityCacheConfigCommon).
-        User = 6
+        User = 6,
+        // The reconnect the reminder window (033's FRMNotify) starts from its menu.
+        NonBlocking = 7
     }
 }

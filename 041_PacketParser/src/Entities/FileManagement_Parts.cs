@@ -57,6 +57,8 @@ namespace PacketParser.Entities
         Brand = 35,
         FactorAccessoriesPhoto = 36,
         StoreItemReferencePhoto = 37,
+        // The picture of a document status (frmSanadStatusReport).
+        SanadStatusReportPic = 38,
 
     }
 }

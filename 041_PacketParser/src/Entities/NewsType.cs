@@ -16,5 +16,9 @@ public enum NewsType
     temp8 = 8,
     temp9 = 9,
     Special = 10,
-    Popup = 11
+    Popup = 11,
+    // Members the site-management news list names.
+    Normal = 12,
+    Notice_General = 13,
+    Superior = 14
 }

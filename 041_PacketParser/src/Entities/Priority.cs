@@ -38,6 +38,8 @@ namespace PacketParser.Entities
         Worker = 13,
         _2 = 14,
         SaveIntoFailedList = 15,
+        // The fiscal-year transfer (033 TransferMali) saves with no priority.
+        No = 16,
 
     }
 }

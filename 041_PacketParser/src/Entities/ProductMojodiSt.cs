@@ -19,5 +19,15 @@ namespace PacketParser.Entities
 
         [PersianName("کنترل موجودی لحظه ای")]
         EnableAtThisMoment = 3,
+
+        // Version-5 stock modes that its data transfer reads and writes (values of their own).
+        [PersianName("کنترل موجودی دوم")]
+        Second = 4,
+
+        [PersianName("مدیریت خودکار موجودی")]
+        AutoManage = 5,
+
+        [PersianName("طبق فاکتور با موجودی صفر و منفی")]
+        ByFatorWithZeroMojodiAndNegative = 6,
     }
 }

@@ -20,6 +20,13 @@ namespace PacketParser.Entities
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
         public bool Status { get; set; } = true;
+        /// <summary>
+        /// Where the post shows (login slider, main background, main slider), its place among the
+        /// others and how many seconds a slide stays.
+        /// </summary>
+        public EnPostKind Kind { get; set; }
+        public int Ordinal { get; set; }
+        public int SlideDisplayDurationSeconds { get; set; }
 
         /// <summary>
         /// The posts the service publishes for the given program (an empty list when it cannot be reached).
@@ -29,6 +36,23 @@ namespace PacketParser.Entities
             try
             {
                 var args = new Dictionary<string, string> { { "source", $"{(short)source}" } };
+                var response = await HttpHelpers.GetFromApi<List<WebPost>>(HttpHelpers.ApiUrl + "Post/GetAllBySource", token, (short)HttpRequestActions.ReadRequest, args, timeOutMilliSeconds);
+                if (!response.HasError && response.value?.Data != null)
+                    return response.value.Data;
+            }
+            catch (Exception ex) { Serilog.Log.Error(ex, ""); }
+            return new List<WebPost>();
+        }
+
+        /// <summary>
+        /// The posts the service publishes for the given program and licence serial (an empty list
+        /// when it cannot be reached).
+        /// </summary>
+        public static async Task<List<WebPost>> GetAllBySourceAsync(ENSource source, long lkSerial, CancellationToken token = default, int timeOutMilliSeconds = 15000)
+        {
+            try
+            {
+                var args = new Dictionary<string, string> { { "source", $"{(short)source}" }, { "lkSerial", $"{lkSerial}" } };
                 var response = await HttpHelpers.GetFromApi<List<WebPost>>(HttpHelpers.ApiUrl + "Post/GetAllBySource", token, (short)HttpRequestActions.ReadRequest, args, timeOutMilliSeconds);
                 if (!response.HasError && response.value?.Data != null)
                     return response.value.Data;

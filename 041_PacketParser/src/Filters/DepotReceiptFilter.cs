@@ -10,5 +10,12 @@ namespace PacketParser.Filters
     public class DepotReceiptFilter
     {
         public EnDepotReceiptType Type { get; set; }
+        // What the depot receipt filter window narrows the list by (null: no narrowing).
+        public DateTime? DateFrom { get; set; }
+        public DateTime? DateTo { get; set; }
+        /// <summary>true: only temporary (unconfirmed) ones; false: only confirmed ones.</summary>
+        public bool? IsTemp { get; set; }
+        public Guid? CashierGuid { get; set; }
+        public Guid? TafsilGuid { get; set; }
     }
 }

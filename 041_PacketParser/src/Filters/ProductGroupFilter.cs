@@ -16,5 +16,7 @@ namespace PacketParser.Filters
         public bool LoadParentWithGuidEmpty { get; set; } = true;
         public bool? Status { get; set; } = true;
         public System.Collections.Generic.List<EnProductType> TypeList { get; set; }
+        /// <summary>Also fill each group's FullGroupParentName (its parents' names, then its own).</summary>
+        public bool FillFullGroupName { get; set; }
     }
 }

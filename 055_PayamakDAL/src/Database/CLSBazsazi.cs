@@ -14,7 +14,7 @@ namespace PayamakDAL.Database
         /// runs the setup scripts unless an error has been recorded. Exceptions are logged and
         /// returned inside the result, never rethrown.
         /// </summary>
-        public static async Task<ReturnedSaveFuncInfo> BazsaziAsync(string contextGuid, bool checkCrcFroExecution)
+        public static async Task<ReturnedSaveFuncInfo> BazsaziAsync(string contextGuid, bool checkCrcFroExecution = true)
         {
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
@@ -22,12 +22,12 @@ namespace PayamakDAL.Database
                 if (!await ClsConnection.TestConnecttionStringAsync())
                 {
                     var res = await BaseDataBaseAction.Instance.CreateDataBaseAsync(clsRunScriptRepo.GetInstance(contextGuid), "Payamak");
-                    if (res.Status == EnCreateDataBase.ExceptionHappend)
+                    if (res.Status == EnCreateDataBase.Unknown)
                     {
                         ret.AddReturnedValue(res.ReturnedSaveFuncInfo);
                         return ret;
                     }
-                    else if (res.Status == EnCreateDataBase.DbmsObjectInfoExists)
+                    else if (res.Status == EnCreateDataBase.DatabaseExists)
                     {
                         // The name is taken, so try Payamak_0 through Payamak_19 and store the
                         // connection string of the first that succeeds. If none succeeds, res

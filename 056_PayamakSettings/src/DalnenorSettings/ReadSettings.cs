@@ -68,7 +68,7 @@ namespace PayamakSettings.DalnenorSettings
                 _connectionStringValid = false;
                 String msg = "خطا در برقراری ارتباط لطفا ارتباط بانک اطلاعاتی پیامک را بررسی کنید. ";
                 // Raised with a null sender and object id 0.
-                OnDisconnected?.Invoke(null, new EventArgsNotify(0, msg, "قطع ارتباط", NotificationEnum.Red));
+                OnDisconnected?.Invoke(null, new EventArgsNotify(0, msg, "قطع ارتباط", NotificationEnum.Error));
             }
 
             catch (System.Exception ex)
@@ -135,7 +135,7 @@ namespace PayamakSettings.DalnenorSettings
                 // returned.
                 if (_connectionStringValid)
                 {
-                    value = PacketParser.TextManager.Instance.FixString(value);
+                    value = PacketParser.Text.FixString(value);
                     var cn = new System.Data.SqlClient.SqlConnection(PayamakDAL.ClsConnection.ConnectionString);
                     var cmd = new System.Data.SqlClient.SqlCommand("sp_SMS_ApplicationSetting_SaveValue", cn);
                     cmd.CommandType = System.Data.CommandType.StoredProcedure;

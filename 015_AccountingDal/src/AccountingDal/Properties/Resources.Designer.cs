@@ -436,5 +436,11 @@ namespace AccountingDal.Properties {
                 return ResourceManager.GetString("Moghayerat46", resourceCulture);
             }
         }
+        
+        public static string Moghayerat49 {
+            get {
+                return ResourceManager.GetString("Moghayerat49", resourceCulture);
+            }
+        }
     }
 }

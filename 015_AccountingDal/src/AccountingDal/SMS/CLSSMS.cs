@@ -13,13 +13,13 @@ namespace AccountingDal.SMS
         /// The returned task completes at once; errors raised inside the started work never reach
         /// objReturn.
         /// </summary>
-        public static Task<ReturnedSaveFuncInfo> BazsaziAsync()
+        public static Task<ReturnedSaveFuncInfo> BazsaziAsync(string contextGuid)
         {
             ReturnedSaveFuncInfo objReturn = new ReturnedSaveFuncInfo();
             try
             {
                 System.Threading.Tasks.Task.Run(
-                           () => { return CLSBazsazi.BazsaziAsync(); });
+                           () => { return CLSBazsazi.BazsaziAsync(contextGuid); });
             }
             catch (Exception ex) { objReturn.AddReturnedValue(ex); WebErrorLog.ErrorLogInstance.StartLog(ex); }
             finally

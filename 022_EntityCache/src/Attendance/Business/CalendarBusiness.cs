@@ -64,6 +64,15 @@ namespace EntityCache.Attendance.Business
             return ClsCache.GetCache(contextGuid).CacheRepository.Calender.GetAllAsync(d1, d2, status, token, tranName);
         }
 
+        /// <summary>
+        /// The stored days between the dates; with onlyHolidays only the official holidays (STRasmi).
+        /// </summary>
+        public static async Task<IEnumerable<CalendarBusiness>> GetAllAsync(string contextGuid, DateTime? d1, DateTime? d2, bool onlyHolidays, CancellationToken token = default, string tranName = "")
+        {
+            var list = await GetAllAsync(contextGuid, d1, d2, status: true, token, tranName).ConfigureAwait(false);
+            return onlyHolidays ? list?.Where(q => q.STRasmi).ToList() : list;
+        }
+
         internal static Task<CalendarBusiness> GetAsync(string contextGuid, DateTime dateM, CancellationToken token = default, string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.Calender.GetAsync(dateM, token, tranName);

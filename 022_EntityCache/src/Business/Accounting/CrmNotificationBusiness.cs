@@ -45,6 +45,29 @@ namespace EntityCache.Business.Accounting
         /// </summary>
         public event Func<object, System.EventArgs, Task> OnDispose;
 
+        /// <summary>
+        /// Raised when a later event of the same call or line reaches an open notification
+        /// (NotificationManager); the notification already holds that event's state.
+        /// </summary>
+        public event Func<object, System.EventArgs, Task> OnNotificationChange;
+
+        /// <summary>
+        /// Takes the state of a later event of this call (its status, and its direction and
+        /// numbers when it carries them) and tells the window through OnNotificationChange.
+        /// </summary>
+        public void RaiseOnNotificationChange(EntityCache.Business.Crm.CallingLogBusiness log)
+        {
+            if (log != null)
+            {
+                Type = log.Status;
+                IsIncoming = log.IsIncoming;
+                if (!string.IsNullOrEmpty(log.CallerIdNumber)) CallerIdNumber = log.CallerIdNumber;
+                if (!string.IsNullOrEmpty(log.DialedNumber)) DialedNumber = log.DialedNumber;
+                Modified = DateTime.Now;
+            }
+            OnNotificationChange?.RaiseEvent(this, System.EventArgs.Empty);
+        }
+
         #region Properties
         public string ContextGuid { get; set; }
         public Guid Guid { get; set; } = Guid.NewGuid();

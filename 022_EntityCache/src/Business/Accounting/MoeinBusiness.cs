@@ -105,6 +105,8 @@ namespace EntityCache.Business.Accounting
 
         private static IMoeinRepository Repository(string contextGuid) => ClsCache.GetCache(contextGuid).CacheRepository.IMoein;
 
+        // Preferred where a call fits both Guid forms (a named token only): both read the same account.
+        [System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
         public static Task<MoeinBusiness> GetAsync(string contextGuid, Guid guid, string tranName = "", CancellationToken token = default)
         {
             if (guid == Guid.Empty)

@@ -694,6 +694,10 @@ namespace EntityCache.Business.Accounting
             }
             return ret;
         }
+        public static Task<List<ResidBusiness>> GetResidsById2Async(string contextGuid, long Id2, string tranName = "") =>
+                                ClsCache.GetCache(contextGuid)
+                                        .CacheRepository.ResidRepository
+                                        .GetResidsById2Async(Id2, tranName);
         public static Task<ResidBusiness> GetAsync(string contextGuid, long Id2, CancellationToken token = default, string tranName = "") =>
                                 ClsCache.GetCache(contextGuid)
                                         .CacheRepository.ResidRepository

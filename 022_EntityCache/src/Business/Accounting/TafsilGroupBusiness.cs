@@ -158,6 +158,19 @@ namespace EntityCache.Business.Accounting
 
         #region Save
 
+        /// <summary>
+        /// The group's own checks, then each linked Moein (moeinGuids, when given) must still exist.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, CancellationToken token, string tranName,
+            bool isDeleteAction, short autoFixValidationErrorsCount, List<Guid> moeinGuids)
+        {
+            var ret = await CheckValidationAsync(token, tranName);
+            foreach (var moeinGuid in moeinGuids ?? new List<Guid>())
+                if (await MoeinBusiness.GetAsync(ContextGuid, moeinGuid, token, tranName) == null)
+                    ret.AddError(system, $"حساب معین ({moeinGuid}) مرتبط با گروه تفصیلی {Name} وجود ندارد", nameof(Guid));
+            return ret;
+        }
+
         public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(CancellationToken token = default, string tranName = "")
         {
             var ret = new ReturnedSaveFuncInfo();

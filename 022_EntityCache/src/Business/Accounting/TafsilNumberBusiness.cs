@@ -74,6 +74,12 @@ namespace EntityCache.Business.Accounting
             => ClsCache.GetCache(contextGuid).CacheRepository.ITafsilNumberRepository;
 
         /// <summary>
+        /// The titles the numbers stand under (mobile, home ...), offered in the number rows' title lists.
+        /// </summary>
+        public static Task<List<string>> GetTitleListAsync(string contextGuid, CancellationToken token = default, string tranName = "")
+            => Repository(contextGuid).GetTitleListAsync(token, tranName);
+
+        /// <summary>
         /// The numbers of one account, in their order.
         /// </summary>
         public static async Task<List<TafsilNumberBusiness>> GetAsync(string contextGuid, Guid tafsilGuid, CancellationToken token = default, string tranName = "")

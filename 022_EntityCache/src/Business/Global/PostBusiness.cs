@@ -43,6 +43,26 @@ namespace EntityCache.Business.Global
         #endregion
 
         /// <summary>
+        /// The one instance whose OnDataReceived tells the windows that show posts (the dashboard
+        /// slider) that a new list of posts has arrived.
+        /// </summary>
+        public static PostBusiness Instance { get; } = new PostBusiness(null);
+        public event Func<object, EventArguments.PostEventArgs, Task> OnDataReceived;
+
+        /// <summary>
+        /// The main window's slider posts (kind MainSlider) the service publishes for the program and
+        /// licence serial; with onlyActive only those on (Status) whose dates cover now. Empty when the
+        /// service cannot be reached.
+        /// </summary>
+        public static async Task<List<PostBusiness>> GetAllAsync(string contextGuid, ENSource source, long lkSerial, bool onlyActive, CancellationToken token = default)
+        {
+            var data = await WebPost.GetAllBySourceAsync(source, lkSerial, token).ConfigureAwait(false);
+            var posts = await Mapping.Global.PostMapper.Instance.MapListAsync(contextGuid, data, null, "", token).ConfigureAwait(false);
+            var now = DateTime.Now;
+            return posts?.Where(q => q.Kind == EnPostKind.MainSlider && (!onlyActive || (q.Status && q.Startdate <= now && q.EndDate >= now))).ToList();
+        }
+
+        /// <summary>
         /// The main window's background posts (kind MainBackGround) whose dates cover now, in
         /// Ordinal order.
         /// </summary>

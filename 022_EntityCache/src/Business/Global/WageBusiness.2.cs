@@ -71,7 +71,7 @@ namespace EntityCache.Business.Global
         /// at a time.
         /// </summary>
         private static SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
-        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, CancellationToken token, bool send2Server, Priority priority = Priority.Normal, bool awaitOnSemaphore = true, string tranName = "", bool awaitOnSend = false)
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system = EnSystem.Accounting, CancellationToken token = default, bool send2Server = false, Priority priority = Priority.Normal, bool awaitOnSemaphore = true, string tranName = "", bool awaitOnSend = false)
         {
             // With no transaction name given, this call owns a fresh transaction and must finish
             // it itself. A caller passing a name keeps ownership and decides its outcome.

@@ -1,7 +1,6 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
 using PacketParser.Entities;
-using PacketParser.Entities.Accounting.Sanad;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Entities.Interfaces.Accounting;
 using System.Threading;

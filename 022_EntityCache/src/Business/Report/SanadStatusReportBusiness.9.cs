@@ -30,7 +30,7 @@ using PacketParser.Access.SanadStatusAccess.DefautAccess;
 
 namespace EntityCache.Business.Report
 {
-    public class SanadStatusReportBusiness : BaseBusiness<SanadStatusReportBusiness>, IHasContext, ISanadStatusReport, IDeliverableEntity
+    public partial class SanadStatusReportBusiness : BaseBusiness<SanadStatusReportBusiness>, IHasContext, ISanadStatusReport, IDeliverableEntity
     {
         private string _name;
         public Guid Guid { get; set; }

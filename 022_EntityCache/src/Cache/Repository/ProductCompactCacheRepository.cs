@@ -465,6 +465,11 @@ namespace EntityCache.Cache.Repository
             return DbRepository.GetAllEmptySkuOrSlugAsync(token, tranName);
         }
 
+        public Task<IEnumerable<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>> GetAllWordPressLogAsync(CancellationToken token, string tranName)
+        {
+            return DbRepository.GetAllWordPressLogAsync(token, tranName);
+        }
+
         public Task<IEnumerable<ProductCompactBusiness>> GetAllForSendToServerSniftsAsync(CancellationToken token, string tranName)
         {
             return DbRepository.GetAllForSendToServerSniftsAsync(token, tranName);

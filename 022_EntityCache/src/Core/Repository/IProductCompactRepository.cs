@@ -121,6 +121,11 @@ namespace EntityCache.Core.Repository
         Task<IEnumerable<ProductCompactBusiness>> GetAllEmptySkuOrSlugAsync(CancellationToken token = default,string tranName="");
 
         /// <summary>
+        /// The log of the products sent to the WordPress shop (the product WordPress log window).
+        /// </summary>
+        Task<IEnumerable<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>> GetAllWordPressLogAsync(CancellationToken token = default, string tranName = "");
+
+        /// <summary>
         /// واکشی کالا از دیتابیس با فرض حذف شدن از حافظه موقت
         /// </summary>
         Task<ProductCompactBusiness> GetAsync(Guid guid, bool? status,

@@ -9,6 +9,7 @@ using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
 using PacketParser.Mapping;
 using Serilog;
+using GardeshHesab = PacketParser.Entities.Accounting.GardeshHesab;
 
 namespace EntityCache.Mapping.BusinessMappers
 {

@@ -87,6 +87,9 @@ namespace EntityCache.Mapping.Global
                     destination.Type = source.Type;
                     destination.Title = source.Title;
                     destination.Modified = source.Modified;
+                    destination.Kind = source.Kind;
+                    destination.Ordinal = source.Ordinal;
+                    destination.SlideDisplayDurationSeconds = source.SlideDisplayDurationSeconds;
                 }
             }
             catch (Exception ex)

@@ -56,6 +56,13 @@ namespace EntityCache.Persistence.Repository
             => QueryProductsAsync("WHERE Product.Sku IS NULL OR Product.Sku = '' OR Product.Slug IS NULL OR Product.Slug = ''", token);
 
         /// <summary>
+        /// The WordPress send log is kept by the accounting database only; the local copy holds
+        /// none, so it reads as empty here.
+        /// </summary>
+        public Task<IEnumerable<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>> GetAllWordPressLogAsync(CancellationToken token = default, string tranName = "")
+            => Task.FromResult<IEnumerable<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>>(new List<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>());
+
+        /// <summary>
         /// The active products whose last change has not reached the server.
         /// </summary>
         public Task<IEnumerable<ProductCompactBusiness>> GetAllForSendToServerSniftsAsync(CancellationToken token = default, string tranName = "")

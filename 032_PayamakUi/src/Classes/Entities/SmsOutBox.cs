@@ -1,4 +1,3 @@
-    using PayamakDAL.Payamak.DataBase;
     using PayamakSettings;
     using System;
     using System.Drawing;

@@ -1,7 +1,6 @@
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
-using PacketParser.Utilities;
-using PacketParser.Utilities.Accounting;
+using static PacketParser.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

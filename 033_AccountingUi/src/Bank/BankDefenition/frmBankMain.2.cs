@@ -21,7 +21,6 @@ using AccountingDal.Access.Interfaces;
 using AccountingUi.Report.Customers;
 using AccountingUi.Report.TarazeHesab;
 using AccountingUi.Setting.Key.Key;
-using EntityCache.Accounting.Coding;
 using AccountingDal.Settings;
 using System.Threading;
 using System.Threading.Tasks;

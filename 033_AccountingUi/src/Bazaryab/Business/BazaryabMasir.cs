@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using AccountingUi.Bazaryab.Dal;
 using PacketParser;
 using PacketParser.Entities;

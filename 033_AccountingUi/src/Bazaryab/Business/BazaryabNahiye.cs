@@ -1,3 +1,4 @@
+using System;
 using AccountingUi.Bazaryab.Dal;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;

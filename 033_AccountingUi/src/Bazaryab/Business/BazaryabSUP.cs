@@ -1,3 +1,4 @@
+using System;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;

@@ -13,8 +13,6 @@ using AccountingUi.Setting;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.LkService;
-using EntityCache.QueryModel.Accounting;
-using EntityCache.Query.Accounting;
 using FormCustom;
 using FormCustom.LockService.Class;
 using FormCustom.UC;
@@ -25,9 +23,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using PacketParser.LkService;
-using PacketParser.Query.Accounting;
 using Serilog;
-using UiInterface;
 using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Check.Check;

@@ -1,7 +1,6 @@
 using FormCustom;
 using FormCustom.CurrencyTextBox;
 using PacketParser;
-using PacketParser.Net.Resource;
 using Serilog;
 using System;
 using System.Drawing;

@@ -1,6 +1,3 @@
-using AccountingBll.Services.Check.CheckM;
-using AccountingBll.Services.Check.CheckSh;
-using AccountingDal.Models.Check;
 using AccountingUi.CustomMedia;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;

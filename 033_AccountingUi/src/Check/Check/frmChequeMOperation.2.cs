@@ -4,7 +4,6 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
 using EntityCache.Business.Accounting.Khazane.Reception;
-using EntityCache.Lists;
 using FormCustom;
 using FormCustom.Cache;
 using Newtonsoft.Json;

@@ -260,7 +260,7 @@ namespace AccountingUi.Check.DasteCheck
                 // and the count just before saving.
                 RefreshData();
 
-                res.AddReturnedValue(await ChequeBookBusiness.SaveRangeAsync(ContextGuid, Serial1, Serial2, (Guid)CMBBank.SelectedValue));
+                res.AddReturnedValue(await ChequeBookBusiness.SaveRangeAsync(ContextGuid, Serial1, Serial2, (Guid)CMBBank.SelectedValue, false));
             }
             catch (Exception ex)
             {

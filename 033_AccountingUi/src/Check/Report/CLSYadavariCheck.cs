@@ -1,6 +1,6 @@
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
-using FormCustom.Utilities;
+using static FormCustom.Utilities;
 using PacketParser.Filters;
 using Serilog;
 using System;

@@ -15,14 +15,11 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting.Cheque;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Internal.ProgressBarS;
-using FormCustom.Reports;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters.Configs;
-using PacketParser.Interface.Common;
 using Telerik.WinControls.UI;
 using Utilities = PacketParser.Utilities;
 

@@ -54,7 +54,7 @@ namespace AccountingUi.Check.SMS
             try
             {
                 var uploader = new SMS(ContextGuid, _listSh);
-                await uploader.SendAsync(true);
+                await uploader.SendAsync(true, PacketParser.Entities.EnSystem.Accounting);
                 Close();
             }
             catch (Exception exception1)
@@ -69,7 +69,7 @@ namespace AccountingUi.Check.SMS
             try
             {
                 var uploader = new SMS(ContextGuid, _listSh);
-                await uploader.SendAsync(false);
+                await uploader.SendAsync(false, PacketParser.Entities.EnSystem.Accounting);
                 Close();
             }
             catch (Exception exception1)

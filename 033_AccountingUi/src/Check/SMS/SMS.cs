@@ -2,7 +2,6 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Business.Core;
-using EntityCache.Business.ReceptionSh;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Payamak.Setting;

@@ -1,13 +1,11 @@
-using AccountingDal.Access.Implementation;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.Crm.Notification.Old;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Crm;
-using EntityCache.Business.Sys.Database;
-using EntityCache.Lib;
 using FormCustom;
+using AccountingUi.Crm.Notification.Old;
+using PacketParser.Assistance;
 using PacketParser.Entities;
 using Serilog;
 using System;

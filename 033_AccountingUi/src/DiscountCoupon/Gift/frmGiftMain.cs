@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.Setting.Key.Key;
 using AccountingDal.Access.Interfaces;
-using EntityCache.Business.Accounting.Cash;
 using EntityCache.Business.Accounting.Gift.TypeClasses;
 using System.Collections.Generic;
 using System.Threading;
@@ -79,7 +78,7 @@ namespace AccountingUi.DiscountCoupon.Gift
             try
             {
                 InitializeComponent();
-                dgTypeGift.Initialize(ApllicationSettings.APPSettings.Font, rightToLeft: true);
+                dgTypeGift.Initialize(ApllicationSettings.APPSettings.Font);
                 _cls = cls;
 
                 #region Load Data
@@ -148,7 +147,7 @@ namespace AccountingUi.DiscountCoupon.Gift
                             // dataGift stays null and the grid is unbound.
                             switch (_cls.Type)
                             {
-                                case EnTypeChose.GiftForProducts:
+                                case EnTypeChose.GiftPackageForProduct:
                                     rbGiftForProduct.Checked = true;
                                     dataGift = ((GiftPackageForProduct)_cls?.TypeClass).ListGift;
                                     break;
@@ -233,7 +232,7 @@ namespace AccountingUi.DiscountCoupon.Gift
                 // Only Type is set here; the gift list was already moved when the radio changed.
                 if (rbGiftForProduct.Checked)
                 {
-                    _cls.Type = EnTypeChose.GiftForProducts;
+                    _cls.Type = EnTypeChose.GiftPackageForProduct;
                 }
                 else
                 {
@@ -287,7 +286,7 @@ namespace AccountingUi.DiscountCoupon.Gift
  
                     switch (_cls.Type)
                     {
-                        case EnTypeChose.GiftForProducts:
+                        case EnTypeChose.GiftPackageForProduct:
                             ((GiftPackageForProduct)_cls?.TypeClass)?.ListGift.Add(new GiftForProduct(ContextGuid)
                             {
                                 ProductGuid = frm.Cls.ProductGuid,
@@ -346,7 +345,7 @@ namespace AccountingUi.DiscountCoupon.Gift
                 {
                     switch (_cls.Type)
                     {
-                        case EnTypeChose.GiftForProducts:
+                        case EnTypeChose.GiftPackageForProduct:
                             ((GiftPackageForProduct)_cls?.TypeClass)?.ListGift.Remove(Current);
 
                             break;
@@ -369,7 +368,7 @@ namespace AccountingUi.DiscountCoupon.Gift
                 // Rebinds after every left click, whatever column was hit.
                 switch (_cls.Type)
                 {
-                    case EnTypeChose.GiftForProducts:
+                    case EnTypeChose.GiftPackageForProduct:
                         bindTypeGift.DataSource = ((GiftPackageForProduct)_cls?.TypeClass)?.ListGift.ToSortableBindingList();
                         break;
                     case EnTypeChose.SelectGiftByCustomer:
@@ -392,9 +391,9 @@ namespace AccountingUi.DiscountCoupon.Gift
         {
             try
             {
-                if (rbGiftForProduct.Checked && _cls.Type !=EnTypeChose.GiftForProducts)
+                if (rbGiftForProduct.Checked && _cls.Type !=EnTypeChose.GiftPackageForProduct)
                 {
-                    _cls.Type = EnTypeChose.GiftForProducts;
+                    _cls.Type = EnTypeChose.GiftPackageForProduct;
                     // Read the list through the old kind before TypeClass is replaced, or it is
                     // lost.
                     var dataGift = ((SelectGiftByCustomer)_cls?.TypeClass)?.ListGift;
@@ -426,7 +425,7 @@ namespace AccountingUi.DiscountCoupon.Gift
             {
                 switch (_cls.Type)
                 {
-                    case EnTypeChose.GiftForProducts:
+                    case EnTypeChose.GiftPackageForProduct:
                         rbGiftForProduct.Checked = true;
 
                         break;

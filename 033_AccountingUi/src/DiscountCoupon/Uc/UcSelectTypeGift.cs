@@ -1,12 +1,7 @@
 using AccountingDal.Access.Interfaces;
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Gift;
-using EntityCache.Extensions;
-using FormCustom.Utility.ErrorHandling;
 using PacketParser.Entities;
-using PacketParser.NetworkPacket.Acknowledgment.RequestAcknowledgment;
-using PacketParser.NetworkPacket.Acknowledgment.ResponseAcknowledgment;
-using PacketParser.Structure;
 using Serilog;
 using System;
 using System.ComponentModel;

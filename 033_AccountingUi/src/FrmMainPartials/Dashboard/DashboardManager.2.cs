@@ -20,7 +20,6 @@ using EntityCache.Business.Accounting.Cheque;
 using EntityCache.Business.Accounting.Note;
 using EntityCache.Business.Core;
 using EntityCache.Business.Global;
-using EntityCache.Enums;
 using EntityCache.EventArguments;
 using EntityCache.Filters;
 using FormCustom.Forms;

@@ -1,8 +1,6 @@
 using AccountingDal.Fendador;
-using AccountingDal.Fendador.CheckAsnad;
 using AccountingUi.SanadUi;
 using FormCustom;
-using FormCustom.Extention;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Entities;

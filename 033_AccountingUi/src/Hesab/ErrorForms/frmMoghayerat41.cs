@@ -137,7 +137,7 @@ namespace AccountingUi.Hesab.ErrorForms
 
                 // Only an edit confirmed with OK reloads the list; a cancelled edit leaves the
                 // rows as they are.
-                if(await AccountingUi.SanadUi.CLSEditSanad.EditSanadAsync(ContextGuid, this, SelectedItem.FactorType, SelectedItem.OrderGuid)!= DialogResult.OK)
+                if(await AccountingUi.SanadUi.CLSEditSanad.EditSanadAsync(ContextGuid, this, SelectedItem.FactorType, SelectedItem.OrderGuid, null)!= DialogResult.OK)
                     return;
 
                 // Clearing the list and replacing the token cancels any reload still running, so

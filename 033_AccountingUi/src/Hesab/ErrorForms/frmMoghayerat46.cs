@@ -1,7 +1,6 @@
 using AccountingDal.Access.Interfaces;
 using AccountingDal.Fendador;
 using EntityCache.Business.Accounting.Aghsat;
-using EntityCache.Business.Shared;
 using FormCustom.Cache;
 using FormCustom.Waiting;
 using PacketParser;

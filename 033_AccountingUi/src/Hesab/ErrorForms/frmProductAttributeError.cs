@@ -57,7 +57,7 @@ namespace AccountingUi.Hesab.ErrorForms
 
                 // A null list means reload from the source; the constructor passes the caller's
                 // list, while the reload after an edit passes default so fresh data is fetched.
-                lst ??= (await EntitiesForDisplay.ProductAttributeErrorView.ProductAttributeErrorViewAsync(ContextGuid, token: token)).value;
+                lst ??= (await EntitiesForDisplay.ProductAttributeErrorView.ProductAttributeErrorViewAsync(ContextGuid, PacketParser.Entities.EnSystem.Accounting, token: token)).value;
 
                 if (IsDisposed || token.IsCancellationRequested) return;
                 var listFroDisplay = lst?.ToSortableBindingList(token: token);

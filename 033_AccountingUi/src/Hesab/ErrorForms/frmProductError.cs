@@ -1,7 +1,6 @@
 using AccountingDal.Access.Interfaces;
 using AccountingUi.EntitiesForDisplay;
 using AccountingUi.Products.Product;
-using AccountingUi.Products.ProductTree;
 using DevComponents.DotNetBar;
 using FormCustom;
 using PacketParser.Entities;

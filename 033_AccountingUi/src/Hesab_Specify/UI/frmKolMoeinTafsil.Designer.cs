@@ -47,7 +47,7 @@ namespace AccountingUi.Hesab_Specify.UI
             // 
             this.ucTafsil1.Access = null;
             this.ucTafsil1.ContextGuid = null;
-            this.ucTafsil1.Level = PacketParser.Entities.EnMoeinTafsilRelationLevel.Level1;
+            this.ucTafsil1.Level = PacketParser.Entities.EnMoeinTafsilRelationLevel.One;
             this.ucTafsil1.Location = new System.Drawing.Point(1, 0);
             this.ucTafsil1.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             this.ucTafsil1.MoeinGuid = null;

@@ -7,7 +7,6 @@ using AccountingDal.Access.Interfaces;
 using AccountingDal.Settings.ApllicationSettings;
 using AccountingUi.Hesab.Forms.UC;
 using PacketParser.Entities;
-using PacketParser.Parameters.Argz;
 using System.Threading.Tasks;
 using SmartAssembly.Attributes;
 

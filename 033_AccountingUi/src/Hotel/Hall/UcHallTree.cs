@@ -10,7 +10,6 @@ using EntityCache.Business.Accounting.Hotel;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Filters.Hotel;
-using PacketParser.Filters.Store;
 using Serilog;
 
 #endregion
@@ -306,7 +305,7 @@ namespace AccountingUi.Hotel.Hall
         TV.Nodes.Clear();
         // _tempList holds every hall so AfterSelect can resolve LastSelectedItem without another
         // fetch.
-        _tempList = await HallBusiness.GetAllAsync(_contextGuid);
+        _tempList = await HallBusiness.GetAllAsync(_contextGuid, new HallFilter());
         await LoadTvNodesAsync(null, loadGuidEmpty);
       }
       catch (Exception? ex)

@@ -84,7 +84,7 @@ namespace AccountingUi.Khazane.Reception
 
         public async void BTNOK_Click(object? sender, EventArgs e)
         {
-            using var jm = new JaegerMonitor(timeOut: 60000);
+            using var jm = new JaegerMonitor(timeout: 60000);
             try
             {
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
@@ -108,7 +108,7 @@ namespace AccountingUi.Khazane.Reception
 
         public void FRMBes_Daramad_KeyDown(object? sender, KeyEventArgs e)
         {
-            using var jm = new JaegerMonitor(timeOut: 60000);
+            using var jm = new JaegerMonitor(timeout: 60000);
             try
             {
                 if (e.KeyCode == Keys.Escape)

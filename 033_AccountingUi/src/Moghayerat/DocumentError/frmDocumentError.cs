@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.Accounting;
 using AccountingUi.Properties;
 using AccountingUi.SanadUi;
 using DevComponents.DotNetBar;

@@ -83,7 +83,7 @@ namespace AccountingUi.Moghayerat.HesabError
          var lst = new List<MoeinErrorView>();
          try
          {
-            var moeins = await MoeinBusiness.GetAllAsync(contextGuid, "", null, null, null, true);
+            var moeins = await MoeinBusiness.GetAllAsync(contextGuid, "", null, null, default, true);
 
             if (moeins != null && moeins.Any())
             {
@@ -95,7 +95,7 @@ namespace AccountingUi.Moghayerat.HesabError
                   {
                      return ret.AddErrorTokenIsCancelled();
                   }
-                  var mv = new MoeinErrorView(item, await item.CheckValidationAsync(system));
+                  var mv = new MoeinErrorView(item, await item.CheckValidationAsync(system, false));
                   if (mv.HasError)
                   {
                      lst.Add(mv);

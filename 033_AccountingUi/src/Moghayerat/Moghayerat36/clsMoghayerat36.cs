@@ -8,7 +8,6 @@ using JallaLio;
 using FormCustom;
 using PacketParser;
 using static PacketParser.Calendar;
-using PacketParser.DAL.SqlServer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Serilog;
@@ -60,7 +59,7 @@ namespace AccountingUi.Moghayerat.Moghayerat36
             var list = new List<clsMoghayerat36>();
             try
             {
-                using (var cn = new SqlConnection(GetSqlConnectionString(contextGuid)))
+                using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
                 {
                     using (var cmd = new SqlCommand(Resources.Moghayerat36, cn))
                     {

@@ -88,7 +88,7 @@ namespace AccountingUi.Moghayerat.ProductError
 
                             // Groups are validated one at a time, in the order the list returns
                             // them.
-                            var errorView = await item.CheckValidationAsync((short)0, system, token);
+                            var errorView = await item.CheckValidationAsync(system, token);
 
                             if (token.IsCancellationRequested)
                                 return retVal.AddErrorTokenIsCancelled();

@@ -1,7 +1,6 @@
 using EntityCache.Business.Report;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Interface;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -265,7 +264,7 @@ namespace AccountingUi.Moghayerat.SanadError
                     if (sanadstatusBus == null)
                         continue;
 
-                    var res = await sanadstatusBus.SaveAsync(EnSystem.cntAccounting);
+                    var res = await sanadstatusBus.SaveAsync(EnSystem.Accounting, true);
 
                     ret.AddReturnedValue(res);
                 }

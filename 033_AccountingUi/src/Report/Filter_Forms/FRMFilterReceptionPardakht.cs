@@ -970,7 +970,7 @@ namespace AccountingUi.Report.Filter_Forms
             UcDescription1.Location = new System.Drawing.Point(12, 217);
             UcDescription1.Name = "UcDescription1";
             UcDescription1.RightToLeft = RightToLeft.Yes;
-            UcDescription1.SearchType = ENStringSearchPosition.Contains;
+            UcDescription1.SearchType = ENStringSearchPosition.Contain;
             UcDescription1.Size = new System.Drawing.Size(513, 59);
             UcDescription1.TabIndex = 5;
             UcDescription1.Title = "[شرح سند]";

@@ -383,7 +383,7 @@ public class FRMFilterRecovery : FormCustom.AccountingBaseForm
         this.UcPrice1.Price1 = Conversions.ToDecimal(0);
         this.UcPrice1.Price2 = Conversions.ToDecimal("99999999999999");
         this.UcPrice1.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-        this.UcPrice1.SearchType = PacketParser.Entities.ENNumberSelectionType.Between;
+        this.UcPrice1.SearchType = UC.ENNumberSelectionType.Between;
         this.UcPrice1.Size = new System.Drawing.Size(513, 61);
         this.UcPrice1.TabIndex = 10;
         this.UcPrice1.VisibleChanged += new System.EventHandler(this.UcDate1_VisibleChanged);
@@ -414,7 +414,7 @@ public class FRMFilterRecovery : FormCustom.AccountingBaseForm
         this.UcNumber1.Number1 = -1;
         this.UcNumber1.Number2 = 2147483647;
         this.UcNumber1.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-        this.UcNumber1.SearchType = PacketParser.Entities.ENNumberSelectionType.Equal;
+        this.UcNumber1.SearchType = UC.ENNumberSelectionType.Equel;
         this.UcNumber1.Size = new System.Drawing.Size(513, 60);
         this.UcNumber1.TabIndex = 8;
         this.UcNumber1.VisibleChanged += new System.EventHandler(this.UcDate1_VisibleChanged);

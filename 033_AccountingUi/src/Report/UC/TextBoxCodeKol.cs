@@ -82,7 +82,7 @@ namespace AccountingUi.Report.UC
             {
                 Access = menu;
                 var data = await KolBusiness.GetAllAsync(ContextGuid, search,
-                                                         token, hasRelationRestriction: true);
+                                                         token);
                 // BeginInvoke needs a window handle, so poll every 100 ms and give up once the
                 // control is disposed or the token is cancelled.
                 while (!IsHandleCreated)

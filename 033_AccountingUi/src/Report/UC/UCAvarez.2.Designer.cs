@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using AccountingD;
 using DevComponents.DotNetBar;
 using PacketParser;
 using PacketParser.Entities.Interfaces;

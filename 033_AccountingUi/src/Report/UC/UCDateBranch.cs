@@ -2,7 +2,6 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using FormCustom.CurrencyTextBox;
-using AccountingDAL;
 using System;
 using System.Windows.Forms;
 using Microsoft.VisualBasic.CompilerServices;

@@ -12,7 +12,7 @@ public partial class UCHesab : UserControl, IHasContext
     /// <summary>
     /// This starts as Customer to match RBCustomers, which is checked in the designer.
     /// </summary>
-    private short _HType = (short)EnTafsilHType.Customer;
+    private short _HType = (short)HesabType.Customer;
     public UCHesab()
     {
         InitializeComponent();
@@ -78,37 +78,37 @@ public partial class UCHesab : UserControl, IHasContext
             // to match the checked kind.
             if (RBCustomers.Checked)
             {
-                type = (short)EnTafsilHType.Customer;
+                type = (short)HesabType.Customer;
                 RBAll.Text = PacketParser.Utilities.GetTranslate("کلیه اشخاص");
                 RBSpecial.Text = PacketParser.Utilities.GetTranslate("یک شخص بخصوص");
             }
             else if (RBBardasht.Checked)
             {
-                type = (short)EnTafsilHType.Bardasht;
+                type = (short)HesabType.Bardasht;
                 RBAll.Text = PacketParser.Utilities.GetTranslate("کلیه برداشتها");
                 RBSpecial.Text = PacketParser.Utilities.GetTranslate("یک برداشت خاص");
             }
             else if (RBHazine.Checked)
             {
-                type = (short)EnTafsilHType.Hazine;
+                type = (short)HesabType.Hazine;
                 RBAll.Text = PacketParser.Utilities.GetTranslate("کلیه هزینه ها");
                 RBSpecial.Text = PacketParser.Utilities.GetTranslate("یک هزینه خاص");
             }
             else if (RBBank.Checked)
             {
-                type = (short)EnTafsilHType.Bank;
+                type = (short)HesabType.Bank;
                 RBAll.Text = PacketParser.Utilities.GetTranslate("کلیه بانکها");
                 RBSpecial.Text = PacketParser.Utilities.GetTranslate("یک بانک خاص");
             }
             else if (RBSandogh.Checked)
             {
-                type = (short)EnTafsilHType.Sandogh;
+                type = (short)HesabType.Sandogh;
                 RBAll.Text = PacketParser.Utilities.GetTranslate("کلیه صندوقها");
                 RBSpecial.Text = PacketParser.Utilities.GetTranslate("یک صندوق خاص");
             }
             else
             {
-                type = (short)EnTafsilHType.Other;
+                type = (short)HesabType.Other;
                 RBAll.Text = PacketParser.Utilities.GetTranslate("کلیه حسابهای متفرقه");
                 RBSpecial.Text = PacketParser.Utilities.GetTranslate("یک حساب متفرقه خاص");
             }
@@ -120,37 +120,37 @@ public partial class UCHesab : UserControl, IHasContext
         {
             switch (value)
             {
-                case (short)EnTafsilHType.Bank:
+                case (short)HesabType.Bank:
                     {
                         RBBank.Checked = true;
                         break;
                     }
 
-                case (short)EnTafsilHType.Bardasht:
+                case (short)HesabType.Bardasht:
                     {
                         RBBardasht.Checked = true;
                         break;
                     }
 
-                case (short)EnTafsilHType.Customer:
+                case (short)HesabType.Customer:
                     {
                         RBCustomers.Checked = true;
                         break;
                     }
 
-                case (short)EnTafsilHType.Hazine:
+                case (short)HesabType.Hazine:
                     {
                         RBHazine.Checked = true;
                         break;
                     }
 
-                case (short)EnTafsilHType.Other:
+                case (short)HesabType.Other:
                     {
                         RBOther.Checked = true;
                         break;
                     }
 
-                case (short)EnTafsilHType.Sandogh:
+                case (short)HesabType.Sandogh:
                     {
                         RBSandogh.Checked = true;
                         break;
@@ -235,7 +235,7 @@ public partial class UCHesab : UserControl, IHasContext
             // through a different member. HGuid is assigned only when the dialog returns OK.
             switch (HType)
             {
-                case (short)EnTafsilHType.Bank:
+                case (short)HesabType.Bank:
                     {
                         var Frm = new Bank.BankDefenition.frmBankMain(ContextGuid, Access, true);
                         if (Frm.ShowDialog(this) == DialogResult.OK)
@@ -244,7 +244,7 @@ public partial class UCHesab : UserControl, IHasContext
                         break;
                     }
 
-                case (short)EnTafsilHType.Bardasht:
+                case (short)HesabType.Bardasht:
                     {
                         var Frm = new Bardasht.FRMBardashtMain(ContextGuid, true, Access);
                         if (Frm.ShowDialog(this) == DialogResult.OK)
@@ -253,16 +253,16 @@ public partial class UCHesab : UserControl, IHasContext
                         break;
                     }
 
-                case (short)EnTafsilHType.Customer:
+                case (short)HesabType.Customer:
                     {
-                        var Frm = new Customers.Customers.FrmCustomerMainNew(ContextGuid, Access, true);
+                        var Frm = new AccountingUi.Customers.Customers.FrmCustomerMainNew(ContextGuid, Access, true);
                         if (Frm.ShowDialog(this) == DialogResult.OK)
                             HGuid = Frm.SelectedGuid;
                         Frm.Dispose();
                         break;
                     }
 
-                case (short)EnTafsilHType.Hazine:
+                case (short)HesabType.Hazine:
                     {
                         var Frm = new Hazine.FRMHazineMain(ContextGuid, Access, true);
                         if (Frm.ShowDialog(this) == DialogResult.OK)
@@ -271,7 +271,7 @@ public partial class UCHesab : UserControl, IHasContext
                         break;
                     }
 
-                case (short)EnTafsilHType.Sandogh:
+                case (short)HesabType.Sandogh:
                     {
                         var Frm = new Sandogh.FRMSandoghMain(ContextGuid, true, Access);
                         if (Frm.ShowDialog(this) == DialogResult.OK)

@@ -14,16 +14,16 @@ namespace AccountingUi.Report.UC
     [DesignerGenerated()]
     public class UCKol : UserControl, IHasContext
     {
-        internal AccountingUi.UCPanel UcPane1;
+        internal UCPanel UcPane1;
         internal System.Windows.Forms.Panel PanelUser;
         private System.Windows.Forms.Panel PanelBetweenCode;
         private System.Windows.Forms.Label Label1;
         private System.Windows.Forms.Label Label2;
         private System.Windows.Forms.RadioButton RBAllCodes;
         private System.Windows.Forms.RadioButton RBFromCode;
-        internal AccountingUi.TextBoxCodeKol TXTSpecialCode;
-        internal AccountingUi.TextBoxCodeKol TXTCode2;
-        internal AccountingUi.TextBoxCodeKol TXTCode1;
+        internal TextBoxCodeKol TXTSpecialCode;
+        internal TextBoxCodeKol TXTCode2;
+        internal TextBoxCodeKol TXTCode1;
         internal System.Windows.Forms.RadioButton RBSpecialCode;
         private System.ComponentModel.IContainer components;
 
@@ -47,16 +47,16 @@ namespace AccountingUi.Report.UC
         private void InitializeComponent()
         {
             this.PanelUser = new System.Windows.Forms.Panel();
-            this.TXTSpecialCode = new AccountingUi.TextBoxCodeKol();
+            this.TXTSpecialCode = new TextBoxCodeKol();
             this.PanelBetweenCode = new System.Windows.Forms.Panel();
-            this.TXTCode2 = new AccountingUi.TextBoxCodeKol();
-            this.TXTCode1 = new AccountingUi.TextBoxCodeKol();
+            this.TXTCode2 = new TextBoxCodeKol();
+            this.TXTCode1 = new TextBoxCodeKol();
             this.Label1 = new System.Windows.Forms.Label();
             this.Label2 = new System.Windows.Forms.Label();
             this.RBSpecialCode = new System.Windows.Forms.RadioButton();
             this.RBAllCodes = new System.Windows.Forms.RadioButton();
             this.RBFromCode = new System.Windows.Forms.RadioButton();
-            this.UcPane1 = new AccountingUi.UCPanel();
+            this.UcPane1 = new UCPanel();
             this.PanelUser.SuspendLayout();
             this.PanelBetweenCode.SuspendLayout();
             this.SuspendLayout();

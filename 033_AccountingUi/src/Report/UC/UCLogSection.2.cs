@@ -12,7 +12,7 @@ namespace AccountingUi.Report.UC
     public class UCLogSection : UserControl, IHasContext
     {
         private System.ComponentModel.Container components;
-        internal AccountingUi.UCPanel UcPane1;
+        internal UCPanel UcPane1;
         internal System.Windows.Forms.Panel PanelLogSection;
         internal System.Windows.Forms.Label Label1;
         internal System.Windows.Forms.ComboBox CMBLogSection;
@@ -39,7 +39,7 @@ namespace AccountingUi.Report.UC
             this.PanelLogSection = new System.Windows.Forms.Panel();
             this.Label1 = new System.Windows.Forms.Label();
             this.CMBLogSection = new System.Windows.Forms.ComboBox();
-            this.UcPane1 = new AccountingUi.UCPanel();
+            this.UcPane1 = new UCPanel();
             this.PanelLogSection.SuspendLayout();
             this.SuspendLayout();
             // 

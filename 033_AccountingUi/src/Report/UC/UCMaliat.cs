@@ -270,11 +270,11 @@ namespace AccountingUi.Report.UC
                 {
                     switch (SearchType)
                     {
-                        case ENNumberSelectionType.BetWeen:
+                        case ENNumberSelectionType.Between:
                             {
                                 return PacketParser.Utilities.ParseToDecimal(TXTPrice1.Text);
                             }
-                        case ENNumberSelectionType.Equal:
+                        case ENNumberSelectionType.Equel:
                             {
                                 return PacketParser.Utilities.ParseToDecimal(TXTPrice1.Text);
                             }
@@ -282,7 +282,7 @@ namespace AccountingUi.Report.UC
                             {
                                 return 0m;
                             }
-                        case ENNumberSelectionType.GreaterThan:
+                        case ENNumberSelectionType.MoreThan:
                             {
                                 return PacketParser.Utilities.ParseToDecimal(TXTPrice1.Text);
                             }
@@ -314,11 +314,11 @@ namespace AccountingUi.Report.UC
                 {
                     switch (SearchType)
                     {
-                        case ENNumberSelectionType.BetWeen:
+                        case ENNumberSelectionType.Between:
                             {
                                 return PacketParser.Utilities.ParseToDecimal(TXTPrice2.Text);
                             }
-                        case ENNumberSelectionType.Equal:
+                        case ENNumberSelectionType.Equel:
                             {
                                 return PacketParser.Utilities.ParseToDecimal(TXTPrice1.Text);
                             }
@@ -326,7 +326,7 @@ namespace AccountingUi.Report.UC
                             {
                                 return PacketParser.Utilities.ParseToDecimal(TXTPrice1.Text);
                             }
-                        case ENNumberSelectionType.GreaterThan:
+                        case ENNumberSelectionType.MoreThan:
                             {
                                 return 9999999999999m;
                             }
@@ -364,12 +364,12 @@ namespace AccountingUi.Report.UC
                 {
                     switch (SearchType)
                     {
-                        case ENNumberSelectionType.BetWeen:
+                        case ENNumberSelectionType.Between:
                             {
                                 UcMaliat1.HeaderText2 = PacketParser.Utilities.GetTranslate("مبلغ مابین ") + Price1.ToString() + PacketParser.Utilities.GetTranslate(" و ") + Price2.ToString() + PacketParser.Utilities.GetTranslate(" باشد ");
                                 break;
                             }
-                        case ENNumberSelectionType.Equal:
+                        case ENNumberSelectionType.Equel:
                             {
                                 UcMaliat1.HeaderText2 = PacketParser.Utilities.GetTranslate("مبلغ مساوی ") + Price1.ToString() + PacketParser.Utilities.GetTranslate(" باشد");
                                 break;
@@ -379,7 +379,7 @@ namespace AccountingUi.Report.UC
                                 UcMaliat1.HeaderText2 = PacketParser.Utilities.GetTranslate("مبلغ کمتر از ") + Price2.ToString() + PacketParser.Utilities.GetTranslate(" باشد");
                                 break;
                             }
-                        case ENNumberSelectionType.GreaterThan:
+                        case ENNumberSelectionType.MoreThan:
                             {
                                 UcMaliat1.HeaderText2 = PacketParser.Utilities.GetTranslate("مبلغ بیشتر از ") + Price1.ToString() + PacketParser.Utilities.GetTranslate(" باشد ");
                                 break;
@@ -417,7 +417,7 @@ namespace AccountingUi.Report.UC
                 _searchType = value;
                 switch (SearchType)
                 {
-                    case ENNumberSelectionType.BetWeen:
+                    case ENNumberSelectionType.Between:
                         {
                             // For between, the second box and its label are shown, and the first
                             // box needs no prefix.
@@ -426,7 +426,7 @@ namespace AccountingUi.Report.UC
                             PNLPriceTo.Visible = true;
                             break;
                         }
-                    case ENNumberSelectionType.Equal:
+                    case ENNumberSelectionType.Equel:
                         {
                             LBLFrom.Text = PacketParser.Utilities.GetTranslate("با");
                             PNLPriceTo.Visible = false;
@@ -438,7 +438,7 @@ namespace AccountingUi.Report.UC
                             PNLPriceTo.Visible = false;
                             break;
                         }
-                    case ENNumberSelectionType.GreaterThan:
+                    case ENNumberSelectionType.MoreThan:
                         {
                             LBLFrom.Text = PacketParser.Utilities.GetTranslate("از");
                             PNLPriceTo.Visible = false;
@@ -458,12 +458,12 @@ namespace AccountingUi.Report.UC
             {
                 case 0:
                     {
-                        SearchType = ENNumberSelectionType.Equal;
+                        SearchType = ENNumberSelectionType.Equel;
                         break;
                     }
                 case 1:
                     {
-                        SearchType = ENNumberSelectionType.GreaterThan;
+                        SearchType = ENNumberSelectionType.MoreThan;
                         break;
                     }
                 case 2:
@@ -473,7 +473,7 @@ namespace AccountingUi.Report.UC
                     }
                 case 3:
                     {
-                        SearchType = ENNumberSelectionType.BetWeen;
+                        SearchType = ENNumberSelectionType.Between;
                         break;
                     }
             }

@@ -4,7 +4,7 @@ using AccountingDal.Settings.ApllicationSettings;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Utilities;
+using Utilities = PacketParser.Utilities;
 using Serilog;
 using Message = PacketParser.Entities.Message;
 

@@ -73,13 +73,13 @@ namespace AccountingUi.Report.UC
                         case var @case when @case == ENNumberSelectionType.Between:
                             return (decimal)Utilities.ParseToDecimal(TXTPrice1.Text, 0m, safeMode: false);
 
-                        case var case1 when case1 == ENNumberSelectionType.Equal:
+                        case var case1 when case1 == ENNumberSelectionType.Equel:
                             return (decimal)Utilities.ParseToDecimal(TXTPrice1.Text, 0m, safeMode: false);
 
-                        case var case2 when case2 == ENNumberSelectionType.MinEqual:
+                        case var case2 when case2 == ENNumberSelectionType.LessThan:
                             return 0;
 
-                        case var case3 when case3 == ENNumberSelectionType.MaxEqual:
+                        case var case3 when case3 == ENNumberSelectionType.MoreThan:
                             return (decimal)Utilities.ParseToDecimal(TXTPrice1.Text, 0m, safeMode: false);
 
                         default:
@@ -113,13 +113,13 @@ namespace AccountingUi.Report.UC
                         case var case1 when case1 == ENNumberSelectionType.Between:
                             return (decimal)Utilities.ParseToDecimal(TXTPrice2.Text, 0m, safeMode: false);
 
-                        case var case2 when case2 == ENNumberSelectionType.Equal:
+                        case var case2 when case2 == ENNumberSelectionType.Equel:
                             return (decimal)Utilities.ParseToDecimal(TXTPrice1.Text, 0m, safeMode: false);
 
-                        case var case3 when case3 == ENNumberSelectionType.MinEqual:
+                        case var case3 when case3 == ENNumberSelectionType.LessThan:
                             return (decimal)Utilities.ParseToDecimal(TXTPrice1.Text, 0m, safeMode: false);
 
-                        case var case4 when case4 == ENNumberSelectionType.MaxEqual:
+                        case var case4 when case4 == ENNumberSelectionType.MoreThan:
                             return 9999999999999m;
 
                         default:
@@ -161,13 +161,13 @@ namespace AccountingUi.Report.UC
                         case var @case when @case == ENNumberSelectionType.Between:
                             this.UcHesabSelect1.HeaderText2 = Utilities.GetTranslate("مبلغ مابین ") + Price1.ToString() + Utilities.GetTranslate(" و ") + Price2.ToString() + Utilities.GetTranslate(" باشد ");
                             break;
-                        case var case1 when case1 == ENNumberSelectionType.Equal:
+                        case var case1 when case1 == ENNumberSelectionType.Equel:
                             this.UcHesabSelect1.HeaderText2 = Utilities.GetTranslate("مبلغ مساوی ") + Price1.ToString() + Utilities.GetTranslate(" باشد");
                             break;
-                        case var case2 when case2 == ENNumberSelectionType.MinEqual:
+                        case var case2 when case2 == ENNumberSelectionType.LessThan:
                             this.UcHesabSelect1.HeaderText2 = Utilities.GetTranslate("مبلغ کمتر از ") + Price2.ToString() + Utilities.GetTranslate(" باشد");
                             break;
-                        case var case3 when case3 == ENNumberSelectionType.MaxEqual:
+                        case var case3 when case3 == ENNumberSelectionType.MoreThan:
                             this.UcHesabSelect1.HeaderText2 = Utilities.GetTranslate("مبلغ بیشتر از ") + Price1.ToString() + Utilities.GetTranslate(" باشد ");
                             break;
                         default:
@@ -217,15 +217,15 @@ namespace AccountingUi.Report.UC
                         // PNLPriceTo and reads only TXTPrice1.
                         PNLPriceTo.Visible = true;
                         break;
-                    case var case1 when case1 == ENNumberSelectionType.Equal:
+                    case var case1 when case1 == ENNumberSelectionType.Equel:
                         LBLFrom.Text = Utilities.GetTranslate("با");
                         PNLPriceTo.Visible = false;
                         break;
-                    case var case2 when case2 == ENNumberSelectionType.MinEqual:
+                    case var case2 when case2 == ENNumberSelectionType.LessThan:
                         LBLFrom.Text = Utilities.GetTranslate("از");
                         PNLPriceTo.Visible = false;
                         break;
-                    case var case3 when case3 == ENNumberSelectionType.MaxEqual:
+                    case var case3 when case3 == ENNumberSelectionType.MoreThan:
                         LBLFrom.Text = Utilities.GetTranslate("از");
                         PNLPriceTo.Visible = false;
                         break;
@@ -244,13 +244,13 @@ namespace AccountingUi.Report.UC
                 switch (CMBPrice.SelectedIndex)
                 {
                     case 0:
-                        SearchType = ENNumberSelectionType.Equal;
+                        SearchType = ENNumberSelectionType.Equel;
                         break;
                     case 1:
-                        SearchType = ENNumberSelectionType.MaxEqual;
+                        SearchType = ENNumberSelectionType.MoreThan;
                         break;
                     case 2:
-                        SearchType = ENNumberSelectionType.MinEqual;
+                        SearchType = ENNumberSelectionType.LessThan;
                         break;
                     case 3:
                         SearchType = ENNumberSelectionType.Between;

@@ -56,13 +56,13 @@ public partial class UCPriceDebit : UserControl, IHasContext
 				{
 				case ENNumberSelectionType.Between:
 					return PacketParser.Utilities.ParseToDecimal(TXTPrice1.Text);
-				case ENNumberSelectionType.Equal:
+				case ENNumberSelectionType.Equel:
 					return PacketParser.Utilities.ParseToDecimal(TXTPrice1.Text);
-				case ENNumberSelectionType.greater_than_equal:
+				case ENNumberSelectionType.LessThan:
 					// In this mode the range runs from 0 up to the value in TXTPrice1, which
 					// Price2 returns.
 					return decimal.Zero;
-				case ENNumberSelectionType.greater_than:
+				case ENNumberSelectionType.MoreThan:
 					return PacketParser.Utilities.ParseToDecimal(TXTPrice1.Text);
 				}
 			}
@@ -85,11 +85,11 @@ public partial class UCPriceDebit : UserControl, IHasContext
 				{
 				case ENNumberSelectionType.Between:
 					return PacketParser.Utilities.ParseToDecimal(TXTPrice2.Text);
-				case ENNumberSelectionType.Equal:
+				case ENNumberSelectionType.Equel:
 					return PacketParser.Utilities.ParseToDecimal(TXTPrice1.Text);
-				case ENNumberSelectionType.greater_than_equal:
+				case ENNumberSelectionType.LessThan:
 					return PacketParser.Utilities.ParseToDecimal(TXTPrice1.Text);
-				case ENNumberSelectionType.greater_than:
+				case ENNumberSelectionType.MoreThan:
 					// Open upper bound: "greater than 100" gives 100 to MaxPrice.
 					return MaxPrice;
 				default:
@@ -124,13 +124,13 @@ public partial class UCPriceDebit : UserControl, IHasContext
 				case ENNumberSelectionType.Between:
 					UcHesabSelect1.HeaderText2 = PacketParser.Utilities.GetTranslate("مبلغ مابین ") + Conversions.ToString(Price1) + PacketParser.Utilities.GetTranslate(" و ") + Conversions.ToString(Price2) + PacketParser.Utilities.GetTranslate(" باشد ");
 					break;
-				case ENNumberSelectionType.Equal:
+				case ENNumberSelectionType.Equel:
 					UcHesabSelect1.HeaderText2 = PacketParser.Utilities.GetTranslate("مبلغ مساوی ") + Conversions.ToString(Price1) + PacketParser.Utilities.GetTranslate(" باشد");
 					break;
-				case ENNumberSelectionType.greater_than_equal:
+				case ENNumberSelectionType.LessThan:
 					UcHesabSelect1.HeaderText2 = PacketParser.Utilities.GetTranslate("مبلغ کمتر از ") + Conversions.ToString(Price2) + PacketParser.Utilities.GetTranslate(" باشد");
 					break;
-				case ENNumberSelectionType.greater_than:
+				case ENNumberSelectionType.MoreThan:
 					UcHesabSelect1.HeaderText2 = PacketParser.Utilities.GetTranslate("مبلغ بیشتر از ") + Conversions.ToString(Price1) + PacketParser.Utilities.GetTranslate(" باشد ");
 					break;
 				}
@@ -161,15 +161,15 @@ public partial class UCPriceDebit : UserControl, IHasContext
 				LBLTo.Text = PacketParser.Utilities.GetTranslate("و");
 				PNLPriceTo.Visible = true;
 				break;
-			case ENNumberSelectionType.Equal:
+			case ENNumberSelectionType.Equel:
 				LBLFrom.Text = PacketParser.Utilities.GetTranslate("با");
 				PNLPriceTo.Visible = false;
 				break;
-			case ENNumberSelectionType.greater_than_equal:
+			case ENNumberSelectionType.LessThan:
 				LBLFrom.Text = PacketParser.Utilities.GetTranslate("از");
 				PNLPriceTo.Visible = false;
 				break;
-			case ENNumberSelectionType.greater_than:
+			case ENNumberSelectionType.MoreThan:
 				LBLFrom.Text = PacketParser.Utilities.GetTranslate("از");
 				PNLPriceTo.Visible = false;
 				break;
@@ -236,13 +236,13 @@ public partial class UCPriceDebit : UserControl, IHasContext
 		switch (CMBPrice.SelectedIndex)
 		{
 		case 0:
-			SearchType = ENNumberSelectionType.Equal;
+			SearchType = ENNumberSelectionType.Equel;
 			break;
 		case 1:
-			SearchType = ENNumberSelectionType.greater_than;
+			SearchType = ENNumberSelectionType.MoreThan;
 			break;
 		case 2:
-			SearchType = ENNumberSelectionType.greater_than_equal;
+			SearchType = ENNumberSelectionType.LessThan;
 			break;
 		case 3:
 			SearchType = ENNumberSelectionType.Between;

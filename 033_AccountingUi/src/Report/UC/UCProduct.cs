@@ -5,7 +5,6 @@ using PacketParser;
 using PacketParser.Entities;
 using EntityCache.Business.Products;
 using EntityCache.Business;
-using EntityCache.Data;
 
 namespace AccountingUi.Report.UC;
 

@@ -57,26 +57,26 @@ namespace AccountingUi.Report.UC
                 _SearchType = value;
             }
         }
-        private ENStringSearchPosition _SearchType = ENStringSearchPosition.Anywhere;
+        private ENStringSearchPosition _SearchType = ENStringSearchPosition.Contain;
         public string Description
         {
             get
             {
                 // Wildcard pattern from the text, e.g. "AB" gives "%AB%" for Anywhere, "AB%" for
                 // Begin, "%AB" for End and "AB" for WholeStr.
-                if (SearchType == ENStringSearchPosition.Anywhere)
+                if (SearchType == ENStringSearchPosition.Contain)
                 {
                     _Description = "%" + (TXTDescription.Text) + "%";
                 }
-                else if (SearchType == ENStringSearchPosition.Begin)
+                else if (SearchType == ENStringSearchPosition.Start)
                 {
                     _Description = (TXTDescription.Text) + "%";
                 }
-                else if (SearchType == ENStringSearchPosition.WholeStr)
+                else if (SearchType == ENStringSearchPosition.Match)
                 {
                     _Description = (TXTDescription.Text);
                 }
-                else if (SearchType == ENStringSearchPosition.End)
+                else if (SearchType == ENStringSearchPosition.Finish)
                 {
                     _Description = "%" + (TXTDescription.Text);
                 }
@@ -108,20 +108,20 @@ namespace AccountingUi.Report.UC
                 _Enable = UcHesabSelect1.Expand;
                 if (_Enable)
                 {
-                    if (SearchType == ENStringSearchPosition.Anywhere)
+                    if (SearchType == ENStringSearchPosition.Contain)
                     {
 
                         UcHesabSelect1.HeaderText2 = Title + PacketParser.Utilities.GetTranslate(" شامل   '") + (TXTDescription.Text) + PacketParser.Utilities.GetTranslate("' باشد");
                     }
-                    else if (SearchType == ENStringSearchPosition.End)
+                    else if (SearchType == ENStringSearchPosition.Finish)
                     {
                         UcHesabSelect1.HeaderText2 = Title + PacketParser.Utilities.GetTranslate(" با '") + (TXTDescription.Text) + PacketParser.Utilities.GetTranslate("' به پایان برسد");
                     }
-                    else if (SearchType == ENStringSearchPosition.WholeStr)
+                    else if (SearchType == ENStringSearchPosition.Match)
                     {
                         UcHesabSelect1.HeaderText2 = Title + PacketParser.Utilities.GetTranslate(" مساوی '") + (TXTDescription.Text) + PacketParser.Utilities.GetTranslate("' باشد");
                     }
-                    else if (SearchType == ENStringSearchPosition.Begin)
+                    else if (SearchType == ENStringSearchPosition.Start)
                     {
                         UcHesabSelect1.HeaderText2 = Title + PacketParser.Utilities.GetTranslate(" با '") + (TXTDescription.Text) + PacketParser.Utilities.GetTranslate("' شروع شود");
                     }

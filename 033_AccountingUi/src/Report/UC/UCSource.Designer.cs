@@ -222,7 +222,7 @@ namespace AccountingUi.Report.UC
             {
                 if (!string.IsNullOrEmpty(SourceSTR))
                 {
-                    string[] Strs = PacketParser.Text.SplitString(SourceSTR, " /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:");
+                    var Strs = PacketParser.Text.SplitString(SourceSTR, " /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:");
                     foreach (string s in Strs)
                     {
                         List.Add((ENSource)PacketParser.Utilities.ParseToShort(s));

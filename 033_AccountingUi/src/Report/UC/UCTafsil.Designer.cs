@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Serilog;
 using FormCustom;
-using AccountingDal.Extentions.RTL;
 
 namespace AccountingUi.Report.UC
 {

@@ -7,7 +7,6 @@ using Serilog;
 using PacketParser.Entities.Interfaces;
 using FormCustom;
 using AccountingDal.Settings;
-using AccountingDal.Extentions.RTL;
 using AccountingDal.Access.Interfaces;
 
 namespace AccountingUi.Report.UC

@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
-using AccountingDal.StaticClass;
 using AccountingUi.Hesab.Forms.Tafsil;
 using EntityCache.Business.Accounting;
 using Microsoft.VisualBasic.CompilerServices;

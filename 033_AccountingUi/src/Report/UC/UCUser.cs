@@ -8,8 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingDal.StaticClass;
-using AccountingUi.Hesab.Forms.CashierManage;
 using EntityCache.Business.Accounting;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser.Entities;

@@ -26,12 +26,12 @@ namespace AccountingUi.Report.UC
             {
                 try
                 {
-                    if (rbtnAmaniKhoroj.Checked) return Document.AmaniResale;
-                    if (rbtnAmaniVorod.Checked) return Document.AmaniBar;
-                    if (rbtnBackBuy.Checked) return Document.Buy_Back;
-                    if (rbtnBackSell.Checked) return Document.Sell_Back;
+                    if (rbtnAmaniKhoroj.Checked) return Document.AmaniKhoroj;
+                    if (rbtnAmaniVorod.Checked) return Document.AmaniVorod;
+                    if (rbtnBackBuy.Checked) return Document.BackBuy;
+                    if (rbtnBackSell.Checked) return Document.BackSell;
                     if (rbtnBuy.Checked) return Document.Buy;
-                    if (rbtnPishFactor.Checked) return Document.Pish_Factor;
+                    if (rbtnPishFactor.Checked) return Document.PishFactor;
                     if (rbtnSell.Checked) return Document.Sell;
                     if (rbtnZayeat.Checked) return Document.Zayeat;
                     if (rbtnPreBuy.Checked) return Document.PreBuy;
@@ -83,12 +83,12 @@ namespace AccountingUi.Report.UC
             try
             {
                 
-                if (type == Document.AmaniResale) rbtnAmaniKhoroj.Checked = true;
-                if (type == Document.AmaniBar) rbtnAmaniVorod.Checked = true;
-                if (type == Document.Buy_Back) rbtnBackBuy.Checked = true;
-                if (type == Document.Sell_Back) rbtnBackSell.Checked = true;
+                if (type == Document.AmaniKhoroj) rbtnAmaniKhoroj.Checked = true;
+                if (type == Document.AmaniVorod) rbtnAmaniVorod.Checked = true;
+                if (type == Document.BackBuy) rbtnBackBuy.Checked = true;
+                if (type == Document.BackSell) rbtnBackSell.Checked = true;
                 if (type == Document.Buy) rbtnBuy.Checked = true;
-                if (type == Document.Pish_Factor) rbtnPishFactor.Checked = true;
+                if (type == Document.PishFactor) rbtnPishFactor.Checked = true;
                 if (type == Document.Sell) rbtnSell.Checked = true;
                 if (type == Document.Zayeat) rbtnZayeat.Checked = true;
                 if ( type == Document.PreBuy) rbtnPreBuy.Checked = true;

@@ -439,7 +439,7 @@ public class FRMTafsilReport : AccountingBaseForm
 
             if (_isFilter)
             {
-                var f = new Report.Filter_Forms.FRMFilter_Hesab(ContextGuid, ENHesabLevel.Tafsil, _guidTafsil, Access);
+                var f = new AccountingUi.Report.Filter_Forms.FRMFilter_Hesab(ContextGuid, ENHesabLevel.Tafsil, _guidTafsil, Access);
                 FormCustom.Utilities.CheckVisibility(this);
                 await f.ShowAsync(this);
             }
@@ -451,7 +451,7 @@ public class FRMTafsilReport : AccountingBaseForm
                     return;
 
                 // The same code is given as both bounds, so the report covers this account only.
-                var f = new Report.Sorthaye_Mali.DaftarTafsil(ContextGuid, _dateM1, _dateM2, tafsil.Code, tafsil.Code, Access);
+                var f = new AccountingUi.Report.Sorthaye_Mali.DaftarTafsil(ContextGuid, _dateM1, _dateM2, tafsil.Code, tafsil.Code, Access);
                 FormCustom.Utilities.CheckVisibility(this);
                 await f.ShowAsync(this);
             }
@@ -474,7 +474,7 @@ public class FRMTafsilReport : AccountingBaseForm
 
             if (_isFilter)
             {
-                var f = new Report.Filter_Forms.FRMFilterForms(ContextGuid, _guidMoein, _guidTafsil);
+                var f = new AccountingUi.Report.Filter_Forms.FRMFilterForms(ContextGuid, _guidMoein, _guidTafsil);
                 FormCustom.Utilities.CheckVisibility(this);
                 await f.ShowAsync(this);
             }
@@ -485,7 +485,7 @@ public class FRMTafsilReport : AccountingBaseForm
                     return;
                 // The moein code is passed as both bounds to restrict the report to that one
                 // moein.
-                var f = new Report.Sorthaye_Mali.FRMRPT_TafsilMoeins(ContextGuid, _dateM1, _dateM2, _guidTafsil, moein.Code.ToString(), moein.Code.ToString(), Access);
+                var f = new AccountingUi.Report.Sorthaye_Mali.FRMRPT_TafsilMoeins(ContextGuid, _dateM1, _dateM2, _guidTafsil, moein.Code.ToString(), moein.Code.ToString(), Access);
                 FormCustom.Utilities.CheckVisibility(this);
                 await f.ShowAsync(this);
             }

@@ -1,6 +1,6 @@
 using EntityCache.Business;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 using PacketParser.Settings.Accounting;
 using System;
 using System.Threading.Tasks;

@@ -35,28 +35,28 @@ namespace AccountingUi.Sell_.UC
                 Pic.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
                 switch (_theme)
                 {
-                    case EnCardTheme.Blue:
+                    case EnCardTheme.Theme1:
                         Pic.Image = Resources.CardTemplate1;
                         break;
-                    case EnCardTheme.Black:
+                    case EnCardTheme.Theme2:
                         Pic.Image = Resources.CardTemplate2;
                         break;
-                    case EnCardTheme.Green:
+                    case EnCardTheme.Theme3:
                         Pic.Image = Resources.Template3;
                         break;
-                    case EnCardTheme.Cran:
+                    case EnCardTheme.Theme4:
                         Pic.Image = Resources.Template4;
                         break;
-                    case EnCardTheme.Gray:
+                    case EnCardTheme.Theme5:
                         Pic.Image = Resources.Template5;
                         break;
-                    case EnCardTheme.Purple:
+                    case EnCardTheme.Theme6:
                         Pic.Image = Resources.Template6;
                         break;
-                    case EnCardTheme.Navy:
+                    case EnCardTheme.Theme7:
                         Pic.Image = Resources.Template7;
                         break;
-                    case EnCardTheme.Orange:
+                    case EnCardTheme.Theme8:
                         Pic.Image = Resources.Template8;
                         break;
                     // Any value not listed above shows Template9.

@@ -83,7 +83,7 @@ public partial class FRMNotify : FormCustom.AccountingBaseForm
     /// <summary>
     /// Updated on every successful login. Until then it holds the time the type was first used.
     /// </summary>
-    private static DateTime LoginTime { get; set; } = DateTime.Now;
+    private static System.DateTime LoginTime { get; set; } = System.DateTime.Now;
 
     /// <summary>
     /// Holds the most recently constructed form. Every static method goes through it and returns
@@ -211,7 +211,7 @@ public partial class FRMNotify : FormCustom.AccountingBaseForm
                         _Instance.NotifyIcon1.Icon = Resources.LoggedIn;
                         ShowMessage(10, Utilities.GetTranslate("لاگین با موفقیت انجام شد."),
                             Utilities.GetTranslate("تبادل داده ها با هاست"), ToolTipIcon.Info);
-                        LoginTime = DateTime.Now;
+                        LoginTime = System.DateTime.Now;
                     }
                     else
                     {

@@ -244,7 +244,7 @@ public partial class frmListOccasionCalendar : AccountingBaseForm
             // This runs on every exit, including a cancelled child dialog, so the grid is rebuilt
             // each time.
             if (res.HasError)
-                await this.ShowReturnedSavedFuncInfoAsync(res, caption: "پیغام سیستم");
+                await this.ShowReturnedSavedFuncInfoAsync(res, title: "پیغام سیستم");
             else
                 LoadData();
         }

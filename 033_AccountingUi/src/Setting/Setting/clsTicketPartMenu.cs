@@ -25,7 +25,7 @@ public class clsTicketPartMenu:MenuConfiguration
             // The three tabs appear in this order: info, person, then SMS.
             var lst = new List<clsTicketPartMenu>()
             {
-                new(EnTicketPartTab.Info,EnTicketPartTab.Info.GetDisplay(),Resources.Info),
+                new(EnTicketPartTab.PublicInfo,EnTicketPartTab.PublicInfo.GetDisplay(),Resources.Info),
                 new(EnTicketPartTab.Person , EnTicketPartTab.Person.GetDisplay(),Resources.People),
                 new(EnTicketPartTab.Sms , EnTicketPartTab.Sms.GetDisplay() , Resources.Bank_check_reminder)
             };

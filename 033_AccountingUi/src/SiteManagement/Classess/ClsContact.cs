@@ -1,5 +1,3 @@
-using Accounting.Classes;
-using AccountingUi.DataAccess;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -13,7 +11,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Windows.Forms;
 using AccountingUi.Properties;
-using PacketParser.SiteManagementApiModel;
 using AccountingUi.SiteManagement.ApiConsumers;
 
 namespace AccountingUi.SiteManagement.Classess

@@ -1,14 +1,10 @@
-using AccountingUi.DataAccess.CmdEventArgs;
-using AccountingUi.First;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DTO;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
 using PayamakUi;
 using Serilog;
 using System.Data.SqlClient;
-using PacketParser.SiteManagementApiModel;
 using AccountingUi.SiteManagement.ApiConsumers;
 using PacketParser.Filters;
 

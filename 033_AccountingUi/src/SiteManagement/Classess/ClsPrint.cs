@@ -1,4 +1,3 @@
-using AccountingUi.DataAccess.CmdEventArgs;
 using PacketParser;
 using PacketParser.EventArgs;
 using PacketParser.Entities;

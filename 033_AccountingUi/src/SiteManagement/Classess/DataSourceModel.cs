@@ -1,5 +1,3 @@
-using Accounting.Classes;
-using AccountingUi.DataAccess.Commands;
 using PacketParser.Entities;
 
 namespace AccountingUi.SiteManagement.Classess

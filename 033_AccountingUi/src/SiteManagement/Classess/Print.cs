@@ -1,4 +1,3 @@
-using Accounting.Classes;
 using PacketParser.Entities;
 using System.Windows.Forms;
 using AccountingUi.Properties;

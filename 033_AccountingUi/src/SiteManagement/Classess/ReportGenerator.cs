@@ -1,4 +1,3 @@
-using AccountingUi.DataAccess;
 using AccountingUi.SiteManagement;
 using PacketParser;
 using PacketParser.Entities;

@@ -1,5 +1,3 @@
-using Accounting.Classes;
-using AccountingUi.DataAccess.CmdEventArgs;
 using PacketParser.Entities;
 using Serilog;
 using System;

@@ -16,5 +16,6 @@ namespace AccountingUi.SiteManagement.Classess
     {
         FRMContactUS,
         FRMNewsMain,
+        FRMScripsConsole,
     }
 }

@@ -1,39 +1,10 @@
-using AccountingUi.Base;
-using AccountingUi.Classes;
-using AccountingUi.IntegrationForm;
-using AccountingUi.IntegrationForm.FormPage;
 using AccountingUi.TransferMali.Classes.Configs;
-using EntityCache.Analyz;
-using EntityCache.Business.Accounting.Account;
-using EntityCache.Business.Accounting.Document;
-using EntityCache.Business.Accounting.KardexSanad;
-using EntityCache.Business.Accounting.PublicData;
-using EntityCache.Business.Accounting.Tafsil;
-using EntityCache.Business.Accounting.Tafsil.Base;
 using EntityCache.Business.Accounting.Tax;
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Business.Accounting.Tolid.Base;
-using EntityCache.Business.Accounting.VatRecord;
-using EntityCache.Business.Accounting.VatRecord.Base;
-using EntityCache.Business.Inventory.OF.Inventory;
-using EntityCache.Business.Inventory.OF.Product;
-using EntityCache.Business.Inventory.PC.Inventory;
-using EntityCache.Business.Inventory.PC.Product;
-using EntityCache.Mapping.BusinessMappers.Accounting.Account;
-using EntityCache.Mapping.BusinessMappers.Accounting.Document;
-using EntityCache.Mapping.BusinessMappers.Accounting.KardexSanad;
-using EntityCache.Mapping.BusinessMappers.Accounting.PublicData;
-using EntityCache.Mapping.BusinessMappers.Accounting.Tafsil;
 using EntityCache.Mapping.BusinessMappers.Accounting.Tax;
 using EntityCache.Mapping.BusinessMappers.Accounting.Tolid;
-using EntityCache.Mapping.BusinessMappers.Accounting.VatRecord;
-using EntityCache.Mapping.BusinessMappers.Inventory.Inventory;
-using EntityCache.Mapping.BusinessMappers.Inventory.Product;
-using EntityCache.Mapping.BusinessMappers.PC.Inventory;
-using EntityCache.Mapping.BusinessMappers.PC.Product;
-using EntityCache.Mapping.PersianName;
 using Microsoft.Extensions.Configuration;
-using MyExtentions;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -78,7 +49,7 @@ namespace AccountingUi.TransferMali.Classes
 
                         // A failed save is recorded in result and the loop goes on; only an
                         // exception ends the loop early.
-                        var savefunc = await org.SaveAsync();
+                        var savefunc = await org.SaveAsync(EnSystem.Transfer, false);
                         result.AddReturnedValue(savefunc);
 
                         if (TransferWaiter?.TaxClass?.PercentageAction is not null)
@@ -147,7 +118,7 @@ namespace AccountingUi.TransferMali.Classes
                         var orgGet = await TolidFormulaBusiness.GetAsync(ContextGuid, orgMin.Guid);
                         var org = await TolidFormulaMapper.Instance.MapAsync(ContextGuidTransferMaliYear, orgGet, null);
 
-                        var savefunc = await org.SaveAsync();
+                        var savefunc = await org.SaveAsync(EnSystem.Transfer);
                         result.AddReturnedValue(savefunc);
 
                         if (TransferWaiter?.TolidFormula?.PercentageAction is not null)

@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using TafsilMBusiness = EntityCache.Business.Accounting.TafsilMBusiness;
 
 namespace AccountingUi.TransferMali.Classes
 {
@@ -80,7 +79,7 @@ namespace AccountingUi.TransferMali.Classes
                     reception.UserGuid = entezami.CashierGuid; 
                     debit.SetReception(reception);//reception
 
-                    var retValTmp = await debit.SaveAsync().ConfigureAwait(false);
+                    var retValTmp = await debit.SaveAsync(EnSystem.Transfer).ConfigureAwait(false);
                     // A failed save is recorded and the loop carries on with the next cheque.
                     retVal.AddReturnedValue(retValTmp);
 

@@ -9,14 +9,12 @@ using System.Windows.Forms;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
-using EntityCache.Enums;
 using EntityCache.Mapping;
 using FormCustom.Forms;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-using PacketParser.Entities.Classes;
 using PacketParser.EventArgs;
 using PacketParser.Filters;
 using PacketParser.Filters.Configs;
@@ -42,7 +40,7 @@ public partial class clsTransferConfig
 				});
 				Guid currentCashierGuid = CashierBusiness.GetCurrentCashierGuid(ContextGuid);
 				// Rows are read from the closing year but mapped into the new year's context.
-				List<ReceptionCheckBusiness> listCheck = await BusinessMappers.ReceptionCheckMapper.Instance.MapListAsync(ContextGuidTransferMaliYear, listKharj, new List<ReceptionCheckBusiness>());
+				List<ReceptionCheckBusiness> listCheck = await EntityCache.Mapping.BusinessMappers.ReceptionCheckMapper.Instance.MapListAsync(ContextGuidTransferMaliYear, listKharj, new List<ReceptionCheckBusiness>());
 				// Cheque saves below use the new year's detail accounts and cashiers, so nothing
 				// starts until both of those transfers have finished.
 				await Task.WhenAll(new Task<bool>[2] { TransferWaiter.Tafsil.TaskStatus.Task, TransferWaiter.Cashier.TaskStatus.Task });

@@ -1,9 +1,6 @@
-using BaseDLL;
-using Classes_DLL;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
-using EntityCache.FilterBusiness;
 using EntityCache.Mapping;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser.BusinessLayer;
@@ -43,7 +40,7 @@ namespace AccountingUi.TransferMali.Classes
                 var list = await ReceptionCheckBusiness.GetAllAsync(ContextGuid,
                     filter: new ReceptionChequeFilter()
                     {
-                        Status = ENUMCheck.MojodDarKasdarak
+                        Status = ENUMCheck.Mojod
                     });
 
                 var taskWaiter = TransferWaiter;

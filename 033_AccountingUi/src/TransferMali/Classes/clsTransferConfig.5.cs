@@ -4,12 +4,10 @@ using System.Data;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using AccountingDtoStandard.ProcedureFilters;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
 using EntityCache.Business.Accounting.Khazane.Pardakht;
-using EntityCache.Business.Accounting.Khazane.Vagozar;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -39,7 +37,7 @@ namespace AccountingUi.TransferMali.Classes
                 var listVagozarResult = await ReceptionCheckBusiness.GetAllAsync(ContextGuid,
                     new ReceptionChequeFilter()
                     {
-                        Status = ENUMCheck.VagozariShode
+                        Status = ENUMCheck.vagozarshode
                     }
                 );
                 int i = 0;
@@ -63,7 +61,7 @@ namespace AccountingUi.TransferMali.Classes
                     // The latest hand-over operation by Ordinal supplies the receiving party,
                     // cashier and date; without one, the cheque keeps its own date.
                     var mBusiness =
-                        tacikmi?.Where(q => q.NewState == ENUMCheck.VagozariShode)
+                        tacikmi?.Where(q => q.NewState == ENUMCheck.vagozarshode)
                             .OrderByDescending(q => q.Ordinal)
                             .FirstOrDefault();
                     if (mBusiness != null)
@@ -97,9 +95,9 @@ namespace AccountingUi.TransferMali.Classes
                     // an opening entry.
                     crm.MasterGuid = null;
                     crm.SanadNo = null;
-                    crm.Status = ENUMCheck.VagozariShode;
+                    crm.Status = ENUMCheck.vagozarshode;
                     if ((crm?.UserGuid ?? Guid.Empty) == Guid.Empty) crm.UserGuid = cashierGuid;
-                    ret.AddReturnedValue(await crm.SaveAsync());
+                    ret.AddReturnedValue(await crm.SaveAsync(EnSystem.Transfer));
                     // The hand-over is re-recorded only when a receiving party was found. It
                     // creates no accounting document and is flagged as an opening transfer.
                     if (debitTafsilGuid != Guid.Empty)
@@ -136,7 +134,7 @@ namespace AccountingUi.TransferMali.Classes
                     tpcts = new CancellationTokenSource(60000);
                     var invokeTkn = tpcts.Token;
                     Task.Run(() => TransferWaiter?.ChequeMVagozar?.PercentageAction(
-                        new PacketParser.EventArgs.PercenteCompletedEventArgs(0, 0, 0, invokeTkn)));
+                        new PacketParser.EventArgs.PercenteCompletedEventArgs(0, 0, "", invokeTkn)));
                 }
             }
             catch (Exception e)
@@ -155,6 +153,7 @@ namespace AccountingUi.TransferMali.Classes
 
             return ret;
         }
+#if false // another version: reads PardakhtEnteghaliGuid, which no cheque entity of this version holds
         /// <summary>
         /// Resets paid cheques in the transfer state to not handed over.
         /// </summary>
@@ -182,12 +181,12 @@ namespace AccountingUi.TransferMali.Classes
                         if ((chequeMBusiness?.PardakhtEnteghaliGuid ?? Guid.Empty) == Guid.Empty) continue;
                         PardakhtCheckShBusiness crm = await PardakhtCheckShBusiness.GetAsync(ContextGuid, (Guid)chequeMBusiness.Guid);
                         var pardakhtEnthegaliBusiness =await PardakhtChequeEntezamiBusiness.GetAsync(ContextGuid, (Guid)crm.PardakhtEnteghaliGuid);
-                        var pardakhtEnteghaliOld = await PardakhtChequeEntezamiBusiness.GetAsync(ContextGuidOld, (Guid)crm.PardakhtEnteghaliGuid);
+                        var pardakhtEnteghaliOld = await PardakhtChequeEntezamiBusiness.GetAsync(ContextGuid, (Guid)crm.PardakhtEnteghaliGuid);
                         // The cheque stays flagged as transferred only when its transfer record is
                         // found in neither the current nor the old context.
                         crm.IsEnteghali = pardakhtEnthegaliBusiness == null && pardakhtEnteghaliOld == null;
                         crm.Status = ENUMCheck.VagozariNashode;
-                        ret.AddReturnedValue(await crm.SaveAsync());
+                        ret.AddReturnedValue(await crm.SaveAsync(EnSystem.Transfer));
                     }
 
                 if (TransferWaiter?.ChequeMVagozar?.PercentageAction != null)
@@ -195,7 +194,7 @@ namespace AccountingUi.TransferMali.Classes
                     tpcts?.Cancel();
                     tpcts = new CancellationTokenSource(60000);
                     TransferWaiter?.ChequeMEnteghali?.PercentageAction(
-                        new PacketParser.EventArgs.PercenteCompletedEventArgs(listBPardakht?.Count() ?? 0, i, 0,
+                        new PacketParser.EventArgs.PercenteCompletedEventArgs(listBPardakht?.Count() ?? 0, i, "",
                             tpcts.Token));
                 }
             }
@@ -215,11 +214,12 @@ namespace AccountingUi.TransferMali.Classes
                     tpcts?.Cancel();
                     tpcts = new CancellationTokenSource(60000);
                     Task.Run(() => TransferWaiter?.ChequeMVagozar?.PercentageAction(
-                        new PacketParser.EventArgs.PercenteCompletedEventArgs(0, 0, 0, tpcts.Token)));
+                        new PacketParser.EventArgs.PercenteCompletedEventArgs(0, 0, "", tpcts.Token)));
                 }
             }
 
             return ret;
         }
+#endif
     }
 }

@@ -1,17 +1,12 @@
-using AccountingUi.TransferMali.Enums;
-using AccountingUi.TransferMali.TransferObject;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Accounting.Khazane.Enum;
 using EntityCache.Business.Accounting.Khazane.Pardakht;
-using EntityCache.Business.Settings;
 using EntityCache.Mapping.BusinessMappers;
 using EntityCache.Mapping.BusinessMappers.Accounting.Khazane.Pardakht;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.Filters;
-using PacketParser.Payam.Settings;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -45,7 +40,7 @@ namespace AccountingUi.TransferMali.Classes
                     // final 0 of 0 progress report is sent.
                     IEnumerable<PardakhtCheckShReportBusiness>? items = await PardakhtCheckShBusiness.GetAllAsync(this.ContextGuid, new PardakhtChequeFilter()
                     {
-                        Status = ENCheckSHStatus.Payed,
+                        Status = ENCheckSHStatus.Pardakht_Shode,
                     }) ?? new List<PardakhtCheckShReportBusiness>();
 
                     int counter = 0;
@@ -132,7 +127,7 @@ namespace AccountingUi.TransferMali.Classes
 
                     IEnumerable<PardakhtCheckShReportBusiness>? items = await PardakhtCheckShBusiness.GetAllAsync(this.ContextGuid, new PardakhtChequeFilter()
                     {
-                        Status = ENCheckSHStatus.Entezami,
+                        Status = ENCheckSHStatus.MojodiEntezami,
                     }) ?? new List<PardakhtCheckShReportBusiness>();
                     int counter = 0;
                     foreach (var item in items)
@@ -160,7 +155,7 @@ namespace AccountingUi.TransferMali.Classes
                                 temp_Pardakht.MasterGuid = null;
                                 // The status is set explicitly so the copy stays a guarantee
                                 // cheque.
-                                temp_Pardakht.Status = ENCheckSHStatus.Entezami;
+                                temp_Pardakht.Status = ENCheckSHStatus.MojodiEntezami;
 
                                 // Only the guarantee record's SaveAsync is called here. The copied
                                 // cheque reaches it through SetPardakht alone.

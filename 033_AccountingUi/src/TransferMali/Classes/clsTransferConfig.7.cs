@@ -1,27 +1,17 @@
-using AccountingPersistence.FileStorage;
-using ClientHubStandard.ClientServices;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.DiscountCoupon;
 using EntityCache.Business.Accounting.DiscountCoupon.Reports;
-using EntityCache.Business.Accounting.NewFolder;
-using EntityCache.Business.PayamkMorabi;
-using EntityCache.Flags;
 using EntityCache.Mapping.BusinessMappers.Accounting.NewFolder;
 using EntityCache.Mapping.BusinessMappers.Customer;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.Filters.CouponDiscount;
-using PacketParser.Filters.FilterModels;
-using PacketParser.MessageClasses.Container;
-using PacketParser.Response;
 using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EntityCache.Business.Accounting.Treasury;
-using EntityCache.Mapping.BusinessMappers.Accounting.Treasury;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -139,7 +129,7 @@ namespace AccountingUi.TransferMali.Classes
                     // The list holds report rows, so the full coupon is loaded before mapping.
                     var run = await CouponDiscountBusiness.GetAsync(ContextGuid, ii.Guid);
                     var mappedEn = await CouponDiscountMapper.Instance.MapAsync(ContextGuidTransferMaliYear, run, new CouponDiscountBusiness(ContextGuidTransferMaliYear));
-                    var result = await mappedEn.SaveAsync(enSystem: EnSystem.Accounting);
+                    var result = await mappedEn.SaveAsync(EnSystem.Accounting, false);
 
 
                     returnedInfo.AddReturnedValue(result);

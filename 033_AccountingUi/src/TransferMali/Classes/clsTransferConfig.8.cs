@@ -1,24 +1,14 @@
 using AccountingUi.TransferMali.Classes.Configs;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Accounting.Collective.person;
 using EntityCache.Business.Accounting.ProductAttrebutes;
-using EntityCache.Business.Accounting.Weighing;
-using EntityCache.Business.Accounting.Weighing.guaranty;
-using EntityCache.Business.Accounting.Weighing.Weight;
 using EntityCache.Core;
 using EntityCache.Mapping.BusinessMappers;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting.ProductAttrebutes;
-using EntityCache.Mapping.BusinessMappers.Accounting.Weighing;
-using PacketParser.HttpRequestClient.AccountingHttpRequestClient;
 using PacketParser.BusinessLayer;
-using PacketParser.DataLayer.Accounting.AccountingTalifBuy;
-using PacketParser.DataLayer.Accounting.Weighing.TalifAccountings;
 using PacketParser.EventArgs;
 using PacketParser.Filters;
-using PacketParser.Filters.PositionTransfer;
-using PacketParser.Models.Systems;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -28,15 +18,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PacketParser.Entities;
-using PacketParser.Entities.Accounting.Weighing;
-using PacketParserStandard;
-using PacketParserStandard.Filters;
-using PacketParserStandard.Models.Accounting.AccountingTalifBuy;
-using PacketParserStandard.Models.Accounting.Person;
-using PacketParserStandard.Models.Accounting.ProductAttrebutes;
-using PacketParserStandard.Models.Accounting.Weighing;
-using PacketParserStandard.Models.Accounting.Weighing.guaranty;
-using PacketParserStandard.Models.Accounting.Weighing.Weight;
 
 namespace AccountingUi.TransferMali.Classes
 {
@@ -133,7 +114,7 @@ namespace AccountingUi.TransferMali.Classes
 					var kolList = await KolBusiness.GetAllAsync(ContextGuid);
 					List<KolBusiness> kolListNew = await KolMapper.Instance.MapListAsync(ContextGuidTransferMaliYear, kolList, new List<KolBusiness>());
 
-					ReturnedSaveFuncInfo result = await KolBusiness.SaveRangeAsync(EnSystem.Payamakcstd1, kolListNew, false, Priority.No, false, 10, true, default(CancellationToken), false, 10, "", percentageCompleted: TransferWaiter.Kol.PercentageAction);
+					ReturnedSaveFuncInfo result = await KolBusiness.SaveRangeAsync(EnSystem.Payamakcstd1, kolListNew, false, Priority.No, false, 10, true, default(CancellationToken), false, 10, "", percentCompleted: TransferWaiter.Kol.PercentageAction);
 					res.AddReturnedValue(result);
 				}
 			}

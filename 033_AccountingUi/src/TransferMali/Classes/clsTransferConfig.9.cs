@@ -8,14 +8,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Extentions;
-using AccountingDal.Model;
 using PacketParser.Filters;
-using EntityCache.Business.Base;
-using ClientHubStandard;
-using NHibernate;
-using PacketParser.Packets;
-using PacketParser.Packets.MessagingPackets.Models;
 using Serilog;
 
 namespace AccountingUi.TransferMali.Classes
@@ -53,7 +46,7 @@ namespace AccountingUi.TransferMali.Classes
                     // bound to the new year's context, and saved there.
                     var attributes = await EntityCache.Business.Accounting.ProductAttributeBusiness.GetAsync(ContextGuid, item.Guid);
                     var taval = await EntityCache.Mapping.BusinessMappers.Accounting.ProductAttributeMapper.Instance.MapAsync(ContextGuidTransferMaliYear, attributes, new EntityCache.Business.Accounting.ProductAttributeBusiness(ContextGuidTransferMaliYear));
-                    var save = await taval.SaveAsync(PacketParser.Entities.EnSystem.Accounting, rowVersion: 10);
+                    var save = await taval.SaveAsync(PacketParser.Entities.EnSystem.Accounting, default, false);
                     returnedResult.AddReturnedValue(save, ReturnedState.Ok, "TransferProductAttributesAsync");
 
                     if (TransferWaiter?.ProductAttribute?.PercentageAction != null)
@@ -134,8 +127,7 @@ namespace AccountingUi.TransferMali.Classes
                     contextGuid: ContextGuidTransferMaliYear,
                     system: PacketParser.Entities.EnSystem.Accounting,
                     list: listsave,
-                    rowVersion: 10,
-                    percentageAction: TransferWaiter.PrdGroup.PercentageAction);
+                    tryCount: 10);
 
                 returnedResult.AddReturnedValue(save, ReturnedState.Ok, "TransferProductGroupAsync");
 
@@ -169,7 +161,7 @@ namespace AccountingUi.TransferMali.Classes
             {
                 if (!(EntitiesConfig?.Product?.PriceLevel ?? false))
                     return returnedResult;
-                var pruductPriceLevelList = await EntityCache.Business.Products.ProductPriceLevelBusiness.GetAllAsync(ContextGuid
+                var pruductPriceLevelList = await EntityCache.Business.Products.ProductPriceLevelBusiness.GetAllAsync(ContextGuid, EnSystem.Transfer
                     , new PacketParser.Filters.ProductPriceLevelFilter()
                     {
                         IsLoadSystem = true,
@@ -181,11 +173,11 @@ namespace AccountingUi.TransferMali.Classes
                 foreach (var item in pruductPriceLevelList ?? new List<EntityCache.Business.Products.ProductPriceLevelBusiness>())
                 {
                     count++;
-                    var priceLevel = await EntityCache.Business.Products.ProductPriceLevelBusiness.GetAsync(ContextGuid, item.Guid);
+                    var priceLevel = await EntityCache.Business.Products.ProductPriceLevelBusiness.GetAsync(ContextGuid, item.Guid, EnSystem.Transfer);
                     var priceLevelMapper = await EntityCache.Mapping.BusinessMappers.Accounting.Product.ProductPriceLevelMapper.Instance
                         .MapAsync(ContextGuidTransferMaliYear, priceLevel, new EntityCache.Business.Products.ProductPriceLevelBusiness(ContextGuidTransferMaliYear));
 
-                    var save = await priceLevelMapper.SaveAsync(PacketParser.Entities.EnSystem.Accounting);
+                    var save = await priceLevelMapper.SaveAsync(PacketParser.Entities.EnSystem.Accounting, false);
                     returnedResult.AddReturnedValue(save, ReturnedState.Ok, "TransferProductPriceLevelAsync");
                     if (TransferWaiter?.ProductPriceLevel?.PercentageAction != null)
                     {
@@ -227,6 +219,7 @@ namespace AccountingUi.TransferMali.Classes
         }
         #endregion
         #region Taxes
+#if false // another version: loads each tax by TaxReportBusiness.DataGuid and saves with options (isNewLock, returnObjectAfterSave) that this version's TaxBusiness does not have
         /// <summary>
         /// Copies each tax into the new year's context, with per-item progress like the attribute
         /// transfer.
@@ -240,7 +233,7 @@ namespace AccountingUi.TransferMali.Classes
             {
                 if (!EntitiesConfig?.Product?.Tax ?? false)
                     return returnedResult;
-                var taxes = await EntityCache.Business.Accounting.Tax.TaxReportBusiness.GetAllAsync(ContextGuid);
+                var taxes = await EntityCache.Business.Accounting.Tax.TaxBusiness.GetAllAsync(ContextGuid);
                 int count = 0;
 
                 // Iterates over a materialized copy of the report list. Each full tax is then
@@ -292,6 +285,7 @@ namespace AccountingUi.TransferMali.Classes
             }
             return returnedResult;
         }
+#endif
         #endregion
     }
 }

@@ -1,37 +1,27 @@
 using System.Windows.Forms;
-using AccountingDal.Enums;
-using AccountingUi.Infrustructure;
 using AccountingUi.TransferMali.Classes.Configs;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.DiscountCoupon;
 using EntityCache.Business.Accounting.DiscountCoupon.Reports;
 using EntityCache.Business.Accounting.ProductAttrebutes;
-using EntityCache.Business.Accounting.Tasfiye;
-using EntityCache.Business.Distribution;
 using EntityCache.Mapping;
-using MoreLinq.Extensions;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
+using static PacketParser.Extensions;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting.Khazane.Reception;
-using EntityCache.Common.Enums.Payamak;
-using AccountingUi.Infrustructure.Pagging;
 using JallaLio.Persistence;
 using JallaLio.Persistence.Aggregator;
 using AccountingDal.Interfaces;
-using AccountingDal.Settings.BazsaziData.Bazsazi;
+using static AccountingDal.Settings.BazsaziData.Bazsazi;
 using EntityCache;
-using EntityCache.Entity.BoardAndKanban;
 using EntityCache.Interfaces.Sync;
 using EntityCache.Mapping.BusinessMappers;
-using PacketParser.Entities.Core;
-using static PacketParser.Entities.Core.SettingPayamakKeys;
 
 namespace AccountingUi.TransferMali.Classes
 {
@@ -61,7 +51,7 @@ namespace AccountingUi.TransferMali.Classes
                 IBazsazi bazsazi = AccountingBazsaziInstanceFactory.Get(ContextGuidTransferMaliYear, token);
                 var webContextHolder = WebContextHolder.GetWebContextHolder(ContextGuidTransferMaliYear);
                 var persistence = new PersistenceAggregatorAccountingVersion6(PacketParser.Extensions.GetSqlConnectionString(ContextGuid), webContextHolder);
-                var userInterfaceAggregator = new UserInterfaceAggregator(ContextGuidTransferMaliYear, ENSource.Pc, Owner, persistence);
+                var userInterfaceAggregator = new UserInterfaceAggregator(ContextGuidTransferMaliYear, ENSource.Desktop, Owner, persistence);
 
                 var initResult = await bazsazi.InitCacheAsync(ContextGuidTransferMaliYear, NewYearConnectionString, false, Owner, userInterfaceAggregator);
                 result.AddReturnedValue(initResult);
@@ -101,7 +91,7 @@ namespace AccountingUi.TransferMali.Classes
                 var list = await EntityCache.Business.BarcodeBusiness.GetAllAsync(ContextGuid);
                 var listMapped = await BarcodeMapper.Instance.MapListAsync(ContextGuidTransferMaliYear, list, new List<BarcodeBusiness>());
 
-                result.AddReturnedValue(await BarcodeBusiness.SaveRangeAsync(EnSystem.Cache, default, listMapped, action: TransferWaiter.Barcode.PercentageAction));
+                result.AddReturnedValue(await BarcodeBusiness.SaveRangeAsync(EnSystem.Cache, default, listMapped, percentCompleted: TransferWaiter.Barcode.PercentageAction));
 
             }
             catch (Exception ex)

@@ -1,8 +1,5 @@
-using AccountingUi.AccessUser;
-using AccountingUi.Base;
 using AccountingUi.Classes;
 using AccountingUi.TransferMali.Classes.Configs;
-using MyExtentions;
 using Serilog;
 using System;
 using System.Collections.Generic;

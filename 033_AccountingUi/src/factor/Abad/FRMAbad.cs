@@ -1,3 +1,4 @@
+using EntityCache.Business;
 using EntityCache.Business.OrderDepot;
 using EntityCache.Ui;
 using FormCustom;

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using AccountingDal.Settings.ApllicationSettings.Asnaf;
+using Asnaf = AccountingDal.Settings.ApllicationSettings.Asnaf.Asnaf;
 using FormCustom;
 using PacketParser.Entities.Interfaces;
 using Serilog;
@@ -71,7 +71,7 @@ namespace AccountingUi.factor.Sell
                         break;
 
                     case Keys.F12:
-                        Setting.ApllicationSettings.Calc.show(ContextGuid, this);
+                        AccountingUi.Setting.ApllicationSettings.Calc.show(ContextGuid, this);
                         break;
 
                 }

@@ -10,9 +10,7 @@ using AccountingUi.Setting;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Customers;
-using EntityCache.Business.Enums;
 using FormCustom;
-using FormCustom.Settings.Setting;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser.Entities;
@@ -106,10 +104,10 @@ public class FRMSellprice : AccountingBaseForm
                         case EnPriceType.sell8:
                             Sell8.Focus();
                             break;
-                        case EnPriceType.AllCustomer:
+                        case EnPriceType.LastSellToAll:
                             BTNAllCust.Focus();
                             break;
-                        case EnPriceType.LastCusSell:
+                        case EnPriceType.LastSellToCus:
                             LastCust.Focus();
                             break;
                         // A role price type outside the listed cases still focuses Sell1. The Load
@@ -388,10 +386,10 @@ public class FRMSellprice : AccountingBaseForm
                 case EnPriceType.sell8:
                     Sell8.Select();
                     break;
-                case EnPriceType.AllCustomer:
+                case EnPriceType.LastSellToAll:
                     BTNAllCust.Select();
                     break;
-                case EnPriceType.LastCusSell:
+                case EnPriceType.LastSellToCus:
                     LastCust.Select();
                     break;
             }
@@ -465,7 +463,7 @@ public class FRMSellprice : AccountingBaseForm
             }
 
             LBLCustomer.Text = (await stCustomer.GetTafsilAsync())?.Name;
-            LBLEftetaheHesab.Text = PacketParser.Calendar.MiladiToShamsi((await CusBusiness.GetAsync(ContextGuid, EnSystem.CustomerSystem, stCustomer.GetTafsilGuid()))?.Date);
+            LBLEftetaheHesab.Text = PacketParser.Calendar.MiladiToShamsi((await CusBusiness.GetAsync(ContextGuid, EnSystem.Customer, stCustomer.GetTafsilGuid()))?.Date);
             if (LBLForoshAVG.Visible && LBLForoshAVG.Enabled)
                 LBLForoshAVG.Text = Strings.Format(avg3Sell, "N0");
             if (LBLForoshSum.Visible && LBLForoshSum.Visible)
@@ -514,7 +512,7 @@ public class FRMSellprice : AccountingBaseForm
     {
         try
         {
-            PriceType = EnPriceType.LastCusSell;
+            PriceType = EnPriceType.LastSellToCus;
             DialogResult = DialogResult.OK;
         }
         catch (Exception ex)
@@ -527,7 +525,7 @@ public class FRMSellprice : AccountingBaseForm
     {
         try
         {
-            PriceType = EnPriceType.AllCustomer;
+            PriceType = EnPriceType.LastSellToAll;
             DialogResult = DialogResult.OK;
         }
         catch (Exception ex)

@@ -178,7 +178,7 @@ namespace AccountingUi.factor.Sell
                     {
                         sPSelectAghsatByTafsilGuidBindingSource.DataSource = _aghsatList?.ToSortableBindingList(token);
                         // ReSharper disable once PossibleMultipleEnumeration
-                        var sum = _aghsatList?.Sum(q => q.Price) ?? 0;
+                        var sum = _aghsatList?.Sum(q => q.GetPrice()) ?? 0;
                         LBLSumGhest.Text = sum.ToString("N0");
 
                     }
@@ -200,7 +200,7 @@ namespace AccountingUi.factor.Sell
             try
             {
                 var mojod = _chequeList?.Where(q => q.Status == ENUMCheck.Mojod).Sum(q => q.Price) ?? 0;
-                var bargasht = _chequeList?.Where(q => q.Status == ENUMCheck.Bargasht).Sum(q => q.Price) ?? 0;
+                var bargasht = _chequeList?.Where(q => q.Status == ENUMCheck.bargashti).Sum(q => q.Price) ?? 0;
                 var kharj = _chequeList?.Where(q => q.Status == ENUMCheck.kharjshode).Sum(q => q.Price) ?? 0;
                 var vagozar = _chequeList?.Where(q => q.Status == ENUMCheck.vagozarshode).Sum(q => q.Price) ?? 0;
                 var check = _chequeList?.Sum(q => q.Price) ?? 0;
@@ -214,7 +214,7 @@ namespace AccountingUi.factor.Sell
                 LBLVagozar.Text = vagozar.ToString("N0");
                 LBLSCheck.Text = check.ToString("N0");
 
-                var mablagh = _aghsatList?.Sum(q => q.Price) ?? 0;
+                var mablagh = _aghsatList?.Sum(q => q.GetPrice()) ?? 0;
 
                 LBLSGhest.Text = mablagh.ToString("N0");
                 LBLSMandeh.Text = (customer?.Account ?? 0).ToString("N0");
@@ -391,7 +391,7 @@ namespace AccountingUi.factor.Sell
                     DGCheckMPlace.Visible = false;
                     DGDateToPlace.Visible = false;
                     dgBankName.Visible = false;
-                    status = ENUMCheck.Bargasht;
+                    status = ENUMCheck.bargashti;
                 }
                 else if (TCCheckM.TabPages[TCCheckM.SelectedIndex].Text == sar_kharjshode.Text)
                 {

@@ -81,7 +81,7 @@ namespace AccountingUi.factor.Sell
             using var _ = new JaegerMonitor();
             try
             {
-                var cus = await CusBusiness.GetAsync(ContextGuid, EnSystem.Sale, tafsilGuid, token);
+                var cus = await CusBusiness.GetAsync(ContextGuid, EnSystem.Sell, tafsilGuid, token);
                 if (cus == null)
                 {
                     return false;
@@ -124,7 +124,7 @@ namespace AccountingUi.factor.Sell
             {
                 // Only a non-null result is cached. A null or failed lookup is retried on the next
                 // call.
-                _strTafsil ??= await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Sale, TafsilGuid, tranName, token);
+                _strTafsil ??= await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Sell, TafsilGuid, tranName, token);
             }
             catch (Exception ex)
             {

@@ -438,7 +438,7 @@ namespace AccountingUi.factor.UC
 
 				// The typed text is read as a number and looked up as a person-type account;
 				// nothing happens when nothing matches.
-				var cls = await TafsilBusiness.GetByTypeAndCodeAsync(ContextGuid, EnSystem.Accounting, HesabType.Shakhs, (long)Text.ParseToLong());
+				var cls = await TafsilBusiness.GetByTypeAndCodeAsync(ContextGuid, EnSystem.Accounting, HesabType.Customers, (long)Text.ParseToLong());
 
 				if (cls == null || cls.Guid == Guid.Empty)
 				{

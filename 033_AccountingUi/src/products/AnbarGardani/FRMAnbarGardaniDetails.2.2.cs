@@ -6,7 +6,6 @@ using FormCustom.Cache;
 using FormCustom.Froms.LkManage;
 using FormCustom.Waiting;
 using PacketParser.BusinessLayer;
-using PacketParser.Classes;
 using PacketParser.Entities;
 using PrintV6;
 using Serilog;

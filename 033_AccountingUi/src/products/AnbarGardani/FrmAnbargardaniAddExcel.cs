@@ -1,5 +1,4 @@
 using ExcelDataReader;
-using EntityCache.DeSerializer;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,10 +12,8 @@ using FormCustom;
 using PacketParser;
 using FormCustom.Cache;
 using PacketParser.BusinessLayer;
-using PacketParser.DataLayer;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using PermissionDecode;
 using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Products.AnbarGardani

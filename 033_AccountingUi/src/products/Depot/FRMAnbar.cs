@@ -187,7 +187,7 @@ public partial class FRMAnbar : AccountingBaseForm
             else
                 _depot.NegativeAmount = ReturnedState.None;
 
-            ret.AddReturnedValue(await _depot.SaveAsync(system: system), ReturnedState.None);
+            ret.AddReturnedValue(await _depot.SaveAsync(system, default, true), ReturnedState.None);
         }
         catch (Exception ex)
         {
@@ -199,7 +199,7 @@ public partial class FRMAnbar : AccountingBaseForm
             // On error the dialog stays open and shows the messages. Only a save without errors
             // sets OK and closes.
             if (ret.HasError)
-                await this.ShowReturnedSavedFuncInfoAsync(ret, caption: "پیغام سیستم");
+                await this.ShowReturnedSavedFuncInfoAsync(ret, title: "پیغام سیستم");
             else
             {
                 DialogResult = DialogResult.OK;

@@ -66,7 +66,7 @@ namespace AccountingUi.Products.Enteghal
 		{
 			try
 			{
-				ReportGenerator reportGenerator = await ReportGenerator.GetFactoryAsync(base.ContextGuid, StiType.EnteghalPrint, ENPrintType.PrintA4);
+				ReportGenerator reportGenerator = await ReportGenerator.GetFactoryAsync(base.ContextGuid, StiType.EnteghalPrint, ENPrintType.AllA4Printers);
 				reportGenerator.SanadGuid = _sanadGuid;
 				await reportGenerator.PrintAsync(this);
 				// This runs only after printing completes. If printing throws, the dialog stays
@@ -84,7 +84,7 @@ namespace AccountingUi.Products.Enteghal
 		{
 			try
 			{
-				ReportGenerator reportGenerator = await ReportGenerator.GetFactoryAsync(base.ContextGuid, StiType.EnteghalPrint, ENPrintType.PrintA5);
+				ReportGenerator reportGenerator = await ReportGenerator.GetFactoryAsync(base.ContextGuid, StiType.EnteghalPrint, ENPrintType.A5);
 				reportGenerator.SanadGuid = _sanadGuid;
 				await reportGenerator.PrintAsync(this);
 				base.DialogResult = DialogResult.OK;
@@ -100,7 +100,7 @@ namespace AccountingUi.Products.Enteghal
 		{
 			try
 			{
-				ReportGenerator reportGenerator = await ReportGenerator.GetFactoryAsync(base.ContextGuid, StiType.EnteghalPrint, ENPrintType.Print8);
+				ReportGenerator reportGenerator = await ReportGenerator.GetFactoryAsync(base.ContextGuid, StiType.EnteghalPrint, ENPrintType.Thermal);
 				reportGenerator.SanadGuid = _sanadGuid;
 				await reportGenerator.PrintAsync(this);
 				base.DialogResult = DialogResult.OK;

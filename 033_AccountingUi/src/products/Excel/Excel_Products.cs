@@ -6,9 +6,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using EntityCache.Business;
-using ClientHubBusiness;
 using System.Threading;
-using AccountingUi.Accounting;
 
 namespace AccountingUi.Products.Excel
 {

@@ -1,14 +1,10 @@
 using EntityCache.Business;
-using EntityCache.Logic;
 using ExcelDataReader;
 using FormCustom;
 using Microsoft.SqlServer.Server;
 using PacketParser;
-using SqlAdoNetOperation;
 using System;
 using System.Linq;
-using Telerik.WinControls.UI;
-using Telerik.WinControls.UI.Data;
 using System.Threading.Tasks;
 using PacketParser.Entities;
 

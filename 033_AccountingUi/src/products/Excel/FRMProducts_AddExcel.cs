@@ -1,9 +1,7 @@
 using System;
 using PacketParser;
 using System.Linq;
-using NPDataBase;
 using FormCustom;
-using NPErpLogic;
 using Serilog;
 using EntityCache;
 using System.Threading;

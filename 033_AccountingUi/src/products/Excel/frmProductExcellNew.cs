@@ -20,7 +20,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models.Product;
 using PacketParser.Entities;
-using TaxManager;
 
 namespace AccountingUi.Products.Excel
 {

@@ -5,30 +5,19 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using PayamakSettings;
-using Telerik.WinControls.UI;
 using Telerik.WinControls;
 using FormCustom;
 using System.Linq.Expressions;
-using Telerik.WinControls.Data;
-using Telerik.WinControls.UI.Data.Filtering;
-using PayamakSettings.Interface;
-using Telerik.WinControls.UI.Deprecated;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Class.Engine;
 using EntityCache.Business;
-using Telerik.WinControls.UI.Docking;
-using Telerik.WinControls.UI.Export;
 using Newtonsoft.Json;
 using EntityCache.Entities.Accounting;
 using EntityCache.Business.Accounting;
 using System.Data.Common;
 using AccountingUi.Products.products_group;
 using FormCustom.Waiting;
-using EntityCache.Entities.CompleteAccessState;
-using PacketParser.MapperModel.Accounting;
-using AccountingUi.Transfer.Amani;
 
 namespace AccountingUi.Products.Product
 {

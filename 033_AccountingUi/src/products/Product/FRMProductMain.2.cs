@@ -1,11 +1,9 @@
-using AccountingDAL;
 using DevComponents.DotNetBar;
 using EntityCache.Business.Products;
 using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Thread;
 using Serilog;
 using System;
 using System.Drawing;

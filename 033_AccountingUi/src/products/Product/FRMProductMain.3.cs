@@ -19,28 +19,14 @@ using System.Windows.Forms;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using FormCustom.Delegates;
 using Microsoft.Extensions.DependencyInjection;
 using static PacketParser.Utilities;
 using Serilog;
 using static PacketParser.Entities.EnApp;
-using PacketParser.DTO.FactorObjcet;
-using AccountingUi.Delegates;
-using AccountingUi.ControlCustom;
 using AccountingUi.Products.Report;
 using AccountingUi.Report.UC;
-using PacketParser.Access.Base;
-using EntityCache.Delegates;
-using PrintV6.Delegates;
 using PrintV6;
-using Telerik.WinControls.Layouts;
-using Telerik.WinControls.UI;
 using AccountingUi.EntitiesForDisplay;
-using FormCustom.Tools;
-using PacketParser.Access.DTO;
-using EntityCache.Utilities.ReBuild;
-using PacketParser.Enums;
-using ActivationPacketParserStandard;
 #endregion
 
 namespace AccountingUi.Products.Product

@@ -1,17 +1,11 @@
-using AccountingUi.Products.GroupAnbar;
 using AccountingUi.Products.Product.UC;
-using AccountingUi.Products.Product.UC.Interfaces;
 using AccountingUi.Setting;
-using EntityCache.AccessCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Tolid;
-using EntityCache.Business.PurchaseRequest;
 using EntityCache.Mapping.BusinessMappers;
-using EntityCache.ProductM;
 using FormCustom.CurrencyTextBox;
 using JALLEDEX;
-using Payamak.Utility.IO;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
@@ -29,7 +23,6 @@ using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
 using AccountingDal.Access;
 using Serilog;
-using AccountingUi.Products.Compositing;
 using AccountingUi.Products.Variation;
 
 namespace AccountingUi.Products.Product

@@ -1,12 +1,7 @@
-using AccountingUi.ComponentVisual;
-using AccountingUi.Help;
-using AccountingUi.Products.Company;
-using AccountingUi.Products.NewForm;
 using AccountingUi.Products.Variation;
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Selection;
 using EntityCache.Business.Accounting;
-using EntityCache.CustomeModel;
 
 using System;
 using System.Collections.Generic;
@@ -15,12 +10,9 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingUi.Settings;
 using PacketParser.Settings.Accounting;
-using ClientHubStandard.Common;
 
 using Telerik.WinControls;
-using Telerik.WinControls.UI;
 
 namespace AccountingUi.Products.Product
 {

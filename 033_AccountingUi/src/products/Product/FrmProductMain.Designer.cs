@@ -1,5 +1,3 @@
-using SrcNetCalc;
-using SrcNetCalc.Calculate;
 
 namespace AccountingUi.Products.Product
 {

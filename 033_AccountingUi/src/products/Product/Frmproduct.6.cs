@@ -1,10 +1,7 @@
-using Accounting.Types;
-using AccountingDal.Model;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using FormCustom;
-using ManagementDAL.Model;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using System;

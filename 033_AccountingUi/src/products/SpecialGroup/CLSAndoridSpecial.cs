@@ -1,5 +1,4 @@
 using EntityCache.Business;
-using FormCustom.UC.SearchCustomer;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities.Interfaces;

@@ -336,6 +336,35 @@ namespace JallaLio.AssistanceClasses
             if (cache != null) cache.FullTextSearchState = state;
             return state;
         }
+        /// <summary>
+        /// The recovery model of the connection string's database, read from sys.databases; None when
+        /// it cannot be read (no database name, server unreachable, unknown model).
+        /// </summary>
+        public async Task<EnRecoveryMode> GetRecoveryModeAsync(string connectionString, CancellationToken token = default)
+        {
+            var mode = EnRecoveryMode.None;
+            try
+            {
+                var dbName = GetDbName(connectionString);
+                if (string.IsNullOrEmpty(dbName)) return mode;
+                using SqlConnection cn = new SqlConnection(connectionString);
+                var cmd = new SqlCommand("SELECT recovery_model_desc FROM sys.databases WHERE name = @DbName", cn);
+                cmd.Parameters.AddWithValue("@DbName", dbName);
+                await cn.OpenAsync(token);
+                switch (Convert.ToString(await cmd.ExecuteScalarAsync(token))?.ToUpperInvariant())
+                {
+                    case "SIMPLE": mode = EnRecoveryMode.Simple; break;
+                    case "FULL": mode = EnRecoveryMode.Full; break;
+                    case "BULK_LOGGED": mode = EnRecoveryMode.BulkLogged; break;
+                }
+            }
+            catch (OperationCanceledException) { }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
+            return mode;
+        }
         public static BaseDataBaseAction Instance { get; } = new BaseDataBaseAction();
 
         /// <summary>

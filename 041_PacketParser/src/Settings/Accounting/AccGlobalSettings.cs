@@ -35,6 +35,11 @@ namespace PacketParser.Settings.Accounting
         public TaxServiceSettings TaxService { get; set; } = new TaxServiceSettings();
         public InstallmentSetting Installments { get; set; } = new InstallmentSetting();
         public ReservationSetting Reservation { get; set; } = new ReservationSetting();
+        /// <summary>
+        /// Where the call-centre (Issabel) service's hub listens, read by the main window and the
+        /// service installer.
+        /// </summary>
+        public PacketParser.Issabel.SolvereneClientSettings Solverene { get; set; } = new PacketParser.Issabel.SolvereneClientSettings();
         public int Version { get; set; }
 
         /// <summary>

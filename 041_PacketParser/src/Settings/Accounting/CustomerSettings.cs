@@ -121,6 +121,11 @@ namespace PacketParser.Settings.Accounting
         [DefaultValue(false)]
         public bool SuggestNextCode { get; set; }
         /// <summary>
+        /// How the next customer code is suggested (read and written by the coding settings form).
+        /// </summary>
+        [DefaultValue(EnSuggestionType.FillGaps)]
+        public EnSuggestionType SuggestionType { get; set; } = EnSuggestionType.FillGaps;
+        /// <summary>
         /// The DefaultValue text differs from the initializer, so a new instance holds the
         /// initializer's caption.
         /// </summary>

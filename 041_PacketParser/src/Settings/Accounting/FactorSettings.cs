@@ -35,6 +35,20 @@ namespace PacketParser.Settings.Accounting
         [DefaultValue(ReturnedState.Warning)]
         public ReturnedState Sell_LowerThanBahayeTamamShodeh_Med { get; set; } = ReturnedState.Warning;
         public ReturnedState PrdTekrari { get; set; } = ReturnedState.Warning;
+        /// <summary>What saving a sale or a sale return without a description gives (the order settings page sets them).</summary>
+        public ReturnedState Sell_WithoutDesc { get; set; }
+        public ReturnedState BackSell_WithoutDesc { get; set; }
+        /// <summary>Sale invoices: ask for the introduction method, and show the other-information window, on a new sale.</summary>
+        public bool OrderSellIntroductionMethod { get; set; }
+        public bool OrderSellShowOtherInformations { get; set; }
+        /// <summary>The extra-service product added to invoices, and whether its price is fixed or follows the invoice.</summary>
+        public System.Guid ExcessServiceProductGuid { get; set; }
+        public bool ExcessServiceStaticPrice { get; set; }
+        public bool ExcessServiceDynamicPrice { get; set; }
+        /// <summary>Show the shortcut keys on the invoice window.</summary>
+        public bool ShowOrderShortCutKey { get; set; }
+        /// <summary>Whether the tax of a purchase goes into the cost of its goods.</summary>
+        public bool IsTaxImpactOnCost { get; set; }
         [DefaultValue(true)]
         public bool ShowIconsFactor { get; set; } = true;
         [DefaultValue(false)]

@@ -57,5 +57,14 @@ namespace PacketParser.Settings.Accounting
         public string TechnicalInfo6Title { get; set; } = "";
         public string TechnicalInfo7Title { get; set; } = "";
         public string TechnicalInfo8Title { get; set; } = "";
+        // Whether each field is shown on the online shop (the group window's technical page sets them).
+        public EnTechnicalInfoShowState ShowTechnicalInfo1InSite { get; set; }
+        public EnTechnicalInfoShowState ShowTechnicalInfo2InSite { get; set; }
+        public EnTechnicalInfoShowState ShowTechnicalInfo3InSite { get; set; }
+        public EnTechnicalInfoShowState ShowTechnicalInfo4InSite { get; set; }
+        public EnTechnicalInfoShowState ShowTechnicalInfo5InSite { get; set; }
+        public EnTechnicalInfoShowState ShowTechnicalInfo6InSite { get; set; }
+        public EnTechnicalInfoShowState ShowTechnicalInfo7InSite { get; set; }
+        public EnTechnicalInfoShowState ShowTechnicalInfo8InSite { get; set; }
     }
 }

@@ -140,6 +140,23 @@ namespace AccountingDal.Settings.ApllicationSettings
 
 
         /// <summary>
+        /// The application font without bold or italic (the labels of the action buttons); it
+        /// follows Font.
+        /// </summary>
+        public static System.Drawing.Font RegularFont
+        {
+            get
+            {
+                var font = Font;
+                if (font == null) return null;
+                if (_regularFont == null || _regularFont.Name != font.Name || _regularFont.Size != font.Size)
+                    _regularFont = new System.Drawing.Font(font.FontFamily, font.Size, System.Drawing.FontStyle.Regular);
+                return _regularFont;
+            }
+        }
+        private static System.Drawing.Font _regularFont;
+
+        /// <summary>
         /// These colours are fixed; the setters discard the value, so assigning them has no effect.
         /// </summary>
         public static System.Drawing.Color TXTBackColorFocused

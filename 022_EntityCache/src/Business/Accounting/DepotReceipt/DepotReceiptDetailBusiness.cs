@@ -77,11 +77,19 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                 _v2Quantity = null;
             }
             _productGuid = value;
-            ProductName = value == Guid.Empty ? "" : (await ProductCompactBusiness.GetAsync(ContextGuid, value, token, tranName))?.Name ?? "";
+            var product = value == Guid.Empty ? null : await ProductCompactBusiness.GetAsync(ContextGuid, value, token, tranName);
+            ProductName = product?.Name ?? "";
+            ProductVahed = product?.VahedName ?? "";
         }
 
         /// <summary>نام کالای ردیف، با گزینش کالا خوانده می شود</summary>
         public string ProductName { get; private set; } = "";
+
+        /// <summary>نام واحد کالای ردیف، با گزینش کالا خوانده می شود</summary>
+        public string ProductVahed { get; private set; } = "";
+
+        /// <summary>مقدار ردیف برای نمایش (تا سه رقم اعشار)</summary>
+        public string QuantityString => PacketParser.Utilities.ToString(Quantity, 3);
 
         public Task SetDepotGuidAsync(Guid value, CancellationToken token = default, string tranName = "")
         {

@@ -301,7 +301,7 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
         /// Clears relations of every type, not only entityType. This runs before the empty check,
         /// so an empty list with the flag set still clears everything.
         /// </summary>
-        public async Task AddEntityGuidListAsync(List<Guid> entityGuidList, EntityPart entityType, bool isClearData, CancellationToken token = default)
+        public async Task AddEntityGuidListAsync(List<Guid> entityGuidList, EntityPart entityType, bool isClearData = false, CancellationToken token = default)
         {
             try
             {

@@ -58,6 +58,16 @@ namespace EntityCache.Cache.Repository.Accounting
             return this._dbRepository.GetAsync(Id2, token, tranName);
         }
 
+        public System.Threading.Tasks.Task<System.Collections.Generic.List<EntityCache.Business.Accounting.ResidBusiness>> GetResidsById2Async(long Id2, string tranName)
+        {
+            if (base.IsDisposed)
+            {
+                throw new System.ObjectDisposedException(this.GetType().Name);
+            }
+
+            return this._dbRepository.GetResidsById2Async(Id2, tranName);
+        }
+
         /// <summary>
         /// Unlike most methods here, this one has no disposal check; after disposal the cleared
         /// repository reference makes it throw a NullReferenceException instead of

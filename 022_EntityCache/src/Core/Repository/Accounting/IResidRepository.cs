@@ -16,6 +16,10 @@ namespace EntityCache.Core.Repository.Accounting
 		/// Lookup by Id2 instead of Guid.
 		/// </summary>
 		Task<ResidBusiness> GetAsync(long Id2, CancellationToken token, string tranName);
+		/// <summary>
+		/// Every receipt that shares the Id2.
+		/// </summary>
+		Task<List<ResidBusiness>> GetResidsById2Async(long Id2, string tranName);
 		Task<IEnumerable<ResidCompactBusiness>> GetAllCompactAsync(ResidFilter filter, CancellationToken token, string tranName);
 		/// <summary>
 		/// Returns the next Id2 to give out.

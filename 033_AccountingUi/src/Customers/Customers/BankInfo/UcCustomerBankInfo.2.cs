@@ -140,7 +140,7 @@ namespace AccountingUi.Customers.Customers.BankInfo
                 // A stored bank is used as is. Otherwise the bank is detected from the stored card
                 // number, or from the stored IBAN only when the card number is null or empty. Both
                 // read info, not the boxes just filled.
-                if (info.BankType == EnBank.NotSpec)
+                if (info.BankType == EnBank.None)
                 {
                     if (!string.IsNullOrEmpty(info.CardNumber))
                         BankType = await BankBusiness.DetecetBankAsync(info.CardNumber);
@@ -399,8 +399,7 @@ namespace AccountingUi.Customers.Customers.BankInfo
                 NotificationManager.MessageBoxShowByNotif(
                     true,
                     EnNotification.Copy,
-                    Utilities.GetTranslate("شماره شبا در کلیپ بورد کپی شد"),
-                    msgBoxWidth: 1
+                    Utilities.GetTranslate("شماره شبا در کلیپ بورد کپی شد")
                 );
             }
             catch (Exception ex)
@@ -421,8 +420,7 @@ namespace AccountingUi.Customers.Customers.BankInfo
                 NotificationManager.MessageBoxShowByNotif(
                       true,
                       EnNotification.Copy,
-                      Utilities.GetTranslate("شماره کارت در کلیپ بورد کپی شد"),
-                      msgBoxWidth: 1
+                      Utilities.GetTranslate("شماره کارت در کلیپ بورد کپی شد")
                 );
 
             }
@@ -625,7 +623,7 @@ namespace AccountingUi.Customers.Customers.BankInfo
             {
                 // A bank can be picked by hand only while none is known; once one is set, clicks
                 // do nothing. The cursor in MouseEnter follows the same rule.
-                if (BankType != EnBank.NotSpec)
+                if (BankType != EnBank.None)
                     return;
 
                 var frm = new frmCustomerBankInfo(ContextGuid);
@@ -645,7 +643,7 @@ namespace AccountingUi.Customers.Customers.BankInfo
         {
             try
             {
-                if (BankType == EnBank.NotSpec)
+                if (BankType == EnBank.None)
                 {
                     lblBankName.Cursor = Cursors.Hand;
                 }

@@ -64,8 +64,8 @@ namespace AccountingUi.Customers.Customers.UC
 				{
 					return;
 				}
-				string text = Utilities.GetTranslate("آیا از حذف  " + Data.TitleWithNumber + " اطمینان دارید؟");
-				FrmShowErrorMessage frmShowErrorMessage = new FrmShowErrorMessage(ContextGuid, text, Utilities.GetTranslate("هشدار"), MessageBoxButtons.YesNo, requestFromApp: true);
+				string text = Utilities.GetTranslate("آیا از حذف  " + Data.NumberForDisplay() + " اطمینان دارید؟");
+				FrmShowErrorMessage frmShowErrorMessage = new FrmShowErrorMessage(ContextGuid, text, Utilities.GetTranslate("هشدار"), MessageBoxButtons.YesNo);
 				// Only an explicit No cancels. Any other dialog result falls through to the delete
 				// request.
 				if (frmShowErrorMessage.ShowDialog(this) == DialogResult.No)
@@ -96,7 +96,7 @@ namespace AccountingUi.Customers.Customers.UC
 					// The copy runs first. If the clipboard throws, the edit request is not raised
 					// and the error is only logged.
 					Clipboard.SetText(Data.OriginalNumber.ToString());
-					NotificationManager.MessageBoxShowByNotif(IsFaNotification: true, EnNotification.Success, Utilities.GetTranslate("شماره در کلیپ بورد کپی شد"));
+					NotificationManager.MessageBoxShowByNotif(true, EnNotification.Success, Utilities.GetTranslate("شماره در کلیپ بورد کپی شد"));
 					if (this.OnEditRequest != null)
 					{
 						this.OnEditRequest(Data.Guid);

@@ -1,4 +1,3 @@
-using AccountingDal.Contexts;
 using AccountingDal.Settings;
 using FormCustom;
 using PacketParser.Entities;

@@ -8,7 +8,6 @@ using PacketParser.BusinessLayer;
 using EntityCache.Business.Accounting;
 using DevComponents.DotNetBar.Controls;
 using PacketParser.Access;
-using PacketParser.IServices;
 using Serilog;
 using PacketParser.Entities;
 
@@ -84,11 +83,11 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
                 var cancellationToken = _updateUiToken.Token;
                 if (rbRelatedTafsilLevel.Checked)
                 {
-                    _currentObject.Type = EnTafsilGroupType.RelatedTafsilLevel;
+                    _currentObject.Type = EnTafsilGroupType.Related;
                 }
                 else
                 {
-                    _currentObject.Type = EnTafsilGroupType.FloatingTafsilLevel;
+                    _currentObject.Type = EnTafsilGroupType.Floating;
                 }
                 await UpdateUiAsync(cancellationToken);
             }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using EntityCache.Business.Accounting;
 using FormCustom;
-using EntityCache.Enums;
 
 namespace AccountingUi.Hesab.Forms.TafsilGroup
 {

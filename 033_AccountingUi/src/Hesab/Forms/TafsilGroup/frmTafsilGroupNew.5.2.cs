@@ -1,7 +1,5 @@
-using AccountingUi.Hesab.UserControls;
 using EntityCache.Business.Accounting;
 using FormCustom;
-using global::Services;
 using Serilog;
 using System;
 using System.Linq;

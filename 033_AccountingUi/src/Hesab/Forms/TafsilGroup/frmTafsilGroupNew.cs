@@ -217,7 +217,7 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
                 MoeinBusiness moein = null;
                 // Only an existing group of the related type reads its own account; new groups and
                 // other types fall back to the first related account below.
-                if (_currentObject.Type == EnTafsilGroupType.RelatedToLoeinAccount && _currentObject.ChangeStatus == EntityChangeSt.Edited)
+                if (_currentObject.Type == EnTafsilGroupType.Related && _currentObject.ChangeStatus == EntityChangeSt.Edited)
                 {
                     Guid tempMoeinGuid = await _currentObject.GetMoeinGuidAsync(token);
                     moein = await MoeinBusiness.GetAsync(ContextGuid, tempMoeinGuid, token: token);
@@ -326,29 +326,29 @@ namespace AccountingUi.Hesab.Forms.TafsilGroup
                 this._currentObject.ServerStatus = ServerStatusForClient.None;
                 //metadata
                 var levelEnum = EnTafsilLevel.None;
-                // Checked levels are OR-ed as flags, so levels 1 and 3 give FirstTafsil |
-                // ThreeTafsil.
-                if (chbLevel1.Checked) levelEnum |= EnTafsilLevel.FirstTafsil;
-                if (chbLevel2.Checked) levelEnum |= EnTafsilLevel.SecondTafsil;
-                if (chbLevel3.Checked) levelEnum |= EnTafsilLevel.ThreeTafsil;
-                if (chbLevel4.Checked) levelEnum |= EnTafsilLevel.FourTafsil;
+                // Checked levels are OR-ed as flags, so levels 1 and 3 give Level1 |
+                // Level3.
+                if (chbLevel1.Checked) levelEnum |= EnTafsilLevel.Level1;
+                if (chbLevel2.Checked) levelEnum |= EnTafsilLevel.Level2;
+                if (chbLevel3.Checked) levelEnum |= EnTafsilLevel.Level3;
+                if (chbLevel4.Checked) levelEnum |= EnTafsilLevel.Level4;
                 // With no box checked the group still gets level one, so it is never saved with
                 // None.
-                if (levelEnum == EnTafsilLevel.None) levelEnum = EnTafsilLevel.FirstTafsil;
+                if (levelEnum == EnTafsilLevel.None) levelEnum = EnTafsilLevel.Level1;
 
                 // Metadata is created only when missing, so other values already on it are kept.
                 this._currentObject.MetaData ??= new TafsilGroupMetaData();
                 this._currentObject.MetaData.Level = levelEnum;
 
                 // حفظ اصلی
-                if (this._currentObject.Type == EnTafsilGroupType.RelatedToLoeinAccount)
+                if (this._currentObject.Type == EnTafsilGroupType.Related)
                 {
                     // Only the first related account is passed on; an empty or null list leaves
                     // the current relation unchanged.
                     var relatedMoeinGuid = lstMoeinguid?.FirstOrDefault() ?? Guid.Empty;
                     if (relatedMoeinGuid != Guid.Empty)
                     {
-                        _currentObject.SetRelatedMoeinGuid(relatedMoeinGuid);
+                        _currentObject.SetMoeinGuid(relatedMoeinGuid);
                     }
                 }
                 else

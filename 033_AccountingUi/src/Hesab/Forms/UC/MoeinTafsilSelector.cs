@@ -224,11 +224,11 @@ namespace AccountingUi.Hesab.Forms.UC
                         }
                         else if (_moeinTafsilUserControl.Type == Document.DRA)
                         {
-                            tempType = HesabType.TafsiliegheMoshtari;
+                            tempType = HesabType.Customers;
                         }
                         switch (tempType)
                         {
-                            case HesabType.TafsiliegheMoshtari:
+                            case HesabType.Customers:
                                 // The customer form is shown without blocking. Its result arrives
                                 // through DialogResultTask.
                                 AccountingUi.Customers.Customers.FrmCustomerMainNew fmr = new Customers.Customers.FrmCustomerMainNew(this.ContextGuid, this.Access, true);
@@ -237,13 +237,13 @@ namespace AccountingUi.Hesab.Forms.UC
                                     this.SetTafsilGuid(fmr.SelectedGuid);
                                 break;
 
-                            case HesabType.TafsiliegheBardasht:
+                            case HesabType.Bardasht:
                                 FRMBardashtMain mfrm = new FRMBardashtMain(this.ContextGuid, true, this.Access);
                                 if (mfrm.ShowDialog(_moeinTafsilUserControl.Uc) == DialogResult.OK)
                                     this.SetTafsilGuid(mfrm.SelectedGuid);
                                 break;
 
-                            case HesabType.TafsiliegheHazine:
+                            case HesabType.Hazine:
                                 FRMHazineMain hfrm = new FRMHazineMain(this.ContextGuid, this.Access, true);
                                 if (hfrm.ShowDialog(_moeinTafsilUserControl.Uc) == DialogResult.OK)
                                     this.SetTafsilGuid(hfrm.SelectedGuid);
@@ -253,7 +253,7 @@ namespace AccountingUi.Hesab.Forms.UC
                                 Guid? moeinGuid = null;
                                 if (this.MoeinGuid != Guid.Empty)
                                     moeinGuid = this.MoeinGuid;
-                                FRMTafsil_Main ftfrm = new FRMTafsil_Main(ContextGuid, Access, "", moeinGuid, EnMoeinTafsilRelationLevel.OnaeMoein);
+                                FRMTafsil_Main ftfrm = new FRMTafsil_Main(ContextGuid, Access, "", moeinGuid, EnMoeinTafsilRelationLevel.None);
                                 if (ftfrm.ShowDialog(_moeinTafsilUserControl.Uc) == DialogResult.OK)
                                     SetTafsilGuid(ftfrm.SelectedGuid);
                                 break;
@@ -272,7 +272,7 @@ namespace AccountingUi.Hesab.Forms.UC
                         if (moeinTafsilGroups == null || moeinTafsilGroups.Count() == 0)
                         {
                             var tafsilGroup = await TafsilGroupBusiness.GetAsync(ContextGuid, tafsilBus?.TafsilGroupGuid ?? Guid.Empty, EnSystem.Accounting);
-                            if (tafsilGroup != null && tafsilGroup.Type == EnTafsilGroupType.CustomerTafsilGroup)
+                            if (tafsilGroup != null && tafsilGroup.Type == EnTafsilGroupType.Related)
                             {
                                 var g = await tafsilGroup.GetMoeinGuidAsync();
                                 SetMoeinGuid(g);
@@ -454,7 +454,7 @@ namespace AccountingUi.Hesab.Forms.UC
                     else if (moeinTafsilRels == null || moeinTafsilRels?.Count() == 0)
                     {
                         var tafsilGroup = await TafsilGroupBusiness.GetAsync(ContextGuid, tafsil?.TafsilGroupGuid ?? Guid.Empty, EnSystem.Accounting);
-                        if (tafsilGroup != null && tafsilGroup.Type == EnTafsilGroupType.CustomerTafsilGroup)
+                        if (tafsilGroup != null && tafsilGroup.Type == EnTafsilGroupType.Related)
                         {
                             var g = await tafsilGroup.GetMoeinGuidAsync();
                             SetMoeinGuid(g);

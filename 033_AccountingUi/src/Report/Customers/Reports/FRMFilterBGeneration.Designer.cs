@@ -73,7 +73,7 @@ public partial class FRMFilterBGeneration : FormCustom.AccountingBaseForm
             UcDate1.Location = new System.Drawing.Point(12, 12);
             UcDate1.Name = "UcDate1";
             UcDate1.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-            UcDate1.SanadType = PacketParser.Entities.SanadType.None;
+            UcDate1.SanadType = 0;
             UcDate1.SelectionType = PacketParser.Entities.GardeshHesab.Month;
             UcDate1.Size = new System.Drawing.Size(598, 195);
             UcDate1.TabIndex = 6;

@@ -658,7 +658,7 @@ namespace AccountingUi.Report.Sorthaye_Mali.Rozname
             this.ucSanadNumber.NumbersList = ((System.Collections.Generic.List<int>)(resources.GetObject("ucSanadNumber.NumbersList")));
             this.ucSanadNumber.NumberTo = 2147483647;
             this.ucSanadNumber.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-            this.ucSanadNumber.SearchType = PacketParser.Entities.ENNumberSelectionType.Equal;
+            this.ucSanadNumber.SearchType = PacketParser.Entities.ENNumberSelectionType.Equel;
             this.ucSanadNumber.Size = new System.Drawing.Size(539, 72);
             this.ucSanadNumber.TabIndex = 11;
             this.ucSanadNumber.Title = "[شماره سند]";
@@ -694,7 +694,7 @@ namespace AccountingUi.Report.Sorthaye_Mali.Rozname
             this.ucRowDescription.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             this.ucRowDescription.Name = "ucRowDescription";
             this.ucRowDescription.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-            this.ucRowDescription.SearchType = PacketParser.Entities.ENStringSearchPosition.EndToEnd;
+            this.ucRowDescription.SearchType = PacketParser.Entities.ENStringSearchPosition.Match;
             this.ucRowDescription.Size = new System.Drawing.Size(538, 74);
             this.ucRowDescription.TabIndex = 15;
             this.ucRowDescription.Title = "[شرح سطر سند]";

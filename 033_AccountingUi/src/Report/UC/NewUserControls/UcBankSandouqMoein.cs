@@ -6,7 +6,6 @@ using FormCustom;
 using FormCustom.UC;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParserStandard;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

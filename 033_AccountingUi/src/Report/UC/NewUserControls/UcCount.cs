@@ -60,7 +60,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                         lblTo.Text = Utilities.GetTranslate("و"); 
                         pnlCountTo.Visible = true;
                         break;
-                    case ENNumberSelectionType.Equal:
+                    case ENNumberSelectionType.Equel:
                         lblFrom.Text = Utilities.GetTranslate("با"); ;
                         pnlCountTo.Visible = false;
                         break;
@@ -100,7 +100,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                     {
                         case ENNumberSelectionType.Between:
                             return Utilities.ParseToInt(txtCountFrom.Text, 0);
-                        case ENNumberSelectionType.Equal:
+                        case ENNumberSelectionType.Equel:
                             return Utilities.ParseToInt(txtCountFrom.Text, 0);
                         case ENNumberSelectionType.LessThan:
                             return 0;
@@ -127,7 +127,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                     {
                         case ENNumberSelectionType.Between:
                             return Utilities.ParseToInt(txtCountTo.Text, 0);
-                        case ENNumberSelectionType.Equal:
+                        case ENNumberSelectionType.Equel:
                             // Equal and LessThan read txtCountFrom, because txtCountTo is hidden
                             // outside Between.
                             return Utilities.ParseToInt(txtCountFrom.Text, 0);
@@ -154,7 +154,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                                          CountFrom + Utilities.GetTranslate(@" و ") + CountTo +
                                          Utilities.GetTranslate(@" باشد ");
                         break;
-                    case ENNumberSelectionType.Equal:
+                    case ENNumberSelectionType.Equel:
                         UcPane1.Title2 = Utilities.GetTranslate(Title + @" مساوی ") + CountFrom + Utilities.GetTranslate(@" باشد");
                         break;
                     case ENNumberSelectionType.LessThan:
@@ -279,7 +279,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                     switch (cmbType.SelectedIndex)
                     {
                         case 0:
-                            SearchType = ENNumberSelectionType.Equal;
+                            SearchType = ENNumberSelectionType.Equel;
                             break;
                         case 1:
                             SearchType = ENNumberSelectionType.MoreThan;

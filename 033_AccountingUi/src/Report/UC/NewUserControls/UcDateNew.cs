@@ -14,7 +14,7 @@ namespace AccountingUi.Report.UC.NewUserControls
     /// radio buttons decide the mode, and the title on UcPane1 is rebuilt whenever a radio, date
     /// box or time spinner changes.
     /// </summary>
-    public class UcDateNew : UserControl
+    public partial class UcDateNew : UserControl
     {
         private IContainer components;
         internal Panel pnlDate;

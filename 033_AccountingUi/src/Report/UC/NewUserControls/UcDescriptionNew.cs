@@ -79,11 +79,11 @@ namespace AccountingUi.Report.UC.NewUserControls
                         // Equal passes "abc" unchanged.
                         case ENStringSearchPosition.Start:
                             return "%" + txtDescription.Text;
-                        case ENStringSearchPosition.End:
+                        case ENStringSearchPosition.Finish:
                             return txtDescription.Text + "%";
-                        case ENStringSearchPosition.AnyWhere:
+                        case ENStringSearchPosition.Contain:
                             return "%" + txtDescription.Text + "%";
-                        case ENStringSearchPosition.Equal:
+                        case ENStringSearchPosition.Match:
                             return txtDescription.Text;
                     }
                 }
@@ -166,21 +166,21 @@ namespace AccountingUi.Report.UC.NewUserControls
             {
                 // Rebuilt on every keystroke and mode change. An unmatched SearchType leaves
                 // Title2 as it was.
-                if (SearchType == ENStringSearchPosition.AnyWhere)
+                if (SearchType == ENStringSearchPosition.Contain)
                 {
                     UcPane1.Title2 = Title +
                                      Utilities.GetTranslate(" شامل   '") +
                                      txtDescription.Text +
                                      Utilities.GetTranslate("' باشد");
                 }
-                else if (SearchType == ENStringSearchPosition.End)
+                else if (SearchType == ENStringSearchPosition.Finish)
                 {
                     UcPane1.Title2 = Title +
                                      Utilities.GetTranslate(" با '") +
                                      txtDescription.Text +
                                      Utilities.GetTranslate("' به پایان برسد");
                 }
-                else if (SearchType == ENStringSearchPosition.Equal)
+                else if (SearchType == ENStringSearchPosition.Match)
                 {
                     UcPane1.Title2 = Title +
                                      Utilities.GetTranslate(" مساوی '") +

@@ -31,8 +31,8 @@ namespace AccountingUi.Report.UC.NewUserControls
                 if (string.IsNullOrEmpty(_contextGuid))
                     return;
 
-                this.ucSelectHesab1.Init(ContextGuid, ENHesabLevel.MoeinLevel3);
-                this.ucKol.Init(ContextGuid, ENHesabLevel.KolLevel2);
+                this.ucSelectHesab1.Init(ContextGuid, ENHesabLevel.Moein);
+                this.ucKol.Init(ContextGuid, ENHesabLevel.Kol);
 
                 // Init may reset the picker, so its enabled state is applied again from the
                 // checkbox afterwards.
@@ -60,15 +60,15 @@ namespace AccountingUi.Report.UC.NewUserControls
 
         public SearchType Type
         {
-            get => rbtnFromCode.Checked ? SearchType.FromCodeToCode :
-                   rbtnSpecialCode.Checked ? SearchType.Specific :
+            get => rbtnFromCode.Checked ? SearchType.FromCode2Code :
+                   rbtnSpecialCode.Checked ? SearchType.SpecialCode :
                    SearchType.All;
             set
             {
                 switch (value)
                 {
-                    case SearchType.FromCodeToCode: rbtnFromCode.Checked = true; break;
-                    case SearchType.Specific: rbtnSpecialCode.Checked = true; break;
+                    case SearchType.FromCode2Code: rbtnFromCode.Checked = true; break;
+                    case SearchType.SpecialCode: rbtnSpecialCode.Checked = true; break;
                     default: rbtnAllCodes.Checked = true; break;
                 }
             }
@@ -80,13 +80,13 @@ namespace AccountingUi.Report.UC.NewUserControls
             {
                 switch (Type)
                 {
-                    case SearchType.FromCodeToCode:
+                    case SearchType.FromCode2Code:
                         // An empty, non-numeric or zero entry becomes 1, so a range is never
                         // reported as starting at 0.
                         return Utilities.ParseToLong(txtCodeFrom.Text, 0) == 0
                                  ? 1 : Utilities.ParseToLong(txtCodeFrom.Text, 0);
 
-                    case SearchType.Specific:
+                    case SearchType.SpecialCode:
                         // In Specific mode both ends are the selected code; 0 if nothing is
                         // selected.
                         return Utilities.ParseToLong(SpecialCode, 0);
@@ -104,13 +104,13 @@ namespace AccountingUi.Report.UC.NewUserControls
             {
                 switch (Type)
                 {
-                    case SearchType.FromCodeToCode:
+                    case SearchType.FromCode2Code:
                         // The same fallback as CodeFrom: a blank "to" code becomes 1, so a range
                         // with an empty upper bound reads as 1..1.
                         return Utilities.ParseToLong(txtCodeTo.Text, 0) == 0
                                  ? 1 : Utilities.ParseToLong(txtCodeTo.Text, 0);
 
-                    case SearchType.Specific:
+                    case SearchType.SpecialCode:
                         return Utilities.ParseToLong(SpecialCode, 0);
 
                     // All gives the range 0..9999999, which assumes no code is longer than seven
@@ -173,9 +173,9 @@ namespace AccountingUi.Report.UC.NewUserControls
             try
             {
                 // A failure here is logged and swallowed, so the title may be left as it was.
-                if (Type == SearchType.Specific)
+                if (Type == SearchType.SpecialCode)
                     UcPane1.Title2 = Utilities.GetTranslate("کد " + SpecialCode);
-                else if (Type == SearchType.FromCodeToCode)
+                else if (Type == SearchType.FromCode2Code)
                     UcPane1.Title2 = Utilities.GetTranslate($"از کد {CodeFrom} تا کد {CodeTo}");
                 else
                     UcPane1.Title2 = Utilities.GetTranslate("کلیه حسابها");
@@ -300,12 +300,12 @@ namespace AccountingUi.Report.UC.NewUserControls
                 {
                     // Type is set before the code, because SpecialCode reads back empty unless
                     // Specific is checked.
-                    Type = SearchType.Specific;
+                    Type = SearchType.SpecialCode;
                     SpecialCode = codeFrom.ToString();
                 }
                 else
                 {
-                    Type = SearchType.FromCodeToCode;
+                    Type = SearchType.FromCode2Code;
                     this.CodeFrom = codeFrom;
                     this.CodeTo = codeTo;
                 }

@@ -59,7 +59,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                 // The combo index is cast straight to the enum, so the item order in the designer
                 // must match the enum's numeric order. With no selection, BiggerThan is assumed.
                 if (cmbNumber.SelectedIndex == -1)
-                    return ENNumberSelectionType.BiggerThan;
+                    return ENNumberSelectionType.MoreThan;
                 else
                     _searchType = (ENNumberSelectionType)cmbNumber.SelectedIndex;
 
@@ -83,7 +83,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                     case ENNumberSelectionType.Between:
                         _numberFrom = (int)this.txtNumberFrom.Value;
                         break;
-                    case ENNumberSelectionType.Equal:
+                    case ENNumberSelectionType.Equel:
                         // An Equal value of 0 counts as "no filter". In that case NumberTo also
                         // becomes int.MaxValue, because 0 is below 1.
                         if (this.txtNumberFrom.Value == 0)
@@ -95,10 +95,10 @@ namespace AccountingUi.Report.UC.NewUserControls
                             _numberFrom = (int)this.txtNumberFrom.Value;
                         }
                         break;
-                    case ENNumberSelectionType.SmallerThan:
+                    case ENNumberSelectionType.LessThan:
                         _numberFrom = -1;
                         break;
-                    case ENNumberSelectionType.BiggerThan:
+                    case ENNumberSelectionType.MoreThan:
                          _numberFrom = (int)this.txtNumberFrom.Value;
                         break;
                     case ENNumberSelectionType.List:
@@ -128,19 +128,19 @@ namespace AccountingUi.Report.UC.NewUserControls
                 {
                     _numberTo = (int)this.txtNumberTo.Value;
                 }
-                else if (this.SearchType == ENNumberSelectionType.Equal)
+                else if (this.SearchType == ENNumberSelectionType.Equel)
                 {
                     // Equal collapses the range onto one value. For example, 25 gives From 25 and
                     // To 25.
                     _numberTo = (int)this.txtNumberFrom.Value;
                 }
-                else if (this.SearchType == ENNumberSelectionType.SmallerThan)
+                else if (this.SearchType == ENNumberSelectionType.LessThan)
                 {
                     // SmallerThan shows only the first box, so its bound is read from
                     // txtNumberFrom. For example, 40 gives From -1 and To 40.
                     _numberTo = (int)this.txtNumberFrom.Value;
                 }
-                else if (this.SearchType == ENNumberSelectionType.BiggerThan)
+                else if (this.SearchType == ENNumberSelectionType.MoreThan)
                 {
                     // برای این حالت مقدار پیشفرض باید باید بسیار بزرگ باشد
                     // زیرا در فرانت تمام اسناد   
@@ -258,15 +258,15 @@ namespace AccountingUi.Report.UC.NewUserControls
                 {
                     UcPane1.Title2 = Utilities.GetTranslate("شماره مابین ") + this.NumberFrom.ToString() + Utilities.GetTranslate(" و ") + this.NumberTo.ToString() + Utilities.GetTranslate(" باشد ");
                 }
-                else if (this.SearchType == ENNumberSelectionType.Equal)
+                else if (this.SearchType == ENNumberSelectionType.Equel)
                 {
                     UcPane1.Title2 = Utilities.GetTranslate("شماره مساوی ") + this.NumberFrom.ToString() + Utilities.GetTranslate(" باشد");
                 }
-                else if (this.SearchType == ENNumberSelectionType.SmallerThan)
+                else if (this.SearchType == ENNumberSelectionType.LessThan)
                 {
                     UcPane1.Title2 = Utilities.GetTranslate("شماره کوچکتر از ") + this.NumberTo.ToString() + Utilities.GetTranslate(" باشد");
                 }
-                else if (this.SearchType == ENNumberSelectionType.BiggerThan)
+                else if (this.SearchType == ENNumberSelectionType.MoreThan)
                 {
                     UcPane1.Title2 = Utilities.GetTranslate("شماره بزگتر از ") + this.NumberFrom.ToString() + Utilities.GetTranslate(" باشد ");
                 }
@@ -332,7 +332,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                 }
                 else if (numberFrom > 0 && numberTo > 0 && numberFrom == numberTo)
                 {
-                    cmbNumber.SelectedIndex = (int)ENNumberSelectionType.Equal;
+                    cmbNumber.SelectedIndex = (int)ENNumberSelectionType.Equel;
                     // NumericUpDown throws for values above Maximum. That exception is caught and
                     // logged, which leaves the mode changed but the box value unset.
                     this.txtNumberFrom.Value = numberFrom;
@@ -346,13 +346,13 @@ namespace AccountingUi.Report.UC.NewUserControls
                 }
                 else if ((numberFrom > 0 && numberTo <= 0) || (numberFrom > 0 && numberTo == Int32.MaxValue))
                 {
-                    cmbNumber.SelectedIndex = (int)ENNumberSelectionType.BiggerThan;
+                    cmbNumber.SelectedIndex = (int)ENNumberSelectionType.MoreThan;
                     this.txtNumberFrom.Value = numberFrom;
 
                 }
                 else if (numberFrom <= 0 && numberTo > 0)
                 {
-                    cmbNumber.SelectedIndex = (int)ENNumberSelectionType.SmallerThan;
+                    cmbNumber.SelectedIndex = (int)ENNumberSelectionType.LessThan;
                     // SmallerThan keeps its bound in txtNumberFrom, because that is where the
                     // getters read it.
                     this.txtNumberFrom.Value = numberTo;

@@ -58,17 +58,17 @@ namespace AccountingUi.Report.UC.NewUserControls
                         this.pnlPriceTo.Visible = true;
                         break;
 
-                    case ENNumberSelectionType.EqualTo:
+                    case ENNumberSelectionType.Equel:
                         this.lblFrom.Text = "با".GetTranslate();
                         this.pnlPriceTo.Visible = false;
                         break;
 
-                    case ENNumberSelectionType.Lessthan:
+                    case ENNumberSelectionType.LessThan:
                         this.lblFrom.Text = "از".GetTranslate();
                         this.pnlPriceTo.Visible = false;
                         break;
 
-                    case ENNumberSelectionType.Morethan:
+                    case ENNumberSelectionType.MoreThan:
                         this.lblFrom.Text = "از".GetTranslate();
                         this.pnlPriceTo.Visible = false;
                         break;
@@ -88,12 +88,12 @@ namespace AccountingUi.Report.UC.NewUserControls
                     {
                         case ENNumberSelectionType.Between:
                             return txtPriceFrom.Text.ParseToDecimal(decimal.Zero, 0);
-                        case ENNumberSelectionType.EqualTo:
+                        case ENNumberSelectionType.Equel:
                             return txtPriceFrom.Text.ParseToDecimal(decimal.Zero, 0);
-                        case ENNumberSelectionType.Lessthan:
+                        case ENNumberSelectionType.LessThan:
                             // Less-than has no lower bound, so it uses the widest negative value.
                             return MinPrice;
-                        case ENNumberSelectionType.Morethan:
+                        case ENNumberSelectionType.MoreThan:
                             return txtPriceFrom.Text.ParseToDecimal(decimal.Zero, 0);
                         default:
                             return decimal.Zero;
@@ -115,15 +115,15 @@ namespace AccountingUi.Report.UC.NewUserControls
                     {
                         case ENNumberSelectionType.Between:
                             return txtPriceTo.Text.ParseToDecimal(decimal.Zero, 0);
-                        case ENNumberSelectionType.EqualTo:
+                        case ENNumberSelectionType.Equel:
                             // Equal-to returns the same box for both bounds. For example, 500
                             // gives the range 500 to 500.
                             return txtPriceFrom.Text.ParseToDecimal(decimal.Zero, 0);
-                        case ENNumberSelectionType.Lessthan:
+                        case ENNumberSelectionType.LessThan:
                             // In less-than mode the single visible box holds the upper bound, so
                             // it is read from txtPriceFrom.
                             return txtPriceFrom.Text.ParseToDecimal(decimal.Zero, 0);
-                        case ENNumberSelectionType.Morethan:
+                        case ENNumberSelectionType.MoreThan:
                             // More-than has no upper bound, so it uses the widest positive value.
                             return MaxPrice;
                         default:
@@ -153,14 +153,14 @@ namespace AccountingUi.Report.UC.NewUserControls
                                          PriceFrom.NpToString("N0") + " و ".GetTranslate() + PriceTo.NpToString("N0") +
                                          " باشد ".GetTranslate();
                         break;
-                    case ENNumberSelectionType.EqualTo:
+                    case ENNumberSelectionType.Equel:
                         // Titles are formatted with N0. For example, 1234567 appears as 1,234,567.
                         UcPane1.Title2 = "مبلغ مساوی ".GetTranslate() + PriceFrom.NpToString("N0") + " باشد".GetTranslate();
                         break;
-                    case ENNumberSelectionType.Lessthan:
+                    case ENNumberSelectionType.LessThan:
                         UcPane1.Title2 = "مبلغ کوچکتر از ".GetTranslate() + PriceTo.NpToString("N0") + " باشد".GetTranslate();
                         break;
-                    case ENNumberSelectionType.Morethan:
+                    case ENNumberSelectionType.MoreThan:
                         UcPane1.Title2 = "مبلغ بزگتر از ".GetTranslate() +
                                          PriceFrom.NpToString("N0") + " باشد ".GetTranslate();
                         break;
@@ -291,13 +291,13 @@ namespace AccountingUi.Report.UC.NewUserControls
                     switch (cmbPriceType.SelectedIndex)
                     {
                         case 0:
-                            SearchType = ENNumberSelectionType.EqualTo;
+                            SearchType = ENNumberSelectionType.Equel;
                             break;
                         case 1:
-                            SearchType = ENNumberSelectionType.Morethan;
+                            SearchType = ENNumberSelectionType.MoreThan;
                             break;
                         case 2:
-                            SearchType = ENNumberSelectionType.Lessthan;
+                            SearchType = ENNumberSelectionType.LessThan;
                             break;
                         case 3:
                             SearchType = ENNumberSelectionType.Between;

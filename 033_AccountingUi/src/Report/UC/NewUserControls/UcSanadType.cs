@@ -52,12 +52,12 @@ namespace AccountingUi.Report.UC.NewUserControls
 
                 if (chbEftetah.Checked)
                 {
-                    vSanadTypeList.Add(SanadType.Open);
+                    vSanadTypeList.Add(SanadType.Eftetahiye);
                 }
 
                 if (chbMovaghat.Checked)
                 {
-                    vSanadTypeList.Add(SanadType.Moavaghat);
+                    vSanadTypeList.Add(SanadType.Movaghat);
                 }
 
                 if (chbCostAndBenefit.Checked)
@@ -77,7 +77,7 @@ namespace AccountingUi.Report.UC.NewUserControls
 
                 if (chbNote.Checked)
                 {
-                    vSanadTypeList.Add(SanadType.JournalNote);
+                    vSanadTypeList.Add(SanadType.Note);
                 }
 
                 return vSanadTypeList;
@@ -95,12 +95,12 @@ namespace AccountingUi.Report.UC.NewUserControls
 
                     // Every box is set, so types missing from a non-empty value become unchecked.
                     // Duplicates change nothing.
-                    chbEftetah.Checked = value.Any(q => q == SanadType.Open);
-                    chbMovaghat.Checked = value.Any(q => q == SanadType.Moavaghat);
+                    chbEftetah.Checked = value.Any(q => q == SanadType.Eftetahiye);
+                    chbMovaghat.Checked = value.Any(q => q == SanadType.Movaghat);
                     chbCostAndBenefit.Checked = value.Any(q => q == SanadType.CostAndBenefit);
                     chbAuto.Checked = value.Any(q => q == SanadType.Automatic);
                     chbEkhtetam.Checked = value.Any(q => q == SanadType.Ekhtetamiye);
-                    chbNote.Checked = value.Any(q => q == SanadType.JournalNote);
+                    chbNote.Checked = value.Any(q => q == SanadType.Note);
 
                 }
                 catch (Exception e)

@@ -4,7 +4,6 @@ using FormCustom.UC;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.UI;
 using Serilog;
 using System;
 using System.Threading;
@@ -48,7 +47,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                     _selectedCode = value;
                     // With an undefined level the code is stored, but no lookup runs and the label
                     // is left unchanged.
-                    if (HesabLevel == ENHesabLevel.Undefined) return;
+                    if (HesabLevel == ENHesabLevel.None) return;
 
                     //Start the timer
                     _token?.Cancel();
@@ -149,7 +148,7 @@ namespace AccountingUi.Report.UC.NewUserControls
                             }
                         case ENHesabLevel.Moein:
                             {
-                                var entity = await MoeinBusiness.GetAsync(ContextGuid, code, token);
+                                var entity = await MoeinBusiness.GetAsync(ContextGuid, code, token, "");
                                 name = entity?.Name ?? "";
                                 Guid = entity?.Guid;
                                 if (entity != null) OnHesabSelected?.Invoke();

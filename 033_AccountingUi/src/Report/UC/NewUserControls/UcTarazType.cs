@@ -30,16 +30,16 @@ namespace AccountingUi.Report.UC.NewUserControls
             {
                 if (rbtnKol.Checked)
                 {
-                    return TarazType.Kol;
+                    return TarazType.TarazKol;
                 }
 
                 if (rbtnMoein.Checked)
                 {
-                    return TarazType.Moein;
+                    return TarazType.TarazMoein;
                 }
 
                 // Reached when neither Kol nor Moein is checked, so Tafsili is the fallback.
-                return TarazType.Tafsili;
+                return TarazType.TarazTafsil;
             }
 
         }

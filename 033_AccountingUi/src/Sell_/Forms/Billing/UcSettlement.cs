@@ -42,7 +42,7 @@ namespace AccountingUi.Sell_.Forms.Billing
             {
                 // This exception is caught and logged below, so the line stays unconfigured
                 // instead of failing the caller.
-                if (hType != HesabType.Bank && hType != HesabType.Cash)
+                if (hType != HesabType.Bank && hType != HesabType.Sandogh)
                     throw new ArgumentException("Htype is:" + hType.GetDisplay());
                 this.PriceToSuggest = price;
                 ContextGuid = contextGuid;
@@ -51,7 +51,7 @@ namespace AccountingUi.Sell_.Forms.Billing
                 filter.Status = true;
                 switch (hType)
                 {
-                    case HesabType.Cash: filter.HesabType = HesabType.Cash; break;
+                    case HesabType.Sandogh: filter.HesabType = HesabType.Sandogh; break;
                     case HesabType.Bank: filter.HesabType = HesabType.Bank; break;
                 }
 
@@ -87,7 +87,7 @@ namespace AccountingUi.Sell_.Forms.Billing
                         cmbTafsil.Enabled = hasAccessToChange;
                         switch (hType)
                         {
-                            case HesabType.Cash:
+                            case HesabType.Sandogh:
                                 if (isResotOfMoney)
                                 {
                                     lblText.Text = "برگشت وجه:".GetTranslate();

@@ -3,7 +3,7 @@ using AccountingDal.Settings.ApllicationSettings.Company;
 using FormCustom.Cache;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -1,7 +1,7 @@
 using FormCustom.Cache;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -42,7 +42,7 @@ public class ScaleServiceManager(string contextGuid) : ServiceBaseManager(contex
                     "با توجه به اینکه رشته اتصال ترازو تغییر کرده لطفا ابتدا تنظیمات را ذخیره نمایید.");
             }
 
-            if (signalRHubBaseAddress != setting.SetupIp)
+            if (signalRHubBaseAddress != setting.BaseHubAddress)
             {
                 res.AddError("با توجه به اینکه آدرس هاب ترازو تغییر کرده لطفا ابتدا تنظیمات را ذخیره نمایید.");
             }

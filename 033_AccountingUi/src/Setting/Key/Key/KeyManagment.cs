@@ -82,14 +82,14 @@ public class KeyManagment : IHasContext
                     return ENAction.Release;
                 case Keys.F3:
                     return ENAction.Search;
-                default: return ENAction.Nothing;
+                default: return ENAction.None;
 
             }
         }
         catch (Exception e)
         {
             Serilog.Log.Error(e, "");
-            return ENAction.Nothing;
+            return ENAction.None;
         }
     }
 

@@ -8,6 +8,7 @@ using PacketParser.Settings.Accounting.UserSettings;
 using Serilog;
 
 namespace AccountingUi.Setting.Setting.Forms;
+using ApllicationSettings = AccountingDal.Settings.ApllicationSettings;
 
 public partial class frm01_Font : frmSettingBaseForm
 {

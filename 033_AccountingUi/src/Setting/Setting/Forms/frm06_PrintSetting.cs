@@ -46,15 +46,15 @@ public partial class frm06_PrintSetting : frmSettingBaseForm
                 {
                     rbtnA4.Checked = CashierSetting.Print.PrinterType == PacketParser.Entities.ENPrintType.A4;
                     rbtnA5.Checked = CashierSetting.Print.PrinterType == PacketParser.Entities.ENPrintType.A5;
-                    rbtn8cm.Checked = CashierSetting.Print.PrinterType == PacketParser.Entities.ENPrintType.Thermal8cm;
+                    rbtn8cm.Checked = CashierSetting.Print.PrinterType == PacketParser.Entities.ENPrintType.Thermal;
 
                     chbAskWouldYouLikeToPrint.Checked = CashierSetting.Print.AskWouldYouLikeToPrint;
 
-                    if (CashierSetting.Print.FRMPrint == PacketParser.Entities.ENFRMPrint.AfterOrderSell_AllOrders)
+                    if (CashierSetting.Print.FRMPrint == PacketParser.Entities.ENFRMPrint.DisplayForAll)
                     {
                         rbtnPrintFormForAll.Checked = true;
                     }
-                    else if (CashierSetting.Print.FRMPrint == PacketParser.Entities.ENFRMPrint.AfterOrderSell_motefarqeh)
+                    else if (CashierSetting.Print.FRMPrint == PacketParser.Entities.ENFRMPrint.DisplayForMotefareghe)
                     {
                         rbtnPrintFormForMotefareghe.Checked = true;
                     }
@@ -108,7 +108,7 @@ public partial class frm06_PrintSetting : frmSettingBaseForm
                 }
                 else if (rbtn8cm.Checked)
                 {
-                    CashierSetting.Print.PrinterType = PacketParser.Entities.ENPrintType.Thermal8cm;
+                    CashierSetting.Print.PrinterType = PacketParser.Entities.ENPrintType.Thermal;
                 }
                 else if (rbtnA5.Checked)
                 {
@@ -122,11 +122,11 @@ public partial class frm06_PrintSetting : frmSettingBaseForm
                 {
                     if (rbtnPrintFormForAll.Checked)
                     {
-                        CashierSetting.Print.FRMPrint = PacketParser.Entities.ENFRMPrint.AfterOrderSell_AllOrders;
+                        CashierSetting.Print.FRMPrint = PacketParser.Entities.ENFRMPrint.DisplayForAll;
                     }
                     else if (rbtnPrintFormForMotefareghe.Checked)
                     {
-                        CashierSetting.Print.FRMPrint = PacketParser.Entities.ENFRMPrint.AfterOrderSell_motefarqeh;
+                        CashierSetting.Print.FRMPrint = PacketParser.Entities.ENFRMPrint.DisplayForMotefareghe;
                     }
                 }
                 else

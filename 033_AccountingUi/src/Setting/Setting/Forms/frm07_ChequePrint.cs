@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingDal.Utilities;
 using PacketParser.Settings.Accounting;
 using PacketParser.Settings.Accounting.UserSettings;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingDal.Utilities;
 using EntityCache.Business.Report;
 using FormCustom;
 using PacketParser.Entities;
@@ -32,7 +31,7 @@ public class frm08_ReservationSetting : frmSettingBaseForm
         try
         {
             // A null result from the service is treated as an empty list.
-            var status = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, Document.Factor, assetType: true) ?? [];
+            var status = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, Document.Factor, true) ?? [];
             var statusList = status.ToList();
             if (!statusList.Any(q => q.Guid == Guid.Empty))
             {

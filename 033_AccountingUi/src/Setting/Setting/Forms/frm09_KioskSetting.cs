@@ -3,7 +3,6 @@ using AccountingUi.Setting.Setting.Classes;
 using FormCustom;
 using Newtonsoft.Json;
 using PacketParser.Entities;
-using PacketParser.Structure;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -62,7 +61,7 @@ namespace AccountingUi.Setting.Setting.Forms
 					{
 						currencyBindingSource.DataSource = currencyList.ToSortableBindingList(token);
 
-						ucDefaultGroup.Init(ContextGuid, EnEntity.TCommodityGroup, KioskSetting.ProductGroupSelectedGuid, true);
+						ucDefaultGroup.Init(ContextGuid, EnEntity.ProductGroup, KioskSetting.ProductGroupSelectedGuid, true);
 
 
 						// Every theme other than Light is shown as Dark.

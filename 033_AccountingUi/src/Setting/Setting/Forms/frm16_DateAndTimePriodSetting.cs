@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Settings.ApllicationSettings;
 using AccountingDal.Settings.ApllicationSettings.Sanad;
-using AccountingUi.Financial.DocumentsEntry.Sanad;
 using FormCustom.CurrencyTextBox;
 using PacketParser.BusinessLayer;
 using PacketParser.Settings.Accounting;
@@ -261,7 +260,7 @@ namespace AccountingUi.Setting.Setting.Forms
             this.TXTEndDore.MessegeEmpty = "";
             this.TXTEndDore.MessegeEmptyInFormRight = true;
             this.TXTEndDore.MessegeEmptyShowInForm = false;
-            this.TXTEndDore.MiladiDate = new DateTime(2025, 1, 12, 10, 55, 55, 956);
+            this.TXTEndDore.MiladiDate = new System.DateTime(2025, 1, 12, 10, 55, 55, 956);
             this.TXTEndDore.Name = "TXTEndDore";
             this.TXTEndDore.RightToLeft = RightToLeft.No;
             this.TXTEndDore.ShowNameOfDayOnToolTip = true;
@@ -293,7 +292,7 @@ namespace AccountingUi.Setting.Setting.Forms
             this.txtDateAndTimePriodEnd.MessegeEmpty = "";
             this.txtDateAndTimePriodEnd.MessegeEmptyInFormRight = true;
             this.txtDateAndTimePriodEnd.MessegeEmptyShowInForm = false;
-            this.txtDateAndTimePriodEnd.MiladiDate = new DateTime(2025, 1, 12, 12, 0, 30, 960);
+            this.txtDateAndTimePriodEnd.MiladiDate = new System.DateTime(2025, 1, 12, 12, 0, 30, 960);
             this.txtDateAndTimePriodEnd.Name = "txtDateAndTimePriodEnd";
             this.txtDateAndTimePriodEnd.RightToLeft = RightToLeft.No;
             this.txtDateAndTimePriodEnd.ShowNameOfDayOnToolTip = true;
@@ -325,7 +324,7 @@ namespace AccountingUi.Setting.Setting.Forms
             this.txtDateAndTimePriodStart.MessegeEmpty = "";
             this.txtDateAndTimePriodStart.MessegeEmptyInFormRight = true;
             this.txtDateAndTimePriodStart.MessegeEmptyShowInForm = false;
-            this.txtDateAndTimePriodStart.MiladiDate = new DateTime(2025, 1, 12, 23, 28, 10, 962);
+            this.txtDateAndTimePriodStart.MiladiDate = new System.DateTime(2025, 1, 12, 23, 28, 10, 962);
             this.txtDateAndTimePriodStart.Name = "txtDateAndTimePriodStart";
             this.txtDateAndTimePriodStart.RightToLeft = RightToLeft.No;
             this.txtDateAndTimePriodStart.ShowNameOfDayOnToolTip = true;
@@ -357,7 +356,7 @@ namespace AccountingUi.Setting.Setting.Forms
             this.TXTStartDore.MessegeEmpty = "";
             this.TXTStartDore.MessegeEmptyInFormRight = true;
             this.TXTStartDore.MessegeEmptyShowInForm = false;
-            this.TXTStartDore.MiladiDate = new DateTime(2025, 1, 12, 10, 55, 57, 964);
+            this.TXTStartDore.MiladiDate = new System.DateTime(2025, 1, 12, 10, 55, 57, 964);
             this.TXTStartDore.Name = "TXTStartDore";
             this.TXTStartDore.RightToLeft = RightToLeft.No;
             this.TXTStartDore.ShowNameOfDayOnToolTip = true;
@@ -391,7 +390,7 @@ namespace AccountingUi.Setting.Setting.Forms
             this.TXTEftetahie.MessegeEmpty = "";
             this.TXTEftetahie.MessegeEmptyInFormRight = true;
             this.TXTEftetahie.MessegeEmptyShowInForm = false;
-            this.TXTEftetahie.MiladiDate = new DateTime(2025, 1, 12, 10, 55, 59, 966);
+            this.TXTEftetahie.MiladiDate = new System.DateTime(2025, 1, 12, 10, 55, 59, 966);
             this.TXTEftetahie.Name = "TXTEftetahie";
             this.TXTEftetahie.RightToLeft = RightToLeft.No;
             this.TXTEftetahie.ShowNameOfDayOnToolTip = true;

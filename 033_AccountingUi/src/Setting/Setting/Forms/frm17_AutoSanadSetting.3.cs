@@ -1,37 +1,12 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using AccountingUi.Class;
-using AccountingUi.Report.Model;
-using AccountingUi.Report.Model.Hesablari;
-using AccountingUi.Report.Model.Mojoodi;
-using AccountingUi.Report.Model.New;
-using AccountingUi.Report.Model.Sanad;
-using AccountingUi.Report.Model.Sanad.AccountingInformation;
-using AccountingUi.Report.Model.Sanad.Item;
-using AccountingUi.Sell.Sell.Forms;
 using AccountingUi.Setting.Setting.Forms;
-using PacketParser.Entities.Sell;
-using AccountingDAL.Services;
 using PacketParser.Entities;
-using PacketUniqueEntities.Entities;
-using PacketParser.Entities.Warehousing;
-using AccountingUi.Class.Connections;
-using AccountingUi.Report.Report;
 using Microsoft.Data.SqlClient;
 using System.Windows.Forms;
-using PacketParser.Entities.Enamad;
-using PacketParser.Entities.Rme;
-using PacketParser.Entities.Supplier;
-using PacketParser.Entities.Tolid;
-using PacketParser.Entities.UtilityCenter;
-using PacketParser.LocalSetting;
-using PacketParser.Member;
-using QueryFactoryStandard;
-using AccountingUi.Office.Office.Setting;
 using AccountingUi.Report.UC.NewUserControls;
 using FormCustom.UC;
-using PacketParser.CommandProvider.Web;
 
 namespace AccountingUi.Setting.Setting.Forms
 {
@@ -316,46 +291,46 @@ namespace AccountingUi.Setting.Setting.Forms
                         // Each pair binds a Moein-level picker and a Tafsil-level picker to the
                         // saved Guids of one ledger. For sales, product, tax and Avarez use the
                         // Credit fields, while discount uses the Debit fields.
-                        ucSellProductMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.SellCoding.Credit_MoeinGuid_Product, false);
-                        ucSellProductTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.SellCoding.Credit_TafsilGuid_Product, false);
-                        ucSellDiscountMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.SellCoding.Debit_MoeinGuid_Discount, false);
-                        ucSellDiscountTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.SellCoding.Debit_TafsilGuid_Discount, false);
+                        ucSellProductMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.SellCoding.Credit_MoeinGuid_Product, false);
+                        ucSellProductTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.SellCoding.Credit_TafsilGuid_Product, false);
+                        ucSellDiscountMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.SellCoding.Debit_MoeinGuid_Discount, false);
+                        ucSellDiscountTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.SellCoding.Debit_TafsilGuid_Discount, false);
 
-                        ucSellTaxMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.SellCoding.Credit_MoeinGuid_Tax, false);
-                        ucSellTaxTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.SellCoding.Credit_TafsilGuid_Tax, false);
-                        ucSellAvarezMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.SellCoding.Credit_MoeinGuid_Avarez, false);
-                        ucSellAvarezTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.SellCoding.Credit_TafsilGuid_Avarez, false);
+                        ucSellTaxMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.SellCoding.Credit_MoeinGuid_Tax, false);
+                        ucSellTaxTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.SellCoding.Credit_TafsilGuid_Tax, false);
+                        ucSellAvarezMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.SellCoding.Credit_MoeinGuid_Avarez, false);
+                        ucSellAvarezTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.SellCoding.Credit_TafsilGuid_Avarez, false);
 
 
                         // Purchases mirror sales. Product, tax, Avarez and the Hazine pickers are
                         // bound to Debit fields, and discount is bound to Credit fields. The
                         // Hazine pickers read the Keraye fields.
-                        ucBuyProductMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BuyCoding.Debit_MoeinGuid_Product, false);
-                        ucBuyProductTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BuyCoding.Debit_TafsilGuid_Product, false);
-                        ucBuyDiscountMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BuyCoding.Credit_MoeinGuid_Discount, false);
-                        ucBuyDiscountTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BuyCoding.Credit_TafsilGuid_Discount, false);
+                        ucBuyProductMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BuyCoding.Debit_MoeinGuid_Product, false);
+                        ucBuyProductTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BuyCoding.Debit_TafsilGuid_Product, false);
+                        ucBuyDiscountMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BuyCoding.Credit_MoeinGuid_Discount, false);
+                        ucBuyDiscountTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BuyCoding.Credit_TafsilGuid_Discount, false);
 
-                                                ucBuyTaxMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BuyCoding.Debit_MoeinGuid_Tax, false);
-                        ucBuyTaxTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BuyCoding.Debit_TafsilGuid_Tax, false);
-                        ucBuyAvarezMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BuyCoding.Debit_MoeinGuid_Avarez, false);
-                        ucBuyAvarezTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BuyCoding.Debit_TafsilGuid_Avarez, false);
-                        ucBuyHazineMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BuyCoding.Debit_MoeinGuid_Keraye, false);
-                        ucBuyHazineTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BuyCoding.Debit_TafsilGuid_Keraye, false);
+                                                ucBuyTaxMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BuyCoding.Debit_MoeinGuid_Tax, false);
+                        ucBuyTaxTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BuyCoding.Debit_TafsilGuid_Tax, false);
+                        ucBuyAvarezMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BuyCoding.Debit_MoeinGuid_Avarez, false);
+                        ucBuyAvarezTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BuyCoding.Debit_TafsilGuid_Avarez, false);
+                        ucBuyHazineMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BuyCoding.Debit_MoeinGuid_Keraye, false);
+                        ucBuyHazineTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BuyCoding.Debit_TafsilGuid_Keraye, false);
 
 
 
 
                         // A return of sale reverses the sale sides: product, tax and Avarez are
                         // bound to Debit fields, and discount to Credit fields.
-                        ucBackSellProductMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackSellCoding.Debit_MoeinGuid_Product, false);
-                        ucBackSellProductTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackSellCoding.Debit_TafsilGuid_Product, false);
-                        ucBackSellDiscountMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackSellCoding.Credit_MoeinGuid_Discount, false);
-                        ucBackSellDiscountTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackSellCoding.Credit_TafsilGuid_Discount, false);
+                        ucBackSellProductMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BackSellCoding.Debit_MoeinGuid_Product, false);
+                        ucBackSellProductTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BackSellCoding.Debit_TafsilGuid_Product, false);
+                        ucBackSellDiscountMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BackSellCoding.Credit_MoeinGuid_Discount, false);
+                        ucBackSellDiscountTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BackSellCoding.Credit_TafsilGuid_Discount, false);
 
-                        ucBackSellTaxMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackSellCoding.Debit_MoeinGuid_Tax, false);
-                        ucBackSellTaxTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackSellCoding.Debit_TafsilGuid_Tax, false);
-                        ucBackSellAvarezMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackSellCoding.Debit_MoeinGuid_Avarez, false);
-                        ucBackSellAvarezTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackSellCoding.Debit_TafsilGuid_Avarez, false);
+                        ucBackSellTaxMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BackSellCoding.Debit_MoeinGuid_Tax, false);
+                        ucBackSellTaxTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BackSellCoding.Debit_TafsilGuid_Tax, false);
+                        ucBackSellAvarezMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BackSellCoding.Debit_MoeinGuid_Avarez, false);
+                        ucBackSellAvarezTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BackSellCoding.Debit_TafsilGuid_Avarez, false);
 
 
 
@@ -363,43 +338,43 @@ namespace AccountingUi.Setting.Setting.Forms
                         // A return of purchase reverses the purchase sides: product, tax, Avarez
                         // and the Keraye-backed Hazine pickers are bound to Credit fields, and
                         // discount to Debit fields.
-                        ucBackBuyProductMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackBuyCoding.Credit_MoeinGuid_Product, false);
-                        ucBackBuyProductTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackBuyCoding.Credit_TafsilGuid_Product, false);
-                        ucBackBuyDiscountMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackBuyCoding.Debit_MoeinGuid_Discount, false);
-                        ucBackBuyDiscountTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackBuyCoding.Debit_TafsilGuid_Discount, false);
+                        ucBackBuyProductMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BackBuyCoding.Credit_MoeinGuid_Product, false);
+                        ucBackBuyProductTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BackBuyCoding.Credit_TafsilGuid_Product, false);
+                        ucBackBuyDiscountMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BackBuyCoding.Debit_MoeinGuid_Discount, false);
+                        ucBackBuyDiscountTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BackBuyCoding.Debit_TafsilGuid_Discount, false);
 
-                        ucBackBuyTaxMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackBuyCoding.Credit_MoeinGuid_Tax, false);
-                        ucBackBuyTaxTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackBuyCoding.Credit_TafsilGuid_Tax, false);
-                        ucBackBuyAvarezMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackBuyCoding.Credit_MoeinGuid_Avarez, false);
-                        ucBackBuyAvarezTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackBuyCoding.Credit_TafsilGuid_Avarez, false);
-                        ucBackBuyHazineMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackBuyCoding.Credit_MoeinGuid_Keraye, false);
-                        ucBackBuyHazineTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BackBuyCoding.Credit_TafsilGuid_Keraye, false);
+                        ucBackBuyTaxMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BackBuyCoding.Credit_MoeinGuid_Tax, false);
+                        ucBackBuyTaxTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BackBuyCoding.Credit_TafsilGuid_Tax, false);
+                        ucBackBuyAvarezMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BackBuyCoding.Credit_MoeinGuid_Avarez, false);
+                        ucBackBuyAvarezTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BackBuyCoding.Credit_TafsilGuid_Avarez, false);
+                        ucBackBuyHazineMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BackBuyCoding.Credit_MoeinGuid_Keraye, false);
+                        ucBackBuyHazineTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BackBuyCoding.Credit_TafsilGuid_Keraye, false);
 
 
 
 
 
                         // Received cheques have one debit pair, bound to the Reception fields.
-                        ucChequeMMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.CheckMCoding.Debit_MoeinGuid_Reception, false);
-                        ucChequeMTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.CheckMCoding.Debit_TafsilGuid_Reception, false);
+                        ucChequeMMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.CheckMCoding.Debit_MoeinGuid_Reception, false);
+                        ucChequeMTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.CheckMCoding.Debit_TafsilGuid_Reception, false);
 
 
 
                         // Sood is bound to the credit VarizSood fields, and Karmozd to the debit
                         // KasrKarmozd fields.
-                        ucSoodMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BankActivityCoding.Credit_MoeinGuid_VarizSood, false);
-                        ucSoodTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BankActivityCoding.Credit_TafsilGuid_VarizSood, false);
-                        ucKarmozdMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.BankActivityCoding.Debit_MoeinGuid_KasrKarmozd, false);
-                        ucKarmozdTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.BankActivityCoding.Debit_TafsilGuid_KasrKarmozd, false);
+                        ucSoodMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BankActivityCoding.Credit_MoeinGuid_VarizSood, false);
+                        ucSoodTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BankActivityCoding.Credit_TafsilGuid_VarizSood, false);
+                        ucKarmozdMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.BankActivityCoding.Debit_MoeinGuid_KasrKarmozd, false);
+                        ucKarmozdTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.BankActivityCoding.Debit_TafsilGuid_KasrKarmozd, false);
 
 
                         // The production fields carry no Debit or Credit prefix, unlike the other
                         // groups.
-                        ucTolidExportMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.TolidCoding.TolidExportMoeinGuid, false);
-                        ucTolidExportTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.TolidCoding.TolidExportTafsilGuid, false);
+                        ucTolidExportMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.TolidCoding.TolidExportMoeinGuid, false);
+                        ucTolidExportTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.TolidCoding.TolidExportTafsilGuid, false);
 
-                        ucTolidMavadMoein.Init(ContextGuid, ENHesabLevel.Moein, PacketParser.LocalSetting.LocalSetting.CodeSetting.TolidCoding.TolidMavadMoeinGuid, false);
-                        ucTolidMavadTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, PacketParser.LocalSetting.LocalSetting.CodeSetting.TolidCoding.TolidMavadTafsilGuid, false);
+                        ucTolidMavadMoein.Init(ContextGuid, ENHesabLevel.Moein, LocalSetting.CodeSetting.TolidCoding.TolidMavadMoeinGuid, false);
+                        ucTolidMavadTafsil.Init(ContextGuid, ENHesabLevel.Tafsil, LocalSetting.CodeSetting.TolidCoding.TolidMavadTafsilGuid, false);
                     }
                     catch (OperationCanceledException)
                     {

@@ -195,7 +195,7 @@ namespace AccountingUi.Setting.Setting.Forms
 
                 // The product picker is limited to products and preselected with the stored
                 // extra-service product.
-                ucExcessService.Init(ContextGuid, EnEntity.Products, LocalSetting.Factors.ExcessServiceProductGuid, true);
+                ucExcessService.Init(ContextGuid, EnEntity.Product, LocalSetting.Factors.ExcessServiceProductGuid, true);
                 chb_Order_ShowShortcutKey.Checked = LocalSetting.Factors.ShowOrderShortCutKey;
 
                 switch (LocalSetting?.Factors?.Outstanding_Order)

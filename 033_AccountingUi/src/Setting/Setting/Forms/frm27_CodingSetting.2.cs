@@ -128,9 +128,9 @@ namespace AccountingUi.Setting.Setting.Forms
                             chbCustomerTax.Checked = LocalSetting?.Sells?.CustomerTaxEnable ?? false;
                             // If SuggestionType is neither GapCode nor MaxCode, the radio buttons
                             // keep their designer default, which has GapCode checked.
-                            if (LocalSetting.Customers.SuggestionType == EnSuggestionType.GapCode)
+                            if (LocalSetting.Customers.SuggestionType == EnSuggestionType.FillGaps)
                                 rbSuggestGapCode.Checked = true;
-                            else if (LocalSetting.Customers.SuggestionType == EnSuggestionType.MaxCode)
+                            else if (LocalSetting.Customers.SuggestionType == EnSuggestionType.NextBiggest)
                                 rbSuggestMaxCode.Checked = true;
 
                             // Runs after all four lengths are assigned, so the minimums come from
@@ -207,8 +207,8 @@ namespace AccountingUi.Setting.Setting.Forms
                 LocalSetting.Sells.CustomerTaxEnable = chbCustomerTax.Checked;
                 // If neither radio button is checked, the stored SuggestionType is left as it was.
                 if (rbSuggestGapCode.Checked)
-                    LocalSetting.Customers.SuggestionType = EnSuggestionType.GapCode;
-                else if (rbSuggestMaxCode.Checked) LocalSetting.Customers.SuggestionType = EnSuggestionType.MaxCode;
+                    LocalSetting.Customers.SuggestionType = EnSuggestionType.FillGaps;
+                else if (rbSuggestMaxCode.Checked) LocalSetting.Customers.SuggestionType = EnSuggestionType.NextBiggest;
             }
             catch (Exception tmpe)
             {

@@ -135,7 +135,7 @@ namespace AccountingUi.Setting.Setting.Forms
             {
                 InitializeComponent();
                 _setting = lockClientSetting;
-                _lockService = new LockServiceManager(contextGuid, this, ENSource.AccountingDesktop);
+                _lockService = new LockServiceManager(contextGuid, this, ENSource.Desktop);
                 ucServiceManager1.ForeColor = Color.FromArgb(64, 64, 64);
             }
             catch (Exception ex)

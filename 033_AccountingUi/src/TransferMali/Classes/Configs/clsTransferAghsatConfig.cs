@@ -1,4 +1,4 @@
-using PacketParser.PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System.ComponentModel;
 
 namespace AccountingUi.TransferMali.Classes.Configs
@@ -15,5 +15,9 @@ namespace AccountingUi.TransferMali.Classes.Configs
         [PersianName("اقساط شخصی")]
         [DefaultValue(true)]
         public bool AghsatSh { get; set; } = true;
+
+        [PersianName("گروه اقساط اشخاص")]
+        [DefaultValue(true)]
+        public bool AghsatMGroup { get; set; } = true;
     }
 }

@@ -1,4 +1,4 @@
-using PacketParser.PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System.ComponentModel;
 
 namespace AccountingUi.TransferMali.Classes.Configs

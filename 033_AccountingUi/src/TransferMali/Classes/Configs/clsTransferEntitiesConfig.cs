@@ -1,6 +1,6 @@
 using AccountingUi.TransferMali.Classes.Configs;
 using PacketParser.BusinessLayer;
-using PacketParser.PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using Serilog;
 using System;
 using System.ComponentModel;

@@ -1,4 +1,4 @@
-using PacketParser.PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System.ComponentModel;
 
 namespace AccountingUi.TransferMali.Classes.Configs
@@ -59,5 +59,13 @@ namespace AccountingUi.TransferMali.Classes.Configs
         [PersianName("کوپن های تخفیف")]
         [DefaultValue(true)]
         public bool DiscountCoupon { get; set; } = true;
+
+        [PersianName("بانک های پیشنهادی")]
+        [DefaultValue(true)]
+        public bool BankSuggest { get; set; } = true;
+
+        [PersianName("روش های آشنایی")]
+        [DefaultValue(true)]
+        public bool IntroductionMethod { get; set; } = true;
     }
 }

@@ -1,4 +1,4 @@
-using PacketParser.PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using System.ComponentModel;
 
 namespace AccountingUi.TransferMali.Classes.Configs
@@ -35,5 +35,13 @@ namespace AccountingUi.TransferMali.Classes.Configs
         [PersianName("سریال های کالا")]
         [DefaultValue(true)]
         public bool Serial { get; set; } = true;
+
+        [PersianName("کلاس های مالیاتی")]
+        [DefaultValue(true)]
+        public bool TaxClass { get; set; } = true;
+
+        [PersianName("سطوح قیمت")]
+        [DefaultValue(true)]
+        public bool PriceLevel { get; set; } = true;
     }
 }

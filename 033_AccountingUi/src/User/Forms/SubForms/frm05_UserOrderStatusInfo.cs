@@ -1,5 +1,4 @@
 using EntityCache.Business.Report;
-using EntityCache.Business.Setting;
 using FormCustom;
 using Microsoft.Extensions.DependencyInjection;
 using PacketParser.Access.SanadStatusAccess.DefautAccess;
@@ -77,7 +76,7 @@ namespace AccountingUi.User.Forms.SubForms
                 _isLoaded = true;
                 // Cancelling the token ends the load quietly, because OperationCanceledException
                 // is swallowed below.
-                var status = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, token: token);
+                var status = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, null, null, token: token);
 
                 // Statuses are split by document type so that each selector only lists the
                 // statuses meant for its own document. A null result from the fetch stays null all

@@ -51,7 +51,7 @@ namespace AccountingUi.User.Forms.SubForms
         {
             try
             {
-                var list = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, null, null, true, token);
+                var list = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, null, true, token);
                 // Null when the lookup returns null; each selector then gets a null list.
                 var receptionStatus = list?.Where(q => q.AsType == Document.دریافت).ToList();
                 // A missing access object or default block falls back to status id 0 below.

@@ -60,7 +60,7 @@ public class frm07_UserSanadStatusInfo : frmUserBaseForm
         {
             // Statuses are split by AsType: Document.Sanad feeds the two accounting selectors and
             // Document.Check feeds the cheque selector.
-            var statues = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, null, null, true, token);
+            var statues = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, null, true, token);
 
             // With a null status list both filtered lists stay null and are still passed to the
             // controls.

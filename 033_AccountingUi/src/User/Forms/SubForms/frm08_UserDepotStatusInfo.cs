@@ -7,10 +7,6 @@ using EntityCache.Business.Accounting;
 using EntityCache.Business.Report;
 using PacketParser.Access.SanadStatusAccess.DefautAccess;
 using PacketParser.Entities;
-using PacketParser.Entities.Protocol.GetBase;
-using PacketParser.Entities.Protocol.SetBase;
-using PacketParser.Entities.Protocol.Setter;
-using PacketParser.Entities.Protocol.Setter.Extra;
 
 namespace AccountingUi.User.Forms.SubForms
 {
@@ -81,7 +77,7 @@ namespace AccountingUi.User.Forms.SubForms
                 if (this.IsDisposed || token.IsCancellationRequested) return;
 
                 // 1) دریافت لیست وضعیت‌ها به‌صورت همزمان
-                var all = await SanadStatusReportBusiness.GetAllAsync(this.ContextGuid, token: token);
+                var all = await SanadStatusReportBusiness.GetAllAsync(this.ContextGuid, null, null, token: token);
                 // If GetAllAsync returns null, all three lists are null and the pickers receive
                 // null instead of an empty list.
                 var anbarGardaniStatus = all?.Where(q => q.AsType == Document.AnbarGardaniReceiptExpenses).ToList();

@@ -11,7 +11,6 @@ using FormCustom;
 using FormCustom.UC;
 using PacketParser.Access.Orders;
 using PacketParser.Entities;
-using PacketParser.Entities.Report;
 
 namespace AccountingUi.User.Forms.SubForms
 {
@@ -51,8 +50,8 @@ namespace AccountingUi.User.Forms.SubForms
 
                 // Only statuses whose AsType is Ticket are offered; a null result from the
                 // business call stays null through the null-conditional chain.
-                var ticketStatus = (await SanadStatusReportBusiness.GetAllAsync(ContextGuid, null, null, true, token))
-                    ?.Where(q => q.AsType == ENAction.Ticket)
+                var ticketStatus = (await SanadStatusReportBusiness.GetAllAsync(ContextGuid, null, true, token))
+                    ?.Where(q => q.AsType == Document.Ticket)
                     ?.ToList();
 
                 var ticketAccess = User.UserAccess?.TicketAccess?.DefaultSanadStatusAccess;

@@ -35,7 +35,7 @@ namespace AccountingUi.User.Forms.SubForms
         {
             try
             {
-                var listStatus = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, null, null, true, token)
+                var listStatus = await SanadStatusReportBusiness.GetAllAsync(ContextGuid, null, true, token)
                     ;
                 if (IsDisposed || token.IsCancellationRequested) return;
 

@@ -8,7 +8,6 @@ using EntityCache.Business.Accounting;
 using AccountingUi.Factor;
 using AccountingUi.Factor.Assistance;
 using AccountingUi.Factor.Assistance.ChangeNumberAndDate;
-using EntityCache.Assistance.DocumentValidator;
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -16,7 +15,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
 using System.Windows.Forms;
-using EntityCache.Business.Accounting.DepotTransfers;
 using FormCustom.Waiting;
 namespace AccountingUi.Products.AnbarGardani.NewForms
 {

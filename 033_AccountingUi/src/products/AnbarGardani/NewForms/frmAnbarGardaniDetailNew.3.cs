@@ -1,4 +1,3 @@
-using AccountingUi.Commons.Setting;
 using AccountingUi.Products.AnbarGardani.NewForms.Controllers;
 using AccountingUi.Products.AnbarGardani.NewForms.Models;
 using AccountingUi.Setting.Key.Key;

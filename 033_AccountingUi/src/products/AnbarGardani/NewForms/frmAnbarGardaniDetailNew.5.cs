@@ -2,15 +2,9 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Intelligent;
 using EntityCache.Models.Accounting.Prd;
-using BackUp;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Cls.Report;
-using FormCustom.FormBuilderSet;
-using FormCustom.Setting;
-using FormCustom.SubMenus;
 using System;
 using System.Data;
 using System.Linq;
@@ -20,31 +14,20 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using PacketParser;
 using PacketParser.Assistance.MultiLingual;
-using PacketParser.Base;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Forms;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Extention;
 using PacketParser.Filters;
-using PacketParser.JsonHelper;
 using PacketParser.Models;
-using PacketParser.WebService;
 using PayamakDAL;
 using PrintV6;
-using AccountingDAL;
-using AccountingUi.Products.Serial;
 using AccountingUi.SanadStatusReport;
-using Accountings.Design.NewForms.Persons;
-using ActivationDll;
 using System.Threading;
 using FormCustom.Waiting;
 
 using System.Windows.Forms;
 using EntityCache.Models.Accounting;
 using AccountingUi.SanadStatusReport;
-using PacketParser.Entities.Forms;
-using ActivationDll;
 
 namespace AccountingUi.Products.AnbarGardani.NewForms
 {

@@ -23,7 +23,6 @@ using AccountingUi.Products.Product.Products.ProductInformation;
 using AccountingUi.Products.Product.ProductsVahed;
 using AccountingUi.Products.Product.UC;
 using AccountingUi.Products.products_group;
-using AccountingUi.Products.Variation.UserControls;
 using DevComponents.DotNetBar.Controls;
 using EntityCache.Business.Accounting.Selection;
 using EntityCache.Business.Products;

@@ -9,12 +9,6 @@ using System.Windows.Forms;
 using Serilog;
 using EntityCache.Business;
 using AccountingUi.Products.Product.UC;
-using EntityCache.ApplicationDbContext;
-using EntityCache.ApplicationDbContext.Entities;
-using EntityCache.Catalogs;
-using Payamak_Hesabdari.Customers;
-using Payamak_Hesabdari.Accounting;
-using Payamak_Hesabdari.Products;
 
 namespace AccountingUi.Products.Product.SubForms
 {

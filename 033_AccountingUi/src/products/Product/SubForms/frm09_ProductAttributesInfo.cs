@@ -1,4 +1,3 @@
-using AccountingUi.Products.Variation.UserControls;
 using EntityCache.Business;
 using Serilog;
 using System;

@@ -90,7 +90,7 @@ namespace AccountingUi.Products.Product.SubForms
                 ENSource userType = EntityCache.ClsCache.GetCache(ContextGuid).Source;
                 var access = await AccountingLkActivatorBusiness.CheckActivationAsync(ContextGuid,
                                   userType,
-                                  new LkClientManager(ContextGuid, this), ui: this,token:token);
+                                  new LkClientManager(ContextGuid, this), this);
 
                   // BeginInvoke needs a window handle, so this polls every 100 ms until the handle
                   // exists, giving up on disposal or cancellation.
@@ -141,10 +141,10 @@ namespace AccountingUi.Products.Product.SubForms
                 InitializeComponent();
                 // Tags are set here, overriding the designer's zero, so every option shares one
                 // click handler that reads its kind from the value passed in.
-                this.btnAttribute.Tag = (short)EnProductKind.ProductWithAttribute;
-                this.btnComposite.Tag = (short)EnProductKind.ProductMix;
+                this.btnAttribute.Tag = (short)EnProductKind.Variation;
+                this.btnComposite.Tag = (short)EnProductKind.CompositeProduct;
                 this.btnGold.Tag = (short)EnProductKind.Gold;
-                this.btnSimple.Tag = (short)EnProductKind.Simple;
+                this.btnSimple.Tag = (short)EnProductKind.SimpleProduct;
 
                 // The token cancels itself after 60000 ms (one minute), so a stalled licence check
                 // gives up instead of waiting on a form that was never shown.

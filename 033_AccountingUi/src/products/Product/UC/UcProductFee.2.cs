@@ -4,7 +4,6 @@ using EntityCache.Business.Accounting;
 using FormCustom.Forms;
 using PacketParser;
 using PacketParser.BusinessLayer.Models.Gold;
-using PacketParser.Classes;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using System;
@@ -65,7 +64,7 @@ namespace AccountingUi.Products.Product.UC
                 if (CurrentFeeType.Type == EnFeeType.Percent)
                     return txtFee.Text.ParseToDecimal(0, 3);
 
-                return txtFee.Text.ParseToDecimal(digit: Cache.MultiLanguageConfig.DigitAfterPoint);
+                return txtFee.Text.ParseToDecimal(digitAfterPoint: Cache.MultiLanguageConfig.DigitAfterPoint);
             }
         }
         /// <summary>
@@ -84,7 +83,7 @@ namespace AccountingUi.Products.Product.UC
                 if (CurrentProfitType.Type == EnFeeType.Percent)
                     return txtProfit.Text.ParseToDecimal(0, 3);
 
-                return txtProfit.Text.ParseToDecimal(digit: Cache.MultiLanguageConfig.DigitAfterPoint);
+                return txtProfit.Text.ParseToDecimal(digitAfterPoint: Cache.MultiLanguageConfig.DigitAfterPoint);
             }
         }
         public FeeTypeForDisplay CurrentFeeType { get; private set; }
@@ -184,8 +183,8 @@ namespace AccountingUi.Products.Product.UC
                                     txtFee.Text = ((double)Product.DecimalMetaData.Fee).ToString().Replace(".", "/");
                                     break;
                                 }
-                            case EnFeeType.Amount:
-                            case EnFeeType.Auto:
+                            case EnFeeType.FixedPrice:
+                            case EnFeeType.VariablePrice:
                                 {
                                     txtFee.Text = Product.DecimalMetaData.Fee.NpToString();
                                     break;
@@ -199,8 +198,8 @@ namespace AccountingUi.Products.Product.UC
                                     txtProfit.Text = ((double)Product.DecimalMetaData.Profit).ToString().Replace(".", "/");
                                     break;
                                 }
-                            case EnFeeType.Amount:
-                            case EnFeeType.Auto:
+                            case EnFeeType.FixedPrice:
+                            case EnFeeType.VariablePrice:
                                 {
                                     txtProfit.Text = Product.DecimalMetaData.Profit.NpToString();
                                     break;
@@ -383,8 +382,8 @@ namespace AccountingUi.Products.Product.UC
                                 txt.Text = txt.Text.Replace(".", "/");
                                 break;
                             }
-                        case EnFeeType.Amount:
-                        case EnFeeType.Auto:
+                        case EnFeeType.FixedPrice:
+                        case EnFeeType.VariablePrice:
                             {
                                 txt.Text = txt.Text.ParseToDecimal(0, Cache.MultiLanguageConfig.DigitAfterPoint).NpToString();
                                 break;
@@ -400,8 +399,8 @@ namespace AccountingUi.Products.Product.UC
                                 txt.Text = txt.Text.Replace(".", "/");
                                 break;
                             }
-                        case EnFeeType.Amount:
-                        case EnFeeType.Auto:
+                        case EnFeeType.FixedPrice:
+                        case EnFeeType.VariablePrice:
                             {
                                 txt.Text = txt.Text.ParseToDecimal(0, Cache.MultiLanguageConfig.DigitAfterPoint).NpToString();
                                 break;
@@ -467,8 +466,8 @@ namespace AccountingUi.Products.Product.UC
                             lblProfitTitle.Text = PacketParser.Utilities.GetTranslate("درصد سود فروشنده:");
                             break;
                         }
-                    case EnFeeType.Amount:
-                    case EnFeeType.Auto:
+                    case EnFeeType.FixedPrice:
+                    case EnFeeType.VariablePrice:
                         {
                             lblProfitTitle.Text = PacketParser.Utilities.GetTranslate("مبلغ سود فروشنده:");
                             break;
@@ -504,8 +503,8 @@ namespace AccountingUi.Products.Product.UC
                             lblFeeTitle.Text = PacketParser.Utilities.GetTranslate("درصد اجرت ساخت:");
                             break;
                         }
-                    case EnFeeType.Amount:
-                    case EnFeeType.Auto:
+                    case EnFeeType.FixedPrice:
+                    case EnFeeType.VariablePrice:
                         {
                             lblFeeTitle.Text = PacketParser.Utilities.GetTranslate("مبلغ اجرت ساخت:");
                             break;

@@ -22,12 +22,12 @@ namespace AccountingUi.Products.products_group.Classes
         {
             try
             {
-                // A fresh list is built on each call, always with Main first and Specifications
+                // A fresh list is built on each call, always with PublicInfo first and TechnicalInfo
                 // second.
                 return new List<clsProductGroupMenu>
                 {
-                    new clsProductGroupMenu(EnProductGroupTab.Main, Utilities.GetDisplay(EnProductGroupTab.Main), Resources.Info, Resources.NP_Info2),
-                    new clsProductGroupMenu(EnProductGroupTab.Specifications, Utilities.GetDisplay(EnProductGroupTab.Specifications), Resources.Specifications, Resources.NP_prd_info2),
+                    new clsProductGroupMenu(EnProductGroupTab.PublicInfo, Utilities.GetDisplay(EnProductGroupTab.PublicInfo), Resources.Info, Resources.NP_Info2),
+                    new clsProductGroupMenu(EnProductGroupTab.TechnicalInfo, Utilities.GetDisplay(EnProductGroupTab.TechnicalInfo), Resources.Specifications, Resources.NP_prd_info2),
                 };
             }
             catch (Exception ex)

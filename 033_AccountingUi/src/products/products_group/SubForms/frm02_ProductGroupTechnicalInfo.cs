@@ -153,14 +153,14 @@ namespace AccountingUi.Products.products_group.SubForms
                         TechnicalInfo6Title = txtTechnicalInfo6.Text.Trim(),
                         TechnicalInfo7Title = txtTechnicalInfo7.Text.Trim(),
                         TechnicalInfo8Title = txtTechnicalInfo8.Text.Trim(),
-                        ShowTechnicalInfo1InSite = chbShowInSite1.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.Hide,
-                        ShowTechnicalInfo2InSite = chbShowInSite2.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.Hide,
-                        ShowTechnicalInfo3InSite = chbShowInSite3.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.Hide,
-                        ShowTechnicalInfo4InSite = chbShowInSite4.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.Hide,
-                        ShowTechnicalInfo5InSite = chbShowInSite5.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.Hide,
-                        ShowTechnicalInfo6InSite = chbShowInSite6.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.Hide,
-                        ShowTechnicalInfo7InSite = chbShowInSite7.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.Hide,
-                        ShowTechnicalInfo8InSite = chbShowInSite8.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.Hide,
+                        ShowTechnicalInfo1InSite = chbShowInSite1.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.DontShow,
+                        ShowTechnicalInfo2InSite = chbShowInSite2.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.DontShow,
+                        ShowTechnicalInfo3InSite = chbShowInSite3.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.DontShow,
+                        ShowTechnicalInfo4InSite = chbShowInSite4.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.DontShow,
+                        ShowTechnicalInfo5InSite = chbShowInSite5.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.DontShow,
+                        ShowTechnicalInfo6InSite = chbShowInSite6.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.DontShow,
+                        ShowTechnicalInfo7InSite = chbShowInSite7.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.DontShow,
+                        ShowTechnicalInfo8InSite = chbShowInSite8.Checked ? EnTechnicalInfoShowState.Show : EnTechnicalInfoShowState.DontShow,
                     };
 
                     // Each title and its show flag are stored together under the same number, so

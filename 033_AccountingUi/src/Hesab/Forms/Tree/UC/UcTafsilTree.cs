@@ -3,7 +3,7 @@ using DevComponents.DotNetBar.Controls;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Coding;
 using PacketParser.Entities;
-using PacketParser.Utilities;
+using PacketParser;
 using Serilog;
 using System;
 using System.ComponentModel;

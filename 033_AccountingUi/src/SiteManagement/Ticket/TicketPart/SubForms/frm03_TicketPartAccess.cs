@@ -8,9 +8,7 @@ using EntityCache.Business.Tickets;
 using AccountingDal.Settings;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Programs;
 using PacketParser.Entities;
-using PacketParser.Enums;
 using PacketParser.Filters.Global;
 using System.Drawing;
 

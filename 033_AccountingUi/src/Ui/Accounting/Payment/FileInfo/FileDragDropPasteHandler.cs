@@ -5,8 +5,6 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PacketParser.Entities;
-using PublicClasses;
-using PublicClasses.WebErrorLog;
 using Serilog;
 
 namespace AccountingUi.Ui.Accounting.Payment.FileInfo

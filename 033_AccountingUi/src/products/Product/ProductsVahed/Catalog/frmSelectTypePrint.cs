@@ -1,16 +1,9 @@
-using EntityCache.Persistence.Sanadim.Classes.Catalog;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Classes;
-using FormCustom.Classes.Base;
-using FormCustom.Classes.Enums;
-using FormCustom.Interfaces;
 using FormCustom.UC;
-using ShopDAL.Classes.BaseClasses;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using EntityCache.Business.Sanadim.Catalog;
 using PacketParser.Entities;
 using PrintV6;
 using Serilog;

@@ -179,7 +179,7 @@ public partial class UcAccountTree : UserControl, IHasContext
     {
         try
         {
-            var listKol = await KolBusiness.GetAllAsync(ContextGuid, "", isActive: true, hGroupGuid: hGroupGuid);
+            var listKol = await KolBusiness.GetAllAsync(ContextGuid, "", status: true, groupHesab: hGroupGuid);
 
             if (listKol is not { } || !listKol.Any())
                 return;
@@ -212,7 +212,7 @@ public partial class UcAccountTree : UserControl, IHasContext
     {
         try
         {
-            var listMoein = await MoeinBusiness.GetAllAsync(ContextGuid, "", kolGuid, isActive: true);
+            var listMoein = await MoeinBusiness.GetAllAsync(ContextGuid, "", kolGuid, status: true);
             if (listMoein is not {} || !listMoein.Any())
                 return;
 
@@ -239,18 +239,18 @@ public partial class UcAccountTree : UserControl, IHasContext
     {
         try
         {
-            var listTafsilGroup = await TafsilGroupBusiness.GetAllAsync(ContextGuid, isActive: true);
+            IEnumerable<TafsilGroupBusiness> listTafsilGroup = await TafsilGroupBusiness.GetAllAsync(ContextGuid, status: true);
 
             if (listTafsilGroup is not {} || !listTafsilGroup.Any())
                 return;
 
-            IEnumerable<MoeinTafsilGroupRelationsBusiness> moeinTafsilRelation = await MoeinTafsilGroupRelationsBusiness.GetAllAsync(ContextGuid, moeinGuid);
+            IEnumerable<MoeinTafsilGroupRelationsBusiness> moeinTafsilRelation = await MoeinTafsilGroupRelationsBusiness.GetAllAsync(ContextGuid, moeinGuid, null);
 
             if (moeinTafsilRelation is not {} || !moeinTafsilRelation.Any())
             {
-                // When the Moein has no relation rows, this falls back to transaction-type groups
+                // When the Moein has no relation rows, this falls back to floating groups
                 // whose MoeinBuyGuid is this Moein.
-                listTafsilGroup = listTafsilGroup.Where(q => q.Type == EnTafsilGroupType.Transaction && q.MoeinBuyGuid == moeinGuid);
+                listTafsilGroup = listTafsilGroup.Where(q => q.Type == EnTafsilGroupType.Floating && q.MoeinBuyGuid == moeinGuid);
             }
             else
             {
@@ -479,11 +479,11 @@ public partial class UcAccountTree : UserControl, IHasContext
                     // Under a Moein, other tree types load no children.
                     switch (Type)
                     {
-                        case EnAccountTreeType.TafsilByMoein:
+                        case EnAccountTreeType.KolMoeinTafsil:
                             await LoadTafsilWithMoeinParentAsync(Current.Guid);
                             break;
 
-                        case EnAccountTreeType.TafsilByType:
+                        case EnAccountTreeType.KolMoeinTafsilGroupTafsil:
                             await LoadTafsilGroupDataAsync(Current.Guid);
                             break;
                     }
@@ -507,13 +507,13 @@ public partial class UcAccountTree : UserControl, IHasContext
             if (IsDisposed || Current is null || OnAccountInsert is null)
                 return;
 
-            if (Type == EnAccountTreeType.TafsilByMoein)
+            if (Type == EnAccountTreeType.KolMoeinTafsil)
             {
-                // In TafsilByMoein mode the parent of the current node is sent, so the new account
+                // In KolMoeinTafsil mode the parent of the current node is sent, so the new account
                 // becomes its sibling.
                 OnAccountInsert.Invoke(Current.MasterGuid, Current.Level);
             }
-            else //TafsilByType
+            else //KolMoeinTafsilGroupTafsil
             {
                 if (Current.Level == ENHesabLevel.TafsilGroup)
                 {
