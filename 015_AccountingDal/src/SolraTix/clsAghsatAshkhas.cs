@@ -1,4 +1,3 @@
-using JallaLio.AssistanceClasses;
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Mapping.BusinessMappers;
 using PacketParser;
@@ -9,7 +8,6 @@ using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -21,93 +19,24 @@ namespace SolraTix
     /// </summary>
     public class clsAghsatAshkhas
     {
-        public static async Task<ReturnedSaveFuncInfo> SaveOnAccountingV5(string contextGuid, EnSystem system, string connectionString, EntityCache.TransferSqquestAggregator transferwaiter, TransferSettings sett)
-        {
-            var ret = new ReturnedSaveFuncInfo();
-            try
-            {
-                // Already transferred: only the waiter is released.
-                if (sett.AghsatM)
+        public static Task<ReturnedSaveFuncInfo> SaveOnAccountingV5(string contextGuid, EnSystem system, string connectionString, EntityCache.TransferSqquestAggregator transferwaiter, TransferSettings sett)
+            // Rows refer to detail accounts and users by guid.
+            => clsV5Transfer.SaveStepAsync(transferwaiter, transferwaiter.AghsatM, sett.AghsatM, ok => sett.AghsatM = ok, false,
+                "اقساط اشخاص", "قسط", async () =>
                 {
-                    transferwaiter.AghsatM.TaskStatus.TrySetResult(!ret.HasError);
-                    transferwaiter.ReturnedResult.AddReturnedValue(ret);
-                    return ret;
-                }
-
-                transferwaiter.AddOtherInformation("درحال انتظار اقساط اشخاص برای کاربران و حساب های تفصیلی");
-                // Rows refer to detail accounts and users by guid.
-                await Task.WhenAll(transferwaiter.User.TaskStatus.Task, transferwaiter.Tafsil.TaskStatus.Task);
-                using (new JaegerMonitor("SaveOnAccountingV5"))
-                {
-                    transferwaiter.AddOtherInformation("شروع عملیات انتقال اقساط اشخاص");
-                    var webItems = await list_Server_AghsatAshkhasAsync(default, connectionString);
-                    var business = await AghsatMMapper.Instance.MapListAsync(contextGuid, webItems);
-                    ret.AddReturnedValue(await AghsatMBusiness.SaveRangeAsync(system, default, Priority.Normal, business, false,
-                        percentCompleted: transferwaiter.AghsatM.PercentageAction));
-                    if (ret.HasError)
-                    {
-                        transferwaiter.AddOtherError($"خطا در ذخیره سازی اقساط اشخاص {ret.GetErrorMessage()}");
-                        return ret;
-                    }
-                    transferwaiter.AddOtherSuccess($"پایان انتقال اقساط اشخاص با انتقال {business?.Count ?? 0} قسط");
-                }
-            }
-            catch (Exception ex)
-            {
-                ret.AddReturnedValue(ex);
-                Log.Error(ex, "");
-                transferwaiter.AddOtherError($"خطا در انتقال اقساط اشخاص {ex.Message}");
-            }
-            finally
-            {
-                // Only a successful run makes later runs skip this step; every exit releases the
-                // waiter.
-                sett.AghsatM = !ret.HasError;
-                transferwaiter.AghsatM.TaskStatus.TrySetResult(!ret.HasError);
-                transferwaiter.ReturnedResult.AddReturnedValue(ret);
-            }
-            return ret;
-        }
+                    var business = await AghsatMMapper.Instance.MapListAsync(contextGuid,
+                        await list_Server_AghsatAshkhasAsync(default, connectionString));
+                    return (await AghsatMBusiness.SaveRangeAsync(system, default, Priority.Normal, business, false,
+                        percentCompleted: transferwaiter.AghsatM.PercentageAction), business?.Count);
+                }, Task.WhenAll(transferwaiter.User.TaskStatus.Task, transferwaiter.Tafsil.TaskStatus.Task),
+                "درحال انتظار اقساط اشخاص برای کاربران و حساب های تفصیلی");
 
         /// <summary>
         /// Returns null when the AghsatAshkhas table is missing or the thread is aborted, an empty
         /// list on any other error, and rethrows only cancellation.
         /// </summary>
-        public static async Task<List<WebAghsatAshkhas>> list_Server_AghsatAshkhasAsync(CancellationToken token, string connectionString)
-        {
-            try
-            {
-                var columns = await SqlServerTableInformation.GetAllAsync(connectionString, new[] { "AghsatAshkhas" });
-                if (columns == null || !columns.Any()) return null;
-                var lst = new List<WebAghsatAshkhas>();
-                using var con = new SqlConnection(connectionString);
-                var cmd = new SqlCommand("Select * From AghsatAshkhas", con);
-                con.Open();
-                var dr = cmd.ExecuteReader();
-                while (dr.Read())
-                {
-                    if (token.IsCancellationRequested)
-                        break;
-                    lst.Add(LoadData(dr));
-                }
-                dr.Close();
-                con.Close();
-                return lst;
-            }
-            catch (OperationCanceledException)
-            {
-                throw;
-            }
-            catch (ThreadAbortException)
-            {
-                return null;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                return new List<WebAghsatAshkhas>();
-            }
-        }
+        public static Task<List<WebAghsatAshkhas>> list_Server_AghsatAshkhasAsync(CancellationToken token, string connectionString)
+            => clsV5Transfer.ReadTableAsync(token, connectionString, "AghsatAshkhas", "Select * From AghsatAshkhas", LoadData);
 
         /// <summary>
         /// One instalment from the current row; a read error is logged and the partly filled

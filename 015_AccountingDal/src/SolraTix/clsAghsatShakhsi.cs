@@ -1,4 +1,3 @@
-using JallaLio.AssistanceClasses;
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Mapping.BusinessMappers.Accounting.Aghsat;
 using PacketParser;
@@ -9,7 +8,6 @@ using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -21,93 +19,24 @@ namespace SolraTix
     /// </summary>
     public class clsAghsatShakhsi
     {
-        public static async Task<ReturnedSaveFuncInfo> SaveOnAccountingV5(string contextGuid, EnSystem system, string connectionString, EntityCache.TransferSqquestAggregator transferwaiter, TransferSettings sett)
-        {
-            var ret = new ReturnedSaveFuncInfo();
-            try
-            {
-                // Already transferred: only the waiter is released.
-                if (sett.AghsatSh)
+        public static Task<ReturnedSaveFuncInfo> SaveOnAccountingV5(string contextGuid, EnSystem system, string connectionString, EntityCache.TransferSqquestAggregator transferwaiter, TransferSettings sett)
+            // Rows refer to detail accounts and users by guid.
+            => clsV5Transfer.SaveStepAsync(transferwaiter, transferwaiter.AghsatSh, sett.AghsatSh, ok => sett.AghsatSh = ok, false,
+                "اقساط شخصی", "قسط", async () =>
                 {
-                    transferwaiter.AghsatSh.TaskStatus.TrySetResult(!ret.HasError);
-                    transferwaiter.ReturnedResult.AddReturnedValue(ret);
-                    return ret;
-                }
-
-                transferwaiter.AddOtherInformation("درحال انتظار اقساط شخصی برای کاربران و حساب های تفصیلی");
-                // Rows refer to detail accounts and users by guid.
-                await Task.WhenAll(transferwaiter.User.TaskStatus.Task, transferwaiter.Tafsil.TaskStatus.Task);
-                using (new JaegerMonitor("SaveOnAccountingV5"))
-                {
-                    transferwaiter.AddOtherInformation("شروع عملیات انتقال اقساط شخصی");
-                    var webItems = await list_Server_AghsatShakhsiAsync(default, connectionString);
-                    var business = await AghsatShMapper.Instance.MapListAsync(contextGuid, webItems);
-                    ret.AddReturnedValue(await AghsatShBusiness.SaveRangeAsync(system, default, Priority.Normal, business, false,
-                        percentCompleted: transferwaiter.AghsatSh.PercentageAction));
-                    if (ret.HasError)
-                    {
-                        transferwaiter.AddOtherError($"خطا در ذخیره سازی اقساط شخصی {ret.GetErrorMessage()}");
-                        return ret;
-                    }
-                    transferwaiter.AddOtherSuccess($"پایان انتقال اقساط شخصی با انتقال {business?.Count ?? 0} قسط");
-                }
-            }
-            catch (Exception ex)
-            {
-                ret.AddReturnedValue(ex);
-                Log.Error(ex, "");
-                transferwaiter.AddOtherError($"خطا در انتقال اقساط شخصی {ex.Message}");
-            }
-            finally
-            {
-                // Only a successful run makes later runs skip this step; every exit releases the
-                // waiter.
-                sett.AghsatSh = !ret.HasError;
-                transferwaiter.AghsatSh.TaskStatus.TrySetResult(!ret.HasError);
-                transferwaiter.ReturnedResult.AddReturnedValue(ret);
-            }
-            return ret;
-        }
+                    var business = await AghsatShMapper.Instance.MapListAsync(contextGuid,
+                        await list_Server_AghsatShakhsiAsync(default, connectionString));
+                    return (await AghsatShBusiness.SaveRangeAsync(system, default, Priority.Normal, business, false,
+                        percentCompleted: transferwaiter.AghsatSh.PercentageAction), business?.Count);
+                }, Task.WhenAll(transferwaiter.User.TaskStatus.Task, transferwaiter.Tafsil.TaskStatus.Task),
+                "درحال انتظار اقساط شخصی برای کاربران و حساب های تفصیلی");
 
         /// <summary>
         /// Returns null when the AghsatShakhsi table is missing or the thread is aborted, an empty
         /// list on any other error, and rethrows only cancellation.
         /// </summary>
-        public static async Task<List<WebAghsatShakhsi>> list_Server_AghsatShakhsiAsync(CancellationToken token, string connectionString)
-        {
-            try
-            {
-                var columns = await SqlServerTableInformation.GetAllAsync(connectionString, new[] { "AghsatShakhsi" });
-                if (columns == null || !columns.Any()) return null;
-                var lst = new List<WebAghsatShakhsi>();
-                using var con = new SqlConnection(connectionString);
-                var cmd = new SqlCommand("Select * From AghsatShakhsi", con);
-                con.Open();
-                var dr = cmd.ExecuteReader();
-                while (dr.Read())
-                {
-                    if (token.IsCancellationRequested)
-                        break;
-                    lst.Add(LoadData(dr));
-                }
-                dr.Close();
-                con.Close();
-                return lst;
-            }
-            catch (OperationCanceledException)
-            {
-                throw;
-            }
-            catch (ThreadAbortException)
-            {
-                return null;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                return new List<WebAghsatShakhsi>();
-            }
-        }
+        public static Task<List<WebAghsatShakhsi>> list_Server_AghsatShakhsiAsync(CancellationToken token, string connectionString)
+            => clsV5Transfer.ReadTableAsync(token, connectionString, "AghsatShakhsi", "Select * From AghsatShakhsi", LoadData);
 
         /// <summary>
         /// One instalment from the current row; a read error is logged and the partly filled

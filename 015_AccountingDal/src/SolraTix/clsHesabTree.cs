@@ -1,4 +1,3 @@
-using JallaLio.AssistanceClasses;
 using EntityCache;
 using EntityCache.Business.Accounting;
 using EntityCache.WebService.Repository;
@@ -86,44 +85,12 @@ namespace SolraTix
         /// </summary>
         public static async Task<List<WebHesabTree>> list_Server_HesabTreeAsync(CancellationToken token, string connectionString)
         {
-            using var monitor = new JaegerMonitor("list_Server_HesabTreeAsync");
-            try
-            {
-                var tables = await SqlServerTableInformation.GetAllAsync(connectionString, new[] { "HesabTree" });
-                if (tables == null || !tables.Any()) return null;
-                var lst = new List<WebHesabTree>();
-                using (var con = new SqlConnection(connectionString))
-                using (var cmd = new SqlCommand("Select * From HesabTree", con))
-                {
-                    await con.OpenAsync(token);
-                    using var dr = await cmd.ExecuteReaderAsync(token);
-                    while (await dr.ReadAsync(token))
-                    {
-                        token.ThrowIfCancellationRequested();
-                        var item = LoadData(dr);
-                        if (item != null)
-                            lst.Add(item);
-                    }
-                }
-
-                var id2Guid = lst.GroupBy(q => q.Id).ToDictionary(g => g.Key, g => g.First().Guid);
-                foreach (var item in lst.Where(q => q.Level == ENHesabLevel.Moein))
-                    item.KolGuid = id2Guid.TryGetValue(item.KolId, out var kolGuid) ? kolGuid : Guid.Empty;
-                return lst;
-            }
-            catch (OperationCanceledException)
-            {
-                throw;
-            }
-            catch (ThreadAbortException)
-            {
-                return null;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                return new List<WebHesabTree>();
-            }
+            var lst = await clsV5Transfer.ReadTableAsync(token, connectionString, "HesabTree", "Select * From HesabTree", LoadData);
+            if (lst == null) return null;
+            var id2Guid = lst.GroupBy(q => q.Id).ToDictionary(g => g.Key, g => g.First().Guid);
+            foreach (var item in lst.Where(q => q.Level == ENHesabLevel.Moein))
+                item.KolGuid = id2Guid.TryGetValue(item.KolId, out var kolGuid) ? kolGuid : Guid.Empty;
+            return lst;
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using JallaLio.AssistanceClasses;
 using EntityCache;
 using EntityCache.Business.Accounting;
 using EntityCache.Mapping.BusinessMappers.Accounting;
@@ -22,52 +21,17 @@ namespace SolraTix
     /// </summary>
     public class clsListProduct
     {
-        public static async Task<ReturnedSaveFuncInfo> SaveOnAccountingV5(string contextGuid, EnSystem system, string connectionString, TransferSqquestAggregator transferwaiter, TransferSettings sett)
-        {
-            ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
-            try
-            {
-                // Already transferred: only the waiter is released.
-                if (sett.ProductList)
+        public static Task<ReturnedSaveFuncInfo> SaveOnAccountingV5(string contextGuid, EnSystem system, string connectionString, TransferSqquestAggregator transferwaiter, TransferSettings sett)
+            // Detail rows point at product guids and lists at user guids.
+            => clsV5Transfer.SaveStepAsync(transferwaiter, transferwaiter.ProductList, sett.ProductList, ok => sett.ProductList = ok, true,
+                "کالاهای انتخابی", "لیست", async () =>
                 {
-                    transferwaiter.ProductList.TaskStatus.TrySetResult(!ret.HasError);
-                    transferwaiter.ReturnedResult.AddReturnedValue(ret);
-                    return ret;
-                }
-                transferwaiter.AddProductInformation("درحال انتظار کالاهای انتخابی برای کاربران و کالاها");
-                // Detail rows point at product guids and lists at user guids.
-                await Task.WhenAll(transferwaiter.User.TaskStatus.Task, transferwaiter.Product.TaskStatus.Task);
-                using (new JaegerMonitor())
-                {
-                    transferwaiter.AddProductInformation("شروع عملیات انتقال کالاهای انتخابی");
                     var d = await list_Server_DataAsync(new CancellationToken(), connectionString);
                     var business = await PrdSelectedMapper.Instance.MapListAsync(contextGuid, d);
-                    ret.AddReturnedValue(await PrdSelectedBusiness.SaveRangeAsync(system, business, false,
-                        percentCompleted: transferwaiter.ProductList.PercentageAction));
-                    if (ret.HasError)
-                    {
-                        transferwaiter.AddProductError($"خطا در ذخیره سازی کالاهای انتخابی {ret.GetErrorMessage()}");
-                        return ret;
-                    }
-                    transferwaiter.AddProductSuccess($"پایان عملیات انتقال کالاهای انتخابی با انتقال {business?.Count ?? 0} لیست");
-                }
-            }
-            catch (Exception e)
-            {
-                ret.AddReturnedValue(e);
-                Log.Error(e, "");
-                transferwaiter.AddProductError($"خطا در انتقال لیست کالاهای انتخابی {e.Message}");
-            }
-            finally
-            {
-                // Only a successful run makes later runs skip this step; every exit releases the
-                // waiter.
-                sett.ProductList = !ret.HasError;
-                transferwaiter.ProductList.TaskStatus.TrySetResult(!ret.HasError);
-                transferwaiter.ReturnedResult.AddReturnedValue(ret);
-            }
-            return ret;
-        }
+                    return (await PrdSelectedBusiness.SaveRangeAsync(system, business, false,
+                        percentCompleted: transferwaiter.ProductList.PercentageAction), business?.Count);
+                }, Task.WhenAll(transferwaiter.User.TaskStatus.Task, transferwaiter.Product.TaskStatus.Task),
+                "درحال انتظار کالاهای انتخابی برای کاربران و کالاها");
 
         /// <summary>
         /// Returns null when the ListProduct table is missing, an empty list on other errors;
@@ -75,41 +39,11 @@ namespace SolraTix
         /// </summary>
         public static async Task<List<WebPrdSelected>> list_Server_DataAsync(CancellationToken token, string connectionString)
         {
-            try
-            {
-                var tables = await SqlServerTableInformation.GetAllAsync(connectionString, new[] { "ListProduct" });
-                if (tables == null || !tables.Any()) return null;
-                List<WebPrdSelected> lists = new List<WebPrdSelected>();
-
-                using var conn = new SqlConnection(connectionString);
-                SqlCommand cmd = new SqlCommand("Select * From ListProduct", conn);
-                conn.Open();
-                SqlDataReader dr = cmd.ExecuteReader();
-                // Counter used only to name untitled lists.
-                short cnt = 1;
-                while (dr.Read())
-                {
-                    if (token.IsCancellationRequested) break;
-                    lists.Add(LoadData(dr, connectionString, cnt));
-                    cnt++;
-                }
-                dr.Close();
-                conn.Close();
-                return lists.Where(q => q.DetList != null && q.DetList.Count > 0).ToList();
-            }
-            catch (OperationCanceledException)
-            {
-                throw;
-            }
-            catch (ThreadAbortException)
-            {
-                return null;
-            }
-            catch (Exception e)
-            {
-                Log.Error(e, "");
-                return new List<WebPrdSelected>();
-            }
+            // Counter used only to name untitled lists.
+            short cnt = 1;
+            var lists = await clsV5Transfer.ReadTableAsync(token, connectionString, "ListProduct", "Select * From ListProduct",
+                dr => LoadData(dr, connectionString, cnt++));
+            return lists?.Where(q => q.DetList != null && q.DetList.Count > 0).ToList();
         }
 
         private static WebPrdSelected LoadData(SqlDataReader dr, string connectionString, short index)

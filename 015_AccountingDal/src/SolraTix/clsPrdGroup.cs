@@ -1,4 +1,3 @@
-using JallaLio.AssistanceClasses;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -7,7 +6,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -21,54 +19,22 @@ public class clsPrdGroup
 {
     static ConcurrentDictionary<Guid, WebPrdGroup> _dic = new ConcurrentDictionary<Guid, WebPrdGroup>();
 
-    public static async Task<ReturnedSaveFuncInfo> SaveOnAccountingV5(string contextGuid, EnSystem system,
+    public static Task<ReturnedSaveFuncInfo> SaveOnAccountingV5(string contextGuid, EnSystem system,
         string connectionString, EntityCache.TransferSqquestAggregator transferwaiter,
         PacketParser.Settings.Accounting.TransferSettings sett)
+        => clsV5Transfer.SaveStepAsync(transferwaiter, transferwaiter.PrdGroup, sett.PrdGroup, ok => sett.PrdGroup = ok, true,
+            "گروه های کالا", "گروه", () => SaveGroupsAsync(contextGuid, system, list_Server_PrdGroupAsync(default, connectionString)));
+
+    /// <summary>
+    /// Maps and saves the groups that read returns: the product groups here, the service groups in
+    /// clsServiceGroup. The result and the count saved.
+    /// </summary>
+    internal static async Task<(ReturnedSaveFuncInfo, int?)> SaveGroupsAsync(string contextGuid, EnSystem system,
+        Task<List<WebPrdGroup>> read)
     {
-        ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
-        try
-        {
-            using (new JaegerMonitor("SaveOnAccountingV5"))
-            {
-                // Groups already transferred: the waiter is still released so products go on.
-                if (sett.PrdGroup)
-                {
-                    transferwaiter.PrdGroup.TaskStatus.TrySetResult(!ret.HasError);
-                    transferwaiter.ReturnedResult.AddReturnedValue(ret);
-                    return ret;
-                }
-
-                transferwaiter.AddProductInformation("شروع عملیات انتقال گروه های کالا");
-                List<WebPrdGroup> d = await list_Server_PrdGroupAsync(default, connectionString);
-                List<EntityCache.Business.PrdGroupBusiness> prdBusiness = await EntityCache.Mapping.BusinessMappers
-                    .PrdGroupMapper.Instance.MapListAsync(contextGuid, d);
-                ret.AddReturnedValue(await EntityCache.Business.PrdGroupBusiness.SaveRangeAsync(contextGuid, system, prdBusiness, 10, false));
-                if (ret.HasError)
-                {
-                    transferwaiter.AddProductError("خطا در ذخیره گروه های کالا " + ret.GetErrorMessage());
-                    return ret;
-                }
-
-                transferwaiter.AddProductSuccess(string.Format("پایان عملیات انتقال گروه های کالا با انتقال {0} گروه",
-                    prdBusiness?.Count));
-            }
-        }
-        catch (Exception e)
-        {
-            ret.AddReturnedValue(e);
-            Log.Error(e, "");
-            transferwaiter.AddProductError("خطا در عملیات انتقال گروه های کالا " + e.Message);
-        }
-        finally
-        {
-            // Only a successful run makes later runs skip this step; every exit releases the
-            // products waiting on PrdGroup.
-            sett.PrdGroup = !ret.HasError;
-            transferwaiter.PrdGroup.TaskStatus.TrySetResult(!ret.HasError);
-            transferwaiter.ReturnedResult.AddReturnedValue(ret);
-        }
-
-        return ret;
+        List<EntityCache.Business.PrdGroupBusiness> prdBusiness = await EntityCache.Mapping.BusinessMappers
+            .PrdGroupMapper.Instance.MapListAsync(contextGuid, await read);
+        return (await EntityCache.Business.PrdGroupBusiness.SaveRangeAsync(contextGuid, system, prdBusiness, 10, false), prdBusiness?.Count);
     }
 
     static WebPrdGroup LoadData(SqlDataReader dr)
@@ -99,48 +65,9 @@ public class clsPrdGroup
     /// Returns null when the Products_group table is missing, an empty list on other errors;
     /// cancellation is rethrown.
     /// </summary>
-    public static async Task<List<WebPrdGroup>> list_Server_PrdGroupAsync(CancellationToken token,
+    public static Task<List<WebPrdGroup>> list_Server_PrdGroupAsync(CancellationToken token,
         string connectionString)
-    {
-        using var monitor = new JaegerMonitor("list_Server_PrdGroupAsync");
-
-        try
-        {
-            var serverTableInformations = await SqlServerTableInformation.GetAllAsync(connectionString, new[]
-            {
-                "Products_group"
-            })!;
-            if (serverTableInformations?.Any() != true) return null;
-            List<WebPrdGroup> list = new List<WebPrdGroup>();
-            using SqlConnection sqlConnection = new SqlConnection(connectionString);
-            SqlCommand cmd = new SqlCommand("Select * From Products_group", sqlConnection);
-
-            sqlConnection.Open();
-            SqlDataReader dr = cmd.ExecuteReader();
-            while (dr.Read())
-            {
-                token.ThrowIfCancellationRequested();
-                list.Add(LoadData(dr));
-            }
-
-            sqlConnection.Close();
-
-            return list;
-        }
-        catch (OperationCanceledException)
-        {
-            throw;
-        }
-        catch (ThreadAbortException)
-        {
-            return null;
-        }
-        catch (Exception exception)
-        {
-            Log.Error(exception, "");
-            return new List<WebPrdGroup>();
-        }
-    }
+        => clsV5Transfer.ReadTableAsync(token, connectionString, "Products_group", "Select * From Products_group", LoadData);
 
     /// <summary>
     /// The group with this guid, from the cache or else from Products_group; null when none is

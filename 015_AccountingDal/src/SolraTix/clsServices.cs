@@ -21,54 +21,16 @@ namespace SolraTix
     /// </summary>
     public class clsServices
     {
-        public static async Task<ReturnedSaveFuncInfo> SaveOnAccountingV5(string contextGuid, string connectionString,
+        public static Task<ReturnedSaveFuncInfo> SaveOnAccountingV5(string contextGuid, string connectionString,
             bool updateAccount, EntityCache.TransferSqquestAggregator transferwaiter, TransferSettings sett)
-        {
-            var ret = new ReturnedSaveFuncInfo();
-            try
-            {
-                // Already transferred: only the waiter is released.
-                if (sett.Service)
+            => clsV5Transfer.SaveStepAsync(transferwaiter, transferwaiter.Service, sett.Service, ok => sett.Service = ok, true,
+                "خدمات", "خدمت", async () =>
                 {
-                    transferwaiter.Service.TaskStatus.TrySetResult(!ret.HasError);
-                    transferwaiter.ReturnedResult.AddReturnedValue(ret);
-                    return ret;
-                }
-
-                transferwaiter.AddProductInformation("شروع عملیات دریافت خدمات");
-                var lst = await list_Server_ServicesAsync(default, connectionString);
-
-                transferwaiter.AddProductInformation("درحال انتظار خدمات برای گروه ها و واحد های خدمات");
-                await Task.WhenAll(transferwaiter.ServiceGroup.TaskStatus.Task, transferwaiter.ServiceVahed.TaskStatus.Task);
-                using (new JaegerMonitor("SaveOnAccountingV5"))
-                {
-                    transferwaiter.AddProductInformation("شروع عملیات ذخیره سازی خدمات");
-                    ret.AddReturnedValue(await ProductBusiness.SaveRangeAsync(contextGuid, 10, lst, CancellationToken.None,
-                        false, 0, EnSystem.Accounting));
-                    if (ret.HasError)
-                    {
-                        transferwaiter.AddProductError("خطا در ذخیره خدمات " + ret.GetErrorMessage());
-                        return ret;
-                    }
-                    transferwaiter.AddProductSuccess($"پایان عملیات انتقال خدمات با انتقال {lst?.Count ?? 0} خدمت");
-                }
-            }
-            catch (Exception ex)
-            {
-                ret.AddReturnedValue(ex);
-                Log.Error(ex, "");
-                transferwaiter.AddProductError("خطا در انتقال خدمات " + ex.Message);
-            }
-            finally
-            {
-                // Only a successful run makes later runs skip this step; every exit releases the
-                // order service lines waiting on Service.
-                sett.Service = !ret.HasError;
-                transferwaiter.Service.TaskStatus.TrySetResult(!ret.HasError);
-                transferwaiter.ReturnedResult.AddReturnedValue(ret);
-            }
-            return ret;
-        }
+                    var lst = await list_Server_ServicesAsync(default, connectionString);
+                    return (await ProductBusiness.SaveRangeAsync(contextGuid, 10, lst, CancellationToken.None,
+                        false, 0, EnSystem.Accounting), lst?.Count);
+                }, Task.WhenAll(transferwaiter.ServiceGroup.TaskStatus.Task, transferwaiter.ServiceVahed.TaskStatus.Task),
+                "درحال انتظار خدمات برای گروه ها و واحد های خدمات");
 
         /// <summary>
         /// Reads every service with its name from its HesabTree detail account and the guids of
@@ -77,45 +39,14 @@ namespace SolraTix
         /// </summary>
         public static async Task<List<WebProduct>> list_Server_ServicesAsync(CancellationToken token, string connectionString)
         {
-            using var monitor = new JaegerMonitor("list_Server_ServicesAsync");
-            try
-            {
-                var tables = await SqlServerTableInformation.GetAllAsync(connectionString, new[] { "Services" });
-                if (tables == null || !tables.Any()) return null;
-                // The group join is made only where the version-5 database holds the group table.
-                var hasGroup = (await SqlServerTableInformation.GetAllAsync(connectionString, new[] { "Services_Group" }))?.Any() == true;
-                var query = "Select [Services].GUID As ServiceGuid, [HesabTree].Name As ServiceName, [Services_Vahed].GUID As VahedGuid"
-                            + (hasGroup ? ", [Services_Group].GUID As GroupGuid" : "")
-                            + " From [Services] inner join [HesabTree] on [Services].HesabID=[HesabTree].HesabID and [Services].HesabType=[HesabTree].HesabType"
-                            + " left join [Services_Vahed] on [Services].VahedID=[Services_Vahed].ID"
-                            + (hasGroup ? " left join [Services_Group] on [Services].GroupID=[Services_Group].ID" : "");
-                var lst = new List<WebProduct>();
-                using (var con = new SqlConnection(connectionString))
-                using (var cmd = new SqlCommand(query, con))
-                {
-                    await con.OpenAsync(token);
-                    using var dr = await cmd.ExecuteReaderAsync(token);
-                    while (await dr.ReadAsync(token))
-                    {
-                        token.ThrowIfCancellationRequested();
-                        lst.Add(LoadData(dr, hasGroup));
-                    }
-                }
-                return lst;
-            }
-            catch (OperationCanceledException)
-            {
-                throw;
-            }
-            catch (ThreadAbortException)
-            {
-                return null;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                return new List<WebProduct>();
-            }
+            // The group join is made only where the version-5 database holds the group table.
+            var hasGroup = (await SqlServerTableInformation.GetAllAsync(connectionString, new[] { "Services_Group" }))?.Any() == true;
+            var query = "Select [Services].GUID As ServiceGuid, [HesabTree].Name As ServiceName, [Services_Vahed].GUID As VahedGuid"
+                        + (hasGroup ? ", [Services_Group].GUID As GroupGuid" : "")
+                        + " From [Services] inner join [HesabTree] on [Services].HesabID=[HesabTree].HesabID and [Services].HesabType=[HesabTree].HesabType"
+                        + " left join [Services_Vahed] on [Services].VahedID=[Services_Vahed].ID"
+                        + (hasGroup ? " left join [Services_Group] on [Services].GroupID=[Services_Group].ID" : "");
+            return await clsV5Transfer.ReadTableAsync(token, connectionString, "Services", query, dr => LoadData(dr, hasGroup));
         }
 
         /// <summary>

@@ -1,13 +1,6 @@
 using AccountingDal.Access.Interfaces;
 using AccountingUi.Hesab.Forms;
-using EntityCache.Business.Accounting;
 using PacketParser.Entities;
-using PacketParser.Filters;
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace AccountingUi.Bardasht
 {
@@ -15,24 +8,11 @@ namespace AccountingUi.Bardasht
     /// The withdrawal (bardasht) accounts: the detail accounts of type Bardasht, with their balance. In select mode
     /// the chosen account is SelectedGuid; otherwise the form lists them.
     /// </summary>
-    public class FRMBardashtMain : AccountPickerForm
+    public class FRMBardashtMain : HesabTypePickerForm
     {
-        public IMenuAccess Access { get; private set; }
-
         public FRMBardashtMain(string contextGuid, bool selectMode, IMenuAccess access)
-            : base(contextGuid, "حساب های برداشت", "مانده", "")
+            : base(contextGuid, HesabType.Bardasht, "حساب های برداشت", selectMode, access)
         {
-            SelectMode = selectMode;
-            Access = access;
-            Name = "FRMBardashtMain";
-        }
-
-        protected override async Task<IEnumerable<(Guid Guid, long Code, string Name, string Detail)>> FetchAsync(string search, CancellationToken token)
-        {
-            var isCode = search.Length > 0 && search.All(char.IsDigit);
-            var filter = new TafsilFilter { HesabType = HesabType.Bardasht, CodeSearchString = isCode ? search : "", NameSearchString = isCode ? "" : search };
-            return (await TafsilBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting, filter, token))?
-                .Select(q => (q.Guid, q.Code, q.Name, q.Account.ToString("N0")));
         }
     }
 }

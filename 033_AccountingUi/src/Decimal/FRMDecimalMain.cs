@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using EntityCache.Business.Accounting;
+using AccountingUi.UC;
 using FormCustom.Cache;
 using Serilog;
 
@@ -21,33 +22,19 @@ namespace AccountingUi.Decimal
 
         public FRMDecimalMain(string contextGuid) : base(contextGuid)
         {
-            DGrid = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                ReadOnly = true,
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
-                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                MultiSelect = false,
-                RightToLeft = RightToLeft.Yes
-            };
+            DGrid = ListFormParts.NewGrid();
             DGrid.DataBindingComplete += (s, e) => { if (DGrid.Columns[nameof(Row.Item)] is DataGridViewColumn c) c.Visible = false; };
             DGrid.CellDoubleClick += async (s, e) => { if (e.RowIndex >= 0) await EditAsync(false); };
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
-            BTNNew = new Button { Text = PacketParser.Utilities.GetTranslate("جدید (F2)"), Width = 100 };
-            BTNEdit = new Button { Text = PacketParser.Utilities.GetTranslate("ویرایش (F3)"), Width = 100 };
+            var buttons = ListFormParts.NewButtonBar();
+            BTNNew = ListFormParts.NewButton("جدید (F2)");
+            BTNEdit = ListFormParts.NewButton("ویرایش (F3)");
             BTNNew.Click += async (s, e) => await EditAsync(true);
             BTNEdit.Click += async (s, e) => await EditAsync(false);
             buttons.Controls.AddRange(new Control[] { BTNNew, BTNEdit });
             Controls.Add(DGrid);
             Controls.Add(buttons);
 
-            Text = PacketParser.Utilities.GetTranslate("ارزها");
-            RightToLeft = RightToLeft.Yes;
-            RightToLeftLayout = true;
-            Size = new System.Drawing.Size(760, 480);
-            KeyPreview = true;
+            ListFormParts.SetLook(this, "ارزها", 760, 480, centerParent: false);
             KeyDown += async (s, e) =>
             {
                 switch (e.KeyCode)

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using AccountingUi.UC;
 using EntityCache.Business.Accounting.Note;
 using FormCustom;
 using PacketParser;
@@ -24,30 +25,15 @@ namespace AccountingUi.Note
         public frmNoteMainNew(string contextGuid, NoteFilter filter) : base(contextGuid)
         {
             _filter = filter ?? new NoteFilter();
-            Text = PacketParser.Utilities.GetTranslate("یادداشت ها");
-            RightToLeft = RightToLeft.Yes;
-            RightToLeftLayout = true;
-            Width = 800;
-            Height = 450;
-            StartPosition = FormStartPosition.CenterParent;
-            KeyPreview = true;
-            DGrid = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                ReadOnly = true,
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                AutoGenerateColumns = false,
-                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
-                RowHeadersVisible = false
-            };
-            AddColumn(nameof(NoteBusiness.Title), "عنوان");
-            AddColumn(nameof(NoteBusiness.Text), "متن");
-            AddColumn(nameof(NoteBusiness.DateM), "تاریخ");
-            AddColumn(nameof(NoteBusiness.DateSarResidM), "سررسید");
-            AddColumn(nameof(NoteBusiness.Pirority), "اولویت");
-            AddColumn(nameof(NoteBusiness.Status), "وضعیت");
+            ListFormParts.SetLook(this, "یادداشت ها", 800, 450);
+            DGrid = ListFormParts.NewGrid(false);
+            DGrid.RowHeadersVisible = false;
+            DGrid.AddBoundColumn(nameof(NoteBusiness.Title), "عنوان");
+            DGrid.AddBoundColumn(nameof(NoteBusiness.Text), "متن");
+            DGrid.AddBoundColumn(nameof(NoteBusiness.DateM), "تاریخ");
+            DGrid.AddBoundColumn(nameof(NoteBusiness.DateSarResidM), "سررسید");
+            DGrid.AddBoundColumn(nameof(NoteBusiness.Pirority), "اولویت");
+            DGrid.AddBoundColumn(nameof(NoteBusiness.Status), "وضعیت");
             Controls.Add(DGrid);
             Load += async (s, e) => await LoadDataAsync();
             KeyDown += (s, e) =>
@@ -55,16 +41,6 @@ namespace AccountingUi.Note
                 if (e.KeyCode == Keys.Escape)
                     Close();
             };
-        }
-
-        private void AddColumn(string property, string header)
-        {
-            DGrid.Columns.Add(new DataGridViewTextBoxColumn
-            {
-                DataPropertyName = property,
-                Name = property,
-                HeaderText = PacketParser.Utilities.GetTranslate(header)
-            });
         }
 
         private async Task LoadDataAsync(CancellationToken token = default)

@@ -1,40 +1,19 @@
 using AccountingDal;
-using AccountingDal.Methods;
-using AccountingDal.Services;
-using AccountingSqlServerPersistence;
 using AccountingUi.Hesab.Forms;
-using AccountingUi.Hesab.Forms.FRMBuilders;
 using AccountingUi.Hesab.Forms.Moein;
-using AccountingUi.Hesab.Forms.ReportsHesab;
 using AccountingUi.Hesab.Forms.Tafsil;
-using AccountingUi.Ribbon;
 using BackUpDLL;
-using DarcLibrary;
 using DevComponents.DotNetBar;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Hesabdari;
-using EntityCache.Business.POS;
-using EntityCache.ConDB;
-using EntityCache.Dto;
 using FormCustom;
-using FormCustom.Comparisons;
-using FormCustom.Enums;
-using FormCustom.Extensions;
-using MD.PersianDateControls;
 using Microsoft.Extensions.DependencyInjection;
 using PacketParser.Entities;
-using Pardakht;
-using ParsianLibrary;
 using PayamakDAL;
 using PayamakUi;
-using PayamakUi.Utilities;
-using PresentationControls;
-using PrintClass;
 using Serilog;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Viewer;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -47,7 +26,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingServices = EntityCache.ConDB.Services;
 
 namespace AccountingUi.SanadUi;
 
@@ -391,7 +369,7 @@ public partial class UcSanadNew : UserControl, PacketParser.Entities.Interfaces.
 						{
 							// The grouping separator is removed before the new digit is appended;
 							// otherwise "1,234" + "5" would not parse as 12345.
-							owner.DGrid.CurrentCell.Value = PacketParser.Utilities.ParseToDecimal(owner.DGrid.CurrentCell.Value.ToString().Replace(PacketParser.Assistance.NumberManager.NumberGroupingFormat, "") + ch, 0m);
+							owner.DGrid.CurrentCell.Value = PacketParser.Utilities.ParseToDecimal(owner.DGrid.CurrentCell.Value.ToString().Replace(FormCustom.CurrencyTextBox.FormatNumbers.NumberFormat.NumberGroupingFormat, "") + ch, 0m);
 						}
 					}
 					else

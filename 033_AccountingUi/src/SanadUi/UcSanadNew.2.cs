@@ -4,31 +4,19 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal;
-using AccountingDal.Services;
 using AccountingDal.Settings;
 using AccountingUi.CashierLog;
 using AccountingUi.Desc.Forms;
-using AccountingUi.Methods;
 using AccountingUi.Properties;
 using AccountingUi.SanadUi.Forms;
 using EntityCache;
 using EntityCache.Business;
-using EntityCache.Loader;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.SharedViewModel;
 using FormCustom.UC;
-using FormCustom.Utilities;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.Client;
-using PacketParser.Entities.Company;
-using PacketParser.Entities.Hazinehs;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Login;
-using PacketParser.Entities.Persons;
-using PacketParser.Entities.Roles;
-using PacketParser.Entities.Sanads;
 using Serilog;
 
 namespace AccountingUi.SanadUi;
@@ -37,7 +25,9 @@ public partial class UcSanadNew : UserControl, IHasContext
 {
     private async Task GetGardeshAsync()
     {
+#if false // another version: ReportSanad exists in no part
         await ReportSanad.PrintSanadAsync(Sanad.Guid, ContextGuid, Access, true, false, false, false, 0);
+#endif
     }
 
     /// <summary>
@@ -299,6 +289,7 @@ public partial class UcSanadNew : UserControl, IHasContext
     {
         try
         {
+#if false // another version: FrmTozi, GlobalLoader and SanadBusiness.list_Sanad_Det exist in no part
             var fmAuto = new FrmTozi(ContextGuid, Sanad, Debit, Credit, Description);
             if (fmAuto.ShowDialog() == DialogResult.OK)
             {
@@ -313,6 +304,7 @@ public partial class UcSanadNew : UserControl, IHasContext
                 sanadDetBusinessBindingSource.MoveFirst();
 
             }
+#endif
 
         }
 
@@ -473,8 +465,8 @@ public partial class UcSanadNew : UserControl, IHasContext
     {
         try
         {
-            var frmSanadNote = new frmSanadNote(ContextGuid, Access);
-            await frmSanadNote.ShowAsync(this);
+            // The notes tied to this voucher.
+            await new Note.frmNoteMainNew(ContextGuid, new PacketParser.Filters.NoteFilter { AsGuid = Sanad.Guid, AsType = Document.Sanad }).ShowAsync(this);
         }
 
         catch (Exception exception)

@@ -1,27 +1,13 @@
 using AccountingUi.Hesab.Forms;
 using AccountingUi.Hesab.Forms.Moein;
 using AccountingUi.Hesab.Forms.Tafsil;
-using AccountingUi.SanadReportLogic;
-using CheckPrint;
 using EntityCache.Business.Accounting;
-using EntityCache.Entities.AccountingEntity;
-using EntityCache.Entities.MetaData;
 using Microsoft.EntityFrameworkCore;
 using PacketParser.Entities;
-using PacketParser.Entities.Enums;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Packets.Requests.AccessManagament.Reports;
-using PacketParser.Packets.Responses.AccessManagament.Reports;
-using PacketParserStandard.Packets.Requests;
-using PersianDate;
-using PersianDate.Standard;
-using PrintV6.HEditDocumentPrint;
-using PrintV6.SanadPrint;
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using AccountingDal.Interface;
-using PacketParserStandard.Packets.Responses;
 
 namespace AccountingUi.SanadUi
 {

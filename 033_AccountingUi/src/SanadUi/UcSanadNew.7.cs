@@ -1,63 +1,20 @@
 #region
 
 using AccountingDal;
-using AccountingDal.AccountingDalSanad;
 using AccountingUi.Hesab;
 using AccountingUi.Hesab.Forms;
-using AccountingUi.Hesab.Forms.Customer;
-using AccountingUi.Hesab.Forms.Group;
 using AccountingUi.Hesab.Forms.Moein;
 using AccountingUi.Hesab.Forms.Tafsil;
-using AccountingUi.Hesab.Forms.Tafsil_SubTree;
 using AccountingUi.Properties;
-using Company.Cheque;
 using DevComponents.DotNetBar;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Event;
 using FormCustom;
-using FormCustom.Controls;
-using FormCustom.Resources.Unit;
-using FormCustom.Utilities;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
-using Modem;
-using NetCalculator;
-using NP.Chaplin.Persistence.Client;
-using NP.Chaplin.Persistence.Models;
-using NP.Chaplin.Persistence.Models.Definition;
-using NP.Chaplin.Persistence.Models.Global.Drivers;
-using NP.Chaplin.Persistence.Models.HumanResources.Drivers;
-using NP.Chaplin.Persistence.Models.HumanResources.Personnel;
-using NP.Chaplin.Persistence.Models.Settings;
-using NP.Chaplin.Persistence.Models.Shared;
-using NP.Chaplin.Persistence.Models.Supplies;
-using NP.Chaplin.Persistence.Models.Supplies.Baskool;
-using NP.Chaplin.Persistence.Models.Supplies.Drawings;
-using NP.Chaplin.Persistence.Models.Supplies.Leads;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Packet.Body;
-using PacketParser.Packet.Body.PacketBoolean;
-using PacketParser.Packet.Body.PacketDocumentHeaderCode.Get;
-using PacketParser.Packet.Body.PacketID.Post;
-using PacketParser.Packet.Body.PacketLead.Post;
-using PacketParser.Packet.Body.PacketParnerMessage;
-using PacketParser.Packet.Body.PacketPersonnel.Post;
-using PacketParser.Packet.Body.PacketSanad;
-using PacketParser.Packet.Body.PacketSanad.Delete;
-using PacketParser.Packet.Body.PacketSanad.Get;
-using PacketParser.Packet.Body.PacketSanad.Post;
-using PacketParser.Packet.Body.PacketSanad.Post.BaskoolFreeTrack;
-using PacketParser.Packet.Body.PacketSanad.Stock;
-using PacketParser.Packet.Body.PacketSanad.Stock.GetInvoiceOmdeh;
-using PacketParser.Packet.Body.PacketSanadDet.Delete;
-using PacketParser.Packet.Body.PacketSanadDet.Post;
-using PacketParser.Packet.Body.PacketSanads.Get;
-using PacketParser.Packet.Header;
-using Payamak_Hesabdari.Helper;
-using Print;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -70,23 +27,9 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using EntityCache.Common;
-using PacketParser.Packet.Body.PacketDocusignLogin.Refresh.Get;
 using System.Xml.Serialization;
-using NP.Chaplin.WinForm.Features.Receipt;
-using Telerik.WinControls.UI.TreeView;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
-using Telerik.WinControls.Data;
-using Telerik.WinControls.Layouts;
-using Company.Cheque.Addins.ChequePortAddin;
-using Company.Cheque.Addins.Shared;
-using NP.Chaplin.Persistence.MServerPersistence.Features.Addins.Accounting;
-using NP.Chaplin.Persistence.MServerPersistence.Features.Addins.ApplicationMode;
-using NP.Chaplin.Persistence.ClientPersistence.Features.Addins.ApplicationMode;
-using NP.Chaplin.Persistence.Models.Shared.Accounting;
-using NP.Chaplin.Persistence.ClientPersistence.Features.Addins.Accounting;
 using Newtonsoft.Json;
-using NP.Chaplin.BaseViewModel.ViewModels.Featured.Accounting.SanadViewModels;
 
 #endregion
 
@@ -115,21 +58,21 @@ namespace AccountingUi.SanadUi
                 EnTafsilLevel enTafsilLevel2 = default(EnTafsilLevel);
                 switch (level)
                 {
-                    case EnMoeinTafsilRelationLevel.TafsilOne:
+                    case EnMoeinTafsilRelationLevel.One:
                         guidTafsil = SelectedItem?.TafsilGuid ?? Guid.Empty;
-                        enTafsilLevel2 = EnTafsilLevel.TafsilOne;
+                        enTafsilLevel2 = EnTafsilLevel.Level1;
                         break;
-                    case EnMoeinTafsilRelationLevel.TafsilTwo:
+                    case EnMoeinTafsilRelationLevel.Two:
                         guidTafsil = SelectedItem?.TafsilGuid2 ?? Guid.Empty;
-                        enTafsilLevel2 = EnTafsilLevel.TafsilTwo;
+                        enTafsilLevel2 = EnTafsilLevel.Level2;
                         break;
-                    case EnMoeinTafsilRelationLevel.TafsilThree:
+                    case EnMoeinTafsilRelationLevel.Three:
                         guidTafsil = SelectedItem?.TafsilGuid3 ?? Guid.Empty;
-                        enTafsilLevel2 = EnTafsilLevel.TafsilThree;
+                        enTafsilLevel2 = EnTafsilLevel.Level3;
                         break;
-                    case EnMoeinTafsilRelationLevel.TafsilFour:
+                    case EnMoeinTafsilRelationLevel.Four:
                         guidTafsil = SelectedItem?.TafsilGuid4 ?? Guid.Empty;
-                        enTafsilLevel2 = EnTafsilLevel.TafsilFour;
+                        enTafsilLevel2 = EnTafsilLevel.Level4;
                         break;
                 }
 
@@ -147,8 +90,8 @@ namespace AccountingUi.SanadUi
                     this.ShowMessage(PacketParser.Utilities.GetTranslate("ویرایش اقلام اتوماتیک سند فقط از طریق اصلاح برگه اصلی امکانپذیر است."), "پیغام سیستم");
                     return;
                 }
-                var cashierBusiness = await CashierBusiness.GetCurrentCashierAsync(contextGuid: ContextGuid,cancellationToken: CancellationToken.None);
-                var userAcc = (await cashierBusiness.GetUserAsync(cancellationToken: CancellationToken.None));
+                var cashierBusiness = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, CancellationToken.None);
+                var userAcc = (await cashierBusiness.GetUserAsync(CancellationToken.None));
 
                 // Without view access the method returns with no message to the user.
                 if (!userAcc.UserAccess.Hesab.Hesab_See) return;
@@ -168,28 +111,28 @@ namespace AccountingUi.SanadUi
                 var code = "";
                 switch (level)
                 {
-                    case EnMoeinTafsilRelationLevel.TafsilOne:
+                    case EnMoeinTafsilRelationLevel.One:
                         if (DGrid[DGCodeTafsil.Index, DGrid.CurrentRow.Index].Value != null)
                         {
                             code = DGrid[DGCodeTafsil.Index, DGrid.CurrentRow.Index].Value.ToString();
                         }
 
                         break;
-                    case EnMoeinTafsilRelationLevel.TafsilTwo:
+                    case EnMoeinTafsilRelationLevel.Two:
                         if (DGrid[DGCodeTafsil2.Index, DGrid.CurrentRow.Index].Value != null)
                         {
                             code = DGrid[DGCodeTafsil2.Index, DGrid.CurrentRow.Index].Value.ToString();
                         }
 
                         break;
-                    case EnMoeinTafsilRelationLevel.TafsilThree:
+                    case EnMoeinTafsilRelationLevel.Three:
                         if (DGrid[DGCodeTafsil3.Index, DGrid.CurrentRow.Index].Value != null)
                         {
                             code = DGrid[DGCodeTafsil3.Index, DGrid.CurrentRow.Index].Value.ToString();
                         }
 
                         break;
-                    case EnMoeinTafsilRelationLevel.TafsilFour:
+                    case EnMoeinTafsilRelationLevel.Four:
                         if (DGrid[DGCodeTafsil4.Index, DGrid.CurrentRow.Index].Value != null)
                         {
                             code = DGrid[DGCodeTafsil4.Index, DGrid.CurrentRow.Index].Value.ToString();
@@ -207,21 +150,21 @@ namespace AccountingUi.SanadUi
                 {
                     switch (level)
                     {
-                        case EnMoeinTafsilRelationLevel.TafsilOne:
+                        case EnMoeinTafsilRelationLevel.One:
                             // guidTafsil is re-read from the item after the setter runs, so the
                             // focus step below uses what the item actually stored.
                             await SelectedItem.SetTafsilGuidAsync(frm.SelectedGuid);
                             guidTafsil = SelectedItem?.TafsilGuid ?? Guid.Empty;
                             break;
-                        case EnMoeinTafsilRelationLevel.TafsilTwo:
+                        case EnMoeinTafsilRelationLevel.Two:
                             await SelectedItem.SetTafsil2GuidAsync(frm.SelectedGuid);
                             guidTafsil = SelectedItem?.TafsilGuid2 ?? Guid.Empty;
                             break;
-                        case EnMoeinTafsilRelationLevel.TafsilThree:
+                        case EnMoeinTafsilRelationLevel.Three:
                             await SelectedItem.SetTafsil3GuidAsync(frm.SelectedGuid);
                             guidTafsil = SelectedItem?.TafsilGuid3 ?? Guid.Empty;
                             break;
-                        case EnMoeinTafsilRelationLevel.TafsilFour:
+                        case EnMoeinTafsilRelationLevel.Four:
                             await SelectedItem.SetTafsil4GuidAsync(frm.SelectedGuid);
                             guidTafsil = SelectedItem?.TafsilGuid4 ?? Guid.Empty;
                             break;
@@ -237,7 +180,7 @@ namespace AccountingUi.SanadUi
                         // ledger account come straight from the group with no prompt. Several
                         // bring up a ledger picker seeded with the chosen detail account. None
                         // fall back to the full general/ledger picker.
-                        var countRelationMoein = (await MoeinTafsilGroupRelationsBusiness.GetAllAsync(contextGuid: ContextGuid,tafsilGroupGuid: tfa?.TafsilGroupGuid))?.Where(q =>
+                        var countRelationMoein = (await MoeinTafsilGroupRelationsBusiness.GetAllAsync(ContextGuid, null, tfa?.TafsilGroupGuid))?.Where(q =>
                             q.Level == level);
                         if (countRelationMoein?.Count() == 1)
                         {
@@ -299,16 +242,16 @@ namespace AccountingUi.SanadUi
                     {
                         switch (level)
                         {
-                            case EnMoeinTafsilRelationLevel.TafsilOne:
+                            case EnMoeinTafsilRelationLevel.One:
                                 DGrid.CurrentCell = DGrid[DGCodeTafsil.Index, DGrid.CurrentRow.Index];
                                 break;
-                            case EnMoeinTafsilRelationLevel.TafsilTwo:
+                            case EnMoeinTafsilRelationLevel.Two:
                                 DGrid.CurrentCell = DGrid[DGCodeTafsil2.Index, DGrid.CurrentRow.Index];
                                 break;
-                            case EnMoeinTafsilRelationLevel.TafsilThree:
+                            case EnMoeinTafsilRelationLevel.Three:
                                 DGrid.CurrentCell = DGrid[DGCodeTafsil3.Index, DGrid.CurrentRow.Index];
                                 break;
-                            case EnMoeinTafsilRelationLevel.TafsilFour:
+                            case EnMoeinTafsilRelationLevel.Four:
                                 DGrid.CurrentCell = DGrid[DGCodeTafsil4.Index, DGrid.CurrentRow.Index];
                                 break;
                         }

@@ -6,19 +6,15 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingUi.Core.Extensions;
 using AccountingUi.Properties;
-using AccountingUi.SearchUi;
 using EntityCache.Business;
-using EntityCache.Model;
 using EventArgs = System.EventArgs;
 using FormCustom;
 using PacketParser.EventArgs.Sanad;
 using static PacketParser.Utilities;
 using FormCustom.UC;
+using PacketParser;
 using PacketParser.Entities;
-using Buffer = PacketParser.Entities.Buffer;
-using static EntityCache.Cache.EntityCacheManager;
 
 namespace AccountingUi.SanadUi
 {
@@ -106,7 +102,7 @@ namespace AccountingUi.SanadUi
         public string ContextGuid { get; set; }
 
         public SanadBusiness Sanad { get; set; }
-        public EnSystem Sysstem => EnSystem.SanadNu;
+        public EnSystem Sysstem => EnSystem.Sanad;
 
         public AccountingDal.Access.Interfaces.IMenuAccess Access { get; private set; }
 
@@ -288,7 +284,7 @@ namespace AccountingUi.SanadUi
                 await Sanad.AddToListSanadAsync(newItem, this.Sysstem);
 
                 // The ordinal is set after the line has joined the voucher's list.
-                newItem.SetOrdinalChange(Sysstem, index);
+                newItem.SetOrdinalChange(Sysstem, index, false);
 
                 // BeginInvoke needs a window handle, so the method polls every 100 ms until the
                 // handle exists. It gives up if the control is disposed or the token is cancelled.
@@ -395,8 +391,8 @@ namespace AccountingUi.SanadUi
                         CMMoveUP.Click += CMMoveUP_Click;
                         CMReport.Click += CMReport_Click;
                         // The description action is wired only when the menu access allows
-                        // DefCompanyScope.
-                        if (Access.DefCompanyScope)
+                        // SanadInsert.
+                        if (Access.SanadInsert)
                         {
                             picDescription.OnClick += picDescription_OnClick;
                         }
@@ -405,9 +401,9 @@ namespace AccountingUi.SanadUi
                         picGardesh.OnClick += picGardesh_OnClick;
                         picCopy.OnClick += picCopy_OnClick;
                         picPaste.OnClick += picPaste_OnClick;
-                        picNote.OnClick += PicNote_OnClick;
-                        picHistory.OnClick += PicHistory_OnClick;
-                        mnuCopySanadToClipBoard.Click += MnuCopySanadToClipBoard_Click;
+                        picNote.OnClick += picNote_OnClick;
+                        picHistory.OnClick += picHistory_OnClick;
+                        mnuCopySanadToClipBoard.Click += mnuCopySanadToClipBoard_Click;
                         var hotKey = ConfigInitializeHelper.GetHotKey();
                         picAdd.ShortcutKey = hotKey.Addhotkey;
                         picDeleteRow.ShortcutKey = hotKey.Deletehotkey;
@@ -834,10 +830,10 @@ namespace AccountingUi.SanadUi
                             }
                         }
 
-                        // Without CodeTafsilAccess the cursor is sent to the description cell.
+                        // Without ListHesabTafsil the cursor is sent to the description cell.
                         // When Access is null the expression yields false, so there is no
                         // redirect.
-                        if (!Access?.CodeTafsilAccess ?? false)
+                        if (!Access?.ListHesabTafsil ?? false)
                         {
                             DGrid.CurrentCell = DGrid[DGDescription.Index, DGrid.CurrentRow.Index];
                             return;
@@ -848,14 +844,14 @@ namespace AccountingUi.SanadUi
                             return;
                         }
 
-                        // A lookup opens only for a key that EnglishNumber turns into at least one
+                        // A lookup opens only for a key that RemoveNoNumbers turns into at least one
                         // digit. The keyboard-layout test narrows which characters count.
                         if ((CultureInfo.CurrentCulture.KeyboardLayoutId != 0x0429 ||
-                             (ch <= 0x64c || ch >= 0x656) && ch.ToString().IsPersianKeyboard()) &&
-                            ch.ToString().EnglishNumber().Length != 0)
+                             (ch <= 0x64c || ch >= 0x656) && ch.ToString().IsPersianText()) &&
+                            ch.ToString().RemoveNoNumbers().Length != 0)
                         {
                             // Each code column opens its own lookup level. Any column other than
-                            // DGCodeMoein and the first three tafsil columns falls to Level5. The
+                            // DGCodeMoein and the first three tafsil columns falls to Four. The
                             // lookups are started without waiting for them.
                             switch (DGrid.CurrentCell.ColumnIndex)
                             {
@@ -863,16 +859,16 @@ namespace AccountingUi.SanadUi
                                     SelectMoeinAsync();
                                     break;
                                 case var columnIndex when columnIndex == DGCodeTafsil.Index:
-                                    SelectTafsilAsync(EnMoeinTafsilRelationLevel.Level2);
+                                    SelectTafsilAsync(EnMoeinTafsilRelationLevel.One);
                                     break;
                                 case var columnIndex when columnIndex == DGCodeTafsil2.Index:
-                                    SelectTafsilAsync(EnMoeinTafsilRelationLevel.Level3);
+                                    SelectTafsilAsync(EnMoeinTafsilRelationLevel.Two);
                                     break;
                                 case var columnIndex when columnIndex == DGCodeTafsil3.Index:
-                                    SelectTafsilAsync(EnMoeinTafsilRelationLevel.Level4);
+                                    SelectTafsilAsync(EnMoeinTafsilRelationLevel.Three);
                                     break;
                                 default:
-                                    SelectTafsilAsync(EnMoeinTafsilRelationLevel.Level5);
+                                    SelectTafsilAsync(EnMoeinTafsilRelationLevel.Four);
                                     break;
                             }
                         }
@@ -1173,7 +1169,7 @@ namespace AccountingUi.SanadUi
             {
                 if (SelectedItem.Ordinal < Sanad.ListSanad_Det.Count)
                 {
-                    SelectedItem.SetOrdinalChange(Sysstem, SelectedItem.Ordinal + 1);
+                    SelectedItem.SetOrdinalChange(Sysstem, SelectedItem.Ordinal + 1, true);
                 }
             }
             catch (Exception exception)
@@ -1189,7 +1185,7 @@ namespace AccountingUi.SanadUi
                 // Ordinal 1 is the first line, so it is not moved up.
                 if (SelectedItem.Ordinal > 1)
                 {
-                    SelectedItem.SetOrdinalChange(Sysstem, SelectedItem.Ordinal - 1);
+                    SelectedItem.SetOrdinalChange(Sysstem, SelectedItem.Ordinal - 1, true);
                 }
             }
             catch (Exception exception)

@@ -14,7 +14,7 @@ using System.Windows.Forms;
 
 namespace AccountingUi.Setting
 {
-    public partial class FRMSettings : CacheBaseForm
+    public partial class FrmSettings
     {
         /// <summary>
         /// Loads invoice rounding, extra-cost and customer-summary options plus the eight min/max
@@ -174,7 +174,7 @@ namespace AccountingUi.Setting
 
                 // Zero or negative stored quantities are shown as 0. For example, -3 loads as 0,
                 // and saving writes 0 back.
-                Sell_OrderSellDefaultQT.Value = localSetting.Sells.OrderSellDefaultQT > decimal.Zero ? localSetting.Sells.OrderSellDefaultQT : decimal.Zero ;
+                Sell_OrderSellDefaultQT.Value = localSetting.Sells.OrderSellDefaultQT > 0 ? (decimal)localSetting.Sells.OrderSellDefaultQT : decimal.Zero ;
 
                 CBSellFactorByCode.Checked = localSetting.Sells.FactorByCode;
 
@@ -276,7 +276,7 @@ namespace AccountingUi.Setting
                 else
                     localSetting.Factors.Sell_LowerThanBahayeTamamShodeh_Med = PacketParser.Entities.ReturnedState.No;
 
-                localSetting.Sells.OrderSellDefaultQT = Sell_OrderSellDefaultQT.Value;
+                localSetting.Sells.OrderSellDefaultQT = (double)Sell_OrderSellDefaultQT.Value;
 
                 localSetting.Factors.NewFactorAfterSave = CMBNewFactorAfterSave.Checked;
 
@@ -548,6 +548,7 @@ namespace AccountingUi.Setting
             }
         }
 
+#if false // empty; the body of this loader is FrmSettings.7.cs GetAutoSanadSettingAsync(AccGlobalSettings)
         private async Task GetAutoSanadSettingAsync(AccGlobalSettings localSetting)
         {
             try
@@ -560,5 +561,6 @@ namespace AccountingUi.Setting
                 throw;
             }
         }
+#endif
     }
 }

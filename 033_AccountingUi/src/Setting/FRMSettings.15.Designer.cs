@@ -8,7 +8,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace AccountingUi.Setting
 {
-    public partial class FRMSettings : CacheBaseForm
+    public partial class FrmSettings
     {
 
         public void TXTPayamak_Reception_Leave1(object sender, global::System.EventArgs e)

@@ -15,7 +15,7 @@ namespace AccountingUi.Setting
     using System.Threading.Tasks;
     using System.Windows.Forms;
 
-    public partial class FRMSettings : CacheBaseForm
+    public partial class FrmSettings
     {
     private void SetPayamakSetting(AccGlobalSettings localSetting)
     {
@@ -347,11 +347,11 @@ namespace AccountingUi.Setting
             KioskSettings setting = await EntityCache.Business.LocalSettingBusiness.GetKioskSettingsAsync(base.ContextGuid);
             if (this.rbtnKiosk_LightTheme.Checked)
             {
-                setting.Theme = EnTheme.Theme_Light;
+                setting.Theme = EnTheme.Light;
             }
             else
             {
-                setting.Theme = EnTheme.Theme_Dark;
+                setting.Theme = EnTheme.Dark;
             }
             setting.MenuTitle = this.txtKiosk_MenuTitle.Text;
             setting.ShowPopularProducts = this.chbKiosk_ShowPopularProduct.Checked;
@@ -364,7 +364,7 @@ namespace AccountingUi.Setting
             setting.AuthorizeByCode = this.chbKiosk_AuthorizeByCode.Checked;
             setting.AuthorizeByMobile = this.chbKiosk_AuthorizeByMobile.Checked;
             setting.AuthorizeByUserName = this.chbKiosk_AuthorizeByUserName.Checked;
-            ret.AddReturnedValue(await EntityCache.Business.ExtensionMethods.SaveAsync(setting, base.ContextGuid, this, true));
+            ret.AddReturnedValue(await EntityCache.ExtensionMethods.SaveAsync(setting, base.ContextGuid, this, true));
         }
         catch (Exception exception)
         {

@@ -8,13 +8,13 @@ using Serilog;
 
 namespace AccountingUi.Setting;
 
-public partial class FRMSettings : CacheBaseForm
+public partial class FrmSettings
 {
 	private async void BTNTafsils_Click(object sender, EventArgs e)
 	{
 		try
 		{
-			var frm = new FRMTafsil_Main(ContextGuid, Access, "", null, EnMoeinTafsilRelationLevel.Level1);
+			var frm = new FRMTafsil_Main(ContextGuid, Access, "", null, EnMoeinTafsilRelationLevel.One);
 			FormCustom.Utilities.CheckVisibility(this);
 			if (frm.ShowDialog(this) != DialogResult.OK)
 			{

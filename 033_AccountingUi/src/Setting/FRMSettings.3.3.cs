@@ -3,9 +3,9 @@ using System.Windows.Forms;
 
 namespace AccountingUi.Setting
 {
-    public partial class FRMSettings : FormCustom.Cache.CacheBaseForm
+    public partial class FrmSettings
     {
-        public enum Part : short { OnvaneSaleMali = 1, Coding_Sanad = 2 }
+        public enum Part : short { OnvaneSaleMali = 1, Coding_Sanad = 2, Accounting = 3, PasswordSetting = 4 }
         /// <summary>
         /// These ledger account ids start as Guid.Empty, meaning that no account has been chosen
         /// yet.
@@ -73,16 +73,16 @@ namespace AccountingUi.Setting
         private Guid _tolidMavadTafsilGuid = Guid.Empty;
         private Guid _kioskSelectedGroupGuid = Guid.Empty;
 
-        public FRMSettings(string contextGuid, Part sectionPart, AccountingDal.Access.Interfaces.IMenuAccess menu) : base(contextGuid)
+        public FrmSettings(string contextGuid, Part sectionPart, AccountingDal.Access.Interfaces.IMenuAccess menu) : base(contextGuid)
         {
             try
             {
                 InitializeComponent();
                 Access = menu;
-                // The scale service manager is built on the ScaleService folder under the
-                // application start path. This constructor also switches to the fiscal-year tab
+                // The scale service manager is the ScaleService manager for this context (its exe and
+                // hub names are its own). This constructor also switches to the fiscal-year tab
                 // when that section is asked for.
-                _scaleManager = new FormCustom.NssmServiceManager("ScaleService", System.IO.Path.Combine(Application.StartupPath, "ScaleService"));
+                _scaleManager = new Assistance.ServiceManagement.ScaleServiceManager(contextGuid);
                 if (sectionPart == Part.OnvaneSaleMali)
                 {
                     TCSettings.SelectedTab = TPMalyYear;
@@ -100,13 +100,13 @@ namespace AccountingUi.Setting
         /// <summary>
         /// This constructor sets up the same state but has no try/catch and no tab selection.
         /// </summary>
-        public FRMSettings(string contextGuid, AccountingDal.Access.Interfaces.IMenuAccess menu) : base(contextGuid)
+        public FrmSettings(string contextGuid, AccountingDal.Access.Interfaces.IMenuAccess menu) : base(contextGuid)
         {
             // این فراخوانی برای طراح فرم ویندوز ‌مورد نیاز است.
             InitializeComponent();
             // Add any initialization after the InitializeComponent() call.
             Access = menu;
-            _scaleManager = new FormCustom.NssmServiceManager("ScaleService", System.IO.Path.Combine(Application.StartupPath, "ScaleService"));
+            _scaleManager = new Assistance.ServiceManagement.ScaleServiceManager(contextGuid);
         }
 
         public void BTNFontSelect_Click(object sender, EventArgs e)
@@ -204,7 +204,7 @@ namespace AccountingUi.Setting
             // Key filtering is handed to Func.number, which receives the KeyEventArgs.
             var number = new AccountingDal.Settings.Func();
 
-            number?.number(e);
+            number?.set_number(e);
         }
 
         public void SegestSellPrice_CheckedChanged(object sender, EventArgs e)
@@ -217,6 +217,7 @@ namespace AccountingUi.Setting
             PShowKholaseGardeshCustomer.Enabled = ShowKholaseGardeshCustomer.Checked;
         }
 
+#if false // another version (AccountingDal.Program.FRMSearchH picker); this handler is kept in FrmSettings.3.2.cs
         public async void BTNAddMotafaregheCustomer_Click(object sender, EventArgs e)
         {
             try
@@ -252,6 +253,7 @@ namespace AccountingUi.Setting
                 Serilog.Log.Error(ex, "");
             }
         }
+#endif
 
         public void BTNRemoveMotafaregheCustomer_Click(object sender, EventArgs e)
         {
@@ -634,10 +636,12 @@ namespace AccountingUi.Setting
             TxtSetter(TXTMessage_Manage, "[جمع دریافتی بانک]");
         }
 
+#if false // another version: PNL_Scale_Vazn/CB_Scale_Vazn exist in no designer piece of this window and nothing wires this
         public void CB_Scale_Vazn_CheckedChanged(object sender, EventArgs e)
         {
             PNL_Scale_Vazn.Enabled = CB_Scale_Vazn.Checked;
         }
+#endif
 
         public void BTNSerial_M_Click(object sender, EventArgs e)
         {
@@ -759,6 +763,7 @@ namespace AccountingUi.Setting
             Restaurant_GroupBox.Enabled = Restaurant_Enable.Checked;
         }
 
+#if false // another version: TXT_SitePRDNoPrice exists in no designer piece of this window and nothing wires these
         public void TXT_SitePRDNoCount_Enter(object sender, EventArgs e)
         {
             // The focus colour is applied to the price box, not the box that raised the event.
@@ -769,6 +774,7 @@ namespace AccountingUi.Setting
         {
             TXT_SitePRDNoPrice.BackColor = AccountingDal.Settings.ApllicationSettings.APPSettings.TXTColorLosetFocuse;
         }
+#endif
 
         public void CHLottery_CheckedChanged(object sender, EventArgs e)
         {
@@ -798,7 +804,7 @@ namespace AccountingUi.Setting
             {
                 // The SMS account id is written into the cached local setting object. The title is
                 // shown only in the address box.
-                var setting = await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid, "");
+                var setting = await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid);
                 var frmAccountMain = new PayamakUi.Users.FRMAccountMain(ContextGuid);
                 FormCustom.Utilities.CheckVisibility(this, "BTNPayamakList_Click", @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\AccountingUi\AccountingUi\Setting\FRMSettings.cs");
                 // On cancel this returns before Dispose, so the dialog is disposed only after an
@@ -820,7 +826,7 @@ namespace AccountingUi.Setting
         {
             try
             {
-                var setting = await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid, "");
+                var setting = await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid);
                 // An account id of 0 stands for no SMS account, and the address box is cleared to
                 // match.
                 setting.Payamak.Account_ID = 0;
@@ -858,6 +864,7 @@ namespace AccountingUi.Setting
             }
         }
 
+#if false // another version (AccountingDal.Program.FRMSearchH picker); this handler is kept in FrmSettings.4.cs
         public async void BTNKeraye_Foroshgahi_Click(object sender, EventArgs e)
         {
             try
@@ -884,6 +891,7 @@ namespace AccountingUi.Setting
                 Serilog.Log.Error(ex, "");
             }
         }
+#endif
 
         public void BarcodeVoice_File_Click(object sender, EventArgs e)
         {

@@ -19,12 +19,12 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 using ScaleUi_CSharp;
+using SerilogGlobal = Serilog;
 
 namespace AccountingUi.Setting;
 
 #pragma warning disable CA1001, GlobalUsingsAnalyzer, CA1416
-[DesignerGenerated()]
-public partial class FRMSettings : CacheBaseForm
+public partial class FrmSettings
 {
     private void BtnUrlBuilder_Click(object sender, EventArgs e)
     {
@@ -46,6 +46,7 @@ public partial class FRMSettings : CacheBaseForm
         }
     }
 
+#if false // another version: scale service driven by picScaleService_*/lblScaleService_* controls that this window does not have (it hosts ucServiceManager1)
     /// <summary>
     /// This is an async void event handler, so the catch below is the only place its exceptions are
     /// handled.
@@ -79,11 +80,13 @@ public partial class FRMSettings : CacheBaseForm
         }
     }
 
+#endif
     private void CB_Scal_Enable_CheckedChanged([CanBeNull] object sender, [CanBeNull] EventArgs e)
     {
         pnlScaleEnable.Enabled = CB_Scal_Enable.Checked;
     }
 
+#if false // another version (scale service UI), continued
     /// <summary>
     /// The method holds no await and runs synchronously; a failure is logged and returned in the
     /// result rather than thrown.
@@ -394,6 +397,7 @@ public partial class FRMSettings : CacheBaseForm
     {
         picScaleService_Restart_Click(sender, e);
     }
+#endif
 
     #region PayamakDarya
 
@@ -428,10 +432,10 @@ public partial class FRMSettings : CacheBaseForm
             var selectEn = (PayamakSendStatus)((short)cmbPayamakDaryaft.SelectedIndex);
             // In Manual mode the automatic-send options, the template text and its editor button
             // are disabled.
-            CBPayamak_ReceptionADD.Enabled = selectEn != PayamakSendStatus.Manual;
-            CBPayamak_ReceptionEdit.Enabled = selectEn != PayamakSendStatus.Manual;
-            TXTPayamak_Reception.Enabled = selectEn != PayamakSendStatus.Manual;
-            button1.Enabled = selectEn != PayamakSendStatus.Manual;
+            CBPayamak_ReceptionADD.Enabled = selectEn != PayamakSendStatus.Disable;
+            CBPayamak_ReceptionEdit.Enabled = selectEn != PayamakSendStatus.Disable;
+            TXTPayamak_Reception.Enabled = selectEn != PayamakSendStatus.Disable;
+            button1.Enabled = selectEn != PayamakSendStatus.Disable;
         }
         catch (Exception ex)
         {
@@ -446,10 +450,10 @@ public partial class FRMSettings : CacheBaseForm
             // Same index-to-enum rule as the reception combo box; Manual disables the sell
             // template controls.
             var selectEn = (PayamakSendStatus)((short)cmbPayamakForosh.SelectedIndex);
-            TXTPayamak_SellMessage_M.Enabled = selectEn != PayamakSendStatus.Manual;
-            CBPayamak_SendAfterSell_Insert.Enabled = selectEn != PayamakSendStatus.Manual;
-            CBPayamak_SendAfterSell_Update.Enabled = selectEn != PayamakSendStatus.Manual;
-            button2.Enabled = selectEn != PayamakSendStatus.Manual;
+            TXTPayamak_SellMessage_M.Enabled = selectEn != PayamakSendStatus.Disable;
+            CBPayamak_SendAfterSell_Insert.Enabled = selectEn != PayamakSendStatus.Disable;
+            CBPayamak_SendAfterSell_Update.Enabled = selectEn != PayamakSendStatus.Disable;
+            button2.Enabled = selectEn != PayamakSendStatus.Disable;
         }
         catch (Exception ex)
         {
@@ -464,8 +468,8 @@ public partial class FRMSettings : CacheBaseForm
             // Same index-to-enum rule; Manual disables the lottery template text and its editor
             // button.
             var selectEn = (PayamakSendStatus)((short)cmbGhore.SelectedIndex);
-            TXTPayamak_Lottery.Enabled = selectEn != PayamakSendStatus.Manual;
-            button3.Enabled = selectEn != PayamakSendStatus.Manual;
+            TXTPayamak_Lottery.Enabled = selectEn != PayamakSendStatus.Disable;
+            button3.Enabled = selectEn != PayamakSendStatus.Disable;
         }
         catch (Exception ex)
         {
@@ -517,6 +521,7 @@ public partial class FRMSettings : CacheBaseForm
         }
     }
 
+#if false // another version (FrmSelectProductGroup, KioskProductGroups, FRPKiosk exist nowhere); this window picks one group: FrmSettings.Handlers.cs
     private async void btnKiosk_ProductGroupSelect_Click(object sender, EventArgs e)
     {
         try
@@ -542,6 +547,7 @@ public partial class FRMSettings : CacheBaseForm
             SerilogGlobal.Log.Error(ex, "");
         }
     }
+#endif
 
     #endregion //PayamakDarya
 

@@ -6,7 +6,7 @@ using FormCustom.Cache;
 using PacketParser.Entities;
 using EntityCache.Business;
 
-public partial class FRMSettings : CacheBaseForm
+public partial class FrmSettings
 {
     private void cmbForosh_SelectedIndexChanged(object sender, EventArgs e)
     {
@@ -17,8 +17,8 @@ public partial class FRMSettings : CacheBaseForm
             // so counts as not Default.
             var Selected = (PayamakSendStatus)(short)cmbForosh.SelectedIndex;
 
-            TXTPayamak_SellMessage.Enabled = Selected != PayamakSendStatus.Default;
-            button5.Enabled = Selected != PayamakSendStatus.Default;
+            TXTPayamak_SellMessage.Enabled = Selected != PayamakSendStatus.Disable;
+            button5.Enabled = Selected != PayamakSendStatus.Disable;
         }
         catch (Exception ex)
         {
@@ -65,10 +65,10 @@ public partial class FRMSettings : CacheBaseForm
             var Selected = (PayamakSendStatus)(short)cmbPayamakPardakht.SelectedIndex;
             // Default mode disables the payment text, both checkboxes and the editor button
             // together.
-            TXTPayamak_Payment.Enabled = Selected != PayamakSendStatus.Default;
-            CBTXTPayamak_PaymentADD.Enabled = Selected != PayamakSendStatus.Default;
-            CBPayamak_PaymentEdit.Enabled = Selected != PayamakSendStatus.Default;
-            button6.Enabled = Selected != PayamakSendStatus.Default;
+            TXTPayamak_Payment.Enabled = Selected != PayamakSendStatus.Disable;
+            CBTXTPayamak_PaymentADD.Enabled = Selected != PayamakSendStatus.Disable;
+            CBPayamak_PaymentEdit.Enabled = Selected != PayamakSendStatus.Disable;
+            button6.Enabled = Selected != PayamakSendStatus.Disable;
         }
         catch (Exception ex)
         {

@@ -1,17 +1,11 @@
-using AccountingDal.DataSetSchema;
-using AccountingDal.DataSetSchema.AccountingDataSetTableAdapters;
-using AccountingUi.Accounting.FRMs;
 using AccountingUi.Classes;
 using AccountingUi.Hesab.Forms;
-using AccountingUi.Hesab.Reports;
 using BackUpDLL;
 using EntityCache.Business.Accounting;
 using EntityCache.Entities.Accounting;
 using FormCustom.Cache;
-using FormCustom.FormContextMenuStrip;
 using static FormCustom.Utilities;
 using Microsoft.VisualBasic;
-using NPBackupDB;
 using Serilog;
 using System;
 using System.Data.SqlClient;
@@ -22,7 +16,7 @@ using System.Windows.Forms;
 
 namespace AccountingUi.Setting
 {
-    public partial class FRMSettings : CacheBaseForm
+    public partial class FrmSettings
     {
         
         /// <summary>

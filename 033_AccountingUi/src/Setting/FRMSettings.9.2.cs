@@ -3,12 +3,6 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingUi.Business.DepotChangeableLocationSetting;
-using AccountingUi.Controls;
-using AccountingUi.Controls.Dialog;
-using AccountingUi.Extensions;
-using AccountingUi.Specific;
-using AccountingUi.View;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Selection.ProductGroup;
@@ -19,12 +13,11 @@ using static FormCustom.Utilities;
 using PacketParser.Entities;
 using PacketParser.Settings;
 using PacketParser.Settings.Accounting;
-using Payamak_Hesabdari.Controls;
 using Serilog;
 
 namespace AccountingUi.Setting
 {
-    public partial class FRMSettings : CacheBaseForm
+    public partial class FrmSettings
     {
         #region Kiosk
         private async Task SetKioskSettings(KioskSettings setting)
@@ -193,7 +186,7 @@ namespace AccountingUi.Setting
                 var defProductGuid = localSetting?.Products?.DefaultProductGuid ?? Guid.Empty;
                 if (defProductGuid == Guid.Empty)
                 {
-                    var products = await ProductCompactBusiness.GetAllAsync(ContextGuid, EnSystem.Sale);
+                    var products = await ProductCompactBusiness.GetAllAsync(ContextGuid, EnSystem.Acc);
                     if (products != null && products.Any())
                         defProductGuid = products.OrderBy(q=>q.Code).FirstOrDefault().Guid;
                 }
@@ -202,14 +195,11 @@ namespace AccountingUi.Setting
                 // kept in the field, so that choice is what the form holds afterwards.
                 _defaultProductGuid = defProductGuid;
 
-                // filtered is true here, so the name shown can be empty even when the guid came
-                // from the unfiltered list above.
                 var product = await ProductCompactBusiness.GetAsync
                 (
                     ContextGuid,
                     defProductGuid,
-                    EnSystem.Sale,
-                    filtered:true
+                    EnSystem.Acc
                 );
 
                 if (product != null)
@@ -288,7 +278,7 @@ namespace AccountingUi.Setting
         #endregion
 
         #region OrderSettings
-        private async Task SetOrderSettings(AccGlobalSettings settings,UserSettings.UserSettings localSetting)
+        private async Task SetOrderSettings(AccGlobalSettings settings,PacketParser.Settings.Accounting.UserSettings.UserSettings localSetting)
         {
             try
             {
@@ -376,6 +366,7 @@ namespace AccountingUi.Setting
         #endregion
 
         #region DepotSettings
+#if false // another version: CHChabdeliFactorNumber, InvoiceNoInputValidationType(Editable) and these DepotSettings members exist nowhere
         private void SetDepotSettings(AccGlobalSettings localSetting)
         {
             try
@@ -394,6 +385,7 @@ namespace AccountingUi.Setting
                 throw;
             }
         }
+#endif
 
 
         #endregion DepotSettings

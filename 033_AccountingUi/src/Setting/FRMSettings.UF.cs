@@ -11,7 +11,7 @@ using EntityCache.Business;
 
 namespace AccountingUi.Setting
 {
-    public partial class FRMSettings
+    public partial class FrmSettings
     {
         /// <summary>
         /// Fills the opening date, account code lengths, fiscal period and default tax and levy
@@ -59,11 +59,11 @@ namespace AccountingUi.Setting
                 // after another on the UI context.
                 lblAvarezMoeinName.Text = (await MoeinBusiness.GetAsync(ContextGuid, _AvarezMoeinGuid))?.Name ?? "";
 
-                lblAvarezTafsilName.Text = (await TafsilBusiness.GetAsync(ContextGuid, PacketParser.Entities.EnSystem.CashDesk, _AvarezTafsilGuid))?.Name ?? "";
+                lblAvarezTafsilName.Text = (await TafsilBusiness.GetAsync(ContextGuid, PacketParser.Entities.EnSystem.Acc, _AvarezTafsilGuid))?.Name ?? "";
 
                 lblTaxMoeinName.Text = (await MoeinBusiness.GetAsync(ContextGuid, _TaxMoeinGuid))?.Name ?? "";
 
-                lblTaxTafsilName.Text = (await TafsilBusiness.GetAsync(ContextGuid , PacketParser.Entities.EnSystem.CashDesk, _TaxTafsilGuid))?.Name ?? "";
+                lblTaxTafsilName.Text = (await TafsilBusiness.GetAsync(ContextGuid , PacketParser.Entities.EnSystem.Acc, _TaxTafsilGuid))?.Name ?? "";
 
                 // Runs after the four length boxes are filled, since it works from their values.
                 SetLenght();
@@ -170,22 +170,22 @@ namespace AccountingUi.Setting
                 // Unlike the tax accounts, these take no default: an empty or unknown GUID leaves
                 // both code and name labels blank.
                 _ezafatCreditTafsilGuid = localSetting.Kardex.EzafatCreditTafsilGuid;
-                var tafCreditEzafat = await TafsilBusiness.GetAsync(ContextGuid, PacketParser.Entities.EnSystem.CashDesk, _ezafatCreditTafsilGuid);
+                var tafCreditEzafat = await TafsilBusiness.GetAsync(ContextGuid, PacketParser.Entities.EnSystem.Acc, _ezafatCreditTafsilGuid);
                 LBLCreditEzafat_CodeTafsil.Text = tafCreditEzafat?.Code.ToString();
                 LBLCreditEzafatTafsil.Text = tafCreditEzafat?.Name;
 
                 _ezafatDebitTafsilGuid = localSetting.Kardex.EzafatDebitTafsilGuid;
-                var tafDebitEzafat = await TafsilBusiness.GetAsync(ContextGuid, PacketParser.Entities.EnSystem.CashDesk, _ezafatDebitTafsilGuid);
+                var tafDebitEzafat = await TafsilBusiness.GetAsync(ContextGuid, PacketParser.Entities.EnSystem.Acc, _ezafatDebitTafsilGuid);
                 LBLDebitEzafat_CodeTafsil.Text = tafDebitEzafat?.Code.ToString();
                 LBLDebitEzafatTafsil.Text = tafDebitEzafat?.Name;
 
                 _kosoratCreditTafsilGuid = localSetting.Kardex.KosoratCreditTafsilGuid;
-                var tafCreditKosorat = await TafsilBusiness.GetAsync(ContextGuid, PacketParser.Entities.EnSystem.CashDesk, _kosoratCreditTafsilGuid);
+                var tafCreditKosorat = await TafsilBusiness.GetAsync(ContextGuid, PacketParser.Entities.EnSystem.Acc, _kosoratCreditTafsilGuid);
                 LBLCreditKosorat_CodeTafsil.Text = tafCreditKosorat?.Code.ToString();
                 LBLCreditKosoratTafsil.Text = tafCreditKosorat?.Name;
 
                 _kosoratDebitTafsilGuid = localSetting.Kardex.KosoratDebitTafsilGuid;
-                var tafDebitKosorat = await TafsilBusiness.GetAsync(ContextGuid, PacketParser.Entities.EnSystem.CashDesk, _kosoratDebitTafsilGuid);
+                var tafDebitKosorat = await TafsilBusiness.GetAsync(ContextGuid, PacketParser.Entities.EnSystem.Acc, _kosoratDebitTafsilGuid);
                 LBLDebitKosorat_CodeTafsil.Text = tafDebitKosorat?.Code.ToString();
                 LBLDebitKosoratTafsil.Text = tafDebitKosorat?.Name;
 

@@ -50,7 +50,7 @@ namespace AccountingUi.Setting
 			((Control)Button10).Size = new Size(28, 23);
 			((Control)Button10).TabIndex = 73;
 			((Control)Button10).Text = "...";
-			((Control)Button10).UseVisualStyleBackColor = true;
+			((ButtonBase)Button10).UseVisualStyleBackColor = true;
 			((Control)Label270).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)Label270).Enabled = false;
 			((Control)Label270).Location = new Point(342, 120);
@@ -84,7 +84,7 @@ namespace AccountingUi.Setting
 			((Control)Button12).Size = new Size(28, 23);
 			((Control)Button12).TabIndex = 69;
 			((Control)Button12).Text = "...";
-			((Control)Button12).UseVisualStyleBackColor = true;
+			((ButtonBase)Button12).UseVisualStyleBackColor = true;
 			((Control)Label282).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)Label282).Enabled = false;
 			((Control)Label282).Location = new Point(342, 91);
@@ -118,7 +118,7 @@ namespace AccountingUi.Setting
 			((Control)Button14).Size = new Size(28, 23);
 			((Control)Button14).TabIndex = 65;
 			((Control)Button14).Text = "...";
-			((Control)Button14).UseVisualStyleBackColor = true;
+			((ButtonBase)Button14).UseVisualStyleBackColor = true;
 			((Control)Label295).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)Label295).Enabled = false;
 			((Control)Label295).Location = new Point(342, 65);
@@ -152,7 +152,7 @@ namespace AccountingUi.Setting
 			((Control)Button16).Size = new Size(28, 23);
 			((Control)Button16).TabIndex = 61;
 			((Control)Button16).Text = "...";
-			((Control)Button16).UseVisualStyleBackColor = true;
+			((ButtonBase)Button16).UseVisualStyleBackColor = true;
 			((Control)Label307).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)Label307).Enabled = false;
 			((Control)Label307).Location = new Point(342, 39);
@@ -185,7 +185,7 @@ namespace AccountingUi.Setting
 			((Control)BTNCheckMReceptionMoein).Size = new Size(28, 23);
 			((Control)BTNCheckMReceptionMoein).TabIndex = 57;
 			((Control)BTNCheckMReceptionMoein).Text = "...";
-			((Control)BTNCheckMReceptionMoein).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNCheckMReceptionMoein).UseVisualStyleBackColor = true;
 			((Control)Label314).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)Label314).Location = new Point(342, 13);
 			((Control)Label314).Name = "Label314";
@@ -232,7 +232,7 @@ namespace AccountingUi.Setting
 			((Control)Button11).Size = new Size(27, 20);
 			((Control)Button11).TabIndex = 49;
 			((Control)Button11).Text = "...";
-			((Control)Button11).UseVisualStyleBackColor = true;
+			((ButtonBase)Button11).UseVisualStyleBackColor = true;
 			((Control)Label280).Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			((Control)Label280).Enabled = false;
 			((Control)Label280).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -249,7 +249,7 @@ namespace AccountingUi.Setting
 			((Control)Button13).Size = new Size(27, 20);
 			((Control)Button13).TabIndex = 42;
 			((Control)Button13).Text = "...";
-			((Control)Button13).UseVisualStyleBackColor = true;
+			((ButtonBase)Button13).UseVisualStyleBackColor = true;
 			((Control)Label292).Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			((Control)Label292).Enabled = false;
 			((Control)Label292).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -266,7 +266,7 @@ namespace AccountingUi.Setting
 			((Control)Button15).Size = new Size(27, 20);
 			((Control)Button15).TabIndex = 35;
 			((Control)Button15).Text = "...";
-			((Control)Button15).UseVisualStyleBackColor = true;
+			((ButtonBase)Button15).UseVisualStyleBackColor = true;
 			((Control)Label305).Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			((Control)Label305).Enabled = false;
 			((Control)Label305).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -283,7 +283,7 @@ namespace AccountingUi.Setting
 			((Control)Button17).Size = new Size(27, 20);
 			((Control)Button17).TabIndex = 28;
 			((Control)Button17).Text = "...";
-			((Control)Button17).UseVisualStyleBackColor = true;
+			((ButtonBase)Button17).UseVisualStyleBackColor = true;
 			((Control)LBLCheckReceptionTafsil).Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			((Control)LBLCheckReceptionTafsil).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
 			((Control)LBLCheckReceptionTafsil).ForeColor = Color.Blue;
@@ -298,7 +298,7 @@ namespace AccountingUi.Setting
 			((Control)BTNCheckMReceptionTafsil).Size = new Size(27, 20);
 			((Control)BTNCheckMReceptionTafsil).TabIndex = 19;
 			((Control)BTNCheckMReceptionTafsil).Text = "...";
-			((Control)BTNCheckMReceptionTafsil).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNCheckMReceptionTafsil).UseVisualStyleBackColor = true;
 			((Control)BTNCheckMReceptionTafsil).Click += BTNTafsils_Click;
 			((Control)GroupBox20).Controls.Add((Control)(object)Label288);
 			((Control)GroupBox20).Controls.Add((Control)(object)Label289);
@@ -417,7 +417,7 @@ namespace AccountingUi.Setting
 			((Control)BTNBackBuyHamlMoein).Size = new Size(28, 23);
 			((Control)BTNBackBuyHamlMoein).TabIndex = 52;
 			((Control)BTNBackBuyHamlMoein).Text = "...";
-			((Control)BTNBackBuyHamlMoein).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNBackBuyHamlMoein).UseVisualStyleBackColor = true;
 			((Control)BTNBackBuyHamlMoein).Click += BTNMoeins_Click;
 			((Control)LBLBackBuyHamlTafsil).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLBackBuyHamlTafsil).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -440,7 +440,7 @@ namespace AccountingUi.Setting
 			((Control)BTNBackBuyHamlTafsil).Size = new Size(27, 23);
 			((Control)BTNBackBuyHamlTafsil).TabIndex = 49;
 			((Control)BTNBackBuyHamlTafsil).Text = "...";
-			((Control)BTNBackBuyHamlTafsil).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNBackBuyHamlTafsil).UseVisualStyleBackColor = true;
 			((Control)BTNBackBuyHamlTafsil).Click += BTNTafsils_Click;
 			((Control)LBLBackBuyHamlMoein).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLBackBuyHamlMoein).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -457,7 +457,7 @@ namespace AccountingUi.Setting
 			((Control)BTNBackBuyAvarezMoein).Size = new Size(28, 23);
 			((Control)BTNBackBuyAvarezMoein).TabIndex = 45;
 			((Control)BTNBackBuyAvarezMoein).Text = "...";
-			((Control)BTNBackBuyAvarezMoein).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNBackBuyAvarezMoein).UseVisualStyleBackColor = true;
 			((Control)BTNBackBuyAvarezMoein).Click += BTNMoeins_Click;
 			((Control)LBLBackBuyAvarezTafsil).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLBackBuyAvarezTafsil).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -480,7 +480,7 @@ namespace AccountingUi.Setting
 			((Control)BTNBackBuyAvarezTafsil).Size = new Size(27, 23);
 			((Control)BTNBackBuyAvarezTafsil).TabIndex = 42;
 			((Control)BTNBackBuyAvarezTafsil).Text = "...";
-			((Control)BTNBackBuyAvarezTafsil).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNBackBuyAvarezTafsil).UseVisualStyleBackColor = true;
 			((Control)BTNBackBuyAvarezTafsil).Click += BTNTafsils_Click;
 			((Control)LBLBackBuyAvarezMoein).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLBackBuyAvarezMoein).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -497,7 +497,7 @@ namespace AccountingUi.Setting
 			((Control)BTNBackBuyTaxMoein).Size = new Size(28, 23);
 			((Control)BTNBackBuyTaxMoein).TabIndex = 38;
 			((Control)BTNBackBuyTaxMoein).Text = "...";
-			((Control)BTNBackBuyTaxMoein).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNBackBuyTaxMoein).UseVisualStyleBackColor = true;
 			((Control)BTNBackBuyTaxMoein).Click += BTNMoeins_Click;
 			((Control)LBLBackBuyTaxTafsil).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLBackBuyTaxTafsil).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -520,7 +520,7 @@ namespace AccountingUi.Setting
 			((Control)BTNBackBuyTaxTafsil).Size = new Size(27, 23);
 			((Control)BTNBackBuyTaxTafsil).TabIndex = 35;
 			((Control)BTNBackBuyTaxTafsil).Text = "...";
-			((Control)BTNBackBuyTaxTafsil).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNBackBuyTaxTafsil).UseVisualStyleBackColor = true;
 			((Control)BTNBackBuyTaxTafsil).Click += BTNTafsils_Click;
 			((Control)LBLBackBuyTaxMoein).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLBackBuyTaxMoein).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -537,7 +537,7 @@ namespace AccountingUi.Setting
 			((Control)BTNBackBuyDiscountMoein).Size = new Size(28, 23);
 			((Control)BTNBackBuyDiscountMoein).TabIndex = 31;
 			((Control)BTNBackBuyDiscountMoein).Text = "...";
-			((Control)BTNBackBuyDiscountMoein).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNBackBuyDiscountMoein).UseVisualStyleBackColor = true;
 			((Control)BTNBackBuyDiscountMoein).Click += BTNMoeins_Click;
 			((Control)LBLBackBuyDiscountTafsil).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLBackBuyDiscountTafsil).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -560,7 +560,7 @@ namespace AccountingUi.Setting
 			((Control)BTNBackBuyDiscountTafsil).Size = new Size(27, 23);
 			((Control)BTNBackBuyDiscountTafsil).TabIndex = 28;
 			((Control)BTNBackBuyDiscountTafsil).Text = "...";
-			((Control)BTNBackBuyDiscountTafsil).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNBackBuyDiscountTafsil).UseVisualStyleBackColor = true;
 			((Control)BTNBackBuyDiscountTafsil).Click += BTNTafsils_Click;
 			((Control)LBLBackBuyDiscountMoein).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLBackBuyDiscountMoein).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -577,7 +577,7 @@ namespace AccountingUi.Setting
 			((Control)BTNBackBuyProductMoein).Size = new Size(28, 23);
 			((Control)BTNBackBuyProductMoein).TabIndex = 22;
 			((Control)BTNBackBuyProductMoein).Text = "...";
-			((Control)BTNBackBuyProductMoein).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNBackBuyProductMoein).UseVisualStyleBackColor = true;
 			((Control)BTNBackBuyProductMoein).Click += BTNMoeins_Click;
 			((Control)LBLBackBuyProductTafsil).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLBackBuyProductTafsil).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -600,7 +600,7 @@ namespace AccountingUi.Setting
 			((Control)BTNBackBuyProductTafsil).Size = new Size(27, 23);
 			((Control)BTNBackBuyProductTafsil).TabIndex = 19;
 			((Control)BTNBackBuyProductTafsil).Text = "...";
-			((Control)BTNBackBuyProductTafsil).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNBackBuyProductTafsil).UseVisualStyleBackColor = true;
 			((Control)BTNBackBuyProductTafsil).Click += BTNTafsils_Click;
 			((Control)LBLBackBuyProductMoein).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLBackBuyProductMoein).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -617,7 +617,7 @@ namespace AccountingUi.Setting
 			((Control)BTNTafsilMoeinSave).Size = new Size(1437, 33);
 			((Control)BTNTafsilMoeinSave).TabIndex = 85;
 			((Control)BTNTafsilMoeinSave).Text = "ذخیره تنظیمات";
-			((Control)BTNTafsilMoeinSave).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNTafsilMoeinSave).UseVisualStyleBackColor = true;
 			((Control)GroupBox24).Controls.Add((Control)(object)Label232);
 			((Control)GroupBox24).Controls.Add((Control)(object)Label234);
 			((Control)GroupBox24).Controls.Add((Control)(object)Label225);
@@ -714,7 +714,7 @@ namespace AccountingUi.Setting
 			((Control)BTNSellAvarezMoein).Size = new Size(28, 23);
 			((Control)BTNSellAvarezMoein).TabIndex = 45;
 			((Control)BTNSellAvarezMoein).Text = "...";
-			((Control)BTNSellAvarezMoein).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNSellAvarezMoein).UseVisualStyleBackColor = true;
 			((Control)BTNSellAvarezMoein).Click += BTNMoeins_Click;
 			((Control)LBLSellAvarezTafsil).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLSellAvarezTafsil).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -738,7 +738,7 @@ namespace AccountingUi.Setting
 			((Control)BTNSellAvarezTafsil).Size = new Size(27, 23);
 			((Control)BTNSellAvarezTafsil).TabIndex = 42;
 			((Control)BTNSellAvarezTafsil).Text = "...";
-			((Control)BTNSellAvarezTafsil).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNSellAvarezTafsil).UseVisualStyleBackColor = true;
 			((Control)BTNSellAvarezTafsil).Click += BTNTafsils_Click;
 			((Control)LBLSellAvarezMoein).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLSellAvarezMoein).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -755,7 +755,7 @@ namespace AccountingUi.Setting
 			((Control)BTNSellTaxMoein).Size = new Size(28, 23);
 			((Control)BTNSellTaxMoein).TabIndex = 38;
 			((Control)BTNSellTaxMoein).Text = "...";
-			((Control)BTNSellTaxMoein).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNSellTaxMoein).UseVisualStyleBackColor = true;
 			((Control)BTNSellTaxMoein).Click += BTNMoeins_Click;
 			((Control)LBLSellTaxTafsil).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLSellTaxTafsil).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -779,7 +779,7 @@ namespace AccountingUi.Setting
 			((Control)BTNSellTaxTafsil).Size = new Size(27, 23);
 			((Control)BTNSellTaxTafsil).TabIndex = 35;
 			((Control)BTNSellTaxTafsil).Text = "...";
-			((Control)BTNSellTaxTafsil).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNSellTaxTafsil).UseVisualStyleBackColor = true;
 			((Control)BTNSellTaxTafsil).Click += BTNTafsils_Click;
 			((Control)LBLSellTaxMoein).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLSellTaxMoein).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -796,7 +796,7 @@ namespace AccountingUi.Setting
 			((Control)BTNSellDiscountMoein).Size = new Size(28, 23);
 			((Control)BTNSellDiscountMoein).TabIndex = 31;
 			((Control)BTNSellDiscountMoein).Text = "...";
-			((Control)BTNSellDiscountMoein).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNSellDiscountMoein).UseVisualStyleBackColor = true;
 			((Control)BTNSellDiscountMoein).Click += BTNMoeins_Click;
 			((Control)LBLSellDiscountTafsil).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLSellDiscountTafsil).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -820,7 +820,7 @@ namespace AccountingUi.Setting
 			((Control)BTNSellDiscountTafsil).Size = new Size(27, 23);
 			((Control)BTNSellDiscountTafsil).TabIndex = 28;
 			((Control)BTNSellDiscountTafsil).Text = "...";
-			((Control)BTNSellDiscountTafsil).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNSellDiscountTafsil).UseVisualStyleBackColor = true;
 			((Control)BTNSellDiscountTafsil).Click += BTNTafsils_Click;
 			((Control)LBLSellDiscountMoein).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLSellDiscountMoein).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -837,7 +837,7 @@ namespace AccountingUi.Setting
 			((Control)BTNSellProductMoein).Size = new Size(28, 23);
 			((Control)BTNSellProductMoein).TabIndex = 22;
 			((Control)BTNSellProductMoein).Text = "...";
-			((Control)BTNSellProductMoein).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNSellProductMoein).UseVisualStyleBackColor = true;
 			((Control)BTNSellProductMoein).Click += BTNMoeins_Click;
 			((Control)LBLSellProductTafsil).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLSellProductTafsil).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);
@@ -861,7 +861,7 @@ namespace AccountingUi.Setting
 			((Control)BTNSellProductTafsil).Size = new Size(27, 23);
 			((Control)BTNSellProductTafsil).TabIndex = 19;
 			((Control)BTNSellProductTafsil).Text = "...";
-			((Control)BTNSellProductTafsil).UseVisualStyleBackColor = true;
+			((ButtonBase)BTNSellProductTafsil).UseVisualStyleBackColor = true;
 			((Control)BTNSellProductTafsil).Click += BTNTafsils_Click;
 			((Control)LBLSellProductMoein).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)LBLSellProductMoein).Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, 178);

@@ -9,25 +9,18 @@ using System.Windows.Forms.VisualStyles;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Report;
-using EntityCache.Enum;
 using EntityCache.Filters;
 using FormCustom;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Accounting;
-using PacketParser.BusinessLayer.Payamak;
-using PacketParser.BusinessLayer.Sanjesh;
-using PacketParser.Data.PersianDate;
 using PacketParser.Entities;
-using PacketParser.Facade.LoginForm;
 using PacketParser.Payamak;
 using PacketParser.Payamak.Entities;
 using PacketParser.Settings.Accounting;
 using static PacketParser.Utilities;
 using PayamakUi;
-using PersianDate.Standard;
 using Serilog;
 using SmartAssembly.Attributes;
 using TextBox = System.Windows.Forms.TextBox;
@@ -120,7 +113,7 @@ namespace AccountingUi.Setting
 				TXTProductBuy2.Text = localSetting?.Products?.Buy2Name ?? "";
 				TXTProductBuy3.Text = localSetting?.Products?.Buy3Name ?? "";
 				TextBox textBox = TXTProductDiscount1;
-				decimal? localSell_Discount_ = localSetting?.Products.Sell_Discount_1;
+				float? localSell_Discount_ = localSetting?.Products.Sell_Discount_1;
 				textBox.Text = (localSell_Discount_?.ToString()) ?? "0";
 				TextBox textBox2 = TXTProductDiscount2;
 				localSell_Discount_ = localSetting?.Products.Sell_Discount_2;
@@ -173,11 +166,11 @@ namespace AccountingUi.Setting
 					ProductCompactBusiness? obj4 = await ProductCompactBusiness.GetAsync(ContextGuid, _productProfitDefaultGuid.Value, system);
 					lblDefaultProfitProduct.Text = obj4?.Name ?? "";
 				}
-				if (localSetting.Products.SuggestionType == EnSuggestionType.Gap)
+				if (localSetting.Products.SuggestionType == EnSuggestionType.FillGaps)
 				{
 					rbPrdSuggestGapCode.Checked = true;
 				}
-				else if (localSetting.Products.SuggestionType == EnSuggestionType.Max)
+				else if (localSetting.Products.SuggestionType == EnSuggestionType.NextBiggest)
 				{
 					rbPrdSuggestMaxCode.Checked = true;
 				}

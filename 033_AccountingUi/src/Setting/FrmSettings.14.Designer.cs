@@ -20,7 +20,6 @@ namespace AccountingUi.Setting
 
 		private System.ComponentModel.IContainer components;
 
-		private UC_Payamak_Setting.UCPayamakSetting ucPayamakSetting1;
 		internal System.Windows.Forms.FontDialog FontDialog1;
 
 		internal System.Windows.Forms.TabControl TCSettings;

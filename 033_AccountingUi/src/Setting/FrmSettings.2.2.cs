@@ -2,12 +2,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using AccountingDAL;
-using AccountingModels;
-using AccountingUi.GhostAccounting;
 using FormCustom.Cache;
-using FormCustom.Control.DataGridViewCustom;
-using FormCustom.Control.TreeviewCustom;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.EntityFrameworkCore;
 

@@ -1,55 +1,27 @@
 #pragma warning disable
 
 using AccountingDal.Access.Interfaces;
-using AccountingUi.Customers.CustomerCategories;
 using AccountingUi.Customers.Customers;
-using AccountingUi.Customers.Groups;
-using AccountingUi.Customers.Receive;
-using AccountingUi.Customers.Referrers;
-using AccountingUi.Customers.ToPay;
-using AccountingUi.Hesab.Account;
 using AccountingUi.Hesab.Forms;
 using AccountingUi.Hesab.Forms.Tafsil;
-using AccountingUi.Hesab.HesabSetting;
-using AccountingUi.Hesab.Subject;
-using AccountingUi.Hesab.TafsilSetting.TafsilGroup;
-using AccountingUi.Invoices.InvoiceSale.Customer;
-using AccountingUi.Print;
-using AccountingUi.Report.Hesab;
-using CheckPrint;
-using CheckRPT;
-using ClientHubStandard;
-using Dasboard.Dasboard;
 using DevComponents.DotNetBar.Controls;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Interfaces;
 using JALLEDEX;
 using Microsoft.VisualBasic;
-using Modem;
-using WeltaTix.Access.Automatic;
-using WeltaTix.Access.Manual;
 using PacketParser.Entities;
-using Payamak.CPayamak.Forms.FSetting;
-using PayamakSettings.Forms;
 using PrintV6;
 using Serilog;
 using Serilog.Events;
 using Softgroup.NetCalculator;
-using Spider.Spider2.MainForms.Machine;
-using Spider.Spider2.MainForms.MachineStatus;
-using SpiderBondTracking;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Print;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Request = ClientHubStandard.Request;
 
 namespace AccountingUi.Setting
 {
@@ -102,18 +74,18 @@ namespace AccountingUi.Setting
                 // value. The two are set together in BTNCreditEzafatMoein_Click.
                 if (LBLCreditEzafatMoein.Text == "")
                     frm = new FRMTafsil_Main(ContextGuid, Access, "",
-                        tafsilRelationLevel: EnMoeinTafsilRelationLevel.ToMoein);
+                        tafsilRelationLevel: EnMoeinTafsilRelationLevel.One);
                 else
                 {
                     // The ledger is fetched again by its displayed code, not by
                     // _ezafatCreditMoeinGuid. An unparsable code becomes 0.
                     var moein = await MoeinBusiness.GetAsync(ContextGuid,
-                        PacketParser.Utilities.ParseToLong(LBLCreditEzafat_CodeMoein.Text, 0L), msg: "");
+                        PacketParser.Utilities.ParseToLong(LBLCreditEzafat_CodeMoein.Text, 0L), "");
                     // If no ledger matches the code, Guid.Empty is passed and the picker opens
                     // with no ledger to filter by.
                     var gtafsil = moein?.Guid ?? Guid.Empty;
                     frm = new FRMTafsil_Main(ContextGuid, Access, "",
-                        gtafsil, tafsilRelationLevel: EnMoeinTafsilRelationLevel.ToMoein);
+                        gtafsil, tafsilRelationLevel: EnMoeinTafsilRelationLevel.One);
                 }
                 this.CheckVisibility("BTNCreditEzafat_Click");
                 if (frm.ShowDialog(this) == DialogResult.OK)
@@ -122,7 +94,7 @@ namespace AccountingUi.Setting
                     // code labels then stay blank.
                     _ezafatCreditTafsilGuid = ((FRMTafsil_Main)frm).SelectedGuid;
                     var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Accounting,
-                        _ezafatCreditTafsilGuid, msg: "");
+                        _ezafatCreditTafsilGuid, "");
                     LBLCreditEzafatTafsil.Text = tafsil?.Name;
                     // A missing account sets both labels to null. That clears the text, which then
                     // reads as empty.
@@ -155,7 +127,7 @@ namespace AccountingUi.Setting
                 {
                     // The field is set on OK even if the following lookup finds nothing.
                     _ezafatCreditMoeinGuid = frm.SelectedMoeinGuid;
-                    var moein = await MoeinBusiness.GetAsync(ContextGuid, _ezafatCreditMoeinGuid, msg: "");
+                    var moein = await MoeinBusiness.GetAsync(ContextGuid, _ezafatCreditMoeinGuid, "");
                     LBLCreditEzafatMoein.Text = moein?.Name;
                     LBLCreditEzafat_CodeMoein.Text = moein?.Code.ToString();
                 }
@@ -182,14 +154,14 @@ namespace AccountingUi.Setting
                 // sub-ledgers with no ledger filter.
                 if (LBLCreditKosoratMoein.Text == "")
                     frm = new FRMTafsil_Main(ContextGuid, Access, "",
-                        tafsilRelationLevel: EnMoeinTafsilRelationLevel.ToMoein);
+                        tafsilRelationLevel: EnMoeinTafsilRelationLevel.One);
                 else
                 {
                     var moein = await MoeinBusiness.GetAsync(ContextGuid,
-                        PacketParser.Utilities.ParseToLong(LBLCreditKosorat_CodeMoein.Text, 0L), msg: "");
+                        PacketParser.Utilities.ParseToLong(LBLCreditKosorat_CodeMoein.Text, 0L), "");
                     var gtafsil = moein?.Guid ?? Guid.Empty;
                     frm = new FRMTafsil_Main(ContextGuid, Access, "",
-                        gtafsil, tafsilRelationLevel: EnMoeinTafsilRelationLevel.ToMoein);
+                        gtafsil, tafsilRelationLevel: EnMoeinTafsilRelationLevel.One);
                 }
 
                 this.CheckVisibility("BTNCreditKosorat_Click");
@@ -198,7 +170,7 @@ namespace AccountingUi.Setting
                     // The cast is valid because both branches above create an FRMTafsil_Main.
                     _kosoratCreditTafsilGuid = ((FRMTafsil_Main)frm).SelectedGuid;
                     var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Accounting,
-                        _kosoratCreditTafsilGuid, msg: "");
+                        _kosoratCreditTafsilGuid, "");
                     LBLCreditKosoratTafsil.Text = tafsil?.Name;
                     LBLCreditKosorat_CodeTafsil.Text = tafsil?.Code.ToString();
                 }
@@ -224,7 +196,7 @@ namespace AccountingUi.Setting
                 if (frm.ShowDialog(this) == DialogResult.OK)
                 {
                     _kosoratCreditMoeinGuid = frm.SelectedMoeinGuid;
-                    var moein = await MoeinBusiness.GetAsync(ContextGuid, _kosoratCreditMoeinGuid, msg: "");
+                    var moein = await MoeinBusiness.GetAsync(ContextGuid, _kosoratCreditMoeinGuid, "");
                     LBLCreditKosoratMoein.Text = moein?.Name;
                     LBLCreditKosorat_CodeMoein.Text = moein?.Code.ToString();
                 }
@@ -249,14 +221,14 @@ namespace AccountingUi.Setting
                 Form frm;
                 if (LBLDebitEzafatMoein.Text == "")
                     frm = new FRMTafsil_Main(ContextGuid, Access, "",
-                        tafsilRelationLevel: EnMoeinTafsilRelationLevel.ToMoein);
+                        tafsilRelationLevel: EnMoeinTafsilRelationLevel.One);
                 else
                 {
                     var moein = await MoeinBusiness.GetAsync(ContextGuid,
-                        PacketParser.Utilities.ParseToLong(LBLDebitEzafat_CodeMoein.Text, 0L), msg: "");
+                        PacketParser.Utilities.ParseToLong(LBLDebitEzafat_CodeMoein.Text, 0L), "");
                     var gtafsil = moein?.Guid ?? Guid.Empty;
                     frm = new FRMTafsil_Main(ContextGuid, Access, "",
-                        gtafsil, tafsilRelationLevel: EnMoeinTafsilRelationLevel.ToMoein);
+                        gtafsil, tafsilRelationLevel: EnMoeinTafsilRelationLevel.One);
                 }
 
                 this.CheckVisibility("BTNDebitEzafat_Click");
@@ -264,7 +236,7 @@ namespace AccountingUi.Setting
                 {
                     _ezafatDebitTafsilGuid = ((FRMTafsil_Main)frm).SelectedGuid;
                     var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Accounting,
-                        _ezafatDebitTafsilGuid, msg: "");
+                        _ezafatDebitTafsilGuid, "");
                     LBLDebitEzafatTafsil.Text = tafsil?.Name;
                     LBLDebitEzafat_CodeTafsil.Text = tafsil?.Code.ToString();
                 }
@@ -291,7 +263,7 @@ namespace AccountingUi.Setting
                 if (frm.ShowDialog(this) == DialogResult.OK)
                 {
                     _ezafatDebitMoeinGuid = frm.SelectedMoeinGuid;
-                    var moein = await MoeinBusiness.GetAsync(ContextGuid, _ezafatDebitMoeinGuid, msg: "");
+                    var moein = await MoeinBusiness.GetAsync(ContextGuid, _ezafatDebitMoeinGuid, "");
                     LBLDebitEzafatMoein.Text = moein?.Name;
                     LBLDebitEzafat_CodeMoein.Text = moein?.Code.ToString();
                 }

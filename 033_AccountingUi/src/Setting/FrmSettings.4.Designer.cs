@@ -11,6 +11,7 @@ using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Setting
 {
+    using Decimal = System.Decimal;
     public partial class FrmSettings : AccountingBaseForm
     {
         [DebuggerStepThrough]

@@ -58,7 +58,7 @@ namespace AccountingUi.Setting
                     Frm = new FRMTafsil_Main(ContextGuid, Access);
                 else
                 {
-                    var moein = await MoeinBusiness.GetAsync(ContextGuid, LBLDebitKosorat_CodeMoein.Text.ParseToLong(), CancellationToken.None);
+                    var moein = await MoeinBusiness.GetAsync(ContextGuid, LBLDebitKosorat_CodeMoein.Text.ParseToLong(), CancellationToken.None, "");
                     // A code that matches no ledger account yields Guid.Empty instead of failing.
                     var guid = moein?.Guid ?? Guid.Empty;
 

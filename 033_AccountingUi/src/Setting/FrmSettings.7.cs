@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingUi.Entities;
 using EntityCache.Business.Accounting;
 using FormCustom.Cache;
 using PacketParser.Entities;
@@ -13,7 +12,7 @@ namespace AccountingUi.Setting
     {
 
         // Methods
-        public async Task GetAutoSanadSettingAsync(NewLocalSettingOld localSetting)
+        public async Task GetAutoSanadSettingAsync(PacketParser.Settings.Accounting.AccGlobalSettings localSetting)
         {
             // Each mapping is copied into its field before its name is looked up, so if a lookup
             // throws, that field already holds the new value. Fields set earlier in the run keep

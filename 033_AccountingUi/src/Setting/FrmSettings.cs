@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using FormCustom;
 using Microsoft.VisualBasic.CompilerServices;
+using CurrencyTextBox = FormCustom.CurrencyTextBox;
 
 namespace AccountingUi.Setting
 {

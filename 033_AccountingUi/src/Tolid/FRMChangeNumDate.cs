@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using AccountingUi.UC;
 using FormCustom.Cache;
 using PacketParser.Entities;
 
@@ -46,14 +47,7 @@ namespace AccountingUi.factor
             table.Controls.Add(BTNOk, 1, 3);
             Controls.Add(table);
 
-            Text = $"{PacketParser.Utilities.GetTranslate("تغییر شماره و تاریخ")} {PacketParser.Utilities.GetDisplay(type)}";
-            RightToLeft = RightToLeft.Yes;
-            RightToLeftLayout = true;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
-            Size = new System.Drawing.Size(380, 210);
-            KeyPreview = true;
+            ListFormParts.SetDialogLook(this, $"{PacketParser.Utilities.GetTranslate("تغییر شماره و تاریخ")} {PacketParser.Utilities.GetDisplay(type)}", 380, 210);
             KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.F5)

@@ -689,7 +689,8 @@ namespace PacketParser.Entities
     public enum EnSuggestionType : int
     {
         [PersianNameAttribute.PersianName("پر کردن کدهای خالی")] FillGaps = 1,
-        [PersianNameAttribute.PersianName("بزرگترین عدد بعدی")] NextBiggest
+        [PersianNameAttribute.PersianName("بزرگترین عدد بعدی")] NextBiggest,
+        [PersianNameAttribute.PersianName("بدون پیشنهاد")] No = 3
     }
 
     public enum EnTafsilGroupType : short

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using AccountingUi.UC;
 using FormCustom.Cache;
 using PacketParser.Entities.Accounting.TaxService;
 using Serilog;
@@ -29,28 +30,18 @@ namespace AccountingUi.Advanced.Tax
         {
             TXTSearch = new TextBox { Dock = DockStyle.Top };
             TXTSearch.TextChanged += (s, e) => ShowList();
-            DGrid = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                ReadOnly = true,
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                AutoGenerateColumns = false,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
-                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                MultiSelect = false,
-                RightToLeft = RightToLeft.Yes
-            };
-            AddColumn(nameof(WebTaxCurrency.CountryName), "کشور");
-            AddColumn(nameof(WebTaxCurrency.Currency), "ارز");
-            AddColumn(nameof(WebTaxCurrency.AlphabeticCode), "نماد");
-            AddColumn(nameof(WebTaxCurrency.NumericCode), "کد");
+            DGrid = ListFormParts.NewGrid(false);
+            DGrid.AddBoundColumn(nameof(WebTaxCurrency.CountryName), "کشور");
+            DGrid.AddBoundColumn(nameof(WebTaxCurrency.Currency), "ارز");
+            DGrid.AddBoundColumn(nameof(WebTaxCurrency.AlphabeticCode), "نماد");
+            DGrid.AddBoundColumn(nameof(WebTaxCurrency.NumericCode), "کد");
             DGrid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) SelectCurrent(); };
 
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
-            BTNSelect = new Button { Text = PacketParser.Utilities.GetTranslate("انتخاب"), Width = 100 };
-            BTNRefresh = new Button { Text = PacketParser.Utilities.GetTranslate("بروزرسانی از سامانه"), Width = 140 };
-            BTNCancel = new Button { Text = PacketParser.Utilities.GetTranslate("انصراف"), Width = 100, DialogResult = DialogResult.Cancel };
+            var buttons = ListFormParts.NewButtonBar();
+            BTNSelect = ListFormParts.NewButton("انتخاب");
+            BTNRefresh = ListFormParts.NewButton("بروزرسانی از سامانه", 140);
+            BTNCancel = ListFormParts.NewButton("انصراف");
+            BTNCancel.DialogResult = DialogResult.Cancel;
             BTNSelect.Click += (s, e) => SelectCurrent();
             BTNRefresh.Click += async (s, e) => await LoadAsync(false);
             buttons.Controls.AddRange(new Control[] { BTNSelect, BTNRefresh, BTNCancel });
@@ -58,24 +49,14 @@ namespace AccountingUi.Advanced.Tax
             Controls.Add(TXTSearch);
             Controls.Add(buttons);
 
-            Text = PacketParser.Utilities.GetTranslate("ارزهای سامانه مودیان");
-            RightToLeft = RightToLeft.Yes;
-            RightToLeftLayout = true;
-            StartPosition = FormStartPosition.CenterParent;
-            Size = new System.Drawing.Size(560, 480);
+            ListFormParts.SetLook(this, "ارزهای سامانه مودیان", 560, 480);
             CancelButton = BTNCancel;
-            KeyPreview = true;
             KeyDown += (s, e) =>
             {
                 if (e.KeyCode != Keys.Enter) return;
                 e.Handled = true;
                 SelectCurrent();
             };
-        }
-
-        private void AddColumn(string property, string header)
-        {
-            DGrid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = property, HeaderText = PacketParser.Utilities.GetTranslate(header), Name = property });
         }
 
         protected override async void OnLoad(EventArgs e)

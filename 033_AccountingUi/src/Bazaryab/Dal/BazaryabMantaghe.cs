@@ -41,52 +41,24 @@ namespace AccountingUi.Bazaryab.Dal
         /// </summary>
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Insert, false)]
         public int InsertRow(int ID, string Name, string Description)
-        {
-            try
-            {
-                int lastSavedID = 0;
-                DbObject_AccountingDal dbAccountingDal = new DbObject_AccountingDal(ContextGuid.GetSqlConnectionString());
-                SqlParameter[] parameters = {
-                    new SqlParameter("Name", Name),
-                    new SqlParameter("Description", Description)};
-                return dbAccountingDal.RunProcedure("sp_BazaryabMantaghe_Insert", parameters, out lastSavedID);
-            }
-            catch (Exception exc)
-            {
-                WebErrorLog.ErrorLogInstance.StartLog(exc);
-                return 0;
-            }
-        }
+            => Run("sp_BazaryabMantaghe_Insert", new SqlParameter("Name", Name), new SqlParameter("Description", Description));
 
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Update, false)]
         public int UpdateRow(int ID, string Name, string Description)
-        {
-            try
-            {
-                int lastSavedID = 0;
-                DbObject_AccountingDal dbAccountingDal = new DbObject_AccountingDal(ContextGuid.GetSqlConnectionString());
-                SqlParameter[] parameters = {
-                    new SqlParameter("ID", ID),
-                    new SqlParameter("Name", Name),
-                    new SqlParameter("Description", Description)};
-                return dbAccountingDal.RunProcedure("sp_BazaryabMantaghe_Update", parameters, out lastSavedID);
-            }
-            catch (Exception exc)
-            {
-                WebErrorLog.ErrorLogInstance.StartLog(exc);
-                return 0;
-            }
-        }
+            => Run("sp_BazaryabMantaghe_Update", new SqlParameter("ID", ID), new SqlParameter("Name", Name),
+                new SqlParameter("Description", Description));
 
         [System.ComponentModel.DataObjectMethod(System.ComponentModel.DataObjectMethodType.Delete, false)]
         public int DeleteRow(int ID)
+            => Run("sp_BazaryabMantaghe_DeleteRow", new SqlParameter("ID", ID));
+
+        /// <summary>What the procedure returns; 0 where it fails.</summary>
+        private int Run(string procedure, params SqlParameter[] parameters)
         {
             try
             {
-                int lastSavedID = 0;
                 DbObject_AccountingDal dbAccountingDal = new DbObject_AccountingDal(ContextGuid.GetSqlConnectionString());
-                SqlParameter[] parameters = { new SqlParameter("ID", ID) };
-                return dbAccountingDal.RunProcedure("sp_BazaryabMantaghe_DeleteRow", parameters, out lastSavedID);
+                return dbAccountingDal.RunProcedure(procedure, parameters, out int lastSavedID);
             }
             catch (Exception exc)
             {

@@ -1,4 +1,7 @@
+using EntityCache.Business.Accounting;
 using FormCustom;
+using PacketParser.Entities;
+using PacketParser.Filters;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,6 +37,11 @@ namespace AccountingUi.Hesab.Forms
 
         /// <summary>The rows for a search text: account guid, code, name and the third column.</summary>
         protected abstract Task<IEnumerable<(Guid Guid, long Code, string Name, string Detail)>> FetchAsync(string search, CancellationToken token);
+
+        /// <summary>The detail accounts the filter selects, with their balance as the third column.</summary>
+        protected async Task<IEnumerable<(Guid Guid, long Code, string Name, string Detail)>> FetchTafsilAsync(TafsilFilter filter, CancellationToken token)
+            => (await TafsilBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting, filter, token))?
+                .Select(q => (q.Guid, q.Code, q.Name, q.Account.ToString("N0")));
 
         private async Task LoadDataAsync(CancellationToken token)
         {
@@ -104,22 +112,9 @@ namespace AccountingUi.Hesab.Forms
         private void InitializeComponent(string title, string detailHeader)
         {
             txtSearch = new TextBox { Dock = DockStyle.Top, Name = "txtSearch" };
-            DGrid = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                Name = "DGrid",
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                ReadOnly = true,
-                RowHeadersVisible = false,
-                MultiSelect = false,
-                SelectionMode = DataGridViewSelectionMode.FullRowSelect
-            };
+            DGrid = AccountSearch.NewAccountGrid(120, "نام", "DGDetail", detailHeader, 200);
             ((System.ComponentModel.ISupportInitialize)DGrid).BeginInit();
             SuspendLayout();
-            DGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = "DGCode", HeaderText = "کد", Width = 120 });
-            DGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = "DGName", HeaderText = "نام", AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
-            DGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = "DGDetail", HeaderText = detailHeader, Width = 200 });
             DGrid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) SelectCurrentRow(); };
             txtSearch.TextChanged += (s, e) => ReloadData();
             ClientSize = new System.Drawing.Size(640, 560);

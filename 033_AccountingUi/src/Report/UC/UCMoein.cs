@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using PacketParser.Entities.Interfaces;
 using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Report.UC
@@ -11,7 +10,7 @@ namespace AccountingUi.Report.UC
     /// ledger: all accounts, a range of codes or one code, optionally within one general-ledger
     /// (kol) account when ChKol is ticked. Code_1 and Code_2 are "0" and "9999999" for all accounts.
     /// </summary>
-    public class UCMoein : UserControl, IHasContext
+    public class UCMoein : UCPaneFilter
     {
         public enum SearchType : short
         {
@@ -20,7 +19,6 @@ namespace AccountingUi.Report.UC
             SpecialCode = 2
         }
 
-        internal UCPanel UcPane1;
         internal readonly CheckBox ChKol;
         internal readonly RadioButton RBSpecialCode;
         private readonly RadioButton _rbAllCodes;
@@ -30,33 +28,17 @@ namespace AccountingUi.Report.UC
         private readonly TextBoxCodeMoein _txtCode2;
         private readonly TextBoxCodeMoein _txtSpecialCode;
         private readonly Panel _panel;
-        private string _contextGuid;
-        private bool _enable = true;
 
-        public string ContextGuid
+        public override string ContextGuid
         {
-            get => _contextGuid;
+            get => base.ContextGuid;
             set
             {
-                _contextGuid = value;
-                UcPane1.ContextGuid = value;
+                base.ContextGuid = value;
                 _txtKol.ContextGuid = value;
                 _txtCode1.ContextGuid = value;
                 _txtCode2.ContextGuid = value;
                 _txtSpecialCode.ContextGuid = value;
-            }
-        }
-
-        /// <summary>Follows the pane: folding it turns the filter off.</summary>
-        public bool Enable
-        {
-            get => _enable;
-            set
-            {
-                _enable = value;
-                if (UcPane1.Expand != value)
-                    UcPane1.Expand = value;
-                RefreshTitle();
             }
         }
 
@@ -144,14 +126,7 @@ namespace AccountingUi.Report.UC
             _panel = new Panel { Dock = DockStyle.Fill, BackColor = Color.Transparent };
             _panel.Controls.AddRange(new Control[] { ChKol, _txtKol, _rbAllCodes, _rbFromCode, _txtCode1, _txtCode2, RBSpecialCode, _txtSpecialCode });
 
-            UcPane1 = new UCPanel { Location = new Point(0, 0), Size = new Size(513, 115), HeaderText = Utilities.GetTranslate("حساب معین"), RightToLeft = RightToLeft.Yes };
-            UcPane1.MainPanel.Controls.Add(_panel);
-            UcPane1.OnExpandEvent += () => Enable = true;
-            UcPane1.OnCollapseEvent += () => Enable = false;
-            UcPane1.Resize += (s, e) => Size = UcPane1.Size;
-            Controls.Add(UcPane1);
-            RightToLeft = RightToLeft.Yes;
-            Size = new Size(513, 115);
+            AddPane("حساب معین", _panel, 115);
 
             ChKol.CheckedChanged += (s, e) => { _txtKol.Enabled = ChKol.Checked; RefreshKol(); RefreshTitle(); };
             _txtKol.TextChanged += (s, e) => { RefreshKol(); RefreshTitle(); };
@@ -180,7 +155,7 @@ namespace AccountingUi.Report.UC
             RefreshTitle();
         }
 
-        private void RefreshTitle()
+        protected override void RefreshTitle()
         {
             if (!Enable)
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using PacketParser.Entities.Interfaces;
 using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Report.UC
@@ -14,42 +13,16 @@ namespace AccountingUi.Report.UC
     /// Number1 and Number2 give the range the report asks for; off, hidden or folded, the range is
     /// every number (MinNumber to int.MaxValue).
     /// </summary>
-    public class UCNumber : UserControl, IHasContext
+    public class UCNumber : UCPaneFilter
     {
         public const int MinNumber = -1;
 
-        internal UCPanel UcPane1;
         private readonly Panel _panelNumber;
         private readonly ComboBox _cmbType;
         private readonly TextBox _txtNumber1;
         private readonly TextBox _txtNumber2;
         private readonly Label _lblTo;
         private readonly TextBox _txtList;
-        private string _contextGuid;
-        private bool _enable = true;
-
-        public string ContextGuid
-        {
-            get => _contextGuid;
-            set
-            {
-                _contextGuid = value;
-                UcPane1.ContextGuid = value;
-            }
-        }
-
-        /// <summary>Follows the pane: folding it turns the filter off.</summary>
-        public bool Enable
-        {
-            get => _enable;
-            set
-            {
-                _enable = value;
-                if (UcPane1.Expand != value)
-                    UcPane1.Expand = value;
-                RefreshTitle();
-            }
-        }
 
         public ENNumberSelectionType SearchType
         {
@@ -142,14 +115,7 @@ namespace AccountingUi.Report.UC
             _panelNumber = new Panel { Dock = DockStyle.Fill, BackColor = Color.Transparent };
             _panelNumber.Controls.AddRange(new Control[] { _cmbType, _txtNumber1, _lblTo, _txtNumber2, _txtList });
 
-            UcPane1 = new UCPanel { Location = new Point(0, 0), Size = new Size(513, 60), HeaderText = Utilities.GetTranslate("شماره"), RightToLeft = RightToLeft.Yes };
-            UcPane1.MainPanel.Controls.Add(_panelNumber);
-            UcPane1.OnExpandEvent += () => Enable = true;
-            UcPane1.OnCollapseEvent += () => Enable = false;
-            UcPane1.Resize += (s, e) => Size = UcPane1.Size;
-            Controls.Add(UcPane1);
-            RightToLeft = RightToLeft.Yes;
-            Size = new Size(513, 60);
+            AddPane("شماره", _panelNumber, 60);
 
             _cmbType.SelectedIndexChanged += (s, e) => RefreshInputs();
             _txtNumber1.TextChanged += (s, e) => RefreshTitle();
@@ -167,7 +133,7 @@ namespace AccountingUi.Report.UC
             RefreshTitle();
         }
 
-        private void RefreshTitle()
+        protected override void RefreshTitle()
         {
             if (!Enable)
             {

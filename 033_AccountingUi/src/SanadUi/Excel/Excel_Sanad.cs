@@ -1,11 +1,9 @@
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Sanad;
-using EntityCache.Parsers;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Parsers;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -49,7 +47,7 @@ namespace AccountingUi.SanadUi.Excel
 			try
 			{
 				//add new detail
-				Sanad_DetBusiness det = new Sanad_DetBusiness(contextGuid, EnSystem.nsAccounting, master.Guid, Document.dcSanad, master.NextOrdinal())
+				Sanad_DetBusiness det = new Sanad_DetBusiness(contextGuid, EnSystem.Accounting, master.Guid, Document.dcSanad, master.NextOrdinal())
 				{
 					AsGuid = master.Guid,
 					AsType = Document.dcSanad,
@@ -67,14 +65,14 @@ namespace AccountingUi.SanadUi.Excel
 
 
 				//get tafsil
-				TafsilBusiness? tafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.nsAccounting, Utilities.ParseToLong(CodeTafsil, 0L), "", default(CancellationToken), "MapAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\SanadUi\\Excel\\Excel_Sanad.cs");
+				TafsilBusiness? tafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.Accounting, Utilities.ParseToLong(CodeTafsil, 0L), "", default(CancellationToken), "MapAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\SanadUi\\Excel\\Excel_Sanad.cs");
 
 				// An unparsable code parses to 0, and an account that is not found links as
 				// Guid.Empty rather than failing the row.
 				await det.SetMoeinGuidAsync(moein?.Guid ?? Guid.Empty);
 				await det.SetTafsilGuidAsync(tafsil?.Guid ?? Guid.Empty);
 
-				await master.AddToListSanadAsync(det);
+				await master.AddToListSanadAsync(det, EnSystem.Accounting);
 			}
 			catch (Exception ex)
 			{
@@ -158,10 +156,10 @@ namespace AccountingUi.SanadUi.Excel
 					}
 
 					// Fetched after all rows are added so the cover list includes the new lines.
-					List<ViewSanadDetailCoverBusiness>? sanadRotbelist = await existSanad.GetSanadCoverListAsync(EnSystem.nsAccounting);
+					List<ViewSanadDetailCoverBusiness>? sanadRotbelist = await existSanad.GetSanadCoverListAsync(EnSystem.Accounting);
 
 					// Each voucher's save result is merged into the shared result.
-					res.AddReturnedValue(await existSanad.SaveAsync(EnSystem.nsAccounting, token, sanadCoverList: sanadRotbelist, docTags: new Tuple<Document, Guid>(Document.dcSanad, existSanad.Guid)), ReturnedState.Continue, "ManageAggregatedSanadAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\SanadUi\\Excel\\Excel_Sanad.cs", 91);
+					res.AddReturnedValue(await existSanad.SaveAsync(EnSystem.Accounting, token, false, lst: sanadRotbelist, autoSanadItemsForSave: new[] { new Tuple<Document, Guid>(Document.dcSanad, existSanad.Guid) }), ReturnedState.Continue, "ManageAggregatedSanadAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\SanadUi\\Excel\\Excel_Sanad.cs", 91);
 
 				}
 			}

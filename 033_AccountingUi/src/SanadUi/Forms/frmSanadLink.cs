@@ -14,9 +14,7 @@ using FormCustom;
 using FormCustom.UC;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Extentions;
 using PacketParser.Filters;
-using PacketParser.Utilities;
 using Serilog;
 using Utilities = PacketParser.Utilities;
 
@@ -95,7 +93,7 @@ namespace AccountingUi.SanadUi.Forms
 
         private async void btnLinkHavale_OnClick(object sender, EventArgs e)
         {
-            await CalculateAsync(EnDepotReceiptType.Havaleh);
+            await CalculateAsync(EnDepotReceiptType.Havale);
         }
 
         private async Task CalculateAsync(EnDepotReceiptType type)
@@ -127,7 +125,7 @@ namespace AccountingUi.SanadUi.Forms
                 AttachmentList = new List<SanadAttchmentModel>();
                 // Only Havaleh maps to the issue document type; every other type is recorded as a
                 // receipt.
-                var docType = type == EnDepotReceiptType.Havaleh ? Document.Havaaeh : Document.Rasid;
+                var docType = type == EnDepotReceiptType.Havale ? Document.Havaaeh : Document.Rasid;
 
                 // When the line already carries a debit or credit amount, that amount belongs to
                 // one item, so exactly one item may be linked. With no amount, the first selected
@@ -154,7 +152,7 @@ namespace AccountingUi.SanadUi.Forms
                         case EnDepotReceiptType.Receipt:
                             detail.RowDesc = Utilities.GetTranslate(string.Format("بابت رسید انبار کالای {0}({1} {2}) در تاریخ {3} به انبار {4} ** شرح رسید: {5}", selectedItems.Single().ProductName, selectedItems.Single().QuantityString, selectedItems.Single().ProductVahed, selectedItems.Single().MasterItem.DateSh, selectedItems.Single().DepotName, selectedItems.Single().Description));
                             break;
-                        case EnDepotReceiptType.Havaleh:
+                        case EnDepotReceiptType.Havale:
                             detail.RowDesc = Utilities.GetTranslate(string.Format("بابت حواله انبار کالای {0}({1} {2}) در تاریخ {3} از انبار {4} ** شرح حواله: {5}", selectedItems.Single().ProductName, selectedItems.Single().QuantityString, selectedItems.Single().ProductVahed, selectedItems.Single().MasterItem.DateSh, selectedItems.Single().DepotName, selectedItems.Single().Description));
                             break;
                         default:
@@ -189,7 +187,7 @@ namespace AccountingUi.SanadUi.Forms
                         case EnDepotReceiptType.Receipt:
                             detail.RowDesc = Utilities.GetTranslate(string.Format("بابت رسید انبار کالای {0}({1} {2}) در تاریخ {3} به انبار {4} ** شرح رسید: {5}", singledetails.ProductName, singledetails.QuantityString, singledetails.ProductVahed, singledetails.MasterItem.DateSh, singledetails.DepotName, singledetails.Description));
                             break;
-                        case EnDepotReceiptType.Havaleh:
+                        case EnDepotReceiptType.Havale:
                             detail.RowDesc = Utilities.GetTranslate(string.Format("بابت حواله انبار کالای {0}({1} {2}) در تاریخ {3} از انبار {4} ** شرح حواله: {5}", singledetails.ProductName, singledetails.QuantityString, singledetails.ProductVahed, singledetails.MasterItem.DateSh, singledetails.DepotName, singledetails.Description));
                             break;
                         default:
@@ -234,7 +232,7 @@ namespace AccountingUi.SanadUi.Forms
                             case EnDepotReceiptType.Receipt:
                                 detailitem.RowDesc = Utilities.GetTranslate(string.Format("بابت رسید انبار کالای {0}({1} {2}) در تاریخ {3} به انبار {4} ** شرح رسید: {5}", depotReceiptDetail.ProductName, depotReceiptDetail.QuantityString, depotReceiptDetail.ProductVahed, depotReceiptDetail.MasterItem.DateSh, depotReceiptDetail.DepotName, depotReceiptDetail.Description));
                                 break;
-                            case EnDepotReceiptType.Havaleh:
+                            case EnDepotReceiptType.Havale:
                                 detailitem.RowDesc = Utilities.GetTranslate(string.Format("بابت حواله انبار کالای {0}({1} {2}) در تاریخ {3} از انبار {4} ** شرح حواله: {5}", depotReceiptDetail.ProductName, depotReceiptDetail.QuantityString, depotReceiptDetail.ProductVahed, depotReceiptDetail.MasterItem.DateSh, depotReceiptDetail.DepotName, depotReceiptDetail.Description));
                                 break;
                             default:

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.Products.products_group;
 using EntityCache.Business.Accounting.Selection.ProductGroup;
+using AccountingUi.UC;
 using FormCustom.Cache;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -34,17 +35,7 @@ namespace AccountingUi.Selection.ProductGroup
         public FrmProductGroupSelectionMain(string contextGuid, bool isForSelect = false) : base(contextGuid)
         {
             _isForSelect = isForSelect;
-            DGrid = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                ReadOnly = true,
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
-                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                MultiSelect = false,
-                RightToLeft = RightToLeft.Yes
-            };
+            DGrid = ListFormParts.NewGrid();
             DGrid.DataBindingComplete += (s, e) => { if (DGrid.Columns[nameof(Row.Item)] is DataGridViewColumn c) c.Visible = false; };
             DGrid.SelectionChanged += (s, e) => ShowCurrent();
             DGrid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && _isForSelect) SelectCurrent(); };
@@ -56,11 +47,12 @@ namespace AccountingUi.Selection.ProductGroup
             editor.Controls.Add(TXTTitle);
             editor.Controls.Add(new Label { Dock = DockStyle.Top, Text = PacketParser.Utilities.GetTranslate("عنوان لیست و گروه های آن"), Height = 22 });
 
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
-            BTNNew = new Button { Text = PacketParser.Utilities.GetTranslate("جدید (F2)"), Width = 100 };
-            BTNSave = new Button { Text = PacketParser.Utilities.GetTranslate("ثبت (F5)"), Width = 100 };
-            BTNDelete = new Button { Text = PacketParser.Utilities.GetTranslate("حذف"), Width = 100 };
-            BTNSelect = new Button { Text = PacketParser.Utilities.GetTranslate("انتخاب"), Width = 100, Visible = isForSelect };
+            var buttons = ListFormParts.NewButtonBar();
+            BTNNew = ListFormParts.NewButton("جدید (F2)");
+            BTNSave = ListFormParts.NewButton("ثبت (F5)");
+            BTNDelete = ListFormParts.NewButton("حذف");
+            BTNSelect = ListFormParts.NewButton("انتخاب");
+            BTNSelect.Visible = isForSelect;
             BTNNew.Click += (s, e) => NewList();
             BTNSave.Click += async (s, e) => await SaveAsync();
             BTNDelete.Click += async (s, e) => await DeleteAsync();
@@ -70,12 +62,7 @@ namespace AccountingUi.Selection.ProductGroup
             Controls.Add(editor);
             Controls.Add(buttons);
 
-            Text = PacketParser.Utilities.GetTranslate("لیست گروه های منتخب کالا");
-            RightToLeft = RightToLeft.Yes;
-            RightToLeftLayout = true;
-            StartPosition = FormStartPosition.CenterParent;
-            Size = new System.Drawing.Size(900, 560);
-            KeyPreview = true;
+            ListFormParts.SetLook(this, "لیست گروه های منتخب کالا", 900, 560);
             KeyDown += async (s, e) =>
             {
                 switch (e.KeyCode)

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using EntityCache.Business;
+using AccountingUi.UC;
 using FormCustom;
 using FormCustom.Cache;
 using PacketParser.BusinessLayer;
@@ -58,15 +59,8 @@ namespace AccountingUi.Products.products_group
             Controls.Add(table);
             Controls.Add(buttons);
 
-            Text = PacketParser.Utilities.GetTranslate(_isNew ? "تعریف گروه کالا" : "ویرایش گروه کالا");
-            RightToLeft = RightToLeft.Yes;
-            RightToLeftLayout = true;
-            StartPosition = FormStartPosition.CenterParent;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            Size = new System.Drawing.Size(460, 290);
+            ListFormParts.SetDialogLook(this, _isNew ? "تعریف گروه کالا" : "ویرایش گروه کالا", 460, 290);
             CancelButton = BTNCancel;
-            KeyPreview = true;
             KeyDown += async (s, e) =>
             {
                 if (e.KeyCode != Keys.F5) return;

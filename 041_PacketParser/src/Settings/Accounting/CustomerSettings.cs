@@ -125,6 +125,9 @@ namespace PacketParser.Settings.Accounting
         /// </summary>
         [DefaultValue(EnSuggestionType.FillGaps)]
         public EnSuggestionType SuggestionType { get; set; } = EnSuggestionType.FillGaps;
+        // Read and written by the accounting settings window (FrmSettings).
+        public System.Guid DefaultTitleGuid { get; set; }
+        public System.Guid DefaultGroupGuid { get; set; }
         /// <summary>
         /// The DefaultValue text differs from the initializer, so a new instance holds the
         /// initializer's caption.

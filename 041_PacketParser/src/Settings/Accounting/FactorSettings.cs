@@ -162,6 +162,8 @@ namespace PacketParser.Settings.Accounting
         /// کلید تنظیم محلی که زمان آخرین از نو آغاز شدن شماره فیش در آن نگه داشته می شود
         /// </summary>
         public const string FishNumberLastResetTimeKey = "FishNumberLastResetTime";
+        // Read and written by the accounting settings window (FrmSettings).
+        public bool InvoiceOrderIntroductionMethod { get; set; }
     }
 
     /// <summary>

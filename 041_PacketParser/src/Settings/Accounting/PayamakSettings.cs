@@ -244,6 +244,29 @@ namespace PacketParser.Settings.Accounting
         /// pattern and send window.
         /// </summary>
         public System.Collections.Generic.List<PacketParser.BusinessLayer.Models.OccasionCalendarModel> OccasionCalendar { get; set; } = new System.Collections.Generic.List<PacketParser.BusinessLayer.Models.OccasionCalendarModel>();
+        // Read and written by the accounting settings window (FrmSettings).
+        public string BaseHubIp { get; set; }
+        public string SetupIp { get; set; }
+        public string ServerConnectionString { get; set; }
+        public int BaseHubPort { get; set; }
+        public bool SendAfterPardakht_Insert { get; set; }
+        public bool SendAfterPardakht_Update { get; set; }
+        public string PardakhtMessage { get; set; }
+        public PayamakSendStatus LotteryStatus { get; set; }
+        public bool SendAfterPardakht_Insert_Enteghal { get; set; }
+        public bool SendAfterPardakht_Update_Enteghal { get; set; }
+        public string PardakhtEnteghalMessage { get; set; }
+        public PayamakSendStatus PardakhtEnteghalStatus { get; set; }
+        public bool SendAfterReception_Insert_Enteghal { get; set; }
+        public bool SendAfterReception_Update_Enteghal { get; set; }
+        public string ReceptionEnteghalMessage { get; set; }
+        public PayamakSendStatus ReceptionEnteghalStatus { get; set; }
+        public string ProductNegativeMessage { get; set; }
+        public bool ProductNegativeSend { get; set; }
+        public string ProductZiroMessage { get; set; }
+        public bool ProductZiroSend { get; set; }
+        public string ProductOrderPointMessage { get; set; }
+        public bool ProductOrderPointSend { get; set; }
         
     }
 }

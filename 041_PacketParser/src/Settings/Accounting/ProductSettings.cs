@@ -404,6 +404,13 @@ namespace PacketParser.Settings.Accounting
       [DefaultValue((short)600)]
       public short ProductsMainH { get; set; } = 600;
       public Guid DefaultProductGuid { get; set; }
+      // Read and written by the accounting settings window (FrmSettings).
+      public Guid? DefaultGroupGuid { get; set; }
+      public Guid? DefaultUnitGuid { get; set; }
+      public Guid? DefaultFeeProductGuid { get; set; }
+      public Guid? DefaultProfitProductGuid { get; set; }
+      public EnSuggestionType SuggestionType { get; set; } = EnSuggestionType.FillGaps;
+      public bool ShowProductGroupNameInList { get; set; }
       [DefaultValue("مدل")]
       public string ResidT1Name { get; set; } = "مدل";
       [DefaultValue("رنگ")]

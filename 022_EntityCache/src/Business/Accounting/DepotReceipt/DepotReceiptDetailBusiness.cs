@@ -91,11 +91,15 @@ namespace EntityCache.Business.Accounting.DepotReceipt
         /// <summary>مقدار ردیف برای نمایش (تا سه رقم اعشار)</summary>
         public string QuantityString => PacketParser.Utilities.ToString(Quantity, 3);
 
-        public Task SetDepotGuidAsync(Guid value, CancellationToken token = default, string tranName = "")
+        public async Task SetDepotGuidAsync(Guid value, CancellationToken token = default, string tranName = "")
         {
             _depotGuid = value;
-            return Task.CompletedTask;
+            var depot = value == Guid.Empty ? null : await EntityCache.Business.DepotBusiness.GetAsync(ContextGuid, value, token, tranName);
+            DepotName = depot?.Name ?? "";
         }
+
+        /// <summary>نام انبار ردیف، با گزینش انبار خوانده می شود</summary>
+        public string DepotName { get; private set; } = "";
 
         public Task SetV2GuidAsync(EnSystem system, Guid? value, CancellationToken token = default, string tranName = "")
         {

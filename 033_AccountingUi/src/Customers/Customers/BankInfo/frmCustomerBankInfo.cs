@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using AccountingUi.UC;
 using FormCustom;
 using PacketParser.Entities;
 using Utilities = PacketParser.Utilities;
@@ -20,15 +21,7 @@ namespace AccountingUi.Customers.Customers.BankInfo
 
         public frmCustomerBankInfo(string contextGuid) : base(contextGuid)
         {
-            Text = Utilities.GetTranslate("انتخاب بانک");
-            RightToLeft = RightToLeft.Yes;
-            RightToLeftLayout = true;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ClientSize = new Size(320, 100);
-            KeyPreview = true;
+            ListFormParts.SetDialogLook(this, "انتخاب بانک", 320, 100, clientArea: true);
 
             cmbBank = new ComboBox
             {

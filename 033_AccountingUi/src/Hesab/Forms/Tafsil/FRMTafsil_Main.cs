@@ -1,11 +1,8 @@
 using AccountingDal.Access.Interfaces;
 using AccountingUi.Hesab.Forms;
-using EntityCache.Business.Accounting;
 using PacketParser.Entities;
-using PacketParser.Filters;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -31,29 +28,11 @@ namespace AccountingUi.Hesab.Forms.Tafsil
             SelectMode = true;
             Access = access;
             _moeinGuid = moeinGuid == Guid.Empty ? null : moeinGuid;
-            _tafsilLevel = tafsilLevel != EnTafsilLevel.None ? tafsilLevel : tafsilRelationLevel switch
-            {
-                EnMoeinTafsilRelationLevel.One => EnTafsilLevel.Level1,
-                EnMoeinTafsilRelationLevel.Two => EnTafsilLevel.Level2,
-                EnMoeinTafsilRelationLevel.Three => EnTafsilLevel.Level3,
-                EnMoeinTafsilRelationLevel.Four => EnTafsilLevel.Level4,
-                _ => EnTafsilLevel.None
-            };
+            _tafsilLevel = tafsilLevel != EnTafsilLevel.None ? tafsilLevel : AccountSearch.TafsilLevel(tafsilRelationLevel);
             Name = "FRMTafsil_Main";
         }
 
-        protected override async Task<IEnumerable<(Guid Guid, long Code, string Name, string Detail)>> FetchAsync(string search, CancellationToken token)
-        {
-            var isCode = search.Length > 0 && search.All(char.IsDigit);
-            var filter = new TafsilFilter
-            {
-                CodeSearchString = isCode ? search : "",
-                NameSearchString = isCode ? "" : search,
-                RelatedMoeinGuid = _moeinGuid,
-                TafsilLevel = _tafsilLevel
-            };
-            return (await TafsilBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting, filter, token))?
-                .Select(q => (q.Guid, q.Code, q.Name, q.Account.ToString("N0")));
-        }
+        protected override Task<IEnumerable<(Guid Guid, long Code, string Name, string Detail)>> FetchAsync(string search, CancellationToken token)
+            => FetchTafsilAsync(AccountSearch.TafsilFilter(search, relatedMoeinGuid: _moeinGuid, tafsilLevel: _tafsilLevel), token);
     }
 }

@@ -25,20 +25,7 @@ namespace AccountingUi.Hesab.Forms.UC
         protected UCAccountListBase()
         {
             txtSearch = new TextBox { Dock = DockStyle.Top, Name = "txtSearch" };
-            DGrid = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                Name = "DGrid",
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                ReadOnly = true,
-                RowHeadersVisible = false,
-                MultiSelect = false,
-                SelectionMode = DataGridViewSelectionMode.FullRowSelect
-            };
-            DGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = "DGCode", HeaderText = "کد", Width = 110 });
-            DGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = "DGName", HeaderText = "نام حساب", AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
-            DGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = "DGAccount", HeaderText = "مانده", Width = 140 });
+            DGrid = AccountSearch.NewAccountGrid(110, "نام حساب", "DGAccount", "مانده", 140);
             DGrid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) ActivateCurrentRow(); };
             DGrid.CellClick += (s, e) => { if (e.RowIndex >= 0 && DGrid.Rows[e.RowIndex].Tag is Guid g) OnRowClicked(g); };
             DGrid.RowEnter += (s, e) => { if (e.RowIndex >= 0 && DGrid.Rows[e.RowIndex].Tag is Guid g) { SelectedGuid = g; OnRowEntered(g); } };

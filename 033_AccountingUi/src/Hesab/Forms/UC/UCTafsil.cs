@@ -1,7 +1,6 @@
 using AccountingDal.Access.Interfaces;
 using EntityCache.Business.Accounting;
 using PacketParser.Entities;
-using PacketParser.Filters;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,23 +34,8 @@ namespace AccountingUi.Hesab.Forms.UC
 
         protected override async Task<IEnumerable<(Guid Guid, long Code, string Name, decimal Account)>> FetchAsync(CancellationToken token)
         {
-            var search = SearchString.Trim();
-            var isCode = search.Length > 0 && search.All(char.IsDigit);
-            var filter = new TafsilFilter
-            {
-                CodeSearchString = isCode ? search : "",
-                NameSearchString = isCode ? "" : search,
-                RelatedMoeinGuid = _moeinGuid,
-                Status = Status,
-                TafsilLevel = Level switch
-                {
-                    EnMoeinTafsilRelationLevel.One => EnTafsilLevel.Level1,
-                    EnMoeinTafsilRelationLevel.Two => EnTafsilLevel.Level2,
-                    EnMoeinTafsilRelationLevel.Three => EnTafsilLevel.Level3,
-                    EnMoeinTafsilRelationLevel.Four => EnTafsilLevel.Level4,
-                    _ => EnTafsilLevel.None
-                }
-            };
+            var filter = AccountSearch.TafsilFilter(SearchString.Trim(), relatedMoeinGuid: _moeinGuid,
+                tafsilLevel: AccountSearch.TafsilLevel(Level), status: Status);
             return (await TafsilBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting, filter, token))?
                 .OrderBy(q => q.Code).Select(q => (q.Guid, q.Code, q.Name, q.Account));
         }

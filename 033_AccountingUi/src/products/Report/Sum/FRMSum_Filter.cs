@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.products;
+using AccountingUi.UC;
 using FormCustom.Cache;
 using PacketParser.Entities;
 using Serilog;
@@ -38,13 +39,7 @@ namespace AccountingUi.Products.Report.Sum
             table.Controls.Add(BTNReport, 1, 2);
             Controls.Add(table);
 
-            Text = $"{PacketParser.Utilities.GetTranslate("جمع")} {PacketParser.Utilities.GetDisplay(type)}";
-            RightToLeft = RightToLeft.Yes;
-            RightToLeftLayout = true;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            Size = new System.Drawing.Size(360, 180);
-            KeyPreview = true;
+            ListFormParts.SetDialogLook(this, $"{PacketParser.Utilities.GetTranslate("جمع")} {PacketParser.Utilities.GetDisplay(type)}", 360, 180, centerParent: false);
             KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.F5)

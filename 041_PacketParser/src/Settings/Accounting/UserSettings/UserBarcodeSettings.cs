@@ -49,5 +49,7 @@ namespace PacketParser.Settings.Accounting.UserSettings
         [DefaultValue(1)]
         public int MablaghT_Sell { set; get; } = 1;
         public string ContorolT_Sell { set; get; } = "";
+        // Read and written by the accounting settings window (FrmSettings).
+        public PacketParser.Entities.EnOrderBarcodeDetect OrderBarcodeDetect { get; set; }
     }
 }

@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using AccountingDal.Access.Interfaces;
+using EntityCache.Business.Accounting;
+using FormCustom;
+using FormCustom.Cache;
+using PacketParser.Entities;
+using PacketParser.Filters;
+
+namespace AccountingUi.CashierLog
+{
+    /// <summary>
+    /// The change history of one document: the users' log entries recorded for its guid (and
+    /// of its log type), newest first, read-only.
+    /// </summary>
+    public class FRMLogMain : CacheBaseForm
+    {
+        private readonly Guid _guid;
+        private readonly EnLog _type;
+        private readonly DataGridView dgLog;
+
+        public IMenuAccess Access { get; }
+
+        public FRMLogMain(string contextGuid, Guid guid, EnLog type, IMenuAccess access) : base(contextGuid)
+        {
+            _guid = guid;
+            _type = type;
+            Access = access;
+            dgLog = new DataGridView
+            {
+                Dock = DockStyle.Fill,
+                ReadOnly = true,
+                AllowUserToAddRows = false,
+                AllowUserToDeleteRows = false,
+                AutoGenerateColumns = false,
+                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                RightToLeft = RightToLeft.Yes,
+            };
+            AddColumn(nameof(CashiersLogBusiness.DateSH), "تاریخ");
+            AddColumn(nameof(CashiersLogBusiness.Time), "ساعت");
+            AddColumn(nameof(CashiersLogBusiness.CashierName), "کاربر");
+            AddColumn(nameof(CashiersLogBusiness.Action), "عملیات");
+            AddColumn(nameof(CashiersLogBusiness.Title), "شرح");
+            ClientSize = new System.Drawing.Size(800, 450);
+            RightToLeft = RightToLeft.Yes;
+            StartPosition = FormStartPosition.CenterParent;
+            Text = PacketParser.Utilities.GetTranslate("تاریخچه تغییرات");
+            Controls.Add(dgLog);
+            Load += FRMLogMain_Load;
+        }
+
+        private void AddColumn(string property, string header)
+        {
+            dgLog.Columns.Add(new DataGridViewTextBoxColumn
+            {
+                DataPropertyName = property,
+                HeaderText = PacketParser.Utilities.GetTranslate(header),
+            });
+        }
+
+        private async void FRMLogMain_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                var list = await CashiersLogBusiness.GetAllAsync(ContextGuid, new CashierLogFilter { SanadGuid = _guid }, Token);
+                dgLog.DataSource = list?.Where(p => p.SanadType == _type).OrderByDescending(p => p.DateM)
+                    .ToSortableBindingList();
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+            }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System.Windows.Forms;
+
+namespace AccountingUi.UC
+{
+    /// <summary>
+    /// What the code-built list windows (frmTaxCurrency, FRMDecimalMain, FrmProductGroupSelectionMain, frmNoteMainNew)
+    /// and the small dialogs share: their read-only grid and its bound columns, the button bar under it and the
+    /// window's look.
+    /// </summary>
+    internal static class ListFormParts
+    {
+        /// <summary>A read-only grid filling its parent, one whole row selected at a time.</summary>
+        public static DataGridView NewGrid(bool autoGenerateColumns = true) => new DataGridView
+        {
+            Dock = DockStyle.Fill,
+            ReadOnly = true,
+            AllowUserToAddRows = false,
+            AllowUserToDeleteRows = false,
+            AutoGenerateColumns = autoGenerateColumns,
+            AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
+            SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+            MultiSelect = false,
+            RightToLeft = RightToLeft.Yes
+        };
+
+        /// <summary>A column bound to the rows' property of that name, its header translated.</summary>
+        public static void AddBoundColumn(this DataGridView grid, string property, string header)
+            => grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = property, HeaderText = PacketParser.Utilities.GetTranslate(header), Name = property });
+
+        /// <summary>The bar of buttons at the bottom, laid from the right.</summary>
+        public static FlowLayoutPanel NewButtonBar()
+            => new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
+
+        public static Button NewButton(string text, int width = 100)
+            => new Button { Text = PacketParser.Utilities.GetTranslate(text), Width = width };
+
+        /// <summary>The translated title, right-to-left layout, size and KeyPreview; centred on the parent where asked.</summary>
+        public static void SetLook(Form form, string title, int width, int height, bool centerParent = true)
+        {
+            form.Text = PacketParser.Utilities.GetTranslate(title);
+            form.RightToLeft = RightToLeft.Yes;
+            form.RightToLeftLayout = true;
+            if (centerParent)
+                form.StartPosition = FormStartPosition.CenterParent;
+            form.Size = new System.Drawing.Size(width, height);
+            form.KeyPreview = true;
+        }
+
+        /// <summary>
+        /// As SetLook, for a fixed dialog without maximise and minimise boxes; where clientArea the size is the
+        /// client area's.
+        /// </summary>
+        public static void SetDialogLook(Form form, string title, int width, int height, bool centerParent = true,
+            bool clientArea = false)
+        {
+            form.FormBorderStyle = FormBorderStyle.FixedDialog;
+            form.MaximizeBox = form.MinimizeBox = false;
+            SetLook(form, title, width, height, centerParent);
+            if (clientArea)
+                form.ClientSize = new System.Drawing.Size(width, height);
+        }
+    }
+}
