@@ -1,7 +1,4 @@
-using AccountingUi._Common;
 using EntityCache.Business;
-using EntityCache.DtoModel.Student;
-using FormCustom.Controls;
 using PacketParser.Access;
 using PacketParser.Entities;
 using Serilog;
@@ -32,7 +29,7 @@ namespace AccountingUi.User
                 // The group may be missing from the store; in that case nothing is added.
                 if (prdGroup == null) return;
 
-                var kardexAccess = new clsKardexAccess(prdGroup.Guid, "گروه کالای " + prdGroup?.Name, EnKardexAccessType.Group);
+                var kardexAccess = new clsKardexAccess(prdGroup.Guid, "گروه کالای " + prdGroup?.Name, EnKardexAccessType.PrdGroup);
                 ucKardexAccessList1.AddData(kardexAccess);
             }
             catch (Exception exception)

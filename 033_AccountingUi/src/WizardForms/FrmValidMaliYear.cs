@@ -4,8 +4,6 @@ using AccountingDal.SqlServerMaliYearClass;
 using JallaLio;
 using JallaLio.AssistanceClasses;
 using JallaLio.Persistence.Repositories;
-using JallaLio.Utilities;
-using Accounting6;
 using BackUpDLL;
 using DevComponents.DotNetBar;
 using FormCustom;
@@ -170,7 +168,7 @@ namespace AccountingUi.WizardForms
                     // A non-successful status is only recorded in ret. The next check ends the
                     // whole handler on an error, so a failed attempt does not move on to the next
                     // name.
-                    if (res.Status != EnCreateDataBase.Successful)
+                    if (res.Status != EnCreateDataBase.Success)
                     {
                         ret.AddReturnedValue(res.ReturnedSaveFuncInfo);
                     }

@@ -244,7 +244,7 @@ namespace AccountingUi.Customers.Cards
             finally
             {
                 btn_sabt.Enabled = true;
-                if (res.HasError) await this.ShowReturnedSavedFuncInfoAsync(res, GetTranslate("خطا در ثبت کارت اشخاص"));
+                if (res.HasError) await this.ShowReturnedSavedFuncInfoAsync(res, PacketParser.Utilities.GetTranslate("خطا در ثبت کارت اشخاص"));
                 else
                 {
                     DialogResult = DialogResult.OK;

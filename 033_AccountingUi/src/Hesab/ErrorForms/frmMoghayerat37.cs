@@ -204,7 +204,7 @@ public class frmMoghayerat37 : AccountingBaseForm
                     }
 
 
-                    result = await new AccountingUi.factor.FRM_Factor(await CashierBusiness.GetCurrentCashierAsync(ContextGuid), ContextGuid, orderBusiness).ShowAsync(this);
+                    result = await new AccountingUi.factor.FRM_Factor(await CashierBusiness.GetCurrentCashierAsync(ContextGuid), ContextGuid, orderBusiness, null).ShowAsync(this);
                     break;
             }
 

@@ -144,7 +144,7 @@ namespace AccountingUi.Hesab.ErrorForms
                             await this.ShowErrorAsync(PacketParser.Utilities.GetTranslate("فاکتور مورد نظر یافت نشد"), "خطا");
                             return;
                         }
-                        d = await new factor.FRM_Factor(await CashierBusiness.GetCurrentCashierAsync(ContextGuid), ContextGuid, rFactor).ShowAsync(this);
+                        d = await new factor.FRM_Factor(await CashierBusiness.GetCurrentCashierAsync(ContextGuid), ContextGuid, rFactor, null).ShowAsync(this);
                         break;
                 }
                 if (d == DialogResult.OK)

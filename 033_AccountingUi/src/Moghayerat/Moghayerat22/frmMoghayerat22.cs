@@ -16,7 +16,6 @@ using AccountingUi.SanadUi;
 using FormCustom.Cache;
 using FormCustom.Waiting;
 using PacketParser;
-using PacketParser.BusinessLayer.Sanad;
 using Serilog;
 using Utilities = PacketParser.Utilities;
 using ContentAlignment = System.Drawing.ContentAlignment;
@@ -257,7 +256,7 @@ namespace AccountingUi.Moghayerat.Moghayerat22
                 var lst = _lst.ToList();
                 foreach (var sanadNo in lst)
                 {
-                    var sanad = await SanadBusiness.GetAsync(contextGuid: ContextGuid, pk: sanadNo.SanadNo);
+                    var sanad = await SanadBusiness.GetAsync(contextGuid: ContextGuid, SanadNo: sanadNo.SanadNo);
                     // A voucher that no longer exists is skipped without notice.
                     if (sanad == null) continue;
                     // Group detail lines by their source key (Item1 is the guid, Item2 is the
@@ -284,7 +283,7 @@ namespace AccountingUi.Moghayerat.Moghayerat22
                         // returns. Errors are reported together at the end.
                         res.AddReturnedValue(await CLSEditSanad.ReGenerateSanadAsync(contextGuid: ContextGuid,
                             asGuid: moghayerat.AsGuid,
-                            asDocument: moghayerat.AsType, enSystem: EnSystem.Accounting));
+                            asType: moghayerat.AsType, system: EnSystem.Accounting));
                     }
                 }
 
@@ -309,7 +308,7 @@ namespace AccountingUi.Moghayerat.Moghayerat22
                 if (res.HasError)
                 {
                     await this.ShowInvokedReturnedSavedFuncInfoAsync(
-                        returnedSavedFuncInfo: res,
+                        returnedInfo: res,
                         title: "پیغام سیستم");
                 }
             }

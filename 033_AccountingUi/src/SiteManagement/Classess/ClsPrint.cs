@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using AccountingUi.Properties;
-using Payamak_Hesabdari;
 using PacketParser.Entities.Interfaces;
 
 namespace AccountingUi.SiteManagement.Classess

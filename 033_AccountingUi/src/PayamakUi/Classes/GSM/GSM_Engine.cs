@@ -1,7 +1,6 @@
 using EntityCache;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
-using PacketParser.Database.Database.Test;
 using PacketParser.Entities;
 using PayamakUi.Classes.Web;
 using Serilog;

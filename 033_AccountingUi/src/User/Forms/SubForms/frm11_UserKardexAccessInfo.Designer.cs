@@ -8,13 +8,13 @@ namespace AccountingUi.User.Forms.SubForms
     partial class frm11_UserKardexAccessInfo
     {
         private System.ComponentModel.IContainer components = null;
-        private UcKardexAccessNew ucKardexAccess1;
+        private UcKardexAccess ucKardexAccess1;
 
         #region Windows Form Designer generated code
 
         private void InitializeComponent()
         {
-            this.ucKardexAccess1 = new UcKardexAccessNew();
+            this.ucKardexAccess1 = new UcKardexAccess();
             this.SuspendLayout();
             // 
             // ucKardexAccess1
