@@ -6,11 +6,11 @@ namespace AccountingUi
 {
     /// <summary>
     /// Grid set-up the forms run right after InitializeComponent: the application font on the grid,
-    /// its cells and its headers; optionally double buffering, which WinForms keeps non-public.
+    /// its cells and its headers; optionally double buffering, which WinForms keeps non-public, and right-to-left.
     /// </summary>
     public static class FormExtentions
     {
-        public static void Initialize(this DataGridView grid, Font font, bool doubleBuffered = false)
+        public static void Initialize(this DataGridView grid, Font font, bool doubleBuffered = false, bool rightToLeft = false)
         {
             if (grid == null)
                 return;
@@ -24,6 +24,8 @@ namespace AccountingUi
 
             if (doubleBuffered)
                 typeof(DataGridView).GetProperty("DoubleBuffered", BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(grid, true, null);
+            if (rightToLeft)
+                grid.RightToLeft = RightToLeft.Yes;
         }
     }
 }

@@ -42,7 +42,7 @@ namespace AccountingUi.factor
             AddRow(table, 0, "شماره", NUMId2);
             AddRow(table, 1, "شماره سند", NUMSanadNo);
             AddRow(table, 2, "تاریخ", DTPDate);
-            var BTNOk = new Button { Text = PacketParser.Utilities.GetTranslate("تایید (F5)"), Width = 100 };
+            var BTNOk = ListFormParts.NewButton("تایید (F5)");
             BTNOk.Click += (s, e) => Accept();
             table.Controls.Add(BTNOk, 1, 3);
             Controls.Add(table);

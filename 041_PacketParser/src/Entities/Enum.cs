@@ -321,9 +321,9 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("درصد هدیه")] PercentForGift = 7,
         [PersianNameAttribute.PersianName("مبلغ هدیه")] PriceForGift = 8,
         // The coupon window's "no discount" and its commission (wage) kinds.
-        [PersianNameAttribute.PersianName("بدون تخفیف")] None = 9,
-        [PersianNameAttribute.PersianName("درصد کارمزد")] PercentWage = 10,
-        [PersianNameAttribute.PersianName("مبلغ کارمزد")] PriceWage = 11
+        [PersianNameAttribute.PersianName("بدون تخفیف")] None = 16,
+        [PersianNameAttribute.PersianName("درصد کارمزد")] PercentWage = 17,
+        [PersianNameAttribute.PersianName("مبلغ کارمزد")] PriceWage = 18
         ,
         Amount = 9,
         Flat = 10,

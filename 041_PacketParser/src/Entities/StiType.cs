@@ -53,7 +53,8 @@ namespace PacketParser.Entities
         Resid = 14,
 
         [PersianName("تولید")]
-        Tolid = 15,        // Layouts the report forms name (033).
+        Tolid = 15,
+        // Layouts the report forms name (033).
         AccountingGroup = 16,
         Bank = 17,
         Barcode24 = 18,

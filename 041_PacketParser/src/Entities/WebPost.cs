@@ -31,28 +31,20 @@ namespace PacketParser.Entities
         /// <summary>
         /// The posts the service publishes for the given program (an empty list when it cannot be reached).
         /// </summary>
-        public static async Task<List<WebPost>> GetAllBySourceAsync(ENSource source, CancellationToken token = default, int timeOutMilliSeconds = 15000)
-        {
-            try
-            {
-                var args = new Dictionary<string, string> { { "source", $"{(short)source}" } };
-                var response = await HttpHelpers.GetFromApi<List<WebPost>>(HttpHelpers.ApiUrl + "Post/GetAllBySource", token, (short)HttpRequestActions.ReadRequest, args, timeOutMilliSeconds);
-                if (!response.HasError && response.value?.Data != null)
-                    return response.value.Data;
-            }
-            catch (Exception ex) { Serilog.Log.Error(ex, ""); }
-            return new List<WebPost>();
-        }
+        public static Task<List<WebPost>> GetAllBySourceAsync(ENSource source, CancellationToken token = default, int timeOutMilliSeconds = 15000)
+            => GetAllBySourceAsync(new Dictionary<string, string> { { "source", $"{(short)source}" } }, token, timeOutMilliSeconds);
 
         /// <summary>
         /// The posts the service publishes for the given program and licence serial (an empty list
         /// when it cannot be reached).
         /// </summary>
-        public static async Task<List<WebPost>> GetAllBySourceAsync(ENSource source, long lkSerial, CancellationToken token = default, int timeOutMilliSeconds = 15000)
+        public static Task<List<WebPost>> GetAllBySourceAsync(ENSource source, long lkSerial, CancellationToken token = default, int timeOutMilliSeconds = 15000)
+            => GetAllBySourceAsync(new Dictionary<string, string> { { "source", $"{(short)source}" }, { "lkSerial", $"{lkSerial}" } }, token, timeOutMilliSeconds);
+
+        private static async Task<List<WebPost>> GetAllBySourceAsync(Dictionary<string, string> args, CancellationToken token, int timeOutMilliSeconds)
         {
             try
             {
-                var args = new Dictionary<string, string> { { "source", $"{(short)source}" }, { "lkSerial", $"{lkSerial}" } };
                 var response = await HttpHelpers.GetFromApi<List<WebPost>>(HttpHelpers.ApiUrl + "Post/GetAllBySource", token, (short)HttpRequestActions.ReadRequest, args, timeOutMilliSeconds);
                 if (!response.HasError && response.value?.Data != null)
                     return response.value.Data;

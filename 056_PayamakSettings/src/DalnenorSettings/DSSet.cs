@@ -1,19 +1,10 @@
-using System.Data;
-
 namespace PayamakSettings.DalnenorSettings
 {
     /// <summary>
-    /// The settings DataSet ReadSettings caches: the SMS database's SMS_ApplicationSetting table, the same
-    /// typed table as PayamakDAL's DSSMS.
+    /// The settings DataSet ReadSettings caches: PayamakDAL's DSSMS, whose one built table is the SMS
+    /// database's SMS_ApplicationSetting.
     /// </summary>
-    public class DSSet : DataSet
+    public class DSSet : PayamakDAL.DSSMS
     {
-        public DSSet()
-        {
-            Tables.Add(new PayamakDAL.DSSMS.SMS_ApplicationSettingDataTable());
-        }
-
-        public PayamakDAL.DSSMS.SMS_ApplicationSettingDataTable SMS_ApplicationSetting =>
-            (PayamakDAL.DSSMS.SMS_ApplicationSettingDataTable)Tables["SMS_ApplicationSetting"];
     }
 }

@@ -78,7 +78,7 @@ namespace AccountingUi.DiscountCoupon.Gift
             try
             {
                 InitializeComponent();
-                dgTypeGift.Initialize(ApllicationSettings.APPSettings.Font);
+                dgTypeGift.Initialize(ApllicationSettings.APPSettings.Font, rightToLeft: true);
                 _cls = cls;
 
                 #region Load Data

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using EntityCache.Business;
 using FormCustom;
 using FormCustom.Cache;
+using AccountingUi.UC;
 using PacketParser.Entities;
 
 namespace AccountingUi.Desc.Forms
@@ -26,23 +27,8 @@ namespace AccountingUi.Desc.Forms
         {
             _section = section;
             txtSearch = new TextBox { Dock = DockStyle.Top, RightToLeft = RightToLeft.Yes };
-            dgDesc = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                ReadOnly = true,
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                AutoGenerateColumns = false,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
-                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                MultiSelect = false,
-                RightToLeft = RightToLeft.Yes,
-            };
-            dgDesc.Columns.Add(new DataGridViewTextBoxColumn
-            {
-                DataPropertyName = nameof(DescBusiness.Description),
-                HeaderText = PacketParser.Utilities.GetTranslate("شرح"),
-            });
+            dgDesc = ListFormParts.NewGrid(false);
+            dgDesc.AddBoundColumn(nameof(DescBusiness.Description), "شرح");
             ClientSize = new System.Drawing.Size(600, 400);
             RightToLeft = RightToLeft.Yes;
             StartPosition = FormStartPosition.CenterParent;

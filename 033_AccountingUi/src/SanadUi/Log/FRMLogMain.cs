@@ -5,6 +5,7 @@ using AccountingDal.Access.Interfaces;
 using EntityCache.Business.Accounting;
 using FormCustom;
 using FormCustom.Cache;
+using AccountingUi.UC;
 using PacketParser.Entities;
 using PacketParser.Filters;
 
@@ -38,26 +39,17 @@ namespace AccountingUi.CashierLog
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect,
                 RightToLeft = RightToLeft.Yes,
             };
-            AddColumn(nameof(CashiersLogBusiness.DateSH), "تاریخ");
-            AddColumn(nameof(CashiersLogBusiness.Time), "ساعت");
-            AddColumn(nameof(CashiersLogBusiness.CashierName), "کاربر");
-            AddColumn(nameof(CashiersLogBusiness.Action), "عملیات");
-            AddColumn(nameof(CashiersLogBusiness.Title), "شرح");
+            dgLog.AddBoundColumn(nameof(CashiersLogBusiness.DateSH), "تاریخ");
+            dgLog.AddBoundColumn(nameof(CashiersLogBusiness.Time), "ساعت");
+            dgLog.AddBoundColumn(nameof(CashiersLogBusiness.CashierName), "کاربر");
+            dgLog.AddBoundColumn(nameof(CashiersLogBusiness.Action), "عملیات");
+            dgLog.AddBoundColumn(nameof(CashiersLogBusiness.Title), "شرح");
             ClientSize = new System.Drawing.Size(800, 450);
             RightToLeft = RightToLeft.Yes;
             StartPosition = FormStartPosition.CenterParent;
             Text = PacketParser.Utilities.GetTranslate("تاریخچه تغییرات");
             Controls.Add(dgLog);
             Load += FRMLogMain_Load;
-        }
-
-        private void AddColumn(string property, string header)
-        {
-            dgLog.Columns.Add(new DataGridViewTextBoxColumn
-            {
-                DataPropertyName = property,
-                HeaderText = PacketParser.Utilities.GetTranslate(header),
-            });
         }
 
         private async void FRMLogMain_Load(object sender, EventArgs e)

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using AccountingUi.UC;
 using AccountingDal.Access.Interfaces;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -91,8 +92,8 @@ namespace AccountingUi.Products.Enteghal
                 ShowLines();
             };
 
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
-            BTNSave = new Button { Text = PacketParser.Utilities.GetTranslate("ثبت (F5)"), Width = 100 };
+            var buttons = ListFormParts.NewButtonBar();
+            BTNSave = ListFormParts.NewButton("ثبت (F5)");
             BTNPrint = new Button { Text = PacketParser.Utilities.GetTranslate("چاپ"), Width = 100, Enabled = !_isNew };
             buttons.Controls.AddRange(new Control[] { BTNSave, BTNPrint });
 

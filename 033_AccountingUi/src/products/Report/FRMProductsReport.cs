@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using AccountingUi.UC;
 using AccountingDal.Access.Interfaces;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -45,7 +46,7 @@ namespace AccountingUi.Products.Report
             TXTCode = new TextBox { Width = 120 };
             DTPFrom = new DateTimePicker { Width = 130, Value = DateTime.Today.AddMonths(-1) };
             DTPTo = new DateTimePicker { Width = 130, Value = DateTime.Today };
-            var BTNShow = new Button { Text = PacketParser.Utilities.GetTranslate("نمایش (F5)"), Width = 100 };
+            var BTNShow = ListFormParts.NewButton("نمایش (F5)");
             LBLProduct = new Label { AutoSize = true, Padding = new Padding(0, 6, 0, 0) };
             top.Controls.AddRange(new Control[]
             {

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using AccountingUi.UC;
 using AccountingDal.Access.Interfaces;
 using EntityCache.Business;
 using FormCustom.Cache;
@@ -38,8 +39,8 @@ namespace AccountingUi.Products.SpecialGroup
                 CMBLevel.Items.Add(i);
             TXTTitle = new TextBox { Width = 220 };
             TXTCode = new TextBox { Width = 120 };
-            BTNAdd = new Button { Text = PacketParser.Utilities.GetTranslate("افزودن کالا"), Width = 100 };
-            BTNSave = new Button { Text = PacketParser.Utilities.GetTranslate("ثبت (F5)"), Width = 100 };
+            BTNAdd = ListFormParts.NewButton("افزودن کالا");
+            BTNSave = ListFormParts.NewButton("ثبت (F5)");
             top.Controls.AddRange(new Control[]
             {
                 new Label { Text = PacketParser.Utilities.GetTranslate("لیست"), AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, CMBLevel,

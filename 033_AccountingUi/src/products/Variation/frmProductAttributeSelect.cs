@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using AccountingUi.UC;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Filters;
@@ -57,8 +58,8 @@ namespace AccountingUi.Products.Variation
             };
             DGrid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && !_isMultiSelect) Accept(); };
 
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
-            BTNOk = new Button { Text = PacketParser.Utilities.GetTranslate("تایید"), Width = 90 };
+            var buttons = ListFormParts.NewButtonBar();
+            BTNOk = ListFormParts.NewButton("تایید", 90);
             BTNCancel = new Button { Text = PacketParser.Utilities.GetTranslate("انصراف"), Width = 90, DialogResult = DialogResult.Cancel };
             BTNOk.Click += (s, e) => Accept();
             buttons.Controls.Add(BTNOk);

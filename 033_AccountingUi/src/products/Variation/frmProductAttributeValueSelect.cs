@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using AccountingUi.UC;
 using EntityCache.Business.Accounting.ProductAttrebutes;
 using FormCustom.Cache;
 using Serilog;
@@ -26,8 +27,8 @@ namespace AccountingUi.Products.Variation
             LSTValues.DoubleClick += (s, e) => Accept();
             LSTValues.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Accept(); };
 
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
-            BTNOk = new Button { Text = PacketParser.Utilities.GetTranslate("تایید"), Width = 90 };
+            var buttons = ListFormParts.NewButtonBar();
+            BTNOk = ListFormParts.NewButton("تایید", 90);
             BTNCancel = new Button { Text = PacketParser.Utilities.GetTranslate("انصراف"), Width = 90, DialogResult = DialogResult.Cancel };
             BTNOk.Click += (s, e) => Accept();
             buttons.Controls.Add(BTNOk);

@@ -50,8 +50,8 @@ namespace AccountingUi.Products.products_group
             AddRow(table, 2, "گروه والد", CMBParent);
             AddRow(table, 3, "توضیحات", TXTDescription);
 
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
-            BTNSave = new Button { Text = PacketParser.Utilities.GetTranslate("ثبت (F5)"), Width = 100 };
+            var buttons = ListFormParts.NewButtonBar();
+            BTNSave = ListFormParts.NewButton("ثبت (F5)");
             BTNCancel = new Button { Text = PacketParser.Utilities.GetTranslate("انصراف"), Width = 100, DialogResult = DialogResult.Cancel };
             BTNSave.Click += async (s, e) => await SaveAsync();
             buttons.Controls.Add(BTNSave);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using AccountingUi.UC;
 using EntityCache.Business;
 using FormCustom.Cache;
 using PacketParser.Entities;
@@ -50,10 +51,10 @@ namespace AccountingUi.Products.products_group
             ucProductGroup = new UcProductGroup { Dock = DockStyle.Fill, IsCheckBoxTree = isMultiSelect };
             ucProductGroup.SelectedGroupChanged += () => CurrentGroup = ucProductGroup.LastSelectedGroup;
 
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
-            BTNSelect = new Button { Text = PacketParser.Utilities.GetTranslate("انتخاب (F5)"), Width = 100 };
-            BTNNew = new Button { Text = PacketParser.Utilities.GetTranslate("جدید (F2)"), Width = 100 };
-            BTNEdit = new Button { Text = PacketParser.Utilities.GetTranslate("ویرایش (F3)"), Width = 100 };
+            var buttons = ListFormParts.NewButtonBar();
+            BTNSelect = ListFormParts.NewButton("انتخاب (F5)");
+            BTNNew = ListFormParts.NewButton("جدید (F2)");
+            BTNEdit = ListFormParts.NewButton("ویرایش (F3)");
             BTNCancel = new Button { Text = PacketParser.Utilities.GetTranslate("انصراف"), Width = 100, DialogResult = DialogResult.Cancel };
             BTNSelect.Click += (s, e) => SelectGroup();
             BTNNew.Click += async (s, e) => await EditAsync(true);
