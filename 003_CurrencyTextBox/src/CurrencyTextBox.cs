@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -59,9 +60,18 @@ namespace FormCustom.CurrencyTextBox
         private ToolTip _TT;
         private IContainer components;
 
+        /// <summary>
+        /// What the tooltip shows. The members from Both on are the names the forms set; each has
+        /// its own value and ShowTolltip has no case for them, so they show nothing extra (the
+        /// switch's default, an empty tooltip).
+        /// </summary>
         public enum ENShowHorofi : int
         {
-            AdadiFormatN0, Horofi, Adadi, HorofiBaRial, None
+            AdadiFormatN0, Horofi, Adadi, HorofiBaRial, None,
+            Both, Both_Prefix_And_Postfix, Bottom, ByRial, ComaNumber, ENEBBay, Hide, Horof, Meghdar, MeghdarRial, More,
+            NOshowHoroof, NoShow, NotSHow, On, OnByCalculate, PLUS_RIYAL, PanelNumberWordShow, Rial, RialToman, Sefr,
+            ShowAllInOneTooltip, ShowAtLostFocuse, ShowInToolTip, SmallThousands, StrByStrFalseMoneyFalse, ToolTip,
+            TooltipNothing, True, ValueMemberEnglish, ما
         }
 
         public bool AllowEmpty
@@ -92,10 +102,10 @@ namespace FormCustom.CurrencyTextBox
                 // range a double holds exactly and within MaxLength once grouped.
                 if (Conversion.Val(value) < 1.0E+15)
                 {
-                    // Setting Value and then base.Text writes the same string twice, and each
+                    // SetValueText and then base.Text write the same string twice, and each
                     // write raises TextChanged, which reformats the text.
-                    Value = value;
-                    base.Text = Value;
+                    SetValueText(value);
+                    base.Text = Text;
                 }
 
                 // Alignment is forced to Left on every assignment, so a TextAlign set in the
@@ -219,6 +229,40 @@ namespace FormCustom.CurrencyTextBox
             set
             {
                 _TT = value;
+            }
+        }
+
+        /// <summary>Raised when the amount changes; not again when the text is only regrouped.</summary>
+        public event EventHandler ValueChanged;
+        private decimal _LastValue;
+        private string _ToolTipPostFix = "";
+
+        /// <summary>Font of the big amount label.</summary>
+        public Font ToolTipFont
+        {
+            get
+            {
+                return _BigFont;
+            }
+
+            set
+            {
+                _BigFont = value;
+                Label1.Font = value;
+            }
+        }
+
+        /// <summary>Text shown after the amount in the tooltip and the big label.</summary>
+        public string ToolTipPostFix
+        {
+            get
+            {
+                return _ToolTipPostFix;
+            }
+
+            set
+            {
+                _ToolTipPostFix = value ?? "";
             }
         }
 
@@ -409,27 +453,30 @@ namespace FormCustom.CurrencyTextBox
             }
         }
 
-        public string Value
+        /// <summary>The amount: Text strips the separators, so this is the ungrouped number; an empty box reads 0.</summary>
+        public decimal Value
         {
             get
             {
-                // Text already strips the separators, so this second Replace leaves the string
-                // unchanged; Value is therefore the ungrouped digit string.
-                string CleanText = Text.Replace(NumberFormat.NumberGroupingFormat, "");
-                return CleanText;
+                return (decimal)Conversion.Val(Text);
             }
 
             set
             {
-                // Same 1e15 limit as the Text setter. Writing base.Text directly raises
-                // TextChanged, and ShowTolltip then writes Value again, so the handler runs again
-                // on the new text. The write is skipped when the box already shows that string:
-                // Mono's TextBoxBase compares with the overridden (ungrouped) Text and would raise
-                // TextChanged without end.
-                if (Conversion.Val(value) < 1.0E+15 && value != base.Text)
-                {
-                    base.Text = value;
-                }
+                SetValueText(value.ToString(CultureInfo.InvariantCulture));
+            }
+        }
+
+        private void SetValueText(string value)
+        {
+            // Same 1e15 limit as the Text setter. Writing base.Text directly raises
+            // TextChanged, and ShowTolltip then writes the text again, so the handler runs again
+            // on the new text. The write is skipped when the box already shows that string:
+            // Mono's TextBoxBase compares with the overridden (ungrouped) Text and would raise
+            // TextChanged without end.
+            if (Conversion.Val(value) < 1.0E+15 && value != base.Text)
+            {
+                base.Text = value;
             }
         }
 
@@ -490,9 +537,9 @@ namespace FormCustom.CurrencyTextBox
                 }
                 else if (e.KeyCode == Keys.Return)
                 {
-                    // && binds tighter than |, so this reads (flag && nonzero) | AllowEmpty. When
-                    // AllowEmpty is true, Enter tabs even if SendShiftTabAfterEnter is false.
-                    if (_SendShiftTabAfterEnter && !(Conversion.Val(Value) == 0.0) | _AllowEnpty)
+                    // | binds tighter than &&, so this reads flag && (nonzero | AllowEmpty): with
+                    // AllowEmpty true, Enter tabs on an empty amount too.
+                    if (_SendShiftTabAfterEnter && !(Value == 0) | _AllowEnpty)
                     {
                         SendKeys.Send("{Tab}");
                     }
@@ -504,7 +551,7 @@ namespace FormCustom.CurrencyTextBox
                         // Multiply, Plus and Minus are shortcuts that scale the amount instead of
                         // typing a character. For example, 25 followed by * gives 25000000.
                         e.SuppressKeyPress = true;
-                        Value = Conversions.ToString(Conversion.Val(Value) * 1000000.0);
+                        Value *= 1000000;
                         // Moving the caret past the end puts it after the new digits, because the
                         // start is clamped to the text length.
                         SelectionStart = 21;
@@ -515,7 +562,7 @@ namespace FormCustom.CurrencyTextBox
                     if (!ReadOnly)
                     {
                         e.SuppressKeyPress = true;
-                        Value = Conversions.ToString(Conversion.Val(Value) * 100.0);
+                        Value *= 100;
                         SelectionStart = 21;
                     }
                 }
@@ -524,7 +571,7 @@ namespace FormCustom.CurrencyTextBox
                     if (!ReadOnly)
                     {
                         e.SuppressKeyPress = true;
-                        Value = Conversions.ToString(Conversion.Val(Value) * 1000.0);
+                        Value *= 1000;
                         SelectionStart = 21;
                     }
                 }
@@ -617,6 +664,11 @@ namespace FormCustom.CurrencyTextBox
             // TextChange is raised before reformatting, so handlers see the text as typed and may
             // be called again after the grouped text is written.
             textChangeEvent?.Invoke(RuntimeHelpers.GetObjectValue(sender), e);
+            if (Value != _LastValue)
+            {
+                _LastValue = Value;
+                ValueChanged?.Invoke(this, EventArgs.Empty);
+            }
 
             if (_ShowToolTipText)
             {
@@ -631,7 +683,7 @@ namespace FormCustom.CurrencyTextBox
         private void ShowTolltip()
         {
             // A zero or non-numeric amount empties the box, so "0" can never stay typed.
-            if (Conversion.Val(Value) == 0.0)
+            if (Conversion.Val(Text) == 0.0)
             {
                 TT.RemoveAll();
                 base.Text = "";
@@ -652,25 +704,25 @@ namespace FormCustom.CurrencyTextBox
 
                 case ENShowHorofi.AdadiFormatN0:
                     {
-                        ToolTipText = Strings.Format(Conversion.Val(Value), "N0");
+                        ToolTipText = Strings.Format(Conversion.Val(Text), "N0");
                         break;
                     }
 
                 case ENShowHorofi.Adadi:
                     {
-                        ToolTipText = Conversions.ToString(Conversion.Val(Value));
+                        ToolTipText = Conversions.ToString(Conversion.Val(Text));
                         break;
                     }
 
                 case ENShowHorofi.Horofi:
                     {
-                        ToolTipText = PacketParser.Utilities.AdadToHoroof((decimal)Conversion.Val(Value));
+                        ToolTipText = PacketParser.Utilities.AdadToHoroof((decimal)Conversion.Val(Text));
                         break;
                     }
 
                 case ENShowHorofi.HorofiBaRial:
                     {
-                        ToolTipText = PacketParser.Utilities.AdadToHoroof((decimal)Conversion.Val(Value)) + " ريال";
+                        ToolTipText = PacketParser.Utilities.AdadToHoroof((decimal)Conversion.Val(Text)) + " ريال";
                         break;
                     }
 
@@ -681,6 +733,8 @@ namespace FormCustom.CurrencyTextBox
                     }
             }
 
+            if (ToolTipText != "")
+                ToolTipText += _ToolTipPostFix;
             TT.RemoveAll();
             // The delay operand is combined by bitwise AND with a term that evaluates to 0, so
             // only _MouiseIn decides whether the tooltip is shown.
@@ -691,11 +745,11 @@ namespace FormCustom.CurrencyTextBox
 
             {
                 var withBlock = this;
-                string txtt = withBlock.Value;
+                string txtt = withBlock.Text;
                 // The amount is regrouped with N0, which drops any fractional part from the
                 // display; zero becomes empty. This write raises TextChanged again, and the call
                 // then returns the same text.
-                withBlock.Value = Conversions.ToString(Interaction.IIf(Conversion.Val(txtt) == 0.0, "", Strings.Format(Conversion.Val(txtt), "N0")));
+                withBlock.SetValueText(Conversions.ToString(Interaction.IIf(Conversion.Val(txtt) == 0.0, "", Strings.Format(Conversion.Val(txtt), "N0"))));
             }
 
             // The +1 steps the caret past the digit just typed. When a separator is inserted, the
@@ -724,8 +778,8 @@ namespace FormCustom.CurrencyTextBox
         {
             try
             {
-                // The label shows the grouped display text, not the bare Value.
-                Label1.Text = base.Text;
+                // The label shows the grouped display text and the postfix, not the bare Value.
+                Label1.Text = base.Text + _ToolTipPostFix;
                 Label1.Refresh();
                 Label1.Left = Left;
                 // The label sits just above the box, overlapping it by 10 px; if that would go

@@ -21,7 +21,10 @@ namespace FormCustom.CurrencyTextBox
             Short = 2,
             Normal = 3,
             ShortDate = 4,
-            withoutTimeWithoutDayName = 5
+            withoutTimeWithoutDayName = 5,
+            YearSlashMonthSlashDay = 6,
+            FourThree = 7,
+            Byamad = 8
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace PacketParser
                         throw new ArgumentException("از این کلید نباید استفاده شود");
                     var escapedString = Environment.GetEnvironmentVariable(key, EnvironmentVariableTarget.Machine);
                     if (string.IsNullOrEmpty(escapedString)) return default;
-                    var json = Encryption.DecryptString(escapedString, "");
+                    var json = Encryption.DecryptString(escapedString, "ENCRYPTION_KEY_PLACEHOLDER");
                     if (string.IsNullOrEmpty(json)) return default;
                     value = PacketParser.Json.FromJson<T>(json);
                     return value;

@@ -16,14 +16,14 @@ namespace FormCustom.Tests
             using (var box = new TextBoxFa())
             {
                 box.Text = "1234567";
-                // The box shows the amount grouped; Text and Value give the bare digits back.
+                // The box shows the amount grouped; Text gives the bare digits back, Value the amount.
                 Assert.Equal("1" + Sep + "234" + Sep + "567", box.Lines[0]);
                 Assert.Equal("1234567", box.Text);
-                Assert.Equal("1234567", box.Value);
+                Assert.Equal(1234567m, box.Value);
 
-                box.Value = "250000";
+                box.Value = 250000m;
                 Assert.Equal("250" + Sep + "000", box.Lines[0]);
-                Assert.Equal("250000", box.Value);
+                Assert.Equal(250000m, box.Value);
             }
         }
 
@@ -34,6 +34,7 @@ namespace FormCustom.Tests
             {
                 box.Text = "0";
                 Assert.Equal("", box.Text);
+                Assert.Equal(0m, box.Value);
             }
         }
 
@@ -45,7 +46,7 @@ namespace FormCustom.Tests
                 box.Text = "1250";
                 // The tooltip text that the box builds for its default ShowHorofi (HorofiBaRial).
                 Assert.Equal(TextBoxFa.ENShowHorofi.HorofiBaRial, box.ShowHorofi);
-                string words = PacketParser.Utilities.AdadToHoroof(decimal.Parse(box.Value));
+                string words = PacketParser.Utilities.AdadToHoroof(box.Value);
                 Assert.Equal("یک هزار و دویست و پنجاه", words);
             }
         }

@@ -273,6 +273,14 @@ namespace EntityCache.Business
             bool awaitOnSemaphore = true, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.IOrder.GetAsync(guid, factorType, token, tranName);
 
+        /// <summary>فاکتوری که دریافت receptionGuid از آن است؛ اگر نباشد null</summary>
+        public static Task<OrderBusiness> GetAsyncByReceptionGuid(string contextGuid, Guid receptionGuid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IOrder.GetAsyncByReceptionGuidAsync(receptionGuid, token, tranName);
+
+        /// <summary>فاکتوری که پرداخت pardakhtGuid از آن است؛ اگر نباشد null</summary>
+        public static Task<OrderBusiness> GetAsyncByPardakhtGuid(string contextGuid, Guid pardakhtGuid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IOrder.GetAsyncByPardakhtGuidAsync(pardakhtGuid, token, tranName);
+
         /// <summary>
         /// فاکتور تازه ای از نوع factorType می سازد: طرف حساب، شرح و کد داده شده روی آن می نشیند و
         /// تاریخ، تاریخ ثبت و (با setCurrentCashier) کاربر جاری پر می شود

@@ -90,6 +90,10 @@ namespace EntityCache.Business
             return ClsCache.GetCache(contextGuid).CacheRepository.IProductGroup.GetAsync(guid, token, tranName);
         }
 
+        /// <summary>The next free code for a group under parentGuid (Guid.Empty: a top group).</summary>
+        public static Task<long> GetNextCodeAsync(string contextGuid, Guid parentGuid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IProductGroup.GetNextCodeAsync(parentGuid, token, tranName);
+
         /// <summary>
         /// The groups of the filter's status (every status when null), narrowed by its Type and by
         /// LoadJustParents / LoadParentWithGuidEmpty.
@@ -303,6 +307,32 @@ namespace EntityCache.Business
         public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount = 10, string tranName = "")
         {
             return ClsCache.GetCache(ContextGuid).CacheRepository.IProductGroup.SetDeliveryAsync(del, token, tryCount, tranName);
+        }
+        /// <summary>
+        /// Whether the group can go: an error where it still has groups under it or products in it.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> CheckChildAndParentAsync(string contextGuid, Guid groupGuid, CancellationToken token = default, string tranName = "")
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            var group = await GetAsync(contextGuid, groupGuid, token, tranName);
+            if (group == null)
+                return ret.AddError("گروه کالا یافت نشد");
+            if ((await group.GetPrdGroupBusinessesAsync(token, tranName))?.Any(q => q.Status) == true)
+                ret.AddError("این گروه دارای زیرگروه می باشد و امکان حذف آن وجود ندارد");
+            if ((await Accounting.Selection.ProductGroupRelationBusiness.GetAllAsync(contextGuid, null, groupGuid, token, tranName))?.Any() == true)
+                ret.AddError("این گروه دارای کالا می باشد و امکان حذف آن وجود ندارد");
+            return ret;
+        }
+
+        /// <summary>The group made active (true) or removed from use (false) and saved.</summary>
+        public static async Task<ReturnedSaveFuncInfo> ChangeStatusAsync(string contextGuid, EnSystem system, Guid groupGuid, bool status, CancellationToken token = default)
+        {
+            var group = await GetAsync(contextGuid, groupGuid, token);
+            if (group == null)
+                return new ReturnedSaveFuncInfo().AddError("گروه کالا یافت نشد");
+            group.Status = status;
+            group.Modified = DateTime.Now;
+            return await group.SaveAsync(system, true, token: token);
         }
         #endregion
     }

@@ -273,5 +273,61 @@ namespace EntityCache.Business
             var lst = await ClsCache.GetCache(contextGuid).CacheRepository.IPrdAnbarRelation.GetAnbarRelationsAsync(Guid, depotGuid, token, tranName);
             return lst?.SingleOrDefault();
         }
+
+        /// <summary>The products of the list moved into the group (the repository's UpdateGroupOfProductsAsync).</summary>
+        public static Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> UpdateGroupOfProductsAsync(string contextGuid, List<Guid> productGuids,
+            Guid groupGuid, short tryCount = 0, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IProductCompact.UpdateGroupOfProductsAsync(productGuids, groupGuid, tryCount, token, tranName);
+
+        /// <summary>
+        /// The average unit price of the product's entries (the cardex rows that bring it in), in one depot or in
+        /// all, up to a date where given; 0 without entries.
+        /// </summary>
+        public static async Task<decimal> LastVorodPriceAvgAsync(string contextGuid, Guid prdGuid, Guid? depotGuid, DateTime? toDate,
+            CancellationToken token = default, string tranName = "")
+        {
+            var rows = (await Accounting.KardexBusiness.GetAllAsync(contextGuid, new PacketParser.Filters.KardexFilter { PrdGuid = prdGuid, DepotGuid = depotGuid }, token, tranName))
+                .value?.Where(q => q.VorodQT > 0 && (toDate == null || q.DateM <= toDate.Value)).ToList();
+            var quantity = rows?.Sum(q => q.VorodQT) ?? 0;
+            return quantity == 0 ? 0 : Math.Round(rows.Sum(q => q.VorodQT * q.UnitPrice) / quantity, 2);
+        }
+
+        /// <summary>The name of the product's group.</summary>
+        public Task<string> GetGroupNameAsync(CancellationToken token = default, string tranName = "")
+            => GuidGroup == Guid.Empty ? Task.FromResult("") : PrdGroupBusiness.GetGroupNameAsync(ContextGuid, new[] { GuidGroup }, token, tranName);
+
+        /// <summary>
+        /// Check 43 (مغایرت بین تنوع ها و ویژگی های کالا): the active variations (تنوع کالایی) that have no attribute value.
+        /// </summary>
+        public static async Task<List<ProductCompactBusiness>> GetAllAttributeConflictAsync(string contextGuid, CancellationToken token = default)
+        {
+            var result = new List<ProductCompactBusiness>();
+            foreach (var variation in (await GetAllAsync(contextGuid, EnSystem.Accounting, null, token)).Where(q => q.Kind == EnProductKind.Variation))
+                if ((await ProductAttributeRelationBusiness.GetAllAsync(contextGuid, variation.Guid, token))?.Any() != true)
+                    result.Add(variation);
+            return result;
+        }
+
+        /// <summary>
+        /// Check 45 (مغایرت تعداد ویژگی تنوع کالا با کالای مرجع): the active variations whose number of attributes differs
+        /// from the number of attributes of their reference (master) product, where the master has attributes.
+        /// </summary>
+        public static async Task<List<ProductCompactBusiness>> GetAllAttributeRelationConflictAsync(string contextGuid, CancellationToken token = default)
+        {
+            var result = new List<ProductCompactBusiness>();
+            var masterCounts = new Dictionary<Guid, int>();
+            foreach (var variation in (await GetAllAsync(contextGuid, EnSystem.Accounting, null, token)).Where(q => q.Kind == EnProductKind.Variation && q.MasterGuid.HasValue))
+            {
+                var masterGuid = variation.MasterGuid.Value;
+                if (!masterCounts.TryGetValue(masterGuid, out var masterCount))
+                    masterCounts[masterGuid] = masterCount = await CountAttributesAsync(contextGuid, masterGuid, token);
+                if (masterCount > 0 && await CountAttributesAsync(contextGuid, variation.Guid, token) != masterCount)
+                    result.Add(variation);
+            }
+            return result;
+        }
+
+        private static async Task<int> CountAttributesAsync(string contextGuid, Guid productGuid, CancellationToken token)
+            => (await ProductAttributeRelationBusiness.GetAllAsync(contextGuid, productGuid, token))?.Select(q => q.AttributeGuid).Distinct().Count() ?? 0;
     }
 }

@@ -8,7 +8,7 @@ namespace FormCustom.UC
     /// <summary>The look of a <see cref="UcButtons"/> (the values its forms set).</summary>
     public enum EnButtonType
     {
-        Accept, Action, Apply, Approve, Back, Black, Bold, Cancel, CheckBox, Clean, Close, Confirm, Danger, Default, DescriptionLabelTextBox, Exit, Filled, Generic, Green, Info, Insert, LightOrange, List, None, Normal, OK, Ok, OkIcon, OrangeButton, Primary, PrimaryButton, Print, Public, Query, Red, Reject, Sabt, Save, Search, Secondary, Select, SimpleButton, Special, Submit, Success, Tashkili, Update, WhiteWithColoredBorder, cancel, success
+        Accept, Action, Apply, Approve, Back, Black, Bold, Cancel, CheckBox, Clean, Close, Confirm, Danger, Default, DescriptionLabelTextBox, Exit, Filled, Generic, Green, Info, Insert, LightOrange, List, None, Normal, OK, Ok, OkIcon, OrangeButton, Primary, PrimaryButton, Print, Public, Query, Red, Reject, Sabt, Save, Search, Secondary, Select, SimpleButton, Special, Submit, Success, Tashkili, Update, WhiteWithColoredBorder, cancel, success, event_24
     }
 
     /// <summary>The corners of a <see cref="UcButtons"/> (the values its forms set).</summary>

@@ -5,7 +5,6 @@ using PayamakUi.Forms.FRMOthers;
 using Serilog;
 using System;
 using System.Threading.Tasks;
-using static PayamakDAL.Classes.Enums;
 
 namespace PayamakUi.Classes
 {
@@ -32,9 +31,9 @@ namespace PayamakUi.Classes
                 // path.
                 var newInstance = new PayamakClientHubInstances()
                 {
-                    SmsNetAccount = new SmsNetAccountClientHub(contextGuid, $"http://{setting.Payamak.BaseHubIp}:{setting.Payamak.BaseHubPort}/SmsNetAccountHub"),
-                    SmsOutBox = new SmsOutBoxClientHub(contextGuid, $"http://{setting.Payamak.BaseHubIp}:{setting.Payamak.BaseHubPort}/SmsOutBoxHub"),
-                    SmsSent = new SmsSentClientHub(contextGuid, $"http://{setting.Payamak.BaseHubIp}:{setting.Payamak.BaseHubPort}/SmsSentHub"),
+                    SmsNetAccount = new SmsNetAccountClientHub(contextGuid, $"http://{setting.Payamak.BaseHubIp}:{setting.Payamak.BaseHubPort}/SmsNetAccountHub", Log.Logger),
+                    SmsOutBox = new SmsOutBoxClientHub(contextGuid, $"http://{setting.Payamak.BaseHubIp}:{setting.Payamak.BaseHubPort}/SmsOutBoxHub", Log.Logger),
+                    SmsSent = new SmsSentClientHub(contextGuid, $"http://{setting.Payamak.BaseHubIp}:{setting.Payamak.BaseHubPort}/SmsSentHub", Log.Logger),
                 };
 
                 PayamakClientHubInstances.SetInstance(contextGuid, newInstance);

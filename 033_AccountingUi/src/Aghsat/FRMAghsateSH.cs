@@ -14,7 +14,6 @@ using DevComponents.DotNetBar;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Aghsat;
 using EntityCache.Mapping.BusinessMappers.Accounting.Aghsat;
-using EntityCache.Validation.Accounting;
 using FormCustom;
 using FormCustom.CurrencyTextBox;
 using Microsoft.VisualBasic.CompilerServices;
@@ -22,7 +21,6 @@ using PacketParser;
 using Serilog;
 using bc = PacketParser.BusinessLayer;
 using C = PacketParser.Entities;
-using L = PacketParser.Language;
 using P = PacketParser.Entities;
 using T = PacketParser.Text;
 using U = PacketParser.Utilities;
@@ -261,7 +259,7 @@ public class FRMAghsateSH : AccountingBaseForm
                 var tafsil = await TafsilBusiness.GetAsync(ContextGuid, P.EnSystem.Hesabdari, _cls.TafsilGuid);
                 var group = await tafsil.GetTafsilGroupAsync();
                 _cls.MoeinGuid = group.MoeinPardakhtGuid;
-                res.AddReturnedValue(await _cls.SaveAsync());
+                res.AddReturnedValue(await _cls.SaveAsync(P.EnSystem.Accounting));
             }
         }
         catch (Exception exc)
@@ -352,7 +350,7 @@ public class FRMAghsateSH : AccountingBaseForm
             {
                 _cls.TafsilGuid = frm.SelectedGuid;
                 _cls.FullName = (await TafsilBusiness
-                    .GetAsync(ContextGuid, P.EnSystem.سرفصل_حساب, _cls.TafsilGuid))?.Name;
+                    .GetAsync(ContextGuid, P.EnSystem.Accounting, _cls.TafsilGuid))?.Name;
             }
             LoadCustomerName();
         }
@@ -476,7 +474,7 @@ public class FRMAghsateSH : AccountingBaseForm
             this.CheckVisibility();
             if (frm.ShowDialog(this) == DialogResult.OK)
                 _cls.TafsilGuid = frm.SelectedGuid;
-            _cls.FullName = (await TafsilBusiness.GetAsync(ContextGuid, P.EnSystem.سرفصل_حساب,
+            _cls.FullName = (await TafsilBusiness.GetAsync(ContextGuid, P.EnSystem.Accounting,
                 _cls.TafsilGuid))?.Name;
             LoadCustomerName();
         }

@@ -247,6 +247,7 @@ namespace AccountingUi.Bazsazi
         public class BazsaziFactoryBaje : IBazsaziFactory
         {
             static Dictionary<string, IBazsazi> _store = new Dictionary<string, IBazsazi>();
+            public static BazsaziFactoryBaje GetInstance() => new BazsaziFactoryBaje();
             public IBazsazi Get(string contextGuid, CancellationToken token = default)
             {
                 _store.TryGetValue(contextGuid, out var result);

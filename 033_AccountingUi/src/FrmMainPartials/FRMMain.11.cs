@@ -1,8 +1,4 @@
 using AccountingDal.SqlServerMaliYearClass;
-using AccountingUi.Accounting;
-using AccountingUi.FrmMainPartials.Sponsor;
-using AccountingUi.FrmMainPartials.Sponsor.Aghsat;
-using AccountingUi.Payroll;
 using AccountingUi.Properties;
 using ClientHub;
 using EntityCache.Business;
@@ -25,7 +21,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.Crm;
-using AccountingUi.Sponsor;
 using BackUpDLL;
 
 namespace AccountingUi.FrmMainPartials
@@ -40,7 +35,7 @@ namespace AccountingUi.FrmMainPartials
                 if (_current == null)
                     throw new ArgumentNullException("the current maliyear is null");
                 
-                var others = SqlServerMaliYearClass.SqlListMaliYears.ListMaliYearsInstance?.MaliYear
+                var others = AccountingDal.SqlServerMaliYearClass.SqlListMaliYears.ListMaliYearsInstance?.MaliYear
                     ?.Where(p => p.ST)
                     ?.OrderByDescending(q => q.CreateTime);
 
@@ -107,7 +102,7 @@ namespace AccountingUi.FrmMainPartials
                         item.MetaData.SmsLogs ??= new List<SentSmsLog>();
 
                         var smsResult = await SendmsForSingleGhestMAsync(setting, item, token);
-                        res.AddReturnedValue(smsResult, methodName: nameof(SendSmsAghsatMAsync));
+                        res.AddReturnedValue(smsResult, memberName: nameof(SendSmsAghsatMAsync));
                         item.MetaData.SmsLogs.AddRange(smsResult.value);
                         var save = await item.SaveAsync();
                         res.AddReturnedValue(save, methodName: nameof(SendSmsAghsatMAsync));

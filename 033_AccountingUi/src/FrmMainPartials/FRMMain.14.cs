@@ -78,6 +78,7 @@ namespace AccountingUi.FrmMainPartials
 
         #region Var String
         private string _version;
+        private bool isFinalTry;
         /// <summary>
         /// Starts at 0 until assigned.
         /// </summary>

@@ -2,11 +2,7 @@ using AccountingDal;
 using AccountingDal.SqlServerMaliYearClass;
 using AccountingUi.BarCode;
 using AccountingUi.Check.Report;
-using AccountingUi.Dashboard.Factories;
-using AccountingUi.Expense.UserControl;
 using AccountingUi.factor;
-using AccountingUi.FrmMainPartials.Accounting;
-using AccountingUi.GridMethodes;
 using AccountingUi.SanadUi;
 using AccountingUi.Sell_.Forms;
 using EntityCache;
@@ -417,7 +413,7 @@ namespace AccountingUi.FrmMainPartials
         /// </summary>
         private async void CMSellBackInsert_Click(object sender, EventArgs e)
         {
-            Master.DisplayFrm(new FRM_Factor((await CashierBusiness.GetCurrentCashierAsync(contextGuid: ContextGuid)), ContextGuid, await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Sell, PacketParser.Entities.Document.ReturnSell, ClsCache.GetCache(ContextGuid).Source), Access, false));
+            Master.DisplayFrm(new FRM_Factor((await CashierBusiness.GetCurrentCashierAsync(ContextGuid)), ContextGuid, await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Sell, PacketParser.Entities.Document.ReturnSell, ClsCache.GetCache(ContextGuid).Source), Access, false));
         }
 
         private void CMReportReception_Click(object sender, EventArgs e)
@@ -476,7 +472,7 @@ namespace AccountingUi.FrmMainPartials
                     TokenRefreshuser = new CancellationTokenSource(60000);
                     var token = TokenRefreshuser.Token;
                     await RefreshUserAsync(token);
-                    var siteSettingOutPut = await LocalSettingBusiness.GetSettingAsync(contextGuid: ContextGuid);
+                    var siteSettingOutPut = await LocalSettingBusiness.GetSettingAsync(ContextGuid);
 
                     // The SMS service is only restarted when its setting asks to run after
                     // start-up.
@@ -616,7 +612,7 @@ namespace AccountingUi.FrmMainPartials
 
         private async void CMBuyBackInsert_Click(object sender, EventArgs e)
         {
-            Master.DisplayFrm(new FRM_Factor((await CashierBusiness.GetCurrentCashierAsync(contextGuid: ContextGuid)), ContextGuid, await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Sell, PacketParser.Entities.Document.ReturnBuy, ClsCache.GetCache(ContextGuid).Source), Access, false));
+            Master.DisplayFrm(new FRM_Factor((await CashierBusiness.GetCurrentCashierAsync(ContextGuid)), ContextGuid, await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Sell, PacketParser.Entities.Document.ReturnBuy, ClsCache.GetCache(ContextGuid).Source), Access, false));
         }
         #endregion
 
@@ -638,7 +634,7 @@ namespace AccountingUi.FrmMainPartials
         private void دفترروزنامهToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            Master.DisplayFrm(new Report.Filter_Forms.FRMFilterForms(ContextGuid, ENFilterType.RozNameh));
+            Master.DisplayFrm(new Report.Filter_Forms.FRMFilterForms(ContextGuid, ENFilterType.Rozname));
 
 
 
@@ -717,7 +713,7 @@ namespace AccountingUi.FrmMainPartials
             {
                 // The debt/credit form takes its day count from the current cashier's cheque
                 // settings.
-                Master.DisplayFrm(new Check.Report.FRMBedehiTalab(ContextGuid, (await CashierBusiness.GetCurrentCashierAsync(contextGuid: ContextGuid)).Settings.Checks.DaysCount, Access));
+                Master.DisplayFrm(new Check.Report.FRMBedehiTalab(ContextGuid, (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).Settings.Checks.DaysCount, Access));
 
             }
             catch (Exception ex)
@@ -790,7 +786,7 @@ namespace AccountingUi.FrmMainPartials
                     return;
                 }
 
-                await Setting.Database.Restore.RestoreAsync(sqlConnectionString: ContextGuid.GetSqlConnectionString(), ContextGuid, this);
+                await AccountingUi.Setting.Database.Restore.RestoreAsync(ContextGuid.GetSqlConnectionString(), ContextGuid, this, true, null);
 
                 // After restore, the user change runs first, then the user refresh with a fresh
                 // 60-second token.

@@ -16,7 +16,6 @@ using AccountingUi.Products.Report.PointOrder;
 using AccountingUi.Report.Filter_Forms;
 using AccountingUi.Report.TarazeHesab;
 using AccountingUi.RasGiri;
-using AccountingUi.Request;
 using AccountingUi.Sandogh;
 using AccountingUi.SanadUi;
 using AccountingUi.Setting;
@@ -25,10 +24,8 @@ using AccountingUi.User;
 using FormCustom.Froms;
 using FormCustom.Froms.LkManage;
 using FormCustom.ManagementPassword;
-using FormCustom.Utilities.Constants;
 using FormCustom.Waiting;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -37,10 +34,8 @@ using static PacketParser.Entities.Document;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Aghsat;
 using Serilog;
-using PacketParser.Utilities;
 using System.Runtime.CompilerServices;
 using EntityCache.Business;
-using static EntityCache.Business.LKBusiness;
 using Microsoft.EntityFrameworkCore;
 using EntityCache;
 using Serilog.Context;
@@ -56,14 +51,9 @@ using Modem.Settings;
 using Modem;
 using AccountingDal;
 using PrintV6;
-using RptParam = PacketParser.Entities.Reports.RptParam;
-using AccountingUi.Setting.EntityCachconfigBaje;
 using System.Threading.Channels;
 using FormCustom;
 using AccountingUi.Report;
-using AccountingUi.Receptions;
-using AccountingUi.Setting.AccountingAccess;
-using AccountingUi.Billing;
 using AccountingUi.Sanad;
 using AccountingUi.Setting.ApllicationSettings;
 using AccountingUi.Products;
@@ -129,7 +119,7 @@ namespace AccountingUi.FrmMainPartials
         {
             try
             {
-                ApllicationSettings.Calc.show(ContextGuid, this);
+                new FormCustom.Forms.FrmCalc(ContextGuid).Show(this);
             }
             catch (Exception ex)
             {
@@ -141,7 +131,7 @@ namespace AccountingUi.FrmMainPartials
         {
             try
             {
-                FrmNoteMain frm = new FrmNoteMain(ContextGuid);
+                frmNoteMainNew frm = new frmNoteMainNew(ContextGuid);
                 Master.DisplayFrm(frm);
             }
             catch (Exception ex)
@@ -192,7 +182,7 @@ namespace AccountingUi.FrmMainPartials
                     // message here.
                     throw new AccessViolationException(GetTranslate("عدم دسترسی کاربر به این بخش"));
                 }
-                frmUserMainNew frm = new frmUserMainNew(ContextGuid, false, _version, _current, Access);
+                FRMUserMain frm = new FRMUserMain(ContextGuid, false, _version, _current, Access);
                 Master.DisplayFrm(frm);
             }
             catch (Exception ex)
@@ -239,16 +229,16 @@ namespace AccountingUi.FrmMainPartials
             // Sales pre-invoice, purchase and waste forms differ only in the document type passed
             // to the new order. Cashier and order are both awaited before the form is built.
             Master.DisplayFrm(new AccountingUi.factor.FRM_Factor(
-                cashier: await CashierBusiness.GetCurrentCashierAsync(ContextGuid),
-                contextId: ContextGuid,
-                order: await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Accounting, Document.DocumentType.PrFactorForoosh, ClsCache.GetCache(ContextGuid).Source),
-                access: Access,
-                isAdaramMojodiAnbar: false));
+                await CashierBusiness.GetCurrentCashierAsync(ContextGuid),
+                ContextGuid,
+                await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Accounting, Document.OrderPreSell, ClsCache.GetCache(ContextGuid).Source),
+                Access,
+                false));
         }
 
         private void خدماتToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Master.DisplayFrm(new AccountingUi.Products.Product.FrmProductMain(ContextGuid, EnProductType.Khadamat, Access,
+            Master.DisplayFrm(new AccountingUi.Products.Product.FrmProductMain(ContextGuid, EnProductType.Service, Access,
                 event_AddEditComplated: null, event_Search: Guid.Empty));
         }
 
@@ -463,11 +453,11 @@ namespace AccountingUi.FrmMainPartials
                 }
 
                 Master.DisplayFrm(new AccountingUi.factor.FRM_Factor(
-                cashier: await CashierBusiness.GetCurrentCashierAsync(ContextGuid),
-                contextId: ContextGuid,
-                order: await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Accounting, Document.DocumentType.PrFactorKharid, ClsCache.GetCache(ContextGuid).Source),
-                access: Access,
-                isAdaramMojodiAnbar: false));
+                await CashierBusiness.GetCurrentCashierAsync(ContextGuid),
+                ContextGuid,
+                await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Accounting, Document.OrderPreBuy, ClsCache.GetCache(ContextGuid).Source),
+                Access,
+                false));
             }
             catch (Exception ex)
             {
@@ -555,11 +545,11 @@ namespace AccountingUi.FrmMainPartials
         private async void CMZayeat_Click(object sender, EventArgs e)
         {
             Master.DisplayFrm(new AccountingUi.factor.FRM_Factor(
-                cashier: await CashierBusiness.GetCurrentCashierAsync(ContextGuid),
-                contextId: ContextGuid,
-                order: await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Accounting, Document.DocumentType.PrFactorZayeat, ClsCache.GetCache(ContextGuid).Source),
-                access: Access,
-                isAdaramMojodiAnbar: false));
+                await CashierBusiness.GetCurrentCashierAsync(ContextGuid),
+                ContextGuid,
+                await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Accounting, Document.OrderZayeat, ClsCache.GetCache(ContextGuid).Source),
+                Access,
+                false));
         }
 
         private async void CMAWindows_Click(object sender, EventArgs e)
@@ -581,7 +571,7 @@ namespace AccountingUi.FrmMainPartials
 
         private void CMDPTEnteghal_Click(object sender, EventArgs e)
         {
-            Master.DisplayFrm(new FRMFilterForms(ContextGuid, ENFilterType.DepEnteghal));
+            Master.DisplayFrm(new FRMFilterForms(ContextGuid, ENFilterType.ProductTransfer));
         }
 
         private void RPTProductCustomer_Click(object sender, EventArgs e)
@@ -839,7 +829,7 @@ namespace AccountingUi.FrmMainPartials
 
         private async void CMSanadSort_Click(object sender, EventArgs e)
         {
-            DocHesabdariSort();
+            await EntityCache.Business.SanadBusiness.SanadSortAsync(ContextGuid);
         }
 
         private void CMProductsCardex_QT_Click(object sender, EventArgs e)

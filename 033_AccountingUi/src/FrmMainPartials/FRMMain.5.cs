@@ -12,7 +12,6 @@ using AccountingUi.Hesab.Forms;
 using AccountingUi.Hesab.Forms.KOL;
 using AccountingUi.Hesab.Forms.Tafsil;
 using AccountingUi.Lottery;
-using AccountingUi.Payment;
 using AccountingUi.Report.Customers.Reports;
 using AccountingUi.Report.Customers.SUMCust;
 using AccountingUi.Report.Filter_Forms;
@@ -22,6 +21,7 @@ using AccountingUi.Selection;
 using AccountingUi.SanadUi;
 using AccountingUi.ShortCutManagement;
 using AccountingUi.Visit_Tour;
+using AccountingUi.Check;
 using AccountingUi.Web;
 using EntityCache;
 using EntityCache.Business.Accounting;
@@ -35,8 +35,7 @@ using PacketParser.Filters;
 using PayamakUi;
 using Serilog;
 using Serilog.Context;
-using TimeAttendanceDAL.Dal.DALNENORSanad;
-using Product = EntityCache.Business.Product;
+using OrderBusiness = EntityCache.Business.OrderBusiness;
 
 namespace AccountingUi.FrmMainPartials
 {
@@ -790,7 +789,7 @@ namespace AccountingUi.FrmMainPartials
             EventArgs? e)
         {
             await CLSWeb.Web_Pages_NewsAsync(
-                ContextGuid, NewsType.Maghale, this);
+                ContextGuid, NewsType.Article, this);
         }
 
         private async void CMS_Web_PopUP_Click(
@@ -798,7 +797,7 @@ namespace AccountingUi.FrmMainPartials
             EventArgs? e)
         {
             await CLSWeb.Web_Pages_NewsAsync(
-                ContextGuid, NewsType.POPUP, this);
+                ContextGuid, NewsType.Popup, this);
         }
 
         private void CMSMasir_Click(

@@ -7,11 +7,8 @@ using AccountingUi.Check.Check;
 using AccountingUi.Crm.CallerId;
 using AccountingUi.Customers.Cards;
 using AccountingUi.Customers.Customers;
-using AccountingUi.Customers.CustomerService;
-using AccountingUi.Customers.SubSystem;
 using AccountingUi.Decimal;
 using AccountingUi.factor;
-using AccountingUi.Hesab.Forms.AccountingAccounts;
 using AccountingUi.Hesab.Forms.TafsilGroup;
 using AccountingUi.Hesab.Forms.Tree;
 using AccountingUi.Khazane;
@@ -29,7 +26,6 @@ using AccountingUi.Sandogh;
 using AccountingUi.SanadStatusReport;
 using AccountingUi.SanadUi;
 using AccountingUi.Selection.ProductGroup;
-using AccountingUi.Selection.Tafsilies;
 using AccountingUi.Setting;
 using AccountingUi.Setting.BackupManagement;
 using AccountingUi.Setting.DateTime;
@@ -38,7 +34,6 @@ using AccountingUi.Tolid;
 using AccountingUi.TransferMali;
 using AccountingUi.TransferMali.NewVersion;
 using AccountingUi.TTMS;
-using AccountingUi.PortalUi;
 using FormCustom;
 using FormCustom.Cache;
 using PacketParser;
@@ -53,16 +48,13 @@ using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Tolid;
-using EntityCache.ClsCache;
 using PacketParser.Filters.Crm;
 using PacketParser.Settings.Accounting;
-using AccountingUi.Products.BulkSalePrice;
 using Microsoft.Data.SqlClient;
 using Newtonsoft.Json;
 using Serilog;
 using System.Diagnostics;
 using AccountingUi.Check;
-using AccountingUi.MaliIntro;
 using AccountingUi.Products.SpecialGroup;
 using AccountingUi.Pardakht;
 
@@ -234,7 +226,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
         try
         {
-            FRMFilterForms frm = new FRMFilterForms(ContextGuid, ENFilterType.FRM_PrdAnbarGardani_Report);
+            FRMFilterForms frm = new FRMFilterForms(ContextGuid, ENFilterType.AnbarGardani);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)
@@ -510,7 +502,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
         try
         {
 
-            ScaleUi_CSharp.FrmScaleMain frm = new(ContextGuid);
+            ScaleUi.Forms.Scale.FrmScaleMain frm = new(ContextGuid);
             FormCustom.Utilities.CheckVisibility(this);
             Master.DisplayFrm(frm, true);
         }
@@ -762,7 +754,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
                     // The menu item's Enabled state is checked on the UI thread at the moment the
                     // delegate runs, not when the tile was clicked.
                     if (!CMReportSandogh.Enabled) return;
-                    FRMFilterForms frm = new(ContextGuid, ENFilterType.FRMRptGardeshSandogh);
+                    FRMFilterForms frm = new(ContextGuid, ENFilterType.Sandogh);
                     Master.DisplayFrm(frm, true);
                 }
                 catch (Exception ex)
@@ -782,7 +774,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
         try
         {
             if (!CMReportBank.Enabled) return;
-            FRMFilterForms frm = new(ContextGuid, ENFilterType.FRMRptGardeshBank);
+            FRMFilterForms frm = new(ContextGuid, ENFilterType.Bank);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)
@@ -932,7 +924,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
         try
         {
-            FRMFilterForms frm = new(ContextGuid, ENFilterType.RptTolidSummary);
+            FRMFilterForms frm = new(ContextGuid, ENFilterType.TolidSummary);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)
@@ -1007,7 +999,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
         try
         {
-            var frm = new frmHesabTree(ContextGuid, EnAccountTreeType.Full, Access);
+            var frm = new frmHesabTree(ContextGuid, EnAccountTreeType.KolMoeinTafsil, Access);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)
@@ -1020,7 +1012,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
         try
         {
-            var frm = new frmHesabTree(ContextGuid, EnAccountTreeType.Tafsil, Access);
+            var frm = new frmHesabTree(ContextGuid, EnAccountTreeType.KolMoeinTafsilGroupTafsil, Access);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)
@@ -1050,7 +1042,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
 
     private void mnuBankActivity_Click(object sender, EventArgs e)
     {
-        Master.DisplayFrm(new FrmBankActivityDialog(ContextGuid, Access), true);
+        Master.DisplayFrm(new frmBankActivityDialog(ContextGuid, Access), true);
     }
 
     private void mnuBackUp_Click(object sender, EventArgs e)

@@ -7,21 +7,13 @@ using FormCustom;
 using FormCustom.Cache;
 using Microsoft.Extensions.DependencyInjection;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using PayamakUi;
 using Serilog;
-using AccountingUi.Customers.GroupSanad.Filter;
-using AccountingUi.Customers.GroupSanad;
-using AccountingUi.VisitPriod;
 using AccountingUi.DepotReceipt;
-using AccountingUi.Procedure;
 using PacketParser.Issabel;
 using EntityCache.Business.Tickets;
 using AccountingUi.SiteManagement.Ticket.Ticket;
-using AccountingUi.TiketTarget;
 using EntityCache.Business.Accounting.DepotReceipt;
-using AccountingUi.DepotReceipt.WFHavale;
-using AccountingUi.DepotReceipt.WFReceipt;
 
 namespace AccountingUi.FrmMainPartials;
 
@@ -66,7 +58,7 @@ public partial class FRMMain:AccountingBaseForm, IMasterBaseForm
             // The window is owned by this form's Owner, not by this form; the other async handlers
             // pass this.
             await new Solveren.IsbellCenter.frmSolverenCenterMain(ContextGuid,
-                    new PacketParser.Issabel.SolvereneCallCenter())
+                    new PacketParser.Issabel.SolvereneCallCenterBase())
                 .ShowAsync(Owner);
         }
         catch (Exception exception)
@@ -217,7 +209,7 @@ public partial class FRMMain:AccountingBaseForm, IMasterBaseForm
 
     private async void mnuInsertDepotReceipt_Click(object sender, EventArgs e)
     {
-        Master.DisplayFrm(new DepotReceipt.frmDepotReceipt(ContextGuid,await DepotReceiptBusiness.GenerateNewDepotReceiptAsync(ContextGuid,EnDepotReceiptType.Entery),false), true);
+        Master.DisplayFrm(new DepotReceipt.frmDepotReceipt(ContextGuid,await DepotReceiptBusiness.GenerateNewDepotReceiptAsync(ContextGuid,EnDepotReceiptType.Receipt),false), true);
     }
 
     /// <summary>
@@ -240,7 +232,7 @@ public partial class FRMMain:AccountingBaseForm, IMasterBaseForm
             new DepotReceipt.frmDepotReceiptFilter(ContextGuid,
                 new PacketParser.Filters.DepotReceiptFilter()
                 {
-                    Type = EnDepotReceiptType.Entery
+                    Type = EnDepotReceiptType.Receipt
                 }, false, false),true);
     }
 }

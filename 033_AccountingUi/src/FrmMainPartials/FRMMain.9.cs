@@ -1,9 +1,7 @@
 using AccountingDal.Fendador;
 using AccountingUi.Bazsazi;
-using AccountingUi.Bazsazi.BazsaziDataBaje;
-using AccountingUi.Common;
+using static AccountingUi.Bazsazi.BazsaziDataBaje;
 using AccountingUi.EntitiesForDisplay;
-using AccountingUi.FrmMainPartials.Partial;
 using AccountingUi.Hesab;
 using AccountingUi.Hesab.ErrorForms;
 using EntityCache.Business;
@@ -49,7 +47,7 @@ namespace AccountingUi.FrmMainPartials
                     // form state such as IsDisposed and Access and constructs forms, which belong
                     // on that thread.
                     var decompresCashe = await FileInfoBusiness.DecompressZipedImagesAsync(ContextGuid, system).ConfigureAwait(true);
-                    returnedSaveFuncInfo.AddReturnedValue(decompresCashe, source: nameof(BazsazyDataAsync));
+                    returnedSaveFuncInfo.AddReturnedValue(decompresCashe, memberName: nameof(BazsazyDataAsync));
 
                     // For Bama, three separate rebuild steps run in parallel. Any other source
                     // uses a single factory rebuild that receives the cancellation token. In that
@@ -64,13 +62,13 @@ namespace AccountingUi.FrmMainPartials
                     {
                         var factory = new BazsaziFactoryBaje();
 
-                        writeFirstPaymentData = Task.Run(() => factory.BazsaziDataBaseAsync(true, token));
+                        writeFirstPaymentData = Task.Run(() => factory.Get(ContextGuid, token).UpdateDatabaseSchemaAsync(true, true, true, system, false));
                     }
 
-                    var kol = Task.Run(() => clsMoghayerat26.FineErrorAsync(ContextGuid));
-                    var moeen = Task.Run(() => clsMoghayerat26.FineErrorMoeinAsync(ContextGuid));
-                    var tafsil = Task.Run(() => clsMoghayerat26.FineErrorTafsilAsync(ContextGuid));
-                    var tafsilGroup = Task.Run(() => clsMoghayerat26.FineErrorTafsilGroupAsync(ContextGuid));
+                    var kol = Task.Run(() => KolErrorView.KolErrorViewAsync(ContextGuid, system, token));
+                    var moeen = Task.Run(() => MoeinErrorView.MoeinErrorViewAsync(ContextGuid, system, token));
+                    var tafsil = Task.Run(() => TafsilErrorView.TafsilErrorViewAsync(ContextGuid, token));
+                    var tafsilGroup = Task.Run(() => TafsilGroupErrorView.TafsilGroupErrorViewAsync(ContextGuid, system, token));
 
                     Task<List<DocumentWithoutSanadViewModel>>? documentCheckTask = null;
                     Task<List<SanadWithoutDocumentViewModel>>? sanadCheckTask = null;
@@ -103,33 +101,33 @@ namespace AccountingUi.FrmMainPartials
                     // stays null, so each result below stays null or false and adds no dialog.
                     if (_source == ENSource.Bama)
                     {
-                        documentCheckTask = Task.Run(BazsaziDocumentSanad.BazsazyDocument);
-                        sanadCheckTask = Task.Run(BazsaziDocumentSanad.BazsazySanad);
-                        tafsilBalanceTask = Task.Run(BazsaziBalance.BazsaziTafsilAsync3);
-                        cl22Task = Task.Run(clsMoghayerat22.FineErrorAsync);
-                        cl23Task = Task.Run(clsMoghayerat23.FineErrorAsync);
-                        cl24Task = Task.Run(clsMoghayerat24.FineErrorAsync);
-                        cl25Task = Task.Run(clsMoghayerat25.FineErrorAsync);
-                        cl27Task = Task.Run(clsMoghayerat27.FineErrorAsync);
-                        cl28Task = Task.Run(clsMoghayerat28.FineErrorAsync);
+                        documentCheckTask = Task.Run(() => DocumentWithoutSanadViewModel.GetAllAsync(ContextGuid));
+                        sanadCheckTask = Task.Run(() => SanadWithoutDocumentViewModel.GetAllAsync(ContextGuid));
+                        tafsilBalanceTask = Task.Run(() => clsMoghayerat21.HasMoghayeratAsync(ContextGuid));
+                        cl22Task = Task.Run(() => clsMoghayerat22.GetAllAsync(ContextGuid));
+                        cl23Task = Task.Run(() => clsMoghayerat23.GetAllAsync(ContextGuid));
+                        cl24Task = Task.Run(() => clsMoghayerat24.GetAllAsync(ContextGuid));
+                        cl25Task = Task.Run(() => clsMoghayerat25.GetAllAsync(ContextGuid));
+                        cl27Task = Task.Run(() => clsMoghayerat27.GetAllAsync(ContextGuid));
+                        cl28Task = Task.Run(() => clsMoghayerat28.GetAllAsync(ContextGuid));
                         moghayerChqAvalDoreTask = Task.Run(clsMoghayerat31.FineErrorAsync);
                         // This check runs with CancellationToken.None, so cancelling the token
                         // does not stop it. Cancellation only takes effect at the IsDisposed or
                         // IsCancellationRequested checks between stages.
-                        viewSanadDetailTask = Task.Run(() => ViewSanadDetailBusiness.BazsazyAsync(CancellationToken.None));
-                        moghayeratOrderTask = Task.Run(clsMoghayeratOrder.FineErrorAsync);
-                        mogh32Task = Task.Run(() => clsMoghayerat32.FineErrorAsync(ContextGuid));
-                        prdAnbarGardaniTask = Task.Run(PrdAnbarGardaniReportBusiness.FineBeforeCloseErrorAsync);
-                        moghayerat35Task = Task.Run(clsMoghayerat35.FineErrorAsync);
-                        moghayerat36Task = Task.Run(clsMoghayerat36.FineErrorAsync);
-                        moghayerat37Task = Task.Run(clsMoghayerat37.FineErrorAsync);
-                        moghayerat38Task = Task.Run(clsMoghayerat38.FineErrorAsync);
-                        moghayerat39Task = Task.Run(clsMoghayerat39.FineErrorAsync);
-                        moghayerat40Task = Task.Run(clsMoghayerat40.FineErrorAsync);
-                        moghayerat41Task = Task.Run(clsMoghayerat41.FineErrorAsync);
-                        moghayerat42Task = Task.Run(clsMoghayerat42.FineErrorAsync);
+                        viewSanadDetailTask = Task.Run(() => ViewSanadDetailBusiness.GetAllSanadOutOfFinancialPeriodAsync(ContextGuid, CancellationToken.None));
+                        moghayeratOrderTask = Task.Run(() => clsMoghayeratOrder.GetAllAsync(ContextGuid));
+                        mogh32Task = Task.Run(() => clsMoghayerat32.GetAllAsync(ContextGuid));
+                        prdAnbarGardaniTask = Task.Run(() => PrdAnbarGardaniBusiness.GetAllMoghayeratInTypeAsync(ContextGuid, token));
+                        moghayerat35Task = Task.Run(() => clsMoghayerat35.GetAllAsync(ContextGuid));
+                        moghayerat36Task = Task.Run(() => clsMoghayerat36.GetAllAsync(ContextGuid));
+                        moghayerat37Task = Task.Run(() => clsMoghayerat37.GetAllAsync(ContextGuid));
+                        moghayerat38Task = Task.Run(() => clsMoghayerat38.GetAllAsync(ContextGuid));
+                        moghayerat39Task = Task.Run(() => clsMoghayerat39.GetAllAsync(ContextGuid));
+                        moghayerat40Task = Task.Run(() => clsMoghayerat40.GetAllAsync(ContextGuid));
+                        moghayerat41Task = Task.Run(() => clsMoghayerat41.GetAllAsync(ContextGuid));
+                        moghayerat42Task = Task.Run(() => clsMoghayerat42.GetAllAsync(ContextGuid));
                         clsMoghayerat43Task = Task.Run(ProductCompactBusiness.CheckMoghayerat43Async);
-                        moghayerat44Task = Task.Run(clsMoghayerat44.FineErrorAsync);
+                        moghayerat44Task = Task.Run(() => clsMoghayerat44.GetAllAsync(ContextGuid));
                         clsMoghayerat45Task = Task.Run(ProductCompactBusiness.BazsazyAsync);
                     }
 
@@ -314,7 +312,7 @@ namespace AccountingUi.FrmMainPartials
 
                     if (cl22?.Count > 0)
                     {
-                        list.Add(new Tuple<Form, short, ReturnedState>(new frmMoghayerat22(ContextGuid, Access), 9,
+                        list.Add(new Tuple<Form, short, ReturnedState>(new AccountingUi.Moghayerat.Moghayerat22.frmMoghayerat22(ContextGuid, Access), 9,
                                                              ReturnedState.Information));
                     }
 
@@ -430,7 +428,7 @@ namespace AccountingUi.FrmMainPartials
 
                     if (moghayerat40?.Any() == true)
                     {
-                        list.Add(new Tuple<Form, short, ReturnedState>(new frmMoghayerat40(ContextGuid, moghayerat40.ToList()), 27,
+                        list.Add(new Tuple<Form, short, ReturnedState>(new AccountingUi.Moghayerat.Moghayerat40.frmMoghayerat40(ContextGuid, moghayerat40.ToList()), 27,
                                                              ReturnedState.Information));
                     }
 

@@ -1,11 +1,7 @@
 using Serilog;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.Check.Report;
-using AccountingUi.Evvavel_Sazi.ConfigApp;
-using AccountingUi.Enum;
-using AccountingUi.Events;
 using AccountingUi.Payaneh;
-using AccountingUi.Recovery;
 using AccountingUi.Setting;
 using CheckPrint;
 using DevComponents.DotNetBar;
@@ -21,12 +17,9 @@ using System.Drawing;
 using System.Security.Policy;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using static PacketParser.ActivationEvent.EventArgs.ActivationEnum;
 using static PacketParser.EventArgs.LoginResponseEventArgs;
 using static PacketParser.EventArgs.LoginResponseEventArgs.AutomationSettingsDto;
-using Telerik.WinControls.UI;
 using Point = System.Drawing.Point;
-using DevComponents.DotNetBar.Metro.Enums;
 using BackUpDLL;
 
 namespace AccountingUi.FrmMainPartials

@@ -39,11 +39,10 @@ namespace AccountingUi.FrmMainPartials
                     foreach (var reportGenerator in reportGenerators?.value ?? new List<WebReportGenerator>())
                     {
                         var existReportGenerator = await EntityCache.Business.Accounting.ReportGeneratorBusiness.GetAsync(ContextGuid, reportGenerator.Guid);
-                        // The web record is mapped into a new business object and saved as a
-                        // draft, with its document saved too. A failure in any one item is logged
+                        // The web record is mapped into a new business object and saved. A failure in any one item is logged
                         // and stops the remaining items.
                         if (existReportGenerator is not null && existReportGenerator.Status != reportGenerator.Status)
-                            await (await ReportGeneratorMapper.Instance.MapAsync(ContextGuid, reportGenerator, new EntityCache.Business.Accounting.ReportGeneratorBusiness(ContextGuid))).SaveAsync(default, doAlsoSaveDocumentWhenDraft: true);
+                            await (await ReportGeneratorMapper.Instance.MapAsync(ContextGuid, reportGenerator, new EntityCache.Business.Accounting.ReportGeneratorBusiness(ContextGuid))).SaveAsync(default);
                     }
                 }
 

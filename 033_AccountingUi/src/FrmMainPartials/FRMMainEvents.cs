@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using EntityCache.Business;
 using AccountingUi.Hesab;
-using AccountingUi.Hesab.Account;
-using AccountingUi.Fendador;
 using AccountingUi.Moghayerat;
 using AccountingUi.EntitiesForDisplay;
 using PacketParser.Entities;
@@ -11,11 +9,10 @@ using FormCustom.ExtendedControls.Notification;
 using PacketParser.BusinessLayer.Models;
 using FormCustom.Properties;
 using EntityCache.Business.Accounting.Cheque;
-using AccountingUi.Codings;
+using AccountingUi.SanadUi;
 using AccountingDal.Fendador;
 using AccountingUi.Hesab.ErrorForms;
 using EntityCache.Business.Accounting;
-using FormCustom.Utilities;
 using PacketParser.BusinessLayer;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -25,19 +22,15 @@ using Serilog;
 using Modem.Dal;
 using PacketParser.EventArgs.TaxService;
 using static AccountingUi.FrmMainPartials.Dashboard.DashboardManager;
-using FormCustom.Utilities.AccessManager;
 using AccountingUi.FrmMainPartials.Dashboard;
 using System.Linq;
 using System.Drawing.Printing;
 using System.Drawing;
+using ControlExtensions = FormCustom.ControlExtensions;
 using PacketParser.Settings.Accounting;
 using CheckPrint;
-using AccountingUi.Hesab.Anbar;
 using PrintV6;
-using Telerik.WinControls.UI;
 using AccountingUi.Bazsazi;
-using AccountingUi.Codings.InfCalculation.MozdInC;
-using Telerik.WinControls;
 
 namespace AccountingUi.FrmMainPartials
 {
@@ -121,7 +114,7 @@ namespace AccountingUi.FrmMainPartials
         /// Builds the dashboard for a Normal start. Every early return unhooks the previous
         /// dashboard's events first, so a stale manager never keeps receiving them.
         /// </summary>
-        protected override void onOwnInit(ENSource source, CancellationToken token, Func<Task> initFunc)
+        protected void onOwnInit(ENSource source, CancellationToken token, Func<Task> initFunc)
         {
 
             try
@@ -415,7 +408,7 @@ namespace AccountingUi.FrmMainPartials
                     return;
 
 
-                switch (setting.SanadSetting.Method)
+                switch (setting.Sanads.Method)
                 {
                     case CalculationMethod.IranianSchool:
                         AccountingUi.Bazsazi.BazsaziDataBaje.BazsaziFactoryBaje factory;
@@ -509,7 +502,7 @@ namespace AccountingUi.FrmMainPartials
         private async Task OpenValidFactorFrosh(short moadianProcess)
         {
             #region Moadian factor
-            var frmf = new FrmFactorForoshLimited(ContextGuid, moadianProcess);
+            var frmf = new AccountingUi.factor.FrmFactorForoshLimited(ContextGuid, moadianProcess);
             frmf.Show(this);
             #endregion
         }
@@ -584,7 +577,7 @@ namespace AccountingUi.FrmMainPartials
                     var ob = await GetReport(names[counter], true);
                     if (ob.report != null)
                     {
-                        var frm = new UCRptFolderViewer(ContextGuid, ob.report, currentcashier?.Name, currentcashier?.FullName,
+                        var frm = new UCRptFolderViewer(ContextGuid, ob.report, currentcashier?.Name, currentcashier?.Name,
                                        ob.rpmrow.RptReportManagMenuUid,
                                   AccessType.R, directoryUid, false, ob.rpmrow.Report
                             );

@@ -359,7 +359,7 @@ namespace AccountingUi.FrmMainPartials
                 {
                     // When the user has no dashboard access, only the panels stay hidden. The
                     // finally block below still starts the reminder pass and timer_new.
-                    if (currentUser.UserAccess.DashboardPanelAccess == false)
+                    if (currentUser.UserAccess.DashboardAccess == false)
                         return;
 
                     plDashboard.Enabled = true;
@@ -562,24 +562,24 @@ namespace AccountingUi.FrmMainPartials
 
                     switch (retAccounting.value)
                     {
-                        case Level_Accounting.Basic:
+                        case Level_Accounting.ForoshgahiSade:
                             headerText = headerText + GetTranslate("- ساده ");
                             _menu = new clsPrimaryAccess(config);
                             break;
 
-                        case Level_Accounting.Standard:
+                        case Level_Accounting.ForoshgahiMotavaset:
                             headerText = headerText + GetTranslate("- متوسط ");
                             _menu = new clsMediumAccess(config);
                             break;
 
-                        case Level_Accounting.Pro:
+                        case Level_Accounting.ForoshgahiPishrafteh:
                             headerText = headerText + GetTranslate("- پیشرفته ");
                             _menu = new clsPremiumAccess(config);
                             break;
 
                         // Comprehensive uses the same menu class as Pro. Only the header suffix
                         // differs.
-                        case Level_Accounting.Comprehensive:
+                        case Level_Accounting.Jame:
                             headerText = headerText + GetTranslate("- جامع ");
                             _menu = new clsPremiumAccess(config);
                             break;

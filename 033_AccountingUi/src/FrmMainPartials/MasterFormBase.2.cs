@@ -31,7 +31,7 @@ using WeltaTix;
 using EntityCache.Business.Accounting;
 using EntityCache.Entities;
 using PacketParser.Settings.Accounting.UserSettings;
-using PacketParser.Settings.Accounting.BuySettings;
+using FRMGetPass = FormCustom.ManagementPassword.frmManagementPass;
 using AccountingDal.SMS;
 using PacketParser.Entities.Interfaces;
 namespace AccountingUi.FrmMainPartials
@@ -278,7 +278,7 @@ namespace AccountingUi.FrmMainPartials
                     try
                     {
                         var result = await DataBaseAction.Instance.BackupDbAsync(config,
-                            JallaLio.BackupSettingsRepo.GetInstance(this.ContextGuid));
+                            JallaLio.AssistanceClasses.BackupSettingsRepo.GetInstance(this.ContextGuid));
                         if (result.HasError)
                         {
                             Master.Form.Invoke(new MethodInvoker(() =>
@@ -294,7 +294,7 @@ namespace AccountingUi.FrmMainPartials
                                 Master.Form.ShowMessage("پشتیبان گیری اطلاعات با موفقیت انجام شد.", "پیغام سیستم");
                                 // After a successful backup, Explorer opens on the folder that
                                 // holds the backup file.
-                                Process.Start(new FileInfo(pathNormalBackup).DirectoryName);
+                                Process.Start(new System.IO.FileInfo(pathNormalBackup).DirectoryName);
                             }));
                         }
                     }

@@ -280,7 +280,7 @@ namespace AccountingUi.Hesab
                 // accounts are not saved.
                 foreach (var v in _listTafsilError)
                 {
-                    ret.AddReturnedValue(await v.Tafsil.SaveAsync(EnSystem.cAccounting, false));
+                    ret.AddReturnedValue(await v.Tafsil.SaveAsync(EnSystem.Accounting, false));
                 }
 
                 line = 2;
@@ -333,19 +333,19 @@ namespace AccountingUi.Hesab
                 // detail-account form.
                 switch (error.Tafsil.HType)
                 {
-                    case HesabType.cMoshtari:
-                        frm = new Customers.Customers.frmCustomerNewMaster(ContextGuid, await CusBusiness.GetAsync(ContextGuid, EnSystem.cAccounting, error.guid));
+                    case HesabType.Customers:
+                        frm = new Customers.Customers.frmCustomerNewMaster(ContextGuid, await CusBusiness.GetAsync(ContextGuid, EnSystem.Accounting, error.guid));
                         break;
-                    case HesabType.cHazine:
-                        frm = new Hazine.FrmSandoghBardashtHazine(ContextGuid, error.Tafsil, HesabType.cHazine);
+                    case HesabType.Hazine:
+                        frm = new Hazine.FrmSandoghBardashtHazine(ContextGuid, error.Tafsil, HesabType.Hazine);
                         break;
-                    case HesabType.cSodBazargani:
-                        frm = new Hazine.FrmSandoghBardashtHazine(ContextGuid, error.Tafsil, HesabType.cSodBazargani);
+                    case HesabType.SodBazargani:
+                        frm = new Hazine.FrmSandoghBardashtHazine(ContextGuid, error.Tafsil, HesabType.SodBazargani);
                         break;
-                    case HesabType.cSandogh:
+                    case HesabType.Sandogh:
                         frm = new Hazine.FrmSandoghBardashtHazine(ContextGuid, await SandoghBusiness.GetFactoryAsync(error.Tafsil));
                         break;
-                    case HesabType.cBank:
+                    case HesabType.Bank:
                         frm = new Bank.BankDefenition.FRMBankHesab(ContextGuid, await BankBusiness.GetFactoryAsync(error.Tafsil));
                         break;
                     default:

@@ -325,7 +325,7 @@ namespace AccountingUi.Hotel
 
                 // The window is passed _current, the fiscal year given to the constructor, and
                 // _version.
-                Master.DisplayFrm(new frmUserMainNew(ContextGuid, false, _version, _current, Access), true);
+                Master.DisplayFrm(new FRMUserMain(ContextGuid, false, _version, _current, Access), true);
             }
             catch (Exception exception)
             {
@@ -690,7 +690,7 @@ namespace AccountingUi.Hotel
 
             try
             {
-                var frm = new FRMFilterForms(ContextGuid, ENFilterType.sandogh);
+                var frm = new FRMFilterForms(ContextGuid, ENFilterType.Sandogh);
                 Master.DisplayFrm(frm, true);
             }
             catch (Exception e)
@@ -710,7 +710,7 @@ namespace AccountingUi.Hotel
         private void btnprofitlossatatement_OnClick(object arg1, EventArgs arg2)
         {
             Master.DisplayFrm(
-                new Products.Report.Kardex.FRMProductsReport(ContextGuid, Products.Report.Kardex.FRMProductsReport.KardexType.Sood, Access), true);
+                new Products.Report.FRMProductsReport(ContextGuid, Products.Report.FRMProductsReport.KardexType.Sood, Access), true);
         }
 
         /// <summary>
@@ -744,7 +744,7 @@ namespace AccountingUi.Hotel
             try
             {
                 var source = new EntityCache.Business.ProductBusiness(ContextGuid) { Type = EnProductType.Service };
-                var frm = await Products.Product.FRMproduct.GetFactoryAsync(ContextGuid, source);
+                var frm = await Products.Product.FRMproduct.GetFactoryAsync(ContextGuid, source, Access);
                 frm.ShowDialog(this);
             }
             catch (Exception e)

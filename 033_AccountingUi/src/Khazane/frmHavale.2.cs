@@ -1259,7 +1259,7 @@ namespace AccountingUi.Khazane
             TXTNaghd_Price.SendShiftTabAfterEnter = false;
             TXTNaghd_Price.SendTabAfterEnter = false;
             TXTNaghd_Price.SendTabAfterUP = true;
-            TXTNaghd_Price.ShowHorofi = FormCustom.CurrencyTextBox.TextBoxFa.ENShowHorofi.Tooltip;
+            TXTNaghd_Price.ShowHorofi = FormCustom.CurrencyTextBox.TextBoxFa.ENShowHorofi.ToolTip;
             TXTNaghd_Price.ShowToolTipText = true;
             TXTNaghd_Price.Size = new Size(160, 35);
             TXTNaghd_Price.TabIndex = 7;

@@ -14,13 +14,19 @@ using Serilog;
 namespace AccountingUi.Note
 {
     /// <summary>
-    /// The notes that match a filter (those of one document from the order window), newest first:
+    /// The notes that match a filter (those of one document from the order window, or all of them from the main
+    /// window's notebook), newest first:
     /// title, text, date, due date, priority and status.
     /// </summary>
     public class frmNoteMainNew : AccountingBaseForm
     {
         private readonly NoteFilter _filter;
         private readonly DataGridView DGrid;
+
+        /// <summary>Every note (the notebook of the main window's menu).</summary>
+        public frmNoteMainNew(string contextGuid) : this(contextGuid, null)
+        {
+        }
 
         public frmNoteMainNew(string contextGuid, NoteFilter filter) : base(contextGuid)
         {

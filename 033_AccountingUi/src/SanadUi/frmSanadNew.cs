@@ -20,9 +20,24 @@ namespace AccountingUi.SanadUi
         private readonly IMenuAccess _access;
         private SanadBusiness _sanad;
 
-        public frmSanadNew(string contextGuid, SanadBusiness sanad, IMenuAccess access = null) : base(contextGuid)
+        private readonly Guid _uid;
+
+        public frmSanadNew(string contextGuid, SanadBusiness sanad, IMenuAccess access = null) : this(contextGuid, access)
         {
             _sanad = sanad ?? throw new ArgumentNullException(nameof(sanad));
+        }
+
+        /// <summary>
+        /// For the voucher dialogs that load their voucher as they open: the voucher with this guid, or a new one
+        /// where the guid is empty.
+        /// </summary>
+        protected frmSanadNew(string contextGuid, Guid uid, IMenuAccess access) : this(contextGuid, access)
+        {
+            _uid = uid;
+        }
+
+        private frmSanadNew(string contextGuid, IMenuAccess access) : base(contextGuid)
+        {
             _access = access;
             ucSanad = new UcSanadNew { ContextGuid = contextGuid, Dock = DockStyle.Fill };
             SuspendLayout();
@@ -54,6 +69,9 @@ namespace AccountingUi.SanadUi
         {
             try
             {
+                _sanad ??= _uid == Guid.Empty
+                    ? await SanadBusiness.GenerateNewWithDefaultsAsync(ContextGuid, token: Token)
+                    : await SanadBusiness.GetAsync(ContextGuid, _uid, Token);
                 Text = $"{PacketParser.Utilities.GetTranslate("سند حسابداری")} {_sanad.SanadNo}";
                 // The editor's designer already wires its buttons and menus; wiring them again
                 // (initActions true) would run each click twice.

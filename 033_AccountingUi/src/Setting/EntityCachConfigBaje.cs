@@ -21,6 +21,9 @@ namespace AccountingUi.Setting
         /// <summary>Cancels the reconnect attempt the reminder window (FRMNotify) started last.</summary>
         public static System.Threading.CancellationTokenSource ConnecToken { get; set; }
 
+        /// <summary>The cache that InitAsync opened for the context (its WebContextHolder is Context).</summary>
+        public static ClsCache GetCacheInstance(string contextGuid) => ClsCache.GetCache(contextGuid);
+
         public static async Task<ReturnedSaveFuncInfoWithValue<ClsCache>> InitAsync(string contextGuid, string connectionString, string exeVersion,
             ENSource source, frmMasterConnectionSyncStatus frmSync, CacheBaseForm owner, IUserInterfaceAggregator aggregator = null)
         {

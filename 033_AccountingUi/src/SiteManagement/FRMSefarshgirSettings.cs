@@ -78,7 +78,7 @@ namespace AccountingUi.SiteManagement
             try
             {
                 var result1 = await LoadDataAsync(Key);
-                if (result1.ResponseStatus == ResponseStatus.Ok)
+                if (result1.HttpClietnStatusCode == System.Net.HttpStatusCode.OK)
                 {
                     // A successful response with no data opens an empty editor rather than
                     // failing.
@@ -131,7 +131,7 @@ namespace AccountingUi.SiteManagement
                         new WebApiBaseEventArgs<List<WebApplicationSetting>>(
                             applicationSetting, UserNmae, Password, _Ensource, AndroidIme, 100, 1));
 
-                if (result1.ResponseStatus == ResponseStatus.Ok)
+                if (result1.HttpClietnStatusCode == System.Net.HttpStatusCode.OK)
                 {
                     DialogResult = DialogResult.OK;
                     Close();

@@ -80,7 +80,7 @@ namespace AccountingUi.Tolid
             this.TXTExport.SendShiftTabAfterEnter = true;
             this.TXTExport.SendTabAfterEnter = true;
             this.TXTExport.SendTabAfterUP = true;
-            this.TXTExport.ShowHorofi = FormCustom.CurrencyTextBox.TextBoxFa.ENShowHorofi.Tooltip;
+            this.TXTExport.ShowHorofi = FormCustom.CurrencyTextBox.TextBoxFa.ENShowHorofi.ToolTip;
             this.TXTExport.ShowToolTipText = true;
             this.TXTExport.Size = new System.Drawing.Size(123, 21);
             this.TXTExport.TabIndex = 5;
@@ -143,7 +143,7 @@ namespace AccountingUi.Tolid
             this.TXTMavad.SendShiftTabAfterEnter = true;
             this.TXTMavad.SendTabAfterEnter = true;
             this.TXTMavad.SendTabAfterUP = true;
-            this.TXTMavad.ShowHorofi = FormCustom.CurrencyTextBox.TextBoxFa.ENShowHorofi.Tooltip;
+            this.TXTMavad.ShowHorofi = FormCustom.CurrencyTextBox.TextBoxFa.ENShowHorofi.ToolTip;
             this.TXTMavad.ShowToolTipText = true;
             this.TXTMavad.Size = new System.Drawing.Size(123, 21);
             this.TXTMavad.TabIndex = 4;

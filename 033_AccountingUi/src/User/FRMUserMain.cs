@@ -12,7 +12,6 @@ using FormCustom.Cache;
 using FormCustom.Froms.LkManage;
 using static FormCustom.Utilities;
 using FormCustom.Waiting;
-using FormCustom.Waiting.Converter;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -183,7 +182,7 @@ public class FRMUserMain : LkUiFactory
                 ContextGuid, this);
             // Only an activation result of 1000 disables add and delete. Update is left as the
             // rights set it.
-            if (res.value != 1000) return;
+            if (res.value != Level_Accounting.ForoshgahiSade) return;
             btn_add.Enabled = false;
             btn_delete.Enabled = false;
         }
@@ -417,7 +416,7 @@ public class FRMUserMain : LkUiFactory
         {
             item.Status = !Status;
             item.ServerStatus = ServerStatusForClient.EditDataInServerDb;
-            ret.AddReturnedValue(await item.SaveAsync(true, EnSystem.ClientUi, Priority.NormalSave));
+            ret.AddReturnedValue(await item.SaveAsync(true, EnSystem.ClientUi, Priority.Normal));
         }
         catch (Exception exception)
         {
@@ -614,9 +613,9 @@ public class FRMUserMain : LkUiFactory
         {
             var newContextGuid = Guid.NewGuid().ToString();
             // The cache factory follows the source of the current cache: Baje or accounting.
-            var bazsaz = EntityCache.ClsCache.GetCache(ContextGuid).Source == ENSource.Baje ? Bazsazi.BajeBazsaziInstanceFactory : Bazsazi.AccountingBazsaziInstanceFactory;
+            var bazsaz = EntityCache.ClsCache.GetCache(ContextGuid).Source == ENSource.Baje ? AccountingDal.Settings.BazsaziData.Bazsazi.BajeBazsaziInstanceFactory : AccountingDal.Settings.BazsaziData.Bazsazi.AccountingBazsaziInstanceFactory;
             var provider = bazsaz.Get(newContextGuid, token);
-            await provider.InitCacheAsync(newContextGuid, PacketParser.Extensions.GetSqlConnectionString(ContextGuid));
+            await provider.InitCacheAsync(newContextGuid, PacketParser.Extensions.GetSqlConnectionString(ContextGuid), false, this, null);
             await CashierBusiness.SetCurrentCashierAsync(newContextGuid, cashierGuid);
             if (IsDisposed || token.IsCancellationRequested) return;
             while (!IsHandleCreated)

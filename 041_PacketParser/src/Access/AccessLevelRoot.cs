@@ -96,6 +96,11 @@ namespace PacketParser.Access
         /// </summary>
         public bool DashboardAccess { get; set; }
 
+        /// <summary>
+        /// The user sees the notifications (reminders) icon and list on the main window.
+        /// </summary>
+        public bool MainNotificationAccess { get; set; }
+
         #endregion
 
         #region Limits and defaults

@@ -15,6 +15,10 @@ namespace PacketParser.Access
         public bool ManualSanad_Insert { get; set; } = true;
 
         [DefaultValue(true)]
+        [PersianNameAttribute.PersianName("صدور سند حسابداری یک سطری")]
+        public bool ManualSanad_Insert_Simple { get; set; } = true;
+
+        [DefaultValue(true)]
         [PersianNameAttribute.PersianName("حذف سند حسابداری (کلیه کاربران) ")]
         public bool ManualSanad_Delete { get; set; } = true;
 

@@ -132,6 +132,10 @@ namespace PacketParser.Access
         [PersianName("فاکتور فروش در کاردکس کالا اثر کند")]
         public bool KardexAffective { get; set; } = true;
 
+        [DefaultValue(PacketParser.Entities.SellCustomer.Default)]
+        [PersianName("مشتری فاکتور فروش")]
+        public PacketParser.Entities.SellCustomer Sell_Customer { get; set; } = PacketParser.Entities.SellCustomer.Default;
+
         public List<OrderSellSanadStatusAccess> SanadStatusAccess { get; set; } = new List<OrderSellSanadStatusAccess>();
         public OrderSellDefaultSanadStatusAccess SanadStatusDefaultAccess { get; set; } = new OrderSellDefaultSanadStatusAccess();
     }

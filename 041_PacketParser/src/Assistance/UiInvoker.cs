@@ -14,8 +14,29 @@ namespace PacketParser.Assistance
         public static IUiInvoker Instance = new UiInvokerInstance();
     }
 
-    internal class UiInvokerInstance : IUiInvoker
+    public class UiInvokerInstance : IUiInvoker
     {
+        private readonly System.ComponentModel.ISynchronizeInvoke? _owner;
+
+        public UiInvokerInstance()
+        {
+        }
+
+        private UiInvokerInstance(System.ComponentModel.ISynchronizeInvoke owner)
+        {
+            _owner = owner;
+        }
+
+        /// <summary>
+        /// Makes the shared invoker (UiInvokerHolder.Instance) run its actions on the thread of
+        /// owner, the program's main window.
+        /// </summary>
+        public static void Initialize(System.ComponentModel.ISynchronizeInvoke owner)
+        {
+            if (owner != null)
+                UiInvokerHolder.Instance = new UiInvokerInstance(owner);
+        }
+
         /// <summary>
         /// The default runs the action at once on the calling thread. Exceptions are logged with
         /// the caller name and file, not rethrown.
@@ -26,7 +47,10 @@ namespace PacketParser.Assistance
             {
                 try
                 {
-                    action?.Invoke();
+                    if (action != null && _owner?.InvokeRequired == true)
+                        _owner.Invoke(action, null);
+                    else
+                        action?.Invoke();
                 }
                 catch (Exception ex)
                 {
@@ -37,8 +61,8 @@ namespace PacketParser.Assistance
 
         public bool InvokeRequired()
         {
-            // This default never requires marshalling.
-            return false;
+            // Without a main window nothing requires marshalling.
+            return _owner?.InvokeRequired ?? false;
         }
     }
     

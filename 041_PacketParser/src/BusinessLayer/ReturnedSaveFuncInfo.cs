@@ -66,6 +66,22 @@ namespace PacketParser.BusinessLayer
         [XmlIgnore]
         public bool HasWarning => Count(Warnings) > 0;
 
+        /// <summary>
+        /// True while no error is held. Setting it false marks the result failed (a plain error is
+        /// added when none is held yet); setting it true changes nothing.
+        /// </summary>
+        [JsonIgnore]
+        [XmlIgnore]
+        public bool IsSuccess
+        {
+            get => !HasError;
+            set
+            {
+                if (!value && !HasError)
+                    AddError("عملیات با خطا مواجه شد");
+            }
+        }
+
         [JsonIgnore]
         [XmlIgnore]
         public bool HasInformation => Count(Informations) > 0;

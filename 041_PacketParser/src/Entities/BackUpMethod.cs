@@ -7,6 +7,8 @@ namespace PacketParser.Entities
     {
         SevenZip = 1,
         GZip = 2,
-        Zip = 3
+        Zip = 3,
+        /// <summary>The exit backup the user asks for (packed as a zip).</summary>
+        CreateManualBackUp = 4
     }
 }

@@ -125,6 +125,13 @@ namespace PacketParser.Entities
         DefaultSelect = 42,
         [PersianName("رها کردن")]
         Release = 43,
+        // Members the instalment windows' key handlers (033 FRMAghsateM, FRMAghsateSH) name.
+        [PersianName("تایید و ثبت")]
+        Ok = 44,
+        [PersianName("به عهده کنترل")]
+        OtherForControl = 45,
+        [PersianName("خروج")]
+        Exit = 46,
 
     }
 }

@@ -855,6 +855,10 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("انتقال وجه پایا (گروهی)")] Paya_Group = 4,
         [PersianNameAttribute.PersianName("انتقال وجه ساتنا")] Satna = 5,
         [PersianNameAttribute.PersianName("کارتخوان")] Poss = 6,
+        [PersianNameAttribute.PersianName("درخواست عملیات")] OperationRequest = 7,
+        [PersianNameAttribute.PersianName("فعال سازی پرداخت")] OperationToPayActivation = 8,
+        [PersianNameAttribute.PersianName("در انتظار پرداخت")] OperationToPayWait = 9,
+        [PersianNameAttribute.PersianName("مبلغ خروجی")] Amount_Out = 10,
     }
     /// <summary>
     /// Values 3 and 4 have no member. A response is its request value plus 1: SaveRequest 1 gives

@@ -649,6 +649,15 @@ namespace PacketParser.Entities
         PayamakDAL = 215,
         // The interface the fiscal-year document transfer (033 TransferDocumentConfig) opens the new year's cache with.
         InterFace = 216,
+        // Sources the main window (033 FRMMain) and its dashboard name: the Bama program (its own
+        // rebuild and checks), the plain start that builds the dashboard, and the receptor program.
+        Bama = 217,
+        Normal = 218,
+        Receptor = 219,
+        // The ordering app's own rules page (033 FRMSefarshgirSettings) reads its settings as this source until told otherwise.
+        Native = 220,
+        // The source of a draft voucher built from attendance postings (033 CLSEditSanad.MapperAsync).
+        Karston = 221,
     }
     public enum EnumConnectionType : short
     {
@@ -1548,6 +1557,15 @@ namespace PacketParser.Entities
         // The production window's estimate piece (033 Tolid) and the stock-count window (033 AnbarGardani).
         BarAvardan = 278,
         Baranameh = 279,
+        // The desktop client's own screens (033 user groups window).
+        ClientUi = 280,
+        // Systems the main window (033 FRMMain) names: the accounting program's own saves and the sales invoices.
+        NPAcc = 281,
+        Sale = 282,
+        // The time-attendance program's vouchers (063 DALNENORSanad).
+        Attendance = 283,
+        // The system that 033 CLSEditSanad re-saves cheques and production sheets under.
+        Payamakgostar = 284,
     }
     public enum EnDataType : short
     {

@@ -59,6 +59,8 @@ namespace PacketParser.Entities
         StoreItemReferencePhoto = 37,
         // The picture of a document status (frmSanadStatusReport).
         SanadStatusReportPic = 38,
+        // The picture of a hotel room group (frmRoomGroupCreate).
+        PersonalAvatar = 39,
 
     }
 }

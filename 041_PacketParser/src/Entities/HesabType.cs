@@ -52,5 +52,8 @@ namespace PacketParser.Entities
         // Payment-list filters that add no party-type condition (all payers, all receivers).
         HIRE_PAYER = 15,
         HIRE_RECEVIER = 16,
+        // Trade-profit detail accounts (سود بازرگانی), edited like expense accounts (FRMTafsilErrors).
+        [PersianName("سود بازرگانی")]
+        SodBazargani = 17,
     }
 }

@@ -32,4 +32,10 @@ public enum Level_Accounting
     lbl3Try = 17,
     Gheymat_License = 18,
     All = 19,
+    // Levels the products window's menus (033 FrmProductMain.GetPermissionAsync) name.
+    DemoMode = 20,
+    Store = 21,
+    SmallRepair = 22,
+    // The main window waits while the licence check reports that its data is still being read.
+    DataInevitable = 23,
 }

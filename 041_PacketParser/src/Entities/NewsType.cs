@@ -20,5 +20,10 @@ public enum NewsType
     // Members the site-management news list names.
     Normal = 12,
     Notice_General = 13,
-    Superior = 14
+    Superior = 14,
+    // The site's pages the main window's web menu and CLSWeb open: news, links, job offers, notices.
+    News = 15,
+    Hyper = 16,
+    JobVacancy = 17,
+    Notifications = 18
 }

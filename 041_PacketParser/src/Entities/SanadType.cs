@@ -55,5 +55,11 @@ namespace PacketParser.Entities
     Updateinvoice = 26,
     // A voucher whose lines are entered by hand and kept as its own articles (Document.ManualSanad).
     ManualVoucher = 27,
+    // The day's vouchers, the filter's default in the moein ledger's date box.
+    Daily = 28,
+    // The time-attendance program's payroll voucher (063 DALNENORSanad.Sanad).
+    RecivePayment = 29,
+    // A draft not-move voucher built from attendance postings (033 CLSEditSanad.MapperAsync).
+    NotMove = 30,
   }
 }

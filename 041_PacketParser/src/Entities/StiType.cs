@@ -104,5 +104,11 @@ namespace PacketParser.Entities
         // The production window's print (033 Tolid) and the stock count's print (033 AnbarGardani).
         Production = 62,
         AnbarGrdan = 63,
+        // The cheque leaf the cheque printer (035 CheckPrint) prints: date, amount, payee and national code.
+        CHECKPRINT = 64,
+        // The form handed to the bank with the received cheques assigned to it (033 FRMDesignChMain).
+        ChequeVagozari = 65,
+        // The customers' sums of sales and purchases between two dates (033 FRMSumCustomer).
+        SumCustomer = 66,
     }
 }

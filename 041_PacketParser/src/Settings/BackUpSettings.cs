@@ -53,5 +53,10 @@ namespace PacketParser.Settings
         /// </summary>
        [DefaultValue(true)]
         public bool EnableZipBackup { set; get; } = true;
+
+        /// <summary>
+        /// پوشه پشتیبان گیری خودکار و پشتیبان هنگام خروج
+        /// </summary>
+        public string BackupPath { set; get; }
     }
 }

@@ -30,6 +30,11 @@ namespace PacketParser.Settings
         public string CompanyMeli { get; set; } = "";
         public string Web_Pages_About { get; set; } = "";
         public string Web_Pages_ContactUS { get; set; } = "";
+
+        /// <summary>
+        /// The logo's image bytes, shown by the main window; null when no logo is set.
+        /// </summary>
+        public byte[] CompanyLogo { get; set; }
     
         #endregion
     }

@@ -115,5 +115,8 @@ namespace AccountingDal.Fendador {
             }
             return res;
         }
+
+        /// <summary>True when the check finds at least one mismatching voucher-detail row.</summary>
+        public static async Task<bool> HasMoghayeratAsync(string contextGuid) => (await GetAllAsync(contextGuid)).Count > 0;
     }
 }

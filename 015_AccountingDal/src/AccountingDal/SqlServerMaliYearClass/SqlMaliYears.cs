@@ -96,6 +96,18 @@ namespace AccountingDal.SqlServerMaliYearClass
        
        
         public ENSource TypeApp { get; set; }
+
+        /// <summary>
+        /// The active fiscal years of the company that holds this one (this one alone when no
+        /// company lists it), by Guid in year order: the main window's year switcher.
+        /// </summary>
+        [JsonIgnore]
+        [XmlIgnore]
+        public Dictionary<Guid, SqlMaliYears> Years =>
+            (SqlCompany.GetAll()?.FirstOrDefault(c => c?.MaliYears?.Any(y => y?.Guid == Guid) == true)?.MaliYears
+             ?? new List<SqlMaliYears> { this })
+            .Where(y => y != null && (y.ST || y.Guid == Guid)).OrderBy(y => y.MaliYear)
+            .GroupBy(y => y.Guid).ToDictionary(g => g.Key, g => g.First());
         
         public string TypeAppForDisplay => TypeApp.GetDisplay();
       

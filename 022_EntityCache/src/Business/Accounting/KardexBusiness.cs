@@ -137,6 +137,13 @@ namespace EntityCache.Business.Accounting
         /// The last kardex rows of a product in a depot up to the given date (all dates when null),
         /// newest first; maxItem limits their count. A failed read gives null.
         /// </summary>
+        /// <summary>
+        /// Each customer's sums of the kardex rows between the two dates (only those that affect the kardex where asked).
+        /// </summary>
+        public static Task<List<PacketParser.BusinessLayer.Models.KardexCustomerModel>> GetAllCustomerGardeshBetweenAsync(string contextGuid, CancellationToken token, DateTime date1, DateTime date2,
+            bool? kardexAffective = null, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.Ikardex.GetAllCustomerGardeshBetweenAsync(token, date1, date2, kardexAffective, tranName);
+
         public static async Task<IEnumerable<KardexBusiness>> GetLastRecordsByDateAsync(string contextGuid, DateTime? date, Guid? prdGuid = null,
             Guid? depotGuid = null, CancellationToken token = default, string tranName = "", int? maxItem = null)
         {

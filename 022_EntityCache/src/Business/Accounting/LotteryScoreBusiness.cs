@@ -38,6 +38,13 @@ namespace EntityCache.Business.Accounting
         #endregion
 
         /// <summary>
+        /// The scores of the status between the two dates (of one detail account unless cusGuid is empty), as the
+        /// context's repository reads them.
+        /// </summary>
+        public static Task<IEnumerable<LotteryScoreBusiness>> GetAllAsync(string contextGuid, DateTime date1, DateTime date2, LotteryStatus status, Guid cusGuid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.LotteryScoreRepository.GetAllAsync(date1, date2, status, cusGuid, token, tranName);
+
+        /// <summary>
         /// Saves the scores through the cache of their context (the version-5 transfer's call).
         /// </summary>
         public static Task<ReturnedSaveFuncInfo> SaveRangeAsync(IEnumerable<LotteryScoreBusiness> list, short tryCount = 10, string tranName = "", CancellationToken token = default)

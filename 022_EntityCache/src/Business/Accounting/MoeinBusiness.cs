@@ -146,6 +146,9 @@ namespace EntityCache.Business.Accounting
         public Task<KolBusiness> GetKolAsync(CancellationToken token = default, string tranName = "")
             => KolBusiness.GetAsync(ContextGuid, KolGuid, token, tranName);
 
+        public KolBusiness GetKol(CancellationToken token = default, string tranName = "")
+            => KolBusiness.Get(ContextGuid, KolGuid, token, tranName);
+
         /// <summary>
         /// First and last code of the Moein accounts of a Kol: the Kol code padded on the right up
         /// to MoeinLen digits with zeros and with nines.

@@ -71,6 +71,12 @@ namespace EntityCache.Business.Accounting
         public bool AllBanksAccess { get; set; }
         public short LoginAccess { get; set; }
 
+        /// <summary>
+        /// Raised on the context's shared instance (BusinessAggregator.UserAccBusiness) after a user
+        /// account is saved, so the open main window reloads its access.
+        /// </summary>
+        public event Func<object, UserAccBusiness, Task> OnUserAccessChanged;
+
         public ServerStatusForClient ServerStatus { get; set; }
         public DateTime? DeliveryDate { get; set; }
         public int DeliveryId { get; set; }
@@ -155,6 +161,8 @@ namespace EntityCache.Business.Accounting
                         _ = Task.Run(() => Send2ServerAsync(token, system, priority), token);
                     }
                 }
+                if (!ret.HasError)
+                    _ = ClsCache.GetCache(ContextGuid)?.BusinessAggregator?.UserAccBusiness?.OnUserAccessChanged?.Invoke(this, this);
             }
             return ret;
         }
@@ -220,6 +228,28 @@ namespace EntityCache.Business.Accounting
             catch (OperationCanceledException oce)
             {
                 ret.AddReturnedValue(oce);
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+                ret.AddReturnedValue(e);
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// An active group is not made inactive while active users (cashiers) still belong to it.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> CheckValidationForRemoveAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                if (!Status)
+                    return ret;
+                var users = await CashierBusiness.GetAllAsync(ContextGuid, Guid, true, token, tranName);
+                if (users?.Any() == true)
+                    ret.AddError(system, "این گروه کاربری کاربر فعال دارد و قابل حذف نیست");
             }
             catch (Exception e)
             {

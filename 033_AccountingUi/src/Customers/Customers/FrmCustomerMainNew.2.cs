@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using EntityCache.Business;
 using FormCustom.Forms;
-using FormCustom.Models.Providers;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -23,6 +22,7 @@ namespace AccountingUi.Customers.Customers
         /// below. The option is saved only when the combo box has focus, which means a user changed
         /// it; a change made in code skips the save.
         /// </summary>
+#if false // another version: it also loads lookups and quotas that no part holds (the main piece has the handler)
         private async void CmbStrPosition_SelectedIndexChanged(object? sender, EventArgs e)
         {
             using (var monitor = new JaegerMonitor())
@@ -68,6 +68,7 @@ namespace AccountingUi.Customers.Customers
                 }
             }
         }
+#endif
 
         /// <summary>
         /// Sets bounced-cheque validation to the state picked in the dialog. The target customers
@@ -182,7 +183,7 @@ namespace AccountingUi.Customers.Customers
                     }
                 }
 
-                returnedSaveFuncInfo.AddReturnedValue(await CusBusiness.ChangeOrderTimeValidationAsync(
+                returnedSaveFuncInfo.AddReturnedValue(await CusBusiness.ChangeOrderTasvieTimeValidationAsync(
                     ContextGuid,
                     listSource.Select(q => q.Guid).ToList(),
                     frmReturnedState.State,

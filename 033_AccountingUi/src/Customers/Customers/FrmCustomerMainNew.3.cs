@@ -5,7 +5,6 @@ using FormCustom.Waiting;
 using WeltaTix;
 using Microsoft.Extensions.DependencyInjection;
 
-using PacketParser.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -13,11 +12,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PacketParser.BusinessLayer;
-using PacketParser.Utilities.Extentions;
 using Microsoft.Extensions.DependencyInjection.Extensions;
-using NPNetCalculator;
 using CheckRPT;
-using System.Windows.Automation.Peers;
 
 namespace AccountingUi.Customers.Customers
 {

@@ -118,7 +118,7 @@ namespace AccountingUi.Hesab.ErrorForms
                 // A null list means reload from the store; the constructor passes the caller's
                 // list, while the edit buttons pass null so fresh data is fetched after saving.
                 lst ??=
-                    (await KolErrorView.KolErrorViewAsync(ContextGuid, EnSystem.AccDocument, token)).value;
+                    (await KolErrorView.KolErrorViewAsync(ContextGuid, EnSystem.AccDoc, token)).value;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return;
@@ -333,7 +333,7 @@ namespace AccountingUi.Hesab.ErrorForms
                     item.Kol.Code =
                         await KolBusiness.NextCodeInGroupAsync(ContextGuid, item.GroupGuid);
                     item.Kol.ServerStatus = ServerStatusForClient.Update;
-                    await item.Kol.SaveAsync(default(EnSystem), true, false, async: true);
+                    await item.Kol.SaveAsync(default(EnSystem), true, false, 0, default, Priority.Low, true);
                 }
             }
             catch (Exception ex)
@@ -357,7 +357,7 @@ namespace AccountingUi.Hesab.ErrorForms
                     item.Kol.Code =
                         await KolBusiness.NextCodeInGroupAsync(ContextGuid, item.GroupGuid);
                     item.Kol.ServerStatus = ServerStatusForClient.Update;
-                    await item.Kol.SaveAsync(default(EnSystem), true, false, async: true);
+                    await item.Kol.SaveAsync(default(EnSystem), true, false, 0, default, Priority.Low, true);
                 }
             }
             catch (Exception ex)

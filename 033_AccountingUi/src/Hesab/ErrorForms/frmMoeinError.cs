@@ -294,11 +294,11 @@ namespace AccountingUi.Hesab.ErrorForms
                 line = 1;
                 foreach (var item in _listMoeinError.Where(q=>q.Code.ToString().Length!=len))
                 {
-                    item.Moein.Code = await MoeinBusiness.NextCodeInGroupAsync(ContextGuid, system, item.KolGuid, token);
+                    item.Moein.Code = await MoeinBusiness.NextCodeInGroupAsync(ContextGuid, item.KolGuid, token);
                     line = 2;
                     item.Moein.ServerStatus = ServerStatusForClient.SendToServer;
                     line = 3;
-                    await item.Moein.SaveAsync();
+                    await item.Moein.SaveAsync(system);
                     line = 4;
                 }
             }catch(Exception ex){Log.Error(ex,$@"The Error Line iS :{line}");}
@@ -317,14 +317,14 @@ namespace AccountingUi.Hesab.ErrorForms
                 foreach (var item in _listMoeinError)
                 {
                     line = 1;
-                    if (await item.Moein.CheckCodeInRange(system,token) == false)
+                    if (await item.Moein.CheckCodeInRangeAsync(token) == false)
                     {
                         line = 2;
-                        item.Moein.Code = await MoeinBusiness.NextCodeInGroupAsync(ContextGuid, system, item.KolGuid, token);
+                        item.Moein.Code = await MoeinBusiness.NextCodeInGroupAsync(ContextGuid, item.KolGuid, token);
                         line = 3;
                         item.Moein.ServerStatus = ServerStatusForClient.SendToServer;
                         line = 4;
-                        await item.Moein.SaveAsync();
+                        await item.Moein.SaveAsync(system);
                         line = 5;
                     }
                 }

@@ -134,7 +134,7 @@ namespace AccountingUi.Hotel.RoomType
 
                 // A new group shows the next free code from the store. An existing group keeps its
                 // own code, and a null group shows 0.
-                if (_cls?.ChangeStatus == FormActionStatus.New)
+                if (_cls?.ChangeStatus == EntityChangeSt.New)
                     code = await PrdGroupBusiness.GetNextCodeAsync(ContextGuid, Guid.Empty, token);
                 else
                     code = _cls?.Code ?? 0;
@@ -225,7 +225,7 @@ namespace AccountingUi.Hotel.RoomType
                     // The file is linked to the group's Guid. For a new group that is whatever
                     // Guid _cls holds at this point.
                     ret.AddReturnedValue(await FileInfoCreator.CreateFileInfo(ContextGuid, _picFileInfo, FullFileName, ENCompressedMode.SmartZipCompress, _cls.Guid,
-                         FileManagement_Parts.PersonalAvatar, true));
+                         FileManagement_Parts.PersonalAvatar));
                     if (ret.HasError)
                         return ret;
 
@@ -371,10 +371,10 @@ namespace AccountingUi.Hotel.RoomType
                 _cls.Slug = txtName.Text;
                 _cls.Description = txtDescription.Text;
                 // Room groups are always stored as service-type, active categories.
-                _cls.Type = EnProductType.Services;
+                _cls.Type = EnProductType.Service;
                 _cls.Status = true;
 
-                res.AddReturnedValue(await _cls.SaveAsync(base.system, default, 0, true, Priority.Low, true, 10, "", _picFileInfo, false));
+                res.AddReturnedValue(await _cls.SaveAsync(base.system, true, Priority.Low, true, false, 10, "")); if (!res.HasError && _picFileInfo != null) res.AddReturnedValue(await _picFileInfo.SaveAsync(base.system, 0, true, Priority.Low));
             }
             catch (Exception ex)
             {

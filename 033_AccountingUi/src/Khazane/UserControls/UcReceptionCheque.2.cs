@@ -705,7 +705,7 @@ public class UcReceptionCheque : UserControl, IHasContext
 		this.TXTNaghd_Price.SendShiftTabAfterEnter = false;
 		this.TXTNaghd_Price.SendTabAfterEnter = false;
 		this.TXTNaghd_Price.SendTabAfterUP = true;
-		this.TXTNaghd_Price.ShowHorofi = FormCustom.CurrencyTextBox.TextBoxFa.ENShowHorofi.Tooltip;
+		this.TXTNaghd_Price.ShowHorofi = FormCustom.CurrencyTextBox.TextBoxFa.ENShowHorofi.ToolTip;
 		this.TXTNaghd_Price.ShowToolTipText = true;
 		this.TXTNaghd_Price.Size = new System.Drawing.Size(160, 35);
 		this.TXTNaghd_Price.TabIndex = 3;

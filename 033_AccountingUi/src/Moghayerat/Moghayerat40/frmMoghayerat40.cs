@@ -14,7 +14,7 @@ using FormCustom;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DAL.Persistence.Mssql.AccSqlServer;
+using AccountingDal.Fendador;
 using PacketParser.Entities;
 using Serilog;
 using Serilog.Events;

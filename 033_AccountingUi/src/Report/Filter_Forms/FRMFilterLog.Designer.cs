@@ -184,7 +184,7 @@ namespace AccountingUi.Report.Filter_Forms
             this.UcDescription1.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
             this.UcDescription1.Name = "UcDescription1";
             this.UcDescription1.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-            this.UcDescription1.SearchType = PacketParser.Entities.ENStringSearchPosition.ShakheKhas;
+            this.UcDescription1.SearchType = AccountingUi.Report.UC.ENStringSearchPosition.Contain;
             this.UcDescription1.Size = new System.Drawing.Size(598, 59);
             this.UcDescription1.TabIndex = 5;
             this.UcDescription1.Title = "[شرح سند]";

@@ -319,7 +319,7 @@ public class FRMFilterMoein : AccountingBaseForm
 		UcDate1.Location = new System.Drawing.Point(12, 3);
 		UcDate1.Name = "UcDate1";
 		UcDate1.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-		UcDate1.SanadType = PacketParser.Entities.SanadType.Daily;
+		UcDate1.SanadType = (short)PacketParser.Entities.SanadType.Daily;
 		UcDate1.SelectionType = PacketParser.Entities.GardeshHesab.Moeen;
 		UcDate1.Size = new System.Drawing.Size(513, 181);
 		UcDate1.TabIndex = 0;

@@ -144,14 +144,14 @@ namespace AccountingUi.Report.TarazeHesab
                 // ending at 0 rather than an error.
                 long code2 = PacketParser.Utilities.ParseToLong(ucTafsil1.Code_2, 0);
 
-                if ((UCTafsil.SearchType.Normal_Tafsil) == ucTafsil1.Type)
+                if ((UCTafsil.SearchType.All) == ucTafsil1.Type)
                 {
                     // برای اطمینان، تفصیل عادی انتخاب شود کد تفصیل را صفر می کند
                     code1 = code2 = 0;
                 }
 
                 // The Tafsil range is parsed first and may be zeroed just above, so the filter
-                // gets 0..0 when the search type is Normal_Tafsil. A code that fails to parse
+                // gets 0..0 when the search type is All. A code that fails to parse
                 // becomes 0 instead of throwing.
                 TarazHesabFilter filter = new TarazHesabFilter
                 {
@@ -244,18 +244,18 @@ namespace AccountingUi.Report.TarazeHesab
                 ucTafsil1.Enable = true;
                 if (rbTarazTypeKol.Checked)
                 {
-                    TarazType = TarazType.JustKol;
+                    TarazType = TarazType.TarazKol;
                     ucMoein1.Enable = false;
                     ucTafsil1.Enable = false;
                 }
                 else if (rbTarazTypeMoein.Checked)
                 {
-                    TarazType = TarazType.JustMoein;
+                    TarazType = TarazType.TarazMoein;
                     ucTafsil1.Enable = false;
                 }
                 else if (rbTarazTypeTafsil.Checked)
                 {
-                    TarazType = TarazType.JustTafsil;
+                    TarazType = TarazType.TarazTafsil;
                 }
                 else
                     throw new InvalidOperationException("TarazType is not assigned!");

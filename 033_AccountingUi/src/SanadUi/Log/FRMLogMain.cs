@@ -13,11 +13,12 @@ namespace AccountingUi.CashierLog
 {
     /// <summary>
     /// The change history of one document: the users' log entries recorded for its guid (and
-    /// of its log type), newest first, read-only.
+    /// of its log type), newest first, read-only. Opened from the log filter, the entries of a
+    /// user (Guid.Empty: all), a text in their description and a section (None: all) between two dates.
     /// </summary>
     public class FRMLogMain : CacheBaseForm
     {
-        private readonly Guid _guid;
+        private readonly CashierLogFilter _filter;
         private readonly EnLog _type;
         private readonly DataGridView dgLog;
 
@@ -25,7 +26,7 @@ namespace AccountingUi.CashierLog
 
         public FRMLogMain(string contextGuid, Guid guid, EnLog type, IMenuAccess access) : base(contextGuid)
         {
-            _guid = guid;
+            _filter = new CashierLogFilter { SanadGuid = guid };
             _type = type;
             Access = access;
             dgLog = new DataGridView
@@ -52,12 +53,22 @@ namespace AccountingUi.CashierLog
             Load += FRMLogMain_Load;
         }
 
+        public FRMLogMain(string contextGuid, Guid cashierGuid, string description, DateTime date1, DateTime date2, EnLog section,
+            IMenuAccess access) : this(contextGuid, Guid.Empty, section, access)
+        {
+            _filter.SanadGuid = null;
+            _filter.CashierGuid = cashierGuid == Guid.Empty ? null : cashierGuid;
+            _filter.Description = description ?? "";
+            _filter.Date1 = date1;
+            _filter.Date2 = date2;
+        }
+
         private async void FRMLogMain_Load(object sender, EventArgs e)
         {
             try
             {
-                var list = await CashiersLogBusiness.GetAllAsync(ContextGuid, new CashierLogFilter { SanadGuid = _guid }, Token);
-                dgLog.DataSource = list?.Where(p => p.SanadType == _type).OrderByDescending(p => p.DateM)
+                var list = await CashiersLogBusiness.GetAllAsync(ContextGuid, _filter, Token);
+                dgLog.DataSource = list?.Where(p => _type == EnLog.None && _filter.SanadGuid == null || p.SanadType == _type).OrderByDescending(p => p.DateM)
                     .ToSortableBindingList();
             }
             catch (Exception ex)

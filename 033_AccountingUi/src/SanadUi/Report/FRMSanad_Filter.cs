@@ -6,18 +6,14 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingDal.Acc;
 using AccountingDal.Access.Interfaces;
 using EntityCache.Business.Accounting;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.ExtensionMethods;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser;
-using PacketParser.Accounting;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using PacketParser.Filters;
 using Serilog;
 

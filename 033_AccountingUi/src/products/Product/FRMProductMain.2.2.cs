@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using PayamakSettings;
-using Telerik.WinControls;
 using FormCustom;
 using System.Linq.Expressions;
 using PacketParser;
@@ -45,7 +44,7 @@ namespace AccountingUi.Products.Product
                 // point and not the list that was checked above.
                 if (!returnedSaveFuncInfo.HasError)
                 {
-                    await EntityCache.Business.ProductBusiness.UpdateAutoSellPriceOfProductsAsync(GetSelectedGuidList(),true);
+                    await EntityCache.Business.ProductBusiness.UpdateAutoSellPriceOfProductsAsync(ContextGuid, GetSelectedGuidList(),true);
                     this.ShowMessage("تغییر اتوماتیک قیمت فروش برای کالاهای انتخابی فعال شد");
                 }
             }
@@ -70,7 +69,7 @@ namespace AccountingUi.Products.Product
                 // even if _tokenLoadData is replaced by a later action.
                 CancellationToken token = _tokenLoadData.Token;
                 _ = new Waiter("در حال بارگذاری اطلاعات...",
-                    this,Task.Run(async () => { await LoadData(token); }));
+                    this,Task.Run(async () => { await LoadDataAsync(token); }));
 
             }
 
@@ -123,7 +122,7 @@ namespace AccountingUi.Products.Product
                     _tokenLoadData = new CancellationTokenSource(60000);
                     CancellationToken token = _tokenLoadData.Token;
                     _ = new Waiter("در حال بارگذاری اطلاعات...",
-                        this,Task.Run(async () => { await LoadData(token); }));
+                        this,Task.Run(async () => { await LoadDataAsync(token); }));
                 }
             }
           
@@ -146,7 +145,7 @@ namespace AccountingUi.Products.Product
                 // the reload below still runs.
                 if (!returnedSaveFuncInfo.HasError && DGrid.CurrentRow != null)
                 {
-                    FRMProductsGroupMain frmProductsGroupMain = new FRMProductsGroupMain(ContextGuid);
+                    frmProductGroupMainNew frmProductsGroupMain = new frmProductGroupMainNew(ContextGuid);
                     this.CheckVisibility();
                     if (frmProductsGroupMain.ShowDialog(this) == DialogResult.OK)
                     {
@@ -176,7 +175,7 @@ namespace AccountingUi.Products.Product
                 _tokenLoadData = new CancellationTokenSource(60000);
                 CancellationToken token = _tokenLoadData.Token;
                 _ = new Waiter("در حال بارگذاری اطلاعات...", this,
-                    Task.Run(async () => { await LoadData(token); }));
+                    Task.Run(async () => { await LoadDataAsync(token); }));
 
             }
 

@@ -26,10 +26,10 @@ namespace AccountingUi.Products.Product
 
         private async void FrmProductMain_Shown(object sender, EventArgs e)
         {
-            // Clearing the selection makes SetPrice show only the list count and order totals,
+            // Clearing the selection makes RefreshFormAsync show only the list count and order totals,
             // with no product details.
             SelectedGuid = Guid.Empty;
-            await SetPrice();
+            await RefreshFormAsync(_cts.Token);
         }
 
         private async void BTNBUY_Click(object sender, EventArgs e)
@@ -70,6 +70,7 @@ namespace AccountingUi.Products.Product
             }
         }
 
+#if false // IMGBalance_Click: another version's stock-balance button (no IMGBalance in this window's designer; SetBalance2OffTraffic exists in no part)
         private async void IMGBalance_Click(object sender, EventArgs e)
         {
             int balanceOffNumber = 0;
@@ -142,6 +143,7 @@ namespace AccountingUi.Products.Product
                 Log.Error(ex, "");
             }
         }
+#endif
 
         private void FrmProductMain_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -158,6 +160,7 @@ namespace AccountingUi.Products.Product
             }
         }
 
+#if false // SetPrice and SetTax: another version's summary and tax labels (its cached product data, ProductMicroInfo, ProductTaxBusiness); RefreshFormAsync in FrmProductMain.Main.cs shows them
         private async Task SetPrice()
         {
             try
@@ -309,6 +312,7 @@ namespace AccountingUi.Products.Product
                 Log.Error(ex, "");
             }
         }
+#endif
 
         private void SetUcTitle()
         {
@@ -327,7 +331,7 @@ namespace AccountingUi.Products.Product
                 {
                     FormCustom.UC.UcFilterDetails ucStatus = new FormCustom.UC.UcFilterDetails
                     {
-                        DisplayText = _prdType == EnProductType.STOCK
+                        DisplayText = _prdType == EnProductType.Product
                             ? Utilities.GetTranslate("کالاهای فعال")
                             : Utilities.GetTranslate("خدمات فعال"),
                         AutoSize = true,
@@ -343,7 +347,7 @@ namespace AccountingUi.Products.Product
                 {
                     FormCustom.UC.UcFilterDetails ucStatus = new FormCustom.UC.UcFilterDetails
                     {
-                        DisplayText = _prdType == EnProductType.STOCK
+                        DisplayText = _prdType == EnProductType.Product
                             ? Utilities.GetTranslate("کالاهای مسدود")
                             : Utilities.GetTranslate("خدمات مسدود"),
                         AutoSize = true,
@@ -391,7 +395,7 @@ namespace AccountingUi.Products.Product
                 {
                     // Amount chips are shown only for stock products. For services, a HasAmount
                     // filter gets no chip.
-                    if (filter.HasAmount == true && _prdType == EnProductType.STOCK)
+                    if (filter.HasAmount == true && _prdType == EnProductType.Product)
                     {
                         FormCustom.UC.UcFilterDetails ucHasAmount = new FormCustom.UC.UcFilterDetails
                         {
@@ -408,7 +412,7 @@ namespace AccountingUi.Products.Product
 
                 if (filter.HasAmount != null)
                 {
-                    if (filter.HasAmount == false && _prdType == EnProductType.STOCK)
+                    if (filter.HasAmount == false && _prdType == EnProductType.Product)
                     {
                         FormCustom.UC.UcFilterDetails ucHasAmount = new FormCustom.UC.UcFilterDetails
                         {
@@ -441,7 +445,7 @@ namespace AccountingUi.Products.Product
                 {
                     FormCustom.UC.UcFilterDetails ucIsTax = new FormCustom.UC.UcFilterDetails
                     {
-                        DisplayText = _prdType == EnProductType.STOCK
+                        DisplayText = _prdType == EnProductType.Product
                             ? Utilities.GetTranslate("کالاهای مشمول مالیات")
                             : Utilities.GetTranslate("خدمات مشمول مالیات"),
                         AutoSize = true,

@@ -22,7 +22,6 @@ using EntityCache.Business.Accounting;
 using Microsoft.Extensions.DependencyInjection;
 using static PacketParser.Utilities;
 using Serilog;
-using static PacketParser.Entities.EnApp;
 using AccountingUi.Products.Report;
 using AccountingUi.Report.UC;
 using PrintV6;
@@ -157,7 +156,7 @@ namespace AccountingUi.Products.Product
                 }
                 if (returnedSaveFuncInfo.HasError == false)
                 {
-                    var successfull = await ProductBusiness.UpdateAutoSellPriceOfProductsAsync(GetSelectedGuidList() , false);
+                    var successfull = await ProductBusiness.UpdateAutoSellPriceOfProductsAsync(ContextGuid, GetSelectedGuidList() , false);
                     this.ShowMessage(GetTranslate("تغییر اتوماتیک قیمت فروش برای کالاهای انتخابی غیرفعال شد"), "پیغام سیستم");
                 }
             }
@@ -178,12 +177,12 @@ namespace AccountingUi.Products.Product
                 _tokenLoadData = new CancellationTokenSource(60000);
                 var token = _tokenLoadData.Token;
                 _ = new Waiter(GetTranslate("در حال بارگذاری اطلاعات...") , this , Task.Run(async () => {
-                    if (this.IsInvokeRequired == false)
-                        this.InvokeAction(() =>
+                    if (this.InvokeRequired == false)
+                        this.Invoke(new Action(() =>
                         {
                            this.listForBind.Clear();
                            this.productCompactBusinessBindingSource.Clear();
-                        });
+                        }));
 
                     // Stop here if a newer reload or the timeout has already cancelled this one.
                     if (token.IsCancellationRequested == true)
@@ -191,12 +190,12 @@ namespace AccountingUi.Products.Product
 
                     // Not awaited, so the Waiter's task completes as soon as loading starts, not
                     // when it ends.
-                    _ = Task.Run( () =>  LoadDataBaseAsync(token) , token );
+                    _ = Task.Run( () =>  LoadDataAsync(token) , token );
                 }));
             }
             else
             {
-                await returnedSaveFuncInfo.ShowReturnedSavedFuncInfoAsync(this , GetTranslate("خطا در عملیات انتقال گروه کالا"));
+                await this.ShowReturnedSavedFuncInfoAsync(returnedSaveFuncInfo , GetTranslate("خطا در عملیات انتقال گروه کالا"));
             }
         }
     }

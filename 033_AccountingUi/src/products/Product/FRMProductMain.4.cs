@@ -60,7 +60,7 @@ public partial class FrmProductMain : AccountingBaseForm
                         default, true);
                 var productMicroBusiness = oServ;
                 // Zero and positive stock are skipped, so only items below zero are restocked.
-                if (((ProductMicroBusiness)productMicroBusiness).Amount >= 0m)
+                if (productMicroBusiness.Amount >= 0m)
                     continue;
 
                 var orderDetailService = await OrderDetailBusiness.GetOrderDetailBusinessAsync(ContextGuid, orderBusiness);
@@ -68,11 +68,11 @@ public partial class FrmProductMain : AccountingBaseForm
                 // Only negative stock reaches this point, so the quantity is the shortfall. For
                 // example, an amount of -5 gives a line quantity of 5.
                 await orderDetailBusiness.SetQuantityAsync(system,
-                    -((ProductMicroBusiness)productMicroBusiness).Amount);
+                    -productMicroBusiness.Amount);
                 await orderDetailBusiness.SetProductGuidAsync(system, productGuids[num],
                     globalSettings.Sells.AddOriginalPriceToOrder);
                 var productPriceRelationBusiness =
-                    await ProductPriceRelationBusiness.GetLastBuyAsync(ContextGuid, productGuids[num]);
+                    await ProductPriceRelationBusiness.GetLastBuyAsync(ContextGuid, system, productGuids[num]);
                 var num2 = productPriceRelationBusiness?.Price ?? 0m;
                 // The price is the last purchase price, or 1 when there is none or it is zero or
                 // below. For example, a last price of 0 gives 1, so no line is priced at 0.
@@ -148,7 +148,7 @@ public partial class FrmProductMain : AccountingBaseForm
                 await accCashierBusiness.GetUserAsync(default(CancellationToken));
             var orderBusiness =
                 await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, system, Document.Sells,
-                    Enums.Source.AccPanel);
+                    ClsCache.GetCache(ContextGuid).Source);
             var list = new List<OrderDetailBusiness>();
             var cusGuidAsync = await accCashierBusiness.GetCusGuidAsync(system);
             Guid? value = cusGuidAsync;
@@ -161,17 +161,17 @@ public partial class FrmProductMain : AccountingBaseForm
                 var productMicroBusiness = oServ;
                 // Zero and negative stock are skipped, and the whole positive amount goes on the
                 // line.
-                if (((ProductMicroBusiness)productMicroBusiness).Amount <= 0m)
+                if (productMicroBusiness.Amount <= 0m)
                     continue;
 
                 var orderDetailService = await OrderDetailBusiness.GetOrderDetailBusinessAsync(ContextGuid, orderBusiness);
                 var orderDetailBusiness = orderDetailService;
                 await orderDetailBusiness.SetQuantityAsync(system,
-                    ((ProductMicroBusiness)productMicroBusiness).Amount);
+                    productMicroBusiness.Amount);
                 await orderDetailBusiness.SetProductGuidAsync(system, productGuids[num],
                     globalSettings.Sells.AddOriginalPriceToOrder);
                 var productPriceRelationBusiness =
-                    await ProductPriceRelationBusiness.GetLastBuyAsync(ContextGuid, productGuids[num]);
+                    await ProductPriceRelationBusiness.GetLastBuyAsync(ContextGuid, system, productGuids[num]);
                 var num2 = productPriceRelationBusiness?.Price ?? 0m;
                 // This uses the same pricing rule as the purchase path: the last buy price,
                 // otherwise 1.
@@ -191,7 +191,7 @@ public partial class FrmProductMain : AccountingBaseForm
                 CashierBusiness.GetCurrentCashierGuid(ContextGuid);
             // In Default mode, the cashier's customer is applied only when one is set. Otherwise
             // no dialog is shown and the order keeps the tafsil it was generated with.
-            if (userMaster.UserAccess.Sells.Sell_Customer == SellCustomer.Default)
+            if (userMaster.UserAccess.Sell.Sell_Customer == SellCustomer.Default)
             {
                 if (value.HasValue && value != Guid.Empty)
                 {
@@ -211,7 +211,7 @@ public partial class FrmProductMain : AccountingBaseForm
                 {
                     await orderBusiness.SetTafsilGuid(frmCustomerMainNew.SelectedGuid, system);
                 }
-                else if (userMaster.UserAccess.Sells.Sell_Customer == SellCustomer.DefaultOrSelect)
+                else if (userMaster.UserAccess.Sell.Sell_Customer == SellCustomer.DefaultOrSelect)
                 {
                     // Cancelling is allowed only under DefaultOrSelect, and the invoice is then
                     // saved with no customer. Any other mode stops with an error before saving.
@@ -232,7 +232,7 @@ public partial class FrmProductMain : AccountingBaseForm
 
             // Nothing is saved until every line and the customer are set. The early error returns
             // above save nothing.
-            ri = await orderBusiness.Save(false, false);
+            ri = await orderBusiness.SaveAsync(system);
         }
         catch (Exception ex)
         {

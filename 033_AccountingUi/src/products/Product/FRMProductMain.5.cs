@@ -45,9 +45,9 @@ public partial class FrmProductMain : AccountingBaseForm
 				var det = await OrderDetailBusiness.GetOrderDetailBusinessAsync(ContextGuid, order);
 				// A qt of zero or less means no quantity was given, so each line takes the
 				// product's own Amount; otherwise qt is used for every product.
-				await det.SetQuantityAsync(system, qt <= 0d ? ((ProductMicroBusiness)prd).Amount : (decimal)qt);
+				await det.SetQuantityAsync(system, qt <= 0d ? prd.Amount : (decimal)qt);
 				await det.SetProductGuidAsync(system, productGuids[i], settings.Sells.AddOriginalPriceToOrder);
-				await det.SetPriceAsync(system, ((ProductMicroBusiness)prd).Sell1);
+				await det.SetPriceAsync(system, prd.Sell1);
 				detList.Add(det);
 			}
 

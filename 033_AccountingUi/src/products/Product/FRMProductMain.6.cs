@@ -68,7 +68,7 @@ public partial class FrmProductMain : AccountingBaseForm
 					}
 					else
 					{
-						await existingDetail.SetQuantityAsync(system, existingDetail.Quantity - ((ProductMicroBusiness)product).Amount);
+						await existingDetail.SetQuantityAsync(system, existingDetail.Quantity - product.Amount);
 					}
 					continue;
 				}
@@ -83,9 +83,9 @@ public partial class FrmProductMain : AccountingBaseForm
 				{
 					// With no positive order point, the quantity is the negated stock amount. An
 					// Amount of -5 orders 5, while a positive stock gives a negative quantity.
-					await detail.SetQuantityAsync(system, -((ProductMicroBusiness)product).Amount);
+					await detail.SetQuantityAsync(system, -product.Amount);
 				}
-				decimal num = (await ProductPriceRelationBusiness.GetLastBuyAsync(ContextGuid, item.ProductGuid))?.Price ?? 0m;
+				decimal num = (await ProductPriceRelationBusiness.GetLastBuyAsync(ContextGuid, system, item.ProductGuid))?.Price ?? 0m;
 				// A missing or non-positive last purchase price falls back to 1.
 				await detail.SetPriceAsync(system, ((num > 0m) ? num : 1m));
 				details.Add(detail);
@@ -102,7 +102,7 @@ public partial class FrmProductMain : AccountingBaseForm
 			{
 				// Without a default customer the user picks one. Cancelling leaves the order with
 				// an empty tafsil.
-				FrmCustomerMainNew customerForm = new FrmCustomerMainNew(ContextGuid, base.Access, true);
+				FrmCustomerMainNew customerForm = new FrmCustomerMainNew(ContextGuid, Access, true);
 				if (customerForm.ShowDialog(this) != DialogResult.OK)
 				{
 					await order.SetTafsilGuid(Guid.Empty, system);
@@ -112,7 +112,7 @@ public partial class FrmProductMain : AccountingBaseForm
 					await order.SetTafsilGuid(customerForm.SelectedGuid, system);
 				}
 			}
-			return new FRM_Factor(currentCashier, ContextGuid, order, base.Access).ShowDialog() == DialogResult.OK;
+			return new FRM_Factor(currentCashier, ContextGuid, order, Access).ShowDialog() == DialogResult.OK;
 		}
 		catch (Exception ex)
 		{

@@ -165,10 +165,10 @@ namespace AccountingUi.Products.Product
 			{
 				// SelectedIndex maps straight onto SearchLocation, and no selection (-1) falls
 				// back to 0.
-				SearchLocation = (SearchLocation)((cmbSearchLocation.SelectedIndex != -1) ? cmbSearchLocation.SelectedIndex : 0);
+				SearchLocation = (SearchLocation)((cmbstring.SelectedIndex != -1) ? cmbstring.SelectedIndex : 0);
 				// Saved only for a user change, so setting the index from code does not persist
 				// it.
-				if (cmbSearchLocation.Focused)
+				if (cmbstring.Focused)
 				{
 					await SaveSearchOptionAsync();
 				}

@@ -14,7 +14,6 @@ using FormCustom.Cache;
 using FormCustom.Waiting;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.VisualBasic.CompilerServices;
-using MyResources = AccountingUi.Resources;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -47,7 +46,7 @@ namespace AccountingUi.Products.Product
                     {
                         // Every reference product in the bound list is expanded here, not only the
                         // selected ones.
-                        IEnumerable<ProductCompactForDisplay> productCompactForDisplays = this.listForBind.Where(q => q.Kind == EnProductKind.Reference);
+                        IEnumerable<ProductCompactForDisplay> productCompactForDisplays = this.listForBind.Where(q => q.Kind == EnProductKind.Variation);
                         if (productCompactForDisplays != null && Enumerable.Any(productCompactForDisplays))
                         {
                             foreach (ProductCompactForDisplay current in productCompactForDisplays)
@@ -69,7 +68,7 @@ namespace AccountingUi.Products.Product
                         // Filtering only when the list is non-empty: with no selection, every
                         // product below its reorder point is sent. The filter is lazy and is run
                         // once by ToList below.
-                        list = list.Where(x => selectedProducts.Contains(x.Product.Guid));
+                        list = list.Where(x => selectedProducts.Contains(x.ProductGuid));
                     }
                     await this.SendToPreBuyAsync(list?.ToList());
                 }
@@ -104,7 +103,7 @@ namespace AccountingUi.Products.Product
                         guids = this.productCompactBusinessBindingSource.List.OfType<ProductCompactForDisplay>().Select(p => p.Guid).ToList();
                         if (this.listForBind != null)
                         {
-                            IEnumerable<ProductCompactForDisplay> productCompactForDisplays = this.listForBind.Where(q => q.Kind == EnProductKind.Reference);
+                            IEnumerable<ProductCompactForDisplay> productCompactForDisplays = this.listForBind.Where(q => q.Kind == EnProductKind.Variation);
                             if (productCompactForDisplays != null && Enumerable.Any(productCompactForDisplays))
                             {
                                 foreach (ProductCompactForDisplay current in productCompactForDisplays)

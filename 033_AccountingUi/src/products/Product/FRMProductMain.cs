@@ -47,16 +47,16 @@ namespace AccountingUi.Products.Product
                     // Each numbered tag removes one product kind; if KindList is null, nothing is
                     // removed but the list still reloads.
                     case "Uc_0":
-                        filter.KindList?.Remove(EnProductKind.Goods);
+                        filter.KindList?.Remove(EnProductKind.SimpleProduct);
                         break;
                     case "Uc_3":
-                        filter.KindList?.Remove(EnProductKind.Consumable);
+                        filter.KindList?.Remove(EnProductKind.Variation);
                         break;
                     case "Uc_1":
                         filter.KindList?.Remove(EnProductKind.Service);
                         break;
                     case "Uc_2":
-                        filter.KindList?.Remove(EnProductKind.RawMaterial);
+                        filter.KindList?.Remove(EnProductKind.CompositeProduct);
                         break;
                     case "Uc_HasMultiVahed":
                         filter.HasMultiVahed = null;

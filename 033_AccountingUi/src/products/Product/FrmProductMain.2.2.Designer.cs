@@ -98,7 +98,7 @@ public partial class FrmProductMain : AccountingBaseForm
             DGGroup.DefaultCellStyle.SelectionBackColor = Color.LightGray;
             DGrid.DefaultCellStyle.SelectionBackColor = Color.LightGray;
             string message = Utilities.GetTranslate("در حال بارگذاری اطلاعات...");
-            new Waiter(message, this, Task.Run(() => SetUiAsync()), showCancel: false, EnWaiterType.None, DGrid, "SetUiAsync");
+            new Waiter(message, this, Task.Run(() => SetUiAsync()), isCanCancel: false, EnWaiterType.None, DGrid, "SetUiAsync");
             if (DGrid.Focused)
             {
                 DGrid.DefaultCellStyle.SelectionBackColor = Color.FromArgb(255, 51, 153, 255);

@@ -21,7 +21,7 @@ namespace AccountingUi.Products.Product
                 productBusiness.order = this._orderBusiness;
                 global::PacketParser.Settings.Accounting.AccGlobalSettings setting = await global::EntityCache.Business.LocalSettingBusiness.GetSettingAsync
                                                                                     (this.ContextGuid, default(global::System.Threading.CancellationToken), "");
-                global::System.Collections.Generic.IReadOnlyList<global::EntityCache.Business.Accounting.PrdTechnicalBusiness> prdTechnicalListAsync = await productBusiness.GetPrdTechnicalListAsync(global::PacketParser.Entities.EnSystem.ServiceSystem
+                global::System.Collections.Generic.IReadOnlyList<global::EntityCache.Business.Accounting.PrdTechnicalBusiness> prdTechnicalListAsync = await productBusiness.GetPrdTechnicalListAsync(global::PacketParser.Entities.EnSystem.Service
                                                                                                                                                                                      , default(global::System.Threading.CancellationToken), "");
                 global::EntityCache.Business.PrdGroupBusiness prdGroupBusiness = await global::EntityCache.Business.PrdGroupBusiness.GetAsync(this.ContextGuid, productBusiness.FirstGroupGuid.Value, token, "");
 

@@ -12,11 +12,9 @@ using PacketParser.Entities;
 using Microsoft.Data.SqlClient;
 using PayamakUi;
 using Stimulsoft.Report;
-using STable = SharedClasses.Table;
 using Task = System.Threading.Tasks.Task;
 using TaskStatus = System.Threading.Tasks.TaskStatus;
 using JALLEDEX;
-using Pos2PC;
 using EntityCache;
 using Serilog;
 using Softgroup.NetCalculator;
@@ -26,7 +24,6 @@ using PacketParser;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Selection;
 using PacketParser.Settings.Accounting;
-using PacketParser.Utilities;
 using AccountingUi.Products.Product;
 using Utilities = PacketParser.Utilities;
 
@@ -59,7 +56,7 @@ namespace AccountingUi.Products.Product
                 var setting = await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(this.ContextGuid);
                 string T1 = null, T2 = null, T3 = null, T4 = null, T5 = null, T6 = null, T7 = null, t8 = null;
 
-                var technicalInfo = await prd.GetPrdTechnicalListAsync();
+                var technicalInfo = await prd.GetPrdTechnicalListAsync(system);
                 PrdGroupBusiness prdGroup = await PrdGroupBusiness.GetAsync(ContextGuid, prdInf.GroupGuid, token: token);
 
                 // SingleOrDefault throws when a product has two technical entries of the same
@@ -133,7 +130,7 @@ namespace AccountingUi.Products.Product
                 // parent is never empty, so the inner check always passes.
                 if (parent == Guid.Empty || parent.Equals(this.ReturnGuid))
                 {
-                    this.LstGroup = (await PrdGroupBusiness.GetAllAsync(ContextGuid, new ProductGroupFilter { System = this.system, Type = this._prdType }, token)).ToList();
+                    this.LstGroup = (await PrdGroupBusiness.GetAllAsync(ContextGuid, new PacketParser.Filters.ProductGroupFilter { System = this.system, Type = this._prdType }, token)).ToList();
                 }
 
                 else

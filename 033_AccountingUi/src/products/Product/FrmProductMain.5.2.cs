@@ -33,7 +33,7 @@ namespace AccountingUi.Products.Product
 				decimal lastPrice = 0m;
 				decimal avg = 0m;
 				string gName = "";
-				ProductCompactBusiness prdtemp = await ProductCompactBusiness.GetAsync(ContextGuid, SelectedGuid, system, _orderBusiness, "", default(CancellationToken), true);
+				ProductCompactBusiness prdtemp = await ProductCompactBusiness.GetAsync(ContextGuid, SelectedGuid, system, null, "", default(CancellationToken), true);
 				if (SelectedGuid != Guid.Empty && prdtemp != null)
 				{
 					avg = await ProductCompactBusiness.LastVorodPriceAvgAsync(ContextGuid, SelectedGuid, null, null, default(CancellationToken), "");
@@ -46,8 +46,8 @@ namespace AccountingUi.Products.Product
 				}
 				if (_orderBusiness != null)
 				{
-					cusCompactBusiness = await _orderBusiness.GetCusInfoAsync(EnSystem.cor, default(CancellationToken), "");
-					KardexBusiness kardex = await KardexBusiness.GetLastAsync(ContextGuid, SelectedGuid, cusCompactBusiness?.Guid ?? Guid.Empty, null, default(CancellationToken), "", _orderBusiness);
+					cusCompactBusiness = await _orderBusiness.GetCusInfoAsync(EnSystem.Core, default(CancellationToken), "");
+					KardexBusiness kardex = await KardexBusiness.GetLastAsync(ContextGuid, cusCompactBusiness?.Guid ?? Guid.Empty, SelectedGuid, _orderBusiness.FactorType, default(CancellationToken), "");
 					lastPrice = kardex?.UnitPrice ?? 0m;
 				}
 				if (IsDisposed || token.IsCancellationRequested)

@@ -230,7 +230,7 @@ public partial class FrmProductMain : AccountingBaseForm
                     IReadOnlyList<OrderDetailBusiness> listKala = orderBusiness.ListKala;
                     // Quantities can be fractional, so the sum is formatted to three places. A
                     // null order or a null item list falls back to "0" below.
-                    text = ((listKala != null) ? listKala.Sum((OrderDetailBusiness p) => p.Quantity).ToString(3) : null);
+                    text = ((listKala != null) ? Utilities.ToString(listKala.Sum((OrderDetailBusiness p) => p.Quantity), 3) : null);
                 }
 
                 lBLSumQT.Text = Utilities.GetTranslate(str + (text ?? "0"));
@@ -517,7 +517,7 @@ public partial class FrmProductMain : AccountingBaseForm
                     {
                         UcFilterDetails ucFilterDetails = new UcFilterDetails
                         {
-                            DisplayText = ((form._prdType == EnProductType.Kala)
+                            DisplayText = ((form._prdType == EnProductType.Product)
                                 ? Utilities.GetTranslate("کالاهای فعال")
                                 : Utilities.GetTranslate("خدمات فعال")),
                             AutoSize = true,
@@ -539,7 +539,7 @@ public partial class FrmProductMain : AccountingBaseForm
                         // them can appear, since Status is a single value.
                         UcFilterDetails ucFilterDetails2 = new UcFilterDetails
                         {
-                            DisplayText = ((form._prdType == EnProductType.Kala)
+                            DisplayText = ((form._prdType == EnProductType.Product)
                                 ? Utilities.GetTranslate("کالاهای مسدود")
                                 : Utilities.GetTranslate("خدمات مسدود")),
                             AutoSize = true,
@@ -587,7 +587,7 @@ public partial class FrmProductMain : AccountingBaseForm
                 if (form.filter.HasAmount.HasValue)
                 {
                     ProductCompactFilter obj3 = form.filter;
-                    if (obj3.HasAmount.Value && form._prdType == EnProductType.Kala)
+                    if (obj3.HasAmount.Value && form._prdType == EnProductType.Product)
                     {
                         UcFilterDetails ucFilterDetails5 = new UcFilterDetails
                         {
@@ -605,7 +605,7 @@ public partial class FrmProductMain : AccountingBaseForm
                 if (form.filter.HasAmount.HasValue)
                 {
                     ProductCompactFilter obj4 = form.filter;
-                    if (!obj4.HasAmount.Value && form._prdType == EnProductType.Kala)
+                    if (!obj4.HasAmount.Value && form._prdType == EnProductType.Product)
                     {
                         UcFilterDetails ucFilterDetails6 = new UcFilterDetails
                         {
@@ -642,7 +642,7 @@ public partial class FrmProductMain : AccountingBaseForm
                 {
                     UcFilterDetails ucFilterDetails8 = new UcFilterDetails
                     {
-                        DisplayText = ((form._prdType == EnProductType.Kala)
+                        DisplayText = ((form._prdType == EnProductType.Product)
                             ? Utilities.GetTranslate("کالاهای مشمول مالیات")
                             : Utilities.GetTranslate("خدمات مشمول مالیات")),
                         AutoSize = true,

@@ -22,7 +22,7 @@ namespace AccountingUi.Products.SellPrice
                 }
                 else
                 {
-                    var groups = await current.GetAllPrdGroupBusinessesAndSelfAsync(EnSystem.Accounting, default);
+                    var groups = await current.GetGroupAndChildsAsync(EnSystem.Accounting, default);
                     _groups = groups?.Select(p => p.Guid).ToList();
                 }
             }

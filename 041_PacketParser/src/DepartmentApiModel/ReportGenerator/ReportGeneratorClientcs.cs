@@ -132,6 +132,7 @@ namespace PacketParser.DepartmentApiModel.ReportGenerator
         [Required]
         public string Version = "1.00";
         public bool LoadDetail { get; set; } = true;
+        public bool? Status { get; set; }
     }
 
 

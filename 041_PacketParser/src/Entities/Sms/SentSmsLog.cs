@@ -8,5 +8,8 @@ namespace PacketParser.Entities.Sms
         public string SmsMessage { get; set; }
         public int SmsOutBoxId { get; set; }
         public long SmsMobileNumber { get; set; }
+        public string Guid { get; set; }
+        public int RelationId { get; set; }
+        public EnSmsChqueType Type { get; set; }
     }
 }

@@ -22,6 +22,8 @@ namespace PacketParser.Filters.Customer
         public string Password { get; set; } = "";
         public Guid? GroupGuid { get; set; }
         public CustomerSearchOption SearchOption { get; set; }
+        /// <summary>Where in the field the search text must stand (the persons list's search place).</summary>
+        public SearchLocation SearchLocation { get; set; }
         public int? TakeCount { get; set; }
         public List<Guid> AreaGuidList { get; set; }
         public List<Guid> MoeinGuidList { get; set; }

@@ -35,6 +35,11 @@ namespace PacketParser.Settings.Accounting
       [DefaultValue(true)]
       public bool MoeinNotGroupTafsil { get; set; } = true;
 
+      /// <summary>
+      /// روش حسابداری: which rebuild of the schema the main window runs.
+      /// </summary>
+      public CalculationMethod Method { get; set; } = CalculationMethod.IranianSchool;
+
 
       /// <summary>
       /// [کنساله ][in advanced settings][حسابداری 1400]

@@ -51,7 +51,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORSanad
 
         public Sanad_DetBusiness ToBusiness(string contextGuid, SanadBusiness parent)
         {
-            Sanad_DetBusiness sanad = new Sanad_DetBusiness(contextGuid, EnSystem.Accouting, parent.Guid, Document.SanadDet, 1)
+            Sanad_DetBusiness sanad = new Sanad_DetBusiness(contextGuid, EnSystem.Accounting, parent.Guid, Document.SanadDet, 1)
             {
                 RowDesc = Description,
                 Guid = Guid.NewGuid(),

@@ -863,6 +863,10 @@ namespace EntityCache.Business.Accounting.Aghsat
             }
         }
 
+        /// <summary>A new instalment for the accounting system (the main window's New instalment items).</summary>
+        public static Task<AghsatShBusiness> GenerateNewWithDefaultsAsync(string contextGuid)
+            => GenerateNewWithDefaultsAsync(contextGuid, EnSystem.Accounting);
+
         /// <summary>
         /// Price defaults to 0, so the result fails validation until a price is set. The Moein
         /// account is filled only when a party is given, from that party group's payable Moein. A

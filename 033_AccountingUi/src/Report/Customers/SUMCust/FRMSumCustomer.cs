@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
-using AccountingDal.Reports;
 using AccountingDal.Settings;
 using AccountingUi.Report.Filter_Forms;
 using AccountingUi.Setting.Key.Key;
@@ -256,7 +255,7 @@ namespace AccountingUi.Report.Customers.SUMCust
 
                 if (IsDisposed || token.IsCancellationRequested) return;
 
-                var lstGroup = await CusGroupBusiness.GetAllAsync(ContextGuid, EnSystem.health, true, true);
+                var lstGroup = await CusGroupBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting, true, true);
                 
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
                 var user = await cashier.GetUserAsync();
@@ -536,7 +535,7 @@ namespace AccountingUi.Report.Customers.SUMCust
 
         public void BTNPrint8c_Click(object sender, EventArgs e)
         {
-            Print(ENPrintType.Receipt8c);
+            Print(ENPrintType.Thermal);
         }
 
         private void FRMSumCustomer_FormClosed(object sender, FormClosedEventArgs e)

@@ -210,6 +210,11 @@ namespace AccountingUi.ScaleUi.Forms.Scale
 
 
 
+        /// <summary>A new scale (Id 0): its connection type is chosen here, then its settings.</summary>
+        public FrmScaleMain(string contextGuid) : this(contextGuid, new ScaleUi_CSharp.Entities.ScaleInfo())
+        {
+        }
+
         #region FrmScaleMain_KeyDown
         private async void FrmScaleMain_KeyDown(object sender, KeyEventArgs e)
         {

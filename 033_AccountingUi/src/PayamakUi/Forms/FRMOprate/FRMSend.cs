@@ -1,0 +1,125 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using AccountingUi.UC;
+using ClientHub.AccountingHubs;
+using FormCustom.Cache;
+using PacketParser.Payamak.Entities;
+using Serilog;
+
+namespace PayamakUi.Forms.FRMOprate
+{
+    /// <summary>
+    /// The send-SMS window (ارسال پیامک): the text and the numbers (comma separated) as the caller fills them, and the
+    /// sending account chosen from the SMS accounts. Send queues one outbox row on the SMS hub of this context, the way
+    /// the forms that send on their own queue theirs; the window closes with OK once it is queued.
+    /// </summary>
+    public class FRMSend : CacheBaseForm
+    {
+        private readonly TextBox TXTMessage;
+        private readonly TextBox TXTMobiles;
+        private readonly ComboBox CMBAccount;
+
+        public string Message
+        {
+            get => TXTMessage.Text;
+            set => TXTMessage.Text = value ?? "";
+        }
+
+        public string Mobiles
+        {
+            get => TXTMobiles.Text;
+            set => TXTMobiles.Text = value ?? "";
+        }
+
+        public FRMSend(string contextGuid) : base(contextGuid)
+        {
+            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 3 };
+            table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 90));
+            table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            table.RowStyles.Add(new RowStyle(SizeType.Absolute, 30));
+            table.RowStyles.Add(new RowStyle(SizeType.Absolute, 60));
+            table.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+            CMBAccount = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = nameof(BaseSmsNetAccount.Title) };
+            TXTMobiles = new TextBox { Dock = DockStyle.Fill, Multiline = true };
+            TXTMessage = new TextBox { Dock = DockStyle.Fill, Multiline = true, ScrollBars = ScrollBars.Vertical };
+            AddRow(table, "خط ارسال", CMBAccount, 0);
+            AddRow(table, "شماره ها", TXTMobiles, 1);
+            AddRow(table, "متن پیام", TXTMessage, 2);
+            var buttons = ListFormParts.NewButtonBar();
+            var send = ListFormParts.NewButton("ارسال (F5)");
+            send.Click += async (s, e) => await SendAsync();
+            buttons.Controls.Add(send);
+            Controls.Add(table);
+            Controls.Add(buttons);
+            ListFormParts.SetDialogLook(this, "ارسال پیامک", 480, 360);
+            KeyDown += async (s, e) =>
+            {
+                if (e.KeyCode == Keys.F5)
+                {
+                    e.Handled = true;
+                    await SendAsync();
+                }
+                else if (e.KeyCode == Keys.Escape)
+                    Close();
+            };
+        }
+
+        private static void AddRow(TableLayoutPanel table, string caption, Control control, int row)
+        {
+            table.Controls.Add(new Label { Text = PacketParser.Utilities.GetTranslate(caption), Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleRight }, 0, row);
+            table.Controls.Add(control, 1, row);
+        }
+
+        protected override async void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            try
+            {
+                var hub = PayamakClientHubInstances.GetInstance(ContextGuid);
+                if (hub == null)
+                    return;
+                var accounts = await hub.SmsNetAccount.GetAllAsync(Token);
+                if (IsDisposed)
+                    return;
+                foreach (var account in accounts?.value ?? Enumerable.Empty<BaseSmsNetAccount>())
+                    CMBAccount.Items.Add(account);
+                if (CMBAccount.Items.Count > 0)
+                    CMBAccount.SelectedIndex = 0;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private async Task SendAsync()
+        {
+            try
+            {
+                var hub = PayamakClientHubInstances.GetInstance(ContextGuid);
+                if (hub == null || !(CMBAccount.SelectedItem is BaseSmsNetAccount account))
+                {
+                    MessageBox.Show(this, PacketParser.Utilities.GetTranslate("خط ارسال پیامک در دسترس نیست"), Text);
+                    return;
+                }
+                if (string.IsNullOrWhiteSpace(Mobiles) || string.IsNullOrWhiteSpace(Message))
+                    return;
+                var item = new BaseSmsOutBox { Message = Message, Number = Mobiles, SenderNumber = account.SenderNumber, AccountId = account.Id };
+                var res = await hub.SmsOutBox.SaveAsync(item, Token);
+                if (res.HasError)
+                {
+                    MessageBox.Show(this, res.ErrorMessage, Text);
+                    return;
+                }
+                DialogResult = DialogResult.OK;
+                Close();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+    }
+}

@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using AccountingUi.UC;
+using EntityCache.Business.Accounting;
+using EntityCache.Business.Report;
+using PacketParser.DefaultsCoding;
+using PacketParser.Entities;
+using PacketParser.Filters;
+using Serilog;
+
+namespace AccountingUi.Report.Sorthaye_Mali.TarazName
+{
+    /// <summary>
+    /// The balance sheet (ترازنامه) up to the date asked in FRMFilterTaraz: the balance of every general (kol)
+    /// account whose group is of assets (debit balance positive), of liabilities or of equity (credit balance
+    /// positive), from the trial balance at kol level, with the profit or loss of the period (the profit-and-loss
+    /// kols) under equity, and the totals of the two sides.
+    /// </summary>
+    public static class CLSTaraz
+    {
+        public static async Task DisplayAsync(string contextGuid, Form owner)
+        {
+            try
+            {
+                DateTime dateM;
+                using (var filter = new FRMFilterTaraz(contextGuid))
+                {
+                    if (filter.ShowDialog(owner) != DialogResult.OK)
+                        return;
+                    dateM = filter.ToDatedateM;
+                }
+
+                var taraz = await TarazHesabBusiness.GetAllAsync(contextGuid, new TarazHesabFilter
+                {
+                    Type = TarazType.TarazKol,
+                    Date1 = new DateTime(1900, 1, 1),
+                    Date2 = dateM,
+                    KolCode1 = 0,
+                    KolCode2 = int.MaxValue,
+                    MoeinCode1 = 0,
+                    MoeinCode2 = long.MaxValue,
+                    TafsilCode1 = 0,
+                    TafsilCode2 = long.MaxValue
+                }) ?? new List<TarazHesabBusiness>();
+                var kols = (await KolBusiness.GetAllAsync(contextGuid, ""))?.ToList() ?? new List<KolBusiness>();
+
+                async Task<List<TarazHesabBusiness>> OfTypeAsync(Guid hesabType)
+                {
+                    var groups = (await HesabGroupBusiness.GetAllAsync(contextGuid, hesabType, null))?.Select(q => q.Guid).ToList() ?? new List<Guid>();
+                    var kolGuids = kols.Where(q => groups.Contains(q.GroupGuid)).Select(q => q.Guid).ToList();
+                    return taraz.Where(q => !q.IsHead && kolGuids.Contains(q.KolGuid)).OrderBy(q => q.KolCode).ToList();
+                }
+
+                var rows = new List<Row>();
+                var darayi = (await OfTypeAsync(ParentDefaults.HesabTypeGuids.Darayi))
+                    .Select(q => new Row { Side = "دارایی", Code = q.KolCode, Name = q.KolName, Amount = q.ED_Debit - q.ED_Credit }).ToList();
+                rows.AddRange(darayi);
+                rows.Add(new Row { Side = "دارایی", Name = PacketParser.Utilities.GetTranslate("جمع دارایی ها"), Amount = darayi.Sum(q => q.Amount) });
+
+                var bedehiSarmaye = (await OfTypeAsync(ParentDefaults.HesabTypeGuids.Bedehi))
+                    .Select(q => new Row { Side = "بدهی", Code = q.KolCode, Name = q.KolName, Amount = q.ED_Credit - q.ED_Debit })
+                    .Concat((await OfTypeAsync(ParentDefaults.HesabTypeGuids.Sarmaye))
+                        .Select(q => new Row { Side = "سرمایه", Code = q.KolCode, Name = q.KolName, Amount = q.ED_Credit - q.ED_Debit }))
+                    .ToList();
+                var sood = (await OfTypeAsync(ParentDefaults.HesabTypeGuids.HesabhayeSoodoZiani)).Sum(q => q.ED_Credit - q.ED_Debit);
+                bedehiSarmaye.Add(new Row { Side = "سرمایه", Name = PacketParser.Utilities.GetTranslate(sood >= 0 ? "سود دوره" : "زیان دوره"), Amount = sood });
+                rows.AddRange(bedehiSarmaye);
+                rows.Add(new Row { Side = "بدهی و سرمایه", Name = PacketParser.Utilities.GetTranslate("جمع بدهی ها و سرمایه"), Amount = bedehiSarmaye.Sum(q => q.Amount) });
+
+                void Show()
+                {
+                    var frm = new Form();
+                    ListFormParts.SetLook(frm, $"ترازنامه تا تاریخ {PacketParser.Calendar.MiladiToShamsi(dateM)}", 640, 520);
+                    var grid = ListFormParts.NewGrid();
+                    frm.Controls.Add(grid);
+                    grid.DataSource = rows;
+                    frm.Show(owner);
+                }
+
+                if (owner != null && owner.InvokeRequired)
+                    owner.Invoke((Action)Show);
+                else
+                    Show();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private sealed class Row
+        {
+            [DisplayName("بخش")] public string Side { get; set; }
+            [DisplayName("کد")] public int Code { get; set; }
+            [DisplayName("حساب کل")] public string Name { get; set; }
+            [DisplayName("مانده")] public decimal Amount { get; set; }
+        }
+    }
+}

@@ -1,0 +1,125 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using AccountingDal.Access.Interfaces;
+using AccountingUi.UC;
+using EntityCache.Business.Accounting.TozieList;
+using FormCustom;
+using Serilog;
+
+namespace AccountingUi.Report.TozieeList
+{
+    /// <summary>
+    /// The distribution lists (لیست های توزیع), newest first: number, date, time, driver, car, cashier and the count
+    /// and sum of their sales, returns and receipts. Delete (Del) removes the chosen list; the list reloads after.
+    /// </summary>
+    public class FRMTozieeList_Main : AccountingBaseForm
+    {
+        private readonly DataGridView DGrid;
+
+        public IMenuAccess Access { get; }
+
+        public FRMTozieeList_Main(string contextGuid, IMenuAccess access) : base(contextGuid)
+        {
+            Access = access;
+            DGrid = ListFormParts.NewGrid();
+            DGrid.DataBindingComplete += (s, e) =>
+            {
+                if (DGrid.Columns[nameof(Row.Guid)] is DataGridViewColumn c)
+                    c.Visible = false;
+                foreach (DataGridViewColumn column in DGrid.Columns)
+                    if (column.ValueType == typeof(decimal))
+                        column.DefaultCellStyle.Format = "N0";
+            };
+            var buttons = ListFormParts.NewButtonBar();
+            var btnDelete = ListFormParts.NewButton("حذف (Del)");
+            btnDelete.Click += async (s, e) => await DeleteAsync();
+            buttons.Controls.Add(btnDelete);
+            Controls.Add(DGrid);
+            Controls.Add(buttons);
+            ListFormParts.SetLook(this, "لیست های توزیع", 980, 520, centerParent: false);
+            KeyDown += async (s, e) =>
+            {
+                if (e.KeyCode == Keys.Delete)
+                {
+                    e.Handled = true;
+                    await DeleteAsync();
+                }
+                else if (e.KeyCode == Keys.Escape)
+                    Close();
+            };
+        }
+
+        protected override async void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            await LoadDataAsync();
+        }
+
+        private async Task LoadDataAsync()
+        {
+            try
+            {
+                var list = await TozieListBusiness.GetAllAsync(ContextGuid);
+                if (IsDisposed)
+                    return;
+                DGrid.DataSource = (list ?? Enumerable.Empty<TozieListRepostBusiness>())
+                    .OrderByDescending(q => q.DateM)
+                    .Select(q => new Row
+                    {
+                        Guid = q.Guid, Number = q.Number, DateSh = q.DateSh, Time = q.Time, DriverName = q.DriverName, CarNumber = q.CarNumber,
+                        CashierName = q.CashierName, SellCount = q.SellCount, SellSum = q.SellSum, BackSellCount = q.BackSellCount,
+                        BackSellSum = q.BackSellSum, ReceptionCount = q.ReceptionCount, ReceptionSum = q.ReceptionSum, Description = q.Description
+                    })
+                    .ToList();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private async Task DeleteAsync()
+        {
+            try
+            {
+                if (DGrid.CurrentRow?.DataBoundItem is not Row row)
+                    return;
+                if (MessageBox.Show(this, PacketParser.Utilities.GetTranslate("لیست توزیع انتخاب شده حذف شود؟"), Text,
+                        MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                    return;
+                var item = await TozieListBusiness.GetAsync(ContextGuid, row.Guid);
+                if (item == null)
+                    return;
+                var ret = await item.RemoveAsync();
+                if (ret.HasError)
+                    MessageBox.Show(this, ret.ErrorMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                await LoadDataAsync();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private sealed class Row
+        {
+            public Guid Guid { get; set; }
+            [DisplayName("شماره")] public int Number { get; set; }
+            [DisplayName("تاریخ")] public string DateSh { get; set; }
+            [DisplayName("ساعت")] public string Time { get; set; }
+            [DisplayName("راننده")] public string DriverName { get; set; }
+            [DisplayName("پلاک")] public string CarNumber { get; set; }
+            [DisplayName("صندوقدار")] public string CashierName { get; set; }
+            [DisplayName("تعداد فروش")] public int SellCount { get; set; }
+            [DisplayName("جمع فروش")] public decimal SellSum { get; set; }
+            [DisplayName("تعداد برگشت")] public int BackSellCount { get; set; }
+            [DisplayName("جمع برگشت")] public decimal BackSellSum { get; set; }
+            [DisplayName("تعداد دریافت")] public int ReceptionCount { get; set; }
+            [DisplayName("جمع دریافت")] public decimal ReceptionSum { get; set; }
+            [DisplayName("شرح")] public string Description { get; set; }
+        }
+    }
+}
