@@ -41,7 +41,7 @@ namespace PayamakUi
 
 				switch (sendStatus)
 				{
-					case PayamakSendStatus.Database:
+					case PayamakSendStatus.ImedSend:
 					{
 						var hubInstance = PayamakClientHubInstances.GetInstance(ContextGuid);
 						// If there is no hub for this context, nothing is sent and nothing is
@@ -61,7 +61,7 @@ namespace PayamakUi
 						await hubInstance.SmsOutBox.SaveAsync(entityInsert, token);
 						break;
 					}
-					case PayamakSendStatus.VisualForm:
+					case PayamakSendStatus.ShowSendForm:
 					{
 						// The task finishes before the dialog opens. Dialog errors are caught
 						// inside because the outer catch never sees them.

@@ -159,7 +159,7 @@ namespace AccountingUi.Decimal
                 {
                     // Quantity times rate shown in local currency, rounded to whole units. For
                     // example, 2.5 × 400000 gives "1,000,000".
-                    lblSumRiali.Text = (txtCount.Text.Trim().ParseToDouble() *txtPrice.Text.ParseToDouble()).NpToString("N0");
+                    lblSumRiali.Text = (txtCount.Text.Trim().ParseToDecimal() *txtPrice.Text.ParseToDecimal()).NpToString("N0");
                 }
                 else
                 {

@@ -104,7 +104,7 @@ namespace AccountingUi.FrmMainPartials
                         var smsResult = await SendmsForSingleGhestMAsync(setting, item, token);
                         res.AddReturnedValue(smsResult, memberName: nameof(SendSmsAghsatMAsync));
                         item.MetaData.SmsLogs.AddRange(smsResult.value);
-                        var save = await item.SaveAsync();
+                        var save = await item.SaveAsync(EnSystem.Accounting);
                         res.AddReturnedValue(save, methodName: nameof(SendSmsAghsatMAsync));
                         // A failed send or save stops the whole loop, so later instalments wait
                         // for the next run. The failure is only logged.
@@ -122,7 +122,7 @@ namespace AccountingUi.FrmMainPartials
         {
             try
             {
-                new ModemManager(ContextGuid, Access).init(context, true, this);
+                new ModemManager(ContextGuid, Access).Init(context, null, true, this);
                 // The loop waits until the form handle exists before it touches the UI. Only one
                 // pass does the work, and the break at the end runs after that pass.
                 while (1 == 1)

@@ -160,7 +160,7 @@ namespace AccountingUi.FrmMainPartials
                         Utilities.GetTranslate("اتمام رهگیری صورت حساب ها"), 3);
                 }));
 
-                result.AddReturnedValue(await OrderBusiness.SetTaxResultAsync(ContextGuid, res));
+                result.AddReturnedValue(await OrderBusiness.SetTaxResultAsync(ContextGuid, res, EnSystem.Accounting, default));
             }
             catch (Exception ex)
             {
@@ -447,7 +447,7 @@ namespace AccountingUi.FrmMainPartials
 
                 _instance = PayamakClientHubInstances.GetInstance(ContextGuid);
 
-                var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Sanad, ghestM.TafsilGuid);
+                var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Sanad, (await ghestM.GetGroupAsync(token)).TafsilGuid);
 
                 // Only numbers flagged as Mobile are used. When there are none, nothing is sent.
                 var tels = (await TafsilNumberBusiness.GetAsync(ContextGuid, tafsil.Guid))?.Where(p => p.Mobile)?.ToList();
@@ -457,7 +457,7 @@ namespace AccountingUi.FrmMainPartials
                     message = message.Replace(Utilities.GetTranslate("[نام طرف حساب]"), tafsil.Name);
                     message = message.Replace(Utilities.GetTranslate("[شماره قسط]"), ghestM.Id2.ToString("N0"));
                     message = message.Replace(Utilities.GetTranslate("[تاریخ قسط]"), ghestM.DateSarResidSh);
-                    message = message.Replace(Utilities.GetTranslate("[مبلغ قسط]"), ghestM.Price.ToString("N0"));
+                    message = message.Replace(Utilities.GetTranslate("[مبلغ قسط]"), ghestM.GetPrice().ToString("N0"));
                     message = message.Replace(Utilities.GetTranslate("[عنوان فروشگاه]"), setting.CompanyInfo.CompanyTitle);
                     message = message.Replace(Utilities.GetTranslate("[تلفن فروشگاه]"), setting.CompanyInfo.Telephone);
 

@@ -713,7 +713,7 @@ namespace AccountingUi.FrmMainPartials
             {
                 // The debt/credit form takes its day count from the current cashier's cheque
                 // settings.
-                Master.DisplayFrm(new Check.Report.FRMBedehiTalab(ContextGuid, (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).Settings.Checks.DaysCount, Access));
+                Master.DisplayFrm(new Check.Report.frmBedehiTalabNew(ContextGuid, (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).Settings.Checks.DaysCount, Access));
 
             }
             catch (Exception ex)

@@ -239,7 +239,7 @@ namespace AccountingUi.FrmMainPartials
         private void خدماتToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Master.DisplayFrm(new AccountingUi.Products.Product.FrmProductMain(ContextGuid, EnProductType.Service, Access,
-                event_AddEditComplated: null, event_Search: Guid.Empty));
+                order: null, selectedGuid: Guid.Empty));
         }
 
         private void CMACheckPrint_Click(object sender, EventArgs e)

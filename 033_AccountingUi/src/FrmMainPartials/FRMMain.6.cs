@@ -479,7 +479,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
             var token = EntityCachConfigBaje.ConnecToken.Token;
             // ConnectAsync is not awaited. Exceptions after its first await do not reach this
             // catch.
-            ClsCache.GetCache(ContextGuid).ConnectAsync(null, token);
+            ClsCache.GetCache(ContextGuid).ConnectAsync(PacketParser.Entities.EnConnectionType.User, null, token);
         }
         catch (Exception ex)
         {

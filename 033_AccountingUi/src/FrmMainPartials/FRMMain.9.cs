@@ -126,9 +126,9 @@ namespace AccountingUi.FrmMainPartials
                         moghayerat40Task = Task.Run(() => clsMoghayerat40.GetAllAsync(ContextGuid));
                         moghayerat41Task = Task.Run(() => clsMoghayerat41.GetAllAsync(ContextGuid));
                         moghayerat42Task = Task.Run(() => clsMoghayerat42.GetAllAsync(ContextGuid));
-                        clsMoghayerat43Task = Task.Run(ProductCompactBusiness.CheckMoghayerat43Async);
+                        clsMoghayerat43Task = Task.Run(() => ProductCompactBusiness.GetAllAttributeConflictAsync(ContextGuid, token));
                         moghayerat44Task = Task.Run(() => clsMoghayerat44.GetAllAsync(ContextGuid));
-                        clsMoghayerat45Task = Task.Run(ProductCompactBusiness.BazsazyAsync);
+                        clsMoghayerat45Task = Task.Run(() => ProductCompactBusiness.GetAllAttributeRelationConflictAsync(ContextGuid, token));
                     }
 
                     // The rebuild and the kol, moeen and tafsil checks must finish before the
@@ -152,7 +152,7 @@ namespace AccountingUi.FrmMainPartials
                         // payment rebuild have both finished. Moving it up to the other parallel
                         // checks would let it read cheque data while that data is still being
                         // rewritten.
-                        clsMoghayerat34Task = Task.Run(() => ChequeMOperationBusiness.FineErrorAsync(ContextGuid, true));
+                        clsMoghayerat34Task = Task.Run(() => ChequeMOperationBusiness.GetAllMoghayeratInSequenceOrderAsync(ContextGuid, token));
                     }
 
                     // Cancellation is checked again before the stored rebuild result is written. A

@@ -1,7 +1,6 @@
 using Serilog;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.Check.Report;
-using AccountingUi.Payaneh;
 using AccountingUi.Setting;
 using CheckPrint;
 using DevComponents.DotNetBar;

@@ -216,7 +216,7 @@ namespace AccountingUi.FrmMainPartials
         /// Sets the caller-ID label from the modem's current status. Anything other than Success or
         /// Notfound is shown as inactive.
         /// </summary>
-        private async void RefreshModemAsync(AccountingDbContext contexts, CancellationToken token)
+        private async void RefreshModemAsync(PacketParser.Entities.WebContextHolder contexts, CancellationToken token)
         {
             #region Execute Modem
             try

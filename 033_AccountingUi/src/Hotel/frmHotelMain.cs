@@ -409,11 +409,11 @@ namespace AccountingUi.Hotel
                 if (!btnproductmanagement.Enabled)
                     return;
 
-                // Guid.Empty as ownerId and a null transactionId open the full product list, not
-                // one tied to an owner or a transaction.
+                // Guid.Empty as selectedGuid and a null order open the full product list, not
+                // one tied to an order.
                 Master.DisplayFrm(new Products.Product.FrmProductMain(ContextGuid, EnProductType.Product, Access,
-                ownerId: Guid.Empty,
-                transactionId: null), true);
+                selectedGuid: Guid.Empty,
+                order: null), true);
             }
             catch (Exception e)
             {

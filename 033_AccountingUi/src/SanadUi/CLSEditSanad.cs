@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.Customers.title;
 using AccountingUi.Hesab.Forms.KOL;
 using AccountingUi.Hesab.Forms.Moein;
 using AccountingUi.Hesab.Forms.Tafsil;
@@ -87,7 +86,7 @@ namespace AccountingUi.SanadUi
                                 reception.Date = date.Value;
                             }
 
-                            res.AddReturnedValue(await reception.SaveAsync(system, isSplitEditMode: false));
+                            res.AddReturnedValue(await reception.SaveAsync(system, true, token: token));
                         }
                     }
 
@@ -116,7 +115,7 @@ namespace AccountingUi.SanadUi
                                 pardakht.Date = date.Value;
                             }
 
-                            res.AddReturnedValue(await pardakht.SaveAsync(system));
+                            res.AddReturnedValue(await pardakht.SaveAsync(system, token));
                         }
                     }
                         break;
@@ -170,7 +169,7 @@ namespace AccountingUi.SanadUi
                             // Balancing runs before the save, and the results of both steps are
                             // collected into res. Balancing uses EnSystem.Payamakgostar regardless
                             // of system.
-                            res.AddReturnedValue(await tolid.BallanceAsync(EnSystem.Payamakgostar, token));
+                            res.AddReturnedValue(await tolid.SetTolidAdjustAsync(EnSystem.Payamakgostar, token));
                             res.AddReturnedValue(await tolid.SaveAsync(system));
                         }
 
@@ -206,6 +205,7 @@ namespace AccountingUi.SanadUi
             return res;
         }
 
+#if false // Another version's overload: nothing calls it and its windows (frmInstallment, FRMCustTitle, frmCouponMain...) exist nowhere.
         /// <summary>
         /// Opens the edit window that fits the entity and completes when that window closes. The
         /// method returns Cancel without opening anything when the token is cancelled, a required
@@ -441,6 +441,7 @@ namespace AccountingUi.SanadUi
                 return DialogResult.Cancel;
             }
         }
+#endif
 
         private static void Frm_FormClosed(object sender, FormClosedEventArgs e)
         {
@@ -491,7 +492,7 @@ namespace AccountingUi.SanadUi
                         var order = await  OrderBusiness.GetAsync(contextGuid, asGuid, asType);
                         if (order != null)
                         {
-                            validationResult = await order.CheckValidationAsync(system);
+                            validationResult = await order.CheckValidationAsync(system, false, "", token);
                             if ((validationResult.HasError &&
                                  validationResult.Errors.Any(p => p.Item1 == nameof(SanadBusiness.SanadNo))) || order.SanadNo <= 0)
                             {
@@ -507,7 +508,7 @@ namespace AccountingUi.SanadUi
                         var reception = await ReceptionBusiness.GetAsync(contextGuid, asGuid, system);
                         if (reception != null)
                         {
-                            validationResult = await reception.CheckValidationAsync(system);
+                            validationResult = await reception.CheckValidationAsync(system, false, token: token);
                             if ((validationResult.HasError &&
                                  validationResult.Errors.Any(p => p.Item1 == nameof(SanadBusiness.SanadNo))) || reception.SanadNo <= 0)
                             {
@@ -517,7 +518,7 @@ namespace AccountingUi.SanadUi
                             // The reception's previous state is loaded right before the save that
                             // regenerates its voucher.
                             await reception.GetOldItemAsync(EnSystem.Payamakgostar, token);
-                            await reception.SaveAsync(system);
+                            await reception.SaveAsync(system, true, token: token);
                         }
                     }
                         break;
@@ -526,14 +527,14 @@ namespace AccountingUi.SanadUi
                         var pardakht = await PardakhtBusiness.GetAsync(contextGuid, asGuid);
                         if (pardakht != null)
                         {
-                            validationResult = await pardakht.CheckValidationAsync(system);
+                            validationResult = await pardakht.CheckValidationAsync(system, false, token: token);
                             if ((validationResult.HasError &&
                                  validationResult.Errors.Any(p => p.Item1 == nameof(SanadBusiness.SanadNo))) || pardakht.SanadNo <= 0)
                             {
                                 pardakht.SanadNo = 0;
                             }
 
-                            await pardakht.SaveAsync(system);
+                            await pardakht.SaveAsync(system, token);
                         }
                     }
                         break;
@@ -542,7 +543,7 @@ namespace AccountingUi.SanadUi
                     case PacketParser.Entities.Document.SanadExMaliTolid:
                     {
                         var tolid = await TolidBusiness.GetAsync(contextGuid, asGuid);
-                        validationResult = await tolid.CheckValidationAsync(system);
+                        validationResult = await tolid.CheckValidationAsync(system, false, token);
                         if ((validationResult.HasError && validationResult.Errors.Any(p => p.Item1 == nameof(SanadBusiness.SanadNo))) ||
                             tolid.SanadNo <= 0)
                         {
@@ -551,14 +552,14 @@ namespace AccountingUi.SanadUi
 
                         // Production documents are balanced before saving, always under
                         // EnSystem.Payamakgostar whatever system was passed.
-                        await tolid.BallanceAsync(EnSystem.Payamakgostar);
+                        await tolid.SetTolidAdjustAsync(EnSystem.Payamakgostar, token);
                         await tolid.SaveAsync(EnSystem.Payamakgostar);
                     }
                         break;
                     case PacketParser.Entities.Document.SanadAnbarGardani:
                     {
                         var anbarGardani = await PrdAnbarGardaniBusiness.GetAsync(contextGuid, asGuid, token);
-                        validationResult = await anbarGardani.CheckValidationAsync(system);
+                        validationResult = await anbarGardani.CheckValidationAsync(system, false, token: token);
                         if ((validationResult.HasError && validationResult.Errors.Any(p => p.Item1 == nameof(SanadBusiness.SanadNo))) ||
                             anbarGardani.SanadNo <= 0)
                         {
@@ -603,8 +604,8 @@ namespace AccountingUi.SanadUi
                         // with the voucher.
                         var sanadCover = await notMove.GetSanadCoverListAsync(system);
 
-                        await notMove.SaveAsync(system, default, false, true, "", sanadCover,
-                                                new Tuple<PacketParser.Entities.Document, Guid>(asType, asGuid));
+                        await notMove.SaveAsync(system, default, false, "", sanadCover, true,
+                                                new[] { new Tuple<PacketParser.Entities.Document, Guid>(asType, asGuid) });
                         
                         break;
                     case PacketParser.Entities.Document.SanadDocument:
@@ -633,7 +634,7 @@ namespace AccountingUi.SanadUi
                                 // Only the result of the last FixAsync is kept in
                                 // validationResult. Results from earlier operations are
                                 // overwritten.
-                                validationResult = await chequeMOperationBusiness.FixAsync(EnSystem.Payamakgostar);
+                                validationResult = await ChequeMOperationBusiness.FixDataAsync(contextGuid, chequeMOperationBusiness.GuidCheque, EnSystem.Payamakgostar, chequeMOperationBusiness.NewState, "", token);
                                 
                             }
                         }

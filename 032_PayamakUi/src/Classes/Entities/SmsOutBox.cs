@@ -1,5 +1,6 @@
     using PayamakSettings;
     using System;
+    using System.Linq;
     using System.Drawing;
     using System.Windows.Forms;
     using Serilog;
@@ -74,6 +75,21 @@
                 {
                     Log.Error(ex, "");
                 }
+            }
+
+            /// <summary>
+            /// Ties the row to an account; each local number (a leading 0) takes the country's calling code instead,
+            /// so 09121234567 with Iran is stored as +989121234567 (which Number reads back as 09121234567).
+            /// </summary>
+            public SmsOutBox(string message, string number, string senderNumber, CountryPhoneCodeType countryCode, int accountId)
+            {
+                Number = string.Join(",", (number ?? "").Split(',')
+                    .Select(n => n.Trim())
+                    .Where(n => n != "")
+                    .Select(n => n.StartsWith("0") && !n.StartsWith("00") ? "+" + (int)countryCode + n.Substring(1) : n));
+                Message = message;
+                AccountId = accountId;
+                SenderNumber = senderNumber;
             }
 
             /// <summary>

@@ -28,7 +28,7 @@ namespace AccountingUi.Customers.Customers
     /// The persons list (لیست اشخاص), main piece of its designer (FrmCustomerMainNew.Designer.cs): the persons of the
     /// group chosen on the right, narrowed by the search box with the chosen search option and place (saved as the
     /// defaults), the balance of each, and the operations of the context menu on the checked persons or, where none is
-    /// checked, on the current one. Opened to choose (isSelect), Select (Enter, or a double click) closes it with OK
+    /// checked, on the current one. Opened to choose (isShowJustInMasaterMode), Select (Enter, or a double click) closes it with OK
     /// and the person in SelectedGuid.
     /// </summary>
     public partial class FrmCustomerMainNew : AccountingBaseForm
@@ -163,12 +163,12 @@ namespace AccountingUi.Customers.Customers
         {
         }
 
-        public FrmCustomerMainNew(string contextGuid, IMenuAccess access, bool isSelect = false) : base(contextGuid)
+        public FrmCustomerMainNew(string contextGuid, IMenuAccess access, bool isShowJustInMasaterMode = false) : base(contextGuid)
         {
             InitializeComponent();
             Access = access;
-            _isSelect = isSelect;
-            BTNSelect.Visible = isSelect;
+            _isSelect = isShowJustInMasaterMode;
+            BTNSelect.Visible = _isSelect;
             DGrid.AutoGenerateColumns = false;
             UcCustomer_Group_Grid1.ContextGuid = contextGuid;
             Load += FrmCustomerMainNew_Load;

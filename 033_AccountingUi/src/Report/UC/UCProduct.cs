@@ -115,7 +115,7 @@ public partial class UCProduct
     {
         try
         {
-            var _Frm = new AccountingUi.Products.Product.FrmProductMain(ContextGuid, EnProductType.Buy, Access);
+            var _Frm = new AccountingUi.Products.Product.FrmProductMain(ContextGuid, EnProductType.Product, Access);
             FormCustom.Utilities.CheckVisibility(this);
             if (_Frm.ShowDialog(this) == DialogResult.OK)
             {

@@ -30,6 +30,23 @@ namespace PacketParser.Settings.Accounting.UserSettings
         public Guid ReceptionBesHTreeGuid { set; get; }
         public bool ReceptionDisplayHesabGroup { set; get; }
         public bool ReceptionDisplaySource { set; get; }
+        // The kinds of money (cash, transfer, cheques) the receipts' and payments' filter lists, all at first; and
+        // whether the payments' filter shows its account-group box, as ReceptionDisplayHesabGroup for receipts.
+        [DefaultValue(true)]
+        public bool ReceptionDisplayNaghd { set; get; } = true;
+        [DefaultValue(true)]
+        public bool ReceptionDisplayHavale { set; get; } = true;
+        [DefaultValue(true)]
+        public bool ReceptionDisplayCheque { set; get; } = true;
+        [DefaultValue(true)]
+        public bool PardakhtDisplayNaghd { set; get; } = true;
+        [DefaultValue(true)]
+        public bool PardakhtDisplayHavale { set; get; } = true;
+        [DefaultValue(true)]
+        public bool PardakhtDisplayChequeM { set; get; } = true;
+        [DefaultValue(true)]
+        public bool PardakhtDisplayChequeSh { set; get; } = true;
+        public bool PardakhtDisplayHesabGroup { set; get; }
         /// <summary>
         /// This attribute comes before the doc comment, so the summary is not attached to VamZarib
         /// as XML documentation.

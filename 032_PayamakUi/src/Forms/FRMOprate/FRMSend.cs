@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingUi.UC;
 using ClientHub.AccountingHubs;
 using FormCustom.Cache;
 using PacketParser.Payamak.Entities;
@@ -47,13 +46,20 @@ namespace PayamakUi.Forms.FRMOprate
             AddRow(table, "خط ارسال", CMBAccount, 0);
             AddRow(table, "شماره ها", TXTMobiles, 1);
             AddRow(table, "متن پیام", TXTMessage, 2);
-            var buttons = ListFormParts.NewButtonBar();
-            var send = ListFormParts.NewButton("ارسال (F5)");
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
+            var send = new Button { Text = PacketParser.Utilities.GetTranslate("ارسال (F5)"), Width = 100 };
             send.Click += async (s, e) => await SendAsync();
             buttons.Controls.Add(send);
             Controls.Add(table);
             Controls.Add(buttons);
-            ListFormParts.SetDialogLook(this, "ارسال پیامک", 480, 360);
+            Text = PacketParser.Utilities.GetTranslate("ارسال پیامک");
+            RightToLeft = RightToLeft.Yes;
+            RightToLeftLayout = true;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = MinimizeBox = false;
+            StartPosition = FormStartPosition.CenterParent;
+            Size = new System.Drawing.Size(480, 360);
+            KeyPreview = true;
             KeyDown += async (s, e) =>
             {
                 if (e.KeyCode == Keys.F5)
