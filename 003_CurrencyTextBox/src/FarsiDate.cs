@@ -24,7 +24,9 @@ namespace FormCustom.CurrencyTextBox
             withoutTimeWithoutDayName = 5,
             YearSlashMonthSlashDay = 6,
             FourThree = 7,
-            Byamad = 8
+            Byamad = 8,
+            // The product form's date style; it shows no tooltip (ShowTolltip's default).
+            Model1 = 9
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using FormCustom.Cache;
-using PacketParser.ResourceManagement;
+using static PacketParser.ResourceManagement;
 
 namespace Modem
 {

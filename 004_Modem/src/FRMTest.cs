@@ -15,7 +15,7 @@ using Modem.TCP;
 using PacketParser.Entities;
 using PacketParser.Entities.CRM;
 using PacketParser.EventArgs;
-using PacketParser.ResourceManagement;
+using static PacketParser.ResourceManagement;
 using Serilog;
 
 namespace Modem

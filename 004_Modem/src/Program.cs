@@ -11,9 +11,9 @@ namespace Modem
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            // A fresh identifier is created for each run; nothing in this method uses it or shows
-            // a form.
+            // A fresh identifier is created for each run; the caller-ID window runs on its context.
             string contextGuid = System.Guid.NewGuid().ToString();
+            Application.Run(new FrmTest(contextGuid, PacketParser.Entities.WebContextHolder.GetWebContextHolder(contextGuid)));
         }
     }
 }

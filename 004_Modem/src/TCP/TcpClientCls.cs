@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using PacketParser.Entities;
-using PacketParser.Enums;
 using Serilog;
 
 namespace Modem.TCP

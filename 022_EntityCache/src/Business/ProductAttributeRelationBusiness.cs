@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using PacketParser.BusinessLayer;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer.Models;
@@ -50,6 +52,27 @@ namespace EntityCache.Business
             CancellationToken token = default, string tranName = "") =>
             ClsCache.GetCache(contextGuid).CacheRepository.ProductAttributeRelationRepository
                 .GetAllModelAsync(productGuid, token, tranName);
+
+        /// <summary>
+        /// Gives the variation productGuid its relations in the master product masterGuid when the
+        /// master holds none for it yet: one per attribute value stored for the variation. With save the
+        /// master is stored at once; otherwise the relations go with its next save.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfo> CreateForProductAsync(string contextGuid, Guid masterGuid, Guid productGuid,
+            bool save, CancellationToken token = default)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            var master = await ProductBusiness.GetAsync(contextGuid, masterGuid, token);
+            if (master == null || (master.AttributeRelations?.Any(q => q.ProductGuid == productGuid) ?? false))
+                return ret;
+            var values = (await GetAllAsync(contextGuid, productGuid, token))?.Select(q => q.AttributeValueGuid)
+                .Where(q => q != Guid.Empty).Distinct().ToList() ?? new List<Guid>();
+            if (values.Count == 0) return ret;
+            await master.AddAttributeRelationGuidListAsync(values, productGuid, false, token);
+            if (save)
+                ret.AddReturnedValue(await master.SaveAsync(false, "", "", 60000, token, EnSystem.Accounting, true));
+            return ret;
+        }
         #endregion
     }
 }

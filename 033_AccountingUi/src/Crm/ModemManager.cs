@@ -9,7 +9,6 @@ using ClientHub;
 using EntityCache;
 using EntityCache.Business.Crm;
 using EntityCache.EventArguments;
-using EntityCache.ImportedEntities.Business.Administration.Unit;
 using EntityCache.Mapping.BusinessMappers.Crm.Calling;
 using Modem.Dal;
 using Newtonsoft.Json.Schema;
@@ -17,11 +16,9 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
-using PacketParser.Entities.AccountingReport;
 using PacketParser.Entities.CRM;
 using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
-using PacketParser.Tcp.EventArgument;
 using Serilog;
 
 namespace AccountingUi.Crm
@@ -188,7 +185,7 @@ namespace AccountingUi.Crm
                         oldLog = new CallingLogBusiness(ContextGuid);
                         oldLog.Guid = o.Guid;
                         oldLog.DateM = _firstRingTime ?? DateTime.Now;
-                        oldLog.Status = EnumNotification.مکالمه;
+                        oldLog.Status = EnumNotification.ConversationStarted;
                     }
 
 
@@ -207,19 +204,19 @@ namespace AccountingUi.Crm
                         // Saves run in the background and are not awaited, so an exception in a
                         // save never reaches this catch. The log is copied to a local first so the
                         // lambda and _lastEvent both hold this record.
-                        _ = Task.Run(() => tempEvent.SaveAsync());
+                        _ = Task.Run(() => tempEvent.SaveAsync(EnSystem.Windows, true, false));
                         _lastEvent = tempEvent;
                         continue;
                     }
 
-                    oldLog.Status = EnumNotification.مکالمه;
+                    oldLog.Status = EnumNotification.ConversationStarted;
                     // Only the first pick-up time is kept.
                     if (oldLog.PickUpDateM == null)
                         oldLog.PickUpDateM = o.DateM;
 
                     oldLog.Version++;
                     var tempEvent1 = oldLog;
-                    _ = Task.Run(() => tempEvent1.SaveAsync());
+                    _ = Task.Run(() => tempEvent1.SaveAsync(EnSystem.Windows, true, false));
                     _lastEvent = tempEvent1;
                 }
 
@@ -257,18 +254,18 @@ namespace AccountingUi.Crm
                             oldLog.IsCompleteCall = true;
                             oldLog.Version++;
                             var tempEvent1 = oldLog;
-                            _ = Task.Run(() => tempEvent1.SaveAsync());
+                            _ = Task.Run(() => tempEvent1.SaveAsync(EnSystem.Windows, true, false));
                             _lastEvent = tempEvent1;
                             continue;
                         }
 
-                        oldLog.Status = EnumNotification.حذف;
+                        oldLog.Status = EnumNotification.Deleted;
                         oldLog.IsCompleteCall = true;
                         oldLog.PickUpDateM = null;
                         oldLog.HangUpDateM = null;
                         oldLog.Version++;
                         var tempEvent = oldLog;
-                        _ = Task.Run(() => tempEvent.SaveAsync());
+                        _ = Task.Run(() => tempEvent.SaveAsync(EnSystem.Windows, true, false));
                         _lastEvent = tempEvent;
                     }
                 }
@@ -321,7 +318,7 @@ namespace AccountingUi.Crm
                     else
                         oldLog.Description += "//dialed added:" + o.Number;
 
-                    oldLog.Status = EnumNotification.مکالمه;
+                    oldLog.Status = EnumNotification.ConversationStarted;
                     oldLog.IsIncoming = false;
 
                     // Pick-up is taken as the dial time, unless the log already has one.
@@ -330,7 +327,7 @@ namespace AccountingUi.Crm
 
                     oldLog.Version++;
                     var tempEvent = oldLog;
-                    _ = Task.Run(() => tempEvent.SaveAsync());
+                    _ = Task.Run(() => tempEvent.SaveAsync(EnSystem.Windows, true, false));
                     _lastEvent = tempEvent;
                 }
 
@@ -376,7 +373,7 @@ namespace AccountingUi.Crm
                         oldLog.Version++;
                         oldLog.IsIncoming = true;
                         var tempEvent = oldLog;
-                        _ = Task.Run(() => tempEvent.SaveAsync());
+                        _ = Task.Run(() => tempEvent.SaveAsync(EnSystem.Windows, true, false));
                         _lastEvent = tempEvent;
                     }
                 }
@@ -412,7 +409,7 @@ namespace AccountingUi.Crm
                             oldLog.PickUpDateM = o.DateM;
                             oldLog.Version++;
                             var tempEvent = oldLog;
-                            _ = Task.Run(() => tempEvent.SaveAsync());
+                            _ = Task.Run(() => tempEvent.SaveAsync(EnSystem.Windows, true, false));
                             _lastEvent = tempEvent;
                         }
                     }
@@ -448,11 +445,11 @@ namespace AccountingUi.Crm
 
                     {
                         oldLog.HangUpDateM = o.DateM;
-                        oldLog.Status = EnumNotification.پایان;
+                        oldLog.Status = EnumNotification.ConversationFinished;
                         oldLog.IsCompleteCall = true;
                         oldLog.Version++;
                         var tempEvent = oldLog;
-                        _ = Task.Run(() => tempEvent.SaveAsync());
+                        _ = Task.Run(() => tempEvent.SaveAsync(EnSystem.Windows, true, false));
                         _lastEvent = tempEvent;
                     }
                 }
@@ -496,7 +493,7 @@ namespace AccountingUi.Crm
                         oldLog.Description +=
                             $"شماره جدید({o.Number}) دریافت شد به همین دلیل تماس قبلی({o.Guid}) بسته شد.";
                         var tempLastEvent = oldLog;
-                        _ = Task.Run(() => tempLastEvent.SaveAsync());
+                        _ = Task.Run(() => tempLastEvent.SaveAsync(EnSystem.Windows, true, false));
                         oldLog = null;
                         _lastEvent = tempLastEvent;
                     }
@@ -522,10 +519,10 @@ namespace AccountingUi.Crm
                     // Reusing an open incoming log overwrites its caller ID and keeps its existing
                     // Guid and DateM.
                     oldLog.CallerIdNumber = o.CallerIdNumber;
-                    oldLog.Status = EnumNotification.شماره;
+                    oldLog.Status = EnumNotification.IncommingCall;
                     oldLog.Version++;
                     var tempEvent = oldLog;
-                    _ = Task.Run(() => tempEvent.SaveAsync());
+                    _ = Task.Run(() => tempEvent.SaveAsync(EnSystem.Windows, true, false));
                     _lastEvent = tempEvent;
 
                 }

@@ -105,7 +105,7 @@ namespace AccountingUi.FrmMainPartials
                         res.AddReturnedValue(smsResult, memberName: nameof(SendSmsAghsatMAsync));
                         item.MetaData.SmsLogs.AddRange(smsResult.value);
                         var save = await item.SaveAsync(EnSystem.Accounting);
-                        res.AddReturnedValue(save, methodName: nameof(SendSmsAghsatMAsync));
+                        res.AddReturnedValue(save, memberName: nameof(SendSmsAghsatMAsync));
                         // A failed send or save stops the whole loop, so later instalments wait
                         // for the next run. The failure is only logged.
                         res.throwExceptionIfError();
@@ -148,7 +148,7 @@ namespace AccountingUi.FrmMainPartials
                         if (!string.IsNullOrEmpty(setting?.Solverene?.SignalRServiceUrl))
                         {
                             token.ThrowIfCancellationRequested();
-                            issabelClient = new IssabelClient(ContextGuid, setting.Solverene.SignalRServiceUrl);
+                            issabelClient = new IssabelClient(ContextGuid, setting.Solverene.SignalRServiceUrl, Serilog.Log.Logger);
                             IssabelInstanceHolder.SetInstance(ContextGuid, issabelClient);
                         }
                     }

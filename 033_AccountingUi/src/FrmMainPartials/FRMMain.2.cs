@@ -109,8 +109,8 @@ namespace AccountingUi.FrmMainPartials
                             // cancellation are checked again at that point.
                             if (IsDisposed || token.IsCancellationRequested)
                                 return;
-                            InvokeIfRequired(this,Sabt_Id_lb.Update);
-                            InvokeIfRequired(this,ln_Account_Title.Update);
+                            InvokeIfRequired(this,lblUser.Update);
+                            InvokeIfRequired(this,LBLTitle.Update);
                         });
                 }));
 

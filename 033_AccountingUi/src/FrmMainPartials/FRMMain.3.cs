@@ -142,6 +142,7 @@ namespace AccountingUi.FrmMainPartials
             return ret;
         }
 
+#if false // another version: reads the EF layer (SqlServerAccDl, IndexTableTmpDal) that exists in no part; nothing calls it (FRMMain.12.cs holds the business-layer version)
         /// <summary>
         /// Sends reminders for cheques due today that have not been texted yet, logging each sent
         /// message against its cheque.
@@ -224,6 +225,7 @@ namespace AccountingUi.FrmMainPartials
         }
 
 
+#endif
         /// <summary>
         /// Does nothing and completes at once, so callers can await it like the other senders.
         /// </summary>
@@ -343,6 +345,7 @@ namespace AccountingUi.FrmMainPartials
 
                 Opacity = 1;
                 timer_SetFormParameters.Enabled = false;
+                await OnMainInit(_source, Token, null);
                 var currentUser = await (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).GetUserAsync();
                 if (currentUser.UserAccess.Check.Check_Yadavari)
                 {

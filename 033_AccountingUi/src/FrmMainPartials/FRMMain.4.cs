@@ -54,7 +54,6 @@ using PrintV6;
 using System.Threading.Channels;
 using FormCustom;
 using AccountingUi.Report;
-using AccountingUi.Sanad;
 using AccountingUi.Setting.ApllicationSettings;
 using AccountingUi.Products;
 using AccountingUi.products;

@@ -35,6 +35,7 @@ using PacketParser.Filters;
 using PayamakUi;
 using Serilog;
 using Serilog.Context;
+using TimeAttendanceDAL.Dal.DALNENORSanad;
 using OrderBusiness = EntityCache.Business.OrderBusiness;
 
 namespace AccountingUi.FrmMainPartials
@@ -489,7 +490,7 @@ namespace AccountingUi.FrmMainPartials
         {
             try
             {
-                var listMasters = Sanad.LoadData();
+                var listMasters = Sanad.LoadData(true);
                 if (listMasters == null)
                     return;
                 if (listMasters.Count <= 0)

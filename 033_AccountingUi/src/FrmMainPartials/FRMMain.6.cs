@@ -1025,7 +1025,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
         try
         {
-            frmSanadStatusReportMain frm = new(ContextGuid);
+            frmSanadStatusReportMain frm = new(ContextGuid, false);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)

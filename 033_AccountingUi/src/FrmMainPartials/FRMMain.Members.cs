@@ -30,5 +30,16 @@ namespace AccountingUi.FrmMainPartials
         private static string GetTranslate(string text) => PacketParser.Utilities.GetTranslate(text);
 
         private static void CheckVisibility(IWin32Window owner) => FormCustom.Utilities.CheckVisibility(owner);
+
+        /// <summary>Runs action on control's thread (at once when already on it); nothing once it is disposed.</summary>
+        private static void InvokeIfRequired(Control control, System.Action action)
+        {
+            if (control == null || control.IsDisposed || action == null)
+                return;
+            if (control.InvokeRequired)
+                control.BeginInvoke(action);
+            else
+                action();
+        }
     }
 }

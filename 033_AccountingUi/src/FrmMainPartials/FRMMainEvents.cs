@@ -213,8 +213,8 @@ namespace AccountingUi.FrmMainPartials
             }
         }
         /// <summary>
-        /// Sets the caller-ID label from the modem's current status. Anything other than Success or
-        /// Notfound is shown as inactive.
+        /// Sets the caller-ID label from the modem's current status. Anything other than Listen or
+        /// CouldNotLiasten is shown as inactive.
         /// </summary>
         private async void RefreshModemAsync(PacketParser.Entities.WebContextHolder contexts, CancellationToken token)
         {
@@ -222,11 +222,11 @@ namespace AccountingUi.FrmMainPartials
             try
             {
                 token.ThrowIfCancellationRequested();
-                if (Dal.Instance.Status == ModemStatus.Success)
+                if (Dal.Instance.Status == ModemStatus.Listen)
                 {
                     lblCallerId.Text = PacketParser.Utilities.GetTranslate("ارتباط با کالر آی دی با موفقیت برقرار شد");
                 }
-                else if (Dal.Instance.Status == ModemStatus.Notfound)
+                else if (Dal.Instance.Status == ModemStatus.CouldNotLiasten)
                 {
                     lblCallerId.Text = PacketParser.Utilities.GetTranslate("مودم کالر آی دی پیدا نشد");
                 }
@@ -241,6 +241,7 @@ namespace AccountingUi.FrmMainPartials
 
             #endregion
         }
+#if false // another version: its report dependencies (OperationsClass.ReportDependence) and the Baje checks exist in no part, and nothing calls these two
         /// <summary>
         /// Prepares the report dependencies with a 90-second token of its own. The incoming token
         /// is only checked once before the call. On an exception it returns an unsuccessful result
@@ -315,6 +316,7 @@ namespace AccountingUi.FrmMainPartials
 
 
         }
+#endif
         /// <summary>
         /// Runs every discrepancy query in sequence. The results are not inspected, so true means
         /// only that none of the queries threw.

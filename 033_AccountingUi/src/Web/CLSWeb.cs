@@ -32,7 +32,7 @@ namespace AccountingUi.Web
                 var sett = await LocalSettingBusiness.GetWebServiceSettingsAsync(contextGuid);
                 // Without a stored user name, no dialog opens and the user gets a message saying
                 // the login is not defined.
-                if (string.IsNullOrEmpty(sett.IXRIVANUserName) && string.IsNullOrEmpty(sett.IXRIVANUserName))
+                if (string.IsNullOrEmpty(sett.NPACCUserName) && string.IsNullOrEmpty(sett.NPACCUserName))
                 {
                     ret.AddError(EnSystem.Unknown, "نام کاربری و رمز عبور شما برای این قسمت تعریف نشده است");
                     return ret;
@@ -42,7 +42,7 @@ namespace AccountingUi.Web
                 // null.
                 var url = await LocalSettingBusiness.GetAsync(contextGuid, "Web_Pages_About") ?? "";
                 var f = new FRMPages(contextGuid, source, androidIme, "درباره ما", url, "Web_Pages_About",
-                    sett.IXRIVANUserName, sett.IXRIVANPassword);
+                    sett.NPACCUserName, sett.NPACCPassword);
                 // ShowDialog blocks until the form closes. The result stays a success whatever the
                 // user does in the dialog.
                 f.ShowDialog(owner);
@@ -64,7 +64,7 @@ namespace AccountingUi.Web
             try
             {
                 var sett = await LocalSettingBusiness.GetWebServiceSettingsAsync(contextGuid);
-                if (string.IsNullOrEmpty(sett.IXRIVANUserName) && string.IsNullOrEmpty(sett.IXRIVANUserName))
+                if (string.IsNullOrEmpty(sett.NPACCUserName) && string.IsNullOrEmpty(sett.NPACCUserName))
                 {
                     ret.AddError(EnSystem.Unknown, "نام کاربری و رمز عبور شما برای این قسمت تعریف نشده است");
                     return ret;
@@ -72,7 +72,7 @@ namespace AccountingUi.Web
 
                 var url = await LocalSettingBusiness.GetAsync(contextGuid, "Web_Pages_ContactUS") ?? "";
                 var f = new FRMPages(contextGuid, source, androidIme, "درباره ما", url, "Web_Pages_About",
-                    sett.IXRIVANUserName, sett.IXRIVANPassword);
+                    sett.NPACCUserName, sett.NPACCPassword);
                 f.ShowDialog(owner);
             }
             catch (Exception exception)
@@ -105,32 +105,32 @@ namespace AccountingUi.Web
                 switch (type)
                 {
                     case TypeContact.Dep:
-                        var f = new FRMContactUSList(contextGuid, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                        var f = new FRMContactUSList(contextGuid, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, TypeContact.Dep);
                         f.ShowDialog(owner);
                         break;
                     case TypeContact.Surplus:
-                        var f1 = new FRMContactUSList(contextGuid, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                        var f1 = new FRMContactUSList(contextGuid, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, TypeContact.Surplus);
                         f1.ShowDialog(owner);
                         break;
                     case TypeContact.Payam:
-                        var f2 = new FRMContactUSList(contextGuid, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                        var f2 = new FRMContactUSList(contextGuid, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, TypeContact.Payam);
                         f2.ShowDialog(owner);
                         break;
                     case TypeContact.Healthy:
-                        var f3 = new FRMContactUSList(contextGuid, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                        var f3 = new FRMContactUSList(contextGuid, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, TypeContact.Healthy);
                         f3.ShowDialog(owner);
                         break;
                     case TypeContact.drug:
-                        var f4 = new FRMContactUSList(contextGuid, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                        var f4 = new FRMContactUSList(contextGuid, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, TypeContact.drug);
                         f4.ShowDialog(owner);
                         break;
                     case TypeContact.Hajj:
-                        var f5 = new FRMContactUSList(contextGuid, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                        var f5 = new FRMContactUSList(contextGuid, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, TypeContact.Hajj);
                         f5.ShowDialog(owner);
                         break;
@@ -161,7 +161,7 @@ namespace AccountingUi.Web
                 // contextGuid, the exception is caught and returned as an error.
                 var source = ClsCache.GetCache(contextGuid).Source;
                 var sett = await LocalSettingBusiness.GetWebServiceSettingsAsync(contextGuid);
-                if (string.IsNullOrEmpty(sett.IXRIVANUserName) && string.IsNullOrEmpty(sett.IXRIVANUserName))
+                if (string.IsNullOrEmpty(sett.NPACCUserName) && string.IsNullOrEmpty(sett.NPACCUserName))
                 {
                     ret.AddError(EnSystem.Unknown, "نام کاربری و رمز عبور شما برای این قسمت تعریف نشده است");
                     return ret;
@@ -171,22 +171,22 @@ namespace AccountingUi.Web
                 switch (Type)
                 {
                     case NewsType.News:
-                        var f = new FRMNewsMain(contextGuid, depId, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                        var f = new FRMNewsMain(contextGuid, depId, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, NewsType.News);
                         f.ShowDialog(owner);
                         break;
                     case NewsType.Hyper:
-                        var f1 = new FRMNewsMain(contextGuid, depId, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                        var f1 = new FRMNewsMain(contextGuid, depId, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, NewsType.Hyper);
                         f1.ShowDialog(owner);
                         break;
                     case NewsType.JobVacancy:
-                        var f2 = new FRMNewsMain(contextGuid, depId, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                        var f2 = new FRMNewsMain(contextGuid, depId, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, NewsType.JobVacancy);
                         f2.ShowDialog(owner);
                         break;
                     case NewsType.Notifications:
-                        var f3 = new FRMNewsMain(contextGuid, depId, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                        var f3 = new FRMNewsMain(contextGuid, depId, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, NewsType.Notifications);
                         f3.ShowDialog(owner);
                         break;
@@ -213,13 +213,13 @@ namespace AccountingUi.Web
             try
             {
                 var sett = await LocalSettingBusiness.GetWebServiceSettingsAsync(contextGuid);
-                if (string.IsNullOrEmpty(sett.IXRIVANUserName) && string.IsNullOrEmpty(sett.IXRIVANUserName))
+                if (string.IsNullOrEmpty(sett.NPACCUserName) && string.IsNullOrEmpty(sett.NPACCUserName))
                 {
                     ret.AddError(EnSystem.Unknown, "نام کاربری و رمز عبور شما برای این قسمت تعریف نشده است");
                     return ret;
                 }
 
-                var f = new FRMFile(contextGuid, depId, sett.IXRIVANUserName, sett.IXRIVANPassword, source, androidIme);
+                var f = new FRMFile(contextGuid, depId, sett.NPACCUserName, sett.NPACCPassword, source, androidIme);
                 // Runs against the owner before the modal file form is shown over it.
                 Utilities.CheckVisibility(owner);
                 f.ShowDialog(owner);
@@ -244,13 +244,13 @@ namespace AccountingUi.Web
             try
             {
                 var sett = await LocalSettingBusiness.GetWebServiceSettingsAsync(contextGuid);
-                if (string.IsNullOrEmpty(sett.IXRIVANUserName) && string.IsNullOrEmpty(sett.IXRIVANUserName))
+                if (string.IsNullOrEmpty(sett.NPACCUserName) && string.IsNullOrEmpty(sett.NPACCUserName))
                 {
                     ret.AddError(EnSystem.Unknown, "نام کاربری و رمز عبور شما برای این قسمت تعریف نشده است");
                     return ret;
                 }
 
-                var f = new FRMHyperMain(contextGuid, depId, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                var f = new FRMHyperMain(contextGuid, depId, sett.NPACCUserName, sett.NPACCPassword, source,
                     androidIme);
                 f.ShowDialog(owner);
             }
@@ -274,13 +274,13 @@ namespace AccountingUi.Web
             try
             {
                 var sett = await LocalSettingBusiness.GetWebServiceSettingsAsync(contextGuid);
-                if (string.IsNullOrEmpty(sett.IXRIVANUserName) && string.IsNullOrEmpty(sett.IXRIVANUserName))
+                if (string.IsNullOrEmpty(sett.NPACCUserName) && string.IsNullOrEmpty(sett.NPACCUserName))
                 {
                     ret.AddError(EnSystem.Unknown, "نام کاربری و رمز عبور شما برای این قسمت تعریف نشده است");
                     return ret;
                 }
 
-                var f = new FRMSefarshgirSettings(contextGuid, sett.IXRIVANUserName, sett.IXRIVANPassword, source,
+                var f = new FRMSefarshgirSettings(contextGuid, sett.NPACCUserName, sett.NPACCPassword, source,
                     androidIme
                     , "Sefarshgir_AppRules", "قوانین برنامه سفارشگیر");
                 f.ShowDialog(owner);

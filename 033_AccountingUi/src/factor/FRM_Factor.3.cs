@@ -3,10 +3,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Aghsat;
-using EntityCache.Business.Customer;
 using EntityCache.Business.Global;
-using EntityCacheStandard;
 using FormCustom;
 using PacketParser.Entities;
 using PacketParser.Filters;
@@ -14,7 +11,6 @@ using PacketParser.Records.Aghsat;
 using PacketParser.Settings.Accounting;
 using PacketParser.BusinessLayer;
 using EntityCache.Business;
-using AccountingUi.Hesab.Lib.ViewModels;
 
 namespace AccountingUi.factor
 {

@@ -5,13 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using FormCustom.Waiting;
-using AccountingDal.Repositories;
-using Telerik.WinControls.UI;
-using Telerik.WinControls;
-using PacketParser.Financial;
-using PacketParser.Interface;
 using Stimulsoft.Report;
-using AccountingUi.Program;
 using AccountingUi.SanadStatusReport;
 using FormCustom;
 using PacketParser;
@@ -21,23 +15,13 @@ using EntityCache.Business;
 using PacketParser.Assistance.MultiLingual;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Interfaces;
-using PacketParser.BusinessLayer.Services;
-using PacketParser.EPPlus;
-using PacketParser.Expressions;
-using PacketParser.Validation.Base;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Printing;
-using PacketParser.Printing.Entities;
-using PacketParser.Printing.Services;
-using PacketParser.Quantity;
-using PacketParser.SessionPackets;
 using PacketParser.Settings.Accounting;
 using AccountingUi.Factor.Assistance;
 using Serilog;
 using System.Runtime.ExceptionServices;
 using static PacketParser.Utilities;
-using Translate = PacketParser.Entities.Interfaces.Translate;
 
 namespace AccountingUi.factor
 {

@@ -72,6 +72,7 @@ namespace AccountingUi.factor
     /// </summary>
     public partial class FRM_Factor : MessageSenderCacheBaseForm
     {
+#if false // these members repeat FRM_Factor.16.cs (the kept version); the members below them join the window
         #region SaveOrdersAsync
 
         /// <summary>
@@ -465,6 +466,7 @@ namespace AccountingUi.factor
         }
 
         #endregion PrePrint
+#endif
 
         #region TasviyeOK
 

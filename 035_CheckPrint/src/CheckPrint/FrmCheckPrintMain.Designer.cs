@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using System.Drawing;
 using WeltaTix;
-using PacketParser.ResourceManagement;
+using static PacketParser.ResourceManagement;
 
 namespace CheckPrint
 {

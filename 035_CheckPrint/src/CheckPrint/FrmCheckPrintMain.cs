@@ -3,12 +3,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
-using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using PacketParser;
 using PacketParser.Assistance.MultiLingual;
-using PacketParser.ResourceManagement;
+using static PacketParser.ResourceManagement;
 using Serilog;
 
 namespace CheckPrint

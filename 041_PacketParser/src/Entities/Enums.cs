@@ -120,6 +120,10 @@ namespace PacketParser.Entities
         // Types the notification viewer (FormCustom) shows in colours of their own.
         Error = 6,
         Notification = 7,
+        // Types the main window's dashboard shows in colours of their own.
+        Succeess = 8,
+        Program = 9,
+        Information = 10,
     }
 
     public enum EnLoginResult : short

@@ -67,4 +67,6 @@ public enum Package
     نسخه_حرفه_ای = 53,
     // The services add-on whose code ServiceLkActivatorBusiness (EntityCache) asks for.
     Service = 54,
+    // The sales package whose licence expiry the dashboard shows.
+    Forosh = 55,
 }

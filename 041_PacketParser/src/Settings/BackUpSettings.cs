@@ -55,8 +55,8 @@ namespace PacketParser.Settings
         public bool EnableZipBackup { set; get; } = true;
 
         /// <summary>
-        /// پوشه پشتیبان گیری خودکار و پشتیبان هنگام خروج
+        /// پوشه پشتیبان گیری خودکار و پشتیبان هنگام خروج (by default the Backup folder beside the program)
         /// </summary>
-        public string BackupPath { set; get; }
+        public string BackupPath { set; get; } = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Backup");
     }
 }

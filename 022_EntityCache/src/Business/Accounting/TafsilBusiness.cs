@@ -134,6 +134,26 @@ namespace EntityCache.Business.Accounting
 
         private static ITafsilRepository Repository(string contextGuid) => ClsCache.GetCache(contextGuid).CacheRepository.ITafsil;
 
+        /// <summary>
+        /// Whether the current user may see this account's turnover: for a customer, a bank or a cash box the right
+        /// of that kind (Customer_SeeGardesh, Bank_SeeGardesh, Sandogh_SeeGardesh), for any other account yes; no
+        /// current user, no.
+        /// </summary>
+        public async Task<bool> CanShowTurnoverAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token, tranName);
+            var user = cashier == null ? null : await cashier.GetUserAsync(token, tranName);
+            if (user?.UserAccess == null)
+                return false;
+            return HType switch
+            {
+                HesabType.Customers => user.UserAccess.Customers.Customer_SeeGardesh,
+                HesabType.Bank => user.UserAccess.Bank.Bank_SeeGardesh,
+                HesabType.Sandogh => user.UserAccess.Sandogh.Sandogh_SeeGardesh,
+                _ => true
+            };
+        }
+
         public static Task<TafsilBusiness> GetAsync(string contextGuid, EnSystem system, Guid tafsilGuid, string tranName = "",
             CancellationToken token = default, [CallerMemberName] string className = "", [CallerFilePath] string method = "",
             [CallerLineNumber] int callerLine = 0)

@@ -38,6 +38,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using BedehiTalabFilter = PacketParser.Filters.BedehiTalabFilter;
+using OrderFilter = PacketParser.Filters.OrderFilter;
 
 namespace AccountingUi.FrmMainPartials.Dashboard
 {
@@ -600,7 +602,7 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                 else
                 {
                     cls.ReceptionGuid = m.Guid;
-                    var res = await cls.SaveAsync(EnSystem.Accounting, CancellationToken.None, Priority.Aval);
+                    var res = await cls.SaveAsync(EnSystem.Accounting, CancellationToken.None, Priority.First);
                 }
 
 
@@ -731,7 +733,7 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                 var cls = await AghsatMBusiness.GetAsync(ContextGuid, guid);
                 var rec = await ReceptionBusiness.GetAsync(ContextGuid, recGuid, EnSystem.Accounting);
                 cls.ReceptionGuid = rec.Guid;
-                res.AddReturnedValue(await cls.SaveAsync(EnSystem.Accounting, token, Priority.Aval));
+                res.AddReturnedValue(await cls.SaveAsync(EnSystem.Accounting, token, Priority.First));
 
 
 
@@ -761,7 +763,7 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                 var cls = await AghsatMBusiness.GetAsync(ContextGuid, guid);
                 cls.ReceptionGuid = recGuid;
                 cls.Price = r;
-                res.AddReturnedValue(await cls.SaveAsync(EnSystem.Accounting, token, Priority.Aval));
+                res.AddReturnedValue(await cls.SaveAsync(EnSystem.Accounting, token, Priority.First));
 
 
 
@@ -809,7 +811,7 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                     Checked = cls.Checked
                 };
 
-                res.AddReturnedValue(await newaghsat.SaveAsync(EnSystem.Accounting, token, Priority.Aval));
+                res.AddReturnedValue(await newaghsat.SaveAsync(EnSystem.Accounting, token, Priority.First));
 
 
 
@@ -946,7 +948,7 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                 CancellationTokenSource cts = new CancellationTokenSource(60000); // 60 second timeout
                 var token = cts.Token;
                 PushNotificationManager notif = new PushNotificationManager(ContextGuid, source);
-                await notif.UpdatePushNotificationAsync();
+                await notif.UpdatePushNotificationAsync(token);
                 while (!UserControl.Uc.IsDisposed)
                 {
                     if (notif.NotificationList?.Any() != true)

@@ -17,6 +17,8 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Serilog;
 using Utilities = PacketParser.Utilities;
+using ENNumberSelectionType = AccountingUi.Report.UC.ENNumberSelectionType;
+using ENStringSearchPosition = AccountingUi.Report.UC.ENStringSearchPosition;
 
 namespace AccountingUi.Report.Filter_Forms
 {
@@ -943,7 +945,7 @@ namespace AccountingUi.Report.Filter_Forms
             UcPrice2.Price1 = new decimal(new int[] { 1, 0, 0, int.MinValue });
             UcPrice2.Price2 = new decimal(new int[] { 276447231, 23283, 0, 0 });
             UcPrice2.RightToLeft = RightToLeft.Yes;
-            UcPrice2.SearchType = ENNumberSelectionType.Multi;
+            UcPrice2.SearchType = ENNumberSelectionType.MoreThan;
             UcPrice2.Size = new System.Drawing.Size(513, 61);
             UcPrice2.TabIndex = 4;
             UcPrice2.Visible = false;
@@ -1005,7 +1007,7 @@ namespace AccountingUi.Report.Filter_Forms
             UcNumber1.Number1 = -1;
             UcNumber1.Number2 = int.MaxValue;
             UcNumber1.RightToLeft = RightToLeft.Yes;
-            UcNumber1.SearchType = ENNumberSelectionType.Static;
+            UcNumber1.SearchType = ENNumberSelectionType.Equel;
             UcNumber1.Size = new System.Drawing.Size(513, 60);
             UcNumber1.TabIndex = 0;
             UcNumber1.Visible = false;
@@ -1055,7 +1057,7 @@ namespace AccountingUi.Report.Filter_Forms
             ucNaghd.Price1 = new decimal(new int[] { 1, 0, 0, int.MinValue });
             ucNaghd.Price2 = new decimal(new int[] { 276447231, 23283, 0, 0 });
             ucNaghd.RightToLeft = RightToLeft.Yes;
-            ucNaghd.SearchType = ENNumberSelectionType.Multi;
+            ucNaghd.SearchType = ENNumberSelectionType.MoreThan;
             ucNaghd.Size = new System.Drawing.Size(513, 61);
             ucNaghd.TabIndex = 9;
             ucNaghd.Visible = false;
@@ -1072,7 +1074,7 @@ namespace AccountingUi.Report.Filter_Forms
             ucHavale.Price1 = new decimal(new int[] { 1, 0, 0, int.MinValue });
             ucHavale.Price2 = new decimal(new int[] { 276447231, 23283, 0, 0 });
             ucHavale.RightToLeft = RightToLeft.Yes;
-            ucHavale.SearchType = ENNumberSelectionType.Multi;
+            ucHavale.SearchType = ENNumberSelectionType.MoreThan;
             ucHavale.Size = new System.Drawing.Size(513, 61);
             ucHavale.TabIndex = 9;
             ucHavale.Visible = false;
@@ -1089,7 +1091,7 @@ namespace AccountingUi.Report.Filter_Forms
             ucChequeSh.Price1 = new decimal(new int[] { 1, 0, 0, int.MinValue });
             ucChequeSh.Price2 = new decimal(new int[] { 276447231, 23283, 0, 0 });
             ucChequeSh.RightToLeft = RightToLeft.Yes;
-            ucChequeSh.SearchType = ENNumberSelectionType.Multi;
+            ucChequeSh.SearchType = ENNumberSelectionType.MoreThan;
             ucChequeSh.Size = new System.Drawing.Size(513, 61);
             ucChequeSh.TabIndex = 9;
             ucChequeSh.Visible = false;
@@ -1106,7 +1108,7 @@ namespace AccountingUi.Report.Filter_Forms
             ucChequeM.Price1 = new decimal(new int[] { 1, 0, 0, int.MinValue });
             ucChequeM.Price2 = new decimal(new int[] { 276447231, 23283, 0, 0 });
             ucChequeM.RightToLeft = RightToLeft.Yes;
-            ucChequeM.SearchType = ENNumberSelectionType.Multi;
+            ucChequeM.SearchType = ENNumberSelectionType.MoreThan;
             ucChequeM.Size = new System.Drawing.Size(513, 61);
             ucChequeM.TabIndex = 9;
             ucChequeM.Visible = false;

@@ -342,5 +342,14 @@ namespace AccountingUi.Report.UC
         }
 
         public string ContextGuid { get; set; }
+
+        /// <summary>
+        /// Takes the context of the document kind's filter; the sources here are the fixed check boxes, so nothing is read.
+        /// </summary>
+        public System.Threading.Tasks.Task InitAsync(string contextGuid, Document type)
+        {
+            ContextGuid = contextGuid;
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace AccountingUi.Products.Product
     public partial class FRMproduct : AccountingBaseForm
     {
 
-        public async Task BTNOK_Click(object sender, EventArgs e)
+        public async void BTNOK_Click(object sender, EventArgs e)
         {
             ReturnedSaveFuncInfo err = new ReturnedSaveFuncInfo();
             // This step marker is written to the log with any exception, so the log shows how far
@@ -207,22 +207,22 @@ namespace AccountingUi.Products.Product
                         _currentProduct.SetTaxName(txtTaxName.Text);
                         // Type starts as Goods each time, and only the service kind changes it to
                         // Service.
-                        _currentProduct.Type = EnProductType.Goods;
+                        _currentProduct.Type = EnProductType.Product;
                         if (rbtnSimpleProduct.Checked)
-                            _currentProduct.Kind = EnProductKind.Simple;
+                            _currentProduct.Kind = EnProductKind.SimpleProduct;
                         else if (rbtnService.Checked)
                         {
                             _currentProduct.Kind = EnProductKind.Service;
                             _currentProduct.Type = EnProductType.Service;
                         }
                         else if (rbtnCompositeProduct.Checked)
-                            _currentProduct.Kind = EnProductKind.Composite;
+                            _currentProduct.Kind = EnProductKind.CompositeProduct;
                         else if (rbtnAttribute.Checked)
-                            _currentProduct.Kind = EnProductKind.Attribute;
+                            _currentProduct.Kind = EnProductKind.Variation;
 
                         // Only attribute products keep an attribute list. Every other kind has its
                         // list cleared.
-                        if (_currentProduct.Kind != EnProductKind.Attribute)
+                        if (_currentProduct.Kind != EnProductKind.Variation)
                             _currentProduct.SetAttributeGuidList(null);
                         else
                         {
@@ -307,7 +307,7 @@ namespace AccountingUi.Products.Product
                             _currentProduct.Amount = _LStPrdAnbarRelation.Sum(p => p.Amount);
                         _currentProduct.ServerStatus = ServerStatusForClient.None;
 
-                        var technicalList = await _currentProduct.GetPrdTechnicalListAsync();
+                        var technicalList = await _currentProduct.GetPrdTechnicalListAsync(system);
                         // Every dictionary holds a single entry keyed by this product's Guid,
                         // matching the shape that SaveAsync takes.
                         TechnicalDictionary = new Dictionary<Guid, List<PrdTechnicalBusiness>>() { { _currentProduct.Guid, technicalList != null ? technicalList.ToList() : null } };
@@ -341,14 +341,14 @@ namespace AccountingUi.Products.Product
 
                         // Attribute products go to the variation manager only if nothing before
                         // this point added an error.
-                        if (_currentProduct.Kind == EnProductKind.Attribute && !err.HasError)
+                        if (_currentProduct.Kind == EnProductKind.Variation && !err.HasError)
                         {
                             frmProductAttributeManage frm = null;
                             PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<ProductBusiness> result2 = null;
                             // If the product already has kardex entries, a master product is
                             // generated from the selected variations and the manager opens on that
                             // master.
-                            var kardexBusiness = await KardexBusiness.GetLastAsync(ContextGuid, productGuid: _currentProduct.Guid);
+                            var kardexBusiness = await KardexBusiness.GetLastAsync(ContextGuid, prdGuid: _currentProduct.Guid);
                             if (kardexBusiness != null)
                             {
                                 result2 = await

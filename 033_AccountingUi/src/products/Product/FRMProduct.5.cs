@@ -24,7 +24,7 @@ namespace AccountingUi.Products.Product
 					var cls = new PrdGroupBusiness(ContextGuid)
 					{
 						ParentGuid = Guid.Empty,
-						Type = _currentProduct?.Type ?? PacketParser.Entities.EnProductType.Commodity
+						Type = _currentProduct?.Type ?? PacketParser.Entities.EnProductType.Product
 					};
 					var frm = new FRMProductsGroup(cls);
 					Utilities.CheckVisibility(this, "CMBGP_KeyDown");
@@ -33,7 +33,7 @@ namespace AccountingUi.Products.Product
 						// The list reloads before selecting, so the saved group's Guid exists
 						// among the items when SelectedValue is set.
 						await UpdateGroupAsync();
-						CMBGP.SelectedValue = frm.Cls.Guid;
+						CMBGP.SelectedValue = frm.PrdGroupGuid;
 					}
 				}
 				else if (e.KeyCode == Keys.F7)
@@ -47,7 +47,7 @@ namespace AccountingUi.Products.Product
 					if (frm.ShowDialog(this) == DialogResult.OK)
 					{
 						await UpdateGroupAsync();
-						CMBGP.SelectedValue = frm.Cls.Guid;
+						CMBGP.SelectedValue = frm.PrdGroupGuid;
 					}
 				}
 			}

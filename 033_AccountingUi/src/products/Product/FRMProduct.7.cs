@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using FormCustom;
 using Stimulsoft.Report;
 using EntityCache.Business;
-using PacketParser.Interfaces;
 using System.Threading;
 using PacketParser.BusinessLayer;
 
@@ -149,13 +148,13 @@ namespace AccountingUi.Products.Product
                 TXTMaliatPercent.Text = (await _currentProduct.GetTaxPercentAsync()).ToString("N0");
                 TXTAvarezPercent.Text = (await _currentProduct.GetAvarezPercentAsync()).ToString("N0");
                 txtTaxCode.Text = await _currentProduct.GetTaxCodeAsync();
-                txtTaxName.Text = await _currentProduct.GetNameAsync(EnProductNameType.TaxName);
+                txtTaxName.Text = await _currentProduct.GetNameAsync(EnProductNameType.Tax);
 
                 grpCompositProduct.Enabled = false;
                 switch (_currentProduct.Kind)
                 {
-                    case EnProductKind.AutoCompletion:
-                        // An AutoCompletion product counts as composite only when it has a
+                    case EnProductKind.SimpleProduct:
+                        // A simple product counts as composite only when it has a
                         // production formula; without one it is shown as a simple product and the
                         // composite group stays disabled.
                         if ((_currentProduct?.TolidFormulaGuid ?? Guid.Empty) != Guid.Empty)
@@ -171,11 +170,11 @@ namespace AccountingUi.Products.Product
                     case EnProductKind.Service:
                         rbtnService.Checked = true;
                         break;
-                    case EnProductKind.ComplexProduct:
+                    case EnProductKind.CompositeProduct:
                         rbtnCompositeProduct.Checked = true;
                         grpCompositProduct.Enabled = true;
                         break;
-                    case EnProductKind.Attribute:
+                    case EnProductKind.Variation:
                         rbtnAttribute.Checked = true;
                         break;
                     default:
@@ -224,7 +223,7 @@ namespace AccountingUi.Products.Product
 
                 // SingleOrDefault throws when more than one active product file is in the list;
                 // that exception is logged by the catch below.
-                FileInfoList?.SingleOrDefault(p => p.Part == FileManagement_Parts.Product && p.Status)?.ClearFile();
+                FileInfoList?.SingleOrDefault(p => p.Part == FileManagement_Parts.PicPrd && p.Status)?.ClearFile();
 
                 FileInfoBusiness file = new FileInfoBusiness(ContextGuid);
                 file.Guid = Guid.NewGuid();
@@ -232,7 +231,7 @@ namespace AccountingUi.Products.Product
                 // The new file is tied to the current product's Guid, so _currentProduct must be
                 // set before this runs.
                 returnedData.AddReturnedValue(await FileInfoCreator.CreateFileInfo(ContextGuid, file, url, ENCompressedMode.Normal,
-                    _currentProduct.Guid, FileManagement_Parts.Product, true));
+                    _currentProduct.Guid, FileManagement_Parts.PicPrd));
 
                 if (!returnedData.HasError)
                 {

@@ -108,8 +108,8 @@ namespace AccountingUi.Products.Product
                 // selected value is applied against the new list.
                 BeginInvoke(new Action(() =>
                 {
-                    ProductsVahedBindingSource.DataSource = LstPrdVahed;
-                    VahedCBX.SelectedValue = vahedGuid;
+                    ProductsvahedBindingSource.DataSource = _lstPrdVahed;
+                    CMBVahed.SelectedValue = vahedGuid;
                 }));
 
             }
@@ -160,14 +160,14 @@ namespace AccountingUi.Products.Product
                 if (IsDisposed || token.IsCancellationRequested) return;
                 BeginInvoke(new Action(() =>
                 {
-                    LBltitle1.Text = title1;
-                    LBltitle2.Text = title2;
-                    LBltitle3.Text = title3;
-                    LBltitle4.Text = title4;
-                    LBltitle5.Text = title5;
-                    LBltitle6.Text = title6;
-                    LBltitle7.Text = title7;
-                    LBltitle8.Text = title8;
+                    LBLTec1.Text = title1;
+                    LBLTec2.Text = title2;
+                    LBLTec3.Text = title3;
+                    LBLTec4.Text = title4;
+                    LBLTec5.Text = title5;
+                    LBLTec6.Text = title6;
+                    LBLTec7.Text = title7;
+                    LBLTec8.Text = title8;
                 }));
             }
             catch (Exception ex)

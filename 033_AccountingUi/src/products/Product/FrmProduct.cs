@@ -10,8 +10,6 @@ using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PacketParser.Utilities;
-using PacketParser.Utilities.Keyboard_System;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -351,10 +349,10 @@ namespace AccountingUi.Products.Product
                 {
                     _currentProduct = prd ??
                                       await ProductBusiness.GenerateNewWithDefaultsAsync(contextGuid,
-                                          EnSystem.Hesabdar),
+                                          EnSystem.Hesabdari),
                     _originalProductOnFormInitialization = await ProductBusiness.GenerateNewWithDefaultsAsync(
                         contextGuid,
-                        EnSystem.Hesabdar)
+                        EnSystem.Hesabdari)
                 };
 
                 // The mapping task is discarded, not awaited. The form is therefore returned
@@ -424,7 +422,7 @@ namespace AccountingUi.Products.Product
                 // Only the AvarezPercent type carries a rate here. It copies Vat into the tax
                 // percent and turns the tax box on. Every other type sets the percent to 0 and
                 // turns the box off.
-                if (ucTaxStuff1.CurrentStuff.TaxType == EnTaxType.AvarezPercent)
+                if (ucTaxStuff1.CurrentStuff.TaxType == EnTaxType.Contains)
                 {
                     TXTMaliatPercent.Text = ucTaxStuff1.CurrentStuff.Vat.ToString();
                     if (!CHBMaliat.Checked)
@@ -491,6 +489,7 @@ namespace AccountingUi.Products.Product
         }
 
 
+#if false // another version's technical-package labels (PrdTechnical MinNo/Active/VisitorPercent, ucFreight); this designer's captions are FRMproduct.8.cs FillVariableLable
         #region Update/Load Technical Info
         /// <summary>
         /// Refreshes every packaging label and visitor percent box at once. Each helper catches and
@@ -646,6 +645,7 @@ namespace AccountingUi.Products.Product
             }
         }
         #endregion
+#endif
 
         private bool Shift { get; set; }
 
@@ -794,7 +794,7 @@ namespace AccountingUi.Products.Product
                     case Keys.F12:
                         {
                             iline = 70;
-                            ApllicationSettings.Calc.show(ContextGuid, this);
+                            AccountingUi.Setting.ApllicationSettings.Calc.show(ContextGuid, this);
                         }
                         break;
                 }
@@ -807,6 +807,7 @@ namespace AccountingUi.Products.Product
 
         #region SelectedVahe
 
+#if false // another version's load and fill (the newer form's controls UCPrdGrp1, ucCategory, CHBAzMaliat); this designer's are Frmproduct.6.cs FRMProduct_Load (hooked through FRMproduct.Main.cs) and FRMProduct.7.cs FillUiAsync
         /// <summary>
         /// Runs when the form first loads. FillUiAsync catches its own exceptions, so the load
         /// signal below is set even when filling failed. Because of ConfigureAwait(false), code
@@ -887,6 +888,7 @@ namespace AccountingUi.Products.Product
                 Log.Error(ex, "");
             }
         }
+#endif
 
         /// <summary>
         /// Shows the production formula title. An empty or null id, or an id with no stored

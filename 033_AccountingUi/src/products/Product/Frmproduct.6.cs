@@ -102,7 +102,7 @@ public partial class FRMproduct : AccountingBaseForm
             // The next code depends on the item's group.
             if (string.IsNullOrEmpty(TXTCode.Text))
             {
-                var codeAsync = await ProductBusiness.GetNextCodeAsync(ContextGuid, _currentProduct.GuidGroup, token);
+                var codeAsync = await ProductBusiness.GetNextCodeAsync(ContextGuid, _currentProduct.GuidGroup, token: token);
                 TXTCode.Text = codeAsync.ToString();
             }
 
@@ -113,7 +113,7 @@ public partial class FRMproduct : AccountingBaseForm
 
             if (_isAdd)
             {
-                if (_currentProduct.Type == EnProductType.IsProduct)
+                if (_currentProduct.Type == EnProductType.Product)
                 {
                     Text = Utilities.GetTranslate("تعریف کالا");
                     rbtnSimpleProduct.Checked = true;
@@ -132,7 +132,7 @@ public partial class FRMproduct : AccountingBaseForm
             }
             else
             {
-                if (_currentProduct.Type == EnProductType.IsProduct)
+                if (_currentProduct.Type == EnProductType.Product)
                     Text = Utilities.GetTranslate("ویرایش کالای ") + _currentProduct.Name;
                 else
                     Text = Utilities.GetTranslate("ویرایش خدمت ") + _currentProduct.Name;
@@ -153,7 +153,7 @@ public partial class FRMproduct : AccountingBaseForm
 
                 await FillUiAsync(default);
 
-                var t = await _currentProduct.GetPrdTechnicalListAsync(token);
+                var t = await _currentProduct.GetPrdTechnicalListAsync(system, token);
                 if (t != null && t.Any())
                 {
                     // SingleOrDefault throws if two specifications share a type, and that

@@ -76,6 +76,10 @@ namespace PacketParser.Settings.Accounting.UserSettings
                 {
                     destination.Hesabs = source.Hesabs.ToString().FromJson<UserHesabSettings>();
                 }
+                if (source.Resids != null)
+                {
+                    destination.Resids = new UserResidSettings { DisplayFilterDate = source.Resids.DisplayFilterDate, DisplayFilterStatus = source.Resids.DisplayFilterStatus, SelectedStatus = source.Resids.SelectedStatus?.ToList() };
+                }
                 // This runs after the shallow ToList copy made earlier and replaces it with the
                 // JSON round-trip result.
                 if (source.CusMotafaregheList != null)
@@ -111,6 +115,7 @@ namespace PacketParser.Settings.Accounting.UserSettings
         public UserBarcodeSettings Barcode { set; get; } = new UserBarcodeSettings();
         public UserOtherSettings OtherSettings { set; get; } = new UserOtherSettings();
         public UserHesabSettings Hesabs { set; get; } = new UserHesabSettings();
+        public UserResidSettings Resids { set; get; } = new UserResidSettings();
         /// <summary>
         /// A new instance gets 2000-01-01 as its Modified date until a real time is set.
         /// </summary>

@@ -1,0 +1,47 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using AccountingUi.Desc.Forms;
+using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
+
+namespace AccountingUi.Desc
+{
+    /// <summary>
+    /// A text box for a description: a double click opens the stored descriptions of its Section
+    /// and puts the one picked into the box.
+    /// </summary>
+    public class DescriptionTextBox : TextBox, IHasContext
+    {
+        public DescriptionTextBox()
+        {
+            MouseDoubleClick += DescriptionTextBox_MouseDoubleClick;
+        }
+
+        public DescriptionTextBox(IContainer container) : this()
+        {
+            container?.Add(this);
+        }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string ContextGuid { get; set; }
+
+        public DescSection Section { get; set; } = DescSection.None;
+
+        private void DescriptionTextBox_MouseDoubleClick(object sender, MouseEventArgs e)
+        {
+            try
+            {
+                if (ReadOnly || !Enabled || string.IsNullOrEmpty(ContextGuid)) return;
+                using var frm = new frmDescMainNew(ContextGuid, Section);
+                if (frm.ShowDialog(FindForm()) != DialogResult.OK) return;
+                Text = frm.SelectedDescription;
+                SelectionStart = Text.Length;
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+            }
+        }
+    }
+}
