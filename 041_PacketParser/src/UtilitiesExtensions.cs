@@ -86,6 +86,10 @@ namespace PacketParser
         public static string GetTranslate(this string keyStr)
             => Utilities.GetTranslate(keyStr);
 
+        /// <summary>The same as GetTranslate (the name the product-variation and stock-taking forms use).</summary>
+        public static string Translate(this string keyStr)
+            => Utilities.GetTranslate(keyStr);
+
         public static Task<string> GetTranslateAsync(this string keyStr)
             => Utilities.GetTranslateAsync(keyStr);
 
@@ -139,5 +143,8 @@ namespace PacketParser
 
         public static long CalcCrc(this string text)
             => Utilities.CalcCrc(text);
+
+        /// <summary>An amount of money as the windows show it: grouped digits, no decimals (12,340).</summary>
+        public static string ToMoney(this decimal value) => value.ToString("N0");
     }
 }

@@ -239,8 +239,15 @@ namespace EntityCache.Business
 
         #region Account (tafsil)
 
-        public Task<TafsilBusiness> GetTafsilAsync(EnSystem system = default, CancellationToken token = default, string tranName = "")
-            => TafsilBusiness.GetAsync(ContextGuid, system, Guid, tranName, token);
+        /// <summary>
+        /// The customer's detail account (a new one for a customer not saved yet); the same instance
+        /// every call, so what a caller sets on it (IsSpecial, Description, group) is stored by SaveAsync.
+        /// </summary>
+        public async Task<TafsilBusiness> GetTafsilAsync(EnSystem system = default, CancellationToken token = default, string tranName = "")
+            => _tafsil ??= await TafsilBusiness.GetAsync(ContextGuid, system, Guid, tranName, token)
+                           ?? new TafsilBusiness(ContextGuid) { Guid = Guid, HType = HesabType.Customers };
+
+        private TafsilBusiness _tafsil;
 
         /// <summary>
         /// Code of the customer's detail account; a code set by SetCodeAsync and not yet saved wins.
@@ -445,7 +452,7 @@ namespace EntityCache.Business
         private async Task<ReturnedSaveFuncInfo> SaveTafsilAsync(EnSystem system, CancellationToken token, string tranName)
         {
             var ret = new ReturnedSaveFuncInfo();
-            var tafsil = await TafsilBusiness.GetFromDatabaseAsync(ContextGuid, system, Guid, tranName, token)
+            var tafsil = _tafsil ?? await TafsilBusiness.GetFromDatabaseAsync(ContextGuid, system, Guid, tranName, token)
                          ?? new TafsilBusiness(ContextGuid) { Guid = Guid, HType = HesabType.Customers };
             if (TafsilGroupGuid != Guid.Empty)
                 tafsil.TafsilGroupGuid = TafsilGroupGuid;

@@ -67,6 +67,28 @@ namespace EntityCache.Business
             }
         }
 
+        /// <summary>
+        /// The product's technical value of type technicalType (1..8), kept in its technical list
+        /// (stored with the product): the row of that type takes the name, a new row when there is
+        /// none; an empty name empties a stored row and makes it inactive.
+        /// </summary>
+        public void AddToTechnicalList(string name, short technicalType, string tranName = "")
+        {
+            _prdTech ??= new List<PrdTechnicalBusiness>();
+            var row = _prdTech.FirstOrDefault(q => q != null && q.TechnicalType == technicalType);
+            name = name?.Trim() ?? "";
+            if (name.Length == 0 && row == null) return;
+            if (row == null)
+            {
+                row = new PrdTechnicalBusiness(ContextGuid) { Guid = Guid.NewGuid(), TechnicalType = technicalType };
+                _prdTech.Add(row);
+            }
+            row.ProductGuid = Guid;
+            row.Name = name;
+            row.Status = name.Length > 0;
+            row.Modified = DateTime.Now;
+        }
+
         /// <summary>The VAT percent typed on the form; until one is set, the first row of the product's tax record.</summary>
         public void SetTaxPercent(decimal percent) => _taxPercent = percent;
 
@@ -76,6 +98,13 @@ namespace EntityCache.Business
         public void SetTaxCode(string code) => _taxCode = code ?? "";
 
         public void SetTaxName(string name) => _taxName = name ?? "";
+
+        /// <summary>The tax code and tax name typed on the form as metadata rows (key, value, type), for a save's metadata list.</summary>
+        public List<Tuple<string, string, EnDataType>> GetTaxMetaDataList() => new List<Tuple<string, string, EnDataType>>
+        {
+            Tuple.Create(TaxCodeMetaKey, _taxCode ?? "", EnDataType.String),
+            Tuple.Create(((int)EnProductNameType.Tax).ToString(), _taxName ?? "", EnDataType.String)
+        };
 
         public async Task<decimal> GetTaxPercentAsync(CancellationToken token = default, string tranName = "")
             => _taxPercent ?? (await GetTaxDetailAsync(token, tranName))?.ProductTaxPercent ?? 0;
@@ -123,5 +152,103 @@ namespace EntityCache.Business
             => SaveAsync(sendToServer, customerUserName, customerPassword, timeout, token, system, awaitOnSemaphore,
                 autoFixValidationErrorsCount, tryCount, tranName, prdTechnicalList, prdAnbarRalationList, updateAmount, await4send,
                 fileInfo, barcodes);
+            /// <summary>The form's short SaveAsync, with the related lists named.</summary>
+        public Task<ReturnedSaveFuncInfo> SaveAsync(bool sendToServer, int autoFixValidationErrorsCount, CancellationToken token,
+            EnSystem system, bool awaitOnSemaphore, bool updateAmount,
+            Dictionary<Guid, List<PrdTechnicalBusiness>> technicalList = null,
+            Dictionary<Guid, List<PrdAnbarRelationBusiness>> anbarRelations = null,
+            Dictionary<Guid, List<FileInfoBusiness>> fileInfoList = null,
+            Dictionary<Guid, List<BarcodeBusiness>> barcodeList = null,
+            Dictionary<Guid, List<Tuple<string, string, EnDataType>>> metaDataDictionary = null)
+            => SaveAsync(sendToServer, "", "", 60000, token, system, awaitOnSemaphore, autoFixValidationErrorsCount, 10, "",
+                technicalList, anbarRelations, updateAmount, false, fileInfoList, barcodeList, metaDataDictionary);
+
+        /// <summary>The first sell price (Sell1) of the accounting system.</summary>
+        public Task UpdateFirstSellAsync(decimal price) => UpdateFirstSellAsync(EnSystem.Accounting, price);
+
+        /// <summary>
+        /// The variations of this master product for the chosen attribute values: the values are
+        /// grouped by their attribute and every combination (one value of each attribute) that no
+        /// variation has yet becomes a new variation (a copy of the master's group, unit, prices and
+        /// kind, named "master - value - value"), related to its values and added to the master.
+        /// </summary>
+        public async Task<List<ProductBusiness>> GenerateAttributesAsync(List<Guid> valueGuids, CancellationToken token = default)
+        {
+            var result = new List<ProductBusiness>();
+            var values = (await ProductAttributeValueBusiness.GetAllAsync(ContextGuid, token))?.ToList()
+                         ?? new List<ProductAttributeValueReportBusiness>();
+            var groups = (valueGuids ?? new List<Guid>()).Distinct()
+                .Select(g => values.FirstOrDefault(v => v.ValueGuid == g)).Where(v => v != null)
+                .GroupBy(v => v.MasterGuid).Select(g => g.ToList()).ToList();
+            if (groups.Count == 0) return result;
+            IEnumerable<List<ProductAttributeValueReportBusiness>> combos = new[] { new List<ProductAttributeValueReportBusiness>() };
+            foreach (var group in groups)
+                combos = combos.SelectMany(c => group.Select(v => new List<ProductAttributeValueReportBusiness>(c) { v })).ToList();
+            var existing = (_attributeRelations ?? new List<ProductAttributeRelationBusiness>())
+                .GroupBy(r => r.ProductGuid).Select(g => new HashSet<Guid>(g.Select(r => r.AttributeValueGuid))).ToList();
+            foreach (var combo in combos)
+            {
+                var set = new HashSet<Guid>(combo.Select(v => v.ValueGuid));
+                if (existing.Any(e => e.SetEquals(set))) continue;
+                var variation = new ProductBusiness(ContextGuid)
+                {
+                    Guid = Guid.NewGuid(), MasterGuid = Guid, Name = Name + " - " + string.Join(" - ", combo.Select(v => v.Value)),
+                    GuidGroup = GuidGroup, GuidVahed = GuidVahed, Type = Type, Kind = EnProductKind.SimpleProduct, Status = true,
+                    CreateDate = DateTime.Now, Modified = DateTime.Now, Mojodi = Mojodi, IsTax = IsTax, TaxGuid = TaxGuid,
+                    Sell1 = Sell1, Sell2 = Sell2, Sell3 = Sell3, Sell4 = Sell4, Sell5 = Sell5, Sell6 = Sell6, Sell7 = Sell7, Sell8 = Sell8,
+                    Buy1 = Buy1, Buy2 = Buy2, Buy3 = Buy3
+                };
+                await AddAttributeRelationGuidListAsync(set.ToList(), variation.Guid, true, token);
+                await AddAttributeAsync(variation);
+                result.Add(variation);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// A variation's fields the master cannot fill for it: a name and a unit are required and a
+        /// first sell price of zero is a warning.
+        /// </summary>
+        public Task<ReturnedSaveFuncInfo> CheckVariationValidationAsync(EnSystem system, ProductBusiness master)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            if (string.IsNullOrWhiteSpace(Name)) ret.AddError(system, "نام تنوع کالا وارد نشده است", "", nameof(CheckVariationValidationAsync));
+            if (GuidVahed == Guid.Empty) ret.AddError(system, "واحد تنوع کالا انتخاب نشده است", "", nameof(CheckVariationValidationAsync));
+            if (Sell1 <= 0) ret.AddWarning("قیمت فروش تنوع کالا صفر است", nameof(CheckVariationValidationAsync));
+            return Task.FromResult(ret);
+        }
+
+        /// <summary>Drops a variation that was never stored: from the master's variations and its relations.</summary>
+        public Task RemoveAttributeAsync(Guid variationGuid)
+        {
+            _attributes?.RemoveAll(q => q.Guid == variationGuid);
+            _attributeRelations?.RemoveAll(q => q.ProductGuid == variationGuid);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>Detaches a stored variation from this master: its relations go; the product itself stays.</summary>
+        public Task RemoveFromAttributeAsync(Guid variationGuid)
+        {
+            _attributeRelations?.RemoveAll(q => q.ProductGuid == variationGuid);
+            var variation = _attributes?.FirstOrDefault(q => q.Guid == variationGuid);
+            if (variation != null)
+            {
+                variation.MasterGuid = null;
+                _attributes.Remove(variation);
+            }
+            return Task.CompletedTask;
+        }
+
+        /// <summary>The master product's stock: the sum of its variations' stock, saved on the master.</summary>
+        public static async Task<ReturnedSaveFuncInfo> UpdateMasterProductAmountAsync(string contextGuid, Guid masterGuid,
+            CancellationToken token = default)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            var master = await GetAsync(contextGuid, masterGuid, token);
+            if (master == null) return ret.AddError(EnSystem.Accounting, "کالای اصلی یافت نشد", "", nameof(UpdateMasterProductAmountAsync));
+            var variations = await master.GetVariationProductAsync(token) ?? new List<ProductBusiness>();
+            master.Amount = variations.Sum(q => q.Amount);
+            return await master.SaveAsync(false, "", "", 60000, token, EnSystem.Accounting, true);
+        }
     }
 }

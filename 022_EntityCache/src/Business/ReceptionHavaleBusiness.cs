@@ -11,7 +11,7 @@ using Serilog;
 
 namespace EntityCache.Business
 {
-    public class ReceptionHavaleBusiness : Accounting.BaseKhazaneDetail, IReceptionHavale
+    public class ReceptionHavaleBusiness : Accounting.BaseKhazaneDetail, IReceptionHavale, PacketParser.Entities.Interfaces.Accounting.Khazane.IHasWage
     {
         public new decimal Price { get => base.Price; set => SetPrice(EnSystem.None, value); }
         public string ShortDescription => Description;

@@ -183,6 +183,12 @@ namespace EntityCache.Business
 			return ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetSanadStBySanadNoAsync(SanadNo, token,tranName);
 		}
 
+		/// <summary>The status of the accounting document of the document sanadGuid of type sanadType.</summary>
+		public static Task<SanadSt> GetSanadSTByGuidTypeAsync(string contextGuid, Guid sanadGuid, Document sanadType, CancellationToken token = new CancellationToken(), string tranName = "")
+		{
+			return ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetSanadStByGuidTypeAsync(sanadGuid, sanadType, token, tranName);
+		}
+
 		public static async Task<ReturnedSaveFuncInfo> ChangeSanadStAsync(string contextGuid, string sanadNOs, SanadSt st, CancellationToken token = default, short tryCount = 10, string tranName = "")
 		{
 			using var monitor = new JaegerMonitor();

@@ -41,6 +41,14 @@ namespace EntityCache.Business
         public static Task<SuggestedBankBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.ISuggestedBank.GetAsync(guid, token, tranName);
 
+        /// <summary>The suggested bank of that name (null when none).</summary>
+        public static Task<SuggestedBankBusiness> GetAsync(string contextGuid, string name, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.ISuggestedBank.GetAsync(name, token, tranName);
+
+        /// <summary>Saves this bank (in a transaction of its own when tranName is empty).</summary>
+        public Task<ReturnedSaveFuncInfo> SaveAsync(CancellationToken token = default, short tryCount = 10, string tranName = "")
+            => SaveRangeAsync(token, new[] { this }, tryCount, tranName);
+
         /// <summary>Removes this bank through the repository of its context.</summary>
         public Task<ReturnedSaveFuncInfo> RemoveAsync(short tryCount, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(ContextGuid).CacheRepository.ISuggestedBank.RemoveAsync(Guid, tryCount, token, tranName);

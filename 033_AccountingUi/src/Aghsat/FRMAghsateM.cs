@@ -60,7 +60,7 @@ namespace AccountingUi.Aghsat
         {
             try
             {
-                string tafsilName = TafsilBusiness.Get(ContextGuid, _currentObject.TafsilGuid, _token.Token, ZZUserName)?.Name;
+                string tafsilName = TafsilBusiness.Get(ContextGuid, _currentObject.TafsilGuid, _token.Token)?.Name;
                 tafsilName = PacketParser.Text.FixString(tafsilName).Trim();
                 string th = PacketParser.Text.FixString(TXTPardazande.Text).Trim();
                 if (tafsilName == th)
@@ -225,6 +225,7 @@ namespace AccountingUi.Aghsat
                 FRMAghsateM frm = new FRMAghsateM(contextGuid, cls, _menu);
                 if (cls != null)
                     frm._group = await AghsatM_GroupBusiness.GetAsync(contextGuid, cls.GuidGroup);
+                if (frm._group != null) cls?.SetGroup(frm._group);
                 return frm;
             }
             catch (Exception ex)
@@ -323,6 +324,8 @@ namespace AccountingUi.Aghsat
                 _group.Modified = _currentObject.Modified;
                 _group.Count = 1;
                 _group.Sum = _currentObject.Price;
+                _group.TafsilGuid = _currentObject.TafsilGuid;
+                _group.CashierGuid = _currentObject.UserGuid;
                 // The group is saved before the installment. If the group save reports an error,
                 // the installment is not saved and the finally block shows the message.
                 res.AddReturnedValue(await _group!.SaveAsync(default, true), PacketParser.Entities.ReturnedState.None, "BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Aghsat\\FRMAghsateM.cs", 222);
@@ -331,7 +334,7 @@ namespace AccountingUi.Aghsat
                 // Any earlier token is cancelled, and the save gets a fresh one that cancels
                 // itself after 1 * 60000 ms, which is one minute.
                 _token = new CancellationTokenSource(1 * 60000);
-                res.AddReturnedValue(await _currentObject.SaveAsync(PacketParser.Entities.EnSystem.Accounting, _token.Token, PacketParser.Entities.Priority.Lazy), PacketParser.Entities.ReturnedState.None, "BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Aghsat\\FRMAghsateM.cs", 226);
+                res.AddReturnedValue(await _currentObject.SaveAsync(PacketParser.Entities.EnSystem.Accounting, _token.Token, PacketParser.Entities.Priority.Low), PacketParser.Entities.ReturnedState.None, "BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Aghsat\\FRMAghsateM.cs", 226);
             }
             catch (Exception ex)
             {

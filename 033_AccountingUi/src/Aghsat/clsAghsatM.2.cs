@@ -49,7 +49,7 @@ namespace AccountingUi.Aghsat
                         res.AddError("برای اعلام پرداخت کردن گروهی اقساط باید طرف حساب تمامی اقساط یک شخص باشد ");
                         return res;
                     }
-                    p = await ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid, EnSystem.clAccounting,
+                    p = await ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid, EnSystem.Accounting,
                         list.FirstOrDefault().TafsilGuid, "اعلام پرداخت گروهی اقساط شماره ی " + strid2);
                     frmM = new frmKhazane(contextGuid, p, access, false, list.Sum(q => q.Price));
                     owner.CheckVisibility(nameof(PardakhtAsync));
@@ -81,7 +81,7 @@ namespace AccountingUi.Aghsat
                     // otherwise the existing receipt is opened as is.
                     if (ghest.ReceptionGuid == null)
                     {
-                        p = await ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid, EnSystem.clAccounting,
+                        p = await ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid, EnSystem.Accounting,
                        ghest.TafsilGuid, String.Format("قسط({0}) - {1} - سررسید:{2}", ghest.Id2, ghest.Description,
                         ghest.DateSarResidSh));
                         frmM = new frmKhazane(contextGuid, p, access, false, Price);
@@ -90,7 +90,7 @@ namespace AccountingUi.Aghsat
                     else
                     {
 
-                        p = await ReceptionBusiness.GetAsync(contextGuid, ghest.ReceptionGuid.Value, EnSystem.clAccounting);
+                        p = await ReceptionBusiness.GetAsync(contextGuid, ghest.ReceptionGuid.Value, EnSystem.Accounting);
                         if (p != null)
                         {
                             frmM = new frmKhazane(contextGuid, p, access);

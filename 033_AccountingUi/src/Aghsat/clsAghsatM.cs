@@ -61,7 +61,7 @@ namespace AccountingUi.Aghsat
                     if ((receptionGuid ?? Guid.Empty) == Guid.Empty)
                     {
                         // برای اعلام پرداخت گروهی یک سند خزانه ایجاد می کنیم
-                        reception = await ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid, EnSystem.system_1_Taraz, ghestGroup2.TafsilGuid,
+                        reception = await ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid, EnSystem.Accounting, ghestGroup2.TafsilGuid,
                                                              $"اعلام پرداخت گروهی اقساط شماره ی {strid2}");
 
 
@@ -81,7 +81,7 @@ namespace AccountingUi.Aghsat
                     }
                     else
                     {
-                        reception = await ReceptionBusiness.GetAsync(contextGuid, receptionGuid.Value, EnSystem.system_1_Taraz);
+                        reception = await ReceptionBusiness.GetAsync(contextGuid, receptionGuid.Value, EnSystem.Accounting);
 
                         if (reception != null)
                         {
@@ -135,13 +135,13 @@ namespace AccountingUi.Aghsat
                     if (ghest2.ReceptionGuid is null)
                     {
                         // برای اعلام پرداخت این قسط یک سند خزانه ایجاد می کنیم
-                        reception = await ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid, EnSystem.system_1_Taraz, ghestGroup2.TafsilGuid,
+                        reception = await ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid, EnSystem.Accounting, ghestGroup2.TafsilGuid,
                                                                     $"قسط({ghest2.Id2}) - {ghest2.Description} - سررسید:{ghest2.DateSarResidSh}");
                         khazane = new frmKhazane(contextGuid, reception, access, false, d);
                     }
                     else
                     {
-                        reception = await ReceptionBusiness.GetAsync(contextGuid, ghest2.ReceptionGuid.Value, EnSystem.system_1_Taraz);
+                        reception = await ReceptionBusiness.GetAsync(contextGuid, ghest2.ReceptionGuid.Value, EnSystem.Accounting);
                         if (reception != null)
                             khazane = new frmKhazane(contextGuid, reception, access, false);
                     }
@@ -155,7 +155,7 @@ namespace AccountingUi.Aghsat
                 else
                 {
                     // سند خزانه از قبل ایجاد شده است
-                    reception = await ReceptionBusiness.GetAsync(contextGuid, receptionGuid.Value, EnSystem.system_1_Taraz);
+                    reception = await ReceptionBusiness.GetAsync(contextGuid, receptionGuid.Value, EnSystem.Accounting);
                 }
                 // Unlike the partial case above, no amount is passed here.
                 retVal.AddReturnedValue(

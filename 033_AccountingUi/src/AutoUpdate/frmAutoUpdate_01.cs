@@ -36,6 +36,12 @@ namespace AccountingUi.AutoUpdate
             ListFormParts.SetDialogLook(this, "به روز رسانی نرم افزار", 520, 260);
         }
 
+        /// <summary>The update window for the version the new-version popup offers.</summary>
+        public frmAutoUpdate_01(string contextGuid, ENSource source, SoftwarePackage version) : this(contextGuid, source)
+        {
+            _updater.SelectedVersion = version;
+        }
+
         protected override async void OnLoad(EventArgs e)
         {
             base.OnLoad(e);

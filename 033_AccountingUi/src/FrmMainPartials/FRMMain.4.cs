@@ -1,4 +1,4 @@
-using AccountingDal.Settings.Help;
+﻿using AccountingDal.Settings.Help;
 using AccountingUi.Aghsat;
 using AccountingUi.Bank.BankDefenition;
 using AccountingUi.Check.Check;
@@ -319,7 +319,7 @@ namespace AccountingUi.FrmMainPartials
         {
             try
             {
-                FRMFilterForms frm = new FRMFilterForms(ContextGuid, ENFilterType.ENBomGuid);
+                FRMFilterForms frm = new FRMFilterForms(ContextGuid, ENFilterType.TolidMain);
                 Master.DisplayFrm(frm);
             }
             catch (Exception ex)
@@ -525,7 +525,7 @@ namespace AccountingUi.FrmMainPartials
 
         private void CMRPTCustomerTafsil_Click(object sender, EventArgs e)
         {
-            Master.DisplayFrm(new FRMFilterForms(ContextGuid, ENFilterType.HesabTafsiliTafzili));
+            Master.DisplayFrm(new FRMFilterForms(ContextGuid, ENFilterType.Gardesh_Takhfif));
         }
 
         private void CMProductsSood_Click(object sender, EventArgs e)

@@ -1,4 +1,4 @@
-using AccountingUi.Advanced;
+﻿using AccountingUi.Advanced;
 using AccountingUi.Bank.BankActivity;
 using AccountingUi.Bazaryab.Forms;
 using AccountingUi.Bank.BankDefenition;
@@ -102,7 +102,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
         try
         {
-            var frm = new FRMFilterForms(ContextGuid, ENFilterType.FRM_ProdCardG2_ReportQt);
+            var frm = new FRMFilterForms(ContextGuid, ENFilterType.ProductsCardexBazaryaft);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)
@@ -114,7 +114,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
         try
         {
-            var frm = new FRMFilterForms(ContextGuid, ENFilterType.FRM_ProdCardG2_RepRial);
+            var frm = new FRMFilterForms(ContextGuid, ENFilterType.ProductsCardexMasraf);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)
@@ -126,7 +126,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
         try
         {
-            var frm = new FRMFilterForms(ContextGuid, ENFilterType.FRM_ProdCardG2_RepQTRial);
+            var frm = new FRMFilterForms(ContextGuid, ENFilterType.ProductsCardexTrans);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)
@@ -181,7 +181,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
         try
         {
-            FRMFilterForms frm = new(ContextGuid, ENFilterType.FRMRepDaftarKol);
+            FRMFilterForms frm = new(ContextGuid, ENFilterType.RoznameKol);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)
@@ -319,7 +319,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
         {
             if (!CMRPTCust_Arzi.Enabled) return;
 
-            FRMFilterForms frm = new(ContextGuid, ENFilterType.FRMRptCustomers_Arzi);
+            FRMFilterForms frm = new(ContextGuid, ENFilterType.Gardesh_Arze);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)
@@ -822,7 +822,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     }
     private void CMReportCustomers_Click(object sender, EventArgs e)
     {
-        Master.DisplayFrm(new FRMFilterForms(ContextGuid, ENFilterType.FRMRepCustomers), true);
+        Master.DisplayFrm(new FRMFilterForms(ContextGuid, ENFilterType.Gardesh_Shakhs), true);
     }
 
     private void picShowDatabases_Click(object sender, EventArgs e)

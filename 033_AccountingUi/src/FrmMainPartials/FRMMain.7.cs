@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -70,7 +70,7 @@ public partial class FRMMain:AccountingBaseForm, IMasterBaseForm
     private void _RPTResid_Click(object sender, EventArgs e)
     {
         Master.DisplayFrm(
-            new Report.Filter_Forms.FRMFilterForms(ContextGuid, ENFilterType.rptCustomerResiduesList), true);
+            new Report.Filter_Forms.FRMFilterForms(ContextGuid, ENFilterType.ReportResid), true);
     }
 
     /// <summary>

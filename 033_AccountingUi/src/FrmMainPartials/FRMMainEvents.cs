@@ -615,6 +615,7 @@ namespace AccountingUi.FrmMainPartials
 
         #region ShowReportMain
 
+#if false // another version: opens an EF AccountingDbContext (with the cache's Fiscal and Company) that exists in no part; nothing calls it
         /// <summary>
         /// Builds the fixed list of report names and passes it to the user access check along with
         /// the cashier and user. The returned list is created empty and nothing is added to it
@@ -883,6 +884,7 @@ namespace AccountingUi.FrmMainPartials
 
             return list;
         }
+#endif
 
         #endregion
 

@@ -57,14 +57,14 @@ namespace AccountingUi.Khazane
 
         /// <summary>
         /// Reception and payment keep separate remembered bank defaults. The same key is written on
-        /// save and read back in Fix_It mode.
+        /// save and read back in New mode.
         /// </summary>
-        public string BankKey => Master.Type == EnKhazaneMaster.Reciept ? "ReceptionCheque_Bank" : "PardakhtChequeSh_Bank";
+        public string BankKey => Master.Type == EnKhazaneMaster.Reception ? "ReceptionCheque_Bank" : "PardakhtChequeSh_Bank";
 
         /// <summary>
         /// This is the remembered cheque-type default, also kept separately for each direction.
         /// </summary>
-        public string ChequeTypeKey => Master.Type == EnKhazaneMaster.Reciept ? "ReceptionChequeType" : "PardakhtChequeShType";
+        public string ChequeTypeKey => Master.Type == EnKhazaneMaster.Reception ? "ReceptionChequeType" : "PardakhtChequeShType";
 
         public BankBusiness CurrentBank { get; private set; }
 
@@ -91,7 +91,7 @@ namespace AccountingUi.Khazane
                 seggestionList = await SuggestedBankBusiness.GetAllAsync(ContextGuid, true, token);
                 var banks = await BankBusiness.GetAllAsync(ContextGuid, system, "", token, true);
                 var list = new List<ChequeTypeModel>();
-                var sandouqList = await SandoghBusiness.GetAllAsync(ContextGuid, system, "", true, cancellationToken: token);
+                var sandouqList = await SandoghBusiness.GetAllAsync(ContextGuid, system, "", true, token: token);
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token);
                 foreach (EnChequeType item in Enum.GetValues(typeof(EnChequeType)))
                 {
@@ -127,7 +127,7 @@ namespace AccountingUi.Khazane
                         // them below.
                         chbSayadi.Enabled = false;
                         txtChequeMNationalCode.Enabled = txtChequeMName.Enabled = txtChequeMSayadiIdentity.Enabled = false;
-                        if (Master.Type == EnKhazaneMaster.Reciept)
+                        if (Master.Type == EnKhazaneMaster.Reception)
                         {
                             Text = PacketParser.Utilities.GetTranslate("دریافت چک");
                             pnlReception.Visible = true;
@@ -140,7 +140,7 @@ namespace AccountingUi.Khazane
                             ReceptionCheckBusiness cheque = (ReceptionCheckBusiness)Cheque;
                             // A cheque whose status is no longer Waiting keeps its amount
                             // read-only.
-                            if (cheque.Status != ENUMCheck.Waiting)
+                            if (cheque.Status != ENUMCheck.Mojod)
                                 TXTNaghd_Price.Enabled = false;
 
                             // For these fields the cheque's stored value wins, then Data, then an
@@ -208,14 +208,14 @@ namespace AccountingUi.Khazane
                             cmbChequeType.SelectedValue = (short)cheque.MetaData.ChequeType;
                             // A stored Sayadi identity keeps the checkbox enabled even when the
                             // type is not Sayyady.
-                            var any = cheque.MetaData.ChequeType == EnChequeType.Sayyady ||
+                            var any = cheque.MetaData.ChequeType == EnChequeType.Sayadi ||
                                       !string.IsNullOrEmpty(cheque.SayadiIdentity);
                             chbSayadi.Enabled = any;
-                            if (cheque.MetaData.ChequeType == EnChequeType.Sayyady)
+                            if (cheque.MetaData.ChequeType == EnChequeType.Sayadi)
                             {
                                 txtChequeMNationalCode.Enabled = txtChequeMName.Enabled = txtChequeMSayadiIdentity.Enabled = true;
                             }
-                            else if (cheque.MetaData.ChequeType == EnChequeType.Personal)
+                            else if (cheque.MetaData.ChequeType == EnChequeType.Traditional)
                             {
                                 txtChequeMNationalCode.Enabled = txtChequeMName.Enabled = false;
                                 txtChequeMSayadiIdentity.Enabled = true;
@@ -268,14 +268,14 @@ namespace AccountingUi.Khazane
 
                             cheque.MetaData ??= new PardakhtChequeShMetaData();
                             cmbChequeType.SelectedValue = (short)cheque.MetaData.ChequeType;
-                            var any = cheque.MetaData.ChequeType == EnChequeType.Sayyady ||
+                            var any = cheque.MetaData.ChequeType == EnChequeType.Sayadi ||
                                       !string.IsNullOrEmpty(cheque.SayadiIdentity);
                             chbSayadi.Enabled = any;
-                            if (cheque.MetaData.ChequeType == EnChequeType.Sayyady)
+                            if (cheque.MetaData.ChequeType == EnChequeType.Sayadi)
                             {
                                 txtChequeMNationalCode.Enabled = txtChequeMName.Enabled = txtChequeMSayadiIdentity.Enabled = true;
                             }
-                            else if (cheque.MetaData.ChequeType == EnChequeType.Personal)
+                            else if (cheque.MetaData.ChequeType == EnChequeType.Traditional)
                             {
                                 txtChequeMNationalCode.Enabled = txtChequeMName.Enabled = false;
                                 txtChequeMSayadiIdentity.Enabled = true;
@@ -286,12 +286,12 @@ namespace AccountingUi.Khazane
                             }
                         }
                         
-                        // This runs after both branches have filled the controls, so in Fix_It
+                        // This runs after both branches have filled the controls, so in New
                         // mode the remembered bank and cheque type override the values set above.
-                        if (Master.ChangeStatus == EntityChangeSt.Fix_It)
+                        if (Master.ChangeStatus == EntityChangeSt.New)
                         {
-                            await CMBCheckSHBank.SetSelectedValueAsync(ContextGuid, BankKey, false);
-                            await cmbChequeType.SetSelectedValueAsync(ContextGuid, ChequeTypeKey, false);
+                            await CMBCheckSHBank.SetSelectedValueAsync(ContextGuid, BankKey);
+                            await cmbChequeType.SetSelectedValueAsync(ContextGuid, ChequeTypeKey);
                         }
 
                         // A price carried in Data is applied last and wins over the cheque's
@@ -670,7 +670,7 @@ namespace AccountingUi.Khazane
                         return;
 
                     var date = string.Concat(TXTNaghdiYear.Value, "/", TXTNaghdiMonth.Value, "/", TXTNaghdiDay.Value);
-                    if (Master.Type == EnKhazaneMaster.Reciept)
+                    if (Master.Type == EnKhazaneMaster.Reception)
                     {
                         // A bank name typed freely is accepted. The check only fails when nothing
                         // is selected and the text is empty.
@@ -793,7 +793,7 @@ namespace AccountingUi.Khazane
                         // to Guid.
                         if (CMBCheckSHBank.SelectedValue == null || (Guid)CMBCheckSHBank.SelectedValue == Guid.Empty)
                         {
-                            info.AddError(EnSystem.HesabfaName, Utilities.GetTranslate("بانک مشخص نشده است"));
+                            info.AddError(EnSystem.Khazane, Utilities.GetTranslate("بانک مشخص نشده است"));
                             return;
                         }
 
@@ -862,9 +862,9 @@ namespace AccountingUi.Khazane
                     }
 
                     // These lines run for both directions. They store the current bank and cheque
-                    // type as defaults, which are read back in Fix_It mode on the next open.
-                    CustomeComoBoxModel chequeMode = new CustomeComoBoxModel(EnDataType.Cheque);
-                    CustomeComoBoxModel bankModel = new CustomeComoBoxModel(EnDataType.BankShobe);
+                    // type as defaults, which are read back in New mode on the next open.
+                    CustomeComoBoxModel chequeMode = new CustomeComoBoxModel(EnDataType.TinyInt);
+                    CustomeComoBoxModel bankModel = new CustomeComoBoxModel(EnDataType.UniqueId);
                     info.AddReturnedValue(await CMBCheckSHBank.SaveSelecetdValueAsync(ContextGuid, BankKey, bankModel),
                         ReturnedState.Msg, "BTNInsert_OnClick");
                     info.AddReturnedValue(await cmbChequeType.SaveSelecetdValueAsync(ContextGuid, ChequeTypeKey, chequeMode),
@@ -913,12 +913,12 @@ namespace AccountingUi.Khazane
                 if (cmbChequeType.SelectedValue == null)
                     return;
                 var type = (EnChequeType)(short)cmbChequeType.SelectedValue;
-                chbSayadi.Enabled = type == EnChequeType.Sayyady;
-                if (type == EnChequeType.Sayyady)
+                chbSayadi.Enabled = type == EnChequeType.Sayadi;
+                if (type == EnChequeType.Sayadi)
                 {
                     txtChequeMNationalCode.Enabled = txtChequeMName.Enabled = txtChequeMSayadiIdentity.Enabled = true;
                 }
-                else if (type == EnChequeType.Personal)
+                else if (type == EnChequeType.Traditional)
                 {
                     txtChequeMNationalCode.Enabled = txtChequeMName.Enabled = false;
                     txtChequeMSayadiIdentity.Enabled = true;
@@ -967,16 +967,16 @@ namespace AccountingUi.Khazane
         }
 
         /// <summary>
-        /// In payment mode, and only under Fix_It, changing the bank proposes the lowest serial not
+        /// In payment mode, and only under New, changing the bank proposes the lowest serial not
         /// yet issued from that bank's cheque books. It shows 0 when every serial is issued.
         /// </summary>
         private async void bankBusinessBindingSource_CurrentChanged(object sender, EventArgs e)
         {
             try
             {
-                if (Master.Type == EnKhazaneMaster.Reciept)
+                if (Master.Type == EnKhazaneMaster.Reception)
                     return;
-                if (Master.ChangeStatus != EntityChangeSt.Fix_It)
+                if (Master.ChangeStatus != EntityChangeSt.New)
                     return;
 
                 CurrentBank = (BankBusiness)bankBusinessBindingSource.Current;
@@ -1083,23 +1083,23 @@ namespace AccountingUi.Khazane
                     return;
                 if (!string.IsNullOrEmpty(frm.Model.ChequeNumber))
                 {
-                    if (Master.Type == EnKhazaneMaster.Reciept)
+                    if (Master.Type == EnKhazaneMaster.Reception)
                         TXTCheck_Number.Text = frm.Model.ChequeNumber;
                     else TXTCheckSHNumber.Value = frm.Model.ChequeNumber.ParseToLong(0);
                 }
                 
                 if (!string.IsNullOrEmpty(frm.Model.SayadiNumber))
                     txtChequeMSayadiIdentity.Text = frm.Model.SayadiNumber;
-                if (!string.IsNullOrEmpty(frm.Model.BranchCode) && Master.Type == EnKhazaneMaster.Reciept)
+                if (!string.IsNullOrEmpty(frm.Model.BranchCode) && Master.Type == EnKhazaneMaster.Reception)
                     TXTCheckHesab.Text = frm.Model.BranchCode;
-                if (!string.IsNullOrEmpty(frm.Model.NationalCode) && Master.Type == EnKhazaneMaster.Reciept)
+                if (!string.IsNullOrEmpty(frm.Model.NationalCode) && Master.Type == EnKhazaneMaster.Reception)
                     txtChequeMNationalCode.Text = frm.Model.NationalCode;
-                if (!string.IsNullOrEmpty(frm.Model.BankTypeForDisplay) && Master.Type == EnKhazaneMaster.Reciept)
+                if (!string.IsNullOrEmpty(frm.Model.BankTypeForDisplay) && Master.Type == EnKhazaneMaster.Reception)
                     CMBCheckBankSegest.Text = frm.Model.BankTypeForDisplay;
 
                 // A scanned cheque is treated as Sayyady. The fields are enabled explicitly as
                 // well as through the type-change handler.
-                cmbChequeType.SelectedValue = (short)EnChequeType.Sayyady;
+                cmbChequeType.SelectedValue = (short)EnChequeType.Sayadi;
                 txtChequeMNationalCode.Enabled = txtChequeMName.Enabled = txtChequeMSayadiIdentity.Enabled = true;
             }
             catch (Exception ex)

@@ -145,7 +145,7 @@ namespace AccountingUi.Khazane
 			{
 				var list = await ReceptionCheckBusiness.GetAllAsync(ContextGuid, new ReceptionChequeFilter
 				{
-					Status = ENUMCheck.SABTSHODEH
+					Status = ENUMCheck.Mojod
 				}).ConfigureAwait(false);
 				// For any other detail type the method returns before the list is bound, so the
 				// combo stays empty.
@@ -174,7 +174,7 @@ namespace AccountingUi.Khazane
 					else
 					{
 						customerName = await reception.GetFullNameAsync(system);
-						receptionNumber = await reception.GetId2Async();
+						receptionNumber = await reception.GetId2Async(default);
 
 					}
 				}
@@ -361,7 +361,7 @@ namespace AccountingUi.Khazane
 				}
 
 				// Same status filter as the list bound in LoadDataAsync.
-				var cheque = await ReceptionCheckBusiness.GetAsync(ContextGuid, SearchString, token, ENUMCheck.SABTSHODEH);
+				var cheque = await ReceptionCheckBusiness.GetAsync(ContextGuid, SearchString, token, ENUMCheck.Mojod);
 				if (IsDisposed || token.IsCancellationRequested)
 					return;
 
@@ -389,7 +389,7 @@ namespace AccountingUi.Khazane
 				DateTime? receptionDate = null;
 				int receptionNumber = 0;
 
-				var filteredList = Master.DetailList?.Where<BaseKhazaneDetail>(q => q.Type == KhazaneType.PardakhtCheckM);
+				var filteredList = Master.DetailList?.Where<BaseKhazaneDetail>(q => q.Type == KhazaneType.ChequeM);
 				// A cheque already on this document as a PardakhtCheckM row is treated as not
 				// found, so the fields clear instead of offering it twice.
 				if (strC != null && filteredList != null && filteredList.Any<BaseKhazaneDetail>())
@@ -420,7 +420,7 @@ namespace AccountingUi.Khazane
 							return;
 						receptionDate = reception.Date;
 						receptionFullName = await reception.GetFullNameAsync(system);
-						receptionNumber = await reception.GetId2Async();
+						receptionNumber = await reception.GetId2Async(default);
 					}
 				}
 
@@ -637,11 +637,11 @@ namespace AccountingUi.Khazane
 			{
 				// A selection is required only for a new document. When editing an existing one,
 				// confirm can run with nothing selected.
-				if (Master.ChangeStatus == EntityChangeSt.NEW && ((CMBCheckMSerial.SelectedValue == null) || ((Guid)CMBCheckMSerial.SelectedValue == Guid.Empty)))
+				if (Master.ChangeStatus == EntityChangeSt.New && ((CMBCheckMSerial.SelectedValue == null) || ((Guid)CMBCheckMSerial.SelectedValue == Guid.Empty)))
 				{
 					returnedSaveFuncInfo.AddError(Utilities.GetTranslate("هیچ چکی جهت پرداخت انتخاب نشده"), "");
 				}
-				var jam2 = Master?.DetailList?.Where<BaseKhazaneDetail>(q => q.Type == KhazaneType.PardakhtCheckM);
+				var jam2 = Master?.DetailList?.Where<BaseKhazaneDetail>(q => q.Type == KhazaneType.ChequeM);
 				if (!returnedSaveFuncInfo.HasError)
 				{
 					ReceptionCheckBusiness strC = null;

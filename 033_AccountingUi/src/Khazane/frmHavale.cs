@@ -35,11 +35,11 @@ using PacketParser.Entities.Filters;
 using PacketParser.Entities.Interfaces.Accounting.Khazane;
 using PacketParser.Filters;
 using PacketParser.Settings.Accounting;
-using PacketParser.Utilities;
 using Pos2PC;
 using Serilog;
 using Calendar = PacketParser.Calendar;
 using ContentAlignment = System.Drawing.ContentAlignment;
+using WageTypeForDisplay = PacketParser.BusinessLayer.Models.Wage.WageTypeForDisplay;
 
 #endregion
 
@@ -60,7 +60,7 @@ namespace AccountingUi.Khazane
         /// <summary>
         /// Receipts and payments use different keys, so each keeps its own remembered bank.
         /// </summary>
-        public string HavaleKey => Master.Type == EnKhazaneMaster.Receipt ? "ReceptionHavale" : "PardakhtHavale";
+        public string HavaleKey => Master.Type == EnKhazaneMaster.Reception ? "ReceptionHavale" : "PardakhtHavale";
         public WageTypeForDisplay CurrentWageType { get; private set; }
         public decimal? Price { get; private set; }
 
@@ -169,7 +169,7 @@ namespace AccountingUi.Khazane
 
                         WageTypeBindingSource.DataSource = typeList?.ToSortableBindingList();
 
-                        if (Master.Type == EnKhazaneMaster.Receipt)
+                        if (Master.Type == EnKhazaneMaster.Reception)
                         {
                             lblPeygiriTitle.Visible = TXTHavale_Peygiri.Visible = true;
                             lblMarjaTitle.Visible = TXTHavale_Marja.Visible = true;
@@ -193,7 +193,7 @@ namespace AccountingUi.Khazane
                             N_H.Value = havale.Date.Hour;
                             N_M.Value = havale.Date.Minute;
 
-                            CHPOS.Checked = Havale.Type == KhazaneType.Pc;
+                            CHPOS.Checked = havale.HavaleType == ENHavaleType.InputPos;
                             TXTHavale_Peygiri.Text = havale.STAN;
                             TXTHavale_Marja.Text = havale.RRN;
                             TXTHavale_Payane.Text = havale.TerminalId;
@@ -547,10 +547,10 @@ namespace AccountingUi.Khazane
                         }
 
                         // The remembered bank, stored under HavaleKey, is applied only when the
-                        // master's ChangeStatus is Save.
-                        if (Master.ChangeStatus == EntityChangeSt.Save)
+                        // master's ChangeStatus is New.
+                        if (Master.ChangeStatus == EntityChangeSt.New)
                         {
-                            await CMBBank.SetSelectedValueAsync(ContextGuid, HavaleKey, false);
+                            await CMBBank.SetSelectedValueAsync(ContextGuid, HavaleKey);
                         }
 
                         if (CMBBank.SelectedValue != null)
@@ -677,7 +677,7 @@ namespace AccountingUi.Khazane
 
                         // Pressing Enter in the price field of a receipt opens the card reader
                         // first when the selected bank has a connection type. Focus then moves on.
-                        if (TXTNaghd_Price.Focused && Master.Type == EnKhazaneMaster.Receipt)
+                        if (TXTNaghd_Price.Focused && Master.Type == EnKhazaneMaster.Reception)
                         {
                             if (CMBBank.SelectedValue != null)
                             {
@@ -823,7 +823,7 @@ namespace AccountingUi.Khazane
                     return;
                 }
 
-                if (Master.Type == EnKhazaneMaster.Receipt)
+                if (Master.Type == EnKhazaneMaster.Reception)
                 {
                     var havale = (ReceptionHavaleBusiness)Havale;
 
@@ -839,8 +839,7 @@ namespace AccountingUi.Khazane
                     havale.TerminalId = TXTHavale_Payane.Text;
                     havale.PAN = TXTHavale_Pardazandeh.Text;
                     havale.Number = TXTHavale_Number.Text;
-                    // Type and HavaleType both follow CHPOS, so the two stay consistent.
-                    havale.Type = CHPOS.Checked ? KhazaneType.Pc : KhazaneType.Normal;
+                    // HavaleType follows CHPOS; the line's Type is derived from it.
                     havale.HavaleType = CHPOS.Checked ? ENHavaleType.InputPos : ENHavaleType.Normal;
                     havale.BankRealAccount = RealAccount;
                 }
@@ -849,7 +848,7 @@ namespace AccountingUi.Khazane
                     var havale = (PardakhtBankBusiness)Havale;
 
                     havale.Price = Price.GetValueOrDefault();
-                    havale.Date = Calendar.ShamsiToMiladi(HavaleDate);
+                    havale.DateM = Calendar.ShamsiToMiladi(HavaleDate);
                     havale.TafsilGuid = (Guid)CMBBank.SelectedValue;
                     havale.RowDesc = TXTNaghdiDesc.Text;
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using AccountingUi.Classes;
 using DevComponents.DotNetBar.Controls;
-using DevComponents.DotNetBar.SuperGrid;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -15,7 +14,6 @@ using PacketParser.Entities.Accounting;
 using PayamakUi;
 using PayamakUi.Classes;
 using Serilog;
-using static AccSystem.CollectionLessUsefullMethod;
 
 namespace AccountingUi.Khazane;
 

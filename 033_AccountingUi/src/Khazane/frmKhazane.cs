@@ -13,7 +13,6 @@ using PacketParser.Settings.Accounting;
 using System.Threading;
 using EntityCache.Business.Accounting;
 using Serilog;
-using AccountingUi.Sanad;
 using EntityCache.Cache;
 using PacketParser.BusinessLayer;
 
@@ -44,7 +43,7 @@ namespace AccountingUi.Khazane
                             // Cheque lines whose status report says Return are refused here and
                             // must be handled from the cheque book.
                             if (Current.Type == KhazaneType.ChequeSh && ((IHasSanadStatusReport)KhazaneItem).ChangeStatus == EntityChangeSt.Return)
-                                rInfo.AddError(Utilities.GetTranslate("جهت ابطال چک به دفتر چک مراجعه نمایید"), FunctionName: nameof(BTNDelete_OnClick));
+                                rInfo.AddError(Utilities.GetTranslate("جهت ابطال چک به دفتر چک مراجعه نمایید"), memberName: nameof(BTNDelete_OnClick));
                             // Leaving the try block here still runs the finally block, so the
                             // collected error is shown to the user.
                             if (rInfo.HasError) return;
@@ -54,14 +53,14 @@ namespace AccountingUi.Khazane
                                 // A Payment line spends a received cheque, so the line is
                                 // validated before deletion and the cheque's status is then put
                                 // back to Submitted.
-                                if (Current.Type == KhazaneType.Payment)
+                                if (Current.Type == KhazaneType.ChequeM)
                                 {
                                     var p = (PardakhtCheckMBusiness)Current;
                                     rInfo.AddReturnedValue(await p.CheckValidationAsync(system, (PardakhtBusiness)KhazaneItem, true, CancellationToken.None));
                                     // If validation fails, the cheque status is left as it is and
                                     // the line is not disposed.
                                     if (rInfo.HasError) return;
-                                    rInfo.AddReturnedValue(await ReceptionCheckBusiness.ChangeStatusAsync(ContextGuid, system, p?.GuidCheck ?? Guid.Empty, ENUMCheck.Submitted, 10, cancellationToken: CancellationToken.None));
+                                    rInfo.AddReturnedValue(await ReceptionCheckBusiness.ChangeStatusAsync(ContextGuid, system, p?.GuidCheck ?? Guid.Empty, ENUMCheck.Mojod, 10, token: CancellationToken.None));
                                     // Marks the form as changed so the status change is taken into
                                     // account when the form's contents are handled later.
                                     IsFormContentsChanged = true;
@@ -82,7 +81,7 @@ namespace AccountingUi.Khazane
                     // Exceptions are logged and also added to rInfo so the finally block shows
                     // them rather than refreshing.
                     Log.Error(ex, "");
-                    rInfo.AddReturnedValue(ex, FunctionName: nameof(BTNDelete_OnClick));
+                    rInfo.AddReturnedValue(ex, memberName: nameof(BTNDelete_OnClick));
                 }
             }
             finally
@@ -111,7 +110,7 @@ namespace AccountingUi.Khazane
             {
                 if (CMACheckPint.Enabled && Current != null)
                 {
-                    if (KhazaneItem.Type == EnKhazaneMaster.Payment)
+                    if (KhazaneItem.Type == EnKhazaneMaster.Pardakht)
                     {
                         var tafsil = await TafsilBusiness.GetAsync(ContextGuid, system, ucMoeinTafsil.GetTafsilGuid());
                         if (Current.Type == KhazaneType.ChequeSh)
@@ -127,7 +126,7 @@ namespace AccountingUi.Khazane
                                 check.SayadiNationalCode);
                             frm.ShowDialog(this);
                         }
-                        else if (Current.Type == KhazaneType.Payment)
+                        else if (Current.Type == KhazaneType.ChequeM)
                         {
                             var c = ((PardakhtBusiness)KhazaneItem).CheckM.Single(q => q.Guid == Current.Guid);
                             // The spent line holds only the received cheque's guid, so the price

@@ -14,7 +14,6 @@ using EntityCache.Business.Accounting;
 using PacketParser;
 using PacketParser.Records.Cheque;
 
-using PacketParser.Utilities;
 using FormCustom.UC;
 using Serilog;
 using Utilities = PacketParser.Utilities;
@@ -80,7 +79,7 @@ namespace AccountingUi.Khazane
 
                         // The third-party cheque button is offered only for a payment, and
                         // ProcessCmdKey skips it on the same split.
-                        if (Master.Type == EnKhazaneMaster.Daryaft)
+                        if (Master.Type == EnKhazaneMaster.Reception)
                         {
                             btnChequeM.Visible = false;
                             btnNaghd.DisplayText = Utilities.GetTranslate("دریافت نقدی (F1)");
@@ -229,7 +228,7 @@ namespace AccountingUi.Khazane
                     return Price < 0 ? 0 : Price;
                 }
 
-                Price = await Master.GetBeforeAccountAsync(system);
+                Price = await Master.GetBeforeAccountAsync(system, CancellationToken.None);
                 // For a payment, only a positive prior balance leads to an amount, and a negative
                 // one gives 0. For example, a balance of 800 with 200 already on the voucher gives
                 // 600.
@@ -366,7 +365,7 @@ namespace AccountingUi.Khazane
             try
             {
                 var price = await SetPrice(CancellationToken.None);
-                if (Master.Type == EnKhazaneMaster.Daryaft)
+                if (Master.Type == EnKhazaneMaster.Reception)
                 {
                     KhazaneDetail = new ReceptionNaghdBusiness(ContextGuid);
                 }
@@ -399,7 +398,7 @@ namespace AccountingUi.Khazane
             try
             {
                 var price = await SetPrice(CancellationToken.None);
-                if (Master.Type == EnKhazaneMaster.Daryaft)
+                if (Master.Type == EnKhazaneMaster.Reception)
                 {
                     KhazaneDetail = new ReceptionHavaleBusiness(ContextGuid);
                 }
@@ -430,14 +429,14 @@ namespace AccountingUi.Khazane
         {
             try
             {
-                if (Master.Type == EnKhazaneMaster.Daryaft)
+                if (Master.Type == EnKhazaneMaster.Reception)
                 {
-                    var x = new ReceptionCheckBusiness(ContextGuid) { Status = ENUMCheck.AddToSandogh };
+                    var x = new ReceptionCheckBusiness(ContextGuid) { Status = ENUMCheck.Mojod };
                     KhazaneDetail = x;
                 }
                 else
                 {
-                    var x = new PardakhtCheckShBusiness(ContextGuid) { Status = ENCheckSHStatus.Transferred_To_Balance };
+                    var x = new PardakhtCheckShBusiness(ContextGuid) { Status = ENCheckSHStatus.Skip };
                     KhazaneDetail = x;
                 }
 
@@ -463,7 +462,7 @@ namespace AccountingUi.Khazane
                 // Keeps what was entered on the cheque so the next cheque can start from it. A
                 // receipt also carries the bank and account, while a payment carries only the
                 // Sayadi fields.
-                if (Master.Type == EnKhazaneMaster.Daryaft)
+                if (Master.Type == EnKhazaneMaster.Reception)
                 {
                     var rec = (ReceptionCheckBusiness)KhazaneDetail;
                     LastBankName = rec.BankName;
@@ -520,7 +519,7 @@ namespace AccountingUi.Khazane
             {
                 var price = await SetPrice(CancellationToken.None);
                 var document = Document.PardakhtNaghd;
-                if (Master.Type == EnKhazaneMaster.Daryaft)
+                if (Master.Type == EnKhazaneMaster.Reception)
                 {
                     document = Document.ReceptionNaghd;
                 }

@@ -34,7 +34,7 @@ namespace AccountingUi.Khazane
         {
             get
             {
-                if (Master.Type == EnKhazaneMaster.Receipt)
+                if (Master.Type == EnKhazaneMaster.Reception)
                 {
                     return "ReceptionNaghd";
                 }
@@ -100,7 +100,7 @@ namespace AccountingUi.Khazane
                         Text = (Master.Type.GetDisplay() + " نقدی").GetTranslate();
                         SandoghBindingSource.DataSource = sandoghList?.ToSortableBindingList(default);
 
-                        if (Master.Type == EnKhazaneMaster.Receipt)
+                        if (Master.Type == EnKhazaneMaster.Reception)
                         {
                             // When the master is a receipt, Naghd must be a
                             // ReceptionNaghdBusiness, or this cast throws and is logged.
@@ -170,7 +170,7 @@ namespace AccountingUi.Khazane
                         // restored.
                         if (Master.ChangeStatus == EntityChangeSt.New)
                         {
-                            await CMBSandogh.SetSelectedValueAsync(ContextGuid, NaghdKey, false);
+                            await CMBSandogh.SetSelectedValueAsync(ContextGuid, NaghdKey);
                         }
 
                         // If nothing is selected yet, the first box is used when the list is not
@@ -405,12 +405,12 @@ namespace AccountingUi.Khazane
                 if (TXTNaghd_Price.Value <= 0)
                 {
                     TXTNaghd_Price.Focus();
-                    res.AddError(PacketParser.Entities.EnSystem.CashBox, ("مبلغ وارد نشده").GetTranslate());
+                    res.AddError(PacketParser.Entities.EnSystem.Khazane, ("مبلغ وارد نشده").GetTranslate());
                 }
 
                 if (CMBSandogh.SelectedValue == null || (Guid)CMBSandogh.SelectedValue == Guid.Empty)
                 {
-                    res.AddError(PacketParser.Entities.EnSystem.CashBox, ("صندوق انتخاب نشده است").GetTranslate());
+                    res.AddError(PacketParser.Entities.EnSystem.Khazane, ("صندوق انتخاب نشده است").GetTranslate());
                 }
 
                 // Returning here still runs the finally block, which shows the collected errors
@@ -431,7 +431,7 @@ namespace AccountingUi.Khazane
                 // N_M, and seconds are always 0.
                 var dt = Calendar.ShamsiToMiladi(NaghdiDate);
 
-                if (Master.Type == EnKhazaneMaster.Payment)
+                if (Master.Type == EnKhazaneMaster.Pardakht)
                 {
                     ((PardakhtNaghdBusiness)Naghd).Guid = Guid;
                     ((PardakhtNaghdBusiness)Naghd).Modified = DateTime.Now;
@@ -455,7 +455,7 @@ namespace AccountingUi.Khazane
                     ((ReceptionNaghdBusiness)Naghd).MasterGuid = Master.Guid;
                     ((ReceptionNaghdBusiness)Naghd).DateM = new DateTime(dt.Year, dt.Month, dt.Day, (int)N_H.Value, (int)N_M.Value, 0);
                 }
-                var model = new FormCustom.ExtendedControls.CustomeComoBoxModel(EnDataType.Sandogh);
+                var model = new FormCustom.ExtendedControls.CustomeComoBoxModel(EnDataType.UniqueId);
                 // Saving the chosen box under NaghdKey is what the next new document restores. A
                 // failure here counts as an error and keeps the dialog open.
                 res.AddReturnedValue(await CMBSandogh.SaveSelecetdValueAsync(ContextGuid, NaghdKey, model));

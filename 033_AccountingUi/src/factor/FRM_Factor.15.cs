@@ -69,7 +69,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                 me.SanadAffective = true;
                 foreach (OrderDetailBusiness n in me.ListKala)
                 {
-                    ProductCompactBusiness productCompactBusiness = await n.GetPrdInfoAsync();
+                    ProductCompactBusiness productCompactBusiness = await n.GetPrdInfoAsync(system);
                     if (productCompactBusiness != null)
                     {
                         // Each copied line gets a new Guid so it does not share an identity with
@@ -93,14 +93,14 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                             // are not added twice.
                             n.ClearSerialList();
                             foreach (PrdSerialBusiness item in listAsync.ToList())
-                                await n.SetSerialAsync(item, this.system);
+                                await n.SetSerialAsync(item);
                         }
                         // Production links are updated only when the invoice is a DaryaftMaqbaz
                         // and either the sales setting is on or the product has a production
                         // formula.
                         if (me.FactorType == Document.DaryaftMaqbaz
                             && (acc.Sells.AddTolidAfterNegativeOrder || (await productCompactBusiness.GetTolidFormulaGuidAsync() ?? Guid.Empty) != Guid.Empty))
-                            await me.UpdateTolidAsync(n, productCompactBusiness);
+                            await me.UpdateTolidAsync(n, productCompactBusiness, default, "");
                     }
                 }
                 FRM_Factor frm_Factor = new FRM_Factor(cashier, this.ContextGuid, me, this.Access, true);

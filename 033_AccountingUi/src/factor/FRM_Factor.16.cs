@@ -24,6 +24,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using static Microsoft.EntityFrameworkCore.DbLoggerCategory;
 using static PacketParser.Utilities;
+using static PacketParser.Calendar;
 
 namespace AccountingUi.factor;
 
@@ -31,7 +32,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 {
     private async Task RefreshLinkLableAsync(CancellationToken token = default)
     {
-        using var monitor = new JaegerMonitor(Source: nameof(RefreshLinkLableAsync));
+        using var monitor = new JaegerMonitor(nameof(RefreshLinkLableAsync));
         try
         {
             await _order.GetLinkCountAsync(system, token);
@@ -79,7 +80,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
         catch (Exception exp)
         {
-            Log.Error(exp);
+            Log.Error(exp, "");
         }
 
         return false;
@@ -140,12 +141,12 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
     private async Task ChangeNumberOrDateAsync()
     {
-        using var monitor = new JaegerMonitor(Source: nameof(ChangeNumberOrDateAsync));
+        using var monitor = new JaegerMonitor(nameof(ChangeNumberOrDateAsync));
         try
         {
             string me = ContextGuid;
             var frm =
-                await FRMChangeNumDate.GetFactoryAsync(me, _order.Guid, await _order.GetId2Async(),
+                await FRMChangeNumDate.GetFactoryAsync(me, _order.Guid, await _order.GetId2Async(system),
                     _order.SanadNo, _order.GetDate(), _order.FactorType);
             this.CheckVisibility();
             if (frm.ShowDialog(this) != DialogResult.OK)
@@ -167,7 +168,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             // number the order returns and marks it as changed by the user.
             if (frm.SanadNo > 0)
             {
-                TXTSanadNO.Text = (await _order.GetSanadNumberAsync()).ToString();
+                TXTSanadNO.Text = (await _order.GetSanadNumberAsync(CancellationToken.None)).ToString();
                 _userChangedSanadNo = true;
             }
             else
@@ -177,7 +178,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
         catch (Exception exp)
         {
-            Log.Error(exp);
+            Log.Error(exp, "");
         }
         finally
         {
@@ -193,18 +194,18 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         {
             string me = ContextGuid;
             var pardakhtForm = new FRMPardakht(
-                me, _order.GetLinkType, await _order.GetCusInfoAsync());
+                me, _order.GetLinkType, await _order.GetCusInfoAsync(system));
             pardakhtForm.CheckVisibility();
             if (await pardakhtForm.SetDirectBankCashAsync() == DialogResult.Cancel)
                 return;
-            var legalId = (await _order.GetCusInfoAsync()).CodeMelli;
+            var legalId = (await _order.GetCusInfoAsync(system)).CodeMelli;
             // A national code (CodeMelli) that is not exactly 11 characters long, or is null,
             // marks the customer as a legal entity. In that case the economic code is passed on
             // with its single and double quotes removed.
             if (legalId?.Length != 11)
             {
                 pardakhtForm.IsLegalEtebari = true;
-                pardakhtForm.LegalIdTXT = (await _order.GetCusInfoAsync()).CodeEghtesadi.Replace("'", "")
+                pardakhtForm.LegalIdTXT = (await _order.GetCusInfoAsync(system)).CodeEghtesadi.Replace("'", "")
                     .Replace("\"", "");
             }
 
@@ -235,7 +236,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
         catch (Exception exp)
         {
-            Log.Error(exp);
+            Log.Error(exp, "");
         }
     }
 
@@ -244,18 +245,18 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         try
         {
             string me = ContextGuid;
-            var receptionForm = new FRMReception(me, _order.GetLinkType, await _order.GetCusInfoAsync());
+            var receptionForm = new FRMReception(me, _order.GetLinkType, await _order.GetCusInfoAsync(system));
             receptionForm.CheckVisibility();
             if (await receptionForm.SetDirectBankCashAsync() == DialogResult.Cancel)
                 return;
 
-            var legalId = (await _order.GetCusInfoAsync()).CodeMelli;
+            var legalId = (await _order.GetCusInfoAsync(system)).CodeMelli;
             // Same rule as for payments: a CodeMelli that is not 11 characters long, or is null,
             // makes the receiver a legal entity with a quote-free economic code.
             if (legalId?.Length != 11)
             {
                 receptionForm.IsLegalEtebari = true;
-                receptionForm.LegalIdTXT = (await _order.GetCusInfoAsync()).CodeEghtesadi.Replace("'", "")
+                receptionForm.LegalIdTXT = (await _order.GetCusInfoAsync(system)).CodeEghtesadi.Replace("'", "")
                     .Replace("\"", "");
             }
 
@@ -280,7 +281,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
         catch (Exception exp)
         {
-            Log.Error(exp);
+            Log.Error(exp, "");
         }
     }
 
@@ -289,7 +290,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         try
         {
             var rec = await _order.GetReceptionAsync();
-            var receptionSum = await _order.ReceptionSumAsync();
+            var receptionSum = await _order.ReceptionSumAsync(system);
             if (token.IsCancellationRequested) return;
             await this.RunOnUiThreadAsync(() =>
             {
@@ -307,7 +308,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
         catch (Exception exp)
         {
-            Log.Error(exp);
+            Log.Error(exp, "");
         }
     }
 
@@ -330,17 +331,17 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
         catch (Exception exp)
         {
-            Log.Error(exp);
+            Log.Error(exp, "");
         }
     }
 
     private async Task SelectCustomerAsync(CancellationToken token = default)
     {
-        using var monitor = new JaegerMonitor(Source: nameof(SelectCustomerAsync));
+        using var monitor = new JaegerMonitor(nameof(SelectCustomerAsync));
         try
         {
             var frm = await FRMSelectPageInfo.GetFactoryAsync(ContextGuid, _order.Guid,
-                _order.GetLinkType, system, tafsilGuid: _order.GetTafsilGuid(system));
+                _order.GetLinkType, system, tafsilGuid: _order.GetTafsilGuid());
             frm.CheckVisibility();
             if (frm.ShowDialog(this) == DialogResult.Cancel) return;
 
@@ -381,7 +382,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
         catch (Exception exp)
         {
-            Log.Error(exp);
+            Log.Error(exp, "");
         }
 
         return Task.CompletedTask;
@@ -389,7 +390,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
     private async Task RefreshSumAsync(CancellationToken token)
     {
-        using var monitor = new JaegerMonitor(Source: nameof(RefreshSumAsync));
+        using var monitor = new JaegerMonitor(nameof(RefreshSumAsync));
         try
         {
             do
@@ -405,8 +406,8 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
             if (token.IsCancellationRequested)
                 return;
-            var pardakhtSum = await _order.PardakhtSumAsync();
-            var receptionSum = await _order.ReceptionSumAsync();
+            var pardakhtSum = await _order.PardakhtSumAsync(system);
+            var receptionSum = await _order.ReceptionSumAsync(system);
             var afterAccount = await _order.GetAfterAccountAsync(system, token);
             var beforeAccount = await _order.GetBeforeAccountAsync(system, token);
             var sum = _order.Sum;
@@ -480,7 +481,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
     private async Task PrePrintAsync(StiExportFormat? format, bool isDesignMode = false)
     {
-        using var monitor = new JaegerMonitor(Source: nameof(PrePrintAsync));
+        using var monitor = new JaegerMonitor(nameof(PrePrintAsync));
         try
         {
             // Printing follows the same rule as the print button: if the button is hidden or
@@ -524,7 +525,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
     private async Task SaveCashAsync()
     {
-        using var monitor = new JaegerMonitor(Source: nameof(SaveCashAsync));
+        using var monitor = new JaegerMonitor(nameof(SaveCashAsync));
         int line = 0;
         try
         {
@@ -540,7 +541,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             DGrid.Focus();
             // Credit (etebari) customers are not settled in cash, so the method returns before
             // doing anything.
-            if ((await _order.GetCusInfoAsync()).IsEtebari)
+            if ((await _order.GetCusInfoAsync(system)).IsEtebari)
             {
                 return;
             }
@@ -660,7 +661,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                 rec.ListCheckClear();
                 rec.ListEnteghalClear();
                 rec.Description = GetTranslate("بابت فاکتور فروش شماره ی ") +
-                                  $"({await _order.GetId2Async()})";
+                                  $"({await _order.GetId2Async(system)})";
                 rec.AddToDetList(temp, system);
             }
 
@@ -686,7 +687,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
     private async Task DisplayCustomerLablesAsync(CancellationToken token = default, bool isFormChanged = true)
     {
-        using var monitor = new JaegerMonitor(Source: nameof(DisplayCustomerLablesAsync));
+        using var monitor = new JaegerMonitor(nameof(DisplayCustomerLablesAsync));
         try
         {
             if (IsDisposed || token.IsCancellationRequested) return;
@@ -779,7 +780,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         try
         {
             PardakhtBusiness par = await _order.GetPardakhtAsync();
-            decimal pardakhtSum = await _order.PardakhtSumAsync();
+            decimal pardakhtSum = await _order.PardakhtSumAsync(system);
             // A loaded payment's own Sum replaces the sum from PardakhtSumAsync. The balance then
             // follows the same rule as for receptions.
             if (par != null)
@@ -792,7 +793,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
         catch (Exception exp)
         {
-            Log.Error(exp);
+            Log.Error(exp, "");
         }
     }
 
@@ -851,10 +852,10 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                         // generated one.
                         if (printDoc is FactorRamzineh5JoziSt factorRamz5)
                             FormCustom.Utilities.Print(factorRamz5.StiReportEmpty,
-                                await _order.GetCusInfoAsync(), VersionInformations.Version);
+                                await _order.GetCusInfoAsync(system), VersionInformations.Version);
                         else
                             FormCustom.Utilities.Print(await printDoc.GetStiReportAsync(),
-                                await _order.GetCusInfoAsync(),
+                                await _order.GetCusInfoAsync(system),
                                 VersionInformations.Version);
                         break;
                 }
@@ -899,7 +900,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 }

@@ -5,6 +5,8 @@ using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
 using FormCustom.Cache;
 using FormCustom.LockService.Class;
+using FormCustom;
+using AccountingUi.Setting.ApllicationSettings;
 using Utilities = FormCustom.Utilities;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
@@ -33,7 +35,7 @@ namespace AccountingUi.factor
         /// The order and the cashier are checked before any control is built. Errors inside Init
         /// are only logged, so the form still opens.
         /// </summary>
-        public FRM_Factor(CashierBusiness currentCashier, string contextGuid, OrderBusiness order, IMenuAccess _menu, bool changePishFactorToOrder = false) : base(contextGuid)
+        public FRM_Factor(CashierBusiness currentCashier, string contextGuid, OrderBusiness order, IMenuAccess _menu = null, bool changePishFactorToOrder = false) : base(contextGuid)
         {
             if (order is null) { throw new Exception("order is null!!"); }
             if (currentCashier is null) { throw new NullReferenceException(nameof(currentCashier)); }
@@ -41,6 +43,7 @@ namespace AccountingUi.factor
             try
             {
                 InitializeComponent();
+                this.currentCashier = currentCashier;
                 OK_Click += BTNSave_Click;
                 Init(order, _menu, changePishFactorToOrder);
 
@@ -146,6 +149,7 @@ namespace AccountingUi.factor
                 // are not caught by this try block.
                 Task.Run(async () => await UcChequeInfo.ConfigUc("", false, Access));
                 _order = order;
+                this.changePishFactorToOrder = changePishFactorToOrder;
                 // A FactorForooshAvalie order, or a type 206 order, never affects the kardex. The
                 // flag is cleared before the grid and other controls receive the order.
                 if (_order.FactorType == Document.FactorForooshAvalie || (int)_order.FactorType == 206)
@@ -467,7 +471,7 @@ namespace AccountingUi.factor
                     case Keys.P:
                         {
                             if (e.Control)
-                                await PrePrintAsync();
+                                await PrePrintAsync(null);
                             break;
                         }
                     case Keys.J:
@@ -683,7 +687,7 @@ namespace AccountingUi.factor
                         return;
                     }
 
-                    if (BTNSave.Enabled && _order.SanadSt == SanadSt.RegisterTemp)
+                    if (BTNSave.Enabled && _order.SanadSt == SanadSt.Movaghat)
                     {
                         if (DGrid.RowCount > 0)
                         {
@@ -773,7 +777,7 @@ namespace AccountingUi.factor
                     IsFormContentsChanged = false;
                     if (TSBDelete.Enabled && TSBDelete.Visible)
                     {
-                        ret.AddReturnedValue(await _order.CheckValidationAsync(system));
+                        ret.AddReturnedValue(await _order.CheckValidationAsync(system, true, "", default));
 
                         if (ret.HasError)
                             return;
@@ -781,7 +785,7 @@ namespace AccountingUi.factor
                         if (ret.HasWarning || ret.HasInformation)
                         {
                             var message = Utilities.GetDisplay(_order.FactorType);
-                            var orderCounting =  await _order.GetId2Async();
+                            var orderCounting =  await _order.GetId2Async(system);
 
                             FrmShowErrorMessage frm = new FrmShowErrorMessage(ContextGuid, ret, Utilities.GetTranslate($"هشدار در ابطال { message } ({orderCounting})"), MessageBoxButtons.YesNo);
                             if (frm.ShowDialog(this) != DialogResult.Yes)

@@ -118,8 +118,8 @@ namespace AccountingUi.factor
                     if (frm.ShowDialog(this) == DialogResult.OK)
                     {
                         line = 70;
-                        var cus = await CusBusiness.GetAsync(ContextGuid, EnSystem.Command2, frm.SelectedGuid);
-                        TXTVisitor.Text = (await cus.GetCodeAsync(EnSystem.Command2, cancellationToken: token))
+                        var cus = await CusBusiness.GetAsync(ContextGuid, system, frm.SelectedGuid);
+                        TXTVisitor.Text = (await cus.GetCodeAsync(system, cancellationToken: token))
                             .ToString();
                         _order.B1TafsilGuid = frm.SelectedGuid;
                         // With no marketer chosen, the B1 ledger guids keep their earlier values.
@@ -127,7 +127,7 @@ namespace AccountingUi.factor
                         if (_order.B1TafsilGuid != Guid.Empty)
                         {
                             line = 75;
-                            var t = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Command2,
+                            var t = await TafsilBusiness.GetAsync(ContextGuid, system,
                                 _order.B1TafsilGuid ?? Guid.Empty);
                             LBLVisitor.Text = t?.Name ?? "-";
                             var tg = await TafsilGroupBusiness.GetAsync(ContextGuid, t?.TafsilGroupGuid ?? Guid.Empty);
@@ -225,7 +225,7 @@ namespace AccountingUi.factor
                     // A Default price type falls back to a custom price for R orders, or to the
                     // customer role's price type for other documents. Type 206 is always forced to
                     // Wholes afterwards, overriding any choice.
-                    if (cusPriceType == EnPriceType.Default && (int)_order.FactorType != 206)
+                    if (cusPriceType == EnPriceType.none && (int)_order.FactorType != 206)
                     {
                         if (_order.FactorType == Document.OrderR)
                         {
@@ -237,7 +237,7 @@ namespace AccountingUi.factor
                             if (c != null)
                             {
                                 var r = await c.GetRoleAsync();
-                                var priceType = r?.PriceType ?? EnPriceType.Default;
+                                var priceType = r?.PriceType ?? EnPriceType.none;
                                 cusPriceType = priceType;
                             }
                         }
@@ -258,7 +258,7 @@ namespace AccountingUi.factor
                 if (_order.SanadNo > 0)
                 {
                     line = 1402;
-                    TXTSanadNO.Text = (await _order.GetSanadNumberAsync()).ToString();
+                    TXTSanadNO.Text = (await _order.GetSanadNumberAsync(CancellationToken.None)).ToString();
                 }
 
                 line = 1403;
@@ -327,7 +327,7 @@ namespace AccountingUi.factor
 
                 // This call is not awaited, so the voucher panel may finish filling after this
                 // method returns.
-                UcSanad1.SetSanadAsync(_order.ConnectedSanad, Access);
+                UcSanad1.SetSanadAsync(_order.ConnectedSanad, Access, true);
 
                 line = 200;
                 TXTDiscountPercent.Text = _order.DiscountPercentString;
@@ -341,7 +341,7 @@ namespace AccountingUi.factor
                 line = 210;
                 if (_order.Tolid != null)
                 {
-                    SetUiForTolid();
+                    SetUiForTolid(token);
                 }
 
                 Txt_SellerFactorNO.Text = _order.SellerFactorNo;
@@ -352,16 +352,16 @@ namespace AccountingUi.factor
                 switch (_order.FactorType)
                 {
                     case Document.Sell:
-                        sect = DescSection.Sales;
+                        sect = DescSection.SellFactor;
                         break;
                     case Document.Buy:
-                        sect = DescSection.Purchase;
+                        sect = DescSection.BuyFactor;
                         break;
                     case Document.BackSell:
-                        sect = DescSection.BackSales;
+                        sect = DescSection.BackSellDesc;
                         break;
                     case Document.OrderR:
-                        sect = DescSection.Bazaryab;
+                        sect = DescSection.SellOrder;
                         break;
                     case Document.OrderP:
                     case Document.OrderT:

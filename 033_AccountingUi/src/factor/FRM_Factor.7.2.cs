@@ -125,7 +125,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                     line = 11;
                     btnSaveCash.Visible = true;
                     // Cash save is allowed only when the sum of receptions is nonzero.
-                    btnSaveCash.Enabled = await _order.ReceptionSumAsync() != 0M;
+                    btnSaveCash.Enabled = await _order.ReceptionSumAsync(system) != 0M;
                     // Click is added with +=, not removed first, so a second run of this method
                     // would fire btnSaveCash_Click twice.
                     btnSaveCash.Click += btnSaveCash_Click;
@@ -317,7 +317,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             UcSanad1.IsFromOrder = true;
             var defaultDescription1 = UcSanad1;
             var display = Utilities.GetDisplay(_order.FactorType);
-            var id = await _order.GetId2Async();
+            var id = await _order.GetId2Async(system);
             // The linked voucher's default description is built from the document type's display
             // name and the order's second id.
             defaultDescription1.DfaultDescription = Utilities.GetTranslate($"سند متصل به {display} شماره {id}");

@@ -50,7 +50,7 @@ namespace AccountingUi.factor
             var isSuccess = true;
             var info = new ReturnedSaveFuncInfo();
 
-            using (new JaegerMonitor(traceTime: 60000))
+            using (new JaegerMonitor(60000))
             {
                 // The waiting indicator is bound to this task, which is handed to FinalizeAsync in
                 // the finally block.
@@ -234,7 +234,7 @@ namespace AccountingUi.factor
 
 
                     step = 100;
-                    var returns = await _order.CheckOrderRemainAsync(system);
+                    var returns = await _order.CheckOrderRemainAsync(system, "", default);
                     // Errors as well as warnings open the manager, and only OK lets the save
                     // continue.
                     if (returns.HasError || returns.HasWarning)
@@ -247,7 +247,7 @@ namespace AccountingUi.factor
                         }
                     }
 
-                    info.AddReturnedValue(await _order.CheckValidationAsync(system, false));
+                    info.AddReturnedValue(await _order.CheckValidationAsync(system, false, "", default));
 
                     if (info.HasError)
                     {
@@ -270,7 +270,7 @@ namespace AccountingUi.factor
 
                     info.AddReturnedValue(await _order.SaveAsync(system, true,
                         ClsCache.GetCache(ContextGuid).Source != ENSource.Customer,
-                        chbIsTemp.Checked, delaySecond:10, msging:this));
+                        chbIsTemp.Checked, messageSender: this));
 
 
                     if (info.HasError)
@@ -283,10 +283,10 @@ namespace AccountingUi.factor
                     // prevent printing. They do prevent the message below.
                     if (global.Factors.ViewPRDForm && _order.FactorType == Document.Buy)
                     {
-                        info.AddReturnedValue(await ChangeLastBuyAsync());
+                        info.AddReturnedValue(await ChangeLastBuyAsync(default));
                     }
 
-                    await PrintAsync();
+                    await PrintAsync(null);
 
                     if (info.HasError == false && isSuccess && status == EntityChangeSt.New)
                     {

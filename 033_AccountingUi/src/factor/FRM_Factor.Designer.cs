@@ -30,6 +30,7 @@ namespace AccountingUi.factor
         #region State
 
         private OrderBusiness _order;
+        public Guid Guid => _order.Guid;
         public IMenuAccess Access { get; private set; }
         private AccGlobalSettings setting;
         private CashierBusiness currentCashier;
@@ -123,6 +124,9 @@ namespace AccountingUi.factor
         internal Label Lbl_UcSellSandoogh2;
         internal Label LblCreditorTafsil;
         internal Label LBLFactorCounter;
+        internal Label PDesName;
+        internal Label PDesPhone;
+        internal Label PDesAddress;
         internal Label label17;
         internal Label fbk91;
         internal Label fbk92;
@@ -263,12 +267,21 @@ namespace AccountingUi.factor
             LblTel2_value = Add(pnlHeader, new LinkLabel { AutoSize = true }, "");
             LBLAdd = Add(pnlHeader, new LinkLabel { AutoSize = true }, "");
             LblCreditorTafsil = Add(pnlHeader, new Label { AutoSize = true }, "");
+            PDesName = Add(pnlHeader, new Label { AutoSize = true }, "");
+            PDesPhone = Add(pnlHeader, new Label { AutoSize = true }, "");
+            PDesAddress = Add(pnlHeader, new Label { AutoSize = true }, "");
             txtTel = new TextBox { Width = 90 };
+            Pair(pnlHeader, "تلفن", txtTel);
             txtMobile = new TextBox { Width = 90 };
+            Pair(pnlHeader, "موبایل", txtMobile);
             txtFax = new TextBox { Width = 90 };
+            Pair(pnlHeader, "فکس", txtFax);
             txtEconomicCode = new TextBox { Width = 90 };
+            Pair(pnlHeader, "کد اقتصادی", txtEconomicCode);
             txtSanadLine = new TextBox { Width = 50 };
+            Pair(pnlHeader, "ردیف سند", txtSanadLine);
             txtSanadIndex = new TextBox { Width = 50 };
+            Pair(pnlHeader, "کد انتقال", txtSanadIndex);
 
             // Middle: the rows of the invoice, and its voucher on a second page.
             TabControl1 = new TabControl { Dock = DockStyle.Fill };
@@ -332,6 +345,9 @@ namespace AccountingUi.factor
             cmbCheques = Add(GroupBox_Khazane, new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, Visible = false });
             dgvCheckStatus = new DataGridView { Height = 80, Width = 200, ReadOnly = true, AllowUserToAddRows = false };
             dgCashe = new DataGridView { Height = 80, Width = 200, ReadOnly = true, AllowUserToAddRows = false, Visible = false };
+            GroupBox_Khazane.Controls.Add(dgvCheckStatus);
+            dgvCheckStatus.Dock = DockStyle.Bottom;
+            pnlFooter.Controls.Add(dgCashe);
             BTNGhest = Add(pnlFooter, new Button { AutoSize = true }, "اقساط");
             BTNCheckDarRah = Add(pnlFooter, new Button { AutoSize = true }, "چک در راه");
             btnCoupon = Add(pnlFooter, new Button { AutoSize = true, Visible = false }, "کوپن");
@@ -453,7 +469,6 @@ namespace AccountingUi.factor
             Text = "فاکتور";
             KeyDown += Form_KeyDown;
             Load += FRM_Factor_Load;
-            Shown += async (s, e) => await m_FRM_FactorShown(s, e);
             FormClosed += FRM_Factor_FormClosed;
             ResumeLayout(false);
             PerformLayout();

@@ -129,6 +129,29 @@ namespace PacketParser.Entities
         Fax = 31,
         Mobile = 32,
         Tax_CustomerBrachCode = 33,
+        // Keys of the customer entry window (frmCustomerNewMaster).
+        [PersianName("کیفیت")]
+        Deserve = 34,
+        [PersianName("اقتصاد کلان")]
+        Macroeconomics = 35,
+        [PersianName("استان")]
+        Province = 36,
+        [PersianName("شهر")]
+        City = 37,
+        [PersianName("سال تاسیس")]
+        Tasis = 38,
+        [PersianName("تاریخ سقف اعتبار")]
+        LimitFiscal = 39,
+        [PersianName("تاریخ مجوز")]
+        LicenseDate = 40,
+        [PersianName("تاریخ برند برتر")]
+        Preferential = 41,
+        [PersianName("تاریخ ویژه")]
+        VIP = 42,
+        [PersianName("شناسه ملی")]
+        NationalId = 43,
+        [PersianName("دوره ویزیت (روز)")]
+        VisitPriod = 44,
 
     }
 }

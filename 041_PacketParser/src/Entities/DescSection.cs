@@ -32,5 +32,8 @@ namespace PacketParser.Entities
         [PersianName("یادداشت")]
         BaseNote = 7,
 
+        [PersianName("تنخواه")]
+        PettyCahs = 8,
+
     }
 }

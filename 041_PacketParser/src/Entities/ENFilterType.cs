@@ -1,4 +1,4 @@
-namespace PacketParser.Entities
+﻿namespace PacketParser.Entities
 {
     /// <summary>
     /// Which report the common filter window (FRMFilterForms) opens: it picks the window's title,
@@ -27,18 +27,7 @@ namespace PacketParser.Entities
         ReportResid = 18,
         // The cash boxes' report (the main window's cash box report, the hotel window's bills).
         Sandogh = 19,
-        // The reports the main window's menu opens beside those above: the banks, the product
-        // groups' formula, the detail accounts, the product card by group (quantity, amount, both),
-        // the general ledger, the customers (in currency, all, by balance).
-        Bank = 20,
-        ENBomGuid = 21,
-        HesabTafsiliTafzili = 22,
-        FRM_ProdCardG2_ReportQt = 23,
-        FRM_ProdCardG2_RepRial = 24,
-        FRM_ProdCardG2_RepQTRial = 25,
-        FRMRepDaftarKol = 26,
-        FRMRptCustomers_Arzi = 27,
-        FRMRepCustomers = 28,
-        rptCustomerResiduesList = 29
+        // The banks' report the main window's menu opens.
+        Bank = 20
     }
 }

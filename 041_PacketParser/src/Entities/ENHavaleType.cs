@@ -34,6 +34,9 @@ namespace PacketParser.Entities
         // Members EntityCache callers name.
         None = 4,
         Pardakht = 5,
+        // A cash invoice's settlement taken straight from the treasury (033 FRM_Factor.SaveCashAsync).
+        [PersianName("برداشت از خزانه")]
+        BardashtAzKhazane = 6,
 
     }
 }

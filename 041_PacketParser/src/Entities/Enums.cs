@@ -662,6 +662,8 @@ namespace PacketParser.Entities
         Native = 220,
         // The source of a draft voucher built from attendance postings (033 CLSEditSanad.MapperAsync).
         Karston = 221,
+        // The second sales window, whose invoices may be kept temporary (033 FRM_Factor shows its "temporary" box).
+        SELL_WINDOW2 = 222,
     }
     public enum EnumConnectionType : short
     {
@@ -1006,6 +1008,8 @@ namespace PacketParser.Entities
         Valid = 11,
         // A stand-in row not yet real (a placeholder voucher kept for its number; a status with no record).
         Fake = 12,
+        // A document whose cheque was returned (the receipt/payment window refuses deleting its own-cheque lines).
+        Return = 13,
     }
 
     public enum EntityPart : short

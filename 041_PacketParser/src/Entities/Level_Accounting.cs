@@ -38,4 +38,10 @@ public enum Level_Accounting
     SmallRepair = 22,
     // The main window waits while the licence check reports that its data is still being read.
     DataInevitable = 23,
+    // Activation states the bank-transfer window (033 frmHavale) reads before it offers the wage.
+    Checking = 24,
+    NoPermissionToThisRequest = 25,
+    Expired = 26,
+    SoftwareIsNotActive = 27,
+    NeedToPayToTellNumber = 28,
 }

@@ -49,6 +49,9 @@ namespace PacketParser.Entities
         // Member AccountingDal (015) names.
         Edited = 13,
         Debitor = 14,
+        // A stock-taking sheet whose quantities are locked while it is counted; saving moves it to Ready (033 frmAnbarGardaniDetailNew).
+        LockQuantity = 15,
+        Ready = 16,
 
 
     }

@@ -61,5 +61,9 @@ namespace PacketParser.Entities
     RecivePayment = 29,
     // A draft not-move voucher built from attendance postings (033 CLSEditSanad.MapperAsync).
     NotMove = 30,
+    // The stock-taking sheet kinds whose counts do not re-sync product serials (033 frmAnbarGardaniDetailNew):
+    // the sheet carried over as opening stock and the permanent sheet.
+    AnbarGardaniEntghali = 31,
+    AnbarGardaniDaemi = 32,
   }
 }

@@ -164,6 +164,19 @@ namespace EntityCache.Business.Accounting
         }
 
         /// <summary>
+        /// The date of the newest kardex row (null when there is none or the read fails);
+        /// exceptAnbarGardani leaves out the rows of stock-taking sheets, whose date is compared with it.
+        /// </summary>
+        public static async Task<DateTime?> GetLastRecordDateAsync(string contextGuid, bool exceptAnbarGardani,
+            CancellationToken token = default, string tranName = "")
+        {
+            var res = await GetAllAsync(contextGuid, new KardexFilter(), token, tranName);
+            var rows = res.value?.Where(q => !exceptAnbarGardani ||
+                                             (q.SanadType != Document.AnbarGardani && q.SanadType != Document.PrdAnbarGardani));
+            return rows?.Any() == true ? rows.Max(q => q.DateM) : (DateTime?)null;
+        }
+
+        /// <summary>
         /// The kardex rows matching the filter; the result carries the error when the read fails.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<IEnumerable<KardexBusiness>>> GetAllAsync(string contextGuid, KardexFilter filter, CancellationToken token = default, string tranName = "")

@@ -77,6 +77,24 @@ namespace EntityCache.Business.Accounting
         /// <summary>برگه انبارگردانی این ردیف</summary>
         [Newtonsoft.Json.JsonIgnore]
         public PrdAnbarGardaniBusiness AnbarGardaniMaster { get; set; }
+
+        /// <summary>Takes the row out of the count: no counted quantity, no shortage or surplus.</summary>
+        public void Reset()
+        {
+            QtRealAmount = null;
+            QtKasr = 0;
+            QtEzafe = 0;
+        }
+
+        /// <summary>The serials of the sheet linked to this row.</summary>
+        public System.Threading.Tasks.Task<System.Collections.Generic.List<PrdSerialBusiness>> GetSerialsAsync()
+            => System.Threading.Tasks.Task.FromResult(System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(
+                AnbarGardaniMaster?.SerialList ?? new System.Collections.Generic.List<PrdSerialBusiness>(),
+                q => q.DetList != null && System.Linq.Enumerable.Any(q.DetList, d => d.DetailGuid == Guid))));
+
+        /// <summary>Links the chosen serials to this row on the sheet (stored with the sheet).</summary>
+        public System.Threading.Tasks.Task AddRangeToSerialList(EnSystem system, System.Collections.Generic.List<PrdSerialBusiness> serials)
+            => AnbarGardaniMaster?.AddRangeToSerialListAsync(system, this, serials) ?? System.Threading.Tasks.Task.CompletedTask;
         #endregion
 
         /// <summary>

@@ -1,26 +1,20 @@
-using AccountingUi.AutomationTest;
 using AccountingUi.Setting.Assistance;
 using System;
 using System.Windows;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using FormCustom;
-using FormCustom.Utilities;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
 using PacketParser.Filters.Configs;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using AccountingUi.CheckPrint;
+using EntityCache.Business.Accounting.Cheque;
 using System.Threading;
 using System.Threading.Tasks;
 using ClientHub;
-using AccountingUi.Helper;
-using AccountingUi.CurrencyManagement;
 using Stimulsoft.Report;
-using Stimulsoft.Base.Drawing;
 using WeltaTix;
 using Utilities = PacketParser.Utilities;
 
@@ -86,7 +80,7 @@ namespace AccountingUi.Check.Report
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
             try
             {
-                var frmS = new frmSanadNoNew(ContextGuid, Utilities.GetTranslate("مایل به تبدیل چکهای واگذار شده انتخابی به موجود هستید ؟"), "", Utilities.GetTranslate("توجه"), DateManagment.DateM);
+                var frmS = new Setting.FrmSanadNo(ContextGuid, Utilities.GetTranslate("مایل به تبدیل چکهای واگذار شده انتخابی به موجود هستید ؟"), "", Utilities.GetTranslate("توجه"), DateManagment.DateM);
                 // The visibility check runs after the form is created but before it is shown, so
                 // it is applied to the dialog that is about to open.
                 this.CheckVisibility();

@@ -19,8 +19,9 @@ namespace AccountingUi.Check.Report
     /// <summary>
     /// Debts and credits falling due (بدهی و طلب): the receivable and payable cheques and the customers' and
     /// suppliers' instalments from today to the given number of days ahead (all of them without a day count), by
-    /// date, with the count and sum of each kind under them. The main piece of the window: its list, its grid and
-    /// its loading, which the other pieces' menu handlers use.
+    /// date, with the count and sum of each kind under them; the row's menu cashes, bounces, voids or takes back
+    /// from the bank the chosen cheques and shows the account's turnover. The main piece of the window: its list,
+    /// grid, menu and loading, over the menu handlers of frmBedehiTalabNew.cs and .2.cs.
     /// </summary>
     public partial class frmBedehiTalabNew : AccountingBaseForm
     {
@@ -30,6 +31,7 @@ namespace AccountingUi.Check.Report
         private List<BedehiTalabReportBusiness> _orderedList;
         private readonly DataGridView DGrid;
         private readonly Label LBLSum;
+        private readonly ToolStripMenuItem mnuTurnover;
 
         public IMenuAccess Access { get; private set; }
 
@@ -50,7 +52,24 @@ namespace AccountingUi.Check.Report
                     p.DefaultCellStyle.Format = "N0";
             };
             LBLSum = new Label { Dock = DockStyle.Bottom, Height = 30, TextAlign = System.Drawing.ContentAlignment.MiddleRight };
+            mnuTurnover = new ToolStripMenuItem(PacketParser.Utilities.GetTranslate("گردش حساب"));
+            mnuTurnover.DropDownItems.Add(PacketParser.Utilities.GetTranslate("همه"), null, mnuAllTurnover_Click);
+            mnuTurnover.DropDownItems.Add(PacketParser.Utilities.GetTranslate("30 روز اخیر"), null, mnuLast30Turnover_Click);
+            mnuTurnover.DropDownItems.Add(PacketParser.Utilities.GetTranslate("امروز"), null, mnuTodayTurnover_Click);
+            var menu = new ContextMenuStrip();
+            menu.Items.Add(mnuTurnover);
+            menu.Items.Add(PacketParser.Utilities.GetTranslate("نقد کردن چک"), null, CMMNaghd_Click);
+            menu.Items.Add(PacketParser.Utilities.GetTranslate("برگشت زدن چک"), null, CMMBargasht_Click);
+            menu.Items.Add(PacketParser.Utilities.GetTranslate("ابطال چک"), null, CMM_Ebtal_Click);
+            menu.Items.Add(PacketParser.Utilities.GetTranslate("عودت چک واگذار شده به موجود"), null, CMM_OdatFromBank_Click);
+            DGrid.CellFormatting += DGrid_CellFormatting;
+            DGrid.ContextMenuStrip = menu;
+            var buttons = ListFormParts.NewButtonBar();
+            var btnPrint = ListFormParts.NewButton("چاپ");
+            btnPrint.Click += picPrint_OnClick;
+            buttons.Controls.Add(btnPrint);
             Controls.Add(DGrid);
+            Controls.Add(buttons);
             Controls.Add(LBLSum);
             ListFormParts.SetLook(this, "بدهی و طلب", 950, 520, centerParent: false);
             KeyDown += (s, e) =>

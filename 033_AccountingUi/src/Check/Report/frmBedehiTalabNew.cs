@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.Check.Transaction;
 using AccountingUi.Report.Customers;
 using AccountingUi.Sandogh;
 using AccountingUi.Setting.Assistance;
@@ -20,7 +19,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters.Configs;
-using Telerik.WinControls.UI;
 using Utilities = PacketParser.Utilities;
 
 #endregion
@@ -54,8 +52,8 @@ namespace AccountingUi.Check.Report
             try
             {
                 var frmS =
-                    new frmSanadNoNew(ContextGuid, Utilities.GetTranslate("مایل به اعلام برگشت چکهای انتخاب شده هستید ؟"),
-                        "", Utilities.GetTranslate("توجه"), DateManagment.DateM, true);
+                    new Setting.FrmSanadNo(ContextGuid, Utilities.GetTranslate("مایل به اعلام برگشت چکهای انتخاب شده هستید ؟"),
+                        "", Utilities.GetTranslate("توجه"), DateManagment.DateM);
                 FormCustom.Utilities.CheckVisibility(this);
                 if (frmS.ShowDialog(this) != DialogResult.OK)
                     return;
@@ -229,24 +227,24 @@ namespace AccountingUi.Check.Report
             try
             {
                 if (!(_orderedList?.Any() ?? false)) return;
-                var chequeReceptionList = _list?.Where(q => (q.Type == EnBedehiTalabType.ReceptionCheque));
-                var chequePardakhtList = _list?.Where(q => (q.Type == EnBedehiTalabType.PardakhtCheque));
+                var chequeReceptionList = _list?.Where(q => (q.Type == EnBedehiTalabType.CheckM));
+                var chequePardakhtList = _list?.Where(q => (q.Type == EnBedehiTalabType.CheckSh));
                 var aghsatMList = _list?.Where(q => (q.Type == EnBedehiTalabType.AghsatM));
                 var aghsatShList = _list?.Where(q => (q.Type == EnBedehiTalabType.AghsatSh));
                 var param = new List<Tuple<string, string>>
                 {
                     new Tuple<string, string>("ReceptionChequeCount", (chequeReceptionList?.Count() ?? 0).ToString()),
                     new Tuple<string, string>("ReceptionChequeSum",
-                        (chequeReceptionList?.Sum(q => (q.Price)) ?? Decimal.Zero).NpToString()),
+                        (chequeReceptionList?.Sum(q => (q.Price)) ?? decimal.Zero).NpToString()),
                     new Tuple<string, string>("PardakhtChequeCount", (chequePardakhtList?.Count() ?? 0).ToString()),
                     new Tuple<string, string>("PardakhtChequeSum",
-                        (chequePardakhtList?.Sum(q => (q.Price)) ?? Decimal.Zero).NpToString()),
+                        (chequePardakhtList?.Sum(q => (q.Price)) ?? decimal.Zero).NpToString()),
                     new Tuple<string, string>("AghsatMCount", (aghsatMList?.Count() ?? 0).ToString()),
                     new Tuple<string, string>("AghsatMSum",
-                        (aghsatMList?.Sum(q => (q.Price)) ?? Decimal.Zero).NpToString()),
+                        (aghsatMList?.Sum(q => (q.Price)) ?? decimal.Zero).NpToString()),
                     new Tuple<string, string>("AghsatShCount", (aghsatShList?.Count() ?? 0).ToString()),
                     new Tuple<string, string>("AghsatShSum",
-                        (aghsatShList?.Sum(q => (q.Price)) ?? Decimal.Zero).NpToString())
+                        (aghsatShList?.Sum(q => (q.Price)) ?? decimal.Zero).NpToString())
                 };
 
                 var data = param;
@@ -268,8 +266,8 @@ namespace AccountingUi.Check.Report
             try
             {
                 var frm = new FRMSandoghMain(ContextGuid, true, Access);
-                var frmS = new frmSanadNoNew(ContextGuid, Utilities.GetTranslate("مایل به نقد کردن چکهای انتخاب شده هستید ؟"),
-                    "", Utilities.GetTranslate("توجه"), DateManagment.DateM, true);
+                var frmS = new Setting.FrmSanadNo(ContextGuid, Utilities.GetTranslate("مایل به نقد کردن چکهای انتخاب شده هستید ؟"),
+                    "", Utilities.GetTranslate("توجه"), DateManagment.DateM);
                 FormCustom.Utilities.CheckVisibility(this);
                 if (frmS.ShowDialog(this) != DialogResult.OK)
                     return;

@@ -1,40 +1,13 @@
-using Accounting.DAL.Entities.Accounting;
-using AccountingDAL.Entities.Accounting;
-using AccountingUI;
-using AccountingUi.Accounting.FrmTools;
-using AccountingUi.Accounting.Invoice.Reports;
-using AccountingUi.Accounting.Invoice.Reports.Product;
-using AccountingUi.Customers.Invoice;
-using AccountingUi.Customers.Reports;
-using AccountingUi.Customers.Tools;
-using AccountingUi.frmTools;
-using AccountingUi.Tools;
-using Base.Tools;
 using BehComponents;
-using BehComponents.Class;
-using BehComponents.Image;
-using BehComponents.Tools;
-using BehComponents.Tools.FormLoader;
-using BehComponents.Tools.TypeEditors;
-using BehComponents.UcCustomerPict;
-using LorlanixApplication;
-using LorlanixApplication.AppBase;
-using LorlanixPayamakTools;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using FormCustom;
 using Microsoft.Data.SqlClient;
 using WeltaTix;
-using Pos2PC.Services;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using Payamak_Hesabdari;
-using PayamakBusiness;
 using PrintV6;
 using Serilog;
-using PayamakUi.Views;
-using ServiceResult;
-using Softgroup.PersianControls.Validation;
 using Stimulsoft.Report;
 using System;
 using System.Drawing;
@@ -42,7 +15,6 @@ using System.Drawing.Imaging;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Telerik.WinControls.UI;
 using static EntityCache.Business.Accounting.TafsilBusiness;
 using Keys = System.Windows.Forms.Keys;
 
@@ -51,6 +23,7 @@ namespace AccountingUi.Customers.Customers
 {
     public partial class frmCustomerNewMaster : AccountingBaseForm
     {
+#if false // another version's load (LengthUpdater, AccountingBusiness, SetSelectedAccountingAsync... exist nowhere); InitAsync (.6) loads this window
         /// <summary>
         /// Loads in a fixed order because each step needs the one before it: the group gives the
         /// tafsil group Guid, and the tafsil group gives the moein Guid.
@@ -178,11 +151,11 @@ namespace AccountingUi.Customers.Customers
             }
             catch (Exception ex) { Log.Error(ex, "FrmCustomer/LoadDataAsync/Invoke"); }
         }
+#endif
 
         /// <summary>
         /// Resets the colour and stops Timer_Code, then starts the timer again only when the typed
-        /// code already belongs to a different tafsil account. The lookup always uses sinaAcc and
-        /// Tafsili.
+        /// code already belongs to a different customer account.
         /// </summary>
         private async Task RefreshCodeAsync()
         {
@@ -190,7 +163,7 @@ namespace AccountingUi.Customers.Customers
             {
                 TxtCode.ForeColor = Color.Black;
                 Timer_Code.Enabled = false;
-                var find = (TxtCode.Text != null ? await EntityCache.Business.Accounting.TafsilBusiness.GetByTypeAndCodeAsync(ContextGuid, EnSystem.sinaAcc, HesabType.Tafsili, TxtCode.Text.ParseToLong()) : null);
+                var find = (TxtCode.Text != null ? await EntityCache.Business.Accounting.TafsilBusiness.GetByTypeAndCodeAsync(ContextGuid, system, HesabType.Customers, PacketParser.Utilities.ParseToLong(TxtCode.Text, 0)) : null);
                 Guid guid = find?.Guid ?? Guid.Empty;
                 // Guid.Empty means no account has this code. If Str is null, any match counts as
                 // belonging to another account.

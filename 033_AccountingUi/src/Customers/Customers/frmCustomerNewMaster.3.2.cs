@@ -121,7 +121,7 @@ public partial class frmCustomerNewMaster : AccountingBaseForm
             // instead of running on the continuation thread.
             BeginInvoke(new Action(() =>
             {
-                InitComboList(groups, cmb_group, "Guid", "Name", Data_Hesabdari.Class.Enums.enComboItemLabelType.None, token);
+                CoustomersgroupBindingSource.DataSource = groups;
             }));
         }
         catch (Exception ex)

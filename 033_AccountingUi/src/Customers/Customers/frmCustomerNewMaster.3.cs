@@ -155,7 +155,7 @@ public partial class frmCustomerNewMaster : AccountingBaseForm
 
 			this.BeginInvoke(new sys.Action(delegate
 			{
-				this.cmb_group.setDataSource(groups);
+				this.CoustomersgroupBindingSource.DataSource = groups;
 			}));
 		}
 		catch (sys::Exception Exp)

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using Telerik.WinControls.UI;
 using EntityCache.Business;
-using Pos2PC;
 using FormCustom;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -82,11 +80,11 @@ namespace AccountingUi.Customers.Customers
                             Str.SupervisorGuid = (Guid)CMBSuperViser.SelectedValue;
                         // A percentage of 100 or more is stored as 0. For example, 120 becomes 0
                         // and 12.5 stays 12.5.
-                        Str.BPercent = PacketParser.Utilities.ParseToDecimal(TXTVisitorPercent.Text, 0, 3) >= 100 ? 0 : PacketParser.Utilities.ParseToDecimal(TXTVisitorPercent.Text, 0, 3);
+                        Str.BPercent = (float)(PacketParser.Utilities.ParseToDecimal(TXTVisitorPercent.Text, 0, 3) >= 100 ? 0 : PacketParser.Utilities.ParseToDecimal(TXTVisitorPercent.Text, 0, 3));
                     }
                     if (RBSUP.Checked)
                     {
-                        Str.BPercent = PacketParser.Utilities.ParseToDecimal(TXTVisitorPercent.Text, 0, 3) >= 100 ? 0 : PacketParser.Utilities.ParseToDecimal(TXTVisitorPercent.Text, 0, 3);
+                        Str.BPercent = (float)(PacketParser.Utilities.ParseToDecimal(TXTVisitorPercent.Text, 0, 3) >= 100 ? 0 : PacketParser.Utilities.ParseToDecimal(TXTVisitorPercent.Text, 0, 3));
                     }
 
                     Str.Family = PacketParser.Text.FixString(TXTFamily.Text.Trim());
@@ -94,7 +92,7 @@ namespace AccountingUi.Customers.Customers
 
                     Str.Date = FarsiDate1.MiladiDate;
 
-                    await Str.SetCodeAsync(PacketParser.Entities.EnSystem.Public, Utilities.ParseToLong(TxtCode.Text, 0));
+                    await Str.SetCodeAsync(system, Utilities.ParseToLong(TxtCode.Text, 0));
 
                     if (CMBTitle?.SelectedValue != null) Str.TitleGuid = (Guid)CMBTitle.SelectedValue;
                     Str.AreaGuid = AreaBusiness?.Guid;
@@ -128,15 +126,15 @@ namespace AccountingUi.Customers.Customers
                     // The selected index is cast straight to TypeTax, so the combo items must
                     // follow the enum's value order.
                     if (CmbTax.SelectedIndex >= 0)
-                        Str.TaxType = (PacketParser.Entities.TypeTax)CmbTax.SelectedIndex;
+                        Str.TaxType = CmbTax.SelectedIndex switch { 1 => PacketParser.Entities.EnTaxType.NotContains, 2 => PacketParser.Entities.EnTaxType.Contains, _ => 0 };
 
                     // Haghighi is the default when no type radio button is checked.
                     if (RBHaghighi.Checked)
                         Str.CustType = PacketParser.Entities.CustomerType.Haghighi;
                     else if (RBHoghoghi_NODolati.Checked)
-                        Str.CustType = PacketParser.Entities.CustomerType.Hoghoghi;
+                        Str.CustType = PacketParser.Entities.CustomerType.HoghoghiNodolati;
                     else if (RBHoghoghi_Dolati.Checked)
-                        Str.CustType = PacketParser.Entities.CustomerType.DolatiHoghoghi;
+                        Str.CustType = PacketParser.Entities.CustomerType.HoghoghiDolati;
                     else
                         Str.CustType = PacketParser.Entities.CustomerType.Haghighi;
 
@@ -212,7 +210,7 @@ namespace AccountingUi.Customers.Customers
                     // Ending the edit first makes ucNumbers.List include a cell still being typed
                     // before it is validated.
                     ucNumbers.EndEdit();
-                    result.AddReturnedValue(await Str.CheckValidationAsync(system, ucNumbers.List));
+                    result.AddReturnedValue(await Str.CheckValidationAsync(system));
                     if (result.HasError) return;
 
                     // When validation returns only warnings or information, the user has to
@@ -236,7 +234,7 @@ namespace AccountingUi.Customers.Customers
                         // A new record is saved as local only when the cache source is Local.
                         // Edits below always save with local true and Critical priority.
                         var local = EntityCache.ClsCache.GetCache(ContextGuid).Source == PacketParser.Entities.ENSource.Local;
-                        result.AddReturnedValue(await Str.SaveAsync(PacketParser.Entities.EnSystem.Public, false, false, 0, local, PacketParser.Entities.Priority.Normal, true, "", "", 60000, false, ucNumbers.List, 10, "", PicFaceFileInfo, PicSignFileInfo));
+                        result.AddReturnedValue(await Str.SaveAsync(system, ucNumbers.List));
                     }
                     else
                     {
@@ -249,7 +247,7 @@ namespace AccountingUi.Customers.Customers
                             // The server status is reset to the enum's zero value before the
                             // edited record is saved.
                             Str.ServerStatus = (PacketParser.Entities.ServerStatusForClient)0;
-                            result.AddReturnedValue(await Str.SaveAsync(PacketParser.Entities.EnSystem.Public, false, false, 0, true, PacketParser.Entities.Priority.Urgent, true, "", "", 60000, false, ucNumbers.List, 10, "", PicFaceFileInfo, PicSignFileInfo));
+                            result.AddReturnedValue(await Str.SaveAsync(system, ucNumbers.List));
                         }
                         faServerSave.Dispose();
                     }
@@ -263,7 +261,7 @@ namespace AccountingUi.Customers.Customers
                     var MoeinB = await EntityCache.Business.Accounting.MoeinBusiness.GetAsync(ContextGuid, await CustomerTafsilGroup.GetMoeinGuidAsync());
                     MoeinB.Tedadi = CHTedadi.Checked;
                     MoeinB.Peygiri = CHTedadi.Checked;
-                    result.AddReturnedValue(await MoeinB.SaveAsync(system, false, true, PacketParser.Entities.Priority.Normal, null, 0, true, false, 10, ""));
+                    result.AddReturnedValue(await MoeinB.SaveAsync(system, false, 0, true, PacketParser.Entities.Priority.Normal, 10, ""));
                     GlobalSetting = null;
                     CusGroupB = null;
                 }

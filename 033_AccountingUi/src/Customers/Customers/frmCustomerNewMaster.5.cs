@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Entity.Accounting.Interfaces.Master;
 using FormCustom;
 using PacketParser;
 using Serilog;

@@ -4,19 +4,12 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Customers;
 using EntityCache.Business.Global;
-using EntityCache.Business.Visitor;
-using Enterprise_IdentityCompactPC;
 using FormCustom;
 using Microsoft.EntityFrameworkCore;
 using PacketParser;
-using PacketParser.Configuration.Options;
 using PacketParser.Entities;
-using PacketParser.Map;
-using PacketParser.Proxy.ServiceProxy;
-using PacketParser.Services;
 using PacketParser.Settings;
 using PacketParser.Settings.Accounting;
-using Payamak_Hesabdari;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -25,7 +18,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Telerik.WinControls.UI;
 using AccountingUi.Customers.Customers.BankInfo;
 
 namespace AccountingUi.Customers.Customers
@@ -64,30 +56,27 @@ namespace AccountingUi.Customers.Customers
         /// </summary>
         public async Task InitAsync(CancellationToken token)
         {
-            var setting = await AccGlobalSettings.LoadAsync(ContextGuid);
+            var setting = await LocalSettingBusiness.GetSettingAsync(ContextGuid, token);
 
-            Guid moeinGuid = setting.HesabMain.AllCustomeGroupMoeinGuid ?? Guid.Empty;
-            Guid tafsilGroupGuid = setting.HesabMain.AllCustomeTafsilGroupGuid ?? Guid.Empty;
             Guid groupGuid = setting.Customers?.DefaultGroupGuid ?? Guid.Empty;
             Guid titleGuid = setting.Customers?.DefaultTitleGuid ?? Guid.Empty;
+            // The person's customer group (the default group for a new person) gives its tafsil group.
+            Guid tafsilGroupGuid = (await CusGroupBusiness.GetAsync(ContextGuid, Str.GroupGuid != Guid.Empty ? Str.GroupGuid : groupGuid, token))?.TafsilGroupGuid ?? Guid.Empty;
 
             MoeinBusiness moein = null;
-            // A configured tafsil group takes precedence: its own MoeinGuid replaces the one from
-            // settings and the moein record is loaded only when no group is found, so moein stays
-            // null otherwise and CHTedadi is then unchecked.
-            TafsilGroupBusiness tafsilGroup = await TafsilGroupBusiness.LoadAsync(ContextGuid, tafsilGroupGuid, token);
-            if (tafsilGroup == null)
-                moein = await MoeinBusiness.LoadAsync(ContextGuid, moeinGuid, token);
-            else
-                moeinGuid = tafsilGroup.MoeinGuid ?? Guid.Empty;
+            // The tafsil group's Moein account holds the Tedadi option that CHTedadi shows (and
+            // btn_sabt_OnClick saves back); without a group moein stays null and CHTedadi unchecked.
+            TafsilGroupBusiness tafsilGroup = await TafsilGroupBusiness.GetAsync(ContextGuid, tafsilGroupGuid, token);
+            if (tafsilGroup != null)
+                moein = await MoeinBusiness.GetAsync(ContextGuid, await tafsilGroup.GetMoeinGuidAsync(token), token);
 
-            Guid tafsilDefaultGuid = tafsilGroup?.DefaultTafsilGuid ?? Guid.Empty;
-            TafsilBusiness tafsil = await TafsilBusiness.LoadAsync(ContextGuid, tafsilDefaultGuid, token);
+            // The person's own detail account (a new person has none yet).
+            TafsilBusiness tafsil = _isAdd ? null : await Str.GetTafsilAsync(system, token);
 
-            // The next tafsil code is fetched only when the customer tafsil group exists; zero
-            // here means "no group" and makes the code box fall back to the customer-group
+            // A saved person shows its own code, a new one the next free code of its tafsil group;
+            // zero means "no group" and makes the code box fall back to the customer-group
             // numbering below.
-            var codeTafsili = tafsilGroup == null ? 0 : await TafsilBusiness.GetNextCodeOfGroupAsync(ContextGuid, tafsilGroup.Guid, token);
+            var codeTafsili = !_isAdd ? await Str.GetCodeAsync(system, "", token) : tafsilGroup == null ? 0 : (await TafsilBusiness.NextCodeInGroupAsync(ContextGuid, system, tafsilGroup.Guid, token))?.value ?? 0;
 
             _setting = setting;
             // The controllers get CancellationToken.None, so closing the form does not cancel
@@ -100,14 +89,18 @@ namespace AccountingUi.Customers.Customers
             await _customersGroupController.InitAsync(ContextGuid, CancellationToken.None);
             await _roleController.InitAsync(ContextGuid, CancellationToken.None);
             await ucNumbers.InitAsync(ContextGuid, Str.Guid, token);
+#if false // the other version's loaders (frmCustomerNewMaster.cs, left out of the build); the list controllers above load the same lists
             await UpdateVisitorArea(Str.AreaGuid, token);
+#endif
             await LoadBazaryabAsync(token);
+#if false // as above
             await LoadSupAsync(token);
             await LoadTafsilLevelAsync(token);
             await LoadImage(token);
             await UpdateCustomerGroupAsync(token);
             await UpdateCustomerTitleAsync(token);
             await UpdateCustomerRoleAsync(token);
+#endif
             await AddMetaList(token);
 
             try
@@ -165,7 +158,7 @@ namespace AccountingUi.Customers.Customers
                 // settings; a record that has a group keeps it even when a default exists. The
                 // title below follows the same rule.
                 if (Str.GroupGuid == Guid.Empty && (setting?.Customers?.DefaultGroupGuid ?? Guid.Empty) != Guid.Empty)
-                    cmb_group.SelectedValue = setting.Customers.DefaultGroupGuid.Value;
+                    cmb_group.SelectedValue = setting.Customers.DefaultGroupGuid;
                 else
                     cmb_group.SelectedValue = Str.GroupGuid;
 
@@ -180,7 +173,7 @@ namespace AccountingUi.Customers.Customers
                     TxtCode.Text = "";
 
                 if (Str.TitleGuid == Guid.Empty && (setting?.Customers?.DefaultTitleGuid ?? Guid.Empty) != Guid.Empty)
-                    CMBTitle.SelectedValue = setting.Customers.DefaultTitleGuid.Value;
+                    CMBTitle.SelectedValue = setting.Customers.DefaultTitleGuid;
                 else
                     CMBTitle.SelectedValue = Str.TitleGuid;
 
@@ -196,8 +189,8 @@ namespace AccountingUi.Customers.Customers
                 TXTCompany.Text = Str.Company;
                 TXTCodeMeli.Text = Str.CodeMeli;
                 TXTEghtesadiNO.Text = Str.EghtesadiNo;
-                TXTVisitorPercent.Text = Str.BPercent.ToString(3);
-                New_EtebarCheck.Text = Str.EtebarCheck.ToString(3);
+                TXTVisitorPercent.Text = PacketParser.Utilities.ToString(Str.BPercent, 3);
+                New_EtebarCheck.Text = PacketParser.Utilities.ToString(Str.EtebarCheck, 3);
                 New_Etebar.Value = Str.Etebar;
                 RBVisitor.Checked = Str.IsBazaryab;
                 RBSUP.Checked = Str.IsSupervisor;
@@ -212,7 +205,7 @@ namespace AccountingUi.Customers.Customers
                 // Only plain customers get a visitor link and only visitors get a supervisor link;
                 // supervisors get neither.
                 if (RBCust.Checked)
-                    CMBVisitor.SelectedValue = await Str.GetVisitorGuidAsync();
+                    ucCustomerVisitor1.VisitorGuid = await Str.GetVisitorGuidAsync(null, token);
 
                 if (RBVisitor.Checked)
                     CMBSuperViser.SelectedValue = Str.SupervisorGuid;
@@ -225,10 +218,10 @@ namespace AccountingUi.Customers.Customers
                     case CustomerType.Haghighi:
                         RBHaghighi.Checked = true;
                         break;
-                    case CustomerType.Hoghoghi_NoDolati:
+                    case CustomerType.HoghoghiNodolati:
                         RBHoghoghi_NODolati.Checked = true;
                         break;
-                    case CustomerType.Hoghoghi_Dolati:
+                    case CustomerType.HoghoghiDolati:
                         RBHoghoghi_Dolati.Checked = true;
                         break;
                 }
@@ -237,13 +230,13 @@ namespace AccountingUi.Customers.Customers
                 // any other tax value clears the selection.
                 switch (Str.TaxType)
                 {
-                    case TypeTax.DefaultByCustomerGroup:
+                    case 0:
                         CmbTax.SelectedIndex = 0;
                         break;
-                    case TypeTax.Disable:
+                    case EnTaxType.NotContains:
                         CmbTax.SelectedIndex = 1;
                         break;
-                    case TypeTax.Enable:
+                    case EnTaxType.Contains:
                         CmbTax.SelectedIndex = 2;
                         break;
                     default:
@@ -314,7 +307,7 @@ namespace AccountingUi.Customers.Customers
         {
             try
             {
-                IEnumerable<CustomerMetaDataBusiness> metaDataList = await BusinessProxyManager.Instance.CustomersGroupBusinessProxy.LoadMetaDataAsync(ContextGuid, Str.Guid);
+                IEnumerable<CustomerMetaDataBusiness> metaDataList = await CusBusiness.GetMetaDataListAsync(ContextGuid, Str.Guid, token);
                 // When the customer has no BankInfo entry at all, one empty bank editor is added
                 // so the panel is never blank; the BankInfo case below covers customers that do
                 // have the entry.
@@ -411,7 +404,7 @@ namespace AccountingUi.Customers.Customers
                             {
                                 if (lstBankInfo == null)
                                     lstBankInfo = new List<CustomerBankInfo>();
-                                lstBankInfo.Add(new CustomerBankInfo { BankType = EnBank.addBank });
+                                lstBankInfo.Add(new CustomerBankInfo { BankType = EnBank.None });
                             }
 
                             foreach (CustomerBankInfo bankInfo in lstBankInfo)

@@ -451,7 +451,7 @@ namespace AccountingUi.FrmMainPartials.Dashboard
 
                 // A missing instalment makes this throw; the catch then logs it and the list is
                 // not reloaded.
-                await (await AghsatMBusiness.GetAsync(ContextGuid, guid)).RemoveAsync();
+                await (await AghsatMBusiness.GetAsync(ContextGuid, guid)).RemoveAsync(EnSystem.Accounting);
 
                 var task = Task.Run(async () => await LoadChequeReportAsync(UserControl.Date1, UserControl.Date2));
             }
@@ -491,7 +491,7 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                 var res = await PardakhtBusiness.GetAsync(ContextGuid, cls.PardakhtGuid ?? Guid.Empty, true);
                 if (removePardakht && res != null)
                     await res.RemoveAsync(EnSystem.Accounting);
-                await cls.RemoveAsync();
+                await cls.RemoveAsync(EnSystem.Accounting, false);
 
                 var task = Task.Run(async () => await LoadChequeReportAsync(UserControl.Date1, UserControl.Date2));
             }
@@ -513,13 +513,13 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                 var cls = await AghsatMBusiness.GetAsync(ContextGuid, guid);
                 if (cls == null || cls.Guid == Guid.Empty)
                     return;
-                var amount = cls.Price;
+                var amount = cls.GetPrice();
                 ReceptionBusiness reception;
                 // If no voucher is linked yet, a new receipt is made with the instalment price as
                 // the suggested amount. Otherwise the linked receipt is reopened as it stands.
                 if (cls.ReceptionGuid == null)
                 {
-                    reception = await ReceptionBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Accounting, cls.TafsilGuid, string.Format("قسط({0}) - {1} - سررسید:{2}", cls.Id2, cls.Description, cls.DateSarResidSh));
+                    reception = await ReceptionBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Accounting, (await cls.GetGroupAsync()).TafsilGuid, string.Format("قسط({0}) - {1} - سررسید:{2}", cls.Id2, cls.Description, cls.DateSarResidSh));
                     frm = new frmKhazane(ContextGuid, reception, Access, false, amount);
 
                 }
@@ -541,8 +541,8 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                 var m = await ReceptionBusiness.GetAsync(ContextGuid, receptionGuid, EnSystem.Accounting);
                 var initReceSum = m.Sum;
                 //init Aghsat of reception
-                var price = cls.Price;
-                var lstaghsat = await AghsatMBusiness.GetAllNotPayedAsync(ContextGuid, cls.TafsilGuid, cls.HType);
+                var price = cls.GetPrice();
+                var lstaghsat = await AghsatMBusiness.GetAllNotPayedAsync(ContextGuid, (await cls.GetGroupAsync()).TafsilGuid);
                 Guid selectedGuidAghsat = cls.Guid;
                 decimal currentReceivParam = 0;
                 // Example: the voucher sums to 250 and this instalment's price is 100. The loop
@@ -561,7 +561,7 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                         // The price is fetched again from the store rather than read from the
                         // list, so the subtraction uses the saved value of the instalment just
                         // linked.
-                        initReceSum = initReceSum - ((await AghsatMBusiness.GetAsync(ContextGuid, selectedGuidAghsat)).Price);
+                        initReceSum = initReceSum - ((await AghsatMBusiness.GetAsync(ContextGuid, selectedGuidAghsat)).GetPrice());
                         // The list is consumed from its front, so the order the business layer
                         // returns it in decides which instalments are paid first.
                         var curAghsat = lstaghsat?.Take(1).FirstOrDefault();
@@ -575,7 +575,7 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                         // Removing the taken item stops the same instalment being picked again on
                         // the next pass.
                         lstaghsat.Remove(curAghsat);
-                        currentReceivParam = curAghsat.Price;
+                        currentReceivParam = curAghsat.GetPrice();
                         selectedGuidAghsat = curAghsat.Guid;
                     }
                     // The partial step runs only if money is left over and an instalment is still
@@ -793,20 +793,14 @@ namespace AccountingUi.FrmMainPartials.Dashboard
                 var cls = await AghsatMBusiness.GetAsync(ContextGuid, guid);
                 var newaghsat = new AghsatMBusiness(ContextGuid)
                 {
-                    Count = cls.Count,
                     Date = DateTime.Now.Date,
                     DateSarResid = cls.DateSarResid,
                     Description = cls.Description + "باقیمانده قسط شماره ی" + cls.Id2.ToString(),
-                    TafsilGuid = cls.TafsilGuid,
-                    HType = cls.HType,
                     Id2 = await AghsatMBusiness.NextId2Async(ContextGuid),
                     GuidGroup = cls.GuidGroup,
                     Mounth = cls.Mounth,
                     Price = p,
                     Guid = Guid.NewGuid(),
-                    UserGuid = cls.UserGuid,
-                    PriceMande = cls.PriceMande,
-                    PriceSum = cls.PriceSum,
                     TypePardakht = cls.TypePardakht,
                     Checked = cls.Checked
                 };

@@ -9,7 +9,7 @@ namespace AccountingUi.Desc
 {
     /// <summary>
     /// A text box for a description: a double click opens the stored descriptions of its Section
-    /// and puts the one picked into the box.
+    /// (None offers none) and puts the one picked into the box.
     /// </summary>
     public class DescriptionTextBox : TextBox, IHasContext
     {
@@ -32,7 +32,7 @@ namespace AccountingUi.Desc
         {
             try
             {
-                if (ReadOnly || !Enabled || string.IsNullOrEmpty(ContextGuid)) return;
+                if (ReadOnly || !Enabled || Section == DescSection.None || string.IsNullOrEmpty(ContextGuid)) return;
                 using var frm = new frmDescMainNew(ContextGuid, Section);
                 if (frm.ShowDialog(FindForm()) != DialogResult.OK) return;
                 Text = frm.SelectedDescription;

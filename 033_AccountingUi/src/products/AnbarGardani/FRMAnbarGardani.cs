@@ -362,7 +362,7 @@ namespace AccountingUi.Products.AnbarGardani
 					return;
 				}
 
-				Form frm = new FRMAnbarGardaniDetails(base.ContextGuid, prdAnbarGardaniBusiness, Access, true);
+				Form frm = new NewForms.frmAnbarGardaniDetailNew(base.ContextGuid, prdAnbarGardaniBusiness, Access, true);
 				frm.FormClosed += Frm_FormClosed;
 				this.CheckVisibility();
 				// The details form is modeless. The list refreshes and the buttons come back on
@@ -402,7 +402,7 @@ namespace AccountingUi.Products.AnbarGardani
 			try
 			{
 				DGrid.Focus();
-				Form form = new FRMAnbarGardaniDetails(base.ContextGuid, Access);
+				Form form = new NewForms.frmAnbarGardaniDetailNew(base.ContextGuid, Access);
 				form.FormClosed += Frm_FormClosed;
 				this.CheckVisibility();
 				form.Show(this);
@@ -455,11 +455,11 @@ namespace AccountingUi.Products.AnbarGardani
 			{
 				DGrid.Font = ApllicationSettings.APPSettings.Font;
 				ENSource source = ClsCache.GetCache(base.ContextGuid).Source;
-				// Sum columns and the document number show only for a LocalDB source. Other
+				// Sum columns and the document number show only for the local database source. Other
 				// sources show the server status image instead.
-				dgKasrSum.Visible = (dgEzafeSum.Visible = source == ENSource.LocalDB);
-				dgSanadNo.Visible = source == ENSource.LocalDB;
-				DgServerStatusImage.Visible = source != ENSource.LocalDB;
+				dgKasrSum.Visible = (dgEzafeSum.Visible = source == ENSource.Local);
+				dgSanadNo.Visible = source == ENSource.Local;
+				DgServerStatusImage.Visible = source != ENSource.Local;
 				tokenSearch?.Cancel();
 				tokenSearch = new CancellationTokenSource(60000);
 				CancellationToken token = tokenSearch.Token;
@@ -531,7 +531,7 @@ namespace AccountingUi.Products.AnbarGardani
 				DGrid.Focus();
 				// A sheet whose document is Dayemi cannot be deleted. The return still runs the
 				// finally block, which shows this error.
-				if ((await SanadBusiness.GetSanadSTByGuidTypeAsync(base.ContextGuid, SelectedGuid, Document.Barname_Anbargardani)) == SanadSt.Dayemi)
+				if ((await SanadBusiness.GetSanadSTByGuidTypeAsync(base.ContextGuid, SelectedGuid, Document.Barname_Anbargardani)) == SanadSt.Daemi)
 				{
 					res.AddError(EnSystem.Baranameh, PacketParser.Utilities.GetTranslate("سند مربوط به این برگه ی انبارگردانی دائمی شده است،امکان حذف وجود ندارد"));
 					return;

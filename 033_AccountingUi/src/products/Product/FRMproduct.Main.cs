@@ -51,6 +51,32 @@ namespace AccountingUi.Products.Product
                 });
         }
 
+        /// <summary>
+        /// The form of a variation (prd) of masterProduct, opened from the variation manager; barcode
+        /// as in the constructor.
+        /// </summary>
+        public static async Task<FRMproduct> GetFactoryAsync(string contextGuid, ProductBusiness prd, IMenuAccess menu,
+            string barcode, ProductBusiness masterProduct)
+        {
+            var frm = await GetFactoryAsync(contextGuid, prd, menu);
+            if (frm == null) return null;
+            frm._masterProduct = masterProduct;
+            if (!string.IsNullOrWhiteSpace(barcode))
+                frm._barcodeList.Add(new BarcodeBusiness(contextGuid)
+                {
+                    Guid = Guid.NewGuid(), BarCode = barcode.Trim(), PrdGuid = frm._currentProduct.Guid, Quantity = 1,
+                    CreateDate = DateTime.Now, ChangeStatus = EntityChangeSt.New
+                });
+            return frm;
+        }
+
+        /// <summary>The product's tax code and tax name as metadata rows, which the variation manager saves with the master.</summary>
+        public Dictionary<Guid, List<Tuple<string, string, EnDataType>>> ChildMetaDataDictionary =>
+            _currentProduct == null ? null : new Dictionary<Guid, List<Tuple<string, string, EnDataType>>>
+            {
+                { _currentProduct.Guid, _currentProduct.GetTaxMetaDataList() }
+            };
+
         /// <summary>True while one of the technical-info lists has the focus (the arrow keys stay with it).</summary>
         private bool TFocused { get; set; }
 
@@ -318,22 +344,25 @@ namespace AccountingUi.Products.Product
         private static short TechnicalIndex(object sender) =>
             (short)((sender as Control)?.Parent?.Name is { Length: > 0 } name && char.IsDigit(name[name.Length - 1]) ? name[name.Length - 1] - '0' : 1);
 
-        /// <summary>Fills list cmtno with the stored values of that technical type and selects t.</summary>
+        /// <summary>
+        /// Fills list cmtno with the values of that technical type stored for any product (an empty
+        /// first row means none) and selects the product's own value t, then enables its buttons.
+        /// </summary>
         private async Task LoadTechnicalInfoAsync(short cmtno, PrdTechnicalBusiness t, CancellationToken token = default)
         {
             try
             {
-                var list = (await PrdTechnicalBusiness.GetAllAsync(ContextGuid, cmtno, true, token))?.OrderBy(q => q.Name).ToList()
-                           ?? new List<PrdTechnicalBusiness>();
-                list.Insert(0, new PrdTechnicalBusiness(ContextGuid) { Guid = Guid.Empty, Name = "", TechnicalType = cmtno });
+                var names = (await PrdTechnicalBusiness.GetAllAsync(ContextGuid, cmtno, true, token))?
+                                .Select(q => q.Name?.Trim()).Where(q => !string.IsNullOrEmpty(q)).Distinct().OrderBy(q => q).ToList()
+                            ?? new List<string>();
+                if (!string.IsNullOrWhiteSpace(t?.Name) && !names.Contains(t.Name.Trim())) names.Add(t.Name.Trim());
+                names.Insert(0, "");
                 if (IsDisposed || token.IsCancellationRequested) return;
                 void Fill()
                 {
                     var cmb = TechnicalCombo(cmtno);
-                    cmb.DisplayMember = nameof(PrdTechnicalBusiness.Name);
-                    cmb.ValueMember = nameof(PrdTechnicalBusiness.Guid);
-                    cmb.DataSource = list;
-                    cmb.SelectedValue = t?.Guid ?? Guid.Empty;
+                    cmb.DataSource = names;
+                    cmb.SelectedItem = t?.Name?.Trim() ?? "";
                     TechnicalPanel(cmtno).Enabled = true;
                 }
                 while (!IsHandleCreated && !IsDisposed) await Task.Delay(100, token);
@@ -350,10 +379,15 @@ namespace AccountingUi.Products.Product
             1 => PNLT1, 2 => PNLT2, 3 => PNLT3, 4 => PNLT4, 5 => PNLT5, 6 => PNLT6, 7 => PNLT7, _ => PNLT8
         };
 
-        /// <summary>Copies the eight chosen technical values (their Guids; empty when none) to the product.</summary>
+        /// <summary>
+        /// Copies the eight chosen technical values to the product: its technical list (saved with
+        /// it) and the T1..T8 texts; an empty choice drops that value.
+        /// </summary>
         private void SetTechnicalInfo()
         {
-            string Value(int n) => TechnicalCombo(n).SelectedValue is Guid g && g != Guid.Empty ? g.ToString() : "";
+            string Value(int n) => TechnicalCombo(n).Text?.Trim() ?? "";
+            for (short n = 1; n <= 8; n++)
+                _currentProduct.AddToTechnicalList(Value(n), n);
             _currentProduct.T1 = Value(1);
             _currentProduct.T2 = Value(2);
             _currentProduct.T3 = Value(3);
@@ -364,47 +398,40 @@ namespace AccountingUi.Products.Product
             _currentProduct.T8 = Value(8);
         }
 
-        private async void BTNAddT1_Click(object sender, EventArgs e)
+        /// <summary>A new value for this list, chosen for the product.</summary>
+        private void BTNAddT1_Click(object sender, EventArgs e)
         {
             var n = TechnicalIndex(sender);
             var name = "";
             if (InputBoxCSharp.ShowInputDialog(ref name, Utilities.GetTranslate("عنوان جدید")) != DialogResult.OK ||
                 string.IsNullOrWhiteSpace(name)) return;
-            var item = new PrdTechnicalBusiness(ContextGuid) { Guid = Guid.NewGuid(), Name = name.Trim(), TechnicalType = n };
-            await SaveTechnicalAsync(n, item);
+            SetTechnicalChoice(n, null, name.Trim());
         }
 
-        private async void BTNEditT1_Click(object sender, EventArgs e)
+        /// <summary>Corrects the text of the product's value in this list.</summary>
+        private void BTNEditT1_Click(object sender, EventArgs e)
         {
             var n = TechnicalIndex(sender);
-            if (!(TechnicalCombo(n).SelectedItem is PrdTechnicalBusiness item) || item.Guid == Guid.Empty) return;
-            var name = item.Name;
+            var old = TechnicalCombo(n).Text?.Trim() ?? "";
+            if (old.Length == 0) return;
+            var name = old;
             if (InputBoxCSharp.ShowInputDialog(ref name, Utilities.GetTranslate("ویرایش عنوان")) != DialogResult.OK ||
                 string.IsNullOrWhiteSpace(name)) return;
-            item.Name = name.Trim();
-            await SaveTechnicalAsync(n, item);
+            SetTechnicalChoice(n, old, name.Trim());
         }
 
-        private async void BTNDeleteT1_Click(object sender, EventArgs e)
-        {
-            var n = TechnicalIndex(sender);
-            if (!(TechnicalCombo(n).SelectedItem is PrdTechnicalBusiness item) || item.Guid == Guid.Empty) return;
-            if (MessageBox.Show(Utilities.GetTranslate("مایل به حذف") + " " + item.Name + " ?", Utilities.GetTranslate("توجه"),
-                    MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
-            var res = await item.RemoveAsync(ContextGuid);
-            if (res.HasError) await this.ShowReturnedSavedFuncInfoAsync(res);
-            await LoadTechnicalInfoAsync(n, null, _closeToken.Token);
-        }
+        /// <summary>The product has no value in this list any more.</summary>
+        private void BTNDeleteT1_Click(object sender, EventArgs e) => TechnicalCombo(TechnicalIndex(sender)).SelectedItem = "";
 
-        private async Task SaveTechnicalAsync(short n, PrdTechnicalBusiness item)
+        /// <summary>Puts name in list n (in place of replaced when given) and selects it.</summary>
+        private void SetTechnicalChoice(short n, string replaced, string name)
         {
-            var res = await item.SaveAsync(_closeToken.Token);
-            if (res.HasError)
-            {
-                await this.ShowReturnedSavedFuncInfoAsync(res);
-                return;
-            }
-            await LoadTechnicalInfoAsync(n, item, _closeToken.Token);
+            var cmb = TechnicalCombo(n);
+            var names = (cmb.DataSource as List<string>)?.ToList() ?? new List<string> { "" };
+            if (replaced != null) names.Remove(replaced);
+            if (!names.Contains(name)) names.Add(name);
+            cmb.DataSource = names;
+            cmb.SelectedItem = name;
         }
 
         private void Cmt_GotFocus(object sender, EventArgs e)

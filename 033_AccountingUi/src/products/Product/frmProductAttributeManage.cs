@@ -2,6 +2,7 @@ using AccountingDal.Access.Interfaces;
 using AccountingDal.Settings;
 using AccountingUi.Assistance;
 using AccountingUi.Products.Variation;
+using AccountingUi.Products.Variation.UserControls;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Mapping;
@@ -229,7 +230,7 @@ namespace AccountingUi.Products.Product
                             _filteredList = _filteredList?.Where(x =>
                                 x.Name.StringComparisons(item, StringComparison.OrdinalIgnoreCase) ||
                                 x.IdProduct.StringComparisons(item, StringComparison.OrdinalIgnoreCase) ||
-                                x.Amount.StringComparisons(item, StringComparison.OrdinalIgnoreCase)
+                                x.Amount.ToString().StringComparisons(item, StringComparison.OrdinalIgnoreCase)
                             );
                         }
                     }
@@ -302,14 +303,14 @@ namespace AccountingUi.Products.Product
                 }
 
                 DGrid.Enabled = false;
-                frmProductNew frm = null;
+                FRMproduct frm = null;
                 if (prd == null)
                 {
-                    frm = await frmProductNew.GetFactoryAsync(ContextGuid, CurrentVariation, Access, "", MasterProduct);
+                    frm = await FRMproduct.GetFactoryAsync(ContextGuid, CurrentVariation, Access, "", MasterProduct);
                 }
                 else
                 {
-                    frm = await frmProductNew.GetFactoryAsync(ContextGuid, prd, Access, "", MasterProduct);
+                    frm = await FRMproduct.GetFactoryAsync(ContextGuid, prd, Access, "", MasterProduct);
                 }
 
                 if (await frm.ShowAsync(this) == DialogResult.OK)
@@ -416,7 +417,7 @@ namespace AccountingUi.Products.Product
                     // OK, and Modified is cleared first so FormClosing asks nothing.
                     if (CurrentVariation != null && (CurrentVariation?.MasterGuid ?? Guid.Empty) == Guid.Empty)
                     {
-                        if ((await ProductBusiness.GetAsync(ContextGuid, CurrentVariation.Guid)).Kind != EnProductKind.Attribute)
+                        if ((await ProductBusiness.GetAsync(ContextGuid, CurrentVariation.Guid)).Kind != EnProductKind.Variation)
                         {
                             Modified = false;
                             frm.Close();
@@ -431,7 +432,7 @@ namespace AccountingUi.Products.Product
                     // reloaded from it.
                     if (prd != null && (prd?.MasterGuid ?? Guid.Empty) == Guid.Empty)
                     {
-                        if ((await ProductBusiness.GetAsync(ContextGuid, prd.Guid)).Kind != EnProductKind.Attribute)
+                        if ((await ProductBusiness.GetAsync(ContextGuid, prd.Guid)).Kind != EnProductKind.Variation)
                         {
                             Modified = false;
                             frm.Close();
@@ -910,7 +911,7 @@ namespace AccountingUi.Products.Product
                                 "هشدار".Translate(), MessageBoxButtons.YesNo, MessageBoxIcon.Hand,
                                 MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) == DialogResult.Yes)
                         {
-                            MasterProduct.Kind = EnProductKind.Simple;
+                            MasterProduct.Kind = EnProductKind.SimpleProduct;
                             // Results accumulate, so an error from either save is shown.
                             returnedValue.AddReturnedValue(await MasterProduct.SaveAsync(true, 0, default, system, true, false));
                             if (returnedValue.HasError)
@@ -1132,7 +1133,7 @@ namespace AccountingUi.Products.Product
             {
                 try
                 {
-                    var frm = new FrmProductMain(ContextGuid, EnProductType.Goods, Access, null, null, "", "", false, true);
+                    var frm = new FrmProductMain(ContextGuid, EnProductType.Product, Access, null, null, "", "", false, true);
                     if (await frm.ShowAsync(this) != DialogResult.OK ||
                         frm?.LstProductSelectedGuid?.Any() != true)
                     {
@@ -1147,7 +1148,7 @@ namespace AccountingUi.Products.Product
                             continue;
                         }
 
-                        if (prd.Kind == EnProductKind.Attribute)
+                        if (prd.Kind == EnProductKind.Variation)
                         {
                             returnedValue.AddWarning(
                                 ("کالای " + prd.Name + " به عنوان کالای متنوع تعریف شده و امکان اضافه شدن به زیر مجموعه کالای جاری را ندارد").Translate());

@@ -12,5 +12,8 @@ namespace PacketParser.Settings.Accounting
         /// </summary>
         [DefaultValue(EnCurreny.Rial)]
         public EnCurreny CurrencyMode { get; set; }
+
+        /// <summary>Before a card-reader receipt, compare the bank balance shown with the amount (frmHavale).</summary>
+        public bool ChBalanceBeforePay { get; set; }
     }
 }

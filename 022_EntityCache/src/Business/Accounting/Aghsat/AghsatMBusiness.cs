@@ -30,7 +30,7 @@ using Serilog;
 
 namespace EntityCache.Business.Accounting.Aghsat
 {
-    public class AghsatMBusiness : BaseBusiness<AghsatMBusiness>, PacketParser.Entities.IAghsatAshkhas
+    public partial class AghsatMBusiness : BaseBusiness<AghsatMBusiness>, PacketParser.Entities.IAghsatAshkhas
     {
         #region Field(s)
         /// <summary>
@@ -126,10 +126,11 @@ namespace EntityCache.Business.Accounting.Aghsat
         public DateTime DateSarResid { get; set; } = DateTime.Now.AddMonths(1);
 
         /// <summary>
-        /// Write-only; read it through GetPrice or TotalPrice.
+        /// The instalment amount (GetPrice reads the same value; TotalPrice adds VajhEltezam).
         /// </summary>
         public decimal Price
         {
+            get => _price;
             set => _price = value;
         }
 
@@ -1226,7 +1227,7 @@ namespace EntityCache.Business.Accounting.Aghsat
         /// received. VajhEltezam is left unchanged.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfo> ElamPardakhtGuidAsync(string contextGuid, Guid guid, Guid recGuid,decimal r,
-            CancellationToken token, string tranName)
+            CancellationToken token = default, string tranName = "")
         {
             var res = new ReturnedSaveFuncInfo();
             try

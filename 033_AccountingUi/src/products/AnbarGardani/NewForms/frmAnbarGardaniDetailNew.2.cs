@@ -141,14 +141,14 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
         {
             try
             {
-                frmAnbarGardaniExcell frm = new frmAnbarGardaniExcell(this.ContextGuid, _cls);
+                FrmAnbargardaniAddExcel frm = new FrmAnbargardaniAddExcel(this.ContextGuid, _cls);
                 FormCustom.Utilities.CheckVisibility(this, "mnuFromExcel_Click");
                 if (frm.ShowDialog(this) == DialogResult.OK)
                 {
                     // Only imported rows with no error, a value and a non-zero counted quantity
                     // are added. A zero count from the spreadsheet would add nothing useful to the
                     // sheet.
-                    var newDetList = frm.Result?.Where(p => !p.HasError && p.value != null && p.value.QtRealAmount!=0).Select(p => p.value).ToList();
+                    var newDetList = frm.LstAnbargardani?.Where(p => !p.HasError && p.value != null && p.value.QtRealAmount!=0).Select(p => p.value).ToList();
                     // A null result and a result where every row was filtered out are handled the
                     // same way: the sheet and the grid are left untouched.
                     if (!(newDetList?.Any()??false))
@@ -374,7 +374,7 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
            
             try
             {
-                frmSelectAnbargardaniNumber frm = new frmSelectAnbargardaniNumber(this.ContextGuid);
+                FRM_SelectNumberAnabrgardani frm = new FRM_SelectNumberAnabrgardani(this.ContextGuid);
                 FormCustom.Utilities.CheckVisibility(this, "mnuImportFromSanad_Click");
                 if (frm.ShowDialog(this)== DialogResult.OK)
                 {

@@ -1,5 +1,3 @@
-using AccountingUi.Products.AnbarGardani.NewForms.Controllers;
-using AccountingUi.Products.AnbarGardani.NewForms.Models;
 using AccountingUi.Setting.Key.Key;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -266,6 +264,7 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
             }
         }
 
+#if false // another version's sheet accounts window (frmAnbarGardaniAccounts): this version's PrdAnbarGardaniBusiness holds no account fields
         private async void mnuChangeAccount_Click(object sender, EventArgs e)
         {
             try
@@ -277,6 +276,7 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
                 WebErrorLog.Instance.StartLog(ex);
             }
         }
+#endif
 
         private async void DGrid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {

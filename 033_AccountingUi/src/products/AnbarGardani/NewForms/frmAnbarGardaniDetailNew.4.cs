@@ -28,7 +28,7 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
         }
 
         private async Task LoadDetailsAsync(bool isLoadDetails, CancellationToken token,
-            IEnumerable<PrdAnbarGardaniDetBusiness> detList)
+            IEnumerable<PrdAnbarGardaniDetBusiness> detList = null)
         {
             try
             {

@@ -46,7 +46,7 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
                     Status = true,
                     TypeList = new List<EnProductType>()
                     {
-                        EnProductType.Physical
+                        EnProductType.Product
                     }
                 }, token);
 
@@ -233,7 +233,7 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
                         if (ReturnedInfo.HasError) { return; }
                         #endregion
                         ReturnedInfo.AddReturnedValue(
-                           await _cls.CheckValidationAsync(system, useBackgroundWorker: false,
+                           await _cls.CheckValidationAsync(system, isDeleteAction: false,
                             0), ReturnedState.Code);
                         if (ReturnedInfo.HasError) { return; }
 
@@ -252,10 +252,8 @@ namespace AccountingUi.Products.AnbarGardani.NewForms
                             }
                         }
 
-                        // The access ticket is refreshed only when the cache source is Web.
                         ReturnedInfo.AddReturnedValue(
-                             await _cls.SaveAsync(system, userGuid: 0,
-                              updateAccessTicket: Cache.Source == ENSource.Web, updateMainInfo: false),
+                             await _cls.SaveAsync(system),
                              ReturnedState.Code);
                         if (ReturnedInfo.HasError) { return; }
 

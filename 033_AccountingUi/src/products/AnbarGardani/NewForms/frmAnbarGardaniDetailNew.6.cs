@@ -25,7 +25,7 @@ public partial class frmAnbarGardaniDetailNew : AccountingBaseForm
 		{
 			try
 			{
-				AccountingUi.Assistance.frmDataCollectorParser f = new AccountingUi.Assistance.frmDataCollectorParser(base.ContextGuid, base.Access, Document.SendCodeFromAnbarGardani);
+				AccountingUi.Assistance.frmDataCollectorParser f = new AccountingUi.Assistance.frmDataCollectorParser(base.ContextGuid, Access, Document.SendCodeFromAnbarGardani);
 				if (f.ShowDialog(this) == DialogResult.OK)
 				{
 					ReturnedSaveFuncInfoWithValue<List<PrdAnbarGardaniDetBusiness>> rServiceInfo = await AccountingDal.AnbarGardani.DataCollectorDataParser.ParseDataAnbarGardaniAsync(base.ContextGuid, f.Data, f.FirstDepotGuid, system);

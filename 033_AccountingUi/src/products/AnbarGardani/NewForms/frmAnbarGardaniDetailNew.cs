@@ -263,14 +263,14 @@ public partial class frmAnbarGardaniDetailNew : AccountingBaseForm
             var user = await (await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token)).GetUserAsync(token);
             var sanadSt = await SanadBusiness.GetSanadSTByGuidTypeAsync(ContextGuid, _cls.Guid, Document.Prd, token);
             DateTime? kardexDate = default;
-            // The last kardex date is only looked up for permanent documents in offline mode;
+            // The last kardex date is only looked up for stock-count sheets on the local database;
             // otherwise it stays null and the date warning is skipped.
-            if (_cls.Type == SanadType.Permanent && Cache.Source == ENSource.Offline)
+            if (_cls.Type == SanadType.AnbarGardani && Cache.Source == ENSource.Local)
                 kardexDate = await KardexBusiness.GetLastRecordDateAsync(ContextGuid, true);
             _checkacttoken?.Cancel();
             _checkacttoken = new CancellationTokenSource(60000);
             var tokenAcc = CancellationTokenSource.CreateLinkedTokenSource(_checkacttoken.Token, token).Token;
-            var dataCollectorAccess = await DataCollectorDataParser.CheckAccessAsync(ContextGuid, this, tokenAcc);
+            var dataCollectorAccess = await DataCollectorDataParser.CheckAccessAsync(ContextGuid, this);
             if (IsDisposed || token.IsCancellationRequested) return;
             while (!IsHandleCreated) { await Task.Delay(100); if (IsDisposed || token.IsCancellationRequested) return; }
             if (IsDisposed || token.IsCancellationRequested) return;
@@ -282,9 +282,9 @@ public partial class frmAnbarGardaniDetailNew : AccountingBaseForm
                     // Quantity is shown only with the see-stock right, and online only for
                     // documents with local edits.
                     Dg_Amount.Visible = user.UserAccess.AnbarGardani.AnbarGardani_SeeMojodi
-                                        && (Cache.Source == ENSource.Offline || _cls.ChangeStatus == EntityChangeSt.Edited);
-                    Dg_UnitPrice.Visible = user.UserAccess.AnbarGardani.AnbarGardani_SeeKardex && Cache.Source == ENSource.Offline;
-                    dgLastAnbarGardaniDateSh.Visible = Cache.Source == ENSource.Offline;
+                                        && (Cache.Source == ENSource.Local || _cls.ChangeStatus == EntityChangeSt.Edited);
+                    Dg_UnitPrice.Visible = user.UserAccess.AnbarGardani.AnbarGardani_SeeKardex && Cache.Source == ENSource.Local;
+                    dgLastAnbarGardaniDateSh.Visible = Cache.Source == ENSource.Local;
 
                     // A preset depot locks the combo so the user cannot count a different
                     // warehouse.
@@ -296,8 +296,8 @@ public partial class frmAnbarGardaniDetailNew : AccountingBaseForm
 
                     // A final document is treated as read-only whether the final status comes from
                     // the stored document or from this entity.
-                    if (sanadSt == SanadSt.DaemSanad ||
-                        _cls.SanadSt == SanadSt.DaemSanad)
+                    if (sanadSt == SanadSt.Daemi ||
+                        _cls.SanadSt == SanadSt.Daemi)
                     {
                         this.ShowWarning(Utilities.GetTranslate("این سند دائم شده و در این حالت فقط قادر به مشاهده و چاپ اطلاعات می باشید"), "هشدار");
                         btnSabt.Enabled = false;
@@ -306,7 +306,7 @@ public partial class frmAnbarGardaniDetailNew : AccountingBaseForm
 
                     // Online, nothing may be saved or deleted until the server has accepted the
                     // document.
-                    if (Cache.Source != ENSource.Offline && _cls.ServerStatus != ServerStatusForClient.Accepted)
+                    if (Cache.Source != ENSource.Local && _cls.ServerStatus != ServerStatusForClient.Accepted)
                     {
                         picDelete.Enabled = btnSabt.Enabled = false;
                         mnuFromExcel.Enabled = false;
@@ -319,7 +319,7 @@ public partial class frmAnbarGardaniDetailNew : AccountingBaseForm
                     {
                         btnSabt.Enabled = picDelete.Enabled = false;
                     }
-                    else if (_cls.ChangeStatus == EntityChangeSt.Finalized && !user.UserAccess.AnbarGardani.AnbarGardani_Update)
+                    else if (_cls.ChangeStatus == EntityChangeSt.NotChanged && !user.UserAccess.AnbarGardani.AnbarGardani_Update)
                     {
                         this.ShowWarning(Utilities.GetTranslate($"کاربرگرامی شما مجوز ویرایش انبارگردانی را ندارید"), "هشدار");
                         btnSabt.Enabled = false;
@@ -397,7 +397,7 @@ public partial class frmAnbarGardaniDetailNew : AccountingBaseForm
                 return;
             }
             lblNumber.Text = id2.ToString();
-            _cls.SetId2(id2);
+            _cls.SetId2(id2, default);
         }
         catch (Exception e)
         {

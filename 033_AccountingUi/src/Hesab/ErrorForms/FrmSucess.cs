@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using AccountingUi.UC;
 using FormCustom.Cache;
 
-namespace AccountingUi.FrmMainPartials
+namespace AccountingUi.Hesab.ErrorForms
 {
     /// <summary>
     /// The page the main window adds to the checks' window (frmParentAggregator) when the
