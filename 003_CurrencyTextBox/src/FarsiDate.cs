@@ -26,7 +26,11 @@ namespace FormCustom.CurrencyTextBox
             FourThree = 7,
             Byamad = 8,
             // The product form's date style; it shows no tooltip (ShowTolltip's default).
-            Model1 = 9
+            Model1 = 9,
+            // The settings window's fiscal-year dates; like Model1 it shows no tooltip.
+            YearMonthDay = 10,
+            // The phone book's dates (032 UCPhoneBook); like Model1 it shows no tooltip.
+            NonSeparatorLeadingZero = 11
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ namespace PayamakDAL
         public DSSMS()
         {
             Tables.Add(new SMS_ApplicationSettingDataTable());
+            AddPhoneBookTables();
         }
 
         public SMS_ApplicationSettingDataTable SMS_ApplicationSetting => (SMS_ApplicationSettingDataTable)Tables["SMS_ApplicationSetting"];

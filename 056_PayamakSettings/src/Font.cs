@@ -9,6 +9,8 @@ namespace PayamakSettings
     /// </summary>
     public class Font
     {
+        /// <summary>FontProgram read off the UI thread (its first read goes to the settings table).</summary>
+        public static System.Threading.Tasks.Task<System.Drawing.Font> GetFontProgramAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => FontProgram, token);
         public static System.Drawing.Font _FontProgram = null;
         private static string _Name = "";
         private static string _Size = "";

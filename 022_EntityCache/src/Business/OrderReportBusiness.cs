@@ -34,6 +34,10 @@ namespace EntityCache.Business
         public Guid TemplateGuid => Guid;
         /// <summary>Set when the order is in the current user's template list of its type.</summary>
         public bool TemplateStatus { get; set; }
+        /// <summary>تیک ردیف در فهرست فاکتورها (انتخاب برای چاپ، ابطال، پیوست ...)</summary>
+        public bool IsChecked { get; set; }
+        /// <summary>اسناد دریافت/پرداختی که به این فاکتور پیوند خورده اند</summary>
+        public System.Collections.Generic.List<WebTableRelationShip> LinkedSanad { get; set; }
         public Guid? PriceTypeGuid { get; set; }
 
         public EnTaxResult TaxResult { get; set; }

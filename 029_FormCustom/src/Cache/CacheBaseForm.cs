@@ -67,6 +67,18 @@ namespace FormCustom.Cache
             }
         }
 
+        /// <summary>
+        /// Ends with the form's DialogResult when it closes; callers that show the form modeless
+        /// (Show) await it.
+        /// </summary>
+        public TaskCompletionSource<DialogResult> DialogResultTask { get; } = new TaskCompletionSource<DialogResult>();
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            DialogResultTask.TrySetResult(DialogResult);
+        }
+
         /// <summary>Shows the form as a dialog of owner; the task ends with the dialog's result.</summary>
         public Task<DialogResult> ShowAsync(IWin32Window owner = null)
             => Task.FromResult(owner == null ? ShowDialog() : ShowDialog(owner));

@@ -213,7 +213,7 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
     {
         try
         {
-            FRMAnbarGardaniDetails frm = new(ContextGuid, new PrdAnbarGardaniBusiness(ContextGuid), Access, true);
+            Products.AnbarGardani.NewForms.frmAnbarGardaniDetailNew frm = new(ContextGuid, new PrdAnbarGardaniBusiness(ContextGuid), Access, true);
             Master.DisplayFrm(frm, true);
         }
         catch (Exception ex)

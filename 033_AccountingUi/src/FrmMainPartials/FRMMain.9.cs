@@ -54,9 +54,9 @@ namespace AccountingUi.FrmMainPartials
                     // case the two cheque tasks stay null and are never awaited.
                     if (_source == ENSource.Bama)
                     {
-                        writeFirstPaymentData = Task.Run(FirstPaymentImport.WriteDataAsync);
-                        sanadFarazmAndEmamAndItem = Task.Run(ChequeTafsilUpdate.Do);
-                        bazsaziChequePayment = Task.Run(ChequeTafsilUpdate.BazSazyChequePayment);
+                        writeFirstPaymentData = Task.Run(() => PardakhtBusiness.FixDataAsync(ContextGuid, token, system));
+                        sanadFarazmAndEmamAndItem = Task.Run(() => ChequeMOperationBusiness.FixDataAsync(ContextGuid, system, token));
+                        bazsaziChequePayment = Task.Run(() => ChequeShOperationBusiness.FixDataAsync(ContextGuid, system, token));
                     }
                     else
                     {
@@ -110,7 +110,7 @@ namespace AccountingUi.FrmMainPartials
                         cl25Task = Task.Run(() => clsMoghayerat25.GetAllAsync(ContextGuid));
                         cl27Task = Task.Run(() => clsMoghayerat27.GetAllAsync(ContextGuid));
                         cl28Task = Task.Run(() => clsMoghayerat28.GetAllAsync(ContextGuid));
-                        moghayerChqAvalDoreTask = Task.Run(clsMoghayerat31.FineErrorAsync);
+                        moghayerChqAvalDoreTask = Task.Run(() => ChequeMOperationBusiness.GetAllAvalDoreMoghyerat(ContextGuid, token));
                         // This check runs with CancellationToken.None, so cancelling the token
                         // does not stop it. Cancellation only takes effect at the IsDisposed or
                         // IsCancellationRequested checks between stages.

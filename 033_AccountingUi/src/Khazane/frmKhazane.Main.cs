@@ -74,6 +74,17 @@ namespace AccountingUi.Khazane
             Cancel_Click += BtnCancel_Click;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _resetBindingToken?.Cancel();
+                components?.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+
         private async void UcMoeinTafsil_TafsilSelected(Guid tafsilGuid)
         {
             try

@@ -25,13 +25,15 @@ using static PacketParser.Events;
 
 namespace AccountingUi.Setting
 {
-    public partial class FRMSettings : CacheBaseForm
+    public partial class FrmSettings
     {
+#if false // the window's Part is FRMSettings.3.3.cs (same members and two more)
         public enum Part : short
         {
             OnvaneSaleMali = 1,
             Coding_Sanad = 2
         }
+#endif
 
         /// <summary>
         /// Writes the form's values into the caller's settings object; it does not persist them.

@@ -45,7 +45,9 @@ namespace AccountingUi.Setting
             localSetting.Payamak.Payamak_Manage_Dore = (int) this.NUHDore.Value;
             localSetting.Payamak.RunAfterInitializeProgram = this.ChkRunService.Checked;
             localSetting.Payamak.LotteryStatus = (PayamakSendStatus) (short) this.cmbGhore.SelectedIndex;
+#if false // another version: an account object built and dropped (PayamakDAL.Business.SMSNet_Account exists nowhere); the account id is saved by SetDataAsync
             new SMSNet_Account(localSetting.Payamak.Account_ID) { Title = this.TXTPayamak_Address.Text };
+#endif
         }
         catch (Exception exception)
         {

@@ -802,9 +802,8 @@ namespace AccountingUi.Setting
         {
             try
             {
-                // The SMS account id is written into the cached local setting object. The title is
-                // shown only in the address box.
-                var setting = await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid);
+                // The chosen SMS account id is kept for SetDataAsync to save; the title is shown
+                // only in the address box.
                 var frmAccountMain = new PayamakUi.Users.FRMAccountMain(ContextGuid);
                 FormCustom.Utilities.CheckVisibility(this, "BTNPayamakList_Click", @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\AccountingUi\AccountingUi\Setting\FRMSettings.cs");
                 // On cancel this returns before Dispose, so the dialog is disposed only after an
@@ -812,7 +811,7 @@ namespace AccountingUi.Setting
                 var result = frmAccountMain.ShowDialog(this) != DialogResult.OK;
                 if (result)
                     return;
-                setting.Payamak.Account_ID = frmAccountMain.SmsAccount.Id;
+                _payamakAccountId = frmAccountMain.SmsAccount.Id;
                 TXTPayamak_Address.Text = frmAccountMain.SmsAccount.Title;
                 frmAccountMain.Dispose();
             }
@@ -826,10 +825,9 @@ namespace AccountingUi.Setting
         {
             try
             {
-                var setting = await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid);
                 // An account id of 0 stands for no SMS account, and the address box is cleared to
                 // match.
-                setting.Payamak.Account_ID = 0;
+                _payamakAccountId = 0;
 
                 TXTPayamak_Address.Text = "";
             }

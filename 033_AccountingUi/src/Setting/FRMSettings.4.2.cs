@@ -618,6 +618,7 @@ public partial class FrmSettings
         }
     }
 
+#if false // another version (FrmExcessTimeService, ExaminationTime exist nowhere); the window's pick of the excess-service product, loaded and saved as _excessServiceProductGuid, is FRMSettings.10.2.cs
     private async void btnExcessService_Click(object sender, EventArgs e)
     {
         try
@@ -634,6 +635,7 @@ public partial class FrmSettings
             SerilogGlobal.Log.Error(ex, "");
         }
     }
+#endif
 
     private void button1_Click(object sender, EventArgs e)
     {

@@ -1,6 +1,5 @@
 namespace AccountingUi.Setting
 {
-    [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
     public partial class FrmSettings : FormCustom.AccountingBaseForm
     {
 

@@ -4,21 +4,11 @@ using Microsoft.VisualBasic.CompilerServices;
 using System.Windows.Forms;
 using FormCustom;
 using DevComponents.DotNetBar.Controls;
-using PayamakHesabdari;
-using PayamakHesabdari.PishFroosh;
 using PayamakDAL.DAL;
-using PayamakUi.PishFroosh;
-using AccountingUi.Class;
-using ClassLib.Helper;
-using DAL;
-using AccountingDal.Dal;
 using PayamakSettings;
-using AccountingUi.Tafsili;
-using AccountingDal.DataModels;
 
 namespace AccountingUi.Setting
 {
-    [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
     public partial class FrmSettings : AccountingBaseForm
     {
         [DebuggerStepThrough()]

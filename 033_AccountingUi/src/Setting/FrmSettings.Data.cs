@@ -10,7 +10,8 @@ using PacketParser.Settings.Accounting;
 
 namespace AccountingUi.Setting
 {
-    // The window's load and save: FRMSettings_Load awaits GetDataAsync, btnSaveSetting_Click awaits SetDataAsync.
+    // The window's load and save: FRMSettings_Load awaits GetDataAsync, btnSaveSetting_Click awaits SetDataAsync
+    // (which writes the coding lengths, fiscal year and tax accounts through FRMSettings.10.2.cs Save_).
     // Each reads or writes the shared accounting settings and the current cashier's settings through the
     // pieces' own loaders (settings -> controls) and setters (controls -> settings).
     public partial class FrmSettings
@@ -22,6 +23,7 @@ namespace AccountingUi.Setting
             try
             {
                 _currentCashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
+                _payamakInstance = ClientHub.AccountingHubs.PayamakClientHubInstances.GetInstance(ContextGuid); // LoadData shows the SMS account's title through it
                 var localSetting = await LocalSettingBusiness.GetSettingAsync(ContextGuid);
                 var userSetting = _currentCashier?.Settings ?? new PacketParser.Settings.Accounting.UserSettings.UserSettings();
 
@@ -63,7 +65,10 @@ namespace AccountingUi.Setting
                 _currentCashier ??= await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
 
                 SetPublicSetting(localSetting);
+                await Save_(localSetting);
                 SetPayamakSetting(localSetting);
+                if (_payamakAccountId.HasValue)
+                    localSetting.Payamak.Account_ID = _payamakAccountId.Value;
                 SetPayamakSarresidSetting(localSetting);
                 SetProduct_TowSetting(localSetting);
                 SetBarcodeSetting(localSetting);

@@ -32,6 +32,7 @@ namespace AccountingUi.Setting
         private Guid _customerDefaultTitleGuid;
         private Guid _customerDefaultGroupGuid;
         private List<string> _taxServerUrls = new List<string>();
+        private int? _payamakAccountId; // the SMS account picked or cleared on the SMS tab (null: unchanged)
 
         // Controls that code of this window reads and writes but that no designer piece creates:
         // they hold the loaded value so that saving writes it back unchanged.
@@ -249,20 +250,39 @@ namespace AccountingUi.Setting
             }
         }
 
-        private async void btnKiosk_ProductGroupSelect_Click(object sender, EventArgs e)
+        // The kiosk tab's group button: the pick is FRMSettings.10.2.cs btnKiosk_ProductGroup_Click.
+        private void btnKiosk_ProductGroupSelect_Click(object sender, EventArgs e) => btnKiosk_ProductGroup_Click(sender, e);
+
+        // The goods that stand for the making fee and for the seller's profit (frmDecimalOrderDetailCalculation
+        // leaves them out of its sums); saved by SetDataAsync.
+        private async void btnSearchFeeProduct_Click(object sender, EventArgs e)
+        {
+            var guid = await PickProductAsync(lblDefaultFeeProduct);
+            if (guid != null)
+                _productFeeDefaultGuid = guid;
+        }
+
+        private async void btnSearchProfitProduct_Click(object sender, EventArgs e)
+        {
+            var guid = await PickProductAsync(lblDefaultProfitProduct);
+            if (guid != null)
+                _productProfitDefaultGuid = guid;
+        }
+
+        private async Task<Guid?> PickProductAsync(Label label)
         {
             try
             {
-                using var frm = new Selection.ProductGroup.FrmProductGroupSelectionMain(ContextGuid, isForSelect: true);
-                if (frm.ShowDialog(this) != DialogResult.OK)
-                    return;
-                _kioskSelectedGroupGuid = frm.SelectedGuid;
-                if (_kioskSelectedGroupGuid != Guid.Empty)
-                    lblKiosk_ProductGroupName.Text = (await EntityCache.Business.Accounting.Selection.ProductGroup.PrdGroupSelectedListBusiness.GetAsync(ContextGuid, _kioskSelectedGroupGuid))?.Title ?? "";
+                using var frm = new Products.Product.FrmProductMain(ContextGuid, EnProductType.Product, Access, isSelector: true);
+                if (frm.ShowDialog(this) != DialogResult.OK || frm.SelectedGuid == Guid.Empty)
+                    return null;
+                label.Text = (await ProductCompactBusiness.GetAsync(ContextGuid, frm.SelectedGuid, system))?.Name ?? "";
+                return frm.SelectedGuid;
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                return null;
             }
         }
 

@@ -69,7 +69,7 @@ namespace AccountingUi.TransferMali
         {
             try
             {
-                Products.AnbarGardani.FRMAnbarGardaniDetails frm = new Products.AnbarGardani.FRMAnbarGardaniDetails(ContextGuid, Access);
+                Products.AnbarGardani.NewForms.frmAnbarGardaniDetailNew frm = new Products.AnbarGardani.NewForms.frmAnbarGardaniDetailNew(ContextGuid, Access);
                 FormCustom.Utilities.CheckVisibility(this);
                 frm.ShowDialog(this);
                 frm.Dispose();
@@ -270,7 +270,7 @@ namespace AccountingUi.TransferMali
                         }
                     }
                 }
-                AccountingUi.Products.AnbarGardani.FRMAnbarGardaniDetails frm = new Products.AnbarGardani.FRMAnbarGardaniDetails(ContextGuid, anbarItem, Access,false);
+                AccountingUi.Products.AnbarGardani.NewForms.frmAnbarGardaniDetailNew frm = new Products.AnbarGardani.NewForms.frmAnbarGardaniDetailNew(ContextGuid, anbarItem, Access,false);
                 FormCustom.Utilities.CheckVisibility(this);
 
                 frm.FormClosed += Frm_FormClosed;

@@ -1,24 +1,11 @@
-using AccountingDal.Module;
-using AccountingUi.factor.reports;
-using CardReqMD;
-using CheckPrice;
-using CheckRPT;
 using EntityCache.Business;
 using FormCustom;
-using Logistic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PacketParser.Entities;
-using PacketParser.Entities.Auxiliary;
-using PacketParser.Entities.Extensions;
-using PacketParser.Entities.HelperEntities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Enums.Industrial;
-using PacketParser.Enums.Payamak;
-using PacketParser.Extentions;
 using PacketParser.Settings.Accounting;
 using PayamakDAL.Entity;
-using PayamakUi.Model;
 using Serilog;
 using Softgroup.NetCalculator;
 using Stimulsoft.Report;
@@ -28,9 +15,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Telerik.WinControls.UI.Gallery;
-using TimeAttendanceDAL.Context;
-using TimeAttendanceDAL.Entity;
 
 namespace AccountingUi.factor
 {

@@ -1,25 +1,15 @@
-using InstanceProviders;
-using AccountingUi.AccountUser;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.LkService;
-using EntityCache.Business.WorkFlow;
-using FormCustom.Accounting.Document.PRD;
 using FormCustom.Cache;
-using FormCustom.Dialog;
 using FormCustom.LockService;
 using FormCustom.LockService.Class;
-using FormCustom.Reports;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Communication.Packets.Accounting.Main;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.WorkFlow;
 using PacketParser.LkService;
-using PacketParser.Properties;
 using PacketParser.Settings.Accounting;
-using PayamakUi.MsgBox;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -106,7 +96,7 @@ public partial class ClsFactorGrid : UserControl, ISupportInitialize, IHasContex
 		}
 	}
 
-	private async void Dgrid_KeyDown(object sender, KeyEventArgs e)
+	public async void Dgrid_KeyDown(object sender, KeyEventArgs e)
 	{
 		using (JaegerMonitor jaegerMonitor = new JaegerMonitor())
 		{

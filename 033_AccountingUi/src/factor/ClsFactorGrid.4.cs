@@ -6,8 +6,6 @@ using PacketParser.Settings.Accounting;
 using FormCustom;
 using AccountingUi.Factor.Assistance;
 using Serilog;
-using PacketParser.Extensions;
-using PacketParserStandard.Extensions;
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -55,6 +53,8 @@ namespace AccountingUi.factor
       }
     }
 
+    // FocusGrid/FocusGridOld belong to another version of the grid (its SelectedOrderDetail/CheckForTotals and a delay setting none of this one holds); nothing calls them.
+#if false
     private async Task FocusGrid(OrderDetailBusiness e)
     {
       try
@@ -185,5 +185,6 @@ namespace AccountingUi.factor
         Log.Error(ex, "");
       }
     }
+#endif
   }
 }

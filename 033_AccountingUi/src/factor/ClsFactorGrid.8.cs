@@ -96,7 +96,7 @@ namespace AccountingUi.factor
 
                 var pnaleVivices = s.Factors.ViewPRDForm;
                 var InsertPRDQT = s.Factors.InsertPRDQT;
-                var frm = new FrmProductMain(ContextGuid, EnProductType.Serializable, Access, _order, Guid.Empty,"", Current.Code, InsertPRDQT, pnaleVivices);
+                var frm = new FrmProductMain(ContextGuid, EnProductType.None, Access, _order, Guid.Empty,"", Current.Code, InsertPRDQT, pnaleVivices);
                 this.CheckVisibility();
 
                 if (frm.ShowDialog(this) == DialogResult.OK)

@@ -1574,6 +1574,9 @@ namespace PacketParser.Entities
         Attendance = 283,
         // The system that 033 CLSEditSanad re-saves cheques and production sheets under.
         Payamakgostar = 284,
+        // The systems the invoice grid (033 ClsFactorGrid) edits its lines under: the desktop window and the shop (POS) view.
+        WinApplication = 285,
+        Pos = 286,
     }
     public enum EnDataType : short
     {

@@ -16,7 +16,7 @@ namespace PayamakDAL.Business
     /// Wraps one phone-book group row. Loading and saving never throw; failures are logged, and a
     /// failed load leaves the defaults in place.
     /// </summary>
-    public class PhonBookGroup
+    public partial class PhonBookGroup
     {
         public PhonBookGroup(short id)
         {
@@ -118,7 +118,7 @@ namespace PayamakDAL.Business
         /// Errors are logged and attached to the result, so callers get a partial or empty list
         /// rather than an exception. Rows that fail to map are skipped.
         /// </summary>
-        public static async Task<ReturnedSaveFuncInfoWithValue<List<PhonBookGroup>>> GetAllAsync(CancellationToken Token)
+        public static async Task<ReturnedSaveFuncInfoWithValue<List<PhonBookGroup>>> GetAllAsync(CancellationToken Token = default)
         {
             var monitor = new JaegerMonitor();
             var ret = new ReturnedSaveFuncInfoWithValue<List<PhonBookGroup>>() { value = new List<PhonBookGroup>() };

@@ -82,7 +82,7 @@ namespace PayamakDAL.Business
         /// Same contract as the group list: logged errors go into ret, and rows that fail to map
         /// are omitted.
         /// </summary>
-        public static async Task<ReturnedSaveFuncInfoWithValue<List<PhonBookTitle>>> GetAll(CancellationToken Token)
+        public static async Task<ReturnedSaveFuncInfoWithValue<List<PhonBookTitle>>> GetAll(CancellationToken Token = default)
         {
             var monitor = new JaegerMonitor();
             var ret = new ReturnedSaveFuncInfoWithValue<List<PhonBookTitle>>() { value = new List<PhonBookTitle>() };

@@ -190,7 +190,7 @@ namespace PayamakDAL.Business
         /// Gregorian value. Only Field1 to Field4 are passed. Returns false after logging if the
         /// DAL call throws. The insert does not assign Id back to this object.
         /// </summary>
-        public async Task<bool> SaveAsync()
+        public async Task<bool> SaveAsync(CancellationToken token = default)
         {
             try
             {
@@ -713,7 +713,7 @@ namespace PayamakDAL.Business
         /// This is a soft delete: every contact in the group stays in the table with ST set to
         /// false.
         /// </summary>
-        public static async Task<bool> DeleteGroupsAsync(short groupId)
+        public static async Task<bool> DeleteGroupsAsync(short groupId, CancellationToken token = default)
         {
             try
             {

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using System.Drawing.Drawing2D;
 
-using EntityCacheStandard;
 
 namespace PayamakUi.Forms.FRMPhoneBook
 {
