@@ -1,4 +1,3 @@
-using SSP1126.PcPos.Net2;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
 

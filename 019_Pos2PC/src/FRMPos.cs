@@ -70,10 +70,10 @@ namespace Pos2PC
                 // the form is still built with _Price at 0.
                 switch (currencyMode)
                 {
-                    case EnCurreny.IRR:
+                    case EnCurreny.Rial:
                         this._Price = price;
                         break;
-                    case EnCurreny.IRT:
+                    case EnCurreny.Toman:
                         this._Price = price * 10;
                         break;
                     default:
@@ -557,7 +557,7 @@ namespace Pos2PC
                         }));
                     }
                     else
-                        System.Windows.Forms.Application.Run(new FrmShowErrorMessage(base.ContextGuid, ret, "خطا در ارتباط با پایانه", MessageBoxButtons.OK, false, LanguageTypes.FA));
+                        System.Windows.Forms.Application.Run(new FrmShowErrorMessage(base.ContextGuid, ret, "خطا در ارتباط با پایانه", MessageBoxButtons.OK, false, LanguageTypes.Farsi));
                 }
             }
 
@@ -580,7 +580,7 @@ namespace Pos2PC
                 Line = 1;
 
                 #region پارسیان
-                if (_ConnectionType == EnumConnectionType.ETE)
+                if (_ConnectionType == EnumConnectionType.ParsianBitellSerial)
                 {
                     PacketParser.PosToPc.TejaratElectronicParsian.PcPosParsian pcpospars = new PacketParser.PosToPc.TejaratElectronicParsian.PcPosParsian();
                     pcpospars.Amount = _Price.ToString();
@@ -687,15 +687,15 @@ namespace Pos2PC
                     Line = 21;
                     AsanPardakhtPOS posAsanPardakht = new AsanPardakhtPOS(SerialPortName_IP, BaudRate_TCPPortNO, 300000);
                     Line = 22;
-                    posAsanPardakht.StartTransaction(_Price, 99000);
-                    Line = 23;
                     posAsanPardakht.pos_DataRecived += new AsanPardakhtPOS.pos_DataRecivedEventHandler(AsanPardakht_DataRecived);
+                    Line = 23;
+                    posAsanPardakht.StartTransaction(_Price, 99000);
                     Line = 24;
                 }
                 #endregion
 
                 #region سامان KiShن
-                else if (_ConnectionType == EnumConnectionType.SamanKish)
+                else if (_ConnectionType == EnumConnectionType.SamanKishTCP)
                 {
                     Line = 25;
                 }
@@ -769,13 +769,13 @@ namespace Pos2PC
                 #endregion
 
                 #region سداد
-                else if (_ConnectionType == EnumConnectionType.Belrotor)
+                else if (_ConnectionType == EnumConnectionType.Belrotor_BlueBird)
                 {
-                    var cPcPosBelrotor = new PacketParser.PosToPc.Belrotor.Classes.PcPosBelrotor();
+                    var cPcPosBelrotor = new PacketParser.PosToPc.Belrotor.Classes.PcPosBelrotor(PacketParser.Entities.EnBelrotorDeviceType.BlueBird);
                     cPcPosBelrotor.Amount = _Price.ToString();
                     cPcPosBelrotor.Ip = _SerialPortName_IP;
                     cPcPosBelrotor.Port = (int)BaudRate_TCPPortNO;
-                    cPcPosBelrotor.ConnectionType = PacketParser.Entities.EnBelrotorPcPosConnectionType.TCP;
+                    cPcPosBelrotor.ConnectionType = PacketParser.Entities.EnBelrotorPcPosConnectionType.Lan;
                     // This call blocks the pool thread until the terminal answers. A null result
                     // leaves every field unchanged and shows nothing.
                     PacketParser.PosToPc.Belrotor.Classes.PosResult posResult = cPcPosBelrotor.SyncSaleTransaction();
@@ -828,7 +828,7 @@ namespace Pos2PC
             _CardNumber = posToPcManager.CardNumber;
             _RefrencedNumber = posToPcManager.RefrencedNumber;
             _SequenceNumber = posToPcManager.SequenceNumber;
-            if (posToPcManager.Result != PacketParser.PosToPc.TejaratElectronicParsian.PcPosParsian.Result.success)
+            if (posToPcManager.Result != (int)PacketParser.PosToPc.TejaratElectronicParsian.PcPosParsian.Result.success)
             {
                 _Error = true;
                 _Message = posToPcManager.ProcessResult();

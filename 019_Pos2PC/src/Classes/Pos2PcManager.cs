@@ -93,7 +93,7 @@ namespace Pos2PC.Classes
                 await sem.WaitAsync();
                 // Exactly one branch runs. A ConnectionType not listed here starts no sale and
                 // returns an empty result.
-                if (Config.ConnectionType == EnumConnectionType.ParsDian)
+                if (Config.ConnectionType == EnumConnectionType.ParsianBitellSerial)
                 {
                     PcPosBase ppos = new PcPosParsian
                     {
@@ -136,7 +136,7 @@ namespace Pos2PC.Classes
                         Log.Error(ex, "");
                     }
                 }
-                else if (Config.ConnectionType == EnumConnectionType.Pishkhan)
+                else if (Config.ConnectionType == EnumConnectionType.SSP_v1126)
                 {
                     // The previous factory is disposed before a new one is created. A failing
                     // Dispose is logged and does not stop the new sale.
@@ -169,10 +169,10 @@ namespace Pos2PC.Classes
                 else if (Config.ConnectionType == EnumConnectionType.AsanPardakht)
                 {
                     var pos = new AsanPardakhtPOS(Config.SerialPortNameIp, Config.BaudRateTcpPortNo, 300000);
-                    pos.StartTransaction(Config.Price, 99000);
                     pos.pos_DataRecived += AsanPardakht_DataRecived;
+                    pos.StartTransaction(Config.Price, 99000);
                 }
-                else if (Config.ConnectionType == EnumConnectionType.TCP)
+                else if (Config.ConnectionType == EnumConnectionType.Pasargad)
                 {
                     TcpClient client = null;
                     try
@@ -220,15 +220,15 @@ namespace Pos2PC.Classes
                         Log.Error(ex, "");
                     }
                 }
-                else if (Config.ConnectionType == EnumConnectionType.Belrotor)
+                else if (Config.ConnectionType == EnumConnectionType.Belrotor_BlueBird)
                 {
                     // The reply is taken from the return value of SyncSaleTransaction, so this
                     // sale completes within this call.
-                    var belrotorPos = new PcPosBelrotor(EnBelrotorDeviceType.Fanava);
+                    var belrotorPos = new PcPosBelrotor(EnBelrotorDeviceType.BlueBird);
                     belrotorPos.Amount = Config.Price.ToString();
                     belrotorPos.Ip = Config.SerialPortNameIp;
                     belrotorPos.Port = (int)Config.BaudRateTcpPortNo;
-                    belrotorPos.ConnectionType = EnBelrotorPcPosConnectionType.Tcp;
+                    belrotorPos.ConnectionType = EnBelrotorPcPosConnectionType.Lan;
                     var result = belrotorPos.SyncSaleTransaction();
                     // A null result sets no property, adds no error and raises no event.
                     if (result != null)

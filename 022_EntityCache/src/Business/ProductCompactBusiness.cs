@@ -13,7 +13,7 @@ namespace EntityCache.Business
     /// The light form of a product (names, code, group, unit and the eight sell prices) that lists
     /// and pickers read. Reads go through the IProductCompact repository of the given context.
     /// </summary>
-    public class ProductCompactBusiness : Serializable<ProductCompactBusiness>, IProductCompact, IHasContext
+    public partial class ProductCompactBusiness : Serializable<ProductCompactBusiness>, IProductCompact, IHasContext
     {
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; } = DateTime.Now;

@@ -636,7 +636,7 @@ namespace AccountingUi.Hotel
         {
             try
             {
-                var frm = new Products.AnbarGardani.FRMAnbarGardaniDetails(ContextGuid,
+                var frm = new Products.AnbarGardani.NewForms.frmAnbarGardaniDetailNew(ContextGuid,
                     new PrdAnbarGardaniBusiness(ContextGuid), Access);
                 Master.DisplayFrm(frm, true);
             }

@@ -998,6 +998,9 @@ namespace AccountingUi.Khazane
             {
                 CurrentWageType = (WageTypeForDisplay)WageTypeBindingSource.Current;
 
+                // The wage types with help text (TabindedShavi, Daryafti, Pardakhti) and their help window frmWageHelper
+                // are another version's: this version's EnWageType holds none of them, so the help icon stays hidden.
+#if WAGE_HELP_OTHER_VERSION
                 // The help icon is shown only for the three wage types that have help text.
                 if (CurrentWageType.Type == EnWageType.TabindedShavi ||
                     CurrentWageType.Type == EnWageType.Daryafti ||
@@ -1006,6 +1009,7 @@ namespace AccountingUi.Khazane
                     picHelp.Visible = true;
                 }
                 else
+#endif
                 {
                     picHelp.Visible = false;
                 }
@@ -1051,8 +1055,10 @@ namespace AccountingUi.Khazane
                 if (CurrentWageType == null)
                     return;
 
+#if WAGE_HELP_OTHER_VERSION
                 var frm = new frmWageHelper(ContextGuid, CurrentWageType.Type);
                 frm.ShowDialog(this);
+#endif
             }
             catch (Exception exception)
             {

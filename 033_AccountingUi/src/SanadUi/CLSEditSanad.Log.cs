@@ -7,7 +7,6 @@ using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Aghsat;
-using EntityCache.Business.Accounting.Note;
 using EntityCache.Business.Accounting.Tolid;
 using PacketParser;
 using PacketParser.Entities;
@@ -124,19 +123,13 @@ namespace AccountingUi.SanadUi
                                                ? await PrdAnbarGardaniBusiness.GetAsync(ContextGuid, objectGuid, token)
                                                : await PrdAnbarGardaniBusiness.GetAsync(ContextGuid, sanadNumber, token);
                         if (token.IsCancellationRequested || anbarGardani == null) return DialogResult.Cancel;
-                        frm = new Products.AnbarGardani.FRMAnbarGardaniDetails(ContextGuid, anbarGardani, _menu, true);
+                        frm = new Products.AnbarGardani.NewForms.frmAnbarGardaniDetailNew(ContextGuid, anbarGardani, _menu, true);
                         break;
 
                     case EnLog.Tolid:
                         var tolid = await TolidBusiness.GetAsync(ContextGuid, objectGuid, token);
                         if (token.IsCancellationRequested || tolid == null) return DialogResult.Cancel;
                         frm = new Tolid.FRMTolid(ContextGuid, tolid, _menu, true);
-                        break;
-
-                    case EnLog.Note:
-                        var note = await NoteBusiness.GetAsync(ContextGuid, objectGuid, token);
-                        if (token.IsCancellationRequested || note == null) return DialogResult.Cancel;
-                        frm = new Note.FRMNote(ContextGuid, note);
                         break;
 
                     case EnLog.AghsatM:

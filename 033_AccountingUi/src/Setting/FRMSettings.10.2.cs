@@ -1,15 +1,9 @@
 using AccountingDal.Settings;
 using AccountingDal.Settings.ApllicationSettings.Sanad;
-using AccountingDal.Settings.App.ApartmanSetting;
-using AccountingDal.Settings.Const;
-using AccountingUi.Dialogs;
 using AccountingUi.Products.Product;
-using AccountingUi.Reference.Person;
 using AccountingUi.Selection.ProductGroup;
-using AccountingUi.StartupConfig.Acc;
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Selection.ProductGroup;
-using EntityCache.Enums;
 using FormCustom.Cache;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser;
@@ -21,7 +15,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using static PacketParser.Events;
 
 namespace AccountingUi.Setting
 {

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.Products.Product;
 using AccountingUi.Sell_.Forms;
+using EntityCache;
 using EntityCache.Business;
 using FormCustom;
 using FormCustom.Waiting;

@@ -267,7 +267,7 @@ namespace AccountingUi.factor
         }
 
         /// <summary>Picks a product (isKala) or a service from its list and adds it as a new line.</summary>
-        public async Task AddCurrentRowAsync(bool isKala)
+        public async Task AddCurrentRowAsync(bool isKala = true)
         {
             try
             {

@@ -7,6 +7,7 @@ using AccountingDal.Access.Interfaces;
 using AccountingUi.Hazine;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
+using EntityCache.Business.Accounting.Tolid.Base;
 using FormCustom.Cache;
 using Serilog;
 
@@ -15,7 +16,8 @@ namespace AccountingUi.factor
     /// <summary>
     /// The purchase costs of an invoice (the grid's "هزینه های خرید" menu): up to five costs, each an expense
     /// account and an amount. OK puts the accounts on the order and shares each amount over the lines by
-    /// their row sums (the last line takes the rounding rest), into the lines' Hazine1..5 prices.
+    /// their row sums (the last line takes the rounding rest), into the lines' Hazine1..5 prices. The production
+    /// window (FRMTolid) edits one cost row of its sheet with the same dialog.
     /// </summary>
     public class FRMHazine : CacheBaseForm
     {
@@ -56,6 +58,48 @@ namespace AccountingUi.factor
             AcceptButton = ok;
             CancelButton = cancel;
             ClientSize = new System.Drawing.Size(420, 200);
+        }
+
+        /// <summary>One cost row of a production sheet (FRMTolid): its expense account, amount and description.</summary>
+        public FRMHazine(string contextGuid, BaseHazineBusiness row, IMenuAccess access) : base(contextGuid)
+        {
+            _access = access;
+            Text = PacketParser.Utilities.GetTranslate("هزینه تولید");
+            RightToLeft = RightToLeft.Yes;
+            RightToLeftLayout = true;
+            StartPosition = FormStartPosition.CenterParent;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MinimizeBox = MaximizeBox = false;
+            _tafsils[0] = row.TafsilGuid ?? Guid.Empty;
+            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, RowCount = 3 };
+            var pick = new Button { Text = "...", Width = 30 };
+            _names[0] = new Label { AutoSize = false, Width = 220, Text = row.TafsilName ?? "", TextAlign = System.Drawing.ContentAlignment.MiddleRight };
+            _amounts[0] = new TextBox { Width = 120, RightToLeft = RightToLeft.No, TextAlign = HorizontalAlignment.Center, Text = row.Price.ToString("0.##", CultureInfo.InvariantCulture) };
+            var desc = new TextBox { Width = 340, Text = row.Description ?? "" };
+            pick.Click += (s, e) => PickAccount(0);
+            var ok = new Button { Text = PacketParser.Utilities.GetTranslate("تایید") };
+            ok.Click += (s, e) =>
+            {
+                if (_tafsils[0] == Guid.Empty
+                    || !decimal.TryParse(_amounts[0].Text.Replace(",", "").Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out var price) || price < 0)
+                    return;
+                row.TafsilGuid = _tafsils[0];
+                row.Price = price;
+                row.Description = desc.Text;
+                DialogResult = DialogResult.OK;
+            };
+            var cancel = new Button { Text = PacketParser.Utilities.GetTranslate("انصراف"), DialogResult = DialogResult.Cancel };
+            table.Controls.Add(pick, 0, 0);
+            table.Controls.Add(_names[0], 1, 0);
+            table.Controls.Add(_amounts[0], 2, 0);
+            table.Controls.Add(desc, 0, 1);
+            table.SetColumnSpan(desc, 3);
+            table.Controls.Add(ok, 2, 2);
+            table.Controls.Add(cancel, 1, 2);
+            Controls.Add(table);
+            AcceptButton = ok;
+            CancelButton = cancel;
+            ClientSize = new System.Drawing.Size(420, 110);
         }
 
         public static Task<FRMHazine> GetFactoryAsync(string contextGuid, OrderBusiness order, IMenuAccess access)

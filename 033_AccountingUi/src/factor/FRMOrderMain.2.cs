@@ -1,35 +1,21 @@
-using AccountingUi.DataSet;
 using AccountingUi.factor.Tax;
-using AccountingUi.oldSource.Reports;
 using AccountingUi.Properties;
-using AccountingUi.Reports.Dash_Reports;
-using AccountingUi.Reports.Factors;
-using AccountingUi.Sanad;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Common;
 using EntityCache.Business.OrderDepot;
-using EntityCache.Report;
-using EntityCache.Repository.Accounting;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Helper;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Assistance.MultiLingual;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
-using PacketParser.Entities.Accounting.PetrolMunciple;
-using PacketParser.Enums.Accounting;
-using PacketParser.Enums.ExVersion;
 using PacketParser.Filters;
-using PacketParser.Filters.Accounting;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Json;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -107,7 +93,7 @@ public partial class FRMOrderMain : AccountingBaseForm
 				switch (SelectedOrder.TaxResult)
 				{
 					case EnTaxResult.None:
-					case EnTaxResult.Pending:
+					case EnTaxResult.WaitReceive:
 						if (SelectedOrder.TaxSendDate.HasValue)
 						{
 							this.ShowMessage(Utilities.GetTranslate(string.Format("صورتحساب مورد نظر در تاریخ {0}:{1} {2} به سامانه مودیان ارسال شد و منتظر پاسخ از طرف سامانه می باشد", SelectedOrder.TaxSendDate.Value.Hour, SelectedOrder.TaxSendDate.Value.Minute, Calendar.MiladiToShamsi(SelectedOrder.TaxSendDate.Value))), "پیغام سیستم");
@@ -225,7 +211,7 @@ public partial class FRMOrderMain : AccountingBaseForm
 			AccGlobalSettings? s = await LocalSettingBusiness.GetSettingAsync(base.ContextGuid).ConfigureAwait(continueOnCapturedContext: true);
 			// Missing settings give a reminder period of 0.
 			int reminderDay = s?.Factors?.TasviyeYadavari ?? 0;
-			BeginInvoke(delegate
+			BeginInvoke((Action)delegate
 			{
 				InitReminder(reminderDay);
 			});
@@ -250,10 +236,10 @@ public partial class FRMOrderMain : AccountingBaseForm
 			{
 				return;
 			}
-			OrderBusiness? order = await OrderBusiness.GetAsync(base.ContextGuid, val, filter.FactorType, loadData: true);
+			OrderBusiness? order = await OrderBusiness.GetAsync(base.ContextGuid, val, filter.FactorType);
 			if (order != null && !string.IsNullOrEmpty(order.DeliveryMessage))
 			{
-				frmShowErrorDetails frmShowErrorDetails = new frmShowErrorDetails(LanguageTypes.Fa, order.DeliveryMessage, FormWindowState.Normal, base.ContextGuid);
+				FrmShowErrorMessage frmShowErrorDetails = new FrmShowErrorMessage(base.ContextGuid, order.DeliveryMessage, enLanguage: LanguageTypes.Farsi);
 				frmShowErrorDetails.ShowDialog(this);
 				frmShowErrorDetails.Dispose();
 			}

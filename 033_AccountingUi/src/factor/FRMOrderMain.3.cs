@@ -10,20 +10,15 @@ using AccountingUi.Setting;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Cache;
-using EntityCache.ViewModel;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Caching.Store;
-using FormCustom.Enums;
 using FormCustom.Waiting;
 using Microsoft.Extensions.DependencyInjection;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Service.Accounting;
 using PacketParser.Settings.Accounting.UserSettings;
 using Serilog;
 using SmartAssembly.Attributes;
-using Color = EntityCache.DatabaseModel.Color;
 using Document = PacketParser.Entities.Document;
 
 namespace AccountingUi.factor

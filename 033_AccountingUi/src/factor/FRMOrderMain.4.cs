@@ -179,18 +179,18 @@ namespace AccountingUi.factor
 
             try
             {
-                // OrderBackSell always defaults to Repairman. Other types default to Temporary
+                // OrderBackSell always defaults to BackSell. Other types default to Delete
                 // unless filter.Status is true.
-                var subject = EnTaxInvoiceSubject.Main;
+                var subject = EnTaxInvoiceSubject.Sell;
                 if (filter.FactorType == Document.OrderBackSell)
                 {
-                    subject = EnTaxInvoiceSubject.Repairman;
+                    subject = EnTaxInvoiceSubject.BackSell;
                 }
                 else
                 {
                     if (filter?.Status != true)
                     {
-                        subject = EnTaxInvoiceSubject.Temporary;
+                        subject = EnTaxInvoiceSubject.Delete;
                     }
                 }
 

@@ -11,24 +11,16 @@ using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Khazane;
-using EntityCache.Business.Config;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Print;
 using FormCustom.UC;
 using FormCustom.Waiting;
 using WeltaTix;
 using PacketParser;
-using PacketParser.DTO;
-using PacketParser.DTO.Accounting.Res;
 using PacketParser.Entities;
-using PacketParser.Extensions.LinqExtension;
 using PacketParser.Filters;
-using PacketParser.PacketInfo;
-using PacketParser.Threading;
 using PrintV6;
 using Serilog;
-using Stimulsoft.Base.Drawing;
 using Button = System.Windows.Forms.Button;
 using CancellationTokenSource = System.Threading.CancellationTokenSource;
 
@@ -125,7 +117,7 @@ namespace AccountingUi.factor
                         type = PacketParser.Entities.StiType.MabadiFaktor;
                         break;
                     case Document.PishFaktor:
-                        type = PacketParser.Entities.StiType.PishFaktor;
+                        type = PacketParser.Entities.StiType.PishFactor;
                         break;
                     case Document.SodoorFaktor:
                         type = PacketParser.Entities.StiType.SodoorFaktor;

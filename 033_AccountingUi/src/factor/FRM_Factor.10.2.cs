@@ -36,6 +36,7 @@ namespace AccountingUi.factor
 #pragma warning disable CS8600
     public partial class FRM_Factor : MessageSenderCacheBaseForm
     {
+#if false // AssignDataAsync (the info tab: porsant/deserve/SMS/issue dates, cheques, balance, the NP licence check of its extra fields) and ScaleListenEnable are written against another version's OrderBusiness (string dates, Cheques, analyzePay, AccessState) and ScaleUi, which no built part holds; no original piece calls them. With them out, the extra fields stay hidden (the check's refusing branch).
         /// <summary>
         /// Loads the invoice's related data off the UI thread, then applies it to the controls in
         /// one BeginInvoke block and waits for that block to finish. The changed flag passed in is
@@ -367,6 +368,7 @@ namespace AccountingUi.factor
                 IsFormContentsChanged = false;
             }
         }
+#endif
         /// <summary>
         /// Opens the account statement for the invoice's tafsil. With no order, an empty guid is
         /// looked up, and an unknown account shows an error instead of opening the report.

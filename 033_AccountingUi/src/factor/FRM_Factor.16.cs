@@ -103,7 +103,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
                 // A failure reported by TolidBusiness opens the production sheet for correction.
                 // Confirming it triggers the save again.
-                if (res.Errors?.Select(q=>q.Item1).Contains(nameof(TolidBusiness))??false)
+                if (res.Errors?.Select(q=>q.Item1).Contains(nameof(EntityCache.Business.Accounting.Tolid.TolidBusiness))??false)
                 {
                     Tolid.FRMTolid frm = new(ContextGuid, _order.Tolid, Access, false);
                     if (frm.ShowDialog(this) == DialogResult.OK)
@@ -152,7 +152,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             if (frm.ShowDialog(this) != DialogResult.OK)
                 return;
             _order.SetId2(frm.Id2);
-            await _order.SetDateAsync(frm.GetDateM());
+            await _order.SetDateAsync(frm.GetDateM(), system);
             LBLFactorNumber.Text = frm.Id2.ToString();
             var pardakht = await _order.GetPardakhtAsync();
             var rec = await _order.GetReceptionAsync();
@@ -188,6 +188,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
     }
 
+#if false // AddPardakhtAsync/AddReceptionAsync repeat FRM_Factor.8.2.cs (kept): this version opens FRMPardakht/FRMReception over another OrderBusiness API (GetLinkType, PushToAdded*List, GetColor) that no built part holds; 8.2 opens the treasury window frmKhazane over the order's own payment/receipt.
     private async Task AddPardakhtAsync()
     {
         try
@@ -284,6 +285,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             Log.Error(exp, "");
         }
     }
+#endif
 
     private async Task RefreshReceptionAsync(CancellationToken token = default)
     {
@@ -295,7 +297,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             await this.RunOnUiThreadAsync(() =>
             {
                 TXTHamlAndHazine.Value = _order.Keraye;
-                SetColorFrmFactorAsync(_order.GetColor(out var _));
+                SetColorFrmFactorAsync(_order.FactorType);
                 // A loaded reception's own Sum replaces the sum from ReceptionSumAsync. That
                 // assignment runs on the UI thread, before the balance below is computed.
                 if (rec != null) receptionSum = rec.Sum;
@@ -789,7 +791,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             TXTMandeSum.Value = pardakhtSum > decimal.Zero
                 ? _order.TotalSum - pardakhtSum
                 : _order.TotalSum;
-            SetColorFrmFactorAsync(_order.GetColor(out var _));
+            SetColorFrmFactorAsync(_order.FactorType);
         }
         catch (Exception exp)
         {

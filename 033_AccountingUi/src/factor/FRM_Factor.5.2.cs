@@ -119,7 +119,7 @@ namespace AccountingUi.factor
                     {
                         line = 70;
                         var cus = await CusBusiness.GetAsync(ContextGuid, system, frm.SelectedGuid);
-                        TXTVisitor.Text = (await cus.GetCodeAsync(system, cancellationToken: token))
+                        TXTVisitor.Text = (await cus.GetCodeAsync(system, token: token))
                             .ToString();
                         _order.B1TafsilGuid = frm.SelectedGuid;
                         // With no marketer chosen, the B1 ledger guids keep their earlier values.
@@ -305,7 +305,7 @@ namespace AccountingUi.factor
                 line = 180;
                 if (PIC.Visible && DGrid.Current != null)
                 {
-                    var productInfo = await DGrid.Current.GetPrdInfoAsync();
+                    var productInfo = await DGrid.Current.GetPrdInfoAsync(system);
 
                     if (productInfo != null)
                     {

@@ -304,7 +304,7 @@ namespace AccountingUi.factor
             picTax = Add(pnlRowButtons, new PictureBox { Width = 24, Height = 24 });
             picNote = Add(pnlRowButtons, new PictureBox { Width = 24, Height = 24 });
             picCompare = Add(pnlRowButtons, new PictureBox { Width = 24, Height = 24 });
-            PtbMoreInfo = Add(pnlRowButtons, new PictureBox { Width = 24, Height = 24 });
+            PtbMoreInfo = Add(pnlRowButtons, new PictureBox { Width = 24, Height = 24, Visible = false });
             tpOrder.Controls.Add(DGrid);
             tpOrder.Controls.Add(pnlRowButtons);
             UcSanad1 = new UcSanadNew { Dock = DockStyle.Fill, IsFromOrder = true };
@@ -357,9 +357,9 @@ namespace AccountingUi.factor
             btnSaveCash = Add(pnlFooter, new DevComponents.DotNetBar.ButtonX { AutoSize = true }, "ثبت نقدی (F4)");
             BTNSave = Add(pnlFooter, new DevComponents.DotNetBar.ButtonX { AutoSize = true }, "ثبت (F5)");
             LBLFactorCounter = Add(pnlFooter, new Label { AutoSize = true }, "");
-            label17 = Add(pnlFooter, new Label { AutoSize = true }, "");
+            label17 = Add(pnlFooter, new Label { AutoSize = true, Visible = false }, "");
             fbk91 = Add(pnlFooter, new Label { AutoSize = true }, "");
-            fbk92 = Add(pnlFooter, new Label { AutoSize = true }, "");
+            fbk92 = Add(pnlFooter, new Label { AutoSize = true, Visible = false }, "");
             fbk93 = Add(pnlFooter, new Label { AutoSize = true }, "");
             fbk94 = Add(pnlFooter, new Label { AutoSize = true }, "");
             fbk95 = Add(pnlFooter, new Label { AutoSize = true }, "");

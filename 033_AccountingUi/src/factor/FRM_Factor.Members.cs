@@ -139,7 +139,9 @@ namespace AccountingUi.factor
                 await (Task)Invoke(new Func<Task>(async () =>
                 {
                     await m_FRM_FactorShown(this, EventArgs.Empty);
-                    await AssignDataAsync(token, false);
+                    // The party of the invoice (the other version's AssignDataAsync, FRM_Factor.10.2.cs, set it with its info tab).
+                    if (_order.MoeinGuid != Guid.Empty) ucTafsilSelecteor.SetMoeinGuid(_order.MoeinGuid);
+                    if (_order.TafsilGuid != Guid.Empty) ucTafsilSelecteor.SetTafsilGuid(_order.TafsilGuid);
                     await LoadDataAsync();
                 }));
             }

@@ -143,6 +143,30 @@ namespace PacketParser.Access
         public DecimalSettings DecimalSetting { get; set; } = new DecimalSettings();
         public UserDefaultSanadKardexSettings DefaultSanadKardex { get; set; } = new UserDefaultSanadKardexSettings();
 
+        /// <summary>The user sees the currency dashboard on the main window.</summary>
+        public bool CurrencyDashboardAccess { get; set; }
+
+        /// <summary>The user receives the currency (and gold) information.</summary>
+        public bool GoldAndCurrencyAccess { get; set; }
+
+        /// <summary>What saving or editing an inactive product in a sales invoice gives: an error, a warning or nothing.</summary>
+        public ReturnedState DisableProductInOrderSell { get; set; }
+
+        /// <summary>The cashiers (sales points) the user group may work with.</summary>
+        public List<WebCashier> AccessCashierList { get; set; } = new List<WebCashier>();
+
+        /// <summary>The product group the user window's first group picker stands on.</summary>
+        public Guid ProductDefaultGroup { get; set; }
+
+        /// <summary>The product group the user window's second group picker stands on.</summary>
+        public Guid AddProductDefaultGroup { get; set; }
+
+        /// <summary>The second stock-record access list of the user window.</summary>
+        public List<clsKardexAccess> AddKardexAccessList { get; set; } = new List<clsKardexAccess>();
+
+        /// <summary>The third stock-record access list of the user window.</summary>
+        public List<clsKardexAccess> RecycleKardexAccessList { get; set; } = new List<clsKardexAccess>();
+
         #endregion
     }
 }

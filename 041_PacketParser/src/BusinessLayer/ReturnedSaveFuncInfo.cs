@@ -86,6 +86,11 @@ namespace PacketParser.BusinessLayer
         [XmlIgnore]
         public bool HasInformation => Count(Informations) > 0;
 
+        /// <summary>True when any message is held (error, warning or information), so all of them are worth showing.</summary>
+        [JsonIgnore]
+        [XmlIgnore]
+        public bool ShowAllMessage => HasError || HasWarning || HasInformation;
+
         [JsonIgnore]
         [XmlIgnore]
         public string ErrorMessage => GetErrorMessage();

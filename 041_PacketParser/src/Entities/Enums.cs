@@ -664,6 +664,12 @@ namespace PacketParser.Entities
         Karston = 221,
         // The second sales window, whose invoices may be kept temporary (033 FRM_Factor shows its "temporary" box).
         SELL_WINDOW2 = 222,
+        // The invoice list (033 FRMOrderMain): the production unit that issues invoices and sends them to the tax service,
+        // and the web service site, whose lists hide the send-to-server status.
+        ProductionUnit = 223,
+        WebServiceSite = 224,
+        // The professional edition: removing its invoices is not blocked by their server status (033 clsOrder.RemoveAsync).
+        Professional = 225,
     }
     public enum EnumConnectionType : short
     {
@@ -677,6 +683,11 @@ namespace PacketParser.Entities
         // Names the POS callers use; those that name a device above keep its value.
         PardakhtTelvebex = 3,
         Belrotor_BlueBird = 8,
+        // The terminals Pos2PC's FRMPos and Pos2PcManager drive beside those: the SSP1126 (Sadad) terminal on the network, and the Pasargad terminal that answers JSON over TCP.
+        SSP_v1126 = 9,
+        Pasargad = 10,
+        // A terminal on a plain serial port: the PC-POS window's fallback when the bank names no terminal (033 clsOrder).
+        SerialPort = 11,
     }
 
     public enum EnumNotification : short
@@ -842,6 +853,9 @@ namespace PacketParser.Entities
         UnitPrice2 = 32,
         UnitPrice3 = 33,
         UnitPrice4 = 34,
+        // The price types the invoice window (033 FRM_Factor) gives a return order (the customer's own price) and the wholesale document (206).
+        CustomerCustomPrice = 36,
+        Wholes = 37,
 
     };
 

@@ -100,6 +100,9 @@ namespace EntityCache.Business.Accounting
             return ret;
         }
 
+        /// <summary>The checks SaveAsync makes, for a window that checks before it saves.</summary>
+        public Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system) => Task.FromResult(CheckValidation(system));
+
         /// <summary>
         /// Validates and saves this account; an empty tranName opens and settles its own
         /// transaction. After a successful save it is sent to the server when asked.
