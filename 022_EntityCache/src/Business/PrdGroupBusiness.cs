@@ -94,6 +94,10 @@ namespace EntityCache.Business
         public static Task<long> GetNextCodeAsync(string contextGuid, Guid parentGuid, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.IProductGroup.GetNextCodeAsync(parentGuid, token, tranName);
 
+        /// <summary>The groups named name (names need not be unique).</summary>
+        public static Task<IEnumerable<PrdGroupBusiness>> GetListByGrpNameAsync(string contextGuid, string name, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IProductGroup.GetListByGrpNameAsync(name, token, tranName);
+
         /// <summary>
         /// The groups of the filter's status (every status when null), narrowed by its Type and by
         /// LoadJustParents / LoadParentWithGuidEmpty.

@@ -78,9 +78,9 @@ namespace AccountingUi.Note
             try
             {
                 CmbPriority.Items.Clear();
-                CmbPriority.Items.Add(NotePirority.Usual.GetDisplay());
-                CmbPriority.Items.Add(NotePirority.Important.GetDisplay());
-                CmbPriority.Items.Add(NotePirority.VeryImportant.GetDisplay());
+                CmbPriority.Items.Add(NotePirority.Zarori.GetDisplay());
+                CmbPriority.Items.Add(NotePirority.Mohem.GetDisplay());
+                CmbPriority.Items.Add(NotePirority.Mamoli.GetDisplay());
             }
             catch (Exception ex) { Log.Error(ex, ""); }
         }
@@ -126,8 +126,8 @@ namespace AccountingUi.Note
                         {
                             ChbYad.Checked = true;
                             DateYad.Text = _cls.DateSarResidSh;
-                            Hour.Value = _cls.DateSarResidM.Hour;
-                            Min.Value = _cls.DateSarResidM.Minute;
+                            Hour.Value = _cls.DateSarResidM?.Hour ?? 0;
+                            Min.Value = _cls.DateSarResidM?.Minute ?? 0;
                         }
                         // The note's own cashier is preferred, then the current cashier.
                         if ((_cls?.CashierGuid ?? Guid.Empty) != Guid.Empty)
@@ -189,7 +189,7 @@ namespace AccountingUi.Note
                 // used only when the note has none.
                 if (_cls.EntityGuid == null || _cls.EntityGuid == Guid.Empty)
                     _cls.EntityGuid = _hGuid;
-                _cls.EntityType ??= _hType;
+                _cls.EntityType ??= (Document?)_hType;
                 if (ChbYad.Checked)
                 {
 
@@ -206,8 +206,8 @@ namespace AccountingUi.Note
                     _cls.DateM = DateTime.Now;
                     _cls.DateSarResidM = DateTime.Now;
                 }
-                // Every save resets the note to NotSeen, including edits.
-                _cls.Status = NoteStatus.NotSeen;
+                // Every save resets the note to UnRead, including edits.
+                _cls.Status = NoteStatus.UnRead;
                 _cls.Pirority = (NotePirority)CmbPriority.SelectedIndex;
                 _cls.CashierGuid = (Guid)cmbNameUser.SelectedValue;
 
@@ -219,7 +219,7 @@ namespace AccountingUi.Note
                     TxtTitle.Focus();
                     return res;
                 }
-                res.AddReturnedValue(await _cls.SaveAsync(system));
+                res.AddReturnedValue(await _cls.SaveAsync(system, true));
             }
             catch (Exception ex)
             {
@@ -395,7 +395,7 @@ namespace AccountingUi.Note
                 {
                     // The note is given the Delete status rather than being removed.
                     res.AddReturnedValue(await NoteBusiness
-                        .ChangeStatusAsync(ContextGuid, system, _cls.Guid, NoteStatus.Delete, true));
+                        .ChangeStatusAsync(ContextGuid, system, _cls.Guid, NoteStatus.Deleted, true));
                 }
             }
             catch (Exception ex)

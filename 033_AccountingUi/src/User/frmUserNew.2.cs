@@ -7,33 +7,24 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using EntityCache;
 using EntityCache.Business.Accounting;
-using EntityCache.SellBusiness;
 using AccountingDal.Access;
 using AccountingDal.Access.Interfaces;
 using System.Threading;
 using FormCustom.Waiting;
-using FormCustom.Reporting;
-using JallaLio.V5_Caches;
 using FormCustom.Cache;
 using JallaLio;
-using EntityCache.Report;
 using AccountingDal;
 using AccountingDal.Settings.ApllicationSettings;
 using EntityCache.Business.Report;
-using static FormCustom.Reporting.WorkWithReports;
-using EntityCache.Mapping.BusinessMappers.AccountingMapper;
 using EntityCache.Mapping.BusinessMappers.Accounting;
-using EntityCache.Mapping.BusinessMappers.ProfileMapper;
 using EntityCache.Mapping.BusinessMappers;
 using EntityCache.Mapping;
-using JallaLio.V5_Directs.D_Accounting;
-using EntityCache.audit;
-using EntityCache.Mapping.BusinessMappers.AccountingMapper.AccountingDataMapper;
 
 namespace AccountingUi.User
 {
     public partial class frmUserNew : FormCustom.AccountingBaseForm
     {
+#if false // another version: these post status reports to a wwrNotStatus panel (ReportBusiness.GetStatusReport, AccesUIManager, Relation) that no part holds; frmUserNew.StatusInit.cs holds the kept window's status initializers
         private async Task InitOrderBackBuyStatusReportAsync(IEnumerable<SanadStatusReportBusiness> listStatus, CancellationToken token)
         {
 #pragma warning disable VSTHRD111 // Use .ConfigureAwait(bool)
@@ -236,6 +227,7 @@ namespace AccountingUi.User
             }, token);
 #pragma warning restore VSTHRD111 // Use .ConfigureAwait(bool)
         }
+#endif
 
         /// <summary>
         /// Copies the status chosen in each status control into the in-memory _user only; nothing

@@ -1,17 +1,13 @@
 using AccountingDal.SqlServerMaliYearClass;
 using AccountingUi.Cashier;
-using AccountingUi.Enums;
 using AccountingUi.Products;
 using AccountingUi.Properties;
 using AccountingUi.Products.products_group;
 using AccountingUi.SanadStatusReport.UserControls;
 using EntityCache.Business.Accounting;
-using EntityCache.Repository.Accounting;
 using FormCustom;
 using PacketParser.BusinessLayer;
-using PacketParser.DataBase.MaliCnores;
 using PacketParser.Entities;
-using PacketParser.Enums;
 using PacketParser.Settings.Accounting.UserSettings;
 using Serilog;
 using System;
@@ -20,9 +16,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingUi.Service;
 using System.Collections.Concurrent;
-using PacketParser.Enums.ReportDesigner;
 
 namespace AccountingUi.User
 {
@@ -53,6 +47,10 @@ namespace AccountingUi.User
                 if (ret.HasError) return;
                 _user.UserAccess.PrdGroupListGuid = UC_Groupping.SelectedGroupGuids;
                 _user.UserAccess.KardexAccessList = ucKardexAccessList1.GetListData();
+                _user.UserAccess.ProductDefaultGroup = ucProductGroup1.CurrentGroupGuid;
+                _user.UserAccess.AddProductDefaultGroup = ucProductGroup2.CurrentGroupGuid;
+                _user.UserAccess.AddKardexAccessList = ucKardexAccessList2.GetListData();
+                _user.UserAccess.RecycleKardexAccessList = ucKardexAccessList3.GetListData();
                 _user.UserAccess.DashboardAccess = rbDashboard.Checked;
                 _user.UserAccess.CurrencyDashboardAccess = rbCurrencyDashboard.Checked;
                 _user.UserAccess.DecimalSetting.SelectedCurrencyGuid = ucSelectCurrencyDoshbord1.SelectGuidCurrency;
@@ -74,7 +72,7 @@ namespace AccountingUi.User
                 // afterwards.
                 _user.ServerStatus = ServerStatusForClient.NA;
                 ret.AddReturnedValue(
-                    await _user.SaveAsync(true, system, Priority.Utmost, syncAfterSave: true, setUserStatusNullBeforeSave:false));
+                    await _user.SaveAsync(true, system, Priority.Urgent));
 
 
             }
@@ -257,7 +255,7 @@ namespace AccountingUi.User
 
                 var cashierBusiness = cashierMain.SelectedCashier;
                 cashierBusiness.UserGuid = _user.GetGuid();
-                res.AddReturnedValue(await cashierBusiness.SaveAsync(true, null, 0, system, Priority.Utmost, false, true));
+                res.AddReturnedValue(await cashierBusiness.SaveAsync(true, null, 0, system, Priority.Urgent, false, true));
 
 
             }

@@ -1,25 +1,15 @@
 using AccountingDal;
 using AccountingDal.Access.Interfaces;
 using AccountingDal.SqlServerMaliYearClass;
-using AccountingDal.SqlServerMaliYearClass.SqlQuery;
-using AccountingUi.Message;
 using AccountingUi.SanadStatusReport;
 using AccountingUi.SanadStatusReport.UserControls;
-using AccountingUi.Tools;
-using AccountingUi.Utility;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Crd;
-using EntityCache.Business.Posline;
-using EntityCache.Business.Prd;
 using EntityCache.Business.Report;
-using EntityCache.Business.Settings;
-using EntityCache.Enums;
 using EntityCache.Mapping.BusinessMappers.Accounting;
 using FormCustom;
 using FormCustom.UC;
 using PacketParser.Access;
-using PacketParser.Access.POSAccess;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using PacketParser.Utility;
@@ -32,15 +22,10 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using EntityCache.Dto;
-using FormCustom.Core;
 using AccountingUi.Products.products_group;
 using System.Data;
-using DateType = PacketParser.Entities.DateType;
-using PacketParser.Packets.Base;
 using System.Security.AccessControl;
 using AccountingUi.Decimal.Uc;
-using AccountingUi.Models;
 using DataGridViewButtonColumn = System.Windows.Forms.DataGridViewButtonColumn;
 using TimeAttendanceDAL;
 
@@ -48,7 +33,7 @@ namespace AccountingUi.User
 {
     public partial class frmUserNew : AccountingBaseForm
     {
-        private async void UC_Groupping_SelectedGroupChanged() { }
+        private void UC_Groupping_SelectedGroupChanged() => AddGroupKardexAccess();
         #region Field
 
         private string _version;
@@ -474,7 +459,7 @@ namespace AccountingUi.User
                 if (IsDisposed || token.IsCancellationRequested)
                     return;
 
-                // These three loads are started and not awaited. FillDataAsync continues with the
+                // These four loads are started and not awaited. FillDataAsync continues with the
                 // product groups at once, and each load waits for the window handle on its own.
                 _ = Task.Run(async () =>
                 {
@@ -487,6 +472,8 @@ namespace AccountingUi.User
                 {
                     await LoadTafsilLevelAsync(token);
                 });
+
+                _ = Task.Run(() => InitSanadStatusReportAsync(token));
 
                 // The cashier load uses its own token source, not the token passed in. Each call
                 // cancels the previous source, so a repeated FillDataAsync leaves only the newest
@@ -552,17 +539,16 @@ namespace AccountingUi.User
                         txt_name.Text = this._user.Name;
                         txt_description.Text = this._user.Description;
 
-                        chbMainNotinf.Checked = this._user.UserAccess.NotInfFromMainPrman;
-                        chbCurrency.Checked = this._user.UserAccess.ShowCurrencyInProduct;
+                        chbMainNotinf.Checked = this._user.UserAccess.MainNotificationAccess;
+                        chbCurrency.Checked = this._user.UserAccess.GoldAndCurrencyAccess;
+                        rbtnDisableProduct_Error.Checked = this._user.UserAccess.DisableProductInOrderSell == ReturnedState.Error;
+                        rbtnDisableProduct_Warning.Checked = this._user.UserAccess.DisableProductInOrderSell == ReturnedState.Warning;
+                        rbtnDisableProduct_None.Checked = !rbtnDisableProduct_Error.Checked && !rbtnDisableProduct_Warning.Checked;
 
-                        // Each dashboard flag is read by key for this user's Guid string and
-                        // written to its radio button in the order shown.
-                        rbSimple.Checked = await TafsilSettingBusiness
-                            .GetValueAsync<bool>(this.ContextGuid, Constants.KEY_SIMPLE_DASHBOARD, this._user.GetGuid().ToString(), token);
-                        rbDashboard.Checked = await TafsilSettingBusiness
-                            .GetValueAsync<bool>(this.ContextGuid, Constants.KEY_DASHBOARD, this._user.GetGuid().ToString(), token);
-                        rbCurrencyDashboard.Checked = await TafsilSettingBusiness
-                            .GetValueAsync<bool>(this.ContextGuid, Constants.KEY_CURRENCY_DASHBOARD, this._user.GetGuid().ToString(), token);
+                        // The dashboard kind as btnSabt stores it; neither flag means the simple one.
+                        rbSimple.Checked = !this._user.UserAccess.DashboardAccess && !this._user.UserAccess.CurrencyDashboardAccess;
+                        rbDashboard.Checked = this._user.UserAccess.DashboardAccess;
+                        rbCurrencyDashboard.Checked = this._user.UserAccess.CurrencyDashboardAccess;
 
                         // Cashiers load in parallel, so this loop only marks cashiers already
                         // bound when it runs. If CashierBindingSource has no data source yet, the
@@ -573,7 +559,7 @@ namespace AccountingUi.User
                             {
                                 // Matches by Guid; access entries with no bound cashier of that
                                 // Guid are skipped.
-                                var find = ((List<CashierBusiness>)CashierBindingSource.DataSource)?.FirstOrDefault(p => p.GetGuid() == item.Guid);
+                                var find = ((List<CashierBusiness>)CashierBindingSource.DataSource)?.FirstOrDefault(p => p.Guid == item.Guid);
 
                                 if (find == null)
                                     continue;
@@ -743,6 +729,7 @@ namespace AccountingUi.User
             }
         }
 
+#if false // another version: these pickers take (context, user, rows) and the rows an ActionValue/CreateSanadFromId that no part holds; frmUserNew.StatusInit.cs fills them over the built UcSanadStatusReportUserAccess.InitAsync
         private async Task InitOrderSellStatusReportAsync(IEnumerable<SanadStatusReportBusiness> listStatus, CancellationToken token)
         {
             try
@@ -920,6 +907,7 @@ namespace AccountingUi.User
                 Log.Error(ex, "");
             }
         }
+#endif
         #endregion
     }
 }

@@ -11,7 +11,7 @@ namespace AccountingUi.factor
     /// <summary>
     /// Asked when a purchase invoice (buy, buy return, purchase costs) opens: which price its lines take
     /// (the last buy from everyone or from this supplier, the average, a buy level...). It starts at the
-    /// supplier's own price type; OK leaves the choice in PriceType.
+    /// supplier's role's price type; OK leaves the choice in PriceType.
     /// </summary>
     public class FRMOrderBuyPriceType : CacheBaseForm
     {
@@ -40,8 +40,12 @@ namespace AccountingUi.factor
             Controls.AddRange(new Control[] { ok, _cmb, lbl, cancel });
             AcceptButton = ok;
             CancelButton = cancel;
-            var initial = BuyTypes.Contains(cus?.DefPrice ?? EnPriceType.none) ? cus.DefPrice : EnPriceType.none;
-            Load += (s, e) => _cmb.SelectedValue = initial;
+            Load += async (s, e) =>
+            {
+                var role = cus == null ? null : await cus.GetRoleAsync();
+                var initial = role?.PriceType ?? EnPriceType.none;
+                _cmb.SelectedValue = BuyTypes.Contains(initial) ? initial : EnPriceType.none;
+            };
         }
 
         public EnPriceType PriceType => _cmb.SelectedValue is EnPriceType t ? t : EnPriceType.none;

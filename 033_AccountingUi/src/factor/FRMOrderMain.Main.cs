@@ -85,19 +85,25 @@ namespace AccountingUi.factor
                 if (IsDisposed || token.IsCancellationRequested)
                     return;
                 _orderList = list?.ToList() ?? new List<OrderReportBusiness>();
-                var search = PacketParser.Text.FixString(TXTSearch.Text ?? "").Trim();
-                _filteredOrder = string.IsNullOrEmpty(search)
-                    ? _orderList.ToList()
-                    : _orderList.Where(q => (q.CustomerFullName ?? "").Contains(search) || (q.Description ?? "").Contains(search)
-                                            || q.Id2.ToString() == search || q.SanadNo.ToString() == search).ToList();
-                OrderbindingSource1.DataSource = _filteredOrder;
-                InitReminder(_reminderDay);
-                SelectedOrder = OrderbindingSource1.Current as OrderReportBusiness;
+                ApplySearch();
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
             }
+        }
+
+        /// <summary>متن جستجو را (نام طرف حساب، شرح، شماره فاکتور یا سند) روی فهرست خوانده شده اعمال می کند</summary>
+        private void ApplySearch()
+        {
+            var search = PacketParser.Text.FixString(TXTSearch.Text ?? "").Trim();
+            _filteredOrder = string.IsNullOrEmpty(search)
+                ? _orderList.ToList()
+                : _orderList.Where(q => (q.CustomerFullName ?? "").Contains(search) || (q.Description ?? "").Contains(search)
+                                        || q.Id2.ToString() == search || q.SanadNo.ToString() == search).ToList();
+            OrderbindingSource1.DataSource = _filteredOrder;
+            InitReminder(_reminderDay);
+            SelectedOrder = OrderbindingSource1.Current as OrderReportBusiness;
         }
 
         /// <summary>روزهای مانده تا سررسید تسویه هر فاکتور را در ستون یادآوری می نشاند و ردیف ها را رنگ می کند</summary>
@@ -194,7 +200,7 @@ namespace AccountingUi.factor
 
         private Task PrintListAsync() => Print_Factor_Factor();
 
-        /// <summary>سود هر فاکتور فهرست (جمع کالا منهای تخفیف ها و هزینه ها) را در ستون سود می نشاند</summary>
+        /// <summary>سود هر فاکتور فهرست (فروش هر ردیف منهای بهای تمام شده آن، چون FRMOrderSood) را در ستون سود می نشاند</summary>
         private async Task Calc_SoodAsync(CancellationToken token)
         {
             try
@@ -204,10 +210,13 @@ namespace AccountingUi.factor
                 {
                     if (token.IsCancellationRequested || IsDisposed)
                         break;
-                    if (DGrid.Rows[i].DataBoundItem is OrderReportBusiness order)
-                        DGrid[DG_Sood.Index, i].Value = order.SumKala - order.TotalDiscount - order.TotalHazine;
+                    if (DGrid.Rows[i].DataBoundItem is OrderReportBusiness row)
+                    {
+                        var order = await OrderBusiness.GetAsync(ContextGuid, row.Guid, row.FactorType, true, token);
+                        DGrid[DG_Sood.Index, i].Value = (order?.ListValidKala ?? Array.Empty<OrderDetailBusiness>())
+                            .Sum(p => p.RowSum - Math.Round(p.CostPrice * p.Quantity));
+                    }
                     ProgreeSood.Value = Math.Min(ProgreeSood.Maximum, i + 1);
-                    await Task.Yield();
                 }
             }
             catch (Exception ex)
@@ -268,12 +277,7 @@ namespace AccountingUi.factor
             }
         }
 
-        private void TXTSearch_TextChanged(object sender, EventArgs e)
-        {
-            _updateListToken?.Cancel();
-            _updateListToken = new CancellationTokenSource(60000);
-            _ = UpdateListAsync(_updateListToken.Token);
-        }
+        private void TXTSearch_TextChanged(object sender, EventArgs e) => ApplySearch();
 
         private void OrderbindingSource1_CurrentChanged(object sender, EventArgs e)
             => SelectedOrder = OrderbindingSource1.Current as OrderReportBusiness;

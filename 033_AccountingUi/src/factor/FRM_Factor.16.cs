@@ -601,7 +601,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                 line = 45;
                 BaseKhazaneDetail temp;
                 Guid tafsilGuid;
-                if (frm.Type == EnumReceiptType.Cash)
+                if (frm.Type == ReceptionType.Sandogh)
                 {
                     line = 50;
                     tafsilGuid = (await CashierBusiness.GetCurrentCashierAsync(ContextGuid))
@@ -799,6 +799,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
     }
 
+#if false // ChangeLastBuyAsync repeats FRM_Factor.9.2.cs (kept: it writes each line's price as the product's last buy price through ProductBusiness); this version calls a LocalSetting/_kalaBusiness no built part holds.
     private async Task<ReturnedSaveFuncInfo> ChangeLastBuyAsync(CancellationToken token)
     {
         // Returns null when the document is not a purchase or the setting is off, and also when
@@ -807,6 +808,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         if (token.IsCancellationRequested) return null;
         return await _kalaBusiness.ChnageLastPriceBuyAsync(system, token);
     }
+#endif
 
     private async Task PrintAsync(StiExportFormat? format, bool isDesignMode = false)
     {

@@ -1,4 +1,3 @@
-using CheckPrint.PrintFactory;
 using System;
 using System.ComponentModel;
 using System.Dynamic;
@@ -8,32 +7,21 @@ using System.Drawing;
 using System.Runtime.ExceptionServices;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using AccountingDal.BindingClasses;
-using AccountingDal.DataSetFactor;
 using EntityCache;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using Stimulsoft.Report;
-using PacketParser.Enums;
-using PacketParser.Extensions;
-using AccountingDal.BindClass;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using AccountingDal.DataSetCentralize;
-using AccountingDal.PubClass;
-using AccountingUi.BaseInformation;
-using AccountingUi.Centralize;
 using AccountingUi.Report;
 using CheckPrint;
 using DevComponents.DotNetBar;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Selection;
-using EntityCache.Business.Other;
 using EntityCache.Business.Report;
 using FormCustom;
-using FormCustom.Action;
 using FormCustom.IntroductionMethod;
 using FormCustom.Waiting;
 using JALLEDEX;
@@ -41,19 +29,17 @@ using Microsoft.EntityFrameworkCore;
 using Modem;
 using PacketParser.BusinessLayer.Interfaces;
 using PacketParser.Entities;
-using PacketParser.Entities.Enums;
 using PacketParser.Settings;
 using PacketParser.Settings.Accounting;
 using PayamakUi;
-using PayamakDAL.Utilities;
 using Softgroup.NetCalculator;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
-using Constant = PacketParser.BusinessLayer.Constant;
 
 namespace AccountingUi.factor
 {
     public partial class FRM_Factor : MessageSenderCacheBaseForm
     {
+#if false // BTNSave_Click repeats FRM_Factor.9.cs (kept); this version's save checks use members no built part holds (_sanadStatusList, OrderBusiness.SanadDetIsOkAsync). Its ChangeLastBuyAsync below is kept.
         /// <summary>
         /// Save handler for the invoice. Every exit, including the early returns and exceptions,
         /// passes through the finally block, so FinalizeAsync always receives the result, the
@@ -229,6 +215,7 @@ namespace AccountingUi.factor
             }
 
         }
+#endif
 
 
         /// <summary>
@@ -256,7 +243,7 @@ namespace AccountingUi.factor
 
                     var product = await ProductBusiness.GetAsync(ContextGuid, item.ProductGuid);
                     product.BuyLast = item.Price;
-                    ret.AddReturnedValue(await product.SaveAsync(true, 0, token, EnSystem.Hesabdari));
+                    ret.AddReturnedValue(await product.SaveAsync(true, 0, token, EnSystem.Hesabdari, true, false));
                 }
             }
             catch (Exception ex)

@@ -1,36 +1,19 @@
-using AccountingDal.Public;
-using PacketParser.Entities.Inventory;
 using AccountingUi.Factor.Assistance;
 using AccountingUi.Report.Filter_Forms;
-using AccountingUi.VAT;
-using AccountingUi.WORD;
-using BackUp;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Accounting.Reports;
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Business.Core;
-using EntityCache.Caches;
-using EntityCache.Repositories.Core;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.CustomControls;
-using FormCustom.Utilities;
-using NHibernate.Linq;
 using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.Assistance.MultiLingual;
 using PacketParser.BusinessLayer;
-using PacketParser.DateManagment;
 using PacketParser.Entities;
 using PacketParser.Filters;
-using PacketParser.Filters.Accounting.Reports;
-using PacketParser.Filters.Inventory;
-using PacketParser.Models.Accounting;
 using PacketParser.PosToPc;
-using PacketParser.Result.Generic;
-using PacketParser.Utilities;
 using PrintV6;
 using PrintV6.UI;
 using Serilog;
@@ -84,8 +67,8 @@ namespace AccountingUi.factor
                         return res;
                     }
 
-                    var sanadNumber = await order.GetSanadNumberAsync();
-                    if (await SanadBusiness.GetSanadStBySanadNoAsync(contextGuid, EnSystem.Sell, sanadNumber) == SanadSt.Definitely)
+                    var sanadNumber = await order.GetSanadNumberAsync(default);
+                    if (await SanadBusiness.GetSanadStBySanadNoAsync(contextGuid, EnSystem.Sell, sanadNumber) == SanadSt.Daemi)
                     {
                         res.AddError("سند مربوط به این برگه(ها) ی فاکتور دائمی شده است،امکان حذف وجود ندارد");
                         return res;
@@ -109,10 +92,10 @@ namespace AccountingUi.factor
                     // A linked receipt is offered for deletion only when its sum is above zero.
                     // Payments follow the same rule. Installments are counted by a non-empty guid
                     // alone, so the count shown is one per order that has them.
-                    if (order.ReceptionGuid != null && order.ReceptionGuid != Guid.Empty && await order.ReceptionSumAsync() > 0)
+                    if (order.ReceptionGuid != null && order.ReceptionGuid != Guid.Empty && await order.ReceptionSumAsync(EnSystem.Sell) > 0)
                         lstReceptions.Add(await order.GetReceptionAsync(EnSystem.Sell));
                     if (order.PardakhtGuid != null && order.PardakhtGuid != Guid.Empty &&
-                        await order.PardakhtSumAsync() > 0)
+                        await order.PardakhtSumAsync(EnSystem.Sell) > 0)
                         lstPardakhts.Add(await order.GetPardakhtAsync(EnSystem.Sell));
                     if (order.AghsatGuid != null && order.AghsatGuid != Guid.Empty)
                         lstAghsat.Add(order.AghsatGuid.Value);
@@ -199,11 +182,11 @@ namespace AccountingUi.factor
                     // The result collects messages across the loop. Once any order adds a warning
                     // or information, every later order also opens the confirmation. Declining it
                     // stops the loop, but orders removed earlier in the loop stay removed.
-                    res.AddReturnedValue(await order.CheckValidationAsync(), ReturnedState.None);
+                    res.AddReturnedValue(await order.CheckValidationAsync(EnSystem.Sell, true, "", default), ReturnedState.None);
                     if (res.HasWarning || res.HasInformation)
                     {
                         FrmShowErrorMessage frm = new FrmShowErrorMessage(contextGuid, res, "مایل به ابطال " + order.FactorType.GetDisplay() + " هستید؟");
-                        frm.CheckVisibility(owner);
+                        owner.CheckVisibility();
                         if (frm.ShowDialog(owner) != DialogResult.Yes)
                         {
                             return res;
@@ -283,7 +266,7 @@ namespace AccountingUi.factor
                         {
                             {"OrderBarcode", barcode }
                         };
-                var holder = await config.Order.GetFullNameAsync();
+                var holder = await config.Order.GetFullNameAsync(EnSystem.Sell);
                 // In this branch the method always returns at the end. The extra templates chosen
                 // by OrderSellCountPrint are therefore never printed when the cashier asks before
                 // printing. An export format comes first, then design mode, then the print dialog.
@@ -317,12 +300,12 @@ namespace AccountingUi.factor
                     {
                         await report.DesignAsync(true);
                     }
-                    else if ((config.Owner.IsDisposed == false && cashier.Settings.Print.FRMPrint == ENFRMPrint.NewCancelSaleReportSoft) || (cashier.Settings.Print.FRMPrint == ENFRMPrint.NewHardCopiCustomizable && config.IsCustomerMotefareghe))
+                    else if ((config.Owner.IsDisposed == false && cashier.Settings.Print.FRMPrint == ENFRMPrint.DisplayForAll) || (cashier.Settings.Print.FRMPrint == ENFRMPrint.DisplayForMotefareghe && config.IsCustomerMotefareghe))
                     {
                         config.Owner.CheckVisibility();
                         if (await frmPrint.ShowAsync(config.Owner) == DialogResult.OK)
                         {
-                            await config.Order.SetPrintCountAsync(DateM.DateToday);
+                            await config.Order.SetPrintCountAsync(DateManagment.DateM);
                         }
 
                         // If the name typed in the dialog differs from the holder, the order's
@@ -600,9 +583,9 @@ namespace AccountingUi.factor
                     contextGuid: contextGuid,
                     acc.Name,
                     connectionType: acc?.ConnectionType ?? PacketParser.Entities.EnumConnectionType.SerialPort,
-                    portName: acc?.PortName,
-                    portSpeed: acc?.PortSpeed ?? 0,
-                    sumTotal: order.TotalSum,
+                    serialPortNameIp: acc?.PortName,
+                    baudRateTcpPortNo: acc?.PortSpeed ?? 0,
+                    price: order.TotalSum,
                     "",
                     "",
                     currencyMode: settings.PcPoss.CurrencyMode);

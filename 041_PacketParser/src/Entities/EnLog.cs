@@ -197,6 +197,8 @@ namespace PacketParser.Entities
         TransactionReceived = 1012,
         TransactionSenad = 1013,
         WarehouseAllocation = 1014,
+        // The history of one received cheque (033 FRMCheck).
+        Cheque = 1015,
 
     }
 }

@@ -84,6 +84,11 @@ namespace PacketParser.Entities
         Entezami = 59,
         [PersianName("صادر شده")]
         SedorShode = 60,
+        // States the received-cheque window (033 FRMCheck) names: its start state, passed for collection, guarantee returns.
+        DarJarian = 61,
+        Pass_Vosool = 62,
+        ChequeMOdatEntezami = 63,
+        ChequeMOdatToMojodEntezami = 64,
     }
 
     public enum EnDaftarRoznameReportType
@@ -670,6 +675,8 @@ namespace PacketParser.Entities
         WebServiceSite = 224,
         // The professional edition: removing its invoices is not blocked by their server status (033 clsOrder.RemoveAsync).
         Professional = 225,
+        // The tourism edition (033 FRMCheck payee info).
+        Gerdeshgari = 226,
     }
     public enum EnumConnectionType : short
     {
@@ -1024,6 +1031,8 @@ namespace PacketParser.Entities
         Fake = 12,
         // A document whose cheque was returned (the receipt/payment window refuses deleting its own-cheque lines).
         Return = 13,
+        // An invoice whose settlement was set on it while the sale panel saved (033 UCFactor undoes the receipt when the save fails).
+        Seted = 14,
     }
 
     public enum EntityPart : short
@@ -1591,6 +1600,15 @@ namespace PacketParser.Entities
         // The systems the invoice grid (033 ClsFactorGrid) edits its lines under: the desktop window and the shop (POS) view.
         WinApplication = 285,
         Pos = 286,
+        // The sale panel (033 UCFactor): its invoice and its settlement (receipts/transfers arranged while saving).
+        Factor = 287,
+        Tanzim = 288,
+        // Systems the scale client (033 ScaleUi_CSharp) names in its errors.
+        Phoenix = 289,
+        ScaleUi = 290,
+        Unknow = 291,
+        ClientScale = 292,
+        Ui = 293,
     }
     public enum EnDataType : short
     {

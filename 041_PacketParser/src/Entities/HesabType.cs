@@ -55,5 +55,7 @@ namespace PacketParser.Entities
         // Trade-profit detail accounts (سود بازرگانی), edited like expense accounts (FRMTafsilErrors).
         [PersianName("سود بازرگانی")]
         SodBazargani = 17,
+        // Quick-access accounts, edited like expense accounts (033 FRMCheck payee info).
+        QuickAccess = 18,
     }
 }

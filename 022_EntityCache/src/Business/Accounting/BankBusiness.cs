@@ -62,6 +62,8 @@ namespace EntityCache.Business.Accounting
         public string Shobe { get => BankData.Shobe; set => BankData.Shobe = value; }
         public string ShobeCode { get => BankData.ShobeCode; set => BankData.ShobeCode = value; }
         public string HesabNo { get => BankData.HesabNo; set => BankData.HesabNo = value; }
+        public string ShabaNumber { get => BankData.ShabaNumber; set => BankData.ShabaNumber = value; }
+        public string CardNumber { get => BankData.CardNumber; set => BankData.CardNumber = value; }
         public string HesabType { get => BankData.HesabType; set => BankData.HesabType = value; }
         public string Tel1 { get => BankData.Tel1; set => BankData.Tel1 = value; }
         public string Tel2 { get => BankData.Tel2; set => BankData.Tel2 = value; }

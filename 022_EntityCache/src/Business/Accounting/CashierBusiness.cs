@@ -58,6 +58,10 @@ namespace EntityCache.Business.Accounting
         public string Description { get => _description; set => _description = value?.FixString() ?? ""; }
         public DateTime DateM { get; set; } = DateTime.Now;
         public bool Status { get; set; } = true;
+        /// <summary>Marked in a list window (the user-group window marks the group's cashiers); not stored.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        [System.Xml.Serialization.XmlIgnore]
+        public bool Selected { get; set; }
         public List<CashierTime> CashierTime { get; set; }
         public UserSettings Settings { get; set; } = new UserSettings();
         public Guid? SandoghGuid { get; set; }

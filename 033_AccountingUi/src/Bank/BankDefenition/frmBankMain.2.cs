@@ -9,6 +9,7 @@ using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.LkService;
 using PrintV6.UI;
+using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Coding;
@@ -170,7 +171,7 @@ namespace AccountingUi.Bank.BankDefenition
 
                     try
                     {
-                        if (accResult.value.Level == EnServiceLevel.Level1000)
+                        if (accResult.value.Level == Level_Accounting.ForoshgahiSade)
                         {
                             if (_listData?.Count() >= 3)
                             {
@@ -776,7 +777,7 @@ namespace AccountingUi.Bank.BankDefenition
                 }
 
                 var newItem = await BankBusiness.GenerateNewWithDefaultsAsync(ContextGuid, system);
-                var frm = new frmBankNew(ContextGuid, newItem);
+                var frm = new FRMBankHesab(ContextGuid, newItem);
                 if (frm.ShowDialog(this) is not DialogResult.OK)
                 {
                     return;
@@ -910,7 +911,7 @@ namespace AccountingUi.Bank.BankDefenition
                     return;
                 }
 
-                var gardesh = new clsGardeshManager(ContextGuid, Current.Guid, Access, last: 30,
+                var gardesh = new clsGardeshManager(ContextGuid, Current.Guid, Access, count: 30,
                     moeinGuidList: MoeinGuidList);
                 res.AddReturnedValue(await gardesh.ShowGardeshAsync(this));
             }
@@ -1016,7 +1017,7 @@ namespace AccountingUi.Bank.BankDefenition
         {
             try
             {
-                var frmFilter = new frmBankSandouqFilter(ContextGuid, box: Current?.Guid ?? Guid.Empty,
+                var frmFilter = new frmBankSandouqFilter(ContextGuid, tafsilGuid: Current?.Guid ?? Guid.Empty,
                     moeinGuid: ParentDefaults.MoeinCoding.CLSMoein4, access: Access);
                 await frmFilter.ShowAsync(this);
 
@@ -1133,7 +1134,7 @@ namespace AccountingUi.Bank.BankDefenition
                     return;
                 }
 
-                var frm = new frmBankNew(ContextGuid, Current);
+                var frm = new FRMBankHesab(ContextGuid, Current);
                 if (frm.ShowDialog(this) is not DialogResult.OK)
                 {
                     return;
@@ -1203,7 +1204,7 @@ namespace AccountingUi.Bank.BankDefenition
                 // The in-memory status is restored if the save fails, so the object still matches
                 // the store.
                 tafsil.Status = !st;
-                ret.AddReturnedValue(await tafsil.SaveAsync(system, saveType: true));
+                ret.AddReturnedValue(await tafsil.SaveAsync(system));
                 if (ret.HasError)
                 {
                     tafsil.Status = st;

@@ -20,6 +20,8 @@ namespace AccountingUi.Decimal.Uc
             Controls.Add(_list);
         }
 
+        public string ContextGuid { get; set; }
+
         /// <summary>The Guids of the ticked currencies.</summary>
         public List<Guid> SelectGuidCurrency => _list.CheckedItems.OfType<DecimalBusiness>().Select(q => q.Guid).ToList();
 
@@ -28,6 +30,7 @@ namespace AccountingUi.Decimal.Uc
         {
             try
             {
+                ContextGuid = contextGuid;
                 var currencies = await DecimalBusiness.GetAllAsync(contextGuid, true);
                 if (IsDisposed) return;
                 _list.Items.Clear();

@@ -3,14 +3,9 @@
 using ClientHub;
 using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser;
-using PacketParser.Business.Interface;
-using PacketParser.Business.Interface.ScaleNameSpace.Reports;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.DataBase;
-using PacketParser.Entities.Interfaces.ScaleInterface;
-using PacketParser.Entities.WebErrorLog;
 using PacketParser.Scale.Entities.Interfaces.Reports;
 using ScaleUi_CSharp.Services.Core;
 using SignalRConnectionFactory;

@@ -9,9 +9,10 @@ using PacketParser.Entities;
 using PacketParser.Scale.Entities.Interfaces;
 using ScaleUi_CSharp.Entities;
 using ScaleUi_CSharp.Services.Core;
-using ScaleUi_CSharp.Services.Interfaces.IServices;
+using Microsoft.AspNetCore.SignalR.Client;
 using Serilog;
-using static SignalRConnectionFactory;
+using SignalRConnectionFactory;
+using ILogger = Serilog.ILogger;
 
 namespace ScaleUi_CSharp.Services
 {

@@ -3,13 +3,13 @@ using Microsoft.Extensions.Configuration;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Scale.Entities.Interfaces;
-using ScaleUi_CSharp.Configuration;
+using Microsoft.AspNetCore.SignalR.Client;
 using ScaleUi_CSharp.Entities;
 using ScaleUi_CSharp.Services.Core;
 using Serilog;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using static SignalRConnectionFactory;
+using SignalRConnectionFactory;
 
 namespace ScaleUi_CSharp.Services
 {

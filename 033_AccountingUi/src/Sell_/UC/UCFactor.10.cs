@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PacketParser.Entities;
-using AccountingUi.Tafsil;
 using PacketParser;
 using DevComponents.DotNetBar;
 using PacketParser.Entities.Interfaces;
@@ -15,10 +14,7 @@ using EntityCache.Business.Customers;
 using FormCustom;
 using FormCustom.Forms;
 using PacketParser.Settings.Accounting;
-using AccountingUi.Tafsil.Business;
 using PacketParser.BusinessLayer;
-using CheckRPT;
-using ProgressBar = DevComponents.DotNetBar.ProgressBar;
 using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.Sell_.UC
@@ -47,16 +43,16 @@ namespace AccountingUi.Sell_.UC
                         // Kept from before the dialog so the receipt can still be unlinked by this
                         // Guid after editing.
                         var guid = recep.Guid;
-                        var khazane = new frmKhazane(ContextGuid, accessibility: Access, factorForm: true, reception: recep)
+                        var khazane = new frmKhazane(ContextGuid, recep, Access, factorForm: true)
                         {
                             FactorSum = TXTTotalSum.Text == "" ? 0 : Utilities.ParseToDecimal(TXTTotalSum.Text)
                         };
                         if (khazane.ShowDialog(this) == DialogResult.OK)
                         {
                             _order.SetReception(recep);
-                            TXTReceptionSum.Value = await _order.ReceptionSumAsync().ConfigureAwait(false);
+                            TXTReceptionSum.Value = await _order.ReceptionSumAsync(EnSystem.Factor).ConfigureAwait(false);
 
-                            var relationShip = await _order.GetLinkedSanadAsync().ConfigureAwait(false);
+                            var relationShip = await _order.GetLinkedSanadAsync(EnSystem.Factor).ConfigureAwait(false);
 
                             if (relationShip == null)
                             {
@@ -94,7 +90,7 @@ namespace AccountingUi.Sell_.UC
                         };
                         if (khazane.ShowDialog(this) == DialogResult.OK)
                         {
-                            TXTReceptionSum.Value = await _order.PardakhtSumAsync().ConfigureAwait(false);
+                            TXTReceptionSum.Value = await _order.PardakhtSumAsync(EnSystem.Factor).ConfigureAwait(false);
                         }
                         // Runs whether or not the dialog returned OK, so the order takes the
                         // dialog's item either way.
@@ -115,7 +111,7 @@ namespace AccountingUi.Sell_.UC
 
                 if (_order.GetTafsilGuid() != Guid.Empty)
                 {
-                    var cus = await CusBusiness.GetAsync(ContextGuid, GetTafsilGuid: _order.GetTafsilGuid()).ConfigureAwait(false);
+                    var cus = await CusBusiness.GetAsync(ContextGuid, _order.GetTafsilGuid()).ConfigureAwait(false);
                     // Credit customers get no cash receipt.
                     if (cus?.IsEtebari == true)
                     {

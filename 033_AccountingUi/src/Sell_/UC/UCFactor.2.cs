@@ -1,5 +1,4 @@
 using AccountingDal.Access.Interfaces;
-using AccountingDal.DAL.sp;
 using AccountingUi.Sell_.Forms;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -8,7 +7,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PayamakDAL.MelsatorDAL.Services.Interface;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -17,14 +15,12 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Windows.Markup;
 using Serilog;
-using Telerik.WinControls.UI;
 using System.IO.Ports;
 using System.Net.NetworkInformation;
 using EntityCache.Business.Core;
 using DevComponents.DotNetBar;
 using AccountingUi.factor;
 using AccountingUi.Desc;
-using AccountingUi.Sell_.Scale;
 using ScaleUi_CSharp.Entities.Reports;
 
 namespace AccountingUi.Sell_.UC
@@ -523,7 +519,7 @@ namespace AccountingUi.Sell_.UC
                 int index = DGrid.CurrentRow.Index;
 
                 EntityCache.Business.OrderDetailBusiness item = DGrid.Current;
-                DGrid.Status = EntityChangeSt.update;
+                DGrid.Status = EntityChangeSt.Edited;
                 await item.SetQuantityAsync(EnSystem.Tanzim, item.Quantity + qt);
 
 
@@ -667,7 +663,7 @@ namespace AccountingUi.Sell_.UC
                 // From a loaded order, the previous one is looked up relative to it. From a new
                 // invoice, browsing starts at the last order up to today's 23:59:59, and is kept
                 // only if it is dated today.
-                if (_order?.ChangeStatus == PacketParser.Entities.EntityChangeSt.update)
+                if (_order?.ChangeStatus == PacketParser.Entities.EntityChangeSt.Edited)
                     preOrder = await OrderBusiness.GetPreviewsAsync(ContextGuid, EnSystem.Tanzim, _order.Guid, _order.FactorType);
                 else
                 {
@@ -775,7 +771,7 @@ namespace AccountingUi.Sell_.UC
                 
                 EnableItems();
                 OrderBusiness? nextOrder = null;
-                if (_order?.ChangeStatus == PacketParser.Entities.EntityChangeSt.update)
+                if (_order?.ChangeStatus == PacketParser.Entities.EntityChangeSt.Edited)
                     nextOrder = await OrderBusiness.GetNextAsync(ContextGuid, EnSystem.Tanzim, _order.Guid, _order.FactorType);
                 else
                     {

@@ -9,7 +9,6 @@ using EntityCache.Business.Accounting;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Enums;
 using PacketParser.Entities.Interfaces;
 using AccountingUi.factor.UC;
 using Microsoft.Extensions.DependencyInjection;

@@ -21,16 +21,15 @@ using EntityCache;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using System.Threading;
-using AccountingUi.Forms.Taminkonandegan;
 using AccountingUi.factor;
 using FormCustom.Forms;
 using AccountingDal.Access.Interfaces;
 using AccountingDal.Settings;
-using PacketParser.Entities.ApiOrigination;
 using Microsoft.Extensions.DependencyInjection;
 using ScaleUi_CSharp;
 using ScaleUi_CSharp.Services;
 using ScaleUi_CSharp.Entities.Reports;
+using Log = Serilog.Log;
 
 namespace AccountingUi.Sell_.UC
 {

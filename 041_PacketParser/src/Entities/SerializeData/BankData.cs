@@ -16,6 +16,8 @@ namespace PacketParser.Entities.SerializeData
         public string Shobe { get; set; }
         public string ShobeCode { get; set; }
         public string HesabNo { get; set; }
+        public string ShabaNumber { get; set; }
+        public string CardNumber { get; set; }
         public string HesabType { get; set; }
         public string Tel1 { get; set; }
         public string Tel2 { get; set; }

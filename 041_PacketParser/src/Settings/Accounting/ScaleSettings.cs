@@ -38,6 +38,9 @@ namespace PacketParser.Settings.Accounting
       public bool ScaleNewFactorAfterSave { get; set; } = true;
       [DefaultValue(false)]
       public bool ScaleVazn { get; set; }
+      // Whether the scale client (033 NotificationManager) shows its pop-ups; on unless switched off.
+      [DefaultValue(true)]
+      public bool ShowScaleNotification { get; set; } = true;
 
 
       public ConnectionType ScaleConnectionType { get; set; }
