@@ -26,7 +26,7 @@ namespace FormCustom
         /// latest value reaches the title. The 60_000 ms timeout also cancels a run that is still
         /// waiting for a window handle after one minute.
         /// </summary>
-        protected bool IsFormContentsChanged { 
+        public bool IsFormContentsChanged { 
             get => _isContentChanged;
             set
             {

@@ -241,14 +241,14 @@ namespace AccountingUi
 
                         switch (_st)
                         {
-                            case PacketParser.Entities.ENUMCheck.BargashtShode:
+                            case PacketParser.Entities.ENUMCheck.bargashti:
                                 {
                                     dgCheckM_DateBargashtORVosol.HeaderText = PacketParser.Utilities.GetTranslate("ت برگشت");
                                     dgCheckM_DateBargashtORVosol.Visible = true;
                                     break;
                                 }
 
-                            case PacketParser.Entities.ENUMCheck.PardakhtShode:
+                            case PacketParser.Entities.ENUMCheck.kharjshode:
                                 {
                                     dgCheckMPlace.Visible = true;
                                     dgCheckMPlace.HeaderText = PacketParser.Utilities.GetTranslate("گیرنده");
@@ -285,7 +285,7 @@ namespace AccountingUi
                                     break;
                                 }
 
-                            case PacketParser.Entities.ENUMCheck.Vosool:
+                            case PacketParser.Entities.ENUMCheck.vosolshode:
                                 {
                                     dgCheckM_DateBargashtORVosol.Visible = true;
                                     dgCheckM_DateBargashtORVosol.HeaderText = PacketParser.Utilities.GetTranslate("ت وصول");
@@ -296,7 +296,7 @@ namespace AccountingUi
                                     break;
                                 }
 
-                            case PacketParser.Entities.ENUMCheck.MojoodDarDast:
+                            case PacketParser.Entities.ENUMCheck.Mojod:
                                 {
                                     dgCheckMPlace.Visible = true;
                                     dgCheckMPlace.HeaderText = PacketParser.Utilities.GetTranslate("صندوق پذیرنده");
@@ -353,7 +353,7 @@ namespace AccountingUi
             {
                 try
                 {
-                    StatusCheckM = PacketParser.Entities.ENUMCheck.MojoodDarDast;
+                    StatusCheckM = PacketParser.Entities.ENUMCheck.Mojod;
                     PictureBox1.Image = AccountingUi.Properties.Resources.Search_Image;
                     DGCheckM.Font = AccountingDal.Settings.ApllicationSettings.APPSettings.Font;
                     DGCheckSH.Font = AccountingDal.Settings.ApllicationSettings.APPSettings.Font;

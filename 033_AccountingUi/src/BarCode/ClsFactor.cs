@@ -97,13 +97,13 @@ namespace AccountingUi.BarCode
                 ProductCompactBusiness qproduct = null;
                 if (cls.Code.Trim() != "")
                 {
-                    qproduct = await ProductCompactBusiness.GetAsync(contextGuid, cls.Code, EnSystem.POS, no: true);
+                    qproduct = await ProductCompactBusiness.GetAsync(contextGuid, cls.Code, EnSystem.POS, status: true);
                 }
                 // If the exact code fails, it is retried as its numeric value, so "00123" is
                 // looked up as "123".
                 if (qproduct == null && Utilities.ParseToLong(cls.Code, 0) > 0)
                 {
-                    qproduct = await ProductCompactBusiness.GetAsync(contextGuid, Utilities.ParseToLong(cls.Code, 0).ToString(), EnSystem.POS, no: true);
+                    qproduct = await ProductCompactBusiness.GetAsync(contextGuid, Utilities.ParseToLong(cls.Code, 0).ToString(), EnSystem.POS, status: true);
                 }
                 ret.DepotGuid = await DepotBusiness.GetDefaultDepotGuidAsync(contextGuid);
                 ret.Price = cls.UnitPrice;
@@ -210,7 +210,7 @@ namespace AccountingUi.BarCode
                     var offlineBarcode = await offlineBarcodeTask;
                     if (offlineBarcode?.value != null)
                     {
-                        var prd = await ProductCompactBusiness.GetAsync(contextGuid, offlineBarcode.value.ProductGuid, EnSystem.POS, no: true);
+                        var prd = await ProductCompactBusiness.GetAsync(contextGuid, offlineBarcode.value.ProductGuid, EnSystem.POS);
                         await ret.AddErrorAsync("نتیجه جستجو بر اساس بارکد آفلاین:".GetTranslate() + " " + prd?.Name, "");
                     }
 
@@ -218,7 +218,7 @@ namespace AccountingUi.BarCode
                     var getbySerail = await getbySerialTask;
                     if (getbySerail?.value != null)
                     {
-                        var prd = await ProductCompactBusiness.GetAsync(contextGuid, getbySerail.value.ProductGuid, EnSystem.POS, no: true);
+                        var prd = await ProductCompactBusiness.GetAsync(contextGuid, getbySerail.value.ProductGuid, EnSystem.POS);
                         await ret.AddErrorAsync("نتیجه جستجو بر اساس سریال:".GetTranslate() + " " + prd?.Name, "");
                     }
 
@@ -226,7 +226,7 @@ namespace AccountingUi.BarCode
                     var getbyBarcode = await getbyBarcodeTask;
                     if (getbyBarcode?.value != null)
                     {
-                        var prd = await ProductCompactBusiness.GetAsync(contextGuid, getbyBarcode.value.ProductGuid, EnSystem.POS, no: true);
+                        var prd = await ProductCompactBusiness.GetAsync(contextGuid, getbyBarcode.value.ProductGuid, EnSystem.POS);
                         await ret.AddErrorAsync("نتیجه جستجو بر اساس بارکد:".GetTranslate() + " " + prd?.Name, "");
                     }
 
@@ -234,7 +234,7 @@ namespace AccountingUi.BarCode
                     var getbycode = await getbycodeTask;
                     if (getbycode?.value != null)
                     {
-                        var prd = await ProductCompactBusiness.GetAsync(contextGuid, getbycode.value.ProductGuid, EnSystem.POS, no: true);
+                        var prd = await ProductCompactBusiness.GetAsync(contextGuid, getbycode.value.ProductGuid, EnSystem.POS);
                         await ret.AddErrorAsync("نتیجه جستجو بر اساس کد کالا:".GetTranslate() + " " + prd?.Name, "");
                     }
                 }
@@ -255,7 +255,7 @@ namespace AccountingUi.BarCode
                         "پیغام سیستم", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                     {
                         ProductBusiness ent = await ProductBusiness.GenerateNewWithDefaultsAsync(contextGuid).ConfigureAwait(true);
-                        var frm = await frmProductNew.GetFactoryAsync(contextGuid, ent, menu, barCode);
+                        var frm = await FRMproduct.GetFactoryAsync(contextGuid, ent, menu, barCode, null);
                         if (frm.ShowDialog(owner) == DialogResult.OK)
                         {
                             ret.value = await _Barcode2FactorWhenBarCodeNotDefinedAsync(contextGuid, order, barCode);
@@ -361,26 +361,26 @@ namespace AccountingUi.BarCode
                     {
                         DepotGuid = barcode.DepotGuid ?? cashier.DepotGuid ?? Guid.Empty,
                         ProductGuid = barcode.PrdGuid,
-                        Quantity = barcode.Quantity,
+                        Quantity = (double)barcode.Quantity,
                     };
-                    var product = await ProductCompactBusiness.GetAsync(contextGuid, barcode.PrdGuid, EnSystem.POS, order, "", token, true);
+                    var product = await ProductCompactBusiness.GetAsync(contextGuid, barcode.PrdGuid, EnSystem.POS, ret.value.DepotGuid, "", token, true);
                     if (product is not null)
                     {
                         // If the product record is missing, the line keeps no price. With
-                        // FromOrderPriceType, the price also stays unset when the order has no
+                        // FactorPrice (the order's price type), the price also stays unset when the order has no
                         // price type.
                         switch (barcode.Type)
                         {
-                            case BarcodePriceType.Defined:
+                            case BarcodePriceType.ComboPrice:
                                 ret.value.Price = await product.GetSellAsync(barcode.PriceTypeGuid ?? Guid.Empty, g.Sells.AddOriginalPriceToOrder, token);
                                 break;
-                            case BarcodePriceType.FromOrderPriceType:
+                            case BarcodePriceType.FactorPrice:
                                 if ((order?.PriceTypeGuid ?? Guid.Empty) != Guid.Empty)
                                 {
                                     ret.value.Price = await product.GetSellAsync(order.PriceTypeGuid.Value, g.Sells.AddOriginalPriceToOrder, token);
                                 }
                                 break;
-                            case BarcodePriceType.ShowPriceInPOS:
+                            case BarcodePriceType.FixedPrice:
                                 // The price stored on the barcode record is used as it is, with no
                                 // product price lookup.
                                 ret.value.Price = barcode.Price;
@@ -444,7 +444,7 @@ namespace AccountingUi.BarCode
                         var barcode = await BarcodeBusiness.GetAsync(contextGuid, productCode + "+1", token);
                         if (barcode != null)
                         {
-                            ent_add = await ProductCompactBusiness.GetAsync(contextGuid, barcode.PrdGuid, EnSystem.POS, no: true, cancellationToken: token);
+                            ent_add = await ProductCompactBusiness.GetAsync(contextGuid, barcode.PrdGuid, EnSystem.POS, token: token);
                         }
                     }
                     var ent_add2 = await ProductCompactBusiness.GetAsync(contextGuid, productCode + "+2", EnSystem.POS, true, "", null, token);
@@ -453,7 +453,7 @@ namespace AccountingUi.BarCode
                         var barcode = await BarcodeBusiness.GetAsync(contextGuid, productCode + "+2", token);
                         if (barcode != null)
                         {
-                            ent_add2 = await ProductCompactBusiness.GetAsync(contextGuid, barcode.PrdGuid, EnSystem.POS, no: true, cancellationToken: token);
+                            ent_add2 = await ProductCompactBusiness.GetAsync(contextGuid, barcode.PrdGuid, EnSystem.POS, token: token);
                         }
                     }
                     var ent_add3 = await ProductCompactBusiness.GetAsync(contextGuid, productCode + "+3", EnSystem.POS, true, "", null, token);
@@ -463,7 +463,7 @@ namespace AccountingUi.BarCode
                         var barcode = await BarcodeBusiness.GetAsync(contextGuid, productCode + "+3", token);
                         if (barcode != null)
                         {
-                            ent_add3 = await ProductCompactBusiness.GetAsync(contextGuid, barcode.PrdGuid, EnSystem.POS, no: true, cancellationToken: token);
+                            ent_add3 = await ProductCompactBusiness.GetAsync(contextGuid, barcode.PrdGuid, EnSystem.POS, token: token);
                         }
                     }
 
@@ -529,22 +529,22 @@ namespace AccountingUi.BarCode
             var ret = new WebOrderDetail();
             try
             {
-                ProductCompactBusiness qproduct = await ProductCompactBusiness.GetAsync(contextGuid, BarCode, EnSystem.POS, no: true);
+                ProductCompactBusiness qproduct = await ProductCompactBusiness.GetAsync(contextGuid, BarCode, EnSystem.POS, status: true);
                 // These fallbacks run only when the direct lookup failed and the code has more
                 // than one character. First a leading "0" is added, for example "123" becomes
                 // "0123". Then, if the code starts with "0", that first character is removed, for
                 // example "0123" becomes "123".
                 if (!string.IsNullOrEmpty(BarCode) && BarCode.Length > 1 && (qproduct?.Guid ?? Guid.Empty) == Guid.Empty)
                 {
-                    if (((await ProductCompactBusiness.GetAsync(contextGuid, "0" + BarCode, EnSystem.POS, no: true))?.Guid ?? Guid.Empty) != Guid.Empty)
+                    if (((await ProductCompactBusiness.GetAsync(contextGuid, "0" + BarCode, EnSystem.POS, status: true))?.Guid ?? Guid.Empty) != Guid.Empty)
                     {
-                        qproduct = await ProductCompactBusiness.GetAsync(contextGuid, "0" + BarCode, EnSystem.POS, no: true);
+                        qproduct = await ProductCompactBusiness.GetAsync(contextGuid, "0" + BarCode, EnSystem.POS, status: true);
                     }
                     else
                     {
-                        if (((await ProductCompactBusiness.GetAsync(contextGuid, BarCode.Substring(BarCode.Length - (BarCode.Length - 1), BarCode.Length - 1), EnSystem.POS, no: true))?.Guid ?? Guid.Empty) != Guid.Empty && BarCode.Substring(0, 1) == "0")
+                        if (((await ProductCompactBusiness.GetAsync(contextGuid, BarCode.Substring(BarCode.Length - (BarCode.Length - 1), BarCode.Length - 1), EnSystem.POS, status: true))?.Guid ?? Guid.Empty) != Guid.Empty && BarCode.Substring(0, 1) == "0")
                         {
-                            qproduct = await ProductCompactBusiness.GetAsync(contextGuid, BarCode.Substring(BarCode.Length - (BarCode.Length - 1), BarCode.Length - 1), EnSystem.POS, no: true);
+                            qproduct = await ProductCompactBusiness.GetAsync(contextGuid, BarCode.Substring(BarCode.Length - (BarCode.Length - 1), BarCode.Length - 1), EnSystem.POS, status: true);
                         }
                     }
                 }

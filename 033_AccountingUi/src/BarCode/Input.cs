@@ -33,6 +33,9 @@ namespace AccountingUi.BarCode
 
         public InputStatus Status { get; private set; } = InputStatus.None;
 
+        /// <summary>Whether Shift is held now (the scale sale opens its invoice without the cashier's default party).</summary>
+        public static bool Shift => (Control.ModifierKeys & Keys.Shift) == Keys.Shift;
+
         public void Reset()
         {
             _buffer.Clear();

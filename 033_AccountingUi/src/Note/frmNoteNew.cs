@@ -23,9 +23,6 @@ using PacketParser;
 using PacketParser.Assistance.MultiLingual;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using FormCustom.Extintion;
-using FormCustom.Styles;
-using FormCustom.Types;
 using PrintV6;
 using ContentAlignment = System.Drawing.ContentAlignment;
 
@@ -138,10 +135,10 @@ namespace AccountingUi.Note
                         // below logs it, and the visibility checkboxes are then left unset.
                         switch (Note.Pirority)
                         {
-                            case NotePirority.Essential:
+                            case NotePirority.Zarori:
                                 rbtnEssential.Checked = true;
                                 break;
-                            case NotePirority.Important:
+                            case NotePirority.Mohem:
                                 rbtnImportant.Checked = true;
                                 break;
                             case NotePirority.Mamoli:
@@ -151,7 +148,7 @@ namespace AccountingUi.Note
                                 throw new NotImplementedException();
                         }
 
-                        if ((Note.DisplayState & NoteDisplayState.Customers) == NoteDisplayState.Customers)
+                        if ((Note.DisplayState & NoteDisplayState.UserAndCustomer) == NoteDisplayState.UserAndCustomer)
                             chbCustomers.Checked = true;
 
                         // Setting one of these fires the toggle handlers, which keep chbUsers and
@@ -245,7 +242,7 @@ namespace AccountingUi.Note
                 Note.Title = this.txtTitle.Text.FixString().Trim();
                 Note.Text = this.txtDescription.Text.FixString().Trim();
                 Note.DateM = DateTime.Now;
-                Note.Status = NoteStatus.Normal;
+                Note.Status = NoteStatus.UnRead;
 
                 // The reminder combines the picker's Gregorian date with the hour and minute
                 // boxes, and seconds are always 0. For example, 2025-04-13 with hour 9 and minute
@@ -268,17 +265,17 @@ namespace AccountingUi.Note
                 if (rbtnNormal.Checked)
                     Note.Pirority = NotePirority.Mamoli;
                 else if (rbtnImportant.Checked)
-                    Note.Pirority = NotePirority.Important;
+                    Note.Pirority = NotePirority.Mohem;
                 else
-                    Note.Pirority = NotePirority.Essential;
+                    Note.Pirority = NotePirority.Zarori;
 
                 // Visibility is a flag combination. For example, all users plus customers gives
-                // Normal | Users | Customers.
+                // Normal | ShowForAll | UserAndCustomer.
                 var ds = NoteDisplayState.Normal;
 
-                if (chbUsers.Checked) ds = ds | NoteDisplayState.Users;
-                if (chbCustomers.Checked) ds = ds | NoteDisplayState.Customers;
-                if (chbMySelf.Checked) ds = ds | NoteDisplayState.MySelf;
+                if (chbUsers.Checked) ds = ds | NoteDisplayState.ShowForAll;
+                if (chbCustomers.Checked) ds = ds | NoteDisplayState.UserAndCustomer;
+                if (chbMySelf.Checked) ds = ds | NoteDisplayState.ShowForMySelf;
 
                 Note.DisplayState = ds;
                 // This makes sure MetaData exists before the checklist is written. The list is
@@ -288,7 +285,7 @@ namespace AccountingUi.Note
                 Note.MetaData.CheckList = ucCheckList1.CheckList;
                 // Exceptions are logged and folded into the returned result rather than thrown, so
                 // callers check HasError.
-                res.AddReturnedValue(await Note.SaveAsync(system: this.system));
+                res.AddReturnedValue(await Note.SaveAsync(system: this.system, send2Server: true));
             }
             catch (Exception ex)
             {
@@ -473,9 +470,8 @@ namespace AccountingUi.Note
 
                     frmVazeyat.Dispose();
 
-                    // Withdrawal changes the status to DisplayDeleted instead of removing the row.
-                    // It also clears the voucher link and drops the note from the cache.
-                    res.AddReturnedValue(await NoteBusiness.ChangeStatusAsync(ContextGuid, this.system, this.Note.Guid, NoteStatus.DisplayDeleted, setSanadWithNull: true, removeFromCache: true));
+                    // Withdrawal changes the status to Deleted instead of removing the row.
+                    res.AddReturnedValue(await NoteBusiness.ChangeStatusAsync(ContextGuid, this.system, this.Note.Guid, NoteStatus.Deleted));
                 }
             }
             catch (Exception ex)

@@ -56,7 +56,7 @@ public static partial class clsSanadStatusReport
                     var resid = await ResidBusiness.GetAsync(contextGuid, asGuid);
                     // The picked status Id is narrowed to short to fit StatusId.
                     resid.StatusId = (short)frm.Current.Id;
-                    result.AddReturnedValue(await resid.SaveAsync(0, owner));
+                    result.AddReturnedValue(await resid.SaveAsync(owner as PacketParser.BusinessLayer.Interfaces.IMessageSender));
                     break;
                 case Document.SarNakh:
                     var sarnakh = await SarNakhBusiness.GetAsync(contextGuid, asGuid);

@@ -20,7 +20,8 @@ namespace AccountingUi.factor
         private DataGridViewTextBoxColumn Dg_Guid, DgId2, DgDate, DgCustomer, DgTotalSum, DG_Description, dgAttachmentSum, DgReminder, DG_Sood, DG_SendToServerStatus;
         private DataGridViewCheckBoxColumn dgSanadAffective, dgKardexAffective;
         private DataGridViewImageColumn dgTaxStatusImage;
-        private FlowLayoutPanel pnlButtons, pnlStatus;
+        private FlowLayoutPanel pnlButtons, pnlStatus, pnlInfo;
+        private ComboBox cmbStatus;
         private Button RB_BTNInsert, RB_BTNUpdate, RB_BTNEbtal, RB_BTNPrint, RB_BTNCalcSood, RB_BTNRaasGiri, RB_BTNElamTasvie, RB_BTNFactorAgg, RB_BTNPeyvastFactor, BTNSelect;
         private TextBox TXTSearch;
         private Label LBLDesc;
@@ -88,10 +89,15 @@ namespace AccountingUi.factor
             pnlButtons.Controls.AddRange(new Control[] { RB_BTNInsert, RB_BTNUpdate, RB_BTNEbtal, RB_BTNPrint, RB_BTNCalcSood, RB_BTNRaasGiri, RB_BTNElamTasvie,
                 RB_BTNFactorAgg, RB_BTNPeyvastFactor, BTNSelect, TXTSearch });
 
-            pnlStatus = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 30, FlowDirection = FlowDirection.RightToLeft };
+            pnlStatus = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 32, FlowDirection = FlowDirection.RightToLeft, Visible = false };
+            cmbStatus = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200, DisplayMember = "Name", ValueMember = "Id" };
+            cmbStatus.SelectedIndexChanged += cmbStatus_SelectedIndexChanged;
+            pnlStatus.Controls.AddRange(new Control[] { new Label { Text = "وضعیت سند", AutoSize = true, Margin = new Padding(3, 8, 3, 3) }, cmbStatus });
+
+            pnlInfo = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 30, FlowDirection = FlowDirection.RightToLeft };
             UcNaghd = Cap("نقد"); UcHavale = Cap("حواله"); UcPoss = Cap("کارتخوان"); UcCheck = Cap("چک");
             UcPrintCount = Cap("تعداد چاپ"); UcLastPrint = Cap("آخرین چاپ");
-            pnlStatus.Controls.AddRange(new Control[] { UcNaghd, UcHavale, UcPoss, UcCheck, UcPrintCount, UcLastPrint });
+            pnlInfo.Controls.AddRange(new Control[] { UcNaghd, UcHavale, UcPoss, UcCheck, UcPrintCount, UcLastPrint });
 
             PNLSood = new Panel { Dock = DockStyle.Bottom, Height = 24, Visible = false };
             ProgreeSood = new ProgressBar { Dock = DockStyle.Fill, Visible = false };
@@ -107,6 +113,7 @@ namespace AccountingUi.factor
             Controls.Add(LBLDesc);
             Controls.Add(DGrid);
             Controls.Add(PNLSood);
+            Controls.Add(pnlInfo);
             Controls.Add(pnlStatus);
             Controls.Add(pnlButtons);
             ClientSize = new System.Drawing.Size(1000, 600);

@@ -36,6 +36,7 @@ namespace AccountingUi.factor
         private bool _calculateProfitRequest;
         private int _reminderDay;
         private int SanadStatusId;
+        private int _statusFilterId;
 
         /// <summary>فاکتورهایی که با دکمه انتخاب برگزیده شدند (در حالت انتخاب)</summary>
         public List<OrderReportBusiness> SelectedItems { get; private set; }
@@ -93,7 +94,7 @@ namespace AccountingUi.factor
             }
         }
 
-        /// <summary>متن جستجو را (نام طرف حساب، شرح، شماره فاکتور یا سند) روی فهرست خوانده شده اعمال می کند</summary>
+        /// <summary>متن جستجو (نام طرف حساب، شرح، شماره فاکتور یا سند) و وضعیت سند برگزیده را روی فهرست خوانده شده اعمال می کند</summary>
         private void ApplySearch()
         {
             var search = PacketParser.Text.FixString(TXTSearch.Text ?? "").Trim();
@@ -101,6 +102,8 @@ namespace AccountingUi.factor
                 ? _orderList.ToList()
                 : _orderList.Where(q => (q.CustomerFullName ?? "").Contains(search) || (q.Description ?? "").Contains(search)
                                         || q.Id2.ToString() == search || q.SanadNo.ToString() == search).ToList();
+            if (_statusFilterId != 0)
+                _filteredOrder = _filteredOrder.Where(q => q.StatusId == _statusFilterId).ToList();
             OrderbindingSource1.DataSource = _filteredOrder;
             InitReminder(_reminderDay);
             SelectedOrder = OrderbindingSource1.Current as OrderReportBusiness;
@@ -255,7 +258,7 @@ namespace AccountingUi.factor
             return Task.CompletedTask;
         }
 
-        /// <summary>وضعیت های سند فاکتورها؛ با کمتر از دو وضعیت پنل وضعیت پنهان می ماند</summary>
+        /// <summary>وضعیت های سند فاکتورها در پالایه وضعیت (نخستین گزینه: همه)؛ با کمتر از دو وضعیت پنل وضعیت پنهان می ماند</summary>
         private async Task LoadSanadStatusReportAsync(CancellationToken token)
         {
             try
@@ -269,7 +272,18 @@ namespace AccountingUi.factor
                 }
                 if (IsDisposed || token.IsCancellationRequested)
                     return;
-                BeginInvoke(new Action(() => pnlStatus.Visible = (list?.Count() ?? 0) > 1));
+                if ((list?.Count() ?? 0) <= 1)
+                    return;
+                var items = new List<SanadStatusReportBusiness>
+                {
+                    new SanadStatusReportBusiness(ContextGuid) { Id = 0, Name = PacketParser.Utilities.GetTranslate("-- همه وضعیت ها --") }
+                };
+                items.AddRange(list.OrderBy(q => q.Id));
+                BeginInvoke(new Action(() =>
+                {
+                    cmbStatus.DataSource = items;
+                    pnlStatus.Visible = true;
+                }));
             }
             catch (Exception ex)
             {
@@ -278,6 +292,12 @@ namespace AccountingUi.factor
         }
 
         private void TXTSearch_TextChanged(object sender, EventArgs e) => ApplySearch();
+
+        private void cmbStatus_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            _statusFilterId = (cmbStatus.SelectedItem as SanadStatusReportBusiness)?.Id ?? 0;
+            ApplySearch();
+        }
 
         private void OrderbindingSource1_CurrentChanged(object sender, EventArgs e)
             => SelectedOrder = OrderbindingSource1.Current as OrderReportBusiness;

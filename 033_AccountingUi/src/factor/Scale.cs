@@ -12,7 +12,6 @@ using AccountingUi.BarCode;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Products;
-using EntityCache.DTO_s;
 using Microsoft.Extensions.DependencyInjection;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -101,21 +100,23 @@ namespace AccountingUi.factor
 					{
 						ProductCompactBusiness product = await ProductCompactBusiness.GetAsync(ContextGuid, "--", EnSystem.Accounting);
 						// When no product is found, Guid.Empty is passed as the product.
-						a = await c.AddDetAsync(EnSystem.Accounting, autoadjustQt: true, setting.Sells.AddOriginalPriceToOrder, invoiceMode: true, product?.Guid ?? Guid.Empty);
+						a = await c.AddDetAsync(EnSystem.Accounting, true, setting.Sells.AddOriginalPriceToOrder);
+						await a.SetProductGuidAsync(EnSystem.Accounting, product?.Guid ?? Guid.Empty, setting.Sells.AddOriginalPriceToOrder);
 					}
 					else
 					{
 						string contextGuid = ContextGuid;
 						int iM = item.IM;
-						ProductMicroBusiness product2 = await ProductCompactBusiness.GetAsync(contextGuid, Guid.Parse(iM.ToString()), EnSystem.Accounting);
-						a = await c.AddDetAsync(EnSystem.Accounting, autoadjustQt: true, setting.Sells.AddOriginalPriceToOrder, invoiceMode: true, product2?.Guid ?? Guid.Empty);
+						ProductCompactBusiness product2 = await ProductCompactBusiness.GetAsync(contextGuid, Guid.Parse(iM.ToString()), EnSystem.Accounting);
+						a = await c.AddDetAsync(EnSystem.Accounting, true, setting.Sells.AddOriginalPriceToOrder);
+						await a.SetProductGuidAsync(EnSystem.Accounting, product2?.Guid ?? Guid.Empty, setting.Sells.AddOriginalPriceToOrder);
 					}
 					await a.SetQuantityAsync(EnSystem.Accounting, (decimal)item.Qt);
 					// The unit price from the scale replaces the price the line was added with.
 					await a.SetPriceAsync(EnSystem.Accounting, item.UnitPriceOnScale);
 				}
 				// The order is saved before its form opens, so the form gets a stored order.
-				await c.SaveAsync();
+				await c.SaveAsync(EnSystem.Accounting);
 				await AddNewAsync(c, owner);
 				return true;
 			}
@@ -236,19 +237,21 @@ namespace AccountingUi.factor
 					if (item.IM == 1021)
 					{
 						ProductCompactBusiness product = await ProductCompactBusiness.GetAsync(ContextGuid, "--", EnSystem.Accounting);
-						a = await c.AddDetAsync(EnSystem.Accounting, autoadjustQt: true, setting.Sells.AddOriginalPriceToOrder, invoiceMode: true, product?.Guid ?? Guid.Empty);
+						a = await c.AddDetAsync(EnSystem.Accounting, true, setting.Sells.AddOriginalPriceToOrder);
+						await a.SetProductGuidAsync(EnSystem.Accounting, product?.Guid ?? Guid.Empty, setting.Sells.AddOriginalPriceToOrder);
 					}
 					else
 					{
 						string contextGuid = ContextGuid;
 						int iM = item.IM;
-						ProductMicroBusiness product2 = await ProductCompactBusiness.GetAsync(contextGuid, Guid.Parse(iM.ToString()), EnSystem.Accounting);
-						a = await c.AddDetAsync(EnSystem.Accounting, autoadjustQt: true, setting.Sells.AddOriginalPriceToOrder, invoiceMode: true, product2?.Guid ?? Guid.Empty);
+						ProductCompactBusiness product2 = await ProductCompactBusiness.GetAsync(contextGuid, Guid.Parse(iM.ToString()), EnSystem.Accounting);
+						a = await c.AddDetAsync(EnSystem.Accounting, true, setting.Sells.AddOriginalPriceToOrder);
+						await a.SetProductGuidAsync(EnSystem.Accounting, product2?.Guid ?? Guid.Empty, setting.Sells.AddOriginalPriceToOrder);
 					}
 					await a.SetQuantityAsync(EnSystem.Accounting, (decimal)item.Qt);
 					await a.SetPriceAsync(EnSystem.Accounting, item.UnitPriceOnScale);
 				}
-				await c.SaveAsync();
+				await c.SaveAsync(EnSystem.Accounting);
 				if (sender == null)
 				{
 					await AddNewAsync(c, owner);

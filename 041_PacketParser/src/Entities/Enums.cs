@@ -89,6 +89,9 @@ namespace PacketParser.Entities
         Pass_Vosool = 62,
         ChequeMOdatEntezami = 63,
         ChequeMOdatToMojodEntezami = 64,
+        // States the cheque-operation repair (033 frmChequeMOperation) names.
+        Persani = 65,
+        Vasoliashokhodar = 66,
     }
 
     public enum EnDaftarRoznameReportType
@@ -677,6 +680,8 @@ namespace PacketParser.Entities
         Professional = 225,
         // The tourism edition (033 FRMCheck payee info).
         Gerdeshgari = 226,
+        // The site-management panel that runs the scripts the site sends (033 ClsScripts' default source).
+        UserContol = 227,
     }
     public enum EnumConnectionType : short
     {

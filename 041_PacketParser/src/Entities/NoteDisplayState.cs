@@ -7,6 +7,9 @@ namespace PacketParser.Entities;
 /// </summary>
 public enum NoteDisplayState
 {
+    // No flag: the start a note's visibility is built from (033 frmNoteNew).
+    Normal = 0,
+
     [PersianName("فقط کاربران")]
     User = 1,
 

@@ -135,7 +135,7 @@ namespace AccountingUi.Bank.BankDefenition
                 var source = ClsCache.GetCache(ContextGuid).Source;
                 var clientService = new LkClientManager(ContextGuid, this);
                 var accResult = await AccountingLkActivatorBusiness
-                    .CheckActivationAsync(ContextGuid, source, clientService, this, token)
+                    .CheckActivationAsync(ContextGuid, source, clientService, this)
                     .ConfigureAwait(false);
 
                 if (IsDisposed || token.IsCancellationRequested || accResult == null)

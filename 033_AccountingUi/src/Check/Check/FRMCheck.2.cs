@@ -11,16 +11,13 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.LkService;
 using Serilog;
-using static AccountingUi.Cheque.FrmAddNewChequeM;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
 using System.Threading.Tasks;
 using EntityCache;
 using System.Threading;
-using static AccountingUi.Customers.Customers.frmReceptionEditNew;
 using PacketParser.BusinessLayer;
-using static AccountingUi.Customers.Customers.FrmEditCustomerNew;
 
 namespace AccountingUi.Check.Check
 {
@@ -107,22 +104,22 @@ namespace AccountingUi.Check.Check
 							StatusCheckSh = null;
 							break;
 						case 1:
-							StatusCheckSh = ENCheckSHStatus.PendingForTransfer;
+							StatusCheckSh = ENCheckSHStatus.Skip;
 							break;
 						case 2:
-							StatusCheckSh = ENCheckSHStatus.ReadyToTransfer;
+							StatusCheckSh = ENCheckSHStatus.Pardakht_Shode;
 							break;
 						case 3:
-							StatusCheckSh = ENCheckSHStatus.TransferedWaitForConfirm;
+							StatusCheckSh = ENCheckSHStatus.Bargasht_Zadan;
 							break;
 						case 4:
-							StatusCheckSh = ENCheckSHStatus.Enquired;
+							StatusCheckSh = ENCheckSHStatus.Ebtal;
 							break;
 						case 5:
-							StatusCheckSh = ENCheckSHStatus.Deposited;
+							StatusCheckSh = ENCheckSHStatus.MojodiEntezami;
 							break;
 						case 6:
-							StatusCheckSh = ENCheckSHStatus.Collected;
+							StatusCheckSh = ENCheckSHStatus.OdatEntezami;
 							break;
 					}
 
@@ -161,7 +158,7 @@ namespace AccountingUi.Check.Check
 					// and shows count 0 and sum 0.
 					if (StatusCheckSh != null)
 					{
-						_chequeShFilteredList = _chequeShFilteredList?.Where(item => item.StatusBankEnum == StatusCheckSh);
+						_chequeShFilteredList = _chequeShFilteredList?.Where(item => item.Status == StatusCheckSh);
 					}
 					if (date1M != null)
 					{
@@ -175,7 +172,7 @@ namespace AccountingUi.Check.Check
 					// The grid lists cheques by due date, earliest first; count and sum cover the
 					// same filtered set.
 					VCheckSHBindingSource.DataSource = _chequeShFilteredList?.OrderBy(c => c.DateSaresid).ToSortableBindingList(token);
-					decimal allSum = _chequeShFilteredList?.Sum(c => c.Mablagh) ?? decimal.Zero;
+					decimal allSum = _chequeShFilteredList?.Sum(c => c.Price) ?? decimal.Zero;
 
 					LBLSHCountOFAll.Text = string.Format("{0:N0}", _chequeShFilteredList?.ToList()?.Count ?? 0);
 					LBLSHSumOFAll.Text = string.Format("{0:N0}", allSum);
@@ -225,14 +222,14 @@ namespace AccountingUi.Check.Check
 
 					var entityCheckMaster = await PardakhtBusiness.GetAsync(ContextGuid, listM.MasterGuid, isForceUpdate, default, "");
 					var FormCheck = default(Form);
-					TafsilBusiness debtor = await entityCheckMaster.GetTafsilAsync(EnSystem.Erja, default, "", true);
+					TafsilBusiness debtor = await entityCheckMaster.GetTafsilAsync(system, default, "", true);
 
 
 					// Expense and quick-access accounts open the same form; any other account type
 					// shows its type in a message and stops.
 					if (entityCheckMaster != null && debtor.HType == HesabType.Hazine)
 					{
-						FormCheck = new Hazine.FrmSandoghBardashtHazine(ContextGuid, debtor);
+						FormCheck = new Hazine.FrmSandoghBardashtHazine(ContextGuid, debtor, debtor.HType);
 					}
 					else if (entityCheckMaster != null && debtor.HType == HesabType.Customer)
 					{
@@ -240,7 +237,7 @@ namespace AccountingUi.Check.Check
 					}
 					else if (entityCheckMaster != null && debtor.HType == HesabType.QuickAccess)
 					{
-						FormCheck = new Hazine.FrmSandoghBardashtHazine(ContextGuid, debtor);
+						FormCheck = new Hazine.FrmSandoghBardashtHazine(ContextGuid, debtor, debtor.HType);
 					}
 					else
 					{
@@ -281,7 +278,7 @@ namespace AccountingUi.Check.Check
 					{
 						var customerMaster = await checkEdit.GetReceptionMasterAsync(system);
 						// With no reception master the lookup is made with Guid.Empty.
-						CusBusiness? customer = await CusBusiness.GetAsync(ContextGuid, EnSystem.Erja, customerMaster?.TafsilGuid ?? Guid.Empty);
+						CusBusiness? customer = await CusBusiness.GetAsync(ContextGuid, system, customerMaster?.TafsilGuid ?? Guid.Empty);
 
 						Customers.Customers.frmCustomerNewMaster frmCustomer = new Customers.Customers.frmCustomerNewMaster(ContextGuid, customer);
 						FormCustom.Utilities.CheckVisibility(this);
@@ -305,6 +302,7 @@ namespace AccountingUi.Check.Check
 		}
 
 
+#if false // uncalled: needs the start program's (009) licence dialog, which 033 cannot reference
 		private void ApplyActivationInfo()
 		{
 			checked
@@ -342,6 +340,7 @@ namespace AccountingUi.Check.Check
 				}
 			}
 		}
+#endif
 
 	}
 }

@@ -73,18 +73,18 @@ namespace AccountingUi.Check.Check
                 this.CMAAddNewCheck.Visible = true;
                 // These Entezami and import actions appear only when the active source is
                 // AccountDaemi.
-                this.mnuAddNewChequeM_Entezami.Visible = source == ENSource.AccountDaemi;
-                this.mnuAddNewChequeM_Entezami_A2re.Visible = source == ENSource.AccountDaemi;
-                this.mnuEditChequeM_Entezami.Visible = source == ENSource.AccountDaemi;
+                this.mnuAddNewChequeM_Entezami.Visible = source == ENSource.Accounting;
+                this.mnuAddNewChequeM_Entezami_A2re.Visible = source == ENSource.Accounting;
+                this.mnuEditChequeM_Entezami.Visible = source == ENSource.Accounting;
                 this.CMA_CheckM_GroupSelection.Visible = true;
                 this.CM_CheckM_DESelectAll.Visible = true;
                 this.CM_CheckM_SelectAll.Visible = true;
                 this.CM_CheckM_SelectInvert.Visible = true;
-                this.mnuChequeMOeration.Visible = source == ENSource.AccountDaemi;
+                this.mnuChequeMOeration.Visible = source == ENSource.Accounting;
                 // Hidden by default here and shown again only for Daryafty cheques under
                 // AccountDaemi.
                 this.mnuChangeSandouq.Visible = false;
-                this.mnuImportChequeMFromExcel.Visible = source == ENSource.AccountDaemi;
+                this.mnuImportChequeMFromExcel.Visible = source == ENSource.Accounting;
                 this.SP3.Visible = true;
                 this.SP2.Visible = true;
                 this.sp4.Visible = true;
@@ -107,7 +107,7 @@ namespace AccountingUi.Check.Check
                         this.CMAPayamak_Send.Visible = true;
                         this.CMSabeghe.Visible = true;
                         this.CMACheckVisitor_ElamTahvil.Visible = true;
-                        this.mnuChangeSandouq.Visible = source == ENSource.AccountDaemi;
+                        this.mnuChangeSandouq.Visible = source == ENSource.Accounting;
                         break;
                     case ENUMCheck.vagozarshode:
                         this.CMACheck.Visible = true;
@@ -127,7 +127,7 @@ namespace AccountingUi.Check.Check
                         this.CMSabeghe.Visible = true;
                         this.CMABargasht.Visible = true;
                         // Returning a spent cheque is offered only for the AccountDaemi source.
-                        if (source == ENSource.AccountDaemi)
+                        if (source == ENSource.Accounting)
                             this.CMAOdatKharjShode.Visible = true;
                         else
                             this.CMAOdatKharjShode.Visible = false;
@@ -264,7 +264,7 @@ namespace AccountingUi.Check.Check
                 else
                 {
                     // The last flag is true only when the active source is AccountDaemi.
-                    EntityCache.Business.PardakhtBusiness sBusinessAsync = await EntityCache.Business.PardakhtBusiness.GetAsync(this.ContextGuid, this.CurrentChequeSh.MasterGuid.Value, ClsCache.GetCache(this.ContextGuid).Source == ENSource.AccountDaemi, new CancellationToken(), "");
+                    EntityCache.Business.PardakhtBusiness sBusinessAsync = await EntityCache.Business.PardakhtBusiness.GetAsync(this.ContextGuid, this.CurrentChequeSh.MasterGuid.Value, ClsCache.GetCache(this.ContextGuid).Source == ENSource.Accounting, new CancellationToken(), "");
                     if (sBusinessAsync == null)
                         this.LBLSanadNO.Text = "";
                     else

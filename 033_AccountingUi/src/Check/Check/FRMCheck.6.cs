@@ -1,7 +1,3 @@
-using AccountingUi.Accounting;
-using AccountingUi.Accounting.Methods;
-using AccountingUi.Container;
-using AccountingUi.Tanzimat;
 using BackUpDLL;
 using EntityCache;
 using EntityCache.Business;
@@ -87,7 +83,7 @@ namespace AccountingUi.Check.Check
                         // key, which ends up in catch.
                         var ress = await item.GetReceptionMasterAsync(system);
                         if (ress?.ListCheck?.Any() != true) continue;
-                        var mitem = ress.ListCheck.SingleOrDefault(mkey => mkey.Key == item.Key);
+                        var mitem = ress.ListCheck.SingleOrDefault(mkey => mkey.Guid == item.Guid);
                         if (mitem is null) continue;
                         mitem.DebitTafsilGuid = frm.Guid;
                         returnedData.AddReturnedValue(await ress.SaveAsync(system, false));

@@ -7,8 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.Common;
-using AccountingUi.Print6.CheckPrint;
 using AccountingUi.Setting;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -202,7 +200,7 @@ public partial class FRMCheck : AccountingBaseForm
 		try
 		{
 			InitializeComponent();
-			base.Access = _menu;
+			Access = _menu;
 			new ToolTip().SetToolTip(picChequeMFilter, Utilities.GetTranslate("جستجوی پیشرفته (Ctrl+F)"));
 			SetUi();
 		}
@@ -225,7 +223,7 @@ public partial class FRMCheck : AccountingBaseForm
 		{
 			InitializeComponent();
 			picChequeMFilter.Enabled = false;
-			base.Access = _menu;
+			Access = _menu;
 			_checkList = list;
 			SetUi();
 		}
@@ -398,7 +396,7 @@ public partial class FRMCheck : AccountingBaseForm
 	{
 		try
 		{
-			frmChequeMFilter frmChequeMFilter = new frmChequeMFilter(ContextGuid, FilterChequeM, StatusCheckM, base.Access);
+			frmChequeMFilter frmChequeMFilter = new frmChequeMFilter(ContextGuid, FilterChequeM, StatusCheckM, Access);
 			// The filter is replaced and reloaded only on OK. Cancelling the dialog leaves both
 			// the filter and the grid as they were.
 			if (frmChequeMFilter.ShowDialog(this) != DialogResult.OK)
@@ -474,7 +472,7 @@ public partial class FRMCheck : AccountingBaseForm
 				AdvanceFilter();
 				break;
 			case Keys.F12:
-				ApllicationSettings.Calc.show(ContextGuid, this);
+				AccountingUi.Setting.ApllicationSettings.Calc.show(ContextGuid, this);
 				break;
 			}
 

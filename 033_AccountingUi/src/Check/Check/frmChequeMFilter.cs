@@ -180,7 +180,7 @@ public class frmChequeMFilter : AccountingBaseForm
 
 					// The receiver picker and the place remove icon are usable only for
 					// ENUMCheck.RecCash.
-					btnReciver.Enabled = (picRemovePlace.Enabled = ChequeStatus == ENUMCheck.RecCash);
+					btnReciver.Enabled = (picRemovePlace.Enabled = ChequeStatus == ENUMCheck.kharjshode);
 				}
 				catch (Exception ex3)
 				{

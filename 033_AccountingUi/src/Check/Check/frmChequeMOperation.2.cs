@@ -200,7 +200,7 @@ public partial class frmChequeMOperation : AccountingBaseForm
                         res.AddReturnedValue(await ChequeMOperationBusiness.VagozarKardanAsync(ContextGuid, config));
 
                         break;
-                    case ENUMCheck.DarJaryan:
+                    case ENUMCheck.DarJarian:
 
                         AccountingUi.Sandogh.FRMSandoghMain frmSandoghMain = new AccountingUi.Sandogh.FRMSandoghMain(ContextGuid, true, Access);
 
@@ -287,7 +287,7 @@ public partial class frmChequeMOperation : AccountingBaseForm
                         }
 
                         break;
-                    case ENUMCheck.Bargasht:
+                    case ENUMCheck.bargashti:
                         // Only the cheque is identified here. No bank, fund or voucher details are
                         // collected for this status.
                         var conf4 = new ChequeMOperationConfig()
@@ -298,7 +298,7 @@ public partial class frmChequeMOperation : AccountingBaseForm
                         res.AddReturnedValue(await ChequeMOperationBusiness.BargashtZadanAsync(ContextGuid, conf4));
                         break;
 
-                    case ENUMCheck.PardentKhorde:
+                    case ENUMCheck.kharjshode:
 
 
 

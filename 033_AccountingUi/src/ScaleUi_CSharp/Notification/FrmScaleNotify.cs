@@ -11,6 +11,7 @@ using PacketParser.Scale;
 using PacketParser.Scale.EventArguments;
 using ScaleUi_CSharp;
 using ScaleUi_CSharp.Forms.Scale;
+using AccountingUi.ScaleUi.Forms.Scale;
 using ScaleUi_CSharp.Other;
 using ScaleUi_CSharp.Services;
 using Serilog;

@@ -1,5 +1,4 @@
 using AccountingDal;
-using AccountingUi.Helper;
 using AccountingUi.ScaleUi.Services.WeightService;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -18,12 +17,8 @@ using System.Threading.Tasks;
 using System.Linq;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Accounting.BusinessLayer;
-using FormCustom.BaseControls;
 using FormCustom.Cache;
 using EntityCache.Business;
-using Accounting.BusinessLayer.ScaleHotSwap;
-using AccountingDal.SqlService;
 
 namespace ScaleUi_CSharp.Notification
 {
@@ -218,7 +213,7 @@ namespace ScaleUi_CSharp.Notification
                     var title = "ثبت موفق فاکتور از ترازو";
                     var text = $"ترازو: {scale.Ip}:{scale.Port} شماره: {sale.ScaleName}\r\n" +
                                 $"تاریخ: {sale.Date} {sale.Time} شماره: {sale.Number}\r\n" +
-                                $"مبلغ: {sale.SumTotalOnScale}";
+                                $"مبلغ: {sale.SumTotal}";
                     var icon = ReturnedState.Success;
                     // A failed save switches to the error icon and title, appends the save errors,
                     // and keeps the notice up for 60 seconds instead of 50.

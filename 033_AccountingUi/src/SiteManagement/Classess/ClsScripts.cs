@@ -1,5 +1,3 @@
-using AccountingUi.DataAccess.CmdEventArgs;
-using AccountingUi.First;
 using AccountingUi.SiteManagement.ApiConsumers;
 using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;

@@ -72,9 +72,9 @@ namespace AccountingUi.Products.Excel
             {
                 var ret = new Excel_Products(contextGuid, product);
 
-                ret.TechnicalList = (await product.GetPrdTechnicalListAsync(EnSystem.Accounting))?.ToList();
+                ret.TechnicalList = (await ret.Product.GetPrdTechnicalListAsync(EnSystem.Accounting))?.ToList();
 
-                ret.BarcodeList = await BarcodeBusiness.GetByPrdGuidAsync(contextGuid, new List<Guid> { product.Guid });
+                ret.BarcodeList = await BarcodeBusiness.GetByPrdGuidAsync(contextGuid, new List<Guid> { ret.Product.Guid }, default);
 
                 return ret;
             }

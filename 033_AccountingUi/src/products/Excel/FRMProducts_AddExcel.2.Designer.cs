@@ -233,7 +233,7 @@ public partial class FRMProducts_AddExcel : FormCustom.AccountingBaseForm
 					vahed = new PrdVahedBusiness(ContextGuid)
 					{
 						Status = true,
-						Name = PacketParser.CurrencyText.FixString(vahedName),
+						Name = PacketParser.Text.FixString(vahedName),
 						Guid = Guid.NewGuid()
 					};
 					await vahed.SaveAsync(system);
@@ -281,9 +281,9 @@ public partial class FRMProducts_AddExcel : FormCustom.AccountingBaseForm
 				}
 			}
 
-			await AddImageAsync(picPath1, FileManagement_Parts.Product_Big);
-			await AddImageAsync(picPath2, FileManagement_Parts.Product_Small);
-			await AddImageAsync(picPath3, FileManagement_Parts.Product_Small);
+			await AddImageAsync(picPath1, FileManagement_Parts.PicPrd);
+			await AddImageAsync(picPath2, FileManagement_Parts.OtherPrdPics);
+			await AddImageAsync(picPath3, FileManagement_Parts.OtherPrdPics);
 
 			void AddBarcode(string barcode)
 			{

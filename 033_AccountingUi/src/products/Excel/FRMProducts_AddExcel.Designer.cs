@@ -7,7 +7,7 @@ namespace AccountingUi.Products.Excel;
 
 public partial class FRMProducts_AddExcel : AccountingBaseForm
 {
-    public async System.Threading.Tasks.Task<Guid> GetGroup(string input)
+    public async System.Threading.Tasks.Task<Guid> GetGroupGuidAsync(string input)
     {
         try
         {
@@ -27,7 +27,7 @@ public partial class FRMProducts_AddExcel : AccountingBaseForm
                     {
                         Name = input,
                         Description = "",
-                        Code = await EntityCache.Business.PrdGroupBusiness.GetNextCodeAsync(ContextGuid),
+                        Code = await EntityCache.Business.PrdGroupBusiness.GetNextCodeAsync(ContextGuid, Guid.Empty),
                         Slug = PacketParser.Text.WordPressFixSlugOrSku(input),
                         Status = true,
                         Type = ProductType
@@ -35,7 +35,7 @@ public partial class FRMProducts_AddExcel : AccountingBaseForm
                     EntityCache.Business.PrdGroupBusiness item0 = item1;
                     item0.FullCode = item0.Code;
                     var item2 = item0;
-                    await item2.SaveAsync(system, CancellationToken.None);
+                    await item2.SaveAsync(system, token: CancellationToken.None);
                     return item2.Guid;
                 }
             }

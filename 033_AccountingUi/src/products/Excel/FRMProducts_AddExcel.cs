@@ -16,7 +16,7 @@ namespace AccountingUi.Products.Excel
 {
     public partial class FRMProducts_AddExcel : AccountingBaseForm
     {
-        private async Task<string> GetNextCode(string Code)
+        private async Task<string> GetPrdCodeAsync(string Code)
         {
             try
             {
@@ -29,7 +29,7 @@ namespace AccountingUi.Products.Excel
                         return "";
                     }
                     else
-                        return (await EntityCache.Business.ProductBusiness.GetNextCodeAsync(ContextGuid)).ToString();
+                        return (await EntityCache.Business.ProductBusiness.GetNextCodeAsync(ContextGuid, Guid.Empty)).ToString();
                 }
 
                 var info = await EntityCache.Business.ProductCompactBusiness.GetAsync(ContextGuid, Code);
@@ -45,14 +45,14 @@ namespace AccountingUi.Products.Excel
                     if (info?.Status == false)
                     {
                         info.Status = true;
-                        (await EntityCache.Business.ProductBusiness.GetAsync(ContextGuid, info.Guid))?.SaveAsync(true,  token: default,system: system);
+                        if (await EntityCache.Business.ProductBusiness.GetAsync(ContextGuid, info.Guid) is { } prd) { prd.Status = true; await prd.SaveAsync(true, 10, default, system, true, false); }
                     }
                     return "";
                 }
                 else if (CMBDuplicateCode.SelectedIndex == 1)
                 {
                     // Index 1 imports the row under a fresh code instead.
-                    return (await EntityCache.Business.ProductBusiness.GetNextCodeAsync(ContextGuid)).ToString();
+                    return (await EntityCache.Business.ProductBusiness.GetNextCodeAsync(ContextGuid, Guid.Empty)).ToString();
                 }
                 else
                 {
@@ -74,7 +74,7 @@ namespace AccountingUi.Products.Excel
             }
         }
 
-        private async Task<Guid> CheckUnit(string input,Guid oldUnitGuid)
+        private async Task<Guid> GetVahedGuidAsync(string input,Guid oldUnitGuid)
         {
             Guid guid = Guid.Empty;
             try
@@ -104,7 +104,7 @@ namespace AccountingUi.Products.Excel
                     Guid = Guid.NewGuid(),
                     Status = true,
                     Description = "",
-                    Name = CurrencyText.FixString(input)
+                    Name = PacketParser.Text.FixString(input)
                 };
 
                 await business.SaveAsync(system);
