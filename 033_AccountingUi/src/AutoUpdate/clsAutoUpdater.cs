@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingDAL.CRM;
 using JallaLio;
 using BackUpDLL;
 using BackUpDLL.Assistance;
@@ -19,15 +18,14 @@ using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Cloud;
 using PacketParser.Entities.Department;
 using PacketParser.Service;
 using Serilog;
 using Telerik.WinControls.Zip.Extensions;
 using AccountingUi.Setting.Assistance.ServiceManagement;
 using PayamakUi.Classes.Service;
-using Telerik.WinControls.UI.Docking;
-using ActivationPacketParserStandard;
+using FormCustom.ServiceManagement;
+using JallaLio.AssistanceClasses;
 using EntityCache.Business.LkService;
 using PacketParser.Assistance.Net;
 using static PacketParser.ResourceManagement;
@@ -89,25 +87,25 @@ namespace AccountingUi.AutoUpdate
 
                 // Each service is stopped only if it exists; its flag stays false when the service
                 // is not found.
-                if (scaleManager.CheckService() != ServiceStatus.NotFound)
+                if (scaleManager.CheckService() != ServiceStatus.یافت_نشد)
                 {
                     config.HasScaleService = true;
                     await scaleManager.StopServiceAsync();
                 }
 
-                if (payamakManager.CheckService() != ServiceStatus.NotFound)
+                if (payamakManager.CheckService() != ServiceStatus.یافت_نشد)
                 {
                     config.HasPayamakService = true;
                     await payamakManager.StopServiceAsync();
                 }
 
-                if (lockServiceSetting.CheckService() != ServiceStatus.NotFound)
+                if (lockServiceSetting.CheckService() != ServiceStatus.یافت_نشد)
                 {
                     config.HasLockService = true;
                     await lockServiceSetting.StopServiceAsync();
                 }
 
-                if (isabelManager.CheckService() != ServiceStatus.NotFound)
+                if (isabelManager.CheckService() != ServiceStatus.یافت_نشد)
                 {
                     config.HasIssableService = true;
                     await isabelManager.StopServiceAsync();

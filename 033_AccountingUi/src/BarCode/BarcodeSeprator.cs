@@ -10,7 +10,8 @@ namespace AccountingUi.BarCode
     /// Cuts a scale label barcode into its fields by a pattern of the same length (the cashier's
     /// barcode settings). The letters are those the settings window lists: A scale number,
     /// B invoice number, C row count, D weight/count, E unit price, F product code, G total,
-    /// H control characters, J memory row, K invoice type, T date; other letters are skipped.
+    /// H control characters, J memory row, K invoice type, L party code, N invoice guid, O party guid,
+    /// T date; other letters are skipped.
     /// Each letter is read as the run of barcode characters at its positions.
     /// </summary>
     public class BarcodeSeprator
@@ -30,6 +31,9 @@ namespace AccountingUi.BarCode
         public int MemoryAddress { get; }
         public Document OrderType { get; }
         public string Tarikh { get; } = "";
+        public string TafsilCode { get; } = "";
+        public Guid TafsilGuid { get; }
+        public Guid OrderGuid { get; }
         /// <summary>The price coefficient the prices on the label are multiplied by (1 when none is set).</summary>
         public decimal PriceZarib { get; } = 1;
 
@@ -62,6 +66,9 @@ namespace AccountingUi.BarCode
                 MemoryAddress = Utilities.ParseToInt(Field('J'));
                 OrderType = (Document)Utilities.ParseToInt(Field('K'));
                 Tarikh = Field('T');
+                TafsilCode = Field('L');
+                TafsilGuid = Guid.TryParse(Field('O'), out var tafsilGuid) ? tafsilGuid : Guid.Empty;
+                OrderGuid = Guid.TryParse(Field('N'), out var orderGuid) ? orderGuid : Guid.Empty;
                 IsValid = true;
             }
             catch (Exception ex)

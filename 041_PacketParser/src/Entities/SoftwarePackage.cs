@@ -22,5 +22,11 @@ namespace PacketParser.Entities
 
 
         public PackageChannel Channel { get; set; }
+
+        /// <summary>Names of files in the program folder that the update removes.</summary>
+        public System.Collections.Generic.List<string> FilesForRemove { get; set; }
+
+        /// <summary>The program's file name (e.g. TaldeVel.exe) that the updater starts again.</summary>
+        public string ExecutionFileName { get; set; }
     }
 }

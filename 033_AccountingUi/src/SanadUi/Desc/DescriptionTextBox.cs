@@ -28,6 +28,17 @@ namespace AccountingUi.Desc
 
         public DescSection Section { get; set; } = DescSection.None;
 
+        /// <summary>The ticket ends a description may name (the designers of the cheque filter and depot receipt set them).</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public object Dest { get; set; }
+
+        public TicketTargetEnum DestType { get; set; }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public object Src { get; set; }
+
+        public TicketTargetEnum SrcType { get; set; }
+
         private void DescriptionTextBox_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             try
