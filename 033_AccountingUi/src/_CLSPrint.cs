@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Telerik.WinControls.UI;
 using Stimulsoft.Report;
 using AccountingUi.SiteManagement;
 using System.Windows.Forms;

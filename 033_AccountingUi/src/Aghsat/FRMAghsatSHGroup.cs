@@ -34,9 +34,8 @@ namespace AccountingUi.Aghsat
             _first = first;
             Access = menu;
             ListFormParts.SetDialogLook(this, "اقساط پرداختنی گروهی", 460, 260, clientArea: true);
-            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 130));
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            var table = ListFormParts.NewFieldTable(130);
+            table.Padding = new Padding(8);
             CMBTafsil = new ComboBox
             {
                 Dock = DockStyle.Fill, DisplayMember = "Name", ValueMember = "Guid",
@@ -47,30 +46,13 @@ namespace AccountingUi.Aghsat
             NUDMonths = new NumericUpDown { Dock = DockStyle.Fill, Minimum = 1, Maximum = 12, Value = 1 };
             DTPFirstDate = new DateTimePicker { Dock = DockStyle.Fill, Value = first?.DateSarResid ?? DateTime.Now.AddMonths(1) };
             TXTDescription = new TextBox { Dock = DockStyle.Fill, Text = first?.Description };
-            AddRow(table, "طرف حساب", CMBTafsil);
-            AddRow(table, "مبلغ هر قسط", NUDPrice);
-            AddRow(table, "تعداد اقساط", NUDCount);
-            AddRow(table, "فاصله (ماه)", NUDMonths);
-            AddRow(table, "سررسید اولین قسط", DTPFirstDate);
-            AddRow(table, "توضیحات", TXTDescription);
-            var buttons = ListFormParts.NewButtonBar();
-            var btnOk = ListFormParts.NewButton("ثبت (F5)");
-            var btnCancel = ListFormParts.NewButton("انصراف");
-            btnOk.Click += async (s, e) => await SaveAsync();
-            btnCancel.Click += (s, e) => { DialogResult = DialogResult.Cancel; Close(); };
-            buttons.Controls.AddRange(new Control[] { btnOk, btnCancel });
-            Controls.Add(table);
-            Controls.Add(buttons);
-            KeyDown += async (s, e) =>
-            {
-                if (e.KeyCode == Keys.F5)
-                {
-                    e.Handled = true;
-                    await SaveAsync();
-                }
-                else if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
+            ListFormParts.AddRow(table, "طرف حساب", CMBTafsil);
+            ListFormParts.AddRow(table, "مبلغ هر قسط", NUDPrice);
+            ListFormParts.AddRow(table, "تعداد اقساط", NUDCount);
+            ListFormParts.AddRow(table, "فاصله (ماه)", NUDMonths);
+            ListFormParts.AddRow(table, "سررسید اولین قسط", DTPFirstDate);
+            ListFormParts.AddRow(table, "توضیحات", TXTDescription);
+            ListFormParts.AddOkCancelBody(this, table, "ثبت (F5)", SaveAsync);
             Load += async (s, e) => await LoadTafsilsAsync();
         }
 
@@ -137,12 +119,6 @@ namespace AccountingUi.Aghsat
             MessageBox.Show(this, $"{PacketParser.Utilities.GetTranslate("تعداد اقساط ثبت شده")}: {saved}");
             DialogResult = DialogResult.OK;
             Close();
-        }
-
-        private static void AddRow(TableLayoutPanel table, string label, Control control)
-        {
-            table.Controls.Add(new Label { Text = PacketParser.Utilities.GetTranslate(label), Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleRight });
-            table.Controls.Add(control);
         }
     }
 }

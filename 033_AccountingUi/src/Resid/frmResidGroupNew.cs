@@ -225,7 +225,7 @@ namespace AccountingUi.Resid
                 item.DateM = TXTDateM.MiladiDate;
                 item.Beyane = Bayaneh;
                 item.Mandeh = Albaghi;
-                item.TafsilGuid = _custGuid;
+                ((PacketParser.Entities.Interfaces.Accounting.IResid)item).TafsilGuid = _custGuid;
 
                 if (item.CashierGuid == null || item.CashierGuid == Guid.Empty)
                 {
@@ -334,7 +334,7 @@ namespace AccountingUi.Resid
                 Access = menu;
                 _list = new List<ResidBusiness>();
 
-                DGrid.Init(APPSettings.Font, true, true);
+                DGrid.Initialize(APPSettings.Font, true, true);
             }
             catch (Exception exception)
             {
@@ -350,7 +350,7 @@ namespace AccountingUi.Resid
                 Access = menu;
                 _list = list;
 
-                DGrid.Init(APPSettings.Font, true, true);
+                DGrid.Initialize(APPSettings.Font, true, true);
             }
             catch (Exception exception)
             {
@@ -421,7 +421,7 @@ namespace AccountingUi.Resid
                     // is collected so that any failure is shown once at the end.
                     foreach (ResidBusiness q in _list)
                     {
-                        q.TafsilGuid = frm.SelectedGuid;
+                        await q.SetTafsilGuidAsync(frm.SelectedGuid, system);
                         res.AddReturnedValue(await q.SaveAsync());
                     }
                 }

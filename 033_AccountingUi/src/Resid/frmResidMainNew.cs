@@ -5,11 +5,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.UC;
+using AccountingUi.Report;
 using EntityCache.Business.Accounting;
-using FormCustom;
 using PacketParser.Filters;
-using Serilog;
 
 namespace AccountingUi.Resid
 {
@@ -18,84 +16,40 @@ namespace AccountingUi.Resid
     /// product, request, state, price and what is left to pay. Edit (Enter or a double click) opens the receipt
     /// (frmResidNew); the list reloads after.
     /// </summary>
-    public class frmResidMainNew : AccountingBaseForm
+    public class frmResidMainNew : ReportGridForm
     {
         private readonly ResidFilter _filter;
-        private readonly DataGridView DGrid;
 
-        public IMenuAccess Access { get; }
-
-        public frmResidMainNew(string contextGuid, IMenuAccess access, ResidFilter filter) : base(contextGuid)
+        public frmResidMainNew(string contextGuid, IMenuAccess access, ResidFilter filter)
+            : base(contextGuid, access, "لیست رسیدها", 1000, 540, "N0", withSum: false, hiddenColumn: nameof(Row.Guid))
         {
-            Access = access;
             _filter = filter ?? new ResidFilter();
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) =>
-            {
-                if (DGrid.Columns[nameof(Row.Guid)] is DataGridViewColumn c)
-                    c.Visible = false;
-                foreach (DataGridViewColumn column in DGrid.Columns)
-                    if (column.ValueType == typeof(decimal))
-                        column.DefaultCellStyle.Format = "N0";
-            };
-            DGrid.CellDoubleClick += async (s, e) => { if (e.RowIndex >= 0) await EditAsync(); };
-            Controls.Add(DGrid);
-            ListFormParts.SetLook(this, "لیست رسیدها", 1000, 540);
-            KeyDown += async (s, e) =>
-            {
-                if (e.KeyCode == Keys.Enter)
+            AddAction(null, Keys.Enter, EditAsync, onDoubleClick: true);
+        }
+
+        protected override async Task LoadReportAsync()
+        {
+            var list = await ResidBusiness.GetAllAsync(ContextGuid, _filter, CancellationToken.None);
+            if (IsDisposed)
+                return;
+            DGrid.DataSource = (list ?? Enumerable.Empty<ResidCompactBusiness>().ToList()).OrderByDescending(q => q.DateM)
+                .Select(q => new Row
                 {
-                    e.Handled = true;
-                    await EditAsync();
-                }
-                else if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
-        }
-
-        protected override async void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            await LoadDataAsync();
-        }
-
-        private async Task LoadDataAsync()
-        {
-            try
-            {
-                var list = await ResidBusiness.GetAllAsync(ContextGuid, _filter, CancellationToken.None);
-                if (IsDisposed)
-                    return;
-                DGrid.DataSource = (list ?? Enumerable.Empty<ResidCompactBusiness>().ToList()).OrderByDescending(q => q.DateM)
-                    .Select(q => new Row
-                    {
-                        Guid = q.Guid, ID2 = q.ID2, DateSh = PacketParser.Calendar.MiladiToShamsi(q.DateM), TafsilName = q.TafsilName, PrdName = q.PrdName,
-                        Darkhast = q.Darkhast, State = q.StateDisplay, Price = q.Price, Mandeh = q.Mandeh
-                    }).ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+                    Guid = q.Guid, ID2 = q.ID2, DateSh = PacketParser.Calendar.MiladiToShamsi(q.DateM), TafsilName = q.TafsilName, PrdName = q.PrdName,
+                    Darkhast = q.Darkhast, State = q.StateDisplay, Price = q.Price, Mandeh = q.Mandeh
+                }).ToList();
         }
 
         private async Task EditAsync()
         {
-            try
-            {
-                if (DGrid.CurrentRow?.DataBoundItem is not Row row)
-                    return;
-                var resid = await ResidBusiness.GetAsync(ContextGuid, row.Guid);
-                if (resid == null)
-                    return;
-                using (var frm = new frmResidNew(ContextGuid, resid, Access))
-                    await frm.ShowAsync(this);
-                await LoadDataAsync();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+            if (DGrid.CurrentRow?.DataBoundItem is not Row row)
+                return;
+            var resid = await ResidBusiness.GetAsync(ContextGuid, row.Guid);
+            if (resid == null)
+                return;
+            using (var frm = new frmResidNew(ContextGuid, resid, Access))
+                await frm.ShowAsync(this);
+            await ReloadAsync();
         }
 
         private sealed class Row

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.UC;
+using Item = AccountingUi.UC.ListPickItem;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using FormCustom;
@@ -38,9 +39,8 @@ namespace AccountingUi.Resid
             _customerGuid = CLSRes.TafsilGuid;
 
             ListFormParts.SetDialogLook(this, "رسید", 520, 470, clientArea: true);
-            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 130));
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            var table = ListFormParts.NewFieldTable(130);
+            table.Padding = new Padding(8);
             CMBCustomer = NewCombo();
             CMBProduct = NewCombo();
             TXTModel = new TextBox { Dock = DockStyle.Fill, Text = CLSRes.PrdModel };
@@ -52,36 +52,19 @@ namespace AccountingUi.Resid
             NUDPrice = NewAmount(CLSRes.Price);
             DTPDate2 = new DateTimePicker { Dock = DockStyle.Fill, Value = CLSRes.Date2 < DateTimePicker.MinimumDateTime ? DateTime.Now : CLSRes.Date2 };
             TXTDescription = new TextBox { Dock = DockStyle.Fill, Text = CLSRes.Description };
-            AddRow(table, "مشتری", CMBCustomer);
-            AddRow(table, "کالا", CMBProduct);
-            AddRow(table, "مدل", TXTModel);
-            AddRow(table, "رنگ", TXTColor);
-            AddRow(table, "سریال", TXTSerial);
-            AddRow(table, "ایرادات", TXTProblems);
-            AddRow(table, "درخواست", TXTDarkhast);
-            AddRow(table, "بیعانه", NUDBeyane);
-            AddRow(table, "مبلغ", NUDPrice);
-            AddRow(table, "تاریخ تحویل", DTPDate2);
-            AddRow(table, "توضیحات", TXTDescription);
+            ListFormParts.AddRow(table, "مشتری", CMBCustomer);
+            ListFormParts.AddRow(table, "کالا", CMBProduct);
+            ListFormParts.AddRow(table, "مدل", TXTModel);
+            ListFormParts.AddRow(table, "رنگ", TXTColor);
+            ListFormParts.AddRow(table, "سریال", TXTSerial);
+            ListFormParts.AddRow(table, "ایرادات", TXTProblems);
+            ListFormParts.AddRow(table, "درخواست", TXTDarkhast);
+            ListFormParts.AddRow(table, "بیعانه", NUDBeyane);
+            ListFormParts.AddRow(table, "مبلغ", NUDPrice);
+            ListFormParts.AddRow(table, "تاریخ تحویل", DTPDate2);
+            ListFormParts.AddRow(table, "توضیحات", TXTDescription);
 
-            var buttons = ListFormParts.NewButtonBar();
-            var btnOk = ListFormParts.NewButton("تایید (F5)");
-            var btnCancel = ListFormParts.NewButton("انصراف");
-            btnOk.Click += async (s, e) => await OkAsync();
-            btnCancel.Click += (s, e) => { DialogResult = DialogResult.Cancel; Close(); };
-            buttons.Controls.AddRange(new Control[] { btnOk, btnCancel });
-            Controls.Add(table);
-            Controls.Add(buttons);
-            KeyDown += async (s, e) =>
-            {
-                if (e.KeyCode == Keys.F5)
-                {
-                    e.Handled = true;
-                    await OkAsync();
-                }
-                else if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
+            ListFormParts.AddOkCancelBody(this, table, "تایید (F5)", OkAsync);
             Load += async (s, e) => await LoadListsAsync();
         }
 
@@ -189,23 +172,5 @@ namespace AccountingUi.Resid
             ThousandsSeparator = true,
             Value = Math.Max(0, value)
         };
-
-        private static void AddRow(TableLayoutPanel table, string label, Control control)
-        {
-            table.Controls.Add(new Label { Text = PacketParser.Utilities.GetTranslate(label), Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleRight });
-            table.Controls.Add(control);
-        }
-
-        private sealed class Item
-        {
-            public Item(Guid guid, string name)
-            {
-                Guid = guid;
-                Name = name;
-            }
-
-            public Guid Guid { get; }
-            public string Name { get; }
-        }
     }
 }

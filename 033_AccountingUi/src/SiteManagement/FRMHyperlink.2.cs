@@ -29,7 +29,7 @@ namespace AccountingUi.SiteManagement
         private string _PassWord = "";
         private string _ImagePath = "";
         private long AndroidIme;
-        private ENSource _Ensource = ENSource.Undefined;
+        private ENSource _Ensource = ENSource.None;
 
         private IContainer components;
         private PanelEx panelEx1;
@@ -251,7 +251,7 @@ namespace AccountingUi.SiteManagement
                 // The fields are copied into the same _Link instance that the edit constructor
                 // received, so the caller's object holds the typed values even when the save
                 // fails.
-                WebResponse<bool> response = await HyperLinkApiConsumer.SaveAsync(new WebApiBaseEventArgs<WebHyperLink>(_Link, _UserName, _PassWord, _Ensource, AndroidIme, ENVersion.Ver100, ENDesignVersion.New));
+                WebResponse<bool> response = await HyperLinkApiConsumer.SaveAsync(new WebApiBaseEventArgs<WebHyperLink>(_Link, _UserName, _PassWord, _Ensource, AndroidIme));
                 
                 // Any status other than OK counts as failure. The dialog result becomes Cancel and
                 // the finally block shows the returned description before closing.
@@ -376,7 +376,7 @@ namespace AccountingUi.SiteManagement
                 {
                     FileInfo fi = new FileInfo(FDFace.FileName);
 
-                    WebApiBaseEventArgs<FileManagement_Parts> e = new WebApiBaseEventArgs<FileManagement_Parts>(FileManagement_Parts.k_14_HyperLink, _UserName, _PassWord, _Ensource, AndroidIme, ENVersion.Ver100, ENDesignVersion.New);
+                    WebApiBaseEventArgs<FileManagement_Parts> e = new WebApiBaseEventArgs<FileManagement_Parts>(FileManagement_Parts.HyperLinkImage, _UserName, _PassWord, _Ensource, AndroidIme);
                     // The whole file is read into memory and sent with depId. In the edit
                     // constructor depId is never set, so there it stays 0.
                     var info = await FileCLient.CreateAsync(depId, e, fi.Name, File.ReadAllBytes(fi.FullName), FDFace.FileName, true);

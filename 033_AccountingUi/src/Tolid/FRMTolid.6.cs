@@ -26,7 +26,7 @@ namespace AccountingUi.Tolid
 {
 	public partial class FRMTolid : FormExtention
 	{
-		private async Task BtnTol_ClickAsync()
+		private async Task SetPriceAsync()
 		{
 			if (base.IsDisposed)
 			{

@@ -3,7 +3,6 @@
 using AccountingDal.Access.Interfaces;
 using AccountingDal.Settings;
 using AccountingUi.factor;
-using AccountingUi.Printing;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Tolid;
@@ -621,7 +620,7 @@ namespace AccountingUi.Tolid
                 TCTolid.Focus();
                 // Materials, exports and costs of the chosen formula are appended to the current
                 // record, not substituted for it.
-                var frmFormulaSelector = await FRMFormulaSelector.GetFactoruAsync(ContextGuid, new TolidFormulaBusiness(ContextGuid), 0.0, Access);
+                var frmFormulaSelector = await FRMFormulaSelector.GetFactoryAsync(ContextGuid, new TolidFormulaBusiness(ContextGuid), 0.0, Access);
                 Utilities.CheckVisibility(this);
                 if (frmFormulaSelector.ShowDialog(this) == DialogResult.OK)
                 {

@@ -14,7 +14,7 @@ namespace AccountingUi.Tolid
 {
     public partial class FRMTolid : FormExtention
     {
-        private async Task Penali2()
+        private async Task SetPrice2Async()
         {
             if (IsDisposed) return;
             try

@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace AccountingUi.UC
@@ -5,7 +7,7 @@ namespace AccountingUi.UC
     /// <summary>
     /// What the code-built list windows (frmTaxCurrency, FRMDecimalMain, FrmProductGroupSelectionMain, frmNoteMainNew)
     /// and the small dialogs share: their read-only grid and its bound columns, the button bar under it and the
-    /// window's look.
+    /// window's look; and the input dialogs' field table (a caption beside each control) and OK/Cancel bar.
     /// </summary>
     internal static class ListFormParts
     {
@@ -58,6 +60,57 @@ namespace AccountingUi.UC
             SetLook(form, title, width, height, centerParent);
             if (clientArea)
                 form.ClientSize = new System.Drawing.Size(width, height);
+        }
+
+        /// <summary>The input dialogs' two-column table: the captions labelWidth wide, their controls beside them.</summary>
+        public static TableLayoutPanel NewFieldTable(int labelWidth)
+        {
+            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2 };
+            table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, labelWidth));
+            table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            return table;
+        }
+
+        /// <summary>A caption (translated) and its control as the table's next row, or in that row where given.</summary>
+        public static void AddRow(TableLayoutPanel table, string caption, Control control, int row = -1)
+        {
+            var label = new Label { Text = PacketParser.Utilities.GetTranslate(caption), Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleRight };
+            if (row < 0)
+            {
+                table.Controls.Add(label);
+                table.Controls.Add(control);
+            }
+            else
+            {
+                table.Controls.Add(label, 0, row);
+                table.Controls.Add(control, 1, row);
+            }
+        }
+
+        /// <summary>
+        /// The body of an input dialog with its OK and Cancel bar: OK and F5 run ok, Cancel closes with Cancel,
+        /// Escape closes.
+        /// </summary>
+        public static void AddOkCancelBody(Form form, Control body, string okText, Func<Task> ok)
+        {
+            var buttons = NewButtonBar();
+            var btnOk = NewButton(okText);
+            var btnCancel = NewButton("انصراف");
+            btnOk.Click += async (s, e) => await ok();
+            btnCancel.Click += (s, e) => { form.DialogResult = DialogResult.Cancel; form.Close(); };
+            buttons.Controls.AddRange(new Control[] { btnOk, btnCancel });
+            form.Controls.Add(body);
+            form.Controls.Add(buttons);
+            form.KeyDown += async (s, e) =>
+            {
+                if (e.KeyCode == Keys.F5)
+                {
+                    e.Handled = true;
+                    await ok();
+                }
+                else if (e.KeyCode == Keys.Escape)
+                    form.Close();
+            };
         }
     }
 }

@@ -1,4 +1,5 @@
-using FormCustom.Cache;
+using FormCustom;
+using PacketParser.BusinessLayer;
 using Serilog;
 using System;
 using System.Collections;
@@ -8,11 +9,11 @@ using System.Windows.Forms;
 namespace AccountingUi.UC
 {
     /// <summary>
-    /// What the code-built list windows of the CRM menus share (لیست‌های تماس، ویزیت، تیکت): a read-only grid filled
-    /// from the business layer when the window opens, a button bar, and, in select style, a double click that returns
-    /// the row. Columns come from the rows' own properties; keys and nested objects are hidden.
+    /// What the code-built list windows share (the CRM lists, the hotel lists): a read-only grid filled from the
+    /// business layer when the window opens, a button bar, and, in select style, a double click that returns the row.
+    /// Columns come either from the rows' own properties (keys and nested objects hidden) or from AddBoundColumn.
     /// </summary>
-    public abstract class ListWindowBase : CacheBaseForm
+    public abstract class ListWindowBase : AccountingBaseForm
     {
         protected readonly DataGridView DGrid;
         protected readonly FlowLayoutPanel Buttons;
@@ -21,22 +22,36 @@ namespace AccountingUi.UC
         public bool SelectStyle { get; }
         public object SelectedRow { get; private set; }
 
-        protected ListWindowBase(string contextGuid, string title, bool selectStyle = false) : base(contextGuid)
+        protected ListWindowBase(string contextGuid, string title, bool selectStyle = false)
+            : this(contextGuid, title, 900, 520, centerParent: false, autoColumns: true, refreshButton: true, selectStyle: selectStyle)
+        {
+        }
+
+        /// <summary>
+        /// autoColumns: the columns come from the rows (technical ones hidden), else the window adds them with
+        /// AddBoundColumn; refreshButton: a Reload button and F5.
+        /// </summary>
+        protected ListWindowBase(string contextGuid, string title, int width, int height, bool centerParent = true,
+            bool autoColumns = false, bool refreshButton = false, bool selectStyle = false) : base(contextGuid)
         {
             SelectStyle = selectStyle;
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) => HideTechnicalColumns();
+            DGrid = ListFormParts.NewGrid(autoColumns);
+            if (autoColumns)
+                DGrid.DataBindingComplete += (s, e) => HideTechnicalColumns();
             DGrid.CellDoubleClick += async (s, e) => { if (e.RowIndex >= 0) await OnRowDoubleClickAsync(); };
             Buttons = ListFormParts.NewButtonBar();
-            var refresh = ListFormParts.NewButton("بازخوانی (F5)");
-            refresh.Click += async (s, e) => await ReloadAsync();
-            Buttons.Controls.Add(refresh);
+            if (refreshButton)
+            {
+                var refresh = ListFormParts.NewButton("بازخوانی (F5)");
+                refresh.Click += async (s, e) => await ReloadAsync();
+                Buttons.Controls.Add(refresh);
+            }
             Controls.Add(DGrid);
             Controls.Add(Buttons);
-            ListFormParts.SetLook(this, title, 900, 520, centerParent: false);
+            ListFormParts.SetLook(this, title, width, height, centerParent);
             KeyDown += async (s, e) =>
             {
-                if (e.KeyCode == Keys.F5) { e.Handled = true; await ReloadAsync(); }
+                if (refreshButton && e.KeyCode == Keys.F5) { e.Handled = true; await ReloadAsync(); }
                 else if (e.KeyCode == Keys.Escape) Close();
             };
         }
@@ -76,6 +91,34 @@ namespace AccountingUi.UC
             };
             Buttons.Controls.Add(button);
             return button;
+        }
+
+        /// <summary>
+        /// Delete of the current row: asks the usual question, runs remove (a save as inactive or a removal), shows
+        /// its errors and reads the list again. Nothing happens where current finds no row.
+        /// </summary>
+        protected async Task RemoveConfirmedAsync<T>(Func<Task<T>> current, Func<T, Task<ReturnedSaveFuncInfo>> remove)
+            where T : class
+        {
+            var res = new ReturnedSaveFuncInfo();
+            try
+            {
+                var item = await current();
+                if (item == null)
+                    return;
+                if (MessageBox.Show(@"آیا برای حذف کردن مطمئن هستید؟", @"هشدار", MessageBoxButtons.YesNo,
+                        MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) != DialogResult.Yes)
+                    return;
+                res.AddReturnedValue(await remove(item));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                res.AddReturnedValue(ex);
+            }
+            if (res.HasError)
+                await this.ShowReturnedSavedFuncInfoAsync(res, "پیغام سیستم");
+            await ReloadAsync();
         }
 
         /// <summary>In select style the row goes back to the caller; otherwise nothing happens unless overridden.</summary>

@@ -71,7 +71,7 @@ namespace AccountingUi.Web
                 }
 
                 var url = await LocalSettingBusiness.GetAsync(contextGuid, "Web_Pages_ContactUS") ?? "";
-                var f = new FRMPages(contextGuid, source, androidIme, "درباره ما", url, "Web_Pages_About",
+                var f = new FRMPages(contextGuid, source, androidIme, "تماس با ما", url, "Web_Pages_ContactUS",
                     sett.NPACCUserName, sett.NPACCPassword);
                 f.ShowDialog(owner);
             }
@@ -86,8 +86,8 @@ namespace AccountingUi.Web
 
         /// <summary>
         /// Overload that opens the contact list for the given TypeContact. The stored login is
-        /// passed through with no empty check. A value not listed in the switch shows nothing and
-        /// returns a success.
+        /// passed through with no empty check. A value not listed in the switch (the contact-us,
+        /// agency, job and complaint forms the main window's menu opens) shows its list too.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfo> Web_Pages_ContactUSAsync(string contextGuid,
             TypeContact type,
@@ -134,6 +134,10 @@ namespace AccountingUi.Web
                             androidIme, TypeContact.Hajj);
                         f5.ShowDialog(owner);
                         break;
+                    default:
+                        new FRMContactUSList(contextGuid, sett.NPACCUserName, sett.NPACCPassword, source,
+                            androidIme, type).ShowDialog(owner);
+                        break;
                 }
             }
             catch (Exception exception)
@@ -167,7 +171,7 @@ namespace AccountingUi.Web
                     return ret;
                 }
 
-                // A NewsType not listed here opens no form and returns a success.
+                // A NewsType not listed here (the articles and popups of the main window's menu) opens its list too.
                 switch (Type)
                 {
                     case NewsType.News:
@@ -189,6 +193,10 @@ namespace AccountingUi.Web
                         var f3 = new FRMNewsMain(contextGuid, depId, sett.NPACCUserName, sett.NPACCPassword, source,
                             androidIme, NewsType.Notifications);
                         f3.ShowDialog(owner);
+                        break;
+                    default:
+                        new FRMNewsMain(contextGuid, depId, sett.NPACCUserName, sett.NPACCPassword, source,
+                            androidIme, Type).ShowDialog(owner);
                         break;
                 }
             }

@@ -26,15 +26,15 @@ namespace AccountingUi.factor
                 if (_order.FactorType == Document.OrderBuy)
                 {
                     var frm = new FRMTafsil_Main(ContextGuid, Access, "", null,
-                        EnMoeinTafsilRelationLevel.Buy,
-                        EnTafsilLevel.Supplier);
+                        EnMoeinTafsilRelationLevel.None,
+                        EnTafsilLevel.None);
                     FormCustom.Utilities.CheckVisibility(this, "SelectCustomerAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Factor\\FRM_Factor.cs");
                     if (frm.ShowDialog(this) == DialogResult.OK)
                         await _order.SetTafsilGuid(frm.SelectedGuid, system, true);
                 }
                 else
                 {
-                    var frm = new FrmCustomerMainNew(ContextGuid, Access, true, null, null, null);
+                    var frm = new FrmCustomerMainNew(ContextGuid, Access, true);
                     // A hidden form returns before any dialog opens, so nothing is picked, linked
                     // or redrawn.
                     if (!Visible)
@@ -60,7 +60,7 @@ namespace AccountingUi.factor
                 if (cusn == null)
                     return;
 
-                Guid visitorGuid = await cusn.GetVisitorGuidAsync();
+                Guid visitorGuid = await cusn.GetVisitorGuidAsync(null);
                 if (visitorGuid != Guid.Empty)
                 {
                     // An empty slot is filled silently. An existing visitor is replaced only after
@@ -93,7 +93,7 @@ namespace AccountingUi.factor
                 if (visitorTafsilBusiness != null)
                 {
                     TXTVisitor.Text = visitorTafsilBusiness.Code.ToString();
-                    var tafsilGroupBusiness = await EntityCache.Business.Accounting.TafsilGroupBusiness.GetAsync(ContextGuid, visitorTafsilBusiness?.TafsilGroupGuid ?? Guid.Empty, systemEnums: system);
+                    var tafsilGroupBusiness = await EntityCache.Business.Accounting.TafsilGroupBusiness.GetAsync(ContextGuid, visitorTafsilBusiness?.TafsilGroupGuid ?? Guid.Empty, system);
                     // Without a group the account is cleared to Guid.Empty rather than left
                     // pointing at the previous visitor's account.
                     if (tafsilGroupBusiness != null) //گروه مشتری دارای گروه فعال پیش فرض
@@ -130,7 +130,7 @@ namespace AccountingUi.factor
 
                     var tafsilSupervisor = await EntityCache.Business.Accounting.TafsilBusiness.GetAsync(ContextGuid, system, _order.B2TafsilGuid ?? Guid.Empty, "", default, "SelectCustomerAsync",
                         "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Factor\\FRM_Factor.cs");
-                    var tafsilGroupBusiness2 = await EntityCache.Business.Accounting.TafsilGroupBusiness.GetAsync(ContextGuid, tafsilSupervisor?.TafsilGroupGuid ?? Guid.Empty, systemEnums: system);
+                    var tafsilGroupBusiness2 = await EntityCache.Business.Accounting.TafsilGroupBusiness.GetAsync(ContextGuid, tafsilSupervisor?.TafsilGroupGuid ?? Guid.Empty, system);
                     if (tafsilGroupBusiness2 != null) //گروه مشتری دارای گروه فعال پیش فرض
                     {
                         _order.B2MoeinGuid = await tafsilGroupBusiness2.GetMoeinGuidAsync();
@@ -149,6 +149,7 @@ namespace AccountingUi.factor
             }
         }
 
+#if false // ChangeUiColorAsync: another version's colouring (its formData/TolidBusiness.ExportCount no built part holds); nothing calls it, the window colours through SetColorFrmFactorAsync.
         /// <summary>
         /// Colours the form by document type from the current cashier's settings. A type with no
         /// case leaves the colours unchanged.
@@ -205,5 +206,6 @@ namespace AccountingUi.factor
                 Log.Error(exception, "");
             }
         }
+#endif
     }
 }

@@ -337,6 +337,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         }
     }
 
+#if false // SelectCustomerAsync repeats FRM_Factor.13.cs (kept: picks the customer, then links its visitor and supervisor on the current OrderBusiness API); this version uses FRMSelectPageInfo/GetLinkType, which no built part holds.
     private async Task SelectCustomerAsync(CancellationToken token = default)
     {
         using var monitor = new JaegerMonitor(nameof(SelectCustomerAsync));
@@ -367,6 +368,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             Log.Error(e, "");
         }
     }
+#endif
 
     private Task _order_OnSumChanged(object sender, EventArgs e)
     {
@@ -693,19 +695,19 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
         try
         {
             if (IsDisposed || token.IsCancellationRequested) return;
-            await _order.GetLinkLablesInHeaderAsync(system, token);
+            var cus = await _order.GetCusInfoAsync(system, token);
             if (IsDisposed || token.IsCancellationRequested) return;
-            var customerName = await _order.GetLinkLableAsync(system, token);
+            var customerName = await _order.GetFullNameAsync(system, token);
             if (IsDisposed || token.IsCancellationRequested) return;
-            var lable1 = await _order.GetLinkLable1Async(system, token: token);
+            var lable1 = cus?.PhoneNumbers ?? "";
             if (IsDisposed || token.IsCancellationRequested) return;
-            var lable2 = await _order.GetLinkLable2Async(system, token: token);
+            var lable2 = cus?.Address1 ?? "";
             if (IsDisposed || token.IsCancellationRequested) return;
             // Shows the current date first, then sets the order's date to DateManagment.DateM. The
             // switch below redraws the label from the new date.
             LBLDate.Text = MiladiToShamsi(_order.GetDate());
             if (IsDisposed || token.IsCancellationRequested) return;
-            _order.SetDate(DateManagment.DateM);
+            await _order.SetDateAsync(DateManagment.DateM, system, token);
 
             BeginInvoke(new Action(() =>
             {
@@ -745,7 +747,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                         default:
                             // For person links in the other document types, lable1 and lable2 swap
                             // places between the name and address fields.
-                            if (_order.LinkType == LinkTypeEnum.Person)
+                            if (cus != null)
                             {
                                 LBLDate.Text = MiladiToShamsi(_order.GetDate());
                                 PDesName.Text = lable2;
@@ -810,6 +812,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
     }
 #endif
 
+#if false // PrintAsync: another version's print (ReportClasses, AccountingGlobal, BackTask log) that no built part holds; FRM_Factor.Print.cs prints through clsOrder.PrintAsync.
     private async Task PrintAsync(StiExportFormat? format, bool isDesignMode = false)
     {
         try
@@ -907,4 +910,5 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             Log.Error(e, "");
         }
     }
+#endif
 }

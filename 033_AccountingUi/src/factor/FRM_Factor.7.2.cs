@@ -66,7 +66,8 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
 
 
 
-            PICBackground.Load(info.Logo);
+            var info = await FileInfoBusiness.GetCompanyLogoAsync(ContextGuid, token); // the company logo (file manager: logo/icon/banner)
+            if (!string.IsNullOrEmpty(info?.FullPath)) PICBackground.Load(info.FullPath);
             pnlLogo.Visible = false;
 
             // Stops early if the form closed or loading was cancelled. The finally block still

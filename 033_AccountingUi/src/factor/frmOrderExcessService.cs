@@ -178,7 +178,7 @@ namespace AccountingUi.factor
         {
             try
             {
-                var frm = new FrmProductMain(ContextGuid, EnProductType.Services, Access);
+                var frm = new FrmProductMain(ContextGuid, EnProductType.Service, Access);
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     // Only the code and name are refreshed. The price box keeps the preset

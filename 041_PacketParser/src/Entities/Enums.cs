@@ -868,6 +868,9 @@ namespace PacketParser.Entities
         // The price types the invoice window (033 FRM_Factor) gives a return order (the customer's own price) and the wholesale document (206).
         CustomerCustomPrice = 36,
         Wholes = 37,
+        // The sale panel's price-level list (033 Sell_/UC/ucFactor.PriceLavel.cs): apply the products' recorded discounts.
+        [PersianName("اعمال تخفیفات ثبت شده کالاها")]
+        NameHasDefaulPrice = 38,
 
     };
 
@@ -1614,6 +1617,10 @@ namespace PacketParser.Entities
         Unknow = 291,
         ClientScale = 292,
         Ui = 293,
+        // The site-management link window (033 FRMHyperlink) names the web service's errors so.
+        BackEnd = 294,
+        // The invoice window (033 FRM_Factor.13 SelectCustomerAsync) reads the visitor/supervisor names for its prompt under this system.
+        DorvoVex = 295,
     }
     public enum EnDataType : short
     {

@@ -61,6 +61,9 @@ namespace PacketParser.Entities
         SanadStatusReportPic = 38,
         // The picture of a hotel room group (frmRoomGroupCreate).
         PersonalAvatar = 39,
+        // Site-management uploads: a link's icon (033 FRMHyperlink) and the pictures of a contact page's text (033 CLSImage).
+        HyperLinkImage = 40,
+        Uploader_SiteManagement_Contacts = 41,
 
     }
 }

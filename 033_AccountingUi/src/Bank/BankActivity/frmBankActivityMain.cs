@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.UC;
+using Item = AccountingUi.UC.ListPickItem;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using FormCustom;
@@ -42,39 +43,21 @@ namespace AccountingUi.Bank.BankActivity
             _secondGuid = secondTafsilGuid;
 
             ListFormParts.SetDialogLook(this, PacketParser.Utilities.GetDisplay(activity), 460, 250, clientArea: true);
-            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 120));
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            var table = ListFormParts.NewFieldTable(120);
+            table.Padding = new Padding(8);
             CMBFirst = NewCombo();
             CMBSecond = NewCombo();
             NUDPrice = new NumericUpDown { Dock = DockStyle.Fill, Maximum = decimal.MaxValue, ThousandsSeparator = true, Value = Math.Abs(price) };
             DTPDate = new DateTimePicker { Dock = DockStyle.Fill, Value = date ?? DateTime.Now };
             TXTDescription = new TextBox { Dock = DockStyle.Fill, Text = PacketParser.Utilities.GetDisplay(activity) };
-            AddRow(table, FirstLabel, CMBFirst);
+            ListFormParts.AddRow(table, FirstLabel, CMBFirst);
             if (SecondLabel != null)
-                AddRow(table, SecondLabel, CMBSecond);
-            AddRow(table, "مبلغ", NUDPrice);
-            AddRow(table, "تاریخ", DTPDate);
-            AddRow(table, "شرح", TXTDescription);
+                ListFormParts.AddRow(table, SecondLabel, CMBSecond);
+            ListFormParts.AddRow(table, "مبلغ", NUDPrice);
+            ListFormParts.AddRow(table, "تاریخ", DTPDate);
+            ListFormParts.AddRow(table, "شرح", TXTDescription);
 
-            var buttons = ListFormParts.NewButtonBar();
-            var btnOk = ListFormParts.NewButton("ثبت (F5)");
-            var btnCancel = ListFormParts.NewButton("انصراف");
-            btnOk.Click += async (s, e) => await SaveAsync();
-            btnCancel.Click += (s, e) => { DialogResult = DialogResult.Cancel; Close(); };
-            buttons.Controls.AddRange(new Control[] { btnOk, btnCancel });
-            Controls.Add(table);
-            Controls.Add(buttons);
-            KeyDown += async (s, e) =>
-            {
-                if (e.KeyCode == Keys.F5)
-                {
-                    e.Handled = true;
-                    await SaveAsync();
-                }
-                else if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
+            ListFormParts.AddOkCancelBody(this, table, "ثبت (F5)", SaveAsync);
             Load += async (s, e) => await LoadListsAsync();
         }
 
@@ -213,23 +196,5 @@ namespace AccountingUi.Bank.BankActivity
             DisplayMember = nameof(Item.Name),
             ValueMember = nameof(Item.Guid)
         };
-
-        private static void AddRow(TableLayoutPanel table, string label, Control control)
-        {
-            table.Controls.Add(new Label { Text = PacketParser.Utilities.GetTranslate(label), Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleRight });
-            table.Controls.Add(control);
-        }
-
-        private sealed class Item
-        {
-            public Item(Guid guid, string name)
-            {
-                Guid = guid;
-                Name = name;
-            }
-
-            public Guid Guid { get; }
-            public string Name { get; }
-        }
     }
 }

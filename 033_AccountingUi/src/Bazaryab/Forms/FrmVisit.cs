@@ -28,12 +28,11 @@ namespace AccountingUi.Bazaryab.Forms
         {
             Access = access;
             _visit = visit ?? new VisitBusiness(contextGuid) { CreationdDate = DateTime.Now, StartDate = DateTime.Now, ScheduledDate = DateTime.Now };
-            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 4 };
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 100));
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
-            AddRow(table, "شماره ویزیت", numVisitNo, 0);
-            AddRow(table, "تاریخ", dtScheduled, 1);
-            AddRow(table, "توضیحات", txtDescription, 2);
+            var table = ListFormParts.NewFieldTable(100);
+            table.RowCount = 4;
+            ListFormParts.AddRow(table, "شماره ویزیت", numVisitNo, 0);
+            ListFormParts.AddRow(table, "تاریخ", dtScheduled, 1);
+            ListFormParts.AddRow(table, "توضیحات", txtDescription, 2);
             table.Controls.Add(chkCompleted, 1, 3);
             var buttons = ListFormParts.NewButtonBar();
             var save = ListFormParts.NewButton("ذخیره (F5)");
@@ -48,12 +47,6 @@ namespace AccountingUi.Bazaryab.Forms
             txtDescription.Text = _visit.Description;
             chkCompleted.Checked = _visit.VisitIsCompleted;
             KeyDown += async (s, e) => { if (e.KeyCode == Keys.F5) { e.Handled = true; await SaveAsync(); } };
-        }
-
-        private static void AddRow(TableLayoutPanel table, string caption, Control control, int row)
-        {
-            table.Controls.Add(new Label { Text = PacketParser.Utilities.GetTranslate(caption), Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleRight }, 0, row);
-            table.Controls.Add(control, 1, row);
         }
 
         private async Task SaveAsync()

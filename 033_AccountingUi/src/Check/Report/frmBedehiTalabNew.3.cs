@@ -12,11 +12,8 @@ namespace AccountingUi.Check.Report
             try {
                 // ConfigureAwait(true) resumes on the UI thread, which the later mnuTurnover
                 // update needs.
-                var access = await PacketParser.Access.AccessService
-                    .GetAccessLevelAsync(
-                        PacketParser.Access.AccessLevel.Fields.Customer_SeeGardesh,
-                        token)
-                    .ConfigureAwait(true);
+                var cashier = await EntityCache.Business.Accounting.CashierBusiness.GetCurrentCashierAsync(ContextGuid).ConfigureAwait(true);
+                var access = cashier == null ? null : await cashier.GetUserAccessAsync(token).ConfigureAwait(true);
 
                 // The form may close or the token be cancelled while awaiting, so controls are not
                 // touched then.

@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using PacketParser.BusinessLayer;
 using Microsoft.Extensions.DependencyInjection.Extensions;
-using CheckRPT;
 
 namespace AccountingUi.Customers.Customers
 {
@@ -41,7 +40,7 @@ namespace AccountingUi.Customers.Customers
                     {
                         // A null dialog result or an empty role Guid counts as no valid choice, so
                         // no update is attempted.
-                        if ((frmCustomerRoleMain?.Current?.Guid ?? Guid.Empty) == Guid.Empty)
+                        if ((frmCustomerRoleMain?.SelectedGuid ?? Guid.Empty) == Guid.Empty)
                         {
                             returnedData.AddError("نقش انتخاب شده معتبر نمی باشد");
                         }
@@ -55,7 +54,7 @@ namespace AccountingUi.Customers.Customers
                                 // to UpdateRoleGuidAsync.
                                 if (SelectedItem is not null) selected.Add(SelectedItem.CusComapct);
                             }
-                            returnedData.AddReturnedValue(await CusBusiness.UpdateRoleGuidAsync(ContextGuid, selected.Select(q => q.Guid).ToList(), frmCustomerRoleMain.Current.Guid));
+                            returnedData.AddReturnedValue(await CusBusiness.UpdateRoleGuidAsync(ContextGuid, selected.Select(q => q.Guid).ToList(), frmCustomerRoleMain.SelectedGuid));
                             frmCustomerRoleMain = null;
                         }
                     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -18,14 +19,10 @@ namespace AccountingUi.Hotel.Recipt
     /// New and Edit open frmReceipt; Delete removes the reception (and its order) through
     /// ReceiptBusiness.RemoveAsync.
     /// </summary>
-    public class frmListReceipt : AccountingBaseForm
+    public class frmListReceipt : ListWindowBase
     {
-        private readonly DataGridView DGrid;
-
-        public frmListReceipt(string contextGuid) : base(contextGuid)
+        public frmListReceipt(string contextGuid) : base(contextGuid, "لیست پذیرش ها", 950, 500)
         {
-            ListFormParts.SetLook(this, "لیست پذیرش ها", 950, 500);
-            DGrid = ListFormParts.NewGrid(false);
             DGrid.RowHeadersVisible = false;
             DGrid.AddBoundColumn(nameof(ReceiptReportBusiness.Number), "شماره");
             DGrid.AddBoundColumn(nameof(ReceiptReportBusiness.DateSh), "تاریخ");
@@ -36,37 +33,16 @@ namespace AccountingUi.Hotel.Recipt
             DGrid.AddBoundColumn(nameof(ReceiptReportBusiness.Discount), "تخفیف");
             DGrid.AddBoundColumn(nameof(ReceiptReportBusiness.UserName), "کاربر");
             DGrid.AddBoundColumn(nameof(ReceiptReportBusiness.Description), "توضیحات");
-            DGrid.CellDoubleClick += async (s, e) => await EditAsync();
-            var bar = ListFormParts.NewButtonBar();
-            var btnNew = ListFormParts.NewButton("جدید");
-            var btnEdit = ListFormParts.NewButton("ویرایش");
-            var btnDelete = ListFormParts.NewButton("حذف");
-            btnNew.Click += async (s, e) => await OpenAsync(new ReceiptBusiness(ContextGuid));
-            btnEdit.Click += async (s, e) => await EditAsync();
-            btnDelete.Click += async (s, e) => await DeleteAsync();
-            bar.Controls.AddRange(new Control[] { btnNew, btnEdit, btnDelete });
-            Controls.Add(DGrid);
-            Controls.Add(bar);
-            Load += async (s, e) => await LoadDataAsync();
-            KeyDown += (s, e) =>
-            {
-                if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
+            AddButton("جدید", () => OpenAsync(new ReceiptBusiness(ContextGuid)));
+            AddButton("ویرایش", EditAsync);
+            AddButton("حذف", () => RemoveConfirmedAsync(GetCurrentAsync, receipt => receipt.RemoveAsync(EnSystem.Hotel)));
         }
 
-        private async Task LoadDataAsync()
-        {
-            try
-            {
-                var list = await ReceiptBusiness.GetAllAsync(ContextGuid, new ReceiptFilter());
-                DGrid.DataSource = list?.OrderByDescending(p => p.DateM).ThenByDescending(p => p.Number).ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+        protected override async Task<IList> ReadAsync()
+            => (await ReceiptBusiness.GetAllAsync(ContextGuid, new ReceiptFilter()))
+                ?.OrderByDescending(p => p.DateM).ThenByDescending(p => p.Number).ToList();
+
+        protected override Task OnRowDoubleClickAsync() => EditAsync();
 
         private async Task<ReceiptBusiness> GetCurrentAsync()
         {
@@ -82,7 +58,7 @@ namespace AccountingUi.Hotel.Recipt
                 if (receipt == null)
                     return;
                 if (new frmReceipt(ContextGuid, receipt).ShowDialog(this) == DialogResult.OK)
-                    await LoadDataAsync();
+                    await ReloadAsync();
             }
             catch (Exception ex)
             {
@@ -91,28 +67,5 @@ namespace AccountingUi.Hotel.Recipt
         }
 
         private async Task EditAsync() => await OpenAsync(await GetCurrentAsync());
-
-        private async Task DeleteAsync()
-        {
-            var res = new ReturnedSaveFuncInfo();
-            try
-            {
-                var receipt = await GetCurrentAsync();
-                if (receipt == null)
-                    return;
-                if (MessageBox.Show(@"آیا برای حذف کردن مطمئن هستید؟", @"هشدار", MessageBoxButtons.YesNo,
-                        MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) != DialogResult.Yes)
-                    return;
-                res.AddReturnedValue(await receipt.RemoveAsync(EnSystem.Hotel));
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                res.AddReturnedValue(ex);
-            }
-            if (res.HasError)
-                await this.ShowReturnedSavedFuncInfoAsync(res, "پیغام سیستم");
-            await LoadDataAsync();
-        }
     }
 }

@@ -54,11 +54,11 @@ namespace AccountingUi.Hotel.Recipt
             var head = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 2, Height = 150 };
             head.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 110));
             head.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
-            AddRow(head, "شماره پذیرش", txtNumber);
-            AddRow(head, "تاریخ", dtDate);
-            AddRow(head, "مهمان", cmbGuest);
-            AddRow(head, "توضیحات", txtDescription);
-            AddRow(head, "تخفیف", txtDiscount);
+            ListFormParts.AddRow(head, "شماره پذیرش", txtNumber);
+            ListFormParts.AddRow(head, "تاریخ", dtDate);
+            ListFormParts.AddRow(head, "مهمان", cmbGuest);
+            ListFormParts.AddRow(head, "توضیحات", txtDescription);
+            ListFormParts.AddRow(head, "تخفیف", txtDiscount);
             var roomBar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34, FlowDirection = FlowDirection.RightToLeft };
             var btnAddRoom = ListFormParts.NewButton("افزودن اتاق");
             btnAddRoom.Click += async (s, e) => await AddRoomAsync();
@@ -100,12 +100,6 @@ namespace AccountingUi.Hotel.Recipt
 
         private static NumericUpDown NewNumber(decimal min, decimal max)
             => new NumericUpDown { Dock = DockStyle.Fill, Minimum = min, Maximum = max, ThousandsSeparator = true };
-
-        private static void AddRow(TableLayoutPanel table, string caption, Control control)
-        {
-            table.Controls.Add(new Label { Text = PacketParser.Utilities.GetTranslate(caption), Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleRight });
-            table.Controls.Add(control);
-        }
 
         private async Task LoadDataAsync()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -17,14 +18,10 @@ namespace AccountingUi.Hotel.RoomType
     /// The rooms (placements) by number: hall, group, beds, price and state. New and Edit open the room
     /// dialog (frmRoom); Delete makes the room inactive.
     /// </summary>
-    public class frmManagementRoom : AccountingBaseForm
+    public class frmManagementRoom : ListWindowBase
     {
-        private readonly DataGridView DGrid;
-
-        public frmManagementRoom(string contextGuid) : base(contextGuid)
+        public frmManagementRoom(string contextGuid) : base(contextGuid, "مدیریت اتاق ها", 900, 500)
         {
-            ListFormParts.SetLook(this, "مدیریت اتاق ها", 900, 500);
-            DGrid = ListFormParts.NewGrid(false);
             DGrid.RowHeadersVisible = false;
             DGrid.AddBoundColumn(nameof(PlacementReportsBusiness.Number), "شماره");
             DGrid.AddBoundColumn(nameof(PlacementReportsBusiness.Title), "عنوان");
@@ -33,37 +30,19 @@ namespace AccountingUi.Hotel.RoomType
             DGrid.AddBoundColumn(nameof(PlacementReportsBusiness.ItemCount), "تعداد تخت");
             DGrid.AddBoundColumn(nameof(PlacementReportsBusiness.SumPrice), "قیمت هر شب");
             DGrid.AddBoundColumn(nameof(PlacementReportsBusiness.StateForDisplay), "وضعیت");
-            DGrid.CellDoubleClick += async (s, e) => await EditAsync();
-            var bar = ListFormParts.NewButtonBar();
-            var btnNew = ListFormParts.NewButton("جدید");
-            var btnEdit = ListFormParts.NewButton("ویرایش");
-            var btnDelete = ListFormParts.NewButton("حذف");
-            btnNew.Click += async (s, e) => await OpenAsync(new PlacementBusiness(ContextGuid) { Guid = Guid.NewGuid() });
-            btnEdit.Click += async (s, e) => await EditAsync();
-            btnDelete.Click += async (s, e) => await DeleteAsync();
-            bar.Controls.AddRange(new Control[] { btnNew, btnEdit, btnDelete });
-            Controls.Add(DGrid);
-            Controls.Add(bar);
-            Load += async (s, e) => await LoadDataAsync();
-            KeyDown += (s, e) =>
+            AddButton("جدید", () => OpenAsync(new PlacementBusiness(ContextGuid) { Guid = Guid.NewGuid() }));
+            AddButton("ویرایش", EditAsync);
+            AddButton("حذف", () => RemoveConfirmedAsync(GetCurrentAsync, room =>
             {
-                if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
+                room.Status = false;
+                return room.SaveAsync(EnSystem.Hotel);
+            }));
         }
 
-        private async Task LoadDataAsync()
-        {
-            try
-            {
-                var list = await PlacementBusiness.GetAllAsync(ContextGuid, new RoomFilter { Status = true });
-                DGrid.DataSource = list?.OrderBy(p => p.Number).ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+        protected override async Task<IList> ReadAsync()
+            => (await PlacementBusiness.GetAllAsync(ContextGuid, new RoomFilter { Status = true }))?.OrderBy(p => p.Number).ToList();
+
+        protected override Task OnRowDoubleClickAsync() => EditAsync();
 
         private async Task<PlacementBusiness> GetCurrentAsync()
         {
@@ -79,7 +58,7 @@ namespace AccountingUi.Hotel.RoomType
                 if (room == null)
                     return;
                 if (new frmRoom(ContextGuid, room).ShowDialog(this) == DialogResult.OK)
-                    await LoadDataAsync();
+                    await ReloadAsync();
             }
             catch (Exception ex)
             {
@@ -88,29 +67,5 @@ namespace AccountingUi.Hotel.RoomType
         }
 
         private async Task EditAsync() => await OpenAsync(await GetCurrentAsync());
-
-        private async Task DeleteAsync()
-        {
-            var res = new ReturnedSaveFuncInfo();
-            try
-            {
-                var room = await GetCurrentAsync();
-                if (room == null)
-                    return;
-                if (MessageBox.Show(@"آیا برای حذف کردن مطمئن هستید؟", @"هشدار", MessageBoxButtons.YesNo,
-                        MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) != DialogResult.Yes)
-                    return;
-                room.Status = false;
-                res.AddReturnedValue(await room.SaveAsync(EnSystem.Hotel));
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                res.AddReturnedValue(ex);
-            }
-            if (res.HasError)
-                await this.ShowReturnedSavedFuncInfoAsync(res, "پیغام سیستم");
-            await LoadDataAsync();
-        }
     }
 }

@@ -37,18 +37,17 @@ namespace AccountingUi.Hotel.RoomType
         {
             _room = room ?? new PlacementBusiness(contextGuid) { Guid = Guid.NewGuid() };
             ListFormParts.SetDialogLook(this, "اتاق", 450, 520);
-            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, AutoScroll = true };
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 120));
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
-            AddRow(table, "شماره اتاق", txtNumber);
-            AddRow(table, "عنوان", txtTitle);
-            AddRow(table, "سالن", cmbHall);
-            AddRow(table, "گروه اتاق", cmbGroup);
-            AddRow(table, "قیمت هر شب", txtPrice);
-            AddRow(table, "قیمت نفر اضافه", txtExtraPrice);
-            AddRow(table, "تعداد تخت", txtItemCount);
-            AddRow(table, "توضیحات", txtDescription);
-            AddRow(table, "امکانات", lstFacilities);
+            var table = ListFormParts.NewFieldTable(120);
+            table.AutoScroll = true;
+            ListFormParts.AddRow(table, "شماره اتاق", txtNumber);
+            ListFormParts.AddRow(table, "عنوان", txtTitle);
+            ListFormParts.AddRow(table, "سالن", cmbHall);
+            ListFormParts.AddRow(table, "گروه اتاق", cmbGroup);
+            ListFormParts.AddRow(table, "قیمت هر شب", txtPrice);
+            ListFormParts.AddRow(table, "قیمت نفر اضافه", txtExtraPrice);
+            ListFormParts.AddRow(table, "تعداد تخت", txtItemCount);
+            ListFormParts.AddRow(table, "توضیحات", txtDescription);
+            ListFormParts.AddRow(table, "امکانات", lstFacilities);
             var bar = ListFormParts.NewButtonBar();
             var btnOk = ListFormParts.NewButton("تایید");
             var btnCancel = ListFormParts.NewButton("انصراف");
@@ -64,12 +63,6 @@ namespace AccountingUi.Hotel.RoomType
             => new NumericUpDown { Dock = DockStyle.Fill, Minimum = min, Maximum = max, ThousandsSeparator = true };
 
         private static ComboBox NewCombo() => new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
-
-        private static void AddRow(TableLayoutPanel table, string caption, Control control)
-        {
-            table.Controls.Add(new Label { Text = PacketParser.Utilities.GetTranslate(caption), Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleRight });
-            table.Controls.Add(control);
-        }
 
         private async Task LoadDataAsync()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -16,54 +17,34 @@ namespace AccountingUi.Hotel.RoomType
     /// The room groups (the service product groups the rooms are filed under): code, name and
     /// description. New and Edit open frmRoomGroupCreate; Delete makes the group inactive.
     /// </summary>
-    public class frmlistRoomGroup : AccountingBaseForm
+    public class frmlistRoomGroup : ListWindowBase
     {
-        private readonly DataGridView DGrid;
-
-        public frmlistRoomGroup(string contextGuid) : base(contextGuid)
+        public frmlistRoomGroup(string contextGuid) : base(contextGuid, "گروه بندی اتاق ها", 700, 450)
         {
-            ListFormParts.SetLook(this, "گروه بندی اتاق ها", 700, 450);
-            DGrid = ListFormParts.NewGrid(false);
             DGrid.RowHeadersVisible = false;
             DGrid.AddBoundColumn(nameof(PrdGroupBusiness.Code), "کد");
             DGrid.AddBoundColumn(nameof(PrdGroupBusiness.Name), "عنوان");
             DGrid.AddBoundColumn(nameof(PrdGroupBusiness.Description), "توضیحات");
-            DGrid.CellDoubleClick += async (s, e) => await EditAsync();
-            var bar = ListFormParts.NewButtonBar();
-            var btnNew = ListFormParts.NewButton("جدید");
-            var btnEdit = ListFormParts.NewButton("ویرایش");
-            var btnDelete = ListFormParts.NewButton("حذف");
-            btnNew.Click += async (s, e) => await OpenAsync(new PrdGroupBusiness(ContextGuid)
+            AddButton("جدید", () => OpenAsync(new PrdGroupBusiness(ContextGuid)
             {
                 Guid = Guid.NewGuid(),
                 ChangeStatus = EntityChangeSt.New,
                 Type = EnProductType.Service
-            });
-            btnEdit.Click += async (s, e) => await EditAsync();
-            btnDelete.Click += async (s, e) => await DeleteAsync();
-            bar.Controls.AddRange(new Control[] { btnNew, btnEdit, btnDelete });
-            Controls.Add(DGrid);
-            Controls.Add(bar);
-            Load += async (s, e) => await LoadDataAsync();
-            KeyDown += (s, e) =>
+            }));
+            AddButton("ویرایش", EditAsync);
+            AddButton("حذف", () => RemoveConfirmedAsync(() => Task.FromResult(Selected<PrdGroupBusiness>()), group =>
             {
-                if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
+                group.Status = false;
+                group.ChangeStatus = EntityChangeSt.Edited;
+                return group.SaveAsync(system);
+            }));
         }
 
-        private async Task LoadDataAsync()
-        {
-            try
-            {
-                var model = await PrdGroupBusiness.GetAllAsync(ContextGuid, new ProductGroupFilter { Type = EnProductType.Service });
-                DGrid.DataSource = model?.List?.OrderBy(p => p.Code).ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+        protected override async Task<IList> ReadAsync()
+            => (await PrdGroupBusiness.GetAllAsync(ContextGuid, new ProductGroupFilter { Type = EnProductType.Service }))
+                ?.List?.OrderBy(p => p.Code).ToList();
+
+        protected override Task OnRowDoubleClickAsync() => EditAsync();
 
         private async Task EditAsync()
         {
@@ -78,36 +59,12 @@ namespace AccountingUi.Hotel.RoomType
                 if (group == null)
                     return;
                 await new frmRoomGroupCreate(ContextGuid, group).ShowAsync(this);
-                await LoadDataAsync();
+                await ReloadAsync();
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
             }
-        }
-
-        private async Task DeleteAsync()
-        {
-            var res = new ReturnedSaveFuncInfo();
-            try
-            {
-                if (!(DGrid.CurrentRow?.DataBoundItem is PrdGroupBusiness group))
-                    return;
-                if (MessageBox.Show(@"آیا برای حذف کردن مطمئن هستید؟", @"هشدار", MessageBoxButtons.YesNo,
-                        MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) != DialogResult.Yes)
-                    return;
-                group.Status = false;
-                group.ChangeStatus = EntityChangeSt.Edited;
-                res.AddReturnedValue(await group.SaveAsync(system));
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-                res.AddReturnedValue(ex);
-            }
-            if (res.HasError)
-                await this.ShowReturnedSavedFuncInfoAsync(res, "پیغام سیستم");
-            await LoadDataAsync();
         }
     }
 }

@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using System.Windows.Forms;
+using System.Threading.Tasks;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.UC;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using FormCustom;
 using PacketParser.Entities;
-using Serilog;
 
 namespace AccountingUi.Report.Customers
 {
@@ -18,69 +15,44 @@ namespace AccountingUi.Report.Customers
     /// currency and date, each with the currency, description, debit and credit and the balance in that currency
     /// after it.
     /// </summary>
-    public class FRMGardeshArzi : AccountingBaseForm
+    public class FRMGardeshArzi : ReportGridForm
     {
         private readonly Guid _tafsilGuid;
         private readonly DateTime _date1;
         private readonly DateTime _date2;
-        private readonly DataGridView DGrid;
 
-        public IMenuAccess Access { get; }
-
-        public FRMGardeshArzi(string contextGuid, Guid tafsilGuid, DateTime date1, DateTime date2, IMenuAccess access) : base(contextGuid)
+        public FRMGardeshArzi(string contextGuid, Guid tafsilGuid, DateTime date1, DateTime date2, IMenuAccess access)
+            : base(contextGuid, access, "گردش ارزی حساب", 950, 520, "N2", withSum: false)
         {
             _tafsilGuid = tafsilGuid;
             _date1 = date1;
             _date2 = date2;
-            Access = access;
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) =>
-            {
-                foreach (DataGridViewColumn column in DGrid.Columns)
-                    if (column.ValueType == typeof(decimal))
-                        column.DefaultCellStyle.Format = "N2";
-            };
-            Controls.Add(DGrid);
-            ListFormParts.SetLook(this, "گردش ارزی حساب", 950, 520);
-            KeyDown += (s, e) =>
-            {
-                if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
         }
 
-        protected override async void OnLoad(EventArgs e)
+        protected override async Task LoadReportAsync()
         {
-            base.OnLoad(e);
-            try
+            var currencies = (await DecimalBusiness.GetAllAsync(ContextGuid, null))?.ToDictionary(q => q.Guid, q => q.Name) ?? new Dictionary<Guid, string>();
+            var lines = (await GardeshTafsilBusiness.GetAllFromVSanadDetAsync(ContextGuid, new List<Guid> { _tafsilGuid }, EnSystem.Accounting, int.MaxValue, _date1, _date2))?
+                .Where(q => q.DecimalGuid.HasValue && q.DecimalGuid.Value != Guid.Empty).ToList() ?? new List<GardeshTafsilBusiness>();
+            if (IsDisposed)
+                return;
+            var rows = new List<Row>();
+            foreach (var currency in lines.GroupBy(q => q.DecimalGuid.Value))
             {
-                var currencies = (await DecimalBusiness.GetAllAsync(ContextGuid, null))?.ToDictionary(q => q.Guid, q => q.Name) ?? new Dictionary<Guid, string>();
-                var lines = (await GardeshTafsilBusiness.GetAllFromVSanadDetAsync(ContextGuid, new List<Guid> { _tafsilGuid }, EnSystem.Accounting, int.MaxValue, _date1, _date2))?
-                    .Where(q => q.DecimalGuid.HasValue && q.DecimalGuid.Value != Guid.Empty).ToList() ?? new List<GardeshTafsilBusiness>();
-                if (IsDisposed)
-                    return;
-                var rows = new List<Row>();
-                foreach (var currency in lines.GroupBy(q => q.DecimalGuid.Value))
+                decimal remain = 0;
+                currencies.TryGetValue(currency.Key, out var name);
+                foreach (var q in currency.OrderBy(q => q.Date).ThenBy(q => q.SanadNO))
                 {
-                    decimal remain = 0;
-                    currencies.TryGetValue(currency.Key, out var name);
-                    foreach (var q in currency.OrderBy(q => q.Date).ThenBy(q => q.SanadNO))
+                    remain += q.Debit - q.Credit;
+                    rows.Add(new Row
                     {
-                        remain += q.Debit - q.Credit;
-                        rows.Add(new Row
-                        {
-                            Currency = name, DateSh = PacketParser.Calendar.MiladiToShamsi(q.Date), SanadNo = q.SanadNO,
-                            Description = string.IsNullOrEmpty(q.Description) ? q.SanadDesc : q.Description, Debit = q.Debit, Credit = q.Credit,
-                            Remain = Math.Abs(remain), Tashkhis = PacketParser.Utilities.AccountTashkhis(remain)
-                        });
-                    }
+                        Currency = name, DateSh = PacketParser.Calendar.MiladiToShamsi(q.Date), SanadNo = q.SanadNO,
+                        Description = string.IsNullOrEmpty(q.Description) ? q.SanadDesc : q.Description, Debit = q.Debit, Credit = q.Credit,
+                        Remain = Math.Abs(remain), Tashkhis = PacketParser.Utilities.AccountTashkhis(remain)
+                    });
                 }
-                DGrid.DataSource = rows;
             }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+            DGrid.DataSource = rows;
         }
 
         private sealed class Row

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using System.Windows.Forms;
+using System.Threading.Tasks;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.UC;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using FormCustom;
-using Serilog;
 
 namespace AccountingUi.Report.Sorthaye_Mali
 {
@@ -16,70 +13,44 @@ namespace AccountingUi.Report.Sorthaye_Mali
     /// One tafsil's voucher lines on the moeins between two codes (a moein's code twice: that moein only) between
     /// two dates, in date order with the balance after each line; the drill-down of the gathered tafsils report.
     /// </summary>
-    public class FRMRPT_TafsilMoeins : AccountingBaseForm
+    public class FRMRPT_TafsilMoeins : ReportGridForm
     {
         private readonly DateTime _date1;
         private readonly DateTime _date2;
         private readonly Guid _tafsilGuid;
         private readonly string _moeinCode1;
         private readonly string _moeinCode2;
-        private readonly DataGridView DGrid;
-
-        public IMenuAccess Access { get; }
 
         public FRMRPT_TafsilMoeins(string contextGuid, DateTime date1, DateTime date2, Guid tafsilGuid, string moeinCode1, string moeinCode2,
-            IMenuAccess access) : base(contextGuid)
+            IMenuAccess access) : base(contextGuid, access, "گردش تفصیلی در معین ها", 950, 520, "N0", withSum: false)
         {
             _date1 = date1;
             _date2 = date2;
             _tafsilGuid = tafsilGuid;
             _moeinCode1 = moeinCode1 ?? "";
             _moeinCode2 = moeinCode2 ?? "";
-            Access = access;
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) =>
-            {
-                foreach (DataGridViewColumn column in DGrid.Columns)
-                    if (column.ValueType == typeof(decimal))
-                        column.DefaultCellStyle.Format = "N0";
-            };
-            Controls.Add(DGrid);
-            ListFormParts.SetLook(this, "گردش تفصیلی در معین ها", 950, 520);
-            KeyDown += (s, e) =>
-            {
-                if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
         }
 
-        protected override async void OnLoad(EventArgs e)
+        protected override async Task LoadReportAsync()
         {
-            base.OnLoad(e);
-            try
+            var tafsil = await TafsilBusiness.GetAsync(ContextGuid, _tafsilGuid);
+            if (tafsil != null)
+                Text += " - " + tafsil.Name;
+            var list = await SanadBusiness.GetMoeinTafsilGardeshAsync(ContextGuid, _date1, _date2, _tafsilGuid, _moeinCode1, _moeinCode2)
+                       ?? new List<SanadDetReportBusiness>();
+            if (IsDisposed)
+                return;
+            decimal remain = 0;
+            DGrid.DataSource = list.OrderBy(q => q.DateM).Select(q =>
             {
-                var tafsil = await TafsilBusiness.GetAsync(ContextGuid, _tafsilGuid);
-                if (tafsil != null)
-                    Text += " - " + tafsil.Name;
-                var list = await SanadBusiness.GetMoeinTafsilGardeshAsync(ContextGuid, _date1, _date2, _tafsilGuid, _moeinCode1, _moeinCode2)
-                           ?? new List<SanadDetReportBusiness>();
-                if (IsDisposed)
-                    return;
-                decimal remain = 0;
-                DGrid.DataSource = list.OrderBy(q => q.DateM).Select(q =>
+                remain += q.Debit - q.Credit;
+                return new Row
                 {
-                    remain += q.Debit - q.Credit;
-                    return new Row
-                    {
-                        DateSh = PacketParser.Calendar.MiladiToShamsi(q.DateM), SanadNo = q.SanadNo, CodeMoein = q.CodeMoein, MoeinName = q.MoeinName,
-                        Description = q.Description, Debit = q.Debit, Credit = q.Credit, Remain = Math.Abs(remain),
-                        Tashkhis = PacketParser.Utilities.AccountTashkhis(remain)
-                    };
-                }).ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+                    DateSh = PacketParser.Calendar.MiladiToShamsi(q.DateM), SanadNo = q.SanadNo, CodeMoein = q.CodeMoein, MoeinName = q.MoeinName,
+                    Description = q.Description, Debit = q.Debit, Credit = q.Credit, Remain = Math.Abs(remain),
+                    Tashkhis = PacketParser.Utilities.AccountTashkhis(remain)
+                };
+            }).ToList();
         }
 
         private sealed class Row

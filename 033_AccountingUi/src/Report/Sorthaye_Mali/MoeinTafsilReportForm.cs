@@ -6,10 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.UC;
-using FormCustom;
-using FormCustom.CurrencyTextBox;
 using PacketParser.BusinessLayer.Models;
-using Serilog;
 
 namespace AccountingUi.Report.Sorthaye_Mali
 {
@@ -18,33 +15,15 @@ namespace AccountingUi.Report.Sorthaye_Mali
     /// FRMRPT_Tafsil2Moeins): the account to report on, the two dates (from the year's start to today at first),
     /// Show (F5), and the grid of the rows with their opening, period and closing debit and credit.
     /// </summary>
-    public abstract class MoeinTafsilReportForm : AccountingBaseForm
+    public abstract class MoeinTafsilReportForm : ReportGridForm
     {
         private readonly ComboBox CMBHesab;
-        private readonly DateBoxFa TXTDate1;
-        private readonly DateBoxFa TXTDate2;
-        private readonly DataGridView DGrid;
-        private CancellationTokenSource _loadToken = new CancellationTokenSource();
 
-        public IMenuAccess Access { get; }
-
-        protected MoeinTafsilReportForm(string contextGuid, IMenuAccess access, string title, string hesabTitle, bool showMoein) : base(contextGuid)
+        protected MoeinTafsilReportForm(string contextGuid, IMenuAccess access, string title, string hesabTitle, bool showMoein)
+            : base(contextGuid, access, title, 900, 520, null, withSum: false, autoGenerateColumns: false, centerParent: false)
         {
-            Access = access;
             CMBHesab = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
-            TXTDate1 = new DateBoxFa { Width = 100, Text = PacketParser.Calendar.MiladiToShamsi(new DateTime(DateTime.Today.Year, 1, 1)) };
-            TXTDate2 = new DateBoxFa { Width = 100, Text = PacketParser.Calendar.MiladiToShamsi(DateTime.Today) };
-            var btnShow = ListFormParts.NewButton("نمایش (F5)");
-            btnShow.Click += async (s, e) => await LoadDataAsync();
-            var top = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            top.Controls.AddRange(new Control[]
-            {
-                new Label { Text = PacketParser.Utilities.GetTranslate(hesabTitle), AutoSize = true }, CMBHesab,
-                new Label { Text = PacketParser.Utilities.GetTranslate("از تاریخ"), AutoSize = true }, TXTDate1,
-                new Label { Text = PacketParser.Utilities.GetTranslate("تا تاریخ"), AutoSize = true }, TXTDate2, btnShow
-            });
 
-            DGrid = ListFormParts.NewGrid(false);
             if (showMoein)
             {
                 DGrid.AddBoundColumn(nameof(MoeinTafsilReportModel.MoeinCode), "کد معین");
@@ -65,19 +44,7 @@ namespace AccountingUi.Report.Sorthaye_Mali
                 if (column.Name.Contains("_"))
                     column.DefaultCellStyle.Format = "N0";
 
-            Controls.Add(DGrid);
-            Controls.Add(top);
-            ListFormParts.SetLook(this, title, 900, 520, centerParent: false);
-            KeyDown += async (s, e) =>
-            {
-                if (e.KeyCode == Keys.F5)
-                {
-                    e.Handled = true;
-                    await LoadDataAsync();
-                }
-                else if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
+            AddFilterStrip(LoadDataAsync, (hesabTitle, CMBHesab));
         }
 
         /// <summary>The accounts to choose from, shown by their code and name.</summary>
@@ -86,49 +53,24 @@ namespace AccountingUi.Report.Sorthaye_Mali
         /// <summary>The rows of the chosen account between the two dates.</summary>
         protected abstract Task<List<MoeinTafsilReportModel>> GetRowsAsync(Guid hesabGuid, DateTime date1, DateTime date2, CancellationToken token);
 
-        protected override async void OnLoad(EventArgs e)
+        protected override async Task LoadReportAsync()
         {
-            base.OnLoad(e);
-            try
-            {
-                var hesabs = (await GetHesabsAsync(_loadToken.Token))?.ToList() ?? new List<KeyValuePair<Guid, string>>();
-                if (IsDisposed)
-                    return;
-                CMBHesab.DisplayMember = "Value";
-                CMBHesab.ValueMember = "Key";
-                CMBHesab.DataSource = hesabs;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+            var hesabs = (await GetHesabsAsync(LoadToken))?.ToList() ?? new List<KeyValuePair<Guid, string>>();
+            if (IsDisposed)
+                return;
+            CMBHesab.DisplayMember = "Value";
+            CMBHesab.ValueMember = "Key";
+            CMBHesab.DataSource = hesabs;
         }
 
-        private async Task LoadDataAsync()
+        private async Task LoadDataAsync(DateTime date1, DateTime date2, CancellationToken token)
         {
-            try
-            {
-                if (CMBHesab.SelectedValue is not Guid hesabGuid)
-                    return;
-                _loadToken.Cancel();
-                _loadToken = new CancellationTokenSource();
-                var token = _loadToken.Token;
-                var rows = await GetRowsAsync(hesabGuid, TXTDate1.MiladiDate.Date, TXTDate2.MiladiDate.Date.AddDays(1).AddTicks(-1), token);
-                if (IsDisposed || token.IsCancellationRequested)
-                    return;
-                DGrid.DataSource = rows ?? new List<MoeinTafsilReportModel>();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-                _loadToken?.Cancel();
-            base.Dispose(disposing);
+            if (CMBHesab.SelectedValue is not Guid hesabGuid)
+                return;
+            var rows = await GetRowsAsync(hesabGuid, date1, date2, token);
+            if (IsDisposed || token.IsCancellationRequested)
+                return;
+            DGrid.DataSource = rows ?? new List<MoeinTafsilReportModel>();
         }
     }
 }

@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.UC;
 using EntityCache.Business.Report;
-using FormCustom;
 using PacketParser.Entities;
 using PacketParser.Filters;
-using Serilog;
 
 namespace AccountingUi.Report.TarazeHesab
 {
@@ -18,25 +17,20 @@ namespace AccountingUi.Report.TarazeHesab
     /// its debit and credit in as many columns as asked: 2 the closing balance, 3 the period's turnover and the
     /// balance, 4 the turnover and the closing balance, 6 or 8 also the opening balance; the totals under them.
     /// </summary>
-    public class FRMTarazeHesab : AccountingBaseForm
+    public class FRMTarazeHesab : ReportGridForm
     {
         private readonly TarazHesabFilter _filter;
         private readonly short _columnCount;
-        private readonly DataGridView DGrid;
-        private readonly Label LBLSum;
-
-        public IMenuAccess Access { get; }
 
         public FRMTarazeHesab(string contextGuid, TarazHesabFilter filter, IMenuAccess access) : this(contextGuid, filter, 8, access)
         {
         }
 
-        public FRMTarazeHesab(string contextGuid, TarazHesabFilter filter, short columnCount, IMenuAccess access) : base(contextGuid)
+        public FRMTarazeHesab(string contextGuid, TarazHesabFilter filter, short columnCount, IMenuAccess access)
+            : base(contextGuid, access, "تراز آزمایشی", 1000, 560, null, withSum: true, autoGenerateColumns: false)
         {
             _filter = filter ?? throw new ArgumentNullException(nameof(filter));
             _columnCount = columnCount;
-            Access = access;
-            DGrid = ListFormParts.NewGrid(false);
             DGrid.AddBoundColumn(nameof(Row.Code), "کد");
             DGrid.AddBoundColumn(nameof(Row.Name), "نام حساب");
             if (columnCount >= 6)
@@ -59,42 +53,23 @@ namespace AccountingUi.Report.TarazeHesab
             foreach (DataGridViewColumn column in DGrid.Columns)
                 if (column.Index > 1)
                     column.DefaultCellStyle.Format = "N0";
-            LBLSum = new Label { Dock = DockStyle.Bottom, Height = 30, TextAlign = System.Drawing.ContentAlignment.MiddleRight };
-            Controls.Add(DGrid);
-            Controls.Add(LBLSum);
-            ListFormParts.SetLook(this, "تراز آزمایشی", 1000, 560);
-            KeyDown += (s, e) =>
-            {
-                if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
         }
 
-        protected override async void OnLoad(EventArgs e)
+        protected override async Task LoadReportAsync()
         {
-            base.OnLoad(e);
-            try
+            var list = (await TarazHesabBusiness.GetAllAsync(ContextGuid, _filter) ?? new List<TarazHesabBusiness>()).Where(q => !q.IsHead).ToList();
+            if (IsDisposed)
+                return;
+            var rows = list.Select(q => new Row
             {
-                var list = (await TarazHesabBusiness.GetAllAsync(ContextGuid, _filter) ?? new List<TarazHesabBusiness>()).Where(q => !q.IsHead).ToList();
-                if (IsDisposed)
-                    return;
-                var rows = list.Select(q => new Row
-                {
-                    Code = _filter.Type switch { TarazType.TarazKol => q.KolCode, TarazType.TarazMoein => q.MoeinCode, _ => q.TafsilCode },
-                    Name = _filter.Type switch { TarazType.TarazKol => q.KolName, TarazType.TarazMoein => q.MoeinName, _ => q.TafsilName },
-                    SD_Debit = q.SD_Debit, SD_Credit = q.SD_Credit, DD_Debit = q.DD_Debit, DD_Credit = q.DD_Credtit,
-                    ED_Debit = q.ED_Debit, ED_Credit = q.ED_Credit, Remain = PacketParser.Utilities.AccountFormated(q.ED_Debit - q.ED_Credit)
-                }).OrderBy(q => q.Code).ToList();
-                DGrid.DataSource = rows;
-                LBLSum.Text = PacketParser.Utilities.GetTranslate("جمع گردش بدهکار") + ": " + rows.Sum(q => q.DD_Debit).ToString("N0") + "    " +
-                              PacketParser.Utilities.GetTranslate("جمع گردش بستانکار") + ": " + rows.Sum(q => q.DD_Credit).ToString("N0") + "    " +
-                              PacketParser.Utilities.GetTranslate("جمع مانده بدهکار") + ": " + rows.Sum(q => q.ED_Debit).ToString("N0") + "    " +
-                              PacketParser.Utilities.GetTranslate("جمع مانده بستانکار") + ": " + rows.Sum(q => q.ED_Credit).ToString("N0");
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+                Code = _filter.Type switch { TarazType.TarazKol => q.KolCode, TarazType.TarazMoein => q.MoeinCode, _ => q.TafsilCode },
+                Name = _filter.Type switch { TarazType.TarazKol => q.KolName, TarazType.TarazMoein => q.MoeinName, _ => q.TafsilName },
+                SD_Debit = q.SD_Debit, SD_Credit = q.SD_Credit, DD_Debit = q.DD_Debit, DD_Credit = q.DD_Credtit,
+                ED_Debit = q.ED_Debit, ED_Credit = q.ED_Credit, Remain = PacketParser.Utilities.AccountFormated(q.ED_Debit - q.ED_Credit)
+            }).OrderBy(q => q.Code).ToList();
+            DGrid.DataSource = rows;
+            ShowSums(("جمع گردش بدهکار", rows.Sum(q => q.DD_Debit).ToString("N0")), ("جمع گردش بستانکار", rows.Sum(q => q.DD_Credit).ToString("N0")),
+                ("جمع مانده بدهکار", rows.Sum(q => q.ED_Debit).ToString("N0")), ("جمع مانده بستانکار", rows.Sum(q => q.ED_Credit).ToString("N0")));
         }
 
         private sealed class Row

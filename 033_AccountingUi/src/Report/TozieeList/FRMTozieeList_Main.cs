@@ -4,10 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.UC;
 using EntityCache.Business.Accounting.TozieList;
-using FormCustom;
-using Serilog;
 
 namespace AccountingUi.Report.TozieeList
 {
@@ -15,93 +12,44 @@ namespace AccountingUi.Report.TozieeList
     /// The distribution lists (لیست های توزیع), newest first: number, date, time, driver, car, cashier and the count
     /// and sum of their sales, returns and receipts. Delete (Del) removes the chosen list; the list reloads after.
     /// </summary>
-    public class FRMTozieeList_Main : AccountingBaseForm
+    public class FRMTozieeList_Main : ReportGridForm
     {
-        private readonly DataGridView DGrid;
-
-        public IMenuAccess Access { get; }
-
-        public FRMTozieeList_Main(string contextGuid, IMenuAccess access) : base(contextGuid)
+        public FRMTozieeList_Main(string contextGuid, IMenuAccess access)
+            : base(contextGuid, access, "لیست های توزیع", 980, 520, "N0", withSum: false, centerParent: false, hiddenColumn: nameof(Row.Guid))
         {
-            Access = access;
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) =>
-            {
-                if (DGrid.Columns[nameof(Row.Guid)] is DataGridViewColumn c)
-                    c.Visible = false;
-                foreach (DataGridViewColumn column in DGrid.Columns)
-                    if (column.ValueType == typeof(decimal))
-                        column.DefaultCellStyle.Format = "N0";
-            };
-            var buttons = ListFormParts.NewButtonBar();
-            var btnDelete = ListFormParts.NewButton("حذف (Del)");
-            btnDelete.Click += async (s, e) => await DeleteAsync();
-            buttons.Controls.Add(btnDelete);
-            Controls.Add(DGrid);
-            Controls.Add(buttons);
-            ListFormParts.SetLook(this, "لیست های توزیع", 980, 520, centerParent: false);
-            KeyDown += async (s, e) =>
-            {
-                if (e.KeyCode == Keys.Delete)
+            AddAction("حذف (Del)", Keys.Delete, DeleteAsync);
+        }
+
+        protected override async Task LoadReportAsync()
+        {
+            var list = await TozieListBusiness.GetAllAsync(ContextGuid);
+            if (IsDisposed)
+                return;
+            DGrid.DataSource = (list ?? Enumerable.Empty<TozieListRepostBusiness>())
+                .OrderByDescending(q => q.DateM)
+                .Select(q => new Row
                 {
-                    e.Handled = true;
-                    await DeleteAsync();
-                }
-                else if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
-        }
-
-        protected override async void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            await LoadDataAsync();
-        }
-
-        private async Task LoadDataAsync()
-        {
-            try
-            {
-                var list = await TozieListBusiness.GetAllAsync(ContextGuid);
-                if (IsDisposed)
-                    return;
-                DGrid.DataSource = (list ?? Enumerable.Empty<TozieListRepostBusiness>())
-                    .OrderByDescending(q => q.DateM)
-                    .Select(q => new Row
-                    {
-                        Guid = q.Guid, Number = q.Number, DateSh = q.DateSh, Time = q.Time, DriverName = q.DriverName, CarNumber = q.CarNumber,
-                        CashierName = q.CashierName, SellCount = q.SellCount, SellSum = q.SellSum, BackSellCount = q.BackSellCount,
-                        BackSellSum = q.BackSellSum, ReceptionCount = q.ReceptionCount, ReceptionSum = q.ReceptionSum, Description = q.Description
-                    })
-                    .ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+                    Guid = q.Guid, Number = q.Number, DateSh = q.DateSh, Time = q.Time, DriverName = q.DriverName, CarNumber = q.CarNumber,
+                    CashierName = q.CashierName, SellCount = q.SellCount, SellSum = q.SellSum, BackSellCount = q.BackSellCount,
+                    BackSellSum = q.BackSellSum, ReceptionCount = q.ReceptionCount, ReceptionSum = q.ReceptionSum, Description = q.Description
+                })
+                .ToList();
         }
 
         private async Task DeleteAsync()
         {
-            try
-            {
-                if (DGrid.CurrentRow?.DataBoundItem is not Row row)
-                    return;
-                if (MessageBox.Show(this, PacketParser.Utilities.GetTranslate("لیست توزیع انتخاب شده حذف شود؟"), Text,
-                        MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
-                    return;
-                var item = await TozieListBusiness.GetAsync(ContextGuid, row.Guid);
-                if (item == null)
-                    return;
-                var ret = await item.RemoveAsync();
-                if (ret.HasError)
-                    MessageBox.Show(this, ret.ErrorMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                await LoadDataAsync();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+            if (DGrid.CurrentRow?.DataBoundItem is not Row row)
+                return;
+            if (MessageBox.Show(this, PacketParser.Utilities.GetTranslate("لیست توزیع انتخاب شده حذف شود؟"), Text,
+                    MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+            var item = await TozieListBusiness.GetAsync(ContextGuid, row.Guid);
+            if (item == null)
+                return;
+            var ret = await item.RemoveAsync();
+            if (ret.HasError)
+                MessageBox.Show(this, ret.ErrorMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            await ReloadAsync();
         }
 
         private sealed class Row

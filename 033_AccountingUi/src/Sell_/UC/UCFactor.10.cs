@@ -62,7 +62,7 @@ namespace AccountingUi.Sell_.UC
                             {
                                 // Any existing reception link is removed first so the invoice
                                 // keeps a single reception link carrying the edited sum.
-                                var control = relationShip.ChildList?.FirstOrDefault(q => q.DocumentTypeReference == Document.Reception);
+                                var control = relationShip.ChildList?.FirstOrDefault(q => q.SanadType == Document.Reception);
                                 if (control != null)
                                 {
                                     _order.RemoveFromLinkedSanad(recep.Guid, Document.Reception);

@@ -213,9 +213,9 @@ namespace AccountingUi.Sell_.UC
                 _changed = false;
                 ((FormCustom.BaseForm)this.FindForm()).IsFormContentsChanged = false;
 
-                _order = null;
+                _order = await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid, EnSystem.Accounting, FactorType);
 
-                DGrid.Rows.Clear();
+                DGrid.LoadData(_order);
 
                 TxtCustomer.Text = "";
 
@@ -226,12 +226,11 @@ namespace AccountingUi.Sell_.UC
                 TXTDescription.Text = "";
 
 
-                factor.GetCustomerGuid(EnSystem.Tanzim);
                 factor.ChangeStatus = 0;
 
-                lblId2.Text = _order.Id2.ToString();
+                lblId2.Text = (await _order.GetId2Async(EnSystem.Accounting)).ToString();
                 // Guid.Empty means no default customer, so the customer box is left empty.
-                var defaultTafsilGuid = LocalSettingBusiness.GetDefaultTafsilGuid(EnSystem.Tanzim);
+                var defaultTafsilGuid = await (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).GetCusGuidAsync(EnSystem.Accounting) ?? Guid.Empty;
                 if (defaultTafsilGuid != Guid.Empty)
                 {
                     await SetCustomerAsync(defaultTafsilGuid);
@@ -257,35 +256,22 @@ namespace AccountingUi.Sell_.UC
         /// Replaces the order's customer with the entity found for tafsilGuid. When nothing is
         /// found, only the text box is cleared and the order's customer is left as it was.
         /// </summary>
-        public async Task SetCustomerAsync(Guid tafsilGuid, bool updateCode = true)
+        public async Task SetCustomerAsync(Guid tafsilGuid, bool fromSave = true)
         {
             try
             {
 
 
-                var entity = await BaseBusiness.GetInfoGuidBaseAsync(tafsilGuid);
+                var entity = await CusCompactBusiness.GetAsync(ContextGuid, EnSystem.Accounting, tafsilGuid);
 
 
                 if (entity != null)
                 {
-
-                    // The existing customer is cleared first so the order holds only this one.
-                    _order.ClearCustomerGuid();
-                    _order.CustomerType = EnAccountPerson.Khaskhar;
-                    _order.AddCustomerGuid(entity, EnSystem.Tanzim);
-
-                    switch (entity.ClassType)
-                    {
-                        // Customers are shown with full name and shop. Other base types show only
-                        // Name.
-                        case EnBaseType.Customer:
-                            TxtCustomer.Text = ((CustomerBusiness)entity).FullNameAndShop;
-                            break;
-
-                        default:
-                            TxtCustomer.Text = entity.Name;
-                            break;
-                    }
+                    // The order holds this one customer; a pick (fromSave) also writes its code.
+                    await _order.SetTafsilGuid(tafsilGuid, EnSystem.Accounting);
+                    TxtCustomer.Text = entity.FullName;
+                    if (fromSave)
+                        TxtCode.Text = entity.Code.ToString();
                 }
                 else
                 {
@@ -467,7 +453,7 @@ namespace AccountingUi.Sell_.UC
                 if (qt <= 0 || qt >= 10000)
                     qt = 1;
                 EntityCache.Business.OrderDetailBusiness item = DGrid.Current;
-                var fullPrd = await item.GetPrdInfoAsync();
+                var fullPrd = await item.GetPrdInfoAsync(EnSystem.Accounting);
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
 
                 if ((await fullPrd.GetScaleStatusAsync()))
@@ -549,7 +535,7 @@ namespace AccountingUi.Sell_.UC
             try
             {
                 _reset = true;
-                _order = await OrderBusiness.GetInfoGuidAsync(ContextGuid, guid);
+                _order = await OrderBusiness.GetAsync(ContextGuid, guid);
 
                 using var linkedTokenSource = CancellationTokenSource.CreateLinkedTokenSource(baseToken, new CancellationTokenSource(60 * 1000).Token);
                 var token = linkedTokenSource.Token;
@@ -569,7 +555,7 @@ namespace AccountingUi.Sell_.UC
                 TXTDescription.Text = _order.Description;
 
                
-                await SetCustomerAsync(await _order.GetDefaultCustomerGuidAsync(DefualtAccountPerson.Customer, EnSystem.Tanzim, token: token));
+                await SetCustomerAsync(_order.GetTafsilGuid());
                 
 
                 _order.GetSumKala(EnSystem.Tanzim);
@@ -582,13 +568,13 @@ namespace AccountingUi.Sell_.UC
 
 
                 TXTTotalSum.Value = _order.TotalSum;
-                lblId2.Text = _order.Id2.ToString();
+                lblId2.Text = (await _order.GetId2Async(token)).ToString();
                 // Saving is enabled only while the loaded order can still be updated.
                 BTNSave.Enabled = await _order.CanUpdateAsync();
 
                 TXTSum.Value = _order.SumKala;
                 
-                DGrid.Status = EntityChangeSt.normal;
+                DGrid.Status = EntityChangeSt.None;
 
                 // Request documents use the matching order type in the grid. PurchaseRequest maps
                 // to SefareshKharid and SellFromRequest maps to SefareshForosh. Every other type
@@ -602,11 +588,11 @@ namespace AccountingUi.Sell_.UC
 
                 DGrid.factor = _order;
 
-                CMBPriceType.SelectedIndex = _order.PriceType.Index();
+                CMBPriceType.SelectedIndex = (int)_order.PriceType;
 
 
 
-                decimal tax = await _order.CalcTaxSumAsync(EnSystem.Tanzim);
+                decimal tax = _order.Tax;
                 lblTax.Text = tax.ToString("N0");
 
                 _reset = false;

@@ -104,7 +104,7 @@ namespace AccountingUi.Sell_.UC
 					{
 						// Percent strings here use "/" as the decimal separator, which
 						// TxtTakhfif_TextChanged maps back to "." before parsing.
-						await DGrid.Current.SetDiscountPersentStringAsync(EnSystem.Accounting, T.ToString().Replace(".", "/"), default(CancellationToken));
+						DGrid.Current.DiscountPercentString = T.ToString().Replace(".", "/");
 					}
 					break;
 				case 4:
@@ -120,7 +120,7 @@ namespace AccountingUi.Sell_.UC
 					// total throws DivideByZeroException, which the catch logs, and the row is
 					// left unchanged.
 					decimal num3 = Math.Round(T * 100m / Math.Round(num * num2, 0), 2);
-					await DGrid.Current.SetDiscountPersentStringAsync(EnSystem.Accounting, num3.ToString().Replace(".", "/"), default(CancellationToken));
+					DGrid.Current.DiscountPercentString = num3.ToString().Replace(".", "/");
 					break;
 				}
 				case 5:
@@ -771,7 +771,7 @@ namespace AccountingUi.Sell_.UC
 				BTNPre.Enabled = false;
 				BTNNext.Enabled = true;
 				Task<ReturnedSaveFuncInfo> task = PreFactorAsync();
-				new Waiter(PacketParser.Utilities.GetTranslate("در حال بارگذاری فاکتور ..."), this, task, pictureShow: true, EnWaiterType.TopAndBottomCenter, null, "BTNPre_Click");
+				new Waiter(PacketParser.Utilities.GetTranslate("در حال بارگذاری فاکتور ..."), this, task, isCanCancel: false, EnWaiterType.TopAndBottomCenter, null, "BTNPre_Click");
 				res.AddReturnedValue(await task);
 			}
 			catch (Exception ex)
@@ -804,7 +804,7 @@ namespace AccountingUi.Sell_.UC
 				BTNNext.Enabled = false;
 				BTNPre.Enabled = true;
 				Task<ReturnedSaveFuncInfo> task = NextFactorAsync();
-				new Waiter(PacketParser.Utilities.GetTranslate("در حال بارگذاری فاکتور ..."), this, task, pictureShow: true, EnWaiterType.TopAndBottomCenter, null, "BTNNext_Click");
+				new Waiter(PacketParser.Utilities.GetTranslate("در حال بارگذاری فاکتور ..."), this, task, isCanCancel: false, EnWaiterType.TopAndBottomCenter, null, "BTNNext_Click");
 				res.AddReturnedValue(await task);
 			}
 			catch (Exception ex)

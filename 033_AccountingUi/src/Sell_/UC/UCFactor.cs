@@ -683,7 +683,7 @@ namespace AccountingUi.Sell_.UC
                 line = 1;
                 if (item == null)
                 {
-                    item = await _order.AddDetAsync(EnSystem.Accounting, true, setting.Sells.AddOriginalPriceToOrder, true, prdguid);
+                    item = await _order.GetAsync(EnSystem.Accounting, prdguid, setting.Sells.AddOriginalPriceToOrder, 0, 0);
                     item.Description = desc;
                 }
                 else
@@ -736,7 +736,7 @@ namespace AccountingUi.Sell_.UC
                     if (sellSelectReceptionType.ShowDialog(this) == DialogResult.Cancel)
                         return;
 
-                    if (sellSelectReceptionType.Type == SellSelectReceptionType.EnSellSelectReceptionType.Naghd)
+                    if (sellSelectReceptionType.Type == ReceptionType.Sandogh)
                     {
                         // Uses the cashier's own cash box when it has one. If the picker is
                         // cancelled, TafsilGuid stays Guid.Empty.

@@ -1,6 +1,5 @@
 using FormCustom;
 using FormCustom.UC;
-using FormCustom.Utilities;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -16,7 +15,6 @@ using PacketParser.Entities;
 using PacketParser.Filters;
 using PacketParser.Records;
 using PacketParser.Records.Aghsat;
-using PacketParser.Utilities;
 using AccountingUi.Attachment;
 using AccountingUi.Aghsat;
 using AccountingUi.Aghsat.AghsatM;
@@ -90,7 +88,7 @@ namespace AccountingUi.Factor.Assistance
                 var quest = new AghsatMFilter
                 {
                     TafsilGuid = Order.TafsilGuid,
-                    Status = EnAghsatMStatus.NotPaid
+                    Status = EnAghsatMStatus.NotRecieved
                 };
                 var installmentList = await AghsatMBusiness.GetAllAsync(ContextGuid, system, quest, token);
                 InstallmentsSum = installmentList?.Sum(q => q.GetPrice()) ?? 0;
@@ -98,7 +96,7 @@ namespace AccountingUi.Factor.Assistance
                 // group is cleared later, the previous value stays and still lowers Remain.
                 if ((Order.AghsatGuid ?? Guid.Empty) != Guid.Empty)
                 {
-                    var itemList = await AghsatMBusiness.GetAllByGroupGuidAsync(ContextGuid, system, Order.AghsatGuid.Value, token);
+                    var itemList = await AghsatMBusiness.GetAllByGroupGuidAsync(ContextGuid, Order.AghsatGuid.Value, token);
                     AghsatSum = itemList?.Sum(q => q.TotalPrice) ?? 0;
                 }
                 var setting = await LocalSettingBusiness.GetSettingAsync(ContextGuid, token);
@@ -344,7 +342,7 @@ namespace AccountingUi.Factor.Assistance
         /// </summary>
         private async void btnReception_OnClick(object sender, EventArgs e)
         {
-            using var monitor = new JaegerMonitor(timeSpan: 60000);
+            using var monitor = new JaegerMonitor(timeout: 60000);
 
             try
             {
@@ -405,7 +403,7 @@ namespace AccountingUi.Factor.Assistance
 
         private async void btnAttachment_OnClick(object sender, EventArgs e)
         {
-            using var monitor = new JaegerMonitor(timeSpan: 60000);
+            using var monitor = new JaegerMonitor(timeout: 60000);
             
             try
             {
@@ -433,7 +431,7 @@ namespace AccountingUi.Factor.Assistance
 
         private async void btnQest_OnClick(object sender, EventArgs e)
         {
-            using var monitor = new JaegerMonitor(timeSpan: 60000);
+            using var monitor = new JaegerMonitor(timeout: 60000);
 
             try
             {
@@ -444,7 +442,7 @@ namespace AccountingUi.Factor.Assistance
                 // opened for editing instead of creating a second one.
                 if ((this.Order.AghsatGuid ?? Guid.Empty) != Guid.Empty)
                 {
-                    if ((await AghsatMBusiness.GetAllByGroupGuidAsync(ContextGuid, system, this.Order.AghsatGuid.Value))?.Any() == true)
+                    if ((await AghsatMBusiness.GetAllByGroupGuidAsync(ContextGuid, this.Order.AghsatGuid.Value))?.Any() == true)
                     {
                         var aghsatMGroup = new AghsatMRecord
                         {

@@ -557,7 +557,7 @@ namespace AccountingUi.Products.AnbarGardani
 					{
 						if (res.HasWarning || res.HasInformation)
 						{
-							FrmShowErrorMessage frm = new FrmShowErrorMessage(base.ContextGuid, res, PacketParser.Utilities.GetTranslate("هشدار"), MessageBoxButtons.OKCancel, false, LanguageTypes.FA);
+							FrmShowErrorMessage frm = new FrmShowErrorMessage(base.ContextGuid, res, PacketParser.Utilities.GetTranslate("هشدار"), MessageBoxButtons.OKCancel, false, LanguageTypes.Farsi);
 							this.CheckVisibility();
 							// Only Ignore lets the delete go ahead after warnings. Any other
 							// answer skips the reload, since nothing changed.
@@ -629,7 +629,7 @@ namespace AccountingUi.Products.AnbarGardani
 				PrdAnbarGardaniBusiness prdAnbarGardani = await PrdAnbarGardaniBusiness.GetAsync(base.ContextGuid, SelectedGuid);
 				foreach (PrdAnbarGardaniDetBusiness item in prdAnbarGardani.ListAnbarGardaniDet)
 				{
-					cash.Add(new Tuple<EntityPart, Guid>(EntityPart.Cash, item.PrdGuid));
+					cash.Add(new Tuple<EntityPart, Guid>(EntityPart.Product, item.PrdGuid));
 				}
 
 				// Departments are added once each, even when many rows share one.
@@ -637,11 +637,11 @@ namespace AccountingUi.Products.AnbarGardani
 				{
 					if (item2 == Guid.Empty)
 					{
-						cash.Add(new Tuple<EntityPart, Guid>(EntityPart.Dapartement, Guid.Empty));
+						cash.Add(new Tuple<EntityPart, Guid>(EntityPart.Depot, Guid.Empty));
 					}
 					else
 					{
-						cash.Add(new Tuple<EntityPart, Guid>(EntityPart.Dapartement, item2));
+						cash.Add(new Tuple<EntityPart, Guid>(EntityPart.Depot, item2));
 					}
 				}
 

@@ -35,6 +35,7 @@ namespace PacketParser.Settings.Accounting
         public TaxServiceSettings TaxService { get; set; } = new TaxServiceSettings();
         public InstallmentSetting Installments { get; set; } = new InstallmentSetting();
         public ReservationSetting Reservation { get; set; } = new ReservationSetting();
+        public GeneralSettings General { get; set; } = new GeneralSettings();
         /// <summary>
         /// Where the call-centre (Issabel) service's hub listens, read by the main window and the
         /// service installer.

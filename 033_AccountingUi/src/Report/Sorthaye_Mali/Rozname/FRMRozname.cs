@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using System.Windows.Forms;
+using System.Threading.Tasks;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.UC;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using FormCustom;
-using Serilog;
 
 namespace AccountingUi.Report.Sorthaye_Mali.Rozname
 {
@@ -16,59 +13,30 @@ namespace AccountingUi.Report.Sorthaye_Mali.Rozname
     /// The journal (دفتر روزنامه) between two dates: every voucher line by date and voucher number, with its kol,
     /// moein and tafsil, description, debit and credit, and the totals under them.
     /// </summary>
-    public class FRMRozname : AccountingBaseForm
+    public class FRMRozname : ReportGridForm
     {
         private readonly DateTime _date1;
         private readonly DateTime _date2;
-        private readonly DataGridView DGrid;
-        private readonly Label LBLSum;
 
-        public IMenuAccess Access { get; }
-
-        public FRMRozname(string contextGuid, DateTime date1, DateTime date2, IMenuAccess access) : base(contextGuid)
+        public FRMRozname(string contextGuid, DateTime date1, DateTime date2, IMenuAccess access)
+            : base(contextGuid, access, "دفتر روزنامه", 1000, 560, "N0", withSum: true)
         {
             _date1 = date1;
             _date2 = date2;
-            Access = access;
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) =>
-            {
-                foreach (DataGridViewColumn column in DGrid.Columns)
-                    if (column.ValueType == typeof(decimal))
-                        column.DefaultCellStyle.Format = "N0";
-            };
-            LBLSum = new Label { Dock = DockStyle.Bottom, Height = 30, TextAlign = System.Drawing.ContentAlignment.MiddleRight };
-            Controls.Add(DGrid);
-            Controls.Add(LBLSum);
-            ListFormParts.SetLook(this, "دفتر روزنامه", 1000, 560);
-            KeyDown += (s, e) =>
-            {
-                if (e.KeyCode == Keys.Escape)
-                    Close();
-            };
         }
 
-        protected override async void OnLoad(EventArgs e)
+        protected override async Task LoadReportAsync()
         {
-            base.OnLoad(e);
-            try
+            var list = await SanadBusiness.GetAllRoznameSanadDetAsync(ContextGuid, _date1, _date2) ?? new List<SanadDetReportBusiness>();
+            if (IsDisposed)
+                return;
+            var rows = list.OrderBy(q => q.DateM).ThenBy(q => q.SanadNo).Select(q => new Row
             {
-                var list = await SanadBusiness.GetAllRoznameSanadDetAsync(ContextGuid, _date1, _date2) ?? new List<SanadDetReportBusiness>();
-                if (IsDisposed)
-                    return;
-                var rows = list.OrderBy(q => q.DateM).ThenBy(q => q.SanadNo).Select(q => new Row
-                {
-                    DateSh = PacketParser.Calendar.MiladiToShamsi(q.DateM), SanadNo = q.SanadNo, Kol = q.KolName, Moein = q.MoeinName, Tafsil = q.TafsilName,
-                    Description = q.Description, Debit = q.Debit, Credit = q.Credit
-                }).ToList();
-                DGrid.DataSource = rows;
-                LBLSum.Text = PacketParser.Utilities.GetTranslate("جمع بدهکار") + ": " + rows.Sum(q => q.Debit).ToString("N0") + "    " +
-                              PacketParser.Utilities.GetTranslate("جمع بستانکار") + ": " + rows.Sum(q => q.Credit).ToString("N0");
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+                DateSh = PacketParser.Calendar.MiladiToShamsi(q.DateM), SanadNo = q.SanadNo, Kol = q.KolName, Moein = q.MoeinName, Tafsil = q.TafsilName,
+                Description = q.Description, Debit = q.Debit, Credit = q.Credit
+            }).ToList();
+            DGrid.DataSource = rows;
+            ShowSums(("جمع بدهکار", rows.Sum(q => q.Debit).ToString("N0")), ("جمع بستانکار", rows.Sum(q => q.Credit).ToString("N0")));
         }
 
         private sealed class Row

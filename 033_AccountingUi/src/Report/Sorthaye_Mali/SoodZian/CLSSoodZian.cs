@@ -1,14 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingUi.UC;
 using EntityCache.Business.Accounting;
-using EntityCache.Business.Report;
 using PacketParser.DefaultsCoding;
-using PacketParser.Entities;
-using PacketParser.Filters;
 using Serilog;
 
 namespace AccountingUi.Report.Sorthaye_Mali.SoodZian
@@ -24,26 +21,9 @@ namespace AccountingUi.Report.Sorthaye_Mali.SoodZian
         {
             try
             {
-                var taraz = await TarazHesabBusiness.GetAllAsync(contextGuid, new TarazHesabFilter
-                {
-                    Type = TarazType.TarazKol,
-                    Date1 = new DateTime(1900, 1, 1),
-                    Date2 = dateM,
-                    KolCode1 = 0,
-                    KolCode2 = int.MaxValue,
-                    MoeinCode1 = 0,
-                    MoeinCode2 = long.MaxValue,
-                    TafsilCode1 = 0,
-                    TafsilCode2 = long.MaxValue
-                });
-                var soodZianGroups = (await HesabGroupBusiness.GetAllAsync(contextGuid, ParentDefaults.HesabTypeGuids.HesabhayeSoodoZiani, null))?
-                    .Select(q => q.Guid).ToList();
-                var kols = (await KolBusiness.GetAllAsync(contextGuid, ""))?
-                    .Where(q => soodZianGroups != null && soodZianGroups.Contains(q.GroupGuid))
-                    .Select(q => q.Guid).ToList();
-                var rows = (taraz ?? new System.Collections.Generic.List<TarazHesabBusiness>())
-                    .Where(q => !q.IsHead && kols != null && kols.Contains(q.KolGuid))
-                    .OrderBy(q => q.KolCode)
+                var taraz = await KolBalanceStatement.GetKolTarazAsync(contextGuid, dateM);
+                var kols = (await KolBusiness.GetAllAsync(contextGuid, ""))?.ToList() ?? new List<KolBusiness>();
+                var rows = (await KolBalanceStatement.OfTypeAsync(contextGuid, taraz, kols, ParentDefaults.HesabTypeGuids.HesabhayeSoodoZiani))
                     .Select(q => new Row { Code = q.KolCode, Name = q.KolName, Amount = q.ED_Credit - q.ED_Debit })
                     .ToList();
                 rows.Add(new Row
@@ -52,20 +32,7 @@ namespace AccountingUi.Report.Sorthaye_Mali.SoodZian
                     Amount = rows.Sum(q => q.Amount)
                 });
 
-                void Show()
-                {
-                    var frm = new Form();
-                    ListFormParts.SetLook(frm, $"صورت سود و زیان تا تاریخ {PacketParser.Calendar.MiladiToShamsi(dateM)}", 600, 480);
-                    var grid = ListFormParts.NewGrid();
-                    frm.Controls.Add(grid);
-                    grid.DataSource = rows;
-                    frm.Show(owner);
-                }
-
-                if (owner != null && owner.InvokeRequired)
-                    owner.Invoke((Action)Show);
-                else
-                    Show();
+                KolBalanceStatement.Show(owner, $"صورت سود و زیان تا تاریخ {PacketParser.Calendar.MiladiToShamsi(dateM)}", 600, 480, rows);
             }
             catch (Exception ex)
             {

@@ -4,12 +4,9 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingUi.UC;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Report;
 using PacketParser.DefaultsCoding;
-using PacketParser.Entities;
-using PacketParser.Filters;
 using Serilog;
 
 namespace AccountingUi.Report.Sorthaye_Mali.TarazName
@@ -34,26 +31,10 @@ namespace AccountingUi.Report.Sorthaye_Mali.TarazName
                     dateM = filter.ToDatedateM;
                 }
 
-                var taraz = await TarazHesabBusiness.GetAllAsync(contextGuid, new TarazHesabFilter
-                {
-                    Type = TarazType.TarazKol,
-                    Date1 = new DateTime(1900, 1, 1),
-                    Date2 = dateM,
-                    KolCode1 = 0,
-                    KolCode2 = int.MaxValue,
-                    MoeinCode1 = 0,
-                    MoeinCode2 = long.MaxValue,
-                    TafsilCode1 = 0,
-                    TafsilCode2 = long.MaxValue
-                }) ?? new List<TarazHesabBusiness>();
+                var taraz = await KolBalanceStatement.GetKolTarazAsync(contextGuid, dateM);
                 var kols = (await KolBusiness.GetAllAsync(contextGuid, ""))?.ToList() ?? new List<KolBusiness>();
 
-                async Task<List<TarazHesabBusiness>> OfTypeAsync(Guid hesabType)
-                {
-                    var groups = (await HesabGroupBusiness.GetAllAsync(contextGuid, hesabType, null))?.Select(q => q.Guid).ToList() ?? new List<Guid>();
-                    var kolGuids = kols.Where(q => groups.Contains(q.GroupGuid)).Select(q => q.Guid).ToList();
-                    return taraz.Where(q => !q.IsHead && kolGuids.Contains(q.KolGuid)).OrderBy(q => q.KolCode).ToList();
-                }
+                Task<List<TarazHesabBusiness>> OfTypeAsync(Guid hesabType) => KolBalanceStatement.OfTypeAsync(contextGuid, taraz, kols, hesabType);
 
                 var rows = new List<Row>();
                 var darayi = (await OfTypeAsync(ParentDefaults.HesabTypeGuids.Darayi))
@@ -71,20 +52,7 @@ namespace AccountingUi.Report.Sorthaye_Mali.TarazName
                 rows.AddRange(bedehiSarmaye);
                 rows.Add(new Row { Side = "بدهی و سرمایه", Name = PacketParser.Utilities.GetTranslate("جمع بدهی ها و سرمایه"), Amount = bedehiSarmaye.Sum(q => q.Amount) });
 
-                void Show()
-                {
-                    var frm = new Form();
-                    ListFormParts.SetLook(frm, $"ترازنامه تا تاریخ {PacketParser.Calendar.MiladiToShamsi(dateM)}", 640, 520);
-                    var grid = ListFormParts.NewGrid();
-                    frm.Controls.Add(grid);
-                    grid.DataSource = rows;
-                    frm.Show(owner);
-                }
-
-                if (owner != null && owner.InvokeRequired)
-                    owner.Invoke((Action)Show);
-                else
-                    Show();
+                KolBalanceStatement.Show(owner, $"ترازنامه تا تاریخ {PacketParser.Calendar.MiladiToShamsi(dateM)}", 640, 520, rows);
             }
             catch (Exception ex)
             {

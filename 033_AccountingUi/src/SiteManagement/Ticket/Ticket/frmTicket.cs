@@ -25,15 +25,14 @@ namespace AccountingUi.SiteManagement.Ticket.Ticket
         public frmTicket(string contextGuid, TicketBusiness ticket) : base(contextGuid)
         {
             _ticket = ticket ?? throw new ArgumentNullException(nameof(ticket));
-            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 4 };
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 90));
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            var table = ListFormParts.NewFieldTable(90);
+            table.RowCount = 4;
             for (var i = 0; i < 3; i++) table.RowStyles.Add(new RowStyle(SizeType.Absolute, 30));
             table.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
-            AddRow(table, "عنوان", txtTitle, 0);
-            AddRow(table, "بخش", cmbPart, 1);
-            AddRow(table, "اولویت", cmbPriority, 2);
-            AddRow(table, "شرح", txtDescription, 3);
+            ListFormParts.AddRow(table, "عنوان", txtTitle, 0);
+            ListFormParts.AddRow(table, "بخش", cmbPart, 1);
+            ListFormParts.AddRow(table, "اولویت", cmbPriority, 2);
+            ListFormParts.AddRow(table, "شرح", txtDescription, 3);
             var buttons = ListFormParts.NewButtonBar();
             var save = ListFormParts.NewButton("ذخیره (F5)");
             save.Click += async (s, e) => await SaveAsync();
@@ -46,12 +45,6 @@ namespace AccountingUi.SiteManagement.Ticket.Ticket
             txtTitle.Text = _ticket.Title;
             txtDescription.Text = _ticket.Description;
             KeyDown += async (s, e) => { if (e.KeyCode == Keys.F5) { e.Handled = true; await SaveAsync(); } };
-        }
-
-        private static void AddRow(TableLayoutPanel table, string caption, Control control, int row)
-        {
-            table.Controls.Add(new Label { Text = PacketParser.Utilities.GetTranslate(caption), Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleRight }, 0, row);
-            table.Controls.Add(control, 1, row);
         }
 
         protected override async void OnLoad(EventArgs e)
