@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -6,7 +7,6 @@ using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.UC;
 using EntityCache.Business.Accounting.Aghsat;
-using FormCustom;
 using PacketParser.Filters;
 using Serilog;
 
@@ -16,57 +16,44 @@ namespace AccountingUi.Aghsat
     /// The instalments to receive (اقساط دریافتنی): number, party, due date, amount with its penalty, what has been
     /// received and the state, nearest due date first; the state chosen above the list narrows it.
     /// </summary>
-    public class FRMAghsateMMain : AccountingBaseForm
+    public class FRMAghsateMMain : ListWindowBase
     {
         private readonly ComboBox CMBStatus;
-        private readonly DataGridView DGrid;
 
-        public FRMAghsateMMain(string contextGuid, IMenuAccess menu) : base(contextGuid)
+        public FRMAghsateMMain(string contextGuid, IMenuAccess menu)
+            : base(contextGuid, "اقساط دریافتنی", 900, 500, centerParent: false, autoColumns: true)
         {
             Access = menu;
-            ListFormParts.SetLook(this, "اقساط دریافتنی", 900, 500, centerParent: false);
+            Buttons.Visible = false;
             CMBStatus = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name", ValueMember = "Status" };
             var states = new[] { new { Status = (PacketParser.Entities.EnAghsatMStatus?)null, Name = PacketParser.Utilities.GetTranslate("همه") } }.ToList();
             foreach (PacketParser.Entities.EnAghsatMStatus st in Enum.GetValues(typeof(PacketParser.Entities.EnAghsatMStatus)))
                 states.Add(new { Status = (PacketParser.Entities.EnAghsatMStatus?)st, Name = PacketParser.Utilities.GetDisplay(st) });
             CMBStatus.DataSource = states;
-            CMBStatus.SelectedIndexChanged += async (s, e) => await LoadDataAsync();
-            DGrid = ListFormParts.NewGrid();
-            Controls.Add(DGrid);
+            CMBStatus.SelectedIndexChanged += async (s, e) => await ReloadAsync();
             Controls.Add(CMBStatus);
-            KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) Close(); };
-            Load += async (s, e) => await LoadDataAsync();
         }
 
         public IMenuAccess Access { get; }
 
-        private async Task LoadDataAsync()
+        protected override async Task<IList> ReadAsync()
         {
-            try
-            {
-                var filter = new AghsatMFilter { Status = CMBStatus.SelectedValue as PacketParser.Entities.EnAghsatMStatus? };
-                var list = await AghsatMBusiness.GetAllAsync(ContextGuid, filter);
-                if (IsDisposed)
-                    return;
-                DGrid.DataSource = (list ?? Enumerable.Empty<AghsatMBusiness>())
-                    .OrderBy(q => q.DateSarResid)
-                    .Select(q => new Row
-                    {
-                        Number = q.Id2,
-                        Party = q.FullName,
-                        TafsilCode = q.TafsilCode,
-                        DateSarResid = q.DateSarResidSh,
-                        Price = q.TotalPrice,
-                        Received = q.ReceptionSum,
-                        State = q.StatusName,
-                        Description = q.Description
-                    })
-                    .ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+            var filter = new AghsatMFilter { Status = CMBStatus.SelectedValue as PacketParser.Entities.EnAghsatMStatus? };
+            var list = await AghsatMBusiness.GetAllAsync(ContextGuid, filter);
+            return (list ?? Enumerable.Empty<AghsatMBusiness>())
+                .OrderBy(q => q.DateSarResid)
+                .Select(q => new Row
+                {
+                    Number = q.Id2,
+                    Party = q.FullName,
+                    TafsilCode = q.TafsilCode,
+                    DateSarResid = q.DateSarResidSh,
+                    Price = q.TotalPrice,
+                    Received = q.ReceptionSum,
+                    State = q.StatusName,
+                    Description = q.Description
+                })
+                .ToList();
         }
 
         private sealed class Row

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -17,76 +18,38 @@ namespace AccountingUi.Aghsat
     /// the words typed above the list narrow it (Enter). New (F2) and Edit (F3, or a double click) open the
     /// instalment window FRMAghsateSH; the list reloads after it saves.
     /// </summary>
-    public class FRMAghsateSHMain : AccountingBaseForm
+    public class FRMAghsateSHMain : ListWindowBase
     {
         private readonly TextBox TXTSearch;
-        private readonly DataGridView DGrid;
 
-        public FRMAghsateSHMain(string contextGuid, IMenuAccess menu) : base(contextGuid)
+        public FRMAghsateSHMain(string contextGuid, IMenuAccess menu)
+            : base(contextGuid, "اقساط پرداختنی", 900, 500, centerParent: false, autoColumns: true)
         {
             Access = menu;
-            ListFormParts.SetLook(this, "اقساط پرداختنی", 900, 500, centerParent: false);
             TXTSearch = new TextBox { Dock = DockStyle.Top };
-            TXTSearch.KeyDown += async (s, e) => { if (e.KeyCode == Keys.Enter) { e.Handled = true; await LoadDataAsync(); } };
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) => { if (DGrid.Columns[nameof(Row.Item)] is DataGridViewColumn c) c.Visible = false; };
-            DGrid.CellDoubleClick += async (s, e) => { if (e.RowIndex >= 0) await EditAsync(false); };
-            var buttons = ListFormParts.NewButtonBar();
-            var btnNew = ListFormParts.NewButton("جدید (F2)");
-            var btnEdit = ListFormParts.NewButton("ویرایش (F3)");
-            btnNew.Click += async (s, e) => await EditAsync(true);
-            btnEdit.Click += async (s, e) => await EditAsync(false);
-            buttons.Controls.AddRange(new Control[] { btnNew, btnEdit });
-            Controls.Add(DGrid);
+            TXTSearch.KeyDown += async (s, e) => { if (e.KeyCode == Keys.Enter) { e.Handled = true; await ReloadAsync(); } };
             Controls.Add(TXTSearch);
-            Controls.Add(buttons);
-            KeyDown += async (s, e) =>
-            {
-                switch (e.KeyCode)
-                {
-                    case Keys.F2:
-                        e.Handled = true;
-                        await EditAsync(true);
-                        break;
-                    case Keys.F3:
-                        e.Handled = true;
-                        await EditAsync(false);
-                        break;
-                    case Keys.Escape:
-                        Close();
-                        break;
-                }
-            };
-            Load += async (s, e) => await LoadDataAsync();
+            AddNewEditButtons(EditAsync);
         }
 
         public IMenuAccess Access { get; }
 
-        private async Task LoadDataAsync()
+        protected override async Task<IList> ReadAsync()
         {
-            try
-            {
-                var list = await AghsatShBusiness.GetAllAsync(ContextGuid, new AghsatShFilter { SearchString = TXTSearch.Text ?? "" });
-                if (IsDisposed)
-                    return;
-                DGrid.DataSource = (list ?? new System.Collections.Generic.List<AghsatShBusiness>())
-                    .OrderBy(q => q.DateSarResid)
-                    .Select(q => new Row
-                    {
-                        Item = q,
-                        Number = q.ID2,
-                        Party = q.FullName,
-                        DateSarResid = PacketParser.Utilities.MiladiToCalendar(q.DateSarResid),
-                        Price = q.Price,
-                        State = PacketParser.Utilities.GetDisplay(q.St),
-                        Description = q.Description
-                    })
-                    .ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+            var list = await AghsatShBusiness.GetAllAsync(ContextGuid, new AghsatShFilter { SearchString = TXTSearch.Text ?? "" });
+            return (list ?? new System.Collections.Generic.List<AghsatShBusiness>())
+                .OrderBy(q => q.DateSarResid)
+                .Select(q => new Row
+                {
+                    Item = q,
+                    Number = q.ID2,
+                    Party = q.FullName,
+                    DateSarResid = PacketParser.Utilities.MiladiToCalendar(q.DateSarResid),
+                    Price = q.Price,
+                    State = PacketParser.Utilities.GetDisplay(q.St),
+                    Description = q.Description
+                })
+                .ToList();
         }
 
         private async Task EditAsync(bool isNew)
@@ -105,7 +68,7 @@ namespace AccountingUi.Aghsat
                     if (frm.ShowDialog(this) != DialogResult.OK)
                         return;
                 }
-                await LoadDataAsync();
+                await ReloadAsync();
             }
             catch (Exception ex)
             {

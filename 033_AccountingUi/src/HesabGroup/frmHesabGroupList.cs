@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -6,7 +7,6 @@ using System.Windows.Forms;
 using AccountingUi.UC;
 using EntityCache.Business.Accounting;
 using FormCustom;
-using FormCustom.Cache;
 using Serilog;
 
 namespace AccountingUi.HesabGroup
@@ -16,60 +16,28 @@ namespace AccountingUi.HesabGroup
     /// double click) open the group window (frmHesabGroupMain); Delete (Del) removes the chosen group. The list
     /// reloads after each change.
     /// </summary>
-    public class frmHesabGroupList : CacheBaseForm
+    public class frmHesabGroupList : ListWindowBase
     {
-        private readonly DataGridView DGrid;
-
-        public frmHesabGroupList(string contextGuid) : base(contextGuid)
+        public frmHesabGroupList(string contextGuid)
+            : base(contextGuid, "گروه حساب ها", 640, 480, centerParent: false, autoColumns: true)
         {
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) => { if (DGrid.Columns[nameof(Row.Item)] is DataGridViewColumn c) c.Visible = false; };
-            DGrid.CellDoubleClick += async (s, e) => { if (e.RowIndex >= 0) await EditAsync(false); };
-            var buttons = ListFormParts.NewButtonBar();
-            var btnNew = ListFormParts.NewButton("جدید (F2)");
-            var btnEdit = ListFormParts.NewButton("ویرایش (F3)");
-            var btnDelete = ListFormParts.NewButton("حذف (Del)");
-            btnNew.Click += async (s, e) => await EditAsync(true);
-            btnEdit.Click += async (s, e) => await EditAsync(false);
-            btnDelete.Click += async (s, e) => await DeleteAsync();
-            buttons.Controls.AddRange(new Control[] { btnNew, btnEdit, btnDelete });
-            Controls.Add(DGrid);
-            Controls.Add(buttons);
-            ListFormParts.SetLook(this, "گروه حساب ها", 640, 480, centerParent: false);
-            KeyDown += async (s, e) =>
-            {
-                switch (e.KeyCode)
-                {
-                    case Keys.F2: e.Handled = true; await EditAsync(true); break;
-                    case Keys.F3: e.Handled = true; await EditAsync(false); break;
-                    case Keys.Delete: e.Handled = true; await DeleteAsync(); break;
-                    case Keys.Escape: Close(); break;
-                }
-            };
-            Load += async (s, e) => await LoadDataAsync();
+            AddNewEditButtons(EditAsync);
+            AddButton("حذف (Del)", DeleteAsync);
+            KeyDown += async (s, e) => { if (e.KeyCode == Keys.Delete) { e.Handled = true; await DeleteAsync(); } };
         }
 
-        private async Task LoadDataAsync()
+        protected override async Task<IList> ReadAsync()
         {
-            try
-            {
-                var groups = await HesabGroupBusiness.GetAllAsync(ContextGuid, token: Token);
-                var types = HesabTypeBusiness.GetAll(ContextGuid, false)?.ToDictionary(q => q.Guid, q => q.Name);
-                if (IsDisposed)
-                    return;
-                DGrid.DataSource = (groups ?? Enumerable.Empty<HesabGroupBusiness>())
-                    .OrderBy(q => q.Code)
-                    .Select(q => new Row
-                    {
-                        Item = q, Code = q.Code, Name = q.Name,
-                        Type = types != null && types.TryGetValue(q.TypeGuid, out var type) ? type : ""
-                    })
-                    .ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+            var groups = await HesabGroupBusiness.GetAllAsync(ContextGuid, token: Token);
+            var types = HesabTypeBusiness.GetAll(ContextGuid, false)?.ToDictionary(q => q.Guid, q => q.Name);
+            return (groups ?? Enumerable.Empty<HesabGroupBusiness>())
+                .OrderBy(q => q.Code)
+                .Select(q => new Row
+                {
+                    Item = q, Code = q.Code, Name = q.Name,
+                    Type = types != null && types.TryGetValue(q.TypeGuid, out var type) ? type : ""
+                })
+                .ToList();
         }
 
         private async Task EditAsync(bool isNew)
@@ -86,7 +54,7 @@ namespace AccountingUi.HesabGroup
 
                 var frm = new frmHesabGroupMain(ContextGuid, item);
                 if (await frm.ShowAsync(this) == DialogResult.OK)
-                    await LoadDataAsync();
+                    await ReloadAsync();
             }
             catch (Exception ex)
             {
@@ -110,7 +78,7 @@ namespace AccountingUi.HesabGroup
                     this.ShowError(await res.GetErrorMessageAsync());
                     return;
                 }
-                await LoadDataAsync();
+                await ReloadAsync();
             }
             catch (Exception ex)
             {

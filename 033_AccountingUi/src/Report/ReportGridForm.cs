@@ -12,8 +12,8 @@ namespace AccountingUi.Report
 {
     /// <summary>
     /// What the code-built report windows share (DaftarMoein, FRMRozname, FRMRoznameKol, FRMTarazeHesab,
-    /// FRMGardeshArzi, FRMRPT_TafsilMoeins, MoeinTafsilReportForm, FRMBedehiGeneration, FRMLastTransaction, FRMRecovery, FRMTozieeList_Main, FRMRPTGENMain,
-    /// frmResidMainNew, FRMFilter_Hesab): the read-only grid of the rows, its number columns in one format and its key
+    /// FRMGardeshArzi, FRMTarazTest, FRMRPT_TafsilMoeins, MoeinTafsilReportForm, FRMBedehiGeneration,
+    /// FRMLastTransaction, FRMRecovery, FRMTozieeList_Main, FRMRPTGENMain, frmResidMainNew, FRMFilter_Hesab): the read-only grid of the rows, its number columns in one format and its key
     /// column hidden, the label of the totals under it where asked, the filter strip over it (the pickers, two dates
     /// and Show, F5), the actions on the chosen row (a button, a key, a double click), the window's look, Escape
     /// closes, and the rows loaded when the window opens.

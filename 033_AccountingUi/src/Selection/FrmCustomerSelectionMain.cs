@@ -1,11 +1,11 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.UC;
 using EntityCache.Business.Accounting;
-using FormCustom.Cache;
 using Serilog;
 
 namespace AccountingUi.Selection
@@ -15,10 +15,9 @@ namespace AccountingUi.Selection
     /// persons (TafsilSelectedBusiness). Delete removes the chosen list. Opened to choose (isSelect), Select (Enter, or a
     /// double click) closes it with OK and gives the list's Guid and title (SelecteGuid, CurrentTitle).
     /// </summary>
-    public class FrmCustomerSelectionMain : CacheBaseForm
+    public class FrmCustomerSelectionMain : ListWindowBase
     {
         private readonly bool _isSelect;
-        private readonly DataGridView DGrid;
 
         /// <summary>The chosen list's Guid once Select closed the window with OK.</summary>
         public Guid SelecteGuid { get; private set; }
@@ -26,26 +25,13 @@ namespace AccountingUi.Selection
         /// <summary>The chosen list's title once Select closed the window with OK.</summary>
         public string CurrentTitle { get; private set; } = "";
 
-        public FrmCustomerSelectionMain(string contextGuid, bool isSelect) : base(contextGuid)
+        public FrmCustomerSelectionMain(string contextGuid, bool isSelect)
+            : base(contextGuid, "لیست اشخاص منتخب", 800, 480, centerParent: isSelect, autoColumns: true)
         {
             _isSelect = isSelect;
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) => { if (DGrid.Columns[nameof(Row.Item)] is DataGridViewColumn c) c.Visible = false; };
-            DGrid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) SelectCurrent(); };
-            var buttons = ListFormParts.NewButtonBar();
-            var btnDelete = ListFormParts.NewButton("حذف");
-            btnDelete.Click += async (s, e) => await DeleteAsync();
             if (_isSelect)
-            {
-                var btnSelect = ListFormParts.NewButton("انتخاب");
-                btnSelect.Click += (s, e) => SelectCurrent();
-                buttons.Controls.Add(btnSelect);
-            }
-            buttons.Controls.Add(btnDelete);
-            Controls.Add(DGrid);
-            Controls.Add(buttons);
-
-            ListFormParts.SetLook(this, "لیست اشخاص منتخب", 800, 480, centerParent: isSelect);
+                AddButton("انتخاب", () => { SelectCurrent(); return Task.CompletedTask; });
+            AddButton("حذف", DeleteAsync);
             KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Enter && _isSelect)
@@ -53,33 +39,19 @@ namespace AccountingUi.Selection
                     e.Handled = true;
                     SelectCurrent();
                 }
-                else if (e.KeyCode == Keys.Escape)
-                    Close();
             };
         }
 
-        protected override async void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            await LoadDataAsync();
-        }
+        protected override async Task<IList> ReadAsync()
+            => (await TafsilSelectedBusiness.GetAllAsync(ContextGuid, Token) ?? Enumerable.Empty<TafsilSelectedBusiness>())
+                .OrderBy(q => q.Title)
+                .Select(q => new Row { Item = q, Code = q.Code, Title = q.Title, Description = q.Description, Count = q.SubItem })
+                .ToList();
 
-        private async Task LoadDataAsync()
+        protected override Task OnRowDoubleClickAsync()
         {
-            try
-            {
-                var list = await TafsilSelectedBusiness.GetAllAsync(ContextGuid, Token);
-                if (IsDisposed)
-                    return;
-                DGrid.DataSource = (list ?? Enumerable.Empty<TafsilSelectedBusiness>())
-                    .OrderBy(q => q.Title)
-                    .Select(q => new Row { Item = q, Code = q.Code, Title = q.Title, Description = q.Description, Count = q.SubItem })
-                    .ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+            SelectCurrent();
+            return Task.CompletedTask;
         }
 
         private void SelectCurrent()
@@ -92,28 +64,10 @@ namespace AccountingUi.Selection
             Close();
         }
 
-        private async Task DeleteAsync()
-        {
-            try
-            {
-                if (!(DGrid.CurrentRow?.DataBoundItem is Row row))
-                    return;
-                if (MessageBox.Show(this, PacketParser.Utilities.GetTranslate("آیا از حذف لیست " + row.Title + " اطمینان دارید؟"),
-                        Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
-                    return;
-                var res = await TafsilSelectedBusiness.RemoveAsync(ContextGuid, row.Item.Guid);
-                if (res.HasError)
-                {
-                    MessageBox.Show(this, res.ErrorMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    return;
-                }
-                await LoadDataAsync();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+        private Task DeleteAsync()
+            => Selected<Row>() is Row row
+                ? RemoveAskedAsync("آیا از حذف لیست " + row.Title + " اطمینان دارید؟", () => TafsilSelectedBusiness.RemoveAsync(ContextGuid, row.Item.Guid))
+                : Task.CompletedTask;
 
         private sealed class Row
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -6,7 +7,6 @@ using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.UC;
 using EntityCache.Business.Accounting;
-using FormCustom.Cache;
 using PacketParser.Entities;
 using Serilog;
 
@@ -17,71 +17,23 @@ namespace AccountingUi.Selection
     /// products. New (F2) and Edit (F3, or a double click) open the list window (FrmProductSelection); Delete removes
     /// the chosen list.
     /// </summary>
-    public class FrmProductSelectionMain : CacheBaseForm
+    public class FrmProductSelectionMain : ListWindowBase
     {
         private readonly IMenuAccess _access;
-        private readonly DataGridView DGrid;
 
-        public FrmProductSelectionMain(string contextGuid, IMenuAccess access) : base(contextGuid)
+        public FrmProductSelectionMain(string contextGuid, IMenuAccess access)
+            : base(contextGuid, "لیست کالاهای منتخب", 800, 480, centerParent: false, autoColumns: true)
         {
             _access = access;
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) => { if (DGrid.Columns[nameof(Row.Item)] is DataGridViewColumn c) c.Visible = false; };
-            DGrid.CellDoubleClick += async (s, e) => { if (e.RowIndex >= 0) await EditAsync(false); };
-            var buttons = ListFormParts.NewButtonBar();
-            var btnNew = ListFormParts.NewButton("جدید (F2)");
-            var btnEdit = ListFormParts.NewButton("ویرایش (F3)");
-            var btnDelete = ListFormParts.NewButton("حذف");
-            btnNew.Click += async (s, e) => await EditAsync(true);
-            btnEdit.Click += async (s, e) => await EditAsync(false);
-            btnDelete.Click += async (s, e) => await DeleteAsync();
-            buttons.Controls.AddRange(new Control[] { btnNew, btnEdit, btnDelete });
-            Controls.Add(DGrid);
-            Controls.Add(buttons);
-
-            ListFormParts.SetLook(this, "لیست کالاهای منتخب", 800, 480, centerParent: false);
-            KeyDown += async (s, e) =>
-            {
-                switch (e.KeyCode)
-                {
-                    case Keys.F2:
-                        e.Handled = true;
-                        await EditAsync(true);
-                        break;
-                    case Keys.F3:
-                        e.Handled = true;
-                        await EditAsync(false);
-                        break;
-                    case Keys.Escape:
-                        Close();
-                        break;
-                }
-            };
+            AddNewEditButtons(EditAsync);
+            AddButton("حذف", DeleteAsync);
         }
 
-        protected override async void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            await LoadDataAsync();
-        }
-
-        private async Task LoadDataAsync()
-        {
-            try
-            {
-                var list = await PrdSelectedBusiness.GetAllAsync(ContextGuid, token: Token);
-                if (IsDisposed)
-                    return;
-                DGrid.DataSource = (list ?? Enumerable.Empty<PrdSelectedBusiness>())
-                    .OrderBy(q => q.Title)
-                    .Select(q => new Row { Item = q, Code = q.Code, Title = q.Title, Description = q.Description, Count = q.SubItem })
-                    .ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+        protected override async Task<IList> ReadAsync()
+            => (await PrdSelectedBusiness.GetAllAsync(ContextGuid, token: Token) ?? Enumerable.Empty<PrdSelectedBusiness>())
+                .OrderBy(q => q.Title)
+                .Select(q => new Row { Item = q, Code = q.Code, Title = q.Title, Description = q.Description, Count = q.SubItem })
+                .ToList();
 
         private async Task EditAsync(bool isNew)
         {
@@ -100,7 +52,7 @@ namespace AccountingUi.Selection
 
                 using (var frm = new FrmProductSelection(ContextGuid, item, _access))
                     frm.ShowDialog(this);
-                await LoadDataAsync();
+                await ReloadAsync();
             }
             catch (Exception ex)
             {
@@ -108,28 +60,10 @@ namespace AccountingUi.Selection
             }
         }
 
-        private async Task DeleteAsync()
-        {
-            try
-            {
-                if (DGrid.CurrentRow?.DataBoundItem is not Row row)
-                    return;
-                if (MessageBox.Show(this, PacketParser.Utilities.GetTranslate("آیا از حذف لیست " + row.Title + " اطمینان دارید؟"),
-                        Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
-                    return;
-                var res = await PrdSelectedBusiness.RemoveAsync(ContextGuid, row.Item.Guid);
-                if (res.HasError)
-                {
-                    MessageBox.Show(this, res.ErrorMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    return;
-                }
-                await LoadDataAsync();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+        private Task DeleteAsync()
+            => Selected<Row>() is Row row
+                ? RemoveAskedAsync("آیا از حذف لیست " + row.Title + " اطمینان دارید؟", () => PrdSelectedBusiness.RemoveAsync(ContextGuid, row.Item.Guid))
+                : Task.CompletedTask;
 
         private sealed class Row
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using AccountingUi.factor;
 using EntityCache;
 using EntityCache.Business;
@@ -46,7 +47,7 @@ namespace AccountingUi.Tolid
                     if (await SanadBusiness.GetSanadStBySanadNoAsync(ContextGuid, system, _cls.SanadNo) == SanadSt.Daemi)
                     {
                         BTNSave.Enabled = GroupBox1.Enabled = BTNAddNewRow.Enabled = BTNDeleteRow.Enabled = BTNEditCurrentRow.Enabled = TSBDelete.Enabled = false;
-                        await this.ShowWarningAsync(PacketParser.Utilities.GetTranslate("این سند دائم شده و در این حالت فقط قادر به مشاهده و چاپ اطلاعات می باشید"));
+                        MessageBox.Show(this, PacketParser.Utilities.GetTranslate("این سند دائم شده و در این حالت فقط قادر به مشاهده و چاپ اطلاعات می باشید"), PacketParser.Utilities.GetTranslate("هشدار"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
                 }

@@ -22,6 +22,8 @@ namespace AccountingUi.UC
         public bool SelectStyle { get; }
         public object SelectedRow { get; private set; }
 
+        private Func<bool, Task> _edit;
+
         protected ListWindowBase(string contextGuid, string title, bool selectStyle = false)
             : this(contextGuid, title, 900, 520, centerParent: false, autoColumns: true, refreshButton: true, selectStyle: selectStyle)
         {
@@ -94,6 +96,22 @@ namespace AccountingUi.UC
         }
 
         /// <summary>
+        /// New (F2) and Edit (F3, or a double click on a row): edit(true) makes a new row, edit(false) opens the
+        /// current one.
+        /// </summary>
+        protected void AddNewEditButtons(Func<bool, Task> edit)
+        {
+            _edit = edit;
+            AddButton("جدید (F2)", () => edit(true));
+            AddButton("ویرایش (F3)", () => edit(false));
+            KeyDown += async (s, e) =>
+            {
+                if (e.KeyCode == Keys.F2) { e.Handled = true; await edit(true); }
+                else if (e.KeyCode == Keys.F3) { e.Handled = true; await edit(false); }
+            };
+        }
+
+        /// <summary>
         /// Delete of the current row: asks the usual question, runs remove (a save as inactive or a removal), shows
         /// its errors and reads the list again. Nothing happens where current finds no row.
         /// </summary>
@@ -121,7 +139,35 @@ namespace AccountingUi.UC
             await ReloadAsync();
         }
 
-        /// <summary>In select style the row goes back to the caller; otherwise nothing happens unless overridden.</summary>
+        /// <summary>
+        /// Delete after the question (translated) is answered yes: an error remove answers with is shown, else the
+        /// list is read again.
+        /// </summary>
+        protected async Task RemoveAskedAsync(string question, Func<Task<ReturnedSaveFuncInfo>> remove)
+        {
+            try
+            {
+                if (MessageBox.Show(this, PacketParser.Utilities.GetTranslate(question), Text, MessageBoxButtons.YesNo,
+                        MessageBoxIcon.Question) != DialogResult.Yes)
+                    return;
+                var res = await remove();
+                if (res.HasError)
+                {
+                    MessageBox.Show(this, res.ErrorMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                await ReloadAsync();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        /// <summary>
+        /// In select style the row goes back to the caller; otherwise Edit opens it where the window has one, else
+        /// nothing happens unless overridden.
+        /// </summary>
         protected virtual Task OnRowDoubleClickAsync()
         {
             if (SelectStyle && DGrid.CurrentRow?.DataBoundItem is object row)
@@ -130,6 +176,8 @@ namespace AccountingUi.UC
                 DialogResult = DialogResult.OK;
                 Close();
             }
+            else if (!SelectStyle && _edit != null)
+                return _edit(false);
             return Task.CompletedTask;
         }
 

@@ -147,7 +147,9 @@ namespace AccountingUi.factor
             {
                 // The Task.Run calls in this method are fire-and-forget. Exceptions inside them
                 // are not caught by this try block.
+#if false // another version's cheque panel (UcChequeInfo): the window has no such control and nothing else feeds it.
                 Task.Run(async () => await UcChequeInfo.ConfigUc("", false, Access));
+#endif
                 _order = order;
                 this.changePishFactorToOrder = changePishFactorToOrder;
                 // A FactorForooshAvalie order, or a type 206 order, never affects the kardex. The

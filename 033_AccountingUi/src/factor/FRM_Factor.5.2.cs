@@ -182,7 +182,9 @@ namespace AccountingUi.factor
                     {
                         _ = _order.SetTafsilGuid(ParentDefaults.TafsilCoding.CLSTafsilZayeat, system);
                         _order.MoeinGuid = ParentDefaults.MoeinCoding.CLSMoein48;
+#if false // another version's side list of sellers (txSideList), which no built part holds.
                         _ = Task.Run(txSideListSelectSellerAfterSaveFactorAsync);
+#endif
                     }
                     else
                     {

@@ -341,6 +341,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
             // Always completes designFinished, even after an error or early return, so code
             // awaiting the end of layout setup is never left waiting.
             designFinished.TrySetResult(true);
+#if false // another version's start-up work: the order's XML properties (_order.Value, ParseOrderProperty, UpdateAsync) and its insert-refusal warning (GetReasonsCannotInsertAsync, PWH_Warning), which no built OrderBusiness/window holds.
             // Fire-and-forget on a pool thread: the form is not held up while the order is parsed
             // and insert checks run. Any failure in here is only logged.
             _ = Task.Run(async () =>
@@ -375,6 +376,7 @@ public partial class FRM_Factor : MessageSenderCacheBaseForm
                     Log.Error(ex, "");
                 }
             });
+#endif
         }
 
     }

@@ -112,6 +112,7 @@ namespace AccountingUi.Sell_.UC
 
         #region Eventها
 
+#if false // another version's row commit (OrderDetailBusiness.Product/Id/Sell_Order, OrderBusiness.Add2DetList): nothing calls it; its members exist nowhere
         /// <summary>
         /// Commits the edited grid row into the order. A row with Id 0 is attached to the order,
         /// its quantity is re-applied, and the grid is saved. When the Quantity column was edited
@@ -192,6 +193,7 @@ namespace AccountingUi.Sell_.UC
 
             return ret;
         }
+#endif
 
         public void Add2ListScaleFactors(ReportSales item)
         {
@@ -299,6 +301,7 @@ namespace AccountingUi.Sell_.UC
 
         }
 
+#if false // another version's loader (cBtnNew/cBtnEdit, InfoAsync, GlobalClsFunction): nothing calls it (FRMSell uses SetContextGuidAsync); its names exist nowhere
         /// <summary>
         /// Applies insert and update permissions to the new and edit buttons, then resets the panel
         /// to an empty invoice.
@@ -334,6 +337,7 @@ namespace AccountingUi.Sell_.UC
 
 
         }
+#endif
 
         /// <summary>
         /// Refreshes the discount, totals and tax from _order on the UI thread. BeginInvoke needs a
@@ -558,7 +562,6 @@ namespace AccountingUi.Sell_.UC
                 await SetCustomerAsync(_order.GetTafsilGuid());
                 
 
-                _order.GetSumKala(EnSystem.Tanzim);
 
                 BTNSave.FinaliseComponent();
                 BTNNaghd.FinaliseComponent();
@@ -947,7 +950,7 @@ namespace AccountingUi.Sell_.UC
                         havale.TafsilGuid = hesabGuid ?? Guid.Empty;
                         havale.Date = DateManagment.DateM;
                         havale.Number = "";
-                        havale.HavaleType = ENHavaleType.Receive;
+                        havale.HavaleType = ENHavaleType.Normal;
                         havale.SetPrice(EnSystem.Tanzim, price);
                         (await _order.GetReceptionAsync(EnSystem.Tanzim)).AddToDetList(havale, EnSystem.Tanzim);
 

@@ -58,6 +58,7 @@ namespace AccountingUi.Sell_.UC
 			}
 		}
 
+#if false // another version's price refresh (OrderBusiness.Update_ProductsPriceAsync/Update_AllProductPercentAsync, CloseAsync): nothing calls it; its members exist nowhere
 		public async Task Update_ProductAsync()
 		{
 			try
@@ -79,6 +80,7 @@ namespace AccountingUi.Sell_.UC
 				Log.Error(ex, "");
 			}
 		}
+#endif
 
 		/// <summary>
 		/// type: 1 sets the invoice discount percent, 2 the invoice discount amount, 3 the current
@@ -327,7 +329,7 @@ namespace AccountingUi.Sell_.UC
 			{
 				TxtCode.Text = code.ToString();
 				// An unknown code returns null and leaves the customer fields unchanged.
-				CusBusiness cusBusiness = await CusBusiness.GetByCodeAsync(ContextGuid, _order.System, PacketParser.Utilities.ParseToInt(TxtCode.Text), token);
+				CusBusiness cusBusiness = await CusBusiness.GetByCodeAsync(ContextGuid, EnSystem.Accounting, PacketParser.Utilities.ParseToInt(TxtCode.Text), token);
 				if (cusBusiness != null)
 				{
 					TxtCustomer.Text = cusBusiness.Name;

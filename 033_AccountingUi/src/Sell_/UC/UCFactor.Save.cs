@@ -49,9 +49,6 @@ namespace AccountingUi.Sell_.UC
             return res;
         }
 
-        /// <summary>The rows are valid for committing when an order is open and the grid has a current line.</summary>
-        private bool FactorDetailSave_Enable() => _order != null && DGrid.Current != null;
-
         /// <summary>Shows the order's sums (discount, total, tax, remainder) again.</summary>
         private void SetSum() => _ = Str_OnSumChanged(this, EventArgs.Empty);
 

@@ -309,7 +309,7 @@ namespace AccountingUi.Sell_.UC
         private async Task ChangeNumberOrDateAsync(CancellationToken token = default)
         {
             //record number can't be changed here.
-            if (_order?.IsNew == false && !UserContext.Current.UserAccess.Sell.Sell_ChangingNumbers)
+            if (_order != null && _order.ChangeStatus != EntityChangeSt.New && !((await (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).GetUserAccessAsync(token))?.Sell.Sell_ChangingNumbers ?? false))
                 return;
 
             if (IsDisposed)
@@ -319,39 +319,25 @@ namespace AccountingUi.Sell_.UC
                 if (_contextGuid == null)
                     return;
 
-                // Both numbers are reset to "0" before the grid computes new ones. If a lookup
-                // below throws, the catch only logs, so the order is left holding "0".
-                _order.Id = "0";
-                _order.Id2 = "0";
+                // A new order's number is cleared so that the grid's lookup below takes the next
+                // number of its current type; a saved order keeps its numbers.
+                if (_order.ChangeStatus == EntityChangeSt.New)
+                    _order.SetId2(0);
 
                 PacketParser.Settings.Accounting.AccGlobalSettings setting = await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid);
 
                 // This runs before the checkbox is written back below, so an unchecked box clears
                 // a stored temp flag. It never sets one.
                 if (_order.IsTemp && !chbIsTemp.Checked)
-                    _order.IsTemp = false;
+                    await _order.SetIsTempAsync(EnSystem.Accounting, false, token);
 
                 if (_order.FactorType == Document.Factor)
                 {
-                    // With IsPrePlus the two lookups swap: the document-number label gets the
-                    // grid's Id2 and the Id2 label gets its Id.
-                    if (_order.IsPrePlus)
-                    {
-                        lblSanadNo.Text = await DGrid.GetId2Async();
-                        lblId2.Text = await DGrid.GetIdAsync();
-                    }
-                    else
-                    {
-                        lblSanadNo.Text = await DGrid.GetIdAsync(token);
-                        lblId2.Text = await DGrid.GetId2Async(token);
-                    }
-                    // The order's numbers are read back from the label text. That way what is
-                    // shown and what is stored stay the same value.
-                    _order.Id = lblSanadNo.Text.ToToken();
-                    _order.Id2 = lblId2.Text.ToToken();
+                    lblSanadNo.Text = await DGrid.GetIdAsync(token);
+                    lblId2.Text = await DGrid.GetId2Async(token);
 
 
-                    if (_order.IsNew)
+                    if (_order.ChangeStatus == EntityChangeSt.New)
                     {
                         if (setting.General.SellTitle.Mode == 0)
                             LblCustomer.Text = PacketParser.Utilities.GetTranslate("فروشنده :");
@@ -370,10 +356,7 @@ namespace AccountingUi.Sell_.UC
                 }
                 else
                 {
-                    // Returns have no IsPrePlus swap. Only Id is written back, so _order.Id2 keeps
-                    // the "0" set above even though lblId2 shows a number.
                     lblSanadNo.Text = await DGrid.GetIdAsync(token);
-                    _order.Id = lblSanadNo.Text.ToToken();
                     lblId2.Text = await DGrid.GetId2Async(token);
 
                     if (setting.General.BackSellTitle.Mode == 0)
