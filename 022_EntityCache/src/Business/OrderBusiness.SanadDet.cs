@@ -13,16 +13,17 @@ namespace EntityCache.Business
         /// <summary>
         /// The accounting document this invoice makes, checked before the save: every row names an
         /// account (moein) and the debit and credit columns balance (a difference under 1 is rounding).
-        /// An invoice that posts no document (SanadAffective off) passes.
+        /// An invoice that posts no document (SanadAffective off, or temporary) passes, as does a type
+        /// GenerateSanadAsync builds no document for (the save decides those).
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> SanadDetIsOkAsync(EnSystem system, CancellationToken token = default, string tranName = "")
         {
             var ret = new ReturnedSaveFuncInfo();
-            if (!SanadAffective)
+            if (!SanadAffective || GetIsTemp())
                 return ret;
             var sanad = await GenerateSanadAsync(system, token, tranName);
             if (sanad == null)
-                return ret.AddError(system, "سند حسابداری فاکتور ساخته نشد");
+                return ret;
             var rows = (sanad.ListSanad_Det ?? new List<Sanad_DetBusiness>()).Where(p => p != null).ToList();
             if (rows.Any(p => p.MoeinGuid == Guid.Empty && (p.Debit != 0 || p.Credit != 0)))
                 ret.AddError(system, "حساب معین یکی از ردیف های سند فاکتور مشخص نشده است");

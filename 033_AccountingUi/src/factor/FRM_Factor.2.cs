@@ -165,8 +165,10 @@ namespace AccountingUi.factor
                 // Access must be set before the controls below read it, including TXTVisitor,
                 // UC_SellSandogh2 and DGrid.ConfigGrid.
                 Access = _menu;
+#if false // another version's UserAdd/UserEdit, which no part holds; the layout step (FRM_Factor.7.2.cs) sets the save buttons from OrderBusiness.CanInsertAsync/CanUpdateAsync.
                 Task.Run(UserAdd);
                 Task.Run(UserEdit);
+#endif
                 ucSanadStatusReportSelect1.OnId2Changed += UcSanadStatusReportSelect1_OnId2Changed;
 
                 // Each child control gets this form's context before it is configured or handed
