@@ -10,7 +10,6 @@ using AccountingUi.Hesab.ErrorForms;
 using FormCustom.UC;
 using FormCustom;
 using AccountingDal.Access.Interfaces;
-using AccountingDal.Context.SetupCustomer;
 
 namespace AccountingUi.Moghayerat;
 
@@ -119,6 +118,7 @@ public partial class frmDocumentReview : AccountingBaseForm
         Access = menu;
     }
 
+#if false // another version: Access.Call/ActionResult checks and the repair tools frmGeneralTarazErrors/FrmBackRecoveryTarazeh exist in no part; the buttons run their checks in frmDocumentReview.Checks.cs
     private async void btnKol_OnClick(object sender, EventArgs e)
     {
         // Every button checks the same menu item, so a user allowed one review or repair action on
@@ -512,6 +512,7 @@ public partial class frmDocumentReview : AccountingBaseForm
         form.ShowDialog(this);
     }
 
+#endif
     /// <summary>
     /// Disposing here means the form cannot be shown again after it closes. A new instance has to
     /// be created each time.
@@ -538,6 +539,7 @@ public partial class frmDocumentReview : AccountingBaseForm
         }
     }
 
+#if false // another version: Access.Call/ActionResult checks and the repair tools frmGeneralTarazErrors/FrmBackRecoveryTarazeh exist in no part; the buttons run their checks in frmDocumentReview.Checks.cs
     private async void btn31_OnClick(object sender, EventArgs e)
     {
         var back = await Access.Call($"عدم لحاظ مانده مبدا و مقصد در تراز",
@@ -861,4 +863,5 @@ public partial class frmDocumentReview : AccountingBaseForm
         form.ShowInTaskbar = false;
         form.ShowDialog(this);
     }
+#endif
 }

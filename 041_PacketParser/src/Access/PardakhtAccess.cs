@@ -1,4 +1,4 @@
-using System.ComponentModel;
+﻿using System.ComponentModel;
 
 namespace PacketParser.Access
 {
@@ -57,6 +57,12 @@ namespace PacketParser.Access
         [DefaultValue(true)]
         [PersianNameAttribute.PersianName("گزارش گیری از اسناد پرداخت روز های قبل")]
         public bool Pardakht_ReportPreviuseDay { get; set; } = true;
+
+        /// <summary>Changing a payment document's status in the status report (033 UcSanadStatusReportSelect), as the
+        /// other documents' *_ChangeStatusSanad rights.</summary>
+        [DefaultValue(true)]
+        [PersianNameAttribute.PersianName("تغییر وضعیت سند پرداخت")]
+        public bool Pardakht_ChangeStatusSanad { get; set; } = true;
 
 
         public System.Collections.Generic.List<PacketParser.Access.SanadStatusAccess.PardakhtSanadStatusAccess> SanadStatusAccess { get; set; } = new System.Collections.Generic.List<PacketParser.Access.SanadStatusAccess.PardakhtSanadStatusAccess>();

@@ -1,4 +1,4 @@
-using static PacketParser.PersianNameAttribute;
+﻿using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Entities
 {
@@ -132,6 +132,9 @@ namespace PacketParser.Entities
         OtherForControl = 45,
         [PersianName("خروج")]
         Exit = 46,
+        // The document status report's listing (033 frmChangeSanadStatusReport).
+        [PersianName("لیست")]
+        List = 47,
 
     }
 }

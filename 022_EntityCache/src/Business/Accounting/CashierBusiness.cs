@@ -130,6 +130,13 @@ namespace EntityCache.Business.Accounting
         public async Task<AccessLevel> GetUserAccessAsync(CancellationToken token = default, string tranName = "")
             => (await GetUserAsync(token, tranName).ConfigureAwait(false))?.UserAccess;
 
+        /// <summary>Whether LoginAccess holds the program's bit (UserLevel): accounting, point of sale, android.</summary>
+        public bool IsAccounting => (LoginAccess & (short)UserLevel.Hesabdari) != 0;
+        public bool IsBaje => (LoginAccess & (short)UserLevel.PointOfSale) != 0;
+        public bool IsAndroid => (LoginAccess & (short)UserLevel.Advanced) != 0;
+
+        public Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system) => CheckValidationAsync(system, default, "");
+
         internal async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, CancellationToken token, string tranName)
         {
             var ret = new ReturnedSaveFuncInfo();

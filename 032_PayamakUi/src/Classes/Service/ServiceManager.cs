@@ -3,7 +3,6 @@ using FormCustom.ServiceManagement;
 using Serilog;
 using System;
 using System.Threading.Tasks;
-using static PayamakDAL.Classes.Enums;
 using System.IO;
 using System.Windows.Forms;
 using PacketParser.Settings.Accounting;

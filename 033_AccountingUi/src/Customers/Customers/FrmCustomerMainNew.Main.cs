@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -163,10 +163,13 @@ namespace AccountingUi.Customers.Customers
         {
         }
 
-        public FrmCustomerMainNew(string contextGuid, IMenuAccess access, bool isShowJustInMasaterMode = false) : base(contextGuid)
+        /// <summary>A filter's Debit/Credit/Countless show only the persons of that balance (the dashboard's balance cards).</summary>
+        public FrmCustomerMainNew(string contextGuid, IMenuAccess access, bool isShowJustInMasaterMode = false,
+            CustomerCompactFilter filter = null) : base(contextGuid)
         {
             InitializeComponent();
             Access = access;
+            _filter = filter;
             _isSelect = isShowJustInMasaterMode;
             BTNSelect.Visible = _isSelect;
             DGrid.AutoGenerateColumns = false;
@@ -227,16 +230,28 @@ namespace AccountingUi.Customers.Customers
                 var search = ReadOnUi(() => ucSearchBox1.Text ?? "");
                 var groupGuid = ReadOnUi(() => UcCustomer_Group_Grid1.SelectedGroupGuid);
                 var status = ReadOnUi(() => CHBShowInactive?.Checked == true) ? (bool?)null : true;
-                var res = await CusCompactBusiness.GetAllAsync(ContextGuid, null, EnSystem.Accounting, search,
-                    groupGuid == Guid.Empty ? (Guid?)null : groupGuid, token, status, _filter.SearchLocation, _filter.SearchOption);
+                List<CusCompactBusiness> list;
+                if (_filter.Debit || _filter.Credit || _filter.Countless)
+                {
+                    _filter.SearchString = search;
+                    _filter.GroupGuid = groupGuid == Guid.Empty ? (Guid?)null : groupGuid;
+                    _filter.Status = status;
+                    list = (await CusCompactBusiness.GetAllAsync(ContextGuid, _filter, EnSystem.Accounting, token))?.ToList()
+                           ?? new List<CusCompactBusiness>();
+                }
+                else
+                {
+                    var res = await CusCompactBusiness.GetAllAsync(ContextGuid, null, EnSystem.Accounting, search,
+                        groupGuid == Guid.Empty ? (Guid?)null : groupGuid, token, status, _filter.SearchLocation, _filter.SearchOption);
+                    if (res.HasError)
+                    {
+                        InvokeIfRequired(() => this.ShowMessage(res.ErrorMessage));
+                        return;
+                    }
+                    list = res.value?.ToList() ?? new List<CusCompactBusiness>();
+                }
                 if (token.IsCancellationRequested || IsDisposed)
                     return;
-                if (res.HasError)
-                {
-                    InvokeIfRequired(() => this.ShowMessage(res.ErrorMessage));
-                    return;
-                }
-                var list = res.value?.ToList() ?? new List<CusCompactBusiness>();
                 var bind = CustomerCompactForDisplay.CastList(list, token);
                 InvokeIfRequired(() =>
                 {
@@ -440,9 +455,7 @@ namespace AccountingUi.Customers.Customers
                     this.ShowMessage(PacketParser.Utilities.GetTranslate("حساب تفصیلی موردنظر شناسایی نشد"));
                     return;
                 }
-                var frm = dayCount.HasValue
-                    ? new Report.FRMRPTGardeshPerson(ContextGuid, Access, tafsil, dayCount: dayCount.Value)
-                    : new Report.FRMRPTGardeshPerson(ContextGuid, Access, tafsil, date1: date1.Value, date2: date2.Value);
+                var frm = new Report.FRMRPTGardeshPerson(ContextGuid, Access, tafsil, date1, date2, takhsis: (short?)dayCount);
                 frm.ShowDialog(this);
             }
             catch (Exception ex)
