@@ -168,10 +168,10 @@ public partial class frmCashierNew : AccountingBaseForm
     private async Task LoadDataAsync(CancellationToken token = default)
     {
         bool canUse = true;
-        if (_cashier.LevelAccess?.Guid.HasValue ?? false)
+        if (_cashier.UserGuid != Guid.Empty)
         {
-            var accessEnum = await EntityCache.Business.Accounting.CashierBusiness.HasCashierAccess(ContextGuid, _cashier, PacketParser.Enums.LevelAccessEnum.Access);
-            if (accessEnum == PacketParser.Enums.LevelAccessEnum.NotHas) canUse = false;
+            var currentCashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token);
+            if (currentCashier != null && (await currentCashier.GetUserAccessAsync(token))?.User.User_Access == false) canUse = false;
         }
 
         if (canUse)
@@ -294,6 +294,7 @@ public partial class frmCashierNew : AccountingBaseForm
     /// </summary>
     private async Task ChangeUserLevelAsync(CancellationToken token = default)
     {
+#if OLD_ACCESS_MODEL
         if (_current.intSalVersion < 10206)
         {
             return;
@@ -387,6 +388,21 @@ public partial class frmCashierNew : AccountingBaseForm
         {
             Log.Error(e, "");
         }
+#else
+        // The access rows live on the cashier's user group (UserAccBusiness.UserAccess): a group without
+        // them gets the default access level, saved with the group.
+        try
+        {
+            var user = await _cashier.GetUserAsync(token);
+            if (user == null || user.UserAccess != null || token.IsCancellationRequested) return;
+            user.UserAccess = new PacketParser.Access.AccessLevel();
+            await user.SaveAsync(true, system);
+        }
+        catch (Exception e)
+        {
+            Log.Error(e, "");
+        }
+#endif
     }
 
 
@@ -400,7 +416,7 @@ public partial class frmCashierNew : AccountingBaseForm
         {
             if (guid.HasValue)
             {
-                string customerName = await Repository.CustomerRepository.Instance.GetNameAsync(ContextGuid,guid.Value, token);
+                string customerName = (await CusCompactBusiness.GetAsync(ContextGuid, system, guid.Value, token: token))?.FullName;
                 if (txt != null)
                     txt.Text = customerName;
             }
@@ -482,9 +498,9 @@ public partial class frmCashierNew : AccountingBaseForm
         try
         {
             string title = "";
-            if (_cashier.FareOrderCreditGuid.HasValue)
+            if (_cashier.FareTafsilGuid.HasValue)
             {
-                title = await WebServiceOrder.FareOrderCreditRepository.Instance.GetTitleAsync(ContextGuid,_cashier.FareOrderCreditGuid.Value, token);
+                title = (await TafsilBusiness.GetAsync(ContextGuid, system, _cashier.FareTafsilGuid.Value, token))?.Name;
             }
 
             if (token.IsCancellationRequested) return;
@@ -839,7 +855,7 @@ public partial class frmCashierNew : AccountingBaseForm
             if (form.ShowDialog(this) == DialogResult.OK)
             {
                 _cashier.SetCusGuid(form.SelectedGuid);
-                this.LBLCustomerMotefareghe.Text = await Repository.CustomerRepository.Instance.GetNameAsync(ContextGuid, form.SelectedGuid, default);
+                this.LBLCustomerMotefareghe.Text = (await CusCompactBusiness.GetAsync(ContextGuid, system, form.SelectedGuid))?.FullName;
             }
         }
         catch (Exception ex)

@@ -1,5 +1,6 @@
 using AccountingDal.Configs.DataTransmitter;
 using AccountingDal.SqlServerMaliYearClass;
+using SqlServerMaliYearClass = AccountingDal.SqlServerMaliYearClass;
 using AccountingUi.Assistance.Cache;
 using AccountingUi.Forms.Accounting.On_Demand.ComplexReport;
 using AccountingUi.Setting;
@@ -188,11 +189,11 @@ namespace AccountingUi.TransferMali
                             // The type is changed and saved in the current year before the
                             // transfer, so the copy in the new year arrives already typed
                             // SanadEftetahi. A sanad that already has this type is sent unchanged.
-                            if (sanad.SanadType != SanadType.SanadEftetahi)
+                            if (sanad.SanadType != SanadType.Eftetahiye)
                             {
-                                sanad.SanadType = SanadType.SanadEftetahi;
+                                sanad.SanadType = SanadType.Eftetahiye;
                                 var list = await sanad.GetSanadCoverListAsync(EnSystem.WestAsia);
-                                res.AddReturnedValue(await sanad.SaveAsync(EnSystem.Panda, default, false, true, "", list, new[] { new Tuple<Document, Guid>(Document.Sanad, sanad.Guid) }),
+                                res.AddReturnedValue(await sanad.SaveAsync(EnSystem.Panda, default, false, "", list, true, new[] { new Tuple<Document, Guid>(Document.Sanad, sanad.Guid) }),
                                     ReturnedState.None, nameof(TransferAsync));
                             }
 
@@ -211,7 +212,7 @@ namespace AccountingUi.TransferMali
                     if (report == null)
                     {
                         var tmp = await PrdAnbarGardaniBusiness.GetAllAsync(ContextGuid,
-                            new AnbarGardaniFilter() { Type = SanadType.SanadEftetahi }, token);
+                            new AnbarGardaniFilter() { Type = SanadType.Eftetahiye }, token);
                         // SingleOrDefault throws when more than one stock count has this type. The
                         // outer catch then records the exception, and none of the later steps run.
                         report = tmp?.SingleOrDefault();
@@ -438,7 +439,7 @@ namespace AccountingUi.TransferMali
                     DateFrom = DateFrom,
                     DateTo = DateTo
                 };
-                var listDoc = await ReceptionBusiness.GetAllAsync(ContextGuid, EnSystem.WestAsia, kFilter);
+                var listDoc = await ReceptionBusiness.GetAllAsync(ContextGuid, kFilter);
                 if (listDoc?.Any() ?? false)
                 {
                     // The filter applies only when a status id has a value.

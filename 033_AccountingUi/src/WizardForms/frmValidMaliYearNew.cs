@@ -1,12 +1,7 @@
-using AccountingDal.BaseInformationDataCenterClasses.Fendador;
 using AccountingDal.SqlServerMaliYearClass;
 using PacketParser;
-using PacketParser.BaseInformationClasses;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Audit;
 using PacketParser.Entities;
-using PacketParser.Equalcopmare;
-using PacketParser.Extentions.ControlsHelper;
 using PacketParser.Utility;
 using System;
 using System.Collections.Generic;
@@ -142,7 +137,7 @@ namespace AccountingUi.WizardForms
         /// is offered. showCreateButton shows create plus select; otherwise it shows the single
         /// tall select button.
         /// </summary>
-        public frmValidMaliYearNew(string contextGuid, List<SqlMaliYears> lstDatabases, bool showCreateButton) : base(contextGuid)
+        public frmValidMaliYearNew(string contextGuid, List<SqlMaliYears> lstDatabases, bool showCreateButton = false) : base(contextGuid)
         {
             try
             {
@@ -277,7 +272,7 @@ namespace AccountingUi.WizardForms
                             $"Telvebex{databaseNumberCounter}",
                             Settings.ServerConnectionsString);
 
-                        if (returnCreateDatabase.Status != EnCreateDataBase.Ok)
+                        if (returnCreateDatabase.Status != EnCreateDataBase.Success)
                         {
                             returnedSaveFuncInfo.AddReturnedValue(returnCreateDatabase.ReturnedSaveFuncInfo, ReturnedState.Done,
                                 "btnCreatFiscalYear_OnClick");
@@ -302,7 +297,7 @@ namespace AccountingUi.WizardForms
                         if (returnedSaveFuncInfo.HasError == true)
                             break;
 
-                        var userInterfaceAggregator = new UserInterfaceAggregator(newCompanyGuid, ENSource.PedramV6, this);
+                        var userInterfaceAggregator = new UserInterfaceAggregator(newCompanyGuid, ENSource.Desktop, this);
                         userInterfaceAggregator.TransferDefault = new TransferDefault(false);
 
                         returnedSaveFuncInfo.AddReturnedValue(await Bazsazi.BazsaziDataAccounting.GetBazsaziInstance(newCompanyGuid).InitCacheAsync(newCompanyGuid,
@@ -381,10 +376,10 @@ namespace AccountingUi.WizardForms
                                     PrdVahed = true
                                 };
 
-                                // Stored under the key nameof(Acc_TranferSettings), using the
+                                // Stored under the key TransferSettings.KeyName, using the
                                 // settings' ToString() text as the value.
                                 returnedSaveFuncInfo.AddReturnedValue(await JallaLio.Persistence.Repositories.LocalSettingPersistenceRepository.SaveAsync(newCompanyGuid,
-                                    newCompanyGuid.GetSqlConnectionString(), nameof(Acc_TranferSettings), settings.ToString(),
+                                    newCompanyGuid.GetSqlConnectionString(), TransferSettings.KeyName, settings.ToString(),
                                     errorDescription: "", workstationCode: ""), ReturnedState.Done,
                                     nameof(btnCreatFiscalYear_OnClick));
 
@@ -394,7 +389,7 @@ namespace AccountingUi.WizardForms
 
                         // Runs whether or not the settings were written. Its result joins the same
                         // list that is shown in finally.
-                        returnedSaveFuncInfo.AddReturnedValue(await AccountingDal.Fendador.clsData.RunScriptOnTransferAsync(newCompanyGuid, returnCreateDatabase.ConnectionString, true, false),
+                        returnedSaveFuncInfo.AddReturnedValue(await AccountingDal.Fendador.clsData.RunScriptOnTransferAsync(newCompanyGuid, returnCreateDatabase.ConnectionString, true),
                             ReturnedState.Done, nameof(btnCreatFiscalYear_OnClick));
 
                         SqlMaliYears newMaliYears = new SqlMaliYears
@@ -404,7 +399,7 @@ namespace AccountingUi.WizardForms
                             ConnectionString = returnCreateDatabase.ConnectionString,
                             CreateTime = DateTime.Now,
                             ST = true,
-                            TypeApp = ENSource.PedramV6
+                            TypeApp = ENSource.Desktop
                         };
 
                         // Adds the new year to the current company and makes it the selection. The

@@ -42,7 +42,7 @@ namespace AccountingUi.factor
         public async Task<string> GetId2Async(CancellationToken token = default)
             => _order == null ? "0" : (await _order.GetId2Async(token)).ToString();
 
-        /// <summary>The quantity of the order's lines: all of them, or the goods (Product) or services only.</summary>
+        /// <summary>The quantity of the order's lines: all of them, or the goods (Product), the taxable (Maliyati) or services only.</summary>
         public Task<decimal> GetAmountAsync(EnSystem system, CancellationToken token = default, EnProductType? type = null)
         {
             var list = _order?.ListKala?.Where(q => q != null);
@@ -50,6 +50,8 @@ namespace AccountingUi.factor
                 return Task.FromResult(0m);
             if (type == EnProductType.Product)
                 list = list.Where(q => q.IsKala);
+            else if (type == EnProductType.Maliyati)
+                list = list.Where(q => q.Tax != 0);
             else if (type != null)
                 list = list.Where(q => !q.IsKala);
             return Task.FromResult(list.Sum(q => q.Quantity));

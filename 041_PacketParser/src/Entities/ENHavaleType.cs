@@ -37,6 +37,9 @@ namespace PacketParser.Entities
         // A cash invoice's settlement taken straight from the treasury (033 FRM_Factor.SaveCashAsync).
         [PersianName("برداشت از خزانه")]
         BardashtAzKhazane = 6,
+        // A cash invoice settled by a bank transfer from the sale panel (033 UCFactor.Reception_Naght2SandoghAsync).
+        [PersianName("حواله فاکتور نقدی")]
+        FromCSH = 7,
 
     }
 }

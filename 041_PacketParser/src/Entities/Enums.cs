@@ -887,6 +887,9 @@ namespace PacketParser.Entities
         Room = 2,
         [PersianName("خدمات")]
         Service2 = 3,
+        // The taxable lines (the sale panel counts them beside all lines).
+        [PersianName("مالیاتی")]
+        Maliyati = 4,
     }
     public enum EnPartDate
     {

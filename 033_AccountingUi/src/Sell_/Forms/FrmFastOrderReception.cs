@@ -20,7 +20,7 @@ namespace AccountingUi.Sell_.Forms
     /// bank transfer, into which bank account. OK hands the rows to the caller (Get...ItemsAsync), which adds
     /// them to the invoice's receipt; Print asks the caller to print after its save.
     /// </summary>
-    public class FrmFastOrderReception : CacheBaseForm
+    public partial class FrmFastOrderReception : CacheBaseForm
     {
         private readonly OrderBusiness _order;
         private readonly TextBox _txtCash = new TextBox { Width = 140, RightToLeft = RightToLeft.No, TextAlign = HorizontalAlignment.Center };

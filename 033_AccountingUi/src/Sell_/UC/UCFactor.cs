@@ -349,7 +349,7 @@ namespace AccountingUi.Sell_.UC
 
                     // Shown as "part/total", for example 3 simple-product units out of 5 in all
                     // give "3/5".
-                    lblProductAmount.Text = await DGrid.GetAmountAsync(EnSystem.Accounting, token, PacketParser.Entities.EnProductType.Simple) + "/" + await DGrid.GetAmountAsync(EnSystem.Accounting);
+                    lblProductAmount.Text = await DGrid.GetAmountAsync(EnSystem.Accounting, token, PacketParser.Entities.EnProductType.Product) + "/" + await DGrid.GetAmountAsync(EnSystem.Accounting);
                     lblTax.Text = await DGrid.GetAmountAsync(EnSystem.Accounting, token, PacketParser.Entities.EnProductType.Maliyati) + "/" + await DGrid.GetAmountAsync(EnSystem.Accounting);
 
                     chbIsTemp.Checked = _order.IsTemp;
@@ -565,6 +565,7 @@ namespace AccountingUi.Sell_.UC
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> SaveCashAsync(CancellationToken token = default)
         {
+#if false // another version's receipt suggestions: GetListReceptionSuggestion/ApplyReceptionSuggestionAsync exist in no part and nothing in this one makes suggestions
             var list = _order.GetListReceptionSuggestion();
             if (list.Count == 1 && list[0].IsNaghd && list[0].Price == TotalSum)
             {
@@ -579,6 +580,7 @@ namespace AccountingUi.Sell_.UC
                     return applySuggestionInfo;
             }
 
+#endif
             var info=  await SaveBasic(false, true);
             if (info.IsSuccess)
             {
@@ -588,6 +590,7 @@ namespace AccountingUi.Sell_.UC
                 return info;
             }
 
+#if false // another version's scale smart report: UserContext, ScaleReportManager, ReportsService.ShowReport and the Scale.Reports setting exist in no part
             if (UserContext.GetAccGlobalSettings(ContextGuid).Scale.Reports.UseSmartReports)
             {
                 _listScaleFactors.Add(new ReportSales()
@@ -615,6 +618,7 @@ namespace AccountingUi.Sell_.UC
                     Log.Error(ScaleReportManager.GetLastError.Exception, "");
                 }
             }
+#endif
             return info;
         }
 

@@ -78,6 +78,8 @@ namespace PacketParser.Settings.Accounting
         [DefaultValue(false)]
         public bool AghsatM { get; set; }
         [DefaultValue(false)]
+        public bool AghsatMGroup { get; set; }
+        [DefaultValue(false)]
         public bool AghsatSh { get; set; }
 
         [DefaultValue(false)]
