@@ -1,15 +1,11 @@
 namespace AccountingUi.Cashier
 {
-    using AccountingDal.BusinessLayer.Accounting;
     using AccountingUi.Customers.Customers;
     using EntityCache.Business;
     using EntityCache.Business.Accounting;
     using FormCustom;
-    using WeltaTix.Business.ScaleInfo;
     using PacketParser.Entities;
     using PacketParser.Settings.Accounting.UserSettings;
-    using ReportForms.AccountReport;
-    using ScaleUi_CSharp.BusinessLayer.Requests;
     using ScaleUi_CSharp.Entities;
     using Serilog;
     using System;
@@ -22,6 +18,7 @@ namespace AccountingUi.Cashier
 
     public partial class frmCashierNew : AccountingBaseForm
     {
+#if false // another version of the handler kept in frmCashierNew.cs
         /// <summary>
         /// This is an `async void` event handler, so every failure must be caught and logged here.
         /// An exception that escaped would reach the UI thread unhandled.
@@ -51,6 +48,7 @@ namespace AccountingUi.Cashier
             }
         }
 
+#endif
         private async Task Cashier_Load(CancellationToken token)
         {
             try
@@ -198,6 +196,7 @@ namespace AccountingUi.Cashier
             }
         }
 
+#if false // another version of the loader kept in frmCashierNew.cs
         private async Task LoadFareOrderCreditAsync(CancellationToken token)
         {
             try
@@ -226,5 +225,6 @@ namespace AccountingUi.Cashier
                 Log.Error(e, "");
             }
         }
+#endif
     }
 }

@@ -98,6 +98,7 @@ namespace AccountingUi.Cashier
                 _cashier.DefaultCusGroup = ((CusGroupBusiness)CustGroupBindingSource.Current).Guid;
                 _cashier.DepotGuid = ((DepotBusiness)ProductsanbarBindingSource.Current)?.Guid;
                 await ChangeUserLevelAsync();
+                await SAZAndUpdateLogin();
 
                 _cashier.AllVisitorAccess = CHBDastrasi_ALLVisitors.Checked;
                 _cashier.VisitorGuid = _cashier.VisitorGuid;

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using PacketParser.Entities;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace AccountingUi.Cashier;
 
@@ -152,10 +153,13 @@ public partial class frmCashierNew
 
         // other settings: the scale read for weights and the cashier's numbers
         cbSelectScale = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DataSource = ScaleInfoBindingSource, DisplayMember = "Name", ValueMember = "Id", Dock = DockStyle.Fill };
+        cbSelectScale.SelectedIndexChanged += cbSelectScale_SelectedIndexChanged;
         label20 = new Label(); label21 = new Label(); label22 = new Label();
         nudNumber = new NumericUpDown { Maximum = int.MaxValue }; picAddNumber = Pic("افزودن"); picDeleteNumber = Pic("حذف");
         nuNumber = new NumericUpDown { Maximum = int.MaxValue };
         btnAddNumber = NewButton("افزودن"); btnDeleteNumber = NewButton("حذف");
+        btnAddNumber.OnClick += btnAddNumber_OnClick;
+        btnDeleteNumber.OnClick += btnDeleteNumber_OnClick;
         dgDefult = new DataGridViewCheckBoxColumn(); numberDataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
         dgListNumber = new DataGridView
         {

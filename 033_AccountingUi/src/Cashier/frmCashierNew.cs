@@ -771,6 +771,8 @@ public partial class frmCashierNew : AccountingBaseForm
     private async void frmCashierNew_Shown(object sender, EventArgs e)
     {
         await ViewCashierGroup(false);
+        await LoadScalesAsync();
+        await Cashier_Load(default);
     }
 
     /// <summary>

@@ -81,6 +81,10 @@ namespace AccountingUi.SanadStatusReport
             }
         }
 
+        /// <summary>The gardesh rows name their type as a short.</summary>
+        public Task InitAsync(string contextGuid, short asType, IEnumerable<Guid> guids, bool isSelected = false,
+            CancellationToken token = default) => InitAsync(contextGuid, (Document)asType, guids, isSelected, token);
+
         /// <summary>Sets the chosen status on every document handed to InitAsync, when this row is checked.</summary>
         public async Task<ReturnedSaveFuncInfo> SaveAsync(CancellationToken token)
         {

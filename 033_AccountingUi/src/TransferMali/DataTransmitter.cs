@@ -4,8 +4,12 @@ using AccountingUi.WizardForms;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
+using EntityCache.Business.Accounting.Tolid;
+using EntityCache.Business.Accounting.TozieList;
 using EntityCache.Mapping.BusinessMappers;
 using EntityCache.Mapping.BusinessMappers.Accounting;
+using EntityCache.Mapping.BusinessMappers.Accounting.Tolid;
+using EntityCache.Mapping.BusinessMappers.Accounting.TozieList;
 using EntityCache.Mapping.BusinessMappers.OrderDepot;
 using EntityCache.Mapping.BusinessMappers.Sanad;
 using FormCustom.Waiting;
@@ -48,7 +52,7 @@ namespace AccountingUi
     }
 
     /// <summary>
-    /// Copies documents (invoices, receipts, payments, warehouse transfers, stock counts, sanads)
+    /// Copies documents (invoices, receipts, payments, warehouse transfers, stock counts, production, distribution lists, sanads)
     /// of the current fiscal year into another year's database: the year is the one the config
     /// names or the one the user chooses, its cache is started by clsTransferConfig, the listed
     /// accounts are checked there first, and each document is mapped into the new year and saved.
@@ -97,10 +101,16 @@ namespace AccountingUi
                         Utilities.GetTranslate("پیغام سیستم"), MessageBoxButtons.YesNo) != DialogResult.Yes)
                     return res;
 
-                var transfer = new clsTransferConfig(ContextGuid, Config.Owner) { NewYearConnectionString = year.ConnectionString };
-                res.AddReturnedValue(await transfer.InitNewCacheAsync(token));
-                if (res.HasError) return res;
-                TargetContextGuid = transfer.ContextGuidTransferMaliYear;
+                // The year's own cache when it is already open (the document transfer window opens
+                // it under the year's guid), else a new one started as the base-data transfer does.
+                TargetContextGuid = year.Guid.ToString();
+                if (ClsCache.GetCache(TargetContextGuid) == null)
+                {
+                    var transfer = new clsTransferConfig(ContextGuid, Config.Owner) { NewYearConnectionString = year.ConnectionString };
+                    res.AddReturnedValue(await transfer.InitNewCacheAsync(token));
+                    if (res.HasError) return res;
+                    TargetContextGuid = transfer.ContextGuidTransferMaliYear;
+                }
                 if (ClsCache.GetCache(TargetContextGuid) == null)
                 {
                     res.AddError(Utilities.GetTranslate("اتصال به پایگاه داده سال مالی انتخاب شده ممکن نیست"));
@@ -196,7 +206,19 @@ namespace AccountingUi
                             return await dst.SaveAsync(EnSystem.Cache);
                         }
                     case Document.Tolid:
+                        {
+                            var src = await TolidBusiness.GetAsync(ContextGuid, guid, token);
+                            if (src == null) break;
+                            var dst = await TolidMapper.Instance.MapAsync(TargetContextGuid, src, (TolidBusiness)null, token: token);
+                            return await dst.SaveAsync(EnSystem.Cache, token);
+                        }
                     case Document.ListTozie:
+                        {
+                            var src = await TozieListBusiness.GetAsync(ContextGuid, guid, token);
+                            if (src == null) break;
+                            var dst = await TozieListMapper.Instance.MapAsync(TargetContextGuid, src, (TozieListBusiness)null, token: token);
+                            return await dst.SaveAsync(token: token);
+                        }
                     case Document.ChequeM:
                     case Document.ChequeSh:
                         res.AddError(Utilities.GetTranslate("انتقال این نوع سند در این نسخه انجام نمی شود") + $" ({type})");

@@ -2,7 +2,6 @@ using AccountingDal.Configs.DataTransmitter;
 using AccountingDal.SqlServerMaliYearClass;
 using SqlServerMaliYearClass = AccountingDal.SqlServerMaliYearClass;
 using AccountingUi.Assistance.Cache;
-using AccountingUi.Forms.Accounting.On_Demand.ComplexReport;
 using AccountingUi.Setting;
 using AccountingUi.TransferMali.Classes;
 using AccountingUi.TransferMali.Classes.Configs;
@@ -11,7 +10,6 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
 using EntityCache.Business.Accounting.Khazane;
-using EntityCache.Business.Accounting.PrdAnbarGardani;
 using EntityCache.Business.Accounting.Sanad;
 using EntityCache.Business.Accounting.Tolid;
 using EntityCache.Business.Accounting.TozieList;
@@ -22,11 +20,8 @@ using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Interfaces.QueryModal.DocumentFilter;
 using PacketParser.Filters;
-using PacketParser.Official.Cache;
 using PacketParser.Settings.Accounting;
-using PacketParser.Transaction;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -124,8 +119,8 @@ namespace AccountingUi.TransferMali
                     };
 
                     var tmpInit = await EntityCachConfigAccounting.InitAsync(SelectedMaliYear.Guid.ToString(),
-                        SelectedMaliYear.ConnectionString, version, owner: Owner,
-                        userInterfaceAggregator: userInterface);
+                        SelectedMaliYear.ConnectionString, version, false, owner: Owner,
+                        aggregator: userInterface);
                     res.AddReturnedValue(tmpInit, ReturnedState.None, nameof(InitCacheAsync));
 
                     if (res.HasError)
@@ -439,7 +434,7 @@ namespace AccountingUi.TransferMali
                     DateFrom = DateFrom,
                     DateTo = DateTo
                 };
-                var listDoc = await ReceptionBusiness.GetAllAsync(ContextGuid, kFilter);
+                IEnumerable<ReceptionReportBusiness> listDoc = await ReceptionBusiness.GetAllAsync(ContextGuid, kFilter);
                 if (listDoc?.Any() ?? false)
                 {
                     // The filter applies only when a status id has a value.
@@ -893,7 +888,7 @@ namespace AccountingUi.TransferMali
                         DateFrom = DateFrom,
                         DateTo = DateTo
                     };
-                    list = await SanadBusiness.GetAllReportAsync(ContextGuid, filter);
+                    list = await SanadBusiness.GetAllAsync(ContextGuid, filter);
                     if (!(list?.Any() ?? false))
                         return res;
 
@@ -985,7 +980,7 @@ namespace AccountingUi.TransferMali
                 // DateFrom. ChequeM.SanadStatusId is not applied here.
                 var listDoc = await ChequeMOperationBusiness.GetChequeIntstantAsync(ContextGuid, DateFrom.Value);
                 // Cheques in the Equise, Sent or Revoked status are not carried into the new year.
-                listDoc = listDoc?.Where(q => q.Status != ENUMCheck.Equise && q.Status != ENUMCheck.Sent && q.Status != ENUMCheck.Revoked).ToList();
+                listDoc = listDoc?.Where(q => q.Status != ENUMCheck.Equise && q.Status != ENUMCheck.Sent && q.Status != ENUMCheck.batelshode).ToList();
 
                 if (!(listDoc?.Any() ?? false))
                     return res;
@@ -1127,7 +1122,7 @@ namespace AccountingUi.TransferMali
                 // that into an error for this step. ChequeSh.SanadStatusId is not applied here.
                 var listDoc = await ChequeShOperationBusiness.GetChequeIntstantAsync(ContextGuid, DateFrom.Value);
                 // Only the Revoked and Sent statuses are excluded for this cheque type.
-                listDoc = listDoc?.Where(q => q.Status != ENCheckSHStatus.Revoked && q.Status != ENCheckSHStatus.Sent).ToList();
+                listDoc = listDoc?.Where(q => q.Status != ENCheckSHStatus.Ebtal && q.Status != ENCheckSHStatus.Sent).ToList();
 
                 if (!(listDoc?.Any() ?? false))
                     return res;

@@ -63,5 +63,7 @@ namespace PacketParser.Entities
         Aghab = 17,
         // A state a loaded payment leaves its cheques out for (PardakhtPersistenceRepositoryBase.GetAsync).
         SabteOarpha = 18,
+        // A state the fiscal-year document transfer (033 TransferDocumentConfig) leaves out.
+        Sent = 19,
     }
 }

@@ -92,6 +92,9 @@ namespace PacketParser.Entities
         // States the cheque-operation repair (033 frmChequeMOperation) names.
         Persani = 65,
         Vasoliashokhodar = 66,
+        // States the fiscal-year document transfer (033 TransferDocumentConfig) leaves out.
+        Equise = 67,
+        Sent = 68,
     }
 
     public enum EnDaftarRoznameReportType

@@ -145,6 +145,7 @@ namespace AccountingUi.Customers.Customers
 
         private readonly bool _isSelect;
         private CustomerCompactFilter _filter;
+        private readonly EntityCache.Filters.CustomerCompactFilter _balanceFilter;
         private CancellationTokenSource _loadDataToken;
         private CancellationTokenSource _setUiFilterToken;
         private List<CusCompactBusiness> _listCusCompact = new List<CusCompactBusiness>();
@@ -163,13 +164,13 @@ namespace AccountingUi.Customers.Customers
         {
         }
 
-        /// <summary>A filter's Debit/Credit/Countless show only the persons of that balance (the dashboard's balance cards).</summary>
+        /// <summary>With a filter, the list shows the persons it selects (the dashboard's balance cards: Debit, Credit, Countless).</summary>
         public FrmCustomerMainNew(string contextGuid, IMenuAccess access, bool isShowJustInMasaterMode = false,
-            CustomerCompactFilter filter = null) : base(contextGuid)
+            EntityCache.Filters.CustomerCompactFilter filter = null) : base(contextGuid)
         {
             InitializeComponent();
             Access = access;
-            _filter = filter;
+            _balanceFilter = filter;
             _isSelect = isShowJustInMasaterMode;
             BTNSelect.Visible = _isSelect;
             DGrid.AutoGenerateColumns = false;
@@ -231,12 +232,13 @@ namespace AccountingUi.Customers.Customers
                 var groupGuid = ReadOnUi(() => UcCustomer_Group_Grid1.SelectedGroupGuid);
                 var status = ReadOnUi(() => CHBShowInactive?.Checked == true) ? (bool?)null : true;
                 List<CusCompactBusiness> list;
-                if (_filter.Debit || _filter.Credit || _filter.Countless)
+                if (_balanceFilter != null)
                 {
-                    _filter.SearchString = search;
-                    _filter.GroupGuid = groupGuid == Guid.Empty ? (Guid?)null : groupGuid;
-                    _filter.Status = status;
-                    list = (await CusCompactBusiness.GetAllAsync(ContextGuid, _filter, EnSystem.Accounting, token))?.ToList()
+                    _balanceFilter.SearchString = search;
+                    _balanceFilter.GroupGuid = groupGuid == Guid.Empty ? (Guid?)null : groupGuid;
+                    _balanceFilter.Status = status;
+                    _balanceFilter.SearchOption = _filter.SearchOption;
+                    list = (await CusCompactBusiness.GetAllAsync(ContextGuid, _balanceFilter, EnSystem.Accounting, token))?.ToList()
                            ?? new List<CusCompactBusiness>();
                 }
                 else

@@ -22,6 +22,7 @@ using DevComponents.DotNetBar;
 using AccountingUi.factor;
 using AccountingUi.Desc;
 using ScaleUi_CSharp.Entities.Reports;
+using AccountingUi.Sell_.Scale;
 
 namespace AccountingUi.Sell_.UC
 {
