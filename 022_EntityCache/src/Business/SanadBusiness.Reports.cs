@@ -9,8 +9,8 @@ using System.Threading.Tasks;
 namespace EntityCache.Business
 {
     /// <summary>
-    /// The voucher reports, read through the voucher repository: the vouchers a filter finds, the journal (its lines,
-    /// or by kol) between two dates, moein to its tafsils, tafsil to its moeins, one tafsil's lines on the moeins
+    /// The voucher reports, read through the voucher repository: the vouchers a filter finds, the journal's lines
+    /// between two dates, moein to its tafsils, tafsil to its moeins, one tafsil's lines on the moeins
     /// between codes, the tafsils gathered between codes, and the trial balance up to a date.
     /// </summary>
     public partial class SanadBusiness
@@ -21,10 +21,6 @@ namespace EntityCache.Business
         public static Task<List<SanadDetReportBusiness>> GetAllRoznameSanadDetAsync(string contextGuid, DateTime date1, DateTime date2,
             CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetAllRoznameSanadDetAsync(date1, date2, tranName, token);
-
-        public static Task<List<SanadDetRoznameKolBusiness>> GetAllSanadDetRoznameKolAsync(string contextGuid, DateTime date1, DateTime date2,
-            CancellationToken token = default, string tranName = "")
-            => ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetAllSanadDetRoznameKolAsync(date1, date2, tranName, token);
 
         public static Task<List<MoeinTafsilReportModel>> GetMoein2TafsilsRptAsync(string contextGuid, DateTime date1, DateTime date2, Guid moeinGuid,
             CancellationToken token = default, string tranName = "")

@@ -1,4 +1,4 @@
-using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -6,11 +6,9 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.UC;
 using EntityCache.Business;
-using FormCustom;
 using PacketParser.Entities;
 using PacketParser.Filters;
 using PrintV6;
-using Serilog;
 
 namespace AccountingUi.Check
 {
@@ -19,50 +17,31 @@ namespace AccountingUi.Check
     /// to it: the cheques now assigned are listed, Design opens the form's layout with them as its data and Preview
     /// shows the form.
     /// </summary>
-    public class FRMDesignChMain : AccountingBaseForm
+    public class FRMDesignChMain : ListWindowBase
     {
-        private readonly DataGridView DGrid;
         private List<ReceptionCheckReportBusiness> _list = new List<ReceptionCheckReportBusiness>();
 
-        public FRMDesignChMain(string contextGuid) : base(contextGuid)
+        public FRMDesignChMain(string contextGuid)
+            : base(contextGuid, "طراحی فرم واگذاری چک", 800, 450, centerParent: false, autoColumns: true)
         {
-            ListFormParts.SetLook(this, "طراحی فرم واگذاری چک", 800, 450, centerParent: false);
-            DGrid = ListFormParts.NewGrid();
-            var buttons = ListFormParts.NewButtonBar();
-            var btnDesign = ListFormParts.NewButton("طراحی");
-            var btnPreview = ListFormParts.NewButton("پیش نمایش");
-            btnDesign.Click += async (s, e) => await (await NewReportAsync()).DesignAsync();
-            btnPreview.Click += async (s, e) => await (await NewReportAsync()).PrintPreviewAsync(this);
-            buttons.Controls.AddRange(new Control[] { btnDesign, btnPreview });
-            Controls.Add(DGrid);
-            Controls.Add(buttons);
-            KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) Close(); };
-            Load += async (s, e) => await LoadDataAsync();
+            AddButton("طراحی", async () => await (await NewReportAsync()).DesignAsync());
+            AddButton("پیش نمایش", async () => await (await NewReportAsync()).PrintPreviewAsync(this));
         }
 
-        private async Task LoadDataAsync()
+        protected override async Task<IList> ReadAsync()
         {
-            try
+            _list = (await ReceptionCheckBusiness.GetAllAsync(ContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.vagozarshode }))?
+                .OrderBy(q => q.Place).ThenBy(q => q.Date).ToList() ?? new List<ReceptionCheckReportBusiness>();
+            return _list.Select(q => new Row
             {
-                _list = (await ReceptionCheckBusiness.GetAllAsync(ContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.vagozarshode }))?
-                    .OrderBy(q => q.Place).ThenBy(q => q.Date).ToList() ?? new List<ReceptionCheckReportBusiness>();
-                if (IsDisposed)
-                    return;
-                DGrid.DataSource = _list.Select(q => new Row
-                {
-                    Number = q.Number,
-                    Bank = q.BankName,
-                    Party = q.TafsilName,
-                    DueDate = q.DateSh,
-                    Price = q.Price,
-                    Place = q.Place,
-                    DateToPlace = q.DateToPlaceSh
-                }).ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+                Number = q.Number,
+                Bank = q.BankName,
+                Party = q.TafsilName,
+                DueDate = q.DateSh,
+                Price = q.Price,
+                Place = q.Place,
+                DateToPlace = q.DateToPlaceSh
+            }).ToList();
         }
 
         private async Task<ReportGenerator> NewReportAsync()

@@ -1,11 +1,11 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.UC;
 using EntityCache.Business.Accounting.Note;
-using FormCustom;
 using Serilog;
 
 namespace AccountingUi.Note
@@ -15,39 +15,21 @@ namespace AccountingUi.Note
     /// New (F2) and Edit (F3) open the group window (frmNoteGroup) and the list reloads after it.
     /// Written from its caller (frmNoteNew).
     /// </summary>
-    public class frmNoteGroupMain : AccountingBaseForm
+    public class frmNoteGroupMain : ListWindowBase
     {
-        private readonly DataGridView DGrid;
+        public NoteGroupBusiness Current => Selected<Row>()?.Item;
 
-        public NoteGroupBusiness Current => (DGrid.CurrentRow?.DataBoundItem as Row)?.Item;
-
-        public frmNoteGroupMain(string contextGuid) : base(contextGuid)
+        public frmNoteGroupMain(string contextGuid) : base(contextGuid, "گروه یادداشت ها", 500, 420, autoColumns: true)
         {
-            DGrid = ListFormParts.NewGrid();
-            DGrid.DataBindingComplete += (s, e) => { if (DGrid.Columns[nameof(Row.Item)] is DataGridViewColumn c) c.Visible = false; };
-            DGrid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) Select(); };
-            var buttons = ListFormParts.NewButtonBar();
-            var btnSelect = ListFormParts.NewButton("انتخاب");
-            var btnNew = ListFormParts.NewButton("جدید (F2)");
-            var btnEdit = ListFormParts.NewButton("ویرایش (F3)");
-            btnSelect.Click += (s, e) => Select();
-            btnNew.Click += async (s, e) => await EditAsync(true);
-            btnEdit.Click += async (s, e) => await EditAsync(false);
-            buttons.Controls.AddRange(new Control[] { btnSelect, btnNew, btnEdit });
-            Controls.Add(DGrid);
-            Controls.Add(buttons);
-            ListFormParts.SetLook(this, "گروه یادداشت ها", 500, 420);
-            KeyDown += async (s, e) =>
-            {
-                switch (e.KeyCode)
-                {
-                    case Keys.Enter: e.Handled = true; Select(); break;
-                    case Keys.F2: e.Handled = true; await EditAsync(true); break;
-                    case Keys.F3: e.Handled = true; await EditAsync(false); break;
-                    case Keys.Escape: Close(); break;
-                }
-            };
-            Load += async (s, e) => await LoadDataAsync();
+            AddButton("انتخاب", () => { Select(); return Task.CompletedTask; });
+            AddNewEditButtons(EditAsync);
+            KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { e.Handled = true; Select(); } };
+        }
+
+        protected override Task OnRowDoubleClickAsync()
+        {
+            Select();
+            return Task.CompletedTask;
         }
 
         private new void Select()
@@ -57,22 +39,11 @@ namespace AccountingUi.Note
             Close();
         }
 
-        private async Task LoadDataAsync()
-        {
-            try
-            {
-                var list = await NoteGroupBusiness.GetAllAsync(ContextGuid);
-                if (IsDisposed) return;
-                DGrid.DataSource = (list ?? Enumerable.Empty<NoteGroupBusiness>())
-                    .OrderBy(q => q.Name)
-                    .Select(q => new Row { Item = q, Name = q.Name })
-                    .ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+        protected override async Task<IList> ReadAsync()
+            => ((await NoteGroupBusiness.GetAllAsync(ContextGuid)) ?? Enumerable.Empty<NoteGroupBusiness>())
+                .OrderBy(q => q.Name)
+                .Select(q => new Row { Item = q, Name = q.Name })
+                .ToList();
 
         private async Task EditAsync(bool isNew)
         {
@@ -84,7 +55,7 @@ namespace AccountingUi.Note
                 {
                     if (await frm.ShowAsync(this) != DialogResult.OK) return;
                 }
-                await LoadDataAsync();
+                await ReloadAsync();
             }
             catch (Exception ex)
             {

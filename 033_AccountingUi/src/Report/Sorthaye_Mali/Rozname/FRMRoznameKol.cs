@@ -27,7 +27,7 @@ namespace AccountingUi.Report.Sorthaye_Mali.Rozname
 
         protected override async Task LoadReportAsync()
         {
-            var list = await SanadBusiness.GetAllSanadDetRoznameKolAsync(ContextGuid, _date1, _date2) ?? new List<SanadDetRoznameKolBusiness>();
+            var list = await SanadDetRoznameKolBusiness.GetAllRoznameKolSanadDetAsync(ContextGuid, _date1, _date2, "", default) ?? new List<SanadDetRoznameKolBusiness>();
             if (IsDisposed)
                 return;
             var rows = list.OrderBy(q => q.DateM).ThenBy(q => q.SanadNo).ThenBy(q => q.CodeKol).Select(q => new Row
