@@ -287,7 +287,7 @@ namespace WebSmsStandard
                                 var response = Json.FromJson<GaltemexGetCreditResponse>(st);
                                 if (response == null) return ret.AddError("response == null");
                                 line = 14;
-                                if (response.Message == ResponseResult.Success)
+                                if (response.Message == ResponseResult.Succeeded)
                                 {
                                     ret.value = response.Credit.ParseToDecimal();
                                     return ret;
@@ -359,7 +359,7 @@ namespace WebSmsStandard
                                 var response = Json.FromJson<GaltemexGetDeliveryResponse>(st);
                                 if (response == null) return null;
                                 line = 14;
-                                if (response.Message == ResponseResult.Success)
+                                if (response.Message == ResponseResult.Succeeded)
                                     return response.Result.ToArray();
                                 line = 15;
                             }

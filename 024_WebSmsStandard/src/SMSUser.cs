@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.Helper;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ namespace WebSmsStandard
 {
     public abstract class SmsModelBaseV2 : Credential
     {
+        public string ApiKey { get; set; }
         public List<string> receiverNumbers { get; set; }
     }
 

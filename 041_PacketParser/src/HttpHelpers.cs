@@ -322,7 +322,7 @@ namespace PacketParser
         }
 
         /// <summary>The body of an answer read as a T; default when it is empty.</summary>
-        public static async Task<T> ReadJsonResponseAsync<T>(HttpResponseMessage response)
+        public static async Task<T> ReadJsonResponseAsync<T>(this HttpResponseMessage response)
         {
             if (response?.Content == null)
                 return default;

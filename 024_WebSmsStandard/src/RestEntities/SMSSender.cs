@@ -7,6 +7,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using WebSmsStandard.RestEntities;
 
+#if false // a repeat of PacketParser.Entities.ResponseResult (the same two values), which the response models use
 namespace WebSmsStandard.RestEntities
 {
     public enum ResponseResult
@@ -14,6 +15,7 @@ namespace WebSmsStandard.RestEntities
         Failed = 0, Succeeded = 1
     }
 }
+#endif
 
 namespace WebSmsStandard
 {
