@@ -1,6 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.Entities.ClientResult;
-using PacketParser.Enums;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

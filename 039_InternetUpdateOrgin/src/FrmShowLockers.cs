@@ -1,3 +1,4 @@
+using ContentAlignment = System.Drawing.ContentAlignment;
 using Microsoft.Win32;
 using PacketParser.Entities;
 using System;

@@ -69,7 +69,7 @@ namespace Internet_UpdateOrgin
 
         private void FrmUpdate_Load(object sender, EventArgs e)
         {
-            using var p = new PerfMonitor(nameof(FrmUpdate_Load));
+            using var p = new JaegerMonitor(nameof(FrmUpdate_Load));
             try
             {
                 if (fileManagement_Parts.Count < 2)
@@ -328,7 +328,7 @@ namespace Internet_UpdateOrgin
         }
         private void ResetCloseTimer()
         {
-            using var p = new PerfMonitor(nameof(ResetCloseTimer));
+            using var p = new JaegerMonitor(nameof(ResetCloseTimer));
             try
             {
                 autoCloseTimer.Stop();
@@ -422,7 +422,7 @@ namespace Internet_UpdateOrgin
                 foreach (var item in fileManagement_Parts)
                 {
                     var res = await WebFileManagement.GetLastVersionByPartFromApi(item);
-                    if (res != null && res.ResponseStatus == WebResponseStatus.Ok)
+                    if (res != null && res.ResponseStatus == EnWebResult.OK)
                     {
                         if (!string.IsNullOrEmpty(res.Data?.VersionTXT))
                         {
@@ -794,7 +794,7 @@ namespace Internet_UpdateOrgin
         }
         private void DgProgrammes_CellClick(object? sender, DataGridViewCellEventArgs e)
         {
-            using var p = new PerfMonitor(nameof(DgProgrammes_CellClick));
+            using var p = new JaegerMonitor(nameof(DgProgrammes_CellClick));
             try
             {
                 if (e.ColumnIndex != 3)
@@ -814,7 +814,7 @@ namespace Internet_UpdateOrgin
         }
         private void BtnDownload_Click(object? sender, EventArgs e)
         {
-            using var p = new PerfMonitor(nameof(BtnDownload_Click));
+            using var p = new JaegerMonitor(nameof(BtnDownload_Click));
             try
             {
                 if (!appVersions.Where(w => w.DownloadIt).Any())
@@ -862,7 +862,7 @@ namespace Internet_UpdateOrgin
         private async void DownloadFiles()
         {
             int line = 0;
-            using var monitor = new PerfMonitor(nameof(DownloadFiles));
+            using var monitor = new JaegerMonitor(nameof(DownloadFiles));
             try
             {                           
                 line = 1;
@@ -973,7 +973,7 @@ namespace Internet_UpdateOrgin
         private async Task ReplaceApp(int index, NewAppVersion item)
         {
             int line = 0;
-            using var monitor = new PerfMonitor(nameof(ReplaceApp));
+            using var monitor = new JaegerMonitor(nameof(ReplaceApp));
             try
             {
                 line = 1;

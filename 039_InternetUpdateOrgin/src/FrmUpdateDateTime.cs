@@ -42,7 +42,7 @@ namespace Internet_UpdateOrgin
 
         private void BtnAlways_Click(object sender, EventArgs e)
         {
-            using (var perfLog = new PerfMonitor(nameof(BtnAlways_Click)))
+            using (var perfLog = new JaegerMonitor(nameof(BtnAlways_Click)))
             {
                 try
                 {
@@ -59,7 +59,7 @@ namespace Internet_UpdateOrgin
 
         private void BtnJustThisTime_Click(object sender, EventArgs e)
         {
-            using (var perfLog = new PerfMonitor(nameof(BtnJustThisTime_Click)))
+            using (var perfLog = new JaegerMonitor(nameof(BtnJustThisTime_Click)))
             {
                 try
                 {
@@ -76,7 +76,7 @@ namespace Internet_UpdateOrgin
 
         private void BtnNever_Click(object sender, EventArgs e)
         {
-            using (var perfLog = new PerfMonitor(nameof(BtnNever_Click)))
+            using (var perfLog = new JaegerMonitor(nameof(BtnNever_Click)))
             {
                 try
                 {

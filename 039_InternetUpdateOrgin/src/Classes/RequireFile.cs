@@ -336,7 +336,7 @@ namespace Internet_UpdateOrgin.Classes
                 var localCrc = DownloadUtilities.GetLocalFileCrc(fileInfo.FileName);
                 line = 5;
                 _ = Logger.LoggerInstance.SaveLog($"fileInfo.FileName:{fileInfo.FileName}//localSize:{localSize}//localVersion:{localVersion}//remoteVersion:{remoteVersion}//localCrc:{localCrc}" +
-                    $"//Data:{Json.ToStringJson(fileInfo, Newtonsoft.Json.Formatting.Indented)}");
+                    $"//Data:{Json.ToStringJson(fileInfo, true)}");
 
                 line = 6;
                 if (this.CheckStimulVersion(localVersion))
@@ -398,7 +398,7 @@ namespace Internet_UpdateOrgin.Classes
             }
             catch (Exception ex)
             {
-                string additional = "FileInfo:" + this.fileInfo?.ToString(Newtonsoft.Json.Formatting.Indented);
+                string additional = "FileInfo:" + this.fileInfo?.ToString(true);
                 if (ex.Message.ToLower() != "The remote name could not be resolved".ToLower() &&
                     ex.Message.ToLower() != "An exception occurred during a WebClient request".ToLower() &&
                     !ex.Message.ToLower().Contains("Access to the path ".ToLower()) &&

@@ -64,7 +64,7 @@ namespace Internet_UpdateOrgin.Classes
                 await Logger.LoggerInstance.SaveLog("SystemDateTime:" + DateTime.Now.ToLongDateString());
                 await Logger.LoggerInstance.SaveLog($"SystemDateTimeUTC:{DateTime.Now.ToUniversalTime()}");
                 line = 6;
-                var ret = await PacketParser.Utilities.GetFromApi<DateTime>("http://timeserver.example/Department/File/GetServerDateTime");
+                var ret = await PacketParser.Utilities.GetFromApi<DateTime>(PacketParser.HttpHelpers.ApiUrl + "Department/File/GetServerDateTime");
                 if (ret.ResponseStatus != EnWebResult.OK) return;
 
                 var serverDateTime = ret.Data;

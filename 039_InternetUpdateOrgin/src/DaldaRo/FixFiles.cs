@@ -1,7 +1,4 @@
-using PacketParser.ClientInterFace;
 using PacketParser.Entities;
-using PacketParser.Entities.ClientResult;
-using PacketParser.Enums;
 using System;
 using System.IO;
 using System.Windows.Forms;

@@ -64,6 +64,13 @@ namespace PacketParser.Entities
         // Site-management uploads: a link's icon (033 FRMHyperlink) and the pictures of a contact page's text (033 CLSImage).
         HyperLinkImage = 40,
         Uploader_SiteManagement_Contacts = 41,
+        // The programs the updater (039 Internet_Update) keeps up to date, and the updater itself.
+        POS = 42,
+        RESTAURANT = 43,
+        MOBILE = 44,
+        POS_ACCOUNTING = 45,
+        TTMS = 46,
+        Internet_Update = 47,
 
     }
 }

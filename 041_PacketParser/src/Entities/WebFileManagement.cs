@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace PacketParser.Entities
 {
@@ -23,5 +25,14 @@ namespace PacketParser.Entities
         public string Title { get; set; }
         public int Version { get; set; }
         public string VersionTXT { get; set; }
+
+        /// <summary>
+        /// The newest published file of a program, as the file service lists it; Data is null when the
+        /// service cannot be reached.
+        /// </summary>
+        public static Task<WebResponse<WebFileManagement>> GetLastVersionByPartFromApi(FileManagement_Parts part, CancellationToken token = default)
+        {
+            return Utilities.GetFromApi<WebFileManagement>($"{HttpHelpers.ApiUrl}FileManagement/GetLastVersionByPart/{(short)part}", token);
+        }
     }
 }

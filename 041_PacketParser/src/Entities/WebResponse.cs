@@ -11,10 +11,18 @@ namespace PacketParser.Entities
         public HttpStatusCode HttpClietnStatusCode { get; set; }
         public T Data { get; set; }
         public string Description { get; set; }
+        /// <summary>Ok when the service answered with success (HTTP 200).</summary>
+        public EnWebResult ResponseStatus => HttpClietnStatusCode == HttpStatusCode.OK ? EnWebResult.OK : EnWebResult.Failed;
 
         public override string ToString()
         {
             return Json.ToStringJson(this);
         }
+    }
+
+    public enum EnWebResult
+    {
+        Failed,
+        OK
     }
 }
