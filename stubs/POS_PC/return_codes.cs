@@ -1,5 +1,6 @@
 // Stand-in for the POS_PC transaction library of the bank card reader (not served by any registry): only the
-// result codes that Pos2PC's FRMPos reads. No transaction is ever run through it.
+// result codes that Pos2PC's FRMPos reads. No transaction is ever run through it. It is built into the library's
+// own project (059_POSPC/POS_PC.csproj), beside the library's settings class Globals.
 namespace POS_PC.Transaction
 {
     public enum return_codes
