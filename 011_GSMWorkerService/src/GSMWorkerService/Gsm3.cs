@@ -3,7 +3,6 @@ using GSMWorkerService;
 using GSMWorkerService.Gsms.Commands;
 using PacketParser;
 using PacketParser.Entities;
-using PayamakDalCore.DTO;
 using PayamakService;
 using Serilog;
 using System;

@@ -14,13 +14,10 @@ using LordaZo.DTO;
 using PacketParser.Entities;
 using PacketParser.Issabel;
 using PacketParser.Payamak.Entities;
-using PacketParser.Utilities.AMI;
 
 using PayamakDalCore.Business;
 using PayamakDalCore.Mapper;
-using PayamakDalCore.Payamak.DTO;
 
-using PayamakService.Extensions;
 
 using Serilog;
 
@@ -41,6 +38,8 @@ public class SmsHub(
 {
     private readonly string connectionString = conProvider.Default;
     private readonly IHostEnvironment _env = env;
+    /// <summary>The name the desktops' group goes by.</summary>
+    private const string GSMUI = nameof(GSMUI);
     private enum ReciverType : short
     {
         Caller,

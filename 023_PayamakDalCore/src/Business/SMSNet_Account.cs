@@ -57,7 +57,7 @@ namespace PayamakDalCore.Business
                         {
                             return new SMSNet_Account()
                             {
-                                Type = EnSmsSenderType.GSM,
+                                Type = EnSmsSenderType.Gsm,
                                 Description = "gsm",
                                 Title = "gsm"
                             };
@@ -181,9 +181,8 @@ namespace PayamakDalCore.Business
                     // The send period is always one day; the item carries no value for it.
                     cmd.Parameters.AddWithValue("GsmSendPeriodDays", 1);
                     cmd.Parameters.AddWithValue("Token", item.Token);
-                    // MetaData is serialised to JSON here, and LoadData parses it back, so both
-                    // sides must agree on the SmsNetAccountMetaData shape.
-                    cmd.Parameters.AddWithValue("MetaData", item.MetaData.ToStringJson(false));
+                    // MetaData is the account's JSON text; LoadData reads it back as it is.
+                    cmd.Parameters.AddWithValue("MetaData", (object)item.MetaData ?? DBNull.Value);
                     cmd.CommandType = CommandType.StoredProcedure;
                     await cn.OpenAsync(new CancellationTokenSource(60 * 1000).Token);
                     // Whatever the procedure returns is discarded; success only means no
@@ -240,7 +239,7 @@ namespace PayamakDalCore.Business
                     GSMPDUMode = gsmPDUMode,
                     GSM_On_Sendeng_Message = onsending,
                     GSM_Connection = isConnect,
-                    Type = EnSmsSenderType.GSM,
+                    Type = EnSmsSenderType.Gsm,
                     Description = Desciption
                 };
                 return ret;
@@ -298,7 +297,7 @@ namespace PayamakDalCore.Business
                 };
                 // MetaData and Token stay at their defaults when the columns are null.
                 if (reader["MetaData"] != DBNull.Value)
-                    ret.MetaData = reader["MetaData"].ToString().FromJson<SmsNetAccountMetaData>();
+                    ret.MetaData = reader["MetaData"].ToString();
                 if (reader["Token"] != DBNull.Value)
                     ret.Token = reader["Token"].ToString();
                 return ret;

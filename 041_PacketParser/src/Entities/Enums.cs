@@ -685,6 +685,8 @@ namespace PacketParser.Entities
         Gerdeshgari = 226,
         // The site-management panel that runs the scripts the site sends (033 ClsScripts' default source).
         UserContol = 227,
+        // The SMS service's data layer (023 PayamakDalCore): its setup scripts.
+        DALBankDBSchemaRecovery = 228,
     }
     public enum EnumConnectionType : short
     {

@@ -10,7 +10,6 @@ using GSMUI2.DTO;
 using LordaZo.DTO;
 
 using System;
-using PacketParser.Payamak.DTO;
 using PayamakDalCore.Business;
 using PayamakDalCore.Mapper;
 

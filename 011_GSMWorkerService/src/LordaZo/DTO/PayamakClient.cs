@@ -1,4 +1,3 @@
-using PacketParser.Globals;
 using PacketParser.Payamak.Client;
 using PacketParser.Payamak.Models;
 using PacketParser.Payamak.Entities;

@@ -243,7 +243,7 @@ public class SentController : ControllerBase
                 
             // The count route value is passed straight through; what zero or a negative value
             // yields is decided by SmsSent.
-            var result = await SmsSent.GetRefrensedIdsAsync(connectionString, accid, count).ConfigureAwait(false);
+            var result = await SmsSent.GetRefrensedIdsAsync(connectionString, accid, count, HttpContext.RequestAborted).ConfigureAwait(false);
             return new PacketParser.Attendance.Entities.ApiWrapperResponseEntity<List<long>> { Status = "Success", Message = result };
         }
         catch (Exception ex)

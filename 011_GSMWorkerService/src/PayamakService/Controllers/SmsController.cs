@@ -12,7 +12,6 @@ using PacketParser.Attendance.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 
-using PacketParser.Payamak.DTO;
 
 using PayamakDalCore.Business;
 using PayamakDalCore.Mapper;
@@ -41,7 +40,7 @@ namespace PayamakService.Controllers
 
                 foreach (var message in messages)
                 {
-                    var item = await MapperAggregator.Map_MessageDto_To_SmsOutBox.MapAsync(message).ConfigureAwait(false);
+                    var item = await MapperAggregator.Map_MessageDto_To_SmsOutBox.MapAsync("", message).ConfigureAwait(false);
                     var response = await SmsOutBox.SaveAsync(connectionString, item).ConfigureAwait(false);
                 }
                 return new ApiWrapperResponseEntity<string>()
@@ -71,7 +70,7 @@ namespace PayamakService.Controllers
 
                 if (gsm.SenderNumber != "0")
                 {
-                    var account = await MapperAggregator.Map_GSMDto_TO_SMSAccount.MapAsync(gsm).ConfigureAwait(false);
+                    var account = await MapperAggregator.Map_GSMDto_TO_SMSAccount.MapAsync("", gsm).ConfigureAwait(false);
                     await SMSNet_Account.SaveAsync(connectionString, account).ConfigureAwait(false);
                 }
 
@@ -189,7 +188,7 @@ namespace PayamakService.Controllers
                 var tokenSource = new CancellationTokenSource();
 
                 var item = await SMSInBox.GetAllAsync(connectionString, tokenSource.Token).ConfigureAwait(false);
-                var inbox = await MapperAggregator.Map_SMSInBox_To_MessageDTO.MapListAsync(item).ConfigureAwait(false);
+                var inbox = await MapperAggregator.Map_SMSInBox_To_MessageDTO.MapListAsync("", item).ConfigureAwait(false);
 
                 return new ApiWrapperResponseEntity<List<Message>>()
                 {
@@ -248,7 +247,7 @@ namespace PayamakService.Controllers
 
                 var gsm = new GSM();
 
-                gsm = await MapperAggregator.Map_SMSAccount_TO_GSMDto.MapAsync(gsms, gsm).ConfigureAwait(false);
+                gsm = await MapperAggregator.Map_SMSAccount_TO_GSMDto.MapAsync("", gsms, gsm).ConfigureAwait(false);
 
                 return new ApiWrapperResponseEntity<GSM>()
                 {

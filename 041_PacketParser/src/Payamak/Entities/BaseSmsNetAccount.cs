@@ -17,6 +17,8 @@ namespace PacketParser.Payamak.Entities
         public string Title { get; set; }
         public string Password { get; set; }
         public string MetaData { get; set; }
+        /// <summary>The web provider's API key of the account (the SMS service sends and asks the credit with it).</summary>
+        public string Token { get; set; }
         public bool GSM_Connection { get; set; }
         public bool GSM_On_Sendeng_Message { get; set; }
         public bool GSMPDUMode { get; set; }

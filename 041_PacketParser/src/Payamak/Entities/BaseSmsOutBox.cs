@@ -48,5 +48,8 @@ namespace PacketParser.Payamak.Entities
         public string SenderNumber { get; set; }
 
         public int RefrencedId { get; set; }
+        /// <summary>How often the SMS service has tried to send it, and when it tries next.</summary>
+        public int TryCount { get; set; }
+        public DateTime NextTry { get; set; }
     }
 }

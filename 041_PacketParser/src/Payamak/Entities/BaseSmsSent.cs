@@ -31,6 +31,8 @@ namespace PacketParser.Payamak.Entities
         public string RefrencedIds { get; set; } = "";
 
         public string RefrenseAccountId { get; set; } = "";
+        /// <summary>The record the message was sent for (kept in RStr5; GetAllByRefrenceGuidAsync finds by it).</summary>
+        public Guid RefrenceGuid { get; set; }
 
         public string SenderNumber
         {

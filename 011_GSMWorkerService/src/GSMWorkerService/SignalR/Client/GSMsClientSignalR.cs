@@ -3,7 +3,6 @@ using GSMUI2.DTO;
 using Microsoft.AspNetCore.SignalR.Client;
 using Newtonsoft.Json;
 using PacketParser.Entities;
-using ServiceBaseLib;
 using Serilog;
 
 namespace GSMWorkerService.SignalR.Client;
@@ -16,7 +15,7 @@ public class GSMsClientSignalR : RetriableHubConnection
     {
     }
 
-    public override ServiceInfo ServiceInformation => new ServiceInfo("پیامک");
+    public ServiceInfo ServiceInformation => new ServiceInfo("پیامک");
 
     /// <summary>
     /// Handler registration is synchronous, so an already completed task is returned.

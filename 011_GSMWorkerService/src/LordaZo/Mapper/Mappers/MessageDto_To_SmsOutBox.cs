@@ -1,6 +1,5 @@
+using PacketParser;
 using PacketParser.Mapping;
-using PacketParser.PersianDateControls;
-using PacketParser.Utilities;
 using PayamakDalCore.Business;
 using PayamakService;
 

@@ -1,8 +1,8 @@
+using PacketParser;
 using PacketParser.Mapping;
-using PacketParser.PersianDateControls;
-using PacketParser.Utilities;
 using PayamakDalCore.Business;
 using PayamakService;
+using PacketParser.Payamak.Entities;
 
 namespace LordaZo.Mapper.Mappers
 {

@@ -7,7 +7,7 @@ using Microsoft.Extensions.DependencyInjection;
 using PacketParser.BusinessLayer;
 using System;
 using PacketParser.Issabel;
-using static LordaZo.SignalR.Hubs.SmsHub;
+using static PayamakService.SmsHub;
 using System.Threading;
 
 namespace LordaZo.SignalR.Hubs

@@ -36,7 +36,7 @@ internal class GsmDTO_To_SMSNet_Account : IItemAsyncMapper<GSM, SMSNet_Account>
             destination.St = source.SimNotActive ? (short)2 : (short)0;
             destination.Description = "";
             destination.Title = "";
-            destination.Type = PacketParser.Entities.EnSmsSenderType.GSM;
+            destination.Type = PacketParser.Entities.EnSmsSenderType.Gsm;
             destination.GsmCrecit = source.GsmCrecit;
             destination.GsmUpdate = source.GsmUpdate;
             destination.GsmMaxSent = source.GsmMaxSent;

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace GSMWorkerService.Tests
+{
+    /// <summary>
+    /// Starts the SMS service as its start does (Program.Main with a settings file: 127.0.0.1 and a free port, a
+    /// database that does not answer, no modem DLL) and talks to it over loopback.
+    /// </summary>
+    public sealed class SmsServiceFixture : IAsyncLifetime
+    {
+        public HttpClient Client { get; private set; }
+
+        public async Task InitializeAsync()
+        {
+            Environment.SetEnvironmentVariable("ASPNETCORE_APPLICATIONNAME", typeof(Program).Assembly.GetName().Name);
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var settings = Path.Combine(Path.GetTempPath(), $"gsm-service-{port}.json");
+            File.WriteAllText(settings, "{\"Host\":{\"Ip\":\"127.0.0.1\",\"Port\":" + port + "},\"ConnectionStrings\":{\"Default\":\"Data Source=127.0.0.1,1;Initial Catalog=Payamak;User ID=sa;Password=x;Connect Timeout=2\"}}");
+            var main = Task.Run(() => Program.Main(new[] { settings }));
+            Client = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}/"), Timeout = TimeSpan.FromSeconds(30) };
+            for (var deadline = DateTime.UtcNow.AddSeconds(60); ; await Task.Delay(200))
+            {
+                if (main.IsCompleted) throw new InvalidOperationException("The service stopped at its start");
+                try
+                {
+                    if ((await Client.GetAsync("api/v1/Health")).IsSuccessStatusCode) return;
+                }
+                catch (HttpRequestException) when (DateTime.UtcNow < deadline) { }
+            }
+        }
+
+        public Task DisposeAsync() => Task.CompletedTask;
+    }
+
+    public class SmsServiceTests : IClassFixture<SmsServiceFixture>
+    {
+        private readonly HttpClient client;
+
+        public SmsServiceTests(SmsServiceFixture fixture) => client = fixture.Client;
+
+        private static StringContent Json(string json) => new StringContent(json, Encoding.UTF8, "application/json");
+
+        [Fact]
+        public async Task HealthAndTheSmsHubAnswer()
+        {
+            Assert.Contains("\"version\"", await client.GetStringAsync("api/v1/Health"));
+            var negotiate = await client.PostAsync("SmsHub/negotiate?negotiateVersion=1", null);
+            Assert.Contains("connectionId", await negotiate.Content.ReadAsStringAsync());
+        }
+
+        /// <summary>
+        /// With no modem the send endpoint only queues the message in the outbox (here the database does not
+        /// answer: the outbox logs that) and answers at once; no worker takes it.
+        /// </summary>
+        [Fact]
+        public async Task AMessageToSendIsQueuedAndAnsweredWithNoModem()
+        {
+            var response = await client.PostAsync("api/v1/sms/send-for-contacts", Json("[{\"Text\":\"salam\",\"Mobile\":9121234567,\"SenderNumber\":\"-1\"}]"));
+            var body = await response.Content.ReadAsStringAsync();
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("\"status\":\"Success\"", body);
+        }
+
+        [Fact]
+        public async Task AMalformedRequestIsRefused()
+        {
+            var response = await client.PostAsync("api/v1/sms/send-for-contacts", Json("[{\"Text\":"));
+            Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
+        }
+    }
+}
