@@ -117,6 +117,49 @@ public class IssableTcpClient
         }
         public bool IsDisposed { get { return _isDisposed; } }
 
+        /// <summary>
+        /// A client for one PBX of the call-centre settings: its address, manager login and queues
+        /// (their titles name the queue numbers in the notices). Starts the two event-buffer
+        /// consumers and the connection watcher, then connects; a failed connect is only logged and
+        /// reported as Disconnected, so the object is still constructed and the watcher retries.
+        /// </summary>
+        public IssableTcpClient(SolvereneCallCenterBase solvereneCallCenter)
+        {
+            try
+            {
+                _solvereneCallCenter = solvereneCallCenter;
+                HostIpAddress = solvereneCallCenter.Ip;
+                PortNumber = solvereneCallCenter.Port;
+                UserName = solvereneCallCenter.UserName;
+                Password = solvereneCallCenter.Password;
+
+                WebTelegramMessage.GetNp_SupportCallCenterAlarm_bot().Sent2web($"#نمونه_ایزابل_در_حال_درست_شدن_است\r\n"
+                    + $"User:{UserName}\r\n"
+                    + "Pass:***\r\n"
+                    + $"Port:{PortNumber}\r\n"
+                    + $"Ip:{HostIpAddress}\r\n" + GetPcInfo());
+
+                _queueNumber_To_queueName = new Dictionary<string, string>();
+                foreach (var queue in solvereneCallCenter.Queues ?? new List<SolvereneQueue>())
+                    _queueNumber_To_queueName.TryAdd(queue.Number.ToString(), queue.Title);
+
+                _buffer_manager_NewExten = new BufferBlock<NewExtenEvent>();
+                _buffer_manager_Hangup = new BufferBlock<HangupEvent>();
+                _ = Task.Run(ProcessBuffer_manager_NewExtenAsync);
+                _ = Task.Run(ProcessBuffer_manager_HangupAsync);
+
+                _connectionWathcerToken = new CancellationTokenSource();
+                var watcherToken = _connectionWathcerToken.Token;
+                _ = Task.Run(() => ConnectionWatcherAsync(watcherToken));
+
+                HandleManager();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
 
 
         #endregion variables AND constructors

@@ -14,7 +14,8 @@ namespace Serilog
         public static LoggerConfiguration EventLog(this LoggerSinkConfiguration loggerConfiguration, string source,
             string logName = null, string machineName = ".", bool manageEventSource = false,
             string outputTemplate = DefaultOutputTemplate, IFormatProvider formatProvider = null,
-            LogEventLevel restrictedToMinimumLevel = LogEventLevel.Verbose)
+            LogEventLevel restrictedToMinimumLevel = LogEventLevel.Verbose,
+            Serilog.Sinks.EventLog.IEventIdProvider eventIdProvider = null)
         {
             if (loggerConfiguration == null) throw new ArgumentNullException(nameof(loggerConfiguration));
             if (source == null) throw new ArgumentNullException(nameof(source));
@@ -22,5 +23,14 @@ namespace Serilog
             return loggerConfiguration.Console(restrictedToMinimumLevel: restrictedToMinimumLevel, outputTemplate: template,
                 formatProvider: formatProvider, standardErrorFromLevel: LogEventLevel.Verbose);
         }
+    }
+}
+
+namespace Serilog.Sinks.EventLog
+{
+    /// <summary>Gives the Windows event id of an event; the console has none, so none is asked.</summary>
+    public interface IEventIdProvider
+    {
+        ushort ComputeEventId(LogEvent logEvent);
     }
 }

@@ -685,6 +685,8 @@ namespace PacketParser.Entities
         Gerdeshgari = 226,
         // The site-management panel that runs the scripts the site sends (033 ClsScripts' default source).
         UserContol = 227,
+        // The call-centre service (017 IssabelCore): its log source and event-log name.
+        Telvebex_Issabel = 228,
     }
     public enum EnumConnectionType : short
     {

@@ -3,7 +3,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs.Crm.CallCenter;
-using PacketParser.Extensions;
 using PacketParser.Issabel;
 using Serilog;
 
@@ -122,24 +121,25 @@ public class QueueSemaphore
             // The lookup uses the number as normalized by WebTafsilNumbers, not the raw caller id.
             var res = await WebCus.GetByNumberAsync(tafsilNumber.CalcedNumber, token);
 
-            if (res.HasError)
+            // GetByNumberAsync gives null when the API call fails (it logs why), else the matches.
+            if (res == null)
             {
-                return $"خطا در فراخوانی api بیرونی جهت دریافت مشخصات مشتری\r\n❌❌❌Errro: {res.ErrorMessage}";
+                return $"خطا در فراخوانی api بیرونی جهت دریافت مشخصات مشتری\r\n❌❌❌";
             }
 
-            if (res.value == null || !res.value.Any())
+            if (!res.Any())
             {
                 return $"⁉️ مشتری با شماره تماس \r\n{tafsilNumber.CalcedNumber}\r\n" +
                     $"#در_سیستم_یافت_نشد.";
             }
             else if (res.Count == 1)
             {
-                return $"👤 {res.value.Single().FullName.FixForTelegram()}";
+                return $"👤 {res.Single().FullName.FixForTelegram()}";
             }
             else
             {
                 return
-                    $"#بیش_از_یک_نفر_با_این_اطلاعات_تماس_در_سیستم_یافت_شد\r\n{string.Join("\r\n", res.value.Select(p => $"👤 {p.FullName.FixForTelegram()}"))}";
+                    $"#بیش_از_یک_نفر_با_این_اطلاعات_تماس_در_سیستم_یافت_شد\r\n{string.Join("\r\n", res.Select(p => $"👤 {p.FullName.FixForTelegram()}"))}";
             }
         }
         catch (Exception ex)

@@ -1,17 +1,13 @@
-using AsterNET.Manager.Event;
 using IssabelCore.Business;
 using IssabelCore.Dal;
-using IssabelCore.IssabelCore.EventArg;
 using IssabelCore.SignalRHub;
 using IssabelCore.TcpLayer;
-using IssabelCore.Utilities;
 using Microsoft.AspNetCore.SignalR;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.CRM.CallCenter.Asterisk;
 using PacketParser.EventArgs.Connection;
 using PacketParser.EventArgs.Crm.CallCenter;
-using PacketParser.Ioc;
 using PacketParser.Issabel;
 using Serilog;
 using System.Text;
@@ -23,7 +19,7 @@ namespace ConsoleApp1.SignalRHub
 
 
 
-    public class CallCenterHub : Hub
+    public partial class CallCenterHub : Hub
     {
         private static long _serverSetCount = 0;
         private static CallCenterHub _server;

@@ -22,8 +22,9 @@ using IssabelCore.TcpLayer;
 
 namespace ConsoleApp1.SignalRHub
 {
-    public class CallCenterHub : Microsoft.AspNetCore.SignalR.Hub
+    public partial class CallCenterHub : Microsoft.AspNetCore.SignalR.Hub
     {
+#if OTHER_VERSION // repeats of the members 017's CallCenterHub piece holds (built there); this piece adds the NewState and AgentConnect messages
         private static long _serverSetCount = 0;
         private static CallCenterHub _server;
         private static SemaphoreSlim _connectSemaphore = new SemaphoreSlim(1, 1);
@@ -301,6 +302,7 @@ namespace ConsoleApp1.SignalRHub
                 return ret;
             }
         }
+#endif
 
         public async Task<ReturnedSaveFuncInfo> OnIssableEvent_NewState(AsteriskNewStateEventArgs e)
         {
@@ -317,6 +319,7 @@ namespace ConsoleApp1.SignalRHub
             }
         }
 
+#if OTHER_VERSION // repeats, as above
         public async Task<ReturnedSaveFuncInfo> OnIssableEvent_QueueCallerJoin(AsteriskQueueCallerJoinEventArgs e)
         {
             using (var monitor = new JaegerMonitor("OnIssableEvent_QueueCallerJoin"))
@@ -387,6 +390,7 @@ namespace ConsoleApp1.SignalRHub
                 catch (Exception err) { Log.Error(err, ""); }
             }
         }
+#endif
 
         public async Task<ReturnedSaveFuncInfo> OnAgentConnectEvent(AsteriskAgentConnectEventArgs ea)
         {

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Enums;
 
 namespace IssabelCore.SignalRHub.AccountingHub.CallingLog
 {

@@ -5,7 +5,6 @@ using PacketParser.Filters.Crm;
 using IssabelCore.SignalRHub.AccountingHub;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using PacketParser.Enums;
 using System.Threading;
 
 namespace IssabelCore.SignalRHub.AccountingHub.CallingLog

@@ -1,6 +1,4 @@
-using PacketParser.DataAccess.DapperBase;
 using PacketParser.BusinessLayer;
-using PacketParser.DataAccess;
 using PacketParser.Entities;
 using Serilog;
 using Microsoft.AspNetCore.SignalR;

@@ -1,8 +1,6 @@
 using Microsoft.AspNetCore.SignalR;
-using PacketParser.DataAccess;
 using PacketParser.Entities;
 using PacketParser.BusinessLayer;
-using PacketParser.DataAccess.DapperBase;
 using Serilog;
 
 namespace IssabelCore.SignalRHub.AccountingHub.CusGroup

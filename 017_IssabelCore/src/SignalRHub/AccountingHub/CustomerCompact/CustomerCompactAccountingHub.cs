@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.SignalR;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Classes;
 using PacketParser.Entities;
 
 using Serilog;

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.SignalR;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Classes;
 using PacketParser.Entities;
 using PacketParser.Entities.WordPress;
 
@@ -103,6 +102,33 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerRole
                 if (CustomerRoleAccountingHub.Server == null)
                     return;
                 await CustomerRoleAccountingHub.Server.GetAllAsync(status, token, tranName);
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "");
+            }
+        }
+
+        public async Task GetResponseAsync(WebCustomerRole e)
+        {
+            try
+            {
+                await _clients.Caller.SendAsync("OnGetAsync", e);
+            }
+            catch (Exception e2)
+            {
+                Log.Error(e2, "");
+            }
+        }
+
+        public async Task GetAsync(Guid guid, CancellationToken token, string tranName)
+        {
+            try
+            {
+                SetServer(this);
+                if (CustomerRoleAccountingHub.Server == null)
+                    return;
+                await CustomerRoleAccountingHub.Server.GetAsync(guid, token, tranName);
             }
             catch (Exception e)
             {

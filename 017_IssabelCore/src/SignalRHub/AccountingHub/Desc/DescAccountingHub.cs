@@ -112,5 +112,32 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
 
             }
         }
+        public async Task GetAllWithSectionResponse(List<WebDesc> e)
+        {
+            try
+            {
+                SetServer(this);
+                if (DescClientHub.Server == null) return;
+
+                await DescClientHub.Server.GetAllWithSectionResponse(e);
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+
+            }
+        }
+        public async Task GetAllWithSectionAsync(DescSection section, bool? status, CancellationToken token, string tranName)
+        {
+            try
+            {
+                await Clients.All.SendAsync("OnGetAllWithSectionItems", section, status, token, tranName);
+            }
+            catch (Exception e)
+            {
+                Serilog.Log.Error(e, "");
+
+            }
+        }
     }
 }

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using static Database.Dapper.DataBase;
 
 namespace IssabelCore.SignalRHub.AccountingHub.FileInfo
 {

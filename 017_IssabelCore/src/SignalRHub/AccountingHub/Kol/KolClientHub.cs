@@ -1,5 +1,3 @@
-using Database.Dapper;
-using InfraStructure;
 using Microsoft.AspNetCore.SignalR;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -7,7 +5,6 @@ using Serilog;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using static Database.Dapper.DataBase;
 
 namespace IssabelCore.SignalRHub.AccountingHub.Kol
 {

@@ -5,7 +5,6 @@ using Serilog;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using static Database.Dapper.DataBase;
 
 namespace IssabelCore.SignalRHub.AccountingHub.LocalSetting
 {

@@ -116,7 +116,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
 		}
 
 
-		internal async void NextCodeInGroupAsync(Guid tfGuid, EnSuggestionType suggestionMode, CancellationToken token, string tranName)
+		internal async Task NextCodeInGroupAsync(Guid tfGuid, EnSuggestionType suggestionMode, CancellationToken token, string tranName)
 		{
 			try { await Clients.All.SendAsync("OnNextCodeInGroupAsync", tfGuid, suggestionMode, token, tranName); }
 			catch (Exception ex) { Log.Error(ex, ""); }
@@ -135,7 +135,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
 			}
 		}
 
-		internal async void GetByTypeAndCodeAsync(HesabType hesabType, long code, CancellationToken token, string tranName)
+		internal async Task GetByTypeAndCodeAsync(HesabType hesabType, long code, CancellationToken token, string tranName)
 		{
 			try { await Clients.All.SendAsync("OnGetByTypeAndCodeAsync", hesabType, code, token, tranName); }
 			catch (Exception ex) { Log.Error(ex, ""); }

@@ -2,7 +2,6 @@ using IssabelCore.SignalRHub.AccountingHub.UserAcc;
 using Microsoft.AspNetCore.SignalR;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.FilterBanks;
 using PacketParser.Filters;
 using Serilog;
 using System;

@@ -1,10 +1,7 @@
 using Microsoft.AspNetCore.SignalR;
 using PacketParser.BusinessLayer;
-using PacketParser.DataAccess;
 using PacketParser.Entities;
 using PacketParser.Entities.WordPress;
-using PacketParser.Enums;
-using PacketParser.Logger;
 using Serilog;
 using System;
 using System.Collections.Generic;

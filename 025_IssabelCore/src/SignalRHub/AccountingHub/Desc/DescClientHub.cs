@@ -1,9 +1,6 @@
 using Microsoft.AspNetCore.SignalR;
 using PacketParser.BusinessLayer;
-using PacketParser.DataAccess;
 using PacketParser.Entities;
-using PacketParser.Enums;
-using PacketParser.Logger;
 using Serilog;
 using System;
 using System.Collections.Generic;
