@@ -110,9 +110,9 @@ public class IssableTcpClient
         {
             get
             {
-                // Throws NullReferenceException while no manager exists, for example after a
-                // failed connect.
-                return manager.IsConnected();
+                // False while no manager exists, for example after a failed connect (the hub
+                // sends this client as the sender of its status message, reading this property).
+                return manager != null && manager.IsConnected();
             }
         }
         public bool IsDisposed { get { return _isDisposed; } }
