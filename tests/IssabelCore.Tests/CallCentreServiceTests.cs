@@ -132,30 +132,7 @@ namespace IssabelCore.Tests
         [Fact]
         public async Task PbxCallEventsReachTheDesktopAsTheHubMessagesTheCodeSends()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            var login = new TaskCompletionSource<Dictionary<string, string>>();
-            var testDone = new TaskCompletionSource<bool>();
-            var pbx = Task.Run(async () =>
-            {
-                using var socket = await listener.AcceptTcpClientAsync();
-                var stream = socket.GetStream();
-                var reader = new StreamReader(stream, Encoding.ASCII);
-                var writer = new StreamWriter(stream, Encoding.ASCII) { AutoFlush = true };
-                await writer.WriteAsync("Asterisk Call Manager/2.10.3\r\n");
-                var action = new Dictionary<string, string>();
-                string line;
-                while (!string.IsNullOrEmpty(line = await reader.ReadLineAsync()))
-                    action[line.Substring(0, line.IndexOf(':'))] = line.Substring(line.IndexOf(':') + 1).Trim();
-                login.TrySetResult(action);
-                await writer.WriteAsync($"Response: Success\r\nActionID: {action["ActionID"]}\r\nMessage: Authentication accepted\r\n\r\n");
-                await writer.WriteAsync("Event: QueueCallerJoin\r\nPrivilege: call,all\r\nChannel: SIP/trunk-00000001\r\n" +
-                    "CallerIDNum: 09120000000\r\nUniqueid: 1700000000.1\r\nLinkedid: 1700000000.1\r\nQueue: 600\r\nPosition: 1\r\nCount: 1\r\n\r\n");
-                await writer.WriteAsync("Event: Hangup\r\nChannel: SIP/trunk-00000001\r\nUniqueid: 1700000000.1\r\n" +
-                    "Linkedid: 1700000000.1\r\nCause: 16\r\nCause-txt: Normal Clearing\r\n\r\n");
-                await testDone.Task;
-            });
+            using var pbx = new LoopbackPbx();
             var desktop = new IssabelClient(Guid.NewGuid().ToString(), _service.BaseUrl + "/IssableHub", Log.Logger);
             var joined = new TaskCompletionSource<AsteriskQueueCallerJoinEventArgs>();
             var hungUp = new TaskCompletionSource<AsteriskHangupEventArgs>();
@@ -163,13 +140,18 @@ namespace IssabelCore.Tests
             desktop.OnAsteriskHangup += (sender, e) => { hungUp.TrySetResult(e); return Task.CompletedTask; };
             try
             {
-                var saved = await desktop.SetCallCenterSettings(Pbx(port));
+                // The service logs in while it answers the settings call.
+                var answered = pbx.LoginAsync();
+                var saved = await desktop.SetCallCenterSettings(Pbx(pbx.Port));
                 Assert.False(saved.HasError, saved.ErrorMessage);
 
-                var action = await login.Task.WaitAsync(Wait);
-                Assert.Equal("Login", action["Action"]);
-                Assert.Equal("admin", action["Username"]);
-                Assert.Equal("secret", action["Secret"]);
+                var login = await answered;
+                Assert.Equal("admin", login["Username"]);
+                Assert.Equal("secret", login["Secret"]);
+                await pbx.WriteAsync("Event: QueueCallerJoin\r\nPrivilege: call,all\r\nChannel: SIP/trunk-00000001\r\n" +
+                    "CallerIDNum: 09120000000\r\nUniqueid: 1700000000.1\r\nLinkedid: 1700000000.1\r\nQueue: 600\r\nPosition: 1\r\nCount: 1\r\n\r\n");
+                await pbx.WriteAsync("Event: Hangup\r\nChannel: SIP/trunk-00000001\r\nUniqueid: 1700000000.1\r\n" +
+                    "Linkedid: 1700000000.1\r\nCause: 16\r\nCause-txt: Normal Clearing\r\n\r\n");
 
                 var join = await joined.Task.WaitAsync(Wait);
                 Assert.Equal("600", join.Queue);
@@ -194,9 +176,87 @@ namespace IssabelCore.Tests
             }
             finally
             {
-                testDone.TrySetResult(true);
                 await desktop.DisposeAsync();
-                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public async Task DesktopsInternalCallIsOriginatedOnThePbx()
+        {
+            using var pbx = new LoopbackPbx();
+            var desktop = new IssabelClient(Guid.NewGuid().ToString(), _service.BaseUrl + "/IssableHub", Log.Logger);
+            try
+            {
+                var answered = pbx.LoginAsync();
+                Assert.False((await desktop.SetCallCenterSettings(Pbx(pbx.Port))).HasError);
+                await answered;
+
+                var sent = await desktop.MakeInternalCall(new PacketParser.EventArgs.Crm.CallCenter.MakeInternalCallEventArgs
+                {
+                    CallCenterIp = "127.0.0.1", CallCenterPort = pbx.Port, Caller = "101", CallTo = "102"
+                });
+
+                Assert.False(sent.HasError, sent.ErrorMessage);
+                var originate = await pbx.ReadActionAsync();
+                Assert.Equal("Originate", originate["Action"]);
+                Assert.Equal("SIP/101", originate["Channel"]);
+                Assert.Equal("102", originate["Exten"]);
+                Assert.Equal("default", originate["Context"]);
+                Assert.Equal("false", originate["Async"]);
+                await pbx.WriteAsync($"Response: Success\r\nActionID: {originate["ActionID"]}\r\nMessage: Originate successfully queued\r\n\r\n");
+            }
+            finally
+            {
+                await desktop.DisposeAsync();
+            }
+        }
+
+        /// <summary>
+        /// The PBX's side of the Asterisk manager link on a loopback port: the banner, the answer
+        /// to Login, then whatever the test writes; actions are read as "Key: Value" lines.
+        /// </summary>
+        private sealed class LoopbackPbx : IDisposable
+        {
+            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+            private TcpClient _socket;
+            private StreamReader _reader;
+            private StreamWriter _writer;
+
+            public LoopbackPbx()
+            {
+                _listener.Start();
+                Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
+            }
+
+            public int Port { get; }
+
+            public async Task<Dictionary<string, string>> LoginAsync()
+            {
+                _socket = await _listener.AcceptTcpClientAsync().WaitAsync(Wait);
+                _reader = new StreamReader(_socket.GetStream(), Encoding.ASCII);
+                _writer = new StreamWriter(_socket.GetStream(), Encoding.ASCII) { AutoFlush = true };
+                await WriteAsync("Asterisk Call Manager/2.10.3\r\n");
+                var login = await ReadActionAsync();
+                Assert.Equal("Login", login["Action"]);
+                await WriteAsync($"Response: Success\r\nActionID: {login["ActionID"]}\r\nMessage: Authentication accepted\r\n\r\n");
+                return login;
+            }
+
+            public async Task<Dictionary<string, string>> ReadActionAsync()
+            {
+                var action = new Dictionary<string, string>();
+                string line;
+                while (!string.IsNullOrEmpty(line = await _reader.ReadLineAsync().WaitAsync(Wait)))
+                    action[line.Substring(0, line.IndexOf(':'))] = line.Substring(line.IndexOf(':') + 1).Trim();
+                return action;
+            }
+
+            public Task WriteAsync(string text) => _writer.WriteAsync(text);
+
+            public void Dispose()
+            {
+                _socket?.Dispose();
+                _listener.Stop();
             }
         }
     }
