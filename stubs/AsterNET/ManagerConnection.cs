@@ -179,13 +179,9 @@ namespace AsterNET.NetStandard.Manager
                         Dispatch(name, packet);
                 }
             }
-            catch (Exception) when (!_reading)
+            catch (Exception)
             {
-                // Disconnect closed the stream under the reader.
-            }
-            catch (IOException)
-            {
-                // The PBX closed the link.
+                // The PBX or Disconnect closed the link, or it could not be read: the link ends.
             }
             finally
             {
@@ -240,7 +236,7 @@ namespace AsterNET.NetStandard.Manager
                     {
                         property.SetValue(e, Convert.ChangeType(text, property.PropertyType, CultureInfo.InvariantCulture));
                     }
-                    catch (FormatException)
+                    catch (Exception)
                     {
                         // A field the PBX sent in another form keeps its default; Attributes holds the text.
                     }
