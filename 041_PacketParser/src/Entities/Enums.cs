@@ -685,8 +685,10 @@ namespace PacketParser.Entities
         Gerdeshgari = 226,
         // The site-management panel that runs the scripts the site sends (033 ClsScripts' default source).
         UserContol = 227,
+        // The call-centre service (017 IssabelCore): its log source and event-log name.
+        Telvebex_Issabel = 228,
         // The SMS service's data layer (023 PayamakDalCore): its setup scripts.
-        DALBankDBSchemaRecovery = 228,
+        DALBankDBSchemaRecovery = 229,
     }
     public enum EnumConnectionType : short
     {
