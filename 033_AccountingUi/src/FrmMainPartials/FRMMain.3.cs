@@ -345,6 +345,8 @@ namespace AccountingUi.FrmMainPartials
 
                 Opacity = 1;
                 timer_SetFormParameters.Enabled = false;
+                // The title, the menus the licence level and the user's rights open (as frmHotelMain loads).
+                await Master.LoadAsync(await LocalSettingBusiness.GetSettingAsync(ContextGuid));
                 await OnMainInit(_source, Token, null);
                 var currentUser = await (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).GetUserAsync();
                 if (currentUser.UserAccess.Check.Check_Yadavari)
