@@ -1184,6 +1184,9 @@ namespace AccountingUi.FrmMainPartials
             this.menuStrip1.Dock = DockStyle.Top;
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.RightToLeft = RightToLeft.Yes;
+            // The strip is black (MyColorTableForMainMenu), its drop-downs white: the top-level items are drawn white.
+            foreach (ToolStripItem item in this.menuStrip1.Items)
+                item.ForeColor = Color.White;
             this.CMSShow.Name = "CMSShow";
             this.mnuNotification.Name = "mnuNotification";
             this.cmOtherDatabases.Name = "cmOtherDatabases";

@@ -33,12 +33,13 @@ namespace EntityCache.Business.Accounting
         }
 
         /// <summary>
-        /// Status null returns every type.
+        /// Status null returns every type. The read runs on the thread pool, so a caller on the UI thread
+        /// does not wait on a continuation that needs that thread.
         /// </summary>
         public static List<HesabTypeBusiness> GetAll(string contextGuid, bool? status = null, CancellationToken token = default, string tranName = "")
         {
-            return ClsCache.GetCache(contextGuid).CacheRepository.IHesabType.GetAllAsync(status, token, tranName)
-                .ConfigureAwait(false).GetAwaiter().GetResult()?.ToList() ?? new List<HesabTypeBusiness>();
+            return Task.Run(() => ClsCache.GetCache(contextGuid).CacheRepository.IHesabType.GetAllAsync(status, token, tranName))
+                .GetAwaiter().GetResult()?.ToList() ?? new List<HesabTypeBusiness>();
         }
 
         /// <summary>

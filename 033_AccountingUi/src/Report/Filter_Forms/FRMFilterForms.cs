@@ -179,6 +179,14 @@ namespace AccountingUi.Report.Filter_Forms
                     case ENFilterType.Gardesh_Hazine:
                         Text = PacketParser.Utilities.GetTranslate("گزارش گردش عملکرد هزینه ");
                         break;
+                    // The cash box is picked as the other version's piece (.2, SandoghCompare) picks it.
+                    case ENFilterType.Sandogh:
+                        var frmSandogh = new AccountingUi.Sandogh.FRMSandoghMain(ContextGuid, true, Access);
+                        if (frmSandogh.ShowDialog(this) == DialogResult.OK)
+                            SelectedGuid = frmSandogh.Guid;
+                        var sandogh = await SandoghBusiness.GetAsync(ContextGuid, SelectedGuid, default);
+                        Text = PacketParser.Utilities.GetTranslate("گزارش گردش عملکرد صندوق ") + sandogh?.Name;
+                        break;
                     case ENFilterType.Gardesh_Bardasht:
                         break;
                     case ENFilterType.Gardesh_Hesab:
@@ -457,6 +465,7 @@ namespace AccountingUi.Report.Filter_Forms
                         break;
                     case ENFilterType.Gardesh_Shakhs:
                     case ENFilterType.Sanad:
+                    case ENFilterType.Sandogh:
                         // SelectedGuid is resolved as a tafsil account of the Accounting system.
                         // If none is found, an error is shown and no report opens.
                         var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Accounting, SelectedGuid);
