@@ -179,7 +179,15 @@ namespace AccountingUi.Report.Filter_Forms
                     case ENFilterType.Gardesh_Hazine:
                         Text = PacketParser.Utilities.GetTranslate("گزارش گردش عملکرد هزینه ");
                         break;
-                    // The cash box is picked as the other version's piece (.2, SandoghCompare) picks it.
+                    // The cash box and the bank account are picked as the other version's piece (.2, SandoghCompare and
+                    // BankCompare) picks them.
+                    case ENFilterType.Bank:
+                        var frmBank = new FrmBankHesabMain(ContextGuid, Access, true, false);
+                        if (frmBank.ShowDialog(this) == DialogResult.OK)
+                            SelectedGuid = frmBank.SelectedGuid;
+                        var bank = await BankBusiness.GetAsync(ContextGuid, SelectedGuid, System.Threading.CancellationToken.None);
+                        Text = PacketParser.Utilities.GetTranslate("گزارش گردش عملکرد بانک ") + bank?.Name;
+                        break;
                     case ENFilterType.Sandogh:
                         var frmSandogh = new AccountingUi.Sandogh.FRMSandoghMain(ContextGuid, true, Access);
                         if (frmSandogh.ShowDialog(this) == DialogResult.OK)
@@ -466,6 +474,7 @@ namespace AccountingUi.Report.Filter_Forms
                     case ENFilterType.Gardesh_Shakhs:
                     case ENFilterType.Sanad:
                     case ENFilterType.Sandogh:
+                    case ENFilterType.Bank:
                         // SelectedGuid is resolved as a tafsil account of the Accounting system.
                         // If none is found, an error is shown and no report opens.
                         var tafsil = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Accounting, SelectedGuid);
