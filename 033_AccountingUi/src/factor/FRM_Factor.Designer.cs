@@ -340,7 +340,7 @@ namespace AccountingUi.factor
             LB_Tasviye = new Label { AutoSize = true, Text = "روز تسویه" };
             pnlFooter.Controls.Add(LB_Tasviye);
             pnlFooter.Controls.Add(TXTTasviye);
-            GroupBox_Khazane = Add(pnlFooter, new GroupBox { Text = "خزانه", AutoSize = true });
+            GroupBox_Khazane = Add(pnlFooter, new GroupBox { Text = "خزانه", Size = new Size(210, 140) }); // a fixed size: an auto-sized box grows without end around its docked grid
             BTN_AddKhazane = Add(GroupBox_Khazane, new Button { Dock = DockStyle.Top, AutoSize = true }, "دریافت / پرداخت (F8)");
             cmbCheques = Add(GroupBox_Khazane, new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, Visible = false });
             dgvCheckStatus = new DataGridView { Height = 80, Width = 200, ReadOnly = true, AllowUserToAddRows = false };
