@@ -11,7 +11,6 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
 using Serilog;
-using WebErrorLog = PacketParser.Entities.WebErrorLog.ErrorLogInstance;
 namespace TimeAttendanceDAL
 {
     /// <summary>
@@ -91,7 +90,7 @@ namespace TimeAttendanceDAL
             }
             catch (Exception ex)
             {
-                WebErrorLog.StartLog(ex);
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
                 throw;
             }
             finally
@@ -146,7 +145,7 @@ namespace TimeAttendanceDAL
             }
             catch (Exception ex)
             {
-                WebErrorLog.StartLog(ex);
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
                 throw;
             }
         }
@@ -197,7 +196,7 @@ namespace TimeAttendanceDAL
             }
             catch (Exception ex)
             {
-                WebErrorLog.StartLog(ex);
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
                 throw;
             }
         }
@@ -218,7 +217,7 @@ namespace TimeAttendanceDAL
             }
             catch (Exception ex)
             {
-                WebErrorLog.StartLog(ex);
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
                 throw;
             }
         }

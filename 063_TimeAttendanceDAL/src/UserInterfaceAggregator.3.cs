@@ -12,7 +12,6 @@ using Serilog;
 using  EntityCache.Utilities;
 using FormCustom;
 
-using  TimeAttendanceDAL.Properties;
 
 
 namespace TimeAttendanceDAL

@@ -18,6 +18,7 @@ namespace TimeAttendanceDAL
             set { }
         }
 
+#if OTHER_VERSION // repeats UserInterfaceAggregator.cs's constructor and AfterCacheInitialized (which also load the status icons)
         public async Task AfterCacheInitialized()
         {
         }
@@ -33,5 +34,6 @@ namespace TimeAttendanceDAL
             DbMigrator = null;
             TransferDefault = new TransferDefault(false);
         }
+#endif
     }
 }

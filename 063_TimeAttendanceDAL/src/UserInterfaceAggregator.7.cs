@@ -3,7 +3,6 @@ using System;
 using System.Threading.Tasks;
 using TimeAttendanceDAL.Utility;
 using PacketParser;
-using PacketParser.Logger;
 using PacketParser.DefaultsCoding;
 
 namespace TimeAttendanceDAL

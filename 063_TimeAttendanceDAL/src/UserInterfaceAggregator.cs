@@ -2,10 +2,7 @@ using JallaLio.Persistence.Aggregator;
 
 using EntityCache;
 using EntityCache.Core;
-using EntityCache.Interfaces.Aggregate;
-using EntityCache.Interfaces.Postgres;
 using EntityCache.Interfaces.Sync;
-using EntityCache.Interfaces.Sync.External.Executor.Parser;
 using EntityCache.Utilities;
 
 using FormCustom;
@@ -13,11 +10,10 @@ using FormCustom;
 using PacketParser.BusinessLayer;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 
 using Serilog;
 
-using TimeAttendanceDAL.Services;
 
 using TimeAttendanceDevices;
 

@@ -45,7 +45,7 @@ public class ActivexWrapper : IDisposable
             await Task.Delay(1000);
             if (_form == null)
                 await Task.Delay(5000);
-            return _form?.SbxpcControl.Connnect() ?? false;
+            return _form?.Connect() ?? false;
         }
         catch (Exception ex)
         {

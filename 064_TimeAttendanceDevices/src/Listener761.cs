@@ -39,7 +39,7 @@ namespace TimeAttendanceDevices
 
                 System.Diagnostics.Debug.WriteLine("Request Body: " + requestBody);
                 var parser761 = new NP761VisibleLightPacketParser(dalSaveTaradod);
-                ReturnedSaveFuncInfo resul = await parser761.ParseAsync(contextGuid, requestBody);
+                ReturnedSaveFuncInfo resul = await parser761.ParseAsync(contextGuid, requestBody, default);
 
                 string responseString;
                 if (!resul.HasError)

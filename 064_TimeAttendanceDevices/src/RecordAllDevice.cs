@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Serilog;
 using TimeAttendanceDevices.IxvaTec;
 using static TimeAttendanceDevices.IxvaTec.DynamicSybenixInfo;
-using TimeAttendanceDevices.DALNENORZk;
 
 
 namespace TimeAttendanceDevices

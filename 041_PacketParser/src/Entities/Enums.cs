@@ -806,7 +806,10 @@ namespace PacketParser.Entities
         [PersianName("Information")]
         Information = 18,
         [PersianName("Reception")]
-        Reception = 19
+        Reception = 19,
+        // The time-attendance program's log of the notifications it shows (063 Utility).
+        [PersianName("LogUi")]
+        LogUi = 20
 
     }
 
@@ -1627,6 +1630,8 @@ namespace PacketParser.Entities
         BackEnd = 294,
         // The invoice window (033 FRM_Factor.13 SelectCustomerAsync) reads the visitor/supervisor names for its prompt under this system.
         DorvoVex = 295,
+        // The time-attendance program's checks of this machine's settings (063 Utility's IP and port checks).
+        LocalSystem = 296,
     }
     public enum EnDataType : short
     {

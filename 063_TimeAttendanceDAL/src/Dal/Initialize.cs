@@ -3,15 +3,12 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using TimeAttendanceDAL.Dal.Audit;
-using TimeAttendanceDAL.Dal.Report;
 
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.BusinessLayer;
 using System.Net;
 using TBitmap = System.Drawing.Bitmap;
-using PacketParser.Attendance.LaborLaw;
 using TimeAttendanceDAL.Dal.Salary;
 
 namespace TimeAttendanceDAL.Dal

@@ -5,13 +5,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using JallaLio;
 using JallaLio.AssistanceClasses;
-using JallaLio.DataLayerException;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DataLayer;
 using PacketParser.Entities;
-using PacketParser.Interfaces;
-using PacketParser.Native.Extensions;
 
 namespace TimeAttendanceDAL.Database
 {

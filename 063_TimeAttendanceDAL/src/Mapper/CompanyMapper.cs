@@ -12,7 +12,7 @@ namespace TimeAttendanceDAL.Mapper
     /// Maps a stored Company onto a WebAttCompany field by field; no value is transformed, so both
     /// types must keep these members in step.
     /// </summary>
-    public class CompanyMapper : ICustomAsyncMapper<Company, WebAttCompany>
+    public class CompanyMapper : IItemAsyncMapper<Company, WebAttCompany>
     {
         public static CompanyMapper Instance { get; } = new CompanyMapper();
 

@@ -12,7 +12,7 @@ namespace TimeAttendanceDAL.Mapper
     /// Maps one contract pay item, including its tax and insurance flags, which are read
     /// asynchronously from the source.
     /// </summary>
-    public class ContractDetailMapper : ICustomAsyncMapper<GharardadDetNew, WebAttContractDetail>
+    public class ContractDetailMapper : IItemAsyncMapper<GharardadDetNew, WebAttContractDetail>
     {
         public static ContractDetailMapper Instance { get; } =
             new ContractDetailMapper();

@@ -12,7 +12,7 @@ namespace TimeAttendanceDAL.Mapper
     /// Maps a contract with its pay rates, insurance accounts, pay items and employer company into
     /// one web object.
     /// </summary>
-    public class ContractMapper : ICustomAsyncMapper<GharardadNew, WebAttContract
+    public class ContractMapper : IItemAsyncMapper<GharardadNew, WebAttContract
     >
     {
         public static ContractMapper Instance { get; } = new ContractMapper();

@@ -13,7 +13,7 @@ namespace TimeAttendanceDAL.Mapper
     /// personal mapper.
     /// </summary>
     public class
-        CoupleTaradodMapper : ICustomAsyncMapper<CoupleTaradod, WebAttCoupleTaradod>
+        CoupleTaradodMapper : IItemAsyncMapper<CoupleTaradod, WebAttCoupleTaradod>
     {
         public static CoupleTaradodMapper Instance { get; } = new CoupleTaradodMapper();
 

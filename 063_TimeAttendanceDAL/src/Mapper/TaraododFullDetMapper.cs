@@ -1,6 +1,5 @@
 using PacketParser.Entities.Attendance;
 using PacketParser.Mapping;
-using PacketParser.XmlCacheMerger;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using EntityCache.Business.Attendance;
 using PacketParser.Mapping;
 using TimeAttendanceDAL.Dal.Taradod;
-using LK.ExtensionMethods;
 using PacketParser;
 using TimeAttendanceDAL.Enums;
 

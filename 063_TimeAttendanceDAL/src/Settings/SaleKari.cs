@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using PacketParser.ResourceManagement;
+using static PacketParser.ResourceManagement;
 using SmartAssembly.Attributes;
 using TimeAttendanceDAL.Dal.Other;
 

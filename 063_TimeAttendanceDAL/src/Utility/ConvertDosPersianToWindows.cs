@@ -18,7 +18,7 @@ namespace TimeAttendanceDAL.Utility
         /// </summary>
         public string GetUnicodeStr(string dosStr)
         {
-            var charA = dosStr.ToCharArray().Reverse();
+            var charA = Enumerable.Reverse(dosStr.ToCharArray());
             dosStr = new string(charA.ToArray());
             string newValue = " " + dosStr + " ";
 

@@ -4,9 +4,8 @@ using FormCustom;
 using PacketParser.Assistance.MultiLingual;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Logger;
-using PacketParser.PersianNameAttribute;
-using PacketParser.ResourceManagement;
+using static PacketParser.PersianNameAttribute;
+using static PacketParser.ResourceManagement;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -30,11 +29,8 @@ using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Dal.User;
-using TimeAttendanceDAL.DataConvertor;
 using TimeAttendanceDAL.Logger;
 using TimeAttendanceDAL.Properties;
-using Utilities;
-using Utility;
 
 namespace TimeAttendanceDAL.Utility;
 
@@ -254,13 +250,10 @@ public static class Utility
        var c= new WebTelegramMessage
         {
             Message = message + "\r\n " + iAndLk,
-            ApiKey = apiKey,
             Guid = guid,
-            ContactInfo = contactInfo,
-            contactType = contactType
-
+            Config = new WebTelegramConfig { ApiKey = apiKey, ContactInfo = contactInfo, contactType = contactType }
         };
-        c.Sent2web("", null, nameof(SendTelegramMessage));
+        c.Sent2web();
     }
     #endregion Network
 
@@ -275,15 +268,15 @@ public static class Utility
         var culture = new CultureInfo($"fa-Ir");
         switch (ct)
         {
-            case CalendarType.Persian:
+            case CalendarType.PersianCalendar:
                 c = new PersianCalendar();
                 culture = new CultureInfo("fa-Ir");
                 break;
-            case CalendarType.Islamic:
+            case CalendarType.HijriCalendar:
                 c = new HijriCalendar();
                 culture = new CultureInfo("ar-sa");
                 break;
-            case CalendarType.German:
+            case CalendarType.GregorianCalendar:
                 c = new GregorianCalendar();
                 culture = new CultureInfo("es-ES");
                 break;
@@ -381,7 +374,7 @@ public static class Utility
     {
         try
         {
-            var parts = PacketParser.TextManager.Instance.RemoveNoNumbers(ip, ".").Split('.');
+            var parts = PacketParser.Text.RemoveNoNumbers(ip, ".").Split('.');
             return parts.Length == 4 && parts.All(part => part.Length > 0 && int.Parse(part) <= 255);
         }
         catch (Exception ex)
@@ -633,11 +626,11 @@ public static class Utility
             ln = 1;
             var img = notificationEnum switch
             {
-                NotificationEnum.Info => Resources.information.ToBitmap(),
+                NotificationEnum.Information => Resources.information.ToBitmap(),
                 NotificationEnum.Error => Resources.error.ToBitmap(),
-                NotificationEnum.Exclamation => Resources.exclamtion.ToBitmap(),
+                NotificationEnum.Exclamtion => Resources.exclamtion.ToBitmap(),
                 NotificationEnum.Cancel => Resources.cancel.ToBitmap(),
-                NotificationEnum.Question => Resources.question.ToBitmap(),
+                NotificationEnum.question => Resources.question.ToBitmap(),
                 NotificationEnum.Ok => Resources.ok.ToBitmap(),
                 NotificationEnum.EndSync => Resources.EndSync.ToBitmap(),
                 NotificationEnum.Syncing => Resources.Syncing.ToBitmap(),
@@ -825,7 +818,7 @@ public static class Utility
     {
         try
         {
-            MessageBoxShowByNotif(true, NotificationEnum.Info, "", "");
+            MessageBoxShowByNotif(true, NotificationEnum.Information, "", "");
         }
         catch (Exception ex)
         {
@@ -1116,12 +1109,10 @@ public static class Utility
             var webTelegramMessage = new WebTelegramMessage
             {
                 Message = message,
-                ApiKey = "<TELEGRAM_ATTENDANCE_API_KEY>",
                 Guid = new(),
-                ContactInfo = "@example_attendance_channel",
-                contactType = EnTelegramType.Bot
+                Config = new WebTelegramConfig { ApiKey = "<TELEGRAM_ATTENDANCE_API_KEY>", ContactInfo = "@example_attendance_channel", contactType = EnTelegramType.UserName }
             };
-            webTelegramMessage.Sent2web("", null, nameof(SendTelegramMessageTaradods));
+            webTelegramMessage.Sent2web();
         }
         catch
         {

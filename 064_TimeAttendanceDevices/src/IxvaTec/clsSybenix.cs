@@ -6,8 +6,7 @@ using PacketParser.Attendance.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.WebErrorLog;
-using TimeAttendanceDevices.Device;
+using static PacketParser.Entities.WebErrorLog;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

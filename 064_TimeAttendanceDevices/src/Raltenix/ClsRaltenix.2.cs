@@ -11,7 +11,6 @@ using Riss.Devices;
 using Serilog;
 using Serilog.Events;
 using Serilog.Formatting.Json;
-using TimeAttendanceDevices.SBXP;
 
 namespace TimeAttendanceDevices.Raltenix
 {

@@ -4,12 +4,10 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Attendance.BusinessLayer;
 using PacketParser.Attendance.Entities;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Riss.Devices;
-using TimeAttendanceDAL.DataObjects;
 
 namespace TimeAttendanceDevices.Raltenix
 {

@@ -6,10 +6,8 @@ using Riss.Devices;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using PacketParser;
-using PacketParser.Raltenix.CommonDataAccess;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using TimeAttendanceDevices.TSRaltenix.CommonDataAccess;
 using Serilog;
 
 #endregion

@@ -1,9 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Support;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Parsers;
 using Riss.Devices;
 using Serilog;
 using System;
@@ -11,7 +9,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using TimeAttendanceDAL.Data;
     namespace TimeAttendanceDevices.Raltenix
 {
     public partial class ClsRaltenix : PacketParser.Entities.Interfaces.IHasContext

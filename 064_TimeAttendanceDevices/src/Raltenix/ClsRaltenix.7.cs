@@ -1,12 +1,7 @@
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.Constants;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.Request;
-using PacketParser.Entities.Response;
 using PacketParser.Entities;
-using PacketParser.Messages;
-using PacketParser.Utils;
 using Riss.Devices;
 using System;
 using System.Threading.Tasks;

@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using TimeAttendanceDAL.Devices;
 
 namespace TimeAttendanceDevices.Raltenix
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
-using PacketParser.PersianNameAttribute;
+using static PacketParser.PersianNameAttribute;
 using PacketParser.Entities.Attendance;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.Taradod;

@@ -10,7 +10,6 @@ using Serilog;
 using SmartAssembly.Attributes;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.Taradod;
-using TimeAttendanceDAL.Utility.Settings;
 using static TimeAttendanceDAL.Settings.TimeAttendanceSettings;
 
 namespace TimeAttendanceDAL.Dal.DALNENORGharardad

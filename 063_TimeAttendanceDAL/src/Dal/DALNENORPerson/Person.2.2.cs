@@ -11,11 +11,9 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
-using TimeAttendanceDAL.Dal.ParentAndChildren;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Mapper;
-using TimeAttendanceDAL.Mapper.ParentAndChildren;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Utility;
 

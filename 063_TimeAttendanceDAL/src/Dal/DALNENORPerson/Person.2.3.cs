@@ -14,7 +14,6 @@ using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Mapper;
-using TimeAttendanceDAL.Serialize;
 using TimeAttendanceDAL.Utility;
 using EntityCache;
 using PacketParser;

@@ -18,7 +18,7 @@ using TimeAttendanceDAL.Settings;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson;
 
-[Serializable]
+// [Serializable] is on Person.11.cs
 [DoNotPruneType]
 public partial class Person(Guid contextGuid) : PersonBase(contextGuid)
 {
@@ -48,6 +48,7 @@ public partial class Person(Guid contextGuid) : PersonBase(contextGuid)
         }
     }
 
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
     public async Task<string> GetEnrollDataAsync(CancellationToken token = default)
     {
         try
@@ -67,7 +68,9 @@ public partial class Person(Guid contextGuid) : PersonBase(contextGuid)
             throw;
         }
     }
+#endif
 
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
     public async Task<string> LoadEnrollDataAsync(CancellationToken token = default)
     {
         try
@@ -103,6 +106,7 @@ public partial class Person(Guid contextGuid) : PersonBase(contextGuid)
             throw;
         }
     }
+#endif
 
     #endregion
 

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EntityCache.Attributes;
 using PacketParser.Entities;
 using System.Data;
 using System.Data.SqlClient;
@@ -12,21 +11,14 @@ using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.Attendance.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.PersonPrs;
-using PacketParser.Extensions;
-using PacketParser.Logs;
+using static PacketParser.Extensions;
 using Serilog;
 using SmartAssembly.Attributes;
-using StiReport;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Dal.User;
-using TimeAttendanceDAL.Halper;
 using TimeAttendanceDAL.Mapper;
-using TimeAttendanceDAL.Mapper.Attendance;
-using TimeAttendanceDAL.Model.Person;
-using TimeAttendanceDAL.PacketWebHatdashti.Joziat;
 using TimeAttendanceDAL.Settings;
 
 #endregion
@@ -36,7 +28,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson;
 /// <summary>
 ///     اطلاعات فردی پرسنل
 /// </summary>
-[Serializable]
+// [Serializable] is on Person.11.cs
 [DoNotPruneType]
 public partial class Person : PersonBase
 {

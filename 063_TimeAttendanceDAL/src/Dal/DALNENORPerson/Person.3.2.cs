@@ -8,32 +8,24 @@ using PacketParser;
 using PacketParser.Attendance.Entities;
 using PacketParser.Entities.Accounting;
 using PacketParser.Entities.Attendance;
-using PacketParser.Outputs;
 using Serilog;
 using SmartAssembly.Attributes;
-using TimeAttendanceDAL.Dal.Attendance;
-using TimeAttendanceDAL.Dal.Hotel.Reservation;
-using TimeAttendanceDAL.Dal.Hotel.RoomLevel;
-using TimeAttendanceDAL.Dal.Hotel.Rooms;
-using TimeAttendanceDAL.Dal.PortalDashboard.PortalRefsegh;
-using TimeAttendanceDAL.Dal.PortalWebsite;
-using TimeAttendanceDAL.Dal.PortalWebsite.Website;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.Taradod;
-using TimeAttendanceDAL.Dal.TimeSheet;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Mapper;
 using TimeAttendanceDAL.Settings;
-using TimeAttendanceDAL.Web;
-using PacketParser.Entities.CarRemote;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    [Serializable, DoNotPruneType]
+    [DoNotPruneType]
     public partial class Person : PersonBase
     {
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         private static SemaphoreSlim _semaphoreCalcPersonId = new SemaphoreSlim(1, 1);
+#endif
 
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         private static async Task CalculateVacationsAsync(string contextGuid, WebAttPerson person, CancellationToken token)
         {
             try
@@ -101,6 +93,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 Log.Error(e, "");
             }
         }
+#endif
         public static async Task<int> CreateAsync(string contextGuid, string codeT, CancellationToken token)
         {
             try

@@ -14,20 +14,14 @@ using Serilog;
 using SmartAssembly.Attributes;
 using System.Text;
 using TimeAttendanceDAL.Dal.Enroll;
-using TimeAttendanceDAL.Dal.DalnenorRequestStatus;
-using TimeAttendanceDAL.Dal.DalnenorStruct;
-using TimeAttendanceDAL.Dal.PerDalnenorStruct;
-using TimeAttendanceDAL.Dal.PersonPost;
-using TimeAttendanceDAL.Dal.PersonSupervisors;
 using TimeAttendanceDAL.Settings;
-using TimeAttendanceDAL.Utilities;
-using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 
 #endregion
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    [Serializable]
+    // [Serializable] is on Person.11.cs
     [DoNotPruneType]
     public partial class Person : PersonBase
     {

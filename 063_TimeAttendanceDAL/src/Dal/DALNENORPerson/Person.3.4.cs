@@ -1,4 +1,3 @@
-using PacketParser.Dictionaries;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -11,56 +10,28 @@ using System.Linq;
 using TimeAttendanceDevices;
 using Newtonsoft.Json;
 using TimeAttendanceDAL.Dal.Enroll;
-using TimeAttendanceDAL.Dal.Person;
-using TimeAttendanceDAL.Dal.SharedClasses;
 using TimeAttendanceDAL.Settings;
-using TimeAttendanceDevices.Helpers;
-using PacketParser.Attendance.Devices;
-using PacketParser.HelperClasses;
-using ACC;
 using System.Security.Cryptography;
 using System.Threading;
-using TimeAttendanceDAL.Dal.DALNENORBalance;
-using TimeAttendanceDAL.Dal.DALNENORHolidays;
 using static TimeAttendanceDAL.Dal.User.User;
-using TimeAttendanceDAL.Dal.DALNENORHolidayCalendar;
-using TimeAttendanceDAL.Dal.DALNENORIdentityType;
-using TimeAttendanceDAL.Dal.PersonExtension;
-using TimeAttendanceDevices.ImplementorForComplexCommands;
-using TimeAttendanceDevices.ImplementorForComplexCommands.EnrollCommands;
-using PacketParser.Client.Client;
-using PacketParser.Attendance.Implements;
-using PacketParser.Provider;
 using PacketParser.Models;
-using PacketParser.Parsers.Commands;
-using PacketParser.Client;
-using TimeAttendanceDAL.Dal.DALNENORIdentityType.AttendanceViolation;
-using TimeAttendanceDAL.Dal.DataService;
-using TimeAttendanceDAL.Dal.DALNENORUserSetting;
 using System.Net.Http;
 using Serilog;
 using SmartAssembly.Attributes;
-using TimeAttendanceDAL.Dal.DALNENORIdentityType.AttendanceViolation.Violation;
 using PacketParser.Utility;
 using static PacketParser.Client.ClientName;
 using System.Threading.Tasks.Dataflow;
-using PacketParser.Attendance.Devices.TerminalManagement;
-using TimeAttendanceDevices.DtoModels;
-using ACC.Models;
-using TimeAttendanceDAL.Dal.DALNENORIdentityType.Notification;
-using TimeAttendanceDAL.Dal.DALNENORIdentityType.WorkFlow;
 using static TimeAttendanceDAL.Dal.DALNENORIdentityType.WorkFlow.SimpleStateHistory;
 using static TimeAttendanceDAL.Dal.DALNENORIdentityType.Notification.Notification;
-using TimeAttendanceDAL.Dal.SharedClasses.Dto;
 
 using Newtonsoft.Json.Linq;
 using System.Text.Json;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    [Serializable]
+    // [Serializable] is on Person.11.cs
     [DoNotPruneType]
-    public class Person : PersonBase
+    public partial class Person : PersonBase
     {
         /// <summary>
         /// Returns every row the procedure yields, each built through LoadData with the same

@@ -12,20 +12,20 @@ using FormCustom;
 using PacketParser;
 using Newtonsoft.Json;
 using SmartAssembly.Attributes;
-using PacketParser.Protocol;
 using TimeAttendanceDAL.Dal.Enroll;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDevices;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    [Serializable]
+    // [Serializable] is on Person.11.cs
     [DoNotPruneType]
     public partial class Person : PersonBase
     {
 
         #region   async-
 
+#if OTHER_VERSION // repeats Person.Repo.cs's GetAllAsync
         public static async Task<List<Person>> GetAllAsync(string contextGuid, List<int> listPersonId = null, bool personStatus = true, CancellationToken token = default(CancellationToken))
         {
             try
@@ -81,6 +81,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 throw;
             }
         }
+#endif
         /// <summary>
         /// Not cached; every call queries the database, and a null sentToServerStatus is passed
         /// through to the stored procedure as given.
@@ -239,6 +240,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             }
         }
 
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         /// <summary>
         /// The enrolment data comes from the cache instance's context, not from a context passed by
         /// the caller.
@@ -262,6 +264,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 throw;
             }
         }
+#endif
 
         public async Task<List<EnrollData>> GetEnrollDatasAsync(CancellationToken token)
         {

@@ -1,12 +1,6 @@
 using PacketParser;
 using PacketParser.Attendance.Entities;
-using PacketParser.CommonEnums;
-using PacketParser.DTOs.GetInfo.DALNENOR;
 using PacketParser.Entities;
-using PacketParser.Entities.OrgPostEntities;
-using PacketParser.Services;
-using PacketParser.Services.Interfaces;
-using PacketParser.Utils;
 using Serilog;
 using SmartAssembly.Attributes;
 using System;
@@ -21,7 +15,7 @@ using TimeAttendanceDAL.Dal.Device;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    [Serializable]
+    // [Serializable] is on Person.11.cs
     [DoNotPruneType]
     public partial class Person : PersonBase
     {

@@ -16,13 +16,12 @@ using TimeAttendanceDAL.Dal.Salary;
 using PacketParser.Attendance;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.Device;
-using MELRADEX;
 using System.Linq;
 using System.Diagnostics.Eventing.Reader;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    [Serializable, DoNotPruneType]
+    [DoNotPruneType]
     public partial class Person : PersonBase
     {
         #region Public Static Methods
@@ -60,6 +59,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             catch (OperationCanceledException) { throw; }
             catch (Exception exc) { Log.Error(exc, ""); throw; }
         }
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         /// <summary>
         /// Reads the enrolment blob by Id using the cached context's connection rather than this
         /// instance's ContextGuid.
@@ -101,6 +101,8 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             catch (OperationCanceledException) { throw; }
             catch (Exception exc) { Log.Error(exc, ""); throw; }
         }
+#endif
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         public async Task<string> GetGroupNameAsync(CancellationToken token)
         {
             try
@@ -119,6 +121,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             catch (OperationCanceledException) { throw; }
             catch (Exception exc) { Log.Error(exc, ""); throw; }
         }
+#endif
         public async Task<List<HardwareCodeCUSView>> GetHardwareCode_PersonBook(CancellationToken token)
         {
             try

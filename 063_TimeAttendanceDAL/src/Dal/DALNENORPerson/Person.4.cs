@@ -22,7 +22,7 @@ using TimeAttendanceDAL.Settings;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    [Serializable]
+    // [Serializable] is on Person.11.cs
     [DoNotPruneType]
     public partial class Person : PersonBase
     {
@@ -132,6 +132,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
 
         #region شماره تخصیصی شخص
         private string _groupName;
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         [Browsable(false)]
         [ComVisible(false)]
         public async Task<string> LoadGroupNameAsync(CancellationToken token)
@@ -157,6 +158,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             }
 
         }
+#endif
         #endregion
 
         #region کارت های پرسنل
@@ -271,6 +273,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
 
         #region بارگذاری اثر انگشت
 
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         /// <summary>
         /// بارگذاری اثر انگشت شخص
         /// </summary>
@@ -315,6 +318,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 throw;
             }
         }
+#endif
         #endregion
 
 

@@ -8,10 +8,8 @@ using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Attendance.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.Clients.Commands.LocalCommands.GetServerPersonInfo;
 using TimeAttendanceDAL.Dal.Enroll;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
-using TimeAttendanceDAL.Dal.DALNENORHardWareCode;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Settings;
@@ -22,7 +20,7 @@ using SmartAssembly.Attributes;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
-    [Serializable, DoNotPruneType]
+    [DoNotPruneType]
     public partial class Person : PersonBase
     {
         public new async Task<Person> GetAsync(Guid? contextGuid, bool hasCachedPersonImage, bool hasEnrollDataObj,
@@ -138,6 +136,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             }
         }
 
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         public new async Task<List<EnrollData>> GetEnrollDataObjAsync(CancellationToken token)
         {
             try
@@ -166,6 +165,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 throw;
             }
         }
+#endif
 
         public new async Task<WebAttPerson> GetFullWebPersonInfoWithTaradodsAsync(Guid? contextGuid, int personId, DateTime dateStart,
             DateTime dateEnd, CancellationToken token, bool spetialPerson = false)
@@ -245,6 +245,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             }
         }
 
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         public async Task<string> GetGroupNameAsync(CancellationToken token)
         {
             try
@@ -274,7 +275,9 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 throw;
             }
         }
+#endif
 
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         public async Task<string> GetStrEnrollDatasAsync(CancellationToken token)
         {
             try
@@ -301,5 +304,6 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 throw;
             }
         }
+#endif
     }
 }

@@ -13,7 +13,6 @@ using Serilog;
 using SmartAssembly.Attributes;
 using TimeAttendanceDAL.Dal.Enroll;
 using TimeAttendanceDAL.Dal.Salary;
-using TimeAttendanceDAL.Extensions;
 using TimeAttendanceDAL.Mapper;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDevices;
@@ -21,7 +20,7 @@ using TimeAttendanceDevices;
 namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
     [DoNotPruneType]
-    [Serializable]
+    // [Serializable] is on Person.11.cs
     public partial class Person : PersonBase
     {
         /// <summary>
@@ -250,6 +249,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         }
 
 
+#if OTHER_VERSION // repeats a member of the kept Person pieces (Person.11.cs, Person.Repo.cs, Person.2.cs)
         /// <summary>
         /// Writes this person's enrollment records to the enrollment store for the current cached
         /// context.
@@ -279,5 +279,6 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 throw;
             }
         }
+#endif
     }
 }

@@ -14,13 +14,7 @@ using Serilog;
 using SmartAssembly.Attributes;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDevices;
-using TimeAttendanceDevices.Dal.WebServiceSend;
-using TimeAttendanceDevices.Entities;
-using TimeAttendanceDevices.Helper;
-using TimeAttendanceDevices.Persistence;
-using TimeAttendanceClassAcc.TimeAttendance;
 using TimeAttendanceDAL.Settings;
-using TimeAttendanceClassAcc.Global;
 
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson

@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using PacketParser;
-using PacketParser.Attendance.DbEntity;
-using PacketParser.Attendance.Reports;
 using PacketParser.Entities;
 using SmartAssembly.Attributes;
 using System;
@@ -10,9 +8,6 @@ using System.Data;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using TimeAttendanceDAL.Dal.DGroup;
-using TimeAttendanceDAL.Dal.Ofline_Transaction;
-using TimeAttendanceDAL.Dal.TAUserDevice;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDevices;

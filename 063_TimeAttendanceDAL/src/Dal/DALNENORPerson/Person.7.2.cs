@@ -1,4 +1,3 @@
-using EntityCacheStandard;
 
 using Newtonsoft.Json;
 

@@ -1,17 +1,11 @@
 using PacketParser.Attendance.Entities;
 using System.Windows.Forms;
 using TimeAttendanceDAL.Settings;
-using TimeAttendanceDAL.ViewModel;
 using Stimulsoft.Base;
-using Stimulsoft.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Dashboard;
 using System.Drawing;
-using PacketParser.Dto.TCPClientCommands;
 using Font = System.Drawing.Font;
-using PacketParser.PackMan;
 using PacketParser.BusinessLayer;
 using System.Text;
 using System.Threading.Tasks;

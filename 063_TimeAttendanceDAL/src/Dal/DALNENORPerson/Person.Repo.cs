@@ -17,21 +17,21 @@ using System.Threading.Tasks;
 using EntityCache;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.Taradod;
-using TimeAttendanceDAL.Dal.Base;
 using TimeAttendanceDAL.Mapper;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Dal.Salary;
 using Serilog;
-using PacketParser.Extensions;
+using static PacketParser.Extensions;
 
 namespace TimeAttendanceDAL.Dal.DALNENORPerson;
 
 
 
-[Serializable]
+// [Serializable] is on Person.11.cs
 [SmartAssembly.Attributes.DoNotPruneType]
-public  class Person : PersonBase
+public partial class Person : PersonBase
 {
+#if OTHER_VERSION // LoadData repeats Person.11.cs's, line for line
     #region Private Method
     static Person LoadData(string contextGuid, SqlDataReader dr)
     {
@@ -96,6 +96,7 @@ public  class Person : PersonBase
     }
 
     #endregion
+#endif
 
 
     public static async Task<List<Person>> GetAllBySentToServerStatusAsync(string contextGuid, ServerStatusForClient sentToServerStatus, CancellationToken token = default)

@@ -17,7 +17,6 @@ using SmartAssembly.Attributes;
 using System.Threading;
 using TimeAttendanceDevices;
 using System.Linq;
-using TimeAttendanceDAL.Dal.User.Permission;
 using System.Text;
 using TimeAttendanceDAL.Settings;
 using EntityCache.Business.Accounting;

@@ -1,7 +1,4 @@
 using PacketParser;
-using PacketParser.Entities.Measurements;
-using PacketParser.Entities.RFID;
-using PacketParser.Entities.ServerToServerSave;
 using System;
 using System.Collections.Generic;
 using System.Data;

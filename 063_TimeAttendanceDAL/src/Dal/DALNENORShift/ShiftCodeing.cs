@@ -11,6 +11,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using TimeAttendanceDAL.Settings;
+using static PacketParser.Entities.WebErrorLog;
 
 namespace TimeAttendanceDAL.Dal.DALNENORShift
 {

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using PacketParser;
-using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -7,7 +7,7 @@ using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks;
 using TimeAttendanceDAL.Utility;
-using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 
 namespace TimeAttendanceDAL.Dal.Salary
 {

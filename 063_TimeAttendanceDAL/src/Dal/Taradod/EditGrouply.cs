@@ -2,7 +2,6 @@ using PacketParser.Entities.Attendance;
 using System;
 using System.Data.SqlClient;
 using PacketParser;
-using PacketParser.Entities.DevicesManagement;
 using Serilog;
 using SmartAssembly.Attributes;
 

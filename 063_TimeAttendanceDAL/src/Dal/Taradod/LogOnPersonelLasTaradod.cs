@@ -5,9 +5,8 @@ using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
-using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 using Serilog;
-using WebErrorLog = PacketParser.Entities.WebErrorLog.ErrorLogInstance;
 
 namespace TimeAttendanceDAL.Dal.Taradod
 {
@@ -35,7 +34,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
             }
             catch (Exception ex)
             {
-                WebErrorLog.StartLog(ex);
+                ErrorLogInstance.StartLog(ex);
             }
         }
 

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.DALNENORGharardad;
 using Serilog;
 
 namespace TimeAttendanceDAL.Dal.Taradod
@@ -80,6 +79,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
         /// The display text is cached on first read; any entry or exit type is shown as one common
         /// label for normal traffic.
         /// </summary>
+        public PacketParser.Entities.Attendance.TypeTaradodEnumType TrafficType { get; set; }
         public string TrafficTypeName
         {
             get

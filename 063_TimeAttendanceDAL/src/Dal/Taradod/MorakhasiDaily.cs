@@ -9,7 +9,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.User;
-using TimeAttendanceDAL.PbkHelper;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Utility;
 using SmartAssembly.Attributes;

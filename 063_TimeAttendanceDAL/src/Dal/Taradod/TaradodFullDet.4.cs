@@ -8,7 +8,6 @@ using PacketParser.Entities.Attendance;
 using TimeAttendanceDAL.Dal.DALNENORShift;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceDAL.View.Taradod;
-using PacketParser.Entities.LogOn;
 using System.Threading;
 
 namespace TimeAttendanceDAL.Dal.Taradod

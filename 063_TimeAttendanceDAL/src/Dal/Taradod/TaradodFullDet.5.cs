@@ -1,5 +1,3 @@
-using ActiveCharts;
-using FormCustom.CustomForms.AccountingSystem.Absence;
 using Newtonsoft.Json;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
@@ -15,21 +13,8 @@ using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Dataflow;
-using TimeAttendanceDAL.Dal.Arrears;
-using TimeAttendanceDAL.Dal.FHRSalary;
 using TimeAttendanceDAL.Dal.DALNENORShift;
-using TimeAttendanceDAL.Dal.DALNENORShift.ShiftWH;
-using TimeAttendanceDAL.Dal.Lists;
 using TimeAttendanceDAL.Dal.Other;
-using TimeAttendanceDAL.Dal.TAContract;
-using TimeAttendanceDAL.Dal.TARefah;
-using TimeAttendanceDAL.Dal.TAVaziat.Auto;
-using TimeAttendanceDAL.Dal.TAVaziat.File;
-using TimeAttendanceDAL.Models;
-using TimeAttendanceDAL.Models.AccountingSystem.Absence;
-using TimeAttendanceDAL.Models.AccountingSystem.Absence.VacationInterface;
-using TimeAttendanceDAL.Models.AccountingSystem.Setting;
-using TimeAttendanceDAL.Models.Integration;
 using TimeAttendanceDAL.View.Taradod;
 
 namespace TimeAttendanceDAL.Dal.Taradod

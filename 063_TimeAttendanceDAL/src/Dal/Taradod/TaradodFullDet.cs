@@ -5,15 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using TimeAttendanceDAL.Dal.City;
-using TimeAttendanceDAL.Dal.Contract;
-using TimeAttendanceDAL.Dal.HrPerson;
-using TimeAttendanceDAL.Dal.DALNENORMission;
 using TimeAttendanceDAL.Dal.DALNENORShift;
-using TimeAttendanceDAL.Dal.DALNENORTypeVacationOrMission;
-using TimeAttendanceDAL.Dal.DALNENORVacation;
-using TimeAttendanceDAL.Dal.PersonelList;
-using TimeAttendanceDAL.Dal.PersonelTimeLog;
 
 namespace TimeAttendanceDAL.Dal.Taradod
 {

@@ -43,7 +43,7 @@ namespace TimeAttendanceDAL.Dal.User
                     // Reads the bytes as UTF-8, while EncryptPermissions writes them as ASCII;
                     // this matches as long as the encrypted text stays within ASCII.
                     string strJson = Encoding.UTF8.GetString(groupPermissionJson);
-                    strJson = TimeAttendanceDAL.Classes.Encryption.Decrypt(strJson, _passPhrase);
+                    strJson = PacketParser.Encryption.DecryptString(strJson, _passPhrase);
                     var ret = Newtonsoft.Json.JsonConvert.DeserializeObject<AccessLevelClass>(strJson);
                     if (ret != null)
                         return ret;
@@ -64,7 +64,7 @@ namespace TimeAttendanceDAL.Dal.User
             try
             {
                 string strJson = Newtonsoft.Json.JsonConvert.SerializeObject(permisions);
-                strJson = TimeAttendanceDAL.Classes.Encryption.Encrypt(strJson, _passPhrase);
+                strJson = PacketParser.Encryption.EncryptData(strJson, _passPhrase);
                 var encoding = new System.Text.ASCIIEncoding();
                 byte[] groupPermission = encoding.GetBytes(strJson);
                 return groupPermission;

@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Types;
 using Serilog;
 using TimeAttendanceDAL.Dal.Other;
 

@@ -37,7 +37,7 @@ namespace TimeAttendanceDAL.Dal.User
                 if (_userPermissionJson != null)
                 {
                     string usAtJsonString = System.Text.Encoding.UTF8.GetString(_userPermissionJson);
-                    string decryptedString = TimeAttendanceDAL.Classes.Encryption.Decrypt(usAtJsonString, _passPhrase);
+                    string decryptedString = PacketParser.Encryption.DecryptString(usAtJsonString, _passPhrase);
                     var usAtModel = JsonConvert.DeserializeObject<UserAttendance>(decryptedString, new UserAttendanceJsonConvert(ContextGuid));
                     if (usAtModel != null)
                     {
@@ -68,7 +68,7 @@ namespace TimeAttendanceDAL.Dal.User
             try
             {
                 string usAtJsonString = JsonConvert.SerializeObject(this, new UserAttendanceJsonConvert(ContextGuid));
-                usAtJsonString = TimeAttendanceDAL.Classes.Encryption.Encrypt(usAtJsonString, _passPhrase);
+                usAtJsonString = PacketParser.Encryption.EncryptData(usAtJsonString, _passPhrase);
                 ASCIIEncoding enc = new ASCIIEncoding();
                 _userPermissionJson = enc.GetBytes(usAtJsonString);
             }

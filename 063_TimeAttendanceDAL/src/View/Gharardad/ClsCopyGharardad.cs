@@ -1,7 +1,6 @@
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using WELTATRO.CallHub;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -11,7 +10,6 @@ using System.Threading.Tasks;
 using TimeAttendanceDAL.Dal;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.Salary;
-using TimeAttendanceDAL.View.Shift;
 
 namespace TimeAttendanceDAL.View.Gharardad
 {

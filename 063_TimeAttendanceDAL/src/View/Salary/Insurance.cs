@@ -15,7 +15,6 @@ using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Enums;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Utility;
-using TimeAttendanceDAL.View.Login;
 using static TimeAttendanceDAL.Enums.EnumsHoghogh;
 
 namespace TimeAttendanceDAL.View.Salary

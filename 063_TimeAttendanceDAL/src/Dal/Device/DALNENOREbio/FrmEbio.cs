@@ -9,7 +9,7 @@ using System.Windows.Forms;
 namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
 {
     using Nito.AsyncEx;
-    using PacketParser.Entities.WebErrorLog;
+    using static PacketParser.Entities.WebErrorLog;
     using System.Diagnostics;
     using System.Threading.Tasks;
     using TimeAttendanceDAL.Utility.FarsiMessageBox;

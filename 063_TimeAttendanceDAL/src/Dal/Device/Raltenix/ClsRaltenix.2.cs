@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CommonClassLibrary;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Riss.Devices;           // Thư viện RALTENIX

@@ -2,18 +2,13 @@ using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PacketParser.BusinessLayer.Extensions;
-using PacketParser.Extensions;
+using static PacketParser.Extensions;
 using System.Threading.Tasks;
 using Riss.Devices;
 using PacketParser.BusinessLayer;
 using Riss.Devices.Events;
-using PersianDate.Standard;
-using PacketParser.Entities.RecordModels.AccessCoreDbs;
 using SmartAssembly.Attributes;
-using PacketParser.BusinessLayer.Extensions.RissAPILogExtension;
 using TimeAttendanceDAL.Dal.Device;
-using TimeAttendanceDAL.Model;
 
 namespace TimeAttendanceDAL.Dal.Device.Raltenix
 {

@@ -7,7 +7,6 @@ using TimeAttendanceDAL.Utility;
 using PacketParser.BusinessLayer;
 using BackUpDLL;
 using PacketParser.Entities;
-using Registry_Manager;
 using TimeAttendanceDAL.Dal.Device;
 
 namespace TimeAttendanceDAL.Dal.Device.Raltenix

@@ -9,13 +9,6 @@ using System.Net.Sockets;
 using System.Threading.Tasks;
 using TimeAttendanceDAL.Classes;
 using TimeAttendanceDAL.Connection;
-using TimeAttendanceDAL.Dal.AccessManager;
-using TimeAttendanceDAL.Dal.License;
-using TimeAttendanceDAL.Dal.LogService;
-using TimeAttendanceDAL.Dal.Standard;
-using TimeAttendanceDAL.Entities;
-using TimeAttendanceDAL.Models;
-using TimeAttendanceDAL.Models.DtoModels;
 
 namespace TimeAttendanceDAL.Dal.Device.Raltenix
 {

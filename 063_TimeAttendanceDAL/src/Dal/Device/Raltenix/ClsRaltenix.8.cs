@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.Classes;
 using PacketParser.Entities;
-using PayamakDAL.Dal;
 using Riss.Devices;
 using System;
 using System.IO.Ports;

@@ -3,11 +3,8 @@ using System.Threading.Tasks;
 using Riss.Devices;
 using System;
 using System.Linq;
-using TimeAttendanceDAL.Dal.Command;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Interfaces;
-using TimeAttendanceDAL.LocalCollection;
 
 namespace TimeAttendanceDAL.Dal.Device.Raltenix
 {

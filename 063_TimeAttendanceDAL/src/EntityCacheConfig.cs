@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using EntityCache;
+using PacketParser.BusinessLayer;
+using PacketParser.Entities;
+using Serilog;
+
+namespace TimeAttendanceDAL
+{
+    /// <summary>
+    /// The cache of the open time-attendance year: InitAsync opens it through JallaLio's Cache over the year's SQL
+    /// Server database (its default databases, attendance, accounting and global) with this program's
+    /// UserInterfaceAggregator; CacheInstance is the last one opened, whose context the data classes read and write in.
+    /// </summary>
+    public static class EntityCacheConfig
+    {
+        /// <summary>Seconds a cached entity is kept before it is read again.</summary>
+        private const int CachingTimeSeconds = 600;
+
+        public static ClsCache CacheInstance { get; private set; }
+
+        public static async Task<ReturnedSaveFuncInfoWithValue<ClsCache>> InitAsync(string contextGuid, string connectionString,
+            string systemInfo, string exeVersion)
+        {
+            var ret = new ReturnedSaveFuncInfoWithValue<ClsCache>();
+            try
+            {
+                Log.Information("Opening the time-attendance cache, version {Version} on {SystemInfo}", exeVersion, systemInfo);
+                var aggregator = new UserInterfaceAggregator();
+                var imagePath = Path.Combine(Application.StartupPath, "Images");
+                Directory.CreateDirectory(imagePath);
+                ret = await JallaLio.Cache.Instance.GetCache(null, contextGuid, connectionString, null, imagePath, CachingTimeSeconds,
+                    ENSource.TimeAttendance, aggregator);
+                if (ret.value != null) CacheInstance = ret.value;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
+        }
+    }
+}
