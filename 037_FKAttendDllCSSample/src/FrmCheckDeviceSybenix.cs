@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
-using AxAXIMAGELib;
 using TimeAttendanceDAL.Utility;
 using PacketParser.BusinessLayer;
 
@@ -1067,7 +1066,7 @@ namespace FKAttendDllCSSample
             FKAttendDLL.nCommHandleIndex = 0;
 			OpenFlag = false;
 			
-			TxtIpAddress.Text = "192.168.1.224";
+			TxtIpAddress.Text = Environment.GetEnvironmentVariable("ATTENDANCE_DEVICE_IP") ?? "192.168.1.224";
 
             RegisterManagement.RegisterManagement.RegisterOCXs_PelvoLor(Application.StartupPath);
 		}

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Linq;
+using TimeAttendanceDevices.IxvaTec;
+using Xunit;
+
+namespace TimeAttendanceDAL.Tests
+{
+    /// <summary>
+    /// 064's FK terminal class over the FKAttendDLL stand-in: the punches it reads come from the device file
+    /// (ATTENDANCE_DEVICE_FILE), one class so the process-wide setting is not shared between parallel tests.
+    /// </summary>
+    public class DeviceTests : IDisposable
+    {
+        private readonly string _file = Path.GetTempFileName();
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", null);
+            File.Delete(_file);
+        }
+
+        [Fact]
+        public void PunchesAreReadFromTheDeviceAsTheProgramStoresThem()
+        {
+            File.WriteAllLines(_file, new[]
+            {
+                "# two punches of person 1001",
+                "log;1001;2026-12-15 08:02:10;0;1",
+                "log;1001;2026-12-15 16:31:00;1;1",
+            });
+            Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", _file);
+
+            var device = new clsSybenix("ctx", 3, 0, "127.0.0.1", 5005, false);
+            var punches = device.GetAllLogOnPublic();
+
+            Assert.Equal(2, punches.Count);
+            Assert.All(punches, p => Assert.Equal(1001, p.PersonNo));
+            Assert.All(punches, p => Assert.Equal(3, p.DeviceNo));
+            Assert.Equal(new[] { new DateTime(2026, 12, 15, 8, 2, 10), new DateTime(2026, 12, 15, 16, 31, 0) },
+                punches.Select(p => p.DateTimeLogM));
+            Assert.Equal(new[] { 0, 1 }, punches.Select(p => p.IoMode));
+            Assert.Equal(new DateTime(2026, 12, 15, 8, 2, 0), punches[0].FixedDateM);
+        }
+
+        [Fact]
+        public void WithNoDeviceTheTerminalIsNotConnectedAndGivesNoPunches()
+        {
+            var device = new clsSybenix("ctx", 3, 0, "127.0.0.1", 5005, false);
+
+            Assert.False(device.Conected);
+            Assert.Empty(device.GetAllLogOnPublic());
+        }
+    }
+}
