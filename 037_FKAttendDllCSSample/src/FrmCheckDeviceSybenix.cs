@@ -1025,6 +1025,8 @@ namespace FKAttendDllCSSample
             this.Name = "FrmCheckDeviceSybenix";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "فرم کانفیگ دستگاه هاي هایسون";
+            this.Load += new System.EventHandler(this.frmMain_Load);
+            this.Closed += new System.EventHandler(this.frmMain_Closed);
             this.tabControl1.ResumeLayout(false);
             this.tabPage1.ResumeLayout(false);
             this.Frame2.ResumeLayout(false);

@@ -58,6 +58,13 @@ internal static class AttendanceDeviceFile
         return true;
     }
 
+    /// <summary>A field of a person's user record (1 name, 2 privilege, 3 password), 0 when the person has none.</summary>
+    public static int UserField(int personNo, int index)
+    {
+        var f = Read("user").Find(u => Int(u, 0) == personNo);
+        return f == null ? 0 : Int(f, index);
+    }
+
     public static DateTime ParseTime(string s) => DateTime.ParseExact(s, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
     public static int Int(string[] f, int i) => f.Length > i && int.TryParse(f[i], out var v) ? v : 0;

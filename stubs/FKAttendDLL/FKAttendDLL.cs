@@ -68,7 +68,7 @@ public class FKAttendDLL
         var f = _users[_userIndex++];
         enrollNumber = AttendanceDeviceFile.Int(f, 0);
         backupNumber = AttendanceDeviceFile.Int(f, 1);
-        privilege = UserField(enrollNumber, 2);
+        privilege = AttendanceDeviceFile.UserField(enrollNumber, 2);
         enableFlag = 1;
         return RUN_SUCCESS;
     }
@@ -81,8 +81,8 @@ public class FKAttendDLL
             if (AttendanceDeviceFile.Int(f, 0) != enrollNumber || AttendanceDeviceFile.Int(f, 1) != backupNumber) continue;
             var data = Convert.FromBase64String(AttendanceDeviceFile.Text(f, 2));
             Array.Copy(data, enrollData, Math.Min(data.Length, enrollData.Length));
-            privilege = UserField(enrollNumber, 2);
-            password = UserField(enrollNumber, 3);
+            privilege = AttendanceDeviceFile.UserField(enrollNumber, 2);
+            password = AttendanceDeviceFile.UserField(enrollNumber, 3);
             return RUN_SUCCESS;
         }
         return RUNERR_DATAARRAY_END;
@@ -107,7 +107,8 @@ public class FKAttendDLL
     {
         if (Check(handle) != RUN_SUCCESS) return RUNERR_NO_OPEN_COMM;
         var t = AttendanceDeviceFile.Read("time");
-        dateTime = t.Count > 0 ? AttendanceDeviceFile.ParseTime(t[t.Count - 1][0]) : DateTime.Now;
+        if (t.Count == 0) return RUNERR_DATAARRAY_END;
+        dateTime = AttendanceDeviceFile.ParseTime(t[t.Count - 1][0]);
         return RUN_SUCCESS;
     }
 
@@ -140,23 +141,17 @@ public class FKAttendDLL
     public static int FK_HS_ExecJsonCmd(int handle, ref StringBuilder inOutString) =>
         Check(handle) == RUN_SUCCESS ? RUNERR_NOSUPPORT : RUNERR_NO_OPEN_COMM;
 
-    public static int FK_GetDeviceInfo(int handle, int infoIndex, ref int value) => Check(handle);
+    /// <summary>The device file holds no device settings or product data: not supported.</summary>
+    public static int FK_GetDeviceInfo(int handle, int infoIndex, ref int value) =>
+        Check(handle) == RUN_SUCCESS ? RUNERR_NOSUPPORT : RUNERR_NO_OPEN_COMM;
 
-    public static int FK_SetDeviceInfo(int handle, int infoIndex, int value) => Check(handle);
+    public static int FK_SetDeviceInfo(int handle, int infoIndex, int value) =>
+        Check(handle) == RUN_SUCCESS ? RUNERR_NOSUPPORT : RUNERR_NO_OPEN_COMM;
 
-    public static int FK_GetProductData(int handle, int dataIndex, ref string data)
-    {
-        data = "";
-        return Check(handle);
-    }
+    public static int FK_GetProductData(int handle, int dataIndex, ref string data) =>
+        Check(handle) == RUN_SUCCESS ? RUNERR_NOSUPPORT : RUNERR_NO_OPEN_COMM;
 
     public static string ReturnResultPrint(long result) =>
         result == RUN_SUCCESS ? "Successful!" : result == RUNERR_NO_OPEN_COMM ? "No device connected" :
         result == RUNERR_DATAARRAY_END ? "End of data" : result == RUNERR_NOSUPPORT ? "Not supported" : "Error " + result;
-
-    private static int UserField(int enrollNumber, int index)
-    {
-        var f = AttendanceDeviceFile.Read("user").Find(u => AttendanceDeviceFile.Int(u, 0) == enrollNumber);
-        return f == null ? 0 : AttendanceDeviceFile.Int(f, index);
-    }
 }

@@ -107,7 +107,7 @@ namespace AxSBXPCLib
             enrollNumber = AttendanceDeviceFile.Int(f, 0);
             deviceNumber = machineNumber;
             backupNumber = AttendanceDeviceFile.Int(f, 1);
-            privilege = 0;
+            privilege = AttendanceDeviceFile.UserField(enrollNumber, 2);
             enable = 1;
             return true;
         }
@@ -121,6 +121,7 @@ namespace AxSBXPCLib
             {
                 if (AttendanceDeviceFile.Int(f, 0) != enrollNumber || AttendanceDeviceFile.Int(f, 1) != backupNumber) continue;
                 var data = Convert.FromBase64String(AttendanceDeviceFile.Text(f, 2));
+                privilege = AttendanceDeviceFile.UserField(enrollNumber, 2);
                 if (data.Length == 4) passwordOrCard = BitConverter.ToInt32(data, 0);
                 else if (dataAddress != 0) Marshal.Copy(data, 0, new IntPtr(dataAddress), data.Length);
                 return true;
