@@ -7,6 +7,7 @@
 //   user;<person no>;<name>;<privilege>;<password>;<card no>              an enrolled user
 //   enroll;<person no>;<backup/finger no>;<data, base64>                  an enrolment (finger, face, ...)
 //   time;<yyyy-MM-dd HH:mm:ss>                                            the clock the code last set
+//   setting;<name>;<value>                                                a device setting the code wrote (Riss.Devices)
 using System;
 using System.Collections.Generic;
 using System.Globalization;

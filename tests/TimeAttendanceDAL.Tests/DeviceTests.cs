@@ -44,6 +44,21 @@ namespace TimeAttendanceDAL.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task TheRaltenixTerminalReadsThePunchesAndKeepsTheSettingItWrites()
+        {
+            File.WriteAllLines(_file, new[] { "setting;ProductCode;ZD2910", "log;7;2026-12-15 07:58:00;0;1" });
+            Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", _file);
+
+            var device = new TimeAttendanceDevices.Raltenix.ClsRaltenix("ctx", 2, "0", "127.0.0.1", "5005");
+            var read = await device.GetAllAttendanceRecordAsync();
+
+            var punch = Assert.Single(read.value);
+            Assert.Equal(7, punch.PersonNo);
+            Assert.Equal(new DateTime(2026, 12, 15, 7, 58, 0), punch.DateTimeLogM);
+            Assert.Contains("setting;LogFilteringSameAttemptTerm;0", File.ReadAllLines(_file));
+        }
+
+        [Fact]
         public void WithNoDeviceTheTerminalIsNotConnectedAndGivesNoPunches()
         {
             var device = new clsSybenix("ctx", 3, 0, "127.0.0.1", 5005, false);

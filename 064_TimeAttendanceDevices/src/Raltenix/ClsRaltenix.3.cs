@@ -64,6 +64,7 @@ namespace TimeAttendanceDevices.Raltenix
             return returnedStateInner;
         }
 
+#if OTHER_VERSION // repeats GetNewSuperLog of ClsRaltenix.cs (064)
         /// <summary>
         /// Same flow as GetNewAttendanceRecordAsync, but it reads administrator log records instead
         /// of clocking records.
@@ -105,6 +106,7 @@ namespace TimeAttendanceDevices.Raltenix
             }
             return returnedStateInner;
         }
+#endif
 
         /// <summary>
         /// Reads the product code over the connection without opening or closing the device here.
@@ -138,6 +140,7 @@ namespace TimeAttendanceDevices.Raltenix
             return returnedStateInner;
         }
 
+#if OTHER_VERSION // another version's system information (Global.ReadIniBool and SystemInfo counts no part holds); GetSystemData (ClsRaltenix.5.cs) is built
         /// <summary>
         /// Opens the device, then fills one SystemInfo with a series of independent property reads,
         /// then closes it. Each read assigns its field only when it reports success. Fields whose
@@ -366,6 +369,7 @@ namespace TimeAttendanceDevices.Raltenix
             returnedStateInner.value = systemInfo;
             return returnedStateInner;
         }
+#endif
         #endregion
     }
 }

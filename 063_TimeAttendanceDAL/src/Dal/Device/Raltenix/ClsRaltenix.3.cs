@@ -5,7 +5,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Riss.Devices;
 
-namespace TimeAttendanceDAL.Dal.Device.Raltenix
+namespace TimeAttendanceDevices.Raltenix
 {
     public partial class ClsRaltenix
     {

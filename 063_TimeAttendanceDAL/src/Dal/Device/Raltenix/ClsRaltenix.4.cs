@@ -10,7 +10,7 @@ using Riss.Devices.Events;
 using SmartAssembly.Attributes;
 using TimeAttendanceDAL.Dal.Device;
 
-namespace TimeAttendanceDAL.Dal.Device.Raltenix
+namespace TimeAttendanceDevices.Raltenix
 {
     public partial class ClsRaltenix
     {

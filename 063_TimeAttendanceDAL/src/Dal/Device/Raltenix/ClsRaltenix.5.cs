@@ -6,9 +6,8 @@ using PacketParser.BusinessLayer;
 using Nito.AsyncEx;
 using System.IO.Ports;
 using JallaLio;
-using AxRealSvrOcxTcpLib;
 
-namespace TimeAttendanceDAL.Dal.Device.Raltenix
+namespace TimeAttendanceDevices.Raltenix
 {
     public partial class ClsRaltenix
     {

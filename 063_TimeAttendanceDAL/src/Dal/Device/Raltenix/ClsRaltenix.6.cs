@@ -9,7 +9,7 @@ using BackUpDLL;
 using PacketParser.Entities;
 using TimeAttendanceDAL.Dal.Device;
 
-namespace TimeAttendanceDAL.Dal.Device.Raltenix
+namespace TimeAttendanceDevices.Raltenix
 {
     public partial class ClsRaltenix
     {
@@ -428,7 +428,7 @@ namespace TimeAttendanceDAL.Dal.Device.Raltenix
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
                 // Runs after the error has been logged, so the log entry exists even if showing
                 // the message fails.
-                await Utility.Utility.MessageBoxShowErrorAsync("Device Initial Fail", this.ContextGuid);
+                Utility.MessageBoxShowError("Device Initial Fail", this.ContextGuid);
             }
             return returnedVal;
         }

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 using TimeAttendanceDAL.Classes;
 using TimeAttendanceDAL.Connection;
 
-namespace TimeAttendanceDAL.Dal.Device.Raltenix
+namespace TimeAttendanceDevices.Raltenix
 {
     public partial class ClsRaltenix
     {
@@ -110,6 +110,7 @@ namespace TimeAttendanceDAL.Dal.Device.Raltenix
             return result;
         }
 
+#if OTHER_VERSION // another version's SetUserAsync (a user record with userId and userPrivilege, indexed properties, TimeEzer no part holds); SetUserDataAsync (ClsRaltenix.8.cs) is built
         /// <summary>
         /// Does nothing and returns an empty result when userInfo is null or has no userId.
         /// </summary>
@@ -177,5 +178,6 @@ namespace TimeAttendanceDAL.Dal.Device.Raltenix
 
             return result;
         }
+#endif
     }
 }

@@ -1,11 +1,10 @@
-using FK623AttendDllCSSample;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using System;
 using System.Threading.Tasks;
 
-namespace TimeAttendanceDAL.Dal.Device.Raltenix
+namespace TimeAttendanceDevices.Raltenix
 {
     /// <summary>  
     /// کلاس اصلی پیاده سازی سیستم های ایزن

@@ -6,7 +6,7 @@ using System.Linq;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 
-namespace TimeAttendanceDAL.Dal.Device.Raltenix
+namespace TimeAttendanceDevices.Raltenix
 {
     public partial class ClsRaltenix
     {
@@ -325,6 +325,7 @@ namespace TimeAttendanceDAL.Dal.Device.Raltenix
 
         #region Property
 
+#if OTHER_VERSION // another version of GetUserDataAsync (a user record of other members: Disable, CardEntry, UserValidate); ClsRaltenix.6.cs is built
         /// <summary>
         /// 取得User的資料(包含指紋)
         /// </summary>
@@ -439,8 +440,10 @@ namespace TimeAttendanceDAL.Dal.Device.Raltenix
             }
             return result;
         }
+#endif
 
 
+#if OTHER_VERSION // another version of SetUserDataAsync (a user record of other members: CardEntry, CardUsageType, UserValidate); ClsRaltenix.8.cs is built
         /// <summary>
         /// 設定User資料(包含指紋)
         /// </summary>
@@ -653,6 +656,7 @@ namespace TimeAttendanceDAL.Dal.Device.Raltenix
 
             return result;
         }
+#endif
 
         /// <summary>
         /// Returns true when the model string contains any of the listed codes. The match is
