@@ -1,5 +1,5 @@
-// Shared by the attendance-device SDK stand-ins under stubs/ (Riss.Devices, ZDC2911, SBXPCLib, RealSvrOcxTcpLib,
-// FKAttendDLL): not vendor code. Each stand-in plays "the device" through one plain text file named by the
+// Shared by the attendance-device SDK stand-ins under stubs/ (Riss.Devices, SBXPCLib, FKAttendDLL), compiled into
+// each: not vendor code. Each stand-in plays "the device" through one plain text file named by the
 // environment variable ATTENDANCE_DEVICE_FILE. With none set (or the file missing) no device is connected.
 // With one, what the code reads from the device comes from the file and what it writes goes into it.
 // Format: one record a line, fields split by ';', lines starting with '#' ignored:
