@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
-using AxAXIMAGELib;
 using TimeAttendanceDAL.Utility;
 using PacketParser.BusinessLayer;
 
@@ -1026,6 +1025,8 @@ namespace FKAttendDllCSSample
             this.Name = "FrmCheckDeviceSybenix";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "فرم کانفیگ دستگاه هاي هایسون";
+            this.Load += new System.EventHandler(this.frmMain_Load);
+            this.Closed += new System.EventHandler(this.frmMain_Closed);
             this.tabControl1.ResumeLayout(false);
             this.tabPage1.ResumeLayout(false);
             this.Frame2.ResumeLayout(false);
@@ -1067,7 +1068,7 @@ namespace FKAttendDllCSSample
             FKAttendDLL.nCommHandleIndex = 0;
 			OpenFlag = false;
 			
-			TxtIpAddress.Text = "192.168.1.224";
+			TxtIpAddress.Text = Environment.GetEnvironmentVariable("ATTENDANCE_DEVICE_IP") ?? "192.168.1.224";
 
             RegisterManagement.RegisterManagement.RegisterOCXs_PelvoLor(Application.StartupPath);
 		}

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.Classes;
 using PacketParser.Entities;
-using PayamakDAL.Dal;
 using Riss.Devices;
 using System;
 using System.IO.Ports;
@@ -10,7 +8,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Threading.Tasks;
 
-namespace TimeAttendanceDAL.Dal.Device.Raltenix
+namespace TimeAttendanceDevices.Raltenix
 {
   public partial class ClsRaltenix
   {

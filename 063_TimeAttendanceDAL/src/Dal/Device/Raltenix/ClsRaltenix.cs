@@ -3,13 +3,10 @@ using System.Threading.Tasks;
 using Riss.Devices;
 using System;
 using System.Linq;
-using TimeAttendanceDAL.Dal.Command;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Interfaces;
-using TimeAttendanceDAL.LocalCollection;
 
-namespace TimeAttendanceDAL.Dal.Device.Raltenix
+namespace TimeAttendanceDevices.Raltenix
 {
     public partial class ClsRaltenix
     {
@@ -328,6 +325,7 @@ namespace TimeAttendanceDAL.Dal.Device.Raltenix
 
         #region Property
 
+#if OTHER_VERSION // another version of GetUserDataAsync (a user record of other members: Disable, CardEntry, UserValidate); ClsRaltenix.6.cs is built
         /// <summary>
         /// 取得User的資料(包含指紋)
         /// </summary>
@@ -442,8 +440,10 @@ namespace TimeAttendanceDAL.Dal.Device.Raltenix
             }
             return result;
         }
+#endif
 
 
+#if OTHER_VERSION // another version of SetUserDataAsync (a user record of other members: CardEntry, CardUsageType, UserValidate); ClsRaltenix.8.cs is built
         /// <summary>
         /// 設定User資料(包含指紋)
         /// </summary>
@@ -656,6 +656,7 @@ namespace TimeAttendanceDAL.Dal.Device.Raltenix
 
             return result;
         }
+#endif
 
         /// <summary>
         /// Returns true when the model string contains any of the listed codes. The match is
