@@ -1,3 +1,4 @@
+using EntityCache;
 using EntityCache.Business.Accounting;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
@@ -5,6 +6,7 @@ using PacketParser.Filters;
 using Stimulsoft.Report;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -13,7 +15,8 @@ using System.Windows.Forms;
 namespace PrintV6
 {
     /// <summary>
-    /// One report of a kind (StiType): its layout is the stored report of that kind (ReportGeneratorBusiness);
+    /// One report of a kind (StiType): its layout is the stored report of that kind (ReportGeneratorBusiness), or, where
+    /// none is stored, the kind's layout file (the cheque leaf's: SetSti/ClsCheckPrint);
     /// the caller sets the document (SanadGuid, SanadType), the stored selection (RefrenceId), rows (ListData)
     /// and extra variables (DictionaryVariable), then prints, previews, designs or exports it through _CLSPrint.
     /// </summary>
@@ -55,6 +58,10 @@ namespace PrintV6
             var generator = new ReportGenerator(contextGuid, stiType, printType, dictionaryVariable);
             try
             {
+                // A program with no accounting database (the cheque printer) has no cache for its context: no layout
+                // is stored there, so the kind's own layout file is used.
+                if (ClsCache.GetCache(contextGuid) == null)
+                    return generator;
                 var list = await ReportGeneratorBusiness.GetAllAsync(contextGuid, new ReportGeneratorFilter { Type = stiType, Status = true }, token);
                 // The newest version of the kind is used.
                 generator.Layout = list?.Where(p => p.Type == stiType).OrderByDescending(p => p.Version).FirstOrDefault();
@@ -73,10 +80,14 @@ namespace PrintV6
             var st = new StiReport();
             if (!string.IsNullOrEmpty(Layout?.Rpt))
                 st.LoadFromString(Layout.Rpt);
+            else if (StiType == StiType.CHECKPRINT)
+                SetSti.ClsCheckPrint.GetSti(st);
             st.ReportName = string.IsNullOrEmpty(Layout?.Title) ? StiType.ToString() : Layout.Title;
             if (DictionaryVariable != null)
                 foreach (var item in DictionaryVariable)
                     st.Dictionary.Variables.Add(item.Key, item.Value);
+            foreach (var source in _dataSources)
+                st.RegData(source is DataView dv ? dv.Table?.TableName : "منبع داده ها", source);
             return st;
         }
 

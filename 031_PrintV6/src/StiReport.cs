@@ -4,10 +4,8 @@ using System.Windows.Forms;
 
 
 
-using Stimulsoft.Report.Components;
 using Stimulsoft.Report;
 using PrintV6;
-using AccountingDAL;
 
 
 

@@ -1,3 +1,4 @@
+using EntityCache;
 using EntityCache.Business.Accounting;
 using PacketParser;
 using PacketParser.Entities;
@@ -36,7 +37,8 @@ internal class _CLSPrint : IHasContext
 
             // When the cashier setting asks for the designer, it opens instead of printing and the
             // call still returns true.
-            if (currentCashier.Settings.Print.ShowDesign)
+            // No cashier is logged in where the program has none (the cheque printer): the report is shown or printed.
+            if (currentCashier?.Settings.Print.ShowDesign == true)
             {
                 st.Design();
             }
@@ -63,7 +65,8 @@ internal class _CLSPrint : IHasContext
 
             var currentCashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid);
 
-            if (currentCashier.Settings.Print.ShowDesign)
+            // No cashier is logged in where the program has none (the cheque printer): the report is shown or printed.
+            if (currentCashier?.Settings.Print.ShowDesign == true)
             {
                 st.Design();
             }
@@ -111,8 +114,12 @@ internal class _CLSPrint : IHasContext
             // drops any connection stored in the template.
             st.Dictionary.Databases.Clear();
 
-            StiSqlDatabase sqlDatabase = new StiSqlDatabase("Database", ContextGuid.GetSqlConnectionString());
-            st.Dictionary.Databases.Add(sqlDatabase);
+            // A context with no cache (the cheque printer has no accounting database) gets no connection.
+            if (ClsCache.GetCache(ContextGuid) != null)
+            {
+                StiSqlDatabase sqlDatabase = new StiSqlDatabase("Database", ContextGuid.GetSqlConnectionString());
+                st.Dictionary.Databases.Add(sqlDatabase);
+            }
 
             st.Dictionary.Variables.Add("DateM", DateTime.Now);
             st.Dictionary.Variables.Add("DateSH", Calendar.MiladiToShamsi(DateTime.Now));

@@ -11,9 +11,9 @@ namespace PrintV6.SetSti
         {
             try
             {
-                ReportPath.CreatePath(ReportPath.ReportPath);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
 
-                ReportPath.CreatePath(ReportPath.ReportPath + @"\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + @"\" + FolderName);
                 // Only A5 has its own layout here; 8 cm and every other value print with the A4
                 // template.
                 if (paper == ENPrintType.A5)
@@ -35,7 +35,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\NameEdari_A4.mrt";
+                var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\NameEdari_A4.mrt";
 
                 // The embedded template is written only when no file exists, so local edits to the
                 // file are kept across runs.
@@ -62,7 +62,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\NameEdari_A5.mrt";
+                var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\NameEdari_A5.mrt";
 
                 if (!File.Exists(filePath))
                 {

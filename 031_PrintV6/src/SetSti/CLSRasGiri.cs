@@ -11,9 +11,9 @@ namespace PrintV6.SetSti
         {
             try
             {
-                ReportPath.CreatePath(ReportPath.ReportPath);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
 
-                ReportPath.CreatePath(ReportPath.ReportPath + @"\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + @"\" + FolderName);
                 // A4, A5 and 8 cm each map to their own template; any other value falls back to
                 // A4.
                 if (paper == ENPrintType.A4)
@@ -41,7 +41,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\RasGiri_A4.mrt";
+                var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\RasGiri_A4.mrt";
 
                 // A file already on disk is loaded as is and never refreshed from the resources,
                 // so a damaged file stays damaged until it is deleted.
@@ -70,7 +70,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\RasGiri_A5.mrt";
+                var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\RasGiri_A5.mrt";
 
                 if (!File.Exists(filePath))
                 {
@@ -93,7 +93,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\RasGiri_8cm.mrt";
+                var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\RasGiri_8cm.mrt";
 
                 if (!File.Exists(filePath))
                 {

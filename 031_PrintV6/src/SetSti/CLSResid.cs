@@ -20,11 +20,11 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    ReportPath.CreatePath(ReportPath.ReportPath);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
 
                     // The subfolder must exist before any of the methods below write a template
                     // file into it.
-                    ReportPath.CreatePath(ReportPath.ReportPath + @"\" + FolderName);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed + @"\" + FolderName);
 
                     // 8 cm is supported for single receipts; any value other than A5 or 8 cm gets
                     // A4.
@@ -56,7 +56,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\Resid_One_A4.mrt";
+                    var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\Resid_One_A4.mrt";
 
                     // The built-in copy is written only when the file is missing. A template
                     // customised on disk is kept and loaded instead.
@@ -85,7 +85,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\Resid_One_A5.mrt";
+                    var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\Resid_One_A5.mrt";
 
                     if (!File.Exists(filePath))
                     {
@@ -108,7 +108,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\Resid_One_8cm.mrt";
+                    var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\Resid_One_8cm.mrt";
 
                     // The 8 cm roll layout follows the same write-if-missing rule as the other
                     // sizes.
@@ -140,9 +140,9 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    ReportPath.CreatePath(ReportPath.ReportPath);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
 
-                    ReportPath.CreatePath(ReportPath.ReportPath + @"\" + FolderName);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed + @"\" + FolderName);
 
                     // Unlike the single receipt, 8 cm has no list layout, so it and any other
                     // value print on A4.
@@ -169,7 +169,7 @@ namespace PrintV6.SetSti
                 {
                     // The file name is ResidList, not Resid_List as in the method name, and it
                     // must match the file already on disk or a fresh copy is written.
-                    var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\ResidList_A4.mrt";
+                    var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\ResidList_A4.mrt";
 
                     if (!File.Exists(filePath))
                     {
@@ -194,7 +194,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\ResidList_A5.mrt";
+                    var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\ResidList_A5.mrt";
 
                     // An existing file is left untouched, so changes to the embedded resource
                     // reach a machine only after its file is deleted.

@@ -17,11 +17,11 @@ namespace PrintV6.SetSti
         {
             try
             {
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
 
                 // Load report form file
-                string path = ReportPath.ReportPath + "\\" + FolderName + "\\Sood_Monthly_2.mrt";
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\Sood_Monthly_2.mrt";
                 // Only a missing file is written, so an edited chart template on disk is
                 // preserved.
                 if (!System.IO.File.Exists(path))

@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.Entities.Response.Print;
 using Stimulsoft.Report;
 using System;
 using System.IO;
@@ -30,8 +29,8 @@ namespace PrintV6.SetSti
             {
                 // The root is created before the subfolder so the second call has a parent to
                 // create it under.
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                 if (paper == ENPrintType.A5)
                 {
                     return A5(sti, colCount, taraztype);
@@ -60,8 +59,8 @@ namespace PrintV6.SetSti
             }
             try
             {
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                 // If the cashier, its settings or its print settings are null, the member access
                 // below throws. The method then logs the error and returns null.
                 var cashier = await EntityCache.Business.Accounting.CashierBusiness.GetCurrentCashierAsync(contextGuid);
@@ -91,7 +90,7 @@ namespace PrintV6.SetSti
                 // The name is built from the arguments. With col 3 and taraztype "Moein" it is
                 // "HesabMoein_Taraz_3_A4.mrt" in the balance folder. taraztype is matched
                 // case-sensitively below.
-                string ReportFile = ReportPath.ReportPath + "\\" + FolderName + "\\Hesab" + taraztype + "_Taraz_" + col.ToString() + "_A4.mrt";
+                string ReportFile = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\Hesab" + taraztype + "_Taraz_" + col.ToString() + "_A4.mrt";
                 // An existing file is never overwritten. Edits made to it on disk are kept, and a
                 // newer built-in template is not applied.
                 if (!File.Exists(ReportFile))
@@ -208,7 +207,7 @@ namespace PrintV6.SetSti
             {
                 // With col 8 and taraztype "Kol" this is "HesabKol_Taraz_8_A4.mrt", the same path
                 // A4 uses.
-                string ReportFile = ReportPath.ReportPath + "\\" + FolderName + "\\Hesab" + taraztype + "_Taraz_" + col.ToString() + "_A4.mrt";
+                string ReportFile = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\Hesab" + taraztype + "_Taraz_" + col.ToString() + "_A4.mrt";
                 if (!File.Exists(ReportFile))
                 {
                     // As in A4, an unlisted column count or level name writes nothing.

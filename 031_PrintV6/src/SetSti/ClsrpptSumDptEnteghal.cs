@@ -19,8 +19,8 @@ namespace PrintV6.SetSti
         {
             try
             {
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                 // The 8 cm check runs first; the order matters only if a type could match more
                 // than one branch, since all branches test equality.
                 if (paper == ENPrintType._8_cm)
@@ -46,7 +46,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                var path = ReportPath.ReportPath + "\\" + FolderName + "\\RPTSumDPTEnteghal_A4.mrt";
+                var path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\RPTSumDPTEnteghal_A4.mrt";
                 // The template is copied out only when absent, so a user-edited file on disk takes
                 // precedence over the embedded resource.
                 if (!System.IO.File.Exists(path))
@@ -65,7 +65,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                var path = ReportPath.ReportPath + "\\" + FolderName + "\\RPTSumDPTEnteghal_A5.mrt";
+                var path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\RPTSumDPTEnteghal_A5.mrt";
                 if (!System.IO.File.Exists(path))
                     System.IO.File.WriteAllBytes(path, Properties.Resources.RPTSumDPTEnteghal_A5);
                 sti.Load(path);
@@ -82,7 +82,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                var path = ReportPath.ReportPath + "\\" + FolderName + "\\RPTSumDPTEnteghal_8cm.mrt";
+                var path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\RPTSumDPTEnteghal_8cm.mrt";
                 if (!System.IO.File.Exists(path))
                     System.IO.File.WriteAllBytes(path, Properties.Resources.RPTSumDPTEnteghal_8cm);
                 sti.Load(path);

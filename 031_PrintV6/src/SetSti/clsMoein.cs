@@ -19,9 +19,9 @@ namespace PrintV6.SetSti
                 {
                     // The base folder is created before the subfolder, because the subfolder path
                     // is built on top of it.
-                    ReportPath.CreatePath(ReportPath.ReportPath);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
 
-                    ReportPath.CreatePath(ReportPath.ReportPath + @"\" + FolderName);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed + @"\" + FolderName);
                     // Any paper value other than A5 or 8 cm falls through to the A4 layout.
                     switch (paper)
                     {
@@ -47,7 +47,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\MoeinList_A4.mrt";
+                    var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\MoeinList_A4.mrt";
 
                     // An existing file is never overwritten, so a template edited on disk wins
                     // over the built-in copy.
@@ -73,7 +73,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\MoeinList_A5.mrt";
+                    var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\MoeinList_A5.mrt";
 
                     if (!File.Exists(filePath))
                     {
@@ -96,7 +96,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    var filePath = ReportPath.ReportPath + @"\" + FolderName + @"\MoeinList_8cm.mrt";
+                    var filePath = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\MoeinList_8cm.mrt";
 
                     if (!File.Exists(filePath))
                     {

@@ -21,8 +21,8 @@ namespace PrintV6.SetSti
             {
                 // The root folder is created before the subfolder so the nested path exists before
                 // any template file is written into it.
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                 // Only RoziA5 selects the A5 layout; every other paper type, including 8 cm, falls
                 // back to A4.
                 if (paper == ENPrintType.RoziA5)
@@ -44,7 +44,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                var path = ReportPath.ReportPath + "\\" + FolderName + "\\Rozname_A4.mrt";
+                var path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\Rozname_A4.mrt";
                 // An existing file is never overwritten, so changes to the embedded resource do
                 // not reach machines that already have this file.
                 if (!System.IO.File.Exists(path))
@@ -63,7 +63,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                var path = ReportPath.ReportPath + "\\" + FolderName + "\\Rozname_A5.mrt";
+                var path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\Rozname_A5.mrt";
                 if (!System.IO.File.Exists(path))
                     System.IO.File.WriteAllBytes(path, Properties.Resources.Rozname_A5);
                 sti.Load(path);

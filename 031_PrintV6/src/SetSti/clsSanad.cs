@@ -21,10 +21,10 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    ReportPath.CreatePath(ReportPath.ReportPath);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
                     // Both folders are ensured before the three loaders below write into the
                     // nested path.
-                    ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                     if (paper == ENPrintType.RoziA5)
                     {
                         return Sanad_A5_One(sti);
@@ -47,7 +47,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    var path = ReportPath.ReportPath + "\\" + FolderName + "\\Sanad_A4_Version6_One.mrt";
+                    var path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\Sanad_A4_Version6_One.mrt";
                     // The file is written only if missing, so a customised template on disk
                     // survives later runs.
                     if (!System.IO.File.Exists(path))
@@ -66,7 +66,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    var path = ReportPath.ReportPath + "\\" + FolderName + "\\Sanad_A5_Version6_One.mrt";
+                    var path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\Sanad_A5_Version6_One.mrt";
                     if (!System.IO.File.Exists(path))
                         System.IO.File.WriteAllBytes(path, Properties.Resources.Sanad_A5_Version6_One);
                     sti.Load(path);
@@ -83,7 +83,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    var path = ReportPath.ReportPath + "\\" + FolderName + "\\Sanad_8cm_Version6_One.mrt";
+                    var path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\Sanad_8cm_Version6_One.mrt";
                     if (!System.IO.File.Exists(path))
                         System.IO.File.WriteAllBytes(path, Properties.Resources.Sanad_8cm_Version6_One);
                     sti.Load(path);

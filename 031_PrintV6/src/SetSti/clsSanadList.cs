@@ -18,8 +18,8 @@ namespace PrintV6.SetSti
         {
             try
             {
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                 // The explicit A4 branch and the final fallback both lead to A4, so unknown paper
                 // types also print as A4.
                 if (paper == ENPrintType.A4)
@@ -47,7 +47,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName + "\\SanadList_A4_V6.mrt";
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\SanadList_A4_V6.mrt";
                 // The template is extracted only on first use; an existing file, edited or not, is
                 // loaded as it stands.
                 if (!System.IO.File.Exists(path))
@@ -65,7 +65,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName + "\\SanadList_A5_V6.mrt";
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\SanadList_A5_V6.mrt";
                 if (!System.IO.File.Exists(path))
                     System.IO.File.WriteAllBytes(path, Properties.Resources.SanadList_A5_V6);
                 sti.Load(path);
@@ -81,7 +81,7 @@ namespace PrintV6.SetSti
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName + "\\SanadList_8cm_V6.mrt";
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\SanadList_8cm_V6.mrt";
                 if (!System.IO.File.Exists(path))
                     System.IO.File.WriteAllBytes(path, Properties.Resources.SanadList_8cm_V6);
                 sti.Load(path);

@@ -21,8 +21,8 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    ReportPath.CreatePath(ReportPath.ReportPath);
-                    ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
 
                     // Unlisted paper types leave the switch and fall through to A4 below.
                     switch (paper)
@@ -48,7 +48,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    string path = ReportPath.ReportPath + "\\" + FolderName + "\\TafsilList_A4.mrt";
+                    string path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\TafsilList_A4.mrt";
                     // The file is written only when absent, so a user-edited template is kept.
                     if (!System.IO.File.Exists(path))
                         System.IO.File.WriteAllBytes(path, Properties.Resources.TafsilList_A4);
@@ -66,7 +66,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    string path = ReportPath.ReportPath + "\\" + FolderName + "\\TafsilList_A5.mrt";
+                    string path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\TafsilList_A5.mrt";
                     if (!System.IO.File.Exists(path))
                         System.IO.File.WriteAllBytes(path, Properties.Resources.TafsilList_A5);
                     sti.Load(path);
@@ -83,7 +83,7 @@ namespace PrintV6.SetSti
             {
                 try
                 {
-                    string path = ReportPath.ReportPath + "\\" + FolderName + "\\TafsilList_8cm.mrt";
+                    string path = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\TafsilList_8cm.mrt";
                     if (!System.IO.File.Exists(path))
                         System.IO.File.WriteAllBytes(path, Properties.Resources.TafsilList_8cm);
                     sti.Load(path);

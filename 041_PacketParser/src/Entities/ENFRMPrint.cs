@@ -22,5 +22,11 @@ namespace PacketParser.Entities
         /// </summary>
         [PersianName("بدون سوال")]
         NotShow = NoQuestion,
+
+        /// <summary>
+        /// No choice stored (the cheque printer's settings, 035 PrintCls).
+        /// </summary>
+        [PersianName("هیچکدام")]
+        None = -1,
     }
 }

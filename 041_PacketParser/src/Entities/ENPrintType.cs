@@ -18,6 +18,21 @@ namespace PacketParser.Entities
         Thermal = 2,
 
         /// <summary>
+        /// Papers the cheque printer's settings (035 PrintCls, clsCheckM/clsCheckSh) and the note print (031 Note) name.
+        /// </summary>
+        [PersianName("هیچکدام")]
+        None = -1,
+
+        [PersianName("رسمی")]
+        Rasmi = 3,
+
+        [PersianName("نهایی")]
+        NFinal = 4,
+
+        [PersianName("عمودی 5.5")]
+        Vertical5_5 = 5,
+
+        /// <summary>
         /// Other names used by callers for the same papers.
         /// </summary>
         [PersianName("A4")]
@@ -36,6 +51,9 @@ namespace PacketParser.Entities
         _8_cm = Thermal,
 
         [PersianName("فیش 8 سانتی")]
+        _8cm = Thermal,
+
+        [PersianName("فیش 8 سانتی")]
         ThermalPrinter = Thermal,
 
         [PersianName("فیش 8 سانتی")]
@@ -43,5 +61,8 @@ namespace PacketParser.Entities
 
         [PersianName("فیش 8 سانتی")]
         A8 = Thermal,
+
+        [PersianName("فیش 8 سانتی")]
+        RecieptPrinter8cm = Thermal,
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PacketParser.Entities;
-using FormCustom.Printing.STI;
 using System.IO;
 
 namespace PrintV6.SetSti.Pardakht
@@ -28,10 +27,10 @@ namespace PrintV6.SetSti.Pardakht
             {
                 try
                 {
-                    ReportPath.CreatePath(ReportPath.ReportPath);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
                     // The parent class's folder is named in full because the nested class has no
                     // FolderName of its own.
-                    ReportPath.CreatePath(ReportPath.ReportPath + "\\" + ClsPardakht.FolderName);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + ClsPardakht.FolderName);
                     if (paper == ENPrintType.A5)
                     {
                         return Pardakht_A5_One(contextGuid, sti);
@@ -54,7 +53,7 @@ namespace PrintV6.SetSti.Pardakht
             {
                 try
                 {
-                    string path = ReportPath.ReportPath + "\\" + ClsPardakht.FolderName;
+                    string path = ReportPath.ReportPath_Renamed + "\\" + ClsPardakht.FolderName;
                     // The file name must stay the same as the resource below, or a stale user copy
                     // and the new default will differ.
                     path += "\\Pardakht_A4_One_V6_new.mrt";
@@ -83,7 +82,7 @@ namespace PrintV6.SetSti.Pardakht
             {
                 try
                 {
-                    string path = ReportPath.ReportPath + "\\" + ClsPardakht.FolderName;
+                    string path = ReportPath.ReportPath_Renamed + "\\" + ClsPardakht.FolderName;
                     path += "\\Pardakht_A5_One_V6_new.mrt";
                     if (!File.Exists(path))
                     {
@@ -103,7 +102,7 @@ namespace PrintV6.SetSti.Pardakht
             {
                 try
                 {
-                    string path = ReportPath.ReportPath + "\\" + ClsPardakht.FolderName;
+                    string path = ReportPath.ReportPath_Renamed + "\\" + ClsPardakht.FolderName;
                     path += "\\Pardakht_8cm_One_V6_new.mrt";
                     if (!File.Exists(path))
                     {
@@ -139,8 +138,8 @@ namespace PrintV6.SetSti.Pardakht
             {
                 try
                 {
-                    ReportPath.CreatePath(ReportPath.ReportPath);
-                    ReportPath.CreatePath(ReportPath.ReportPath + "\\" + ClsPardakht.FolderName);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                    ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + ClsPardakht.FolderName);
                     if (paper == ENPrintType.A5)
                     {
                         return List_A5(sti);
@@ -167,7 +166,7 @@ namespace PrintV6.SetSti.Pardakht
             {
                 try
                 {
-                    string path = ReportPath.ReportPath + "\\" + ClsPardakht.FolderName;
+                    string path = ReportPath.ReportPath_Renamed + "\\" + ClsPardakht.FolderName;
                     path += "\\Pardakht_List_A5_V6.mrt";
                     // The default is written only if missing, so edits to the list layout are kept
                     // across runs.
@@ -190,7 +189,7 @@ namespace PrintV6.SetSti.Pardakht
             {
                 try
                 {
-                    string path = ReportPath.ReportPath + "\\" + ClsPardakht.FolderName;
+                    string path = ReportPath.ReportPath_Renamed + "\\" + ClsPardakht.FolderName;
                     path += "\\Pardakht_List_A4_V6.mrt";
                     if (!File.Exists(path))
                     {
@@ -213,7 +212,7 @@ namespace PrintV6.SetSti.Pardakht
             {
                 try
                 {
-                    string path = ReportPath.ReportPath + "\\" + ClsPardakht.FolderName;
+                    string path = ReportPath.ReportPath_Renamed + "\\" + ClsPardakht.FolderName;
                     path += "\\Pardakht_List_8cm_V6.mrt";
                     if (!File.Exists(path))
                     {

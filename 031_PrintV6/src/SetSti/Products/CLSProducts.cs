@@ -1,4 +1,3 @@
-using FormCustom.Printing.STI;
 using PacketParser.Entities;
 using JallaLio;
 

@@ -1,6 +1,5 @@
 using System;
 using PacketParser.Entities;
-using FormCustom.Printing.STI;
 using System.IO;
 
 namespace PrintV6.SetSti.Products
@@ -23,8 +22,8 @@ namespace PrintV6.SetSti.Products
             {
                 // The report root must exist before its subfolder is created, and both must exist
                 // before a default layout can be written into them.
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                 if (paper == ENPrintType.A5)
                 {
                     return ProductCardexSubDetails_A5(sti);
@@ -50,7 +49,7 @@ namespace PrintV6.SetSti.Products
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName;
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName;
                 path += "\\ProductCardexSubDetails_A4.mrt";
                 // The embedded default is written only when no file is there, so a layout the user
                 // has edited is never overwritten; deleting the file restores the default.
@@ -78,7 +77,7 @@ namespace PrintV6.SetSti.Products
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName;
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName;
                 path += "\\ProductCardexSubDetails_A5.mrt";
                 if (!File.Exists(path))
                 {
@@ -102,7 +101,7 @@ namespace PrintV6.SetSti.Products
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName;
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName;
                 path += "\\ProductCardexSubDetails_8cm.mrt";
                 if (!File.Exists(path))
                 {

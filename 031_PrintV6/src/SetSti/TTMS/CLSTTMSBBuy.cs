@@ -26,8 +26,8 @@ namespace PrintV6.SetSti.TTMS
             try
             {
                 // The root is created first so the subfolder has a parent.
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                 if (paper == ENPrintType.A5)
                 {
                     return TTMSBBuy_A5(sti);
@@ -53,7 +53,7 @@ namespace PrintV6.SetSti.TTMS
         {
             try
             {
-                string ReportFile = ReportPath.ReportPath + "\\" + FolderName + "\\TTMSBBuy_A4.mrt";
+                string ReportFile = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\TTMSBBuy_A4.mrt";
                 // An existing file is kept as is, so edits on disk survive. The built-in template
                 // is used only when the file is missing.
                 if (!File.Exists(ReportFile))
@@ -76,7 +76,7 @@ namespace PrintV6.SetSti.TTMS
         {
             try
             {
-                string ReportFile = ReportPath.ReportPath + "\\" + FolderName + "\\TTMSBBuy_A4.mrt";
+                string ReportFile = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\TTMSBBuy_A4.mrt";
                 if (!File.Exists(ReportFile))
                 {
                     File.WriteAllBytes(ReportFile, Properties.Resources.TTMSBBuy_A4);
@@ -94,7 +94,7 @@ namespace PrintV6.SetSti.TTMS
         {
             try
             {
-                string ReportFile = ReportPath.ReportPath + "\\" + FolderName + "\\TTMSBBuy_A4.mrt";
+                string ReportFile = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\TTMSBBuy_A4.mrt";
                 if (!File.Exists(ReportFile))
                 {
                     File.WriteAllBytes(ReportFile, Properties.Resources.TTMSBBuy_A4);

@@ -25,8 +25,8 @@ namespace PrintV6.SetSti.TTMS
             try
             {
                 // The root is created first so the subfolder has a parent.
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                 if (paper == ENPrintType.A5)
                 {
                     return TTMSESell_A5(sti);
@@ -51,7 +51,7 @@ namespace PrintV6.SetSti.TTMS
         {
             try
             {
-                string ReportFile = ReportPath.ReportPath + "\\" + FolderName + "\\TTMSESell_A4.mrt";
+                string ReportFile = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\TTMSESell_A4.mrt";
                 // An existing file is kept as is, so edits on disk survive. The built-in template
                 // is used only when the file is missing.
                 if (!File.Exists(ReportFile))
@@ -74,7 +74,7 @@ namespace PrintV6.SetSti.TTMS
         {
             try
             {
-                string ReportFile = ReportPath.ReportPath + "\\" + FolderName + "\\TTMSESell_A4.mrt";
+                string ReportFile = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\TTMSESell_A4.mrt";
                 if (!File.Exists(ReportFile))
                 {
                     File.WriteAllBytes(ReportFile, Properties.Resources.TTMSESell_A4);
@@ -92,7 +92,7 @@ namespace PrintV6.SetSti.TTMS
         {
             try
             {
-                string ReportFile = ReportPath.ReportPath + "\\" + FolderName + "\\TTMSESell_A4.mrt";
+                string ReportFile = ReportPath.ReportPath_Renamed + "\\" + FolderName + "\\TTMSESell_A4.mrt";
                 if (!File.Exists(ReportFile))
                 {
                     File.WriteAllBytes(ReportFile, Properties.Resources.TTMSESell_A4);

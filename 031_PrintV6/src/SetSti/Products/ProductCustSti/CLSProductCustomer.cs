@@ -1,6 +1,5 @@
 using System;
 using PacketParser.Entities;
-using FormCustom.Printing.STI;
 using System.IO;
 
 namespace PrintV6.SetSti.Products.ProductCustSti
@@ -25,8 +24,8 @@ namespace PrintV6.SetSti.Products.ProductCustSti
             try
             {
                 // Creating the root first lets the nested folder be made even on a fresh install.
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                 if (paper == ENPrintType.A5)
                 {
                     return ProductCustomer_A5(sti);
@@ -46,7 +45,7 @@ namespace PrintV6.SetSti.Products.ProductCustSti
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName;
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName;
                 path += "\\ProductCustomer_A4.mrt";
                 // An existing file is kept as the user's copy and is never refreshed from the
                 // resource.
@@ -70,7 +69,7 @@ namespace PrintV6.SetSti.Products.ProductCustSti
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName;
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName;
                 path += "\\ProductCustomer_A5.mrt";
                 if (!File.Exists(path))
                 {

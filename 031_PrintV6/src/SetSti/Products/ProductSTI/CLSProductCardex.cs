@@ -1,6 +1,5 @@
 using System;
 using PacketParser.Entities;
-using FormCustom.Printing.STI;
 using System.IO;
 
 namespace PrintV6.SetSti.Products.ProductSTI
@@ -23,8 +22,8 @@ namespace PrintV6.SetSti.Products.ProductSTI
             {
                 // Both folders are created on every call; the loaders below rely on this when
                 // reached through GetSti.
-                ReportPath.CreatePath(ReportPath.ReportPath);
-                ReportPath.CreatePath(ReportPath.ReportPath + "\\" + FolderName);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+                ReportPath.CreatePath(ReportPath.ReportPath_Renamed + "\\" + FolderName);
                 if (paper == ENPrintType.A5)
                 {
                     return ProductCardex_A5(sti);
@@ -46,7 +45,7 @@ namespace PrintV6.SetSti.Products.ProductSTI
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName;
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName;
                 // The file name must match the resource name below; renaming one alone makes a new
                 // file from a different default or breaks the build.
                 path += "\\ProductCardex_A4_Version6.mrt";
@@ -71,7 +70,7 @@ namespace PrintV6.SetSti.Products.ProductSTI
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName;
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName;
                 path += "\\ProductCardex_A5_Version6.mrt";
                 if (!File.Exists(path))
                 {
@@ -91,7 +90,7 @@ namespace PrintV6.SetSti.Products.ProductSTI
         {
             try
             {
-                string path = ReportPath.ReportPath + "\\" + FolderName;
+                string path = ReportPath.ReportPath_Renamed + "\\" + FolderName;
                 path += "\\ProductCardex_8cm_Version6.mrt";
                 if (!File.Exists(path))
                 {

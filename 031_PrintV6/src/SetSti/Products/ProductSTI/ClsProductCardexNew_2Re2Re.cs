@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.Workflow.PrintStimulsoft;
 using Stimulsoft.Report;
 using System;
 using System.IO;
