@@ -962,10 +962,10 @@ namespace PcPosClassLibrary
                                 }
 
                                 LogParsedData(rdNew1);
-                                DataRecievedArgs DRA = new DataRecievedArgs();
+                                DataRecievedArgs DRAFinancial = new DataRecievedArgs();
 
-                                DRA.recievedData = rdNew1;
-                                OnDataRecieved(DRA);
+                                DRAFinancial.recievedData = rdNew1;
+                                OnDataRecieved(DRAFinancial);
                             }
                         }
                     }

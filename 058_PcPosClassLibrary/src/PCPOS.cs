@@ -1,6 +1,7 @@
-// Stand-in for the terminal class of the card-reader library (PCPOS): its frame layer (NetworkManager, MessagePcPos)
-// waits on parsers no file holds, so no card reader is driven here. Every request is answered, through DataRecieved,
-// that no device is connected; it never approves a payment.
+// Stand-in for the terminal class of the card-reader library (PCPOS): card readers are devices that always refuse
+// here, so it drives no terminal through the library's frame layer (NetworkManager, MessagePcPos, RecievedData's
+// reply parsers). Every request is answered, through DataRecieved, that no device is connected; it never approves a
+// payment.
 using System;
 
 namespace PcPosClassLibrary
