@@ -8,8 +8,6 @@ using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
-using PacketParser.Entities.Requests.Base;
-using PacketParser.Entities.Requests;
 
 namespace CheckRPT.Classes
 {

@@ -758,7 +758,9 @@ namespace PacketParser.Entities
         FrmCheck = 1,
         FrmVagozar = 2,
         FrmVariz = 3,
-        FrmBardasht = 4
+        FrmBardasht = 4,
+        // The cheques entered for a bank's assignment (020 CheckRPT's PrintCheckVagozar).
+        CheckEntry = 5
     }
     public enum EnGroup : short
     {
