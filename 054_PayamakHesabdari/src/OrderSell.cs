@@ -6,6 +6,7 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using PayamakDAL.Business;
 using PayamakDAL.Hesabdari;
+using PacketParser.Payamak.Setting;
 using PayamakUi.Forms.FRMOprate;
 using Text = PacketParser.Text;
 
@@ -215,7 +216,7 @@ namespace Payamak_Hesabdari
                     }
                     ph.Family = FullName;
                     ph.Add1 = Address;
-                    ph.Save();
+                    _ = ph.SaveAsync();
                 }
             }
             catch (Exception ex)

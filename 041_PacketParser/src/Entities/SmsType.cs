@@ -7,5 +7,7 @@ namespace PacketParser.Entities
   {
     Gsm,
     WebSms,
+    // The name the SMS outbox's data layer (055 _SMSOutBox) gives the GSM modem channel.
+    GMS = Gsm,
   }
 }

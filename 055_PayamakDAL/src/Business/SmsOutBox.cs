@@ -255,6 +255,12 @@ namespace PayamakDAL.Business
 		public Image Img { get; set; }
 		public string SenderNumber { get; set; } = "";
 
+        /// <summary>
+        /// Queues the message without waiting, as the accounting messages (054, 056 Hesabdari) call it; SaveAsync logs
+        /// its own errors.
+        /// </summary>
+        public void Save() => _ = SaveAsync();
+
         public async Task<bool> SaveAsync()
         {
             try

@@ -3,6 +3,7 @@ using System.Linq;
 using PacketParser.Entities;
 using PayamakDAL.Business;
 using PayamakDAL.Hesabdari;
+using PacketParser.Payamak.Setting;
 
 namespace PayamakSettings.Hesabdari
 {

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ClientHub.AccountingHubs;
 using FormCustom.Cache;
+using PayamakSettings.Hesabdari;
 using PacketParser.Payamak.Entities;
 using Serilog;
 
@@ -72,6 +74,29 @@ namespace PayamakUi.Forms.FRMOprate
             };
         }
 
+        /// <summary>
+        /// The accounting reminders (cheques and instalments, 056 Hesabdari) handed over as a list: each is queued with its
+        /// own text to its own numbers; the window shows them all and Send queues them on the chosen line.
+        /// </summary>
+        public FRMSend(string contextGuid, List<object> items) : this(contextGuid)
+        {
+            _items = (items ?? new List<object>()).Select(Item).Where(q => !string.IsNullOrWhiteSpace(q.Mobiles)).ToList();
+            Mobiles = string.Join(";", _items.Select(q => q.Mobiles));
+            Message = string.Join("\r\n\r\n", _items.Select(q => q.Message));
+            TXTMobiles.ReadOnly = TXTMessage.ReadOnly = true;
+        }
+
+        private readonly List<(string Mobiles, string Message)> _items;
+
+        private static (string Mobiles, string Message) Item(object item) => item switch
+        {
+            CheckItem q => (q.Mobiles, q.MessageCalced),
+            CheckItemSh q => (q.Mobiles, q.MessageCalced),
+            GhestMItem q => (q.Mobiles, q.MessageCalced),
+            GhestShItem q => (q.Mobiles, q.MessageCalced),
+            _ => ("", ""),
+        };
+
         private static void AddRow(TableLayoutPanel table, string caption, Control control, int row)
         {
             table.Controls.Add(new Label { Text = PacketParser.Utilities.GetTranslate(caption), Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleRight }, 0, row);
@@ -112,12 +137,15 @@ namespace PayamakUi.Forms.FRMOprate
                 }
                 if (string.IsNullOrWhiteSpace(Mobiles) || string.IsNullOrWhiteSpace(Message))
                     return;
-                var item = new BaseSmsOutBox { Message = Message, Number = Mobiles, SenderNumber = account.SenderNumber, AccountId = account.Id };
-                var res = await hub.SmsOutBox.SaveAsync(item, Token);
-                if (res.HasError)
+                foreach (var (mobiles, message) in _items ?? new List<(string, string)> { (Mobiles, Message) })
                 {
-                    MessageBox.Show(this, res.ErrorMessage, Text);
-                    return;
+                    var item = new BaseSmsOutBox { Message = message, Number = mobiles, SenderNumber = account.SenderNumber, AccountId = account.Id };
+                    var res = await hub.SmsOutBox.SaveAsync(item, Token);
+                    if (res.HasError)
+                    {
+                        MessageBox.Show(this, res.ErrorMessage, Text);
+                        return;
+                    }
                 }
                 DialogResult = DialogResult.OK;
                 Close();

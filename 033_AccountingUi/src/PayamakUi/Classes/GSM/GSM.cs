@@ -4,6 +4,7 @@ using PacketParser.Payamak.Entities;
 using PayamakDAL.Business;
 using PayamakSettings;
 using PayamakUi.Classes.Entities;
+using SmsOutBox = PayamakUi.Classes.Entities.SmsOutBox;
 using Serilog;
 using System;
 using System.Collections.Generic;

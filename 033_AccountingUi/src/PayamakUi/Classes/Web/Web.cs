@@ -2,6 +2,7 @@ using PacketParser.Payamak.Entities;
 using PayamakDAL.Business;
 using ClientHub.AccountingHubs;
 using PayamakUi.Classes.Entities;
+using SmsOutBox = PayamakUi.Classes.Entities.SmsOutBox;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
