@@ -77,6 +77,52 @@ namespace CheckPrint.Tests
         }
 
         [Fact]
+        public void ChequesHandedToABank_ArePreviewedOnTheChequePrinterFromTheSelection()
+        {
+            var cheques = new List<CheckPrint.Classes.CheckInfo>
+            {
+                new CheckPrint.Classes.CheckInfo { Number = "123456", DateM = new DateTime(2026, 12, 20), Price = 2_000_000m, DarVajh = "Bank Mellat", NationalCode = "" },
+            };
+            var bank = new CheckPrint.Classes.BankInfo { Name = "بانک ملت شعبه مرکزی", AccountNumber = "1234" };
+            Dictionary<string, DataTable> tables = null;
+            bool clicked = false;
+            using var owner = new Form();
+            owner.Show();
+            using var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var forms = Application.OpenForms.Cast<Form>().ToList();
+                var report = forms.FirstOrDefault(f => f.Text.StartsWith("Preview"));
+                var selection = forms.OfType<CheckRPT.Forms.FRMSelect>().FirstOrDefault();
+                if (report != null)
+                {
+                    tables = report.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>()
+                        .ToDictionary(p => p.Text, p => (DataTable)((DataGridView)p.Controls[0]).DataSource);
+                    report.Close();
+                }
+                else if (selection != null && !clicked)
+                {
+                    clicked = true;
+                    var preview = selection.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().ElementAt(1);
+                    selection.BeginInvoke(new Action(preview.PerformClick));
+                }
+                else if (selection != null && tables != null)
+                {
+                    timer.Stop();
+                    selection.Close();
+                }
+            };
+            timer.Start();
+
+            CheckRPT.Classes.ReportGenerator.PrintCheckVagozar(Guid.NewGuid().ToString(), cheques, bank, bank.Name, owner);
+
+            Assert.NotNull(tables);
+            var cheque = tables["مشخصات_داده"].Rows.Cast<DataRow>().Single();
+            Assert.Equal("2000000", cheque["Price"]);
+            Assert.Equal("Bank Mellat", cheque["DarVajh"]);
+        }
+
+        [Fact]
         public void Design_OpensTheLayoutWithASampleChequeAndTheVariables()
         {
             using var window = new FRMDesignerMain(Guid.NewGuid().ToString());
