@@ -145,6 +145,7 @@ namespace CheckPrint
             this.ToolStripMenuItem4.Name = "ToolStripMenuItem4";
             this.ToolStripMenuItem4.Size = new global::System.Drawing.Size(422, 22);
             this.ToolStripMenuItem4.Text = "پاکسازی اطلاعات اشخاص";
+            this.ToolStripMenuItem4.Click += new global::System.EventHandler(this.ToolStripMenuItem4_Click);
             // 
             // ToolStripSeparator2
             // 

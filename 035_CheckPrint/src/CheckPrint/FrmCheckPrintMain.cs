@@ -131,6 +131,22 @@ namespace CheckPrint
             }
         }
 
+        /// <summary>
+        /// پاکسازی اطلاعات اشخاص: forgets the payees printed before (offered again in the print-cheque window).
+        /// </summary>
+        public void ToolStripMenuItem4_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (MessageBox.Show("در وجه های ثبت شده پاک شوند؟", "هشدار", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign) == DialogResult.Yes)
+                    DAL.ResetDarVajhe();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
         public void Timer_Time_Tick(object sender, EventArgs e)
         {
             try
