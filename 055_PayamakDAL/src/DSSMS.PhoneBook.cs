@@ -7,7 +7,7 @@ namespace PayamakDAL
     /// The phone-book tables of the typed DataSet: PhoneBook_Title (the titles a contact's name starts with),
     /// PhoneBook_Group (the contact groups tree), BlackList and NewBlackList (numbers no message goes to), with the
     /// columns DAL._PhoneBook_Group, DAL.PhoneBook_Title, DAL._BlackList and DAL.NewBlackList fill and the Business classes read.
-    /// (DSSMS.Designer.cs, left out of the build, holds another fragment of the two phone-book row classes.)
+    /// (DSSMS.Designer.cs, the generated fragment, holds the PhoneBook_Title row class and the group row's Byte3/Byte4 members.)
     /// </summary>
     public partial class DSSMS
     {
@@ -31,45 +31,27 @@ namespace PayamakDAL
                 IDColumn = Columns.Add("ID", typeof(short));
                 NameColumn = Columns.Add("Name", typeof(string));
                 STColumn = Columns.Add("ST", typeof(bool));
+                Field1Column = Columns.Add("Field1", typeof(string));
+                Field2Column = Columns.Add("Field2", typeof(string));
+                Field3Column = Columns.Add("Field3", typeof(string));
+                Field4Column = Columns.Add("Field4", typeof(string));
+                Field5Column = Columns.Add("Field5", typeof(string));
             }
 
             public DataColumn IDColumn { get; }
             public DataColumn NameColumn { get; }
             public DataColumn STColumn { get; }
+            public DataColumn Field1Column { get; }
+            public DataColumn Field2Column { get; }
+            public DataColumn Field3Column { get; }
+            public DataColumn Field4Column { get; }
+            public DataColumn Field5Column { get; }
 
             public PhoneBook_TitleRow this[int index] => (PhoneBook_TitleRow)Rows[index];
 
             protected override Type GetRowType() => typeof(PhoneBook_TitleRow);
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new PhoneBook_TitleRow(builder);
-        }
-
-        public class PhoneBook_TitleRow : DataRow
-        {
-            private readonly PhoneBook_TitleDataTable table;
-
-            internal PhoneBook_TitleRow(DataRowBuilder rb) : base(rb)
-            {
-                table = (PhoneBook_TitleDataTable)Table;
-            }
-
-            public short ID
-            {
-                get => (short)this[table.IDColumn];
-                set => this[table.IDColumn] = value;
-            }
-
-            public string Name
-            {
-                get => (string)this[table.NameColumn];
-                set => this[table.NameColumn] = value;
-            }
-
-            public bool ST
-            {
-                get => (bool)this[table.STColumn];
-                set => this[table.STColumn] = value;
-            }
         }
 
         public class PhoneBook_GroupDataTable : DataTable
@@ -84,6 +66,8 @@ namespace PayamakDAL
                 SubPhooneBooksColumn = Columns.Add("SubPhooneBooks", typeof(int));
                 STColumn = Columns.Add("ST", typeof(bool));
                 CodeColumn = Columns.Add("Code", typeof(string));
+                Byte3Column = Columns.Add("Byte3", typeof(byte));
+                Byte4Column = Columns.Add("Byte4", typeof(byte));
             }
 
             public DataColumn IDColumn { get; }
@@ -94,6 +78,8 @@ namespace PayamakDAL
             public DataColumn SubPhooneBooksColumn { get; }
             public DataColumn STColumn { get; }
             public DataColumn CodeColumn { get; }
+            public DataColumn Byte3Column { get; }
+            public DataColumn Byte4Column { get; }
 
             public PhoneBook_GroupRow this[int index] => (PhoneBook_GroupRow)Rows[index];
 
@@ -102,25 +88,25 @@ namespace PayamakDAL
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new PhoneBook_GroupRow(builder);
         }
 
-        public class PhoneBook_GroupRow : DataRow
+        public partial class PhoneBook_GroupRow : DataRow
         {
-            private readonly PhoneBook_GroupDataTable table;
+            private readonly PhoneBook_GroupDataTable tablePhoneBook_Group;
 
             internal PhoneBook_GroupRow(DataRowBuilder rb) : base(rb)
             {
-                table = (PhoneBook_GroupDataTable)Table;
+                tablePhoneBook_Group = (PhoneBook_GroupDataTable)Table;
             }
 
-            public short ID => (short)this[table.IDColumn];
-            public string Name => (string)this[table.NameColumn];
-            public int ParentID => (int)this[table.ParentIDColumn];
-            public short Level => (short)this[table.LevelColumn];
-            public short SubGroups => (short)this[table.SubGroupsColumn];
-            public int SubPhooneBooks => (int)this[table.SubPhooneBooksColumn];
-            public bool ST => (bool)this[table.STColumn];
-            public string Code => (string)this[table.CodeColumn];
+            public short ID => (short)this[tablePhoneBook_Group.IDColumn];
+            public string Name => (string)this[tablePhoneBook_Group.NameColumn];
+            public int ParentID => (int)this[tablePhoneBook_Group.ParentIDColumn];
+            public short Level => (short)this[tablePhoneBook_Group.LevelColumn];
+            public short SubGroups => (short)this[tablePhoneBook_Group.SubGroupsColumn];
+            public int SubPhooneBooks => (int)this[tablePhoneBook_Group.SubPhooneBooksColumn];
+            public bool ST => (bool)this[tablePhoneBook_Group.STColumn];
+            public string Code => (string)this[tablePhoneBook_Group.CodeColumn];
 
-            public bool IsParentIDNull() => IsNull(table.ParentIDColumn);
+            public bool IsParentIDNull() => IsNull(tablePhoneBook_Group.ParentIDColumn);
         }
 
         public class BlackListDataTable : DataTable

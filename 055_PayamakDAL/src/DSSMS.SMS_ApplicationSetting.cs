@@ -13,6 +13,7 @@ namespace PayamakDAL
         {
             Tables.Add(new SMS_ApplicationSettingDataTable());
             AddPhoneBookTables();
+            AddSmsTables();
         }
 
         public SMS_ApplicationSettingDataTable SMS_ApplicationSetting => (SMS_ApplicationSettingDataTable)Tables["SMS_ApplicationSetting"];

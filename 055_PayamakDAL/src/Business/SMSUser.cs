@@ -102,7 +102,7 @@ namespace PayamakDAL.Business
         {
             try
             {
-                SmsDataSet ds = DAL.SMS_User.SelectRow(id);
+                DSSMS ds = DAL.SMS_User.SelectRow(id);
 
                 LoadData(ds);
             }
@@ -116,7 +116,7 @@ namespace PayamakDAL.Business
         {
             try
             {
-                SmsDataSet ds = DAL.SMS_User.SelectRowByName(name);
+                DSSMS ds = DAL.SMS_User.SelectRowByName(name);
 
                 LoadData(ds);
             }
@@ -158,7 +158,7 @@ namespace PayamakDAL.Business
             return ret;
         }
 
-        private void LoadData(SmsDataSet ds)
+        private void LoadData(DSSMS ds)
         {
             try
             {

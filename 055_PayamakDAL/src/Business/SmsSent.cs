@@ -32,7 +32,7 @@ namespace PayamakDAL.Business
         /// <summary>
         /// وضعیت ارسال
         /// </summary>
-        public DeliveryStatus DeliverySt { get; set; } = DeliveryStatus.Wait;
+        public DeliveryStatus DeliverySt { get; set; } = DeliveryStatus.Unknow;
         public short DeliverySTShort => (short)DeliverySt;     
 
         /// <summary>

@@ -49,14 +49,14 @@ namespace PayamakDAL.DAL
 		}
 
         /// <summary>
-        /// Fetches up to count outgoing messages for one sending channel. Only SmsType.GMS uses the
+        /// Fetches up to count outgoing messages for one sending channel. Only SmsType.Gsm uses the
         /// GMS procedure; every other SmsType value falls through to the Web procedure.
         /// </summary>
-        public DSSMS SelectNextMessage(SmsType Type, int count)
+        public DSSMS SelectNextMessage(Business.SmsType Type, int count)
         {
             try
             {
-                if (Type == SmsType.GMS)
+                if (Type == Business.SmsType.Gsm)
                 {
 
                     // The cast needs RunProcedure to return an actual DSSMS. If it returns a plain

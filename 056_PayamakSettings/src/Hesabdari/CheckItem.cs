@@ -3,6 +3,7 @@ using System.Linq;
 using PacketParser.Entities;
 using PayamakDAL.Business;
 using PayamakDAL.Hesabdari;
+using PacketParser.Payamak.Setting;
 
 namespace PayamakSettings.Hesabdari
 {
@@ -119,7 +120,7 @@ namespace PayamakSettings.Hesabdari
                 // and the caller is not told.
                 var SOB = new SmsOutBox(MessageCalced, Mobiles, (short) SentSMSTypeEnum.SmsCheck, DateSendM);
                 SOB.AccountId = _accountId;
-                SOB.Save();
+                _ = SOB.SaveAsync();
             }
             catch (System.Exception ex)
             {

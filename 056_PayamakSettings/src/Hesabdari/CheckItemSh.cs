@@ -138,7 +138,7 @@ namespace PayamakSettings.Hesabdari
             {
                 SmsOutBox item = new SmsOutBox(MessageCalced, _reciverNumber, 1, this.DateSendM);
                 item.AccountId = _accountId;
-                item.Save();
+                _ = item.SaveAsync();
             }
             catch (Exception e)
             {

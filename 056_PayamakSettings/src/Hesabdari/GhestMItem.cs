@@ -103,7 +103,7 @@ namespace PayamakSettings.Hesabdari
             {
                 SmsOutBox item = new SmsOutBox(MessageCalced, Mobiles, 1, this.DateSendM);
                 item.AccountId = _accountId;
-                item.Save();
+                _ = item.SaveAsync();
             }
             catch (Exception e)
             {

@@ -146,7 +146,7 @@ namespace PayamakSettings.Hesabdari
                 {
                     AccountId = _accountId
                 };
-                sms.Save();
+                _ = sms.SaveAsync();
             }
             catch (Exception e)
             {
