@@ -122,7 +122,7 @@ namespace PayamakMain.Ui.UC
             this.BtnEdit.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.BtnEdit.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.BtnEdit.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
-            this.BtnEdit.Image = PayamakMain.Properties.Resources.pencil;
+            this.BtnEdit.Image = PayamakUi.Properties.Resources.pencil;
             this.BtnEdit.Location = new System.Drawing.Point(216, 284);
             this.BtnEdit.Name = "BtnEdit";
             this.BtnEdit.Size = new System.Drawing.Size(33, 30);
@@ -266,7 +266,7 @@ namespace PayamakMain.Ui.UC
             this.BtnDelete.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.BtnDelete.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.BtnDelete.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
-            this.BtnDelete.Image = PayamakMain.Properties.Resources.delete1;
+            this.BtnDelete.Image = PayamakUi.Properties.Resources.delete1;
             this.BtnDelete.Location = new System.Drawing.Point(177, 284);
             this.BtnDelete.Name = "BtnDelete";
             this.BtnDelete.Size = new System.Drawing.Size(33, 30);
@@ -280,7 +280,7 @@ namespace PayamakMain.Ui.UC
             this.BtnAdd.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.BtnAdd.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.BtnAdd.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
-            this.BtnAdd.Image = PayamakMain.Properties.Resources.add1;
+            this.BtnAdd.Image = PayamakUi.Properties.Resources.add1;
             this.BtnAdd.Location = new System.Drawing.Point(255, 284);
             this.BtnAdd.Name = "BtnAdd";
             this.BtnAdd.Size = new System.Drawing.Size(33, 30);

@@ -63,7 +63,7 @@ namespace PayamakMain.Ui.UC
             // directly.
             if (BtnAdd.Enabled == false || BtnAdd.Visible == false)
                 return;
-            var frmTemplate = new FRMTemplate(ContextGuid);
+            var frmTemplate = new FRMTemplate(ContextGuid, new SMSTemplate(""));
             if (frmTemplate.ShowDialog(this) == DialogResult.OK)
             {
                 LoadData();
@@ -169,7 +169,7 @@ namespace PayamakMain.Ui.UC
 
                 if (ID > 0)
                 {
-                    var frmTemplate = new FRMTemplate(ContextGuid);
+                    var frmTemplate = new FRMTemplate(ContextGuid, new SMSTemplate(ID));
                     if (frmTemplate.ShowDialog(this) == DialogResult.OK)
                     {
                         LoadData();

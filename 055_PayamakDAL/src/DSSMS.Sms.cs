@@ -4,7 +4,7 @@ using System.Data;
 namespace PayamakDAL
 {
     /// <summary>
-    /// The SMS tables of the typed DataSet (outbox, bulk sends, number statuses, web phone-book sources, users, and the
+    /// The SMS tables of the typed DataSet (outbox, templates, the box tree, bulk sends, number statuses, web phone-book sources, users, and the
     /// auto-answer, deleted and draft boxes whose row classes stand in DSSMS.Designer.cs), with the columns the DAL
     /// procedures fill and the Business classes read. Written as DSSMS.PhoneBook.cs was: no generated file holds them.
     /// </summary>
@@ -24,8 +24,12 @@ namespace PayamakDAL
             Tables.Add(new SMSAutoAnswerDataTable());
             Tables.Add(new SMSDeleteDataTable());
             Tables.Add(new SMSDraftDataTable());
+            Tables.Add(new SMSTemplateDataTable());
+            Tables.Add(new BoxTreeDataTable());
         }
 
+        public SMSTemplateDataTable SMSTemplate => (SMSTemplateDataTable)Tables["SMSTemplate"];
+        public BoxTreeDataTable BoxTree => (BoxTreeDataTable)Tables["BoxTree"];
         public SMSOutBoxDataTable SMSOutBox => (SMSOutBoxDataTable)Tables["SMSOutBox"];
         public SP_SmsSent_RefrencedIDDataTable SP_SmsSent_RefrencedID => (SP_SmsSent_RefrencedIDDataTable)Tables["SP_SmsSent_RefrencedID"];
         public BulkSentDataTable BulkSent => (BulkSentDataTable)Tables["BulkSent"];
@@ -364,6 +368,54 @@ namespace PayamakDAL
             public DataColumn DateMColumn => Columns["DateM"];
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new SMSDraftRow(builder);
+        }
+
+        public class SMSTemplateDataTable : SmsTable<SMSTemplateRow>
+        {
+            public SMSTemplateDataTable() : base("SMSTemplate", ("ID", typeof(int)), ("Title", typeof(string)), ("Content", typeof(string)), ("DateRegister", typeof(DateTime)), ("DateregisterPersian", typeof(string)), ("GroupName", typeof(string)), ("Count", typeof(int)), ("TopST", typeof(int)), ("EndST", typeof(int)), ("Status", typeof(bool)))
+            {
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new SMSTemplateRow(builder);
+        }
+
+        public class SMSTemplateRow : DataRow
+        {
+            internal SMSTemplateRow(DataRowBuilder rb) : base(rb)
+            {
+            }
+            public int ID => (int)this["ID"];
+            public string Title => (string)this["Title"];
+            public string Content => (string)this["Content"];
+            public DateTime DateRegister => (DateTime)this["DateRegister"];
+            public string DateregisterPersian => (string)this["DateregisterPersian"];
+            public string GroupName => (string)this["GroupName"];
+            public int Count => (int)this["Count"];
+            public int TopST => (int)this["TopST"];
+            public int EndST => (int)this["EndST"];
+            public bool Status => (bool)this["Status"];
+        }
+
+        public class BoxTreeDataTable : SmsTable<BoxTreeRow>
+        {
+            public BoxTreeDataTable() : base("BoxTree", ("ID", typeof(int)), ("ParentID", typeof(int)), ("Code", typeof(string)), ("Name", typeof(string)), ("ST", typeof(bool)), ("Description", typeof(string)))
+            {
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new BoxTreeRow(builder);
+        }
+
+        public class BoxTreeRow : DataRow
+        {
+            internal BoxTreeRow(DataRowBuilder rb) : base(rb)
+            {
+            }
+            public int ID => (int)this["ID"];
+            public int ParentID => (int)this["ParentID"];
+            public string Code => (string)this["Code"];
+            public string Name => (string)this["Name"];
+            public bool ST => (bool)this["ST"];
+            public string Description => (string)this["Description"];
         }
     }
 }

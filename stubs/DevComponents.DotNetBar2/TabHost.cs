@@ -24,6 +24,7 @@ namespace DevComponents.DotNetBar
 
         protected TabStripHost()
         {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             Strip = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, CanOverflow = true };
             Strip.ItemAdded += (s, e) => OnItemsChanged();
             Strip.ItemRemoved += (s, e) => { if (e.Item == _selected) _selected = null; OnItemsChanged(); };

@@ -1,4 +1,3 @@
-using PacketParser.Classes;
 using System;
 using System.Windows.Forms;
 using Serilog;

@@ -1,5 +1,4 @@
 using System;
-using PacketParser.Classes;
 using System.IO;
 using Serilog;
 

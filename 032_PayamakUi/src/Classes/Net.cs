@@ -7,6 +7,7 @@ using Serilog;
 using PayamakDAL.Business;
 using PacketParser.Entities;
 using PayamakUi.Classes.Entities;
+using SmsOutBox = PayamakUi.Classes.Entities.SmsOutBox;
 using PacketParser.Payamak.Setting;
 using ClientHub.AccountingHubs;
 using PacketParser;

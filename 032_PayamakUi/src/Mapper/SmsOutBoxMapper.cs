@@ -1,11 +1,6 @@
 using PayamakUi.Classes.Entities;
-using PacketParser.Converter;
 using PacketParser.Mapping;
 using PacketParser.Payamak.Entities;
-using PacketParser.Payamak.EntityMapper;
-using PacketParser.ResultMessage;
-using PacketParser.ResultMessage.ResultCodeEntities;
-using PacketParser.Serializer;
 using Serilog;
 using PayamakUi.Classes;
 using System.Collections.Generic;

@@ -13,5 +13,8 @@ public enum Mode
     SaveInPhone = 1,
 
     [PersianName("SaveInSim")]
-    SaveInSim = 2
+    SaveInSim = 2,
+
+    [PersianName("Newjersy")]
+    Newjersy = 3
 }

@@ -128,6 +128,17 @@ namespace PayamakDAL.Business
         }
 
         /// <summary>
+        /// The blacklist entry of this number, or null when the number is not in the blacklist (the phone-book
+        /// window asks before it adds a number).
+        /// </summary>
+        public static async Task<Blacklist> GetAsync(string mob)
+        {
+            return await STMobExcelAsync(mob) ? null : new Blacklist { Mob = mob };
+        }
+
+        public Task<bool> SaveAsync() => Task.Run(() => Save());
+
+        /// <summary>
         /// Returns true when no matching blacklist row exists, and false when one exists or when
         /// the query fails.
         /// </summary>

@@ -697,6 +697,7 @@ namespace PayamakDAL.Business
         Read = 1,
         Replyed = 2,
         UnRead = 0,
+        Delivered = 3,
     }
 
     public enum SmsType

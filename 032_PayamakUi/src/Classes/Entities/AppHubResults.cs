@@ -1,5 +1,4 @@
 using PacketParser.Payamak.Entities;
-using PacketParser.Serializer;
 
 namespace PayamakUi.Classes.Entities
 {

@@ -84,7 +84,7 @@
                     // The short wait lets rapid repeated reads cancel earlier attempts, so only
                     // the newest one goes on to query the service.
                     await Task.Delay(500);
-                    if (token.IsCancellationRequested || Type != EnSmsSenderType.WebNet)
+                    if (token.IsCancellationRequested || Type != EnSmsSenderType.Web)
                         return;
                     var r = await SmsSender.GetCreditAsync(Username, Password, FullDomain);
                     // Checked again after the call, so a fetch cancelled or timed out during it

@@ -1,6 +1,5 @@
 using System.Data.Common;
 using PayamakDAL;
-using PayamakDAL.Code.Command;
 using Serilog;
 
 namespace PayamakUi.Classes.Entities

@@ -2,6 +2,7 @@
     using PacketParser.Entities;
     using PayamakDAL.Business;
     using PayamakUi.Classes.Entities;
+    using SmsOutBox = PayamakUi.Classes.Entities.SmsOutBox;
     using Serilog;
     using System;
     using System.Collections.Generic;

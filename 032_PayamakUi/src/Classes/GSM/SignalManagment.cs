@@ -1,4 +1,5 @@
     using PayamakSettings;
+    using DalnenorSettings = PayamakSettings.DalnenorSettings;
     using Serilog;
     using System;
 

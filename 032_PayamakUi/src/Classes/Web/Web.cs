@@ -10,6 +10,7 @@ using PayamakDAL.Business;
 using PacketParser.Entities;
 using PayamakUi.Forms;
 using PayamakUi.Classes.Entities;
+using SmsOutBox = PayamakUi.Classes.Entities.SmsOutBox;
 using ClientHub.AccountingHubs;
 
 namespace PayamakUi.Classes.Web

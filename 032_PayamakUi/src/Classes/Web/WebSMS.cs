@@ -16,6 +16,7 @@ using EntityCache;
 using System.ComponentModel;
 
 namespace PayamakUi.Classes.Web {
+    using Process = System.Diagnostics.Process;
     public class WebSMS : IDisposable {
         public WebSMS(string contextGuid, ENSource source, CancellationToken Token) {
             // The returned task is not awaited, so the constructor returns before the connection

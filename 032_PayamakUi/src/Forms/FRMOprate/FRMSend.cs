@@ -10,13 +10,15 @@ using Serilog;
 namespace PayamakUi.Forms.FRMOprate
 {
     /// <summary>
-    /// The send-SMS window (ارسال پیامک): the text and the numbers (comma separated) as the caller fills them, and the
-    /// sending account chosen from the SMS accounts. Send queues one outbox row on the SMS hub of this context, the way
-    /// the forms that send on their own queue theirs; the window closes with OK once it is queued.
+    /// The send-SMS window (ارسال پیامک): the text in the message composer UCMessage (it counts the parts), the numbers
+    /// as the caller fills them (separated by ";" as the inbox and the phone book build them, or by commas, spaces or
+    /// lines), and the sending account chosen from the SMS accounts. Send queues one outbox row for the numbers on the
+    /// SMS hub of this context, the way the forms that send on their own queue theirs ("a;b", which the outbox splits
+    /// into one message a number); the window closes with OK once it is queued.
     /// </summary>
     public class FRMSend : CacheBaseForm
     {
-        private readonly TextBox TXTMessage;
+        private readonly PayamakMain.Ui.UC.UCMessage TXTMessage;
         private readonly TextBox TXTMobiles;
         private readonly ComboBox CMBAccount;
 
@@ -32,6 +34,10 @@ namespace PayamakUi.Forms.FRMOprate
             set => TXTMobiles.Text = value ?? "";
         }
 
+        /// <summary>The recipients in Mobiles, each once, in the order typed.</summary>
+        public System.Collections.Generic.List<string> Numbers =>
+            Mobiles.Split(new[] { ';', ',', '،', ' ', '\r', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries).Distinct().ToList();
+
         public FRMSend(string contextGuid) : base(contextGuid)
         {
             var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 3 };
@@ -42,7 +48,7 @@ namespace PayamakUi.Forms.FRMOprate
             table.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
             CMBAccount = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = nameof(BaseSmsNetAccount.Title) };
             TXTMobiles = new TextBox { Dock = DockStyle.Fill, Multiline = true };
-            TXTMessage = new TextBox { Dock = DockStyle.Fill, Multiline = true, ScrollBars = ScrollBars.Vertical };
+            TXTMessage = new PayamakMain.Ui.UC.UCMessage { Dock = DockStyle.Fill, ContextGuid = contextGuid };
             AddRow(table, "خط ارسال", CMBAccount, 0);
             AddRow(table, "شماره ها", TXTMobiles, 1);
             AddRow(table, "متن پیام", TXTMessage, 2);
@@ -58,7 +64,7 @@ namespace PayamakUi.Forms.FRMOprate
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = false;
             StartPosition = FormStartPosition.CenterParent;
-            Size = new System.Drawing.Size(480, 360);
+            Size = new System.Drawing.Size(520, 460);
             KeyPreview = true;
             KeyDown += async (s, e) =>
             {
@@ -110,9 +116,9 @@ namespace PayamakUi.Forms.FRMOprate
                     MessageBox.Show(this, PacketParser.Utilities.GetTranslate("خط ارسال پیامک در دسترس نیست"), Text);
                     return;
                 }
-                if (string.IsNullOrWhiteSpace(Mobiles) || string.IsNullOrWhiteSpace(Message))
+                if (Numbers.Count == 0 || string.IsNullOrWhiteSpace(Message))
                     return;
-                var item = new BaseSmsOutBox { Message = Message, Number = Mobiles, SenderNumber = account.SenderNumber, AccountId = account.Id };
+                var item = new BaseSmsOutBox { Message = Message, Number = string.Join(";", Numbers), SenderNumber = account.SenderNumber, AccountId = account.Id };
                 var res = await hub.SmsOutBox.SaveAsync(item, Token);
                 if (res.HasError)
                 {

@@ -1,6 +1,5 @@
 using PacketParser.Payamak.Entities;
 using System.Windows.Forms;
-using PacketParser.Serializer;
 using Serilog;
 using PayamakUi.Tele.TCP_IP;
 

@@ -129,7 +129,7 @@ namespace PayamakUi.UC.UCSMS
                 {
                     e.Handled = true;
                     string mobNum = DGrid[DGNumber.Index, DGrid.CurrentRow.Index].Value.ToString();
-                    Forms.FRMOprate.FRMSend_Recive frmSend = new Forms.FRMOprate.FRMSend_Recive(ContextGuid, mobNum);
+                    var frmSend = new Forms.FRMOprate.FRMSend(ContextGuid) { Mobiles = mobNum };
                     // The inbox is reloaded only when the dialog returns OK. LoadDataAsync
                     // marshals its own UI updates, so it can run on a pool thread.
                     if (frmSend.ShowDialog(this) == DialogResult.OK) Task.Run(() => LoadDataAsync());
@@ -371,16 +371,16 @@ namespace PayamakUi.UC.UCSMS
                 // Only messages that are neither Readed nor Delivered are rewritten, so selecting
                 // an already read message causes no save, and Delivered is never downgraded to
                 // Readed.
-                if (cls.Marck != MessageMarck.Readed & cls.Marck != MessageMarck.Delivered)
+                if (cls.Marck != MessageMarck.Read & cls.Marck != MessageMarck.Delivered)
                 {
-                    cls.Marck = MessageMarck.Readed;
+                    cls.Marck = MessageMarck.Read;
                     await cls.SaveAsync();
                     // The matching entry in lstInbox gets the same mark, so the cached list agrees
                     // with what was saved.
                     for (int i = 0; i <= lstInbox.Count - 1; i++)
                         if (lstInbox[i].ID == cls.ID)
                         {
-                            lstInbox[i].Marck = MessageMarck.Readed;
+                            lstInbox[i].Marck = MessageMarck.Read;
                             RefreshLables();
                         }
                 }
@@ -495,7 +495,7 @@ namespace PayamakUi.UC.UCSMS
                         else
                             marck = DGrid[DGRStr1.Index, i].Value.ToString();
                         // The mark cell is compared by the enum's integer value written as text.
-                        if (marck == ((int)MessageMarck.Readed).ToString()) // Readed
+                        if (marck == ((int)MessageMarck.Read).ToString()) // Readed
                         {
                             readed += 1;
                         }

@@ -1,0 +1,186 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using FormCustom.Cache;
+using PayamakMain.Ui.UC;
+using PayamakUi.Forms.FRMOprate;
+using PayamakUi.Forms.FRMPhoneBook;
+using PayamakUi.UC.Others;
+using PayamakUi.UC.UCPhoneBook;
+using PayamakUi.UC.UCSMS;
+using Serilog;
+
+namespace PayamakUi
+{
+    /// <summary>
+    /// PayamakUi's main window (Program.Main opens it with the context id): the box tree on the side, the box chosen in
+    /// it (the inbox UCInbox, the templates UCTemplateList, the phone book UCPhoneBook_Main; the sent and outbox boxes
+    /// open in FrmPayamakMain), the message composer UCMessage with its numbers below, and the status bar UCStatuseBar
+    /// with the modem signal UCSignal. Its menus open the windows of 032: send, templates, phone book, groups, titles,
+    /// black list, the Excel imports and the sent-Excel export. F5 reloads the box shown.
+    /// </summary>
+    public class Form1 : CacheBaseForm
+    {
+        private readonly UCBoxTree boxTree = new UCBoxTree { Dock = DockStyle.Right, Width = 190 };
+        private readonly Panel boxPanel = new Panel { Dock = DockStyle.Fill };
+        private readonly UCInbox inbox = new UCInbox { Dock = DockStyle.Fill };
+        private readonly UCTemplateList templates = new UCTemplateList { Dock = DockStyle.Fill };
+        private readonly UCPhoneBook_Main phoneBook = new UCPhoneBook_Main { Dock = DockStyle.Fill };
+        private readonly UCMessage composer = new UCMessage { Dock = DockStyle.Fill };
+        private readonly TextBox mobiles = new TextBox { Dock = DockStyle.Top };
+        private readonly UCStatuseBar statusBar = new UCStatuseBar { Dock = DockStyle.Bottom };
+        private UCBoxTree.ENSelectedNode shown = UCBoxTree.ENSelectedNode.None;
+
+        public Form1(string contextGuid) : base(contextGuid)
+        {
+            Text = PacketParser.Utilities.GetTranslate("سامانه پیامک");
+            RightToLeft = RightToLeft.Yes;
+            RightToLeftLayout = true;
+            KeyPreview = true;
+            Size = new System.Drawing.Size(1000, 650);
+            StartPosition = FormStartPosition.CenterScreen;
+            boxTree.ContextGuid = inbox.ContextGuid = templates.ContextGuid = phoneBook.ContextGuid = contextGuid;
+            composer.ContextGuid = statusBar.ContextGuid = contextGuid;
+
+            var send = new Button { Text = PacketParser.Utilities.GetTranslate("ارسال (F5)"), Dock = DockStyle.Bottom, Height = 30 };
+            send.Click += (s, e) => OpenSend();
+            var pickNumbers = new Button { Text = PacketParser.Utilities.GetTranslate("دفترچه تلفن"), Dock = DockStyle.Bottom, Height = 30 };
+            pickNumbers.Click += (s, e) => ShowBox(UCBoxTree.ENSelectedNode.PhoneBoox);
+            var compose = new GroupBox { Text = PacketParser.Utilities.GetTranslate("پیام جدید"), Dock = DockStyle.Left, Width = 330 };
+            compose.Controls.Add(composer);
+            compose.Controls.Add(new Label { Text = PacketParser.Utilities.GetTranslate("شماره ها (با ; جدا شوند)"), Dock = DockStyle.Top, Height = 20 });
+            compose.Controls.Add(mobiles);
+            compose.Controls.Add(pickNumbers);
+            compose.Controls.Add(send);
+            mobiles.BringToFront();
+            composer.BringToFront();
+
+            phoneBook.SelectionFinished += () => mobiles.Text = phoneBook.Mobiles;
+            boxTree.NodeSelectionChanged += () => ShowBox(boxTree.SelectedAction);
+
+            Controls.Add(boxPanel);
+            Controls.Add(compose);
+            Controls.Add(boxTree);
+            Controls.Add(statusBar);
+            Controls.Add(BuildMenu());
+
+            Load += async (s, e) =>
+            {
+                ShowBox(UCBoxTree.ENSelectedNode.Inbox);
+                await boxTree.LoadData();
+            };
+            KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.F5 && ActiveControl != composer)
+                {
+                    e.Handled = true;
+                    ShowBox(shown);
+                }
+            };
+        }
+
+        private MenuStrip BuildMenu()
+        {
+            var menu = new MenuStrip { RightToLeft = RightToLeft.Yes };
+            var sms = new ToolStripMenuItem(PacketParser.Utilities.GetTranslate("پیامک"));
+            sms.DropDownItems.Add(Item("ارسال پیامک", OpenSend));
+            sms.DropDownItems.Add(Item("صندوق دریافت", () => ShowBox(UCBoxTree.ENSelectedNode.Inbox)));
+            sms.DropDownItems.Add(Item("صندوق ارسال", () => ShowBox(UCBoxTree.ENSelectedNode.OutBox)));
+            sms.DropDownItems.Add(Item("پیام های ارسال شده", () => ShowBox(UCBoxTree.ENSelectedNode.SendItems)));
+            sms.DropDownItems.Add(Item("الگوهای پیام", () => ShowBox(UCBoxTree.ENSelectedNode.Templates)));
+            sms.DropDownItems.Add(Item("الگوی جدید", () => Open(new FRMTemplate(ContextGuid, new PayamakDAL.Business.SMSTemplate("")))));
+            sms.DropDownItems.Add(Item("خروجی اکسل ارسال شده ها", () => Open(new FRMSTSentExcel(ContextGuid))));
+            sms.DropDownItems.Add(new ToolStripSeparator());
+            sms.DropDownItems.Add(Item("خروج", Close));
+            var book = new ToolStripMenuItem(PacketParser.Utilities.GetTranslate("دفترچه تلفن"));
+            book.DropDownItems.Add(Item("دفترچه تلفن", () => ShowBox(UCBoxTree.ENSelectedNode.PhoneBoox)));
+            book.DropDownItems.Add(Item("شماره جدید", () => Open(new FRMPhoneBook(ContextGuid))));
+            book.DropDownItems.Add(Item("گروه ها", () => Open(new FRMPersonGroupMain(ContextGuid))));
+            book.DropDownItems.Add(Item("گروه جدید", () => Open(new FRMGroup(ContextGuid))));
+            book.DropDownItems.Add(Item("عناوین", () => Open(new FRMPersonTitleMain(ContextGuid))));
+            book.DropDownItems.Add(Item("لیست شماره ها", () => Open(new FRMPhonebookList(ContextGuid))));
+            book.DropDownItems.Add(Item("افزودن از اکسل", () => Open(new FRMPhoneBook_AddExcel(ContextGuid, Font))));
+            book.DropDownItems.Add(Item("افزودن لیست", () => Open(new FRMPhoneBook_AddList(ContextGuid))));
+            book.DropDownItems.Add(Item("لیست سیاه", () => ShowBox(UCBoxTree.ENSelectedNode.BlackList)));
+            menu.Items.Add(sms);
+            menu.Items.Add(book);
+            return menu;
+        }
+
+        private static ToolStripMenuItem Item(string text, Action action)
+        {
+            var item = new ToolStripMenuItem(PacketParser.Utilities.GetTranslate(text));
+            item.Click += (s, e) =>
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+                }
+            };
+            return item;
+        }
+
+        private void Open(Form form) => form.ShowDialog(this);
+
+        private void OpenSend()
+        {
+            var frm = new FRMSend(ContextGuid) { Message = composer.Text, Mobiles = mobiles.Text };
+            if (frm.ShowDialog(this) == DialogResult.OK)
+            {
+                composer.Text = "";
+                mobiles.Text = "";
+            }
+        }
+
+        /// <summary>Shows the box chosen in the tree or the menus and loads it.</summary>
+        private void ShowBox(UCBoxTree.ENSelectedNode box)
+        {
+            try
+            {
+                Control view = null;
+                switch (box)
+                {
+                    case UCBoxTree.ENSelectedNode.Inbox:
+                        view = inbox;
+                        Task.Run(inbox.LoadDataAsync);
+                        break;
+                    case UCBoxTree.ENSelectedNode.Templates:
+                        view = templates;
+                        templates.LoadData();
+                        break;
+                    case UCBoxTree.ENSelectedNode.PhoneBoox:
+                        view = phoneBook;
+                        phoneBook.SelectMode = true;
+                        _ = phoneBook.LoadDataAsync();
+                        break;
+                    case UCBoxTree.ENSelectedNode.OutBox:
+                        new FrmPayamakMain(ContextGuid, FrmPayamakMain.Enuc.OutBox).Show(this);
+                        return;
+                    case UCBoxTree.ENSelectedNode.SendItems:
+                        new FrmPayamakMain(ContextGuid, FrmPayamakMain.Enuc.Sent).Show(this);
+                        return;
+                    case UCBoxTree.ENSelectedNode.BlackList:
+                        Open(new FRMBlackListNumbers(ContextGuid, ""));
+                        return;
+                    default:
+                        return;
+                }
+
+                shown = box;
+                if (boxPanel.Controls.Contains(view))
+                    return;
+                boxPanel.Controls.Clear();
+                view.Visible = true;
+                boxPanel.Controls.Add(view);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+    }
+}
