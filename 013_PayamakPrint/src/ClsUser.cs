@@ -7,7 +7,7 @@ namespace PayamakPrint
     public class ClsUser
     {
         /// <summary>
-        /// Subfolder under ReportPath.MainPath that holds the user-list templates.
+        /// Subfolder under ReportPath.FolderPath that holds the user-list templates.
         /// </summary>
         public static string FolderName
         {
@@ -24,8 +24,8 @@ namespace PayamakPrint
             Stimulsoft.Report.StiReport StiReport = default;
             try
             {
-                ReportPath.CreatePath(ReportPath.MainPath);
-                ReportPath.CreatePath(ReportPath.MainPath + @"\" + FolderName);
+                ReportPath.CreatePath(ReportPath.FolderPath);
+                ReportPath.CreatePath(ReportPath.FolderPath + @"\" + FolderName);
                 switch (Paper)
                 {
                     case ENPrinterType.AllA4Printers:
@@ -72,7 +72,7 @@ namespace PayamakPrint
             try
             {
                 string st;
-                st = ReportPath.MainPath + @"\" + FolderName + @"\User_A4.mrt";
+                st = ReportPath.FolderPath + @"\" + FolderName + @"\User_A4.mrt";
                 if (!System.IO.File.Exists(st))
                 {
                 }
@@ -98,7 +98,7 @@ namespace PayamakPrint
             try
             {
                 string st;
-                st = ReportPath.MainPath + @"\" + FolderName + @"\User_A5.mrt";
+                st = ReportPath.FolderPath + @"\" + FolderName + @"\User_A5.mrt";
                 if (!System.IO.File.Exists(st))
                 {
                 }
@@ -124,7 +124,7 @@ namespace PayamakPrint
             try
             {
                 string st;
-                st = ReportPath.MainPath + @"\" + FolderName + @"\User_8cm.mrt";
+                st = ReportPath.FolderPath + @"\" + FolderName + @"\User_8cm.mrt";
                 if (!System.IO.File.Exists(st))
                 {
                 }

@@ -7,7 +7,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using FormCustom.Cache;
-using Print;
+using static PayamakPrint.Print;
 
 namespace PayamakPrint
 {
@@ -26,8 +26,8 @@ namespace PayamakPrint
 
         private DataSet _DS = new DataSet();
         private DataView _DV = new DataView();
-        private ENPrinterType _style;
-        private ENPrinterType _Paper;
+        private Print.ENPrinterType _style;
+        private Print.ENPrinterType _Paper;
         private FRMPrintShow _PrintType;
         private int _ID;
 
@@ -260,11 +260,11 @@ namespace PayamakPrint
                 // Seeds _Paper from the designer default (RBTN4 is checked), because
                 // CheckedChanged has not fired yet for that initial state.
                 if (RBTN4.Checked == true)
-                    _Paper = ENPrinterType.AllA4Printers;
+                    _Paper = Print.ENPrinterType.AllA4Printers;
                 else if (RBTN5.Checked == true)
-                    _Paper = ENPrinterType.AllA5Printers;
+                    _Paper = Print.ENPrinterType.AllA5Printers;
                 else if (RBTN8.Checked == true)
-                    _Paper = ENPrinterType.RecieptPrinter8cm;
+                    _Paper = Print.ENPrinterType.RecieptPrinter8cm;
             }
             catch (Exception ex)
             {
@@ -288,11 +288,11 @@ namespace PayamakPrint
                 _PrintType = PrintType;
                 _DS = Ds;
                 if (RBTN4.Checked == true)
-                    _Paper = ENPrinterType.AllA4Printers;
+                    _Paper = Print.ENPrinterType.AllA4Printers;
                 else if (RBTN5.Checked == true)
-                    _Paper = ENPrinterType.AllA5Printers;
+                    _Paper = Print.ENPrinterType.AllA5Printers;
                 else if (RBTN8.Checked == true)
-                    _Paper = ENPrinterType.RecieptPrinter8cm;
+                    _Paper = Print.ENPrinterType.RecieptPrinter8cm;
             }
             catch (Exception ex)
             {
@@ -316,11 +316,11 @@ namespace PayamakPrint
                 _PrintType = PrintType;
                 _ID = ID;
                 if (RBTN4.Checked == true)
-                    _Paper = ENPrinterType.AllA4Printers;
+                    _Paper = Print.ENPrinterType.AllA4Printers;
                 else if (RBTN5.Checked == true)
-                    _Paper = ENPrinterType.AllA5Printers;
+                    _Paper = Print.ENPrinterType.AllA5Printers;
                 else if (RBTN8.Checked == true)
-                    _Paper = ENPrinterType.RecieptPrinter8cm;
+                    _Paper = Print.ENPrinterType.RecieptPrinter8cm;
             }
             catch (Exception ex)
             {
@@ -573,11 +573,11 @@ namespace PayamakPrint
                 // The order A4, A5, 8 cm sets the priority. If no button is checked, _Paper keeps
                 // its previous value.
                 if (RBTN4.Checked == true)
-                    _Paper = ENPrinterType.AllA4Printers;
+                    _Paper = Print.ENPrinterType.AllA4Printers;
                 else if (RBTN5.Checked == true)
-                    _Paper = ENPrinterType.AllA5Printers;
+                    _Paper = Print.ENPrinterType.AllA5Printers;
                 else if (RBTN8.Checked == true)
-                    _Paper = ENPrinterType.RecieptPrinter8cm;
+                    _Paper = Print.ENPrinterType.RecieptPrinter8cm;
             }
             catch (Exception ex)
             {
@@ -598,11 +598,11 @@ namespace PayamakPrint
             try
             {
                 if (RBTN4.Checked == true)
-                    _Paper = ENPrinterType.AllA4Printers;
+                    _Paper = Print.ENPrinterType.AllA4Printers;
                 else if (RBTN5.Checked == true)
-                    _Paper = ENPrinterType.AllA5Printers;
+                    _Paper = Print.ENPrinterType.AllA5Printers;
                 else if (RBTN8.Checked == true)
-                    _Paper = ENPrinterType.RecieptPrinter8cm;
+                    _Paper = Print.ENPrinterType.RecieptPrinter8cm;
             }
             catch (Exception ex)
             {

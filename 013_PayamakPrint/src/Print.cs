@@ -1,6 +1,7 @@
 using Microsoft.VisualBasic.CompilerServices;
 using PayamakDAL.Business;
 using PayamakSettings;
+using DalnenorSettings = PayamakSettings.DalnenorSettings;
 using System;
 
 namespace PayamakPrint

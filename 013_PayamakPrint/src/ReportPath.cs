@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser.Entities;
+using Stimulsoft.Report;
 namespace PayamakPrint
 {
 	/// <summary>
@@ -64,6 +65,26 @@ namespace PayamakPrint
 				ProjectData.ClearProjectError();
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// Loads the layout of a box's report for the paper (the file name_A4.mrt, name_A5.mrt or name_8cm.mrt in the
+		/// box's folder), as ClsBlackList's loaders do; null, with the error logged, when it cannot be read.
+		/// </summary>
+		public static StiReport LoadLayout(StiReport sti, string folderName, string name, ENPrinterType paper)
+		{
+			try
+			{
+				CreatePath(FolderPath + "\\" + folderName);
+				var size = paper == ENPrinterType.RecieptPrinter8cm ? "8cm" : paper == ENPrinterType.AllA5Printers ? "A5" : "A4";
+				sti.Load(FolderPath + "\\" + folderName + "\\" + name + "_" + size + ".mrt");
+				return sti;
+			}
+			catch (Exception ex)
+			{
+				WebErrorLog.ErrorLogInstance.StartLog(ex, "", nameof(LoadLayout));
+				return null;
+			}
 		}
 	}
 }

@@ -13,8 +13,9 @@ namespace PayamakUi
 {
     /// <summary>
     /// The SMS boxes of the accounting desktop's SMS menu: sent messages and the outbox, read from the SMS service
-    /// through its hub clients (PayamakServiceContainter sets them up), newest first; the received box has no reader
-    /// in the SMS service's hubs, so its tab says so. The box given opens first (the sent box by default); F5 reloads it.
+    /// through its hub clients (PayamakServiceContainter sets them up), newest first, and the received box, the inbox
+    /// control UCInbox (which reads the SMS database's inbox itself). The box given opens first (the sent box by
+    /// default); F5 reloads it.
     /// </summary>
     public class FrmPayamakMain : CacheBaseForm
     {
@@ -28,6 +29,7 @@ namespace PayamakUi
         private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill, RightToLeftLayout = true };
         private readonly DataGridView gridSent = NewGrid();
         private readonly DataGridView gridOutBox = NewGrid();
+        private readonly UC.UCSMS.UCInbox inbox = new UC.UCSMS.UCInbox { Dock = DockStyle.Fill };
 
         public FrmPayamakMain(string contextGuid) : this(contextGuid, Enuc.Sent)
         {
@@ -35,6 +37,7 @@ namespace PayamakUi
 
         public FrmPayamakMain(string contextGuid, Enuc box) : base(contextGuid)
         {
+            inbox.ContextGuid = contextGuid;
             Text = PacketParser.Utilities.GetTranslate("پیامک");
             RightToLeft = RightToLeft.Yes;
             RightToLeftLayout = true;
@@ -42,12 +45,7 @@ namespace PayamakUi
             Size = new System.Drawing.Size(900, 520);
             tabs.TabPages.Add(NewPage("پیام های ارسال شده", gridSent));
             tabs.TabPages.Add(NewPage("صندوق ارسال", gridOutBox));
-            tabs.TabPages.Add(NewPage("صندوق دریافت", new Label
-            {
-                Dock = DockStyle.Fill,
-                TextAlign = System.Drawing.ContentAlignment.MiddleCenter,
-                Text = PacketParser.Utilities.GetTranslate("سرویس پیامک صندوق دریافت را در اختیار نمی گذارد")
-            }));
+            tabs.TabPages.Add(NewPage("صندوق دریافت", inbox));
             Controls.Add(tabs);
             tabs.SelectedIndex = (int)box;
             tabs.SelectedIndexChanged += async (s, e) => await LoadDataAsync();
@@ -83,6 +81,12 @@ namespace PayamakUi
         {
             try
             {
+                if ((Enuc)tabs.SelectedIndex == Enuc.Inbox)
+                {
+                    await inbox.LoadDataAsync();
+                    return;
+                }
+
                 var hubs = PayamakClientHubInstances.GetInstance(ContextGuid);
                 if (hubs == null)
                 {
