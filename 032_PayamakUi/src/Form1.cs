@@ -17,7 +17,8 @@ namespace PayamakUi
     /// it (the inbox UCInbox, the templates UCTemplateList, the phone book UCPhoneBook_Main; the sent and outbox boxes
     /// open in FrmPayamakMain), the message composer UCMessage with its numbers below, and the status bar UCStatuseBar
     /// with the modem signal UCSignal. Its menus open the windows of 032: send, templates, phone book, groups, titles,
-    /// black list, the Excel imports and the sent-Excel export. F5 reloads the box shown.
+    /// black list, the Excel imports, the sent report and the sent-Excel export. F5 reloads the box shown.
+    /// Settings opens FrmSetting, the SMS service's address window, the users and the operations log.
     /// </summary>
     public class Form1 : CacheBaseForm
     {
@@ -26,6 +27,8 @@ namespace PayamakUi
         private readonly UCInbox inbox = new UCInbox { Dock = DockStyle.Fill };
         private readonly UCTemplateList templates = new UCTemplateList { Dock = DockStyle.Fill };
         private readonly UCPhoneBook_Main phoneBook = new UCPhoneBook_Main { Dock = DockStyle.Fill };
+        private readonly UCLog log = new UCLog { Dock = DockStyle.Fill };
+        private readonly UCUser users = new UCUser { Dock = DockStyle.Fill };
         private readonly UCMessage composer = new UCMessage { Dock = DockStyle.Fill };
         private readonly TextBox mobiles = new TextBox { Dock = DockStyle.Top };
         private readonly UCStatuseBar statusBar = new UCStatuseBar { Dock = DockStyle.Bottom };
@@ -40,6 +43,7 @@ namespace PayamakUi
             Size = new System.Drawing.Size(1000, 650);
             StartPosition = FormStartPosition.CenterScreen;
             boxTree.ContextGuid = inbox.ContextGuid = templates.ContextGuid = phoneBook.ContextGuid = contextGuid;
+            log.ContextGuid = users.ContextGuid = contextGuid;
             composer.ContextGuid = statusBar.ContextGuid = contextGuid;
 
             var send = new Button { Text = PacketParser.Utilities.GetTranslate("ارسال (F5)"), Dock = DockStyle.Bottom, Height = 30 };
@@ -90,6 +94,8 @@ namespace PayamakUi
             sms.DropDownItems.Add(Item("الگوهای پیام", () => ShowBox(UCBoxTree.ENSelectedNode.Templates)));
             sms.DropDownItems.Add(Item("الگوی جدید", () => Open(new FRMTemplate(ContextGuid, new PayamakDAL.Business.SMSTemplate("")))));
             sms.DropDownItems.Add(Item("خروجی اکسل ارسال شده ها", () => Open(new FRMSTSentExcel(ContextGuid))));
+            sms.DropDownItems.Add(Item("گزارش پیام های ارسال شده", async () => Open(new Forms.Reports.frmReportSentNew(ContextGuid, await SentAsync(), Font))));
+            sms.DropDownItems.Add(Item("گزارش عملیات", () => ShowView(log, log.LoadData)));
             sms.DropDownItems.Add(new ToolStripSeparator());
             sms.DropDownItems.Add(Item("خروج", Close));
             var book = new ToolStripMenuItem(PacketParser.Utilities.GetTranslate("دفترچه تلفن"));
@@ -102,8 +108,18 @@ namespace PayamakUi
             book.DropDownItems.Add(Item("افزودن از اکسل", () => Open(new FRMPhoneBook_AddExcel(ContextGuid, Font))));
             book.DropDownItems.Add(Item("افزودن لیست", () => Open(new FRMPhoneBook_AddList(ContextGuid))));
             book.DropDownItems.Add(Item("لیست سیاه", () => ShowBox(UCBoxTree.ENSelectedNode.BlackList)));
+            var settings = new ToolStripMenuItem(PacketParser.Utilities.GetTranslate("تنظیمات"));
+            settings.DropDownItems.Add(Item("تنظیمات", () => Open(new FrmSetting(ContextGuid))));
+            settings.DropDownItems.Add(Item("تنظیمات سرویس پیامک", async () =>
+            {
+                var setting = (await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(ContextGuid))?.Payamak;
+                Open(new Forms.FRMOthers.frmPayamakSignalRSetting(ContextGuid, setting?.BaseHubIp, setting?.BaseHubPort ?? 0, setting?.ServerConnectionString));
+            }));
+            settings.DropDownItems.Add(Item("کاربران", () => ShowView(users, users.LoadDataAsync)));
+            settings.DropDownItems.Add(Item("کاربر جدید", () => Open(new Users.FRMUser(ContextGuid))));
             menu.Items.Add(sms);
             menu.Items.Add(book);
+            menu.Items.Add(settings);
             return menu;
         }
 
@@ -124,7 +140,41 @@ namespace PayamakUi
             return item;
         }
 
+        private static ToolStripMenuItem Item(string text, Func<Task> action)
+        {
+            Action run = async () =>
+            {
+                try
+                {
+                    await action();
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+                }
+            };
+            return Item(text, run);
+        }
+
         private void Open(Form form) => form.ShowDialog(this);
+
+        /// <summary>The sent messages as the SMS service's hub gives them (none when the service is not set up).</summary>
+        private async Task<System.Collections.Generic.IEnumerable<PacketParser.Payamak.Entities.BaseSmsSent>> SentAsync()
+        {
+            var hubs = ClientHub.AccountingHubs.PayamakClientHubInstances.GetInstance(ContextGuid);
+            var sent = hubs?.SmsSent == null ? null : (await hubs.SmsSent.GetAllAsync())?.value;
+            return sent ?? new System.Collections.Generic.List<PacketParser.Payamak.Entities.BaseSmsSent>();
+        }
+
+        /// <summary>Shows a control of the menus (the log, the users) in the box area and loads it.</summary>
+        private void ShowView(Control view, Func<Task> load)
+        {
+            shown = UCBoxTree.ENSelectedNode.None;
+            boxPanel.Controls.Clear();
+            view.Visible = true;
+            boxPanel.Controls.Add(view);
+            _ = load();
+        }
 
         private void OpenSend()
         {

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;
+using TabControl = DevComponents.DotNetBar.TabControl;
 using FormCustom.Cache;
 
 namespace PayamakUi;

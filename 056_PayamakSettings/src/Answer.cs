@@ -43,5 +43,14 @@ namespace PayamakSettings
 			get => ReadSettings.GetBoolValue("IsBM", true);
 			set => ReadSettings.SetValue("IsBM", value.ToString());
 		}
-	}
+	
+
+        // The forms the settings window (PayamakUi's FrmSetting) reads and writes these values in.
+        public static System.Threading.Tasks.Task<bool> GetIsByCallAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => IsByCall, token);
+        public static System.Threading.Tasks.Task<bool> GetIsByMsgAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => IsByMsg, token);
+        public static System.Threading.Tasks.Task<bool> GetIsCallAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => IsCall, token);
+        public static System.Threading.Tasks.Task<bool> GetIsMsgAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => IsMsg, token);
+        public static System.Threading.Tasks.Task<string> GetTemplateCallAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => TemplateCall, token);
+        public static System.Threading.Tasks.Task<string> GetTemplateMsgAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => TemplateMsg, token);
+    }
 }

@@ -118,5 +118,18 @@ namespace PayamakSettings
                 ReadSettings.SetValue("NumAutoAnswer", value.ToString());
             }
         }
+    
+
+        // The forms the settings window (PayamakUi's FrmSetting) reads and writes these values in.
+        public static System.Threading.Tasks.Task<bool> GetAutoConnectAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => AutoConnect, token);
+        public static System.Threading.Tasks.Task<bool> GetIsAutoAnswerAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => IsAutoAnswer, token);
+        public static System.Threading.Tasks.Task<int> GetNumberAnswerAutoAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => NumberAnswerAuto, token);
+        public static System.Threading.Tasks.Task<short> GetNumberPortAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => NumberPort, token);
+        public static System.Threading.Tasks.Task<long> GetSpeedPortAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => SpeedPort, token);
+        public static void SetAutoConnect(bool value) => AutoConnect = value;
+        public static void SetIsAutoAnswer(bool value) => IsAutoAnswer = value;
+        public static void SetNumberAnswerAuto(int value) => NumberAnswerAuto = value;
+        public static void SetNumberPort(short value) => NumberPort = value;
+        public static void SetSpeedPort(long value) => SpeedPort = value;
     }
 }

@@ -140,5 +140,18 @@ namespace PayamakSettings
             }
             set { ReadSettings.SetValue("STTN", value.ToString("yyyy/MM/dd HH:mm")); }
         }
+    
+
+        // The forms the settings window (PayamakUi's FrmSetting) reads and writes these values in.
+        public static System.Threading.Tasks.Task<int> GetCountSentAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => CountSent, token);
+        public static System.Threading.Tasks.Task<bool> GetDeliveryEnableAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => DeliveryEnable, token);
+        public static System.Threading.Tasks.Task<bool> GetHolidaySmsEnableAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => HolidaySmsEnable, token);
+        public static System.Threading.Tasks.Task<System.DateTime> GetSmsFromTimeAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => SmsFromTime, token);
+        public static System.Threading.Tasks.Task<System.DateTime> GetSmsToTimeAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => SmsToTime, token);
+        public static System.Threading.Tasks.Task SetCountSentAsync(int value) => System.Threading.Tasks.Task.Run(() => CountSent = value);
+        public static System.Threading.Tasks.Task SetDeliveryEnableAsync(bool value) => System.Threading.Tasks.Task.Run(() => DeliveryEnable = value);
+        public static System.Threading.Tasks.Task SetHolidaySmsEnableAsync(bool value) => System.Threading.Tasks.Task.Run(() => HolidaySmsEnable = value);
+        public static System.Threading.Tasks.Task SetSmsFromTimeAsync(System.DateTime value) => System.Threading.Tasks.Task.Run(() => SmsFromTime = value);
+        public static System.Threading.Tasks.Task SetSmsToTimeAsync(System.DateTime value) => System.Threading.Tasks.Task.Run(() => SmsToTime = value);
     }
 }

@@ -130,5 +130,18 @@ namespace PayamakSettings
 
 
 
-	}
+	
+
+        // The forms the settings window (PayamakUi's FrmSetting) reads and writes these values in.
+        public static System.Threading.Tasks.Task<string> GetAutoAnswerFileAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => AutoAnswerFile, token);
+        public static System.Threading.Tasks.Task<bool> GetAutoConnectAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => AutoConnect, token);
+        public static System.Threading.Tasks.Task<long> GetBaudRateAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => BaudRate, token);
+        public static System.Threading.Tasks.Task<bool> GetIsAutoAnswerAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => IsAutoAnswer, token);
+        public static System.Threading.Tasks.Task<short> GetNumberPortAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => NumberPort, token);
+        public static System.Threading.Tasks.Task SetAutoAnswerFileAsync(string value) => System.Threading.Tasks.Task.Run(() => AutoAnswerFile = value);
+        public static System.Threading.Tasks.Task SetAutoConnectAsync(bool value) => System.Threading.Tasks.Task.Run(() => AutoConnect = value);
+        public static System.Threading.Tasks.Task SetBaudRateAsync(long value) => System.Threading.Tasks.Task.Run(() => BaudRate = value);
+        public static System.Threading.Tasks.Task SetIsAutoAnswerAsync(bool value) => System.Threading.Tasks.Task.Run(() => IsAutoAnswer = value);
+        public static System.Threading.Tasks.Task SetNumberPortAsync(short value) => System.Threading.Tasks.Task.Run(() => NumberPort = value);
+    }
 }

@@ -79,5 +79,9 @@ namespace PayamakSettings
             }
         }
 
+    
+
+        // The forms the settings window (PayamakUi's FrmSetting) reads and writes these values in.
+        public static System.Threading.Tasks.Task SetFontProgramAsync(System.Drawing.Font value) => System.Threading.Tasks.Task.Run(() => FontProgram = value);
     }
 }

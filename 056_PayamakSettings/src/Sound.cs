@@ -53,5 +53,24 @@ namespace PayamakSettings
             get { return ReadSettings.GetBoolValue("PD2", true); }
             set { ReadSettings.SetValue("PD2", value.ToString()); }
         }
+    
+
+        // The forms the settings window (PayamakUi's FrmSetting) reads and writes these values in.
+        public static System.Threading.Tasks.Task<bool> GetIsPlayCallAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => IsPlayCall, token);
+        public static System.Threading.Tasks.Task<bool> GetIsPlayRecieveAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => IsPlayRecieve, token);
+        public static System.Threading.Tasks.Task<bool> GetIsPlaySendAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => IsPlaySend, token);
+        public static System.Threading.Tasks.Task<bool> GetIsPlaydeliveryAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => IsPlaydelivery, token);
+        public static System.Threading.Tasks.Task<string> GetPathCallAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => PathCall, token);
+        public static System.Threading.Tasks.Task<string> GetPathDeliveryAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => PathDelivery, token);
+        public static System.Threading.Tasks.Task<string> GetPathRecieveAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => PathRecieve, token);
+        public static System.Threading.Tasks.Task<string> GetPathSendAsync(System.Threading.CancellationToken token = default) => System.Threading.Tasks.Task.Run(() => PathSend, token);
+        public static System.Threading.Tasks.Task SetIsPlayCallAsync(bool value) => System.Threading.Tasks.Task.Run(() => IsPlayCall = value);
+        public static void SetIsPlayRecieve(bool value) => IsPlayRecieve = value;
+        public static System.Threading.Tasks.Task SetIsPlaySendAsync(bool value) => System.Threading.Tasks.Task.Run(() => IsPlaySend = value);
+        public static System.Threading.Tasks.Task SetIsPlaydeliveryAsync(bool value) => System.Threading.Tasks.Task.Run(() => IsPlaydelivery = value);
+        public static System.Threading.Tasks.Task SetPathCallAsync(string value) => System.Threading.Tasks.Task.Run(() => PathCall = value);
+        public static System.Threading.Tasks.Task SetPathDeliveryAsync(string value) => System.Threading.Tasks.Task.Run(() => PathDelivery = value);
+        public static System.Threading.Tasks.Task SetPathRecieveAsync(string value) => System.Threading.Tasks.Task.Run(() => PathRecieve = value);
+        public static System.Threading.Tasks.Task SetPathSendAsync(string value) => System.Threading.Tasks.Task.Run(() => PathSend = value);
     }
 }

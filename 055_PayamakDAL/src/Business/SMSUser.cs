@@ -182,6 +182,11 @@ namespace PayamakDAL.Business
             }
         }
 
+        /// <summary>The user with this id, read as the constructor reads it (Id stays 0 when there is none).</summary>
+        public static Task<SMSUser> GetAsync(int id) => Task.Run(() => new SMSUser(id));
+
+        public Task<bool> SaveAsync() => Task.Run(() => Save());
+
         public bool Save()
         {
             try

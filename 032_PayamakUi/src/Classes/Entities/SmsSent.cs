@@ -14,6 +14,9 @@
         {
 
             #region properties
+            /// <summary>The delivery state as the sent report shows and searches it.</summary>
+            public string DeliveryStatusForDisplay => PacketParser.Utilities.GetDisplay(DeliverySt);
+
 
             public Image Img
             {

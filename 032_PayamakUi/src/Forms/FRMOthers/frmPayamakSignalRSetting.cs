@@ -55,7 +55,7 @@ namespace PayamakUi.Forms.FRMOthers
                 // Starts InitAsync without awaiting it, so the setter returns before the control
                 // is filled, and any exception from it is not caught here.
                 Task.Run(() => 
-                ucServiceManager1.InitAsync(_serviceManager,Ip, Port, _selectedConnectionString));
+                ucServiceManager1.InitAsync(new ServiceManagerConfig { Manager = _serviceManager, Ip = Ip, Port = Port, ConnectionString = _selectedConnectionString }));
             }
         }
 
@@ -92,12 +92,12 @@ namespace PayamakUi.Forms.FRMOthers
             ReturnedSaveFuncInfo returnedInfo = new ReturnedSaveFuncInfo();
             try
             {
-                if (string.IsNullOrEmpty(ucServiceManager1.Ip))
+                if (string.IsNullOrEmpty(ucServiceManager1.Config.Ip))
                 {
                     returnedInfo.AddError("آدرس IP سرور معتبر نمی باشد");
                 }
 
-                if (ucServiceManager1.Port <= 0)
+                if (ucServiceManager1.Config.Port <= 0)
                 {
                     returnedInfo.AddError("پورت سرور معتبر نمی باشد");
                 }
@@ -111,8 +111,8 @@ namespace PayamakUi.Forms.FRMOthers
                 // instead of closing.
                 if (returnedInfo.HasError) return;
 
-                Ip = ucServiceManager1.Ip;
-                Port = ucServiceManager1.Port;
+                Ip = ucServiceManager1.Config.Ip;
+                Port = ucServiceManager1.Config.Port;
                 // Writes the field instead of the property, so confirming does not start InitAsync
                 // again.
                 _selectedConnectionString = ucServiceManager1.ConnectionString;

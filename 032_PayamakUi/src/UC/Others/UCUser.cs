@@ -63,7 +63,7 @@ namespace PayamakUi.UC.Others
                     // Only accounts whose St flag is set are bound, so soft-deleted accounts never
                     // reach the grid; the binding holds a deferred Where query that is re-run
                     // against the returned list.
-                    SMSUserBindingSource.DataSource = get.value.Where(p => p.St);
+                    SMSUserBindingSource.DataSource = get.value.Where(p => p.Status);
                 }
 
             }
@@ -264,7 +264,7 @@ namespace PayamakUi.UC.Others
                     {
                         // Deletion is soft: clearing St hides the account from the next load but
                         // keeps the record.
-                        _cls.St = false;
+                        _cls.Status = false;
                         await _cls.SaveAsync();
                         _ = LoadDataAsync();
                     }
