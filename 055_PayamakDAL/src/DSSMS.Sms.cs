@@ -25,9 +25,11 @@ namespace PayamakDAL
             Tables.Add(new SMSDeleteDataTable());
             Tables.Add(new SMSDraftDataTable());
             Tables.Add(new SMSTemplateDataTable());
+            Tables.Add(new SMSInboxDataTable());
             Tables.Add(new BoxTreeDataTable());
         }
 
+        public SMSInboxDataTable SMSInbox => (SMSInboxDataTable)Tables["SMSInbox"];
         public SMSTemplateDataTable SMSTemplate => (SMSTemplateDataTable)Tables["SMSTemplate"];
         public BoxTreeDataTable BoxTree => (BoxTreeDataTable)Tables["BoxTree"];
         public SMSOutBoxDataTable SMSOutBox => (SMSOutBoxDataTable)Tables["SMSOutBox"];
@@ -416,6 +418,107 @@ namespace PayamakDAL
             public string Name => (string)this["Name"];
             public bool ST => (bool)this["ST"];
             public string Description => (string)this["Description"];
+        }
+
+        /// <summary>The inbox (SMSInbox): the web SMS reader (SMSWeb) fills its rows field by field.</summary>
+        public class SMSInboxDataTable : SmsTable<SMSInboxRow>
+        {
+            public SMSInboxDataTable() : base("SMSInbox", ("ID", typeof(int)), ("Message", typeof(string)), ("Number", typeof(string)), ("FixMessage", typeof(string)), ("DateM", typeof(DateTime)), ("DateSH", typeof(string)), ("CustomerID", typeof(int)), ("CustomerName", typeof(string)), ("RStr1", typeof(string)), ("RStr2", typeof(string)), ("RStr3", typeof(string)), ("RStr4", typeof(string)), ("RStr5", typeof(string)), ("ST", typeof(bool)))
+            {
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new SMSInboxRow(builder);
+        }
+
+        public class SMSInboxRow : DataRow
+        {
+            internal SMSInboxRow(DataRowBuilder rb) : base(rb)
+            {
+            }
+
+            public int ID
+            {
+                get => (int)this["ID"];
+                set => this["ID"] = value;
+            }
+
+            public string Message
+            {
+                get => (string)this["Message"];
+                set => this["Message"] = value;
+            }
+
+            public string Number
+            {
+                get => (string)this["Number"];
+                set => this["Number"] = value;
+            }
+
+            public string FixMessage
+            {
+                get => (string)this["FixMessage"];
+                set => this["FixMessage"] = value;
+            }
+
+            public DateTime DateM
+            {
+                get => (DateTime)this["DateM"];
+                set => this["DateM"] = value;
+            }
+
+            public string DateSH
+            {
+                get => (string)this["DateSH"];
+                set => this["DateSH"] = value;
+            }
+
+            public int CustomerID
+            {
+                get => (int)this["CustomerID"];
+                set => this["CustomerID"] = value;
+            }
+
+            public string CustomerName
+            {
+                get => (string)this["CustomerName"];
+                set => this["CustomerName"] = value;
+            }
+
+            public string RStr1
+            {
+                get => (string)this["RStr1"];
+                set => this["RStr1"] = value;
+            }
+
+            public string RStr2
+            {
+                get => (string)this["RStr2"];
+                set => this["RStr2"] = value;
+            }
+
+            public string RStr3
+            {
+                get => (string)this["RStr3"];
+                set => this["RStr3"] = value;
+            }
+
+            public string RStr4
+            {
+                get => (string)this["RStr4"];
+                set => this["RStr4"] = value;
+            }
+
+            public string RStr5
+            {
+                get => (string)this["RStr5"];
+                set => this["RStr5"] = value;
+            }
+
+            public bool ST
+            {
+                get => (bool)this["ST"];
+                set => this["ST"] = value;
+            }
         }
     }
 }
