@@ -23,6 +23,17 @@ namespace PayamakUi.Tests
             Assert.True(ATCommandManager.IsNoResponseCommand("ATD09121234567"));
             Assert.False(ATCommandManager.IsNoResponseCommand("ATZ"));
         }
+
+        [Fact]
+        public void With_no_modem_on_the_port_the_phone_reports_itself_disconnected()
+        {
+            var phone = new TelvebexPhone("/dev/ttyNONE9", 115200, 8, System.IO.Ports.StopBits.One, System.IO.Ports.Parity.None, System.IO.Ports.Handshake.None, 3);
+            phone.TResetConnection.Stop();
+            phone.TReadLine.Stop();
+            Assert.False(phone.Connect());
+            Assert.Equal(ENStatus.Dissconnectd, phone.Status);
+            Assert.Equal("", phone.ExecCommnad("AT"));
+        }
     }
 
     public class ComposerTests
