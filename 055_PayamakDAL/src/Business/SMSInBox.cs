@@ -19,6 +19,8 @@ namespace PayamakDAL.Business
         public MessageMarck Marck { get; set; } = MessageMarck.UnRead;
         public string SenderNumber { get; set; } = "";
         public string RefrenseAccountId { get; set; } = "";
+        /// <summary>The mark's number, as it is stored in the row's RStr1 and the inbox counts it.</summary>
+        public string RStr1 => ((int)Marck).ToString();
 
         public async Task<bool> SaveAsync()
         {

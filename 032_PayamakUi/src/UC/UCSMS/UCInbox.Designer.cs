@@ -553,6 +553,23 @@ namespace PayamakUi.UC.UCSMS
             this.sTDataGridViewCheckBoxColumn.HeaderText = "ST";
             this.sTDataGridViewCheckBoxColumn.Name = "sTDataGridViewCheckBoxColumn";
             // 
+            // DGCheck, DGID, DGNumber, DGMessage, DGRStr1: the columns the control's code reads the grid by. The check
+            // column (the rows ticked for reply and delete) is unbound and starts unticked on every bind; the mark
+            // is read as its number (RStr1).
+            // 
+            this.DGCheck = new System.Windows.Forms.DataGridViewCheckBoxColumn { Name = "DGCheck", HeaderText = "", Width = 30 };
+            this.DGrid.Columns.Insert(0, this.DGCheck);
+            this.DGrid.DataBindingComplete += (s, e) =>
+            {
+                foreach (System.Windows.Forms.DataGridViewRow row in this.DGrid.Rows)
+                    row.Cells[this.DGCheck.Index].Value = false;
+            };
+            this.DGID = this.iDDataGridViewTextBoxColumn;
+            this.DGNumber = this.numberDataGridViewTextBoxColumn;
+            this.DGMessage = this.messageDataGridViewTextBoxColumn;
+            this.DGRStr1 = new System.Windows.Forms.DataGridViewTextBoxColumn { Name = "DGRStr1", DataPropertyName = "RStr1", Visible = false };
+            this.DGrid.Columns.Add(this.DGRStr1);
+            // 
             // UCInbox
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
