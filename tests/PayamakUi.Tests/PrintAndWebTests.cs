@@ -15,13 +15,23 @@ namespace PayamakUi.Tests
         [Fact]
         public void The_bulk_report_writes_its_layout_into_the_report_folder_and_loads_it()
         {
+            // The report folder is beside the running program (here the test runner): what the test adds there, it removes.
+            var folders = new[] { ClsBulk.FolderName, ClsInbox.FolderName }.Select(f => Path.Combine(ReportPath.FolderPath, f)).Where(f => !Directory.Exists(f)).ToList();
             var file = Path.Combine(ReportPath.FolderPath, ClsBulk.FolderName, "Bulk_A5.mrt");
-            if (File.Exists(file)) File.Delete(file);
-            var sti = ClsBulk.GetSTI(new StiReport(), ENPrinterType.AllA5Printers);
-            Assert.NotNull(sti);
-            Assert.Contains("<ReportName>Bulk_A5</ReportName>", File.ReadAllText(file));
-            // A box with no layout in its folder gives no report (its error is logged).
-            Assert.Null(ClsInbox.GetSTI(new StiReport(), ENPrinterType.AllA4Printers));
+            try
+            {
+                if (File.Exists(file)) File.Delete(file);
+                var sti = ClsBulk.GetSTI(new StiReport(), ENPrinterType.AllA5Printers);
+                Assert.NotNull(sti);
+                Assert.Contains("<ReportName>Bulk_A5</ReportName>", File.ReadAllText(file));
+                // A box with no layout in its folder gives no report (its error is logged).
+                Assert.Null(ClsInbox.GetSTI(new StiReport(), ENPrinterType.AllA4Printers));
+            }
+            finally
+            {
+                File.Delete(file);
+                folders.Where(Directory.Exists).ToList().ForEach(f => Directory.Delete(f, true));
+            }
         }
     }
 
