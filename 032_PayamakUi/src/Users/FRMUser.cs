@@ -58,7 +58,7 @@ namespace PayamakUi.Users
 			{
 				InitializeComponent();
 				_cls = new SMSUser();
-				TxtCode.Text = SMSUser.NextCodeAsync().ToString();
+				Load += async (s, e) => TxtCode.Text = (await SMSUser.NextCodeAsync()).ToString();
 			}
 			catch (Exception ex)
 			{
@@ -203,7 +203,7 @@ namespace PayamakUi.Users
 				int code2IdAsync = await SMSUser.Code2IdAsync(int.Parse(TxtCode.Text));
 				if (code2IdAsync == 0 & code2IdAsync == _cls.Id)
 				{
-					TxtCode.Text = SMSUser.NextCodeAsync().ToString();
+					TxtCode.Text = (await SMSUser.NextCodeAsync()).ToString();
 				}
 			}
 			catch (Exception ex)
