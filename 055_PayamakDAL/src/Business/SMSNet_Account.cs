@@ -6,13 +6,18 @@ using PacketParser.Payamak.Entities;
 namespace PayamakDAL.Business
 {
     /// <summary>
-    /// One SMS sending account (web panel or GSM line) as the outbox reads it: DAL.SMSNet_Account lists them, and a
-    /// message with no sender number takes its account's.
+    /// A sender account of the SMS database (SMSNet_Account), as DAL.SMSNet_Account reads it; the outbox asks it for
+    /// the sender number of the account a message goes out through.
     /// </summary>
     public class SMSNet_Account : BaseSmsNetAccount
     {
-        /// <summary>The account with this id, or null when none is listed.</summary>
-        public static async Task<SMSNet_Account> GetAsync(int id, CancellationToken token = default)
-            => (await DAL.SMSNet_Account.GetAll(token)).value.FirstOrDefault(q => q.Id == id);
+        /// <summary>
+        /// The account with this id, or null when none is stored (or the accounts cannot be read).
+        /// </summary>
+        public static async Task<SMSNet_Account> GetAsync(int id)
+        {
+            var all = await DAL.SMSNet_Account.GetAll(CancellationToken.None);
+            return all.value.FirstOrDefault(q => q.Id == id);
+        }
     }
 }

@@ -1,11 +1,11 @@
 namespace PayamakDAL.Business
 {
     /// <summary>
-    /// The kind of a queued accounting message, handed to SmsOutBox as its priority (the reminders of 056 Hesabdari);
-    /// the other accounting messages queue with 1 as well.
+    /// The kind of a reminder queued in the outbox, passed as the message's priority (PayamakSettings' cheque reminder
+    /// names it; the instalment and personal-cheque reminders pass 1 alike).
     /// </summary>
     public enum SentSMSTypeEnum : short
     {
-        SmsCheck = 1,
+        SmsCheck = 1
     }
 }

@@ -32,7 +32,7 @@ namespace PayamakDAL.Business
         /// <summary>
         /// وضعیت ارسال
         /// </summary>
-        public DeliveryStatus DeliverySt { get; set; } = DeliveryStatus.Wait;
+        public DeliveryStatus DeliverySt { get; set; } = DeliveryStatus.Unknow;
         public short DeliverySTShort => (short)DeliverySt;     
 
         /// <summary>
@@ -697,6 +697,7 @@ namespace PayamakDAL.Business
         Read = 1,
         Replyed = 2,
         UnRead = 0,
+        Delivered = 3,
     }
 
     public enum SmsType

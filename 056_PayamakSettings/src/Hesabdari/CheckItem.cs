@@ -120,7 +120,7 @@ namespace PayamakSettings.Hesabdari
                 // and the caller is not told.
                 var SOB = new SmsOutBox(MessageCalced, Mobiles, (short) SentSMSTypeEnum.SmsCheck, DateSendM);
                 SOB.AccountId = _accountId;
-                SOB.Save();
+                _ = SOB.SaveAsync();
             }
             catch (System.Exception ex)
             {
