@@ -122,7 +122,7 @@ namespace ScaleWirelessApi
 
 
         ConnectionStatus IScaleConnection.Status => Status;
-        Task IConnection.SendAsync(string data, System.Threading.CancellationToken token)
+        Task IScaleConnection.SendAsync(string data, System.Threading.CancellationToken token)
         {
             return this.SendAsync(data, token);
         } 

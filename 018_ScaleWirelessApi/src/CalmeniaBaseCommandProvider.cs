@@ -62,6 +62,20 @@ namespace ScaleWirelessApi
 		}
 
 
+		public CalmeniaBaseCommandProvider(EnReadWeightType readWeightType, IScaleConnection connection, IScaleEventReceiver receiver, MicroScaleInfo info, ILogger logger) : base(readWeightType, connection, receiver, info, logger)
+		{
+			Regex.CacheSize = 50;
+			_packetParser = GenerateScalePacketParser();
+		}
+
+		/// <summary>
+		/// A Calmenia scale is not tared from the computer.
+		/// </summary>
+		public override Task<ReturnedSaveFuncInfo> TareAsync(MicroScaleInfo scaleInfo, CancellationToken token)
+		{
+			throw new NotSupportedException();
+		}
+
 		protected Task _packetParser_NewWeight(object sender, WeightEventArgs e)
 		{
 			// This timestamp is what MonitorWeightAsync compares against to decide when to reset

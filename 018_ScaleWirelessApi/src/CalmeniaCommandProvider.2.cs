@@ -526,7 +526,7 @@ namespace ScaleWirelessApi
                     List<string> results = await cmd.SendAndWaitForResponseAsync(token);
                     // FirstOrDefault gives null on an empty reply, so the Replace call would throw
                     // a NullReferenceException.
-                    weight = results.FirstOrDefault().Replace("$", "").Replace("w","").ParseToDecimal(precision: 4);
+                    weight = results.FirstOrDefault().Replace("$", "").Replace("w","").ParseToDecimal(digitAfterPoint: 4);
                 }
                 else
                 {
@@ -537,7 +537,7 @@ namespace ScaleWirelessApi
                     // if the pattern does not match. Neither is an OperationCanceledException, so
                     // both reach the caller.
                     var match = regex.Matches(commandResult.Single())[0];
-                    weight = match.Groups["weight"].Value.ParseToDecimal(precision: 6);
+                    weight = match.Groups["weight"].Value.ParseToDecimal(digitAfterPoint: 6);
 
                     
                 }
@@ -548,7 +548,7 @@ namespace ScaleWirelessApi
 
                 // weight.Value throws if parsing returned null.
                 WeightEventArgs e =
-                    new WeightEventArgs(weight.Value, validatedWeight, total: total, this.info, DateTime.Now);
+                    new WeightEventArgs(weight.Value, validatedWeight, totalPrice: total, this.info, DateTime.Now);
 
                 // Routed through the stream handler so that a by-request read also resets the
                 // quiet timer and reaches the receiver. The returned task is not awaited.

@@ -10,6 +10,7 @@ namespace ScaleWirelessApi
     using System.Threading;
     using System.Threading.Tasks;
     using PacketParser.Assistance;
+    using ILogger = Serilog.ILogger;
 
     /// <summary>
     /// Serial port API for the Calmenia scale

@@ -49,7 +49,7 @@ namespace ScaleWirelessApi
                     var scale = e.ScaleInfo;
                     try
                     {
-                        StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: e.ScaleInfo, isConnected: false));
+                        StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: e.ScaleInfo, status: false));
                         messageAggregator.Unhandled(new CacheEventArgs(scale, connection, provider));
                     }
                     catch (Exception ex)
@@ -123,7 +123,7 @@ namespace ScaleWirelessApi
                 Log.Error(ex, "Error thrown from upstream while invoking scale's handled event");
             }
 
-            StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: item.Key, isConnected: true));
+            StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: item.Key, status: true));
             item.Value.Disconnected += Value_Disconnected;
         }
 
@@ -136,7 +136,7 @@ namespace ScaleWirelessApi
             foreach (var connection in connections)
             {
                 connection.Value.Dispose();
-                StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: connection.Key, isConnected: false));
+                StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: connection.Key, status: false));
             }
             this.connections.Clear();
         }
@@ -164,14 +164,14 @@ namespace ScaleWirelessApi
         public bool Remove(MicroScaleInfo key)
         {
             providers.Remove(key);
-            StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: key, isConnected: false));
+            StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: key, status: false));
             return connections.Remove(key);
         }
 
         public bool Remove(KeyValuePair<MicroScaleInfo, IScaleConnection> item)
         {
             providers.Remove(item.Key);
-            StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: item.Key, isConnected: false));
+            StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: item.Key, status: false));
             return connections.Remove(item.Key);
         }
 
@@ -199,7 +199,7 @@ namespace ScaleWirelessApi
             foreach (var connection in connections)
             {
                 connection.Value.Dispose();
-                StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: connection.Key, isConnected: false));
+                StatusChanged?.Invoke(this, new ScaleConnectionEventArgs(scale: connection.Key, status: false));
             }
             this.connections.Clear();
         }

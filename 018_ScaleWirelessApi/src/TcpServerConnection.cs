@@ -67,11 +67,11 @@ namespace ScaleWirelessApi
                     TcpClient client = await listener.AcceptTcpClientAsync();
 
                     var connSetting = new ScaleConnectionSettings() { Mode = ConnectionMode.Server };
-                    var baseCon = await BaseScaleConnection.Initialize(port, client, resolver, connSetting, logger, commandLogger);
+                    var baseCon = await Connection.CalmeniaScaleConnection.Initialize(port, client, resolver, connSetting, logger, commandLogger);
                     if (ClientAdded != null)
                         ClientAdded(this, baseCon);
 
-                    var cacheKey = new MicroScaleInfo { Ip = baseCon.Ip, Port = ((IPEndPoint)listener.LocalEndpoint).Port };
+                    var cacheKey = new MicroScaleInfo { Ip = baseCon.Ip.ToString(), Port = ((IPEndPoint)listener.LocalEndpoint).Port };
                     var result = await resolver.ResolveIp(baseCon.Ip);
                     cacheKey.ScaleNumber = result.ScaleNumber;
                     cacheKey.Id = result.Id;

@@ -1,5 +1,4 @@
 using PacketParser;
-using PacketParser.BinaryReaders;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Scale;
 using PacketParser.Scale.EventArguments;
@@ -8,7 +7,6 @@ using System;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Utilities;
 
 namespace ScaleWirelessApi.CommandParsers
 {
@@ -109,7 +107,7 @@ namespace ScaleWirelessApi.CommandParsers
 						{
 							// "WN12.5kg" lowercases to "wn12.5kg" and strips down to "12.5",
 							// parsed with weightPrecision 4.
-							var ea = new WeightEventArgs(_scale.WeightZarib, match.Value.ToLower().Replace("wn", "").Replace("\n", "").Replace("\n", "").Replace("kg", "").ParseToDecimal(weightPrecision: 4), null, null, _scale, DateTime.Now);
+							var ea = new WeightEventArgs(_scale.WeightZarib, match.Value.ToLower().Replace("wn", "").Replace("\n", "").Replace("\n", "").Replace("kg", "").ParseToDecimal(digitAfterPoint: 4), null, null, _scale, DateTime.Now);
 							// Not awaited, so slow subscribers never hold the semaphore.
 							Task.Run(async () => await NewWeight.RaiseEvent(this, ea));
 						}

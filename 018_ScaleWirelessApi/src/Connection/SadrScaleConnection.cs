@@ -1,11 +1,9 @@
 using PacketParser.Entities;
 using PacketParser.Scale;
-using ScaleWirelessApi.Connection.Interfaces;
 using System;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using Serilog;
-using PacketParser.Enums;
 
 namespace ScaleWirelessApi.Connection
 {

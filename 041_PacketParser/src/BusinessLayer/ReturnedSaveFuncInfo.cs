@@ -62,6 +62,14 @@ namespace PacketParser.BusinessLayer
         [XmlIgnore]
         public bool HasError => Count(Errors) > 0;
 
+        /// <summary>
+        /// True once the cancelled-token error (AddErrorTokenIsCancelled's key) has been added.
+        /// </summary>
+        public bool HasTokenCancelle
+        {
+            get { lock (_lock) return Errors.Exists(e => e.Item1 == "CancellationToken"); }
+        }
+
         [JsonIgnore]
         [XmlIgnore]
         public bool HasWarning => Count(Warnings) > 0;

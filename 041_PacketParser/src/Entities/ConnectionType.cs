@@ -81,6 +81,8 @@ namespace PacketParser.Entities
         Wireless_Label_Printer_Radin,
         Wireless_Link_Label_Printer_Radin,
         customType_Rasin_Label_Printer_Tcp,
-        TEST
+        TEST,
+        // A scale whose sales are kept without their products' details (ScaleDal_CSharp's sale lines).
+        DoNotSynchData
     }
 }

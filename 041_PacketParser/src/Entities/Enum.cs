@@ -627,7 +627,21 @@ namespace PacketParser.Entities
     public enum EnReadWeightType : short
     {
         [PersianNameAttribute.PersianName("به در خواست کاربر")] ByRequest = 0,
-        [PersianNameAttribute.PersianName("به صورت پیوسته")] Continuously = 1
+        [PersianNameAttribute.PersianName("به صورت پیوسته")] Continuously = 1,
+        // The kinds the scale programs (018 ScaleWirelessApi, 060 ScaleService) name: the same two under their names,
+        [PersianNameAttribute.PersianName("به صورت پیوسته")] Continous = Continuously,
+        [PersianNameAttribute.PersianName("به صورت پیوسته")] Continues = Continuously,
+        [PersianNameAttribute.PersianName("به صورت پیوسته")] CONTINUOUS = Continuously,
+        [PersianNameAttribute.PersianName("به صورت پیوسته")] Enable = Continuously,
+        [PersianNameAttribute.PersianName("به صورت پیوسته")] Auto = Continuously,
+        [PersianNameAttribute.PersianName("به صورت پیوسته")] ByAuto = Continuously,
+        [PersianNameAttribute.PersianName("به صورت پیوسته")] NonStop = Continuously,
+        [PersianNameAttribute.PersianName("به در خواست کاربر")] Idle = ByRequest,
+        // and the scales that send on request or by themselves, only a stable weight, every few seconds, or only the weight.
+        [PersianNameAttribute.PersianName("به در خواست یا خودکار")] ByRequestOrSpontaneously = 2,
+        [PersianNameAttribute.PersianName("وزن ثابت")] StableWeight = 3,
+        [PersianNameAttribute.PersianName("هر چند ثانیه")] BySecounds = 4,
+        [PersianNameAttribute.PersianName("فقط خواندن وزن")] OnlyReadWeight = 5
     }
 
     public enum EnReasonTravel : short

@@ -685,6 +685,10 @@ namespace PacketParser.Entities
         Gerdeshgari = 226,
         // The site-management panel that runs the scripts the site sends (033 ClsScripts' default source).
         UserContol = 227,
+        // The scale data layer's scripts (ScaleDal_CSharp's RunScript) and the Dibal sales database it opens
+        // with integrated security.
+        DogCMS = 228,
+        IntegratedSecuirty = 229,
     }
     public enum EnumConnectionType : short
     {
@@ -874,7 +878,21 @@ namespace PacketParser.Entities
         // The sale panel's price-level list (033 Sell_/UC/ucFactor.PriceLavel.cs): apply the products' recorded discounts.
         [PersianName("اعمال تخفیفات ثبت شده کالاها")]
         NameHasDefaulPrice = 38,
-
+        // The sale price levels under the names the scale's product reader (ScaleDal_CSharp's ClsProduct) uses.
+        [PersianName("سطح فروش دو")]
+        Price2 = sell2,
+        [PersianName("سطح فروش سه")]
+        Price3 = sell3,
+        [PersianName("سطح فروش چهار")]
+        Price4 = sell4,
+        [PersianName("سطح فروش پنج")]
+        Price5 = sell5,
+        [PersianName("سطح فروش شش")]
+        Price6 = sell6,
+        [PersianName("سطح فروش هفت")]
+        Price7 = sell7,
+        [PersianName("سطح فروش هشت")]
+        Price8 = sell8,
     };
 
     public enum EnProductType : short

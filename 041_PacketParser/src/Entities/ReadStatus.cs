@@ -31,5 +31,9 @@ namespace PacketParser.Entities
 
         [PersianName("خوانده نشده")]
         Unread = NotRead,
+
+        // A scale's new sale, waiting to be read by the accounting program (ScaleDal_CSharp).
+        [PersianName("خوانده نشده")]
+        Wait = NotRead,
     }
 }

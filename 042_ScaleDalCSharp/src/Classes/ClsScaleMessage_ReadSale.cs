@@ -3,8 +3,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Scale.Entities;
 using PacketParser.Scale.Entities.Interfaces;
-using PacketParser.Scale.Entities.Types;
-using PacketParser.Scale.Util;
 using Serilog;
 using System;
 using System.Collections.Generic;

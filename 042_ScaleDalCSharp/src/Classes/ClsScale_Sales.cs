@@ -1,4 +1,3 @@
-using BackUpDLL;
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -11,7 +10,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
-using PacketParser.Scale.Entities.Reports;
 
 namespace ScaleDal_CSharp.Classes
 {
@@ -264,7 +262,7 @@ namespace ScaleDal_CSharp.Classes
                 else
                     ret.AccRegisterGuid = ret.AccRegisterGuid;
                 if (!string.IsNullOrEmpty(dr["ACC_FactorNo"].ToString()))
-                    ret.AccFactorNo = (int)dr["ACC_FactorNo"];
+                    ret.AccFactorNo = (short)(int)dr["ACC_FactorNo"];
                 else
                     ret.AccFactorNo = 0;
             }

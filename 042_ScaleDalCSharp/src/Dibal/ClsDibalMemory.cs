@@ -1,5 +1,4 @@
 using PacketParser.BusinessLayer;
-using PacketParser.DAL;
 using PacketParser.Entities;
 using PacketParser.Scale.Entities.Interfaces;
 using Serilog;

@@ -3,7 +3,7 @@ using PacketParser.Entities;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Runtime.Hosting;
+using PacketParser.BusinessLayer;
 
 namespace ScaleDal_CSharp.Dibal
 {

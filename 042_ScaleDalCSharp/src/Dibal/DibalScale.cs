@@ -1,9 +1,6 @@
-using BackUpDLL;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DAL;
 using PacketParser.Entities;
-using PacketParser.GUIClasses;
 using PacketParser.Scale;
 using PacketParser.Scale.Entities;
 using PacketParser.Scale.Entities.Interfaces;
@@ -222,7 +219,7 @@ namespace ScaleDal_CSharp.Dibal
             {
                 // Runs the Dibal script resource against the vendor database with integrated
                 // security and a value of 30.
-                ret.AddReturnedValue(await BackUpDLL.RunScript.RunAsync(null, "ScaleDalScripts", false,
+                ret.AddReturnedValue(await JallaLio.AssistanceClasses.RunScript.Instance.RunAsync(null, "ScaleDalScripts", false,
                    ENSource.IntegratedSecuirty, Resources.DibalSqlScript, _dibalCn, 30));
 
             }

@@ -282,6 +282,18 @@ namespace ScaleDal_CSharp.Properties {
         ///		----&apos;SalesHal&apos;
         ///	set @sav [rest of string was truncated]&quot;;.
         /// </summary>
+        internal static string Radin_Label_Printer_Scripts {
+            get {
+                return ResourceManager.GetString("Radin_Label_Printer_Scripts", resourceCulture);
+            }
+        }
+        
+        internal static string RadinScripts {
+            get {
+                return ResourceManager.GetString("RadinScripts", resourceCulture);
+            }
+        }
+        
         internal static string SadrStoredProcedure {
             get {
                 return ResourceManager.GetString("SadrStoredProcedure", resourceCulture);

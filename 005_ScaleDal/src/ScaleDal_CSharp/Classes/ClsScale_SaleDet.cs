@@ -8,7 +8,6 @@ using PacketParser.Entities;
 using PacketParser.BusinessLayer;
 using System.Data;
 using PacketParser.Scale.Entities;
-using PacketParser.Scale.Entities.Reports;
 using PacketParser.Scale.Entities.Interfaces;
 using PacketParser.Scale.Entities.Interfaces.Reports;
 
@@ -67,7 +66,7 @@ namespace ScaleDal_CSharp.Classes
                         // Scales set to DoNotSynchData return without any product fields filled
                         // in. Other scales, and unknown connection types, fall through to the
                         // default product.
-                        if ((info.value?.ConnetcionType ?? ScaleConnectionMethod.None) == ScaleConnectionMethod.DoNotSynchData)
+                        if ((info.value?.ConnetcionType ?? ConnectionType.None) == ConnectionType.DoNotSynchData)
                         {
                             return retVal;
                         }

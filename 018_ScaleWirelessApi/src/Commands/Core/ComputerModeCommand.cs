@@ -52,7 +52,7 @@ namespace ScaleWirelessApi.Commands.Core
                     // counted as this command's response.
                     Parser.NewMessage += Parser_NewMessage;
 
-                    await SendAsync(aggregateToken.Token);
+                    await SendAsync(nameof(ComputerModeCommand), aggregateToken.Token);
 
                     List<string> ret = await WaitForResponse(aggregateToken.Token);
 

@@ -23,6 +23,8 @@ namespace PacketParser.Scale.Entities
 
         public int AccRegisterId { get; set; }
 
+        public Guid AccRegisterGuid { get; set; }
+
         public DateTime AccRegisterTime { get; set; }
 
         /// <summary>

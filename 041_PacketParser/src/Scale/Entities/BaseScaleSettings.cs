@@ -8,6 +8,7 @@ namespace PacketParser.Scale.Entities
     public class BaseScaleSettings
     {
         public string ConnectionStringDibal;
+        public string ConnectionStringRadin;
         public decimal ZaribRial;
         public Guid DefaultProductGuid;
     }

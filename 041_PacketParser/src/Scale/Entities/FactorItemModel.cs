@@ -44,5 +44,11 @@ namespace PacketParser.Scale.Entities
         public string Price { get; set; }
 
         public string ProductCode { get; set; }
+
+        // The line's unit price and row sum as the scale printed them, and as the accounting program priced them.
+        public string UnitPriceOnScale { get; set; }
+        public decimal UnitPriceOnAccounting { get; set; }
+        public string RowSumOnScale { get; set; }
+        public decimal RowSumOnAccounting { get; set; }
     }
 }

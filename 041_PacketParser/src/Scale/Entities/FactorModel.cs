@@ -38,6 +38,15 @@ namespace PacketParser.Scale.Entities
 
         public bool FactorValid { get; set; }
 
+        // What the scale data layers (005 ScaleDal's Dibal and Radin mappers) fill from a sale read from the scale's database:
+        // the sums as the scale printed them, the scale's number and the sale's time, which marking the sale as read sends back.
+        public string SumAghalmOnScale { get; set; }
+        public string SumTotalOnScale { get; set; }
+        public string DiscountOnScale { get; set; }
+        public string TaxOnScale { get; set; }
+        public byte ScaleNo { get; set; }
+        public DateTime DateM { get; set; }
+
         public FactorModel(string data)
         {
             CreateFactorModel(data);

@@ -17,7 +17,11 @@ namespace PacketParser.Scale.Entities
         {
             Vazni,
             Tedadi,
-            Shomareshi
+            Shomareshi,
+            // The weighed product under the names the scale data layers (005 ScaleDal) use.
+            WeightingProduct = Vazni,
+            WeightInKilograms = Vazni,
+            کالای_با_فروش_وزنی = Vazni
         }
 
         public EntityType Type { get; set; }

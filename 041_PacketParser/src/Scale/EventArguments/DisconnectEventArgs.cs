@@ -17,6 +17,9 @@ namespace PacketParser.Scale.EventArguments
     public String Ip { get; private set; }
     public int Port { get; private set; }
 
+    // The scale that was disconnected, where the connection knows it (018 ScaleConnectionManager looks its provider up by it).
+    public MicroScaleInfo ScaleInfo { get; set; }
+
     public DisconnectEventArgs(String reason, String ip, int port) : this(reason)
     {
       Ip = ip;

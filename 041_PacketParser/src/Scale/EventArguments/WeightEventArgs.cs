@@ -74,6 +74,19 @@ namespace PacketParser.Scale.EventArguments
             }
             _lastWeight.TryAdd(sender, this);
         }
+        /// <summary>
+        /// A weight read from the scale, times the scale's weight factor (MicroScaleInfo.WeightZarib).
+        /// </summary>
+        public WeightEventArgs(decimal weightZarib, decimal? weight, decimal? price, decimal? totalPrice, MicroScaleInfo scale, DateTime date)
+            : this(weight * weightZarib, price, totalPrice, scale, date)
+        {
+        }
+
+        public WeightEventArgs(decimal weightZarib, decimal? weight, MicroScaleInfo scale, DateTime date)
+            : this(weightZarib, weight, null, null, scale, date)
+        {
+        }
+
         static ConcurrentDictionary<MicroScaleInfo, WeightEventArgs> _lastWeight = new ConcurrentDictionary<MicroScaleInfo, WeightEventArgs>();
         /// <summary>
         /// Sets the tare to the latest gross weight; it needs a reading from this scale within the

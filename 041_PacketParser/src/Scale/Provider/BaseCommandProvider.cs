@@ -48,6 +48,23 @@ namespace PacketParser.Scale.Provider
         }
 
         /// <summary>
+        /// The providers that say how their scale sends its weight (ScaleService's and the Calmenia flash
+        /// providers) start with this.
+        /// </summary>
+        public BaseCommandProvider(EnReadWeightType readWeightType, IScaleConnection connection, IScaleEventReceiver receiver, MicroScaleInfo info, Serilog.ILogger logger)
+            : this(connection, receiver, info, logger)
+        {
+            ReadWeightType = readWeightType;
+        }
+
+        public EnReadWeightType ReadWeightType { get; }
+
+        /// <summary>
+        /// True where the scale sends only a weight (no price or total); each provider says so for its scale.
+        /// </summary>
+        public virtual bool ScaleJustWeight => false;
+
+        /// <summary>
         /// Clears the partial buffer about once a minute so leftover bytes do not grow without
         /// limit.
         /// </summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using PacketParser.BusinessLayer;
-using PacketParser.Entities.WebErrorLog;
+using PacketParser.Entities;
 using PacketParser.Scale.Entities.Interfaces.Reports;
 namespace ScaleDal_CSharp.Classes.Reports
 {

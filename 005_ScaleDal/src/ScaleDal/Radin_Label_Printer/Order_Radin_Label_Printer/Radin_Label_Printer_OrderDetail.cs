@@ -1,5 +1,4 @@
 using PacketParser.BusinessLayer;
-using PacketParser.Scale.ScaleDevice.GhattanTeraziDevice.Gahandar;
 using ScaleDal.Radin_Label_Printer.Radin_Label_Printer_Plu;
 using Serilog;
 using System;

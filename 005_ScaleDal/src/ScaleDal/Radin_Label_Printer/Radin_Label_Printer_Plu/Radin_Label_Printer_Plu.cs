@@ -1,7 +1,6 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Mapping;
 using PacketParser.Scale.Entities;
-using PacketParser.Scale.ScaleDevice.GhattanTeraziDevice.Gahandar;
 using ScaleDal.Radin_Label_Printer.Order_Radin_Label_Printer;
 using Serilog;
 using System;

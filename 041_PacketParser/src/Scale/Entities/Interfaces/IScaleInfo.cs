@@ -12,5 +12,25 @@ namespace PacketParser.Scale.Entities.Interfaces
         string Name { get; set; }
         short ScaleId { get; set; }
         ConnectionType ConnetcionType { get; set; }
+        // The scale's settings row as the scale data layer (ScaleDal_CSharp's ClsScaleInfo) and ScaleService read it.
+        int IpPortSerialSpeed { get; set; }
+        int TimerInterval { get; set; }
+        string IpSerialPortName { get; set; }
+        string Description { get; set; }
+        bool SellJamandeh { get; set; }
+        string EndMessage { get; set; }
+        string ShopName { get; set; }
+        bool AccMemory { get; set; }
+        bool AccDate { get; set; }
+        bool AccDivision { get; set; }
+        bool AccID { get; set; }
+        bool AccIP { get; set; }
+        bool MngLock { get; set; }
+        short FactorNo { get; set; }
+        string Model { get; set; }
+        string Serial { get; set; }
+        EnReadWeightType ReadWeightType { get; set; }
+        decimal WeightZarib { get; set; }
+        MicroScaleInfo ToMicroScaleInfo();
     }
 }
