@@ -14,7 +14,7 @@ namespace ScaleWirelessApi
     /// Wireless scale link over a TCP client. dbInfo is set only in InitializeAsync, so ScaleNumber
     /// and MicroScaleInfo need that call to have finished first.
     /// </summary>
-    public abstract class BaseScaleConnection : BaseTcpClientConnection, IScaleConnection
+    public abstract class BaseScaleConnection : BaseTcpClientConnection, IScaleConnection, PacketParser.Entities.Interfaces.INpDisposable
     {
         private bool _isDisposed;
         private readonly IScaleResolver resolver;

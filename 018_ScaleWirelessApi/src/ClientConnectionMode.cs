@@ -9,6 +9,11 @@ namespace ScaleWirelessApi
     {
         Server = 0
            , Client = 1
+           // The modes ScaleService's connections name: its TCP listeners' server side, the Sadr LSG scales' kept-open
+           // connections and the Radin scales, whose sales are read from their own database.
+           , Net_TCP_Server_Server = Server
+           , KeepAlive = 2
+           , Process = 3
     }
     /// <summary>
     /// Remote endpoint used to open a connection to the scale.

@@ -154,13 +154,13 @@ namespace ScaleService {
 				 .MinimumLevel.Verbose()
 				 .Enrich.FromLogContext()
 				 .Enrich.With<CallerEnricher>()
-				 .Enrich.WithProperty(key: "Source", value: ENSource.Scale.ToString())
-				 .Enrich.WithProperty(key: "Version", value: version)
+				 .Enrich.WithProperty(name: "Source", value: ENSource.Scale.ToString())
+				 .Enrich.WithProperty(name: "Version", value: version)
 				 .Enrich.WithMachineName()
 				 .Enrich.WithEnvironmentUserName()
-				 .Enrich.WithProperty(key: "Path", value: "ScaleService")
+				 .Enrich.WithProperty(name: "Path", value: "ScaleService")
 				 .Enrich.FromLogContext()
-				 .Enrich.WithProperty(key: "LkSerial", value: lkSerial)
+				 .Enrich.WithProperty(name: "LkSerial", value: lkSerial)
 				 .WriteTo.Console(outputTemplate: "[{Timestamp:HH:mm:ss} {Level:u3}] {Message:lj}{NewLine}{Exception}")
 				 .WriteTo.EventLog(ENSource.Scale.ToString(), logName: "Telvebex_Scale", manageEventSource: true, outputTemplate: "{Message}{NewLine}{Exception}")
 				 .CreateLogger();
@@ -192,13 +192,17 @@ namespace ScaleService {
 
 		private static async Task MainAsync() {
 			try {
-				PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language: PacketParser.Assistance.MultiLingual.LanguageTypes.FA, path: Path.Combine("LanguageFarsi.csv"), createNewFile: false, ENSource.Scale);
+				PacketParser.LanguageAndCalendar.Instance.ChangeLanguage(language: PacketParser.Assistance.MultiLingual.LanguageTypes.Farsi, path: Path.Combine("LanguageFarsi.csv"), createNewFile: false, ENSource.Scale);
 				// The logger is created inside MainAsync, so a failure in ChangeLanguage above
 				// happens before any sink is configured.
 				InitLogger(Assembly.GetExecutingAssembly().GetName()?.Version?.ToString() ?? "");
 				var builder = WebApplication.CreateBuilder();
+				// A brand's service that cannot list its scales (no database yet) stops alone; the hubs keep
+				// answering, so the database can be built through the service hub and the services reset.
+				builder.Services.Configure<Microsoft.Extensions.Hosting.HostOptions>(o => o.BackgroundServiceExceptionBehavior = Microsoft.Extensions.Hosting.BackgroundServiceExceptionBehavior.Ignore);
 				configuration = new ConfigurationBuilder()
 				  .SetBasePath(Directory.GetCurrentDirectory())
+				  .AddJsonFile(settingsPath, optional: true)
 				  .AddEnvironmentVariables()
 				  .Build();
 				// Must run after the configuration is built, because it reads the "Host" section.
@@ -246,11 +250,8 @@ namespace ScaleService {
 				services.AddSingleton<CalmeniaManagerStore>();
 				LogCache loggerFactory = services.AddNpObservability(version);
 				var ret1 = await DataBaseExistAsync(connectionString: conStringOption.Default, logger: loggerFactory.Get("scale"));
-				// Stops configuration when the database cannot be opened. The catch below only
-				// logs the exception, so the remaining services, including the SignalR hubs, are
-				// then never registered.
-				ret1.throwExceptionIfError();
-				var ret = await UpgradeDb(serviceVersion: version, connectionString: conStringOption.Default, logger: loggerFactory.Get("scale"));
+				// When the database cannot be opened, the upgrade is not tried and that error is the outcome.
+				var ret = ret1.HasError ? ret1 : await UpgradeDb(serviceVersion: version, connectionString: conStringOption.Default, logger: loggerFactory.Get("scale"));
 				// The upgrade outcome, errors included, is kept as a singleton for later reading
 				// instead of being thrown, so a failed upgrade does not stop startup.
 				services.AddSingleton(new FendadorResult { Result = ret });

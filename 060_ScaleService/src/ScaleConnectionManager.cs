@@ -250,6 +250,8 @@ namespace ScaleService
 
                 case ConnectionType.Pand1: 
                 case ConnectionType.Pand2:
+                case ConnectionType.Pand:
+                case ConnectionType.PandSerialApi:
                     providers.Add(item.Key, new PandCommandProvider(item.Value, messageAggregator, item.Key, logger));
                     break;
 
@@ -257,8 +259,15 @@ namespace ScaleService
                     providers.Add(item.Key, new TakinCommandProvider(item.Value, messageAggregator, item.Key, logger));
                     break;
 
+                // The serial Calbevan scales CalbevanBackgroundService connects to.
+                case ConnectionType.CalbevanSerialApi:
+                    providers.Add(item.Key, new CalbevanCommandProvider(item.Value, messageAggregator, item.Key, logger));
+                    break;
+
                 case ConnectionType.Ampino:
                 case ConnectionType.CasDouble:
+                case ConnectionType.DaldaRo_Pos:
+                case ConnectionType.DaldaRo_PosScaleSerialApi:
                     providers.Add(item.Key, new DaldaRoPosScaleCommandProvider(item.Value, messageAggregator, item.Key, logger));
                     break;
                 case ConnectionType.Wireless_Label_Printer_Radin:

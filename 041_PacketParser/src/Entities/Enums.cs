@@ -689,6 +689,10 @@ namespace PacketParser.Entities
         // with integrated security.
         DogCMS = 228,
         IntegratedSecuirty = 229,
+        // The scale service (060 ScaleService): its logs and error reports.
+        [PersianName("ترازو")]
+        [TelegramName("⚖️⚖️#Scale⚖️⚖️")]
+        Scale = 230,
     }
     public enum EnumConnectionType : short
     {

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Scale.Entities;
 using PacketParser.Scale.Entities.Interfaces;
 using PacketParser.Scale.Entities.Interfaces.Reports;
 using System;
@@ -683,6 +684,26 @@ namespace ScaleDal_CSharp.Classes
         /// A shared empty instance, created lazily on first access through the nested class.
         /// </summary>
         public static ClsScale_Sales ScaleSalesInstance => NestedClsScaleSales.instance;
+
+        /// <summary>
+        /// The sale as the scale hub's clients receive a scale's receipt (ScaleService's Sadr provider hands it on).
+        /// </summary>
+        public FactorModel ToFactorModel() => new FactorModel
+        {
+            MemoryNumber = MemId.ToString(),
+            Number = FactorNo.ToString(),
+            Date = DateSh,
+            Time = Time,
+            DateM = DateM,
+            ScaleName = ScaleName,
+            Cashier = ClerkNo.ToString(),
+            ProductCount = Count.ToString(),
+            Items = List?.OfType<ClsScale_SaleDet>().Select(d => d.ToFactorModelDet()).ToList(),
+            SumAghalmOnScale = SumOnScale.ToString(),
+            DiscountOnScale = DiscountOnScale.ToString(),
+            TaxOnScale = TaxOnScale.ToString(),
+            SumTotalOnScale = TotalSumOnScale.ToString()
+        };
         private class NestedClsScaleSales
         {
             /// <summary>

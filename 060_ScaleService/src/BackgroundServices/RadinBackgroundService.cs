@@ -1,12 +1,12 @@
 using Microsoft.Extensions.Hosting;
 using PacketParser;
+using ScaleService.Controllers;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Scale;
 using PacketParser.Scale.Entities.Interfaces;
 using ScaleDal;
 using ScaleDal.Classes;
-using ScaleDal.Entities;
 using ScaleDal.Radin;
 using ScaleDal_CSharp.Classes;
 using ScaleService.Connection.Serial;

@@ -21,7 +21,6 @@ using PacketParser.Scale.Entities;
 using ScaleDal_CSharp.Classes;
 using ScaleService.Connection;
 using ScaleWirelessApi;
-using ScaleWirelessApi.Wiegand;
 using Serilog;
 using Serilog.Enrichers;
 using Serilog.Events;

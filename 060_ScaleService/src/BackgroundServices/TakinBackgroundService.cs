@@ -19,7 +19,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Scale.Entities;
 using ScaleDal_CSharp.Classes;
 using ScaleWirelessApi;
-using ScaleWirelessApi.Wiegand;
 using Serilog;
 using Serilog.Enrichers;
 using Serilog.Events;

@@ -94,7 +94,7 @@ public class CalbevanCommandProvider : BaseCommandProvider, ICalbevanCommandProv
         }
         catch (Exception ex)
         {
-            _ = PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+            _ = global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
         }
     }
 

@@ -86,7 +86,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                _ = PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                _ = global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
             }
         }
 

@@ -84,7 +84,7 @@ public class PandCommandProvider : BaseCommandProvider, IPandCommandProvider
         }
         catch (Exception ex)
         {
-            _ = PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+            _ = global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
         }
     }
 

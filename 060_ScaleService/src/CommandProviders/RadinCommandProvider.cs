@@ -60,7 +60,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
             }
         }
 
@@ -88,7 +88,7 @@ namespace ScaleService.CommandProviders
                 }
                 catch (Exception ex)
                 {
-                    PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                    global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
                     // After an error the pause grows to about six seconds, counting the one-second
                     // delay in finally.
                     await Task.Delay(5000);
@@ -116,7 +116,7 @@ namespace ScaleService.CommandProviders
                 if (_readWeightType == EnReadWeightType.ByRequest)
                     throw new NotImplementedException();
 
-                var sales = await RadinOrder.ReadSalesAsync(_radinConnectionString, info.Ip, logger, token);
+                var sales = await RadinOrder.ReadSalesAsync(_radinConnectionString, logger, token);
                 if (sales?.Any() == true)
                     foreach (var order in sales)
                     {
@@ -129,7 +129,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
                 // The error is rethrown so the loop applies its longer pause after a failure.
                 throw;
             }
@@ -148,7 +148,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
             }
             return _packetParser;
         }
@@ -195,7 +195,7 @@ namespace ScaleService.CommandProviders
             {
                 // Failures are reported inside the result rather than thrown to the caller.
                 ret.AddReturnedValue(ex);
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
             }
             return ret;
         }
@@ -225,7 +225,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
             }
             return ret;
         }

@@ -56,7 +56,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
             }
         }
 
@@ -83,7 +83,7 @@ namespace ScaleService.CommandProviders
                     catch (Exception ex)
                     {
                         // Unlike the plain Radin loop, a failure adds no extra backoff here.
-                        PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                        global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
                     }
                 }
                 finally
@@ -111,7 +111,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
         }
@@ -152,7 +152,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
             }
             return ret;
         }
@@ -189,7 +189,7 @@ namespace ScaleService.CommandProviders
                 // Exceptions end up in the returned result; callers must check it rather than
                 // catch.
                 ret.AddReturnedValue(ex);
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
             }
 
             return ret;
@@ -207,7 +207,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
             }
             return _packetParser;
         }

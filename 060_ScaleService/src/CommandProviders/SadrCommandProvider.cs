@@ -5,7 +5,6 @@ using PacketParser.Scale.Entities;
 using PacketParser.Scale.EventArguments;
 using PacketParser.Scale.Provider;
 using ScaleWirelessApi.CommandParsers;
-using ScaleWirelessApi.Sales;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -16,7 +15,6 @@ using System.Data;
 using ScaleDal_CSharp.Classes;
 using PacketParser.Entities.Interfaces;
 using PacketParser.Scale.Entities.Interfaces;
-using PacketParser.Scale.Enums;
 using System.Linq;
 
 namespace ScaleService.CommandProviders
@@ -89,7 +87,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
                 ret.AddReturnedValue(ex);
             }
             return Task.FromResult(ret);
@@ -117,7 +115,7 @@ namespace ScaleService.CommandProviders
                 }
                 catch (Exception ex)
                 {
-                    PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                    global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
                 }
                 finally
                 {
@@ -175,7 +173,7 @@ namespace ScaleService.CommandProviders
             {
                 // Errors are swallowed here, so the loop's cancellation return is reached only
                 // through the token check.
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
             }
         }
 
@@ -212,7 +210,7 @@ namespace ScaleService.CommandProviders
             }
             catch (Exception ex)
             {
-                PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                global::PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
                 // The error is rethrown so that the caller skips processing when the unread list
                 // cannot be loaded.
                 throw;

@@ -64,7 +64,7 @@ public class SadrSerialCommandProvider : BaseCommandProvider, ISadrSerialCommand
             // Net is divided by 1000, so "12345" gives 12.345. Gross and count are not scaled.
             netWeight = r[0].Substring(6, 5).ParseToDecimal() / 1000;
             decimal count = r[0].Substring((11), 5).ParseToDecimal();
-            var btol = new WeightEventArgs(netWeight!.Value, count, grossWeight, info: info, date: DateTime.Now);
+            var btol = new WeightEventArgs(netWeight!.Value, count, grossWeight, sender: info, date: DateTime.Now);
             // A requested reading is also pushed to the receiver, the same as one the parser
             // announces.
             _packetParser_NewWeight(this, btol);
@@ -85,6 +85,22 @@ public class SadrSerialCommandProvider : BaseCommandProvider, ISadrSerialCommand
     /// Does nothing and returns an empty result.
     /// </summary>
     public override Task<ReturnedSaveFuncInfo> ChangeReadWeightStatusAsync(int scaleNumber, EnReadWeightType type, CancellationToken token = default) => Task.FromResult(new ReturnedSaveFuncInfo());
+
+    // The serial Sadr scale is only read for its weight.
+    public override Task<ReturnedSaveFuncInfo> TareAsync(MicroScaleInfo scaleInfo, CancellationToken token)
+    {
+        throw new NotImplementedException();
+    }
+
+    public override Task<FactorModel> ReadLastUnfetchedReciept(int scaleNumber, CancellationToken token = default)
+    {
+        throw new NotImplementedException();
+    }
+
+    public override Task<ReturnedSaveFuncInfo> WritePluMemoryAsync(int scaleNumber, int memoryIndex, PluWritableMemory content, CancellationToken token = default)
+    {
+        throw new NotImplementedException();
+    }
 
     #endregion Methods
 }

@@ -1,4 +1,3 @@
-using DataLayer.Model;
 using Microsoft.AspNetCore.SignalR;
 
 using Newtonsoft.Json.Linq;
@@ -10,7 +9,6 @@ using PacketParser.Scale;
 using PacketParser.Scale.Entities;
 using PacketParser.Scale.Entities.Interfaces;
 using PacketParser.Scale.EventArguments;
-using PacketParser.Scale.Exceptions;
 using PacketParser.Scale.Provider;
 
 using ScaleDal_CSharp.Classes;

@@ -10,7 +10,6 @@ using PacketParser.Entities;
 
 using ScaleDal_CSharp.Classes;
 
-using ScaleService.Classes;
 
 namespace ScaleService.Hubs
 {

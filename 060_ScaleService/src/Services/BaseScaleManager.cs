@@ -5,7 +5,6 @@ using PacketParser.Entities;
 using PacketParser.Scale;
 using PacketParser.Scale.Entities;
 using PacketParser.Scale.Entities.Interfaces;
-using PacketParser.Scale.Exceptions;
 using PacketParser.Scale.Provider;
 using PacketParser.Scale.Services;
 using Serilog;
@@ -16,7 +15,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using static PacketParser.Scale.Entities.Interfaces.IScaleMessage_ReadSale;
-using static PacketParser.Scale.Entities.Interfaces.IScaleMessage_ReadSaleWithMem;
 
 namespace ScaleService.Services
 {

@@ -1,4 +1,5 @@
 using PacketParser.Scale;
+using ScaleService.Controllers;
 using System.Collections;
 using System.Collections.Concurrent;
 

@@ -718,7 +718,7 @@ namespace ScaleDal_CSharp.Classes
         }
 
         public static async Task<ReturnedSaveFuncInfoWithValue<List<IScaleInfo>>> ListAllKarins(string connectionString,
-            CancellationToken Token)
+            CancellationToken Token = default)
         {
             var res = new ReturnedSaveFuncInfoWithValue<List<IScaleInfo>>();
 

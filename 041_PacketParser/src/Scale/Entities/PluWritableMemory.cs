@@ -21,7 +21,10 @@ namespace PacketParser.Scale.Entities
             // The weighed product under the names the scale data layers (005 ScaleDal) use.
             WeightingProduct = Vazni,
             WeightInKilograms = Vazni,
-            کالای_با_فروش_وزنی = Vazni
+            کالای_با_فروش_وزنی = Vazni,
+            // and under ScaleService's names: weighed, or sold by quantity.
+            WEIGHTENED = Vazni,
+            BY_QUANTITY = Tedadi
         }
 
         public EntityType Type { get; set; }

@@ -10,11 +10,23 @@ namespace PacketParser.Scale.EventArguments
       Info = info;
       Connection = connection;
       CommandProvider = provider;
+      ScaleCommandProvider = provider;
     }
 
     public MicroScaleInfo Info { get; set; }
 
     public IScaleConnection Connection { get; set; }
     public ICalmeniaCommandProvider CommandProvider { get; set; }
+
+    /// <summary>
+    /// A scale of any brand (ScaleService's connection manager hands its provider on with it).
+    /// </summary>
+    public CacheEventArgs(MicroScaleInfo info, IScaleConnection connection, Provider.IScaleCommandProvider provider)
+      : this(info, connection, provider as ICalmeniaCommandProvider)
+    {
+      ScaleCommandProvider = provider;
+    }
+
+    public Provider.IScaleCommandProvider ScaleCommandProvider { get; set; }
   }
 }

@@ -91,7 +91,7 @@ public class SadrrComSerialApi : SerialPort,IScaleConnection
 
             // Ip holds the serial port name and Port holds the baud rate. If the resolver returns
             // null, this line throws and the scale is never registered.
-            var mVar = new MicroScaleInfo(){ Ip = PortName, Port = BaudRate, ScaleNumber = data.ScaleNumber, Id = data.Id, Type = connectionManager.ConnectionType, WeightZarib = data.WeightZarib};
+            var mVar = new MicroScaleInfo(){ Ip = PortName, Port = BaudRate, ScaleNumber = data.ScaleNumber, Id = data.Id, Type = ConnectionType, WeightZarib = data.WeightZarib};
             var r = new KeyValuePair<MicroScaleInfo, IScaleConnection>(mVar, this);
             connectionManager?.Add(r);
         }

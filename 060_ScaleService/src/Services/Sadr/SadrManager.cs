@@ -5,9 +5,6 @@ using PacketParser.Scale.Entities.Interfaces;
 using PacketParser.Scale.Provider;
 using PacketParser.Scale.Services;
 using ScaleService.Hubs;
-using ScaleService.ServerLogic;
-using ScaleService.ServerLogic.SendConverter;
-using ScaleService.ServerLogic.SendConverter.Sadr;
 using Serilog;
 
 namespace ScaleService.Services.Sadr

@@ -30,6 +30,8 @@ namespace PacketParser.Scale.Entities.Interfaces
         string Model { get; set; }
         string Serial { get; set; }
         EnReadWeightType ReadWeightType { get; set; }
+        string ReadWeightRequest { get; set; }
+        string ReadWeightRegex { get; set; }
         decimal WeightZarib { get; set; }
         MicroScaleInfo ToMicroScaleInfo();
     }

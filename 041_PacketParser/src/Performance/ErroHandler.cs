@@ -1,10 +1,11 @@
+using System;
 using PacketParser.Entities;
 using System.Runtime.CompilerServices;
 
 namespace PacketParser.Performance
 {
     /// <summary>
-    /// The logger the error handler writes to: the process's Serilog logger (Log.Logger, read at
+    /// The logger the error handler writes to (FenviRel and ScaleService hand it to ErrorHandler.AddHandler): the process's Serilog logger (Log.Logger, read at
     /// each write, so it follows the logger the start configures).
     /// </summary>
     public static class ErroHandler
