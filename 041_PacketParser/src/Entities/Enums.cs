@@ -882,21 +882,6 @@ namespace PacketParser.Entities
         // The sale panel's price-level list (033 Sell_/UC/ucFactor.PriceLavel.cs): apply the products' recorded discounts.
         [PersianName("اعمال تخفیفات ثبت شده کالاها")]
         NameHasDefaulPrice = 38,
-        // The sale price levels under the names the scale's product reader (ScaleDal_CSharp's ClsProduct) uses.
-        [PersianName("سطح فروش دو")]
-        Price2 = sell2,
-        [PersianName("سطح فروش سه")]
-        Price3 = sell3,
-        [PersianName("سطح فروش چهار")]
-        Price4 = sell4,
-        [PersianName("سطح فروش پنج")]
-        Price5 = sell5,
-        [PersianName("سطح فروش شش")]
-        Price6 = sell6,
-        [PersianName("سطح فروش هفت")]
-        Price7 = sell7,
-        [PersianName("سطح فروش هشت")]
-        Price8 = sell8,
     };
 
     public enum EnProductType : short

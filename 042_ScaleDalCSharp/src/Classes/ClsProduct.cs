@@ -695,31 +695,31 @@ public class ClsProduct : BaseScaleProduct
 
             switch (defultPriceType)
             {
-                case EnPriceType.Price2:
+                case EnPriceType.sell2:
                     i = 20;
                     q.value.PriceOriginal = prd.Sell2;
                     break;
-                case EnPriceType.Price3:
+                case EnPriceType.sell3:
                     i = 21;
                     q.value.PriceOriginal = prd.Sell3;
                     break;
-                case EnPriceType.Price4:
+                case EnPriceType.sell4:
                     i = 22;
                     q.value.PriceOriginal = prd.Sell4;
                     break;
-                case EnPriceType.Price5:
+                case EnPriceType.sell5:
                     i = 23;
                     q.value.PriceOriginal = prd.Sell5;
                     break;
-                case EnPriceType.Price6:
+                case EnPriceType.sell6:
                     i = 24;
                     q.value.PriceOriginal = prd.Sell6;
                     break;
-                case EnPriceType.Price7:
+                case EnPriceType.sell7:
                     i = 25;
                     q.value.PriceOriginal = prd.Sell7;
                     break;
-                case EnPriceType.Price8:
+                case EnPriceType.sell8:
                     i = 26;
                     q.value.PriceOriginal = prd.Sell8;
                     break;

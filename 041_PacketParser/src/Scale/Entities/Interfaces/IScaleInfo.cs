@@ -32,7 +32,10 @@ namespace PacketParser.Scale.Entities.Interfaces
         EnReadWeightType ReadWeightType { get; set; }
         string ReadWeightRequest { get; set; }
         string ReadWeightRegex { get; set; }
+#if NETCOREAPP
+        // The scale programs (net10.0) multiply each weight read by it; the accounting program's scale entities (net48) have none.
         decimal WeightZarib { get; set; }
+#endif
         MicroScaleInfo ToMicroScaleInfo();
     }
 }
