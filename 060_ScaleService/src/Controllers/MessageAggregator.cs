@@ -56,10 +56,35 @@ public class MessageAggregator : IMessageAggregator
         logger = loggerFactory.Get("scale");
     }
 
+    /// <summary>
+    /// A receipt read from a scale is saved among the scale's sales, and shown to the hub's clients with how the save went;
+    /// the scale is told it was fetched only when it was saved.
+    /// </summary>
     public async Task<bool> NewFactor(FactorModel factor, MicroScaleInfo info)
     {
-        await hubContext.Clients.All.NewFactor(factor, info, new PacketParser.BusinessLayer.ReturnedSaveFuncInfo());
-        return true;
+        var saved = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+        try
+        {
+            var lines = factor.Items?.Select(i => new ClsScale_SaleDet
+            {
+                PluNo = (int)i.MemoryNumber.ParseToDecimal(),
+                PrdCode = i.ProductCode,
+                Qt = (double)i.WeightOrCount.ParseToDecimal(),
+                UnitPriceOnScale = i.UnitPrice.ParseToDecimal(),
+                TotalPriceOnScale = i.Price.ParseToDecimal()
+            }).ToList();
+            var sale = new ClsScale_Sales(lines, info.ScaleNumber.ToString(), ((int)factor.Cashier.ParseToDecimal()).ToString(),
+                (int)factor.Number.ParseToDecimal(), info.Ip, factor.Tax.ParseToDecimal(), factor.Off.ParseToDecimal(),
+                factor.DateM == default ? DateTime.Now : factor.DateM, DateTime.Now, (int)factor.MemoryNumber.ParseToDecimal(), "",
+                conProvider.Default);
+            saved.AddReturnedValue(await ClsScale_Sales.SaveAsync(sale, conProvider.Default));
+        }
+        catch (Exception ex)
+        {
+            saved.AddReturnedValue(ex);
+        }
+        await hubContext.Clients.All.NewFactor(factor, info, saved);
+        return !saved.HasError;
     }
 
     public async Task<bool> NewWeight(WeightEventArgs e)
