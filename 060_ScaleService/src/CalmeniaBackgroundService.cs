@@ -102,13 +102,14 @@ public class CalmeniaBackgroundService : BackgroundService
             .Select(x => x.Key) ?? new List<int>();
         foreach (int port in calmenia2flasServerPortList)
         {
-            // The instance is not stored; it must register itself elsewhere to stay reachable.
+            // Kept by port in the listener manager, which ResetService and the service's stop clear.
             var tcpConnection = new CalmeniaTcp2FlashServerConnection(IPAddress.Any,
                 port,
                 messageAggregator,
                 connectionManager,
                 loggerFactory.Get("scale"),
                 loggerFactory.Get("scaleCommand"));
+            listenerManager.TryAdd(port, tcpConnection);
         }
 
         var calmenia2takServerPortList = allScalesResult?.value?
@@ -123,6 +124,7 @@ public class CalmeniaBackgroundService : BackgroundService
                             connectionManager,
                             loggerFactory.Get("scale"),
                             loggerFactory.Get("scaleCommand"));
+            listenerManager.TryAdd(port, calmeniaTakStream);
         }
 
         // Serial scales are not grouped, so each scale gets its own link even if settings repeat.
