@@ -14,7 +14,7 @@ namespace ScaleWirelessApi
     /// Wireless scale link over a TCP client. dbInfo is set only in InitializeAsync, so ScaleNumber
     /// and MicroScaleInfo need that call to have finished first.
     /// </summary>
-    public abstract class BaseScaleConnection : BaseTcpClientConnection, IScaleConnection
+    public abstract class BaseScaleConnection : BaseTcpClientConnection, IScaleConnection, PacketParser.Entities.Interfaces.INpDisposable
     {
         private bool _isDisposed;
         private readonly IScaleResolver resolver;
@@ -122,7 +122,7 @@ namespace ScaleWirelessApi
 
 
         ConnectionStatus IScaleConnection.Status => Status;
-        Task IConnection.SendAsync(string data, System.Threading.CancellationToken token)
+        Task IScaleConnection.SendAsync(string data, System.Threading.CancellationToken token)
         {
             return this.SendAsync(data, token);
         } 

@@ -689,6 +689,14 @@ namespace PacketParser.Entities
         Telvebex_Issabel = 228,
         // The SMS service's data layer (023 PayamakDalCore): its setup scripts.
         DALBankDBSchemaRecovery = 229,
+        // The scale data layer's scripts (ScaleDal_CSharp's RunScript) and the Dibal sales database it opens
+        // with integrated security.
+        DogCMS = 230,
+        IntegratedSecuirty = 231,
+        // The scale service (060 ScaleService): its logs and error reports.
+        [PersianName("ترازو")]
+        [TelegramName("⚖️⚖️#Scale⚖️⚖️")]
+        Scale = 232,
     }
     public enum EnumConnectionType : short
     {
@@ -883,7 +891,6 @@ namespace PacketParser.Entities
         // The sale panel's price-level list (033 Sell_/UC/ucFactor.PriceLavel.cs): apply the products' recorded discounts.
         [PersianName("اعمال تخفیفات ثبت شده کالاها")]
         NameHasDefaulPrice = 38,
-
     };
 
     public enum EnProductType : short
