@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access;
 using AccountingDal.Access.Interfaces;
-using AccountingDal.Main;
 using AccountingUi.Khazane;
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Aghsat;

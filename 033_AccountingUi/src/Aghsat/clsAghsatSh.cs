@@ -1,11 +1,8 @@
 using System;
 using System.Threading.Tasks;
-using EntityCache.Business.PayamakPardakht;
 using AccountingDal.Access.Interfaces;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using EntityCache.Business.DetailTable.Nesbat;
-using EntityCache.MemoryCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting.Aghsat;
 using AccountingUi.Khazane;

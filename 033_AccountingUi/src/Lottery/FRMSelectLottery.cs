@@ -1,14 +1,9 @@
 using AccountingDal.Access.Interfaces;
-using AccountingUi.SumSubLedger;
-using AccountingUi.TafsilLevel;
-using ClientHubStandard.Hubs.ClientHub;
 using EntityCache.Business.Accounting;
 using FormCustom;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Parameters.Argz;
-using PacketParser.SendObjects.Hesab;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -6,7 +6,6 @@ using FormCustom;
 using PacketParser;
 using Serilog;
 using Stimulsoft.Report;
-using Telerik.WinControls.UI;
 using Utilities = PacketParser.Utilities;
 namespace AccountingUi.SiteManagement
 {

@@ -1,4 +1,3 @@
-using AccountingUi.TransferMali.TransferSp;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;

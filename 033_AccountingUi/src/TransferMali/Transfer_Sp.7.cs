@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using AccountingUi.TransferMali.Models;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Khazane.Pardakht;
@@ -11,10 +10,7 @@ using EntityCache.Mapping.BusinessMappers.Accounting.Khazane.Pardakht;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters;
-using PacketParser.LocalConstants;
-using PacketParser.Processes.PishkhanProcess;
 using PacketParser.Settings.Accounting;
-using PacketParser.Tools;
 using Serilog;
 
 namespace AccountingUi.TransferMali;

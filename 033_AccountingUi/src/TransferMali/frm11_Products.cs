@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using FormCustom.Waiting;
-using AccountingUi.FastMessage;
 using FormCustom;
 using AccountingDal.Access.Interfaces;
 

@@ -7,17 +7,12 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingDal.Repository;
 using AccountingUi.Assistance;
-using AccountingUi.Products.Attribute;
 using AccountingUi.Products.Product;
 using AccountingUi.Products.Variation;
-using DevComponents.DotNetBar.SuperGrid;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Core;
-using EntityCache.ClientHubManager.ClientHubProvider;
-using EntityCache.Entity;
 using FormCustom;
 using FormCustom.Waiting;
 using Microsoft.VisualBasic;
@@ -25,13 +20,10 @@ using Microsoft.VisualBasic.CompilerServices;
 using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.DataSet;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
-using PacketParser.Shared;
 using static PacketParser.Text;
 using Serilog;
-using Telerik.WinControls.UI;
 
 namespace AccountingUi.factor
 {

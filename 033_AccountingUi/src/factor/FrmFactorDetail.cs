@@ -12,7 +12,6 @@ using FormCustom.Cache;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
-using PacketParser.BusinessLayer.Services;
 using PacketParser.Settings.Accounting;
 using Serilog;
 using System;

@@ -13,8 +13,6 @@ using FormCustom.UC;
 using PacketParser.BusinessLayer;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.EntityLayer.Entities;
-using PacketParser.Language;
 using Serilog;
 using Task = System.Threading.Tasks.Task;
 using ContentAlignment = System.Drawing.ContentAlignment;

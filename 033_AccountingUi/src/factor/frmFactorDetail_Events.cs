@@ -10,22 +10,17 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.Factor;
 using AccountingUi.Factor.Assistance;
-using AccountingUi.Helper;
 using AccountingUi.Products.Variation;
-using BehComponents.Extensions;
 using DevComponents.DotNetBar;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Products;
 using FormCustom;
-using FormCustom.Filters;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
-using PacketParser.Tools;
-using PacketParser.Tools.Settings;
 using Serilog;
 
 namespace AccountingUi.factor

@@ -5,7 +5,6 @@ using FormCustom;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Tax;
 using System;
 using System.Linq;
 using System.Windows.Forms;

@@ -11,10 +11,8 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Settings;
 using AccountingUi.Assistance;
-using AccountingUi.Customers.title;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Enums;
 using EntityCache.Mapping.BusinessMappers.Customer;
 using FormCustom;
 using FormCustom.Cache;
@@ -23,7 +21,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Text;
 using Serilog;
-using DataGridViewAutoFilter;
 
 namespace AccountingUi.Customers.Customers;
 

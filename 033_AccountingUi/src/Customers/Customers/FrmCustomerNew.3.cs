@@ -1,15 +1,10 @@
-using AccountingUi.Customers.Group;
-using AccountingUi.Customers.title;
 using AccountingUi.Visit_Tour;
 using DevComponents.DotNetBar;
 using EntityCache;
 using EntityCache.Business;
-using EntityCache.UnitOfWork;
 using FormCustom;
 using FormCustom.Cache;
 using FormCustom.CurrencyTextBox;
-using FormCustom.Messages;
-using FormCustom.Model.Validation;
 using FormCustom.UC;
 using Serilog;
 using System;

@@ -2,17 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using AccountingUi.General;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Global;
 using EntityCache.Ui;
-using EntityCache.Ui.Columns;
 using FormCustom.Cache;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.PackParser;
 using PacketParser.Settings.Accounting;
 using Serilog;
 

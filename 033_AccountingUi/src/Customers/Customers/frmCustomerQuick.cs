@@ -1,7 +1,5 @@
 using AccountingDal.Settings;
 using AccountingUi.Customers.Customers.UC;
-using AccountingUi.Customers.Group;
-using AccountingUi.Customers.title;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;

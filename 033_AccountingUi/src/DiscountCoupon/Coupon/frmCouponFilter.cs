@@ -2,7 +2,6 @@
 namespace AccountingUi.DiscountCoupon.Coupon
 {
     using AccountingUi.Report.UC.NewUserControls;
-    using AccountingUi.Report.UC.NewUserControls.Coupon;
     using EntityCache.Business.Accounting;
     using FormCustom;
     using FormCustom.UC;

@@ -1,10 +1,5 @@
 using AccountingUi.Moghayerat.Moghayerat22;
 using AccountingUi.Moghayerat.Moghayerat23;
-using AccountingUi.Moghayerat.Moghayerat24;
-using AccountingUi.Moghayerat.Moghayerat25;
-using AccountingUi.Moghayerat.Moghayerat26;
-using AccountingUi.Moghayerat.Moghayerat27;
-using AccountingUi.Moghayerat.Moghayerat28;
 using PacketParser.Entities;
 using System;
 using System.Linq;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.Moghayerat.DocumentError;
 using AccountingUi.Moghayerat.HesabError;
-using AccountingUi.Moghayerat.Moghayerat58;
 using AccountingUi.Moghayerat.ProductError;
 using DevComponents.DotNetBar;
 using EntityCache.Business.Products;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using AccountingUi.Moghayerat.Entities;
 using AccountingUi.Moghayerat.HesabError;
 using AccountingUi.Moghayerat.SanadError;
 using FormCustom.Cache;

@@ -1,7 +1,3 @@
-using AccountingUi.Moghayerat.Moghayerat17;
-using AccountingUi.Moghayerat.Moghayerat18;
-using AccountingUi.Moghayerat.Moghayerat19;
-using AccountingUi.Moghayerat.Moghayerat20;
 using AccountingUi.Moghayerat.Moghayerat21;
 using AccountingUi.Moghayerat.Moghayerat22;
 using AccountingUi.Moghayerat.Moghayerat23;

@@ -1,9 +1,3 @@
-using AccountingUi.Moghayerat.Moghayerat24;
-using AccountingUi.Moghayerat.Moghayerat25;
-using AccountingUi.Moghayerat.Moghayerat26;
-using AccountingUi.Moghayerat.Moghayerat27;
-using AccountingUi.Moghayerat.Moghayerat28;
-using AccountingUi.Moghayerat.Moghayerat29;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
 using FormCustom.Waiting;

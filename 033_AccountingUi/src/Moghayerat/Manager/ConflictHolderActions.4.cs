@@ -1,10 +1,5 @@
-using AccountingUi.Moghayerat.Moghayerat30;
 using AccountingUi.Moghayerat.Moghayerat31;
-using AccountingUi.Moghayerat.Moghayerat32;
-using AccountingUi.Moghayerat.Moghayerat33;
-using AccountingUi.Moghayerat.Moghayerat34;
 using EntityCache.Business.Accounting;
-using FormCustom.Tasks;
 using PacketParser;
 using PacketParser.Entities;
 using System;

@@ -1,5 +1,4 @@
 using AccountingUi.Moghayerat.DocumentError;
-using AccountingUi.Moghayerat.Moghayerat54;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Products;
@@ -7,7 +6,6 @@ using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.BusinessLayer.Models.Product;
 using PacketParser.Entities;
-using PayamakUi.BaseFormFactory;
 using System;
 using System.Collections.Generic;
 using System.Linq;

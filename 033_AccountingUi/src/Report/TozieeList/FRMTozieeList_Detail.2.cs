@@ -2,7 +2,6 @@ using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.TozieList;
 using PacketParser.Entities;
-using PacketParser.Interface.Network;
 using PrintV6.UI;
 using Serilog;
 using System;

@@ -6,7 +6,6 @@ using FormCustom.BackUp.Forms.SqlQuery;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using PacketParser.Entities;
-using ScaleUi_CSharp.Calmenia;
 using Serilog;
 
 namespace ScaleUi_CSharp.Other

@@ -1,6 +1,5 @@
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
-using EntityCache.Extention;
 using FormCustom;
 using FormCustom.Cache;
 using PacketParser;
@@ -9,7 +8,6 @@ using static PacketParser.Utilities;
 using System;
 using System.Threading;
 using System.Windows.Forms;
-using ViewModel.Sell;
 
 namespace AccountingUi.Sell_.Forms
 {

@@ -1,4 +1,3 @@
-using AccountingUi.Events_;
 using EntityCache.Business.Tickets;
 using FormCustom;
 using PacketParser;

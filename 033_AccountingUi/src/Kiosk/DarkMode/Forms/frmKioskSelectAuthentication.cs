@@ -6,7 +6,6 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using EntityCache.Business;
-using AccountingUi.Kiosk.Forms;
 
 namespace AccountingUi.Kiosk.DarkMode.Forms
 {

@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.ResponseObject;
 
 namespace AccountingUi.Report.ReportGenarator.Forms
 {

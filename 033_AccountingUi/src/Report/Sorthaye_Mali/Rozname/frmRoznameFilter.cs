@@ -15,11 +15,6 @@ using FormCustom.Cache;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Configuration.Rpt.Accounting;
-using PacketParser.Entities.Configuration.Rpt.Accounting.Reports;
-using PacketParser.Entities.NewReportGenerator;
-using PacketParser.Entities.Users;
-using PacketParser.Enums;
 using PacketParser.Filters;
 
 namespace AccountingUi.Report.Sorthaye_Mali.Rozname

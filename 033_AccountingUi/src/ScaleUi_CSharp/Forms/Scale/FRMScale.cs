@@ -1,12 +1,8 @@
-using AggregatorHelper;
 using FormCustom.Cache;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Providers;
-using PacketParser.Entities.Scale;
 using PacketParser.Scale;
 using PacketParser.Scale.Entities;
 using PacketParser.Scale.Entities.Interfaces;
-using PacketParser.Scale.IService.Implementations;
 using ScaleUi_CSharp.Services;
 using Serilog;
 using System;

@@ -7,7 +7,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.Products;
-using DevComponents.AdvTree;
 using EntityCache.Business.Products;
 using ExcelDataReader;
 using FormCustom.CurrencyTextBox;
@@ -17,7 +16,6 @@ using Newtonsoft.Json.Serialization;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Settings;
-using UStimulsoft;
 
 #endregion
 

@@ -1,10 +1,7 @@
-using _0_Framework.Application;
 using AccountingDal;
-using FormCustom.Base;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using _0_Framework.ClientLogs;
 
 namespace AccountingUi.Setting.Setting.Forms
 {

@@ -2,16 +2,10 @@ using System;
 using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using EntityCacheStandard.Entities.EntityGlobal;
-using FormCustom.Property;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
-using PacketParser.Utility.General;
 using PayamakSettings;
-using PayamakSettings.Encrypt;
-using PayamakUi.Basic;
 using Serilog;
-using Telerik.WinControls.Themes;
 
 namespace AccountingUi.Setting.Setting.Forms
 {

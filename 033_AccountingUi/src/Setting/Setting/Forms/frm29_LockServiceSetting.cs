@@ -12,7 +12,6 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using ResourceReader = StaticResource.StaticMessages;
 
 namespace AccountingUi.Setting.Setting.Forms
 {

@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using AccountingUi.Setting.Setting.UserControls;
 using EntityCache.Business.Accounting;
 using EntityCache.Entities.Accounting;
-using EntityCache.Entities.Accounting.Interface;
 using FormCustom;
 using PacketParser;
-using Telerik.WinControls.UI;
 using Utilities = PacketParser.Utilities;
 
 namespace AccountingUi.User.Forms.SubForms

@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using AccountingUi.Setting.Setting.UserControls;
 using EntityCache.Business.Accounting;
 using EntityCache.Entities.Accounting;
-using EntityCache.Entities.Accounting.Interface;
 using FormCustom;
 using PacketParser;
-using Telerik.WinControls.UI;
 using System.Threading.Tasks;
 
 namespace AccountingUi.User.Forms.SubForms

@@ -19,7 +19,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.Assistance;
-using AccountingUi.Products.Product.Products.ProductInformation;
 using AccountingUi.Products.Product.ProductsVahed;
 using AccountingUi.Products.Product.UC;
 using AccountingUi.Products.products_group;
