@@ -34,7 +34,7 @@ public partial class clsAghsatSh
         var res = new ReturnedSaveFuncInfo();
         try
         {
-            var cls = await AghsatShBusiness.GetAsync(contextGuid, EnSystem.Khazane, installmentGuid, token);
+            var cls = await AghsatShBusiness.GetAsync(contextGuid, installmentGuid, token);
             if (cls == null) return res;
             await cls.GetPardakhtAsync(token);
 
@@ -64,7 +64,7 @@ public partial class clsAghsatSh
 
             // Runs only after OK, so the installment's paid status is recalculated against the
             // saved payment.
-            res.AddReturnedValue(await AghsatShBusiness.CalculatePardakhtAsync(contextGuid, EnSystem.Khazane, pardakht.Guid, cls.Guid));
+            res.AddReturnedValue(await AghsatShBusiness.CalculatePardakhtAsync(contextGuid, pardakht.Guid, cls.Guid));
         }
         catch (Exception exception)
         {

@@ -33,6 +33,11 @@ namespace EntityCache.Business.Customers
 
         public string CardNo { get; set; }
 
+        // The card window's customer code, name and status note (as WebCusCard carries them); not stored.
+        public string CusCode { get; set; }
+        public string CusName { get; set; }
+        public string STDesc { get; set; }
+
         public string Pass { get; set; }
 
         public string Description { get; set; }

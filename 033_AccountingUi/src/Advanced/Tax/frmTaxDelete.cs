@@ -91,7 +91,7 @@ public partial class frmTaxDelete : AccountingBaseForm
             // Exactly 22 characters are required; an empty box also fails here, so it reports two
             // errors together with the check above.
             if (txtTaxOrderId.Text.Length != 22) res.AddError(PacketParser.Utilities.GetTranslate("شناسه یکتای صورت حساب باید 22 کاراکتر باشد"));
-            if (!res.HasError) res.AddReturnedValue(await OrderBusiness.SendDeleteToTaxServiceAsync(ContextGuid, Order, txtTaxOrderId.Text));
+            if (!res.HasError) res.AddReturnedValue(await OrderBusiness.SendOrdersToTaxServiceAsync(ContextGuid, new[] { Order }, EnTaxInvoiceSubject.Delete, txtTaxOrderId.Text, Order.Date));
         }
         catch (Exception ex)
         {

@@ -176,7 +176,7 @@ public class FRMCustomerCards : CacheBaseForm
             // Disabling the button stops a second save from starting while the await is pending.
             // F5 reaches it through PerformClick, which does nothing while the button is disabled.
             BTNOK.Enabled = false;
-            _currentObject.CardNO = TXTCardNO.Text.Trim();
+            _currentObject.CardNo = TXTCardNO.Text.Trim();
             if (CBExpireDate.Checked)
                 _currentObject.DateExpire = TXTDateExpire.MiladiDate;
             else
@@ -332,7 +332,7 @@ public class FRMCustomerCards : CacheBaseForm
             // active, expiry ticked.
             if (_currentObject.Guid == Guid.Empty)
                 return;
-            TXTCardNO.Text = _currentObject.CardNO;
+            TXTCardNO.Text = _currentObject.CardNo;
             await SetCustomerAsync(_currentObject.CusGuid);
             // This pairs with the 40-year default in BTNOK_Click. An expiry past 2050 is shown as
             // unchecked with today's date in the box, so the placeholder never appears as a real

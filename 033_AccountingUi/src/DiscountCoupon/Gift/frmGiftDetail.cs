@@ -167,7 +167,7 @@ namespace AccountingUi.DiscountCoupon.Gift
                 txtSelectGift.Text = "";
                 nudNumber.Value = 1;
 
-                var frm = new FrmProductMain(ContextGuid, EnProductType.مقادیر_جزئی_کالاها_و_خدمات, Access);
+                var frm = new FrmProductMain(ContextGuid, EnProductType.None, Access);
                 var dialog = await frm.ShowAsync(this);
 
                 if (dialog == DialogResult.OK && frm?.SelectedItem?.Guid != null)

@@ -85,9 +85,9 @@ namespace AccountingUi.DiscountCoupon.Uc
         {
             try
             {
-                // Opens the product list for EnProductType.Ghalam, using this control's context
+                // Opens the product list (goods and services), using this control's context
                 // and access.
-                var product = new Product.FrmProductMain(ContextGuid, EnProductType.Ghalam, Access, null, null, "", "", false, true);
+                var product = new Products.Product.FrmProductMain(ContextGuid, EnProductType.None, Access, null, null, "", "", false, true);
                 var result = await product.ShowAsync(this);
                 var selectId = product.SelectedItem.Guid;
                 var data = await ProductBusiness.GetAsync(ContextGuid, selectId);

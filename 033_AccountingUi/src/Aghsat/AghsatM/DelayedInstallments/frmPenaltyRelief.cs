@@ -167,14 +167,15 @@ namespace AccountingUi.Aghsat.AghsatM.DelayedInstallments
 
                     // The installment is fetched again so that a record deleted since the list was
                     // shown is reported instead of updated.
-                    var model = await AghsatMBusiness.GetAsync(ContextGuid, system, Model.Guid);
+                    var model = await AghsatMBusiness.GetAsync(ContextGuid, Model.Guid);
                     if (model == null)
                     {
                         returned.AddError(Utilities.GetTranslate("قسط انتخاب شده یافت نشد"), "", $"{nameof(btnSabt_OnClick)}");
                         return;
                     }
 
-                    returned.AddReturnedValue(await AghsatMBusiness.UpdatePenaltyReliefAsync(ContextGuid, Model.Guid, txtPenaltyRelief.Value), ReturnedState.Successful, $"{nameof(btnSabt_OnClick)}");
+                    model.PenaltyRelief = txtPenaltyRelief.Value;
+                    returned.AddReturnedValue(await model.SaveAsync(system), ReturnedState.Successful, $"{nameof(btnSabt_OnClick)}");
                 }
                 catch (Exception exception)
                 {

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using AccountingUi.Hesab.ErrorForms;
-using AccountingUi.Moghayerat.Moghayerat36;
+using AccountingDal.Fendador;
 using Serilog;
 
 namespace AccountingUi.Products.Report.Kardex
@@ -81,7 +81,7 @@ namespace AccountingUi.Products.Report.Kardex
                 var list = new List<Tuple<Form, short, PacketParser.Entities.ReturnedState>>
                 {
 
-                    new Tuple<Form, short, PacketParser.Entities.ReturnedState>(new AccountingUi.Moghayerat.Moghayerat36.frmMoghayerat36(ContextGuid,ConflictList), (short)1, PacketParser.Entities.ReturnedState.PettyCashDelete | PacketParser.Entities.ReturnedState.Sell | PacketParser.Entities.ReturnedState.ChequeDelete),//Moghayerat36
+                    new Tuple<Form, short, PacketParser.Entities.ReturnedState>(new frmMoghayerat36(ContextGuid,ConflictList), (short)1, PacketParser.Entities.ReturnedState.PettyCashDelete | PacketParser.Entities.ReturnedState.Sell | PacketParser.Entities.ReturnedState.ChequeDelete),//Moghayerat36
                     new Tuple<Form, short, PacketParser.Entities.ReturnedState>(new FrmSucess(ContextGuid), (short)2, PacketParser.Entities.ReturnedState.SaveSucess),
 
 
