@@ -13,10 +13,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Filters;
-using PacketParser.Entities.Interfaces.IBusiness;
-using PacketParser.ExceptionShield;
-using PacketParser.NP_Service;
-using PacketParser.RetParam;
 using Serilog;
 
 namespace AccountingUi.Report
@@ -177,7 +173,7 @@ namespace AccountingUi.Report
         {
             try
             {
-                var frm = new Bank.BankActivity.FrmBankActivityMain(ContextGuid, Bank.BankActivity.EnumBankActivity.VarizSood, this.Access,
+                var frm = new Bank.BankActivity.frmBankActivityMain(ContextGuid, Bank.BankActivity.EnumBankActivity.VarizSood, this.Access,
                     _filter.TafsilGuid, null, 0,
                     CurrentRowDateM.AddSeconds(1));
                 // Nothing reloads unless the dialog returns OK.
@@ -196,6 +192,7 @@ namespace AccountingUi.Report
             }
         }
 
+#if false // Another version's balance fix: its window FrmFixBankHesabAccount exists in no part, so the menu item stays hidden.
         private async void cm_fixHesab_Click(object sender, EventArgs e)
         {
             try
@@ -218,14 +215,16 @@ namespace AccountingUi.Report
             }
         }
 
+#endif
+
         private async void cm_bankSandoghActivity_Click(object sender, EventArgs e)
         {
             try
             {
                 // The amount passed is the selected row's credit minus its debit. For example,
                 // credit 500 and debit 200 give 300, and debit 700 with no credit gives -700.
-                var frm = new Bank.BankActivity.FrmBankActivityDialog(ContextGuid, base.Access, true, _filter.TafsilGuid, _filter.TafsilGuid, (CurrentRowCreditPrice - CurrentRowDebitPrice),
-                    CurrentRowDateM.AddSeconds(1));
+                // The bank activity dialog offers the activities themselves; the amount and date are chosen in the one opened from it.
+                var frm = new Bank.BankActivity.frmBankActivityDialog(ContextGuid, Access);
                 if (await ((CacheBaseForm)frm).ShowAsync(this) != DialogResult.OK)
                     return;
 

@@ -1,9 +1,7 @@
-using AccountingDal.Migrations;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Mapping.BusinessMappers;
 using FormCustom;
-using NHibernate.Linq;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
@@ -203,8 +201,8 @@ namespace AccountingUi.Report
                         ContextGuid,
                     stype,
                     deliverySheet,
-                    _filter.TafsilGuid.Value,
-                        Filter: true);
+                    "",
+                    _filter.TafsilGuid.Value);
 
                 FormCustom.Utilities.CheckVisibility(this);
 

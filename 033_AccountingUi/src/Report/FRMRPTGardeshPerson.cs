@@ -61,7 +61,7 @@ namespace AccountingUi.Report
 
                     #region [#نمایش و یا عدم نمایش ستون مانده ها]
                     bool hasQest = _filteredTajmiForDisplay?
-                        .Any(q => q.AsType == EnAsType.EnQ || q.AsType == EnAsType.EnT) == true;
+                        .Any(q => q.AsType == (short)Document.AghsatMain || q.AsType == (short)Document.AghsatSh) == true;
                     #endregion [#نمایش و یا عدم نمایش ستون مانده ها]
                     __line = 5;
 

@@ -57,5 +57,8 @@ namespace PacketParser.Entities
         SodBazargani = 17,
         // Quick-access accounts, edited like expense accounts (033 FRMCheck payee info).
         QuickAccess = 18,
+        // The bank and cash kinds under the names the account-turnover report (033 FRMRPTGardeshPerson) uses.
+        BankDetail = Bank,
+        Cash = Sandogh,
     }
 }

@@ -24,5 +24,9 @@ namespace PacketParser.Entities
 
         [PersianName("صندوق")]
         Cash = 5,
+
+        // The names the account-turnover report (033 FRMRPTGardeshPerson) uses for the gathered and the detail view.
+        moein = GardeshTajmifi,
+        tafzeli = GardeshTafsilifi,
     }
 }

@@ -72,5 +72,9 @@ namespace AccountingDal.Logger
             }
         }
 
+        /// <summary>The UI logger, as the report and invoice windows ask for it (the context needs no logger of its own).</summary>
+        public static System.Threading.Tasks.Task<Serilog.ILogger> GetLoggerAsync(string contextGuid, System.Threading.CancellationToken token = default) =>
+            System.Threading.Tasks.Task.FromResult<Serilog.ILogger>(UiLogger);
+
     }
 }
