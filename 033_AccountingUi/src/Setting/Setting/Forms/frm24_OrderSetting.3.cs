@@ -92,7 +92,7 @@ namespace AccountingUi.Setting.Setting.Forms
                 }
                 // Negative stored quantities are shown as 0, so the control never receives a value
                 // below zero from here.
-                Sell_OrderSellDefaultQT.Value = (LocalSetting.Sells.OrderSellDefaultQT > 0 ? LocalSetting.Sells.OrderSellDefaultQT : 0);
+                Sell_OrderSellDefaultQT.Value = (decimal)(LocalSetting.Sells.OrderSellDefaultQT > 0 ? LocalSetting.Sells.OrderSellDefaultQT : 0);
                 CBSellFactorByCode.Checked = LocalSetting.Sells.FactorByCode;
                 SelectDefMotefareghe.Checked = LocalSetting.Sells.SelectDefMotefareghe;
                 // Choosing a default miscellaneous customer is only editable while factor-by-code

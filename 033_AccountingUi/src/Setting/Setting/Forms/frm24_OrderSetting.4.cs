@@ -328,7 +328,7 @@ namespace AccountingUi.Setting.Setting.Forms
                     LocalSetting.Factors.Sell_LowerThanBahayeTamamShodeh_Med = PacketParser.Entities.ReturnedState.Warning;
                 else LocalSetting.Factors.Sell_LowerThanBahayeTamamShodeh_Med = PacketParser.Entities.ReturnedState.None;
 
-                LocalSetting.Sells.OrderSellDefaultQT = Sell_OrderSellDefaultQT.Value;
+                LocalSetting.Sells.OrderSellDefaultQT = (double)Sell_OrderSellDefaultQT.Value;
                 LocalSetting.Factors.NewFactorAfterSave = CMBNewFactorAfterSave.Checked;
                 LocalSetting.Factors.ViewPRDForm = CMBADDPRD.Checked;
                 LocalSetting.Factors.PRDJozee = CMBPRDJozee.Checked;

@@ -1,3 +1,4 @@
+using AccountingUi.Products.Variation.UserControls;
 using EntityCache.Business;
 using Serilog;
 using System;
@@ -47,7 +48,7 @@ namespace AccountingUi.Products.Product.SubForms
 
                     // Values already related to this product on the master are preselected. That
                     // list is null when the master or its relations are missing.
-                    _ = Task.Run(() => ucVariationSelect.InitAsync(ContextGuid, listAttribute, selectedAttribute, token));
+                    _ = Task.Run(() => ucVariationSelect.InitAsync(ContextGuid, listAttribute, selectedAttribute));
                 }
             }
             catch (Exception ex)
