@@ -165,7 +165,7 @@ namespace AccountingUi.Sell_.Forms
                 newOrder.Guid = Guid.NewGuid();
                 foreach (var item in newOrder.ListKala)
                 {
-                    ProductCompactBusiness product = await item.GetPrdInfoAsync();
+                    ProductCompactBusiness product = await item.GetPrdInfoAsync(system);
 
                     item.Guid = Guid.NewGuid();
 
@@ -222,7 +222,7 @@ namespace AccountingUi.Sell_.Forms
                         item.ClearSerialList();
                         foreach (PrdSerialBusiness serialBusiness in res1?.ToList())
                         {
-                            await item.SetSerialAsync(serialBusiness,system,false);
+                            await item.SetSerialAsync(serialBusiness);
                         }
                     }
 
