@@ -2,16 +2,10 @@ using System;
 using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using EntityCacheStandard.Entities.EntityGlobal;
-using FormCustom.Property;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
-using PacketParser.Utility.General;
 using PayamakSettings;
-using PayamakSettings.Encrypt;
-using PayamakUi.Basic;
 using Serilog;
-using Telerik.WinControls.Themes;
 
 namespace AccountingUi.Setting.Setting.Forms
 {
@@ -98,7 +92,7 @@ namespace AccountingUi.Setting.Setting.Forms
                 }
                 // Negative stored quantities are shown as 0, so the control never receives a value
                 // below zero from here.
-                Sell_OrderSellDefaultQT.Value = (LocalSetting.Sells.OrderSellDefaultQT > 0 ? LocalSetting.Sells.OrderSellDefaultQT : 0);
+                Sell_OrderSellDefaultQT.Value = (decimal)(LocalSetting.Sells.OrderSellDefaultQT > 0 ? LocalSetting.Sells.OrderSellDefaultQT : 0);
                 CBSellFactorByCode.Checked = LocalSetting.Sells.FactorByCode;
                 SelectDefMotefareghe.Checked = LocalSetting.Sells.SelectDefMotefareghe;
                 // Choosing a default miscellaneous customer is only editable while factor-by-code
