@@ -20,7 +20,7 @@ using ILogger = Serilog.ILogger;
 
 namespace ClientHub
 {
-    internal class ConnectionKey
+    public class ConnectionKey
     {
         public byte[] SymmetricKey { get; set; }
         public byte[] SymmetricIv { get; set; }

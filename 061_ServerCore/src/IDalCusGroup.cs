@@ -1,3 +1,4 @@
+using PacketParser.Entities.Interfaces;
 namespace Server.Core
 {
     public interface IDalCusGroup

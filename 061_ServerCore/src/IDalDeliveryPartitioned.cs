@@ -5,12 +5,12 @@ public interface IDalDeliveryPartitioned
     /// <summary>
     /// Reads one partition; its numbers come from GetPartitionsAsync.
     /// </summary>
-    Task<List<Entities.WebDelivery>> GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken);
-    Task<List<Entities.WebDelivery>> GetDeliveryByGuidSAsync(short DepId, List<Guid> list, CancellationToken cancellationToken);
+    Task<List<WebDelivery>> GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken);
+    Task<List<WebDelivery>> GetDeliveryByGuidSAsync(short DepId, List<Guid> list, CancellationToken cancellationToken);
     /// <summary>
     /// Takes a cancellation token, unlike the matching method in IDalDelivery.
     /// </summary>
-    Task<BusinessLayer.ReturnedSaveFuncInfo> SaveDeliveryAsync(PacketParser.EventArgs.ConnectionEventArgs<Entities.WebDelivery> e, CancellationToken token, short tryCount = 10);
+    Task<BusinessLayer.ReturnedSaveFuncInfo> SaveDeliveryAsync(PacketParser.EventArgs.ConnectionEventArgs<WebDelivery> e, CancellationToken token, short tryCount = 10);
     /// <summary>
     /// Retries up to tryCount times, ten by default.
     /// </summary>

@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.Entities.Enums;
 using Server.Core.Connection;
 
 namespace Server.Core

@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using PacketParser.BusinessLayer;
-using PacketParser.Entities.Enums;
 using Server.Core.Connection;
 
 

@@ -1,6 +1,5 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities.CRM;
-using WebSms;
 namespace Server.Core
 {
 

@@ -1,8 +1,8 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities.GoldAndCurrency;
-
-
 using PacketParser.Filters.GoldAndCurrency;
+
+
 using Server.Core.Connection;
 
 namespace Server.Core;

@@ -1,6 +1,4 @@
 using PacketParser.BusinessLayer;
-using PacketParser.Classes.FullData.Perform;
-using PacketParser.Classes.WebServices;
 using PacketParser.Entities;
 using System;
 using System.Collections.Generic;

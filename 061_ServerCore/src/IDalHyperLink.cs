@@ -1,4 +1,3 @@
-using PacketParser.Classes.WebServices;
 using PacketParser.Entities;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using PacketParser.Classes.WebServices;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using System;

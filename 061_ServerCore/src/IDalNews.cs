@@ -1,5 +1,4 @@
 using PacketParser.BusinessLayer;
-using PacketParser.Classes.WebServices;
 using PacketParser.Entities;
 using System;
 using System.Collections.Generic;

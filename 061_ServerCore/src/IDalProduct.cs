@@ -1,7 +1,5 @@
-using PacketParser.Classes.WebServices;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Search;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,8 +1,6 @@
 using PacketParser.BusinessLayer;
-using PacketParser.Classes.WebServices;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Search;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,4 +1,3 @@
-using PacketParser.Classes.WebServices;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
 using System;

@@ -1,5 +1,4 @@
 using PacketParser.BusinessLayer;
-using PacketParser.Classes.Other;
 using PacketParser.Entities;
 using Server.Core.Connection;
 using System;

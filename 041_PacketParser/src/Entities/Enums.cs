@@ -751,7 +751,9 @@ namespace PacketParser.Entities
     public enum EncryptionType
     {
         None,
-        Custom
+        Custom,
+        // The server decrypts and encrypts every packet of the connection with its AES key.
+        Full
     }
     public enum EnCheckPrintCallerForm : short
     {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using PacketParser.EventArgs;
 using PacketParser.EventArgs.Connection;
 using Server.Core.Connection.Dal;
-using Server.Core.Assistance.Initializer;
 using Serilog;
 using PacketParser.Entities;
 using SharedServer.Core.Connection.Dal;

@@ -1,4 +1,3 @@
-using PacketParser.Packets;
 using PacketParser.Entities;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using PacketParser.Entities;
 using PacketParser.LogPacket;
-using PacketParser.Packets;
 
 
 namespace Server.Core.Connection

@@ -1,4 +1,3 @@
-using Server.Core.Helper;
 using PacketParser;
 using PacketParser.EventArgs.Connection;
 using PacketParser.Compression;

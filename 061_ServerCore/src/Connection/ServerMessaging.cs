@@ -5,10 +5,10 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Entities;
-using WebSms.Entities.Tables.Authority;
 using PacketParser;
 using Server.Core.Mapper;
 using PacketParser.EventArgs;
+using Server.Core.Connection.EventArgs;
 
 namespace Server.Core.Connection
 {

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 
 using PacketParser;
 
-using WebSms.Entities.Tables.Authority;
 
 
 namespace Server.Core.Connection

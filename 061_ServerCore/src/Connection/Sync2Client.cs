@@ -1,12 +1,8 @@
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Enums;
-using PacketParser.Process;
-using PacketParser.Services;
 using Server.Core.Connection.Dal;
 using SharedServer.Core.Connection.Dal;
-using SharedServer.Shared.Models.ReturnResult;
 using System;
 using System.Text;
 using System.Threading;

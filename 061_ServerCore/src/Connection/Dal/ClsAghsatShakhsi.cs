@@ -12,7 +12,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.TransferLayer;
-using Server.Core.Utilities;
 using Server.Core.Assistance;
 
 namespace Server.Core.Connection.Dal

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading;
-using ClientHubStandard;
 using Server.Core.Assistance;
 using Server.Core.Attendance;
 using System.Threading.Tasks;

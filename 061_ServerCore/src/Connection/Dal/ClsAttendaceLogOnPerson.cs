@@ -2,7 +2,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.OtherEntities;
 using PacketParser.TransferLayer;
 using Server.Core.Assistance;
 using System;

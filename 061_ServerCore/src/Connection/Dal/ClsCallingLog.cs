@@ -10,12 +10,10 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
 using PacketParser.TransferLayer;
-using Server.Core.Assistance.Initializer;
 
 
 namespace Server.Core.Connection.Dal
 {
-    using Dal = Server.Core.Assistance.Initializer.Dal;
 
     public class ClsCallingLog : IEntity<WebCallingLog>
     {
@@ -80,7 +78,7 @@ namespace Server.Core.Connection.Dal
                         line = 1;
                         // Each saved result gets the partition id of the incoming packet, so the
                         // acknowledgement matches the client's partition.
-                        var lst = await Dal.CallingLog.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.ConnectionData, e.Connection.Source, ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
+                        var lst = await Server.Core.Assistance.Initializer.Dal.CallingLog.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.ConnectionData, e.Connection.Source, ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
                         foreach (var l in lst)
                             l.PartitionId = e.PartitionId;
                         line = 2;
@@ -189,7 +187,7 @@ namespace Server.Core.Connection.Dal
                 try
                 {
                     line = 10;
-                    var s = await Dal.Sync.GetAsync(connection.DepId, connection.HashId, PacketType.CallingLog, connection.cancellationToken);
+                    var s = await Server.Core.Assistance.Initializer.Dal.Sync.GetAsync(connection.DepId, connection.HashId, PacketType.CallingLog, connection.cancellationToken);
                     line = 101;
                     // A reset flag stored for this client triggers reset handling before the
                     // partitions are walked.
@@ -199,7 +197,7 @@ namespace Server.Core.Connection.Dal
                     }
                     line = 30;
                     var totalPartitions = new List<short>();
-                    var partitionsBeforeSync = await Dal.CallingLog.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
+                    var partitionsBeforeSync = await Server.Core.Assistance.Initializer.Dal.CallingLog.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                     if (partitionsBeforeSync?.Any() == true)
                     {
                         line = 35;
@@ -221,7 +219,7 @@ namespace Server.Core.Connection.Dal
                             // missing from the first list. A partition created during the sync
                             // gets its own round. The loop ends when a fetch finds no such
                             // partition.
-                            partitionsBeforeSync = (await Dal.CallingLog.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken))
+                            partitionsBeforeSync = (await Server.Core.Assistance.Initializer.Dal.CallingLog.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken))
                                 ?.Where(x => totalPartitions != null && !totalPartitions.Contains(x))?.ToList();
                         } while (partitionsBeforeSync?.Any() == true);
                     }
@@ -305,13 +303,13 @@ namespace Server.Core.Connection.Dal
                 try
                 {
                     line = 10;
-                    var syncInfo = await Dal.Sync.GetAsync(connection.DepId, connection.HashId, PacketType.CallingLog, connection.cancellationToken);
+                    var syncInfo = await Server.Core.Assistance.Initializer.Dal.Sync.GetAsync(connection.DepId, connection.HashId, PacketType.CallingLog, connection.cancellationToken);
                     // With no stored sync time, the cut-off falls ten years back, so every
                     // record's ResetTime counts as newer.
                     var syncedCalingLog = syncInfo?.CallingLog ?? DateTime.Now.AddYears(-10);
 
                     line = 3;
-                    IEnumerable<WebCallingLog> lst = await Dal.CallingLog.GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken);
+                    IEnumerable<WebCallingLog> lst = await Server.Core.Assistance.Initializer.Dal.CallingLog.GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken);
 
                     line = 4;
                     line = 7;
@@ -363,8 +361,8 @@ namespace Server.Core.Connection.Dal
 
                             line = 21;
                             // A missing delete reply stops this partition only when
-                            // Dal.ResetTimeFlag is set. Otherwise the records are still sent.
-                            if (!await Wait.WaitForDeleteDonePacket() && Dal.ResetTimeFlag)
+                            // Server.Core.Assistance.Initializer.Dal.ResetTimeFlag is set. Otherwise the records are still sent.
+                            if (!await Wait.WaitForDeleteDonePacket() && Server.Core.Assistance.Initializer.Dal.ResetTimeFlag)
                             {
                                 line = 25;
                                 ret.AddReturnedValue(ReturnedState.Exception, "DeleteWaiter TimeOut");
@@ -400,7 +398,7 @@ namespace Server.Core.Connection.Dal
 
                             // The synced time is stored only after the client confirms the
                             // partition. It is the value read at the start, not the current time.
-                            ret.AddReturnedValue(await Dal.Sync.SaveSyncedAsync(partition, EntityPart.CallingLog, syncedCalingLog, connection));
+                            ret.AddReturnedValue(await Server.Core.Assistance.Initializer.Dal.Sync.SaveSyncedAsync(partition, EntityPart.CallingLog, syncedCalingLog, connection));
                         }
                     }
                 }
@@ -433,7 +431,7 @@ namespace Server.Core.Connection.Dal
                 var ret = new ReturnedSaveFuncInfo();
                 try
                 {
-                    var res = await Dal.CallingLog.GetUnDeliveredCallingLogIdAsync(connection.DepId);
+                    var res = await Server.Core.Assistance.Initializer.Dal.CallingLog.GetUnDeliveredCallingLogIdAsync(connection.DepId);
                     if (connection.cancellationToken.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
                     if (res == null || res?.Count <= 0)
@@ -452,7 +450,7 @@ namespace Server.Core.Connection.Dal
                         if (connection.cancellationToken.IsCancellationRequested)
                             return ret.AddErrorTokenIsCancelled();
 
-                        var cl = await Dal.CallingLog.GetAsync(callId, connection.DepId);
+                        var cl = await Server.Core.Assistance.Initializer.Dal.CallingLog.GetAsync(callId, connection.DepId);
                         // An id whose record can no longer be loaded is skipped.
                         if (cl != null)
                             await connection.SendPacketAsync(WebCallingLog.GenerateSaveRequest(new List<WebCallingLog> { cl }), Priority.Normal);

@@ -3,9 +3,7 @@ using PacketParser.LogPacket;
 using PacketParser.Entities;
 using PacketParser.TransferLayer;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using Server.Core.Assistance.Initializer;
 using PacketParser.Assistance;
-using Server.Core.Logging.Dal;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Text;
@@ -13,7 +11,6 @@ using PacketParser.BusinessLayer;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using static Server.Core.Assistance.Initializer.Dal;
 
 namespace Server.Core.Connection.Dal
 {

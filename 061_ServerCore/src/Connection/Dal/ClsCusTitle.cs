@@ -1,13 +1,8 @@
-using Server.Core.Assistance.Dal;
-using Server.Core.Assistance.Initializer.Dal;
-using Server.Core.Assistance.Initializer.ServerSide;
-using Server.Core.Connection.Web;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
-using PacketParser.Sp.Hamdasti;
 using PacketParser.TransferLayer;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using Serilog;
@@ -18,7 +13,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using WebSmsStandard.Punishment;
 
 namespace Server.Core.Connection.Dal
 {

@@ -14,7 +14,6 @@ using System.Text;
 using System.Security.Cryptography;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
-using Server.Core.Assistance.Initializer;
 using Server.Core.Connection;
 using WebSmsStandard;
 using PacketParser.BusinessLayer;

@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using Server.Connection.Base;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -7,15 +7,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Collections;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
-using PacketParser.Processes.Packet;
-using PacketParser.Processes.PacketStory;
-using PacketParser.PublicServices;
 using PacketParser.TransferLayer;
-using Server.Core.Assistance.ClientPacketProcess;
 
 namespace Server.Core.Connection.Dal
 {

@@ -1,8 +1,6 @@
 using PacketParser.BusinessLayer;
-using PacketParser.ContextHubFormatter;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Packets;
 using PacketParser.TransferLayer;
 using Newtonsoft.Json;
 using Server.Core.Assistance;

@@ -6,8 +6,6 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
 using PacketParser.Models;
-using PacketParser.Structs;
-using Server.Core.Connection.Dal.Internal;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

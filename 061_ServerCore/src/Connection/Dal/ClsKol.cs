@@ -1,6 +1,4 @@
 using PacketParser.Entities;
-using Server.Core.Assistance.Initializer.Dal;
-using Server.Core.Connection.Tables;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,14 +1,10 @@
 using Microsoft.Extensions.Logging;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DataBase;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
 using PacketParser.Entities.CompositeKeys;
 using Server.Core.Assistance;
-using Server.Core.DataBase;
-using PacketParser.Entities.Infra;
-using PacketParser.Entities.Memory;
 using PacketParser.LogPacket;
 using PacketParser.TransferLayer;
 using System;
@@ -18,7 +14,6 @@ using System.Data;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.HashTable;
 
 namespace Server.Core.Connection.Dal
 {

@@ -1,5 +1,3 @@
-using Server.Core.Assistance.Collections;
-using Server.Core.Assistance.Initializer.Dal;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -10,15 +8,8 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using ClientHubLibrary;
-using Server.Core.Assistance.Initializer;
-using PacketParser.Miscellaneous;
 using PacketParser.TransferLayer;
-using PacketParser.LogOperations;
-using PacketParser.Miscellaneous.Defenitions;
-using PacketParser.Miscellaneous.Extentions;
 using PacketParser.LogPacket;
-using PacketParser.Tools;
 
 namespace Server.Core.Connection.Dal
 {

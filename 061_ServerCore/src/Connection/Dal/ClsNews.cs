@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using PacketParser.TransferLayer.ClientHub.Entities;
 
 namespace Server.Core.Connection.Dal
 {

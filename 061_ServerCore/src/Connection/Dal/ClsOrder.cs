@@ -1,26 +1,14 @@
 using Microsoft.Extensions.Logging;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Classes;
-using PacketParser.Classes.DAL;
 using PacketParser.Entities;
-using PacketParser.Entities.Input;
-using PacketParser.Entities.MiddleWares;
-using PacketParser.Entities.MiddleWares.Workflow.Jaeger;
 using PacketParser.EventArgs;
 using PacketParser.EventArgs.TaxService;
-using PacketParser.Extentions;
 using PacketParser.LogPacket;
-using PacketParser.Models.Result.Accounting;
-using PacketParser.Models.Result.General;
-using PacketParser.Models.Result.Tax;
-using PacketParser.Models.Static;
 using PacketParser.Records;
 using PacketParser.Records.TaxService;
-using PacketParser.Services.OAuth;
 using PacketParser.TaxService;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using Server.Core.Assistance.Initializer;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -29,10 +17,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Transactions;
-using Utilities;
-using WebServerTest.Classes;
-using WebServerTest.Classes.DAL;
-using WebServerTest.Utilities;
 
 namespace Server.Core.Connection.Dal
 {

@@ -1,7 +1,5 @@
-using Server.Core.Assistance.Initializer.Dal;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DAL;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;

@@ -6,16 +6,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DataLayer.Interfaces.Product;
 using PacketParser.Entities;
-using PacketParser.Enums.ClientServerTransfer;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
 using PacketParser.TransferLayer;
 using PacketParser.TransferLayer.Waiters.Accounting.Product;
 using ClientHub;
-using Server.Core.Connection.Dal.Interface;
-using Server.Core.Assistance.Initializer;
 
 namespace Server.Core.Connection.Dal
 {

@@ -1,5 +1,3 @@
-using Server.Core.Assistance.ADO;
-using Server.Core.Assistance.Initializer.Dal;
 
 using System;
 using System.Threading.Tasks;

@@ -2,10 +2,7 @@
 
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Reception;
-using PacketParser.DataLayer.DalEntities;
 using PacketParser.EventArgs;
-using PacketParser.Interface;
 using PacketParser.LogPacket;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using Serilog;
@@ -16,8 +13,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Entities;
 using System.Data.Common;
-using Server.Core.Assistance.Initializer.Dal;
-using Server.Core.Assistance.Initializer;
 
 #endregion
 

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Threading.Tasks.Dataflow;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using SyncDal = Server.Core.Assistance.Initializer.Dal.Sync;
 using System.Collections.Concurrent;
 
 namespace Server.Core.Connection.Dal
@@ -124,7 +123,7 @@ namespace Server.Core.Connection.Dal
                         line = 5;
                         connection.SyncDoneTime = DateTime.Now;
                         line = 6;
-                        var result = await SyncDal.LoadDataAsync(connection.HashId, connection.cancellationToken);
+                        var result = await Server.Core.Assistance.Initializer.Dal.Sync.LoadDataAsync(connection.HashId, connection.cancellationToken);
                         Sync c = result?.value;
                         line = 7;
                         // The connection is checked again because it may have been disposed during
@@ -217,7 +216,7 @@ namespace Server.Core.Connection.Dal
                     // 10:00 and Depot at 09:30 give 09:30.
                     DateTime min = minList.Min();
 
-                    SyncDal.UpdateLastSyncAsync(hashId, min, syncInfo.GetToken());
+                    Server.Core.Assistance.Initializer.Dal.Sync.UpdateLastSyncAsync(hashId, min, syncInfo.GetToken());
                 }
                 catch (Exception x)
                 {

@@ -1,10 +1,8 @@
 using Server.Core.Assistance;
-using Server.Core.Assistance.Statistics;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.ExceptionHandding;
 using PacketParser.LogPacket;
 using PacketParser.TransferLayer;
 using System;

@@ -5,7 +5,6 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
 using PacketParser.TransferLayer;
-using Server.Core.Assistance.Initializer.Dal;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,15 +1,10 @@
 using Server.Core.Assistance;
-using Server.Core.Connection.Interface;
-using Server.Core.Interface;
 using PacketParser.Access;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Interface;
 using PacketParser.LogPacket;
-using PacketParser.RequestObject;
-using PacketParser.Services;
 using PacketParser.TransferLayer;
 using PacketParser.Utility;
 using System;

@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using Server.Core.Assistance.Initializer.Dal;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

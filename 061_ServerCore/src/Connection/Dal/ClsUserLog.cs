@@ -1,14 +1,11 @@
 using Newtonsoft.Json;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
-using PacketParser.Dal.Sql;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Extensions.Packet;
 using PacketParser.LogPacket;
 using PacketParser.TransferLayer.Waiters.Accounting;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using Server.Core.Assistance.Initializer.Dal;
 using System;
 using System.Collections.Generic;
 using System.Linq;

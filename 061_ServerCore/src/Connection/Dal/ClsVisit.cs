@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using PacketParser.EventArgs;
-using PacketParser.Packets;
-using PacketParser.DataBase;
 using PacketParser.BusinessLayer;
 using PacketParser.TransferLayer;
 using PacketParser.LogPacket;
-using PacketParser.ClientDataBase.AccessHelper;
 using PacketParser.Assistance;
 using PacketParser.Entities;
-using Server.Core.Assistance.Initializer;
 
 namespace Server.Core.Connection.Dal
 {

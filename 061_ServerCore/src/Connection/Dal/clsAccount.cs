@@ -6,7 +6,6 @@ using PacketParser.EventArgs;
 using PacketParser.LogPacket;
 using PacketParser.TransferLayer;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using Server.Core.Assistance.Initializer.Dal;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
-using Server.Core.Assistance.Initializer.Dal;
 
 namespace Server.Core.Connection.Dal
 {

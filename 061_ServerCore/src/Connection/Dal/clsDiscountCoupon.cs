@@ -11,10 +11,8 @@ using PacketParser.TransferLayer;
 using Server.Core.Assistance;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using System.Threading;
-using Server.Core.Assistance.Initializer;
 using System.Runtime.InteropServices;
 using PacketParser.LogPacket;
-using InitializerDal = Server.Core.Assistance.Initializer.Dal;
 
 namespace Server.Core.Connection.Dal
 {
@@ -75,7 +73,7 @@ namespace Server.Core.Connection.Dal
                         {
                             // On cancellation the response list stays empty and readPermission
                             // stays true, so the sender may still get an empty save response.
-                            beforeReadPermission = await InitializerDal.DiscountCoupon.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.Connection.Source, e.ConnectionData, ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
+                            beforeReadPermission = await Server.Core.Assistance.Initializer.Dal.DiscountCoupon.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.Connection.Source, e.ConnectionData, ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
                             beforeReadPermission.ForEach(p => p.PartitionId = e.PartitionId);
                         }
                         catch (OperationCanceledException) { }
@@ -194,7 +192,7 @@ namespace Server.Core.Connection.Dal
                 }
 
                 var totalPartitions = new List<short>();
-                var partitions = await InitializerDal.DiscountCoupon.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
+                var partitions = await Server.Core.Assistance.Initializer.Dal.DiscountCoupon.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                 if (partitions != null && partitions.Any())
                 {
                     totalPartitions.AddRange(partitions);
@@ -218,7 +216,7 @@ namespace Server.Core.Connection.Dal
                             return ret;
                         }
 
-                        partitions = await InitializerDal.DiscountCoupon.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
+                        partitions = await Server.Core.Assistance.Initializer.Dal.DiscountCoupon.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                         partitions = partitions?.Where(x => !totalPartitions.Contains(x))?.ToList();
                     }
                 }
@@ -289,7 +287,7 @@ namespace Server.Core.Connection.Dal
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                var lst = await InitializerDal.DiscountCoupon.GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken);
+                var lst = await Server.Core.Assistance.Initializer.Dal.DiscountCoupon.GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken);
                 // The waiter is created before the packet is sent, so a fast reply is not missed.
                 // The timeout is 300000 ms, which is 5 minutes.
                 using (var waiter = new SyncDoneWaiter(connection.ContextGuid, connection.HashId, partition, EntityPart.DiscountCoupon, 300000, connection.cancellationToken))
@@ -310,7 +308,7 @@ namespace Server.Core.Connection.Dal
                         ret.throwExceptionIfError();
                         // The sync is recorded only after the client confirms, so an unconfirmed
                         // partition is sent again on the next sync.
-                        ret.AddReturnedValue(await InitializerDal.Sync.SaveSyncedAsync(partition, EntityPart.DiscountCoupon, syncing, connection));
+                        ret.AddReturnedValue(await Server.Core.Assistance.Initializer.Dal.Sync.SaveSyncedAsync(partition, EntityPart.DiscountCoupon, syncing, connection));
                     }
                 }
             }
@@ -350,7 +348,7 @@ namespace Server.Core.Connection.Dal
                     if (connection.Source != ENSource.Accounting || connection.ClientVersion <= 23)
                         return ret.AddInformation($"source({connection.Source}) is not accounting or version({connection.Version}) is less than 24");
 
-                    var lst = await InitializerDal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.DiscountCoupon, connection.cancellationToken);
+                    var lst = await Server.Core.Assistance.Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.DiscountCoupon, connection.cancellationToken);
                     if (connection.cancellationToken.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
 
@@ -361,7 +359,7 @@ namespace Server.Core.Connection.Dal
 
                         // Guids whose coupon no longer exists are skipped here. Their delivery
                         // status rows are left in place.
-                        var obj = await InitializerDal.DiscountCoupon.GetAsync(item, connection.DepId);
+                        var obj = await Server.Core.Assistance.Initializer.Dal.DiscountCoupon.GetAsync(item, connection.DepId);
                         if (obj != null)
                             await connection.SendPacketAsync(WebDiscountCoupon.GenerateSaveRequest(new List<WebDiscountCoupon>() { obj }));
                     }
@@ -395,7 +393,7 @@ namespace Server.Core.Connection.Dal
                         return ret;
 
                     var tasks = new List<Task<ReturnedSaveFuncInfo>>();
-                    var notDeliveryFiles = await InitializerDal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.DiscountCoupon, connection.cancellationToken);
+                    var notDeliveryFiles = await Server.Core.Assistance.Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.DiscountCoupon, connection.cancellationToken);
                     if (connection.cancellationToken.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
                     // Nothing pending means an empty, successful result.
@@ -408,14 +406,14 @@ namespace Server.Core.Connection.Dal
                         if (connection is null || connection.IsDisposed || connection.cancellationToken.IsCancellationRequested || connection.DepId <= 0)
                             return ret.AddErrorTokenIsCancelled();
 
-                        var tmp = await InitializerDal.DiscountCoupon.GetAsync(item, connection.DepId);
+                        var tmp = await Server.Core.Assistance.Initializer.Dal.DiscountCoupon.GetAsync(item, connection.DepId);
                         var coupon = tmp;
                         if (coupon == null)
                         {
                             // The coupon is gone, so its delivery status row is removed and it is
                             // not tried again. The loop goes on only while the connection is still
                             // usable.
-                            await InitializerDal.DalEntitiesDeliveryStatus.DeleteAsync(connection.DepId, EntityPart.DiscountCoupon, item);
+                            await Server.Core.Assistance.Initializer.Dal.DalEntitiesDeliveryStatus.DeleteAsync(connection.DepId, EntityPart.DiscountCoupon, item);
                             if (!(connection is null || connection.IsDisposed) && !connection.cancellationToken.IsCancellationRequested && connection.DepId > 0)
                                 continue;
 

@@ -3,14 +3,11 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
-using Server.Core.Assistance.Initializer.Dal;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Extentions;
-using PacketParser.Extentions.Linq;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 
 namespace Server.Core.Connection.Dal

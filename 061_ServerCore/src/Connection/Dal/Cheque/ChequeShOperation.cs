@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Assistance;
-using PacketParser.BaseClasses;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;

@@ -1,13 +1,9 @@
-using Common.Utilities.IpServices.Connection;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Databases;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
 using PacketParser.TransferLayer;
-using PacketParser.Utils;
-using Server.Core.Connection.Dal.Interface;
 using System;
 using System.Collections.Generic;
 using System.Linq;
