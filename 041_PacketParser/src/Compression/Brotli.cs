@@ -1,4 +1,5 @@
 #if NETCOREAPP
+using System;
 using System.IO;
 using System.IO.Compression;
 using System.Threading.Tasks;
@@ -21,6 +22,16 @@ namespace PacketParser.Compression
                     await brotli.WriteAsync(data, 0, data.Length).ConfigureAwait(false);
                 return output.ToArray();
             }
+        }
+
+        /// <summary>Compresses at the given Brotli quality (0 to 11).</summary>
+        public static Task<byte[]> Compress(byte[] data, int quality)
+        {
+            if (data == null)
+                return Task.FromResult<byte[]>(null);
+            var output = new byte[BrotliEncoder.GetMaxCompressedLength(data.Length)];
+            BrotliEncoder.TryCompress(data, output, out int written, quality, 22);
+            return Task.FromResult(output.AsSpan(0, written).ToArray());
         }
 
         public static async Task<byte[]> Decompress(byte[] data)

@@ -453,7 +453,9 @@ namespace PacketParser.Entities
         TelegramDirect = 0,
         TelegramGroup = 1,
         TelegramChanel = 2,
-        None = 3
+        None = 3,
+        // Members the main server (Server.Core) names.
+        Instant
     }
 
     /// <summary>
@@ -538,7 +540,10 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("در انتظار تایید مدیر")] Pending = 0,
         [PersianNameAttribute.PersianName("رد شده")] Failed = 1,
         [PersianNameAttribute.PersianName("پذیرفته شده")] Accepted = 2,
-        [PersianNameAttribute.PersianName("حذف شده")] Deleted = 3
+        [PersianNameAttribute.PersianName("حذف شده")] Deleted = 3,
+        // Members the main server (Server.Core) names.
+        OnWayToAdminPanel,
+        WaitingCheck
     }
 
     public enum EnPersonLeaveType : short

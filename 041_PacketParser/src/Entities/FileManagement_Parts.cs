@@ -64,6 +64,14 @@ namespace PacketParser.Entities
         // Site-management uploads: a link's icon (033 FRMHyperlink) and the pictures of a contact page's text (033 CLSImage).
         HyperLinkImage = 40,
         Uploader_SiteManagement_Contacts = 41,
-
+        // Members the main server (Server.Core) names.
+        WebAccInfoLogo,
+        WebAccInfoPic,
+        WebFileInfo,
+        WebPaymentRecord,
+        WebPrdGroup,
+        WebProduct,
+        WebProductPic,
+        WebScale
     }
 }

@@ -380,5 +380,32 @@ public enum PacketType
     Serials = 224,
 
     [PersianName("طلا و ارز")]
-    TalaVaArz = 225
+    TalaVaArz = 225,
+    // Members the main server (Server.Core) names.
+    CashierLog,
+    CusGroup,
+    DataTransferToServer,
+    DepartmentEngheal,
+    Dsc,
+    EntityPacket,
+    FromAghsatShakhsi,
+    IncomingFromClient,
+    InputWebOrderRequest,
+    KTSAP,
+    PacketDeliver,
+    Read,
+    Req_Save_PrdAnbarGardani,
+    Save,
+    SaveRequest,
+    Second_News,
+    SendResponse,
+    TaxClass,
+    UpdateThenRetrive,
+    UserAccountAddOrUpdateOrDeleteRequest,
+    WEBGPSOBJECT_SAVE,
+    WebApplicationSetting,
+    WebContactUs,
+    WebFileInfo,
+    WebSanadPrint,
+    WebTaxOrderLog
 }

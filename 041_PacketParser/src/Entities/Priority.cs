@@ -40,6 +40,20 @@ namespace PacketParser.Entities
         SaveIntoFailedList = 15,
         // The fiscal-year transfer (033 TransferMali) saves with no priority.
         No = 16,
-
+        // Members the main server (Server.Core) names.
+        AboveNormal,
+        Critial,
+        Emergency,
+        Hi,
+        Highest,
+        Hight,
+        Intermediate,
+        MediumImmadiate,
+        Middle,
+        MustBeSent,
+        RealTimeData,
+        Sync,
+        Top,
+        high
     }
 }

@@ -18,7 +18,9 @@ namespace PacketParser.Entities
 
     [PersianName("نامشخص")]
     None = 3,
-  }
+    // Members the main server (Server.Core) names.
+    TxtLink
+}
 
 
 }

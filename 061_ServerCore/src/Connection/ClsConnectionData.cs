@@ -76,6 +76,7 @@ namespace Server.Core.Connection
                 Version = loginRequest.Version,
                 ClientVersion = loginRequest.ClientVersion,
                 Username = loginRequest.Username,
+                UserInfo = loginResponse,
                 IsOwnedConnection = true
             };
             if (loginResponse.HesabInfo?.Id is int)
@@ -112,6 +113,8 @@ namespace Server.Core.Connection
         public bool IsOwnedConnection { get; private set; }
 
         public string Username { get; set; }
+        /// <summary>What the server answered to the login of this connection.</summary>
+        public WebUserInformation UserInfo { get; private set; }
         public string DepName { get; set; }
         public Guid UserAccGuidForSync => UserAccGuid;
 
@@ -157,7 +160,7 @@ namespace Server.Core.Connection
         {
             if (Initializer.Dal?.HesabTree == null || CustomerTafsilGuid == System.Guid.Empty)
                 return null;
-            return await Initializer.Dal.HesabTree.LoadDataAsync(DepId, CustomerTafsilGuid);
+            return await Initializer.Dal.HesabTree.LoadDataAsync(DepId, CustomerTafsilGuid, true);
         }
 
         public async Task<AccGlobalSettings> GetSettingsAsync()
@@ -177,17 +180,20 @@ namespace Server.Core.Connection
             return _syncInfo;
         }
 
+        /// <summary>The cashier the client logged in as.</summary>
         public async Task<WebCashier> GetCashierInfoAsync(CancellationToken token = default)
         {
-            var user = await GetUserAsync();
-            return user?.Cashier;
+            if (Initializer.Dal?.UserAcc == null || UserInfo == null || UserInfo.CashierGuid == System.Guid.Empty)
+                return null;
+            return await Initializer.Dal.UserAcc.GetByCashierAsync(DepId, UserInfo.CashierGuid, token);
         }
 
+        /// <summary>The access group of the user the client logged in as.</summary>
         public async Task<WebUserAcc> GetUserAccInfoAsync(CancellationToken token = default)
         {
-            if (Initializer.Dal?.UserAcc == null)
-                return null;
-            return await Initializer.Dal.UserAcc.LoadDataAsync(DepId, UserAccGuid, token);
+            if (UserInfo?.UserAcc != null || Initializer.Dal?.UserAcc == null || UserInfo == null)
+                return UserInfo?.UserAcc;
+            return await Initializer.Dal.UserAcc.GetUserGroupByCashierGuid(DepId, UserInfo.CashierGuid, token);
         }
 
         /// <summary>The sync's token: cancelled when the connection is disposed.</summary>
@@ -222,8 +228,14 @@ namespace Server.Core.Connection
         public Task SendPacketAsync(List<Packet> packs, Priority priority, int partitiion = 0, CancellationToken token = default)
             => Task.WhenAll((packs ?? new List<Packet>()).Select(p => SendPacketAsync(p, priority, partitiion, token)));
 
-        /// <summary>Sends a packet to this client through the server that holds it.</summary>
-        public async Task SendPacketAsync(Packet packet, Priority priority, int partitiion = 0, CancellationToken token = default)
+        Task IClsConnectionData.SendPacketAsync(Packet packet, Priority priority, int partitiion, CancellationToken token)
+            => SendPacketAsync(packet, priority, partitiion, token);
+
+        /// <summary>
+        /// Sends a packet to this client through the server that holds it (connectionCountTime: the
+        /// caller's count of tries to find the connection, kept for its log).
+        /// </summary>
+        public async Task SendPacketAsync(Packet packet, Priority priority, int partitiion = 0, CancellationToken token = default, int connectionCountTime = 0)
         {
             if (packet == null || IsDisposed)
                 return;

@@ -554,7 +554,7 @@ namespace Server.Core.Connection
                 line = 3;
                 if (Server.Core.Assistance.Initializer.Dal.ServerLog != null)
                 {
-                    Core.Assistance.Initializer.Dal.ServerLog.InsertLogAsync(Ip ?? "", 0, 0, $"HandleConnection DepId:{DepId}//Ip:{Ip ?? ""}//result:{LoginResponse?.ST}//request:{((Serializable<LoginExtention>)LoginRequest)?.ToString(false) ?? ""}", CancellationToken.None, 10);
+                    Core.Assistance.Initializer.Dal.ServerLog.InsertLogAsync(Ip ?? "", 0, 0, $"HandleConnection DepId:{DepId}//Ip:{Ip ?? ""}//result:{LoginResponse}//request:{((Serializable<LoginExtention>)LoginRequest)?.ToString(false) ?? ""}", CancellationToken.None, 10);
                 }
 
                 line = 4;

@@ -70,7 +70,7 @@ namespace Server.Core.Mapper
         {
             // Maps up to 20 items at a time, and each item makes its own user lookup. The
             // cancellation token is not passed on to this call.
-            return source.MapListAsync(contextGuid, this, destination, tranName, maxDegreeOfParallelism: 20);
+            return source.MapListAsync(contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
         }
 
         public async Task<ClsConnectionData> MapAsync(string contextGuid, ConnectionData source, ClsConnectionData destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
@@ -120,7 +120,7 @@ namespace Server.Core.Mapper
         {
             // Uses the same limit of 20 items at a time and does not pass on the cancellation
             // token.
-            return source.MapListAsync(contextGuid, this, destination, tranName, maxDegreeOfParallelism: 20);
+            return source.MapListAsync(contextGuid, this, destination, tranName, maxParalelAsyncTasks: 20);
         }
 
         /// <summary>

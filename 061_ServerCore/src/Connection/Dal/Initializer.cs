@@ -11,6 +11,9 @@ namespace Server.Core.Connection.Dal
     /// </summary>
     public class Initializer
     {
+        /// <summary>The data-access aggregate, as the data classes of this namespace read it.</summary>
+        public static AggregateDal Dal => Assistance.Initializer.Dal;
+
         public static void Init(AggregateDal Dal, IEnumerable<WebContextHolder> cotexts, short countOfReceiveDataFromWp,ITaxConnectionManager taxManager)
         {
             // Runs first so the assistance layer holds the Dal before the hub can accept
