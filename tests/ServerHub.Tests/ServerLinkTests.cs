@@ -3,7 +3,12 @@ using ClientHub.TcpConnection;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Entities;
 using PacketParser.Misc;
+using Serilog.Core;
+using Serilog.Events;
 using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -76,6 +81,58 @@ namespace ServerHub.Tests
             // No login on this link yet: the server answers that it holds no connection for it.
             Assert.Equal(EnServerMessageInstruction.pongNotExists, await pong.Task.WaitAsync(Wait));
             connection.Dispose();
+        }
+
+        [Fact]
+        public async Task MalformedFrameIsReportedAndNotHandled()
+        {
+            var warnings = new ConcurrentQueue<LogEvent>();
+            Serilog.Log.Logger = new Serilog.LoggerConfiguration().WriteTo.Sink(new Collect(warnings)).CreateLogger();
+            int port = FreePort();
+            using var server = Program.Start(IPAddress.Loopback, port);
+            await WaitListeningAsync(port);
+            using var socket = new TcpClient();
+            await socket.ConnectAsync(IPAddress.Loopback, port);
+            var stream = socket.GetStream();
+            Assert.Equal(EnServerMessageInstruction.publicKey, (await ReadFrameAsync(stream)).MessageType);
+
+            // A ping whose header names part 3 of 2: no message can be made of it.
+            var malformed = new BytePacketManager { MessageType = EnServerMessageInstruction.ping, CurrentPart = 3, TotalPart = 2, RefrenceGuid = Guid.NewGuid() }.GeneratePacket();
+            await stream.WriteAsync(malformed);
+            for (int i = 0; i < 50 && !warnings.Any(w => w.MessageTemplate.Text.StartsWith("Malformed frame")); i++)
+                await Task.Delay(100);
+            Assert.Contains(warnings, w => w.MessageTemplate.Text.StartsWith("Malformed frame"));
+            Assert.False(stream.DataAvailable);
+
+            // The same ping, well formed, is answered on the same link.
+            await stream.WriteAsync(new BytePacketManager { MessageType = EnServerMessageInstruction.ping }.GeneratePacket());
+            Assert.Equal(EnServerMessageInstruction.pongNotExists, (await ReadFrameAsync(stream)).MessageType);
+        }
+
+        private static async Task<BytePacketManager> ReadFrameAsync(Stream stream)
+        {
+            var header = await ReadExactlyAsync(stream, BytePacketManager.PacketHeaderSize);
+            var body = await ReadExactlyAsync(stream, BytePacketManager.FrameLength(header) - header.Length);
+            return BytePacketManager.ParsePacket(header.Concat(body).ToArray());
+        }
+
+        private static async Task<byte[]> ReadExactlyAsync(Stream stream, int count)
+        {
+            var buffer = new byte[count];
+            for (int read = 0; read < count;)
+            {
+                int n = await stream.ReadAsync(buffer, read, count - read).WaitAsync(Wait);
+                if (n == 0) throw new EndOfStreamException();
+                read += n;
+            }
+            return buffer;
+        }
+
+        private sealed class Collect : ILogEventSink
+        {
+            private readonly ConcurrentQueue<LogEvent> events;
+            public Collect(ConcurrentQueue<LogEvent> events) => this.events = events;
+            public void Emit(LogEvent logEvent) => events.Enqueue(logEvent);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -133,9 +134,25 @@ namespace Server.Core.Connection
             foreach (var frame in TakeFrames(e.Bytes))
             {
                 var packet = BytePacketManager.ParsePacket(frame);
-                if (packet != null && FrameReceived != null)
-                    await FrameReceived(this, packet);
+                if (packet != null)
+                {
+                    if (FrameReceived != null)
+                        await FrameReceived(this, packet);
+                }
+                else if (!IsPendingPart(frame))
+                {
+                    // Neither a whole message nor a part of one: reported, and not handed on.
+                    logger?.Warning("Malformed frame from {Ip} ({ConnectionUniqueId}): {Length} bytes", Ip, ConnectionUniqueId, frame.Length);
+                    _ = WebErrorLog.Instance.Warning(new InvalidDataException("Malformed frame"), $"{Ip}/{ConnectionUniqueId}");
+                }
             }
+        }
+
+        /// <summary>A part of a split message (kept by BytePacketManager until the others come).</summary>
+        private static bool IsPendingPart(byte[] frame)
+        {
+            short part = BitConverter.ToInt16(frame, 2), total = BitConverter.ToInt16(frame, 4);
+            return total > 1 && part >= 1 && part <= total;
         }
 
         private System.Collections.Generic.List<byte[]> TakeFrames(byte[] bytes)
