@@ -75,7 +75,7 @@ namespace PacketParser.LogPacket
     /// <summary>
     /// Marks an existing entry only; a signature that was never queued is not created.
     /// </summary>
-    public static void MarkPacketAsProcced(Entities.PacketType type,short action,bool isReceivedPacket)
+    public static void MarkPacketAsProcced(Entities.PacketType type,short action,bool isReceivedPacket = true)
     {
       try
       {

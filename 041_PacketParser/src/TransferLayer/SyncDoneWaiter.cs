@@ -48,6 +48,15 @@ namespace PacketParser.TransferLayer
             }
         }
 
+        /// <summary>The same wait, for a connection of the given context.</summary>
+        public SyncDoneWaiter(string contextGuid, long hashId, int partitionId, EntityPart entityPart, int timeOut = 60000,
+            CancellationToken cancellationToken = default(CancellationToken)) : this(hashId, partitionId, entityPart, timeOut, cancellationToken)
+        {
+            ContextGuid = contextGuid;
+        }
+
+        public string ContextGuid { get; private set; }
+
         private Task SyncInstance_OnSyncDone(object sender, SyncDoneEventArgs e)
         {
             // Ignores events that have no connection source or that belong to another part,

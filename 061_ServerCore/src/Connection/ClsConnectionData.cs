@@ -225,21 +225,26 @@ namespace Server.Core.Connection
                 await SendPacketAsync(new Packet(PacketType.PacketDeliver, 1, null, null, part, totalParts, referenceId), Priority.High);
         }
 
-        public Task SendPacketAsync(List<Packet> packs, Priority priority, int partitiion = 0, CancellationToken token = default)
-            => Task.WhenAll((packs ?? new List<Packet>()).Select(p => SendPacketAsync(p, priority, partitiion, token)));
+        public Task SendPacketAsync(List<Packet> packs, Priority priority = Priority.Normal, int partitiion = 0, CancellationToken cancellationToken = default)
+            => Task.WhenAll((packs ?? new List<Packet>()).Select(p => SendPacketAsync(p, priority, partitiion, cancellationToken)));
+
+        Task IClsConnectionData.SendPacketAsync(List<Packet> packs, Priority priority, int partitiion, CancellationToken token)
+            => SendPacketAsync(packs, priority, partitiion, token);
 
         Task IClsConnectionData.SendPacketAsync(Packet packet, Priority priority, int partitiion, CancellationToken token)
             => SendPacketAsync(packet, priority, partitiion, token);
 
         /// <summary>
-        /// Sends a packet to this client through the server that holds it (connectionCountTime: the
-        /// caller's count of tries to find the connection, kept for its log).
+        /// Sends a packet to this client through the server that holds it. timeOutInMilliseconds and
+        /// connectionCountTime are the callers' wait for a delivery and count of tries to find the
+        /// connection; the send itself does not wait.
         /// </summary>
-        public async Task SendPacketAsync(Packet packet, Priority priority, int partitiion = 0, CancellationToken token = default, int connectionCountTime = 0)
+        public async Task SendPacketAsync(Packet packet, Priority priority = Priority.Normal, int partitiion = 0, CancellationToken cancellationToken = default,
+            int timeOutInMilliseconds = 0, int connectionCountTime = 0)
         {
             if (packet == null || IsDisposed)
                 return;
-            token.ThrowIfCancellationRequested();
+            cancellationToken.ThrowIfCancellationRequested();
             if (await ServerFactory.Instance.SendToClient(packet, Context, Guid, CompressedMode, $"SendPacketAsync:{priority}"))
                 TotalSendBytes += packet.ToBytes()?.Length ?? 0;
         }
