@@ -426,7 +426,7 @@ namespace Server.Core.Connection.Dal
             using var monitor = new JaegerMonitor();
             try
             {
-                var ids = await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.AghsatAshkhas, connection.cancellationToken);
+                var ids = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.AghsatAshkhas, connection.cancellationToken);
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 

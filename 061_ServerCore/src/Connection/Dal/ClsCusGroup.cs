@@ -110,7 +110,7 @@ namespace Server.Core.Connection.Dal
                         if (syncInfo.CusGroupReset)
                         {
                             line = 5;
-                            IEnumerable<WebCusGroup> resetItems = await CusGroup.GetAllAsync(connection.DepId, new DateTime(2000, 1, 1), connection.cancellationToken);
+                            IEnumerable<WebCusGroup> resetItems = await Initializer.Dal.CusGroup.GetAllAsync(connection.DepId, new DateTime(2000, 1, 1), connection.cancellationToken);
                             resetItems = await ApplyAccessAsync(resetItems, connection);
                             List<SyncResetItem> list = new List<SyncResetItem>();
                             line = 6;
@@ -153,7 +153,7 @@ namespace Server.Core.Connection.Dal
                     if (syncInfo == null)
                         throw new NullReferenceException("syncInfo is null");
                     // Loads only groups changed since the client's last customer-group sync point.
-                    List<WebCusGroup> lst = await CusGroup.GetAllAsync(connection.DepId, syncInfo.CustomerGroup, connection.cancellationToken);
+                    List<WebCusGroup> lst = await Initializer.Dal.CusGroup.GetAllAsync(connection.DepId, syncInfo.CustomerGroup, connection.cancellationToken);
                     line = 12;
                     if (connection == null || connection.IsDisposed)
                     {
@@ -235,7 +235,7 @@ namespace Server.Core.Connection.Dal
                                 // A missing delete confirmation stops the sync only while
                                 // ResetTimeFlag is set; otherwise the update step still runs.
                                 if (!await getDeleteResponsePacket.WaitForDeleteDonePacket() &&
-                                    ResetTimeFlag)
+                                    Initializer.Dal.ResetTimeFlag)
                                 {
                                     ret.AddReturnedValue(ReturnedState.Error,
                                         "Server.Core.Assistance.Initializer.Dal.ResetTimeFlag");
@@ -363,7 +363,7 @@ namespace Server.Core.Connection.Dal
 
                     line = 1;
                     List<Guid> items =
-                        await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId,
+                        await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId,
                             EntityPart.CustomerGroup,
                             connection.cancellationToken);
                     line = 2;
@@ -383,7 +383,7 @@ namespace Server.Core.Connection.Dal
                             line = 7;
                             // Groups removed since they were marked not-sent come back null and
                             // are skipped.
-                            WebCusGroup cusGrp = (WebCusGroup) await CusGroup.GetAsync(connection.DepId, item);
+                            WebCusGroup cusGrp = (WebCusGroup) await Initializer.Dal.CusGroup.GetAsync(connection.DepId, item);
                             line = 8;
                             if (cusGrp != null)
                             {

@@ -71,7 +71,7 @@ namespace Server.Core.Connection.Dal
                     var saveSuccessfuly = true;
                     try
                     {
-                        ret1 = await CusTitle.SaveAsync(e.Connection.DepId,
+                        ret1 = await Initializer.Dal.CusTitle.SaveAsync(e.Connection.DepId,
                                                         e.Connection.HashId,
                                                         e.Connection.Source,
                                                         e.ConnectionData.AsEnumerable(),
@@ -191,7 +191,7 @@ namespace Server.Core.Connection.Dal
                     // picked up again next sync.
                     var start = DateTime.Now;
                     line = 5;
-                    var syncData = await CusTitle.GetAll(connection.DepId,
+                    var syncData = await Initializer.Dal.CusTitle.GetAll(connection.DepId,
                                                            syncInfo.CustomerTitle,
                                                            connection.cancellationToken);
                     line = 6;

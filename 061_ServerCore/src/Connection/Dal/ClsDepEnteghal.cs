@@ -91,7 +91,7 @@ namespace Server.Core.Connection.Dal
                         {
                             try
                             {
-                                await DepEnteghal.FixAsync(e.Connection, item);
+                                await Initializer.Dal.DepEnteghal.FixAsync(e.Connection, item);
                                 if (e.Connection.Source == ENSource.Commerce || e.Connection.Source == ENSource.AndroidCommerce)
                                 {
                                     // Commerce clients get the server time, a fresh Guid if none
@@ -101,7 +101,7 @@ namespace Server.Core.Connection.Dal
                                         item.Guid = Guid.NewGuid();
                                     item.IP = e.Connection.Ip;
                                 }
-                                var saveResult = await DepEnteghal.SaveAsync(e.Connection.DepId, e.Connection.UserId, e.Connection.HashId, e.Connection.Source, item);
+                                var saveResult = await Initializer.Dal.DepEnteghal.SaveAsync(e.Connection.DepId, e.Connection.UserId, e.Connection.HashId, e.Connection.Source, item);
 
                                 if (saveResult.HasError)
                                 {
@@ -185,7 +185,7 @@ namespace Server.Core.Connection.Dal
                 try
                 {
                     ExpiredPacketLogger.MarkPacketAsProcced(PacketType.DepartmentEngheal, 5);
-                    var depHeaderInfo = await DepEnteghal.GetAllAsync(e.Connection.DepId, e.Status, e.Top);
+                    var depHeaderInfo = await Initializer.Dal.DepEnteghal.GetAllAsync(e.Connection.DepId, e.Status, e.Top);
                     ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)
                         ?.SendPacketAsync(WebDepEnteghal.GenerateReadResponse(depHeaderInfo));
 
@@ -222,7 +222,7 @@ namespace Server.Core.Connection.Dal
                     line = 5;
                     // This query uses the connection token only, so the 180 s timeout does not cut
                     // it short.
-                    var allNotSent = await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.DepEnteghal, connection.cancellationToken);
+                    var allNotSent = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.DepEnteghal, connection.cancellationToken);
                     if (connection.cancellationToken.IsCancellationRequested)
                     {
                         // Cancellation of the connection is reported as an error, while the

@@ -98,7 +98,7 @@ namespace Server.Core.Connection.Dal
                 try
                 {
                     line = 4;
-                    ret = await Kol.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.Connection.Source, e.ConnectionData, ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
+                    ret = await Initializer.Dal.Kol.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.Connection.Source, e.ConnectionData, ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
                     line = 5;
                     // Each response is tagged with the incoming partition so the client can match
                     // it to what it sent.
@@ -254,7 +254,7 @@ namespace Server.Core.Connection.Dal
                 line = 20;
                 var totalPartitions = new List<short>();
 
-                var partitions = await Kol.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
+                var partitions = await Initializer.Dal.Kol.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                 if (partitions?.Any() == true)
                 {
                     totalPartitions.AddRange(partitions);
@@ -277,7 +277,7 @@ namespace Server.Core.Connection.Dal
                         line = 22;
                         if (connection.IsDisposed || token.IsCancellationRequested)
                             return ret;
-                        partitions = await Kol.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
+                        partitions = await Initializer.Dal.Kol.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
 
                         line = 23;
                         // New partitions can appear while earlier ones sync, so the list is
@@ -379,7 +379,7 @@ namespace Server.Core.Connection.Dal
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                var lst = await Kol.GetAllAsync(connection.DepId, connection.HashId, partition: partition,
+                var lst = await Initializer.Dal.Kol.GetAllAsync(connection.DepId, connection.HashId, partition: partition,
                     cancellationToken: connection.cancellationToken, isSyncing: true);
 
                 //نمونه سازی  یک شی که مشخص خواهد کرد که که کل چندمین  پارتیشن  تا چه  زمانی به مشتری داده شده 
@@ -463,7 +463,7 @@ namespace Server.Core.Connection.Dal
 
                 line = 1;
                 //تمام کل هایی که به حسابداری ارسال نشده اند را بازیابی میکند
-                var guids = await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Kol, connection.cancellationToken);
+                var guids = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Kol, connection.cancellationToken);
                 line = 2;
                 //اگر صفر بشود که برابر خواهد بود با رسیدن درخوانست قطع عجرا
                 if (connection.cancellationToken.IsCancellationRequested)
@@ -484,7 +484,7 @@ namespace Server.Core.Connection.Dal
 
                     // کل را دریافت میکند
                     line = 6;
-                    var webKol = await Kol.GetAsync(guid, connection.DepId);
+                    var webKol = await Initializer.Dal.Kol.GetAsync(guid, connection.DepId);
 
                     line = 7;
                     //کل ارسال کنید

@@ -55,7 +55,7 @@ namespace Server.Core.Connection.Dal
                     timeOut.CancelAfter(timeOutMilliseconds);
                     // The undelivered list is fetched with the connection token only, so the
                     // 3-minute timeout does not bound this query.
-                    List<Guid> lstUndelivred = await (DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.WebPardakht, connection.cancellationToken));
+                    List<Guid> lstUndelivred = await (Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.WebPardakht, connection.cancellationToken));
                     line = 3;
                     if (connection.cancellationToken.IsCancellationRequested)
                     {
@@ -84,7 +84,7 @@ namespace Server.Core.Connection.Dal
                             return ret;
                         }
 
-                        WebPardakht wPardakht = await (Pardakht.GetAsync(item, connection.DepId));
+                        WebPardakht wPardakht = await (Initializer.Dal.Pardakht.GetAsync(item, connection.DepId));
 
                         if (!(wPardakht is null))
                         {
@@ -244,7 +244,7 @@ namespace Server.Core.Connection.Dal
                     if (e.Top > 200)
                         e.Top = 100;
 
-                    List<WebPardakht> m = await Pardakht.GetAllAsync(e.Connection.DepId, e.Status, e.ChangeReadST, e.Top, e.Modified, e.Connection.cancellationToken);
+                    List<WebPardakht> m = await Initializer.Dal.Pardakht.GetAllAsync(e.Connection.DepId, e.Status, e.ChangeReadST, e.Top, e.Modified, e.Connection.cancellationToken);
                     // If the requesting connection has already closed, the lookup returns null and
                     // the response is dropped.
                     ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebPardakht.GenerateReadResponse(m));
@@ -281,8 +281,8 @@ namespace Server.Core.Connection.Dal
                             // Each voucher is fixed and saved separately, so one failure does not
                             // stop the others. Only vouchers whose fix and save both succeed are
                             // forwarded to accounting.
-                            ret.AddReturnedValue(await Pardakht.FixAsync(e.Connection, item));
-                            ret.AddReturnedValue(await Pardakht.SaveAsync(e.Connection.DepId, e.Connection.HashId, item, e.Connection.UserId, e.Connection.Ip, e.Connection.Source, 10));
+                            ret.AddReturnedValue(await Initializer.Dal.Pardakht.FixAsync(e.Connection, item));
+                            ret.AddReturnedValue(await Initializer.Dal.Pardakht.SaveAsync(e.Connection.DepId, e.Connection.HashId, item, e.Connection.UserId, e.Connection.Ip, e.Connection.Source, 10));
                             if (!ret.HasError)
                                 AccountingLst.Add(item);
                         }

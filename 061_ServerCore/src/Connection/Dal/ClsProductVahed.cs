@@ -327,7 +327,7 @@ namespace Server.Core.Connection.Dal
                         return ret.AddInformation($"source({connection.Source}) is != accounting");
 
                     var lstNotDelivered =
-                        await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId,
+                        await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId,
                             EntityPart.ProductVahed, connection.cancellationToken);
                     if (lstNotDelivered == null || !lstNotDelivered.Any())
                         return ret;

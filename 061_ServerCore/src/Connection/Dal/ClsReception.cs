@@ -37,7 +37,7 @@ namespace Server.Core.Connection.Dal
                     // The packet is marked as processed before the read, so a failing read still
                     // counts as handled.
                     ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Reception, (short)ReceptionOperation.ResponseAll);
-                    var lst = await Reception.GetAllAsync(e.Connection.DepId, e.Status, e.ChangeReadST, e.Modified, e.Connection.cancellationToken, e.Top);
+                    var lst = await Initializer.Dal.Reception.GetAllAsync(e.Connection.DepId, e.Status, e.ChangeReadST, e.Modified, e.Connection.cancellationToken, e.Top);
                     // If the requesting connection has closed meanwhile, the response is dropped.
                     ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebReception.GenerateReadResponse(lst));
                 }
@@ -71,12 +71,12 @@ namespace Server.Core.Connection.Dal
                         try
                         {
                             var res = new ReturnedSaveFuncInfo();
-                            await Reception.FixAsync(e.Connection, item);
+                            await Initializer.Dal.Reception.FixAsync(e.Connection, item);
                             // For these sources an equivalent order document is saved and
                             // forwarded before the receipt itself is saved.
                             if (e.Connection.Source == ENSource.General || e.Connection.Source == ENSource.DepartemanCoding) // ثبت خودکار سند معادل در هسته مرکزی
                             {
-                                var order = await Order.GetAsync(item.OrderGuid.ToString(), item.Context, false);
+                                var order = await Initializer.Dal.Order.GetAsync(item.OrderGuid.ToString(), item.Context, false);
                                 // Only receipts paid by cheque or cash get a linked order; other
                                 // payment methods skip straight to saving the receipt.
                                 if (order != null && item.PaymentMethod == PaymentMethod.CheckOrNakd)
@@ -85,7 +85,7 @@ namespace Server.Core.Connection.Dal
                                     order.Reception = item;
                                     order.ReceptionGuid = item.Guid;
                                     order.FactorType = Document.SimpleForm;
-                                    res.AddReturnedValue(await Order.SaveAsync(e.Connection.Context, e.Connection, order, true));
+                                    res.AddReturnedValue(await Initializer.Dal.Order.SaveAsync(e.Connection.Context, e.Connection, order, true));
                                     #endregion
 
                                     #region send order
@@ -116,7 +116,7 @@ namespace Server.Core.Connection.Dal
                             // The receipt is saved even when the order save above reported an
                             // error; res then already holds that error, so the item counts as
                             // failed.
-                            res.AddReturnedValue(await Reception.SaveAsync(e.Connection.DepId, e.Connection.UserId, e.Connection.HashId, e.Connection.Source, item));
+                            res.AddReturnedValue(await Initializer.Dal.Reception.SaveAsync(e.Connection.DepId, e.Connection.UserId, e.Connection.HashId, e.Connection.Source, item));
                             if (!res.HasError)
                                 successfullySavedList.Add(item);
 

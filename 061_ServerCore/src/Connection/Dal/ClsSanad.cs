@@ -71,7 +71,7 @@ namespace Server.Core.Connection.Dal
                         // Partial results are kept when the save throws: lst stays as it was
                         // before the call and gets one failed response appended, so the client
                         // still receives a save response for the packet.
-                        lst = (await Sanad.SaveAsync(
+                        lst = (await Initializer.Dal.Sanad.SaveAsync(
                             e.Connection.DepId,
                             e.Connection.HashId,
                             e.Connection.Source,
@@ -162,7 +162,7 @@ namespace Server.Core.Connection.Dal
                 ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Read, 5, true);
                 // Only the first requested status is used; an empty Status collection throws here
                 // and is logged.
-                var lstSanad = await Sanad.GetAllAsync(e.Connection.DepId, e.Status.First(), e.ChangeReadST, e.Top);
+                var lstSanad = await Initializer.Dal.Sanad.GetAllAsync(e.Connection.DepId, e.Status.First(), e.ChangeReadST, e.Top);
 
                 ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)
                     ?.SendPacketAsync(WebSanad.GenerateReadResponse(lstSanad, false));
@@ -193,7 +193,7 @@ namespace Server.Core.Connection.Dal
                         new CancellationTokenSource(expireTimeInMilliSecond).Token))
                     .CancelAfter(expireTimeInMilliSecond);
 
-                var notSent = (await DalEntitiesDeliveryStatus.GetAllNotSentAsync(
+                var notSent = (await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(
                     connection.DepId, EntityPart.Sanad,
                     connection.cancellationToken));
                 // The connection token is checked again because the load may have been cancelled
@@ -219,7 +219,7 @@ namespace Server.Core.Connection.Dal
                         return ret;
                     }
 
-                    var sanad = await Sanad.LoadDataAsync(connection.DepId, GuidItems);
+                    var sanad = await Initializer.Dal.Sanad.LoadDataAsync(connection.DepId, GuidItems);
                     // Guids whose voucher no longer loads are skipped, so sanadList may be shorter
                     // than notSent.
                     if (sanad != null)

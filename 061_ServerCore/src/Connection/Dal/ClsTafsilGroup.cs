@@ -74,10 +74,10 @@ namespace Server.Core.Connection.Dal
                             if (e.Connection.DepId == 3)
                                 return;
 
-                            throw new Exception($"این بابا({e.Connection.UserId})/({(await User.LoadDataAsync(e.Connection.UserId))?.Name?.FixForTelegram("_") ?? "user is null!!"}) داره میاد و گروه تفصیلی میفرسته به هاست.");
+                            throw new Exception($"این بابا({e.Connection.UserId})/({(await Initializer.Dal.User.LoadDataAsync(e.Connection.UserId))?.Name?.FixForTelegram("_") ?? "user is null!!"}) داره میاد و گروه تفصیلی میفرسته به هاست.");
                         }
 
-                        respondStack = await DalTafsilGroup.SaveAsync(e.Connection.DepId, e.Connection.HashId,
+                        respondStack = await Initializer.Dal.DalTafsilGroup.SaveAsync(e.Connection.DepId, e.Connection.HashId,
                             e.Connection.Source, e.ConnectionData,
                             ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
                         foreach (var x in respondStack)
@@ -209,7 +209,7 @@ namespace Server.Core.Connection.Dal
                     return ret.AddError("Connection Is Disposed!");
 
                 line = 41;
-                var lst = await DalTafsilGroup.GetAllAsync(connection.DepId, lastSync, connection.cancellationToken);
+                var lst = await Initializer.Dal.DalTafsilGroup.GetAllAsync(connection.DepId, lastSync, connection.cancellationToken);
 
                 line = 5;
                 if (connection.cancellationToken.IsCancellationRequested)
@@ -283,7 +283,7 @@ namespace Server.Core.Connection.Dal
                     return ret.AddInformation($"Source({connection.Source}) is != accouting");
 
                 line = 2;
-                List<Guid> ids = await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.TafsilGroup_NN, connection.cancellationToken);
+                List<Guid> ids = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.TafsilGroup_NN, connection.cancellationToken);
 
                 line = 3;
 
@@ -305,7 +305,7 @@ namespace Server.Core.Connection.Dal
 
                         line = 7;
                         // A Guid with no stored group is skipped without adding an error.
-                        var tafsil = await DalTafsilGroup.GetAsync(connection.DepId, entityDeliveryGuid);
+                        var tafsil = await Initializer.Dal.DalTafsilGroup.GetAsync(connection.DepId, entityDeliveryGuid);
                         line = 8;
                         if (tafsil != null)
                         {

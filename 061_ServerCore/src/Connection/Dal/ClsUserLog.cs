@@ -83,7 +83,7 @@ namespace Server.Core.Connection.Dal
                     tokenTimeOut.CancelAfter(timeOut);
 
                     line = 5;
-                    var tst = await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.CashierLog, connection.cancellationToken);
+                    var tst = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.CashierLog, connection.cancellationToken);
 
                     if (connection.cancellationToken.IsCancellationRequested)
                     {
@@ -111,7 +111,7 @@ namespace Server.Core.Connection.Dal
                             return ret;
                         }
 
-                        var log = await UserLog.GetAsync(p, connection.DepId);
+                        var log = await Initializer.Dal.UserLog.GetAsync(p, connection.DepId);
 
                         if (log == null)
                         {
@@ -196,7 +196,7 @@ namespace Server.Core.Connection.Dal
                     {
                         line = 4;
 
-                        ret = await UserLog.SaveAsync(e.Connection.DepId,
+                        ret = await Initializer.Dal.UserLog.SaveAsync(e.Connection.DepId,
                             e.Connection.HashId,
                             e.Connection.Source,
                             e.ConnectionData,
@@ -354,7 +354,7 @@ namespace Server.Core.Connection.Dal
                         // unconfirmed log is still not-sent and gets picked up again by
                         // SendUnSent.
                         log.ServerStatus = ServerStatusForClient.SavedAndSent;
-                        await UserLog.SaveAsync(connection.DepId, connection.HashId, connection.Source, new List<WebCashierLog> { log }, connection.cancellationToken);
+                        await Initializer.Dal.UserLog.SaveAsync(connection.DepId, connection.HashId, connection.Source, new List<WebCashierLog> { log }, connection.cancellationToken);
                     }
 
                     #endregion

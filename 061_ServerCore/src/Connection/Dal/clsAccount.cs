@@ -67,7 +67,7 @@ namespace Server.Core.Connection.Dal
                         line = 4;
                         // The connection's token cancels the save; a cancellation returns silently
                         // without any response to the client.
-                        ret = await Account.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.Connection.Source, e.ConnectionData, ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
+                        ret = await Initializer.Dal.Account.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.Connection.Source, e.ConnectionData, ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
                         line = 5;
                         // Each result is stamped with the request's partition so the client can
                         // match the response to what it sent.
@@ -190,7 +190,7 @@ namespace Server.Core.Connection.Dal
                 // Keeps every partition already synced so that later passes send only partitions
                 // that appeared meanwhile; the loop ends when a new query brings nothing unseen.
                 var totalPartitions = new List<short>();
-                List<short> partitions = await Account.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
+                List<short> partitions = await Initializer.Dal.Account.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                 if (partitions != null && partitions.Any())
                 {
                     totalPartitions.AddRange(partitions);
@@ -215,7 +215,7 @@ namespace Server.Core.Connection.Dal
                         if (connection == null || connection.IsDisposed)
                             return ret;
 
-                        partitions = await Account.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
+                        partitions = await Initializer.Dal.Account.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                         line = 23;
                         partitions = partitions?.Where(x => !totalPartitions.Contains(x)).ToList();
                         line = 24;
@@ -295,7 +295,7 @@ namespace Server.Core.Connection.Dal
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                var data = await Account.GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken);
+                var data = await Initializer.Dal.Account.GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken);
 
                 var dataForSend = data;
                 // The waiter is created before the packet is sent so the client's sync-done reply
@@ -368,7 +368,7 @@ namespace Server.Core.Connection.Dal
                     return ret.AddInformation(string.Format("source({0}) is not accounting or version({1}) is less than 10", connection.Source, connection.Version));
 
                 line = 1;
-                var Guids = await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Accounting, pCancellationToken: connection.cancellationToken);
+                var Guids = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Accounting, pCancellationToken: connection.cancellationToken);
                 line = 2;
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
@@ -380,7 +380,7 @@ namespace Server.Core.Connection.Dal
                     if (connection.cancellationToken.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
                     line = 6;
-                    var order = await Account.GetAsync(item, connection.DepId);
+                    var order = await Initializer.Dal.Account.GetAsync(item, connection.DepId);
                     line = 7;
                     if (order != null)
                     {
@@ -420,7 +420,7 @@ namespace Server.Core.Connection.Dal
                     return ret;
                 List<Task<ReturnedSaveFuncInfo>> tasks = new List<Task<ReturnedSaveFuncInfo>>();
 
-                var Guids = await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Accounting, pCancellationToken: connection.cancellationToken);
+                var Guids = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Accounting, pCancellationToken: connection.cancellationToken);
 
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
@@ -433,13 +433,13 @@ namespace Server.Core.Connection.Dal
                 {
                     if (connection?.IsDisposed != false || connection.cancellationToken.IsCancellationRequested || connection.DepId <= 0)
                         return ret.AddErrorTokenIsCancelled();
-                    var accountTemp = await Account.GetAsync(item, connection.DepId);
+                    var accountTemp = await Initializer.Dal.Account.GetAsync(item, connection.DepId);
                     var account = accountTemp;
                     if (account == null)
                     {
                         // A delivery status whose account is gone is deleted, so it will not be
                         // retried forever.
-                        await DalEntitiesDeliveryStatus.DeleteAsync(connection.DepId, EntityPart.Accounting, item);
+                        await Initializer.Dal.DalEntitiesDeliveryStatus.DeleteAsync(connection.DepId, EntityPart.Accounting, item);
                         if (connection?.IsDisposed == false && !connection.cancellationToken.IsCancellationRequested && connection.DepId > 0)
                             continue;
                         return ret.AddErrorTokenIsCancelled();

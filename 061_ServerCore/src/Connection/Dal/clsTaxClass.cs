@@ -85,7 +85,7 @@ namespace Server.Core.Connection.Dal
                             // The cancellation token comes from the live connection for this id.
                             // If it is cancelled, the catch below leaves list empty and isSaved
                             // true, so no failure entry is added.
-                            list = await TaxClass.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.Connection.Source, e.ConnectionData,
+                            list = await Initializer.Dal.TaxClass.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.Connection.Source, e.ConnectionData,
                                 ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
 
                             // Each response is stamped with the incoming PartitionId so the client
@@ -244,7 +244,7 @@ namespace Server.Core.Connection.Dal
                 // The first partition list is remembered in totalPartitions. Later passes keep
                 // only partitions missing from that first list, and the loop ends once a pass
                 // finds none.
-                var partitions = await TaxClass.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
+                var partitions = await Initializer.Dal.TaxClass.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                 if (partitions == null || !partitions.Any())
                     return ret;
 
@@ -275,7 +275,7 @@ namespace Server.Core.Connection.Dal
 
 
                     if (connection == null || connection.IsDisposed) return ret;
-                    partitions = await TaxClass.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
+                    partitions = await Initializer.Dal.TaxClass.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
 
                     partitions = partitions?.Where(x => !totalPartitions.Contains(x))?.ToList();
                 }
@@ -372,7 +372,7 @@ namespace Server.Core.Connection.Dal
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                var lst = await TaxClass.GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken);
+                var lst = await Initializer.Dal.TaxClass.GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken);
                 // The waiter is created before the packet is sent so that a quick sync-done reply
                 // from the client cannot be missed. 5 * 60000 gives 300000 ms.
                 using (var waiter = new PacketParser.TransferLayer.SyncDoneWaiter(connection.ContextGuid, connection.HashId, partition,
@@ -453,7 +453,7 @@ namespace Server.Core.Connection.Dal
                         return ret.AddInformation($"source({connection.Source}) is not accounting or version({connection.Version}) is less than 17");
                     }
 
-                    var sends = await DalEntitiesDeliveryStatus
+                    var sends = await Initializer.Dal.DalEntitiesDeliveryStatus
                                 .GetAllNotSentAsync(connection.DepId, EntityPart.Tax, connection.cancellationToken);
 
 
@@ -472,7 +472,7 @@ namespace Server.Core.Connection.Dal
 
                         // Records are sent one at a time and awaited in order. A Guid whose record
                         // no longer exists is skipped.
-                        var data = await TaxClass.GetAsync(item, connection.DepId);
+                        var data = await Initializer.Dal.TaxClass.GetAsync(item, connection.DepId);
                         if (data != null)
                             await connection.SendPacketAsync(
                                     WebTax.GenerateSaveRequest(new List<WebTax>() { data }, 0),
@@ -512,7 +512,7 @@ namespace Server.Core.Connection.Dal
 
                     List<Task<ReturnedSaveFuncInfo>> tasks = new List<Task<ReturnedSaveFuncInfo>>();
 
-                    var sends = await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Tax, connection.cancellationToken);
+                    var sends = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Tax, connection.cancellationToken);
                     if (connection.cancellationToken.IsCancellationRequested)
                     {
                         return ret.AddErrorTokenIsCancelled();
@@ -538,13 +538,13 @@ namespace Server.Core.Connection.Dal
 
 
 
-                        var coupon = await TaxClass.GetAsync(item, connection.DepId);
+                        var coupon = await Initializer.Dal.TaxClass.GetAsync(item, connection.DepId);
 
                         // A delivery entry whose record is gone is deleted, so it is not picked up
                         // again on the next resend.
                         if (coupon == null)
                         {
-                            await DalEntitiesDeliveryStatus
+                            await Initializer.Dal.DalEntitiesDeliveryStatus
                                 .DeleteAsync(connection.DepId, EntityPart.Tax, item);
 
                             // After the delete the loop continues only while the connection is
