@@ -1,4 +1,3 @@
-using ClsDAL;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using System;

@@ -5,7 +5,6 @@ namespace BridaDor.bussiness
 
     using Server.Core;
 
-    using WebHesab;
     using WebHesabDAL;
 
     using System;

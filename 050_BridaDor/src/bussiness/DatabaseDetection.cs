@@ -1,5 +1,4 @@
 using PacketParser.Entities;
-using PacketParser.Utilities;
 using System;
 using System.Text.RegularExpressions;
 
