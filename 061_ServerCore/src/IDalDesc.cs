@@ -7,7 +7,7 @@ public interface IDalDesc
     /// <summary>
     /// The branch comes from the connection object instead of a depId argument.
     /// </summary>
-    Task<IEnumerable<WebDesc>> GetAllAsync(IClsConnectionData connection, short partition);
+    Task<IEnumerable<WebDesc>> GetAllAsync(IClsConnectionData connection, short partition = 0);
     /// <summary>
     /// Looks up by guid alone, with no branch argument.
     /// </summary>

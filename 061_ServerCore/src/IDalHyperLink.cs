@@ -22,7 +22,7 @@ namespace Server.Core
         /// <summary>
         /// Returns rows changed after the given time.
         /// </summary>
-        Task<IEnumerable<WebHyperLink>> GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken);
+        Task<IEnumerable<WebHyperLink>> GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken = default);
 
     }
 }

@@ -19,6 +19,15 @@ namespace PacketParser.TransferLayer
         private CancellationToken Token { get; set; }
         private EntityPart EntityPart { get; set; }
         private TaskCompletionSource<bool> TaskCompletion = new TaskCompletionSource<bool>();
+        /// <summary>The same wait, for a connection of the given context.</summary>
+        public GetDeleteResponsePacket(long hashId, int partitionId, int timeOut, CancellationToken token, EntityPart entityPart, string contextGuid)
+            : this(hashId, partitionId, timeOut, token, entityPart)
+        {
+            ContextGuid = contextGuid;
+        }
+
+        public string ContextGuid { get; private set; }
+
         public GetDeleteResponsePacket(long hashId, int partitionId, int timeOut, CancellationToken token, EntityPart entityPart)
         {
             HashId = hashId;

@@ -237,7 +237,7 @@ namespace Server.Core.Connection.Dal
                             ret.AddReturnedValue(ReturnedState.Error, "connection is disposed");
                             return ret;
                         }
-                        ret.AddReturnedValue(await Sync.SaveSyncedAsync(0, EntityPart.CusTitle, start, connection));
+                        ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync(0, EntityPart.CusTitle, start, connection));
                     }
                 }
                 catch (Exception err)

@@ -412,7 +412,7 @@ namespace Server.Core.Connection.Dal
                         // The timestamp taken before GetAllAsync is passed here, not the time of
                         // completion. Changes made while the partition was being sent therefore
                         // fall after the recorded time.
-                        ret.AddReturnedValue(await Sync.SaveSyncedAsync(partition, EntityPart.Kol, last, connection));
+                        ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync(partition, EntityPart.Kol, last, connection));
                     }
                 }
 

@@ -277,7 +277,7 @@ namespace Server.Core.Connection.Dal
                             return ret;
 
                         ret.AddReturnedValue(
-                            await Sync.SaveSyncedAsync(0, EntityPart.Sanad, DateTime.Now, connection));
+                            await Initializer.Dal.Sync.SaveSyncedAsync(0, EntityPart.Sanad, DateTime.Now, connection));
                     }
                 }
                 catch (Exception ex)

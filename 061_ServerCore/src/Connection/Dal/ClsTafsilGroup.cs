@@ -196,7 +196,7 @@ namespace Server.Core.Connection.Dal
 
                 // Only groups changed since the last recorded sync time for this connection are
                 // read.
-                var lastSync = await Sync.GetLastSyncTime(connection.HashId, EntityPart.TafsilGroup_NN, 0, connection.cancellationToken);
+                var lastSync = await Initializer.Dal.Sync.GetLastSyncTime(connection.HashId, EntityPart.TafsilGroup_NN, 0, connection.cancellationToken);
 
                 line = 3;
                 // The timestamp is taken before the groups are read, and it is stored as the new
@@ -239,7 +239,7 @@ namespace Server.Core.Connection.Dal
                             return ret.AddError("waiter.WaitForSyncDonePacket timeOut!");
 
                         line = 14;
-                        ret.AddReturnedValue(await Sync.SaveSyncedAsync(0, EntityPart.TafsilGroup_NN, syncing, connection));
+                        ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync(0, EntityPart.TafsilGroup_NN, syncing, connection));
                     }
                 }
             }

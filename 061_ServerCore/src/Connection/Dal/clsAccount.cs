@@ -327,7 +327,7 @@ namespace Server.Core.Connection.Dal
                             return ret.AddErrorTokenIsCancelled();
                         line = 45;
                         ret.throwExceptionIfError();
-                        ret.AddReturnedValue(await Sync.SaveSyncedAsync(partition, EntityPart.Accounting, syncing, connection));
+                        ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync(partition, EntityPart.Accounting, syncing, connection));
                     }
                 }
 

@@ -312,7 +312,7 @@ namespace Server.Core.Connection.Dal
                         }
                         else
 
-                            ret.AddReturnedValue(await Sync.SaveSyncedAsync(partition, EntityPart.WebAghsatMGroup, syncing, connection));
+                            ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync(partition, EntityPart.WebAghsatMGroup, syncing, connection));
                     }
                 }
                 catch (OperationCanceledException)

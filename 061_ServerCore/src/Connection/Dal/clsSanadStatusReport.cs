@@ -316,7 +316,7 @@ namespace Server.Core.Connection.Dal
                 // The waiter is created before the packet is sent so a fast sync-done reply from
                 // the client is not missed.
                 using (SyncDoneWaiter waiter = new SyncDoneWaiter(connection.ContextGuid, connection.HashId,
-                           partition, EntityPart.SanadStatusReport, cancellation: connection.cancellationToken))
+                           partition, EntityPart.SanadStatusReport, cancellationToken: connection.cancellationToken))
                 {
                     if (lst?.Any() == true)
                     {

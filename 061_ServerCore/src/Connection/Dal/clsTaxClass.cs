@@ -402,7 +402,7 @@ namespace Server.Core.Connection.Dal
                             ret.throwExceptionIfError();
 
                             ret.AddReturnedValue(
-                                await Sync.SaveSyncedAsync(partition, EntityPart.Tax, syncing, connection),
+                                await Initializer.Dal.Sync.SaveSyncedAsync(partition, EntityPart.Tax, syncing, connection),
                                 ReturnedState.OK);
 
 

@@ -190,7 +190,7 @@ namespace Server.Core.Connection.Dal.Cheque
                 // A failure on a cancelled or null connection is only logged as a warning, not
                 // recorded as a web error.
                 if (connection?.cancellationToken.IsCancellationRequested != false)
-                    Log.Warning(q, "");
+                    Serilog.Log.Warning(q, "");
                 else
                     WebErrorLog.Instance.StartLog(q, "", "SendUnsent", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\Server.Core\\Connection\\Dal\\Cheque\\ChequeMOperation.cs", 152);
                 ret.AddReturnedValue(q, "", "SendUnsent", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\Server.Core\\Connection\\Dal\\Cheque\\ChequeMOperation.cs", 153);

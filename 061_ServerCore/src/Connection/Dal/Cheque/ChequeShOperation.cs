@@ -137,7 +137,7 @@ namespace Server.Core.Connection.Dal.Cheque
                     // logged only as a warning, since it probably comes from the cancellation.
                     if (connection?.cancellationToken.IsCancellationRequested ?? true)
                     {
-                        Log.Warning(ex, "");
+                        Serilog.Log.Warning(ex, "");
                     }
                     else
                     {

@@ -82,6 +82,13 @@ namespace PacketParser.TransferLayer.Waiters.Accounting.Hesab
             }
         }
 
+        /// <summary>Waits as WaitForDelivery(), for the given time.</summary>
+        public Task<ReturnedSaveFuncInfoWithValue<Entities.WebDelivery>> WaitForDelivery(int timeOutMiliSeconds)
+        {
+            TimeOutMiliSeconds = timeOutMiliSeconds;
+            return WaitForDelivery();
+        }
+
         public async Task<ReturnedSaveFuncInfoWithValue<Entities.WebDelivery>> WaitForDelivery()
         {
             ReturnedSaveFuncInfoWithValue<Entities.WebDelivery> ret
