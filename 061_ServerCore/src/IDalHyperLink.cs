@@ -1,4 +1,3 @@
-using PacketParser.Classes.WebServices;
 using PacketParser.Entities;
 using System;
 using System.Collections.Generic;
@@ -23,7 +22,7 @@ namespace Server.Core
         /// <summary>
         /// Returns rows changed after the given time.
         /// </summary>
-        Task<IEnumerable<WebHyperLink>> GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken);
+        Task<IEnumerable<WebHyperLink>> GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken = default);
 
     }
 }

@@ -204,8 +204,20 @@ namespace PacketParser.Entities
         CheckUserPass = 36,
         DeviceReplaced = 37,
         ServerSetManually = 38,
-
-
+        // Members the main server (Server.Core) names.
+        ActivationIsNotConfirmed,
+        DbTypeMismatch,
+        DepartmentIsDeleted,
+        DuplicateLogin,
+        InvalidCustomer,
+        IpRestricted,
+        NoPermitionForTalk,
+        PackageIsExpired,
+        Timeout,
+        UserExprie,
+        UserIsDeleted,
+        UserIsNotAssigned,
+        VersionError
     }
 
 
@@ -697,6 +709,124 @@ namespace PacketParser.Entities
         [PersianName("ترازو")]
         [TelegramName("⚖️⚖️#Scale⚖️⚖️")]
         Scale = 232,
+        // Members the main server (Server.Core) names.
+        AccApp,
+        AccControl,
+        AccountingClosing,
+        AccountingDesktop,
+        AccountingMiddleWare,
+        AccountingOwner,
+        AccountingPlatform,
+        AccountingSoftware,
+        Accounting_API,
+        Accounting_PreDelete,
+        Acounting,
+        AdminPanel,
+        AdminWebSite,
+        Agent,
+        AndroidCommerce,
+        Any,
+        AppAccounting,
+        AppAccountingLocal,
+        AppLocal,
+        AppLocalUltimateTaxi,
+        AppSpecific,
+        AtlantisApp,
+        Attendance,
+        AttendanceMobileUser,
+        AttendanceUser,
+        BackOffice,
+        BackOfficeAPK300,
+        BackOfficeApk,
+        BackOfficeV2,
+        BourseVisitor,
+        CAST,
+        CallCenter,
+        CellTable,
+        ClientClient,
+        ClientSoftware,
+        ClientWebSite,
+        ClientexAccounting,
+        ClinetSender,
+        Commerce,
+        Copy_Paste,
+        Custom,
+        CustomerApp,
+        Daschboard,
+        DataBaseBackup,
+        Delivery,
+        DepartemanCoding,
+        DesktopClient,
+        FromHavale,
+        FromWebApp,
+        General,
+        Hesab,
+        Hesabdari40,
+        HesabdariLocal,
+        Indexforce,
+        InternetInquery,
+        Ios,
+        IxrivanClient,
+        LiDoApk,
+        MandyAndFriends,
+        MapSpeedUp,
+        MobileApp,
+        MyHesab,
+        ObserverSpecial,
+        Omdeh,
+        Petty,
+        Portal,
+        Pos,
+        PosMobile,
+        PosWeb,
+        Provider,
+        Proxy,
+        Release,
+        Rest,
+        SabteSefareshForushAniLaptop,
+        SabteSefareshForushAppForMobile,
+        SabteSefareshForushAppForPc,
+        SalesDelivery,
+        SalesLoadFactor,
+        SalesPeysk,
+        SalesReception,
+        SamaneServer,
+        SamatSrv,
+        ServiceHost,
+        ShadVip2,
+        Sma,
+        StartClient,
+        Stock,
+        SwitchPlus,
+        TafsiliEbtedaReport,
+        TaxGateway,
+        TaxHelper,
+        Taxinvoice,
+        TestApp,
+        Trader,
+        Unknown,
+        WebAdmin,
+        WebAledDarbari,
+        WebApp,
+        WebClient,
+        WebDevice,
+        WebMapMereshak,
+        WebServiceWeb,
+        Webservice,
+        WinPoint6,
+        Windows,
+        WooCommerce,
+        WooCommerceWordpress,
+        WordPressPishkhan,
+        WorkFlow,
+        X1Shop,
+        XmlConnection,
+        hesabres,
+        hotelsite,
+        terminal,
+        wordpress,
+        xPexAccounting,
+        xPexAccounting_2
     }
     public enum EnumConnectionType : short
     {
@@ -763,7 +893,9 @@ namespace PacketParser.Entities
     public enum EncryptionType
     {
         None,
-        Custom
+        Custom,
+        // The server decrypts and encrypts every packet of the connection with its AES key.
+        Full
     }
     public enum EnCheckPrintCallerForm : short
     {
@@ -1261,6 +1393,41 @@ namespace PacketParser.Entities
         // Parts whose rows the report's refresh marks modified (accounts, cashiers).
         Account = 205,
         Cashier = 206,
+        // Members the main server (Server.Core) names.
+        A03_1_Reception,
+        Accounting,
+        AttendaceLogOnPerson,
+        CusTitle,
+        DiscountCoupon,
+        Dsc,
+        FileInfo,
+        Part102,
+        Part59,
+        Product_ProductGroup,
+        Serial,
+        TafsilGroup_NN,
+        UserAccount,
+        WEB_HesabNote,
+        WebAghsatMGroup,
+        WebEntitySync,
+        WebMoein,
+        WebPardakht,
+        WebSanadPrint,
+        WebTicket,
+        WebTicketDet,
+        candidate_type,
+        chat_avatar,
+        chat_avatar_grouping,
+        chat_message_scope,
+        chat_message_type,
+        deliveries,
+        kind_of_user_type,
+        kol_Moein_Tafsil,
+        latest_preoffers_property_listing,
+        offers_property_listing,
+        offers_type,
+        order_type,
+        rent_type
     }
 
     public enum EnServerMessageInstruction
@@ -1280,7 +1447,16 @@ namespace PacketParser.Entities
         InvalidMessageFormat,
         EncryptionRequest,
         // Everything from ServerMessage on is data for Received, not a system message.
-        ServerMessage
+        ServerMessage,
+        // The names the main server's ServerFactory (Server.Core) gives the same messages.
+        None = none,
+        AgreeToPing = ping,
+        RecievePong = pongExists,
+        Pingback = pongNotExists,
+        RecievePublicKey = publicKey,
+        RecieveSymmetricKey = EncryptionRequest,
+        CommSett = setting,
+        RecieveSymmetricKeyResponse = IsSecured
     }
 
     public enum EnKardexType
@@ -1307,6 +1483,8 @@ namespace PacketParser.Entities
     {
         Verified,
         NotVerified,
+        // Members the main server (Server.Core) names.
+        WaitingForVerifycation
     }
     public enum EnBKWebService : short
     {

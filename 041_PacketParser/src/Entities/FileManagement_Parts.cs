@@ -71,6 +71,14 @@ namespace PacketParser.Entities
         POS_ACCOUNTING = 45,
         TTMS = 46,
         Internet_Update = 47,
-
+        // Members the main server (Server.Core) names.
+        WebAccInfoLogo = 48,
+        WebAccInfoPic = 49,
+        WebFileInfo = 50,
+        WebPaymentRecord = 51,
+        WebPrdGroup = 52,
+        WebProduct = 53,
+        WebProductPic = 54,
+        WebScale = 55,
     }
 }

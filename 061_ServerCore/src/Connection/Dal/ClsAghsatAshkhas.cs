@@ -2,11 +2,8 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Interfaces;
 using PacketParser.LogPacket;
-using PacketParser.Stream;
 using PacketParser.TransferLayer;
-using Server.Core.Assistance.Initializer.Dal;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -429,7 +426,7 @@ namespace Server.Core.Connection.Dal
             using var monitor = new JaegerMonitor();
             try
             {
-                var ids = await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.AghsatAshkhas, connection.cancellationToken);
+                var ids = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.AghsatAshkhas, connection.cancellationToken);
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 

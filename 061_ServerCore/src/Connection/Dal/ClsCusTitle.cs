@@ -1,13 +1,8 @@
-using Server.Core.Assistance.Dal;
-using Server.Core.Assistance.Initializer.Dal;
-using Server.Core.Assistance.Initializer.ServerSide;
-using Server.Core.Connection.Web;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
-using PacketParser.Sp.Hamdasti;
 using PacketParser.TransferLayer;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using Serilog;
@@ -18,7 +13,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using WebSmsStandard.Punishment;
 
 namespace Server.Core.Connection.Dal
 {
@@ -77,7 +71,7 @@ namespace Server.Core.Connection.Dal
                     var saveSuccessfuly = true;
                     try
                     {
-                        ret1 = await CusTitle.SaveAsync(e.Connection.DepId,
+                        ret1 = await Initializer.Dal.CusTitle.SaveAsync(e.Connection.DepId,
                                                         e.Connection.HashId,
                                                         e.Connection.Source,
                                                         e.ConnectionData.AsEnumerable(),
@@ -197,7 +191,7 @@ namespace Server.Core.Connection.Dal
                     // picked up again next sync.
                     var start = DateTime.Now;
                     line = 5;
-                    var syncData = await CusTitle.GetAll(connection.DepId,
+                    var syncData = await Initializer.Dal.CusTitle.GetAll(connection.DepId,
                                                            syncInfo.CustomerTitle,
                                                            connection.cancellationToken);
                     line = 6;
@@ -243,7 +237,7 @@ namespace Server.Core.Connection.Dal
                             ret.AddReturnedValue(ReturnedState.Error, "connection is disposed");
                             return ret;
                         }
-                        ret.AddReturnedValue(await Sync.SaveSyncedAsync(0, EntityPart.CusTitle, start, connection));
+                        ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync(0, EntityPart.CusTitle, start, connection));
                     }
                 }
                 catch (Exception err)

@@ -1,5 +1,3 @@
-using Server.Core.Assistance.ADO;
-using Server.Core.Assistance.Initializer.Dal;
 
 using System;
 using System.Threading.Tasks;
@@ -329,7 +327,7 @@ namespace Server.Core.Connection.Dal
                         return ret.AddInformation($"source({connection.Source}) is != accounting");
 
                     var lstNotDelivered =
-                        await DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId,
+                        await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId,
                             EntityPart.ProductVahed, connection.cancellationToken);
                     if (lstNotDelivered == null || !lstNotDelivered.Any())
                         return ret;

@@ -7,7 +7,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
-using Server.Core.Assistance.Initializer.Dal;
 
 namespace Server.Core.Connection.Dal
 {
@@ -313,7 +312,7 @@ namespace Server.Core.Connection.Dal
                         }
                         else
 
-                            ret.AddReturnedValue(await Sync.SaveSyncedAsync(partition, EntityPart.WebAghsatMGroup, syncing, connection));
+                            ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync(partition, EntityPart.WebAghsatMGroup, syncing, connection));
                     }
                 }
                 catch (OperationCanceledException)

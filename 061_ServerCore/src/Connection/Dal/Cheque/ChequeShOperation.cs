@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Assistance;
-using PacketParser.BaseClasses;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
@@ -138,7 +137,7 @@ namespace Server.Core.Connection.Dal.Cheque
                     // logged only as a warning, since it probably comes from the cancellation.
                     if (connection?.cancellationToken.IsCancellationRequested ?? true)
                     {
-                        Log.Warning(ex, "");
+                        Serilog.Log.Warning(ex, "");
                     }
                     else
                     {
