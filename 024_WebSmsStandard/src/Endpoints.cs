@@ -8,12 +8,14 @@ namespace WebSmsStandard
         /// </summary>
         public class Galtemex
         {
-            const string root = "http://sms-gateway.example/sms/";
-            public const string SendSmsV1 = root + "Galtemex/SendSms/";
-            public const string SendSmsV2 = root + "Galtemex/SendSmsV2/";
-            public const string GetCredit = root + "Galtemex/GetCredit/";
-            public const string GetDelivery = root + "Galtemex/GetDelivery/";
-            public const string GetAllDeliveries = root + "Galtemex/GetallDeliveries";
+            /// <summary>The provider's address: the setting WEBSMS_API_URL, else the address the code names.</summary>
+            public static string Root { get; set; } = System.Environment.GetEnvironmentVariable("WEBSMS_API_URL") ?? "http://sms-gateway.example/sms/";
+            public static string SendSmsV1 => Root + "Galtemex/SendSms/";
+            public static string SendSmsV2 => Root + "Galtemex/SendSmsV2/";
+            public static string SendSmsV3 => Root + "Galtemex/SendSmsV3/";
+            public static string GetCredit => Root + "Galtemex/GetCredit/";
+            public static string GetDelivery => Root + "Galtemex/GetDelivery/";
+            public static string GetAllDeliveries => Root + "Galtemex/GetallDeliveries";
         }
     }
 }

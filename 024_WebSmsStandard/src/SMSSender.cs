@@ -177,7 +177,7 @@ namespace WebSmsStandard
                     try
                     {
                         line = 8;
-                        const string url = "http://webservice.sms-gateway.example/sms/Galtemex/SendSmsV2/";
+                        var url = Endpoints.Galtemex.SendSmsV2;
 
                         try
                         {
@@ -277,7 +277,7 @@ namespace WebSmsStandard
                                     new KeyValuePair<string, string>("Domain", Domain)
                                 });
                             line = 10;
-                            var res = await client.PostAsync("http://webservice.sms-gateway.example/sms/Galtemex/GetCredit/", content);
+                            var res = await client.PostAsync(Endpoints.Galtemex.GetCredit, content);
                             line = 11;
                             if (res.IsSuccessStatusCode)
                             {
@@ -349,7 +349,7 @@ namespace WebSmsStandard
                                     new KeyValuePair<string, string>("LineNumber", lineNumber)
                                 });
                             line = 10;
-                            var res = await client.PostAsync("http://webservice.sms-gateway.example/sms/Galtemex/GetDelivery/", content);
+                            var res = await client.PostAsync(Endpoints.Galtemex.GetDelivery, content);
                             line = 11;
                             if (res.IsSuccessStatusCode)
                             {

@@ -79,3 +79,41 @@ namespace GSMWorkerService.Tests
         }
     }
 }
+
+namespace GSMWorkerService.Tests
+{
+    /// <summary>The web SMS provider's client (024) against a provider the test plays on loopback.</summary>
+    public class WebProviderClientTests
+    {
+        [Fact]
+        public async Task AMessageIsPostedToTheProviderAndItsIdsAreRead()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            using var provider = new HttpListener();
+            provider.Prefixes.Add($"http://127.0.0.1:{port}/sms/");
+            provider.Start();
+            string path = null, body = null;
+            var serving = Task.Run(async () =>
+            {
+                var ctx = await provider.GetContextAsync();
+                path = ctx.Request.Url.AbsolutePath;
+                body = await new System.IO.StreamReader(ctx.Request.InputStream).ReadToEndAsync();
+                var answer = Encoding.UTF8.GetBytes("{\"Message\":1,\"Result\":[4711,4712]}");
+                ctx.Response.ContentType = "application/json";
+                await ctx.Response.OutputStream.WriteAsync(answer, 0, answer.Length);
+                ctx.Response.Close();
+            });
+            WebSmsStandard.Endpoints.Galtemex.Root = $"http://127.0.0.1:{port}/sms/";
+
+            var ids = await WebSmsStandard.SmsSender.SendSmsAsync("user", "pass", "example", "salam", "09121111111,09122222222", "3000");
+
+            await serving;
+            Assert.Equal("/sms/Galtemex/SendSmsV2/", path);
+            Assert.Contains("09122222222", body);
+            Assert.Equal(new long[] { 4711, 4712 }, ids);
+        }
+    }
+}

@@ -149,7 +149,7 @@ namespace WebSmsStandard
                 HttpResponseMessage response;
                 try
                 {
-                    response = await PacketParser.HttpHelpers.PostStreamAsync(model, @"http://old.sms-provider.example/sms/Galtemex/SendSmsV3/");
+                    response = await PacketParser.HttpHelpers.PostStreamAsync(model, Endpoints.Galtemex.SendSmsV3);
                 }
                 catch (TaskCanceledException)
                 {
@@ -161,7 +161,7 @@ namespace WebSmsStandard
                 }
                 catch (HttpRequestException ex)
                 {
-                    PacketParser.Entities.WebErrorLog.Instance.StartLog(ex, @"method2//EndPoint:http://old.sms-provider.example/sms/Galtemex/SendSmsV3/");
+                    PacketParser.Entities.WebErrorLog.Instance.StartLog(ex, "method2//EndPoint:" + Endpoints.Galtemex.SendSmsV3);
                     return new long[] { -110L };
                 }
                 catch (Exception ex)
@@ -235,7 +235,7 @@ namespace WebSmsStandard
                 HttpResponseMessage response;
                 try
                 {
-                    response = await PacketParser.HttpHelpers.PostStreamAsync(model, @"http://old.sms-provider.example/sms/Galtemex/SendSms/");
+                    response = await PacketParser.HttpHelpers.PostStreamAsync(model, Endpoints.Galtemex.SendSmsV1);
                 }
                 catch (TaskCanceledException)
                 {
@@ -247,7 +247,7 @@ namespace WebSmsStandard
                 }
                 catch (HttpRequestException ex)
                 {
-                    PacketParser.Entities.WebErrorLog.Instance.StartLog(ex, @"EndPoint:http://old.sms-provider.example/sms/Galtemex/SendSms/");
+                    PacketParser.Entities.WebErrorLog.Instance.StartLog(ex, "EndPoint:" + Endpoints.Galtemex.SendSmsV1);
                     return new long[] { -110L };
                 }
                 catch (Exception ex)
@@ -307,7 +307,7 @@ namespace WebSmsStandard
                     var content = new StringContent("[" + string.Join(",", smsId) + "]", System.Text.Encoding.UTF8, "application/json");
                     client.DefaultRequestHeaders.Add("ApiKey", ApiKey);
                     line = 10;
-                    var res = await client.PostAsync(@"http://old.sms-provider.example/sms/Galtemex/GetDelivery/", content);
+                    var res = await client.PostAsync(Endpoints.Galtemex.GetDelivery, content);
                     line = 11;
                     if (res.IsSuccessStatusCode)
                     {
