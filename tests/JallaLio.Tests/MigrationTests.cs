@@ -83,9 +83,71 @@ namespace JallaLio.Tests
             }
         }
 
+        /// <summary>
+        /// Both contexts migrate one database: the ticket tables the Global model maps (which the
+        /// ticket repositories query) are created by the two contexts' steps, read from their
+        /// operations in order (raw SQL aside), with every column the model maps. The tree's steps
+        /// create only part of the two models' other tables (the first Acc step's Up() and many later
+        /// steps are not in it).
+        /// </summary>
+        [Fact]
+        public void Acc_and_Global_migrations_together_create_the_ticket_tables_and_columns_the_Global_model_maps()
+        {
+            var tables = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+            var mapped = new List<(string Table, string Column)>();
+            foreach (var name in new[] { "Acc", "Global" })
+                using (var context = ModelTests.Create(name))
+                {
+                    var assembly = context.GetService<IMigrationsAssembly>();
+                    foreach (var type in assembly.Migrations.Values)
+                        foreach (var operation in UpOperations(assembly.CreateMigration(type, "SqlServer")))
+                            Apply(tables, operation);
+                    mapped.AddRange(context.Model.GetEntityTypes().Where(e => e.GetTableName() != null)
+                        .SelectMany(e => e.GetProperties().Select(p => (e.GetTableName(), p.GetColumnName()))));
+                }
+
+            var tickets = mapped.Where(c => c.Table.StartsWith("Global_Ticket")).ToList();
+            Assert.Equal(4, tickets.Select(c => c.Table).Distinct().Count());
+            var missing = tickets.Where(c => !tables.TryGetValue(c.Table, out var columns) || !columns.Contains(c.Column))
+                .Select(c => c.Table + "." + c.Column).ToList();
+            Assert.True(missing.Count == 0, "Mapped but created by no step: " + string.Join(", ", missing));
+        }
+
+        /// <summary>
+        /// A step's operations as its Up() builds them; a step that reads a SQL script from the
+        /// resources (not in the tree) gives the operations built before that read.
+        /// </summary>
+        private static IReadOnlyList<MigrationOperation> UpOperations(Migration migration)
+        {
+            var builder = new MigrationBuilder("Microsoft.EntityFrameworkCore.SqlServer");
+            try
+            {
+                typeof(Migration).GetMethod("Up", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(migration, new object[] { builder });
+            }
+            catch (TargetInvocationException e) when (e.InnerException is System.Resources.MissingManifestResourceException) { }
+            return builder.Operations;
+        }
+
+        private static void Apply(Dictionary<string, HashSet<string>> tables, MigrationOperation operation)
+        {
+            // A step that changes a table no step creates (one of the first step's) changes nothing here.
+            HashSet<string> Columns(string table) => tables.TryGetValue(table, out var c) ? c : new HashSet<string>();
+            switch (operation)
+            {
+                case CreateTableOperation o: tables[o.Name] = new HashSet<string>(o.Columns.Select(c => c.Name), StringComparer.OrdinalIgnoreCase); break;
+                case AddColumnOperation o: Columns(o.Table).Add(o.Name); break;
+                case DropColumnOperation o: Columns(o.Table).Remove(o.Name); break;
+                case RenameColumnOperation o when Columns(o.Table).Remove(o.Name): Columns(o.Table).Add(o.NewName); break;
+                case DropTableOperation o: tables.Remove(o.Name); break;
+                case RenameTableOperation o when o.NewName != null && tables.TryGetValue(o.Name, out var columns):
+                    tables.Remove(o.Name); tables[o.NewName] = columns; break;
+            }
+        }
+
         [Theory]
         [InlineData("20221113112437_Add_SanadStatusReport")]
-        public void Acc_steps_written_from_the_model_add_columns_the_model_maps(string id)
+        [InlineData("20240427122012_Update_Decimal")]
+        public void Acc_steps_add_columns_the_model_maps(string id)
         {
             using (var context = ModelTests.Create("Acc"))
             {
@@ -95,8 +157,9 @@ namespace JallaLio.Tests
                     .SelectMany(e => e.GetProperties().Select(p => (Table: e.GetTableName(), Column: p.GetColumnName())))
                     .ToHashSet();
 
-                var added = migration.UpOperations.OfType<AddColumnOperation>().Select(o => (o.Table, Column: o.Name))
-                    .Concat(migration.UpOperations.OfType<CreateTableOperation>().SelectMany(t => t.Columns.Select(c => (t.Name, Column: c.Name))))
+                var up = UpOperations(migration);
+                var added = up.OfType<AddColumnOperation>().Select(o => (o.Table, Column: o.Name))
+                    .Concat(up.OfType<CreateTableOperation>().SelectMany(t => t.Columns.Select(c => (t.Name, Column: c.Name))))
                     .ToList();
 
                 Assert.NotEmpty(added);
