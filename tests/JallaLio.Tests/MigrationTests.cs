@@ -114,6 +114,44 @@ namespace JallaLio.Tests
         }
 
         /// <summary>
+        /// Replayed in order on one database, a step changes, indexes and keys to only tables that a
+        /// step before it (or the first Acc step, whose Up() the tree lacks but whose Down() drops
+        /// them) or the step itself makes: a piece of another product's schema stops MigrateAsync there.
+        /// </summary>
+        [Theory]
+        [InlineData("20230813153910_Add_Bill_and_Placement")]
+        [InlineData("20260405074352_PhoneBook")]
+        public void Acc_step_touches_only_tables_the_steps_make(string id)
+        {
+            var tables = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+            var unknown = new List<string>();
+            using (var context = ModelTests.Create("Acc"))
+            {
+                var assembly = context.GetService<IMigrationsAssembly>();
+                var first = assembly.CreateMigration(assembly.Migrations.Values.First(), "SqlServer");
+                foreach (var table in first.DownOperations.OfType<DropTableOperation>())
+                    tables[table.Name] = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                foreach (var step in assembly.Migrations.TakeWhile(m => string.CompareOrdinal(m.Key, id) <= 0))
+                    foreach (var operation in UpOperations(assembly.CreateMigration(step.Value, "SqlServer")))
+                    {
+                        var touched = operation switch
+                        {
+                            CreateTableOperation o => o.ForeignKeys.Select(f => f.PrincipalTable).Where(t => t != o.Name),
+                            AddForeignKeyOperation o => new[] { o.Table, o.PrincipalTable },
+                            AddColumnOperation o => new[] { o.Table },
+                            CreateIndexOperation o => new[] { o.Table },
+                            _ => Enumerable.Empty<string>()
+                        };
+                        if (step.Key == id) unknown.AddRange(touched.Where(t => !tables.ContainsKey(t)));
+                        Apply(tables, operation);
+                    }
+                Assert.True(assembly.Migrations.ContainsKey(id));
+            }
+
+            Assert.True(unknown.Count == 0, id + " touches tables no step makes: " + string.Join(", ", unknown.Distinct()));
+        }
+
+        /// <summary>
         /// A step's operations as its Up() builds them; a step that reads a SQL script from the
         /// resources (not in the tree) gives the operations built before that read.
         /// </summary>
