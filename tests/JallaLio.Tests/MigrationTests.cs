@@ -121,6 +121,7 @@ namespace JallaLio.Tests
         [Theory]
         [InlineData("20230813153910_Add_Bill_and_Placement")]
         [InlineData("20260405074352_PhoneBook")]
+        [InlineData("20240814082350_Add_ProfitSum_to_aghsatMGroup")]
         public void Acc_step_touches_only_tables_the_steps_make(string id)
         {
             var tables = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);

@@ -14,7 +14,7 @@ namespace JallaLio.Migrations.Acc_Model
             // non-null column without one.
             migrationBuilder.AddColumn<double>(
                 name: "ProfitSum",
-                table: "aghsatMGroup",
+                table: "Acc_AghsatM_Group",
                 type: "float",
                 nullable: false,
                 defaultValue: 0.0);
@@ -26,7 +26,7 @@ namespace JallaLio.Migrations.Acc_Model
             // Dropping the column discards stored ProfitSum values.
             migrationBuilder.DropColumn(
                 name: "ProfitSum",
-                table: "aghsatMGroup");
+                table: "Acc_AghsatM_Group");
         }
     }
 }
