@@ -27,7 +27,7 @@ namespace Sms_Ban
             FillGrid();
         }
 
-        private void BtnSelectFile_Click(object sender, EventArgs e)
+        private async void BtnSelectFile_Click(object sender, EventArgs e)
         {
             try
             {
@@ -38,9 +38,9 @@ namespace Sms_Ban
                     TbxMessagesFile.Text = openFileDialog1.FileName;
                 }
                 // Rows are appended to MessageList and never cleared, so loading a second file
-                // adds to the rows already shown.
+                // adds to the rows already shown. Each row is written to the outbox as it is read.
                 List<string> msgs = ReadMessagesFromFile(TbxMessagesFile.Text);
-                FillMessageList(msgs);
+                await SaveMessagesAsync(msgs);
                 FillGrid();
             }
             catch (Exception) { throw; }

@@ -1176,7 +1176,7 @@ namespace Sms_Ban.Business
                 smsNetAccount.GsmCrecit = sim.Credit;
                 smsNetAccount.GsmUpdate = DateTime.Now;
                 smsNetAccount.SenderNumber = sim.SimNumber;
-                smsNetAccount.Type = EnSmsSenderType.Device;
+                smsNetAccount.Type = EnSmsSenderType.SmsBan;
                 smsNetAccount.St = 1;
                 smsNetAccount.Title = $"Gsm_{sim.SimOperator}_{sim.SimNumber}";
                 smsNetAccount.Description = "added by gsmProgram";

@@ -9,6 +9,7 @@ namespace Sms_Ban.Business
         Ready,
         SimNotExist,
         ModemNotConnect,
-        ModemNotReady
+        ModemNotReady,
+        NotStarted
     }
 }

@@ -467,7 +467,7 @@ namespace Sms_Ban.UI
                 {
                     // Loads outbox rows from the last five days. Rows with SentBoxId <= 0 are the
                     // unsent ones.
-                    var outBoxList = await SmsOutBox.GetAllAsync(token, DateTime.Now.AddDays(-5), DateTime.Now);
+                    var outBoxList = (await SmsOutBox.GetAllAsync(token, DateTime.Now.AddDays(-5), DateTime.Now)).value;
                     if (outBoxList == null || outBoxList.Count == 0)
                     {
                         ucGsmStatus1.WriteMessageAsync($"There is no sms in outbox for send");
@@ -585,7 +585,7 @@ namespace Sms_Ban.UI
                     GsmCrecit = sim.Credit,
                     GsmUpdate = DateTime.Now,
                     SenderNumber = sim.SimNumber,
-                    Type = PacketParser.Entities.EnSmsSenderType.Mobile,
+                    Type = PacketParser.Entities.EnSmsSenderType.Gsm,
                     St = 1,
                     Title = "Gsm_" + sim.SimOperatorName + "_" + sim.SimNumber,
                     Description = "added by gsmProgram"
@@ -631,7 +631,7 @@ namespace Sms_Ban.UI
                 }
                 // Reads today's rows, from midnight to now, to find what this SIM has already
                 // sent. Those rows count against NumSendCountPerSim.
-                var sentSmsToday = await SmsOutBox.GetAllAsync(token, DateTime.Now.Date, DateTime.Now);
+                var sentSmsToday = (await SmsOutBox.GetAllAsync(token, DateTime.Now.Date, DateTime.Now)).value;
                 int sentSmsByThisSim = 0;
                 if (sentSmsToday != null && sentSmsToday.Count > 0)
                 {
@@ -909,7 +909,7 @@ namespace Sms_Ban.UI
                     }
                     else
                     {
-                        var smsOutBoxList = await SmsOutBox.GetAllAsync(token, DateTime.Now.AddDays(10), DateTime.Now);
+                        var smsOutBoxList = (await SmsOutBox.GetAllAsync(token, DateTime.Now.AddDays(10), DateTime.Now)).value;
                         if (smsOutBoxList != null)
                         {
                             outBox = smsOutBoxList.FirstOrDefault(p => p.ID == smsOutBoxId);

@@ -22,6 +22,25 @@ namespace PayamakDAL.Business
         /// <summary>The mark's number, as it is stored in the row's RStr1 and the inbox counts it.</summary>
         public string RStr1 => ((int)Marck).ToString();
 
+        public SMSInBox() { }
+
+        /// <summary>A message received on the SIM <paramref name="number"/> (the SMS program's device, 008).</summary>
+        public SMSInBox(string message, string number)
+        {
+            Message = message;
+            Number = number;
+        }
+
+        /// <summary>The id of the account the message came in on, kept in RefrenseAccountId (RStr3).</summary>
+        public int NetAccountId
+        {
+            get => int.TryParse(RefrenseAccountId, out var id) ? id : 0;
+            set => RefrenseAccountId = value.ToString();
+        }
+
+        /// <summary>Saves as SaveAsync does, waiting for it off the caller's thread.</summary>
+        public bool Save() => Task.Run(SaveAsync).Result;
+
         public async Task<bool> SaveAsync()
         {
             try

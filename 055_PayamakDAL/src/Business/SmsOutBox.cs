@@ -181,7 +181,7 @@ namespace PayamakDAL.Business
 				WebErrorLog.ErrorLogInstance.StartLog(e);
 			}
 		}
-		public SmsOutBox(string message, string number, string senderNumber, int refrencedId, int accountId)
+		public SmsOutBox(string message, string number, string senderNumber, int refrencedId = 0, int accountId = 0)
 		{
 			try
 			{
