@@ -101,7 +101,8 @@ namespace AxMS_SMS
             return Connected;
         }
 
-        public string S_SMS3(string number, string text, bool requestStatus, short a, short b, short c, short d, string sender)
+        public string S_SMS3(string number, string text, bool requestStatus, short messageType, short delayBetweenParts,
+            short retryCount, short validity, string sender)
         {
             var file = DeviceFile;
             if (file == null)
