@@ -166,6 +166,15 @@ namespace PayamakUi
             return sent ?? new System.Collections.Generic.List<PacketParser.Payamak.Entities.BaseSmsSent>();
         }
 
+        /// <summary>The box views not shown at the time are not among the form's controls: they go with the form too.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                foreach (var view in new Control[] { inbox, templates, phoneBook, log, users })
+                    view.Dispose();
+            base.Dispose(disposing);
+        }
+
         /// <summary>Shows a control of the menus (the log, the users) in the box area and loads it.</summary>
         private void ShowView(Control view, Func<Task> load)
         {
