@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using PacketParser;
+using PacketParser.BusinessLayer;
+
+namespace TimeAttendanceDAL.Dal.Device
+{
+    /// <summary>
+    /// An attendance device the program knows (table DeviceInfo): its number (Id, the device's
+    /// machine number), name, serial and port.
+    /// </summary>
+    public partial class DeviceInfo
+    {
+        public short Id { get; set; }
+        public Guid Guid { get; set; }
+        public string DeviceName { get; set; }
+        public string Desc { get; set; }
+        public string SerialNumberStr { get; set; }
+        public int TcpPort { get; set; }
+
+        /// <summary>Every device, in the order of their numbers.</summary>
+        public static async Task<List<DeviceInfo>> GetAllAsync(string contextGuid, CancellationToken token = default)
+        {
+            var ret = new List<DeviceInfo>();
+            using var cn = new SqlConnection(contextGuid.GetSqlConnectionString());
+            using var cmd = new SqlCommand("[sp_DeviceInfo_SelectAll]", cn) { CommandType = CommandType.StoredProcedure };
+            await cn.OpenAsync(token);
+            using var dr = await cmd.ExecuteReaderAsync(token);
+            while (await dr.ReadAsync(token))
+                ret.Add(new DeviceInfo
+                {
+                    Id = (short)dr["Id"],
+                    Guid = (Guid)dr["Guid"],
+                    DeviceName = dr["DeviceName"].ToString(),
+                    Desc = dr["Desc"] is DBNull ? null : dr["Desc"].ToString(),
+                    SerialNumberStr = dr["SerialNumberStr"] is DBNull ? null : dr["SerialNumberStr"].ToString(),
+                    TcpPort = dr["TcpPort"] is DBNull ? 0 : Convert.ToInt32(dr["TcpPort"])
+                });
+            return ret;
+        }
+
+        /// <summary>
+        /// The device a punch came from: the one of that number whose serial is the punch's. A
+        /// number or serial the program does not know is an error.
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfoWithValue<DeviceInfo>> CheckAndGetDeviceInfoAsync(
+            string contextGuid, string serialNumber, short deviceNo, CancellationToken token = default)
+        {
+            var ret = new ReturnedSaveFuncInfoWithValue<DeviceInfo>();
+            var devices = await GetAllAsync(contextGuid, token);
+            ret.value = devices.FirstOrDefault(d => d.Id == deviceNo && d.SerialNumberStr == serialNumber);
+            if (ret.value == null)
+                ret.AddError($"دستگاهی با سریال: {serialNumber} , شناسه: {deviceNo} در لیست دستگاههای شما شناسایی نشد");
+            return ret;
+        }
+
+        /// <summary>The name of the person who holds this code on the device.</summary>
+        public static async Task<string> GetUserNameAsync(string contextGuid, DeviceInfo device, HardwareCodeCus hardwareCode)
+        {
+            var codes = await HardwareCodeCUSView.GetAsync(contextGuid, hardwareCode.PersonId);
+            return codes.FirstOrDefault(c => c.DeviceId == device.Id && c.HardwareCode == hardwareCode.HardwareCode)?.FullName;
+        }
+    }
+}
