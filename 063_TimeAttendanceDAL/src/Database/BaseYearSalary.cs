@@ -30,7 +30,7 @@ namespace TimeAttendanceDAL.Database
                     // The script runs on its own connection string with a 30 second timeout, and
                     // the caller's token is not passed on, so it cannot be cancelled.
                     funcres = await RunScript.Instance.RunAsync(BackupSettingsRepo.GetInstance(contextGuid), "BaseYearSalary.txt",
-                        armShahr: false, ENSource.TimeAttendance, scriptContent: content,
+                        checkCrcBeforeExecution: false, ENSource.TimeAttendance, script: content,
                         contextGuid.GetSqlConnectionString(), 30, token: new CancellationToken());
                     cnTaz.Close();
                     

@@ -24,6 +24,9 @@ namespace PacketParser.Entities.Attendance
         public string ContextGuid { get; set; }
 
         public int DeviceId { get; set; }
+        public int DeviceId_ { get; set; }
+        public long TrafficId { get; set; }
+        public TypeTaradodEnumType TypeTaradod { get; set; }
 
         [Obsolete("use deviceId")]
         public int DeviceNo { get; set; }

@@ -24,5 +24,6 @@ namespace PacketParser.Entities.Attendance
         public string Description { get; set; }
         public DateTime Modified { get; set; }
         public DateTime? LastPingTime { get; set; }
+        public bool Status { get; set; }
     }
 }

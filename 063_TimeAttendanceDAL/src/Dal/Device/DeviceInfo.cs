@@ -22,6 +22,7 @@ namespace TimeAttendanceDAL.Dal.Device
         public string Desc { get; set; }
         public string SerialNumberStr { get; set; }
         public int TcpPort { get; set; }
+        public bool Status { get; set; }
 
         /// <summary>Every device, in the order of their numbers.</summary>
         public static async Task<List<DeviceInfo>> GetAllAsync(string contextGuid, CancellationToken token = default)
@@ -39,7 +40,8 @@ namespace TimeAttendanceDAL.Dal.Device
                     DeviceName = dr["DeviceName"].ToString(),
                     Desc = dr["Desc"] is DBNull ? null : dr["Desc"].ToString(),
                     SerialNumberStr = dr["SerialNumberStr"] is DBNull ? null : dr["SerialNumberStr"].ToString(),
-                    TcpPort = dr["TcpPort"] is DBNull ? 0 : Convert.ToInt32(dr["TcpPort"])
+                    TcpPort = dr["TcpPort"] is DBNull ? 0 : Convert.ToInt32(dr["TcpPort"]),
+                    Status = dr["Status"] is bool status && status
                 });
             return ret;
         }

@@ -14,6 +14,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
         /// last reset, and every reader must handle that.
         /// </summary>
         static List<TaradodStatus> _lst = null;
+        public StatuseTaradodEnumType Type { get; set; }
         public short Count { get; set; }
 
         public string ToStr() => $"{Type.GetDisplay()}({Count})";

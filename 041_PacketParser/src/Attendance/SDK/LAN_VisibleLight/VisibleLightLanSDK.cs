@@ -18,6 +18,7 @@ namespace PacketParser.Attendance.SDK.LAN_VisibleLight
             public string reqSeqNo { get; set; }
             public int accNo { get; set; }
             public string passTime { get; set; }
+            public int readId { get; set; }
         }
 
         /// <summary>
