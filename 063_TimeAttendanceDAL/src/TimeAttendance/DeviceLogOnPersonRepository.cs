@@ -17,7 +17,7 @@ namespace TimeAttendance
     /// Stores one device clock-in event as a personnel log entry, resolving the device and the
     /// badge code to a person.
     /// </summary>
-    public class DeviceLogOnPersonRepository
+    public class DeviceLogOnPersonRepository : IDeviceLogOnPersonRepository
     {
         public string ContextGuid { get; set; }
 
