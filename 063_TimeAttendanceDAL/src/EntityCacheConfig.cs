@@ -42,5 +42,18 @@ namespace TimeAttendanceDAL
             }
             return ret;
         }
+
+        /// <summary>
+        /// Opens the year's cache as above, then connects it to the server under the given connection (the main
+        /// window's first connection, InitWebService, and its retry after a failed login, Remote).
+        /// </summary>
+        public static async Task<ReturnedSaveFuncInfoWithValue<ClsCache>> InitAsync(string contextGuid, string connectionString,
+            string systemInfo, string exeVersion, EnConnectionType connectionType, bool ignoreCashierGuidEmpty = false)
+        {
+            var ret = await InitAsync(contextGuid, connectionString, systemInfo, exeVersion);
+            if (ret.value != null)
+                ret.AddReturnedValue(await ret.value.ConnectAsync(connectionType, null, default, ignoreCashierGuidEmpty));
+            return ret;
+        }
     }
 }

@@ -1866,6 +1866,10 @@ namespace PacketParser.Entities
         // The connection of the logged-in user's cache (033's EntityCacheConfigCommon).
         User = 6,
         // The reconnect the reminder window (033's FRMNotify) starts from its menu.
-        NonBlocking = 7
+        NonBlocking = 7,
+        // The time-attendance cache's connections (063's EntityCacheConfig): the main window's retry after a failed
+        // login, and the first one it makes at start.
+        Remote = 8,
+        InitWebService = 9
     }
 }
