@@ -530,6 +530,8 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("تشویقی")] Tashvighi = 3,
         [PersianNameAttribute.PersianName("بدون حقوق")] BiHoghogh = 4,
         [PersianNameAttribute.PersianName("ماموریت")] Mission = 5,
+        // A whole day's leave, the kind the time-attendance contract's leave balance counts (063's Morakhasidaily).
+        [PersianNameAttribute.PersianName("مرخصی روزانه")] ROOZMORAKHASI = 6,
     }
 
     /// <summary>
@@ -552,6 +554,8 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("روزانه")] Daily = 1,
         // Members EntityCache callers name.
         NONE = 2,
+        // A whole working day's leave, as the time-attendance daily leaves are loaded (063's Morakhasidaily).
+        MORAKHASIROOZJOB = 3,
 
     }
 

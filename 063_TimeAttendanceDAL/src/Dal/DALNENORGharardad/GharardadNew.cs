@@ -68,5 +68,11 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
         internal short _isPayMalist;
         public string JsonGharardadDet { get; set; }
         public bool IsCheckoutVacation { get; set; }
+
+        /// <summary>
+        /// The leave days the contract gives over its whole term, at LeaveDays a month (a 360-day
+        /// contract at 2.5 days gives 30).
+        /// </summary>
+        public double TotalLeaveDaysInGharardad => LeaveDays * (DateFinishM - DateStartM).Days / 30d;
     }
 }

@@ -22,8 +22,14 @@ namespace TimeAttendanceDAL.Dal.Taradod
     [DoNotPruneType]
     public partial class Morakhasidaily 
     {
+        public Morakhasidaily(string contextGuid) => ContextGuid = contextGuid;
+
         [JsonIgnore]
         public string ContextGuid { get; set; }
+
+        public EnPersonLeaveKind Kind { get; set; }
+
+        public EnPersonLeaveType Type { get; set; }
         
 
         public int Id { get; private set; }
