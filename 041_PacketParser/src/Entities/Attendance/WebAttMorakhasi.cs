@@ -15,6 +15,9 @@ namespace PacketParser.Entities.Attendance
         public string SumVacationSaatiEquivalentDay { get; set; }
         public int TotalVacationDaysLeft { get; set; }
         public string TotalVacationHourLeft { get; set; }
+        public double VacationDaysFromGharardad { get; set; }
+        public double VacationDaysSavedFromGharardad { get; set; }
+        public int RemindVacationToNow { get; set; }
     }
 
 }

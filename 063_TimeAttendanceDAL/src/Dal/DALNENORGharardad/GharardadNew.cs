@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace TimeAttendanceDAL.Dal.DALNENORGharardad
 {
@@ -68,6 +70,13 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
         internal short _isPayMalist;
         public string JsonGharardadDet { get; set; }
         public bool IsCheckoutVacation { get; set; }
+
+        /// <summary>The full name of the contract's person, as the contract lists show it.</summary>
+        public string FullName { get; set; }
+
+        /// <summary>A contract by its Id, from the contract cache.</summary>
+        public static Task<GharardadNew> GetAsync(string contextGuid, int id, CancellationToken token = default) =>
+            Task.FromResult(CacheGharardads.Instance(contextGuid).Get(id));
 
         /// <summary>
         /// The leave days the contract gives over its whole term, at LeaveDays a month (a 360-day
