@@ -617,6 +617,7 @@ namespace AccountingUi.Check.Check
             BTNSHBargashty2Pardakhtani.Click += BTNSHBargashty2Pardakhtani_Click;
             CMBargashtyTpPardakhtaniCheckSH.Click += BTNSHBargashty2Pardakhtani_Click;
             CMCheckSHViewSanad.Click += CMCheckSHViewSanad_Click;
+            Send_SMS.Click += Send_SMS_Click;
             cmCheckSh_RasGiri.Click += cmCheckSh_RasGiri_Click;
             CMAGirandeInfo.Click += CMAGirandeInfo_Click;
             CMAPardazandeInfo.Click += CMAPardazandeInfo_Click;
@@ -627,6 +628,25 @@ namespace AccountingUi.Check.Check
             CM_CheckM_SelectAll.Click += (s, e) => TickAllChequeM(_ => true);
             CM_CheckM_DESelectAll.Click += (s, e) => TickAllChequeM(_ => false);
             CM_CheckM_SelectInvert.Click += (s, e) => TickAllChequeM(v => !v);
+        }
+
+        /// <summary>
+        /// Opens the personal cheques' SMS window (Check/SMS/FRMSSMSSH) for the ticked cheques, or the current one.
+        /// </summary>
+        private async void Send_SMS_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                var list = await CheckShGetSelectedListAsync();
+                if (list is null || !list.Any())
+                    return;
+                using (var frm = new AccountingUi.Check.SMS.FRMSSMSSH(ContextGuid, list))
+                    frm.ShowDialog(this);
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.Instance.StartLog(ex, "", nameof(Send_SMS_Click));
+            }
         }
 
         private void TickAllChequeM(Func<bool, bool> next)
