@@ -154,7 +154,7 @@ namespace EntityCache.Business
                 fileInfo, barcodes);
             /// <summary>The form's short SaveAsync, with the related lists named.</summary>
         public Task<ReturnedSaveFuncInfo> SaveAsync(bool sendToServer, int autoFixValidationErrorsCount, CancellationToken token,
-            EnSystem system, bool awaitOnSemaphore, bool updateAmount,
+            EnSystem system, bool awaitOnSemaphore = true, bool updateAmount = false,
             Dictionary<Guid, List<PrdTechnicalBusiness>> technicalList = null,
             Dictionary<Guid, List<PrdAnbarRelationBusiness>> anbarRelations = null,
             Dictionary<Guid, List<FileInfoBusiness>> fileInfoList = null,

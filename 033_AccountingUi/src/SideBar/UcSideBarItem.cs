@@ -1,6 +1,7 @@
 using EntityCache.Business.SideBar;
 using FormCustom;
 using PacketParser.Entities;
+using Svg;
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;

@@ -63,7 +63,7 @@ namespace AccountingUi.factor
                 var token = new CancellationTokenSource(60000).Token;
 
                 var kardex = await KardexBusiness.GetLastAsync(ContextGuid, prdGuid: ProductGuid,
-                    document: Document.PurchaseFactor);
+                    docType: Document.PurchaseFactor);
 
                 // When no purchase-factor kardex row exists, the previous price is taken as 0,
                 // which CalculateThelloranceAsync treats as a 100% increase.
