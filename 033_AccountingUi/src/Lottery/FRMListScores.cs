@@ -13,14 +13,23 @@ namespace AccountingUi.Lottery
 {
     /// <summary>
     /// The customers' lottery scores (امتیازات) of a status between two dates: date, score, expiry, status and
-    /// description, read by LotteryScoreBusiness.GetAllAsync.
+    /// description, read by LotteryScoreBusiness.GetAllAsync. The draw button opens the draw (FRMSelectLottery), which
+    /// shows the winners when it is done.
     /// </summary>
     public class FRMListScores : LotteryListWindowBase
     {
         public FRMListScores(string contextGuid, IMenuAccess access)
             : base(contextGuid, "امتیازات", access, LotteryStatus.QoreKeshiNashode, true)
         {
-            Buttons.Visible = false;
+            AddButton("قرعه کشی", DrawAsync);
+        }
+
+        private async Task DrawAsync()
+        {
+            using (var frm = new FRMSelectLottery(ContextGuid, Access))
+                if (frm.ShowDialog(this) != DialogResult.OK)
+                    return;
+            await ReloadAsync();
         }
 
         protected override async Task<IList> ReadAsync()

@@ -126,7 +126,7 @@ namespace AccountingUi.Lottery
                     foreach (var lotteryguid in result)
                     {
                         var lottery = await LotteryScoreBusiness.GetAsync(ContextGuid, lotteryguid);
-                        lottery.Status = LotteryStatus.Completed;
+                        lottery.Status = LotteryStatus.QoreKeshiShode;
                         res.AddReturnedValue(await lottery.SaveAsync());
                     }
                 }

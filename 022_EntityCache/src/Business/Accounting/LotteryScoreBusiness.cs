@@ -44,6 +44,18 @@ namespace EntityCache.Business.Accounting
         public static Task<IEnumerable<LotteryScoreBusiness>> GetAllAsync(string contextGuid, DateTime date1, DateTime date2, LotteryStatus status, Guid cusGuid, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.LotteryScoreRepository.GetAllAsync(date1, date2, status, cusGuid, token, tranName);
 
+        /// <summary>The score of the Guid, as the context's repository reads it (null when there is none).</summary>
+        public static Task<LotteryScoreBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.LotteryScoreRepository.GetAsync(guid, token, tranName);
+
+        /// <summary>Draws count winners among the scores (the lottery window's draw); the Guids of the winning scores.</summary>
+        public static Task<List<Guid>> StartLottery(string contextGuid, int count, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.LotteryScoreRepository.StartLottery(count, token, tranName);
+
+        /// <summary>Saves this score through the cache of its context.</summary>
+        public Task<ReturnedSaveFuncInfo> SaveAsync(short tryCount = 10, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(ContextGuid).CacheRepository.LotteryScoreRepository.SaveAsync(this, tryCount, token, tranName);
+
         /// <summary>
         /// Saves the scores through the cache of their context (the version-5 transfer's call).
         /// </summary>
