@@ -471,8 +471,8 @@ namespace JALLEDEX
         /// <summary>
         /// Each known edition's code is rebuilt from the software and hardware serials and compared
         /// with the stored activation code, and the first match wins. So if two editions ever
-        /// produced the same code, the earlier branch (Standard before Average, Standard_Plus,
-        /// Complete) decides. A code that matches no edition yields 0.
+        /// produced the same code, the earlier branch (ForoshgahiSade before ForoshgahiMotavaset,
+        /// ForoshgahiPishrafteh, Jame) decides. A code that matches no edition yields 0.
         /// </summary>
         public static ReturnedSaveFuncInfoWithValue<Level_Accounting> ApplicationType(string SoftwareSerial, string HardwareSerial, string ActivationCode, ILkUiFactory owner)
         {
@@ -485,7 +485,7 @@ namespace JALLEDEX
                 HardwareSerial = HardwareSerial.Replace("-", "");
 
                 // An empty hardware serial means there is no registered serial. The edition then
-                // depends only on demo state: a demo gets Standard_Plus and anything else gets
+                // depends only on demo state: a demo gets ForoshgahiPishrafteh and anything else gets
                 // Restricted, without checking the code. This demo check always passes true for
                 // ignoring HTTP exceptions.
                 if (HardwareSerial == "")
@@ -495,7 +495,7 @@ namespace JALLEDEX
 
                     if (returnedInfo.value == true)
                     {
-                        result.value = Level_Accounting.Standard_Plus;
+                        result.value = Level_Accounting.ForoshgahiPishrafteh;
                         return result;
                     }
                     else
@@ -508,22 +508,22 @@ namespace JALLEDEX
 
                 else if (ActivationCode == ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Sade(SoftwareSerial, HardwareSerial, default(AccountingPackage), 0, 0, DateTime.Now)))
                 {
-                    result.value = Level_Accounting.Standard;
+                    result.value = Level_Accounting.ForoshgahiSade;
                 }
                     
                 else if (ActivationCode == ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Motavaset(SoftwareSerial, HardwareSerial, default(AccountingPackage), 0, 0, DateTime.Now)))
                 {
-                    result.value = Level_Accounting.Average;
+                    result.value = Level_Accounting.ForoshgahiMotavaset;
                 }
                     
                 else if (ActivationCode == ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Pishrafteh(SoftwareSerial, HardwareSerial, default(AccountingPackage), 0, 0, DateTime.Now)))
                 {
-                    result.value = Level_Accounting.Standard_Plus;
+                    result.value = Level_Accounting.ForoshgahiPishrafteh;
                 }
 
                 else if (ActivationCode == ActivationCodeClass.ReturnActiveCode(ClsActivation.Accounting_Jame(SoftwareSerial, HardwareSerial, default(AccountingPackage), 0, 0, DateTime.Now)))
                 {
-                    result.value = Level_Accounting.Complete;
+                    result.value = Level_Accounting.Jame;
                 }
 
                 else

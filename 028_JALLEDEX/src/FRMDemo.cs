@@ -8,8 +8,8 @@ namespace JALLEDEX
 {
 	/// <summary>
 	/// Offers the trial when no licence is found (CheckActivation, LkClientManager.ShowDemoForm): it shows
-	/// the package and the trial days left (Demo.GetRemDays). OK runs the program as a trial; Cancel leaves
-	/// it not active (the caller then goes on to the activation dialog).
+	/// the package and the trial days left (Demo.GetRemDays). OK runs the program as a trial, offered only
+	/// while trial days are left; Cancel leaves it not active (the caller then goes on to the activation dialog).
 	/// </summary>
 	public class FRMDemo : FormCustom.Froms.LkManage.LkUiFactory
 	{
@@ -23,9 +23,11 @@ namespace JALLEDEX
 		{
 			Package = package;
 			InitializeComponent();
+			BtnDemo.Enabled = false;
 			try
 			{
 				var rem = Demo.GetRemDays(package);
+				BtnDemo.Enabled = rem.value > 0;
 				LblMessage.Text = $"قفل سخت افزاری یافت نشد.\r\nنرم افزار ({package}) به صورت نسخه آزمایشی اجرا شود؟\r\nروزهای باقیمانده: {rem.value}";
 			}
 			catch (Exception ex)

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Threading.Tasks;
 using BackUpDLL;
 using JALLEDEX;
@@ -6,7 +8,7 @@ using Xunit;
 
 namespace FormCustom.Tests
 {
-    /// <summary>The no-dongle start (Demo) and the connection-string check the service installer makes.</summary>
+    /// <summary>The no-dongle start (Demo, its trial window and the tier it gives) and the connection-string check the service installer makes.</summary>
     public class DemoAndServiceTests
     {
         [Fact]
@@ -16,6 +18,39 @@ namespace FormCustom.Tests
             Assert.True(ret.value);
             Assert.Equal("1", Demo.TinyErrCode);
             Assert.Equal("قفل سخت افزاری پیدا نشد", Demo._tinyErrDesc);
+        }
+
+        [Fact]
+        public void NetworkLockAnswer_WithNoSerialOnADemoMachine_GivesTheTierTheMainWindowReads()
+        {
+            // The network path's level goes to FRMMain's access update, which knows the four Foroshgahi/Jame tiers.
+            Assert.True(Demo.IsDemo(null, Package.Accounting).value);
+            Assert.Equal(Level_Accounting.ForoshgahiPishrafteh, CLSActivation.ApplicationType("", "", "", null).value);
+        }
+
+        [Fact]
+        public void DemoWindow_OffersTheTrialOnlyWhileItsDaysLast()
+        {
+            var package = Package.Scale;
+            var saved = RegistryObject.ReadRegistryKey(package).value;
+            try
+            {
+                var record = CLSRegistry.GetRegObject(package).value;
+                record.SetX12mx(DateTime.Now.Date.AddDays(-(Demo.DemoDaysCount + 5)), package);
+                using (var expired = new FRMDemo("", package))
+                    Assert.False(expired.Controls.Find("BtnDemo", true).Single().Enabled);
+                record.SetX12mx(DateTime.Now.Date, package);
+                using (var fresh = new FRMDemo("", package))
+                    Assert.True(fresh.Controls.Find("BtnDemo", true).Single().Enabled);
+            }
+            finally
+            {
+                if (saved == "")
+                    using (var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Telvebex", true))
+                        key?.DeleteValue(package.ToString(), false);
+                else
+                    RegistryObject.WriteRegistryKey(saved, package);
+            }
         }
 
         [Fact]
