@@ -12,6 +12,8 @@ namespace PacketParser.Entities.Attendance
         public Guid Guid { get; set; }
         public int TerminalId { get; set; }
         public DeviceModelEnumType TerminalType { get; set; }
+        /// <summary>The device model as text, for the attendance messages.</summary>
+        public string TerminalTypeString => TerminalType.ToString();
         public short? DepId { get; set; }
         public string DepName { get; set; }
         public int PortNumber { get; set; }

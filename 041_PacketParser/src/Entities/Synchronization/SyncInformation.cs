@@ -82,6 +82,7 @@ namespace PacketParser.Entities
         public bool ProductAttributeReset { get; set; }
         public bool PrdAnbarGardaniReset { get; set; }
         public bool ViewCheckMReset { get; set; }
+        public bool IntroductionMethodReset { get; set; }
         public bool ViewCheckShReset { get; set; }
 
         #endregion

@@ -109,7 +109,7 @@ namespace Server.Core.Connection.Dal
 
                 if (conns != null && conns.Any())
                 {
-                    var packets = WebAttendanceLogOnPerson.GenerateReadResponse(new List<WebAttendanceLogOnPerson>() { attRecord}, device,0);
+                    var packets = WebAttendanceLogOnPerson.GenerateReadResponse(new List<WebAttendanceLogOnPerson>() { attRecord}, device,0, false);
 
                     foreach (ClsConnectionData conn in conns)
                     {

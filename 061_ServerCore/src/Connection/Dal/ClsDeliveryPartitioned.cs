@@ -91,7 +91,7 @@ namespace Server.Core.Connection.Dal
                     ExpiredPacketLogger.MarkPacketAsProcced(e.PacketType, 1);
 
                     var lst = await Initializer.Dal.DalDeliveryPartitioned.GetDeliveryByGuidSAsync(e.Connection.DepId,
-                                  e.Requests.Select(del => del.Guid).ToList());
+                                  e.Requests.Select(del => del.Guid).ToList(), e.Connection.cancellationToken);
 
                     // The connection may have closed during the database read; then the response
                     // is dropped.
@@ -193,7 +193,7 @@ namespace Server.Core.Connection.Dal
                 {
                     List<WebDelivery> lstPartitioned_Delivery =
                             await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllAsync(connection.DepId, connection.HashId,
-                                    confCnt, cancellationToken: connection.cancellationToken);
+                                    confCnt, token: connection.cancellationToken);
 
                     if (connection.cancellationToken.IsCancellationRequested)
                         return temp.AddErrorTokenIsCancelled();

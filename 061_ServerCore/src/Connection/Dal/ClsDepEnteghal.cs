@@ -185,7 +185,7 @@ namespace Server.Core.Connection.Dal
                 try
                 {
                     ExpiredPacketLogger.MarkPacketAsProcced(PacketType.DepartmentEngheal, 5);
-                    var depHeaderInfo = await Initializer.Dal.DepEnteghal.GetAllAsync(e.Connection.DepId, e.Status, e.Top);
+                    var depHeaderInfo = await Initializer.Dal.DepEnteghal.GetAllAsync(e.Connection.DepId, new List<ReadStatus> { e.Status }, e.Top, e.Connection.cancellationToken);
                     ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)
                         ?.SendPacketAsync(WebDepEnteghal.GenerateReadResponse(depHeaderInfo));
 

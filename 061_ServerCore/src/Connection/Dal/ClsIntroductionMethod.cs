@@ -71,7 +71,7 @@ namespace Server.Core.Connection.Dal
             {
                 try
                 {
-                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.KTSAP, e.PartitionId);
+                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.KTSAP, (short)e.PartitionId);
                     if (!e.ConnectionData?.Any() ?? false)
                         throw new Exception("Connection contains no element");
                     var conn = ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId);

@@ -71,7 +71,7 @@ namespace Server.Core.Connection.Dal
                 {
                     // Marking the packet as processed comes first and cannot stop the save; its
                     // failure is only logged.
-                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.UserAccountAddOrUpdateOrDeleteRequest, e.PacketReferenceId);
+                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.UserAccountAddOrUpdateOrDeleteRequest, 1);
                 }
                 catch (System.Exception exc)
                 {

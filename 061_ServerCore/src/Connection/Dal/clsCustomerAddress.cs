@@ -16,7 +16,7 @@ namespace Server.Core.Connection.Dal
         {
             try
             {
-                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.CustomerAddress, 0, isFromServer: true);
+                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.CustomerAddress, 0, true);
 
                 return new Task(() => { });
             }

@@ -89,7 +89,7 @@ namespace Server.Core.Connection.Dal.Tickets
 			try
 			{
 				line = 1;
-				_ = PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketType.SaveRequest, 9, true);
+				PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketType.SaveRequest, 9, true);
 
 				// Null or empty data, a missing connection or a DepId of zero or below ends the
 				// request silently. No response is sent in that case.

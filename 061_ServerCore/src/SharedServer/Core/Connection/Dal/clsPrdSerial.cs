@@ -78,7 +78,7 @@ namespace SharedServer.Core.Connection.Dal
                     try
                     {
                         ret = await Server.Core.Assistance.Initializer.Dal.Serial.SaveAsync(e.Connection.DepId, e.Connection.HashId,
-                            e.Connection.Source, e.ConnectionData, cancellationToken: Server.Core.Connection.ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
+                            e.Connection.Source, e.ConnectionData, token: Server.Core.Connection.ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
 
                         foreach (var item in ret)
                         {
