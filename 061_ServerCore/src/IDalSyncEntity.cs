@@ -29,5 +29,11 @@ namespace Server.Core
         Task<IEnumerable<SaveResponse>> Save(short depId, long hashId, IEnumerable<WebEntitySync> lst, ENSource source, CancellationToken token);
 
         Task<IEnumerable<short>> GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken);
+
+        /// <summary>The department's sync state (its reset flags), for the sync to a client.</summary>
+        Task<SyncInformation> GetSyncInformation(short depId, long hashId, CancellationToken cancellationToken);
+
+        /// <summary>The guids of the rows not yet delivered, of any department.</summary>
+        Task<List<Guid>> SelectNotDeliveryItems();
     }
 }

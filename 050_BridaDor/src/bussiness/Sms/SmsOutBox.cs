@@ -321,7 +321,7 @@ namespace BridaDor.bussiness.Sms
         }
 
 
-        public async Task<SmsOutBox> MapAsync(string contextGuid, SmsOutBox source, SmsOutBox destination = null, string tranName = "")
+        public async Task<SmsOutBox> MapAsync(string contextGuid, SmsOutBox source, SmsOutBox destination = null, string tranName = "", CancellationToken token = default)
         {
             using (var monitor = new JaegerMonitor())
             {
@@ -365,7 +365,7 @@ namespace BridaDor.bussiness.Sms
         /// List mapping delegates to MapperUtilities with this instance as the item mapper and 20
         /// as its last argument.
         /// </summary>
-        public Task<List<SmsOutBox>> MapListAsync(string contextGuid, IEnumerable<SmsOutBox> source, List<SmsOutBox> destination = null, string tranName = "")
+        public Task<List<SmsOutBox>> MapListAsync(string contextGuid, IEnumerable<SmsOutBox> source, List<SmsOutBox> destination = null, string tranName = "", CancellationToken token = default)
                             => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName, 20);
     }
 }

@@ -40,7 +40,7 @@ namespace BridaDor.bussiness.Telegram
         }
         public TlgSentMessage() { }
         //--------------------
-        static TimingCache<Guid, TlgSentMessage> _buffer = new TimingCache<Guid, TlgSentMessage>("context", new TlgSentMessageMapper());
+        static TimingCache<Guid, TlgSentMessage> _buffer = new TimingCache<Guid, TlgSentMessage>("context", new TlgSentMessageMapper(), 300);
 
         //--------------------
         public TlgSentMessage(SqlDataReader dr)
@@ -238,7 +238,7 @@ namespace BridaDor.bussiness.Telegram
         /// Copies all four fields from source; a null destination gets a new instance, and a null
         /// source returns destination unchanged.
         /// </summary>
-        public async Task<TlgSentMessage> MapAsync(string contextGuid, TlgSentMessage source, TlgSentMessage destination = null, string tranName = "")
+        public async Task<TlgSentMessage> MapAsync(string contextGuid, TlgSentMessage source, TlgSentMessage destination = null, string tranName = "", CancellationToken token = default)
         {
             using (var jm = new JaegerMonitor())
             {
@@ -262,7 +262,7 @@ namespace BridaDor.bussiness.Telegram
             }
         }
 
-        public Task<System.Collections.Generic.List<TlgSentMessage>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<TlgSentMessage> source, System.Collections.Generic.List<TlgSentMessage> destination = null, string tranName = "")
+        public Task<System.Collections.Generic.List<TlgSentMessage>> MapListAsync(string contextGuid, System.Collections.Generic.IEnumerable<TlgSentMessage> source, System.Collections.Generic.List<TlgSentMessage> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             return MapperUtilities.MapListAsync(source, contextGuid, this, destination);
         }

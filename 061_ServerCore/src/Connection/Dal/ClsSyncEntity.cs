@@ -167,7 +167,7 @@ namespace Server.Core.Connection.Dal
                 // If none arrives, the partition push below still runs.
                 if (syncInfo.IntroductionMethodReset)
                 {
-                    var lstall = await Initializer.Dal.SyncEntity.GetAllAsync(connection);
+                    var lstall = await Initializer.Dal.SyncEntity.GetAllAsync(connection, -1);
 
                     var lstSME = await Instance.ApplyAccessAsync(lstall, connection);
                     var resetItems = new List<SyncResetItem>();

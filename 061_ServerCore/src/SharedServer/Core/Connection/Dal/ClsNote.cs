@@ -59,7 +59,7 @@ namespace SharedServer.Core.Connection.Dal
                 try
                 {
                     // The save request is marked as processed before any work starts.
-                    PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Note, (short)NoteState.SaveRequest, true);
+                    PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Note, (short)NoteActions.SaveRequest, true);
                     line = 1;
                     if (e?.ConnectionData.Count > 0)
                     {
@@ -108,7 +108,7 @@ namespace SharedServer.Core.Connection.Dal
                             if (connection?.IsDisposed ?? true)
                                 return;
                             await connection.SendPacketAsync(WebNote.GenerateSaveResponse(lstSaveResponse),
-                                          priorityLevel: Priority.Normal);
+                                          priority: Priority.Normal);
                         }
 
                         // Only the Guids that saved successfully are forwarded; notes that failed
@@ -165,7 +165,7 @@ namespace SharedServer.Core.Connection.Dal
                                                         WebNote.GenerateReadResponse(dataForSend,
                                                         /*IsReadRequest:*/ false,
                                                         e.PartitionId),
-                                                        priorityLevel: Priority.High)
+                                                        priority: Priority.High)
                                                         );
                                             }
                                         }
