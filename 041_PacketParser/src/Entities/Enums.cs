@@ -1823,6 +1823,8 @@ namespace PacketParser.Entities
         DorvoVex = 295,
         // The time-attendance program's checks of this machine's settings (063 Utility's IP and port checks).
         LocalSystem = 296,
+        // The activation database layer (034 CLSLKInfo) reports a lock's invalid data under this system.
+        activation = 297,
     }
     public enum EnDataType : short
     {

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks;
-using VelrolorService.Standard.Customer_Info;
 using Microsoft.SqlServer.Server;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Department;
-using PacketParser.Entities.Enums;
-using PacketParser.Junk;
 using PacketParser.Settings;
 using SharedActivation;
 using Serilog;
@@ -198,7 +195,7 @@ namespace PacketParser.Activation
             {
                 // The version is looked up by the first four characters of the lock serial, so
                 // serials with fewer than four digits make Substring throw.
-                var ver = CLSVersion.LoadData(LK.LKSerial.ToString().Substring(0, 4));
+                var ver = CLSVersion.LoadDataAsync(LK.LKSerial.ToString().Substring(0, 4)).GetAwaiter().GetResult();
                 // Access is granted only when the lock expires strictly after the version's
                 // publish date. An equal date is refused.
                 if (LK.ExpireDate > ver.PublishDateM)
