@@ -11,6 +11,6 @@ namespace Server.Core
         /// <summary>
         /// Panel credentials, domain and sender line are supplied by the caller on each call.
         /// </summary>
-        Task SendSmsAsync(string text, string mobile, string userPanel, string passwordPanel, string domainPanel, string senderPanel, CancellationToken token);
+        Task SendSmsAsync(string text, string mobile, string userPanel, string passwordPanel, string domainPanel, string senderPanel, CancellationToken token = default);
     }
 }

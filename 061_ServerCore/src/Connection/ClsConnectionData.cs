@@ -111,6 +111,8 @@ namespace Server.Core.Connection
 
         /// <summary>False for a connection another server holds and reported.</summary>
         public bool IsOwnedConnection { get; private set; }
+        /// <summary>Open and not cancelled: the broadcasts to a department's connections skip the others.</summary>
+        public bool IsEnabled => !IsDisposed && !cancellationToken.IsCancellationRequested;
 
         public string Username { get; set; }
         /// <summary>What the server answered to the login of this connection.</summary>
@@ -225,8 +227,9 @@ namespace Server.Core.Connection
                 await SendPacketAsync(new Packet(PacketType.PacketDeliver, 1, null, null, part, totalParts, referenceId), Priority.High);
         }
 
-        public Task SendPacketAsync(List<Packet> packs, Priority priority = Priority.Normal, int partitiion = 0, CancellationToken cancellationToken = default)
-            => Task.WhenAll((packs ?? new List<Packet>()).Select(p => SendPacketAsync(p, priority, partitiion, cancellationToken)));
+        public Task SendPacketAsync(List<Packet> packs, Priority priority = Priority.Normal, int partitiion = 0, CancellationToken cancellationToken = default,
+            int timeOutInMilliseconds = 0)
+            => Task.WhenAll((packs ?? new List<Packet>()).Select(p => SendPacketAsync(p, priority, partitiion, cancellationToken, timeOutInMilliseconds)));
 
         Task IClsConnectionData.SendPacketAsync(List<Packet> packs, Priority priority, int partitiion, CancellationToken token)
             => SendPacketAsync(packs, priority, partitiion, token);

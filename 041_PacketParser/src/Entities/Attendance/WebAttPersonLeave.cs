@@ -389,7 +389,7 @@ namespace PacketParser.Entities.Attendance
         /// Throws on a null or empty input; the error is logged and rethrown. Each response's Guid,
         /// status and message go into the debug text.
         /// </summary>
-        public static List<Packet> GenerateSaveResponse(IEnumerable<SaveResponse> responses)
+        public static List<Packet> GenerateSaveResponse(IEnumerable<SaveResponse> responses, Guid? packetReferenceId = null)
 
         {
             using var monitor = new JaegerMonitor();
@@ -398,7 +398,7 @@ namespace PacketParser.Entities.Attendance
                 if (responses == null || responses.Count() <= 0) throw new NullReferenceException();
                 var debug = Utilities.GenerateDebugDescription(responses.Select(p => $"Guid:{p.Guid}/Success:{p.SaveResultStatus}/{p.Message}"), 5);
                 return responses.GeneratePackets((PacketType)PacketType.AttPersonLeave,
-                    (short)AttPersonLeaveActions.SaveResponse, nameDescription: debug);
+                    (short)AttPersonLeaveActions.SaveResponse, packetRefrenceId: packetReferenceId, nameDescription: debug);
             }
             catch (Exception ex)
             {

@@ -98,7 +98,7 @@ namespace Server.Core.Connection.Dal
                             if (e?.ConnectionData?.Count > 0)
                             {
                                 ConnectionManager.Instance.GetAccountingConnection(e.Connection.DepId)
-                                    ?.SendPacketAsync(WebAghsatShakhsi.GenerateSaveRequest(e.ConnectionData), Priority.Hight, 0);
+                                    ?.SendPacketAsync(WebAghsatShakhsi.GenerateSaveRequest(e.ConnectionData, 0), Priority.Hight, 0);
                             }
                         }
                     }
@@ -124,7 +124,7 @@ namespace Server.Core.Connection.Dal
                             line = 300;
                             var lstAccess = await ApplyAccessAsync(e.ConnectionData, connection);
                             line = 301;
-                            var packet = WebAghsatShakhsi.GenerateReadResponse(lstAccess, addToHistory: false);
+                            var packet = WebAghsatShakhsi.GenerateReadResponse(lstAccess, 0);
                             line = 302;
                             // Each send is queued without waiting, so one slow connection does not
                             // hold up the others or the reply for this save.
@@ -220,7 +220,7 @@ namespace Server.Core.Connection.Dal
                         // only if that reply comes within 5 minutes.
                         using (var waiter = new SyncDoneWaiter
                               (connection.ContextGuid, connection.HashId, 0, EntityPart.AghsatShakhsi,
-                              waitingTime: 1000 * 60 * 5
+                              timeOut: 1000 * 60 * 5
                               , cancellationToken: connection.cancellationToken))
                         {
                             //step 9ـ send reset packets
@@ -382,8 +382,8 @@ namespace Server.Core.Connection.Dal
                     if (deletedLst?.Count() > 0)
                     {
                         var waitDelete = new GetDeleteResponsePacket(connection.HashId,
-                            (int)partition, waitingTime: 10000
-                            , cancellationToken: connection.cancellationToken, entityPart: EntityPart.AghsatShakhsi
+                            (int)partition, timeOut: 10000
+                            , token: connection.cancellationToken, entityPart: EntityPart.AghsatShakhsi
                             , contextGuid: connection.ContextGuid
                             );
                         // Web app connections receive the full records in the delete request, all
@@ -422,7 +422,7 @@ namespace Server.Core.Connection.Dal
                         // 5 ms).
                         using (var waiter = new SyncDoneWaiter
                           (connection.ContextGuid, connection.HashId, (int)partition, EntityPart.AghsatShakhsi,
-                          waitingTime: 1000 * 60 * 5
+                          timeOut: 1000 * 60 * 5
                           , cancellationToken: connection.cancellationToken))
                         {
                             _ = Task.Run(() => connection.SendPacketAsync(
@@ -500,7 +500,7 @@ namespace Server.Core.Connection.Dal
                             // Records are sent one per packet and each send is awaited, so they go
                             // out in the order the delivery-status store returned them.
                             await
-                                connection.SendPacketAsync(WebAghsatShakhsi.GenerateSaveRequest(new List<WebAghsatShakhsi>() { user }), Priority.Hight)
+                                connection.SendPacketAsync(WebAghsatShakhsi.GenerateSaveRequest(new List<WebAghsatShakhsi>() { user }, 0), Priority.Hight)
                                 .ConfigureAwait(false);
                         }
                     }

@@ -614,7 +614,7 @@ namespace Server.Core.Connection.Dal
                                         !string.IsNullOrEmpty(user.PanelDomain) &&
                                         !string.IsNullOrEmpty(user.SMSLine))
                                     {
-                                        string message = $"با سلام \r\n تعداد {item.Count} مرخصی بررسی نشده وجود دارد. \r\n لینک جهت بررسی: \r\n {link?.OrginalUrl ?? "---"} \r\n پورتال حضور و غیاب شرکت نمونه";
+                                        string message = $"با سلام \r\n تعداد {item.Count} مرخصی بررسی نشده وجود دارد. \r\n لینک جهت بررسی: \r\n {link?.Url ?? "---"} \r\n پورتال حضور و غیاب شرکت نمونه";
                                         Task.Run(() =>
                                         {
                                             return Initializer.Dal.Sms.SendSmsAsync(message, mobil, user.PanelUName, user.PanelPass, user.PanelDomain, user.SMSLine);
