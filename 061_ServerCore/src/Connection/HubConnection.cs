@@ -524,7 +524,7 @@ namespace Server.Core.Connection
                     // minutes and is logged, while a gap of 4.9 minutes is not.
                     if (Math.Abs((e.ConnectionData.ClientTime.Value - DateTime.Now).TotalMinutes) >= 5)
                     {
-                        Log.Debug($"Client Time is wrong.DepId:{e.ConnectionData?.UserInfo?.DepId}.User:{e.ConnectionData.Username},ClientTime:{e.ConnectionData.ClientTime}.ServerTime:{DateTime.Now}");
+                        Serilog.Log.Debug($"Client Time is wrong.DepId:{e.ConnectionData?.UserInfo?.DepId}.User:{e.ConnectionData.Username},ClientTime:{e.ConnectionData.ClientTime}.ServerTime:{DateTime.Now}");
                     }
                 }
 

@@ -161,7 +161,7 @@ namespace PacketParser.Entities.WordPress
         /// while building packets is logged and returns null instead. Callers must handle both
         /// outcomes.
         /// </summary>
-        public static List<Packet> GenerateReadResponse(IEnumerable<WebCustomerRole> items, bool isSync)
+        public static List<Packet> GenerateReadResponse(IEnumerable<WebCustomerRole> items, bool isSync, int partitionId = 0)
         {
             if (items == null || items.Count() <= 0)
             {
@@ -177,7 +177,7 @@ namespace PacketParser.Entities.WordPress
                         throw new NullReferenceException();
                     }
 
-                    return items?.GeneratePackets(PacketType.CustomerRole, (short)CustomerRoleActions.ReadResponse, null, isSync, null, 0, true);
+                    return items?.GeneratePackets(PacketType.CustomerRole, (short)CustomerRoleActions.ReadResponse, null, isSync, null, partitionId, true);
                 }
                 catch (Exception ex) { Log.Error(ex, ""); return null; }
             }

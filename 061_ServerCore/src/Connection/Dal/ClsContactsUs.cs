@@ -57,7 +57,7 @@ namespace Server.Core.Connection.Dal
 
         internal async Task ContactUsInstance_OnSaveRequestAsync(object sender, ConnectionEventArgs<WebContactUs> e)
         {
-            using (var monitor = new Entities.JaegerMonitor(60000))
+            using (var monitor = new PacketParser.Entities.JaegerMonitor(60000))
             {
                 // The step number is written to the error log so a failure can be placed: 1–4 for
                 // save and response, 50–60 for the transfer, 6 when the transfer is done.
@@ -142,14 +142,14 @@ namespace Server.Core.Connection.Dal
                 catch (OperationCanceledException) { }
                 catch (Exception exc)
                 {
-                    Entities.WebErrorLog.Instance.StartLog(exc, "Line:" + CurrentLine, "ContactUsInstance_OnSaveRequestAsync");
+                    PacketParser.Entities.WebErrorLog.Instance.StartLog(exc, "Line:" + CurrentLine, "ContactUsInstance_OnSaveRequestAsync");
                 }
             }
         }
 
         public async Task<ReturnedSaveFuncInfo> Sync2Client(ClsConnectionData connection, string ConnectionUniqueId)
         {
-            using (var monitor = new Entities.JaegerMonitor(60000))
+            using (var monitor = new PacketParser.Entities.JaegerMonitor(60000))
             {
                 var sfi = new ReturnedSaveFuncInfo();
 
@@ -204,14 +204,14 @@ namespace Server.Core.Connection.Dal
                         // confirmation from the client is not missed. The timeout is 300000 ms,
                         // which is 5 minutes.
                         using (var waiter = new SyncDoneWaiter(connection.ContextGuid,
-                            connection.HashId, 0, Entities.EntityPart.WebContactUs, 300000,
+                            connection.HashId, 0, PacketParser.Entities.EntityPart.WebContactUs, 300000,
                             connection.cancellationToken))
                         {
 
                             // Uses the default token, so the send is not tied to the connection's
                             // cancellation token.
                             connection.SendPacketAsync(PacketParser.Entities.WebContactUs.GenerateReadResponse(allOfTheRows, true),
-                                Entities.Priority.High,
+                                PacketParser.Entities.Priority.High,
                                 0, default(CancellationToken));
 
                             //wait to client respone
@@ -221,7 +221,7 @@ namespace Server.Core.Connection.Dal
 
                             // The sync is recorded only after the client confirms, stamped with
                             // the time taken before the rows were read.
-                            sfi.AddReturnedValue(await Assistance.Initializer.Dal.Sync.SaveSyncedAsync(0, Entities.EntityPart.WebContactUs,
+                            sfi.AddReturnedValue(await Assistance.Initializer.Dal.Sync.SaveSyncedAsync(0, PacketParser.Entities.EntityPart.WebContactUs,
                                 syncDate, connection), ReturnedState.Success);
 
                         }
@@ -235,7 +235,7 @@ namespace Server.Core.Connection.Dal
                 }
                 catch (System.Exception exc)
                 {
-                    Entities.WebErrorLog.Instance.StartLog(exc);
+                    PacketParser.Entities.WebErrorLog.Instance.StartLog(exc);
                     sfi.AddReturnedValue(exc);
                 }
                 finally

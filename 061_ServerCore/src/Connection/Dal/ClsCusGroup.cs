@@ -37,7 +37,7 @@ namespace Server.Core.Connection.Dal
                     return null;
                 if (connection.Source != ENSource.AccountingMiddleWare)
                 {
-                    Debug.RecordInf($"apply access=> lst:{lst?.Count()}");
+                    Serilog.Log.Debug($"apply access=> lst:{lst?.Count()}");
                     // Non-middleware clients receive only groups whose ServerStatus is
                     // ReadyToDelete or ReadyToProccess; the middleware receives every status.
                     lst = lst?.Where(p => p.ServerStatus == ServerStatusForClient.ReadyToDelete || p.ServerStatus == ServerStatusForClient.ReadyToProccess);

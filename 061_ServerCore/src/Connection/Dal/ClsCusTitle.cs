@@ -74,7 +74,7 @@ namespace Server.Core.Connection.Dal
                         ret1 = await Initializer.Dal.CusTitle.SaveAsync(e.Connection.DepId,
                                                         e.Connection.HashId,
                                                         e.Connection.Source,
-                                                        e.ConnectionData.AsEnumerable(),
+                                                        e.ConnectionData,
                                                         ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
                         // Each response carries the request's PartitionId so the client can match
                         // confirmations to the partition it sent.

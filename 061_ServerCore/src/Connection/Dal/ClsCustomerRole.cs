@@ -55,14 +55,14 @@ namespace Server.Core.Connection.Dal
             {
                 // Marked first so the expiry logger does not report this packet while the save is
                 // still in progress.
-                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.CustomerRole, e.PacketReferenceId);
+                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.CustomerRole, 1);
                 if (e?.ConnectionData.Count > 0)
                 {
                     IEnumerable<SaveResponse> ret = new List<SaveResponse>();
                     bool SavedSuccessfully = true;
                     try
                     {
-                        ret = await Server.Core.Assistance.Initializer.Dal.CustomerRole.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.Connection.Source, e.ConnectionData);
+                        ret = await Server.Core.Assistance.Initializer.Dal.CustomerRole.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.Connection.Source, e.ConnectionData, e.Connection.cancellationToken);
                         foreach (var item in ret)
                             item.PartitionId = e.PartitionId;
                     }

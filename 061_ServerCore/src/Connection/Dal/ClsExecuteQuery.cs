@@ -29,8 +29,7 @@ namespace Server.Core.Connection.Dal
                     {
                         await SendResponse(e.ConnectionUniqueId, new ExecuteQueryResponseEventArgs
                         {
-                            ResultMessage = "نرم افزار حسابداری آفلاین است",
-                            Result = false,
+                            Messages = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo(ReturnedState.Error, "نرم افزار حسابداری آفلاین است"),
                             PacketReferenceId = e.PacketReferenceId
                         });
                         return;
@@ -52,8 +51,7 @@ namespace Server.Core.Connection.Dal
                         if (responseData == null) responseData = new ExecuteQueryResponseEventArgs
                         {
                             PacketReferenceId = e.PacketReferenceId,
-                            ResultMessage = "پاسخی از سمت حسابداری دریافت نشد.",
-                            Result = false
+                            Messages = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo(ReturnedState.Error, "پاسخی از سمت حسابداری دریافت نشد.")
                         };
                         // The connection is looked up again after the wait because the client may
                         // have disconnected or been disposed in the meantime; any such case drops

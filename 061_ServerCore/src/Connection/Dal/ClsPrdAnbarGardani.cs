@@ -294,7 +294,7 @@ namespace Server.Core.Connection.Dal
                     // Errors that occur during cancellation are logged as warnings, since they are
                     // expected on disconnect.
                     if (connection?.cancellationToken.IsCancellationRequested != false)
-                        Log.Warning(ex, "");
+                        Serilog.Log.Warning(ex, "");
                     else
                         ex.StartLog("");
                     retVal.AddReturnedValue(ex);

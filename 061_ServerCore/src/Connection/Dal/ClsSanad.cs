@@ -238,7 +238,7 @@ namespace Server.Core.Connection.Dal
                 // Exceptions raised while the connection is cancelling, or when there is no
                 // connection, are only warnings; other exceptions go to the error log.
                 if (connection?.cancellationToken.IsCancellationRequested ?? true)
-                    Log.Warning(ex, "");
+                    Serilog.Log.Warning(ex, "");
                 else
                     WebErrorLog.Instance.StartLog(ex);
 
