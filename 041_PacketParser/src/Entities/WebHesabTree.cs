@@ -152,6 +152,8 @@ namespace PacketParser.Entities
         public string CodeMoein { get; set; } = "";
 
         public Guid Guid { get; set; } = Guid.Empty;
+        /// <summary>The record's state on the server, which decides the clients it goes to.</summary>
+        public ServerStatusForClient ServerStatus { get; set; }
 
         public Guid ParentGuid { get; set; }
         public string Description { get; set; }

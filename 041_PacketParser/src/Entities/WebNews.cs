@@ -45,6 +45,8 @@ namespace PacketParser.Entities
         /// </summary>
         public string MetaDescription { get => _MetaDescription; set { _MetaDescription = value.FixString(); } }
         public Guid Guid { get; set; } = Guid.NewGuid();
+        /// <summary>The record's state on the server, which decides the clients it goes to.</summary>
+        public ServerStatusForClient ServerStatus { get; set; }
         public DateTime Modified { get; set; }
         [XmlIgnore, JsonIgnore]
         public bool IsDisposed { get; private set; }

@@ -567,7 +567,7 @@ namespace PacketParser.Entities
         /// <summary>
         /// Generator For SaveRequest
         /// </summary>
-        public static List<Packet> GenerateSaveRequest(IEnumerable<WebPrdAnbarGardani> titles, int partitionId = 0)
+        public static List<Packet> GenerateSaveRequest(IEnumerable<WebPrdAnbarGardani> titles, int partitionId = 0, Guid? packetRefrenceId = null)
         {
             using var monitor = new JaegerMonitor();
 
@@ -575,7 +575,7 @@ namespace PacketParser.Entities
             {
                 // partitionId is passed through to GeneratePackets. Null input gives a null
                 // result, and any exception is logged and then rethrown.
-                return titles?.GeneratePackets(PacketType.PrdAnbarGardani, (short)PrdAnbarGardaniActions.SaveRequest, null, false, null, partitionId);
+                return titles?.GeneratePackets(PacketType.PrdAnbarGardani, (short)PrdAnbarGardaniActions.SaveRequest, null, false, packetRefrenceId, partitionId);
             }
             catch (Exception ex)
             {

@@ -324,7 +324,7 @@ namespace PacketParser.Entities
             }
         }
 
-        public static List<Packet> GenerateSaveRequest(IEnumerable<WebSanad> items)
+        public static List<Packet> GenerateSaveRequest(IEnumerable<WebSanad> items, Guid? packetRefrenceId = null)
         {
             using var tracker = new JaegerMonitor();
 
@@ -332,7 +332,7 @@ namespace PacketParser.Entities
             {
                 if (items == null || !items.Any())
                     throw new NullReferenceException();
-                return items?.GeneratePackets(PacketType.Sanad, (short)SanadActions.SaveRequest);
+                return items?.GeneratePackets(PacketType.Sanad, (short)SanadActions.SaveRequest, packetRefrenceId: packetRefrenceId);
             }
             catch (Exception ex)
             {

@@ -28,6 +28,8 @@ namespace PacketParser.Entities
         IReceiver
     {
         public static Sync SyncInstance { get; } = new Sync();
+        /// <summary>The step of a part's sync a packet marks (the account tree's save marks its beginning).</summary>
+        public enum PartTypeNum : short { BeginOfPart = 0 }
         [DefaultValue(LogLevel.Error)]
         public LogLevel MinLogLevel { get; set; } = LogLevel.Error;
 

@@ -204,7 +204,7 @@ namespace Server.Core.Connection.Dal
                         // confirmation from the client is not missed. The timeout is 300000 ms,
                         // which is 5 minutes.
                         using (var waiter = new SyncDoneWaiter(connection.ContextGuid,
-                            connection.HashId, 0, PacketParser.Entities.EntityPart.WebContactUs, 300000,
+                            connection.HashId, 0, PacketParser.Entities.EntityPart.ContactUs, 300000,
                             connection.cancellationToken))
                         {
 
@@ -221,7 +221,7 @@ namespace Server.Core.Connection.Dal
 
                             // The sync is recorded only after the client confirms, stamped with
                             // the time taken before the rows were read.
-                            sfi.AddReturnedValue(await Assistance.Initializer.Dal.Sync.SaveSyncedAsync(0, PacketParser.Entities.EntityPart.WebContactUs,
+                            sfi.AddReturnedValue(await Assistance.Initializer.Dal.Sync.SaveSyncedAsync(0, PacketParser.Entities.EntityPart.ContactUs,
                                 syncDate, connection), ReturnedState.Success);
 
                         }

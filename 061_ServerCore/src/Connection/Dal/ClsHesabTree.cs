@@ -176,7 +176,7 @@ namespace Server.Core.Connection.Dal
                         line = 16;
                         var acc = ConnectionManager.Instance.GetAccountingConnection(e.Connection.DepId);
                         acc?.SendPacketAsync(
-                            WebHesabTree.GenerateSaveRequest(e.ConnectionData));
+                            WebHesabTree.GenerateSaveRequest(e.ConnectionData, 0));
                         line = 17;
                     }
 
@@ -218,7 +218,7 @@ namespace Server.Core.Connection.Dal
                             {
                                 var conn = c;
                                 conn?.SendPacketAsync(
-                                    WebHesabTree.GenerateReadResponse(lstResult, false));
+                                    WebHesabTree.GenerateReadResponse(lstResult, false, 0));
                             }
                         }
 
@@ -281,7 +281,7 @@ namespace Server.Core.Connection.Dal
                 {
                     line = 5;
                     // A 1900-01-01 start date loads every row of the department for a full reset.
-                    var lst = await Assistance.Initializer.Dal.HesabTree.GetAllAsync(connection.DepId, new DateTime(1900, 1, 1), connection.cancellationToken);
+                    var lst = await Assistance.Initializer.Dal.HesabTree.GetAllAsync(connection.DepId, new DateTime(1900, 1, 1), connection.cancellationToken, false);
                     line = 7;
                     // AccApp connections receive only bank accounts, with GardeshTafsili cleared
                     // before sending. Access filtering is not applied to them. All other sources

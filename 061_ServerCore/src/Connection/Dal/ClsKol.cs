@@ -86,7 +86,7 @@ namespace Server.Core.Connection.Dal
             {
                 if (null == e)
                     throw new NullReferenceException(nameof(e));
-                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Kol, CmdTypes.SaveRequest, true);
+                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Kol, (short)AccountActions.SaveRequest, true);
 
                 line = 1;
                 if (e.ConnectionData.Count <= 0)
@@ -234,7 +234,7 @@ namespace Server.Core.Connection.Dal
                 if (connSync == null)
                 {
                     line = 101;
-                    ret.AddReturnedValue(ReturnedState.HasEror, sbErrorMessage: "connection?.SyncInfo == null");
+                    ret.AddReturnedValue(ReturnedState.HasEror, message: "connection?.SyncInfo == null");
                     line = 102;
                     return ret;
                 }
@@ -263,14 +263,14 @@ namespace Server.Core.Connection.Dal
                     {
                         if (connection.IsDisposed || token.IsCancellationRequested)
                         {
-                            ret.AddReturnedValue(ReturnedState.HasEror, sbErrorMessage: "connection is disposed or cancellRequsted");
+                            ret.AddReturnedValue(ReturnedState.HasEror, message: "connection is disposed or cancellRequsted");
                             return ret;
                         }
                         ret.AddReturnedValue(await SyncPartitionsAsync(partitions, connection, maxParalel));
 
                         if (connection.IsDisposed || token.IsCancellationRequested)
                         {
-                            ret.AddReturnedValue(ReturnedState.HasEror, sbErrorMessage: "connection is disposed or cancellRequsted");
+                            ret.AddReturnedValue(ReturnedState.HasEror, message: "connection is disposed or cancellRequsted");
                             return ret;
                         }
 
@@ -379,8 +379,8 @@ namespace Server.Core.Connection.Dal
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                var lst = await Initializer.Dal.Kol.GetAllAsync(connection.DepId, connection.HashId, partition: partition,
-                    cancellationToken: connection.cancellationToken, isSyncing: true);
+                var lst = await Initializer.Dal.Kol.GetAllAsync(connection.DepId, connection.HashId, partitionId: partition,
+                    cancellationToken: connection.cancellationToken, loadGardeshHesab: false);
 
                 //نمونه سازی  یک شی که مشخص خواهد کرد که که کل چندمین  پارتیشن  تا چه  زمانی به مشتری داده شده 
                 using (var waiterSyncDone = new SyncDoneWaiter(connection.ContextGuid,
@@ -399,7 +399,7 @@ namespace Server.Core.Connection.Dal
                         // without SaveSyncedAsync, so the partition stays unsynced.
                         if (!await waiterSyncDone.WaitForSyncDonePacket())
                         {
-                            ret.AddReturnedValue(ReturnedState.HasEror, sbErrorMessage: "waiter time out");
+                            ret.AddReturnedValue(ReturnedState.HasEror, message: "waiter time out");
                             return ret;
                         }
 
@@ -484,7 +484,7 @@ namespace Server.Core.Connection.Dal
 
                     // کل را دریافت میکند
                     line = 6;
-                    var webKol = await Initializer.Dal.Kol.GetAsync(guid, connection.DepId);
+                    var webKol = await Initializer.Dal.Kol.GetAsync(guid, connection.DepId, false);
 
                     line = 7;
                     //کل ارسال کنید

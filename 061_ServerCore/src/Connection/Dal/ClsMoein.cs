@@ -39,7 +39,7 @@ namespace Server.Core.Connection.Dal
                 {
                     // Marked as processed before the empty check, so an empty packet also counts
                     // as handled.
-                    PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Moein, (short)Tasks.SaveRequest, true);
+                    PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Moein, (short)AccountActions.SaveRequest, true);
                     if (e?.ConnectionData.Count <= 0)
                         return;
                     line = 1;
@@ -306,7 +306,7 @@ namespace Server.Core.Connection.Dal
                 var lst = await Server.Core.Assistance.Initializer
                     .Dal
                     .Moein
-                    .GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken)
+                    .GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken, false)
                     .ConfigureAwait(false);
                 // The waiter is created before the read response is sent, so a sync-done reply
                 // that comes back quickly is not missed. The timeout is 5000 * 60 ms, which is

@@ -32,7 +32,7 @@ namespace Server.Core.Connection.Dal
 
                 // The connection is looked up again by its unique id, since it may have closed
                 // during the query; if it is gone, the response is dropped.
-                ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebNews.GenerateReadResponse(news), Priority.High);
+                ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebNews.GenerateReadResponse(news, false), Priority.High);
             }
             catch (Exception ex)
             {
@@ -252,7 +252,7 @@ namespace Server.Core.Connection.Dal
                 stepNumber = 15;
                 retVal.throwExceptionIfError();
 
-                var SaveResult = await Initializer.Dal.Sync.SaveSyncedAsync(SyncRef: 0, syncPart: EntityPart.News, date: date, connection: connection);
+                var SaveResult = await Initializer.Dal.Sync.SaveSyncedAsync(0, EntityPart.News, date, connection);
 
                 retVal.AddReturnedValue(SaveResult);
 

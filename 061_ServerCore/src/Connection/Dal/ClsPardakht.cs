@@ -244,7 +244,7 @@ namespace Server.Core.Connection.Dal
                     if (e.Top > 200)
                         e.Top = 100;
 
-                    List<WebPardakht> m = await Initializer.Dal.Pardakht.GetAllAsync(e.Connection.DepId, e.Status, e.ChangeReadST, e.Top, e.Modified, e.Connection.cancellationToken);
+                    List<WebPardakht> m = await Initializer.Dal.Pardakht.GetAllAsync(e.Connection.DepId, new List<ReadStatus> { e.Status }, e.ChangeReadST, e.Top, e.Modified, e.Connection.cancellationToken);
                     // If the requesting connection has already closed, the lookup returns null and
                     // the response is dropped.
                     ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebPardakht.GenerateReadResponse(m));
@@ -302,9 +302,9 @@ namespace Server.Core.Connection.Dal
                             ReferencedId = item.ReferencedId,
                             HostRefrenced = item.HostRefrenced,
                             Guid = item.Guid,
-                            Message = ret.Messages,
+                            Message = ret.ErrorMessage,
                             SaveResultStatus = !ret.HasError,
-                            Shortmessage = ret.Messages,
+                            Shortmessage = ret.ErrorMessage,
                             RequestRefrencedId = e.PacketReferenceId
                         });
                     }

@@ -121,7 +121,7 @@ namespace Server.Core.Connection.Dal
                                     // receive the forwarded request; older ones get nothing.
                                     if (connAccoun != null)
                                         if (connAccoun?.ClientVersion >= 10)
-                                            _ = connAccoun?.SendPacketAsync(WebPrdAnbarGardani.GenerateSaveRequest(e.ConnectionData, Guid.NewGuid()));//درخواست ارسال به حسابداری
+                                            _ = connAccoun?.SendPacketAsync(WebPrdAnbarGardani.GenerateSaveRequest(e.ConnectionData, packetRefrenceId: Guid.NewGuid()));//درخواست ارسال به حسابداری
                                 }
                             }
 
@@ -175,7 +175,7 @@ namespace Server.Core.Connection.Dal
                     if (syncInf.PrdAnbarGardaniReset == true)
                     {
                         Line = 5;
-                        var data = await Server.Core.Assistance.Initializer.Dal.PrdAnbarGardani.GetAll(connection.DepId, DateTime.Now);
+                        var data = await Server.Core.Assistance.Initializer.Dal.PrdAnbarGardani.GetAll(connection.DepId, DateTime.Now, connection.cancellationToken);
 
                         var data2 = await ApplyAccessAsync(data, connection);
 
@@ -320,7 +320,7 @@ namespace Server.Core.Connection.Dal
                     // acknowledgements are matched to this batch.
                     using (var waiter = new DeliveryBatchWaiter(c, packetRefrencedId, list?.Select(q => q.Guid)?.ToList(), EntityPart.PrdAnbarGardani, connection.cancellationToken, 300000))
                     {
-                        connection.SendPacketAsync(WebPrdAnbarGardani.GenerateSaveRequest(list, waiter.PacketRefrencedId), Priority.Highest);
+                        connection.SendPacketAsync(WebPrdAnbarGardani.GenerateSaveRequest(list, packetRefrenceId: waiter.PacketRefrencedId), Priority.Highest);
                         retVal.AddReturnedValue(await waiter.WaitForDelivery());
                         retVal.AddReturnedValue(await Server.Core.Assistance.Initializer.Dal.Sync.SaveSyncedAsync(0, EntityPart.PrdAnbarGardani, DateTime.Now, connection));
                     }

@@ -36,8 +36,8 @@ namespace Server.Core.Connection.Dal
                 {
                     // The packet is marked as processed before the read, so a failing read still
                     // counts as handled.
-                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Reception, (short)ReceptionOperation.ResponseAll);
-                    var lst = await Initializer.Dal.Reception.GetAllAsync(e.Connection.DepId, e.Status, e.ChangeReadST, e.Modified, e.Connection.cancellationToken, e.Top);
+                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Reception, (short)ReceptionActions.ReadRequest);
+                    var lst = await Initializer.Dal.Reception.GetAllAsync(e.Connection.DepId, new List<ReadStatus> { e.Status }, e.ChangeReadST, e.Modified, e.Connection.cancellationToken, e.Top);
                     // If the requesting connection has closed meanwhile, the response is dropped.
                     ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebReception.GenerateReadResponse(lst));
                 }
@@ -56,7 +56,7 @@ namespace Server.Core.Connection.Dal
                 var successfullySavedList = new List<WebReception>();
                 try
                 {
-                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Reception, (short)ReceptionOperation.Save);
+                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Reception, (short)ReceptionActions.SaveRequest);
                     // A disposed or cancelled connection returns without sending any response.
                     if (e.Connection.IsDisposed || e.Connection.cancellationToken.IsCancellationRequested)
                         return;
@@ -76,7 +76,7 @@ namespace Server.Core.Connection.Dal
                             // forwarded before the receipt itself is saved.
                             if (e.Connection.Source == ENSource.General || e.Connection.Source == ENSource.DepartemanCoding) // ثبت خودکار سند معادل در هسته مرکزی
                             {
-                                var order = await Initializer.Dal.Order.GetAsync(item.OrderGuid.ToString(), item.Context, false);
+                                var order = await Initializer.Dal.Order.GetAsync(e.Connection.DepId, item.OrderGuid);
                                 // Only receipts paid by cheque or cash get a linked order; other
                                 // payment methods skip straight to saving the receipt.
                                 if (order != null && item.PaymentMethod == PaymentMethod.CheckOrNakd)

@@ -162,7 +162,7 @@ namespace Server.Core.Connection.Dal
                 ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Read, 5, true);
                 // Only the first requested status is used; an empty Status collection throws here
                 // and is logged.
-                var lstSanad = await Initializer.Dal.Sanad.GetAllAsync(e.Connection.DepId, e.Status.First(), e.ChangeReadST, e.Top);
+                var lstSanad = await Initializer.Dal.Sanad.GetAllAsync(e.Connection.DepId, e.Status, e.ChangeReadST, e.Top, e.Connection.cancellationToken);
 
                 ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)
                     ?.SendPacketAsync(WebSanad.GenerateReadResponse(lstSanad, false));
