@@ -72,6 +72,22 @@ namespace PacketParser.Entities
         #region Generate
 
         /// <summary>
+        /// The call as a notice for the call centre's chat: its direction, numbers, name, date, rings and
+        /// description. The department is named in the notice.
+        /// </summary>
+        public Task<WebTelegramMessage> ToWebTelegramAsync(short depId, System.Threading.CancellationToken token)
+        {
+            token.ThrowIfCancellationRequested();
+            var msg = WebTelegramMessage.GetNp_SupportCallCenterAlarm_bot();
+            msg.AppendLine($"#CallingLog//DepId:{depId}//{(IsIncoming ? "#Incoming" : "#Outgoing")}{(IsCompleteCall ? "" : "//#Missed")}");
+            msg.AppendLine($"Caller:{CallerIdNumber}//Dialed:{DialedNumber}//{FullName}");
+            msg.AppendLine($"Date:{DateSh} {DateM:HH:mm:ss}//Rings:{Rings}");
+            if (!string.IsNullOrWhiteSpace(Description))
+                msg.AppendLine(Description);
+            return Task.FromResult(msg);
+        }
+
+        /// <summary>
         /// Packets that ask the other side to save the items. An empty list throws, after it is logged.
         /// </summary>
         public static List<Packet> GenerateSaveRequest(IEnumerable<WebCallingLog> items, int partitionId = 0)

@@ -187,7 +187,7 @@ namespace Server.Core.Connection.Dal
                 try
                 {
                     line = 10;
-                    var s = await Server.Core.Assistance.Initializer.Dal.Sync.GetAsync(connection.DepId, connection.HashId, PacketType.CallingLog, connection.cancellationToken);
+                    var s = await connection.GetSyncInfoAsync(connection.cancellationToken);
                     line = 101;
                     // A reset flag stored for this client triggers reset handling before the
                     // partitions are walked.
@@ -303,7 +303,7 @@ namespace Server.Core.Connection.Dal
                 try
                 {
                     line = 10;
-                    var syncInfo = await Server.Core.Assistance.Initializer.Dal.Sync.GetAsync(connection.DepId, connection.HashId, PacketType.CallingLog, connection.cancellationToken);
+                    var syncInfo = await connection.GetSyncInfoAsync(connection.cancellationToken);
                     // With no stored sync time, the cut-off falls ten years back, so every
                     // record's ResetTime counts as newer.
                     var syncedCalingLog = syncInfo?.CallingLog ?? DateTime.Now.AddYears(-10);
@@ -348,7 +348,7 @@ namespace Server.Core.Connection.Dal
                             // Only proxy connections are sent the delete request. Other sources
                             // still wait for the delete reply below.
                             if (connection.Source == ENSource.Proxy)
-                                Task.Run(() => connection.SendPacketAsync(WebCallingLog.GenerateDeleteRequest(deletedLst, partition), Priority.Low));
+                                Task.Run(() => connection.SendPacketAsync(WebCallingLog.GenerateDeleteRequest(deletedLst.Select(p => p.Guid), partition), Priority.Low));
                             else
                             {
                                 line = 20;
@@ -431,7 +431,7 @@ namespace Server.Core.Connection.Dal
                 var ret = new ReturnedSaveFuncInfo();
                 try
                 {
-                    var res = await Server.Core.Assistance.Initializer.Dal.CallingLog.GetUnDeliveredCallingLogIdAsync(connection.DepId);
+                    var res = await Server.Core.Assistance.Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.CallingLog, connection.cancellationToken);
                     if (connection.cancellationToken.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
                     if (res == null || res?.Count <= 0)

@@ -62,8 +62,8 @@ namespace Server.Core.Connection.Dal
                                 e.ConnectionData,
                                 e?.Connection?.DepId ?? default,
                                 e.Connection?.cancellationToken ?? default,
-                                        SaveFromClient: true,
-                                        PartCountId: 3,
+                                        flush: true,
+                                        tryCount: 3,
                                         source: e.Connection.Source);
 
             // Each saved row carries the request's partition id so the save response matches the

@@ -76,7 +76,7 @@ namespace Server.Core.Connection.Dal
                             // forwarded before the receipt itself is saved.
                             if (e.Connection.Source == ENSource.General || e.Connection.Source == ENSource.DepartemanCoding) // ثبت خودکار سند معادل در هسته مرکزی
                             {
-                                var order = await Initializer.Dal.Order.GetAsync(e.Connection.DepId, item.OrderGuid);
+                                var order = await Initializer.Dal.Order.GetAsync(e.Connection.DepId, item.OrderGuid.GetValueOrDefault());
                                 // Only receipts paid by cheque or cash get a linked order; other
                                 // payment methods skip straight to saving the receipt.
                                 if (order != null && item.PaymentMethod == PaymentMethod.CheckOrNakd)

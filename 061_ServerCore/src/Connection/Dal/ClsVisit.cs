@@ -65,7 +65,7 @@ namespace Server.Core.Connection.Dal
                 try
                 {
                     //---260920 1399 عدم ارسال مجدد بسته
-                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.DataTransferToServer, e.PartitionId, true);
+                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.DataTransferToServer, (short)e.PartitionId, true);
 
                     //جداکردن رکوردهایی که ایدی صفر یا منفی دارندا
                     if (e != null)
@@ -175,7 +175,7 @@ namespace Server.Core.Connection.Dal
                 if (syncResult is null || syncResult.VisitReset)
                 {
                     List<WebVisit> visits;
-                    visits = await Server.Core.Assistance.Initializer.Dal.Visit.GetAllAsync(connection).ConfigureAwait(false);
+                    visits = await Server.Core.Assistance.Initializer.Dal.Visit.GetAllAsync(connection, -1).ConfigureAwait(false);
                     visits = await VisitInstance.ApplyAccessAsync(visits, connection).ConfigureAwait(false);
 
                     var resetItems = new List<SyncResetItem>();
@@ -201,7 +201,7 @@ namespace Server.Core.Connection.Dal
                     }
                 }
 
-                var lstVisitPrt = await Server.Core.Assistance.Initializer.Dal.Visit.GetPartitionsAsync(connection.DepId);
+                var lstVisitPrt = await Server.Core.Assistance.Initializer.Dal.Visit.GetPartitionsAsync(connection.DepId, connection.cancellationToken);
 
                 if (lstVisitPrt?.Count > 0)
                 {
@@ -264,7 +264,7 @@ namespace Server.Core.Connection.Dal
             {
                 // The client always receives a sync-done response carrying the result, also after
                 // an error, a cancellation or a disposed connection.
-                ClsSync.SendSyncDoneResponseAsync(connection?.cancellationToken ?? default, connection, message: ret);
+                ClsSync.SendSyncDoneResponseAsync(connection?.cancellationToken ?? default, connection);
             }
 
             return ret;

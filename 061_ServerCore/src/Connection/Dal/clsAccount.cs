@@ -235,7 +235,7 @@ namespace Server.Core.Connection.Dal
             {
                 // A sync-done response is always sent, even after failure or cancellation, so the
                 // client is not left waiting.
-                _ = Task.Run(() => ClsSync.SendSyncDoneResponseAsync(cancellationToken: connection?.cancellationToken ?? default, connection: connection));
+                _ = Task.Run(() => ClsSync.SendSyncDoneResponseAsync(token: connection?.cancellationToken ?? default, connection: connection));
             }
             return ret;
 
@@ -303,11 +303,11 @@ namespace Server.Core.Connection.Dal
                 // minutes.
                 using (var waiter = new SyncDoneWaiter
                   (
-                    ConnectionGuid: connection.ContextGuid,
-                    HashId: connection.HashId,
-                    PartitionId: (int)partition,
-                    EntityPart: EntityPart.Accounting,
-                    miliSecond: 300000,
+                    contextGuid: connection.ContextGuid,
+                    hashId: connection.HashId,
+                    partitionId: (int)partition,
+                    entityPart: EntityPart.Accounting,
+                    timeOut: 300000,
                     cancellationToken: connection.cancellationToken
                   ))
                 {
@@ -368,7 +368,7 @@ namespace Server.Core.Connection.Dal
                     return ret.AddInformation(string.Format("source({0}) is not accounting or version({1}) is less than 10", connection.Source, connection.Version));
 
                 line = 1;
-                var Guids = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Accounting, pCancellationToken: connection.cancellationToken);
+                var Guids = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Accounting, cancellationToken: connection.cancellationToken);
                 line = 2;
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
@@ -420,7 +420,7 @@ namespace Server.Core.Connection.Dal
                     return ret;
                 List<Task<ReturnedSaveFuncInfo>> tasks = new List<Task<ReturnedSaveFuncInfo>>();
 
-                var Guids = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Accounting, pCancellationToken: connection.cancellationToken);
+                var Guids = await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Accounting, cancellationToken: connection.cancellationToken);
 
                 if (connection.cancellationToken.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
@@ -482,7 +482,7 @@ namespace Server.Core.Connection.Dal
                     return ret;
                 // The waiter is registered before the send so an early delivery confirmation is
                 // not missed.
-                using (var waiter = new DeliveryWaiter(pConnectionContext: connection.Context, pOrderGuid: order.Guid, EntityPart: EntityPart.Accounting, cancellationToken: connection.cancellationToken))
+                using (var waiter = new DeliveryWaiter(context: connection.Context, guid: order.Guid, part: EntityPart.Accounting, token: connection.cancellationToken))
                 {
                     var pack = WebAccount.GenerateSaveRequest(new List<WebAccount> { order }, 0);
                     _ = Task.Run(() => connection.SendPacketAsync(pack, priority, 0, connection.cancellationToken));
