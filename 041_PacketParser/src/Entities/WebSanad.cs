@@ -406,6 +406,26 @@ namespace PacketParser.Entities
         public bool Status { get => _status; set => _status = value; }
 
         #endregion
+
+        /// <summary>The record's state on the server, which decides the clients it goes to.</summary>
+        public ServerStatusForClient ServerStatus { get; set; }
+        public DateTime? DeliveryDate { get; set; }
+
+        #region Generate
+
+        /// <summary>Packets that ask the other side to save the print details.</summary>
+        public static List<Packet> GenerateSaveRequest(IEnumerable<WebSanadPrint> items, int partitionId)
+            => items?.GeneratePackets(PacketType.WebSanadPrint, (short)SanadPrintActions.SaveRequest, partitionId: partitionId);
+
+        /// <summary>The answer to a save request, one response a record.</summary>
+        public static List<Packet> GenerateSaveResponse(IEnumerable<SaveResponse> responses)
+            => responses?.GeneratePackets(PacketType.WebSanadPrint, (short)SanadPrintActions.SaveResponse);
+
+        /// <summary>The print details sent to a client, as a sync of the given partition or as a read's answer.</summary>
+        public static List<Packet> GenerateReadResponse(IEnumerable<WebSanadPrint> items, bool isSync, int partitionId)
+            => items?.GeneratePackets(PacketType.WebSanadPrint, (short)SanadPrintActions.ReadResponse, isSync: isSync, partitionId: partitionId);
+
+        #endregion
     }
     /// <summary>
     /// Links a cheque to a cash box together with the voucher number and state that were recorded

@@ -403,7 +403,7 @@ namespace Server.Core.Connection.Dal
         {
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
 
-            using (var monitor = new JaegerMonitor(expireMS: 300000))
+            using (var monitor = new JaegerMonitor(timeout: 300000))
             {
                 try
                 {

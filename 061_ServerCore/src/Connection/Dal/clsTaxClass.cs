@@ -142,7 +142,7 @@ namespace Server.Core.Connection.Dal
 
                                     var accconnection = ConnectionManager.Instance.GetAccountingConnection(e.Connection.DepId);
                                     if (accconnection != null && accconnection?.ClientVersion > 16)
-                                        Task.Run(() => accconnection?.SendPacketAsync(WebTax.GenerateSaveRequest(truSavedInRet), Priority.Normal));
+                                        Task.Run(() => accconnection?.SendPacketAsync(WebTax.GenerateSaveRequest(truSavedInRet, 0), Priority.Normal));
 
                                 }
 
@@ -180,7 +180,7 @@ namespace Server.Core.Connection.Dal
                                             var dataForSend = await ApplyAccessAsync(truSavedInRet, connection);
                                             if (dataForSend?.Any() == true)
                                                 Task.Run(() =>
-                                                    connection.SendPacketAsync(WebTax.GenerateReadResponse(dataForSend, false, partition: e.PartitionId), Priority.Normal)
+                                                    connection.SendPacketAsync(WebTax.GenerateReadResponse(dataForSend, false, partitionId: e.PartitionId), Priority.Normal)
                                                 );
                                         }
 
@@ -501,7 +501,7 @@ namespace Server.Core.Connection.Dal
         public async Task<ReturnedSaveFuncInfo> SendUnsent(ClsConnectionData connection, short maxParallelTask = 5)
         {
             var ret = new ReturnedSaveFuncInfo();
-            using (var monitor = new JaegerMonitor(Timeout: 5 * 1000 * 60))
+            using (var monitor = new JaegerMonitor(timeout: 5 * 1000 * 60))
             {
                 try
                 {
@@ -624,7 +624,7 @@ namespace Server.Core.Connection.Dal
 
                 ))
                 {
-                    var pack = WebTax.GenerateSaveRequest(new List<WebTax>() { coupon });
+                    var pack = WebTax.GenerateSaveRequest(new List<WebTax>() { coupon }, 0);
 
                     var _ = Task.Run(() => connection.SendPacketAsync(pack, priority, 0, connection.cancellationToken));
 

@@ -36,7 +36,7 @@ namespace SharedServer.Core.Connection.Dal
                         // first.
                         foreach (var user in users.OrderBy(p => Guid.NewGuid()).ToList())
                         {
-                            await TaxConnectionManager.GetOrHandleConnectionAsync(user, "", true);
+                            await TaxConnectionManager.GetOrHandleConnectionAsync("", user, "", true, default);
                             // Waits a random 0 to just under 60 seconds between users, so a pass
                             // over n users can take up to about n minutes.
                             await Task.Delay(new Random().Next(60_000));
@@ -76,7 +76,7 @@ namespace SharedServer.Core.Connection.Dal
                 if (user.DepId != config.Connection.DepId)
                     throw new InvalidOperationException($"tax clientId({clientId}) is not assinged to this department({config.Connection.DepId}) and assigned to another department({user.DepId})!");
 
-                await TaxConnectionManager.GetOrHandleConnectionAsync(config, true);
+                await TaxConnectionManager.GetOrHandleConnectionAsync(config, true, config.Connection.cancellationToken);
             }
             catch (Exception ex)
             {
