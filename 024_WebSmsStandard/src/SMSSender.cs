@@ -17,10 +17,12 @@ namespace WebSmsStandard
 {
     public static class SmsSender
     {
-        public static async Task<long[]> SendSmsAsync(string Username, string Pass, string Domain, string message, string numbers, string SenderNumber)
+        public static async Task<long[]> SendSmsAsync(string Username, string Pass, string Domain, string message, string numbers, string SenderNumber,
+            System.Threading.CancellationToken token = default)
         {
             try
             {
+                token.ThrowIfCancellationRequested();
                 var messages = new List<WebMessage>
                             {
                                 new WebMessage

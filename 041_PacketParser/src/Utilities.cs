@@ -773,6 +773,18 @@ namespace PacketParser
         }
 
         /// <summary>
+        /// The text of a failed send result of WebSmsStandard's SmsSender: -417 when the SMS service refused the
+        /// request (HTTP 417), -80 when the send failed; any other code as it is.
+        /// </summary>
+        public static string GetUserFriendlyTextForSendSmsErrorCode(long code)
+            => code switch
+            {
+                -417 => "سرویس پیامک درخواست را نپذیرفت (HTTP 417)",
+                -80 => "ارسال پیامک انجام نشد",
+                _ => code.ToString()
+            };
+
+        /// <summary>
         /// A short text for logs naming how many items a packet carries and the first of them.
         /// </summary>
         public static string GenerateDebugDescription(IEnumerable<string> items, int maxCount = 10)

@@ -61,7 +61,7 @@ namespace Server.Core.Connection.Dal
            using(var monitor =  new JaegerMonitor())
             try
             {
-                PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketParser.Entities.PacketType.WebFileInfo, (short)WebFileInfoPacketType.OnSave, true);
+                PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketParser.Entities.PacketType.WebFileInfo, (short)WebFileInfoCmd.SaveRequest, true);
                 var fileNames = new List<string>(e.ConnectionData.Count);
                 var successLst = new List<bool>(e.ConnectionData.Count);
                 var message = new List<string>(e.ConnectionData.Count);
@@ -93,7 +93,7 @@ namespace Server.Core.Connection.Dal
         {
             using(var monitor =  new JaegerMonitor())
             {
-                PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketParser.Entities.PacketType.WebFileInfo, (short)WebFileInfoPacketType.OnWrite, true);
+                PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketParser.Entities.PacketType.WebFileInfo, (short)WebFileInfoCmd.WriteRequest, true);
             var lstSuccess = new List<string>(e.ConnectionData.Count);
             var lstFail = new List<bool>(e.ConnectionData.Count);
             var lstMessage = new List<string>(e.ConnectionData.Count);
@@ -186,7 +186,7 @@ namespace Server.Core.Connection.Dal
                                     // switch.
                                     if (product == null) continue;
                                     product.Modified = DateTime.Now;
-                                    await Initializer.Dal.Product.SaveAsync(connection.DepId, connection.HashId, new List<WebProduct> { product }, connection.Source, default);
+                                    await Initializer.Dal.Product.SaveAsync(connection.DepId, connection.HashId, new List<WebProduct> { (WebProduct)product }, connection.Source, default);
                                 }
                                 break;
                             case FileManagement_Parts.WebPrdGroup:
@@ -228,7 +228,7 @@ namespace Server.Core.Connection.Dal
             using (var monitor = new JaegerMonitor())
             try
             {
-                PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketParser.Entities.PacketType.WebFileInfo, (short)WebFileInfoPacketType.OnDelete, true);
+                PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketParser.Entities.PacketType.WebFileInfo, (short)WebFileInfoCmd.DeleteRequest, true);
                 // Null or empty payloads and non-positive department ids do nothing.
                 if (e?.ConnectionData == null) return;
                 if (e.ConnectionData?.Count <= 0) return;
@@ -265,7 +265,7 @@ namespace Server.Core.Connection.Dal
                 Packet packet = null;
                 try
                 {
-                    PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketParser.Entities.PacketType.WebFileInfo, (short)WebFileInfoPacketType.OnCommit, true);
+                    PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketParser.Entities.PacketType.WebFileInfo, (short)WebFileInfoCmd.CommitRequest, true);
                     #region Modify FileName
                     // The name is normalised before the commit, so the stored file, the response
                     // and the notifications all use the fixed name.
@@ -479,13 +479,13 @@ namespace Server.Core.Connection.Dal
                     var syncing = DateTime.Now;
                     line = 10;
                     var webFileInfo = await Initializer.Dal.FileInfo.GetAllAsync(connection.DepId , connection.Source, 
-                        info?.FileInfo ?? new DateTime(1900,1,1), connection.cancellationToken);
+                        info?.FileInfo ?? new DateTime(1900,1,1), connection.cancellationToken, false);
                     // AccountingPlatform clients also receive customer pictures for their own
                     // tafsil.
                     if (connection.Source == ENSource.AccountingPlatform)
                     {
                         var cusInfo = await Initializer.Dal.FileInfo.GetCustomerPicsAsync(connection.DepId , 
-                            connection.CustomerTafsilGuid, info?.FileInfo ?? new DateTime(1900, 1, 1) , connection.cancellationToken);
+                            connection.CustomerTafsilGuid, info?.FileInfo ?? new DateTime(1900, 1, 1) , connection.cancellationToken, false);
                         if(cusInfo != null && cusInfo?.Count > 0)
                             webFileInfo?.AddRange(cusInfo);
                     }
