@@ -84,6 +84,8 @@ namespace PacketParser.Entities
         public string SMSTEmplate_Site { get; set; }
         public string SMSTEmplate_User { get; set; }
         public string SMSTemplate_Singup { get; set; }
+        /// <summary>The department's SMS text for a recovered password ([نام کاربری], [کلمه عبور] filled in).</summary>
+        public string SMSTemplate_RecoveryPass { get; set; }
         public string MetaDescription { get; set; }
         public string PaymentURL { get; set; }
         public List<SocialNetwork> LstSocialNetwork { get; set; }

@@ -191,7 +191,7 @@ namespace Server.Core.Connection.Dal
                 string UseFullData = "";
                 try
                 {
-                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Customer, (byte)Basedefinitions.Customer_PacketNumber.Customer_TempSaveRequest);
+                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Customer, (byte)CustomerActions.TempSaveRequest);
                     string tranName = "";
                     line = 1;
                     string ip = (e?.Connection?.Ip ?? "");
@@ -351,7 +351,7 @@ namespace Server.Core.Connection.Dal
                 Packet packet = null;
                 try
                 {
-                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Customer, (byte)Basedefinitions.Customer_PacketNumber.Customer_TempCommitRequest);
+                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Customer, (byte)CustomerActions.CommitRequest);
                     ClsConnectionData connection = ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId);
 
                     if (!dic_TempRegCus.TryRemove(e.Guid, out var user))
@@ -418,7 +418,7 @@ namespace Server.Core.Connection.Dal
                 Packet packet = null;
                 try
                 {
-                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Customer, (byte)Basedefinitions.Customer_PacketNumber.Customer_PasswordRecoveryRequest);
+                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Customer, (byte)CustomerActions.PasswordRecoveryRequest);
                     var cus = await Initializer.Dal.Cus.LoadDataAsync(e.Connection.DepId, e.UserName, e.MobileNumber, e.Email,true);
                     if (cus == null)
                     {
@@ -588,7 +588,7 @@ namespace Server.Core.Connection.Dal
         {
             try
             {
-                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Customer, (byte)Basedefinitions.Customer_PacketNumber.Customer_ReadResponse);
+                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Customer, (byte)CustomerActions.ReadResponse);
                 if (e.Connection.Source != ENSource.terminal)
                 {
                     throw new Exception($"Source({e.Connection.Source}) not supported!");
@@ -650,7 +650,7 @@ namespace Server.Core.Connection.Dal
                 IEnumerable<SaveResponse> ret = new List<SaveResponse>();
                 try
                 {
-                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Customer, (byte)Basedefinitions.Customer_PacketNumber.Customer_SaveRequest);
+                    ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Customer, (byte)CustomerActions.SaveRequest);
 
                     sb.AppendLine("CustomerInstance_OnSaveRequest_...");
 
@@ -764,7 +764,7 @@ namespace Server.Core.Connection.Dal
                                         line = 114;
                                         sb.AppendLine($"line:{line}");
 
-                                        Task.Run(() => acc.SendPacketAsync(WebCus.GenerateSaveRequest(e.ConnectionData, 0), cancellation:e.Connection.cancellationToken));
+                                        Task.Run(() => acc.SendPacketAsync(WebCus.GenerateSaveRequest(e.ConnectionData, 0), cancellationToken:e.Connection.cancellationToken));
                                     }
                                     else
                                     {
@@ -1000,7 +1000,7 @@ namespace Server.Core.Connection.Dal
 
         private Task Fix(short depId, WebCus webCus)
         {
-            using (var monitor = new JaegerMonitor(Tools.GetCurrentMethod()))
+            using (var monitor = new JaegerMonitor())
             {
                 try
                 {
@@ -1185,7 +1185,7 @@ namespace Server.Core.Connection.Dal
         private async Task<ReturnedSaveFuncInfo> SyncPartitionAsync(int partition, ClsConnectionData connection)
         {
             var ret = new ReturnedSaveFuncInfo();
-            using (var monitor = new JaegerMonitor(Tools.GetCurrentMethod()))
+            using (var monitor = new JaegerMonitor())
             {
                 int line = 0;
                 try
@@ -1244,7 +1244,7 @@ namespace Server.Core.Connection.Dal
                         if (deletedLst?.Count()>0)
                         {
                             line = 41;
-                            var waiterForDeleteResult = new GetDeleteResponsePacket(connection.HashId, partition, connection.Source == ENSource.hotelsite ? 30 * 60 * 1000 : 5 * 60 * 1000, connection.cancellationToken);
+                            var waiterForDeleteResult = new GetDeleteResponsePacket(connection.HashId, partition, connection.Source == ENSource.hotelsite ? 30 * 60 * 1000 : 5 * 60 * 1000, connection.cancellationToken, EntityPart.Customer);
                             if (connection.cancellationToken.IsCancellationRequested)
                                 return ret.AddErrorTokenIsCancelled();
 
@@ -1277,14 +1277,14 @@ namespace Server.Core.Connection.Dal
                     line = 75;
                     if (lst!=null&&lst.Any())
                     {
-                        WaiterForCustomerPacket waiterForCus = null;
+                        SyncDoneWaiter waiterForCus = null;
                         try
                         {
                             line = 80;
                             Task.Run(() => connection.SendPacketAsync(WebCus.GenerateReadResponse(lst, partition, true)));
 
                             line = 85;
-                            waiterForCus = new WaiterForCustomerPacket(partition,connection.HashId, 5 * 60 * 1000, connection.cancellationToken);
+                            waiterForCus = new SyncDoneWaiter(connection.ContextGuid, connection.HashId, partition, EntityPart.Customer, 5 * 60 * 1000, connection.cancellationToken);
 
                             if (waiterForCus == null || await waiterForCus.WaitForSyncDonePacket() == false)
                             {
@@ -1378,7 +1378,7 @@ namespace Server.Core.Connection.Dal
                 var ret = new ReturnedSaveFuncInfo();
                 try
                 {
-                    using (var waiter = new CustomerSaveWaiter(connection.Context, cus.Guid, connection.cancellationToken, 30000))
+                    using (var waiter = new CustomerWaiter(connection.Context, cus.Guid, connection.cancellationToken, 30000))
                     {
                         Task.Run(() => connection.SendPacketAsync(WebCus.GenerateSaveRequest(new List<WebCus> { cus }, 0), Priority.High, 0));
                         ret.AddReturnedValue(await waiter.WaitForSaveResponse(
