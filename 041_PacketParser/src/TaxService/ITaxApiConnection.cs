@@ -42,5 +42,10 @@ namespace PacketParser.TaxService
         /// <param name="orderId">شماره سفارش ارسالی به سازمان مالیاتی</param>
         /// <returns></returns>
         Task<ReturnedSaveFuncInfoWithValue<TaxInvoiceResultEventArgs>> SendAsync(WebOrder order, int orderId);
+        /// <summary>
+        /// وضعیت کد اقتصادی در سازمان مالیاتی
+        /// </summary>
+        /// <param name="economicCode">the tax client id whose economic code is looked up</param>
+        Task<PacketParser.Records.TaxService.TaxEconomicCodeRecord> GetEconomicCodeInformationAsync(string economicCode);
     }
 }

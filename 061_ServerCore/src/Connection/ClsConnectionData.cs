@@ -249,7 +249,23 @@ namespace Server.Core.Connection
                 return;
             cancellationToken.ThrowIfCancellationRequested();
             if (await ServerFactory.Instance.SendToClient(packet, Context, Guid, CompressedMode, $"SendPacketAsync:{priority}"))
+            {
                 TotalSendBytes += packet.ToBytes()?.Length ?? 0;
+                if (packet.DeliveryRequested)
+                    Interlocked.Increment(ref _waitForDelivery);
+            }
+        }
+
+        private int _waitForDelivery;
+        /// <summary>The packets sent to this client that asked for a delivery and are not confirmed yet.</summary>
+        public int WaitForDelivery => Volatile.Read(ref _waitForDelivery);
+
+        /// <summary>The client confirmed a part of a packet it was sent: one fewer awaits its delivery.</summary>
+        public Task PacketDeliveredAsync(Guid packetReferenceId, int part)
+        {
+            if (Interlocked.Decrement(ref _waitForDelivery) < 0)
+                Interlocked.Exchange(ref _waitForDelivery, 0);
+            return Task.CompletedTask;
         }
 
         /// <summary>

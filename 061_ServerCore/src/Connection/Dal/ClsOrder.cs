@@ -60,7 +60,7 @@ namespace Server.Core.Connection.Dal
                 try
                 {
                     ExpiredPacketLogger.MarkPacketAsProcced(PacketType.InputWebOrderRequest, 5, true);
-                    var lst = await Assistance.Initializer.Dal.Order.GetNotDeliveredAsync(e.Connection.DepId, status: e.Status.First(), changestatus: e.ChangeReadST, top: e.Top, cancellationToken: new CancellationTokenSource().Token);
+                    var lst = await Assistance.Initializer.Dal.Order.GetNotDeliveredAsync(e.Connection.DepId, e.Status, e.ChangeReadST, e.Top, new CancellationTokenSource().Token);
                     ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebOrder.GenerateReadResponse(lst), PacketParser.Entities.Priority.Normal);
                 }
                 catch (Exception ex)
@@ -356,13 +356,13 @@ namespace Server.Core.Connection.Dal
                 tokenTimeOut.CancelAfter(timeOutMiliSecond);
                 var guids = new List<Guid?> { order.TafsilGuid, order.B1TafsilGuid, order.B2TafsilGuid, order.B3TafsilGuid, order.B4TafsilGuid };
                 if (connection.ClientVersion >= 10)
-                    ret.AddReturnedValue(await ClsTafsil.SendTafsilIfNotDeliveredToAccAsync(connection, waitForResponseMiliSecond: 10, guidList: guids, cancellationToken: tokenTimeOut.Token));
+                    ret.AddReturnedValue(await ClsTafsil.SendTafsilIfNotDeliveredToAccAsync(connection, 10, guids, tokenTimeOut.Token));
                 if (tokenTimeOut.IsCancellationRequested)
                 {
                     WebErrorLog.Instance.StartLog("!!! TimeOut Token is Cancell in Order !!!\r\n" + logInfo);
                     return ret;
                 }
-                ret.AddReturnedValue(await ClsCustomer.SendCustomerIfNotDeliveredToAccAsync(connection, waitForResponseMiliSecond: 10, guidList: guids, cancellationToken: tokenTimeOut.Token));
+                ret.AddReturnedValue(await ClsCustomer.SendCustomerIfNotDeliveredToAccAsync(connection, 10, guids, tokenTimeOut.Token));
                 if (tokenTimeOut.IsCancellationRequested)
                 {
                     WebErrorLog.Instance.StartLog("*** TimeOut Token is Cancell in Order ***\r\n" + logInfo);
@@ -372,7 +372,7 @@ namespace Server.Core.Connection.Dal
             }
             catch (Exception ex)
             {
-                WebErrorLog.Instance.StartLog(ex, desc: "desc:\r\n" + logInfo);
+                WebErrorLog.Instance.StartLog(ex, description: "desc:\r\n" + logInfo);
                 ret.AddReturnedValue(ex);
             }
             finally
@@ -464,7 +464,7 @@ namespace Server.Core.Connection.Dal
                     WebOrder order = orderTupple?.ConnectionData?.FirstOrDefault()?.Item2;
                     if (orderTupple.Connection.IsDisposed || orderTupple.Connection.cancellationToken.IsCancellationRequested)
                         return;
-                    var conn = await TaxConnectionManager.GetOrHandleConnectionAsync(user, orderTupple.ConnectionUniqueId);
+                    var conn = await TaxConnectionManager.GetOrHandleConnectionAsync(orderTupple.Connection.ContextGuid, user, orderTupple.ConnectionUniqueId, true, orderTupple.Connection.cancellationToken);
                     if (orderTupple.Connection.IsDisposed || orderTupple.Connection.cancellationToken.IsCancellationRequested)
                         return;
                     var dbTaxOrder = new PacketParser.Entities.Accounting.TaxService.TaxOrder { ClientId = clientId, OrderGuid = order.Guid };
@@ -507,7 +507,7 @@ namespace Server.Core.Connection.Dal
                     var clientId = orderTupple?.ConnectionData?.FirstOrDefault()?.Item1 ?? "";
                     var user = await Assistance.Initializer.Dal.User.LoadDataByTaxClientIdAsync(clientId);
                     var logList = orderTupple?.ConnectionData?.FirstOrDefault()?.Item2;
-                    var conn = await TaxConnectionManager.GetOrHandleConnectionAsync(user, orderTupple.Connection.Guid);
+                    var conn = await TaxConnectionManager.GetOrHandleConnectionAsync(orderTupple.Connection.ContextGuid, user, orderTupple.Connection.Guid, true, orderTupple.Connection.cancellationToken);
                     conn.throwExceptionIfError();
 
                     var trackingResultList = new List<TaxInvoiceTrackingEventArgs>();
@@ -538,7 +538,7 @@ namespace Server.Core.Connection.Dal
                             }
                             else dbTaxOrder.Status = EnTaxResult.Success;
 
-                            await retFuncInfo.AddReturnedValueAsync(await Assistance.Initializer.Dal.TaxSrvice.UpdateAsync(orderTupple.Connection.DepId, orderTupple.Connection.UserId, dbTaxOrder, orderTupple.Connection.cancellationToken), callerName: "OrderInstance_OnTaxServiceTracykingRequestAsync");
+                            await retFuncInfo.AddReturnedValueAsync(await Assistance.Initializer.Dal.TaxSrvice.UpdateAsync(orderTupple.Connection.DepId, orderTupple.Connection.UserId, dbTaxOrder, orderTupple.Connection.cancellationToken), memberName: "OrderInstance_OnTaxServiceTracykingRequestAsync");
                         }
                     }
                     await ConnectionManager.Instance.GetConnection(orderTupple.ConnectionUniqueId).SendPacketAsync(WebOrder.GenerateTaxTrackingResponse(trackingResultList.ToList()), PacketParser.Entities.Priority.Hight);
@@ -561,7 +561,7 @@ namespace Server.Core.Connection.Dal
                     var clientId = orderTupple?.ConnectionData?.FirstOrDefault()?.Item1 ?? "";
                     var user = await Assistance.Initializer.Dal.User.LoadDataByTaxClientIdAsync(clientId);
                     var logList = orderTupple?.ConnectionData?.FirstOrDefault()?.Item2;
-                    var taxConn = await TaxConnectionManager.GetOrHandleConnectionAsync(user, orderTupple.Connection.Guid);
+                    var taxConn = await TaxConnectionManager.GetOrHandleConnectionAsync(orderTupple.Connection.ContextGuid, user, orderTupple.Connection.Guid, true, orderTupple.Connection.cancellationToken);
                     taxConn.throwExceptionIfError();
                     var trackingResultList = new List<TaxInvoiceTrackingEventArgs>();
                     foreach (var log in logList)
@@ -591,7 +591,7 @@ namespace Server.Core.Connection.Dal
                             }
                             else dbTaxOrder.Status = EnTaxResult.Success;
                             var upd = await Assistance.Initializer.Dal.TaxSrvice.UpdateAsync(orderTupple.Connection.DepId, orderTupple.Connection.UserId, dbTaxOrder, orderTupple.Connection.cancellationToken);
-                            await updateInfo.AddReturnedValueAsync(upd, callerName: "OrderInstance_OnTaxServiceTracykingRequestAsync");
+                            await updateInfo.AddReturnedValueAsync(upd, memberName: "OrderInstance_OnTaxServiceTracykingRequestAsync");
                         }
                     }
                 }
@@ -612,7 +612,7 @@ namespace Server.Core.Connection.Dal
                 {
                     var clientId = data?.ConnectionData?.SingleOrDefault()?.TaxClientId ?? "";
                     var user = await Assistance.Initializer.Dal.User.LoadDataByTaxClientIdAsync(clientId);
-                    var conn = await TaxConnectionManager.GetOrHandleConnectionAsync(user, data.ConnectionUniqueId);
+                    var conn = await TaxConnectionManager.GetOrHandleConnectionAsync(data.Connection.ContextGuid, user, data.ConnectionUniqueId, true, data.Connection.cancellationToken);
                     var res = await conn.value.GetEconomicCodeInformationAsync(clientId);
                     await ConnectionManager.Instance.GetConnection(data.ConnectionUniqueId).SendPacketAsync(WebOrder.GenerateTaxEconomicCodeStateResponse(res), PacketParser.Entities.Priority.Hight);
                 }
