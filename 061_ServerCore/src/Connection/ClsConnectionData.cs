@@ -256,6 +256,15 @@ namespace Server.Core.Connection
             }
         }
 
+        /// <summary>The sync a client asks for at its login: its products, then its accounts, as Sync2Client runs them.</summary>
+        public async Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SyncAsync(PacketParser.Entities.DepartmentEntitySummery.WebDepartmentEntitySummery summery)
+        {
+            var ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            ret.AddReturnedValue(await Sync2Client.SyncProducts(this, Guid, 10));
+            ret.AddReturnedValue(await Sync2Client.SyncHesab(this, Guid, new StringBuilder()));
+            return ret;
+        }
+
         private int _waitForDelivery;
         /// <summary>The packets sent to this client that asked for a delivery and are not confirmed yet.</summary>
         public int WaitForDelivery => Volatile.Read(ref _waitForDelivery);

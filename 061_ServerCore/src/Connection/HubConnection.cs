@@ -413,7 +413,7 @@ namespace Server.Core.Connection
             using var monitor = new PacketParser.Entities.JaegerMonitor("ErrorLogInstance_OnReadRequest");
             try
             {
-                var res = await PacketParser.Entities.WebErrorLogSum.SelectAsync(e.SearchQuery);
+                var res = await Server.Core.Assistance.Initializer.Dal.ErrorLogSum.GetAllAsync(e.DepId, DateTime.MinValue, DateTime.MaxValue, new List<ENSource> { e.Source }, 0, false, 100, "", default);
                 // A null search result gives a null list, which is still passed on to build the
                 // response.
                 var list = res?.Cast<PacketParser.Entities.IErrorLogSum>()?.ToList();
@@ -515,7 +515,7 @@ namespace Server.Core.Connection
                     ConnectionUniqueId = e.ConnectionUniqueId
                 };
                 //gereftan etelaat vorod 
-                var res = await ConnectionManager.Instance.ProcessLoginAsync(e);
+                var res = await ConnectionManager.Instance.ProcessLoginAsync(e, default);
 
                 if (e.ConnectionData.ClientTime.HasValue)
                 {
@@ -546,7 +546,7 @@ namespace Server.Core.Connection
                         if ((res.UserInfo?.SyncInfo?.Token ?? Guid.Empty) == Guid.Empty)
                         {
                             var hasInfo = res.UserInfo;
-                            hasInfo.SyncInfo = (await Server.Core.Assistance.Initializer.Dal.Sync.LoadDataAsync(connectionData.HashId))?.value;
+                            hasInfo.SyncInfo = (await Server.Core.Assistance.Initializer.Dal.Sync.LoadDataAsync(connectionData.HashId, connectionData.cancellationToken))?.value;
                         }
                         // HashId stays 0 in the history when no connection data came back.
                         loginHistory.HashId = connectionData?.HashId ?? 0;
@@ -570,9 +570,9 @@ namespace Server.Core.Connection
                 // The status packet is sent for both success and failure, using the compression
                 // mode the client asked for.
                 await ServerFactory.Instance.SendToClient(
-                    data: res.GenerateLoginStatusPacket(e.Context),
+                    packetData: res.GenerateLoginStatusPacket(e.Context),
                     context: e.Context,
-                    uniqueConnectionId: e.ConnectionUniqueId, compress: e.ConnectionData.CompressedMode, "instance_onLogin!");
+                    ConnectionUniqueId: e.ConnectionUniqueId, CompressedMode: e.ConnectionData.CompressedMode, "instance_onLogin!");
 
                 // Sync starts only after the status packet has gone out, and only for a successful
                 // login whose client asked for it. It runs in the background, so the login handler

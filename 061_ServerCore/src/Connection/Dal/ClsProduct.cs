@@ -91,6 +91,13 @@ namespace Server.Core.Connection.Dal
             return Task.CompletedTask;
         }
 
+        /// <summary>The department's products sent to a client, partition by partition (after Sync2Client's other product batches).</summary>
+        public Task<ReturnedSaveFuncInfo> Sync2ClientAsync(ClsConnectionData connection, string connectionUniqueId, short maxParalelTasks, int waiterDelayTimeSeconds)
+            => EntityHandlers.SyncPartitionsAsync<WebProduct>(connection, EntityPart.Product,
+                async () => (await Initializer.Dal.Product.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken))?.Select(p => (short)p),
+                async partition => await Initializer.Dal.Product.GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken),
+                (lst, partition) => WebProduct.GenerateReadResponse(lst, partition, true));
+
         /// <summary>
         /// Sends the accounting program each of the products that the server marks for transfer to it, and
         /// waits (up to waitForResponseMiliSecond seconds each) for its save response.
