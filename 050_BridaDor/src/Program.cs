@@ -38,12 +38,44 @@ namespace BridaDor
             return 0;
         }
 
-        /// <summary>Creates the server factory and its listener on the given address.</summary>
+        /// <summary>
+        /// Creates the server factory (one a process), wires the packet handlers as the code does (the data layer,
+        /// then HubConnection's events on the context and the factory, once a process) and opens the listener on
+        /// the given address.
+        /// </summary>
         public static TcpServer Start(IPAddress ip, int port, string contextGuid = null)
         {
-            ServerFactory.Instance = new ServerFactory();
+            ServerFactory.Instance ??= new ServerFactory();
             var context = WebContextHolder.GetWebContextHolder(contextGuid ?? "");
+            Server.Core.Connection.Dal.Initializer.Init(DataLayer(), new[] { context }, 0, PacketParser.TaxService.TaxConnectionManagerHolder.Instance);
             return new TcpServer(ServerFactory.Instance, context, ip, port, null, Log.Logger);
         }
+
+        /// <summary>
+        /// The data layer the handlers read (Initializer.Dal). Of BridaDor's classes that implement its interfaces
+        /// over SQL Server only the packet log is built and made here; the others wait (README, "Left out"), so
+        /// their places are empty and the handlers take the code's own paths for a missing data class.
+        /// </summary>
+        private static Server.Core.AggregateDal DataLayer() => new Server.Core.AggregateDal(
+                cus: null, cusGroup: null, cusTitle: null, depot: null, hesabtree: null, order: null, pardakht: null,
+                reception: null, product: null, productGroup: null, productVahed: null, userAcc: null, sync: null,
+                settings: null, contactUs: null, delivery: null, news: null, hyperLink: null, gps: null, user: null,
+                department: null, userInformation: null, errorLogSum: null, fileInfo: null, signalRLogger: null,
+                applicationSetting: null, bufferPackets: null, ticket: null, ticketDet: null, ticketPart: null,
+                desc: null, visit: null, serverLog: null, wooPendingRequest: null, aghsatShakhsi: null,
+                aghsatAshkhas: null, clientLoginHistory: null, dalViewCheckM: null, dalViewCheckSh: null,
+                dalTafsilGroup: null, callingLog: null, dalDeliveryPartitioned: null,
+                dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: null,
+                entitiesDeliveryStatus: null, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
+                attendaceLogOnPersoneRepository: null, attendanceDeviceInfoRepository: null, lastPriceRepository: null,
+                kol: null, moein: null, tafsil: null, userLog: null, sanad: null, prdAnbargardani: null,
+                depEnteghal: null, lkInfo: null, chequeMOperation: null, chequeShOperation: null, serial: null,
+                introductionMethod: null, dalSyncEntity: null, wooMapping: null, account: null, role: null, note: null,
+                taxSrvice: null, attPersonLeave: null, coupon: null, message: null, messageSession: null,
+                webDepartmentEntitySummery: null, taxerror: null, sms_WhiteList: null, talaVaArz: null,
+                attDepartment: null, tax: null, talaVaArzDetail: null, link: null, sms: null, personReport: null,
+                taxOrderLog: null, aghsatMGroup: null, smsParserTemplate: null, productPriceLevel: null,
+                paymentGateway: null, sanadStatusReport: null, deviceService: null, wooCommerce: null,
+                syncEntityByHash: null, sanadPrint: null);
     }
 }

@@ -1,5 +1,6 @@
 using BridaDor;
 using ClientHub.TcpConnection;
+using PacketParser;
 using PacketParser.Connection.LowLevel;
 using PacketParser.Entities;
 using PacketParser.Misc;
@@ -80,6 +81,47 @@ namespace ServerHub.Tests
             Assert.False(sent.HasError);
             // No login on this link yet: the server answers that it holds no connection for it.
             Assert.Equal(EnServerMessageInstruction.pongNotExists, await pong.Task.WaitAsync(Wait));
+            connection.Dispose();
+        }
+
+        [Fact]
+        public async Task LoginWithNoUserIsAnsweredByTheHubsHandler()
+        {
+            int port = FreePort();
+            using var server = Program.Start(IPAddress.Loopback, port);
+            await WaitListeningAsync(port);
+            var connected = new ConcurrentQueue<string>();
+            Func<object, ServerHub.ConnectionDataEventArgs, Task> onConnected = (s, e) => { connected.Enqueue(e.ConnectionUniqueId); return Task.CompletedTask; };
+            Server.Core.Connection.ServerFactory.Instance.Connected += onConnected;
+            var connection = new TcpCoreConnection(Guid.NewGuid().ToString(), $"tcp://127.0.0.1:{port}", ENCompressedMode.None, 0, ENSource.Windows);
+            var secured = new SecuredTcpConnection(connection);
+            var secure = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            var answer = new TaskCompletionSource<Packet>(TaskCreationOptions.RunContinuationsAsynchronously);
+            secured.Secured += (s, e) => { secure.TrySetResult(true); return Task.CompletedTask; };
+            connection.Received += (s, e) =>
+            {
+                var packet = Packet.GetPacket(e.Data, new System.Text.StringBuilder());
+                if (packet?.PacketType == PacketType.Login)
+                    answer.TrySetResult(packet);
+                return Task.CompletedTask;
+            };
+            await connection.Start(CancellationToken.None);
+            // The server has taken the link's key (it confirms it: IsSecured).
+            await secure.Task.WaitAsync(Wait);
+            // The link's id on the server: the one whose key exchange is done (not the listener's probe).
+            var connectionId = connected.First(Server.Core.Connection.ServerFactory.keys.ContainsKey);
+            Server.Core.Connection.ServerFactory.Instance.Connected -= onConnected;
+
+            // A login with no user name, taken in as the server takes a link's first packet (ParseLoginPacket):
+            // the hub's login handler (HubConnection) answers it through ConnectionManager. The frame itself
+            // is not sent: the server's frame path loads the link's user from SQL Server first.
+            var request = new[] { new LoginExtention { Username = "", Password = "" } }.GeneratePackets(PacketType.Login, (short)LoginActions.LoginRequest).Single();
+            await Packet.ParseLoginPacket(WebContextHolder.GetWebContextHolder(""), request.ToBytes(), connectionId, null, new System.Text.StringBuilder());
+
+            var reply = await answer.Task.WaitAsync(Wait);
+            Assert.Equal((short)LoginActions.LoginResponse, reply.PacketActions);
+            var status = new PacketParser.EventArgs.ConnectionEventArgs<PacketParser.EventArgs.LoginResponseEventArgs>(reply, "", null).ConnectionData.Single();
+            Assert.Equal(EnLoginResult.NotExists, status.Status);
             connection.Dispose();
         }
 
