@@ -111,6 +111,8 @@ namespace Server.Core.Connection
 
         /// <summary>False for a connection another server holds and reported.</summary>
         public bool IsOwnedConnection { get; private set; }
+        /// <summary>Open and not cancelled: the broadcasts to a department's connections skip the others.</summary>
+        public bool IsEnabled => !IsDisposed && !cancellationToken.IsCancellationRequested;
 
         public string Username { get; set; }
         /// <summary>What the server answered to the login of this connection.</summary>
@@ -225,8 +227,9 @@ namespace Server.Core.Connection
                 await SendPacketAsync(new Packet(PacketType.PacketDeliver, 1, null, null, part, totalParts, referenceId), Priority.High);
         }
 
-        public Task SendPacketAsync(List<Packet> packs, Priority priority = Priority.Normal, int partitiion = 0, CancellationToken cancellationToken = default)
-            => Task.WhenAll((packs ?? new List<Packet>()).Select(p => SendPacketAsync(p, priority, partitiion, cancellationToken)));
+        public Task SendPacketAsync(List<Packet> packs, Priority priority = Priority.Normal, int partitiion = 0, CancellationToken cancellationToken = default,
+            int timeOutInMilliseconds = 0)
+            => Task.WhenAll((packs ?? new List<Packet>()).Select(p => SendPacketAsync(p, priority, partitiion, cancellationToken, timeOutInMilliseconds)));
 
         Task IClsConnectionData.SendPacketAsync(List<Packet> packs, Priority priority, int partitiion, CancellationToken token)
             => SendPacketAsync(packs, priority, partitiion, token);
@@ -246,7 +249,32 @@ namespace Server.Core.Connection
                 return;
             cancellationToken.ThrowIfCancellationRequested();
             if (await ServerFactory.Instance.SendToClient(packet, Context, Guid, CompressedMode, $"SendPacketAsync:{priority}"))
+            {
                 TotalSendBytes += packet.ToBytes()?.Length ?? 0;
+                if (packet.DeliveryRequested)
+                    Interlocked.Increment(ref _waitForDelivery);
+            }
+        }
+
+        /// <summary>The sync a client asks for at its login: its products, then its accounts, as Sync2Client runs them.</summary>
+        public async Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo> SyncAsync(PacketParser.Entities.DepartmentEntitySummery.WebDepartmentEntitySummery summery)
+        {
+            var ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            ret.AddReturnedValue(await Sync2Client.SyncProducts(this, Guid, 10));
+            ret.AddReturnedValue(await Sync2Client.SyncHesab(this, Guid, new StringBuilder()));
+            return ret;
+        }
+
+        private int _waitForDelivery;
+        /// <summary>The packets sent to this client that asked for a delivery and are not confirmed yet.</summary>
+        public int WaitForDelivery => Volatile.Read(ref _waitForDelivery);
+
+        /// <summary>The client confirmed a part of a packet it was sent: one fewer awaits its delivery.</summary>
+        public Task PacketDeliveredAsync(Guid packetReferenceId, int part)
+        {
+            if (Interlocked.Decrement(ref _waitForDelivery) < 0)
+                Interlocked.Exchange(ref _waitForDelivery, 0);
+            return Task.CompletedTask;
         }
 
         /// <summary>
