@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using PacketParser;
 using System.Collections.Concurrent;
-using WooCommerceNET.WooCommerce.v3;
 
 namespace SharedWpApi
 {

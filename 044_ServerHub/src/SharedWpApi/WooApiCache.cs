@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Concurrent;
-using WooCommerceNET.WooCommerce.v3;
 
 namespace SharedWpApi
 {
