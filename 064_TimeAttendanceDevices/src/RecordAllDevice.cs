@@ -13,8 +13,26 @@ namespace TimeAttendanceDevices
 {
     [Serializable]
 
-    public class RecordAllDevice
+    public class RecordAllDevice : DeviceLogOnPerson
     {
+        /// <summary>
+        /// One punch as the older readers (the FK and Witeasy terminals, the SBXPC control, the Ebio terminal server)
+        /// make it and BulkData stores it (table RecordAllDevice). The names are that record's; its callers give the
+        /// person's number on the device second and the device's number third, the verify mode in PeriodId and the
+        /// in/out kind in iScanKind.
+        /// </summary>
+        public RecordAllDevice(string contextGuid, int DeviceId, int EmployeeCode, int PeriodId, short iScanKind, int periodKindId, DateTime NewDateTime, Guid id)
+            : base(contextGuid)
+        {
+            Guid = id;
+            PersonNo = DeviceId;
+            DeviceNo = EmployeeCode;
+            VerifyMode = PeriodId.ToString();
+            IoMode = iScanKind;
+            IdTraffic = iScanKind;
+            DateTimeLogM = NewDateTime;
+        }
+
         public static List<DeviceLogOnPerson> GetAllFromRiss(string contextGuid, List<Record> plst)
         {
             List<DeviceLogOnPerson> deviceLogOnPersonList = new();

@@ -62,24 +62,26 @@ namespace AxSBXPCLib
         /// <summary>New punches only: the file keeps no read mark, so all are new.</summary>
         public bool ReadGeneralLogData(int machineNumber) => ReadAllGLogData(machineNumber);
 
-        public bool GetAllGLogData(int machineNumber, ref int enrollNumber, ref int deviceNumber, ref int verifyMode, ref int inOutMode,
+        /// <summary>One punch, in the order the callers (EbioClass, FrmEbio) hand its fields to RecordAllDevice: the
+        /// terminal asked, the person's number, the device's number, the in/out mode, then the time.</summary>
+        public bool GetAllGLogData(int machineNumber, ref int terminalNumber, ref int enrollNumber, ref int deviceNumber, ref int inOutMode,
             ref int year, ref int month, ref int day, ref int hour, ref int minute, ref int second)
         {
             if (!Ready()) return false;
             if (_logIndex >= _logs.Count) return Done(false, ErrorNoData);
             var f = _logs[_logIndex++];
             var t = AttendanceDeviceFile.ParseTime(f[1]);
+            terminalNumber = machineNumber;
             enrollNumber = AttendanceDeviceFile.Int(f, 0);
             deviceNumber = machineNumber;
             inOutMode = AttendanceDeviceFile.Int(f, 2);
-            verifyMode = AttendanceDeviceFile.Int(f, 3);
             year = t.Year; month = t.Month; day = t.Day; hour = t.Hour; minute = t.Minute; second = t.Second;
             return true;
         }
 
-        public bool GetGeneralLogData(int machineNumber, ref int enrollNumber, ref int deviceNumber, ref int verifyMode, ref int inOutMode,
+        public bool GetGeneralLogData(int machineNumber, ref int terminalNumber, ref int enrollNumber, ref int deviceNumber, ref int inOutMode,
             ref int year, ref int month, ref int day, ref int hour, ref int minute, ref int second) =>
-            GetAllGLogData(machineNumber, ref enrollNumber, ref deviceNumber, ref verifyMode, ref inOutMode, ref year, ref month, ref day,
+            GetAllGLogData(machineNumber, ref terminalNumber, ref enrollNumber, ref deviceNumber, ref inOutMode, ref year, ref month, ref day,
                 ref hour, ref minute, ref second);
 
         public bool EmptyGeneralLogData(int machineNumber) => Ready() && AttendanceDeviceFile.Remove("log");

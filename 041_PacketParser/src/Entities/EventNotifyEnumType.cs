@@ -6,5 +6,7 @@ namespace PacketParser.Entities
     public enum EventNotifyEnumType
     {
         SmsBox,
+        /// <summary>Not seen by anyone yet (stored as 21).</summary>
+        کسی_دیده_نشده_21 = 21,
     }
 }

@@ -1,6 +1,8 @@
 using AxSBXPCLib;
 using PacketParser.Entities;
 using System;
+using TimeAttendanceDevices;
+using TimeAttendanceDevices.DALNENOREbio;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

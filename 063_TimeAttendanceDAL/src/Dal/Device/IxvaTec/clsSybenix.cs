@@ -1,5 +1,6 @@
 using PacketParser.Entities;
 using System;
+using TimeAttendanceDevices;
 using System.Collections.Generic;
 using System.Linq;
 using TimeAttendanceDAL.Logger;

@@ -1,4 +1,5 @@
 using System;
+using TimeAttendanceDevices;
 using System.Collections.Generic;
 using System.Linq;
 using PacketParser.Entities;
