@@ -35,6 +35,26 @@ namespace RegisterManagement
                 Console.WriteLine(ex);
             }
         }
+        /// <summary>Registers a device SDK's COM file that ships beside the program (the folder 046 copies
+        /// RealSvrOcxTcp.ocx from), as the OCX registrations above do.</summary>
+        static void RegisterFromProgramFolder(string fileName)
+        {
+            try
+            {
+                string Cmd = (Environment.CurrentDirectory + @"\" + fileName).Replace("\"", string.Empty);
+                Interaction.Shell("regsvr32.exe /s " + "\"" + Cmd + "\"", AppWinStyle.Hide, false, 60000);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+        }
+        /// <summary>The Ebio terminals' ActiveX control (AxSBXPCLib).</summary>
+        public static void RegisterOCXs_EBio() => RegisterFromProgramFolder("SBXPC.ocx");
+        /// <summary>The Sybenix (FK) terminals' SDK (FKAttendDLL).</summary>
+        public static void RegisterOCXs_Sybenix() => RegisterFromProgramFolder("FKAttend.dll");
+        /// <summary>The ZK terminals' SDK (zkemkeeper).</summary>
+        public static void Register_zkemkeeper() => RegisterFromProgramFolder("zkemkeeper.dll");
         public static void RegisterOCXs_PelvoLor(string strPath)
         {
             try
