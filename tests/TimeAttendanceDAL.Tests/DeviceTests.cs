@@ -59,6 +59,27 @@ namespace TimeAttendanceDAL.Tests
         }
 
         [Fact]
+        public void TheEbioTerminalsPunchesBecomeRecordsOfTheirPersonAndDeviceAndItsClockIsSet()
+        {
+            File.WriteAllLines(_file, new[]
+            {
+                "log;1;2026-12-14 00:00:00;0;0",
+                "log;1001;2026-12-15 08:02:10;1;1",
+                "log;1002;2026-12-15 08:05:00;2;1",
+            });
+            Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", _file);
+
+            var punches = new TimeAttendanceDAL.Dal.Device.DALNENOREbio.EbioClass("ctx", 4, 0, "127.0.0.1", 5005).GetGLogData();
+
+            // The reader passes over the terminal's first record.
+            Assert.Equal(new[] { 1001, 1002 }, punches.Select(p => p.PersonNo));
+            Assert.All(punches, p => Assert.Equal(4, p.DeviceNo));
+            Assert.Equal(new long[] { 1, 2 }, punches.Select(p => p.IdTraffic));
+            Assert.Equal(new DateTime(2026, 12, 15, 8, 5, 0), punches[1].FixedDateM);
+            Assert.Contains(File.ReadAllLines(_file), l => l.StartsWith("time;"));
+        }
+
+        [Fact]
         public void WithNoDeviceTheTerminalIsNotConnectedAndGivesNoPunches()
         {
             var device = new clsSybenix("ctx", 3, 0, "127.0.0.1", 5005, false);
