@@ -102,5 +102,20 @@ namespace PacketParser.Attendance
         [MultiLangaugeAttribute.KeyName("[TatilRasmi],[VOKHKamel]")]
         TatilRasmiAndVOKHKamel = 21, //تعطیل رسمی و حضور
 
+        // Statuses the attendance day's calculation (063's TaradodFullDet) names that have no number above;
+        // NotCalculate marks a day whose status is not worked out yet.
+        [PersianNameAttribute.PersianName("محاسبه نشده")]
+        NotCalculate = 22,
+        [PersianNameAttribute.PersianName("مرخصی استعلاجی")]
+        MorakhasiEstelaji = 23,
+        [PersianNameAttribute.PersianName("مرخصی بدون حقوق")]
+        MorakhasiBedoonHoghogh = 24,
+        [PersianNameAttribute.PersianName("مرخصی تشویقی")]
+        MorakhasiTashvighi = 25,
+        [PersianNameAttribute.PersianName("جمعه")]
+        Jomee = 26,
+        [PersianNameAttribute.PersianName("تعطیل هفتگی")]
+        TatilHafteghi = 27,
+
     }
 }

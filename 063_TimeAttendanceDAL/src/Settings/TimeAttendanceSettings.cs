@@ -20,6 +20,17 @@ namespace TimeAttendanceDAL.Settings
 
         public SaleKari SaleKari { get; set; } = new SaleKari();
 
+        /// <summary>Presence on a day of leave or mission counts as overtime.</summary>
+        public bool CalcEkWhenHasVacationOrMission { get; set; }
+
+        /// <summary>Overtime of a shift that runs past midnight counts on the day the shift began.</summary>
+        public bool CalcEkInSourceDate { get; set; }
+
+        /// <summary>The part of a pair past midnight moves to the next day by itself.</summary>
+        public bool AutomaticCalcMovetoNextDay { get; set; }
+
+        public CodeingAccounting CodeingAccounting { get; set; } = new CodeingAccounting();
+
         public static async Task<TimeAttendanceSettings> GeTimeAttendanceSettingsAsync(string contextGuid,
             CancellationToken token = default)
         {

@@ -114,7 +114,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
             }
             catch(Exception ex)
             {
-                ex.StartLog();
+                ErrorLogInstance.StartLog(ex);
             }
         }
     }

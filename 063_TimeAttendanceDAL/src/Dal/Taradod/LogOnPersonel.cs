@@ -21,6 +21,13 @@ namespace TimeAttendanceDAL.Dal.Taradod
             ContextGuid = contextGuid;
         }
 
+        public LogOnPersonel(string contextGuid, DateTime dateTimeLogM) : this(contextGuid) => DateTimeLogM = dateTimeLogM;
+
+        public DateTime DateLogM => DateTimeLogM.Date;
+        /// <summary>The span the punch stands for: from its time (entry) to Duration minutes later (exit).</summary>
+        public TimeSpan VTime => DateTimeLogM.TimeOfDay;
+        public TimeSpan KTime => DateTimeLogM.AddMinutes(Duration).TimeOfDay;
+
         public string ContextGuid { get; set; }
         public int Id { get; set; }
         public int PersonId { get; set; }

@@ -70,6 +70,12 @@ namespace TimeAttendanceDAL.Dal.Taradod
 
         public DateTime DateTo { get; set; }
 
+        /// <summary>The leave's weekday, Sunday 0 to Saturday 6.</summary>
+        public int WeekDayNumByEn => (int)DateFrom.DayOfWeek;
+
+        /// <summary>A leave the work roster repeats on its weekday (no column of the leave tables holds it; none is loaded so).</summary>
+        public bool IsNebeKarDaily { get; set; }
+
         public string ManagerMessage { get; set; }
 
         public DateTime? ManagerDate { get; set; }

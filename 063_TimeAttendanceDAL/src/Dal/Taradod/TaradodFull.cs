@@ -10,6 +10,7 @@ using Serilog;
 using SmartAssembly.Attributes;
 using TimeAttendanceDAL.Dal.Device;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
+using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.DALNENORShift;
 using TimeAttendanceDAL.Dal.Other;
 using TimeAttendanceDAL.Settings;
@@ -30,7 +31,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
         /// error.
         /// </summary>
         public async Task<TaradodFull> GenerateAllTaradodAsync(DateTime pDate1, DateTime pDate2,
-            Personel pperson, bool checkValidationVorodAndKHoroj, CancellationToken token,
+            Person pperson, bool checkValidationVorodAndKHoroj, CancellationToken token,
             TaskCompletionSource<bool> notifyCompleted)
         {
             try

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using TimeAttendanceDAL.Dal.Device;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
+using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.DALNENORShift;
 using TimeAttendanceDAL.Dal.Other;
 using TimeAttendanceDAL.Dal.Taradod;
@@ -51,7 +52,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
             PersonInfo = person,
             PersonHardwareCodes = hardwareCodeCUSView?.ToList(),
 
-            PersonLeaves = AllPersonLeaveBusiness.Where(p => p.IdPerson == person.Id).ToList(),
+            PersonLeaves = AllPersonLeaveBusiness.Where(p => p.PersonGuid == person.Guid).ToList(),
 
             Morakhasi = morakhasidailyCurrentDate,
             MorakhasiNextDay = morakhasidailyNextDate,
@@ -138,8 +139,8 @@ namespace TimeAttendanceDAL.Dal.Taradod
         if (token.IsCancellationRequested)
           return result;
 
-        var allPersonLeaves = allPersonLeavesX.Where(p => p.DateFrom != null && p.DateFrom <= date && p.DateTo >= date.Date && p.IdPerson == person.Id).OrderByDescending(p => p.DateFrom).ToList();
-        var personLeaves = allPersonLeavesX.Where(p => p.IdPerson == person.Id).ToList();
+        var allPersonLeaves = allPersonLeavesX.Where(p => p.DateFrom != null && p.DateFrom <= date && p.DateTo >= date.Date && p.PersonGuid == person.Guid).OrderByDescending(p => p.DateFrom).ToList();
+        var personLeaves = allPersonLeavesX.Where(p => p.PersonGuid == person.Guid).ToList();
 
         result.PersonLeaves = personLeaves;
 
@@ -236,14 +237,14 @@ namespace TimeAttendanceDAL.Dal.Taradod
 
 
         // زیاد مهم نیست
-        result.PersonLeaves = allPersonLeaves.Where(p => p.IdPerson == person.Id).ToList();
+        result.PersonLeaves = allPersonLeaves.Where(p => p.PersonGuid == person.Guid).ToList();
 
         if (token.IsCancellationRequested)
           return result;
 
         // If several daily leave records match the person and date, the one with the highest Id is
         // used.
-        result.Morakhasi = allMorakhasidailies.OrderByDescending(m => m.Id).FirstOrDefault(m => m.IdPerson == person.Id && m.DateM == date.Date);
+        result.Morakhasi = allMorakhasidailies.OrderByDescending(m => m.Id).FirstOrDefault(m => m.PersonId == person.Id && m.DateFrom == date.Date);
 
         if (token.IsCancellationRequested)
           return result;

@@ -31,12 +31,12 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 // When there is no contract, the shortfall is zero and the status is not
                 // requested. The listed absence, leave and holiday statuses also count as no
                 // shortfall.
-                if (Contract == null || await GetStatuseTaradodAsync(token) is StatuseTaradodEnumType.Ghayeb
-                        or StatuseTaradodEnumType.Mamoriat
+                if (Contract == null || await GetStatuseTaradodAsync(token) is StatuseTaradodEnumType.Gheybat
+                        or StatuseTaradodEnumType.Mission
                         or StatuseTaradodEnumType.MorakhasiEstelaji
                         or StatuseTaradodEnumType.MorakhasiBedoonHoghogh
                         or StatuseTaradodEnumType.MorakhasiTashvighi
-                        or StatuseTaradodEnumType.TatilGheyreRasmi
+                        or StatuseTaradodEnumType.Tatil
                         or StatuseTaradodEnumType.Jomee
                         or StatuseTaradodEnumType.TatilHafteghi)
                 {
@@ -98,7 +98,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 // the user is notified and the begin part is left as it is, although the total
                 // already includes the allowance.
                 if ((-attTaradodDet.KKTime) > KasreKarBeginShift)
-                    Utility.Utility.MessageBoxShowByNotif(false, NotificationEnum.Question,
+                    Utility.Utility.MessageBoxShowByNotif(false, NotificationEnum.question,
                         $"مورخ {DateSh} \r\nمدت زمان ارفاق کسر کار مدیریتی نبایستی بیشتر از میزان کسر کار اول وقت باشد ", $"کسر کار {PersonInfo.FullName} ", 7);
                 else
                     KasreKarBeginShift += attTaradodDet.KKTime;
@@ -162,7 +162,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                         PacketParser.Utilities.GetDisplay(status));
                 switch (status)
                 {
-                    case StatuseTaradodEnumType.MorakhasiMahiane:
+                    case StatuseTaradodEnumType.Morakhsi:
                     case StatuseTaradodEnumType.MorakhasiSaati:
                         {
                             if (Morakhasi != null)

@@ -42,7 +42,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 if (tnp != null)
                 {
                     var lisT = TaradodsNextDay.Where(p => p.IsVirtual == SavedTaradodEnumType.SenftajiRecord
-                            && p.DateLogM == tnp.DateLogM && !(p.VTime == tnp.VTimeUpdated && p.KTime == tnp.KTimeUpdated))
+                            && p.DateLogM == tnp.DateLogM && !(p.VTime == tnp.VTime && p.KTime == tnp.KTime))
                         .ToList();
                     if (lisT.Count > 0)
                     {

@@ -63,7 +63,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                         shift = shiftOldHarkat;
                     }
 
-                    ClsShiftCoding shiftCoding = null;
+                    ShiftCodeing shiftCoding = null;
                     // When no shift is found, vorod, khoroj and the lunch bounds keep the values
                     // from the last record that had one, or DateTime's default if none did.
                     if (shift != null)
@@ -353,7 +353,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 if (token.IsCancellationRequested) return;
 
                 var sw = System.Diagnostics.Stopwatch.StartNew();
-                VorodKhorojCoding vorodKhorojCoding = null;
+                ShiftCodeing vorodKhorojCoding = null;
                 // Uses the shift of the last record processed; cross-day handling is asked for
                 // only when some shift was found and its Vorod and Khoroj differ.
                 if (shift != null)

@@ -236,7 +236,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 // day, so it is rejected with a warning and nothing is stored.
                 if (timeValue.TotalMinutes > 1439)
                 {
-                    Utility.Utility.MessageBoxShowByNotif(true, PacketParser.Entities.NotificationEnum.Warning, "داده نامعتبر");
+                    Utility.Utility.MessageBoxShowByNotif(true, PacketParser.Entities.NotificationEnum.Exclamtion, "داده نامعتبر");
                     return false;
                 }
                 else

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using EntityCache.Business.Attendance;
+using PacketParser.Attendance;
+using PacketParser.Entities.Attendance;
+using TimeAttendanceDAL.Dal.DALNENORGharardad;
+using TimeAttendanceDAL.Dal.DALNENORPerson;
+using TimeAttendanceDAL.Dal.DALNENORShift;
+using TimeAttendanceDAL.Dal.Device;
+using TimeAttendanceDAL.Dal.Taradod;
+using TimeAttendanceDAL.Settings;
+using Xunit;
+
+namespace TimeAttendanceDAL.Tests
+{
+    /// <summary>
+    /// The attendance day and month (TaradodFullDet, TaradodFull): a day's punches paired into entries and
+    /// exits and measured against its shift, as the month builds each day from what it loaded.
+    /// </summary>
+    public class TaradodTests
+    {
+        private const string Ctx = "taradod-tests";
+        private static readonly DateTime Tuesday = new DateTime(2026, 12, 15);
+
+        private static ShiftDetView Shift(DateTime day, int fromHour, int toHour) => new ShiftDetView(Ctx)
+        {
+            ClsShiftCoding = new ShiftCodeing
+            {
+                CurrDate = day, H1 = (short)fromHour, H2 = (short)toHour, TypeShift = TypeShiftEnumType.Normal,
+                TakhirV = 10, TajilV = 60, TakhirKh = 60, StartLunchTime = 720, LunchTime = 30
+            }
+        };
+
+        private static LogOnPersonel Punch(DateTime day, int hour, int minute) =>
+            new LogOnPersonel(Ctx, day.AddHours(hour).AddMinutes(minute)) { PersonId = 0, PersonNo = 7 };
+
+        /// <summary>One day as the month builds it (TaradodFullDet.GetAsyncNew) from the month's punches by day.</summary>
+        private static Task<TaradodFullDetView> DayAsync(DateTime day, Dictionary<DateTime, List<LogOnPersonel>> punches,
+            List<ShiftDetView> shifts, GharardadNew contract = null, bool check = false) =>
+            TaradodFullDet.GetAsyncNew(Ctx, new TimeAttendanceSettings(), day, check, new List<AttPersonLeaveBusiness>(),
+                new Person(Ctx) { FullName = "Test" }, contract ?? new GharardadNew { ID = 1, ShiftId = 1 }, null, null, null,
+                new List<DeviceInfo>(), punches, null, shifts, CancellationToken.None);
+
+        [Fact]
+        public async Task ADaysPunchesArePairedInTimeOrderAndMeasuredAgainstItsShift()
+        {
+            // Out of order as read: 07:50 in, 12:00 out, 12:40 in, 16:30 out against a 08:00-17:00 shift with a
+            // 12:00-12:30 lunch.
+            var punches = new Dictionary<DateTime, List<LogOnPersonel>>
+            {
+                [Tuesday] = new List<LogOnPersonel> { Punch(Tuesday, 12, 40), Punch(Tuesday, 7, 50), Punch(Tuesday, 16, 30), Punch(Tuesday, 12, 0) }
+            };
+
+            var day = await DayAsync(Tuesday, punches, new List<ShiftDetView> { Shift(Tuesday, 8, 17) });
+
+            var pairs = day.CoupleTaradodCurrentDay;
+            Assert.Equal(TaradodFullDet.CouplesShown, pairs.Length);
+            Assert.Equal(new[] { "07:50-12:00", "12:40-16:30", "00:00-00:00" },
+                pairs.Take(3).Select(p => p.VTime + "-" + p.KTime).ToArray());
+            Assert.Equal(2, day.CoupleTaradodReadOnly.Count());
+            // The day's list in the month's dictionary is the one the day worked on, in time order.
+            Assert.Same(day.TaradodsCurrentDay, punches[Tuesday]);
+
+            Assert.Equal(480, await day.GetKarkardAsync());
+            // Ten minutes before the shift's entry.
+            Assert.Equal(10, await day.GetEzafeKarAsync());
+            // 30 minutes early at the exit, and the 40-minute gap at noon less the 30 minutes of lunch.
+            Assert.Equal(40, await day.GetKasrKarAsync());
+            Assert.Equal((0, 10, 30), (day.KasreKarBeginShift, day.KasreKarMidShift, day.KasreKarEndShift));
+            Assert.Equal(StatuseTaradodEnumType.VOKHKamel, await day.GetStatuseTaradodAsync());
+            Assert.Equal("08:00", day.Hozor);
+        }
+
+        [Fact]
+        public async Task AnEntryWithoutAnExitLeavesTheDayIncompleteAndIsMarked()
+        {
+            var punches = new Dictionary<DateTime, List<LogOnPersonel>>
+            {
+                [Tuesday] = new List<LogOnPersonel> { Punch(Tuesday, 8, 0), Punch(Tuesday, 12, 0), Punch(Tuesday, 13, 0) }
+            };
+
+            var day = await DayAsync(Tuesday, punches, new List<ShiftDetView> { Shift(Tuesday, 8, 17) }, check: true);
+
+            Assert.Equal(240, await day.GetKarkardAsync());
+            Assert.Equal(StatuseTaradodEnumType.VOKHNaghes, await day.GetStatuseTaradodAsync());
+            Assert.Equal(Color.Empty, day.CoupleTaradodCurrentDay[0].ColorKh);
+            Assert.Equal(Color.Red, day.CoupleTaradodCurrentDay[1].ColorKh);
+            Assert.Contains(StatuseTaradodEnumType.VOKHNaghes, day.CoupleTaradodCurrentDay[1].StatuseTaradodLst);
+        }
+
+        [Fact]
+        public async Task ADayWithoutPunchesIsAbsenceOnAShiftAndRestOnAFridayWithoutOne()
+        {
+            var none = new Dictionary<DateTime, List<LogOnPersonel>>();
+            var friday = new DateTime(2026, 12, 18);
+
+            var absent = await DayAsync(Tuesday, none, new List<ShiftDetView> { Shift(Tuesday, 8, 17) });
+            var rest = await DayAsync(friday, none, new List<ShiftDetView>());
+
+            Assert.Equal(StatuseTaradodEnumType.Gheybat, await absent.GetStatuseTaradodAsync());
+            // A whole shift missed is shortfall only where the status is not absence itself.
+            Assert.Equal(0, await absent.GetKasrKarAsync());
+            Assert.Equal(StatuseTaradodEnumType.Jomee, await rest.GetStatuseTaradodAsync());
+        }
+
+        [Fact]
+        public async Task WorkOnADayWithoutAShiftIsAllOvertime()
+        {
+            var punches = new Dictionary<DateTime, List<LogOnPersonel>>
+            {
+                [Tuesday] = new List<LogOnPersonel> { Punch(Tuesday, 9, 0), Punch(Tuesday, 11, 30) }
+            };
+
+            var day = await DayAsync(Tuesday, punches, new List<ShiftDetView>());
+
+            Assert.Equal(150, await day.GetEzafeKarAsync());
+            Assert.Equal(StatuseTaradodEnumType.Tatil, await day.GetStatuseTaradodAsync());
+        }
+
+        [Fact]
+        public async Task AMonthsSumsAddUpItsDays()
+        {
+            var wednesday = Tuesday.AddDays(1);
+            var thursday = Tuesday.AddDays(2);
+            var punches = new Dictionary<DateTime, List<LogOnPersonel>>
+            {
+                [Tuesday] = new List<LogOnPersonel> { Punch(Tuesday, 7, 50), Punch(Tuesday, 17, 0) },
+                [thursday] = new List<LogOnPersonel> { Punch(thursday, 8, 30), Punch(thursday, 16, 0) },
+            };
+            var month = new TaradodFull { ContextGuid = Ctx };
+            foreach (var date in new[] { Tuesday, wednesday, thursday })
+                month.ListTaradodDets.Add(await DayAsync(date, punches, new List<ShiftDetView> { Shift(date, 8, 17) }));
+
+            await month.FillTaradodFullPropertysAsync();
+
+            Assert.Equal(3, month.Countshift);
+            Assert.Equal(3 * 540, month.Sumshift);
+            Assert.Equal(2, month.CountKarkerd);
+            Assert.Equal(550 + 450, month.SumKarkerd);
+            Assert.Equal(10, month.SumEzafekar);
+            // Thursday: 30 minutes late and 60 minutes early.
+            Assert.Equal(90, month.SumKasrkar);
+            Assert.Equal(1, month.CountGheybat);
+        }
+
+        [Fact]
+        public async Task APunchBelongsToTheShiftWhoseToleranceWindowHoldsIt()
+        {
+            var morning = Shift(Tuesday, 8, 12);
+            var evening = Shift(Tuesday, 14, 20);
+            evening.ClsShiftCoding.TajilV = 30;
+            var shifts = new List<ShiftDetView> { morning, evening };
+
+            Assert.Same(morning, await Shifts.GetShiftAsync(shifts, Tuesday.AddHours(7.5)));
+            Assert.Same(evening, await shifts.GetShiftAsync(Tuesday.AddHours(13.5)));
+            Assert.Null(await Shifts.GetShiftAsync(shifts, Tuesday.AddHours(13.25)));
+        }
+
+        [Fact]
+        public async Task WithoutSqlServerTheMonthLogsTheErrorLeavesNoDaysAndStillReportsItsEnd()
+        {
+            var done = new TaskCompletionSource<bool>();
+            var month = new TaradodFull { ContextGuid = Ctx };
+
+            await month.GenerateAllTaradodAsync(Tuesday, Tuesday.AddDays(2), new Person(Ctx) { Id = 3 }, false,
+                CancellationToken.None, done);
+
+            Assert.True(done.Task.IsCompleted);
+            Assert.Empty(month.ListTaradodDets);
+            Assert.Equal(Tuesday, month.DateMin);
+        }
+    }
+}
