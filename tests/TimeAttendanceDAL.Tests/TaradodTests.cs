@@ -76,6 +76,26 @@ namespace TimeAttendanceDAL.Tests
         }
 
         [Fact]
+        public async Task ADayGoesToTheWebClientWithItsPairsTimesAndStatus()
+        {
+            var punches = new Dictionary<DateTime, List<LogOnPersonel>>
+            {
+                [Tuesday] = new List<LogOnPersonel> { Punch(Tuesday, 8, 20), Punch(Tuesday, 17, 0) }
+            };
+            var day = await DayAsync(Tuesday, punches, new List<ShiftDetView> { Shift(Tuesday, 8, 17) });
+
+            var web = await TimeAttendanceDAL.Mapper.TaraododFullDetMapper.Instance.MapAsync(Ctx, day);
+
+            Assert.Single(web.CoupleTaradods);
+            Assert.Equal("08:00-17:00", web.ShiftTime);
+            Assert.Equal("08:40", web.HozorTime);
+            // Twenty minutes late, past the ten minutes the shift allows.
+            Assert.Equal(20, web.KasrKar);
+            Assert.Equal(20, web.KasreKarBeginShift);
+            Assert.Equal(StatuseTaradodEnumType.VOKHKamel, web.StatuseTaradod);
+        }
+
+        [Fact]
         public async Task AnEntryWithoutAnExitLeavesTheDayIncompleteAndIsMarked()
         {
             var punches = new Dictionary<DateTime, List<LogOnPersonel>>

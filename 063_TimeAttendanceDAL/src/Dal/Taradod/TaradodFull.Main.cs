@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.Attendance;
+using PacketParser.Entities.Attendance;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.DALNENORShift;
@@ -49,6 +50,23 @@ namespace TimeAttendanceDAL.Dal.Taradod
         /// <summary>Days of daily leave, paid and unpaid.</summary>
         public int CountMorakhasiWithSalary { get; private set; }
         public int CountMorakhasiNotSalary { get; private set; }
+        /// <summary>Days with leave, daily or by the hour.</summary>
+        public int CountMorakhasi { get; private set; }
+        /// <summary>Days of daily mission.</summary>
+        public int MissionDaily { get; private set; }
+        /// <summary>Paid days: the range's days less absences and unpaid leave.</summary>
+        public int CountWorkdayHoghogh { get; private set; }
+        /// <summary>The duty minutes of the days worked.</summary>
+        public int SumMoazzafi { get; private set; }
+        /// <summary>Minutes of leave and mission by the hour, of night, Friday, holiday and rotating shift work.</summary>
+        public int SumWorkVacation { get; private set; }
+        public int SumWorkMission { get; private set; }
+        public int SumWorkNightWork { get; private set; }
+        public int SumFriDayWork { get; private set; }
+        public int SumTatilDayWork { get; private set; }
+        public int SumNobatKari1 { get; private set; }
+        public int SumNobatKari2 { get; private set; }
+        public int SumNobatKari3 { get; private set; }
         #endregion
 
         public static async Task<TaradodFull> CreateAsync(string contextGuid, DateTime date1, DateTime date2, Person person,
@@ -66,6 +84,8 @@ namespace TimeAttendanceDAL.Dal.Taradod
         {
             Countshift = Sumshift = CountKarkerd = SumKarkerd = SumEzafekar = SumKasrkar = 0;
             CountGheybat = CountNaghes = CountTatil = CountMorakhasiWithSalary = CountMorakhasiNotSalary = 0;
+            CountMorakhasi = MissionDaily = SumMoazzafi = SumWorkVacation = SumWorkMission = SumWorkNightWork = 0;
+            SumFriDayWork = SumTatilDayWork = SumNobatKari1 = SumNobatKari2 = SumNobatKari3 = 0;
             foreach (var day in ListTaradodDets)
             {
                 if (token.IsCancellationRequested)
@@ -82,7 +102,22 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 SumKarkerd += karkard;
                 SumEzafekar += await day.GetEzafeKarAsync(token);
                 SumKasrkar += await day.GetKasrKarAsync(token);
-                switch (await day.GetStatuseTaradodAsync(token))
+                if (karkard > 0 && day.SumShiftMinuts > 0)
+                    SumMoazzafi += day.GetSumMoazafiMinutes();
+                var vacation = day.SpanMinutes(TypeTaradodEnumType.Vacation);
+                SumWorkVacation += vacation + (day.AttTaradodDet?.VacationTime ?? 0);
+                SumWorkMission += day.SpanMinutes(TypeTaradodEnumType.Mission) + day.SpanMinutes(TypeTaradodEnumType.HourlyMission) +
+                                  (day.AttTaradodDet?.MissionTime ?? 0);
+                SumWorkNightWork += await day.GetNightWorkKarkardAsync(token);
+                SumFriDayWork += await day.GetOnFriDayWorkKarkardAsync(token);
+                SumTatilDayWork += await day.GetOnTatilWorkKarkardAsync(token);
+                SumNobatKari1 += await day.GetShiftWorkKarkard1Aaync(token);
+                SumNobatKari2 += await day.GetShiftWorkKarkard2Async(token);
+                SumNobatKari3 += await day.GetShiftWorkKarkard3Async(token);
+                var status = await day.GetStatuseTaradodAsync(token);
+                if (vacation > 0 || status == StatuseTaradodEnumType.Morakhsi)
+                    CountMorakhasi++;
+                switch (status)
                 {
                     case StatuseTaradodEnumType.Gheybat:
                         CountGheybat++;
@@ -101,8 +136,13 @@ namespace TimeAttendanceDAL.Dal.Taradod
                         if (day.Morakhasi.HasHoghogh) CountMorakhasiWithSalary++;
                         else CountMorakhasiNotSalary++;
                         break;
+                    case StatuseTaradodEnumType.Mission:
+                        MissionDaily++;
+                        break;
                 }
             }
+
+            CountWorkdayHoghogh = ListTaradodDets.Count - CountGheybat - CountMorakhasiNotSalary;
         }
 
         /// <summary>The punches of the range by day, each day's in time order; days without punches are left out.</summary>

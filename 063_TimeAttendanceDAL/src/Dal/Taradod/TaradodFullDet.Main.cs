@@ -87,7 +87,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
         public int EzafeKarEndShift { get; set; }
 
         public string DateSh => Calendar.MiladiToCalture(DateM);
-        public int DayofShMonth => Calendar.GetDayOfDateSh(DateM);
+        public short DayofShMonth => (short)Calendar.GetDayOfDateSh(DateM);
         public string TatilRasmiToolTip => Holiday?.StRasmi == true ? Holiday.Description : null;
 
         /// <summary>Presence, overtime and shortfall as hh:mm, once calculated.</summary>
@@ -405,6 +405,114 @@ namespace TimeAttendanceDAL.Dal.Taradod
 
             return Task.CompletedTask;
         }
+        #endregion
+
+        #region The day as the grid, the report and the web client show it
+        /// <summary>Night work runs from 22:00 to 06:00.</summary>
+        private static readonly TimeSpan NightStart = new TimeSpan(22, 0, 0), NightEnd = new TimeSpan(6, 0, 0);
+
+        public string FullName => PersonInfo?.FullName;
+        public string FirstName => PersonInfo?.Name;
+        public string Family => PersonInfo?.Family;
+        public long CodeTafsil => PersonInfo?.CodeTafsil ?? 0;
+        public string Dayofweek => Calendar.GetDayNameOfWeek(DateM);
+        public string ShiftTime => string.Join(" , ",
+            ShiftDetViews?.Select(s => s.ClsShiftCoding.StartShiftTime + "-" + s.ClsShiftCoding.EndShiftTime) ?? Enumerable.Empty<string>());
+        public int DetailStatusTypeTaradod => (int)TaradodStatus.GetValueOrDefault();
+        public string MorakhasiToolTip => Morakhasi == null ? null : (Morakhasi.TypeMorakhasiName + " " + Morakhasi.Desc).Trim();
+
+        /// <summary>A day under a contract can have its punches edited.</summary>
+        public bool CanEditV => Contract != null;
+        public bool CanEditK => Contract != null;
+
+        /// <summary>The minutes of the day's leave and mission spans (their records' Duration), by hour.</summary>
+        public string MorSaatiTime => Time.IntToTime(SpanMinutes(TypeTaradodEnumType.Vacation));
+        public string MissionTime => Time.IntToTime(SpanMinutes(TypeTaradodEnumType.Mission) + SpanMinutes(TypeTaradodEnumType.HourlyMission));
+
+        internal int SpanMinutes(TypeTaradodEnumType type) =>
+            TaradodsCurrentDay?.Where(p => p.TypeTaradodVacationOrMission == type).Sum(p => p.Duration) ?? 0;
+
+        /// <summary>The late entry penalty of the shifts that charge one, on a day that began late.</summary>
+        public int JarimeRoz => KasreKarBeginShift > 0
+            ? ShiftDetViews?.Where(s => s.ClsShiftCoding.ChkJarime).Sum(s => s.ClsShiftCoding.JarimeV) ?? 0
+            : 0;
+
+        /// <summary>Overtime green and shortfall red, once worked out.</summary>
+        public Color ColorEk => _ezafeKar?.TotalMinutes > 0 ? Color.Green : Color.Empty;
+        public Color GetColorKk() => _kasreKar?.TotalMinutes > 0 ? Color.Red : Color.Empty;
+
+        /// <summary>The duty the day's shifts ask for: their minutes less their lunch.</summary>
+        public int GetSumMoazafiMinutes() => SumShiftMinuts - (ShiftDetViews?.Sum(s => s.GetShiftLunchMinutes) ?? 0);
+
+        public async Task<string> GetHozorTimeAsync(CancellationToken token = default) => Time.IntToTime(await GetKarkardAsync(token));
+        public async Task<string> GetEkTimeAsync(CancellationToken token = default) => Time.IntToTime(await GetEzafeKarAsync(token));
+        public async Task<string> GetKkTimeAsync(CancellationToken token = default) => Time.IntToTime(await GetKasrKarAsync(token));
+        public async Task<string> GetGheybatTimeAsync(CancellationToken token = default) => Time.IntToTime(await GetGheybatMinAsync(token));
+
+        /// <summary>Absence: the duty of a day missed, and the hand-typed absence.</summary>
+        public async Task<int> GetGheybatMinAsync(CancellationToken token = default) =>
+            (await GetStatuseTaradodAsync(token) == StatuseTaradodEnumType.Gheybat ? GetSumMoazafiMinutes() : 0) +
+            (AttTaradodDet?.AbsentTime ?? 0);
+
+        /// <summary>Presence on a Friday, and the hand-typed Friday work.</summary>
+        public async Task<int> GetOnFriDayWorkKarkardAsync(CancellationToken token = default) =>
+            (DateM.DayOfWeek == DayOfWeek.Friday ? await GetKarkardAsync(token) : 0) + (AttTaradodDet?.FridayTime ?? 0);
+
+        /// <summary>Presence on an official holiday, and the hand-typed holiday work.</summary>
+        public async Task<int> GetOnTatilWorkKarkardAsync(CancellationToken token = default) =>
+            (Holiday?.StRasmi == true ? await GetKarkardAsync(token) : 0) + (AttTaradodDet?.TatilTime ?? 0);
+
+        /// <summary>Presence from 22:00 to 06:00, and the hand-typed night work.</summary>
+        public Task<int> GetNightWorkKarkardAsync(CancellationToken token = default)
+        {
+            int night = 0;
+            foreach (var c in CoupleTaradodReadOnly.Where(IsComplete))
+            {
+                var day = c.Vtaradod.DateTimeLogM.Date;
+                night += Overlap(c, day.AddDays(-1).Add(NightStart), day.Add(NightEnd)) + Overlap(c, day.Add(NightStart), day.AddDays(1).Add(NightEnd));
+            }
+            return Task.FromResult(night + (AttTaradodDet?.NightTime ?? 0));
+        }
+
+        /// <summary>Presence in the day's first, second and third shift (rotating shift work), and the hand-typed one.</summary>
+        public Task<int> GetShiftWorkKarkard1Aaync(CancellationToken token = default) => Task.FromResult(ShiftWork(0) + (AttTaradodDet?.ShiftTime1 ?? 0));
+        public Task<int> GetShiftWorkKarkard2Async(CancellationToken token = default) => Task.FromResult(ShiftWork(1) + (AttTaradodDet?.ShiftTime2 ?? 0));
+        public Task<int> GetShiftWorkKarkard3Async(CancellationToken token = default) => Task.FromResult(ShiftWork(2) + (AttTaradodDet?.ShiftTime3 ?? 0));
+
+        private int ShiftWork(int index)
+        {
+            if (ShiftDetViews == null || ShiftDetViews.Count <= index)
+                return 0;
+            var coding = ShiftDetViews[index].ClsShiftCoding;
+            return CoupleTaradodReadOnly.Where(IsComplete).Sum(c => Overlap(c, coding.Vorod, coding.Khoroj));
+        }
+
+        private static int Overlap(CoupleTaradod c, DateTime from, DateTime to) =>
+            GetDuration(Max(c.Vtaradod.DateTimeLogM, from), Min(c.Ktaradod.DateTimeLogM, to));
+
+        /// <summary>The hand-typed minutes of the day (ATT_TaradodDet), as time, with the colour that marks them.</summary>
+        public string ManulaEzafeKarTime => Time.IntToTime(AttTaradodDet?.EKTime ?? 0);
+        public string ManulaKasreKarTime => Time.IntToTime(AttTaradodDet?.KKTime ?? 0);
+        public string ManulaMissionTime => Time.IntToTime(AttTaradodDet?.MissionTime ?? 0);
+        public string ManulaVacationTime => Time.IntToTime(AttTaradodDet?.VacationTime ?? 0);
+        public string ManulaFridayTime => Time.IntToTime(AttTaradodDet?.FridayTime ?? 0);
+        public string ManulaShiftTime1 => Time.IntToTime(AttTaradodDet?.ShiftTime1 ?? 0);
+        public string ManulaShiftTime2 => Time.IntToTime(AttTaradodDet?.ShiftTime2 ?? 0);
+        public string ManulaShiftTime3 => Time.IntToTime(AttTaradodDet?.ShiftTime3 ?? 0);
+        public string ManulaAbsentTime => Time.IntToTime(AttTaradodDet?.AbsentTime ?? 0);
+        public string ManulaNightTime => Time.IntToTime(AttTaradodDet?.NightTime ?? 0);
+        public Color ColorManulaEzafeKar => Manual(AttTaradodDet?.EKTime);
+        public Color ColorManulaKasreKarTime => Manual(AttTaradodDet?.KKTime);
+        public Color ColorManulaMissionTime => Manual(AttTaradodDet?.MissionTime);
+        public Color ColorManulaVacationTime => Manual(AttTaradodDet?.VacationTime);
+        public Color ColorManulaFridayTime => Manual(AttTaradodDet?.FridayTime);
+        public Color ColorManulaShiftTime1 => Manual(AttTaradodDet?.ShiftTime1);
+        public Color ColorManulaShiftTime2 => Manual(AttTaradodDet?.ShiftTime2);
+        public Color ColorManulaShiftTime3 => Manual(AttTaradodDet?.ShiftTime3);
+        public Color ColorManulaAbsentTime => Manual(AttTaradodDet?.AbsentTime);
+        public Color ColorManulaNightTime => Manual(AttTaradodDet?.NightTime);
+
+        private static Color Manual(int? minutes) => minutes.GetValueOrDefault() != 0 ? Color.Orange : Color.Empty;
         #endregion
 
         /// <summary>The month's day: the day's view built from what GenerateAllTaradodAsync loaded for the month.</summary>

@@ -236,7 +236,7 @@ namespace TimeAttendanceDAL.View.Taradod
                         line = 35;
                         d.DayOfWeek = tardod.Dayofweek;
                         line = 36;
-                        d.StatusName = await tardod.GetNameStatuseTaradodAsync(token);
+                        d.StatusName = await tardod.GetStatuseTaradodNameAsync(token);
                         line = 37;
                         d.ShiftTime = tardod.ShiftTime;
                         line = 38;
