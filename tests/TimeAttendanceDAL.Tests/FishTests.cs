@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Mapper;
+using TimeAttendanceDAL.Settings;
 using Xunit;
 
 namespace TimeAttendanceDAL.Tests
@@ -67,16 +69,33 @@ namespace TimeAttendanceDAL.Tests
         }
 
         [Fact]
-        public void TheEmployersShareIsTheInsuredsShareTakenAtTheEmployersCoefficient()
+        public void TheInsuranceAndTaxLinesComeFromTheInsuredsCoefficientAndTheTaxBracket()
         {
             var fish = new Fish("ctx")
             {
+                St = 1, KarkerdPrice = 150000000,
                 ClsGharardad = new GharardadNew { ZaribInsuredInsurance = 0.07f, ZaribEmployerInsurance = 0.2f },
-                ListFishDet = new List<FishDetJson> { new FishDetJson("ctx") { HesabId = 5, Debit = 700000, TmpValue = 700000 } },
             };
+            var law = new LaborLaw { CoefficientInsuranceInsured = 0.07f };
+            // 10% above 120,000,000, with 2,000,000 of the brackets below
+            var bracket = new TaxTable { Id = 3, FromPrice = 120000000, ToPrice = 200000000, TaxPercentage = 10, InitialValue = 2000000 };
 
-            Assert.Equal(2000000m, fish.GetValueEmployerinsurrance());
+            fish.SetInsuranceAndTax(150000000, 150000000, law, bracket);
 
+            Assert.Equal(10500000m, fish.ListFishDet.Single(q => q.HesabId == Fish.InsuranceHesabId).Debit);
+            Assert.Equal(5000000m, fish.ListFishDet.Single(q => q.HesabId == Fish.TaxHesabId).Debit);
+            Assert.Equal(150000000m - 10500000m - 5000000m, fish.SumKhales);
+            Assert.Equal(30000000m, fish.GetValueEmployerinsurrance());
+            Assert.Contains("\"HesabId\":6", fish.JsonFishDet);
+
+            // recomputed in place, and no tax under the bracket's floor or without a bracket
+            fish.SetInsuranceAndTax(100000000, 100000000, law, bracket);
+            Assert.Equal(2, fish.ListFishDet.Count);
+            Assert.Equal(0m, fish.ListFishDet.Single(q => q.HesabId == Fish.TaxHesabId).Debit);
+            fish.SetInsuranceAndTax(100000000, 300000000, law, new TaxTable());
+            Assert.Equal(0m, fish.ListFishDet.Single(q => q.HesabId == Fish.TaxHesabId).Debit);
+
+            // the employer's share needs the contract's insured coefficient
             fish.ClsGharardad = new GharardadNew { ZaribEmployerInsurance = 0.2f };
             Assert.Equal(0m, fish.GetValueEmployerinsurrance());
         }

@@ -257,6 +257,58 @@ namespace TimeAttendanceDAL.Dal.Salary
             return Utility.Utility.RoundPrice(insured / (decimal)g.ZaribInsuredInsurance * (decimal)g.ZaribEmployerInsurance, 1);
         }
 
+        /// <summary>The insured's insurance share (account 5) and the income tax (account 6) on the slip.</summary>
+        public const int InsuranceHesabId = 5, TaxHesabId = 6;
+
+        /// <summary>
+        /// Writes the slip's insurance and tax lines: the insured's share of its insurable pay at the labour
+        /// law's coefficient, and the income tax of its taxable pay by the bracket of the slip's year in the
+        /// tax table (sp_TaxTable_SelectOnSalary).
+        /// </summary>
+        public async Task CalculateInsuranceAndTaxAsync(CancellationToken token)
+        {
+            try
+            {
+                var settings = await TimeAttendanceSettings.GeTimeAttendanceSettingsAsync(ContextGuid, token);
+                var taxable = await GetIncludedTaxAsync(token);
+                var year = (short)LanguageAndCalendar.Instance.CaltureCalender.GetYearOfDate(Calendar.MiladiToCalture(DateStartM));
+                var bracket = await TaxTable.GetAsync(ContextGuid, year, taxable, token);
+                foreach (var hesabId in new[] { InsuranceHesabId, TaxHesabId })
+                    if (ListFishDet.All(q => q.HesabId != hesabId))
+                        ListFishDet.Add(new FishDetJson(ContextGuid, await FishHesab.GetAsync(ContextGuid, hesabId, token)));
+                SetInsuranceAndTax(await GetIncludedInsuranceAsync(token), taxable, settings.LaborLaw, bracket);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Sets the insurance line to the insurable pay at the insured's coefficient, and the tax line to the
+        /// bracket's tax below it (InitialValue) with the bracket's percentage of the taxable pay above its
+        /// floor (FromPrice); no tax below the bracket or without one.
+        /// </summary>
+        public void SetInsuranceAndTax(decimal insurable, decimal taxable, LaborLaw laborLaw, TaxTable bracket)
+        {
+            var tax = bracket == null || bracket.Id <= 0 || taxable <= bracket.FromPrice
+                ? 0
+                : bracket.InitialValue + (taxable - bracket.FromPrice) * bracket.TaxPercentage / 100;
+            SetDebit(InsuranceHesabId, Utility.Utility.RoundPrice(insurable * (decimal)laborLaw.CoefficientInsuranceInsured, 1));
+            SetDebit(TaxHesabId, Utility.Utility.RoundPrice(tax, 1));
+            ListFishDet = ListFishDet;
+        }
+
+        private void SetDebit(int hesabId, decimal value)
+        {
+            var line = ListFishDet.FirstOrDefault(q => q.HesabId == hesabId);
+            if (line == null)
+                ListFishDet.Add(line = new FishDetJson(ContextGuid) { HesabId = hesabId, TypeAccount = 2 });
+            line.Credit = 0;
+            line.Debit = line.TmpValue = value;
+        }
+
         /// <summary>The leave left on the slip's contract, in days.</summary>
         public async Task<double> GetVacationRemindAaync(CancellationToken token)
         {
