@@ -143,6 +143,7 @@ namespace TimeAttendanceDAL.Dal.Salary
         public DateTime DateCreatedM { get; set; } = DateTime.Now;
         public string Description { get; set; } = "";
         private FishHesab _clsFishHesab;
+        private PersonDal _clsPerson;
 
         #endregion
         /// <summary>
@@ -165,7 +166,7 @@ namespace TimeAttendanceDAL.Dal.Salary
             {
                 AgreedDeduction ret = null;
 
-                using (var cn = new SqlConnection(GetSqlConnectionString(contextGuid)))
+                using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
                 {
                     using (var cmd = new SqlCommand("sp_AgreedDeduction_SelectRow", cn))
                     {
@@ -239,7 +240,7 @@ namespace TimeAttendanceDAL.Dal.Salary
         {
             try
             {
-                using (SqlConnection cn = new SqlConnection(GetSqlConnectionString(ContextGuid)))
+                using (SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString()))
                 {
                     using (var cmd = new SqlCommand("", cn) { CommandType = CommandType.StoredProcedure })
                     {
@@ -333,7 +334,7 @@ namespace TimeAttendanceDAL.Dal.Salary
         {
             try
             {
-                using (SqlConnection cn = new SqlConnection(GetSqlConnectionString(ContextGuid)))
+                using (SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString()))
                 {
                     using (var cmd = new SqlCommand("[dbo].[sp_AgreedDeduction_DeleteRow]", cn))
                     {
@@ -391,7 +392,7 @@ namespace TimeAttendanceDAL.Dal.Salary
             try
             {
                 List<AgreedDeduction> ret = new List<AgreedDeduction>();
-                using (SqlConnection cn = new SqlConnection(GetSqlConnectionString(contextGuid)))
+                using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
                 {
                     using (var cmd = new SqlCommand("[sp_AgreedDeduction_SelectAll]", cn))
                     {
