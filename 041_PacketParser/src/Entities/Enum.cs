@@ -532,6 +532,8 @@ namespace PacketParser.Entities
         [PersianNameAttribute.PersianName("ماموریت")] Mission = 5,
         // A whole day's leave, the kind the time-attendance contract's leave balance counts (063's Morakhasidaily).
         [PersianNameAttribute.PersianName("مرخصی روزانه")] ROOZMORAKHASI = 6,
+        // The hours of leave typed into a day of attendance (063's Person.CalculateVacationsAsync).
+        [PersianNameAttribute.PersianName("ساعتی")] Hourly = 7,
     }
 
     /// <summary>
@@ -556,6 +558,8 @@ namespace PacketParser.Entities
         NONE = 2,
         // A whole working day's leave, as the time-attendance daily leaves are loaded (063's Morakhasidaily).
         MORAKHASIROOZJOB = 3,
+        // Leave with pay, as the hours of leave typed into a day of attendance are sent (063's Person.CalculateVacationsAsync).
+        [PersianNameAttribute.PersianName("با حقوق")] Salari = 4,
 
     }
 

@@ -14,7 +14,7 @@ namespace TimeAttendanceDAL.Settings
     /// </summary>
     [DoNotPruneType]
     [Serializable]
-    public class TimeAttendanceSettings
+    public partial class TimeAttendanceSettings
     {
         private const string SettingKey = "TimeAttendanceSettings";
 

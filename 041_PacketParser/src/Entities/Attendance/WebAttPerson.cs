@@ -98,6 +98,10 @@ namespace PacketParser.Entities.Attendance
 
         public string HashedQueryString { get; set; }
 
+        // The person's leaves (the daily ones and the hours of leave typed into its days), and its department.
+        public List<WebAttTempVacations> TempVacationList { get; set; }
+        public Guid? DepartmentGuid { get; set; }
+
         /// <summary>
         /// Sends the whole person as gzipped JSON inside a small envelope; the identity fields are
         /// copied out so the server can read them without unpacking Data.

@@ -225,6 +225,7 @@ public partial class Person : PersonBase
 
     #region برنامه جانبی پرسنلیاب
 
+#if OTHER_VERSION // repeats Person.11.cs's GenerateUrlQueryStringAsync (the same link, for a user of another version)
     /// <summary>
     ///     آدرس پنل پرسنلیاب
     /// </summary>
@@ -269,6 +270,7 @@ public partial class Person : PersonBase
             throw;
         }
     }
+#endif
 
         private static readonly SemaphoreSlim _semaphoreCalcPersonId;
 

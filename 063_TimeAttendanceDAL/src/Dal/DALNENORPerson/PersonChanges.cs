@@ -131,7 +131,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                             // The remote changes are confirmed only after a successful local save;
                             // if the save returns false they stay pending and come back on the
                             // next pass.
-                            await WebAttPersonChanges.RemoveAsync(userName, password, person.Guid);
+                            await WebAttPersonChanges.RemoveAsync(userName, password, person.Guid, token);
                             await person.SendToServerAsync(contextGuid, token);
                         }
                     }

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using PacketParser.BusinessLayer;
+
+namespace PacketParser.Entities
+{
+    /// <summary>
+    /// A bracket of the yearly income-tax table as the web service hands it out; the time-attendance
+    /// program stores each one as its TaxTable row.
+    /// </summary>
+    public class WebTaxTable
+    {
+        public DateTime StartDateM { get; set; }
+        public DateTime EndDateM { get; set; }
+        public short Year { get; set; }
+        public decimal FromPrice { get; set; }
+        public decimal ToPrice { get; set; }
+        public decimal TaxPercentage { get; set; }
+        public decimal InitialValue { get; set; }
+        public string Description { get; set; } = "";
+
+        /// <summary>The service's current tax table (every bracket of it).</summary>
+        public static Task<ReturnedSaveFuncInfoWithValue<WebResponse<List<WebTaxTable>>>> GetFromApi(CancellationToken token)
+        {
+            return HttpHelpers.GetFromApi<List<WebTaxTable>>(HttpHelpers.ApiUrl + "TaxTable/GetAll", token);
+        }
+    }
+}
