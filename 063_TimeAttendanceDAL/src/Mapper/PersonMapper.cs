@@ -9,8 +9,10 @@ using TimeAttendanceDAL.Dal.DALNENORPerson;
 
 namespace TimeAttendanceDAL.Mapper
 {
-    public partial class PersonMapper
+    public partial class PersonMapper : IItemAsyncMapper<Person, WebAttPerson>
     {
+        public static PersonMapper Instance { get; }
+
         /// <summary>
         /// The single shared Instance is created once, before the type is first used.
         /// </summary>

@@ -37,6 +37,7 @@ namespace TimeAttendanceDAL.Tax_and_insurace
         public string WorkEndDate { get; set; }
         public string BazneshastegiDate { get; set; }
         public string ContextGuid { get; }
+        private Person ClsPerson { get; set; }
 
         /// <summary>
         /// Errors are logged and swallowed, leaving defaults in place. contextGuid is not stored,
@@ -46,7 +47,6 @@ namespace TimeAttendanceDAL.Tax_and_insurace
         {
             try
             {
-                // ClsPerson is declared in another part of this partial class.
                 ClsPerson = person;
                 LoadPersonInfo();
             }

@@ -29,7 +29,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                     var timeAttSettings = await TimeAttendanceSettings.GeTimeAttendanceSettingsAsync(contextGuid, token);
                     var userName = timeAttSettings?.WebServiceKey?.NPACCUserName;
                     var password = timeAttSettings?.WebServiceKey?.NPACCPassword;
-                    var list = await WebAttPersonChanges.GetAllAsync(userName, password, ENSource.TimeAttendance);
+                    var list = await WebAttPersonChanges.GetAllAsync(userName, token);
                     // HasError is read before the null-conditional check below, so a null result
                     // throws here instead of being skipped.
                     if (list.HasError) continue;
