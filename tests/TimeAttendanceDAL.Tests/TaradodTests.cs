@@ -42,7 +42,7 @@ namespace TimeAttendanceDAL.Tests
         private static Task<TaradodFullDetView> DayAsync(DateTime day, Dictionary<DateTime, List<LogOnPersonel>> punches,
             List<ShiftDetView> shifts, GharardadNew contract = null, bool check = false) =>
             TaradodFullDet.GetAsyncNew(Ctx, new TimeAttendanceSettings(), day, check, new List<AttPersonLeaveBusiness>(),
-                new Person(Ctx) { FullName = "Test" }, contract ?? new GharardadNew { ID = 1, ShiftId = 1 }, null, null, null,
+                new Person(Ctx) { Name = "Ali", Family = "Test" }, contract ?? new GharardadNew { ID = 1, ShiftId = 1 }, null, null, null,
                 new List<DeviceInfo>(), punches, null, shifts, CancellationToken.None);
 
         [Fact]
