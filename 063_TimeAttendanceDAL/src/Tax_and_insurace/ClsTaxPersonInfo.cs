@@ -109,8 +109,8 @@ namespace TimeAttendanceDAL.Tax_and_insurace
                 Raste = TaxEnums.EnRaste.EdiriMali;
                 Semat = "کارشناس";
                 EstekhdamType = TaxEnums.EnEstekhdamType.Sayer;
-                WorkStartDate = ClsPerson.DateMStartWork.ToShamsiDate().RemoveNoNumbers("");
-                WorkEndDate = ClsPerson.DateMFinishW.ToShamsiDate().RemoveNoNumbers("");
+                WorkStartDate = ClsPerson.DateMStartWork.MiladiToShamsi().RemoveNoNumbers("");
+                WorkEndDate = ClsPerson.DateMFinishW.MiladiToShamsi().RemoveNoNumbers("");
                 // The retirement date is always blank, leaving the last column empty.
                 BazneshastegiDate = "";
 

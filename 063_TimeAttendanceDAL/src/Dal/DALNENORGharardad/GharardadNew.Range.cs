@@ -11,5 +11,9 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
         public static Task<List<GharardadNew>> GetAllAsync(string contextGuid, List<int> personIds, DateTime dateStart,
             DateTime dateEnd, CancellationToken token = default) =>
             Task.FromResult(CacheGharardads.Instance(contextGuid).Get(personIds, dateStart, dateEnd));
+
+        /// <summary>The person's contract in force on the date, from the contract cache.</summary>
+        public static Task<GharardadNew> GetAsync(string contextGuid, int personId, DateTime date, CancellationToken token = default) =>
+            Task.FromResult(CacheGharardads.Instance(contextGuid).GetByPersonId(personId, date));
     }
 }

@@ -12,7 +12,7 @@ namespace TimeAttendanceDAL.Dal.Device
 {
     /// <summary>
     /// An attendance device the program knows (table DeviceInfo): its number (Id, the device's
-    /// machine number), name, serial and port.
+    /// machine number), name, serial, address, port and password.
     /// </summary>
     public partial class DeviceInfo
     {
@@ -23,6 +23,8 @@ namespace TimeAttendanceDAL.Dal.Device
         public string SerialNumberStr { get; set; }
         public int TcpPort { get; set; }
         public bool Status { get; set; }
+        public string Ip { get; set; }
+        public string CommunicationPass { get; set; }
 
         /// <summary>Every device, in the order of their numbers.</summary>
         public static async Task<List<DeviceInfo>> GetAllAsync(string contextGuid, CancellationToken token = default)
@@ -41,7 +43,9 @@ namespace TimeAttendanceDAL.Dal.Device
                     Desc = dr["Desc"] is DBNull ? null : dr["Desc"].ToString(),
                     SerialNumberStr = dr["SerialNumberStr"] is DBNull ? null : dr["SerialNumberStr"].ToString(),
                     TcpPort = dr["TcpPort"] is DBNull ? 0 : Convert.ToInt32(dr["TcpPort"]),
-                    Status = dr["Status"] is bool status && status
+                    Status = dr["Status"] is bool status && status,
+                    Ip = dr["Ip"] is DBNull ? null : dr["Ip"].ToString(),
+                    CommunicationPass = dr["CommunicationPass"] is DBNull ? null : dr["CommunicationPass"].ToString()
                 });
             return ret;
         }
