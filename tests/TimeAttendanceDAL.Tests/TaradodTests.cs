@@ -113,6 +113,20 @@ namespace TimeAttendanceDAL.Tests
         }
 
         [Fact]
+        public async Task APairLeftOpenAtTheEndOfAnOvernightShiftIsCarriedToTheNextDayThroughTheSave()
+        {
+            // Today's part of a 22:00-06:00 shift ends at 23:59:59 (ShiftDetView cuts it so); the 22:05 entry has no
+            // exit today, so the day closes it at 23:59:59 and opens tomorrow at 00:00 by saving both punches, which
+            // reaches SQL Server (not here) and fails the day.
+            var night = Shift(Tuesday, 22, 23);
+            night.ClsShiftCoding.M2 = 59;
+            night.ClsShiftCoding.S2 = 59;
+            var punches = new Dictionary<DateTime, List<LogOnPersonel>> { [Tuesday] = new List<LogOnPersonel> { Punch(Tuesday, 22, 5) } };
+
+            await Assert.ThrowsAsync<ArgumentException>(() => DayAsync(Tuesday, punches, new List<ShiftDetView> { night }));
+        }
+
+        [Fact]
         public async Task ADayWithoutPunchesIsAbsenceOnAShiftAndRestOnAFridayWithoutOne()
         {
             var none = new Dictionary<DateTime, List<LogOnPersonel>>();
