@@ -1825,6 +1825,8 @@ namespace PacketParser.Entities
         LocalSystem = 296,
         // The activation database layer (034 CLSLKInfo) reports a lock's invalid data under this system.
         activation = 297,
+        // The pay slips' insurance list checks (063 View/Salary/Insurance).
+        Salary = 298,
     }
     public enum EnDataType : short
     {
