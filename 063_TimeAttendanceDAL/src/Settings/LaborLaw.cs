@@ -10,6 +10,7 @@ namespace TimeAttendanceDAL.Settings
         public float CoefficientInsuranceInsured { get; set; }
         public float CoefficientInsuranceEmployer { get; set; }
         public float CoefficientInsuranceUnemployment { get; set; }
+        public decimal DailyWage { get; set; }
     }
 
     public partial class TimeAttendanceSettings
