@@ -2,9 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
+using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Mapper;
 using TimeAttendanceDAL.Settings;
+using TimeAttendanceDAL.Tax_and_insurace;
 using Xunit;
 
 namespace TimeAttendanceDAL.Tests
@@ -98,6 +100,28 @@ namespace TimeAttendanceDAL.Tests
             // the employer's share needs the contract's insured coefficient
             fish.ClsGharardad = new GharardadNew { ZaribEmployerInsurance = 0.2f };
             Assert.Equal(0m, fish.GetValueEmployerinsurrance());
+        }
+    
+
+        [Fact]
+        public void TheTaxFilesSalaryRecordCarriesTheSlipsPayOvertimeEmployerShareAndNet()
+        {
+            var fish = new Fish("ctx")
+            {
+                St = 1, KarkerdPrice = 10000000, EzafeMin1 = 120, EzafePrice1 = 60000,
+                ClsPerson = new Person("ctx") { CodeMeli = "123-456_7890" },
+                ClsGharardad = new GharardadNew { ZaribInsuredInsurance = 0.07f, ZaribEmployerInsurance = 0.2f },
+                ListFishDet = new List<FishDetJson> { new FishDetJson("ctx") { HesabId = 5, Debit = 700000, TmpValue = 700000 } },
+            };
+
+            var columns = new ClsTaxHoghoghInfo("ctx", fish).GetTaXRecoedString().Split(',');
+
+            Assert.Equal(40, columns.Length);
+            Assert.Equal("1234567890", columns[0]);
+            Assert.Equal("10000000", columns[6]);   // the worked pay
+            Assert.Equal("120000", columns[16]);    // overtime
+            Assert.Equal("2000000", columns[33]);   // the employer's insurance share
+            Assert.Equal("9420000", columns[35]);   // the net pay
         }
     }
 }
