@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using TimeAttendanceDAL.Dal.DALNENORCheckout;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.Salary;
@@ -122,6 +124,24 @@ namespace TimeAttendanceDAL.Tests
             Assert.Equal("120000", columns[16]);    // overtime
             Assert.Equal("2000000", columns[33]);   // the employer's insurance share
             Assert.Equal("9420000", columns[35]);   // the net pay
+        }
+    
+
+        [Fact]
+        public void TheCheckoutRaisesTheContractsMonthlyPayAndSettlesTheLeaveLeftAsOneSumOnlyWhenAsked()
+        {
+            // a daily contract of 400,000 a day: 12,000,000 a month
+            var contract = new GharardadNew { SalaryType = 2, SalaryPrice = 400000, PriceLeave = 500000 };
+            var checkout = new Checkout("ctx") { IncreaseSalaryPercentage = 1.2f, IncreaseSalary = 100000, VacationType = VacationTypeEnum.Daily };
+            var det = new CheckoutDet("ctx", contract, checkout,
+                Tuple.Create(3, 0, 2.5, contract, new List<TimeAttendanceDAL.Dal.Taradod.MorakhasiSaati>()));
+
+            Assert.Equal(12000000m, det.SalaryOldMonthly);
+            Assert.Equal(14500000m, det.SalaryNewMonthly);
+            Assert.Equal(0m, det.SumVacationPrice);
+
+            checkout.VacationType = VacationTypeEnum.TotalPrice;
+            Assert.Equal(1250000m, det.SumVacationPrice);
         }
     }
 }
