@@ -116,6 +116,11 @@ namespace PacketParser.Attendance
         Jomee = 26,
         [PersianNameAttribute.PersianName("تعطیل هفتگی")]
         TatilHafteghi = 27,
+        // Statuses a sport club's day is counted by (063's TaradodSportClub).
+        [PersianNameAttribute.PersianName("اضافه کاری")]
+        Ezafe_Kari = 28,
+        [PersianNameAttribute.PersianName("حکم مثبت")]
+        Khkm_Mosbat = 29,
 
     }
 }

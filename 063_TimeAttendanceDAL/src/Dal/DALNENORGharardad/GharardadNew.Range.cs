@@ -15,5 +15,9 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
         /// <summary>The person's contract in force on the date, from the contract cache.</summary>
         public static Task<GharardadNew> GetAsync(string contextGuid, int personId, DateTime date, CancellationToken token = default) =>
             Task.FromResult(CacheGharardads.Instance(contextGuid).GetByPersonId(personId, date));
+
+        /// <summary>The person's contract over the period, from the contract cache.</summary>
+        public static Task<GharardadNew> GetAsync(string contextGuid, int personId, DateTime dateStart, DateTime dateEnd, CancellationToken token = default) =>
+            Task.FromResult(CacheGharardads.Instance(contextGuid).Get(personId, dateStart, dateEnd));
     }
 }

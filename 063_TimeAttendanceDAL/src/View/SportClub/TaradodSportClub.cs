@@ -33,6 +33,8 @@ namespace TimeAttendanceDAL.View.SportClub
 
 
 
+        public Person ClsPerson { get; set; }
+
         public List<TaradodSportClubDet> ListSportClubDets { get; set; }
 
 
@@ -217,7 +219,7 @@ namespace TimeAttendanceDAL.View.SportClub
                         // values.
                         if ((await item.GetStatuseTaradodAsync(token)) == StatuseTaradodEnumType.Ezafe_Kari ||
                         (await item.GetStatuseTaradodAsync(token)) == StatuseTaradodEnumType.Khkm_Mosbat ||
-                        (await item.GetStatuseTaradodAsync(token)) == StatuseTaradodEnumType.Morkhasi_Estelaji)
+                        (await item.GetStatuseTaradodAsync(token)) == StatuseTaradodEnumType.MorakhasiEstelaji)
                             CountGheybat += 1;
 
                         line = 25;

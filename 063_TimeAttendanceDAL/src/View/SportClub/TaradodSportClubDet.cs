@@ -1,0 +1,42 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using PacketParser.Attendance;
+using TimeAttendanceDAL.Dal.DALNENORGharardad;
+using TimeAttendanceDAL.Dal.DALNENORPerson;
+using TimeAttendanceDAL.Dal.Device;
+using TimeAttendanceDAL.Dal.Taradod;
+
+namespace TimeAttendanceDAL.View.SportClub
+{
+    /// <summary>
+    /// A day of a person at the sport club: the day's punches paired and measured against the person's shift under
+    /// the contract in force that day, as the attendance day (TaradodFullDet) works them out.
+    /// </summary>
+    public class TaradodSportClubDet
+    {
+        private readonly TaradodFullDetView _day;
+
+        private TaradodSportClubDet(TaradodFullDetView day)
+        {
+            _day = day;
+        }
+
+        public static async Task<TaradodSportClubDet> GetAsync(string contextGuid, DateTime date, Person person,
+            bool checkValidationVorodAndKHoroj = false, CancellationToken token = default)
+        {
+            var contract = await GharardadNew.GetAsync(contextGuid, person.Id, date, token);
+            var devices = await DeviceInfo.GetAllAsync(contextGuid, token);
+            return new TaradodSportClubDet(await TaradodFullDet.GetAsync(contextGuid, person, date, contract, devices,
+                checkValidationVorodAndKHoroj, token));
+        }
+
+        /// <summary>The minutes of the day's complete entry and exit pairs.</summary>
+        public Task<int> GetKarkardAsync(CancellationToken token = default) => _day.GetKarkardAsync(token);
+
+        public Task<StatuseTaradodEnumType> GetStatuseTaradodAsync(CancellationToken token = default) => _day.GetStatuseTaradodAsync(token);
+
+        /// <summary>The minutes of the day's shifts.</summary>
+        public Task<int> GetSumShiftMinutsAsync(CancellationToken token = default) => Task.FromResult(_day.SumShiftMinuts);
+    }
+}
