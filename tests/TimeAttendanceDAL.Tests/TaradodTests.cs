@@ -207,5 +207,19 @@ namespace TimeAttendanceDAL.Tests
             Assert.Empty(month.ListTaradodDets);
             Assert.Equal(Tuesday, month.DateMin);
         }
+
+        [Fact]
+        public async Task AContractLinesFormulaIsWorkedOutFromTheNamedValues()
+        {
+            var formulas = new FormulaList { ContextGuid = Ctx };
+            formulas.FormulaClasses.Add(new FormulaClass("Base", 0, "Base") { Value = 10 });
+            formulas.FormulaClasses.Add(new FormulaClass("Cut", 0, "Cut") { Value = 5 });
+
+            // Precedence and parentheses.
+            Assert.Equal(45, await formulas.CalculateFormulaAsync(new FormulaClass("[Base]*(2+3)-[Cut]", 1, "Line"), CancellationToken.None));
+            // A three-part formula picks its second part when the first is negative, else its third.
+            Assert.Equal(10, await formulas.CalculateFormulaAsync(new FormulaClass("[Cut]-[Base];[Base];[Cut]", 1, "Line"), CancellationToken.None));
+            Assert.Equal(5, await formulas.CalculateFormulaAsync(new FormulaClass("[Base]-[Cut];[Base];[Cut]", 1, "Line"), CancellationToken.None));
+        }
     }
 }
