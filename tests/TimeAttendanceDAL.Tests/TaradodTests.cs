@@ -42,7 +42,7 @@ namespace TimeAttendanceDAL.Tests
         private static Task<TaradodFullDetView> DayAsync(DateTime day, Dictionary<DateTime, List<LogOnPersonel>> punches,
             List<ShiftDetView> shifts, GharardadNew contract = null, bool check = false) =>
             TaradodFullDet.GetAsyncNew(Ctx, new TimeAttendanceSettings(), day, check, new List<AttPersonLeaveBusiness>(),
-                new Person(Ctx) { FullName = "Test" }, contract ?? new GharardadNew { ID = 1, ShiftId = 1 }, null, null, null,
+                new Person(Ctx) { Name = "Ali", Family = "Test" }, contract ?? new GharardadNew { ID = 1, ShiftId = 1 }, null, null, null,
                 new List<DeviceInfo>(), punches, null, shifts, CancellationToken.None);
 
         [Fact]
@@ -76,6 +76,26 @@ namespace TimeAttendanceDAL.Tests
         }
 
         [Fact]
+        public async Task ADayGoesToTheWebClientWithItsPairsTimesAndStatus()
+        {
+            var punches = new Dictionary<DateTime, List<LogOnPersonel>>
+            {
+                [Tuesday] = new List<LogOnPersonel> { Punch(Tuesday, 8, 20), Punch(Tuesday, 17, 0) }
+            };
+            var day = await DayAsync(Tuesday, punches, new List<ShiftDetView> { Shift(Tuesday, 8, 17) });
+
+            var web = await TimeAttendanceDAL.Mapper.TaraododFullDetMapper.Instance.MapAsync(Ctx, day);
+
+            Assert.Single(web.CoupleTaradods);
+            Assert.Equal("08:00-17:00", web.ShiftTime);
+            Assert.Equal("08:40", web.HozorTime);
+            // Twenty minutes late, past the ten minutes the shift allows.
+            Assert.Equal(20, web.KasrKar);
+            Assert.Equal(20, web.KasreKarBeginShift);
+            Assert.Equal(StatuseTaradodEnumType.VOKHKamel, web.StatuseTaradod);
+        }
+
+        [Fact]
         public async Task AnEntryWithoutAnExitLeavesTheDayIncompleteAndIsMarked()
         {
             var punches = new Dictionary<DateTime, List<LogOnPersonel>>
@@ -90,6 +110,20 @@ namespace TimeAttendanceDAL.Tests
             Assert.Equal(Color.Empty, day.CoupleTaradodCurrentDay[0].ColorKh);
             Assert.Equal(Color.Red, day.CoupleTaradodCurrentDay[1].ColorKh);
             Assert.Contains(StatuseTaradodEnumType.VOKHNaghes, day.CoupleTaradodCurrentDay[1].StatuseTaradodLst);
+        }
+
+        [Fact]
+        public async Task APairLeftOpenAtTheEndOfAnOvernightShiftIsCarriedToTheNextDayThroughTheSave()
+        {
+            // Today's part of a 22:00-06:00 shift ends at 23:59:59 (ShiftDetView cuts it so); the 22:05 entry has no
+            // exit today, so the day closes it at 23:59:59 and opens tomorrow at 00:00 by saving both punches, which
+            // reaches SQL Server (not here) and fails the day.
+            var night = Shift(Tuesday, 22, 23);
+            night.ClsShiftCoding.M2 = 59;
+            night.ClsShiftCoding.S2 = 59;
+            var punches = new Dictionary<DateTime, List<LogOnPersonel>> { [Tuesday] = new List<LogOnPersonel> { Punch(Tuesday, 22, 5) } };
+
+            await Assert.ThrowsAsync<ArgumentException>(() => DayAsync(Tuesday, punches, new List<ShiftDetView> { night }));
         }
 
         [Fact]
@@ -172,6 +206,20 @@ namespace TimeAttendanceDAL.Tests
             Assert.True(done.Task.IsCompleted);
             Assert.Empty(month.ListTaradodDets);
             Assert.Equal(Tuesday, month.DateMin);
+        }
+
+        [Fact]
+        public async Task AContractLinesFormulaIsWorkedOutFromTheNamedValues()
+        {
+            var formulas = new FormulaList { ContextGuid = Ctx };
+            formulas.FormulaClasses.Add(new FormulaClass("Base", 0, "Base") { Value = 10 });
+            formulas.FormulaClasses.Add(new FormulaClass("Cut", 0, "Cut") { Value = 5 });
+
+            // Precedence and parentheses.
+            Assert.Equal(45, await formulas.CalculateFormulaAsync(new FormulaClass("[Base]*(2+3)-[Cut]", 1, "Line"), CancellationToken.None));
+            // A three-part formula picks its second part when the first is negative, else its third.
+            Assert.Equal(10, await formulas.CalculateFormulaAsync(new FormulaClass("[Cut]-[Base];[Base];[Cut]", 1, "Line"), CancellationToken.None));
+            Assert.Equal(5, await formulas.CalculateFormulaAsync(new FormulaClass("[Base]-[Cut];[Base];[Cut]", 1, "Line"), CancellationToken.None));
         }
     }
 }

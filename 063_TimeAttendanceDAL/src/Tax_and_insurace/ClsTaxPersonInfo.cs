@@ -37,6 +37,7 @@ namespace TimeAttendanceDAL.Tax_and_insurace
         public string WorkEndDate { get; set; }
         public string BazneshastegiDate { get; set; }
         public string ContextGuid { get; }
+        private Person ClsPerson { get; set; }
 
         /// <summary>
         /// Errors are logged and swallowed, leaving defaults in place. contextGuid is not stored,
@@ -46,7 +47,6 @@ namespace TimeAttendanceDAL.Tax_and_insurace
         {
             try
             {
-                // ClsPerson is declared in another part of this partial class.
                 ClsPerson = person;
                 LoadPersonInfo();
             }
@@ -109,8 +109,8 @@ namespace TimeAttendanceDAL.Tax_and_insurace
                 Raste = TaxEnums.EnRaste.EdiriMali;
                 Semat = "کارشناس";
                 EstekhdamType = TaxEnums.EnEstekhdamType.Sayer;
-                WorkStartDate = ClsPerson.DateMStartWork.ToShamsiDate().RemoveNoNumbers("");
-                WorkEndDate = ClsPerson.DateMFinishW.ToShamsiDate().RemoveNoNumbers("");
+                WorkStartDate = ClsPerson.DateMStartWork.MiladiToShamsi().RemoveNoNumbers("");
+                WorkEndDate = ClsPerson.DateMFinishW.MiladiToShamsi().RemoveNoNumbers("");
                 // The retirement date is always blank, leaving the last column empty.
                 BazneshastegiDate = "";
 

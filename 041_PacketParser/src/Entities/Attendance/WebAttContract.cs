@@ -118,6 +118,7 @@ namespace PacketParser.Entities.Attendance
         public string MoeenUnemploymentInsurance { get; set; }
         public string TafsilUnemploymentInsurance { get; set; }
         public bool IsCheckoutVacation { get; set; }
+        public bool IsMotahel { get; set; }
         public float ZaribUnemploymentInsurance { get; set; }
         public InsuranceGharadadEnumType InsuranceOption { get; set; }
         public TaxGharadadEnumType TaxOption { get; set; }
