@@ -207,7 +207,7 @@ namespace TimeAttendanceDAL
         /// </summary>
         private GharardadNew LoadData(SqlDataReader dr)
         {
-            GharardadNew gharardadNew = new GharardadNew();
+            GharardadNew gharardadNew = new GharardadNew { ContextGuid = ContextGuid };
             try
             {
                 #region لود محتویات

@@ -12,7 +12,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
     {
         private List<GharardadDetNew> _listGharardadDet;
 
-        /// <summary>The context its lines look their accounts up in; the reader of the contract sets it.</summary>
+        /// <summary>The context its lines look their accounts up in: the contract cache's, which reads it.</summary>
         public string ContextGuid { get; set; }
 
         public List<GharardadDetNew> ListGharardadDet
