@@ -24,7 +24,6 @@ namespace TimeAttendanceDAL.Dal.Salary
                     taradodFull.DateMin, taradodFull.DateMax, token)).LastOrDefault();
                 if (g == null)
                     return null;
-                g.ContextGuid = contextGuid;
                 var fish = new Fish(contextGuid)
                 {
                     PersonId = taradodFull.PersonId, ClsPerson = taradodFull.ClsPerson, GharardadId = g.ID, ClsGharardad = g,
