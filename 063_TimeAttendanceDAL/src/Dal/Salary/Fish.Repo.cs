@@ -12,7 +12,7 @@ using PersonDal = TimeAttendanceDAL.Dal.DALNENORPerson.Person;
 
 namespace TimeAttendanceDAL.Dal.Salary
 {
-    /// <summary>The pay slip's person and its rows in table Fish (sp_Fish_SelectRow, sp_Fish_SelectAll, sp_Fish_Insert, sp_Fish_Update).</summary>
+    /// <summary>The pay slip's person and its rows in table Fish (sp_Fish_SelectRow, sp_Fish_SelectAll, sp_Fish_CheckFishNo, sp_Fish_Insert, sp_Fish_Update).</summary>
     public partial class Fish
     {
         public PersonDal ClsPerson { get; set; }
@@ -97,6 +97,27 @@ namespace TimeAttendanceDAL.Dal.Salary
         {
             var all = await GetAllAsync(contextGuid, personIds, dateStart, dateEnd, userIds, false, token);
             return all.Where(q => q.ClsGharardad?.InsuranceOption != InsuranceGharadadEnumType.NoApplyToSalary).ToList();
+        }
+
+        /// <summary>Whether the number is free: no slip but the one of this id holds it.</summary>
+        public static async Task<bool> CheckFishNoAsync(string contextGuid, int fishNo, int id, CancellationToken token = default)
+        {
+            try
+            {
+                using (var cn = new SqlConnection(Extensions.GetSqlConnectionString(contextGuid)))
+                using (var cmd = new SqlCommand("sp_Fish_CheckFishNo", cn) { CommandType = CommandType.StoredProcedure })
+                {
+                    cmd.Parameters.AddWithValue("FishNo", fishNo);
+                    cmd.Parameters.AddWithValue("Id", id);
+                    await cn.OpenAsync(token);
+                    return Convert.ToInt32(await cmd.ExecuteScalarAsync(token) ?? 0) == 0;
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                throw;
+            }
         }
 
         /// <summary>Inserts the slip when Id is 0 (Id then holds the new row's), else updates it.</summary>
