@@ -24,7 +24,6 @@ namespace TimeAttendanceDAL.Dal.Taradod
     /// shortfall and the day's status. The other pieces split leave and mission spans by the shift
     /// (CalcTaradodAsyncNew), type the pairs (UpdateCoupleTypesAsync) and load the day (GetAsync).
     /// </summary>
-    [Serializable]
     public partial class TaradodFullDet
     {
         /// <summary>The grid shows eight pairs a day (V1..V8, K1..K8); missing pairs are empty (00:00, Id 0).</summary>
