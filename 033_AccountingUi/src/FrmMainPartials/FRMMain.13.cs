@@ -5,8 +5,6 @@ using PacketParser.EventArgs;
 using FormCustom;
 using AccountingUi.Setting;
 using PacketParser;
-using FormCustom.Attribute;
-using PacketParser.Entities.DatabaseEntities;
 using System.Security.Policy;
 
 namespace AccountingUi.FrmMainPartials

@@ -991,10 +991,6 @@ public partial class FRMMain : AccountingBaseForm, IMasterBaseForm
 
     #region Other Menu Strips
 
-    private void تجدیدارتباطToolStripMenuItem_Click(object sender, EventArgs e)
-    {
-    }
-
     private void mnuFullTree_Click(object sender, EventArgs e)
     {
         try
