@@ -107,7 +107,7 @@ namespace AccountingUi.Report.TozieeList
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(base.ContextGuid);
                 // Opens the invoice editor on a new, unsaved sales order built with the Sell
                 // document type and the cached source for this context.
-                var ef = new factor.FRM_Factor(cashier, base.ContextGuid, await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid: this.ContextGuid, platform: EnSystem.Acc, document: Document.Sell, source: ClsCache.GetCache(this.ContextGuid).Source), Access, false);
+                var ef = new factor.FRM_Factor(cashier, base.ContextGuid, await OrderBusiness.GenerateNewWithDefaultsAsync(contextGuid: this.ContextGuid, system: EnSystem.Acc, factorType: Document.Sell, source: ClsCache.GetCache(this.ContextGuid).Source), Access, false);
                 FormCustom.Utilities.CheckVisibility(this);
                 // Only an OK result adds the invoice to the run. Cancelling leaves the lists
                 // unchanged.
@@ -324,7 +324,7 @@ namespace AccountingUi.Report.TozieeList
             try
             {
                 DGReception.Focus();
-                var ef = new Khazane.frmKhazane(ContextGuid: base.ContextGuid, reception: await ReceptionBusiness.GenerateNewWithDefaultsAsync(ContextGuid: this.ContextGuid, system: base.system), accessMenu: Access, pnlTarafHesabVisible: false);
+                var ef = new Khazane.frmKhazane(contextGuid: base.ContextGuid, khazaneItem: await ReceptionBusiness.GenerateNewWithDefaultsAsync(contextGuid: this.ContextGuid, system: base.system), access: Access);
                 FormCustom.Utilities.CheckVisibility(this);
                 if (ef.ShowDialog(this) != DialogResult.OK)
                     return;
@@ -460,7 +460,7 @@ namespace AccountingUi.Report.TozieeList
             {
                 DGBackSell.Focus();
                 var cashier = await CashierBusiness.GetCurrentCashierAsync(base.ContextGuid);
-                var ef = new factor.FRM_Factor(cashier, base.ContextGuid, await OrderBusiness.GenerateNewWithDefaultsAsync(ContextGuid: this.ContextGuid, platform: EnSystem.Acc, document: Document.SellBack, source: ClsCache.GetCache(this.ContextGuid).Source), Access, false);
+                var ef = new factor.FRM_Factor(cashier, base.ContextGuid, await OrderBusiness.GenerateNewWithDefaultsAsync(contextGuid: this.ContextGuid, system: EnSystem.Acc, factorType: Document.SellBack, source: ClsCache.GetCache(this.ContextGuid).Source), Access, false);
                 FormCustom.Utilities.CheckVisibility(this);
                 if (ef.ShowDialog(this) != DialogResult.OK)
                     return;

@@ -10,14 +10,30 @@ namespace AccountingUi.Report.TozieeList
 {
     /// <summary>
     /// The distribution lists (لیست های توزیع), newest first: number, date, time, driver, car, cashier and the count
-    /// and sum of their sales, returns and receipts. Delete (Del) removes the chosen list; the list reloads after.
+    /// and sum of their sales, returns and receipts. New (Insert) opens an empty list and Edit (Enter or a double
+    /// click) the chosen one in FRMTozieeList_Detail; Delete (Del) removes the chosen list; the list reloads after.
     /// </summary>
     public class FRMTozieeList_Main : ReportGridForm
     {
         public FRMTozieeList_Main(string contextGuid, IMenuAccess access)
             : base(contextGuid, access, "لیست های توزیع", 980, 520, "N0", withSum: false, centerParent: false, hiddenColumn: nameof(Row.Guid))
         {
+            AddAction("جدید (Insert)", Keys.Insert, async () => await ShowDetailAsync(await TozieListBusiness.GenerateWithDefualtsAsync(ContextGuid)));
+            AddAction("ویرایش (Enter)", Keys.Enter, EditAsync, onDoubleClick: true);
             AddAction("حذف (Del)", Keys.Delete, DeleteAsync);
+        }
+
+        private async Task EditAsync()
+        {
+            if (DGrid.CurrentRow?.DataBoundItem is Row row && await TozieListBusiness.GetAsync(ContextGuid, row.Guid) is TozieListBusiness item)
+                await ShowDetailAsync(item);
+        }
+
+        private async Task ShowDetailAsync(TozieListBusiness item)
+        {
+            using (var frm = new FRMTozieeList_Detail(ContextGuid, item, Access))
+                await frm.ShowAsync(this);
+            await ReloadAsync();
         }
 
         protected override async Task LoadReportAsync()
