@@ -237,6 +237,10 @@ namespace AccountingUi.Report.TozieeList
             totals.Controls.AddRange(new Control[] { LBLSellCount, LBLSellSum, LBLReceptionCount, LBLReceptionSum, LBLBackSellCount, LBLBackSellSum,
                 LBLMandeh, LBLMandehSum });
 
+            // Each control is named after its field, as a designer would name it.
+            foreach (var field in typeof(FRMTozieeList_Detail).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+                if (field.GetValue(this) is Control control)
+                    control.Name = field.Name;
             Controls.Add(TC1);
             Controls.Add(totals);
             Controls.Add(PanelEx1);
