@@ -135,6 +135,9 @@ namespace PacketParser.Access
 
         public List<clsKardexAccess> KardexAccessList { get; set; } = new List<clsKardexAccess>();
 
+        /// <summary>The user's access to the kardex of all goods (type App), set on the user window's kardex page; null until set.</summary>
+        public clsKardexAccess DefaultKardexAccess { get; set; }
+
         /// <summary>
         /// The card readers (PC-POS) the user may take payments with.
         /// </summary>

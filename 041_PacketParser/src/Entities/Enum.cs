@@ -1,4 +1,4 @@
-namespace PacketParser.Entities
+﻿namespace PacketParser.Entities
 {
     #region [ Enum ]
 
@@ -370,13 +370,14 @@ namespace PacketParser.Entities
     }
 
     /// <summary>
-    /// Implicit short values: None 0, Depot 1, PrdGroup 2.
+    /// Implicit short values: None 0, Depot 1, PrdGroup 2, App 3 (the user's access to the kardex of all goods).
     /// </summary>
     public enum EnKardexAccessType : short
     {
         None,
         Depot,
-        PrdGroup
+        PrdGroup,
+        App
     }
 
     public enum EnKhazaneMaster : short
