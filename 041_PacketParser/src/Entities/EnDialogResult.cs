@@ -14,6 +14,8 @@ namespace PacketParser.Entities
         Retry = 4,
         Ignore = 5,
         Yes = 6,
-        No = 7
+        No = 7,
+        /// <summary>No answer is stored: the new-version pop-up shows that version again.</summary>
+        NoExist = 8
     }
 }

@@ -28,5 +28,16 @@ namespace PacketParser.Entities
 
         /// <summary>The program's file name (e.g. TaldeVel.exe) that the updater starts again.</summary>
         public string ExecutionFileName { get; set; }
+
+        /// <summary>The article about this version (its description page) that the new-version pop-up links to.</summary>
+        public string ArticleUrl => DescriptionUrl;
+
+        /// <summary>The program the package is for, by its display name.</summary>
+        public string SourceForDispaly => Utilities.GetTranslate(Source.GetDisplay());
+
+        public string VersionForDisplay => Version;
+
+        /// <summary>The release date in the user's calendar.</summary>
+        public string CreationDateSh => Calendar.MiladiToCalture(CreationDate);
     }
 }
