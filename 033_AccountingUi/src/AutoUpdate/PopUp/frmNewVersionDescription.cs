@@ -9,7 +9,7 @@ namespace AccountingUi.AutoUpdate.PopUp
 {
     /// <summary>
     /// What the new versions bring (the new-version pop-up's options button): each version with its release date
-    /// and its list of new options, one option a line.
+    /// and its new options, separated by commas; centred on the screen, as the pop-up sits in its corner.
     /// </summary>
     public class frmNewVersionDescription : CacheBaseForm
     {
@@ -19,13 +19,12 @@ namespace AccountingUi.AutoUpdate.PopUp
             grid.AddBoundColumn("Version", "نسخه");
             grid.AddBoundColumn("DateSh", "تاریخ انتشار");
             grid.AddBoundColumn("Options", "امکانات جدید");
-            grid.Columns["Options"].DefaultCellStyle.WrapMode = DataGridViewTriState.True;
             grid.Columns["Options"].FillWeight = 300;
-            grid.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
             grid.DataSource = (modelList ?? new List<SoftwarePackageModel>())
-                .Select(q => new { q.Version, q.DateSh, Options = string.Join("\r\n", q.Options ?? new List<string>()) }).ToList();
+                .Select(q => new { q.Version, q.DateSh, Options = string.Join("، ", q.Options ?? new List<string>()) }).ToList();
             Controls.Add(grid);
-            ListFormParts.SetLook(this, "امکانات نسخه جدید", 700, 450);
+            ListFormParts.SetLook(this, "امکانات نسخه جدید", 700, 450, false);
+            StartPosition = FormStartPosition.CenterScreen;
             KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Escape) Close();

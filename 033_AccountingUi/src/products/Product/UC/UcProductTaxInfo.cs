@@ -20,6 +20,8 @@ namespace AccountingUi.Products.Product.UC
         public UcProductTaxInfo()
         {
             var table = ListFormParts.NewFieldTable(120);
+            table.Dock = DockStyle.Top;
+            table.Height = 64;
             ListFormParts.AddRow(table, "شناسه مالیاتی", txtTaxCode);
             ListFormParts.AddRow(table, "عنوان مالیاتی", txtTaxName);
             Controls.Add(table);
