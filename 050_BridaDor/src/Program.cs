@@ -23,6 +23,7 @@ namespace BridaDor
                 .Build();
             var ip = IPAddress.Parse(config["Server:Ip"] ?? "127.0.0.1");
             int port = int.Parse(config["Server:Port"] ?? "7600");
+            WebHesabDAL.ClsConnection.ConnectionString = config["WebHesabDAL:ConnectionString"];
 
             var stopped = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stopped.TrySetResult(true); };

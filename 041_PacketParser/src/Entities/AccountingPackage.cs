@@ -12,7 +12,10 @@ namespace PacketParser.Entities
         Pakhsh = 2,
 
         // Names the activation code calls of 028 use: unset, and the north package.
-        NorthPackage = 3
+        NorthPackage = 3,
+
+        // The name the activation layer's SMS (034, SharedActivation.CLSSMS) gives the general package.
+        Standard = General
 
     }
 }

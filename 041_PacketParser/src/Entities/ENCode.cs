@@ -40,5 +40,9 @@ namespace PacketParser.Entities
 
         [PersianName("پیشرفته")]
         Pishrafteh = ForoshgahiPishrafteh,
+
+        // The name the activation layer's SMS (034, SharedActivation.CLSSMS) gives None.
+        [PersianName("ندارد")]
+        No = None,
     }
 }

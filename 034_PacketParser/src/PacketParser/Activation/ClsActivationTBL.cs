@@ -15,7 +15,7 @@ namespace PacketParser.Activation
         /// Saves one record over the local connection; any failure is logged and reported as false,
         /// never thrown.
         /// </summary>
-        public static Task<bool> SaveAsync(string sender, ActivationTBL activationTbl, CancellationToken token)
+        public static Task<bool> SaveAsync(string sender, ActivationTBL activationTbl, CancellationToken token = default)
         {
             return SaveAsync(sender, activationTbl,ConnectionString.LocalConnection, token);
         }
