@@ -7,7 +7,7 @@ namespace BridaDor
         /// </summary>
         public static void Initialize()
         {
-            ServerHub.Connection.ServerMessaging.Instance.Initialize();
+            Server.Core.Connection.ServerMessaging.Instance.Initialize();
         }
     }
 }

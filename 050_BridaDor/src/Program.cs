@@ -29,6 +29,8 @@ namespace BridaDor
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stopped.TrySetResult(true); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => stopped.TrySetResult(true);
 
+            // BridaDor's Initializer: the messages between servers (once a process).
+            Initializer.Initialize();
             using (var server = Start(ip, port, config["Server:ContextGuid"]))
             {
                 Log.Information("Main server listening on {Ip}:{Port}", ip, port);
@@ -53,16 +55,16 @@ namespace BridaDor
         }
 
         /// <summary>
-        /// The data layer the handlers read (Initializer.Dal). Of BridaDor's classes that implement its interfaces
-        /// over SQL Server only the packet log is built and made here; the others wait (README, "Left out"), so
-        /// their places are empty and the handlers take the code's own paths for a missing data class.
+        /// The data layer the handlers read (Initializer.Dal): BridaDor's classes that implement its interfaces over
+        /// SQL Server and are built; the places of those that wait (README, "Left out") are empty, and the handlers
+        /// take the code's own paths for a missing data class.
         /// </summary>
         private static Server.Core.AggregateDal DataLayer() => new Server.Core.AggregateDal(
                 cus: null, cusGroup: null, cusTitle: null, depot: null, hesabtree: null, order: null, pardakht: null,
                 reception: null, product: null, productGroup: null, productVahed: null, userAcc: null, sync: null,
-                settings: null, contactUs: null, delivery: null, news: null, hyperLink: null, gps: null, user: null,
+                settings: bussiness.CLSSettings.SettingInstance, contactUs: null, delivery: null, news: null, hyperLink: null, gps: null, user: null,
                 department: null, userInformation: null, errorLogSum: null, fileInfo: null, signalRLogger: null,
-                applicationSetting: null, bufferPackets: null, ticket: null, ticketDet: null, ticketPart: null,
+                applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: null, ticket: null, ticketDet: null, ticketPart: null,
                 desc: null, visit: null, serverLog: null, wooPendingRequest: null, aghsatShakhsi: null,
                 aghsatAshkhas: null, clientLoginHistory: null, dalViewCheckM: null, dalViewCheckSh: null,
                 dalTafsilGroup: null, callingLog: null, dalDeliveryPartitioned: null,

@@ -15,7 +15,7 @@ namespace PacketParser.Entities
     /// The same object is the receiver of the ApplicationSetting packets.
     /// </summary>
     [Serializable]
-    public class WebApplicationSetting : Serializable<WebApplicationSetting>, IReceiver, IHasModified
+    public class WebApplicationSetting : Serializable<WebApplicationSetting>, IReceiver, IHasModified, IApplicationSetting
     {
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }

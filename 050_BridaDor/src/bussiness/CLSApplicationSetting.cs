@@ -1,8 +1,8 @@
 using Nito.AsyncEx;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
-using ServerHub.Connection;
-using ServerHub.Dal;
+using Server.Core.Connection;
+using Server.Core.Connection.Dal;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -258,8 +258,7 @@ namespace BridaDor.bussiness
             using var monitor = new JaegerMonitor();
             try
             {
-                ClsAppicationSettings.AppicationSettingsInstance.UpdateDictionary(departmentId);
-                var list = ConnectionManager.GetConnectionsData(departmentId);
+                var list = ConnectionManager.Instance.GetConnectionsData(departmentId);
                 // With a null list this comparison is false and the loop below is reached.
                 if (list?.Count <= 0)
                     return;

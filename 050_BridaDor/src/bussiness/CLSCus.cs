@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Runtime;
 using Server.Core;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using System.Threading;
 using WebHesabDAL;
 using PacketParser;
@@ -426,7 +426,7 @@ namespace BridaDor.bussiness
                 if (item.Id <= 0)
                 {
                     item.Id = (int)cmd.ExecuteScalar();
-                    await ServerHub.Dal.ClsCustomer.UpdateDictionaryAsync(depId);
+                    await Server.Core.Connection.Dal.ClsCustomer.UpdateDictionaryAsync(depId);
                 }
                 else
                     cmd.ExecuteNonQuery();

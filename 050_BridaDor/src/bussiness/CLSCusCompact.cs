@@ -5,7 +5,7 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using System.Data;
 using PacketParser;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using WebHesabDAL;
 using System.Threading.Tasks;
 using System.Threading;

@@ -2,8 +2,8 @@ using Newtonsoft.Json;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using ServerHub.Collections;
-using ServerHub.Connection;
-using ServerHub.Dal;
+using Server.Core.Connection;
+using Server.Core.Connection.Dal;
 using Server.Core;
 using Serilog;
 using System;
@@ -124,9 +124,6 @@ namespace BridaDor.bussiness
                             token.ThrowIfCancellationRequested();
                             ret.Add(await SaveAsync(cn, DepId, item,hashid,source));
                         }
-                        // Runs only when the whole loop completes, so a cancelled batch leaves the
-                        // dictionary untouched.
-                        ClsCusGroup.UpdateDictionary(DepId);
                         cn.Close();
                     }
                 }
@@ -433,9 +430,7 @@ namespace BridaDor.bussiness
             {
                 try
                 {
-                    // The dictionary is refreshed before any client is contacted.
-                    ClsCusGroup.UpdateDictionary(DepartmentId);
-                    var connDatas = ConnectionManager.GetConnectionsData(DepartmentId);
+                    var connDatas = ConnectionManager.Instance.GetConnectionsData(DepartmentId);
 
                     if (connDatas == null || connDatas.Count <= 0) return;
 

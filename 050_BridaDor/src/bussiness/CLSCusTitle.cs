@@ -1,10 +1,9 @@
-using ActivationPacketParser;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using ServerHub.Connection;
-using ServerHub.Dal;
+using Server.Core.Connection;
+using Server.Core.Connection.Dal;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -92,7 +91,6 @@ namespace BridaDor.bussiness
                             }
                             cn.Close();
 
-                            ClsCusTitle.UpdateDictionary(DepId);
                         }
                     }
 
@@ -351,11 +349,8 @@ namespace BridaDor.bussiness
                 ReturnedSaveFuncInfo retunedData = new ReturnedSaveFuncInfo();
                 try
                 {
-                    // The dictionary is refreshed before clients are contacted, so any lookup
-                    // during the push sees current data.
-                    ClsCusTitle.UpdateDictionary(DepartmentId);
 
-                    var lstConnection = ConnectionManager.GetConnectionsData(DepartmentId);
+                    var lstConnection = ConnectionManager.Instance.GetConnectionsData(DepartmentId);
 
                     // No connected clients for the department is reported as an error result, not
                     // an exception.
@@ -427,9 +422,6 @@ namespace BridaDor.bussiness
                             ret.Add(await SaveAsync(cn, DepId, hashId, source, item));
                         }
 
-                        // Refreshed once after all items rather than per item. This happens only
-                        // when the loop completes without throwing.
-                        ClsCusTitle.UpdateDictionary(DepId);
 
                         cn.Close();
                     }

@@ -9,7 +9,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Server.Core;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using WebHesabDAL;
 
 namespace BridaDor.bussiness
@@ -157,9 +157,6 @@ namespace BridaDor.bussiness
                 }
                 finally
                 {
-                    // This runs on every exit, including each failed attempt and validation
-                    // failures, so the branch dictionary is refreshed once per attempt.
-                    ServerHub.Dal.ClsDepEnteghal.DepEnteghalInstance.UpdateDictionary(depId);
                 }
             }
         }
@@ -427,7 +424,6 @@ namespace BridaDor.bussiness
         {
             try
             {
-                ServerHub.Dal.ClsDepEnteghal.DepEnteghalInstance.UpdateDictionary(depId);
                 // Only the 100 newest unread records are sent. A cancelled or failed read gives
                 // null, which is passed on as a null list.
                 var res = await GetAllAsync(depId, ReadStatus.Unread, 100, default);
@@ -438,7 +434,7 @@ namespace BridaDor.bussiness
                 // The connection is null when the branch has no connected accounting client, and
                 // then nothing is sent. The sends are not awaited, so their failures do not reach
                 // the catch below.
-                var cn = ConnectionManager.GetAccountingConnection(depId);
+                var cn = ConnectionManager.Instance.GetAccountingConnection(depId);
                 cn?.SendPacketAsync(WebDepEnteghal.GenerateSaveRequest(DepEnteghalList));
                 cn?.SendPacketAsync(WebDelivery.GenerateReadResponse(deliveryList, false));
             }

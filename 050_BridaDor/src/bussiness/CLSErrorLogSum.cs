@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.SqlClient; 
 using System.Linq;
 using PacketParser;
-using ZendeVoDAL;
 using System.Text; 
 using System.Xml.Serialization;
 using Newtonsoft.Json; 
@@ -301,14 +300,14 @@ namespace BridaDor.bussiness
 
                     // All hosts are picked using the first error's department, so the batch is
                     // expected to share one DepId.
-                    var guids = ServerHub.Connection.ConnectionManager.GetGuids(errors.FirstOrDefault().DepId);
+                    var guids = Server.Core.Connection.ConnectionManager.Instance.GetGuids(errors.FirstOrDefault().DepId);
                     if (guids == null)
                         return;
                     foreach (var guid in guids)
                     {
                         if (guid == null)
                             continue;
-                        var connection = ServerHub.Connection.ConnectionManager.GetConnection(guid);
+                        var connection = Server.Core.Connection.ConnectionManager.Instance.GetConnection(guid);
                         if (connection == null)
                             continue;
                         // Only connections whose source is Host get the summary packet, sent at

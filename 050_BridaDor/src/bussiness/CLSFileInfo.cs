@@ -4,7 +4,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -380,7 +380,6 @@ namespace BridaDor.bussiness
                     File.WriteAllBytes(FullPath, item.FileContent);
                 }
 
-                ClsFileInfo.UpdateDictionary(DepId);
 
                 ret.HostRefrenced = ClsConnection.HostPrefix + item.Guid.ToString();
                 ret.ReferencedId = 0;
@@ -454,7 +453,6 @@ namespace BridaDor.bussiness
                     return ret;
                 }
 
-                ClsFileInfo.UpdateDictionary(FileInfo.DepId);
 
                 var LocalFullPath = await Negasht.WindowsPathAsync(FileInfo.Part, FileInfo.DepId);
                 var PathWithFile = Path.Combine(LocalFullPath, FileInfo.FileName);
@@ -502,7 +500,6 @@ namespace BridaDor.bussiness
                     return ret.AddError("fileinfo == null || fileinfo?.DepId <= 0 || fileinfo?.Guid == Guid.Empty");
                 }
 
-                ClsFileInfo.UpdateDictionary(fileinfo.DepId);
 
 
                 using (System.Data.SqlClient.SqlConnection cn = new System.Data.SqlClient.SqlConnection(ClsConnection.ConnectionString))

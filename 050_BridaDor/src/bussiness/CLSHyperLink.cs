@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using PacketParser.Entities;
 using Server.Core;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -158,9 +158,6 @@ namespace BridaDor.bussiness
                 // The entry's own serialized form is stored alongside the separate columns.
                 cmd.Parameters.AddWithValue("SerializedData", item.ToString(false));
                 cmd.ExecuteNonQuery();
-                // The cache for this department is refreshed only after the write succeeds; a
-                // failed write throws first and leaves it untouched.
-                ClsHyperLink.UpdateDictionary(DepId);
                 return true;
             }
             catch (Exception ex)

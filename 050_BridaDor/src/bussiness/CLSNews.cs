@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Server.Core;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -211,9 +211,6 @@ namespace BridaDor.bussiness
                     // copy when reading it back.
                     cmd.Parameters.AddWithValue("SelializedData", item.ToString(false));
                     cmd.ExecuteNonQuery();
-                    // The department's shared news cache is refreshed after every save, so saving
-                    // a list of N items refreshes it N times.
-                    await ClsNews.UpdateDictionary(DepId);
                     return ret;
                 }
                 catch (Exception ex)

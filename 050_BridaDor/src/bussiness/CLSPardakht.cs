@@ -2,7 +2,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Server.Core;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -395,10 +395,6 @@ namespace BridaDor.bussiness
                 }
                 finally
                 {
-                    // This runs on every exit path, including validation failure, success and a
-                    // final rethrow, so the department's cached payment data is refreshed whatever
-                    // the outcome.
-                    ServerHub.Dal.ClsPardakht.UpdateDictionary(depId);
                 }
             }
         }
@@ -699,14 +695,13 @@ namespace BridaDor.bussiness
             {
                 try
                 {
-                    ServerHub.Dal.ClsPardakht.UpdateDictionary(DepartmentId);
 
                     bool isSet = false;
                     // Because ChangeReadSt is true, the rows are marked read even when no
                     // connection exists to receive them.
                     List<WebPardakht> pardakhtList = await GetAllAsync(DepartmentId, ReadStatus.OnlyNotRead, true, 100);
                     List<WebDelivery> deliveryList = ClsDelivery.DeliveryInstance.GetAll(DepartmentId, DateTime.Now.AddHours(-1));
-                    var conns = ConnectionManager.GetConnectionsData(DepartmentId);
+                    var conns = ConnectionManager.Instance.GetConnectionsData(DepartmentId);
                     if (conns == null || conns?.Count <= 0)
                         return ret;
 

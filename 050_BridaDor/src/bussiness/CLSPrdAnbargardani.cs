@@ -2,8 +2,8 @@ using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using ServerHub.Connection;
-using ServerHub.Dal;
+using Server.Core.Connection;
+using Server.Core.Connection.Dal;
 using Server.Core;
 using Serilog;
 using System;
@@ -154,9 +154,6 @@ namespace BridaDor.bussiness
                 }
                 finally
                 {
-                    // The cached dictionary for this department is refreshed whether the save
-                    // succeeded or threw.
-                    ClsPrdAnbarGardani.UpdateDictionary(DepId);
                 }
                 return ret;
             }
@@ -349,15 +346,13 @@ namespace BridaDor.bussiness
             using var monitor = new JaegerMonitor();
             try
             {
-                // The Sanad dictionary is refreshed first, before the unread list is read.
-                ClsSanad.SanadInstance.UpdateDictionary(depId);
                 // Only the first 100 unread documents are pushed on each call; res is null on
                 // error or cancellation.
                 var res = await GetAllAsync(depId, ReadStatus.UnRead, 100, default);
                 var receptionList = res?.ToList();
                 // Only deliveries from the last hour are sent with the documents.
                 var deliveryList = ClsDelivery.DeliveryInstance.GetAll(depId, DateTime.Now.AddHours(-1));
-                var cn = ConnectionManager.GetAccountingConnection(depId);
+                var cn = ConnectionManager.Instance.GetAccountingConnection(depId);
                 // When the department's accounting client is not connected, cn is null and nothing
                 // is sent. The send tasks are not awaited, so their failures never reach this
                 // catch.

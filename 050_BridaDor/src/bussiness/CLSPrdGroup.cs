@@ -189,9 +189,6 @@ namespace BridaDor.bussiness
             ret.AddError(res.Message);
           cn.Close();
         }
-        // The shared cache for the department is refreshed only after the connection is closed and
-        // only if no exception escaped.
-        ServerHub.Dal.ClsProductGroup.UpdateDictionary(DepId);
       }
       catch (OperationCanceledException)
       {
@@ -224,7 +221,6 @@ namespace BridaDor.bussiness
           }
           cn.Close();
         }
-        ServerHub.Dal.ClsProductGroup.UpdateDictionary(DepId);
       }
       catch (OperationCanceledException ce)
       {

@@ -5,7 +5,7 @@ using PacketParser;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
 using System.Data.SqlClient;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using WebHesabDAL;
 using Server.Core;
 using System.Linq;
@@ -512,9 +512,7 @@ namespace BridaDor.bussiness
             using (var monitor = new JaegerMonitor("SendNotification"))
                 try
                 {
-                    // The dictionary is refreshed before any client is contacted.
-                    ClsProductVahed.UpdateDictionary(DepartmentId);
-                    var lstConnections = ServerHub.Connection.ConnectionManager.GetConnectionsData(DepartmentId);
+                    var lstConnections = Server.Core.Connection.ConnectionManager.Instance.GetConnectionsData(DepartmentId);
                     if (lstConnections != null && lstConnections.Count > 0)
                         foreach (var item in lstConnections)
                             if (item != null)
@@ -570,8 +568,6 @@ namespace BridaDor.bussiness
                             ret.Add(await SaveAsync(cn, DepId, hashid, source, item, token));
                         }
                         cn.Close();
-                        // The dictionary is refreshed once after the whole batch, not per item.
-                        ClsProductVahed.UpdateDictionary(DepId);
                     }
                     return ret;
                 }

@@ -6,12 +6,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using WebErrorLog = PacketParser.Entities.WebErrorLog;
 using WebHesabDAL;
 using WebReception = PacketParser.Entities.WebReception;
 using WebDelivery = PacketParser.Entities.WebDelivery;
-using ServerHub.Connection;
+using Server.Core.Connection;
 
 namespace BridaDor.bussiness
 {
@@ -251,7 +251,6 @@ namespace BridaDor.bussiness
             }
             finally
             {
-                ServerHub.Dal.ClsReception.ReceptionInstance.UpdateDictionary(depId);
                 if (cn != null)
                     cn.Dispose();
             }
@@ -583,12 +582,11 @@ namespace BridaDor.bussiness
             using var monitor = new JaegerMonitor();
             try
             {
-                ServerHub.Dal.ClsReception.ReceptionInstance.UpdateDictionary(depId);
                 var res = await GetAllAsync(depId, ReadStatus.NotRead, true, 100, default);
                 List<WebReception> receptionList = res?.ToList();
 
                 var deliveryList = ClsDelivery.DeliveryInstance.GetAll(depId, DateTime.Now.AddHours(-1));
-                ClsConnectionData cn = ConnectionManager.GetAccountingConnection(depId);
+                ClsConnectionData cn = ConnectionManager.Instance.GetAccountingConnection(depId);
 
 
                 cn?.SendPacketAsync(WebReception.GenerateSaveRequest(receptionList));

@@ -2,7 +2,7 @@ using PacketParser;
 using PacketParser.Entities;
 using PacketParser.BusinessLayer;
 using Server.Core;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -10,7 +10,7 @@ using System.Data;
 using System.Data.SqlClient;
 using WebSmsDll;
 using WebHesabDAL;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using System.Linq;
 using System.Threading.Tasks;
 using ActivationPacketParser;
@@ -231,9 +231,6 @@ namespace BridaDor.bussiness
                 }
                 finally
                 {
-                    // Runs on every exit, including validation failures and each retry level, so
-                    // the dictionary for depId may be refreshed several times for one call.
-                    ClsReception.ReceptionInstance.UpdateDictionary(depId);
                 }
             }
 
@@ -532,14 +529,13 @@ namespace BridaDor.bussiness
             using var monitor = new JaegerMonitor("SendNotification", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\BridaDorStandard\\bussiness\\CLSSanad.cs", 60000);
             try
             {
-                ClsSanad.SanadInstance.UpdateDictionary(depId);
                 // Reads up to 100 unread vouchers and passes true for ChangeReadST, so the
                 // procedure receives the request to change their read status as part of this read.
                 var res = await GetAllAsync(depId, ReadStatus.NotReaded, true, 100, new CancellationToken());
                 var receptionList = res?.ToList();
                 // Deliveries from the last hour are sent along with the vouchers.
                 var deliveryList = ClsDelivery.DeliveryInstance.GetAll(depId, DateTime.Now.AddHours(-1), new CancellationToken());
-                ClsConnectionData cn = ConnectionManager.GetAccountingConnection(depId);
+                ClsConnectionData cn = ConnectionManager.Instance.GetAccountingConnection(depId);
                 // The sends are started but not awaited, so send errors are not caught by this
                 // method. If the department has no accounting connection, nothing is sent.
                 cn?.SendPacketAsync(WebSanad.GenerateSaveRequest(receptionList));

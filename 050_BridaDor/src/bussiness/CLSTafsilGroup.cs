@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using PacketParser;
 using PacketParser.Entities;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using BridaDor.bussiness;
 using WebHesabDAL;
 
@@ -265,9 +265,6 @@ namespace BridaDor.bussiness
                         cn.Close();
                     }
 
-                    // The department's cached dictionary is refreshed only after the whole batch
-                    // has run. If the call is cancelled or throws, the refresh is skipped.
-                    ClsTafsilGroup.UpdateDictionary(DepId);
                 }catch (OperationCanceledException)
                 { 
                     throw;

@@ -4,7 +4,7 @@ using PacketParser.Entities;
 using PacketParser.Settings;
 using PacketParser.Settings.Host;
 using Server.Core;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -137,7 +137,7 @@ namespace BridaDor.bussiness
                         using (var dr = await cmd.ExecuteReaderAsync())
                         {
                             List<WebUser> ret = new List<WebUser>();
-                            var ActiveConnections = ConnectionManager.GetAllConnectionsData();
+                            var ActiveConnections = ConnectionManager.Instance.GetAllConnectionsData();
                             while (await dr.ReadAsync())
                             {
                                 var a = await LoadDataAsync(dr);

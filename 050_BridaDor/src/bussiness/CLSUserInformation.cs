@@ -6,8 +6,8 @@ using PacketParser;
 using PacketParser.Entities;
 using Server.Core;
 using Serilog;
-using ServerHub.Connection;
-using ServerHub.Dal;
+using Server.Core.Connection;
+using Server.Core.Connection.Dal;
 
 namespace BridaDor.bussiness
 {
@@ -215,7 +215,7 @@ namespace BridaDor.bussiness
                 line = 502;
 
                 if (Initializer.Dal?.UserAcc == null)
-                    throw new NullReferenceException("ServerHub.Dal.Initializer.Dal.UserAcc is null!!");
+                    throw new NullReferenceException("Server.Core.Connection.Dal.Initializer.Dal.UserAcc is null!!");
                 var tmpUserAcc = await Initializer.Dal.UserAcc.GetAllAsync(dep.Id, new DateTime(1900, 1, 1), token);
                 line = 503;
                 ret.UserAccCompacts = tmpUserAcc

@@ -9,7 +9,7 @@ using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using WebHesabDAL;
 using WebSms;
-using static ServerHub.Dal.ClsDelivery;
+using static Server.Core.Connection.Dal.ClsDelivery;
 using System.Linq;
 using PacketParser.Entities.Kasra;
 using PacketParser.EventArgs;
@@ -296,8 +296,6 @@ namespace BridaDor.bussiness
                     cmd.ExecuteNonQuery();
                 }
                 cn.Close();
-                // The dictionary is updated only after every item has been saved.
-                ServerHub.Dal.ClsDelivery.UpdateDictionary(e.Connection);
             }
             catch(OperationCanceledException)
             {
@@ -358,7 +356,6 @@ namespace BridaDor.bussiness
                 // Cancellation is checked again after the writes so the dictionary is not updated
                 // for a cancelled save.
                 if (connection != null) connection.cancellationToken.ThrowIfCancellationRequested();
-                ServerHub.Dal.ClsDelivery.UpdateDictionary(connection);
             }
             catch(OperationCanceledException)
             {

@@ -258,9 +258,6 @@ namespace BridaDor.bussiness
                         }
 
                         cn.Close();
-                        // The dictionary is refreshed only after every delivery in the batch has
-                        // been written without an exception.
-                        ServerHub.Dal.ClsDelivery.UpdateDictionary(e.Connection);
                 }
             }
             catch (OperationCanceledException) { throw; }

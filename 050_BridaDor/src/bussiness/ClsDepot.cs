@@ -1,6 +1,6 @@
 using PacketParser.DataLayer;
 using PacketParser.Entities;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -110,9 +110,6 @@ namespace BridaDor.bussiness
 
                         cn.Close();
 
-                        // The department's dictionary is refreshed only when every row was
-                        // written. A failure returns false and leaves it as it was.
-                        ServerHub.Dal.ClsDepot.UpdateDictionary(depId);
 
                         return true;
                     }
@@ -303,8 +300,7 @@ namespace BridaDor.bussiness
 
                 try
                 {
-                    ServerHub.Dal.ClsDepot.UpdateDictionary(departmentId);
-                    List<ClsConnectionData> lstConnections = ConnectionManager.GetConnectionsData(departmentId);
+                    List<ClsConnectionData> lstConnections = ConnectionManager.Instance.GetConnectionsData(departmentId);
                     line = 2;
 
                     if (lstConnections == null || lstConnections.Count <= 0) return;

@@ -379,9 +379,6 @@ namespace BridaDor.bussiness
                         cn.Close();
                     }
 
-                    // The shared dictionary for the department is refreshed only after every item
-                    // has saved; a failure skips this step.
-                    ServerHub.Dal.ClsHesabTree.UpdateDictionary(DepId);
                     
                 }
                 catch (ThreadAbortException)

@@ -3,7 +3,7 @@ using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -322,9 +322,6 @@ namespace BridaDor.bussiness
 				finally
 				{
 					semaphore.Release();
-					// The dictionary refresh runs after the lock is released, on success and on
-					// failure alike.
-					global::ServerHub.Dal.ClsOrder.UpdateDictionary(depId);
 				}
 				return ret;
 			}

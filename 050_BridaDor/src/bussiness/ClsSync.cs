@@ -3,7 +3,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Server.Core;
 using Server.Core.Connection;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -159,7 +159,7 @@ namespace BridaDor.bussiness
                 if (ret?.value?.Guids != null)
                     if (LoadDets)
                         if (ret.value.Guids.Any() == false)
-                            ret.value.IsSignalROnline = ConnectionManager.IsOnline(ret.value.DepId, ret.value.HashId);
+                            ret.value.IsSignalROnline = ConnectionManager.Instance.IsOnline(ret.value.DepId, ret.value.HashId);
                 #endregion
             }
             return ret;
@@ -399,7 +399,7 @@ namespace BridaDor.bussiness
                     WebUser user = await CLSUser.UserInstance.LoadDataAsync(exists?.value?.UserId ?? -1);
                     // The disconnect task is not awaited, so the method returns before the live
                     // connection is dropped, and failures there are not reported in ret.
-                    _ = ConnectionManager.UnHandleConnection(Depid, hashId, "clssync.Reset", user?.Type ?? ENSource.Unknown);
+                    _ = ConnectionManager.Instance.UnHandleConnection(Depid, hashId, "clssync.Reset", user?.Type ?? ENSource.Unknown);
                 }
 
             }
@@ -434,7 +434,7 @@ namespace BridaDor.bussiness
                     cmd.ExecuteNonQuery();
                     cn.Close();
                     WebUser user = await CLSUser.UserInstance.LoadDataAsync(exists?.value?.UserId ?? -1);
-                    _ = ConnectionManager.UnHandleConnection(dPTID, hashId, "ClsSync.Delete", user?.Type ?? ENSource.Unknown);
+                    _ = ConnectionManager.Instance.UnHandleConnection(dPTID, hashId, "ClsSync.Delete", user?.Type ?? ENSource.Unknown);
                 }
 
             }

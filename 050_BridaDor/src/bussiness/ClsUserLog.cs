@@ -35,7 +35,6 @@ namespace BridaDor.bussiness
                         }
 
                         cn.Close();
-                        ServerHub.Dal.ClsUserLog.UpdateDictionary(depId); //برای هماهنگی تمام کلاینت هاب همزمان
                     }
 
                 }

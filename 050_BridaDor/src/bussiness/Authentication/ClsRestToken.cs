@@ -1,5 +1,4 @@
 using PacketParser;
-using PacketParser.BackupDBParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Server.Core.Entities;

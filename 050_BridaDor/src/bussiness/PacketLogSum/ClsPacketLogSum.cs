@@ -6,7 +6,7 @@ using PacketParser.Entities;
 using PacketParser.Entities.CRM;
 using PacketParser.LogPacket;
 using PacketParser.SiteManagementApiModel;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using Serilog;
 using Server.Core.Log;
 using System;
@@ -591,7 +591,7 @@ namespace BridaDor.bussiness.PacketLogSum
                 result.value = await CreateRetValue(userLst, items, token);
 
                 // بررسی و تعیین وضعیت افرادی که در گذشته متصل شده اند
-                var allUser = ConnectionManager.GetAllConnectionsData()?.Select(s => s.UserId);
+                var allUser = ConnectionManager.Instance.GetAllConnectionsData()?.Select(s => s.UserId);
                 IEnumerable<int> connections = allUser;
 
                 foreach (var item in result.value)
