@@ -60,16 +60,16 @@ namespace BridaDor
         /// take the code's own paths for a missing data class.
         /// </summary>
         private static Server.Core.AggregateDal DataLayer() => new Server.Core.AggregateDal(
-                cus: null, cusGroup: null, cusTitle: null, depot: null, hesabtree: null, order: null, pardakht: null,
-                reception: null, product: null, productGroup: null, productVahed: null, userAcc: null, sync: null,
-                settings: bussiness.CLSSettings.SettingInstance, contactUs: null, delivery: null, news: null, hyperLink: null, gps: null, user: null,
+                cus: null, cusGroup: null, cusTitle: bussiness.CLSCusTitle.CusTitleInstance, depot: null, hesabtree: null, order: null, pardakht: null,
+                reception: null, product: null, productGroup: bussiness.ClsPrdGroup.PrdGroupInstance, productVahed: null, userAcc: null, sync: null,
+                settings: bussiness.CLSSettings.SettingInstance, contactUs: null, delivery: null, news: bussiness.CLSNews.NewsInstance, hyperLink: null, gps: null, user: null,
                 department: null, userInformation: null, errorLogSum: null, fileInfo: null, signalRLogger: null,
                 applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: null, ticket: null, ticketDet: null, ticketPart: null,
-                desc: null, visit: null, serverLog: null, wooPendingRequest: null, aghsatShakhsi: null,
-                aghsatAshkhas: null, clientLoginHistory: null, dalViewCheckM: null, dalViewCheckSh: null,
-                dalTafsilGroup: null, callingLog: null, dalDeliveryPartitioned: null,
+                desc: null, visit: null, serverLog: null, wooPendingRequest: null, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
+                aghsatAshkhas: null, clientLoginHistory: bussiness.ClsClientLoginHistory.ClientLoginHistoryInstance, dalViewCheckM: bussiness.CLSViewCheckM.ViewCheckMInstance, dalViewCheckSh: bussiness.CLSViewCheckSh.ViewCheckShInstance,
+                dalTafsilGroup: bussiness.CLSTafsilGroup.TafsilLevelInstance, callingLog: null, dalDeliveryPartitioned: null,
                 dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: null,
-                entitiesDeliveryStatus: null, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
+                entitiesDeliveryStatus: bussiness.CLSEntitiesDeliveryStatus.EntitiesDeliveryStatusInstance, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
                 attendaceLogOnPersoneRepository: null, attendanceDeviceInfoRepository: null, lastPriceRepository: null,
                 kol: null, moein: null, tafsil: null, userLog: null, sanad: null, prdAnbargardani: null,
                 depEnteghal: null, lkInfo: null, chequeMOperation: null, chequeShOperation: null, serial: null,

@@ -826,7 +826,12 @@ namespace PacketParser.Entities
         terminal,
         wordpress,
         xPexAccounting,
-        xPexAccounting_2
+        xPexAccounting_2,
+        // Sources the main server's business classes (050 BridaDor) name: a save sent as a client's command,
+        // rows the server itself sends, and the host program.
+        ClientCommand,
+        FromServer,
+        Host
     }
     public enum EnumConnectionType : short
     {
@@ -1427,7 +1432,12 @@ namespace PacketParser.Entities
         offers_property_listing,
         offers_type,
         order_type,
-        rent_type
+        rent_type,
+        // Parts the main server's business classes (050 BridaDor) record delivery rows under.
+        UserGroup,
+        Detail,
+        WebKol,
+        TafsilLevel
     }
 
     public enum EnServerMessageInstruction

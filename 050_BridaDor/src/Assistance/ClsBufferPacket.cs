@@ -165,5 +165,7 @@ namespace BridaDor.Assistance
         {
             return SelectAll(HashId);
         }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task global::Server.Core.IDalBufferPackets.DeleteAsync(int Hashid) { Delete(Hashid); return Task.CompletedTask; }
     }
 }

@@ -16,5 +16,7 @@ namespace BridaDor.DaldaRoCustomClasses
         {
             return bussiness.CLSCus.LoadData(3, tafsilGuid);
         }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<WebCus?> global::SharedActivation.ICusDal.GetAsync(Guid tafsilGuid) => Task.FromResult<WebCus?>(Get(tafsilGuid));
     }
 }

@@ -708,5 +708,13 @@ namespace BridaDor.bussiness
                 }
             }
         }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<List<WebAghsatAshkhas>> global::Server.Core.IDalAghsatAshkhas.GetAllAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatAshkhas>>(GetAll(DepId, cancellationToken));
+        Task<List<WebAghsatAshkhas>> global::Server.Core.IDalAghsatAshkhas.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatAshkhas>>(GetAll(DepId, Modified, cancellationToken));
+        Task<List<WebAghsatAshkhas>> global::Server.Core.IDalAghsatAshkhas.GetAllAsync(short DepId, Guid TafsilGuid, DateTime start, DateTime end, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatAshkhas>>(GetAll(DepId, TafsilGuid, start, end, cancellationToken));
+        Task<List<WebAghsatAshkhas>> global::Server.Core.IDalAghsatAshkhas.GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatAshkhas>>(GetAll(DepId, HashId, Partition, cancellationToken));
+        Task<WebAghsatAshkhas?> global::Server.Core.IDalAghsatAshkhas.GetAsync(Guid guid, short depId) => Task.FromResult<WebAghsatAshkhas?>(Get(guid, depId));
+        Task<List<short>> global::Server.Core.IDalAghsatAshkhas.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(DepId, hashId, cancellationToken));
+        Task<List<WebAghsatAshkhas>> global::Server.Core.IDalAghsatAshkhas.GetallFromClients_ListForServerAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatAshkhas>>(GetallFromClients_ListForServer(DepId, cancellationToken));
     }
 }

@@ -506,5 +506,12 @@ namespace BridaDor.bussiness
         /// </summary>
         static private class NestedAghsatShakhsi { internal static readonly CLSAghsatShakhsi AghsatShakhsiInstance = new CLSAghsatShakhsi(); }
         static public CLSAghsatShakhsi AghsatShakhsiInstance { get { return NestedAghsatShakhsi.AghsatShakhsiInstance; } }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<List<WebAghsatShakhsi>> global::Server.Core.IDalAghsatShakhsi.GetAllAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatShakhsi>>(GetAll(DepId, cancellationToken));
+        Task<List<WebAghsatShakhsi>> global::Server.Core.IDalAghsatShakhsi.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatShakhsi>>(GetAll(DepId, Modified, cancellationToken));
+        Task<List<WebAghsatShakhsi>> global::Server.Core.IDalAghsatShakhsi.GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatShakhsi>>(GetAll(DepId, HashId, Partition, cancellationToken));
+        Task<WebAghsatShakhsi?> global::Server.Core.IDalAghsatShakhsi.GetAsync(Guid guid, short depId) => Task.FromResult<WebAghsatShakhsi?>(Get(guid, depId));
+        Task<List<short>> global::Server.Core.IDalAghsatShakhsi.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(DepId, hashId, cancellationToken));
+        Task<List<WebAghsatShakhsi>> global::Server.Core.IDalAghsatShakhsi.GetallFromClients_ListForServerAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatShakhsi>>(GetallFromClients_ListForServer(DepId, cancellationToken));
     }
 }

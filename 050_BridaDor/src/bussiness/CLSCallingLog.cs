@@ -680,6 +680,14 @@ namespace BridaDor.bussiness
             }
         }
         #endregion
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetAllAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetAll(DepId, cancellationToken));
+        Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetAll(DepId, Modified, cancellationToken));
+        Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetAll(DepId, HashId, Partition, cancellationToken));
+        Task<WebCallingLog> global::Server.Core.IDalCallingLog.GetAsync(Guid guid) => Task.FromResult<WebCallingLog>(Get(guid));
+        Task<WebCallingLog?> global::Server.Core.IDalCallingLog.GetAsync(Guid guid, short depId) => Task.FromResult<WebCallingLog?>(Get(guid, depId));
+        Task<IEnumerable<short>> global::Server.Core.IDalCallingLog.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<short>>(GetPartitions(DepId, hashId, cancellationToken));
+        Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetallFromClients_ListForServerAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetallFromClients_ListForServer(DepId, cancellationToken));
     }
 
 }

@@ -925,5 +925,13 @@ namespace BridaDor.bussiness
             static NestedCus() { }
             internal static readonly CLSCus CusInstance = new CLSCus();
         }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<int> global::Server.Core.IDalCus.CountAsync(short depId, CancellationToken cancellationToken) => Task.FromResult<int>(Count(depId, cancellationToken));
+        Task<List<WebCus>?> global::Server.Core.IDalCus.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken) => Task.FromResult<List<WebCus>?>(GetAll(depId, modified, cancellationToken));
+        Task<BusinessLayer.ReturnedSaveFuncInfoWithValue<List<int>>> global::Server.Core.IDalCus.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<BusinessLayer.ReturnedSaveFuncInfoWithValue<List<int>>>(GetPartitions(depId, hashId, cancellationToken));
+        Task<PacketParser.Entities.CusTmpCmtRsp> global::Server.Core.IDalCus.IsUniqueAsync(string user, string mobile, string email, short depId) => Task.FromResult<PacketParser.Entities.CusTmpCmtRsp>(IsUnique(user, mobile, email, depId));
+        Task<WebCus?> global::Server.Core.IDalCus.LoadDataAsync(short depId, Guid guid) => Task.FromResult<WebCus?>(LoadData(depId, guid));
+        Task<WebCus?> global::Server.Core.IDalCus.LoadDataAsync(short depId, int id) => Task.FromResult<WebCus?>(LoadData(depId, id));
+        Task<WebCus?> global::Server.Core.IDalCus.LoadDataAsync(short depId, string userName, string mobileNumber = "", string email = "", bool? status = default) => Task.FromResult<WebCus?>(LoadData(depId, userName, mobileNumber, email, status));
     }
 }

@@ -474,5 +474,7 @@ namespace BridaDor.bussiness
         {
             return GetAll(DepId, Modified, cancellationToken);
         }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<List<WebCusGroup>?> global::Server.Core.IDalCusGroup.GetAllAsync(short depId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<List<WebCusGroup>?>(GetAll(depId, Modified, cancellationToken));
     }
 }

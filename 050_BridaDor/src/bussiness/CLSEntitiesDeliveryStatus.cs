@@ -468,5 +468,12 @@ namespace BridaDor.bussiness
                 return ret;
             }
         }
+
+        // The partitioned reads of the newer core (061 ClsDeliveryPartitioned): this class reads a client's rows
+        // by modified date (GetAll) and holds no partitioned query, so it says so, and the caller's catch runs.
+        Task<List<WebDelivery>?> IDalEntitiesDeliveryStatus.GetAllAsync(short depId, long hashId, int partitionId, CancellationToken token) =>
+            throw new NotSupportedException(nameof(CLSEntitiesDeliveryStatus) + " reads delivery rows by date (GetAll), not by partition");
+        Task<List<int>> IDalEntitiesDeliveryStatus.GetAllPartitionsAsync(short depId, int hashId, CancellationToken token) =>
+            throw new NotSupportedException(nameof(CLSEntitiesDeliveryStatus) + " reads delivery rows by date (GetAll), not by partition");
     }
 }

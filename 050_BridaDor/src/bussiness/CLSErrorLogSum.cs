@@ -381,7 +381,7 @@ namespace BridaDor.bussiness
                         version <= Utilities.VersionStringToLong("6.4.5"))
                         return false;
 
-                    if (Source == ENSource.Mobile_App &&
+                    if (Source == ENSource.MobileApp &&
                         version <= Utilities.VersionStringToLong("30078"))
                         return false;
 

@@ -1337,6 +1337,8 @@ namespace BridaDor.bussiness
                 return null;
             }        
         }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<List<int>> global::Server.Core.IDalFileInfo.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<int>>(GetPartitions(DepId, hashId, cancellationToken));
     }
 
 }

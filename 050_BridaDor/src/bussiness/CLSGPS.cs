@@ -342,22 +342,22 @@ namespace BridaDor.bussiness
                 {
                     switch (item.Activity)
                     {
-                        case EnGpsActivity.InVehicle:
+                        case EnGpsActivity.IN_VEHICLE:
                             item.Icon = "InVehicle.png";
                             break;
-                        case EnGpsActivity.OnBicycle:
+                        case EnGpsActivity.ON_BICYCLE:
                             item.Icon = "OnBicycle.png";
                             break;
-                        case EnGpsActivity.OnFoot:
+                        case EnGpsActivity.ON_FOOT:
                             item.Icon = "OnFoot.png";
                             break;
-                        case EnGpsActivity.Running:
+                        case EnGpsActivity.RUNNING:
                             item.Icon = "Running.png";
                             break;
                         case EnGpsActivity.STILL:
                             item.Icon = "STILL.png";
                             break;
-                        case EnGpsActivity.Walking:
+                        case EnGpsActivity.WALKING:
                             item.Icon = "Walking.png";
                             break;
                         case EnGpsActivity.None:
@@ -481,22 +481,22 @@ namespace BridaDor.bussiness
                             {
                                 switch (lstOut[i].Activity)
                                 {
-                                    case EnGpsActivity.InVehicle:
+                                    case EnGpsActivity.IN_VEHICLE:
                                         lstOut[i].Icon = "InVehicle.png";
                                         // PointNumber starts at 1 and counts only the visible stop
                                         // and activity markers, so the numbers shown on the map
                                         // have no gaps.
                                         lstOut[i].PointNumber = PointNumber++.ToString();
                                         break;
-                                    case EnGpsActivity.OnBicycle:
+                                    case EnGpsActivity.ON_BICYCLE:
                                         lstOut[i].Icon = "OnBicycle.png";
                                         lstOut[i].PointNumber = PointNumber++.ToString();
                                         break;
-                                    case EnGpsActivity.OnFoot:
+                                    case EnGpsActivity.ON_FOOT:
                                         lstOut[i].Icon = "OnFoot.png";
                                         lstOut[i].PointNumber = PointNumber++.ToString();
                                         break;
-                                    case EnGpsActivity.Running:
+                                    case EnGpsActivity.RUNNING:
                                         lstOut[i].Icon = "Running.png";
                                         lstOut[i].PointNumber = PointNumber++.ToString();
                                         break;
@@ -504,7 +504,7 @@ namespace BridaDor.bussiness
                                         lstOut[i].Icon = "STILL.png";
                                         lstOut[i].PointNumber = PointNumber++.ToString();
                                         break;
-                                    case EnGpsActivity.Walking:
+                                    case EnGpsActivity.WALKING:
                                         lstOut[i].Icon = "Walking.png";
                                         lstOut[i].PointNumber = PointNumber++.ToString();
                                         break;

@@ -283,5 +283,7 @@ namespace BridaDor.bussiness
         /// One shared instance for callers using the interface.
         /// </summary>
         public static CLSHyperLink HyperLinkInstance { get => NestedHyperLink.HyperLinkInstance; }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<IEnumerable<WebHyperLink>> global::Server.Core.IDalHyperLink.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken = default) => Task.FromResult<IEnumerable<WebHyperLink>>(GetAll(depId, modified, cancellationToken));
     }
 }

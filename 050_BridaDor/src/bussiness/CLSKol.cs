@@ -589,6 +589,8 @@ namespace BridaDor.bussiness
             }
         }
         #endregion
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<List<short>> global::Server.Core.IDalKol.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, hashId, cancellationToken));
     }
 
 }

@@ -582,6 +582,9 @@ namespace BridaDor.bussiness
                 }
             }
         }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<List<WebPrdVahed>> global::Server.Core.IDalProductVahed.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<List<WebPrdVahed>>(GetAll(DepId, Modified, cancellationToken));
+        Task<WebPrdVahed> global::Server.Core.IDalProductVahed.GetAsync(short depId, Guid guid) => Task.FromResult<WebPrdVahed>(Get(depId, guid));
     }
 
 }

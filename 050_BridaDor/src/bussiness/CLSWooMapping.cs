@@ -439,5 +439,10 @@ namespace BridaDor.bussiness
             internal static readonly CLSWooMapping WooMappingInstance;
         }
 
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<WebWooMapping> global::Server.Core.IDalWooMapping.GetAsync(WooEntityType entityType, Guid entityGuid, int depId) => Task.FromResult<WebWooMapping>(Get(entityType, entityGuid, depId));
+        Task<WebWooMapping> global::Server.Core.IDalWooMapping.GetAsync(WooEntityType entityType, int entityId, int depId) => Task.FromResult<WebWooMapping>(Get(entityType, entityId, depId));
+        Task<int> global::Server.Core.IDalWooMapping.GetLastIdAsync(short depId, WooEntityType entityType) => Task.FromResult<int>(GetLastId(depId, entityType));
+        Task<bool> global::Server.Core.IDalWooMapping.UpdateCrcAsync(WebWooMapping webWooMapping) => Task.FromResult<bool>(UpdateCrc(webWooMapping));
     }
 }

@@ -163,5 +163,9 @@ namespace BridaDor.bussiness
                 instance = new CLSWooPendingRequest();
             }
         }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<ReturnedSaveFuncInfo> global::Server.Core.IDalWooPendingRequest.DeleteAsync(WebWooPendingRequest request) => Task.FromResult<ReturnedSaveFuncInfo>(Delete(request));
+        Task<List<WebWooPendingRequest>> global::Server.Core.IDalWooPendingRequest.GetAllAsync(short depId) => Task.FromResult<List<WebWooPendingRequest>>(GetAll(depId));
+        Task<ReturnedSaveFuncInfo> global::Server.Core.IDalWooPendingRequest.SaveAsync(WebWooPendingRequest request) => Task.FromResult<ReturnedSaveFuncInfo>(Save(request));
     }
 }

@@ -55,7 +55,7 @@ namespace BridaDor.bussiness
                                 cmd.Parameters.AddWithValue("@CusUserName", obj?.CusUserName ?? "");
                                 cmd.Parameters.AddWithValue("@CusPass", obj?.CusPass ?? "");
                                 cmd.Parameters.AddWithValue("@CusGuid", obj?.CusGuid ?? Guid.Empty);
-                                cmd.Parameters.AddWithValue("@Source", obj?.Source ?? ENSource.unknown);
+                                cmd.Parameters.AddWithValue("@Source", obj?.Source ?? ENSource.Unknown);
                                 cmd.Parameters.AddWithValue("@Version", obj?.Version ?? "");
                                 cmd.Parameters.AddWithValue("@ClientVersion", obj?.ClientVersion ?? "");
                                 cmd.Parameters.AddWithValue("@CpuSerial", obj?.CpuSerial ?? "");

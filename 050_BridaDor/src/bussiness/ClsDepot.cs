@@ -345,5 +345,9 @@ namespace BridaDor.bussiness
         void Server.Core.IDalDepot.Save(short DepId, IEnumerable<WebDepot> lst, ENSource source, CancellationToken token) => Save(DepId, lst, source, token);
         WebDepot Server.Core.IDalDepot.LoadData(short depId, short id) => LoadData(depId, id);
         IEnumerable<WebDepot> Server.Core.IDalDepot.GetAll(short depId, DateTime modified, CancellationToken cancellationToken) => GetAll(depId, modified, cancellationToken);
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<IEnumerable<WebDepot>> global::Server.Core.IDalDepot.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebDepot>>(GetAll(DepId, Modified, cancellationToken));
+        Task<WebDepot?> global::Server.Core.IDalDepot.LoadDataAsync(short DepId, Guid guid) => Task.FromResult<WebDepot?>(LoadData(DepId, guid));
+        Task<WebDepot?> global::Server.Core.IDalDepot.LoadDataAsync(short DepId, short Id) => Task.FromResult<WebDepot?>(LoadData(DepId, Id));
     }
 }

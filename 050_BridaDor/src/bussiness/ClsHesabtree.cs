@@ -910,5 +910,18 @@ namespace BridaDor.bussiness
                 return ret?.OrderByDescending(p => p.Date)?.ToList();
             }
         }
+        // The data layer's interface in the form Server.Core names it, over the members above.
+        Task<bool> global::Server.Core.IDalHesabTree.DeleteByDepIdAsync(short depId) => Task.FromResult<bool>(DeleteByDepId(depId));
+        Task global::Server.Core.IDalHesabTree.DeserializeFirstSampleDataAsync() { DeserializeFirstSampleData(); return Task.CompletedTask; }
+        Task<List<WebHesabTree>> global::Server.Core.IDalHesabTree.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken, bool removeGardesh) => Task.FromResult<List<WebHesabTree>>(GetAll(depId, modified, cancellationToken, removeGardesh));
+        Task<List<WebHesabTree>> global::Server.Core.IDalHesabTree.GetAllAsync(short depId, long hashId, int partitionId, CancellationToken cancellationToken, bool removeGardesh) => Task.FromResult<List<WebHesabTree>>(GetAll(depId, hashId, partitionId, cancellationToken, removeGardesh));
+        Task<WebHesabTree> global::Server.Core.IDalHesabTree.GetAsync(short depId, string customerUserName, string customerPassword, bool removeGardesh) => Task.FromResult<WebHesabTree>(Get(depId, customerUserName, customerPassword, removeGardesh));
+        Task<List<short>> global::Server.Core.IDalHesabTree.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, hashId, cancellationToken));
+        Task<WebHesabTree> global::Server.Core.IDalHesabTree.LoadDataAsync(short depId, Guid guid, bool removeGardesh) => Task.FromResult<WebHesabTree>(LoadData(depId, guid, removeGardesh));
+        Task<WebHesabTree> global::Server.Core.IDalHesabTree.LoadDataAsync(short depId, HesabType hType, int hId, bool removeGardesh) => Task.FromResult<WebHesabTree>(LoadData(depId, hType, hId, removeGardesh));
+        Task<WebHesabTree> global::Server.Core.IDalHesabTree.LoadDataAsync(short depId, int id, bool removeGardesh) => Task.FromResult<WebHesabTree>(LoadData(depId, id, removeGardesh));
+        Task<WebKol> global::Server.Core.IDalHesabTree.LoadDataKolAsync(short depId, Guid guid, bool removeGardesh) => Task.FromResult<WebKol>(LoadDataKol(depId, guid, removeGardesh));
+        Task<WebMoein> global::Server.Core.IDalHesabTree.LoadDataMoeinAsync(short depId, Guid guid, bool removeGardesh) => Task.FromResult<WebMoein>(LoadDataMoein(depId, guid, removeGardesh));
+        Task<WebTafsil> global::Server.Core.IDalHesabTree.LoadDataTafsilAsync(short depId, Guid guid, bool removeGardesh) => Task.FromResult<WebTafsil>(LoadDataTafsil(depId, guid, removeGardesh));
     }
 }

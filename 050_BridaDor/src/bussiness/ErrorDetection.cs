@@ -23,7 +23,7 @@ namespace BridaDor.bussiness
                 // disk-full notice.
                 if (string.IsNullOrEmpty(exceptionMessage)) return sb.ToString();
                 i = 1;
-                var RegexDetectionInst = new RegexDetection(exceptionMessage, EnumRegexType.diskfull);
+                var RegexDetectionInst = new RegexDetection(exceptionMessage, EnumRegexType.WriteOnFileDetection);
                 i = 2;
                 // Data is a list of matches, each a list of groups; only the first group of the
                 // first match is shown.
@@ -49,7 +49,7 @@ namespace BridaDor.bussiness
 
                 sb.AppendLine("📄❓ فایل وجود ندارد");
                 i = 1;
-                var RegexDetectionInst = new RegexDetection(exceptionMessage, EnumRegexType.assemblyFile);
+                var RegexDetectionInst = new RegexDetection(exceptionMessage, EnumRegexType.AssemblyDetection);
                 if (RegexDetectionInst.Data?.Count > 0)
                 {
                     if (RegexDetectionInst.Data[0]?.Count > 0)
@@ -76,7 +76,7 @@ namespace BridaDor.bussiness
                 sb.AppendLine("✏️❌ فونت مورد نیاز نصب نیست");
                 if (string.IsNullOrEmpty(itemExceptionMessage)) return sb.ToString();
                 i = 1;
-                var RegexDetectionInst = new RegexDetection(itemExceptionMessage, EnumRegexType.fonterror);
+                var RegexDetectionInst = new RegexDetection(itemExceptionMessage, EnumRegexType.FontDetection);
                 if (RegexDetectionInst.Data?.Count > 0)
                 {
                     if (RegexDetectionInst.Data[0]?.Count > 0)
@@ -98,7 +98,7 @@ namespace BridaDor.bussiness
                 sb.AppendLine("✏️🛢⛔️ دیتابیس در وضعیت عادی نیست");
                 if (string.IsNullOrEmpty(itemExceptionMessage)) return sb.ToString();
                 i = 1;
-                var RegexDetectionInst = new RegexDetection(itemExceptionMessage, EnumRegexType.mediaOrDatabaseError);
+                var RegexDetectionInst = new RegexDetection(itemExceptionMessage, EnumRegexType.DatabaseDetection);
                 if (RegexDetectionInst.Data?.Count > 0)
                 {
 
@@ -125,7 +125,7 @@ namespace BridaDor.bussiness
                 sb.AppendLine("📄❓فایل پیدا نشد");
                 if (string.IsNullOrEmpty(itemExceptionMessage)) return sb.ToString();
                 i = 1;
-                var RegexDetectionInst = new RegexDetection(itemExceptionMessage, EnumRegexType.fileNotFound);
+                var RegexDetectionInst = new RegexDetection(itemExceptionMessage, EnumRegexType.FileNotFoundDetection);
                 if (RegexDetectionInst.Data?.Count > 0)
                 {
                     if (RegexDetectionInst.Data[0]?.Count > 0)
@@ -147,7 +147,7 @@ namespace BridaDor.bussiness
                 sb.AppendLine("🔑❌شیء مورد نظر وجود ندارد یا فاقد دسترسی است");
                 if (string.IsNullOrEmpty(itemExceptionMessage)) return sb.ToString();
                 i = 1;
-                var RegexDetectionInst = new RegexDetection(itemExceptionMessage, EnumRegexType.noTableOrNoPermission);
+                var RegexDetectionInst = new RegexDetection(itemExceptionMessage, EnumRegexType.NotExistNotPermision);
 
                 if (RegexDetectionInst.Data?.Count > 0)
                 {
