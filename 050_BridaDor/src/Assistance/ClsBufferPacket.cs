@@ -154,18 +154,16 @@ namespace BridaDor.Assistance
         {
             Insert(BufferPacket);
         }
-        void IDalBufferPackets.Delete(int Hashid)
+        async Task IDalBufferPackets.DeleteAsync(int Hashid)
         {
             Delete(Hashid);
         }
         /// <summary>
         /// The interface passes a short; it widens to int without loss.
         /// </summary>
-        List<BufferPascket> IDalBufferPackets.GetAll(short HashId)
+        async Task<List<BufferPacket>> IDalBufferPackets.GetAllAsync(short HashId)
         {
             return SelectAll(HashId);
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
-        Task global::Server.Core.IDalBufferPackets.DeleteAsync(int Hashid) { Delete(Hashid); return Task.CompletedTask; }
     }
 }

@@ -3,8 +3,6 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using Server.Core;
 using Server.Core.Connection;
-using Server.Core.DataBase;
-using Server.Core.DataBase.DataBaseConst;
 using Server.Core.Ticket;
 using System;
 using System.Collections.Generic;

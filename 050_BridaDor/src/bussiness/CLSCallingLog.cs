@@ -3,8 +3,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Collections.Generic;
 using System.Linq;
-using EntityCacheStandard;
-using ServerHubStandard;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Data.SqlTypes;

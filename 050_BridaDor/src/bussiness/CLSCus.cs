@@ -467,7 +467,7 @@ namespace BridaDor.bussiness
             }
         }
 
-        List<WebCus> IDalCus.GetAll(short DepId, long HashId, int partitionId, CancellationToken cancellationToken)
+        async Task<List<WebCus>?> IDalCus.GetAllAsync(short DepId, long HashId, int partitionId, CancellationToken cancellationToken)
         {
             return GetAll(DepId, HashId, partitionId, cancellationToken);
         }
@@ -739,12 +739,12 @@ namespace BridaDor.bussiness
             }
         }
 
-        List<int> IDalCus.GetPartitions(short DepId, long hashId, CancellationToken cancellationToken)
+        async Task<BusinessLayer.ReturnedSaveFuncInfoWithValue<List<int>>> IDalCus.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken)
         {
             return GetPartitions(DepId, hashId, cancellationToken);
         }
 
-        WebCus IDalCus.LoadData(short DepId, Guid Guid)
+        async Task<WebCus?> IDalCus.LoadDataAsync(short DepId, Guid Guid)
         {
             return LoadData(DepId, Guid);
         }
@@ -850,9 +850,9 @@ namespace BridaDor.bussiness
             }
             return ret;
         }
-        WebCus IDalCus.LoadData(short DepId, int Id) => LoadData(DepId, Id);
+        async Task<WebCus?> IDalCus.LoadDataAsync(short DepId, int Id) => LoadData(DepId, Id);
 
-        List<WebCus> IDalCus.GetAll(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
+        async Task<List<WebCus>?> IDalCus.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
 
         public CusTmpCmtRsp IsUnique(string user, string mobile, string email, short depid)
         {
@@ -927,11 +927,7 @@ namespace BridaDor.bussiness
         }
         // The data layer's interface in the form Server.Core names it, over the members above.
         Task<int> global::Server.Core.IDalCus.CountAsync(short depId, CancellationToken cancellationToken) => Task.FromResult<int>(Count(depId, cancellationToken));
-        Task<List<WebCus>?> global::Server.Core.IDalCus.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken) => Task.FromResult<List<WebCus>?>(GetAll(depId, modified, cancellationToken));
-        Task<BusinessLayer.ReturnedSaveFuncInfoWithValue<List<int>>> global::Server.Core.IDalCus.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<BusinessLayer.ReturnedSaveFuncInfoWithValue<List<int>>>(GetPartitions(depId, hashId, cancellationToken));
         Task<PacketParser.Entities.CusTmpCmtRsp> global::Server.Core.IDalCus.IsUniqueAsync(string user, string mobile, string email, short depId) => Task.FromResult<PacketParser.Entities.CusTmpCmtRsp>(IsUnique(user, mobile, email, depId));
-        Task<WebCus?> global::Server.Core.IDalCus.LoadDataAsync(short depId, Guid guid) => Task.FromResult<WebCus?>(LoadData(depId, guid));
-        Task<WebCus?> global::Server.Core.IDalCus.LoadDataAsync(short depId, int id) => Task.FromResult<WebCus?>(LoadData(depId, id));
         Task<WebCus?> global::Server.Core.IDalCus.LoadDataAsync(short depId, string userName, string mobileNumber = "", string email = "", bool? status = default) => Task.FromResult<WebCus?>(LoadData(depId, userName, mobileNumber, email, status));
     }
 }

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using ServerHub.Collections;
 using Server.Core.Connection;
 using Server.Core.Connection.Dal;
 using Server.Core;
@@ -458,23 +457,21 @@ namespace BridaDor.bussiness
             }
         }
 
-        WebCusGroup IDalCusGroup.Get(short DepId, short Id)
+        async Task<ICusGroup?> IDalCusGroup.GetAsync(short DepId, short Id)
         {
             return LoadData(DepId, Id);
         }
 
-        WebCusGroup IDalCusGroup.Get(short depId, Guid guid)
+        async Task<ICusGroup?> IDalCusGroup.GetAsync(short depId, Guid guid)
         {
             // AsyncContext.Run blocks until the async load finishes, letting the synchronous
             // interface use it.
             return Nito.AsyncEx.AsyncContext.Run(()=>   LoadData(depId, guid));
         }
 
-        List<WebCusGroup> IDalCusGroup.GetAll(short DepId, DateTime Modified, CancellationToken cancellationToken)
+        async Task<List<WebCusGroup>?> IDalCusGroup.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken)
         {
             return GetAll(DepId, Modified, cancellationToken);
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
-        Task<List<WebCusGroup>?> global::Server.Core.IDalCusGroup.GetAllAsync(short depId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<List<WebCusGroup>?>(GetAll(depId, Modified, cancellationToken));
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using OnlineAPI;
 using EntityCache.Business;
 using PacketParser;
 using PacketParser.Entities;

@@ -14,7 +14,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using ZendeVoDAL;
 using ReturnedSaveFuncInfo = PacketParser.BusinessLayer.ReturnedSaveFuncInfo;
 
 namespace BridaDor.bussiness
@@ -1165,7 +1164,7 @@ namespace BridaDor.bussiness
             }
         }
 
-        async Task<List<SaveResponse>?> Server.Core.IDalFileInfo.SaveAsync(short DepId, List<WebFileInfo> lst, ENSource source, CancellationToken token, short tryCount)
+        async Task<List<SaveResponse>> Server.Core.IDalFileInfo.SaveAsync(short DepId, List<WebFileInfo> lst, ENSource source, CancellationToken token, short tryCount)
         {
             try
             {

@@ -268,7 +268,7 @@ namespace BridaDor.bussiness
         /// </summary>
         WebHyperLink IDalHyperLink.LoadData(short DepId, int ID) => LoadData(DepId, ID).GetAwaiter().GetResult();
 
-        IEnumerable<WebHyperLink> IDalHyperLink.GetAll(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
+        async Task<IEnumerable<WebHyperLink>> IDalHyperLink.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
 
         /// <summary>
         /// The static constructor makes the instance be created on first access of
@@ -283,7 +283,5 @@ namespace BridaDor.bussiness
         /// One shared instance for callers using the interface.
         /// </summary>
         public static CLSHyperLink HyperLinkInstance { get => NestedHyperLink.HyperLinkInstance; }
-        // The data layer's interface in the form Server.Core names it, over the members above.
-        Task<IEnumerable<WebHyperLink>> global::Server.Core.IDalHyperLink.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken = default) => Task.FromResult<IEnumerable<WebHyperLink>>(GetAll(depId, modified, cancellationToken));
     }
 }

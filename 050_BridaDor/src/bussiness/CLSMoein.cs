@@ -8,7 +8,6 @@ using PacketParser.Entities;
 using PacketParser;
 using PacketParser.EventArgs;
 using PacketParser.Assistance;
-using PacketParser.DataLayer;
 using System.Threading;
 using baseDALLayer = WebHesabDAL;
 using Json = PacketParser.Json;

@@ -16,7 +16,6 @@ using System.Threading.Tasks;
 using WebHesabDAL;
 using System.Data;
 using PacketParser;
-using ServerHub.LogContext;
 
 namespace BridaDor.bussiness
 {

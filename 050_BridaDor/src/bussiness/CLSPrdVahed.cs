@@ -541,7 +541,7 @@ namespace BridaDor.bussiness
         /// <summary>
         /// Explicit interface implementation that forwards to the public GetAll.
         /// </summary>
-        List<WebPrdVahed> Server.Core.IDalProductVahed.GetAll(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
+        async Task<List<WebPrdVahed>> Server.Core.IDalProductVahed.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
         public WebPrdVahed Get(short depId, Guid guid)
             => LoadData(depId, guid);
 
@@ -583,7 +583,6 @@ namespace BridaDor.bussiness
             }
         }
         // The data layer's interface in the form Server.Core names it, over the members above.
-        Task<List<WebPrdVahed>> global::Server.Core.IDalProductVahed.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<List<WebPrdVahed>>(GetAll(DepId, Modified, cancellationToken));
         Task<WebPrdVahed> global::Server.Core.IDalProductVahed.GetAsync(short depId, Guid guid) => Task.FromResult<WebPrdVahed>(Get(depId, guid));
     }
 

@@ -1,7 +1,5 @@
-using PacketParser.DataBase;
 using PacketParser.Entities;
 using PacketParser.Entities.Department;
-using PacketParser.Enums.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,12 +8,10 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Data;
 using System.Data.SqlClient;
-using WebSmsDll;
 using WebHesabDAL;
 using Server.Core.Connection;
 using System.Linq;
 using System.Threading.Tasks;
-using ActivationPacketParser;
 
 namespace BridaDor.bussiness
 {

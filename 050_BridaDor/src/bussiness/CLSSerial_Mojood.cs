@@ -3,7 +3,6 @@ namespace BridaDor.bussiness
     using PacketParser.BusinessLayer;
     using PacketParser.Entities;
 
-    using WebHesab;
     using WebHesabDAL;
 
     using System;

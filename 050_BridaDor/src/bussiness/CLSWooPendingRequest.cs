@@ -1,6 +1,5 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Utilities;
 using Server.Core;
 using System;
 using System.Collections.Generic;

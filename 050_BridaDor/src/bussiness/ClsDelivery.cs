@@ -8,10 +8,8 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using WebHesabDAL;
-using WebSms;
 using static Server.Core.Connection.Dal.ClsDelivery;
 using System.Linq;
-using PacketParser.Entities.Kasra;
 using PacketParser.EventArgs;
 using PacketParser.Entities.MetaData;
 using System.Threading;
@@ -376,7 +374,7 @@ namespace BridaDor.bussiness
             return res;
         }
 
-        WebDelivery IDalDelivery.LoadData(ConnectionData connection,Guid Guid) => LoadByGuid(connection, Guid);
+        async Task<WebDelivery?> IDalDelivery.LoadDataAsync(ConnectionData connection,Guid Guid) => LoadByGuid(connection, Guid);
 
         /// <summary>
         /// Deletes all delivery records of one branch. It returns true on success and false after

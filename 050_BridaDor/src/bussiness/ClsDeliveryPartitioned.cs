@@ -13,11 +13,7 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using Server.Core;
 using WebHesabDAL;
-using WebHesabDAL.bussiness;
-using WebHesabDAL.Network;
 using Utilities = PacketParser.Utilities;
-using WebHesabDAL.Dal;
-using WebHesabDAL.Entities;
 
 namespace BridaDor.bussiness
 {

@@ -1,4 +1,3 @@
-using PacketParser.DataLayer;
 using PacketParser.Entities;
 using Server.Core.Connection;
 using System;
@@ -7,7 +6,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks.Dataflow;
-using ZendeVoDAL;
 
 namespace BridaDor.bussiness
 {
@@ -343,11 +341,9 @@ namespace BridaDor.bussiness
         /// the interface returns void.
         /// </summary>
         void Server.Core.IDalDepot.Save(short DepId, IEnumerable<WebDepot> lst, ENSource source, CancellationToken token) => Save(DepId, lst, source, token);
-        WebDepot Server.Core.IDalDepot.LoadData(short depId, short id) => LoadData(depId, id);
-        IEnumerable<WebDepot> Server.Core.IDalDepot.GetAll(short depId, DateTime modified, CancellationToken cancellationToken) => GetAll(depId, modified, cancellationToken);
+        async Task<WebDepot?> Server.Core.IDalDepot.LoadDataAsync(short depId, short id) => LoadData(depId, id);
+        async Task<IEnumerable<WebDepot>> Server.Core.IDalDepot.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken) => GetAll(depId, modified, cancellationToken);
         // The data layer's interface in the form Server.Core names it, over the members above.
-        Task<IEnumerable<WebDepot>> global::Server.Core.IDalDepot.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebDepot>>(GetAll(DepId, Modified, cancellationToken));
         Task<WebDepot?> global::Server.Core.IDalDepot.LoadDataAsync(short DepId, Guid guid) => Task.FromResult<WebDepot?>(LoadData(DepId, guid));
-        Task<WebDepot?> global::Server.Core.IDalDepot.LoadDataAsync(short DepId, short Id) => Task.FromResult<WebDepot?>(LoadData(DepId, Id));
     }
 }

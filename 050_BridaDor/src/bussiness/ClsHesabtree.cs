@@ -11,10 +11,7 @@ using System.Threading;
 using Server.Core;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
-using BridaDor.Packets;
-using EntityCacheStandard;
 using EntityCache.Mapping.BusinessMappers;
-using WebHesabRemote.bussiness;
 using PacketParser.Exceptions;
 using PacketParser.Entities.Accounting;
 

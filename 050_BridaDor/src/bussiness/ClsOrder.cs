@@ -553,7 +553,7 @@ namespace BridaDor.bussiness
 				catch (Exception ex) { WebErrorLog.ErrorLogInstance.StartLog(ex); return 0; }
 			}
 		}
-		ReturnedSaveFuncInfo IDalOrder.SaveTemp(ConnectionData connection, Guid CustGuid, WebOrder Item)
+		async Task<ReturnedSaveFuncInfo> IDalOrder.SaveTempAsync(ConnectionData connection, Guid CustGuid, WebOrder Item)
 		{
 			return SaveTemp(connection.DepId, CustGuid, Item);
 		}

@@ -10,9 +10,6 @@ using PacketParser.Entities;
 using PacketParser.Entities.Accounting;
 using PacketParser.Entities.Filters;
 using PacketParser.Entities.Interfaces.Accounting;
-using PacketParser.Entities.Interfaces.Accounting.Pardakht;
-using PacketParser.Utilities;
-using BridaDor.bussiness.FormReport;
 using WebHesabDAL;
 using ClsReport = PacketParser.Entities.Accounting.Reports.ClsReport;
 

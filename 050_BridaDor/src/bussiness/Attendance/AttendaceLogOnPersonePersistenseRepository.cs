@@ -1,7 +1,6 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Utilities;
 using Server.Core.Attendance;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using BackUpDLL;
 using Nito.AsyncEx;
 using PacketParser;
 using PacketParser.BusinessLayer;
@@ -17,7 +16,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using BridaDor.Base;
 using WebHesabDAL;
 
 namespace BridaDor.bussiness.PacketLogSum

@@ -1,4 +1,3 @@
-using PacketParser.Attendance.LaborLaw;
 using PacketParser.Entities;
 using System;
 using System.Collections.Generic;
