@@ -60,18 +60,18 @@ namespace BridaDor
         /// take the code's own paths for a missing data class.
         /// </summary>
         private static Server.Core.AggregateDal DataLayer() => new Server.Core.AggregateDal(
-                cus: null, cusGroup: null, cusTitle: bussiness.CLSCusTitle.CusTitleInstance, depot: null, hesabtree: null, order: null, pardakht: null,
+                cus: bussiness.CLSCus.CusInstance, cusGroup: null, cusTitle: bussiness.CLSCusTitle.CusTitleInstance, depot: null, hesabtree: null, order: null, pardakht: null,
                 reception: null, product: null, productGroup: bussiness.ClsPrdGroup.PrdGroupInstance, productVahed: null, userAcc: null, sync: null,
                 settings: bussiness.CLSSettings.SettingInstance, contactUs: null, delivery: bussiness.ClsDelivery.DeliveryInstance, news: bussiness.CLSNews.NewsInstance, hyperLink: bussiness.CLSHyperLink.HyperLinkInstance, gps: null, user: null,
                 department: null, userInformation: null, errorLogSum: null, fileInfo: null, signalRLogger: null,
                 applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: null, ticket: null, ticketDet: null, ticketPart: null,
-                desc: null, visit: null, serverLog: null, wooPendingRequest: null, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
+                desc: null, visit: null, serverLog: null, wooPendingRequest: bussiness.CLSWooPendingRequest.WooPendingRequestInstance, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
                 aghsatAshkhas: null, clientLoginHistory: bussiness.ClsClientLoginHistory.ClientLoginHistoryInstance, dalViewCheckM: bussiness.CLSViewCheckM.ViewCheckMInstance, dalViewCheckSh: bussiness.CLSViewCheckSh.ViewCheckShInstance,
                 dalTafsilGroup: bussiness.CLSTafsilGroup.TafsilLevelInstance, callingLog: null, dalDeliveryPartitioned: bussiness.ClsDeliveryPartitioned.DeliveryInstance,
                 dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: null,
                 entitiesDeliveryStatus: bussiness.CLSEntitiesDeliveryStatus.EntitiesDeliveryStatusInstance, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
                 attendaceLogOnPersoneRepository: null, attendanceDeviceInfoRepository: null, lastPriceRepository: null,
-                kol: null, moein: null, tafsil: null, userLog: null, sanad: null, prdAnbargardani: null,
+                kol: bussiness.ClsKol.KolInstance, moein: bussiness.ClsMoein.MoeinInstance, tafsil: null, userLog: bussiness.ClsUserLog.Instance, sanad: null, prdAnbargardani: null,
                 depEnteghal: null, lkInfo: null, chequeMOperation: null, chequeShOperation: null, serial: null,
                 introductionMethod: null, dalSyncEntity: null, wooMapping: null, account: null, role: null, note: null,
                 taxSrvice: null, attPersonLeave: null, coupon: null, message: null, messageSession: null,

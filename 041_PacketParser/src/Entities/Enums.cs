@@ -831,7 +831,9 @@ namespace PacketParser.Entities
         // rows the server itself sends, and the host program.
         ClientCommand,
         FromServer,
-        Host
+        Host,
+        // The C# clients, whose saved rows the account classes mark SendOk (050 CLSMoein).
+        Cs
     }
     public enum EnumConnectionType : short
     {

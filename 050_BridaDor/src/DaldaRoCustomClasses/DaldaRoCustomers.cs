@@ -16,7 +16,7 @@ namespace BridaDor.DaldaRoCustomClasses
         {
             return bussiness.CLSCus.LoadData(3, tafsilGuid);
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<WebCus?> global::SharedActivation.ICusDal.GetAsync(Guid tafsilGuid) => Task.FromResult<WebCus?>(Get(tafsilGuid));
     }
 }

@@ -493,7 +493,7 @@ namespace BridaDor.Tickets
         {
             public static readonly ClsTicket TicketInstance = new ClsTicket();
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<short>> global::Server.Core.Ticket.IDalTicket.GetPartitionsAsync(short depId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, cancellationToken));
         Task<IEnumerable<WebTicket>> global::Server.Core.Ticket.IDalTicket.GetallFromClients_ListForServerAsync(IClsConnectionData connection) => Task.FromResult<IEnumerable<WebTicket>>(GetallFromClients_ListForServer(connection));
         Task<WebTicket> global::Server.Core.Ticket.IDalTicket.LoadDataAsync(System.Guid guid) => Task.FromResult<WebTicket>(LoadData(guid));

@@ -503,7 +503,7 @@ namespace BridaDor.Tickets
                 { }
             }
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<WebTicketDet>> global::Server.Core.Ticket.IDalTicketDet.GetAllAsync(System.Guid ticketGuid) => Task.FromResult<List<WebTicketDet>>(GetAll(ticketGuid));
         Task<List<short>> global::Server.Core.Ticket.IDalTicketDet.GetPartitionsAsync(short depId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, cancellationToken));
         Task<List<WebTicketDet>> global::Server.Core.Ticket.IDalTicketDet.GetallFromClients_ListForServerAsync(IClsConnectionData connection) => Task.FromResult<List<WebTicketDet>>(GetallFromClients_ListForServer(connection));

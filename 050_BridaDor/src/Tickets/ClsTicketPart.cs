@@ -348,7 +348,7 @@ namespace BridaDor.Tickets
             internal static readonly ClsTicketPart TicketPartInstance = new ClsTicketPart();
 
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<IEnumerable<WebTicketPart>> global::Server.Core.Ticket.IDalTicketPart.GetAllAsync(IClsConnectionData connection, short partition) => Task.FromResult<IEnumerable<WebTicketPart>>(GetAll(connection, partition));
         Task<WebTicketPart> global::Server.Core.Ticket.IDalTicketPart.LoadDataAsync(System.Guid guid) => Task.FromResult<WebTicketPart>(LoadData(guid));
     }

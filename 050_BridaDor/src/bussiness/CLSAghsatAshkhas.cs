@@ -708,7 +708,7 @@ namespace BridaDor.bussiness
                 }
             }
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<WebAghsatAshkhas>> global::Server.Core.IDalAghsatAshkhas.GetAllAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatAshkhas>>(GetAll(DepId, cancellationToken));
         Task<List<WebAghsatAshkhas>> global::Server.Core.IDalAghsatAshkhas.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatAshkhas>>(GetAll(DepId, Modified, cancellationToken));
         Task<List<WebAghsatAshkhas>> global::Server.Core.IDalAghsatAshkhas.GetAllAsync(short DepId, Guid TafsilGuid, DateTime start, DateTime end, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatAshkhas>>(GetAll(DepId, TafsilGuid, start, end, cancellationToken));

@@ -506,7 +506,7 @@ namespace BridaDor.bussiness
         /// </summary>
         static private class NestedAghsatShakhsi { internal static readonly CLSAghsatShakhsi AghsatShakhsiInstance = new CLSAghsatShakhsi(); }
         static public CLSAghsatShakhsi AghsatShakhsiInstance { get { return NestedAghsatShakhsi.AghsatShakhsiInstance; } }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<WebAghsatShakhsi>> global::Server.Core.IDalAghsatShakhsi.GetAllAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatShakhsi>>(GetAll(DepId, cancellationToken));
         Task<List<WebAghsatShakhsi>> global::Server.Core.IDalAghsatShakhsi.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatShakhsi>>(GetAll(DepId, Modified, cancellationToken));
         Task<List<WebAghsatShakhsi>> global::Server.Core.IDalAghsatShakhsi.GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken) => Task.FromResult<List<WebAghsatShakhsi>>(GetAll(DepId, HashId, Partition, cancellationToken));

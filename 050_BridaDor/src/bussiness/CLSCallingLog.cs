@@ -678,7 +678,7 @@ namespace BridaDor.bussiness
             }
         }
         #endregion
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetAllAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetAll(DepId, cancellationToken));
         Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetAll(DepId, Modified, cancellationToken));
         Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetAll(DepId, HashId, Partition, cancellationToken));

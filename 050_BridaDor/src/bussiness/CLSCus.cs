@@ -336,7 +336,7 @@ namespace BridaDor.bussiness
             {
                 if (item != null)
                     if (item.DefPrice < 0)
-                        item.DefPrice = EnPriceType.PriceOne;
+                        item.DefPrice = EnPriceType.sell1;
             }
             
             return item;
@@ -741,7 +741,7 @@ namespace BridaDor.bussiness
 
         async Task<BusinessLayer.ReturnedSaveFuncInfoWithValue<List<int>>> IDalCus.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken)
         {
-            return GetPartitions(DepId, hashId, cancellationToken);
+            return new BusinessLayer.ReturnedSaveFuncInfoWithValue<List<int>> { value = GetPartitions(DepId, hashId, cancellationToken) };
         }
 
         async Task<WebCus?> IDalCus.LoadDataAsync(short DepId, Guid Guid)
@@ -925,7 +925,7 @@ namespace BridaDor.bussiness
             static NestedCus() { }
             internal static readonly CLSCus CusInstance = new CLSCus();
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<int> global::Server.Core.IDalCus.CountAsync(short depId, CancellationToken cancellationToken) => Task.FromResult<int>(Count(depId, cancellationToken));
         Task<PacketParser.Entities.CusTmpCmtRsp> global::Server.Core.IDalCus.IsUniqueAsync(string user, string mobile, string email, short depId) => Task.FromResult<PacketParser.Entities.CusTmpCmtRsp>(IsUnique(user, mobile, email, depId));
         Task<WebCus?> global::Server.Core.IDalCus.LoadDataAsync(short depId, string userName, string mobileNumber = "", string email = "", bool? status = default) => Task.FromResult<WebCus?>(LoadData(depId, userName, mobileNumber, email, status));

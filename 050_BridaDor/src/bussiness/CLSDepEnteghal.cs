@@ -467,7 +467,7 @@ namespace BridaDor.bussiness
         {
             return await LoadData(DepId, GUID);
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         async Task<WebDepEnteghal?> global::Server.Core.IDalDepEnteghal.LoadDataAsync(short DepId, Guid guid) => await LoadData(DepId, guid);
     }
 }

@@ -1240,7 +1240,7 @@ namespace BridaDor.bussiness
 			internal static readonly ClsDepartment Instance = new ClsDepartment();
 		}
 		public static ClsDepartment DepartmentInstance => NestedDepartment.Instance;
-		// The data layer's interface in the form Server.Core names it, over the members above.
+		// The interface's members in the form it names them (async), over the class's own members above.
 		Task<BusinessLayer.ReturnedSaveFuncInfoWithValue<short>> global::Server.Core.IDalDepartment.GetDepartmentIdAsync(string userName) => Task.FromResult<BusinessLayer.ReturnedSaveFuncInfoWithValue<short>>(GetDepartmentId(userName));
 		Task<WebDepartment?> global::Server.Core.IDalDepartment.LoadDataAsync(Guid tafsilGuid) => Task.FromResult<WebDepartment?>(LoadData(tafsilGuid));
 		Task<WebDepartment?> global::Server.Core.IDalDepartment.LoadDataAsync(string userName, string password) => Task.FromResult<WebDepartment?>(LoadData(userName, password));

@@ -1336,7 +1336,7 @@ namespace BridaDor.bussiness
                 return null;
             }        
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<int>> global::Server.Core.IDalFileInfo.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<int>>(GetPartitions(DepId, hashId, cancellationToken));
     }
 

@@ -566,9 +566,7 @@ namespace BridaDor.bussiness
                         Name = item.Name,
                         ServerStatus = (ServerStatusForClient)0,
                         Status = item.Status,
-                        System = item.System,
-                        WebHesabGroup = null,
-                        WebHesabType = null
+                        System = item.System
                     };
 
                     var saveResponse = await SaveAsync(depid, hashId, source, new List<WebKol>() { tempKol }, token);
@@ -589,7 +587,7 @@ namespace BridaDor.bussiness
             }
         }
         #endregion
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<short>> global::Server.Core.IDalKol.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, hashId, cancellationToken));
     }
 

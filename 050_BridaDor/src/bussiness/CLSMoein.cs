@@ -649,7 +649,7 @@ namespace BridaDor.bussiness
 
 	    #endregion
 	    
-		// The data layer's interface in the form Server.Core names it, over the members above.
+		// The interface's members in the form it names them (async), over the class's own members above.
 		Task<List<short>> global::Server.Core.IDalMoein.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(DepId, hashId, cancellationToken));
 	}
 }

@@ -759,7 +759,7 @@ namespace BridaDor.bussiness
                 return ret;
             }
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<WebPardakht> global::Server.Core.IDalPardakht.LoadDataAsync(short DepId, int Id) => Task.FromResult<WebPardakht>(LoadData(DepId, Id));
     }
 }

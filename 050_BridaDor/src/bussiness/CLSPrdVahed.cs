@@ -582,7 +582,7 @@ namespace BridaDor.bussiness
                 }
             }
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<WebPrdVahed> global::Server.Core.IDalProductVahed.GetAsync(short depId, Guid guid) => Task.FromResult<WebPrdVahed>(Get(depId, guid));
     }
 

@@ -88,7 +88,7 @@ namespace BridaDor.bussiness
                 if (dr["Amount"] != DBNull.Value)
                     ret.Sell1 = Utilities.ParseToDecimal(dr["Amount"].ToString());
                 if (dr["Discount_Percent"] != DBNull.Value)
-                    ret.DiscountPercent = (float)(double)dr["Discount_Percent"];
+                    ret.DiscountPercent = (decimal)(double)dr["Discount_Percent"];
                 if (dr["Special"] != DBNull.Value)
                     ret.Special = (bool)dr["Special"];
                 return ret;

@@ -638,7 +638,7 @@ namespace BridaDor.bussiness
         }
 
         #endregion
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<WebReception> global::Server.Core.IDalReception.LoadDataAsync(short DepId, int Id) => Task.FromResult<WebReception>(LoadData(DepId, Id));
         async Task<ReturnedSaveFuncInfo> global::Server.Core.IDalReception.SaveAsync(short depId, int depUserId, long hashId, ENSource _source, WebReception item) => await SaveAsync(depId, depUserId, hashId, _source, item);
     }

@@ -510,7 +510,7 @@ namespace BridaDor.bussiness
                 }
             }
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         async Task<WebTafsil> global::Server.Core.IDalTafsil.GetAsync(Guid guid, short depId, bool loadGardeshHesab, CancellationToken token) => await GetAsync(guid, depId, loadGardeshHesab);
         Task<List<short>> global::Server.Core.IDalTafsil.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, hashId, cancellationToken));
     }

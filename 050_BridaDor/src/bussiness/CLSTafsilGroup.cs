@@ -405,7 +405,7 @@ namespace BridaDor.bussiness
             internal static readonly CLSTafsilGroup TafsilLevelInstance = new CLSTafsilGroup();
         }
         #endregion
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<WebTafsilGroup>> global::Server.Core.IDalTafsilGroup.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken) => Task.FromResult<List<WebTafsilGroup>>(GetAll(depId, modified, cancellationToken));
         Task<WebTafsilGroup> global::Server.Core.IDalTafsilGroup.GetAsync(short depId, Guid guid) => Task.FromResult<WebTafsilGroup>(Get(depId, guid));
     }

@@ -556,7 +556,7 @@ namespace BridaDor.bussiness
             internal static readonly CLSUserACC UserAccInstance = new CLSUserACC();
         }
         #endregion
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         List<WebUserAcc> global::Server.Core.IDalUserAcc.GetAll(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAllAsync(DepId, Modified, cancellationToken);
     }
 }

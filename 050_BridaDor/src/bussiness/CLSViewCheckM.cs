@@ -507,7 +507,7 @@ namespace BridaDor.bussiness
         #endregion ExtraFunction
 
         #endregion Implementation
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<IEnumerable<WebViewCheckM>> global::Server.Core.IDalViewCheckM.GetAllAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebViewCheckM>>(GetAll(DepId, cancellationToken));
         Task<List<WebViewCheckM>> global::Server.Core.IDalViewCheckM.GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken) => Task.FromResult<List<WebViewCheckM>>(GetAll(DepId, HashId, Partition, cancellationToken));
         Task<List<short>> global::Server.Core.IDalViewCheckM.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(DepId, hashId, cancellationToken));

@@ -445,7 +445,7 @@ namespace BridaDor.bussiness
                 {
                 }
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<WebViewCheckSh>> global::Server.Core.IDalViewCheckSh.GetAllAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<List<WebViewCheckSh>>(GetAll(DepId, cancellationToken));
         Task<List<WebViewCheckSh>> global::Server.Core.IDalViewCheckSh.GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken) => Task.FromResult<List<WebViewCheckSh>>(GetAll(DepId, HashId, Partition, cancellationToken));
         Task<List<short>> global::Server.Core.IDalViewCheckSh.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(DepId, hashId, cancellationToken));

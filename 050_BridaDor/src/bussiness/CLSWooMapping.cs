@@ -439,7 +439,7 @@ namespace BridaDor.bussiness
             internal static readonly CLSWooMapping WooMappingInstance;
         }
 
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<WebWooMapping> global::Server.Core.IDalWooMapping.GetAsync(WooEntityType entityType, Guid entityGuid, int depId) => Task.FromResult<WebWooMapping>(Get(entityType, entityGuid, depId));
         Task<WebWooMapping> global::Server.Core.IDalWooMapping.GetAsync(WooEntityType entityType, int entityId, int depId) => Task.FromResult<WebWooMapping>(Get(entityType, entityId, depId));
         Task<int> global::Server.Core.IDalWooMapping.GetLastIdAsync(short depId, WooEntityType entityType) => Task.FromResult<int>(GetLastId(depId, entityType));

@@ -1,3 +1,4 @@
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Server.Core;
@@ -162,7 +163,7 @@ namespace BridaDor.bussiness
                 instance = new CLSWooPendingRequest();
             }
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<ReturnedSaveFuncInfo> global::Server.Core.IDalWooPendingRequest.DeleteAsync(WebWooPendingRequest request) => Task.FromResult<ReturnedSaveFuncInfo>(Delete(request));
         Task<List<WebWooPendingRequest>> global::Server.Core.IDalWooPendingRequest.GetAllAsync(short depId) => Task.FromResult<List<WebWooPendingRequest>>(GetAll(depId));
         Task<ReturnedSaveFuncInfo> global::Server.Core.IDalWooPendingRequest.SaveAsync(WebWooPendingRequest request) => Task.FromResult<ReturnedSaveFuncInfo>(Save(request));

@@ -459,7 +459,7 @@ namespace BridaDor.bussiness
 
         }
         #endregion Singleton Pattern
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<WebDelivery>?> global::Server.Core.IDalDelivery.GetAllAsync(short depId, DateTime Modified, CancellationToken? token = default) => Task.FromResult<List<WebDelivery>?>(GetAll(depId, Modified, token));
         Task<List<WebDelivery>?> global::Server.Core.IDalDelivery.GetDeliveryByGuidSAsync(short depId, List<Guid>? guids, CancellationToken? token = default) => Task.FromResult<List<WebDelivery>?>(GetDeliveryByGuidS(depId, guids, token));
     }

@@ -369,7 +369,7 @@ namespace BridaDor.bussiness
         {
             internal static readonly ClsDeliveryPartitioned DeliveryInstance = new ClsDeliveryPartitioned();
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<WebDelivery>> global::Server.Core.IDalDeliveryPartitioned.GetDeliveryByGuidSAsync(short DepId, List<Guid> list, CancellationToken cancellationToken) => Task.FromResult<List<WebDelivery>>(GetDeliveryByGuidS(DepId, list, cancellationToken));
         Task<List<short>> global::Server.Core.IDalDeliveryPartitioned.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(DepId, hashId, cancellationToken));
     }

@@ -343,7 +343,7 @@ namespace BridaDor.bussiness
         void Server.Core.IDalDepot.Save(short DepId, IEnumerable<WebDepot> lst, ENSource source, CancellationToken token) => Save(DepId, lst, source, token);
         async Task<WebDepot?> Server.Core.IDalDepot.LoadDataAsync(short depId, short id) => LoadData(depId, id);
         async Task<IEnumerable<WebDepot>> Server.Core.IDalDepot.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken) => GetAll(depId, modified, cancellationToken);
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<WebDepot?> global::Server.Core.IDalDepot.LoadDataAsync(short DepId, Guid guid) => Task.FromResult<WebDepot?>(LoadData(DepId, guid));
     }
 }

@@ -339,7 +339,7 @@ namespace BridaDor.bussiness
         }
 
         public static ClsDesc DescInstance => NestedDesc.DescInstance;
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<IEnumerable<WebDesc>> global::Server.Core.IDalDesc.GetAllAsync(IClsConnectionData connection, short partition = 0) => Task.FromResult<IEnumerable<WebDesc>>(GetAll(connection, partition));
         Task<IEnumerable<short>> global::Server.Core.IDalDesc.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<short>>(GetPartitions(depId, hashId, cancellationToken));
         Task<PacketParser.Entities.WebDesc> global::Server.Core.IDalDesc.LoadDataAsync(Guid guid) => Task.FromResult<PacketParser.Entities.WebDesc>(LoadData(guid));

@@ -907,7 +907,7 @@ namespace BridaDor.bussiness
                 return ret?.OrderByDescending(p => p.Date)?.ToList();
             }
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<bool> global::Server.Core.IDalHesabTree.DeleteByDepIdAsync(short depId) => Task.FromResult<bool>(DeleteByDepId(depId));
         Task global::Server.Core.IDalHesabTree.DeserializeFirstSampleDataAsync() { DeserializeFirstSampleData(); return Task.CompletedTask; }
         Task<List<WebHesabTree>> global::Server.Core.IDalHesabTree.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken, bool removeGardesh) => Task.FromResult<List<WebHesabTree>>(GetAll(depId, modified, cancellationToken, removeGardesh));

@@ -828,7 +828,7 @@ namespace BridaDor.bussiness
 		/// </summary>
 		public static ClsOrder OrderInstance => NestedOrder.OrderInstance;
 		class NestedOrder { static internal readonly ClsOrder OrderInstance = new ClsOrder(); }
-		// The data layer's interface in the form Server.Core names it, over the members above.
+		// The interface's members in the form it names them (async), over the class's own members above.
 		Task<WebOrder> global::Server.Core.IDalOrder.GetTempAsync(short depId, Guid orderGuid) => Task.FromResult<WebOrder>(GetTemp(depId, orderGuid));
 	}
 }

@@ -275,7 +275,7 @@ namespace BridaDor.bussiness
                 ret.Title = dr["Title"].ToString();
                 // Enum unboxing only works when the column's type matches the enum's underlying
                 // type exactly.
-                ret.SanadType = (Document)dr["SanadType"];
+                ret.SanadType = (EnLog)dr["SanadType"];
                 ret.CashierGuid = (Guid)dr["CashierGuid"];
                 ret.Ser_OLD = dr["Ser_OLD"].ToString();
                 ret.Ser_New = dr["Ser_NEW"].ToString();

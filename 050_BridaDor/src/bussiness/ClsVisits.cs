@@ -450,7 +450,7 @@ namespace BridaDor.bussiness
         }
 
         #endregion
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<short>> global::Server.Core.IDalVisit.GetPartitionsAsync(short depId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, cancellationToken));
         Task<List<WebVisit>> global::Server.Core.IDalVisit.GetallFromClients_ListForServerAsync(IClsConnectionData connection) => Task.FromResult<List<WebVisit>>(GetallFromClients_ListForServer(connection));
         Task<WebVisit> global::Server.Core.IDalVisit.LoadDataAsync(Guid guid) => Task.FromResult<WebVisit>(LoadData(guid));

@@ -554,7 +554,7 @@ namespace BridaDor.bussiness.Attendance
         {
             internal static readonly AttendaceLogOnPersonePersistenseRepository AttendaceLogOnPersoneInstance = new AttendaceLogOnPersonePersistenseRepository();
         }
-        // The data layer's interface in the form Server.Core names it, over the members above.
+        // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<WebAttendanceLogOnPerson>> global::Server.Core.Attendance.IAttendaceLogOnPersonRepository.GetAllAsync(short DepId, long HashId, short Partition, System.Threading.CancellationToken cancellationToken) => Task.FromResult<List<WebAttendanceLogOnPerson>>(GetAll(DepId, HashId, Partition, cancellationToken));
         Task<List<int>> global::Server.Core.Attendance.IAttendaceLogOnPersonRepository.GetPartitionsAsync(short DepId, long hashId, System.Threading.CancellationToken cancellationToken) => Task.FromResult<List<int>>(GetPartitions(DepId, hashId, cancellationToken));
     }
