@@ -60,7 +60,7 @@ namespace BridaDor
         /// take the code's own paths for a missing data class.
         /// </summary>
         private static Server.Core.AggregateDal DataLayer() => new Server.Core.AggregateDal(
-                cus: bussiness.CLSCus.CusInstance, cusGroup: null, cusTitle: bussiness.CLSCusTitle.CusTitleInstance, depot: null, hesabtree: null, order: null, pardakht: null,
+                cus: bussiness.CLSCus.CusInstance, cusGroup: bussiness.CLSCusGroup.CusGroupInstance, cusTitle: bussiness.CLSCusTitle.CusTitleInstance, depot: bussiness.ClsDepot.DepotInstance, hesabtree: null, order: null, pardakht: null,
                 reception: null, product: null, productGroup: bussiness.ClsPrdGroup.PrdGroupInstance, productVahed: null, userAcc: null, sync: null,
                 settings: bussiness.CLSSettings.SettingInstance, contactUs: null, delivery: bussiness.ClsDelivery.DeliveryInstance, news: bussiness.CLSNews.NewsInstance, hyperLink: bussiness.CLSHyperLink.HyperLinkInstance, gps: null, user: null,
                 department: null, userInformation: null, errorLogSum: null, fileInfo: null, signalRLogger: null,
@@ -73,7 +73,7 @@ namespace BridaDor
                 attendaceLogOnPersoneRepository: null, attendanceDeviceInfoRepository: null, lastPriceRepository: null,
                 kol: bussiness.ClsKol.KolInstance, moein: bussiness.ClsMoein.MoeinInstance, tafsil: null, userLog: bussiness.ClsUserLog.Instance, sanad: null, prdAnbargardani: null,
                 depEnteghal: null, lkInfo: null, chequeMOperation: null, chequeShOperation: null, serial: null,
-                introductionMethod: null, dalSyncEntity: null, wooMapping: null, account: null, role: null, note: null,
+                introductionMethod: null, dalSyncEntity: null, wooMapping: bussiness.CLSWooMapping.WooMappingInstance, account: null, role: null, note: null,
                 taxSrvice: null, attPersonLeave: null, coupon: null, message: null, messageSession: null,
                 webDepartmentEntitySummery: null, taxerror: null, sms_WhiteList: null, talaVaArz: null,
                 attDepartment: null, tax: null, talaVaArzDetail: null, link: null, sms: null, personReport: null,

@@ -1439,7 +1439,8 @@ namespace PacketParser.Entities
         UserGroup,
         Detail,
         WebKol,
-        TafsilLevel
+        TafsilLevel,
+        TickCts
     }
 
     public enum EnServerMessageInstruction

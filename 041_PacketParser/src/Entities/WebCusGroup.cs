@@ -15,7 +15,7 @@ namespace PacketParser.Entities
     /// account. The same object is the receiver of the CustomerGroup packets.
     /// </summary>
     [Serializable]
-    public class WebCusGroup : Serializable<WebCusGroup>, IReceiver, IDeliverableEntity, IHasGuid
+    public class WebCusGroup : Serializable<WebCusGroup>, IReceiver, IDeliverableEntity, IHasGuid, Interfaces.ICusGroup
     {
         public short Id { get; set; }
         public Guid Guid { get; set; } = Guid.NewGuid();

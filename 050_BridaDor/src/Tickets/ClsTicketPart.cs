@@ -1,5 +1,6 @@
 using PacketParser.Entities;
 using PacketParser.EventArgs;
+using Server.Core.Connection;
 using System;
 using System.Collections.Generic;
 using System.Data;

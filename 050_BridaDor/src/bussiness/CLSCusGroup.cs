@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using PacketParser.Entities;
+using PacketParser.Entities.Interfaces;
 using PacketParser.EventArgs;
 using Server.Core.Connection;
 using Server.Core.Connection.Dal;

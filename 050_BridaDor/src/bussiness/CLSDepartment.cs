@@ -1244,6 +1244,12 @@ namespace BridaDor.bussiness
 		Task<BusinessLayer.ReturnedSaveFuncInfoWithValue<short>> global::Server.Core.IDalDepartment.GetDepartmentIdAsync(string userName) => Task.FromResult<BusinessLayer.ReturnedSaveFuncInfoWithValue<short>>(GetDepartmentId(userName));
 		Task<WebDepartment?> global::Server.Core.IDalDepartment.LoadDataAsync(Guid tafsilGuid) => Task.FromResult<WebDepartment?>(LoadData(tafsilGuid));
 		Task<WebDepartment?> global::Server.Core.IDalDepartment.LoadDataAsync(string userName, string password) => Task.FromResult<WebDepartment?>(LoadData(userName, password));
+		// A branch by its user name: its id by name (GetDepartmentId), then the branch by id.
+		async Task<WebDepartment?> global::Server.Core.IDalDepartment.GetAsync(string userName)
+		{
+			var id = GetDepartmentId(userName);
+			return id.HasError ? null : await LoadDataAsync(id.value);
+		}
 		Task<BusinessLayer.ReturnedSaveFuncInfo> global::Server.Core.IDalDepartment.SaveAsync(WebDepartment item) => Task.FromResult<BusinessLayer.ReturnedSaveFuncInfo>(Save(item));
 	}
 }

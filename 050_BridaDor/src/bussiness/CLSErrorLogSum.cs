@@ -103,7 +103,7 @@ namespace BridaDor.bussiness
                 { 
                     var ret = new List<CLSErrorLogSum>();
 
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         SqlCommand cmd = new SqlCommand("[sp_Web_ErrorLogSum_SelectNotReported]", cn);
                         cmd.CommandType = CommandType.StoredProcedure;
@@ -138,7 +138,7 @@ namespace BridaDor.bussiness
                 {
                     var ret = new List<CLSErrorLogSum>();
 
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         SqlCommand cmd = new SqlCommand("[sp_Web_ErrorLogSum_Select]", cn);
                         cmd.CommandType = CommandType.StoredProcedure;
@@ -246,7 +246,7 @@ namespace BridaDor.bussiness
                 {
                     #region LoadData
 
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         SqlCommand cmd = new SqlCommand("[sp_Web_ErrorLogSum_SelectRow]", cn);
                         cmd.CommandType = CommandType.StoredProcedure;
@@ -788,7 +788,7 @@ namespace BridaDor.bussiness
 
                 try
                 {
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         SqlCommand cmd = new SqlCommand("[sp_Web_ErrorLog_LastErrorsReport]", cn);
                         line = 3;

@@ -103,6 +103,8 @@ namespace BridaDor.bussiness
             }
         }
 
+        // The interface's save names the sender's hash; this class saves every row with hash 0 (below).
+        Task<IEnumerable<SaveResponse>> IDalPrdAnbarGardani.SaveAsync(short DepId, long hashId, IEnumerable<WebPrdAnbarGardani> lst, ENSource source, CancellationToken token) => SaveAsync(DepId, lst, source, token);
         public async Task<IEnumerable<SaveResponse>> SaveAsync(short DepId, IEnumerable<WebPrdAnbarGardani> lst, ENSource source, CancellationToken token)
         {
             using var monitor = new JaegerMonitor();

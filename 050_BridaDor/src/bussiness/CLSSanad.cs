@@ -46,6 +46,7 @@ namespace BridaDor.bussiness
             }
         }
 
+        Task<WebSanad> IDalSanad.LoadDataAsync(short DepId, Guid guid) => LoadData(guid, DepId);
         private async Task<WebSanad> LoadData(Guid GUID, short depId)
         {
             using var monitor = new JaegerMonitor("LoadData", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\BridaDorStandard\\bussiness\\CLSSanad.cs", 60000);

@@ -25,7 +25,7 @@ namespace BridaDor.bussiness
             {
                 try
                 {
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         SqlCommand cmd = new SqlCommand("sp_Woo_Guid_Id_Mapping_GetLastId", cn) { CommandType = CommandType.StoredProcedure };
                         cmd.Parameters.AddWithValue("depId", depId);
@@ -63,7 +63,7 @@ namespace BridaDor.bussiness
             {
                 try
                 {
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     using (SqlCommand cmd = new SqlCommand("[sp_Woo_Guid_Id_Mapping_UpdateCrc]", cn))
                     {
                         cmd.CommandType = CommandType.StoredProcedure;
@@ -110,7 +110,7 @@ namespace BridaDor.bussiness
                             $"Entity Type:{wooMapping.WooEntityType}\r\n" +
                             $"Guid:{wooMapping.Guid}\r\n" +
                             $"id:{wooMapping.Id}";
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         using (SqlCommand cmd = new SqlCommand("[sp_Woo_Guid_Id_Mapping_Insert]", cn)
                         {
@@ -149,7 +149,7 @@ namespace BridaDor.bussiness
                 try
                 {
                     WebWooMapping wooMapping = null;
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     using (SqlCommand cmd = new SqlCommand("[sp_Woo_Guid_Id_Mapping_GetByGuid]", cn)
                     {
                         CommandType = CommandType.StoredProcedure
@@ -196,7 +196,7 @@ namespace BridaDor.bussiness
                 try
                 {
                     WebWooMapping wooMapping = null;
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     using (SqlCommand cmd = new SqlCommand("[sp_Woo_Guid_Id_Mapping_GetById]", cn)
                     {
                         CommandType = CommandType.StoredProcedure
@@ -268,7 +268,7 @@ namespace BridaDor.bussiness
                 ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
                 try
                 {
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         using (SqlCommand cmd = new SqlCommand("[sp_Woo_Guid_Id_Mapping_Delete]", cn)
                         {
@@ -301,7 +301,7 @@ namespace BridaDor.bussiness
                 ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
                 try
                 {
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         using (SqlCommand cmd = new SqlCommand("[sp_Woo_Guid_Id_Mapping_DeleteById]", cn)
                         {
@@ -335,7 +335,7 @@ namespace BridaDor.bussiness
             {
                 try
                 {
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         using (SqlCommand cmd = new SqlCommand("[sp_Woo_Guid_Id_Mapping_ResetByPart]", cn) { CommandType = CommandType.StoredProcedure })
                         {
@@ -365,7 +365,7 @@ namespace BridaDor.bussiness
             {
                 try
                 {
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         using (SqlCommand cmd = new SqlCommand("[sp_Woo_Guid_Id_Mapping_Reset]", cn) { CommandType = CommandType.StoredProcedure })
                         {
@@ -406,14 +406,8 @@ namespace BridaDor.bussiness
         }
 
         #endregion
-        /// <summary>
-        /// The interface declares a plain Task, so callers through IDalWooMapping can await
-        /// completion but cannot read the returned ReturnedSaveFuncInfo.
-        /// </summary>
-        System.Threading.Tasks.Task IDalWooMapping.DeleteDuplicateAssined(WooEntityType product, Guid prdGuid, uint? Wooid, short depId)
-        {
-            return DeleteDuplicateAssined(product, prdGuid, Wooid, depId);
-        }
+        // The interface's save names its caller; this class's save takes none.
+        Task<ReturnedSaveFuncInfo> IDalWooMapping.SaveAsync(WebWooMapping wooMapping, string callerName) => SaveAsync(wooMapping);
 
         /// <summary>
         /// Shared instance of this class. The object is created by the nested class's static

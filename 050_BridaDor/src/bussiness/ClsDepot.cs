@@ -6,6 +6,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks.Dataflow;
+using WebHesabDAL;
 
 namespace BridaDor.bussiness
 {
@@ -337,10 +338,10 @@ namespace BridaDor.bussiness
         class NestedDepot { static NestedDepot() {; } internal static readonly ClsDepot Instance = new ClsDepot(); }
 
         /// <summary>
-        /// Interface members forward to the static methods. The Save result is dropped here because
-        /// the interface returns void.
+        /// Interface members forward to the static methods. The save takes no sender hash: its rows
+        /// are saved as this class saves them.
         /// </summary>
-        void Server.Core.IDalDepot.Save(short DepId, IEnumerable<WebDepot> lst, ENSource source, CancellationToken token) => Save(DepId, lst, source, token);
+        async Task<bool> Server.Core.IDalDepot.SaveAsync(short DepId, long hashId, IEnumerable<WebDepot> lst, ENSource source, CancellationToken token) => Save(DepId, lst, source, token);
         async Task<WebDepot?> Server.Core.IDalDepot.LoadDataAsync(short depId, short id) => LoadData(depId, id);
         async Task<IEnumerable<WebDepot>> Server.Core.IDalDepot.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken) => GetAll(depId, modified, cancellationToken);
         // The interface's members in the form it names them (async), over the class's own members above.
