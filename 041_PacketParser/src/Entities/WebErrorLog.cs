@@ -56,6 +56,8 @@ namespace PacketParser.Entities
         public int MaxCountPerTime { get; set; }
         public string Path { get; set; }
         public string LoggerVersion { get; set; }
+        // The level the error was logged at (the main server's error log counts and groups by it).
+        public LogLevel Level { get; set; }
 
         public Task StartLog(Exception ex, string description = "",
             [CallerMemberName] string memberName = "",

@@ -1127,5 +1127,11 @@ namespace BridaDor.bussiness
                 return ret;
             }
         }
+        // The reads of the newer core by a department's own user and by the tax client id: this class holds neither
+        // query, so it says so, and the caller's catch runs.
+        Task<WebUser> IDalUser.GetByUserOfDepartmentAsync(int depId, ENSource source) =>
+            throw new NotSupportedException(nameof(CLSUser) + " holds no read by the department's user");
+        Task<WebUser> IDalUser.LoadDataByTaxClientIdAsync(string taxClientId) =>
+            throw new NotSupportedException(nameof(CLSUser) + " holds no read by tax client id");
     }
 }

@@ -364,5 +364,10 @@ namespace BridaDor.bussiness
                 return new AndroidPrintStyle();
             }
         }
+        // The interface's logins name the cashier and the client's context as well; this class's logins read neither.
+        Task<WebUserInformation> IDalUserInFormation.LoadDataAsync(string Username, string Password, Guid DbGuid, long LkSerial, string CpuSerial, long ime, Guid cashierGuid, string clientContextGuid, CancellationToken token) =>
+            LoadDataAsync(Username, Password, DbGuid, LkSerial, CpuSerial, ime, token);
+        Task<WebUserInformation> IDalUserInFormation.LoadDataAsync(string UserName, string Password, string CustomerUserName, string CustomerPassword, long LkSerial, string CpuSerial, long ime, Guid cashierGuid, string clientContextGuid, CancellationToken token) =>
+            LoadDataAsync(UserName, Password, CustomerUserName, CustomerPassword, LkSerial, CpuSerial, ime, token);
     }
 }
