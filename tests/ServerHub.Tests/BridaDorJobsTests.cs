@@ -1,0 +1,39 @@
+using System;
+using System.Threading.Tasks;
+using BridaDor.bussiness;
+using PacketParser.Entities;
+using PacketParser.Entities.Department;
+using SharedActivation;
+using Xunit;
+
+namespace ServerHub.Tests
+{
+    /// <summary>
+    /// Jobs of the main server's business classes (050) and of the activation layer's SMS (034) that run
+    /// without SQL Server or an SMS provider: their own checks before any query or send.
+    /// </summary>
+    public class BridaDorJobsTests
+    {
+        [Fact]
+        public async Task SmsPanelAndSenderAreCheckedBeforeSending()
+        {
+            var lk = new WebLkInfo { LKSerial = 123456 };
+            Assert.Contains("sender number is null or empty!", (await CLSSMS.SendSmsAsync(lk, "  ", "3000", null)).ErrorMessage);
+            Assert.Contains("panel is null or rmpty!", (await CLSSMS.SendSmsAsync(lk, "0912", null, null)).ErrorMessage);
+            Assert.False((await CLSSMS.SendSmsAsync(lk, "0912-000", "panel 3000", null)).HasError);
+
+            // A lock with no serial gets no activation message: nothing is built, so nothing is sent.
+            var ret = await CLSSMS.SendActivationCodeAsync(new WebLkInfo { LKSerial = 0 }, "1234567890", "09000000000", null);
+            Assert.Contains("message is null or empty!", ret.ErrorMessage);
+        }
+
+        [Fact]
+        public void DeliveryRowIsSavedOnlyOnTheCallersConnection()
+        {
+            var row = new WebEntitiesDeliveryStatus { Guid = Guid.NewGuid(), DepId = 1, EntityPart = EntityPart.News, SenderHashId = 7 };
+            // Neither a transaction nor a connection: refused before any SQL is built.
+            Assert.Throws<ArgumentNullException>(() => CLSEntitiesDeliveryStatus.Save(row));
+            Assert.Throws<ArgumentNullException>(() => CLSEntitiesDeliveryStatus.Save(null, cn: new System.Data.SqlClient.SqlConnection()));
+        }
+    }
+}
