@@ -61,8 +61,8 @@ namespace BridaDor
         /// </summary>
         private static Server.Core.AggregateDal DataLayer() => new Server.Core.AggregateDal(
                 cus: bussiness.CLSCus.CusInstance, cusGroup: bussiness.CLSCusGroup.CusGroupInstance, cusTitle: bussiness.CLSCusTitle.CusTitleInstance, depot: bussiness.ClsDepot.DepotInstance, hesabtree: null, order: null, pardakht: null,
-                reception: null, product: null, productGroup: bussiness.ClsPrdGroup.PrdGroupInstance, productVahed: null, userAcc: null, sync: null,
-                settings: bussiness.CLSSettings.SettingInstance, contactUs: null, delivery: bussiness.ClsDelivery.DeliveryInstance, news: bussiness.CLSNews.NewsInstance, hyperLink: bussiness.CLSHyperLink.HyperLinkInstance, gps: null, user: null,
+                reception: null, product: null, productGroup: bussiness.ClsPrdGroup.PrdGroupInstance, productVahed: bussiness.CLSPrdVahed.PrdVahedInstance, userAcc: null, sync: null,
+                settings: bussiness.CLSSettings.SettingInstance, contactUs: bussiness.CLSContactUs.ContactUsInstance, delivery: bussiness.ClsDelivery.DeliveryInstance, news: bussiness.CLSNews.NewsInstance, hyperLink: bussiness.CLSHyperLink.HyperLinkInstance, gps: null, user: null,
                 department: null, userInformation: null, errorLogSum: null, fileInfo: null, signalRLogger: null,
                 applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: null, ticket: null, ticketDet: null, ticketPart: null,
                 desc: null, visit: null, serverLog: null, wooPendingRequest: bussiness.CLSWooPendingRequest.WooPendingRequestInstance, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
@@ -71,7 +71,7 @@ namespace BridaDor
                 dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: null,
                 entitiesDeliveryStatus: bussiness.CLSEntitiesDeliveryStatus.EntitiesDeliveryStatusInstance, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
                 attendaceLogOnPersoneRepository: null, attendanceDeviceInfoRepository: null, lastPriceRepository: null,
-                kol: bussiness.ClsKol.KolInstance, moein: bussiness.ClsMoein.MoeinInstance, tafsil: null, userLog: bussiness.ClsUserLog.Instance, sanad: null, prdAnbargardani: null,
+                kol: bussiness.ClsKol.KolInstance, moein: bussiness.ClsMoein.MoeinInstance, tafsil: bussiness.ClsTafsil.TafsilInstance, userLog: bussiness.ClsUserLog.Instance, sanad: null, prdAnbargardani: null,
                 depEnteghal: null, lkInfo: null, chequeMOperation: null, chequeShOperation: null, serial: null,
                 introductionMethod: null, dalSyncEntity: null, wooMapping: bussiness.CLSWooMapping.WooMappingInstance, account: null, role: null, note: null,
                 taxSrvice: null, attPersonLeave: null, coupon: null, message: null, messageSession: null,

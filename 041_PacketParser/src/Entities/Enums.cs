@@ -833,7 +833,11 @@ namespace PacketParser.Entities
         FromServer,
         Host,
         // The C# clients, whose saved rows the account classes mark SendOk (050 CLSMoein).
-        Cs
+        Cs,
+        // The sources whose saves the contact, unit and account classes (050) tell apart.
+        POSService,
+        me,
+        AddHesabClient
     }
     public enum EnumConnectionType : short
     {
@@ -1440,7 +1444,8 @@ namespace PacketParser.Entities
         Detail,
         WebKol,
         TafsilLevel,
-        TickCts
+        TickCts,
+        part3
     }
 
     public enum EnServerMessageInstruction

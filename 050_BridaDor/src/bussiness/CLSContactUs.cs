@@ -439,5 +439,8 @@ namespace BridaDor.bussiness
         {
             internal static readonly CLSContactUs ContactUsInstance = new CLSContactUs();
         }
+        // The contact row by its id (newer core): this class reads rows by Guid only, so it says so.
+        Task<WebContactUs?> IDalContactsUs.LoadDataAsync(short depId, int Id) =>
+            throw new NotSupportedException(nameof(CLSContactUs) + " holds no read by id");
     }
 }

@@ -584,6 +584,9 @@ namespace BridaDor.bussiness
         }
         // The interface's members in the form it names them (async), over the class's own members above.
         Task<WebPrdVahed> global::Server.Core.IDalProductVahed.GetAsync(short depId, Guid guid) => Task.FromResult<WebPrdVahed>(Get(depId, guid));
+        // The unit by its second name (newer core): this class holds no such query, so it says so.
+        Task<WebPrdVahed> IDalProductVahed.GetAsync(short depId, string vahed2Name) =>
+            throw new NotSupportedException(nameof(CLSPrdVahed) + " holds no read by the second unit name");
     }
 
 }

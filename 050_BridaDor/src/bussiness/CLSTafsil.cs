@@ -51,7 +51,7 @@ namespace BridaDor.bussiness
                         {
                             // `SerializedData` is saved without `GardeshHesab`, so it is taken
                             // from its own column when the caller asks for it.
-                            if (tmp.GardeshHesab == null && loadGardeshHesab && dr["GardeshHesab"] != DBNull.Value) tmp.GardeshHesab = ((byte[])dr["GardeshHesab"])?.ToList();
+                            if (tmp.GardeshHesab == null && loadGardeshHesab && dr["GardeshHesab"] != DBNull.Value) tmp.GardeshHesab = (byte[])dr["GardeshHesab"];
                             return tmp;
                         }
                     }
@@ -83,7 +83,7 @@ namespace BridaDor.bussiness
                         ret.ServerStatus = (ServerStatusForClient)dr["ServerStatus"].ToString().ParseToShort(0);
                     // `GardeshHesab` is loaded only when asked for, since callers may not need it.
                     if (loadGardeshHesab)
-                        if (dr["GardeshHesab"] != DBNull.Value) ret.GardeshHesab = ((byte[])dr["GardeshHesab"])?.ToList();
+                        if (dr["GardeshHesab"] != DBNull.Value) ret.GardeshHesab = (byte[])dr["GardeshHesab"];
                     if (dr["HID"] != DBNull.Value) ret.HID = (int)dr["HID"];
                     if (dr["HTreeID"] != DBNull.Value) ret.HTreeID = (int)dr["HTreeID"];
                     if (dr["DeliveryDate"] != DBNull.Value) ret.DeliveryDate = (DateTime?)dr["DeliveryDate"];
@@ -513,5 +513,8 @@ namespace BridaDor.bussiness
         // The interface's members in the form it names them (async), over the class's own members above.
         async Task<WebTafsil> global::Server.Core.IDalTafsil.GetAsync(Guid guid, short depId, bool loadGardeshHesab, CancellationToken token) => await GetAsync(guid, depId, loadGardeshHesab);
         Task<List<short>> global::Server.Core.IDalTafsil.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, hashId, cancellationToken));
+        // The account read across all departments (newer core): this class holds no such query, so it says so.
+        Task<List<WebTafsil>> IDalTafsil.GetTafsilFromAllDepartments(Guid guid, CancellationToken token) =>
+            throw new NotSupportedException(nameof(ClsTafsil) + " holds no read across departments");
     }
 }

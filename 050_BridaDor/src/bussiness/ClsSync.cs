@@ -931,5 +931,8 @@ namespace BridaDor.bussiness
             {
             }
         }
+        // The last sync time of one partition of a part (newer core): this class holds no such query, so it says so.
+        Task<DateTime> IDalSync.GetLastSyncTime(long hashId, EntityPart part, int partitionId, CancellationToken token) =>
+            throw new NotSupportedException(nameof(ClsSync) + " holds no last sync time by part and partition");
     }
 }
