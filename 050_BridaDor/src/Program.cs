@@ -64,7 +64,7 @@ namespace BridaDor
                 reception: null, product: null, productGroup: bussiness.ClsPrdGroup.PrdGroupInstance, productVahed: bussiness.CLSPrdVahed.PrdVahedInstance, userAcc: null, sync: null,
                 settings: bussiness.CLSSettings.SettingInstance, contactUs: bussiness.CLSContactUs.ContactUsInstance, delivery: bussiness.ClsDelivery.DeliveryInstance, news: bussiness.CLSNews.NewsInstance, hyperLink: bussiness.CLSHyperLink.HyperLinkInstance, gps: null, user: null,
                 department: null, userInformation: null, errorLogSum: null, fileInfo: null, signalRLogger: null,
-                applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: null, ticket: null, ticketDet: null, ticketPart: null,
+                applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: Assistance.ClsBufferPacket.BufferPacketInstance, ticket: null, ticketDet: null, ticketPart: null,
                 desc: null, visit: null, serverLog: null, wooPendingRequest: bussiness.CLSWooPendingRequest.WooPendingRequestInstance, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
                 aghsatAshkhas: null, clientLoginHistory: bussiness.ClsClientLoginHistory.ClientLoginHistoryInstance, dalViewCheckM: bussiness.CLSViewCheckM.ViewCheckMInstance, dalViewCheckSh: bussiness.CLSViewCheckSh.ViewCheckShInstance,
                 dalTafsilGroup: bussiness.CLSTafsilGroup.TafsilLevelInstance, callingLog: null, dalDeliveryPartitioned: bussiness.ClsDeliveryPartitioned.DeliveryInstance,

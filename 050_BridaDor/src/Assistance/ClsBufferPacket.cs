@@ -25,13 +25,13 @@ namespace BridaDor.Assistance
         /// Maps one row to a packet. It returns null on a cast failure so the caller can skip that
         /// row instead of aborting the whole list.
         /// </summary>
-        private static BufferPascket LoadData(SqlDataReader dr)
+        private static BufferPacket LoadData(SqlDataReader dr)
         {
             using (JaegerMonitor jm = new JaegerMonitor())
             {
                 try
                 {
-                    BufferPascket item = new BufferPascket();
+                    BufferPacket item = new BufferPacket();
                     if (((dr)["HashId"] != DBNull.Value))
                         item.HashId = (System.Int32)dr["HashId"];
                     if (((dr)["InsertTime"] != DBNull.Value))
@@ -56,7 +56,7 @@ namespace BridaDor.Assistance
         /// Errors are logged and not rethrown, so the caller cannot tell whether the packet was
         /// stored.
         /// </summary>
-        public static void Insert(BufferPascket BufferPasckets)
+        public static void Insert(BufferPacket BufferPackets)
         {
             using (JaegerMonitor jm = new JaegerMonitor())
             {
@@ -65,13 +65,13 @@ namespace BridaDor.Assistance
                     using (SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString))
                     {
                         SqlCommand cmd = new SqlCommand("[Sp_BufferPackets_Insert]", cn) { CommandType = CommandType.StoredProcedure };
-                        cmd.Parameters.AddWithValue("HashId", BufferPasckets.HashId);
-                        cmd.Parameters.AddWithValue("InsertTime", BufferPasckets.InsertTime);
+                        cmd.Parameters.AddWithValue("HashId", BufferPackets.HashId);
+                        cmd.Parameters.AddWithValue("InsertTime", BufferPackets.InsertTime);
                         // If Content is null, AddWithValue sends no value and the procedure sees
                         // the parameter as missing rather than as NULL.
-                        cmd.Parameters.AddWithValue("Content", BufferPasckets.Content);
-                        cmd.Parameters.AddWithValue("PacketType", (short)BufferPasckets.PacketType);
-                        cmd.Parameters.AddWithValue("PacketAction", (short)BufferPasckets.PacketAction);
+                        cmd.Parameters.AddWithValue("Content", BufferPackets.Content);
+                        cmd.Parameters.AddWithValue("PacketType", (short)BufferPackets.PacketType);
+                        cmd.Parameters.AddWithValue("PacketAction", (short)BufferPackets.PacketAction);
                         cn.Open();
                         cmd.ExecuteNonQuery();
                         cn.Close();
@@ -88,11 +88,11 @@ namespace BridaDor.Assistance
         /// gives an empty list, but a database failure returns null, so callers must check for
         /// both.
         /// </summary>
-        public static List<BufferPascket> SelectAll(int hashId)
+        public static List<BufferPacket> SelectAll(int hashId)
         {
             using (JaegerMonitor jm = new JaegerMonitor())
             {
-                List<BufferPascket> data = new List<BufferPascket>();
+                List<BufferPacket> data = new List<BufferPacket>();
                 try
                 {
                     using (SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString))
@@ -150,7 +150,7 @@ namespace BridaDor.Assistance
                 }
             }
         }
-        void IDalBufferPackets.Insert(BufferPascket BufferPacket)
+        async Task IDalBufferPackets.InsertAsync(BufferPacket BufferPacket)
         {
             Insert(BufferPacket);
         }
