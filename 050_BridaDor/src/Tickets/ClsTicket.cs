@@ -497,5 +497,8 @@ namespace BridaDor.Tickets
         Task<List<short>> global::Server.Core.Ticket.IDalTicket.GetPartitionsAsync(short depId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, cancellationToken));
         Task<IEnumerable<WebTicket>> global::Server.Core.Ticket.IDalTicket.GetallFromClients_ListForServerAsync(IClsConnectionData connection) => Task.FromResult<IEnumerable<WebTicket>>(GetallFromClients_ListForServer(connection));
         Task<WebTicket> global::Server.Core.Ticket.IDalTicket.LoadDataAsync(System.Guid guid) => Task.FromResult<WebTicket>(LoadData(guid));
+        // The interface names the ticket's target as EnTargetType; this class reads it as TicketTargetEnum (both short).
+        Task<IEnumerable<WebTicket>> global::Server.Core.Ticket.IDalTicket.GetAllAsync(EnTargetType ticketTarget, Server.Core.Connection.IClsConnectionData connection, short partition) =>
+            GetAllAsync((TicketTargetEnum)ticketTarget, connection, partition);
     }
 }

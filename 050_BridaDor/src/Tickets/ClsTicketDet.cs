@@ -508,5 +508,8 @@ namespace BridaDor.Tickets
         Task<List<short>> global::Server.Core.Ticket.IDalTicketDet.GetPartitionsAsync(short depId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, cancellationToken));
         Task<List<WebTicketDet>> global::Server.Core.Ticket.IDalTicketDet.GetallFromClients_ListForServerAsync(IClsConnectionData connection) => Task.FromResult<List<WebTicketDet>>(GetallFromClients_ListForServer(connection));
         Task<WebTicketDet> global::Server.Core.Ticket.IDalTicketDet.LoadDataAsync(System.Guid guid) => Task.FromResult<WebTicketDet>(LoadData(guid));
+        // The interface names the ticket's target as EnTargetType; this class reads it as TicketTargetEnum (both short).
+        Task<List<WebTicketDet>> global::Server.Core.Ticket.IDalTicketDet.GetAllAsync(EnTargetType ticketTarget, Server.Core.Connection.IClsConnectionData connection, short partition) =>
+            Task.FromResult(GetAll((TicketTargetEnum)ticketTarget, connection, partition));
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PacketParser.Entities;
+using PacketParser.Entities.Synchronization;
 using System.Data.SqlClient;
 using System.Data;
 using System.Threading.Tasks;
