@@ -67,7 +67,7 @@ namespace BridaDor
                 applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: Assistance.ClsBufferPacket.BufferPacketInstance, ticket: null, ticketDet: null, ticketPart: null,
                 desc: null, visit: null, serverLog: null, wooPendingRequest: bussiness.CLSWooPendingRequest.WooPendingRequestInstance, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
                 aghsatAshkhas: null, clientLoginHistory: bussiness.ClsClientLoginHistory.ClientLoginHistoryInstance, dalViewCheckM: bussiness.CLSViewCheckM.ViewCheckMInstance, dalViewCheckSh: bussiness.CLSViewCheckSh.ViewCheckShInstance,
-                dalTafsilGroup: bussiness.CLSTafsilGroup.TafsilLevelInstance, callingLog: null, dalDeliveryPartitioned: bussiness.ClsDeliveryPartitioned.DeliveryInstance,
+                dalTafsilGroup: bussiness.CLSTafsilGroup.TafsilLevelInstance, callingLog: bussiness.CLSCallingLog.CallingLogInstance, dalDeliveryPartitioned: bussiness.ClsDeliveryPartitioned.DeliveryInstance,
                 dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: null,
                 entitiesDeliveryStatus: bussiness.CLSEntitiesDeliveryStatus.EntitiesDeliveryStatusInstance, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
                 attendaceLogOnPersoneRepository: null, attendanceDeviceInfoRepository: null, lastPriceRepository: null,

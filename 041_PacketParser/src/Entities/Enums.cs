@@ -837,7 +837,8 @@ namespace PacketParser.Entities
         // The sources whose saves the contact, unit and account classes (050) tell apart.
         POSService,
         me,
-        AddHesabClient
+        AddHesabClient,
+        FromService
     }
     public enum EnumConnectionType : short
     {
@@ -1445,7 +1446,8 @@ namespace PacketParser.Entities
         WebKol,
         TafsilLevel,
         TickCts,
-        part3
+        part3,
+        WebCallingLog
     }
 
     public enum EnServerMessageInstruction

@@ -96,9 +96,9 @@ namespace BridaDor.bussiness
         /// state. It never throws: a failure that outlasts all retries comes back as a response
         /// with SaveResultStatus false.
         /// </summary>
-        private  static async Task<EventArgs.SaveResponse> SaveAsync(WebCallingLog item, SqlConnection cn, short DepId, long hashId,ENSource source, short tryCount = 10)
+        private  static async Task<PacketParser.EventArgs.SaveResponse> SaveAsync(WebCallingLog item, SqlConnection cn, short DepId, long hashId,ENSource source, short tryCount = 10)
         {
-            EventArgs.SaveResponse ret =new EventArgs.SaveResponse();
+            PacketParser.EventArgs.SaveResponse ret =new PacketParser.EventArgs.SaveResponse();
             using (JaegerMonitor monitor=new JaegerMonitor("Save_itemCn"))
             {
                 try
@@ -200,11 +200,11 @@ namespace BridaDor.bussiness
         /// Saves a batch one item at a time over a single shared connection. The result list
         /// follows the input order, one response per non-null item.
         /// </summary>
-        public async  Task<IEnumerable<EventArgs.SaveResponse>> SaveAsync(short DepId, long hashId, IEnumerable<WebCallingLog> lst, ENSource Source, CancellationToken token)
+        public async  Task<IEnumerable<PacketParser.EventArgs.SaveResponse>> SaveAsync(short DepId, long hashId, IEnumerable<WebCallingLog> lst, ENSource Source, CancellationToken token)
         {
             using (JaegerMonitor monitor=new JaegerMonitor())
             {
-                List<EventArgs.SaveResponse> ret = new List<EventArgs.SaveResponse>();
+                List<PacketParser.EventArgs.SaveResponse> ret = new List<PacketParser.EventArgs.SaveResponse>();
             
                 try
             {
