@@ -66,7 +66,7 @@ namespace BridaDor
                 department: null, userInformation: null, errorLogSum: null, fileInfo: null, signalRLogger: null,
                 applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: Assistance.ClsBufferPacket.BufferPacketInstance, ticket: null, ticketDet: null, ticketPart: null,
                 desc: null, visit: null, serverLog: null, wooPendingRequest: bussiness.CLSWooPendingRequest.WooPendingRequestInstance, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
-                aghsatAshkhas: null, clientLoginHistory: bussiness.ClsClientLoginHistory.ClientLoginHistoryInstance, dalViewCheckM: bussiness.CLSViewCheckM.ViewCheckMInstance, dalViewCheckSh: bussiness.CLSViewCheckSh.ViewCheckShInstance,
+                aghsatAshkhas: bussiness.CLSAghsatAshkhas.AghsatAshkhasInstance, clientLoginHistory: bussiness.ClsClientLoginHistory.ClientLoginHistoryInstance, dalViewCheckM: bussiness.CLSViewCheckM.ViewCheckMInstance, dalViewCheckSh: bussiness.CLSViewCheckSh.ViewCheckShInstance,
                 dalTafsilGroup: bussiness.CLSTafsilGroup.TafsilLevelInstance, callingLog: bussiness.CLSCallingLog.CallingLogInstance, dalDeliveryPartitioned: bussiness.ClsDeliveryPartitioned.DeliveryInstance,
                 dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: null,
                 entitiesDeliveryStatus: bussiness.CLSEntitiesDeliveryStatus.EntitiesDeliveryStatusInstance, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,

@@ -51,6 +51,9 @@ namespace PacketParser.Entities
         public string ReceptionDescription { get; set; }
         public DateTime ReceptionDateM { get; set; }
         public string ReceptionDateSh { get; set; }
+        // The receipt's second id and its voucher number (the main server's instalment class reads and saves them).
+        public int ReceptionId2 { get; set; }
+        public string ReceptionSanadNo { get; set; }
         public AghsatMMetaData MetaData { get; set; }
         public DateTime? DateUtc { get; set; }
         /// <summary>
