@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using PacketParser.AppBug;
 using PacketParser.BusinessLayer;
 using WebHesabDAL;
 using System.Data.SqlClient;
