@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Runtime;
 using Server.Core;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using System.Threading;
 using WebHesabDAL;
 using PacketParser;
@@ -336,7 +336,7 @@ namespace BridaDor.bussiness
             {
                 if (item != null)
                     if (item.DefPrice < 0)
-                        item.DefPrice = EnPriceType.PriceOne;
+                        item.DefPrice = EnPriceType.sell1;
             }
             
             return item;
@@ -426,7 +426,7 @@ namespace BridaDor.bussiness
                 if (item.Id <= 0)
                 {
                     item.Id = (int)cmd.ExecuteScalar();
-                    await ServerHub.Dal.ClsCustomer.UpdateDictionaryAsync(depId);
+                    await Server.Core.Connection.Dal.ClsCustomer.UpdateDictionaryAsync(depId);
                 }
                 else
                     cmd.ExecuteNonQuery();
@@ -467,7 +467,7 @@ namespace BridaDor.bussiness
             }
         }
 
-        List<WebCus> IDalCus.GetAll(short DepId, long HashId, int partitionId, CancellationToken cancellationToken)
+        async Task<List<WebCus>?> IDalCus.GetAllAsync(short DepId, long HashId, int partitionId, CancellationToken cancellationToken)
         {
             return GetAll(DepId, HashId, partitionId, cancellationToken);
         }
@@ -739,12 +739,12 @@ namespace BridaDor.bussiness
             }
         }
 
-        List<int> IDalCus.GetPartitions(short DepId, long hashId, CancellationToken cancellationToken)
+        async Task<BusinessLayer.ReturnedSaveFuncInfoWithValue<List<int>>> IDalCus.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken)
         {
-            return GetPartitions(DepId, hashId, cancellationToken);
+            return new BusinessLayer.ReturnedSaveFuncInfoWithValue<List<int>> { value = GetPartitions(DepId, hashId, cancellationToken) };
         }
 
-        WebCus IDalCus.LoadData(short DepId, Guid Guid)
+        async Task<WebCus?> IDalCus.LoadDataAsync(short DepId, Guid Guid)
         {
             return LoadData(DepId, Guid);
         }
@@ -850,9 +850,9 @@ namespace BridaDor.bussiness
             }
             return ret;
         }
-        WebCus IDalCus.LoadData(short DepId, int Id) => LoadData(DepId, Id);
+        async Task<WebCus?> IDalCus.LoadDataAsync(short DepId, int Id) => LoadData(DepId, Id);
 
-        List<WebCus> IDalCus.GetAll(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
+        async Task<List<WebCus>?> IDalCus.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
 
         public CusTmpCmtRsp IsUnique(string user, string mobile, string email, short depid)
         {
@@ -925,5 +925,9 @@ namespace BridaDor.bussiness
             static NestedCus() { }
             internal static readonly CLSCus CusInstance = new CLSCus();
         }
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<int> global::Server.Core.IDalCus.CountAsync(short depId, CancellationToken cancellationToken) => Task.FromResult<int>(Count(depId, cancellationToken));
+        Task<PacketParser.Entities.CusTmpCmtRsp> global::Server.Core.IDalCus.IsUniqueAsync(string user, string mobile, string email, short depId) => Task.FromResult<PacketParser.Entities.CusTmpCmtRsp>(IsUnique(user, mobile, email, depId));
+        Task<WebCus?> global::Server.Core.IDalCus.LoadDataAsync(short depId, string userName, string mobileNumber = "", string email = "", bool? status = default) => Task.FromResult<WebCus?>(LoadData(depId, userName, mobileNumber, email, status));
     }
 }

@@ -4,7 +4,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -14,7 +14,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using ZendeVoDAL;
 using ReturnedSaveFuncInfo = PacketParser.BusinessLayer.ReturnedSaveFuncInfo;
 
 namespace BridaDor.bussiness
@@ -380,7 +379,6 @@ namespace BridaDor.bussiness
                     File.WriteAllBytes(FullPath, item.FileContent);
                 }
 
-                ClsFileInfo.UpdateDictionary(DepId);
 
                 ret.HostRefrenced = ClsConnection.HostPrefix + item.Guid.ToString();
                 ret.ReferencedId = 0;
@@ -454,7 +452,6 @@ namespace BridaDor.bussiness
                     return ret;
                 }
 
-                ClsFileInfo.UpdateDictionary(FileInfo.DepId);
 
                 var LocalFullPath = await Negasht.WindowsPathAsync(FileInfo.Part, FileInfo.DepId);
                 var PathWithFile = Path.Combine(LocalFullPath, FileInfo.FileName);
@@ -502,7 +499,6 @@ namespace BridaDor.bussiness
                     return ret.AddError("fileinfo == null || fileinfo?.DepId <= 0 || fileinfo?.Guid == Guid.Empty");
                 }
 
-                ClsFileInfo.UpdateDictionary(fileinfo.DepId);
 
 
                 using (System.Data.SqlClient.SqlConnection cn = new System.Data.SqlClient.SqlConnection(ClsConnection.ConnectionString))
@@ -1168,7 +1164,7 @@ namespace BridaDor.bussiness
             }
         }
 
-        async Task<List<SaveResponse>?> Server.Core.IDalFileInfo.SaveAsync(short DepId, List<WebFileInfo> lst, ENSource source, CancellationToken token, short tryCount)
+        async Task<List<SaveResponse>> Server.Core.IDalFileInfo.SaveAsync(short DepId, List<WebFileInfo> lst, ENSource source, CancellationToken token, short tryCount)
         {
             try
             {
@@ -1340,6 +1336,8 @@ namespace BridaDor.bussiness
                 return null;
             }        
         }
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<List<int>> global::Server.Core.IDalFileInfo.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<int>>(GetPartitions(DepId, hashId, cancellationToken));
     }
 
 }

@@ -5,7 +5,7 @@ using PacketParser;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
 using System.Data.SqlClient;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using WebHesabDAL;
 using Server.Core;
 using System.Linq;
@@ -512,9 +512,7 @@ namespace BridaDor.bussiness
             using (var monitor = new JaegerMonitor("SendNotification"))
                 try
                 {
-                    // The dictionary is refreshed before any client is contacted.
-                    ClsProductVahed.UpdateDictionary(DepartmentId);
-                    var lstConnections = ServerHub.Connection.ConnectionManager.GetConnectionsData(DepartmentId);
+                    var lstConnections = Server.Core.Connection.ConnectionManager.Instance.GetConnectionsData(DepartmentId);
                     if (lstConnections != null && lstConnections.Count > 0)
                         foreach (var item in lstConnections)
                             if (item != null)
@@ -543,7 +541,7 @@ namespace BridaDor.bussiness
         /// <summary>
         /// Explicit interface implementation that forwards to the public GetAll.
         /// </summary>
-        List<WebPrdVahed> Server.Core.IDalProductVahed.GetAll(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
+        async Task<List<WebPrdVahed>> Server.Core.IDalProductVahed.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
         public WebPrdVahed Get(short depId, Guid guid)
             => LoadData(depId, guid);
 
@@ -570,8 +568,6 @@ namespace BridaDor.bussiness
                             ret.Add(await SaveAsync(cn, DepId, hashid, source, item, token));
                         }
                         cn.Close();
-                        // The dictionary is refreshed once after the whole batch, not per item.
-                        ClsProductVahed.UpdateDictionary(DepId);
                     }
                     return ret;
                 }
@@ -586,6 +582,11 @@ namespace BridaDor.bussiness
                 }
             }
         }
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<WebPrdVahed> global::Server.Core.IDalProductVahed.GetAsync(short depId, Guid guid) => Task.FromResult<WebPrdVahed>(Get(depId, guid));
+        // The unit by its second name (newer core): this class holds no such query, so it says so.
+        Task<WebPrdVahed> IDalProductVahed.GetAsync(short depId, string vahed2Name) =>
+            throw new NotSupportedException(nameof(CLSPrdVahed) + " holds no read by the second unit name");
     }
 
 }

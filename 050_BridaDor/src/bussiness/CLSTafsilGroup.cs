@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using PacketParser;
 using PacketParser.Entities;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using BridaDor.bussiness;
 using WebHesabDAL;
 
@@ -265,9 +265,6 @@ namespace BridaDor.bussiness
                         cn.Close();
                     }
 
-                    // The department's cached dictionary is refreshed only after the whole batch
-                    // has run. If the call is cancelled or throws, the refresh is skipped.
-                    ClsTafsilGroup.UpdateDictionary(DepId);
                 }catch (OperationCanceledException)
                 { 
                     throw;
@@ -408,5 +405,8 @@ namespace BridaDor.bussiness
             internal static readonly CLSTafsilGroup TafsilLevelInstance = new CLSTafsilGroup();
         }
         #endregion
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<List<WebTafsilGroup>> global::Server.Core.IDalTafsilGroup.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken) => Task.FromResult<List<WebTafsilGroup>>(GetAll(depId, modified, cancellationToken));
+        Task<WebTafsilGroup> global::Server.Core.IDalTafsilGroup.GetAsync(short depId, Guid guid) => Task.FromResult<WebTafsilGroup>(Get(depId, guid));
     }
 }

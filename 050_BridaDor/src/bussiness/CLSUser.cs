@@ -4,7 +4,7 @@ using PacketParser.Entities;
 using PacketParser.Settings;
 using PacketParser.Settings.Host;
 using Server.Core;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -137,7 +137,7 @@ namespace BridaDor.bussiness
                         using (var dr = await cmd.ExecuteReaderAsync())
                         {
                             List<WebUser> ret = new List<WebUser>();
-                            var ActiveConnections = ConnectionManager.GetAllConnectionsData();
+                            var ActiveConnections = ConnectionManager.Instance.GetAllConnectionsData();
                             while (await dr.ReadAsync())
                             {
                                 var a = await LoadDataAsync(dr);
@@ -1127,5 +1127,11 @@ namespace BridaDor.bussiness
                 return ret;
             }
         }
+        // The reads of the newer core by a department's own user and by the tax client id: this class holds neither
+        // query, so it says so, and the caller's catch runs.
+        Task<WebUser> IDalUser.GetByUserOfDepartmentAsync(int depId, ENSource source) =>
+            throw new NotSupportedException(nameof(CLSUser) + " holds no read by the department's user");
+        Task<WebUser> IDalUser.LoadDataByTaxClientIdAsync(string taxClientId) =>
+            throw new NotSupportedException(nameof(CLSUser) + " holds no read by tax client id");
     }
 }

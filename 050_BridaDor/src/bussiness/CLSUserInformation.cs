@@ -6,8 +6,8 @@ using PacketParser;
 using PacketParser.Entities;
 using Server.Core;
 using Serilog;
-using ServerHub.Connection;
-using ServerHub.Dal;
+using Server.Core.Connection;
+using Server.Core.Connection.Dal;
 
 namespace BridaDor.bussiness
 {
@@ -215,7 +215,7 @@ namespace BridaDor.bussiness
                 line = 502;
 
                 if (Initializer.Dal?.UserAcc == null)
-                    throw new NullReferenceException("ServerHub.Dal.Initializer.Dal.UserAcc is null!!");
+                    throw new NullReferenceException("Server.Core.Connection.Dal.Initializer.Dal.UserAcc is null!!");
                 var tmpUserAcc = await Initializer.Dal.UserAcc.GetAllAsync(dep.Id, new DateTime(1900, 1, 1), token);
                 line = 503;
                 ret.UserAccCompacts = tmpUserAcc
@@ -364,5 +364,10 @@ namespace BridaDor.bussiness
                 return new AndroidPrintStyle();
             }
         }
+        // The interface's logins name the cashier and the client's context as well; this class's logins read neither.
+        Task<WebUserInformation> IDalUserInFormation.LoadDataAsync(string Username, string Password, Guid DbGuid, long LkSerial, string CpuSerial, long ime, Guid cashierGuid, string clientContextGuid, CancellationToken token) =>
+            LoadDataAsync(Username, Password, DbGuid, LkSerial, CpuSerial, ime, token);
+        Task<WebUserInformation> IDalUserInFormation.LoadDataAsync(string UserName, string Password, string CustomerUserName, string CustomerPassword, long LkSerial, string CpuSerial, long ime, Guid cashierGuid, string clientContextGuid, CancellationToken token) =>
+            LoadDataAsync(UserName, Password, CustomerUserName, CustomerPassword, LkSerial, CpuSerial, ime, token);
     }
 }

@@ -1,6 +1,6 @@
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Utilities;
 using Server.Core;
 using System;
 using System.Collections.Generic;
@@ -163,5 +163,9 @@ namespace BridaDor.bussiness
                 instance = new CLSWooPendingRequest();
             }
         }
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<ReturnedSaveFuncInfo> global::Server.Core.IDalWooPendingRequest.DeleteAsync(WebWooPendingRequest request) => Task.FromResult<ReturnedSaveFuncInfo>(Delete(request));
+        Task<List<WebWooPendingRequest>> global::Server.Core.IDalWooPendingRequest.GetAllAsync(short depId) => Task.FromResult<List<WebWooPendingRequest>>(GetAll(depId));
+        Task<ReturnedSaveFuncInfo> global::Server.Core.IDalWooPendingRequest.SaveAsync(WebWooPendingRequest request) => Task.FromResult<ReturnedSaveFuncInfo>(Save(request));
     }
 }

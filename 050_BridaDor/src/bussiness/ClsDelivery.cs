@@ -8,10 +8,8 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using WebHesabDAL;
-using WebSms;
-using static ServerHub.Dal.ClsDelivery;
+using static Server.Core.Connection.Dal.ClsDelivery;
 using System.Linq;
-using PacketParser.Entities.Kasra;
 using PacketParser.EventArgs;
 using PacketParser.Entities.MetaData;
 using System.Threading;
@@ -296,8 +294,6 @@ namespace BridaDor.bussiness
                     cmd.ExecuteNonQuery();
                 }
                 cn.Close();
-                // The dictionary is updated only after every item has been saved.
-                ServerHub.Dal.ClsDelivery.UpdateDictionary(e.Connection);
             }
             catch(OperationCanceledException)
             {
@@ -358,7 +354,6 @@ namespace BridaDor.bussiness
                 // Cancellation is checked again after the writes so the dictionary is not updated
                 // for a cancelled save.
                 if (connection != null) connection.cancellationToken.ThrowIfCancellationRequested();
-                ServerHub.Dal.ClsDelivery.UpdateDictionary(connection);
             }
             catch(OperationCanceledException)
             {
@@ -379,7 +374,7 @@ namespace BridaDor.bussiness
             return res;
         }
 
-        WebDelivery IDalDelivery.LoadData(ConnectionData connection,Guid Guid) => LoadByGuid(connection, Guid);
+        async Task<WebDelivery?> IDalDelivery.LoadDataAsync(ConnectionData connection,Guid Guid) => LoadByGuid(connection, Guid);
 
         /// <summary>
         /// Deletes all delivery records of one branch. It returns true on success and false after
@@ -464,5 +459,8 @@ namespace BridaDor.bussiness
 
         }
         #endregion Singleton Pattern
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<List<WebDelivery>?> global::Server.Core.IDalDelivery.GetAllAsync(short depId, DateTime Modified, CancellationToken? token = default) => Task.FromResult<List<WebDelivery>?>(GetAll(depId, Modified, token));
+        Task<List<WebDelivery>?> global::Server.Core.IDalDelivery.GetDeliveryByGuidSAsync(short depId, List<Guid>? guids, CancellationToken? token = default) => Task.FromResult<List<WebDelivery>?>(GetDeliveryByGuidS(depId, guids, token));
     }
 }

@@ -1,13 +1,12 @@
-using PacketParser.DataLayer;
 using PacketParser.Entities;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks.Dataflow;
-using ZendeVoDAL;
+using WebHesabDAL;
 
 namespace BridaDor.bussiness
 {
@@ -110,9 +109,6 @@ namespace BridaDor.bussiness
 
                         cn.Close();
 
-                        // The department's dictionary is refreshed only when every row was
-                        // written. A failure returns false and leaves it as it was.
-                        ServerHub.Dal.ClsDepot.UpdateDictionary(depId);
 
                         return true;
                     }
@@ -303,8 +299,7 @@ namespace BridaDor.bussiness
 
                 try
                 {
-                    ServerHub.Dal.ClsDepot.UpdateDictionary(departmentId);
-                    List<ClsConnectionData> lstConnections = ConnectionManager.GetConnectionsData(departmentId);
+                    List<ClsConnectionData> lstConnections = ConnectionManager.Instance.GetConnectionsData(departmentId);
                     line = 2;
 
                     if (lstConnections == null || lstConnections.Count <= 0) return;
@@ -343,11 +338,13 @@ namespace BridaDor.bussiness
         class NestedDepot { static NestedDepot() {; } internal static readonly ClsDepot Instance = new ClsDepot(); }
 
         /// <summary>
-        /// Interface members forward to the static methods. The Save result is dropped here because
-        /// the interface returns void.
+        /// Interface members forward to the static methods. The save takes no sender hash: its rows
+        /// are saved as this class saves them.
         /// </summary>
-        void Server.Core.IDalDepot.Save(short DepId, IEnumerable<WebDepot> lst, ENSource source, CancellationToken token) => Save(DepId, lst, source, token);
-        WebDepot Server.Core.IDalDepot.LoadData(short depId, short id) => LoadData(depId, id);
-        IEnumerable<WebDepot> Server.Core.IDalDepot.GetAll(short depId, DateTime modified, CancellationToken cancellationToken) => GetAll(depId, modified, cancellationToken);
+        async Task<bool> Server.Core.IDalDepot.SaveAsync(short DepId, long hashId, IEnumerable<WebDepot> lst, ENSource source, CancellationToken token) => Save(DepId, lst, source, token);
+        async Task<WebDepot?> Server.Core.IDalDepot.LoadDataAsync(short depId, short id) => LoadData(depId, id);
+        async Task<IEnumerable<WebDepot>> Server.Core.IDalDepot.GetAllAsync(short depId, DateTime modified, CancellationToken cancellationToken) => GetAll(depId, modified, cancellationToken);
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<WebDepot?> global::Server.Core.IDalDepot.LoadDataAsync(short DepId, Guid guid) => Task.FromResult<WebDepot?>(LoadData(DepId, guid));
     }
 }
