@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using TimeAttendanceDAL.Dal.Device;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Utility;
+using TimeAttendanceDevices;
 
 namespace TimeAttendanceDAL
 {

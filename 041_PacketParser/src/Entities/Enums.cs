@@ -1827,6 +1827,8 @@ namespace PacketParser.Entities
         activation = 297,
         // The pay slips' insurance list checks (063 View/Salary/Insurance).
         Salary = 298,
+        // The time-attendance Ebio client's errors (063 EbioClient): the user interface.
+        UI = UserInterface,
     }
     public enum EnDataType : short
     {

@@ -62,6 +62,9 @@ public enum NotificationEnum : short
     StartSync = 9,
 
     [PersianName("بافر")]
-    Buffer = 10
+    Buffer = 10,
+
+    /// <summary>A punch was received and saved (the Ebio client's notice): the punches' button.</summary>
+    TaradodShode = ReceiveTaradodd
     #endregion
 }

@@ -102,6 +102,9 @@ namespace TimeAttendanceDAL.Utility
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex, "", "SaveEventMessage");
             }
         }
+        public static void SaveEventMessage(string terminalType, int deviceNo, string serialNumber, int transactionID, DateTime logTime, Int64 userID, string LogType) =>
+            SaveEventMessage(terminalType, deviceNo, serialNumber, transactionID.ToString(), logTime, userID, LogType);
+
         public static List<DeviceEventsEntity> GetEventMessages()
         {
             List<DeviceEventsEntity> data = new List<DeviceEventsEntity>();

@@ -27,5 +27,10 @@ namespace PacketParser.Entities.Attendance
         public DateTime Modified { get; set; }
         public DateTime? LastPingTime { get; set; }
         public bool Status { get; set; }
+
+        /// <summary>The model a terminal reports by its type text ("NP587", "NP587_N": the name before any '_'); EC160 when
+        /// the text names no model.</summary>
+        public static DeviceModelEnumType DetectDeviceType(string terminalType) =>
+            Enum.TryParse((terminalType ?? "").Split('_')[0].Trim(), true, out DeviceModelEnumType model) ? model : DeviceModelEnumType.EC160;
     }
 }

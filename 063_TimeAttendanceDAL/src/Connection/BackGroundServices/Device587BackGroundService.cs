@@ -24,7 +24,7 @@ namespace TimeAttendanceDAL.Connection.BackGroundServices
       {
         List<DeviceInfo> lDevice = await DeviceInfo.GetAllAsync(ContextGuid);
         // Only aFC587e_Z300 devices are registered here. A null list is treated like an empty one.
-        lDevice = lDevice?.Where(q => q.Model == TimeAttendanceDevices.eDeviceModel.aFC587e_Z300).ToList();
+        lDevice = lDevice?.Where(q => q.Model == PacketParser.Entities.Attendance.DeviceModelEnumType.NP587).ToList();
         if (lDevice != null && lDevice.Any())
         {
           foreach (var dv in lDevice)

@@ -19,6 +19,15 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             ContextGuid = contextGuid;
         }
 
+        /// <summary>The person of that id in the context (the program's when none is given), for its name.</summary>
+        public Person(int id, string contextGuid) : this(string.IsNullOrEmpty(contextGuid) ? EntityCacheConfig.CacheInstance.ContextGuid : contextGuid)
+        {
+            Id = id;
+            var person = System.Threading.Tasks.Task.Run(() => GetByPersonIdAsync(ContextGuid, id)).GetAwaiter().GetResult();
+            Name = person?.Name ?? "";
+            Family = person?.Family ?? "";
+        }
+
         public string ContextGuid { get; }
 
         public ServerStatusForClient sentToServerStatus { get; set; }

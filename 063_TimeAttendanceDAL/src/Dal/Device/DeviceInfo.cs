@@ -25,6 +25,18 @@ namespace TimeAttendanceDAL.Dal.Device
         public bool Status { get; set; }
         public string Ip { get; set; }
         public string CommunicationPass { get; set; }
+        public PacketParser.Entities.Attendance.DeviceModelEnumType Model { get; set; }
+
+        public DeviceInfo() { }
+
+        /// <summary>The device of that number, read from the program's context; blank when there is none.</summary>
+        public DeviceInfo(short id)
+        {
+            var device = Task.Run(() => GetAllAsync(EntityCacheConfig.CacheInstance.ContextGuid)).GetAwaiter().GetResult().FirstOrDefault(d => d.Id == id);
+            if (device == null) return;
+            Id = device.Id; Guid = device.Guid; DeviceName = device.DeviceName; Desc = device.Desc; SerialNumberStr = device.SerialNumberStr;
+            TcpPort = device.TcpPort; Status = device.Status; Ip = device.Ip; CommunicationPass = device.CommunicationPass; Model = device.Model;
+        }
 
         /// <summary>Every device, in the order of their numbers.</summary>
         public static async Task<List<DeviceInfo>> GetAllAsync(string contextGuid, CancellationToken token = default)
@@ -45,7 +57,8 @@ namespace TimeAttendanceDAL.Dal.Device
                     TcpPort = dr["TcpPort"] is DBNull ? 0 : Convert.ToInt32(dr["TcpPort"]),
                     Status = dr["Status"] is bool status && status,
                     Ip = dr["Ip"] is DBNull ? null : dr["Ip"].ToString(),
-                    CommunicationPass = dr["CommunicationPass"] is DBNull ? null : dr["CommunicationPass"].ToString()
+                    CommunicationPass = dr["CommunicationPass"] is DBNull ? null : dr["CommunicationPass"].ToString(),
+                    Model = dr["Model"] is DBNull ? default : (PacketParser.Entities.Attendance.DeviceModelEnumType)(short)dr["Model"]
                 });
             return ret;
         }

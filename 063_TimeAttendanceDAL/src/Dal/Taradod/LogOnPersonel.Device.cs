@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Threading;
+using System.Threading.Tasks;
+using PacketParser;
+using TimeAttendanceDAL.Dal.Other;
+using TimeAttendanceDevices;
+
+namespace TimeAttendanceDAL.Dal.Taradod
+{
+    public partial class LogOnPersonel
+    {
+        /// <summary>
+        /// Stores punches a terminal sent as the device readers store them (BulkData: the table RecordAllDevice, one row
+        /// a device, person, day and kind) in one transaction; returns how many punches were handed on and the
+        /// addresses to tell of them (none).
+        /// </summary>
+        public async Task<(int, List<string>)> SaveTaradodAsync(List<RecordAllDevice> taradods, CancellationToken token = default)
+        {
+            using var cn = new SqlConnection(ContextGuid.GetSqlConnectionString());
+            await cn.OpenAsync(token);
+            using var tr = cn.BeginTransaction();
+            await BulkData.SaveAsync(tr, taradods, "", token);
+            tr.Commit();
+            return (taradods.Count, new List<string>());
+        }
+    }
+}
