@@ -9,13 +9,14 @@ using Newtonsoft.Json;
 using PacketParser;
 using PacketParser.Entities.Attendance;
 using Serilog;
+using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDevices;
 
 namespace TimeAttendanceDAL.Dal.Enroll
 {
     public partial class ValidGharardad
     {
-        List<LogPerson> _logPersons;
+        List<LogOnPersonel> _logPersons;
         List<EnrollData> _enrollData;
         public string ContextGuid { get; set; }
         public int GharardadId { get; set; }
@@ -60,8 +61,8 @@ namespace TimeAttendanceDAL.Dal.Enroll
         /// Loaded lazily on first read and then cached; a later change to PersonId or the contract
         /// dates does not refresh the list.
         /// </summary>
-        public List<LogPerson> LogPersons => this._logPersons ?? (this._logPersons =
-                                                 LogPerson.GetSessionNo(this.ContextGuid, this.PersonId,
+        public List<LogOnPersonel> LogPersons => this._logPersons ?? (this._logPersons =
+                                                 LogOnPersonel.GetSessionNo(this.ContextGuid, this.PersonId,
                                                      this.DateStartMGharardad, this.DateFinishMGharardad)
                                              );
         /// <summary>

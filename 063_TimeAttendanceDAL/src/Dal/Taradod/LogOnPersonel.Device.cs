@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks;
@@ -24,5 +26,13 @@ namespace TimeAttendanceDAL.Dal.Taradod
             tr.Commit();
             return (taradods.Count, new List<string>());
         }
+
+        /// <summary>
+        /// The sessions a person came to between two days (a sport club member's visits under a contract): the first
+        /// punch of each day the person punched, in time order.
+        /// </summary>
+        public static List<LogOnPersonel> GetSessionNo(string contextGuid, int personId, DateTime dateStart, DateTime dateFinish) =>
+            Task.Run(() => GetAllByPersonIdAsync(contextGuid, personId, dateStart.Date, dateFinish.Date.AddDays(1).AddSeconds(-1), default))
+                .GetAwaiter().GetResult().GroupBy(p => p.DateLogM).Select(g => g.First()).ToList();
     }
 }
