@@ -218,7 +218,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORCheckout
         /// Returns 0 when the procedure returns no row or a null No. The column must be int for the
         /// cast to work.
         /// </summary>
-        private static async Task<int> GetMaxContractNoAsync(string contextGuid, CancellationToken token)
+        internal static async Task<int> GetMaxContractNoAsync(string contextGuid, CancellationToken token)
         {
             try
             {

@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using TimeAttendanceDAL.Dal;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.Salary;
+using TimeAttendanceDAL.View.Shift;
 
 namespace TimeAttendanceDAL.View.Gharardad
 {
@@ -166,7 +167,7 @@ namespace TimeAttendanceDAL.View.Gharardad
 
                 // The chart of accounts loads in the background, so GetAsync returns while
                 // ListHesab is still null and errors from this load are not observed here.
-                _ = Task.Run(function: async () => { ret.ListHesab = await FishHesab.SelectAllAsync(contextGuid: ret.ContextGuid, fetchDepencies: true, token); });
+                _ = Task.Run(function: async () => { ret.ListHesab = await FishHesab.SelectAllAsync(contextGuid: ret.ContextGuid, getAllField: true, token); });
                 
                 return ret;
             }
@@ -261,7 +262,7 @@ namespace TimeAttendanceDAL.View.Gharardad
                         // Depends on ListHesab having been filled by the background load started
                         // in GetAsync. Details with no matching account keep their previous
                         // nValue.
-                        var query1 = ListHesab.FirstOrDefault(predicate: q => q.Id.Equals(value: gharardadDet.HesabId));
+                        var query1 = ListHesab.FirstOrDefault(predicate: q => q.Id.Equals(obj: gharardadDet.HesabId));
                         if (query1 != null)
                         {
                             gharardadDet.nValue = query1.Account;
