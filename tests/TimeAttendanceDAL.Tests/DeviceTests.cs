@@ -10,6 +10,7 @@ namespace TimeAttendanceDAL.Tests
     /// 064's FK terminal class over the FKAttendDLL stand-in: the punches it reads come from the device file
     /// (ATTENDANCE_DEVICE_FILE), one class so the process-wide setting is not shared between parallel tests.
     /// </summary>
+    [Collection("device file")]
     public class DeviceTests : IDisposable
     {
         private readonly string _file = Path.GetTempFileName();
