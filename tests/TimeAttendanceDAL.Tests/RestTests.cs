@@ -122,8 +122,9 @@ namespace TimeAttendanceDAL.Tests
             var running = new GharardadNew { ContextGuid = "ctx", ID = 5, No = "40", DateStartM = new DateTime(2026, 3, 21), DateFinishM = new DateTime(2027, 6, 1) };
             var copy = new ClsCopyGharardad { ContextGuid = "ctx", No = 50, DateStartM = new DateTime(2027, 3, 21), DateFinishM = new DateTime(2028, 3, 19), LstGharardads = new List<GharardadNew> { running } };
 
-            // No SQL Server here: the save of the ended contract fails and the copy stops before any new contract.
-            await Assert.ThrowsAnyAsync<Exception>(() => copy.CreateNewGharardadAsync(default));
+            // No database here: the save of the ended contract finds no connection for the context and the copy stops
+            // before any new contract.
+            await Assert.ThrowsAsync<ArgumentException>(() => copy.CreateNewGharardadAsync(default));
 
             Assert.Equal(new DateTime(2027, 3, 20), running.DateFinishM);
             Assert.Equal((5, "40"), (running.ID, running.No));

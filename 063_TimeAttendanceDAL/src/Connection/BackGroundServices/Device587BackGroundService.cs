@@ -23,7 +23,7 @@ namespace TimeAttendanceDAL.Connection.BackGroundServices
       try
       {
         List<DeviceInfo> lDevice = await DeviceInfo.GetAllAsync(ContextGuid);
-        // Only aFC587e_Z300 devices are registered here. A null list is treated like an empty one.
+        // Only aFC587e_Z300 devices (the model NP587) are registered here. A null list is treated like an empty one.
         lDevice = lDevice?.Where(q => q.Model == PacketParser.Entities.Attendance.DeviceModelEnumType.NP587).ToList();
         if (lDevice != null && lDevice.Any())
         {
