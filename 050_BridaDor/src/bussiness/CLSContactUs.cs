@@ -439,8 +439,38 @@ namespace BridaDor.bussiness
         {
             internal static readonly CLSContactUs ContactUsInstance = new CLSContactUs();
         }
-        // The contact row by its id (newer core): this class reads rows by Guid only, so it says so.
-        Task<WebContactUs?> IDalContactsUs.LoadDataAsync(short depId, int Id) =>
-            throw new NotSupportedException(nameof(CLSContactUs) + " holds no read by id");
+        /// <summary>
+        /// The department's contact row by its id, read like GetAllAsync above; null when no row matches.
+        /// Read errors are logged and rethrown.
+        /// </summary>
+        public async Task<WebContactUs?> LoadDataAsync(short depId, int Id)
+        {
+            using (JaegerMonitor j1 = new JaegerMonitor())
+            {
+                try
+                {
+                    WebContactUs ret = null;
+                    using (SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString))
+                    using (SqlCommand cmd = new SqlCommand("select top 1 * from [Web_ContactUS] where DepID=@DepID and ID=@ID", cn) { CommandType = CommandType.Text })
+                    {
+                        cmd.Parameters.AddWithValue("@DepID", depId);
+                        cmd.Parameters.AddWithValue("@ID", Id);
+                        await cn.OpenAsync();
+                        using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
+                        {
+                            if (dr.Read())
+                                ret = await LoadDataAsync(dr);
+                            cn.Close();
+                            return ret;
+                        }
+                    }
+                }
+                catch (Exception t1)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(t1);
+                    throw;
+                }
+            }
+        }
     }
 }

@@ -469,11 +469,86 @@ namespace BridaDor.bussiness
             }
         }
 
-        // The partitioned reads of the newer core (061 ClsDeliveryPartitioned): this class reads a client's rows
-        // by modified date (GetAll) and holds no partitioned query, so it says so, and the caller's catch runs.
-        Task<List<WebDelivery>?> IDalEntitiesDeliveryStatus.GetAllAsync(short depId, long hashId, int partitionId, CancellationToken token) =>
-            throw new NotSupportedException(nameof(CLSEntitiesDeliveryStatus) + " reads delivery rows by date (GetAll), not by partition");
-        Task<List<int>> IDalEntitiesDeliveryStatus.GetAllPartitionsAsync(short depId, int hashId, CancellationToken token) =>
-            throw new NotSupportedException(nameof(CLSEntitiesDeliveryStatus) + " reads delivery rows by date (GetAll), not by partition");
+        /// <summary>
+        /// The client's delivery rows of one partition, read and mapped like GetAll above; null on error
+        /// or cancellation.
+        /// </summary>
+        public async Task<List<WebDelivery>?> GetAllAsync(short depId, long hashId, int partitionId, CancellationToken token)
+        {
+            using (new JaegerMonitor())
+            {
+                try
+                {
+                    var ret = new List<WebDelivery>();
+                    using (var cn = new SqlConnection(ConnectionString))
+                    using (var cmd = new SqlCommand("[sp_Web_EntitiesDeliveryStatus_SelectByPartition]", cn) { CommandType = CommandType.StoredProcedure })
+                    {
+                        cmd.Parameters.AddWithValue("@DepId", depId);
+                        cmd.Parameters.AddWithValue("@HashId", hashId);
+                        cmd.Parameters.AddWithValue("@PartitionId", partitionId);
+                        await cn.OpenAsync(token);
+                        using (var dr = await cmd.ExecuteReaderAsync(token))
+                        {
+                            while (await dr.ReadAsync(token))
+                            {
+                                // LoadWebDelivery gives null for a row it cannot map; such rows are skipped.
+                                var item = LoadWebDelivery(dr);
+                                if (item != null) ret.Add(item);
+                            }
+                            cn.Close();
+                            return ret;
+                        }
+                    }
+                }
+                catch (OperationCanceledException)
+                {
+                    return null;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(ex, $"depid={depId}, hashId={hashId}, partitionId={partitionId}");
+                    return null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The partition numbers of the client's delivery rows, from the first column; NULL values are skipped.
+        /// Null on error or cancellation.
+        /// </summary>
+        public async Task<List<int>> GetAllPartitionsAsync(short depId, int hashId, CancellationToken token)
+        {
+            using (new JaegerMonitor())
+            {
+                try
+                {
+                    var ret = new List<int>();
+                    using (var cn = new SqlConnection(ConnectionString))
+                    using (var cmd = new SqlCommand("[sp_Web_EntitiesDeliveryStatus_SelectPartitions]", cn) { CommandType = CommandType.StoredProcedure })
+                    {
+                        cmd.Parameters.AddWithValue("@DepId", depId);
+                        cmd.Parameters.AddWithValue("@HashId", hashId);
+                        await cn.OpenAsync(token);
+                        using (var dr = await cmd.ExecuteReaderAsync(token))
+                        {
+                            while (await dr.ReadAsync(token))
+                                if (dr[0] != DBNull.Value)
+                                    ret.Add(ParseToInt(dr[0].ToString()));
+                            cn.Close();
+                            return ret;
+                        }
+                    }
+                }
+                catch (OperationCanceledException)
+                {
+                    return null;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(ex, $"depid={depId}, hashId={hashId}");
+                    return null;
+                }
+            }
+        }
     }
 }

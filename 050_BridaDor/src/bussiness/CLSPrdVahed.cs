@@ -584,9 +584,41 @@ namespace BridaDor.bussiness
         }
         // The interface's members in the form it names them (async), over the class's own members above.
         Task<WebPrdVahed> global::Server.Core.IDalProductVahed.GetAsync(short depId, Guid guid) => Task.FromResult<WebPrdVahed>(Get(depId, guid));
-        // The unit by its second name (newer core): this class holds no such query, so it says so.
-        Task<WebPrdVahed> IDalProductVahed.GetAsync(short depId, string vahed2Name) =>
-            throw new NotSupportedException(nameof(CLSPrdVahed) + " holds no read by the second unit name");
+
+        /// <summary>
+        /// The department's unit whose name is the given (second unit) name, read like GetAllAsync above;
+        /// null when no unit has it.
+        /// </summary>
+        public async Task<WebPrdVahed> GetAsync(short depId, string vahed2Name)
+        {
+            using (var monitor = new JaegerMonitor("GetAsync"))
+            {
+                try
+                {
+                    WebPrdVahed retData = null;
+                    using (SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString))
+                    using (SqlCommand cmd = new SqlCommand("select top 1 * from [Web_Prdvahed] where DepID=@DepID and name=@Name", cn))
+                    {
+                        cmd.CommandType = CommandType.Text;
+                        cmd.Parameters.AddWithValue("@DepID", depId);
+                        cmd.Parameters.AddWithValue("@Name", vahed2Name ?? "");
+                        await cn.OpenAsync();
+                        using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
+                        {
+                            if (await dr.ReadAsync()) retData = LoadData(dr);
+                            dr.Close();
+                            cn.Close();
+                            return retData;
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(ex);
+                    throw;
+                }
+            }
+        }
     }
 
 }

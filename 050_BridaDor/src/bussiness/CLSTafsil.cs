@@ -513,8 +513,42 @@ namespace BridaDor.bussiness
         // The interface's members in the form it names them (async), over the class's own members above.
         async Task<WebTafsil> global::Server.Core.IDalTafsil.GetAsync(Guid guid, short depId, bool loadGardeshHesab, CancellationToken token) => await GetAsync(guid, depId, loadGardeshHesab);
         Task<List<short>> global::Server.Core.IDalTafsil.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, hashId, cancellationToken));
-        // The account read across all departments (newer core): this class holds no such query, so it says so.
-        Task<List<WebTafsil>> IDalTafsil.GetTafsilFromAllDepartments(Guid guid, CancellationToken token) =>
-            throw new NotSupportedException(nameof(ClsTafsil) + " holds no read across departments");
+
+        /// <summary>
+        /// The account of this guid in every department that holds it, read like GetAsync above but from the
+        /// table itself, with no department filter. The result is null on cancellation or on error.
+        /// </summary>
+        public async Task<List<WebTafsil>> GetTafsilFromAllDepartments(Guid guid, CancellationToken token)
+        {
+            using (var monitor = new JaegerMonitor())
+            {
+                try
+                {
+                    List<WebTafsil> list = new List<WebTafsil>();
+                    using (var cn =
+                    new System.Data.SqlClient.SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
+                    using (var cmd = new System.Data.SqlClient.SqlCommand("SELECT * FROM [dbo].[Web_Tafsil] WHERE Guid=@Guid", cn))
+                    {
+                        cmd.Parameters.AddWithValue("@Guid", guid);
+                        await cn.OpenAsync(token);
+                        using (var dr = await cmd.ExecuteReaderAsync(token))
+                        {
+                            while (await dr.ReadAsync(token))
+                            {
+                                var temp = LoadData(dr, false);
+                                if (temp != null) list.Add(temp);
+                            }
+                            cn.Close();
+                            return list;
+                        }
+                    }
+                }
+                catch (System.Exception x)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(x, $"GetTafsilFromAllDepartments guid:{guid}");
+                    return null;
+                }
+            }
+        }
     }
 }
