@@ -35,5 +35,21 @@ namespace ServerHub.Tests
             Assert.Throws<ArgumentNullException>(() => CLSEntitiesDeliveryStatus.Save(row));
             Assert.Throws<ArgumentNullException>(() => CLSEntitiesDeliveryStatus.Save(null, cn: new System.Data.SqlClient.SqlConnection()));
         }
+
+        [Fact]
+        public async Task NewerCoresReadsReachTheirQueriesAndTakeTheirOwnErrorPaths()
+        {
+            // No database is set here: each read reaches its connection and answers as its class does on an error
+            // (null where its siblings give null, the error itself where they rethrow), none refuses the call.
+            Server.Core.IDalTafsil tafsil = ClsTafsil.TafsilInstance;
+            Server.Core.IDalEntitiesDeliveryStatus delivery = CLSEntitiesDeliveryStatus.EntitiesDeliveryStatusInstance;
+            Server.Core.IDalContactsUs contactUs = CLSContactUs.ContactUsInstance;
+            Server.Core.IDalProductVahed vahed = CLSPrdVahed.PrdVahedInstance;
+            Assert.Null(await tafsil.GetTafsilFromAllDepartments(Guid.NewGuid(), default));
+            Assert.Null(await delivery.GetAllAsync(1, 7, 2, default));
+            Assert.Null(await delivery.GetAllPartitionsAsync(1, 7, default));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => contactUs.LoadDataAsync(1, 5));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => vahed.GetAsync(1, "kg"));
+        }
     }
 }
