@@ -22,7 +22,7 @@ namespace AccountingUi.Tests
         [Fact]
         public void Select_all_on_the_sales_tab_checks_and_marks_every_sale_of_the_list()
         {
-            var cache = LocalStore.OpenAsync().GetAwaiter().GetResult();
+            var cache = WindowWaits.Run(LocalStore.OpenAsync());
             var list = new TozieListBusiness(cache.ContextGuid) { Number = 7, DriverName = "Rahimi", CarNumber = "12 B 345" };
             using var frm = new FRMTozieeList_Detail(cache.ContextGuid, list, null);
             frm.Show();

@@ -59,8 +59,16 @@ namespace AccountingUi.Tests
             var close = popUp.Controls.Find("picClose", true).Single();
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(close, new object[] { EventArgs.Empty });
 
-            PacketParser.Settings.Accounting.VersionUpdateSettings stored = null;
-            WaitFor(() => (stored = Run(LocalSettingBusiness.GetVersionUpdateSettingsAsync(cache.ContextGuid)))?.Version == "6.2.0");
+            // Read again until the save has landed, never blocking the thread the windows' work comes back to.
+            Task<PacketParser.Settings.Accounting.VersionUpdateSettings> read = null;
+            WaitFor(() =>
+            {
+                if (read == null || (read.IsCompleted && read.Result?.Version != "6.2.0"))
+                    read = LocalSettingBusiness.GetVersionUpdateSettingsAsync(cache.ContextGuid);
+                return read.IsCompleted && read.Result?.Version == "6.2.0";
+            });
+            Assert.True(read.IsCompleted);
+            var stored = read.Result;
             Assert.Equal("6.2.0", stored.Version);
             Assert.Equal(EnDialogResult.Ignore, stored.Resault);
         }
