@@ -70,5 +70,7 @@ namespace WeltaTix
         public static Bitmap Device620 => Properties.Resources.Device620;
         public static Bitmap Device302 => Properties.Resources.Device302;
         public static Bitmap Devices => Properties.Resources.Devices;
+        public static Bitmap NP290 => Properties.Resources.NP290;
+        public static Bitmap NP770 => Properties.Resources.NP770;
     }
 }

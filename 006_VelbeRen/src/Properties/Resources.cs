@@ -34,6 +34,8 @@ namespace WeltaTix.Properties
         internal static Bitmap Device586 => Blank();
         internal static Bitmap Device620 => Blank();
         internal static Bitmap Devices => Blank();
+        internal static Bitmap NP290 => Blank();
+        internal static Bitmap NP770 => Blank();
         internal static Bitmap FensaNex => Blank();
         internal static Bitmap Hozor_AboutUs => Blank();
         internal static Bitmap Hozor_Back1 => Blank();

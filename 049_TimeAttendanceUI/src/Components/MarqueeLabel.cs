@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using PacketParser.Entities.WebErrorLog;
+using PacketParser.Entities;
 
 namespace TimeAttendanceUI.Components
 {

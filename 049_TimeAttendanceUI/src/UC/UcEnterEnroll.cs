@@ -6,14 +6,11 @@ using System.Windows.Forms;
 using Serilog;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using TimeAttendanceDevices.ClientHub;
-using TimeAttendanceDevices.FL;
 using TimeAttendanceDevices.IxvaTec;
 using TimeAttendanceDAL.Dal.Device;
 using TimeAttendanceDAL.Dal.Enroll;
 using TimeAttendanceDAL.Utility.FarsiMessageBox;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
-using TimeAttendanceDAL.Devices;
 
 
 namespace TimeAttendanceUI.UC

@@ -1,6 +1,6 @@
 using DevComponents.DotNetBar;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.WebErrorLog;
+using PacketParser.Entities;
 using System;
 using System.Windows.Forms;
 
