@@ -826,7 +826,11 @@ namespace PacketParser.Entities
         terminal,
         wordpress,
         xPexAccounting,
-        xPexAccounting_2
+        xPexAccounting_2,
+        // The time-attendance desktop (046, 049) names its source so.
+        [PersianName("حضور و غیاب")]
+        [TelegramName("🕰🕰#TimeAttendance🕰🕰")]
+        Hozor = TimeAttendance
     }
     public enum EnumConnectionType : short
     {

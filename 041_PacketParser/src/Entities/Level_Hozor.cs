@@ -31,5 +31,8 @@ public enum Level_Hozor : short
     // Names the desktop licence checks (028 JALLEDEX) use: the states without a code.
     NotActive = 6,
     Restricted = 7,
-    demo = 8
+    demo = 8,
+    // The attendance start (046 FrmStart) stops on this one: the licence check gave no answer.
+    [PersianName("قفل شناسایی نشد")]
+    NotDetect = 9
 }
