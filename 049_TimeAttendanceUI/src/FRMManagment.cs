@@ -7,7 +7,6 @@ using FormCustom;
 using FormCustom.Forms;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.WebErrorLog;
 using TimeAttendanceDAL.Utility.FarsiMessageBox;
 using TimeAttendanceUI.Properties;
 using TimeAttendanceDAL.Utility;

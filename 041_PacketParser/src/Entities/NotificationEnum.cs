@@ -65,6 +65,9 @@ public enum NotificationEnum : short
     Buffer = 10,
 
     /// <summary>A punch was received and saved (the Ebio client's notice): the punches' button.</summary>
-    TaradodShode = ReceiveTaradodd
+    TaradodShode = ReceiveTaradodd,
+
+    /// <summary>A job ended well (the attendance windows' notices): the ok picture.</summary>
+    Success = Ok
     #endregion
 }
