@@ -10,7 +10,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using BackUpDLL.BackUpLog;
 using DevComponents.DotNetBar.Controls;
 using FormCustom;
 using FormCustom.BackUp;

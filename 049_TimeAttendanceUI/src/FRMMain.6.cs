@@ -453,7 +453,7 @@ namespace TimeAttendanceUI
 
                 // The activation is checked again after the dialog closes. An error is shown to
                 // the user, but the steps after it still run.
-                var res = new LkOperations(ContextGuid).CheckActivation_Hozor();
+                var res = await new LkOperations(ContextGuid).CheckActivation_Hozor();
                 if (res.HasError)
                 {
                     await new FrmShowErrorMessage(ContextGuid, res).ShowAsync(this);
