@@ -1,5 +1,7 @@
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using EntityCache.Business.LkService;
+using EntityCache.LockService;
 using FormCustom.Froms.LkManage;
 using FormCustom.LockService.Class;
 using PacketParser.Assistance;
@@ -36,12 +38,18 @@ namespace TimeAttendanceDAL.Utility.Settings
         private ILkUiFactory Owner => MainFormOwner.owner ?? new LkUiFactory(ContextGuid);
 
         /// <summary>
-        /// The level the licence service gives. A check that gives no package answers NotDetect.
+        /// The level the licence service gives. As in the accounting program, the licence service's connection is
+        /// opened first when none is; a connection that fails, or a check that gives no package, answers NotDetect.
         /// </summary>
         public async Task<ReturnedSaveFuncInfoWithValue<Level_Hozor>> CheckActivation_Hozor()
         {
             var ret = new ReturnedSaveFuncInfoWithValue<Level_Hozor> { value = Level_Hozor.NotDetect };
             var owner = Owner;
+            if (ObdaDexInstances.GetInstance(ContextGuid) == null)
+            {
+                ret.AddReturnedValue(await new LockServiceContainter(ContextGuid).InitializeServiceAsync(owner as IWin32Window, ENSource.Hozor));
+                if (ret.HasError) return ret;
+            }
             var pack = await AttendanceLkActivatorBusiness.CheckActivationAsync(ContextGuid, ENSource.Hozor,
                 new LkClientManager(ContextGuid, owner), owner);
             ret.AddReturnedValue(pack);
