@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
-using PacketParser.Dal;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;

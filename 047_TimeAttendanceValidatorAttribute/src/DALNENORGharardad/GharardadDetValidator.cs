@@ -2,7 +2,6 @@ using System;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
-using TimeAttendanceDAL.Utility.Settings;
 
 namespace TimeAttendance.ValidatorAttribute.DALNENORGharardad
 {

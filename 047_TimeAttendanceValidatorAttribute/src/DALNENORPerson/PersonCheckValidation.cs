@@ -33,7 +33,7 @@ public class PersonCheckValidation
             if (retValues.HasError || retValues.HasInformation || retValues.HasWarning)
             {
                 Form frm = new FrmShowErrorMessage(contextGuid, retValues, "",
-                    MessageBoxButtons.YesNoCancel, false, LanguageTypes.Persion);
+                    MessageBoxButtons.YesNoCancel, false, LanguageTypes.Farsi);
                 frm.ShowDialog();
 
                 res = frm.DialogResult;

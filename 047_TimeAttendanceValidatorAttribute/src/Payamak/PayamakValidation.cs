@@ -33,7 +33,7 @@ namespace TimeAttendance.ValidatorAttribute.Payamak
 
                 if (errorsInfo.HasError || errorsInfo.HasInformation || errorsInfo.HasWarning)
                 {
-                    Utility.MessageBoxShowByNotif(true, NotificationEnum.Warning,
+                    Utility.MessageBoxShowByNotif(true, NotificationEnum.Exclamtion,
                         "بعضی از تنظیمات ارسال پیامک نادرست است");
 
                     return DialogResult.Retry;

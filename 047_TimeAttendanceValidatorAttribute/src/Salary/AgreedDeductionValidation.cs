@@ -31,7 +31,7 @@ public class AgreedDeductionValidation
             if ((retValues.HasError || retValues.HasInformation || retValues.HasWarning) && isShowMessage)
             {
                 Form frm = new FrmShowErrorMessage(contextGuid, retValues, "",
-                    MessageBoxButtons.YesNoCancel, false, LanguageTypes.Persion);
+                    MessageBoxButtons.YesNoCancel, false, LanguageTypes.Farsi);
                 frm.ShowDialog();
 
                 return frm.DialogResult;

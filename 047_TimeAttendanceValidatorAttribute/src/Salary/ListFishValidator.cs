@@ -1,6 +1,5 @@
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.EntityInspection;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Serilog;

@@ -44,7 +44,7 @@ public class PayRollCheckValidation
                         mbb = MessageBoxButtons.OK;
 
                     Form frm = new FrmShowErrorMessage(contextGuid, retValues, "",
-                        mbb, false, LanguageTypes.Persion);
+                        mbb, false, LanguageTypes.Farsi);
                     frm.ShowDialog();
 
                     res = frm.DialogResult;

@@ -1,7 +1,6 @@
 using FormCustom;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.EntityInspection;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using Serilog;

@@ -63,17 +63,17 @@ namespace TimeAttendance.ValidatorAttribute.Vacation
 
                 // The day-status checks add Important entries rather than Forbidden, so the dialog
                 // can still let the user go ahead.
-                if (_statuseTaradod == StatuseTaradodEnumType.استراحت)
+                if (_statuseTaradod == StatuseTaradodEnumType.Surcease)
                 {
                     errorInfo.AddReturnedValue(ReturnedState.Important, $"[این شخص در این روز استراحت دارد]");
                 }
 
-                if (_statuseTaradod == StatuseTaradodEnumType.بدون_شیفت_کاری)
+                if (_statuseTaradod == StatuseTaradodEnumType.AdamShift)
                 {
                     errorInfo.AddReturnedValue(ReturnedState.Important, $"[این شخص در این روز شیفت ندارد]");
                 }
 
-                if (_statuseTaradod == StatuseTaradodEnumType.نقض_تردد)
+                if (_statuseTaradod == StatuseTaradodEnumType.VOKHNaghes)
                 {
                     errorInfo.AddReturnedValue(ReturnedState.Important, $"[این شخص در این روز تردد ناقص دارد]");
                 }

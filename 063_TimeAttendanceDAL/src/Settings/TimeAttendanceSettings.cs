@@ -31,6 +31,8 @@ namespace TimeAttendanceDAL.Settings
 
         public CodeingAccounting CodeingAccounting { get; set; } = new CodeingAccounting();
 
+        public Payamak Payamak { get; set; } = new Payamak();
+
         public static async Task<TimeAttendanceSettings> GeTimeAttendanceSettingsAsync(string contextGuid,
             CancellationToken token = default)
         {

@@ -159,9 +159,9 @@ namespace TimeAttendance.ValidatorAttribute.Salary.DALNENORShift
 
         private bool BeValidLastExitTime2(ShiftCodeing arg)
         {
-            // Applies only to next-day shifts of the قبل_و_بعد_از_ظهر type. For example, H2=17,
+            // Applies only to next-day floating (Shenavar) shifts. For example, H2=17,
             // M2=30 gives 1050, so MaxTimeCanExit must be at least 1051.
-            return (!arg.NextDay || arg.TypeShift != TypeShiftEnumType.قبل_و_بعد_از_ظهر || arg.MaxTimeCanExit >
+            return (!arg.NextDay || arg.TypeShift != TypeShiftEnumType.Shenavar || arg.MaxTimeCanExit >
                    arg.H2 * 60 + arg.M2);
         }
 
@@ -186,8 +186,8 @@ namespace TimeAttendance.ValidatorAttribute.Salary.DALNENORShift
             var flag = true;
             var fromMinute = sc.H1 * 60 + sc.M1;
             var toMinute = sc.H2 * 60 + sc.M2;
-            // Equal start and end are allowed only for the بدون_وقت type.
-            if (fromMinute == toMinute && sc.TypeShift != TypeShiftEnumType.بدون_وقت)
+            // Equal start and end are allowed only for the rest (Surcease) type, which has no hours.
+            if (fromMinute == toMinute && sc.TypeShift != TypeShiftEnumType.Surcease)
             {
                 flag = false;
             }
@@ -199,9 +199,9 @@ namespace TimeAttendance.ValidatorAttribute.Salary.DALNENORShift
             var flag = true;
             var fromMinute = sc.H1 * 60 + sc.M1;
             var toMinute = sc.H2 * 60 + sc.M2;
-            // A next-day عادی shift with equal start and end would be a full 24 hours, which is
+            // A next-day normal shift with equal start and end would be a full 24 hours, which is
             // rejected.
-            if (sc.TypeShift == TypeShiftEnumType.عادی && sc.NextDay && toMinute == fromMinute)
+            if (sc.TypeShift == TypeShiftEnumType.Normal && sc.NextDay && toMinute == fromMinute)
             {
                 flag = false;
             }
@@ -218,7 +218,7 @@ namespace TimeAttendance.ValidatorAttribute.Salary.DALNENORShift
         /// <param name="sc"></param>
         private bool BeValidStartOnShiftNormal(ShiftCodeing sc)
         {
-            return (sc.TypeShift != TypeShiftEnumType.عادی || sc.H1 != 0 || sc.M1 != 0);
+            return (sc.TypeShift != TypeShiftEnumType.Normal || sc.H1 != 0 || sc.M1 != 0);
         }
 
         /// <summary>
@@ -240,9 +240,9 @@ namespace TimeAttendance.ValidatorAttribute.Salary.DALNENORShift
             var flag = true;
             var fromMinute = sc.H1 * 60 + sc.M1;
             var toMinute = sc.H2 * 60 + sc.M2;
-            // For قبل_و_بعد_از_ظهر the end may not fall before the start, even when NextDay is
+            // For a floating shift the end may not fall before the start, even when NextDay is
             // set.
-            if (sc.TypeShift == TypeShiftEnumType.قبل_و_بعد_از_ظهر && fromMinute > toMinute)
+            if (sc.TypeShift == TypeShiftEnumType.Shenavar && fromMinute > toMinute)
             {
                 flag = false;
             }
@@ -272,10 +272,10 @@ namespace TimeAttendance.ValidatorAttribute.Salary.DALNENORShift
             // PeakOvertime is compared in minutes, and 1439 is 23:59, the last minute of the day.
             var shiftendtime = sc.H2 * 60 + sc.M2;
             var maximumtime = 1439;
-            // An عادی shift allows up to 1439 minutes. For قبل_و_بعد_از_ظهر, overtime plus the end
+            // A normal shift allows up to 1439 minutes. For a floating shift, overtime plus the end
             // time must stay within the day, e.g. an end of 1050 allows at most 389.
-            return (sc.TypeShift != TypeShiftEnumType.عادی ||
-                    sc.PeakOvertime <= maximumtime) && (sc.TypeShift != TypeShiftEnumType.قبل_و_بعد_از_ظهر ||
+            return (sc.TypeShift != TypeShiftEnumType.Normal ||
+                    sc.PeakOvertime <= maximumtime) && (sc.TypeShift != TypeShiftEnumType.Shenavar ||
                                                         !(sc.PeakOvertime > maximumtime - shiftendtime));
         }
     }

@@ -16,6 +16,32 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
             InwardExpFirst = ToSuffix(parts[0]);
             if (parts.Length > 1) InwardExpSecond = ToSuffix(parts[1]);
             if (parts.Length > 2) InwardExpThird = ToSuffix(parts[2]);
+            Result = true;
+            foreach (var part in parts)
+            {
+                ErrorMsg = Check(part);
+                if (ErrorMsg != "") { Result = false; break; }
+            }
+        }
+
+        /// <summary>False when a part is empty, its brackets don't pair, or an operator lacks an operand.</summary>
+        public bool Result { get; }
+
+        /// <summary>Why the formula is not valid; empty when Result is true.</summary>
+        public string ErrorMsg { get; } = "";
+
+        private static string Check(string infix)
+        {
+            int depth = 0;
+            foreach (var token in Tokens(infix))
+                if ((depth += token == "(" ? 1 : token == ")" ? -1 : 0) < 0)
+                    break;
+            if (depth != 0) return "پرانتزهای فرمول جفت نیستند";
+            int operands = 0;
+            foreach (var token in ToSuffix(infix))
+                if ((operands += Rank(token) > 0 ? -1 : 1) < 1)
+                    return "عملگر بدون عملوند در فرمول است";
+            return operands == 1 ? "" : "فرمول ناقص است";
         }
 
         public List<string> InwardExpFirst { get; }
