@@ -181,9 +181,9 @@ namespace TimeAttendance.MaliYear.MaliYear
                     CopyFile(Environment.CurrentDirectory + "\\RealSvrOcxTcp.ocx", system32 + "\\RealSvrOcxTcp.ocx");
                 }
                 AutoRegister();
-                RegisterManagement.RegisterOCXs_EBio();
-                RegisterManagement.RegisterOCXs_Sybenix();
-                RegisterManagement.Register_zkemkeeper();
+                RegisterManagement.RegisterManagement.RegisterOCXs_EBio();
+                RegisterManagement.RegisterManagement.RegisterOCXs_Sybenix();
+                RegisterManagement.RegisterManagement.Register_zkemkeeper();
                 Application.DoEvents();
 
 

@@ -30,6 +30,8 @@ using TimeAttendanceDAL.Utility.FarsiMessageBox;
 using TimeAttendanceUI;
 using TimeAttendanceUI.Forms.Other;
 using TimeAttendanceUI.Forms.User;
+using ContentAlignment = System.Drawing.ContentAlignment;
+using Utilities = PacketParser.Utilities;
 
 namespace TimeAttendance.MaliYear.MaliYear
 {
@@ -749,7 +751,7 @@ namespace TimeAttendance.MaliYear.MaliYear
 
         private async void BtnRestore_Click(object sender, EventArgs e)
         {
-            var waiter = new Waiter("در حال بازگردانی اطلاعات");
+            var waiter = new Waiter("در حال بازگردانی اطلاعات", this);
             try
             {
                 EntityCache.ClsCache.GetCache(ContextGuid)?.Dispose();
@@ -765,7 +767,7 @@ namespace TimeAttendance.MaliYear.MaliYear
                 {
                     var replaceYearStr1 = await Utilities.GetTranslateAsync("[ReplaceSaleKariStr1] \r\n\n [ReplaceSaleKariStr2]");
                     var warning = await Utilities.GetTranslateAsync("[Warning]");
-                    if (FMessageBox.Show(replaceYearStr1, warning, FMessageBox.FMessageBoxButtons.YesNo, FMessageBox.FMessageBoxIcon.Warning, FMessageBox.FMessageBoxDefaultButton.Button2) == DialogResult.No)
+                    if (FMessageBox.Show(replaceYearStr1, warning, FMessageBox.FMessageBoxButtons.YesNo, FMessageBox.FMessageBoxIcon.Exclamation, FMessageBox.FMessageBoxDefaultButton.Button2) == DialogResult.No)
                         return;
                     var id = 0;
                     // The form stays disabled for the whole restore, and finally re-enables it.
@@ -797,7 +799,7 @@ namespace TimeAttendance.MaliYear.MaliYear
                         #region DbGuid
 
                         // Each successful restore writes a new DbGuid setting.
-                        TimeAttendanceDAL.Dal.Other.SettingAttendance.SetValue(ContextGuid, "DbGuid", Guid.NewGuid().ToString());
+                        await TimeAttendanceDAL.Dal.Other.SettingAttendance.SetValueAsync(ContextGuid, "DbGuid", Guid.NewGuid().ToString(), 0);
                     
                         #endregion
 
@@ -922,7 +924,7 @@ namespace TimeAttendance.MaliYear.MaliYear
 
         private async void BtnOk_Click(object sender, EventArgs e)
         {
-            var waiter = new Waiter("در حال پردازش");
+            var waiter = new Waiter("در حال پردازش", this);
             var ret=new ReturnedSaveFuncInfo();
             try
             {
@@ -968,7 +970,7 @@ namespace TimeAttendance.MaliYear.MaliYear
                     var serverVersion = VersionManagment.AssemblyVersion3Num();
                     var tmp =
                         TextManager.Instance.RemoveNoNumbers(
-                            TimeAttendanceDAL.Dal.Other.SettingAttendance.GetValue(ContextGuid, "Version", (short) 0), "");
+                            await TimeAttendanceDAL.Dal.Other.SettingAttendance.GetValueAsync(ContextGuid, "Version", (short) 0), "");
                     // Fewer than three digits makes Substring throw, and the inner catch then
                     // records the error and re-enables BtnOk.
                     if (!string.IsNullOrEmpty(tmp))
@@ -982,7 +984,7 @@ namespace TimeAttendance.MaliYear.MaliYear
                         if (serverVersion > version)
                         {
                             waiter?.Dispose();
-                            waiter = new Waiter(" در حال پشتیبان گیری از نسخه قبلی");
+                            waiter = new Waiter(" در حال پشتیبان گیری از نسخه قبلی", this);
                             await CreateBackUpOldVer(version.ToString());
 
                             waiter?.Dispose();
@@ -990,8 +992,8 @@ namespace TimeAttendance.MaliYear.MaliYear
                             ClsConnection.NeedBazsazi = false;
                             if (retTemp.HasError)
                                 new FrmShowErrorMessage(ContextGuid, retTemp).Show();
-                            TimeAttendanceDAL.Dal.Other.SettingAttendance.SetValue(ContextGuid, "Version",
-                                VersionManagment.AssemblyVersion3Num().ToString());
+                            await TimeAttendanceDAL.Dal.Other.SettingAttendance.SetValueAsync(ContextGuid, "Version",
+                                VersionManagment.AssemblyVersion3Num().ToString(), 0);
 
                             #region Save Version to Setting File //don't change order 
 

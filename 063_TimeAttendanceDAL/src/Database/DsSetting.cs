@@ -31,6 +31,8 @@ namespace TimeAttendanceDAL.Database
                 Columns.Add("DbName", typeof(string));
                 PrimaryKey = new[] { id };
             }
+
+            public int Count => Rows.Count;
         }
     }
 }
