@@ -1833,6 +1833,8 @@ namespace PacketParser.Entities
         Salary = 298,
         // The time-attendance Ebio client's errors (063 EbioClient): the user interface.
         UI = UserInterface,
+        // The time-attendance fiscal-year window (046 FrmMaliYearsMain): a year's database does not answer.
+        DAL = 299,
     }
     public enum EnDataType : short
     {
