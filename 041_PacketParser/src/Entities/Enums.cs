@@ -838,7 +838,11 @@ namespace PacketParser.Entities
         POSService,
         me,
         AddHesabClient,
-        FromService
+        FromService,
+        // The time-attendance desktop (046, 049) names its source so.
+        [PersianName("حضور و غیاب")]
+        [TelegramName("🕰🕰#TimeAttendance🕰🕰")]
+        Hozor = TimeAttendance
     }
     public enum EnumConnectionType : short
     {
@@ -1849,6 +1853,8 @@ namespace PacketParser.Entities
         Salary = 298,
         // The time-attendance Ebio client's errors (063 EbioClient): the user interface.
         UI = UserInterface,
+        // The time-attendance fiscal-year window (046 FrmMaliYearsMain): a year's database does not answer.
+        DAL = 299,
     }
     public enum EnDataType : short
     {
