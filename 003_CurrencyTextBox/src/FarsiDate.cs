@@ -30,7 +30,9 @@ namespace FormCustom.CurrencyTextBox
             // The settings window's fiscal-year dates; like Model1 it shows no tooltip.
             YearMonthDay = 10,
             // The phone book's dates (032 UCPhoneBook); like Model1 it shows no tooltip.
-            NonSeparatorLeadingZero = 11
+            NonSeparatorLeadingZero = 11,
+            // The shift windows' start and end dates (049 FrmCrtShiftShenavar); like Model1 it shows no tooltip.
+            Month = 12
         }
 
         /// <summary>

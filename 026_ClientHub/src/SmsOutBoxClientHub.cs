@@ -260,8 +260,8 @@ namespace ClientHub
             return ret;
         }
 
-        // The interface forms: SaveAsync without the saved ids, GetAllAsync without st.
+        // The interface forms: SaveAsync without the saved ids.
         async Task<ReturnedSaveFuncInfo> ISmsOutBoxSignalRClient.SaveAsync(BaseSmsOutBox item, CancellationToken token) => await SaveAsync(item, token);
-        Task<ReturnedSaveFuncInfoWithValue<List<BaseSmsOutBox>>> ISmsOutBoxSignalRClient.GetAllAsync(CancellationToken token, DateTime date1, DateTime date2) => GetAllAsync(token, date1, date2);
+        Task<ReturnedSaveFuncInfoWithValue<List<BaseSmsOutBox>>> ISmsOutBoxSignalRClient.GetAllAsync(CancellationToken token, DateTime date1, DateTime date2, bool st) => GetAllAsync(token, date1, date2, st);
     }
 }

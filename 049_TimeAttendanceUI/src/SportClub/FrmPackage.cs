@@ -7,7 +7,7 @@ using FormCustom;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.WebErrorLog;
+using PacketParser.Entities;
 using Serilog;
 using TimeAttendance.ValidatorAttribute.Package;
 using TimeAttendanceDAL.Dal.DALNENORShift;

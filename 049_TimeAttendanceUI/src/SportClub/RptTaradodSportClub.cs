@@ -12,7 +12,6 @@ using PacketParser;
 using PacketParser.Attendance;
 using PacketParser.Attendance.Entities;
 using PacketParser.Entities;
-using PacketParser.Entities.WebErrorLog;
 using Serilog;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.DALNENORPerson;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using PacketParser;
 using PacketParser.Entities;
-using static PacketParser.Entities.WebErrorLog;
 
 namespace TimeAttendanceUI.ReportProducer.UC
 {

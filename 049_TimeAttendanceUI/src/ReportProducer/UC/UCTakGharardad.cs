@@ -5,7 +5,6 @@ using DevComponents.DotNetBar.Controls;
 using FormCustom.Cache;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
-using PacketParser.Entities.WebErrorLog;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Utility.FarsiMessageBox;

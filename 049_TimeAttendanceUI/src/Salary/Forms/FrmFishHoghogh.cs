@@ -32,7 +32,6 @@ using PacketParser.Entities.Attendance;
 using SharedModel.Salary;
 using SharedModel.Salary.Fish;
 using PacketParser.Entities;
-using PacketParser.Entities.WebErrorLog;
 using TimeAttendanceUI.Salary.Cartable;
 using SharedModel.Salary.Cartable;
 using PacketParser.Entities.Salary;

@@ -10,6 +10,7 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using TimeAttendanceDAL.Dal.DALNENORShift;
+using Utilities = PacketParser.Utilities;
 
 namespace TimeAttendanceUI.Salary.Shift;
 
@@ -538,7 +539,7 @@ public class FrmCrtShiftNormal : BaseForm
             // reads ShiftCodingId from the shift detail to set the combo selection.
             await this._clsShiftDet.SetShiftCodingIdAsync(shiftCoding_Id);
 
-            var cls = new ShiftCodeing(this._clsShiftDet.ShiftCodeing);
+            var cls = ShiftCodeing.Clone(this._clsShiftDet.ShiftCodeing);
 
             this.groupPanelTaradod.Text = @"شیفت عادی";
             this.FillGroupPanelTaradod(cls);
@@ -648,19 +649,19 @@ public class FrmCrtShiftNormal : BaseForm
             }
             if (this.RbOptionalKarkerd.Checked)
             {
-                this._clsShiftDet.FriType = ShiftDet.FriDayType.OptionalKarkerd;
+                this._clsShiftDet.FriType = ShiftDet.FriDayType.EkhtiyariAndKarkard;
             }
             else if (this.RbOptionalNotKarkerd.Checked)
             {
-                this._clsShiftDet.FriType = ShiftDet.FriDayType.OptionalNotKarkerd;
+                this._clsShiftDet.FriType = ShiftDet.FriDayType.EkhtiyariAndAdamKarkard;
             }
             else if (this.RbMustWork.Checked)
             {
-                this._clsShiftDet.FriType = ShiftDet.FriDayType.MustWork_notKarkerd;
+                this._clsShiftDet.FriType = ShiftDet.FriDayType.Elzami;
             }
             else
             {
-                this._clsShiftDet.FriType = ShiftDet.FriDayType.OptionalKarkerd;
+                this._clsShiftDet.FriType = ShiftDet.FriDayType.EkhtiyariAndKarkard;
             }
 
             _clsShiftDet.Description = PacketParser.Text.FixString(TxtDesc.Text);

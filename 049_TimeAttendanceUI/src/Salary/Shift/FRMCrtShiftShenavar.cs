@@ -7,7 +7,8 @@ using static FormCustom.Utilities;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.WebErrorLog;
+using PacketParser.Entities;
+using static PacketParser.Entities.WebErrorLog;
 using Serilog;
 using TimeAttendanceDAL.Dal.DALNENORShift;
 

@@ -22,6 +22,8 @@ using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceUI.Salary.Forms.Codeing;
 
+using Utilities = PacketParser.Utilities;
+
 namespace TimeAttendanceUI.Salary.Shift
 {
     public class FrmShiftCodeing : FormExtention

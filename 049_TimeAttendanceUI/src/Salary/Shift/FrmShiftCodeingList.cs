@@ -15,6 +15,8 @@ using System.Windows.Forms;
 using TimeAttendanceDAL.Dal.DALNENORShift;
 using static TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox;
 
+using Utilities = PacketParser.Utilities;
+
 namespace TimeAttendanceUI.Salary.Shift
 {
     public partial class FrmShiftCodeingList : FormCustom.FrmExtList
@@ -412,7 +414,7 @@ namespace TimeAttendanceUI.Salary.Shift
                         }
                         break;
                     case TypeShiftEnumType.Shenavar:
-                        var frmShiftCodeingShenavar = new FrmShiftCodeingShenavar(this.ContextGuid, new ShiftCodeing());
+                        var frmShiftCodeingShenavar = new FrmShiftCodeing(this.ContextGuid, TypeShiftEnumType.Shenavar);
                         if (frmShiftCodeingShenavar.ShowDialog() == DialogResult.OK)
                         {
                             _listData = null;
@@ -483,7 +485,7 @@ namespace TimeAttendanceUI.Salary.Shift
                         // The Shenavar editor is given the full record loaded by Id rather than
                         // the grid row.
                         var shiftCoding = await ShiftCodeing.GetAsync(ContextGuid, SelectedRow.Id, searchToken);
-                        var frmShiftCodeingShenavar = new FrmShiftCodeingShenavar(ContextGuid, shiftCoding);
+                        var frmShiftCodeingShenavar = new FrmShiftCodeing(ContextGuid, shiftCoding);
                         if (frmShiftCodeingShenavar.ShowDialog() == DialogResult.OK)
                         {
                             _listData = null;

@@ -32,7 +32,7 @@ namespace PacketParser.Connection.LowLevel.Payamak
         /// <summary>
         /// Token comes first here, then the two bounding dates.
         /// </summary>
-        Task<ReturnedSaveFuncInfoWithValue<List<BaseSmsOutBox>>> GetAllAsync(CancellationToken token, DateTime date1, DateTime date2);
+        Task<ReturnedSaveFuncInfoWithValue<List<BaseSmsOutBox>>> GetAllAsync(CancellationToken token, DateTime date1, DateTime date2, bool st = true);
         Task<ReturnedSaveFuncInfoWithValue<List<string>>> GetAllScadulingDateShAsync();
         /// <summary>
         /// Picks an account id on the server; the result is an int id.

@@ -10,7 +10,7 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using FormCustom;
 using PacketParser;
-using PacketParser.Entities.WebErrorLog;
+using PacketParser.Entities;
 using Serilog;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Utility.FarsiMessageBox;
