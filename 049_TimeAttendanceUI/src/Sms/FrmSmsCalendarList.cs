@@ -269,7 +269,7 @@ namespace TimeAttendanceUI.Sms
 
                     // The second button is the default, so pressing Enter at this prompt answers
                     // No.
-                    if (TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox.Show("براي حذف کردن مطمئن هستيد؟", "هشدار", TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox.FMessageBoxButtons.YesNo, TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox.FMessageBoxIcon.Hand, TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox.FMessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.No)
+                    if (TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox.Show("براي حذف کردن مطمئن هستيد؟", "هشدار", TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox.FMessageBoxButtons.YesNo, TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox.FMessageBoxIcon.Error, TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox.FMessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.No)
                     {
                         return;
                     }
