@@ -131,11 +131,11 @@ namespace TimeAttendanceUI.ObsalorRealTime
                  * 
                  *  در این صورت این نام را بگذاریم و پیام را نشان بدهیم تا همین بخش اصلاح شود
                  */
-                if (deviceInfo.DeviceNo != nextRecord.deviceNo)
+                if (deviceInfo.Id != nextRecord.deviceNo)
                 {
                     var fileName = Path.Combine(".", $"ErrorGetDevice{nextRecord.deviceNo}.txt");
                     var fileContent =
-                    $"\r\n------------------------------\r\n deviceNo from device({deviceInfo.DeviceNo})<>{nextRecord.deviceNo}\r\n-------------------\r\n" +
+                    $"\r\n------------------------------\r\n deviceNo from device({deviceInfo.Id})<>{nextRecord.deviceNo}\r\n-------------------\r\n" +
                     $"{nextRecord.ToStringJson()}\r\n" +
                     $" -------------------------\r\n" +
                     $"{deviceInfo.ToStringJson()}";
@@ -159,18 +159,18 @@ namespace TimeAttendanceUI.ObsalorRealTime
 
                 var sum = await LogOnPersonel.SaveTaradodsNewAsync(nextRecord.ContextGuid,
                     nameof(AttendanceRecord) + "." + nameof(SaveLogAsync),
-                    EnSystem.Taradod, sbReport, lstLog, token, deviceInfo);
+                    EnSystem.Attendance, sbReport, lstLog, token, deviceInfo);
                 // Notifications are sent only when at least one log was actually saved. The event
                 // row further down is written whether or not the save succeeded.
                 if (sum.CountSavedLogs > 0)
                 {
-                    var textResultSavedListLogs = $"سریال قفل:{JALLEDEX.LK.GetSerialNumber(MainFormOwner.owner, Package.Taradods).ToString().FixForTelegram()}" +
+                    var textResultSavedListLogs = $"سریال قفل:{JALLEDEX.LK.GetSerialNumber(Package.Hozoor).ToString().FixForTelegram()}" +
                     $" \r\nنسخه نرم افزار: {VersionManagment.AssemblyVersion3Num()}" +
                     $"\r\n  کد شخص: {nextRecord.personNo}\r\n" +
                     $" زمان: {nextRecord.logTime.ToShamsiDateTime()}\r\n" +
                     $" نوع تردد: {nextRecord.ioMode}" +
                     $"\r\n  دستگاه: {deviceInfo.DeviceName.FixForTelegram() ?? " "}";
-                    Utility.MessageBoxShowByNotif(false, NotificationEnum.Taradods, textResultSavedListLogs, "", 3);
+                    Utility.MessageBoxShowByNotif(false, NotificationEnum.ReceiveTaradodd, textResultSavedListLogs, "", 3);
                     // Each device type gets its own marker in the monitoring message. NP395 also
                     // sends the punch through the regular punch message channel.
                     switch (nextRecord.deviceType)
@@ -189,7 +189,7 @@ namespace TimeAttendanceUI.ObsalorRealTime
                             WebTelegramMessage.GetAttendanceRealTimeMonitoring_bot().Sent2web($"📣3️⃣9️⃣5️⃣ {nextRecord.deviceType}\r\n" +
                                 $"{DateTime.Now}\r\n" +
                                 $" taradod is=>\r\n {textResultSavedListLogs}");
-                            Utility.SendTelegramMessageTaradods(textResultSavedListLogs, JALLEDEX.LK.GetSerialNumber(MainFormOwner.owner, Package.Taradods));
+                            Utility.SendTelegramMessageTaradods(textResultSavedListLogs, JALLEDEX.LK.GetSerialNumber(Package.Hozoor));
                             break;
 
                         default:

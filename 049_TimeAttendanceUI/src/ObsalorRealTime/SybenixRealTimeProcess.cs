@@ -123,7 +123,7 @@ namespace TimeAttendanceUI.ObsalorRealTime
 
         public static void AxRealSvrOcxTcp1_OnReceiveGLogText(object sender, _DRealSvrOcxTcpEvents_OnReceiveGLogTextEvent e)
         {
-            Utility.MessageBoxShowByNotif(true, NotificationEnum.Taradods,
+            Utility.MessageBoxShowByNotif(true, NotificationEnum.ReceiveTaradodd,
                 "تردد دریافت شده از سمت دستگاه ، پردازش نشد" + e.astrLogText);
         }
 
