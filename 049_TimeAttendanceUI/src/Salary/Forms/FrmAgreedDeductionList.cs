@@ -12,6 +12,7 @@ using FormCustom.Cache;
 using PacketParser;
 using PacketParser.Entities;
 using Serilog;
+using TimeAttendanceDAL;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Settings;
@@ -246,7 +247,7 @@ namespace TimeAttendanceUI.Salary.Forms
                 DGrid.Focus();
                 // The default button is No, so pressing Enter does not delete.
                 if (FMessageBox.Show(PacketParser.Utilities.GetTranslate("[آیا مطمئن هستید که حذف شود؟]"), PacketParser.Utilities.GetTranslate("[هشدار]"),
-                    FMessageBox.FMessageBoxButtons.YesNo, FMessageBox.FMessageBoxIcon.Warning,
+                    FMessageBox.FMessageBoxButtons.YesNo, FMessageBox.FMessageBoxIcon.Exclamation,
                     FMessageBox.FMessageBoxDefaultButton.Button2) != DialogResult.Yes)
                     return;
                 await SelectedAgreedDeduction.DeleteAsync();
