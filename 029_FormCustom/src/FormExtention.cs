@@ -22,6 +22,9 @@ namespace FormCustom
 
         protected StatusStrip statusStrip1;
 
+        /// <summary>The inputs a window lets stay empty (049's salary and contract windows add theirs while filling).</summary>
+        protected readonly System.Collections.Generic.List<Control> objsCanEmpty = new System.Collections.Generic.List<Control>();
+
         private readonly bool _trackChanges;
         private readonly bool _isHandleKeyDown;
 

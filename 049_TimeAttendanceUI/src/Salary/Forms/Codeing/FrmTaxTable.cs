@@ -9,6 +9,8 @@ using Serilog;
 using TimeAttendance.ValidatorAttribute.Salary.Codeing;
 using TimeAttendanceDAL.Dal.Salary;
 
+using Utilities = PacketParser.Utilities;
+
 namespace TimeAttendanceUI.Salary.Forms.Codeing
 {
     public partial class FrmTaxTable : FormExtention
