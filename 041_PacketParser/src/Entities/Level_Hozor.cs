@@ -34,5 +34,9 @@ public enum Level_Hozor : short
     demo = 8,
     // The attendance start (046 FrmStart) stops on this one: the licence check gave no answer.
     [PersianName("قفل شناسایی نشد")]
-    NotDetect = 9
+    NotDetect = 9,
+    // The tiers the shift-coding windows (049) keep their advanced options for; no licence answer read here names
+    // them, so those options stay off.
+    ShomareHozor = 10,
+    PersonnelManager = 11
 }

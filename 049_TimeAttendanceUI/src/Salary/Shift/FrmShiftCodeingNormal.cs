@@ -15,6 +15,8 @@ using TimeAttendanceDAL.Dal.DALNENORShift;
 using TimeAttendanceDAL.Dal.Other;
 using TimeAttendanceDAL.Dal.User;
 
+using Utilities = PacketParser.Utilities;
+
 namespace TimeAttendanceUI.Salary.Shift
 {
     public partial class FrmShiftCodeingNormal : FormExtention
