@@ -48,9 +48,9 @@ namespace AxRealSvrOcxTcpLib
 
         public int CloseNetwork(int port) => 1;
 
-        /// <summary>0 when the reply reached the terminal.</summary>
+        /// <summary>0 when the reply reached the terminal (one line of the file).</summary>
         public int SendResponse(string clientIp, int clientPort, string response) =>
-            AttendanceDeviceFile.Write("reply", false, clientIp + ":" + clientPort, response) ? 0 : 1;
+            AttendanceDeviceFile.Write("reply", false, clientIp + ":" + clientPort, response.Replace("\r", "").Replace("\n", "")) ? 0 : 1;
 
         public int SendRtLogResponseV3(string clientIp, int clientPort, string response) =>
             SendResponse(clientIp, clientPort, response);
