@@ -11,25 +11,18 @@ using System.Windows.Forms;
 using EntityCache.Business.Attendance;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Extensions;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Attendance;
 using PacketParser.Attendance.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Json;
 using Serilog;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
-using TimeAttendanceDAL.Dal.DALNENOROverTimeOrShift;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
-using TimeAttendanceDAL.Dal.DALNENORPlanning;
 using TimeAttendanceDAL.Dal.DALNENORShift;
 using TimeAttendanceDAL.Utility;
-using TimeAttendanceDAL.Utitlity;
-using CacheBinding = FormCustom.Cache.CacheBinding;
 using Encoding = System.Text.Encoding;
-using FormatExceptions = FormCustom.Extensions.FormatExceptions;
 
 namespace TimeAttendanceUI.AttPersonLeave;
 #pragma warning disable CP040
