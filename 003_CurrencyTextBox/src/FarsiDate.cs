@@ -30,7 +30,12 @@ namespace FormCustom.CurrencyTextBox
             // The settings window's fiscal-year dates; like Model1 it shows no tooltip.
             YearMonthDay = 10,
             // The phone book's dates (032 UCPhoneBook); like Model1 it shows no tooltip.
-            NonSeparatorLeadingZero = 11
+            NonSeparatorLeadingZero = 11,
+            // The time-attendance windows' date boxes (049: club contracts, contract copy, holidays); like Model1
+            // they show no tooltip.
+            DateAndDayOfWeek = 12,
+            SixDigit = 13,
+            Date = 14
         }
 
         /// <summary>

@@ -46,6 +46,13 @@ namespace FormCustom.Cache
             ContextGuid = contextGuid;
         }
 
+        /// <summary>
+        /// The time-attendance windows (049) open with startLog false: no user log is written for the opening.
+        /// </summary>
+        public CacheBaseForm(string contextGuid, bool startLog) : this(contextGuid)
+        {
+        }
+
         /// <summary>The settings of a context; a context not yet loaded gets the default settings.</summary>
         public static AccGlobalSettings GetSetting(string contextGuid)
         {

@@ -7,22 +7,17 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using ErsiFade;
 using FormCustom;
 using FormCustom.Waiting;
 using Microsoft.EntityFrameworkCore.Query.Internal;
 using PacketParser;
 using PacketParser.Entities;
 using TimeAttendanceDAL.Connection;
-using TimeAttendanceDAL.Dal.Archive;
 using TimeAttendanceDAL.Dal.Other;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceDAL.Utility.FarsiMessageBox;
-using TimeAttendanceDevices.Devices;
 using Serilog;
-using TimeAttendanceDAL.Dal.Employe;
-using TimeAttendanceDAL.Dal.Message;
 namespace TimeAttendanceUI.Forms.Bimeh
 {
     public partial class FrmCompanyMain : FrmExtList

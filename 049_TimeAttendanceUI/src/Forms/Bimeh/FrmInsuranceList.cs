@@ -5,7 +5,6 @@ using PacketParser.Assistance.MultiLingual;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.Code;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -4,8 +4,6 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Entities.Enums;
-using TimeAttendanceDAL.Dal.Dalnenor;
 using TimeAttendanceDAL.Dal.DALNENORClub;
 using FormCustom;
 

@@ -1,4 +1,3 @@
-using JallaLio.Persistence.SqlServer.WorkSpaces.Hrm.Data.Selector.TimeAttendance.Device;
 using BehComponents;
 using FormCustom;
 using FormCustom.Forms;
@@ -18,10 +17,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using TimeAttendanceDAL.DataBase;
-using TimeAttendanceDAL.Dal.Access;
 using TimeAttendanceDAL.Dal.Device;
-using TimeAttendanceDAL.Dal.LogData;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceDevices.DALNENOREbio;

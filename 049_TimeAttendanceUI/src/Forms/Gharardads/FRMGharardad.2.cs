@@ -5,7 +5,7 @@ using PacketParser.Attendance.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,10 +16,8 @@ using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.DALNENORShift;
 using TimeAttendanceDAL.Dal.User;
-using TimeAttendanceUI.Forms.Employees;
 using TimeAttendanceUI.Validators;
 using FormCustom;
-using TimeAttendanceDAL.Dal.Attendance;
 
 namespace TimeAttendanceUI.Forms.Gharardads;
 public partial class FrmGharardad : FormExtention

@@ -1,7 +1,5 @@
 using DevComponents.DotNetBar;
-using FarsiLibrary.TimeLibrary;
 using FormCustom;
-using FormCustom.AdvancedDataGridView;
 using FormCustom.Cache;
 using FormCustom.CurrencyTextBox;
 using PacketParser;
@@ -15,20 +13,13 @@ using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using TimeAttendanceDAL.Base;
 using TimeAttendanceDAL.Dal;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.User;
-using TimeAttendanceDAL.Entity.HRM;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Utility.FarsiMessageBox;
 using TimeAttendancePrint;
-using TimeAttendanceUI.Classes;
 using TimeAttendanceUI.Forms.Gharardads;
-using TimeAttendanceUI.Forms.Posts;
-using TimeAttendanceUI.Forms._Customs;
-using TimeAttendanceUI.Models;
-using TimeAttendanceUI.UserControlCustom;
 using static TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox;
 
 namespace TimeAttendanceUI.Forms.Gharardads;

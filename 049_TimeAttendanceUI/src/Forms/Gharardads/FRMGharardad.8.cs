@@ -4,8 +4,7 @@ using FormCustom;
 using FormCustom.CurrencyTextBox;
 using PacketParser;
 using PacketParser.Attendance.Entities;
-using PacketParser.Attendance.Enums;
-using PacketParser.Calendar;
+using static PacketParser.Calendar;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
 using System;
@@ -14,14 +13,8 @@ using System.Drawing.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using TimeAttendanceDAL.Dal.DALNENORAttendance;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
-using TimeAttendanceDAL.Dal.Persons;
-using TimeAttendanceDAL.Dal.Punishments;
-using TimeAttendanceDAL.DAO;
-using TimeAttendanceUI.Classes.Utilities;
 using TimeAttendanceUI.Forms.Person;
-using TimeAttendanceUI.Functions;
 
 namespace TimeAttendanceUI.Forms.Gharardads
 {

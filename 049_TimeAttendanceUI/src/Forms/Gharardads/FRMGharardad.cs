@@ -1,14 +1,9 @@
 using JallaLio;
 using FormCustom;
 using FormCustom.CurrencyTextBox;
-using FormCustom.Language;
 using FormCustom.Waiting;
-using FormCustom.WinForms;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Enums;
-using PacketParser.Helper;
-using PacketParser.ModelView;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -20,16 +15,14 @@ using System.Windows.Forms;
 using TimeAttendanceDAL.Dal;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
-using TimeAttendanceDAL.Dal.DALNENORTimeTeble;
 using TimeAttendanceDAL.Dal.Other;
 using TimeAttendanceDAL.Dal.User;
-using TimeAttendanceUI.Forms.Base;
-using TimeAttendanceUI.Forms.Gharardads.Base;
 using DotNetBar = DevComponents.DotNetBar;
 using CheckBoxX = DevComponents.DotNetBar.Controls.CheckBoxX;
 
 namespace TimeAttendanceUI.Forms.Gharardads
 {
+    using Person = TimeAttendanceDAL.Dal.DALNENORPerson.Person;
     public partial class FrmGharardad : FormCustom.FormExtention
     {
         #region Fields

@@ -273,7 +273,7 @@ namespace TimeAttendanceUI.Forms.Gharardads
             {
                 // Translates the bracketed title text once the form loads, and drops the
                 // designer's trailing asterisk.
-                frm_Text = Utilities.GetTranslate(frm_Text);
+                frm_Text = PacketParser.Utilities.GetTranslate(frm_Text);
                 Text = frm_Text;
             }
             catch (Exception ex)

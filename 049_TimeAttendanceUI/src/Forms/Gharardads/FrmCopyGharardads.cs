@@ -5,15 +5,13 @@ using TimeAttendanceUI.Properties;
 using TimeAttendanceDevices;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
-using TimeAttendanceDAL.Dal.Person;
 using TimeAttendanceDAL.Settings;
 using PacketParser.Entities;
-using PacketParser.Utilities;
+using static PacketParser.Utilities;
 using System.Linq;
 using TimeAttendanceDAL.Dal.Salary;
 using System.Threading;
 using System.Threading.Tasks;
-using TimeAttendanceUI.Forms.BaseForms;
 using FormCustom.Waiting;
 using Serilog;
 

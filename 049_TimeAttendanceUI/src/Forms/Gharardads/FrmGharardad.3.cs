@@ -13,7 +13,6 @@ using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceUI.Forms.Bimeh;
 using TimeAttendanceUI.Forms.Gharardads;
-using TimeAttendanceUI.Forms.Person.Bank;
 using TimeAttendanceUI.Forms.Person.KhedmatPlace;
 using TimeAttendanceUI.Forms.Person.Khedmat;
 using TimeAttendanceUI.Forms.Person.Part;

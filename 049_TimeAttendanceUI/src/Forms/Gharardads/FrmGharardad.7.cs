@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using TimeAttendanceDAL.Models;
-using TimeAttendanceDAL.Tools;
-using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
-using TimeAttendanceUI.Classes;
 using FormCustom;
 
 namespace TimeAttendanceUI.Forms.Gharardads

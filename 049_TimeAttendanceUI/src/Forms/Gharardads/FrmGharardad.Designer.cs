@@ -1,15 +1,11 @@
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using DevComponents.DotNetBar.Rendering;
 using FormCustom;
-using _00_Classes._030_Gharardad;
-using TimeAttendanceUI.Forms.Settings.Shifts;
 using Microsoft.EntityFrameworkCore.Metadata.Internal;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 using static DevComponents.DotNetBar.Rendering.ColorFunctions;
-using TimeAttendanceUI.SharedForms;
 
 namespace TimeAttendanceUI.Forms.Gharardads
 {

@@ -22,10 +22,12 @@ using TimeAttendanceDAL.Dal.User;
 using FarsiMessageBox = TimeAttendanceDAL.Utility.FarsiMessageBox;
 using TimeAttendancePrint.UI;
 using TimeAttendanceUI.Forms.Reports;
-using static PacketParser.Entities.Attendance;
+using PacketParser.Entities.Attendance;
 
 namespace TimeAttendanceUI.Forms.Gharardads
 {
+    using Checkout = TimeAttendanceDAL.Dal.DALNENORCheckout.Checkout;
+    using Person = TimeAttendanceDAL.Dal.DALNENORPerson.Person;
     public partial class FrmGharardadList : FormCustom.BaseForm
     {
         private Checkout _checkout;

@@ -10,17 +10,14 @@ using FormCustom.Forms;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Entities;
-using PayamakUi.Report;
-using TimeAttendance.WrappedSdkBiome160;
 using TimeAttendanceDAL.Dal.Device;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
-using TimeAttendanceDAL.Dal.GharardadPershenel;
-using TimeAttendanceDAL.Dal.Timming;
 using TimeAttendanceDAL.Dal.User;
 using Serilog;
 
 namespace TimeAttendanceUI.Forms.HardwareCode
 {
+    using Person = TimeAttendanceDAL.Dal.DALNENORPerson.Person;
     /// <summary>
     /// فرم بارگذاری، نمایش و جستجو در لیست کدهای سخت افزاری (کارت ها)
     /// </summary>

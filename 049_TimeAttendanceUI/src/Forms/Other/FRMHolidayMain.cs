@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using FormCustom;
 using PacketParser.Entities;
 using TimeAttendanceDAL.Dal.Other;
-using TimeAttendanceDAL.Dal.Stated;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceUI.UC.Base;

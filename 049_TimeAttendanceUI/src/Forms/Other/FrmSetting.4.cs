@@ -1,18 +1,11 @@
 using BehComponents;
-using CheetahUpdater;
 using DevComponents.DotNetBar;
 using FormCustom;
-using ScrollControls;
 using System;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using TimeAttendanceBLL.Services;
-using TimeAttendanceDAL.Services;
-using TimeAttendanceDevices.Services;
-using TimeAttendanceDevices.Vendors.StandardDevice;
-using TimeAttendancePrint.Services;
 using TimeAttendanceUI.Forms.User;
 using TimeAttendanceUI.Properties;
 using RptA = TimeAttendanceDAL.Models.ReportArchive;

@@ -5,14 +5,8 @@ using System.Windows.Forms;
 using TimeAttendanceUI;
 using DevComponents.DotNetBar;
 using FormCustom;
-using FormCustom.BaseClass;
 using JallaLio;
-using TimeAttendanceDAL.Model;
-using TimeAttendanceUI.Classes;
-using TimeAttendanceUI.Forms.Base;
-using TimeAttendanceUI.Forms.Employment;
 using static TimeAttendanceUI.Forms.Employment.FrmStaffRequest;
-using TimeAttendanceUI.Reports;
 using static TimeAttendanceUI.Reports.clsAutomaticStaffReport;
 namespace TimeAttendanceUI.Forms.Other
 {

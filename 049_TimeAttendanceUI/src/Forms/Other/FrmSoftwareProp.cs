@@ -8,8 +8,6 @@ using FormCustom.Forms;
 using PacketParser.Entities;
 using Serilog;
 using TimeAttendanceDAL.Utility;
-using TimeAttendanceDAL.Utility.Cls;
-using TimeAttendanceDAL.Utility.Settings;
 
 namespace TimeAttendanceUI.Forms.Other
 {

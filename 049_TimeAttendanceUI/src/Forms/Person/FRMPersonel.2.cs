@@ -22,12 +22,10 @@ using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceDAL.Utility.FarsiMessageBox;
-using TimeAttendanceDAL.Utility.Hardware;
 using TimeAttendanceUI.Departments;
 using TimeAttendanceUI.Forms.HardwareCode;
 using TimeAttendanceUI.Forms.Person.Eisar;
 using TimeAttendanceUI.Forms.Person.Group;
-using TimeAttendanceUI.Forms.Person.Title;
 using TimeAttendanceUI.Properties;
 
 namespace TimeAttendanceUI.Forms.Person

@@ -1,13 +1,7 @@
 using BehComponents;
-using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
-using EntityCacheStandard;
-using FormCustom.PersianDate;
 using Microsoft.Extensions.Configuration.Json;
-using PacketParser.Attendance.DataService;
-using PacketParser.Attendance.Dto;
 using PacketParser.Attendance.Entities;
-using PacketParser.Shared.Helpers.AppConfig;
 using SBXPCSampleCSharp;
 using System;
 using System.CodeDom;
@@ -22,27 +16,11 @@ using Device = TimeAttendanceDAL.Dal.Device.Device;
 using Form = System.Windows.Forms.Form;
 using Microsoft.AspNetCore.SignalR.Client;
 
-using TimeAttendanceUI.ClientConnection;
 
-using TimeAttendance.Core.Messages;
-using TimeAttendance.Core.Messages.CommandParams.Web.MachineLog;
-using TimeAttendance.Core.Messages.EventsParams.Backup.Dtos;
 
-using TimeAttendanceUI.Infra.ClientConnection;
 using TimeAttendanceUI.Forms.Person;
-using PacketParser.Entities.AuthenticationClasses;
 using PacketParser.Entities;
-using TimeAttendanceUI.Infra.Services.Api;
-using TimeAttendance.Core.Messages.CommandParams.Server.Authentication;
-using PacketParser.Entities.AuthenticationClasses.Session;
-using PacketParser.Entities.JWTClasss;
-using TimeAttendanceUI.Module.Person.Scheduling;
 using TimeAttendanceUI.Forms.HardwareCode;
-using TimeAttendanceUI.Module.Person.Services;
-using PacketParser.Attendance.DataService.CommandParams;
-using PacketParser.Attendance.Implentation;
-using Microsoft.Extensions.DependencyModel.Resolution;
-using PersianTools.Core;
 
 namespace TimeAttendanceUI.Forms.Person
 {

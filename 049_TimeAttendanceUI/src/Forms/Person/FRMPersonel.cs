@@ -4,7 +4,6 @@ using FormCustom.Forms;
 using FormCustom.CurrencyTextBox;
 using FormCustom.Waiting;
 using PacketParser.Attendance.Entities;
-using PacketParser.Attendance.Settings;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -16,17 +15,10 @@ using System.Threading.Tasks;
 using ExcelDataReader;
 using PacketParser.Entities;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
-using TimeAttendanceDAL.Hubs;
-using TimeAttendanceDAL.Hubs.DataTransferObject;
-using TimeAttendanceDAL.Services;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDevices;
-using TimeAttendanceUI.Forms.Person.FormShift;
-using TimeAttendanceDAL.Dal.Tools;
 using dicService = TimeAttendanceDevices.DicService;
 using TimeAttendanceDAL.Dal.Device;
-using TimeAttendanceDAL.Dal.Settings;
-using TimeAttendanceDAL.Dal.FS;
 using PacketParser;
 
 

@@ -247,8 +247,8 @@ namespace TimeAttendanceUI.Forms.Reports
         {
             try
             {
-                trFrmGetDecisionStr1 = Utilities.GetTranslate(trFrmGetDecisionStr1);
-                trFrmGetDecisionStr2 = Utilities.GetTranslate(trFrmGetDecisionStr2);
+                trFrmGetDecisionStr1 = PacketParser.Utilities.GetTranslate(trFrmGetDecisionStr1);
+                trFrmGetDecisionStr2 = PacketParser.Utilities.GetTranslate(trFrmGetDecisionStr2);
             }
             catch (Exception ex)
             {

@@ -18,8 +18,6 @@ using TimeAttendanceDAL.View.Taradod;
 using static PacketParser.Time;
 using static PacketParser.Calendar;
 using PacketParser.Attendance.Entities;
-using PacketParser.Attendance.Entities.Results.RptManageTaradod;
-using PacketParser.Attendance.Entities.Results;
 using TimeAttendanceDAL.Dal.Reports;
 using FormCustom.Cache;
 

@@ -4,20 +4,15 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using EntityCacheStandard.Cache;
 using FormCustom;
 using PacketParser.Attendance.Entities;
-using PayamakUi.Forms.Helper;
 using Serilog;
 using TimeAttendanceDAL;
 using TimeAttendanceDAL.Dal;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
-using TimeAttendanceDAL.Dal.KhoroojTardod;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendancePrint;
-using TimeAttendanceUI.Classes;
-using TimeAttendanceUI.Forms.Public;
 
 namespace TimeAttendanceUI.Forms.Reports
 {

@@ -18,8 +18,6 @@ using TimeAttendanceDAL.Dal.DALNENORShift;
 using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Dal.User;
-using TimeAttendanceDAL.Dal.WebService;
-using TimeAttendanceDAL.GlobalVariables.Globals;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.View.Taradod;
 using TimeAttendancePrint.UI;
@@ -28,8 +26,6 @@ using PacketParser;
 using PacketParser.Attendance;
 using PacketParser.Attendance.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.Attendance.WebService;
-using PacketParser.Entities.WebServices.WebService.Collection;
 using Serilog;
 
 namespace TimeAttendanceUI.Forms.Reports

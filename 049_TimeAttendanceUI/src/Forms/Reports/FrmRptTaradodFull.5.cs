@@ -1,7 +1,5 @@
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Extensions;
-using FormCustom.Services;
 using PacketParser;
 using PacketParser.Attendance;
 using PacketParser.Entities;
@@ -24,7 +22,6 @@ using TimeAttendanceDAL.Utility.FarsiMessageBox;
 using TimeAttendanceDAL.View.Taradod;
 using TimeAttendanceDevices;
 using TimeAttendanceUI.Forms.Gharardads;
-using TimeAttendanceUI.Forms.Hozor;
 using TimeAttendanceUI.Forms.Person;
 using TimeAttendanceUI.Forms.Taradod;
 using TimeAttendanceUI.Salary.Shift;

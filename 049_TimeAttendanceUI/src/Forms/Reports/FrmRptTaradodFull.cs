@@ -1,6 +1,4 @@
 #region
-using BehComponents.Extentions;
-using BehComponents.Functions;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -9,32 +7,16 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using EntityCacheStandard;
 using FormCustom;
 using PacketParser;
 using PacketParser.Attendance.Entities;
-using PacketParser.Attendance.Entities.GharardadNew;
-using PacketParser.Attendance.Entities.LogOn;
-using PacketParser.Attendance.Entities.Report.Taradod;
-using PacketParser.Enums;
-using PacketParser.Enums.Taradod;
 using Serilog;
-using SharedClasses;
-using SharedClasses.Hubs;
-using SharedClasses.Protocol;
 using TimeAttendanceDAL;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.Taradod;
-using TimeAttendanceDAL.Dal.TaradodDefinations;
-using TimeAttendanceDAL.EndPointClient;
-using TimeAttendanceDAL.Hub.Clients;
-using TimeAttendanceDAL.PersonelStatus;
-using TimeAttendanceDAL.PersonelStatus.DTO;
 using TimeAttendanceDAL.View.Taradod;
 using TimeAttendanceDevices;
-using TimeAttendanceUI.Tables.ShiftPerson;
-using TSalaryLite.Utils;
 #endregion
 
 

@@ -13,7 +13,7 @@ using PacketParser;
 using PacketParser.Attendance;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.WebErrorLog;
+using static PacketParser.Entities.WebErrorLog;
 using PacketParser.EventArgs.Attendance;
 using Serilog;
 using TimeAttendanceDAL.Dal.DALNENORPerson;

@@ -14,8 +14,6 @@ using PacketParser.EventArgs.Attendance;
 using Serilog;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDevices;
-using TimeAttendanceDevices.Interface.ZKTime.Net.Structs;
-using TimeAttendanceUI.Forms.Show;
 using TimeAttendanceUI.Forms.Taradod;
 
 namespace TimeAttendanceUI.Forms.Reports

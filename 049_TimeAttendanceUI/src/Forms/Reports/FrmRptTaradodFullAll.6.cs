@@ -3,26 +3,17 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using DevComponents.DotNetBar.SuperGrid;
-using PayamakUi.Messaging.Sms;
 using TimeAttendance.ValidatorAttribute;
 using TimeAttendanceDAL.Dal;
 using TimeAttendanceDAL.Dal.Device;
-using TimeAttendanceDAL.Dal.DALNENOR_User.Person.Taradod;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.Taradod;
-using TimeAttendanceDAL.Dal.User.LogUsers;
-using TimeAttendanceDAL.Dal.WorkingTime;
-using TimeAttendanceDAL.DataAccess;
-using TimeAttendanceDAL.Model;
+using static TimeAttendanceDAL.Dal.User.LogUsers;
 using TimeAttendanceDAL.View.Taradod;
-using TimeAttendanceUI.Statics;
-using TimeAttendanceUI.Statics.Functions;
 using FormCustom;
 using PacketParser.Attendance.Entities;
 using DevComponents.DotNetBar;
-using TimeAttendanceUI.Forms.UserCodeInfo.Taradod;
 
 namespace TimeAttendanceUI.Forms.Reports
 {

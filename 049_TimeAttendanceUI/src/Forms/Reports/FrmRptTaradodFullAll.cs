@@ -20,9 +20,6 @@ using TimeAttendanceDAL.Dal;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Utility.FarsiMessageBox;
-using PacketParser.Forms;
-using TimeAttendanceUI.Forms.Positions;
-using TimeAttendanceUI.Forms.RequesetVacation;
 
 
 namespace TimeAttendanceUI.Forms.Reports

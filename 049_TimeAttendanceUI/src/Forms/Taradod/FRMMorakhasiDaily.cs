@@ -5,7 +5,6 @@ using FormCustom;
 using FormCustom.Cache;
 using FormCustom.CurrencyTextBox;
 using FormCustom.Forms;
-using FormCustom.Forms.ReportManager;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Attendance;
@@ -31,6 +30,7 @@ using Process = EntityCache.Process.Process;
 
 namespace TimeAttendanceUI.Forms.Taradod
 {
+    using Person = TimeAttendanceDAL.Dal.DALNENORPerson.Person;
     public class FrmMorakhasiDaily : BaseForm
     {
         Morakhasidaily _clsMorakhasidaily = null;

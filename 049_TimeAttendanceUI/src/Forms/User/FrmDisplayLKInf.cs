@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using WeltaTix.TextResourceManagement;
+using static WeltaTix.TextResourceManagement;
 using PacketParser.BusinessLayer;
 using TimeAttendanceDAL;
 using TimeAttendanceDAL.Utility;

@@ -12,11 +12,9 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Tables;
 using Serilog;
 using PacketParser.Entities;
 using FormCustom.Waiting;
-using TimeAttendanceDAL.Dal.Base;
 
 
 namespace TimeAttendanceUI.Forms.User

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using FormCustom;
-using FormCustom.Localization;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Entities;

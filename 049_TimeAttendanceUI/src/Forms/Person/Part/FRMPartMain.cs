@@ -1,5 +1,5 @@
 using FormCustom;
-using FormCustom.Utilities;
+using static FormCustom.Utilities;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Entities;
