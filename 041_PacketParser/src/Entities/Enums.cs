@@ -826,7 +826,11 @@ namespace PacketParser.Entities
         terminal,
         wordpress,
         xPexAccounting,
-        xPexAccounting_2
+        xPexAccounting_2,
+        // The time-attendance desktop (046, 049) names its source so.
+        [PersianName("حضور و غیاب")]
+        [TelegramName("🕰🕰#TimeAttendance🕰🕰")]
+        Hozor = TimeAttendance
     }
     public enum EnumConnectionType : short
     {
@@ -1827,6 +1831,8 @@ namespace PacketParser.Entities
         activation = 297,
         // The pay slips' insurance list checks (063 View/Salary/Insurance).
         Salary = 298,
+        // The time-attendance Ebio client's errors (063 EbioClient): the user interface.
+        UI = UserInterface,
     }
     public enum EnDataType : short
     {
