@@ -15,7 +15,7 @@ namespace TimeAttendanceUI.Validators
         /// <returns>اگر خطا وجود نداشته باشد مقدار یس و در موارد دیگر عدد نو یا نتیجه فرم نمایش خطا
         /// بازگشت داده می شود
         /// </returns>
-        public static DialogResult Validtor(string contextGuid,ReturnedSaveFuncInfo pObj, bool isShowMessage)
+        public static DialogResult Validtor(string contextGuid,ReturnedSaveFuncInfo pObj, bool isShowMessage = true)
         {
             try
             {

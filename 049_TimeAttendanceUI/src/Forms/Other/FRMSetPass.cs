@@ -5,6 +5,7 @@ using FormCustom;
 using FormCustom.Forms;
 using PacketParser.Entities;
 using TimeAttendanceDAL.Utility;
+using TimeAttendanceDAL.Utility.Settings;
 
 namespace TimeAttendanceUI.Forms.Other
 {

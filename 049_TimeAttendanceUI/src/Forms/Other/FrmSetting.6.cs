@@ -20,6 +20,7 @@ using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Utility;
+using TimeAttendanceDAL.Utility.Settings;
 using TimeAttendance.ValidatorAttribute.Payamak;
 using EntityCache.Business;
 using TimeAttendanceUI.Forms.Service;

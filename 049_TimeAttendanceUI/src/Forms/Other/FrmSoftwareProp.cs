@@ -8,6 +8,7 @@ using FormCustom.Forms;
 using PacketParser.Entities;
 using Serilog;
 using TimeAttendanceDAL.Utility;
+using TimeAttendanceDAL.Utility.Settings;
 
 namespace TimeAttendanceUI.Forms.Other
 {
