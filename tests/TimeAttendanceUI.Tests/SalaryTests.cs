@@ -10,6 +10,9 @@ using TimeAttendanceUI.ObsalorRealTime;
 using TimeAttendanceUI.Salary.Shift;
 using Xunit;
 
+// The windows of these tests are made on the test threads; Mono's drawing crashes when two threads make them at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace TimeAttendanceUI.Tests
 {
     /// <summary>
