@@ -11,6 +11,9 @@ namespace TimeAttendanceDAL.Settings
         public float CoefficientInsuranceEmployer { get; set; }
         public float CoefficientInsuranceUnemployment { get; set; }
         public decimal DailyWage { get; set; }
+
+        /// <summary>The hour's price multiplier of overtime (the settings window keeps it at (100 + ZaribEzafeDay) / 100).</summary>
+        public decimal OvertimeCoefficient { get; set; }
     }
 
     public partial class TimeAttendanceSettings

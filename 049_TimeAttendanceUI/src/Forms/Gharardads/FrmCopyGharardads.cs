@@ -7,6 +7,7 @@ using TimeAttendanceDAL.Utility;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Settings;
 using PacketParser.Entities;
+using PacketParser;
 using static PacketParser.Utilities;
 using System.Linq;
 using TimeAttendanceDAL.Dal.Salary;
