@@ -35,7 +35,9 @@ namespace FormCustom.CurrencyTextBox
             // they show no tooltip.
             DateAndDayOfWeek = 12,
             SixDigit = 13,
-            Date = 14
+            Date = 14,
+            // The shift windows' start and end dates (049 FrmCrtShiftShenavar); like Model1 it shows no tooltip.
+            Month = 15
         }
 
         /// <summary>
