@@ -23,11 +23,14 @@ namespace BridaDor
                 .Build();
             var ip = IPAddress.Parse(config["Server:Ip"] ?? "127.0.0.1");
             int port = int.Parse(config["Server:Port"] ?? "7600");
+            WebHesabDAL.ClsConnection.ConnectionString = config["WebHesabDAL:ConnectionString"];
 
             var stopped = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stopped.TrySetResult(true); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => stopped.TrySetResult(true);
 
+            // BridaDor's Initializer: the messages between servers (once a process).
+            Initializer.Initialize();
             using (var server = Start(ip, port, config["Server:ContextGuid"]))
             {
                 Log.Information("Main server listening on {Ip}:{Port}", ip, port);
@@ -52,25 +55,25 @@ namespace BridaDor
         }
 
         /// <summary>
-        /// The data layer the handlers read (Initializer.Dal). Of BridaDor's classes that implement its interfaces
-        /// over SQL Server only the packet log is built and made here; the others wait (README, "Left out"), so
-        /// their places are empty and the handlers take the code's own paths for a missing data class.
+        /// The data layer the handlers read (Initializer.Dal): BridaDor's classes that implement its interfaces over
+        /// SQL Server and are built; the places of those that wait (README, "Left out") are empty, and the handlers
+        /// take the code's own paths for a missing data class.
         /// </summary>
         private static Server.Core.AggregateDal DataLayer() => new Server.Core.AggregateDal(
-                cus: null, cusGroup: null, cusTitle: null, depot: null, hesabtree: null, order: null, pardakht: null,
-                reception: null, product: null, productGroup: null, productVahed: null, userAcc: null, sync: null,
-                settings: null, contactUs: null, delivery: null, news: null, hyperLink: null, gps: null, user: null,
+                cus: bussiness.CLSCus.CusInstance, cusGroup: bussiness.CLSCusGroup.CusGroupInstance, cusTitle: bussiness.CLSCusTitle.CusTitleInstance, depot: bussiness.ClsDepot.DepotInstance, hesabtree: null, order: null, pardakht: null,
+                reception: null, product: null, productGroup: bussiness.ClsPrdGroup.PrdGroupInstance, productVahed: bussiness.CLSPrdVahed.PrdVahedInstance, userAcc: null, sync: null,
+                settings: bussiness.CLSSettings.SettingInstance, contactUs: bussiness.CLSContactUs.ContactUsInstance, delivery: bussiness.ClsDelivery.DeliveryInstance, news: bussiness.CLSNews.NewsInstance, hyperLink: bussiness.CLSHyperLink.HyperLinkInstance, gps: null, user: null,
                 department: null, userInformation: null, errorLogSum: null, fileInfo: null, signalRLogger: null,
-                applicationSetting: null, bufferPackets: null, ticket: null, ticketDet: null, ticketPart: null,
-                desc: null, visit: null, serverLog: null, wooPendingRequest: null, aghsatShakhsi: null,
-                aghsatAshkhas: null, clientLoginHistory: null, dalViewCheckM: null, dalViewCheckSh: null,
-                dalTafsilGroup: null, callingLog: null, dalDeliveryPartitioned: null,
+                applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: Assistance.ClsBufferPacket.BufferPacketInstance, ticket: null, ticketDet: null, ticketPart: null,
+                desc: null, visit: null, serverLog: null, wooPendingRequest: bussiness.CLSWooPendingRequest.WooPendingRequestInstance, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
+                aghsatAshkhas: bussiness.CLSAghsatAshkhas.AghsatAshkhasInstance, clientLoginHistory: bussiness.ClsClientLoginHistory.ClientLoginHistoryInstance, dalViewCheckM: bussiness.CLSViewCheckM.ViewCheckMInstance, dalViewCheckSh: bussiness.CLSViewCheckSh.ViewCheckShInstance,
+                dalTafsilGroup: bussiness.CLSTafsilGroup.TafsilLevelInstance, callingLog: bussiness.CLSCallingLog.CallingLogInstance, dalDeliveryPartitioned: bussiness.ClsDeliveryPartitioned.DeliveryInstance,
                 dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: null,
-                entitiesDeliveryStatus: null, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
+                entitiesDeliveryStatus: bussiness.CLSEntitiesDeliveryStatus.EntitiesDeliveryStatusInstance, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
                 attendaceLogOnPersoneRepository: null, attendanceDeviceInfoRepository: null, lastPriceRepository: null,
-                kol: null, moein: null, tafsil: null, userLog: null, sanad: null, prdAnbargardani: null,
+                kol: bussiness.ClsKol.KolInstance, moein: bussiness.ClsMoein.MoeinInstance, tafsil: bussiness.ClsTafsil.TafsilInstance, userLog: bussiness.ClsUserLog.Instance, sanad: null, prdAnbargardani: null,
                 depEnteghal: null, lkInfo: null, chequeMOperation: null, chequeShOperation: null, serial: null,
-                introductionMethod: null, dalSyncEntity: null, wooMapping: null, account: null, role: null, note: null,
+                introductionMethod: null, dalSyncEntity: null, wooMapping: bussiness.CLSWooMapping.WooMappingInstance, account: null, role: null, note: null,
                 taxSrvice: null, attPersonLeave: null, coupon: null, message: null, messageSession: null,
                 webDepartmentEntitySummery: null, taxerror: null, sms_WhiteList: null, talaVaArz: null,
                 attDepartment: null, tax: null, talaVaArzDetail: null, link: null, sms: null, personReport: null,

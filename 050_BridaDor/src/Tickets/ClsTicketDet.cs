@@ -3,8 +3,6 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using Server.Core;
 using Server.Core.Connection;
-using Server.Core.DataBase;
-using Server.Core.DataBase.DataBaseConst;
 using Server.Core.Ticket;
 using System;
 using System.Collections.Generic;
@@ -505,5 +503,13 @@ namespace BridaDor.Tickets
                 { }
             }
         }
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<List<WebTicketDet>> global::Server.Core.Ticket.IDalTicketDet.GetAllAsync(System.Guid ticketGuid) => Task.FromResult<List<WebTicketDet>>(GetAll(ticketGuid));
+        Task<List<short>> global::Server.Core.Ticket.IDalTicketDet.GetPartitionsAsync(short depId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, cancellationToken));
+        Task<List<WebTicketDet>> global::Server.Core.Ticket.IDalTicketDet.GetallFromClients_ListForServerAsync(IClsConnectionData connection) => Task.FromResult<List<WebTicketDet>>(GetallFromClients_ListForServer(connection));
+        Task<WebTicketDet> global::Server.Core.Ticket.IDalTicketDet.LoadDataAsync(System.Guid guid) => Task.FromResult<WebTicketDet>(LoadData(guid));
+        // The interface names the ticket's target as EnTargetType; this class reads it as TicketTargetEnum (both short).
+        Task<List<WebTicketDet>> global::Server.Core.Ticket.IDalTicketDet.GetAllAsync(EnTargetType ticketTarget, Server.Core.Connection.IClsConnectionData connection, short partition) =>
+            Task.FromResult(GetAll((TicketTargetEnum)ticketTarget, connection, partition));
     }
 }

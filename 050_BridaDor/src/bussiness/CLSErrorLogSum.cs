@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.SqlClient; 
 using System.Linq;
 using PacketParser;
-using ZendeVoDAL;
 using System.Text; 
 using System.Xml.Serialization;
 using Newtonsoft.Json; 
@@ -104,7 +103,7 @@ namespace BridaDor.bussiness
                 { 
                     var ret = new List<CLSErrorLogSum>();
 
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         SqlCommand cmd = new SqlCommand("[sp_Web_ErrorLogSum_SelectNotReported]", cn);
                         cmd.CommandType = CommandType.StoredProcedure;
@@ -139,7 +138,7 @@ namespace BridaDor.bussiness
                 {
                     var ret = new List<CLSErrorLogSum>();
 
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         SqlCommand cmd = new SqlCommand("[sp_Web_ErrorLogSum_Select]", cn);
                         cmd.CommandType = CommandType.StoredProcedure;
@@ -247,7 +246,7 @@ namespace BridaDor.bussiness
                 {
                     #region LoadData
 
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         SqlCommand cmd = new SqlCommand("[sp_Web_ErrorLogSum_SelectRow]", cn);
                         cmd.CommandType = CommandType.StoredProcedure;
@@ -301,14 +300,14 @@ namespace BridaDor.bussiness
 
                     // All hosts are picked using the first error's department, so the batch is
                     // expected to share one DepId.
-                    var guids = ServerHub.Connection.ConnectionManager.GetGuids(errors.FirstOrDefault().DepId);
+                    var guids = Server.Core.Connection.ConnectionManager.Instance.GetGuids(errors.FirstOrDefault().DepId);
                     if (guids == null)
                         return;
                     foreach (var guid in guids)
                     {
                         if (guid == null)
                             continue;
-                        var connection = ServerHub.Connection.ConnectionManager.GetConnection(guid);
+                        var connection = Server.Core.Connection.ConnectionManager.Instance.GetConnection(guid);
                         if (connection == null)
                             continue;
                         // Only connections whose source is Host get the summary packet, sent at
@@ -382,7 +381,7 @@ namespace BridaDor.bussiness
                         version <= Utilities.VersionStringToLong("6.4.5"))
                         return false;
 
-                    if (Source == ENSource.Mobile_App &&
+                    if (Source == ENSource.MobileApp &&
                         version <= Utilities.VersionStringToLong("30078"))
                         return false;
 
@@ -789,7 +788,7 @@ namespace BridaDor.bussiness
 
                 try
                 {
-                    using (SqlConnection cn = new SqlConnection(ZendeVoDAL.ClsConnection.ConnectionString))
+                    using (SqlConnection cn = new SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
                     {
                         SqlCommand cmd = new SqlCommand("[sp_Web_ErrorLog_LastErrorsReport]", cn);
                         line = 3;

@@ -5,7 +5,7 @@ using PacketParser;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
 using System.Data.SqlClient;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using WebHesabDAL;
 using Server.Core;
 using System.Linq;
@@ -512,9 +512,7 @@ namespace BridaDor.bussiness
             using (var monitor = new JaegerMonitor("SendNotification"))
                 try
                 {
-                    // The dictionary is refreshed before any client is contacted.
-                    ClsProductVahed.UpdateDictionary(DepartmentId);
-                    var lstConnections = ServerHub.Connection.ConnectionManager.GetConnectionsData(DepartmentId);
+                    var lstConnections = Server.Core.Connection.ConnectionManager.Instance.GetConnectionsData(DepartmentId);
                     if (lstConnections != null && lstConnections.Count > 0)
                         foreach (var item in lstConnections)
                             if (item != null)
@@ -543,7 +541,7 @@ namespace BridaDor.bussiness
         /// <summary>
         /// Explicit interface implementation that forwards to the public GetAll.
         /// </summary>
-        List<WebPrdVahed> Server.Core.IDalProductVahed.GetAll(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
+        async Task<List<WebPrdVahed>> Server.Core.IDalProductVahed.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAll(DepId, Modified, cancellationToken);
         public WebPrdVahed Get(short depId, Guid guid)
             => LoadData(depId, guid);
 
@@ -570,8 +568,6 @@ namespace BridaDor.bussiness
                             ret.Add(await SaveAsync(cn, DepId, hashid, source, item, token));
                         }
                         cn.Close();
-                        // The dictionary is refreshed once after the whole batch, not per item.
-                        ClsProductVahed.UpdateDictionary(DepId);
                     }
                     return ret;
                 }
@@ -582,6 +578,43 @@ namespace BridaDor.bussiness
                 catch (Exception ex)
                 {
                     WebErrorLog.ErrorLogInstance.StartLog(ex, "SaveAsync(short DepId, int hashid, ENSource source, List<WebPrdVahed> lst, CancellationToken token)");
+                    throw;
+                }
+            }
+        }
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<WebPrdVahed> global::Server.Core.IDalProductVahed.GetAsync(short depId, Guid guid) => Task.FromResult<WebPrdVahed>(Get(depId, guid));
+
+        /// <summary>
+        /// The department's unit whose name is the given (second unit) name, read like GetAllAsync above;
+        /// null when no unit has it.
+        /// </summary>
+        public async Task<WebPrdVahed> GetAsync(short depId, string vahed2Name)
+        {
+            using (var monitor = new JaegerMonitor("GetAsync"))
+            {
+                try
+                {
+                    WebPrdVahed retData = null;
+                    using (SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString))
+                    using (SqlCommand cmd = new SqlCommand("select top 1 * from [Web_Prdvahed] where DepID=@DepID and name=@Name", cn))
+                    {
+                        cmd.CommandType = CommandType.Text;
+                        cmd.Parameters.AddWithValue("@DepID", depId);
+                        cmd.Parameters.AddWithValue("@Name", vahed2Name ?? "");
+                        await cn.OpenAsync();
+                        using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
+                        {
+                            if (await dr.ReadAsync()) retData = LoadData(dr);
+                            dr.Close();
+                            cn.Close();
+                            return retData;
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(ex);
                     throw;
                 }
             }

@@ -6,12 +6,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using WebErrorLog = PacketParser.Entities.WebErrorLog;
 using WebHesabDAL;
 using WebReception = PacketParser.Entities.WebReception;
 using WebDelivery = PacketParser.Entities.WebDelivery;
-using ServerHub.Connection;
+using Server.Core.Connection;
 
 namespace BridaDor.bussiness
 {
@@ -251,7 +251,6 @@ namespace BridaDor.bussiness
             }
             finally
             {
-                ServerHub.Dal.ClsReception.ReceptionInstance.UpdateDictionary(depId);
                 if (cn != null)
                     cn.Dispose();
             }
@@ -583,12 +582,11 @@ namespace BridaDor.bussiness
             using var monitor = new JaegerMonitor();
             try
             {
-                ServerHub.Dal.ClsReception.ReceptionInstance.UpdateDictionary(depId);
                 var res = await GetAllAsync(depId, ReadStatus.NotRead, true, 100, default);
                 List<WebReception> receptionList = res?.ToList();
 
                 var deliveryList = ClsDelivery.DeliveryInstance.GetAll(depId, DateTime.Now.AddHours(-1));
-                ClsConnectionData cn = ConnectionManager.GetAccountingConnection(depId);
+                ClsConnectionData cn = ConnectionManager.Instance.GetAccountingConnection(depId);
 
 
                 cn?.SendPacketAsync(WebReception.GenerateSaveRequest(receptionList));
@@ -640,5 +638,8 @@ namespace BridaDor.bussiness
         }
 
         #endregion
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<WebReception> global::Server.Core.IDalReception.LoadDataAsync(short DepId, int Id) => Task.FromResult<WebReception>(LoadData(DepId, Id));
+        async Task<ReturnedSaveFuncInfo> global::Server.Core.IDalReception.SaveAsync(short depId, int depUserId, long hashId, ENSource _source, WebReception item) => await SaveAsync(depId, depUserId, hashId, _source, item);
     }
 }

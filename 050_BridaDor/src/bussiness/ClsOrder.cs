@@ -3,7 +3,7 @@ using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using ServerHub.Dal;
+using Server.Core.Connection.Dal;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -322,9 +322,6 @@ namespace BridaDor.bussiness
 				finally
 				{
 					semaphore.Release();
-					// The dictionary refresh runs after the lock is released, on success and on
-					// failure alike.
-					global::ServerHub.Dal.ClsOrder.UpdateDictionary(depId);
 				}
 				return ret;
 			}
@@ -556,7 +553,7 @@ namespace BridaDor.bussiness
 				catch (Exception ex) { WebErrorLog.ErrorLogInstance.StartLog(ex); return 0; }
 			}
 		}
-		ReturnedSaveFuncInfo IDalOrder.SaveTemp(ConnectionData connection, Guid CustGuid, WebOrder Item)
+		async Task<ReturnedSaveFuncInfo> IDalOrder.SaveTempAsync(ConnectionData connection, Guid CustGuid, WebOrder Item)
 		{
 			return SaveTemp(connection.DepId, CustGuid, Item);
 		}
@@ -831,5 +828,7 @@ namespace BridaDor.bussiness
 		/// </summary>
 		public static ClsOrder OrderInstance => NestedOrder.OrderInstance;
 		class NestedOrder { static internal readonly ClsOrder OrderInstance = new ClsOrder(); }
+		// The interface's members in the form it names them (async), over the class's own members above.
+		Task<WebOrder> global::Server.Core.IDalOrder.GetTempAsync(short depId, Guid orderGuid) => Task.FromResult<WebOrder>(GetTemp(depId, orderGuid));
 	}
 }

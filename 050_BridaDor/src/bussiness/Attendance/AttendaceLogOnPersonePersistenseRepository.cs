@@ -1,7 +1,6 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Utilities;
 using Server.Core.Attendance;
 using System;
 using System.Collections.Generic;
@@ -555,5 +554,8 @@ namespace BridaDor.bussiness.Attendance
         {
             internal static readonly AttendaceLogOnPersonePersistenseRepository AttendaceLogOnPersoneInstance = new AttendaceLogOnPersonePersistenseRepository();
         }
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<List<WebAttendanceLogOnPerson>> global::Server.Core.Attendance.IAttendaceLogOnPersonRepository.GetAllAsync(short DepId, long HashId, short Partition, System.Threading.CancellationToken cancellationToken) => Task.FromResult<List<WebAttendanceLogOnPerson>>(GetAll(DepId, HashId, Partition, cancellationToken));
+        Task<List<int>> global::Server.Core.Attendance.IAttendaceLogOnPersonRepository.GetPartitionsAsync(short DepId, long hashId, System.Threading.CancellationToken cancellationToken) => Task.FromResult<List<int>>(GetPartitions(DepId, hashId, cancellationToken));
     }
 }
