@@ -827,6 +827,18 @@ namespace PacketParser.Entities
         wordpress,
         xPexAccounting,
         xPexAccounting_2,
+        // Sources the main server's business classes (050 BridaDor) name: a save sent as a client's command,
+        // rows the server itself sends, and the host program.
+        ClientCommand,
+        FromServer,
+        Host,
+        // The C# clients, whose saved rows the account classes mark SendOk (050 CLSMoein).
+        Cs,
+        // The sources whose saves the contact, unit and account classes (050) tell apart.
+        POSService,
+        me,
+        AddHesabClient,
+        FromService,
         // The time-attendance desktop (046, 049) names its source so.
         [PersianName("حضور و غیاب")]
         [TelegramName("🕰🕰#TimeAttendance🕰🕰")]
@@ -1431,7 +1443,15 @@ namespace PacketParser.Entities
         offers_property_listing,
         offers_type,
         order_type,
-        rent_type
+        rent_type,
+        // Parts the main server's business classes (050 BridaDor) record delivery rows under.
+        UserGroup,
+        Detail,
+        WebKol,
+        TafsilLevel,
+        TickCts,
+        part3,
+        WebCallingLog
     }
 
     public enum EnServerMessageInstruction

@@ -1,5 +1,6 @@
 using PacketParser.Entities;
 using PacketParser.EventArgs;
+using Server.Core.Connection;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -348,5 +349,8 @@ namespace BridaDor.Tickets
             internal static readonly ClsTicketPart TicketPartInstance = new ClsTicketPart();
 
         }
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<IEnumerable<WebTicketPart>> global::Server.Core.Ticket.IDalTicketPart.GetAllAsync(IClsConnectionData connection, short partition) => Task.FromResult<IEnumerable<WebTicketPart>>(GetAll(connection, partition));
+        Task<WebTicketPart> global::Server.Core.Ticket.IDalTicketPart.LoadDataAsync(System.Guid guid) => Task.FromResult<WebTicketPart>(LoadData(guid));
     }
 }

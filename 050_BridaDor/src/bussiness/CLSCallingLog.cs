@@ -3,8 +3,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Collections.Generic;
 using System.Linq;
-using EntityCacheStandard;
-using ServerHubStandard;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Data.SqlTypes;
@@ -98,9 +96,9 @@ namespace BridaDor.bussiness
         /// state. It never throws: a failure that outlasts all retries comes back as a response
         /// with SaveResultStatus false.
         /// </summary>
-        private  static async Task<EventArgs.SaveResponse> SaveAsync(WebCallingLog item, SqlConnection cn, short DepId, long hashId,ENSource source, short tryCount = 10)
+        private  static async Task<PacketParser.EventArgs.SaveResponse> SaveAsync(WebCallingLog item, SqlConnection cn, short DepId, long hashId,ENSource source, short tryCount = 10)
         {
-            EventArgs.SaveResponse ret =new EventArgs.SaveResponse();
+            PacketParser.EventArgs.SaveResponse ret =new PacketParser.EventArgs.SaveResponse();
             using (JaegerMonitor monitor=new JaegerMonitor("Save_itemCn"))
             {
                 try
@@ -202,11 +200,11 @@ namespace BridaDor.bussiness
         /// Saves a batch one item at a time over a single shared connection. The result list
         /// follows the input order, one response per non-null item.
         /// </summary>
-        public async  Task<IEnumerable<EventArgs.SaveResponse>> SaveAsync(short DepId, long hashId, IEnumerable<WebCallingLog> lst, ENSource Source, CancellationToken token)
+        public async  Task<IEnumerable<PacketParser.EventArgs.SaveResponse>> SaveAsync(short DepId, long hashId, IEnumerable<WebCallingLog> lst, ENSource Source, CancellationToken token)
         {
             using (JaegerMonitor monitor=new JaegerMonitor())
             {
-                List<EventArgs.SaveResponse> ret = new List<EventArgs.SaveResponse>();
+                List<PacketParser.EventArgs.SaveResponse> ret = new List<PacketParser.EventArgs.SaveResponse>();
             
                 try
             {
@@ -680,6 +678,14 @@ namespace BridaDor.bussiness
             }
         }
         #endregion
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetAllAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetAll(DepId, cancellationToken));
+        Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetAllAsync(short DepId, DateTime Modified, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetAll(DepId, Modified, cancellationToken));
+        Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetAll(DepId, HashId, Partition, cancellationToken));
+        Task<WebCallingLog> global::Server.Core.IDalCallingLog.GetAsync(Guid guid) => Task.FromResult<WebCallingLog>(Get(guid));
+        Task<WebCallingLog?> global::Server.Core.IDalCallingLog.GetAsync(Guid guid, short depId) => Task.FromResult<WebCallingLog?>(Get(guid, depId));
+        Task<IEnumerable<short>> global::Server.Core.IDalCallingLog.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<short>>(GetPartitions(DepId, hashId, cancellationToken));
+        Task<IEnumerable<WebCallingLog>> global::Server.Core.IDalCallingLog.GetallFromClients_ListForServerAsync(short DepId, CancellationToken cancellationToken) => Task.FromResult<IEnumerable<WebCallingLog>>(GetallFromClients_ListForServer(DepId, cancellationToken));
     }
 
 }

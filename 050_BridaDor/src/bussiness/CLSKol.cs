@@ -566,9 +566,7 @@ namespace BridaDor.bussiness
                         Name = item.Name,
                         ServerStatus = (ServerStatusForClient)0,
                         Status = item.Status,
-                        System = item.System,
-                        WebHesabGroup = null,
-                        WebHesabType = null
+                        System = item.System
                     };
 
                     var saveResponse = await SaveAsync(depid, hashId, source, new List<WebKol>() { tempKol }, token);
@@ -589,6 +587,8 @@ namespace BridaDor.bussiness
             }
         }
         #endregion
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<List<short>> global::Server.Core.IDalKol.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, hashId, cancellationToken));
     }
 
 }

@@ -8,7 +8,6 @@ using PacketParser.Entities;
 using PacketParser;
 using PacketParser.EventArgs;
 using PacketParser.Assistance;
-using PacketParser.DataLayer;
 using System.Threading;
 using baseDALLayer = WebHesabDAL;
 using Json = PacketParser.Json;
@@ -650,5 +649,7 @@ namespace BridaDor.bussiness
 
 	    #endregion
 	    
+		// The interface's members in the form it names them (async), over the class's own members above.
+		Task<List<short>> global::Server.Core.IDalMoein.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(DepId, hashId, cancellationToken));
 	}
 }

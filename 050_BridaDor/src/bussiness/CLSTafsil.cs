@@ -51,7 +51,7 @@ namespace BridaDor.bussiness
                         {
                             // `SerializedData` is saved without `GardeshHesab`, so it is taken
                             // from its own column when the caller asks for it.
-                            if (tmp.GardeshHesab == null && loadGardeshHesab && dr["GardeshHesab"] != DBNull.Value) tmp.GardeshHesab = ((byte[])dr["GardeshHesab"])?.ToList();
+                            if (tmp.GardeshHesab == null && loadGardeshHesab && dr["GardeshHesab"] != DBNull.Value) tmp.GardeshHesab = (byte[])dr["GardeshHesab"];
                             return tmp;
                         }
                     }
@@ -83,7 +83,7 @@ namespace BridaDor.bussiness
                         ret.ServerStatus = (ServerStatusForClient)dr["ServerStatus"].ToString().ParseToShort(0);
                     // `GardeshHesab` is loaded only when asked for, since callers may not need it.
                     if (loadGardeshHesab)
-                        if (dr["GardeshHesab"] != DBNull.Value) ret.GardeshHesab = ((byte[])dr["GardeshHesab"])?.ToList();
+                        if (dr["GardeshHesab"] != DBNull.Value) ret.GardeshHesab = (byte[])dr["GardeshHesab"];
                     if (dr["HID"] != DBNull.Value) ret.HID = (int)dr["HID"];
                     if (dr["HTreeID"] != DBNull.Value) ret.HTreeID = (int)dr["HTreeID"];
                     if (dr["DeliveryDate"] != DBNull.Value) ret.DeliveryDate = (DateTime?)dr["DeliveryDate"];
@@ -506,6 +506,46 @@ namespace BridaDor.bussiness
                 catch (System.Exception x)
                 {
                     WebErrorLog.ErrorLogInstance.StartLog(x, "");
+                    return null;
+                }
+            }
+        }
+        // The interface's members in the form it names them (async), over the class's own members above.
+        async Task<WebTafsil> global::Server.Core.IDalTafsil.GetAsync(Guid guid, short depId, bool loadGardeshHesab, CancellationToken token) => await GetAsync(guid, depId, loadGardeshHesab);
+        Task<List<short>> global::Server.Core.IDalTafsil.GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(depId, hashId, cancellationToken));
+
+        /// <summary>
+        /// The account of this guid in every department that holds it, read like GetAsync above but from the
+        /// table itself, with no department filter. The result is null on cancellation or on error.
+        /// </summary>
+        public async Task<List<WebTafsil>> GetTafsilFromAllDepartments(Guid guid, CancellationToken token)
+        {
+            using (var monitor = new JaegerMonitor())
+            {
+                try
+                {
+                    List<WebTafsil> list = new List<WebTafsil>();
+                    using (var cn =
+                    new System.Data.SqlClient.SqlConnection(WebHesabDAL.ClsConnection.ConnectionString))
+                    using (var cmd = new System.Data.SqlClient.SqlCommand("SELECT * FROM [dbo].[Web_Tafsil] WHERE Guid=@Guid", cn))
+                    {
+                        cmd.Parameters.AddWithValue("@Guid", guid);
+                        await cn.OpenAsync(token);
+                        using (var dr = await cmd.ExecuteReaderAsync(token))
+                        {
+                            while (await dr.ReadAsync(token))
+                            {
+                                var temp = LoadData(dr, false);
+                                if (temp != null) list.Add(temp);
+                            }
+                            cn.Close();
+                            return list;
+                        }
+                    }
+                }
+                catch (System.Exception x)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(x, $"GetTafsilFromAllDepartments guid:{guid}");
                     return null;
                 }
             }

@@ -13,11 +13,7 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using Server.Core;
 using WebHesabDAL;
-using WebHesabDAL.bussiness;
-using WebHesabDAL.Network;
 using Utilities = PacketParser.Utilities;
-using WebHesabDAL.Dal;
-using WebHesabDAL.Entities;
 
 namespace BridaDor.bussiness
 {
@@ -258,9 +254,6 @@ namespace BridaDor.bussiness
                         }
 
                         cn.Close();
-                        // The dictionary is refreshed only after every delivery in the batch has
-                        // been written without an exception.
-                        ServerHub.Dal.ClsDelivery.UpdateDictionary(e.Connection);
                 }
             }
             catch (OperationCanceledException) { throw; }
@@ -376,5 +369,8 @@ namespace BridaDor.bussiness
         {
             internal static readonly ClsDeliveryPartitioned DeliveryInstance = new ClsDeliveryPartitioned();
         }
+        // The interface's members in the form it names them (async), over the class's own members above.
+        Task<List<WebDelivery>> global::Server.Core.IDalDeliveryPartitioned.GetDeliveryByGuidSAsync(short DepId, List<Guid> list, CancellationToken cancellationToken) => Task.FromResult<List<WebDelivery>>(GetDeliveryByGuidS(DepId, list, cancellationToken));
+        Task<List<short>> global::Server.Core.IDalDeliveryPartitioned.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<short>>(GetPartitions(DepId, hashId, cancellationToken));
     }
 }
