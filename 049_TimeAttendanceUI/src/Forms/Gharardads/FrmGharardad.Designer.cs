@@ -5,7 +5,6 @@ using Microsoft.EntityFrameworkCore.Metadata.Internal;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using static DevComponents.DotNetBar.Rendering.ColorFunctions;
 
 namespace TimeAttendanceUI.Forms.Gharardads
 {
