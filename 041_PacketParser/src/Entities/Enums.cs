@@ -838,7 +838,11 @@ namespace PacketParser.Entities
         POSService,
         me,
         AddHesabClient,
-        FromService
+        FromService,
+        // The time-attendance desktop (046, 049) names its source so.
+        [PersianName("حضور و غیاب")]
+        [TelegramName("🕰🕰#TimeAttendance🕰🕰")]
+        Hozor = TimeAttendance
     }
     public enum EnumConnectionType : short
     {

@@ -31,5 +31,12 @@ public enum Level_Hozor : short
     // Names the desktop licence checks (028 JALLEDEX) use: the states without a code.
     NotActive = 6,
     Restricted = 7,
-    demo = 8
+    demo = 8,
+    // The attendance start (046 FrmStart) stops on this one: the licence check gave no answer.
+    [PersianName("قفل شناسایی نشد")]
+    NotDetect = 9,
+    // The tiers the shift-coding windows (049) keep their advanced options for; no licence answer read here names
+    // them, so those options stay off.
+    ShomareHozor = 10,
+    PersonnelManager = 11
 }
