@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.WebErrorLog;
 using Serilog;
 using Stimulsoft.Report;
 
@@ -36,9 +35,9 @@ namespace TimeAttendancePrint.SetSTI
             _printShowType = printShowType;
             // The parent folder is created before the subfolder so that both levels exist before
             // any file is written into them.
-            ReportPath.CreatePath(ReportPath.ReportPath);
-            ReportPath.CreatePath(ReportPath.ReportPath + @"\" + FolderName);
-            string path = ReportPath.ReportPath + @"\" + FolderName + @"\" + _printShowType.GetAttReportFileName() + ".mrt";
+            ReportPath.CreatePath(ReportPath.ReportPath_Renamed);
+            ReportPath.CreatePath(ReportPath.ReportPath_Renamed + @"\" + FolderName);
+            string path = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\" + _printShowType.GetAttReportFileName() + ".mrt";
 
 
             // The A5 name comes from the A4 name: trailing '4' characters are removed and "5" is
@@ -46,7 +45,7 @@ namespace TimeAttendancePrint.SetSTI
             // appended.
             if (paper == Print.EnPrinterType.AllA5Printers)
             {
-                path = ReportPath.ReportPath + @"\" + FolderName + @"\" + _printShowType.GetAttReportFileName().TrimEnd('4') + "5.mrt";
+                path = ReportPath.ReportPath_Renamed + @"\" + FolderName + @"\" + _printShowType.GetAttReportFileName().TrimEnd('4') + "5.mrt";
             }
 
             // An existing file is never overwritten, so any user edits to a layout are kept;

@@ -1,9 +1,8 @@
 using System;
 using System.Windows.Forms;
 using FormCustom.Cache;
-using PacketParser.Entities.WebErrorLog;
+using PacketParser.Entities;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Viewer;
 
 namespace TimeAttendancePrint.UI
 {

@@ -23,6 +23,10 @@ namespace TimeAttendanceDAL.View.Shift
         public PackageEnumType PackageType { get; set; }
         public short Periodic { get; set; }
 
+        /// <summary>The package's first and last day, as calendar dates ("1403/01/15"); the package check orders them.</summary>
+        public string DateStartSh { get; set; } = "";
+        public string DateFinishSh { get; set; } = "";
+
         /// <summary>The shift of that id; a blank one (ShiftId 0) when there is none.</summary>
         public static async Task<ShiftViewModel> GetAsync(string contextGuid, short shiftId, CancellationToken token = default)
         {
