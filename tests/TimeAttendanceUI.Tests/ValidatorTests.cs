@@ -270,6 +270,16 @@ namespace TimeAttendanceUI.Tests
         }
 
         [Fact]
+        public void PackageStartsOnOrBeforeItsEnd()
+        {
+            const string msg = "تاریخ شروع از تاریخ خاتمه بزرگتر است.";
+            ReturnedSaveFuncInfo Check(string start, string finish) => new TimeAttendance.ValidatorAttribute.Package.PackageValidator(
+                new TimeAttendanceDAL.View.Shift.ShiftViewModel(NoContext) { DateStartSh = start, DateFinishSh = finish }).Validate();
+            Refuses(Check("1403/02/01", "1403/01/31"), msg);
+            Takes(Check("1403/01/31", "1403/01/31"), msg);
+        }
+
+        [Fact]
         public void LeaveNeedsAKindAPersonAndADayThatHasWork()
         {
             ReturnedSaveFuncInfo Check(short type, int person, StatuseTaradodEnumType status) =>
