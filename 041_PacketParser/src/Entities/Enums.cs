@@ -1855,6 +1855,8 @@ namespace PacketParser.Entities
         UI = UserInterface,
         // The time-attendance fiscal-year window (046 FrmMaliYearsMain): a year's database does not answer.
         DAL = 299,
+        // The time-attendance desktop's Ebio real-time reader (049 EbioRealTimeProcess) saves its punches as this system.
+        WebAdmin = 300,
     }
     public enum EnDataType : short
     {

@@ -17,7 +17,7 @@ using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Utility;
 using Serilog;
 using TimeAttendanceDevices;
-using PacketParser.Main; 
+
 
 namespace TimeAttendanceUI.EbioRealTime
 {

@@ -36,6 +36,7 @@ namespace TimeAttendanceDAL.Dal.Device
             if (device == null) return;
             Id = device.Id; Guid = device.Guid; DeviceName = device.DeviceName; Desc = device.Desc; SerialNumberStr = device.SerialNumberStr;
             TcpPort = device.TcpPort; Status = device.Status; Ip = device.Ip; CommunicationPass = device.CommunicationPass; Model = device.Model;
+            DeviceNo = device.DeviceNo;
         }
 
         /// <summary>Every device, in the order of their numbers.</summary>
@@ -58,7 +59,8 @@ namespace TimeAttendanceDAL.Dal.Device
                     Status = dr["Status"] is bool status && status,
                     Ip = dr["Ip"] is DBNull ? null : dr["Ip"].ToString(),
                     CommunicationPass = dr["CommunicationPass"] is DBNull ? null : dr["CommunicationPass"].ToString(),
-                    Model = dr["Model"] is DBNull ? default : (PacketParser.Entities.Attendance.DeviceModelEnumType)(short)dr["Model"]
+                    Model = dr["Model"] is DBNull ? default : (PacketParser.Entities.Attendance.DeviceModelEnumType)(short)dr["Model"],
+                    DeviceNo = dr["DeviceNo"] is DBNull ? default : Convert.ToInt16(dr["DeviceNo"])
                 });
             return ret;
         }
