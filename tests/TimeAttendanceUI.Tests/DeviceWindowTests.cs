@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Drawing;
 using System.Threading;
+using System.Windows.Forms;
 using TimeAttendanceDAL.Dal.Device;
 using TimeAttendanceUI.EbioRealTime;
+using TimeAttendanceUI.Forms.Device;
 using Xunit;
 
 namespace TimeAttendanceUI.Tests
@@ -51,6 +54,21 @@ namespace TimeAttendanceUI.Tests
                 Assert.DoesNotContain(File.ReadAllLines(_file), l => l.StartsWith("reply;"));
             }
             finally { EbioRealTimeProcess.Stop(ports); }
+        }
+
+        /// <summary>The system-notice list opens from FrmMain's menu with its grid and its select button; with no SQL
+        /// Server its load takes the error path and the list stays empty, the window open.</summary>
+        [Fact]
+        public void NoticeListOpensWithItsGridAndStaysEmptyWithoutItsDatabase()
+        {
+            using var frm = new FrmEventNotifyList(Guid.NewGuid().ToString(), true, new Font("Tahoma", 8F));
+            frm.Show();
+            for (var i = 0; i < 30; i++) { Application.DoEvents(); Thread.Sleep(100); }
+            var grid = frm.Controls.Find("DGrid", true).OfType<DataGridView>().Single();
+            Assert.True(frm.Visible);
+            Assert.Equal(0, grid.Rows.Count);
+            Assert.True(frm.Controls.Find("BtnSelect", true).Single().Visible);
+            frm.Close();
         }
     }
 }
