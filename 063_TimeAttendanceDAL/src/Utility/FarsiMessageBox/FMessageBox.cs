@@ -34,7 +34,11 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
             /// <summary>
             /// Selects no picture and plays no sound.
             /// </summary>
-            None
+            None,
+            /// <summary>
+            /// The callers' name for Exclamation, as in MessageBoxIcon.
+            /// </summary>
+            Warning = Exclamation
         }
 
         public enum FMessageBoxDefaultButton

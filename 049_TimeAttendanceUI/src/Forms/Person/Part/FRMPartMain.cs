@@ -325,7 +325,7 @@ namespace TimeAttendanceUI.Forms.Person.Part
 
                 FRMPart shom821 = new FRMPart(ContextGuid);
 
-                var result = await shom821.ShowAsync(parentForm: this);
+                var result = await shom821.ShowAsync(this);
                 if (result == DialogResult.OK)
                 {
                     // Refreshes only after OK; Search filters the cached list and does not reload
@@ -354,7 +354,7 @@ namespace TimeAttendanceUI.Forms.Person.Part
                 }
 
                 FRMPart shomeGroup = new FRMPart(ContextGuid, SelectedRow);
-                var result = await shomeGroup.ShowAsync(parentForm: this);
+                var result = await shomeGroup.ShowAsync(this);
                 if (result == DialogResult.OK)
                 {
                     Search();
@@ -381,7 +381,7 @@ namespace TimeAttendanceUI.Forms.Person.Part
                 }
 
                 // No is the default button, so pressing Enter does not delete.
-                if (FMessageBox.Show(message: PacketParser.Utilities.GetTranslate(keyStr: "[برای حذف کردن مطمئن هستید؟]"), PacketParser.Utilities.GetTranslate(keyStr: "[هشدار]"), FMessageBox.FMessageBoxButtons.YesNo, FMessageBox.FMessageBoxIcon.Warning,
+                if (FMessageBox.Show(PacketParser.Utilities.GetTranslate(keyStr: "[برای حذف کردن مطمئن هستید؟]"), PacketParser.Utilities.GetTranslate(keyStr: "[هشدار]"), FMessageBox.FMessageBoxButtons.YesNo, FMessageBox.FMessageBoxIcon.Warning,
                         FMessageBox.FMessageBoxDefaultButton.Button2) == DialogResult.No)
                 {
                     return;
