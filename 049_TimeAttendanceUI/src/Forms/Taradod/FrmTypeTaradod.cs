@@ -12,8 +12,6 @@ using DevComponents.DotNetBar.Controls;
 using TimeAttendanceDAL;
 using TimeAttendanceDAL.Dal.Device;
 using ComboBox = DevComponents.DotNetBar.Controls.ComboBoxEx;
-using MessageBoxButtons = PacketParser.Entities.MessageBoxButtons;
-using MessageBoxIcon = PacketParser.Entities.MessageBoxIcon;
 
 #endregion using
 
