@@ -205,10 +205,6 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         /// فعالیت
         /// </summary>
         public bool ST { get; set; } = true;
-        /// <summary>
-        /// انتخاب شده
-        /// </summary>
-        public bool Check { get; set; } = false;
     }
 
     /// <summary>
