@@ -20,6 +20,9 @@ namespace JALLEDEX
         public static long GetSerialNumber(Package package)
             => _serials.TryGetValue(package, out var serial) ? serial : 0;
 
+        /// <summary>The same serial, read for the window that asks (the attendance program's licence window).</summary>
+        public static long GetSerialNumber(ILkUiFactory form, Package package) => GetSerialNumber(package);
+
         /// <summary>Keeps the serial the dongle gave for the package (0 or less: no dongle).</summary>
         public static ReturnedSaveFuncInfo SetSerialNumber(long value, Package package)
         {

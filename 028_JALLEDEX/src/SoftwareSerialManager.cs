@@ -33,6 +33,11 @@ namespace JALLEDEX
 
         public static ReturnedSaveFuncInfoWithValue<string> GetSoftwareSerial_Hozor() => Get(HozorName);
 
+        /// <summary>The attendance program's serial by the name it is kept under (the licence window asks by VersionHozor).</summary>
+        public static ReturnedSaveFuncInfoWithValue<string> GetSoftwareSerial_Hozor(string version) => Get(version);
+
+        public const string VersionHozor = HozorName;
+
         public static ReturnedSaveFuncInfoWithValue<string> GetSoftwareSerial_Scale() => Get(ScaleName);
 
         /// <summary>Keeps the serial given (a typed or a newly made one) under its name.</summary>

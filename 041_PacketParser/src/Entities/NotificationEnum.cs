@@ -49,6 +49,9 @@ public enum NotificationEnum : short
     [PersianName("اخطار")]
     Exclamtion = 5,
 
+    /// <summary>A warning (the users' list's notice): the exclamation picture.</summary>
+    warning = Exclamtion,
+
     [PersianName("سوال")]
     question = 6,
 

@@ -7,6 +7,7 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using FormCustom;
 using PacketParser.Entities.Attendance;
+using PacketParser.Entities;
 using static PacketParser.Entities.WebErrorLog;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceUI.Properties;
