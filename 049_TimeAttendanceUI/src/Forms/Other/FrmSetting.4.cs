@@ -8,7 +8,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using TimeAttendanceUI.Forms.User;
 using TimeAttendanceUI.Properties;
-using RptA = TimeAttendanceDAL.Models.ReportArchive;
 
 namespace TimeAttendanceUI.Forms.Other
 {

@@ -6,8 +6,6 @@ using TimeAttendanceUI;
 using DevComponents.DotNetBar;
 using FormCustom;
 using JallaLio;
-using static TimeAttendanceUI.Forms.Employment.FrmStaffRequest;
-using static TimeAttendanceUI.Reports.clsAutomaticStaffReport;
 namespace TimeAttendanceUI.Forms.Other
 {
     public partial class FrmSetting : BaseForm
