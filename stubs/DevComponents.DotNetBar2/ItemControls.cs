@@ -128,6 +128,9 @@ namespace DevComponents.DotNetBar.Controls
             }
         }
 
+        /// <summary>Whether an empty CheckValue reads as null (indeterminate); when false it reads as unchecked.</summary>
+        public bool ConsiderEmptyStringAsNull { get; set; } = true;
+
         /// <summary>"Y" when checked, "N" when not (null when indeterminate); setting a value selects its state.</summary>
         [Bindable(true)]
         public object CheckValue
@@ -136,6 +139,7 @@ namespace DevComponents.DotNetBar.Controls
             set
             {
                 string s = value is bool b ? (b ? ValueChecked : ValueUnchecked) : Convert.ToString(value);
+                if (s == "" && !ConsiderEmptyStringAsNull) s = ValueUnchecked;
                 CheckState = string.Equals(s, ValueChecked, StringComparison.OrdinalIgnoreCase) ? CheckState.Checked
                            : string.Equals(s, ValueUnchecked, StringComparison.OrdinalIgnoreCase) ? CheckState.Unchecked
                            : CheckState.Indeterminate;

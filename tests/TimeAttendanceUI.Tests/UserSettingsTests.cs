@@ -1,8 +1,10 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Drawing;
 using System.Windows.Forms;
 using TimeAttendanceDAL.Dal.User;
+using TimeAttendanceUI.Forms.Other;
 using TimeAttendanceUI.Forms.User;
 using Xunit;
 
@@ -10,7 +12,8 @@ namespace TimeAttendanceUI.Tests
 {
     /// <summary>
     /// The users' access-level window: a click on a group's tick or on one of its switches changes the user's own
-    /// access level, and the group's tick shows whether all, none or some of its switches are on.
+    /// access level, and the group's tick shows whether all, none or some of its switches are on. The settings window:
+    /// its SMS templates' placeholder buttons.
     /// </summary>
     public class UserSettingsTests
     {
@@ -52,5 +55,29 @@ namespace TimeAttendanceUI.Tests
                 Assert.Equal(CheckBoxGridviewEnumType.Indeterminate, groups["checkedMasterDG", row].Value);
             }
         }
+
+        /// <summary>A placeholder button types its placeholder into the SMS template box clicked last, at the caret.</summary>
+        [Fact]
+        public void SettingsPlaceholderButtonsTypeIntoTheTemplateClickedLast()
+        {
+            using (var frm = new FrmSetting("user-settings-tests", SystemFonts.DefaultFont))
+            {
+                frm.Show();
+                Application.DoEvents();
+                var entry = Field<TextBox>(frm, "TxtSmsValedV");
+                var exit = Field<TextBox>(frm, "TxtSmsValedKh");
+                var family = Field<Control>(frm, "BtnPerFamily");
+                entry.Text = "سلام ";
+                entry.SelectionStart = entry.Text.Length;
+                exit.Text = "";
+                Raise(entry, "OnClick");
+                Raise(family, "OnClick");
+                Assert.Equal("سلام <" + family.Text + ">", entry.Text);
+                Assert.Equal("", exit.Text);
+            }
+        }
+
+        private static void Raise(Control control, string method) =>
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
     }
 }

@@ -38,5 +38,8 @@ public enum Level_Hozor : short
     // The tiers the shift-coding windows (049) keep their advanced options for; no licence answer read here names
     // them, so those options stay off.
     ShomareHozor = 10,
-    PersonnelManager = 11
+    PersonnelManager = 11,
+    // The tier the settings window (049 FrmSetting) keeps its hourly-work options for; no licence answer read here
+    // names it, so those options stay off.
+    Level_TakhsisSaatkari = 12
 }

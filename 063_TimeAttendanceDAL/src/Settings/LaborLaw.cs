@@ -14,6 +14,13 @@ namespace TimeAttendanceDAL.Settings
 
         /// <summary>The hour's price multiplier of overtime (the settings window keeps it at (100 + ZaribEzafeDay) / 100).</summary>
         public decimal OvertimeCoefficient { get; set; }
+
+        /// <summary>The monthly legal allowances the settings window keeps and writes to the pay items 1 (housing),
+        /// 2 (spouse), 3 (food voucher) and 7 (marriage).</summary>
+        public decimal HaghMaskan { get; set; }
+        public decimal HaghSpouse { get; set; }
+        public decimal Bon { get; set; }
+        public decimal HaghTahol { get; set; }
     }
 
     public partial class TimeAttendanceSettings

@@ -22,6 +22,9 @@ namespace PayamakUi.Users
 
         public BaseSmsNetAccount SmsAccount { get; private set; }
 
+        /// <summary>The same account, under the name the attendance program's settings and department windows read.</summary>
+        public BaseSmsNetAccount SelectedAcount => SmsAccount;
+
         public FRMAccountMain(string contextGuid) : base(contextGuid)
         {
             DGrid = ListFormParts.NewGrid();

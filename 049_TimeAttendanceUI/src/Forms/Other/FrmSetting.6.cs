@@ -22,6 +22,7 @@ using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceDAL.Utility.Settings;
 using TimeAttendance.ValidatorAttribute.Payamak;
+using EntityCache;
 using EntityCache.Business;
 using TimeAttendanceUI.Forms.Service;
 
@@ -72,9 +73,9 @@ namespace TimeAttendanceUI.Forms.Other
                 // not a whole number in Int16 range, Parse throws and the catch block logs step 1.
                 Utility.SetLanguage((LanguageTypes)Int16.Parse(CmbCalendarType.SelectedValue.ToString()));
                 var language = Utility.GetLanguage();
-                // Only ArabicLatin loads the Arabic text resources. Every other language loads the
+                // Only Arbic loads the Arabic text resources. Every other language loads the
                 // Farsi ones.
-                if (language != LanguageTypes.ArabicLatin)
+                if (language != LanguageTypes.Arbic)
                 {
                     LanguageAndCalendar.Instance.ChangeLanguage(language, WeltaTix.TextResourceManagement.TextLanguageFarsiTimeAttendance, true, ENSource.TimeAttendance);
                 }
@@ -185,13 +186,13 @@ namespace TimeAttendanceUI.Forms.Other
                             globalSetting.Payamak.ServerConnectionString = ucServiceManager1.ConnectionString;
                             serviceSettingsChanged = true;
                         }
-                        new Waiter("ذخیره اطلاعات سرویس پیامک", this, globalSetting.SaveAsync(ContextGuid, dataChanged: true));
+                        new Waiter("ذخیره اطلاعات سرویس پیامک", this, globalSetting.SaveAsync(ContextGuid));
                     }
                     // The SMS service is reinitialized only when its connection data changed. An
                     // unchanged save skips the reconnect.
                     if (serviceSettingsChanged)
                     {
-                        await PayamakServiceContainter.InitializeServiceAsync(ContextGuid, this);
+                        await PayamakServiceContainter.InitializeServiceAsync(ContextGuid);
                         Utility.MessageBoxShowByNotif(false, NotificationEnum.Success, "تنظیمات جدید سرویس پیامک اعمال شد");
                     }
                 }
@@ -460,7 +461,7 @@ namespace TimeAttendanceUI.Forms.Other
                     addError.AddReturnedValue(ReturnedState.Failed, "[کد تفصیل تامین اجتماعی نامعتبر است]");
 
                 step = 91;
-                SetAttSettings.CodeingAccounting.MoeinTaxGov = long.TryParse(VelbeRen.Text, out intData) ? intData : -1;
+                SetAttSettings.CodeingAccounting.MoeinTaxGov = long.TryParse(TxtMoeinTaxGov.Text, out intData) ? intData : -1;
                 if (SetAttSettings.CodeingAccounting.MoeinTaxGov == -1)
                     addError.AddReturnedValue(ReturnedState.Failed, "[کد معین اداره مالیات نامعتبر است]");
 
@@ -531,7 +532,7 @@ namespace TimeAttendanceUI.Forms.Other
                 // validated before saving.
                 if (logData[1] == '1')
                 {
-                    var validationResult = await PayamakValidation.CheckValidationAsync(ContextGuid, SetAttSettings.Payamak);
+                    var validationResult = await PayamakValidation.CheckValidationAsync(ContextGuid, SetAttSettings.Payamak, true);
                     step = 103;
                     // Cancel closes the form and Retry keeps it open for editing. Both return
                     // before the attendance settings are saved. Any other result that is not Yes

@@ -106,7 +106,7 @@ namespace TimeAttendanceUI.Forms.Other
                         if (smsNetAccount.HasError)
                         {
                             Log.Error(smsNetAccount.ErrorMessage);
-                            Log.Error(smsNetAccount.Messages);
+                            Log.Error(smsNetAccount.ToString());
                             Utility.MessageBoxShowByNotif(true,NotificationEnum.Error,smsNetAccount.ErrorMessage);
                         }
                         else
@@ -190,8 +190,8 @@ namespace TimeAttendanceUI.Forms.Other
                     TbxBackupTimeBetween.Value = numericUpDownBackupTimeBetweenValue;
                 }
 
-                CHEnableAutoBackupAllPartions.Checked =Utility.Settings.BackupSetting.EnableAutoBackupAllPartions;
-                TPBackup_DefaultPath.Text = Utility.Settings.BackupSetting.DefaultPath;
+                CHEnableAutoBackupAllPartions.Checked =TimeAttendanceDAL.Utility.Settings.BackupSetting.EnableAutoBackupAllPartions;
+                TPBackup_DefaultPath.Text = TimeAttendanceDAL.Utility.Settings.BackupSetting.DefaultPath;
 
                 CHAutoEzafe.Checked = setting.AutoEzafe;
 
@@ -389,7 +389,7 @@ namespace TimeAttendanceUI.Forms.Other
                 TxtTafsilTaminGov.Text =
                     !codeingAccounting.TafsilTaminGov.HasValue ? "0" : codeingAccounting.TafsilTaminGov.ToString();
 
-                VelbeRen.Text =
+                TxtMoeinTaxGov.Text =
                     !codeingAccounting.MoeinTaxGov.HasValue ? "0" : codeingAccounting.MoeinTaxGov.ToString();
                 TxtTafsilTaxGov.Text =
                     !codeingAccounting.TafsilTaxGov.HasValue ? "0" : codeingAccounting.TafsilTaxGov.ToString();
@@ -463,7 +463,7 @@ namespace TimeAttendanceUI.Forms.Other
                 dictionary.Remove(LanguageTypes.English.ToString());
                 dictionary.Remove(LanguageTypes.Spanish.ToString());
                 dictionary.Remove(LanguageTypes.Turkish.ToString());
-                dictionary.Remove(LanguageTypes.InterNational.ToString());
+                dictionary.Remove("InterNational"); // the Persian name of LanguageTypes.EnterNational, the list's key
 
                 // The binding is set before LoadDataAsync so that SelectedValue can be matched
                 // against Value.
