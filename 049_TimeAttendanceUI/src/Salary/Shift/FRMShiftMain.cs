@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using TimeAttendanceDAL.Dal.DALNENORShift;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceUI.Salary.UC;
+using Utilities = PacketParser.Utilities;
 
 namespace TimeAttendanceUI.Salary.Shift
 {
@@ -30,7 +31,7 @@ namespace TimeAttendanceUI.Salary.Shift
 
         private System.Drawing.Font _font;
 
-        public FrmShiftMain(string contextGuid, System.Drawing.Font font, bool Select) : base(contextGuid)
+        public FrmShiftMain(string contextGuid, System.Drawing.Font font, bool Select = false) : base(contextGuid)
         {
             try
             {
