@@ -37,7 +37,9 @@ namespace FormCustom.CurrencyTextBox
             SixDigit = 13,
             Date = 14,
             // The shift windows' start and end dates (049 FrmCrtShiftShenavar); like Model1 it shows no tooltip.
-            Month = 15
+            Month = 15,
+            // The sport club package's start and end dates (049 FrmPackage); like Model1 it shows no tooltip.
+            DDMMYYYY1 = 16
         }
 
         /// <summary>

@@ -8,6 +8,8 @@ using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Entities.Attendance;
 using PacketParser.Entities;
+using static PacketParser.Entities.WebErrorLog;
+using Utilities = PacketParser.Utilities;
 using Serilog;
 using TimeAttendance.ValidatorAttribute.Package;
 using TimeAttendanceDAL.Dal.DALNENORShift;

@@ -1,4 +1,3 @@
-using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using FormCustom;
 using FormCustom.Cache;

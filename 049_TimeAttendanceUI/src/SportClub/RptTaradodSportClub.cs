@@ -15,8 +15,6 @@ using PacketParser.Entities;
 using Serilog;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
-using TimeAttendanceDAL.Dal.Gharardad;
-using TimeAttendanceDAL.Dal.Shift;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Utility;

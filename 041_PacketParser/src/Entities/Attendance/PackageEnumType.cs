@@ -10,6 +10,12 @@ namespace PacketParser.Entities.Attendance
     {
         Attendance = 0,
         OnMonth = 1,
-        Periodic = 2
+        Periodic = 2,
+
+        /// <summary>List filters of the shift lists (Shifts.SelectAllAsync, ShiftViewModel.SelectAllAsync), never stored:
+        /// the packages of both kinds; every shift; every shift with the contract's "no shift" entry first.</summary>
+        Package = 3,
+        HasShift = 4,
+        GharardadShift = 5
     }
 }

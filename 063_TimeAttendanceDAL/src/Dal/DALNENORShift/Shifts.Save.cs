@@ -57,11 +57,12 @@ namespace TimeAttendanceDAL.Dal.DALNENORShift
         }
 
         /// <summary>
-        /// The shifts whose St is <paramref name="st"/>, of that package kind, whose name or code holds
-        /// <paramref name="search"/> (all when it is empty).
+        /// The shifts whose St is <paramref name="st"/> that the filter takes: one kind, Package (both package kinds),
+        /// HasShift or GharardadShift (every kind). A non-empty <paramref name="noShiftName"/> heads the list as an
+        /// entry of Id 0 (the contract's "no shift").
         /// </summary>
-        public static async Task<List<Shifts>> SelectAllAsync(string contextGuid, bool st, PackageEnumType packageType,
-            string search, CancellationToken token = default)
+        public static async Task<List<Shifts>> SelectAllAsync(string contextGuid, bool st, PackageEnumType filter,
+            string noShiftName, CancellationToken token = default)
         {
             try
             {
@@ -72,9 +73,15 @@ namespace TimeAttendanceDAL.Dal.DALNENORShift
                 using (var dr = await cmd.ExecuteReaderAsync(token))
                     while (await dr.ReadAsync(token))
                         ret.Add(LoadData(contextGuid, dr));
-                search = (search ?? "").FixString().Trim();
-                return ret.Where(p => p.St == st && p.PackageType == packageType &&
-                                      (search == "" || $"{p.Name} {p.Code}".FixString().Contains(search))).ToList();
+                ret = ret.Where(p => p.St == st && filter switch
+                {
+                    PackageEnumType.Package => p.PackageType is PackageEnumType.OnMonth or PackageEnumType.Periodic,
+                    PackageEnumType.HasShift or PackageEnumType.GharardadShift => true,
+                    _ => p.PackageType == filter
+                }).ToList();
+                if (!string.IsNullOrEmpty(noShiftName))
+                    ret.Insert(0, new Shifts { ContextGuid = contextGuid, Name = noShiftName, Code = "" });
+                return ret;
             }
             catch (Exception ex) when (ex is not OperationCanceledException)
             {

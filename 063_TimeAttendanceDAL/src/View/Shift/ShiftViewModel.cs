@@ -13,7 +13,7 @@ namespace TimeAttendanceDAL.View.Shift
     /// A shift as the contracts and the sport club's packages show it (sp_Shifts_SelectRow): its name, kind and, for a
     /// package sold by sessions, their number (Periodic).
     /// </summary>
-    public class ShiftViewModel
+    public partial class ShiftViewModel
     {
         public ShiftViewModel(string contextGuid) => ContextGuid = contextGuid;
 
@@ -26,6 +26,18 @@ namespace TimeAttendanceDAL.View.Shift
         /// <summary>The package's first and last day, as calendar dates ("1403/01/15"); the package check orders them.</summary>
         public string DateStartSh { get; set; } = "";
         public string DateFinishSh { get; set; } = "";
+
+        /// <summary>The same days as dates (DateStartSh and DateFinishSh hold them).</summary>
+        public DateTime DateStartM
+        {
+            get => DateStartSh == "" ? default : Utilities.CalendarToMiladi(DateStartSh);
+            set => DateStartSh = Calendar.MiladiToCalture(value);
+        }
+        public DateTime DateFinishM
+        {
+            get => DateFinishSh == "" ? default : Utilities.CalendarToMiladi(DateFinishSh);
+            set => DateFinishSh = Calendar.MiladiToCalture(value);
+        }
 
         /// <summary>The shift of that id; a blank one (ShiftId 0) when there is none.</summary>
         public static async Task<ShiftViewModel> GetAsync(string contextGuid, short shiftId, CancellationToken token = default)
@@ -44,7 +56,10 @@ namespace TimeAttendanceDAL.View.Shift
                     ret.Name = dr["Name"].ToString();
                     if (dr["PackageType"] is short packageType) ret.PackageType = (PackageEnumType)packageType;
                     if (dr["Periodic"] is short periodic) ret.Periodic = periodic;
+                    ret.Description = dr["Description"].ToString();
                 }
+                dr.Close();
+                if (ret.ShiftId > 0) await ret.LoadDaysAsync(token);
                 return ret;
             }
             catch (Exception ex)

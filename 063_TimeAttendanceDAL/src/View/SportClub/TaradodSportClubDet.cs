@@ -36,6 +36,12 @@ namespace TimeAttendanceDAL.View.SportClub
 
         public Task<StatuseTaradodEnumType> GetStatuseTaradodAsync(CancellationToken token = default) => _day.GetStatuseTaradodAsync(token);
 
+        /// <summary>The day as a calendar date ("1403/01/15").</summary>
+        public string DateSh => _day.DateSh;
+
+        /// <summary>The day's pair of that index (0 to 7).</summary>
+        public TimeAttendanceDAL.View.Taradod.CoupleTaradod CoupleTaradod(int index) => _day.CoupleTaradodCurrentDay[index];
+
         /// <summary>The minutes of the day's shifts.</summary>
         public Task<int> GetSumShiftMinutsAsync(CancellationToken token = default) => Task.FromResult(_day.SumShiftMinuts);
     }
