@@ -407,6 +407,10 @@ namespace TimeAttendance.MaliYear.MaliYear
         /// </summary>
         private int _tiks = 30;
         private Dictionary<string, string> trDictionary = new Dictionary<string, string>();
+        private CacheContext _context;
+
+        /// <summary>The year's cache context: setting a new one moves the window (and the login and main window it opens) onto it.</summary>
+        private CacheContext Context { get => _context ??= new CacheContext(ContextGuid); set { _context = value; ContextGuid = value?.ContextGuid; } }
 
         #endregion
 

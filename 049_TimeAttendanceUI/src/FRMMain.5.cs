@@ -1,10 +1,7 @@
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.Metro;
 
 using FormCustom;
-using FormCustom.Controls.UIControls;
 using FormCustom.Froms.LkManage;
-using FormCustom.Managers;
 
 using System;
 using System.Collections.Generic;
@@ -17,8 +14,6 @@ using System.Windows.Forms;
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
-using PacketParser.Entities.Operator.Report.Attendance;
-using PacketParser.Utilities.Encryption;
 
 using System.Drawing;
 using System.Resources;
@@ -33,17 +28,14 @@ using TimeAttendanceUI.Forms.Other;
 using TimeAttendanceUI.Forms.Taradod;
 using TimeAttendanceUI.Forms.Reports;
 using TimeAttendanceUI.Salary.Shift;
-using TimeAttendanceUI.Salary.Staff;
 using TimeAttendanceUI.Salary.Forms.Codeing;
 using TimeAttendanceUI.Forms.Gharardads;
-using TimeAttendanceUI.SportClub;
 
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDAL.Dal.Reports;
 using TimeAttendanceDAL.Dal.Device;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Dal.DALNENORCheckout;
-using TimeAttendanceDAL.Dal.Staff;
 using TimeAttendanceDAL.Utility;
 
 using TimeAttendanceUI.EbioRealTime;
@@ -52,21 +44,11 @@ using Serilog;
 
 using Utilities = TimeAttendanceDAL.Utility.Utility;
 
-using DevicesUI_BackupMarjan_Thread = TimeAttendanceDevices.Device.BackupMarjanDeviceDll.DevicesUI_BackupMarjan;
-using DevicesUI_BackupFOLRIT_Thread = TimeAttendanceDevices.Device.BackupFOLRITDeviceDll.DevicesUI_BackupFOLRIT;
-using DevicesUI_BackupNewALueh_Thread =TimeAttendanceDevices.Device.BackupNewALuehDeviceDll.DevicesUI_BackupNewALueh;
-using DevicesUI_BackupSybenix = TimeAttendanceDevices.Device.BackupSybenixDeviceDll.DevicesUI_BackupSybenix;
-using DevicesUI_BackupSuprema = TimeAttendanceDevices.Device.BackupSupremaDeviceDll.DevicesUI_BackupSuprema;
-using DevicesUI_BackupHanvon = TimeAttendanceDevices.Device.BackupHanvonDeviceDll.DevicesUI_BackupHanvon;
 
-using TimeAttendanceDevices.IxvaTec.DynamicSybenixRealTime;
-using TimeAttendanceDAL.Dal.Bimeh;
 using System.Xml.Linq;
 using static TimeAttendanceUI.EbioRealTime.EbioRealTimeProcess;
-using static TimeAttendanceUI.EbioRealTime.BioMaxRealTimeProcess;
 using Microsoft.AspNetCore.SignalR.Client;
 using FormCustom.Cache;
-using PacketParser.Entities.WebErrorLog;
 using System.Security.Policy;
 
 

@@ -1,20 +1,12 @@
 using BehComponents;
-using BehComponents.Commen;
-using BehComponents.Communication;
-using ClientHubStandard;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using EntityCacheStandard;
-using ExcelOpration;
 using FormCustom.Froms.LkManage;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParserAssets;
-using PayamakAssets;
-using PayamakAssets.Entities;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -25,19 +17,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using TimeAttendanceDAL;
-using TimeAttendanceDAL.Dal.Base;
 using TimeAttendanceDAL.Dal.Other;
-using TimeAttendanceDAL.Dal.Person;
 using TimeAttendanceDAL.Dal.User;
-using TimeAttendanceDAL.Dal.VacationRequest;
-using TimeAttendanceDAL.Log;
 using TimeAttendanceDAL.Settings;
-using TimeAttendanceDevices.ConnectDevices;
-using TimeAttendanceDevices.ConnectDevices.ObsalorDev;
 using TimeAttendancePrint;
 using TimeAttendanceUI.UC.Base;
 using TimeAttendanceUI.UC.payamak;
-using static TimeAttendanceUI.UI_Assets;
 
 namespace TimeAttendanceUI
 {

@@ -13,28 +13,20 @@ using FormCustom.Froms.LkManage;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.Assistance.MultiLingual;
-using PacketParser.Assistance.Net.Sybenix;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using TimeAttendanceDAL.Database;
 using TimeAttendanceDAL.Dal.Device;
-using TimeAttendanceDAL.Dal.Device.SSHTv5;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.Other;
-using TimeAttendanceDAL.Dal.SysCore;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceDAL.Utility.FarsiMessageBox;
-using TimeAttendanceDevices.IxvaTec.DynamicSybenixRealTime;
 using TimeAttendancePrint;
 using static System.Boolean;
-using static TimeAttendanceDAL.Database.Bazsazi;
 using static TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox;
 using PacketParser.Attendance.Entities;
-using PacketParser.Extensions;
-using TimeAttendanceDevices.IxvaTec.Base;
-using TimeAttendanceDAL.Utility.Security;
 using EntityCache.Business.Attendance;
 
 namespace TimeAttendanceUI

@@ -11,6 +11,10 @@ namespace PayamakUi.Classes
     public class PayamakServiceContainter
     {
 
+        /// <summary>The time-attendance main window's SMS status box starts the service with the window it sits on.</summary>
+        public static Task InitializeServiceAsync(string contextGuid, System.Windows.Forms.IWin32Window owner) =>
+            InitializeServiceAsync(contextGuid);
+
         public static async Task InitializeServiceAsync(string contextGuid)
         {
             // Thrown before the try, so this is the only error that reaches the caller.

@@ -9,6 +9,10 @@ namespace PacketParser.Entities
         GZip = 2,
         Zip = 3,
         /// <summary>The exit backup the user asks for (packed as a zip).</summary>
-        CreateManualBackUp = 4
+        CreateManualBackUp = 4,
+        /// <summary>The time-attendance program's backup of the old version before an upgrade (packed as a zip).</summary>
+        Hybrid = 5,
+        /// <summary>The time-attendance program's exit backup that replaces the previous file (packed as a zip).</summary>
+        Replace = 6
     }
 }

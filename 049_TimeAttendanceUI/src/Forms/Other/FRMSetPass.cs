@@ -6,6 +6,8 @@ using FormCustom.Forms;
 using PacketParser.Entities;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceDAL.Utility.Settings;
+using BaseFormConfig = FormCustom.BaseFormConfig;
+using ContentAlignment = System.Drawing.ContentAlignment;
 
 namespace TimeAttendanceUI.Forms.Other
 {

@@ -130,6 +130,23 @@ namespace System.Windows.Forms
             }
         }
         /// <summary>
+        /// Shows the saved-function result modally over a form (the time-attendance fiscal-year window reports a
+        /// failed opening this way). Returns Cancel on any failure and never throws.
+        /// </summary>
+        public static DialogResult ShowReturnedSavedFuncInfo<T>(this T frm, ReturnedSaveFuncInfo returnedInfo, string title = "پیغام سیستم")
+            where T : CacheBaseForm
+        {
+            try
+            {
+                return new FrmShowErrorMessage(frm.ContextGuid, returnedInfo, title).ShowDialog(frm.Visible ? frm : null);
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "");
+                return DialogResult.Cancel;
+            }
+        }
+        /// <summary>
         /// Shows the dialog non-modally over a ready form on the current thread and awaits the
         /// result the dialog reports. Errors are logged with the form name and caller details.
         /// </summary>
