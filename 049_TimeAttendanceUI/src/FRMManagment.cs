@@ -115,7 +115,7 @@ namespace TimeAttendanceUI
             try
             {
                 {
-                    FKAttendDllCSSample.FrmConnectDeviceSybenix frm = new FKAttendDllCSSample.FrmConnectDeviceSybenix();
+                    FKAttendDllCSSample.FrmCheckDeviceSybenix frm = new FKAttendDllCSSample.FrmCheckDeviceSybenix();
                     frm.Show(this);
                 }
             }

@@ -1841,6 +1841,8 @@ namespace PacketParser.Entities
         Unknow = 291,
         ClientScale = 292,
         Ui = 293,
+        // The time-attendance device window (049 FrmDevice) checks a device's number, address and serial under this system.
+        Hozor = 310,
         // The site-management link window (033 FRMHyperlink) names the web service's errors so.
         BackEnd = 294,
         // The invoice window (033 FRM_Factor.13 SelectCustomerAsync) reads the visitor/supervisor names for its prompt under this system.

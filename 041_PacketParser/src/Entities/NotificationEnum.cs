@@ -68,6 +68,11 @@ public enum NotificationEnum : short
     TaradodShode = ReceiveTaradodd,
 
     /// <summary>A job ended well (the attendance windows' notices): the ok picture.</summary>
-    Success = Ok
+    Success = Ok,
+
+    /// <summary>The attendance windows' notices (049 FrmDevice, FrmWaitGetDeviceInfo): a warning, a failure, an information.</summary>
+    Warn = Exclamtion,
+    Fail = Error,
+    Info = Information
     #endregion
 }

@@ -7,6 +7,13 @@ namespace PacketParser.Entities
   {
     Internet = 0,
     Local = 1,
-    Usb = 2
+    Usb = 2,
+
+    // The names the time-attendance windows (049 FrmDevice, FrmWaitGetDeviceInfo, FRMMain) give the same kinds: a device
+    // on this network (Lan, Tcp, Ethernet) or reached over the internet (Wan).
+    Lan = Local,
+    Tcp = Local,
+    Ethernet = Local,
+    Wan = Internet
   }
 }

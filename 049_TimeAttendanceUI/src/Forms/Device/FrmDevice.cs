@@ -21,9 +21,11 @@ using TimeAttendanceDAL.Dal.Device;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceDevices.DALNENOREbio;
+using TimeAttendanceDAL.Dal.Device.DALNENOREbio;
 using TimeAttendanceUI.Properties;
 using TimeAttendanceUI.UC;
 using TimeAttendanceUI.UC.Base;
+using Utilities = PacketParser.Utilities;
 
 namespace TimeAttendanceUI.Forms.Device
 {

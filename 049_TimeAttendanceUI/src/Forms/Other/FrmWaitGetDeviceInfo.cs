@@ -5,10 +5,12 @@ using FormCustom;
 using FormCustom.Cache;
 using PacketParser.Assistance.MultiLingual;
 using PacketParser.Entities;
+using PacketParser.Entities.Attendance;
 using TimeAttendanceDAL.Dal.Device;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceDevices;
 using TimeAttendanceDevices.DALNENOREbio;
+using TimeAttendanceDAL.Dal.Device.DALNENOREbio;
 using TimeAttendanceUI.Properties;
 
 namespace TimeAttendanceUI.Forms.Other

@@ -60,7 +60,18 @@ namespace TimeAttendanceDAL.Dal.Device
                     Ip = dr["Ip"] is DBNull ? null : dr["Ip"].ToString(),
                     CommunicationPass = dr["CommunicationPass"] is DBNull ? null : dr["CommunicationPass"].ToString(),
                     Model = dr["Model"] is DBNull ? default : (PacketParser.Entities.Attendance.DeviceModelEnumType)(short)dr["Model"],
-                    DeviceNo = dr["DeviceNo"] is DBNull ? default : Convert.ToInt16(dr["DeviceNo"])
+                    DeviceNo = dr["DeviceNo"] is DBNull ? default : Convert.ToInt16(dr["DeviceNo"]),
+                    ContextGuid = contextGuid,
+                    TypeDeviceManufacture = dr["TypeDeviceManufacture"] is DBNull ? default : (PacketParser.Entities.Attendance.DeviceManufacture)Convert.ToInt16(dr["TypeDeviceManufacture"]),
+                    TransferMode = dr["TransferMode"] is DBNull ? default : (PacketParser.Entities.TypeConnection)Convert.ToInt16(dr["TransferMode"]),
+                    PortRealtime = dr["PortRealtime"] is DBNull ? 0 : Convert.ToInt32(dr["PortRealtime"]),
+                    CallBackIp = dr["CallBackIp"] is DBNull ? null : dr["CallBackIp"].ToString(),
+                    DeviceColor = dr["DeviceColor"] is DBNull ? "White" : dr["DeviceColor"].ToString(),
+                    MinCheck = dr["MinCheck"] is DBNull ? 0 : Convert.ToInt32(dr["MinCheck"]),
+                    AutoRecieve = dr["AutoRecieve"] is bool autoRecieve && autoRecieve,
+                    UseRealTime = dr["UseRealTime"] is bool useRealTime && useRealTime,
+                    GetNewTaradodOnly = dr["GetNewTaradodOnly"] is bool newOnly && newOnly,
+                    AutoSetDateTime = dr["AutoSetDateTime"] is bool autoSetDateTime && autoSetDateTime
                 });
             return ret;
         }

@@ -6,7 +6,7 @@ namespace TimeAttendanceDAL.Dal.User
     using PacketParser.Attendance.Access;
     using PacketParser.Entities;
 
-    public class UserPermission
+    public partial class UserPermission
     {
         [JsonIgnore]
         public string ContextGuid { get; set; }

@@ -81,6 +81,17 @@ namespace PacketParser.Attendance.SDK.LAN_VisibleLight
             public string message { get; set; }
         }
 
+        /// <summary>True when the terminal answers.</summary>
+        public Task<bool> IsConnectAsync() => Task.FromResult(AttendanceDeviceFile.Connected);
+
+        /// <summary>Points the terminal's punch posts at an address (kept in the file as its "callback" setting).</summary>
+        public Task<BusinessLayer.ReturnedSaveFuncInfo> SetLogCallBackAsync(string url, int mode)
+        {
+            var ret = new BusinessLayer.ReturnedSaveFuncInfo();
+            if (!AttendanceDeviceFile.Write("setting", true, "callback", url)) ret.AddError("No device connected");
+            return Task.FromResult(ret);
+        }
+
         /// <summary>Null when no terminal answers.</summary>
         public Task<DeviceInfo> GetDeviceInfoAsync() => Task.FromResult(!AttendanceDeviceFile.Connected ? null : new DeviceInfo
         {
