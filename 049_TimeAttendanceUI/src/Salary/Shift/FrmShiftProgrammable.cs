@@ -15,7 +15,6 @@ using TimeAttendanceUI.Salary.UC;
 using TimeAttendanceDAL.Utility;
 using FormCustom.Waiting;
 using PacketParser.Entities.Attendance;
-using PacketStandard.HelperClasses;
 using Serilog;
 using Utilities = PacketParser.Utilities;
 
@@ -470,7 +469,7 @@ namespace TimeAttendanceUI.Salary.Shift
                 await ShiftProgrammableDet.SaveListAsync(this.ContextGuid, xShiftProgDets, ClsGharardad.PersonId, token);
 
                 ResetControlChanged();
-                Utility.MessageBoxShowByNotif(true, PacketParser.Entities.NotificationEnum.Successful, "[اطلاعات با موفقیت ثبت شد]", "", 3);
+                Utility.MessageBoxShowByNotif(true, PacketParser.Entities.NotificationEnum.Success, "[اطلاعات با موفقیت ثبت شد]", "", 3);
             }
             catch (Exception ex)
             {
@@ -510,7 +509,7 @@ namespace TimeAttendanceUI.Salary.Shift
                 if (BtnSelectGroup.Text == Utilities.GetTranslate("[انتخاب گروهی]"))
                 {
                     if (!isHelpDisplayed)
-                        Utility.MessageBoxShowByNotif(true, PacketParser.Entities.NotificationEnum.Warning, "[ابتدا شیفت یا شیفتهای مورد نظر را انتخاب کنید]", "", 3);
+                        Utility.MessageBoxShowByNotif(true, PacketParser.Entities.NotificationEnum.Exclamtion, "[ابتدا شیفت یا شیفتهای مورد نظر را انتخاب کنید]", "", 3);
 
                     FrmShiftCodeingList clsFrm = new FrmShiftCodeingList(this.ContextGuid, _font, true, TypeShiftEnumType.Free, new List<ShiftCodeing>());
 
@@ -518,7 +517,7 @@ namespace TimeAttendanceUI.Salary.Shift
                     {
                         if (!isHelpDisplayed)
                         {
-                            Utility.MessageBoxShowByNotif(true, PacketParser.Entities.NotificationEnum.Info, "[حال روزهای مورد نظر را انتخاب نمائید. در نهایت روی ثبت موقت کلیک کنید]", "", 10);
+                            Utility.MessageBoxShowByNotif(true, PacketParser.Entities.NotificationEnum.Information, "[حال روزهای مورد نظر را انتخاب نمائید. در نهایت روی ثبت موقت کلیک کنید]", "", 10);
                             isHelpDisplayed = true;
                         }
 
