@@ -121,6 +121,8 @@ namespace PacketParser.Attendance
         Ezafe_Kari = 28,
         [PersianNameAttribute.PersianName("حکم مثبت")]
         Khkm_Mosbat = 29,
+        // The sport club's report names the day's leave (Morakhsi) so.
+        MorkhsAz = Morakhsi,
 
     }
 }

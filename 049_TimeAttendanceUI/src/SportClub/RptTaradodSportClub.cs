@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using FormCustom;
+using Utilities = FormCustom.Utilities;
 using FormCustom.Forms;
 using FormCustom.Waiting;
 using PacketParser;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.Attendance;
@@ -36,8 +37,26 @@ namespace TimeAttendanceDAL.View.SportClub
 
         public Task<StatuseTaradodEnumType> GetStatuseTaradodAsync(CancellationToken token = default) => _day.GetStatuseTaradodAsync(token);
 
-        /// <summary>The day as a calendar date ("1403/01/15").</summary>
+        /// <summary>The day as a calendar date ("1403/01/15"), its day of the month and its weekday's name.</summary>
         public string DateSh => _day.DateSh;
+        public DateTime DateM => _day.DateM;
+        public short DayofShMonth => _day.DayofShMonth;
+        public string Dayofweek => _day.Dayofweek;
+
+        /// <summary>Whether the day's entries and exits may be typed in (the day has a contract).</summary>
+        public bool CanEditV => _day.CanEditV;
+        public bool CanEditK => _day.CanEditK;
+
+        public Task<string> GetNameStatuseTaradodAsync(CancellationToken token = default) => _day.GetStatuseTaradodNameAsync(token);
+
+        /// <summary>The day's presence as HH:mm.</summary>
+        public Task<string> GetHozorTimeAsync(CancellationToken token = default) => _day.GetHozorTimeAsync(token);
+
+        /// <summary>The day's shift hours ("08:00-16:00 , ...") and, for the tooltip, its shift codings' names.</summary>
+        public Task<string> GetShiftTimeAsync(CancellationToken token = default) => Task.FromResult(_day.ShiftTime);
+
+        public Task<string> GetShiftToolTipAsync(CancellationToken token = default) =>
+            Task.FromResult(string.Join("\n", _day.ShiftDetViews?.Select(s => s.ClsShiftCoding.NameShiftCodeing) ?? Enumerable.Empty<string>()));
 
         /// <summary>The day's pair of that index (0 to 7).</summary>
         public TimeAttendanceDAL.View.Taradod.CoupleTaradod CoupleTaradod(int index) => _day.CoupleTaradodCurrentDay[index];

@@ -7,9 +7,15 @@ using TimeAttendanceDAL.Dal.Taradod;
 
 namespace TimeAttendanceDAL.View.Taradod
 {
-    /// <summary>The hand edit of a pair's entry or exit from the attendance grids (a time typed in a cell).</summary>
+    /// <summary>The hand edit of a pair's entry or exit from the attendance grids (a time typed in a cell), and its cell.</summary>
     public partial class CoupleTaradod
     {
+        /// <summary>An empty pair of that day.</summary>
+        public CoupleTaradod(string contextGuid, DateTime dateM) : this(contextGuid) => DateM = dateM;
+
+        /// <summary>The pair's cell tooltip: its entry and exit times, and whether one was typed in.</summary>
+        public string GetToolTip() => $"{VTime} - {KTime}" + (IsTaradodVirtual ? " (دستی)" : "");
+
         /// <summary>Sets the pair's entry to that time of the pair's day ("HH:mm"); an empty or zero time deletes it.</summary>
         public async Task SetVorodAsync(StringBuilder sb, string time, CancellationToken token = default) =>
             Vtaradod = await SetPunchAsync(sb, Vtaradod, time, token);
