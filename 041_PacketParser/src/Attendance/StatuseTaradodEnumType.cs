@@ -45,6 +45,9 @@ namespace PacketParser.Attendance
         [MultiLangaugeAttribute.KeyName("[Tatil]")]
         Tatil = 7, //تعطیل
 
+        /// <summary>The official holiday, as the daily leave window names it beside Tatil (its two holidays).</summary>
+        TatilKari = TatilRasmi,
+
         [PersianNameAttribute.PersianName("عدم شیفت")]
         [MultiLangaugeAttribute.KeyName("[AdamShift]")]
         AdamShift = 8, //عدم شیفت

@@ -535,6 +535,13 @@
         [PersianNameAttribute.PersianName("مرخصی روزانه")] ROOZMORAKHASI = 6,
         // The hours of leave typed into a day of attendance (063's Person.CalculateVacationsAsync).
         [PersianNameAttribute.PersianName("ساعتی")] Hourly = 7,
+        // The kinds of a leave request from the mobile app (EntityCache's AttPersonLeaveBusiness), which the daily
+        // leave window maps onto leave types.
+        HourLeave = Hourly,
+        DayLeave = ROOZMORAKHASI,
+        Erand = 8,
+        Hoghoghi = 9,
+        Multi = 10,
     }
 
     /// <summary>

@@ -68,6 +68,15 @@ public enum NotificationEnum : short
     TaradodShode = ReceiveTaradodd,
 
     /// <summary>A job ended well (the attendance windows' notices): the ok picture.</summary>
-    Success = Ok
+    Success = Ok,
+
+    /// <summary>A record was saved (the insurance list's notice): the ok picture.</summary>
+    ItemSuccessfullyRegistered = Ok,
+
+    /// <summary>A notice for the user (the leave kinds' window): the information picture.</summary>
+    Info = Information,
+
+    /// <summary>A warning (the leave windows' notices): the warning picture.</summary>
+    Warning = Exclamtion
     #endregion
 }

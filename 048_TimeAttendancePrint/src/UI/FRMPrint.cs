@@ -41,7 +41,7 @@ namespace TimeAttendancePrint.UI
         internal RadioButton RbtnA4;
         internal LabelX LabelX1;
 
-        public FrmPrint(string contextGuid, EnumPrintShow printType, List<object> lst, DataView dv, int sanadId, string extraVar, List<object> lst2 = null)
+        public FrmPrint(string contextGuid, EnumPrintShow printType, List<object> lst, DataView dv = null, int sanadId = 0, string extraVar = "", List<object> lst2 = null)
             : base(contextGuid , false)
         {
             ContextGuid = contextGuid;

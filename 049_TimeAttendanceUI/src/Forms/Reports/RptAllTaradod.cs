@@ -15,6 +15,8 @@ using TimeAttendancePrint.UI;
 
 namespace TimeAttendanceUI.Forms.Reports
 {
+    using Person = TimeAttendanceDAL.Dal.DALNENORPerson.Person;
+
     #region Taradod stuff
 
     /// <summary>

@@ -20,6 +20,8 @@ using static PacketParser.Utilities;
 
 namespace TimeAttendanceUI.Forms.Reports
 {
+    using Person = TimeAttendanceDAL.Dal.DALNENORPerson.Person;
+
     public class RptVacations : IHasContext
     {
         public string ContextGuid { get; set; }

@@ -26,7 +26,6 @@ using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceUI.Properties;
-using Process = EntityCache.Process.Process;
 
 namespace TimeAttendanceUI.Forms.Taradod
 {
@@ -246,7 +245,7 @@ namespace TimeAttendanceUI.Forms.Taradod
         {
 
             var clsGharardadNew = await GharardadNew.GetAsync(ContextGuid, pclsPerson.Id, pDateM, token);
-            return await TaradodFullDet.GetAsync_(ContextGuid, devices, pDateM, pclsPerson, clsGharardadNew);
+            return await TaradodFullDet.GetAsync(ContextGuid, pclsPerson, pDateM, clsGharardadNew, devices, false, token);
         }
         private async Task LoadTypeMorakhasisAsync(CancellationToken token)
         {
@@ -471,7 +470,7 @@ namespace TimeAttendanceUI.Forms.Taradod
 
                 var clsGharardadNew = await GharardadNew.GetAsync(ContextGuid, _clsMorakhasidaily.PersonId,
                     TbxDateFrom.MiladiDate, token);
-                var (_, _, TotalLeaveBalance) =
+                var (_, _, TotalLeaveBalance, _, _) =
                     await Morakhasidaily.CalcLeaveBalanceAsync(ContextGuid, clsGharardadNew, token);
                 // The difference between the two dates, without adding one. From the 1st to the
                 // 3rd gives 2.

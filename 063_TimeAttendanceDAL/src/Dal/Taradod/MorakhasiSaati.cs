@@ -20,8 +20,11 @@ namespace TimeAttendanceDAL.Dal.Taradod
             DateTime dateFrom, DateTime dateTo, TypeTaradodEnumType type, CancellationToken token)
         {
             var punches = await LogOnPersonel.GetAllByPersonIdAsync(contextGuid, personId, dateFrom, dateTo, token);
-            return punches.Where(p => p.TypeTaradodVacationOrMission == type)
-                .Select(p => new MorakhasiSaati { Duration = p.Duration }).ToList();
+            var leaves = punches.Where(p => p.TypeTaradodVacationOrMission == type).ToList();
+            // The leave report lists each hourly leave by the person's name.
+            var person = leaves.Count == 0 ? null : await DALNENORPerson.Person.GetByPersonIdAsync(contextGuid, personId, token);
+            return leaves.Select(p => new MorakhasiSaati
+                { Duration = p.Duration, DateFrom = p.DateTimeLogM, PersonID = p.PersonId, PersonFullName = person?.FullName }).ToList();
         }
     }
 }
