@@ -76,6 +76,14 @@ public enum NotificationEnum : short
     /// <summary>The attendance windows' notices (049 FrmDevice, FrmWaitGetDeviceInfo): a warning, a failure, an information.</summary>
     Warn = Exclamtion,
     Fail = Error,
-    Info = Information
+
+    /// <summary>A record was saved (the insurance list's notice): the ok picture.</summary>
+    ItemSuccessfullyRegistered = Ok,
+
+    /// <summary>A notice for the user (the leave kinds' window): the information picture.</summary>
+    Info = Information,
+
+    /// <summary>A warning (the leave windows' notices): the warning picture.</summary>
+    Warning = Exclamtion
     #endregion
 }
