@@ -44,6 +44,18 @@ namespace TimeAttendanceDAL
         }
 
         /// <summary>
+        /// Opens the year's cache as above; with reload, a cache already open under the context is disposed first, so
+        /// the year is read again from the database as it stands (the fiscal-year window after an upgrade).
+        /// </summary>
+        public static Task<ReturnedSaveFuncInfoWithValue<ClsCache>> InitAsync(string contextGuid, string connectionString,
+            string systemInfo, string exeVersion, bool reload)
+        {
+            if (reload)
+                ClsCache.GetCache(contextGuid)?.Dispose();
+            return InitAsync(contextGuid, connectionString, systemInfo, exeVersion);
+        }
+
+        /// <summary>
         /// Opens the year's cache as above, then connects it to the server under the given connection (the main
         /// window's first connection, InitWebService, and its retry after a failed login, Remote).
         /// </summary>
