@@ -192,7 +192,7 @@ namespace TimeAttendanceUI.Forms.Other
                     // unchanged save skips the reconnect.
                     if (serviceSettingsChanged)
                     {
-                        await PayamakServiceContainter.InitializeServiceAsync(ContextGuid);
+                        await PayamakServiceContainter.InitializeServiceAsync(ContextGuid, this);
                         Utility.MessageBoxShowByNotif(false, NotificationEnum.Success, "تنظیمات جدید سرویس پیامک اعمال شد");
                     }
                 }
