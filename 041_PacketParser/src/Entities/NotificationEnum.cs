@@ -52,6 +52,9 @@ public enum NotificationEnum : short
     /// <summary>A warning (the users' list's notice): the exclamation picture.</summary>
     warning = Exclamtion,
 
+    /// <summary>An information (the person window's notice).</summary>
+    INFORMATION = Information,
+
     [PersianName("سوال")]
     question = 6,
 

@@ -17,7 +17,6 @@ using PacketParser.Entities;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Settings;
 using TimeAttendanceDevices;
-using dicService = TimeAttendanceDevices.DicService;
 using TimeAttendanceDAL.Dal.Device;
 using PacketParser;
 
