@@ -5,7 +5,8 @@ namespace PayamakUi.Forms.FRMOthers
 {
     /// <summary>
     /// The progress window the settings window shows while it probes the serial ports for a modem: the port being
-    /// probed (PortNumber) and how many of the given count have been probed.
+    /// probed (PortNumber) and how many of the given count have been probed; the attendance program's Excel import of
+    /// persons shows it too, before it saves the rows.
     /// </summary>
     public class FRMProgress : CacheBaseForm
     {
@@ -18,7 +19,7 @@ namespace PayamakUi.Forms.FRMOthers
             bar = new ProgressBar { Dock = DockStyle.Top, Maximum = count > 0 ? count : 1 };
             Controls.Add(bar);
             Controls.Add(label);
-            Text = PacketParser.Utilities.GetTranslate("جستجوی مودم");
+            Text = PacketParser.Utilities.GetTranslate("لطفا صبر کنید");
             RightToLeft = RightToLeft.Yes;
             RightToLeftLayout = true;
             FormBorderStyle = FormBorderStyle.FixedDialog;

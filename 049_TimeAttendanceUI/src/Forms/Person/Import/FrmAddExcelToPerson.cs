@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using FormCustom.Cache;
 using PacketParser;
 using PacketParser.Entities.Interfaces;
+using PayamakUi.Forms.FRMOthers;
 using TimeAttendanceDAL.Dal.DALNENORPerson;
 using TimeAttendanceDAL.Utility;
 using TimeAttendanceUI.Forms.Person.Group;
