@@ -1,10 +1,12 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Drawing;
 using System.Windows.Forms;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceUI.Forms.Other;
+using TimeAttendanceUI.Forms.Person.Import;
 using TimeAttendanceUI.Forms.User;
 using Xunit;
 
@@ -13,7 +15,7 @@ namespace TimeAttendanceUI.Tests
     /// <summary>
     /// The users' access-level window: a click on a group's tick or on one of its switches changes the user's own
     /// access level, and the group's tick shows whether all, none or some of its switches are on. The settings window:
-    /// its SMS templates' placeholder buttons.
+    /// its SMS templates' placeholder buttons. The persons' Excel import: a sheet's row read into a person.
     /// </summary>
     public class UserSettingsTests
     {
@@ -79,5 +81,38 @@ namespace TimeAttendanceUI.Tests
 
         private static void Raise(Control control, string method) =>
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+    
+        /// <summary>Each box names the sheet's column (from 1) of one detail; an empty box leaves the detail empty.</summary>
+        [Fact]
+        public void ExcelImportReadsARowByTheColumnNumbersItsBoxesHold()
+        {
+            using (var frm = new FrmAddExcelToPerson("user-settings-tests", SystemFonts.DefaultFont))
+            {
+                frm.Show();
+                var sheet = new DataTable();
+                foreach (var column in new[] { "نام", "فامیل", "کد ملی", "شروع کار" })
+                    sheet.Columns.Add(column);
+                sheet.Rows.Add("علی", "رضایی", "0012345678", "1402/01/15");
+                var grid = Field<DataGridView>(frm, "DGrid");
+                grid.Columns.Clear();
+                grid.AutoGenerateColumns = true;
+                grid.DataSource = sheet;
+                Application.DoEvents();
+                Field<Control>(frm, "txtName").Text = "1";
+                Field<Control>(frm, "txtFamily").Text = "2";
+                Field<Control>(frm, "txtMeliCode").Text = "3";
+                Field<Control>(frm, "txtStartWork").Text = "4";
+
+                var person = (TimeAttendanceDAL.Dal.DALNENORPerson.Person)typeof(FrmAddExcelToPerson)
+                    .GetMethod("GetItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { 0 });
+
+                Assert.Equal("علی", person.Name);
+                Assert.Equal("رضایی", person.Family);
+                Assert.Equal("0012345678", person.CodeMeli);
+                Assert.Equal("", person.Tel1 ?? "");
+                Assert.Equal(PacketParser.Utilities.CalendarToMiladi("1402/01/15"), person.DateMStartWork);
+                Assert.Equal(1, person.GroupId);
+            }
+        }
     }
 }
