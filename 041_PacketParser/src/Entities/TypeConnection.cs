@@ -10,8 +10,10 @@ namespace PacketParser.Entities
     Usb = 2,
 
     // The names the time-attendance windows (049 FrmDevice, FrmWaitGetDeviceInfo, FRMMain) give the same kinds: a device
-    // on this network (Lan, Tcp, Ethernet) or reached over the internet (Wan).
+    // on this network (Lan, Tcp, Ethernet, RealTime: the network device that posts its punches) or reached over the
+    // internet (Wan).
     Lan = Local,
+    RealTime = Local,
     Tcp = Local,
     Ethernet = Local,
     Wan = Internet

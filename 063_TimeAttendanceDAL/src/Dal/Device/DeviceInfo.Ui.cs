@@ -37,6 +37,16 @@ namespace TimeAttendanceDAL.Dal.Device
         public bool AutoRecieve { get; set; }
         public bool GetNewTaradodOnly { get; set; }
         public bool AutoSetDateTime { get; set; }
+        /// <summary>When the device's clock was last set (SyncDeviceAsync); the main window polls a device again MinCheck minutes later.</summary>
+        public DateTime SyncTime { get; set; }
+        public DateTime RdEnrollDataTime { get; set; }
+        /// <summary>The window that asked for the punches (the main window), the source of the events below.</summary>
+        public object SourceObj { get; set; }
+
+        /// <summary>Raised with the count when punches were read and stored, and when the device does not answer.</summary>
+        public event EventNotification OnReceiveData, OnDisconnected;
+        /// <summary>Raised when a read ended well (the sport club's enrolment refresh follows it).</summary>
+        public event EventHandler OnFinishGetData;
 
         /// <summary>A new device of this context (not saved yet).</summary>
         public DeviceInfo(string contextGuid)
@@ -128,6 +138,39 @@ namespace TimeAttendanceDAL.Dal.Device
 
         private int Password => int.TryParse(CommunicationPass, out var password) ? password : 0;
 
+        /// <summary>
+        /// Sets the device's clock to this machine's when AutoSetDateTime is on (the device window's option), through
+        /// its maker's class; the terminals that post their punches (LKTeco, NP761) and an Ebio on the network (whose
+        /// class sets the clock as it reads) get no call here.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SyncDeviceAsync(CancellationToken token)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            if (!AutoSetDateTime) return ret;
+            try
+            {
+                var done = await Task.Run(() => TypeDeviceManufacture switch
+                {
+                    DeviceManufacture.Sybenix or DeviceManufacture.DynamicSybenix =>
+                        (OnLan ? new clsSybenix(ContextGuid, DeviceNo, Password, Ip, TcpPort, GetNewTaradodOnly) : new clsSybenix(ContextGuid, DeviceNo)).SetDateTime(DateTime.Now),
+                    DeviceManufacture.Cm03_String =>
+                        (OnLan ? new clsWiteasy(ContextGuid, DeviceNo, Password, Ip, TcpPort, GetNewTaradodOnly) : new clsWiteasy(ContextGuid, DeviceNo)).SetDateTime(DateTime.Now),
+                    DeviceManufacture.Ebio when !OnLan => new EbioClass(ContextGuid, DeviceNo).SetDateTime(DateTime.Now),
+                    _ => true
+                }, token);
+                if (done) SyncTime = DateTime.Now;
+                else ret.AddError($"[تنظیم ساعت دستگاه {DeviceName} انجام نشد]");
+            }
+            catch (Exception ex)
+            {
+                ret.AddReturnedValue(ex);
+            }
+            return ret;
+        }
+
+        private void Notify(EventNotification handler, NotificationEnum kind, string message) =>
+            handler?.Invoke(SourceObj ?? this, new EventArgsNotify(ContextGuid) { NotificationEnum = kind, Title = DeviceName, Message = message });
+
         /// <summary>Whether the device answers, asked through its maker's terminal class.</summary>
         public async Task<ReturnedSaveFuncInfoWithValue<bool>> TestConnectionAsync()
         {
@@ -195,12 +238,17 @@ namespace TimeAttendanceDAL.Dal.Device
                         return ret.AddInformation($"[ترددهای دستگاه {DeviceName} بصورت آنی دریافت میشوند]");
                 }
                 if (records == null)
+                {
+                    Notify(OnDisconnected, NotificationEnum.NotConnectedToDevice, $"[ارتباط با دستگاه {DeviceName} برقرار نیست]");
                     return ret.AddError($"[ارتباط با دستگاه {DeviceName} برقرار نیست]");
+                }
                 sb?.AppendLine($"{records.Count} punches read");
                 token.ThrowIfCancellationRequested();
                 if (records.Count > 0)
                     await new LogOnPersonel(ContextGuid).SaveTaradodAsync(records, token);
                 ret.AddInformation($"[{records.Count} تردد از دستگاه {DeviceName} دریافت شد]");
+                Notify(OnReceiveData, NotificationEnum.ReceiveTaradodd, ret.InformationMessage);
+                OnFinishGetData?.Invoke(SourceObj ?? this, EventArgs.Empty);
             }
             catch (Exception ex)
             {

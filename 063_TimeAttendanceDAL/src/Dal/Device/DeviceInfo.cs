@@ -71,7 +71,9 @@ namespace TimeAttendanceDAL.Dal.Device
                     AutoRecieve = dr["AutoRecieve"] is bool autoRecieve && autoRecieve,
                     UseRealTime = dr["UseRealTime"] is bool useRealTime && useRealTime,
                     GetNewTaradodOnly = dr["GetNewTaradodOnly"] is bool newOnly && newOnly,
-                    AutoSetDateTime = dr["AutoSetDateTime"] is bool autoSetDateTime && autoSetDateTime
+                    AutoSetDateTime = dr["AutoSetDateTime"] is bool autoSetDateTime && autoSetDateTime,
+                    SyncTime = dr["SyncTime"] is DateTime syncTime ? syncTime : default,
+                    RdEnrollDataTime = dr["RdEnrollDataTime"] is DateTime rdEnrollDataTime ? rdEnrollDataTime : default
                 });
             return ret;
         }
