@@ -102,5 +102,29 @@ namespace TimeAttendanceUI.Tests
             }
             finally { UserAttendance.SelectedUser = user; }
         }
+
+        [Fact]
+        public void TheSpecialManagementToolsOpenOnlyAfterTheGlobalPassword()
+        {
+            foreach (var confirm in new[] { false, true })
+            {
+                using var login = new FrmManagment_Login(_context);
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    if (!login.Visible) return;
+                    timer.Stop();
+                    login.Controls.Find("TXTPas", true).Single().Text = TimeAttendanceDAL.Utility.Settings.ClsSystem.GetClsSystem(_context).GlobalPass;
+                    if (confirm) ((Button)login.Controls.Find("OK_Button", true).Single()).PerformClick();
+                    else login.Close();
+                };
+                timer.Start();
+                login.ShowDialog();
+                Application.DoEvents();
+                var tools = Application.OpenForms.OfType<FRMManagment>().ToList();
+                Assert.Equal(confirm ? 1 : 0, tools.Count);
+                tools.ForEach(f => f.Close());
+            }
+        }
     }
 }
