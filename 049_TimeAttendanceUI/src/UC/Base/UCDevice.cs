@@ -92,32 +92,39 @@ namespace TimeAttendanceUI.UC.Base
 
         public async void Insert()
         {
-            if (!Access.Device.DeviceInsert || !Access.Device.CanInsert(Access, _devices.Count + 1))
-            {
-                MessageBoxFarsi.Show("[سطح دسترسی یا قفل شما اجازه تعریف دستگاه جدید را نمی دهد]", "هشدار");
-                return;
-            }
-            await ShowDeviceAsync(new FrmDevice(ContextGuid));
-        }
-
-        public async void UpDate()
-        {
-            if (Selected == null || !Access.Device.DeviceUpdate) return;
-            await ShowDeviceAsync(new FrmDevice(ContextGuid, Selected.Id));
-        }
-
-        private async Task ShowDeviceAsync(FrmDevice frm)
-        {
             try
             {
-                if (await frm.ShowAsync(FindForm()) == DialogResult.OK)
-                    await LoadDataAsync(default);
-                frm.Dispose();
+                if (!Access.Device.DeviceInsert || !Access.Device.CanInsert(Access, _devices.Count + 1))
+                {
+                    MessageBoxFarsi.Show("[سطح دسترسی یا قفل شما اجازه تعریف دستگاه جدید را نمی دهد]", "هشدار");
+                    return;
+                }
+                await ShowDeviceAsync(new FrmDevice(ContextGuid));
             }
             catch (Exception ex)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
+        }
+
+        public async void UpDate()
+        {
+            try
+            {
+                if (Selected == null || !Access.Device.DeviceUpdate) return;
+                await ShowDeviceAsync(new FrmDevice(ContextGuid, Selected.Id));
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex);
+            }
+        }
+
+        private async Task ShowDeviceAsync(FrmDevice frm)
+        {
+            if (await frm.ShowAsync(FindForm()) == DialogResult.OK)
+                await LoadDataAsync(default);
+            frm.Dispose();
         }
 
         public async void Delete()
