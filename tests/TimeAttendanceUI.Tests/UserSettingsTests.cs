@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceUI.Forms.Other;
+using TimeAttendanceUI.Forms.Person;
 using TimeAttendanceUI.Forms.Person.Import;
 using TimeAttendanceUI.Forms.User;
 using Xunit;
@@ -15,7 +16,8 @@ namespace TimeAttendanceUI.Tests
     /// <summary>
     /// The users' access-level window: a click on a group's tick or on one of its switches changes the user's own
     /// access level, and the group's tick shows whether all, none or some of its switches are on. The settings window:
-    /// its SMS templates' placeholder buttons. The persons' Excel import: a sheet's row read into a person.
+    /// its SMS templates' placeholder buttons. The persons' Excel import: a sheet's row read into a person. The person
+    /// window: its date switches.
     /// </summary>
     public class UserSettingsTests
     {
@@ -112,6 +114,27 @@ namespace TimeAttendanceUI.Tests
                 Assert.Equal("", person.Tel1 ?? "");
                 Assert.Equal(PacketParser.Utilities.CalendarToMiladi("1402/01/15"), person.DateMStartWork);
                 Assert.Equal(1, person.GroupId);
+            }
+        }
+    
+        /// <summary>A new person starts work today; switching the start date off disables it and sets the empty date.</summary>
+        [Fact]
+        public void PersonWindowsStartWorkSwitchClearsAndLocksTheDate()
+        {
+            var person = new TimeAttendanceDAL.Dal.DALNENORPerson.Person("user-settings-tests");
+            using (var frm = new FrmPersonel("user-settings-tests", person, SystemFonts.DefaultFont, false))
+            {
+                frm.Show();
+                Application.DoEvents();
+                var startWork = Field<DevComponents.DotNetBar.Controls.CheckBoxX>(frm, "ChbSWork");
+                var date = Field<Control>(frm, "farsiDateSWork");
+                Assert.True(startWork.Checked);
+                Assert.Equal(PacketParser.Calendar.MiladiToCalture(DateTime.Now), date.Text);
+
+                startWork.Checked = false;
+
+                Assert.False(date.Enabled);
+                Assert.Equal(PacketParser.Calendar.MiladiToCalture(TimeAttendanceDAL.ConstantValues.MinDateM), date.Text);
             }
         }
     }
