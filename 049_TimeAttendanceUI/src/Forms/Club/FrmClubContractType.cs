@@ -73,7 +73,7 @@ namespace TimeAttendanceUI.Forms.Club
                     case EnumsHoghogh.EnumkarkardSt.Daily:
                         RbtnDaily.Checked = true;
                         break;
-                    case EnumsHoghogh.EnumkarkardSt.Clockly:
+                    case EnumsHoghogh.EnumkarkardSt.Hourly:
                         RbtnClockly.Checked = true;
                         break;
                     default:
@@ -100,7 +100,7 @@ namespace TimeAttendanceUI.Forms.Club
                         return _nextPage = new FrmClubContractMonthly(ContextGuid, _club); 
                     case EnumsHoghogh.EnumkarkardSt.Daily:
                         return _nextPage = new FrmClubContractDaily(ContextGuid, _club); 
-                    case EnumsHoghogh.EnumkarkardSt.Clockly:
+                    case EnumsHoghogh.EnumkarkardSt.Hourly:
                         return _nextPage = new FrmClubContractHourly(ContextGuid, _club); 
                     default:
                         return _nextPage = new FrmClubContractMonthly(ContextGuid, _club); 
@@ -125,7 +125,7 @@ namespace TimeAttendanceUI.Forms.Club
                 if (RbtnDaily.Checked)
                     _club.ContractType = EnumsHoghogh.EnumkarkardSt.Daily;
                 else if (RbtnClockly.Checked)
-                    _club.ContractType = EnumsHoghogh.EnumkarkardSt.Clockly;
+                    _club.ContractType = EnumsHoghogh.EnumkarkardSt.Hourly;
                 else
                     _club.ContractType = EnumsHoghogh.EnumkarkardSt.Monthly;
             }

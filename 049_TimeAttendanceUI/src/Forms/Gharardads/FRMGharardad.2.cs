@@ -76,6 +76,7 @@ public partial class FrmGharardad : FormExtention
         }
     }
 
+#if OTHER_VERSION // another version's fill (ClsGharardad, ClsPerson, controls the designer lacks); FRMGharardad.8.cs's fills from GharardadNew and Person
     async Task FillFormAsync(CancellationToken token)
     {
         _shiftBasedOnSalaryType = 0;
@@ -197,6 +198,7 @@ public partial class FrmGharardad : FormExtention
             WebErrorLog.ErrorLogInstance.StartLog(ex, string.Empty);
         }
     }
+#endif
 
     private void LoadPersonData()
     {

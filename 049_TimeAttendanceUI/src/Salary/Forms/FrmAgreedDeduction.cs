@@ -287,7 +287,7 @@ namespace TimeAttendanceUI.Salary.Forms
             try
             {
                 GetData();
-                DialogResult dr = await AgreedDeductionValidation.CheckValidationAsync(ContextGuid, _clsAgreedDeduction);
+                DialogResult dr = await AgreedDeductionValidation.CheckValidationAsync(ContextGuid, _clsAgreedDeduction, true);
                 // Both Yes and Ignore from the validation lead to saving. Cancel closes without
                 // saving, and any other result keeps the dialog open for correction.
                 if (dr == DialogResult.Yes || dr == DialogResult.Ignore)
