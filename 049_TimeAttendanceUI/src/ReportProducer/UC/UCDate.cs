@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using static PacketParser.Entities.WebErrorLog;
 using PacketParser;
 using PacketParser.Entities;
 

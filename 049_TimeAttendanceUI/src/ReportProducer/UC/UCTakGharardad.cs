@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using FormCustom.Cache;
+using static PacketParser.Entities.WebErrorLog;
 using PacketParser.Entities;
 using PacketParser.Entities.Interfaces;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
