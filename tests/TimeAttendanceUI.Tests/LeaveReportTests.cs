@@ -1,14 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using TimeAttendanceDAL.Dal.Reports;
 using TimeAttendanceDAL.Dal.Taradod;
+using TimeAttendanceUI.ReportProducer;
 using TimeAttendanceUI.Forms.Taradod;
 using Xunit;
 
 namespace TimeAttendanceUI.Tests
 {
-    /// <summary>The leave windows' jobs that run without SQL Server.</summary>
+    /// <summary>The leave and report windows' jobs that run without SQL Server.</summary>
     public class LeaveReportTests
     {
         [Fact]
@@ -27,6 +31,38 @@ namespace TimeAttendanceUI.Tests
             Assert.EndsWith("02:15", frm.Controls.OfType<Label>().Single(l => l.Name == "LblSum").Text);
             frm.Controls.OfType<Button>().Single(b => b.Name == "BtnClose").PerformClick();
             Assert.False(frm.Visible);
+        }
+
+        /// <summary>Opens the filter window on a report whose details name the given inputs, once its layout ran.</summary>
+        private static FrmFilter OpenFilter(params string[] inputs)
+        {
+            var rpt = new RPTGen("leave-tests") { ID = 3, Title = "گزارش" };
+            rpt.SetLstRPTGenDet(inputs.Select(p => new RPTGenDet { ParameterName = p }).ToList());
+            var frm = new FrmFilter("leave-tests", rpt, SystemFonts.DefaultFont);
+            frm.Show();
+            for (var i = 0; i < 100 && !frm.Controls.Find(inputs[0], true).Single().Visible; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return frm;
+        }
+
+        [Fact]
+        public void ReportFilterShowsOnlyTheInputsTheReportAsksForInItsOrder()
+        {
+            using (var frm = OpenFilter("ucPerson1", "ucDate1"))
+            {
+                var person = frm.Controls.Find("ucPerson1", true).Single();
+                var date = frm.Controls.Find("ucDate1", true).Single();
+                Assert.True(person.Visible && date.Visible);
+                Assert.True(person.Top < date.Top);
+            }
+            using (var frm = OpenFilter("ucDate1"))
+            {
+                Assert.True(frm.Controls.Find("ucDate1", true).Single().Visible);
+                Assert.False(frm.Controls.Find("ucPerson1", true).Single().Visible);
+            }
         }
     }
 }
