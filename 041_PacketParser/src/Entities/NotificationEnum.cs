@@ -84,6 +84,9 @@ public enum NotificationEnum : short
     Info = Information,
 
     /// <summary>A warning (the leave windows' notices): the warning picture.</summary>
-    Warning = Exclamtion
+    Warning = Exclamtion,
+
+    /// <summary>Nothing to work on (the checkout's notice: the person has no contract on that date): the warning picture.</summary>
+    DidNotSelectAnyOne = Exclamtion
     #endregion
 }

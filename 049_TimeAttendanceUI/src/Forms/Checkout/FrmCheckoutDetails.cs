@@ -206,7 +206,7 @@ namespace TimeAttendanceUI.Forms.Checkout
             try
             {
                 // The leave list is limited to this contract's person and its start and end dates.
-                var frm = new FrmMorakhasiDailyMain(ContextGuid, _font, new List<int> { _checkoutDet.Contract.PersonId }, _checkoutDet.Contract.DateStartM, _checkoutDet.Contract.DateFinishM);
+                var frm = new FrmMorakhasiDailyMain(ContextGuid, _font, new List<int> { _checkoutDet.Contract.PersonId }, _checkoutDet.Contract.DateStartM, _checkoutDet.Contract.DateFinishM, "", false);
 
                 await frm.ShowAsync(this);
 
