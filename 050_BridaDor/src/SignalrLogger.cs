@@ -141,6 +141,7 @@ namespace BridaDor
         // The interface's members in the form it names them (async), over the class's own members above.
         Task global::Server.Core.IDalSignalRLogger.SlogSendReq_InsertAsync(Packet Message, short Source, short DepId, int UserId, List<string> ConnectionUniqueId) { SlogSendReq_Insert(Message, Source, DepId, UserId, ConnectionUniqueId); return Task.CompletedTask; }
         Task global::Server.Core.IDalSignalRLogger.SlogSent_InsertAsync(Packet Message, List<string> ConnectionUniqueIds) { SlogSent_Insert(Message, ConnectionUniqueIds); return Task.CompletedTask; }
+        Task global::Server.Core.IDalSignalRLogger.SlogReceviedMsg_InsertAsync(byte[] Message, string ConnectionUniqueId) { SlogReceviedMsg_Insert(Message, ConnectionUniqueId); return Task.CompletedTask; }
     }
     
    

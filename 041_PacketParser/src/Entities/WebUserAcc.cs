@@ -17,7 +17,7 @@ namespace PacketParser.Entities
     /// receiver of the UserAcc packets.
     /// </summary>
     [Serializable]
-    public class WebUserAcc : Serializable<WebUserAcc>, IUserAcc, IReceiver, IDeliverableEntity
+    public class WebUserAcc : Serializable<WebUserAcc>, IUserAcc, IReceiver, IDeliverableEntity, Mapping.IItemAsyncMapper<WebUserAcc, WebUserAcc>
     {
         public short Id { get; set; }
         public Guid Guid { get; set; } = Guid.NewGuid();
@@ -249,5 +249,18 @@ namespace PacketParser.Entities
 
             base.Dispose(disposing);
         }
+        /// <summary>
+        /// The account is its own cache mapper (TimingCache): a cached account takes the fields of a fresh one.
+        /// </summary>
+        public Task<WebUserAcc> MapAsync(string contextGuid, WebUserAcc source, WebUserAcc destination = null, string tranName = "", System.Threading.CancellationToken token = default)
+        {
+            if (source == null) return Task.FromResult<WebUserAcc>(null);
+            destination ??= new WebUserAcc();
+            JsonConvert.PopulateObject(JsonConvert.SerializeObject(source), destination);
+            return Task.FromResult(destination);
+        }
+
+        public Task<List<WebUserAcc>> MapListAsync(string contextGuid, IEnumerable<WebUserAcc> source, List<WebUserAcc> destination = null, string tranName = "", System.Threading.CancellationToken token = default)
+            => Mapping.MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
     }
 }

@@ -469,5 +469,7 @@ namespace BridaDor.bussiness
         }
         // The interface's members in the form it names them (async), over the class's own members above.
         async Task<WebDepEnteghal?> global::Server.Core.IDalDepEnteghal.LoadDataAsync(short DepId, Guid guid) => await LoadData(DepId, guid);
+        // The callers ask for one status in a list; more than one reads them all (Both).
+        async Task<List<WebDepEnteghal>?> global::Server.Core.IDalDepEnteghal.GetAllAsync(short DepId, List<ReadStatus> ST, int top, CancellationToken cancellationToken) => (await GetAllAsync(DepId, ST.Count == 1 ? ST[0] : ReadStatus.Both, top, cancellationToken))?.ToList();
     }
 }

@@ -761,5 +761,17 @@ namespace BridaDor.bussiness
         }
         // The interface's members in the form it names them (async), over the class's own members above.
         Task<WebPardakht> global::Server.Core.IDalPardakht.LoadDataAsync(short DepId, int Id) => Task.FromResult<WebPardakht>(LoadData(DepId, Id));
+        // A list of statuses reads one status, or all (Both) where it names more; only the rows modified since `modified`.
+        async Task<List<WebPardakht>> global::Server.Core.IDalPardakht.GetAllAsync(short DepId, List<ReadStatus> status, bool ChangeReadSt, short Top, DateTime modified, System.Threading.CancellationToken? cancellationToken)
+        {
+            var lst = await GetAllAsync(DepId, status.Count == 1 ? status[0] : ReadStatus.Both, ChangeReadSt, Top, cancellationToken);
+            return lst?.FindAll(p => p != null && p.Modified >= modified);
+        }
+        // A request model's page: its status, changed since LastModified, without marking the rows read.
+        async Task<List<WebPardakht>> global::Server.Core.IDalPardakht.GetAllAsync(short DepId, PacketParser.DepartmentApiModel.RequestModel.PaymentRequestModelcs filter, System.Threading.CancellationToken? cancellationToken)
+        {
+            var lst = await ((IDalPardakht)this).GetAllAsync(DepId, new List<ReadStatus> { filter.readStatus }, false, (short)Math.Min(filter.Page * filter.PageSize, short.MaxValue), filter.LastModified, cancellationToken);
+            return lst == null ? null : System.Linq.Enumerable.ToList(System.Linq.Enumerable.Skip(lst, (filter.Page - 1) * filter.PageSize));
+        }
     }
 }

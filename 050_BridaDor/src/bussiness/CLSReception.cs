@@ -641,5 +641,11 @@ namespace BridaDor.bussiness
         // The interface's members in the form it names them (async), over the class's own members above.
         Task<WebReception> global::Server.Core.IDalReception.LoadDataAsync(short DepId, int Id) => Task.FromResult<WebReception>(LoadData(DepId, Id));
         async Task<ReturnedSaveFuncInfo> global::Server.Core.IDalReception.SaveAsync(short depId, int depUserId, long hashId, ENSource _source, WebReception item) => await SaveAsync(depId, depUserId, hashId, _source, item);
+        // A list of statuses reads one status, or all (Both) where it names more; only the rows modified since `Modified`.
+        async Task<List<WebReception>> global::Server.Core.IDalReception.GetAllAsync(short DepId, List<ReadStatus> ST, bool ChangeReadST, DateTime Modified, CancellationToken cancellationToken, int top)
+            => (await GetAllAsync(DepId, ST.Count == 1 ? ST[0] : ReadStatus.Both, ChangeReadST, top, cancellationToken))?.Where(r => r != null && r.Modified >= Modified).ToList();
+        // A request model's page: its status, changed since LastModified, without marking the rows read.
+        async Task<List<WebReception>> global::Server.Core.IDalReception.GetAllAsync(short DepId, PacketParser.DepartmentApiModel.RequestModel.RecptionRequestModelcs filter, CancellationToken cancellationToken)
+            => (await ((global::Server.Core.IDalReception)this).GetAllAsync(DepId, new List<ReadStatus> { filter.readStatus }, false, filter.LastModified, cancellationToken, filter.Page * filter.PageSize))?.Skip((filter.Page - 1) * filter.PageSize).ToList();
     }
 }

@@ -570,6 +570,19 @@ namespace BridaDor.bussiness
             }
         }
 
+        // Server.Core's IDalSanad saves a packet's list: each item in turn, one response an item from what its save left on it.
+        async Task<List<PacketParser.EventArgs.SaveResponse>> IDalSanad.SaveAsync(short DepId, long hashid, ENSource source, List<WebSanad> lst, CancellationToken token)
+        {
+            var ret = new List<PacketParser.EventArgs.SaveResponse>();
+            foreach (var item in lst)
+            {
+                token.ThrowIfCancellationRequested();
+                await SaveAsync(DepId, item.UserId, hashid, source, item);
+                ret.Add(new PacketParser.EventArgs.SaveResponse(item.ReferencedId, item.Guid, DateTime.Now, item.DeliveryStatus.GetValueOrDefault(), item.DeliveryShortMessage, item.DeliveryMessage) { HostRefrenced = item.HostRefrenced });
+            }
+            return ret;
+        }
+
         public async Task<WebSanad> GetAsync(Guid GUID, short DepId)
         {
             return await LoadData(GUID, DepId);

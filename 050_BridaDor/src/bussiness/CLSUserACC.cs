@@ -557,7 +557,7 @@ namespace BridaDor.bussiness
         }
         #endregion
         // The interface's members in the form it names them (async), over the class's own members above.
-        List<WebUserAcc> global::Server.Core.IDalUserAcc.GetAll(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAllAsync(DepId, Modified, cancellationToken);
+        List<WebUserAcc> global::Server.Core.IDalUserAcc.GetAll(short DepId, DateTime Modified, CancellationToken cancellationToken) => GetAllAsync(DepId, Modified, cancellationToken).GetAwaiter().GetResult();
         // The user account by its login token: this class's load by token.
         Task<WebUserAcc> IDalUserAcc.GetByTokenGuidAsync(short depId, Guid tokenGuid, CancellationToken token) => LoadDataAsync(depId, tokenGuid, false);
         // The cashier reads of the newer core: this class holds no cashier query, so it says so, and the caller's catch runs.

@@ -830,5 +830,16 @@ namespace BridaDor.bussiness
 		class NestedOrder { static internal readonly ClsOrder OrderInstance = new ClsOrder(); }
 		// The interface's members in the form it names them (async), over the class's own members above.
 		Task<WebOrder> global::Server.Core.IDalOrder.GetTempAsync(short depId, Guid orderGuid) => Task.FromResult<WebOrder>(GetTemp(depId, orderGuid));
+		// A list of statuses reads one status, or all (Both) where it names more; only the orders modified since `modified`.
+		async Task<List<WebOrder>> global::Server.Core.IDalOrder.GetAllAsync(short depId, List<ReadStatus> status, bool changeReadST, DateTime modified, CancellationToken token, int top)
+			=> (await GetNotDeliveredAsync(depId, status.Count == 1 ? status[0] : ReadStatus.Both, changeReadST, (short)Math.Min(top, short.MaxValue), token))?.Where(o => o != null && o.Modified >= modified).ToList();
+		// A request model's page: its status, changed since LastModified, without marking the orders read.
+		async Task<List<WebOrder>> global::Server.Core.IDalOrder.GetAllAsync(short depId, PacketParser.DepartmentApiModel.RequestModel.OrderRequestModelcs filter, CancellationToken token)
+			=> (await ((IDalOrder)this).GetAllAsync(depId, new List<ReadStatus> { filter.readStatus }, false, filter.LastModified, token, filter.Page * filter.PageSize))?.Skip((filter.Page - 1) * filter.PageSize).ToList();
+		// The department's orders (its own list query, read flags left as they are) of one customer, and the one the shop's order id names.
+		async Task<List<WebOrder>> global::Server.Core.IDalOrder.GetAllByTafsilGuidAsync(short depId, Guid tafsilGuid)
+			=> (await GetNotDeliveredAsync(depId, ReadStatus.Both, false, short.MaxValue, default))?.Where(o => o != null && o.TafsilGuid == tafsilGuid).ToList();
+		async Task<WebOrder> global::Server.Core.IDalOrder.LoadDataAsync(short depId, Document orderType, string WpRefrencedId)
+			=> (await GetNotDeliveredAsync(depId, ReadStatus.Both, false, short.MaxValue, default))?.FirstOrDefault(o => o != null && o.FactorType == orderType && o.WooOrder?.Id.ToString() == WpRefrencedId);
 	}
 }

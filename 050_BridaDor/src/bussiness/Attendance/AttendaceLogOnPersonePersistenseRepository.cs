@@ -1,3 +1,4 @@
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.Attendance;
@@ -556,6 +557,14 @@ namespace BridaDor.bussiness.Attendance
         }
         // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<WebAttendanceLogOnPerson>> global::Server.Core.Attendance.IAttendaceLogOnPersonRepository.GetAllAsync(short DepId, long HashId, short Partition, System.Threading.CancellationToken cancellationToken) => Task.FromResult<List<WebAttendanceLogOnPerson>>(GetAll(DepId, HashId, Partition, cancellationToken));
-        Task<List<int>> global::Server.Core.Attendance.IAttendaceLogOnPersonRepository.GetPartitionsAsync(short DepId, long hashId, System.Threading.CancellationToken cancellationToken) => Task.FromResult<List<int>>(GetPartitions(DepId, hashId, cancellationToken));
+        Task<List<int>> global::Server.Core.Attendance.IAttendaceLogOnPersonRepository.GetPartitionsAsync(short DepId, long hashId, System.Threading.CancellationToken cancellationToken) => Task.FromResult<List<int>>(GetPartitions(DepId, hashId, cancellationToken).ConvertAll(p => (int)p));
+        async Task<ReturnedSaveFuncInfo> global::Server.Core.Attendance.IAttendaceLogOnPersonRepository.SaveAsync(WebAttendanceLogOnPerson item) => await SaveAsync(item);
+        // A device listener's punch (the person's number, its time and the device), saved as this repository's log row.
+        async Task<ReturnedSaveFuncInfo> PacketParser.Attendance.InterFaces.IDalSaveAttLogOnPerson.SaveAsync(string contextGuid, WebAttLogOnPerson logonPersonel, System.Threading.CancellationToken token)
+            => await SaveAsync(new WebAttendanceLogOnPerson
+            {
+                Guid = logonPersonel.Guid, Modified = DateTime.Now, LogTime = logonPersonel.DateTimeLogM, UserId = logonPersonel.PersonNo, TerminalID = logonPersonel.DeviceId,
+                AttendanceStatus = logonPersonel.TrafficType.ToString(), AntiPassv = "", VerifyMode = "", IpAddress = ""
+            });
     }
 }
