@@ -51,5 +51,15 @@ namespace ServerHub.Tests
             await Assert.ThrowsAsync<InvalidOperationException>(() => contactUs.LoadDataAsync(1, 5));
             await Assert.ThrowsAsync<InvalidOperationException>(() => vahed.GetAsync(1, "kg"));
         }
+
+        [Fact]
+        public async Task DevicePunchReachesTheLogSaveAndReportsItsFailure()
+        {
+            // A device listener's punch goes through the repository's own save; with no database the failure comes back
+            // in the result, not as an exception, so the listener goes on.
+            PacketParser.Attendance.InterFaces.IDalSaveAttLogOnPerson punches = BridaDor.bussiness.Attendance.AttendaceLogOnPersonePersistenseRepository.AttendaceLogOnPersoneInstance;
+            var punch = new PacketParser.Entities.Attendance.WebAttLogOnPerson { Guid = Guid.NewGuid(), PersonNo = 12, DeviceId = 3, DateTimeLogM = DateTime.Now };
+            Assert.True((await punches.SaveAsync("ctx", punch, default)).HasError);
+        }
     }
 }
