@@ -63,7 +63,7 @@ namespace BridaDor
                 cus: bussiness.CLSCus.CusInstance, cusGroup: bussiness.CLSCusGroup.CusGroupInstance, cusTitle: bussiness.CLSCusTitle.CusTitleInstance, depot: bussiness.ClsDepot.DepotInstance, hesabtree: null, order: null, pardakht: null,
                 reception: null, product: null, productGroup: bussiness.ClsPrdGroup.PrdGroupInstance, productVahed: bussiness.CLSPrdVahed.PrdVahedInstance, userAcc: bussiness.CLSUserACC.UserAccInstance, sync: null,
                 settings: bussiness.CLSSettings.SettingInstance, contactUs: bussiness.CLSContactUs.ContactUsInstance, delivery: bussiness.ClsDelivery.DeliveryInstance, news: bussiness.CLSNews.NewsInstance, hyperLink: bussiness.CLSHyperLink.HyperLinkInstance, gps: null, user: null,
-                department: null, userInformation: null, errorLogSum: null, fileInfo: null, signalRLogger: SignalrLogger.SignalrLoggerInstance,
+                department: null, userInformation: null, errorLogSum: null, fileInfo: bussiness.CLSFileInfo.FileInfoInstance, signalRLogger: SignalrLogger.SignalrLoggerInstance,
                 applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: Assistance.ClsBufferPacket.BufferPacketInstance, ticket: null, ticketDet: null, ticketPart: null,
                 desc: null, visit: null, serverLog: null, wooPendingRequest: bussiness.CLSWooPendingRequest.WooPendingRequestInstance, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
                 aghsatAshkhas: bussiness.CLSAghsatAshkhas.AghsatAshkhasInstance, clientLoginHistory: bussiness.ClsClientLoginHistory.ClientLoginHistoryInstance, dalViewCheckM: bussiness.CLSViewCheckM.ViewCheckMInstance, dalViewCheckSh: bussiness.CLSViewCheckSh.ViewCheckShInstance,

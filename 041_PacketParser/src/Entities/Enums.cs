@@ -839,6 +839,9 @@ namespace PacketParser.Entities
         me,
         AddHesabClient,
         FromService,
+        // The file class (050 CLSFileInfo): a file the server already holds, and one saved on this machine.
+        serverHasItem,
+        local,
         // The time-attendance desktop (046, 049) names its source so.
         [PersianName("حضور و غیاب")]
         [TelegramName("🕰🕰#TimeAttendance🕰🕰")]

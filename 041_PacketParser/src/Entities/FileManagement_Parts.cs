@@ -80,5 +80,14 @@ namespace PacketParser.Entities
         WebProduct = 53,
         WebProductPic = 54,
         WebScale = 55,
+        // Parts the main server's file class (050 CLSFileInfo) names: the site's index page, the program icons, the
+        // updates of the Hamiar program, and the entities whose files are committed (bank, depot, employee, customer account).
+        IndexHtml = 56,
+        IconBin = 57,
+        HamiarUpdate = 58,
+        Bank = 59,
+        Anbar = 60,
+        Employee = 61,
+        CustomerTafsil = 62,
     }
 }

@@ -14,6 +14,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using WebHesabDAL;
 using ReturnedSaveFuncInfo = PacketParser.BusinessLayer.ReturnedSaveFuncInfo;
 
 namespace BridaDor.bussiness
@@ -1164,7 +1165,7 @@ namespace BridaDor.bussiness
             }
         }
 
-        async Task<List<SaveResponse>> Server.Core.IDalFileInfo.SaveAsync(short DepId, List<WebFileInfo> lst, ENSource source, CancellationToken token, short tryCount)
+        async Task<List<SaveResponse>> Server.Core.IDalFileInfo.SaveAsync(short DepId, List<WebFileInfo> lst, ENSource? source, CancellationToken token, short tryCount)
         {
             try
             {
@@ -1175,7 +1176,7 @@ namespace BridaDor.bussiness
                     foreach (var item in lst)
                     {
                         token.ThrowIfCancellationRequested();
-                        ret.Add(await SaveAsync(DepId, source, item, tryCount));
+                        ret.Add(await SaveAsync(DepId, source ?? ENSource.Unknown, item, tryCount));
                     }
                 }
 
@@ -1338,6 +1339,17 @@ namespace BridaDor.bussiness
         }
         // The interface's members in the form it names them (async), over the class's own members above.
         Task<List<int>> global::Server.Core.IDalFileInfo.GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken) => Task.FromResult<List<int>>(GetPartitions(DepId, hashId, cancellationToken));
+        // A product's (or a product group's) pictures: the files of that part whose entity is the product.
+        async Task<List<WebFileInfo>?> global::Server.Core.IDalFileInfo.GetProductPicsAsync(short DepId, Guid productGuid, CancellationToken cancellationToken, bool loadFileContents)
+            => (await GetAllAsync(DepId, FileManagement_Parts.PicPrd, cancellationToken, loadFileContents))?.FindAll(f => f?.EntityGuid == productGuid);
+        async Task<List<WebFileInfo>?> global::Server.Core.IDalFileInfo.GetProductGroupPicsAsync(short DepId, Guid productGuid, CancellationToken cancellationToken, bool loadFileContents)
+            => (await GetAllAsync(DepId, FileManagement_Parts.PicPrdGroup, cancellationToken, loadFileContents))?.FindAll(f => f?.EntityGuid == productGuid);
+        // This class gives each file its Url as it reads the row (LoadDataAsync), so no stored Url waits to be filled.
+        Task global::Server.Core.IDalFileInfo.FillUrlAsync() => Task.CompletedTask;
+        // A message's attachment: written under its part and saved as a file of the department; its address, for clients that
+        // download it (null where it could not be written).
+        async Task<string?> global::Server.Core.IDalFileInfo.SavePhysicalFileForNewClientsAsync(short depId, WebFileInfo item)
+            => (await FileCreateAsync(item.Part, item.FileName, item.FileContent, depId, ENSource.Unknown)).value;
     }
 
 }
