@@ -50,6 +50,12 @@ namespace ServerHub.Tests
             Assert.Null(await delivery.GetAllPartitionsAsync(1, 7, default));
             await Assert.ThrowsAsync<InvalidOperationException>(() => contactUs.LoadDataAsync(1, 5));
             await Assert.ThrowsAsync<InvalidOperationException>(() => vahed.GetAsync(1, "kg"));
+
+            // A depot transfer read by a list of statuses, and a product's pictures read through its part's files.
+            Server.Core.IDalDepEnteghal depEnteghal = CLSDepEnteghal.DepEnteghalInstance;
+            Server.Core.IDalFileInfo files = CLSFileInfo.FileInfoInstance;
+            Assert.Null(await depEnteghal.GetAllAsync(1, new System.Collections.Generic.List<ReadStatus> { ReadStatus.Unread }, 10, default));
+            Assert.Empty(await files.GetProductPicsAsync(1, Guid.NewGuid(), default, false));
         }
 
         [Fact]
