@@ -14,6 +14,9 @@ namespace PacketParser.Entities
     {
         public DateTime StartDateM { get; set; }
         public DateTime EndDateM { get; set; }
+        // The two dates as the Persian calendar's text, as the main server reads them (050 ClsLaborLaw).
+        public string StartDateSh { get; set; }
+        public string EndDateSh { get; set; }
         public short Year { get; set; }
         public decimal FromPrice { get; set; }
         public decimal ToPrice { get; set; }
