@@ -15,7 +15,7 @@ namespace TimeAttendanceUI.Forms.Club
     public class FrmClubAccountInfo : FormExtention, IClubForms
     {
         private readonly TimeAttendanceDAL.Dal.DALNENORClub.Club _club;
-        internal readonly Label LblInfo = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.TopRight };
+        internal readonly Label LblInfo = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.TopRight, Padding = new Padding(20) };
         private static readonly string[] DayNames = { "شنبه", "یکشنبه", "دوشنبه", "سه شنبه", "چهارشنبه", "پنجشنبه", "جمعه" };
 
         public FrmClubAccountInfo(string contextGuid, TimeAttendanceDAL.Dal.DALNENORClub.Club club)

@@ -85,7 +85,7 @@ namespace TimeAttendanceUI.Forms.Club
     /// <summary>The term page of an hourly contract: the dates and the contract's hours (Club.ContractHour).</summary>
     public class FrmClubContractHourly : FrmClubContractMonthly
     {
-        private readonly NumericUpDown NumContractHour = new NumericUpDown { Maximum = 100000, DecimalPlaces = 0 };
+        private readonly NumericUpDown NumContractHour = new NumericUpDown { Maximum = 100000, DecimalPlaces = 0, RightToLeft = RightToLeft.No };
 
         public FrmClubContractHourly(string contextGuid, TimeAttendanceDAL.Dal.DALNENORClub.Club club) : base(contextGuid, club)
         {

@@ -62,6 +62,7 @@ namespace TimeAttendanceUI.Forms.Club
             var page = _pages.Peek();
             page.TopLevel = false;
             page.AutoScroll = true;
+            ((Form)page).Dock = DockStyle.Fill;
             pnlContent.Controls.Clear();
             pnlContent.Controls.Add((Form)page);
             page.Show();
