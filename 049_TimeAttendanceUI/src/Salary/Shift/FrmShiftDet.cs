@@ -45,26 +45,24 @@ namespace TimeAttendanceUI.Salary.Shift
                 Text = "نوع تردد شیفت";
                 RightToLeft = RightToLeft.Yes;
                 StartPosition = FormStartPosition.CenterParent;
-                AutoSize = true;
-                AutoSizeMode = AutoSizeMode.GrowAndShrink;
                 if (font != null) Font = font;
-                var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Dock = DockStyle.Fill };
+                var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, WrapContents = false };
                 panel.Controls.Add(new Label { Text = "نوع تردد (ساعت ورود و خروج)", AutoSize = true });
                 panel.Controls.Add(_cmbCoding);
-                var days = new FlowLayoutPanel { AutoSize = true };
+                var days = new FlowLayoutPanel { Size = new Size(470, 28) };
                 days.Controls.AddRange(_days);
                 panel.Controls.Add(days);
                 panel.Controls.Add(new Label { Text = "نوع جمعه", AutoSize = true });
                 _cmbFriType.DataSource = Enum.GetValues(typeof(ShiftDet.FriDayType));
                 panel.Controls.Add(_cmbFriType);
                 panel.Controls.Add(new Label { Text = "از تاریخ / تا تاریخ", AutoSize = true });
-                var dates = new FlowLayoutPanel { AutoSize = true };
+                var dates = new FlowLayoutPanel { Size = new Size(230, 30) };
                 dates.Controls.Add(_txtStart);
                 dates.Controls.Add(_txtFinish);
                 panel.Controls.Add(dates);
                 panel.Controls.Add(new Label { Text = "توضیحات", AutoSize = true });
                 panel.Controls.Add(_txtDesc);
-                var buttons = new FlowLayoutPanel { AutoSize = true };
+                var buttons = new FlowLayoutPanel { Size = new Size(230, 36) };
                 var btnAccept = new Button { Text = "تایید (F5)", AutoSize = true };
                 var btnCancel = new Button { Text = "انصراف", AutoSize = true, DialogResult = DialogResult.Cancel };
                 btnAccept.Click += BtnAccept_Click;
@@ -72,6 +70,7 @@ namespace TimeAttendanceUI.Salary.Shift
                 buttons.Controls.Add(btnCancel);
                 panel.Controls.Add(buttons);
                 Controls.Add(panel);
+                ClientSize = panel.PreferredSize + new System.Drawing.Size(12, 12);
                 AcceptButton = btnAccept;
                 CancelButton = btnCancel;
 

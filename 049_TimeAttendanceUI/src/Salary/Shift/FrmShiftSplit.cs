@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using FormCustom;
@@ -32,23 +33,22 @@ namespace TimeAttendanceUI.Salary.Shift
             Text = "تقسیم بازه شیفت";
             RightToLeft = RightToLeft.Yes;
             StartPosition = FormStartPosition.CenterParent;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Dock = DockStyle.Fill };
+            var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, WrapContents = false };
             panel.Controls.Add(new Label { AutoSize = true, Text = $"بازه: {shiftDet.DateStartCalture} - {shiftDet.DateFinishCalture}" });
             panel.Controls.Add(new Label { AutoSize = true, Text = "بازه میانی از تاریخ / تا تاریخ" });
-            var dates = new FlowLayoutPanel { AutoSize = true };
+            var dates = new FlowLayoutPanel { Size = new Size(230, 30) };
             dates.Controls.Add(_txtFrom);
             dates.Controls.Add(_txtTo);
             panel.Controls.Add(dates);
             var btnAccept = new Button { Text = "تایید", AutoSize = true };
             var btnCancel = new Button { Text = "انصراف", AutoSize = true, DialogResult = DialogResult.Cancel };
             btnAccept.Click += BtnAccept_Click;
-            var buttons = new FlowLayoutPanel { AutoSize = true };
+            var buttons = new FlowLayoutPanel { Size = new Size(230, 36) };
             buttons.Controls.Add(btnAccept);
             buttons.Controls.Add(btnCancel);
             panel.Controls.Add(buttons);
             Controls.Add(panel);
+            ClientSize = panel.PreferredSize + new System.Drawing.Size(12, 12);
             AcceptButton = btnAccept;
             CancelButton = btnCancel;
         }
