@@ -39,7 +39,9 @@ namespace FormCustom.CurrencyTextBox
             // The shift windows' start and end dates (049 FrmCrtShiftShenavar); like Model1 it shows no tooltip.
             Month = 15,
             // The sport club package's start and end dates (049 FrmPackage); like Model1 it shows no tooltip.
-            DDMMYYYY1 = 16
+            DDMMYYYY1 = 16,
+            // The pay slip's issue date (049 FrmFishHoghogh); like Model1 it shows no tooltip.
+            s1398121 = 17
         }
 
         /// <summary>

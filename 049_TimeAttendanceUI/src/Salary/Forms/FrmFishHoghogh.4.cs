@@ -13,12 +13,6 @@ namespace TimeAttendanceUI.Salary.Forms
     using System.Windows.Forms;
     using TimeAttendanceDAL.Dal;
     using TimeAttendanceDAL.Dal.Salary;
-    using TimeAttendanceDAL.DTO.Salary;
-    using TimeAttendanceUI.GNRL.Forms;
-    using TimeAttendanceUI.GNRL.Forms.Utility;
-    using TimeAttendanceUI.Salary.Forms.Utilty;
-    using TimeAttendanceUI.Salary.Forms.Utility.Shared;
-    using Utility.Classes;
     #endregion
 
     public partial class FrmFishHoghogh : FormExtention

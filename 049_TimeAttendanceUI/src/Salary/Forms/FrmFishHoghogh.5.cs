@@ -1,17 +1,13 @@
 using DevComponents.DotNetBar;
 using FormCustom;
 using Newtonsoft.Json;
-using ServiceLayer.Salary.Interfaces;
 using System.ComponentModel;
 using System.Windows.Forms;
-using TimeAttendanceCommonClass.Globals.RegistryHelper;
 using TimeAttendanceDAL.Entities;
 using TimeAttendanceDAL.Enums;
 using TimeAttendanceUI.Properties;
-using TimeAttendanceUI.Salary.UserControls;
 using BehComponents;
 using DevComponents.Editors;
-using TimeAttendanceBaseLib;
 
 namespace TimeAttendanceUI.Salary.Forms
 {

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.Editors;
-using DevComponents.Rendering;
-using FarsiLibrary.Utils;
 using FormCustom;
 using FormCustom.CurrencyTextBox;
 using FormCustom.Cache;
@@ -11,30 +9,16 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms.ComponentModel;
-using TimeAttendanceBack_WebService.Extention;
-using TimeAttendanceDAL.Dal.Attendance;
-using TimeAttendanceDAL.Dal.Base;
-using TimeAttendanceDAL.Dal.DalWorkFlow;
 using TimeAttendanceDAL.Dal.Salary;
-using TimeAttendanceDAL.Dal.Salary.Cartable;
-using TimeAttendanceDAL.Dal.Salary.CartableHoghogh;
-using TimeAttendanceDAL.Dal.Salary.Loan;
 using TimeAttendanceDAL.Utility.FarsiMessageBox;
-using TimeAttendanceDevices.Devices;
 using TimeAttendancePrint.UI;
 using TimeAttendance.ValidatorAttribute.Salary;
 using System.Threading;
 using System.Threading.Tasks;
-using TimeAttendanceUI.MessageBox;
-using static PacketParser.Entities.Attendance.EnumTypeFish;
+using static PacketParser.Entities.WebErrorLog;
 using DataTable = System.Data.DataTable;
 using PacketParser.Entities.Attendance;
-using SharedModel.Salary;
-using SharedModel.Salary.Fish;
 using PacketParser.Entities;
-using TimeAttendanceUI.Salary.Cartable;
-using SharedModel.Salary.Cartable;
-using PacketParser.Entities.Salary;
 
 namespace TimeAttendanceUI.Salary.Forms
 {
