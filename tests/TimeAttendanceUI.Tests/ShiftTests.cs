@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using TimeAttendanceDAL.Dal.DALNENORShift;
 using TimeAttendanceDAL.Dal.Other;
+using TimeAttendanceDAL.Dal.Salary;
+using TimeAttendanceUI.Salary.Forms;
 using TimeAttendanceUI.Salary.Shift;
 using TimeAttendanceUI.Salary.UC;
 using Xunit;
@@ -13,7 +16,8 @@ namespace TimeAttendanceUI.Tests
 {
     /// <summary>
     /// The shift windows' jobs that run without SQL Server: the programmable shift's month plan (which days a shift
-    /// line's coding falls on), the split of a shift line's range, and the typed time of the sport club report's cells.
+    /// line's coding falls on), the split of a shift line's range, the typed time of the sport club report's cells, and
+    /// the pay slip's time lines (their insurance and tax, read from SQL Server, take their error path).
     /// </summary>
     public class ShiftTests
     {
@@ -84,6 +88,32 @@ namespace TimeAttendanceUI.Tests
             using var frm = new FrmShiftSplit(Context, line);
             Assert.False(await frm.SplitAsync(PacketParser.Utilities.CalendarToMiladi(from), PacketParser.Utilities.CalendarToMiladi(to)));
             Assert.Null(frm.ClsShiftDet2);
+        }
+
+        private static Control Find(Form form, string name) => form.Controls.Find(name, true).Single();
+
+        [Fact]
+        public void PaySlipShowsTheSlipAndPricesAnEditedTimeLine()
+        {
+            var fish = new Fish(Context)
+            {
+                St = 1, KarkerdPrice = 150_000_000m, EzafeMin1 = 600, EzafePrice1 = 900_000m, CountDaysOfMonth = 30,
+                DateStartM = new DateTime(2024, 9, 22), DateEndM = new DateTime(2024, 10, 21)
+            };
+            using var frm = new FrmFishHoghogh(Context, fish, SystemFonts.DefaultFont, false);
+            frm.Show();
+            Application.DoEvents();
+            Assert.Equal("150000000", Find(frm, "TXTKarkerdSum").Text);
+            Assert.Equal("9000000", Find(frm, "TXTEzafeSum1").Text);
+            Assert.Equal("1403/07/01", Find(frm, "LblfromDate").Text);
+
+            ((NumericUpDown)Find(frm, "NUHEzafe1")).Value = 20; // 20 hours at 900,000 an hour
+            var until = DateTime.Now.AddSeconds(30);
+            while (Find(frm, "TXTEzafeSum1").Text != "18000000" && DateTime.Now < until)
+                Application.DoEvents();
+            Assert.Equal(1200, fish.EzafeMin1);
+            Assert.Equal("18000000", Find(frm, "TXTEzafeSum1").Text);
+            frm.Close();
         }
 
         [Theory]
