@@ -1,3 +1,4 @@
+using PacketParser.Entities;
 using static PacketParser.PersianNameAttribute;
 
 namespace PacketParser.Attendance.Access
@@ -8,6 +9,15 @@ namespace PacketParser.Attendance.Access
     /// </summary>
     public class Vacation
     {
+        /// <summary>
+        /// Holidays are defined from the tiers above Level1 and Free, the tiers whose VacationHolidays
+        /// AccessLevelClass clears.
+        /// </summary>
+        public bool CanVacationHolidays(AccessLevelClass pAccessLevel)
+        {
+            return pAccessLevel.LevelHozor != Level_Hozor.Level1 && pAccessLevel.LevelHozor != Level_Hozor.Free;
+        }
+
         [PersianName("صدور انواع مرخصی")]
         [System.ComponentModel.DefaultValue(true)]
         public bool VacationMain { get; set; } = true;

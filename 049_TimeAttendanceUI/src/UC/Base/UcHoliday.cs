@@ -735,7 +735,7 @@ private async Task UpdateTaghvimAsync(CancellationToken token)
     try
     {
         // 1) گرفتن از وب سرویس
-        var retV = await WebCalender.GetAllAsync(token);
+        var retV = await WebCalendar.GetAllAsync(token);
         if (retV.HasError)
         {
             Utility.MessageBoxShow(retV.ErrorMessage, ContextGuid);
