@@ -73,6 +73,10 @@ public enum NotificationEnum : short
     /// <summary>A job ended well (the attendance windows' notices): the ok picture.</summary>
     Success = Ok,
 
+    /// <summary>The attendance windows' notices (049 FrmDevice, FrmWaitGetDeviceInfo): a warning, a failure, an information.</summary>
+    Warn = Exclamtion,
+    Fail = Error,
+
     /// <summary>A record was saved (the insurance list's notice): the ok picture.</summary>
     ItemSuccessfullyRegistered = Ok,
 
