@@ -64,5 +64,22 @@ namespace TimeAttendanceUI.Tests
                 Assert.False(frm.Controls.Find("ucPerson1", true).Single().Visible);
             }
         }
+    
+        [Fact]
+        public void LeaveKindWindowShowsTheKindAndStoresNoKindWithoutAName()
+        {
+            var kind = new TypeMorakhasi("leave-tests") { Name = "استعلاجی", Bimeh = true, Maliyat = true };
+            using var frm = new DefMorakhasiType("leave-tests", kind);
+            frm.Show();
+            var name = (TextBox)frm.Controls.Find("TxtName", true).Single();
+            Assert.Equal("استعلاجی", name.Text);
+            Assert.True(((CheckBox)frm.Controls.Find("ChkBimeh", true).Single()).Checked);
+            Assert.False(((CheckBox)frm.Controls.Find("ChkHoghogh", true).Single()).Checked);
+
+            name.Text = "  ";
+            ((Button)frm.Controls.Find("BtnAccept", true).Single()).PerformClick();
+            Assert.True(frm.Visible);
+            Assert.Equal("استعلاجی", kind.Name);
+        }
     }
 }

@@ -14,7 +14,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
     /// </summary>
     [Serializable]
     [SmartAssembly.Attributes.DoNotPruneType]
-    public class TypeMorakhasi
+    public partial class TypeMorakhasi
     {
         public string ContextGuid { get; set; }
 
