@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using PacketParser.Attendance.Access;
+using PacketParser.Entities;
 using TimeAttendanceDAL.Dal.Reports;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceUI.ReportProducer;
@@ -80,6 +82,16 @@ namespace TimeAttendanceUI.Tests
             ((Button)frm.Controls.Find("BtnAccept", true).Single()).PerformClick();
             Assert.True(frm.Visible);
             Assert.Equal("استعلاجی", kind.Name);
+        }
+    
+        [Fact]
+        public void HolidaysAreDefinedOnlyFromTheTiersAboveLevel1AndFree()
+        {
+            bool Can(Level_Hozor tier) =>
+                new Vacation().CanVacationHolidays(new AccessLevelClass(false) { LevelHozor = tier });
+            Assert.False(Can(Level_Hozor.Level1));
+            Assert.False(Can(Level_Hozor.Free));
+            Assert.True(Can(Level_Hozor.Level2));
         }
     }
 }
