@@ -39,8 +39,8 @@ namespace TimeAttendanceUI.Forms.Taradod
             Text = isNew ? "[نوع مرخصی جدید]" : "[ویرایش نوع مرخصی]";
             RightToLeft = RightToLeft.Yes;
             StartPosition = FormStartPosition.CenterParent;
-            AutoSize = true;
-            var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, AutoSize = true };
+            ClientSize = new System.Drawing.Size(300, 240);
+            var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false };
             panel.Controls.AddRange(new Control[]
             {
                 new Label { Text = "[نام]", AutoSize = true }, TxtName, ChkHoghogh, ChkBimeh, ChkEzafat, ChkKosorat, ChkMaliyat,
