@@ -555,7 +555,15 @@
         [PersianNameAttribute.PersianName("حذف شده")] Deleted = 3,
         // Members the main server (Server.Core) names.
         OnWayToAdminPanel,
-        WaitingCheck
+        WaitingCheck,
+        // The names the leave-request windows give the statuses, and the two states they list beside accepted and
+        // pending: a request the manager edited, and one that came from the mobile app.
+        Confirm = Accepted,
+        Reject = Failed,
+        Removed = Deleted,
+        Remved = Deleted,
+        Edited,
+        FromMobile
     }
 
     public enum EnPersonLeaveType : short

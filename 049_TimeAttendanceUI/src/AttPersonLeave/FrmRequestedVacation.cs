@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Lang;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Serilog;
@@ -97,7 +96,7 @@ namespace TimeAttendanceUI.AttPersonLeave
 
                 foreach (var leaveInfo in obj)
                 {
-                    var person = await Person.GetBypersonGuidAsync(ContextGuid, leaveInfo.PersonGuid);
+                    var person = await Person.GetBypersonGuidAsync(ContextGuid, leaveInfo.PersonGuid, default);
                     var desc = leaveInfo.Reason;
                     TimeSpan temp = new TimeSpan();
                     // For Quiddity 0, the duration stays zero and the description is the plain

@@ -51,7 +51,7 @@ public partial class UcAttPersonLeave : UserControl
 
     #region Initialize
 
-    public void Initialize(string contextGuid, CancellationToken token)
+    public void Initialize(string contextGuid, CancellationToken token = default)
     {
         try
         {
@@ -501,7 +501,7 @@ public partial class UcAttPersonLeave : UserControl
                 // approval. The request is marked Accepted and saved here, whereas leave is saved
                 // by its own form.
                 CurrentItem.LeaveStatus = EnPersonLeaveStatus.Accepted;
-                await CurrentItem.SaveAsync(EnSystem.Acc);
+                await CurrentItem.SaveAsync(EnSystem.Acc, true);
             }
 
 
@@ -758,7 +758,7 @@ public partial class UcAttPersonLeave : UserControl
             // Removal is a status change that is saved, not a deletion, so removed requests can
             // still be listed with the Removed filter.
             CurrentItem.LeaveStatus = EnPersonLeaveStatus.Remved;
-            res.AddReturnedValue(await CurrentItem.SaveAsync(EnSystem.Acc));
+            res.AddReturnedValue(await CurrentItem.SaveAsync(EnSystem.Acc, true));
         }
         catch (Exception ex)
         {

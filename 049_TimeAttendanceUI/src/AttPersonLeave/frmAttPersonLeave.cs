@@ -250,7 +250,7 @@ namespace TimeAttendanceUI.AttPersonLeave
                 Item.DateTo =   Utilities.CalendarToMiladi(dateToDate.Text).Date.AddMinutes(toTs.TotalMinutes);
 
 
-                res.AddReturnedValue(await Item.SaveAsync(system));
+                res.AddReturnedValue(await Item.SaveAsync(system, true));
             }
             catch (Exception exception)
             {

@@ -19,7 +19,7 @@ using System.Threading.Tasks;
 
 namespace EntityCache.Business.Attendance
 {
-    public class AttPersonLeaveBusiness : BaseBusiness<AttPersonLeaveBusiness>, IAttPersonLeave, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
+    public partial class AttPersonLeaveBusiness : BaseBusiness<AttPersonLeaveBusiness>, IAttPersonLeave, PacketParser.Entities.Interfaces.IDeliverableEntity, PacketParser.Entities.Interfaces.IHasJustGuid
     {
         /// <summary>
         /// Static, so a single resend pass runs at a time across every instance and every context;
