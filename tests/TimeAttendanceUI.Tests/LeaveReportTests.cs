@@ -93,5 +93,22 @@ namespace TimeAttendanceUI.Tests
             Assert.False(Can(Level_Hozor.Free));
             Assert.True(Can(Level_Hozor.Level2));
         }
+    
+        [Fact]
+        public void ManualTimeWindowOpensOnARequestsHoursAndText()
+        {
+            var person = new TimeAttendanceDAL.Dal.DALNENORPerson.Person("leave-tests");
+            using var frm = new TimeAttendanceUI.Forms.Reports.FrmATT_TaradodDet("leave-tests",
+                TimeAttendanceUI.Forms.Reports.EN_TypeAtt.Mission, person, new DateTime(2024, 3, 2, 8, 30, 0),
+                new DateTime(2024, 3, 2, 10, 15, 0), "جلسه");
+            frm.Show();
+            for (var i = 0; i < 100 && ((TextBox)frm.Controls.Find("TxtDesc", true).Single()).Text != "جلسه"; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.Equal(105, ((NumericUpDown)frm.Controls.Find("NumMinutes", true).Single()).Value);
+            Assert.Equal("جلسه", ((TextBox)frm.Controls.Find("TxtDesc", true).Single()).Text);
+        }
     }
 }

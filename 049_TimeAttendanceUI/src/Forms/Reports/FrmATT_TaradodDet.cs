@@ -81,8 +81,10 @@ namespace TimeAttendanceUI.Forms.Reports
 
         private void SetMinutes()
         {
-            if (DtpEnd.Value > DtpStart.Value)
-                NumMinutes.Value = (decimal)Math.Round((DtpEnd.Value - DtpStart.Value).TotalMinutes);
+            // The pickers show times of day: the minutes run from the start's time to the end's.
+            var minutes = (DtpEnd.Value.TimeOfDay - DtpStart.Value.TimeOfDay).TotalMinutes;
+            if (minutes > 0)
+                NumMinutes.Value = (decimal)Math.Round(minutes);
         }
 
         /// <summary>The day's time, start, end and note of this window's kind.</summary>
