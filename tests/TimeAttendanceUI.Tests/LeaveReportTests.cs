@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using PacketParser.Attendance.Access;
+using PacketParser.Entities;
 using TimeAttendanceDAL.Dal.Reports;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceUI.ReportProducer;
@@ -63,6 +65,50 @@ namespace TimeAttendanceUI.Tests
                 Assert.True(frm.Controls.Find("ucDate1", true).Single().Visible);
                 Assert.False(frm.Controls.Find("ucPerson1", true).Single().Visible);
             }
+        }
+    
+        [Fact]
+        public void LeaveKindWindowShowsTheKindAndStoresNoKindWithoutAName()
+        {
+            var kind = new TypeMorakhasi("leave-tests") { Name = "استعلاجی", Bimeh = true, Maliyat = true };
+            using var frm = new DefMorakhasiType("leave-tests", kind);
+            frm.Show();
+            var name = (TextBox)frm.Controls.Find("TxtName", true).Single();
+            Assert.Equal("استعلاجی", name.Text);
+            Assert.True(((CheckBox)frm.Controls.Find("ChkBimeh", true).Single()).Checked);
+            Assert.False(((CheckBox)frm.Controls.Find("ChkHoghogh", true).Single()).Checked);
+
+            name.Text = "  ";
+            ((Button)frm.Controls.Find("BtnAccept", true).Single()).PerformClick();
+            Assert.True(frm.Visible);
+            Assert.Equal("استعلاجی", kind.Name);
+        }
+    
+        [Fact]
+        public void HolidaysAreDefinedOnlyFromTheTiersAboveLevel1AndFree()
+        {
+            bool Can(Level_Hozor tier) =>
+                new Vacation().CanVacationHolidays(new AccessLevelClass(false) { LevelHozor = tier });
+            Assert.False(Can(Level_Hozor.Level1));
+            Assert.False(Can(Level_Hozor.Free));
+            Assert.True(Can(Level_Hozor.Level2));
+        }
+    
+        [Fact]
+        public void ManualTimeWindowOpensOnARequestsHoursAndText()
+        {
+            var person = new TimeAttendanceDAL.Dal.DALNENORPerson.Person("leave-tests");
+            using var frm = new TimeAttendanceUI.Forms.Reports.FrmATT_TaradodDet("leave-tests",
+                TimeAttendanceUI.Forms.Reports.EN_TypeAtt.Mission, person, new DateTime(2024, 3, 2, 8, 30, 0),
+                new DateTime(2024, 3, 2, 10, 15, 0), "جلسه");
+            frm.Show();
+            for (var i = 0; i < 100 && ((TextBox)frm.Controls.Find("TxtDesc", true).Single()).Text != "جلسه"; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.Equal(105, ((NumericUpDown)frm.Controls.Find("NumMinutes", true).Single()).Value);
+            Assert.Equal("جلسه", ((TextBox)frm.Controls.Find("TxtDesc", true).Single()).Text);
         }
     }
 }
