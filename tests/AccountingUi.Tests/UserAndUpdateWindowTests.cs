@@ -43,17 +43,16 @@ namespace AccountingUi.Tests
             Assert.False(user.UserAccess.Sell.SanadAffective);
         }
 
-        [Fact(Skip = "Hangs about one run in three under Mono when it runs after the main window's tests (the pop-up's work never comes back to the test's thread); passes alone")]
+        [Fact]
         public void Closing_the_new_version_pop_up_with_dont_show_again_stores_that_version_as_ignored()
         {
-            // The pop-up's handlers come back to this thread's messages, which the waits below run (an earlier test's
-            // window context may still be the current one).
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             var cache = Run(LocalStore.OpenAsync());
             var popUp = frmNewVersionPopUp.GetInstance(cache.ContextGuid,
                 new SoftwarePackage { Version = "6.2.0", CreationDate = new DateTime(2026, 12, 15), Source = ENSource.Accounting },
                 new List<SoftwarePackageModel>());
             popUp.Show();
+            // The pop-up's handlers come back to its own thread's messages, which the waits below run.
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(popUp));
             var description = popUp.Controls.Find("lblDescription", true).Single();
             WaitFor(() => description.Text.Contains("6.2.0"));
             Assert.Contains("1405/09/24", description.Text);

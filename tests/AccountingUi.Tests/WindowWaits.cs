@@ -38,4 +38,22 @@ namespace AccountingUi.Tests
             task.Wait();
         }
     }
+
+    /// <summary>
+    /// Sends the continuations of a window's handlers to the window's own thread. Mono's
+    /// WindowsFormsSynchronizationContext, which each new control installs, sends every continuation to the one thread
+    /// that first loaded it (through its static control): an earlier test's thread, whose messages nothing runs once
+    /// that test is over, so a continuation sent there never runs and a wait on it never ends.
+    /// </summary>
+    internal sealed class WindowContext : SynchronizationContext
+    {
+        private readonly Control window;
+
+        public WindowContext(Control window)
+        {
+            this.window = window;
+        }
+
+        public override void Post(SendOrPostCallback d, object state) => window.BeginInvoke(d, state);
+    }
 }
