@@ -39,7 +39,9 @@ namespace FormCustom.CurrencyTextBox
             // The shift windows' start and end dates (049 FrmCrtShiftShenavar); like Model1 it shows no tooltip.
             Month = 15,
             // The sport club package's start and end dates (049 FrmPackage); like Model1 it shows no tooltip.
-            DDMMYYYY1 = 16
+            DDMMYYYY1 = 16,
+            // The contract window's dates (049 FrmGharardad); like Model1 it shows no tooltip.
+            StandardStyle_FarsiCalendar = 17
         }
 
         /// <summary>
@@ -139,6 +141,9 @@ namespace FormCustom.CurrencyTextBox
         /// Set from Text on every text change. Assigning it directly does not change Text, and the
         /// value is overwritten on the next change. The same holds for Month and Day.
         /// </summary>
+        /// <summary>The contract window's name for <see cref="year"/>.</summary>
+        public short Year { get => year; set => year = value; }
+
         public short year
         {
             get

@@ -20,6 +20,13 @@ namespace FormCustom
         /// <summary>Raised by Esc; windows that want the default close hang <see cref="BtnCancel_Click"/> on it.</summary>
         public event CrmEventHandler Cancel_Click;
 
+        /// <summary>The list keys on the window's grid, as FrmExtList's: Insert adds, F7 edits, Delete deletes, F8 the
+        /// window's other add (049's contract window: additions, edit, deductions, delete of its pay lines).</summary>
+        public event CrmEventHandler Insert_Click, Edit_Click, Other_Click, Delete_Click;
+
+        /// <summary>Whether the user's edits are recorded in IsFormContentsChanged (off while a window fills itself).</summary>
+        public bool CaptureContentsChanged { get; set; } = true;
+
         protected StatusStrip statusStrip1;
 
         /// <summary>The inputs a window lets stay empty (049's salary and contract windows add theirs while filling).</summary>
@@ -84,6 +91,11 @@ namespace FormCustom
                     Cancel_Click(this, EventArgs.Empty);
                     e.Handled = true;
                     break;
+                case Keys.Insert or Keys.F7 or Keys.F8 or Keys.Delete when ActiveControl is DataGridView:
+                    var handler = e.KeyCode switch { Keys.Insert => Insert_Click, Keys.F7 => Edit_Click, Keys.F8 => Other_Click, _ => Delete_Click };
+                    handler?.Invoke(this, EventArgs.Empty);
+                    e.Handled = handler != null;
+                    break;
             }
         }
 
@@ -120,7 +132,8 @@ namespace FormCustom
 
         private void OnControlChanged(object sender, EventArgs e)
         {
-            IsFormContentsChanged = true;
+            if (CaptureContentsChanged)
+                IsFormContentsChanged = true;
         }
     }
 }

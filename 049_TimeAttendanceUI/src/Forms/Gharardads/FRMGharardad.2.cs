@@ -238,7 +238,7 @@ public partial class FrmGharardad : FormExtention
             // The Lite package hides attendance-type shifts from the list.
             if (typePackage.value == HozoorPackage.Lite)
             {
-                lstShifts = lstShifts.Where(q => q.PackageType != PackageType.Attendance).ToList();
+                lstShifts = lstShifts.Where(q => q.PackageType != PackageEnumType.Attendance).ToList();
             }
 
             CmbShift.DataSource = lstShifts;

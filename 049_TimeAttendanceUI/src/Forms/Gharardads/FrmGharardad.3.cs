@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using FormCustom;
 using FormCustom.Cache;
 using PacketParser;
+using Utilities = PacketParser.Utilities;
 using PacketParser.Entities;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
 using TimeAttendanceDAL.Dal.Other;

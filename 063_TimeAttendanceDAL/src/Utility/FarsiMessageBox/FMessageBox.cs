@@ -49,7 +49,9 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
             /// </summary>
             Button1,
             Button2,
-            Button3
+            Button3,
+            /// <summary>The contract window's name for Button2.</summary>
+            SecondButton = Button2
         }
 
         /// <summary>
