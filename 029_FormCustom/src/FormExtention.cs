@@ -20,7 +20,7 @@ namespace FormCustom
         /// <summary>Raised by Esc; windows that want the default close hang <see cref="BtnCancel_Click"/> on it.</summary>
         public event CrmEventHandler Cancel_Click;
 
-        /// <summary>The list keys on the window's grid, as FrmExtList's: Insert adds, F7 edits, Delete deletes, F8 the
+        /// <summary>The list keys on the window's grid, as FrmExtList's: Insert adds, F7 edits, Delete deletes, F6 the
         /// window's other add (049's contract window: additions, edit, deductions, delete of its pay lines).</summary>
         public event CrmEventHandler Insert_Click, Edit_Click, Other_Click, Delete_Click;
 
@@ -91,8 +91,8 @@ namespace FormCustom
                     Cancel_Click(this, EventArgs.Empty);
                     e.Handled = true;
                     break;
-                case Keys.Insert or Keys.F7 or Keys.F8 or Keys.Delete when ActiveControl is DataGridView:
-                    var handler = e.KeyCode switch { Keys.Insert => Insert_Click, Keys.F7 => Edit_Click, Keys.F8 => Other_Click, _ => Delete_Click };
+                case Keys.Insert or Keys.F6 or Keys.F7 or Keys.Delete when ActiveControl is DataGridView:
+                    var handler = e.KeyCode switch { Keys.Insert => Insert_Click, Keys.F7 => Edit_Click, Keys.F6 => Other_Click, _ => Delete_Click };
                     handler?.Invoke(this, EventArgs.Empty);
                     e.Handled = handler != null;
                     break;

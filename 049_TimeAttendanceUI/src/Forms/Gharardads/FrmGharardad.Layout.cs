@@ -198,6 +198,9 @@ namespace TimeAttendanceUI.Forms.Gharardads
             panelEx1.SuspendLayout();
             tabControl1.SuspendLayout();
 
+            // The panels get the window's sizes before their children, so that anchored children keep their places
+            // when the panels are docked.
+            panelEx1.Size = new Size(752, 577);
             panelEx1.Dock = DockStyle.Fill;
             panelEx1.Name = "panelEx1";
             panelEx1.Controls.AddRange(new Control[] { tabControl1, BtnAccept, BtnCancel, LblSumHogh, labelX29,
@@ -213,6 +216,7 @@ namespace TimeAttendanceUI.Forms.Gharardads
             tabControl1.Tabs.Add(tabItem4);
             foreach (var panel in new[] { tabControlPanel2, tabControlPanel3, tabControlPanel4 })
                 panel.Dock = DockStyle.Fill;
+            tabControlPanel3.Size = new Size(728, 426);
             tabControlPanel3.Name = "tabControlPanel3";
             tabControlPanel3.TabItem = tabItem3;
 

@@ -40,15 +40,17 @@ namespace TimeAttendanceUI.Forms.Person
             Text = caption;
             if (font != null) Font = font;
             DGrid.Name = "DGrid";
-            DGrid.Dock = DockStyle.Fill;
+            // The list windows' layout (as FRMTypeEmain's): the buttons on the left, the grid beside them.
+            ClientSize = PanelEx1.Size = new Size(600, 442);
+            DGrid.SetBounds(147, 78, 441, 330);
+            DGrid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             DGrid.ReadOnly = true;
             DGrid.AllowUserToAddRows = false;
             DGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             DGrid.AutoGenerateColumns = false;
             DGrid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "Name", HeaderText = caption, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
             DGrid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "Desc", HeaderText = "توضیحات", AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
-            (GroupPanel1 ?? (Control)this).Controls.Add(DGrid);
-            DGrid.BringToFront();
+            PanelEx1.Controls.Add(DGrid);
             objDGrid = DGrid;
             BtnSelect.Visible = isSelect;
             BtnAdd.Visible = BtnEdit.Visible = editor != null;
