@@ -41,7 +41,9 @@ namespace FormCustom.CurrencyTextBox
             // The sport club package's start and end dates (049 FrmPackage); like Model1 it shows no tooltip.
             DDMMYYYY1 = 16,
             // The pay slip's issue date (049 FrmFishHoghogh); like Model1 it shows no tooltip.
-            s1398121 = 17
+            s1398121 = 17,
+            // The contract window's dates (049 FrmGharardad); like Model1 it shows no tooltip.
+            StandardStyle_FarsiCalendar = 18
         }
 
         /// <summary>
@@ -141,6 +143,9 @@ namespace FormCustom.CurrencyTextBox
         /// Set from Text on every text change. Assigning it directly does not change Text, and the
         /// value is overwritten on the next change. The same holds for Month and Day.
         /// </summary>
+        /// <summary>The contract window's name for <see cref="year"/>.</summary>
+        public short Year { get => year; set => year = value; }
+
         public short year
         {
             get
