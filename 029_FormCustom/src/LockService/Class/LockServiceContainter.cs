@@ -64,6 +64,8 @@ namespace FormCustom.LockService.Class
                 }
 
                 ObdaDexInstances.SetInstance(ContextGuid, instance);
+                // The licence business's REST calls (LockApiCollectionWithHealth) go to the same service.
+                LockApiCollectionWithHealth.GetInstanceOrInitialize(baseUrl);
             }
             catch (Exception ex)
             {

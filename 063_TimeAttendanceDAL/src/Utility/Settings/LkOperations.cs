@@ -40,8 +40,22 @@ namespace TimeAttendanceDAL.Utility.Settings
         /// <summary>
         /// The level the licence service gives. As in the accounting program, the licence service's connection is
         /// opened first when none is; a connection that fails, or a check that gives no package, answers NotDetect.
+        /// The check is finished when this returns (the licence windows it opens keep working meanwhile):
+        /// AccessLevelClass.Instance starts it in its constructor without awaiting, and the start FrmStart reads
+        /// the level and SaveFuncInfo right after.
         /// </summary>
-        public async Task<ReturnedSaveFuncInfoWithValue<Level_Hozor>> CheckActivation_Hozor()
+        public Task<ReturnedSaveFuncInfoWithValue<Level_Hozor>> CheckActivation_Hozor()
+        {
+            var task = CheckActivationHozorAsync();
+            while (!task.IsCompleted)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            return task;
+        }
+
+        private async Task<ReturnedSaveFuncInfoWithValue<Level_Hozor>> CheckActivationHozorAsync()
         {
             var ret = new ReturnedSaveFuncInfoWithValue<Level_Hozor> { value = Level_Hozor.NotDetect };
             var owner = Owner;
