@@ -705,7 +705,7 @@ namespace TimeAttendanceUI.SportClub
         {
             try
             {
-                using (var frm = new TimeAttendanceUI.Forms.Person.FrmPersonel(ContextGuid, _clsPerson, _font, isView: false))
+                using (var frm = new TimeAttendanceUI.Forms.Person.FrmPersonel(ContextGuid, _clsPerson, _font, isReadOnly: false))
                 {
                     await frm.ShowAsync(this);
                 }

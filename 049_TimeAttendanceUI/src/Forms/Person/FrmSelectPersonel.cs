@@ -5,68 +5,82 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using FormCustom.Cache;
+using DevComponents.DotNetBar.Controls;
+using FormCustom;
 using Serilog;
 
 namespace TimeAttendanceUI.Forms.Person
 {
     /// <summary>
-    /// The person list (Person.GetAllAsync): the search box filters it by name or code. Opened to pick
-    /// (the contract, the agreed deduction, the department's manager), a double click or Select (Enter)
-    /// closes with OK and SelectedPerson; the main window opens it to browse.
+    /// The persons' list (the main window's personnel button; the contract, agreed-deduction and department windows pick
+    /// a person in it): the search box narrows it by name or code, Add (Insert) and Edit (F7) open the person window
+    /// FrmPersonel, Delete removes the person; in picking mode Select (Enter or a double click) closes with OK and
+    /// SelectedPerson holds the row's person.
     /// </summary>
-    public class FrmSelectPersonel : CacheBaseForm
+    public class FrmSelectPersonel : FrmExtList
     {
-        private readonly DevComponents.DotNetBar.Controls.TextBoxX TxtSearch = new DevComponents.DotNetBar.Controls.TextBoxX();
-        private readonly DataGridView DGrid = new DataGridView();
-        internal readonly DevComponents.DotNetBar.ButtonX BtnSelect = new DevComponents.DotNetBar.ButtonX();
-        private List<TimeAttendanceDAL.Dal.DALNENORPerson.Person> _listData = new List<TimeAttendanceDAL.Dal.DALNENORPerson.Person>();
-        private readonly CancellationTokenSource _loadDataToken = new CancellationTokenSource();
-
-        public FrmSelectPersonel(string contextGuid, Font font) : this(contextGuid, false, font) { }
-
-        public FrmSelectPersonel(string contextGuid, bool pIsSelect, Font font) : base(contextGuid, false)
-        {
-            Font = font ?? new Font("Tahoma", 8.25F);
-            RightToLeft = RightToLeft.Yes;
-            StartPosition = FormStartPosition.CenterScreen;
-            KeyPreview = true;
-            ClientSize = new Size(560, 420);
-            Text = "انتخاب پرسنل";
-            TxtSearch.Dock = DockStyle.Top;
-            TxtSearch.TextChanged += (s, e) => ShowList();
-            DGrid.Dock = DockStyle.Fill;
-            DGrid.ReadOnly = true;
-            DGrid.AllowUserToAddRows = false;
-            DGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            DGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            DGrid.Columns.Add("DGCode", "کد");
-            DGrid.Columns.Add("DGName", "نام و نام خانوادگی");
-            DGrid.CellDoubleClick += (s, e) => Select_Click(s, e);
-            BtnSelect.Text = "انتخاب(Enter)";
-            BtnSelect.Dock = DockStyle.Bottom;
-            BtnSelect.Visible = pIsSelect;
-            BtnSelect.Click += Select_Click;
-            Controls.Add(DGrid);
-            Controls.Add(TxtSearch);
-            Controls.Add(BtnSelect);
-            KeyDown += (s, e) =>
-            {
-                if (e.KeyCode == Keys.Escape) Close();
-                else if (e.KeyCode == Keys.Enter && BtnSelect.Visible) Select_Click(s, e);
-            };
-            Load += async (s, e) => await LoadDataAsync(_loadDataToken.Token);
-        }
+        private readonly Font _font;
+        private readonly DataGridViewX DGrid = new DataGridViewX();
+        private readonly BindingSource _bindingSource = new BindingSource();
+        private List<TimeAttendanceDAL.Dal.DALNENORPerson.Person> _listData;
+        private CancellationTokenSource _searchToken;
 
         public TimeAttendanceDAL.Dal.DALNENORPerson.Person SelectedPerson { get; private set; }
 
-        private async Task LoadDataAsync(CancellationToken token)
+        private TimeAttendanceDAL.Dal.DALNENORPerson.Person CurrentRow => _bindingSource.Current as TimeAttendanceDAL.Dal.DALNENORPerson.Person;
+
+        public FrmSelectPersonel(string contextGuid, Font font) : this(contextGuid, false, font)
+        {
+        }
+
+        public FrmSelectPersonel(string contextGuid, bool isSelect, Font font) : base(contextGuid)
+        {
+            _font = font;
+            Text = isSelect ? "[انتخاب شخص]" : "[لیست پرسنل]";
+            DGrid.Name = "DGrid";
+            DGrid.Dock = DockStyle.Fill;
+            DGrid.ReadOnly = true;
+            DGrid.AllowUserToAddRows = false;
+            DGrid.RowHeadersVisible = false;
+            DGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            DGrid.AutoGenerateColumns = false;
+            if (font != null) DGrid.Font = font;
+            DGrid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "CodeTafsil", HeaderText = "[کد]", Width = 90 });
+            DGrid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "FullName", HeaderText = "[نام و نام خانوادگی]", AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
+            DGrid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "CodeMeli", HeaderText = "[کد ملی]", Width = 110 });
+            DGrid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "Mob1", HeaderText = "[همراه]", Width = 110 });
+            DGrid.DataSource = _bindingSource;
+            PanelEx1.Controls.Add(DGrid);
+            DGrid.BringToFront();
+            BtnSelect.Visible = isSelect;
+            objDGrid = DGrid;
+            Add_Click += BtnAdd_Click;
+            Edit_Click += BtnEdit_Click;
+            Delete_Click += BtnDelete_Click;
+            Select_Click += BtnSelect_Click;
+            Search();
+        }
+
+        protected override void Search()
+        {
+            _searchToken?.Cancel();
+            _searchToken = new CancellationTokenSource();
+            _ = SearchAsync(TxtSearch.Text.Trim(), _searchToken.Token);
+        }
+
+        private async Task SearchAsync(string search, CancellationToken token)
         {
             try
             {
-                _listData = await TimeAttendanceDAL.Dal.DALNENORPerson.Person.GetAllAsync(ContextGuid, null, true, token);
-                if (IsDisposed) return;
-                ShowList();
+                // The list (the active persons) is read once; Add, Edit and Delete drop it so that the next search reads it again.
+                _listData = _listData ?? await TimeAttendanceDAL.Dal.DALNENORPerson.Person.GetAllAsync(ContextGuid, new List<int>(), true, token)
+                            ?? new List<TimeAttendanceDAL.Dal.DALNENORPerson.Person>();
+                var rows = _listData.Where(q => search == "" || (q.FullName ?? "").Contains(search) || q.CodeTafsil.ToString().Contains(search)).ToList();
+                if (token.IsCancellationRequested || IsDisposed) return;
+                if (IsHandleCreated)
+                    BeginInvoke(new Action(() => _bindingSource.DataSource = rows));
+                else
+                    _bindingSource.DataSource = rows;
             }
             catch (Exception ex)
             {
@@ -74,28 +88,65 @@ namespace TimeAttendanceUI.Forms.Person
             }
         }
 
-        /// <summary>The persons whose name or code holds the search text, by code.</summary>
-        private void ShowList()
+        private async Task OpenAsync(TimeAttendanceDAL.Dal.DALNENORPerson.Person person)
         {
-            var text = TxtSearch.Text.Trim();
-            DGrid.Rows.Clear();
-            foreach (var person in _listData.Where(q => text == "" || (q.FullName ?? "").Contains(text)
-                                                         || q.CodeTafsil.ToString().Contains(text)))
-                DGrid.Rows[DGrid.Rows.Add(person.CodeTafsil, person.FullName)].Tag = person;
+            using (var frm = new FrmPersonel(ContextGuid, person, _font, false))
+            {
+                if (await frm.ShowAsync(this) != DialogResult.OK) return;
+            }
+            _listData = null;
+            Search();
         }
 
-        private void Select_Click(object sender, EventArgs e)
+        private async void BtnAdd_Click(object sender, EventArgs e)
         {
-            if (!BtnSelect.Visible || DGrid.CurrentRow?.Tag is not TimeAttendanceDAL.Dal.DALNENORPerson.Person person) return;
-            SelectedPerson = person;
+            try
+            {
+                await OpenAsync(new TimeAttendanceDAL.Dal.DALNENORPerson.Person(ContextGuid));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private async void BtnEdit_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (CurrentRow != null)
+                    await OpenAsync(CurrentRow);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private async void BtnDelete_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (CurrentRow == null || MessageBox.Show(this, "[برای حذف کردن مطمئن هستید؟]", Text, MessageBoxButtons.YesNo) != DialogResult.Yes)
+                    return;
+                if (await CurrentRow.DeleteAsync(default))
+                {
+                    _listData = null;
+                    Search();
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private void BtnSelect_Click(object sender, EventArgs e)
+        {
+            if (CurrentRow == null) return;
+            SelectedPerson = CurrentRow;
             DialogResult = DialogResult.OK;
             Close();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            _loadDataToken.Cancel();
-            base.Dispose(disposing);
         }
     }
 }
