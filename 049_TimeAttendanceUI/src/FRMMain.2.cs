@@ -1,3 +1,4 @@
+using TimeAttendanceUI.Forms.Service;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

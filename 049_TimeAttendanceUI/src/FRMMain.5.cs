@@ -1,3 +1,4 @@
+using TimeAttendanceUI.SportClub;
 using DevComponents.DotNetBar;
 
 using FormCustom;

@@ -1,5 +1,6 @@
 #region
 
+using TimeAttendanceUI.AttPersonLeave;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;

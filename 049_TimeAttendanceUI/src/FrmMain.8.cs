@@ -1,3 +1,4 @@
+using static TimeAttendanceDAL.Database.Bazsazi;
 using System;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
