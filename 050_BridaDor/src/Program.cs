@@ -33,6 +33,7 @@ namespace BridaDor
             Initializer.Initialize();
             using (var server = Start(ip, port, config["Server:ContextGuid"]))
             {
+                StartEbio(config.GetSection("Ebio:Ports").GetChildren().Select(p => int.Parse(p.Value)));
                 Log.Information("Main server listening on {Ip}:{Port}", ip, port);
                 await stopped.Task;
                 Log.Information("Main server stopping");
@@ -52,6 +53,24 @@ namespace BridaDor
             var context = WebContextHolder.GetWebContextHolder(contextGuid ?? "");
             Server.Core.Connection.Dal.Initializer.Init(DataLayer(), new[] { context }, 0, PacketParser.TaxService.TaxConnectionManagerHolder.Instance);
             return new TcpServer(ServerFactory.Instance, context, ip, port, null, Log.Logger);
+        }
+
+        /// <summary>
+        /// The Ebio attendance terminals' servers, one a port of the Ebio:Ports setting, raise their logs into the
+        /// server's handlers (EbioServerConnectionManager), wired as 049's EbioRealTimeProcess wires its own.
+        /// </summary>
+        public static void StartEbio(IEnumerable<int> ports)
+        {
+            var handlers = SharedBridaDor.bussiness.Attendance.EbioServerConnectionManager.instance;
+            foreach (var port in ports)
+            {
+                var ebioServer = new PacketParser.Assistance.Net.Ebio.EbioServerInstanceHolder().GetInstance(port, Log.Logger);
+                ebioServer.AdminLog += handlers.EbioServer_AdminLogAsync;
+                ebioServer.TimeLog += handlers.EbioServer_TimeLogAsync;
+                ebioServer.AlarmLog += handlers.EbioServer_AlarmLogAsync;
+                ebioServer.PingLog += handlers.EbioServer_PingLogAsync;
+                Log.Information("Ebio terminals' server on port {Port}", port);
+            }
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace PacketParser.Assistance.Net.Ebio
                         transId = _delivered + 1, userID = AttendanceDeviceFile.Int(f, 0), attendStatus = AttendanceDeviceFile.Text(f, 2),
                         year = time.Year, month = time.Month, day = time.Day, hour = time.Hour, minute = time.Minute, second = time.Second
                     };
-                    TimeLog(new SybenixTcpClientConnection(), e).Wait();
+                    TimeLog(new SybenixTcpClientConnection { Ip = System.Net.IPAddress.Loopback, Port = Port }, e).Wait();
                 }
             }
             finally { Monitor.Exit(_timer); }
@@ -88,6 +88,10 @@ namespace PacketParser.Assistance.Net.Ebio
     /// <summary>A connected Ebio terminal, as the server's handlers get it.</summary>
     public class EbioTcpClientConnection
     {
+        /// <summary>The terminal's address and the server port it reached (the file's terminal is on this machine).</summary>
+        public System.Net.IPAddress Ip { get; set; }
+        public int Port { get; set; }
+
         public Task<bool> SendReplyAsync(string reply, long transId) =>
             Task.FromResult(AttendanceDeviceFile.Write("reply", false, transId, reply));
     }

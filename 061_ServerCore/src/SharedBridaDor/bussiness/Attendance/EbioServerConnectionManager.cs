@@ -1,5 +1,6 @@
 using PacketParser;
 using PacketParser.Assistance.Net;
+using PacketParser.Assistance.Net.Ebio;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities.Attendance;
 using System;
@@ -13,6 +14,7 @@ using PacketParser.Entities;
 using Server.Core.Assistance;
 using Server.Core.Connection;
 using Server.Core.Connection.Dal;
+using Initializer = Server.Core.Connection.Dal.Initializer;
 
 namespace SharedBridaDor.bussiness.Attendance
 {
@@ -121,7 +123,7 @@ namespace SharedBridaDor.bussiness.Attendance
                         Photo = e.photo,
                         UserId = e.userID,
                         VerifyMode = e.verifyMode,
-                        TransactionId = e.transId,
+                        TransactionId = (int)e.transId,
                         Modified = DateTime.Now,
                         IpAddress = ebioTcpClientConnection.Ip.ToString(),
                         PartitionId = 1,
@@ -136,7 +138,7 @@ namespace SharedBridaDor.bussiness.Attendance
                 {
                     // Validation runs against the transaction id before anything is saved. An
                     // invalid event is never stored and never acknowledged.
-                    await result.AddReturnedValueAsync(webAttendance.CheckValidtion(e.transId));
+                    await result.AddReturnedValueAsync(webAttendance.CheckValidtion((int)e.transId));
                     if (result.HasError)
                         return;
                     var res = await Initializer.Dal.AttendaceLogOnPersonRepository.SaveAsync(webAttendance);
