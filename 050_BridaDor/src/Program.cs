@@ -89,7 +89,7 @@ namespace BridaDor
                 dalTafsilGroup: bussiness.CLSTafsilGroup.TafsilLevelInstance, callingLog: bussiness.CLSCallingLog.CallingLogInstance, dalDeliveryPartitioned: bussiness.ClsDeliveryPartitioned.DeliveryInstance,
                 dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: null,
                 entitiesDeliveryStatus: bussiness.CLSEntitiesDeliveryStatus.EntitiesDeliveryStatusInstance, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
-                attendaceLogOnPersoneRepository: bussiness.Attendance.AttendaceLogOnPersonePersistenseRepository.AttendaceLogOnPersoneInstance, attendanceDeviceInfoRepository: null, lastPriceRepository: null,
+                attendaceLogOnPersoneRepository: bussiness.Attendance.AttendaceLogOnPersonePersistenseRepository.AttendaceLogOnPersoneInstance, attendanceDeviceInfoRepository: bussiness.Attendance.AttendanceDeviceInfoPersistenseRepository.AttendaceDeviceInfoInstance, lastPriceRepository: null,
                 kol: bussiness.ClsKol.KolInstance, moein: bussiness.ClsMoein.MoeinInstance, tafsil: bussiness.ClsTafsil.TafsilInstance, userLog: bussiness.ClsUserLog.Instance, sanad: null, prdAnbargardani: bussiness.CLSPrdAnbarGardani.PrdAnbarGardaniInstance,
                 depEnteghal: bussiness.CLSDepEnteghal.DepEnteghalInstance, lkInfo: null, chequeMOperation: null, chequeShOperation: null, serial: null,
                 introductionMethod: null, dalSyncEntity: null, wooMapping: bussiness.CLSWooMapping.WooMappingInstance, account: null, role: null, note: null,

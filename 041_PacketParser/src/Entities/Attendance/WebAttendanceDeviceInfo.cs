@@ -32,5 +32,23 @@ namespace PacketParser.Entities.Attendance
         /// the text names no model.</summary>
         public static DeviceModelEnumType DetectDeviceType(string terminalType) =>
             Enum.TryParse((terminalType ?? "").Split('_')[0].Trim(), true, out DeviceModelEnumType model) ? model : DeviceModelEnumType.EC160;
+
+        /// <summary>The port a terminal's type text carries after its model ("NP587_5005"); null when it carries none.</summary>
+        public static string DetectDevicePort(string terminalType)
+        {
+            var parts = (terminalType ?? "").Split('_');
+            return parts.Length > 1 ? parts[parts.Length - 1].Trim() : null;
+        }
+
+        /// <summary>A terminal that reports itself is known by its serial number and reached on a numeric port.</summary>
+        public static PacketParser.BusinessLayer.ReturnedSaveFuncInfo CheckValidtion(string serialNumber, int terminalId, string portNumber)
+        {
+            var ret = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
+            if (string.IsNullOrWhiteSpace(serialNumber))
+                ret.AddError("the terminal reports no serial number", nameof(SerialIdString));
+            if (!int.TryParse(portNumber, out _))
+                ret.AddError($"the terminal's port ({portNumber}) is not a number", nameof(PortNumber));
+            return ret;
+        }
     }
 }
