@@ -217,7 +217,15 @@ namespace PacketParser.Entities
         UserExprie,
         UserIsDeleted,
         UserIsNotAssigned,
-        VersionError
+        VersionError,
+        // The Persian names the main server's login (050 ClsRestToken) gives the same results.
+        ورود = Success,
+        در_ارتباط_با_سرور_مشکلی_وجود_دارد = ServerError,
+        عدم_وجود_واحد = DepartmentDeleted,
+        عدم_وجود_انبار = DepartmentNotVerified,
+        اتمام_زمان_سرویس = DepartmentExpired,
+        نام_کاربری_یا_رمز_عبور_یافت_نشد = NotExists,
+        اتمام_زمان_تاریخ_کاربر = UserExpired
     }
 
 
@@ -845,7 +853,13 @@ namespace PacketParser.Entities
         // The time-attendance desktop (046, 049) names its source so.
         [PersianName("حضور و غیاب")]
         [TelegramName("🕰🕰#TimeAttendance🕰🕰")]
-        Hozor = TimeAttendance
+        Hozor = TimeAttendance,
+        // Sources the main server's business classes (050) name: a payment sent by a command message, a voucher
+        // from an SMS, an online order, the web-based POS.
+        CommandMessage = 360,
+        SMS = 361,
+        Online = 362,
+        WebBasedPOS = 363,
     }
     public enum EnumConnectionType : short
     {
@@ -1517,6 +1531,20 @@ namespace PacketParser.Entities
     {
         None,
         Yes
+    }
+
+    /// <summary>
+    /// The Android order-taker a department holds (the main server's department class reads it with BKWebService):
+    /// none, or one of the five levels whose licences LkClient's Android_Sefareshgir1Guid..5Guid name.
+    /// </summary>
+    public enum TypeSefareshgir : short
+    {
+        None,
+        Sefareshgir1,
+        Sefareshgir2,
+        Sefareshgir3,
+        Sefareshgir4,
+        Sefareshgir5
     }
 
     public enum EnAccount : short

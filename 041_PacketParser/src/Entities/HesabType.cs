@@ -60,5 +60,12 @@ namespace PacketParser.Entities
         // The bank and cash kinds under the names the account-turnover report (033 FRMRPTGardeshPerson) uses.
         BankDetail = Bank,
         Cash = Sandogh,
+        // The kinds by which the main server (050 ClsHesabtree) looks an account up by the id the other side gives:
+        // a customer's or a bank's ledger (Moein) account, an account by its code, a ledger account by its code.
+        MoeinMoshtari = 19,
+        MoeinBank = 20,
+        Code = 21,
+        MoeinCode = 22,
+        Moeen = Moein,
     }
 }

@@ -35,5 +35,11 @@ namespace PacketParser.Entities
         // A scale's new sale, waiting to be read by the accounting program (ScaleDal_CSharp).
         [PersianName("خوانده نشده")]
         Wait = NotRead,
+
+        // The names the main server's business classes (050) give the same filters.
+        OnlyRead = Read,
+        ReadrdAlready = Read,
+        OnlyNotRead = NotRead,
+        NotReaded = NotRead,
     }
 }

@@ -57,6 +57,10 @@ namespace PacketParser.Entities
         public bool HaveBKWebService { get; set; }
         public EnBKWebService BKWebService { get; set; }
         public bool IsHaveTicketting { get; set; }
+        /// <summary>The Android order-taker the department holds.</summary>
+        public TypeSefareshgir Android_Sefareshgir { get; set; }
+        /// <summary>The department's own key/value settings, kept as JSON beside its row.</summary>
+        public List<WebDepaertmentMetaData> ListMetaData { get; set; }
         public bool UseOldAndroid { get; set; }
         public string SefareshgirLevel { get; set; }
         public string StrType { get; set; }
@@ -117,5 +121,12 @@ namespace PacketParser.Entities
 
             return ret;
         }
+    }
+
+    /// <summary>One of a department's own key/value settings (WebDepartment.ListMetaData).</summary>
+    public class WebDepaertmentMetaData
+    {
+        public string Key { get; set; }
+        public string Value { get; set; }
     }
 }

@@ -61,7 +61,6 @@ namespace BridaDor.Tickets
                 if (dr["Source"].ToString() != DBNull.Value.ToString()) webTicketDet.Source = dr["Source"].ToString();
                 if (dr["Desc"].ToString() != DBNull.Value.ToString()) webTicketDet.Desc = dr["Desc"].ToString();
                 if (dr["NextDateM"].ToString() != DBNull.Value.ToString()) webTicketDet.NextDateM = (DateTime)dr["NextDateM"];
-                if (dr["NextDateSh"].ToString() != DBNull.Value.ToString()) webTicketDet.NextDateSh = dr["NextDateSh"].ToString();
                 webTicketDet.Modified = (DateTime)dr["Modified"];
                 if (dr["SourceName"].ToString() != DBNull.Value.ToString()) webTicketDet.SourceName = dr["SourceName"].ToString();
                 if (dr["DestinationType"].ToString() != DBNull.Value.ToString()) webTicketDet.DestinationType = (TicketTargetEnum)dr["DestinationType"];

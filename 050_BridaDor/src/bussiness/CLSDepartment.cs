@@ -450,7 +450,7 @@ namespace BridaDor.bussiness
 						cmd.Parameters.AddWithValue("@Description", PacketParser.Text.FixString(item.Description));
 						cmd.Parameters.AddWithValue("@MaxUsers", item.MaxUsers);
 
-						cmd.Parameters.AddWithValue("@ST", (short)item.Status);
+						cmd.Parameters.AddWithValue("@ST", (short)(item.Status ? 1 : 0));
 						cmd.Parameters.AddWithValue("@Date", item.Date);
 						cmd.Parameters.AddWithValue("@DateSH", item.DateSH);
 						cmd.Parameters.AddWithValue("@DateExpire", item.DateExpire);

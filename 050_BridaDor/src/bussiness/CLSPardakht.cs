@@ -287,7 +287,7 @@ namespace BridaDor.bussiness
                                 if (el != null)
 
                                     if (el.BankId <= 0)
-                                        el.BankId = ClsHesabtree.HesabTreeInstance.LoadData(depId, el.TafsilGuid, false)?.HId ?? 0;
+                                        el.BankId = (short)(ClsHesabtree.HesabTreeInstance.LoadData(depId, el.TafsilGuid, false)?.HId ?? 0);
                             }
                         }
                         if (item?.Naghd?.Count > 0)

@@ -67,7 +67,7 @@ namespace BridaDor.bussiness
                 // tree as a cash box; if none is found it falls back to 0 and is written into the
                 // caller's item.
                 if (item.IdSandogh <= 0 && item.TafsilGuid != Guid.Empty)
-                    item.IdSandogh = ClsHesabtree.HesabTreeInstance.LoadData(DepId, item.TafsilGuid, isSandogh: true)?.HId ?? 0;
+                    item.IdSandogh = ClsHesabtree.HesabTreeInstance.LoadData(DepId, item.TafsilGuid)?.HId ?? 0;
 
                 SqlCommand cmd = new SqlCommand("sp_Web_ReceptionNaghd_Insert", tr.Connection, tr);
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;

@@ -23,7 +23,7 @@ namespace BridaDor.bussiness
         /// Process-wide single instance, created lazily through the nested holder class the first
         /// time this property is read.
         /// </summary>
-        public static IDalHesabTree HesabTreeInstance => NestedHesabTree.HesabTreeInstance;
+        public static ClsHesabtree HesabTreeInstance => NestedHesabTree.HesabTreeInstance;
 
         public string ContextGuid { get; set; } = "";
         private class NestedHesabTree
@@ -208,7 +208,7 @@ namespace BridaDor.bussiness
         /// Looks up an entry by the external account type and id. Returns null on bad input, when
         /// no row is found, or on any error; errors are logged, not thrown.
         /// </summary>
-        public WebHesabTree LoadData(short depId, HesabType HType, int HId, bool removeGardesh)
+        public WebHesabTree LoadData(short depId, HesabType HType, int HId, bool removeGardesh = false)
         {
             using (new JaegerMonitor())
             {
@@ -479,7 +479,7 @@ namespace BridaDor.bussiness
         /// Looks up an entry by row id. Unlike the other lookups, errors are logged and then
         /// rethrown.
         /// </summary>
-        public WebHesabTree LoadData(short DepID, int Id, bool removeGardesh)
+        public WebHesabTree LoadData(short DepID, int Id, bool removeGardesh = false)
         {
             using (new JaegerMonitor())
             {
@@ -518,7 +518,7 @@ namespace BridaDor.bussiness
         /// Looks up an entry by guid. Returns null both when no row exists and on error, so callers
         /// cannot tell the two apart.
         /// </summary>
-        public WebHesabTree LoadData(short depId, Guid guid, bool removeGardesh)
+        public WebHesabTree LoadData(short depId, Guid guid, bool removeGardesh = false)
         {
             using (new JaegerMonitor())
             {

@@ -175,8 +175,10 @@ namespace BridaDor.bussiness
         /// <summary>A product's variations are the products under it as their master.</summary>
         public Task<List<WebProduct>> GetVarationsAsync(short depid, Guid guid) => GetAllAsync(depid, guid, default);
 
-        public async Task<IProduct> GetAsync(short depId, Guid guid)
+        public async Task<WebProduct> GetAsync(short depId, Guid guid)
             => (await ReadAsync("sp_Web_Products_SelectRowByGuid", default, ("DepID", depId), ("GUID", guid)))?.FirstOrDefault();
+
+        async Task<IProduct> IDalProduct.GetAsync(short depId, Guid guid) => await GetAsync(depId, guid);
 
         public Task<List<WebProduct>> GetAllByCodeAsync(short depId, string code)
             => ReadAsync("sp_Web_Products_SelectByCode", default, ("DepID", depId), ("Code", code));

@@ -279,12 +279,12 @@ namespace BridaDor.bussiness
                         CLSEntitiesDeliveryStatus.UpdateDeliveryInfo (
                             depId: depId,
                             cn: cn,
-                            entityGuid: item.Guid,
-                            entityPart: EntityPart.Visit, 
-                            delivered: true,
-                            errorCode: 0,
-                            errorMessage: "",
-                            errorInternalMessage: "",
+                            guid: item.Guid,
+                            part: EntityPart.Visit, 
+                            deliveryStatus: true,
+                            deliveryId: 0,
+                            message: "",
+                            shortMessage: "",
                             deliveryDate: null
                             );
                      

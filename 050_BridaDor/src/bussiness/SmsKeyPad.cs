@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using WebHesabDAL;
 using WebSmsStandard;
+using ClsConnection = WebHesabDAL.ClsConnection;
 
 namespace BridaDor.bussiness
 {

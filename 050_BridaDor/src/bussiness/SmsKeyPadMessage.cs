@@ -487,5 +487,31 @@ namespace BridaDor.bussiness
                 return all;
             }
         }
+    
+        /// <summary>
+        /// The delivery check's last step (SmsKeyPad.DeliveryCheck, every five minutes): marks the messages still not
+        /// delivered, as GetAllNotDelivery reads them, so that the next check does not take them again.
+        /// </summary>
+        public static bool UpdateNotDeliver()
+        {
+            using (new JaegerMonitor())
+            {
+                try
+                {
+                    using (SqlConnection connection = new SqlConnection(ClsConnection.ConnectionString))
+                    {
+                        SqlCommand command = new SqlCommand("sp_Sms_KeyPad_Message_UpdateNotDeliver", connection) { CommandType = CommandType.StoredProcedure };
+                        connection.Open();
+                        command.ExecuteNonQuery();
+                    }
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(ex, "Exception in SmsKeyPadMessage.UpdateNotDeliver");
+                    return false;
+                }
+            }
+        }
     }
 }
