@@ -15,6 +15,9 @@ namespace PacketParser.Entities
     [Serializable]
     public class WebUser : Serializable<WebUser>, IUser
     {
+        /// <summary>The user's own key/value settings in the department, kept as JSON beside its row.</summary>
+        public System.Collections.Generic.List<WebUserDepMetaData> ListMetaData { get; set; }
+
         public int Id { get; set; }
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }
@@ -58,5 +61,12 @@ namespace PacketParser.Entities
         public WebTelegramConfig WordPressTransferDataLogger { get; set; }
         [DefaultValue(true)]
         public bool Status { get; set; } = true;
+    }
+
+    /// <summary>One of a user's own key/value settings in the department (WebUser.ListMetaData).</summary>
+    public class WebUserDepMetaData
+    {
+        public string Key { get; set; }
+        public string Value { get; set; }
     }
 }

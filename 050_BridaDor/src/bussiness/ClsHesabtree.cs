@@ -898,7 +898,7 @@ namespace BridaDor.bussiness
                         item.DalTurnover = new DalTurnover();
                         item.DepId = depId;
                     }
-                var list = GardeshHesab.GetFromSanadDetail(new DalTurnover(), gardeshBusiness);
+                var list = PacketParser.Entities.Accounting.GardeshHesab.GetFromSanadDetail(new DalTurnover(), gardeshBusiness);
                 var ret = list?.ToList();
                 ret = ret.Where(p => p.Date < endDate)?.ToList();
                 var before = ret.Where(p => p.Date < startDate)?.ToList();

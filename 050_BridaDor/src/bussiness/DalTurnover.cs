@@ -11,7 +11,6 @@ using PacketParser.Entities.Accounting;
 using PacketParser.Entities.Filters;
 using PacketParser.Entities.Interfaces.Accounting;
 using WebHesabDAL;
-using ClsReport = PacketParser.Entities.Accounting.Reports.ClsReport;
 
 namespace BridaDor.bussiness
 {

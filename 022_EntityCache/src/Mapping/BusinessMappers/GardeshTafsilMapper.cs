@@ -25,6 +25,7 @@ namespace EntityCache.Mapping.BusinessMappers
         IItemAsyncMapper<GardeshTafsilBusiness, GardeshTafsil>,
 
         IItemAsyncMapper<WebGardeshTafsiliCompact, GardeshTafsil>,
+        IItemAsyncMapper<WebGardeshTafsili, GardeshTafsil>,
         IItemAsyncMapper<GardeshTafsilBusiness, WebGardeshTafsiliCompact>,
         IItemAsyncMapper<WebGardeshTafsiliCompact, GardeshTafsilBusiness>, 
 
@@ -762,6 +763,28 @@ namespace EntityCache.Mapping.BusinessMappers
                 tranName,
                 20
             );
+        }
+        #endregion
+
+        #region IItemAsyncMapper<WebGardeshTafsili, GardeshTafsil>
+
+        /// <summary>
+        /// A server's account-tree rows (WebHesabTree.GardeshTafsili) become turnover entities through the business
+        /// form, as the two mappings above do each step.
+        /// </summary>
+        public async Task<GardeshTafsil> MapAsync(string contextGuid, WebGardeshTafsili source,
+            GardeshTafsil destination = null, string tranName = "", CancellationToken token = default)
+        {
+            if (source == null)
+                return null;
+            var business = await MapAsync(contextGuid, source, (GardeshTafsilBusiness)null, tranName, token);
+            return await MapAsync(contextGuid, business, destination, tranName, token);
+        }
+
+        public Task<List<GardeshTafsil>> MapListAsync(string contextGuid, IEnumerable<WebGardeshTafsili> source,
+            List<GardeshTafsil> destination = null, string tranName = "", CancellationToken token = default)
+        {
+            return MapperUtilities.MapListAsync<WebGardeshTafsili, GardeshTafsil>(source, contextGuid, this, destination, tranName, 20);
         }
         #endregion
 

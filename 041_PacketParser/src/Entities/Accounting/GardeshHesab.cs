@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PacketParser.Entities.Accounting
 {
@@ -60,5 +61,35 @@ namespace PacketParser.Entities.Accounting
         public string Tashkhis { get; set; }
         public Guid Guid { get; set; } = Guid.NewGuid();
         public DateTime Modified { get; set; }
+    
+        /// <summary>
+        /// An account statement from its detail lines (the server's account tree, ClsHesabtree): one row per
+        /// document (AsGuid; a line without one is a row of its own), in date order, with the debit and credit of
+        /// its lines and the running balance after it (credit minus debit, as EntityCache's GardeshHesabBusiness
+        /// counts it). The lines keep the turnover access (dalTurnover) they were given.
+        /// </summary>
+        public static IEnumerable<GardeshHesab> GetFromSanadDetail(PacketParser.DalInterfaces.IDalTurnover dalTurnover, IEnumerable<GardeshTafsil> items)
+        {
+            decimal rem = 0;
+            foreach (var group in (items ?? Enumerable.Empty<GardeshTafsil>()).Where(q => q != null)
+                .OrderBy(q => q.Date).ThenBy(q => q.Id2).GroupBy(q => q.AsGuid ?? q.Guid))
+            {
+                var lines = group.ToList();
+                var first = lines[0];
+                foreach (var line in lines)
+                    line.DalTurnover ??= dalTurnover;
+                decimal debit = lines.Sum(q => q.Debit), credit = lines.Sum(q => q.Credit);
+                rem += credit - debit;
+                yield return new GardeshHesab
+                {
+                    Date = first.Date, DateSh = first.DateSh, DepotGuid = first.DepotGuid, Description = first.Description,
+                    AsGuid = first.AsGuid, AsType = first.AsType, AsTypeEnum = first.AsTypeEnum, Id2 = first.Id2,
+                    SanadNO = first.SanadNO, SanadSt = first.SanadSt, Serial = first.Serial, SanadDesc = first.SanadDesc,
+                    RowDesc = first.RowDesc, TafsilGuid = first.TafsilGuid, MoeinGuid = first.MoeinGuid, KolGuid = first.KolGuid,
+                    UGuid = first.UGuid, depId = first.DepId, Debit = debit, Credit = credit, Rem = rem, RemWithQest = rem,
+                    LstTafsiliItems = lines,
+                };
+            }
+        }
     }
 }

@@ -14,6 +14,8 @@ namespace PacketParser.Entities.Filters
         public Guid? KolGuid { get; set; }
         public List<Guid> MoeinGuids { get; set; }
         public Guid? TafsilGuid { get; set; }
+        /// <summary>The department whose account tree the server reads the turnover from (050 DalTurnover).</summary>
+        public short DepId { get; set; }
         public Guid? TafsilGuid2 { get; set; }
         public Guid? TafsilGuid3 { get; set; }
         public Guid? TafsilGuid4 { get; set; }
