@@ -4,6 +4,7 @@ using BridaDor.bussiness;
 using PacketParser.Entities;
 using PacketParser.Entities.Department;
 using SharedActivation;
+using CLSSMS = SharedActivation.CLSSMS;
 using Xunit;
 
 namespace ServerHub.Tests

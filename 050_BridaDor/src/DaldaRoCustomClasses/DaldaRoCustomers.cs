@@ -7,9 +7,9 @@ namespace BridaDor.DaldaRoCustomClasses
     /// <summary>
     /// Customer lookup that always reads with the fixed first argument 3.
     /// </summary>
-    public class DaldaRoCustomers : SharedActivation.ICusDal, IHasContext
+    public class DaldaRoCustomers : SharedActivation.ICusDal, PacketParser.BusinessLayer.Interfaces.ICusDal, IHasContext
     {
-        public static SharedActivation.ICusDal Instance { get; private set; } = new DaldaRoCustomers();
+        public static DaldaRoCustomers Instance { get; private set; } = new DaldaRoCustomers();
 
         public string ContextGuid { get; set; }
         public WebCus Get(Guid tafsilGuid)
