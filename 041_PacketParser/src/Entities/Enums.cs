@@ -860,6 +860,14 @@ namespace PacketParser.Entities
         SMS = 361,
         Online = 362,
         WebBasedPOS = 363,
+        // The programs the main server's error log (050 CLSErrorLog) tells apart.
+        NetDisplay = 364,
+        iOS = 365,
+        ConsolePhpTrader = 366,
+        BridaDor = 367,
+        ConsoleNDisp = 368,
+        iNetBroker = 369,
+        NetBroker = 370,
     }
     public enum EnumConnectionType : short
     {

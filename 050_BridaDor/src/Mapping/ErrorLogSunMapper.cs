@@ -14,7 +14,7 @@ namespace BridaDor.Mapping
         /// A null source returns null. A mapping error is logged and the partly filled destination
         /// is returned, never thrown.
         /// </summary>
-        public async Task<WebErrorLogSum> MapAsync(string contextGuid, bussiness.CLSErrorLogSum source, WebErrorLogSum destination = null, string tranName = "")
+        public async Task<WebErrorLogSum> MapAsync(string contextGuid, bussiness.CLSErrorLogSum source, WebErrorLogSum destination = null, string tranName = "", System.Threading.CancellationToken token = default)
         {
             using var instance = new JaegerMonitor();
             try
@@ -55,6 +55,6 @@ namespace BridaDor.Mapping
         /// <summary>
         /// Delegates to the shared list mapper, which uses this instance to map each item.
         /// </summary>
-        public Task<List<WebErrorLogSum>> MapListAsync(string contextGuid, IEnumerable<bussiness.CLSErrorLogSum> source, List<WebErrorLogSum> destination = null, string tranName = "") => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
+        public Task<List<WebErrorLogSum>> MapListAsync(string contextGuid, IEnumerable<bussiness.CLSErrorLogSum> source, List<WebErrorLogSum> destination = null, string tranName = "", System.Threading.CancellationToken token = default) => MapperUtilities.MapListAsync(source, contextGuid, this, destination, tranName);
     }
 }

@@ -20,7 +20,6 @@ using System.Net.Sockets;
 using System.IO;
 using Microsoft.Extensions.Logging;
 using BridaDor.DaldaRoCustomClasses;
-using static BridaDor.bussiness.GlobalMethods.MainMethods;
 using BridaDor.Exceptions;
 
 namespace BridaDor.bussiness
