@@ -89,5 +89,7 @@ namespace PacketParser.Entities
         Anbar = 60,
         Employee = 61,
         CustomerTafsil = 62,
+        // The folder of every company's backups, whose address the main server hands an Android user (050 CLSUserInformation).
+        AllCompanyBackUpRelativePath = 63,
     }
 }

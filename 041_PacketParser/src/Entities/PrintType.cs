@@ -9,6 +9,8 @@ namespace PacketParser.Entities
     {
         [PersianName("هیچکدام")]
         none = 0,
+        // The name the main server's print styles (050 CLSUserInformation) give it.
+        Null = none,
 
         [PersianName("فروش")]
         Sell = 1,

@@ -199,8 +199,8 @@ namespace BridaDor.bussiness
                 line = 46;
 
                 var hashId = await ClsSyncHash.GetHashIdAsync(
-                    await ClsConnectionData.CalcHashDataAsync(ret.UserId, DbGuid, ret.HesabTreeId, ime,
-                        LkSerial, CpuSerial, token), token);
+                    await CalcConnectionHash.CalcHashDataAsync(nameof(LoadDataAsync), ret.UserId, DbGuid, ret.HesabTreeId, ime,
+                        LkSerial, CpuSerial, Guid.Empty, "", token), token);
                 ret.SyncInfo =
                     (await ClsSync.LoadDataAsync(hashId, false, token))?.value;
                 ret.LastSaved = user.LastSaved;
@@ -214,9 +214,9 @@ namespace BridaDor.bussiness
                 ret.DefaultCusGroup = ret?.UserAcc?.DefaultCusGroup ?? Guid.Empty;
                 line = 502;
 
-                if (Initializer.Dal?.UserAcc == null)
+                if (Server.Core.Connection.Dal.Initializer.Dal?.UserAcc == null)
                     throw new NullReferenceException("Server.Core.Connection.Dal.Initializer.Dal.UserAcc is null!!");
-                var tmpUserAcc = await Initializer.Dal.UserAcc.GetAllAsync(dep.Id, new DateTime(1900, 1, 1), token);
+                var tmpUserAcc = await Server.Core.Connection.Dal.Initializer.Dal.UserAcc.GetAllAsync(dep.Id, new DateTime(1900, 1, 1), token);
                 line = 503;
                 ret.UserAccCompacts = tmpUserAcc
                     ?.Where(w => w.Status)
