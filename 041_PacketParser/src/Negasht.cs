@@ -105,6 +105,10 @@ namespace PacketParser
         /// <summary>
         /// convert server local path of file to site url path
         /// </summary>
+        /// <summary>The site url of a part's folder of a department (its files' url without a file name).</summary>
+        public static async Task<string> GetUrlAsync(FileManagement_Parts PartID, short DPTID) =>
+            (await WindowsPathAsync(PartID, DPTID))?.Replace(_LocalPath, _Url).Replace("\\", "/");
+
         public static async Task<string> GetUrlAsync(FileManagement_Parts PartID, short DPTID, string FileName)
         {
             try

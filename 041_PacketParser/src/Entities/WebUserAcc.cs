@@ -29,6 +29,9 @@ namespace PacketParser.Entities
         /// The password as kept by the server; Pass is the plain text a station sends.
         /// </summary>
         public byte[] SafePassword { get; set; }
+        /// <summary>The station's password as the server hashes a login's (Utilities.CalcHash), in text; null with none.</summary>
+        [JsonIgnore]
+        public string HashedPass => Pass == null ? null : Convert.ToBase64String(Utilities.CalcHash(Pass));
         public string Description { get; set; }
         public int BankId1 { get; set; }
         public int BankId2 { get; set; }
@@ -62,6 +65,21 @@ namespace PacketParser.Entities
         /// Allowed time windows, as pairs of start and end moments.
         /// </summary>
         public List<Tuple<DateTime, DateTime>> UserTime { get; set; } = new List<Tuple<DateTime, DateTime>>();
+        /// <summary>
+        /// The cashiers an Android user works as: the listed ones, else one that carries the user's own banks, cash box,
+        /// depot, visitor and customer accesses (WebCashier holds the same fields).
+        /// </summary>
+        public List<WebCashier> GetDefaultCashiers() => CashierList?.Count > 0 ? CashierList : new List<WebCashier>
+        {
+            new WebCashier
+            {
+                Guid = Guid, UserGuid = Guid, Name = Name, UserName = Code, Status = Status, Modified = Modified,
+                BankGuid1 = BankGuid1, BankGuid2 = BankGuid2, BankGuid3 = BankGuid3, BankGuid4 = BankGuid4, AllBanksAccess = AllBanksAccess,
+                SandoghGuid = SandoghGuid, AllSandoghsAccess = AllSandoghsAccess, DepotGuid = DepotGuid, AllDepotsAccess = AllDepotsAccess,
+                VisitorGuid = VisitorGuid, AllVisitorAccess = AllVisitorAccess, CusGuid = CusGuid, DefaultCusGroup = DefaultCusGroup,
+                LoginAccess = LoginAccess,
+            }
+        };
         public List<WebCashier> CashierList { get; set; }
         [DefaultValue(true)]
         public bool Status { get; set; } = true;
