@@ -33,6 +33,7 @@ namespace BridaDor
             Initializer.Initialize();
             using (var server = Start(ip, port, config["Server:ContextGuid"]))
             {
+                StartEbio(config.GetSection("Ebio:Ports").GetChildren().Select(p => int.Parse(p.Value)));
                 Log.Information("Main server listening on {Ip}:{Port}", ip, port);
                 await stopped.Task;
                 Log.Information("Main server stopping");
@@ -55,23 +56,41 @@ namespace BridaDor
         }
 
         /// <summary>
+        /// The Ebio attendance terminals' servers, one a port of the Ebio:Ports setting, raise their logs into the
+        /// server's handlers (EbioServerConnectionManager), wired as 049's EbioRealTimeProcess wires its own.
+        /// </summary>
+        public static void StartEbio(IEnumerable<int> ports)
+        {
+            var handlers = SharedBridaDor.bussiness.Attendance.EbioServerConnectionManager.instance;
+            foreach (var port in ports)
+            {
+                var ebioServer = new PacketParser.Assistance.Net.Ebio.EbioServerInstanceHolder().GetInstance(port, Log.Logger);
+                ebioServer.AdminLog += handlers.EbioServer_AdminLogAsync;
+                ebioServer.TimeLog += handlers.EbioServer_TimeLogAsync;
+                ebioServer.AlarmLog += handlers.EbioServer_AlarmLogAsync;
+                ebioServer.PingLog += handlers.EbioServer_PingLogAsync;
+                Log.Information("Ebio terminals' server on port {Port}", port);
+            }
+        }
+
+        /// <summary>
         /// The data layer the handlers read (Initializer.Dal): BridaDor's classes that implement its interfaces over
         /// SQL Server and are built; the places of those that wait (README, "Left out") are empty, and the handlers
         /// take the code's own paths for a missing data class.
         /// </summary>
         private static Server.Core.AggregateDal DataLayer() => new Server.Core.AggregateDal(
-                cus: bussiness.CLSCus.CusInstance, cusGroup: bussiness.CLSCusGroup.CusGroupInstance, cusTitle: bussiness.CLSCusTitle.CusTitleInstance, depot: bussiness.ClsDepot.DepotInstance, hesabtree: null, order: null, pardakht: null,
-                reception: null, product: null, productGroup: bussiness.ClsPrdGroup.PrdGroupInstance, productVahed: bussiness.CLSPrdVahed.PrdVahedInstance, userAcc: bussiness.CLSUserACC.UserAccInstance, sync: null,
-                settings: bussiness.CLSSettings.SettingInstance, contactUs: bussiness.CLSContactUs.ContactUsInstance, delivery: bussiness.ClsDelivery.DeliveryInstance, news: bussiness.CLSNews.NewsInstance, hyperLink: bussiness.CLSHyperLink.HyperLinkInstance, gps: null, user: null,
-                department: null, userInformation: null, errorLogSum: null, fileInfo: bussiness.CLSFileInfo.FileInfoInstance, signalRLogger: SignalrLogger.SignalrLoggerInstance,
-                applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: Assistance.ClsBufferPacket.BufferPacketInstance, ticket: null, ticketDet: null, ticketPart: null,
-                desc: null, visit: null, serverLog: null, wooPendingRequest: bussiness.CLSWooPendingRequest.WooPendingRequestInstance, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
+                cus: bussiness.CLSCus.CusInstance, cusGroup: bussiness.CLSCusGroup.CusGroupInstance, cusTitle: bussiness.CLSCusTitle.CusTitleInstance, depot: bussiness.ClsDepot.DepotInstance, hesabtree: bussiness.ClsHesabtree.HesabTreeInstance, order: bussiness.ClsOrder.OrderInstance, pardakht: bussiness.CLSPardakht.PardakhtInstance,
+                reception: bussiness.CLSReception.ReceptionInstance, product: bussiness.ClsProducts.ProductsInstance, productGroup: bussiness.ClsPrdGroup.PrdGroupInstance, productVahed: bussiness.CLSPrdVahed.PrdVahedInstance, userAcc: bussiness.CLSUserACC.UserAccInstance, sync: bussiness.ClsSync.SyncInstance,
+                settings: bussiness.CLSSettings.SettingInstance, contactUs: bussiness.CLSContactUs.ContactUsInstance, delivery: bussiness.ClsDelivery.DeliveryInstance, news: bussiness.CLSNews.NewsInstance, hyperLink: bussiness.CLSHyperLink.HyperLinkInstance, gps: bussiness.CLSGPS.GpsInstance, user: bussiness.CLSUser.UserInstance,
+                department: bussiness.ClsDepartment.DepartmentInstance, userInformation: bussiness.CLSUserInformation.UserInformationInstance, errorLogSum: bussiness.CLSErrorLogSum.ClsErrorLogSumInstance, fileInfo: bussiness.CLSFileInfo.FileInfoInstance, signalRLogger: SignalrLogger.SignalrLoggerInstance,
+                applicationSetting: bussiness.CLSApplicationSetting.ApplicationSettingInstance, bufferPackets: Assistance.ClsBufferPacket.BufferPacketInstance, ticket: Tickets.ClsTicket.TicketInstance, ticketDet: Tickets.ClsTicketDet.TicketDetInstance, ticketPart: Tickets.ClsTicketPart.TicketPartInstance,
+                desc: bussiness.ClsDesc.DescInstance, visit: bussiness.ClsVisits.VisitsInstance, serverLog: null, wooPendingRequest: bussiness.CLSWooPendingRequest.WooPendingRequestInstance, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
                 aghsatAshkhas: bussiness.CLSAghsatAshkhas.AghsatAshkhasInstance, clientLoginHistory: bussiness.ClsClientLoginHistory.ClientLoginHistoryInstance, dalViewCheckM: bussiness.CLSViewCheckM.ViewCheckMInstance, dalViewCheckSh: bussiness.CLSViewCheckSh.ViewCheckShInstance,
                 dalTafsilGroup: bussiness.CLSTafsilGroup.TafsilLevelInstance, callingLog: bussiness.CLSCallingLog.CallingLogInstance, dalDeliveryPartitioned: bussiness.ClsDeliveryPartitioned.DeliveryInstance,
                 dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: null,
                 entitiesDeliveryStatus: bussiness.CLSEntitiesDeliveryStatus.EntitiesDeliveryStatusInstance, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
-                attendaceLogOnPersoneRepository: bussiness.Attendance.AttendaceLogOnPersonePersistenseRepository.AttendaceLogOnPersoneInstance, attendanceDeviceInfoRepository: null, lastPriceRepository: null,
-                kol: bussiness.ClsKol.KolInstance, moein: bussiness.ClsMoein.MoeinInstance, tafsil: bussiness.ClsTafsil.TafsilInstance, userLog: bussiness.ClsUserLog.Instance, sanad: null, prdAnbargardani: bussiness.CLSPrdAnbarGardani.PrdAnbarGardaniInstance,
+                attendaceLogOnPersoneRepository: bussiness.Attendance.AttendaceLogOnPersonePersistenseRepository.AttendaceLogOnPersoneInstance, attendanceDeviceInfoRepository: bussiness.Attendance.AttendanceDeviceInfoPersistenseRepository.AttendaceDeviceInfoInstance, lastPriceRepository: null,
+                kol: bussiness.ClsKol.KolInstance, moein: bussiness.ClsMoein.MoeinInstance, tafsil: bussiness.ClsTafsil.TafsilInstance, userLog: bussiness.ClsUserLog.Instance, sanad: bussiness.CLSSanad.SanadInstance, prdAnbargardani: bussiness.CLSPrdAnbarGardani.PrdAnbarGardaniInstance,
                 depEnteghal: bussiness.CLSDepEnteghal.DepEnteghalInstance, lkInfo: null, chequeMOperation: null, chequeShOperation: null, serial: null,
                 introductionMethod: null, dalSyncEntity: null, wooMapping: bussiness.CLSWooMapping.WooMappingInstance, account: null, role: null, note: null,
                 taxSrvice: null, attPersonLeave: null, coupon: null, message: null, messageSession: null,
