@@ -39,7 +39,7 @@ public class UCTakGharardad : UserControl, IHasContext
         try
         {
             ContextGuid = contextGuid;
-            ClsGharardad = new GharardadNew(contextGuid, setting);
+            ClsGharardad = new GharardadNew { ContextGuid = contextGuid };
             InitializeComponent();
             _font = font;
             ShiftProgrammableOnly = pShiftProgrammableOnly;
