@@ -9,15 +9,20 @@ using DevComponents.DotNetBar;
 using FormCustom;
 using FormCustom.CurrencyTextBox;
 using PacketParser.Entities;
+using PacketParser.Entities.Attendance;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
+using TimeAttendanceDAL.Dal.Salary;
 using TimeAttendanceDAL.Dal.Taradod;
 using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceDAL.Settings;
+using TimeAttendanceUI.Forms.Bimeh;
 using TimeAttendanceUI.Forms.Device;
 using TimeAttendanceUI.Forms.Gharardads;
 using TimeAttendanceUI.Forms.Taradod;
 using TimeAttendanceUI.Forms.User;
 using TimeAttendanceUI.ReportProducer.UC;
+using TimeAttendancePrint.UI;
+using TimeAttendanceUI.Salary.Forms;
 using TimeAttendanceUI.Salary.Shift;
 using TimeAttendanceUI.SportClub;
 
@@ -69,8 +74,8 @@ namespace TimeAttendanceUI.Forms.Reports
             _personId = personId;
             _date = DateM1 = DateM2 = date;
             _font = font ?? Font;
-            if (type.HasFlag(ReportFilterEnumType.ProgrammableShift))
-                ucTakGharardad1 = new UCTakGharardad(contextGuid, _font, settings, true) { Width = 600 };
+            if (type is ReportFilterEnumType.ProgrammableShift or ReportFilterEnumType.Absence)
+                ucTakGharardad1 = new UCTakGharardad(contextGuid, _font, settings, type == ReportFilterEnumType.ProgrammableShift) { Width = 600 };
             var inputs = new List<(Control control, short order)>();
             if (ucDate || ucMonth)
                 inputs.Add((ucDate1, ucDate ? orderDate : orderMonth));
@@ -194,6 +199,9 @@ namespace TimeAttendanceUI.Forms.Reports
                 case ReportFilterEnumType.Gharardad:
                     await ShowReportWindowAsync(new FrmGharardadList(ContextGuid, _font, PersonIds, DateM1, dateEnd));
                     break;
+                case ReportFilterEnumType.Bime:
+                    await ShowReportWindowAsync(new FrmInsuranceList(ContextGuid, PersonIds, DateM1, dateEnd, _font));
+                    break;
                 case ReportFilterEnumType.TodayAttendances:
                     await new RptAllTaradod(ContextGuid).ReportAsync(owner, DateM1, dateEnd, PersonIds, CancellationToken.None);
                     break;
@@ -212,6 +220,22 @@ namespace TimeAttendanceUI.Forms.Reports
                     break;
                 case ReportFilterEnumType.HappeningsToday:
                     await ShowReportWindowAsync(new FrmEventNotifyList(ContextGuid, DateM1, dateEnd, _font));
+                    break;
+                case ReportFilterEnumType.FunctionalDaily:
+                case ReportFilterEnumType.FunctionalDaily_WithSchedule:
+                    foreach (var person in _persons.Where(p => PersonIds.Count == 0 || PersonIds.Contains(p.Id)))
+                    {
+                        var taradodFull = await TaradodFull.CreateAsync(ContextGuid, DateM1, dateEnd, person);
+                        await ShowReportWindowAsync(new FrmFishHoghogh(ContextGuid, await Fish.FactoryAsync(ContextGuid, taradodFull, CancellationToken.None), _font, false));
+                    }
+                    break;
+                case ReportFilterEnumType.FunctionalDetail:
+                    var fishes = await Fish.GetAllAsync(ContextGuid, PersonIds, DateM1, dateEnd);
+                    using (var print = new FrmPrint(ContextGuid, EnumPrintShow.Listfish, fishes.Cast<object>().ToList()))
+                        await print.ShowAsync(owner);
+                    break;
+                case ReportFilterEnumType.Absence when ucTakGharardad1.ClsGharardad?.ID > 0:
+                    await ShowReportWindowAsync(new FrmReportMorakhasi(ContextGuid, ucTakGharardad1.ClsGharardad, _font));
                     break;
                 case ReportFilterEnumType.ProgrammableShift when ucTakGharardad1.ClsGharardad?.ID > 0:
                     await ShowReportWindowAsync(new FrmShiftProgrammable(ContextGuid, _font, ucTakGharardad1.ClsGharardad.ID, DateM1, dateEnd));
