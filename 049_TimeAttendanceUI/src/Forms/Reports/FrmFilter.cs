@@ -43,7 +43,7 @@ namespace TimeAttendanceUI.Forms.Reports
         private readonly bool _showReport;
         private readonly int _personId;
         private readonly Font _font;
-        private readonly FlowLayoutPanel _inputs = new() { FlowDirection = FlowDirection.TopDown, AutoSize = true, WrapContents = false, Dock = DockStyle.Top };
+        private readonly FlowLayoutPanel _inputs = new() { FlowDirection = FlowDirection.TopDown, AutoSize = true, WrapContents = false };
         private readonly UCDate ucDate1 = new() { Width = 600 };
         private readonly UCPerson ucPerson1 = new() { Width = 600, Height = 330 };
         private readonly ComboBox CmbPerson = new() { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "FullName", Width = 400 };
