@@ -552,7 +552,7 @@ namespace TimeAttendanceUI
         {
             try
             {
-                FrmAboutUs frm = new FrmAboutUs(ContextGuid);
+                var frm = new ScaleUi_CSharp.Other.frmAboutUs(ContextGuid);
                 await frm.ShowAsync(this);
                 frm.Dispose();
             }
@@ -566,7 +566,7 @@ namespace TimeAttendanceUI
         {
             try
             {
-                FrmCallUs frm = new FrmCallUs(ContextGuid);
+                var frm = new ScaleUi_CSharp.Other.frmCallUs(ContextGuid);
                 await frm.ShowAsync(this);
                 frm.Dispose();
             }
