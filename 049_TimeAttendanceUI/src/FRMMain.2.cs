@@ -33,6 +33,7 @@ using PacketParser.Attendance.Access;
 using PacketParser.Attendance.Entities;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Entities.Attendance;
 using PacketParser.Scale.EventArguments;
 using Serilog;
 using TimeAttendance;

@@ -20,6 +20,8 @@ using PacketParser.Assistance.MultiLingual;
 using PacketParser.Attendance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
+using PacketParser.Entities.Attendance;
+using TimeAttendanceDAL.Dal.Device.DALNENOREbio;
 using Serilog;
 using TimeAttendance.ValidatorAttribute;
 using TimeAttendanceDAL.Dal.Device;

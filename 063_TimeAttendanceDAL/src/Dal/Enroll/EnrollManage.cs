@@ -15,7 +15,7 @@ namespace TimeAttendanceDAL.Dal.Enroll
     /// reads a person's entries from each active device that holds the person's code, and writes entries back
     /// to the device they name, through the terminal's SDK class (064's clsSybenix).
     /// </summary>
-    public class EnrollManage
+    public partial class EnrollManage
     {
         private static readonly ConcurrentDictionary<string, EnrollManage> Managers = new ConcurrentDictionary<string, EnrollManage>();
 

@@ -1,4 +1,3 @@
-using PacketParser.UDP;
 
 namespace ServerHub.Attendance.Sybenix
 {
