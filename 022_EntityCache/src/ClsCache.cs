@@ -102,6 +102,8 @@ namespace EntityCache
         /// The buffer's last login answer; Unknown when there is no buffer.
         /// </summary>
         public LoginResponseEventArgs BufferLoginState { get { return _buffer?.LastLoginState ?? new LoginResponseEventArgs { Status = EnLoginResult.Unknown }; } }
+        /// <summary>The server buffer (null when none), for the loops that send through it.</summary>
+        public Buffer ServerBuffer => _buffer;
         public CancellationToken BufferCancellationToken { get { return _buffer?.CancellationToken ?? new CancellationToken(true); } }
         private Buffer Buffer {
             get {

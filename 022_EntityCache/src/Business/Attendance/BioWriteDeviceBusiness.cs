@@ -415,6 +415,11 @@ using Buffer = ClientHub.Buffer;
 
         }
 
+        /// <summary>Starts a context's send loop (InitAsync) for a device group on the given buffer; the attendance
+        /// program's device service link (049 DeviceServiceHandler.SendToServiceAsync) starts it.</summary>
+        public static Task StartSendToServiceAsync(string contextGuid, Buffer buffer, EnDeviceGroup group, CancellationToken token = default) =>
+            new BioWriteDeviceBusiness(contextGuid).InitAsync(buffer, group, token);
+
         public static void ForceSendToService()
         {
             try

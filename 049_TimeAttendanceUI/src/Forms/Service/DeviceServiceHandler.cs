@@ -46,5 +46,20 @@ namespace TimeAttendanceUI.Forms.Service
                 Log.Error(ex, "The device service's hub");
             }
         }
+
+        /// <summary>Sends the context's queued device writes (BioWriteDeviceBusiness) to the service through the
+        /// cache's server buffer, for the device group this program serves; runs until the loop ends.</summary>
+        public async Task SendToServiceAsync(string contextGuid)
+        {
+            try
+            {
+                await EntityCache.Business.Attendance.BioWriteDeviceBusiness.StartSendToServiceAsync(contextGuid,
+                    EntityCache.ClsCache.GetCache(contextGuid)?.ServerBuffer, PacketParser.Entities.EnDeviceGroup._290);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "DeviceServiceHandler.SendToServiceAsync");
+            }
+        }
     }
 }
