@@ -41,7 +41,6 @@ namespace TimeAttendanceUI
             var payamak = (await TimeAttendanceSettings.GeTimeAttendanceSettingsAsync(contextGuid))?.Payamak;
             if (payamak?.EnablePayamak != true || !(payamak.SendVorodManage || payamak.SendKhorojManage ||
                                                    payamak.SendVorodValed || payamak.SendKhorojValed)) return;
-            if (now.Hour < payamak.SendSmsFromClockOfDay || payamak.SendSmsToClockOfDay > 0 && now.Hour >= payamak.SendSmsToClockOfDay) return;
             var outBox = ClientHub.AccountingHubs.PayamakClientHubInstances.GetInstance(contextGuid).SmsOutBox;
             var from = now.AddMinutes(-(double)payamak.SendTaradodSmsMaxMinutes);
             foreach (var person in await Person.GetAllAsync(contextGuid, null, true, token))
