@@ -13,7 +13,7 @@ using TimeAttendanceDAL.Settings;
 namespace TimeAttendanceUI
 {
     /// <summary>
-    /// The punch SMS that the main window starts: once a minute, each punch of the last SendTaradodSmsMaxMinutes that
+    /// The punch SMS that the main window starts: once a minute, within the settings' sending hours, each punch of the last SendTaradodSmsMaxMinutes that
     /// has no SmsRefrenceIDs yet gets the Payamak settings' entry or exit text (a day's first, third, ... punch is an
     /// entry), to the managers' numbers and to the person's parent number (Mob2), queued in the SMS service's out box
     /// (the path the SMS lists read); the punch keeps the queued messages' ids so that it is not sent twice.
@@ -41,6 +41,8 @@ namespace TimeAttendanceUI
             var payamak = (await TimeAttendanceSettings.GeTimeAttendanceSettingsAsync(contextGuid))?.Payamak;
             if (payamak?.EnablePayamak != true || !(payamak.SendVorodManage || payamak.SendKhorojManage ||
                                                    payamak.SendVorodValed || payamak.SendKhorojValed)) return;
+            // The settings' hours of the day in which texts may go (FrmSetting: 7 to 22 by default).
+            if (now.Hour < payamak.SendSmsFromClockOfDay || now.Hour >= payamak.SendSmsToClockOfDay) return;
             var outBox = ClientHub.AccountingHubs.PayamakClientHubInstances.GetInstance(contextGuid).SmsOutBox;
             var from = now.AddMinutes(-(double)payamak.SendTaradodSmsMaxMinutes);
             foreach (var person in await Person.GetAllAsync(contextGuid, null, true, token))
