@@ -149,7 +149,7 @@ namespace TimeAttendanceUI.Forms.Reports
         {
             try
             {
-                _clsPerson = await Person.GetByPersonIdAsync(ContextGuid, personId, token);
+                _clsPerson = await TimeAttendanceDAL.Dal.DALNENORPerson.Person.GetByPersonIdAsync(ContextGuid, personId, token);
                 // مسیر عکس پرسنل
                 if (_clsPerson.PicPath != null)
                 {

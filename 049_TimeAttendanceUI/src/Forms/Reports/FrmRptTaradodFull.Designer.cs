@@ -7,6 +7,7 @@ namespace TimeAttendanceUI.Forms.Reports
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
+#if OTHER_VERSION // repeats the Dispose of FrmRptTaradodFull.6.cs, the fuller one (built)
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
@@ -19,6 +20,7 @@ namespace TimeAttendanceUI.Forms.Reports
             }
             base.Dispose(disposing);
         }
+#endif
 
         #region Windows Form Designer generated code
 

@@ -47,7 +47,7 @@ public partial class FrmRptTaradodFull : BaseForm
     private bool _isFirstTimeLoad = true;
     private ColorDet _clsColor;
     private DateTime? _rowSelected;
-    private Person _clsPerson;
+    private TimeAttendanceDAL.Dal.DALNENORPerson.Person _clsPerson;
     private GharardadNew _clsGharardad;
     private bool _loadClsTarardodFull;
     private bool _isDisposed;
@@ -58,6 +58,7 @@ public partial class FrmRptTaradodFull : BaseForm
 
 
 
+#if OTHER_VERSION // repeats of the designer's fields (FrmRptTaradodFull.Designer.cs, built)
     #region Controls
 
     private IContainer components;
@@ -188,6 +189,7 @@ public partial class FrmRptTaradodFull : BaseForm
     private DataGridViewTextBoxColumn DG_K8Time;
 
     #endregion
+#endif
 
 
 
@@ -423,6 +425,7 @@ public partial class FrmRptTaradodFull : BaseForm
     }
 
 
+#if OTHER_VERSION // another version's Load; .7's FrmRptTaradodFull_Load is built
     /// <summary>
     /// async void because this is a WinForms event handler. Any exception after an await is caught
     /// and logged here, so it never reaches the caller.
@@ -475,6 +478,7 @@ public partial class FrmRptTaradodFull : BaseForm
         finally { Cursor = Cursors.Default; }
     }
 
+#endif
     #endregion    
 
     #endregion
