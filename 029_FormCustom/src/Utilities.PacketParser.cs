@@ -11,6 +11,8 @@ namespace FormCustom
     {
         public static string GetTranslate(string keyStr) => PacketParser.Utilities.GetTranslate(keyStr);
 
+        public static DateTime GotoEndYear(DateTime dateM) => PacketParser.Utilities.GotoEndYear(dateM);
+
         public static int ParseToInt(string text, int defaultValue = 0) => PacketParser.Utilities.ParseToInt(text, defaultValue);
 
         public static long ParseToLong(string text, long defaultValue = 0) => PacketParser.Utilities.ParseToLong(text, defaultValue);

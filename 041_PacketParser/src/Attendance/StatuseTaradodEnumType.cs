@@ -126,6 +126,29 @@ namespace PacketParser.Attendance
         Khkm_Mosbat = 29,
         // The sport club's report names the day's leave (Morakhsi) so.
         MorkhsAz = Morakhsi,
+        // The names the person's full attendance report (049's FrmRptTaradodFull) gives the same statuses.
+        Ghayeb = Gheybat,
+        Moraxasi = Morakhsi,
+        MorakhasiDaily = Morakhsi,
+        MissionDaily = Mission,
+        ماموریت = Mission,
+        // Statuses that report colours and describes (Friday and holiday work, credit, an extra punch) that have no number above.
+        [PersianNameAttribute.PersianName("کار در جمعه")]
+        FridayWorkday = 30,
+        [PersianNameAttribute.PersianName("جمعه و تعطیل رسمی")]
+        FridayHoliday = 31,
+        [PersianNameAttribute.PersianName("جمعه و تعطیل")]
+        FridayTatil = 32,
+        [PersianNameAttribute.PersianName("روز کاری در جمعه")]
+        WorkdayInFriday = 33,
+        [PersianNameAttribute.PersianName("بستانکار")]
+        Bestankar = 34,
+        [PersianNameAttribute.PersianName("تردد اضافه")]
+        Extra = 35,
+        [PersianNameAttribute.PersianName("روز تعطیل به کار شده")]
+        RoozeTatilBeKarShode = 36,
+        [PersianNameAttribute.PersianName("مسکوب و روز تعطیل به کار شده")]
+        MaskobVaRoozeTatilBeKarShode = 37,
 
     }
 }

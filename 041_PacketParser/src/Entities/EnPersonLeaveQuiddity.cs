@@ -11,6 +11,7 @@ namespace PacketParser.Entities
         [PersianName("مرخصی")] Leave = 0,
         [PersianName("اضافه کار")] OverTime = 1,
         [PersianName("ماموریت")] Mission = 2,
+        [PersianName("مرخصی با حقوق")] PaymentLeave = 3,
         // The names the leave-request window gives the hourly kinds: an hourly request is written as overtime or as a
         // mission of its day.
         HourlyLeave = OverTime,

@@ -8,5 +8,8 @@ namespace EntityCache.Business.Attendance
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]
         public bool IsChecked { get; set; }
+
+        /// <summary>The request's kind by its display name (the full attendance report's tooltip names it so).</summary>
+        public string QuiddityForDisplay => PacketParser.UtilitiesExtensions.GetDisplay(Quiddity);
     }
 }

@@ -26,7 +26,9 @@ using PacketParser;
 using PacketParser.Attendance;
 using PacketParser.Attendance.Entities;
 using PacketParser.Entities.Attendance;
+using PacketParser.Entities;
 using Serilog;
+using Utilities = FormCustom.Utilities;
 
 namespace TimeAttendanceUI.Forms.Reports
 {

@@ -89,10 +89,11 @@ namespace TimeAttendanceDAL.Dal.Taradod
         public short DayofShMonth => (short)Calendar.GetDayOfDateSh(DateM);
         public string TatilRasmiToolTip => Holiday?.StRasmi == true ? Holiday.Description : null;
 
-        /// <summary>Presence, overtime and shortfall as hh:mm, once calculated.</summary>
+        /// <summary>Presence as hh:mm; overtime and shortfall as spans (the report's grid shows them
+        /// through TimeSpanFormatter and sums their minutes), once calculated.</summary>
         public string Hozor => Time.IntToTime((int)(_hozor?.TotalMinutes ?? 0));
-        public string EzafeKar => Time.IntToTime((int)(_ezafeKar?.TotalMinutes ?? 0));
-        public string KasreKar => Time.IntToTime((int)(_kasreKar?.TotalMinutes ?? 0));
+        public TimeSpan? EzafeKar => _ezafeKar;
+        public TimeSpan? KasreKar => _kasreKar;
         public string TaradodStatusName { get; private set; }
 
         /// <summary>The minutes the day's shifts ask for, from entry to exit.</summary>

@@ -309,7 +309,7 @@ namespace TimeAttendanceDAL.Dal.User
         /// The pLogData argument is not stored; only the description, action and reference reach
         /// the entry.
         /// </summary>
-        public static async Task RegisterNewLogAsync<T>(string contextGuid, string pDesc, string pActionName, T pLogData, string refrenceId)
+        public static async Task RegisterNewLogAsync<T>(string contextGuid, string pDesc, string pActionName, T pLogData, string refrenceId = null)
         {
             try
             {

@@ -14,7 +14,7 @@ namespace TimeAttendanceDAL.View.Taradod
         public CoupleTaradod(string contextGuid, DateTime dateM) : this(contextGuid) => DateM = dateM;
 
         /// <summary>The pair's cell tooltip: its entry and exit times, and whether one was typed in.</summary>
-        public string GetToolTip() => $"{VTime} - {KTime}" + (IsTaradodVirtual ? " (دستی)" : "");
+        public string GetToolTip(System.Threading.CancellationToken token = default) => $"{VTime} - {KTime}" + (IsTaradodVirtual ? " (دستی)" : "");
 
         /// <summary>Sets the pair's entry to that time of the pair's day ("HH:mm"); an empty or zero time deletes it.</summary>
         public async Task SetVorodAsync(StringBuilder sb, string time, CancellationToken token = default) =>
