@@ -13,6 +13,7 @@ namespace TimeAttendanceUI.Forms.Reports
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
+#if OTHER_VERSION // repeats the Dispose of FrmRptTaradodFullAll.5.cs, the fuller one (built)
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
@@ -31,6 +32,7 @@ namespace TimeAttendanceUI.Forms.Reports
             // placed in it.
             base.Dispose(disposing);
         }
+#endif
 
         #region Windows Form Designer generated code
 

@@ -44,6 +44,7 @@ namespace TimeAttendanceUI.Forms.Reports
         private TaradodFull _clsTaradodFull;
         private TaradodFull _clsTaradodFullForDisplay;
 
+#if OTHER_VERSION // repeats of the .Generated piece's fields (FrmRptTaradodFullAll.Generated.cs, built)
         private IContainer components;
         private PanelEx panelEx1;
         private LabelX LblEzafe;
@@ -143,6 +144,7 @@ namespace TimeAttendanceUI.Forms.Reports
         private LinkLabel LblDateM;
         private LabelX labelX4;
         private DataGridView DGrid;
+#endif
 
         /// <summary>
         /// This also honours the local flag, so async callbacks can stop as soon as disposal
