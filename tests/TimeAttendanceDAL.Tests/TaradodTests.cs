@@ -96,6 +96,29 @@ namespace TimeAttendanceDAL.Tests
         }
 
         [Fact]
+        public async Task TheFullReportsSummaryAddsTheDaysUpAndTellsItsWorkdays()
+        {
+            // The person's full attendance report (FrmRptTaradodFull) works the month's sums out again and shows them
+            // as time; its grid greys the days that are not working days (Saturday to Wednesday work).
+            var punches = new Dictionary<DateTime, List<LogOnPersonel>>
+            {
+                [Tuesday] = new List<LogOnPersonel> { Punch(Tuesday, 7, 50), Punch(Tuesday, 12, 0), Punch(Tuesday, 12, 40), Punch(Tuesday, 16, 30) }
+            };
+            var day = await DayAsync(Tuesday, punches, new List<ShiftDetView> { Shift(Tuesday, 8, 17) });
+            var month = new TaradodFull { ClsPerson = new Person(Ctx) { CodeTafsil = 1234 } };
+            month.ListTaradodDets.Add(day);
+
+            await month.CalcSummeryTaradodFullDataAsync();
+
+            Assert.Equal((480, 10, 40), (month.SumKarkerd, month.SumEzafekar, month.SumKasrkar));
+            Assert.Equal(PacketParser.Time.IntToTime(480), month.SumKarkerdTime);
+            Assert.Equal(1234, month.CodeTafsil);
+            Assert.Equal(TimeSpan.FromMinutes(10), day.EzafeKar);
+            Assert.True(day.IsWorkday(EnWorkdayEnumType.Wednesday));
+            Assert.False(day.IsWorkday(EnWorkdayEnumType.Monday));
+        }
+
+        [Fact]
         public async Task AnEntryWithoutAnExitLeavesTheDayIncompleteAndIsMarked()
         {
             var punches = new Dictionary<DateTime, List<LogOnPersonel>>

@@ -126,12 +126,6 @@ namespace PacketParser.Attendance
         Khkm_Mosbat = 29,
         // The sport club's report names the day's leave (Morakhsi) so.
         MorkhsAz = Morakhsi,
-        // The names the person's full attendance report (049's FrmRptTaradodFull) gives the same statuses.
-        Ghayeb = Gheybat,
-        Moraxasi = Morakhsi,
-        MorakhasiDaily = Morakhsi,
-        MissionDaily = Mission,
-        ماموریت = Mission,
         // Statuses that report colours and describes (Friday and holiday work, credit, an extra punch) that have no number above.
         [PersianNameAttribute.PersianName("کار در جمعه")]
         FridayWorkday = 30,

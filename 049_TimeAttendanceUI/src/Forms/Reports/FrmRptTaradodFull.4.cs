@@ -109,10 +109,10 @@ namespace TimeAttendanceUI.Forms.Reports
                             }
 
 
-                            // Mission, Moraxasi and Bestankar days get a green status background.
+                            // Mission, daily leave (Morakhsi) and Bestankar days get a green status background.
                             // A later leave check below can still replace it.
                             if (taradodFullDetView.TaradodStatus is StatuseTaradodEnumType.Mission
-                                or StatuseTaradodEnumType.Moraxasi
+                                or StatuseTaradodEnumType.Morakhsi
                                 or StatuseTaradodEnumType.Bestankar
                                )
                             {

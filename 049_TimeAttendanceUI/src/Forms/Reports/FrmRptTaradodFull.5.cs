@@ -267,7 +267,7 @@ namespace TimeAttendanceUI.Forms.Reports
                 // Recording leave needs the vacation access level. The item is shown only for a
                 // row whose status is Ghayeb.
                 CMS_InsertMorakhasi.Enabled = UserAttendance.SelectedUser.AccessLevelMerg.Vacation.VacationMain;
-                CMS_InsertMorakhasi.Visible = SelectedRow != null && ((TaradodFullDet)SelectedRow).TaradodStatus == StatuseTaradodEnumType.Ghayeb;
+                CMS_InsertMorakhasi.Visible = SelectedRow != null && ((TaradodFullDet)SelectedRow).TaradodStatus == StatuseTaradodEnumType.Gheybat;
 
 
                 _tokenStatuseTaradod?.Cancel();
@@ -400,8 +400,8 @@ namespace TimeAttendanceUI.Forms.Reports
                 }
 
                 // A day recorded as daily leave or daily mission has no punch types to change.
-                if (((TaradodFullDet)SelectedRow).TaradodStatus == StatuseTaradodEnumType.MorakhasiDaily ||
-                    ((TaradodFullDet)SelectedRow).TaradodStatus == StatuseTaradodEnumType.MissionDaily)
+                if (((TaradodFullDet)SelectedRow).TaradodStatus == StatuseTaradodEnumType.Morakhsi ||
+                    ((TaradodFullDet)SelectedRow).TaradodStatus == StatuseTaradodEnumType.Mission)
                 {
                     Utility.MessageBoxShowByNotif(true, NotificationEnum.Error, ("[با توجه به اینکه وضعیت این روز مرخصی روزانه یا ماموریت روزانه می باشد امکان تغییر نوع تردد وجود ندارد]").GetTranslate());
                     return;

@@ -206,7 +206,7 @@ namespace TimeAttendanceUI.Forms.Reports
         else
         {
           StatuseTaradodEnumType? taradodStatus = ((TaradodFullDet) this.SelectedRow).TaradodStatus;
-          StatuseTaradodEnumType statuseTaradodEnumType = StatuseTaradodEnumType.ماموریت;
+          StatuseTaradodEnumType statuseTaradodEnumType = StatuseTaradodEnumType.Mission;
           // Daily leave can only be entered on a day whose status is ماموریت; any other status, or
           // no status, returns quietly.
           if (!(taradodStatus.GetValueOrDefault() == statuseTaradodEnumType & taradodStatus.HasValue))
