@@ -26,7 +26,9 @@ using PacketParser;
 using PacketParser.Attendance;
 using PacketParser.Attendance.Entities;
 using PacketParser.Entities.Attendance;
+using PacketParser.Entities;
 using Serilog;
+using Utilities = FormCustom.Utilities;
 
 namespace TimeAttendanceUI.Forms.Reports
 {
@@ -107,10 +109,10 @@ namespace TimeAttendanceUI.Forms.Reports
                             }
 
 
-                            // Mission, Moraxasi and Bestankar days get a green status background.
+                            // Mission, daily leave (Morakhsi) and Bestankar days get a green status background.
                             // A later leave check below can still replace it.
                             if (taradodFullDetView.TaradodStatus is StatuseTaradodEnumType.Mission
-                                or StatuseTaradodEnumType.Moraxasi
+                                or StatuseTaradodEnumType.Morakhsi
                                 or StatuseTaradodEnumType.Bestankar
                                )
                             {
