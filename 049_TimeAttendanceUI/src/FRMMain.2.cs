@@ -54,6 +54,7 @@ using TimeAttendanceUI.EbioRealTime;
 using TimeAttendanceUI.Forms.Gharardads;
 using TimeAttendanceUI.UC.Base;
 using Timer = System.Windows.Forms.Timer;
+using Utilities = PacketParser.Utilities;
 
 namespace TimeAttendanceUI
 {
@@ -209,7 +210,7 @@ namespace TimeAttendanceUI
                 // Not awaited, so a failure inside these tasks is not caught by this method's
                 // catch.
                 _ = Task.Run(() => ucLkExpireDisplay1.SetContextGuidAsync(this.ContextGuid,
-                    new JALLEDEX.LockInformationManager(this.ContextGuid), Package.TimeAttendance));
+                    new JALLEDEX.LockInformationManager(this.ContextGuid), Package.Hozoor));
                 _ = Task.Run(() => ucNotificationViewer1.SetContextGuidAsync(this.ContextGuid,
                     ENSource.TimeAttendance));
                 _tokenOpenPort?.Cancel();
@@ -293,10 +294,10 @@ namespace TimeAttendanceUI
             bool isTatil;
             try
             {
-                var taradodFullDet = await TaradodFullDet.GetAsync_(this.ContextGuid,
-                    devices, mor.DateFrom, person,
+                var taradodFullDet = await TaradodFullDet.GetAsync(this.ContextGuid,
+                    person, mor.DateFrom,
                     await GharardadNew.GetAsync(this.ContextGuid, mor.PersonId, mor.DateFrom, token),
-                    false);
+                    devices, false, token);
 
                 var totalStatuse = await taradodFullDet.GetStatuseTaradodAsync(token);
 
@@ -332,7 +333,7 @@ namespace TimeAttendanceUI
                 catch (Exception e)
                 {
                     e.StartLog();
-                    new FrmShowErrorMessage(this.ContextGuid).ShowError($"{e.Message} \r\n directory is : {Folder}", "خطا");
+                    new FrmShowErrorMessage(this.ContextGuid, $"{e.Message} \r\n directory is : {Folder}", "خطا").ShowDialog();
                 }
             }
             catch (Exception exception)
@@ -453,7 +454,7 @@ namespace TimeAttendanceUI
                                         // and TryAdd keeps the first server if a port is already
                                         // present.
                                         _dicDynamicSybenix.TryAdd(port, http);
-                                        Utility.MessageBoxShowByNotif(true, NotificationEnum.Approve, msg, "", 3);
+                                        Utility.MessageBoxShowByNotif(true, NotificationEnum.Ok, msg, "", 3);
                                     }
                                     else
                                         Utility.MessageBoxShowByNotif(true, NotificationEnum.Error, msg, "", 3);
@@ -507,7 +508,7 @@ namespace TimeAttendanceUI
         {
             try
             {
-                Utility.MessageBoxShowByNotif(false, NotificationEnum.Approve, message, "تردد آنی", 5);
+                Utility.MessageBoxShowByNotif(false, NotificationEnum.Ok, message, "تردد آنی", 5);
             }
             catch (Exception ex)
             {

@@ -32,6 +32,8 @@ using FMessageBox=TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox;
 using TimeAttendanceDAL.Utility.Settings;
 using TimeAttendanceDevices.DALNENOREbio;
 using TimeAttendanceUI.Forms;
+using Utilities = PacketParser.Utilities;
+using static WeltaTix.TextResourceManagement;
 
 
 namespace TimeAttendanceUI
@@ -301,7 +303,7 @@ namespace TimeAttendanceUI
             {
                 // The blink timer runs only while there are notices of type Send. The button is
                 // shown or hidden to match.
-                int count = await EventArgsNotify.CountAllAsync(ContextGuid, EventNotifyEnumType.Send, token);
+                int count = await EventArgsNotify.CountAllAsync(ContextGuid, EventNotifyEnumType.SubscribeNote, token);
                 isExistNewNotif =  count > 0;
                 if (isExistNewNotif)
                 {

@@ -9,6 +9,7 @@ using DevComponents.DotNetBar;
 using FormCustom.Froms.LkManage;
 using TimeAttendanceDAL.Dal.Reports;
 using TimeAttendanceDAL.Dal.User;
+using FormCustom;
 
 
 namespace TimeAttendanceUI

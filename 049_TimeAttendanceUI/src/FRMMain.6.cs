@@ -33,6 +33,7 @@ using TimeAttendanceUI.Forms.Taradod;
 using TimeAttendanceUI.Salary.Forms;
 using TimeAttendanceUI.Salary.Forms.Codeing;
 using TimeAttendanceUI.UC.payamak;
+using Utilities = PacketParser.Utilities;
 
 namespace TimeAttendanceUI
 {
@@ -302,7 +303,7 @@ namespace TimeAttendanceUI
 
             try
             {
-                Waiter waiter = new Waiter($"در حال پشتیبان گیری اطلاعات");
+                Waiter waiter = new Waiter($"در حال پشتیبان گیری اطلاعات", this);
                 ReturnedSaveFuncInfo res = await DataBase.BackUpStartAsync(ContextGuid, this, new BackUpDLL.Assistance.BackUpConfig(VersionManagment.Version)
                 {
                     ConnectionString = ContextGuid.GetSqlConnectionString(),
@@ -442,7 +443,7 @@ namespace TimeAttendanceUI
                 // the level afterwards.
                 Level_Hozor levelCurrent = AccessLevelClass.Instance.LevelHozor;
 
-                await NewFrmActivation(ContextGuid, new AttendancePackageClass(), Package.Attendance).ShowAsync(this);
+                await ((FormCustom.Cache.CacheBaseForm)NewFrmActivation(ContextGuid, new AttendancePackageClass(), Package.Attendance)).ShowAsync(this);
                 MainFormOwner.owner = this;
 
                 // The activation is checked again after the dialog closes. An error is shown to

@@ -58,6 +58,8 @@ using System.Threading.Tasks.Dataflow;
 using DevComponents.Editors;
 using PacketParser.Assistance.MultiLingual;
 using TimeAttendanceDAL.Settings;
+using TimeAttendanceDAL;
+using VersionManagment = TimeAttendanceDAL.Utility.VersionManagment;
 
 #endregion
 
@@ -141,7 +143,7 @@ namespace TimeAttendanceUI
                                 WeltaTix.TextResourceManagement.TextLanguageArabicTimeAttendance);
 
                         break;
-                    case LanguageTypes.Arabic:
+                    case LanguageTypes.Arbic:
                     case LanguageTypes.Turkish:
                     case LanguageTypes.Kurdish:
                     case LanguageTypes.Russian:
@@ -444,7 +446,7 @@ namespace TimeAttendanceUI
             try
             {
 
-                if (EntityCache.ClsCache.GetCache(ContextGuid).BufferLoginState.Status != EnLoginResult.success)
+                if (EntityCache.ClsCache.GetCache(ContextGuid).BufferLoginState.Status != EnLoginResult.Success)
                 {
                     await Task.Delay(60000);
                     await EntityCacheConfig.InitAsync(ContextGuid, PacketParser.Extensions.GetSqlConnectionString(ContextGuid), SystemInfoClass.SystemInfo(), VersionManagment.Version, EnConnectionType.Remote, false);
@@ -699,7 +701,7 @@ namespace TimeAttendanceUI
                     // once.
                     Task.Run(() =>
                     {
-                        Utility.MessageBoxShowByNotif(notifyConnection: true, type: NotificationEnum.error, e.Entry.Message, $"{e.Entry.Source}  {e.Entry.TimeGenerated}", 10);
+                        Utility.MessageBoxShowByNotif(showPopUp: true, notificationEnum: NotificationEnum.Error, e.Entry.Message, $"{e.Entry.Source}  {e.Entry.TimeGenerated}", 10);
                     });
                 }
         }
@@ -715,14 +717,14 @@ namespace TimeAttendanceUI
                 systemLog.EnableRaisingEvents = false;
                 BtnShowEventLog.Image = Properties.Resources.AuditIconDisable;
                 systemLog.EntryWritten -= OnEntryWritten;
-                Utility.MessageBoxShowByNotif(notifyConnection: true, type: NotificationEnum.words, "نمایش رخدادهای خطای ویندوز غیر فعال شد", "Windows eventLog", 3);
+                Utility.MessageBoxShowByNotif(showPopUp: true, notificationEnum: NotificationEnum.Information, "نمایش رخدادهای خطای ویندوز غیر فعال شد", "Windows eventLog", 3);
             }
             else
             {
                 BtnShowEventLog.Image = Properties.Resources.AuditIcon2;
                 systemLog.EnableRaisingEvents = true;
                 systemLog.EntryWritten += OnEntryWritten;
-                Utility.MessageBoxShowByNotif(notifyConnection: true, type: NotificationEnum.notif, "نمایش رخدادهای خطای ویندوز فعال شد", "Windows eventLog", 3);
+                Utility.MessageBoxShowByNotif(showPopUp: true, notificationEnum: NotificationEnum.Information, "نمایش رخدادهای خطای ویندوز فعال شد", "Windows eventLog", 3);
             }
         }
 

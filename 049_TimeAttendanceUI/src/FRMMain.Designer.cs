@@ -1944,7 +1944,7 @@ namespace TimeAttendanceUI
             this.ucNotificationViewer1.MonasebatView = true;
             this.ucNotificationViewer1.Name = "ucNotificationViewer1";
             this.ucNotificationViewer1.NewsView = true;
-            this.ucNotificationViewer1.NotificationSource = PacketParser.Entities.ENSource.NotifyMe;
+            this.ucNotificationViewer1.NotificationSource = PacketParser.Entities.ENSource.TimeAttendance;
             this.ucNotificationViewer1.NotificationView = true;
             this.ucNotificationViewer1.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
             this.ucNotificationViewer1.Size = new System.Drawing.Size(1294, 28);

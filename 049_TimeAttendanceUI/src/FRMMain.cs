@@ -33,7 +33,7 @@ namespace TimeAttendanceUI
 
         private bool _isDisposed;
         private bool _questionBackupAsked = false;
-        private readonly SemaphoreSlim _semaphoreRestoreOrBazsazi = new SemaphoreSlim(1, 1);
+        private SemaphoreSlim _semaphoreRestoreOrBazsazi = new SemaphoreSlim(1, 1);
         private readonly SemaphoreSlim _databaseSemaphore = new SemaphoreSlim(1, 1);
 
         private List<ButtonItem> _listReports;
@@ -238,7 +238,7 @@ namespace TimeAttendanceUI
 
                 GetLastInputInfo(ref lastinputinfo);
             }
-            catch (Exception e) { e.StartErrorLog(""); }
+            catch (Exception e) { e.StartLog(""); }
             // Both values are tick counts that wrap after about 49.7 days; the unsigned
             // subtraction still gives the right gap across a wrap. Example: TickCount 5000 and
             // dwTime 2000 give 3000 ms idle. If the call threw, dwTime stays 0 and the result is
@@ -415,7 +415,7 @@ namespace TimeAttendanceUI
                             MessageBoxFarsi.Show("فایل زیر در محل نصب برنامه وجود ندارد، لذا برنامه با خطا مواجه خواهد شد \r\n RealSvrOcxTcp.ocx",
                                 "خطای خیلی مهم", MessageBoxFarsiButtons.OK, MessageBoxFarsiIcon.Error);
                         }
-                        "فایل زیر در محل نصب برنامه وجود ندارد. \r\n RealSvrOcxTcp.ocx".StartErrorLog("");
+                        "فایل زیر در محل نصب برنامه وجود ندارد. \r\n RealSvrOcxTcp.ocx".StartLog("");
 
                     }
                 }));
@@ -527,7 +527,7 @@ namespace TimeAttendanceUI
             {
                 // Errors that do not come from the UI delegate, such as cancellation while
                 // waiting, are only logged. The method still returns ret.
-                e.StartErrorLog("");
+                e.StartLog("");
 
             }
             finally
@@ -585,7 +585,7 @@ namespace TimeAttendanceUI
             }
             catch (Exception e)
             {
-                e.StartErrorLog("");
+                e.StartLog("");
             }
         }
         #endregion

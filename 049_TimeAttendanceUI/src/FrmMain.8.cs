@@ -29,6 +29,8 @@ using static System.Boolean;
 using static TimeAttendanceDAL.Utility.FarsiMessageBox.FMessageBox;
 using PacketParser.Attendance.Entities;
 using EntityCache.Business.Attendance;
+using FormCustom;
+using Utilities = PacketParser.Utilities;
 
 namespace TimeAttendanceUI
 {
@@ -99,7 +101,7 @@ namespace TimeAttendanceUI
                     await show.ShowAsync(this);
                 }
                 else
-                    Utility.MessageBoxShowByNotif(true, NotificationEnum.Notification,
+                    Utility.MessageBoxShowByNotif(true, NotificationEnum.Information,
                         $"[بازسازی اطلاعات با موفقیت انجام شد]");
 
                 // The duplicate hardware code check runs after every rebuild, successful or not,
@@ -162,11 +164,11 @@ namespace TimeAttendanceUI
                     }
 
                     var waitRestoreMsg = "در حال بازگردانی اطلاعات";
-                    var waitrpt = new Waiter(waitRestoreMsg);
+                    var waitrpt = new Waiter(waitRestoreMsg, this);
 
                     {
                         var returnedInfo = await DataBase.ReStoreStartAsync(ContextGuid, this,
-                            ContextGuid.GetSqlConnectionString(), ENSource.Software);
+                            ContextGuid.GetSqlConnectionString(), ENSource.TimeAttendance);
 
                         // The waiter is disposed before any result dialog opens, so the waiting
                         // display does not stay up behind it.
@@ -182,12 +184,12 @@ namespace TimeAttendanceUI
                         {
                             message =
                                 $"[بازگردانی اطلاعات انجام شد، در تاریخ]  : {Calendar.MiladiToCalture(DateTime.Now)}";
-                            Utility.MessageBoxShowByNotif(true, NotificationEnum.Notification,
+                            Utility.MessageBoxShowByNotif(true, NotificationEnum.Information,
                                 $"[بازگردانی اطلاعات با موفقیت انجام شد.]");
 
                             // After a successful restore a new DbGuid is stored, marking the
                             // database as a different data set from before.
-                            await SettingAttendance.SetValueAsync(ContextGuid, "DbGuid", Guid.NewGuid().ToString());
+                            await SettingAttendance.SetValueAsync(ContextGuid, "DbGuid", Guid.NewGuid().ToString(), 0);
                         }
 
                         // The outcome is logged in both cases; message holds either the error text

@@ -7,6 +7,9 @@ namespace PacketParser.Entities;
 /// </summary>
 public enum NotificationEnum : short
 {
+    /// <summary>A notice with no picture of its own (the main window's device checks): the notices' default picture.</summary>
+    Default = 0,
+
     #region آماده سازی متن برای ساخت دکمه های پیامها
     [PersianName("دریافت ترددها")]
     ReceiveTaradodd = 1,

@@ -39,7 +39,11 @@ namespace PacketParser.Assistance.MultiLingual
         Russian = 6,
         [MultiLangaugeAttribute.KeyName("Georgian")]
         [PersianNameAttribute.PersianName("Georgian")]
-        Georgian = 7
+        Georgian = 7,
+        // The time-attendance main window's language switch (049 FrmMain) leaves it as it stands, as Turkish.
+        [MultiLangaugeAttribute.KeyName("Kurdish")]
+        [PersianNameAttribute.PersianName("کوردی")]
+        Kurdish = 8
 
 
     }
