@@ -43,7 +43,7 @@ public partial class LkUiFactory : BaseForm, ILkUiFactory
 
     public ILkUiFactory NewFrmActivation(string contextGuid, AttendancePackageClass cls, Package package)
     {
-        return new FRMActivation(contextGuid, package);
+        return new frmActivationNew(contextGuid, cls, package);
     }
 
     public ILkUiFactory NewFrmLkClientSetting(string contextGuid, Package package, string message = "")
