@@ -69,5 +69,12 @@ namespace EntityCache.Business
                 MasterGuid = prd.MasterGuid,
             };
         }
+
+        /// <summary>
+        /// The products whose parent product's kardex quantity does not match their own (data check 60).
+        /// </summary>
+        public static Task<System.Collections.Generic.IEnumerable<PacketParser.BusinessLayer.Models.Product.ProductInvalidParentKardexModel>> GetInvalidParentProductKardexAsync(
+            string contextGuid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IProductCompact.GetInvalidParentProductKardexAsync(token, tranName);
     }
 }

@@ -1898,6 +1898,10 @@ namespace PacketParser.Entities
         DAL = 299,
         // The time-attendance desktop's Ebio real-time reader (049 EbioRealTimeProcess) saves its punches as this system.
         WebAdmin = 300,
+        // The data-check repair of kardex prices (033 clsMoghayerat47) saves the documents it reprices as this system.
+        Teaching = 311,
+        // The same repair reprices production materials under this spelling of Accounting.
+        Acounting = Accounting,
     }
     public enum EnDataType : short
     {

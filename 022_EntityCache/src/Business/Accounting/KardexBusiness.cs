@@ -144,6 +144,13 @@ namespace EntityCache.Business.Accounting
             bool? kardexAffective = null, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.Ikardex.GetAllCustomerGardeshBetweenAsync(token, date1, date2, kardexAffective, tranName);
 
+        /// <summary>
+        /// The kardex rows of documents of either fiscal-year kind whose unit price differs from the
+        /// trusted unit price, oldest first.
+        /// </summary>
+        public static Task<IEnumerable<PacketParser.Records.Kardex.KardexConflictRecord>> GetAllConflictsAsync(string contextGuid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.Ikardex.GetAllConflictsAsync(MaliYearSanadType.Both, token, tranName);
+
         public static async Task<IEnumerable<KardexBusiness>> GetLastRecordsByDateAsync(string contextGuid, DateTime? date, Guid? prdGuid = null,
             Guid? depotGuid = null, CancellationToken token = default, string tranName = "", int? maxItem = null)
         {

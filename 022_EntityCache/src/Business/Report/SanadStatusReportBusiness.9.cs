@@ -520,6 +520,56 @@ namespace EntityCache.Business.Report
         }
 
         /// <summary>
+        /// Checks this status definition as the data check of statuses lists it: a title, and for an active status a
+        /// unique title among the active statuses of its document type (on the server a repeated title gets a counter
+        /// instead) and a numbering range with both bounds, 0 &lt; Id2From &lt; Id2To, that overlaps no other active
+        /// status of the type. Errors go into the result, never thrown.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            var res = new ReturnedSaveFuncInfo();
+            try
+            {
+                if (string.IsNullOrEmpty(Name))
+                    return res.AddError("لطفا عنوان وضعیت را وارد نمایید");
+                if (!Status)
+                    return res;
+                var others = (await GetAllAsync(ContextGuid, AsType, true, token, tranName) ?? Enumerable.Empty<SanadStatusReportBusiness>())
+                    .Where(q => q.Guid != Guid).ToList();
+                if (others.Any(q => string.Equals(q.Name, Name, StringComparison.OrdinalIgnoreCase)))
+                {
+                    if (system != EnSystem.Server)
+                        res.AddError("نام وضعیت (" + Name + ") تکراری می باشد");
+                    else
+                    {
+                        var cnt = 1;
+                        while (others.Any(q => string.Equals(q.Name, Name, StringComparison.OrdinalIgnoreCase)))
+                            Name = $"{Name}{++cnt}";
+                    }
+                }
+                if (Id2From.HasValue != Id2To.HasValue)
+                    return res.AddError(system, "بازه کدینگ نامعتبر است");
+                if (!Id2From.HasValue)
+                    return res;
+                if (Id2To <= Id2From || Id2From <= 0)
+                    res.AddError($"بازه کدینگ نامعتبر است ({Id2From}-{Id2To})");
+                var dups = others.Where(q => q.Id2From.HasValue && q.Id2To.HasValue && q.Id2From <= Id2To && Id2From <= q.Id2To).ToList();
+                if (dups.Any())
+                {
+                    res.AddError(system, "کد شروع بازه یا پایان بازه وضعیت " + Name + " با وضعیت دیگری همپوشانی دارد \r\n" + $"کد شروع بازه:{Id2From}\r\n" + $"کد پایان بازه:{Id2To}");
+                    foreach (var item in dups)
+                        res.AddError("تداخل با وضعیت(" + item.Name + ")");
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                res.AddReturnedValue(ex);
+            }
+            return res;
+        }
+
+        /// <summary>
         /// Returns null, not an empty list, when no status has an error time. Otherwise only rows
         /// whose document type and status id the current user may see, marked Show in that type's
         /// access list, are kept. Types not listed here are dropped.

@@ -470,6 +470,11 @@ namespace EntityCache.Cache.Repository
             return DbRepository.GetAllWordPressLogAsync(token, tranName);
         }
 
+        public Task<IEnumerable<PacketParser.BusinessLayer.Models.Product.ProductInvalidParentKardexModel>> GetInvalidParentProductKardexAsync(CancellationToken token, string tranName)
+        {
+            return DbRepository.GetInvalidParentProductKardexAsync(token, tranName);
+        }
+
         public Task<IEnumerable<ProductCompactBusiness>> GetAllForSendToServerSniftsAsync(CancellationToken token, string tranName)
         {
             return DbRepository.GetAllForSendToServerSniftsAsync(token, tranName);

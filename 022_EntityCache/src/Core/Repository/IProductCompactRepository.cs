@@ -126,6 +126,11 @@ namespace EntityCache.Core.Repository
         Task<IEnumerable<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>> GetAllWordPressLogAsync(CancellationToken token = default, string tranName = "");
 
         /// <summary>
+        /// The products whose parent product's kardex quantity does not match their own (data check 60).
+        /// </summary>
+        Task<IEnumerable<PacketParser.BusinessLayer.Models.Product.ProductInvalidParentKardexModel>> GetInvalidParentProductKardexAsync(CancellationToken token = default, string tranName = "");
+
+        /// <summary>
         /// واکشی کالا از دیتابیس با فرض حذف شدن از حافظه موقت
         /// </summary>
         Task<ProductCompactBusiness> GetAsync(Guid guid, bool? status,

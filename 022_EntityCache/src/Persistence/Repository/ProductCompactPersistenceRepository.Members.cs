@@ -63,6 +63,13 @@ namespace EntityCache.Persistence.Repository
             => Task.FromResult<IEnumerable<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>>(new List<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>());
 
         /// <summary>
+        /// The kardex is kept by the accounting database only; the local copy holds none, so no
+        /// product is found at fault here.
+        /// </summary>
+        public Task<IEnumerable<PacketParser.BusinessLayer.Models.Product.ProductInvalidParentKardexModel>> GetInvalidParentProductKardexAsync(CancellationToken token = default, string tranName = "")
+            => Task.FromResult<IEnumerable<PacketParser.BusinessLayer.Models.Product.ProductInvalidParentKardexModel>>(new List<PacketParser.BusinessLayer.Models.Product.ProductInvalidParentKardexModel>());
+
+        /// <summary>
         /// The active products whose last change has not reached the server.
         /// </summary>
         public Task<IEnumerable<ProductCompactBusiness>> GetAllForSendToServerSniftsAsync(CancellationToken token = default, string tranName = "")

@@ -169,7 +169,7 @@ namespace AccountingUi.Hesab.ErrorForms
                 if (SelectedItem == null)
                     return;
                 CacheBaseForm frm = null;
-                if (SelectedItem.AsType == EnTaskType.AghsatM)
+                if (SelectedItem.AsType == Document.AghsatMain)
                 {
                   
                         var t1 = await AghsatMBusiness.GetAsync(ContextGuid, SelectedItem.AsGuid);
@@ -178,7 +178,7 @@ namespace AccountingUi.Hesab.ErrorForms
                         frm = new AccountingUi.Aghsat.FRMAghsateM(ContextGuid, t1, Access);
                   
                 }
-                else if (SelectedItem.AsType == EnTaskType.AghsatSH)
+                else if (SelectedItem.AsType == Document.AghsatSh)
                 {
                     
 
@@ -304,20 +304,20 @@ namespace AccountingUi.Hesab.ErrorForms
                     Utilities.GetTranslate("پیغام سیستم"),
                     MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
                     return;
-                if (SelectedItem.AsType == EnTaskType.AghsatM)
+                if (SelectedItem.AsType == Document.AghsatMain)
                 {
                     var t1 = await AghsatMBusiness.GetAsync(ContextGuid, SelectedItem.AsGuid);
                     if (t1 == null)
                         return;
-                    res.AddReturnedValue(await t1.RemoveAsync((short)10));
+                    res.AddReturnedValue(await t1.RemoveAsync(EnSystem.Accounting, (short)10));
                 }
-                else if (SelectedItem.AsType == EnTaskType.AghsatSH)
+                else if (SelectedItem.AsType == Document.AghsatSh)
                 {
                   
                         var t1 = await AghsatShBusiness.GetAsync(ContextGuid, SelectedItem.AsGuid);
                         if (t1 == null)
                             return;
-                        res.AddReturnedValue(await t1.RemoveAsync((short)10));
+                        res.AddReturnedValue(await t1.RemoveAsync(EnSystem.Accounting, false));
                   
                 }
             }

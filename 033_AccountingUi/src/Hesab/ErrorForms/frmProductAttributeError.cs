@@ -179,7 +179,7 @@ namespace AccountingUi.Hesab.ErrorForms
                 if (SelectedItem is null)
                     return;
 
-                var frmProductAttribute = new Products.Variation.frmProductAttribute(ContextGuid, SelectedItem.ProductAttribute);
+                var frmProductAttribute = new Products.Variation.frmProductAttributeMain(ContextGuid, SelectedItem.ProductAttribute);
                 if (frmProductAttribute.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
                     return;
 

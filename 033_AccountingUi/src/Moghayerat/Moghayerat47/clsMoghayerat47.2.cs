@@ -295,7 +295,7 @@ namespace AccountingUi.Moghayerat.Moghayerat47
                         // The material list is a separate object obtained from the production.
                         // Prices are set on its lines, and the production itself is what gets
                         // balanced and saved.
-                        var order = await tolid.GetMavadListAsync();
+                        var order = await tolid.GetMavadListAsync(EnSystem.Teaching);
                         if (order?.ListKala?.Any() == true)
                         {
                             var list = masterList?.Where(q => q.SanadGuid == tolid.Guid);
@@ -322,7 +322,7 @@ namespace AccountingUi.Moghayerat.Moghayerat47
                                 {
                                     // Balancing must run before saving so the saved production
                                     // reflects the new material prices.
-                                    var retVal1 = await tolid.BallanceAsync(EnSystem.Teaching);
+                                    var retVal1 = await tolid.SetTolidAdjustAsync(EnSystem.Teaching);
                                     res.AddReturnedValue(retVal1);
                                     // HasError reflects everything accumulated so far, including
                                     // failures from earlier productions. Any error makes the

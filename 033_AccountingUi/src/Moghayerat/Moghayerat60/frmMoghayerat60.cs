@@ -206,7 +206,7 @@ namespace AccountingUi.Moghayerat.Moghayerat60
                         return;
                     }
 
-                    frm = new frmProductAttributeManage(ContextGuid, product, access: Access);
+                    frm = new frmProductAttributeManage(ContextGuid, product, Access);
                 }
                 else
                 {

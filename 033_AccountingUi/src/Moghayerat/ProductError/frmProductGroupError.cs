@@ -188,7 +188,7 @@ namespace AccountingUi.Moghayerat.ProductError
                 if (SelectedItem == null) return;
 
 
-                if (await new frmProductGroupNew(base.ContextGuid, SelectedItem.ProductGroup).ShowAsync(this) != DialogResult.OK)
+                if (await new FRMProductsGroup(SelectedItem.ProductGroup).ShowAsync(this) != DialogResult.OK)
                     return;
 
                 // Cancelling the previous load keeps an older result from overwriting this one.

@@ -38,6 +38,13 @@ namespace AccountingUi.Products.Report
 
         public IMenuAccess Access { get; private set; }
 
+        /// <summary>
+        /// Set by a window that opens the kardex of one product (FrmProductsReportDetail): the product is shown on
+        /// load, and with a depot only that depot's rows are counted.
+        /// </summary>
+        protected Guid? ProductGuid { get; set; }
+        protected Guid? DepotGuid { get; set; }
+
         public FRMProductsReport(string contextGuid, KardexType type, IMenuAccess access) : base(contextGuid)
         {
             _type = type;
@@ -88,6 +95,18 @@ namespace AccountingUi.Products.Report
             Size = new System.Drawing.Size(960, 560);
         }
 
+        protected override async void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (ProductGuid == null)
+                return;
+            var product = await ProductCompactBusiness.GetAsync(ContextGuid, ProductGuid.Value, default, default);
+            if (product == null || IsDisposed)
+                return;
+            TXTCode.Text = product.Code.ToString();
+            await ShowReportAsync();
+        }
+
         private async Task ShowReportAsync()
         {
             try
@@ -106,7 +125,7 @@ namespace AccountingUi.Products.Report
 
                 var from = DTPFrom.Value.Date;
                 var to = DTPTo.Value.Date.AddDays(1).AddTicks(-1);
-                var res = await KardexBusiness.GetAllAsync(ContextGuid, new KardexFilter { PrdGuid = product.Guid, Date2 = to });
+                var res = await KardexBusiness.GetAllAsync(ContextGuid, new KardexFilter { PrdGuid = product.Guid, DepotGuid = DepotGuid, Date2 = to });
                 if (res.HasError)
                 {
                     await this.ShowReturnedSavedFuncInfoAsync(res);
@@ -115,7 +134,7 @@ namespace AccountingUi.Products.Report
 
                 var rows = new List<Row>();
                 decimal remaining = 0;
-                foreach (var k in (res.value ?? Enumerable.Empty<KardexBusiness>()).Where(k => k.PrdGuid == product.Guid && k.DateM <= to)
+                foreach (var k in (res.value ?? Enumerable.Empty<KardexBusiness>()).Where(k => k.PrdGuid == product.Guid && (DepotGuid == null || k.DepotGuid == DepotGuid) && k.DateM <= to)
                              .OrderBy(k => k.DateM).ThenBy(k => k.Ordinal))
                 {
                     remaining += k.VorodQT - k.KhorojQT;

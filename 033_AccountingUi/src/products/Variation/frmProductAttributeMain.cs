@@ -25,6 +25,7 @@ namespace AccountingUi.Products.Variation
         private readonly TextBox TXTValues;
         private readonly CheckBox CHKStatus;
         private ProductAttributeBusiness _current;
+        private readonly Guid _opened;
 
         public frmProductAttributeMain(string contextGuid) : base(contextGuid)
         {
@@ -72,11 +73,20 @@ namespace AccountingUi.Products.Variation
             };
         }
 
+        /// <summary>
+        /// Opens on one attribute (the data check of attributes, frmProductAttributeError, edits the one at fault): a
+        /// save that succeeds closes the window with OK.
+        /// </summary>
+        public frmProductAttributeMain(string contextGuid, ProductAttributeBusiness attribute) : this(contextGuid)
+        {
+            _opened = attribute?.Guid ?? Guid.Empty;
+        }
+
         protected override async void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
             NewAttribute();
-            await LoadDataAsync(Guid.Empty);
+            await LoadDataAsync(_opened);
         }
 
         private async Task LoadDataAsync(Guid current)
@@ -156,6 +166,11 @@ namespace AccountingUi.Products.Variation
                 if (res.HasError)
                 {
                     MessageBox.Show(this, res.ErrorMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                if (_opened != Guid.Empty)
+                {
+                    DialogResult = DialogResult.OK;
                     return;
                 }
                 await LoadDataAsync(_current.Guid);

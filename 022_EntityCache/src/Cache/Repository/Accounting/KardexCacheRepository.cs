@@ -145,6 +145,11 @@ namespace EntityCache.Cache.Repository.Accounting
             return dbRepository.GetAllOrderMoghayeratAsync(token, tranName);
         }
 
+        public Task<IEnumerable<PacketParser.Records.Kardex.KardexConflictRecord>> GetAllConflictsAsync(MaliYearSanadType sanadType, CancellationToken token, string tranName)
+        {
+            return dbRepository.GetAllConflictsAsync(sanadType, token, tranName);
+        }
+
         public Task<DateTime?> GetLastRecordDateAsync(bool? kardexAffective, CancellationToken token, string tranName)
         {
             return dbRepository.GetLastRecordDateAsync(kardexAffective, token, tranName);

@@ -59,6 +59,10 @@ namespace EntityCache.Core.Repository.Accounting
 		Task<List<KardexTajmieReportBusiness>> GetAllGardeshProductAsync(DateTime date1, DateTime date2, bool? kardexAffective, CancellationToken token, string tranName);
 		Task<List<OrderMoghayeratModel>> GetAllOrderMoghayeratAsync(CancellationToken token, string tranName);
 		/// <summary>
+		/// Kardex rows whose unit price differs from the trusted unit price, for documents of sanadType.
+		/// </summary>
+		Task<IEnumerable<PacketParser.Records.Kardex.KardexConflictRecord>> GetAllConflictsAsync(MaliYearSanadType sanadType, CancellationToken token, string tranName);
+		/// <summary>
 		/// Returns null in the type, so callers must handle the case where there is no date.
 		/// </summary>
 		Task<DateTime?> GetLastRecordDateAsync(bool? kardexAffective, CancellationToken token, string tranName);

@@ -320,6 +320,7 @@ namespace EntityCache.Persistence.Repository.Accounting
         public Task<List<KardexTajmieReportBusiness>> GetAllTajmieProductAsync(CancellationToken token, PacketParser.Filters.TajmieeProductFilter filter, string tranName) => Task.FromResult(new List<KardexTajmieReportBusiness>());
         public Task<List<KardexTajmieReportBusiness>> GetAllGardeshProductAsync(DateTime date1, DateTime date2, bool? kardexAffective, CancellationToken token, string tranName) => Task.FromResult(new List<KardexTajmieReportBusiness>());
         public Task<List<OrderMoghayeratModel>> GetAllOrderMoghayeratAsync(CancellationToken token, string tranName) => Task.FromResult(new List<OrderMoghayeratModel>());
+        public Task<IEnumerable<PacketParser.Records.Kardex.KardexConflictRecord>> GetAllConflictsAsync(MaliYearSanadType sanadType, CancellationToken token, string tranName) => Task.FromResult<IEnumerable<PacketParser.Records.Kardex.KardexConflictRecord>>(new List<PacketParser.Records.Kardex.KardexConflictRecord>());
         public Task<IEnumerable<KardexLinkedOrder>> GetAllLinkSellAsync(Guid tafsilGuid, Guid productGuid, DateTime dateM, CancellationToken token, string tranName) => Task.FromResult<IEnumerable<KardexLinkedOrder>>(new List<KardexLinkedOrder>());
 
     }
