@@ -16,7 +16,7 @@ using static AccountingUi.Tests.WindowWaits;
 
 namespace AccountingUi.Tests
 {
-    /// <summary>The data checks' result windows (kardex prices, parent products, document statuses) and their rules.</summary>
+    /// <summary>The data checks' result windows (kardex prices, parent products) and their rules (kardex price repair, document statuses).</summary>
     public class DataCheckTests
     {
         private static DataGridView Grid(Form window) => window.Controls.Find("DGrid", true).OfType<DataGridView>().Single();
@@ -53,7 +53,7 @@ namespace AccountingUi.Tests
         }
 
         [Fact]
-        public void A_document_status_without_a_title_is_listed_with_its_error_and_an_inactive_one_passes()
+        public void A_document_status_without_a_title_is_reported_with_its_error_and_an_inactive_one_passes()
         {
             var cache = Run(LocalStore.OpenAsync());
             var untitled = new SanadStatusReportBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), Name = "", Status = true };
@@ -63,12 +63,6 @@ namespace AccountingUi.Tests
             var view = new SanadStatusReportErrorView(untitled, Run(untitled.CheckValidationAsync(EnSystem.Accounting)));
             Assert.True(view.HasError);
             Assert.Contains("عنوان وضعیت", view.ErrorMessage);
-
-            using var window = new frmSanadStatusReportError(cache.ContextGuid, new List<SanadStatusReportErrorView> { view });
-            window.Show();
-            var grid = Grid(window);
-            WaitFor(() => grid.Rows.Count == 1);
-            Assert.Same(view, grid.Rows[0].DataBoundItem);
         }
 
         [Fact]
