@@ -25,7 +25,7 @@ namespace AccountingUi.Products.Variation
         private readonly TextBox TXTValues;
         private readonly CheckBox CHKStatus;
         private ProductAttributeBusiness _current;
-        private readonly Guid _opened;
+        private readonly ProductAttributeBusiness _opened;
 
         public frmProductAttributeMain(string contextGuid) : base(contextGuid)
         {
@@ -79,14 +79,16 @@ namespace AccountingUi.Products.Variation
         /// </summary>
         public frmProductAttributeMain(string contextGuid, ProductAttributeBusiness attribute) : this(contextGuid)
         {
-            _opened = attribute?.Guid ?? Guid.Empty;
+            _opened = attribute;
         }
 
         protected override async void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
             NewAttribute();
-            await LoadDataAsync(_opened);
+            if (_opened != null)
+                ShowAttribute(_opened);
+            await LoadDataAsync(_opened?.Guid ?? Guid.Empty);
         }
 
         private async Task LoadDataAsync(Guid current)
@@ -128,6 +130,18 @@ namespace AccountingUi.Products.Variation
                 var attribute = await ProductAttributeBusiness.GetAsync(ContextGuid, row.Guid, Token);
                 if (attribute == null || IsDisposed)
                     return;
+                ShowAttribute(attribute);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private void ShowAttribute(ProductAttributeBusiness attribute)
+        {
+            try
+            {
                 _current = attribute;
                 TXTName.Text = attribute.Name;
                 CHKStatus.Checked = attribute.Status;
@@ -168,7 +182,7 @@ namespace AccountingUi.Products.Variation
                     MessageBox.Show(this, res.ErrorMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
-                if (_opened != Guid.Empty)
+                if (_opened != null)
                 {
                     DialogResult = DialogResult.OK;
                     return;
