@@ -236,6 +236,24 @@ namespace EntityCache.Business
             return prices?.Where(p => p != null && p.Status) ?? Enumerable.Empty<PacketParser.BusinessLayer.Models.ProductPriceRelationModel>();
         }
 
+        /// <summary>
+        /// بهای واحد و تخفیفی که جمع ردیف را به مبلغ کل داده شده می رساند: بهای واحد به ریال کامل بالا گرد می شود
+        /// و مازاد آن (تعداد × بهای واحد − مبلغ کل) تخفیف ردیف است؛ با تعداد صفر هر دو صفرند
+        /// </summary>
+        public Task<PacketParser.BusinessLayer.Models.Order.OrderCalculateUnitPriceModel> CalculateUnitPriceAsync(decimal totalPrice,
+            CancellationToken token = default)
+        {
+            token.ThrowIfCancellationRequested();
+            var quantity = Math.Round(Quantity, 3);
+            var unitPrice = quantity == 0 ? 0 : Math.Ceiling(totalPrice / quantity);
+            return Task.FromResult(new PacketParser.BusinessLayer.Models.Order.OrderCalculateUnitPriceModel
+            {
+                ProductGuid = ProductGuid, ProductCode = Code, ProductName = ProductNameForDisplay, Quantity = quantity,
+                UnitPrice = unitPrice, Discount = quantity == 0 ? 0 : Math.Floor(quantity * unitPrice) - totalPrice,
+                TotalPrice = totalPrice
+            });
+        }
+
         #endregion
 
         #region ========== تخفیف، مالیات، عوارض، بازاریاب

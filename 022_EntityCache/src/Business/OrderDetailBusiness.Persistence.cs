@@ -125,6 +125,34 @@ namespace EntityCache.Business
                 await PacketParser.Utilities.RaiseEvent(OnRowSumChanged, this, EventArgs.Empty, token);
         }
 
+        #region محاسبه ردیف اعشاری (طلا): وزن × قیمت هر گرم + اجرت + سود + مالیات
+
+        /// <summary>وزن (مقدار اعشاری) ردیف، با سه رقم اعشار</summary>
+        public string DecimalQtString => PacketParser.Utilities.ToString(DecimalQt, 3);
+        /// <summary>قیمت هر گرم (هر واحد ارز مبنا) ردیف</summary>
+        public decimal MetaSellPrice => DecimalPrice;
+        /// <summary>مبلغ طلای خام: وزن × قیمت هر گرم</summary>
+        public decimal GoldPrice => Math.Floor(DecimalQt * MetaSellPrice);
+        /// <summary>اجرت ساخت ردیف</summary>
+        public decimal TotalFeePrice => FeePrice;
+        /// <summary>سود تکفروشی ردیف</summary>
+        public decimal TotalProfitPrice => ProfitPrice;
+        /// <summary>درصد اجرت از مبلغ طلای خام؛ بی مبلغ طلا صفر</summary>
+        public string FeePercentString => PacketParser.Utilities.ToString(GoldPrice > 0 ? FeePrice * 100 / GoldPrice : 0, 3);
+        /// <summary>درصد سود از طلای خام به اضافه اجرت؛ بی آنها صفر</summary>
+        public string ProfitPercentString => PacketParser.Utilities.ToString(GoldPrice + FeePrice > 0 ? ProfitPrice * 100 / (GoldPrice + FeePrice) : 0, 3);
+        /// <summary>درصد مالیات اجرت و سود: همان درصد مالیات ردیف</summary>
+        public string FeeTaxPercentString => TaxPercentString;
+        public string ProfitTaxPercentString => TaxPercentString;
+        /// <summary>مالیات و عوارض ردیف</summary>
+        public decimal TotalTaxPrice => Tax + Avarez;
+        /// <summary>جمع ردیف اعشاری پیش از مالیات: طلای خام + اجرت + سود</summary>
+        public decimal DecimalTotalPrice => GoldPrice + TotalFeePrice + TotalProfitPrice;
+        /// <summary>جمع ردیف: برای ردیف اعشاری (با وزن) جمع طلای آن، و گرنه جمع ردیف</summary>
+        public decimal DecimalRowSum => DecimalQt != 0 ? DecimalTotalPrice : RowSum;
+
+        #endregion
+
         /// <summary>مالیات ردیف کسرشدنی نیست و بر بهای تمام شده اثر دارد</summary>
         public bool IsTaxImpactOnCost { get; set; }
         /// <summary>بهای تمام شده واحد ردیف</summary>

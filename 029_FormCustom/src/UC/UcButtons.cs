@@ -8,13 +8,15 @@ namespace FormCustom.UC
     /// <summary>The look of a <see cref="UcButtons"/> (the values its forms set).</summary>
     public enum EnButtonType
     {
-        Accept, Action, Apply, Approve, Back, Black, Bold, Cancel, CheckBox, Clean, Close, Confirm, Danger, Default, DescriptionLabelTextBox, Exit, Filled, Generic, Green, Info, Insert, LightOrange, List, None, Normal, OK, Ok, OkIcon, OrangeButton, Primary, PrimaryButton, Print, Public, Query, Red, Reject, Sabt, Save, Search, Secondary, Select, SimpleButton, Special, Submit, Success, Tashkili, Update, WhiteWithColoredBorder, cancel, success, event_24
+        Accept, Action, Apply, Approve, Back, Black, Bold, Cancel, CheckBox, Clean, Close, Confirm, Danger, Default, DescriptionLabelTextBox, Exit, Filled, Generic, Green, Info, Insert, LightOrange, List, None, Normal, OK, Ok, OkIcon, OrangeButton, Primary, PrimaryButton, Print, Public, Query, Red, Reject, Sabt, Save, Search, Secondary, Select, SimpleButton, Special, Submit, Success, Tashkili, Update, WhiteWithColoredBorder, cancel, success, event_24,
+        Action_Button_Blue_Color, Generic_Button_Black_Color
     }
 
     /// <summary>The corners of a <see cref="UcButtons"/> (the values its forms set).</summary>
     public enum EnButtonCornerType
     {
-        All, AllBorder, AllCorner, Angular, BottomLeft, Centeral, Circle, Corner, Default, Down, Flat, Four, Left, LeftBottom, None, Normal, Rectangle, ReferenceForForm, Right, RightRounded, Round, Rounded, Soft, Square, StraightCorner, SwitchOff, Top, btnCornerCut, general, Corner25X8
+        All, AllBorder, AllCorner, Angular, BottomLeft, Centeral, Circle, Corner, Default, Down, Flat, Four, Left, LeftBottom, None, Normal, Rectangle, ReferenceForForm, Right, RightRounded, Round, Rounded, Soft, Square, StraightCorner, SwitchOff, Top, btnCornerCut, general, Corner25X8,
+        Four_Corners_Rounded
     }
 
     /// <summary>

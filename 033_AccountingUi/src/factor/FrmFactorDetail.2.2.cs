@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingUi.Factor;
 using EntityCache;
+using EntityCache.Business.Accounting;
 using JALLEDEX;
 using Microsoft.VisualBasic.CompilerServices;
 using PacketParser;
@@ -21,7 +22,7 @@ public partial class FrmFactorDetail : FormCustom.AccountingBaseForm
 	/// Fills the form from _str, applies permissions and licence level, and then subscribes to
 	/// _str's change events. Errors are logged, never thrown.
 	/// </summary>
-	private async Task LoadDetailAsync(CancellationToken token, UserBussines user, bool enableDiscount, bool priceEnable, bool sayerVisible, bool picMojodi, string serialCaption)
+	private async Task LoadDetailAsync(CancellationToken token, UserAccBusiness user, bool enableDiscount, bool priceEnable, bool sayerVisible, bool picMojodi, string serialCaption)
 	{
 		// The value of line is written to the log on any exception, so it marks the last step
 		// reached; the numbers are labels and are not in order.

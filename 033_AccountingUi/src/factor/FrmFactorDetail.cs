@@ -20,7 +20,7 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using static PacketParser.Entities;
+using PacketParser.Entities;
 
 namespace AccountingUi.factor
 {

@@ -1,8 +1,8 @@
 using EntityCache.Business;
 using FormCustom;
 using FormCustom.UC;
+using global::PacketParser;
 using global::PacketParser.Entities;
-using global::PacketParser.Enums;
 using global::PacketParser.Settings.Accounting;
 using PacketParser.Settings.Accounting;
 using System;
