@@ -350,6 +350,10 @@ namespace EntityCache.Business.Products
                 throw;
             }
         }
+        /// <summary>The first selling price, for callers that name no system (the kiosk): read as the shop.</summary>
+        public static Task<decimal> GetFirstSellDecimalAsync(string contextGuid, Guid productGuid, CancellationToken token = default, string tranName = "")
+            => GetFirstSellDecimalAsync(contextGuid, EnSystem.Shop, productGuid, token, tranName);
+
         public static async Task<decimal> GetFirstSellDecimalAsync(string contextGuid, EnSystem system, Guid productGuid, CancellationToken token = new CancellationToken(), string tranName = "")
         {
             try

@@ -22,6 +22,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
+using AccEnSystem = PacketParser.Entities.EnSystem;
 
 namespace AccountingUi.Kiosk.DarkMode.Classes
 {
@@ -43,7 +44,7 @@ namespace AccountingUi.Kiosk.DarkMode.Classes
         #endregion
 
         #region CTOR
-        public clsKiosk(string contextGuid, CacheBaseForm owner, OrderBusiness order, ReportsService _service, string barcode)
+        public clsKiosk(string contextGuid, CacheBaseForm owner, OrderBusiness order, ReportsService _service = null, string barcode = null)
         {
             try
             {
