@@ -206,6 +206,33 @@ namespace EntityCache.Business
             return SaveAsync(enSystem, token);
         }
 
+        /// <summary>
+        /// The person windows' and the Excel import's form of the save: the numbers (where given) become the detail
+        /// account's numbers and the face and signature pictures (where given) are stored as this customer's files.
+        /// The message code, the web login, timeout, await4send and messageSender of this form have no use here.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, bool isFromServer, bool isTemp, short messageType, bool sendToServer,
+            Priority priority, bool awaitOnSemaphore = true, string CustomerUserName = "", string CustomerPassword = "", int timeout = 60000,
+            bool await4send = false, List<TafsilNumberBusiness> lstTafsilNumber = null, short tryCount = 10, string tranName = "",
+            FileInfoBusiness faceExtension = null, FileInfoBusiness signExtension = null, PacketParser.BusinessLayer.Interfaces.IMessageSender messageSender = null,
+            CancellationToken cancellationToken = default)
+        {
+            if (lstTafsilNumber != null)
+            {
+                TafsilNumbers.Clear();
+                foreach (var number in lstTafsilNumber)
+                    AddTafsilNumbers(number);
+                _numbersChanged = true;
+            }
+            var ret = await SaveAsync(system, cancellationToken, sendToServer, priority, tryCount, tranName, awaitOnSemaphore);
+            foreach (var file in new[] { faceExtension, signExtension }.Where(q => q != null && !ret.HasError))
+            {
+                file.EntityGuid = Guid;
+                ret.AddReturnedValue(await file.SaveAsync(system, 0, sendToServer, priority, awaitOnSemaphore, false, tryCount, "", cancellationToken));
+            }
+            return ret;
+        }
+
         public string GetDet(CustomerMetaKey key) => _metaDataList.FirstOrDefault(q => q?.MetaKey == key)?.Value;
 
         public static async Task<IEnumerable<CustomerMetaDataBusiness>> GetMetaDataListAsync(string contextGuid, Guid customerGuid, CancellationToken token = default, string tranName = "")
@@ -521,6 +548,27 @@ namespace EntityCache.Business
                 ret.value.Add(new SaveResponse(0, web.Guid, DateTime.Now, !saved.HasError, saved.ErrorMessage, saved.ErrorMessage) { HostRefrenced = web.HostRefrenced });
             }
             return ret;
+        }
+
+        /// <summary>Whether the current cashier's access lets them add a person (false where it can not be read).</summary>
+        public Task<bool> CanInsertAsync(CancellationToken token = default) => HasAccessAsync(q => q.Customer_Insert, token);
+
+        /// <summary>Whether the current cashier's access lets them edit a person (false where it can not be read).</summary>
+        public Task<bool> CanUpdateAsync(CancellationToken token = default) => HasAccessAsync(q => q.Customer_Update, token);
+
+        private async Task<bool> HasAccessAsync(Func<PacketParser.Access.CustomerAccess, bool> right, CancellationToken token)
+        {
+            try
+            {
+                var cashier = await CashierBusiness.GetCurrentCashierAsync(ContextGuid, token);
+                var access = await cashier.GetUserAccessAsync(token);
+                return right(access.Customers);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                return false;
+            }
         }
 
         public static async Task<ReturnedSaveFuncInfo> DeleteRangeAsync(string contextGuid, IEnumerable<Guid> guids, short tryCount = 10,

@@ -24,6 +24,16 @@ namespace EntityCache.Business
         /// کاربردی که رابطه سند مرتبط ما را تکمیل می کند
         /// فقط برای محاسبه مبلغ است و باید صدا زده شود
         /// </summary>
+        /// <summary>
+        /// Links a document the user picked (the attachment's link-type picker, SelectLinkedSanadType) with no amount
+        /// yet; a document already linked keeps its amount.
+        /// </summary>
+        public void AddToLinkedSanads(Guid relatedSanadGuid, Document relatedSanadType, bool isClear)
+        {
+            if (_linkedSanad?.ChildList?.Any(q => q.SanadGuid == relatedSanadGuid) != true)
+                _ = AddToLinkedSanadsAsync(relatedSanadGuid, relatedSanadType, 0, isClear);
+        }
+
         public async Task AddToLinkedSanadsAsync(Guid relatedSanadGuid, Document relatedSanadType, decimal price, bool isClear = false)
         {
             using var jm = new JaegerMonitor();

@@ -10,7 +10,7 @@ namespace EntityCache.Business
     /// columns with its totals and the names of its customer and marketer already worked out.
     /// Changes go through the full OrderBusiness of the same Guid.
     /// </summary>
-    public class OrderReportBusiness : IOrder, IHasContext
+    public class OrderReportBusiness : IOrder, IHasContext, IEntityAttachment
     {
         public OrderReportBusiness(string contextGuid)
         {
@@ -80,6 +80,8 @@ namespace EntityCache.Business
         public string HostRefrenced { get; set; }
         public ServerStatusForClient ServerStatus { get; set; }
         public string CustomerFullName { get; set; }
+        /// <summary>The customer's name (the attachment detail shows it as the document's party).</summary>
+        public string TafsilName => string.IsNullOrEmpty(CustomerFullName) ? _tafsil?.Name : CustomerFullName;
         public string DateSh { get; set; }
         public Guid TafsilGroupGuid { get; set; }
         public string Description { get; set; }

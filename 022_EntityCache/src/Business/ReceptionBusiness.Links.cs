@@ -19,6 +19,10 @@ namespace EntityCache.Business
         /// as it is (and isClear is then ignored); with isClear the new link becomes the only one.
         /// Failures are logged, not thrown.
         /// </summary>
+        /// <summary>Links a document the user picked (the attachment's link-type picker) with no amount yet.</summary>
+        public void AddToLinkedSanads(Guid relatedSanadGuid, Document relatedSanadType, bool isClear)
+            => _ = AddToLinkedSanadsAsync(relatedSanadGuid, relatedSanadType, 0, isClear);
+
         public async Task AddToLinkedSanadsAsync(Guid relatedSanadGuid, Document relatedSanadType, decimal price, bool isClear = false)
         {
             using var jm = new JaegerMonitor();

@@ -158,7 +158,7 @@ public class SelectLinkedSanadType : AccountingBaseForm
     {
         try
         {
-            await _orderItem.GetLinkedSanadAsync("");
+            await _orderItem.GetLinkedSanadAsync(system);
             var filter = new Report.Filter_Forms.FRMFilterReceptionPardakht(ContextGuid, true,
                 _orderItem.GetTafsilGuid(), false, Access);
             // Called before ShowDialog, with this form as the dialog owner.

@@ -206,7 +206,7 @@ namespace AccountingUi.Attachment
                 {
                     case Document.Reception:
                         var reception = await ReceptionBusiness.GetAsync(ContextGuid, AsGuid, this.system,
-                            orderBusiness: null, withoutLike: true);
+                            order: null);
                         if (reception == null) return;
                         await new Khazane.frmKhazane(ContextGuid, reception).ShowAsync(this);
                         return;

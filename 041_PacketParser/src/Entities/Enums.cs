@@ -1898,6 +1898,8 @@ namespace PacketParser.Entities
         DAL = 299,
         // The time-attendance desktop's Ebio real-time reader (049 EbioRealTimeProcess) saves its punches as this system.
         WebAdmin = 300,
+        // The person Excel import (033 Excel_Customers) saves as this system.
+        Accounting_10 = 301,
     }
     public enum EnDataType : short
     {

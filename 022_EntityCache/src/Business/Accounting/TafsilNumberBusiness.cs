@@ -98,6 +98,30 @@ namespace EntityCache.Business.Accounting
         }
 
         /// <summary>
+        /// The person a call from number belongs to (the caller-ID window of a sale): its code, name and address,
+        /// the number as its mobile and its first other number as its phone; null where no active account has it.
+        /// </summary>
+        public static async Task<PacketParser.BusinessLayer.Models.Account.TafsilNumberModel> GetModelAsync(string contextGuid, string number, CancellationToken token = default, string tranName = "")
+        {
+            var calced = PacketParser.Utilities.ParseToLong(number);
+            var match = (await GetInfoAsync(contextGuid, calced, true, tranName, token)).FirstOrDefault();
+            if (match == null)
+                return null;
+            var tafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.Accounting, match.TafsilGuid, tranName, token);
+            var customer = await CusBusiness.GetAsync(contextGuid, match.TafsilGuid, token, tranName);
+            var phone = (await GetAsync(contextGuid, match.TafsilGuid, token, tranName)).FirstOrDefault(q => q.Guid != match.Guid && !q.Mobile);
+            return new PacketParser.BusinessLayer.Models.Account.TafsilNumberModel
+            {
+                Guid = match.TafsilGuid,
+                Code = tafsil?.Code ?? 0,
+                Name = customer?.FullName ?? tafsil?.Name,
+                Address = customer?.Address1,
+                Mobile = match.OriginalNumber,
+                Phone = phone?.OriginalNumber ?? 0,
+            };
+        }
+
+        /// <summary>
         /// Every number of every account, each with the name of its account, for sending to all or
         /// some customers. A failure is logged and rethrown.
         /// </summary>

@@ -150,6 +150,8 @@ namespace AccountingUi.Customers.Customers
         private CancellationTokenSource _setUiFilterToken;
         private List<CusCompactBusiness> _listCusCompact = new List<CusCompactBusiness>();
         private Guid _selectedGuid;
+        private readonly Guid _startGuid;
+        private readonly List<Guid> _selectedGuidList;
         private CheckBox CHBShowInactive;
 
         public IMenuAccess Access { get; private set; }
@@ -159,6 +161,9 @@ namespace AccountingUi.Customers.Customers
 
         /// <summary>The person chosen when Select closed the window, else the current row's.</summary>
         public Guid SelectedGuid => _selectedGuid != Guid.Empty ? _selectedGuid : SelectedItem?.Guid ?? Guid.Empty;
+
+        /// <summary>The persons checked when Select closed the window.</summary>
+        public List<Guid> SelectedGuidS { get; private set; }
 
         public FrmCustomerMainNew(string contextGuid) : this(contextGuid, null)
         {
@@ -176,6 +181,18 @@ namespace AccountingUi.Customers.Customers
             DGrid.AutoGenerateColumns = false;
             UcCustomer_Group_Grid1.ContextGuid = contextGuid;
             Load += FrmCustomerMainNew_Load;
+        }
+
+        /// <summary>
+        /// To choose several persons (the calendar's recipients): the persons of selectedGuidList start checked, the
+        /// row of selectedGuid starts current, and Select closes with the checked persons in SelectedGuidS.
+        /// </summary>
+        public FrmCustomerMainNew(string contextGuid, IMenuAccess access, bool isShowJustInMasaterMode,
+            EntityCache.Filters.CustomerCompactFilter filter, Guid? selectedGuid, List<Guid> selectedGuidList)
+            : this(contextGuid, access, isShowJustInMasaterMode, filter)
+        {
+            _startGuid = selectedGuid ?? Guid.Empty;
+            _selectedGuidList = selectedGuidList ?? new List<Guid>();
         }
 
         private async void FrmCustomerMainNew_Load(object sender, EventArgs e)
@@ -254,10 +271,13 @@ namespace AccountingUi.Customers.Customers
                 }
                 if (token.IsCancellationRequested || IsDisposed)
                     return;
+                if (_selectedGuidList != null)
+                    foreach (var item in list)
+                        item.IsChecked |= _selectedGuidList.Contains(item.Guid);
                 var bind = CustomerCompactForDisplay.CastList(list, token);
                 InvokeIfRequired(() =>
                 {
-                    var current = SelectedItem?.Guid ?? Guid.Empty;
+                    var current = SelectedItem?.Guid ?? _startGuid;
                     _listCusCompact = list;
                     cusCompactBusinessBindingSource.DataSource = bind;
                     if (sortColumn != null)
@@ -368,6 +388,7 @@ namespace AccountingUi.Customers.Customers
             if (!_isSelect || SelectedItem == null)
                 return;
             _selectedGuid = SelectedItem.Guid;
+            SelectedGuidS = _listCusCompact?.Where(p => p.IsChecked).Select(p => p.Guid).ToList();
             DialogResult = DialogResult.OK;
             Close();
         }

@@ -196,7 +196,7 @@ namespace AccountingUi.Sell_.Forms
                     await this.ShowErrorAsync(PacketParser.Utilities.GetTranslate("کاربرگرامی، شما دسترسی مورد نیاز جهت اصلاح اطلاعات اشخاص را ندارد"), "خطا");
                     return;
                 }
-                if (await new AccountingUi.Customers.Customers.frmCustomerNewMaster(ContextGuid, _cusBusiness, false).ShowAsync(this) == DialogResult.OK)
+                if (await new AccountingUi.Customers.Customers.frmCustomerNewMaster(ContextGuid, _cusBusiness).ShowAsync(this) == DialogResult.OK)
                 {
                     // After a successful edit the old load is cancelled and a fresh one shows the
                     // saved data.
@@ -244,18 +244,18 @@ namespace AccountingUi.Sell_.Forms
                 }
 
                 //گروه پیش فرض مشتریان
-                if ((setting.Customers.DefaultGroupGuid ?? Guid.Empty) != Guid.Empty)
+                if (setting.Customers.DefaultGroupGuid != Guid.Empty)
                 {
-                    customer.GroupGuid = setting.Customers.DefaultGroupGuid.Value;
+                    customer.GroupGuid = setting.Customers.DefaultGroupGuid;
                     var NextCode = await CusBusiness.GetNextCodeAsync(ContextGuid, customer.GroupGuid);
                     await customer.SetCodeAsync(system, NextCode);
                 }
 
 
                 //عنوان شخص پیش فرض
-                if ((setting.Customers.DefaultTitleGuid ?? Guid.Empty) != Guid.Empty)
+                if (setting.Customers.DefaultTitleGuid != Guid.Empty)
                 {
-                    customer.TitleGuid = setting.Customers.DefaultTitleGuid.Value;
+                    customer.TitleGuid = setting.Customers.DefaultTitleGuid;
                 }
 
                 // The dialed number takes ordinal 1 and the post-increment moves the landline to
@@ -290,7 +290,7 @@ namespace AccountingUi.Sell_.Forms
                     });
                 }
 
-                if (await new AccountingUi.Customers.Customers.frmCustomerNewMaster(ContextGuid, customer, false).ShowAsync(this) == DialogResult.OK)
+                if (await new AccountingUi.Customers.Customers.frmCustomerNewMaster(ContextGuid, customer).ShowAsync(this) == DialogResult.OK)
                 {
                     _loadDataToken?.Cancel();
                     _loadDataToken = new CancellationTokenSource(60000);
