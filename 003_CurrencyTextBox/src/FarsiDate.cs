@@ -43,7 +43,9 @@ namespace FormCustom.CurrencyTextBox
             // The pay slip's issue date (049 FrmFishHoghogh); like Model1 it shows no tooltip.
             s1398121 = 17,
             // The contract window's dates (049 FrmGharardad); like Model1 it shows no tooltip.
-            StandardStyle_FarsiCalendar = 18
+            StandardStyle_FarsiCalendar = 18,
+            // The quick person entry's birth date (033 frmCustomerQuick); like Model1 it shows no tooltip.
+            ShenaseNameSal_Name_Rooz = 19
         }
 
         /// <summary>

@@ -233,6 +233,8 @@ namespace EntityCache.Business
             return ret;
         }
 
+        public void ClearListMetaData() => _metaDataList.Clear();
+
         public string GetDet(CustomerMetaKey key) => _metaDataList.FirstOrDefault(q => q?.MetaKey == key)?.Value;
 
         public static async Task<IEnumerable<CustomerMetaDataBusiness>> GetMetaDataListAsync(string contextGuid, Guid customerGuid, CancellationToken token = default, string tranName = "")
@@ -255,7 +257,7 @@ namespace EntityCache.Business
         /// <summary>
         /// The customer's metadata rows; reload (or rows not loaded yet) reads them again first.
         /// </summary>
-        public async Task<IReadOnlyList<CustomerMetaDataBusiness>> GetMetaDataListAsync(bool reload, CancellationToken token = default, string tranName = "")
+        public async Task<IReadOnlyList<CustomerMetaDataBusiness>> GetMetaDataListAsync(bool reload = false, CancellationToken token = default, string tranName = "")
         {
             if (reload || _metaDataList.Count == 0)
                 await LoadMetaDataAsync(token, tranName);
@@ -367,6 +369,16 @@ namespace EntityCache.Business
         #endregion
 
         #region Save
+
+        /// <summary>The checks of the person together with the numbers it is to be saved with: a number may stand once.</summary>
+        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, List<TafsilNumberBusiness> lstTafsilNumber, CancellationToken token = default)
+        {
+            var ret = await CheckValidationAsync(system, token);
+            foreach (var number in (lstTafsilNumber ?? new List<TafsilNumberBusiness>()).Where(q => q?.OriginalNumber > 0)
+                         .GroupBy(q => q.OriginalNumber).Where(q => q.Count() > 1))
+                ret.AddError($"شماره {number.First().NumberForDisplay()} تکراری است");
+            return ret;
+        }
 
         public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, CancellationToken token = default, string tranName = "")
         {

@@ -152,6 +152,8 @@ namespace PacketParser.Entities
         NationalId = 43,
         [PersianName("دوره ویزیت (روز)")]
         VisitPriod = 44,
+        // The quick person entry's (033 frmCustomerQuick) name of the birth date.
+        TavalodDate = birthDate,
 
     }
 }

@@ -868,6 +868,8 @@ namespace PacketParser.Entities
         ConsoleNDisp = 368,
         iNetBroker = 369,
         NetBroker = 370,
+        // The quick person entry (033 frmCustomerQuick) sends a new person with the server flag from this source.
+        ADMIN_Bpm = 371,
     }
     public enum EnumConnectionType : short
     {
@@ -1900,6 +1902,8 @@ namespace PacketParser.Entities
         WebAdmin = 300,
         // The person Excel import (033 Excel_Customers) saves as this system.
         Accounting_10 = 301,
+        // The quick person entry (033 frmCustomerQuick) reads and saves persons as this system.
+        Customers = 302,
     }
     public enum EnDataType : short
     {

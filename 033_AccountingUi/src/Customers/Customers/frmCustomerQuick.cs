@@ -621,7 +621,7 @@ public class frmCustomerQuick : CacheBaseForm
             {
                 // ParseToLong is applied to whatever is typed. A non-numeric code is looked up as
                 // its parsed value.
-                Guid = (await TafsilBusiness.GetByTypeAndCodeAsync(base.ContextGuid, PacketParser.Entities.EnSystem.Customers, PacketParser.Entities.HesabType.Tafsil, PacketParser.Utilities.ParseToLong(TxtCode.Text)))?.Guid ?? Guid.Empty;
+                Guid = (await TafsilBusiness.GetByTypeAndCodeAsync(base.ContextGuid, PacketParser.Entities.EnSystem.Customers, PacketParser.Entities.HesabType.Customers, PacketParser.Utilities.ParseToLong(TxtCode.Text)))?.Guid ?? Guid.Empty;
             }
             if (Guid != Guid.Empty && Guid != Str?.Guid)
             {
@@ -860,7 +860,7 @@ public class frmCustomerQuick : CacheBaseForm
                 if ((await CusBusiness.GetByNameAsync(base.ContextGuid, ((Control)txt_name).Text.Trim(), ((Control)TXTFamily).Text.Trim(), Str.Guid)) != null)
                 {
                     string description = "حساب دیگر با این نام وجود دارد ، مایل به ادامه هستید ؟";
-                    FrmShowErrorMessage frmShowErrorMessage = new FrmShowErrorMessage(base.ContextGuid, description, "هشدار سیستم", MessageBoxButtons.YesNo, showSaveButton: true, LanguageTypes.Rtl, "btn_sabt_OnClick", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Customers\\Customers\\frmCustomerQuick.cs");
+                    FrmShowErrorMessage frmShowErrorMessage = new FrmShowErrorMessage(base.ContextGuid, description, "هشدار سیستم", MessageBoxButtons.YesNo);
                     if (((Form)frmShowErrorMessage).ShowDialog((IWin32Window)this) == DialogResult.No)
                     {
                         ((Component)frmShowErrorMessage).Dispose();
@@ -929,7 +929,7 @@ public class frmCustomerQuick : CacheBaseForm
                 // continues the save; any other answer cancels it without closing.
                 if (returnInfo.HasWarning || returnInfo.HasInformation)
                 {
-                    FrmShowErrorMessage frmShowErrorMessage2 = new FrmShowErrorMessage(base.ContextGuid, returnInfo, "هشدار در ثبت شخص", MessageBoxButtons.OKCancel, showSaveButton: false, LanguageTypes.Rtl, "btn_sabt_OnClick", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Customers\\Customers\\frmCustomerQuick.cs");
+                    FrmShowErrorMessage frmShowErrorMessage2 = new FrmShowErrorMessage(base.ContextGuid, returnInfo, "هشدار در ثبت شخص", MessageBoxButtons.OKCancel);
                     if (((Form)frmShowErrorMessage2).ShowDialog((IWin32Window)this) != DialogResult.Ignore)
                     {
                         hasIgnoreWarning = true;
@@ -1071,7 +1071,7 @@ public class frmCustomerQuick : CacheBaseForm
             _loadDataToken?.Cancel();
             _loadDataToken = new CancellationTokenSource(60000);
             CancellationToken token = _loadDataToken.Token;
-            new Waiter("درحال لود صفحه ...", this, Task.Run(() => LoadDataAsync(token)), isRtl: true, EnWaiterType.Default, (Control)(object)TxtCode, "frmCustomerQuick_Load", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Customers\\Customers\\frmCustomerQuick.cs");
+            new Waiter("درحال لود صفحه ...", this, Task.Run(() => LoadDataAsync(token)), waiterType: EnWaiterType.Default, control: (Control)(object)TxtCode, callerMethodName: "frmCustomerQuick_Load", callerFilePath: "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Customers\\Customers\\frmCustomerQuick.cs");
         }
         catch (Exception ex)
         {
@@ -1832,7 +1832,6 @@ public class frmCustomerQuick : CacheBaseForm
         New_RDate1.AllowNull = false;
         ((Control)New_RDate1).Anchor = (AnchorStyles.Top | AnchorStyles.Right);
         New_RDate1.BackcolorTooltip = System.Drawing.Color.Red;
-        ((DevComponents.DotNetBar.Controls.TextBoxX)New_RDate1).Border.CornerType = DevComponents.DotNetBar.eCornerType.Rounded;
         ((Control)New_RDate1).Enabled = false;
         New_RDate1.EnterToTab = true;
         New_RDate1.EscToClose = true;
