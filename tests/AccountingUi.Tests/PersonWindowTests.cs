@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using AccountingUi.Customers;
+using AccountingUi.Customers.Customers;
+using AccountingUi.Sell_.Forms;
+using EntityCache;
+using EntityCache.Business;
+using EntityCache.Business.Accounting;
+using PacketParser.Entities;
+using Xunit;
+using static AccountingUi.Tests.WindowWaits;
+
+namespace AccountingUi.Tests
+{
+    /// <summary>The person windows over the year's local cache: the Excel import, the caller-ID action and the quick entry.</summary>
+    public class PersonWindowTests
+    {
+        /// <summary>A saved person "علی رضایی" with mobile 9121234567 and phone 2188776655, as the Excel import stores one.</summary>
+        private static (ClsCache cache, Excel_Customers import) ImportPerson()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            var tafsilGroup = new TafsilGroupBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), Name = "اشخاص", CodeMin = 1, CodeMax = 999, Status = true };
+            Assert.False(Run(tafsilGroup.SaveAsync(EnSystem.Global, false, new List<Guid>())).HasError);
+            var group = new CusGroupBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), Name = "مشتریان", Status = true, TafsilGroupGuid = tafsilGroup.Guid };
+            Assert.False(Run(group.SaveAsync(EnSystem.Accounting, false, 0)).HasError);
+            var import = new Excel_Customers(cache.ContextGuid);
+            import.Customer.Name = "علی";
+            import.Customer.Family = "رضایی";
+            import.Customer.Address1 = "تهران";
+            import.Customer.GroupGuid = group.Guid;
+            var numbers = new List<TafsilNumberBusiness>
+            {
+                new TafsilNumberBusiness(cache.ContextGuid) { Title = "همراه", OriginalNumber = 9121234567, CalcedNumber = 9121234567, Ordinal = 1 },
+                new TafsilNumberBusiness(cache.ContextGuid) { Title = "ثابت", OriginalNumber = 2188776655, CalcedNumber = 2188776655, Ordinal = 2 },
+            };
+            var saved = Run(import.SaveAsync(numbers, CancellationToken.None));
+            Assert.False(saved.HasError, saved.GetErrorMessage());
+            return (cache, import);
+        }
+
+        private static AccountingDal.Access.Accounting.clsPrimaryAccess Access() => new AccountingDal.Access.Accounting.clsPrimaryAccess(
+            new AccountingDal.Access.MenuAccessConfig { UserAccess = new PacketParser.Access.AccessLevel(), ActivePackages = new List<PacketParser.Entities.Package>() });
+
+        [Fact]
+        public void The_Excel_import_saves_its_person_under_a_new_Guid_with_the_rows_numbers_and_reports_a_person_without_a_name()
+        {
+            var (cache, import) = ImportPerson();
+            Assert.NotEqual(Guid.Empty, import.Customer.Guid);
+            var numbers = Run(TafsilNumberBusiness.GetAsync(cache.ContextGuid, import.Customer.Guid));
+            Assert.Equal(new long[] { 9121234567, 2188776655 }, numbers.Select(q => q.OriginalNumber).OrderByDescending(q => q));
+
+            var nameless = new Excel_Customers(cache.ContextGuid);
+            var res = Run(nameless.SaveAsync(new List<TafsilNumberBusiness>(), CancellationToken.None));
+            Assert.True(res.HasError);
+            Assert.Contains("نام مشتری را وارد نمایید", res.GetErrorMessage());
+        }
+
+        [Fact]
+        public void The_caller_ID_action_shows_the_person_of_a_known_number_for_editing_and_offers_adding_an_unknown_one()
+        {
+            var (cache, _) = ImportPerson();
+            using (var known = new frmCustomerNumberAction(cache.ContextGuid, null, "09121234567", Access()))
+            {
+                known.Show();
+                var name = known.Controls.Find("lblName", true).Single();
+                WaitFor(() => name.Text == "علی رضایی");
+                Assert.Equal("علی رضایی", name.Text);
+                Assert.Equal("تهران", known.Controls.Find("lblAddress", true).Single().Text);
+                Assert.True(known.Controls.Find("btnEdit", true).Single().Enabled);
+                Assert.False(known.Controls.Find("btnAddNew", true).Single().Enabled);
+            }
+            using (var unknown = new frmCustomerNumberAction(cache.ContextGuid, null, "09350000000", Access()))
+            {
+                unknown.Show();
+                var edit = unknown.Controls.Find("btnEdit", true).Single();
+                WaitFor(() => !edit.Enabled);
+                Assert.False(edit.Enabled);
+                Assert.True(unknown.Controls.Find("btnAddNew", true).Single().Enabled);
+                Assert.Equal("---", unknown.Controls.Find("lblName", true).Single().Text);
+            }
+        }
+
+        [Fact]
+        public void Typing_a_family_in_the_quick_entry_shows_the_person_already_saved_under_that_name()
+        {
+            var (cache, _) = ImportPerson();
+            using var quick = new frmCustomerQuick(cache.ContextGuid);
+            quick.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(quick));
+            var panel = quick.Controls.Find("UcName_Family1", true).OfType<AccountingUi.Customers.Customers.UC.UCName_Family>().Single();
+            quick.Controls.Find("txt_name", true).Single().Text = "علی";
+            // The panel follows what the user types: the family box reacts only while it has the focus.
+            var family = quick.Controls.Find("TXTFamily", true).Single();
+            quick.Activate();
+            family.Focus();
+            WaitFor(() => family.Focused);
+            family.Text = "رضایی";
+            WaitFor(() => panel.Visible && panel.Controls.OfType<Label>().Any(q => q.Text == "علی رضایی"));
+            Assert.True(panel.Visible);
+            Assert.Contains(panel.Controls.OfType<Label>(), q => q.Text == "علی رضایی");
+
+            family.Text = "";
+            WaitFor(() => !panel.Visible);
+            Assert.False(panel.Visible);
+        }
+    }
+}
