@@ -43,7 +43,9 @@ namespace FormCustom.CurrencyTextBox
             // The pay slip's issue date (049 FrmFishHoghogh); like Model1 it shows no tooltip.
             s1398121 = 17,
             // The contract window's dates (049 FrmGharardad); like Model1 it shows no tooltip.
-            StandardStyle_FarsiCalendar = 18
+            StandardStyle_FarsiCalendar = 18,
+            // The fiscal-year transfer's date boxes (033 Frm15CreateDatabase); like Model1 they show no tooltip.
+            N1401_12_12 = 19
         }
 
         /// <summary>

@@ -338,19 +338,19 @@ namespace AccountingUi.TransferMali
             {
                 SqlConnectionStringBuilder txtConnectionBuilder = new SqlConnectionStringBuilder(this.ContextGuid.GetSqlConnectionString());
 
-                PacketParser.Assistance.CreateDatabaseResult createDataBase;
+                JallaLio.AssistanceClasses.CreateDatabaseResult createDataBase;
 
-                // Tries the names "Telvebex1" to "Telvebex299" in turn. A CommandCanceled result is
+                // Tries the names "Telvebex1" to "Telvebex299" in turn. A DatabaseExists result is
                 // not added to ret, so the loop moves on to the next name. Any other error ends
                 // the handler. The first success stores its connection string and stops.
                 for (int createCntr = 1; createCntr < 300; createCntr++)
                 {
                     createDataBase = await DataBaseAction.Instance.CreateDataBaseAsync(
-                         BackupSettingsRepo.GetInstance(this.ContextGuid),
+                         JallaLio.AssistanceClasses.BackupSettingsRepo.GetInstance(this.ContextGuid),
                        "Telvebex" + createCntr.ToString(),
                     JallaLio.AssistanceClasses.Settings.ServerConnectionsString);
 
-                    if (createDataBase.Status != EnCreateDataBase.CommandCanceled)
+                    if (createDataBase.Status != EnCreateDataBase.DatabaseExists)
                     {
                         ret.AddReturnedValue(createDataBase.ReturnedSaveFuncInfo);
                     }
@@ -415,8 +415,7 @@ namespace AccountingUi.TransferMali
         {
             try
             {
-                // The task is not awaited, so a failure inside it is not caught by this try block.
-                _ = CLSTransfer.SetSanadEftetahieRowDesAsync(this.TXTEftetahieRows.Text);
+                CLSTransfer.SetSanadEftetahieRowDesAsync(this.TXTEftetahieRows.Text);
             }
             catch (Exception error)
             {

@@ -12,6 +12,7 @@ using PacketParser.Filters;
 using PacketParser.Filters.Khazane;
 using PacketParser.Utility;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
@@ -40,11 +41,11 @@ namespace AccountingUi.TransferMali
                 // The second argument is passed as true only for descriptions; the other steps
                 // call GetAllAsync without it.
                 var oldEntities = await DescBusiness.GetAllAsync(oldContextGuid, true);
-                var newEntities = await DescMapper.Instance.MapListAsync(newContextGuid, oldEntities, []);
+                var newEntities = await DescMapper.Instance.MapListAsync(newContextGuid, oldEntities, new List<DescBusiness>());
                 // count is taken before saving, so the success message reports how many rows were
                 // mapped, not how many were confirmed written.
                 count = newEntities?.Count ?? 0;
-                ret.AddReturnedValue(await DescBusiness.SaveRangeAsync(newEntities: newEntities));
+                ret.AddReturnedValue(await DescBusiness.SaveRangeAsync(EnSystem.Acc, newEntities, false));
             }
             catch (Exception ex)
             {
@@ -85,9 +86,9 @@ namespace AccountingUi.TransferMali
                 // so this wait continues rather than blocking.
                 await Task.WhenAll(transferAggregtor.Products.Task, transferAggregtor.User.Task, transferAggregtor.Cashier.Task);
                 var oldEntities = await PrdSelectedBusiness.GetAllAsync(oldContextGuid);
-                var newEntities = await PrdSelectedMapper.Instance.MapListAsync(newContextGuid, oldEntities, []);
+                var newEntities = await PrdSelectedMapper.Instance.MapListAsync(newContextGuid, oldEntities, new List<PrdSelectedBusiness>());
                 count = newEntities?.Count ?? 0;
-                ret.AddReturnedValue(await PrdSelectedBusiness.SaveRangeAsync(newEntities: newEntities));
+                ret.AddReturnedValue(await PrdSelectedBusiness.SaveRangeAsync(EnSystem.Acc, newEntities, false));
             }
             catch (Exception ex)
             {
@@ -118,9 +119,9 @@ namespace AccountingUi.TransferMali
                 // so all four must be present in the new year first.
                 await Task.WhenAll(transferAggregtor.Customers.Task, transferAggregtor.User.Task, transferAggregtor.Tafsil.Task, transferAggregtor.Cashier.Task);
                 var oldEntities = await TafsilSelectedBusiness.GetAllAsync(oldContextGuid);
-                var newEntities = await TafsilSelectedMapper.Instance.MapListAsync(newContextGuid, oldEntities, []);
+                var newEntities = await TafsilSelectedMapper.Instance.MapListAsync(newContextGuid, oldEntities, new List<TafsilSelectedBusiness>());
                 count = newEntities?.Count ?? 0;
-                ret.AddReturnedValue(await TafsilSelectedBusiness.SaveRangeAsync(newEntities: newEntities));
+                ret.AddReturnedValue(await TafsilSelectedBusiness.SaveRangeAsync(newEntities));
 
             }
             catch (Exception ex)
@@ -155,9 +156,9 @@ namespace AccountingUi.TransferMali
                 // Only cheque books whose IsSaderShode flag is false are carried into the new
                 // year. The null-conditional keeps a null list from throwing here, and the mapper
                 // then receives null.
-                var newEntities = await ChequeBookMapper.Instance.MapListAsync(newContextGuid, oldEntities?.Where(p => !p.IsSaderShode)?.ToList(), []);
+                var newEntities = await ChequeBookMapper.Instance.MapListAsync(newContextGuid, oldEntities?.Where(p => !p.IsSaderShode)?.ToList(), new List<ChequeBookBusiness>());
                 count = newEntities?.Count ?? 0;
-                ret.AddReturnedValue(await ChequeBookBusiness.SaveRangeAsync(newEntities: newEntities));
+                ret.AddReturnedValue(await ChequeBookBusiness.SaveRangeAsync(default, newEntities, false));
 
             }
             catch (Exception ex)
@@ -196,9 +197,9 @@ namespace AccountingUi.TransferMali
                 // explicit Guid.Empty both count as unpaid, so either form of "no payment" is
                 // carried into the new year.
                 oldEntities = oldEntities?.Where(p => (p.PardakhtGuid ?? Guid.Empty) == Guid.Empty)?.ToList();
-                var newEntities = await AghsatShMapper.Instance.MapListAsync(newContextGuid, oldEntities, []);
+                var newEntities = await AghsatShMapper.Instance.MapListAsync(newContextGuid, oldEntities, new List<AghsatShBusiness>());
                 count = newEntities?.Count ?? 0;
-                ret.AddReturnedValue(await AghsatShBusiness.SaveRangeAsync(newEntities: newEntities));
+                ret.AddReturnedValue(await AghsatShBusiness.SaveRangeAsync(EnSystem.Acc, default, Priority.Normal, newEntities, false));
             }
             catch (Exception ex)
             {
@@ -233,9 +234,9 @@ namespace AccountingUi.TransferMali
                 // ReceptionGuid is null or Guid.Empty, so received instalments stay behind in the
                 // old year.
                 oldEntities = oldEntities?.Where(p => (p.ReceptionGuid ?? Guid.Empty) == Guid.Empty)?.ToList();
-                var newEntities = await AghsatMMapper.Instance.MapListAsync(newContextGuid, oldEntities, []);
+                var newEntities = await AghsatMMapper.Instance.MapListAsync(newContextGuid, oldEntities, new List<AghsatMBusiness>());
                 count = newEntities?.Count ?? 0;
-                ret.AddReturnedValue(await AghsatMBusiness.SaveRangeAsync(newEntities: newEntities));
+                ret.AddReturnedValue(await AghsatMBusiness.SaveRangeAsync(EnSystem.Acc, default, Priority.Normal, newEntities, false));
             }
             catch (Exception ex)
             {
@@ -266,7 +267,7 @@ namespace AccountingUi.TransferMali
                     return;
 
                 var oldEntities = await LocalSettingBusiness.GetAllAsync(oldContextGuid);
-                var newEntities = await LocalSettingMapper.Instance.MapListAsync(newContextGuid, oldEntities, []);
+                var newEntities = await LocalSettingMapper.Instance.MapListAsync(newContextGuid, oldEntities, new List<LocalSettingBusiness>());
                 count = newEntities?.Count ?? 0;
                 ret.AddReturnedValue(await LocalSettingBusiness.SaveRangeAsync(newEntities: newEntities));
             }
@@ -299,7 +300,7 @@ namespace AccountingUi.TransferMali
                 // User in turn, so a hang here would stall them as well.
                 await Task.WhenAll(transferAggregtor.Tafsil.Task, transferAggregtor.CustomerGroup.Task);
                 var oldEntities = await UserAccBusiness.GetAllAsync(oldContextGuid);
-                var newEntities = await UserAccMapper.Instance.MapListAsync(newContextGuid, oldEntities, []);
+                var newEntities = await UserAccMapper.Instance.MapListAsync(newContextGuid, oldEntities, new List<UserAccBusiness>());
                 count = newEntities?.Count ?? 0;
                 // This save passes the list positionally, unlike the other steps, which use the
                 // newEntities name.

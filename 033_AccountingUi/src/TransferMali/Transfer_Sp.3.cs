@@ -46,7 +46,7 @@ namespace AccountingUi.TransferMali
 
                 var temps = await CashierBusiness.GetAllAsync(oldContextGuid);
 
-                var items = await CashierMapper.Instance.MapListAsync(newContextGuid, temps);
+                var items = await CashierMapper.Instance.MapListAsync(newContextGuid, temps, new List<CashierBusiness>());
 
                 // The count is taken before saving, so the success message reports how many
                 // records were mapped, not how many the save accepted.
@@ -97,7 +97,7 @@ namespace AccountingUi.TransferMali
 
                 var temps = await PrdGroupBusiness.GetAllAsync(oldContextGuid, productGroupFilter);
 
-                var items = await PrdGroupMapper.Instance.MapListAsync(newContextGuid, temps);
+                var items = await PrdGroupMapper.Instance.MapListAsync(newContextGuid, temps, new List<PrdGroupBusiness>());
 
                 count = items?.Count ?? 0;
 
@@ -135,11 +135,11 @@ namespace AccountingUi.TransferMali
 
                 var temps = await DepotBusiness.GetAllAsync(oldContextGuid, EnSystem.Acc);
 
-                var items = await DepotMapper.Instance.MapListAsync(newContextGuid, temps);
+                var items = await DepotMapper.Instance.MapListAsync(newContextGuid, temps, new List<DepotBusiness>());
 
                 count = items?.Count ?? 0;
 
-                ret.AddReturnedValue(await DepotBusiness.SaveRangeAsync(EnSystem.Acc, items));
+                ret.AddReturnedValue(await DepotBusiness.SaveRangeAsync(EnSystem.Acc, items, false));
             }
             catch (Exception ex)
             {
@@ -215,13 +215,13 @@ namespace AccountingUi.TransferMali
                     temps.Add(await finished);
                 }
 
-                var items = await ProductMapper.Instance.MapListAsync(newContextGuid, temps);
+                var items = await ProductMapper.Instance.MapListAsync(newContextGuid, temps, new List<WebProduct>());
 
                 count = items?.Count ?? 0;
 
                 // The 10 passed here is a value this save call takes; it is not the batch of 50
                 // used for loading.
-                ret.AddReturnedValue(await ProductBusiness.SaveRangeAsync(newContextGuid, 10, items));
+                ret.AddReturnedValue(await ProductBusiness.SaveRangeAsync(newContextGuid, 10, items, default, false, 0, EnSystem.Acc));
             }
             catch (Exception ex)
             {
@@ -289,13 +289,7 @@ namespace AccountingUi.TransferMali
                         newContextGuid, cusBus, new CusBusiness(newContextGuid));
 
                     ret.AddReturnedValue(
-                        await cus.SaveAsync(
-                            EnSystem.Acc,
-                            false,
-                            false,
-                            0,
-                            false,
-                            tafsilNumberList: tafsilNumberList));
+                        await cus.SaveAsync(EnSystem.Acc, tafsilNumberList));
                 }
 
             }
@@ -330,7 +324,7 @@ namespace AccountingUi.TransferMali
                     return;
 
                 var temps = await PrdVahedBusiness.GetAllAsync(oldContextGuid);
-                var items = await PrdVahedMapper.Instance.MapListAsync(newContextGuid, temps);
+                var items = await PrdVahedMapper.Instance.MapListAsync(newContextGuid, temps, new List<PrdVahedBusiness>());
 
                 count = items?.Count ?? 0;
 
@@ -368,11 +362,11 @@ namespace AccountingUi.TransferMali
 
                 var cuss = await CusTitleBusiness.GetAllAsync(oldContextGuid);
 
-                var items = await CusTitleMapper.Instance.MapListAsync(newContextGuid, cuss);
+                var items = await CusTitleMapper.Instance.MapListAsync(newContextGuid, cuss, new List<CusTitleBusiness>());
 
                 count = items?.Count ?? 0;
 
-                ret.AddReturnedValue(await CusTitleBusiness.SaveRangeAsync(EnSystem.Acc, items));
+                ret.AddReturnedValue(await CusTitleBusiness.SaveRangeAsync(EnSystem.Acc, items, 0, false));
             }
             catch (Exception ex)
             {
@@ -409,11 +403,11 @@ namespace AccountingUi.TransferMali
 
                 //Save and Convert All customer Group
                 var cusgs = await CusGroupBusiness.GetAllAsync(oldContextGuid, EnSystem.Acc);
-                var items = await CusGroupMapper.Instance.MapListAsync(newContextGuid, cusgs);
+                var items = await CusGroupMapper.Instance.MapListAsync(newContextGuid, cusgs, new List<CusGroupBusiness>());
 
                 count = items?.Count ?? 0;
 
-                ret.AddReturnedValue(await CusGroupBusiness.SaveRangeAsync(EnSystem.Acc, items));
+                ret.AddReturnedValue(await CusGroupBusiness.SaveRangeAsync(EnSystem.Acc, items, 0, false));
             }
             catch (Exception ex)
             {

@@ -34,7 +34,7 @@ namespace AccountingUi.TransferMali
             {
                 if (!config.HesabType) return;
                 var sourceHesabTypes = HesabTypeBusiness.GetAll(oldContextGuid);
-                var mappedHesabTypes = await HesabTypeMapper.Instance.MapListAsync(newContextGuid, sourceHesabTypes);
+                var mappedHesabTypes = await HesabTypeMapper.Instance.MapListAsync(newContextGuid, sourceHesabTypes, new List<HesabTypeBusiness>());
                 // count is the number of mapped records taken before saving, so the success
                 // message reports what was sent, not what was confirmed.
                 count = mappedHesabTypes.Count;
@@ -77,7 +77,7 @@ namespace AccountingUi.TransferMali
                 // guarantee, not a success check.
                 await transferAggregtor.HesabType.Task;
                 var sourceHesabGroups = await HesabGroupBusiness.GetAllAsync(oldContextGuid);
-                var mappedHesabGroups = await HesabGroupMapper.Instance.MapListAsync(newContextGuid, sourceHesabGroups);
+                var mappedHesabGroups = await HesabGroupMapper.Instance.MapListAsync(newContextGuid, sourceHesabGroups, new List<HesabGroupBusiness>());
                 count = mappedHesabGroups.Count;
                 ret.AddReturnedValue(await HesabGroupBusiness.SaveRangeAsync(EnSystem.Accounting, default,
                     mappedHesabGroups));
@@ -107,10 +107,10 @@ namespace AccountingUi.TransferMali
                 await transferAggregtor.HesabGroup.Task;
                 var sourceKols = await KolBusiness.GetAllAsync(oldContextGuid);
 
-                var mappedKols = await KolMapper.Instance.MapListAsync(newContextGuid, sourceKols);
+                var mappedKols = await KolMapper.Instance.MapListAsync(newContextGuid, sourceKols, new List<KolBusiness>());
                 count = mappedKols.Count;
                 ret.AddReturnedValue(await KolBusiness.SaveRangeAsync(EnSystem.Accounting,
-                    mappedKols));
+                    mappedKols, false));
             }
             catch (Exception exception)
             {
@@ -136,7 +136,7 @@ namespace AccountingUi.TransferMali
                 await Task.WhenAll(transferAggregtor.Kol.Task);
 
                 var sourceMoeins = await MoeinBusiness.GetAllAsync(oldContextGuid);
-                var mappedMoeins = await MoeinMapper.Instance.MapListAsync(newContextGuid, sourceMoeins);
+                var mappedMoeins = await MoeinMapper.Instance.MapListAsync(newContextGuid, sourceMoeins, new List<MoeinBusiness>());
                 count = mappedMoeins.Count;
                 ret.AddReturnedValue(await MoeinBusiness.SaveRangeAsync(EnSystem.Accounting,
                     mappedMoeins));
@@ -168,8 +168,8 @@ namespace AccountingUi.TransferMali
                 // read of the old tafsils.
                 var filter = new TafsilFilter { Status = default };
                 var sourceTafsils = await TafsilBusiness
-                    .GetAllAsync(oldContextGuid, EnSystem.Accounting, filterModel: filter);
-                var mappedTafsils = await TafsilMapper.Instance.MapListAsync(newContextGuid, sourceTafsils);
+                    .GetAllAsync(oldContextGuid, EnSystem.Accounting, filter);
+                var mappedTafsils = await TafsilMapper.Instance.MapListAsync(newContextGuid, sourceTafsils, new List<TafsilBusiness>());
                 count = mappedTafsils.Count;
                 // Unlike the other steps, this save receives the new context guid directly along
                 // with a false flag.
@@ -203,7 +203,7 @@ namespace AccountingUi.TransferMali
                 var sourceTafsilGroups = await TafsilGroupBusiness.GetAllAsync(oldContextGuid);
                 // The groups are saved in ascending CodeMin order. If that order is changed, the
                 // groups are no longer saved lowest code range first.
-                var mappedTafsilGroups = (await TafsilGroupMapper.Instance.MapListAsync(newContextGuid, sourceTafsilGroups))
+                var mappedTafsilGroups = (await TafsilGroupMapper.Instance.MapListAsync(newContextGuid, sourceTafsilGroups, new List<TafsilGroupBusiness>()))
                     .OrderBy(q => q.CodeMin)
                     .ToList();
                 count = mappedTafsilGroups.Count;
@@ -243,7 +243,7 @@ namespace AccountingUi.TransferMali
                 if (!config.VisitorArea) return;
                 var visitorAreas = await VisitorAreaBusiness.GetAllAsync(oldContextGuid);
 
-                var mappedVisitorAreas = await VisitorAreaMapper.Instance.MapListAsync(newContextGuid, visitorAreas);
+                var mappedVisitorAreas = await VisitorAreaMapper.Instance.MapListAsync(newContextGuid, visitorAreas, new List<VisitorAreaBusiness>());
                 count = mappedVisitorAreas.Count;
                 ret.AddReturnedValue(await VisitorAreaBusiness.SaveRangeAsync(EnSystem.Accounting, default,
                     mappedVisitorAreas));
@@ -278,7 +278,7 @@ namespace AccountingUi.TransferMali
                 await Task.WhenAll(transferAggregtor.Customers.Task);
                 var cards = await CusCardBusiness.GetAllAsync(oldContextGuid);
 
-                var mappedCards = await CusCardMapper.Instance.MapListAsync(newContextGuid, cards);
+                var mappedCards = await CusCardMapper.Instance.MapListAsync(newContextGuid, cards, new List<CusCardBusiness>());
                 // The mapper result may be null here. A null result counts as 0 and saves nothing
                 // instead of throwing.
                 count = mappedCards?.Count ?? 0;
@@ -286,7 +286,7 @@ namespace AccountingUi.TransferMali
                 // saved stay saved and later ones are skipped.
                 foreach (var card in mappedCards ?? new List<CusCardBusiness>())
                 {
-                    ret.AddReturnedValue(await card.SaveAsync());
+                    ret.AddReturnedValue(await card.SaveAsync(EnSystem.Accounting));
                 }
             }
             catch (Exception exception)
@@ -323,10 +323,10 @@ namespace AccountingUi.TransferMali
                 // the new year before the relations are mapped.
                 await Task.WhenAll(transferAggregtor.Moein.Task, transferAggregtor.TafsilGroup.Task);
                 var moeinTafsilGroupRelations =
-                    await MoeinTafsilGroupRelationsBusiness.GetAllAsync(oldContextGuid);
+                    await MoeinTafsilGroupRelationsBusiness.GetAllAsync(oldContextGuid, null, null);
 
                 var mappedMoeinTafsilGroupRelations = await MoeinTafsilGroupRelationMapper.Instance
-                    .MapListAsync(newContextGuid, moeinTafsilGroupRelations);
+                    .MapListAsync(newContextGuid, moeinTafsilGroupRelations, new List<MoeinTafsilGroupRelationsBusiness>());
                 count = mappedMoeinTafsilGroupRelations.Count;
                 ret.AddReturnedValue(await MoeinTafsilGroupRelationsBusiness.SaveRangeAsync(
                     mappedMoeinTafsilGroupRelations));
@@ -364,7 +364,7 @@ namespace AccountingUi.TransferMali
                 await Task.WhenAll(transferAggregtor.Products.Task, transferAggregtor.Depot.Task);
                 var barcodes = await BarcodeBusiness.GetAllAsync(oldContextGuid);
 
-                var mappedBarcodes = await BarcodeMapper.Instance.MapListAsync(newContextGuid, barcodes);
+                var mappedBarcodes = await BarcodeMapper.Instance.MapListAsync(newContextGuid, barcodes, new List<BarcodeBusiness>());
                 // A null mapper result counts as 0. That null is still passed on to
                 // SaveRangeAsync.
                 count = mappedBarcodes?.Count ?? 0;

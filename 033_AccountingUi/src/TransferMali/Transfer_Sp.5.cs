@@ -9,6 +9,7 @@ using EntityCache.Mapping.Global;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Filters;
+using PacketParser.Filters.Khazane;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -36,7 +37,7 @@ namespace AccountingUi.TransferMali
                 if (!config.Wage)
                     return;
 
-                var olds = await WageBusiness.GetAllAsync(oldContextGuid);
+                var olds = await WageBusiness.GetAllAsync(oldContextGuid, new WageFilter());
                 List<WageBusiness> news =
                     await WageMapper.Instance.MapListAsync(newContextGuid, olds,
                         new List<WageBusiness>());
@@ -44,7 +45,7 @@ namespace AccountingUi.TransferMali
                 // not the number confirmed saved.
                 countTransfer = news.Count;
                 var detailInfoL = await WageBusiness.SaveRangeAsync(EnSystem.Accounting,
-                    new CancellationToken(), news);
+                    new CancellationToken(), news, false);
                 returnedSaveFuncInfo.AddReturnedValue(detailInfoL, ReturnedState.Success);
             }
             catch (Exception ex)
@@ -106,7 +107,7 @@ namespace AccountingUi.TransferMali
                     var newItem = await FileInfoMapper.Instance.MapAsync(newContextGuid, item, new FileInfoBusiness(newContextGuid));
                     // The result of every save is accumulated. One failed item marks the whole
                     // step as failed and suppresses the success line.
-                    returnedSaveFuncInfo.AddReturnedValue(await newItem.SaveAsync());
+                    returnedSaveFuncInfo.AddReturnedValue(await newItem.SaveAsync(EnSystem.Accounting, 10, false));
                 }
             }
             catch (Exception ex)
@@ -147,7 +148,7 @@ namespace AccountingUi.TransferMali
                         new List<CustomerRoleBusiness>());
                 countTransfer = news.Count;
                 var detailInfoL = await CustomerRoleBusiness.SaveRangeAsync(EnSystem.Accounting,
-                    new CancellationToken(), news);
+                    new CancellationToken(), news, false);
                 returnedSaveFuncInfo.AddReturnedValue(detailInfoL, ReturnedState.Success);
             }
             catch (Exception ex)
@@ -198,9 +199,9 @@ namespace AccountingUi.TransferMali
                     // recorded.
                     if (currentReport == null) continue;
                     var newReport =
-                        await ReportGeneratorMapper.Instance.MapAsync(newContextGuid, currentReport,
+                        await EntityCache.Mapping.BusinessMappers.ReportGeneratorMapper.Instance.MapAsync(newContextGuid, currentReport,
                             new ReportGeneratorBusiness(newContextGuid));
-                    returnedSaveFuncInfo.AddReturnedValue(await newReport.SaveAsync());
+                    returnedSaveFuncInfo.AddReturnedValue(await newReport.SaveAsync(default));
                 }
             }
             catch (Exception ex)

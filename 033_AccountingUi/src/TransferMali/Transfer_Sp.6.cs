@@ -26,7 +26,7 @@ namespace AccountingUi.TransferMali
         /// transferAggregtor.CheckAshkhas, even when a pass throws, so anything awaiting that task
         /// is never left hanging.
         /// </summary>
-        private async Task TransferCheckAshkhasAsync(TransferConfig config, TransferAggregtor transferAggregtor, string oldContextGuid, string newContextGuid)
+        private static async Task TransferCheckAshkhasAsync(string oldContextGuid, string newContextGuid, TransferAggregator transferAggregtor, TransferMaliYearConfig config)
         {
 
             var returnedValue = new ReturnedSaveFuncInfo();
@@ -46,7 +46,7 @@ namespace AccountingUi.TransferMali
                     await Task.WhenAll(transferAggregtor.Tafsil.Task, transferAggregtor.Cashier.Task);
 
                     var m = await EntityCache.Business.ReceptionCheckBusiness
-                        .GetAllAsync(oldContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.Reception });
+                        .GetAllAsync(oldContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.Mojod });
                     var t = await EntityCache.Mapping.BusinessMappers.ReceptionCheckMapper.Instance
                         .MapListAsync(newContextGuid, m, new List<ReceptionCheckBusiness>());
                     // countReturned is overwritten by each pass, so the success message reports
@@ -160,7 +160,7 @@ namespace AccountingUi.TransferMali
                     }
 
                     m = await EntityCache.Business.ReceptionCheckBusiness
-                        .GetAllAsync(oldContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.GhtfRsvGndh });
+                        .GetAllAsync(oldContextGuid, new ReceptionChequeFilter { Status = ENUMCheck.ReceiptedEntezami });
 
                     // This count still comes from the Vasool list, not from the guarantee cheques
                     // loaded just above.
@@ -190,7 +190,7 @@ namespace AccountingUi.TransferMali
                         checkItem.CreditA2reMoeinGuid = ce.CreditMoeinGuid;
                         checkItem.CreditA2reTafsilGuid = ce.CreditTafsilGuid;
                         checkItem.MasterGuid = null;
-                        checkItem.Status = ENUMCheck.GhtfRsvGndh;
+                        checkItem.Status = ENUMCheck.ReceiptedEntezami;
                         checkItem.UserGuid = ce.CashierGuid;
                         // The cheque is saved through the guarantee record, which carries it,
                         // rather than on its own.

@@ -27,9 +27,9 @@ public partial class Transfer_Sp
     /// <param name="config">{ChequeSh:چک شخصی}</param>
     /// <param name="transferAggregtor"></param>
     /// <returns></returns>
-    public async Task TransferCheckShakhsiAsync(string oldContextGuid, string newContextGuid,
-        TransferMaliYearConfig config,
-        TransferAggregator transferAggregtor)
+    public static async Task TransferCheckShakhsiAsync(string oldContextGuid, string newContextGuid,
+        TransferAggregator transferAggregtor,
+        TransferMaliYearConfig config)
     {
         ReturnedSaveFuncInfo returnInfo = new();
         int recordCount = 0;
@@ -50,7 +50,7 @@ public partial class Transfer_Sp
             #region Dg gird
 
             var res = await PardakhtCheckShBusiness.GetAllAsync(oldContextGuid, new PardakhtChequeFilter()
-                { Status = ENCheckSHStatus.Dg });
+                { Status = ENCheckSHStatus.Skip });
             recordCount = res?.Count() ?? 0;
             foreach (var sh in res ?? new List<PardakhtCheckShReportBusiness>())
             {
@@ -74,9 +74,8 @@ public partial class Transfer_Sp
                     reportBusiness?.MoeinGuid ?? sanadCheckSh!.A2re_MoeinGuid; //اگر به دلایلی معین ورودی جدا گم شده،برابر با معین همین چک باشد
                 newCheckSh.MasterGuid = null; //به دلیل گم شدن ورودی های جدا وصل شدن چک به سند
 
-                returnInfo.AddReturnedValue(await newCheckSh.SaveAsync(EnSystem.Accounting,
-                        (short)ENTableName.tblCheckSH),
-                    addFuncName: nameof(TransferCheckShakhsiAsync));
+                returnInfo.AddReturnedValue(await newCheckSh.SaveAsync(EnSystem.Accounting),
+                    memberName: nameof(TransferCheckShakhsiAsync));
                 sanadCheckSh = null;
                 reportBusiness = null;
             }
@@ -86,7 +85,7 @@ public partial class Transfer_Sp
             #region Bagive
 
             res = await PardakhtCheckShBusiness.GetAllAsync(oldContextGuid,
-                new PardakhtChequeFilter() { Status = ENCheckSHStatus.Wallet });
+                new PardakhtChequeFilter() { Status = ENCheckSHStatus.MojodiEntezami });
             // Overwrites the count from the first pass, so the success message reports only the
             // cheques still held, not the total moved.
             recordCount = res?.Count() ?? 0;
@@ -114,10 +113,10 @@ public partial class Transfer_Sp
                 sanadCheckSh.MasterGuid = null; //به دلیل گم شدن ورودی های جدا وصل شدن چک به سند
                 // Reset to the outstanding status so the copy is treated as issued in the new
                 // year, while the memorandum record saved with it keeps it as held.
-                sanadCheckSh.Status = ENCheckSHStatus.Dg;
+                sanadCheckSh.Status = ENCheckSHStatus.Skip;
                 sanadc.SetPardakht(sanadCheckSh);
                 returnInfo.AddReturnedValue(await sanadc.SaveAsync(EnSystem.Khazane),
-                    addFuncName: nameof(TransferCheckShakhsiAsync));
+                    memberName: nameof(TransferCheckShakhsiAsync));
                 sanadCheckSh = null;
                 sanadCheck = null;
                 sanadc = null;
@@ -132,15 +131,15 @@ public partial class Transfer_Sp
             // Any exception stops the remaining cheques; those already saved stay saved, and the
             // error plus the exception are returned through the result.
             Log.Error(e, "");
-            returnInfo.AddError($"خطا در انتقال {subject}", addFuncName: nameof(TransferCheckShakhsiAsync));
-            returnInfo.AddReturnedValue(e, addFuncName: nameof(TransferCheckShakhsiAsync));
+            returnInfo.AddError($"خطا در انتقال {subject}", memberName: nameof(TransferCheckShakhsiAsync));
+            returnInfo.AddReturnedValue(e, memberName: nameof(TransferCheckShakhsiAsync));
         }
         finally
         {
             if (!returnInfo.HasError)
                 returnInfo.AddInformation(
                     $"انتقال {subject}({recordCount}) با موفقیت انجام شد.",
-                    addFuncName: nameof(TransferCheckShakhsiAsync));
+                    memberName: nameof(TransferCheckShakhsiAsync));
             // Completes the aggregator's task whether the transfer succeeded, failed or was
             // skipped, so anything awaiting it is released; the result pairs the subject with the
             // collected messages.

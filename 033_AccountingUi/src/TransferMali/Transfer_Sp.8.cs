@@ -80,7 +80,7 @@ namespace AccountingUi.TransferMali
                 // Cover list is taken after the removals so it reflects the final set of lines.
                 var _cv= await _sanadEFtetahieJadid.GetSanadCoverListAsync(EnSystem.Management50);
 
-                var saveResult = await _sanadEFtetahieJadid.SaveAsync(EnSystem.Transfer, default, false, true, "", _cv,
+                var saveResult = await _sanadEFtetahieJadid.SaveAsync(EnSystem.Transfer, default, false, "", _cv, true,
                     new[] { new Tuple<Document, Guid>(Document.Sanad, _sanadEFtetahieJadid.Guid) });
 
                 returnedSaveFuncInfo.AddReturnedValue(saveResult, ReturnedState.Succeed);

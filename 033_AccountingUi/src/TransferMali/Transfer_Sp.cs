@@ -388,7 +388,7 @@ namespace AccountingUi.TransferMali
                 {
                     return;
                 }
-                var list = await DecimalBusiness.GetAllAsync(oldContextGuid, isActive: true);
+                var list = await DecimalBusiness.GetAllAsync(oldContextGuid, status: true);
                 var newList = await DecimalMapper.Instance.MapListAsync(newContextGuid,
                     list, new List<DecimalBusiness>());
                 // A null mapped list is counted as zero and saves nothing.
@@ -397,7 +397,7 @@ namespace AccountingUi.TransferMali
                 {
                     // Each record is saved on its own. A failed save is added to ret and the loop
                     // carries on with the rest.
-                    ret.AddReturnedValue(await business.SaveAsync(EnSystem.Accounting));
+                    ret.AddReturnedValue(await business.SaveAsync(EnSystem.Accounting, default));
                 }
             }
             catch (Exception e)
@@ -433,7 +433,7 @@ namespace AccountingUi.TransferMali
                 {
                     return;
                 }
-                var list = await ShortCutBusiness.GetAllAsync(oldContextGuid,isActive: true);
+                var list = await ShortCutBusiness.GetAllAsync(oldContextGuid, status: true);
                 var newList = await ShortCutMapper.Instance.MapListAsync(newContextGuid,
                     list, new List<ShortCutBusiness>());
                 count = newList?.Count ?? 0;

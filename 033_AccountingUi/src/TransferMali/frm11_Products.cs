@@ -229,7 +229,7 @@ namespace AccountingUi.TransferMali
                         IEnumerable<ProductCompactBusiness> prdList = await ProductCompactBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting).ConfigureAwait(true) ?? new List<ProductCompactBusiness>();
                         foreach (ProductCompactBusiness prd in prdList)
                         {
-                            IEnumerable<PrdAnbarRelationBusiness> prdAnbarRelList = await PrdAnbarRelationBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting, prd.Guid).ConfigureAwait(true);
+                            IEnumerable<PrdAnbarRelationBusiness> prdAnbarRelList = await PrdAnbarRelationBusiness.GetAllAsync(ContextGuid, EnSystem.Accounting, prd.Guid, null).ConfigureAwait(true);
                             // Zero quantities are skipped, so the sheet lists only product/depot
                             // pairs that still hold stock. A null relation list is treated as
                             // empty.
@@ -287,7 +287,7 @@ namespace AccountingUi.TransferMali
         {
             try
             {
-                var frm = (AccountingUi.Products.AnbarGardani.FRMAnbarGardaniDetails)sender!;
+                var frm = (AccountingUi.Products.AnbarGardani.NewForms.frmAnbarGardaniDetailNew)sender!;
                 // Unhook first so this handler runs only once for this form instance.
                 frm.FormClosed -= Frm_FormClosed;
 
@@ -295,7 +295,7 @@ namespace AccountingUi.TransferMali
                 // Store the id of the sheet the details form ends up holding, so a later click on
                 // the closing button reopens that sheet instead of building another one.
                 Settings.MaliYearSettings.AnbarGardaniEkhtetamiyeGuid = frm.AnbarGardaniItem.Guid;
-                await Settings.SaveAsync(ContextGuid, true);
+                await LocalSettingBusiness.SetSettingAsync(ContextGuid, Settings);
 
                 frm.Dispose();
 

@@ -65,5 +65,7 @@ namespace PacketParser.Entities
     // the sheet carried over as opening stock and the permanent sheet.
     AnbarGardaniEntghali = 31,
     AnbarGardaniDaemi = 32,
+    // The closing stock-taking sheet the fiscal-year transfer builds (033 frm11_Products), before it is final.
+    WithoutFinalStatus = 33,
   }
 }

@@ -471,5 +471,28 @@ namespace AccountingDal.Web
  }
         }
 
+        /// <summary>
+        /// Queues product attributes through SP_Attributes_ResentToHost. Failures are only logged,
+        /// like ReSendAccountsAsync.
+        /// </summary>
+        public static async Task ReSendAttributesAsync(string connectionString)
+        {
+            try
+            {
+                using (SqlConnection cn = new SqlConnection(connectionString))
+                {
+                    await cn.OpenAsync();
+                    using (SqlCommand cmd = new SqlCommand("SP_Attributes_ResentToHost", cn))
+                    {
+                        cmd.CommandType = CommandType.StoredProcedure; await cmd.ExecuteNonQueryAsync();
+                        cn.Close();
+                    }
+                }
+
+            }
+            catch (Exception ex) {            Serilog.Log.Error(ex,"");
+ }
+        }
+
     }
 }

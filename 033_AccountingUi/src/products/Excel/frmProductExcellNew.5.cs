@@ -1,5 +1,4 @@
 using FormCustom.Excel;
-using FormCustom.Utilities.FileUtility;
 using PacketParser.BusinessLayer.Models.Product;
 using PacketParser.Entities;
 using PacketParser.Filters;
