@@ -393,6 +393,18 @@ namespace EntityCache.Business
                             }.SaveAsync(true, token, 10, tranName));
                         }
 
+                        foreach (var meta in _pageMetaData)
+                        {
+                            retSaveFunc.AddReturnedValue(await new MetaDataBusiness(this.ContextGuid)
+                            {
+                                EntityGuid = this.Guid,
+                                DataType = EnDataType.String,
+                                EntityType = EntityPart.AnbarCommodity,
+                                Key = meta.Key.ToString(),
+                                Value = meta.Value
+                            }.SaveAsync(true, token, 10, tranName));
+                        }
+
                         if (this.AddedFiles?.Any() == true || this.RemovedFiles?.Any() == true)
                         {
                             retSaveFunc.AddReturnedValue(await BaseFileAttachmentBusiness.SaveAsync(this.ContextGuid, this.AddedFiles, this.RemovedFiles, token));

@@ -370,6 +370,15 @@ namespace EntityCache.Business
             return list?.FirstOrDefault()?.Value ?? "";
         }
 
+        /// <summary>Metadata the product window's pages set (SEO, other units); written with the product's next save under the key's name.</summary>
+        private readonly Dictionary<ProductMetaKey, string> _pageMetaData = new Dictionary<ProductMetaKey, string>();
+
+        public void AddMetaData(ProductMetaKey key, string value) => _pageMetaData[key] = value ?? "";
+
+        /// <summary>The value a page set for key, else the one stored in the product's metadata.</summary>
+        public async Task<string> GetMetaDataAsync(ProductMetaKey key, CancellationToken token = default, string tranName = "")
+            => _pageMetaData.TryGetValue(key, out var value) ? value : await GetMetaValueAsync(key.ToString(), token, tranName);
+
         /// <summary>شناسه مالیاتی کالا که در متادیتای کالا نگه داشته می شود</summary>
         public async Task<string> GetTaxCodeAsync(CancellationToken token = default, string tranName = "")
         {

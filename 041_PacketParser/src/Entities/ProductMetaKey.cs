@@ -25,6 +25,8 @@ namespace PacketParser.Entities
         ScoreList = 104,
         TurkishTaxIdShenase = 105,
         WordpressIdDirectQuery = 106,
+        // The product's other units with their count of the main unit (033 frm04_ProductMultiUnit), as JSON.
+        MultiUnitList = 107,
 
     }
 }

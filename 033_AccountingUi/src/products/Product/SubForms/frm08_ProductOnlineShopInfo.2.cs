@@ -65,7 +65,7 @@ namespace AccountingUi.Products.Product.SubForms
                     this.FileInfoDictionary.Add(Product.Guid, ret);
 
                     // add product image
-                    var lstImages = await FileInfoBusiness.GetAsync(this.ContextGuid, this.Product.Guid, FileManagement_Parts.ProductImage, token);
+                    var lstImages = await FileInfoBusiness.GetAsync(this.ContextGuid, this.Product.Guid, FileManagement_Parts.ProductPic, token);
                     // SingleOrDefault throws if more than one active main image comes back. With
                     // none, no main image is added.
                     var image = lstImages?.Where(p => p.Status)
@@ -73,7 +73,7 @@ namespace AccountingUi.Products.Product.SubForms
                     if (image != null)
                         ret.Add(image);
 
-                    var lstGallery = await FileInfoBusiness.GetAsync(this.ContextGuid, this.Product.Guid, FileManagement_Parts.ProductGallery, token);
+                    var lstGallery = await FileInfoBusiness.GetAsync(this.ContextGuid, this.Product.Guid, FileManagement_Parts.OtherPrdPics, token);
                     var galleryList = lstGallery?.Where(p => p.Status);
 
                     if (galleryList != null && galleryList.Any())
@@ -129,7 +129,7 @@ namespace AccountingUi.Products.Product.SubForms
                 };
                 // The three SEO fields are stored together as one JSON metadata value under
                 // ProductSeo.
-                this.Product.AddMetaData(ProductMetaKey.ProductSeo,productSeoModel.ToStringJson());
+                this.Product.AddMetaData(ProductMetaKey.SeoModel,productSeoModel.ToStringJson());
             }
             catch (Exception ex)
             {
