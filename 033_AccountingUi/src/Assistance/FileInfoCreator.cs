@@ -95,6 +95,10 @@ public static partial class FileInfoCreator
         return null;
     }
 
+    /// <summary>The product window's form of the call above, for a product being edited.</summary>
+    public static Task<Image> LoadProductDefaultPictureAsync(ProductBusiness product, string contextGuid, CancellationToken token = default)
+        => LoadProductDefaultPictureAsync(new ProductCompactBusiness(contextGuid) { Guid = product?.Guid ?? Guid.Empty }, token);
+
     /// <summary>
     /// The record's picture: its content, unpacked as its CompressMode says, or else the file at
     /// its local path. Null when there is neither or the bytes are no picture.

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
+using EntityCache.Interfaces;
 using FormCustom;
 using Serilog;
 using Utilities = PacketParser.Utilities;
@@ -12,14 +13,14 @@ using Utilities = PacketParser.Utilities;
 namespace AccountingUi.FileInfoo;
 
 /// <summary>
-/// The files attached to a treasury line (cash, transfer, cheque): the saved ones and those added
+/// The files attached to a treasury line (cash, transfer, cheque) or a product: the saved ones and those added
 /// in this session, less those removed. New files and edits go through frmFileInfoManage; the
 /// line keeps the additions and removals until its document is saved. Written from its callers
 /// (frmCheque, frmHavale) and BaseKhazaneDetail's file members.
 /// </summary>
 public class frmFileInfo : AccountingBaseForm
 {
-    private readonly BaseKhazaneDetail _detail;
+    private readonly IFileAttachment _detail;
     private readonly List<FileInfoBusiness> _saved;
     private readonly DataGridView _grid = new()
     {
@@ -33,7 +34,14 @@ public class frmFileInfo : AccountingBaseForm
         return new frmFileInfo(contextGuid, detail, saved ?? new List<FileInfoBusiness>());
     }
 
-    private frmFileInfo(string contextGuid, BaseKhazaneDetail detail, List<FileInfoBusiness> saved) : base(contextGuid)
+    /// <summary>The files attached to a product (the public-info page's attach picture); the product keeps the changes until it is saved.</summary>
+    public static async Task<frmFileInfo> GetProductFactoryAsync(string contextGuid, ProductBusiness product)
+    {
+        var saved = await FileInfoBusiness.GetAsync(contextGuid, product.Guid, product.Part, justFromCache: false);
+        return new frmFileInfo(contextGuid, product, saved ?? new List<FileInfoBusiness>());
+    }
+
+    private frmFileInfo(string contextGuid, IFileAttachment detail, List<FileInfoBusiness> saved) : base(contextGuid)
     {
         _detail = detail;
         _saved = saved;

@@ -52,6 +52,8 @@ namespace AccountingUi.Products.Product.SubForms
 
         public Dictionary<Guid, List<PrdAnbarRelationBusiness>> AnbarRelationDictionary { get; private set; }
         public Dictionary<Guid, List<FileInfoBusiness>> FileInfoDictionary { get; private set; }
+        /// <summary>This product's files as the page holds them; FetchDataAsync hands them on in FileInfoDictionary.</summary>
+        private List<FileInfoBusiness> FileInfoList { get; } = new List<FileInfoBusiness>();
 
         public bool DuplicateNameVisible => ucprdName1?.Visible ?? false;
 
@@ -213,16 +215,16 @@ namespace AccountingUi.Products.Product.SubForms
                                     PIC.Image = image;
 
                                 // Variation
-                                Task.Run(() => ucAllVariations.InitAsync(ContextGuid, listAttribute, false, token));
+                                Task.Run(() => ucAllVariations.InitAsync(ContextGuid, listAttribute));
                                 // All three sections are hidden first, and then only the one that
                                 // fits the product kind is shown.
                                 ucAllVariations.Visible = grpVariations.Visible = ucProductPrice1.Visible = false;
                                 pnlInfo.Width = grpPublicInfo.Width - 15;
-                                if (Product.Kind == EnProductKind.Goods)
+                                if (Product.Kind == EnProductKind.Variation)
                                 {
                                     ucAllVariations.Visible = grpVariations.Visible = true;
 
-                                    Task.Run(() => ucAllVariations.InitAsync(ContextGuid, listAttribute, false, token));
+                                    Task.Run(() => ucAllVariations.InitAsync(ContextGuid, listAttribute));
                                     // With the designer sizes, CMBVahed.Bottom is 102 + 28 = 130,
                                     // so pnlInfo.Top is 137 and grpPublicInfo.Height is 137 + 125
                                     // + 3 = 265.
@@ -251,7 +253,7 @@ namespace AccountingUi.Products.Product.SubForms
                                     CMBVahed.Enabled = BTNVahed.Enabled = false;
                                 }
 
-                                if (Product.Type == EnProductType.Services)
+                                if (Product.Type == EnProductType.Service)
                                 {
                                     Label2.Text = Utilities.GetTranslate("کد خدمت");
                                     Label1.Text = Utilities.GetTranslate("نام  خدمت");
@@ -281,13 +283,13 @@ namespace AccountingUi.Products.Product.SubForms
             {
                 // Text that does not parse gives Code 0, while IdProduct still keeps the text as
                 // typed.
-                Product.Code = Utilities.ParseToLong(Text.FixString(TXTCode.Text), 0);
-                Product.IdProduct = Text.FixString(TXTCode.Text);
-                Product.Name = Text.FixString(TXTName.Text);
-                Product.Description = Text.FixString(TXTDescription.Text);
+                Product.Code = Utilities.ParseToLong(PacketParser.Text.FixString(TXTCode.Text), 0);
+                Product.IdProduct = PacketParser.Text.FixString(TXTCode.Text);
+                Product.Name = PacketParser.Text.FixString(TXTName.Text);
+                Product.Description = PacketParser.Text.FixString(TXTDescription.Text);
                 Product.CreateDate = TXTDateCreate.MiladiDate;
                 // Variation
-                if (Product.Kind == EnProductKind.Goods)
+                if (Product.Kind == EnProductKind.Variation)
                 {
                     Product.SetAttributeGuidList(ucAllVariations.SelectedGuidList);
                 }
@@ -387,15 +389,8 @@ namespace AccountingUi.Products.Product.SubForms
                 {
                     Guid = Guid.NewGuid()
                 };
-                var res = await FileInfoCreator.CreateFileInfo(
-                    ContextGuid: ContextGuid,
-                    FI: newFile,
-                    FilePath: filePath,
-                    ENCompressMode: ENCompressedMode.None,
-                    ParentGuid: Product.Guid,
-                    Part: FileManagement_Parts.Product,
-                    WriteLog: true
-                );
+                var res = await FileInfoCreator.CreateFileInfo(ContextGuid, newFile, filePath,
+                    ENCompressedMode.None, Product.Guid, FileManagement_Parts.Product);
                 ret.AddReturnedValue(res, ReturnedState.Err);
                 // On an error the finally block shows the message and empties PIC.
                 if (ret.HasError) return;
@@ -457,11 +452,11 @@ namespace AccountingUi.Products.Product.SubForms
 
                 if (e.KeyCode == Keys.Insert)
                 {
-                    var frmPrdVahed = new FRMProductsVahed(ContextGuid, new PrdVahedBusiness(ContextGuid));
+                    var frmPrdVahed = new FRMProductsVahedMain(ContextGuid, true);
                     this.CheckVisibility();
                     if (frmPrdVahed.ShowDialog(this) != DialogResult.OK) return;
 
-                    Product.GuidVahed = frmPrdVahed.Guid;
+                    Product.GuidVahed = frmPrdVahed.SelectedGuid;
                     // Cancels any unit reload still running, so the list re-read after the dialog
                     // is the one that ends up bound.
                     _loadUnitToken?.Cancel();
@@ -475,11 +470,11 @@ namespace AccountingUi.Products.Product.SubForms
                 {
                     var prdVahed = await PrdVahedBusiness.GetAsync(ContextGuid, (Guid)CMBVahed.SelectedValue);
                     if (prdVahed == null) return;
-                    var frmPrdVahed = new FRMProductsVahed(ContextGuid, prdVahed);
+                    var frmPrdVahed = new FRMProductsVahedMain(ContextGuid, true);
                     this.CheckVisibility();
                     if (frmPrdVahed.ShowDialog(this) != DialogResult.OK) return;
 
-                    Product.GuidVahed = frmPrdVahed.Guid;
+                    Product.GuidVahed = frmPrdVahed.SelectedGuid;
                     _loadUnitToken?.Cancel();
                     _loadUnitToken = new CancellationTokenSource(60000);
                     var token = _loadUnitToken.Token;
@@ -638,8 +633,8 @@ namespace AccountingUi.Products.Product.SubForms
                         _displayRelatedProductNameToken?.Cancel();
                         _displayRelatedProductNameToken = new CancellationTokenSource(60000);
                         var tkn = _displayRelatedProductNameToken.Token;
-                        var searchString = Text.FixString(TXTName.Text);
-                        Task.Run(() => ucprdName1.RefreshNameAsync(searchString, Product.Guid, tkn));
+                        var searchString = PacketParser.Text.FixString(TXTName.Text);
+                        Task.Run(() => ucprdName1.ShowSimilarAsync(searchString));
                     }
                 }
             }
@@ -704,11 +699,11 @@ namespace AccountingUi.Products.Product.SubForms
                 _displayRelatedProductNameToken?.Cancel();
                 _displayRelatedProductNameToken = new CancellationTokenSource(60000);
                 var tkn = _displayRelatedProductNameToken.Token;
-                var searchString = Text.FixString(TXTName.Text);
+                var searchString = PacketParser.Text.FixString(TXTName.Text);
 
                 if (TXTName.Focused && TXTName.Text.Trim() != "")
                 {
-                    Task.Run(() => ucprdName1.RefreshNameAsync(searchString, Product.Guid, tkn));
+                    Task.Run(() => ucprdName1.ShowSimilarAsync(searchString));
                     ucprdName1.BringToFront();
                 }
             }
@@ -763,7 +758,7 @@ namespace AccountingUi.Products.Product.SubForms
                 if (TXTCode.Text != "")
                 {
                     // Try to Find From cach
-                    ent = await ProductCompactBusiness.GetAsync(ContextGuid, TXTCode.Text, system: system, hasCalculateOrderBuy: true);
+                    ent = await ProductCompactBusiness.GetAsync(ContextGuid, TXTCode.Text, system: system);
                 }
 
                 // Check From BarCode
@@ -785,7 +780,7 @@ namespace AccountingUi.Products.Product.SubForms
                     LBLCode.BringToFront();
 
                     var prdName = await ProductCompactBusiness.GetAsync(ContextGuid, ent1?.PrdGuid ?? Guid.Empty
-                        , system, orderBusiness2: null, calAccountOrderBalance: new(), hasCalculateOrderBuy: true);
+                        , system);
                     
                     LBLCode.Text = Utilities.GetTranslate("این بارکد متعلق به کالای ") + prdName?.Name +
                                    Utilities.GetTranslate(" می باشد ");
@@ -831,9 +826,9 @@ namespace AccountingUi.Products.Product.SubForms
             {
                 if ((Product.FirstGroupGuid ?? Guid.Empty) == Guid.Empty) return;
                 var setting = await LocalSettingBusiness.GetSettingAsync(ContextGuid);
-                // With the custom suggestion type the user picks the method from the menu. Every
+                // With no suggestion type set, the user picks the method from the menu. Every
                 // other type takes the default next code.
-                if (setting.Products.SuggestionType == EnSuggestionType.Custom)
+                if (setting.Products.SuggestionType == EnSuggestionType.No)
                 {
                     contextMenu.Show(Cursor.Position.X, Cursor.Position.Y);
                 }
@@ -842,7 +837,7 @@ namespace AccountingUi.Products.Product.SubForms
                     var code = await ProductBusiness.GetNextCodeAsync(ContextGuid,
                         Product.FirstGroupGuid!.Value);
                     TXTCode.Text = code.ToString();
-                    Product.IdProduct = Text.FixString(TXTCode.Text);
+                    Product.IdProduct = PacketParser.Text.FixString(TXTCode.Text);
                 }
             }
             catch (Exception ex)
@@ -879,9 +874,9 @@ namespace AccountingUi.Products.Product.SubForms
             {
                 if ((Product.FirstGroupGuid ?? Guid.Empty) == Guid.Empty) return;
                 var code = await ProductBusiness.GetNextCodeAsync(ContextGuid,
-                    Product.FirstGroupGuid!.Value, EnSuggestionType.First);
+                    Product.FirstGroupGuid!.Value, EnSuggestionType.FillGaps);
                 TXTCode.Text = code.ToString();
-                Product.IdProduct = Text.FixString(TXTCode.Text);
+                Product.IdProduct = PacketParser.Text.FixString(TXTCode.Text);
             }
             catch (Exception ex)
             {
@@ -896,9 +891,9 @@ namespace AccountingUi.Products.Product.SubForms
             {
                 if ((Product.FirstGroupGuid ?? Guid.Empty) == Guid.Empty) return;
                 var code = await ProductBusiness.GetNextCodeAsync(ContextGuid,
-                    Product.FirstGroupGuid!.Value, EnSuggestionType.Max);
+                    Product.FirstGroupGuid!.Value, EnSuggestionType.NextBiggest);
                 TXTCode.Text = code.ToString();
-                Product.IdProduct = Text.FixString(TXTCode.Text);
+                Product.IdProduct = PacketParser.Text.FixString(TXTCode.Text);
             }
             catch (Exception ex)
             {
@@ -979,11 +974,11 @@ namespace AccountingUi.Products.Product.SubForms
 
                 // Text.Negasht maps the typed character. When the result differs, the key is
                 // swallowed and the mapped text is sent instead.
-                var sn = Text.FixString(Text.Negasht(e.KeyChar));
+                var sn = PacketParser.Text.FixString(PacketParser.Text.Negasht(e.KeyChar));
                 if (string.IsNullOrEmpty(sn)) return;
                 //اگر نتیجه تبديل حرف‌های فارسی به انگلیسی ، همان حرف ابتدایی باشد
                 if (sn.Trim() == "" || sn.ToUpper() == e.KeyChar.ToString().ToUpper() ||
-                    sn.Trim() == Text.FixString(e.KeyChar.ToString()).Trim()) return;
+                    sn.Trim() == PacketParser.Text.FixString(e.KeyChar.ToString()).Trim()) return;
                 e.Handled = true;
 
                 // The sent keys come back through this handler. The checks above must return for
