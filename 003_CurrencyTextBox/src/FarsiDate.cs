@@ -46,6 +46,8 @@ namespace FormCustom.CurrencyTextBox
             StandardStyle_FarsiCalendar = 18,
             // The quick person entry's birth date (033 frmCustomerQuick); like Model1 it shows no tooltip.
             ShenaseNameSal_Name_Rooz = 19
+            // The fiscal-year transfer's date boxes (033 Frm15CreateDatabase); like Model1 they show no tooltip.
+            N1401_12_12 = 19
         }
 
         /// <summary>
