@@ -22,6 +22,11 @@ namespace EntityCache.Business
             CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetAllRoznameSanadDetAsync(date1, date2, tranName, token);
 
+        /// <summary>The journal rows of the journal filter (frmRoznameFilter): dates, account codes, one moein or tafsil.</summary>
+        public static Task<List<SanadDetReportBusiness>> GetAllRoznameSanadDetAsync(string contextGuid, RoznameFilter filter,
+            CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetAllRoznameSanadDetAsync(filter, tranName, token);
+
         public static Task<List<MoeinTafsilReportModel>> GetMoein2TafsilsRptAsync(string contextGuid, DateTime date1, DateTime date2, Guid moeinGuid,
             CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.ISanad.GetMoein2TafsilsRptAsync(date1, date2, moeinGuid, tranName, token);

@@ -107,9 +107,9 @@ namespace AccountingUi.Evaluation
                             if (mnuDate.Checked)
                                 ucDate.SetDate(Filter.StartDate, Filter.EndDate);
                             if (mnuSanadNo.Checked)
-                                ucSanadNumber.SetNumbers(Filter.SanadNoFrom.Value, Filter.SanadNoTo.Value, Filter.SanadNoList);
+                                ucSanadNumber.SetNumbers(Filter.SanadNoFrom, Filter.SanadNoTo, Filter.SanadNoList);
                             if (mnuNumber.Checked)
-                                ucNumber.SetNumbers(Filter.Id2From.Value, Filter.Id2To.Value, Filter.NumberList);
+                                ucNumber.SetNumbers(Filter.Id2From, Filter.Id2To, Filter.NumberList);
                             if (mnuDescription.Checked)
                                 ucDescription.Description = Filter.Description;
                         }

@@ -9,6 +9,7 @@ using FormCustom;
 using FormCustom.Cache;
 using FormCustom.UC;
 using PacketParser.Entities;
+using EntityCache.Business.Global.Tasks.SarNakh;
 using PacketParser.Filters.Global;
 
 namespace AccountingUi.SarNakh

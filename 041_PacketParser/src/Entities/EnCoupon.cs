@@ -83,6 +83,12 @@ namespace PacketParser.Entities
         /// قابل استفاده
         /// </summary>
         [PersianName("قابل استفاده")]
-        NotUsed = 2
+        NotUsed = 2,
+
+        /// <summary>
+        /// همه (the coupon filter's usage box: no restriction)
+        /// </summary>
+        [PersianName("همه")]
+        All = 3
     }
 }

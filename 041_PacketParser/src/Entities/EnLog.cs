@@ -199,6 +199,46 @@ namespace PacketParser.Entities
         WarehouseAllocation = 1014,
         // The history of one received cheque (033 FRMCheck).
         Cheque = 1015,
+        // The sections of the log-section picker (033 UcCashierSection): the documents under the names they
+        // have above, the rest new.
+        [PersianName("سند پرداخت")]
+        Payment = Pardakht,
+        [PersianName("پیش فاکتور فروش")]
+        PreFactor = PishFactor,
+        [PersianName("فاکتور فروش")]
+        Factor = OrderSell,
+        [PersianName("فاکتور خرید")]
+        Buy = OrderBuy,
+        [PersianName("برگشت از فروش")]
+        FactorBackFromCustomer = OrderBackSell,
+        [PersianName("برگشت از خرید")]
+        FactorBackToKala = OrderBackBuy,
+        OtherLogKala = 1016,
+        factorBorrowFromCustomer = 1017,
+        FactorFromKalaOwner = 1018,
+        FactorBuyBack = 1019,
+        Cash = 1020,
+        Check = 1021,
+        CashDesk = 1022,
+        POS = 1023,
+        OnlinePay = 1024,
+        BankTransfer = 1025,
+        Indebtedness = 1026,
+        chequeCredit = 1027,
+        bardasht_read = 1028,
+        bardasht_write = 1029,
+        bardasht_article = 1030,
+        Refah_ReceiveBalance = 1031,
+        Refah_SendToBank = 1032,
+        Refah_SendToAneer = 1033,
+        Refah_SendToMadiriat = 1034,
+        Refah_SendToMaskan = 1035,
+        Refah_SendToSakht = 1036,
+        Refah_PaidBadkarInner = 1037,
+        Refah_PaidBadkarOuter = 1038,
+        Refah_PaidNazeran = 1039,
+        Refah_PaidSabtamlak = 1040,
+        Refah_RecActiveBadkar = 1041,
 
     }
 }

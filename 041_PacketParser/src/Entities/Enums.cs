@@ -868,6 +868,11 @@ namespace PacketParser.Entities
         ConsoleNDisp = 368,
         iNetBroker = 369,
         NetBroker = 370,
+        // The sources the log-section and source pickers offer (033 UcCashierSection, UcSourceNew).
+        refahCounter = 371,
+        Mali = 372,
+        Tolid = 373,
+        Shoping = 374,
     }
     public enum EnumConnectionType : short
     {

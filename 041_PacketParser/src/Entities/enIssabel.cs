@@ -12,7 +12,9 @@ namespace PacketParser.Entities
         MoreThan = 1,
         LessThan = 2,
         Between = 3,
-        List = 4
+        List = 4,
+        // The journal filter's debit and credit boxes start on it (frmRoznameFilter).
+        NotEqual = 5
     }
 
     /// <summary>

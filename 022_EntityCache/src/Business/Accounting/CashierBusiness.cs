@@ -167,6 +167,11 @@ namespace EntityCache.Business.Accounting
             return ret;
         }
 
+        // The journal filter's form of the save (frmRoznameFilter): the same save without a try count.
+        public Task<ReturnedSaveFuncInfo> SaveAsync(bool sendToServer, UserSettings settings, short autoFixValidationCount, EnSystem system,
+            Priority priority, bool awaitOnSemaphore, bool await4Send, string tranName, CancellationToken token)
+            => SaveAsync(sendToServer, settings, autoFixValidationCount, system, priority, awaitOnSemaphore, await4Send, 10, tranName, token);
+
         /// <summary>
         /// Validates and saves this cashier; settings, when given, replace the current ones. An
         /// empty tranName opens and settles its own transaction. cleanCache drops the cached

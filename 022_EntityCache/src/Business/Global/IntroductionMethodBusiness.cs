@@ -44,6 +44,9 @@ namespace EntityCache.Business.Global
         public static Task<IntroductionMethodBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
             => guid == Guid.Empty ? Task.FromResult((IntroductionMethodBusiness)null) : Repository(contextGuid).GetAsync(guid, token, tranName);
 
+        public static Task<IEnumerable<IntroductionMethodBusiness>> GetAllAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "")
+            => Repository(contextGuid).GetAllAsync(status, token, tranName);
+
         /// <summary>
         /// Saves the items, each in the context it carries, in one transaction per context; the
         /// system is the one the items come from (a sync or a reset from the server keeps their

@@ -553,6 +553,11 @@ using EntityCache.Repository;
                 throw new NotImplementedException();
             }
 
+            public Task<List<SanadDetReportBusiness>> GetAllRoznameSanadDetAsync(PacketParser.Filters.RoznameFilter filter, string tranName, CancellationToken token)
+            {
+                throw new NotImplementedException();
+            }
+
             public Task<List<SanadDetRoznameKolBusiness>> GetAllSanadDetRoznameKolAsync(EnDaftarRoznameReportType type, DateTime date1, DateTime date2, string tranName, CancellationToken token)
             {
                 throw new NotImplementedException();

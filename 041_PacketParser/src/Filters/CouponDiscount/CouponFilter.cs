@@ -22,6 +22,13 @@ namespace PacketParser.Filters.CouponDiscount
 
         public bool? IsExpired { get; set; }
 
+        // What the coupon filter window (frmCouponFilter) also gathers: usage, server state and the user.
+        public PacketParser.Entities.EnCouponUsageType UsingStatus { get; set; }
+
+        public PacketParser.Entities.ServerStatusForClient ServerStatus { get; set; } = PacketParser.Entities.ServerStatusForClient.None;
+
+        public Guid? CashierGuid { get; set; }
+
         /// <summary>
         /// The mode, generation and expiry filters apply only once a mode list is set.
         /// </summary>

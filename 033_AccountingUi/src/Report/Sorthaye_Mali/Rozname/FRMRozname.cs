@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using AccountingDal.Access.Interfaces;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
+using PacketParser.Filters;
 
 namespace AccountingUi.Report.Sorthaye_Mali.Rozname
 {
@@ -15,19 +16,23 @@ namespace AccountingUi.Report.Sorthaye_Mali.Rozname
     /// </summary>
     public class FRMRozname : ReportGridForm
     {
-        private readonly DateTime _date1;
-        private readonly DateTime _date2;
+        private readonly RoznameFilter _filter;
 
         public FRMRozname(string contextGuid, DateTime date1, DateTime date2, IMenuAccess access)
+            : this(contextGuid, new RoznameFilter { DateFrom = date1, DateTo = date2 }, access)
+        {
+        }
+
+        // The journal filter (frmRoznameFilter) hands its whole filter: dates, account codes, one moein or tafsil.
+        public FRMRozname(string contextGuid, RoznameFilter filter, IMenuAccess access)
             : base(contextGuid, access, "دفتر روزنامه", 1000, 560, "N0", withSum: true)
         {
-            _date1 = date1;
-            _date2 = date2;
+            _filter = filter;
         }
 
         protected override async Task LoadReportAsync()
         {
-            var list = await SanadBusiness.GetAllRoznameSanadDetAsync(ContextGuid, _date1, _date2) ?? new List<SanadDetReportBusiness>();
+            var list = await SanadBusiness.GetAllRoznameSanadDetAsync(ContextGuid, _filter) ?? new List<SanadDetReportBusiness>();
             if (IsDisposed)
                 return;
             var rows = list.OrderBy(q => q.DateM).ThenBy(q => q.SanadNo).Select(q => new Row

@@ -8,5 +8,12 @@ namespace AccountingUi.Report.UC.NewUserControls
             get => UcPane1.ShowExpandIcon;
             set => UcPane1.ShowExpandIcon = value;
         }
+
+        /// <summary>The pane's caption, which a filter may name for itself (the coupon and journal filters).</summary>
+        public string Title
+        {
+            get => UcPane1.Title1;
+            set => UcPane1.Title1 = value;
+        }
     }
 }

@@ -7,6 +7,7 @@ using Serilog;
 
 namespace AccountingUi.Report.UC.NewUserControls
 {
+    using ENStringSearchPosition = PacketParser.Entities.ENStringSearchPosition; // the filters set it as PacketParser's (same members)
     public partial class UcDescriptionNew : UserControl, IHasContext
     {
         /// <summary>

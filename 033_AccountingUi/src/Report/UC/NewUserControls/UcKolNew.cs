@@ -117,6 +117,10 @@ public partial class UcKolNew : UserControl, IHasContext
             TXTCode2.Text = value.ToString().Trim();
         }
     }
+    // The names the journal and trial-balance filters read the range under, as UcMoeinNew has them.
+    public long CodeFrom { get => Code_1; set => Code_1 = value; }
+    public long CodeTo { get => Code_2; set => Code_2 = value; }
+    public string SpecialCode { get => Code_Special; set => Code_Special = value; }
     public string Code_Special
     {
         get
@@ -284,6 +288,33 @@ public partial class UcKolNew : UserControl, IHasContext
 
 
     #endregion
+
+    /// <summary>
+    /// As UcMoeinNew.SetData: both codes at zero or below mean all accounts, equal codes one account, else a range.
+    /// </summary>
+    public void SetData(long codeFrom, long codeTo)
+    {
+        try
+        {
+            if (codeFrom <= 0 && codeTo <= 0)
+                Type = SearchType.All;
+            else if (codeFrom == codeTo)
+            {
+                Type = SearchType.SpecialCode;
+                Code_Special = codeFrom.ToString();
+            }
+            else
+            {
+                Type = SearchType.FromCode2Code;
+                Code_1 = codeFrom;
+                Code_2 = codeTo;
+            }
+        }
+        catch (Exception ex)
+        {
+            Log.Error(ex, "");
+        }
+    }
 
     public enum SearchType : short
     {

@@ -17,6 +17,14 @@ namespace AccountingUi.Report.UC.NewUserControls
 
         public event Action OnExpandChanged;
 
+        // The choices of Type, named as the filters name them (UcMoeinNew.SearchType), as UcKolNew has its own.
+        public enum SearchType : short
+        {
+            All,
+            FromCode2Code,
+            SpecialCode
+        }
+
         public string ContextGuid
         {
             get { return _contextGuid; }

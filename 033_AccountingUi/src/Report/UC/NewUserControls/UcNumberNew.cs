@@ -8,6 +8,7 @@ using System.Linq;
 
 namespace AccountingUi.Report.UC.NewUserControls
 {
+    using ENNumberSelectionType = PacketParser.Entities.ENNumberSelectionType; // the filters set it as PacketParser's (same members)
     public class UcNumberNew : System.Windows.Forms.UserControl, PacketParser.Entities.Interfaces.IHasContext
     {
         #region Controls
@@ -308,6 +309,9 @@ namespace AccountingUi.Report.UC.NewUserControls
         #endregion
 
         #region Functions
+        // The reservation filter gives bounds only.
+        public void SetNumbers(Int32 numberFrom, Int32 numberTo) => SetNumbers(numberFrom, numberTo, null);
+
         /// <summary>
         /// Branch order decides the mode. A non-empty list wins over the bounds, and equal bounds
         /// are tested before Between. int.MaxValue or a value ≤ 0 as numberTo is read as "no upper

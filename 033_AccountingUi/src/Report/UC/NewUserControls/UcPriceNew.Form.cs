@@ -7,6 +7,7 @@ using PacketParser.Entities;
 
 namespace AccountingUi.Report.UC.NewUserControls
 {
+    using ENNumberSelectionType = PacketParser.Entities.ENNumberSelectionType; // the filters set it as PacketParser's (same members)
     public partial class UcPriceNew : UserControl
     {
         public event Action OnExpandChanged;

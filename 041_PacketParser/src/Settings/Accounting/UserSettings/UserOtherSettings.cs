@@ -47,6 +47,12 @@ namespace PacketParser.Settings.Accounting.UserSettings
         [DefaultValue(true)]
         public bool PardakhtDisplayChequeSh { set; get; } = true;
         public bool PardakhtDisplayHesabGroup { set; get; }
+        // Which boxes the report filters show (coupon, evaluation, journal, trial balance, reservation).
+        public UserCouponSettings Coupon { set; get; } = new UserCouponSettings();
+        public UserEvaluationSettings Evaluation { set; get; } = new UserEvaluationSettings();
+        public UserRoznameSettings Rozname { set; get; } = new UserRoznameSettings();
+        public UserTarazHesabSettings Taraz { set; get; } = new UserTarazHesabSettings();
+        public UserReservationSettings Reservation { set; get; } = new UserReservationSettings();
         /// <summary>
         /// This attribute comes before the doc comment, so the summary is not attached to VamZarib
         /// as XML documentation.
