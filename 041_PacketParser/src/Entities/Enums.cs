@@ -870,6 +870,11 @@ namespace PacketParser.Entities
         NetBroker = 370,
         // The quick person entry (033 frmCustomerQuick) sends a new person with the server flag from this source.
         ADMIN_Bpm = 371,
+        // The sources the log-section and source pickers offer (033 UcCashierSection, UcSourceNew).
+        refahCounter = 371,
+        Mali = 372,
+        Tolid = 373,
+        Shoping = 374,
     }
     public enum EnumConnectionType : short
     {
