@@ -1,4 +1,5 @@
 using PacketParser;
+using PacketParser.AI;
 using PacketParser.BusinessLayer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
@@ -133,6 +134,30 @@ namespace EntityCache.Business
             var value = await GetAsync(context, "OccasionCalendarSms_" + Calendar.MiladiToCalture(date), false, token, tranName).ConfigureAwait(false);
             return string.IsNullOrWhiteSpace(value) ? new List<OccasionCalendarSmsRecord>() : Json.FromJson<List<OccasionCalendarSmsRecord>>(value) ?? new List<OccasionCalendarSmsRecord>();
         }
+
+        /// <summary>
+        /// The AI models last downloaded from the server (key "AIModels"); empty when none are stored.
+        /// </summary>
+        public static async Task<List<WebAIModel>> GetAIModelsAsync(string context, CancellationToken token = default, string tranName = "")
+        {
+            var value = await GetAsync(context, "AIModels", false, token, tranName).ConfigureAwait(false);
+            return string.IsNullOrWhiteSpace(value) ? new List<WebAIModel>() : Json.FromJson<List<WebAIModel>>(value) ?? new List<WebAIModel>();
+        }
+
+        public static Task<ReturnedSaveFuncInfo> SetAIModelsAsync(string context, List<WebAIModel> models, CancellationToken token = default, string tranName = "")
+            => SaveAsync(context, "AIModels", Json.ToStringJson(models), false, 10, token, tranName);
+
+        /// <summary>
+        /// The AI containers last downloaded from the server (key "AIContainers"); empty when none are stored.
+        /// </summary>
+        public static async Task<List<WebAIContainers>> GetAIContainersAsync(string context, CancellationToken token = default, string tranName = "")
+        {
+            var value = await GetAsync(context, "AIContainers", false, token, tranName).ConfigureAwait(false);
+            return string.IsNullOrWhiteSpace(value) ? new List<WebAIContainers>() : Json.FromJson<List<WebAIContainers>>(value) ?? new List<WebAIContainers>();
+        }
+
+        public static Task<ReturnedSaveFuncInfo> SetAIContainersAsync(string context, List<WebAIContainers> containers, CancellationToken token = default, string tranName = "")
+            => SaveAsync(context, "AIContainers", Json.ToStringJson(containers), false, 10, token, tranName);
 
         public static async Task<TaxUnits> GetTaxUnitsAsync(string context, CancellationToken token = default, string tranName = "")
         {

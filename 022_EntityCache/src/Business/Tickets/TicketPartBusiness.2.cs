@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 using EntityCache.Business.Core;
 using EntityCache.Mapping.BusinessMappers.Crm.Ticket;
 using PacketParser.Entities.Interfaces;
+using PacketParser.Filters.Global;
 
 namespace EntityCache.Business.Tickets
 {
@@ -497,6 +498,12 @@ namespace EntityCache.Business.Tickets
                 throw;
             }
         }
+
+        /// <summary>
+        /// The parts the filter names, read as GetAllAsync(contextGuid, loadFullName, status) reads them.
+        /// </summary>
+        public static Task<IEnumerable<TicketPartBusiness>> GetAllAsync(string contextGuid, TicketPartFilter filter, CancellationToken token = default, string tranName = "")
+            => GetAllAsync(contextGuid, filter?.IsLoadFullName == true, filter?.Status, token, tranName);
 
         private Task<short> GetNextOrdinalAsync(CancellationToken token, string tranName)
         {

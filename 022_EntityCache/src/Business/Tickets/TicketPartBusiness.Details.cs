@@ -28,5 +28,8 @@ namespace EntityCache.Business.Tickets
         }
 
         public TicketPartMetaData MetaData { get; set; }
+
+        /// <summary>Ticked in a list of parts (the access page of another part); not stored.</summary>
+        public bool IsChecked { get; set; }
     }
 }
