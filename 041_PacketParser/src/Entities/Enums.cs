@@ -868,6 +868,8 @@ namespace PacketParser.Entities
         ConsoleNDisp = 368,
         iNetBroker = 369,
         NetBroker = 370,
+        // The scale program's resource management (its query tool in the special-features menu).
+        ResourceManagement = 371,
     }
     public enum EnumConnectionType : short
     {
