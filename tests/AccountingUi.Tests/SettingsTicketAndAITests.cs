@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using AccountingUi.Advanced;
+using AccountingUi.Setting.Setting.Forms;
+using AccountingUi.SiteManagement.Ticket.TicketPart.SubForms;
+using EntityCache.Business;
+using EntityCache.Business.Tickets;
+using PacketParser;
+using PacketParser.AI;
+using PacketParser.Entities.MetaData.Ticket;
+using PacketParser.Settings.Accounting;
+using PacketParser.Settings.Accounting.UserSettings;
+using Xunit;
+using static AccountingUi.Tests.WindowWaits;
+
+namespace AccountingUi.Tests
+{
+    /// <summary>The automatic voucher settings page, the ticket part's access page and the AI model list.</summary>
+    public class SettingsTicketAndAITests
+    {
+        [Fact]
+        public void The_automatic_voucher_page_writes_an_account_left_unchosen_as_empty_over_the_stored_one()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            var setting = new AccGlobalSettings();
+            setting.CodeSetting.SellCoding.Credit_MoeinGuid_Product = Guid.NewGuid();
+            using var page = new frm17_AutoSanadSetting(cache.ContextGuid, setting, new UserSettings());
+            page.Show();
+            Run(page.FetchDataAsync(CancellationToken.None));
+
+            Assert.Equal(Guid.Empty, setting.CodeSetting.SellCoding.Credit_MoeinGuid_Product);
+        }
+
+        [Fact]
+        public void The_ticket_part_access_page_clears_the_parts_settings_when_no_part_is_ticked()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            var part = new TicketPartBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), MetaData = new TicketPartMetaData { ValidPartGuidList = new List<Guid> { Guid.NewGuid() } } };
+            using var page = new frm03_TicketPartAccess(cache.ContextGuid, part);
+            Run(page.FetchDataAsync(CancellationToken.None));
+
+            Assert.Null(part.MetaData);
+        }
+
+        [Fact]
+        public void The_AI_model_list_names_each_provider_once_and_none_for_an_empty_list()
+        {
+            var models = new List<WebAIModel> { new() { Provider = "A" }, new() { Provider = "A" }, new() { Provider = "B" } };
+
+            Assert.Equal(new[] { "A", "B" }, clsAIModels.GetAllProviders(models, CancellationToken.None).Select(q => q.Provider));
+            Assert.Null(clsAIModels.GetAllProviders(new List<WebAIModel>(), CancellationToken.None));
+        }
+
+        [Fact]
+        public void The_AI_models_downloaded_from_the_server_are_kept_in_the_local_settings()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            var asked = "";
+            var serve = Task.Run(() =>
+            {
+                var ctx = listener.GetContext();
+                asked = ctx.Request.Url.AbsolutePath;
+                var answer = Encoding.UTF8.GetBytes("[{\"Name\":\"m1\",\"Provider\":\"P\"}]");
+                ctx.Response.OutputStream.Write(answer, 0, answer.Length);
+                ctx.Response.Close();
+            });
+            var apiUrl = HttpHelpers.ApiUrl;
+            try
+            {
+                HttpHelpers.ApiUrl = $"http://127.0.0.1:{port}/";
+                var res = Run(clsAIModels.GetAllFromServerAsync(cache.ContextGuid));
+
+                Assert.False(res.HasError);
+                Assert.Equal("/AIModel/GetAll", asked);
+                Assert.Equal("P", Assert.Single(Run(LocalSettingBusiness.GetAIModelsAsync(cache.ContextGuid))).Provider);
+            }
+            finally
+            {
+                HttpHelpers.ApiUrl = apiUrl;
+                listener.Stop();
+            }
+        }
+    }
+}
