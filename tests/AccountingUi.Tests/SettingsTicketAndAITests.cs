@@ -13,6 +13,7 @@ using EntityCache.Business;
 using EntityCache.Business.Tickets;
 using PacketParser;
 using PacketParser.AI;
+using PacketParser.Entities;
 using PacketParser.Entities.MetaData.Ticket;
 using PacketParser.Settings.Accounting;
 using PacketParser.Settings.Accounting.UserSettings;
@@ -35,6 +36,28 @@ namespace AccountingUi.Tests
             Run(page.FetchDataAsync(CancellationToken.None));
 
             Assert.Equal(Guid.Empty, setting.CodeSetting.SellCoding.Credit_MoeinGuid_Product);
+        }
+
+        [Fact]
+        public void The_customers_page_saves_back_the_rules_and_captions_it_showed()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            var setting = new AccGlobalSettings();
+            setting.Customers.Customer_WithoutNumber = ReturnedState.Warning;
+            setting.Customers.Customer_WithoutZip = ReturnedState.Error;
+            setting.Customers.SuggestionType = EnSuggestionType.NextBiggest;
+            setting.Customers.HomeTell = "تلفن خانه";
+            using var page = new frm18_CustomersSetting(cache.ContextGuid, setting, new UserSettings());
+            page.Show();
+            Run(page.LoadDataAsync(CancellationToken.None));
+            setting.Customers.SuggestionType = EnSuggestionType.No;
+            Run(page.FetchDataAsync(CancellationToken.None));
+
+            Assert.Equal(ReturnedState.Warning, setting.Customers.Customer_WithoutNumber);
+            Assert.Equal(ReturnedState.Error, setting.Customers.Customer_WithoutZip);
+            Assert.Equal(ReturnedState.Successful, setting.Customers.Customer_WithoutName);
+            Assert.Equal(EnSuggestionType.NextBiggest, setting.Customers.SuggestionType);
+            Assert.Equal("تلفن خانه", setting.Customers.HomeTell);
         }
 
         [Fact]

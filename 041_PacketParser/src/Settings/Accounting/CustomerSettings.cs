@@ -129,6 +129,24 @@ namespace PacketParser.Settings.Accounting
         public System.Guid DefaultTitleGuid { get; set; }
         public System.Guid DefaultGroupGuid { get; set; }
         /// <summary>
+        /// Whether a person looked up by a name not found is offered as a family name (the customers settings page).
+        /// </summary>
+        [DefaultValue(false)]
+        public bool SuggestFamilyWhenNotFound { get; set; }
+        /// <summary>
+        /// How a person saved without each item is answered (the customers settings page): Error refuses,
+        /// Warning warns, Successful lets it pass.
+        /// </summary>
+        public ReturnedState Customer_WithoutNumber { get; set; } = ReturnedState.Successful;
+        public ReturnedState Customer_WithoutName { get; set; } = ReturnedState.Successful;
+        public ReturnedState Customer_WithoutAddress { get; set; } = ReturnedState.Successful;
+        public ReturnedState Customer_WithoutMethodOfIntroduction { get; set; } = ReturnedState.Successful;
+        public ReturnedState Customer_WithoutEmail { get; set; } = ReturnedState.Successful;
+        public ReturnedState Customer_WithoutUserName { get; set; } = ReturnedState.Successful;
+        public ReturnedState Customer_WithoutArea { get; set; } = ReturnedState.Successful;
+        public ReturnedState Customer_WithoutNationalCode { get; set; } = ReturnedState.Successful;
+        public ReturnedState Customer_WithoutZip { get; set; } = ReturnedState.Successful;
+        /// <summary>
         /// The DefaultValue text differs from the initializer, so a new instance holds the
         /// initializer's caption.
         /// </summary>

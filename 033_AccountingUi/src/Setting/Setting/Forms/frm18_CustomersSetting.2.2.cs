@@ -21,7 +21,7 @@ namespace AccountingUi.Setting.Setting.Forms
     {
         /// <summary>
         /// Fills the controls from LocalSetting and CashierSetting only; no data is fetched here,
-        /// so nothing is awaited. The linked customer grid is filled later by FetchDataAsync.
+        /// so nothing is awaited. The linked customer grid is filled by LoadCustomerMotefareqeAsync.
         /// </summary>
         public override async Task LoadDataAsync(CancellationToken token)
         {
@@ -33,8 +33,8 @@ namespace AccountingUi.Setting.Setting.Forms
 
             try
             {
-                ucDefGroup.Init(ContextGuid, EnEntity.CusGroup, LocalSetting.Customers.DefaultGroupGuid, true);
-                ucDefTitle.Init(ContextGuid, EnEntity.CusTitle, LocalSetting.Customers.DefaultTitleGuid, true);
+                ucDefGroup.Init(ContextGuid, EnEntity.CustomerGroup, LocalSetting.Customers.DefaultGroupGuid, true);
+                ucDefTitle.Init(ContextGuid, EnEntity.CustomerTitle, LocalSetting.Customers.DefaultTitleGuid, true);
                 chbCustomersFullScreen.Checked = LocalSetting.Customers.IsFullScreen;
                 // DisplayWidth and DisplayHeight fall back to 0 when the settings are absent, so
                 // the numeric boxes must accept 0.
@@ -53,13 +53,13 @@ namespace AccountingUi.Setting.Setting.Forms
                 chbSearchByZip.Checked = CashierSetting.CustomerS.SrchByZip;
                 chbCustomerSuggestFamilyWhenNotFound.Checked = LocalSetting.Customers.SuggestFamilyWhenNotFound;
                 chbCustomerTax.Checked = LocalSetting?.Sells?.CustomerTaxEnable ?? false;
-                // Only AllGap and Max tick a box; any other SuggestionType leaves both boxes as
+                // Only FillGaps and NextBiggest tick a box; any other SuggestionType leaves both boxes as
                 // the designer set them.
-                if (LocalSetting.Customers.SuggestionType == EnSuggestionType.AllGap)
+                if (LocalSetting.Customers.SuggestionType == EnSuggestionType.FillGaps)
                 {
                     chbSuggestGapCode.Checked = true;
                 }
-                else if (LocalSetting.Customers.SuggestionType == EnSuggestionType.Max)
+                else if (LocalSetting.Customers.SuggestionType == EnSuggestionType.NextBiggest)
                 {
                     chbSuggestMaxCode.Checked = true;
                 }
@@ -215,6 +215,7 @@ namespace AccountingUi.Setting.Setting.Forms
                 exception.StartLog(nameof(LoadDataAsync));
             }
         }
+#if OTHER_VERSION // frm18_CustomersSetting.3.cs's FetchDataAsync, which writes the page back into the settings, is kept
         /// <summary>
         /// Loads the linked customers first, then the web settings, one after the other, so both
         /// see the same token.
@@ -224,6 +225,7 @@ namespace AccountingUi.Setting.Setting.Forms
             await LoadCustomerMotefareqeAsync(token);
             await IntializeWebSetting(token);
         }
+#endif
         /// <summary>
         /// Reads the comma separated guid list from the settings, looks up each customer and binds
         /// the ones found to the grid on the UI thread.
@@ -313,7 +315,7 @@ namespace AccountingUi.Setting.Setting.Forms
 
                         try
                         {
-                            DGCustomerMotafareghe.Initialize(ApllicationSettings.APPSettings.Font, true);
+                            DGCustomerMotafareghe.Initialize(AccountingDal.Settings.ApllicationSettings.APPSettings.Font, true);
                             // Passing the token lets the conversion to a sortable list stop early,
                             // which is why a cancel is caught here as well.
                             CustomerBindingSource.DataSource = customerList?.ToSortableBindingList(token);

@@ -195,6 +195,7 @@ namespace AccountingUi.Setting.Setting.Forms
             }
         }
 
+#if OTHER_VERSION // frm18_CustomersSetting.2.2.cs's LoadDataAsync, which fills every control, is kept
         public override async Task LoadDataAsync(CancellationToken token)
         {
             try
@@ -250,6 +251,7 @@ namespace AccountingUi.Setting.Setting.Forms
             }
         }
 
+#endif
         #endregion
 
         #region Methhods
@@ -277,9 +279,9 @@ namespace AccountingUi.Setting.Setting.Forms
                 // When neither suggestion option is checked, the previously stored SuggestionType
                 // is kept.
                 if (chbSuggestGapCode.Checked)
-                    LocalSetting.Customers.SuggestionType = EnSuggestionType.CodeGap;
+                    LocalSetting.Customers.SuggestionType = EnSuggestionType.FillGaps;
                 else if (chbSuggestMaxCode.Checked)
-                    LocalSetting.Customers.SuggestionType = EnSuggestionType.CodeMax;
+                    LocalSetting.Customers.SuggestionType = EnSuggestionType.NextBiggest;
 
                 // The cashier list is emptied here and is not refilled in this method. Only the
                 // stored Guid string is rebuilt.
@@ -332,8 +334,8 @@ namespace AccountingUi.Setting.Setting.Forms
                 LocalSetting.Customers.DisplayPic = chbShowPic.Checked;
                 LocalSetting.Customers.SuggestNextCode = chbNextCode.Checked;
 
-                LocalSetting.Customers.DefaultGroupGuid = this.ucDefGroup.Guid;
-                LocalSetting.Customers.DefaultTitleGuid = this.ucDefTitle.Guid;
+                LocalSetting.Customers.DefaultGroupGuid = this.ucDefGroup.Guid ?? Guid.Empty;
+                LocalSetting.Customers.DefaultTitleGuid = this.ucDefTitle.Guid ?? Guid.Empty;
 
                 // Each check group follows the same rule: Error wins, then Warning, and anything
                 // else becomes Successful. That covers both the None option and a group with
@@ -457,6 +459,7 @@ namespace AccountingUi.Setting.Setting.Forms
         }
         #endregion
         #region متد همزمان بارگذاری لیست متفرقه ها
+#if OTHER_VERSION // frm18_CustomersSetting.2.2.cs's LoadCustomerMotefareqeAsync, over the built CusCompactBusiness, is kept
         private async Task LoadCustomerMotefareqeAsync(CancellationToken token)
         {
             try
@@ -513,6 +516,7 @@ namespace AccountingUi.Setting.Setting.Forms
 
 
         }
+#endif
         #endregion
         public frm18_CustomersSetting(string contextGuid, AccGlobalSettings setting, UserSettings cashierSetting) : base(contextGuid, setting, cashierSetting)
         {
@@ -536,7 +540,7 @@ namespace AccountingUi.Setting.Setting.Forms
                 var setting = await EntityCache.Business.LocalSettingBusiness.GetSettingAsync(
                     base.ContextGuid,
                     CancellationToken.None);
-                var frm = new Customers.Customers.FrmCustomerMainNew(base.ContextGuid ,setting, null, true);
+                var frm = new Customers.Customers.FrmCustomerMainNew(base.ContextGuid, null, true);
                 this.CheckVisibility();
                 // Any result other than OK leaves the list unchanged.
                 if (frm.ShowDialog(this) != DialogResult.OK) return;
