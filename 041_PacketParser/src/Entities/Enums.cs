@@ -875,6 +875,8 @@ namespace PacketParser.Entities
         Mali = 372,
         Tolid = 373,
         Shoping = 374,
+        // The scale program's resource management (its query tool in the special-features menu).
+        ResourceManagement = 371,
     }
     public enum EnumConnectionType : short
     {
