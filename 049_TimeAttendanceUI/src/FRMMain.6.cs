@@ -592,9 +592,18 @@ namespace TimeAttendanceUI
         }
 
        
-        private void BtnCheckOut_Click(object sender, EventArgs e)
+        private async void BtnCheckOut_Click(object sender, EventArgs e)
         {
-
+            try
+            {
+                var frm = new Forms.Checkout.FrmCheckoutMain(ContextGuid, _font);
+                await frm.ShowAsync(this);
+                frm.Dispose();
+            }
+            catch (Exception ex)
+            {
+                WebErrorLog.ErrorLogInstance.StartLog(ex, "");
+            }
         }
 
         private async void BtnEndedGharardad_Click(object sender, EventArgs e)

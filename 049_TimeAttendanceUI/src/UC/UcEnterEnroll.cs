@@ -67,7 +67,7 @@ namespace TimeAttendanceUI.UC
 
                 // A null device also lands here, so the buttons are disabled unless the model is
                 // exactly Hw_9.
-                if (_deviceInfo?.Model != DeviceType.Hw_9)
+                if (_deviceInfo?.Model != PacketParser.Entities.Attendance.DeviceModelEnumType.Hw_9)
                 {
                     panel1.Enabled = false;
                     LblStatuse.Visible = true;
@@ -100,7 +100,7 @@ namespace TimeAttendanceUI.UC
                 if (btn?.Tag is int fingerNumber)
                 {
 
-                    Scan(EnrollScanType.Fingerprint, btn, fingerNumber);
+                    Scan(EnrollScanType.Finger, btn, fingerNumber);
 
                 }
             }
@@ -223,7 +223,7 @@ namespace TimeAttendanceUI.UC
                 {
                     EnrollScanType.Face => 12,
                     EnrollScanType.Palm => 13,
-                    EnrollScanType.Fingerprint => fingerNumber - 1,
+                    EnrollScanType.Finger => fingerNumber - 1,
                     _ => -1
                 };
 
@@ -232,7 +232,7 @@ namespace TimeAttendanceUI.UC
                 // Non-Sybenix devices get an empty result with no error, so Scan treats them as a
                 // success, raises ScanCompleted and marks the button green without talking to any
                 // device.
-                if (_deviceInfo.TypeDeviceManufacture != DeviceManufacture.Sybenix)
+                if (_deviceInfo.TypeDeviceManufacture != PacketParser.Entities.Attendance.DeviceManufacture.Sybenix)
                     return res;
 
                 sybenix = CreateSybenix();
@@ -271,7 +271,7 @@ namespace TimeAttendanceUI.UC
         {
             // For non-serial links, int.Parse throws on a non-numeric CommunicationPass. The catch
             // in ScanDirectlyFromDevice turns that into an error result.
-            return _deviceInfo.TransferMode == TypeConnection.Serial
+            return _deviceInfo.TransferMode == TypeConnection.Usb
                 ? new clsSybenix(ContextGuid, (int)_deviceInfo.DeviceNo)
                 : new clsSybenix(ContextGuid, (int)_deviceInfo.DeviceNo,
                     int.Parse(_deviceInfo.CommunicationPass), _deviceInfo.Ip, _deviceInfo.TcpPort, false);

@@ -33,6 +33,8 @@ namespace PacketParser.Entities.Attendance
         DIRN1 = 21,
         DINP586 = 22,
         LgMonitorLan_761P_VisibleLight = 23,
+        // The enrolment control's model (049 UcEnterEnroll opens its scan buttons for it alone).
+        Hw_9 = 24,
 
         DIEC160 = EC160,
         DIETC132 = ETC132,

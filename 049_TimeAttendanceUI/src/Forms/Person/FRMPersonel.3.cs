@@ -11,7 +11,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using TimeAttendanceDAL.Dal.Device;
-using Device = TimeAttendanceDAL.Dal.Device.Device;
 
 using Form = System.Windows.Forms.Form;
 using Microsoft.AspNetCore.SignalR.Client;

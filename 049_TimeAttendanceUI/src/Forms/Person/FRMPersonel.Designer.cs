@@ -350,10 +350,12 @@ namespace TimeAttendanceUI.Forms.Person
             BtnCreateAndSelectNewCode.Location = new Point(640, 348);
             BtnCreateAndSelectNewCode.Size = new Size(130, 26);
             BtnCreateAndSelectNewCode.Text = "[کد جدید]";
+            BtnCreateAndSelectNewCode.Click += BtnCreateAndSelectNewCode_Click;
             BtnGetHardwareByDevice.ColorTable = eButtonColor.OrangeWithBackground;
             BtnGetHardwareByDevice.Location = new Point(640, 378);
             BtnGetHardwareByDevice.Size = new Size(130, 26);
             BtnGetHardwareByDevice.Text = "[دریافت از دستگاه]";
+            BtnGetHardwareByDevice.Click += BtnGetHardwareByDevice_Click;
             DGridHardwareCodes.AllowUserToAddRows = false;
             DGridHardwareCodes.AllowUserToDeleteRows = false;
             DGridHardwareCodes.AutoGenerateColumns = false;
@@ -728,7 +730,6 @@ namespace TimeAttendanceUI.Forms.Person
             tabItem2.Text = "[مشخصات]";
             tabControl1.Controls.Add(tabControlPanel2);
             tabItem2.Visible = false;
-            BtnCreateAndSelectNewCode.Visible = false;
             tabControl1.Tabs.Add(tabItem1);
             tabControl1.Tabs.Add(tabItem3);
             tabControl1.Tabs.Add(tabItem2);

@@ -23,6 +23,7 @@ using FormCustom.Cache;
 
 namespace TimeAttendanceUI.Forms.Reports
 {
+    using Person = TimeAttendanceDAL.Dal.DALNENORPerson.Person;
     public partial class FrmRptManage : BaseForm
     {
         private bool _isDisposed;

@@ -86,6 +86,8 @@ namespace TimeAttendanceDAL.Dal.Taradod
             CountGheybat = CountNaghes = CountTatil = CountMorakhasiWithSalary = CountMorakhasiNotSalary = 0;
             CountMorakhasi = MissionDaily = SumMoazzafi = SumWorkVacation = SumWorkMission = SumWorkNightWork = 0;
             SumFriDayWork = SumTatilDayWork = SumNobatKari1 = SumNobatKari2 = SumNobatKari3 = 0;
+            GheybatMin = SumKasrkarBegin = SumKasrkarEnd = 0;
+            CountMorakhasiEstelaji = 0;
             foreach (var day in ListTaradodDets)
             {
                 if (token.IsCancellationRequested)
@@ -102,6 +104,9 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 SumKarkerd += karkard;
                 SumEzafekar += await day.GetEzafeKarAsync(token);
                 SumKasrkar += await day.GetKasrKarAsync(token);
+                SumKasrkarBegin += day.KasreKarBeginShift;
+                SumKasrkarEnd += day.KasreKarEndShift;
+                GheybatMin += await day.GetGheybatMinAsync(token);
                 if (karkard > 0 && day.SumShiftMinuts > 0)
                     SumMoazzafi += day.GetSumMoazafiMinutes();
                 var vacation = day.SpanMinutes(TypeTaradodEnumType.Vacation);
@@ -117,6 +122,8 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 var status = await day.GetStatuseTaradodAsync(token);
                 if (vacation > 0 || status == StatuseTaradodEnumType.Morakhsi)
                     CountMorakhasi++;
+                if (status == StatuseTaradodEnumType.MorakhasiEstelaji)
+                    CountMorakhasiEstelaji++;
                 switch (status)
                 {
                     case StatuseTaradodEnumType.Gheybat:
