@@ -87,7 +87,7 @@ namespace BridaDor
                 desc: bussiness.ClsDesc.DescInstance, visit: bussiness.ClsVisits.VisitsInstance, serverLog: null, wooPendingRequest: bussiness.CLSWooPendingRequest.WooPendingRequestInstance, aghsatShakhsi: new bussiness.CLSAghsatShakhsi(),
                 aghsatAshkhas: bussiness.CLSAghsatAshkhas.AghsatAshkhasInstance, clientLoginHistory: bussiness.ClsClientLoginHistory.ClientLoginHistoryInstance, dalViewCheckM: bussiness.CLSViewCheckM.ViewCheckMInstance, dalViewCheckSh: bussiness.CLSViewCheckSh.ViewCheckShInstance,
                 dalTafsilGroup: bussiness.CLSTafsilGroup.TafsilLevelInstance, callingLog: bussiness.CLSCallingLog.CallingLogInstance, dalDeliveryPartitioned: bussiness.ClsDeliveryPartitioned.DeliveryInstance,
-                dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: null,
+                dalPacketLog: new bussiness.PacketLog.ClsPacketLog(), dalPacketLogSum: bussiness.PacketLogSum.ClsPacketLogSum.PacketLogSumsInstance,
                 entitiesDeliveryStatus: bussiness.CLSEntitiesDeliveryStatus.EntitiesDeliveryStatusInstance, attendaceLogOnAdminRepository: null, attendaceLogOnAlarmRepository: null,
                 attendaceLogOnPersoneRepository: bussiness.Attendance.AttendaceLogOnPersonePersistenseRepository.AttendaceLogOnPersoneInstance, attendanceDeviceInfoRepository: bussiness.Attendance.AttendanceDeviceInfoPersistenseRepository.AttendaceDeviceInfoInstance, lastPriceRepository: null,
                 kol: bussiness.ClsKol.KolInstance, moein: bussiness.ClsMoein.MoeinInstance, tafsil: bussiness.ClsTafsil.TafsilInstance, userLog: bussiness.ClsUserLog.Instance, sanad: bussiness.CLSSanad.SanadInstance, prdAnbargardani: bussiness.CLSPrdAnbarGardani.PrdAnbarGardaniInstance,

@@ -868,6 +868,14 @@ namespace PacketParser.Entities
         ConsoleNDisp = 368,
         iNetBroker = 369,
         NetBroker = 370,
+        // The client programs whose last sync the main server's packet-log sums (050 ClsPacketLogSum) tell apart:
+        // an outside program, the customer and salesperson apps (versions 1 and 2), the Windows web service.
+        External = 371,
+        CustomerV1 = 372,
+        SalesPersonV1 = 373,
+        WinWeserService = 374,
+        CustomerV2 = 375,
+        SalesPersonV2 = 376,
     }
     public enum EnumConnectionType : short
     {
