@@ -1,9 +1,7 @@
 using Nito.AsyncEx;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DataAccess;
 using PacketParser.Entities;
-using PacketParser.ServiceLayer;
 using Prometheus;
 using Serilog;
 using StackExchange.Redis;

@@ -1,9 +1,8 @@
-using Dashboard.SharedVariables;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Models;
 using Prometheus;
 using Serilog;
-using Server.Core.Models;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -7,9 +7,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using PacketParser;
 using Serilog;
-using Server.Core.Helper;
-using SharedServerClient_Partial;
-using WebCell.AepOds;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce.v3;
 

@@ -3,7 +3,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using ServerClientHub;
-using ServerHubStandard;
 using Serilog;
 using StackExchange.Redis;
 using System;

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using AccountingServer.Shared.Wp;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Models;
-using PacketParser.Models.CustomWpInfo;
-using PacketParser.Models.OrderTransactionsGateway;
-using PacketParser.WooHandler;
 using Serilog;
 using WooCommerceNET.WooCommerce.v3;
 namespace SharedWpApi

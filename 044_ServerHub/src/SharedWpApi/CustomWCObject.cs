@@ -2,10 +2,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PacketParser;
 using PacketParser.Entities;
-using PacketParser.Functions;
-using PacketParser.Interfaces;
-using PacketParser.Processes.BarCode;
-using Server.Core.General;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -19,7 +15,6 @@ using System.Web;
 using WCInfraStructure;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce.v3;
-using WooCommerceNET.WooCommerce.v3.Extension;
 
 namespace SharedWpApi
 {

@@ -5,7 +5,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.TransferLayer;
-using PacketParser.VersionControl;
 using Prometheus;
 using Serilog;
 using Server.Core;

@@ -2,20 +2,18 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using BigStringPacket;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Parse;
 using Serilog;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using Server.Core;
 using Nito.AsyncEx;
+using Microsoft.Extensions.DependencyInjection;
+using WCInfraStructure;
 using WooCommerceNET.Base;
 using WooCommerceNET.WooCommerce.v3;
 using ProductAttribute = WooCommerceNET.WooCommerce.v3.ProductAttribute;
-using PPProductAttribute = PacketParser.Entities.ProductAttribute;
-using ProductAttributeOption = PacketParser.Entities.ProductAttributeOption;
 
 
 namespace SharedWpApi
@@ -23,7 +21,7 @@ namespace SharedWpApi
     /// <summary>
     /// Per-connection link to one shop; credentials and host come from the user's saved settings.
     /// </summary>
-    public class WooInstance
+    public class WooInstance : IWooInstance
     {
         public string WooKey { get; private set; } = "";
         public string WooSecret { get; private set; } = "";
@@ -47,6 +45,19 @@ namespace SharedWpApi
 
 
         public ClsConnectionData connection { get; private set; }
+
+        public ClsConnectionData Connection => connection;
+
+        /// <summary>The link's client connection, by which the shop sync finds the live link again (InfraStructure).</summary>
+        public int HashId => connection?.HashId ?? 0;
+
+        public bool IsDisposed { get; private set; }
+
+        public string TelvebexCommerceVersion { get; set; }
+
+        /// <summary>The user's shop-sync log chat (WordPressTransferDataLogger), where SendWpMessage reports.</summary>
+        [JsonIgnore]
+        public WebTelegramConfig WebTelegramConfig { get; private set; }
 
         public short DepId
         {
@@ -92,9 +103,11 @@ namespace SharedWpApi
                     this.CPanelPassword = user.WordPressBasicSettings.CPanelPassword;
                     this.AdminUsername = user.WordPressBasicSettings.AdminUserName;
                     this.AdminPassword = user.WordPressBasicSettings.AdminPassword;
+                    WebTelegramConfig = user.WordPressTransferDataLogger;
 
                     this.connection = connection;
                     Dal = dal;
+                    PluginsContainer.Provider.GetService<InfraStructure>().Add(this);
 
                     // Fire-and-forget: the constructor returns before the attribute check
                     // finishes, and its result is discarded.
@@ -222,6 +235,23 @@ namespace SharedWpApi
             }
 
             return null;
+        }
+
+        public void SendWpMessage(string message) => new WebTelegramMessage(WebTelegramConfig).Sent2web(message);
+
+        /// <summary>The live link of the connection, or a new one.</summary>
+        public Task<IWooInstance> GetWooInstance2Async(ClsConnectionData connection, AggregateDal dal)
+        {
+            var live = PluginsContainer.Provider.GetService<InfraStructure>().Services.FirstOrDefault(w => w.HashId == connection?.HashId && !w.IsDisposed);
+            return Task.FromResult<IWooInstance>(live ?? new WooInstance(connection, dal));
+        }
+
+        public void Dispose() => Dispose(true);
+
+        public void Dispose(bool disposing)
+        {
+            IsDisposed = true;
+            PluginsContainer.Provider.GetService<InfraStructure>().Remove(this);
         }
 
         private string JWTDeserializeFilter(string data)

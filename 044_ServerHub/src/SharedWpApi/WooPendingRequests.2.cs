@@ -1,7 +1,5 @@
 using WooCommerceNET.WooCommerce.v3;
 using PacketParser.Entities;
-using PacketParser.Enums;
-using PacketParser.ProcessCommands.AccountingTasks.AccountingBaseTasks;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -9,7 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using PacketParser.BusinessLayer;
 using Server.Core;
 using PacketParser;
@@ -17,14 +15,8 @@ using PacketParser.Models;
 using Newtonsoft.Json;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce;
-using PacketParser.SharedTools;
-using topSellCode.Controllers;
-using topSellCode.Models.User;
-using topSellCode.Models;
-using topSellCode.SharedTools;
 using Microsoft.AspNetCore.WebUtilities;
 using System.Threading.Tasks.Dataflow;
-using topSellCode.Models.Ticketing;
 
 namespace SharedWpApi
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser.Dal;
-using ServerHub.Dal.Initializer;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce.v2;
 using PacketParser;

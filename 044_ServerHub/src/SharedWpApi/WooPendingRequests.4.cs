@@ -9,8 +9,6 @@ using Nito.AsyncEx.Synchronous;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using SharedWpApi.WooCommerce;
-using Site.Core.Request;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce.v2;
 using WooCommerceNET.WooCommerce.v3;

@@ -1,13 +1,6 @@
-using Server.Model;
 
-using PacketParser.Configs;
-using PacketParser.DataLayer;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
-using PacketParser.Enums;
-using PacketParser.Json;
-using PacketParser.LogWriter;
-using PacketParser.Presenter;
 using PacketParser.TransferLayer;
 
 using System;
@@ -20,12 +13,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using System.Diagnostics;
-using SharedServerLog;
-using WooAbstraction.Abstractions;
-using WooService.WcService;
-using WooService.WpService;
 using WooCommerceNET.WooCommerce.v3.Extension;
-using BusinessLayer;
 
 namespace SharedWpApi
 {

@@ -9,16 +9,11 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
-using PacketParser.ServerListeners;
 using PacketParser.TransferLayer;
 using Serilog;
 using WooCommerceNET.WooCommerce.v3;
 using Customer = WooCommerceNET.WooCommerce.v3.Customer;
 using Server.Core;
-using Server.Core.ApiResult;
-using ServerHub.Dal;
-using ServerHub.Dal.Prometheus;
-using ServerHub.UiHandler;
 using Cus = WooCommerceNET.WooCommerce.v3.Customer;
 
 namespace SharedWpApi

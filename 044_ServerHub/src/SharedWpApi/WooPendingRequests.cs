@@ -1,9 +1,7 @@
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
-using PacketParser.BussinessLayer.DTO;
 using PacketParser.Entities;
-using ServerHub.Connection;
-using ServerHub.Dal;
+using Server.Core.Connection;
 using Serilog;
 using System;
 using System.Collections.Generic;

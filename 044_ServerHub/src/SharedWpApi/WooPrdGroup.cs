@@ -2,7 +2,7 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.WordPress;
-using ServerHub.Connection;
+using Server.Core.Connection;
 using Serilog;
 using System;
 using System.Collections.Concurrent;

@@ -3,20 +3,12 @@ using Microsoft.AspNetCore.Http;
 using PacketParser.Access;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Entities.Repository;
 using PacketParser.Entities.WordPress;
-using PacketParser.Entities.WordPress.Abstract;
 using PacketParser.EventArgs;
-using PacketParser.Extensions;
-using PacketParser.StaticClasses;
-using PacketParser.Util.Exception;
-using PacketParser.Util.Json;
 
-using ServerHub.Connection;
+using Server.Core.Connection;
 
-using SharedForWeb.Utility;
 
-using SharedWpApi.Streaming.Woo;
 
 using System;
 using System.Collections.Generic;

@@ -7,12 +7,10 @@ using System.Linq;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.WordPress;
-using WordPressPCL;
 using PacketParser.Exceptions;
 using System.Collections.Concurrent;
 using System.Text;
 using WooCommerceNET.WooCommerce.v3;
-using WordPressPCL.Models;
 using PacketParser;
 using WooCommerceNET;
 

@@ -15,14 +15,12 @@ using Nito.AsyncEx;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using ServerHub.Dal;
 using SharedWpApi.ChangeProcess;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce.v3;
 using Log = Serilog.Log;
 using Product = WooCommerceNET.WooCommerce.v3.Product;
 using Task = System.Threading.Tasks.Task;
-using PacketParser.Crm;
 
 namespace SharedWpApi
 {

@@ -2,8 +2,6 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.WordPress;
-using ServerHub.Dal;
-using ServerHubStandard;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,11 +1,7 @@
 using Nito.AsyncEx;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Data.Classes;
-using PacketParser.Enums.Apex;
 using PacketParser.Entities;
-using PacketParser.Enums;
-using PacketParser.StaticLists;
 using SharedWpApi;
 using System;
 using System.Collections.Concurrent;

@@ -118,6 +118,8 @@ namespace Server.Core.Connection
         /// <summary>What the server answered to the login of this connection.</summary>
         public WebUserInformation UserInfo { get; private set; }
         public string DepName { get; set; }
+        /// <summary>Serialises this link's work with its web shop (044 SharedWpApi's WooInstance.SemaphoreSlime).</summary>
+        public SemaphoreSlim WordPressSemaphore { get; } = new SemaphoreSlim(1, 1);
         public Guid UserAccGuidForSync => UserAccGuid;
 
         public bool IsAccountingFamily =>

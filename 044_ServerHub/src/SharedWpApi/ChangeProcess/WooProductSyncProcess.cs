@@ -4,10 +4,7 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Entities.WordPress;
 
-using ServerHub.Database;
 
-using SharedWpApi.Classes;
-using SharedWpApi.ErrorReport;
 
 using System;
 using System.Collections.Generic;

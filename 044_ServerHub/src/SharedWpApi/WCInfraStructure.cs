@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Extensions.DependencyInjection;
+using Server.Core.Connection;
+using SharedWpApi;
+using WooCommerceNET.Base;
+using WooCommerceNET.WooCommerce.v3;
+
+namespace WCInfraStructure
+{
+    /// <summary>The services the shop sync looks up: its live shop links (InfraStructure).</summary>
+    public static class PluginsContainer
+    {
+        public static IServiceProvider Provider { get; set; } = new ServiceCollection().AddSingleton<InfraStructure>().BuildServiceProvider();
+    }
+
+    /// <summary>The live shop links (WooInstance), one a client connection, found again by the connection's hash.</summary>
+    public class InfraStructure
+    {
+        private readonly ConcurrentDictionary<int, WooInstance> _services = new ConcurrentDictionary<int, WooInstance>();
+
+        public IEnumerable<WooInstance> Services => _services.Values;
+
+        public void Add(WooInstance instance) => _services[instance.HashId] = instance;
+
+        public void Remove(WooInstance instance) => _services.TryRemove(new KeyValuePair<int, WooInstance>(instance.HashId, instance));
+    }
+
+    /// <summary>
+    /// The shop object of one client connection: the shop's endpoints over the REST client, at the address and
+    /// with the key of the connection's shop link.
+    /// </summary>
+    public class WCObject
+    {
+        public static bool Initialized { get; private set; }
+
+        /// <summary>Marks the shop client ready for the process (once, by the first connection that calls).</summary>
+        public static void Init(ClsConnectionData connection) => Initialized = true;
+
+        public WCObject(ClsConnectionData connection) : this(Api(connection))
+        {
+        }
+
+        public WCObject(WooCommerceNET.RestAPI api)
+        {
+            Attribute = new WCItem<ProductAttribute>(api, "products/attributes");
+            Category = ProductCategory = new WCItem<ProductCategory>(api, "products/categories");
+            Customer = new WCItem<Customer>(api, "customers");
+            Order = new WCItem<Order>(api, "orders");
+            OrderNote = new WCSubItem<OrderNote>(api, "orders", "notes");
+            Product = new WCItem<Product>(api, "products");
+        }
+
+        public WCItem<ProductAttribute> Attribute { get; }
+        public WCItem<ProductCategory> Category { get; }
+        public WCItem<ProductCategory> ProductCategory { get; }
+        public WCItem<Customer> Customer { get; }
+        public WCItem<Order> Order { get; }
+        public WCSubItem<OrderNote> OrderNote { get; }
+        public WCItem<Product> Product { get; }
+
+        private static CustomRestAPI Api(ClsConnectionData connection)
+        {
+            var link = PluginsContainer.Provider.GetService<InfraStructure>().Services.First(w => w.HashId == connection.HashId);
+            return new CustomRestAPI(link.FullUrl, link.WooKey, link.WooSecret);
+        }
+    }
+}

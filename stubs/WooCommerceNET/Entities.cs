@@ -1,0 +1,51 @@
+// Stand-in for WooCommerceNET's shop records (not served): the fields the main server's shop sync reads and
+// writes, carried as the shop's JSON names.
+using System;
+using System.Collections.Generic;
+
+namespace WooCommerceNET.WooCommerce.v3
+{
+    public class ProductAttribute
+    {
+        public int? id { get; set; }
+        public string name { get; set; }
+        public string slug { get; set; }
+        public string type { get; set; }
+        public string order_by { get; set; }
+        public bool? has_archives { get; set; }
+    }
+
+    public class ProductCategory
+    {
+        public int? id { get; set; }
+        public string name { get; set; }
+        public string slug { get; set; }
+        public int? parent { get; set; }
+    }
+
+    public class Customer
+    {
+        public int? id { get; set; }
+        public string email { get; set; }
+        public string username { get; set; }
+    }
+
+    public class Order
+    {
+        public int? id { get; set; }
+        public string status { get; set; }
+    }
+
+    public class OrderNote
+    {
+        public int? id { get; set; }
+        public string note { get; set; }
+    }
+
+    public class Product
+    {
+        public int? id { get; set; }
+        public string name { get; set; }
+        public string sku { get; set; }
+    }
+}
