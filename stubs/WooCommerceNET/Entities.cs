@@ -2,6 +2,7 @@
 // writes, carried as the shop's JSON names.
 using System;
 using System.Collections.Generic;
+using WooCommerceNET.WooCommerce.v2;
 
 namespace WooCommerceNET.WooCommerce.v3
 {
@@ -18,6 +19,7 @@ namespace WooCommerceNET.WooCommerce.v3
     public class ProductCategory
     {
         public int? id { get; set; }
+        public string description { get; set; }
         public string name { get; set; }
         public string slug { get; set; }
         public int? parent { get; set; }
@@ -26,6 +28,7 @@ namespace WooCommerceNET.WooCommerce.v3
     public class Customer
     {
         public int? id { get; set; }
+        public List<CustomerMeta> meta_data { get; set; }
         public string email { get; set; }
         public string username { get; set; }
     }
@@ -45,7 +48,33 @@ namespace WooCommerceNET.WooCommerce.v3
     public class Product
     {
         public int? id { get; set; }
+        public string slug { get; set; }
+        public List<ProductMeta> meta_data { get; set; }
         public string name { get; set; }
         public string sku { get; set; }
+    }
+
+    public class Variation
+    {
+        public int? id { get; set; }
+        public string sku { get; set; }
+    }
+}
+
+namespace WooCommerceNET.WooCommerce.v2
+{
+    /// <summary>One meta field (key and value) of a shop record.</summary>
+    public class WCMeta
+    {
+        public string key { get; set; }
+        public object value { get; set; }
+    }
+
+    public class CustomerMeta : WCMeta
+    {
+    }
+
+    public class ProductMeta : WCMeta
+    {
     }
 }

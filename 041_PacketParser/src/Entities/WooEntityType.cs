@@ -17,5 +17,6 @@ namespace PacketParser.Entities
         /// </summary>
         Order = Factor,
         product = Product,
+        attribute = ProductAttribute,
     }
 }

@@ -1106,12 +1106,6 @@ namespace SharedWpApi
         private static Counter _productDeleteAllCounter = Metrics.CreateCounter("WpProducDeleteCounter",
             "count of wordPress Delete product requests");
 
-        private static ConcurrentDictionary<string, Dictionary<int, ProductAttribute>> productAttributes =
-            new ConcurrentDictionary<string, Dictionary<int, ProductAttribute>>();
-
-        private static ConcurrentDictionary<long, List<ProductAttribute>> dic_attributes =
-            new ConcurrentDictionary<long, List<ProductAttribute>>();
-
         #region Transform Function
 
         private ProductCategory zw(ProductCategory p)=>

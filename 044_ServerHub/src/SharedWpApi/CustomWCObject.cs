@@ -35,6 +35,12 @@ namespace SharedWpApi
 
         public WCObject InstanceWp { get => instance; }
 
+        private static ConcurrentDictionary<string, Dictionary<int, ProductAttribute>> productAttributes =
+            new ConcurrentDictionary<string, Dictionary<int, ProductAttribute>>();
+
+        private static ConcurrentDictionary<long, List<ProductAttribute>> dic_attributes =
+            new ConcurrentDictionary<long, List<ProductAttribute>>();
+
         /// <summary>
         /// If creating the WCObject throws, the error is logged and the object is still constructed
         /// with a null instance. InstanceWp then returns null, while the request methods are

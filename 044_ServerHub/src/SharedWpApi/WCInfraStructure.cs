@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Extensions.DependencyInjection;
 using Server.Core.Connection;
 using SharedWpApi;
 using WooCommerceNET.Base;
@@ -10,22 +9,29 @@ using WooCommerceNET.WooCommerce.v3;
 
 namespace WCInfraStructure
 {
-    /// <summary>The services the shop sync looks up: its live shop links (InfraStructure).</summary>
+    /// <summary>The services the shop sync looks up (its live shop links, InfraStructure), one of each kind.</summary>
     public static class PluginsContainer
     {
-        public static IServiceProvider Provider { get; set; } = new ServiceCollection().AddSingleton<InfraStructure>().BuildServiceProvider();
+        public static Plugins Provider { get; } = new Plugins();
+    }
+
+    public class Plugins
+    {
+        private readonly ConcurrentDictionary<Type, object> _services = new ConcurrentDictionary<Type, object>();
+
+        public T GetService<T>() where T : new() => (T)_services.GetOrAdd(typeof(T), _ => new T());
     }
 
     /// <summary>The live shop links (WooInstance), one a client connection, found again by the connection's hash.</summary>
     public class InfraStructure
     {
-        private readonly ConcurrentDictionary<int, WooInstance> _services = new ConcurrentDictionary<int, WooInstance>();
+        private readonly ConcurrentDictionary<long, WooInstance> _services = new ConcurrentDictionary<long, WooInstance>();
 
         public IEnumerable<WooInstance> Services => _services.Values;
 
         public void Add(WooInstance instance) => _services[instance.HashId] = instance;
 
-        public void Remove(WooInstance instance) => _services.TryRemove(new KeyValuePair<int, WooInstance>(instance.HashId, instance));
+        public void Remove(WooInstance instance) => _services.TryRemove(new KeyValuePair<long, WooInstance>(instance.HashId, instance));
     }
 
     /// <summary>

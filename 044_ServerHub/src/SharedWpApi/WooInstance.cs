@@ -9,7 +9,6 @@ using Serilog;
 using Server.Core.Connection;
 using Server.Core;
 using Nito.AsyncEx;
-using Microsoft.Extensions.DependencyInjection;
 using WCInfraStructure;
 using WooCommerceNET.Base;
 using WooCommerceNET.WooCommerce.v3;
@@ -49,7 +48,7 @@ namespace SharedWpApi
         public ClsConnectionData Connection => connection;
 
         /// <summary>The link's client connection, by which the shop sync finds the live link again (InfraStructure).</summary>
-        public int HashId => connection?.HashId ?? 0;
+        public long HashId => connection?.HashId ?? 0;
 
         public bool IsDisposed { get; private set; }
 

@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
+using PacketParser.Entities;
 
 namespace SharedWpApi
 {
@@ -48,6 +49,16 @@ namespace SharedWpApi
                 }
             }
             return new WooException { code = exception.GetType().Name, message = exception.Message };
+        }
+    }
+
+    public static class WooExceptionExtensions
+    {
+        /// <summary>Logs each exception the shop call gathered.</summary>
+        public static void LogException(this AggregateException e)
+        {
+            foreach (var inner in e.InnerExceptions)
+                inner.StartLog();
         }
     }
 }

@@ -120,6 +120,12 @@ namespace Server.Core.Connection
         public string DepName { get; set; }
         /// <summary>Serialises this link's work with its web shop (044 SharedWpApi's WooInstance.SemaphoreSlime).</summary>
         public SemaphoreSlim WordPressSemaphore { get; } = new SemaphoreSlim(1, 1);
+        /// <summary>Whether the shop sync mends what it sends for this link (a category's parent 0 sent as none); off unless set.</summary>
+        public ShopTools UseTools { get; } = new ShopTools();
+        public class ShopTools
+        {
+            public bool val { get; set; }
+        }
         public Guid UserAccGuidForSync => UserAccGuid;
 
         public bool IsAccountingFamily =>
