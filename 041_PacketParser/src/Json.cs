@@ -36,7 +36,10 @@ namespace PacketParser
         }
 
 
-        public static string ToStringJson(this object? item, bool indented = false)
+        /// <summary>
+        /// The item as JSON; with string_empty_to_null, empty string fields are written as null.
+        /// </summary>
+        public static string ToStringJson(this object? item, bool indented = false, bool string_empty_to_null = false)
         {
             try
             {
@@ -49,7 +52,7 @@ namespace PacketParser
                 options.MaxDepth = 10;
 
                 string data = JsonConvert.SerializeObject(item, options);
-                return data;
+                return string_empty_to_null ? data.Replace(":\"\"", ":null") : data;
             }
             catch (System.Threading.ThreadAbortException)
             {

@@ -405,7 +405,7 @@ namespace PacketParser
             return string.Join(" ", sb.ToString().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
         }
 
-        public static Dictionary<string, string> CloneDictionary(Dictionary<string, string> source)
+        public static Dictionary<string, string> CloneDictionary(this Dictionary<string, string> source)
         {
             return source == null ? null : new Dictionary<string, string>(source, source.Comparer);
         }

@@ -10,7 +10,7 @@ namespace Server.Core
     /// </summary>
     public interface IDalWooMapping
     {
-        Task<ReturnedSaveFuncInfo> SaveAsync(WebWooMapping wooMapping, string callerName);
+        Task<ReturnedSaveFuncInfo> SaveAsync(WebWooMapping wooMapping, [System.Runtime.CompilerServices.CallerMemberName] string callerName = "");
         /// <summary>
         /// Both resets take TryCount (short, default 10) to bound retries.
         /// </summary>
@@ -32,5 +32,8 @@ namespace Server.Core
         /// Returns only a bool, not ReturnedSaveFuncInfo like the other writes.
         /// </summary>
         Task<bool> UpdateCrcAsync(WebWooMapping webWooMapping);
+        /// <summary>The mapping, read in the older synchronous form the web-shop sync (044 SharedWpApi) calls.</summary>
+        WebWooMapping Get(WooEntityType entityType, Guid entityGuid, int depId) => GetAsync(entityType, entityGuid, depId).GetAwaiter().GetResult();
+        WebWooMapping Get(WooEntityType entityType, int entityId, int depId) => GetAsync(entityType, entityId, depId).GetAwaiter().GetResult();
     }
 }

@@ -8,7 +8,7 @@ namespace WooCommerceNET.WooCommerce.v3
 {
     public class ProductAttribute
     {
-        public int? id { get; set; }
+        public long? id { get; set; }
         public string name { get; set; }
         public string slug { get; set; }
         public string type { get; set; }
@@ -18,7 +18,7 @@ namespace WooCommerceNET.WooCommerce.v3
 
     public class ProductCategory
     {
-        public int? id { get; set; }
+        public long? id { get; set; }
         public string description { get; set; }
         public string name { get; set; }
         public string slug { get; set; }
@@ -27,28 +27,30 @@ namespace WooCommerceNET.WooCommerce.v3
 
     public class Customer
     {
-        public int? id { get; set; }
+        public long? id { get; set; }
         public List<CustomerMeta> meta_data { get; set; }
         public string email { get; set; }
         public string username { get; set; }
     }
 
-    public class Order
+    public class Order : WooCommerceNET.WooCommerce.v2.Order
     {
-        public int? id { get; set; }
+        public long? id { get; set; }
         public string status { get; set; }
     }
 
     public class OrderNote
     {
-        public int? id { get; set; }
+        public long? id { get; set; }
         public string note { get; set; }
     }
 
     public class Product
     {
-        public int? id { get; set; }
+        public long? id { get; set; }
         public string slug { get; set; }
+        public string status { get; set; }
+        public List<ProductImage> images { get; set; }
         public List<ProductMeta> meta_data { get; set; }
         public string name { get; set; }
         public string sku { get; set; }
@@ -56,8 +58,39 @@ namespace WooCommerceNET.WooCommerce.v3
 
     public class Variation
     {
-        public int? id { get; set; }
+        public long? id { get; set; }
+        public List<VariationAttribute> attributes { get; set; }
         public string sku { get; set; }
+    }
+
+    public class CustomerBilling
+    {
+    }
+
+    public class CustomerShipping
+    {
+    }
+
+    public class ProductAttributeLine
+    {
+    }
+
+    public class ProductDefaultAttribute
+    {
+    }
+
+    public class ProductReview
+    {
+    }
+
+    public class ProductImage
+    {
+    }
+
+    public class VariationAttribute
+    {
+        public string name { get; set; }
+        public string option { get; set; }
     }
 }
 
@@ -75,6 +108,38 @@ namespace WooCommerceNET.WooCommerce.v2
     }
 
     public class ProductMeta : WCMeta
+    {
+    }
+
+    public class VariationMeta : WCMeta
+    {
+    }
+
+    public class OrderMeta : WCMeta
+    {
+    }
+
+    public class Order
+    {
+    }
+
+    public class OrderLineItem
+    {
+    }
+
+    public class ProductCategoryImage
+    {
+    }
+
+    public class CategoryScheme
+    {
+    }
+
+    public class PaymentMethod
+    {
+    }
+
+    public class Tag
     {
     }
 }

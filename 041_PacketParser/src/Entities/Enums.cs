@@ -1484,7 +1484,11 @@ namespace PacketParser.Entities
         TafsilLevel,
         TickCts,
         part3,
-        WebCallingLog
+        WebCallingLog,
+        // Parts the web-shop sync (044 SharedWpApi) reports its finished syncs under: product attributes (Iran codes)
+        // and units.
+        WebPrdIranCode,
+        WebPrdVahed
     }
 
     public enum EnServerMessageInstruction

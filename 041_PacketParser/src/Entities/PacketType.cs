@@ -407,5 +407,7 @@ public enum PacketType
     WebContactUs,
     WebFileInfo,
     WebSanadPrint,
-    WebTaxOrderLog
+    WebTaxOrderLog,
+    // The sync of a department's product attributes that the web-shop sync (044 SharedWpApi) sends on to the shop.
+    WebSync
 }

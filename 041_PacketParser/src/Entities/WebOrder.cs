@@ -806,6 +806,8 @@ namespace PacketParser.Entities
             [PersianName("پاسخ درخواست ذخیره رهگیری مودیان")] TaxOrderTrackSaveResponse = 13,
             [PersianName("درخواست استعلام وضعیت کد اقتصادی در سامانه مودیان")] TaxEconomicCodeStateRequest = 14,
             [PersianName("پاسخ درخواست استعلام وضعیت کد اقتصادی در سامانه مودیان")] TaxEconomicCodeStateResponse = 15,
+            // The save answers (SaveResponse list) that the web-shop sync (044 WooOrder) reads for a shop's orders.
+            SaveOrders = 16,
         }
 
         /// <summary>

@@ -19,7 +19,6 @@ using System.Web;
 using WooCommerceNET;
 using WooCommerceNET.Base;
 using WooCommerceNET.WooCommerce.v3;
-using static SharedWpApi.Program;
 
 namespace SharedWpApi
 {

@@ -2,7 +2,6 @@ using Nito.AsyncEx;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using ServerClientHub;
 using Serilog;
 using StackExchange.Redis;
 using System;

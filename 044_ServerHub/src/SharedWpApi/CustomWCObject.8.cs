@@ -102,9 +102,8 @@ namespace SharedWpApi
             var depId = wooInstance?.DepId ?? -1;
             try
             {
-                // Empty strings are turned into null before sending, matching the
-                // string_empty_to_null setting used when the failed payload is logged.
-                FixCustomer(item, empty_str_to_null: true);
+                // The customer's guid meta field is put last before sending (FixCustomer).
+                FixCustomer(item);
                 sb.AppendLine($"✏️#UpdateCustomer:{id}");
                 // The guid is written into the customer's meta data before the update is sent, so
                 // the stored customer carries the identifier it was last updated with.

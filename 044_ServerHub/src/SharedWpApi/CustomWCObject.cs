@@ -12,6 +12,10 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
+using System.Diagnostics;
+using System.Text.RegularExpressions;
+using Prometheus;
+using Serilog;
 using WCInfraStructure;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce.v3;
@@ -418,51 +422,6 @@ namespace SharedWpApi
                 }
                 return null;
             }
-        }
-
-        /// <summary>
-        /// This is not wrapped in an AutoResetEvent, unlike its neighbours, and it always allows
-        /// exactly two attempts.
-        /// </summary>
-        internal async Task<WooResult<ProductAttribute>> Attribute_Get(WooInstance wooInstance, int id, CancellationToken token, Dictionary<string, string> dic = null)
-        {
-            WebException wexcp = null;
-            var i = 0;
-            for (; i < 2; i++)
-            {
-                token.ThrowIfCancellationRequested();
-                wooInstance = PluginsContainer.Provider.GetService<InfraStructure>().Services.FirstOrDefault(w => w.HashId == wooInstance?.connection?.HashId);
-                if (wooInstance?.connection == null)
-                    throw new ArgumentNullException(nameof(wooInstance), "Connection is null");
-
-                if (!WCObject.Initialized)
-                    WCObject.Init(wooInstance.connection);
-
-                var instance = new WCObject(wooInstance.connection);
-                try
-                {
-                    token.ThrowIfCancellationRequested();
-                    var res = await instance.Attribute.Get(id, dic);
-                    return new WooResult<ProductAttribute>(wooInstance, res, null);
-                }
-                catch (WebException exc)
-                {
-                    exc.StartLog();
-                    wexcp = exc;
-                    if (i + 1 != 2)
-                        continue;
-                    else
-                        throw wexcp;
-                }
-                catch (Exception excp)
-                {
-                    excp.StartLog();
-                    return new WooResult<ProductAttribute>(wooInstance, null, wexcp);
-                }
-            }
-
-            return null;
-
         }
 
         #endregion
@@ -1560,5 +1519,161 @@ namespace SharedWpApi
         }
 
 
-    }
+    
+        private WooCommerceNET.WooCommerce.v3.Customer FixCustomer(WooCommerceNET.WooCommerce.v3.Customer cus, bool throwError = false)
+        {
+            if (cus == null) return cus;
+            int countBeforeDelete = cus.meta_data?.Count() ?? 0;
+            //برای پیدا کردن کاربر در وبسایت هایی که موارد اضافی ندارند از این ترفند استفاده می شود.
+            //When there is no multiple items of meta datas in woocommerce the customer finding function does not work
+            try
+            {
+                #region duplicate
+
+                if (cus.meta_data?.Any() == true)
+                {
+                    var item = cus.meta_data?.FirstOrDefault(p => p.key.ToLower() == "guid");
+
+                    if (item != null)
+                    {
+                        cus.meta_data = cus.meta_data?.Where(p => p.key.ToLower() != "guid").ToList();
+                        cus.meta_data?.Add(item);
+                    }
+                }
+
+                #endregion
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "");
+                // ignored
+            }
+            finally
+            {
+                if (throwError && countBeforeDelete != (cus.meta_data?.Count() ?? 0))
+                    throw new Exception("meta data contains duplicate itesm");
+            }
+
+            return cus;
+        }
+
+
+        private async Task<bool> IsServerBusyAsync(Exception exception, WooInstance wooInstance, CancellationToken token)
+        {
+            try
+            {
+                var user = await wooInstance.connection.GetUserAsync();
+
+                token.ThrowIfCancellationRequested();
+
+                if (wooInstance?.connection?.IsDisposed ?? true)
+                {
+                    return false;
+                }
+
+                var msg = Text.UnicodeToCorrectString(exception.Message.ToLower());
+
+                if (msg.ToLower().Contains("The SSL connection could not be established, see inner exception. The remote certificate is invalid according to the validation procedure.".ToLower()))
+                {
+                    WebErrorLog.ErrorLogInstance.StartLog(new Exception($"لطفا دپارتمان {wooInstance.DepId} را جهت صحت ssl بررسی کنید"),
+                        $@"کانکشن این دپارتمان قطع خواهد شد و دیگر بروز رسانی صورت نمیگیرد", "IsServerBusyAsync");
+                }
+            
+
+                if (msg.Contains("Account Suspended".ToLower())
+                    || msg.Contains("The remote name could not be resolved".ToLower())
+                    || msg.Contains("The SSL connection could not be established, see inner exception. The remote certificate is invalid according to the validation procedure."
+                        .ToLower())
+                    || msg.Contains("502 Bad Gateway Error".ToLower())
+                    || msg.Contains("504 Gateway Time-out".ToLower())
+                    || msg.Contains("The operation has timed out".ToLower())
+                    || msg.Contains("This site can’t be reached".ToLower())
+                    || msg.Contains("یک خطای مهم در وب سایت شما رخ داده است".ToLower())
+                    || msg.Contains("503 Service Unavailable".ToLower())
+                    || msg.Contains("Unable to connect to the remote server".ToLower())
+                    || msg.Contains("<title>504</title> </head> <body>".ToLower())
+                    || msg.Contains("جهت انجام عملیات تعمیرات زمان\u200Cبندی شده برای مدت کوتاهی در دسترس نیست.".ToLower())
+                    || msg.Contains("<title>در دست تعمیر</title>".ToLower())
+                    || msg.Contains("The server is temporarily busy, try again later".ToLower())
+                    || msg.Contains("508 Resource Limit Is Reached".ToLower())
+                    || msg.Contains("504 Gateway Time-out".ToLower())
+                    || msg.Contains("Unable to connect to the remote server".ToLower())
+                    || msg.Contains("internal_server_error".ToLower())
+                     || msg.Contains("The underlying connection was closed".ToLower())
+
+                    || msg.Contains("No connection could be made because the target machine actively refused it".ToLower())
+                    )
+                {
+                    token.ThrowIfCancellationRequested();
+
+                    Debug.WriteLine($"wooInstanceDepId:{wooInstance.DepId} Account Suspended");
+                    wooInstance.connection.Dispose(exception.Message
+                        +"\r\n"+ $".depid:{wooInstance.connection.DepId}\r\n"
+                        + $"sitename:{user.WordPressBasicSettings.HostUrl}");
+
+                    return true;
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex, $"originalException:{exception}",
+                    "IsServerBusyAsync");
+            }
+
+            return false;
+        }
+
+
+        public string ConvertToHumanMessage(string message)
+        {
+            int step = 0;
+            try
+            {
+                string result = Regex.Unescape(message);
+                ++step;
+                result = Uri.UnescapeDataString(result);
+                ++step;
+                return result;
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, $"#Line_{step}");
+
+                return "";
+            }
+        }
+
+
+        private static async Task SendLog(string messege, bool hasError)
+        {
+            try
+            {
+                if (hasError)
+                    messege += " \r\n #Error";
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private static Counter _productAddCounter = Metrics.CreateCounter("WpProductAddCounter",
+            "count of wordPress Add product requests");
+
+        private static Counter _productUpdateCounter = Metrics.CreateCounter("WpProductUpdateCounter",
+            "count of wordPress Update product requests");
+
+        private static Counter _productGetCounter = Metrics.CreateCounter("WpProductGetCounter",
+            "count of wordPress Get product requests");
+
+        private static Counter _productGetAllCounter = Metrics.CreateCounter("WpProducGetAllCounter",
+            "count of wordPress GetAll product requests");
+
+        private static Counter _productDeleteAllCounter = Metrics.CreateCounter("WpProducDeleteCounter",
+            "count of wordPress Delete product requests");
+}
 }

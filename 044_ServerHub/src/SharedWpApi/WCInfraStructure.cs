@@ -54,18 +54,18 @@ namespace WCInfraStructure
             Attribute = new WCItem<ProductAttribute>(api, "products/attributes");
             Category = ProductCategory = new WCItem<ProductCategory>(api, "products/categories");
             Customer = new WCItem<Customer>(api, "customers");
-            Order = new WCItem<Order>(api, "orders");
+            Order = new WCOrderItem(api);
             OrderNote = new WCSubItem<OrderNote>(api, "orders", "notes");
-            Product = new WCItem<Product>(api, "products");
+            Product = new WCProductItem(api);
         }
 
         public WCItem<ProductAttribute> Attribute { get; }
         public WCItem<ProductCategory> Category { get; }
         public WCItem<ProductCategory> ProductCategory { get; }
         public WCItem<Customer> Customer { get; }
-        public WCItem<Order> Order { get; }
+        public WCOrderItem Order { get; }
         public WCSubItem<OrderNote> OrderNote { get; }
-        public WCItem<Product> Product { get; }
+        public WCProductItem Product { get; }
 
         private static CustomRestAPI Api(ClsConnectionData connection)
         {

@@ -5,7 +5,6 @@ using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.TransferLayer;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
-using ServerClientHub;
 using ServerHub;
 using Server.Core.Connection;
 using Serilog;

@@ -13,11 +13,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using System.Diagnostics;
-using WooCommerceNET.WooCommerce.v3.Extension;
 
 namespace SharedWpApi
 {
-    using PParser;
     public partial class WooPendingRequests
     {
         private async Task CreateReceptionAsync(WooCommerceNET.WooCommerce.v3.Order wooOrder, WooInstance wooInstance, StringBuilder sb, PacketParser.Entities.WebOrder order, short tryCount)

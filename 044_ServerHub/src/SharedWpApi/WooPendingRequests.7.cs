@@ -14,7 +14,6 @@ using System.Threading.Tasks;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce.v3;
 using static SharedWpApi.WooUtility;
-using WebExtraMapping = PacketParser.Entities.WebExtraMapping;
 using WebOrder = PacketParser.Entities.WebOrder;
 using WebProduct = PacketParser.Entities.WebProduct;
 

@@ -15,7 +15,7 @@ using WooCommerceNET.WooCommerce.v3;
 
 namespace SharedWpApi
 {
-    public class WooPendingRequests
+    public partial class WooPendingRequests
     {
         /// <summary>
         /// Matches one ordered item to an accounting product. It tries the Guid in the WooCommerce

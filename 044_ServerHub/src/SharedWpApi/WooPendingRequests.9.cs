@@ -10,7 +10,7 @@ using WooCommerceNET.WooCommerce.v3;
 
 namespace SharedWpApi
 {
-  public class WooPendingRequests
+  public partial class WooPendingRequests
   {
     public async Task<ReturnedSaveFuncInfo> AddNewPendingOrder(string caller, WooInstance instance, int id, StringBuilder sb,
       CancellationToken token, bool ignoreSemaphore)

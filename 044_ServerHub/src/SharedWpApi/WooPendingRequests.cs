@@ -11,7 +11,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using WooCommerceNET.WooCommerce.v3;
-using static PacketParser.DTO.DataTransferObject;
 
 namespace SharedWpApi
 {
@@ -375,42 +374,6 @@ namespace SharedWpApi
             }
 
             return ret;
-        }
-
-        /// <summary>
-        /// A customer is built only when cus is null; otherwise the method returns null without
-        /// saving anything. The branch numbers keep only their digits, so "No. 12" gives 12. A
-        /// value with no digits, a null value or one too large for int gives 0.
-        /// </summary>
-        public static async Task<WebCus> CreateNewCus(Customer wooCus, WebCus cus, short depId, CancellationToken token)
-        {
-            var accCus = new WebCus
-            {
-                Address = wooCus.billing.address_1,
-                City = wooCus.shipping.city,
-                LName = wooCus.last_name,
-                FName = wooCus.first_name,
-                Email = wooCus.email,
-                Tel = wooCus.billing.phone,
-            };
-
-            if (cus is null)
-            {
-                accCus.User = wooCus.username;
-                accCus.Pass = NewRandomPassword();
-                accCus.Cagetory = WebCusCagetory.Customer;
-                accCus.Ostan = wooCus.shipping.state;
-                accCus.ZipCode = wooCus.shipping.postcode;
-                accCus.Guid = Guid.NewGuid();
-                accCus.CusMkzNo = wooCus.billing.address_2 is not string c ? default : int.TryParse(c.AsSpan().RemoveNotDigits(), out var d) ? d : default;
-                accCus.CusSlpNo = wooCus.shipping.address_2 is not string a ? default : int.TryParse(a.AsSpan().RemoveNotDigits(), out var b) ? b : default;
-                // Creates the default account and user for the new customer under depId before it
-                // is returned to the caller.
-                await accCus.CreateDefaultAccAndUser(token, depId);
-                return accCus;
-            }
-
-            return null;
         }
 
         /// <summary>

@@ -16,11 +16,9 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-using Console = PacketParser.Entities.Leveler.Console;
 using parser = Newtonsoft.Json.JsonConvert;
 
 using WooCommerceNET.WooCommerce.v3;
-using WooCommerceNET.WooCommerce.v3.Extension;
 
 
 namespace SharedWpApi

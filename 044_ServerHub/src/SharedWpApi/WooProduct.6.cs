@@ -16,8 +16,6 @@ using Serilog;
 using ProductDefaultAttribute = WooCommerceNET.WooCommerce.v3.ProductDefaultAttribute;
 using ProductReview = WooCommerceNET.WooCommerce.v3.ProductReview;
 using VariationAttribute = WooCommerceNET.WooCommerce.v3.VariationAttribute;
-using WooResult = WooCommerceNET.WooCommerce.v3.WooResult;
-using WooWebHookResult = PacketParser.Entities.WooWebHookResult;
 
 namespace SharedWpApi
 {

@@ -7,7 +7,6 @@ using PacketParser.Entities.Accounting;
 using PacketParser.Entities.WordPress;
 using PacketParser.Exceptions;
 using PacketParser.Settings.Accounting;
-using ServerClientHub;
 using Serilog;
 using System;
 using System.Collections.Generic;

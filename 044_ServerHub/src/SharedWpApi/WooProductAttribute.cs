@@ -10,8 +10,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using static PacketParser.Entities.Invoice;
-using static PacketParser.Entities.WebPerson;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce.v3;
 

@@ -1,5 +1,7 @@
 using System;
 using System.Net;
+using System.Threading.Tasks;
+using PacketParser;
 using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -10,29 +12,28 @@ namespace SharedWpApi
     /// What one call to the shop gave: its value, or the error the shop (or the network) answered, read as the shop's
     /// error body where the reply carried one.
     /// </summary>
-    public class WooResult<T>
+    public class WooResult<T> : ReturnedSaveFuncInfoWithValue<T>
     {
         public WooResult(WooInstance wooInstance, T value = default, Exception exception = null)
         {
             WooInstance = wooInstance;
             this.value = value;
             if (exception != null)
+            {
                 this.exception = ReadError(exception);
+                AddError(this.exception.message);
+            }
         }
 
         public WooInstance WooInstance { get; }
-        public T value { get; set; }
         public WooException exception { get; set; }
-        public bool HasError => exception != null;
-        public string ErrorMessage => exception?.message ?? "";
 
-        public ReturnedSaveFuncInfo GetValidationResults()
-        {
-            var ret = new ReturnedSaveFuncInfo();
-            if (HasError)
-                ret.AddError(ErrorMessage);
-            return ret;
-        }
+        /// <summary>The messages of the call (its errors, warnings...).</summary>
+        public ReturnedSaveFuncInfo GetValidationResults() => this;
+
+        /// <summary>Logs a failed call with the shop's department, the call's name and its arguments.</summary>
+        public Task LogExceptionAsync(WooInstance wooInstance, short depId, string caller, params object[] args) =>
+            HasError ? ErrorMessage.StartLog($"#Caller:{caller}//#DepId:{depId}//#Host:{wooInstance?.HostName}//#Args:{args.ToStringJson()}") : Task.CompletedTask;
 
         private static WooException ReadError(Exception exception)
         {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
+using PacketParser.BusinessLayer;
 using WooCommerceNET.WooCommerce.v2;
 using WooCommerceNET.WooCommerce.v3;
 
@@ -12,6 +14,27 @@ namespace SharedWpApi
         public static Guid GetGuidFromMetaData(this Customer customer) => GuidOf(customer?.meta_data);
 
         public static Guid GetGuidFromMetaData(this Product product) => GuidOf(product?.meta_data);
+
+        /// <summary>A record's meta fields with its "guid" field set to the accounting Guid (the other fields kept).</summary>
+        public static List<TMeta> FilleGuidMetaData<TMeta>(this StringBuilder sb, List<TMeta> meta, Guid guid) where TMeta : WCMeta, new()
+        {
+            var list = meta?.Where(p => p.key?.ToLower() != "guid").ToList() ?? new List<TMeta>();
+            list.Add(new TMeta { key = "guid", value = guid.ToString() });
+            sb?.AppendLine($"meta guid:{guid}");
+            return list;
+        }
+
+        /// <summary>
+        /// What a failed shop call means: an id the shop does not hold (CustomRestAPI's KeyNotFoundException) is a
+        /// warning, anything else an error.
+        /// </summary>
+        public static ReturnedSaveFuncInfo HandleInvalidId(Exception exception)
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            if (exception is KeyNotFoundException)
+                return ret.AddReturnedValue(ReturnedState.Warning, exception.Message);
+            return ret.AddReturnedValue(exception);
+        }
 
         private static Guid GuidOf(IEnumerable<WCMeta> meta) =>
             Guid.TryParse(meta?.FirstOrDefault(p => p.key?.ToLower() == "guid")?.value?.ToString(), out var guid) ? guid : Guid.Empty;
