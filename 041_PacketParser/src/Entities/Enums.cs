@@ -877,6 +877,14 @@ namespace PacketParser.Entities
         Shoping = 374,
         // The scale program's resource management (its query tool in the special-features menu).
         ResourceManagement = 371,
+        // The client programs whose last sync the main server's packet-log sums (050 ClsPacketLogSum) tell apart:
+        // an outside program, the customer and salesperson apps (versions 1 and 2), the Windows web service.
+        External = 371,
+        CustomerV1 = 372,
+        SalesPersonV1 = 373,
+        WinWeserService = 374,
+        CustomerV2 = 375,
+        SalesPersonV2 = 376,
     }
     public enum EnumConnectionType : short
     {
@@ -1485,7 +1493,11 @@ namespace PacketParser.Entities
         TafsilLevel,
         TickCts,
         part3,
-        WebCallingLog
+        WebCallingLog,
+        // Parts the web-shop sync (044 SharedWpApi) reports its finished syncs under: product attributes (Iran codes)
+        // and units.
+        WebPrdIranCode,
+        WebPrdVahed
     }
 
     public enum EnServerMessageInstruction

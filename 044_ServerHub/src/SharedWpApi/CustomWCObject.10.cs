@@ -1,9 +1,7 @@
 using Nito.AsyncEx;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DataAccess;
 using PacketParser.Entities;
-using PacketParser.ServiceLayer;
 using Prometheus;
 using Serilog;
 using StackExchange.Redis;
@@ -21,7 +19,6 @@ using System.Web;
 using WooCommerceNET;
 using WooCommerceNET.Base;
 using WooCommerceNET.WooCommerce.v3;
-using static SharedWpApi.Program;
 
 namespace SharedWpApi
 {

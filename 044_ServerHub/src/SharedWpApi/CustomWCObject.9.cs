@@ -2,9 +2,6 @@ using Newtonsoft.Json;
 using Nito.AsyncEx;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.DataBase;
-using PacketParser.DataBase.Connection;
-using PacketParser.DataBase.Redis;
 using PacketParser.Entities;
 using Prometheus;
 using Serilog;
@@ -22,99 +19,6 @@ namespace SharedWpApi
 {
     public partial class CustomWCObject
     {
-        /// <summary>
-        /// Returns a cached order when present; otherwise fetches it and caches it per department.
-        /// A missing connection is treated the same as a disposed one.
-        /// </summary>
-        public async Task<WooResult<Order>> Order_GetAsync(WooInstance wooInstance, int id, CancellationToken token, Dictionary<string, string> dic = null)
-        {
-            var depId = wooInstance?.DepId ?? -1;
-            var hostName = wooInstance?.HostName ?? "";
-            // line records how far execution got, so the error log shows which step failed.
-            var line = 0;
-            var ret = new WooResult<Order>(wooInstance);
-            try
-            {
-                if (wooInstance?.connection?.IsDisposed ?? true) throw new ObjectDisposedException("connection is disposed");
-                line = 1;
-                token.ThrowIfCancellationRequested();
-                line = 2;
-                // A cache hit returns without any server call, so a cached order can be older than
-                // the server's copy.
-                if (WooApiCache.TryGet(depId, WooCacheEntity.Order, id, out Order orderResult))
-                {
-                    ret.value = orderResult;
-                    return ret;
-                }
-                line = 5;
-                token.ThrowIfCancellationRequested();
-                ret.value = await instance.Order.Get(id, dic?.CloneDictionary());
-                if (ret.value == null) throw new NullReferenceException("ret.value");
-                WooApiCache.Set(depId, WooCacheEntity.Order, id, ret.value);
-            }
-            catch (OperationCanceledException) { throw; }
-            catch (Exception ex)
-            {
-                // When the server is busy, the exception is stored in the result and logged as a
-                // warning; cancellation is always rethrown instead.
-                var isBusy = await IsServerBusyAsync(ex, wooInstance, token);
-                if (isBusy)
-                {
-                    ret.AddReturnedValue(ex);
-                    Log.Warning(ex, "");
-                    return ret;
-                }
-                // Invalid-id failures are handed to WooUtility.HandleInvalidId; the log is Error
-                // only if that leaves the result in error, otherwise Warning.
-                ret.AddReturnedValue(WooUtility.HandleInvalidId(ex));
-                if (ret.HasError) Log.Error(ex, "error in wordpress order_getasync. Hostname: {@hostName}, line: {@line}, id: {@id}, Dep: {@depId}"
-                   , hostName, line, id, depId);
-                else Log.Warning(ex, "error in wordpress order_getasync. Hostname: {@hostName}, line: {@line}, id: {@id}, Dep: {@depId}"
-                   , hostName, line, id, depId);
-            }
-            return ret;
-        }
-        public async Task<WooResult<Order>> Order_Update(WooInstance wooInstance, long id, Guid guid, Order item, CancellationToken token = default, Dictionary<string, string> dic = null)
-        {
-            var depId = wooInstance?.DepId ?? -1;
-            var ret = new WooResult<Order>(wooInstance);
-            var sb = new StringBuilder();
-            try
-            {
-                sb.AppendLine("updating orde...");
-                // The guid meta entry is added before the connection check, so item is changed
-                // even when the call later fails.
-                item.meta_data = WooUtility.FilleGuidMetaData<WooCommerceNET.WooCommerce.v2.OrderMeta>(sb, item.meta_data, guid);
-                if (wooInstance?.connection?.IsDisposed ?? true) throw new ObjectDisposedException("connection is disposed");
-                token.ThrowIfCancellationRequested();
-                // Placeholder address used only when a billing block exists but has no email, so
-                // the update is not sent with an empty email.
-                token.ThrowIfCancellationRequested();
-                if (string.IsNullOrEmpty(item?.billing?.email) && item?.billing != null)
-                    item.billing.email = $"fakeEmail_{new Random().Next()}@gmail.com";
-                ret.value = await instance.Order.Update((int)id, item, dic?.CloneDictionary());
-                token.ThrowIfCancellationRequested();
-                if (ret.value == null) throw new Exception($"Returned data is null!!");
-                // A returned order with a missing or zero id is treated as a failure, so it is
-                // never cached.
-                if (ret.value.id.GetValueOrDefault() == 0) throw new Exception($"Returned data.id({ret.value.id.GetValueOrDefault()}) is not valid!!");
-                WooApiCache.Set(depId, WooCacheEntity.Order, id, ret.value);
-            }
-            catch (OperationCanceledException) { throw; }
-            catch (Exception ex)
-            {
-                var isBusy = await IsServerBusyAsync(ex, wooInstance, token);
-                if (isBusy)
-                {
-                    ret.AddReturnedValue(ex);
-                    Log.Warning(ex, "");
-                    return ret;
-                }
-                ret.AddError(ex.Message);
-                Log.Error(ex, $"error in wordpress Order_update. Dep: {{@depId}}, id: {{@id}}, data: {{@data}} " + Json.ToStringJson(item), depId, id);
-            }
-            return ret;
-        }
         public async Task<WooResult<Product>> Product_Add(StringBuilder sb, WooInstance wooInstance, Guid webPrdGuid, Product item,
             CancellationToken token = default, Dictionary<string, string> dic = null)
         {

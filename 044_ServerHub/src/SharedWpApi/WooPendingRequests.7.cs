@@ -1,18 +1,9 @@
-using Classes;
-using MD.PersianDateTime;
 using Microsoft.Extensions.Logging;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Extensions;
-using PacketParser.ObjectInstance;
-using PacketParser.Packets;
 using PacketParser.Settings.Accounting;
-using PacketParser.Utilities;
 using PacketParser.Utility;
-using PacketParserClasses.Packets.AccountingPk;
-using ServerHubStandard;
 using Serilog;
-using SmsIrRestful;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +14,6 @@ using System.Threading.Tasks;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce.v3;
 using static SharedWpApi.WooUtility;
-using WebExtraMapping = PacketParser.Entities.WebExtraMapping;
 using WebOrder = PacketParser.Entities.WebOrder;
 using WebProduct = PacketParser.Entities.WebProduct;
 

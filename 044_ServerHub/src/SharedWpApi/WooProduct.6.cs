@@ -4,25 +4,18 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using AccountingServerCore;
 using WooCommerceNET;
 using PacketParser;
 using WooCommerceNET.WooCommerce.v2;
 using WooCommerceNET.WooCommerce.v3;
 using PacketParser.BusinessLayer;
-using PacketParser.DataAccess;
 using PacketParser.Entities;
-using PacketParser.Entities.NProps;
 using PacketParser.Entities.WordPress;
-using PacketParser.Enums.Custom;
-using PacketParser.Services.CacheSystems;
 using Prometheus;
 using Serilog;
 using ProductDefaultAttribute = WooCommerceNET.WooCommerce.v3.ProductDefaultAttribute;
 using ProductReview = WooCommerceNET.WooCommerce.v3.ProductReview;
 using VariationAttribute = WooCommerceNET.WooCommerce.v3.VariationAttribute;
-using WooResult = WooCommerceNET.WooCommerce.v3.WooResult;
-using WooWebHookResult = PacketParser.Entities.WooWebHookResult;
 
 namespace SharedWpApi
 {
