@@ -45,9 +45,9 @@ namespace FormCustom.CurrencyTextBox
             // The contract window's dates (049 FrmGharardad); like Model1 it shows no tooltip.
             StandardStyle_FarsiCalendar = 18,
             // The quick person entry's birth date (033 frmCustomerQuick); like Model1 it shows no tooltip.
-            ShenaseNameSal_Name_Rooz = 19
+            ShenaseNameSal_Name_Rooz = 19,
             // The fiscal-year transfer's date boxes (033 Frm15CreateDatabase); like Model1 they show no tooltip.
-            N1401_12_12 = 19
+            N1401_12_12 = 20
         }
 
         /// <summary>

@@ -871,20 +871,20 @@ namespace PacketParser.Entities
         // The quick person entry (033 frmCustomerQuick) sends a new person with the server flag from this source.
         ADMIN_Bpm = 371,
         // The sources the log-section and source pickers offer (033 UcCashierSection, UcSourceNew).
-        refahCounter = 371,
-        Mali = 372,
-        Tolid = 373,
-        Shoping = 374,
+        refahCounter = 372,
+        Mali = 373,
+        Tolid = 374,
+        Shoping = 375,
         // The scale program's resource management (its query tool in the special-features menu).
-        ResourceManagement = 371,
+        ResourceManagement = 376,
         // The client programs whose last sync the main server's packet-log sums (050 ClsPacketLogSum) tell apart:
         // an outside program, the customer and salesperson apps (versions 1 and 2), the Windows web service.
-        External = 371,
-        CustomerV1 = 372,
-        SalesPersonV1 = 373,
-        WinWeserService = 374,
-        CustomerV2 = 375,
-        SalesPersonV2 = 376,
+        External = 377,
+        CustomerV1 = 378,
+        SalesPersonV1 = 379,
+        WinWeserService = 380,
+        CustomerV2 = 381,
+        SalesPersonV2 = 382,
     }
     public enum EnumConnectionType : short
     {
