@@ -1900,8 +1900,6 @@ namespace PacketParser.Entities
         WebAdmin = 300,
         // The data-check repair of kardex prices (033 clsMoghayerat47) saves the documents it reprices as this system.
         Teaching = 311,
-        // The same repair reprices production materials under this spelling of Accounting.
-        Acounting = Accounting,
     }
     public enum EnDataType : short
     {

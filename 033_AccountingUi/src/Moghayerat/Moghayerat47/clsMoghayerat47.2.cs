@@ -313,7 +313,7 @@ namespace AccountingUi.Moghayerat.Moghayerat47
                                     {
                                         // Each record reprices only the first mismatching material
                                         // line.
-                                        await listOrderDetail.First().SetPriceAsync(EnSystem.Acounting, item.TrustUnitPrice);
+                                        await listOrderDetail.First().SetPriceAsync(EnSystem.Accounting, item.TrustUnitPrice);
                                         flagFix = true;
                                     }
                                 }
