@@ -1921,8 +1921,6 @@ namespace PacketParser.Entities
         WebAdmin = 300,
         // The data-check repair of kardex prices (033 clsMoghayerat47) saves the documents it reprices as this system.
         Teaching = 311,
-        // The same repair reprices production materials under this spelling of Accounting.
-        Acounting = Accounting,
         // The person Excel import (033 Excel_Customers) saves as this system.
         Accounting_10 = 301,
         // The quick person entry (033 frmCustomerQuick) reads and saves persons as this system.
