@@ -30,7 +30,7 @@ namespace AccountingUi.Products.Product.UC
         {
             var table = ListFormParts.NewFieldTable(120);
             table.Dock = DockStyle.Top;
-            table.Height = 160;
+            table.Height = 190;
             ListFormParts.AddRow(table, "SKU", txtSku);
             ListFormParts.AddRow(table, "نامک (Slug)", txtSlug);
             ListFormParts.AddRow(table, "عنوان سئو", txtSeoTitle);
