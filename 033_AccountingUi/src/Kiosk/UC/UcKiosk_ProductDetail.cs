@@ -46,11 +46,11 @@ namespace AccountingUi.Kiosk.UC
             {
                 ProductGuid = prdGuid;
                 Quantity = quantity;
+                lblQuantity.Text = PacketParser.Utilities.ToString(Quantity, 3);
                 var product = await ProductBusiness.GetAsync(contextGuid, prdGuid);
                 var price = await ProductPriceRelationBusiness.GetFirstSellDecimalAsync(contextGuid, prdGuid);
                 lblName.Text = product?.Name ?? "";
                 lblPrice.Text = price.ToString("N0");
-                lblQuantity.Text = PacketParser.Utilities.ToString(Quantity, 3);
             }
             catch (Exception ex)
             {
