@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using AccountingUi.Factor.Assistance;
@@ -17,6 +18,22 @@ namespace AccountingUi.Tests
     {
         private static T Find<T>(Control window, string name) where T : Control => (T)window.Controls.Find(name, true).Single();
 
+        /// <summary>
+        /// Shows the window with its handlers' continuations (its load handler's too) sent to its own thread, whose messages
+        /// the waits run: its controls' handles are made first, as making one installs Mono's context again.
+        /// </summary>
+        private static void Open(Form window)
+        {
+            void MakeHandles(Control control)
+            {
+                _ = control.Handle;
+                foreach (Control child in control.Controls) MakeHandles(child);
+            }
+            MakeHandles(window);
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
+            window.Show();
+        }
+
         private static OrderDetailBusiness Line(string contextGuid, decimal quantity)
         {
             var det = new OrderDetailBusiness(contextGuid, null);
@@ -30,7 +47,7 @@ namespace AccountingUi.Tests
             var cache = Run(LocalStore.OpenAsync());
             var det = Line(cache.ContextGuid, 3);
             using var window = new frmCalculateUnitPrice(cache.ContextGuid, det);
-            window.Show();
+            Open(window);
             var unitPrice = Find<Label>(window, "lblUnitPrice");
             WaitFor(() => unitPrice.Text == "0");
 
@@ -56,7 +73,7 @@ namespace AccountingUi.Tests
             Run(det.SetFeePriceAsync(EnSystem.Accounting, 250_000));
             Run(det.SetProfitPrice(EnSystem.Accounting, 110_000));
             using var window = new frmDecimalOrderDetailCalculation(cache.ContextGuid, det);
-            window.Show();
+            Open(window);
             var total = Find<TextBox>(window, "txtTotalPrice");
             WaitFor(() => total.Text != "0");
 
@@ -72,13 +89,12 @@ namespace AccountingUi.Tests
             var cache = Run(LocalStore.OpenAsync());
             var det = Line(cache.ContextGuid, 2);
             using var window = new frmKioskProductDialog(cache.ContextGuid, det, 600, 0);
-            // The dialog's load handler comes back to the window's own thread, whose messages the waits below run.
-            _ = window.Handle;
-            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
-            window.Show();
+            Open(window);
             var panel = Find<AccountingUi.Kiosk.UC.UcKiosk_ProductDetail>(window, "ucProductDetail");
             var minus = panel.Controls.OfType<Panel>().Single().Controls.OfType<Button>().Single(b => b.Text == "-");
-            WaitFor(() => panel.Quantity == 2);
+            // The dialog hooks the panel's buttons once its load has read the product: wait for that.
+            var decrease = typeof(AccountingUi.Kiosk.UC.UcKiosk_ProductDetail).GetField("OnDecreaseProduct", BindingFlags.Instance | BindingFlags.NonPublic);
+            WaitFor(() => decrease.GetValue(panel) != null);
 
             minus.PerformClick();
             WaitFor(() => det.Quantity == 1);
