@@ -264,7 +264,9 @@ namespace AccountingUi.Customers.Customers
                         groupGuid == Guid.Empty ? (Guid?)null : groupGuid, token, status, _filter.SearchLocation, _filter.SearchOption);
                     if (res.HasError)
                     {
-                        InvokeIfRequired(() => this.ShowMessage(res.ErrorMessage));
+                        // A load that a newer one cancelled (the search box, a group) reports nothing.
+                        if (!token.IsCancellationRequested)
+                            InvokeIfRequired(() => this.ShowMessage(res.ErrorMessage));
                         return;
                     }
                     list = res.value?.ToList() ?? new List<CusCompactBusiness>();
@@ -385,9 +387,10 @@ namespace AccountingUi.Customers.Customers
 
         private void SelectCurrent()
         {
-            if (!_isSelect || SelectedItem == null)
+            // Choosing several persons (selectedGuidList) closes with the checked ones even with no current row.
+            if (!_isSelect || (SelectedItem == null && _selectedGuidList == null))
                 return;
-            _selectedGuid = SelectedItem.Guid;
+            _selectedGuid = SelectedItem?.Guid ?? Guid.Empty;
             SelectedGuidS = _listCusCompact?.Where(p => p.IsChecked).Select(p => p.Guid).ToList();
             DialogResult = DialogResult.OK;
             Close();

@@ -31,6 +31,14 @@ namespace AccountingUi.Customers.Customers.UC
 
         public void Clear() => _lblFound.Text = "";
 
+        /// <summary>Shown over the fields it stands on in its window.</summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+                BringToFront();
+        }
+
         /// <summary>Looks up another person (not excludeGuid) named name family and shows it; a newer call's token cancels this one.</summary>
         public async Task RefreshName(string contextGuid, string name, string family, Guid excludeGuid, CancellationToken token)
         {
