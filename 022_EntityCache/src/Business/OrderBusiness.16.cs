@@ -20,6 +20,13 @@ namespace EntityCache.Business
 {
     public partial class OrderBusiness : BaseSanadBusiness<OrderBusiness>, IOrder, IOrderV5
     {
+        /// <summary>The sources (ENSource) the documents were made from, for the source filter box (033 UcSourceNew); null when none.</summary>
+        public static async Task<System.Collections.Generic.List<PacketParser.BusinessLayer.Models.SourceForDisplay>> GetAllExistingSourceAsync(string contextGuid, CancellationToken token, string tranName = "")
+        {
+            var sources = await ClsCache.GetCache(contextGuid).CacheRepository.IOrder.GetAllExistingSourceAsync(token, tranName);
+            return sources?.Any() == true ? sources.Select(q => new PacketParser.BusinessLayer.Models.SourceForDisplay(q)).ToList() : null;
+        }
+
         /// <summary>
         /// فاکتور ها که وضعیت مالیاتشون عوض می شود
         /// </summary>

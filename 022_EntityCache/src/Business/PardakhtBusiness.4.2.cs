@@ -22,6 +22,13 @@ namespace EntityCache.Business
 {
     public partial class PardakhtBusiness : BaseSanadBusiness<PardakhtBusiness>, IPardakht
     {
+        /// <summary>The sources (ENSource) the documents were made from, for the source filter box (033 UcSourceNew); null when none.</summary>
+        public static async Task<System.Collections.Generic.List<PacketParser.BusinessLayer.Models.SourceForDisplay>> GetAllExistingSourceAsync(string contextGuid, CancellationToken token, string tranName = "")
+        {
+            var sources = await ClsCache.GetCache(contextGuid).CacheRepository.IPardakht.GetAllExistingSourceAsync(token, tranName);
+            return sources?.Any() == true ? sources.Select(q => new PacketParser.BusinessLayer.Models.SourceForDisplay(q)).ToList() : null;
+        }
+
         /// <summary>
         /// Saves this payment, its cheque updates, issued cheque books, voucher and attachments as
         /// one unit. Errors are collected in the returned result rather than thrown, except

@@ -143,6 +143,9 @@
         Menu = 23,
         PrdGroup = 24,
         Product = 25,
+        // The sale card's target box (033 UcTarget) names a menu and a product so.
+        Shop = Menu,
+        Kala = Product,
 
     }
 

@@ -205,6 +205,10 @@ namespace EntityCache.Business.Global
         /// <summary>The card's picture as stored.</summary>
         public Task<byte[]> GetImageAsync() => Task.FromResult(Image);
 
+        // The sale card's target box (033 UcTarget) asks without a system: the sale's.
+        public static Task<string> GetTargetAsync(string contextGuid, EnCardType type, System.Guid guid, CancellationToken token = default, string tranName = "")
+            => GetTargetAsync(contextGuid, type, guid, EnSystem.Sell, token, tranName);
+
         public static async Task<string> GetTargetAsync(string contextGuid, EnCardType type, System.Guid guid, EnSystem system, CancellationToken token = default, string tranName = "")
         {
             try

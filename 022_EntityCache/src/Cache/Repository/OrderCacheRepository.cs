@@ -441,6 +441,8 @@ namespace EntityCache.Cache.Repository
             return dbRepository.UpdateSanadAffectiveAsync(value, token, tranName);
         }
 
+        public Task<List<ENSource>> GetAllExistingSourceAsync(CancellationToken token, string tranName) => dbRepository.GetAllExistingSourceAsync(token, tranName);
+
         public Task<ReturnedSaveFuncInfo> UpdateCustomerFullNameAsync(Guid tafsilGuid, string name, CancellationToken token, string tranName)
         {
             return dbRepository.UpdateCustomerFullNameAsync(tafsilGuid, name, token, tranName);

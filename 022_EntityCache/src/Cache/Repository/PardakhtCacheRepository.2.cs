@@ -152,6 +152,8 @@ namespace EntityCache.Cache.Repository
             return DbRepository.SaveAsync(item, system, tryCount, token, tranName);
         }
 
+        public Task<List<ENSource>> GetAllExistingSourceAsync(CancellationToken token, string tranName) => DbRepository.GetAllExistingSourceAsync(token, tranName);
+
         public Task<ReturnedSaveFuncInfo> UpdateCustomerFullNameAsync(Guid tafsilGuid, string name, CancellationToken token,
             string tranName)
         {

@@ -16,6 +16,8 @@ namespace EntityCache.Core.Repository
     /// </summary>
     public interface IOrderRepository : IEntityRepository<OrderBusiness, OrderReportBusiness>, PacketParser.Entities.Interfaces.IEditableDelivery, IDisposable
     {
+        /// <summary>Each source (ENSource) that occurs at least once among the documents, for the source filter box (033 UcSourceNew).</summary>
+        Task<List<ENSource>> GetAllExistingSourceAsync(CancellationToken token, string tranName);
         /// <summary>
         /// پس از انتقال جزئیات فاکتور جدید باید آنرا از سرور گرفت و خود سند ساخت
         /// در این متد نوع سند هم مشخص میشود

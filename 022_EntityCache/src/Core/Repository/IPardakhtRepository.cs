@@ -15,6 +15,8 @@ namespace EntityCache.Core.Repository
     /// </summary>
     public interface IPardakhtRepository : IEntityRepository<PardakhtBusiness, PardakhtReportBusiness>, PacketParser.Entities.Interfaces.IEditableDelivery, IDisposable
     {
+        /// <summary>Each source (ENSource) that occurs at least once among the documents, for the source filter box (033 UcSourceNew).</summary>
+        Task<List<ENSource>> GetAllExistingSourceAsync(CancellationToken token, string tranName);
         /// <summary>
         /// واکشی قبض های وصولی
         /// </summary>

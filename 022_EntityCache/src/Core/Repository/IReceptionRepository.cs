@@ -15,6 +15,8 @@ namespace EntityCache.Core.Repository
     /// </summary>
     public interface IReceptionRepository : IEntityRepository<ReceptionBusiness, ReceptionReportBusiness>, PacketParser.Entities.Interfaces.IEditableDelivery, IDisposable
     {
+        /// <summary>Each source (ENSource) that occurs at least once among the documents, for the source filter box (033 UcSourceNew).</summary>
+        Task<List<ENSource>> GetAllExistingSourceAsync(CancellationToken token, string tranName);
         /// <summary>
         /// شماره بعدی سند را برمیگرداند
         /// </summary>

@@ -1076,6 +1076,8 @@ namespace EntityCache.Persistence.Repository
         public Task ClearCachedItemAsync(Guid guid, CancellationToken token, string tranName = null) => ClearCachedItemAsync(guid, tranName);
         public Task<int> DbCountAsync(bool? status, CancellationToken token, string tranName = null) => DbCountAsync(status, tranName);
         public Task<List<PardakhtBusiness>> GetAllNotSentAsync(CancellationToken token, string tranName = null) => GetAllNotSentAsync(tranName);
+        public async Task<List<ENSource>> GetAllExistingSourceAsync(CancellationToken token, string tranName)
+            => (await AsyncConnection.Table<EntityCache.Entities.Pardakht>().ToListAsync()).Select(q => q.Source).Distinct().ToList();
         public Task<PardakhtBusiness> GetAsync(Guid guid, CancellationToken token, string tranName = null) => GetAsync(guid, tranName);
         public Task<PardakhtReportBusiness> GetReportAsync(Guid guid, CancellationToken token, string tranName = null) => GetReportAsync(guid, tranName);
         public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, short tryCount, CancellationToken token, string tranName = null) => RemoveAsync(item, tryCount, tranName);

@@ -20,6 +20,21 @@ namespace JallaLio.Persistence.Repositories
         public Task<int> NextId2Async(Document factorType, bool? status, CancellationToken token, string tranName) =>
             NextId2Async(factorType, status, tranName, null, token);
 
+        /// <summary>Each source that occurs at least once among the orders, as the receipts' and payments' repositories give theirs.</summary>
+        public async Task<System.Collections.Generic.List<ENSource>> GetAllExistingSourceAsync(CancellationToken token, string tranName)
+        {
+            var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            try
+            {
+                return await context.Order.Select(q => q.Source).Distinct().ToListAsync(token).ConfigureAwait(false);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync().ConfigureAwait(false);
+            }
+        }
+
         /// <summary>The order of this type and number, of the given status when one is given; Guid.Empty when none.</summary>
         public async Task<Guid> GetById2Async(bool? status, CancellationToken token, string tranName, int id2, Document factorType)
         {

@@ -268,6 +268,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
         public Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery item, CancellationToken token, short tryCount, string tranName) => throw new NotSupportedException();
         public Task<ReturnedSaveFuncInfo> SetSanadNoAsync(Guid guid, int sanadNo, CancellationToken token, string tranName) => throw new NotSupportedException();
         public Task<ReturnedSaveFuncInfo> UpdateCustomerFullNameAsync(Guid tafsilGuid, string name, CancellationToken token, string tranName) => throw new NotSupportedException();
+        public Task<List<ENSource>> GetAllExistingSourceAsync(CancellationToken token, string tranName) => throw new NotSupportedException();
         /// <summary>
         /// Returns null rather than an empty list, so callers must check for null.
         /// </summary>
