@@ -47,8 +47,29 @@ namespace EntityCache.Business
         private static IVistorAreaRepository Repository(string contextGuid)
             => ClsCache.GetCache(contextGuid).CacheRepository.VistorArea;
 
-        public static Task<VisitorAreaBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
-            => guid == Guid.Empty ? Task.FromResult((VisitorAreaBusiness)null) : Repository(contextGuid).GetAsync(guid, token, tranName);
+        /// <summary>The area's name after its parents' ("parent - child"), as GetAsync(guid) reads it (the route box UCMasir shows it).</summary>
+        public string FullArea { get; set; }
+
+        public static async Task<VisitorAreaBusiness> GetAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
+        {
+            if (guid == Guid.Empty)
+                return null;
+            var area = await Repository(contextGuid).GetAsync(guid, token, tranName);
+            if (area == null)
+                return null;
+            var names = new List<string> { area.Name };
+            // The tree is a few levels deep; the bound only stops a parent loop in bad data.
+            for (var parentGuid = area.ParentGuid; (parentGuid ?? Guid.Empty) != Guid.Empty && names.Count < 20;)
+            {
+                var parent = await Repository(contextGuid).GetAsync(parentGuid.Value, token, tranName);
+                if (parent == null)
+                    break;
+                names.Insert(0, parent.Name);
+                parentGuid = parent.ParentGuid;
+            }
+            area.FullArea = string.Join(" - ", names);
+            return area;
+        }
 
         /// <summary>
         /// The area of this code under the given parent (a top-level area when parentGuid is null).

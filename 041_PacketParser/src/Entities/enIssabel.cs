@@ -14,7 +14,13 @@ namespace PacketParser.Entities
         Between = 3,
         List = 4,
         // The journal filter's debit and credit boxes start on it (frmRoznameFilter).
-        NotEqual = 5
+        NotEqual = 5,
+        // The voucher-number kinds the trial-balance filter (frmAccountBallanceFilterNew) reads.
+        All = 6,
+        FirstToCurrent = 7,
+        All1ToSoH = 8,
+        FromTo = 9,
+        Selected = 10
     }
 
     /// <summary>

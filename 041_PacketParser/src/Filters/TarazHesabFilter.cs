@@ -24,5 +24,8 @@ namespace PacketParser.Filters
 
         public int SanadNumberRefrencedId { get; set; }
         public int SanadTypesRefrencedId { get; set; }
+
+        // The report's columns (2, 4, 6 or 8) as the trial-balance filter's column box gives them; 0: not chosen.
+        public short ColumnCount { get; set; }
     }
 }

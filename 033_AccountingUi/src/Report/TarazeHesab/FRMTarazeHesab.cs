@@ -22,7 +22,8 @@ namespace AccountingUi.Report.TarazeHesab
         private readonly TarazHesabFilter _filter;
         private readonly short _columnCount;
 
-        public FRMTarazeHesab(string contextGuid, TarazHesabFilter filter, IMenuAccess access) : this(contextGuid, filter, 8, access)
+        public FRMTarazeHesab(string contextGuid, TarazHesabFilter filter, IMenuAccess access)
+            : this(contextGuid, filter, filter?.ColumnCount > 0 ? filter.ColumnCount : (short)8, access)
         {
         }
 
