@@ -117,9 +117,18 @@ public partial class UcKolNew : UserControl, IHasContext
             TXTCode2.Text = value.ToString().Trim();
         }
     }
-    // The names the journal and trial-balance filters read the range under, as UcMoeinNew has them.
-    public long CodeFrom { get => Code_1; set => Code_1 = value; }
-    public long CodeTo { get => Code_2; set => Code_2 = value; }
+    // The names the journal and trial-balance filters read the range under, as UcMoeinNew has them: one account reads
+    // as the range from its code to its code.
+    public long CodeFrom
+    {
+        get => Type == SearchType.SpecialCode ? PacketParser.Utilities.ParseToLong(Code_Special, 0) : Code_1;
+        set => Code_1 = value;
+    }
+    public long CodeTo
+    {
+        get => Type == SearchType.SpecialCode ? PacketParser.Utilities.ParseToLong(Code_Special, 0) : Code_2;
+        set => Code_2 = value;
+    }
     public string SpecialCode { get => Code_Special; set => Code_Special = value; }
     public string Code_Special
     {
