@@ -270,7 +270,7 @@ namespace AccountingUi.Khazane
                     // are not saved.
                     if (res.HasError)
                         return;
-                    res.AddReturnedValue( await cls.SaveAsync( dontCheckCheckBookLineGuid: true));
+                    res.AddReturnedValue( await cls.SaveAsync());
                     res.AddReturnedValue(await ucCheque.SaveSelectedValueAsync());
                 }
             }

@@ -65,5 +65,7 @@ namespace PacketParser.Entities
         SabteOarpha = 18,
         // A state the fiscal-year document transfer (033 TransferDocumentConfig) leaves out.
         Sent = 19,
+        // The state an issued assurance cheque (033 frmPardakhtAssuranceCheque) is read in when new.
+        ExtraBars = 20,
     }
 }

@@ -478,6 +478,9 @@
         MoeinWithTafsilLevel3 = 10,
         // Named by the marketer pick (UCBazaryab).
         Local = 11,
+        // Named by the assurance cheque windows' party pick (FRMTafsil_Main lists every level for them).
+        TafsilGardan = 12,
+        Everything = 13,
 
     }
 

@@ -95,6 +95,8 @@ namespace PacketParser.Entities
         // States the fiscal-year document transfer (033 TransferDocumentConfig) leaves out.
         Equise = 67,
         Sent = 68,
+        // The state a received assurance cheque (033 frmReceptionAssuranceCheque) is read in when new.
+        CHECK_Sabt_Ensheraby = 69,
     }
 
     public enum EnDaftarRoznameReportType

@@ -38,6 +38,11 @@ namespace PacketParser.Entities
     PayChequeNPay = 12,
     ReceiptEmzaDaramadAmyl = 13,
     Shakhsi = 14,
+    // The line kinds the treasury's date check (frmKhazaneChangeDate) compares with the document's date:
+    // the person's line, the vendor's line and the card reader's commission.
+    CustomerKhazane = 15,
+    VndKhazane = 16,
+    PuseCommission = 17,
 
   }
 }

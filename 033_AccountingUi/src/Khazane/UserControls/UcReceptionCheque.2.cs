@@ -17,6 +17,7 @@ using FormCustom.ExtendedControls;
 using FormCustom.UC;
 using PacketParser;
 using PacketParser.BusinessLayer;
+using PacketParser.BusinessLayer.Models.Cheque;
 using PacketParser.Entities;
 using PacketParser.Entities.MetaData;
 using PacketParser.Entities.Interfaces;
@@ -180,7 +181,7 @@ public class UcReceptionCheque : UserControl, IHasContext
 						BankSegestBindingSource.DataSource = seggestionList?.ToSortableBindingList();
 						// The amount stays editable only for a new or a collected cheque. For any
 						// other status it is locked.
-						if (Cheque.Status != ENUMCheck.چک_جدید && Cheque.Status != ENUMCheck.چک_وصول_شده)
+						if (Cheque.Status != ENUMCheck.Mojod && Cheque.Status != ENUMCheck.vosolshode)
 						{
 							TXTNaghd_Price.Enabled = false;
 						}
@@ -225,7 +226,7 @@ public class UcReceptionCheque : UserControl, IHasContext
 						// The Sayadi fields are enabled when the type is the Sayadi system or an
 						// identity is already stored. In both cases the combo is then forced to
 						// value 2.
-						bool flag = Cheque.MetaData.ChequeType == EnChequeType.سامانه_صیادی || !string.IsNullOrEmpty(Cheque.SayadiIdentity);
+						bool flag = Cheque.MetaData.ChequeType == EnChequeType.Sayadi || !string.IsNullOrEmpty(Cheque.SayadiIdentity);
 						chbSayadi.Enabled = flag;
 						txtChequeMSayadiIdentity.Enabled = (txtChequeMNationalCode.Enabled = (txtChequeMName.Enabled = flag));
 						if (flag)
@@ -397,7 +398,7 @@ public class UcReceptionCheque : UserControl, IHasContext
 				// Only the Sayadi-system type enables the checkbox and the three registry fields.
 				// Any other type disables all four. A null SelectedValue, as during binding,
 				// leaves them as they are.
-				chbSayadi.Enabled = enChequeType == EnChequeType.سامانه_صیادی;
+				chbSayadi.Enabled = enChequeType == EnChequeType.Sayadi;
 				txtChequeMNationalCode.Enabled = (txtChequeMName.Enabled = (txtChequeMSayadiIdentity.Enabled = chbSayadi.Enabled));
 			}
 		}
@@ -461,7 +462,7 @@ public class UcReceptionCheque : UserControl, IHasContext
 		((System.ComponentModel.ISupportInitialize)this.TXTNaghdiDay).BeginInit();
 		((System.ComponentModel.ISupportInitialize)this.TXTNaghdiMonth).BeginInit();
 		base.SuspendLayout();
-		this.ChequeTypeBindingSource.DataSource = typeof(AccountingUi.Khazane.UserControls.ChequeTypeModel);
+		this.ChequeTypeBindingSource.DataSource = typeof(ChequeTypeModel);
 		this.BankSegestBindingSource.DataSource = typeof(EntityCache.Business.SuggestedBankBusiness);
 		this.panelEx3.CanvasColor = System.Drawing.Color.Transparent;
 		this.panelEx3.Controls.Add(this.BTNSearchBankSuggest);
