@@ -14,7 +14,7 @@ namespace FormCustom.UC
     /// <summary>The corners of a <see cref="UcButtons"/> (the values its forms set).</summary>
     public enum EnButtonCornerType
     {
-        All, AllBorder, AllCorner, Angular, BottomLeft, Centeral, Circle, Corner, Default, Down, Flat, Four, Left, LeftBottom, None, Normal, Rectangle, ReferenceForForm, Right, RightRounded, Round, Rounded, Soft, Square, StraightCorner, SwitchOff, Top, btnCornerCut, general, Corner25X8
+        All, AllBorder, AllCorner, Angular, BottomLeft, Centeral, Circle, Corner, Default, Down, Flat, Four, Left, LeftBottom, None, Normal, Rectangle, ReferenceForForm, Right, RightRounded, Round, Rounded, Soft, Square, StraightCorner, SwitchOff, Top, btnCornerCut, general, Corner25X8, Down_Top
     }
 
     /// <summary>

@@ -204,7 +204,7 @@ namespace AccountingUi.SanadUi.Dialogs
 			        item.AsType = Document.Sanad_Group;
 			        item.AsGuid = Sanad.Guid;
 			        item.Guid = Guid.NewGuid();
-			        await Sanad.AddToListSanadAsync(item);
+			        await Sanad.AddToListSanadAsync(item, system);
 		        }
 
 		        DialogResult = DialogResult.OK;
