@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using AccountingUi.Advanced;
 using AccountingUi.Setting.Setting.Forms;
 using AccountingUi.SiteManagement.Ticket.TicketPart.SubForms;
@@ -69,6 +70,25 @@ namespace AccountingUi.Tests
             Run(page.FetchDataAsync(CancellationToken.None));
 
             Assert.Null(part.MetaData);
+        }
+
+        [Fact]
+        public void The_received_cheque_panel_opens_the_Sayadi_fields_for_a_Sayadi_cheque_only()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            using var form = new Form();
+            var panel = new AccountingUi.Khazane.UserControls.UcReceptionCheque();
+            form.Controls.Add(panel);
+            form.Show();
+            Run(panel.InitAsync(cache.ContextGuid, new ReceptionCheckBusiness(cache.ContextGuid) { Status = ENUMCheck.Mojod }));
+            var type = (ComboBox)panel.Controls.Find("cmbChequeType", true).Single();
+            var sayadi = panel.Controls.Find("txtChequeMSayadiIdentity", true).Single();
+            WaitFor(() => type.Items.Count > 0);
+
+            type.SelectedValue = (short)EnChequeType.Sayadi;
+            Assert.True(sayadi.Enabled);
+            type.SelectedValue = (short)EnChequeType.Traditional;
+            Assert.False(sayadi.Enabled);
         }
 
         [Fact]

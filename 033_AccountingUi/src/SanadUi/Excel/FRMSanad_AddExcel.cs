@@ -25,6 +25,7 @@ namespace AccountingUi.SanadUi.Excel
         {
             _master = master;
             save.Click += btnSave_Click;
+            Text = "افزودن ردیف های سند از فایل Excel";
         }
 
         private static UserControl SaveBar(out Button save)

@@ -100,7 +100,7 @@ namespace AccountingUi.Setting.Setting.Forms
             Row(null, new Label { Text = item, Width = 100 }, group);
         }
 
-        private static UcCheckBox Check(string title) => new UcCheckBox { Title = title, AutoSize = true };
+        private static UcCheckBox Check(string title) => new UcCheckBox { Title = title, Width = title.Length == 0 ? 30 : 60 + 7 * title.Length };
 
         private static Label Caption(string text) => new Label { Text = text, AutoSize = true };
 
