@@ -22,10 +22,18 @@ namespace AccountingUi.Report.Sorthaye_Mali
         private readonly long? _code1;
         private readonly long? _code2;
         private readonly Guid? _kolGuid;
+        private readonly ENHesabLevel _level;
 
         public DaftarMoein(string contextGuid, DateTime? date1, DateTime? date2, long? code1, long? code2, Guid? kolGuid, int? lastDays,
-            IMenuAccess access) : base(contextGuid, access, "دفتر معین", 1000, 560, "N0", withSum: true)
+            IMenuAccess access) : this(contextGuid, ENHesabLevel.Moein, "دفتر معین", date1, date2, code1, code2, kolGuid, lastDays, access)
         {
+        }
+
+        /// <summary>The ledger of another level (the tafsil ledger DaftarTafsil): its accounts' lines grouped by their code.</summary>
+        protected DaftarMoein(string contextGuid, ENHesabLevel level, string title, DateTime? date1, DateTime? date2, long? code1, long? code2,
+            Guid? kolGuid, int? lastDays, IMenuAccess access) : base(contextGuid, access, title, 1000, 560, "N0", withSum: true)
+        {
+            _level = level;
             _date1 = lastDays.HasValue ? DateTime.Today.AddDays(-lastDays.Value) : date1;
             _date2 = lastDays.HasValue ? DateTime.Now : date2;
             _code1 = code1 == 0 ? null : code1;
@@ -35,12 +43,13 @@ namespace AccountingUi.Report.Sorthaye_Mali
 
         protected override async Task LoadReportAsync()
         {
-            var list = await SanadBusiness.GetAllGardeshSanadAsync(ContextGuid, ENHesabLevel.Moein, _date1, _date2, _code1, _code2, null, _kolGuid)
+            var list = await SanadBusiness.GetAllGardeshSanadAsync(ContextGuid, _level, _date1, _date2, _code1, _code2, null, _kolGuid)
                        ?? new List<SanadDetReportBusiness>();
             if (IsDisposed)
                 return;
             var rows = new List<Row>();
-            foreach (var moein in list.GroupBy(q => q.CodeMoein).OrderBy(g => g.Key))
+            var isTafsil = _level == ENHesabLevel.Tafsil;
+            foreach (var moein in list.GroupBy(q => isTafsil ? q.CodeTafsil : q.CodeMoein).OrderBy(g => g.Key))
             {
                 decimal remain = 0;
                 foreach (var q in moein.OrderBy(q => q.DateM))
@@ -48,13 +57,18 @@ namespace AccountingUi.Report.Sorthaye_Mali
                     remain += q.Debit - q.Credit;
                     rows.Add(new Row
                     {
-                        CodeMoein = q.CodeMoein, MoeinName = q.MoeinName, DateSh = PacketParser.Calendar.MiladiToShamsi(q.DateM), SanadNo = q.SanadNo,
+                        Code = moein.Key, Name = isTafsil ? q.TafsilName : q.MoeinName, DateSh = PacketParser.Calendar.MiladiToShamsi(q.DateM), SanadNo = q.SanadNo,
                         Description = q.Description, Debit = q.Debit, Credit = q.Credit, Remain = Math.Abs(remain),
                         Tashkhis = PacketParser.Utilities.AccountTashkhis(remain)
                     });
                 }
             }
             DGrid.DataSource = rows;
+            if (isTafsil && DGrid.Columns.Contains(nameof(Row.Code)))
+            {
+                DGrid.Columns[nameof(Row.Code)].HeaderText = "کد تفصیل";
+                DGrid.Columns[nameof(Row.Name)].HeaderText = "نام تفصیل";
+            }
             decimal debit = rows.Sum(q => q.Debit), credit = rows.Sum(q => q.Credit);
             ShowSums(("جمع بدهکار", debit.ToString("N0")), ("جمع بستانکار", credit.ToString("N0")),
                 ("مانده", PacketParser.Utilities.AccountFormated(debit - credit)));
@@ -62,8 +76,8 @@ namespace AccountingUi.Report.Sorthaye_Mali
 
         private sealed class Row
         {
-            [DisplayName("کد معین")] public long CodeMoein { get; set; }
-            [DisplayName("نام معین")] public string MoeinName { get; set; }
+            [DisplayName("کد معین")] public long Code { get; set; }
+            [DisplayName("نام معین")] public string Name { get; set; }
             [DisplayName("تاریخ")] public string DateSh { get; set; }
             [DisplayName("شماره سند")] public string SanadNo { get; set; }
             [DisplayName("شرح")] public string Description { get; set; }
