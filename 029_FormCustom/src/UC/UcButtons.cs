@@ -17,6 +17,7 @@ namespace FormCustom.UC
     {
         All, AllBorder, AllCorner, Angular, BottomLeft, Centeral, Circle, Corner, Default, Down, Flat, Four, Left, LeftBottom, None, Normal, Rectangle, ReferenceForForm, Right, RightRounded, Round, Rounded, Soft, Square, StraightCorner, SwitchOff, Top, btnCornerCut, general, Corner25X8,
         Four_Corners_Rounded
+        All, AllBorder, AllCorner, Angular, BottomLeft, Centeral, Circle, Corner, Default, Down, Flat, Four, Left, LeftBottom, None, Normal, Rectangle, ReferenceForForm, Right, RightRounded, Round, Rounded, Soft, Square, StraightCorner, SwitchOff, Top, btnCornerCut, general, Corner25X8, Down_Top
     }
 
     /// <summary>
