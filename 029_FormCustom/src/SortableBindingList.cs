@@ -34,6 +34,17 @@ namespace FormCustom
             OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
         }
 
+        /// <summary>Appends the items, raising one reset for them all (a grid that pages its rows in grows so).</summary>
+        public void AddRange(IEnumerable<T> items)
+        {
+            var raise = RaiseListChangedEvents;
+            RaiseListChangedEvents = false;
+            foreach (var item in items)
+                Add(item);
+            RaiseListChangedEvents = raise;
+            ResetBindings();
+        }
+
         protected override void RemoveSortCore()
         {
             _isSorted = false;

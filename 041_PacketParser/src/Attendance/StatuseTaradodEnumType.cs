@@ -143,6 +143,12 @@ namespace PacketParser.Attendance
         RoozeTatilBeKarShode = 36,
         [PersianNameAttribute.PersianName("مسکوب و روز تعطیل به کار شده")]
         MaskobVaRoozeTatilBeKarShode = 37,
+        // Statuses the all-persons day report (049's FrmRptTaradodFullAll) colours and describes; the day's
+        // calculation gives none of them.
+        Selftaradod = 38,
+        Esthelajikari = 39,
+        Bimeh = 40,
+        EstelajiMaghari = 41,
 
     }
 }

@@ -237,6 +237,15 @@ namespace TimeAttendanceUI.Forms.Reports
                 case ReportFilterEnumType.Absence when ucTakGharardad1.ClsGharardad?.ID > 0:
                     await ShowReportWindowAsync(new FrmReportMorakhasi(ContextGuid, ucTakGharardad1.ClsGharardad, _font));
                     break;
+                case ReportFilterEnumType.AttendancReviewReport:
+                    await ShowReportWindowAsync(new FrmRptTaradodFull(ContextGuid, _font, DateM1, DateM2, PersonId));
+                    break;
+                case ReportFilterEnumType.Attendance_OneDay:
+                    await ShowReportWindowAsync(new FrmRptTaradodFullAll(ContextGuid, _font, PersonIds, DateM1));
+                    break;
+                case ReportFilterEnumType.Attendance_OneMounth:
+                    await ShowReportWindowAsync(new FrmRptManage(ContextGuid, _font, PersonIds, DateM1, DateM2));
+                    break;
                 case ReportFilterEnumType.ProgrammableShift when ucTakGharardad1.ClsGharardad?.ID > 0:
                     await ShowReportWindowAsync(new FrmShiftProgrammable(ContextGuid, _font, ucTakGharardad1.ClsGharardad.ID, DateM1, dateEnd));
                     break;

@@ -13,6 +13,7 @@ using TimeAttendanceDAL.Dal.Taradod;
 
 namespace TimeAttendanceUI.Forms.Reports
 {
+    using Utilities = PacketParser.Utilities;
     public partial class FrmRptTaradodFullAll : BaseForm
     {
         /// <summary>

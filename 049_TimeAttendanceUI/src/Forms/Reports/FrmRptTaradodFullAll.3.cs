@@ -67,8 +67,8 @@ namespace TimeAttendanceUI.Forms.Reports
 
                            // Leave and medical-leave statuses get a green background.
                            if (rTaradodFullDetView.TaradodStatus != null &&
-                               (rTaradodFullDetView.TaradodStatus == StatuseTaradodEnumType.Morakhasi ||
-                                rTaradodFullDetView.TaradodStatus == StatuseTaradodEnumType.Estelaji ||
+                               (rTaradodFullDetView.TaradodStatus == StatuseTaradodEnumType.Morakhsi ||
+                                rTaradodFullDetView.TaradodStatus == StatuseTaradodEnumType.MorakhasiEstelaji ||
                                 rTaradodFullDetView.TaradodStatus == StatuseTaradodEnumType.EstelajiMaghari)
                            )
                                DGrid[DG_TaradodStatusName.Index, i].Style.BackColor = Color.LightGreen;
@@ -580,8 +580,8 @@ namespace TimeAttendanceUI.Forms.Reports
                 // Both the vacation permission and the day's status are assigned to Enabled here,
                 // and the second assignment is the one left in place.
                 CMS_InsertMorakhasi.Enabled = UserAttendance.SelectedUser.AccessLevelMerg.Vacation.VacationMain;
-                CMS_InsertMorakhasi.Enabled = await SelectedRow.GetStatuseTaradodAsync() == StatuseTaradodEnumType.WithOutTaradod;
-                CmsGroupEdit.Enabled = UserAttendance.SelectedUser.AccessLevelMerg.Taradod.GroupTaradodEdit;
+                CMS_InsertMorakhasi.Enabled = await SelectedRow.GetStatuseTaradodAsync() == StatuseTaradodEnumType.Gheybat;
+                CmsGroupEdit.Enabled = UserAttendance.SelectedUser.AccessLevelMerg.Taradod.TaradodInsert;
                 // The menu item is always relabelled and shown here, whatever state it had before.
                 CmsGroupEdit.Text    = "افزودن تردد گروهی";
                 CmsGroupEdit.Visible = true;

@@ -54,7 +54,8 @@ namespace TimeAttendanceUI.Forms.Reports
                 else
                 {
                     var shift = await TaradodFullDet.GetShiftAsync(ContextGuid, SelectedTaradod.DateTimeLogM,
-                        SelectedRow.Contract.ID, SelectedRow.PersonInfo.Id);
+                        SelectedRow.Contract.ID, SelectedRow.PersonInfo.Id,
+                        SelectedRow.Setting.CalcEkWhenHasVacationOrMission, SelectedRow.Morakhasi?.Id ?? 0, null);
 
                     // Without a shift there is no time window to judge the record against, so the
                     // change is refused.
@@ -163,7 +164,7 @@ namespace TimeAttendanceUI.Forms.Reports
 
                 // Daily leave can be added only on a day whose status is Gheyabat.
                 if (await SelectedRow.GetStatuseTaradodAsync(new CancellationToken()) !=
-                    StatuseTaradodEnumType.Gheyabat)
+                    StatuseTaradodEnumType.Gheybat)
                 {
                     FMessageBox.Show("درج مرخصی روزانه صرفا روی روزهایی که وضعیت تردد آنها، غیبت می باشد امکان پذیر است");
                     return;
@@ -256,7 +257,7 @@ namespace TimeAttendanceUI.Forms.Reports
             try
             {
                 var inUser = await Person.GetByPersonIdAsync(ContextGuid, PersonId, new CancellationToken());
-                var frm = new FrmPersonel(ContextGuid, inUser, _font);
+                var frm = new FrmPersonel(ContextGuid, inUser, _font, false);
                 DialogResult result = await frm.ShowAsync(this);
                 if (result == DialogResult.OK)
                 {
@@ -490,7 +491,7 @@ namespace TimeAttendanceUI.Forms.Reports
                 if (IsDisposed || token.IsCancellationRequested)
                     return;
 
-                var persons = await Person.GetAllAsync(ContextGuid, _personIDs, useCacheIfAvilable: true, token: token);
+                var persons = await Person.GetAllAsync(ContextGuid, _personIDs, true, token);
 
                 if (persons == null)
                     return;
@@ -684,7 +685,7 @@ namespace TimeAttendanceUI.Forms.Reports
 
                 if (list.Count <= 0)
                 {
-                    Utility.MessageBoxShowByNotif(true, NotificationEnum.Notification,
+                    Utility.MessageBoxShowByNotif(true, NotificationEnum.DidNotSelectAnyOne,
                         "[اشخاص مورد نظر را انتخاب نمائید]");
                     return;
                 }

@@ -18,6 +18,7 @@ using TimeAttendanceUI.Forms.Taradod;
 
 namespace TimeAttendanceUI.Forms.Reports
 {
+    using Utilities = PacketParser.Utilities;
     /// <summary>
     ///     گزارش کلیه پرسنلی که کارت زده اند
     /// </summary>

@@ -17,6 +17,8 @@ using DevComponents.DotNetBar;
 
 namespace TimeAttendanceUI.Forms.Reports
 {
+    using Person = TimeAttendanceDAL.Dal.DALNENORPerson.Person;
+    using LogUsers = TimeAttendanceDAL.Dal.User.LogUsers;
     public partial class FrmRptTaradodFullAll : BaseForm
     {
         public async Task<TaradodFullDet> GetRowInfo(CancellationToken token, int rowIndex, int columnIndex)
@@ -42,7 +44,7 @@ namespace TimeAttendanceUI.Forms.Reports
 
                 GharardadNew gharardad = await GharardadNew.GetAsync(ContextGuid, person.Id, _to, token);
 
-                TaradodFullDetView taradodFullDetView = await TaradodFullDet.GetAsync_(ContextGuid, deviceInfoList, _to, person, gharardad, true, token);
+                TaradodFullDetView taradodFullDetView = await TaradodFullDet.GetAsync(ContextGuid, person, _to, gharardad, deviceInfoList, true, token);
                 TaradodFullDet taradodFullDet = taradodFullDetView;
 
                 string str = "[اصلاح اطلاعات تردد جناب] " + taradodFullDet.FullName + " [در روز] " + taradodFullDet.DateSh + "\n";

@@ -24,6 +24,7 @@ using TimeAttendanceDAL.Utility.FarsiMessageBox;
 
 namespace TimeAttendanceUI.Forms.Reports
 {
+    using Utilities = PacketParser.Utilities;
     public partial class FrmRptTaradodFullAll : BaseForm
     {
         private bool _enableEvents;
@@ -185,7 +186,7 @@ namespace TimeAttendanceUI.Forms.Reports
                 {
                     // This is the last day of the display-calendar month at 23:59:59. As with
                     // DateM1, a failure falls back to the current time.
-                    return Utilities.EndDayOfMonthtCalendar(Calendar.MiladiToCalture(_date), "23:59:59");
+                    return CalendarTimeOfDay.EndDayOfMonthtCalendar(Calendar.MiladiToCalture(_date), "23:59:59");
                 }
                 catch (Exception exception)
                 {
@@ -396,14 +397,14 @@ namespace TimeAttendanceUI.Forms.Reports
                         // LblRows but in none of these labels, so the four need not add up to the
                         // row count.
                         LblTaradodKamel.Text = _clsTaradodFullForDisplay.ListTaradodDets
-                            .Count(p => p.TaradodStatus == StatuseTaradodEnumType.First).ToString();
+                            .Count(p => p.TaradodStatus == StatuseTaradodEnumType.VOKHKamel).ToString();
 
                         LblTaradodNaghes.Text = _clsTaradodFullForDisplay.ListTaradodDets
-                            .Count(p => p.TaradodStatus == StatuseTaradodEnumType.Second).ToString();
+                            .Count(p => p.TaradodStatus == StatuseTaradodEnumType.VOKHNaghes).ToString();
                         LblAbsent.Text = _clsTaradodFullForDisplay.ListTaradodDets
-                            .Count(p => p.TaradodStatus == StatuseTaradodEnumType.Absent).ToString();
+                            .Count(p => p.TaradodStatus == StatuseTaradodEnumType.Gheybat).ToString();
                         LblNoContract.Text = _clsTaradodFullForDisplay.ListTaradodDets
-                            .Count(p => p.TaradodStatus == StatuseTaradodEnumType.NoContract).ToString();
+                            .Count(p => p.TaradodStatus == StatuseTaradodEnumType.AdamGharardad).ToString();
                         LblhozorSum.Text = strsum;
                     }
                     catch (TaskCanceledException)
@@ -451,9 +452,9 @@ namespace TimeAttendanceUI.Forms.Reports
                         // value is not rejected against the old maximum. A CurrentItem above
                         // TotalItems would still make the Value setter throw, and that error is
                         // only logged.
-                        progressBar1.Visible = e.TotalItems > e.CurrentItem;
-                        progressBar1.Maximum = e.TotalItems;
-                        progressBar1.Value = e.CurrentItem;
+                        progressBar1.Visible = e.Total > e.Current;
+                        progressBar1.Maximum = e.Total;
+                        progressBar1.Value = e.Current;
                         Refresh();
                     }
                     catch (TaskCanceledException)

@@ -88,10 +88,13 @@ namespace TimeAttendanceDAL.Dal.Taradod
             SumFriDayWork = SumTatilDayWork = SumNobatKari1 = SumNobatKari2 = SumNobatKari3 = 0;
             GheybatMin = SumKasrkarBegin = SumKasrkarEnd = 0;
             CountMorakhasiEstelaji = 0;
+            var current = 0;
             foreach (var day in ListTaradodDets)
             {
                 if (token.IsCancellationRequested)
                     return;
+                if (OnProcced != null)
+                    await OnProcced(this, new PacketParser.EventArgs.PercenteCompletedEventArgs(ListTaradodDets.Count, ++current, "", token));
                 if (day.ShiftDetViews?.Count > 0)
                 {
                     Countshift++;

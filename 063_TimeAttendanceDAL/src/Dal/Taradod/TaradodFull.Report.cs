@@ -11,8 +11,13 @@ namespace TimeAttendanceDAL.Dal.Taradod
     /// </summary>
     public partial class TaradodFull
     {
-        /// <summary>Works the range's sums out again (FillTaradodFullPropertysAsync).</summary>
-        public Task CalcSummeryTaradodFullDataAsync(CancellationToken token = default) => FillTaradodFullPropertysAsync(token);
+        /// <summary>Works the range's sums out again (FillTaradodFullPropertysAsync), then tells OnSummeryUpdate.</summary>
+        public async Task CalcSummeryTaradodFullDataAsync(CancellationToken token = default)
+        {
+            await FillTaradodFullPropertysAsync(token);
+            if (OnSummeryUpdate != null)
+                await OnSummeryUpdate(this, new PacketParser.EventArgs.Attendance.AttendanceReportSummeryEventArgs(token));
+        }
 
         public long CodeTafsil => ClsPerson?.CodeTafsil ?? 0;
         public int JarimeRoz => ListTaradodDets.Sum(p => p.JarimeRoz);
