@@ -55,7 +55,7 @@ namespace WooCommerceNET
             }
             catch (HttpRequestException e)
             {
-                throw new WebException(e.Message, e, WebExceptionStatus.ConnectFailure, null);
+                throw new WebException("Unable to connect to the remote server", e, WebExceptionStatus.ConnectFailure, null);
             }
             var text = await response.Content.ReadAsStringAsync(token);
             if (!response.IsSuccessStatusCode)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
@@ -23,21 +24,72 @@ namespace ServerHub.Tests
         [Fact]
         public async Task ShopCallFailsAsAnUnreachableShopAfterItsRetry()
         {
-            var closed = new TcpListener(IPAddress.Loopback, 0);
-            closed.Start();
-            var port = ((IPEndPoint)closed.LocalEndpoint).Port;
-            closed.Stop();
-            var user = new WebUser { Id = 5, WordPressBasicSettings = new WordPressBasicSettings { HostUrl = $"http://127.0.0.1:{port}", Ck = "ck", Cs = "cs" } };
-            var connection = new ClsConnectionData(user, null) { UserAccGuid = Guid.NewGuid(), DepId = 3, HashId = 4242 };
-
-            var link = new WooInstance(connection, DataLayer(new OneUser(user)));
+            var port = FreePort();
+            var link = Link(port, depId: 3, hashId: 4242);
 
             Assert.Equal($"http://127.0.0.1:{port}/wp-json/wc/v3/", link.FullUrl);
-            Assert.Same(link, await link.GetWooInstance2Async(connection, link.Dal));
+            Assert.Same(link, await link.GetWooInstance2Async(link.Connection, link.Dal));
+            // The delete retries once, then gives the network error to its caller; the read reports it in its result.
             await Assert.ThrowsAsync<WebException>(() => link.Instance().Attribute_Delete(link, 7, default));
+            // The read reports it in its result, and the code takes the shop for unreachable: the client's link is closed.
+            var read = await link.Instance().Attribute_Get(link, 7, default);
+            Assert.True(read.HasError);
+            Assert.Contains("Unable to connect to the remote server", read.ErrorMessage);
+            Assert.True(link.Connection.IsDisposed);
+            Assert.Null(link.Instance());
             link.Dispose();
             Assert.True(link.IsDisposed);
-            Assert.NotSame(link, await link.GetWooInstance2Async(connection, link.Dal));
+        }
+
+        [Fact]
+        public async Task ShopAnswerIsReadAndItsErrorReported()
+        {
+            // The test plays the shop on loopback: attribute 7 exists, anything else is the shop's "invalid id" error
+            // (the link's own start-up lookup of its unit attribute gets that too).
+            var port = FreePort();
+            using var shop = new HttpListener();
+            shop.Prefixes.Add($"http://127.0.0.1:{port}/");
+            shop.Start();
+            _ = Task.Run(async () =>
+            {
+                while (shop.IsListening)
+                {
+                    var ctx = await shop.GetContextAsync();
+                    var known = ctx.Request.Url.AbsolutePath.EndsWith("/wp-json/wc/v3/products/attributes/7") && ctx.Request.QueryString["consumer_key"] == "ck";
+                    ctx.Response.StatusCode = known ? 200 : 404;
+                    var body = Encoding.UTF8.GetBytes(known ? "{\"id\":7,\"name\":\"واحد\",\"slug\":\"units\"}"
+                        : "{\"code\":\"woocommerce_rest_invalid_id\",\"message\":\"Invalid ID.\",\"data\":{\"status\":404}}");
+                    await ctx.Response.OutputStream.WriteAsync(body);
+                    ctx.Response.Close();
+                }
+            });
+            var link = Link(port, depId: 11, hashId: 4343);
+
+            var found = await link.Instance().Attribute_Get(link, 7, default);
+            var missing = await link.Instance().Attribute_Get(link, 8, default);
+
+            Assert.False(found.HasError);
+            Assert.Equal("units", found.value.slug);
+            Assert.True(missing.HasError);
+            Assert.Contains("woocommerce_rest_invalid_id", missing.ErrorMessage);
+            link.Dispose();
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>A shop link for a client connection whose user's shop is at this machine's port.</summary>
+        private static WooInstance Link(int port, short depId, long hashId)
+        {
+            var user = new WebUser { Id = 5, WordPressBasicSettings = new WordPressBasicSettings { HostUrl = $"http://127.0.0.1:{port}", Ck = "ck", Cs = "cs" } };
+            var connection = new ClsConnectionData(user, null) { UserAccGuid = Guid.NewGuid(), DepId = depId, HashId = hashId };
+            return new WooInstance(connection, DataLayer(new OneUser(user)));
         }
 
         /// <summary>The data layer with this user's reads and BridaDor's departments; the rest is not reached.</summary>
