@@ -306,6 +306,20 @@ namespace EntityCache.Business
             return ret;
         }
 
+        /// <summary>
+        /// The active sales, sales-return and purchase invoices booked on a moein of an off-balance
+        /// (entezami) kol: data check 50.
+        /// </summary>
+        public static async Task<List<OrderReportBusiness>> GetAllMoghayerat50Async(string contextGuid, CancellationToken token = default, string tranName = "")
+        {
+            var kolGuidList = (await KolBusiness.GetAllAsync(contextGuid, token: token, status: null, tranName: tranName) ?? Enumerable.Empty<KolBusiness>())
+                .Where(k => k.GroupGuid == PacketParser.DefaultsCoding.ParentDefaults.HesabGroupGuids.HesabEntezami
+                            || k.GroupGuid == PacketParser.DefaultsCoding.ParentDefaults.HesabGroupGuids.TarafHesabEntezami)
+                .Select(k => k.Guid).ToList();
+            return await ClsCache.GetCache(contextGuid).CacheRepository.IOrder.GetAllMoghayerat50Async(kolGuidList, token, tranName)
+                   ?? new List<OrderReportBusiness>();
+        }
+
         public static Task<OrderReportBusiness> GetReportAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.IOrder.GetReportAsync(guid, token, tranName);
 

@@ -59,7 +59,7 @@ namespace AccountingUi.EntitiesForDisplay
         }
 
 
-        public async static Task<ReturnedSaveFuncInfoWithValue<List<KolErrorView>>> KolErrorViewAsync(string contextGuid, EnSystem system, CancellationToken token)
+        public async static Task<ReturnedSaveFuncInfoWithValue<List<KolErrorView>>> KolErrorViewAsync(string contextGuid, EnSystem system, CancellationToken token = default)
         {
             using (JaegerMonitor monitor = new JaegerMonitor("KolErrorViewAsync"))
             {

@@ -437,6 +437,12 @@ namespace AccountingDal.Properties {
             }
         }
         
+        public static string Moghayerat48 {
+            get {
+                return ResourceManager.GetString("Moghayerat48", resourceCulture);
+            }
+        }
+        
         public static string Moghayerat49 {
             get {
                 return ResourceManager.GetString("Moghayerat49", resourceCulture);

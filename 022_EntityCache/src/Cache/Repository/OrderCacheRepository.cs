@@ -152,6 +152,12 @@ namespace EntityCache.Cache.Repository
                 throw;
             }
         }
+      public Task<List<OrderReportBusiness>> GetAllMoghayerat50Async(List<Guid> kolGuidList, CancellationToken token, string tranName)
+      {
+          if (IsDisposed)
+              throw new ObjectDisposedException(GetType().Name);
+          return dbRepository.GetAllMoghayerat50Async(kolGuidList, token, tranName);
+      }
       public Task<IEnumerable<OrderReportBusiness>> GetAllAsync(OrderFilter filter, CancellationToken token, string tranName)
       {
           if (IsDisposed)

@@ -33,6 +33,11 @@ namespace EntityCache.Core.Repository
         Task<bool> CustomerIsSend(Guid guid, CancellationToken token = default, string tranName = "");
         
         /// <summary>
+        /// فاکتورهای فعال فروش، برگشت از فروش و خرید که معین آنها زیر یکی از این حساب های کل است (مغایرت 50)
+        /// </summary>
+        Task<List<OrderReportBusiness>> GetAllMoghayerat50Async(List<Guid> kolGuidList, CancellationToken token = default, string tranName = "");
+
+        /// <summary>
         /// لیست تمام فاکتورهای فروش و برگشت از فروش
         /// </summary>
         Task<IEnumerable<OrderReportBusiness>> GetAllAsync(OrderFilter filter, CancellationToken token = default, string tranName = "");

@@ -14,5 +14,15 @@ namespace AccountingUi.Hesab.ErrorForms
         {
             SetFix<clsMoghayerat27>(row => row.UpdateAsync());
         }
+
+        /// <summary>
+        /// Opened without its rows (the data-check manager's list): the window runs the check itself.
+        /// </summary>
+        public frmMoghayerat27(string contextGuid, IMenuAccess access)
+            : this(contextGuid, new List<clsMoghayerat27>())
+        {
+            Access = access;
+            LoadRows(() => clsMoghayerat27.GetAllAsync(contextGuid));
+        }
     }
 }

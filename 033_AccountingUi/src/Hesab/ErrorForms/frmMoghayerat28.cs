@@ -13,5 +13,14 @@ namespace AccountingUi.Hesab.ErrorForms
             : base(contextGuid, "[مغایرت کد 28]\r\n[عدم تطابق وضعیت پایان سطر کاردکس چک با وضعیت شروع سطر بعد]", list, access)
         {
         }
+
+        /// <summary>
+        /// Opened without its rows (the data-check manager's list): the window runs the check itself.
+        /// </summary>
+        public frmMoghayerat28(string contextGuid, IMenuAccess access)
+            : this(contextGuid, new List<clsMoghayerat28>(), access)
+        {
+            LoadRows(() => clsMoghayerat28.GetAllAsync(contextGuid));
+        }
     }
 }

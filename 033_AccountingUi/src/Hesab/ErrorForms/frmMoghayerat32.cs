@@ -14,5 +14,15 @@ namespace AccountingUi.Hesab.ErrorForms
         {
             SetFix<clsMoghayerat32>(row => row.RemoveAsync(contextGuid));
         }
+
+        /// <summary>
+        /// Opened without its rows (the data-check manager's list): the window runs the check itself.
+        /// </summary>
+        public frmMoghayerat32(string contextGuid, IMenuAccess access)
+            : this(contextGuid, new List<clsMoghayerat32>())
+        {
+            Access = access;
+            LoadRows(() => clsMoghayerat32.GetAllAsync(contextGuid));
+        }
     }
 }

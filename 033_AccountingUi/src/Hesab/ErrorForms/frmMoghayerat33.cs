@@ -14,5 +14,14 @@ namespace AccountingUi.Hesab.ErrorForms
             : base(contextGuid, "[مغایرت کد 33]\r\n[وجود بیش از یک انبارگردانی افتتاحیه یا اختتامیه]", list, access)
         {
         }
+
+        /// <summary>
+        /// Opened without its rows (the data-check manager's list): the window runs the check itself.
+        /// </summary>
+        public frmMoghayerat33(string contextGuid, IMenuAccess access)
+            : this(contextGuid, new List<PrdAnbarGardaniReportBusiness>(), access)
+        {
+            LoadRows(() => PrdAnbarGardaniBusiness.GetAllMoghayeratInTypeAsync(contextGuid));
+        }
     }
 }

@@ -234,6 +234,13 @@ namespace AccountingUi.Hesab.ErrorForms
             }
         }
 
+        /// <summary>
+        /// Opened without its rows (the data-check manager's list): the first load fetches them.
+        /// </summary>
+        public frmMoghayerat34(string contextGuid, IMenuAccess access) : this(contextGuid, null, access)
+        {
+        }
+
         private void frmMoghayerat24_FormClosed(object sender, FormClosedEventArgs e)
         {
             Dispose();

@@ -66,6 +66,19 @@ namespace AccountingUi.Hesab.ErrorForms
             DGrid.DataSource = rows;
         }
 
+        /// <summary>ردیف‌ها را از بررسی خود پنجره می‌خواند و در جدول می‌گذارد (پنجره‌ای که بی ردیف باز شده).</summary>
+        protected async void LoadRows<T>(Func<Task<System.Collections.Generic.List<T>>> load)
+        {
+            try
+            {
+                SetRows(await load());
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
         /// <summary>اصلاح یک ردیف را معرفی می‌کند و دکمه اصلاح دسته‌ای را نشان می‌دهد.</summary>
         protected void SetFix<T>(Func<T, Task<ReturnedSaveFuncInfo>> fix)
         {

@@ -1,10 +1,6 @@
 using AccountingDal.Access;
 using AccountingDal.Access.Interfaces;
-using AccountingUi.Class.Class;
-using AccountingUi.Hesab.ConflictView;
 using AccountingUi.Hesab.ErrorForms;
-using Enums;
-using Enums.Response;
 using FormCustom;
 using PacketParser;
 using PacketParser.Entities;
@@ -164,6 +160,7 @@ namespace AccountingUi.Moghayerat.Manager
             }
         }          
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         /// <summary>
         /// The review checks below open a modal dialog that runs its own comparison. Their Tasks
         /// contain no await, so each one finishes only after the dialog is closed.
@@ -177,7 +174,9 @@ namespace AccountingUi.Moghayerat.Manager
             };
             frm.ShowDialog();
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btnMoein_OnClick()
         {
             frmMoeinErrorComparison frm = new()
@@ -186,7 +185,9 @@ namespace AccountingUi.Moghayerat.Manager
             };
             frm.ShowDialog();
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btnTafsil_OnClick()
         {
             frmTafsilErrorComparison frm = new()
@@ -195,7 +196,9 @@ namespace AccountingUi.Moghayerat.Manager
             };
             frm.ShowDialog();
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btnTafsilGroup_OnClick()
         {
             frmTafsilGroupErrorComparison frm = new()
@@ -204,7 +207,9 @@ namespace AccountingUi.Moghayerat.Manager
             };
             frm.ShowDialog();
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btnProduct_OnClick()
         {
             frmProductErrorComparison frm = new()
@@ -213,7 +218,9 @@ namespace AccountingUi.Moghayerat.Manager
             };
             frm.ShowDialog();
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         /// <summary>
         /// The document-list checks fetch their results first, then pass the number of rows to
         /// ShowErrorForm along with a new report form.
@@ -232,7 +239,9 @@ namespace AccountingUi.Moghayerat.Manager
             (short)resultSanad.Count, ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btnDocumentError_OnClick()
         {
             // Unlike btnSanadError, the form gets no rows here. The data is queried only to get
@@ -241,7 +250,9 @@ namespace AccountingUi.Moghayerat.Manager
                 new frmDocumentNot_Sanad(), (short)new ManagerDAL(ContextGuid).GetDocumentHasNot_Sanad().Count, ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn21_OnClick()
         {
             // The same pattern is used from here on: a new ManagerDAL for the current ContextGuid,
@@ -251,28 +262,36 @@ namespace AccountingUi.Moghayerat.Manager
                 new Hesab.ErrorForms.frmTafsil_HasSanad_OverDocument(), (short)new ManagerDAL(ContextGuid).Get_HasSanad_OverDocument().Count, ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn22_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
                 new Hesab.ErrorForms.frm_SanadDifferentValue(), (short)new ManagerDAL(ContextGuid).Get_SanadDifferentValue().Count, ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn23_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
                 new Hesab.ErrorForms.frm_Sanad_NumberZero(), (short)new ManagerDAL(ContextGuid).Get_Sanad_NumberZero().Count, ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn24_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
                 new Hesab.ErrorForms.frmAnbargardani_CostProduct_Zero(), (short)new ManagerDAL(ContextGuid).Get_AnbarGardani_CostProductZero().Count, ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn25_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -280,7 +299,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn26_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -288,7 +309,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn27_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -296,7 +319,9 @@ namespace AccountingUi.Moghayerat.Manager
                  ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn28_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -304,7 +329,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn29_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -312,7 +339,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn30_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -320,7 +349,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn31_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -328,7 +359,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn32_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -336,7 +369,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn33_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -344,7 +379,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn34_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -352,7 +389,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn35_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -360,7 +399,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn36_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -368,7 +409,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn37_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -376,7 +419,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn38_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -384,7 +429,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn39_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -392,7 +439,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn40_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -400,7 +449,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn41_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -408,7 +459,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn42_OnClick()
         {
             // This check counts rows from GetSanadVbargeChekNo_KardexChekGharinegi but opens the
@@ -418,7 +471,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn43_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -426,7 +481,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn44_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -434,7 +491,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn45_OnClick()
         {
             Tuple<Form, short, ReturnedState> value = new Tuple<Form, short, ReturnedState>(
@@ -442,7 +501,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler (a comparison dialog, or a ManagerDAL query that no part holds); the one built is in ConflictHolder.cs/.2/.3/.4/.6.2/.7.cs
         private async Task btn46_OnClick()
         {
             // With no results, the report still opens with a count of 0 next to the success
@@ -452,6 +513,7 @@ namespace AccountingUi.Moghayerat.Manager
                 ReturnedState.Success);
             ShowErrorForm(value);
         }
+#endif
         #endregion
     }
 }

@@ -1,19 +1,13 @@
-using AccountingDal._Context;
-using AccountingUi.Moghayerat.Moghayerat17;
-using AccountingUi.Moghayerat.Moghayerat18;
-using AccountingUi.Moghayerat.Moghayerat19;
-using AccountingUi.Moghayerat.Moghayerat20;
+using AccountingDal.Fendador;
+using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.Moghayerat21;
 using AccountingUi.Moghayerat.Moghayerat22;
 using EntityCache;
 using EntityCache.Business.Customers;
-using EntityCache.Business.Logs;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.BusinessLayer.Models.Customer;
-using PacketParser.Communications.Commands;
 using PacketParser.Entities;
-using PacketParser.ViewModels.IndexesModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +20,7 @@ namespace AccountingUi.Moghayerat.Manager
     public partial class ConflictHolder
     {
 
+#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.7.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
         /// <summary>
         /// Loads discrepancy data first and only opens the review form when there is at least one
         /// row.
@@ -68,7 +63,9 @@ namespace AccountingUi.Moghayerat.Manager
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat17(ContextGuid, moghayerat17s), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
             }
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.7.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
         /// <summary>
         /// Opens its review form directly under the processing indicator, with no data check
         /// beforehand.
@@ -82,7 +79,9 @@ namespace AccountingUi.Moghayerat.Manager
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat23(ContextGuid, Access), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
             }
         }
+#endif
 
+#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.7.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
         private async Task btn48_OnClick()
         {
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
@@ -90,6 +89,8 @@ namespace AccountingUi.Moghayerat.Manager
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat24(ContextGuid,Access), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
             }
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.7.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
         private async Task btn49_OnClick()
         {
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
@@ -97,6 +98,8 @@ namespace AccountingUi.Moghayerat.Manager
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat25(ContextGuid, Access), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
             }
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built is ConflictHolder.7.cs's (47-50) or ConflictHolder.cs's (the status-definition check)
         private async Task btn50_OnClick()
         {
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
@@ -104,6 +107,7 @@ namespace AccountingUi.Moghayerat.Manager
                     ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat26(ContextGuid, Access), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
             }
         }
+#endif
         private async Task btn51_OnClick()
         {
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
@@ -145,21 +149,21 @@ namespace AccountingUi.Moghayerat.Manager
             {
                     // This form type is named by its full namespace because its namespace is not
                     // imported at the top of the file.
-                    ShowErrorForm(new Tuple<Form, short, ReturnedState>(new AccountingUi.Moghayerat.Moghayerat32.frmMoghayerat32(ContextGuid, Access), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
+                    ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat32(ContextGuid, Access), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
             }
         }
         private async Task btn57_OnClick()
         {
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
             {
-                    ShowErrorForm(new Tuple<Form, short, ReturnedState>(new AccountingUi.Moghayerat.Moghayerat33.frmMoghayerat33(ContextGuid, Access), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
+                    ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat33(ContextGuid, Access), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
             }
         }
         private async Task btn58_OnClick()
         {
             using (var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)Owner))
             {
-                    ShowErrorForm(new Tuple<Form, short, ReturnedState>(new AccountingUi.Moghayerat.Moghayerat34.frmMoghayerat34(ContextGuid, Access), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
+                    ShowErrorForm(new Tuple<Form, short, ReturnedState>(new frmMoghayerat34(ContextGuid, Access), (int)StaticRepo.eReport_Role.All, ReturnedState.OK));
             }
         }
     }

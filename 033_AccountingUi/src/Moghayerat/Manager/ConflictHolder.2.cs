@@ -1,12 +1,11 @@
+using AccountingDal.Fendador;
+using clsMoghayerat22 = AccountingUi.Moghayerat.Moghayerat22.clsMoghayerat22;
+using AccountingUi.Hesab.ErrorForms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AccountingUi.Moghayerat.Moghayerat17;
-using AccountingUi.Moghayerat.Moghayerat18;
-using AccountingUi.Moghayerat.Moghayerat19;
-using AccountingUi.Moghayerat.Moghayerat20;
 using AccountingUi.Moghayerat.Moghayerat21;
 using AccountingUi.Moghayerat.Moghayerat22;
 using AccountingUi.Moghayerat.Moghayerat23;
@@ -15,7 +14,6 @@ using FormCustom.Cache;
 using FormCustom.Waiting;
 using PacketParser;
 using PacketParser.BusinessLayer.Models.Customer;
-using PacketParser.DataLayer.DataModels.Customers;
 using PacketParser.Entities;
 using PacketParser.Utility;
 using Serilog;
@@ -205,6 +203,7 @@ public partial class ConflictHolder
         }
     }
 
+#if OTHER_VERSION // another version of check 23's handler (hands the window a PersonType list that no part holds); the one built is ConflictHolder.3.cs's
     public async Task btn23_OnClick()
     {
         var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), (Form)this.Owner, null, true);
@@ -234,4 +233,5 @@ public partial class ConflictHolder
             }
         }
     }
+#endif
 }

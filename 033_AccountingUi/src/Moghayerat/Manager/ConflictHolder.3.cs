@@ -1,16 +1,12 @@
-using AccountingDal.Repository;
+using AccountingDal.Fendador;
+using clsMoghayerat23 = AccountingDal.Fendador.clsMoghayerat23;
+using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.Moghayerat23;
-using AccountingUi.Moghayerat.Moghayerat24;
-using AccountingUi.Moghayerat.Moghayerat25;
-using AccountingUi.Moghayerat.Moghayerat26;
-using AccountingUi.Moghayerat.Moghayerat27;
-using AccountingUi.Moghayerat.Moghayerat28;
 using FormCustom;
 using FormCustom.Cache;
 using FormCustom.Waiting;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PacketParser.Presentation.Chat;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -211,6 +207,7 @@ namespace AccountingUi.Moghayerat.Manager
             ));
         }
 
+#if OTHER_VERSION // another version of check 37's handler (a cheque repository and window frmMoghayerat37_io that no part holds); the one built is ConflictHolder.cs's
         private async Task btn37_OnClick()
         {
             // With await using, the waiter stays up until the method returns, so it also covers
@@ -233,5 +230,6 @@ namespace AccountingUi.Moghayerat.Manager
                     ReturnedState.CreateForm
                 ));
         }
+#endif
     }
 }

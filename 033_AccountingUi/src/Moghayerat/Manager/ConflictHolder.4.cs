@@ -1,3 +1,5 @@
+using AccountingDal.Fendador;
+using AccountingUi.Hesab.ErrorForms;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
 using FormCustom.Waiting;
@@ -5,7 +7,6 @@ using Microsoft.Extensions.DependencyInjection;
 using PacketParser;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.Entities;
-using PayamakDal.BussinessService;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -49,7 +50,7 @@ namespace AccountingUi.Moghayerat.Manager
             {
                 // The review form only ever receives a non-empty list.
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(
-                    new Moghayerat.Moghayerat29.frmMoghayerat29(ContextGuid, rsl), 1, ReturnedState.Moghayerat29Error));
+                    new frmMoghayerat29(ContextGuid, rsl), 1, ReturnedState.Moghayerat29Error));
             }
         }
 
@@ -59,7 +60,7 @@ namespace AccountingUi.Moghayerat.Manager
             var rsl = new List<ViewSanadDetailBusiness>();
             try
             {
-                IEnumerable<ViewSanadDetailBusiness> lst = await ViewSanadDetailBusiness.GetAllSanadOutOfFinancialPeriodAsync(ContextGuid, ct: default);
+                IEnumerable<ViewSanadDetailBusiness> lst = await ViewSanadDetailBusiness.GetAllSanadOutOfFinancialPeriodAsync(ContextGuid, token: default);
                 // A null sequence is kept as null rather than passed to ToList, and the check
                 // below treats it as no data.
                 rsl = lst != null ? lst.ToList() : null;
@@ -77,7 +78,7 @@ namespace AccountingUi.Moghayerat.Manager
             else
             {
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(
-                    new Moghayerat.Moghayerat30.frmMoghayerat30(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat30Error));
+                    new frmMoghayerat30(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat30Error));
             }
         }
 
@@ -85,12 +86,12 @@ namespace AccountingUi.Moghayerat.Manager
         {
 
             using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
-            var rsl = new List<Moghayerat.Moghayerat31.clsMoghayeratOrder>();
+            var rsl = new List<clsMoghayeratOrder>();
             try
             {
                 // A throw here leaves the empty list in place, so the user is shown the no-data
                 // message.
-                rsl = await Moghayerat31.clsMoghayeratOrder.GetAllAsync(ContextGuid);
+                rsl = await clsMoghayeratOrder.GetAllAsync(ContextGuid);
 
             }
             catch (Exception exception)
@@ -105,7 +106,7 @@ namespace AccountingUi.Moghayerat.Manager
             else
             {
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(
-                    new Moghayerat.Moghayerat31.frmMoghayerat31(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat29Error));
+                    new frmMoghayerat31(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat29Error));
             }
         }
 
@@ -113,10 +114,10 @@ namespace AccountingUi.Moghayerat.Manager
         {
 
             using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
-            var rsl = new List<Moghayerat.Moghayerat32.clsMoghayerat32>();
+            var rsl = new List<clsMoghayerat32>();
             try
             {
-                rsl = await Moghayerat32.clsMoghayerat32.GetAllAsync(ContextGuid);
+                rsl = await clsMoghayerat32.GetAllAsync(ContextGuid);
 
             }
             catch (Exception exception)
@@ -131,7 +132,7 @@ namespace AccountingUi.Moghayerat.Manager
             else
             {
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(
-                    new Moghayerat.Moghayerat32.frmMoghayerat32(ContextGuid, rsl), 1, ReturnedState.Moghayerat29Error));
+                    new frmMoghayerat32(ContextGuid, rsl), 1, ReturnedState.Moghayerat29Error));
             }
         }
 
@@ -143,7 +144,7 @@ namespace AccountingUi.Moghayerat.Manager
             {
                 // As in the other loaders, the default token leaves this query without
                 // cancellation.
-                rsl = await PrdAnbarGardaniBusiness.GetAllMoghayeratInTypeAsync(ContextGuid, ct: default);
+                rsl = await PrdAnbarGardaniBusiness.GetAllMoghayeratInTypeAsync(ContextGuid, token: default);
 
             }
             catch (Exception exception)
@@ -158,7 +159,7 @@ namespace AccountingUi.Moghayerat.Manager
             else
             {
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(
-                    new Moghayerat.Moghayerat33.frmMoghayerat33(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat29Error));
+                    new frmMoghayerat33(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat29Error));
             }
         }
 
@@ -171,7 +172,7 @@ namespace AccountingUi.Moghayerat.Manager
             {
                 // A throw here leaves the empty list in place, so the user is shown the no-data
                 // message.
-                rsl = await ChequeMOperationBusiness.GetAllMoghayeratInSequenceOrderAsync(ContextGuid, ct: default);
+                rsl = await ChequeMOperationBusiness.GetAllMoghayeratInSequenceOrderAsync(ContextGuid, token: default);
 
             }
             catch (Exception exception)
@@ -186,14 +187,14 @@ namespace AccountingUi.Moghayerat.Manager
             else
             {
                 ShowErrorForm(new Tuple<Form, short, ReturnedState>(
-                    new Moghayerat.Moghayerat34.frmMoghayerat34(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat29Error));
+                    new frmMoghayerat34(ContextGuid, rsl, Access), 1, ReturnedState.Moghayerat29Error));
             }
         }
 
         private async Task btn35_OnClick()
         {
             using var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), Owner);
-            var rsl = new List<Moghayerat.Moghayerat35.clsMoghayerat35>();
+            var rsl = new List<clsMoghayerat35>();
         }
 
     }

@@ -1,9 +1,7 @@
+using AccountingDal.Fendador;
+using clsMoghayerat46 = AccountingUi.Moghayerat.Moghayerat46.clsMoghayerat46;
+using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.Moghayerat40;
-using AccountingUi.Moghayerat.Moghayerat41;
-using AccountingUi.Moghayerat.Moghayerat42;
-using AccountingUi.Moghayerat.Moghayerat43;
-using AccountingUi.Moghayerat.Moghayerat44;
-using AccountingUi.Moghayerat.Moghayerat45;
 using AccountingUi.Moghayerat.Moghayerat46;
 using EntityCache.Business;
 using FormCustom.Cache;

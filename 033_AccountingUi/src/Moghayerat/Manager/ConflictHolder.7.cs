@@ -1,9 +1,14 @@
+using AccountingDal.Fendador;
+using AccountingUi.Moghayerat.Moghayerat48;
+using DocumentWithoutSanadViewModel = AccountingUi.Moghayerat.DocumentError.DocumentWithoutSanadViewModel;
+using frmDocumentError = AccountingUi.Moghayerat.DocumentError.frmDocumentError;
+using KolErrorView = AccountingUi.EntitiesForDisplay.KolErrorView;
+using MoeinErrorView = AccountingUi.EntitiesForDisplay.MoeinErrorView;
+using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.DocumentError;
 using AccountingUi.Moghayerat.HesabError;
 using AccountingUi.Moghayerat.Moghayerat47;
-using AccountingUi.Moghayerat.Moghayerat48;
 using AccountingUi.Moghayerat.Moghayerat49;
-using AccountingUi.Moghayerat.Moghayerat50;
 using EntityCache.Business;
 using FormCustom.Cache;
 using FormCustom.Waiting;

@@ -20,21 +20,34 @@ namespace AccountingUi.Moghayerat.Manager
     /// </summary>
     public partial class ConflictHolder
     {
+#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Assigned a fresh value for every entry on every GetAll call, so two calls never yield
         /// the same Guid for the same check. It stays Guid.Empty on an instance made by the public
         /// constructor.
         /// </summary>
         public Guid Guid { get; private set; }
+#endif
+#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
         public string Name { get; private set; }
+#endif
+#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Each run awaits the check and then opens the results window. A failure inside the check
         /// itself faults the returned task; it is not logged by this class.
         /// </summary>
         public Func<Task> Action { get; private set; }
+#endif
+#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
         public string ContextGuid { get; private set; }
+#endif
+#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
         public AccountingBaseForm Owner { get; private set; }
+#endif
+#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
         public IMenuAccess Access { get; private set; }
+#endif
+#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Entries built here leave ContextGuid, Owner and Access null. Their Action reads those
         /// values from the instance that called GetAll, not from the entry.
@@ -45,6 +58,8 @@ namespace AccountingUi.Moghayerat.Manager
             Action = action;
             Guid = Guid.NewGuid();
         }
+#endif
+#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Name and Action stay null on an instance built here, so invoking its Action throws
         /// NullReferenceException. Use it to call GetAll.
@@ -55,6 +70,8 @@ namespace AccountingUi.Moghayerat.Manager
             Owner = owner;
             Access = access;
         }
+#endif
+#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Returns a new list, with new entries, on every call. The seven unnumbered checks come
         /// first, followed by the coded checks in ascending code order from 17 to 50.
@@ -77,6 +94,8 @@ namespace AccountingUi.Moghayerat.Manager
                 throw;
             }
         }
+#endif
+#if OTHER_VERSION // another version of ConflictHolder.10.cs's member (kept there: its list runs to check 58)
         /// <summary>
         /// Pairs the check's own result with a success page and shows both in one aggregator
         /// window. Failures here are logged and not rethrown, so a window that fails to open never
@@ -103,6 +122,8 @@ namespace AccountingUi.Moghayerat.Manager
                 Log.Error(e, "");
             }
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         /// <summary>
         /// Every handler below follows the same pattern. It awaits the check's Get with this
         /// instance's context, access and owner, then hands the resulting tuple to ShowErrorForm.
@@ -111,11 +132,12 @@ namespace AccountingUi.Moghayerat.Manager
         /// </summary>
         async Task btnKol_OnClick()
         {
-            ShowErrorForm(await AccountingUi.Hesab.ErrorForms.MoeinHesabErrorForm.Get(ContextGuid, Access, Owner));
+            ShowErrorForm(await AccountingUi.Hesab.ErrorForms.KolHesabErrorForm.Get(ContextGuid, Access, Owner));
         }
+#endif
         async Task btnMoein_OnClick()
         {
-            ShowErrorForm(await AccountingUi.Hesab.ErrorForms.KolHesabErrorForm.Get(ContextGuid, Access, Owner));
+            ShowErrorForm(await AccountingUi.Hesab.ErrorForms.MoeinHesabErrorForm.Get(ContextGuid, Access, Owner));
         }
         async Task btnTafsil_OnClick()
         {
@@ -133,70 +155,102 @@ namespace AccountingUi.Moghayerat.Manager
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.SanadErrorForm.Get(ContextGuid, Access, Owner));
         }
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btnDocumentError_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.SanadByDocumentErrorForm.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn21_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code21.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn22_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code22.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn23_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code23.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn24_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code24.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn25_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code25.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn26_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code26.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn27_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code27.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn28_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code28.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn30_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code30.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn29_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code29.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn31_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code31.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn32_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code32.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn33_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code33.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn34_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code34.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn35_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code35.Get(ContextGuid, Access, Owner));
         }
+#endif
         async Task btn36_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code36.Get(ContextGuid, Access, Owner));
@@ -213,73 +267,103 @@ namespace AccountingUi.Moghayerat.Manager
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code39.Get(ContextGuid, Access, Owner));
         }
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn40_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code40.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn41_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code41.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn42_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code42.Get(ContextGuid, Access, Owner));
         }
+#endif
         async Task btnProductAttribute_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.KalaDifferentAttribute.Get(ContextGuid, Access, Owner));
         }
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn43_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code43.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn44_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code44.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn45_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code45.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn46_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code46.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn47_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code47.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn17_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code17.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn20_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code20.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn19_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code19.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn18_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code18.Get(ContextGuid, Access, Owner));
         }
+#endif
         async Task btnSanadStatusReport_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.SanadStatusReportErrorForm.Get(ContextGuid, Access, Owner));
         }
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn48_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code48.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn49_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code49.Get(ContextGuid, Access, Owner));
         }
+#endif
+#if OTHER_VERSION // another version of this check's handler; the one built loads its rows and opens its window in ConflictHolder.2/.3/.4/.6.2/.7.cs
         async Task btn50_OnClick()
         {
             ShowErrorForm(await AccountingUi.Hesab.ErrorForms.Code50.Get(ContextGuid, Access, Owner));
         }
+#endif
     }
 }

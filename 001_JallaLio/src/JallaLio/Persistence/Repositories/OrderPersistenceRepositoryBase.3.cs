@@ -22,6 +22,7 @@ namespace JallaLio.Persistence.Repositories
 {
     internal abstract partial class OrderPersistenceRepositoryBase : IOrderRepository
     {
+#if OTHER_VERSION // another version of the search, built in another piece of OrderPersistenceRepositoryBase
         /// <summary>
         /// Returns null, not an empty list, when no order matches, so callers must check for null.
         /// </summary>
@@ -77,12 +78,13 @@ namespace JallaLio.Persistence.Repositories
 
             return null;
         }
+#endif
 
         /// <summary>
         /// Returns null when cancelled, disposed, given a null or empty group list, or when nothing
         /// matches.
         /// </summary>
-        public async Task<List<OrderReportBusiness>?> GetAllMoghayerat50Async(List<Guid>? kolGuidList, string tranName, CancellationToken token)
+        public async Task<List<OrderReportBusiness>?> GetAllMoghayerat50Async(List<Guid>? kolGuidList, CancellationToken token, string tranName)
         {
             Acc_ModelContext? context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
             using JaegerMonitor jaegerLogger = new JaegerMonitor(nameof(GetAllMoghayerat50Async));
@@ -96,10 +98,10 @@ namespace JallaLio.Persistence.Repositories
                 IQueryable<Order>? query = context.Order.Include(q => q.MoeinItem).Where(x => x.Status &&
                                                                                           kolGuidList.Contains(x.MoeinItem.KolGuid)
                                                                                               &&
-                                                                                          (x.FactorType == (int)EnmFactorType.Foroush ||
-                                                                                           x.FactorType == (int)EnmFactorType.MarjooForoosh ||
-                                                                                           x.FactorType == (int)EnmFactorType.SamaneDuni ||
-                                                                                           x.FactorType == (int)EnmFactorType.KharidSarmaye));
+                                                                                          ((int)x.FactorType == (int)EnmFactorType.Foroush ||
+                                                                                           (int)x.FactorType == (int)EnmFactorType.MarjooForoosh ||
+                                                                                           (int)x.FactorType == (int)EnmFactorType.SamaneDuni ||
+                                                                                           (int)x.FactorType == (int)EnmFactorType.KharidSarmaye));
 
                 // The query itself, not a fetched list, is passed to the report mapper, so the SQL
                 // runs inside the mapper while the context is still alive.
@@ -131,6 +133,7 @@ namespace JallaLio.Persistence.Repositories
             return null;
         }
 
+#if OTHER_VERSION // another version's report query (GetFilterKolGuidAsync, CreateQuery2 and the context's SysUserID/DastresiTedadRadif exist in no part); nothing built calls it
         /// <summary>
         /// The returned query has not run yet and is bound to the caller's context, so the caller
         /// must keep that context open until it is read.
@@ -154,5 +157,6 @@ namespace JallaLio.Persistence.Repositories
                 throw;
             }
         }
+#endif
     }
 }
