@@ -23,6 +23,12 @@ namespace AccountingUi.Moghayerat.Manager
         public string ContextGuid { get; private set; }
         public AccountingBaseForm Owner { get; private set; }
         public IMenuAccess Access { get; private set; }
+        /// <summary>Handed to the checks' loaders by ConflictHolderActions; no entry cancels it.</summary>
+        public System.Threading.CancellationToken Token { get; private set; }
+        /// <summary>Set by ConflictHolderActions when the check found nothing to review.</summary>
+        public bool IsSuccess { get; set; }
+        /// <summary>The group ConflictHolderGroup lists the entry under; no entry of this list names one.</summary>
+        public string GroupName { get; private set; }
         #endregion
 
         #region Constructor

@@ -1,3 +1,5 @@
+using AccountingDal.Fendador;
+using AccountingUi.Hesab.ErrorForms;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,5 @@
+using AccountingDal.Fendador;
+using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.Moghayerat21;
 using AccountingUi.Moghayerat.Moghayerat22;
 using AccountingUi.Moghayerat.Moghayerat23;

@@ -1,3 +1,5 @@
+using AccountingDal.Fendador;
+using AccountingUi.Hesab.ErrorForms;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.Cheque;
 using FormCustom.Waiting;

@@ -1,3 +1,5 @@
+using AccountingDal.Fendador;
+using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.Moghayerat31;
 using EntityCache.Business.Accounting;
 using PacketParser;
@@ -62,13 +64,13 @@ namespace AccountingUi.Moghayerat.Manager
             {
                 // Initial empty list: if GetAllAsync throws, this value reaches the finally block
                 // and counts as "no problems found".
-                var data = new List<Moghayerat.Moghayerat31.clsMoghayeratOrder>();
+                var data = new List<clsMoghayeratOrder>();
 
                 try
                 {
                     // Cancellation through holder.Token surfaces as an exception, which is caught
                     // and logged below and then reported as a pass.
-                    var _data = await Moghayerat.Moghayerat31.clsMoghayeratOrder.GetAllAsync(holder.ContextGuid, holder.Token);
+                    var _data = await clsMoghayeratOrder.GetAllAsync(holder.ContextGuid, holder.Token);
                     data = _data;
                 }
                 catch (Exception ex)
@@ -95,11 +97,11 @@ namespace AccountingUi.Moghayerat.Manager
         {
             using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
-                var data = new List<Moghayerat.Moghayerat32.clsMoghayerat32>();
+                var data = new List<clsMoghayerat32>();
 
                 try
                 {
-                    var _data = await Moghayerat.Moghayerat32.clsMoghayerat32.GetAllAsync(holder.ContextGuid, holder.Token);
+                    var _data = await clsMoghayerat32.GetAllAsync(holder.ContextGuid, holder.Token);
                     data = _data;
                 }
                 catch (Exception ex)
@@ -192,10 +194,10 @@ namespace AccountingUi.Moghayerat.Manager
         {
             using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
-                var data = new List<Moghayerat.Moghayerat35.clsMoghayerat35>();
+                var data = new List<clsMoghayerat35>();
                 try
                 {
-                    var _data = await Moghayerat.Moghayerat35.clsMoghayerat35.GetAllAsync(holder.ContextGuid, holder.Token);
+                    var _data = await clsMoghayerat35.GetAllAsync(holder.ContextGuid, holder.Token);
                     data = _data;
                 }
                 catch (Exception ex)
@@ -210,7 +212,7 @@ namespace AccountingUi.Moghayerat.Manager
                         HandleSuccessAction(holder);
                     else
                         ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
-                        new AccountingUi.Moghayerat.Moghayerat35.frmMoghayerat35(holder.ContextGuid, data), 1, ReturnedState.AtLeastOneTransaction));
+                        new frmMoghayerat35(holder.ContextGuid, data), 1, ReturnedState.AtLeastOneTransaction));
                 }
             }
         }
@@ -219,10 +221,10 @@ namespace AccountingUi.Moghayerat.Manager
         {
             using (FormCustom.Waiting.Waiter waiter = new FormCustom.Waiting.Waiter(PacketParser.Utilities.GetTranslate("درحال پردازش ..."), holder.Owner))
             {
-                var data = new List<Moghayerat.Moghayerat36.clsMoghayerat36>();
+                var data = new List<clsMoghayerat36>();
                 try
                 {
-                    var _data = await Moghayerat.Moghayerat36.clsMoghayerat36.GetAllAsync(holder.ContextGuid, holder.Token);
+                    var _data = await clsMoghayerat36.GetAllAsync(holder.ContextGuid, holder.Token);
                     data = _data;
                 }
                 catch (Exception ex)
@@ -238,7 +240,7 @@ namespace AccountingUi.Moghayerat.Manager
                         HandleSuccessAction(holder);
                     else
                         ShowErrorForm(new Tuple<FormCustom.Cache.CacheBaseForm, short, ReturnedState>(
-                      new Moghayerat.Moghayerat36.frmMoghayerat36(holder.ContextGuid, data, holder.Access),
+                      new frmMoghayerat36(holder.ContextGuid, data, holder.Access),
                       1, ReturnedState.AtLeastOneTransaction));
                 }
             }

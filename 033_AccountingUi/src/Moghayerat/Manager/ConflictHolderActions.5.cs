@@ -1,10 +1,10 @@
+using AccountingDal.Fendador;
+using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.Moghayerat36;
 using AccountingUi.Moghayerat.Moghayerat37;
 using AccountingUi.Moghayerat.Moghayerat38;
 using AccountingUi.Moghayerat.Moghayerat39;
 using AccountingUi.Moghayerat.Moghayerat40;
-using AccountingUi.Moghayerat.Moghayerat41;
-using AccountingUi.Moghayerat.Moghayerat42;
 using FormCustom.Cache;
 using FormCustom.Waiting;
 using PacketParser;
@@ -19,6 +19,7 @@ namespace AccountingUi.Moghayerat.Manager
 {
     public partial class ConflictHolderActions
     {
+#if OTHER_VERSION // another version of check 36's action; the one built is ConflictHolderActions.4.cs's
         /// <summary>
         /// Runs check 36: shows a wait indicator over the holder's owner while the mismatched
         /// records are fetched, then reports success or opens the listing form. Methods 37 to 42
@@ -58,6 +59,7 @@ namespace AccountingUi.Moghayerat.Manager
                 }
             }
         }
+#endif
         public async Task btn37_OnClick(ConflictHolder holder)
         {
             var waiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);

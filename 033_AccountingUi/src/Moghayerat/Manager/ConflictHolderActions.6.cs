@@ -1,3 +1,5 @@
+using AccountingDal.Fendador;
+using AccountingUi.Hesab.ErrorForms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +21,7 @@ namespace AccountingUi.Moghayerat.Manager
     public partial class ConflictHolderActions
     {
 
+#if OTHER_VERSION // another version of check 42's action; the one built is ConflictHolderActions.5.cs's
         /// <summary>
         /// Each handler runs one check: show a waiter, load the conflicts, then either mark the
         /// check passed or open the correction form. The handlers share this shape and differ only
@@ -58,6 +61,7 @@ namespace AccountingUi.Moghayerat.Manager
                 else ShowErrorForm(new Tuple<CacheBaseForm, short, ReturnedState>(new frmMoghayerat42(holder.ContextGuid, list), 1, ReturnedState.Conflict));
             }
         }
+#endif
         public async Task btn43_OnClick(ConflictHolder holder)
         {
             #region Wait

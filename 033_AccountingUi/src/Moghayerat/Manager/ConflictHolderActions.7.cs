@@ -1,3 +1,5 @@
+using AccountingDal.Fendador;
+using AccountingUi.Hesab.ErrorForms;
 using FormCustom.Cache;
 using FormCustom.Waiting;
 using PacketParser;
@@ -11,6 +13,7 @@ namespace AccountingUi.Moghayerat.Manager
 {
     public partial class ConflictHolderActions
     {
+#if OTHER_VERSION // another version of check 48's action; the one built is ConflictHolderActions.6.cs's
         /// <summary>
         /// Shows the waiter, fetches the mismatches for the holder's context, and then either
         /// reports success or opens the listing form. Every check in this class follows this same
@@ -21,13 +24,13 @@ namespace AccountingUi.Moghayerat.Manager
             // The waiter is created outside the try, so it exists before the fetch starts. If its
             // constructor throws, finally never runs and nothing is logged.
             var myWaiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
-            List<Moghayerat.Moghayerat48.clsMoghayerat48> list = new();
+            List<clsMoghayerat48> list = new();
             try
             {
                 // The holder's token is passed here, so cancelling it ends the fetch through the
                 // catch below. An exception of that kind is logged and then reported as success
                 // like any other failure.
-                list = await Moghayerat.Moghayerat48.clsMoghayerat48.GetAllAsync(holder.ContextGuid, holder.Token);
+                list = await clsMoghayerat48.GetAllAsync(holder.ContextGuid, holder.Token);
             }
             catch (Exception exception)
             {
@@ -54,19 +57,20 @@ namespace AccountingUi.Moghayerat.Manager
                     // Closed state, cast to short because the tuple holds a short.
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
-                            new Moghayerat.Moghayerat48.frmMoghayerat48(holder.ContextGuid, list, holder.Access),
+                            new frmMoghayerat48(holder.ContextGuid, list, holder.Access),
                             (short)EnTagMessage.ErrorAndRequestedText, ReturnedState.Closed));
                 }
             }
         }
+#endif
 
         public async Task btn49_OnClick(ConflictHolder holder)
         {
             var myWaiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
-            List<Moghayerat.Moghayerat49.clsMoghayerat49> list = new List<Moghayerat.Moghayerat49.clsMoghayerat49>();
+            List<clsMoghayerat49> list = new List<clsMoghayerat49>();
             try
             {
-                list = await Moghayerat.Moghayerat49.clsMoghayerat49.GetAllAsync(holder.ContextGuid, holder.Token);
+                list = await clsMoghayerat49.GetAllAsync(holder.ContextGuid, holder.Token);
             }
             catch (Exception exception)
             {
@@ -84,7 +88,7 @@ namespace AccountingUi.Moghayerat.Manager
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
-                            new Moghayerat.Moghayerat49.frmMoghayerat49(holder.ContextGuid, list, holder.Access),
+                            new frmMoghayerat49(holder.ContextGuid, list, holder.Access),
                             (short)EnTagMessage.ErrorAndRequestedText, ReturnedState.Closed));
                 }
             }
@@ -114,7 +118,7 @@ namespace AccountingUi.Moghayerat.Manager
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
-                            new Moghayerat.Moghayerat50.frmMoghayerat50(holder.ContextGuid, list, holder.Access),
+                            new frmMoghayerat50(holder.ContextGuid, list, holder.Access),
                             (short)EnTagMessage.ErrorAndRequestedText, ReturnedState.Closed));
                 }
             }
@@ -150,7 +154,7 @@ namespace AccountingUi.Moghayerat.Manager
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
-                            new Moghayerat.Moghayerat51.frmMoghayerat51(holder.ContextGuid, list),
+                            new frmMoghayerat51(holder.ContextGuid, list),
                             (short)EnTagMessage.ErrorAndRequestedText, ReturnedState.Closed));
                 }
             }
@@ -182,7 +186,7 @@ namespace AccountingUi.Moghayerat.Manager
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
-                            new Moghayerat.Moghayerat52.frmMoghayerat52(holder.ContextGuid, list),
+                            new frmMoghayerat52(holder.ContextGuid, list),
                             (short)EnTagMessage.ErrorAndRequestedText, ReturnedState.Closed));
                 }
             }
@@ -214,7 +218,7 @@ namespace AccountingUi.Moghayerat.Manager
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
-                            new Moghayerat.Moghayerat53.frmMoghayerat53(holder.ContextGuid, list, holder.Access),
+                            new frmMoghayerat53(holder.ContextGuid, list, holder.Access),
                             (short)EnTagMessage.ErrorAndRequestedText, ReturnedState.Closed));
                 }
             }
@@ -223,10 +227,10 @@ namespace AccountingUi.Moghayerat.Manager
         public async Task btn54_OnClick(ConflictHolder holder)
         {
             var myWaiter = new Waiter(Utilities.GetTranslate("درحال پردازش ..."), holder.Owner);
-            List<Moghayerat.Moghayerat54.clsMoghayerat54> list = new List<Moghayerat.Moghayerat54.clsMoghayerat54>();
+            List<clsMoghayerat54> list = new List<clsMoghayerat54>();
             try
             {
-                list = await Moghayerat.Moghayerat54.clsMoghayerat54.GetAllAsync(holder.ContextGuid, holder.Token);
+                list = await clsMoghayerat54.GetAllAsync(holder.ContextGuid, holder.Token);
             }
             catch (Exception exception)
             {
@@ -244,7 +248,7 @@ namespace AccountingUi.Moghayerat.Manager
                 {
                     ShowErrorForm(
                         new Tuple<CacheBaseForm, short, ReturnedState>(
-                            new Moghayerat.Moghayerat54.frmMoghayerat54(holder.ContextGuid, list),
+                            new frmMoghayerat54(holder.ContextGuid, list),
                             (short)EnTagMessage.ErrorAndRequestedText, ReturnedState.Closed));
                 }
             }

@@ -1,3 +1,5 @@
+using AccountingDal.Fendador;
+using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.DocumentError;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -17,6 +19,7 @@ namespace AccountingUi.Moghayerat.Manager
 {
     public partial class ConflictHolderActions
     {
+#if OTHER_VERSION // another version of check 54's action; the one built is ConflictHolderActions.7.cs's
         /// <summary>
         /// Shared pattern for every check below: show a busy indicator, run the query, log any
         /// exception, then report success when nothing came back or open the conflict form with the
@@ -54,10 +57,11 @@ namespace AccountingUi.Moghayerat.Manager
                 }
                 else
                 {
-                    this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.Moghayerat54.frmMoghayerat54(holder.ContextGuid, result), 1, ReturnedState.ERROR));
+                    this.ShowErrorForm(new MoghayeratTuple(new frmMoghayerat54(holder.ContextGuid, result), 1, ReturnedState.ERROR));
                 }
             }
         }
+#endif
 
         private async Task btn55_OnClick(ConflictHolder holder)
         {
@@ -85,7 +89,7 @@ namespace AccountingUi.Moghayerat.Manager
                 }
                 else
                 {
-                    this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.Moghayerat55.frmMoghayerat55(holder.ContextGuid, result,
+                    this.ShowErrorForm(new MoghayeratTuple(new frmMoghayerat55(holder.ContextGuid, result,
                         holder.Access), 1, ReturnedState.ERROR));
                 }
             }
@@ -119,7 +123,7 @@ namespace AccountingUi.Moghayerat.Manager
                 {
                     this.ShowErrorForm(
                         new MoghayeratTuple(
-                            new AccountingUi.Moghayerat.Moghayerat56.frmMoghayerat56(holder.ContextGuid, result?.ToList(),
+                            new frmMoghayerat56(holder.ContextGuid, result?.ToList(),
                                 holder.Access), 1, ReturnedState.ERROR
                         ));
 
@@ -131,10 +135,10 @@ namespace AccountingUi.Moghayerat.Manager
         {
             var wtr = new Waiter(Utilities.GetTranslate("درحال پردازش ..."),
                 holder.Owner);
-            IEnumerable<AccountingUi.Moghayerat.Moghayerat57.clsMoghayerat57> result = null;
+            IEnumerable<clsMoghayerat57> result = null;
             try
             {
-                result = await AccountingUi.Moghayerat.Moghayerat57.clsMoghayerat57.GetAllAsync(holder.ContextGuid, holder.Token);
+                result = await clsMoghayerat57.GetAllAsync(holder.ContextGuid, holder.Token);
 
             }
             catch (Exception exception)
@@ -151,7 +155,7 @@ namespace AccountingUi.Moghayerat.Manager
                 }
                 else
                 {
-                    this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.Moghayerat57.frmMoghayerat57(holder.ContextGuid, result?.ToList()), 1, ReturnedState.ERROR));
+                    this.ShowErrorForm(new MoghayeratTuple(new frmMoghayerat57(holder.ContextGuid, result?.ToList()), 1, ReturnedState.ERROR));
                 }
             }
         }
@@ -181,7 +185,7 @@ namespace AccountingUi.Moghayerat.Manager
                 }
                 else
                 {
-                    this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.Moghayerat58.frmMoghayerat58(holder.ContextGuid, result?.ToList(), holder.Access), 1, ReturnedState.ERROR));
+                    this.ShowErrorForm(new MoghayeratTuple(new frmMoghayerat58(holder.ContextGuid, result?.ToList(), holder.Access), 1, ReturnedState.ERROR));
                 }
             }
         }
@@ -211,7 +215,7 @@ namespace AccountingUi.Moghayerat.Manager
                 }
                 else
                 {
-                    this.ShowErrorForm(new MoghayeratTuple(new AccountingUi.Moghayerat.Moghayerat60.frmMoghayerat60(holder.ContextGuid, result?.ToList(), holder.Access), 1, ReturnedState.ERROR));
+                    this.ShowErrorForm(new MoghayeratTuple(new frmMoghayerat60(holder.ContextGuid, result?.ToList(), holder.Access), 1, ReturnedState.ERROR));
                 }
             }
         }
