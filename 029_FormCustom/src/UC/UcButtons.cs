@@ -16,8 +16,7 @@ namespace FormCustom.UC
     public enum EnButtonCornerType
     {
         All, AllBorder, AllCorner, Angular, BottomLeft, Centeral, Circle, Corner, Default, Down, Flat, Four, Left, LeftBottom, None, Normal, Rectangle, ReferenceForForm, Right, RightRounded, Round, Rounded, Soft, Square, StraightCorner, SwitchOff, Top, btnCornerCut, general, Corner25X8,
-        Four_Corners_Rounded
-        All, AllBorder, AllCorner, Angular, BottomLeft, Centeral, Circle, Corner, Default, Down, Flat, Four, Left, LeftBottom, None, Normal, Rectangle, ReferenceForForm, Right, RightRounded, Round, Rounded, Soft, Square, StraightCorner, SwitchOff, Top, btnCornerCut, general, Corner25X8, Down_Top
+        Four_Corners_Rounded, Down_Top
     }
 
     /// <summary>
