@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using AccountingUi.DiscountCoupon.Coupon;
+using AccountingUi.Report.Sorthaye_Mali.Rozname;
+using AccountingUi.Report.UC.NewUserControls;
+using AccountingUi.Sell_.Forms.Reservation;
+using PacketParser.Entities;
+using PacketParser.Filters;
+using PacketParser.Filters.CouponDiscount;
+using PacketParser.Filters.Hotel;
+using Xunit;
+using static AccountingUi.Tests.WindowWaits;
+
+namespace AccountingUi.Tests
+{
+    /// <summary>
+    /// The report filters opened by another window (inherited): each shows the boxes its filter carries, set to its
+    /// values, and its report button hands the boxes' values back in the filter.
+    /// </summary>
+    public class ReportFilterTests
+    {
+        private static T Box<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).OfType<T>().Single();
+
+        private static void Report(Form form, string button = "btnReport")
+        {
+            Box<FormCustom.UC.UcButtons>(form, button).PerformClick();
+            WaitFor(() => !form.Visible);
+        }
+
+        [Fact]
+        public void The_coupon_filter_gives_back_the_usage_server_state_modes_generation_and_expiry_it_was_opened_with()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            var filter = new CouponFilter
+            {
+                UsingStatus = EnCouponUsageType.NotUsed, ServerStatus = ServerStatusForClient.Sent,
+                ModeList = new List<EnCouponMode> { EnCouponMode.Birthday, EnCouponMode.Gift }, AutoGenerate = false, IsExpired = true
+            };
+            using var form = new frmCouponFilter(cache.ContextGuid, filter, true);
+            form.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
+            // The filter names no user, so the user box is hidden and gives none.
+            var cashier = Box<UcCashierNew>(form, "ucCashierNew1");
+            WaitFor(() => !cashier.Visible && Box<UcServerStatusNew>(form, "ucServerStatusNew1").ServerStatus == ServerStatusForClient.Sent);
+            Assert.True(Box<UcCouponMode>(form, "ucCouponMode1").Visible);
+
+            Report(form);
+
+            Assert.Equal(EnCouponUsageType.NotUsed, form.Filter.UsingStatus);
+            Assert.Equal(ServerStatusForClient.Sent, form.Filter.ServerStatus);
+            Assert.Equal(new[] { EnCouponMode.Birthday, EnCouponMode.Gift }, form.Filter.ModeList.ToArray());
+            Assert.False(form.Filter.AutoGenerate);
+            Assert.True(form.Filter.IsExpired);
+            Assert.Null(form.Filter.CashierGuid);
+        }
+
+        [Fact]
+        public void The_journal_filter_gives_one_kol_account_as_its_code_to_its_code_and_a_tafsil_range_as_it_was()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            using var form = new frmRoznameFilter(cache.ContextGuid, null,
+                new RoznameFilter { KolCodeFrom = 10, KolCodeTo = 10, TafsilCodeFrom = 5, TafsilCodeTo = 9 }, true);
+            form.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
+            var tafsil = Box<UcTafsilNew>(form, "ucTafsil");
+            var moein = Box<UcMoeinNew>(form, "ucMoein");
+            WaitFor(() => tafsil.CodeTo == 9 && !moein.Visible);
+
+            Report(form);
+
+            Assert.Equal(10, form.Filter.KolCodeFrom);
+            Assert.Equal(10, form.Filter.KolCodeTo);
+            Assert.Equal(5, form.Filter.TafsilCodeFrom);
+            Assert.Equal(9, form.Filter.TafsilCodeTo);
+            // The moein box was not asked for: hidden, it gives no range.
+            Assert.Equal(0, form.Filter.MoeinCodeTo);
+        }
+
+        [Fact]
+        public void The_reservation_filter_gives_back_its_number_range_and_no_person_when_the_person_box_is_off()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            using var form = new frmReservationFilter(cache.ContextGuid, new ReservationFilter { NumberFrom = 3, NumberTo = 7 }, true, null);
+            form.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
+            var number = Box<UcNumberNew>(form, "ucNumberNew1");
+            WaitFor(() => number.Visible && number.NumberTo == 7);
+
+            Report(form);
+
+            Assert.Equal(3, form.Filter.NumberFrom);
+            Assert.Equal(7, form.Filter.NumberTo);
+            Assert.Null(form.Filter.TafsilGuid);
+        }
+    }
+}
