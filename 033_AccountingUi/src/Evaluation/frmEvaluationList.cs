@@ -1,15 +1,12 @@
-using System;
+using System.Collections;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.UC;
 using EntityCache.Business.Evaluation;
-using FormCustom.Cache;
 using PacketParser.BusinessLayer.Models.Evaluation;
 using PacketParser.Filters;
-using Serilog;
 
 namespace AccountingUi.Evaluation
 {
@@ -17,18 +14,16 @@ namespace AccountingUi.Evaluation
     /// The stock evaluations that the filter (frmEvaluationFilter) gathered, read by EvaluationBusiness.GetAllAsync;
     /// a double click opens the evaluation in frmEvaluation.
     /// </summary>
-    public class frmEvaluationList : CacheBaseForm
+    public class frmEvaluationList : ListWindowBase
     {
-        private readonly DataGridView DGrid;
         private readonly EvaluationFilter _filter;
 
         public IMenuAccess Access { get; }
 
-        public frmEvaluationList(string contextGuid, EvaluationFilter filter, IMenuAccess access) : base(contextGuid)
+        public frmEvaluationList(string contextGuid, EvaluationFilter filter, IMenuAccess access) : base(contextGuid, "ارزیابی ها", 900, 500)
         {
             _filter = filter ?? new EvaluationFilter();
             Access = access;
-            DGrid = ListFormParts.NewGrid(false);
             DGrid.AddBoundColumn(nameof(EvaluationModel.Id2), "شماره");
             DGrid.AddBoundColumn(nameof(EvaluationModel.DateSh), "تاریخ");
             DGrid.AddBoundColumn(nameof(EvaluationModel.SanadNo), "شماره سند");
@@ -36,40 +31,17 @@ namespace AccountingUi.Evaluation
             DGrid.AddBoundColumn(nameof(EvaluationModel.AnbarGardaniKasrSum), "کسری");
             DGrid.AddBoundColumn(nameof(EvaluationModel.CashierName), "کاربر");
             DGrid.AddBoundColumn(nameof(EvaluationModel.Description), "توضیحات");
-            DGrid.CellDoubleClick += async (s, e) => await OpenAsync();
-            Controls.Add(DGrid);
-            ListFormParts.SetLook(this, "ارزیابی ها", 900, 500);
-            KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) Close(); };
         }
 
-        protected override async void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            try
-            {
-                var list = await EvaluationBusiness.GetAllAsync(ContextGuid, _filter, CancellationToken.None);
-                if (IsDisposed) return;
-                DGrid.DataSource = list?.OrderByDescending(q => q.DateM).ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+        protected override async Task<IList> ReadAsync()
+            => (await EvaluationBusiness.GetAllAsync(ContextGuid, _filter, CancellationToken.None))?.OrderByDescending(q => q.DateM).ToList();
 
-        private async Task OpenAsync()
+        protected override async Task OnRowDoubleClickAsync()
         {
-            try
-            {
-                if (!(DGrid.CurrentRow?.DataBoundItem is EvaluationModel row)) return;
-                var evaluation = await EvaluationBusiness.GetAsync(ContextGuid, row.Guid);
-                if (evaluation != null)
-                    await new frmEvaluation(ContextGuid, evaluation).ShowAsync(this);
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+            var row = Selected<EvaluationModel>();
+            var evaluation = row == null ? null : await EvaluationBusiness.GetAsync(ContextGuid, row.Guid);
+            if (evaluation != null)
+                await new frmEvaluation(ContextGuid, evaluation).ShowAsync(this);
         }
     }
 }

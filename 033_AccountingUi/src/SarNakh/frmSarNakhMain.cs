@@ -1,12 +1,9 @@
-using System;
+using System.Collections;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Windows.Forms;
 using AccountingUi.UC;
 using EntityCache.Business.Global.Tasks;
 using EntityCache.Business.Global.Tasks.SarNakh;
-using FormCustom.Cache;
-using Serilog;
 
 namespace AccountingUi.SarNakh
 {
@@ -14,15 +11,13 @@ namespace AccountingUi.SarNakh
     /// The list of the SarNakh tasks that the filter (frmSarNakhFilter) gathered, read by SarNakhBusiness.GetAllAsync;
     /// a double click opens the task in frmSarNakh.
     /// </summary>
-    public class frmSarNakhMain : CacheBaseForm
+    public class frmSarNakhMain : ListWindowBase
     {
-        private readonly DataGridView DGrid;
         private readonly SarNakhFilter _filter;
 
-        public frmSarNakhMain(string contextGuid, SarNakhFilter filter) : base(contextGuid)
+        public frmSarNakhMain(string contextGuid, SarNakhFilter filter) : base(contextGuid, "سرنخ ها", 900, 500)
         {
             _filter = filter ?? new SarNakhFilter();
-            DGrid = ListFormParts.NewGrid(false);
             DGrid.AddBoundColumn(nameof(SarNakhReportBusiness.CreationDateSh), "تاریخ");
             DGrid.AddBoundColumn(nameof(SarNakhReportBusiness.Company), "شرکت");
             DGrid.AddBoundColumn(nameof(SarNakhReportBusiness.FullName), "نام");
@@ -30,40 +25,17 @@ namespace AccountingUi.SarNakh
             DGrid.AddBoundColumn(nameof(SarNakhReportBusiness.IntroName), "ارجاع به");
             DGrid.AddBoundColumn(nameof(SarNakhReportBusiness.StatusName), "وضعیت");
             DGrid.AddBoundColumn(nameof(SarNakhReportBusiness.Description), "توضیحات");
-            DGrid.CellDoubleClick += async (s, e) => await OpenAsync();
-            Controls.Add(DGrid);
-            ListFormParts.SetLook(this, "سرنخ ها", 900, 500);
-            KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) Close(); };
         }
 
-        protected override async void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            try
-            {
-                var list = await SarNakhBusiness.GetAllAsync(ContextGuid, _filter);
-                if (IsDisposed) return;
-                DGrid.DataSource = list?.OrderByDescending(q => q.CreationDate).ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+        protected override async Task<IList> ReadAsync()
+            => (await SarNakhBusiness.GetAllAsync(ContextGuid, _filter))?.OrderByDescending(q => q.CreationDate).ToList();
 
-        private async Task OpenAsync()
+        protected override async Task OnRowDoubleClickAsync()
         {
-            try
-            {
-                if (!(DGrid.CurrentRow?.DataBoundItem is SarNakhReportBusiness row)) return;
-                var cls = await SarNakhBusiness.GetAsync(ContextGuid, row.Guid);
-                if (cls != null)
-                    new frmSarNakh(ContextGuid, cls).ShowDialog(this);
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
+            var row = Selected<SarNakhReportBusiness>();
+            var cls = row == null ? null : await SarNakhBusiness.GetAsync(ContextGuid, row.Guid);
+            if (cls != null)
+                new frmSarNakh(ContextGuid, cls).ShowDialog(this);
         }
     }
 }

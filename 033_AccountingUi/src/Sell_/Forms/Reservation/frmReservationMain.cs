@@ -1,30 +1,26 @@
-using System;
+using System.Collections;
 using System.Linq;
-using System.Windows.Forms;
+using System.Threading.Tasks;
 using AccountingDal.Access.Interfaces;
 using AccountingUi.UC;
 using EntityCache.Business.Accounting.Reservation;
-using FormCustom.Cache;
 using PacketParser.Filters.Hotel;
-using Serilog;
 
 namespace AccountingUi.Sell_.Forms.Reservation
 {
     /// <summary>
     /// The reservations that the filter (frmReservationFilter) gathered, read by ReservationBusiness.GetAllAsync.
     /// </summary>
-    public class frmReservationMain : CacheBaseForm
+    public class frmReservationMain : ListWindowBase
     {
-        private readonly DataGridView DGrid;
         private readonly ReservationFilter _filter;
 
         public IMenuAccess Access { get; }
 
-        public frmReservationMain(string contextGuid, ReservationFilter filter, IMenuAccess access) : base(contextGuid)
+        public frmReservationMain(string contextGuid, ReservationFilter filter, IMenuAccess access) : base(contextGuid, "رزروها", 900, 500)
         {
             _filter = filter ?? new ReservationFilter();
             Access = access;
-            DGrid = ListFormParts.NewGrid(false);
             DGrid.AddBoundColumn(nameof(ReservationReportBusiness.Number), "شماره");
             DGrid.AddBoundColumn(nameof(ReservationReportBusiness.DateSh), "تاریخ");
             DGrid.AddBoundColumn(nameof(ReservationReportBusiness.TafsilName), "شخص");
@@ -32,24 +28,9 @@ namespace AccountingUi.Sell_.Forms.Reservation
             DGrid.AddBoundColumn(nameof(ReservationReportBusiness.ReceptionSum), "دریافتی");
             DGrid.AddBoundColumn(nameof(ReservationReportBusiness.CashierName), "کاربر");
             DGrid.AddBoundColumn(nameof(ReservationReportBusiness.Description), "توضیحات");
-            Controls.Add(DGrid);
-            ListFormParts.SetLook(this, "رزروها", 900, 500);
-            KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) Close(); };
         }
 
-        protected override async void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            try
-            {
-                var list = await ReservationBusiness.GetAllAsync(ContextGuid, _filter);
-                if (IsDisposed) return;
-                DGrid.DataSource = list?.OrderByDescending(q => q.DateM).ToList();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+        protected override async Task<IList> ReadAsync()
+            => (await ReservationBusiness.GetAllAsync(ContextGuid, _filter))?.OrderByDescending(q => q.DateM).ToList();
     }
 }
