@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using AccountingUi.DiscountCoupon.Coupon;
+using AccountingUi.Evaluation;
 using AccountingUi.Report.Sorthaye_Mali.Rozname;
 using AccountingUi.Report.UC.NewUserControls;
 using AccountingUi.Sell_.Forms.Reservation;
@@ -94,6 +95,44 @@ namespace AccountingUi.Tests
             Assert.Equal(3, form.Filter.NumberFrom);
             Assert.Equal(7, form.Filter.NumberTo);
             Assert.Null(form.Filter.TafsilGuid);
+        }
+
+        [Fact]
+        public void The_evaluation_filter_gives_back_its_voucher_number_range_and_no_evaluation_number_when_that_box_is_off()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            using var form = new frmEvaluationFilter(cache.ContextGuid, null, new EvaluationFilter { SanadNoFrom = 4, SanadNoTo = 8 }, true);
+            form.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
+            var sanadNo = Box<UcNumberNew>(form, "ucSanadNumber");
+            WaitFor(() => sanadNo.Visible && sanadNo.NumberTo == 8 && !Box<UcNumberNew>(form, "ucNumber").Visible);
+
+            Report(form);
+
+            Assert.Equal(4, form.Filter.SanadNoFrom);
+            Assert.Equal(8, form.Filter.SanadNoTo);
+            Assert.Equal(0, form.Filter.Id2To);
+        }
+
+        [Fact]
+        public void The_log_section_box_offers_the_welfare_sections_for_the_welfare_counter_and_the_documents_otherwise()
+        {
+            using var form = new Form();
+            var box = new UcCashierSection();
+            form.Controls.Add(box);
+            form.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
+            var sections = box.Controls.Find("cmbSection", true).OfType<ComboBox>().Single();
+
+            Run(box.InitAsync(Guid.NewGuid().ToString(), EnLog.Payment, ENSource.Accounting));
+            WaitFor(() => box.Section == EnLog.Payment);
+            Assert.Equal(EnLog.Pardakht, box.Section);
+            Assert.DoesNotContain(sections.Items.Cast<PacketParser.BusinessLayer.Models.LogSectionForDisplay>(), q => q.Section == EnLog.Refah_SendToBank);
+
+            Run(box.InitAsync(Guid.NewGuid().ToString(), EnLog.Refah_SendToBank, ENSource.refahCounter));
+            WaitFor(() => box.Section == EnLog.Refah_SendToBank);
+            Assert.Equal(EnLog.Refah_SendToBank, box.Section);
+            Assert.DoesNotContain(sections.Items.Cast<PacketParser.BusinessLayer.Models.LogSectionForDisplay>(), q => q.Section == EnLog.Pardakht);
         }
     }
 }
