@@ -86,9 +86,19 @@ namespace FormCustom.Cache
             DialogResultTask.TrySetResult(DialogResult);
         }
 
-        /// <summary>Shows the form as a dialog of owner; the task ends with the dialog's result.</summary>
+        /// <summary>
+        /// Shows the form as a dialog of owner; the task ends with the dialog's result. A form hosted in a panel (not top
+        /// level, as a wizard's page) is shown in place, and the task ends when it closes.
+        /// </summary>
         public Task<DialogResult> ShowAsync(IWin32Window owner = null)
-            => Task.FromResult(owner == null ? ShowDialog() : ShowDialog(owner));
+        {
+            if (!TopLevel)
+            {
+                Show();
+                return DialogResultTask.Task;
+            }
+            return Task.FromResult(owner == null ? ShowDialog() : ShowDialog(owner));
+        }
 
         bool INpDisposable.IsDisposed => IsDisposed;
     }
