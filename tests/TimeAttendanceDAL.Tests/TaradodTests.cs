@@ -205,6 +205,38 @@ namespace TimeAttendanceDAL.Tests
         }
 
         [Fact]
+        public async Task TheDaysOfChosenStatusesKeepTheirOwnSumsAndTheSumsReportTheirProgressAndEnd()
+        {
+            var wednesday = Tuesday.AddDays(1);
+            var thursday = Tuesday.AddDays(2);
+            var punches = new Dictionary<DateTime, List<LogOnPersonel>>
+            {
+                [Tuesday] = new List<LogOnPersonel> { Punch(Tuesday, 7, 50), Punch(Tuesday, 17, 0) },
+                [thursday] = new List<LogOnPersonel> { Punch(thursday, 8, 30), Punch(thursday, 16, 0) },
+            };
+            var days = new TaradodFull { ContextGuid = Ctx };
+            foreach (var date in new[] { Tuesday, wednesday, thursday })
+                days.ListTaradodDets.Add(await DayAsync(date, punches, new List<ShiftDetView> { Shift(date, 8, 17) }));
+            var progress = new List<(int, int)>();
+            var ended = 0;
+            days.OnProcced += (_, e) => { progress.Add((e.Current, e.Total)); return Task.CompletedTask; };
+            days.OnSummeryUpdate += (_, _) => { ended++; return Task.CompletedTask; };
+
+            await days.CalcSummeryTaradodFullDataAsync();
+
+            Assert.Equal(new[] { (1, 3), (2, 3), (3, 3) }, progress);
+            Assert.Equal(1, ended);
+            // Thursday's late entry and early exit; Wednesday's missed duty (the shift less its lunch).
+            Assert.Equal((30, 60), (days.SumKasrkarBegin, days.SumKasrkarEnd));
+            Assert.Equal(510, days.GheybatMin);
+
+            var absent = await days.SetConditionAsync(new List<StatuseTaradodEnumType> { StatuseTaradodEnumType.Gheybat });
+            Assert.Equal(wednesday, absent.ListTaradodDets.Single().DateM);
+            Assert.Equal((1, 0), (absent.CountGheybat, absent.SumKarkerd));
+            Assert.Equal(3, (await days.SetConditionAsync(null)).ListTaradodDets.Count);
+        }
+
+        [Fact]
         public async Task APunchBelongsToTheShiftWhoseToleranceWindowHoldsIt()
         {
             var morning = Shift(Tuesday, 8, 12);

@@ -23,6 +23,7 @@ namespace TimeAttendanceUI.Forms.HardwareCode
             _person = person;
             Text = "[کد جدید]";
             RightToLeft = RightToLeft.Yes;
+            StartPosition = FormStartPosition.CenterParent;
             ClientSize = new System.Drawing.Size(300, 110);
             Controls.AddRange(new Control[] { _btnAccept, _numCode, _cmbDevice, new Label { Dock = DockStyle.Top, Text = "[دستگاه] / [کد سخت افزاری] :" } });
             _btnAccept.Click += BtnAccept_Click;

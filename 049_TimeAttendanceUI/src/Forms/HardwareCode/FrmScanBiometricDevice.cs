@@ -34,6 +34,7 @@ namespace TimeAttendanceUI.Forms.HardwareCode
             _person = person;
             Text = "[دریافت از دستگاه]";
             RightToLeft = RightToLeft.Yes;
+            StartPosition = FormStartPosition.CenterParent;
             ClientSize = new System.Drawing.Size(640, 420);
             Controls.AddRange(new Control[] { _pnlEnroll, _cmbDevice });
             _cmbDevice.SelectedIndexChanged += (_, _) => ShowEnroll(_cmbDevice.SelectedItem as DeviceInfo);
