@@ -228,6 +228,7 @@ namespace TimeAttendanceDAL.Tests
             Assert.Equal(1, ended);
             // Thursday's late entry and early exit; Wednesday's missed duty (the shift less its lunch).
             Assert.Equal((30, 60), (days.SumKasrkarBegin, days.SumKasrkarEnd));
+            Assert.Equal((3, 1), (days.CountAll, days.CountDelayBeginShift));
             Assert.Equal(510, days.GheybatMin);
 
             var absent = await days.SetConditionAsync(new List<StatuseTaradodEnumType> { StatuseTaradodEnumType.Gheybat });

@@ -86,7 +86,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
             CountGheybat = CountNaghes = CountTatil = CountMorakhasiWithSalary = CountMorakhasiNotSalary = 0;
             CountMorakhasi = MissionDaily = SumMoazzafi = SumWorkVacation = SumWorkMission = SumWorkNightWork = 0;
             SumFriDayWork = SumTatilDayWork = SumNobatKari1 = SumNobatKari2 = SumNobatKari3 = 0;
-            GheybatMin = SumKasrkarBegin = SumKasrkarEnd = 0;
+            GheybatMin = SumKasrkarBegin = SumKasrkarMid = SumKasrkarEnd = SumEzafekarBegin = SumEzafekarMid = SumEzafekarEnd = CountDelayBeginShift = 0;
             CountMorakhasiEstelaji = 0;
             var current = 0;
             foreach (var day in ListTaradodDets)
@@ -108,7 +108,13 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 SumEzafekar += await day.GetEzafeKarAsync(token);
                 SumKasrkar += await day.GetKasrKarAsync(token);
                 SumKasrkarBegin += day.KasreKarBeginShift;
+                SumKasrkarMid += day.KasreKarMidShift;
                 SumKasrkarEnd += day.KasreKarEndShift;
+                SumEzafekarBegin += day.EzafeKarBeginShift;
+                SumEzafekarMid += day.EzafeKarMidShift;
+                SumEzafekarEnd += day.EzafeKarEndShift;
+                if (day.KasreKarBeginShift > 0)
+                    CountDelayBeginShift++;
                 GheybatMin += await day.GetGheybatMinAsync(token);
                 if (karkard > 0 && day.SumShiftMinuts > 0)
                     SumMoazzafi += day.GetSumMoazafiMinutes();

@@ -22,9 +22,21 @@ namespace TimeAttendanceDAL.Dal.Taradod
         public short CountMorakhasiEstehghaghi => (short)CountMorakhasiWithSalary;
 
         public int SumKasrkarBegin { get; private set; }
+        public int SumKasrkarMid { get; private set; }
         public int SumKasrkarEnd { get; private set; }
         public string SumKasrkarBeginTime => Time.IntToTime(SumKasrkarBegin);
+        public string SumKasrkarMidTime => Time.IntToTime(SumKasrkarMid);
         public string SumKasrkarEndTime => Time.IntToTime(SumKasrkarEnd);
+        public int SumEzafekarBegin { get; private set; }
+        public int SumEzafekarMid { get; private set; }
+        public int SumEzafekarEnd { get; private set; }
+        public string SumEzafekarBeginTime => Time.IntToTime(SumEzafekarBegin);
+        public string SumEzafekarMidTime => Time.IntToTime(SumEzafekarMid);
+        public string SumEzafekarEndTime => Time.IntToTime(SumEzafekarEnd);
+
+        /// <summary>The range's days, and those of them entered late.</summary>
+        public int CountAll => ListTaradodDets.Count;
+        public int CountDelayBeginShift { get; private set; }
 
         /// <summary>The person's contract that covers the range's first day, else the range's only one; read once.</summary>
         public async Task<GharardadNew> GetClsGharardadAsync(CancellationToken token = default)
