@@ -2,6 +2,7 @@ using BackUpDLL;
 using CheckPrint;
 using CheckRPT;
 using EntityCache.Services;
+using PacketParser.ResponseObject.DataSetObject.Accounting;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Serilog;
