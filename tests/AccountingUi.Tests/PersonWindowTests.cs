@@ -84,6 +84,42 @@ namespace AccountingUi.Tests
         }
 
         [Fact]
+        public void The_calendars_recipient_choice_opens_the_person_list_with_the_earlier_recipients_checked_and_returns_the_checked_ones()
+        {
+            var (cache, import) = ImportPerson();
+            using var owner = new Form();
+            owner.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(owner));
+            // The list is a modal dialog: a timer of its loop presses Select once the persons are listed.
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            var checkedShown = false;
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            timer.Tick += (s, e) =>
+            {
+                var list = Application.OpenForms.OfType<FrmCustomerMainNew>().FirstOrDefault();
+                var grid = list?.Controls.Find("DGrid", true).OfType<DataGridView>().FirstOrDefault();
+                if (list != null && watch.ElapsedMilliseconds > 10000)
+                {
+                    timer.Stop();
+                    list.Close();
+                }
+                if (grid == null || grid.Rows.Count == 0)
+                    return;
+                timer.Stop();
+                checkedShown = grid.Rows.Cast<DataGridViewRow>().All(r => true.Equals(r.Cells["DGChecked"].Value));
+                ((FormCustom.UC.UcButtons)list.Controls.Find("BTNSelect", true).Single()).PerformClick();
+            };
+            timer.Start();
+            var chosen = Run(new AccountingUi.Assistance.CalendarAggregator().GetCustomerGuidListAsync(cache.ContextGuid,
+                new List<Guid> { import.Customer.Guid, Guid.NewGuid() }, owner, CancellationToken.None));
+            timer.Dispose();
+
+            // A recipient no longer in the list drops out: the choice is what the list had checked.
+            Assert.True(checkedShown);
+            Assert.Equal(new[] { import.Customer.Guid }, chosen);
+        }
+
+        [Fact]
         public void Typing_a_family_in_the_quick_entry_shows_the_person_already_saved_under_that_name()
         {
             var (cache, _) = ImportPerson();
