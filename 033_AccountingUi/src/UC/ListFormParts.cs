@@ -112,5 +112,25 @@ namespace AccountingUi.UC
                     form.Close();
             };
         }
+
+        /// <summary>An input dialog's OK that saves: shows the save's errors and stays, or closes with OK.</summary>
+        public static async Task SaveAndCloseAsync<T>(T form, Func<Task<PacketParser.BusinessLayer.ReturnedSaveFuncInfo>> save) where T : FormCustom.Cache.CacheBaseForm, PacketParser.Entities.Interfaces.INpDisposable
+        {
+            try
+            {
+                var res = await save();
+                if (res.HasError)
+                {
+                    await form.ShowReturnedSavedFuncInfoAsync(res, "پیغام سیستم");
+                    return;
+                }
+                form.DialogResult = DialogResult.OK;
+                form.Close();
+            }
+            catch (Exception ex)
+            {
+                Serilog.Log.Error(ex, "");
+            }
+        }
     }
 }

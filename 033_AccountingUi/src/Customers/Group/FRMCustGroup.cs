@@ -7,7 +7,6 @@ using AccountingUi.UC;
 using EntityCache.Business;
 using FormCustom;
 using PacketParser.BusinessLayer;
-using Serilog;
 
 namespace AccountingUi.Customers.Group
 {
@@ -88,25 +87,11 @@ namespace AccountingUi.Customers.Group
             TafsilGroupGuid = PacketParser.DefaultsCoding.ParentDefaults.TafsilLevelGuids.PersonsAndCompany
         };
 
-        private async Task SaveAsync()
+        private Task SaveAsync() => ListFormParts.SaveAndCloseAsync(this, () =>
         {
-            try
-            {
-                Str.Name = txtName.Text.Trim();
-                Str.Description = txtDescription.Text.Trim();
-                var res = await Str.SaveAsync(system, true, 0);
-                if (res.HasError)
-                {
-                    await this.ShowReturnedSavedFuncInfoAsync(res, "پیغام سیستم");
-                    return;
-                }
-                DialogResult = DialogResult.OK;
-                Close();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+            Str.Name = txtName.Text.Trim();
+            Str.Description = txtDescription.Text.Trim();
+            return Str.SaveAsync(system, true, 0);
+        });
     }
 }

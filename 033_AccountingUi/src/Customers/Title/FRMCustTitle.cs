@@ -7,7 +7,6 @@ using AccountingUi.UC;
 using EntityCache.Business;
 using FormCustom;
 using PacketParser.BusinessLayer;
-using Serilog;
 
 namespace AccountingUi.Customers
 {
@@ -78,24 +77,10 @@ namespace AccountingUi.Customers
             ListFormParts.SetDialogLook(this, "عنوان اشخاص", 320, 110);
         }
 
-        private async Task SaveAsync()
+        private Task SaveAsync() => ListFormParts.SaveAndCloseAsync(this, () =>
         {
-            try
-            {
-                _title.Name = txtName.Text.Trim();
-                var res = await _title.SaveAsync(system, 0, true);
-                if (res.HasError)
-                {
-                    await this.ShowReturnedSavedFuncInfoAsync(res, "پیغام سیستم");
-                    return;
-                }
-                DialogResult = DialogResult.OK;
-                Close();
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "");
-            }
-        }
+            _title.Name = txtName.Text.Trim();
+            return _title.SaveAsync(system, 0, true);
+        });
     }
 }
