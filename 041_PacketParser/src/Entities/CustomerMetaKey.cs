@@ -153,6 +153,7 @@ namespace PacketParser.Entities
         [PersianName("دوره ویزیت (روز)")]
         VisitPriod = 44,
         // The quick person entry's (033 frmCustomerQuick) name of the birth date.
+        [PersianName("تاریخ تولد")]
         TavalodDate = birthDate,
 
     }
