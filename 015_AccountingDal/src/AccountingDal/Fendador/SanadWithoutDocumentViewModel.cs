@@ -57,7 +57,7 @@ namespace AccountingDal.Fendador
         /// <summary>
         /// Errors are logged and the partial list is returned.
         /// </summary>
-        public static async Task<List<SanadWithoutDocumentViewModel>> GetAllAsync(string contextGuid)
+        public static async Task<List<SanadWithoutDocumentViewModel>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             using JaegerMonitor monitor = new JaegerMonitor();
             List<SanadWithoutDocumentViewModel> list = new List<SanadWithoutDocumentViewModel>();
@@ -68,7 +68,7 @@ namespace AccountingDal.Fendador
                 {
                     using (SqlCommand cmd = new SqlCommand("Select * From View_SanadWithoutDocument", cn))
                     {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
                         {
                             while (await dr.ReadAsync())

@@ -43,7 +43,7 @@ namespace AccountingDal.Fendador
 		/// Opens a new connection for the given context on each call and reads every row the stored
 		/// query returns.
 		/// </summary>
-		public static async Task<List<clsMoghayerat17>> GetAllAsync(string contextGuid)
+		public static async Task<List<clsMoghayerat17>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
 		{
 			List<clsMoghayerat17> dataList = new List<clsMoghayerat17>();
 
@@ -55,7 +55,7 @@ namespace AccountingDal.Fendador
 				{
 					using (SqlCommand cmd = new SqlCommand(AccountingDal.Properties.Resources.Moghayerat17, cn))
 					{
-						await cn.OpenAsync();
+						await cn.OpenAsync(token);
 						// The reader is closed explicitly rather than by a using block; if
 						// ReadAsync throws, the connection's disposal still releases it.
 						SqlDataReader dr = await cmd.ExecuteReaderAsync();
@@ -142,7 +142,7 @@ namespace AccountingDal.Fendador
 			LoadData(dr);
 		}
 
-		public static async Task<List<clsMoghayerat19>> GetAllAsync(string contextGuid)
+		public static async Task<List<clsMoghayerat19>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
 		{
 			List<clsMoghayerat19> dataList = new List<clsMoghayerat19>();
 
@@ -152,7 +152,7 @@ namespace AccountingDal.Fendador
 				{
 					using (SqlCommand cmd = new SqlCommand(AccountingDal.Properties.Resources.Moghayerat19, cn))
 					{
-						await cn.OpenAsync();
+						await cn.OpenAsync(token);
 						SqlDataReader dr = await cmd.ExecuteReaderAsync();
 
 						while (await dr.ReadAsync())
@@ -216,7 +216,7 @@ namespace AccountingDal.Fendador
 			LoadData(dr);
 		}
 
-		public static async Task<List<clsMoghayerat20>> GetAllAsync(string contextGuid)
+		public static async Task<List<clsMoghayerat20>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
 		{
 			List<clsMoghayerat20> dataList = new List<clsMoghayerat20>();
 
@@ -226,7 +226,7 @@ namespace AccountingDal.Fendador
 				{
 					using (SqlCommand cmd = new SqlCommand(AccountingDal.Properties.Resources.Moghayerat20, cn))
 					{
-						await cn.OpenAsync();
+						await cn.OpenAsync(token);
 						SqlDataReader dr = await cmd.ExecuteReaderAsync();
 
 						while (await dr.ReadAsync())
@@ -307,7 +307,7 @@ namespace AccountingDal.Fendador
 			LoadData(dr);
 		}
 
-		public static async Task<List<clsMoghayerat46>> GetAllAsync(string contextGuid)
+		public static async Task<List<clsMoghayerat46>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
 		{
 			List<clsMoghayerat46> dataList = new List<clsMoghayerat46>();
 
@@ -317,7 +317,7 @@ namespace AccountingDal.Fendador
 				{
 					using (SqlCommand cmd = new SqlCommand(AccountingDal.Properties.Resources.Moghayerat46, cn))
 					{
-						await cn.OpenAsync();
+						await cn.OpenAsync(token);
 						SqlDataReader dr = await cmd.ExecuteReaderAsync();
 
 						while (await dr.ReadAsync())

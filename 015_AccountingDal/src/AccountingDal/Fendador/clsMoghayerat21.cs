@@ -161,7 +161,7 @@ namespace AccountingDal.Fendador
         /// called methods are already swallowed there, so a failed query reads as zero and does not
         /// by itself report a mismatch.
         /// </summary>
-        public static async Task<bool> HasMoghayeratAsync(string contextGuid)
+        public static async Task<bool> HasMoghayeratAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             using (new JaegerMonitor())
             {

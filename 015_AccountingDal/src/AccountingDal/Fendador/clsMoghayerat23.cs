@@ -60,7 +60,7 @@ namespace AccountingDal.Fendador
         /// Uses select *, so the view must keep the DateM, Description, AsGuid, AsType, Debit,
         /// Credit and SanadNo columns, or LoadData will log an error for each row.
         /// </summary>
-        public new static async Task<List<clsMoghayerat23>> GetAllAsync(string contextGuid)
+        public new static async Task<List<clsMoghayerat23>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             using (new JaegerMonitor())
             {
@@ -71,7 +71,7 @@ namespace AccountingDal.Fendador
                     {
                         using (SqlCommand cmd = new SqlCommand("select * from Acc_ViewSanadDetail where SanadNO<=0", cn))
                         {
-                            await cn.OpenAsync();
+                            await cn.OpenAsync(token);
                             using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
                             {
                                 while (await dr.ReadAsync()) { lst.Add(new clsMoghayerat23(dr)); }

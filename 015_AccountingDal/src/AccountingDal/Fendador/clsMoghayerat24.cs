@@ -47,7 +47,7 @@ namespace AccountingDal.Fendador
         /// <summary>
         /// Returns an empty or partial list on failure; the error is only logged.
         /// </summary>
-        public new static async Task<List<clsMoghayerat24>> GetAllAsync(string contextGuid)
+        public new static async Task<List<clsMoghayerat24>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             using (new JaegerMonitor())
             {
@@ -58,7 +58,7 @@ namespace AccountingDal.Fendador
                     {
                         using (SqlCommand cmd = new SqlCommand(Properties.Resources.Moghayerat24, cn))
                         {
-                            await cn.OpenAsync();
+                            await cn.OpenAsync(token);
                             using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
                             {
                                 while (await dr.ReadAsync()) { lst.Add(new clsMoghayerat24(dr)); }

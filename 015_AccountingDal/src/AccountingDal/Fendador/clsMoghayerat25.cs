@@ -55,7 +55,7 @@ namespace AccountingDal.Fendador
         /// Runs the Moghayerat25 script. Exceptions are logged and not rethrown, so callers cannot
         /// tell an empty result from a failed query.
         /// </summary>
-        public new static async Task<List<clsMoghayerat25>> GetAllAsync(string contextGuid)
+        public new static async Task<List<clsMoghayerat25>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             using (new JaegerMonitor())
             {
@@ -66,7 +66,7 @@ namespace AccountingDal.Fendador
                     {
                         using (SqlCommand cmd = new SqlCommand(Properties.Resources.Moghayerat25, cn))
                         {
-                            await cn.OpenAsync();
+                            await cn.OpenAsync(token);
                             using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
                             {
                                 while (await dr.ReadAsync()) { lst.Add(new clsMoghayerat25(dr)); }

@@ -95,7 +95,7 @@ namespace AccountingDal.Fendador
         /// The three counts run one after another on separate connections, not in parallel. Any
         /// failure is logged and then propagates to the caller.
         /// </summary>
-        public static async Task<clsMoghayerat26> GetAsync(string contextGuid)
+        public static async Task<clsMoghayerat26> GetAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             try
             {

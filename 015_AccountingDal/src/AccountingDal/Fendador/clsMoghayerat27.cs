@@ -52,7 +52,7 @@ namespace AccountingDal.Fendador
         /// <summary>
         /// Each row carries contextGuid so that a later UpdateAsync targets the same database.
         /// </summary>
-        public static async Task<System.Collections.Generic.List<clsMoghayerat27>> GetAllAsync(string contextGuid)
+        public static async Task<System.Collections.Generic.List<clsMoghayerat27>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             System.Collections.Generic.List<clsMoghayerat27> lst 
                 = new System.Collections.Generic.List<clsMoghayerat27>();
@@ -62,7 +62,7 @@ namespace AccountingDal.Fendador
                 {
                     using (SqlCommand cmd = new SqlCommand(Properties.Resources.Moghayerat27, cn))
                     {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         var dr = await cmd.ExecuteReaderAsync();
                         while (await dr.ReadAsync()) { lst.Add(new clsMoghayerat27(contextGuid,dr)); }
                         dr.Close();

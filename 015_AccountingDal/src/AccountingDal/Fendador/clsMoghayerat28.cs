@@ -65,13 +65,13 @@ namespace AccountingDal.Fendador {
         /// Returns an empty list, not null, on connection or query failure. The error is only
         /// visible in the log.
         /// </summary>
-        public static async Task<List<clsMoghayerat28>> GetAllAsync(string contextGuid) {
+        public static async Task<List<clsMoghayerat28>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default) {
             List<clsMoghayerat28> list = new List<clsMoghayerat28>();
 
             try {
                 using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString())) {
                     using (SqlCommand cmd = new SqlCommand(Resources.Moghayerat28, cn)) {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         var dr = await cmd.ExecuteReaderAsync();
                         while (await dr.ReadAsync()) {
                             list.Add(new clsMoghayerat28(dr));

@@ -60,7 +60,7 @@ namespace AccountingDal.Fendador {
             }
         }
 
-        public static async Task<List<clsMoghayerat32>> GetAllAsync(string contextGuid) {
+        public static async Task<List<clsMoghayerat32>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default) {
             List<clsMoghayerat32> list = new List<clsMoghayerat32>();
 
             try {
@@ -70,7 +70,7 @@ namespace AccountingDal.Fendador {
                     using (SqlCommand cmd = new SqlCommand(Properties.Resources.Moghayerat32, cn) {
                         CommandTimeout=300
                     }) {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         var dr = await cmd.ExecuteReaderAsync();
                         while (await dr.ReadAsync()) {
                             list.Add(new clsMoghayerat32(dr));

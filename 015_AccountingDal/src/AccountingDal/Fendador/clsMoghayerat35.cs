@@ -35,13 +35,13 @@ namespace AccountingDal.Fendador {
         /// <summary>
         /// Passing contextGuid to each row is what lets FixAsync run later on the returned items.
         /// </summary>
-        public static async Task<List<clsMoghayerat35>> GetAllAsync(string contextGuid) {
+        public static async Task<List<clsMoghayerat35>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default) {
             List<clsMoghayerat35> list = new List<clsMoghayerat35>();
 
             try {
                 using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString())) {
                     using (var cmd = new SqlCommand(Properties.Resources.Moghayerat35, cn)) {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         using (var dr = await cmd.ExecuteReaderAsync()) {
                             while (await dr.ReadAsync()) {
                                 list.Add(new clsMoghayerat35(contextGuid, dr));

@@ -61,7 +61,7 @@ namespace AccountingDal.Fendador
         /// Errors are logged and the rows read so far are returned, so an empty result can also
         /// mean a failure.
         /// </summary>
-        public static async Task<List<clsMoghayerat36>> GetAllAsync(string contextGuid)
+        public static async Task<List<clsMoghayerat36>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             var list = new List<clsMoghayerat36>();
             try
@@ -70,7 +70,7 @@ namespace AccountingDal.Fendador
                 {
                     using (SqlCommand cmd = new SqlCommand(AccountingDal.Properties.Resources.Moghayerat36, cn))
                     {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
                         {
                             while (await dr.ReadAsync())

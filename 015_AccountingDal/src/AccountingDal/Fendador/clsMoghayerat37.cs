@@ -60,7 +60,7 @@ namespace AccountingDal.Fendador
         /// Errors are logged and the partial list is returned, so a failed query looks the same as
         /// having no differences.
         /// </summary>
-        public static async Task<List<clsMoghayerat37>> GetAllAsync(string contextGuid)
+        public static async Task<List<clsMoghayerat37>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             var list = new List<clsMoghayerat37>();
             try
@@ -69,7 +69,7 @@ namespace AccountingDal.Fendador
                 {
                     using (SqlCommand cmd = new SqlCommand(AccountingDal.Properties.Resources.Moghayerat37, cn))
                     {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
                         {
                             while (await dr.ReadAsync())

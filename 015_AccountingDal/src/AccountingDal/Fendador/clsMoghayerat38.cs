@@ -56,7 +56,7 @@ namespace AccountingDal.Fendador
         /// On any error this logs and returns whatever rows were read so far, possibly an empty
         /// list, rather than throwing.
         /// </summary>
-        public static async Task<List<clsMoghayerat38>> GetAllAsync(string contextGuid)
+        public static async Task<List<clsMoghayerat38>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             var list = new List<clsMoghayerat38>();
             try
@@ -65,7 +65,7 @@ namespace AccountingDal.Fendador
                 {
                     using (SqlCommand cmd = new SqlCommand(AccountingDal.Properties.Resources.Moghayerat38, cn))
                     {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
                         {
                             while (await dr.ReadAsync())

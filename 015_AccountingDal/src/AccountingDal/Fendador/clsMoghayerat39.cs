@@ -123,7 +123,7 @@ namespace AccountingDal.Fendador
         /// بارگذاری همه
         /// </summary>
         /// <returns></returns>
-        public static async Task< List<clsMoghayerat39>> GetAllAsync(string contextGuid)
+        public static async Task< List<clsMoghayerat39>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             // Always returns an empty list and runs no query, so no rows of this kind are ever
             // loaded here.

@@ -38,13 +38,13 @@ namespace AccountingDal.Fendador {
             }
         }
 
-        public static async Task<List<clsMoghayerat40>> GetAllAsync(string contextGuid) {
+        public static async Task<List<clsMoghayerat40>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default) {
             List<clsMoghayerat40> list = new List<clsMoghayerat40>();
 
             try {
                 using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString())) {
                     using (var cmd = new SqlCommand(Properties.Resources.Moghayerat40, cn)) {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         using (var dr = await cmd.ExecuteReaderAsync()) {
                             while (await dr.ReadAsync()) {
                                 list.Add(new clsMoghayerat40(contextGuid, dr));

@@ -42,13 +42,13 @@ namespace AccountingDal.Fendador {
             }
         }
 
-        public static async Task<List<clsMoghayerat41>> GetAllAsync(string contextGuid) {
+        public static async Task<List<clsMoghayerat41>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default) {
             List<clsMoghayerat41> list = new List<clsMoghayerat41>();
 
             try {
                 using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString())) {
                     using (var cmd = new SqlCommand(Properties.Resources.Moghayerat41, cn)) {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         using (var dr = await cmd.ExecuteReaderAsync()) {
                             while (await dr.ReadAsync()) {
                                 list.Add(new clsMoghayerat41(contextGuid, dr));

@@ -46,13 +46,13 @@ namespace AccountingDal.Fendador {
         /// Always returns a list. An empty result can mean no mismatches or a failed query, and
         /// only the log tells them apart.
         /// </summary>
-        public static async Task<List<clsMoghayerat42>> GetAllAsync(string contextGuid) {
+        public static async Task<List<clsMoghayerat42>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default) {
             List<clsMoghayerat42> list = new List<clsMoghayerat42>();
 
             try {
                 using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString())) {
                     using (var cmd = new SqlCommand(Properties.Resources.Moghayerat42, cn)) {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         // The reader is disposed by using here. The explicit Close calls before
                         // return are redundant but harmless.
                         using (var dr = await cmd.ExecuteReaderAsync()) {

@@ -33,13 +33,13 @@ namespace AccountingDal.Fendador {
         /// Never throws. On any failure it logs and returns the rows read so far, so a partial or
         /// empty list cannot be told apart from a clean database.
         /// </summary>
-        public static async Task<List<clsMoghayerat44>> GetAllAsync(string contextGuid) {
+        public static async Task<List<clsMoghayerat44>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default) {
             List<clsMoghayerat44> list=new List<clsMoghayerat44>();
 
             try {
                 using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString())) {
                     using (SqlCommand cmd = new SqlCommand(Resources.Moghayerat44, cn)) {
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
                         // The reader is not in a using block. If the loop throws, it is released
                         // only when the enclosing connection is disposed.
                         var dr = await cmd.ExecuteReaderAsync();

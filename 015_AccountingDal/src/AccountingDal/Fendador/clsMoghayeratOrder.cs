@@ -116,7 +116,7 @@ namespace AccountingDal.Fendador
         /// Unlike the other GetAllAsync methods, this one rethrows after logging, so callers get
         /// the exception rather than an empty list.
         /// </summary>
-        public static async Task<List<clsMoghayeratOrder>> GetAllAsync(string contextGuid)
+        public static async Task<List<clsMoghayeratOrder>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             try
             {
@@ -126,7 +126,7 @@ namespace AccountingDal.Fendador
                     using (SqlCommand cmd = new SqlCommand(AccountingDal.Properties.Resources.MoghayeratOrder, cn))
                     {
 
-                        await cn.OpenAsync();
+                        await cn.OpenAsync(token);
 
                         // The reader is not in a using block; it is released only when the
                         // connection is disposed on leaving the outer using.

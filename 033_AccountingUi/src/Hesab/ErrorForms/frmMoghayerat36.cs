@@ -9,8 +9,8 @@ namespace AccountingUi.Hesab.ErrorForms
     /// </summary>
     public class frmMoghayerat36 : frmMoghayeratListBase
     {
-        public frmMoghayerat36(string contextGuid, List<clsMoghayerat36> list)
-            : base(contextGuid, "[مغایرت کد 36]\r\n[وجود فاکتور یا اسناد انبار بی تاثیر در سند یا کاردکس]", list, null)
+        public frmMoghayerat36(string contextGuid, List<clsMoghayerat36> list, IMenuAccess access = null)
+            : base(contextGuid, "[مغایرت کد 36]\r\n[وجود فاکتور یا اسناد انبار بی تاثیر در سند یا کاردکس]", list, access)
         {
         }
     }

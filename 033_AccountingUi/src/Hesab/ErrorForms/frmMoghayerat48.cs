@@ -9,7 +9,7 @@ namespace AccountingUi.Hesab.ErrorForms
     /// </summary>
     public class frmMoghayerat48 : frmMoghayeratListBase
     {
-        public frmMoghayerat48(string contextGuid, List<clsMoghayerat48> list, IMenuAccess access)
+        public frmMoghayerat48(string contextGuid, List<clsMoghayerat48> list, IMenuAccess access = null)
             : base(contextGuid, "[مغایرت کد 48]\r\n[مغایرت بین شماره برگه و رنج شماره های وضعیت]", list, access)
         {
         }

@@ -17,6 +17,12 @@ namespace AccountingUi.Hesab.ErrorForms
     {
         private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill, RightToLeftLayout = true };
 
+        /// <summary>The same window over result windows handed as cached forms (the data-check actions).</summary>
+        public frmParentAggregator(string contextGuid, List<Tuple<CacheBaseForm, short, ReturnedState>> forms)
+            : this(contextGuid, forms?.Select(f => f == null ? null : Tuple.Create((Form)f.Item1, f.Item2, f.Item3)).ToList())
+        {
+        }
+
         public frmParentAggregator(string contextGuid, List<Tuple<Form, short, ReturnedState>> forms) : base(contextGuid)
         {
             ListFormParts.SetLook(this, "نتیجه بررسی", 1000, 640, centerParent: false);

@@ -1,5 +1,8 @@
 using AccountingDal.Fendador;
 using AccountingUi.Hesab.ErrorForms;
+using FRMTafsilErrors = AccountingUi.Hesab.FRMTafsilErrors;
+using TafsilErrorView = AccountingUi.EntitiesForDisplay.TafsilErrorView;
+using TafsilGroupErrorView = AccountingUi.EntitiesForDisplay.TafsilGroupErrorView;
 using System;
 using System.Collections.Generic;
 using System.Linq;

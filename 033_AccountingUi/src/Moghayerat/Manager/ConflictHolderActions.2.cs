@@ -1,4 +1,6 @@
 using AccountingDal.Fendador;
+using clsMoghayerat22 = AccountingUi.Moghayerat.Moghayerat22.clsMoghayerat22;
+using clsMoghayerat23 = AccountingDal.Fendador.clsMoghayerat23;
 using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.Moghayerat21;
 using AccountingUi.Moghayerat.Moghayerat22;

@@ -1,4 +1,5 @@
 using AccountingDal.Fendador;
+using clsMoghayeratOrder = AccountingDal.Fendador.clsMoghayeratOrder;
 using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.Moghayerat31;
 using EntityCache.Business.Accounting;

@@ -1,4 +1,7 @@
 using AccountingDal.Fendador;
+using clsMoghayerat37 = AccountingDal.Fendador.clsMoghayerat37;
+using clsMoghayerat38 = AccountingDal.Fendador.clsMoghayerat38;
+using clsMoghayerat39 = AccountingDal.Fendador.clsMoghayerat39;
 using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.Moghayerat36;
 using AccountingUi.Moghayerat.Moghayerat37;

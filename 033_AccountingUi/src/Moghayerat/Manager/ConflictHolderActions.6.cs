@@ -1,4 +1,6 @@
 using AccountingDal.Fendador;
+using clsMoghayerat46 = AccountingDal.Fendador.clsMoghayerat46;
+using clsMoghayerat48 = AccountingUi.Moghayerat.Moghayerat48.clsMoghayerat48;
 using AccountingUi.Hesab.ErrorForms;
 using System;
 using System.Collections.Generic;

@@ -38,7 +38,7 @@ namespace AccountingUi.Moghayerat.Moghayerat22
                 Log.Error(ex, string.Empty);
             }
         }
-        public static async Task<List<clsMoghayerat22>> GetAllAsync(string contextGuid)
+        public static async Task<List<clsMoghayerat22>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
             using var monitor = new JaegerMonitor("GetAllAsync");
             var result = new List<clsMoghayerat22>();
@@ -46,7 +46,7 @@ namespace AccountingUi.Moghayerat.Moghayerat22
             {
                 using SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
                 using SqlCommand cmd = new SqlCommand(Resources.Moghayerat22, cn);
-                await cn.OpenAsync();
+                await cn.OpenAsync(token);
                 var dr = await cmd.ExecuteReaderAsync();
                 while (await dr.ReadAsync())
                 {

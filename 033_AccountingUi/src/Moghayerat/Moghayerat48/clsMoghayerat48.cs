@@ -43,7 +43,7 @@ public class clsMoghayerat48
     /// <summary>
     /// Never throws: on any failure it logs and returns the rows read so far.
     /// </summary>
-    public static async Task<List<clsMoghayerat48>> GetAllAsync(string contextGuid)
+    public static async Task<List<clsMoghayerat48>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
     {
         var list = new List<clsMoghayerat48>();
         try
@@ -51,7 +51,7 @@ public class clsMoghayerat48
             using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
             using (var cmd = new SqlCommand(AccountingDal.Properties.Resources.Moghayerat48, cn))
             {
-                await cn.OpenAsync();
+                await cn.OpenAsync(token);
                 using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
                 {
                     while (await dr.ReadAsync())
