@@ -80,6 +80,12 @@ namespace EntityCache.Business
             return ClsCache.GetCache(contextGuid).CacheRepository.IBarcode.DbCountAsync(status, token, tranName);
         }
 
+        /// <summary>
+        /// The barcodes whose sequence conflicts with another product's (data check 52).
+        /// </summary>
+        public static Task<IEnumerable<PacketParser.BusinessLayer.Models.Product.BarcodeModel>> GetAllConflictsAsync(string contextGuid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IBarcode.GetAllConflictsAsync(token, tranName);
+
         public static Task<IEnumerable<BarcodeBusiness>> GetAllAsync(string contextGuid, CancellationToken token = default, string tranName = "")
         {
             return ClsCache.GetCache(contextGuid).CacheRepository.IBarcode.GetAllAsync(token, tranName);

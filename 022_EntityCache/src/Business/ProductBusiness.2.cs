@@ -338,6 +338,13 @@ namespace EntityCache.Business
             }
         }
 
+        /// <summary>
+        /// The products whose kind (goods or service) differs from their group's (data check 55).
+        /// </summary>
+        public static Task<List<PacketParser.BusinessLayer.Models.Product.ProductGroupConflictModel>> GetAllProductGroupConflictAsync(string contextGuid,
+            CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IProduct.GetAllProductGroupConflictAsync(token, tranName);
+
         public Task<List<ProductBusiness>> GetVariationProductAsync(CancellationToken token = default)
         {
             var variationRepo = ClsCache.GetCache(ContextGuid).CacheRepository.IProduct;

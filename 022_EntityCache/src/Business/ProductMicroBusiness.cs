@@ -71,6 +71,17 @@ namespace EntityCache.Business
         }
 
         /// <summary>
+        /// The products whose discount starts before or ends after the fiscal year in the context's
+        /// settings (data check 58).
+        /// </summary>
+        public static async Task<System.Collections.Generic.IEnumerable<ProductMicroBusiness>> GetAllDiscountDateConflictAsync(string contextGuid,
+            CancellationToken token = default, string tranName = "")
+        {
+            var maliYear = (await LocalSettingBusiness.GetSettingAsync(contextGuid, token, "")).MaliYearSettings;
+            return await ClsCache.GetCache(contextGuid).CacheRepository.IProductCompact.GetAllDiscountDateConflictAsync(maliYear.MaliyearStart, maliYear.MaliyearEnd, token, tranName);
+        }
+
+        /// <summary>
         /// The products whose parent product's kardex quantity does not match their own (data check 60).
         /// </summary>
         public static Task<System.Collections.Generic.IEnumerable<PacketParser.BusinessLayer.Models.Product.ProductInvalidParentKardexModel>> GetInvalidParentProductKardexAsync(

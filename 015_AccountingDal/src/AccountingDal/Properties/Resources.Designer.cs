@@ -317,6 +317,18 @@ namespace AccountingDal.Properties {
             }
         }
         
+        public static string Moghayerat54 {
+            get {
+                return ResourceManager.GetString("Moghayerat54", resourceCulture);
+            }
+        }
+        
+        public static string Moghayerat57 {
+            get {
+                return ResourceManager.GetString("Moghayerat57", resourceCulture);
+            }
+        }
+        
         public static string MoghayeratOrder {
             get {
                 return ResourceManager.GetString("MoghayeratOrder", resourceCulture);

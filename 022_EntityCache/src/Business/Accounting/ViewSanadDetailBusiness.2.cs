@@ -112,6 +112,11 @@ namespace EntityCache.Business.Accounting
                 throw;
             }
         }
+        /// <summary>
+        /// The document lines with a second, third or fourth level detail account but no first (data check 56).
+        /// </summary>
+        public static Task<IEnumerable<ViewSanadDetailBusiness>> GetAllTafsilConflictAsync(string contextGuid, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.ViewSanadDetail.GetAllTafsilConflictAsync(token, tranName);
         public static Task<IEnumerable<ViewSanadDetailBusiness>> GetAllAsync(string contextGuid, int sanadNo, CancellationToken token = default, string tranName = "") => ClsCache.GetCache(contextGuid).CacheRepository.ViewSanadDetail.GetAllAsync(sanadNo, token, tranName);
         public static Task<int> GetSanadNoAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "") => ClsCache.GetCache(contextGuid).CacheRepository.ViewSanadDetail.GetSanadNoAsync(guid, token, tranName);
         /// <summary>

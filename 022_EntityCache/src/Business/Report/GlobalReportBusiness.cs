@@ -23,6 +23,24 @@ namespace EntityCache.Business.Report
         }
 
         /// <summary>
+        /// The kardex rows whose total differs from the account of the goods, the Moein the
+        /// perpetual inventory posts to (data check 51).
+        /// </summary>
+        public static async Task<IEnumerable<PacketParser.Records.Kardex.KardexAndAccountConflictRecord>> GetAllKardexAndAccountConflictAsync(string contextGuid,
+            CancellationToken token = default(CancellationToken), string tranName = "")
+        {
+            var setting = await LocalSettingBusiness.GetSettingAsync(contextGuid, token, "");
+            return await ClsCache.GetCache(contextGuid).CacheRepository.Reports.GetAllKardexAndAccountConflictAsync(setting.CodeSetting.Permanent.ProductMoeinGuid, token, tranName);
+        }
+
+        /// <summary>
+        /// The documents whose amounts disagree once rounded to the configured decimals (data check 53).
+        /// </summary>
+        public static Task<IEnumerable<PacketParser.Records.DocumentRoundMismatchRecord>> GetAllDocumentRoundMismatchAsync(string contextGuid,
+            CancellationToken token = default(CancellationToken), string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.Reports.GetAllDocumentRoundMismatchAsync(token, tranName);
+
+        /// <summary>
         /// دریافت آمار پیامک
         /// </summary>
         public static Task<PayamakManage> GetPayamakManageAsync(string contextGuid, DateTime d1, DateTime d2, CancellationToken token = default(CancellationToken), string tranName = "")

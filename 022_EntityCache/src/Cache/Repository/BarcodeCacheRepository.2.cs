@@ -27,6 +27,11 @@ namespace EntityCache.Cache.Repository
         /// </summary>
         private IBarcodeRepository DbRepository;
 
+        public Task<IEnumerable<PacketParser.BusinessLayer.Models.Product.BarcodeModel>> GetAllConflictsAsync(CancellationToken token, string tranName)
+        {
+            return DbRepository.GetAllConflictsAsync(token, tranName);
+        }
+
         public override bool HasStatus
         {
             get { return true; }

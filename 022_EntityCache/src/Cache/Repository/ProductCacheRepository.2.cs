@@ -40,6 +40,11 @@ namespace EntityCache.Cache.Repository
 
         }
 
+        public Task<List<PacketParser.BusinessLayer.Models.Product.ProductGroupConflictModel>> GetAllProductGroupConflictAsync(CancellationToken token, string tranName)
+        {
+            return DbRepository.GetAllProductGroupConflictAsync(token, tranName);
+        }
+
         public Task<List<ProductBusiness>> GetVariationProductAsync(Guid prdGuid, CancellationToken token, string tranName)
         {
             return DbRepository.GetVariationProductAsync(prdGuid, token, tranName);

@@ -470,6 +470,11 @@ namespace EntityCache.Cache.Repository
             return DbRepository.GetAllWordPressLogAsync(token, tranName);
         }
 
+        public Task<IEnumerable<ProductMicroBusiness>> GetAllDiscountDateConflictAsync(DateTime startDate, DateTime endDate, CancellationToken token, string tranName)
+        {
+            return DbRepository.GetAllDiscountDateConflictAsync(startDate, endDate, token, tranName);
+        }
+
         public Task<IEnumerable<PacketParser.BusinessLayer.Models.Product.ProductInvalidParentKardexModel>> GetInvalidParentProductKardexAsync(CancellationToken token, string tranName)
         {
             return DbRepository.GetInvalidParentProductKardexAsync(token, tranName);

@@ -13,6 +13,11 @@ namespace EntityCache.Core.Repository
     public interface IBarcodeRepository : INoGuidRepository<BarcodeBusiness>
     {
         /// <summary>
+        /// The barcodes whose sequence conflicts with another product's (data check 52).
+        /// </summary>
+        Task<IEnumerable<PacketParser.BusinessLayer.Models.Product.BarcodeModel>> GetAllConflictsAsync(CancellationToken token = default, string tranName = "");
+
+        /// <summary>
         /// Looks up by the barcode text itself, since this repository has no guid key of its own.
         /// </summary>
         Task<BarcodeBusiness> GetAsync(string barcode, CancellationToken token, string tranName);

@@ -128,6 +128,7 @@ namespace EntityCache.Core.Repository
         /// <summary>
         /// The products whose parent product's kardex quantity does not match their own (data check 60).
         /// </summary>
+        Task<IEnumerable<ProductMicroBusiness>> GetAllDiscountDateConflictAsync(DateTime startDate, DateTime endDate, CancellationToken token = default, string tranName = "");
         Task<IEnumerable<PacketParser.BusinessLayer.Models.Product.ProductInvalidParentKardexModel>> GetInvalidParentProductKardexAsync(CancellationToken token = default, string tranName = "");
 
         /// <summary>

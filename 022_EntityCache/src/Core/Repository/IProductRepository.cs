@@ -74,6 +74,7 @@ namespace EntityCache.Core.Repository
         /// Variations of prdGuid as full business objects, the same selection as the compact
         /// version of this call.
         /// </summary>
+        Task<List<PacketParser.BusinessLayer.Models.Product.ProductGroupConflictModel>> GetAllProductGroupConflictAsync(CancellationToken token = default, string tranName = "");
         Task<List<ProductBusiness>> GetVariationProductAsync(Guid prdGuid, CancellationToken token = default, string tranName = "");
         /// <summary>
         /// Lookup by sku. Products with no sku cannot be found this way. GetAllEmptySkuAsync lists

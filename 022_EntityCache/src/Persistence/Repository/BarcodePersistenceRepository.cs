@@ -22,6 +22,13 @@ namespace EntityCache.Persistence.Repository
         {
         }
 
+        /// <summary>
+        /// The check runs as a stored procedure of the accounting database; the local copy has none,
+        /// so no barcode is found at fault here.
+        /// </summary>
+        public Task<IEnumerable<PacketParser.BusinessLayer.Models.Product.BarcodeModel>> GetAllConflictsAsync(CancellationToken token = default, string tranName = "")
+            => Task.FromResult<IEnumerable<PacketParser.BusinessLayer.Models.Product.BarcodeModel>>(new List<PacketParser.BusinessLayer.Models.Product.BarcodeModel>());
+
         public async Task<ReturnedSaveFuncInfo> RemoveAsyncByPrdGuid(Guid prdGuid, short tryCount, string tranName, CancellationToken token)
         {
             if (IsDisposed) throw new ObjectDisposedException(GetType().Name);

@@ -63,6 +63,13 @@ namespace EntityCache.Persistence.Repository
             => Task.FromResult<IEnumerable<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>>(new List<PacketParser.BusinessLayer.Models.WordPressLog.clsProuctWordPressLogModel>());
 
         /// <summary>
+        /// Discount dates are kept by the accounting database only; the local copy holds none, so
+        /// no product is found at fault here.
+        /// </summary>
+        public Task<IEnumerable<ProductMicroBusiness>> GetAllDiscountDateConflictAsync(DateTime startDate, DateTime endDate, CancellationToken token = default, string tranName = "")
+            => Task.FromResult<IEnumerable<ProductMicroBusiness>>(new List<ProductMicroBusiness>());
+
+        /// <summary>
         /// The kardex is kept by the accounting database only; the local copy holds none, so no
         /// product is found at fault here.
         /// </summary>

@@ -733,5 +733,12 @@ namespace EntityCache.Persistence.Repository
         public Task<ProductBusiness> GetFromDatabaseAsync(Guid guid, CancellationToken token, string tranName = null) => GetFromDatabaseAsync(guid, tranName);
         public Task<List<ProductBusiness>> GetVariationProductAsync(Guid prdGuid, CancellationToken token, string tranName = null) => GetVariationProductAsync(prdGuid, tranName);
 
+        /// <summary>
+        /// The check runs as a stored procedure of the accounting database; the local copy has none,
+        /// so no product is found at fault here.
+        /// </summary>
+        public Task<List<PacketParser.BusinessLayer.Models.Product.ProductGroupConflictModel>> GetAllProductGroupConflictAsync(CancellationToken token = default, string tranName = "")
+            => Task.FromResult(new List<PacketParser.BusinessLayer.Models.Product.ProductGroupConflictModel>());
+
     }
 }

@@ -66,6 +66,9 @@ namespace AccountingUi.Moghayerat.DocumentError
         /// Never throws: any failure is logged and the rows read so far are returned, so an empty
         /// list may mean an error.
         /// </summary>
+        public static Task<List<DocumentWithoutSanadViewModel>> GetAllDocumentWithoutSanadAsync(string contextGuid, System.Threading.CancellationToken token = default)
+            => GetAllAsync(contextGuid);
+
         public static async Task<List<DocumentWithoutSanadViewModel>> GetAllAsync(string contextGuid)
         {
             using var monitor = new JaegerMonitor();

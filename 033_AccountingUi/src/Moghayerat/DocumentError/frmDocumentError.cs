@@ -125,7 +125,7 @@ namespace AccountingUi.Moghayerat.DocumentError
         /// listError feeds the first load and is also the list BTNEdit_Click rebuilds. Later
         /// reloads refresh the grid but not this list.
         /// </summary>
-        public frmDocumentError(string contextGuid, List<DocumentWithoutSanadViewModel> listError, IMenuAccess menu) : base(contextGuid)
+        public frmDocumentError(string contextGuid, List<DocumentWithoutSanadViewModel> listError, IMenuAccess menu = null) : base(contextGuid)
         {
             try
             {

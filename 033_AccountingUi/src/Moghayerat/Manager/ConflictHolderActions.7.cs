@@ -1,4 +1,6 @@
 using AccountingDal.Fendador;
+using clsMoghayerat49 = AccountingUi.Moghayerat.Moghayerat49.clsMoghayerat49;
+using clsMoghayerat54 = AccountingUi.Moghayerat.Moghayerat54.clsMoghayerat54;
 using AccountingUi.Hesab.ErrorForms;
 using FormCustom.Cache;
 using FormCustom.Waiting;

@@ -13,6 +13,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using DocumentWithoutSanadViewModel = AccountingUi.Moghayerat.DocumentError.DocumentWithoutSanadViewModel;
+using frmMoghayerat60 = AccountingUi.Moghayerat.Moghayerat60.frmMoghayerat60;
+using clsMoghayerat57 = AccountingUi.Moghayerat.Moghayerat57.clsMoghayerat57;
 using MoghayeratTuple = System.Tuple<FormCustom.Cache.CacheBaseForm, short, PacketParser.Entities.ReturnedState>;
 
 namespace AccountingUi.Moghayerat.Manager

@@ -56,7 +56,7 @@ public class clsMoghayerat49 : IHasContext
     /// Never throws: on any failure it logs and returns the rows read so far, so an empty list can
     /// mean no cheques or a failed query.
     /// </summary>
-    public static async Task<List<clsMoghayerat49>> GetAllAsync(string contextGuid)
+    public static async Task<List<clsMoghayerat49>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
     {
         var list = new List<clsMoghayerat49>();
         try
@@ -65,7 +65,7 @@ public class clsMoghayerat49 : IHasContext
             {
                 using (var cmd = new SqlCommand(AccountingDal.Properties.Resources.Moghayerat49, cn))
                 {
-                    await cn.OpenAsync();
+                    await cn.OpenAsync(token);
                     using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
                     {
                         while (await dr.ReadAsync())

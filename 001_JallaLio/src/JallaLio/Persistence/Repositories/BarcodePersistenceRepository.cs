@@ -41,6 +41,13 @@ namespace JallaLio.Persistence.Repositories
         #endregion
 
         #region Public Methods
+        /// <summary>
+        /// The barcode check is the accounting database's stored procedure, which the accounting
+        /// repository runs; this copy hands it on over the same context.
+        /// </summary>
+        public Task<IEnumerable<PacketParser.BusinessLayer.Models.Product.BarcodeModel>> GetAllConflictsAsync(System.Threading.CancellationToken token, string tranName)
+            => new Accounting.BarcodePersistenceRepository(dbContext).GetAllConflictsAsync(token, tranName);
+
         public Task<ReturnedSaveFuncInfo> RemoveAsyncByPrdGuid(Guid prdGuid, short tryCount, string tranName, System.Threading.CancellationToken token)
         {
             return RemoveAsync(prdGuid, tryCount, tranName, token);

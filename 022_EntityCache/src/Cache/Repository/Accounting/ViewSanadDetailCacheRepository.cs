@@ -74,6 +74,11 @@ namespace EntityCache.Cache.Repository.Accounting
     /// These queries bypass the cache, so each call hits the database and sees current rows even
     /// within the caching time.
     /// </summary>
+    public Task<IEnumerable<ViewSanadDetailBusiness>> GetAllTafsilConflictAsync(CancellationToken token, string tranName)
+    {
+      return _dbRepository.GetAllTafsilConflictAsync(token, tranName);
+    }
+
     public Task<IEnumerable<ViewSanadDetailBusiness>> GetAllSanadOutOfFinancialPeriodAsync(DateTime startDate, DateTime endDate, CancellationToken token, string tranName)
     {
       return _dbRepository.GetAllSanadOutOfFinancialPeriodAsync(startDate, endDate, token, tranName);

@@ -56,6 +56,18 @@ namespace EntityCache.Cache.Repository.Report
             }
         }
 
+        public Task<IEnumerable<PacketParser.Records.Kardex.KardexAndAccountConflictRecord>> GetAllKardexAndAccountConflictAsync(Guid moeinGuid, CancellationToken token, string tranName)
+        {
+            if (IsDisposed) throw new ObjectDisposedException(this.GetType().Name);
+            return _dbRepository.GetAllKardexAndAccountConflictAsync(moeinGuid, token, tranName);
+        }
+
+        public Task<IEnumerable<PacketParser.Records.DocumentRoundMismatchRecord>> GetAllDocumentRoundMismatchAsync(CancellationToken token, string tranName)
+        {
+            if (IsDisposed) throw new ObjectDisposedException(this.GetType().Name);
+            return _dbRepository.GetAllDocumentRoundMismatchAsync(token, tranName);
+        }
+
         public Task<IEnumerable<BedehiTalabModel>> GetBedehiTalabReportAsync(EnBedehiTalabType type, DateTime? date1, DateTime? date2, short status, CancellationToken token, string tranName)
         {
             if (IsDisposed) throw new ObjectDisposedException(this.GetType().Name);

@@ -16,6 +16,7 @@ namespace EntityCache.Core.Repository.Accounting
         /// <summary>
         /// Returns rows whose dates fall outside the window from startDate to endDate.
         /// </summary>
+        Task<IEnumerable<ViewSanadDetailBusiness>> GetAllTafsilConflictAsync(CancellationToken token = default, string tranName = "");
         Task<IEnumerable<ViewSanadDetailBusiness>> GetAllSanadOutOfFinancialPeriodAsync(DateTime startDate,DateTime endDate,CancellationToken token,
             string tranName);
 

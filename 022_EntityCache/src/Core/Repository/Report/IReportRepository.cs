@@ -19,6 +19,9 @@ namespace EntityCache.Core.Repository.Report
     /// </summary>
     public interface IReportRepository :  IDisposable
     {
+        Task<IEnumerable<PacketParser.Records.Kardex.KardexAndAccountConflictRecord>> GetAllKardexAndAccountConflictAsync(Guid moeinGuid, CancellationToken token = default, string tranName = "");
+        Task<IEnumerable<PacketParser.Records.DocumentRoundMismatchRecord>> GetAllDocumentRoundMismatchAsync(CancellationToken token = default, string tranName = "");
+
         /// <summary>
         /// Debit and credit report of the given kind; a null date leaves that end of the range
         /// unbounded, and status is a short code.
