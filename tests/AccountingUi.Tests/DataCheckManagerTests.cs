@@ -39,17 +39,25 @@ namespace AccountingUi.Tests
             var cache = Run(LocalStore.OpenAsync());
             using var owner = new AccountingBaseForm(cache.ContextGuid);
             owner.Show();
+            var context = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new WindowContext(owner));
-            var check36 = new ConflictHolder(cache.ContextGuid, null, owner).GetAll().Single(entry => entry.Name.StartsWith("کد 36"));
+            try
+            {
+                var check36 = new ConflictHolder(cache.ContextGuid, null, owner).GetAll().Single(entry => entry.Name.StartsWith("کد 36"));
 
-            Run(check36.Action());
+                Run(check36.Action());
 
-            var aggregator = Application.OpenForms.OfType<frmParentAggregator>().Single();
-            var pages = aggregator.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().ToList();
-            Assert.Equal(2, pages.Count);
-            Assert.IsType<frmMoghayerat36>(pages[0].Controls.OfType<Form>().Single());
-            Assert.IsType<FrmSucess>(pages[1].Controls.OfType<Form>().Single());
-            aggregator.Close();
+                var aggregator = Application.OpenForms.OfType<frmParentAggregator>().Single();
+                var pages = aggregator.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().ToList();
+                Assert.Equal(2, pages.Count);
+                Assert.IsType<frmMoghayerat36>(pages[0].Controls.OfType<Form>().Single());
+                Assert.IsType<FrmSucess>(pages[1].Controls.OfType<Form>().Single());
+                aggregator.Close();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
         }
     }
 }
