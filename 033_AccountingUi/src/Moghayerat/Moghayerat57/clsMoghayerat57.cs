@@ -1,62 +1,20 @@
-using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Threading;
 using System.Threading.Tasks;
-using PacketParser;
-using Serilog;
 
 namespace AccountingUi.Moghayerat.Moghayerat57;
 
 /// <summary>
 /// One accounting document of data check 57 whose amount differs from the persons' turnover it
-/// stands for. The rows come from the Moghayerat57 query, as the other numbered checks' rows do.
+/// stands for, as the Moghayerat57 query finds it.
 /// </summary>
-public class clsMoghayerat57
+public class clsMoghayerat57 : MoghayeratDocumentRow
 {
-    public Guid Guid { get; set; }
-    public int Number { get; set; }
-    public DateTime DateM { get; set; }
-    public string DateSh => Calendar.MiladiToShamsi(DateM);
-    public string Description { get; set; }
-
-    public clsMoghayerat57(SqlDataReader dr)
+    public clsMoghayerat57(SqlDataReader dr) : base(dr)
     {
-        try
-        {
-            if (dr["Guid"] != DBNull.Value) Guid = (Guid)dr["Guid"];
-            if (dr["Number"] != DBNull.Value) Number = (int)dr["Number"];
-            if (dr["DateM"] != DBNull.Value) DateM = (DateTime)dr["DateM"];
-            if (dr["Description"] != DBNull.Value) Description = dr["Description"].ToString();
-        }
-        catch (Exception ex)
-        {
-            Log.Error(ex, "");
-        }
     }
 
-    /// <summary>
-    /// Never throws: on any failure it logs and returns the rows read so far.
-    /// </summary>
-    public static async Task<List<clsMoghayerat57>> GetAllAsync(string contextGuid, System.Threading.CancellationToken token = default)
-    {
-        var list = new List<clsMoghayerat57>();
-        try
-        {
-            using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
-            using (var cmd = new SqlCommand(AccountingDal.Properties.Resources.Moghayerat57, cn))
-            {
-                await cn.OpenAsync(token);
-                using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
-                {
-                    while (await dr.ReadAsync())
-                        list.Add(new clsMoghayerat57(dr));
-                }
-            }
-        }
-        catch (Exception ex)
-        {
-            Log.Error(ex, "");
-        }
-        return list;
-    }
+    public static Task<List<clsMoghayerat57>> GetAllAsync(string contextGuid, CancellationToken token = default)
+        => ReadAllAsync(contextGuid, AccountingDal.Properties.Resources.Moghayerat57, dr => new clsMoghayerat57(dr), token);
 }
