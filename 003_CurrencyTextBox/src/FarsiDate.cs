@@ -43,7 +43,11 @@ namespace FormCustom.CurrencyTextBox
             // The pay slip's issue date (049 FrmFishHoghogh); like Model1 it shows no tooltip.
             s1398121 = 17,
             // The contract window's dates (049 FrmGharardad); like Model1 it shows no tooltip.
-            StandardStyle_FarsiCalendar = 18
+            StandardStyle_FarsiCalendar = 18,
+            // The quick person entry's birth date (033 frmCustomerQuick); like Model1 it shows no tooltip.
+            ShenaseNameSal_Name_Rooz = 19,
+            // The fiscal-year transfer's date boxes (033 Frm15CreateDatabase); like Model1 they show no tooltip.
+            N1401_12_12 = 20
         }
 
         /// <summary>

@@ -870,8 +870,23 @@ namespace PacketParser.Entities
         ConsoleNDisp = 368,
         iNetBroker = 369,
         NetBroker = 370,
+        // The quick person entry (033 frmCustomerQuick) sends a new person with the server flag from this source.
+        ADMIN_Bpm = 371,
+        // The sources the log-section and source pickers offer (033 UcCashierSection, UcSourceNew).
+        refahCounter = 372,
+        Mali = 373,
+        Tolid = 374,
+        Shoping = 375,
         // The scale program's resource management (its query tool in the special-features menu).
-        ResourceManagement = 371,
+        ResourceManagement = 376,
+        // The client programs whose last sync the main server's packet-log sums (050 ClsPacketLogSum) tell apart:
+        // an outside program, the customer and salesperson apps (versions 1 and 2), the Windows web service.
+        External = 377,
+        CustomerV1 = 378,
+        SalesPersonV1 = 379,
+        WinWeserService = 380,
+        CustomerV2 = 381,
+        SalesPersonV2 = 382,
     }
     public enum EnumConnectionType : short
     {
@@ -1480,7 +1495,11 @@ namespace PacketParser.Entities
         TafsilLevel,
         TickCts,
         part3,
-        WebCallingLog
+        WebCallingLog,
+        // Parts the web-shop sync (044 SharedWpApi) reports its finished syncs under: product attributes (Iran codes)
+        // and units.
+        WebPrdIranCode,
+        WebPrdVahed
     }
 
     public enum EnServerMessageInstruction
@@ -1902,6 +1921,12 @@ namespace PacketParser.Entities
         DAL = 299,
         // The time-attendance desktop's Ebio real-time reader (049 EbioRealTimeProcess) saves its punches as this system.
         WebAdmin = 300,
+        // The data-check repair of kardex prices (033 clsMoghayerat47) saves the documents it reprices as this system.
+        Teaching = 311,
+        // The person Excel import (033 Excel_Customers) saves as this system.
+        Accounting_10 = 301,
+        // The quick person entry (033 frmCustomerQuick) reads and saves persons as this system.
+        Customers = 302,
     }
     public enum EnDataType : short
     {

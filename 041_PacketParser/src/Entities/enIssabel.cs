@@ -12,7 +12,15 @@ namespace PacketParser.Entities
         MoreThan = 1,
         LessThan = 2,
         Between = 3,
-        List = 4
+        List = 4,
+        // The journal filter's debit and credit boxes start on it (frmRoznameFilter).
+        NotEqual = 5,
+        // The voucher-number kinds the trial-balance filter (frmAccountBallanceFilterNew) reads.
+        All = 6,
+        FirstToCurrent = 7,
+        All1ToSoH = 8,
+        FromTo = 9,
+        Selected = 10
     }
 
     /// <summary>

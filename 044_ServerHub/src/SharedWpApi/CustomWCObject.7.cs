@@ -2,8 +2,6 @@ using Nito.AsyncEx;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using ServerClientHub;
-using ServerHubStandard;
 using Serilog;
 using StackExchange.Redis;
 using System;

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using AccountingServer.Shared.Wp;
 using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.Models;
-using PacketParser.Models.CustomWpInfo;
-using PacketParser.Models.OrderTransactionsGateway;
-using PacketParser.WooHandler;
 using Serilog;
 using WooCommerceNET.WooCommerce.v3;
 namespace SharedWpApi
@@ -106,9 +102,8 @@ namespace SharedWpApi
             var depId = wooInstance?.DepId ?? -1;
             try
             {
-                // Empty strings are turned into null before sending, matching the
-                // string_empty_to_null setting used when the failed payload is logged.
-                FixCustomer(item, empty_str_to_null: true);
+                // The customer's guid meta field is put last before sending (FixCustomer).
+                FixCustomer(item);
                 sb.AppendLine($"✏️#UpdateCustomer:{id}");
                 // The guid is written into the customer's meta data before the update is sent, so
                 // the stored customer carries the identifier it was last updated with.

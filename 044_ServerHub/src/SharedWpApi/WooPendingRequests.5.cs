@@ -1,13 +1,6 @@
-using Server.Model;
 
-using PacketParser.Configs;
-using PacketParser.DataLayer;
 using PacketParser.EventArgs;
 using PacketParser.Entities;
-using PacketParser.Enums;
-using PacketParser.Json;
-using PacketParser.LogWriter;
-using PacketParser.Presenter;
 using PacketParser.TransferLayer;
 
 using System;
@@ -20,16 +13,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using System.Diagnostics;
-using SharedServerLog;
-using WooAbstraction.Abstractions;
-using WooService.WcService;
-using WooService.WpService;
-using WooCommerceNET.WooCommerce.v3.Extension;
-using BusinessLayer;
 
 namespace SharedWpApi
 {
-    using PParser;
     public partial class WooPendingRequests
     {
         private async Task CreateReceptionAsync(WooCommerceNET.WooCommerce.v3.Order wooOrder, WooInstance wooInstance, StringBuilder sb, PacketParser.Entities.WebOrder order, short tryCount)

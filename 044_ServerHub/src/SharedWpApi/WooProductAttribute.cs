@@ -1,11 +1,7 @@
 using Nito.AsyncEx;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.Data.Classes;
-using PacketParser.Enums.Apex;
 using PacketParser.Entities;
-using PacketParser.Enums;
-using PacketParser.StaticLists;
 using SharedWpApi;
 using System;
 using System.Collections.Concurrent;
@@ -14,8 +10,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using static PacketParser.Entities.Invoice;
-using static PacketParser.Entities.WebPerson;
 using WooCommerceNET;
 using WooCommerceNET.WooCommerce.v3;
 

@@ -152,6 +152,12 @@ namespace EntityCache.Cache.Repository
                 throw;
             }
         }
+      public Task<List<OrderReportBusiness>> GetAllMoghayerat50Async(List<Guid> kolGuidList, CancellationToken token, string tranName)
+      {
+          if (IsDisposed)
+              throw new ObjectDisposedException(GetType().Name);
+          return dbRepository.GetAllMoghayerat50Async(kolGuidList, token, tranName);
+      }
       public Task<IEnumerable<OrderReportBusiness>> GetAllAsync(OrderFilter filter, CancellationToken token, string tranName)
       {
           if (IsDisposed)
@@ -440,6 +446,8 @@ namespace EntityCache.Cache.Repository
         {
             return dbRepository.UpdateSanadAffectiveAsync(value, token, tranName);
         }
+
+        public Task<List<ENSource>> GetAllExistingSourceAsync(CancellationToken token, string tranName) => dbRepository.GetAllExistingSourceAsync(token, tranName);
 
         public Task<ReturnedSaveFuncInfo> UpdateCustomerFullNameAsync(Guid tafsilGuid, string name, CancellationToken token, string tranName)
         {

@@ -16,6 +16,8 @@ namespace EntityCache.Core.Repository
     /// </summary>
     public interface IOrderRepository : IEntityRepository<OrderBusiness, OrderReportBusiness>, PacketParser.Entities.Interfaces.IEditableDelivery, IDisposable
     {
+        /// <summary>Each source (ENSource) that occurs at least once among the documents, for the source filter box (033 UcSourceNew).</summary>
+        Task<List<ENSource>> GetAllExistingSourceAsync(CancellationToken token, string tranName);
         /// <summary>
         /// پس از انتقال جزئیات فاکتور جدید باید آنرا از سرور گرفت و خود سند ساخت
         /// در این متد نوع سند هم مشخص میشود
@@ -32,6 +34,11 @@ namespace EntityCache.Core.Repository
         /// </summary>
         Task<bool> CustomerIsSend(Guid guid, CancellationToken token = default, string tranName = "");
         
+        /// <summary>
+        /// فاکتورهای فعال فروش، برگشت از فروش و خرید که معین آنها زیر یکی از این حساب های کل است (مغایرت 50)
+        /// </summary>
+        Task<List<OrderReportBusiness>> GetAllMoghayerat50Async(List<Guid> kolGuidList, CancellationToken token = default, string tranName = "");
+
         /// <summary>
         /// لیست تمام فاکتورهای فروش و برگشت از فروش
         /// </summary>

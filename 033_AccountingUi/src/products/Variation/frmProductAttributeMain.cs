@@ -25,6 +25,7 @@ namespace AccountingUi.Products.Variation
         private readonly TextBox TXTValues;
         private readonly CheckBox CHKStatus;
         private ProductAttributeBusiness _current;
+        private readonly ProductAttributeBusiness _opened;
 
         public frmProductAttributeMain(string contextGuid) : base(contextGuid)
         {
@@ -72,11 +73,22 @@ namespace AccountingUi.Products.Variation
             };
         }
 
+        /// <summary>
+        /// Opens on one attribute (the data check of attributes, frmProductAttributeError, edits the one at fault): a
+        /// save that succeeds closes the window with OK.
+        /// </summary>
+        public frmProductAttributeMain(string contextGuid, ProductAttributeBusiness attribute) : this(contextGuid)
+        {
+            _opened = attribute;
+        }
+
         protected override async void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
             NewAttribute();
-            await LoadDataAsync(Guid.Empty);
+            if (_opened != null)
+                ShowAttribute(_opened);
+            await LoadDataAsync(_opened?.Guid ?? Guid.Empty);
         }
 
         private async Task LoadDataAsync(Guid current)
@@ -118,6 +130,18 @@ namespace AccountingUi.Products.Variation
                 var attribute = await ProductAttributeBusiness.GetAsync(ContextGuid, row.Guid, Token);
                 if (attribute == null || IsDisposed)
                     return;
+                ShowAttribute(attribute);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+            }
+        }
+
+        private void ShowAttribute(ProductAttributeBusiness attribute)
+        {
+            try
+            {
                 _current = attribute;
                 TXTName.Text = attribute.Name;
                 CHKStatus.Checked = attribute.Status;
@@ -156,6 +180,11 @@ namespace AccountingUi.Products.Variation
                 if (res.HasError)
                 {
                     MessageBox.Show(this, res.ErrorMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                if (_opened != null)
+                {
+                    DialogResult = DialogResult.OK;
                     return;
                 }
                 await LoadDataAsync(_current.Guid);
