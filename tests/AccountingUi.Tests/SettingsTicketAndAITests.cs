@@ -79,6 +79,9 @@ namespace AccountingUi.Tests
             using var form = new Form();
             var panel = new AccountingUi.Khazane.UserControls.UcReceptionCheque();
             form.Controls.Add(panel);
+            // The panel's load comes back to the window's own thread, whose messages the waits below run.
+            _ = form.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(form));
             form.Show();
             Run(panel.InitAsync(cache.ContextGuid, new ReceptionCheckBusiness(cache.ContextGuid) { Status = ENUMCheck.Mojod }));
             var type = (ComboBox)panel.Controls.Find("cmbChequeType", true).Single();
@@ -124,11 +127,12 @@ namespace AccountingUi.Tests
             try
             {
                 HttpHelpers.ApiUrl = $"http://127.0.0.1:{port}/";
-                var res = Run(clsAIModels.GetAllFromServerAsync(cache.ContextGuid));
+                // Off the test's thread: a window context an earlier test left on it would hold the download's continuations.
+                var res = Run(Task.Run(() => clsAIModels.GetAllFromServerAsync(cache.ContextGuid)));
 
                 Assert.False(res.HasError);
                 Assert.Equal("/AIModel/GetAll", asked);
-                Assert.Equal("P", Assert.Single(Run(LocalSettingBusiness.GetAIModelsAsync(cache.ContextGuid))).Provider);
+                Assert.Equal("P", Assert.Single(Run(Task.Run(() => LocalSettingBusiness.GetAIModelsAsync(cache.ContextGuid)))).Provider);
             }
             finally
             {
