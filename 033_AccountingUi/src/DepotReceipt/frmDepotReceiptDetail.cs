@@ -18,7 +18,9 @@ using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using EntityCache.Business.Accounting.DepotReceipt;
-using EntityCache.Business.OrderDetailBusiness;
+using static EntityCache.Business.OrderDetailBusiness;
+using AccountingUi.Desc;
+using clsProductAttribute = AccountingUi.Products.Variation.clsProductAttribute;
 using EntityCache.Business.Products;
 using FormCustom;
 using PacketParser.Assistance.MultiLingual;
@@ -618,11 +620,11 @@ namespace AccountingUi.DepotReceipt
                     EnItemType.Products);
             
                 if(temp!=null)
-                await Current.SetProductGuidAsync(temp.ProductGuid, system, token).ContinueWith(p =>
+                await Current.SetProductGuidAsync(temp.Guid, system, token).ContinueWith(p =>
                     AfterSelectAsync(token));
                 else
                 {
-                    prd = await ProductBusiness.GetAsync(ContextGuid,((ProductMicroBusiness)temp)!.Guid,null,token);
+                    prd = await ProductBusiness.GetAsync(ContextGuid,((ProductMicroBusiness)temp)!.Guid,token);
                 }
                 
                 if (prd != null)

@@ -35,5 +35,8 @@ namespace PacketParser.Entities
         [PersianName("تنخواه")]
         PettyCahs = 8,
 
+        [PersianName("رسید انبار")]
+        DepotReceipt = 9,
+
     }
 }

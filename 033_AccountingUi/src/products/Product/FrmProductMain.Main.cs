@@ -67,6 +67,21 @@ namespace AccountingUi.Products.Product
         /// <summary>The product of the grid's current row (null without one).</summary>
         public ProductCompactBusiness SelectedItem => (DGrid.CurrentRow?.DataBoundItem as ProductCompactForDisplay)?.Product;
 
+        /// <summary>
+        /// Opens the list to pick one product (the stock receipt line's pick), its search box holding the text given:
+        /// the product picked, null when the list is closed without one.
+        /// </summary>
+        public static async Task<ProductMicroBusiness> ShowFormAsync(string contextGuid, IWin32Window owner, bool isSelector, bool editMode,
+            string searchString, bool isService, EnItemType itemType)
+        {
+            using var frm = new FrmProductMain(contextGuid, isService ? EnProductType.Service : EnProductType.None, null, null, null, "",
+                searchString, editMode, isSelector);
+            if (frm.ShowDialog(owner) != DialogResult.OK)
+                return null;
+            var guid = frm.SelectedGuid != Guid.Empty ? frm.SelectedGuid : frm.SelectedItem?.Guid ?? Guid.Empty;
+            return guid == Guid.Empty ? null : await ProductMicroBusiness.GetAsync(contextGuid, guid);
+        }
+
         public FrmProductMain(string contextGuid, EnProductType prdType, IMenuAccess access, OrderBusiness order = null,
             Guid? selectedGuid = null, string techString = "", string initializeSearchString = "", bool editMode = false,
             bool isSelector = false, List<Guid> selectedListGuid = null) : base(contextGuid)

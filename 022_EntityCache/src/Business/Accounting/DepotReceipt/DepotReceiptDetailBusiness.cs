@@ -19,6 +19,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
         private Guid? _v2Guid;
         private decimal _quantity;
         private decimal? _v2Quantity;
+        private ProductCompactBusiness _prdInfo;
 
         /// <summary>پس از Dispose ردیف خبر می دهد تا رسید آن را از فهرست بردارد</summary>
         public event Func<object, EventArgs, Task> OnDisposed;
@@ -78,9 +79,56 @@ namespace EntityCache.Business.Accounting.DepotReceipt
             }
             _productGuid = value;
             var product = value == Guid.Empty ? null : await ProductCompactBusiness.GetAsync(ContextGuid, value, token, tranName);
+            _prdInfo = product;
             ProductName = product?.Name ?? "";
             ProductVahed = product?.VahedName ?? "";
         }
+
+        /// <summary>کالای با این کد را در ردیف می نشاند؛ کد ناشناخته ردیف را دست نمی زند</summary>
+        public async Task SetProductCodeAsync(string code, EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            if (string.IsNullOrWhiteSpace(code)) return;
+            var prd = await ProductCompactBusiness.GetAsync(ContextGuid, code.Trim(), system, true, tranName, _depotGuid == Guid.Empty ? (Guid?)null : _depotGuid, token);
+            if (prd == null || prd.Guid == Guid.Empty) return;
+            await SetProductGuidAsync(prd.Guid, system, token, tranName);
+        }
+
+        /// <summary>کالای ردیف (کد، شرح، واحد دوم و ضریب آن)؛ با گزینش کالا خوانده می شود</summary>
+        public async Task<ProductCompactBusiness> GetPrdInfoAsync(EnSystem system, CancellationToken token = default, string tranName = "")
+        {
+            if (_prdInfo == null && _productGuid != Guid.Empty)
+                _prdInfo = await ProductCompactBusiness.GetAsync(ContextGuid, _productGuid, token, tranName);
+            return _prdInfo;
+        }
+
+        public string ProductCode => _prdInfo == null ? "" : _prdInfo.Code.ToString();
+        public string ProductDescription => _prdInfo?.Description ?? "";
+
+        /// <summary>کالای ردیف واحد دوم دارد</summary>
+        public async Task<bool> GetIsMultiUnitAsync(CancellationToken token = default)
+            => ((await GetPrdInfoAsync(EnSystem.None, token))?.V2Guid ?? Guid.Empty) != Guid.Empty;
+
+        /// <summary>هر واحد دوم چند واحد اصلی است؛ بی واحد دوم صفر</summary>
+        public async Task<decimal> GetV2ZaribAsync(CancellationToken token = default)
+            => (_v2Guid ?? Guid.Empty) == Guid.Empty ? decimal.Zero : (await GetPrdInfoAsync(EnSystem.None, token))?.V2Qt ?? decimal.Zero;
+
+        /// <summary>واحد اصلی و واحد دوم کالا، برای گزینش واحد ردیف</summary>
+        public async Task<System.Collections.Generic.List<OrderDetailBusiness.DisplayMultiVahed>> GetMultiUnitListAsync(EnSystem system, CancellationToken token = default)
+        {
+            var prd = await GetPrdInfoAsync(system, token);
+            var list = new System.Collections.Generic.List<OrderDetailBusiness.DisplayMultiVahed>();
+            if (prd == null) return list;
+            list.Add(new OrderDetailBusiness.DisplayMultiVahed { Guid = prd.GuidVahed, Name = prd.VahedName, Quantity = 1 });
+            if ((prd.V2Guid ?? Guid.Empty) != Guid.Empty)
+                list.Add(new OrderDetailBusiness.DisplayMultiVahed { Guid = prd.V2Guid.Value, Name = PrdVahedBusiness.Get(ContextGuid, prd.V2Guid.Value)?.Name ?? "", Quantity = prd.V2Qt });
+            return list;
+        }
+
+        /// <summary>نام واحد دوم ردیف ("" بی واحد دوم)</summary>
+        public string Unit2 => (_v2Guid ?? Guid.Empty) == Guid.Empty ? "" : PrdVahedBusiness.Get(ContextGuid, _v2Guid.Value)?.Name ?? "";
+
+        /// <summary>مقدار به واحد دوم برای نمایش ("" بی آن)</summary>
+        public string Quantity2String => _v2Quantity.HasValue ? PacketParser.Utilities.ToString(_v2Quantity.Value, 3) : "";
 
         /// <summary>نام کالای ردیف، با گزینش کالا خوانده می شود</summary>
         public string ProductName { get; private set; } = "";
@@ -95,8 +143,12 @@ namespace EntityCache.Business.Accounting.DepotReceipt
         {
             _depotGuid = value;
             var depot = value == Guid.Empty ? null : await EntityCache.Business.DepotBusiness.GetAsync(ContextGuid, value, token, tranName);
+            DepotInfo = depot;
             DepotName = depot?.Name ?? "";
         }
+
+        /// <summary>انبار ردیف، با گزینش انبار خوانده می شود</summary>
+        public EntityCache.Business.DepotBusiness DepotInfo { get; private set; }
 
         /// <summary>نام انبار ردیف، با گزینش انبار خوانده می شود</summary>
         public string DepotName { get; private set; } = "";
@@ -115,18 +167,24 @@ namespace EntityCache.Business.Accounting.DepotReceipt
             return Task.CompletedTask;
         }
 
+        /// <summary>مقداری که در جعبه نوشته شده (جداکننده های هزارگان پذیرفته می شود)</summary>
+        public Task SetQuantityStringAsync(EnSystem system, string value, CancellationToken token = default, string tranName = "")
+            => SetQuantityAsync(system, PacketParser.Utilities.ParseToDecimal((value ?? "").Replace(",", "").Replace("٬", "").Trim(), 0m), token, tranName);
+
         /// <summary>مقدار پیش فرض تنظیمات (double) برای ردیف تازه</summary>
         public Task SetQuantityAsync(EnSystem system, double value, CancellationToken token = default, string tranName = "")
             => SetQuantityAsync(system, (decimal)value, token, tranName);
 
-        /// <summary>مقدار به واحد دوم؛ بی واحد دوم نگه داشته نمی شود</summary>
-        public Task SetV2QtAsync(decimal? value, CancellationToken token = default, string tranName = "")
+        /// <summary>مقدار به واحد دوم؛ بی واحد دوم نگه داشته نمی شود، با آن مقدار اصلی ردیف (مقدار ضرب در ضریب) می شود</summary>
+        public async Task SetV2QtAsync(decimal? value, CancellationToken token = default, string tranName = "")
         {
             _v2Quantity = _v2Guid == null ? null : value;
-            return Task.CompletedTask;
+            var zarib = await GetV2ZaribAsync(token);
+            if (_v2Quantity.HasValue && zarib > decimal.Zero)
+                _quantity = _v2Quantity.Value * zarib;
         }
 
-        public Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, bool isDeleteAction,
+        public Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, bool isDeleteAction = false,
             CancellationToken token = default, string tranName = "")
         {
             var res = new ReturnedSaveFuncInfo();
