@@ -180,6 +180,9 @@ namespace EntityCache.Business
             return Task.CompletedTask;
         }
 
+        public Task AddAttributeRelationAsync(ProductAttributeRelationBusiness item, CancellationToken token = default)
+            => AddAttributeRelationListAsync(new[] { item }, token);
+
         /// <summary>زیرکالایی را به فهرست ویژگی های این کالا می افزاید (با ذخیره کالا ذخیره می شود)</summary>
         public Task AddAttributeAsync(ProductBusiness item)
         {
@@ -191,6 +194,13 @@ namespace EntityCache.Business
         }
 
         public void SetAttributeGuidList(List<Guid> list) => _attributeGuidList = list?.ToList();
+
+        /// <summary>Adds one attribute to the attributes of this master product (each once).</summary>
+        public void AddAttributeGuid(Guid attributeGuid)
+        {
+            _attributeGuidList ??= new List<Guid>();
+            if (!_attributeGuidList.Contains(attributeGuid)) _attributeGuidList.Add(attributeGuid);
+        }
 
         public Task<List<Guid>> GetAttributeGuidListAsync(CancellationToken token = default, string tranName = "")
             => Task.FromResult(_attributeGuidList
@@ -213,6 +223,10 @@ namespace EntityCache.Business
         /// <summary>The product of this sku (null when none has it).</summary>
         public static Task<ProductBusiness> GetBySkuAsync(string contextGuid, string sku, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.IProduct.GetBySkuAsync(sku, token, tranName);
+
+        /// <summary>The product of this mapping key (null when none has it).</summary>
+        public static Task<ProductBusiness> GetByMappedIdAsync(string contextGuid, string mappedId, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.IProduct.GetByMappedIdAsync(mappedId, token, tranName);
 
         /// <summary>کالا را بی گذر از کش از پایگاه داده می خواند</summary>
         public static Task<ProductBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default, string tranName = "")

@@ -323,6 +323,11 @@ namespace EntityCache.Cache.Repository
             return DbRepository.GetBySlugAsync(slug, token, tranName);
         }
 
+        public Task<ProductBusiness> GetByMappedIdAsync(string mappedId, CancellationToken token, string tranName)
+        {
+            return DbRepository.GetByMappedIdAsync(mappedId, token, tranName);
+        }
+
         public Task<ReturnedSaveFuncInfo> ChangeTaxPercentAsync(IEnumerable<Guid> productGuidList, decimal taxPercent, decimal avarezPercent, CancellationToken token, string tranName)
         {
             return DbRepository.ChangeTaxPercentAsync(productGuidList, taxPercent, avarezPercent, token, tranName);

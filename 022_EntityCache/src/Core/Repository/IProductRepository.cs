@@ -86,6 +86,10 @@ namespace EntityCache.Core.Repository
         /// </summary>
         Task<ProductBusiness> GetBySlugAsync(string slug, CancellationToken token = default, string tranName = "");
         /// <summary>
+        /// Lookup by the mapping key an outside list gives a product (MappId); an empty key finds none.
+        /// </summary>
+        Task<ProductBusiness> GetByMappedIdAsync(string mappedId, CancellationToken token = default, string tranName = "");
+        /// <summary>
         /// تغییر درصد مالیات و عوارض تجمیعی برای یک مجموعه کالایی
         /// </summary>
         /// <param name="productGuidList">لیست شناسه منحصر به فرد کالاها</param>

@@ -215,6 +215,12 @@ namespace EntityCache.Persistence.Repository
         }
 
         /// <summary>
+        /// The local store keeps no mapping key (its Product row has no MappId), so no product is found by one here.
+        /// </summary>
+        public Task<ProductBusiness> GetByMappedIdAsync(string mappedId, CancellationToken token = default, string tranName = "")
+            => Task.FromResult<ProductBusiness>(null);
+
+        /// <summary>
         /// The local table suggests codes one way only: by the largest code in the group.
         /// </summary>
         public Task<long> GetNextCodeAsync(Guid defGroupGuid, EnSuggestionType suggestionMode, CancellationToken token = default, string tranName = "")

@@ -1,20 +1,13 @@
-using Accounting.Common;
-using ActivationPacketParserStandard.Hesabdari.Hesabdari2;
-using ActivationPacketParserStandard;
 using EntityCache.Business;
 using EntityCache.Business.Products;
-using EntityCache.Model;
 using ExcelDataReader;
 using FormCustom;
 using FormCustom.Excel;
 using Microsoft.AspNetCore.SignalR.Client;
 using PacketParser;
 using PacketParser.BusinessLayer;
-using PacketParser.BusinessLayer.Customer;
 using PacketParser.BusinessLayer.Models;
 using PacketParser.BusinessLayer.Models.Product;
-using PacketParser.DAL;
-using PacketParser.DAL.ProductVariation;
 using PacketParser.Entities;
 using Serilog;
 using System;
@@ -112,6 +105,7 @@ namespace AccountingUi.Products.Excel
             return Guid.Empty;
         }
 
+#if OTHER_VERSION // another version of LoadDataAsync (frmProductExcellNew.cs, kept), over GetProductKinds, GetProductMappingKeys and kind and key values (goods, CommodityAndService) that no part holds
         private async Task LoadDataAsync(CancellationToken token)
         {
             // The lists are built before switching to the UI thread. Special groups are never
@@ -183,6 +177,7 @@ namespace AccountingUi.Products.Excel
 
             });
         }
+#endif
 
     }
 }

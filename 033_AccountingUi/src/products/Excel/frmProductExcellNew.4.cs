@@ -13,6 +13,7 @@ using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using Serilog;
 using Utilities = PacketParser.Utilities;
+using CurrencyText = PacketParser.Text;
 
 namespace AccountingUi.Products.Excel
 {

@@ -95,7 +95,7 @@ namespace AccountingUi.Products.Excel
                     if (CMBNoCode.SelectedIndex == 0)
                         return "";
 
-                    return (await ProductBusiness.GetNextCodeAsync(ContextGuid)).ToString();
+                    return (await ProductBusiness.GetNextCodeAsync(ContextGuid, Guid.Empty)).ToString();
                 }
 
                 var product = await ProductCompactBusiness.GetAsync(ContextGuid, code);
@@ -121,7 +121,7 @@ namespace AccountingUi.Products.Excel
                 {
                     // Duplicate option 1 gives the imported row a fresh generated code, so both
                     // products keep distinct codes.
-                    return (await ProductBusiness.GetNextCodeAsync(ContextGuid)).ToString();
+                    return (await ProductBusiness.GetNextCodeAsync(ContextGuid, Guid.Empty)).ToString();
                 }
                 else
                 {
@@ -142,6 +142,7 @@ namespace AccountingUi.Products.Excel
         #endregion
 
         #region PrefetchData
+#if OTHER_VERSION // another version of LoadDataAsync (frmProductExcellNew.cs, kept), for a window with a multi-select box and five kind lists (MultiSelectControl, kindListOne..Five) that this window's designer does not hold
         /// <summary>
         /// Loads the user's rights and the lookup lists off the UI thread. It then hands the
         /// results to the form through BeginInvoke.
@@ -237,6 +238,7 @@ namespace AccountingUi.Products.Excel
                 Log.Error(e, "");
             }
         }
+#endif
         #endregion
 
 

@@ -169,40 +169,30 @@ namespace AccountingUi.Products.Excel
         {
             try
             {
-                if (ProductsGroupBindingSource.DataSource is List<ProductGroupForDisplay> collection)
+                if (ProductsGroupBindingSource.DataSource is List<PrdGroupBusiness> collection)
                 {
                     collection.Clear();
                 }
 
-                // If the call fails, reading t.Result throws inside the continuation. Awaiting it
-                // brings that exception to the catch below.
-                await ProductGroupBusiness.GetAllForDisplayForUserAsync(ContextGuid, token)
-                    .ContinueWith(t =>
-                    {
-                        if (!t.Result.OutState.HasError && t.Result.ReturnedList is { Count: > 0 })
-                        {
-                            // Only Commodity groups are offered. The list is left unchanged when
-                            // the call returns an error or no groups.
-                            ProductsGroupBindingSource.DataSource =
-                                t.Result.ReturnedList.Where(t => t.Type == EnProductType.Commodity);
-                        }
-                    }, token);
-
-
-                var keysT = await ProductMappingKeyBusiness.GetAllForDisplayAsync(ContextGuid, token);
-                if (!keysT.OutState.HasError && keysT.ReturnedList is { Count: > 0 })
+                // An error reading the groups is thrown by the call and reaches the catch below.
+                var groups = (await PrdGroupBusiness.GetAllAsync(ContextGuid, new PacketParser.Filters.ProductGroupFilter { System = system }, token))?.List;
+                if (groups?.Any() == true)
                 {
-                    ProductMappingKeyBindingSource.DataSource = keysT.ReturnedList;
-                    CurrentMappingType = keysT.ReturnedList.FirstOrDefault();
+                    // Only groups of goods are offered. The list is left unchanged when the call
+                    // returns no groups.
+                    ProductsGroupBindingSource.DataSource = groups.Where(t => t.Type == EnProductType.Product).ToList();
                 }
 
-                var kindsT = await ProductKindBusiness.GetAllForDisplayAsync(ContextGuid, token);
-                if (!kindsT.OutState.HasError && kindsT.ReturnedList is { Count: > 0 })
-                {
-                    // Master kinds are left out of the combo.
-                    ProductKindBindingSource.DataSource = kindsT.ReturnedList.Where(t => t.Kind != EnProductKind.Variation);
-                    CurrentKind = kindsT.ReturnedList.FirstOrDefault();
-                }
+                var keys = Enum.GetValues(typeof(EnProductMappingKey)).Cast<EnProductMappingKey>().Distinct()
+                    .Select(k => new ProductMappingKeyForDisplay(k)).ToList();
+                ProductMappingKeyBindingSource.DataSource = keys;
+                CurrentMappingType = keys.FirstOrDefault();
+
+                var kinds = Enum.GetValues(typeof(EnProductKind)).Cast<EnProductKind>().Distinct()
+                    .Select(k => new ProductKindForDisplay(k)).ToList();
+                // Master kinds are left out of the combo.
+                ProductKindBindingSource.DataSource = kinds.Where(t => t.Kind != EnProductKind.Variation).ToList();
+                CurrentKind = kinds.FirstOrDefault();
             }
             catch (OperationCanceledException)
             {
@@ -247,6 +237,8 @@ namespace AccountingUi.Products.Excel
             }
         }
 
+        public Task<string> GetPrdCodeAsync(string code) => FinalNewProductCode(code);
+#if OTHER_VERSION // the code choice of another version (sheet code / highest code plus one / barcode-style code, over ProductBusiness.GetMaximumCodeAsync and GetNewBarcodeType12, which no part holds); this window's CMBNoCode and CMBDuplicateCode offer the choices FinalNewProductCode (.5) follows
         public async Task<string> GetPrdCodeAsync(string code)
         {
             try
@@ -293,7 +285,10 @@ namespace AccountingUi.Products.Excel
 
             return null;
         }
+#endif
 
+        public Task<Guid> GetVahedGuidAsync(string input, Guid oldUnitGuid) => GetPrdVahedBusinessInfo(input, oldUnitGuid);
+#if OTHER_VERSION // the unit lookup of another version, over VahedBusiness, ProductUnitBusiness and QuickFormInputValueAsync, which no part holds; GetPrdVahedBusinessInfo (.5) does it over the built PrdVahedBusiness
         public async Task<Guid> GetVahedGuidAsync(string input, Guid oldUnitGuid)
         {
             // An empty name means no unit and gives Guid.Empty, without any lookup.
@@ -336,7 +331,10 @@ namespace AccountingUi.Products.Excel
 
             return Guid.Empty;
         }
+#endif
         
+        public Task<Guid> GetGroupGuidAsync(string input) => FindOrCreateProductGroupAsync(input);
+#if OTHER_VERSION // the group lookup of another version, over ProductGroupBusiness.GetCollection, QuickFormInputValueAsync and EnCodeGeneratorType, which no part holds; FindOrCreateProductGroupAsync (.3) does it over the built PrdGroupBusiness
         public async Task<Guid> GetGroupGuidAsync(string input)
         {
             if (!string.IsNullOrEmpty(input))
@@ -369,6 +367,7 @@ namespace AccountingUi.Products.Excel
 
             return Guid.Empty;
         }
+#endif
 
         private async Task<EntityCache.Business.FileInfoBusiness> GetImageAsync(Guid guid, string filePath,
             FileManagement_Parts part)
@@ -423,6 +422,7 @@ namespace AccountingUi.Products.Excel
             }
         }
 
+#if OTHER_VERSION // the row of another version, a flat Excel_Products of its own (Name, Code, Sell1..8, StoreRooms, FileInfos, Kardex_FIFO_NEW...) that no part holds; GetProductAsync (.4) builds the row over the built Excel_Products, and SaveItem saves that
         private async Task<Excel_Products> GetItemAsync(int index)
         {
             try
@@ -685,6 +685,7 @@ namespace AccountingUi.Products.Excel
 
             return null;
         }
+#endif
 
         private async Task FillAttributesAsync(EntityCache.Business.ProductBusiness masterProduct, EntityCache.Business.ProductBusiness product, int index)
         {
@@ -782,7 +783,7 @@ namespace AccountingUi.Products.Excel
                         duplicateValue = ProductAttributeValueBusiness.GenerateNew(ContextGuid, attributeValue, attribute.Guid);
                         await attribute.AddDetailAsync(duplicateValue);
                         
-                        res.AddReturnedValue(await attribute.SaveAsync(system));
+                        res.AddReturnedValue(await attribute.SaveAsync(system, default, sendToServer: true));
                     }
 
                     if (!res.HasError)
@@ -830,7 +831,7 @@ namespace AccountingUi.Products.Excel
 
             try
             {
-                var item = await GetItemAsync(i);
+                var item = await GetProductAsync(i);
 
                 if (item != null)
                 {

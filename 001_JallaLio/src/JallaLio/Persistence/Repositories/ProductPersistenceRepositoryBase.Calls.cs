@@ -96,6 +96,9 @@ namespace JallaLio.Persistence.Repositories
         public Task<ProductBusiness> GetBySlugAsync(string slug, CancellationToken token, string tranName)
             => string.IsNullOrWhiteSpace(slug) ? Task.FromResult<ProductBusiness>(null) : GetOneAsync(q => q.Slug == slug, token, tranName);
 
+        public Task<ProductBusiness> GetByMappedIdAsync(string mappedId, CancellationToken token, string tranName)
+            => string.IsNullOrWhiteSpace(mappedId) ? Task.FromResult<ProductBusiness>(null) : GetOneAsync(q => q.MappId == mappedId, token, tranName);
+
         private async Task<ProductBusiness> GetOneAsync(System.Linq.Expressions.Expression<Func<Product, bool>> where, CancellationToken token, string tranName)
         {
             var db = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
