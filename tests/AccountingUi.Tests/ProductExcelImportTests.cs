@@ -1,0 +1,25 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using AccountingUi.Products.Excel;
+using Xunit;
+using static AccountingUi.Tests.WindowWaits;
+
+namespace AccountingUi.Tests
+{
+    /// <summary>The product Excel import of another version (frmProductExcellNew): the choices it makes for a row before any lookup.</summary>
+    public class ProductExcelImportTests
+    {
+        [Fact]
+        public void The_import_gives_a_blank_code_no_code_when_told_to_skip_and_keeps_the_rows_unit_for_a_blank_unit_when_updating()
+        {
+            using var window = new frmProductExcellNew();
+            window.Show();
+            ((ComboBox)window.Controls.Find("CMBNoCode", true).Single()).SelectedIndex = 0;
+            Assert.Equal("", Run(window.GetPrdCodeAsync("")));
+
+            var unit = Guid.NewGuid();
+            Assert.Equal(unit, Run(window.GetVahedGuidAsync("  ", unit)));
+        }
+    }
+}
