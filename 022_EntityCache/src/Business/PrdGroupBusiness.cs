@@ -206,6 +206,9 @@ namespace EntityCache.Business
                     if (dis.Token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
                     if (autoTran) { ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName)); }
                     transactionHasBeenCreated = true;
+                    // A new group that its caller gave no Guid (the product Excel imports) gets one here; the caller reads it back.
+                    if (Guid == Guid.Empty && !fromSync)
+                        Guid = Guid.NewGuid();
                     ret.AddReturnedValue(await CheckValidationAsync(system, token, tranName));
                     if (ret.HasError)
                         return ret;

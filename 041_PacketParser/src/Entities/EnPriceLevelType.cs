@@ -13,8 +13,5 @@ namespace PacketParser.Entities
         PriceOwned = 2,
         /// <summary>The sale price the system derives for a product (the lowest price of its Ordinal-2 price level).</summary>
         SystemDefault = 3,
-        // The buy and sell levels under the names the product Excel import (033 frmProductExcellNew) gives them.
-        [PersianName("خرید")] AdditionalValue = Buy,
-        [PersianName("فروش")] ReducedValue = Sell,
     }
 }

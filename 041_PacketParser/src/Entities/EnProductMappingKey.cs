@@ -15,10 +15,5 @@ namespace PacketParser.Entities
         [PersianName("Sku")] Sku = 2,
         [PersianName("کد کالا")] Code = 3,
         [PersianName("شناسه کالا")] Guid = 4,
-        // The same keys under the names the product Excel import (033 frmProductExcellNew) gives them.
-        [PersianName("MappedId")] PrdMappId = MappedId,
-        [PersianName("Sku")] PrdSku = Sku,
-        [PersianName("کد کالا")] PrdIdProduct = Code,
-        [PersianName("شناسه کالا")] PrdGuid = Guid,
     }
 }

@@ -632,8 +632,6 @@
         [PersianNameAttribute.PersianName("خدمات هزینه ای")] ServicesHazine = 4,
         // The kind frmProductDialog's gold option returns.
         [PersianNameAttribute.PersianName("طلا و جواهر")] Gold = 5,
-        // The master of variations under the name the product Excel import (033 frmProductExcellNew) gives it.
-        [PersianNameAttribute.PersianName("تنوع کالایی")] Variable = Variation,
     }
 
     /// <summary>

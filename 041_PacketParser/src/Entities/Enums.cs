@@ -1925,8 +1925,6 @@ namespace PacketParser.Entities
         Accounting_10 = 301,
         // The quick person entry (033 frmCustomerQuick) reads and saves persons as this system.
         Customers = 302,
-        // The product Excel import (033 frmProductExcellNew) looks products up by code as the accounting system (its other version names Accounting).
-        Obnenix = Accounting,
     }
     public enum EnDataType : short
     {

@@ -91,8 +91,5 @@ namespace PacketParser.Entities
         CustomerTafsil = 62,
         // The folder of every company's backups, whose address the main server hands an Android user (050 CLSUserInformation).
         AllCompanyBackUpRelativePath = 63,
-        // The product's main picture and its other pictures under the names the product Excel import (033 frmProductExcellNew) gives them.
-        LogoProduct = PicPrd,
-        SettingImages = OtherPrdPics,
     }
 }

@@ -38,7 +38,7 @@ namespace AccountingUi.Products.Excel
                 {
                     switch (CurrentMappingType.Key)
                     {
-                        case EnProductMappingKey.PrdMappId:
+                        case EnProductMappingKey.MappedId:
                             {
                                 var mappedId = FormCustom.Excel.ExcellManager.GetValue(DGrid, ucMappedId.Value, index);
                                 // An empty key is an error only when updating. When adding, the
@@ -52,7 +52,7 @@ namespace AccountingUi.Products.Excel
                                     await ProductBusiness.GetByMappedIdAsync(ContextGuid, mappedId, CancellationToken.None).ConfigureAwait(false);
                             }
                             break;
-                        case EnProductMappingKey.PrdSku:
+                        case EnProductMappingKey.Sku:
                             {
                                 var mappedSku = FormCustom.Excel.ExcellManager.GetValue(DGrid, ucSku.Value, index);
                                 if (string.IsNullOrEmpty(mappedSku) && !IsAdd)
@@ -63,7 +63,7 @@ namespace AccountingUi.Products.Excel
                                 product = await ProductBusiness.GetBySkuAsync(ContextGuid, mappedSku).ConfigureAwait(false);
                             }
                             break;
-                        case EnProductMappingKey.PrdIdProduct:
+                        case EnProductMappingKey.Code:
                             {
                                 var code = await GetPrdCodeAsync(PacketParser.Text.FixString(FormCustom.Excel.ExcellManager.GetValue(DGrid, ucCode.Value, index)).Trim())
                                                 .ConfigureAwait(false);
@@ -75,7 +75,7 @@ namespace AccountingUi.Products.Excel
                                 // Under code mapping, a code that matches no product skips the
                                 // row, even in add mode. The other keys leave product null and
                                 // still go on to the factory.
-                                ProductCompactBusiness? microManageProductBusiness = await ProductCompactBusiness.GetAsync(ContextGuid, code, EnSystem.Obnenix).ConfigureAwait(false);
+                                ProductCompactBusiness? microManageProductBusiness = await ProductCompactBusiness.GetAsync(ContextGuid, code, EnSystem.Accounting).ConfigureAwait(false);
                                 if (microManageProductBusiness == null)
                                 {
                                     return null;
@@ -84,7 +84,7 @@ namespace AccountingUi.Products.Excel
                                 product = await microManageProductBusiness.GetFullProductAsync().ConfigureAwait(false);
                             }
                             break;
-                        case EnProductMappingKey.PrdGuid:
+                        case EnProductMappingKey.Guid:
                             // بازیافت شناسه کالا
                             {
                                 var guid = FormCustom.Excel.ExcellManager.GetValue(DGrid, ucGuid.Value, index);
@@ -153,6 +153,9 @@ namespace AccountingUi.Products.Excel
                         return null;
                     }
                 }
+
+                // The name joins the list the next rows are checked against.
+                ListNames.Add(item.Product.Name);
 
                 // اضافه کردن سایر اطلاعات کالا
                 var code1 = await GetPrdCodeAsync(PacketParser.Text.FixString(FormCustom.Excel.ExcellManager.GetValue(DGrid, ucCode.Value, index)).Trim()).ConfigureAwait(false);
@@ -432,8 +435,8 @@ namespace AccountingUi.Products.Excel
                 }
 
                 // Existing price levels are read so each price reuses the level Guid of the
-                // matching type and ordinal. Buy columns map to AdditionalValue ordinals 10 to 13
-                // (buy1, buy2, buy3, last buy) and sell columns to ReducedValue ordinals 1 to 8.
+                // matching type and ordinal. Buy columns map to Buy ordinals 10 to 13
+                // (buy1, buy2, buy3, last buy) and sell columns to Sell ordinals 1 to 8.
                 // Without a match the ParentDefaults level is used. More than one match makes
                 // SingleOrDefault throw, which skips the row.
                 var prices = await item.Product.GetAllPricesAsync().ConfigureAwait(false);
@@ -446,10 +449,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = buy1,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.AdditionalValue && q.Ordinal == 10)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Buy1,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Buy && q.Ordinal == 10)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Buy1,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.AdditionalValue
+                        Type = EnPriceLevelType.Buy
                     });
                 }
 
@@ -460,10 +463,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = buy2,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.AdditionalValue && q.Ordinal == 11)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Buy2,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Buy && q.Ordinal == 11)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Buy2,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.AdditionalValue
+                        Type = EnPriceLevelType.Buy
                     });
                 }
 
@@ -474,10 +477,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = buy3,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.AdditionalValue && q.Ordinal == 12)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Buy3,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Buy && q.Ordinal == 12)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Buy3,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.AdditionalValue
+                        Type = EnPriceLevelType.Buy
                     });
                 }
 
@@ -488,10 +491,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = lastBuy,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.AdditionalValue && q.Ordinal == 13)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.LastBuy,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Buy && q.Ordinal == 13)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.LastBuy,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.AdditionalValue
+                        Type = EnPriceLevelType.Buy
                     });
                 }
 
@@ -503,10 +506,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = sell1,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.ReducedValue && q.Ordinal == 1)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell1,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 1)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell1,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.ReducedValue
+                        Type = EnPriceLevelType.Sell
                     });
                 }
 
@@ -517,10 +520,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = sell2,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.ReducedValue && q.Ordinal == 2)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell2,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 2)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell2,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.ReducedValue
+                        Type = EnPriceLevelType.Sell
                     });
                 }
 
@@ -531,10 +534,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = sell3,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.ReducedValue && q.Ordinal == 3)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell3,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 3)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell3,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.ReducedValue
+                        Type = EnPriceLevelType.Sell
                     });
                 }
 
@@ -545,10 +548,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = sell4,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.ReducedValue && q.Ordinal == 4)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell4,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 4)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell4,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.ReducedValue
+                        Type = EnPriceLevelType.Sell
                     });
                 }
 
@@ -559,10 +562,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = sell5,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.ReducedValue && q.Ordinal == 5)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell5,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 5)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell5,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.ReducedValue
+                        Type = EnPriceLevelType.Sell
                     });
                 }
 
@@ -573,10 +576,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = sell6,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.ReducedValue && q.Ordinal == 6)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell6,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 6)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell6,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.ReducedValue
+                        Type = EnPriceLevelType.Sell
                     });
                 }
 
@@ -587,10 +590,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = sell7,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.ReducedValue && q.Ordinal == 7)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell7,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 7)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell7,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.ReducedValue
+                        Type = EnPriceLevelType.Sell
                     });
                 }
 
@@ -601,10 +604,10 @@ namespace AccountingUi.Products.Excel
                         Guid = Guid.NewGuid(),
                         Modified = DateTime.Now,
                         Price = sell8,
-                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.ReducedValue && q.Ordinal == 8)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell8,
+                        PriceLevelGuid = prices?.SingleOrDefault(q => q.Type == EnPriceLevelType.Sell && q.Ordinal == 8)?.PriceLevelGuid ?? ParentDefaults.PriceLevel.Sell8,
                         ProductGuid = item.Product.Guid,
                         ServerStatus = 0,
-                        Type = EnPriceLevelType.ReducedValue
+                        Type = EnPriceLevelType.Sell
                     });
                 }
 
@@ -702,9 +705,9 @@ namespace AccountingUi.Products.Excel
 
                 if ((IsAdd || (!IsAdd && !string.IsNullOrEmpty(pic1))))
                 {
-                    // The first image is stored as LogoProduct, the second and third under
-                    // SettingImages. An image for which GetImageAsync returns null is left out.
-                    var pic = await GetImageAsync(item.Product.Guid, pic1, FileManagement_Parts.LogoProduct).ConfigureAwait(false);
+                    // The first image is stored as PicPrd (the main picture), the second and third under
+                    // OtherPrdPics. An image for which GetImageAsync returns null is left out.
+                    var pic = await GetImageAsync(item.Product.Guid, pic1, FileManagement_Parts.PicPrd).ConfigureAwait(false);
                     if (pic is not null)
                     {
                         item.ListFileInfo.Add(pic);
@@ -713,7 +716,7 @@ namespace AccountingUi.Products.Excel
 
                 if ((IsAdd || (!IsAdd && !string.IsNullOrEmpty(pic2))))
                 {
-                    var pic = await GetImageAsync(item.Product.Guid, pic2, FileManagement_Parts.SettingImages).ConfigureAwait(false);
+                    var pic = await GetImageAsync(item.Product.Guid, pic2, FileManagement_Parts.OtherPrdPics).ConfigureAwait(false);
                     if (pic is not null)
                     {
                         item.ListFileInfo.Add(pic);
@@ -722,7 +725,7 @@ namespace AccountingUi.Products.Excel
 
                 if ((IsAdd || (!IsAdd && !string.IsNullOrEmpty(pic3))))
                 {
-                    var pic = await GetImageAsync(item.Product.Guid, pic3, FileManagement_Parts.SettingImages).ConfigureAwait(false);
+                    var pic = await GetImageAsync(item.Product.Guid, pic3, FileManagement_Parts.OtherPrdPics).ConfigureAwait(false);
                     if (pic is not null)
                     {
                         item.ListFileInfo.Add(pic);
@@ -831,20 +834,20 @@ namespace AccountingUi.Products.Excel
                     }
 
                     // The parent is resolved with the same mapping key as the row itself, so under
-                    // PrdSku the parent column holds a SKU and under PrdGuid a Guid.
+                    // Sku the parent column holds a SKU and under Guid a Guid.
                     switch (CurrentMappingType.Key)
                     {
-                        case EnProductMappingKey.PrdMappId:
+                        case EnProductMappingKey.MappedId:
                             item.MasterProduct = await ProductBusiness.GetByMappedIdAsync(ContextGuid, parentMappId, CancellationToken.None).ConfigureAwait(false);
                             break;
-                        case EnProductMappingKey.PrdSku:
+                        case EnProductMappingKey.Sku:
                             item.MasterProduct = await ProductBusiness.GetBySkuAsync(ContextGuid, parentMappId, CancellationToken.None).ConfigureAwait(false);
                             break;
-                        case EnProductMappingKey.PrdIdProduct:
+                        case EnProductMappingKey.Code:
                             // The parent code is used as read, without the FixString, Trim and
                             // GetPrdCodeAsync steps applied to the row's own code above. A code
                             // that matches nothing skips the row.
-                            var parent = await ProductCompactBusiness.GetAsync(ContextGuid, parentMappId, EnSystem.Obnenix).ConfigureAwait(false);
+                            var parent = await ProductCompactBusiness.GetAsync(ContextGuid, parentMappId, EnSystem.Accounting).ConfigureAwait(false);
                             if (parent == null)
                             {
                                 return null;
@@ -852,7 +855,7 @@ namespace AccountingUi.Products.Excel
 
                             item.MasterProduct = await parent.GetFullProductAsync();
                             break;
-                        case EnProductMappingKey.PrdGuid:
+                        case EnProductMappingKey.Guid:
                             // An unparsable parent Guid throws, which logs and skips the row.
                             if (Guid.TryParse(parentMappId, out Guid parGuid) == false)
                             {

@@ -132,7 +132,7 @@ namespace AccountingUi.Products.Excel
         public bool IsAdd { get; private set; }
         
         public bool IsVariation { get; private set; }
-        public List<string> ListNames { get; private set; }
+        public List<string> ListNames { get; private set; } = new List<string>();
 
         public EnProductType ProductType { get; private set; }
         private CancellationTokenSource _loadDataToken;
@@ -183,12 +183,12 @@ namespace AccountingUi.Products.Excel
                     ProductsGroupBindingSource.DataSource = groups.Where(t => t.Type == EnProductType.Product).ToList();
                 }
 
-                var keys = Enum.GetValues(typeof(EnProductMappingKey)).Cast<EnProductMappingKey>().Distinct()
+                var keys = Enum.GetValues(typeof(EnProductMappingKey)).Cast<EnProductMappingKey>()
                     .Select(k => new ProductMappingKeyForDisplay(k)).ToList();
                 ProductMappingKeyBindingSource.DataSource = keys;
                 CurrentMappingType = keys.FirstOrDefault();
 
-                var kinds = Enum.GetValues(typeof(EnProductKind)).Cast<EnProductKind>().Distinct()
+                var kinds = Enum.GetValues(typeof(EnProductKind)).Cast<EnProductKind>()
                     .Select(k => new ProductKindForDisplay(k)).ToList();
                 // Master kinds are left out of the combo.
                 ProductKindBindingSource.DataSource = kinds.Where(t => t.Kind != EnProductKind.Variation).ToList();
@@ -789,12 +789,12 @@ namespace AccountingUi.Products.Excel
                     if (!res.HasError)
                     {
                         
-                        // The variant points at its master, and the master is forced to Variable
+                        // The variant points at its master, and the master is forced to Variation
                         // kind before the attribute and relation are added.
                         product.MasterGuid = masterProduct.Guid;
-                        if (masterProduct.Kind != EnProductKind.Variable)
+                        if (masterProduct.Kind != EnProductKind.Variation)
                         {
-                            masterProduct.Kind = EnProductKind.Variable;
+                            masterProduct.Kind = EnProductKind.Variation;
                         }
 
                         masterProduct.AddAttributeGuid(attribute.Guid );
