@@ -21,5 +21,17 @@ namespace AccountingUi.Tests
             var unit = Guid.NewGuid();
             Assert.Equal(unit, Run(window.GetVahedGuidAsync("  ", unit)));
         }
+
+        [Fact]
+        public void A_group_a_row_names_is_made_once_and_found_by_its_name_for_the_next_row()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            using var window = new frmProductExcellNew { ContextGuid = cache.ContextGuid };
+            window.Show();
+
+            var made = Run(window.GetGroupGuidAsync("ابزار"));
+            Assert.NotEqual(Guid.Empty, made);
+            Assert.Equal(made, Run(window.GetGroupGuidAsync("ابزار")));
+        }
     }
 }
