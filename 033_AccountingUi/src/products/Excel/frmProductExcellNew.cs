@@ -927,6 +927,9 @@ namespace AccountingUi.Products.Excel
             InitializeComponent();
 
             IsAdd = false;
+            // The lists load when the window opens; Dispose cancels a load still running.
+            _loadDataToken = new CancellationTokenSource();
+            Load += async (s, e) => await LoadDataAsync(_loadDataToken.Token);
         }
 
         protected override void Dispose(bool disposing)
