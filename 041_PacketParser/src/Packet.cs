@@ -628,7 +628,8 @@ namespace PacketParser
             Response
         }
 
-        public PacketParser.LogPacket.WebLogPacket GenerateLogPacket(int DepId,long HashId, WebContextHolder context, string ConnectionUniqueId)
+        /// <summary>packetLength: the bytes the caller already counted (a sent packet); else the packet's own.</summary>
+        public PacketParser.LogPacket.WebLogPacket GenerateLogPacket(int DepId,long HashId, WebContextHolder context, string ConnectionUniqueId, int packetLength = -1)
         {
             return new WebLogPacket
             {
@@ -640,7 +641,7 @@ namespace PacketParser
                 PacketAction = PacketActions,
                 PacketRefrenced = PacketReferenceId.ToString(),
                 Context = context,
-                PacketLengh = ToBytes().Length
+                PacketLengh = packetLength >= 0 ? packetLength : ToBytes().Length
             };
         }
         public Packet GenerateDeliveryResponse()

@@ -98,6 +98,6 @@ namespace BridaDor
                 attDepartment: null, tax: null, talaVaArzDetail: null, link: null, sms: null, personReport: null,
                 taxOrderLog: null, aghsatMGroup: null, smsParserTemplate: null, productPriceLevel: null,
                 paymentGateway: null, sanadStatusReport: null, deviceService: null, wooCommerce: null,
-                syncEntityByHash: null, sanadPrint: null);
+                syncEntityByHash: null, sanadPrint: null) { ProductAttribute = bussiness.ClsProductAttribute.ProductAttributeInstance };
     }
 }

@@ -305,6 +305,8 @@ namespace Server.Core
         /// This has a public setter, so the serial repository can be replaced after construction.
         /// </summary>
         public IDalPrdSerial Serial { get; set; }
+        /// <summary>The product attributes (044's ClsProductAttribute reads them); the program sets them after construction.</summary>
+        public IDalProductAttribute ProductAttribute { get; set; }
         public IDalIntroductionMethod IntroductionMethod { get; }
         public IDalSyncEntity SyncEntity { get; }
         public IDalAccount Account { get; }

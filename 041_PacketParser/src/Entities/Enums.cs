@@ -887,6 +887,11 @@ namespace PacketParser.Entities
         WinWeserService = 380,
         CustomerV2 = 381,
         SalesPersonV2 = 382,
+        // The sources the main server's connection (044 ClsConnectionData) syncs by name.
+        AsacGuesst = 383,
+        WebOrAndroidX1Shop = 384,
+        SalesDiscount = 385,
+        Ticketing = 386,
     }
     public enum EnumConnectionType : short
     {
@@ -1927,6 +1932,8 @@ namespace PacketParser.Entities
         Accounting_10 = 301,
         // The quick person entry (033 frmCustomerQuick) reads and saves persons as this system.
         Customers = 302,
+        // The main server's connection (044 ClsConnectionData) reports a disposed connection's sync under this system.
+        Any = 303,
     }
     public enum EnDataType : short
     {

@@ -409,5 +409,9 @@ public enum PacketType
     WebSanadPrint,
     WebTaxOrderLog,
     // The sync of a department's product attributes that the web-shop sync (044 SharedWpApi) sends on to the shop.
-    WebSync
+    WebSync,
+    // Kinds only the main server's connection (044 ClsConnectionData) names: a user's own packet (traced when
+    // received) and the older product kind its shop send passes over.
+    UserPacket,
+    Kala
 }

@@ -13,19 +13,19 @@ using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Extentions;
 using PacketParser.LogPacket;
 using PacketParser.Settings.Accounting;
 using PacketParser.TransferLayer.Interfaces;
 using Prometheus;
+using ServerHub;
 using Server.Core.Connection;
-using ServerHub.Dal;
-using ServerHub.Dal.Tickets;
-using ServerHub.Mapping;
+using Server.Core.Connection.Dal;
+using Server.Core.Connection.Dal.Tickets;
+using Server.Core.Mapper;
 
-namespace ServerHub.Connection
+namespace Server.Core.Connection
 {
-    public class ClsConnectionData : ConnectionData, IClsConnectionData, IConnectionData, IDisposable
+    public partial class ClsConnectionData : ConnectionData, IClsConnectionData, IConnectionData, IDisposable
     {
         #region Variable
         Boolean _disposeTimerRunning = false;
@@ -178,7 +178,7 @@ namespace ServerHub.Connection
                 try
                 {
                     if (_customerInfo == null)
-                        _customerInfo = Dal.Initializer.Dal.Cus.LoadData(DepId, CustomerTafsilGuid);
+                        _customerInfo = Dal.Initializer.Dal.Cus.LoadDataAsync(DepId, CustomerTafsilGuid).GetAwaiter().GetResult();
                     startDisposeTimer();
                     return _customerInfo;
                 }
@@ -201,7 +201,7 @@ namespace ServerHub.Connection
                 try
                 {
                     if (_hesabInfo == null)
-                        _hesabInfo = Dal.Initializer.Dal.HesabTree.LoadData(DepId, CustomerTafsilGuid, true);
+                        _hesabInfo = Dal.Initializer.Dal.HesabTree.LoadDataAsync(DepId, CustomerTafsilGuid, true).GetAwaiter().GetResult();
                     startDisposeTimer();
                     return _hesabInfo;
                 }
@@ -247,7 +247,7 @@ namespace ServerHub.Connection
             try
             {
                 if (_userAccInfo == null)
-                    _userAccInfo = await Dal.Initializer.Dal.UserAcc.LoadDataAsync(DepId, UserAccId);
+                    _userAccInfo = await GetUserAccInfoAsync(_connectionToken.Token);
                 startDisposeTimer();
                 return _userAccInfo;
             }
@@ -257,7 +257,7 @@ namespace ServerHub.Connection
                 return null;
             }
         }
-        public async Task<SyncInformation> GetSyncInfoAsync()
+        public async Task<SyncInformation> GetSyncInfoAsync(CancellationToken token = default)
         {
             int line = 0;
             try
@@ -278,7 +278,7 @@ namespace ServerHub.Connection
                         if (Dal.Initializer.Dal?.Sync != null)
                         {
                             line = 3;
-                            var data = await (Dal.Initializer.Dal.Sync).LoadDataAsync(HashId, _connectionToken.Token);
+                            var data = await (Dal.Initializer.Dal.Sync).LoadDataAsync(HashId, CancellationTokenSource.CreateLinkedTokenSource(token, _connectionToken.Token).Token);
                             _SyncInfo = data?.value?.SyncInfo;
                             line = 4;
                         }
@@ -389,7 +389,7 @@ namespace ServerHub.Connection
             {
                 try
                 {
-                    PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketType.LoginResponse, 3, true);
+                    PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Login, 3, true);
                     if (IsDisposed)
                         return Task.CompletedTask;
                     if (e.ConnectionUniqueId == this.Guid)
@@ -429,7 +429,7 @@ namespace ServerHub.Connection
                         return;
                     _isDisposed = true;
                     Context.LoginExtention.OnLoginResponseProcessed -= Instance_OnLoginResponseProcessed;
-                    Task.Run(() => ConnectionManager.UnHandleConnection(this, "Clsconnection.Dispose Reson:" + reason, Source));
+                    Task.Run(() => ConnectionManager.Instance.UnHandleConnection(this, "Clsconnection.Dispose Reson:" + reason, Source));
                     _connectionToken?.Cancel();
                     lock (highQueueLock)
                     {
@@ -567,8 +567,8 @@ namespace ServerHub.Connection
         }
         #endregion
         #region SendPacketAsync
-        public Task SendPacketAsync(List<Packet> packs, Priority priority, int partitionId = 0, CancellationToken token = default(CancellationToken))
-            => Task.Run(() => SendPacketAsync_(packs, priority, partitionId, token));
+        public Task SendPacketAsync(List<Packet> packs, Priority priority = Priority.Normal, int partitionId = 0, CancellationToken cancellationToken = default(CancellationToken), int timeOutInMilliseconds = 0)
+            => Task.Run(() => SendPacketAsync_(packs, priority, partitionId, cancellationToken));
         private async Task SendPacketAsync_(List<Packet> packs, Priority priority, int partitionId = 0, CancellationToken token = default(CancellationToken))
         {
             int line = 0;
@@ -612,7 +612,7 @@ namespace ServerHub.Connection
                 case PacketType.Product:
                     partType = EntityPart.Product;
                     break;
-                case PacketType.ProductAttribute:
+                case PacketType.WebProductAttribute:
                     partType = EntityPart.ProductAttribute;
                     break;
                 case PacketType.Delivery:
@@ -638,7 +638,7 @@ namespace ServerHub.Connection
             await RecievePacketAndParse(pk, Context, Guid, Ip, sb);
             sb.AppendLine($"SyncDone emitted for {partType} partition:{packet.PartitionId}");
         }
-        public async Task SendPacketAsync(Packet packet, Priority priority, int partitionId = 0, CancellationToken token = default(CancellationToken))
+        public async Task SendPacketAsync(Packet packet, Priority priority = Priority.Normal, int partitionId = 0, CancellationToken cancellationToken = default(CancellationToken), int timeOutInMilliseconds = 0, int connectionCountTime = 0)
         {
             using (var j = new JaegerMonitor("SendPacketAsync"))
             {
@@ -648,7 +648,7 @@ namespace ServerHub.Connection
                 short depId = DepId;
                 try
                 {
-                    token.ThrowIfCancellationRequested();
+                    cancellationToken.ThrowIfCancellationRequested();
                     if (packet == null)
                         return;
                     line = 1;
@@ -658,7 +658,7 @@ namespace ServerHub.Connection
                         && this.Source != ENSource.WooCommerce
                         && this.IsOwnedConnection)//این بدین خاطر که احساس میشد که نباید این اتفاق بیوفتد اگر قرار باشد باید توی وردپرس هم بویفتد حالا هنوز در مورد وردپرس تصمیمی نگرفته
                     {
-                        token.ThrowIfCancellationRequested();
+                        cancellationToken.ThrowIfCancellationRequested();
                         if (priority == Priority.High)
                         {
                             line = 80;
@@ -702,7 +702,7 @@ namespace ServerHub.Connection
                         if (packet.DeliveryRequested)
                             Interlocked.Increment(ref _waitForDelivery);
                         line = 13;
-                        await SendPacketAndUpdateVariablesAsync(packet, partitionId, token, priority);
+                        await SendPacketAndUpdateVariablesAsync(packet, partitionId, cancellationToken, priority);
                         line = 14;
                         sb.AppendLine($"SendPacketAndUpdateVariablesAsync finished");
                     }
@@ -1030,11 +1030,11 @@ namespace ServerHub.Connection
                     department.SyncsKolMoeinTafsil = true;
                     line = 12020;
                     line = 1203;
-                    ret.AddReturnedValue(Initializer.Dal.Department.Save(department));
+                    ret.AddReturnedValue(await Initializer.Dal.Department.SaveAsync(department));
                 }
                 line = 130;
                 if (IsAccountingFamily && Source != ENSource.Windows)
-                    await Task.WhenAny(ServerHub.Dal.ClsUserAcc.Sync2ClientAsync(this, 1, 60000), Task.Delay(5000));
+                    await Task.WhenAny(Dal.ClsUserAcc.Sync2ClientAsync(this, 1, 60000), Task.Delay(5000));
 
                 ENSource tmpsource = Source;
                 switch (tmpsource)
@@ -1056,7 +1056,7 @@ namespace ServerHub.Connection
                                 if (lkTafsilGuid.HasValue)
                                 {
                                     Guid cusGuid = CustomerTafsilGuid;
-                                    var lkCustomer = Dal.Initializer.Dal.Cus.LoadData(3, cusGuid);
+                                    var lkCustomer = await Dal.Initializer.Dal.Cus.LoadDataAsync(3, cusGuid);
                                     if (lkCustomer != null)
                                         report.AppendLine("LkCustomerName:" + lkCustomer?.FullName?.FixForTelegram("_"));
                                 }
@@ -1066,47 +1066,47 @@ namespace ServerHub.Connection
                                 {
                                     line = 1508;
                                     line = 1509;
-                                    ret.AddReturnedValue(await ServerHub.Dal.ClsKol.KolInstance.SendNotDeliveredAsync(this, Guid));
+                                    ret.AddReturnedValue(await Dal.ClsKol.KolInstance.SendNotDeliveredAsync(this, Guid));
                                     report.AppendLine($"#Kol_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                     sw = Stopwatch.StartNew();
                                     line = 1510;
                                     line = 1511;
-                                    ret.AddReturnedValue(await ServerHub.Dal.ClsMoein.MoeinInstance.SendNotDeliveredAsync(this, Guid));
+                                    ret.AddReturnedValue(await Dal.ClsMoein.MoeinInstance.SendNotDeliveredAsync(this, Guid));
                                     report.AppendLine($"#Moein_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                     sw = Stopwatch.StartNew();
                                     line = 15;
                                     line = 1512;
-                                    ret.AddReturnedValue(await ServerHub.Dal.ClsTafsil.TafsilInstance.SendNotDeliveredAsync(this, Guid, false, 5));
+                                    ret.AddReturnedValue(await Dal.ClsTafsil.TafsilInstance.SendNotDeliveredAsync(this, Guid, false, 5));
                                     report.AppendLine($"#Tafsil_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                     sw = Stopwatch.StartNew();
                                     line = 1513;
                                     line = 1514;
-                                    ret.AddReturnedValue(await ServerHub.Dal.ClsProductVahed.ProductVahedInstance.SendNotDeliveredAsync(this, Guid, 5));
+                                    ret.AddReturnedValue(await Dal.ClsProductVahed.ProductVahedInstance.SendNotDeliveredAsync(this, Guid, 5));
                                     report.AppendLine($"#PrdVahed_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                     sw = Stopwatch.StartNew();
                                     line = 1515;
                                     line = 1516;
-                                    ret.AddReturnedValue(await ServerHub.Dal.ClsProductGroup.ProductGroupInstance.SendNotDeliveredAsync(this, Guid, 5));
+                                    ret.AddReturnedValue(await Dal.ClsProductGroup.ProductGroupInstance.SendNotDeliveredAsync(this, Guid, 5));
                                     report.AppendLine($"#PrdGroup_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                     sw = Stopwatch.StartNew();
                                     line = 1517;
                                     line = 1518;
-                                    ret.AddReturnedValue(await ServerHub.Dal.ClsCusTitle.CusTitleInstance.SendNotDeliveredAsync(this, Guid, 5));
+                                    ret.AddReturnedValue(await Dal.ClsCusTitle.CusTitleInstance.SendNotDeliveredAsync(this, Guid, 5));
                                     report.AppendLine($"#CusTitle_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                     sw = Stopwatch.StartNew();
                                     line = 1519;
                                     line = 1520;
-                                    ret.AddReturnedValue(await ServerHub.Dal.ClsCusGroup.CusGroupInstance.SendNotDeliveredAsync(this, Guid, 5));
+                                    ret.AddReturnedValue(await Dal.ClsCusGroup.CusGroupInstance.SendNotDeliveredAsync(this, Guid, 5));
                                     report.AppendLine($"#CusGroup_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                     sw = Stopwatch.StartNew();
                                     line = 1521;
                                     line = 1522;
-                                    ret.AddReturnedValue(await ServerHub.Dal.ClsTafsilGroup.TafsilGroupInstance.SendNotDeliveredAsync(this, Guid));
+                                    ret.AddReturnedValue(await Dal.ClsTafsilGroup.TafsilGroupInstance.SendNotDeliveredAsync(this, Guid));
                                     report.AppendLine($"#TafsilGroup_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                     sw = Stopwatch.StartNew();
                                     line = 1523;
                                     line = 1524;
-                                    ret.AddReturnedValue(await ServerHub.Dal.ClsProductAttribute.ProductAttributeInstance.SendNotDeliveredAsync(this, Guid));
+                                    ret.AddReturnedValue(await Dal.ClsProductAttribute.ProductAttributeInstance.SendNotDeliveredAsync(this, Guid));
                                     report.AppendLine($"#PrdAttributes_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                     sw = Stopwatch.StartNew();
                                     line = 1525;
@@ -1114,16 +1114,16 @@ namespace ServerHub.Connection
                                 }
                                 line = 1527;
                                 line = 1528;
-                                ret.AddReturnedValue(await ServerHub.Dal.ClsProduct.ProductInstance.SendNotDeliveredAsync(this, Guid, 5));
+                                ret.AddReturnedValue(await Dal.ClsProduct.ProductInstance.SendNotDeliveredAsync(this, Guid, 5));
                                 report.AppendLine($"#Products_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                 sw = Stopwatch.StartNew();
-                                ret.AddReturnedValue(await ServerHub.Dal.ClsCustomer.CusInstance.SendNotDelivered(sb, this, Guid, 5));
+                                ret.AddReturnedValue(await Dal.ClsCustomer.CusInstance.SendNotDelivered(sb, this, Guid, 5));
                                 report.AppendLine($"#Customers_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                 sw = Stopwatch.StartNew();
-                                ret.AddReturnedValue(await ServerHub.Dal.ClsUserAcc.UserAccInstance.SendNotDelivered(this, Guid));
+                                ret.AddReturnedValue(await Dal.ClsUserAcc.UserAccInstance.SendNotDelivered(this, Guid));
                                 report.AppendLine($"#Users_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                 sw = Stopwatch.StartNew();
-                                ret.AddReturnedValue(await ServerHub.Dal.ClsVisit.VisitInstance.SendNotDeliveredAsync(this, Guid));
+                                ret.AddReturnedValue(await Dal.ClsVisit.VisitInstance.SendNotDeliveredAsync(this, Guid));
                                 report.AppendLine($"#Visit_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                 sw = Stopwatch.StartNew();
                                 line = 1529;
@@ -1132,25 +1132,25 @@ namespace ServerHub.Connection
                                 line = 1531;
                                 if (ClientVersion >= 4)
                                 {
-                                    ret.AddReturnedValue(await Task.WhenAll(ServerHub.Dal.ClsAghsatAshkhas.AghsatAshkhasInstance.SendNotDeliveredAsync(this, Guid),
-                                        ServerHub.Dal.ClsAghsatShakhsi.AghsatShakhsiInstance.SendNotDeliveredAsync(this, Guid)));
+                                    ret.AddReturnedValue(await Task.WhenAll(Dal.ClsAghsatAshkhas.AghsatAshkhasInstance.SendNotDeliveredAsync(this, Guid),
+                                        Dal.ClsAghsatShakhsi.AghsatShakhsiInstance.SendNotDeliveredAsync(this, Guid)));
                                 }
                                 report.AppendLine($"#AghsatAshkhas_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                 sw = Stopwatch.StartNew();
                                 line = 1540;
                                 token.ThrowIfCancellationRequested();
                                 line = 1545;
-                                ret.AddReturnedValue(await Task.WhenAll(ServerHub.Dal.ClsReception.ReceptionInstance.SendUnSent(this, Guid, 5),
-                                    ServerHub.Dal.ClsOrder.OrderInstance.SendUnsent(this, 5),
-                                    ServerHub.Dal.ClsPardakht.PardakhtInstance.SendUnsent(this, Guid, 5)));
+                                ret.AddReturnedValue(await Task.WhenAll(Dal.ClsReception.ReceptionInstance.SendUnSent(this, Guid, 5),
+                                    new Dal.ClsOrder(_taxManager).SendUnsent(this, 5),
+                                    Dal.ClsPardakht.PardakhtInstance.SendUnsent(this, Guid, 5)));
                                 line = 1550;
                                 report.AppendLine($"#Reception_order_Pardakht_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                 sw = Stopwatch.StartNew();
                                 token.ThrowIfCancellationRequested();
                                 line = 1555;
-                                tasks.Add(Task.Run(() => ServerHub.Dal.ClsFileInfo.FileInfoInstance.Sync2Client(this, Guid), token));
+                                tasks.Add(Task.Run(() => Dal.ClsFileInfo.FileInfoInstance.Sync2Client(this, Guid), token));
                                 if (ClientVersion >= 7)
-                                    tasks.Add(Task.Run(() => ServerHub.Dal.ClsCallingLog.CallingLogInstance.Sync2ClientAsync(this, Guid, 10), token));
+                                    tasks.Add(Task.Run(() => Dal.ClsCallingLog.CallingLogInstance.Sync2ClientAsync(this, Guid, 10), token));
                                 report.AppendLine($"#CallingLog_File_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                                 line = 1560;
                                 line = 1561;
@@ -1159,7 +1159,7 @@ namespace ServerHub.Connection
                             token.ThrowIfCancellationRequested();
                             if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
                             line = 1505;
-                            ret.AddReturnedValue(await ServerHub.Dal.ClsUserLog.UserLogInstance.SendUnSent(this, Guid, 5));
+                            ret.AddReturnedValue(await Dal.ClsUserLog.UserLogInstance.SendUnSent(this, Guid, 5));
                             report.AppendLine($"#UserLog_sent_time:{sw.ElapsedMilliseconds:N0}(ms)");
                             sw = Stopwatch.StartNew();
                             tasks.Add(Task.Run(() => SendSyncData2ClientTicketsAndDesc(), token));
@@ -1186,34 +1186,32 @@ namespace ServerHub.Connection
                     case ENSource.SalesDelivery:
                         line = 200;
                         ret.AddReturnedValue(await Task.WhenAll(Sync2Client.SyncProducts(this, Guid, 5, 60000),
-                            ServerHub.Dal.ClsNews.NewsInstance.Sync2Client(this, Guid),
-                            ServerHub.Dal.ClsHyperLink.HyperLinkInstance.Sync2Client(this, Guid),
-                            ServerHub.Dal.ClsContactsUs.ContactsUsInstance.Sync2Client(this, Guid),
-                            ServerHub.Dal.ClsCusTitle.CusTitleInstance.Sync2Client(this, Guid, sb),
-                            ServerHub.Dal.ClsCusGroup.CusGroupInstance.Sync2Client(this, Guid, sb),
-                            ServerHub.Dal.ClsHesabTree.HesabTreeInstance.Sync2Client(this, Guid, sb, 10),
-                            ServerHub.Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsync(this, Guid, 10),
-                            ServerHub.Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsyncFromEntityDelivery(this, Guid, 10)));
+                            Dal.ClsNews.NewsInstance.Sync2Client(this, Guid),
+                            Dal.ClsHyperLink.HyperLinkInstance.Sync2Client(this, Guid),
+                            Dal.ClsContactsUs.ContactsUsInstance.Sync2Client(this, Guid),
+                            Dal.ClsCusTitle.CusTitleInstance.Sync2Client(this, Guid, sb),
+                            Dal.ClsCusGroup.CusGroupInstance.Sync2Client(this, Guid, sb),
+                            Dal.ClsHesabTree.HesabTreeInstance.Sync2Client(this, Guid, sb, 10),
+                            Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsyncFromEntityDelivery(this, Guid, 10)));
                         if (DepId == 3)
-                            ret.AddReturnedValue(await ServerHub.Dal.ClsCustomer.CusInstance.Sync2Client(this, Guid, 1, sb));
+                            ret.AddReturnedValue(await Dal.ClsCustomer.CusInstance.Sync2Client(this, Guid, 1, sb));
                         token.ThrowIfCancellationRequested();
                         ret.AddReturnedValue(await SendSyncData2ClientTicketsAndDesc());
-                        ret.AddReturnedValue(await ServerHub.Dal.ClsFileInfo.FileInfoInstance.Sync2Client(this, Guid));
+                        ret.AddReturnedValue(await Dal.ClsFileInfo.FileInfoInstance.Sync2Client(this, Guid));
                         break;
                     case ENSource.AsacGuesst:
                     case ENSource.WebOrAndroidX1Shop:
                         line = 250;
-                        ret.AddReturnedValue(await Task.WhenAll(ServerHub.Dal.ClsProductGroup.ProductGroupInstance.Sync2Client(this, Guid),
-                            ServerHub.Dal.ClsProductVahed.ProductVahedInstance.Sync2Client(this, Guid),
-                            ServerHub.Dal.ClsFileInfo.FileInfoInstance.Sync2Client(this, Guid)));
+                        ret.AddReturnedValue(await Task.WhenAll(Dal.ClsProductGroup.ProductGroupInstance.Sync2Client(this, Guid),
+                            Dal.ClsProductVahed.ProductVahedInstance.Sync2Client(this, Guid),
+                            Dal.ClsFileInfo.FileInfoInstance.Sync2Client(this, Guid)));
                         ret.AddReturnedValue(await Task.WhenAll(Sync2Client.SyncProducts(this, Guid, 1, 60000),
-                            ServerHub.Dal.ClsNews.NewsInstance.Sync2Client(this, Guid),
-                            ServerHub.Dal.ClsHyperLink.HyperLinkInstance.Sync2Client(this, Guid),
-                            ServerHub.Dal.ClsContactsUs.ContactsUsInstance.Sync2Client(this, Guid),
-                            ServerHub.Dal.ClsCusTitle.CusTitleInstance.Sync2Client(this, Guid, sb),
-                            ServerHub.Dal.ClsCusGroup.CusGroupInstance.Sync2Client(this, Guid, sb),
-                            ServerHub.Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsync(this, Guid, 10),
-                            ServerHub.Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsyncFromEntityDelivery(this, Guid, 10)));
+                            Dal.ClsNews.NewsInstance.Sync2Client(this, Guid),
+                            Dal.ClsHyperLink.HyperLinkInstance.Sync2Client(this, Guid),
+                            Dal.ClsContactsUs.ContactsUsInstance.Sync2Client(this, Guid),
+                            Dal.ClsCusTitle.CusTitleInstance.Sync2Client(this, Guid, sb),
+                            Dal.ClsCusGroup.CusGroupInstance.Sync2Client(this, Guid, sb),
+                            Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsyncFromEntityDelivery(this, Guid, 10)));
                         token.ThrowIfCancellationRequested();
                         ret.AddReturnedValue(await SendSyncData2ClientTicketsAndDesc());
                         break;
@@ -1225,22 +1223,21 @@ namespace ServerHub.Connection
                             line = 300;
                             ret.AddReturnedValue(await Task.WhenAll(Task.Run(() => Sync2Client.SyncProducts(this, Guid, 5, 60000), token),
                                 Task.Run(() => Sync2Client.SyncHesab(this, Guid, sb), token),
-                                Task.Run(() => ServerHub.Dal.ClsVisit.VisitInstance.Sync2Client(this), token),
-                                Task.Run(() => ServerHub.Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsync(this, Guid, 10), token),
-                                Task.Run(() => ServerHub.Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsyncFromEntityDelivery(this, Guid, 10), token)));
+                                Task.Run(() => Dal.ClsVisit.VisitInstance.Sync2Client(this), token),
+                                Task.Run(() => Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsyncFromEntityDelivery(this, Guid, 10), token)));
                             if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
                             var tasks = new List<Task<ReturnedSaveFuncInfo>>();
                             tasks.Add(Task.Run(() => SendSyncData2ClientTicketsAndDesc(), token));
-                            tasks.Add(Task.Run(() => ServerHub.Dal.ClsFileInfo.FileInfoInstance.Sync2Client(this, Guid), token));
-                            tasks.Add(Task.Run(() => ServerHub.Dal.ClsLastPrice.Instance.Sync2Client(this, Guid, 10), token));
+                            tasks.Add(Task.Run(() => Dal.ClsFileInfo.FileInfoInstance.Sync2Client(this, Guid), token));
+                            tasks.Add(Task.Run(() => Dal.ClsLastPrice.Instance.Sync2Client(this, Guid, 10), token));
                             if (ClientVersion >= 7)
-                                tasks.Add(Task.Run(() => ServerHub.Dal.ClsCallingLog.CallingLogInstance.Sync2ClientAsync(this, Guid, 10), token));
+                                tasks.Add(Task.Run(() => Dal.ClsCallingLog.CallingLogInstance.Sync2ClientAsync(this, Guid, 10), token));
                             ret.AddReturnedValue(await Task.WhenAll(tasks));
                             break;
                         }
                     case ENSource.Attendance:
                         line = 400;
-                        ret.AddReturnedValue(await ServerHub.Attendance.ClsAttendaceLogOnPerson.ClsAttendaceLogOnPersonInstance.Sync2ClientAsync(this, Guid, 10));
+                        ret.AddReturnedValue(await Dal.ClsAttendaceLogOnPerson.ClsAttendaceLogOnPersonInstance.Sync2ClientAsync(this, Guid, 10));
                         break;
                     case ENSource.Ticketing:
                         line = 450;
@@ -1251,14 +1248,13 @@ namespace ServerHub.Connection
                             line = 500;
                             ret.AddReturnedValue(await Task.WhenAll(Task.Run(() => Sync2Client.SyncProducts(this, Guid, 5, 60000), token),
                                 Task.Run(() => Sync2Client.SyncHesab(this, Guid, sb), token),
-                                Task.Run(() => ServerHub.Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsync(this, Guid, 10), token),
-                                Task.Run(() => ServerHub.Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsyncFromEntityDelivery(this, Guid, 10), token)));
+                                Task.Run(() => Dal.ClsDeliveryPartitioned.DeliveriInstance.Sync2ClientAsyncFromEntityDelivery(this, Guid, 10), token)));
                             token.ThrowIfCancellationRequested();
                             var tasks = new List<Task<ReturnedSaveFuncInfo>>();
                             tasks.Add(Task.Run(() => SendSyncData2ClientTicketsAndDesc(), token));
-                            tasks.Add(Task.Run(() => ServerHub.Dal.ClsCallingLog.CallingLogInstance.Sync2ClientAsync(this, Guid, 10), token));
-                            tasks.Add(Task.Run(() => ServerHub.Dal.ClsFileInfo.FileInfoInstance.Sync2Client(this, Guid), token));
-                            tasks.Add(Task.Run(() => ServerHub.Dal.ClsLastPrice.Instance.Sync2Client(this, Guid, 10), token));
+                            tasks.Add(Task.Run(() => Dal.ClsCallingLog.CallingLogInstance.Sync2ClientAsync(this, Guid, 10), token));
+                            tasks.Add(Task.Run(() => Dal.ClsFileInfo.FileInfoInstance.Sync2Client(this, Guid), token));
+                            tasks.Add(Task.Run(() => Dal.ClsLastPrice.Instance.Sync2Client(this, Guid, 10), token));
                             ret.AddReturnedValue(await Task.WhenAll(tasks));
                             break;
                         }
@@ -1273,7 +1269,7 @@ namespace ServerHub.Connection
                 if (IsDisposed)
                     ret.AddError(EnSystem.None, "connection is disposed!");
                 line = 503;
-                _ = ServerHub.Dal.ClsSync.SendSyncDoneResponseAsync(token, this, null);
+                _ = Dal.ClsSync.SendSyncDoneResponseAsync(token, this, null);
                 line = 511;
             }
             catch (OperationCanceledException ex)
@@ -1300,10 +1296,10 @@ namespace ServerHub.Connection
                 ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
                 try
                 {
-                    ret.AddReturnedValue(await ServerHub.Dal.Tickets.ClsTicketPart.TicketPartInstance.Sync2Client(this, Guid, true));
-                    ret.AddReturnedValue(await ServerHub.Dal.ClsDesc.DescInstance.Sync2Client(this, Guid, 10));
-                    ret.AddReturnedValue(await ServerHub.Dal.Tickets.ClsTicket.TicketInstance.Sync2Client(this, Guid));
-                    ret.AddReturnedValue(await ServerHub.Dal.Tickets.ClsTicketDet.TicketDetInstance.Sync2Client(this, Guid));
+                    ret.AddReturnedValue(await Dal.Tickets.ClsTicketPart.TicketPartInstance.Sync2Client(this, Guid, true));
+                    ret.AddReturnedValue(await Dal.ClsDesc.DescInstance.Sync2Client(this, Guid, 10));
+                    ret.AddReturnedValue(await Dal.Tickets.ClsTicket.TicketInstance.Sync2Client(this, Guid));
+                    ret.AddReturnedValue(await Dal.Tickets.ClsTicketDet.TicketDetInstance.Sync2Client(this, Guid));
                 }
                 catch (OperationCanceledException ex)
                 {
@@ -1536,11 +1532,11 @@ namespace ServerHub.Connection
 
                 switch (packet.PacketType)
                 {
-                    case PacketType.Category:
+                    case PacketType.ProductGroup:
                         await SharedWpApi.WooPrdGroup.SendPacketAsync(packet, WooInstance, token);
                         break;
-                    case PacketType.ProductAttribute:
-                        await SharedWpApi.WooProductAttribute.SendPacketAsync(packet, WooInstance, token, PacketType.ProductAttribute, 2);
+                    case PacketType.WebProductAttribute:
+                        await SharedWpApi.WooProductAttribute.SendPacketAsync(packet, WooInstance, token, PacketType.WebProductAttribute, 2);
                         break;
                     case PacketType.Product:
                         await SharedWpApi.WooProduct.SendPacketAsync(packet, WooInstance, token);
@@ -1551,12 +1547,12 @@ namespace ServerHub.Connection
                     case PacketType.Delivery:
                         await SharedWpApi.WooOrder.SendPacketAsync(packet, WooInstance, token);
                         break;
-                    case PacketType.PacketSimple:
+                    case PacketType.Packet:
                     case PacketType.Kala:
-                    case PacketType.TafsilKol:
-                    case PacketType.TafsilMoein:
-                    case PacketType.Calling:
-                    case PacketType.FileInfo:
+                    case PacketType.Kol:
+                    case PacketType.Moein:
+                    case PacketType.CallingLog:
+                    case PacketType.WebFileInfo:
                         sb.AppendLine($"#SkipReason:PacketType_{packet.PacketType}_is_noop_for_WooSend");
                         break;
                     default:
@@ -1576,7 +1572,7 @@ namespace ServerHub.Connection
             finally
             {
                 if (packet?.PacketType == PacketType.Product
-                    || packet?.PacketType == PacketType.ProductAttribute
+                    || packet?.PacketType == PacketType.WebProductAttribute
                     || packet?.PacketType == PacketType.Delivery)
                 {
                     WebTelegramMessage.Get_UnseenErrors_bot().Sent2web(

@@ -3,23 +3,18 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Initializer.Dal;
 using PacketParser;
 using PacketParser.Assistance;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using PacketParser.Extensions;
 using PacketParser.LogPacket;
 using PacketParser.TransferLayer;
 using Server.Core;
 using Server.Core.Connection;
-using ServerHub.Connection;
-using ProductAttribute = Initializer.Dal.ProductAttribute;
-using Sync = Initializer.Dal.Sync;
 using EntitySync = PacketParser.Entities.Sync;
 
-namespace ServerHub.Dal
+namespace Server.Core.Connection.Dal
 {
     public class ClsProductAttribute : IEntity<WebProductAttribute>
     {
@@ -36,6 +31,10 @@ namespace ServerHub.Dal
         }
 
         public static ClsProductAttribute ProductAttributeInstance => NestedProductAttribute.ProductAttributeInstance;
+        // The data layer's members this class names bare.
+        private static IDalProductAttribute ProductAttribute => Initializer.Dal.ProductAttribute;
+        private static IDalSync Sync => Initializer.Dal.Sync;
+        private static IDalEntitiesDeliveryStatus DalEntitiesDeliveryStatus => Initializer.Dal.DalEntitiesDeliveryStatus;
 
         #endregion
 
@@ -58,7 +57,7 @@ namespace ServerHub.Dal
             {
                 #region فلاگ شد که دیگر این پکت به دست ما نخواهد رسید
 
-                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.ProductAttributesPack, 1);
+                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.WebProductAttribute, 1);
 
                 #endregion
 
@@ -80,7 +79,7 @@ namespace ServerHub.Dal
                     lstSaveResponses = await ProductAttribute.SaveAsync(e.Connection.DepId,
                                                                      e.Connection.HashId, e.Connection.Source,
                                                                      e.ConnectionData,
-                                                                     ConnectionManager.GetConnection(e.ConnectionUniqueId).cancellationToken);
+                                                                     ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
 
                     line = 5;
 
@@ -125,7 +124,7 @@ namespace ServerHub.Dal
                 // for this part, so a multi-part packet is answered once rather than per part; a
                 // failed save is still reported through isSucceed.
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, isSucceed))
-                    await ConnectionManager.GetConnection(e.ConnectionUniqueId)
+                    await ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)
                                            .SendPacketAsync(WebProductAttribute.GenerateSaveResponse(lstSaveResponses),
                                                Priority.Urgent);
 
@@ -156,7 +155,7 @@ namespace ServerHub.Dal
                     if (tobeSent.Count > 0)
                     {
                         var connectionAccounting =
-                            ConnectionManager.GetAccountingConnection(e.Connection.DepId);
+                            ConnectionManager.Instance.GetAccountingConnection(e.Connection.DepId);
                         if (connectionAccounting?.ClientVersion > 8)
                             connectionAccounting?.SendPacketAsync(
                                 WebProductAttribute.GenerateSaveRequest(tobeSent));
@@ -172,7 +171,7 @@ namespace ServerHub.Dal
                     // version 8 or below. A connection taken here may already have left by the
                     // time it is sent to.
                     var lstConnections =
-                        ConnectionManager.GetConnectionsData(e.Connection.DepId)
+                        ConnectionManager.Instance.GetConnectionsData(e.Connection.DepId)
                                          ?.Where(p => p?.HashId != e.Connection.HashId &&
                                                       p?.Source != ENSource.Accounting &&
                                                       p?.ClientVersion > 8)
@@ -214,7 +213,7 @@ namespace ServerHub.Dal
         /// becomes null for all others; any exception also yields null, which callers treat as
         /// nothing to send.
         /// </summary>
-        public async Task<IEnumerable<WebProductAttribute>> ApplyAccessAsync(IEnumerable<WebProductAttribute> lst,
+        public async Task<List<WebProductAttribute>> ApplyAccessAsync(IEnumerable<WebProductAttribute> lst,
             IClsConnectionData connection)
         {
             var monitor = new JaegerMonitor();
@@ -222,7 +221,7 @@ namespace ServerHub.Dal
             {
                 if (!connection.IsAccountingFamily)
                     return null;
-                return lst;
+                return lst?.ToList();
             }
             catch (Exception ex)
             {

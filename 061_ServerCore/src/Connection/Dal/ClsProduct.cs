@@ -98,6 +98,11 @@ namespace Server.Core.Connection.Dal
                 async partition => await Initializer.Dal.Product.GetAllAsync(connection.DepId, connection.HashId, partition, connection.cancellationToken),
                 (lst, partition) => WebProduct.GenerateReadResponse(lst, partition, true));
 
+        /// <summary>The products the accounting program has not received (the delivery-status store's list), sent to it one by one.</summary>
+        public async Task<ReturnedSaveFuncInfo> SendNotDeliveredAsync(ClsConnectionData connection, string connectionUniqueId, short maxParallelTasks = 5)
+            => await SendProductIfNotDeliveredToAccAsync(connection, 60,
+                await Initializer.Dal.DalEntitiesDeliveryStatus.GetAllNotSentAsync(connection.DepId, EntityPart.Product, connection.cancellationToken), connection.cancellationToken);
+
         /// <summary>
         /// Sends the accounting program each of the products that the server marks for transfer to it, and
         /// waits (up to waitForResponseMiliSecond seconds each) for its save response.
