@@ -18,5 +18,8 @@ namespace Server.Core
         /// </summary>
         Task<List<WebViewCheckM>> GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken);
         Task<List<short>> GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken);
+        IEnumerable<WebViewCheckM> GetAll(short DepId, CancellationToken cancellationToken);
+        List<WebViewCheckM> GetAll(short DepId, long HashId, short Partition, CancellationToken cancellationToken);
+        List<short> GetPartitions(short DepId, long hashId, CancellationToken cancellationToken);
     }
 }

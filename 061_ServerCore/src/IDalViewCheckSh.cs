@@ -18,5 +18,8 @@ namespace Server.Core
         /// </summary>
         Task<List<WebViewCheckSh>> GetAllAsync(short DepId, long HashId, short Partition, CancellationToken cancellationToken);
         Task<List<short>> GetPartitionsAsync(short DepId, long hashId, CancellationToken cancellationToken);
+        List<WebViewCheckSh> GetAll(short DepId, CancellationToken cancellationToken);
+        List<WebViewCheckSh> GetAll(short DepId, long HashId, short Partition, CancellationToken cancellationToken);
+        List<short> GetPartitions(short DepId, long hashId, CancellationToken cancellationToken);
     }
 }

@@ -892,6 +892,13 @@ namespace PacketParser.Entities
         WebOrAndroidX1Shop = 384,
         SalesDiscount = 385,
         Ticketing = 386,
+        // The older programs the main server's data classes (044 ServerHub.Dal) tell apart.
+        DepartmentProgram = 387,
+        AccountingProgram = 388,
+        AccountingProgramAndroid = 389,
+        Hub = 390,
+        CloudHubPlus = 391,
+        AccountingApi = 392,
     }
     public enum EnumConnectionType : short
     {

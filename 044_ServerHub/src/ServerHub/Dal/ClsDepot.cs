@@ -3,9 +3,6 @@ using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
 using PacketParser.LogPacket;
-using PacketParser.Processes;
-using ServerHub.Connection;
-using Server.Core.Packets;
 using PacketParser.TransferLayer;
 using Server.Core.Connection;
 using System;
@@ -13,12 +10,8 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using PacketParser.Packets;
-using static PacketParser.Processes.WebPacketFunctions;
-using static PacketParser.Processes.ClsFixedDataDep;
-using static ServerHub.Connection.ConnectionManager;
 
-namespace ServerHub.Dal
+namespace Server.Core.Connection.Dal
 {
     /// <summary>
     /// clsDepot Is Used To Save Depot Data And Sync It Between Clients ...
@@ -71,7 +64,7 @@ namespace ServerHub.Dal
                 int line = 0;
                 try
                 {
-                    PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Depot, (short)ActionOnObject.Update);
+                    PacketParser.LogPacket.ExpiredPacketLogger.MarkPacketAsProcced(PacketType.Depot, (short)DepotActions.SaveRequest);
                     line = 1;
                     if (e.ConnectionData.Count > 0)
                     {
@@ -82,10 +75,10 @@ namespace ServerHub.Dal
                         line = 3;
                         bool syncManagerIsGenerated = true;
                         line = 4;
-                        ClsConnectionData tempConnectionData = ConnectionManager.GetConnection(e.ConnectionUniqueId);
+                        ClsConnectionData tempConnectionData = ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId);
                         // The records are saved before any success response is built, so a failed
                         // save reaches the catch and the client gets no success reply.
-                        Initializer.Dal.Depot.Save(e.Connection.DepId, e.ConnectionData, tempConnectionData.Source, tempConnectionData.cancellationToken);
+                        await Initializer.Dal.Depot.SaveAsync(e.Connection.DepId, e.Connection.HashId, e.ConnectionData, tempConnectionData.Source, tempConnectionData.cancellationToken);
 
                         line = 5;
                         // Each saved record gets its own success entry keyed by its Guid, so the
@@ -109,7 +102,7 @@ namespace ServerHub.Dal
                             line = 15;
                             // The sender is left out by HashId, so it does not get its own records
                             // back.
-                            IEnumerable<ClsConnectionData> anotherConnections = ConnectionManager.GetConnectionsData(e.Connection.DepId)?.Where(p => p?.HashId != e.Connection.HashId);
+                            IEnumerable<ClsConnectionData> anotherConnections = ConnectionManager.Instance.GetConnectionsData(e.Connection.DepId)?.Where(p => p?.HashId != e.Connection.HashId);
                             if (anotherConnections != null)
                             {
                                 // Department program and WordPress clients are skipped; every
@@ -133,24 +126,24 @@ namespace ServerHub.Dal
             }
         }
 
-        public async Task<IEnumerable<WebDepot>> ApplyAccessAsync(IEnumerable<WebDepot> lst, Server.Core.Connection.IClsConnectionData connection)
+        public async Task<List<WebDepot>> ApplyAccessAsync(IEnumerable<WebDepot> lst, Server.Core.Connection.IClsConnectionData connection)
         {
             try
             {
                 // A null result means this connection must receive nothing; callers treat null and
                 // empty the same way.
                 if (!connection.IsAccountingFamily) return null;
-                if (lst == null || lst?.Count() <= 0) return lst;
+                if (lst == null || lst?.Count() <= 0) return lst?.ToList();
                 // Accounting clients of version 10 or later get every depot unfiltered, so no user
                 // access lookup is needed for them.
                 if ((connection.Source == ENSource.AccountingProgram || connection.Source == ENSource.AccountingProgramAndroid) && connection.ClientVersion >= 10)
-                    return lst;
+                    return lst.ToList();
 
-                IUserAcc userAccInfo = await connection.GetUserAccInfoAsync();
+                var userAccInfo = await connection.GetUserAccInfoAsync();
                 // Without all-depot access the user sees only the one depot whose Guid matches; if
                 // there is no user info, nothing is filtered.
                 if (userAccInfo?.AllDepotsAccess == false) lst = lst?.Where(e => e.Guid == userAccInfo?.DepotGuid)?.ToList();
-                return lst;
+                return lst?.ToList();
             }
             catch (Exception ex) { WebErrorLog.ErrorLogInstance.StartLog(ex); return null; }
         }
@@ -194,7 +187,7 @@ namespace ServerHub.Dal
                         line = 6;
                         // The 1900-01-01 start date reads every depot of the department, so the
                         // reset list is complete rather than only recent changes.
-                        IEnumerable<WebDepot> Depots = Initializer.Dal.Depot.GetAll(connection.DepId, new DateTime(1900, 1, 1), connection.cancellationToken);
+                        IEnumerable<WebDepot> Depots = await Initializer.Dal.Depot.GetAllAsync(connection.DepId, new DateTime(1900, 1, 1), connection.cancellationToken);
                         Depots = await ApplyAccessAsync(Depots, connection);
                         List<SyncResetItem> ResetItems = new List<SyncResetItem>();
                         line = 10;
@@ -218,7 +211,7 @@ namespace ServerHub.Dal
 
                     #region Get New Depot Informaion ...
                     line = 30;
-                    IEnumerable<WebDepot> lst = Initializer.Dal.Depot.GetAll(connection.DepId, syncInfo.Depot, connection.cancellationToken);
+                    IEnumerable<WebDepot> lst = await Initializer.Dal.Depot.GetAllAsync(connection.DepId, syncInfo.Depot, connection.cancellationToken);
                     connection.cancellationToken.ThrowIfCancellationRequested();
                     // The sync time is taken after the read, so the saved sync point does not move
                     // back for records read before it; records changed between the read and this
@@ -247,7 +240,7 @@ namespace ServerHub.Dal
                     if (connection.Source != ENSource.WebsiteWordPress && !await waiter.WaitForSyncDonePacket())
                     {
                         line = 56;
-                        ret.AddReturnedValue(ReturnedState.Exception);
+                        ret.AddReturnedValue(ReturnedState.Exception, "no sync-done response");
                         return ret;
                     }
                     #endregion

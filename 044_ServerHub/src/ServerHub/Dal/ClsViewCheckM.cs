@@ -1,12 +1,8 @@
 using PacketParser;
 using PacketParser.Entities;
 using PacketParser.EventArgs;
-using ServerHub.Connection;
 using Server.Core;
 using Server.Core.Connection;
-using Server.Core.Databases;
-using Server.Core.Extensions;
-using Server.Core.Network;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -17,10 +13,9 @@ using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using PacketParser.TransferLayer;
 using PacketParser.Assistance;
-using Initializer;
 using PacketParser.LogPacket;
 
-namespace ServerHub.Dal
+namespace Server.Core.Connection.Dal
 {
     public class ClsViewCheckM : IEntity<WebViewCheckM>
     {
@@ -42,12 +37,12 @@ namespace ServerHub.Dal
 
         private ClsViewCheckM() { }
 
-        public async Task<IEnumerable<WebViewCheckM>> ApplyAccessAsync(List<WebViewCheckM> lst, ClsConnectionData connection, System.Threading.CancellationToken token)
+        public async Task<List<WebViewCheckM>> ApplyAccessAsync(List<WebViewCheckM> lst, ClsConnectionData connection, System.Threading.CancellationToken token)
         {
             return await ApplyAccessAsync(lst, await connection.GetUserAccInfoAsync());
         }
 
-        public async Task<IEnumerable<WebViewCheckM>> ApplyAccessAsync(IEnumerable<WebViewCheckM> lst, IClsConnectionData connection)
+        public async Task<List<WebViewCheckM>> ApplyAccessAsync(IEnumerable<WebViewCheckM> lst, IClsConnectionData connection)
         {
             // Returns null for accounts outside the accounting family, which leads callers to send
             // nothing to that connection.
@@ -58,13 +53,13 @@ namespace ServerHub.Dal
         /// <summary>
         /// Returns the list unchanged; null only if an exception is logged.
         /// </summary>
-        public async Task<IEnumerable<WebViewCheckM>> ApplyAccessAsync(IEnumerable<WebViewCheckM> lst, IUserAcc user)
+        public async Task<List<WebViewCheckM>> ApplyAccessAsync(IEnumerable<WebViewCheckM> lst, IUserAcc user)
         {
             using var __jaegerPerformance = new JaegerMonitor();
 
             try
             {
-                return lst;
+                return lst?.ToList();
             }
             catch (Exception e)
             {
@@ -95,7 +90,7 @@ namespace ServerHub.Dal
 
             try
             {
-                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.ViewCheckMSave, 1, true);
+                ExpiredPacketLogger.MarkPacketAsProcced(PacketType.ViewCheckM, 1, true);
                 line = 1;
                 // A request with no records is ignored without any reply.
                 if (!(e?.ConnectionData?.Any() ?? false))
@@ -104,7 +99,7 @@ namespace ServerHub.Dal
                 List<SaveResponse> ret = new List<SaveResponse>();
 
                 line = 3;
-                ret = await Initializer.Dal.ViewCheckM.SaveAsync(e.Connection.DepId, e.ConnectionData, e.Connection.Source,ConnectionManager.GetConnection(e.ConnectionUniqueId).cancellationToken);
+                ret = await Initializer.Dal.ViewCheckM.SaveAsync(e.Connection.DepId, e.ConnectionData, e.Connection.Source,ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
                 line = 4;
                 foreach (var saveResponse in ret)
                 {
@@ -120,7 +115,7 @@ namespace ServerHub.Dal
                 if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                 {
                     line = 8;
-                    var _Connection = ConnectionManager.GetConnection(e.ConnectionUniqueId);
+                    var _Connection = ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId);
                     _Connection?.SendPacketAsync(WebViewCheckM.GenerateSaveResponse(ret), Priority.High);
                     line = 9;
                 }
@@ -128,7 +123,7 @@ namespace ServerHub.Dal
                 if (e.ConnectionData?.Count > 0)
                 {
                     line = 11;
-                    var connections = ConnectionManager.GetConnectionsData(e.Connection.DepId);
+                    var connections = ConnectionManager.Instance.GetConnectionsData(e.Connection.DepId);
                     line = 12;
                     // Forwarding leaves out the sending client, Hub connections and any client
                     // below version 7.
@@ -160,7 +155,7 @@ namespace ServerHub.Dal
                 // the client gets a single response with SaveResultStatus false.
                 List<SaveResponse> ret = new List<SaveResponse>() { new SaveResponse() { SaveResultStatus = false } };
                 InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, false);
-                var _Connection = ConnectionManager.GetConnection(e.ConnectionUniqueId);
+                var _Connection = ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId);
                 _Connection?.SendPacketAsync(WebViewCheckM.GenerateSaveResponse(ret), Priority.High);
             }
         }
@@ -205,10 +200,10 @@ namespace ServerHub.Dal
                     // A client that asked for a reset receives the Guids of every record it is
                     // allowed to see. The reset is marked done only after the client confirms
                     // within 300000 ms.
-                    SyncDoneWaiter waiter = new SyncDoneWaiter(connection.HashId, 0, EntityPart.ViewCheckMTable, 300000, connection.cancellationToken);
-                    connection.SendPacketAsync(Sync.GenerateSyncReset(EntityPart.ViewCheckMTable, ResetItems), Priority.High);
+                    SyncDoneWaiter waiter = new SyncDoneWaiter(connection.HashId, 0, EntityPart.ViewCheckM, 300000, connection.cancellationToken);
+                    connection.SendPacketAsync(Sync.GenerateSyncReset(EntityPart.ViewCheckM, ResetItems), Priority.High);
                     if (await waiter.WaitForSyncDonePacket())
-                        await Initializer.Dal.Sync.SetSyncDoneAsync(connection.DepId, connection.HashId, EntityPart.ViewCheckMTable, connection.cancellationToken);
+                        await Initializer.Dal.Sync.SetSyncDoneAsync(connection.DepId, connection.HashId, EntityPart.ViewCheckM, connection.cancellationToken);
                 }
 
                 var totalPartitions = new List<short>();
@@ -315,7 +310,7 @@ namespace ServerHub.Dal
                 {
                     // A partition with no rows is still marked as synced, so it stops being
                     // reported as pending.
-                    ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync((int)partition, EntityPart.ViewCheckMTable, syncing, connection));
+                    ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync((int)partition, EntityPart.ViewCheckM, syncing, connection));
                     return ret;
                 }
 
@@ -333,7 +328,7 @@ namespace ServerHub.Dal
                     deletedLst = deletedLst.Where(p => p.ResetTime > syncInfo.ViewCheckM).ToList();
                     if (deletedLst?.Count() > 0)
                     {
-                        var deletedwaiter = new GetDeleteResponsePacket(connection.HashId, partition, 10000, connection.cancellationToken, EntityPart.ViewCheckMTable);
+                        var deletedwaiter = new GetDeleteResponsePacket(connection.HashId, partition, 10000, connection.cancellationToken, EntityPart.ViewCheckM);
                         // CloudHubPlus clients get the full records in the delete request; every
                         // other source gets only the Guids.
                         if (connection.Source == ENSource.CloudHubPlus)
@@ -354,7 +349,7 @@ namespace ServerHub.Dal
                 }
                 if (!(lst?.Any() ?? false))
                 {
-                    ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync((int)partition, EntityPart.ViewCheckMTable, syncing, connection));
+                    ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync((int)partition, EntityPart.ViewCheckM, syncing, connection));
                     return ret;
                 }
 
@@ -363,7 +358,7 @@ namespace ServerHub.Dal
                 // The waiter is created before the packet is sent, so a sync-done reply that
                 // arrives quickly is not missed. The same ordering is used for the reset waiter
                 // and the delete waiter.
-                SyncDoneWaiter waiter = new SyncDoneWaiter(connection.HashId, partition, EntityPart.ViewCheckMTable, 300000, connection.cancellationToken);
+                SyncDoneWaiter waiter = new SyncDoneWaiter(connection.HashId, partition, EntityPart.ViewCheckM, 300000, connection.cancellationToken);
                 connection.SendPacketAsync(WebViewCheckM.GenerateReadResponse(lst, partition, true), Priority.Low);
                 // When the sync-done packet does not arrive within 300000 ms, the partition is not
                 // marked as synced and will come back from GetPartitions on a later sync.
@@ -372,7 +367,7 @@ namespace ServerHub.Dal
                     ret.AddReturnedValue(ReturnedState.Cancelled, "WaitForSyncDonePacket timeOut");
                     return ret;
                 }
-                ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync((int)partition, EntityPart.ViewCheckMTable, syncing, connection));
+                ret.AddReturnedValue(await Initializer.Dal.Sync.SaveSyncedAsync((int)partition, EntityPart.ViewCheckM, syncing, connection));
             }
             catch (OperationCanceledException) { throw; }
             catch (Exception ex)

@@ -4,6 +4,7 @@ using PacketParser.EventArgs;
 using PacketParser.Entities;
 using PacketParser.LogPacket;
 using PacketParser.Service;
+using PacketParser.Assistance;
 using PacketParser.TransferLayer;
 using System;
 using System.Collections.Concurrent;
@@ -12,13 +13,11 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using ServerHub.Connection;
-using ServerHub.Service;
 using Server.Core;
 using Server.Core.Connection;
 using System.Threading;
 
-namespace ServerHub.Dal
+namespace Server.Core.Connection.Dal
 {
     public class ClsViewCheckSh : IEntity<WebViewCheckSh>
     {
@@ -60,7 +59,7 @@ namespace ServerHub.Dal
             dic_isModifiedDepartmentData.TryAdd(DepId, DateTime.Now);
         }
 
-        public async Task<IEnumerable<WebViewCheckSh>> ApplyAccessAsync(List<WebViewCheckSh> lst, ClsConnectionData connection)
+        public async Task<List<WebViewCheckSh>> ApplyAccessAsync(List<WebViewCheckSh> lst, ClsConnectionData connection)
         {
             try
             {
@@ -68,7 +67,7 @@ namespace ServerHub.Dal
                 IUserAcc userAcc = await connection.GetUserAccInfoAsync();
                 _lstReElements = lst;
                 _lstReElements = await ApplyAccessAsync(_lstReElements, userAcc);
-                return _lstReElements;
+                return _lstReElements?.ToList();
             }
             catch (Exception ex)
             {
@@ -76,7 +75,7 @@ namespace ServerHub.Dal
                 return null;
             }
         }
-        public async Task<IEnumerable<WebViewCheckSh>> ApplyAccessAsync(IEnumerable<WebViewCheckSh> lst, IClsConnectionData connection)
+        public async Task<List<WebViewCheckSh>> ApplyAccessAsync(IEnumerable<WebViewCheckSh> lst, IClsConnectionData connection)
         {
             try
             {
@@ -93,14 +92,14 @@ namespace ServerHub.Dal
                 return null;
             }
         }
-        public async Task<IEnumerable<WebViewCheckSh>> ApplyAccessAsync(IEnumerable<WebViewCheckSh> lst, IUserAcc user)
+        public async Task<List<WebViewCheckSh>> ApplyAccessAsync(IEnumerable<WebViewCheckSh> lst, IUserAcc user)
         {
             using PacketParser.Entities.JaegerMonitor td_monitor = new PacketParser.Entities.JaegerMonitor();
             try
             {
                 // Returns the list unchanged. Every record therefore passes the access step, and
                 // the Except step in SyncPartitionAsync finds nothing to delete.
-                return lst;
+                return lst?.ToList();
             }
             catch (Exception ex)
             {
@@ -132,7 +131,7 @@ namespace ServerHub.Dal
                     line = 2;
                     List<SaveResponse> ret = new List<SaveResponse>();
                     line = 3;
-                    ret = await Initializer.Dal.ViewCheckSh.SaveAsync(e.Connection.DepId, e.ConnectionData, e.Connection.Source, ConnectionManager.GetConnection(e.ConnectionUniqueId).cancellationToken);
+                    ret = await Initializer.Dal.ViewCheckSh.SaveAsync(e.Connection.DepId, e.ConnectionData, e.Connection.Source, ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId).cancellationToken);
                     line = 4;
                     foreach (var saveResponse in ret)
                     {
@@ -146,10 +145,10 @@ namespace ServerHub.Dal
                     // The save acknowledgement goes out only when PacketManager returns true for
                     // this part, total and reference id. The save itself has already run for every
                     // part.
-                    if (Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
+                    if (InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId))
                     {
                         line = 11;
-                        ConnectionManager.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebViewCheckSh.GenerateSaveResponse(ret), Priority.High);
+                        ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebViewCheckSh.GenerateSaveResponse(ret), Priority.High);
                     }
                     line = 15;
                     if (e.ConnectionData?.Count > 0)
@@ -158,7 +157,7 @@ namespace ServerHub.Dal
                         // Forward targets must be a different HashId, not an AccountingApi source,
                         // and have ClientVersion 7 or higher. A null ClientVersion counts as 0 and
                         // is excluded.
-                        var connections = ConnectionManager.GetConnectionsData(e.Connection.DepId)
+                        var connections = ConnectionManager.Instance.GetConnectionsData(e.Connection.DepId)
                             ?.Where(p=>p?.HashId != e.Connection.HashId && (p?.Source != ENSource.AccountingApi) && (p?.ClientVersion ?? 0) >= 7).ToList();
                         line = 25;
                         if (connections != null)
@@ -192,8 +191,8 @@ namespace ServerHub.Dal
                 // PacketManager is told the packet failed, so the multipart tracking stays
                 // consistent.
                 var ret = new List<SaveResponse>() { new SaveResponse() { SaveResultStatus = false } };
-                Assistance.InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, false);
-                ConnectionManager.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebViewCheckSh.GenerateSaveResponse(ret), Priority.High);
+                InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, false);
+                ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebViewCheckSh.GenerateSaveResponse(ret), Priority.High);
             }
         }
 
