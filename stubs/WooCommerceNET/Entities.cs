@@ -22,7 +22,8 @@ namespace WooCommerceNET.WooCommerce.v3
         public string description { get; set; }
         public string name { get; set; }
         public string slug { get; set; }
-        public int? parent { get; set; }
+        public long? parent { get; set; }
+        public ProductCategoryImage image { get; set; }
     }
 
     public class Customer
@@ -31,6 +32,11 @@ namespace WooCommerceNET.WooCommerce.v3
         public List<CustomerMeta> meta_data { get; set; }
         public string email { get; set; }
         public string username { get; set; }
+        public string first_name { get; set; }
+        public string last_name { get; set; }
+        public string password { get; set; }
+        public CustomerBilling billing { get; set; }
+        public CustomerShipping shipping { get; set; }
     }
 
     public class Order : WooCommerceNET.WooCommerce.v2.Order
@@ -54,6 +60,12 @@ namespace WooCommerceNET.WooCommerce.v3
         public List<ProductMeta> meta_data { get; set; }
         public string name { get; set; }
         public string sku { get; set; }
+        public string type { get; set; }
+        public string description { get; set; }
+        public string short_description { get; set; }
+        public bool? manage_stock { get; set; }
+        public int? stock_quantity { get; set; }
+        public List<ProductAttributeLine> attributes { get; set; }
     }
 
     public class Variation
@@ -65,14 +77,24 @@ namespace WooCommerceNET.WooCommerce.v3
 
     public class CustomerBilling
     {
+        public string email { get; set; }
+        public string first_name { get; set; }
+        public string last_name { get; set; }
     }
 
     public class CustomerShipping
     {
+        public string first_name { get; set; }
+        public string last_name { get; set; }
     }
 
     public class ProductAttributeLine
     {
+        public long? id { get; set; }
+        public string name { get; set; }
+        public List<string> options { get; set; }
+        public bool? variation { get; set; }
+        public bool? visible { get; set; }
     }
 
     public class ProductDefaultAttribute
@@ -101,6 +123,8 @@ namespace WooCommerceNET.WooCommerce.v2
     {
         public string key { get; set; }
         public object value { get; set; }
+        public string display_key { get; set; }
+        public object display_value { get; set; }
     }
 
     public class CustomerMeta : WCMeta
@@ -129,6 +153,9 @@ namespace WooCommerceNET.WooCommerce.v2
 
     public class ProductCategoryImage
     {
+        public string alt { get; set; }
+        public string name { get; set; }
+        public string src { get; set; }
     }
 
     public class CategoryScheme

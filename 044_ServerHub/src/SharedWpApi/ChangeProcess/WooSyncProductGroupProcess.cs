@@ -153,7 +153,7 @@ namespace SharedWpApi.ChangeProcess
                 {
                     // Picture values already containing that host are used directly as URLs;
                     // others are resolved to a URL first.
-                    var url = Prdgroup.Pic.ToLower().Contains("weldara.ir".ToLower()) ? Prdgroup.Pic : await Negasht.GetUrlAsync(PacketParser.Entities.FileManagement_Parts.Cat, WooInstance.DepId, Prdgroup.Pic);
+                    var url = Prdgroup.Pic.ToLower().Contains("weldara.ir".ToLower()) ? Prdgroup.Pic : await Negasht.GetUrlAsync(PacketParser.Entities.FileManagement_Parts.PicPrdGroup, WooInstance.DepId, Prdgroup.Pic);
                     line = 15;
                     var path = await Negasht.WindowsPathAsync(url);
                     line = 16;
