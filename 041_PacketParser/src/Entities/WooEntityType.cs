@@ -11,6 +11,8 @@ namespace PacketParser.Entities
         ProductAttribute = 3,
         Vahed = 4,
         Factor = 5,
+        /// <summary>A variation of a shop product (one unit or attribute option of it).</summary>
+        Variation = 6,
 
         /// <summary>
         /// Other names used by callers for the same kinds.
@@ -18,5 +20,6 @@ namespace PacketParser.Entities
         Order = Factor,
         product = Product,
         attribute = ProductAttribute,
+        Category = ProductCategory,
     }
 }

@@ -19,5 +19,8 @@ namespace SharedWpApi
         /// Capacity 1 lets only one holder in at a time.
         /// </summary>
         public SemaphoreSlim productLoadSemaphore { get; set; } = new SemaphoreSlim(1, 1);
+
+        /// <summary>The shop link's lock (its connection's WordPressSemaphore): one call to the shop at a time.</summary>
+        public SemaphoreSlim Wp { get; set; }
     }
 }

@@ -45,6 +45,18 @@ namespace SharedWpApi
 
         public ClsConnectionData connection { get; private set; }
 
+        private Semaphores semaphore;
+
+        /// <summary>The link's locks; Wp is the connection's shop lock.</summary>
+        [JsonIgnore]
+        public Semaphores Semaphore => semaphore ??= new Semaphores { Wp = connection?.WordPressSemaphore };
+
+        /// <summary>The department of the link's user.</summary>
+        public Guid DepGuid => connection?.UserDepGuid ?? Guid.Empty;
+
+        /// <summary>Set while an order's missing products are imported again, so that it is tried once.</summary>
+        public bool reImportData { get; set; }
+
         public ClsConnectionData Connection => connection;
 
         /// <summary>The link's client connection, by which the shop sync finds the live link again (InfraStructure).</summary>
