@@ -232,7 +232,7 @@ namespace PacketParser
         }
 
 
-        public static T FromJson<T>(byte[]? bytes, bool sendErrorIfException = true, [CallerMemberName] string memberName = "",
+        public static T FromJson<T>(this byte[]? bytes, bool sendErrorIfException = true, [CallerMemberName] string memberName = "",
             [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
         {
             try

@@ -35,5 +35,6 @@ namespace Server.Core
         /// <summary>The mapping, read in the older synchronous form the web-shop sync (044 SharedWpApi) calls.</summary>
         WebWooMapping Get(WooEntityType entityType, Guid entityGuid, int depId) => GetAsync(entityType, entityGuid, depId).GetAwaiter().GetResult();
         WebWooMapping Get(WooEntityType entityType, int entityId, int depId) => GetAsync(entityType, entityId, depId).GetAwaiter().GetResult();
+        bool UpdateCrc(WebWooMapping webWooMapping) => UpdateCrcAsync(webWooMapping).GetAwaiter().GetResult();
     }
 }

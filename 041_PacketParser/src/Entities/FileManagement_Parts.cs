@@ -37,6 +37,8 @@ namespace PacketParser.Entities
         CustomerPicFace = PicCustomer,
         CustomerSign = PicSign,
         CustomerPicSign = PicSign,
+        Customers = PicCustomer,
+        Images = PicPrd,
         // Members EntityCache callers name.
         AccountingCheque = 20,
         BankDocument = 21,

@@ -59,6 +59,8 @@ namespace PacketParser.Entities
         /// The bot that reports problems of the data transfer with the WordPress site.
         /// </summary>
         public WebTelegramConfig WordPressTransferDataLogger { get; set; }
+        /// <summary>What the web-shop sync may overwrite in the shop's products, categories and customers.</summary>
+        public WordPressSyncSettings WordPressSyncSettings { get; set; } = new WordPressSyncSettings();
         [DefaultValue(true)]
         public bool Status { get; set; } = true;
     }

@@ -20,6 +20,5 @@ namespace PacketParser.Entities
         Order = Factor,
         product = Product,
         attribute = ProductAttribute,
-        Category = ProductCategory,
     }
 }

@@ -823,7 +823,7 @@ namespace SharedWpApi
         /// Empty email and username are not sent at all. With both empty, the query has only
         /// _fields, and every customer the call returns is considered.
         /// </summary>
-        internal async Task<WooResult<List<Customer>>> Customer_GetAllByUserName_Or_EMail(WooInstance wooInstance, string userName, string eMail, Guid? cusGuid, StringBuilder sb, CancellationToken token)
+        internal async Task<WooResult<List<Customer>>> Customer_GetAllByUserName_Or_EMail(WooInstance wooInstance, string userName = null, string eMail = null, Guid? cusGuid = null, StringBuilder sb = null, CancellationToken token = default)
         {
             using (AutoResetEvent ewh = new AutoResetEvent(false))
             {

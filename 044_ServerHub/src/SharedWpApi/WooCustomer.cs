@@ -60,7 +60,7 @@ namespace SharedWpApi
                     var packetAction = (CustomerActions)packet.PacketActions;
                     switch (packetAction)
                     {
-                        case CustomerActions.GetRequest:
+                        case CustomerActions.ReadRequest:
 
                             {
                                 line = 7;
@@ -96,7 +96,7 @@ namespace SharedWpApi
                             }
 
                             break;
-                        case CustomerActions.SendResponse:
+                        case CustomerActions.SaveResponse:
                             {
                                 line = 9;
                                 var items = Json.FromJson<List<SaveResponse>>(packet.PacketContents);
@@ -637,7 +637,7 @@ namespace SharedWpApi
                         // is copied back, so the update below does not clear it.
                         if (saveConnection is null || saveConnection.Crc == 0 || saveConnection.Crc != crcPicFace)
                         {
-                            acc.avatar_url = await Negasht.GetUrlAsync(FileManagement_Parts.wpAPI, wooInstance.DepId, item.PicFace);
+                            acc.avatar_url = await Negasht.GetUrlAsync(FileManagement_Parts.PicCustomer, wooInstance.DepId, item.PicFace);
                         }
                         else
                         {
@@ -822,7 +822,7 @@ namespace SharedWpApi
                     if (ex.Message.ToLower().Contains("registration-error-email-exists".ToLower()))
                     {
                         line = 5;
-                        var cusGetAllResult = await wooInstance.Instance().Customer_GetAllByUserName_Or_EMail(wooInstance, email: item.Email, sb: sb, token: token);
+                        var cusGetAllResult = await wooInstance.Instance().Customer_GetAllByUserName_Or_EMail(wooInstance, eMail: item.Email, sb: sb, token: token);
                         line = 6;
                         if (cusGetAllResult.HasError)
                         {

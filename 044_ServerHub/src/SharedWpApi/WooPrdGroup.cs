@@ -87,7 +87,7 @@ namespace SharedWpApi
                             // batch is not reported as done.
                             if (!ret.HasError)
                             {
-                                var done = Sync.GenerateSyncDone(EntityPart.PrdGroupPart, packet.PartitionId);
+                                var done = Sync.GenerateSyncDone(EntityPart.ProductGroup, packet.PartitionId);
                                 await wooInstance.connection.RecievePacketAndParse(done, wooInstance.connection.Context, wooInstance.connection.Guid, wooInstance.connection.Ip, okLog);
                             }
                             break;
@@ -103,7 +103,7 @@ namespace SharedWpApi
                             ret.throwExceptionIfError();
                             if (!ret.HasError)
                             {
-                                var delResponse = Sync.GenerateDeleteResponse(EntityPart.PrdGroupPart, packet.PartitionId);
+                                var delResponse = Sync.GenerateDeleteResponse(EntityPart.ProductGroup, packet.PartitionId);
                                 await wooInstance.connection.RecievePacketAndParse(delResponse, wooInstance.connection.Context, wooInstance.connection.Guid, wooInstance.connection.Ip, okLog);
                             }
                         }

@@ -31,7 +31,7 @@ namespace SharedWpApi
         /// store and in the remote shop. Name and Guid are required because candidate codes are
         /// built from the name and ownership is compared by Guid.
         /// </summary>
-        public async Task<ReturnedSaveFuncInfo> FixPrdSkuAsync(
+        public static async Task<ReturnedSaveFuncInfo> FixPrdSkuAsync(
             StringBuilder sb, WebProduct prd, WooInstance wooInstance,
             CancellationToken token)
         {

@@ -33,7 +33,7 @@ namespace SharedWpApi
             int lineNumber = 0;
             try
             {
-                WebWooMapping mappingCategory = wooInstance.Dal.WooMapping.Get(WooEntityType.Category, prd.GuidGroup, (int)wooInstance.DepId);
+                WebWooMapping mappingCategory = wooInstance.Dal.WooMapping.Get(WooEntityType.ProductCategory, prd.GuidGroup, (int)wooInstance.DepId);
                 lineNumber = 1;
 
                 if (mappingCategory == null)
@@ -184,7 +184,7 @@ namespace SharedWpApi
                 if (wpHasAccessToThisProduct && mappingCategory == null && categoryStatus == true)
                     throw new Exception($"prdCategory is null!!\r\n" +
                         $"#DepId_{depId}\r\n" +
-                        $"entityType(category):{PacketParser.Entities.WooEntityType.Category}\r\n" +
+                        $"entityType(category):{PacketParser.Entities.WooEntityType.ProductCategory}\r\n" +
                         $"#PrdStatus:{prd.Status}" +
                         $"CategoryGuid:{prd.GuidGroup}\r\n" +
                         $"sb:{sb}"
@@ -249,7 +249,7 @@ namespace SharedWpApi
         /// is rethrown, while other failures are logged and returned in the result. A report goes
         /// to the error channel on every exit, success or failure.
         /// </summary>
-        private async Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<WebProduct> items, WooInstance wooInstance, int partitiionId, CancellationToken token, bool wpHasAccessToThisProduct, short paralelTasks)
+        private static async Task<ReturnedSaveFuncInfo> SaveAsync(IEnumerable<WebProduct> items, WooInstance wooInstance, int partitiionId, CancellationToken token, bool wpHasAccessToThisProduct, short paralelTasks)
         {
 
             var sb = new StringBuilder();

@@ -23,7 +23,7 @@ namespace SharedWpApi
 {
     public partial class WooProduct
     {
-        public async Task SendPacketAsync(Packet packet, WooInstance wooInstance, CancellationToken cancelationToken)
+        public static async Task SendPacketAsync(Packet packet, WooInstance wooInstance, CancellationToken cancelationToken)
         {
             StringBuilder sb = new StringBuilder();
             var returnedSaveFuncInfo = new PacketParser.BusinessLayer.ReturnedSaveFuncInfo();
@@ -244,7 +244,7 @@ namespace SharedWpApi
         /// department's price settings. Errors come back in the returned info rather than being
         /// thrown.
         /// </summary>
-        public async Task<ReturnedSaveFuncInfo> SetPriceAsync(
+        public static async Task<ReturnedSaveFuncInfo> SetPriceAsync(
             WebProduct prd, WooInstance wooInstance,
             WC.Product wooPrd, WooSyncProductSettings sett, CancellationToken token)
         {

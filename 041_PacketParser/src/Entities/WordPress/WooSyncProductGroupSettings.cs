@@ -38,3 +38,11 @@ public class WooSyncProductSettings : WooSyncBaseProductSettings
 	[DefaultValue(true)] public bool ChangeVahed { get; set; } = true;
 	[DefaultValue(true)] public bool ChangeCode { get; set; } = true;
 }
+
+/// <summary>A user's web-shop sync switches, by the kind of record (WebUser.WordPressSyncSettings).</summary>
+public class WordPressSyncSettings
+{
+	public WooSyncProductSettings Product { get; set; } = new WooSyncProductSettings();
+	public WooSyncProductGroupSettings ProductGroup { get; set; } = new WooSyncProductGroupSettings();
+	public WooSyncCustomerSettings Customer { get; set; } = new WooSyncCustomerSettings();
+}
