@@ -195,7 +195,7 @@ namespace SharedWpApi
         /// recursively until tryCount reaches zero, so at most tryCount + 1 calls are made. Only
         /// the last failure is logged and returned.
         /// </summary>
-        public async Task<WooResult<Variation>> Product_Variations_Add(WooInstance wooInstance, Variation item, int prdId, CancellationToken token, Dictionary<string, string> dic, short tryCount)
+        public async Task<WooResult<Variation>> Product_Variations_Add(WooInstance wooInstance, Variation item, int prdId, CancellationToken token, Dictionary<string, string> dic = null, short tryCount = 2)
         {
             WooResult<Variation> ret = new WooResult<Variation>(wooInstance);
             short depId = wooInstance?.DepId ?? -1;

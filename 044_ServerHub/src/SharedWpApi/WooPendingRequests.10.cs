@@ -84,7 +84,7 @@ namespace SharedWpApi
                         return returnedArray.AddErrorTokenIsCancelled();
                     }
 
-                    var wooInstance = new WooInstance(connection, ServerHub.Dal.Initializer.Dal);
+                    var wooInstance = new WooInstance(connection, Server.Core.Connection.Dal.Initializer.Dal);
 
                     transferStepId = 3;
                     woofactorResult = await wooInstance.Instance().Order_GetAsync(wooInstance, id, token, null);
@@ -125,7 +125,7 @@ namespace SharedWpApi
                         {
                             transferStepId = 4;
                             var mapping = wooInstance.Dal.WooMapping.Get(WooEntityType.Factor, id, user.DepId);
-                            order = await ServerHub.Dal.Initializer.Dal.Order.LoadDataAsync(user.DepId, mapping?.Guid ?? Guid.Empty);
+                            order = await Server.Core.Connection.Dal.Initializer.Dal.Order.LoadDataAsync(user.DepId, mapping?.Guid ?? Guid.Empty);
                             transferStepId = 5;
                             if (order is not null)
                             {

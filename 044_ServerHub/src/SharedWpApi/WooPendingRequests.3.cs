@@ -43,8 +43,8 @@ namespace SharedWpApi
                 }
                 #endregion
 
-                var groups = ServerHub.Dal.Initializer.Dal.CusGroup.GetAll(depId, new DateTime(1970, 1, 1), token);
-                var titles = await ServerHub.Dal.Initializer.Dal.CusTitle.GetAll(depId, new DateTime(1970, 1, 1), token);
+                var groups = Server.Core.Connection.Dal.Initializer.Dal.CusGroup.GetAll(depId, new DateTime(1970, 1, 1), token);
+                var titles = await Server.Core.Connection.Dal.Initializer.Dal.CusTitle.GetAll(depId, new DateTime(1970, 1, 1), token);
                 // The first title and the first group returned become the defaults. If either list
                 // is empty, the thrown exception is caught below and the method returns null
                 // rather than throwing.
@@ -106,7 +106,7 @@ namespace SharedWpApi
                     order.Extra = firstOrDefault.amount;
                 }
 
-                var user = await ServerHub.Dal.Initializer.Dal.Users.ApiGetOneFromRstrCustom(wooInstance.DepGuid.To(0), token);
+                var user = await Server.Core.Connection.Dal.Initializer.Dal.Users.ApiGetOneFromRstrCustom(wooInstance.DepGuid.To(0), token);
 
                 // Without a user for this department nothing is mapped or saved, and
                 // BadReqDataNames is returned.
@@ -137,7 +137,7 @@ namespace SharedWpApi
                     {
                         #region map woo product item to local variation
 
-                        var map = await ServerHub.Dal.Initializer.Dal.WebWooMapping.GetOne(itemProduct, MapType.ThisIsProduct, wooInstance.DepGuid.To(0), token);
+                        var map = await Server.Core.Connection.Dal.Initializer.Dal.WebWooMapping.GetOne(itemProduct, MapType.ThisIsProduct, wooInstance.DepGuid.To(0), token);
 
                         // The variation lookup is tried only when the direct lookup finds nothing
                         // and the item has a variation id greater than zero. A product without a
@@ -148,7 +148,7 @@ namespace SharedWpApi
                                (int)item.variation_id);
                             if (variationMap != null)
                             {
-                                map = await ServerHub.Dal.Initializer.Dal.WebWooMapping.GetOne(variationMap.productGuidIdFk,
+                                map = await Server.Core.Connection.Dal.Initializer.Dal.WebWooMapping.GetOne(variationMap.productGuidIdFk,
                                     MapType.ThisIsProduct, wooInstance.DepGuid.To(0), token);
                             }
                         }
@@ -201,7 +201,7 @@ namespace SharedWpApi
                 // All detail lines are saved together with the order in one call. ignoreSemaphore
                 // is passed through unchanged.
                 var resSaveOrder =
-                    await ServerHub.Dal.Initializer.Dal.WebOrder.SetFacOrder(user, user, wooInstance.DepGuid.To(0), order,
+                    await Server.Core.Connection.Dal.Initializer.Dal.WebOrder.SetFacOrder(user, user, wooInstance.DepGuid.To(0), order,
                         orderWebList, token, ignoreSemaphore);
                 return resSaveOrder;
             }

@@ -263,7 +263,7 @@ namespace SharedWpApi
                     if (prdGuid != Guid.Empty)
                     {
                         line = 241;
-                        var dbProduct = await ServerHub.Dal.Initializer.Dal.Product.GetAsync(wooInstance.DepId, prdGuid);
+                        var dbProduct = await Server.Core.Connection.Dal.Initializer.Dal.Product.GetAsync(wooInstance.DepId, prdGuid);
                         line = 242;
                         // The mapping points to a product that no longer exists. The stale mapping
                         // is deleted so that the next attempt re-imports the product instead of
@@ -273,7 +273,7 @@ namespace SharedWpApi
                             line = 243;
                             sb.AppendLine("کالا در سرور یافت نشد");
                             line = 244;
-                            await ServerHub.Dal.Initializer.Dal.WooMapping.DeleteAsync(WooEntityType.Product, wooInstance.DepId,
+                            await Server.Core.Connection.Dal.Initializer.Dal.WooMapping.DeleteAsync(WooEntityType.Product, wooInstance.DepId,
                                 prdGuid);
                             line = 245;
                             throw new Exception(

@@ -23,7 +23,7 @@ namespace SharedWpApi
         /// category in the store when no mapping exists. Failures are logged with the last
         /// lineNumber reached and returned in the result, not thrown.
         /// </summary>
-        async Task<ReturnedSaveFuncInfo> GetWpGroupIdAsync(WooInstance wooInstance, Product wooPrd, WebProduct prd, CancellationToken token, StringBuilder sb, bool wpHasAccessToThisProduct, WooSyncProductSettings setting)
+        static async Task<ReturnedSaveFuncInfo> GetWpGroupIdAsync(WooInstance wooInstance, Product wooPrd, WebProduct prd, CancellationToken token, StringBuilder sb, bool wpHasAccessToThisProduct, WooSyncProductSettings setting)
         {
             var r = new ReturnedSaveFuncInfo();
             short depId = wooInstance?.DepId ?? -1;
@@ -281,7 +281,7 @@ namespace SharedWpApi
 
                     // Task.Run moves each save onto the thread pool, so products can be saved in
                     // parallel.
-                    ts.Add(Task.Run(() => SaveAsync(prd,wooInstance, token, wpHasAccessToThisProduct)));
+                    ts.Add(Task.Run(() => SaveAsync(prd,wooInstance, token, nameof(SaveAsync), wpHasAccessToThisProduct)));
 
                     if (ts.Count >= paralelTasks)
                     {

@@ -85,7 +85,7 @@ namespace SharedWpApi
                 sb.AppendLine("WooProduct.SaveSingle started ...");
                 var prdNameOrSkuResult = await FixPrdSkuAsync(sb, prd, wooInstance, token);
                 rfi.AddReturnedValue(prdNameOrSkuResult,
-                    callerFunction: "SaveAsync");
+                    memberName: "SaveAsync");
                 prdNameOrSkuResult = null;
                 // An error from the sku fix stops the run here, before any store call is made.
                 rfi.throwExceptionIfError();
@@ -154,7 +154,7 @@ namespace SharedWpApi
                     sb.AppendLine($"LineOnSaveSingle:{lineOnSave}//کالا در جدول مپینگ موجود است");
                     var resultRead = await wooInstance.Instance().Product_Get(sb, wooInstance, res.Id, token);
                     rfi.AddReturnedValue(resultRead,
-                        callerFunction: "SaveAsync");
+                        memberName: "SaveAsync");
                     if (rfi.HasError) return rfi;
                     // The store product's metadata Guid must match this product. If it points to a
                     // different accounting product, the mapping and the store have drifted apart,
@@ -193,7 +193,7 @@ namespace SharedWpApi
                         // the user.
                         await Task.Delay(1000);
                         wpWooSync.Type = ENSource.Unknown;
-                        await ServerHub.Dal.Initializer.Dal.User.SaveAsync(depId, wpWooSync,
+                        await Server.Core.Connection.Dal.Initializer.Dal.User.SaveAsync(depId, wpWooSync,
                             "Detect wp database has been restored.");
                         
                         throw new Exception(report);
@@ -215,7 +215,7 @@ namespace SharedWpApi
                         resultRead =
                             await wooInstance.Instance().Product_Get(sb, wooInstance, res.Id, token);
                         rfi.AddReturnedValue(resultRead,
-                            callerFunction: "SaveAsync");
+                            memberName: "SaveAsync");
                         if (rfi.HasError) return rfi;
                         token.ThrowIfCancellationRequested();
                         Log.Warning("prd1 == null\r\n" +
@@ -231,7 +231,7 @@ namespace SharedWpApi
                         var deleteResult = await wooInstance.Dal.WooMapping.DeleteAsync(WooEntityType.Product,
                             wooInstance.DepId, prd.Guid);
                         rfi.AddReturnedValue(deleteResult,
-                            callerFunction: "SaveAsync");
+                            memberName: "SaveAsync");
 
                         deleteResult = null;
                         res = null;
@@ -250,7 +250,7 @@ namespace SharedWpApi
                     var findByIdResult =
                         await WooPendingRequests.LinkExistsAccountingProduct_ToWp(sb, prd, wooInstance, token);
                     rfi.AddReturnedValue(findByIdResult,
-                        callerFunction: "SaveAsync");
+                        memberName: "SaveAsync");
                     if (rfi.HasError) return rfi;
                     wooProduct = findByIdResult.value;
                     findByIdResult = null;
@@ -288,7 +288,7 @@ namespace SharedWpApi
                         res?.Crc ?? 0,
                         $"WooProductSaveAsync=>({callerFunction})",wpHasAccessToThisProduct,token);
                     wooResult.throwExceptionIfError();
-                    rfi.AddReturnedValue(wooResult, callerFunction: "SaveAsync");
+                    rfi.AddReturnedValue(wooResult, memberName: "SaveAsync");
                     // The accounting Guid is written into the store metadata; this is what the
                     // restore check above compares against on later runs.
                     wooProduct.meta_data =
@@ -300,7 +300,7 @@ namespace SharedWpApi
                     var wooResult = await processManager.ProccessAsync(sb, wooInstance, wooProduct, prd, res?.CrcProcessFields ?? 0,
                         res?.Crc ?? 0,
                         $"WooProductSaveAsync=>({callerFunction})",wpHasAccessToThisProduct,token);
-                    rfi.AddReturnedValue(wooResult, callerFunction: "SaveAsync");
+                    rfi.AddReturnedValue(wooResult, memberName: "SaveAsync");
                     rfi.throwExceptionIfError();
                     wooProduct = wooResult.value;
                     wooProduct.meta_data =
@@ -324,7 +324,7 @@ namespace SharedWpApi
                         $"مقادر دریافت شده برای Attribute(ویژگی های) واحد:\r\n" +
                         $"{Json.ToStringJson(attributeResult.value, true)}");
                     rfi.AddReturnedValue(attributeResult,
-                        callerFunction: "SaveAsync");
+                        memberName: "SaveAsync");
                     if (rfi.HasError) return rfi;
                     wooProduct.attributes ??= new List<ProductAttributeLine>();
                     var attribLine = new ProductAttributeLine()
@@ -418,9 +418,9 @@ namespace SharedWpApi
                     // which is only true for a product that already exists in the store.
                     var resultVaried =
                         await wooInstance.Instance().Product_Variations_GetAll(wooInstance,
-                            (int)wooProduct.id.Value, cancellationToken: token);
+                            (int)wooProduct.id.Value, token: token);
                     rfi.AddReturnedValue(resultVaried,
-                        callerFunction: "SaveAsync");
+                        memberName: "SaveAsync");
                     rfi.throwExceptionIfError();
                     if (resultVaried.value?.Any() == true)
                     {
@@ -430,7 +430,7 @@ namespace SharedWpApi
                             var deleteResult =
                                 await wooInstance.Instance().Product_Variations_Delete(wooInstance,
                                     (int)item.id,
-                                    (int)wooProduct.id.Value, cancellationToken: token);
+                                    (int)wooProduct.id.Value, token: token);
                             deleteResult.throwExceptionIfError();
                         }
                     }
@@ -440,7 +440,7 @@ namespace SharedWpApi
                         sb.AppendLine($"افزودن ویژگی: id:{item.id}-Name:{item.sku}");
                         var addResult =
                             await wooInstance.Instance().Product_Variations_Add(wooInstance, item,
-                                (int)wooProduct.id.Value, cancellationToken: token);
+                                (int)wooProduct.id.Value, token: token);
                         addResult.throwExceptionIfError();
                         item.id = addResult.value.id;
                     }
@@ -463,9 +463,9 @@ namespace SharedWpApi
                         var tmpItem = allFetAtt.First(p => p.Guid == item);
                         var attResult =
                             await wooInstance.Instance().Attribute_GetAll(wooInstance, tmpItem.Name,
-                                cancellationToken: token);
+                                token: token);
                         rfi.AddReturnedValue(attResult,
-                            callerFunction: "SaveAsync");
+                            memberName: "SaveAsync");
                         if (rfi.HasError) return rfi;
                         wooProduct.attributes.Add(new ProductAttributeLine()
                         {
@@ -580,7 +580,7 @@ namespace SharedWpApi
                                     var getResult =
                                         await wooInstance.Instance().Product_Get(sb, wooInstance, res.Id, token);
                                     rfi.AddReturnedValue(getResult,
-                                        callerFunction: "SaveAsync");
+                                        memberName: "SaveAsync");
                                     if (rfi.HasError) return rfi;
                                     wooPrd = getResult?.value;
                                     getResult = null;
@@ -609,7 +609,7 @@ namespace SharedWpApi
                 if (wooProduct.id != null && wooProduct.id != 0)
                 {
                     lineOnSave = 115030;
-                    if (wooInstance?.Instance() == null || wooInstance?.connection?.IsDisposed ?? true)
+                    if (wooInstance?.Instance() == null || (wooInstance?.connection?.IsDisposed ?? true))
                     {
                         lineOnSave = 115031;
                         rfi.AddError("wooInstance?.Instance() == null||(wooInstance?.connection?.IsDisposed ?? true)");
@@ -622,9 +622,9 @@ namespace SharedWpApi
                     lineOnSave = 1152;
                     var addUpdResult = await wooInstance.Instance().Product_Update(sb, wooInstance,
                         (int)wooProduct.id.Value, prd.Guid, wooProduct, "wooProduct_DeleteAsync_SaveAsync",
-                        cancellationToken: token);
+                        token: token);
                     rfi.AddReturnedValue(addUpdResult,
-                        callerFunction: "SaveAsync");
+                        memberName: "SaveAsync");
                     if (rfi.HasError) return rfi;
                     lineOnSave = 119;
                     
@@ -655,7 +655,7 @@ namespace SharedWpApi
                             token);
                     lineOnSave = 12011;
                     rfi.AddReturnedValue(addUpdResult,
-                        callerFunction: "SaveAsync");
+                        memberName: "SaveAsync");
                     lineOnSave = 12012;
                     if (rfi.HasError)
                         return rfi;

@@ -163,7 +163,7 @@ namespace SharedWpApi
                         stepLine = 13;
                         var returnedDeleteFunc = returnedSaveFuncInfo;
                         var deleteResult = await DeleteAsync(itemsDelete, wooInstance, packet.PartitionId, cancelToken);
-                        returnedDeleteFunc.AddReturnedValue(deleteResult, callerMethodName: $"{nameof(SendPacketAsync)}");
+                        returnedDeleteFunc.AddReturnedValue(deleteResult, memberName: $"{nameof(SendPacketAsync)}");
                         returnedDeleteFunc = default(ReturnedSaveFuncInfo);
 
                         stepLine = 14;
@@ -206,7 +206,7 @@ namespace SharedWpApi
             {
                 detailsForException.AppendLine($"❌Exception:{ex.Message}");
                 returnedSaveFuncInfo.AddReturnedValue(ex, "",
-                    methodName: $"{nameof(SendPacketAsync)}");
+                    memberName: $"{nameof(SendPacketAsync)}");
 
                 WebErrorLog.ErrorLogInstance.StartLog(ex, $"#depId_{wooInstance?.DepId ?? 0}\r\n#Line_{stepLine}", $"{nameof(SendPacketAsync)}");
             }
@@ -422,7 +422,7 @@ namespace SharedWpApi
                 // Any failure, cancellation included, is recorded in retFunc and logged with the
                 // last step reached. wooPrd may be left partly updated.
                 retFunc.AddReturnedValue(ex, "",
-                    methodName: $"{nameof(SetPriceAsync)}");
+                    memberName: $"{nameof(SetPriceAsync)}");
 
                 Log.Error(ex, $"#Line_{stepLine}\r\n" +
                     $"PrdGuid:{prd.Guid}\r\n" +

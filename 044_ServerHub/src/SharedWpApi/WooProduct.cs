@@ -148,7 +148,7 @@ namespace SharedWpApi
                 {
                     // This line reads connection.IsDisposed directly, so a null connection makes
                     // it throw again from inside the catch.
-                    WebErrorLog.ErrorLogInstance.StartLog(ex, data: $" Connection is null:{wooInstance.connection == null}, Connection is Disposed:{wooInstance.connection.IsDisposed}.userAccInfo is null:{userInfo == null},Data:{Json.ToStringJson(userInfo)}");
+                    WebErrorLog.ErrorLogInstance.StartLog(ex, description: $" Connection is null:{wooInstance.connection == null}, Connection is Disposed:{wooInstance.connection.IsDisposed}.userAccInfo is null:{userInfo == null},Data:{Json.ToStringJson(userInfo)}");
                     return 0;
                 }
             }
@@ -240,7 +240,7 @@ namespace SharedWpApi
                 List<WebProduct> ret = null;
                 try
                 {
-                    ret = Initializer.Dal.Product.GetVarations(depId: depId, guid);
+                    ret = Server.Core.Connection.Dal.Initializer.Dal.Product.GetVarations(depId: depId, guid);
                 }
                 catch (Exception ex)
                 {
@@ -308,7 +308,7 @@ namespace SharedWpApi
                 }
                 catch (Exception ex)
                 {
-                    WebErrorLog.ErrorLogInstance.StartLog(ex, data: $"prd:{Json.ToStringJson(prd)}");
+                    WebErrorLog.ErrorLogInstance.StartLog(ex, description: $"prd:{Json.ToStringJson(prd)}");
                     return attributes;
                 }
             }
