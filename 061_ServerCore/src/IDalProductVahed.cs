@@ -30,5 +30,9 @@ namespace Server.Core
         /// Looks up a unit by its vahed2 name, a text match rather than a guid.
         /// </summary>
         Task<WebPrdVahed> GetAsync(short depId, string vahed2Name);
+
+        /// <summary>The units and one unit, in the older synchronous forms the web-shop sync (044 SharedWpApi) calls.</summary>
+        List<WebPrdVahed> GetAll(short depId, DateTime minDate, CancellationToken token) => GetAllAsync(depId, minDate, token).GetAwaiter().GetResult();
+        WebPrdVahed Get(short depId, Guid guid) => GetAsync(depId, guid).GetAwaiter().GetResult();
     }
 }
