@@ -45,6 +45,8 @@ namespace Server.Core
 		Task<List<WebProduct>> GetAllAsync(ProductReadEventArgs request, short? depId, Guid? token);
 
 		Task<List<WebProduct>> GetVarationsAsync(short depid, Guid guid);
+		/// <summary>The variations in the synchronous form the shop sync's WooProduct calls.</summary>
+		List<WebProduct> GetVarations(short depId, Guid guid) => GetVarationsAsync(depId, guid).GetAwaiter().GetResult();
 
 		/// <summary>
 		/// Returns the IProduct abstraction rather than WebProduct.

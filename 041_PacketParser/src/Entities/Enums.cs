@@ -899,6 +899,8 @@ namespace PacketParser.Entities
         Hub = 390,
         CloudHubPlus = 391,
         AccountingApi = 392,
+        // The shop sync (044 SharedWpApi WooProduct) saving a product whose code it mended.
+        PacketParserFixErrorFunc = 393,
     }
     public enum EnumConnectionType : short
     {

@@ -92,7 +92,7 @@ namespace SharedWpApi
                         {
                             //must search by sku
                             line = 11;
-                            var resultPrdGet =await wooInstance.Instance().Product_GetAll(sb, wooInstance,token,sku: prdSku);
+                            var resultPrdGet =await wooInstance.Instance().Product_GetAll(wooInstance, prdSku, null, null, null, sb, token);
                             line = 12;
                             retFunc.AddReturnedValue(resultPrdGet);
                             line = 13;

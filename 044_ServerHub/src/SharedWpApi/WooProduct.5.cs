@@ -110,7 +110,7 @@ namespace SharedWpApi
                 // refers to the master.
                 if (prd.MasterGuid != null)
                 {
-                    prd = await wooInstance.Dal.Product.GetAsync(wooInstance.DepId, prd.MasterGuid.Value);
+                    prd = (WebProduct)await wooInstance.Dal.Product.GetAsync(wooInstance.DepId, prd.MasterGuid.Value);
                 }
 
                 if (prd == null)
@@ -395,7 +395,7 @@ namespace SharedWpApi
                                 on_sale = prd.Sell2 > 0,
                                 manage_stock = true,
                                 stock_quantity = (int)System.Math.Floor(amount / vhd.Quantity),
-                                weight = (decimal)(prd.Weight * vhd.Quantity),
+                                weight = (decimal)(prd.Weight * (decimal)vhd.Quantity),
                                 meta_data = vhd.ToGuidMetaData(sb)
                             };
                             variations.Add(attVaried);
@@ -472,7 +472,7 @@ namespace SharedWpApi
                             id = attResult.value.First().id,
                             variation = true,
                             visible = true,
-                            options = allFetAtt.Where(p => p.ParentGuid == item).Select(s => s.Value)
+                            options = (tmpItem.DetList ?? new List<WebProductAttributeValue>()).Select(s => s.Name)
                                 .ToList()
                         });
                     }

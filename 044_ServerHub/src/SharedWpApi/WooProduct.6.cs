@@ -40,7 +40,7 @@ namespace SharedWpApi
                 var debugSb = new StringBuilder();
                 try
                 {
-                    var unitsRes = await GetPrdVahedsModelAsync(debugSb, wooInstance, prd, token);
+                    var unitsRes = await CreateVahedsAsync(wooInstance, prd, token);
                     returnedInfo.AddReturnedValue(unitsRes);
                     line = 4;
                     List<WooVariation> wooVariations = null;
@@ -48,7 +48,7 @@ namespace SharedWpApi
 
                     // A product with no children skips the loop, creates no variations and returns
                     // without touching the store product.
-                    var children = prd.NewVersionWebProductListByParentId ?? new List<WebProduct>();
+                    var children = await wooInstance.Dal.Product.GetVarationsAsync(wooInstance.DepId, prd.Guid) ?? new List<WebProduct>();
                     foreach (var child in children)
                     {
                         var linkedVariationAttrs = new System.Collections.Generic.List<VariationAttribute>();
@@ -103,7 +103,7 @@ namespace SharedWpApi
                         line = 9120;
                         // With a single unit there is nothing to choose between, so the branch
                         // below builds variations from the attributes alone.
-                        if (sett.ChangeVahed && unitsRes.Count > 1)
+                        if (sett.ChangeVahed && unitsRes.value?.Count > 1)
                         {
                             line = 10;
                             var extraAttrRes = await wooInstance.Instance().Attribute_GetAll(wooInstance,

@@ -97,9 +97,9 @@ namespace SharedWpApi
                         // Save and delete run concurrently on disjoint item sets, and both results
                         // are merged into returnedSaveFuncInfo, so either failing blocks SyncDone.
                         var results = await Task.WhenAll(
-                            SaveAsync(readResp_syncItems, wooInstance, packet.PartitionId, cancelToken),
+                            SaveAsync(readResp_syncItems, wooInstance, packet.PartitionId, cancelToken, true, 1),
                             DeleteAsync(deleteItems, wooInstance, packet.PartitionId, cancelToken));
-                        returnedSaveFunc.AddReturnedValue(results, callerMethodName: $"{nameof(SendPacketAsync)}");
+                        returnedSaveFunc.AddReturnedValue(results, memberName: $"{nameof(SendPacketAsync)}");
                         // Only the local alias is reset. returnedSaveFuncInfo keeps the merged
                         // results for the checks below and for the finally block.
                         returnedSaveFunc = default(ReturnedSaveFuncInfo);
@@ -147,7 +147,7 @@ namespace SharedWpApi
 
                     #region WO_KALA_DELETE
 
-                    case ProductActions.WO_KALA_DELETE:
+                    case ProductActions.DeleteRequest:
                         stepLine = 10;
                         var itemsDelete = packet.PacketContents.FromJson<List<WebProduct>>();
                         detailsForException.AppendLine($"تعداد:{itemsDelete?.Count ?? 0}");
@@ -344,7 +344,7 @@ namespace SharedWpApi
                 stepLine = 17;
                 //DiscountPercent مقدار تخفیف داده شده و کاربر خواسته تغییر جوری درصد بشه مد نظر باشه
                 if (sett.ChangeDiscount &&
-                    ((sell_Discount_percent * prd.DiscountPercent > 0f) || (wooPrd.sale_price != wooPrd.regular_price)) &&
+                    ((sell_Discount_percent * (float)prd.DiscountPercent > 0f) || (wooPrd.sale_price != wooPrd.regular_price)) &&
                     setting.Products.WebsitePriceDiscounted.IsDiscounted)
                 {
                     stepLine = 19;
@@ -352,7 +352,7 @@ namespace SharedWpApi
                     // DiscountPercent 10 times sell_Discount_percent 1 on 200,000 gives 200,000 *
                     // 0.90 = 180,000. The factor is computed in float before the decimal cast, so
                     // very large prices can carry float rounding into the result.
-                    wooPrd.sale_price = wooPrd.sale_price * (decimal)(((100 - (prd.DiscountPercent * sell_Discount_percent)) / 100f));
+                    wooPrd.sale_price = wooPrd.sale_price * (decimal)(((100 - ((float)prd.DiscountPercent * sell_Discount_percent)) / 100f));
 
                     stepLine = 20;
                     decimal PriceDecimals = setting.Products.WebsitePriceDiscounted.RoundedPrice;

@@ -122,10 +122,10 @@ namespace SharedWpApi
         {
             using (var monitor = new JaegerMonitor("CalcAmountAsync", filePath: null))
             {
-                IUserAcc userInfo = null;
+                WebUserAcc userInfo = null;
                 try
                 {
-                    userInfo = await wooInstance.connection.GetUserAccInfoAsync();
+                    userInfo = await wooInstance.connection.GetUserAccInfoAsync() as WebUserAcc;
                     if ((wooInstance?.connection?.IsDisposed ?? true) || token.IsCancellationRequested)
                         return 0;
 
@@ -141,7 +141,7 @@ namespace SharedWpApi
                         sb.AppendLine($"درسترسی فقط به انبار ({userInfo.DepotGuid})");
                         // SingleOrDefault throws when two relations name the same warehouse. The
                         // catch then turns that into a stock of 0.
-                        return webProduct.PrdAnbarRelation?.SingleOrDefault(w => w.AnbarGuid == userInfo.DepotGuid)?.Amount ?? 0;
+                        return (double)(webProduct.PrdAnbarRelation?.SingleOrDefault(w => w.AnbarGuid == userInfo.DepotGuid)?.Amount ?? 0);
                     }
                 }
                 catch (Exception ex)
@@ -198,7 +198,7 @@ namespace SharedWpApi
                 }
 
                 line = 10;
-                var existsOnMapping = instance.Dal.WooMapping.Get(WooEntityType.Product, wId: (int)wooProduct.id, depId: (int)depid);
+                var existsOnMapping = instance.Dal.WooMapping.Get(WooEntityType.Product, entityId: (int)wooProduct.id, depId: (int)depid);
                 if (existsOnMapping != null)
                 {
                     line = 150;
