@@ -48,6 +48,23 @@ namespace FormCustom
             Build(text, keys, title, buttons, enLanguage);
         }
 
+        /// <summary>
+        /// The same message with the caller's method and file for the log; a question asks Yes or
+        /// No whatever buttons were given.
+        /// </summary>
+        public FrmShowErrorMessage(string contextGuid, string message, string title, MessageBoxButtons buttons, bool isQuestion,
+            LanguageTypes enLanguage, string callerName, string callerPath)
+            : this(contextGuid, message, title, isQuestion ? MessageBoxButtons.YesNo : buttons, false, enLanguage)
+        {
+            Serilog.Log.Debug("{Caller} ({Path}): {Message}", callerName, callerPath, message);
+        }
+
+        public FrmShowErrorMessage(string contextGuid, ReturnedSaveFuncInfo info, string title, MessageBoxButtons buttons, bool isQuestion,
+            LanguageTypes enLanguage, string callerName, string callerPath)
+            : this(contextGuid, info, title, isQuestion ? MessageBoxButtons.YesNo : buttons, true, enLanguage)
+        {
+        }
+
         private void Build(string message, string keys, string title, MessageBoxButtons buttons, LanguageTypes language)
         {
             Text = title ?? "";

@@ -124,6 +124,9 @@ namespace PacketParser
         /// is zero or more. Text that is no number gives <paramref name="handleError"/>; with
         /// <paramref name="safeMode"/> off it throws instead.
         /// </summary>
+        /// <summary>A price typed with group separators (12,500), or fallback when it is no number.</summary>
+        public static decimal ConvertPriceStringToDecimal(string text, decimal fallback) => ParseToDecimal(text, fallback);
+
         public static decimal ParseToDecimal(string text, decimal handleError = 0, int digitAfterPoint = -1, bool safeMode = true)
         {
             var t = NumberText(text);

@@ -61,6 +61,9 @@ namespace PacketParser
         public static long VersionStringToLong(this Version version, bool padParts = false)
             => Utilities.VersionStringToLong(version, padParts);
 
+        /// <summary>The value with at most the given digits after the point (1.500 with 3 shows 1.5).</summary>
+        public static string ToString(this decimal value, int digits) => Utilities.ToString(value, digits);
+
         public static string NpToString(this decimal value, string format = "N0", int digits = -1)
             => Utilities.NpToString(value, format, digits);
 

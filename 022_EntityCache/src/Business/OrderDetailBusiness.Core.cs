@@ -204,7 +204,7 @@ namespace EntityCache.Business
         }
 
         /// <summary>ضریب واحد دوم نسبت به واحد اصلی کالا؛ بدون واحد دوم صفر است</summary>
-        private Task<decimal> GetV2ZaribAsync()
+        public Task<decimal> GetV2ZaribAsync()
             => Task.FromResult((_vGuid ?? Guid.Empty) == Guid.Empty ? decimal.Zero : _prdInfo?.V2Qt ?? decimal.Zero);
 
         public decimal V2Zarib => (_vGuid ?? Guid.Empty) == Guid.Empty ? decimal.Zero : _prdInfo?.V2Qt ?? decimal.Zero;

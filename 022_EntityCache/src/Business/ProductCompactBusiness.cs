@@ -239,6 +239,10 @@ namespace EntityCache.Business
         /// <summary>
         /// The quantity of the fourth unit in the main unit, read from the full product (0 without it).
         /// </summary>
+        /// <summary>Whether each unit of the product carries its own serial (read from the full product).</summary>
+        public async Task<bool> GetIsSerialAsync(CancellationToken token = default, string tranName = "")
+            => (await GetFullProductAsync(token, tranName))?.IsSerial ?? false;
+
         public async Task<decimal> GetV4QtAsync(CancellationToken token = default, string tranName = "")
         {
             return (await GetFullProductAsync(token, tranName))?.V4Qt ?? 0;

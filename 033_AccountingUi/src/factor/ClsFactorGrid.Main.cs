@@ -301,14 +301,14 @@ namespace AccountingUi.factor
             }
         }
 
-        /// <summary>Asks the current line's quantity and then its price.</summary>
+        /// <summary>The current line in the invoice line window (FrmFactorDetail): product, quantity, price, discount, tax and visitors.</summary>
         public async Task EditCurrentRowAsync()
         {
             try
             {
                 if (Current == null) return;
-                if (await new FrmQuantity(ContextGuid, Current, "").ShowAsync(this) != DialogResult.OK) return;
-                await new FrmPrice(ContextGuid, Current, "").ShowAsync(this);
+                using var frm = await FrmFactorDetail.CreateAsync(ContextGuid, Current, Access, EnProductType.None);
+                if (frm == null || frm.ShowDialog(FindForm()) != DialogResult.OK) return;
                 Status = EntityChangeSt.Edited;
                 Dgrid.Refresh();
             }

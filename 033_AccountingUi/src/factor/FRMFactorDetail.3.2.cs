@@ -1,10 +1,7 @@
-using AccountingDal.Instrumentation;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Controls;
-using FormCustom.Controls.MultiComboBox;
 using PacketParser;
 using PacketParser.Assistance.MultiLingual;
 using PacketParser.BusinessLayer;
@@ -76,6 +73,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
         }
     }
 
+#if OTHER_VERSION // BTNOK_Click: FRMFactorDetail.5.cs holds the fuller copy
     private async void BTNOK_Click(object sender, EventArgs e)
     {
         ReturnedSaveFuncInfo returnedMain = new ReturnedSaveFuncInfo();
@@ -177,6 +175,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
             }
         }
     }
+#endif
 
 
     private async void CMBPrice_KeyDown_1(object sender, KeyEventArgs e)

@@ -10,7 +10,6 @@ using PacketParser.Entities.Interfaces.Accounting;
 using Serilog;
 using AccountingUi.Decimal;
 using AccountingUi.Products.Serial;
-using AccountingUi.Helper;
 using EntityCache.Business.Accounting;
 using PacketParser.Filters;
 
@@ -78,13 +77,13 @@ public partial class FrmFactorDetail : AccountingBaseForm
 				if (moein?.Tedadi ?? false)
 				{
 					line = 45;
-					FRMDecimalSelect frmDecimal = new FRMDecimalSelect(base.ContextGuid, _str.DecimalGuid, _str.DecimalQt, _str.DecimalPrice);
+					frmDecimalSelectNew frmDecimal = new frmDecimalSelectNew(base.ContextGuid, _str.DecimalGuid, _str.DecimalQt, _str.DecimalPrice);
 					this.CheckVisibility();
 					if (frmDecimal.ShowDialog(this) == DialogResult.OK && frmDecimal.Current != null)
 					{
 						line = 50;
 						_str.DecimalGuid = frmDecimal.Current!.Guid;
-						_str.DecimalQt = frmDecimal.QT;
+						_str.DecimalQt = frmDecimal.Quantity;
 						_str.DecimalPrice = frmDecimal.Current!.LastPrice;
 						// The price box is filled from the dialog's price with thousands
 						// separators and no decimals, and that same text is passed to the line.

@@ -62,7 +62,7 @@ namespace AccountingUi.factor
 							{
 								return;
 							}
-							decimal lastBuyPrice = await ProductPriceRelationBusiness.GetLastBuyDecimalAsync(ContextGuid, _str.ProductGuid);
+							decimal lastBuyPrice = await ProductPriceRelationBusiness.GetLastBuyDecimalAsync(ContextGuid, system, _str.ProductGuid);
 							// A last buy price of 0 counts as "none recorded" and is not compared.
 							// Unparsable price text is read as 0.
 							if ((lastKardex != null && lastKardex.UnitPrice != ParseToDecimal(CMBPrice.Text, 0m)) || (lastBuyPrice != 0m && lastBuyPrice != ParseToDecimal(CMBPrice.Text, 0m)))

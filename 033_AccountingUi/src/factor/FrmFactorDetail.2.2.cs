@@ -149,7 +149,7 @@ public partial class FrmFactorDetail : FormCustom.AccountingBaseForm
 			}
 			line = 95;
 			RefreshDecimal();
-			await LoadVahedAsync(refresh: true);
+			await LoadVahedAsync(true);
 			TXTDescription.Text = _str.Description;
 			line = 100;
 			token.ThrowIfCancellationRequested();

@@ -88,7 +88,7 @@ namespace AccountingUi.factor
                     oopsLineCode = 14;
                     if (IsDisposed || token.IsCancellationRequested) return;
 
-                    await LoadVahedAsync(firstTime: true);
+                    await LoadVahedAsync(true);
 
                     try
                     {
@@ -189,7 +189,7 @@ namespace AccountingUi.factor
         {
             try
             {
-                if (EntityCache.ClsCache.GetCache(ContextGuid).Source != ENSource.Order) return;
+                if (EntityCache.ClsCache.GetCache(ContextGuid).Source != ENSource.Accounting) return;
                 if (_str?.MasterOrder == null) return;
                 if (_str.ProductGuid == Guid.Empty || _str.MasterOrder.TafsilGuid == Guid.Empty) return;
                 if (IsDisposed || token.IsCancellationRequested ||
@@ -220,10 +220,10 @@ namespace AccountingUi.factor
                         if (list?.Any() != true) return;
                         var ret = list.Select(selector: x => new
                         {
-                            SellDate = x.SellDate,
-                            FactorInfo = x.SellOrder,
-                            Amount = x.SellAmount,
-                            ProductName = x.ProductName
+                            SellDate = x.DateSh,
+                            FactorInfo = x.Id2,
+                            Amount = x.SellQuantity,
+                            ProductName = _str.ProductName
                         }).ToArray();
                         if (list.Count() == 1)
                         {

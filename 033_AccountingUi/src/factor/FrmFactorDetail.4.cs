@@ -5,7 +5,6 @@ using PacketParser.DefaultsCoding;
 using PacketParser.Entities;
 using PacketParser.Settings;
 using PacketParser.Settings.Accounting;
-using PacketParser.Utils;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -49,7 +48,7 @@ namespace AccountingUi.factor
 
                 // The product's own price comes first. The invoice-type fallbacks below run only
                 // when there is none.
-                var filtered = _lstPrice?.FirstOrDefault(x => x.ProductGuid == Products.GuidX);
+                var filtered = _lstPrice?.FirstOrDefault(x => x.ProductGuid == _str.ProductGuid);
 
                 if (filtered == null && _str.MasterOrder.FactorType == Document.BijakSabt)
                 {
@@ -93,7 +92,7 @@ namespace AccountingUi.factor
                         // 1. پاک کردن و پر کردن مجدد CMBPrice (همانند قبل، جهت درج قیمت مرجع در معرض دید کاربر)
                         CMBPrice.Items.Clear();
                         if (temp != null)
-                            CMBPrice.Items.Add(temp.GetPurchase(system.GlobalSetting.GlobalSettingsValue.Stores.RoundTotalPrices, true).ToString("N0"));
+                            CMBPrice.Items.Add(temp.BuyLast.ToString("N0"));
 
                         if (filtered != null)
                             CMBPrice.Items.Add(filtered.PriceDivideZarib.ToString("N0"));
@@ -189,7 +188,7 @@ namespace AccountingUi.factor
         /// Links the line to a sales invoice picked from the ledger. Quantity, unit, discount, tax
         /// and price are copied only when changeQuantity is true.
         /// </summary>
-        private async Task SelectFromKardexAsync(bool changeQuantity, CancellationToken token)
+        private async Task ShowLinkedSellsAsync(IEnumerable<KardexLinkedOrder> list, bool changeQuantity, CancellationToken token)
         {
             try
             {

@@ -81,7 +81,7 @@ namespace AccountingUi.factor
 						return;
 					}
 					lblUnit.Text = _str.ProductVahed;
-					await LoadVahedAsync(anyVahed: true);
+					await LoadVahedAsync(true);
 					// A failure loading the picture or stock is only logged, so the unit, code and
 					// price rights below are still set.
 					try
@@ -129,7 +129,7 @@ namespace AccountingUi.factor
 				}
 				TXTName.Text = _str.ProductName;
 				line = 25;
-				await LoadVahedAsync(anyVahed: false);
+				await LoadVahedAsync(false);
 				line = 26;
 				if (IsDisposed || token.IsCancellationRequested)
 				{
@@ -167,7 +167,7 @@ namespace AccountingUi.factor
 		{
 			try
 			{
-				if (ClsCache.GetCache(ContextGuid).Source != PacketParser.Entities.ENSource.AccountingUI || _str?.MasterOrder == null || _str.ProductGuid == Guid.Empty || _str.MasterOrder.TafsilGuid == Guid.Empty || IsDisposed || token.IsCancellationRequested || _str.MasterOrder.FactorType != PacketParser.Entities.Document.OrderSupply)
+				if (ClsCache.GetCache(ContextGuid).Source != PacketParser.Entities.ENSource.Accounting || _str?.MasterOrder == null || _str.ProductGuid == Guid.Empty || _str.MasterOrder.TafsilGuid == Guid.Empty || IsDisposed || token.IsCancellationRequested || _str.MasterOrder.FactorType != PacketParser.Entities.Document.OrderSupply)
 				{
 					return;
 				}

@@ -5,14 +5,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AccountingDal.Access.Interfaces;
-using AccountingDal.Hubs;
 using AccountingDal.Settings.ApllicationSettings;
-using AccountingUi._Base.Form;
 using AccountingUi.Assistance;
 using AccountingUi.factor.Abad;
-using AccountingUi.MsgBox;
-using AccountingUi.Pos;
-using AccountingUi.Property;
 using AccountingUi.Setting;
 using AccountingUi.Setting.Key.Key;
 using EntityCache.Business;
@@ -20,9 +15,6 @@ using EntityCache.Business.Accounting;
 using EntityCache.Business.OrderDepot;
 using FormCustom;
 using FormCustom.Cache;
-using FormCustom.Interfaces;
-using NCalc;
-using NetLib.Data;
 using PacketParser.Entities;
 using PacketParser.Settings.Accounting;
 
@@ -81,6 +73,7 @@ namespace AccountingUi.factor
             }
         }
 
+#if OTHER_VERSION // repeats FrmFactorDetail.cs: the same constructor, FillData2UiAsync, SelectFromKardexAsync and 52 handlers of another version (FrmFactorDetail.cs holds each and more)
         /// <summary>
         /// Runs on the thread pool, started by the constructor. The settings, prices, cashier, user
         /// and discount flag are all loaded here first; every control is then written in one batch
@@ -897,6 +890,7 @@ namespace AccountingUi.factor
             ((Control)CMBPrice).BackColor = APPSettings.TXTColorLosetFocuse;
         }
 
+#endif
         /// <summary>
         /// Acts only when the box is not focused, such as a change made by code or by picking from
         /// the list; typing is handled in CMBPrice_KeyDown. Writing Text below raises TextChanged
@@ -921,6 +915,7 @@ namespace AccountingUi.factor
                 AccountingDal.Logger.AccLogger.UiLogger.Debug("CMBPrice_TextChanged has been finished!");
             }
         }
+#if OTHER_VERSION // (the rest repeats FrmFactorDetail.cs as above)
 
         /// <summary>
         /// The order matters. First the dialog-level check, then FixPrice, then price and quantity
@@ -1405,5 +1400,6 @@ namespace AccountingUi.factor
                 Serilog.Log.Error(ex, "");
             }
         }
+#endif
     }
 }

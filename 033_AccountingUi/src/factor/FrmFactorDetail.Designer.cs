@@ -20,7 +20,7 @@ namespace AccountingUi.factor
             try
             {
                 FrmFactorDetail sender2 = this;
-                DepotBusiness depotinfo = _str?.depotInfo;
+                DepotBusiness depotinfo = _str?.DepotInfo;
                 DepotBusiness depotBusiness = depotinfo ?? (DepotBusiness)sender2.DepotBindingSource.Current;
                 CashierBusiness cashier = await CashierBusiness.GetCurrentCashierAsync(sender2.ContextGuid);
                 if (cashier == null)
@@ -41,7 +41,7 @@ namespace AccountingUi.factor
                     sender2.CMBAnbar.SelectedValue = depotBusiness.Guid;
                 }
 
-                if (_str?.depotInfo != null && !_str.depotInfo.Status)
+                if (_str?.DepotInfo != null && !_str.DepotInfo.Status)
                 {
                     sender2.DepotBindingSource.DataSource = null;
                     List<DepotBusiness> depots = new List<DepotBusiness>();

@@ -121,6 +121,7 @@ namespace AccountingUi.factor
             }
         }
 
+#if OTHER_VERSION // SelectFromKardexAsync of another version: it places the line by a kardex position (MasterSubBusiness, SaveFactorKind, KardexMojodiY, the unit chooser FrmEntekhabUniteyeKala), which no part holds; FrmFactorDetail.4.cs holds the copy built, over the built kardex window frmProductKardex
         private async Task SelectFromKardexAsync(bool changeQuantity, CancellationToken token)
         {
             try
@@ -252,6 +253,7 @@ namespace AccountingUi.factor
                 Log.Error(e, "");
             }
         }
+#endif
 
         // Constructor
         private FrmFactorDetail(string contextGuid, OrderDetailBusiness det, IMenuAccess menu) : base(contextGuid)
@@ -570,6 +572,7 @@ namespace AccountingUi.factor
             }
         }
 
+#if OTHER_VERSION // TXTQuantity_Leave: FRMFactorDetail.7.cs holds the fuller copy
         public async void TXTQuantity_Leave(object sender, EventArgs e)
         {
             try
@@ -584,6 +587,7 @@ namespace AccountingUi.factor
                 Log.Error(exception, "");
             }
         }
+#endif
 
         public void TXTQuantity_LostFocus(object sender, EventArgs e)
         {
@@ -631,6 +635,7 @@ namespace AccountingUi.factor
             CMBPrice.BackColor = ApllicationSettings.APPSettings.TXTBackColorFocused;
         }
 
+#if OTHER_VERSION // CMBPrice_KeyDown: FRMFactorDetail.5.cs holds the fuller copy
         public async void CMBPrice_KeyDown(object sender, KeyEventArgs e)
         {
             bool continueRecord;
@@ -651,8 +656,9 @@ namespace AccountingUi.factor
                 continueRecord = false;
             }
         }
+#endif
 
-        private void MakePriceReadAble(string text, decimal price, int selectionStart)
+        private void MakePriceReadAble(string text, decimal price, int selectionStart = 0)
         {
             try
             {
@@ -685,6 +691,7 @@ namespace AccountingUi.factor
             CMBPrice.BackColor = ApllicationSettings.APPSettings.TXTColorLosetFocuse;
         }
 
+#if OTHER_VERSION // CMBPrice_TextChanged of another version: it reads the price list entry's price fields through a price-relation API (GetPriceRelation, priceSetting.SellPriceField, PriceChecker.CompareWithKardex) no part holds; FrmFactorDetail.8.cs holds the copy built
         public async void CMBPrice_TextChanged(object sender, EventArgs e)
         {
             try
@@ -760,7 +767,9 @@ namespace AccountingUi.factor
                 Log.Error(exception, "");
             }
         }
+#endif
 
+#if OTHER_VERSION // BTNOK_Click: FRMFactorDetail.5.cs holds the fuller copy (validation, export and return checks)
         private async void BTNOK_Click(object sender, EventArgs e)
         {
             try
@@ -772,6 +781,7 @@ namespace AccountingUi.factor
                 Log.Error(exception, "");
             }
         }
+#endif
 
         public void TXTName_GotFocus(object sender, EventArgs e)
         {

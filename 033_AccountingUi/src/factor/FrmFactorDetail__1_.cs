@@ -56,7 +56,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
         try
         {
             var depGuid = Guid.Empty;
-            DepotBusiness depot = _str?.depotInfo;
+            DepotBusiness depot = _str?.DepotInfo;
             // Fallback order: the line's depot, then the current binding selection, then the
             // cashier's default depot.
             if (depot == null)
@@ -95,7 +95,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
             // A line whose own depot is inactive gets a placeholder entry carrying its depot guid,
             // so the combo can still show it even though inactive depots are filtered out of the
             // list.
-            if (_str?.depotInfo != null && !_str.depotInfo.Status)
+            if (_str?.DepotInfo != null && !_str.DepotInfo.Status)
             {
                 DepotBindingSource.DataSource = null;
                 var list = new List<DepotBusiness>
@@ -196,7 +196,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
     /// Hides the unit combo for single-unit products; the unit list is rebuilt only when
     /// reLoadVahed is true, and the line's unit is selected only when it is not empty.
     /// </summary>
-    private async Task LoadVahedAsync(bool reLoadVahed, CancellationToken token)
+    private async Task LoadVahedAsync(bool reLoadVahed = true, CancellationToken token = default)
     {
         try
         {

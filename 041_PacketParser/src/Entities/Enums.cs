@@ -1927,6 +1927,11 @@ namespace PacketParser.Entities
         Accounting_10 = 301,
         // The quick person entry (033 frmCustomerQuick) reads and saves persons as this system.
         Customers = 302,
+        // The invoice line window (033 FrmFactorDetail) sets a line's discount as this system.
+        Workshop = 312,
+        // The invoice line window's quantity check (033 FRMFactorDetail.4.2) names Client and POS so.
+        ClientSystem = Client,
+        PosSystem = POS,
     }
     public enum EnDataType : short
     {

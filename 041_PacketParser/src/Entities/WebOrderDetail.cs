@@ -30,6 +30,7 @@ namespace PacketParser.Entities
         public Double Quantity { get => DoubleFix.FixDouble(_Quantity); set => _Quantity = value; }
         public decimal Price { get; set; }
         public decimal? Price2 { get; set; }
+        public Guid? PriceTypeGuid { get; set; }
         public short DepotId { get; set; }
         public string Description { get; set; }
         public decimal Discount { get; set; }

@@ -151,6 +151,14 @@ namespace EntityCache.Business.Accounting
         public static Task<IEnumerable<PacketParser.Records.Kardex.KardexConflictRecord>> GetAllConflictsAsync(string contextGuid, CancellationToken token = default, string tranName = "")
             => ClsCache.GetCache(contextGuid).CacheRepository.Ikardex.GetAllConflictsAsync(MaliYearSanadType.Both, token, tranName);
 
+        /// <summary>
+        /// The party's sales lines of a product up to the date, with what remains of each after its
+        /// returns: the lines a new return or supply line may refer to.
+        /// </summary>
+        public static Task<IEnumerable<PacketParser.BusinessLayer.Models.KardexLinkedOrder>> GetAllLinkSellAsync(string contextGuid, Guid tafsilGuid, Guid productGuid,
+            DateTime dateM, CancellationToken token = default, string tranName = "")
+            => ClsCache.GetCache(contextGuid).CacheRepository.Ikardex.GetAllLinkSellAsync(tafsilGuid, productGuid, dateM, token, tranName);
+
         public static async Task<IEnumerable<KardexBusiness>> GetLastRecordsByDateAsync(string contextGuid, DateTime? date, Guid? prdGuid = null,
             Guid? depotGuid = null, CancellationToken token = default, string tranName = "", int? maxItem = null)
         {

@@ -30,5 +30,7 @@ namespace PacketParser.BusinessLayer.Models
         /// </summary>
         public string PriceString { get { return Utilities.NpToString(Price, "N0", 0) ?? ""; } }
         public decimal DiscountCoefficient { get; set; }
+        /// <summary>The price of one unit: a level priced for a pack of Quantity units gives Price / Quantity.</summary>
+        public decimal PriceDivideZarib => Quantity > 0 ? Math.Round(Price / Quantity, 2) : Price;
     }
 }

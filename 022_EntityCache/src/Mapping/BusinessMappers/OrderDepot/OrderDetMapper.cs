@@ -51,6 +51,7 @@ namespace EntityCache.Mapping.BusinessMappers.OrderDepot
                 destination ??= new WebOrderDetail();
                 destination.ProductName = source.ProductName;
                 destination.Price2 = source.Price2;
+                destination.PriceTypeGuid = source.PriceTypeGuid;
                 destination.Description = source.Description;
                 destination.Serial = source.Serial;
                 destination.VisitorPrice1 = source.VisitorPrice1;

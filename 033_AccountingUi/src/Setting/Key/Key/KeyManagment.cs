@@ -60,6 +60,19 @@ public class KeyManagment : IHasContext
     }
 
     /// <summary>
+    /// A product code box: Enter moves on to the next box (the quantity) instead of a new line.
+    /// </summary>
+    public static Task TXTCode_KeyPressAsync(object sender, KeyPressEventArgs e, Control next)
+    {
+        if (e.KeyChar == (char)Keys.Return)
+        {
+            e.Handled = true;
+            next?.Focus();
+        }
+        return Task.CompletedTask;
+    }
+
+    /// <summary>
     /// Unmapped keys give Nothing. Only Delete and P need Control, so the other keys match whatever
     /// modifiers are held.
     /// </summary>
