@@ -108,6 +108,12 @@ namespace EntityCache.Business
             AvarezPercent = avarez;
         }
 
+        /// <summary>The party's sales of this product up to the invoice date that the line may refer to.</summary>
+        public Task<IEnumerable<PacketParser.BusinessLayer.Models.KardexLinkedOrder>> GetKardexLinkedOrdersQueryAsync(CancellationToken token = default)
+            => MasterOrder == null || _productGuid == Guid.Empty
+                ? Task.FromResult<IEnumerable<PacketParser.BusinessLayer.Models.KardexLinkedOrder>>(new List<PacketParser.BusinessLayer.Models.KardexLinkedOrder>())
+                : Accounting.KardexBusiness.GetAllLinkSellAsync(ContextGuid, MasterOrder.TafsilGuid, _productGuid, MasterOrder.GetDate(), token);
+
         public Task SetQuantity2StringAsync(EnSystem system, string value, CancellationToken token = default)
             => SetV2QtAsync(system, string.IsNullOrWhiteSpace(value) ? (decimal?)null : PacketParser.Utilities.ParseToDecimal(value), token);
 

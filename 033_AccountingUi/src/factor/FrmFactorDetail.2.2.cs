@@ -18,6 +18,7 @@ namespace AccountingUi.factor;
 
 public partial class FrmFactorDetail : FormCustom.AccountingBaseForm
 {
+#if OTHER_VERSION // LoadDetailAsync: the same fill of the window as FrmFactorDetail.3.cs's LoadFormDataAsync (built), which reads these values from the fields FillData2UiAsync sets
 	/// <summary>
 	/// Fills the form from _str, applies permissions and licence level, and then subscribes to
 	/// _str's change events. Errors are logged, never thrown.
@@ -288,7 +289,9 @@ public partial class FrmFactorDetail : FormCustom.AccountingBaseForm
 			Log.Error(ex, $"#Line_{line}");
 		}
 	}
+#endif
 
+#if OTHER_VERSION // ShowProductKardexAsync: the same reference to a picked sale as FrmFactorDetail.4.cs's ShowLinkedSellsAsync (built)
 	/// <summary>
 	/// Copies a line from an earlier sale that is being returned. If the dialog is cancelled or
 	/// nothing is picked, the line is left unchanged.
@@ -345,4 +348,5 @@ public partial class FrmFactorDetail : FormCustom.AccountingBaseForm
 			Log.Error(ex, "");
 		}
 	}
+#endif
 }

@@ -13,6 +13,7 @@ using PacketParser.Entities;
 using PacketParser.LkService;
 using Serilog;
 using System;
+using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Threading;
 using System.Threading.Tasks;
@@ -361,7 +362,7 @@ namespace AccountingUi.factor
 
 
                 // Shows transactions for this product in the currently chosen depot.
-                Form frm = new Factor.frmProductKardex(this, GuidProduct, DepotGuid                 );
+                Form frm = new Factor.frmProductKardex(ContextGuid, CMBQuantity.DataSource as IEnumerable<KardexLinkedOrder> ?? new List<KardexLinkedOrder>());
                 frm.ShowDialog();
             }
             catch (Exception ex)
@@ -406,7 +407,7 @@ namespace AccountingUi.factor
                         CMBQuantity.BeginUpdate();
 
                         CMBQuantity.DisplayMember = nameof(KardexLinkedOrder.DisplayText);
-                        CMBQuantity.ValueMember = nameof(KardexLinkedOrder.Quantity);
+                        CMBQuantity.ValueMember = nameof(KardexLinkedOrder.RemainQuantity);
                         CMBQuantity.DataSource = list;
                     }
                     finally
@@ -423,7 +424,7 @@ namespace AccountingUi.factor
             {
                 Log.Error(ex,
                     $"Line:{line} | " +
-                    $"ProductId:{_str.ProductId}");
+                    $"ProductId:{_str.Code}");
             }
         }
 

@@ -21,7 +21,7 @@ namespace AccountingUi.factor
         internal TextBoxFa TXTDiscountRiali, TXTAvarezRial, TXTMaliatRial, TXTBazaryabRial;
         internal TextBoxFa TXTB2Rial, TXTB3Rial, TXTB4Rial, TXTSum, TXTPardakht;
         internal DescriptionTextBox TXTDescription;
-        internal ComboBox CMBAnbar, CMBPrice, CMBVahed;
+        internal ComboBox CMBAnbar, CMBPrice, CMBVahed, CMBQuantity;
         internal Label LBLMojoodi, LBLWarning, LBLVahed1, LBLVahed2, LBLQ2, LBLSerial, LBLBazaryabHorofi, Label7;
         internal Label lblUnit, lblOrederDetDescLable;
         internal LinkLabel LBLLastGardesh;
@@ -96,6 +96,7 @@ namespace AccountingUi.factor
             LBLQ2 = Add(pnlProduct, new Label { AutoSize = true }, "");
             LBLMojoodi = Add(pnlProduct, new Label { AutoSize = true }, "");
             LBLWarning = Add(pnlProduct, new Label { AutoSize = true, ForeColor = Color.Red, Visible = false }, "");
+            CMBQuantity = Pair(pnlProduct, "از فروش", new ComboBox { Width = 160, DropDownStyle = ComboBoxStyle.DropDownList });
             LBLLastGardesh = Add(pnlProduct, new LinkLabel { AutoSize = true }, "مشاهده آخرین معاملات");
             LBLSerial = Add(pnlProduct, new Label { AutoSize = true }, "سریال");
             TXTSerial = Add(pnlProduct, new TextBox { Width = 140 });

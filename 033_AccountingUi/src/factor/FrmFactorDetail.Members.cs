@@ -166,7 +166,7 @@ namespace AccountingUi.factor
             {
                 var order = _str?.MasterOrder;
                 if (order == null || _str.ProductGuid == Guid.Empty) return;
-                var list = await KardexBusiness.GetAllLinkSellAsync(ContextGuid, order.TafsilGuid, _str.ProductGuid, order.GetDate(), token);
+                var list = await _str.GetKardexLinkedOrdersQueryAsync(token);
                 if (IsDisposed || token.IsCancellationRequested) return;
                 await (Task)Invoke(new Func<Task>(() => ShowLinkedSellsAsync(list ?? new List<KardexLinkedOrder>(), changeQuantity, token)));
             }
@@ -176,8 +176,17 @@ namespace AccountingUi.factor
             }
         }
 
-        /// <summary>F11 and the last-transactions link: the kardex window, without taking its quantity.</summary>
-        private Task LinkClickAsync() => SelectFromKardexAsync(false, token);
+        /// <summary>F11 and the last-transactions link: the party's last sales of this product (SeeLastMoamelat).</summary>
+        private Task LinkClickAsync() => SeeLastMoamelat();
+
+        /// <summary>Runs the action on the window's thread and completes when it has run.</summary>
+        private Task doWorkRun(Action action, CancellationToken token)
+        {
+            if (IsDisposed || token.IsCancellationRequested) return Task.CompletedTask;
+            if (InvokeRequired) Invoke(action);
+            else action();
+            return Task.CompletedTask;
+        }
 
         private DialogResult MessageBoxShow(string text, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.OK,
             MessageBoxIcon icon = MessageBoxIcon.None, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1)

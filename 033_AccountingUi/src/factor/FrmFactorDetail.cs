@@ -95,7 +95,9 @@ namespace AccountingUi.factor
                         this.serialCaption = serialCaption;
                         this.user = user;
                         this.enableDiscount = enableDiscount;
+                        this.priceEnable = priceEnable;
                         if (IsDisposed) return;
+                        await LoadFormDataAsync(token);
                     }
                     catch (Exception e)
                     {

@@ -887,6 +887,8 @@ namespace PacketParser.Entities
         WinWeserService = 380,
         CustomerV2 = 381,
         SalesPersonV2 = 382,
+        // The invoice line window (033 FrmFactorDetail.3) checks the licence level when the data comes from the licence service.
+        LkServer = LKService,
     }
     public enum EnumConnectionType : short
     {

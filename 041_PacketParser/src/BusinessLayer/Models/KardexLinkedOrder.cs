@@ -16,6 +16,8 @@ namespace PacketParser.BusinessLayer.Models
         public string Id2 { get; set; }
         public DateTime DateM { get; set; }
         public string DateSh { get => Calendar.MiladiToShamsi(DateM); }
+        /// <summary>One line of the quantity list: the invoice, its date and what remains of it.</summary>
+        public string DisplayText => $"{Id2} - {DateSh} - {RemainQuantity:0.###}";
         public string Description { get; set; }
 
         public decimal SellQuantity { get; set; }
