@@ -56,7 +56,7 @@ namespace EntityCache.Business
 
         /// <summary>The visitor shares are open on the line when its invoice names a visitor.</summary>
         public Task<bool> GetVisitorEnableAsync(CancellationToken token = default)
-            => Task.FromResult(!string.IsNullOrEmpty(MasterOrder?.BazaryabFullName));
+            => Task.FromResult((MasterOrder?.B1TafsilGuid ?? Guid.Empty) != Guid.Empty);
 
         /// <summary>The product's base unit and its other units (with the factor of each), for the unit box.</summary>
         public async Task<List<DisplayMultiVahed>> LstMultiVahedAsync(EnSystem system = EnSystem.None, CancellationToken token = default)

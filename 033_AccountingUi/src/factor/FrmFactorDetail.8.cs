@@ -901,7 +901,9 @@ namespace AccountingUi.factor
             try
             {
                 AccountingDal.Logger.AccLogger.UiLogger.Debug("CMBPrice_TextChanged() Started ...");
-                if (CMBPrice.Focused)
+                // Only typed text is written to the line, as in the window's other boxes; text the
+                // price list sets while binding would otherwise overwrite the line's price.
+                if (!CMBPrice.Focused)
                     return;
                 await _str.SetPriceAsync((PacketParser.Entities.EnSystem)1, CMBPrice.Text, default, "");
                 CMBPrice.Text = _str.PriceString;

@@ -222,11 +222,23 @@ namespace AccountingUi.factor
             TXTSerial.LostFocus += TXTSerial_LostFocus;
             KeyDown += FRMFactorDetail_KeyDown;
 
+            // Each control is named as its field, as a designer names them.
+            foreach (var field in typeof(FrmFactorDetail).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+            {
+                if (field.GetValue(this) is Control control) control.Name = field.Name;
+                else if (field.GetValue(this) is ToolStripItem item) item.Name = field.Name;
+            }
+
             ClientSize = new Size(820, 460);
             KeyPreview = true;
             RightToLeft = RightToLeft.Yes;
             StartPosition = FormStartPosition.CenterParent;
             Text = "ردیف فاکتور";
+            // Tab order: the product first, then the price, the description and the buttons.
+            GroupBox1.TabIndex = 0;
+            pnlPrice.TabIndex = 1;
+            GRPSayer.TabIndex = 2;
+            pnlButtons.TabIndex = 3;
             Controls.Add(pnlPrice);
             Controls.Add(GRPSayer);
             Controls.Add(pnlButtons);
