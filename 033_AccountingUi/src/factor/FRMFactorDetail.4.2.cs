@@ -34,7 +34,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
 				line = 2;
 				MoeinBusiness moein = null;
 				Guid factor_moein = Guid.Empty;
-				CusBusiness? cusBus = await _str.MasterOrder.GetCustomerBusinessAsync(EnSystem.ClientSystem);
+				CusBusiness? cusBus = await _str.MasterOrder.GetCustomerBusinessAsync(EnSystem.Client);
 				line = 5;
 				CusGroupBusiness? group = await CusGroupBusiness.GetAsync(base.ContextGuid, cusBus?.GroupGuid ?? Guid.Empty);
 				TafsilGroupBusiness? tafsilGroup = await TafsilGroupBusiness.GetAsync(base.ContextGuid, group?.TafsilGroupGuid ?? Guid.Empty);
@@ -88,7 +88,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
 						// The price box is filled from the dialog's price with thousands
 						// separators and no decimals, and that same text is passed to the line.
 						CMBPrice.Text = $"{frmDecimal.Price:N0}";
-						await _str.SetPriceStringAsync(EnSystem.ClientSystem, CMBPrice.Text);
+						await _str.SetPriceStringAsync(EnSystem.Client, CMBPrice.Text);
 					}
 					line = 65;
 					// Runs whether the unit dialog was accepted or cancelled.
@@ -100,7 +100,7 @@ public partial class FrmFactorDetail : AccountingBaseForm
 			{
 				return;
 			}
-			ProductCompactBusiness prd_bus = await _str.GetPrdInfoAsync(EnSystem.PosSystem);
+			ProductCompactBusiness prd_bus = await _str.GetPrdInfoAsync(EnSystem.POS);
 			// Serial selection follows unit selection, so the quantity it requests reflects any
 			// unit change.
 			if (prd_bus != null && await prd_bus.GetIsSerialAsync())

@@ -76,7 +76,7 @@ namespace AccountingUi.factor
 									previousPrice = lastBuyPrice;
 								}
 								string message = GetTranslate($"قیمت خرید کالا نسبت به آخرین خرید قبلی ({previousPrice:N0}) تغییر کرده است.\r\n") + GetTranslate("آیا مایل به جایگزینی قیمت جدید به عنوان آخرین قیمت خرید هستید؟");
-								FrmShowErrorMessage frmQuestion = new FrmShowErrorMessage(ContextGuid, message, GetTranslate("هشدار"), MessageBoxButtons.OK, isQuestion: true, LanguageTypes.Persian, "BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Factor\\FRMFactorDetail.cs");
+								FrmShowErrorMessage frmQuestion = new FrmShowErrorMessage(ContextGuid, message, GetTranslate("هشدار"), MessageBoxButtons.OK, isQuestion: true, LanguageTypes.Farsi, "BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Factor\\FRMFactorDetail.cs");
 								this.CheckVisibility("BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Factor\\FRMFactorDetail.cs");
 								if (frmQuestion.ShowDialog(this) == DialogResult.Yes)
 								{
@@ -130,7 +130,7 @@ namespace AccountingUi.factor
 				}
 				else if (returnedSaveFuncInfo.HasWarning && !IsDisposed)
 				{
-					FrmShowErrorMessage frmShowErrorMessage = new FrmShowErrorMessage(ContextGuid, returnedSaveFuncInfo, GetTranslate("هشدار"), MessageBoxButtons.OKCancel, isQuestion: false, LanguageTypes.Persian, "BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Factor\\FRMFactorDetail.cs");
+					FrmShowErrorMessage frmShowErrorMessage = new FrmShowErrorMessage(ContextGuid, returnedSaveFuncInfo, GetTranslate("هشدار"), MessageBoxButtons.OKCancel, isQuestion: false, LanguageTypes.Farsi, "BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Factor\\FRMFactorDetail.cs");
 					this.CheckVisibility("BTNOK_Click", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\AccountingUi\\AccountingUi\\Factor\\FRMFactorDetail.cs");
 					frmShowErrorMessage.Show(this);
 					// The warning dialog is modeless. The detail dialog closes with OK only when

@@ -50,12 +50,12 @@ namespace AccountingUi.factor
                 // License limits are only read for LkServer sources; other sources keep the
                 // rights-based settings above. CommercialPlus also hides recent transactions,
                 // Premium does not, and other levels change nothing.
-                if (instancs.Source == ENSource.LkServer)
+                if (instancs.Source == ENSource.LKService)
                 {
                     line = 17;
                     ReturnedSaveFuncInfoWithValue<AccountingPackageClass> activation =
                         await EntityCache.Business.LkService.AccountingLkActivatorBusiness.CheckActivationAsync(
-                            ContextGuid, ENSource.LkServer, new LkClientManager(ContextGuid, this), this);
+                            ContextGuid, ENSource.LKService, new LkClientManager(ContextGuid, this), this);
 
                     line = 18;
                     switch (activation.value.Level)

@@ -123,7 +123,7 @@ namespace AccountingUi.factor
             }
         }
 
-#if OTHER_VERSION // SelectFromKardexAsync of another version: it places the line by a kardex position (MasterSubBusiness, SaveFactorKind, KardexMojodiY, the unit chooser FrmEntekhabUniteyeKala), which no part holds; FrmFactorDetail.4.cs holds the copy built, over the built kardex window frmProductKardex
+#if OTHER_VERSION // SelectFromKardexAsync of another version: it places the line by a kardex position (MasterSubBusiness, SaveFactorKind, KardexMojodiY, the unit chooser FrmEntekhabUniteyeKala), which no part holds; the copy built (FrmFactorDetail.Members.cs) lists the party's earlier sales and FrmFactorDetail.4.cs's ShowLinkedSellsAsync applies the one picked in the built kardex window frmProductKardex
         private async Task SelectFromKardexAsync(bool changeQuantity, CancellationToken token)
         {
             try
@@ -574,7 +574,7 @@ namespace AccountingUi.factor
             }
         }
 
-#if OTHER_VERSION // TXTQuantity_Leave: FRMFactorDetail.7.cs holds the fuller copy
+#if OTHER_VERSION // TXTQuantity_Leave: FRMFactorDetail.4.2.cs holds the fuller copy (built)
         public async void TXTQuantity_Leave(object sender, EventArgs e)
         {
             try

@@ -887,8 +887,6 @@ namespace PacketParser.Entities
         WinWeserService = 380,
         CustomerV2 = 381,
         SalesPersonV2 = 382,
-        // The invoice line window (033 FrmFactorDetail.3) checks the licence level when the data comes from the licence service.
-        LkServer = LKService,
     }
     public enum EnumConnectionType : short
     {
@@ -1931,9 +1929,6 @@ namespace PacketParser.Entities
         Customers = 302,
         // The invoice line window (033 FrmFactorDetail) sets a line's discount as this system.
         Workshop = 312,
-        // The invoice line window's quantity check (033 FRMFactorDetail.4.2) names Client and POS so.
-        ClientSystem = Client,
-        PosSystem = POS,
     }
     public enum EnDataType : short
     {

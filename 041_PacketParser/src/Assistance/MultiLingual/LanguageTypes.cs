@@ -9,8 +9,6 @@ namespace PacketParser.Assistance.MultiLingual
         [PersianNameAttribute.PersianName("فارسی")]
         [MultiLangaugeAttribute.KeyName("Farsi")]
         Farsi = 0,
-        // The invoice line window (033 FRMFactorDetail.5) names Farsi so.
-        Persian = Farsi,
 
         [MultiLangaugeAttribute.KeyName("Arbic")]
         [PersianNameAttribute.PersianName("العربی")]
