@@ -13,6 +13,7 @@ using PacketParser.Entities;
 using PacketParser.LkService;
 using Serilog;
 using System;
+using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Threading;
 using System.Threading.Tasks;
@@ -49,12 +50,12 @@ namespace AccountingUi.factor
                 // License limits are only read for LkServer sources; other sources keep the
                 // rights-based settings above. CommercialPlus also hides recent transactions,
                 // Premium does not, and other levels change nothing.
-                if (instancs.Source == ENSource.LkServer)
+                if (instancs.Source == ENSource.LKService)
                 {
                     line = 17;
                     ReturnedSaveFuncInfoWithValue<AccountingPackageClass> activation =
                         await EntityCache.Business.LkService.AccountingLkActivatorBusiness.CheckActivationAsync(
-                            ContextGuid, ENSource.LkServer, new LkClientManager(ContextGuid, this), this);
+                            ContextGuid, ENSource.LKService, new LkClientManager(ContextGuid, this), this);
 
                     line = 18;
                     switch (activation.value.Level)
@@ -361,7 +362,7 @@ namespace AccountingUi.factor
 
 
                 // Shows transactions for this product in the currently chosen depot.
-                Form frm = new Factor.frmProductKardex(this, GuidProduct, DepotGuid                 );
+                Form frm = new Factor.frmProductKardex(ContextGuid, CMBQuantity.DataSource as IEnumerable<KardexLinkedOrder> ?? new List<KardexLinkedOrder>());
                 frm.ShowDialog();
             }
             catch (Exception ex)
@@ -406,7 +407,7 @@ namespace AccountingUi.factor
                         CMBQuantity.BeginUpdate();
 
                         CMBQuantity.DisplayMember = nameof(KardexLinkedOrder.DisplayText);
-                        CMBQuantity.ValueMember = nameof(KardexLinkedOrder.Quantity);
+                        CMBQuantity.ValueMember = nameof(KardexLinkedOrder.RemainQuantity);
                         CMBQuantity.DataSource = list;
                     }
                     finally
@@ -423,7 +424,7 @@ namespace AccountingUi.factor
             {
                 Log.Error(ex,
                     $"Line:{line} | " +
-                    $"ProductId:{_str.ProductId}");
+                    $"ProductId:{_str.Code}");
             }
         }
 

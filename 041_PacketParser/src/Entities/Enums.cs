@@ -1943,6 +1943,8 @@ namespace PacketParser.Entities
         Customers = 302,
         // The main server's connection (044 ClsConnectionData) reports a disposed connection's sync under this system.
         Any = 303,
+        // The invoice line window (033 FrmFactorDetail) sets a line's discount as this system.
+        Workshop = 312,
     }
     public enum EnDataType : short
     {
