@@ -138,6 +138,9 @@ namespace EntityCache.Business
 
         public override string ToString() => FullName;
 
+        /// <summary>A copy of the person's own values, kept to compare an edit with (FrmCustomerNew).</summary>
+        public CusBusiness GetCopy() => (CusBusiness)MemberwiseClone();
+
         #endregion
 
         #region Details
@@ -567,6 +570,9 @@ namespace EntityCache.Business
 
         /// <summary>Whether the current cashier's access lets them edit a person (false where it can not be read).</summary>
         public Task<bool> CanUpdateAsync(CancellationToken token = default) => HasAccessAsync(q => q.Customer_Update, token);
+
+        /// <summary>Whether the current cashier's access lets them delete a person (false where it can not be read).</summary>
+        public Task<bool> CanDeleteAsync(CancellationToken token = default) => HasAccessAsync(q => q.Customer_Delete, token);
 
         private async Task<bool> HasAccessAsync(Func<PacketParser.Access.CustomerAccess, bool> right, CancellationToken token)
         {

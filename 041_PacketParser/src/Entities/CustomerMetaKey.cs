@@ -155,6 +155,27 @@ namespace PacketParser.Entities
         // The quick person entry's (033 frmCustomerQuick) name of the birth date.
         [PersianName("تاریخ تولد")]
         TavalodDate = birthDate,
+        // Keys of the person window FrmCustomerNew (033); its meta boxes share frmCustomerNewMaster's keys where the control is the same.
+        [PersianName("ساعت شروع کار مغازه")]
+        ساعت_شروع_کار_مغازه = 45,
+        [PersianName("متا رشته 2")]
+        Rstr2 = 46,
+        [PersianName("متا رشته 3")]
+        Rstr3 = 47,
+        [PersianName("متا رشته 4")]
+        Rstr4 = 48,
+        [PersianName("متا رشته 5")]
+        Rstr5 = 49,
+        [PersianName("توضیحات مذاکره")]
+        BartarafTozihat = 50,
+        Rstr1 = Deserve, Rstr6 = Macroeconomics, Rstr7 = Province, Rstr8 = City, Rstr10 = Tasis,
+        Rdate1 = LimitFiscal, Rdate2 = LicenseDate, Rdate3 = Preferential, Rdate4 = VIP, Rdate5 = NationalId,
+        VisitPriodValue = VisitPriod,
+        متا_رشته_1 = Deserve, متا_رشته_2 = Rstr2, متا_رشته_3 = Rstr3, متا_رشته_4 = Rstr4, متا_رشته_5 = Rstr5,
+        متا_رشته_6 = Macroeconomics, متا_رشته_7 = Province, متا_رشته_8 = City, متا_رشته_10 = Tasis,
+        متا_تاریخ_1 = LimitFiscal, متا_تاریخ_2 = LicenseDate, متا_تاریخ_3 = Preferential, متا_تاریخ_4 = VIP, متا_تاریخ_5 = NationalId,
+        دوره_زمانی_ویزیت = VisitPeriod,
+        دوره_زمانی_ویزیت_تعداد = VisitPriod,
 
     }
 }

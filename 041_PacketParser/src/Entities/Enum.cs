@@ -881,6 +881,15 @@
         [PersianNameAttribute.PersianName("سالانه")] Yearly = 5
     }
 
+    /// <summary>How a new person's code is made (033 FrmCustomerNew): typed, always the next number, or tied to the group's range.</summary>
+    public enum EnTafsilNumberCreatedMethod : short
+    {
+        None = 0,
+        Manual = 1,
+        Auto_AlwaysIncremental = 2,
+        Auto_TiedCodeGroup = 3
+    }
+
     /// <summary>
     /// Price (0) is a fixed amount and Percent (1) is a percentage, so the wage value must be read
     /// according to this method.

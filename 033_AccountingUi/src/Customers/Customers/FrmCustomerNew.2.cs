@@ -19,7 +19,6 @@ using FormCustom.Cache;
 using FormCustom.Waiting;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
-using PacketParser.Text;
 using Serilog;
 
 namespace AccountingUi.Customers.Customers;
@@ -60,7 +59,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -107,7 +106,7 @@ public partial class FrmCustomerNew : CacheBaseForm
             if (IsDisposed || token.IsCancellationRequested) return;
             var tafsils = await TafsilGroupBusiness.GetAllAsync(ContextGuid, true);
 
-            tafsils = tafsils?.ToSortableBindingList(token);
+            var tafsilList = tafsils?.ToSortableBindingList(token);
 
             if (IsDisposed || token.IsCancellationRequested) return;
 
@@ -129,11 +128,11 @@ public partial class FrmCustomerNew : CacheBaseForm
                 try
                 {
                     if (IsDisposed || token.IsCancellationRequested) return;
-                    TafsilLevelBindingSource.DataSource = tafsils;
+                    TafsilLevelBindingSource.DataSource = tafsilList;
                 }
                 catch (Exception e)
                 {
-                    Log.Error(e);
+                    Log.Error(e, "");
                 }
             }));
 
@@ -146,7 +145,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -163,7 +162,7 @@ public partial class FrmCustomerNew : CacheBaseForm
             };
 
             var lstAll = await CusCompactBusiness.GetAllAsync(ContextGuid,
-                EnSystem.accounting, token, status: Status);
+                EnSystem.Accounting, token, status: Status);
             // Only customers flagged IsBazaryab are offered as visitors. The same Status filter
             // used for the whole form limits which records are loaded.
             lstVisitors.AddRange(lstAll?.Where(p => p.IsBazaryab).ToList());
@@ -192,7 +191,7 @@ public partial class FrmCustomerNew : CacheBaseForm
 
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -208,7 +207,7 @@ public partial class FrmCustomerNew : CacheBaseForm
             };
 
             var lstAll = await CusCompactBusiness.GetAllAsync(ContextGuid,
-                EnSystem.accounting, token, status: Status);
+                EnSystem.Accounting, token, status: Status);
             // Only customers flagged IsSupervisor are listed. The list is built on the worker
             // thread and only assigned to the binding on the UI thread.
             lstSupervisors.AddRange(lstAll?.Where(x => x.IsSupervisor).ToList());
@@ -237,7 +236,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -256,7 +255,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -273,7 +272,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -291,7 +290,7 @@ public partial class FrmCustomerNew : CacheBaseForm
                 if (!UcName_Family1.Visible) UcName_Family1.Visible = true;
                 // The current record's Guid is passed so the record being edited is not reported
                 // as a duplicate of itself.
-                UcName_Family1.RefreshName(ContextGuid, txt_name.Text.Trim().FixString(), TXTFamily.Text.Trim().FixString(), Str.Guid,
+                UcName_Family1.RefreshName(ContextGuid, PacketParser.Text.FixString(txt_name.Text.Trim()), PacketParser.Text.FixString(TXTFamily.Text.Trim()), Str.Guid,
                     token);
             }
             else
@@ -301,7 +300,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -325,7 +324,7 @@ public partial class FrmCustomerNew : CacheBaseForm
 
             ret.AddReturnedValue(
                 await FileInfoCreator.CreateFileInfo(ContextGuid, PicFaceFileInfo, strFilePAth,
-                    ENCompressedMode.Normal, Str.Guid, FileManagement_Parts.CustomerPicFace, isEncrypt: true));
+                    ENCompressedMode.Normal, Str.Guid, FileManagement_Parts.CustomerPicFace));
             // On error, the finally block shows the message and clears the picture, so a failed
             // load never leaves an old image displayed.
             if (ret.HasError) return;
@@ -336,11 +335,11 @@ public partial class FrmCustomerNew : CacheBaseForm
                 return;
             }
 
-            ret.AddError(EnSystem.accounting, "خطا در ایجاد فایل تصویر چهره");
+            ret.AddError(EnSystem.Accounting, "خطا در ایجاد فایل تصویر چهره");
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
             ret.AddReturnedValue(e);
         }
         finally
@@ -376,7 +375,7 @@ public partial class FrmCustomerNew : CacheBaseForm
 
             ret.AddReturnedValue(
                  await FileInfoCreator.CreateFileInfo(ContextGuid, PicSignFileInfo, strFilePAth,
-                    ENCompressedMode.Normal, Str.Guid, FileManagement_Parts.CustomerPicSign, isEncrypt: true));
+                    ENCompressedMode.Normal, Str.Guid, FileManagement_Parts.CustomerPicSign));
             if (ret.HasError) return;
 
             // Unlike the face path, this one also requires Status to be true before the image is
@@ -387,11 +386,11 @@ public partial class FrmCustomerNew : CacheBaseForm
                 return;
             }
 
-            ret.AddError(EnSystem.accounting, "خطا در ایجاد فایل تصویر امضا");
+            ret.AddError(EnSystem.Accounting, "خطا در ایجاد فایل تصویر امضا");
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
 
             ret.AddReturnedValue(e);
         }
@@ -445,7 +444,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -461,7 +460,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception exception)
         {
-            Log.Error(exception);
+            Log.Error(exception, "");
         }
     }
 
@@ -478,10 +477,11 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception exception)
         {
-            Log.Error(exception);
+            Log.Error(exception, "");
         }
     }
 
+#if OTHER_VERSION // another version of btn_sabt_OnClick over controls the field list lacks (txt_Eghamati, RB_Male, dgProvince...); FrmCustomerNew.7.cs holds the built one
     private async void btn_sabt_OnClick(object sender, EventArgs e)
     {
         var ret = new ReturnedSaveFuncInfo();
@@ -666,11 +666,11 @@ public partial class FrmCustomerNew : CacheBaseForm
                 // error result.
                 if (ret.HasError)
                 {
-                    ret.AddReturnedValue(await Str.PurgeAsync(ContextGuid, EnSystem.accounting,
+                    ret.AddReturnedValue(await Str.PurgeAsync(ContextGuid, EnSystem.Accounting,
                         Guid.NewGuid().ToString()));
 
                     if (ret.HasError)
-                        ret.AddError(EnSystem.accounting, "خطا در انجام عملیات خارج شدن از برنامه به این دلیل که\r " +
+                        ret.AddError(EnSystem.Accounting, "خطا در انجام عملیات خارج شدن از برنامه به این دلیل که\r " +
                                                           "طرح حسابداری طراحی نشده است لطفاً نسبت به طراحی طرح " +
                                                           "حسابداری و طراحی مجدد اقدام نمایید");
                 }
@@ -705,7 +705,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception ex)
         {
-            Log.Error(ex);
+            Log.Error(ex, "");
             MessageBox.Show(ex + "!", Str + "Error");
         }
         finally
@@ -721,6 +721,7 @@ public partial class FrmCustomerNew : CacheBaseForm
             }
         }
     }
+#endif
 
     private void btn_cancel_OnClick(object sender, EventArgs e)
     {
@@ -731,7 +732,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception ex)
         {
-            Log.Error(ex);
+            Log.Error(ex, "");
         }
     }
 
@@ -802,7 +803,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception ex)
         {
-            Log.Error(ex);
+            Log.Error(ex, "");
         }
     }
 
@@ -830,7 +831,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception exception)
         {
-            Log.Error(exception);
+            Log.Error(exception, "");
         }
     }
 
@@ -854,7 +855,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception exception)
         {
-            Log.Error(exception);
+            Log.Error(exception, "");
         }
     }
 
@@ -880,7 +881,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception ex)
         {
-            Log.Error(ex);
+            Log.Error(ex, "");
         }
     }
 
@@ -900,7 +901,7 @@ public partial class FrmCustomerNew : CacheBaseForm
                 }
                 catch (Exception e)
                 {
-                    Log.Error(e);
+                    Log.Error(e, "");
                 }
             }
 
@@ -909,7 +910,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -925,7 +926,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -939,7 +940,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         {
             // Missing keys leave a field null. Dates, period and time are applied only when they
             // parse, so bad stored text leaves the control at its default.
-            var lstMetaData = Str.MetaDatas.Copy() ?? new List<CustomerMetaDataBusiness>();
+            var lstMetaData = Str.MetaDataList.ToList();
             var vStr1 = string.Empty;
             var vStr2 = string.Empty;
             var vStr3 = string.Empty;
@@ -960,25 +961,25 @@ public partial class FrmCustomerNew : CacheBaseForm
 
             if (lstMetaData.Count != 0)
             {
-                vStr1 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_رشته_1)?.Value;
-                vStr2 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_رشته_2)?.Value;
-                vStr3 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_رشته_3)?.Value;
-                vStr4 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_رشته_4)?.Value;
-                vStr5 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_رشته_5)?.Value;
-                vStr6 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_رشته_6)?.Value;
-                vStr7 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_رشته_7)?.Value;
-                vStr8 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_رشته_8)?.Value;
-                vStr10 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_رشته_10)?.Value;
+                vStr1 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_1)?.Value;
+                vStr2 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_2)?.Value;
+                vStr3 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_3)?.Value;
+                vStr4 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_4)?.Value;
+                vStr5 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_5)?.Value;
+                vStr6 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_6)?.Value;
+                vStr7 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_7)?.Value;
+                vStr8 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_8)?.Value;
+                vStr10 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_10)?.Value;
 
-                vDate1 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_تاریخ_1)?.Value;
-                vDate2 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_تاریخ_2)?.Value;
-                vDate3 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_تاریخ_3)?.Value;
-                vDate4 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_تاریخ_4)?.Value;
-                vDate5 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.متا_تاریخ_5)?.Value;
+                vDate1 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_تاریخ_1)?.Value;
+                vDate2 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_تاریخ_2)?.Value;
+                vDate3 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_تاریخ_3)?.Value;
+                vDate4 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_تاریخ_4)?.Value;
+                vDate5 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_تاریخ_5)?.Value;
 
-                vVisitPeriod = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.دوره_زمانی_ویزیت)?.Value;
-                vQuantity = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.دوره_زمانی_ویزیت_تعداد)?.Value;
-                vTime1 = lstMetaData.FirstOrDefault(x => x.MetaDataKey == CustomerMetaKey.ساعت_شروع_کار_مغازه)?.Value;
+                vVisitPeriod = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.دوره_زمانی_ویزیت)?.Value;
+                vQuantity = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.دوره_زمانی_ویزیت_تعداد)?.Value;
+                vTime1 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.ساعت_شروع_کار_مغازه)?.Value;
             }
 
             while (!IsHandleCreated)
@@ -1018,7 +1019,7 @@ public partial class FrmCustomerNew : CacheBaseForm
                     if (Int16.TryParse(vVisitPeriod, out var visitPeriod))
                         cmbVisitPeriod.SelectedValue = (EnVisitPeriod) visitPeriod;
                     else
-                        cmbVisitPeriod.SelectedValue=EnVisitPeriod.معرفی_نشده;
+                        cmbVisitPeriod.SelectedValue=EnVisitPeriod.None;
 
                     if (TimeSpan.TryParse(vTime1, out var time1))
                     {
@@ -1031,13 +1032,13 @@ public partial class FrmCustomerNew : CacheBaseForm
                 }
                 catch (Exception e)
                 {
-                    Log.Error(e);
+                    Log.Error(e, "");
                 }
             }));
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 
@@ -1080,7 +1081,7 @@ public partial class FrmCustomerNew : CacheBaseForm
         }
         catch (Exception e)
         {
-            Log.Error(e);
+            Log.Error(e, "");
         }
     }
 

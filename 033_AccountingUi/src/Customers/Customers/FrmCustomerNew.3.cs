@@ -1,3 +1,4 @@
+using AccountingUi.Customers.Group;
 using AccountingUi.Visit_Tour;
 using DevComponents.DotNetBar;
 using EntityCache;
@@ -275,9 +276,9 @@ public partial class FrmCustomerNew : CacheBaseForm
             if (Frm.ShowDialog() != DialogResult.OK) return;
             // The area is loaded again by its Guid, and the combo is only changed when that lookup
             // finds it.
-            AreaBusiness = await VisitorAreaBusiness.GetAsync(ContextGuid, Frm.CurrentAreaGuid, "");
+            AreaBusiness = await VisitorAreaBusiness.GetAsync(ContextGuid, Frm.SelectedArea?.Guid ?? Guid.Empty);
             if (AreaBusiness == null) return;
-            CmbArea.SelectedValue = Frm.CurrentAreaGuid;
+            CmbArea.SelectedValue = AreaBusiness.Guid;
             Frm.Dispose();
         }
         catch (Exception ex)

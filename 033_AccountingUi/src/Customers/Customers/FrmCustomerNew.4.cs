@@ -25,10 +25,10 @@ namespace AccountingUi.Customers.Customers
         /// </summary>
         private async Task LoadSettings(CancellationToken token)
         {
-            var setting = await EntityContext!.Settings!.AccountingSetting.GetSetting();
-            var moein = await MoeinBusiness.Find(EntityContext!.Context.Settings!.MoeinTafsilCustGuid);
-            var tafsil = await TafsilBusiness.Find(EntityContext!.Context.Settings!.MoeinTafsilCustGuid);
-            var codeTafsili = await GetNextCodeAsync(CodingType.Tafsil);
+            var setting = await LocalSettingBusiness.GetSettingAsync(ContextGuid);
+            var moein = await MoeinBusiness.GetAsync(ContextGuid, new TafsilLevelSettings().CustomerMoeinGuid);
+            var tafsil = await Str.GetTafsilAsync(system, token);
+            var codeTafsili = await CusBusiness.GetNextCodeAsync(ContextGuid, Str.GroupGuid, token);
             await UpdateVisitorArea(Str.AreaGuid, token);
             await LoadBazaryabAsync(token);
             await LoadSupAsync(token);
@@ -57,10 +57,10 @@ namespace AccountingUi.Customers.Customers
                     CHEtebari.Checked = Str?.IsEtebari ?? false;
                     this.CHTedadi.Checked = moein?.Tedadi ?? false;
                     this.CHBSpecial.Checked = tafsil?.IsSpecial ?? false;
-                    priceTypeForDisplayBindingSource1.DataSource = PriceTypeForDisplay.GetPriceType(document: Document.CustomerEntry);
+                    priceTypeForDisplayBindingSource1.DataSource = PriceTypeForDisplay.GetPriceType(Document.CustomerEntry, false);
                     // Preview is not used as a stored default price, so it falls back to the price
                     // type with value 1.
-                    if (Str.DefPrice == EnPriceType.Preview)
+                    if (Str.DefPrice == EnPriceType.none)
                         New_DefPrice.SelectedValue = ( short )1;
                     else
                         New_DefPrice.SelectedValue = ( short )Str.DefPrice;
@@ -99,8 +99,8 @@ namespace AccountingUi.Customers.Customers
                     TXTCompany.Text = Str.Company;
                     TXTCodeMeli.Text = Str.CodeMeli;
                     TXTEghtesadiNO.Text = Str.EghtesadiNo;
-                    TXTVisitorPercent.Text = Str.BPercent.ToString(3);
-                    New_EtebarCheck.Text = Str.EtebarCheck.ToString(3);
+                    TXTVisitorPercent.Text = Str.BPercent.ToString("0.###");
+                    New_EtebarCheck.Text = Str.EtebarCheck.ToString("0.###");
                     New_Etebar.Value = Str.Etebar;
                     RBVisitor.Checked = Str.IsBazaryab;
                     RBSUP.Checked = Str.IsSupervisor;
@@ -111,7 +111,7 @@ namespace AccountingUi.Customers.Customers
                     New_RSTR9.Text = Str.Email;
                     // Only a customer gets a visitor, and only a visitor gets a supervisor.
                     if (RBCust.Checked)
-                        CMBVisitor.SelectedValue = await Str.GetVisitorGuidAsync();
+                        CMBVisitor.SelectedValue = await Str.GetVisitorGuidAsync(null, token);
                     if (RBVisitor.Checked)
                         CMBSuperViser.SelectedValue = Str.SupervisorGuid;
                     // Same check before the type, tax and validation selections.
@@ -119,10 +119,10 @@ namespace AccountingUi.Customers.Customers
                     // A CustType with no case leaves the legal-type radios as they were.
                     switch (  Str.CustType )
                     {
-                        case CustomerType.Hagigy:
+                        case CustomerType.Haghighi:
                             this.RBHaghighi.Checked = true;
                             break;
-                        case CustomerType.HoghoghiNormal:
+                        case CustomerType.HoghoghiNodolati:
                             RBHoghoghi_NODolati.Checked = true;
                             break;
                         case CustomerType.HoghoghiDolati:
@@ -134,13 +134,13 @@ namespace AccountingUi.Customers.Customers
                     // clears the selection.
                     switch (  Str.TaxType )
                     {
-                        case TypeTax.HagighyTaxable:
+                        case (EnTaxType)0:
                             this.CmbTax.SelectedIndex = 0;
                             break;
-                        case TypeTax.HoghoghiNormal:
+                        case EnTaxType.Contains:
                             this.CmbTax.SelectedIndex = 1;
                             break;
-                        case TypeTax.HoghoghiDolati:
+                        case EnTaxType.NotContains:
                             this.CmbTax.SelectedIndex = 2;
                             break;
                         default:
@@ -276,7 +276,7 @@ namespace AccountingUi.Customers.Customers
                             case CustomerMetaKey.Rdate5:
                                 New_RDate5.MiladiDate = metaData.Value.ParseToDate();
                                 break;
-                            case CustomerMetaKey.VisitPriod:
+                            case CustomerMetaKey.VisitPeriod:
                                 // Zero means no visit period, so the selection is cleared instead
                                 // of being cast to the enum.
                                 if (metaData.Value.ParseToShort() != 0)

@@ -15,6 +15,7 @@ namespace AccountingUi.Customers.Customers
 {
     public partial class FrmCustomerNew : CacheBaseForm
     {
+#if OTHER_VERSION // another version of LoadDataAsync (FrmCustomerNew.cs holds the built one, over the controls its field list declares)
         public async Task LoadDataAsync(CancellationToken token)
         {
             try
@@ -95,7 +96,9 @@ namespace AccountingUi.Customers.Customers
                 Log.Error(e, "FrmCustomer/LoadDataAsync/Invoke");
             }
         }
+#endif
         
+#if OTHER_VERSION // another version of LoadMetaDataAsync (FrmCustomerNew.2.cs holds the built one)
         private async Task LoadMetaDataAsync()
         {
             try
@@ -131,6 +134,7 @@ namespace AccountingUi.Customers.Customers
                 Log.Error(e, "FrmCustomer/LoadMetaDataAsync");
             }
         }
+#endif
         
         private async Task LoadTafsilBrowserAsync()
         {
@@ -142,7 +146,7 @@ namespace AccountingUi.Customers.Customers
                 Timer_Code.Enabled = false;
 
                 var b = await TafsilBusiness.GetByTypeAndCodeAsync(ContextGuid, EnSystem.Accounting,
-                    HesabType.Person, TxtCode.Text.ParseToLong());
+                    HesabType.Customers, TxtCode.Text.ParseToLong());
                 var id = b?.Guid ?? Guid.Empty;
                 if (id != Guid.Empty)
                 {

@@ -31,14 +31,14 @@ namespace AccountingUi.Customers.Customers
 				// back to a fresh Guid unless a combo group is picked below.
 				if (Str.GroupGuid != Guid.Empty)
 				{
-					CusGroupBusiness group = await CusGroupBusiness.GetAsync(ContextGuid, Str.GroupGuid, "");
+					CusGroupBusiness group = await CusGroupBusiness.GetAsync(ContextGuid, Str.GroupGuid);
 					tafsilGroupGuid = group.TafsilGroupGuid;
 				}
 				if (Str.Guid == Guid.Empty)
 				{
 					if (cmb_group.SelectedValue != null)
 					{
-						CusGroupBusiness selectedGroup = await CusGroupBusiness.GetAsync(ContextGuid, (Guid)cmb_group.SelectedValue, "");
+						CusGroupBusiness selectedGroup = await CusGroupBusiness.GetAsync(ContextGuid, (Guid)cmb_group.SelectedValue);
 						tafsilGroupGuid = selectedGroup.TafsilGroupGuid;
 					}
 					// A new customer whose code already belongs to another detail account gets the
@@ -66,7 +66,7 @@ namespace AccountingUi.Customers.Customers
 				}
 				else
 				{
-					CusBusiness cus = await CusBusiness.GetAsync(ContextGuid, (EnSystem)2, Str.Guid, "");
+					CusBusiness cus = await CusBusiness.GetAsync(ContextGuid, (EnSystem)2, Str.Guid);
 					long num = 0L;
 					if (cus != null)
 					{
@@ -116,7 +116,7 @@ namespace AccountingUi.Customers.Customers
 				{
 					return;
 				}
-				UserAccBusiness user = await (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).GetUserAsync("");
+				UserAccBusiness user = await (await CashierBusiness.GetCurrentCashierAsync(ContextGuid)).GetUserAsync();
 				// Without the special-access permission, or with no current user, restricted
 				// groups are filtered out.
 				bool isSpecial = user?.UserAccess.Customers.Customer_DastrasiBeAshkhaseKhas ?? false;
@@ -157,13 +157,13 @@ namespace AccountingUi.Customers.Customers
 						cmb_group.DropDownHeight = (groups == null) ? 1 : ((groups.Count() > 9) ? 300 : (groups.Count() * 30));
 						// The handler is detached while the value is set so setting it does not
 						// run the change logic.
-						cmb_group.SelectedValueChanged -= CmbGroup_SelectedValueChanged;
-						cmb_group.SelectedValue = group;
-						cmb_group.SelectedValueChanged += CmbGroup_SelectedValueChanged;
+						cmb_group.SelectedIndexChanged -= cmb_group_SelectedIndexChanged;
+						cmb_group.SelectedValue = Str?.GroupGuid;
+						cmb_group.SelectedIndexChanged += cmb_group_SelectedIndexChanged;
 						cmb_group.DisplayMember = "Title";
 						cmb_group.ValueMember = "Guid";
 						cmb_group.DataSource = groups;
-						await WaitForCodes(token);
+						await RefreshCodeAsync(token);
 					}
 					catch (Exception ex2)
 					{

@@ -1,4 +1,3 @@
-using Accounting.BusinessLogicLayer;
 using EntityCache;
 using EntityCache.Business;
 using EntityCache.Business.Accounting;
@@ -85,12 +84,12 @@ namespace AccountingUi.Customers.Customers
                     Str.SupervisorGuid = (Guid)CMBSuperViser.SelectedValue;
                     // A percent of 100 or more is stored as 0 rather than rejected; for example
                     // "150" saves as 0, while "12.5" saves as 12.5.
-                    Str.BPercent = Utilities.ParseToDecimal(TXTVisitorPercent.Text) >= 100m ? 0m : Utilities.ParseToDecimal(TXTVisitorPercent.Text);
+                    Str.BPercent = (float)(Utilities.ParseToDecimal(TXTVisitorPercent.Text) >= 100m ? 0m : Utilities.ParseToDecimal(TXTVisitorPercent.Text));
                 }
 
                 if (RBSUP.Checked)
                 {
-                    Str.BPercent = Utilities.ParseToDecimal(TXTVisitorPercent.Text) >= 100m ? 0m : Utilities.ParseToDecimal(TXTVisitorPercent.Text);
+                    Str.BPercent = (float)(Utilities.ParseToDecimal(TXTVisitorPercent.Text) >= 100m ? 0m : Utilities.ParseToDecimal(TXTVisitorPercent.Text));
                 }
 
                 Str.Family = PacketParser.Text.FixString(TXTFamily.Text.Trim());
@@ -124,7 +123,7 @@ namespace AccountingUi.Customers.Customers
                 if (New_DefPrice.SelectedValue is not null)
                     Str.DefPrice = (EnPriceType)New_DefPrice.SelectedValue;
                 if (CmbTax.SelectedIndex >= 0)
-                    Str.TaxType = (TypeTax)CmbTax.SelectedIndex;
+                    Str.TaxType = (EnTaxType)CmbTax.SelectedIndex;
 
                 if (RBHaghighi.Checked)
                     Str.CustType = CustomerType.Haghighi;
@@ -232,7 +231,7 @@ namespace AccountingUi.Customers.Customers
                     if (f3.ShowDialog(this) == DialogResult.Yes)
                     {
                         Str.ServerStatus = ServerStatusForClient.Updated;
-                        ret.AddReturnedValue(await Str.SaveAsync(EnSystem.Accounting, false, false, 0, true, Priority.Immediately, lstTafsilNumber: lstTafsilNumber, faceExtension: PicFaceFileInfo, signExtension: PicSignFileInfo));
+                        ret.AddReturnedValue(await Str.SaveAsync(EnSystem.Accounting, false, false, 0, true, Priority.Urgent, lstTafsilNumber: lstTafsilNumber, faceExtension: PicFaceFileInfo, signExtension: PicSignFileInfo));
                     }
                     f3.Dispose();
                 }

@@ -120,17 +120,17 @@ namespace AccountingUi.Customers.Customers
         {
             #region Customer bargashti
             
-            rbtChequeBargashti_None.Checked = _currentObject?.ChequeRecieveRestriction == EnErrorLevel.None;
-            rbtChequeBargashti_Warning.Checked = _currentObject?.ChequeRecieveRestriction == EnErrorLevel.Warning;
-            rbtChequeBargashti_Error.Checked = _currentObject?.ChequeRecieveRestriction == EnErrorLevel.Error;
+            rbtChequeBargashti_None.Checked = _currentObject?.ChequeBargashtiValidation == ReturnedState.None;
+            rbtChequeBargashti_Warning.Checked = _currentObject?.ChequeBargashtiValidation == ReturnedState.Warning;
+            rbtChequeBargashti_Error.Checked = _currentObject?.ChequeBargashtiValidation == ReturnedState.Error;
 
             #endregion
 
             #region Order State
 
-            rbtOrderTime_None.Checked = _currentObject?.OrderTimeLate == EnErrorLevel.None;
-            rbtOrderTime_Warning.Checked = _currentObject?.OrderTimeLate == EnErrorLevel.Warning;
-            rbtOrderTime_Error.Checked = _currentObject?.OrderTimeLate == EnErrorLevel.Error;
+            rbtOrderTime_None.Checked = _currentObject?.OrderTasvieTimeValidation == ReturnedState.None;
+            rbtOrderTime_Warning.Checked = _currentObject?.OrderTasvieTimeValidation == ReturnedState.Warning;
+            rbtOrderTime_Error.Checked = _currentObject?.OrderTasvieTimeValidation == ReturnedState.Error;
 
             #endregion
 
@@ -153,8 +153,8 @@ namespace AccountingUi.Customers.Customers
             #region Tax
 
             CmbTax.SelectedIndex = 0;
-            btn_sabt.Enabled = PermissionCache.Save_Customer;
-            btn_cancel.Enabled = PermissionCache.Delete_Customer;
+            btn_sabt.Enabled = await new CusBusiness(ContextGuid).CanUpdateAsync(token);
+            btn_cancel.Enabled = await new CusBusiness(ContextGuid).CanDeleteAsync(token);
             EnableControls(panel1, panel1.Controls);
 
             #endregion
@@ -170,7 +170,7 @@ namespace AccountingUi.Customers.Customers
             FrmDisplay.CurrentCustomer = _currentObject;
             // Only an inactive customer has its mobile copied into Number; an active one gets "",
             // so LoadNumbersAsync adds no extra row for it.
-            Number = _currentObject.Status == EnStatus.UnActive ? _currentObject.Mobile : "";
+            Number = !_currentObject.Status ? _currentObject.GetDet(CustomerMetaKey.Mobile) : "";
             DGrid.Rows.Clear();
             New_RSTR1.Clear();
             New_RSTR2.Clear();
@@ -192,7 +192,7 @@ namespace AccountingUi.Customers.Customers
             // is nothing to delete.
             if (_currentObject.Guid == Guid.Empty)
             {
-                _originalObject = Utilities.DeepCopy(_currentObject);
+                _originalObject = _currentObject.GetCopy();
                 await SetCodeAsync();
                 Timer_Code.Enabled = true;
                 LLDelPicFace.Enabled = false;
@@ -203,28 +203,28 @@ namespace AccountingUi.Customers.Customers
                 return;
             }
 
-            TxtCode.Text = _currentObject.CustomerId;
+            TxtCode.Text = (await _currentObject.GetCodeAsync(system, token: token)).ToString();
             txt_name.Text = _currentObject.Name;
             TXTFamily.Text = _currentObject.Family;
             UcName_Family1.Name = _currentObject.Name;
             UcName_Family1.Family = _currentObject.Family;
             TXTCodeMeli.Text = _currentObject.CodeMeli;
-            TXTEghtesadiNO.Text = _currentObject.CodeEghtesadi;
-            TXTVisitorPercent.Text = _currentObject.VisitorPercent?.ToString(Utilities.CalcDecimalPointDigit);
-            CHBSpecial.Checked = _currentObject.IsSpecial;
-            CHTedadi.Checked = _currentObject.IsMuchPriceType;
-            New_Rstr10.Text = _currentObject.Fax;
-            txt_address_house.Text = _currentObject.AddressHome;
-            txt_address_work.Text = _currentObject.AddressBussines;
-            txt_zip.Text = _currentObject.ZipBussines;
+            TXTEghtesadiNO.Text = _currentObject.EghtesadiNo;
+            TXTVisitorPercent.Text = _currentObject.BPercent.ToString("0.###");
+            CHBSpecial.Checked = _currentObject.Special;
+            CHTedadi.Checked = await IsMuchPriceTypeAsync();
+            New_Rstr10.Text = _currentObject.GetDet(CustomerMetaKey.Fax);
+            txt_address_house.Text = _currentObject.Address2;
+            txt_address_work.Text = _currentObject.Address1;
+            txt_zip.Text = _currentObject.Zip;
             TXTJob.Text = _currentObject.Job;
 
             // type is parsed from CusType, while the radio buttons below read Type; the branch at
             // 228 depends on the first and the one at 242 on the second.
-            EnCusType type = _currentObject.CusType.ToEnum<EnCusType>();
-            RBHoghoghi_Dolati.Checked = _currentObject.Type == EnCusType.Company_Guvermental;
-            RBHoghoghi_NODolati.Checked = _currentObject.Type == EnCusType.Company_Private;
-            RBHaghighi.Checked = _currentObject.Type == EnCusType.Personal;
+            CustomerType type = _currentObject.CustType;
+            RBHoghoghi_Dolati.Checked = _currentObject.CustType == CustomerType.HoghoghiDolati;
+            RBHoghoghi_NODolati.Checked = _currentObject.CustType == CustomerType.HoghoghiNodolati;
+            RBHaghighi.Checked = _currentObject.CustType == CustomerType.Haghighi;
 
             txt_name.Enabled = RBHaghighi.Checked;
             txt_name.Visible = RBHaghighi.Checked;
@@ -252,10 +252,10 @@ namespace AccountingUi.Customers.Customers
             // The code box can be edited only in Manual mode; the Timer_Code interval is changed
             // only when an always-incremental code is still empty.
             TxtCode.Enabled = SettingProperty.CustomerIdCreatedMethod == EnTafsilNumberCreatedMethod.Manual;
-            if (_currentObject.CustomerId.Length == 0 && SettingProperty.CustomerIdCreatedMethod ==
+            if (TxtCode.Text.Length == 0 && SettingProperty.CustomerIdCreatedMethod ==
                 EnTafsilNumberCreatedMethod.Auto_AlwaysIncremental)
                 Timer_Code.Interval += 2;
-            if (type == EnCusType.Company_Guvermental)
+            if (type == CustomerType.HoghoghiDolati)
             {
                 UcName_Family1.Enabled = SettingProperty.CompanyGuvermentalNameAndFamilySeperately;
                 UcName_Family1.Visible = SettingProperty.CompanyGuvermentalNameAndFamilySeperately;
@@ -265,8 +265,8 @@ namespace AccountingUi.Customers.Customers
                 TXTFamily.Enabled = txt_name.Enabled;
                 Label18.Visible = !SettingProperty.CompanyGuvermentalNameAndFamilySeperately;
                 Label3.Text = SettingProperty.CompanyGuvermentalNameAndFamilySeperately ? "نام و نام خانوادگی" :"نام شرکت";
-                btn_cancel.Visible = _currentObject.CanDelete;
-                btn_sabt.Visible = _currentObject.CanUpdate;
+                btn_cancel.Visible = btn_cancel.Enabled;
+                btn_sabt.Visible = btn_sabt.Enabled;
             }
 
             // Runs after the general Personal/company layout above and overrides it for government
@@ -287,8 +287,8 @@ namespace AccountingUi.Customers.Customers
                 Label3.Text = SettingProperty.CompanyGuvermentalNameAndFamilySeperately
                     ? "نام و نام خانوادگی"
                     : "نام شرکت";
-                btn_cancel.Visible = _currentObject.CanDelete;
-                btn_sabt.Visible = _currentObject.CanUpdate;
+                btn_cancel.Visible = btn_cancel.Enabled;
+                btn_sabt.Visible = btn_sabt.Enabled;
             }
 
             if (RBHoghoghi_NODolati.Checked)
@@ -299,8 +299,8 @@ namespace AccountingUi.Customers.Customers
                 Label3.Visible = !SettingProperty.CompanyNonGuvermentalNameAndFamilySeperately;
 
                 
-                btn_cancel.Visible = _currentObject.CanDelete;
-                btn_sabt.Visible = _currentObject.CanUpdate;
+                btn_cancel.Visible = btn_cancel.Enabled;
+                btn_sabt.Visible = btn_sabt.Enabled;
                 Label3.Text = SettingProperty.CompanyNonGuvermentalNameAndFamilySeperately
                     ? "نام و نام خانوادگی"
                     : "نام شرکت";
@@ -327,12 +327,12 @@ namespace AccountingUi.Customers.Customers
             }
 
 
-            TXTUserName.Text = _currentObject.UserNameAccess;
+            TXTUserName.Text = _currentObject.User;
             TXTPass.Text = _currentObject.Password;
 
             // An empty or null note string fills every box with its prompt text instead of
             // splitting, so a customer with no notes still shows all ten labelled fields.
-            if (_currentObject.BartarafTozihat == null || _currentObject.BartarafTozihat == "")
+            if (_currentObject.GetDet(CustomerMetaKey.BartarafTozihat) == null || _currentObject.GetDet(CustomerMetaKey.BartarafTozihat) == "")
             {
                 New_RSTR1.Text = "فرد/سازمان درخواست کننده:.............";
                 New_RSTR2.Text = "تاریخ ارسال:.............";
@@ -351,7 +351,7 @@ namespace AccountingUi.Customers.Customers
                 // Splits negotiation notes on ';' into ten fixed slots (indexes 0 to 9); the text
                 // boxes are filled by position, so the order of the ten fields in the stored
                 // string must match this order exactly.
-                string[] strings = _currentObject.BartarafTozihat.Split(separator);
+                string[] strings = _currentObject.GetDet(CustomerMetaKey.BartarafTozihat).Split(separator);
                 New_RSTR1.Text = strings[0];
                 New_RSTR2.Text = strings[1];
                 New_RSTR3.Text = strings[2];
@@ -391,13 +391,13 @@ namespace AccountingUi.Customers.Customers
 
                             List<FileInfoBusiness>? lst_allImages = await FileInfoBusiness.GetAsync(ContextGuid,
                                 Str.Guid,
-                                FileManagement_Parts.WebUI_CustomerPic
+                                FileManagement_Parts.CustomerPicFace
                                );
                             PicFaceFileInfo = lst_allImages?.SingleOrDefault();
 
                             lst_allImages = await FileInfoBusiness.GetAsync(ContextGuid,
                                 Str.Guid,
-                                FileManagement_Parts.WebUI_CustomerPicSignParts);
+                                FileManagement_Parts.CustomerPicSign);
                             PicSignFileInfo = lst_allImages?.SingleOrDefault();
                             
                             // BeginInvoke throws if the window handle does not exist yet, so this
@@ -555,7 +555,7 @@ namespace AccountingUi.Customers.Customers
                 int i = 0;
                 // For a new customer Str is null, so Str!.Guid throws here; the outer catch only
                 // logs it and the grid is not filled.
-                var lstAll = await EntityCache.Business.Accounting.TafsilNumberBusiness.GetAsync(ContextGuid, Str!.Guid, "");
+                var lstAll = await EntityCache.Business.Accounting.TafsilNumberBusiness.GetAsync(ContextGuid, Str!.Guid);
                 await LoadTafsilNumberTitlesAsync();
                 if (IsDisposed || token.IsCancellationRequested) return;
                 this.BeginInvoke(() =>
@@ -613,7 +613,7 @@ namespace AccountingUi.Customers.Customers
                     case EnTafsilNumberCreatedMethod.Auto_AlwaysIncremental:
                         // The new code is whatever GetMaxCode returns for customer ids, and the
                         // box is locked so the user cannot edit it.
-                        TxtCode.Text = (await FormCustom.Tools.GetMaxCode(ContextGuid, _currentObject?.Guid ?? Guid.Empty, EnValueType.TafsilCustomerId))
+                        TxtCode.Text = (await CusBusiness.GetNextCodeAsync(ContextGuid, _currentObject?.GroupGuid ?? Guid.Empty))
                             .ToString();
                         TxtCode.Enabled = false;
 
@@ -728,11 +728,11 @@ namespace AccountingUi.Customers.Customers
             try
             {
                 if (IsDisposed || token.IsCancellationRequested) return;
-                var lst = (await CustomerGroupBusiness.GetAllAsync(ContextGuid, PacketParser.Entities.EnCusType.All, true))
+                var lst = (await CusGroupBusiness.GetAllAsync(ContextGuid, system, true))
                    ?.ToList();
                 // The "all groups" entry is appended last. The combo is then cleared to -1, so no
                 // group is chosen by default.
-                lst?.Add(new CustomerGroupBusiness(ContextGuid) { Guid = Guid.Empty, Name = "[کلیه گروه ها]", Status = true });
+                lst?.Add(new CusGroupBusiness(ContextGuid) { Guid = Guid.Empty, Name = "[کلیه گروه ها]", Status = true });
                 while (!IsHandleCreated)
                 {
                     await Task.Delay(100);

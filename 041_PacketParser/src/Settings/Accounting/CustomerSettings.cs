@@ -120,6 +120,14 @@ namespace PacketParser.Settings.Accounting
         public bool DisplayPic { get; set; }
         [DefaultValue(false)]
         public bool SuggestNextCode { get; set; }
+
+        /// <summary>How the person window (FrmCustomerNew) makes a new person's code.</summary>
+        public EnTafsilNumberCreatedMethod CustomerIdCreatedMethod { get; set; } = EnTafsilNumberCreatedMethod.Manual;
+
+        /// <summary>Whether a government / other company's name is entered as name and family apart.</summary>
+        public bool CompanyGuvermentalNameAndFamilySeperately { get; set; }
+
+        public bool CompanyNonGuvermentalNameAndFamilySeperately { get; set; }
         /// <summary>
         /// How the next customer code is suggested (read and written by the coding settings form).
         /// </summary>
