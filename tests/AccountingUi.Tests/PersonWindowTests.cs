@@ -142,5 +142,21 @@ namespace AccountingUi.Tests
             WaitFor(() => !panel.Visible);
             Assert.False(panel.Visible);
         }
-    }
+    
+        [Fact]
+        public void The_person_window_opens_a_saved_person_with_its_name_address_and_numbers()
+        {
+            var (cache, import) = ImportPerson();
+            var person = Run(CusBusiness.GetAsync(cache.ContextGuid, import.Customer.Guid));
+            using var window = new FrmCustomerNew(cache.ContextGuid, person);
+            window.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
+            var grid = window.Controls.Find("DGrid", true).OfType<DataGridView>().Single();
+            WaitFor(() => window.Controls.Find("txt_address_work", true).Single().Text == "تهران" && grid.Rows.Count >= 2);
+            Assert.Equal("علی", window.Controls.Find("txt_name", true).Single().Text);
+            Assert.Equal("رضایی", window.Controls.Find("TXTFamily", true).Single().Text);
+            Assert.True(((RadioButton)window.Controls.Find("RBHaghighi", true).Single()).Checked);
+            Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => "9121234567".Equals(r.Cells["dg_Number"].Value?.ToString()));
+        }
+}
 }

@@ -289,9 +289,11 @@ public partial class FrmCustomerNew : CacheBaseForm
 
     private void DGrid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
     {
-        // Runs on every paint of every cell, so the row-number column is rewritten each time and
-        // stays 1-based after rows are inserted or removed; row 0 shows 1.
-        DGrid.Rows[e.RowIndex].Cells["dg_Radif"].Value = e.RowIndex + 1;
+        // Runs on every paint of every cell, so the row-number column stays 1-based after rows are
+        // inserted or removed; row 0 shows 1. It is written only when it differs, and never into the
+        // new row, which keeps no value: a write repaints the cell, so either painted the grid for ever.
+        if (!DGrid.Rows[e.RowIndex].IsNewRow && !Equals(DGrid.Rows[e.RowIndex].Cells["dg_Radif"].Value, e.RowIndex + 1))
+            DGrid.Rows[e.RowIndex].Cells["dg_Radif"].Value = e.RowIndex + 1;
     }
 
     private void DGrid_KeyPress(object sender, KeyPressEventArgs e)
