@@ -1941,6 +1941,8 @@ namespace PacketParser.Entities
         Customers = 302,
         // The main server's connection (044 ClsConnectionData) reports a disposed connection's sync under this system.
         Any = 303,
+        // The ticket reply window (033 FrmTicketDet) checks and saves a user's message as this system.
+        User = 304,
     }
     public enum EnDataType : short
     {

@@ -164,9 +164,26 @@ namespace EntityCache.Business.Tickets
             }
             return Task.FromResult(returnValue);
         }
+
+        /// <summary>The reply window's check (033 FrmTicketDet): the same rules as the save runs.</summary>
+        public Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, bool showMessage)
+            => CheckValidationAsync(CancellationToken.None, "");
         #endregion
 
         #region Save
+
+        /// <summary>
+        /// The reply window's save (033 FrmTicketDet): the message is filed under the ticket, saved with the
+        /// ticket's reopening (changeMaster), then queued for the server when send2server.
+        /// </summary>
+        public async Task<ReturnedSaveFuncInfo> SaveAsync(EnSystem system, Guid ticketGuid, bool send2server, CancellationToken token)
+        {
+            MasterGuid = ticketGuid;
+            var res = await SaveAsync(system, true, true, token);
+            if (!res.HasError && send2server)
+                res.AddReturnedValue(await Send2ServerAsync(token, system, Priority.Normal));
+            return res;
+        }
 
         /// <summary>
         /// When tranName is empty, this method opens its own transaction and commits or rolls it

@@ -48,10 +48,13 @@ namespace AccountingUi.SiteManagement.Ticket
         private System.Windows.Forms.DataGridViewTextBoxColumn nextDateShDataGridViewTextBoxColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn nextDateMDataGridViewTextBoxColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn serverStatusDataGridViewTextBoxColumn;
+        private readonly System.Windows.Forms.ToolStripStatusLabel StatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
+        private readonly System.Windows.Forms.ToolStripStatusLabel StatusLabel2 = new System.Windows.Forms.ToolStripStatusLabel();
 
         public FrmTicketDet(string contextGuid, TicketBusiness ticket)
             : base(contextGuid, true, true)
         {
+            _currTicket = ticket;
             // A failure while building the controls is only logged and not rethrown.
             try
             {
@@ -129,6 +132,31 @@ namespace AccountingUi.SiteManagement.Ticket
                     await this.ShowReturnedSavedFuncInfoAsync(ret, "ارسال تیکت");
                 }
             }
+        }
+
+        /// <summary>
+        /// Reads the reply from the window: a new message of the ticket, from the window's sender to the
+        /// ticket's target, with the description typed.
+        /// </summary>
+        private System.Threading.Tasks.Task<ReturnedSaveFuncInfo> GetDataAsync()
+        {
+            var ret = new ReturnedSaveFuncInfo();
+            try
+            {
+                _currTicketDet ??= new TicketDetBusiness(ContextGuid);
+                _currTicketDet.MasterGuid = _currTicket.Guid;
+                _currTicketDet.SourceType = SourceType;
+                _currTicketDet.SourceGuid = Guid.TryParse(Source, out var source) ? source : Guid.Empty;
+                _currTicketDet.TargetGuid = _currTicket.TargetGuid;
+                _currTicketDet.Description = TxtTicketDetDesc.Text;
+                _currTicketDet.DateM = DateTime.Now;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
+            }
+            return System.Threading.Tasks.Task.FromResult(ret);
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
@@ -741,6 +769,7 @@ namespace AccountingUi.SiteManagement.Ticket
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(784, 561);
             this.Controls.Add(this.panelEx1);
+            this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.StatusLabel2, this.StatusLabel1 });
             this.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold);
             this.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.MinimizeBox = false;
