@@ -190,7 +190,7 @@ public partial class FRMMain:AccountingBaseForm, IMasterBaseForm
 
     private void mnuTicketPart_Click(object sender, EventArgs e)
     {
-        Master.DisplayFrm(new SiteManagement.Ticket.TicketPart.frmTicketPartMain(ContextGuid, false),true);
+        Master.DisplayFrm(new SiteManagement.Ticket.FrmTicketPartList(ContextGuid, false),true);
     }
 
     private void mnuTicketTarget_Click(object sender, EventArgs e)

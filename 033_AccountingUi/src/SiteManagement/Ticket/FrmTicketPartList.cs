@@ -118,7 +118,7 @@ namespace AccountingUi.SiteManagement.Ticket
             {
                 InitializeComponent();
 
-                BtnSelect.Visible = true;
+                BtnSelect.Visible = selectStyle;
             }
             catch (Exception ex)
             {
