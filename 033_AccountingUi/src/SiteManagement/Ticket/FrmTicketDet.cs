@@ -145,8 +145,10 @@ namespace AccountingUi.SiteManagement.Ticket
             {
                 _currTicketDet ??= new TicketDetBusiness(ContextGuid);
                 _currTicketDet.MasterGuid = _currTicket.Guid;
-                _currTicketDet.SourceType = SourceType;
-                _currTicketDet.SourceGuid = Guid.TryParse(Source, out var source) ? source : Guid.Empty;
+                // With no sender named, the reply is the signed-in user's (the cashier the login chose).
+                var named = Guid.TryParse(Source, out var source);
+                _currTicketDet.SourceType = named ? SourceType : TicketTargetEnum.Cashier;
+                _currTicketDet.SourceGuid = named ? source : EntityCache.Business.Accounting.CashierBusiness.GetCurrentCashierGuid(ContextGuid);
                 _currTicketDet.TargetGuid = _currTicket.TargetGuid;
                 _currTicketDet.Description = TxtTicketDetDesc.Text;
                 _currTicketDet.DateM = DateTime.Now;

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 namespace AccountingUi.SiteManagement.Ticket.Ticket
 {
     /// <summary>
-    /// لیست تیکت‌ها: the tickets the filter selects (all where none is given); New opens the ticket window.
+    /// لیست تیکت‌ها: the tickets the filter selects (all where none is given); New opens the ticket window, a double click the reply window.
     /// </summary>
     public class frmTicketList : ListWindowBase
     {
@@ -25,6 +25,20 @@ namespace AccountingUi.SiteManagement.Ticket.Ticket
         {
             using (var frm = new frmTicket(ContextGuid, TicketBusiness.GenerateDefault(ContextGuid, Guid.Empty)))
                 if (await frm.ShowAsync(this) != System.Windows.Forms.DialogResult.OK)
+                    return;
+            await ReloadAsync();
+        }
+
+        /// <summary>A double click opens the ticket's reply window.</summary>
+        protected override async Task OnRowDoubleClickAsync()
+        {
+            if (SelectStyle || Selected<TicketBusiness>() is not TicketBusiness ticket)
+            {
+                await base.OnRowDoubleClickAsync();
+                return;
+            }
+            using (var frm = new FrmTicketDet(ContextGuid, ticket))
+                if (frm.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
                     return;
             await ReloadAsync();
         }
