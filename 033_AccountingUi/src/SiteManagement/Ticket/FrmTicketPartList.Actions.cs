@@ -13,13 +13,23 @@ namespace AccountingUi.SiteManagement.Ticket
     /// </summary>
     public partial class FrmTicketPartList
     {
-        /// <summary>Reads the active parts (parents before their children) and draws them, keeping the selection.</summary>
+        /// <summary>Reads the active parts and draws them, keeping the selection.</summary>
         private async void DrawTree()
         {
             try
             {
                 var selected = CurrGuid;
-                _ticketLists = (await TicketPartBusiness.GetAllAsync(ContextGuid, true))?.ToList() ?? [];
+                var all = (await TicketPartBusiness.GetAllAsync(ContextGuid, true))?.ToList() ?? [];
+                // CreateTree hangs each part under one drawn before it: each part comes followed by its own parts.
+                _ticketLists = [];
+                void AddWithSubParts(TicketPartBusiness part)
+                {
+                    _ticketLists.Add(part);
+                    foreach (var sub in all.Where(q => q.ParentGuid == part.Guid))
+                        AddWithSubParts(sub);
+                }
+                foreach (var top in all.Where(q => all.All(p => p.Guid != q.ParentGuid)))
+                    AddWithSubParts(top);
                 _ticketListsForDisplay = _ticketLists;
                 CreateTree(selected);
             }
