@@ -1945,6 +1945,8 @@ namespace PacketParser.Entities
         Any = 303,
         // The invoice line window (033 FrmFactorDetail) sets a line's discount as this system.
         Workshop = 312,
+        // The ticket reply window (033 FrmTicketDet) checks and saves a user's message as this system.
+        User = 304,
     }
     public enum EnDataType : short
     {
