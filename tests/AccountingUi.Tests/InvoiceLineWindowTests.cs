@@ -12,6 +12,14 @@ namespace AccountingUi.Tests
     /// <summary>The invoice line window (FrmFactorDetail), as the invoice grid's edit opens it.</summary>
     public class InvoiceLineWindowTests
     {
+        /// <summary>Puts the thread's context back, so no later test on this thread posts to the closed window.</summary>
+        private sealed class ContextRestore : System.IDisposable
+        {
+            private readonly SynchronizationContext previous;
+            public ContextRestore(SynchronizationContext previous) => this.previous = previous;
+            public void Dispose() => SynchronizationContext.SetSynchronizationContext(previous);
+        }
+
         private static T Find<T>(Control window, string name) where T : Control => (T)window.Controls.Find(name, true).Single();
 
         private static FrmFactorDetail OpenLine(string contextGuid, decimal quantity, decimal price)
@@ -30,7 +38,9 @@ namespace AccountingUi.Tests
         public void A_visitor_percent_typed_on_the_line_gives_his_share_in_rials_and_in_words()
         {
             var cache = Run(LocalStore.OpenAsync());
+            var previous = SynchronizationContext.Current;
             using var window = OpenLine(cache.ContextGuid, 2, 1000);
+            using var restore = new ContextRestore(previous);
             var percent = Find<TextBox>(window, "TXTBazaryabPercent");
             window.Activate();
             percent.Focus();
