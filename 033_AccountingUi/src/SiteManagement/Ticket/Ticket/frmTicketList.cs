@@ -1,4 +1,5 @@
 using AccountingUi.UC;
+using EntityCache.Business.Global.Tickets;
 using EntityCache.Business.Tickets;
 using PacketParser.Filters;
 using System;
@@ -32,7 +33,8 @@ namespace AccountingUi.SiteManagement.Ticket.Ticket
         /// <summary>A double click opens the ticket's reply window.</summary>
         protected override async Task OnRowDoubleClickAsync()
         {
-            if (SelectStyle || Selected<TicketBusiness>() is not TicketBusiness ticket)
+            if (SelectStyle || Selected<TicketReportBusiness>() is not TicketReportBusiness row
+                || await TicketBusiness.GetAsync(ContextGuid, row.Guid) is not TicketBusiness ticket)
             {
                 await base.OnRowDoubleClickAsync();
                 return;

@@ -54,12 +54,12 @@ namespace AccountingUi.SiteManagement.Ticket.TicketPart
             base.OnLoad(e);
             try
             {
+                await _access.LoadDataAsync(CancellationToken.None);
                 var targets = (await TicketTargetBusiness.GetAllAsync(ContextGuid))?.ToList();
                 if (IsDisposed) return;
                 cmbTarget.DataSource = targets;
                 if (targets?.Any(t => t.Guid == _part.TargetGuid) == true)
                     cmbTarget.SelectedValue = _part.TargetGuid;
-                await _access.LoadDataAsync(CancellationToken.None);
             }
             catch (Exception ex)
             {
