@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using AccountingUi.SiteManagement.Ticket;
 using EntityCache.Business.Accounting;
@@ -25,6 +26,9 @@ namespace AccountingUi.Tests
             Assert.False(Run(root.SaveAsync(EnSystem.Accounting, 1, false)).HasError);
             Assert.False(Run(child.SaveAsync(EnSystem.Accounting, 1, false)).HasError);
 
+            using var owner = new Form();
+            owner.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(owner));
             using var list = new FrmTicketPartList(cache.ContextGuid, false);
             list.Show();
             var tree = Find<TreeView>(list, "treeView1");
@@ -44,6 +48,9 @@ namespace AccountingUi.Tests
             Run(CashierBusiness.SetCurrentCashierAsync(cache.ContextGuid, cashier));
             var ticket = new TicketBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), TargetGuid = Guid.NewGuid() };
 
+            using var owner = new Form();
+            owner.Show();
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(owner));
             var window = new FrmTicketDet(cache.ContextGuid, ticket);
             window.Show();
             Find<Control>(window, "TxtTicketDetDesc").Text = "پاسخ داده شد";
