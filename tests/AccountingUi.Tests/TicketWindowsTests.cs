@@ -26,10 +26,8 @@ namespace AccountingUi.Tests
             Assert.False(Run(root.SaveAsync(EnSystem.Accounting, 1, false)).HasError);
             Assert.False(Run(child.SaveAsync(EnSystem.Accounting, 1, false)).HasError);
 
-            using var owner = new Form();
-            owner.Show();
-            SynchronizationContext.SetSynchronizationContext(new WindowContext(owner));
             using var list = new FrmTicketPartList(cache.ContextGuid, false);
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(list));
             list.Show();
             var tree = Find<TreeView>(list, "treeView1");
             WaitFor(() => tree.Nodes.Count > 0);
@@ -50,8 +48,8 @@ namespace AccountingUi.Tests
 
             using var owner = new Form();
             owner.Show();
-            SynchronizationContext.SetSynchronizationContext(new WindowContext(owner));
             var window = new FrmTicketDet(cache.ContextGuid, ticket);
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(owner));
             window.Show();
             Find<Control>(window, "TxtTicketDetDesc").Text = "پاسخ داده شد";
             Find<Button>(window, "BtnOk").PerformClick();
