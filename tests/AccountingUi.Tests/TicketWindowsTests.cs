@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using AccountingUi.SiteManagement.Ticket;
 using EntityCache.Business.Accounting;
@@ -26,6 +27,7 @@ namespace AccountingUi.Tests
             Assert.False(Run(child.SaveAsync(EnSystem.Accounting, 1, false)).HasError);
 
             using var list = new FrmTicketPartList(cache.ContextGuid, false);
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(list));
             list.Show();
             var tree = Find<TreeView>(list, "treeView1");
             WaitFor(() => tree.Nodes.Count > 0);
@@ -44,7 +46,10 @@ namespace AccountingUi.Tests
             Run(CashierBusiness.SetCurrentCashierAsync(cache.ContextGuid, cashier));
             var ticket = new TicketBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), TargetGuid = Guid.NewGuid() };
 
+            using var owner = new Form();
+            owner.Show();
             var window = new FrmTicketDet(cache.ContextGuid, ticket);
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(owner));
             window.Show();
             Find<Control>(window, "TxtTicketDetDesc").Text = "پاسخ داده شد";
             Find<Button>(window, "BtnOk").PerformClick();
