@@ -88,8 +88,9 @@ namespace AccountingUi.Tests
         {
             var (cache, import) = ImportPerson();
             using var owner = new Form();
-            owner.Show();
+            _ = owner.Handle;
             SynchronizationContext.SetSynchronizationContext(new WindowContext(owner));
+            owner.Show();
             // The list is a modal dialog: a timer of its loop presses Select once the persons are listed.
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             var checkedShown = false;
@@ -124,8 +125,9 @@ namespace AccountingUi.Tests
         {
             var (cache, _) = ImportPerson();
             using var quick = new frmCustomerQuick(cache.ContextGuid);
-            quick.Show();
+            _ = quick.Handle;
             SynchronizationContext.SetSynchronizationContext(new WindowContext(quick));
+            quick.Show();
             var panel = quick.Controls.Find("UcName_Family1", true).OfType<AccountingUi.Customers.Customers.UC.UCName_Family>().Single();
             quick.Controls.Find("txt_name", true).Single().Text = "علی";
             // The panel follows what the user types: the family box reacts only while it has the focus.
@@ -149,8 +151,9 @@ namespace AccountingUi.Tests
             var (cache, import) = ImportPerson();
             var person = Run(CusBusiness.GetAsync(cache.ContextGuid, import.Customer.Guid));
             using var window = new FrmCustomerNew(cache.ContextGuid, person);
-            window.Show();
+            _ = window.Handle;
             SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
+            window.Show();
             var grid = window.Controls.Find("DGrid", true).OfType<DataGridView>().Single();
             WaitFor(() => window.Controls.Find("txt_address_work", true).Single().Text == "تهران" && grid.Rows.Count >= 2);
             Assert.Equal("علی", window.Controls.Find("txt_name", true).Single().Text);
@@ -175,8 +178,9 @@ namespace AccountingUi.Tests
             Assert.False(Run(group.SaveAsync(EnSystem.Accounting, false, 0)).HasError);
 
             using var window = new FrmCustomerNew(cache.ContextGuid, "09121112233");
-            window.Show();
+            _ = window.Handle;
             SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
+            window.Show();
             var save = (FormCustom.UC.UcButtons)window.Controls.Find("btn_sabt", true).Single();
             var groups = (ComboBox)window.Controls.Find("cmb_group", true).Single();
             WaitFor(() => !window.Controls.Find("pnlWaiter", true).Any() && save.Enabled && groups.Items.Count > 1);

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Linq;
 using System.Windows.Forms;
 using AccountingUi.Products.Excel;
@@ -27,6 +28,9 @@ namespace AccountingUi.Tests
         {
             var cache = Run(LocalStore.OpenAsync());
             using var window = new frmProductExcellNew { ContextGuid = cache.ContextGuid };
+            // The window's work comes back to its own thread, whose messages the waits run (see WindowContext).
+            _ = window.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
             window.Show();
 
             var made = Run(window.GetGroupGuidAsync("ابزار"));
