@@ -54,12 +54,6 @@ namespace AccountingUi.Tests
             this.window = window;
         }
 
-        // A continuation that comes back after its window closed has nowhere to run: BeginInvoke would throw on a
-        // pool thread and end the whole run.
-        public override void Post(SendOrPostCallback d, object state)
-        {
-            if (window.IsHandleCreated && !window.IsDisposed)
-                window.BeginInvoke(d, state);
-        }
+        public override void Post(SendOrPostCallback d, object state) => window.BeginInvoke(d, state);
     }
 }
