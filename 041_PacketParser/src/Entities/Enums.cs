@@ -1971,7 +1971,12 @@ namespace PacketParser.Entities
         BigInt = 18,
         Money = 19,
         SmallInt = 20,
-        UniqueId = 21
+        UniqueId = 21,
+        // The person window's (033 FrmCustomerNew) names of the same types.
+        TSTR80 = String,
+        TDTE = DateTime,
+        TINT = Int,
+        TSHORT = Short
     }
     public enum EventLoggerType
     {

@@ -232,7 +232,7 @@ namespace AccountingUi.Customers.Customers
                     {
                         switch ( metaData.MetaKey )
                         {
-                            case CustomerMetaKey.Deserve:
+                            case CustomerMetaKey.Rstr1:
                                 New_RSTR1.Text = metaData.Value;
                                 break;
                             case CustomerMetaKey.Rstr2:
@@ -247,33 +247,33 @@ namespace AccountingUi.Customers.Customers
                             case CustomerMetaKey.Rstr5:
                                 New_RSTR5.Text = metaData.Value;
                                 break;
-                            case CustomerMetaKey.Macroeconomics:
+                            case CustomerMetaKey.Rstr6:
                                 New_RSTR6.Text = metaData.Value;
                                 break;
-                            case CustomerMetaKey.Province:
+                            case CustomerMetaKey.Rstr7:
                                 New_RSTR7.Text = metaData.Value;
                                 break;
-                            case CustomerMetaKey.City:
+                            case CustomerMetaKey.Rstr8:
                                 New_RSTR8.Text = metaData.Value;
                                 break;
-                            case CustomerMetaKey.Tasis:
+                            case CustomerMetaKey.Rstr10:
                                 New_Rstr10.Text = metaData.Value;
                                 break;
-                            case CustomerMetaKey.LimitFiscal:
+                            case CustomerMetaKey.Rdate1:
                                 // The stored text is parsed into a date. Rdate2 to Rdate5 below
                                 // follow the same rule.
                                 New_RDate1.MiladiDate = metaData.Value.ParseToDate();
                                 break;
-                            case CustomerMetaKey.LicenseDate:
+                            case CustomerMetaKey.Rdate2:
                                 New_RDate2.MiladiDate = metaData.Value.ParseToDate();
                                 break;
-                            case CustomerMetaKey.Preferential:
+                            case CustomerMetaKey.Rdate3:
                                 New_RDate3.MiladiDate = metaData.Value.ParseToDate();
                                 break;
-                            case CustomerMetaKey.VIP:
+                            case CustomerMetaKey.Rdate4:
                                 New_RDate4.MiladiDate = metaData.Value.ParseToDate();
                                 break;
-                            case CustomerMetaKey.NationalId:
+                            case CustomerMetaKey.Rdate5:
                                 New_RDate5.MiladiDate = metaData.Value.ParseToDate();
                                 break;
                             case CustomerMetaKey.VisitPeriod:
@@ -284,7 +284,7 @@ namespace AccountingUi.Customers.Customers
                                 else
                                     cmbVisitPeriod.SelectedIndex = -1;
                                 break;
-                            case CustomerMetaKey.VisitPriod:
+                            case CustomerMetaKey.VisitPriodValue:
                                 // An empty value leaves both the period field and its title
                                 // hidden. They are shown only when a value exists.
                                 if (!string.IsNullOrEmpty(metaData.Value))
