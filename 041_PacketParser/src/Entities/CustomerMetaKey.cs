@@ -168,14 +168,6 @@ namespace PacketParser.Entities
         Rstr5 = 49,
         [PersianName("توضیحات مذاکره")]
         BartarafTozihat = 50,
-        Rstr1 = Deserve, Rstr6 = Macroeconomics, Rstr7 = Province, Rstr8 = City, Rstr10 = Tasis,
-        Rdate1 = LimitFiscal, Rdate2 = LicenseDate, Rdate3 = Preferential, Rdate4 = VIP, Rdate5 = NationalId,
-        VisitPriodValue = VisitPriod,
-        متا_رشته_1 = Deserve, متا_رشته_2 = Rstr2, متا_رشته_3 = Rstr3, متا_رشته_4 = Rstr4, متا_رشته_5 = Rstr5,
-        متا_رشته_6 = Macroeconomics, متا_رشته_7 = Province, متا_رشته_8 = City, متا_رشته_10 = Tasis,
-        متا_تاریخ_1 = LimitFiscal, متا_تاریخ_2 = LicenseDate, متا_تاریخ_3 = Preferential, متا_تاریخ_4 = VIP, متا_تاریخ_5 = NationalId,
-        دوره_زمانی_ویزیت = VisitPeriod,
-        دوره_زمانی_ویزیت_تعداد = VisitPriod,
 
     }
 }

@@ -1971,12 +1971,7 @@ namespace PacketParser.Entities
         BigInt = 18,
         Money = 19,
         SmallInt = 20,
-        UniqueId = 21,
-        // The person window's (033 FrmCustomerNew) names of the same types.
-        TSTR80 = String,
-        TDTE = DateTime,
-        TINT = Int,
-        TSHORT = Short
+        UniqueId = 21
     }
     public enum EventLoggerType
     {

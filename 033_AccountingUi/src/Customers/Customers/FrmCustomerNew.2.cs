@@ -961,24 +961,24 @@ public partial class FrmCustomerNew : CacheBaseForm
 
             if (lstMetaData.Count != 0)
             {
-                vStr1 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_1)?.Value;
-                vStr2 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_2)?.Value;
-                vStr3 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_3)?.Value;
-                vStr4 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_4)?.Value;
-                vStr5 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_5)?.Value;
-                vStr6 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_6)?.Value;
-                vStr7 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_7)?.Value;
-                vStr8 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_8)?.Value;
-                vStr10 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_رشته_10)?.Value;
+                vStr1 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.Deserve)?.Value;
+                vStr2 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.Rstr2)?.Value;
+                vStr3 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.Rstr3)?.Value;
+                vStr4 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.Rstr4)?.Value;
+                vStr5 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.Rstr5)?.Value;
+                vStr6 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.Macroeconomics)?.Value;
+                vStr7 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.Province)?.Value;
+                vStr8 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.City)?.Value;
+                vStr10 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.Tasis)?.Value;
 
-                vDate1 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_تاریخ_1)?.Value;
-                vDate2 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_تاریخ_2)?.Value;
-                vDate3 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_تاریخ_3)?.Value;
-                vDate4 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_تاریخ_4)?.Value;
-                vDate5 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.متا_تاریخ_5)?.Value;
+                vDate1 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.LimitFiscal)?.Value;
+                vDate2 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.LicenseDate)?.Value;
+                vDate3 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.Preferential)?.Value;
+                vDate4 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.VIP)?.Value;
+                vDate5 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.NationalId)?.Value;
 
-                vVisitPeriod = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.دوره_زمانی_ویزیت)?.Value;
-                vQuantity = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.دوره_زمانی_ویزیت_تعداد)?.Value;
+                vVisitPeriod = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.VisitPeriod)?.Value;
+                vQuantity = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.VisitPriod)?.Value;
                 vTime1 = lstMetaData.FirstOrDefault(x => x.MetaKey == CustomerMetaKey.ساعت_شروع_کار_مغازه)?.Value;
             }
 
@@ -1049,35 +1049,35 @@ public partial class FrmCustomerNew : CacheBaseForm
             // Metadata is rebuilt from the controls each time, so keys no longer filled in are
             // dropped rather than left stale.
             Str.ClearListMetaData();
-            Str.AddDet(CustomerMetaKey.متا_رشته_1, New_RSTR1.Text, EnDataType.TSTR80);
-            Str.AddDet(CustomerMetaKey.متا_رشته_2, New_RSTR2.Text, EnDataType.TSTR80);
-            Str.AddDet(CustomerMetaKey.متا_رشته_3, New_RSTR3.Text, EnDataType.TSTR80);
-            Str.AddDet(CustomerMetaKey.متا_رشته_4, New_RSTR4.Text, EnDataType.TSTR80);
-            Str.AddDet(CustomerMetaKey.متا_رشته_5, New_RSTR5.Text, EnDataType.TSTR80);
-            Str.AddDet(CustomerMetaKey.متا_رشته_6, New_RSTR6.Text, EnDataType.TSTR80);
-            Str.AddDet(CustomerMetaKey.متا_رشته_7, New_RSTR7.Text, EnDataType.TSTR80);
-            Str.AddDet(CustomerMetaKey.متا_رشته_8, New_RSTR8.Text, EnDataType.TSTR80);
-            Str.AddDet(CustomerMetaKey.متا_رشته_10, New_Rstr10.Text, EnDataType.TSTR80);
+            Str.AddDet(CustomerMetaKey.Deserve, New_RSTR1.Text, EnDataType.String);
+            Str.AddDet(CustomerMetaKey.Rstr2, New_RSTR2.Text, EnDataType.String);
+            Str.AddDet(CustomerMetaKey.Rstr3, New_RSTR3.Text, EnDataType.String);
+            Str.AddDet(CustomerMetaKey.Rstr4, New_RSTR4.Text, EnDataType.String);
+            Str.AddDet(CustomerMetaKey.Rstr5, New_RSTR5.Text, EnDataType.String);
+            Str.AddDet(CustomerMetaKey.Macroeconomics, New_RSTR6.Text, EnDataType.String);
+            Str.AddDet(CustomerMetaKey.Province, New_RSTR7.Text, EnDataType.String);
+            Str.AddDet(CustomerMetaKey.City, New_RSTR8.Text, EnDataType.String);
+            Str.AddDet(CustomerMetaKey.Tasis, New_Rstr10.Text, EnDataType.String);
 
             // Dates are written with the current culture's DateTime.ToString, and the load side
             // reads them back with DateTime.TryParse under the current culture. Changing either
             // format breaks round-tripping.
-            Str.AddDet(CustomerMetaKey.متا_تاریخ_1, New_RDate1.MiladiDate.ToString(), EnDataType.TDTE);
-            Str.AddDet(CustomerMetaKey.متا_تاریخ_2, New_RDate2.MiladiDate.ToString(), EnDataType.TDTE);
-            Str.AddDet(CustomerMetaKey.متا_تاریخ_3, New_RDate3.MiladiDate.ToString(), EnDataType.TDTE);
-            Str.AddDet(CustomerMetaKey.متا_تاریخ_4, New_RDate4.MiladiDate.ToString(), EnDataType.TDTE);
-            Str.AddDet(CustomerMetaKey.متا_تاریخ_5, New_RDate5.MiladiDate.ToString(), EnDataType.TDTE);
+            Str.AddDet(CustomerMetaKey.LimitFiscal, New_RDate1.MiladiDate.ToString(), EnDataType.DateTime);
+            Str.AddDet(CustomerMetaKey.LicenseDate, New_RDate2.MiladiDate.ToString(), EnDataType.DateTime);
+            Str.AddDet(CustomerMetaKey.Preferential, New_RDate3.MiladiDate.ToString(), EnDataType.DateTime);
+            Str.AddDet(CustomerMetaKey.VIP, New_RDate4.MiladiDate.ToString(), EnDataType.DateTime);
+            Str.AddDet(CustomerMetaKey.NationalId, New_RDate5.MiladiDate.ToString(), EnDataType.DateTime);
 
             if (cmbVisitPeriod.SelectedValue is { } value)
             {
 
                 // The period is stored as its Int16 value, which is the form the load path parses
                 // back.
-                Str.AddDet(CustomerMetaKey.دوره_زمانی_ویزیت, ((Int16)(EnVisitPeriod)value).ToString(), EnDataType.TINT);
+                Str.AddDet(CustomerMetaKey.VisitPeriod, ((Int16)(EnVisitPeriod)value).ToString(), EnDataType.Int);
 
             }
 
-            Str.AddDet(CustomerMetaKey.دوره_زمانی_ویزیت_تعداد, txtVisitPriod.Value.ToString(), EnDataType.TSHORT);
+            Str.AddDet(CustomerMetaKey.VisitPriod, txtVisitPriod.Value.ToString(), EnDataType.Short);
         }
         catch (Exception e)
         {

@@ -232,7 +232,7 @@ namespace AccountingUi.Customers.Customers
                     {
                         switch ( metaData.MetaKey )
                         {
-                            case CustomerMetaKey.Rstr1:
+                            case CustomerMetaKey.Deserve:
                                 New_RSTR1.Text = metaData.Value;
                                 break;
                             case CustomerMetaKey.Rstr2:
@@ -247,33 +247,33 @@ namespace AccountingUi.Customers.Customers
                             case CustomerMetaKey.Rstr5:
                                 New_RSTR5.Text = metaData.Value;
                                 break;
-                            case CustomerMetaKey.Rstr6:
+                            case CustomerMetaKey.Macroeconomics:
                                 New_RSTR6.Text = metaData.Value;
                                 break;
-                            case CustomerMetaKey.Rstr7:
+                            case CustomerMetaKey.Province:
                                 New_RSTR7.Text = metaData.Value;
                                 break;
-                            case CustomerMetaKey.Rstr8:
+                            case CustomerMetaKey.City:
                                 New_RSTR8.Text = metaData.Value;
                                 break;
-                            case CustomerMetaKey.Rstr10:
+                            case CustomerMetaKey.Tasis:
                                 New_Rstr10.Text = metaData.Value;
                                 break;
-                            case CustomerMetaKey.Rdate1:
+                            case CustomerMetaKey.LimitFiscal:
                                 // The stored text is parsed into a date. Rdate2 to Rdate5 below
                                 // follow the same rule.
                                 New_RDate1.MiladiDate = metaData.Value.ParseToDate();
                                 break;
-                            case CustomerMetaKey.Rdate2:
+                            case CustomerMetaKey.LicenseDate:
                                 New_RDate2.MiladiDate = metaData.Value.ParseToDate();
                                 break;
-                            case CustomerMetaKey.Rdate3:
+                            case CustomerMetaKey.Preferential:
                                 New_RDate3.MiladiDate = metaData.Value.ParseToDate();
                                 break;
-                            case CustomerMetaKey.Rdate4:
+                            case CustomerMetaKey.VIP:
                                 New_RDate4.MiladiDate = metaData.Value.ParseToDate();
                                 break;
-                            case CustomerMetaKey.Rdate5:
+                            case CustomerMetaKey.NationalId:
                                 New_RDate5.MiladiDate = metaData.Value.ParseToDate();
                                 break;
                             case CustomerMetaKey.VisitPeriod:
@@ -284,7 +284,7 @@ namespace AccountingUi.Customers.Customers
                                 else
                                     cmbVisitPeriod.SelectedIndex = -1;
                                 break;
-                            case CustomerMetaKey.VisitPriodValue:
+                            case CustomerMetaKey.VisitPriod:
                                 // An empty value leaves both the period field and its title
                                 // hidden. They are shown only when a value exists.
                                 if (!string.IsNullOrEmpty(metaData.Value))
