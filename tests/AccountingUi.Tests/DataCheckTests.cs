@@ -33,6 +33,8 @@ namespace AccountingUi.Tests
                     Id2 = 8, DateM = new DateTime(2026, 12, 2), CurrentUnitPrice = 90, TrustUnitPrice = 100 },
             };
             using var window = new frmMoghayerat47(cache.ContextGuid, conflicts, null);
+            _ = window.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
             window.Show();
             var grid = Grid(window);
             WaitFor(() => grid.Rows.Count == 2);
@@ -74,6 +76,8 @@ namespace AccountingUi.Tests
                 new ProductInvalidParentKardexModel { ProductGuid = Guid.NewGuid(), DepotGuid = Guid.NewGuid(), ProductName = "پیراهن", DepotName = "انبار مرکزی", Code = 501 },
             };
             using var window = new frmMoghayerat60(cache.ContextGuid, rows, null);
+            _ = window.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
             window.Show();
             var grid = Grid(window);
             WaitFor(() => grid.Rows.Count == 1);

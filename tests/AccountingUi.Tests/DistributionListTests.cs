@@ -25,6 +25,8 @@ namespace AccountingUi.Tests
             var cache = WindowWaits.Run(LocalStore.OpenAsync());
             var list = new TozieListBusiness(cache.ContextGuid) { Number = 7, DriverName = "Rahimi", CarNumber = "12 B 345" };
             using var frm = new FRMTozieeList_Detail(cache.ContextGuid, list, null);
+            _ = frm.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(frm));
             frm.Show();
             // The window loads the list's sales, receipts and returns (none yet) before it is filled here.
             var loads = new[] { "_loadSellTask", "_loadReceptionTask", "_loadBackSellTask" }

@@ -25,6 +25,8 @@ namespace AccountingUi.Tests
             var product = new ProductBusiness(cache.ContextGuid) { Guid = Guid.NewGuid() };
             var files = new Dictionary<Guid, List<FileInfoBusiness>>();
             using var page = new frm01_ProductPublicInfo(cache.ContextGuid, product, new Dictionary<Guid, List<PrdAnbarRelationBusiness>>(), files);
+            _ = page.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(page));
             page.Show();
             var panel = page.Controls.Find("pnlPublicInfo", true).Single();
             panel.Controls["TXTCode"].Text = "1024";
@@ -50,6 +52,8 @@ namespace AccountingUi.Tests
                 new OrderDetailBusiness.DisplayMultiVahed { Guid = box.Guid, Quantity = 0 },
             }.ToStringJson());
             using var page = new frm04_ProductMultiUnit(cache.ContextGuid, product);
+            _ = page.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(page));
             page.Show();
             Run(page.LoadDataAsync(CancellationToken.None));
             var grid = page.Controls.Find("ucMultiUnit1", true).Single().Controls.OfType<DataGridView>().Single();
@@ -70,6 +74,8 @@ namespace AccountingUi.Tests
             var cache = Run(LocalStore.OpenAsync());
             var product = new ProductBusiness(cache.ContextGuid) { Guid = Guid.NewGuid() };
             using var page = new frm08_ProductOnlineShopInfo(cache.ContextGuid, product, new Dictionary<Guid, List<FileInfoBusiness>>());
+            _ = page.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(page));
             page.Show();
             var boxes = page.Controls.Find("ucProductShopInfo1", true).Single().Controls.OfType<TableLayoutPanel>().Single()
                 .Controls.OfType<TextBox>().ToList();
@@ -100,6 +106,8 @@ namespace AccountingUi.Tests
         {
             var cache = Run(LocalStore.OpenAsync());
             using var page = new Frm15CreateDatabase(cache.ContextGuid, null);
+            _ = page.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(page));
             page.Show();
             page.Controls.Find("TXTEftetahieRows", true).Single().Text = "انتقال از سال مالی قبل";
 

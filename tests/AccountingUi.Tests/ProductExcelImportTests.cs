@@ -15,6 +15,8 @@ namespace AccountingUi.Tests
         public void The_import_gives_a_blank_code_no_code_when_told_to_skip_and_keeps_the_rows_unit_for_a_blank_unit_when_updating()
         {
             using var window = new frmProductExcellNew();
+            _ = window.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
             window.Show();
             ((ComboBox)window.Controls.Find("CMBNoCode", true).Single()).SelectedIndex = 0;
             Assert.Equal("", Run(window.GetPrdCodeAsync("")));

@@ -22,6 +22,8 @@ namespace AccountingUi.Tests
             var product = new ProductBusiness(cache.ContextGuid) { Guid = Guid.NewGuid() };
             var barcodes = new Dictionary<Guid, List<BarcodeBusiness>>();
             using var page = new frm07_ProductBarcodeInfo(cache.ContextGuid, product, barcodes);
+            _ = page.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(page));
             page.Show();
             Run(page.LoadDataAsync(CancellationToken.None));
             var panel = page.Controls.Find("ucProductBarcodeInfo1", true).Single();
@@ -46,6 +48,8 @@ namespace AccountingUi.Tests
             var product = new ProductBusiness(cache.ContextGuid) { Guid = Guid.NewGuid() };
             product.SetTaxCode("2710000000001");
             using var page = new frm06_ProductTaxInfo(cache.ContextGuid, product);
+            _ = page.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(page));
             page.Show();
             Run(page.LoadDataAsync(CancellationToken.None));
             var boxes = page.Controls.Find("ucProductTaxInfo1", true).Single().Controls[0].Controls.OfType<TextBox>().ToList();

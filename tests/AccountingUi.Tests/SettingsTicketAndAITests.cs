@@ -33,6 +33,8 @@ namespace AccountingUi.Tests
             var setting = new AccGlobalSettings();
             setting.CodeSetting.SellCoding.Credit_MoeinGuid_Product = Guid.NewGuid();
             using var page = new frm17_AutoSanadSetting(cache.ContextGuid, setting, new UserSettings());
+            _ = page.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(page));
             page.Show();
             Run(page.FetchDataAsync(CancellationToken.None));
 
@@ -49,6 +51,8 @@ namespace AccountingUi.Tests
             setting.Customers.SuggestionType = EnSuggestionType.NextBiggest;
             setting.Customers.HomeTell = "تلفن خانه";
             using var page = new frm18_CustomersSetting(cache.ContextGuid, setting, new UserSettings());
+            _ = page.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(page));
             page.Show();
             Run(page.LoadDataAsync(CancellationToken.None));
             setting.Customers.SuggestionType = EnSuggestionType.No;

@@ -28,6 +28,8 @@ namespace AccountingUi.Tests
             user.UserAccess.Sell.SanadAffective = true;
             user.UserAccess.Sell.KardexAffective = false;
             using var page = new frm12_UserSanadKardexInfo(cache.ContextGuid, user);
+            _ = page.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(page));
             page.Show();
             Run(page.LoadDataAsync(CancellationToken.None));
             var sell = page.Controls.Find("ucSellAffective", true).OfType<UcSanadAndKardexAffective>().Single();

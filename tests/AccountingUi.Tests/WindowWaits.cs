@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 // The tests open windows, and Mono's Windows Forms runs windows of several threads at once into deadlocks: one test at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+[assembly: AccountingUi.Tests.RestoreContext]
 
 namespace AccountingUi.Tests
 {
@@ -16,10 +17,10 @@ namespace AccountingUi.Tests
     internal static class WindowWaits
     {
         /// <summary>Runs the windows' messages until done holds, at most 5 s.</summary>
-        public static void WaitFor(Func<bool> done)
+        public static void WaitFor(Func<bool> done, int milliseconds = 5000)
         {
             var watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 5000)
+            while (!done() && watch.ElapsedMilliseconds < milliseconds)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
@@ -28,15 +29,28 @@ namespace AccountingUi.Tests
 
         public static T Run<T>(Task<T> task)
         {
-            WaitFor(() => task.IsCompleted);
+            Run((Task)task);
             return task.Result;
         }
 
+        /// <summary>Runs the messages until the task ends; one that has not ended after 60 s fails the test.</summary>
         public static void Run(Task task)
         {
-            WaitFor(() => task.IsCompleted);
+            WaitFor(() => task.IsCompleted, 60000);
+            if (!task.IsCompleted) throw new TimeoutException("the window's work did not end within 60 s");
             task.Wait();
         }
+    }
+
+    /// <summary>Puts back, after each test, the continuation context the test found (a test's window context ends with it).</summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    internal sealed class RestoreContextAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+    {
+        [ThreadStatic] private static SynchronizationContext found;
+
+        public override void Before(System.Reflection.MethodInfo methodUnderTest) => found = SynchronizationContext.Current;
+
+        public override void After(System.Reflection.MethodInfo methodUnderTest) => SynchronizationContext.SetSynchronizationContext(found);
     }
 
     /// <summary>
@@ -54,6 +68,11 @@ namespace AccountingUi.Tests
             this.window = window;
         }
 
-        public override void Post(SendOrPostCallback d, object state) => window.BeginInvoke(d, state);
+        // A continuation that comes after its test closed the window runs on the pool.
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            try { window.BeginInvoke(d, state); }
+            catch (InvalidOperationException) { base.Post(d, state); }
+        }
     }
 }
