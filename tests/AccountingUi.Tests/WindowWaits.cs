@@ -42,13 +42,30 @@ namespace AccountingUi.Tests
         }
     }
 
-    /// <summary>Puts back, after each test, the continuation context the test found (a test's window context ends with it).</summary>
+    /// <summary>
+    /// Before each test, points Mono's WindowsFormsSynchronizationContext, which each new control installs, at the
+    /// test's thread: it sends every continuation through one static control, made on the thread that first loaded it,
+    /// an earlier test's thread whose messages nothing runs once that test is over. After each test, puts back the
+    /// continuation context the test found (a test's window context ends with it).
+    /// </summary>
     [AttributeUsage(AttributeTargets.Assembly)]
     internal sealed class RestoreContextAttribute : Xunit.Sdk.BeforeAfterTestAttribute
     {
         [ThreadStatic] private static SynchronizationContext found;
+        [ThreadStatic] private static Control marshal;
 
-        public override void Before(System.Reflection.MethodInfo methodUnderTest) => found = SynchronizationContext.Current;
+        public override void Before(System.Reflection.MethodInfo methodUnderTest)
+        {
+            found = SynchronizationContext.Current;
+            if (marshal == null)
+            {
+                marshal = new Control();
+                _ = marshal.Handle;
+                // The new control installed Mono's context: the test starts in the one it found.
+                SynchronizationContext.SetSynchronizationContext(found);
+            }
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.SetValue(null, marshal);
+        }
 
         public override void After(System.Reflection.MethodInfo methodUnderTest) => SynchronizationContext.SetSynchronizationContext(found);
     }
