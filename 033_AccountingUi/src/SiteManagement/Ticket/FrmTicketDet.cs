@@ -72,7 +72,6 @@ namespace AccountingUi.SiteManagement.Ticket
             {
                 base.OnLoad(e);
                 OK_Click += new FormExtention.CrmEventHandler(BtnOk_Click);
-                BtnOk.Click += BtnOk_Click;
                 BtnCancel.Click += BtnCancel_Click;
                 statusStrip1.BackColor = panelEx1.Style.BackColor2.Color;
 
