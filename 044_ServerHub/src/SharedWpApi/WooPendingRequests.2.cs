@@ -43,7 +43,7 @@ namespace SharedWpApi
         if (!string.IsNullOrEmpty(accountingProduct.Sku))
         {
           line = 2;
-          var searchByAcSkuOnWpSku = await wooInstance.Instance().Product_GetAll(sb, wooInstance, token, accountingProduct.Sku);
+          var searchByAcSkuOnWpSku = await wooInstance.Instance().Product_GetAll(wooInstance, accountingProduct.Sku, null, null, null, sb, token);
           line = 3;
           // Merging the search result first means a failed shop call stops the whole method before
           // any mapping is written.
@@ -79,7 +79,7 @@ namespace SharedWpApi
           if (wooInstance.Instance() == null)
             return ret.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken");
           line = 131;
-          var searchByIdProductOnWpSku = await wooInstance.Instance().Product_GetAll(sb, wooInstance, token, accountingProduct.IdProduct);
+          var searchByIdProductOnWpSku = await wooInstance.Instance().Product_GetAll(wooInstance, accountingProduct.IdProduct, null, null, null, sb, token);
           line = 14;
           ret.AddReturnedValue(searchByIdProductOnWpSku);
           line = 15;
@@ -118,7 +118,7 @@ namespace SharedWpApi
           if (wooInstance.Instance() == null)
             return ret.AddError("wooInstance.Instance() is null");
           // The empty string fills the SKU slot so the search runs on the name alone.
-          var searchByNameOnWp = await wooInstance.Instance().Product_GetAll(sb, wooInstance, token, "", accountingProduct.Name);
+          var searchByNameOnWp = await wooInstance.Instance().Product_GetAll(wooInstance, "", accountingProduct.Name, null, null, sb, token);
           line = 102;
           ret.AddReturnedValue(searchByNameOnWp);
           line = 1030;
@@ -148,7 +148,7 @@ namespace SharedWpApi
           line = 10411;
           // Two empty strings fill the SKU and name slots, so IdProduct is passed as the third
           // search argument.
-          var searchByCodeOnWp = await wooInstance.Instance().Product_GetAll(sb, wooInstance, token, "", "", accountingProduct.IdProduct);
+          var searchByCodeOnWp = await wooInstance.Instance().Product_GetAll(wooInstance, "", "", accountingProduct.IdProduct, null, sb, token);
           line = 1042;
           ret.AddReturnedValue(searchByCodeOnWp);
           line = 1043;
@@ -208,7 +208,7 @@ namespace SharedWpApi
               {
                 // The existing mapping is only treated as stale when its group is missing from the
                 // accounting database.
-                var checkAccProductGroup = await wooInstance.Dal.ProductGroup.LoadDataAsync(wooInstance.DepId, mapping.Guid);
+                var checkAccProductGroup = await wooInstance.Dal.ProductGroup.LoadDataAsync(wooInstance.DepId, mapping.Guid, default);
                 if (checkAccProductGroup == null)
                 {
                   sb.AppendLine($"یک دسته بندی متناظر گیر آوردم ولیکن به گروه کالای دیگری لینک شده بود.\r\n" +
@@ -290,7 +290,7 @@ namespace SharedWpApi
               {
                 if (mapping.Guid != accountingProduct.Guid)
                 {
-                  var checkAccProduct = await wooInstance.Dal.Product.GetByGuidAsync(wooInstance.DepId, mapping.Guid);
+                  var checkAccProduct = await wooInstance.Dal.Product.GetAsync(wooInstance.DepId, mapping.Guid);
                   if (checkAccProduct == null)
                   {
                     sb.AppendLine($"an item with {nameof(mapping.Guid)} `{mapping.Guid}` founded. but not exists in pwa accounting table!..\r\n");
@@ -302,9 +302,9 @@ namespace SharedWpApi
                                   $"{sb}");
                     // The wrong mapping is removed before the error is recorded, so a later run
                     // can map this shop product afresh.
-                    var delResult = await wooInstance.Dal.WooMapping.DeleteAsync(mapping);
+                    var delResult = await wooInstance.Dal.WooMapping.DeleteAsync(mapping.WooEntityType, (short)mapping.DepId, mapping.Guid);
                     ret.AddError(
-                      $"a wrong mapping in forund! removed from table[{nameof(WooEntityType.Product)}] with `{nameof(delResult.success)}::{delResult.success}`. {nameof(wooInstance.DepId)}`{wooInstance.DepId}` and {nameof(WooInstance.MachineName)}:`{wooInstance.MachineName}`...",
+                      $"a wrong mapping in forund! removed from table[{nameof(WooEntityType.Product)}] with `{nameof(delResult.IsSuccess)}::{delResult.IsSuccess}`. {nameof(wooInstance.DepId)}`{wooInstance.DepId}` and {nameof(Environment.MachineName)}:`{Environment.MachineName}`...",
                       nameof(LinkAccountingProductToWpAsync)
                       );
                     // Both branches add an error, so the caller sees HasError even when a later
@@ -313,16 +313,16 @@ namespace SharedWpApi
                   }
                   else
                   {
-                    sb.AppendLine($"an item with {nameof(mapping.Guid)} `{mapping.Guid}` and woomapping data `{mapping.WooMappingId}` founded. but it is not match with product guid{accountingProduct.Guid}...\r\n" );
+                    sb.AppendLine($"an item with {nameof(mapping.Guid)} `{mapping.Guid}` and woomapping data `{mapping.Id}` founded. but it is not match with product guid{accountingProduct.Guid}...\r\n" );
                     if (DateTime.Now.Year > 2021 && DateTime.Now.Month > 2)
                       Log.Error($"this is not exception but reporting!\r\n" +
                                 $"{sb}");
                     else
                       Log.Warning($"this is not exception but reporting!\r\n" +
                                   $"{sb}");
-                    var delResult = await wooInstance.Dal.WooMapping.DeleteAsync(mapping);
+                    var delResult = await wooInstance.Dal.WooMapping.DeleteAsync(mapping.WooEntityType, (short)mapping.DepId, mapping.Guid);
                     ret.AddError(
-                      $"a wrong mapping in forund! removed from table[{nameof(WooEntityType.Product)}] with `{nameof(delResult.success)}::{delResult.success}`. {nameof(wooInstance.DepId)}`{wooInstance.DepId}` and {nameof(WooInstance.MachineName)}:`{wooInstance.MachineName}`...",
+                      $"a wrong mapping in forund! removed from table[{nameof(WooEntityType.Product)}] with `{nameof(delResult.IsSuccess)}::{delResult.IsSuccess}`. {nameof(wooInstance.DepId)}`{wooInstance.DepId}` and {nameof(Environment.MachineName)}:`{Environment.MachineName}`...",
                       nameof(LinkAccountingProductToWpAsync)
                       );
                     continue;
@@ -348,12 +348,9 @@ namespace SharedWpApi
                   DepId = (int)wooInstance.DepId,
                   Guid = accountingProduct.Guid,
                   Id = (int)item.id,
-                  MachineName = wooInstance.MachineName,
-                  Domain = wooInstance.Domain,
-                  Saved = false,
                 };
                 var saveResult = await wooInstance.Dal.WooMapping.SaveAsync(temp);
-                if (saveResult.success)
+                if (saveResult.IsSuccess)
                 {
                   ret.value = item;
                   sb.AppendLine($"LinkAccountingProductToWpAsync has value.\r\n" +
@@ -364,17 +361,17 @@ namespace SharedWpApi
                 else
                 {
                   sb.AppendLine($"mapping saving error!! WpId:{item.id}, AcGuid:{accountingProduct.Guid}, Recepient data:{wooInstance.DepId}\r\n" +
-                                $"#Domain:{wooInstance.Domain}\r\n" +
-                                $"#MachineName:{wooInstance.MachineName}\r\n" +
+                                $"#Domain:{wooInstance.HostName}\r\n" +
+                                $"#MachineName:{Environment.MachineName}\r\n" +
 
                                 $"=>\r\n" +
-                                $"#id:{saveResult.savedData?.Id}\r\n" +
-                                $"#guid:{saveResult.savedData?.Guid}\r\n" +
-                                $"#reflection:{saveResult.savedData?.WooEntityType}\r\n" +
-                                $"#depId:{saveResult.savedData?.DepId}");
-                  foreach (var e in saveResult.errors)
+                                $"#id:{temp.Id}\r\n" +
+                                $"#guid:{temp.Guid}\r\n" +
+                                $"#reflection:{temp.WooEntityType}\r\n" +
+                                $"#depId:{temp.DepId}");
+                  foreach (var e in saveResult.ErrorList)
                   {
-                    sb.AppendLine(e.Details);
+                    sb.AppendLine(e);
                   }
                 }
 
@@ -415,19 +412,13 @@ namespace SharedWpApi
         if (!EnvironmentSettings.UseOptimizedWooProductLoader)
         {
           line = 22;
-          reqProduct = await wooInstance.Instance().Product_GetById(
-            sb,
-            orderId,
-            wooInstance,
-            (ulong)item.product_id,
-            token
-            );
+          reqProduct = await wooInstance.Instance().Product_Get(wooInstance, (int)item.product_id, null, sb, token);
           if (reqProduct == null)
             return ret.AddError("reqProduct is null");
           line = 221;
-          if (reqProduct?.success == false || reqProduct?.value == null)
+          if (reqProduct?.IsSuccess == false || reqProduct?.value == null)
           {
-            ret.AddError("WooResult is Empty!", nameof(ServiceResponse.Error));
+            ret.AddError("WooResult is Empty!", "Error");
             line = 222;
             return ret;
           }
@@ -635,7 +626,7 @@ namespace SharedWpApi
                   sb.AppendLine($"operation is not successfull!!!\r\n" +
                                     $"١. failure Counter:[{wooInstance.FailCounter}]s");
 
-                  ret.AddReturnedValue(await wooInstance.Dal.WooMapping.DeleteAsync(mapping));
+                  ret.AddReturnedValue(await wooInstance.Dal.WooMapping.DeleteAsync(mapping.WooEntityType, (short)mapping.DepId, mapping.Guid));
                   if (token.IsCancellationRequested || ret.HasError)
                     return ret;
                   // The reImportData flag allows one re-import of groups per instance after a

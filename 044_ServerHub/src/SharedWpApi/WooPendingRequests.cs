@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Server.Core.Connection;
+using Server.Core.Connection.Dal;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -25,7 +26,7 @@ namespace SharedWpApi
                 if (request.Id == 0) return Task.CompletedTask;
                 try
                 {
-                    Initializer.Dal.WooPendingRequest.Save(request);
+                    Initializer.Dal.WooPendingRequest.SaveAsync(request).GetAwaiter().GetResult();
                 }
                 catch (ArgumentException)
                 {
@@ -46,7 +47,7 @@ namespace SharedWpApi
             {
                 // Adds up to count pending customer requests for this department, the ones whose
                 // flag is false, to the caller's list.
-                requests.AddRange(await instance.Dal.WooPendingRequest.LoadAsync(WooEntityType.Customer, false, count, instance.DepId));
+                requests.AddRange((await instance.Dal.WooPendingRequest.GetAllAsync(instance.DepId)).Where(r => r.RequestType == WooRequestType.فعال_سازی_شخص).Take(count));
             }
         }
 
@@ -60,7 +61,7 @@ namespace SharedWpApi
         public static async Task AddPendingGetOrdersAsync(WooInstance instance, List<WebWooPendingRequest> requests, short count, CancellationToken token)
         {
             {
-                requests.AddRange(await instance.Dal.WooPendingRequest.LoadAsync(WooEntityType.Order, false, count, instance.DepId));
+                requests.AddRange((await instance.Dal.WooPendingRequest.GetAllAsync(instance.DepId)).Where(r => r.RequestType == WooRequestType.ذخیره_فاکتور).Take(count));
             }
         }
 
@@ -108,7 +109,7 @@ namespace SharedWpApi
                 // Exactly one match is linked and saved. More than one match throws and is
                 // returned as an error. No match, or a null result, leaves value null without an
                 // error.
-                if (resuls?.Count == 1)
+                if (resuls?.value?.Count == 1)
                 {
                     ret.value = new WebWooMapping
                     {
@@ -120,7 +121,7 @@ namespace SharedWpApi
                     ret.AddReturnedValue(await wooInstance.Dal.WooMapping.SaveAsync(ret.value));
                     if (ret.HasError) return ret;
                 }
-                else if (resuls?.Count > 1)
+                else if (resuls?.value?.Count > 1)
                     throw new NotImplementedException($"با این مشخصات بیشتر از یک شخص در ورد پرس یافت شد.\r\nاحتمالا آدرس ایمیل و یوزر نیم به دو کاربر کاملا متفاوت ورد پرسی تخصیص داده شده است.User:{cus.User}\r\nEmail:{cus.Email}\r\n" +
                         $"Guid:{cus.Guid}\r\n" +
                         $"DepId:{wooInstance.DepId}\r\n" +
@@ -149,24 +150,19 @@ namespace SharedWpApi
                 if (!scapeWpSemaphore && instance.Semaphore.Wp != null)
                     await instance.Semaphore.Wp.WaitAsync();
 
-                wooRes = await instance.Instance().Customer_Get(instance, id, sb, token, scapeWpSemaphore, ignoreOutOfStock: false, pendingSaveAddress: true, orderId: orderId);
+                wooRes = await instance.Instance().Customer_GetAsync(instance, id, sb, token);
                 sb.AppendLine($"خرید:{JsonConvert.SerializeObject(wooRes)}");
                 ret.AddReturnedValue(wooRes);
                 if (ret.HasError) return ret;
 
-                // Every shop customer must carry a "guid" entry in its additional properties. A
-                // missing entry, a non-string value or an unparseable string each throw here; the
-                // outer catch turns that into an error on ret rather than letting it escape.
-                if (!(wooRes.value.additionalProperties ?? new Dictionary<string, object>()).TryGetValue("guid", out var accGuidObj))
+                // Every shop customer must carry a "guid" entry in its meta data. A missing or
+                // unparseable entry throws here; the outer catch turns that into an error on ret
+                // rather than letting it escape.
+                var accGuid = wooRes.value.GetGuidFromMetaData();
+                if (accGuid == Guid.Empty)
                     throw new NotImplementedException($"با این پیامک عجیب!\r\n\r\nیک مشتری در فروشگاه فعال شده که در لینک کاربر Guid قرار ندارد.{JsonConvert.SerializeObject(wooRes.value)}");
 
-                if (accGuidObj is not string accGuidStr)
-                    throw new NotImplementedException($"فرمت ثبت شدن گوید عجیب!\r\n\r\nProp:{accGuidObj}");
-
-                if (!Guid.TryParse(accGuidStr, out var accGuid))
-                     throw new NotImplementedException($"فرمت ثبت شدن گوید عجیب!\r\n\r\nProp:{accGuidObj}");
-
-                var accCus = await instance.Dal.Cus.GetAsync(accGuid);
+                var accCus = await instance.Dal.Cus.GetAsync(instance.DepId, accGuid);
 
                 // Records a mapping for an accounting customer that already exists. A null or
                 // empty accCus is a no-op, so this runs before deciding whether a new customer is
@@ -224,7 +220,7 @@ namespace SharedWpApi
                     // with "order:{orderId}" before the customer is built from it. This happens
                     // only when a shipping object exists.
                     if (orderId != default)
-                        if (wooRes.value.shipping is Shipping shipping)
+                        if (wooRes.value.shipping is CustomerShipping shipping)
                             shipping.company = $"order:{orderId}";
 
 
@@ -254,13 +250,11 @@ namespace SharedWpApi
                     // Later imports read "guid" from the shop at the check above. Writing the new
                     // accounting Guid back keeps the two records matched from then on, and the
                     // write is skipped when they already agree.
-                    if (accGuidStr != cusGuid.ToString()) // baraye inke user haye madrese bedone guid khodkar meshan ast, yek guid moghat be faket mirizim
-                        ret.AddReturnedValue( await wooRes.value.Update_NotDuplicateFields(instance, new Customer
+                    if (accGuid != cusGuid) // baraye inke user haye madrese bedone guid khodkar meshan ast, yek guid moghat be faket mirizim
+                        ret.AddReturnedValue( await instance.Instance().Customer_Update(instance, id, cusGuid, new Customer
                         {
-                            additionalProperties = new Dictionary<string, object>(new List<KeyValuePair<string, object>> {
-                                new KeyValuePair<string, object>("guid", cusGuid.ToString())
-                            })
-                        }, id, sb));
+                            meta_data = sb.FilleGuidMetaData<WooCommerceNET.WooCommerce.v2.CustomerMeta>(null, cusGuid)
+                        }, 0, 0, 0, sb, token));
 
                 }
                 else
@@ -312,10 +306,10 @@ namespace SharedWpApi
                 ret.AddReturnedValue(ex);
             }
 
-            // When no earlier step set a value, the result falls back to the "guid" property read
-            // from the shop customer, and to Guid.Empty if that is missing, not a string or not
+            // When no earlier step set a value, the result falls back to the "guid" entry read
+            // from the shop customer's meta data, and to Guid.Empty if that is missing or not
             // parseable. A value already set is kept as it is.
-            ret.value = ret.value == default ? wooRes?.value?.additionalProperties is { } props && props.TryGetValue("guid", out var guidObj) && guidObj is string guid && Guid.TryParse(guid, out var dGuid) ? dGuid : Guid.Empty : ret.value;
+            ret.value = ret.value == default ? wooRes?.value?.GetGuidFromMetaData() ?? Guid.Empty : ret.value;
 
             sb.AppendLine($"خرید:{JsonConvert.SerializeObject(ret)}");
 
@@ -844,7 +838,7 @@ namespace SharedWpApi
                 if (!string.IsNullOrEmpty(accountingPrdGroup.Slug))
                 {
                     line = 2;
-                    var searchBySlugOnWpSlug = await wooInstance.Instance().Category_GetAll(wooInstance, slug: accountingPrdGroup.Slug, name:"", token);
+                    var searchBySlugOnWpSlug = await wooInstance.Instance().Category_GetAll(wooInstance, slug: accountingPrdGroup.Slug, search: "", token);
                     line = 3;
                     ret.AddReturnedValue(searchBySlugOnWpSlug);
                     line = 4;
@@ -867,7 +861,7 @@ namespace SharedWpApi
                 if (!string.IsNullOrEmpty(accountingPrdGroup.Name))
                 {
                     line = 12;
-                    var searchByName = await wooInstance.Instance().Category_GetAll(wooInstance, slug: "", name: accountingPrdGroup.Name, token);
+                    var searchByName = await wooInstance.Instance().Category_GetAll(wooInstance, slug: "", search: accountingPrdGroup.Name, token);
                     line = 13;
                     ret.AddReturnedValue(searchByName);
                     line = 14;
