@@ -224,7 +224,10 @@ namespace WooCommerceNET.WooCommerce.v2
         public string name { get; set; }
         public string sku { get; set; }
         public long? product_id { get; set; }
+        public long? variation_id { get; set; }
+        public decimal? quantity { get; set; }
         public decimal? price { get; set; }
+        public decimal? total_tax { get; set; }
     }
 
     public class OrderBilling : WooCommerceNET.WooCommerce.v3.CustomerBilling

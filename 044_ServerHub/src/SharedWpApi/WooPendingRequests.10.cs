@@ -233,7 +233,7 @@ namespace SharedWpApi
                                 transferStepId = 135;
                                 _ = Task.Run(async () =>
                                 {
-                                    await connection.WriteAsync(packet, token);
+                                    await connection.SendPacketAsync(packet, cancellationToken: token);
                                 });
 
                                 transferStepId = 136;

@@ -114,7 +114,7 @@ namespace SharedWpApi
                 sb.AppendLine(string.Format("شناسه فاکتور در وردپرس:{0}", wooOrder.id));
                 sb.AppendLine("شخص در وردپرس:" + wooOrder.billing.first_name + " " + wooOrder.billing.last_name);
                 line = 2;
-                order.Source = ENSource.Wordpress;
+                order.Source = ENSource.WooCommerce;
                 line = 3;
                 // Clears lines left over from an earlier attempt. The list is replaced in full
                 // further down, and only if the loop finishes.
@@ -170,7 +170,7 @@ namespace SharedWpApi
                             wooOrder.order_key));
                         // The customer lookup only looks back ten years. The ordering makes the
                         // chosen customer the same on every run for the same data.
-                        order.TafsilGuid = wooInstance.Dal.Cus.GetAll(wooInstance.DepId, DateTime.Now.AddYears(-10), token)
+                        order.TafsilGuid = (await wooInstance.Dal.Cus.GetAllAsync(wooInstance.DepId, DateTime.Now.AddYears(-10), token))
                             ?.OrderBy(p => p.Id)
                             .ThenBy(p => p.Date)
                             .ThenBy(p => p.LongCode)
@@ -222,7 +222,7 @@ namespace SharedWpApi
                     // applies.
                     if (item.variation_id != null && item.variation_id > 0)
                     {
-                        var map = wooInstance.Dal.WooMapping.Get(WooEntityType.ProductVariation,
+                        var map = wooInstance.Dal.WooMapping.Get(WooEntityType.Variation,
                             (int)item.variation_id.Value, wooInstance.DepId);
                         var newMeta = Serializable<WooVariationMap>.FromString(map.MetaData);
                         order.Description += "\r\nفروش از تنوع کالایی";
@@ -263,7 +263,7 @@ namespace SharedWpApi
                     if (prdGuid != Guid.Empty)
                     {
                         line = 241;
-                        var dbProduct = await Server.Core.Connection.Dal.Initializer.Dal.Product.GetAsync(wooInstance.DepId, prdGuid);
+                        var dbProduct = await Server.Core.Connection.Dal.Initializer.Dal.Product.GetAsync(wooInstance.DepId, prdGuid) as WebProduct;
                         line = 242;
                         // The mapping points to a product that no longer exists. The stale mapping
                         // is deleted so that the next attempt re-imports the product instead of
@@ -303,8 +303,8 @@ namespace SharedWpApi
                         webOrderDetail.Price = Math.Round(item.price.GetValueOrDefault()
                                                           / (decimal)dbProduct.GetVahedQuantity(vahedGuid));
                         line = 254;
-                        webOrderDetail.Quantity = (double)item.quantity.GetValueOrDefault() *
-                                                  dbProduct.GetVahedQuantity(vahedGuid);
+                        webOrderDetail.Quantity = (double)(item.quantity.GetValueOrDefault() *
+                                                  dbProduct.GetVahedQuantity(vahedGuid));
                         line = 255;
                         // Tax is copied as the line total given by the shop, not recalculated. The
                         // line discount is zero because the order-level discount is carried on the
