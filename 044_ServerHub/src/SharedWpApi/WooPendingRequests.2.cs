@@ -438,7 +438,7 @@ namespace SharedWpApi
         if (item.LocalProductGuid != Guid.Empty)
         {
           line = 2241;
-          loadRest = await wooInstance.Dal.Product.GetByGuidAsync(wooInstance.DepId, item.LocalProductGuid, token);
+          loadRest = await wooInstance.Dal.Product.GetAsync(wooInstance.DepId, item.LocalProductGuid) as WebProduct;
           ret.AddReturnedValue(loadRest);
           if (token.IsCancellationRequested || ret.HasError)
             return ret;
@@ -448,12 +448,12 @@ namespace SharedWpApi
         {
           line = 2243;
           // This mapping is looked up by the order id, not the product id.
-          var mapping = await wooInstance.Dal.WooMapping.GetMappingAsync(line, WooEntityType.Product, (int)orderId, token);
+          var mapping = await wooInstance.Dal.WooMapping.GetAsync(WooEntityType.Product, (int)orderId, wooInstance.DepId);
           if (mapping == null) ret.AddError($"mapping not found by id `{orderId}`");
           ret.AddReturnedValue(mapping);
           if (ret.HasError || mapping == null)
             return ret;
-          loadRest = await wooInstance.Dal.Product.GetByGuidAsync(wooInstance.DepId, mapping.Guid, token);
+          loadRest = await wooInstance.Dal.Product.GetAsync(wooInstance.DepId, mapping.Guid) as WebProduct;
           if (loadRest == null) ret.AddError($"product not found by guid `{mapping.Guid}`");
           ret.AddReturnedValue(loadRest);
           if (token.IsCancellationRequested || ret.HasError || loadRest == null)
@@ -510,7 +510,7 @@ namespace SharedWpApi
         line = 226;
         //try to link local product with partner wp Product (Woo)
         #region try to find product locally where IdProduct==item.sku
-        var ac_prdData = await wooInstance.Dal.Product.GetByCodeAsync(wooInstance.DepId, item.sku, token);
+        var ac_prdData = (await wooInstance.Dal.Product.GetAllByCodeAsync(wooInstance.DepId, item.sku))?.FirstOrDefault();
         ret.AddReturnedValue(ac_prdData);
         if (token.IsCancellationRequested || ret.HasError)
           return ret;
@@ -563,7 +563,7 @@ namespace SharedWpApi
         if (!EnvironmentSettings.UseOptimizedWooProductLoader)
         {
           line = 236;
-          var pq = await wooInstance.Dal.Product.GetByCodeAsync(wooInstance.DepId, item.product_id.ToString(), token);
+          var pq = (await wooInstance.Dal.Product.GetAllByCodeAsync(wooInstance.DepId, item.product_id.ToString()))?.FirstOrDefault();
           ret.AddReturnedValue(pq);
           if (token.IsCancellationRequested || ret.HasError)
             return ret;
@@ -609,7 +609,7 @@ namespace SharedWpApi
               if (cat.id == 0)
                 continue;
               sb.AppendLine($"try to find category in woo_mapping with Guid({cat.id})...\r\n");
-              var mapping = await wooInstance.Dal.WooMapping.GetMappingAsync(linePath: 1518, depId: wooInstance.DepId, id: (int?)cat.id, token: token);
+              var mapping = await wooInstance.Dal.WooMapping.GetAsync(WooEntityType.ProductCategory, (int)cat.id, wooInstance.DepId);
               if (mapping == null) ret.AddError($"mapping not found by id `{cat.id}`");
               ret.AddReturnedValue(mapping);
               if (token.IsCancellationRequested || ret.HasError)
@@ -664,7 +664,7 @@ namespace SharedWpApi
                               $"{sb}\r\n" +
                               $"#### skipped ###");
             Log.Warning(sb.ToString());
-            ret.AddReturnedValue(new ReturnedSaveFuncInfo() { errors = new List<ErrorDetails>() { new ErrorDetails { Details = $"Invalid data of product name `{reqProduct.value.name}` sku `{reqProduct.value.sku}` !" } } });
+            ret.AddError($"Invalid data of product name `{reqProduct.value.name}` sku `{reqProduct.value.sku}` !");
             return ret;
           }
           // The name must contain at least one Arabic-script character, or the product is
@@ -676,7 +676,7 @@ namespace SharedWpApi
                               $"{sb}\r\n" +
                               $"#### skipped ###");
             Log.Warning(sb.ToString());
-            ret.AddReturnedValue(new ReturnedSaveFuncInfo() { errors = new List<ErrorDetails>() { new ErrorDetails { Details = $"Invalid data of product name `{reqProduct.value.name}` sku `{reqProduct.value.sku}` !" } } });
+            ret.AddError($"Invalid data of product name `{reqProduct.value.name}` sku `{reqProduct.value.sku}` !");
             return ret;
           }
         }
@@ -710,7 +710,7 @@ namespace SharedWpApi
           else
             return ret.AddError(item.name + $"::wooIntance invalid product! reqProduct is null\r\n" +
                                 $"partner Product.products is null",
-                                nameof(WooResult<Product>.Status_CMN_EmptyValue));
+                                "Status_CMN_EmptyValue");
         }
         else
         {
@@ -739,8 +739,8 @@ namespace SharedWpApi
       {
         sb.AppendLine("❌ExceptionOnFindOrImportProductAsync:" + exc.Message);
         Log.Error(exc, $"❌ExceptionOnFindOrImportProductAsync:\r\n" +
-                       $" #DomainName=`{wooInstance?.Domain}`\r\n" +
-                       $" #MachineName=`{wooInstance?.MachineName}`\r\n" +
+                       $" #DomainName=`{wooInstance?.HostName}`\r\n" +
+                       $" #MachineName=`{Environment.MachineName}`\r\n" +
                        $" #@line=`{line}`, #WooInstance: {wooInstance}, #WooOrder: {wooInstance.orderData}, #Order.id: {orderId}, #WooOrder.item: {item}");
         ret.AddReturnedValue(exc);
       }
