@@ -41,7 +41,7 @@ namespace SharedWpApi
             var line = 0;
             try
             {
-                var userAcc = await wooInstance.connection.GetUserAccInfoAsync();
+                var userAcc = await wooInstance.connection.GetUserAccInfoAsync() as WebUserAcc;
                 switch (wooOrder.status)
                 {
                     // These five statuses are the ones the shop's REST API accepts for orders.
