@@ -233,14 +233,13 @@ namespace SharedWpApi
 
                     sb.AppendLine("مشتری جدید قرارداد شد. Guid:" + cus.Guid);
 
-                    ret.AddReturnedValue(await instance.Dal.WooCusToCustomer.SaveAsync(new WebWooCus
+                    ret.AddReturnedValue(await instance.Dal.WooMapping.SaveAsync(new WebWooMapping
                     {
                         DepId = instance.DepId,
-                        Guid = Guid.NewGuid(),
-                        WooCustomerId = id,
-                        CustomerGuid = cus.Guid,
-                        UserName = cus.User
-                    }), sender);
+                        WooEntityType = WooEntityType.Customer,
+                        Id = id,
+                        Guid = cus.Guid
+                    }), memberName: sender);
                     if (ret.HasError) return ret;
 
                     sb.AppendLine("ذخیره سازی مشتری انجام شد و همچنین ایجاد کاربر نیز صورت گرفت.");
@@ -259,14 +258,13 @@ namespace SharedWpApi
                 }
                 else
                 {
-                    ret.AddReturnedValue(await instance.Dal.WooCusToCustomer.SaveAsync(new WebWooCus
+                    ret.AddReturnedValue(await instance.Dal.WooMapping.SaveAsync(new WebWooMapping
                     {
                         DepId = instance.DepId,
-                        Guid = Guid.NewGuid(),
-                        WooCustomerId = id,
-                        CustomerGuid = cusGuid,
-                        UserName = accCus.User
-                    }), sender);
+                        WooEntityType = WooEntityType.Customer,
+                        Id = id,
+                        Guid = cusGuid
+                    }), memberName: sender);
                     if (ret.HasError) return ret;
 
                     sb.AppendLine("ثبت همسان سازی مشتری جدید انجام شد.");
