@@ -414,7 +414,6 @@ namespace AccountingUi.factor
             BTNNewFactor.Click += BTNNewFactor_Click;
             btnRealFactor.Click += btnRealFactor_Click;
             btnCoupon.Click += btnCoupon_Click;
-            btnSaveCash.Click += btnSaveCash_Click;
             BTNSave.Click += BTNSave_Click;
             BTN_AddKhazane.Click += BTN_AddKhazane_Click;
             TSBDelete.ButtonClick += TSBDelete_ButtonClick;
