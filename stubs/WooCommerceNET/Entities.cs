@@ -40,6 +40,9 @@ namespace WooCommerceNET.WooCommerce.v3
         public string password { get; set; }
         public CustomerBilling billing { get; set; }
         public CustomerShipping shipping { get; set; }
+        public bool? is_paying_customer { get; set; }
+        /// <summary>The shipping lines the sync writes on a shop customer (its invoice number as a "dor" line).</summary>
+        public List<OrderShippingLine> shipping_lines { get; set; }
     }
 
     public class Order : WooCommerceNET.WooCommerce.v2.Order
@@ -216,6 +219,7 @@ namespace WooCommerceNET.WooCommerce.v2
         public OrderShipping shipping { get; set; }
         public List<OrderLineItem> line_items { get; set; }
         public List<OrderTaxLine> tax_lines { get; set; }
+        public List<OrderMeta> meta_data { get; set; }
     }
 
     public class OrderLineItem
@@ -228,6 +232,7 @@ namespace WooCommerceNET.WooCommerce.v2
         public decimal? quantity { get; set; }
         public decimal? price { get; set; }
         public decimal? total_tax { get; set; }
+        public List<OrderMeta> meta_data { get; set; }
     }
 
     public class OrderBilling : WooCommerceNET.WooCommerce.v3.CustomerBilling
@@ -236,6 +241,12 @@ namespace WooCommerceNET.WooCommerce.v2
 
     public class OrderShipping : WooCommerceNET.WooCommerce.v3.CustomerShipping
     {
+    }
+
+    public class OrderShippingLine
+    {
+        public string method_id { get; set; }
+        public string total { get; set; }
     }
 
     public class OrderTaxLine

@@ -6,6 +6,7 @@ using PacketParser.EventArgs;
 using PacketParser.TransferLayer;
 using PacketParser.TransferLayer.Waiters.Accounting.Hesab;
 using ServerHub;
+using ServerHub.Assistance;
 using Server.Core.Connection;
 using Serilog;
 using System;

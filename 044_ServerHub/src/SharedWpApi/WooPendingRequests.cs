@@ -394,15 +394,12 @@ namespace SharedWpApi
                 if (!ignoreSemaphore && instance.Semaphore.Wp != null)
                     await instance.Semaphore.Wp.WaitAsync();
 
-                ret.AddReturnedValue(await instance.Instance().Order_Get(instance, id, sb, token, ignoreSemaphore));
+                WooResult<Order> wooRes = await instance.Instance().Order_GetAsync(instance, id, token); // from cms
+                ret.AddReturnedValue(wooRes);
                 if (ret.HasError) return ret;
-
-                // This cast relies on returnedObject holding the result of the Order_Get call just
-                // added to ret.
-                WooResult<Order> wooRes = (WooResult<Order>)ret.returnedObject; // from cms
                 var wooOrder = wooRes.value;
 
-                var orderGetRes = await instance.Instance().Order_Get(instance, id, sb);
+                var orderGetRes = await instance.Instance().Order_GetAsync(instance, id, token);
 
                 ret.AddReturnedValue(orderGetRes);
                 if (ret.HasError) return ret;
@@ -411,7 +408,7 @@ namespace SharedWpApi
 
                 // The shop order must carry an entity Guid, because the cast throws on null. An
                 // order unknown to accounting releases the semaphore and returns an error.
-                var order = await instance.Dal.Order.GetAsync((Guid)wooOrder.GetEntityGuid());
+                var order = await instance.Dal.Order.GetAsync(instance.DepId, (Guid)wooOrder.GetEntityGuid());
                 if (order is null)
                 {
                     if (!ignoreSemaphore && instance.Semaphore.Wp != null)
@@ -556,7 +553,7 @@ namespace SharedWpApi
                 ret.value = accOrder;
                 // Deleting the pending request happens after the semaphore is released, and it
                 // does not depend on whether a document was made.
-                await instance.Dal.WooPendingRequest.Delete(id, WooEntityType.Order);
+                await instance.Dal.WooPendingRequest.DeleteAsync(new WebWooPendingRequest { Id = id, DepId = instance.DepId, RequestType = WooRequestType.ذخیره_فاکتور });
                 if (ret.HasError)
                 {
                     ret.value = null;
@@ -688,7 +685,7 @@ namespace SharedWpApi
                 if (!ignoreSemaphore && wooInstance.Semaphore.Wp != null)
                     await wooInstance.Semaphore.Wp.WaitAsync();
 
-                var orderGetRes = await wooInstance.Instance().Order_Get(wooInstance, order.WooId);
+                var orderGetRes = await wooInstance.Instance().Order_GetAsync(wooInstance, (int)wooOrder.id.Value, token);
                 ret.AddReturnedValue(orderGetRes);
                 if (ret.HasError) return ret;
 
@@ -772,32 +769,28 @@ namespace SharedWpApi
                 // Either way, the flag is set to true on that customer.
                 if (wooOrder.customer_id.HasValue && wooOrder.customer_id.Value is int id && id > 0)
                 {
-                    isDetermine = (await wooInstance.Instance().Customer_Get(wooInstance, id)).value.is_paying_customer == true;
+                    isDetermine = (await wooInstance.Instance().Customer_GetAsync(wooInstance, id, sb, token)).value.is_paying_customer == true;
                     _ = ret
-                        .AddReturnedValue(await wooInstance.Instance().Customer_Update(wooInstance, new Customer
+                        .AddReturnedValue(await wooInstance.Instance().Customer_Update(wooInstance, id, Guid.Empty, new Customer
                         {
-                            additionalProperties = new Dictionary<string, object>(new List<KeyValuePair<string, object>>{
-                                new KeyValuePair<string, object>("is_paying_customer", true)
-                            })
-                        }, id, sb, token));
+                            is_paying_customer = true
+                        }, 0, 0, 0, sb, token));
                 }
 
                 // For guest orders, or customers not yet marked as paying, the flag is also set on
                 // the connection's own user.
                 if (isDetermine is false)
                     _ = ret
-                        .AddReturnedValue(await wooInstance.Instance().Customer_Update(wooInstance, new Customer
+                        .AddReturnedValue(await wooInstance.Instance().Customer_Update(wooInstance, (await wooInstance.Connection.GetUserAsync()).Id, Guid.Empty, new Customer
                         {
-                            additionalProperties = new Dictionary<string, object>(new List<KeyValuePair<string, object>>{
-                                new KeyValuePair<string, object>("is_paying_customer", true)
-                            })
-                        }, wooInstance.Connection.User.Id, sb, token));
+                            is_paying_customer = true
+                        }, 0, 0, 0, sb, token));
 
 
                 // An order without an id throws here; the catch returns it as an error and the
                 // pending request stays in place.
-                _ = ret.AddReturnedValue(await wooInstance.Dal.WooPendingRequest.Delete(wooOrder.id ?? throw new NotImplementedException("this order has not any id,so not deleted!"),
-                    WooEntityType.Order));
+                _ = ret.AddReturnedValue(await wooInstance.Dal.WooPendingRequest.DeleteAsync(new WebWooPendingRequest { Id = (int)(wooOrder.id ?? throw new NotImplementedException("this order has not any id,so not deleted!")),
+                    DepId = wooInstance.DepId, RequestType = WooRequestType.ذخیره_فاکتور }));
 
             }
             catch (Exception ex)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using PacketParser.BusinessLayer;
 using WooCommerceNET.WooCommerce.v2;
 using WooCommerceNET.WooCommerce.v3;
@@ -14,6 +15,24 @@ namespace SharedWpApi
         public static Guid GetGuidFromMetaData(this Customer customer) => GuidOf(customer?.meta_data);
 
         public static Guid GetGuidFromMetaData(this Product product) => GuidOf(product?.meta_data);
+
+        /// <summary>
+        /// Writes item to the shop customer id; with an invoice number, adds it as a "dor" shipping line unless the
+        /// record read (a customer) already lists it.
+        /// </summary>
+        public static Task<WooResult<Customer>> Update_NotDuplicateFields<TRecord>(this TRecord record, WooInstance instance, Customer item, long id, StringBuilder sb, int factorNo = 0)
+        {
+            if (factorNo != 0)
+            {
+                var lines = (record as Customer)?.shipping_lines ?? new List<WooCommerceNET.WooCommerce.v2.OrderShippingLine>();
+                if (!lines.Any(l => l.method_id == "dor" && l.total == factorNo.ToString()))
+                    item.shipping_lines = lines.Append(new WooCommerceNET.WooCommerce.v2.OrderShippingLine { method_id = "dor", total = factorNo.ToString() }).ToList();
+            }
+            return instance.Instance().Customer_Update(instance, id, Guid.Empty, item, 0, 0, 0, sb, default);
+        }
+
+        /// <summary>The accounting Guid an order carries in its meta data; null where it carries none.</summary>
+        public static Guid? GetEntityGuid(this WooCommerceNET.WooCommerce.v2.Order order) => GuidOf(order?.meta_data) is var guid && guid != Guid.Empty ? guid : null;
 
         /// <summary>A record's meta fields with its "guid" field set to the accounting Guid (the other fields kept).</summary>
         public static List<TMeta> FilleGuidMetaData<TMeta>(this StringBuilder sb, List<TMeta> meta, Guid guid) where TMeta : WCMeta, new()

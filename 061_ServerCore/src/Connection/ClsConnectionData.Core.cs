@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
@@ -93,10 +94,28 @@ namespace Server.Core.Connection
                 return UserInfo?.UserAcc;
             return await Dal.Initializer.Dal.UserAcc.GetUserGroupByCashierGuid(DepId, UserInfo.CashierGuid, token);
         }
+        /// <summary>The department's customers (persons) of one code, as the shop sync's customer import looks them up.</summary>
+        public async Task<WebFaGeCus_PrdGrpPrc> GetFaGeCusAsync(string code)
+        {
+            var all = await Dal.Initializer.Dal.Cus.SearchAsync(DepId, cancellationToken, null, null);
+            return new WebFaGeCus_PrdGrpPrc { cus = all?.Where(c => c.Code == code).ToList() ?? new List<WebCus>() };
+        }
+
+        /// <summary>The number of the accounting invoice saved for a shop order (0 where none is).</summary>
+        public async Task<int> GetFactorNumberByWooIdAsync(int wooOrderId) =>
+            (await Dal.Initializer.Dal.Order.LoadDataAsync(DepId, Document.Factor, wooOrderId.ToString()))?.Id ?? 0;
+
         Task IClsConnectionData.SendPacketAsync(Packet packet, Priority priority, int partitiion, CancellationToken token)
             => SendPacketAsync(packet, priority, partitiion, token);
         Task IClsConnectionData.SendPacketAsync(List<Packet> packs, Priority priority, int partitiion, CancellationToken token)
             => SendPacketAsync(packs, priority, partitiion, token);
         Task<WebUserAcc> IClsConnectionData.GetUserAccInfoAsync(CancellationToken token) => GetUserAccInfoAsync(token);
+    }
+
+    /// <summary>What a customer lookup by code gave: the customers found, or the error it met.</summary>
+    public class WebFaGeCus_PrdGrpPrc
+    {
+        public List<WebCus> cus { get; set; }
+        public string ErrorMsg { get; set; }
     }
 }
