@@ -1,6 +1,7 @@
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace Server.Core
@@ -16,5 +17,13 @@ namespace Server.Core
         /// The request to delete is identified by the passed object.
         /// </summary>
         Task<ReturnedSaveFuncInfo> DeleteAsync(WebWooPendingRequest request);
+        /// <summary>
+        /// Up to count pending requests of a department that concern one kind of shop record (a customer's activation
+        /// or delete, an invoice's save). A request is deleted once handled, so the stored ones are those not done.
+        /// </summary>
+        async Task<List<WebWooPendingRequest>> LoadAsync(WooEntityType entityType, bool done, short count, short depId) =>
+            done ? new List<WebWooPendingRequest>() : (await GetAllAsync(depId) ?? new List<WebWooPendingRequest>())
+                .Where(r => (r.RequestType == WooRequestType.ذخیره_فاکتور ? WooEntityType.Factor : WooEntityType.Customer) == entityType)
+                .Take(count).ToList();
     }
 }

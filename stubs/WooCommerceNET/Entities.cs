@@ -40,7 +40,6 @@ namespace WooCommerceNET.WooCommerce.v3
         public string password { get; set; }
         public CustomerBilling billing { get; set; }
         public CustomerShipping shipping { get; set; }
-        public bool? is_paying_customer { get; set; }
         /// <summary>The shipping lines the sync writes on a shop customer (its invoice number as a "dor" line).</summary>
         public List<OrderShippingLine> shipping_lines { get; set; }
     }
@@ -219,7 +218,6 @@ namespace WooCommerceNET.WooCommerce.v2
         public OrderShipping shipping { get; set; }
         public List<OrderLineItem> line_items { get; set; }
         public List<OrderTaxLine> tax_lines { get; set; }
-        public List<OrderMeta> meta_data { get; set; }
     }
 
     public class OrderLineItem
@@ -232,7 +230,6 @@ namespace WooCommerceNET.WooCommerce.v2
         public decimal? quantity { get; set; }
         public decimal? price { get; set; }
         public decimal? total_tax { get; set; }
-        public List<OrderMeta> meta_data { get; set; }
     }
 
     public class OrderBilling : WooCommerceNET.WooCommerce.v3.CustomerBilling

@@ -176,13 +176,13 @@ namespace SharedWpApi
                                     order.TafsilGuid = customerResult.value;
                                 }
 
-                                await CreateOrderAsync(sb, woofactorResult.value, order, wooInstance, token, ignoreSemaphore);
+                                await CreateOrderAsync(sb, order, woofactorResult.value, wooInstance, token, ignoreSemaphore);
 
                                 transferStepId = 7;
                                 if (!string.IsNullOrEmpty(woofactorResult.value.transaction_id))
                                 {
                                     sb.AppendLine("مبلغ فاکتور پرداخت شده است");
-                                    await CreateReceptionAsync(sb, order, woofactorResult.value, wooInstance, 2);
+                                    await new WooPendingRequests().CreateReceptionAsync(woofactorResult.value, wooInstance, sb, order, 2);
                                     order.Reception.Description = order.Reception.Description + "\r\n" + order.Description;
                                     order.ReceptionGuid = order.Reception?.Guid ?? Guid.Empty;
                                     transferStepId = 10;

@@ -244,7 +244,7 @@ namespace SharedWpApi
                     {
                         sb.AppendLine("کالا در سرور موجود نبود.برای ذخیره در سرور ارسال شد");
                         line = 2210;
-                        var res = await LinkOrImportExistsProductFromWp_ToAccounting(sb, (int)wooOrder.id.Value,
+                        var res = await new WooPendingRequests().LinkOrImportExistsProductFromWp_ToAccounting(sb, (int)wooOrder.id.Value,
                             item,
                             wooInstance,
                             token

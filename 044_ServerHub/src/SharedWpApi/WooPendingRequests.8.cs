@@ -173,7 +173,7 @@ namespace SharedWpApi
                     // example, price 200 with sale_price 150 gives 100*(200-150)/200 = 25. A zero
                     // or missing price makes this divide by zero or throw.
                     if (getWpProductRes.value.sale_price.HasValue)
-                        webProduct2.DiscountPercent = (float)(100 * (getWpProductRes.value.price.Value - getWpProductRes.value.sale_price.Value) / getWpProductRes.value.price.Value);
+                        webProduct2.DiscountPercent = (decimal)(100 * (getWpProductRes.value.price.Value - getWpProductRes.value.sale_price.Value) / getWpProductRes.value.price.Value);
 
                     // Only the first WooCommerce category is looked up. A product with no
                     // categories makes First() throw, and the exception handler then records the
@@ -196,7 +196,7 @@ namespace SharedWpApi
                     EnPriceType sellType = accGlobalSettings.Products.PRDSite_DefPrice;
                     // The first unit found becomes the default. A null or empty result makes the
                     // next line throw.
-                    var defVahed = wooInstance.Dal.ProductVahed.GetAll(wooInstance.DepId, DateTime.Now.AddYears(-10))?.FirstOrDefault();
+                    var defVahed = wooInstance.Dal.ProductVahed.GetAll(wooInstance.DepId, DateTime.Now.AddYears(-10), token)?.FirstOrDefault();
                     webProduct2.GuidVahed = defVahed.Guid;
                     webProduct2.VahedId = defVahed.Id;
                     webProduct2.GuidGroup = mapWooAndAccGroup.Guid;
@@ -236,7 +236,7 @@ namespace SharedWpApi
                     }
                     // The mapping is saved before the product packets are parsed. If parsing
                     // fails, the mapping still points to the new Guid.
-                    var requests = WebProduct.GenerateSaveRequest(new List<WebProduct> { webProduct2 });
+                    var requests = WebProduct.GenerateSaveRequest(new List<WebProduct> { webProduct2 }, 0);
                     var saveRes = await wooInstance.Dal.WooMapping.SaveAsync(new WebWooMapping()
                     {
                         DepId = (int)wooInstance.DepId,

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using PacketParser;
 using PacketParser.BusinessLayer;
 using PacketParser.Entities;
 using Server.Core.Connection;
@@ -371,6 +372,76 @@ namespace SharedWpApi
         /// <summary>
         /// 18 random bytes encode to exactly 24 Base64 characters with no padding.
         /// </summary>
+        public static async Task<PacketParser.Entities.WebCus> CreateNewCus(WooCommerceNET.WooCommerce.v3.Customer wooCus, PacketParser.Entities.WebCus cus, short depId,
+         CancellationToken token)
+        {
+            using var jaegerLocal = new JaegerMonitor();
+            try
+            {
+                #region get mob+tel
+                var mob_meta = wooCus.meta_data.FirstOrDefault(p => p.key == "billing_phone");
+                string mob = mob_meta?.value.ToString() ??"";
+                // tel also starts with billing_phone, the same key as mob, and then
+                // billing_address_1 is appended with no separator. For example, "0211234" and
+                // "Main St" become "0211234Main St". The result goes into Address1.
+                string tel = wooCus.meta_data.FirstOrDefault(p => p.key == "billing_phone")?.value.ToString() ?? "";
+                tel += wooCus.meta_data.FirstOrDefault(p => p.key == "billing_address_1")?.value.ToString() ?? "";
+                // If billing_phone does not start with "09", mob is replaced by phone_number. It
+                // falls back to "" when that key is missing, even if billing_phone had a value.
+                if (!mob.StartsWith("09"))
+                {
+                    mob = wooCus.meta_data.FirstOrDefault(p => p.key == "phone_number")?.value.ToString()??"";
+                }
+                // Avatar URLs containing "gravatar.com" are skipped. In that case PicFace keeps
+                // whatever value the caller supplied.
+                if (!string.IsNullOrEmpty(wooCus.avatar_url) && !wooCus.avatar_url.Contains("gravatar.com"))
+                {
+                    cus.PicFace = wooCus.avatar_url;
+                }
+                #endregion
+
+                var groups = await Server.Core.Connection.Dal.Initializer.Dal.CusGroup.GetAllAsync(depId, new DateTime(1970, 1, 1), token);
+                var titles = await Server.Core.Connection.Dal.Initializer.Dal.CusTitle.GetAll(depId, new DateTime(1970, 1, 1), token);
+                // The first title and the first group returned become the defaults. If either list
+                // is empty, the thrown exception is caught below and the method returns null
+                // rather than throwing.
+                cus.TitleGuid = titles?.FirstOrDefault()?.Guid ?? throw new Exception("هیچ عنوان شخصی تعریف نشده است");
+                cus.GroupGuid = groups.FirstOrDefault()?.Guid ?? throw new Exception("هیچ گروهی اشخاصی تعریف نشده است");
+                cus.Code = "";
+                cus.Name = wooCus.first_name;
+                cus.Family = wooCus.last_name;
+                cus.User = wooCus.username;
+                cus.Mob1 = mob;
+                cus.Address1 = tel;
+                cus.Email = wooCus.email;
+                cus.RSTR9 = wooCus.email;
+                // Dates with a year later than the current one are clamped to now. A future date
+                // within the current year is kept.
+                cus.Date = wooCus.date_created ?? DateTime.Now;
+                if (cus.Date.Year > DateTime.Now.Year)
+                    cus.Date = DateTime.Now;
+                // Family falls back in order to User, Email, then Mob1. If all of these are empty,
+                // the ArgumentException is caught and the method returns null.
+                if (string.IsNullOrEmpty(cus.Family))
+                    cus.Family = cus.User;
+                if (string.IsNullOrEmpty(cus.Family))
+                    cus.Family = cus.Email;
+                if (string.IsNullOrEmpty(cus.Family))
+                    cus.Family = cus.Mob1;
+                if (string.IsNullOrEmpty(cus.Family))
+                    throw new ArgumentException("family is null!!");
+                return cus;
+            }
+            catch (Exception ex)
+            {
+                // On any failure the customer is logged as JSON and null is returned, so callers
+                // must check for null.
+                WebErrorLog.ErrorLogInstance.StartLog(ex, "cus:" + wooCus.ToStringJson());
+                return null;
+            }
+
+        }
+
         private static string NewRandomPassword()
         {
             var bytes = new byte[18];
@@ -381,199 +452,6 @@ namespace SharedWpApi
         #endregion
 
         #region Orders
-        public static async Task<ReturnedSaveFuncInfo> SaveFactorAsync
-            (string caller, WooInstance instance, int id, StringBuilder sb, CancellationToken token, bool ignoreSemaphore = false)
-        {
-            var ret = new ReturnedSaveFuncInfoWithValue<WebOrder>();
-            WebOrder accOrder = default;
-
-            try
-            {
-                sb.AppendLine("SaveFactorAsync..." + caller + "~" + id);
-
-                if (!ignoreSemaphore && instance.Semaphore.Wp != null)
-                    await instance.Semaphore.Wp.WaitAsync();
-
-                WooResult<Order> wooRes = await instance.Instance().Order_GetAsync(instance, id, token); // from cms
-                ret.AddReturnedValue(wooRes);
-                if (ret.HasError) return ret;
-                var wooOrder = wooRes.value;
-
-                var orderGetRes = await instance.Instance().Order_GetAsync(instance, id, token);
-
-                ret.AddReturnedValue(orderGetRes);
-                if (ret.HasError) return ret;
-
-                
-
-                // The shop order must carry an entity Guid, because the cast throws on null. An
-                // order unknown to accounting releases the semaphore and returns an error.
-                var order = await instance.Dal.Order.GetAsync(instance.DepId, (Guid)wooOrder.GetEntityGuid());
-                if (order is null)
-                {
-                    if (!ignoreSemaphore && instance.Semaphore.Wp != null)
-                        instance.Semaphore.Wp.Release();
-
-                    return ret.AddError($"سفارش ثبت شده در سیستم یافت نگردید." +
-                        $"\r\n{Environment.NewLine}binary:{wooOrder.GetEntityGuid()}" +
-                        $"\r\n{Environment.NewLine}<hr>{PacketParser.Json.ToStringJson(wooOrder)}");
-                }
-
-                var rowsOrderGetRes = await instance.Instance().OrderRow_GetAll(instance, (int)wooOrder.id.Value, sb);
-                ret.AddReturnedValue(rowsOrderGetRes);
-                if (ret.HasError)
-                {
-                    if (!ignoreSemaphore && instance.Semaphore.Wp != null)
-                        instance.Semaphore.Wp.Release();
-
-                    return ret; 
-                }
-
-                foreach (var wooRow in rowsOrderGetRes.value)
-                {
-                    var row = new WebOrderRow
-                    {
-                        OrderGuid = order.Guid,
-                        DepId = order.DepId,
-                        Forosh = wooRow.price ?? 0,
-                        Guid = Guid.NewGuid(),
-                        MblgGheyrKrMnf = 0,
-                        Tedad = (short)(wooRow.quantity ?? 1),
-                        PrdNo = (int)(wooRow.product_id ?? 0),
-                        Takhfif = 0, 
-                        TedadMsrfInVahed =1
-                    };
-
-                    // A row with product_id 0 records an error but still goes through calculation
-                    // and saving. The HasError check after saving then stops the loop.
-                    if (wooRow.product_id == 0)
-                        ret.AddError("جنس در ردیف مورد نظر یافت نشد");
-
-                    else
-                    {
-                        var prd = await instance.Dal.Prd.GetAsync(row.PrdGuid);
-
-                        if (prd == null)
-                        {
-                            if (!ignoreSemaphore && instance.Semaphore.Wp != null)
-                                instance.Semaphore.Wp.Release();
-                            ret.AddError("جنس " + row.PrdNo + " در سامانه شما یافت نشد برای مشاهده کالا های فروشگاه به نشانی زیر مراجعه فرمائید" +
-                                        "\r\n" + "https://store.example/shop/" +
-                                        "\r\n" + "<br/>قبل از تلاش دوباره حتما محصول را ایجاد کنید.<br/>");
-
-                            return ret;
-                        }
-
-                        if (prd.Forosh != wooRow.price)
-                            ret.AddError("مبالغ بین فروشگاه و سیستم تطابق ندارد");
-                    }
-
-                    (byte vat, decimal mabNoKhales) = ret.AddReturnedValue
-                        (await row.GetLoadAndCalc(instance.DepId, instance.Dal.Cus, instance.Dal.FinancialYear, instance.Dal.Dci, instance.Dal.Prd, instance.Dal.PrdGroup, instance.Dal.PrdPrc, instance.Dal.WebUOM, instance.Dal.WebUOMConvert));
-
-                    ret.AddReturnedValue(await instance.Dal.OrderRow.SaveAsync(row));
-
-                    // mabNoKhales is a static field. Each row's calculation receives the previous
-                    // total and stores the new one, so the figure carries across rows and across
-                    // calls that share the process.
-                    mabNoKhales = ret.AddReturnedValue(await row.CalcMabNoKhales(vat, WooPendingRequests.mabNoKhales, instance.Dal.PrdPrc, instance.Dal.WebUOM, instance.Dal.WebUOMConvert));
-                    WooPendingRequests.mabNoKhales = mabNoKhales;  
-
-                    if (ret.HasError)
-                    {
-                        if (!ignoreSemaphore && instance.Semaphore.Wp != null)
-                            instance.Semaphore.Wp.Release();
-                        return ret;
-                    }
-                }
-
-                // Only orders waiting for payment get an accounting document. Any other status
-                // just logs a message, but the pending request is still deleted below.
-                if (order.Status == (byte)OrderStatus.WaitingForPayment)
-                {
-                    var cus = await instance.Dal.Cus.GetAsync(order.CusGuid);
-
-                    WebAccDoc doc; // tarafe tasvie hesab
-                    // A non-empty CoCode marks a group invoice and builds the document with
-                    // MakeGroup; otherwise a single-order document is made.
-                    if (!string.IsNullOrEmpty(order.CoCode) && order.CoCode is string coStr && !string.IsNullOrEmpty(coStr)/*گروهی بودن فاکتور*/)
-                        doc = await instance.Dal.AccDoc.MakeGroup(token, order.PayType, order.DepId, order.CusGuid, cus.No, cus.FullName, cus.User, cus.Ostan, cus.City, doc: null, order, wooOrder);
-                    else
-                        doc = await instance.Dal.AccDoc.Make(driverGuid: Guid.Empty, new WebOrder[] { order }, token, order.PayType, order.CusGuid, cus.FullName, cus.User, cus.Ostan, cus.City, doc: null, cus.Fax, customerAdr: null);
-
-
-                    // The Guid is replaced after Make, so the factor history saved below points at
-                    // this new Guid.
-                    doc.Guid = Guid.NewGuid();
-                    doc.User = WebUser.DefaultUserName;
-                    doc.Reception = order.Reception;
-                    doc.Comment = order.Comment;
-                    doc.SendToAdrWayId = cus.Guid;
-                    doc.SendToAdrWayName = cus.FullName;
-                    doc.SendToAdr = wooOrder.shipping.address_1;
-                    accOrder = order;
-
-                    // The result of the save is not added to ret. The HasError check that follows
-                    // reflects only the earlier steps.
-                    await instance.AccDoc_Save_Or_MakeMsg(sb, token, caller, tryCount: 3, doc, prdGrpTyp: WebPrdGrpHelper.PrdGrpTyps.kala, GoodRequsetType: instance.GoodRequsetType);
-
-                    if (ret.HasError) // بسیار خوب اگر خطا در ثبت سند رخ داده باشد اصلا راه حلی مناسب نیست که برای فاکتورور نیز تلاش کرده باشیم
-                    {
-                        ret.value = null;
-                        return ret;
-                    }
-
-                    ret.AddReturnedValue(await instance.Dal.AccFactorHistory.SaveAsync(new WebAccFactorHistory
-                    {
-                        Dt = PacketParser.Json.ToStringJson(wooOrder),
-                        Guid = Guid.NewGuid(),
-                        DocGuid = doc.Guid,
-                        No = 0,
-                        UserGuid = WebUser.DefaultGuid
-                    }));
-                    if (ret.HasError)
-                    {
-                        ret.value = null;
-                        return ret;
-                    }
-
-                    ret.AddReturnedValue(await instance.Dal.Order.SaveAsync(order));
-                    if (ret.HasError)
-                    {
-                        ret.value = null;
-                        return ret;
-                    }
-                }
-                else
-                    sb.AppendLine("این سفارش قابل بستن نیست");
-
-                if (!ignoreSemaphore && instance.Semaphore.Wp != null)
-                    instance.Semaphore.Wp.Release();
-
-                ret.value = accOrder;
-                // Deleting the pending request happens after the semaphore is released, and it
-                // does not depend on whether a document was made.
-                await instance.Dal.WooPendingRequest.DeleteAsync(new WebWooPendingRequest { Id = id, DepId = instance.DepId, RequestType = WooRequestType.ذخیره_فاکتور });
-                if (ret.HasError)
-                {
-                    ret.value = null;
-                    return ret;
-                }
-            }
-            catch (Exception ex)
-            {
-                if (!ignoreSemaphore && instance.Semaphore.Wp != null)
-                    instance.Semaphore.Wp.Release();
-                ret.AddReturnedValue(ex);
-                Log.Error(ex, "");
-
-                // The order is returned even after an exception. A document may already be saved
-                // at that point, and this lets the caller carry on with the order.
-                ret.value = accOrder; // چون پس از ثبت سند و خطا بعدی خطا رخ داده است مشخصه هنگام نمایش فاکتور اشخاص بتوانند مانند یک حرفه ای چرخه کار را ادامه بدهند.
-            }
-
-            return ret;
-        }
 
         public static async Task<ReturnedSaveFuncInfo> SaveOrderNoteAsync(string caller, StringBuilder sb, WooInstance instance, int orderId, OrderNote orderNote, CancellationToken token = default)
         {
@@ -591,220 +469,77 @@ namespace SharedWpApi
             return ret;
         }
 
-        public static async Task CreateReceptionAsync(StringBuilder sb, WebOrder order, Order wooOrder, WooInstance wooInstance, short tryCount = 2)
+        private async Task CreateReceptionAsync(WooCommerceNET.WooCommerce.v3.Order wooOrder, WooInstance wooInstance, StringBuilder sb, PacketParser.Entities.WebOrder order, short tryCount)
         {
-            bool isReceptionEmpty = false;
-
-            // A reception is worked out only while it is still 0; a non-zero reception is saved as
-            // it is. The person type decides the value, and group or unknown types save nothing.
-            if (order.Reception is 0)
-            {
-                var cusPrsnType = await wooInstance.Dal.Cus.GetPrsnTypeAsync(order.CusGuid);
-
-                if (cusPrsnType is null)
-                {
-                    // Retries are bounded. A call with tryCount 2 logs and recurses with 1, and
-                    // that call throws if the type is still missing, so there is at most one
-                    // retry.
-                    if (tryCount == 2)
-                        sb.AppendLine($"در تلاش برای ایمپورت مشتری جدید-شماره شناسایی:{wooOrder.customer_id} - شماره سفارش در فروشگاه-{wooOrder.number}");
-                    else if (tryCount == 1)
-                        throw new NotImplementedException($"پس از ایمپورت مشتری متاسفانه عنوان پذیرش باز هم یافت نشد-شماره ورد پرسی-{wooOrder.id}-شماره شناسایی ورد پرس:{wooOrder.customer_id}{wooOrder.GetEntityGuid()}");
-                    else if (tryCount == 0)
-                        throw new NotImplementedException($"متاسفانه عنوان پذیرش برای ایجاد پذیرش یافت نشد! شماره ورد پرسی:{wooOrder.id} - شماره شناسایی ورد پرس:{wooOrder.customer_id} - کد سشت:{ wooOrder.GetEntityGuid()}");
-                    await CreateReceptionAsync(sb, order, wooOrder, wooInstance, --tryCount);
-                    return;
-                }
-
-                switch (cusPrsnType)
-                {
-                    case (byte)CusPrsnType.Hogugi:
-                        order.Reception = 302;
-                        break;
-                    case (byte)CusPrsnType.Tabiee:
-                        order.Reception = 301;
-                        break;
-                    case (byte)CusPrsnType.Group:
-                        sb.AppendLine($"عنوان پذیرش برای مشتریان گروهی(سازمانی) اضافه نگردیده است");
-                        isReceptionEmpty = true;
-                        break;
-                    default:
-                        sb.AppendLine($"دسترسی به عنوان پذیرش برای وضعیت مشتری {cusPrsnType} وجود ندارد.");
-                        isReceptionEmpty = true;
-                        break;
-                }
-            }
-
-            // The customer Guid comes from the shop customer mapping, so that mapping must already
-            // exist for customer_id.
-            if (isReceptionEmpty is false)
-                _ = await wooInstance.Dal.Reception.SaveAsync(new WebReception
-                {
-                    Guid = Guid.NewGuid(),
-                    CustomerTel = wooOrder.customer_id.ToString(),
-                    UserIdInSystem = wooOrder.customer_id,
-                    StoreOrderConfirmNo = wooOrder.id,
-                    StoreOrderKey = wooOrder.order_key,
-                    CusGuid = (Guid)wooInstance.Dal.WooMapping.Get(WooEntityType.Customer, wooOrder.customer_id.ToString(), wooInstance.DepId).Guid,
-                    Name = order.Reception,
-                });
-        }
-
-        /// <summary>
-        /// Shared running total that every row calculation reads and overwrites. It is excluded
-        /// from JSON serialization.
-        /// </summary>
-        [JsonIgnore]
-        public static decimal mabNoKhales = 0;
-
-        public static async Task<ReturnedSaveFuncInfo> CreateOrderAsync(StringBuilder sb, Order wooOrder, WebOrder order, WooInstance wooInstance, CancellationToken token, bool ignoreSemaphore = false)
-        {
-            var ret = new ReturnedSaveFuncInfo();
+            using var monitor = new JaegerMonitor("CreateReceptionAsync");
             try
             {
-                // Registered shop customers, those with id greater than 0, are imported. Guest
-                // orders get a mapping keyed by billing email to the order's customer instead.
-                if (wooOrder.customer_id.HasValue && wooOrder.customer_id.Value > 0)
-                    ret.AddReturnedValue(await WooPendingRequests.ImportCustomerFromWordPress(nameof(WooPendingRequests)+"." + nameof(CreateOrderAsync), wooInstance, wooOrder.customer_id ?? 0, sb, token, ignoreSemaphore));
+                WebReception reception = new WebReception();
+                reception.Source = ENSource.WooCommerce;
+                var tmpDpt = await wooInstance.Dal.Department.LoadDataAsync(wooInstance.DepId);
+                var dpt = tmpDpt;
+
+
+                if (reception.Guid == Guid.Empty) reception.Guid = Guid.NewGuid();
+                reception.TafsilGuid = order?.TafsilGuid ?? Guid.Empty;
+                // The whole paid total goes into one bank transfer. When the gateway gives no paid
+                // date, the current time is used.
+                var havale = new WebReceptionHavale()
+                {
+                    Price = wooOrder.total.Value,
+                    Date = wooOrder.date_paid ?? DateTime.Now,
+                    RRN = wooOrder.transaction_id,
+                };
+                reception.ListBank = new List<WebReceptionHavale> { havale };
+                reception.Description = "خرید سایت وردپرسی";
+                reception.Date = DateTime.Now;
+
+                sb.AppendLine($"\r\nMethode:{wooOrder.payment_method}\r\n");
+
+                #region TafsilGuid
+                // The gateway id decides which bank account the single transfer is booked to; an
+                // unknown id leaves the transfer's TafsilGuid unset but the reception is still
+                // attached to the order below.
+                if (wooOrder.payment_method == "mellat")
+                {
+                    havale.TafsilGuid = dpt.PayOnline.MellatPayOnline.GuidBank;
+                    sb.AppendLine("درگاه پرداخت:ملت");
+                }
+                else if (wooOrder.payment_method == "WC_ZPal")
+                {
+                    havale.TafsilGuid = dpt.PayOnline.ZarinpalPayOnline.GuidBank;
+                    sb.AppendLine("درگاه پرداخت:زرین پال");
+                }
+                else if (wooOrder.payment_method == "melli_pay")
+                {
+                    havale.TafsilGuid = dpt.PayOnline.MelliPayOnline.GuidBank;
+                    sb.AppendLine("درگاه پرداخت:ملی پی");
+                }
+                #endregion
                 else
-                    ret.AddReturnedValue(await wooInstance.Dal.WooCusToCustomer.SaveAsync(item: default, caller: nameof(CreateOrderAsync), customer: new WebWooCus
-                    {
-                        Guid = Guid.NewGuid(),
-                        CustomerGuid = order.CusGuid,
-                        DepId = wooInstance.DepId,
-                        UserName = wooOrder.billing.email
-                    }));
-
-
-                // صورت حساب ایجاد کردن
-                ret.AddReturnedValue(await order.SaveInDatabaseAsync(wooInstance.Dal.Order, DepId: wooInstance.DepId));
-                if (ret.HasError) return ret;
-
-                // From here on the semaphore is held unless the caller already holds it. The
-                // finally block releases it on every exit after this point.
-                if (!ignoreSemaphore && wooInstance.Semaphore.Wp != null)
-                    await wooInstance.Semaphore.Wp.WaitAsync();
-
-                var orderGetRes = await wooInstance.Instance().Order_GetAsync(wooInstance, (int)wooOrder.id.Value, token);
-                ret.AddReturnedValue(orderGetRes);
-                if (ret.HasError) return ret;
-
-                var rowsOrderGetRes = await wooInstance.Instance().OrderRow_GetAll(wooInstance, (int)wooOrder.id.Value, sb);
-                ret.AddReturnedValue(rowsOrderGetRes);
-                if (ret.HasError)
                 {
-                    if (!ignoreSemaphore && wooInstance.Semaphore.Wp != null)
-                        wooInstance.Semaphore.Wp.Release();
-
-                    return ret;
+                    sb.AppendLine("روش پرداخت در سیستم وب سرویس هنوز تعریف نشده- به برنامه سامیکو اطلاع داده شود.");
+                    sb.AppendLine($"payment_method:{wooOrder.payment_method}");
+                    sb.AppendLine($"دپارتمان مورد نظر:{dpt.Id}");
+                    WebErrorLog.ErrorLogInstance.StartLog($"{sb}\r\n=>JSonData : {PacketParser.Json.ToStringJson(wooOrder)}");
                 }
-                var rows = rowsOrderGetRes.value;
-
-                foreach (var wooRow in rows)
-                {
-                    if (wooRow.meta_data != null && wooRow.meta_data.Any())
-                        sb.AppendLine($"{JsonConvert.SerializeObject(ret, Formatting.Indented)}");
-                    var row = new WebOrderRow
-                    {
-                        DepId = wooInstance.DepId,
-                        Forosh = wooRow.price ?? 0,
-                        Guid = Guid.NewGuid(),
-                        MblgGheyrKrMnf = 0,
-                        OrderGuid = order.Guid,
-                        PrdNo = (int)(wooRow.product_id ?? 0),
-                        Tedad = (short)(wooRow.quantity ?? 1),
-                        Takhfif = 0,
-                        TedadMsrfInVahed = 1
-                    };
-
-                    if (wooRow.product_id == 0)
-                        ret.AddError("جنس در ردیف مورد نظر یافت نشد.این خطا غیر عادی است فورا توسط پشیبانی بررسی شود.");
-
-                    else
-                    {
-                        var prd = await wooInstance.Dal.Prd.GetAsync(row.PrdGuid);
-                        if (prd == null)
-                        {
-                            if (!ignoreSemaphore && wooInstance.Semaphore.Wp != null)
-                                wooInstance.Semaphore.Wp.Release();
-                            ret.AddError("جنس شماره  " + row.PrdNo + " در سامانه شما یافت نشد" +
-                                "\n" + "برای مشاهده محصولات نمایشگاه نمونه به نشانی زیر مراجعه فرمائید" +
-                                "\r\n" + "<a href=\"https://store.example/shop/\">https://store.example/shop/<a/>" +
-                                "<br/>قبل از تلاش دوباره حتما محصول را ایجاد کنید.<br/>");
-                        }
-                        else if (prd.Forosh != wooRow.price)
-                            ret.AddError("مبالغ بین فروشگاه و سیستم تطابق ندارد");
-                    }
-                    {
-                        (byte vat, decimal mabNoKhales) = ret.AddReturnedValue
-                             (await row.GetLoadAndCalc(wooInstance.DepId, wooInstance.Dal.Cus, wooInstance.Dal.FinancialYear, wooInstance.Dal.Dci, wooInstance.Dal.Prd, wooInstance.Dal.PrdGroup, wooInstance.Dal.PrdPrc, wooInstance.Dal.WebUOM, wooInstance.Dal.WebUOMConvert));
-
-                        ret.AddReturnedValue(await wooInstance.Dal.OrderRow.SaveAsync(row));
-
-                        mabNoKhales = ret.AddReturnedValue(await row.CalcMabNoKhales(vat, WooPendingRequests.mabNoKhales, wooInstance.Dal.PrdPrc, wooInstance.Dal.WebUOM, wooInstance.Dal.WebUOMConvert));
-                        WooPendingRequests.mabNoKhales = mabNoKhales;
-
-                        // Returning early here releases the semaphore only when this call took it.
-                        // With ignoreSemaphore set, an error does not stop the loop.
-                        if (ret.HasError)
-                            if (!ignoreSemaphore && wooInstance.Semaphore.Wp != null)
-                            {
-                                wooInstance.Semaphore.Wp.Release();
-                                return ret;
-                            }
-                    }
-                }
-                _ = ret.AddReturnedValue(await wooInstance.AccDoc_Save_Or_MakeMsg(sb, token: default, caller: nameof(CreateOrderAsync), order: order));
-                if (ret.HasError)
-                    return ret;
-
-                await WooHelper.UpdateOnByCustomerBillingInformation(wooInstance, wooOrder.customer_id ?? 0, sb, token, ignoreSemaphore: true);
-                _ = ret.AddReturnedValue(await wooOrder.Update_NotDuplicateFields(wooInstance, new Customer
-                {
-                }, wooOrder.customer_id ?? 0, sb));
-
-
-                bool isDetermine = false;
-                // isDetermine records whether the shop customer was already marked as paying.
-                // Either way, the flag is set to true on that customer.
-                if (wooOrder.customer_id.HasValue && wooOrder.customer_id.Value is int id && id > 0)
-                {
-                    isDetermine = (await wooInstance.Instance().Customer_GetAsync(wooInstance, id, sb, token)).value.is_paying_customer == true;
-                    _ = ret
-                        .AddReturnedValue(await wooInstance.Instance().Customer_Update(wooInstance, id, Guid.Empty, new Customer
-                        {
-                            is_paying_customer = true
-                        }, 0, 0, 0, sb, token));
-                }
-
-                // For guest orders, or customers not yet marked as paying, the flag is also set on
-                // the connection's own user.
-                if (isDetermine is false)
-                    _ = ret
-                        .AddReturnedValue(await wooInstance.Instance().Customer_Update(wooInstance, (await wooInstance.Connection.GetUserAsync()).Id, Guid.Empty, new Customer
-                        {
-                            is_paying_customer = true
-                        }, 0, 0, 0, sb, token));
-
-
-                // An order without an id throws here; the catch returns it as an error and the
-                // pending request stays in place.
-                _ = ret.AddReturnedValue(await wooInstance.Dal.WooPendingRequest.DeleteAsync(new WebWooPendingRequest { Id = (int)(wooOrder.id ?? throw new NotImplementedException("this order has not any id,so not deleted!")),
-                    DepId = wooInstance.DepId, RequestType = WooRequestType.ذخیره_فاکتور }));
-
+                // This line dereferences order without a null check, even though order?.TafsilGuid
+                // above allows null; a null order throws here and ends in the catch, so nothing is
+                // attached.
+                order.Reception = reception;
+                sb.AppendLine($"شناسه بانک:{havale?.TafsilGuid ?? Guid.Empty}");
+                sb.AppendLine($"جمع کل مبلغ:{wooOrder.total.Value}");
+                reception = null;
+                dpt = null;
+                havale = null;
             }
-            catch (Exception ex)
+            catch (Exception Ex)
             {
-                ret.AddReturnedValue(ex);
-                Log.Error(ex, "");
+                // All errors are logged with the department id, or -1 when there is no instance,
+                // and the method does not rethrow; callers only see the note added to sb.
+                WebErrorLog.ErrorLogInstance.StartLog(Ex, $"depId:{wooInstance?.DepId ?? -1}");
+                sb.AppendLine("Exception on reception convert");
             }
-            finally
-            {
-                if (!ignoreSemaphore && wooInstance.Semaphore.Wp != null)
-                    wooInstance.Semaphore.Wp.Release();
-            }
-
-            return ret;
         }
         #endregion
 

@@ -31,9 +31,6 @@ namespace SharedWpApi
             return instance.Instance().Customer_Update(instance, id, Guid.Empty, item, 0, 0, 0, sb, default);
         }
 
-        /// <summary>The accounting Guid an order carries in its meta data; null where it carries none.</summary>
-        public static Guid? GetEntityGuid(this WooCommerceNET.WooCommerce.v2.Order order) => GuidOf(order?.meta_data) is var guid && guid != Guid.Empty ? guid : null;
-
         /// <summary>A record's meta fields with its "guid" field set to the accounting Guid (the other fields kept).</summary>
         public static List<TMeta> FilleGuidMetaData<TMeta>(this StringBuilder sb, List<TMeta> meta, Guid guid) where TMeta : WCMeta, new()
         {
