@@ -31,7 +31,7 @@ namespace BridaDor
 
             // BridaDor's Initializer: the messages between servers (once a process).
             Initializer.Initialize();
-            using (var server = Start(ip, port, config["Server:ContextGuid"]))
+            using (var server = Start(ip, port, config["Server:ContextGuid"], short.Parse(config["Server:CountOfReceiveDataFromWp"] ?? "0")))
             {
                 StartEbio(config.GetSection("Ebio:Ports").GetChildren().Select(p => int.Parse(p.Value)));
                 Log.Information("Main server listening on {Ip}:{Port}", ip, port);
@@ -47,11 +47,11 @@ namespace BridaDor
         /// then HubConnection's events on the context and the factory, once a process) and opens the listener on
         /// the given address.
         /// </summary>
-        public static TcpServer Start(IPAddress ip, int port, string contextGuid = null)
+        public static TcpServer Start(IPAddress ip, int port, string contextGuid = null, short countOfReceiveDataFromWp = 0)
         {
             ServerFactory.Instance ??= new ServerFactory();
             var context = WebContextHolder.GetWebContextHolder(contextGuid ?? "");
-            Server.Core.Connection.Dal.Initializer.Init(DataLayer(), new[] { context }, 0, PacketParser.TaxService.TaxConnectionManagerHolder.Instance);
+            Server.Core.Connection.Dal.Initializer.Init(DataLayer(), new[] { context }, countOfReceiveDataFromWp, PacketParser.TaxService.TaxConnectionManagerHolder.Instance);
             return new TcpServer(ServerFactory.Instance, context, ip, port, null, Log.Logger);
         }
 
@@ -97,7 +97,7 @@ namespace BridaDor
                 webDepartmentEntitySummery: null, taxerror: null, sms_WhiteList: null, talaVaArz: null,
                 attDepartment: null, tax: null, talaVaArzDetail: null, link: null, sms: null, personReport: null,
                 taxOrderLog: null, aghsatMGroup: null, smsParserTemplate: null, productPriceLevel: null,
-                paymentGateway: null, sanadStatusReport: null, deviceService: null, wooCommerce: null,
+                paymentGateway: null, sanadStatusReport: null, deviceService: null, wooCommerce: bussiness.CLSWooCommerce.WooCommerceInstance,
                 syncEntityByHash: null, sanadPrint: null) { ProductAttribute = bussiness.ClsProductAttribute.ProductAttributeInstance };
     }
 }

@@ -75,6 +75,23 @@ namespace ServerHub.Tests
             link.Dispose();
         }
 
+        [Fact]
+        public async Task CustomerImportFromAnUnreachableShopReportsTheShopsErrorAndGoesNoFurther()
+        {
+            // The pending activation of a shop customer (WooPendingRequests.ImportCustomerFromWordPress): the shop's
+            // customer is read first; unreachable, the import stops with that error before any accounting record.
+            var link = Link(FreePort(), depId: 12, hashId: 4444);
+            var sb = new StringBuilder();
+
+            var imported = await WooPendingRequests.ImportCustomerFromWordPress("pending", link, 21, sb, default, scapeWpSemaphore: true);
+
+            Assert.True(imported.HasError);
+            Assert.Equal(Guid.Empty, imported.value);
+            Assert.Contains("Unable to connect to the remote server", imported.ErrorMessage);
+            Assert.DoesNotContain("NullReference", imported.ErrorMessage);
+            link.Dispose();
+        }
+
         private static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);

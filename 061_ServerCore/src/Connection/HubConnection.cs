@@ -13,7 +13,7 @@ using PacketParser.BusinessLayer;
 
 namespace Server.Core.Connection
 {
-    public class HubConnection
+    public partial class HubConnection
     {
         #region Initial
         public static PacketParser.TaxService.ITaxConnectionManager TaxConnectionManager { get; private set; }
@@ -321,6 +321,9 @@ namespace Server.Core.Connection
                 TaxConnectionManager = taxManager;
 
                 HandleEvents(contexts);
+                // The web-shop sync (its sites scanned, their pending requests taken countOfReceiveDataFromWp at a time).
+                if (Server.Core.Assistance.Initializer.Dal.WooCommerce != null)
+                    Task.Run(() => Server.Core.Assistance.Initializer.Dal.WooCommerce.StatWordPressSyncAsync(contexts.FirstOrDefault(), countOfReceiveDataFromWp));
 
                 if (Server.Core.Assistance.Initializer.Dal.FileInfo != null)
                 {
