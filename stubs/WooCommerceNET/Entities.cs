@@ -40,6 +40,8 @@ namespace WooCommerceNET.WooCommerce.v3
         public string password { get; set; }
         public CustomerBilling billing { get; set; }
         public CustomerShipping shipping { get; set; }
+        /// <summary>The shipping lines the sync writes on a shop customer (its invoice number as a "dor" line).</summary>
+        public List<OrderShippingLine> shipping_lines { get; set; }
     }
 
     public class Order : WooCommerceNET.WooCommerce.v2.Order
@@ -236,6 +238,12 @@ namespace WooCommerceNET.WooCommerce.v2
 
     public class OrderShipping : WooCommerceNET.WooCommerce.v3.CustomerShipping
     {
+    }
+
+    public class OrderShippingLine
+    {
+        public string method_id { get; set; }
+        public string total { get; set; }
     }
 
     public class OrderTaxLine
