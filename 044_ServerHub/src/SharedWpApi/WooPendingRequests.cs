@@ -225,12 +225,14 @@ namespace SharedWpApi
                             shipping.company = $"order:{orderId}";
 
 
-                    var cus = await CreateNewCus(wooRes.value, accCus, instance.DepId, token);
-
-                    // CreateNewCus returns null whenever it is given a non-null accounting
-                    // customer, so reaching this line with a customer found by code throws.
+                    // CreateNewCus fills the customer it is given (a new one when none was found by code)
+                    // and returns null when the shop's record lacks what it needs.
+                    var cus = await CreateNewCus(wooRes.value, accCus ?? new WebCus { Guid = Guid.NewGuid() }, instance.DepId, token);
                     if (cus is null)
                         throw new NotImplementedException("چرا مشتری فره در ویوی گترو یافت نشد" + JsonConvert.SerializeObject(wooRes.value));
+                    // Saved under the shop's connection, as the server saves a customer a client sends.
+                    if (!((await instance.Dal.Cus.SaveAsync(sender, instance.Connection, new List<WebCus> { cus })).FirstOrDefault()?.SaveResultStatus ?? false))
+                        return ret.AddError("ذخیره مشتری جدید انجام نشد. Guid:" + cus.Guid);
 
                     sb.AppendLine("مشتری جدید قرارداد شد. Guid:" + cus.Guid);
 
