@@ -58,17 +58,25 @@ namespace AccountingUi.Kiosk.DarkMode.Forms
             panel.Controls.Add(tile);
         }
 
+        /// <summary>The products of the group list; one that cannot be read is logged and the order is still shown.</summary>
         private async Task LoadProductsAsync(Guid groupListGuid)
         {
-            var groupList = await PrdGroupSelectedListBusiness.GetAsync(ContextGuid, groupListGuid);
-            var productGuids = new List<Guid>();
-            foreach (var group in groupList?.DetList ?? new List<PrdGroupSelectedDetListBusiness>())
-                productGuids.AddRange((await ProductGroupRelationBusiness.GetAllAsync(ContextGuid, null, group.GetGroupGuid()))?.Select(p => p.ProductGuid) ?? Enumerable.Empty<Guid>());
-            foreach (var prdGuid in productGuids.Distinct())
+            try
             {
-                var product = await ProductBusiness.GetAsync(ContextGuid, prdGuid);
-                if (product != null)
-                    AddTile(pnlProducts, product.Name, async (s, e) => await AddProductAsync(prdGuid));
+                var groupList = await PrdGroupSelectedListBusiness.GetAsync(ContextGuid, groupListGuid);
+                var productGuids = new List<Guid>();
+                foreach (var group in groupList?.DetList ?? new List<PrdGroupSelectedDetListBusiness>())
+                    productGuids.AddRange((await ProductGroupRelationBusiness.GetAllAsync(ContextGuid, null, group.GetGroupGuid()))?.Select(p => p.ProductGuid) ?? Enumerable.Empty<Guid>());
+                foreach (var prdGuid in productGuids.Distinct())
+                {
+                    var product = await ProductBusiness.GetAsync(ContextGuid, prdGuid);
+                    if (product != null)
+                        AddTile(pnlProducts, product.Name, async (s, e) => await AddProductAsync(prdGuid));
+                }
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "");
             }
         }
 
