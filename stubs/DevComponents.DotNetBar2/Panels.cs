@@ -65,6 +65,10 @@ namespace DevComponents.DotNetBar
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            // The style's fill (its first colour, plainly: no gradient or rounded corners).
+            if (!Style.BackColor1.Color.IsEmpty)
+                using (var b = new SolidBrush(Style.BackColor1.Color))
+                    e.Graphics.FillRectangle(b, ClientRectangle);
             if (Style.Border != eBorderType.None)
             {
                 Color c = Style.BorderColor.Color.IsEmpty ? SystemColors.ControlDark : Style.BorderColor.Color;

@@ -106,6 +106,32 @@ namespace AccountingUi.Tests
         }
 
         [Fact]
+        public void The_card_sign_in_accepts_an_active_cards_password_and_refuses_a_blocked_card()
+        {
+            var (cache, customer) = SaveCustomer();
+            var card = new EntityCache.Business.Customers.CusCardBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), CusGuid = customer, CardName = "طلایی", CardNo = "6037991122334455", Pass = "9876" };
+            Assert.False(Run(card.SaveAsync(EnSystem.Accounting)).HasError);
+            DialogResult SignIn()
+            {
+                using var window = new frmKioskLoginWithPassword(cache.ContextGuid, AuthenticationType.Card);
+                Open(window);
+                Assert.Equal("[شماره کارت]", Find<Label>(window, "lblUserName").Text);
+                Find<TextBox>(window, "txtUserName").Text = "6037991122334455";
+                Find<TextBox>(window, "txtPassword").Text = "9876";
+                var message = Find<Label>(window, "lblMessage");
+                Click(Find<Label>(window, "lblOk"));
+                WaitFor(() => window.DialogResult == DialogResult.OK || message.Text != "");
+                Assert.Equal(window.DialogResult == DialogResult.OK ? customer : Guid.Empty, window.CustomerGuid);
+                return window.DialogResult;
+            }
+            Assert.Equal(DialogResult.OK, SignIn());
+
+            card.Status = false;
+            Assert.False(Run(card.SaveAsync(EnSystem.Accounting)).HasError);
+            Assert.Equal(DialogResult.None, SignIn());
+        }
+
+        [Fact]
         public void The_sign_in_screen_greys_out_and_disables_each_method_the_kiosk_settings_turn_off()
         {
             var cache = Run(LocalStore.OpenAsync());

@@ -88,6 +88,7 @@ namespace AccountingUi.Kiosk.DarkMode.Forms
             // 
             // lblOk
             // 
+            this.lblOk.BackColor = System.Drawing.Color.Transparent;
             this.lblOk.Cursor = System.Windows.Forms.Cursors.Hand;
             this.lblOk.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lblOk.Font = new System.Drawing.Font("PeydaWeb Black", 16F, System.Drawing.FontStyle.Bold);
@@ -112,6 +113,7 @@ namespace AccountingUi.Kiosk.DarkMode.Forms
             // 
             // lblBack
             // 
+            this.lblBack.BackColor = System.Drawing.Color.Transparent;
             this.lblBack.Cursor = System.Windows.Forms.Cursors.Hand;
             this.lblBack.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lblBack.Font = new System.Drawing.Font("PeydaWeb Black", 16F, System.Drawing.FontStyle.Bold);

@@ -97,6 +97,7 @@ namespace AccountingUi.Kiosk.DarkMode.Forms
             // 
             // lblPay
             // 
+            this.lblPay.BackColor = System.Drawing.Color.Transparent;
             this.lblPay.Cursor = System.Windows.Forms.Cursors.Hand;
             this.lblPay.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lblPay.Font = new System.Drawing.Font("PeydaWeb Black", 16F, System.Drawing.FontStyle.Bold);
@@ -122,6 +123,7 @@ namespace AccountingUi.Kiosk.DarkMode.Forms
             // 
             // lblBack
             // 
+            this.lblBack.BackColor = System.Drawing.Color.Transparent;
             this.lblBack.Cursor = System.Windows.Forms.Cursors.Hand;
             this.lblBack.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lblBack.Font = new System.Drawing.Font("PeydaWeb Black", 16F, System.Drawing.FontStyle.Bold);
