@@ -21,9 +21,18 @@ namespace AccountingUi.Tests
     {
         private static T Find<T>(Control window, string name) where T : Control => (T)window.Controls.Find(name, true).Single();
 
+        /// <summary>
+        /// Shows the window with its handlers' continuations sent to its own thread, whose messages the waits run: its
+        /// controls' handles are made first, as making one installs Mono's context again.
+        /// </summary>
         private static void Open(Form window)
         {
-            _ = window.Handle;
+            void MakeHandles(Control control)
+            {
+                _ = control.Handle;
+                foreach (Control child in control.Controls) MakeHandles(child);
+            }
+            MakeHandles(window);
             SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
             window.Show();
         }
