@@ -35,9 +35,10 @@ namespace AccountingUi.Tests
         }
 
         [Fact]
-        public async Task Every_menu_item_and_quick_access_button_reaches_its_handler()
+        public void Every_menu_item_and_quick_access_button_reaches_its_handler()
         {
-            var cache = await LocalStore.OpenAsync();
+            // Waited for on the test's thread, where the window is then made (an await would make it on the pool).
+            var cache = WindowWaits.Run(LocalStore.OpenAsync());
             var year = new SqlMaliYears { Guid = Guid.NewGuid(), MaliYear = 1404, TypeApp = ENSource.Accounting };
             using var main = new FRMMain(cache.ContextGuid, "6.0.0", year, true);
 
@@ -70,7 +71,7 @@ namespace AccountingUi.Tests
         }
 
         [Fact]
-        public async Task The_logins_initializer_opens_the_years_cache_first()
+        public void The_logins_initializer_opens_the_years_cache_first()
         {
             var contextGuid = Guid.NewGuid().ToString();
             // The step FiscalYearHolder.SelectMaliYearAsync runs for an accounting year, with the year's connection
@@ -85,7 +86,7 @@ namespace AccountingUi.Tests
                 MaliYear = new SqlMaliYears { Guid = Guid.NewGuid(), MaliYear = 1404, TypeApp = ENSource.Accounting },
             };
 
-            var result = await initializer.InitAsync(filter, CancellationToken.None);
+            var result = WindowWaits.Run(initializer.InitAsync(filter, CancellationToken.None));
 
             Assert.True(result.HasError);
             Assert.Null(ClsCache.GetCache(contextGuid));

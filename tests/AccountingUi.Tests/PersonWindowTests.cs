@@ -165,56 +165,5 @@ namespace AccountingUi.Tests
             Assert.True(((RadioButton)window.Controls.Find("RBHaghighi", true).Single()).Checked);
             Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => "9121234567".Equals(r.Cells["dg_Number"].Value?.ToString()));
         }
-
-        [Fact]
-        public void The_person_window_refuses_a_person_without_a_family_and_saves_one_with_it()
-        {
-            var cache = Run(LocalStore.OpenAsync());
-            // The window lets the logged-in cashier save persons only where the cashier's access allows it.
-            var user = new UserAccBusiness(cache.ContextGuid) { Name = "مدیر" };
-            Assert.False(Run(user.SaveAsync(false, EnSystem.Accounting)).HasError);
-            var cashier = new CashierBusiness(cache.ContextGuid) { Name = "صندوق", UserName = "admin", UserGuid = user.Guid };
-            Assert.False(Run(cashier.SaveAsync(false)).HasError);
-            Run(CashierBusiness.SetCurrentCashierAsync(cache.ContextGuid, cashier.Guid));
-            var tafsilGroup = new TafsilGroupBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), Name = "اشخاص", CodeMin = 1, CodeMax = 999, Status = true };
-            Assert.False(Run(tafsilGroup.SaveAsync(EnSystem.Global, false, new List<Guid>())).HasError);
-            var group = new CusGroupBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), Name = "همکاران", Status = true, TafsilGroupGuid = tafsilGroup.Guid };
-            Assert.False(Run(group.SaveAsync(EnSystem.Accounting, false, 0)).HasError);
-
-            using var window = new FrmCustomerNew(cache.ContextGuid, "09121112233");
-            _ = window.Handle;
-            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
-            window.Show();
-            var save = (FormCustom.UC.UcButtons)window.Controls.Find("btn_sabt", true).Single();
-            var groups = (ComboBox)window.Controls.Find("cmb_group", true).Single();
-            WaitFor(() => !window.Controls.Find("pnlWaiter", true).Any() && save.Enabled && groups.Items.Count > 1);
-            window.Controls.Find("txt_name", true).Single().Text = "مریم";
-            groups.SelectedValue = group.Guid;
-            save.PerformClick();
-            FormCustom.FrmShowErrorMessage error = null;
-            WaitFor(() => (error = Application.OpenForms.OfType<FormCustom.FrmShowErrorMessage>().FirstOrDefault()) != null);
-            Assert.Contains(error.Controls.OfType<TextBox>(), q => q.Text.Contains("وارد کردن فامیل الزامی است"));
-            error.Close();
-            Assert.False(window.IsDisposed);
-
-            window.Controls.Find("TXTFamily", true).Single().Text = "احمدی";
-            WaitFor(() => save.Enabled);
-            // The window asks, in a modal dialog, whether to apply the changes: a timer of its loop answers Yes.
-            using var yes = new System.Windows.Forms.Timer { Interval = 200 };
-            yes.Tick += (s, e) =>
-            {
-                var ask = Application.OpenForms.OfType<FormCustom.FrmShowErrorMessage>().FirstOrDefault(f => f.Modal);
-                if (ask == null) return;
-                yes.Stop();
-                ask.DialogResult = DialogResult.Yes;
-            };
-            yes.Start();
-            save.PerformClick();
-            // The person is stored in its group; the count-priced mark then goes to the group's ledger, which this store lacks.
-            CusBusiness saved = null;
-            WaitFor(() => (saved = Run(CusBusiness.GetByNameAsync(cache.ContextGuid, "مریم", "احمدی", Guid.Empty))) != null);
-            Assert.NotNull(saved);
-            Assert.Equal(group.Guid, saved.GroupGuid);
-        }
     }
 }

@@ -14,19 +14,19 @@ namespace AccountingUi.Tests
     public class SideBarItemTests
     {
         [Fact]
-        public async Task A_side_bar_item_draws_its_svg_icon_and_shows_its_title_and_shortcut()
+        public void A_side_bar_item_draws_its_svg_icon_and_shows_its_title_and_shortcut()
         {
             const string svg = "<svg xmlns='http://www.w3.org/2000/svg' width='32' height='32'><circle cx='16' cy='16' r='14' fill='#2a7'/></svg>";
             using var host = new Form();
             var item = new UcSideBarItem();
             host.Controls.Add(item);
             host.Show();
-            await item.InitAsync(new SideBarItem
+            WindowWaits.Run(item.InitAsync(new SideBarItem
             {
                 Title = "فروش",
                 ShortcutKey = "F2",
                 EnableAppearance = new SideBarAppearance { Icon = Encoding.UTF8.GetBytes(svg) }
-            }, true, 300, default);
+            }, true, 300, default));
 
             var icon = item.Controls.Find("picIcon", true).OfType<PictureBox>().Single();
             var watch = Stopwatch.StartNew();

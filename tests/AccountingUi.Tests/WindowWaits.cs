@@ -4,8 +4,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-// The tests open windows, and Mono's Windows Forms runs windows of several threads at once into deadlocks: one test at a time.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+// One test at a time, all on one thread of the runner's: a continuation a test's window left queued on that thread
+// runs when the next test waits.
+[assembly: Xunit.CollectionBehavior(Xunit.CollectionBehavior.CollectionPerAssembly, MaxParallelThreads = 1)]
 [assembly: AccountingUi.Tests.RestoreContext]
 
 namespace AccountingUi.Tests
@@ -43,53 +44,47 @@ namespace AccountingUi.Tests
     }
 
     /// <summary>
-    /// Before each test, points Mono's WindowsFormsSynchronizationContext, which each new control installs, at the
-    /// test's thread: it sends every continuation through one static control, made on the thread that first loaded it,
-    /// an earlier test's thread whose messages nothing runs once that test is over. After each test, puts back the
-    /// continuation context the test found (a test's window context ends with it).
+    /// Each test starts and ends with no continuation context (a test's window context ends with it), and Mono's
+    /// WindowsFormsSynchronizationContext, which each new control installs, is pointed at the test's thread: it sends
+    /// every continuation through one static control, made on the thread that first loaded it, an earlier test's
+    /// thread whose messages nothing runs once that test is over.
     /// </summary>
     [AttributeUsage(AttributeTargets.Assembly)]
     internal sealed class RestoreContextAttribute : Xunit.Sdk.BeforeAfterTestAttribute
     {
-        [ThreadStatic] private static SynchronizationContext found;
         [ThreadStatic] private static Control marshal;
+
+        /// <summary>The control of the test's thread through which its continuations come back to it.</summary>
+        public static Control Marshal => marshal;
 
         public override void Before(System.Reflection.MethodInfo methodUnderTest)
         {
-            found = SynchronizationContext.Current;
             if (marshal == null)
             {
                 marshal = new Control();
                 _ = marshal.Handle;
-                // The new control installed Mono's context: the test starts in the one it found.
-                SynchronizationContext.SetSynchronizationContext(found);
             }
             typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.SetValue(null, marshal);
+            SynchronizationContext.SetSynchronizationContext(null);
         }
 
-        public override void After(System.Reflection.MethodInfo methodUnderTest) => SynchronizationContext.SetSynchronizationContext(found);
+        public override void After(System.Reflection.MethodInfo methodUnderTest) => SynchronizationContext.SetSynchronizationContext(null);
     }
 
     /// <summary>
-    /// Sends the continuations of a window's handlers to the window's own thread. Mono's
-    /// WindowsFormsSynchronizationContext, which each new control installs, sends every continuation to the one thread
-    /// that first loaded it (through its static control): an earlier test's thread, whose messages nothing runs once
-    /// that test is over, so a continuation sent there never runs and a wait on it never ends.
+    /// Sends the continuations of a window's handlers to the window's own thread, the test's, through the control the
+    /// test's thread keeps for its whole life: one sent through the window itself is dropped when the window closes
+    /// before its thread runs it, and a wait on it (or on a lock its work holds) never ends.
     /// </summary>
     internal sealed class WindowContext : SynchronizationContext
     {
-        private readonly Control window;
+        private readonly Control marshal;
 
         public WindowContext(Control window)
         {
-            this.window = window;
+            marshal = RestoreContextAttribute.Marshal;
         }
 
-        // A continuation that comes after its test closed the window runs on the pool.
-        public override void Post(SendOrPostCallback d, object state)
-        {
-            try { window.BeginInvoke(d, state); }
-            catch (InvalidOperationException) { base.Post(d, state); }
-        }
+        public override void Post(SendOrPostCallback d, object state) => marshal.BeginInvoke(d, state);
     }
 }
