@@ -18,12 +18,14 @@ namespace Server.Core
         /// </summary>
         Task<ReturnedSaveFuncInfo> DeleteAsync(WebWooPendingRequest request);
         /// <summary>
-        /// Up to count pending requests of a department that concern one kind of shop record (a customer's activation
-        /// or delete, an invoice's save). A request is deleted once handled, so the stored ones are those not done.
+        /// Up to count pending requests of a department that concern one kind of shop record (a customer's activation,
+        /// an invoice's save; no request type concerns a product). A request is deleted once handled, so the stored ones
+        /// are those not done.
         /// </summary>
         async Task<List<WebWooPendingRequest>> LoadAsync(WooEntityType entityType, bool done, short count, short depId) =>
             done ? new List<WebWooPendingRequest>() : (await GetAllAsync(depId) ?? new List<WebWooPendingRequest>())
-                .Where(r => (r.RequestType == WooRequestType.ذخیره_فاکتور ? WooEntityType.Factor : WooEntityType.Customer) == entityType)
+                .Where(r => r.RequestType == WooRequestType.ذخیره_فاکتور ? entityType == WooEntityType.Factor
+                    : r.RequestType == WooRequestType.فعال_سازی_شخص && entityType == WooEntityType.Customer)
                 .Take(count).ToList();
     }
 }

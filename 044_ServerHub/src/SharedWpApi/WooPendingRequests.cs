@@ -48,7 +48,7 @@ namespace SharedWpApi
             {
                 // Adds up to count pending customer requests for this department, the ones whose
                 // flag is false, to the caller's list.
-                requests.AddRange((await instance.Dal.WooPendingRequest.GetAllAsync(instance.DepId)).Where(r => r.RequestType == WooRequestType.فعال_سازی_شخص).Take(count));
+                requests.AddRange(await instance.Dal.WooPendingRequest.LoadAsync(WooEntityType.Customer, false, count, instance.DepId));
             }
         }
 
@@ -62,7 +62,7 @@ namespace SharedWpApi
         public static async Task AddPendingGetOrdersAsync(WooInstance instance, List<WebWooPendingRequest> requests, short count, CancellationToken token)
         {
             {
-                requests.AddRange((await instance.Dal.WooPendingRequest.GetAllAsync(instance.DepId)).Where(r => r.RequestType == WooRequestType.ذخیره_فاکتور).Take(count));
+                requests.AddRange(await instance.Dal.WooPendingRequest.LoadAsync(WooEntityType.Order, false, count, instance.DepId));
             }
         }
 
