@@ -112,6 +112,16 @@ namespace TimeAttendanceUI.Tests
         }
 
         [Fact]
+        public void SanadNeedsANumberAboveZeroAndLines()
+        {
+            // No SQL Server: the voucher's lines read as none, so its sums balance at zero.
+            ReturnedSaveFuncInfo Check(int no) =>
+                new AttSanadValidator(new AttSanad(NoContext) { No = no }).ValidateAsync(CancellationToken.None).Result;
+            Assert.Equal(new[] { "هیچ داده ای برای ثبت وجود ندارد.", "شماره سند باید بزرگتر از صفر باشد." }, Messages(Check(0)));
+            Assert.Equal(new[] { "هیچ داده ای برای ثبت وجود ندارد." }, Messages(Check(7)));
+        }
+
+        [Fact]
         public void ContractLineNeedsANameAKindAnOrderAndAFormulaThatReads()
         {
             ReturnedSaveFuncInfo Check(string name, short type, int privilege, string formula, int lastPrivilege) =>
