@@ -15,9 +15,10 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
         /// <summary>The context its lines look their accounts up in: the contract cache's, which reads it.</summary>
         public string ContextGuid { get; set; }
 
+        /// <summary>The lines read from JsonGharardadDet; a new contract (no JSON yet) has none.</summary>
         public List<GharardadDetNew> ListGharardadDet
         {
-            get => _listGharardadDet ??= GharardadDetNew.Deserialize(ContextGuid, JsonGharardadDet);
+            get => _listGharardadDet ??= JsonGharardadDet == null ? new List<GharardadDetNew>() : GharardadDetNew.Deserialize(ContextGuid, JsonGharardadDet);
             set => _listGharardadDet = value;
         }
 
