@@ -1,0 +1,167 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using TimeAttendanceDAL.Dal.DALNENORGharardad;
+using TimeAttendanceDAL.Dal.User;
+using TimeAttendanceUI.Forms.Club;
+using TimeAttendanceUI.Forms.Gharardads;
+using TimeAttendanceUI.Forms.Person;
+using TimeAttendanceUI.Salary.Forms;
+using TimeAttendanceUI.Salary.Shift;
+using Xunit;
+
+namespace TimeAttendanceUI.Tests
+{
+    /// <summary>
+    /// The jobs of the contract, club, pay and person windows that run without SQL Server: a formula line of a new
+    /// contract, the club's daily term, an agreed deduction's instalments, a shift coding's entry and exit windows and
+    /// kinds, and a person's portal password. The modal windows are played by a timer inside their own message loop.
+    /// </summary>
+    public class ContractJobTests
+    {
+        private static readonly string Ctx = Guid.NewGuid().ToString();
+
+        private static T Field<T>(object form, string name) =>
+            (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        private static void Pump(Func<bool> done, int seconds = 10)
+        {
+            var until = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        [Fact]
+        public void AFormulaLineTypedIntoANewContractStandsInItsGridOutsideTheTotals()
+        {
+            // The totals are worked out after a delay on the window's own thread, as on the program's UI thread.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            // A new contract, as the contract list's Add opens it, at a monthly pay.
+            var contract = GharardadNew.FactoryAsync(Ctx, 0).Result;
+            contract.SalaryType = 1;
+            contract.SalaryPrice = 110_000_000;
+            using var frm = new FrmGharardad(Ctx, SystemFonts.DefaultFont, contract);
+            frm.Show();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<FrmFormula>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible) return;
+                timer.Stop();
+                var boxes = dialog.Controls.OfType<TextBox>().ToList();
+                boxes[0].Text = "پاداش";
+                boxes[1].Text = "[حقوق]*0.1";
+                dialog.BtnAccept.PerformClick();
+            };
+            timer.Start();
+            // No housing or grocery allowance: their amounts are read from SQL Server.
+            Field<DevComponents.DotNetBar.Controls.CheckBoxX>(frm, "ChbMaskan").Checked = Field<DevComponents.DotNetBar.Controls.CheckBoxX>(frm, "chBxKLhoarBar").Checked = false;
+            Field<DevComponents.DotNetBar.TabControl>(frm, "tabControl1").SelectedTabIndex = 3; // the benefits and deductions
+            Field<Button>(frm, "btnKosoratFormula").PerformClick();
+            var grid = Field<DataGridView>(frm, "DGrid");
+            Pump(() => grid.Rows.Count > 0 && Field<Control>(frm, "LblSumHogh").Text == "110,000,000", 5);
+
+            var line = Assert.Single(contract.ListGharardadDet);
+            Assert.Equal((-1, "[حقوق]*0.1", (short)1), (line.HesabId, line.Formula, line.TypeAccount));
+            Assert.Equal(new object[] { "-1", "پاداش" }, new[] { grid["DGHesabID", 0].Value, grid["DGName", 0].Value });
+            Assert.Equal("110,000,000", Field<Control>(frm, "LblSumHoghMazaya").Text);
+            Assert.Equal("0", Field<Control>(frm, "LblSumMazaya").Text);
+            frm.Close();
+        }
+
+        [Fact]
+        public void TheClubsDailyTermTakesTheTickedDaysAndTheSummaryNamesThem()
+        {
+            using var frm = new FrmClubMain(Ctx, null);
+            frm.Show();
+            ((Form)frm.CurrentPage).Controls.Find("RbtnDaily", true).OfType<RadioButton>().Single().Checked = true;
+            frm.btnNext.PerformClick();
+            var daily = Assert.IsType<FrmClubContractDaily>(frm.CurrentPage);
+            foreach (var day in new[] { "ChkSat", "ChkWed" })
+                daily.Controls.Find(day, true).OfType<CheckBox>().Single().Checked = true;
+
+            frm.btnNext.PerformClick();
+            var summary = Assert.IsType<FrmClubAccountInfo>(frm.CurrentPage);
+            Assert.Contains("روزهای خاص", summary.LblInfo.Text);
+            Assert.EndsWith("روزها: شنبه، چهارشنبه", summary.LblInfo.Text);
+        }
+
+        [Fact]
+        public void AnAgreedDeductionsInstalmentCountAndMonthlyInstalmentFollowEachOther()
+        {
+            using var frm = new FrmAgreedDeduction(Ctx, SystemFonts.DefaultFont, new TimeAttendanceDAL.Dal.Salary.AgreedDeduction(Ctx));
+            frm.Show();
+            Application.DoEvents();
+            Field<Control>(frm, "TxtAmountPayable").Text = "1000";
+            Field<Control>(frm, "TxtMonthlyInstallment").Text = "300";
+            Assert.Equal("4", Field<Control>(frm, "TxtInstallmentNo").Text);
+            Field<Control>(frm, "TxtInstallmentNo").Text = "3";
+            Assert.Equal("334", Field<Control>(frm, "TxtMonthlyInstallment").Text);
+            frm.Close();
+        }
+
+        [Fact]
+        public void TheShiftCodingShowsTheEntryAndExitWindowsAroundTheTypedTimes()
+        {
+            using var frm = new FrmShiftCodeingNormal(Ctx);
+            frm.Show();
+            Application.DoEvents();
+            void Set(string box, int value) => Field<NumericUpDown>(frm, box).Value = value;
+            Set("Hour1", 7); Set("Min1", 0); Set("TajilV", 10); Set("TakhirV", 15);
+            Set("Hour2", 16); Set("Min2", 30); Set("TajilKh", 5); Set("TakhirKh", 40);
+            Assert.Equal(new[] { "6:50", "7:15", "16:25", "17:10" },
+                new[] { "TimeVorod1", "timeVorod2", "TimeKhoroj1", "TimeKhoroj2" }.Select(n => Field<Control>(frm, n).Text));
+            frm.Close();
+        }
+
+        [Fact]
+        public void TheShiftKindChosenShowsOnlyItsPanels()
+        {
+            using var frm = new FrmShiftCodeing(Ctx);
+            frm.Show();
+            Application.DoEvents();
+            bool Shown(string panel) => Field<Control>(frm, panel).Visible;
+            Field<RadioButton>(frm, "RBShenavarShift").Checked = true;
+            Assert.True(Shown("grpPanelShenavar"));
+            Assert.False(Shown("grpPanelNormal1"));
+            Field<RadioButton>(frm, "RBSurcease").Checked = true;
+            Assert.True(Shown("grpPanelSurcease"));
+            Assert.False(Shown("grpPanelShenavar") || Shown("PnlNextDay"));
+            Field<RadioButton>(frm, "RBNormalShift").Checked = true;
+            Assert.True(Shown("grpPanelNormal1") && Shown("PnlNextDay"));
+            Assert.False(Shown("grpPanelSurcease"));
+            frm.Close();
+        }
+
+        [Fact]
+        public void APersonsPortalPasswordIsKeptAsItsSaltedHash()
+        {
+            var person = new TimeAttendanceDAL.Dal.DALNENORPerson.Person(Ctx) { Guid = Guid.NewGuid() };
+            using var frm = new FrmPersonel(Ctx, person, SystemFonts.DefaultFont, false);
+            frm.Show();
+            Application.DoEvents();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<frmHashedPassword>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible) return;
+                timer.Stop();
+                foreach (var box in dialog.Controls.OfType<TextBox>()) box.Text = "s3cret";
+                dialog.Controls.OfType<Button>().Single().PerformClick();
+            };
+            timer.Start();
+            Field<DevComponents.DotNetBar.TabControl>(frm, "tabControl1").SelectedTabIndex = 1; // the portal's tab
+            Field<Button>(frm, "btnSetPassword").PerformClick();
+            Pump(() => person.HashPassword != null, 5);
+            var hash = EntityCache.Business.Accounting.CashierBusiness.CalcHashedPassword("s3cret", person.Guid);
+            Assert.Equal(hash, person.HashPassword);
+            Assert.Equal(Convert.ToBase64String(hash), Field<Control>(frm, "TxtPassword").Text);
+            frm.Close();
+        }
+    }
+}
