@@ -75,6 +75,56 @@ namespace TimeAttendanceUI.Tests
         }
 
         [Fact]
+        public void AContractsAccountLineTakesTheTypedAmountAndItsTaxAndInsuranceLinesStayLocked()
+        {
+            var line = new GharardadDetNew(Ctx) { HesabId = 12, Name = "وام", TypeAccount = 2, nValue = 1000 };
+            using var frm = new FrmGharardadDet(Ctx, line);
+            frm.Show();
+            Assert.Equal("1000", Field<Control>(frm, "TXTAccount").Text.Replace(",", ""));
+            Field<Control>(frm, "TXTAccount").Text = "2500000";
+            Field<DevComponents.DotNetBar.Controls.CheckBoxX>(frm, "ChBxIsDecreese").Checked = true;
+            Field<Button>(frm, "BtnAccept").PerformClick();
+            Assert.Equal(DialogResult.OK, frm.DialogResult);
+            Assert.Equal((2_500_000m, true), (line.nValue, line.IsDecrease));
+
+            using var insurance = new FrmGharardadDet(Ctx, new GharardadDetNew(Ctx) { HesabId = 5, TypeAccount = 2 });
+            Assert.False(Field<Control>(insurance, "TXTAccount").Enabled);
+        }
+
+        [Fact]
+        public void APaySlipsEditedAdditionTakesTheTypedAmountIntoTheTotal()
+        {
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var fish = new TimeAttendanceDAL.Dal.Salary.Fish(Ctx)
+            {
+                St = 1, KarkerdPrice = 150_000_000m, CountDaysOfMonth = 30,
+                DateStartM = new DateTime(2024, 9, 22), DateEndM = new DateTime(2024, 10, 21)
+            };
+            fish.ListFishDet = new System.Collections.Generic.List<TimeAttendanceDAL.Dal.Salary.FishDetJson>
+            {
+                new TimeAttendanceDAL.Dal.Salary.FishDetJson(Ctx) { HesabId = 20, Name = "پاداش", TypeAccount = 1, Credit = 1_000_000, TmpValue = 1_000_000 }
+            };
+            using var frm = new FrmFishHoghogh(Ctx, fish, SystemFonts.DefaultFont, false);
+            frm.Show();
+            Application.DoEvents();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<FrmAccountEdit>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible) return;
+                timer.Stop();
+                Field<Control>(dialog, "TXTAccount").Text = "2500000";
+                Field<Button>(dialog, "BtnAccept").PerformClick();
+            };
+            timer.Start();
+            Field<Button>(frm, "BtnEditMazaya").PerformClick();
+            Pump(() => Field<Control>(frm, "TXTKolMazaya").Text.Replace(",", "") == "2500000", 10);
+            Assert.Equal(2_500_000m, fish.ListFishDet.Single().Credit);
+            Assert.Equal("2500000", Field<Control>(frm, "TXTKolMazaya").Text.Replace(",", ""));
+            frm.Close();
+        }
+
+        [Fact]
         public void TheClubsDailyTermTakesTheTickedDaysAndTheSummaryNamesThem()
         {
             using var frm = new FrmClubMain(Ctx, null);
