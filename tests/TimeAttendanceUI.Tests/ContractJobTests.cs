@@ -26,6 +26,9 @@ namespace TimeAttendanceUI.Tests
         private static T Field<T>(object form, string name) =>
             (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
+        private static System.Collections.Generic.IEnumerable<Control> All(Control c) =>
+            c.Controls.Cast<Control>().SelectMany(q => new[] { q }.Concat(All(q)));
+
         private static void Pump(Func<bool> done, int seconds = 10)
         {
             var until = DateTime.Now.AddSeconds(seconds);
@@ -121,6 +124,33 @@ namespace TimeAttendanceUI.Tests
             Pump(() => Field<Control>(frm, "TXTKolMazaya").Text.Replace(",", "") == "2500000", 10);
             Assert.Equal(2_500_000m, fish.ListFishDet.Single().Credit);
             Assert.Equal("2500000", Field<Control>(frm, "TXTKolMazaya").Text.Replace(",", ""));
+            frm.Close();
+        }
+
+        [Fact]
+        public void ASeniorityBasePayIsRefusedWithoutItsGroupBeforeAnySave()
+        {
+            using var frm = new FrmBaseYearsSalary(Ctx);
+            frm.Show();
+            Application.DoEvents();
+            Field<NumericUpDown>(frm, "NumYear").Value = 3;
+            Field<Control>(frm, "TxtPrice").Text = "500000";
+            string shown = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<FormCustom.FrmShowErrorMessage>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible) return;
+                timer.Stop();
+                shown = string.Join(" ", All(dialog).Select(c => c.Text));
+                dialog.Close();
+            };
+            timer.Start();
+            Field<Button>(frm, "BtnAccept").PerformClick();
+            Pump(() => shown != null, 5);
+            Assert.Contains("مشخص کردن گروه الزامی است", shown);
+            Assert.True(frm.Visible);
+            Assert.Equal(DialogResult.None, frm.DialogResult);
             frm.Close();
         }
 
