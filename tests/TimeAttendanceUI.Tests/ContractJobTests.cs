@@ -83,6 +83,7 @@ namespace TimeAttendanceUI.Tests
             var line = new GharardadDetNew(Ctx) { HesabId = 12, Name = "وام", TypeAccount = 2, nValue = 1000 };
             using var frm = new FrmGharardadDet(Ctx, line);
             frm.Show();
+            Application.DoEvents();
             Assert.Equal("1000", Field<Control>(frm, "TXTAccount").Text.Replace(",", ""));
             Field<Control>(frm, "TXTAccount").Text = "2500000";
             Field<DevComponents.DotNetBar.Controls.CheckBoxX>(frm, "ChBxIsDecreese").Checked = true;
