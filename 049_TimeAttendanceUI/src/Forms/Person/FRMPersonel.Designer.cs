@@ -160,6 +160,7 @@ namespace TimeAttendanceUI.Forms.Person
             numCodePersonel.Size = new Size(190, 21);
             numCodePersonel.Border.Class = "TextBoxBorder";
             numCodePersonel.Enter += TxtNameFather_Enter;
+            numCodePersonel.KeyDown += TxtCodePersonel_KeyDown;
             numCodePersonel.Leave += textBoxX1_Leave;
             labelX2.BackgroundStyle.CornerType = eCornerType.Square;
             labelX2.Location = new Point(265, 8);
