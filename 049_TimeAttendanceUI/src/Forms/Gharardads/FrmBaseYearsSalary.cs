@@ -495,6 +495,7 @@ namespace TimeAttendanceUI.Forms.Gharardads
             this.BtnMoreGroup.TabIndex = 11;
             this.BtnMoreGroup.TabStop = false;
             this.BtnMoreGroup.Text = "...";
+            this.BtnMoreGroup.Click += new System.EventHandler(this.BtnMoreGroup_Click);
             // 
             // CmbGroup
             // 
