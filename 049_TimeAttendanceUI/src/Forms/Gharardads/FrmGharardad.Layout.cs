@@ -214,6 +214,7 @@ namespace TimeAttendanceUI.Forms.Gharardads
             tabControl1.Tabs.Add(tabItem2);
             tabControl1.Tabs.Add(tabItem3);
             tabControl1.Tabs.Add(tabItem4);
+            tabControl1.SelectedTabChanged += tabControl1_SelectedTabChanged;
             foreach (var panel in new[] { tabControlPanel2, tabControlPanel3, tabControlPanel4 })
                 panel.Dock = DockStyle.Fill;
             tabControlPanel3.Size = new Size(728, 426);
