@@ -152,6 +152,66 @@ namespace TimeAttendanceUI.Tests
             Assert.Contains("مشخص کردن گروه الزامی است", shown);
             Assert.True(frm.Visible);
             Assert.Equal(DialogResult.None, frm.DialogResult);
+
+            // Its group button opens the seniority groups' list to pick one from.
+            var picker = "";
+            timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var list = Application.OpenForms.OfType<FrmGroupSanavatList>().FirstOrDefault();
+                if (list == null || !list.Visible) return;
+                timer.Stop();
+                picker = list.Text;
+                list.Close();
+            };
+            timer.Start();
+            Field<Button>(frm, "BtnMoreGroup").PerformClick();
+            Pump(() => picker != "", 5);
+            Assert.NotEqual("", picker);
+            frm.Close();
+        }
+
+        [Fact]
+        public void ANewContractsSalaryTabOffersTheLabourLawAmounts()
+        {
+            var contract = GharardadNew.FactoryAsync(Ctx, 0).Result;
+            using var frm = new FrmGharardad(Ctx, SystemFonts.DefaultFont, contract);
+            frm.Show();
+            Application.DoEvents();
+            string asked = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == typeof(Form) && f.Visible);
+                if (box == null) return;
+                timer.Stop();
+                asked = string.Join(" ", All(box).Select(c => c.Text));
+                box.DialogResult = DialogResult.No;
+            };
+            timer.Start();
+            Field<DevComponents.DotNetBar.TabControl>(frm, "tabControl1").SelectedTabIndex = 1; // the salary
+            Pump(() => asked != null, 5);
+            Assert.Contains("طبق قانون کار", asked);
+            Assert.Equal(0, contract.SalaryPrice);
+            frm.Close();
+        }
+
+        [Fact]
+        public void APersonsCodeTakesOnlyDigits()
+        {
+            using var frm = new FrmPersonel(Ctx, new TimeAttendanceDAL.Dal.DALNENORPerson.Person(Ctx), SystemFonts.DefaultFont, false);
+            frm.Show();
+            Application.DoEvents();
+            var code = Field<Control>(frm, "numCodePersonel");
+            bool Refused(Keys key)
+            {
+                var e = new KeyEventArgs(key);
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(code, new object[] { e });
+                return e.SuppressKeyPress;
+            }
+            Assert.True(Refused(Keys.A));
+            Assert.True(Refused(Keys.Control | Keys.V));
+            Assert.False(Refused(Keys.D7) || Refused(Keys.NumPad3) || Refused(Keys.Back));
             frm.Close();
         }
 
