@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using TimeAttendanceDAL.Dal.DALNENORGharardad;
-using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceUI.Forms.Club;
 using TimeAttendanceUI.Forms.Gharardads;
 using TimeAttendanceUI.Forms.Person;
@@ -15,9 +14,10 @@ using Xunit;
 namespace TimeAttendanceUI.Tests
 {
     /// <summary>
-    /// The jobs of the contract, club, pay and person windows that run without SQL Server: a formula line of a new
-    /// contract, the club's daily term, an agreed deduction's instalments, a shift coding's entry and exit windows and
-    /// kinds, and a person's portal password. The modal windows are played by a timer inside their own message loop.
+    /// The jobs of the contract, club, pay, shift and person windows that run without SQL Server: a new contract's formula
+    /// line and salary tab, a contract's account line, a seniority base pay's checks, a pay slip's edited line, the club's
+    /// daily term, an agreed deduction's instalments, a shift coding's entry and exit windows and kinds, a person's code
+    /// and portal password. The modal windows are played by a timer inside their own message loop.
     /// </summary>
     public class ContractJobTests
     {
