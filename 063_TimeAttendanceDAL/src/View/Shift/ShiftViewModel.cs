@@ -27,16 +27,20 @@ namespace TimeAttendanceDAL.View.Shift
         public string DateStartSh { get; set; } = "";
         public string DateFinishSh { get; set; } = "";
 
-        /// <summary>The same days as dates (DateStartSh and DateFinishSh hold them).</summary>
+        /// <summary>
+        /// The same days as dates (DateStartSh and DateFinishSh hold them); the last day keeps the time it was given (the
+        /// package window ends it at its last second, so that the whole day is inside the package).
+        /// </summary>
         public DateTime DateStartM
         {
             get => DateStartSh == "" ? default : Utilities.CalendarToMiladi(DateStartSh);
             set => DateStartSh = Calendar.MiladiToCalture(value);
         }
+        private TimeSpan _finishTime;
         public DateTime DateFinishM
         {
-            get => DateFinishSh == "" ? default : Utilities.CalendarToMiladi(DateFinishSh);
-            set => DateFinishSh = Calendar.MiladiToCalture(value);
+            get => DateFinishSh == "" ? default : Utilities.CalendarToMiladi(DateFinishSh).Date + _finishTime;
+            set { DateFinishSh = Calendar.MiladiToCalture(value); _finishTime = value.TimeOfDay; }
         }
 
         /// <summary>The shift of that id; a blank one (ShiftId 0) when there is none.</summary>
