@@ -233,6 +233,78 @@ namespace TimeAttendanceUI.Tests
         }
 
         /// <summary>
+        /// The device window takes one model at a time (the 761 with its callback address, the ZKT with its own port), and
+        /// its connection test answers only when the terminal is there.
+        /// </summary>
+        [Fact]
+        public void TheDeviceWindowTakesOneModelAndItsConnectionTestAnswersOnlyWhenTheTerminalIsThere()
+        {
+            var user = TimeAttendanceDAL.Dal.User.UserAttendance.SelectedUser;
+            TimeAttendanceDAL.Dal.User.UserAttendance.SelectedUser = new TimeAttendanceDAL.Dal.User.UserAttendance(Ctx);
+            var file = Path.GetTempFileName();
+            try
+            {
+                using var frm = new FrmDevice(Ctx);
+                frm.Show();
+                Pump(() => Find<RadioButton>(frm, "RbtnUsb").Checked);
+                var m761 = Find<TimeAttendanceUI.UC.Base.UCDeviceImg>(frm, "ucNP761P").GetRDBTN;
+                var zkt = Find<TimeAttendanceUI.UC.Base.UCDeviceImg>(frm, "ucDIZKT").GetRDBTN;
+                m761.Checked = true;
+                Assert.True(Find<Control>(frm, "CmbCallBack").Visible);
+                zkt.Checked = true;
+                Assert.False(m761.Checked);
+                Assert.False(Find<Control>(frm, "CmbCallBack").Visible);
+                Assert.Contains("4370", Find<Control>(frm, "lblPortDesc").Text);
+
+                var test = Find<Button>(frm, "BtnTestConnection");
+                Assert.Contains("خطا در برقراری ارتباط", Assert.Single(Answering(() => test.PerformClick())));
+                Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", file);
+                Assert.Empty(Answering(() => test.PerformClick()));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", null);
+                File.Delete(file);
+                TimeAttendanceDAL.Dal.User.UserAttendance.SelectedUser = user;
+            }
+        }
+
+        /// <summary>
+        /// A department opens with its name, its automatic acceptance and its managers' SMS settings; the SMS panel is
+        /// open only while SMS is on, a template box only while its switch is.
+        /// </summary>
+        [Fact]
+        public void ADepartmentOpensWithItsSettingsAndItsSmsBoxesFollowTheirSwitches()
+        {
+            var department = new EntityCache.Business.Attendance.AttDepartmentBusiness(Ctx)
+            {
+                Name = "فروش",
+                MetaData = new PacketParser.Entities.MetaData.Attendance.AttDepartmentMetaData
+                {
+                    AdminSetting = new PacketParser.BusinessLayer.Models.Attendance.AttDepartmentAdminSetting { AcceptAutomate = true, AcceptAutomateMinutes = 30 },
+                    AdminSms = new PacketParser.BusinessLayer.Models.Attendance.AttDepartmentAdminSms
+                    {
+                        SendTaradodSmsMaxMinutes = 10, PayamakManageAdminMobs = "09120000001", SendKhorojManage = false,
+                        PayamakManageKhoroj = "[PersonName] out"
+                    }
+                }
+            };
+            using var frm = new TimeAttendanceUI.Departments.frmDepartment(Ctx, department);
+            frm.Show();
+            Pump(() => Find<Control>(frm, "TxtName").Text == "فروش");
+
+            Assert.Equal(30, Find<NumericUpDown>(frm, "NumForAutomateAccept").Value);
+            Assert.Equal("[PersonName] out", Find<Control>(frm, "TxtsSmsManageKH").Text);
+            Assert.False(Find<Control>(frm, "TxtsSmsManageKH").Enabled);
+            Assert.False(Find<Control>(frm, "groupPanel2").Enabled);
+
+            Find<CheckBox>(frm, "CBPayamakEnable").Checked = true;
+            Find<DevComponents.DotNetBar.Controls.CheckBoxX>(frm, "ChbSmsKHManage").Checked = true;
+            Assert.True(Find<Control>(frm, "groupPanel2").Enabled);
+            Assert.True(Find<Control>(frm, "TxtsSmsManageKH").Enabled);
+        }
+
+        /// <summary>
         /// The enrolment window of a 761 terminal reads its users (those numbered), marks who has a password and lists
         /// the terminal's serial in its filter; the ticked users alone are sent to a terminal and marked sent.
         /// </summary>
