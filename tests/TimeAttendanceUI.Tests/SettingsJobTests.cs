@@ -38,16 +38,23 @@ namespace TimeAttendanceUI.Tests
             }
         }
 
-        /// <summary>Does the act while each message window it opens is answered; gives the texts of those shown.</summary>
-        private static List<string> Answering(Action act, DialogResult answer = DialogResult.OK)
+        /// <summary>
+        /// Does the act while each message window it opens is answered and each other window it opens is played; gives
+        /// the texts of the messages shown.
+        /// </summary>
+        private static List<string> Answering(Action act, DialogResult answer = DialogResult.OK, Action<Form> play = null)
         {
             var shown = new List<string>();
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                foreach (var box in Application.OpenForms.Cast<Form>()
-                             .Where(f => f.Visible && (f is FormCustom.FrmShowErrorMessage || f.GetType().Name == "MessageBoxForm")).ToList())
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
                 {
+                    if (!(box is FormCustom.FrmShowErrorMessage) && box.GetType().Name != "MessageBoxForm")
+                    {
+                        if (box.Modal) play?.Invoke(box);
+                        continue;
+                    }
                     shown.Add(box.Text + ": " + string.Join(" ", box.Controls.OfType<TextBox>().Select(t => t.Text)));
                     box.DialogResult = answer;
                     box.Close();
@@ -88,6 +95,55 @@ namespace TimeAttendanceUI.Tests
                 typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns["NameColumn"].Index, 0) });
                 Assert.Contains("Attendance1405", Find<TextBox>(frm, "TextBox1").Text);
+            }
+            finally
+            {
+                File.Delete(ClsMaliYear.FilePath);
+            }
+        }
+
+        /// <summary>
+        /// The fiscal-year window adds no year past the licence's (one with no licence answered), and renames a year
+        /// only after the global password.
+        /// </summary>
+        [Fact]
+        public void TheYearWindowAddsNoYearPastTheLicenceAndRenamesAYearAfterTheGlobalPassword()
+        {
+            File.Delete(ClsMaliYear.FilePath);
+            try
+            {
+                var year = new ClsMaliYear { Title = "1405", DbName = "Attendance1405" };
+                year.Save();
+                TimeAttendanceDAL.Utility.Settings.ClsSystem.GetClsSystem(Ctx).GlobalPass = "pw";
+                using var frm = new FrmMaliYearsMain(Ctx);
+                frm.Show();
+                var grid = Find<DataGridView>(frm, "DGrid");
+                Pump(() => frm.Visible && grid.RowCount > 0);
+                var opened = new List<Form>();
+                void Play(Form form)
+                {
+                    if (opened.Contains(form)) return;
+                    opened.Add(form);
+                    if (form is FrmGetPass pass)
+                    {
+                        pass.TXTPas.Text = "pw";
+                        pass.OK_Button.PerformClick();
+                    }
+                    else if (form is FrmMaliYear)
+                    {
+                        Find<Control>(form, "TxtTitle").Text = "1405 اول";
+                        Find<Button>(form, "BtnOk").PerformClick();
+                    }
+                }
+
+                Assert.Single(Answering(() => Find<Button>(frm, "BtnAdd").PerformClick(), play: Play));
+                Assert.Empty(opened);
+                Assert.Equal(1, ClsMaliYear.DS.MaliYear.Rows.Count);
+
+                Assert.Empty(Answering(() => Find<Button>(frm, "BtnUpdate").PerformClick(), play: Play));
+                Assert.Equal(new[] { typeof(FrmGetPass), typeof(FrmMaliYear) }, opened.Select(f => f.GetType()));
+                Assert.Equal("1405 اول", new ClsMaliYear(year.Id).Title);
+                Assert.Equal("1405 اول", grid["NameColumn", 0].Value);
             }
             finally
             {
@@ -302,6 +358,18 @@ namespace TimeAttendanceUI.Tests
             Find<DevComponents.DotNetBar.Controls.CheckBoxX>(frm, "ChbSmsKHManage").Checked = true;
             Assert.True(Find<Control>(frm, "groupPanel2").Enabled);
             Assert.True(Find<Control>(frm, "TxtsSmsManageKH").Enabled);
+        }
+
+        /// <summary>The special management's Sybenix button opens the Sybenix terminals' check window.</summary>
+        [Fact]
+        public void TheSpecialManagementsSybenixButtonOpensTheTerminalCheckWindow()
+        {
+            using var frm = new FRMManagment(Ctx);
+            frm.Show();
+            Find<Button>(frm, "btnSybenixDevices").PerformClick();
+            var check = Application.OpenForms.OfType<FKAttendDllCSSample.FrmCheckDeviceSybenix>().Single();
+            Assert.True(check.Visible);
+            check.Close();
         }
 
         /// <summary>
