@@ -142,8 +142,8 @@ namespace TimeAttendanceUI.Tests
 
                 Assert.Empty(Answering(() => Find<Button>(frm, "BtnUpdate").PerformClick(), play: Play));
                 Assert.Equal(new[] { typeof(FrmGetPass), typeof(FrmMaliYear) }, opened.Select(f => f.GetType()));
-                Assert.Equal("1405 اول", new ClsMaliYear(year.Id).Title);
-                Assert.Equal("1405 اول", grid["NameColumn", 0].Value);
+                Pump(() => grid.RowCount == 1 && "1405 اول".Equals(grid["NameColumn", 0].Value));
+                Assert.Equal(("1405 اول", "1405 اول"), (new ClsMaliYear(year.Id).Title, grid["NameColumn", 0].Value));
             }
             finally
             {
@@ -178,14 +178,30 @@ namespace TimeAttendanceUI.Tests
             }
         }
 
-        /// <summary>F1 to F12 in the calendar window set its range to that month of this year.</summary>
+        /// <summary>
+        /// F1 to F12 in the calendar window set its range to that month of this year; a user without the holidays' right
+        /// does not get the window.
+        /// </summary>
         [Fact]
         public void TheCalendarWindowsFunctionKeysShowThatMonthOfThisYear()
         {
             var user = TimeAttendanceDAL.Dal.User.UserAttendance.SelectedUser;
-            TimeAttendanceDAL.Dal.User.UserAttendance.SelectedUser = new TimeAttendanceDAL.Dal.User.UserAttendance(Ctx);
+            var denied = new TimeAttendanceDAL.Dal.User.UserAttendance(Ctx);
+            denied.AccessLevelMerg.Vacation.VacationHolidays = false;
+            TimeAttendanceDAL.Dal.User.UserAttendance.SelectedUser = denied;
             try
             {
+                using (var closed = new FRMHolidayMain(Ctx, SystemFonts.DefaultFont))
+                {
+                    var forced = false;
+                    using var guard = new System.Windows.Forms.Timer { Interval = 3000 };
+                    guard.Tick += (s, e) => { guard.Stop(); forced = true; closed.Close(); };
+                    guard.Start();
+                    closed.ShowDialog(); // as the main window's calendar button opens it
+                    Assert.False(forced);
+                }
+
+                TimeAttendanceDAL.Dal.User.UserAttendance.SelectedUser = new TimeAttendanceDAL.Dal.User.UserAttendance(Ctx);
                 using var frm = new FRMHolidayMain(Ctx, SystemFonts.DefaultFont);
                 frm.Show();
                 Application.DoEvents();
