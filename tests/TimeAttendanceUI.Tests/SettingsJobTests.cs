@@ -152,6 +152,39 @@ namespace TimeAttendanceUI.Tests
         }
 
         /// <summary>
+        /// The fiscal-year window counts down to opening the chosen year by itself; a key stops the count, and Escape
+        /// leaves with Cancel (the start then ends the program).
+        /// </summary>
+        [Fact]
+        public void AKeyStopsTheYearWindowsCountdownAndEscapeLeavesIt()
+        {
+            File.Delete(ClsMaliYear.FilePath);
+            try
+            {
+                new ClsMaliYear { Title = "1405", DbName = "Attendance1405" }.Save();
+                using var frm = new FrmMaliYearsMain(Ctx);
+                frm.Show();
+                var ok = Find<Button>(frm, "BtnOk");
+                Pump(() => frm.Visible && ok.Text.EndsWith("\n24"), 8000);
+                Assert.EndsWith("\n24", ok.Text);
+
+                var press = typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                press.Invoke(frm, new object[] { new KeyEventArgs(Keys.Down) });
+                Pump(() => false, 1500);
+                Assert.EndsWith("(Enter)", ok.Text);
+                Assert.True(frm.Visible);
+
+                press.Invoke(frm, new object[] { new KeyEventArgs(Keys.Escape) });
+                Assert.Equal(DialogResult.Cancel, frm.DialogResult);
+                Assert.False(frm.Visible);
+            }
+            finally
+            {
+                File.Delete(ClsMaliYear.FilePath);
+            }
+        }
+
+        /// <summary>
         /// The global password is changed only after the current one, to one of three letters at least, typed the same
         /// twice: each refusal says why and keeps the old password.
         /// </summary>
