@@ -1,24 +1,25 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Drawing;
 using System.Windows.Forms;
 using PacketParser.Attendance.SDK.LAN_VisibleLight;
+using PacketParser.Entities.Attendance;
 using TimeAttendance.MaliYear.MaliYear;
 using TimeAttendanceDAL.Database;
 using TimeAttendanceUI.Forms.Device;
 using TimeAttendanceUI.Forms.Other;
-using PacketParser.Entities.Attendance;
 using Xunit;
 
 namespace TimeAttendanceUI.Tests
 {
     /// <summary>
-    /// The jobs that run without SQL Server of the start's fiscal-year window (046), the settings, user, device, holiday
-    /// and sport-club windows, as their callers open them. A message window a job opens is answered by a timer that
-    /// ticks inside its modal loop, as a user would answer it.
+    /// The jobs that run without SQL Server of the start's fiscal-year window (046) and of the password, calendar,
+    /// holiday, sport-club package, user, department, device, enrolment and special-management windows, each opened as
+    /// its caller opens it. A message window a job opens is answered by a timer that ticks inside its modal loop, as a
+    /// user would answer it; a terminal is the device file (ATTENDANCE_DEVICE_FILE).
     /// </summary>
     [Collection("device file")]
     public class SettingsJobTests
