@@ -30,5 +30,13 @@ namespace PacketParser.Tests
         {
             Assert.Equal(text, bytes.ToUnit());
         }
+
+        [Fact]
+        public void DatesAreReadAsShamsiOrAsTheGregorianDayADateBoxsDesignerStored()
+        {
+            Assert.Equal(new System.DateTime(2026, 12, 15), Calendar.ShamsiToMiladi("1405/09/24"));
+            Assert.Equal(new System.DateTime(2023, 10, 23), Calendar.ShamsiToMiladi("10/23/2023"));
+            Assert.Equal(new System.DateTime(2025, 6, 28), Calendar.ShamsiToMiladi("28/06/2025"));
+        }
     }
 }
