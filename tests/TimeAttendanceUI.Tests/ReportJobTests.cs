@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using FormCustom.CurrencyTextBox;
+using TimeAttendanceDAL.Dal.Reports;
+using TimeAttendanceDAL.Dal.User;
+using TimeAttendanceUI.Forms.Reports;
+using TimeAttendanceUI.ReportProducer.UC;
+using Xunit;
+
+namespace TimeAttendanceUI.Tests
+{
+    /// <summary>
+    /// The report jobs that run without SQL Server: the report producer's filter and its date input, the report windows'
+    /// right to open, and the hand-typed time's minutes. What the reports then read comes from SQL Server.
+    /// </summary>
+    public class ReportJobTests
+    {
+        private static readonly string Ctx = Guid.NewGuid().ToString();
+
+        private static T Find<T>(Control parent, string name) where T : Control =>
+            parent.Controls.Find(name, true).OfType<T>().Single();
+
+        private static void Pump(Func<bool> done)
+        {
+            for (var i = 0; i < 100 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void TheReportProducersFilterJumpsToTheMonthOfAnFKeyAndHandsTheMonthAndAllPersonsToTheReport()
+        {
+            var rpt = new RPTGen(Ctx) { ID = 4, Title = "گزارش", personID = 5, ListID = new List<int> { 9 } };
+            rpt.SetLstRPTGenDet(new List<RPTGenDet> { new() { ParameterName = "ucDate1" }, new() { ParameterName = "ucPerson1" } });
+            using var frm = new TimeAttendanceUI.ReportProducer.FrmFilter(Ctx, rpt, SystemFonts.DefaultFont);
+            frm.Show();
+            Pump(() => frm.Controls.Find("ucPerson1", true).Single().Visible);
+            var persian = new PersianCalendar();
+            var month = persian.GetMonth(DateTime.Now) == 3 ? 4 : 3;
+
+            typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(frm, new object[] { new KeyEventArgs(Keys.F1 + month - 1) });
+            Find<DevComponents.DotNetBar.ButtonX>(frm, "BtnDesign").PerformClick();
+
+            var start = persian.ToDateTime(persian.GetYear(DateTime.Now), month, 1, 0, 0, 0, 0);
+            Assert.Equal(start, rpt.DateM1);
+            // The first six Persian months have 31 days.
+            Assert.Equal(start.AddDays(31).AddSeconds(-1), rpt.DateM2);
+            Assert.Equal(0, rpt.personID);
+            Assert.Empty(rpt.ListID);
+        }
+
+        [Fact]
+        public void TheDateInputGivesTheRangeOfItsChoiceAndEnablesOnlyThatChoicesBox()
+        {
+            using var form = new Form();
+            var input = new UCDate();
+            form.Controls.Add(input);
+            form.Show();
+            var today = DateTime.Today;
+            var day = Find<DateBoxFa>(input, "TXTInDate");
+
+            Find<RadioButton>(input, "RBToday").Checked = true;
+            Assert.Equal((UCDate.FilterType.Today, today, today.AddDays(1).AddSeconds(-1)), (input.SelectionType, input.DateM1, input.DateM2));
+            Assert.False(day.Enabled || Find<Panel>(input, "PanelDateBetween").Enabled);
+
+            Find<RadioButton>(input, "RBInDate").Checked = true;
+            day.MiladiDate = new DateTime(2024, 5, 10, 9, 30, 0);
+            Assert.Equal((UCDate.FilterType.InDate, new DateTime(2024, 5, 10), new DateTime(2024, 5, 10, 23, 59, 59)),
+                (input.SelectionType, input.DateM1, input.DateM2));
+            Assert.True(day.Enabled);
+
+            Find<RadioButton>(input, "RBAllGardesh").Checked = true;
+            Assert.Equal(UCDate.FilterType.All, input.SelectionType);
+            Assert.True(input.DateM1 < today.AddYears(-9) && input.DateM2 > today.AddYears(9));
+        }
+
+        /// <summary>Shows the window and tells whether it stayed open once its Load ran.</summary>
+        private static bool Opens(Form window)
+        {
+            try
+            {
+                window.Show();
+                Application.DoEvents();
+                return window.Visible;
+            }
+            catch (ObjectDisposedException)
+            {
+                // Mono's Show goes on to show a window that its Load closed, and finds it disposed.
+                return false;
+            }
+            finally
+            {
+                window.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AReportWindowOpensOnlyForAUserWithItsRight()
+        {
+            var user = UserAttendance.SelectedUser;
+            UserAttendance.SelectedUser = new UserAttendance(Ctx);
+            var taradod = UserAttendance.SelectedUser.AccessLevelMerg.Taradod;
+            try
+            {
+                foreach (var right in new[] { false, true })
+                {
+                    taradod.TaradodReportAmarPersonnel = taradod.TaradodReportTaradodPersonnelOnADay = taradod.TaradodReportTaradodPersonnel = right;
+                    Assert.Equal(right, Opens(new FrmRptManage(Ctx, SystemFonts.DefaultFont, new List<int>(), DateTime.Today.AddDays(-30), DateTime.Today)));
+                    Assert.Equal(right, Opens(new FrmRptTaradodFullAll(Ctx, SystemFonts.DefaultFont, new List<int>(), DateTime.Today)));
+                    Assert.Equal(right, Opens(new FrmRptTaradodFull(Ctx, SystemFonts.DefaultFont, DateTime.Today.AddDays(-30), DateTime.Today, 0)));
+                }
+            }
+            finally { UserAttendance.SelectedUser = user; }
+        }
+
+        [Fact]
+        public void ManualTimesMinutesFollowTheTimesPickedAndAnEndBeforeTheStartKeepsThem()
+        {
+            using var frm = new FrmATT_TaradodDet(Ctx, EN_TypeAtt.EzaferKar, new TimeAttendanceDAL.Dal.DALNENORPerson.Person(Ctx),
+                new DateTime(2024, 3, 2, 17, 0, 0), new DateTime(2024, 3, 2, 18, 0, 0), "پروژه");
+            frm.Show();
+            Pump(() => Find<TextBox>(frm, "TxtDesc").Text == "پروژه");
+            var minutes = Find<NumericUpDown>(frm, "NumMinutes");
+
+            Find<DateTimePicker>(frm, "DtpEnd").Value = new DateTime(2024, 3, 2, 19, 45, 0);
+            Assert.Equal(165, minutes.Value);
+            Find<DateTimePicker>(frm, "DtpEnd").Value = new DateTime(2024, 3, 2, 16, 0, 0);
+            Assert.Equal(165, minutes.Value);
+        }
+    
+        [Fact]
+        public void ThePrintWindowLaysTheReportOutOnThePaperPicked()
+        {
+            var folder = TimeAttendancePrint.ReportPath.ReportPath_Renamed + @"\" + new TimeAttendancePrint.SetSTI.ClsGeneral().FolderName + @"\";
+            System.IO.File.Delete(folder + "Vacations_A4.mrt");
+            System.IO.File.Delete(folder + "Vacations_A5.mrt");
+            using var frm = new TimeAttendancePrint.UI.FrmPrint(Ctx, PacketParser.Entities.Attendance.EnumPrintShow.Vacations, new List<object>());
+            frm.Show();
+
+            Find<RadioButton>(frm, "RBtnA5").Checked = true;
+            Find<DevComponents.DotNetBar.ButtonX>(frm, "BtnPrintPreview").PerformClick();
+
+            Assert.True(System.IO.File.Exists(folder + "Vacations_A5.mrt"));
+            Assert.False(System.IO.File.Exists(folder + "Vacations_A4.mrt"));
+        }
+    }
+}
