@@ -151,5 +151,33 @@ namespace TimeAttendanceUI.Tests
             Assert.True(System.IO.File.Exists(folder + "Vacations_A5.mrt"));
             Assert.False(System.IO.File.Exists(folder + "Vacations_A4.mrt"));
         }
+    
+        [Fact]
+        public void TheDailyLeaveWindowRefusesALeaveWithNoPersonNoKindOrAnEndBeforeItsStart()
+        {
+            // Opened as the leave list's Add opens it; with no SQL Server its person and kind lists stay empty.
+            using var frm = new TimeAttendanceUI.Forms.Taradod.FrmMorakhasiDaily(Ctx, new DateTime(2024, 5, 10), 7);
+            frm.Show();
+            Pump(() => frm.TbxDateFrom.Text == "1403/02/21");
+            frm.TbxDateTo.Text = "1403/02/20";
+            string shown = null;
+            using var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box == null) return;
+                timer.Stop();
+                shown = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(box);
+                box.Close();
+            };
+            timer.Start();
+
+            Find<DevComponents.DotNetBar.ButtonX>(frm, "BtnAccept").PerformClick();
+
+            Assert.Equal(new[] { "شخص مورد نظر را انتخاب نمائید", "نوع مرخصی را مشخص نمائید", "تاریخ های مرخصی نامعتبر است" },
+                shown.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            Assert.True(frm.Visible);
+            Assert.Equal(DialogResult.None, frm.DialogResult);
+        }
     }
 }
