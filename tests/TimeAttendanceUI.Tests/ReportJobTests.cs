@@ -179,5 +179,39 @@ namespace TimeAttendanceUI.Tests
             Assert.True(frm.Visible);
             Assert.Equal(DialogResult.None, frm.DialogResult);
         }
+    
+        [Fact]
+        public void ARightClickInThePersonsReportMovesToTheClickedCellWhoseDayItsMenuActsOn()
+        {
+            var user = UserAttendance.SelectedUser;
+            UserAttendance.SelectedUser = new UserAttendance(Ctx);
+            UserAttendance.SelectedUser.AccessLevelMerg.Taradod.TaradodReportTaradodPersonnel = true;
+            try
+            {
+                var days = new TimeAttendanceDAL.Dal.Taradod.TaradodFull
+                {
+                    ClsPerson = new TimeAttendanceDAL.Dal.DALNENORPerson.Person(Ctx) { Id = 7 },
+                    ListTaradodDets =
+                    {
+                        new TimeAttendanceDAL.Dal.Taradod.TaradodFullDetView { DateM = new DateTime(2024, 5, 10) },
+                        new TimeAttendanceDAL.Dal.Taradod.TaradodFullDetView { DateM = new DateTime(2024, 5, 11) }
+                    }
+                };
+                // The report opened on days already gathered (its second constructor), here two days with no punches.
+                using var frm = new FrmRptTaradodFull(Ctx, SystemFonts.DefaultFont, days);
+                frm.Show();
+                var grid = Find<DataGridView>(frm, "DGrid");
+                // The report binds its days after a short delay, as on the program's UI thread.
+                Pump(() => grid.RowCount == 2);
+                grid.CurrentCell = grid[0, 0];
+
+                typeof(DataGridView).GetMethod("OnCellMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(2, 1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)) });
+
+                Assert.Equal((2, 1), (grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex));
+                Assert.Same(days.ListTaradodDets[1], frm.SelectedRow);
+            }
+            finally { UserAttendance.SelectedUser = user; }
+        }
     }
 }
