@@ -213,5 +213,46 @@ namespace TimeAttendanceUI.Tests
             }
             finally { UserAttendance.SelectedUser = user; }
         }
+    
+        [Fact]
+        public void TheReportFilterOpensTheReportOfItsKindOnOk()
+        {
+            var user = UserAttendance.SelectedUser;
+            UserAttendance.SelectedUser = new UserAttendance(Ctx);
+            var taradod = UserAttendance.SelectedUser.AccessLevelMerg.Taradod;
+            taradod.TaradodReportAmarPersonnel = taradod.TaradodReportTaradodPersonnelOnADay = taradod.TaradodReportTaradodPersonnel = true;
+            try
+            {
+                foreach (var (kind, report) in new[]
+                {
+                    (ReportFilterEnumType.Attendance_OneDay, typeof(FrmRptTaradodFullAll)),
+                    (ReportFilterEnumType.Attendance_OneMounth, typeof(FrmRptManage)),
+                    (ReportFilterEnumType.AttendancReviewReport, typeof(FrmRptTaradodFull)),
+                    (ReportFilterEnumType.AbsenceRoozane, typeof(TimeAttendanceUI.Forms.Taradod.FrmMorakhasiDailyMain))
+                })
+                {
+                    using var filter = new FrmFilter(Ctx, new TimeAttendanceDAL.Settings.TimeAttendanceSettings(), 0, DateTime.Today, true,
+                        true, 0, false, -1, false, -2, false, -3, false, -4, false, -5, kind);
+                    filter.Show();
+                    Type opened = null;
+                    var before = Application.OpenForms.Cast<Form>().ToList();
+                    using var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                    timer.Tick += (s, e) =>
+                    {
+                        var window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !before.Contains(f));
+                        if (window == null) return;
+                        timer.Stop();
+                        opened = window.GetType();
+                        window.Close();
+                    };
+                    timer.Start();
+
+                    filter.AcceptButton.PerformClick();
+
+                    Assert.Equal(report, opened);
+                }
+            }
+            finally { UserAttendance.SelectedUser = user; }
+        }
     }
 }
