@@ -15,8 +15,10 @@ using Xunit;
 namespace TimeAttendanceUI.Tests
 {
     /// <summary>
-    /// The report jobs that run without SQL Server: the report producer's filter and its date input, the report windows'
-    /// right to open, and the hand-typed time's minutes. What the reports then read comes from SQL Server.
+    /// The report jobs that run without SQL Server: the report producer's filter and its date input, the main window's
+    /// report filter opening the report of its kind, the reports' right to open, the person's report's right-click, the
+    /// hand-typed time's minutes, the daily leave's check before its save and the print window's paper. What the
+    /// reports then read, and what the windows save, goes through SQL Server.
     /// </summary>
     public class ReportJobTests
     {
