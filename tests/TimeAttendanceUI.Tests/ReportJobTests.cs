@@ -45,6 +45,7 @@ namespace TimeAttendanceUI.Tests
             frm.Show();
             Pump(() => frm.Controls.Find("ucPerson1", true).Single().Visible);
             var persian = new PersianCalendar();
+            // Not the current month, whose range ends today.
             var month = persian.GetMonth(DateTime.Now) == 3 ? 4 : 3;
 
             typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
