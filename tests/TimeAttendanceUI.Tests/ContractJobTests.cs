@@ -10,6 +10,7 @@ using TimeAttendanceUI.Forms.Person;
 using TimeAttendanceUI.Salary.Forms;
 using TimeAttendanceUI.Salary.Shift;
 using Xunit;
+using static TimeAttendanceUI.Tests.Windows;
 
 namespace TimeAttendanceUI.Tests
 {
@@ -23,21 +24,8 @@ namespace TimeAttendanceUI.Tests
     {
         private static readonly string Ctx = Guid.NewGuid().ToString();
 
-        private static T Field<T>(object form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
         private static System.Collections.Generic.IEnumerable<Control> All(Control c) =>
             c.Controls.Cast<Control>().SelectMany(q => new[] { q }.Concat(All(q)));
-
-        private static void Pump(Func<bool> done, int seconds = 10)
-        {
-            var until = DateTime.Now.AddSeconds(seconds);
-            while (!done() && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
 
         [Fact]
         public void AFormulaLineTypedIntoANewContractStandsInItsGridOutsideTheTotals()
@@ -67,7 +55,7 @@ namespace TimeAttendanceUI.Tests
             Field<DevComponents.DotNetBar.TabControl>(frm, "tabControl1").SelectedTabIndex = 3; // the benefits and deductions
             Field<Button>(frm, "btnKosoratFormula").PerformClick();
             var grid = Field<DataGridView>(frm, "DGrid");
-            Pump(() => grid.Rows.Count > 0 && Field<Control>(frm, "LblSumHogh").Text == "110,000,000", 5);
+            Pump(() => grid.Rows.Count > 0 && Field<Control>(frm, "LblSumHogh").Text == "110,000,000");
 
             var line = Assert.Single(contract.ListGharardadDet);
             Assert.Equal((-1, "[حقوق]*0.1", (short)1), (line.HesabId, line.Formula, line.TypeAccount));
@@ -122,7 +110,7 @@ namespace TimeAttendanceUI.Tests
             };
             timer.Start();
             Field<Button>(frm, "BtnEditMazaya").PerformClick();
-            Pump(() => Field<Control>(frm, "TXTKolMazaya").Text.Replace(",", "") == "2500000", 10);
+            Pump(() => Field<Control>(frm, "TXTKolMazaya").Text.Replace(",", "") == "2500000", 10000);
             Assert.Equal(2_500_000m, fish.ListFishDet.Single().Credit);
             Assert.Equal("2500000", Field<Control>(frm, "TXTKolMazaya").Text.Replace(",", ""));
             frm.Close();
@@ -148,7 +136,7 @@ namespace TimeAttendanceUI.Tests
             };
             timer.Start();
             Field<Button>(frm, "BtnAccept").PerformClick();
-            Pump(() => shown != null, 5);
+            Pump(() => shown != null);
             Assert.Contains("مشخص کردن گروه الزامی است", shown);
             Assert.True(frm.Visible);
             Assert.Equal(DialogResult.None, frm.DialogResult);
@@ -166,7 +154,7 @@ namespace TimeAttendanceUI.Tests
             };
             timer.Start();
             Field<Button>(frm, "BtnMoreGroup").PerformClick();
-            Pump(() => picker != "", 5);
+            Pump(() => picker != "");
             Assert.NotEqual("", picker);
             frm.Close();
         }
@@ -190,7 +178,7 @@ namespace TimeAttendanceUI.Tests
             };
             timer.Start();
             Field<DevComponents.DotNetBar.TabControl>(frm, "tabControl1").SelectedTabIndex = 1; // the salary
-            Pump(() => asked != null, 5);
+            Pump(() => asked != null);
             Assert.Contains("طبق قانون کار", asked);
             Assert.Equal(0, contract.SalaryPrice);
             frm.Close();
@@ -298,7 +286,7 @@ namespace TimeAttendanceUI.Tests
             timer.Start();
             Field<DevComponents.DotNetBar.TabControl>(frm, "tabControl1").SelectedTabIndex = 1; // the portal's tab
             Field<Button>(frm, "btnSetPassword").PerformClick();
-            Pump(() => person.HashPassword != null, 5);
+            Pump(() => person.HashPassword != null);
             var hash = EntityCache.Business.Accounting.CashierBusiness.CalcHashedPassword("s3cret", person.Guid);
             Assert.Equal(hash, person.HashPassword);
             Assert.Equal(Convert.ToBase64String(hash), Field<Control>(frm, "TxtPassword").Text);

@@ -11,6 +11,7 @@ using TimeAttendanceDAL.Dal.User;
 using TimeAttendanceUI.Forms.Reports;
 using TimeAttendanceUI.ReportProducer.UC;
 using Xunit;
+using static TimeAttendanceUI.Tests.Windows;
 
 namespace TimeAttendanceUI.Tests
 {
@@ -23,18 +24,6 @@ namespace TimeAttendanceUI.Tests
     public class ReportJobTests
     {
         private static readonly string Ctx = Guid.NewGuid().ToString();
-
-        private static T Find<T>(Control parent, string name) where T : Control =>
-            parent.Controls.Find(name, true).OfType<T>().Single();
-
-        private static void Pump(Func<bool> done)
-        {
-            for (var i = 0; i < 100 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
 
         [Fact]
         public void TheReportProducersFilterJumpsToTheMonthOfAnFKeyAndHandsTheMonthAndAllPersonsToTheReport()

@@ -11,6 +11,7 @@ using TimeAttendanceUI.Forms.Checkout;
 using TimeAttendanceUI.Forms.Reports;
 using TimeAttendanceUI.UC;
 using Xunit;
+using static TimeAttendanceUI.Tests.Windows;
 
 namespace TimeAttendanceUI.Tests
 {
@@ -21,9 +22,6 @@ namespace TimeAttendanceUI.Tests
     public class ReportsAndEnrolTests
     {
         private static readonly string Ctx = Guid.NewGuid().ToString();
-
-        private static T Find<T>(Control parent, string name) where T : Control =>
-            parent.Controls.Find(name, true).OfType<T>().Single();
 
         [Fact]
         public void TheStatusFilterStartsFromTheReportsChoiceListsEachStatusOnceAndGivesBackWhatIsChecked()

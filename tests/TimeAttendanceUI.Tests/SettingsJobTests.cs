@@ -12,6 +12,7 @@ using TimeAttendanceDAL.Database;
 using TimeAttendanceUI.Forms.Device;
 using TimeAttendanceUI.Forms.Other;
 using Xunit;
+using static TimeAttendanceUI.Tests.Windows;
 
 namespace TimeAttendanceUI.Tests
 {
@@ -25,19 +26,6 @@ namespace TimeAttendanceUI.Tests
     public class SettingsJobTests
     {
         private static readonly string Ctx = Guid.NewGuid().ToString();
-
-        private static T Find<T>(Control parent, string name) where T : Control =>
-            parent.Controls.Find(name, true).OfType<T>().Single();
-
-        /// <summary>Runs the window's messages until the condition holds (or the time passes).</summary>
-        private static void Pump(Func<bool> until, int milliseconds = 5000)
-        {
-            for (var i = 0; i < milliseconds / 20 && !until(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
 
         /// <summary>
         /// Does the act while each message window it opens is answered and each other window it opens is played; gives

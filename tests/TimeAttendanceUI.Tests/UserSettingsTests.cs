@@ -10,6 +10,7 @@ using TimeAttendanceUI.Forms.Person;
 using TimeAttendanceUI.Forms.Person.Import;
 using TimeAttendanceUI.Forms.User;
 using Xunit;
+using static TimeAttendanceUI.Tests.Windows;
 
 namespace TimeAttendanceUI.Tests
 {
@@ -27,9 +28,6 @@ namespace TimeAttendanceUI.Tests
             typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns[column].Index, row) });
         }
-
-        private static T Field<T>(object form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
         [Fact]
         public void AGroupsTickSetsAllItsSwitchesAndOneSwitchMakesItMixed()
