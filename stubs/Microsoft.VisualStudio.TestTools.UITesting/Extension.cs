@@ -88,7 +88,7 @@ namespace Microsoft.VisualStudio.TestTools.UITest.Extension
 
     /// <summary>
     /// An element as the stand-in host finds it: its technology and its properties (by name, case ignored). Its
-    /// query id, built once, finds it again by its control type and name.
+    /// query id, built once, finds it again by its name and control type.
     /// </summary>
     public class UITechnologyElement : IUITechnologyElement
     {
@@ -122,9 +122,9 @@ namespace Microsoft.VisualStudio.TestTools.UITest.Extension
             {
                 if (queryId == null)
                 {
-                    var conditions = new[] { "ControlType", "Name" }.Where(properties.ContainsKey)
+                    var conditions = new[] { "Name", "ControlType" }.Where(properties.ContainsKey)
                         .Select(name => (IQueryCondition)new PropertyCondition(name, properties[name] as string));
-                    queryId = new QueryElement(new AndCondition(conditions.ToArray()));
+                    queryId = new QueryElement(technologyName, new AndCondition(conditions.ToArray()));
                 }
                 return queryId;
             }
@@ -182,10 +182,14 @@ namespace Microsoft.VisualStudio.TestTools.UITest.Extension
         IQueryCondition[] Conditions { get; set; }
     }
 
+    /// <summary>The conditions of a technology that find an element: "[MSAA]Name='grid';ControlType='Table'".</summary>
     public class QueryElement : IQueryElement
     {
-        public QueryElement(IQueryCondition condition)
+        private readonly string technologyName;
+
+        public QueryElement(string technologyName, IQueryCondition condition)
         {
+            this.technologyName = technologyName;
             Condition = condition;
         }
 
@@ -193,7 +197,7 @@ namespace Microsoft.VisualStudio.TestTools.UITest.Extension
 
         public override string ToString()
         {
-            return Condition.ToString();
+            return "[" + technologyName + "]" + Condition;
         }
     }
 

@@ -53,6 +53,9 @@ namespace Microsoft.VisualStudio.TestTools.UITesting
         /// <summary>The technology's own element (for MSAA: the accessible object and its child id).</summary>
         public object NativeElement { get; set; }
 
+        /// <summary>The element the host found the control at.</summary>
+        public IUITechnologyElement TechnologyElement { get; set; }
+
         /// <summary>Where the control stands on the screen; empty while the host has not located it.</summary>
         public Rectangle BoundingRectangle { get; set; }
 
@@ -64,6 +67,7 @@ namespace Microsoft.VisualStudio.TestTools.UITesting
             TechnologyName = control.TechnologyName;
             WindowHandle = control.WindowHandle;
             NativeElement = control.NativeElement;
+            TechnologyElement = control.TechnologyElement;
             BoundingRectangle = control.BoundingRectangle;
             foreach (var property in control.properties)
                 properties[property.Key] = property.Value;
@@ -80,9 +84,14 @@ namespace Microsoft.VisualStudio.TestTools.UITesting
             return properties.TryGetValue(propertyName, out value) ? value : null;
         }
 
-        /// <summary>The technology in brackets, then the search properties: "[MSAA]Name='grid';ControlType='Table'".</summary>
+        /// <summary>
+        /// The query id of the element the host found the control at ("[MSAA]Name='grid';ControlType='Table'"); before
+        /// that, the technology in brackets and the search properties.
+        /// </summary>
         public override string ToString()
         {
+            if (TechnologyElement != null)
+                return TechnologyElement.QueryId.ToString();
             return "[" + TechnologyName + "]" + string.Join(";", SearchProperties.Select(p => p.Key + "='" + p.Value + "'"));
         }
 
