@@ -41,7 +41,7 @@ namespace Telerik.WinControls.CodedUI.Example
                 {
                     { "ControlType", ControlType.Table.Name },
                     { "Name", grid.AccessibleName },
-                    { "AccessibleDescription", grid.AccessibilityObject.Description }
+                    { "AccessibleDescription", grid.AccessibleDescription }
                 });
                 var element = ((UITechnologyManagerProxy)manager).ConvertToExtensionElement(msaaGrid);
                 Console.WriteLine("element: " + element.GetType().FullName + ", technology " + element.TechnologyName + ", query " + element.QueryId);
