@@ -90,8 +90,9 @@ namespace FormCustom
             _buttons.Dock = DockStyle.Bottom;
             _buttons.Height = 38;
             _buttons.FlowDirection = FlowDirection.RightToLeft;
-            foreach (var result in Results(buttons))
-                AddButton(result);
+            var results = Results(buttons);
+            foreach (var result in results)
+                AddButton(result, results);
 
             Controls.Add(_txtMessage);
             Controls.Add(_txtKeys);
@@ -109,7 +110,7 @@ namespace FormCustom
             _ => new[] { DialogResult.OK },
         };
 
-        private void AddButton(DialogResult result)
+        private void AddButton(DialogResult result, DialogResult[] buttons)
         {
             var button = new Button
             {
@@ -117,10 +118,12 @@ namespace FormCustom
                 DialogResult = result,
                 Width = 90,
             };
+            // The button sets DialogResult, which closes only a modal form; the callers show it modeless too.
+            button.Click += (s, e) => { if (!Modal) Close(); };
             _buttons.Controls.Add(button);
             if (AcceptButton == null)
                 AcceptButton = button;
-            if (result == DialogResult.Cancel || result == DialogResult.No)
+            if (result == DialogResult.Cancel || result == DialogResult.No || buttons.Length == 1)
                 CancelButton = button;
         }
 
