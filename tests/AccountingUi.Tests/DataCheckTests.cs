@@ -7,6 +7,7 @@ using AccountingUi.Hesab.ErrorForms;
 using AccountingUi.Moghayerat.Moghayerat47;
 using AccountingUi.Moghayerat.Moghayerat60;
 using AccountingUi.Moghayerat.SanadError;
+using EntityCache.Business.Accounting;
 using EntityCache.Business.Report;
 using PacketParser.BusinessLayer.Models.Product;
 using PacketParser.Entities;
@@ -65,6 +66,26 @@ namespace AccountingUi.Tests
             var view = new SanadStatusReportErrorView(untitled, Run(untitled.CheckValidationAsync(EnSystem.Accounting)));
             Assert.True(view.HasError);
             Assert.Contains("عنوان وضعیت", view.ErrorMessage);
+        }
+
+        [Fact]
+        public void The_account_check_passes_a_system_account_and_lists_one_whose_code_is_outside_its_group()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            var group = new TafsilGroupBusiness(cache.ContextGuid) { Guid = Guid.NewGuid(), Name = "صندوق", CodeMin = 1, CodeMax = 999, Status = true };
+            Assert.False(Run(group.SaveAsync(EnSystem.Global, false, new List<Guid>())).HasError);
+            TafsilBusiness Account(string name, bool system) => new TafsilBusiness(cache.ContextGuid)
+                { Guid = Guid.NewGuid(), Name = name, Code = 5, System = system, TafsilGroupGuid = group.Guid, HType = HesabType.Sandouq };
+            Assert.False(Run(Account("صندوق مرکزی", true).SaveAsync(EnSystem.Accounting)).HasError);
+            Assert.Empty(Run(AccountingUi.EntitiesForDisplay.TafsilErrorView.TafsilErrorViewAsync(cache.ContextGuid, CancellationToken.None)).value);
+
+            // An account stored with a code outside its group's range (bypassing the save's own check) is the one listed.
+            var stray = Account("صندوق فروشگاه", false);
+            stray.Code = 5000;
+            Assert.False(Run(cache.CacheRepository.ITafsil.SaveAsync(stray, false, 10, CancellationToken.None, "")).HasError);
+            var errors = Run(AccountingUi.EntitiesForDisplay.TafsilErrorView.TafsilErrorViewAsync(cache.ContextGuid, CancellationToken.None)).value;
+            Assert.Equal(stray.Guid, Assert.Single(errors).guid);
+            Assert.Contains("در محدوده کدهای گروه", errors[0].ErrorMessage);
         }
 
         [Fact]

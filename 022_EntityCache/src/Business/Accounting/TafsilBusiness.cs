@@ -360,7 +360,7 @@ namespace EntityCache.Business.Accounting
                             return ret.AddInformation($"حساب تفصیلی {Name} نسخه جدیدتری دارد و ذخیره نشد");
                     }
 
-                    ret.AddReturnedValue(await CheckValidationAsync(system, !Status, tranName, autoFixValidationErrorsCount, token));
+                    ret.AddReturnedValue(await CheckValidationAsync(system, true, tranName, autoFixValidationErrorsCount, token));
                     if (ret.HasError)
                         return ret;
                     if (send2CssServer)
@@ -449,12 +449,14 @@ namespace EntityCache.Business.Accounting
         }
 
         /// <summary>
-        /// Collects every problem instead of stopping at the first: no name, no group, a code
-        /// outside the group's range or one another account of the same type already holds. With
+        /// Collects every problem instead of stopping at the first: no name, no group, a deactivated
+        /// system account and, with checkCode (the save and the data check; a bank's or cash box's
+        /// check before it saves its account leaves the code to that save), a code outside the
+        /// group's range or one another account of the same type already holds. With
         /// autoFixValidationErrorsCount above zero a missing or taken code is replaced by the next
-        /// free code of the group. A system account cannot be deactivated.
+        /// free code of the group.
         /// </summary>
-        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, bool isDeleteAction, string tranName = "",
+        public async Task<ReturnedSaveFuncInfo> CheckValidationAsync(EnSystem system, bool checkCode, string tranName = "",
             short autoFixValidationErrorsCount = 0, CancellationToken token = default)
         {
             var ret = new ReturnedSaveFuncInfo();
@@ -466,9 +468,9 @@ namespace EntityCache.Business.Accounting
                     ret.AddError("نام حساب تفصیلی را وارد نمایید");
                 if (TafsilGroupGuid == Guid.Empty)
                     ret.AddError("گروه حساب تفصیلی مشخص نشده است");
-                if (isDeleteAction && System)
+                if (!Status && System)
                     ret.AddError($"حساب تفصیلی {Name} سیستمی است و امکان حذف آن وجود ندارد");
-                if (ret.HasError || isDeleteAction)
+                if (ret.HasError || !checkCode)
                     return ret;
 
                 for (var tryFix = 0; ; tryFix++)
