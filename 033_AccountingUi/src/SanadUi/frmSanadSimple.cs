@@ -110,7 +110,8 @@ namespace AccountingUi.SanadUi
                 foreach (var row in rows)
                     if (row != null)
                         row.RowDesc = sanad.Description;
-                var res = await sanad.SaveAsync(EnSystem.Sanad, Token, false);
+                var res = await sanad.SaveAsync(EnSystem.Sanad, Token, false,
+                    autoSanadItemsForSave: new[] { new Tuple<Document, Guid>(Document.dcSanad, sanad.Guid) });
                 if (res.HasError)
                 {
                     this.ShowError(await res.GetErrorMessageAsync());
