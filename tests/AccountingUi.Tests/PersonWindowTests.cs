@@ -165,5 +165,45 @@ namespace AccountingUi.Tests
             Assert.True(((RadioButton)window.Controls.Find("RBHaghighi", true).Single()).Checked);
             Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => "9121234567".Equals(r.Cells["dg_Number"].Value?.ToString()));
         }
+
+        private static T Field<T>(Form window, string name) => (T)window.GetType()
+            .GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(window);
+
+        [Fact]
+        public void A_mobile_typed_in_the_person_windows_numbers_is_saved_with_the_new_person()
+        {
+            var (cache, import) = ImportPerson();
+            using var window = new frmCustomerNewMaster(cache.ContextGuid, null);
+            _ = window.Handle;
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
+            window.Show();
+            var group = Field<ComboBox>(window, "cmb_group");
+            WaitFor(() => group.Items.Count > 0);
+            group.SelectedValue = import.Customer.GroupGuid;
+            Field<Control>(window, "txt_name").Text = "مریم";
+            Field<Control>(window, "TXTFamily").Text = "احمدی";
+            var numbers = Field<Control>(window, "ucNumbers").Controls.OfType<DataGridView>().Single();
+            numbers.CurrentCell = numbers.Rows[0].Cells[1];
+            numbers.BeginEdit(true);
+            numbers.EditingControl.Text = "09121234567";
+
+            var shown = new List<string>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.OfType<FormCustom.FrmShowErrorMessage>().Where(f => f.Visible).ToList())
+                {
+                    shown.Add(box.Text + ": " + string.Join(" ", box.Controls.OfType<TextBox>().Select(t => t.Text)));
+                    ((Button)box.AcceptButton).PerformClick();
+                }
+            };
+            timer.Start();
+            Field<Button>(window, "btn_sabt").PerformClick();
+            var saved = new List<TafsilNumberBusiness>();
+            WaitFor(() => (saved = Run(TafsilNumberBusiness.GetAsync(cache.ContextGuid, window.Str.Guid))).Count > 0, 10000);
+            timer.Dispose();
+            Assert.True(saved.Count == 1, string.Join("\n", shown));
+            Assert.Equal(9121234567, saved[0].OriginalNumber);
+        }
     }
 }

@@ -35,7 +35,7 @@ namespace AccountingUi.Customers.Customers
         private CheckBoxX CHBSpecial, chk_OK, cb_Save;
         // شماره ها و آدرس
         private UcTafsilNumbers ucNumbers;
-        private TextBoxX txtPhone, txt_mob1, txt_mob2, txt_fax, txt_link, TXTlinkedin, New_RSTR9;
+        private TextBoxX New_RSTR9;
         private LabelX lblAdd1, lblAdd2, LidLat;
         private TextBoxX txt_address_work, txt_address_house, txtCustomerWorkplaceAddress, txtCustomerPostalAddress, txt_zip, txtPostCode;
         private CheckBoxX chbWorkCopy, chbHouseCopy;
@@ -120,13 +120,7 @@ namespace AccountingUi.Customers.Customers
 
             var address = NewPage(tabs, "شماره ها و آدرس");
             ucNumbers = Row(address, "شماره ها", new UcTafsilNumbers { Width = 420, Height = 140 });
-            txtPhone = Row(address, "تلفن", new TextBoxX());
-            txt_mob1 = Row(address, "همراه 1", new TextBoxX());
-            txt_mob2 = Row(address, "همراه 2", new TextBoxX());
-            txt_fax = Row(address, "نمابر", new TextBoxX());
             New_RSTR9 = Row(address, "ایمیل", new TextBoxX());
-            txt_link = Row(address, "سایت", new TextBoxX());
-            TXTlinkedin = Row(address, "لینکدین", new TextBoxX());
             lblAdd1 = Row(address, "", new LabelX { Text = "آدرس 1 : " });
             txt_address_work = Row(address, "", new TextBoxX { Multiline = true, Height = 44 });
             chbWorkCopy = Row(address, "", new CheckBoxX { Text = "کپی" });

@@ -10,8 +10,9 @@ using EntityCache.Business.Accounting;
 namespace AccountingUi.Customers.Customers.UC
 {
     /// <summary>
-    /// The phone numbers of a person (title and number a row), edited in a grid; List hands the rows
-    /// that hold a number to the person's save.
+    /// The phone numbers of a person (title and number a row), edited in a grid that always ends in an empty
+    /// row to type the next number in (the grid's own new row binds no item under Mono, so what was typed
+    /// there never reached the list); List hands the rows that hold a number to the person's save.
     /// </summary>
     public class UcTafsilNumbers : UserControl
     {
@@ -26,14 +27,15 @@ namespace AccountingUi.Customers.Customers.UC
             {
                 Dock = DockStyle.Fill,
                 AutoGenerateColumns = false,
-                AllowUserToAddRows = true,
+                AllowUserToAddRows = false,
                 RowHeadersVisible = false,
                 AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
             };
             _grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(TafsilNumberBusiness.Title), HeaderText = "عنوان" });
             _grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(TafsilNumberBusiness.OriginalNumber), HeaderText = "شماره" });
-            _rows.AddingNew += (s, e) => e.NewObject = NewRow();
             _grid.DataSource = _rows;
+            _grid.CellValueChanged += (s, e) => AddEmptyRow();
+            AddEmptyRow();
             Controls.Add(_grid);
         }
 
@@ -49,6 +51,7 @@ namespace AccountingUi.Customers.Customers.UC
                     row.Ordinal = ordinal++;
                     row.CalcedNumber = row.OriginalNumber;
                     row.TafsilGuid = _ownerGuid;
+                    row.ContextGuid ??= _contextGuid;
                     row.Modified = DateTime.Now;
                 }
                 return list;
@@ -75,6 +78,7 @@ namespace AccountingUi.Customers.Customers.UC
             _rows.Clear();
             foreach (var number in (numbers ?? Enumerable.Empty<TafsilNumberBusiness>()).OrderBy(q => q.Ordinal))
                 _rows.Add(number);
+            AddEmptyRow();
         }
 
         /// <summary>Commits the cell being typed, so List holds it.</summary>
@@ -82,6 +86,12 @@ namespace AccountingUi.Customers.Customers.UC
         {
             _grid.EndEdit();
             BindingContext[_rows].EndCurrentEdit();
+        }
+
+        private void AddEmptyRow()
+        {
+            if (_rows.Count == 0 || _rows[_rows.Count - 1].OriginalNumber > 0)
+                _rows.Add(NewRow());
         }
 
         private TafsilNumberBusiness NewRow() => new TafsilNumberBusiness(_contextGuid) { TafsilGuid = _ownerGuid, Ordinal = (short)_rows.Count };
