@@ -364,9 +364,7 @@ namespace JALLEDEX
                     else if (check == "1")
                     {
                         line = 17;
-                        Process.Start("http://" + TextBrandResourceManagement.Url1);
-                        Process.Start("http://" + TextBrandResourceManagement.Url2);
-                        Process.Start("http://" + TextBrandResourceManagement.Url3);
+                        OpenBrandSites();
                         line = 20;
                         System.Windows.Forms.MessageBox.Show("خطای کد 1 قفل شخت افزاری.");
                         Process.GetCurrentProcess().Kill();
@@ -382,9 +380,7 @@ namespace JALLEDEX
                 if (flag)
                 {
                     line = 25;
-                    Process.Start("http://" + TextBrandResourceManagement.Url1);
-                    Process.Start("http://" + TextBrandResourceManagement.Url2);
-                    Process.Start("http://" + TextBrandResourceManagement.Url3);
+                    OpenBrandSites();
                     line = 30;
                     var owner2 = owner.NewFrmDemo(contextGuid, Package.Accounting);
                     line = 31;
@@ -1529,6 +1525,25 @@ namespace JALLEDEX
             return "";
 
         }
+        /// <summary>
+        /// Opens the brand sites in the browser, as the licence checks do before the trial; where none can be
+        /// opened (no browser on this machine) the failure is logged, as RunProcess does, and the check goes on.
+        /// </summary>
+        private static void OpenBrandSites()
+        {
+            foreach (var url in new[] { TextBrandResourceManagement.Url1, TextBrandResourceManagement.Url2, TextBrandResourceManagement.Url3 })
+            {
+                try
+                {
+                    Process.Start("http://" + url);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "");
+                }
+            }
+        }
+
         /// <summary>
         /// Opens the CRM extension page for the given serial in the default browser. Empty input
         /// throws, and so does input with any non-digit character, because Text.RemoveNoNumbers

@@ -53,6 +53,50 @@ namespace FormCustom.Tests
             }
         }
 
+        /// <summary>
+        /// The main window's check with no dongle: the old network lock's window is cancelled, the brand sites
+        /// cannot be opened here (no browser), and the trial, taken, gives the advanced level.
+        /// </summary>
+        [Fact]
+        public async Task AccountingCheck_WithoutADongle_OffersTheTrialEvenWhereNoBrowserOpens()
+        {
+            var package = Package.Accounting;
+            var saved = RegistryObject.ReadRegistryKey(package).value;
+            var record = CLSRegistry.GetRegObject(package).value;
+            record.SetX12mx(DateTime.Now.Date, package);
+            record.SetIsDemo(false, package);
+            CheckActivation.CheckActivationAccounting = Level_Accounting.NotStart;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            var trialOffered = false;
+            timer.Tick += (s, e) =>
+            {
+                foreach (var window in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToList())
+                {
+                    trialOffered |= window is FRMDemo;
+                    window.DialogResult = window is FRMDemo ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.Cancel;
+                }
+            };
+            try
+            {
+                using var owner = new FormCustom.Froms.LkManage.LkUiFactory("licence-test");
+                owner.Show();
+                timer.Start();
+                var ret = await CheckActivation.CheckActivation_Accounting(ENSource.Desktop, "licence-test", owner);
+                Assert.True(trialOffered);
+                Assert.Equal(Level_Accounting.ForoshgahiPishrafteh, ret.value);
+            }
+            finally
+            {
+                timer.Dispose();
+                CheckActivation.CheckActivationAccounting = Level_Accounting.NotStart;
+                if (saved == "")
+                    using (var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Telvebex", true))
+                        key?.DeleteValue(package.ToString(), false);
+                else
+                    RegistryObject.WriteRegistryKey(saved, package);
+            }
+        }
+
         [Fact]
         public async Task DataBaseAction_TellsTheSignInMode()
         {
