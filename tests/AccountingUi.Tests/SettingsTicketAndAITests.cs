@@ -42,6 +42,15 @@ namespace AccountingUi.Tests
         }
 
         [Fact]
+        public void The_website_news_item_with_no_website_account_saved_says_so()
+        {
+            var cache = Run(LocalStore.OpenAsync());
+            var res = Run(AccountingUi.Web.CLSWeb.Web_Pages_NewsAsync(cache.ContextGuid, NewsType.News, null));
+            Assert.True(res.HasError);
+            Assert.Contains("نام کاربری و رمز عبور", res.GetErrorMessage());
+        }
+
+        [Fact]
         public void The_customers_page_saves_back_the_rules_and_captions_it_showed()
         {
             var cache = Run(LocalStore.OpenAsync());

@@ -82,7 +82,8 @@ namespace EntityCache.Business
 
         public static async Task<GALTEMEX_WebServiceSettings> GetWebServiceSettingsAsync(string context, CancellationToken token = default, string tranName = "")
         {
-            return GALTEMEX_WebServiceSettings.FromString(await GetAsync(context, GALTEMEX_WebServiceSettings.KeyName, false, token, tranName).ConfigureAwait(false));
+            // Nothing saved yet gives the default settings (no user name), which the website windows read.
+            return GALTEMEX_WebServiceSettings.FromString(await GetAsync(context, GALTEMEX_WebServiceSettings.KeyName, false, token, tranName).ConfigureAwait(false)) ?? new GALTEMEX_WebServiceSettings();
         }
 
         public static async Task<ScaleSettings> GetScaleSettingsAsync(string context, CancellationToken token = default, bool printToLogIfKeyNotFound = false, string tranName = "")
@@ -97,7 +98,8 @@ namespace EntityCache.Business
 
         public static async Task<KioskSettings> GetKioskSettingsAsync(string context, CancellationToken token = default, string tranName = "")
         {
-            return KioskSettings.FromString(await GetAsync(context, KioskSettings.KeyName, false, token, tranName).ConfigureAwait(false));
+            // Nothing saved yet gives the default settings, which the settings window and the kiosk windows read.
+            return KioskSettings.FromString(await GetAsync(context, KioskSettings.KeyName, false, token, tranName).ConfigureAwait(false)) ?? new KioskSettings();
         }
 
         public static Task<ReturnedSaveFuncInfo> SetKioskSettingsAsync(string context, KioskSettings setting, CancellationToken token = default, string tranName = "")

@@ -450,6 +450,8 @@ namespace AccountingUi.Setting
             cmbGhore.DataSource = payamakSendHourDisplay.ToList();
             cmbForosh.DataSource = payamakSendHourDisplay.ToList();
             cmbPayamakPardakht.DataSource = payamakSendHourDisplay.ToList();
+            cmbPardakhtEnteghalStatus.DataSource = payamakSendHourDisplay.ToList();
+            cmbReceptionEnteghalStatus.DataSource = payamakSendHourDisplay.ToList();
         }
         catch (Exception ex)
         {

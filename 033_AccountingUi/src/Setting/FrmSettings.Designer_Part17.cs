@@ -413,6 +413,8 @@ namespace AccountingUi.Setting
         // 
         // tabPage8
         // 
+        // The other-SMS page (transfers' payment and reception messages, stock messages) is one of the settings' tabs.
+        this.TCSettings.Controls.Add(this.tabPage8);
         this.tabPage8.Controls.Add(this.flowLayoutPanel1);
         this.tabPage8.Location = new global::System.Drawing.Point(4, 76);
         this.tabPage8.Name = "tabPage8";
