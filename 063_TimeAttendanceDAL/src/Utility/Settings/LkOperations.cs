@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using EntityCache.Business.LkService;
 using EntityCache.LockService;
 using FormCustom.Froms.LkManage;
 using FormCustom.LockService.Class;
@@ -12,9 +11,10 @@ using PacketParser.Entities;
 namespace TimeAttendanceDAL.Utility.Settings
 {
     /// <summary>
-    /// The attendance program's licence (AccessLevelClass.LkActivation). The level is read from the licence service
-    /// (FenviRel) through EntityCache's AttendanceLkActivatorBusiness, as the accounting program reads its own; the
-    /// lock and software serials come from JALLEDEX.
+    /// The attendance program's licence (AccessLevelClass.LkActivation). The level is JALLEDEX's attendance check
+    /// (CheckActivation.CheckActivation_Hozor), as the accounting windows take theirs from CheckActivation_Accounting;
+    /// the licence service (FenviRel) is reached first, as the accounting program's login does; the lock and software
+    /// serials come from JALLEDEX.
     /// </summary>
     public class LkOperations : ICheckActivation
     {
@@ -33,14 +33,24 @@ namespace TimeAttendanceDAL.Utility.Settings
         public static LkOperations GetLkOperations(string contextGuid) => new LkOperations(contextGuid);
 
         /// <summary>
-        /// The licence windows open over the main window once it is open, else over a window of their own.
+        /// The licence windows open over the main window once it is open, else over a window of their own, whose
+        /// handle is made so that the check's windows can be invoked on it (as on the accounting program's main window).
         /// </summary>
-        private ILkUiFactory Owner => MainFormOwner.owner ?? new LkUiFactory(ContextGuid);
+        private ILkUiFactory Owner
+        {
+            get
+            {
+                if (MainFormOwner.owner != null) return MainFormOwner.owner;
+                var owner = new LkUiFactory(ContextGuid);
+                _ = owner.Handle;
+                return owner;
+            }
+        }
 
         /// <summary>
-        /// The level the licence service gives. As in the accounting program, the licence service's connection is
-        /// opened first when none is; a connection that fails, or a check that gives no package, answers NotDetect.
-        /// The check is finished when this returns (the licence windows it opens keep working meanwhile):
+        /// The level JALLEDEX's check gives. As in the accounting program, the licence service's connection is opened
+        /// first when none is; a connection that fails answers NotDetect.
+        /// The check is finished when this returns (its windows run meanwhile on this thread):
         /// AccessLevelClass.Instance starts it in its constructor without awaiting, and the start FrmStart reads
         /// the level and SaveFuncInfo right after.
         /// </summary>
@@ -64,13 +74,9 @@ namespace TimeAttendanceDAL.Utility.Settings
                 ret.AddReturnedValue(await new LockServiceContainter(ContextGuid).InitializeServiceAsync(owner as IWin32Window, ENSource.Hozor));
                 if (ret.HasError) return ret;
             }
-            var pack = await AttendanceLkActivatorBusiness.CheckActivationAsync(ContextGuid, ENSource.Hozor,
-                new LkClientManager(ContextGuid, owner), owner);
-            ret.AddReturnedValue(pack);
-            if (pack?.value != null)
-                ret.value = pack.value.IsDemo || pack.value.LevelHozor == LevelHozor.Demo
-                    ? Level_Hozor.demo
-                    : (Level_Hozor)(short)pack.value.LevelHozor;
+            var level = await JALLEDEX.CheckActivation.CheckActivation_Hozor(ContextGuid, owner, true);
+            ret.AddReturnedValue(level);
+            ret.value = level.value;
             _isFreeVersion = ret.value == Level_Hozor.Free;
             _isTrialVersion = ret.value == Level_Hozor.demo;
             return ret;
