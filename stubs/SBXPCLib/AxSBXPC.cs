@@ -22,7 +22,12 @@ namespace AxSBXPCLib
 
         public void BeginInit() { }
 
-        public void EndInit() { }
+        /// <summary>As an ActiveX host's EndInit does, makes the window the control sits on (FrmEbio waits for its handle
+        /// before it connects over the network).</summary>
+        public void EndInit()
+        {
+            if (Parent != null && !Parent.IsHandleCreated) _ = Parent.Handle;
+        }
 
         /// <summary>The vendor's call that readies the control for .NET callers; nothing to do here.</summary>
         public void DotNET() { }

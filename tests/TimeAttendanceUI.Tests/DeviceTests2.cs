@@ -68,6 +68,45 @@ namespace TimeAttendanceUI.Tests
         }
 
         [Fact]
+        public async Task ANewDevicesModelPicksItsMakersClass()
+        {
+            File.WriteAllLines(_file, new[] { "log;1001;2026-12-15 08:02:10;0;1", "log;1001;2026-12-15 16:31:00;1;1" });
+            Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", _file);
+            // The device window's NP395 tile: read through the Sybenix class, not as an Ebio with no window.
+            var np395 = new DeviceInfo(_context) { DeviceNo = 2, DeviceName = "d2", Model = DeviceModelEnumType.DINP395, TransferMode = TypeConnection.Usb };
+            var sb = new StringBuilder();
+            await np395.ReceiveDataAsync(sb, null, CancellationToken.None);
+            Assert.Contains("2 punches read", sb.ToString());
+            Assert.Equal(DeviceManufacture.Ebio, new DeviceInfo(_context) { Model = DeviceModelEnumType.DINP2815 }.TypeDeviceManufacture);
+            Assert.Equal(DeviceManufacture.Lan_VisibleLight_NP761Plus, new DeviceInfo(_context) { Model = DeviceModelEnumType.NP761P }.TypeDeviceManufacture);
+        }
+
+        [Fact]
+        public async Task AnEbioOnTheNetworkIsTestedAndReadFromTheDevice()
+        {
+            var ebio = new DeviceInfo(_context)
+            {
+                DeviceNo = 2, DeviceName = "d2", Model = DeviceModelEnumType.DINP2815, TransferMode = TypeConnection.Lan,
+                Ip = "127.0.0.1", TcpPort = 5005
+            };
+            Assert.False((await ebio.TestConnectionAsync()).value);
+
+            File.WriteAllLines(_file, new[] { "log;1001;2026-12-15 08:02:10;0;1", "log;1001;2026-12-15 16:31:00;1;1" });
+            Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", _file);
+            Assert.True((await ebio.TestConnectionAsync()).value);
+
+            // The download window, as the device window makes it for a network Ebio: it connects at once.
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            using var window = new TimeAttendanceDAL.Dal.Device.DALNENOREbio.FrmEbio(_context, 2, 0, "127.0.0.1", 5005);
+            Assert.True(window.Conected);
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10));
+            var sb = new StringBuilder();
+            await ebio.ReceiveDataAsync(sb, window, CancellationToken.None);
+            // The Ebio classes pass over the first record they fetch, over USB as over the network.
+            Assert.Contains("1 punches read", sb.ToString());
+        }
+
+        [Fact]
         public void TheDeviceListOpensAndItsAddButtonOpensTheDeviceWindowLimitedToUsbAtTheEntryTier()
         {
             var user = UserAttendance.SelectedUser;

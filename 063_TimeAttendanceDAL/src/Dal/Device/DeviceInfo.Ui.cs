@@ -180,7 +180,13 @@ namespace TimeAttendanceDAL.Dal.Device
                 switch (TypeDeviceManufacture)
                 {
                     case DeviceManufacture.Ebio:
-                        ret.value = await Task.Run(() => (OnLan ? new EbioClass(ContextGuid, DeviceNo, Password, Ip, TcpPort) : new EbioClass(ContextGuid, DeviceNo)).TestConnection());
+                        // Over the network the class reaches the device on a thread of its own, as it reads (GetGLogData).
+                        ret.value = await Task.Run(() =>
+                        {
+                            var ebio = OnLan ? new EbioClass(ContextGuid, DeviceNo, Password, Ip, TcpPort) : new EbioClass(ContextGuid, DeviceNo);
+                            if (OnLan) ebio.GetGLogData();
+                            return ebio.TestConnection();
+                        });
                         break;
                     case DeviceManufacture.Sybenix:
                     case DeviceManufacture.DynamicSybenix:

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
 using PacketParser.BusinessLayer;
+using PacketParser.Entities.Attendance;
 
 namespace TimeAttendanceDAL.Dal.Device
 {
@@ -25,7 +26,31 @@ namespace TimeAttendanceDAL.Dal.Device
         public bool Status { get; set; }
         public string Ip { get; set; }
         public string CommunicationPass { get; set; }
-        public PacketParser.Entities.Attendance.DeviceModelEnumType Model { get; set; }
+
+        private PacketParser.Entities.Attendance.DeviceModelEnumType _model;
+        /// <summary>
+        /// The model picked in the device window. A model whose maker the program names also sets the maker
+        /// (TypeDeviceManufacture, which the test, the download and the real-time listeners read): NP2815, NP261 and
+        /// NP302 are Ebio and NP395, NP586, NP587 and NP756 Sybenix (the special-management buttons and the Sybenix
+        /// real-time reader), ZKT the LKTeco terminal (its port 4370), NP761 the visible-light terminal; other models
+        /// keep the maker the record has.
+        /// </summary>
+        public PacketParser.Entities.Attendance.DeviceModelEnumType Model
+        {
+            get => _model;
+            set
+            {
+                _model = value;
+                TypeDeviceManufacture = value switch
+                {
+                    DeviceModelEnumType.NP2815 or DeviceModelEnumType.NP261 or DeviceModelEnumType.NP302 => DeviceManufacture.Ebio,
+                    DeviceModelEnumType.NP395 or DeviceModelEnumType.DINP586 or DeviceModelEnumType.NP587 or DeviceModelEnumType.NP756 => DeviceManufacture.Sybenix,
+                    DeviceModelEnumType.ZKTeco => DeviceManufacture.LKTeco,
+                    DeviceModelEnumType.NP761 => DeviceManufacture.Lan_VisibleLight_NP761Plus,
+                    _ => TypeDeviceManufacture
+                };
+            }
+        }
 
         public DeviceInfo() { }
 
