@@ -1,15 +1,44 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EntityCache.LockService;
+using PacketParser.Entities;
 using TimeAttendanceDAL.Database;
+using TimeAttendanceDAL.Utility.Settings;
 using Xunit;
 
 namespace TimeAttendanceUI.Tests
 {
     /// <summary>
-    /// The start's jobs that need no SQL Server: the fiscal-year list the year window shows and edits, and the Excel
-    /// import's cell reading.
+    /// The start's jobs that need no SQL Server: the licence check's refusal, the fiscal-year list the year window shows
+    /// and edits, and the Excel import's cell reading.
     /// </summary>
     public class MainTests
     {
+        [Fact]
+        public void TheStartsLicenceCheckAnswersItsRefusalAndGivesTheLevel()
+        {
+            // The licence service's connection is taken as made (FormCustom's tests join it); the level is JALLEDEX's
+            // check, which refuses here: no lock, no network lock, no code. A timer plays the user, cancelling each
+            // licence window the check opens.
+            var context = "licence-" + Guid.NewGuid();
+            ObdaDexInstances.SetInstance(context, new ObdaDexInstances());
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var window in Application.OpenForms.OfType<Form>().Where(f => f.Visible && f.Modal).ToList())
+                    window.DialogResult = DialogResult.Cancel;
+            };
+            timer.Start();
+            var ret = LkOperations.GetLkOperations(context).CheckActivation_Hozor().Result;
+            timer.Stop();
+
+            Assert.Equal(Level_Hozor.NotActive, ret.value);
+            Assert.True(ret.HasError);
+            Assert.False(LkOperations._isTrialVersion);
+        }
+
         [Fact]
         public void FiscalYearList_EmptyWithoutFile_SavedYearReadsBack_DeletedYearGoes()
         {

@@ -350,6 +350,8 @@ namespace TimeAttendanceUI.Tests
                 Assert.False(Find<Control>(frm, "CmbCallBack").Visible);
                 Assert.Contains("4370", Find<Control>(frm, "lblPortDesc").Text);
 
+                // An NP2815 (Ebio) over USB, which this user is limited to (ZKT's LKTeco terminal is reached on the network).
+                Find<TimeAttendanceUI.UC.Base.UCDeviceImg>(frm, "ucDINP2815").GetRDBTN.Checked = true;
                 var test = Find<Button>(frm, "BtnTestConnection");
                 Assert.Contains("خطا در برقراری ارتباط", Assert.Single(Answering(() => test.PerformClick())));
                 Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", file);
