@@ -100,9 +100,7 @@ namespace JALLEDEX
                     }
                     else if (check == "1")
                     {
-                        Process.Start("http://" + TextBrandResourceManagement.Url1);
-                        Process.Start("http://" + TextBrandResourceManagement.Url2);
-                        Process.Start("http://" + TextBrandResourceManagement.Url3);
+                        OpenBrandSites();
                         System.Windows.Forms.MessageBox.Show("خطای کد 1 قفل سخت افزاری. 102");
                         Process.GetCurrentProcess().Kill();
                     }
@@ -114,9 +112,7 @@ namespace JALLEDEX
                 string y = Text.RemoveNoNumbers(JALLEDEX.LK.GetSerialNumber(Package.HoghoghVaDastmozd).ToString(), "").Trim();
                 if (flag)
                 {
-                    Process.Start("http://" + TextBrandResourceManagement.Url1);
-                    Process.Start("http://" + TextBrandResourceManagement.Url2);
-                    Process.Start("http://" + TextBrandResourceManagement.Url3);
+                    OpenBrandSites();
                     var owner2 = owner.NewFrmDemo(contextGuid, Package.HoghoghVaDastmozd);
                     if (((System.Windows.Forms.Form)owner2).ShowDialog((System.Windows.Forms.IWin32Window)((System.Windows.Forms.Form)owner)) == System.Windows.Forms.DialogResult.OK)
                     {
@@ -942,9 +938,7 @@ namespace JALLEDEX
                     }
                     else if (check == "1")
                     {
-                        Process.Start("http://" + TextBrandResourceManagement.Url1);
-                        Process.Start("http://" + TextBrandResourceManagement.Url2);
-                        Process.Start("http://" + TextBrandResourceManagement.Url3);
+                        OpenBrandSites();
                         System.Windows.Forms.MessageBox.Show("خطای کد 1 قفل سخت افزاری. 101");
                         Process.GetCurrentProcess().Kill();
                     }
@@ -952,9 +946,7 @@ namespace JALLEDEX
 
                 if (flag)
                 {
-                    Process.Start("http://" + TextBrandResourceManagement.Url1);
-                    Process.Start("http://" + TextBrandResourceManagement.Url2);
-                    Process.Start("http://" + TextBrandResourceManagement.Url3);
+                    OpenBrandSites();
                     var owner2 = owner.NewFrmDemo(contextGuid, Package.Scale);
                     if (((System.Windows.Forms.Form)owner2).ShowDialog((System.Windows.Forms.IWin32Window)((System.Windows.Forms.Form)owner)) == System.Windows.Forms.DialogResult.OK)
                     {
