@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EntityCache.Business.Accounting;
+using EntityCache.Business.Tickets;
 using Fendador;
 using JallaLio.Fendador;
 using PacketParser.DefaultsCoding;
@@ -107,6 +108,19 @@ namespace JallaLio.Tests
             Assert.Equal(2, (await UserAccBusiness.GetAllAsync(context, null)).Count());
             Assert.NotNull(await CashierBusiness.GetAsync(context, "1"));
             Assert.NotNull(await CashierBusiness.GetAsync(context, "1000"));
+        }
+
+        [Fact]
+        public async Task Global_defaults_save_the_sales_and_support_ticket_departments()
+        {
+            var context = (await LocalStore.OpenAsync()).ContextGuid;
+
+            var ret = await AddDefaults.InsertDefaultGlobalDataAsync(context);
+            Assert.False(ret.HasError, ret.GetErrorMessage());
+
+            Assert.Equal(2, (await TicketPartBusiness.GetAsync(context, PacketParser.Utilities.GetTranslate("[واحد فروش]"))).Ordinal);
+            Assert.Equal(1, (await TicketPartBusiness.GetAsync(context, PacketParser.Utilities.GetTranslate("[واحد پشتیبانی]"))).Ordinal);
+            Assert.Equal(true.ToString(), await EntityCache.Business.LocalSettingBusiness.GetAsync(context, "InsertDefaultGlobalData"));
         }
 
         [Fact]

@@ -810,15 +810,10 @@ namespace JallaLio.Fendador
                 }
 
                 var members = Utilities.GetTranslate("[لیست اعضای پیش فرض]");
-                // The members group both departments are handed to, found by its title like the departments.
-                var target = await EntityCache.Business.Global.Tickets.TicketTargetBusiness.GetAsync(contextGuid, members).ConfigureAwait(false);
-                if (target == null)
-                {
-                    target = new EntityCache.Business.Global.Tickets.TicketTargetBusiness(contextGuid) { Guid = Guid.NewGuid(), Title = members, Modified = DateTime.Now, Status = true };
-                    res.AddReturnedValue(await target.SaveAsync(EnSystem.Global, false).ConfigureAwait(false));
-                    if (res.HasError)
-                        return res;
-                }
+                // The members group both departments are handed to (a part's save asks for one). It is
+                // not looked up or saved: this program keeps no ticket targets (its Global model and the
+                // local store hold no table for them) and stores no part's TargetGuid.
+                var target = new EntityCache.Business.Global.Tickets.TicketTargetBusiness(contextGuid) { Guid = Guid.NewGuid(), Title = members };
                 var salesTicketPartName = Utilities.GetTranslate("[واحد فروش]");
                 // Ticket departments are also matched by translated name, so changing the
                 // translation creates duplicates.
