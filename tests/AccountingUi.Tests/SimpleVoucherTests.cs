@@ -41,11 +41,12 @@ namespace AccountingUi.Tests
             ((FormCustom.CurrencyTextBox.DateBoxFa)Field("txtDate").GetValue(window)).MiladiDate = new DateTime(2025, 8, 23);
             ((NumericUpDown)Field("txtAmount").GetValue(window)).Value = 500000;
 
+            // Only the window's own messages: other test classes show theirs in the same process meanwhile.
             var shown = new List<string>();
             using var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                foreach (var box in Application.OpenForms.OfType<FormCustom.FrmShowErrorMessage>().Where(f => f.Visible).ToList())
+                foreach (var box in Application.OpenForms.OfType<FormCustom.FrmShowErrorMessage>().Where(f => f.Visible && f.Owner == window).ToList())
                 {
                     shown.Add(string.Join(" ", box.Controls.OfType<TextBox>().Select(t => t.Text)));
                     box.Close();
