@@ -311,6 +311,9 @@ namespace ClientHub.TcpConnection
             {
                 try
                 {
+                    // The server speaks first, with its public key, as soon as the link opens: Reset's
+                    // listeners (a new key negotiation) have run before the link hands on what it reads.
+                    await Utilities.RaiseEvent(Reset, this, new EventArgs());
                     if (_connection == null)
                     {
                         var uri = new Uri(Url);
@@ -340,12 +343,6 @@ namespace ClientHub.TcpConnection
                         return;
                     }
                     IsSecure = false;
-                    // Reset is raised without awaiting it, so Start does not wait for Reset
-                    // listeners.
-                    _ = Task.Run(() =>
-                    {
-                        return Utilities.RaiseEventOnNewThread(Reset, this, new EventArgs());
-                    }, cancellationToken);
                     if (cancellationToken.IsCancellationRequested || IsDisposed)
                     {
                         Stop("OperationCanceledException on start");
