@@ -108,7 +108,10 @@ namespace ServerHub.Tests
             await connection.Start(CancellationToken.None);
             // The server has taken the link's key (it confirms it: IsSecured).
             await secure.Task.WaitAsync(Wait);
-            // The link's id on the server: the one whose key exchange is done (not the listener's probe).
+            // The link's id on the server: the one whose key exchange is done (not the listener's probe). The factory
+            // raises Connected on a pool thread, which may run after the exchange.
+            for (int i = 0; i < 50 && !connected.Any(Server.Core.Connection.ServerFactory.keys.ContainsKey); i++)
+                await Task.Delay(100);
             var connectionId = connected.First(Server.Core.Connection.ServerFactory.keys.ContainsKey);
             Server.Core.Connection.ServerFactory.Instance.Connected -= onConnected;
 
