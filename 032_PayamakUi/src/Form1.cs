@@ -18,7 +18,8 @@ namespace PayamakUi
     /// open in FrmPayamakMain), the message composer UCMessage with its numbers below, and the status bar UCStatuseBar
     /// with the modem signal UCSignal. Its menus open the windows of 032: send, templates, phone book, groups, titles,
     /// black list, the Excel imports, the sent report and the sent-Excel export. F5 reloads the box shown.
-    /// Settings opens FrmSetting, the SMS service's address window, the users and the operations log.
+    /// Settings opens FrmSetting, the SMS service's address window, the users and the operations log. As it opens, it
+    /// sets the web engine going (WebEngine: PayamakWeb.exe from the PayamakWeb folder beside the program).
     /// </summary>
     public class Form1 : CacheBaseForm
     {
@@ -70,6 +71,7 @@ namespace PayamakUi
 
             Load += async (s, e) =>
             {
+                new Classes.Web.WebEngine();
                 ShowBox(UCBoxTree.ENSelectedNode.Inbox);
                 await boxTree.LoadData();
             };

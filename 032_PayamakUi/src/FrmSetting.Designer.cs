@@ -1394,6 +1394,7 @@ public partial class FrmSetting : CacheBaseForm
 		((Control)BtnSave).TabIndex = 6;
 		((Control)BtnSave).Text = "ذخیره";
 		BtnSave.Tooltip = "ذخیره تنظیمات";
+		((Control)BtnSave).Click += new EventHandler(BtnSave_Click_1);
 		((Control)BtnExitFont).AccessibleRole = AccessibleRole.PushButton;
 		((Control)BtnExitFont).Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 		BtnExitFont.ColorTable = eButtonColor.Flat;

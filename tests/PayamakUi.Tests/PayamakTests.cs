@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PayamakDAL;
@@ -8,6 +11,9 @@ using PayamakUi;
 using PayamakUi.Forms.FRMOprate;
 using Tele;
 using Xunit;
+
+// Windows built on several threads at once crash Mono's GDI+ (seen in a form's constructor): the classes run one by one.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace PayamakUi.Tests
 {
@@ -58,6 +64,17 @@ namespace PayamakUi.Tests
 
     public class MainWindowTests
     {
+        /// <summary>Runs the window messages until the condition holds or ten seconds pass.</summary>
+        internal static void Pump(Func<bool> done)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < 10000)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
         [Fact]
         public void The_main_window_opens_with_its_boxes_and_the_menus_switch_the_box_shown()
         {
@@ -79,6 +96,35 @@ namespace PayamakUi.Tests
         }
 
         [Fact]
+        public void The_main_window_starts_the_web_engine_that_its_PayamakWeb_folder_holds()
+        {
+            // The engine's folder beside the running program (here the test runner) holds a script of the test's under
+            // the engine's name, which leaves a mark when it is started; what the test adds there, it removes.
+            var folder = Path.Combine(Application.StartupPath, "PayamakWeb");
+            var mark = Path.Combine(Path.GetTempPath(), "PayamakWeb_" + Guid.NewGuid().ToString("N"));
+            Assert.False(Directory.Exists(folder));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var engine = Path.Combine(folder, "PayamakWeb.exe");
+                File.WriteAllText(engine, "#!/bin/sh\necho started > '" + mark + "'\n");
+                System.Diagnostics.Process.Start("chmod", "+x \"" + engine + "\"").WaitForExit();
+                using (var frm = new Form1(""))
+                {
+                    frm.Show();
+                    Pump(() => File.Exists(mark));
+                    frm.Close();
+                }
+                Assert.True(File.Exists(mark));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+                File.Delete(mark);
+            }
+        }
+
+        [Fact]
         public void The_accounting_desktop_s_inbox_tab_holds_the_inbox_control()
         {
             using (var frm = new FrmPayamakMain("", FrmPayamakMain.Enuc.Inbox))
@@ -86,6 +132,41 @@ namespace PayamakUi.Tests
                 var tabs = frm.Controls.OfType<TabControl>().Single();
                 Assert.Equal((int)FrmPayamakMain.Enuc.Inbox, tabs.SelectedIndex);
                 Assert.IsType<PayamakUi.UC.UCSMS.UCInbox>(tabs.TabPages[2].Controls[0]);
+            }
+        }
+    }
+
+    public class SettingsWindowTests
+    {
+        [Fact]
+        public void The_font_tab_s_save_keeps_the_font_shown_and_closes_the_window()
+        {
+            var font = new Font(FontFamily.GenericSansSerif, 13f, FontStyle.Italic);
+            var shown = new List<string>();
+            using (var frm = new FrmSetting(""))
+            using (var timer = new Timer { Interval = 50 })
+            {
+                // The save's message is answered as it shows.
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        shown.Add(box.Text);
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                frm.Show();
+                var tabs = (DevComponents.DotNetBar.TabControl)frm.Controls.Find("TabControl1", true).Single();
+                tabs.SelectedTab = tabs.Tabs.Single(t => t.Text == "فونت");
+                frm.Controls.Find("LBLPreviwe", true).Single().Font = font;
+
+                ((Button)frm.Controls.Find("BtnSave", true).Single()).PerformClick();
+                MainWindowTests.Pump(() => frm.IsDisposed || !frm.Visible);
+
+                Assert.Equal(DialogResult.OK, frm.DialogResult);
+                Assert.Equal(new[] { "پیغام سیستم" }, shown);
+                Assert.Same(font, PayamakSettings.Font._FontProgram);
             }
         }
     }

@@ -70,8 +70,13 @@ namespace PayamakUi.Classes
 
                 var processes = System.Diagnostics.Process.GetProcesses();
                 // A substring match on the lowercased name skips starting whenever any process
-                // name contains "payamakweb", not only this executable.
-                if (processes.Any(p => p.ProcessName.ToLower().Contains("payamakweb")))
+                // name contains "payamakweb", not only this executable. A process that exits while
+                // the list is read has no name left to read (ProcessName throws): it is not the engine.
+                if (processes.Any(p =>
+                {
+                    try { return p.ProcessName.ToLower().Contains("payamakweb"); }
+                    catch (InvalidOperationException) { return false; }
+                }))
                     return;
 
                 if (System.IO.File.Exists(EnginePath))
