@@ -1,5 +1,11 @@
+using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Modem.Dal;
+using Modem.TCP;
 using Xunit;
 
 namespace Modem.Tests
@@ -23,6 +29,34 @@ namespace Modem.Tests
 
             Assert.Equal(new[] { "3", "1", "RING", "2" }, ring.ToArray());
             Assert.Equal(new[] { "3", "", "DEVICECONNECT", "SERIAL=778,COUNTLINE=4" }, connect.ToArray());
+        }
+
+        [Fact]
+        public async Task ALineOfTheNetworkDeviceIsHandedOnAsItWasSent()
+        {
+            // The test plays the network caller-ID device on loopback: the program's client connects to it and the
+            // device sends one line.
+            var device = new TcpListener(IPAddress.Loopback, 0);
+            device.Start();
+            var received = new TaskCompletionSource<string>();
+            var client = new TcpClientCls(Guid.NewGuid().ToString(), "127.0.0.1", ((IPEndPoint)device.LocalEndpoint).Port,
+                (sender, e) => received.TrySetResult(e.DataString));
+            try
+            {
+                using (var socket = await device.AcceptTcpClientAsync())
+                {
+                    var line = Encoding.ASCII.GetBytes("D1:L2:CallerID=09121234567.\r\n");
+                    await socket.GetStream().WriteAsync(line, 0, line.Length);
+
+                    Assert.Same(received.Task, await Task.WhenAny(received.Task, Task.Delay(10000)));
+                    Assert.Equal("D1:L2:CallerID=09121234567.\r\n", received.Task.Result);
+                }
+            }
+            finally
+            {
+                client.CloseConnection();
+                device.Stop();
+            }
         }
     }
 }

@@ -194,9 +194,8 @@ namespace Modem.TCP
                     line = 20;
                     _LastDataRecived = DateTime.Now;
                     line = 21;
-                    // The whole 4097-byte buffer is decoded, so the string carries trailing NUL
-                    // characters past the bytes actually read.
-                    string data = Encoding.UTF8.GetString(bytesFrom, 0, bytesFrom.Length);
+                    // Only the bytes read are decoded: the rest of the buffer is zeros.
+                    string data = Encoding.UTF8.GetString(bytesFrom, 0, lData);
                     line = 22;
                     // Handshake, greeting and keep-alive texts are swallowed; any other payload is
                     // forwarded to the callback with placeholder ip text and port 0.
