@@ -126,7 +126,7 @@ namespace Internet_UpdateOrgin
             {
                 var LastVersionInformation = await WebFileManagement.GetLastVersionByPartFromApi(FileManagement_Parts.Internet_Update);
                 SetMessage("بررسی ورژن موجود");
-                if (Classes.Utilities.LocalFileVersionInt(LastVersionInformation.Data.FileName) < Classes.Utilities.LocalFileVersionInt(LastVersionInformation.Data.VersionTXT))
+                if (Classes.Utilities.LocalFileVersionInt(LastVersionInformation.Data.FileName) < PacketParser.Utilities.VersionStringToLong(LastVersionInformation.Data.VersionTXT))
                     //updateApp
                     UpdateSelf(LastVersionInformation.Data);
                 else

@@ -69,6 +69,9 @@ namespace Internet_UpdateOrgin
 
         private void FrmUpdate_Load(object sender, EventArgs e)
         {
+            // Under Mono a form raises Load again when its handle is made anew (UpdateFormSize's ShowInTaskbar does):
+            // the window loads once, else each program is asked for and listed twice.
+            Load -= FrmUpdate_Load;
             using var p = new JaegerMonitor(nameof(FrmUpdate_Load));
             try
             {

@@ -90,7 +90,7 @@ namespace Internet_Update.Tests
             }
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
