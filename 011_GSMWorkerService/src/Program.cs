@@ -33,6 +33,7 @@ internal static class Program
             builder.Services.AddControllers().AddNewtonsoftJson();
             builder.Services.AddApiVersioning().AddMvc();
             builder.Services.AddSignalR().AddNewtonsoftJsonProtocol();
+            builder.Services.AddSingleton<Microsoft.AspNetCore.SignalR.Protocol.IHubProtocol, FenviRel.TrailingTokenHubProtocol>();
             builder.Services.AddHostedService<GsmWorkersService>();
 
             var app = builder.Build();

@@ -130,6 +130,7 @@ InnerInnserException:
             services.AddSingleton<IConfiguration>(configuration);
 
             services.AddSignalR().AddNewtonsoftJsonProtocol();
+            services.AddSingleton<Microsoft.AspNetCore.SignalR.Protocol.IHubProtocol, FenviRel.TrailingTokenHubProtocol>();
         }
         catch (Exception ex)
         {

@@ -430,6 +430,7 @@ internal static class Program
                 e.MaximumReceiveMessageSize = 10 * 1024 * 1024;
             })
                 .AddNewtonsoftJsonProtocol();
+            services.AddSingleton<Microsoft.AspNetCore.SignalR.Protocol.IHubProtocol, TrailingTokenHubProtocol>();
 
             services.Configure<FenviRel.Services.LkCacheOptions>(configuration.GetSection("LkCache"));
             services.AddSingleton<FenviRel.Services.LkServerClientCache>();

@@ -1,8 +1,5 @@
 using JALLEDEX;
-using Microsoft.AspNetCore.SignalR.Client;
-using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
-using PacketParser.DepartmentApiModel;
 using PacketParser.Entities;
 using System;
 using System.Net.Http;
@@ -60,6 +57,13 @@ namespace FenviRel.Tests
         [Fact]
         public async Task CheckValidClientAdmitsClientsUpToTheSeatCountThenAnswersTooManyClients()
         {
+            // The suite's own /LkServerHub client (026) hands its token to InvokeAsync, not to the hub: with no
+            // licence record yet, the service answers it with a refusal.
+            var server = new ClientHub.ObdaDex.LockHub.LkServerHub("ctx", new Uri(_service.BaseAddress, "LkServerHub").ToString(), Serilog.Log.Logger);
+            var unlicensed = await server.CheckValidLkClientAsync("client-0", Package.Accounting, CancellationToken.None);
+            Assert.False(unlicensed.HasError, unlicensed.ErrorMessage);
+            Assert.True(unlicensed.value.HasError);
+
             // The licence record grants two accounting seats.
             await PostAsync("api/v1/LkEnvironment/lk-info", "{\"Net_Accounting\":2,\"ExpireDate\":\"2099-01-01T00:00:00\"}");
             var stored = await GetAsync("api/v1/LkEnvironment/lk-info");
@@ -86,17 +90,11 @@ namespace FenviRel.Tests
             var clients = Field(Field(lockInformation, "message"), "listOfClient").ToObject<string[]>();
             Assert.Equal(new[] { "client-1", "client-2" }, clients);
 
-            // /LkServerHub shares the seats (the hubs take the token as an argument, as the suite's
-            // ObdaDex clients send it): a fourth client is refused there too.
-            await using var hub = new HubConnectionBuilder()
-                .WithUrl(new Uri(_service.BaseAddress, "LkServerHub"))
-                .AddNewtonsoftJsonProtocol()
-                .Build();
-            await hub.StartAsync();
-            var fourth = await hub.InvokeAsync<WebResponseModel<PacketParser.BusinessLayer.Models.LkService.clsLkError>>(
-                "CheckValidLkClientAsync", "client-4", Package.Accounting, CancellationToken.None, CancellationToken.None);
-            Assert.True(fourth.Value.HasError);
-            Assert.Equal(LkClientServerErrors.ClientListIsFull, fourth.Value.Error);
+            // /LkServerHub shares the seats: a fourth client is refused there too.
+            var fourth = await server.CheckValidLkClientAsync("client-4", Package.Accounting, CancellationToken.None);
+            await server.DisposeAsync();
+            Assert.True(fourth.value.HasError);
+            Assert.Equal(LkClientServerErrors.ClientListIsFull, fourth.value.Error);
         }
 
         [Fact]
@@ -119,14 +117,12 @@ namespace FenviRel.Tests
             var attendance = await GetAsync("api/v1/CheckActivation/hozoor-type?isDemo=false");
             Assert.Equal((int)LevelHozor.None, (int)Field(attendance, "message"));
 
-            // The same answer through /CheckActivationHub.
-            await using var hub = new HubConnectionBuilder()
-                .WithUrl(new Uri(_service.BaseAddress, "CheckActivationHub"))
-                .AddNewtonsoftJsonProtocol()
-                .Build();
-            await hub.StartAsync();
-            var viaHub = await hub.InvokeAsync<WebResponseModel<Level_Accounting>>("GetApplicationTypeAsync", "01100012345678901", "", "", CancellationToken.None, CancellationToken.None);
-            Assert.Equal(Level_Accounting.none, viaHub.Value);
+            // The same answer through /CheckActivationHub, to the licence windows' client (026), whose token is not sent.
+            var hub = new ClientHub.ObdaDex.CheckActivationHub("ctx", new Uri(_service.BaseAddress, "CheckActivationHub").ToString(), Serilog.Log.Logger);
+            var viaHub = await hub.GetApplicationTypeAsync("01100012345678901", "", "", CancellationToken.None);
+            await hub.DisposeAsync();
+            Assert.False(viaHub.HasError, viaHub.ErrorMessage);
+            Assert.Equal(Level_Accounting.none, viaHub.value);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -69,6 +70,21 @@ namespace GSMWorkerService.Tests
             var body = await response.Content.ReadAsStringAsync();
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Contains("\"status\":\"Success\"", body);
+        }
+
+        /// <summary>
+        /// The SMS desktop's template client (026) asks /SmsTemplateHub for the templates; the hub's read reaches
+        /// the database, which does not answer here, and its error comes back in the hub's answer.
+        /// </summary>
+        [Fact]
+        public async Task TheTemplateHubReadsTheTemplatesFromTheDatabaseForItsClient()
+        {
+            var hub = new ClientHub.PayamakHubs.SmsTemplateClientHub("ctx", client.BaseAddress + "SmsTemplateHub", Serilog.Log.Logger);
+            Assert.False((await hub.CheckConnectionAsync()).HasError);
+            var answer = await hub.GetAllAsync(CancellationToken.None);
+            await hub.DisposeAsync();
+            Assert.True(answer.HasError);
+            Assert.Contains("SQL Server", answer.ErrorMessage);
         }
 
         [Fact]

@@ -1,9 +1,12 @@
 using ClientHub;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
+using PacketParser;
 using PacketParser.BusinessLayer;
+using PacketParser.Compression;
 using PacketParser.Entities;
 using PacketParser.Entities.CRM.CallCenter.Asterisk;
+using PacketParser.Entities.Filters;
 using PacketParser.Issabel;
 using Serilog;
 using System;
@@ -79,6 +82,37 @@ namespace IssabelCore.Tests
                 await desktop.DisposeAsync();
                 await first.DisposeAsync();
                 await second.DisposeAsync();
+            }
+        }
+
+        [Fact]
+        public async Task ARelayMethodEndingWithATokenTakesTheDesktopsRequestThatLeavesItOut()
+        {
+            // The turnover relay's hub methods end with a CancellationToken; the desktop's client (026) hands its
+            // token to SendAsync, which does not send it.
+            var accounting = Connect("/GardeshTafsilAccountingHub");
+            var asked = new TaskCompletionSource<(Guid?, EnSystem, string)>();
+            // The service hands its own token to SendAsync too: the accounting side gets three arguments.
+            accounting.On<GardeshTafsiliFilter, EnSystem, string>("OnGetAllItems", async (filter, system, tranName) =>
+            {
+                asked.TrySetResult((filter.TafsilGuid, system, tranName));
+                await accounting.SendAsync("GetAllResponse", await GZip.Compress(Json.ToBytesJson(new List<WebGardeshTafsili> { new WebGardeshTafsili { Debit = 250 } })));
+            });
+            await accounting.StartAsync();
+            var desktop = new GardeshTafsilClientHub(Guid.NewGuid().ToString(), _service.BaseUrl + "/GardeshTafsilClientHub", Log.Logger);
+            try
+            {
+                var tafsil = Guid.NewGuid();
+                var answer = await desktop.GetAllAsync(new GardeshTafsiliFilter { TafsilGuid = tafsil }, EnSystem.Accounting, "tran-2", CancellationToken.None);
+
+                Assert.False(answer.HasError, answer.ErrorMessage);
+                Assert.Equal((tafsil, EnSystem.Accounting, "tran-2"), await asked.Task.WaitAsync(Wait));
+                Assert.Equal(250, Assert.Single(answer.value).Debit);
+            }
+            finally
+            {
+                await desktop.DisposeAsync();
+                await accounting.DisposeAsync();
             }
         }
 
