@@ -2,7 +2,8 @@
 // each: not vendor code. Each stand-in plays "the device" through one plain text file named by the
 // environment variable ATTENDANCE_DEVICE_FILE. With none set (or the file missing) no device is connected.
 // With one, what the code reads from the device comes from the file and what it writes goes into it.
-// Format: one record a line, fields split by ';', lines starting with '#' ignored:
+// Format: one record a line, fields split by ';', lines starting with '#' ignored; a punch or clock line whose time
+// does not read (no terminal sends one) is skipped, and the other lines are handed on:
 //   log;<person no>;<yyyy-MM-dd HH:mm:ss>;<in/out mode>;<verify mode>     a punch
 //   user;<person no>;<name>;<privilege>;<password>;<card no>              an enrolled user
 //   enroll;<person no>;<backup/finger no>;<data, base64>                  an enrolment (finger, face, ...)
@@ -23,13 +24,15 @@ internal static class AttendanceDeviceFile
     /// <summary>True when a device file is set and exists: the device answers.</summary>
     public static bool Connected => !string.IsNullOrEmpty(FilePath) && File.Exists(FilePath);
 
-    /// <summary>The records of one kind, each without its kind field.</summary>
+    /// <summary>The records of one kind, each without its kind field; a punch or clock whose time does not read is left out.</summary>
     public static List<string[]> Read(string kind)
     {
         if (!Connected) return new List<string[]>();
+        var time = kind == "log" ? 1 : kind == "time" ? 0 : -1;
         return File.ReadAllLines(FilePath)
             .Where(l => !l.StartsWith("#") && l.Split(';')[0].Trim() == kind)
             .Select(l => l.Split(';').Skip(1).Select(f => f.Trim()).ToArray())
+            .Where(f => time < 0 || (f.Length > time && DateTime.TryParseExact(f[time], "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out _)))
             .ToList();
     }
 

@@ -60,7 +60,8 @@ namespace TimeAttendanceDAL.Tests
         [Fact]
         public async Task AnEbioPunchIsShownAsADeviceEventButNotAcknowledgedWhenItCannotBeSaved()
         {
-            File.WriteAllLines(_file, new[] { "terminal;EC160;1;S100", "log;5;2026-12-15 08:15:42;Duty On;FP" });
+            // A line whose time does not read is skipped; the punch after it is handed on.
+            File.WriteAllLines(_file, new[] { "terminal;EC160;1;S100", "log;6;not-a-time;Duty On;FP", "log;5;2026-12-15 08:15:42;Duty On;FP" });
             Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", _file);
             var user = UserAttendance.SelectedUser;
             UserAttendance.SelectedUser = new UserAttendance("ctx");
