@@ -23,12 +23,14 @@ namespace AccountingUi.Tests
         public void F2_with_debtor_creditor_and_amount_saves_the_voucher_and_says_so()
         {
             var cache = Run(LocalStore.OpenAsync());
-            // The main window's start connects the year's cache to the server; its buffer stands whether or not one answers.
-            Run(cache.ConnectAsync(PacketParser.Entities.EnConnectionType.User, null, CancellationToken.None, true));
             // The new year's defaults (chart of accounts, cashiers and their users), the first cashier signed in.
             Assert.False(Run(JallaLio.Fendador.AddDefaults.InsertDefaultDataAsync(EnSystem.Fendador, ENSource.ServerBase, cache.ContextGuid,
                 new TransferDefault(true) { Sandogh = false, FareOrderCredit = false, PriceLevel = false }, "")).HasError);
             Run(CashierBusiness.SetCurrentCashierAsync(cache.ContextGuid, Run(CashierBusiness.GetAsync(cache.ContextGuid, "1")).Guid));
+            // The main window's start connects the cache to the server only where the cashier's exchanges are on; here
+            // they are off, so the cache keeps no buffer (its token stands cancelled) and the voucher is saved locally.
+            Run(AccountingUi.Setting.EntityCacheConfigCommon.ConnectAsync(cache.ContextGuid));
+            Assert.True(cache.BufferCancellationToken.IsCancellationRequested);
             using var window = new frmSanadSimple(cache.ContextGuid, null);
             _ = window.Handle;
             SynchronizationContext.SetSynchronizationContext(new WindowContext(window));

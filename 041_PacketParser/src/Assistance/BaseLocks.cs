@@ -40,14 +40,12 @@ namespace PacketParser.Assistance
         public int ExpireSeconds { get; }
 
         /// <summary>
-        /// The lock item of the key, created on first use. The tokens only stop the request: a
-        /// cancelled one throws OperationCanceledException.
+        /// The lock item of the key, created on first use, whatever the tokens: they stop the callers'
+        /// waits on its semaphore, not the lookup (the voucher save passes the cache's buffer token,
+        /// cancelled while the cashier's exchanges are off, and saves locally all the same).
         /// </summary>
         public Task<LockItem> GetItemAsync(string key, string description = "", CancellationToken token = default, params CancellationToken[] tokens)
         {
-            token.ThrowIfCancellationRequested();
-            foreach (var t in tokens ?? Array.Empty<CancellationToken>())
-                t.ThrowIfCancellationRequested();
             CleanUp();
             var item = _items.GetOrAdd(key ?? "", k => new LockItem(k, description));
             item.LastAccess = DateTime.Now;
