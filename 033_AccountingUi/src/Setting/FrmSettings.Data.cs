@@ -42,6 +42,8 @@ namespace AccountingUi.Setting
                 await SetAccGlobalSettings(localSetting);
                 GetSellFactor_OneSetting(localSetting);
                 GetSellFactor_TowSetting(localSetting);
+                // The sell type's list is the price levels (its saved value is their index); nothing else fills it.
+                PriceLevelBindingSource.DataSource = (await EntityCache.Business.Products.ProductPriceLevelBusiness.GetAllAsync(ContextGuid, default(EnSystem), new PacketParser.Filters.ProductPriceLevelFilter()))?.OrderBy(q => q.Ordinal).ToList();
                 await SetFactorSettings(localSetting);
                 await SetOrderSettings(localSetting, userSetting);
                 await GetAutoSanadSettingAsync(localSetting);
