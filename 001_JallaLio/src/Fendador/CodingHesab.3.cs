@@ -225,7 +225,7 @@ namespace Fendador
         }
 
         /// <summary>
-        /// The mahiat argument is accepted but never assigned to the new item.
+        /// The mahiat argument sets the nature of the new item.
         /// </summary>
         private KolBusiness CreateKolInstance(string contextGuid, Guid guid, string name, Guid groupGuid, int code,
             bool st, string description, ENMahiat mahiat,
@@ -238,7 +238,8 @@ namespace Fendador
                 {
                     Name = name,
                     Description = description,
-                    Guid = guid
+                    Guid = guid,
+                    Mahiat = mahiat
                 };
                 // The group is set through SetGroupGuid with enSystem rather than as a plain
                 // property, so the group stays tied to the accounting system given.
