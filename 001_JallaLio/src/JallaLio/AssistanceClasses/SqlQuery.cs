@@ -79,6 +79,7 @@ namespace JallaLio.AssistanceClasses
             CancellationToken token = default(CancellationToken))
         {
             var ret = new ReturnedSaveFuncInfo();
+            var isNew = Guid == System.Guid.Empty;
             try
             {
                 using (var cn = new SqlConnection(connectionString))
@@ -114,6 +115,7 @@ namespace JallaLio.AssistanceClasses
             }
             catch (Exception ex)
             {
+                if (isNew) Guid = System.Guid.Empty;
                 ret.AddReturnedValue(ex, "");
                 WebErrorLog.Instance.StartLog(ex, "");
             }
