@@ -81,11 +81,15 @@ namespace JallaLio.AssistanceClasses
                         {
                             normalTableNames.Add(tableName.Replace("[", "").Replace("]", ""));
                         }
+                        else
+                        {
+                            normalTableNames.Add(tableName);
+                        }
                     }
                 }
 
-                // If no name had brackets, the names are used as given. A null array makes
-                // AddRange throw, which is then logged and rethrown.
+                // Reached only when no names are given; a null array makes AddRange throw,
+                // which is then logged and rethrown.
                 if (normalTableNames.Count <= 0)
                 {
                     normalTableNames.AddRange(tableNames);
