@@ -567,7 +567,7 @@ namespace JallaLio
 
                 // The CRC is saved only after all the scripts have been attempted, so a run
                 // interrupted by an exception saves no new CRC.
-                if (isCheckCrc)
+                if (isCheckCrc && !ret.HasError)
                 {
                     await LocalSettingPersistenceRepository.SaveAsync(contextGuid, connectionString, "ResourceCrc", crc.ToString()).ConfigureAwait(false);
                 }
