@@ -712,14 +712,13 @@ namespace JallaLio.Fendador
                         var cashier2 = await CashierBusiness.FactoryAsync(contextGuid, tranName: tranName).ConfigureAwait(false);
                         cashier2.Name = Utilities.GetTranslate("[کاربر پیش فرض برای گروه فروشگاه اینترنتی]");
                         cashier2.UserName = "1000";
-                        // This overwrites the Guid with the same value cashier1 received, so
-                        // cashier1 and cashier2 share one key, and the hash below is salted with
-                        // that shared Guid.
-                        cashier2.Guid = DefaultObjGuids.Cashier;
+                        // This gives cashier2 its own new Guid, separate from cashier1's key, and
+                        // the hash below is salted with that Guid.
+                        cashier2.Guid = Guid.NewGuid();
                         cashier2.Modified = DateTime.Now;
-                        // cashier2 is attached to user1, not user2, even though its name refers to
-                        // the online-store user group that user2 holds.
-                        cashier2.UserGuid = user1.Guid;
+                        // cashier2 is attached to user2, the online-store user group its name
+                        // refers to.
+                        cashier2.UserGuid = user2.Guid;
                         cashier2.DateM = DateTime.Now;
                         cashier2.Status = true;
                         cashier2.ServerStatus = ServerStatusForClient.ServerNeedUpdate;
