@@ -8,7 +8,7 @@ namespace JallaLio.Migrations.Acc_Model
 {
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20230416112136_Add_AccountBallance")]
-    public class Add_AccountBallance : Migration
+    public partial class Add_AccountBallance : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
