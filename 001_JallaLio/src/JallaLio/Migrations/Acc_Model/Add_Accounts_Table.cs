@@ -27,13 +27,13 @@ namespace JallaLio.Migrations.Acc_Model
                     LastUpdateTime = table.Column<DateTime>("datetime2",
                         nullable: false, defaultValueSql: "(getdate())"),
                     AccountNo = table.Column<decimal>("numeric(29, 3)", nullable: false),
-                    AccountTitle = table.Column<string>("nvarchar", nullable:true,
+                    AccountTitle = table.Column<string>("nvarchar(4000)", nullable:true,
                         unicode: true, maxLength: 4000),
                     AccountType = table.Column<byte>("tinyint", nullable: true),
                     BalanceType = table.Column<string>("nchar", nullable: true,
                         unicode: true, maxLength: 1),
-                    MoeinGuid = table.Column<Guid>("uniqueidentifier", nullable: true),
-                    TafsilGuid = table.Column<Guid>("uniqueidentifier", nullable: true)
+                    MoeinGuid = table.Column<Guid>("uniqueidentifier", nullable: false),
+                    TafsilGuid = table.Column<Guid>("uniqueidentifier", nullable: false)
                 },
                 constraints: table =>
                 {
