@@ -5,8 +5,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 #nullable disable
 
 namespace JallaLio.Migrations.Acc_Model {
-    [DbContext(typeof(Acc_ModelContext))]
-    [Migration("20221009120914_Add_AmaniCount_to_Kardex")]
     public partial class Add_AmaniCount_to_Kardex : Migration {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
