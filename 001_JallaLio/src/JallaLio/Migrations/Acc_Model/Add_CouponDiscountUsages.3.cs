@@ -79,13 +79,6 @@ namespace JallaLio.Migrations.Acc_Model
             migrationBuilder.DropTable(
                 name: "CouponDiscountAssociatedVariant");
 
-            migrationBuilder.DropTable(
-                name: "CouponDiscountUsages");
-
-            migrationBuilder.DropIndex(
-                name: "IX_Variant_ParentVarcharCode",
-                table: "Variants");
-
             // Dropping the column discards any image bytes stored in it, and rolling back cannot
             // restore them.
             migrationBuilder.DropColumn(
