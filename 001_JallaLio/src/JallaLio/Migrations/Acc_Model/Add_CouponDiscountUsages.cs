@@ -16,7 +16,7 @@ namespace JallaLio.Migrations.Acc_Model
     /// </summary>
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20250612054502_Add_CouponDiscountUsages")]
-    public class Add_CouponDiscountUsages : Migration
+    public partial class Add_CouponDiscountUsages : Migration
     {
         #region -- Up --
 
