@@ -8,7 +8,7 @@ namespace JallaLio.Migrations.Acc_Model
 {
     [DbContext(typeof(Model.Acc_ModelContext))]
     [Migration("20220314132229_Add_DiscountTafsilMoein_To_Order")]
-    public class Add_DiscountTafsilMoein_To_Order : Migration
+    public partial class Add_DiscountTafsilMoein_To_Order : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
