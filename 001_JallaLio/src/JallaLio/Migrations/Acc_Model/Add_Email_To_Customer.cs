@@ -118,12 +118,12 @@ namespace JallaLio.Migrations.Acc_Model
                 nullable: true);
 
             // Each pass sets [User] to null on the row with the highest Guid in every group that
-            // still shares a [User]. The loop repeats until no active duplicates remain, so three
+            // still shares a [User]. The loop repeats until no duplicates remain, so three
             // rows sharing one name take two passes and leave one row with the name. This must run
             // before the unique index at the end is created.
-            migrationBuilder.Sql("while (exists(select 1 from Acc_Customer where not [User] is null and status='true' group by [User] having count(*)>1)) begin update Acc_Customer set [User]=null where Guid in (select max(GUID) from Acc_Customer where not [User] is null group by [User] having count(*)>1) end");
+            migrationBuilder.Sql("while (exists(select 1 from Acc_Customer where not [User] is null group by [User] having count(*)>1)) begin update Acc_Customer set [User]=null where Guid in (select max(GUID) from Acc_Customer where not [User] is null group by [User] having count(*)>1) end");
             // Same pass-by-pass removal as above, applied to RSTR9, which is the source for Email.
-            migrationBuilder.Sql("while (exists(select 1 from Acc_Customer where not RSTR9 is null and status='true' group by RSTR9 having count(*)>1)) begin update Acc_Customer set RSTR9=null where Guid in ( select max(GUID) from Acc_Customer where not RSTR9 is null group by RSTR9 having count(*)>1) end");
+            migrationBuilder.Sql("while (exists(select 1 from Acc_Customer where not RSTR9 is null group by RSTR9 having count(*)>1)) begin update Acc_Customer set RSTR9=null where Guid in ( select max(GUID) from Acc_Customer where not RSTR9 is null group by RSTR9 having count(*)>1) end");
             // Only non-empty RSTR9 values are copied, so rows with null or '' keep a null Email
             // and fall outside the filtered unique index.
             migrationBuilder.Sql("update Acc_Customer set Email=RSTR9 where ISNULL(RSTR9,'')<>''");
