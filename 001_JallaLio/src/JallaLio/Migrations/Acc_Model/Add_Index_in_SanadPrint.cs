@@ -19,8 +19,8 @@ namespace JallaLio.Migrations.Acc_Model
             migrationBuilder.AddPrimaryKey("PK_Acc_SanadPrint", "Acc_SanadPrint", "Guid", "Dbo").Annotation("SqlServer:Clustered", false);
 
             // Creating the unique index below fails while any (AsGuid, AsType) pair repeats. This
-            // deletes every row whose AsGuid belongs to such a pair, all copies included.
-            migrationBuilder.Sql("Delete Sanad from Acc_SanadPrint Sanad inner join (select AsGuid,AsType,COUNT(*) As Count from Acc_SanadPrint group by AsGuid,AsType having COUNT(*)>1) As X on X.AsGuid=Sanad.AsGuid", false);
+            // deletes the extra copies of each such pair, keeping one row per pair.
+            migrationBuilder.Sql(";with X as (select ROW_NUMBER() over (partition by AsGuid,AsType order by Guid) As RowNo from Acc_SanadPrint) delete from X where RowNo>1", false);
 
             migrationBuilder.CreateIndex("IX_Acc_SanadPrint_AsGuid_AsType", "Acc_SanadPrint", new string[] {
                 "AsGuid",
