@@ -10,7 +10,7 @@ namespace JallaLio.Migrations.Acc_Model
 {
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20250930075108_Add_InsertDate_to_ProductSerial")]
-    public class Add_InsertDate_to_ProductSerial : Migration
+    public partial class Add_InsertDate_to_ProductSerial : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
