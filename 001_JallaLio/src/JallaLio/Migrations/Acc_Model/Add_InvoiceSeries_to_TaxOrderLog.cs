@@ -14,7 +14,7 @@ namespace JallaLio.Migrations.Acc_Model
     /// </summary>
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20240709131251_Add_InvoiceSeries_to_TaxOrderLog")]
-    public class Add_InvoiceSeries_to_TaxOrderLog : Migration
+    public partial class Add_InvoiceSeries_to_TaxOrderLog : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
