@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace JallaLio.Migrations.Acc_Model
 {
     /// <inheritdoc />
-    [DbContext(typeof(Acc_ModelContext))]
-    [Migration("20240213113251_Add_IsTransfer_to_PrdSerial")]
     public partial class Add_IsTransfer_to_PrdSerial : Migration
     {
         /// <inheritdoc />
