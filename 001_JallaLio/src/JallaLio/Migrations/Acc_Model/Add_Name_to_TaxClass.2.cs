@@ -4,8 +4,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace JallaLio.Migrations.Acc_Model;
 
-[DbContext(typeof(Acc_ModelContext))]
-[Migration("20240403052525_Add_Name_to_TaxClass")]
 public partial class Add_Name_to_TaxClass : Migration {
   /// <inheritdoc />
   protected override void Up(MigrationBuilder migrationBuilder) {
