@@ -17,8 +17,10 @@ namespace JallaLio.Migrations.Acc_Model
             // Non-nullable, so existing reservations all receive the default 0.
             migrationBuilder.AddColumn<int>("Number", "Acc_Reservation", null, null, null, false, "Dbo", false, 0);
 
-            // Unique index over a column that was just filled with 0 on every existing row, so
-            // this only succeeds when Acc_Reservation holds at most one row.
+            // Give every existing reservation a distinct Number before the unique index is created.
+            migrationBuilder.Sql("WITH r AS (SELECT [Number], ROW_NUMBER() OVER (ORDER BY (SELECT NULL)) AS rn FROM [Dbo].[Acc_Reservation]) UPDATE r SET [Number] = rn;");
+
+            // Unique index over Number, which now holds a distinct value on every existing row.
             migrationBuilder.CreateIndex("IX_Acc_Reservation_Number", "Acc_Reservation", "Number", "Dbo", true);
         }
 
