@@ -11,7 +11,7 @@ namespace JallaLio.Migrations.Acc_Model
     /// </summary>
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20240827090729_Add_OpenInvoice")]
-    public class Add_OpenInvoice : Migration
+    public partial class Add_OpenInvoice : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
