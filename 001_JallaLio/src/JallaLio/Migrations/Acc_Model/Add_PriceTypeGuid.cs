@@ -11,7 +11,7 @@ namespace JallaLio.Migrations.Acc_Model
     /// <inheritdoc />
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20250101130535_Add_PriceTypeGuid")]
-    public class Add_PriceTypeGuid : Microsoft.EntityFrameworkCore.Migrations.Migration
+    public partial class Add_PriceTypeGuid : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
