@@ -10,7 +10,7 @@ namespace JallaLio.Migrations.Acc_Model;
 
 [DbContext(typeof(Acc_ModelContext))]
 [Migration("20250105120557_Add_PriceTypeGuid_to_Barcode")]
-public class Add_PriceTypeGuid_to_Barcode : Migration
+public partial class Add_PriceTypeGuid_to_Barcode : Migration
 {
     protected override void Up(MigrationBuilder migrationBuilder)
     {
