@@ -10,7 +10,7 @@ namespace JallaLio.Migrations.Acc_Model
     /// <inheritdoc />
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20230713061810_Add_ProductGroupRelation")]
-    public class Add_ProductGroupRelation : Migration
+    public partial class Add_ProductGroupRelation : Migration
     {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
