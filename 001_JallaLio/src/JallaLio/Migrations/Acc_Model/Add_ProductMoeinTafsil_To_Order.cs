@@ -11,7 +11,7 @@ namespace JallaLio.Migrations.Acc_Model
     /// </summary>
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20220314123822_Add_ProductMoeinTafsil_To_Order")]
-    public class Add_ProductMoeinTafsil_To_Order : Migration
+    public partial class Add_ProductMoeinTafsil_To_Order : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
