@@ -11,7 +11,7 @@ namespace JallaLio.Migrations.Acc_Model
     /// </summary>
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20230813080013_Add_ReceptionGuid_to_Resid")]
-    public class Add_ReceptionGuid_to_Resid : Migration
+    public partial class Add_ReceptionGuid_to_Resid : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
