@@ -19,10 +19,11 @@ namespace JallaLio.Migrations.Acc_Model
                 columns: table => new
                 {
                     Guid = table.Column<Guid>(nullable: false),
+                    AsGuid = table.Column<Guid>(nullable: false),
                     CashierGuid = table.Column<Guid>(nullable: false),
                     AsType = table.Column<short>(nullable: false),
                     Ordinal = table.Column<int>(nullable: false),
-                    StatusId = table.Column<Guid>(nullable: false),
+                    StatusId = table.Column<int>(nullable: false),
                     StatusDate = table.Column<DateTime>(type: "datetime", nullable: false),
                     StatusNote = table.Column<string>(nullable: true),
                     StatusCreationNo = table.Column<int>(nullable: false),
