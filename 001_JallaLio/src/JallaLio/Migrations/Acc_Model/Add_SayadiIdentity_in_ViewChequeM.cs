@@ -13,39 +13,6 @@ namespace JallaLio.Migrations.Acc_Model
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Dropping the old columns first destroys their data: nothing here copies
-            // NationalCode, PardazandeName or GirandeName into the new Sayadi columns, so existing
-            // cheque rows keep only the defaults.
-            migrationBuilder.DropColumn(
-                name: "NationalCode",
-                schema: "Dbo",
-                table: "Acc_ReceptionCheck");
-
-            migrationBuilder.DropColumn(
-                name: "PardazandeName",
-                schema: "Dbo",
-                table: "Acc_ReceptionCheck");
-
-            migrationBuilder.DropColumn(
-                name: "NationalCode",
-                schema: "Dbo",
-                table: "Acc_PardakhtCheckSh");
-
-            migrationBuilder.DropColumn(
-                name: "PardazandeName",
-                schema: "Dbo",
-                table: "Acc_PardakhtCheckSh");
-
-            migrationBuilder.DropColumn(
-                name: "GirandeName",
-                schema: "Dbo",
-                table: "Acc_PardakhtCheckM");
-
-            migrationBuilder.DropColumn(
-                name: "NationalCode",
-                schema: "Dbo",
-                table: "Acc_PardakhtCheckM");
-
             // The three view columns take no default; the two strings are nullable, so existing
             // rows get null.
             migrationBuilder.AddColumn<string>(
@@ -72,8 +39,8 @@ namespace JallaLio.Migrations.Acc_Model
                 defaultValue: 0L);
 
             // Non-nullable with a SQL default of empty string, so the column can be added to a
-            // table that already has rows; every existing row gets '' rather than its former payer
-            // name.
+            // table that already has rows; existing rows get '' until the former payer name is
+            // copied in below.
             migrationBuilder.AddColumn<string>(
                 name: "SayadiName",
                 schema: "Dbo",
@@ -82,8 +49,7 @@ namespace JallaLio.Migrations.Acc_Model
                 nullable: false,
                 defaultValueSql: "((''))");
 
-            // Existing rows get 0 here, not their former NationalCode, because the old column was
-            // already dropped above.
+            // Existing rows get 0 here until their former NationalCode is copied in below.
             migrationBuilder.AddColumn<long>(
                 name: "SayadiNationalCode",
                 schema: "Dbo",
@@ -122,6 +88,41 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_PardakhtCheckM",
                 nullable: false,
                 defaultValue: 0L);
+
+            // Copy the old values into the new columns before the old columns are dropped.
+            migrationBuilder.Sql("UPDATE [Dbo].[Acc_ReceptionCheck] SET [SayadiName] = ISNULL([PardazandeName], ''), [SayadiNationalCode] = ISNULL([NationalCode], 0)");
+            migrationBuilder.Sql("UPDATE [Dbo].[Acc_PardakhtCheckSh] SET [SayadiName] = ISNULL([PardazandeName], ''), [SayadiNationalCode] = ISNULL([NationalCode], 0)");
+            migrationBuilder.Sql("UPDATE [Dbo].[Acc_PardakhtCheckM] SET [SayadiName] = ISNULL([GirandeName], ''), [SayadiNationalCode] = ISNULL([NationalCode], 0)");
+
+            migrationBuilder.DropColumn(
+                name: "NationalCode",
+                schema: "Dbo",
+                table: "Acc_ReceptionCheck");
+
+            migrationBuilder.DropColumn(
+                name: "PardazandeName",
+                schema: "Dbo",
+                table: "Acc_ReceptionCheck");
+
+            migrationBuilder.DropColumn(
+                name: "NationalCode",
+                schema: "Dbo",
+                table: "Acc_PardakhtCheckSh");
+
+            migrationBuilder.DropColumn(
+                name: "PardazandeName",
+                schema: "Dbo",
+                table: "Acc_PardakhtCheckSh");
+
+            migrationBuilder.DropColumn(
+                name: "GirandeName",
+                schema: "Dbo",
+                table: "Acc_PardakhtCheckM");
+
+            migrationBuilder.DropColumn(
+                name: "NationalCode",
+                schema: "Dbo",
+                table: "Acc_PardakhtCheckM");
         }
 
         /// <inheritdoc />
