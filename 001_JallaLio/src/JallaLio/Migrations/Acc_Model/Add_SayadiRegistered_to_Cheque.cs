@@ -12,7 +12,7 @@ namespace JallaLio.Migrations.Acc_Model
     /// <inheritdoc />
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20221113072743_Add_SayadiRegistered_to_Cheque")]
-    public class Add_SayadiRegistered_to_Cheque : Migration
+    public partial class Add_SayadiRegistered_to_Cheque : Migration
     {
         #region Protected methods
 
