@@ -126,10 +126,10 @@ namespace JallaLio.Migrations.Acc_Model
                 column: "WarehouseId");
 
             migrationBuilder.AddForeignKey(
-                name: "FK_ShippingMark_UserId",
-                table: "UserKey",
+                name: "FK_ShippingMark_UpdatedByFK_UserId",
+                table: "ShippingMark",
                 column: "UpdatedByFK",
-                principalTable: "ShippingMark",
+                principalTable: "User",
                 principalColumn: "Id");
         }
 
@@ -137,8 +137,8 @@ namespace JallaLio.Migrations.Acc_Model
         protected override void Down(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.DropForeignKey(
-                name: "FK_ShippingMark_UserId",
-                table: "UserKey");
+                name: "FK_ShippingMark_UpdatedByFK_UserId",
+                table: "ShippingMark");
 
             // Dropping the table also removes its indexes, primary key and outgoing links, so they
             // need no separate drop steps.
