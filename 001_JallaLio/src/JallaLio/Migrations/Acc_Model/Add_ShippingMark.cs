@@ -104,7 +104,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_DepotReceipt");
 
             migrationBuilder.DropForeignKey(
-                name: "FK_Acc_DepotReceipt_Acc_Tafsil_SourceTafsilGuid",
+                name: "FK_Acc_DepotReceipt_Acc_Tafsil_TafsilGuid",
                 schema: "Dbo",
                 table: "Acc_DepotReceipt");
 
@@ -118,7 +118,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_DepotReceipt");
 
             migrationBuilder.DropIndex(
-                name: "IX_Acc_DepotReceipt_SourceTafsilGuid",
+                name: "IX_Acc_DepotReceipt_TafsilGuid",
                 schema: "Dbo",
                 table: "Acc_DepotReceipt");
 
@@ -137,20 +137,12 @@ namespace JallaLio.Migrations.Acc_Model
                 schema: "Dbo",
                 table: "Acc_DepotReceipt");
 
-            // Dropping this column, rather than renaming it back, discards the source party
-            // values.
-            migrationBuilder.DropColumn(
+            // Renaming this column back keeps the source party values as TafsilGuid.
+            migrationBuilder.RenameColumn(
                 name: "SourceTafsilGuid",
                 schema: "Dbo",
-                table: "Acc_DepotReceipt");
-
-            // Re-added empty, so after a rollback every receipt has a null TafsilGuid.
-            migrationBuilder.AddColumn<Guid>(
-                name: "TafsilGuid",
-                schema: "Dbo",
                 table: "Acc_DepotReceipt",
-                type: "uniqueidentifier",
-                nullable: true);
+                newName: "TafsilGuid");
 
             // Restores the index and foreign key that TafsilGuid had before, under its old names.
             migrationBuilder.CreateIndex(
