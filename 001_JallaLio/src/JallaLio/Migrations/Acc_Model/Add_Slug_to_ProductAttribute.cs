@@ -58,8 +58,9 @@ namespace JallaLio.Migrations.Acc_Model
             // Fills every existing row, replacing the empty default so the unique index below can
             // be built. A row with Name "Red", Status 1 and Ordinal 3 gets "Red13". If Name is
             // NULL, the concatenation yields NULL, and the statement fails because the column is
-            // NOT NULL. Values longer than 24 characters also make it fail.
-            migrationBuilder.Sql("Update Acc_ProductAttribute Set Slug=Name+CAST(Status as nvarchar(20))+CAST(Ordinal as nvarchar(20))");
+            // NOT NULL. A Name too long for the column is cut so that Status and Ordinal still fit
+            // in 24 characters.
+            migrationBuilder.Sql("Update Acc_ProductAttribute Set Slug=LEFT(Name, 24-LEN(CAST(Status as nvarchar(20))+CAST(Ordinal as nvarchar(20))))+CAST(Status as nvarchar(20))+CAST(Ordinal as nvarchar(20))");
 
             // Created only after the backfill, because while every row still held the empty
             // default, more than one row would make the unique index fail. The filter on IS NOT
