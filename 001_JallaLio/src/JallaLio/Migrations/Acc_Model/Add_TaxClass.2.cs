@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace JallaLio.Migrations.Acc_Model
 {
     /// <inheritdoc />
-    [DbContext(typeof(Acc_ModelContext))]
-    [Migration("20240402063158_Add_TaxClass")]
     public partial class Add_TaxClass : Migration
     {
         /// <summary>
