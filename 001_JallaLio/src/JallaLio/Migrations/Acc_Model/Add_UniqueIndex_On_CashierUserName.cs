@@ -6,7 +6,7 @@ namespace JallaLio.Migrations.Acc_Model
 {
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20241003061050_Add_UniqueIndex_On_CashierUserName")]
-    public class Add_UniqueIndex_On_CashierUserName : Migration
+    public partial class Add_UniqueIndex_On_CashierUserName : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
