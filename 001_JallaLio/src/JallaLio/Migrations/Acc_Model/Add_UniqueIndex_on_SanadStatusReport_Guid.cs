@@ -31,7 +31,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Acc_LastPrice",
                 nullable: false,
                 defaultValue: (short)0);
-            migrationBuilder.Sql("Delete Sanad from Acc_SanadStatusReport Sanad inner join (select Guid,COUNT(*) As Count from Acc_SanadStatusReport	group by Guid having COUNT(*)>1) As X on X.Guid=Sanad.Guid");
+            migrationBuilder.Sql("With X As (select ROW_NUMBER() over (partition by Guid order by (select null)) As RN from Acc_SanadStatusReport) Delete from X where X.RN>1");
             migrationBuilder.CreateIndex(
                 name: "IX_Acc_SanadStatusReport_Guid",
                 schema: "Dbo",
