@@ -7,7 +7,7 @@ namespace JallaLio.Migrations.Acc_Model
 {
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20210519063802_Create_Index_In_TafsilGroup")]
-    public class Create_Index_In_TafsilGroup : Migration
+    public partial class Create_Index_In_TafsilGroup : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
