@@ -158,6 +158,11 @@ namespace JallaLio.Migrations.Acc_Model
                 nullable: false,
                 defaultValue: new Guid("00000000-0000-0000-0000-000000000000"));
 
+            // Each call gets its own Guid so the primary key can be created, and detail rows take
+            // the Guid of the call their LinkedId points to.
+            migrationBuilder.Sql("Update Acc_CallingLog set Guid = NEWID()");
+            migrationBuilder.Sql("Update d set d.MasterGuid = c.Guid from Acc_CallingLogDetail d inner join Acc_CallingLog c on d.LinkedId = c.Uuid");
+
             // The Guid key is restored as non-clustered, and the foreign key below is added only
             // after it exists.
             migrationBuilder.AddPrimaryKey(
