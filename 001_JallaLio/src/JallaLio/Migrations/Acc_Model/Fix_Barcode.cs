@@ -222,14 +222,14 @@ namespace JallaLio.Migrations.Acc_Model
                 nullable: false,
                 defaultValue: (short)0);
 
-            // Restored barcodes get the default DateTime rather than their former expiry.
+            // Restored barcodes get the earliest SQL datetime value rather than their former expiry.
             migrationBuilder.AddColumn<DateTime>(
                 name: "ExpireDate",
                 schema: "Dbo",
                 table: "Acc_Barcode",
                 type: "datetime",
                 nullable: false,
-                defaultValue: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
+                defaultValue: new DateTime(1753, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
 
             migrationBuilder.CreateIndex(
                 name: "IX_Acc_OrderDetail_FeeMoeinGuid",
