@@ -24,7 +24,7 @@ public partial class Fix_DiscountCoupon : Migration
 		migrationBuilder.AlterColumn<string>(
 			name: "Uri",
 			table: "RequestLog",
-			type: "nvarchar(8192)",
+			type: "nvarchar(max)",
 			maxLength: 8192,
 			nullable: false,
 			oldClrType: typeof(string),
@@ -63,7 +63,7 @@ public partial class Fix_DiscountCoupon : Migration
 					column: x => x.OrderIdForMaking,
 					principalTable: "BusinessOrderItem",
 					principalColumn: "Id",
-					onDelete: ReferentialAction.Cascade);
+					onDelete: ReferentialAction.Restrict);
 			});
 
 		// Unique, so an order can redeem at most one coupon; a second coupon row with the same
