@@ -9,7 +9,7 @@ namespace JallaLio.Migrations.Acc_Model
 {
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20230821111336_Fix_Hotel_Room")]
-    public class Fix_Hotel_Room : Migration
+    public partial class Fix_Hotel_Room : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
