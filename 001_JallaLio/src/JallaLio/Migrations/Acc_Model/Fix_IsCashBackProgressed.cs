@@ -10,7 +10,7 @@ namespace JallaLio.Migrations.Acc_Model
 {
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20250612132900_Fix_IsCashBackProgressed")]
-    public class Fix_IsCashBackProgressed : Migration
+    public partial class Fix_IsCashBackProgressed : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
