@@ -144,6 +144,11 @@ namespace JallaLio.Migrations.Acc_Model
                 name: "PK_PARTS_LOCATION",
                 table: "PARTS_LOCATION");
 
+            migrationBuilder.AddPrimaryKey(
+                name: "PK_PARTS_LOCATION",
+                table: "PARTS_LOCATION",
+                column: "id");
+
             migrationBuilder.CreateIndex(
                 name: "IX_PARTS_LOCATION_PART_NO",
                 table: "PARTS_LOCATION",
