@@ -71,8 +71,7 @@ namespace JallaLio.Migrations.Acc_Model
                 nullable: false,
                 defaultValue: 0.0m);
 
-            // Existing receipts get DateM = 0001-01-01, which lies below the SQL Server datetime
-            // minimum (1753-01-01); the default may fail on a table that already has rows, and
+            // Existing receipts get DateM = 1753-01-01, the SQL Server datetime minimum, and
             // code reading DateM must treat that value as "no date".
             migrationBuilder.AddColumn<DateTime>(
                 name: "DateM",
@@ -80,7 +79,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Hotel_Recipt",
                 type: "datetime",
                 nullable: false,
-                defaultValue: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
+                defaultValue: new DateTime(1753, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
 
             migrationBuilder.AddColumn<Guid>(
                 name: "PresenterGuid",
