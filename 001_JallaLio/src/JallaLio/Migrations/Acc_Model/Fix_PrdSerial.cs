@@ -50,7 +50,19 @@ namespace JallaLio.Migrations.Acc_Model
                 schema: "Dbo",
                 table: "Acc_PrdSerial");
 
-            // The values in these columns are discarded. Nothing in this migration copies them
+            // The column is non-nullable, so every row already in the table receives the default
+            // given here, which is then replaced by the row's PrdGuid before that column is dropped.
+            migrationBuilder.AddColumn<Guid>(
+                name: "ProductGuid",
+                schema: "Dbo",
+                table: "Acc_PrdSerial",
+                nullable: false,
+                defaultValue: new Guid("00000000-0000-0000-0000-000000000000"));
+
+            migrationBuilder.Sql("UPDATE [Dbo].[Acc_PrdSerial] SET [ProductGuid] = [PrdGuid]");
+
+            // The values in these columns are discarded, apart from PrdGuid, which was copied into
+            // ProductGuid above. Nothing in this migration copies them
             // into Acc_PrdSerialDetail, which starts out empty.
             migrationBuilder.DropColumn(
                 name: "Description",
@@ -133,15 +145,6 @@ namespace JallaLio.Migrations.Acc_Model
                 oldClrType: typeof(DateTime),
                 oldType: "datetime");
 
-            // The column is non-nullable, so every row already in the table receives the default
-            // given here.
-            migrationBuilder.AddColumn<Guid>(
-                name: "ProductGuid",
-                schema: "Dbo",
-                table: "Acc_PrdSerial",
-                nullable: false,
-                defaultValue: new Guid("00000000-0000-0000-0000-000000000000"));
-
             // The per-document fields dropped above come back here as one row per serial and
             // document. MasterGuid points to the owning serial row.
             migrationBuilder.CreateTable(
@@ -204,7 +207,7 @@ namespace JallaLio.Migrations.Acc_Model
                 column: "MasterGuid");
 
             // This key is added last, after the column and its index exist. It requires every
-            // ProductGuid value, including the default written into existing rows, to match an
+            // ProductGuid value, including those copied from PrdGuid for existing rows, to match an
             // Acc_Product row.
             migrationBuilder.AddForeignKey(
                 name: "FK_Acc_PrdSerial_Acc_Product_ProductGuid",
