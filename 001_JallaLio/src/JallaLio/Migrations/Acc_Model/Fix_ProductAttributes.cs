@@ -46,6 +46,10 @@ public partial class Fix_ProductAttributes : Migration
                 schema: "Dbo",
                 table: "Acc_ProductAttribute");
 
+        // The remaining rows no longer name an attribute or a value, so they are cleared before
+        // the new key and foreign key are built.
+        migrationBuilder.Sql("DELETE FROM [Dbo].[Acc_ProductAttributeRelation];");
+
         // A non-nullable column needs a default so existing rows can receive a value when it is
         // added.
         migrationBuilder.AddColumn<Guid>(
@@ -152,6 +156,9 @@ public partial class Fix_ProductAttributes : Migration
                 name: "AttributeValueGuid",
                 schema: "Dbo",
                 table: "Acc_ProductAttributeRelation");
+
+        // The rows no longer name an attribute, so they are cleared before the old key returns.
+        migrationBuilder.Sql("DELETE FROM [Dbo].[Acc_ProductAttributeRelation];");
 
         migrationBuilder.AddColumn<Guid>(
                 name: "AttributeGuid",
