@@ -95,6 +95,26 @@ namespace JallaLio.Migrations.Acc_Model
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.AddColumn<short>(
+                name: "Action",
+                table: "Acc_TaxOrderLog",
+                type: "smallint",
+                schema: "Dbo",
+                nullable: false,
+                defaultValue: (short)0);
+
+            migrationBuilder.AddColumn<short>(
+                name: "TaxResult",
+                table: "Acc_TaxOrderLog",
+                type: "smallint",
+                schema: "Dbo",
+                nullable: false,
+                defaultValue: (short)0);
+
+            migrationBuilder.Sql("Update Acc_TaxOrderLog Set Action=Subject");
+            migrationBuilder.Sql("Update Acc_TaxOrderLog Set TaxResult=NewState");
+            migrationBuilder.Sql("Update Acc_TaxOrderLog Set DeliveryDate=TaxDeliveryDate");
+
             migrationBuilder.DropColumn(
                 name: "DeliveryId",
                 table: "Acc_TaxOrderLog",
@@ -139,22 +159,6 @@ namespace JallaLio.Migrations.Acc_Model
                 name: "TaxDeliveryDate",
                 table: "Acc_TaxOrderLog",
                 schema: "Dbo");
-
-            migrationBuilder.AddColumn<short>(
-                name: "Action",
-                table: "Acc_TaxOrderLog",
-                type: "smallint",
-                schema: "Dbo",
-                nullable: false,
-                defaultValue: (short)0);
-
-            migrationBuilder.AddColumn<short>(
-                name: "TaxResult",
-                table: "Acc_TaxOrderLog",
-                type: "smallint",
-                schema: "Dbo",
-                nullable: false,
-                defaultValue: (short)0);
         }
     }
 }
