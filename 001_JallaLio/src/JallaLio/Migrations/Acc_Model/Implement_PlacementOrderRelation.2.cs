@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 
 namespace JallaLio.Migrations.Acc_Model
 {
-    [DbContext(typeof(Acc_ModelContext))]
-    [Migration("20240828112040_Implement_PlacementOrderRelation")]
     /// <inheritdoc />
     public partial class Implement_PlacementOrderRelation : Migration
     {
