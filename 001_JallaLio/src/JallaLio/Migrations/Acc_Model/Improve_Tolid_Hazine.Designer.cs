@@ -8,7 +8,7 @@ namespace JallaLio.Migrations.Acc_Model
 {
     [DbContext(typeof(Acc_ModelContext))]
     [Migration("20211104085039_Improve_Tolid_Hazine")]
-    public class Improve_Tolid_Hazine : Migration
+    public partial class Improve_Tolid_Hazine : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
