@@ -184,7 +184,7 @@ namespace JallaLio.Migrations.Acc_Model
 
         /// <summary>
         /// Down restores the dropped columns with their shapes, not their data: every row gets null
-        /// for the nvarchar(max) columns and 0, the all-zero Guid or 0001-01-01 for the NOT NULL
+        /// for the nvarchar(max) columns and 0, the all-zero Guid or 1753-01-01 for the NOT NULL
         /// ones. A report definition that held filter values before Up ran comes back with those
         /// values lost.
         /// </summary>
@@ -236,16 +236,16 @@ namespace JallaLio.Migrations.Acc_Model
                 type: "nvarchar(max)",
                 nullable: true);
 
-            // SQL Server's datetime type starts at 1753-01-01, so the default of 0001-01-01 lies
-            // outside its range. Adding this NOT NULL column to a table that already has rows can
-            // fail on that default, and the same applies to DateM1 and DateM2.
+            // SQL Server's datetime type starts at 1753-01-01, so that is the default; 0001-01-01
+            // lies outside its range. Existing rows get this default, and the same applies to
+            // DateM1 and DateM2.
             migrationBuilder.AddColumn<DateTime>(
                 name: "DateM",
                 table: "Acc_ReportGenerator",
                 schema: "Dbo",
                 type: "datetime",
                 nullable: false,
-                defaultValue: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
+                defaultValue: new DateTime(1753, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
 
             migrationBuilder.AddColumn<DateTime>(
                 name: "DateM1",
@@ -253,7 +253,7 @@ namespace JallaLio.Migrations.Acc_Model
                 schema: "Dbo",
                 type: "datetime",
                 nullable: false,
-                defaultValue: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
+                defaultValue: new DateTime(1753, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
 
             migrationBuilder.AddColumn<DateTime>(
                 name: "DateM2",
@@ -261,7 +261,7 @@ namespace JallaLio.Migrations.Acc_Model
                 schema: "Dbo",
                 type: "datetime",
                 nullable: false,
-                defaultValue: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
+                defaultValue: new DateTime(1753, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
 
             migrationBuilder.AddColumn<string>(
                 name: "Desc",
