@@ -89,10 +89,17 @@ namespace JallaLio.Migrations.Acc_Model
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            // Rolling back creates the misspelled "Recipt" table and its "ReciptGuid" column
-            // rather than dropping the tables Up created, so both "Receipt" link tables stay in
-            // the database after a rollback. Its foreign key targets "Hotel_Recipt", which must
-            // already exist when Down runs.
+            // Rolling back drops both "Receipt" link tables that Up created, then creates the
+            // misspelled "Recipt" table and its "ReciptGuid" column. Its foreign key targets
+            // "Hotel_Recipt", which must already exist when Down runs.
+            migrationBuilder.DropTable(
+                name: "Hotel_CustomerReceiptRelation",
+                schema: "Dbo");
+
+            migrationBuilder.DropTable(
+                name: "Hotel_ServiceReceiptDetailRelation",
+                schema: "Dbo");
+
             migrationBuilder.CreateTable(
                 name: "Hotel_CustomerReciptRelation",
                 schema: "Dbo",
