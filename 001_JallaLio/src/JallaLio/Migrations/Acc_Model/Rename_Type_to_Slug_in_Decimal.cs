@@ -16,37 +16,23 @@ namespace JallaLio.Migrations.Acc_Model
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Dropping Type discards its stored values; nothing copies them into Slug, so despite
-            // the migration name this is not a rename and existing rows lose that data.
-            migrationBuilder.DropColumn(
+            // Renaming Type to Slug keeps the values already stored in existing rows.
+            migrationBuilder.RenameColumn(
                 name: "Type",
                 table: "Acc_Decimal",
+                newName: "Slug",
                 schema: "Dbo");
-
-            // Slug must be nullable because existing rows get no value when the column is added.
-            migrationBuilder.AddColumn<int>(
-              name: "Slug",
-              table: "Acc_Decimal",
-              nullable: true,
-              schema:"Dbo");
         }
 
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            // Rollback cannot restore the old Type values; the recreated column comes back null on
-            // every row.
-            migrationBuilder.DropColumn(
+            // Renaming Slug back to Type keeps the values stored in existing rows.
+            migrationBuilder.RenameColumn(
                 name: "Slug",
                 table: "Acc_Decimal",
+                newName: "Type",
                 schema: "Dbo");
-
-            migrationBuilder.AddColumn<int>(
-              name: "Type",
-              table: "Acc_Decimal",
-              type: "int",
-              nullable: true,
-              schema: "Dbo");
         }
     }
 }
