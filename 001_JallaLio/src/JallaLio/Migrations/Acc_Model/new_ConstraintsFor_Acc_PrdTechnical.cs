@@ -24,11 +24,11 @@ namespace JallaLio.Migrations.Acc_Model
                 schema: "Dbo",
                 table: "Acc_PrdTechnical");
 
-            // RANK orders rows within each ProductGuid and TechnicalType by Modified, newest
-            // first, and deletes every row ranked above 1. Rows tied on the newest Modified all
-            // get rank 1 and all survive, so the new key can still fail on such ties. Runs outside
+            // ROW_NUMBER orders rows within each ProductGuid and TechnicalType by Modified, newest
+            // first, and deletes every row numbered above 1. Rows tied on the newest Modified are
+            // ordered by Guid, so exactly one row per pair survives. Runs outside
             // a transaction (suppressTransaction true).
-            migrationBuilder.Sql(@"delete Acc_PrdTechnical from (select    ProductGuid, TechnicalType, RANK() over (partition by ProductGuid,TechnicalType order by Modified desc) as Rank, Guid from Acc_PrdTechnical ) As Temp  inner join Acc_PrdTechnical on Acc_PrdTechnical.Guid=Temp.Guid where Rank>1", false);
+            migrationBuilder.Sql(@"delete Acc_PrdTechnical from (select    ProductGuid, TechnicalType, ROW_NUMBER() over (partition by ProductGuid,TechnicalType order by Modified desc, Guid) as Rank, Guid from Acc_PrdTechnical ) As Temp  inner join Acc_PrdTechnical on Acc_PrdTechnical.Guid=Temp.Guid where Rank>1", false);
 
             // Must follow the delete, since duplicate ProductGuid and TechnicalType pairs would
             // make adding this key fail.
