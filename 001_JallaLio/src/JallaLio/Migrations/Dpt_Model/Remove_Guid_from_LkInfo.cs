@@ -71,14 +71,14 @@ namespace JallaLio.Migrations.Dpt_Model
                 .OldAnnotation("SqlServer:Identity", "1, 1");
 
             // The column is non-null, so rows that already exist take the default value given
-            // here.
+            // here, a new Guid for each row.
             migrationBuilder.AddColumn<Guid>(
                 name: "Guid",
                 table: "Dpt_LkInfo",
                 type: "uniqueidentifier",
                 schema: "Dbo",
                 nullable: false,
-                defaultValue: new Guid("00000000-0000-0000-0000-000000000000"));
+                defaultValueSql: "NEWID()");
 
             migrationBuilder.AddPrimaryKey(
                 name: "PK_Dpt_LkInfo",
