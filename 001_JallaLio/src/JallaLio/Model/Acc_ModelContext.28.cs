@@ -96,7 +96,7 @@ namespace JallaLio.Model
                 // be deleted until its lines are removed.
                 modelBuilder.Entity<DepEnteghal>().HasMany(x => x.DepEnteghalDets).WithOne(x => x.DepEnteghal).HasForeignKey(x => x.MasterGuid).OnDeleteNoAction();
 
-                modelBuilder.Entity<Depot>().HasMany(x => x.DepEnteghalDets).WithOne(x => x.Depot).HasForeignKey(x => x.DptGuidDst).OnDeleteNoAction();
+                modelBuilder.Entity<Depot>().HasMany<DepEnteghalDet>().WithOne().HasForeignKey(x => x.DptGuidDst).OnDeleteNoAction();
                 modelBuilder.Entity<Depot>().HasMany(x => x.DepEnteghalDets).WithOne(x => x.Depot).HasForeignKey(x => x.DptGuidSrc).OnDeleteNoAction();
 
                 modelBuilder.Entity<Product>().HasMany(x => x.DepEnteghalDets).WithOne(x => x.Product).HasForeignKey(x => x.PrdGuid).OnDeleteNoAction();
