@@ -178,7 +178,7 @@ namespace JallaLio.Model
                 // The database sets DateUtc only when an insert supplies no value.
                 modelBuilder.Entity<PardakhtCheckSh>()
                     .Property(p => p.DateUtc)
-                    .HasDefaultValueSql("getdate()");
+                    .HasDefaultValueSql("getutcdate()");
 
                 modelBuilder
                 .Entity<Pardakht>()
