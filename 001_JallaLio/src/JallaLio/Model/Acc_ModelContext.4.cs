@@ -17,9 +17,9 @@ namespace JallaLio.Model
         {
             try
             {
-                // The server fills DateUtc when an insert omits it; getdate() gives server local
-                // time, not UTC.
-                modelBuilder.Entity<Evaluation>().Property(p => p.DateUtc).HasDefaultValueSql("getdate()");
+                // The server fills DateUtc when an insert omits it; getutcdate() gives UTC
+                // regardless of the server's time zone.
+                modelBuilder.Entity<Evaluation>().Property(p => p.DateUtc).HasDefaultValueSql("getutcdate()");
 
                 // A cashier with evaluations cannot be deleted while they reference it.
                 modelBuilder.Entity<Cashier>().HasMany(x => x.Evaluation).WithOne(x => x.CashierItem).HasForeignKey(x => x.CashierGuid).OnDeleteNoAction();
