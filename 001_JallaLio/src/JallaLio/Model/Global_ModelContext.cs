@@ -58,8 +58,8 @@ namespace JallaLio.Model
         }
 
         /// <summary>
-        /// Any exception while configuring the model is logged, not rethrown, so the model keeps
-        /// whatever configuration ran before the failing call.
+        /// Any exception while configuring the model is logged and then rethrown, so the context
+        /// is never used with a partly configured model.
         /// </summary>
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
@@ -246,6 +246,7 @@ namespace JallaLio.Model
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                throw;
             }
         }
 
