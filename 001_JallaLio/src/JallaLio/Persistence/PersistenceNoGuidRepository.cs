@@ -66,7 +66,7 @@ namespace JallaLio.Persistence
                 WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
-            finally { if (string.IsNullOrEmpty(tranName)) await localContext.DisposeAsync().ConfigureAwait(false); }
+            finally { if (string.IsNullOrEmpty(tranName) && localContext != null) await localContext.DisposeAsync().ConfigureAwait(false); }
         }
         #endregion
 
