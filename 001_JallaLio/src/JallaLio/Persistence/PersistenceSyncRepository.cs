@@ -107,10 +107,10 @@ public abstract class PersistenceSyncRepository<T, U> : PersistenceRepository<T,
                     // not an Acc_ModelContext; it is caught below, logged and returned in the
                     // result.
                     Acc_ModelContext Context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
-                    // Unlike SetSaveResult and SetDeliveryAsync, this looks up T rather than U,
-                    // and a missing record is reported as an error in the result instead of an
+                    // Like SetSaveResult and SetDeliveryAsync, this looks up U, but a missing
+                    // record is reported as an error in the result instead of an
                     // empty success.
-                    var tempDel = Context.Find<T>(guid);
+                    var tempDel = Context.Find<U>(guid);
                     if (tempDel == null)
                         throw new Exception($"Object not found \r\n ObjectGuid:{guid}");
 
