@@ -105,6 +105,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Aghsat
                 catch (Exception ex)
                 {
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
+                    throw;
                 }
 
                 return destination;
