@@ -488,10 +488,11 @@ namespace JallaLio.Persistence.Repositories.Accounting.Aghsat
             CancellationToken token, string tranName)
         {
             var res = new ReturnedSaveFuncInfo();
+            Acc_ModelContext context = null;
             try
             {
                 var context2 = await dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false);
-                var context = (Acc_ModelContext)context2;
+                context = (Acc_ModelContext)context2;
                 var item = await context.AghsatM.FindAsync(guid).ConfigureAwait(false);
                 if (item == null)
                 {
@@ -506,6 +507,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.Aghsat
                 // Update only marks the entity as changed on the transaction's context. The row is
                 // written when that context's changes are saved.
                 context.Update(item);
+                if (string.IsNullOrEmpty(tranName))
+                    await context.SaveChangesAsync(token).ConfigureAwait(false);
             }
             catch (OperationCanceledException)
             {
@@ -515,6 +518,13 @@ namespace JallaLio.Persistence.Repositories.Accounting.Aghsat
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && context != null)
+                {
+                    await context.DisposeAsync().ConfigureAwait(false);
+                }
             }
             return res;
         }
