@@ -370,13 +370,14 @@ namespace JallaLio.Persistence.Repositories.Accounting
         public async Task<ReturnedSaveFuncInfo> UpdateSideBarConfigAsync(Guid guid, SideBarMenu menu, CancellationToken token, string tranName)
         {
             var res = new ReturnedSaveFuncInfo();
+            Acc_ModelContext context = null;
             try
             {
                 // An empty Guid is rejected before any context is opened.
                 if (guid == Guid.Empty)
                     return res.AddError("CashierGuid is Empty !!");
 
-                var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+                context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                 // FindAsync can return an entity already tracked by the transaction's context
                 // without a round trip.
                 var cashier = await context.Cashiers.FindAsync(guid);
@@ -392,6 +393,8 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 // The row is marked as synced and stamped with local time, not UTC.
                 cashier.ServerStatus = ServerStatusForClient.Synced;
                 context.Cashiers.Update(cashier);
+                if (string.IsNullOrEmpty(tranName))
+                    await context.SaveChangesAsync(token).ConfigureAwait(false);
             }
             catch (OperationCanceledException)
             {
@@ -401,6 +404,11 @@ namespace JallaLio.Persistence.Repositories.Accounting
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && context != null)
+                    await context.DisposeAsync().ConfigureAwait(false);
             }
             return res;
         }
