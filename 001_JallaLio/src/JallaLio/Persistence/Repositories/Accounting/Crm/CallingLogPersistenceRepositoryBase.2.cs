@@ -48,6 +48,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                         // Null text fields are saved as empty strings; Message is copied as it is
                         // and can stay null.
                         destination.CallerIdNumber = source.CallerIdNumber ?? "";
+                        destination.Rings = source.Rings;
                         destination.DialedNumber = source.DialedNumber ?? "";
                         destination.PickUpDateM = source.PickUpDateM;
                         destination.HangUpDateM = source.HangUpDateM;
