@@ -352,7 +352,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
 
                         if (names?.Count > 0)
                         {
-                            var query = dbContext.CallingLog
+                            var query = q
                                 .Join(dbContext.TafsilNumber,
                                     call => call.CalcedNumber, taf => taf.CalcedNumber,
                                     (calling, tasils) => new {calling, tasils });
@@ -371,8 +371,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                                 }
                              
                             }
-                            // The join replaces the date-filtered query, so the date range set
-                            // above does not apply on this path.
+                            // The join starts from the date-filtered query, so the date range set
+                            // above still applies on this path.
                             q = query.Select(x => x.calling);
                         }
                     }
@@ -387,7 +387,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                     if (type != null)
                         q = q.Where(w => (int?) w.Status == (int?) type);
 
-                    if (numbers?.Any() == true)
+                    if (tafsilGuid != null)
                         q = q.Where(w => numbers.Contains(w.CalcedNumber));
 
                     // Take runs after the descending sort, so maxCount keeps the latest calls.
@@ -843,8 +843,11 @@ namespace JallaLio.Persistence.Repositories.Accounting.Crm
                     call.StatusId = statusId;
                     call.Modified = DateTime.Now;
                     
-                    // The change is only marked on the context; no SaveChanges call is made here.
+                    // Without a transaction name the change is saved here; otherwise it stays
+                    // marked on the transaction's context.
                     c.Update(call);
+                    if (string.IsNullOrEmpty(tranName))
+                        await c.SaveChangesAsync(toke).ConfigureAwait(false);
                 }
                 catch (OperationCanceledException)
                 {
