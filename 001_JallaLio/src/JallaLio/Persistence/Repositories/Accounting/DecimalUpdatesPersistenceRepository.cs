@@ -110,7 +110,7 @@ using (new JaegerMonitor())
   
 /// <summary>
 /// A single instance maps in both directions, and both MapFromDatabase and MapToDatabase return it.
-/// Status is not copied in either direction.
+/// Status is copied in both directions.
 /// </summary>
 private class mapper : IItemAsyncMapper<DecimalUpdatesBusiness, DecimalUpdates>,
       IItemAsyncMapper<DecimalUpdates, DecimalUpdatesBusiness>
@@ -138,6 +138,7 @@ private class mapper : IItemAsyncMapper<DecimalUpdatesBusiness, DecimalUpdates>,
         }
 
         destination.Guid = source.Guid;
+        destination.Status = source.Status;
         destination.Modified = source.Modified;
         destination.DecimalGuid = source.DecimalGuid;
         destination.DateM = source.DateM;
@@ -180,6 +181,7 @@ private class mapper : IItemAsyncMapper<DecimalUpdatesBusiness, DecimalUpdates>,
         }
 
         destination.Guid = source.Guid;
+        destination.Status = source.Status;
         destination.Modified = source.Modified;
         destination.DecimalGuid = source.DecimalGuid;
         destination.DateM = source.DateM;
