@@ -88,10 +88,10 @@ internal class DepEnteghalDetPersistenceRepository : PersistenceMasterRepository
                 var detmodel = await MapToDatabase.MapAsync(ContextGuid, item, new DepEnteghalDet(), tranName, token);
 
                 detmodel.MasterGuid = masterGuid;
-                // Ordinal is stamped on the business item only after detmodel was mapped, so the
-                // stored row takes the ordinal the item carried before this save; the sequence 1,
-                // 2, 3 reaches the database only on a later save.
+                // Ordinal is stamped on both the business item and the mapped row, so the stored
+                // row takes the sequence 1, 2, 3 of this save.
                 item.Ordinal = ordinal;
+                detmodel.Ordinal = ordinal;
 
                 
                 // Each upsert result is merged into the shared return value, and the loop stops at
@@ -101,9 +101,9 @@ internal class DepEnteghalDetPersistenceRepository : PersistenceMasterRepository
                 if (returnValue.HasError)
                     return returnValue;
                 
-                // A null or empty SerialStr skips the sync completely, so stored serial rows of
+                // A null SerialStr skips the sync completely, so stored serial rows of
                 // the line are left as they are rather than cleared.
-                if (item.SerialStr!=null && item.SerialStr.Any())
+                if (item.SerialStr!=null)
                 {
                     var prdSerialDetails=dbContext.PrdSerialDetails.Where(q=>q.DetailGuid==item.Guid);
 
@@ -121,8 +121,9 @@ internal class DepEnteghalDetPersistenceRepository : PersistenceMasterRepository
                         }
                     }
 
-                    returnValue.AddReturnedValue(await _serialRepo
-                        .SaveRangeAsync(item.SerialStr, token, tranName));
+                    if (item.SerialStr.Any())
+                        returnValue.AddReturnedValue(await _serialRepo
+                            .SaveRangeAsync(item.SerialStr, token, tranName));
                 }
 
                 ordinal++;
