@@ -148,7 +148,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
             try
             {
                 // The four null arguments pass no filter, so every cheque in the view is read. The
-                // tafsilGuid parameter is not applied anywhere in this method.
+                // tafsilGuid parameter, when given, is applied to the loaded rows below.
                 var temp = await _viewRepo.GetAllAsync(null, null, null, null, token, tranName).ConfigureAwait(false);
                 // The settings are read once per call, and every report row gets the same debit
                 // Moein and Tafsil from them.
@@ -157,7 +157,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
                 // result. That happens after the finally block may already have disposed the
                 // context. The view rows and the settings are loaded before that, and the mapping
                 // reads only from them.
-                var queryResult = temp.Select(q => new ReceptionCheckReportBusiness()
+                var queryResult = temp.Where(q => tafsilGuid == null || q.PardazandeTafsilGuid == tafsilGuid).Select(q => new ReceptionCheckReportBusiness()
                 {
                     A2re_PardazandeTafsilGuid = q.Aval2re ? q.PardazandeTafsilGuid : (Guid?)null,
                     A2re_ReceptionDate = q.Aval2re ? q.DateSanadM : (DateTime?)null,
