@@ -82,8 +82,17 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
             Acc_ModelContext c = (Acc_ModelContext)db;
             try
             {
-                // Every row is loaded into memory before mapping.
-                return await MapFromDatabase.MapListAsync(ContextGuid, c.ReceptionCheck?.ToList());
+                // Matching rows are loaded into memory before mapping.
+                IQueryable<ReceptionCheck> query = c.ReceptionCheck;
+                if (!string.IsNullOrWhiteSpace(search))
+                {
+                    query = query.Where(q => q.Number.Contains(search) || q.BankName.Contains(search) || q.HesabNum.Contains(search) || q.Description.Contains(search));
+                }
+                if (Status != null)
+                {
+                    query = query.Where(q => q.Status == (int?)Status);
+                }
+                return await MapFromDatabase.MapListAsync(ContextGuid, query?.ToList());
             }
             catch (OperationCanceledException) { throw; }
             catch (Exception exc)
