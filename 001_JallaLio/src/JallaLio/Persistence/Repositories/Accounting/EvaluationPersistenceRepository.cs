@@ -21,7 +21,7 @@ internal class EvaluationPersistenceRepository : EvaluationBasePersistenceReposi
 
     /// <summary>
     /// Reads one detail row per product for the evaluation dated dateM; guid may be null, and a SQL
-    /// error that is not a user cancel yields the rows read so far instead of throwing.
+    /// error that is not a user cancel is logged and rethrown.
     /// </summary>
     public override async Task<List<EvaluationDetailModel>> GetAllDetailsAsync(Guid? guid, DateTime dateM, CancellationToken token, string tranName = "")
     {
@@ -50,9 +50,11 @@ internal class EvaluationPersistenceRepository : EvaluationBasePersistenceReposi
             catch(SqlException ex) 
             { 
                 // SQL errors whose message contains "By User" are treated as user cancellations
-                // and are neither logged nor rethrown.
-                if(!ex.Message.Contains("By User"))
-                    WebErrorLog.Instance.StartLog(ex); 
+                // and surface as OperationCanceledException; other errors are logged and rethrown.
+                if(ex.Message.Contains("By User"))
+                    throw new OperationCanceledException();
+                WebErrorLog.Instance.StartLog(ex); 
+                throw;
             }
             catch(OperationCanceledException) { throw; }
             catch(Exception ex)
