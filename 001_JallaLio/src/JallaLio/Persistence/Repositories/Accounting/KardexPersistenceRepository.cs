@@ -1867,7 +1867,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     model.ProductCode = dr["ProductCode"].ToString();
 
                 if (dr["SanadType"] != DBNull.Value)
-                    model.SanadType = (Document)dr["SanadType"];
+                    model.SanadType = (Document)Convert.ToInt32(dr["SanadType"]);
 
                 if (dr["SanadGuid"] != DBNull.Value)
                     model.SanadGuid = (Guid)dr["SanadGuid"];
