@@ -365,9 +365,9 @@ namespace JallaLio.Persistence.Repositories.Accounting
                             return i;
                         }
                     }
-                    // When every code in the range is taken, startCode + 1 is returned even though
-                    // it is already in use; callers cannot tell this from a free code.
-                    return startCode;
+                    // When every code in the range is taken, no code can be suggested and the
+                    // call fails instead of returning a code that is already in use.
+                    throw new InvalidOperationException(string.Format("no free code between ({0}) and ({1})!", startCode - 1, endCode));
 
                 }
                 catch (OperationCanceledException)
