@@ -229,10 +229,11 @@ namespace JallaLio.Persistence.Repositories.Accounting
         public async Task<ReturnedSaveFuncInfo> SaveRangeAsync<T>(Guid entityGuid, EntityPart part, List<T> data, CancellationToken token, string tranName)
         {
             var res = new ReturnedSaveFuncInfo();
+            Global_ModelContext context = null;
 
             try
             {
-                var context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false) as Global_ModelContext;
+                context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false) as Global_ModelContext;
                 foreach (var item in data)
                 {
                     // Items in data that are not MetaDataBusiness are ignored.
@@ -252,10 +253,14 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         }
                         else if (item2 is null || item2.Value != meta.Value)
                         {
-                            // A new row takes EntityGuid and EntityType from the item itself, not
-                            // from the entityGuid and part arguments.
+                            // A new row takes EntityGuid and EntityType from the entityGuid and part
+                            // arguments, not from the item itself.
                             if (item2 is null)
+                            {
                                 item2 = await MapToDatabase.MapAsync(ContextGuid, meta, null, tranName, token).ConfigureAwait(false);
+                                item2.EntityGuid = entityGuid;
+                                item2.EntityType = part;
+                            }
 
                             item2.Value = meta.Value;
                             res.AddReturnedValue(await context.AddOrUpdateAsync(item2, item2.EntityGuid, item2.EntityType,
@@ -263,11 +268,19 @@ namespace JallaLio.Persistence.Repositories.Accounting
                         }
                     }
                 }
+
+                if (string.IsNullOrEmpty(tranName))
+                    await context.SaveChangesAsync(token).ConfigureAwait(false);
             }
             catch (Exception e)
             {
                 WebErrorLog.Instance.StartLog(e);
                 res.AddReturnedValue(e);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && context != null)
+                    await context.DisposeAsync().ConfigureAwait(false);
             }
             return res;
         }
