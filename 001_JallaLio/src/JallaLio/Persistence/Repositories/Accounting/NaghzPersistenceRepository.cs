@@ -185,10 +185,13 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     return null;
                 
                 // Raising the count is what rotates the messages. A row returned now sorts after
-                // the others next time, for example counts 3, 3, 5 become 4, 3, 5. The new value
-                // is only tracked here, so it reaches the database only when the context is saved.
+                // the others next time, for example counts 3, 3, 5 become 4, 3, 5. Without a
+                // transaction name the new value is saved here; otherwise it reaches the database
+                // when the caller saves the context.
                 m.Count += 1;
                 context.Update(m);
+                if (string.IsNullOrEmpty(tranName))
+                    await context.SaveChangesAsync(token).ConfigureAwait(false);
                 // The returned business object already carries the raised count, not the count
                 // that was read.
                 return await MapFromDatabase.MapAsync(ContextGuid, m, null, tranName, token).ConfigureAwait(false);
