@@ -61,21 +61,28 @@ namespace JallaLio.Persistence.Repositories.Accounting
 
                 // The reader must be consumed before the per-row barcode queries run on the same
                 // context. The filter is checked again after the reader closes.
+                var loadSecondaryBarcods = listSecondaryBarcods?.Any()==true;
                 var reader = await db.ExecuteReaderAsync("sp_ProductsAnbarGardani_Details", parameter, tranName, token).ConfigureAwait(false);
 
                 {
 
+                    var barcodeRows = new List<PrdAnbarGardaniDetBusiness>();
                     using var dr = reader;
                     while (await dr.ReadAsync(token).ConfigureAwait(false))
                     {
                         token.ThrowIfCancellationRequested();
-                        // Each row may issue its own barcode query. This happens only when the
-                        // database holds barcodes and the row reports a non-zero
-                        // SecondaryBarcodeCount.
-                        list.Add(await LoadDataAsync(master, dr, token,tranName,listSecondaryBarcods?.Any()==true).ConfigureAwait(false));
+                        // A row needs its own barcode query only when the database holds
+                        // barcodes and the row reports a non-zero SecondaryBarcodeCount. Those
+                        // queries run after the reader closes.
+                        var item = await LoadDataAsync(master, dr, token,tranName,false).ConfigureAwait(false);
+                        if (loadSecondaryBarcods && dr["SecondaryBarcodeCount"].ToString().ParseToInt() != 0)
+                            barcodeRows.Add(item);
+                        list.Add(item);
                     }
                     dr.Close();
                     token.ThrowIfCancellationRequested();
+                    foreach (var item in barcodeRows)
+                        item.PrdBarcodeList = await _barcodeRepo.GetByPrdGuidAsync(new List<Guid> {item.PrdGuid}, token, tranName).ConfigureAwait(false);
 
                     // Depot filtering happens in memory after every row is read, because the
                     // procedure takes no depot parameter. A null or empty DepotGuid keeps all
