@@ -72,17 +72,17 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 }
 
                 // With a depot filter each product gets a single row. If the Guid matches no
-                // depot, dpt is null and building the first row throws.
+                // loaded depot, the rows keep the filter Guid and an empty depot name.
                 if (filter?.DepotGuid != null)
                 {
                     var dpt = depots.FirstOrDefault(w => w.Guid == filter.DepotGuid.Value);
                     list.AddRange(prds.Select(p => new PrdAnbarGardaniDetBusiness(ContextGuid)
                     {
-                        Amount = anbarRelations.FirstOrDefault(w => w.PrdGuid == p.Guid && w.AnbarGuid == dpt.Guid)?.Amount ?? decimal.Zero,
+                        Amount = anbarRelations.FirstOrDefault(w => w.PrdGuid == p.Guid && w.AnbarGuid == filter.DepotGuid.Value)?.Amount ?? decimal.Zero,
                         MasterGuid = master?.Guid ?? Guid.Empty,
                         PrdCode = p.IdProduct,
-                        PrdDepotName = dpt.Name,
-                        DptGuid = dpt.Guid,
+                        PrdDepotName = dpt?.Name ?? "",
+                        DptGuid = filter.DepotGuid.Value,
                         PrdGuid = p.Guid,
                         PrdVahedName = p.VahedName,
                         PrdName = p.Name,
