@@ -153,10 +153,10 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 try
                 {
                     // پروداکت سریال
-                    var prd = await dbcontext.PrdSerials.FirstOrDefaultAsync(x => x.ProductGuid == prdGuid, token).ConfigureAwait(false);
-                    if (prd != null)
+                    var prd = await dbcontext.PrdSerials.Where(x => x.ProductGuid == prdGuid).ToListAsync(token).ConfigureAwait(false);
+                    if (prd != null && prd.Any())
                     {
-                        dbcontext.PrdSerials.Remove(prd);
+                        dbcontext.PrdSerials.RemoveRange(prd);
                     }
 
                     return new ReturnedSaveFuncInfo();
