@@ -213,23 +213,31 @@ namespace JallaLio.Persistence.Repositories.Accounting
         public async Task<ReturnedSaveFuncInfo> RemoveByProductGuidAsync(Guid prdGuid, CancellationToken token, string tranName)
         {
             var res = new ReturnedSaveFuncInfo();
+            Acc_ModelContext context = null;
             try
             {
                 if (prdGuid == Guid.Empty)
                     throw new ArgumentException("ProductGuid is Empty");
                 var dbcontext = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
-                var context = (Acc_ModelContext)dbcontext;
+                context = (Acc_ModelContext)dbcontext;
                 var dbitems = await context.PrdTechnicals.Where(q => q.ProductGuid==prdGuid).ToListAsync(token).ConfigureAwait(false);
                 if (dbitems == null || !dbitems.Any())
                     return res;
-                // Only marks the entities as deleted on the context; nothing here calls
-                // SaveChanges, so the rows stay until the owner of the transaction saves. Errors
+                // Marks the entities as deleted on the context; with a transaction name the rows
+                // stay until the owner of the transaction saves, otherwise they are saved here. Errors
                 // are logged and returned in the result rather than thrown, unlike SaveAsync.
                 context.PrdTechnicals.RemoveRange(dbitems);
+                if (string.IsNullOrEmpty(tranName))
+                    await context.SaveChangesAsync(token).ConfigureAwait(false);
             }catch(Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && context != null)
+                    await context.DisposeAsync().ConfigureAwait(false);
             }
             return res;
         }
@@ -237,8 +245,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
             IItemAsyncMapper<PrdTechnical, PrdTechnicalBusiness>
         {
             /// <summary>
-            /// Status is not copied in either direction, so a saved entry keeps whatever status the
-            /// entity had by default or before.
+            /// Status is copied in both directions along with the other fields.
             /// </summary>
             public Task<PrdTechnical> MapAsync(string contextGuid, PrdTechnicalBusiness source, PrdTechnical destination = null, string tranName = "", CancellationToken token = default)
             {
@@ -254,6 +261,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     if (destination == null)
                         destination = new PrdTechnical();
                     destination.Code = source.Code;
+                    destination.Status = source.Status;
                     destination.Name = source.Name;
                     destination.TechnicalType = source.TechnicalType;
                     destination.ProductGuid = source.ProductGuid;
@@ -287,6 +295,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     if (destination == null)
                         destination = new PrdTechnicalBusiness(contextGuid);
                     destination.Code = source.Code;
+                    destination.Status = source.Status;
                     destination.Name = source.Name;
                     destination.TechnicalType = source.TechnicalType;
                     destination.ProductGuid = source.ProductGuid;
