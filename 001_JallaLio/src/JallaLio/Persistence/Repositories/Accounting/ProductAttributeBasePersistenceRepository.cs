@@ -184,11 +184,10 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 var det = context.ProductAttributeValue.Where(q => q.MasterGuid == item.Guid);
                 if (det != null && det.Any())
                 {
-                    var existGuidList = item.DetailList?.Select(q => q.Guid)?.ToList();
-                    // Removal runs only when the incoming DetailList has at least one id. A null
-                    // or empty DetailList leaves every stored value in place, so an attribute
-                    // cannot be cleared of all its values through this path.
-                    if (existGuidList?.Any() == true)
+                    var existGuidList = item.DetailList?.Select(q => q.Guid)?.ToList() ?? new List<Guid>();
+                    // Removal also runs when the incoming DetailList is null or empty, and then
+                    // every stored value of the attribute is removed.
+                    if (existGuidList != null)
                     {
                         // The query stays deferred, so the id list is sent to the database as a
                         // filter. Stored values whose Guid is missing from DetailList are queued
@@ -203,7 +202,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
 
 
                 // Remaining values are saved only when the master row saved without error and
-                // DetailList has items. An empty list adds no rows and deletes none.
+                // DetailList has items. An empty list adds no rows.
                 if (res.HasError == false && item.DetailList?.Any() == true)
                 {
                     res.AddReturnedValue(await _detRepo.SaveAsync(item.DetailList?.ToList(), item.Guid, token, tranName).ConfigureAwait(false));
