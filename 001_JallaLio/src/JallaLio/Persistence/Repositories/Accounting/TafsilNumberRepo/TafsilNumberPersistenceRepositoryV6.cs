@@ -302,11 +302,12 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilNumberRepo
         {
             using var monitor = new JaegerMonitor();
             var ret = new ReturnedSaveFuncInfo();
+            Acc_ModelContext dbcontext = null;
             try
             {
-                // The context is not disposed here even when no transaction name is given, unlike
-                // the read methods.
-                var dbcontext = (Acc_ModelContext) await dbContext.GetContextAsync(tranName, 60000);
+                // When no transaction name is given the context belongs to this call; it is saved
+                // and disposed here, like the read methods.
+                dbcontext = (Acc_ModelContext) await dbContext.GetContextAsync(tranName, 60000);
                 List<TafsilNumberBusiness> retBus = new List<TafsilNumberBusiness>();
                 // Only the first number found for each guid is collected, so a guid with several
                 // numbers keeps the rest.
@@ -329,16 +330,24 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilNumberRepo
                         // tracked rows, and the empty transaction name is passed to the mapper.
                         var destType = await MapToDatabase.MapListAsync(ContextGuid,
                             retBus, null, "", token);
-                        // Removal is only marked on the context; nothing is saved here, so the
+                        // With a transaction name the removal is only marked on the context, so the
                         // change takes effect when the caller's transaction saves.
                         tafsilNumbers.RemoveRange(destType);
                     }
                 }
+
+                if (string.IsNullOrEmpty(tranName))
+                    await dbcontext.SaveChangesAsync(token);
             }
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
                 ret.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && dbcontext != null)
+                    await dbcontext.DisposeAsync();
             }
 
             return ret;
