@@ -27,7 +27,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                 try
                 {
                     // An account type with no matching rows sums to zero.
-                    decimal Sum = context.Tafsil.Where(p => p.HType == (int)type)?.Sum(q => q.Account) ?? 0;
+                    decimal Sum = context.Tafsil.Where(p => p.HType == type)?.Sum(q => q.Account) ?? 0;
                     return Sum;
                 }
                 catch (Exception exception)
