@@ -304,15 +304,15 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
             {
                 // The normalized text is used both for the name match and for the number parse.
                 str3 = search.ReplaceArabiToPersian();
-                expression = expression.And(p => EF.Functions.Like(p.Name, $"%{str3}%"));
+                Expression<Func<Entities.Accounting.Tafsil, bool>> searchExpression = p => EF.Functions.Like(p.Name, $"%{str3}%");
                 if (long.TryParse(str3, out str1))
                 {
                     str2 = str1;
-                    // Or wraps everything built so far, so a number search returns a record whose
-                    // code equals it even if that record fails the type, level, status or name
-                    // filters.
-                    expression = expression.Or(p => p.Code == str2);
+                    // Or joins only the name match, so a number search also returns a record whose
+                    // code equals it, as long as it passes the type, level and status filters.
+                    searchExpression = searchExpression.Or(p => p.Code == str2);
                 }
+                expression = expression.And(searchExpression);
             }
 
             return await MapFromDatabaseListAsync(() => _dbContext.Tafsil.Where(expression));
