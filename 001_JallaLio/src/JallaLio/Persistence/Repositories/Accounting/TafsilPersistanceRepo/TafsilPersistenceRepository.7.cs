@@ -88,7 +88,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
         /// </summary>
         public async Task<TafsilBusiness> GetAsync(Guid hesabGuid, HesabType hesabtype, string tranName = null)
         {
-            using (var _ModelContext = (Acc_ModelContext)await eot.GetContextAsync(tranName))
+            var _ModelContext = (Acc_ModelContext)await eot.GetContextAsync(tranName);
             using (var _jm = new JaegerMonitor())
             {
                 var CurrTafsil = default(TafsilBusiness);
