@@ -213,9 +213,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo{
 
 		public Task<IEnumerable<TafsilBusiness>> GetAllBetweenCodesAsync(long? code1, long? code2, string tranName)
 		{
-			// A null bound makes both comparisons false, so code1 = 100 with code2 = null returns
-			// nothing.
-			return  Task.Factory.StartNew(() => Mapper.Map(GetAll(tranName).Where(x => x.Code >= code1 && x.Code <= code2)));
+			// A null bound leaves that side of the range open, so code1 = 100 with code2 = null
+			// returns every code from 100 upwards.
+			return  Task.Factory.StartNew(() => Mapper.Map(GetAll(tranName).Where(x => (code1 == null || x.Code >= code1) && (code2 == null || x.Code <= code2))));
 		}
 
 		public async Task<ReturnedSaveFuncInfo> UpdateAccountAsync(Guid guid, decimal accountChange, short tryCount, string tranName)
