@@ -204,7 +204,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                 // The Moein join is active only when a reference exists, and the WHERE clause then
                 // keeps just the rows whose general account is in that set. Otherwise every
                 // posting of each listed account is summed.
-                DbDataReader datareader = await dbContext.ExecuteReaderAsync(
+                using DbDataReader datareader = await dbContext.ExecuteReaderAsync(
                    $"select TafsilGuid,Sum(Account) As Account from Acc_Accounts inner join StimulQuery As Tafsil on Acc_Accounts.TafsilGuid=Tafsil.Guid left outer join StimulQuery As Moein on Moein.Guid=Acc_Accounts.MoeinGuid and ISNULL(@MoeinRefId,0)>0 " +
                    $" where Tafsil.RefrencedId=@TafsilRefId and " +
                    $" (ISNULL(@MoeinRefId,0)=0 or Moein.RefrencedId=@MoeinRefId) group by TafsilGuid"
