@@ -125,6 +125,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                             Status = u.Status,
                             Guid = u.Guid,
                             DeliveryMessage = u.DeliveryMessage,
+                            DeliveryShortMessage = u.DeliveryShortMessage,
                             Code = u.Code,
                             DateM = u.DateM,
                             DeliveryDate = u.DeliveryDate,
