@@ -282,8 +282,8 @@ namespace JallaLio.Persistence.Repositories.Accounting
         public abstract Task<IEnumerable<ChequeMSummaryViewModel>> GetSummaryAsync(DateTime? date1, DateTime? date2, CancellationToken token, string tranName);
         /// <summary>
         /// Forces a cheque's status and stamps Modified with local time. Place and placement date
-        /// change only when given. No SaveChanges call happens here: the entity is only marked
-        /// Modified on the context from GetContextAsync, so the change is written only when that
+        /// change only when given. Without a transaction name the change is saved and the context
+        /// closed here; with one, the entity is only marked Modified and is written when that
         /// context is saved later.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> ForceUpdateChecqueStatusAsync(ViewChequeMForceUpdateConfig config, CancellationToken token, string tranName)
@@ -317,6 +317,11 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 }
 
                 context.Entry(cheque).State = EntityState.Modified;
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await context.SaveChangesAsync(token).ConfigureAwait(false);
+                    await context.DisposeAsync(nameof(ForceUpdateChecqueStatusAsync)).ConfigureAwait(false);
+                }
             }
             catch (OperationCanceledException)
             {
