@@ -136,6 +136,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                         destination = new AdvCategory();
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Name = source.Name;
                     destination.ParentGuid = source.ParentGuid;
@@ -168,6 +169,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                     // tagged with the current context.
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Name = source.Name;
                     destination.ParentGuid = source.ParentGuid;
