@@ -333,6 +333,16 @@ namespace JallaLio.Persistence.Repositories.Advertise
                         advs = advs.Where(where);
                     }
 
+                    if (orderby != null)
+                    {
+                        advs = orderby(advs);
+                    }
+
+                    if (takeCount > 0)
+                    {
+                        advs = advs.Take(takeCount);
+                    }
+
                     // The rows are materialized here, before mapping, because the mapper works on
                     // an in-memory enumerable.
                     var advsList = advs?.ToList();
