@@ -27,8 +27,8 @@ namespace JallaLio.Persistence.Repositories.Advertise
 
         public async Task<bool> CheckNumber(string number, string tranName)
         {
-            // CheckNumber casts to Adv_ModelContext while GetAllAsyncBySp casts to
-            // Acc_ModelContext; the cast throws if GetContextAsync returns a context of the other
+            // CheckNumber casts to Adv_ModelContext, as GetAllAsyncBySp does; the cast throws if
+            // GetContextAsync returns a context of another
             // type.
             var db = (Adv_ModelContext)await dbContext.GetContextAsync(tranName)
                                             .ConfigureAwait(false);
@@ -57,7 +57,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
 
         public async Task<List<EntityCache.Business.Advertise.ChatNumberBusiness>> GetAllAsyncBySp(string tranName)
         {
-            var db = (Acc_ModelContext)await dbContext.GetContextAsync(tranName)
+            var db = (Adv_ModelContext)await dbContext.GetContextAsync(tranName)
                                              .ConfigureAwait(false);
             using var monitor = new JaegerMonitor();
             try
