@@ -198,6 +198,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                 WebErrorLog.Instance.StartLog(ex, "", "UpdateAllCityChecked", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\SharedAccAdvertiseSqlServerPersistence\\Advertise\\CityPersistanceRepository.cs", 145);
                 throw;
             }
+            finally { if (string.IsNullOrEmpty(tranName)) await context.DisposeAsync("UpdateAllCityChecked", "D:\\Projects\\IXRIVAN\\WebService_Team\\WebService\\SharedAccAdvertiseSqlServerPersistence\\Advertise\\CityPersistanceRepository.cs").ConfigureAwait(false); }
         }
 
         /// <summary>
