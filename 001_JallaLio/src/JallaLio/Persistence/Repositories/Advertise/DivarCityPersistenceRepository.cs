@@ -44,9 +44,11 @@ namespace JallaLio.Persistence.Repositories.Advertise
             {
                 try
                 {
-                    // The search, status and token arguments are unused; the whole table is loaded
-                    // and mapped.
-                    return await MapFromDatabase.MapListAsync(ContextGuid, _dbContext?.DivarCity?.ToList()).ConfigureAwait(false);
+                    // The search text filters by city name; the status and token arguments are unused.
+                    var query = _dbContext?.DivarCity?.AsQueryable();
+                    if (query != null && !string.IsNullOrWhiteSpace(search))
+                        query = query.Where(q => q.CityName != null && q.CityName.Contains(search));
+                    return await MapFromDatabase.MapListAsync(ContextGuid, query?.ToList()).ConfigureAwait(false);
                 }
                 catch (OperationCanceledException)
                 {
