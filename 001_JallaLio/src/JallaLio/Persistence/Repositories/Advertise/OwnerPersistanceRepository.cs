@@ -37,10 +37,18 @@ namespace JallaLio.Persistence.Repositories.Advertise
                 List<OwnerBusiness> list = new List<OwnerBusiness>();
                 try
                 {
-                    DbDataReader dr = await dataContext.ExecuteReaderAsync("sp_AdvOwner_SelectAll", null, tranName);
+                    List<SqlParameter> lst = null;
+                    if (status != null)
+                        lst = new List<SqlParameter>()
+                        {
+                            new SqlParameter ("@st",status),
+                        };
+                    DbDataReader dr = await dataContext.ExecuteReaderAsync("sp_AdvOwner_SelectAll", lst, tranName, token).ConfigureAwait(false);
                     while (await dr.ReadAsync(token).ConfigureAwait(false))
                     {
-                        list.Add(LoadData(dr));
+                        var item = LoadData(dr);
+                        if (string.IsNullOrWhiteSpace(search) || $"{item.Name} {item.Family} {item.VisitorName}".Contains(search.Trim(), StringComparison.OrdinalIgnoreCase))
+                            list.Add(item);
                     }
                     // The reader is closed before the finally block may dispose its context.
                     dr.Close();
@@ -91,9 +99,9 @@ namespace JallaLio.Persistence.Repositories.Advertise
                 catch (OperationCanceledException) { throw; }
                 catch (Exception ex)
                 {
-                    // Errors other than cancellation are logged here and the method goes on to
-                    // return whatever rows were collected before the failure.
+                    // Errors other than cancellation are logged here and rethrown.
                     WebErrorLog.Instance.StartLog(ex);
+                    throw;
                 }
                 finally
                 {
@@ -131,9 +139,9 @@ namespace JallaLio.Persistence.Repositories.Advertise
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex);
-                    // A failed lookup returns null, the same result as an owner that does not
-                    // exist; cancellation is rethrown instead.
-                    return null;
+                    // A failed lookup is logged and rethrown, so it differs from an owner that
+                    // does not exist; cancellation is rethrown as well.
+                    throw;
                 }
                 finally
                 {
