@@ -208,6 +208,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                     // Only these fields are copied to the stored record; any other properties of a
                     // passed destination keep their current values.
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.CityGuid = source.CityGuid;
                                         
@@ -244,6 +245,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                     
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.CityGuid = source.CityGuid;
                     
