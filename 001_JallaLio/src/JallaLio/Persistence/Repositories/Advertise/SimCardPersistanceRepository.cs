@@ -167,10 +167,10 @@ namespace JallaLio.Persistence.Repositories.Advertise
 
                     using (System.Data.SqlClient.SqlDataReader reader = await command.ExecuteReaderAsync(token).ConfigureAwait(false))
                     {
-                        await reader.ReadAsync(token);
+                        bool hasRow = await reader.ReadAsync(token);
                         // The first column of the first row holds the owner name. A database null
                         // comes out as an empty string.
-                        string ret = reader[0].ToString();
+                        string ret = hasRow ? reader[0].ToString() : "";
 
                         reader.Close();
                         connection.Close();
