@@ -153,13 +153,14 @@ namespace JallaLio.Persistence.Repositories.Advertise
                         destination = null; return Task.FromResult(destination);
                     }
 
-                    // A supplied destination is updated in place. Only Guid, Modified and Words
-                    // are copied, and other fields keep their values.
+                    // A supplied destination is updated in place. Only Guid, Modified, Status and
+                    // Words are copied, and other fields keep their values.
                     if (destination == null) { destination = new TitleBlackList(); }
 
 
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
+                    destination.Status = source.Status;
                     destination.Words = source.Words;
                 }
                 catch (Exception e) { e.StartLog(); throw; }
@@ -210,6 +211,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
                     destination.Modified = source.Modified;
+                    destination.Status = source.Status;
                     destination.Words = source.Words;
                 }
                 catch (Exception e) { e.StartLog(); throw; }
