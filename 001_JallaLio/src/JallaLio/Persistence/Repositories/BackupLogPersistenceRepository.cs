@@ -147,9 +147,9 @@ namespace JallaLio.Persistence.Repositories
             try
             {
                 var DbContext = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
-                // This cast assumes the transaction's context is an Acc_ModelContext; any other
+                // This cast assumes the transaction's context is a Global_ModelContext; any other
                 // context type ends up in the catch as a recorded error.
-                var dbcontext = (Acc_ModelContext)DbContext;
+                var dbcontext = (Global_ModelContext)DbContext;
 
                 // A null items argument is passed on as a null list, so its handling rests with
                 // the list mapper.
