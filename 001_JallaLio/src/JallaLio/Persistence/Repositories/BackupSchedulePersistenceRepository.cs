@@ -20,7 +20,7 @@ namespace JallaLio.Persistence.Repositories
     /// Repository for backup schedules, identified by Guid and reporting both Status and Modified
     /// support to the base repository.
     /// </summary>
-    internal class BackupSchedulePersistenceRepository : PersistenceRepository<BackupScheduleBusiness, BackupSchedule>, IBackupScheduleRepository, IRepository<BackupScheduleBusiness>, INoGuidRepository<BackupScheduleBusiness>
+    internal partial class BackupSchedulePersistenceRepository : PersistenceRepository<BackupScheduleBusiness, BackupSchedule>, IBackupScheduleRepository, IRepository<BackupScheduleBusiness>, INoGuidRepository<BackupScheduleBusiness>
     {
         private mapper Mapper { get; set; } = new mapper();
         public BackupSchedulePersistenceRepository(ContextHolder db) : base(db)
