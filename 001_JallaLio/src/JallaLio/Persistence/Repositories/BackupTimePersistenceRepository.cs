@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace JallaLio.Persistence.Repositories
 {
-  internal class BackupTimePersistenceRepository : PersistenceRepository<BackupTimeBusiness, JallaLio.Entities.Uploader.BackupTime>, IBackupTimeRepository
+  internal partial class BackupTimePersistenceRepository : PersistenceRepository<BackupTimeBusiness, JallaLio.Entities.Uploader.BackupTime>, IBackupTimeRepository
   {
     #region Variables
     private mapper Mapper { get; set; } = new mapper();
