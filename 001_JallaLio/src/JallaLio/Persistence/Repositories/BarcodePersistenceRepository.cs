@@ -60,13 +60,15 @@ namespace JallaLio.Persistence.Repositories
 
             using var monitor = new JaegerMonitor();
             var ret = new ReturnedSaveFuncInfo();
+            Acc_ModelContext? dbcontext = null;
             try
             {
-                var dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
+                dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
 
                 // Materializes every row matching the barcode before removing any, so a
                 // cancellation partway through leaves the earlier rows already marked Removed in
-                // the context. Rows are only marked here; nothing in this method commits them.
+                // the context. Rows are only marked here; they are committed here only when the
+                // context was created for this call.
                 foreach (var x in dbcontext!.Barcodes?.Where(x => x.BarCode == barCode).ToList()!)
                 {
                     if (token.IsCancellationRequested)
@@ -78,6 +80,8 @@ namespace JallaLio.Persistence.Repositories
                     if (x != null)
                     { dbcontext.Barcodes.Remove(x); }
                 }
+                if (string.IsNullOrEmpty(tranName))
+                    await dbcontext.SaveChangesAsync(token);
 
 
 
@@ -94,6 +98,11 @@ namespace JallaLio.Persistence.Repositories
                 ret.AddReturnedValue(ex);
 
 
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && dbcontext != null)
+                    await dbcontext.DisposeAsync();
             }
             return ret;
 
@@ -159,6 +168,7 @@ namespace JallaLio.Persistence.Repositories
 
             using var monitor = new JaegerMonitor();
             var ret = new ReturnedSaveFuncInfo();
+            Acc_ModelContext? dbcontext = null;
             try
             {
 
@@ -168,7 +178,7 @@ namespace JallaLio.Persistence.Repositories
                 {
                     return ret.AddErrorTokenIsCancelled();
                 }
-                var dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
+                dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
 
                 // Contains over the list is translated into an IN clause on PrdGuid; an empty list
                 // matches nothing and returns through the empty check below.
@@ -186,9 +196,11 @@ namespace JallaLio.Persistence.Repositories
                     return ret;
                 }
 
-                // RemoveRange only marks the rows; they are deleted when the owner of the
-                // transaction saves the context.
+                // RemoveRange only marks the rows; a context created for this call is saved here,
+                // otherwise they are deleted when the owner of the transaction saves the context.
                 dbcontext.Barcodes.RemoveRange(db);
+                if (string.IsNullOrEmpty(tranName))
+                    await dbcontext.SaveChangesAsync(token);
 
             }
             catch (Exception ex) when (ex is not System.Threading.ThreadAbortException)
@@ -203,6 +215,11 @@ namespace JallaLio.Persistence.Repositories
                 }
                 Log.Error(ex, "");
                 ret.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && dbcontext != null)
+                    await dbcontext.DisposeAsync();
             }
             return ret;
 
