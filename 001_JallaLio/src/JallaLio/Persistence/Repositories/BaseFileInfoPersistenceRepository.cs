@@ -323,8 +323,9 @@ namespace JallaLio.Persistence.Repositories
             catch (OperationCanceledException)
             {
                 // On cancellation, errors already collected in res are thrown; if none were
-                // collected, the method returns res.
+                // collected, the cancellation is rethrown.
                 res.throwExceptionIfError();
+                throw;
             }
             catch (Exception ex)
             {
@@ -400,6 +401,7 @@ namespace JallaLio.Persistence.Repositories
             catch (OperationCanceledException)
             {
                 res.throwExceptionIfError();
+                throw;
             }
             catch (Exception ex)
             {
