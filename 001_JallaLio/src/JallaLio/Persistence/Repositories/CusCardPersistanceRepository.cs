@@ -83,7 +83,7 @@ namespace JallaLio.Persistence.Repositories
 					// The context is disposed only when there is no transaction name. A
 					// transaction's context must stay open for later calls in the same
 					// transaction.
-					if (string.IsNullOrEmpty(tranName))
+					if (string.IsNullOrEmpty(tranName) && _dbContext != null)
 						await _dbContext.DisposeAsync().ConfigureAwait(false);
 				}
 			}
@@ -141,7 +141,7 @@ namespace JallaLio.Persistence.Repositories
 				}
 				finally
 				{
-					if (string.IsNullOrEmpty(tranName))
+					if (string.IsNullOrEmpty(tranName) && _dbContext != null)
 						await _dbContext.DisposeAsync().ConfigureAwait(false);
 				}
 			}
@@ -256,7 +256,7 @@ namespace JallaLio.Persistence.Repositories
 				}
 				finally
 				{
-					if (string.IsNullOrEmpty(tranName))
+					if (string.IsNullOrEmpty(tranName) && _dbContext != null)
 						await _dbContext.DisposeAsync().ConfigureAwait(false);
 				}
 			}
