@@ -90,9 +90,9 @@ namespace JallaLio.Persistence.Repositories
             try
             {
                 c = await dbContext.GetContextAsync(tranName, "GetAllNotSentAsync", "CustomerCompactPersistenceRepository.cs", 28);
-                // Only customers whose server status is none of Sent, Confirmed or NotSent are
+                // Only customers whose server status is neither Sent nor Confirmed are
                 // returned.
-                var q = c.Set<Entities.Customer>().Include(p => p.Tafsil).Where(x => x.ServerStatus != ServerStatusForClient.Sent && x.ServerStatus != ServerStatusForClient.Confirmed && x.ServerStatus != ServerStatusForClient.NotSent);
+                var q = c.Set<Entities.Customer>().Include(p => p.Tafsil).Where(x => x.ServerStatus != ServerStatusForClient.Sent && x.ServerStatus != ServerStatusForClient.Confirmed);
                 // Returns null, not an empty list, when nothing matches, and also after a logged
                 // failure. Callers must check for null.
                 if (q == null || !q.Any())
