@@ -371,7 +371,7 @@ namespace JallaLio.Persistence.Repositories
                     var dbcontext = baseDbContext as Acc_ModelContext;
                     var entity = await dbcontext.Customers.FindAsync(guid).ConfigureAwait(false);
                     if (entity == null) return ret;
-                    entity.ServerStatus = ServerStatusForClient.Original;
+                    entity.ServerStatus = serverStatus;
                     ret.AddReturnedValue(await dbcontext.AddOrUpdateAsync(entity, guid).ConfigureAwait(false));
                 } catch (Exception ex) {
                     WebErrorLog.Instance.StartLog(ex);
@@ -553,7 +553,7 @@ namespace JallaLio.Persistence.Repositories
                 res.AddReturnedValue(refId);
                 if (res.HasError) return res;
                 await dbcontext.SaveChangesAsync(token).ConfigureAwait(false);
-                string sql = $"update Acc_Customer set Etebar='{creditLimit}', ServerStatus=0, Modified=GetDate() from Acc_Customer inner join StimulQuery on StimulQuery.Guid=Acc_Customer.Guid where StimulQuery.RefrencedId={refId.value}";
+                string sql = $"update Acc_Customer set Etebar='{creditLimit.ToString(System.Globalization.CultureInfo.InvariantCulture)}', ServerStatus=0, Modified=GetDate() from Acc_Customer inner join StimulQuery on StimulQuery.Guid=Acc_Customer.Guid where StimulQuery.RefrencedId={refId.value}";
                 res.AddReturnedValue(await dbcontext.ExecuteNoneQueryAsync(sql, null, tranName: tranName, token: token, commandType: CommandType.Text).ConfigureAwait(false));
             } catch (Exception ex) {
                 WebErrorLog.Instance.StartLog(ex);
