@@ -154,7 +154,7 @@ word on database:{msg} indexed for word for indexing:{wordForIndexing}. but this
                         // The reader is closed before the context runs the next queries.
                         reader.Close();
                         // Stored words are trimmed and lower-cased here. The filter below compares
-                        // the input words, exactly as given, against these forms.
+                        // the input words, trimmed and lower-cased the same way, against these forms.
                         List<string> existsWords = existsKeys?.Select(p => p.Word.Trim().ToLower()).ToList();
                         token.ThrowIfCancellationRequested();
 
@@ -169,7 +169,7 @@ word on database:{msg} indexed for word for indexing:{wordForIndexing}. but this
                                 ret.Add(i.Word.Trim(), i.Id);
                             }
                             // Only words not already found are given new ids.
-                            itesmForSaveOnDb = words.Where(p => existsWords.Contains(p) == false).ToList();
+                            itesmForSaveOnDb = words.Where(p => existsWords.Contains(p?.Trim().ToLower()) == false).ToList();
                         }
                         else
                         {
@@ -190,7 +190,7 @@ word on database:{msg} indexed for word for indexing:{wordForIndexing}. but this
                             // on.
                             int long_ID = (maxId?.Id ?? 0) + 1;
                             List<FullTextWords> newItems = new List<FullTextWords>();
-                            foreach (string i in itesmForSaveOnDb)
+                            foreach (string i in itesmForSaveOnDb.Distinct())
                             {
                                 token.ThrowIfCancellationRequested();
                                 long_ID++;
