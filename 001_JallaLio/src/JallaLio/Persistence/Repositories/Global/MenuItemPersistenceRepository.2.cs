@@ -12,13 +12,13 @@ namespace JallaLio.Persistence.Repositories.Global;
 /// <summary>
 /// Repository for menu items. Only the row-to-business direction is mapped here.
 /// </summary>
-internal class MenuItemPersistenceRepository : PersistenceMasterRepository<MenuItemBusiness, MenuItem>
+internal partial class MenuItemPersistenceRepository : PersistenceMasterRepository<MenuItemBusiness, MenuItem>
     , IMenuItemRepository
 {
 
 	#region classes
 
-	private class mapper : IItemAsyncMapper<MenuItemBusiness, MenuItem>, IItemAsyncMapper<MenuItem, MenuItemBusiness>
+	private partial class mapper : IItemAsyncMapper<MenuItemBusiness, MenuItem>, IItemAsyncMapper<MenuItem, MenuItemBusiness>
 	{
 		public Task<MenuItemBusiness> MapAsync(string contextGuid, MenuItem? source, MenuItemBusiness? destination = null, string tranName = "", CancellationToken token = default)
 		{
