@@ -182,7 +182,8 @@ namespace JallaLio.Persistence.Repositories.Global
         public async Task<ReturnedSaveFuncInfo> RemoveRangeAsync(Guid asGuid, Document asType, CancellationToken token, string tranName)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
-            var mainContext = (Global_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            var context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            var mainContext = (Global_ModelContext)context;
             try
             {
                 var ds = mainContext.SaveTemp.Where(q => q.AsGuid == asGuid && q.AsType == asType);
@@ -190,10 +191,12 @@ namespace JallaLio.Persistence.Repositories.Global
                 // marked for deletion.
                 if (ds == null || !ds.Any())
                     return res;
-                // RemoveRange only marks the matched rows as deleted in the context. Nothing is
-                // written until the caller saves the context, and the token is never observed
-                // here.
+                // RemoveRange only marks the matched rows as deleted in the context. A context
+                // owned by this call is saved here; otherwise nothing is written until the caller
+                // saves the context.
                 mainContext.SaveTemp.RemoveRange(ds);
+                if (string.IsNullOrEmpty(tranName))
+                    await mainContext.SaveChangesAsync(token).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
@@ -202,12 +205,18 @@ namespace JallaLio.Persistence.Repositories.Global
                 // must check the result.
                 res.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync("RemoveRangeAsync").ConfigureAwait(false);
+            }
             return res;
         }
         public async Task<ReturnedSaveFuncInfo> RemoveRangeByDateAsync(CancellationToken token, string tranName)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
-            var mainContext = (Global_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            var context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            var mainContext = (Global_ModelContext)context;
             try
             {
                 // The cutoff is fifteen days before the local current time. For example, run at
@@ -217,14 +226,21 @@ namespace JallaLio.Persistence.Repositories.Global
                 var ds = mainContext.SaveTemp.Where(q => q.DateM < DateTime.Now.AddDays(-15));
                 if (ds == null || !ds.Any())
                     return res;
-                // Rows are only marked as deleted here. The caller must save the context for the
-                // removal to take effect.
+                // Rows are only marked as deleted here. A context owned by this call is saved
+                // here; otherwise the caller must save the context for the removal to take effect.
                 mainContext.SaveTemp.RemoveRange(ds);
+                if (string.IsNullOrEmpty(tranName))
+                    await mainContext.SaveChangesAsync(token).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync("RemoveRangeByDateAsync").ConfigureAwait(false);
             }
             return res;
         }
