@@ -52,11 +52,11 @@ internal class StimulQueryPersistenceRepository : PersistenceRepository<EntityCa
         try
         {
             var maxModified = await dbc.ExecuteScalarAsync<int?>(
-                "SELECT TOP (1) RefrencedId FROM StimulQuery WITH (NOLOCK) ORDER BY RefrencedId DESC",
+                "SELECT TOP (1) RefrencedId FROM StimulQuery WITH (UPDLOCK, HOLDLOCK) ORDER BY RefrencedId DESC",
                 null,
-                tranName, token);
-            // An empty table yields null, so numbering starts at 1. Two callers reading the same
-            // maximum under NOLOCK can both get the same next value.
+                tranName, token, cmdType: System.Data.CommandType.Text);
+            // An empty table yields null, so numbering starts at 1. Within a named transaction the
+            // read is locked until that transaction ends, so a second caller waits for it.
             ret.value = (maxModified ?? 0) + 1;
         }   
         catch (OperationCanceledException)
