@@ -238,7 +238,7 @@ namespace JallaLio.Persistence.Repositories
                     // Guid.ToString gives lowercase hex with hyphens, which is uppercased here,
                     // e.g. "1a2b...-..." becomes "1A2B...-...".
                     await dbcontext.ExecuteNoneQueryAsync("delete from Acc_Gps where Guid='" + guid.ToString().ToUpper() + "'",
-                         null, tranName, token, "", CommandType.StoredProcedure, 30).ConfigureAwait(false);
+                         null, tranName, token, "", CommandType.Text, 30).ConfigureAwait(false);
                 }
                 catch (Exception err)
                 {
@@ -266,7 +266,7 @@ namespace JallaLio.Persistence.Repositories
                     {
 
                         await dbcontext.ExecuteNoneQueryAsync("delete from Acc_Gps where Guid='" + guid.ToString().ToUpper() + "'",
-                            null, tranName, token, "", CommandType.StoredProcedure, 30).ConfigureAwait(false);
+                            null, tranName, token, "", CommandType.Text, 30).ConfigureAwait(false);
 
                     }
                 }
