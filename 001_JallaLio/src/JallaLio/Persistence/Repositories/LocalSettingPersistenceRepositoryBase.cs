@@ -108,7 +108,7 @@ namespace JallaLio.Persistence.Repositories
                     var context = (Global_ModelContext)await dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false);
                     var data = await MapToDatabase.MapAsync(ContextGuid, item, tranName: tranName, token: token).ConfigureAwait(false);
 
-                    ret.AddReturnedValue(await context.AddOrUpdateAsync(data, item.Value).ConfigureAwait(false));
+                    ret.AddReturnedValue(await context.AddOrUpdateAsync(data, item.Key).ConfigureAwait(false));
                 }
 
                 catch (OperationCanceledException)
@@ -251,10 +251,14 @@ namespace JallaLio.Persistence.Repositories
                 {
                     var context = (Global_ModelContext)await dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false);
 
-                    var data = await context.LocalSettings
-                        .FirstOrDefaultAsync(token).ConfigureAwait(false);
+                    foreach (var item in items)
+                    {
+                        var data = await context.LocalSettings
+                            .FirstOrDefaultAsync(x => x.Key == item.Key, token).ConfigureAwait(false);
 
-                    context.LocalSettings.Remove(data);
+                        if (data != null)
+                            context.LocalSettings.Remove(data);
+                    }
                 }catch(ThreadAbortException)
 				{
                     throw;
