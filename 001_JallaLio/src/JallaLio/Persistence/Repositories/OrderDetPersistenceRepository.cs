@@ -133,7 +133,7 @@ namespace JallaLio.Persistence.Repositories
                     line = 1;
                     // The query is not materialized here. Any() and the ordered ToListAsync each
                     // run against the database.
-                    var list = context.OrderDet.Where(x => x.MasterGuid == order.Guid);
+                    var list = context.OrderDet.Where(x => x.MasterGuid == order.Guid && !context.OrderDet.Any(p => p.MasterGuid == order.Guid && p.Guid == x.GrouppingGuid && p.Guid != x.Guid));
                     if (list != null && list.Any())
                     {
                         line = 20;
@@ -367,7 +367,7 @@ namespace JallaLio.Persistence.Repositories
                 // A stored entry exists. It is kept when its date is newer than the order's price.
                 // It is overwritten when the order's date is the same or later and the price or
                 // the date differs.
-                if (currentDBLastPrice.Select(q => q.PrdGuid).Contains(businessLastPrice.PrdGuid))
+                if (businessLastPrice is not null && currentDBLastPrice?.Select(q => q.PrdGuid).Contains(businessLastPrice.PrdGuid) == true)
                 {
                     var currentPricePresented = currentDBLastPrice.Single(q => q.PrdGuid == det.ProductGuid);
 
