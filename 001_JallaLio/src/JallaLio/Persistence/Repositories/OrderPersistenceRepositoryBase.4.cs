@@ -275,10 +275,12 @@ namespace JallaLio.Persistence.Repositories
                     var unionList = (sanadOrderPrintListOrderGuidList ?? new List<Guid>())
                      .Union((tafsilItemGuidList ?? new List<Guid>()))?.Distinct();
 
-                    // When neither lookup finds any order guid, no mobile condition is added and
-                    // the query stays unfiltered by mobile.
+                    // When neither lookup finds any order guid, no order matches the mobile
+                    // condition.
                     if (unionList?.Any() == true)
                         Result = Result?.Where(q => unionList.Contains(q.Guid));
+                    else
+                        Result = Result?.Where(q => false);
 
                 }
 
