@@ -46,10 +46,10 @@ namespace JallaLio.Persistence.Repositories
                             }
                         }
 
-                        // When every number in the range is taken, Id2From is returned even though
-                        // it is already in use.
+                        // When every number in the range is taken, the highest used Id2 plus one is
+                        // returned.
                         if (ret == 0)
-                            ret = (int)sanadStatusReport.Id2From;
+                            ret = res.Count > 0 ? (int)res.Max() + 1 : (int)sanadStatusReport.Id2From;
                     }
                 }
 
