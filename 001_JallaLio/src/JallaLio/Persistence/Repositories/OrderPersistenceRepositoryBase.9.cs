@@ -38,7 +38,7 @@ namespace JallaLio.Persistence.Repositories
                 var lastPriceGuidList = lastPriceBusinessList?.Select(q => q.PrdGuid);
                 // With isRemoved false, only the price records whose product is still listed on
                 // the order are kept.
-                var removedPrdGuidList = (!isRemoved) ? lastPriceGuidList?.Where(prdGuidList.Contains) : default;
+                var removedPrdGuidList = (!isRemoved) ? lastPriceGuidList?.Where(prdGuidList.Contains) : lastPriceGuidList;
                 if (!isRemoved && !(removedPrdGuidList?.Any() ?? false)) return returnedInfo;
                 var dbContext = (Acc_ModelContext)await this.dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                 foreach (var prdGuid in removedPrdGuidList)
