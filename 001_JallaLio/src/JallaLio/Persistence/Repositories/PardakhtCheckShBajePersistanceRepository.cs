@@ -205,9 +205,9 @@ namespace JallaLio.Persistence.Repositories
                             ChangeStatus = EntityChangeSt.Edited
                         };
 
-                        // Aval2re is not set in the initializer above, so this reads the object's
-                        // own default, and the view's flag is copied only inside this branch.
-                        if (pardakhtCheck.Aval2re)
+                        // Aval2re is not set in the initializer above, so this reads the view's
+                        // flag, and the flag is copied only inside this branch.
+                        if (view.Aval2re)
                         {
                             // Value assumes the view holds an A2re tafsil guid whenever this
                             // branch runs; a null here throws.
