@@ -15,7 +15,7 @@ namespace JallaLio.Persistence.Repositories
     /// <summary>
     /// Repository for cash payment rows, with mapping in both directions and guarded disposal.
     /// </summary>
-    internal class PardakhtNaghdPersistenceRepository : PersistenceMasterRepository<PardakhtNaghdBusiness, PardakhtNaghd>, IPardakhtNaghdRepository
+    internal partial class PardakhtNaghdPersistenceRepository : PersistenceMasterRepository<PardakhtNaghdBusiness, PardakhtNaghd>, IPardakhtNaghdRepository
     {
         #region Implementation of IDisposable
 
