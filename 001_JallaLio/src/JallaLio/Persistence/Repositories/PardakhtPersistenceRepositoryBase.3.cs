@@ -260,7 +260,7 @@ namespace JallaLio.Persistence.Repositories {
                 try
                 {
                     var context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false) as Acc_ModelContext;
-                    var entity = await context.Order.Where(x => x.Guid == filter.ObjectGuid).FirstOrDefaultAsync(token).ConfigureAwait(false);
+                    var entity = await context.Pardakht.Where(x => x.Guid == filter.ObjectGuid).FirstOrDefaultAsync(token).ConfigureAwait(false);
                     // The transfer date is copied as given, so a null TransferDate in the filter
                     // clears it.
                     entity.TransferDate = filter.TransferDate;
