@@ -103,7 +103,8 @@ namespace JallaLio.Persistence.Repositories
             // The total uses searchMode false, so description and sum bounds do not narrow it. It
             // is computed before Skip/Take and so covers every matching row, not just the page.
             // Casting to decimal? makes an empty set give null instead of throwing.
-            var qtotal = SetFilter(q, filter, false)
+            q = SetFilter(q, filter, false);
+            var qtotal = q
                 .Sum(s => (decimal?) s.Sum);
 
             if (filter.Take.HasValue)
@@ -147,13 +148,13 @@ namespace JallaLio.Persistence.Repositories
             var q = source.Where(w =>
                 qtotal.Any(a => a == w.Guid));
 
-            context.Entry(source).State = EntityState.Detached;
+            q = q.AsNoTracking();
 
             // Rows are ordered newest date first, with a null Id2 treated as 0 for tie-breaking.
-            // TakeLast then keeps the last N of that order, with N defaulting to 20 when Take is
+            // Take then keeps the first N of that order, with N defaulting to 20 when Take is
             // null. Skip plays no part in this query.
             var db = q.OrderByDescending(o => o.Date).ThenBy(t => t.Id2 ?? 0)
-                .TakeLast(filter.Take ?? 20);
+                .Take(filter.Take ?? 20);
 
             var res =  MapList(contextGuid, db,token,tranName);
 
