@@ -89,11 +89,11 @@ namespace JallaLio.Persistence.Repositories
             }
           }
           if (filter.IsSent.HasValue)
-            q = q?.Where<Pardakht>((Expression<Func<Pardakht, bool>>) (q => q.HostRefrenced == ""));
+            q = filter.IsSent.Value ? q?.Where<Pardakht>((Expression<Func<Pardakht, bool>>) (q => q.HostRefrenced != "")) : q?.Where<Pardakht>((Expression<Func<Pardakht, bool>>) (q => q.HostRefrenced == ""));
           if (filter.IsDelivered.HasValue)
-            q = q?.Where<Pardakht>((Expression<Func<Pardakht, bool>>) (q => q.DeliveryId > 0));
+            q = filter.IsDelivered.Value ? q?.Where<Pardakht>((Expression<Func<Pardakht, bool>>) (q => q.DeliveryId > 0)) : q?.Where<Pardakht>((Expression<Func<Pardakht, bool>>) (q => q.DeliveryId == 0));
           if (filter.IsTemp.HasValue)
-            q = q?.Where<Pardakht>((Expression<Func<Pardakht, bool>>) (q => q.IsTemp));
+            q = q?.Where<Pardakht>((Expression<Func<Pardakht, bool>>) (q => q.IsTemp == filter.IsTemp.Value));
           if (filter.Status.HasValue)
           {
             IQueryable<Pardakht> source = q;
