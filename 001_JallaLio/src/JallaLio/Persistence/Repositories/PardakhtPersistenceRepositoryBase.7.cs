@@ -45,9 +45,8 @@ namespace JallaLio.Persistence.Repositories
                                     return (int)i;
                                 }
                             }
-                            // When every number in the range is taken, the range start is returned
-                            // again even though it is already used.
-                            return (int)(long)status.Id2From;
+                            // When every number in the range is taken, numbering falls through to
+                            // the highest Id2 plus one below.
                         }
                     }
 
