@@ -733,6 +733,11 @@ namespace JallaLio.Persistence.Repositories
                     WebErrorLog.Instance.StartLog(except);
                     throw;
                 }
+                finally
+                {
+                    if (string.IsNullOrEmpty(tranName))
+                        await context.DisposeAsync().ConfigureAwait(false);
+                }
             }
         }
 
