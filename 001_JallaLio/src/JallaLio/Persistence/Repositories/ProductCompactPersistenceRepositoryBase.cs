@@ -192,7 +192,7 @@ namespace JallaLio.Persistence.Repositories
                 try
                 {
                     var product = await modelContext.Products.FindAsync(new object[] { guid }, token).ConfigureAwait(false);
-                    return product.ScaleSt;
+                    return product?.ScaleSt ?? false;
                 }
                 catch (OperationCanceledException)
                 {
@@ -535,6 +535,10 @@ namespace JallaLio.Persistence.Repositories
                 try
                 {
                     var src = await modelContext.Products.FindAsync(new object[] { guid }, token).ConfigureAwait(false);
+                    if (src == null)
+                    {
+                        return null;
+                    }
                     var prdInfo = new ProductInfoModel
                     {
                         BPercent1 = src.BPercent1,
