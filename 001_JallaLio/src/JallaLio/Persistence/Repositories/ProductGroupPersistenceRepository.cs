@@ -457,7 +457,7 @@ namespace JallaLio.Persistence.Repositories
                     line = 5;
                     old.Status = item.Status;
                     line = 6;
-                    dbcontext.Products_group.Update(await MapToDatabase.MapAsync(ContextGuid, old, tranName: tranName, token: token).ConfigureAwait(false));
+                    dbcontext.Products_group.Update(await MapToDatabase.MapAsync(ContextGuid, old, dbcontext.Products_group.Local.FirstOrDefault(x => x.Guid == old.Guid), tranName: tranName, token: token).ConfigureAwait(false));
                     line = 7;
                     return ret;
                 }
@@ -632,7 +632,7 @@ namespace JallaLio.Persistence.Repositories
             {
                 var db = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                 var context = (Acc_ModelContext)db;
-                var masters = context.Products_group.Where(p => p.ParentGuid == masterGuid);
+                var masters = await context.Products_group.Where(p => p.ParentGuid == masterGuid).ToListAsync(token).ConfigureAwait(false);
 
                 if (masters != null && masters.Any())
                 {
