@@ -282,9 +282,9 @@ namespace JallaLio.Persistence.Repositories
             try
             {
                 List<Guid> lst = new List<Guid>();
-                // This reader is not in a using block. With a named transaction the context stays
-                // open, so the reader lives until the context or connection closes it.
-                var dr = await db.ExecuteReaderAsync("sp_Acc_Product_GetAllParentChildCategoryMismatch", null, tranName, token).ConfigureAwait(false);
+                // This reader is disposed when the try block exits, so it is released even when a
+                // named transaction keeps the context open.
+                using var dr = await db.ExecuteReaderAsync("sp_Acc_Product_GetAllParentChildCategoryMismatch", null, tranName, token).ConfigureAwait(false);
                 while (await dr.ReadAsync(token).ConfigureAwait(false))
                 {
                     // Unlike the other readers, cancellation here throws instead of returning
