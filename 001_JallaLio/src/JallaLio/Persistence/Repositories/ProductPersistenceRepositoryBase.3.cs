@@ -152,6 +152,9 @@ namespace JallaLio.Persistence.Repositories
                     product.Special = status;
                     context.Products.Update(product);
                 }
+
+                if (string.IsNullOrEmpty(tranName))
+                    await context.SaveChangesAsync(token).ConfigureAwait(false);
             }
             catch (OperationCanceledException)
             {
