@@ -110,7 +110,7 @@ namespace JallaLio.Persistence.Repositories
                         ret.AddReturnedValue(await _relationRepo.RemoveRangeAsync(item.Guid, token, tranName).ConfigureAwait(false), ReturnedState.Trusted, "SaveAsync", "D:\\Projects\\NPACC\\WebService_Team\\WebService\\SharedAccEntityFramworkPersistence\\Persistence\\Repositories\\ProductPersistenceRepositoryBase.cs", 203);
                         if (ret.HasError)
                             return ret;
-                        foreach (var attribute in item.ProductAttributes)
+                        foreach (var attribute in item.ProductAttributes ?? Enumerable.Empty<ProductBusiness>())
                         {
                             // This check sees the result of the previous iteration's row write,
                             // which has no check of its own inside the loop.
