@@ -79,9 +79,8 @@ namespace JallaLio.Persistence.Repositories
                                     if (!usedIds.Contains((int)id))
                                         return (int)id;
                                 }
-                                // When every number in the range is taken, this returns the start
-                                // of the range, which is already in use.
-                                return (int)status.Id2From.Value;
+                                // When every number in the range is taken, numbering falls
+                                // through to the highest in use plus one below.
                             }
                         }
 
