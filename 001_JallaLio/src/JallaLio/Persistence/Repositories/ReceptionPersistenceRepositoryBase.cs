@@ -325,7 +325,7 @@ namespace JallaLio.Persistence.Repositories
                                 No = b.No,
                                 SanadNo = b.SanadNo,
                                 Date = b.Date,
-                                UserId = dbcontext.Users.Where(p => p.UserID == b.UserId).Cast<int?>().FirstOrDefault(),
+                                UserId = dbcontext.Users.Where(p => p.UserID == b.UserId).Select(p => (int?)p.UserID).FirstOrDefault(),
                                 Guid = b.Guid,
                                 ChangeStatus = 0,
                                 DefCurrencyValue = auditedOject.DefCurrencyValue,
