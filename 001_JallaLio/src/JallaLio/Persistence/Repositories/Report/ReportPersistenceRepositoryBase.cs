@@ -736,6 +736,12 @@ namespace JallaLio.Persistence.Repositories.Report
                         }
                     }
                 }
+
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await accountingContext.SaveChangesAsync(token).ConfigureAwait(false);
+                    await globalContext.SaveChangesAsync(token).ConfigureAwait(false);
+                }
             }
             catch (Exception exception)
             {
