@@ -159,8 +159,10 @@ namespace JallaLio.Persistence.Repositories
         public async override Task<List<SanadDetReportBusiness>> GetAllRoznameSanadDetAsync(RoznameFilter filter, string tranName, CancellationToken token)
         {
             List<SanadDetReportBusiness> ret = new List<SanadDetReportBusiness>();
-            // This context is never used or disposed in this method; the helpers open their own.
+            // This context is not used in this method and is released at once; the helpers open their own.
             BaseModelContext db = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+            if (string.IsNullOrEmpty(tranName))
+                await db.DisposeAsync().ConfigureAwait(false);
 
             Guid? moeinGuid = null;
             if (filter.MoeinCode != null && filter.MoeinCode != 0)
