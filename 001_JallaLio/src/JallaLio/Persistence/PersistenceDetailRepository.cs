@@ -62,7 +62,7 @@ namespace JallaLio.Persistence
             {
                 // Without a transaction name the context was created just for this call and is
                 // disposed here; with one it belongs to the transaction and stays open.
-                if (string.IsNullOrEmpty(tranName))
+                if (string.IsNullOrEmpty(tranName) && dbcontext != null)
                 {
                     await dbcontext.DisposeAsync().ConfigureAwait(false);
                 }
@@ -167,7 +167,7 @@ namespace JallaLio.Persistence
                 }
                 finally
                 {
-                    if (string.IsNullOrEmpty(tranName))
+                    if (string.IsNullOrEmpty(tranName) && dbcontext != null)
                     {
                         await dbcontext.DisposeAsync().ConfigureAwait(false);
                     }
