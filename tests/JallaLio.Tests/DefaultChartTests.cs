@@ -107,7 +107,12 @@ namespace JallaLio.Tests
             // Two user groups and their cashiers.
             Assert.Equal(2, (await UserAccBusiness.GetAllAsync(context, null)).Count());
             Assert.NotNull(await CashierBusiness.GetAsync(context, "1"));
-            Assert.NotNull(await CashierBusiness.GetAsync(context, "1000"));
+            // The online-store cashier has a key of its own beside cashier "2", in the online-store group.
+            var cashier2 = await CashierBusiness.GetAsync(context, "2");
+            var storeCashier = await CashierBusiness.GetAsync(context, "1000");
+            Assert.NotNull(cashier2);
+            Assert.NotEqual(cashier2.Guid, storeCashier.Guid);
+            Assert.Equal(DefaultObjGuids.User2Guid, storeCashier.UserGuid);
         }
 
         [Fact]
