@@ -146,8 +146,8 @@ namespace JallaLio.Persistence.Repositories
             }
             finally
             {
-                // If getting the context threw, dbUtil is still null at this point.
-                if (string.IsNullOrEmpty(tranName))
+                // dbUtil stays null if getting the context threw.
+                if (string.IsNullOrEmpty(tranName) && dbUtil != null)
                     await dbUtil.DisposeAsync().ConfigureAwait(false);
             }
         }
