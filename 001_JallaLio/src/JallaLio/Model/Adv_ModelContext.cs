@@ -36,8 +36,8 @@ namespace JallaLio.Model
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // An exception while building the model is only logged, so the context can go on with
-            // a partial set of relationship rules.
+            // An exception while building the model is logged and then rethrown, so the context is
+            // never used with a partial set of relationship rules.
             try
             {
                 base.OnModelCreating(modelBuilder);
@@ -57,6 +57,7 @@ namespace JallaLio.Model
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
+                throw;
             }
         }
 
