@@ -75,9 +75,10 @@ namespace JallaLio.Model {
 
 
             } catch (Exception ex) {
-                // A failure here is logged and swallowed, so the context can run with a partly
+                // A failure here is logged and rethrown, so the context never runs with a partly
                 // built model.
                 WebErrorLog.Instance.StartLog(ex, "");
+                throw;
             }
         }
 
