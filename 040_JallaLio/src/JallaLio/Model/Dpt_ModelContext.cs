@@ -54,7 +54,7 @@ namespace JallaLio.Model
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // A failure here is logged and swallowed, so the context can still be built with an
+            // A failure here is logged and rethrown, so the context is never built with an
             // incomplete model.
             try
             {
@@ -63,6 +63,7 @@ namespace JallaLio.Model
             catch (Exception e)
             {
                 Serilog.Log.Error(e, "");
+                throw;
             }
         }
 
