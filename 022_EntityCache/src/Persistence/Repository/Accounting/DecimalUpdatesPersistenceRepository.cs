@@ -102,9 +102,10 @@ namespace EntityCache.Persistence.Repository.Accounting
                     if (destination == null)
                         destination = new DecimalUpdates();
 
-                    // Only these five fields are stored; a new field stays unsaved until copied
+                    // Only these six fields are stored; a new field stays unsaved until copied
                     // here and in the reverse mapper.
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     // DecimalGuid carries the link to the instrument, so dropping it would orphan
                     // the price row.
@@ -143,6 +144,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     // the caller's context.
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.DecimalGuid = source.DecimalGuid;
                     destination.DateM = source.DateM;
