@@ -303,7 +303,7 @@ namespace JallaLio.Persistence.Repositories.Accounting
             try
             {
                 // The context is fetched for the given transaction name, so the change joins that
-                // transaction's context.
+                // transaction's context; without a name it is saved and closed here.
                 var dbContext = await this.dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false);
 
                 var model = (Acc_ModelContext)dbContext;
@@ -323,6 +323,11 @@ namespace JallaLio.Persistence.Repositories.Accounting
                 // Every column of the row is marked modified, not only the two changed ones, so
                 // all of its current values are written when this context saves.
                 model.Entry(chqSH).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await model.SaveChangesAsync(token).ConfigureAwait(false);
+                    await model.DisposeAsync().ConfigureAwait(false);
+                }
             }
             catch (Exception ex)
             {
