@@ -108,6 +108,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                         destination = new JallaLio.Entities.Advertise.Advertise();
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     // List properties are assigned by reference, so both objects share the same
                     // list instances after mapping.
@@ -146,6 +147,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                         destination = new EntityCache.Business.Advertise.AdvertiseBusiness(contextGuid);
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.ContentList = source.ContentList;
                     destination.DivatCategoryList = source.DivatCategoryList;
