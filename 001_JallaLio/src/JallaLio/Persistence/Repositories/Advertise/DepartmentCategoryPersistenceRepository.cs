@@ -117,10 +117,9 @@ namespace JallaLio.Persistence.Repositories.Advertise
                         return Task.FromResult(destination);
                     }
 
-                    // Status is not copied in either direction, though the repository reports
-                    // HasStatus.
                     destination = destination ?? new DepartmentCategory();
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.DepartmentGuid = source.DepartmentGuid;
                     destination.FirstLevel = source.FirstLevel;
@@ -151,6 +150,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
                     destination = destination ?? new DepartmentCategoryBusiness(contextGuid);
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.DepartmentGuid = source.DepartmentGuid;
                     destination.FirstLevel = source.FirstLevel;
