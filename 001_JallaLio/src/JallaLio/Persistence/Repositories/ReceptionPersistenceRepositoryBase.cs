@@ -259,10 +259,9 @@ namespace JallaLio.Persistence.Repositories
                 {
                     var context = await dbContext.GetContextAsync(tranName);
                     Acc_ModelContext dbcontext = (Acc_ModelContext)context;
-                    // The transfer date is set on the Order row with this guid, not on the
-                    // Reception row; an unknown guid causes a null dereference that ends up in ret
-                    // as an error.
-                    var tmp = await dbcontext.Order.Where(x => x.Guid == filter.ObjectGuid).FirstOrDefaultAsync(token);
+                    // The transfer date is set on the Reception row with this guid; an unknown
+                    // guid causes a null dereference that ends up in ret as an error.
+                    var tmp = await dbcontext.Receptions.Where(x => x.Guid == filter.ObjectGuid).FirstOrDefaultAsync(token);
                     tmp.TransferDate = filter.TransferDate;
                     // Update only marks the entity as modified; nothing is written until the
                     // transaction's context is saved.
