@@ -163,7 +163,7 @@ namespace JallaLio.Persistence.Repository
                     // read leaves the row unchanged.
                     if (!string.IsNullOrEmpty(tranName))
                     {
-                        await context.ExecuteNoneQueryAsync($"update Acc_PardakhtCheckSh set modified=getdate() where Guid='{guid}'", null, tranName, token).ConfigureAwait(false);
+                        await context.ExecuteNoneQueryAsync($"update Acc_PardakhtCheckSh set modified=getdate() where Guid='{guid}'", null, tranName, token, commandType: System.Data.CommandType.Text).ConfigureAwait(false);
                     }
 
                     return firstOrDefault == null ? null : await MapFromDatabase.MapAsync(ContextGuid, firstOrDefault, null, tranName, token).ConfigureAwait(false);
