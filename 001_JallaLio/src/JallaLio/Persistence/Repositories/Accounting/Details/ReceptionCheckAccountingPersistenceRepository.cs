@@ -76,7 +76,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.Details
                     {
                         await receptionCheckContext.ExecuteNoneQueryAsync(
                             $"update Acc_ReceptionCheck set modified=getdate() where Guid='{guid}'", null, tranName,
-                            token).ConfigureAwait(false);
+                            token, commandType: System.Data.CommandType.Text).ConfigureAwait(false);
                     }
                     return model == null
                         ? null
