@@ -29,8 +29,8 @@ namespace EntityCache.Persistence.Repository
         private mapper Mapper { get; set; } = new mapper();
 
         /// <summary>
-        /// Only the type filter is applied; the top argument does not limit the result and no
-        /// ordering is applied, so rows come back in store order.
+        /// The type filter is applied and the first top rows are returned; no ordering is
+        /// applied, so rows come back in store order.
         /// </summary>
         public async Task<List<NewsBusiness>> GetTopAsync(NewsType type, short top)
         {
@@ -47,6 +47,7 @@ namespace EntityCache.Persistence.Repository
                     .MapListAsync(ContextGuid, await AsyncConnection
                     .Table<News>()
                     .Where(w => w.Type == type)
+                    .Take(top)
                     ?.ToListAsync());
                 }
                 catch (Exception e)
