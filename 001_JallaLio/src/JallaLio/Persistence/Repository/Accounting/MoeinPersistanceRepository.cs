@@ -554,9 +554,9 @@ namespace JallaLio.Persistence.Repository.Accounting
                             return i;
                     }
 
-                    // When every code in the range is taken, the returned value is startCode plus
-                    // one, which is the first code tried, even though it is already in use.
-                    return startCode;
+                    // When every code in the range is taken, no code can be suggested and the
+                    // call fails instead of returning a code that is already in use.
+                    throw new InvalidOperationException(string.Format("no free code between ({0}) and ({1})!", startCode - 1, endCode));
                 }
 
                 catch (OperationCanceledException)
