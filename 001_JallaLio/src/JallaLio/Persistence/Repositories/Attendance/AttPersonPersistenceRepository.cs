@@ -91,7 +91,7 @@ namespace JallaLio.Persistence.Repositories.Attendance
 
                 // The reader is disposed when the method ends, before the finally block disposes
                 // the context.
-                using var dr = await context.ExecuteReaderAsync("Select * from Person Where Guid=@Guid", queryPar, tranName, token).ConfigureAwait(false);
+                using var dr = await context.ExecuteReaderAsync("Select * from Person Where Guid=@Guid", queryPar, tranName, token, System.Data.CommandType.Text).ConfigureAwait(false);
 
                 if (await dr.ReadAsync(token).ConfigureAwait(false))
                 {
