@@ -208,7 +208,7 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                    $"select TafsilGuid,Sum(Account) As Account from Acc_Accounts inner join StimulQuery As Tafsil on Acc_Accounts.TafsilGuid=Tafsil.Guid left outer join StimulQuery As Moein on Moein.Guid=Acc_Accounts.MoeinGuid and ISNULL(@MoeinRefId,0)>0 " +
                    $" where Tafsil.RefrencedId=@TafsilRefId and " +
                    $" (ISNULL(@MoeinRefId,0)=0 or Moein.RefrencedId=@MoeinRefId) group by TafsilGuid"
-                   , parameters, tranName, token);
+                   , parameters, tranName, token, System.Data.CommandType.Text);
                 while (await datareader.ReadAsync(token))
                 {
                     token.ThrowIfCancellationRequested();
