@@ -332,7 +332,7 @@ internal class UploadFilePartPersistenceRepository
 		{
 			var dbContext = await this.dbContext.GetContextAsync(tranName);
 			dbcontext = (Global_ModelContext) dbContext;
-			using DbDataReader read = await dbcontext.ExecuteReaderAsync($"SELECT FileId FROM Acc_UploadFilePart WHERE Guid='{filePart}'", null, tranName, token, CommandType.StoredProcedure, 30);
+			using DbDataReader read = await dbcontext.ExecuteReaderAsync($"SELECT FileId FROM Acc_UploadFilePart WHERE Guid='{filePart}'", null, tranName, token, CommandType.Text, 30);
 			// Returns Guid.Empty when no row matches the part, instead of throwing.
 			if (read.Read())
 				return (Guid) read[0];
