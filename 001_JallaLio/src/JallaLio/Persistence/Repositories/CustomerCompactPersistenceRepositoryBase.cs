@@ -85,7 +85,7 @@ namespace JallaLio.Persistence.Repositories
                     // A context obtained for a named transaction belongs to that transaction and
                     // stays open; only a context created for this call alone, with tranName null
                     // or empty, is disposed here.
-                    if (string.IsNullOrEmpty(tranName))
+                    if (string.IsNullOrEmpty(tranName) && dbLocal != null)
                         await dbLocal.DisposeAsync().ConfigureAwait(false);
                 }
             }
