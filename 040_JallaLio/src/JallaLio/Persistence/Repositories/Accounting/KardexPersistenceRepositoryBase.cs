@@ -340,7 +340,7 @@ internal abstract class KardexPersistenceRepositoryBase : PersistenceNoGuidRepos
         finally
         {
             // When no transaction is given, the context was opened here and is disposed here.
-            if (string.IsNullOrEmpty(tranName))
+            if (string.IsNullOrEmpty(tranName) && context != null)
                 await context.DisposeAsync();
         }
     }
