@@ -152,12 +152,12 @@ namespace JallaLio.Persistence
                 line = 2;
                 foreach (var item in items)
                 {
-                    // A null element ends the loop early and returns ret with only the items
-                    // before it staged. Those earlier items stay on the context and are saved if
-                    // the transaction commits.
+                    // A null element ends the loop early and returns ret with an error, so the
+                    // caller does not commit the items staged before it as a whole save.
                     if (item == null)
                     {
                         WebErrorLog.Instance.StartLog($"this is user log/item of list is null!");
+                        ret.AddReturnedValue(new Exception($"this is user log/item of list is null!"));
                         return ret;
                     }
                     line = 3;
