@@ -74,11 +74,12 @@ namespace JallaLio.Persistence.Repositories
 
                 foreach (var item in items)
                 {
-                    // A null entry stops the loop and returns without error; items before it are
-                    // already queued on the context, items after it are skipped.
+                    // A null entry stops the loop and returns an error, so the caller does not
+                    // commit the items already queued on the context as a whole save.
                     if (item is null)
                     {
                         WebErrorLog.Instance.StartLog("item of list is null!");
+                        res.AddReturnedValue(new Exception("item of list is null!"));
                         return res;
                     }
                     var Item = await MapToDatabase.MapAsync(ContextGuid, item, tranName: tranName, token: token).ConfigureAwait(false);
