@@ -74,12 +74,12 @@ namespace JallaLio.Persistence.Repositories
                 var dbcontext = (Acc_ModelContext)context;
                 foreach (var item in items)
                 {
-                    // A null entry stops the loop and returns the results gathered so far; entries
-                    // before it have already been added to the context and are not rolled back
-                    // here.
+                    // A null entry stops the loop and returns the results gathered so far with an
+                    // error, so the caller does not commit the entries added before it.
                     if (item is null)
                     {
                         WebErrorLog.Instance.StartLog("item of list is null!");
+                        res.AddReturnedValue(new Exception("item of list is null!"));
                         return res;
                     }
                     var entity = await MapToDatabase.MapAsync(ContextGuid, item, null, tranName, token).ConfigureAwait(false);
