@@ -69,11 +69,12 @@ namespace JallaLio.Persistence.Repositories
                 Acc_ModelContext context = (Acc_ModelContext)dbcontext;
                 foreach (OpenInvoiceOrderRelationBusiness item in items)
                 {
-                    // A null entry stops the batch and returns the results gathered so far; items
-                    // already added stay in the context and are not rolled back here.
+                    // A null entry stops the batch and returns the results gathered so far with an
+                    // error, so the caller does not commit the items already added.
                     if (item == null)
                     {
                         WebErrorLog.Instance.StartLog("item of list is null!", string.Empty);
+                        res.AddReturnedValue(new Exception("item of list is null!"));
                         return res;
                     }
                     OpenInvoiceOrderRelation send = await MapToDatabase.
