@@ -167,6 +167,7 @@ namespace JallaLio.Model
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
 
 
