@@ -20,9 +20,8 @@ namespace JallaLio.Model
         /// </summary>
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            // An exception from any step is logged and not rethrown. Every step after the failing
-            // one is skipped, and the model is finalized from whatever was configured before the
-            // failure.
+            // An exception from any step that reaches here is logged and rethrown, so the context
+            // is never used with a partly configured model.
             try
             {
                 // Runs first so the base configuration is in place before the area steps add to it
@@ -143,6 +142,7 @@ namespace JallaLio.Model
             {
                 // The message template is empty; the exception object carries the detail.
                 Log.Error(e, "");
+                throw;
             }
         }
 
