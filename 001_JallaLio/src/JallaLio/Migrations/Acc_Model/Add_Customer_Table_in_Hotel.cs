@@ -82,7 +82,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Hotel_RoomFacilities",
                 type: "uniqueidentifier",
                 nullable: false,
-                defaultValue: new Guid("00000000-0000-0000-0000-000000000000"));
+                defaultValueSql: "NEWID()");
 
             migrationBuilder.AddColumn<DateTime>(
                 name: "Modified",
@@ -90,7 +90,7 @@ namespace JallaLio.Migrations.Acc_Model
                 table: "Hotel_RoomFacilities",
                 type: "datetime",
                 nullable: false,
-                defaultValue: new DateTime(1, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
+                defaultValue: new DateTime(1753, 1, 1, 0, 0, 0, 0, DateTimeKind.Unspecified));
 
             migrationBuilder.AddColumn<bool>(
                 name: "Status",
