@@ -105,9 +105,10 @@ namespace JallaLio.Persistence.Repositories
             // A null or empty list returns a result with no error and never opens a context.
             if (changes?.Any() != true) return res;
 
+            Acc_ModelContext dbContext = null;
             try
             {
-                var dbContext = (Acc_ModelContext)await base.dbContext.GetContextAsync(tranName);
+                dbContext = (Acc_ModelContext)await base.dbContext.GetContextAsync(tranName);
 
                 foreach (var item in changes)
                 {
@@ -129,16 +130,22 @@ namespace JallaLio.Persistence.Repositories
                     acc.DiscountPercent = item.Item2;
                     acc.ServerStatus = ServerStatusForClient.ServerReceived;
                     acc.Modified = DateTime.Now;
-                    // Changes are only tracked here and not saved, so persisting them is left to
-                    // whoever saves this context.
+                    // Without a transaction name the changes are saved here; otherwise saving
+                    // them is left to whoever saves this context.
                     dbContext.Products.Update(acc);
                 }
+                if (string.IsNullOrEmpty(tranName))
+                    await dbContext.SaveChangesAsync(token).ConfigureAwait(false);
             }
             catch (OperationCanceledException) { res.AddErrorTokenIsCancelled(); }
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && dbContext != null) await dbContext.DisposeAsync();
             }
 
             return res;
@@ -244,9 +251,10 @@ namespace JallaLio.Persistence.Repositories
         {
             using var m = new JaegerMonitor();
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            Acc_ModelContext dbContext = null;
             try
             {
-                var dbContext = (Acc_ModelContext)await base.dbContext.GetContextAsync(tranName);
+                dbContext = (Acc_ModelContext)await base.dbContext.GetContextAsync(tranName);
 
                 var acc = await dbContext.Products.FindAsync(guid);
 
@@ -256,15 +264,21 @@ namespace JallaLio.Persistence.Repositories
                 acc.Status = newStatus;
                 acc.ServerStatus = ServerStatusForClient.ServerReceived;
                 acc.Modified = DateTime.Now;
-                // As with the discount update, the change is only tracked on the context and is
-                // not saved in this method.
+                // As with the discount update, the change is saved here only without a
+                // transaction name.
                 dbContext.Products.Update(acc);
+                if (string.IsNullOrEmpty(tranName))
+                    await dbContext.SaveChangesAsync(token).ConfigureAwait(false);
             }
             catch (OperationCanceledException) { res.AddErrorTokenIsCancelled(); }
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && dbContext != null) await dbContext.DisposeAsync();
             }
 
             return res;
