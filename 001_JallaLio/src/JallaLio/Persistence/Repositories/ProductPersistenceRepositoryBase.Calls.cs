@@ -195,22 +195,30 @@ namespace JallaLio.Persistence.Repositories
         public Task<ReturnedSaveFuncInfo> UpdateServerStatusAsync(Guid guid, ServerStatusForClient status, CancellationToken token, string tranName)
             => UpdateRowAsync(guid, p => p.ServerStatus = status, tranName);
 
-        // As UpdateStatusAsync: the change is tracked on the transaction's context, which its owner saves.
+        // As UpdateStatusAsync: the change is tracked on the transaction's context, which its owner saves;
+        // without a transaction name it is saved here.
         private async Task<ReturnedSaveFuncInfo> UpdateRowAsync(Guid guid, Action<Product> change, string tranName)
         {
             var res = new ReturnedSaveFuncInfo();
+            Acc_ModelContext db = null;
             try
             {
-                var db = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+                db = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                 var prd = await db.Products.FindAsync(guid).ConfigureAwait(false);
                 if (prd == null) return res;
                 change(prd);
                 db.Products.Update(prd);
+                if (string.IsNullOrEmpty(tranName))
+                    await db.SaveChangesAsync().ConfigureAwait(false);
             }
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && db != null) await db.DisposeAsync().ConfigureAwait(false);
             }
             return res;
         }
