@@ -366,9 +366,10 @@ namespace JallaLio.Persistence
             using (JaegerMonitor _ = new JaegerMonitor(nameof(SetDeliveryAsync)))
             {
                 ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+                BaseModelContext dbcontext = null;
                 try
                 {
-                    BaseModelContext dbcontext = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+                    dbcontext = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                     // A cancelled token returns an error result instead of throwing, so the
                     // ThrowIfCancellationRequested on the next line only matters if the token is
                     // cancelled between the two checks.
@@ -387,6 +388,8 @@ namespace JallaLio.Persistence
                         itemToSave.DeliveryMessage = del.Message;
                         itemToSave.DeliveryShortMessage = del.ShortMessage;
                         dbcontext.Update(itemToSave);
+                        if (string.IsNullOrEmpty(tranName))
+                            await dbcontext.SaveChangesAsync(token).ConfigureAwait(false);
                     }
                     else
                     {
@@ -399,6 +402,11 @@ namespace JallaLio.Persistence
                 {
                     WebErrorLog.Instance.StartLog(ex);
                     ret.AddReturnedValue(ex);
+                }
+                finally
+                {
+                    if (string.IsNullOrEmpty(tranName) && dbcontext != null)
+                        await dbcontext.DisposeAsync().ConfigureAwait(false);
                 }
                 return ret;
             }
