@@ -228,8 +228,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global
         #region RemoveRangeAsync
         /// <summary>
         /// There is no check on tranName. With a name, deletions are only marked in the shared
-        /// context and happen when that transaction saves. With an empty name, the private context
-        /// is disposed in finally.
+        /// context and happen when that transaction saves. With an empty name, they are saved here
+        /// and the private context is disposed in finally.
         /// </summary>
         public async Task RemoveRangeAsync(List<Guid> guids, CancellationToken token, string tranName)
         {
@@ -243,6 +243,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global
                 var ol = await dbcontext.Post.Where(q =>guids.Contains(q.Guid)).ToListAsync(token).ConfigureAwait(false);
                 // Guids that match no row are skipped, and an empty list removes nothing.
                 dbcontext.RemoveRange(ol);
+                if (string.IsNullOrEmpty(tranName))
+                    await dbcontext.SaveChangesAsync(token).ConfigureAwait(false);
             }
             catch (OperationCanceledException)
             {
