@@ -65,10 +65,11 @@ namespace JallaLio.Persistence.Repositories
         public async Task<ReturnedSaveFuncInfo> UpdateIndexTypeAsync(HashSet<Guid> guids, EnProductIndex mode, CancellationToken token, string tranName)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            Acc_ModelContext dbContext = null;
 
             try
             {
-                var dbContext = (Acc_ModelContext)await base.dbContext.GetContextAsync(tranName);
+                dbContext = (Acc_ModelContext)await base.dbContext.GetContextAsync(tranName);
                 
                 var result = await StimulQueryBusiness.SaveAsync(ContextGuid, guids, token, tranName);
                 res.AddReturnedValue(result);
@@ -92,6 +93,10 @@ namespace JallaLio.Persistence.Repositories
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && dbContext != null) await dbContext.DisposeAsync();
             }
 
             return res;
