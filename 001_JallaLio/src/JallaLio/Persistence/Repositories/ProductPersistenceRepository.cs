@@ -76,6 +76,10 @@ namespace JallaLio.Persistence.Repositories
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName)) await db.DisposeAsync().ConfigureAwait(false);
+            }
             return res;
         }
 
@@ -97,6 +101,10 @@ namespace JallaLio.Persistence.Repositories
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName)) await db.DisposeAsync().ConfigureAwait(false);
+            }
             return res;
         }
 
@@ -117,6 +125,10 @@ namespace JallaLio.Persistence.Repositories
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName)) await db.DisposeAsync().ConfigureAwait(false);
             }
             return res;
         }
