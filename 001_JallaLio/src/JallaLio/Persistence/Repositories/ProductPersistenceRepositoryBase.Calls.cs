@@ -37,6 +37,7 @@ namespace JallaLio.Persistence.Repositories
             var db = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
             var taxGuid = await db.TaxDetail.Where(q => q.ProductTaxPercent == taxPercent && q.FeeTaxPercent == avarezPercent)
                 .OrderBy(q => q.Ordinal).Select(q => (Guid?)q.MasterGuid).FirstOrDefaultAsync(token).ConfigureAwait(false);
+            if (string.IsNullOrEmpty(tranName)) await db.DisposeAsync().ConfigureAwait(false);
             if (taxGuid == null)
                 return res.AddError($"ساختار مالیاتی با {taxPercent} درصد مالیات و {avarezPercent} درصد عوارض تعریف نشده است");
             return await ChangeTaxPercentAsync(productGuidList, taxGuid, token, tranName).ConfigureAwait(false);
