@@ -184,6 +184,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.ProductGuid = source.ProductGuid;
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
 
                     destination.Modified = source.Modified;
 
@@ -224,6 +225,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.ProductGuid = source.ProductGuid;
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
 
                     destination.Modified = source.Modified;
 
