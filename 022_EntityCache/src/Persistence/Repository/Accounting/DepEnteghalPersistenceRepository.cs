@@ -137,6 +137,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     if (destination == null) destination = new EntityCache.Entities.Accounting.DepEnteghal();
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.UserGuid = source.UserGuid;
                     destination.No = source.No;
@@ -175,6 +176,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.ContextGuid = contextGuid;
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.UserGuid = source.UserGuid;
                     destination.No = source.No;
