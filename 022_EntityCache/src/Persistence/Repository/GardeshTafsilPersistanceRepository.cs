@@ -314,6 +314,7 @@ namespace EntityCache.Persistence.Repository
                     }
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Date = source.Date;
                     destination.DepotGuid = source.DepotGuid;
@@ -375,6 +376,7 @@ namespace EntityCache.Persistence.Repository
 
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Date = source.Date;
                     destination.DepotGuid = source.DepotGuid;
