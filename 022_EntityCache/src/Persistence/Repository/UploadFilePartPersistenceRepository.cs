@@ -493,6 +493,7 @@ namespace EntityCache.Persistence.Repository
                     }
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Order = source.Order;
                     destination.FileId = source.FileId;
@@ -530,6 +531,7 @@ namespace EntityCache.Persistence.Repository
                     // caller's context.
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Order = source.Order;
                     destination.FileId = source.FileId;
