@@ -139,6 +139,7 @@ namespace EntityCache.Persistence.Repository
                         destination = new ContactUs();
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Address = source.Address;
                     destination.CodeMeli = source.CodeMeli;
@@ -203,6 +204,7 @@ namespace EntityCache.Persistence.Repository
 
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Address = source.Address;
                     destination.CodeMeli = source.CodeMeli;
