@@ -183,6 +183,7 @@ namespace EntityCache.Persistence.Repository
                     }
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Section = source.Section;
                     destination.Description = source.Description;
@@ -223,6 +224,7 @@ namespace EntityCache.Persistence.Repository
 
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Section = source.Section;
                     destination.Description = source.Description;
