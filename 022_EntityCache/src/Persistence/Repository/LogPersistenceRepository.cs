@@ -39,6 +39,7 @@ namespace EntityCache.Persistence.Repository
                         destination = new Log();
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.DateM = source.DateM;
                     destination.Message=source.Message;
@@ -75,6 +76,7 @@ namespace EntityCache.Persistence.Repository
                     destination.ContextGuid = contextGuid;
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.DateM = source.DateM;
                     destination.Message = source.Message;
