@@ -88,12 +88,13 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                         destination = null;
                         return destination;
                     }
-                    // Only Guid, Sum, Count and Modified are copied. Other columns on a reused
+                    // Only Guid, Status, Sum, Count and Modified are copied. Other columns on a reused
                     // destination keep their previous values.
                     if (destination == null)
                         destination = new EntityCache.Entities.Accounting.Aghsat.AghsatM_Group();
                     //---
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Sum = source.Sum;
                     destination.Count = source.Count;
                     destination.Modified = source.Modified;
@@ -128,6 +129,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                         destination.ContextGuid = contextGuid;
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Sum = source.Sum;
                     destination.Count = source.Count;
                     destination.Modified = source.Modified;
