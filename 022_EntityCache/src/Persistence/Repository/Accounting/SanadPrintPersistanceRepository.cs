@@ -128,6 +128,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Name = source.Name;
                     destination.Tel = source.Tel;
@@ -164,6 +165,7 @@ namespace EntityCache.Persistence.Repository.Accounting
 
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Name = source.Name;
                     destination.Tel = source.Tel;
