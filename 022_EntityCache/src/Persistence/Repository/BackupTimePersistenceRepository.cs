@@ -87,6 +87,7 @@ namespace EntityCache.Persistence.Repository
                     // Copies only these five fields; any other field on a supplied destination
                     // keeps its old value.
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.ParentId = source.ParentId;
                     destination.DayOfWeek = source.DayOfWeek;
@@ -113,6 +114,7 @@ namespace EntityCache.Persistence.Repository
                     // caller's context.
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.ParentId = source.ParentId;
                     destination.DayOfWeek = source.DayOfWeek;
