@@ -92,6 +92,7 @@ namespace EntityCache.Persistence.Repository
                     destination.CellPhone = source.CellPhone;
                     destination.NationalCode = source.NationalCode;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     // Modified is copied through unchanged, so the caller's value is what gets
                     // stored.
                     destination.Modified = source.Modified;
@@ -127,6 +128,7 @@ namespace EntityCache.Persistence.Repository
                     destination.CellPhone = source.CellPhone;
                     destination.NationalCode = source.NationalCode;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                 }
                 catch (Exception exp)
