@@ -67,6 +67,7 @@ namespace EntityCache.Persistence.Repository
                     destination.UId = source.UId;
                     destination.UserAccGuid = source.UserAccGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
@@ -125,6 +126,7 @@ namespace EntityCache.Persistence.Repository
                     destination.UId = source.UId;
                     destination.UserAccGuid = source.UserAccGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.ServerStatus = source.ServerStatus;
                     destination.DeliveryDate = source.DeliveryDate;
