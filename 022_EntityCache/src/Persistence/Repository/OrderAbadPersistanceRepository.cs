@@ -173,6 +173,7 @@ namespace EntityCache.Persistence.Repository
                     destination.RefrencedGuid = source.RefrencedGuid;
                     destination.ShapeInfo = source.ShapeInfo;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     // Calls ToList on the destination's existing DetList, so a new destination
                     // must already have a non-null DetList or this line throws into the catch.
@@ -208,6 +209,7 @@ namespace EntityCache.Persistence.Repository
                     destination.RefrencedGuid = source.RefrencedGuid;
                     destination.ShapeInfo = source.ShapeInfo;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
 
                     // Detail rows are mapped into a copy of the existing ListAbad and then
