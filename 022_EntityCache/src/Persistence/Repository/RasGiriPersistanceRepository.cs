@@ -37,6 +37,7 @@ namespace EntityCache.Persistence.Repository
                 try
                 {
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Title = source.Title;
                     destination.Description = source.Description;
                     destination.DateM = source.DateM;
@@ -77,6 +78,7 @@ namespace EntityCache.Persistence.Repository
                     destination.ContextGuid = contextGuid;
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Title = source.Title;
                     destination.Description = source.Description;
                     destination.DateM = source.DateM;
