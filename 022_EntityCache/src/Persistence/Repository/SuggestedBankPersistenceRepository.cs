@@ -93,6 +93,7 @@ namespace EntityCache.Persistence.Repository
                         destination = new SuggestedBank();
                     }
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.ShobeCode = source.ShobeCode;
                     destination.AccountNo = source.AccountNo;
@@ -122,6 +123,7 @@ namespace EntityCache.Persistence.Repository
                     }
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.ShobeCode = source.ShobeCode;
                     destination.AccountNo = source.AccountNo;
