@@ -144,6 +144,7 @@ namespace EntityCache.Persistence.Repository
                 {
                     destination.Id = source.Id;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Name = source.Name;
                     destination.Crc = source.Crc;
@@ -178,6 +179,7 @@ namespace EntityCache.Persistence.Repository
                 {
                     destination.Id = source.Id;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.Name = source.Name;
                     destination.Crc = source.Crc;
