@@ -416,6 +416,7 @@ using EntityCache.Repository;
                         // مقادیر یکسان را تخصیص می دهیم                    
                         destination.Sum = source.Sum;
                         destination.Guid = source.Guid;
+                        destination.Status = source.Status;
                         destination.Modified = source.Modified;
                         destination.DateM = source.DateM;
                         destination.Description = source.Description;
@@ -454,6 +455,7 @@ using EntityCache.Repository;
                         // مقادیر یکسان را تخصیص می دهیم                    
                         destination.ContextGuid = contextGuid;
                         destination.Guid = source.Guid;
+                        destination.Status = source.Status;
                         destination.Modified = source.Modified;
                         destination.DateM = source.DateM;
                         destination.Description = source.Description;
