@@ -139,6 +139,7 @@ namespace JallaLio.Persistence.Repositories
 
                     destination.ReferencedId = source.ReferencedId;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
 
                     destination.Address = source.Address;
@@ -203,6 +204,7 @@ namespace JallaLio.Persistence.Repositories
 
                     destination.ReferencedId = source.ReferencedId;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
 
                     destination.Address = source.Address;
