@@ -510,10 +510,11 @@ internal class UploadFilePartPersistenceRepository
 					return Task.FromResult(destination);
 				}
 
-				// Bytes and Status are not copied in either direction; SaveAsync sets Bytes itself
+				// Bytes is not copied in either direction; SaveAsync sets Bytes itself
 				// after mapping.
 				destination ??= new UploadFilePart();
 				destination.Guid = source.Guid;
+				destination.Status = source.Status;
 				destination.Modified = source.Modified;
 				destination.Order = source.Order;
 				destination.FileId = source.FileId;
@@ -555,6 +556,7 @@ internal class UploadFilePartPersistenceRepository
 				destination ??= new UploadFilePartBusiness(contextGuid);
 				destination.ContextGuid = contextGuid;
 				destination.Guid = source.Guid;
+				destination.Status = source.Status;
 				destination.Modified = source.Modified;
 				destination.Order = source.Order;
 				destination.FileId = source.FileId;
