@@ -45,6 +45,7 @@ namespace JallaLio.Persistence.Repositories
                         destination = new LogTable();
 
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.DateM = source.DateM;
                     destination.Message = source.Message;
@@ -79,6 +80,7 @@ namespace JallaLio.Persistence.Repositories
                     // result always carries the current context.
                     destination.ContextGuid = contextGuid;
                     destination.Guid = source.Guid;
+                    destination.Status = source.Status;
                     destination.Modified = source.Modified;
                     destination.DateM = source.DateM;
                     destination.Message = source.Message;
