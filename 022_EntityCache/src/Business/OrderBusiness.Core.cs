@@ -550,9 +550,6 @@ namespace EntityCache.Business
                 _listOrderDetails.Remove(det);
         }
 
-        /// <summary>همه ردیف ها، با ردیف های زیرگروه</summary>
-        internal IReadOnlyList<OrderDetailBusiness> AllDetails => _listOrderDetails ?? new List<OrderDetailBusiness>();
-
         private bool IsInOrderDetailList(OrderDetailBusiness det) => det != null && !det.IsDisposed;
 
         /// <summary>

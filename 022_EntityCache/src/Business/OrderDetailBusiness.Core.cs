@@ -119,11 +119,7 @@ namespace EntityCache.Business
         public bool IsEdit { get; set; }
 
         /// <summary>ردیف های زیرگروه این ردیف (ردیف هایی که GrouppingGuid آنها Guid این ردیف است)</summary>
-        public List<OrderDetailBusiness> DetailList =>
-            MasterOrder == null || (GrouppingGuid ?? Guid.Empty) != Guid
-                ? new List<OrderDetailBusiness>()
-                : MasterOrder.AllDetails
-                    .Where(p => p != this && p.GrouppingGuid == Guid).ToList();
+        public List<OrderDetailBusiness> DetailList { get; } = new List<OrderDetailBusiness>();
 
         public Guid ProductGuid => _productGuid;
         public Task SetProductGuidAsync(Guid value, EnSystem system, CancellationToken token = default, string tranName = "")

@@ -35,14 +35,16 @@ namespace EntityCache.Business
         }
 
         /// <summary>
-        /// Ties a sub-row (a grouped cost line) to this row. The order's own rows hold the sub-rows, and
-        /// DetailList reads them from there, so the row is tied here and added to the order by its loader.
+        /// Ties a sub-row (a grouped cost line) to this row and keeps it in DetailList: the order's
+        /// ListKala drops sub-rows from the order's own rows, and the save writes them from here.
         /// </summary>
         public Task AddDetailListAsync(string caller, EnSystem system, OrderDetailBusiness det, CancellationToken token = default, string tranName = "")
         {
             if (det == null) return Task.CompletedTask;
             GrouppingGuid ??= Guid;
             det.GrouppingGuid = Guid;
+            if (!DetailList.Contains(det))
+                DetailList.Add(det);
             return Task.CompletedTask;
         }
 
