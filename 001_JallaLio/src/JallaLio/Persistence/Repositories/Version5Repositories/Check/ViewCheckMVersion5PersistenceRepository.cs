@@ -1546,6 +1546,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync().ConfigureAwait(false);
+            }
 
             return res;
         }
