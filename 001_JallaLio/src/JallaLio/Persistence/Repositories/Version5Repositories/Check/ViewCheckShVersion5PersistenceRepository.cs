@@ -996,7 +996,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
 
         /// <summary>
         /// Writes the status straight to the cheque, bypassing the voucher procedures used by the
-        /// other actions. Unlike them it needs no transaction name; without one the context is not
+        /// other actions. Unlike them it needs no transaction name; without one the context is
         /// disposed here.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> ForceUpdateChecqueStatusAsync(Guid chequeGuid, ENCheckSHStatus status, CancellationToken token, string tranName)
@@ -1023,6 +1023,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await c.DisposeAsync().ConfigureAwait(false);
             }
 
             return res;
