@@ -309,12 +309,10 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilNumberRepo
                 // and disposed here, like the read methods.
                 dbcontext = (Acc_ModelContext) await dbContext.GetContextAsync(tranName, 60000);
                 List<TafsilNumberBusiness> retBus = new List<TafsilNumberBusiness>();
-                // Only the first number found for each guid is collected, so a guid with several
-                // numbers keeps the rest.
+                // Every number of each guid is collected, as RemoveAsync(Guid) removes them all.
                 foreach (var item in tafsilGuids)
                 {
-                    var res = await dbcontext.TafsilNumber.FirstOrDefaultAsync(w => w.TafsilGuid == item, token);
-                    if (res != null)
+                    foreach (var res in await dbcontext.TafsilNumber.Where(w => w.TafsilGuid == item).ToListAsync(token))
                     {
                         var r = await MapFromDatabase.MapAsync(ContextGuid, res, null, tranName, token);
                         retBus.Add(r);
