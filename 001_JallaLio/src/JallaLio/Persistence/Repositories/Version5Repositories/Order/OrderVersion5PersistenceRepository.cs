@@ -1212,7 +1212,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
                 {
                     var deps = await EntityCache.Business.DepotBusiness.GetAllAsync(ContextGuid, EnSystem.Express, true, tranName).ConfigureAwait(false);
 
-                    var sumkhadamat1 = await context.ExecuteReaderAsync(
+                    using var sumkhadamat1 = await context.ExecuteReaderAsync(
                         "Select sumKhadamat from [order.sell] where Guid=@orderGuid",
                         new List<SqlParameter>
                         {
