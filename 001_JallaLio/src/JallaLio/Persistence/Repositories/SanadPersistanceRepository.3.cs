@@ -96,7 +96,7 @@ namespace JallaLio.Persistence.Repositories
                 // The cache entry for this context is touched before the voucher is built, and the
                 // value is discarded.
                 _ = EntityCache.ClsCache.GetCache(dbContext.Context.Guid).Source;
-                DbDataReader dr = await c.ExecuteReaderAsync("Sanad_BastaneMovaghatAndEkhtetamie", null, tranName, token, CommandType.StoredProcedure).ConfigureAwait(false);
+                using DbDataReader dr = await c.ExecuteReaderAsync("Sanad_BastaneMovaghatAndEkhtetamie", null, tranName, token, CommandType.StoredProcedure).ConfigureAwait(false);
                 while (await dr.ReadAsync(token).ConfigureAwait(false))
                 {
                     // The voucher header is created only once, on the first row. Every later line
@@ -179,7 +179,7 @@ namespace JallaLio.Persistence.Repositories
                 {
                     new SqlParameter("@TypeGuidsRefrencedId", saveListGuidResult.value)
                 };
-                DbDataReader dr = await context.ExecuteReaderAsync("SP_Transfer_SanadBastaneMovaghat", p, tranName, token, CommandType.StoredProcedure).ConfigureAwait(false);
+                using DbDataReader dr = await context.ExecuteReaderAsync("SP_Transfer_SanadBastaneMovaghat", p, tranName, token, CommandType.StoredProcedure).ConfigureAwait(false);
                 // The ordinal is incremented before the zero-balance check. Skipped rows therefore
                 // still use up a number, and the returned lines can have gaps in their ordinals.
                 int ordinal = 0;
