@@ -424,8 +424,8 @@ namespace JallaLio.Persistence.Repositories.Accounting
                                                .ConfigureAwait(false);
 
                     // For example, with a range of 100..105 and the numbers 100 and 101 already
-                    // used, the result is 102. If every number in the range is taken, the result
-                    // falls back to Id2From, even though that number is already in use.
+                    // used, the result is 102. If every number in the range is taken, numbering
+                    // falls through to max(Number) + 1 below.
                     for (var i = statusReport.Id2From.Value; i <= statusReport.Id2To.Value; i++)
                     {
                         if (!query.Contains((int) i))
@@ -433,8 +433,6 @@ namespace JallaLio.Persistence.Repositories.Accounting
                             return (int) i;
                         }
                     }
-
-                    return (int) statusReport.Id2From;
                 }
 
                 // An empty table gives 0 + 1 = 1. The read takes no lock, so two concurrent
