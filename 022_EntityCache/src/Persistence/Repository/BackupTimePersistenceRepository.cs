@@ -84,7 +84,7 @@ namespace EntityCache.Persistence.Repository
                     if (destination == null)
                         destination = new BackupTime();
 
-                    // Copies only these five fields; any other field on a supplied destination
+                    // Copies only these six fields; any other field on a supplied destination
                     // keeps its old value.
                     destination.Guid = source.Guid;
                     destination.Status = source.Status;
