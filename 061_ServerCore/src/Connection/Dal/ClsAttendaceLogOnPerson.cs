@@ -199,6 +199,7 @@ namespace Server.Core.Connection.Dal
                         // list, so each partition is sent at most once per sync run, and the loop
                         // ends once no new partition ids appear.
                         partitions = partitions?.Where(x => totalPartitions!=null && !totalPartitions.Contains(x)).ToList();
+                        if (partitions != null) totalPartitions.AddRange(partitions);
                         if (connection.cancellationToken.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
 
                     }
