@@ -230,7 +230,7 @@ namespace Server.Core.Connection.Dal
                     {
                         line = 9;
                         request = new RegisterRequest
-                            {LastRequest = DateTime.Now, RequestCount = 1};
+                            {LastRequest = DateTime.Now, RequestCount = 0};
                         line = 10;
                         await dic_RegRequests.UpdateTimeAsync(ip,request);
                         line = 11;
@@ -266,6 +266,8 @@ namespace Server.Core.Connection.Dal
                         if (e.Connection.cancellationToken.IsCancellationRequested)
                             return;
                         line = 16;
+                        request.LastRequest = DateTime.Now;
+                        request.RequestCount++;
                         var send = await SentMessage(Cus,tmpCus.Guid,e.Connection.DepId,e.Connection.UserId, e.TempCustomer.Mob1);
                         line = 17;
                         packet = WebCus.GenerateTempSaveResponse(send, tmpCus.Guid, Cus.ReciveVerificationCode, user.SMSLine);
@@ -368,7 +370,8 @@ namespace Server.Core.Connection.Dal
                         return;
                     }
 
-                    request.RequestCount--;
+                    if (request != null)
+                        request.RequestCount--;
                     if (user.SentVerificationCode == e.SmsCode)
                     {
                         if (dic_TempRegCus.GetAll().Count(w => w.Mobile == user.Mobile) > 0)
@@ -389,8 +392,11 @@ namespace Server.Core.Connection.Dal
                             return;
                         }
 
-                        await Initializer.Dal.Cus.SaveAsync("serverHubStandar." + nameof(ClsCustomer) + "." + "OnTempCommitRequest",  connection, new List<WebCus>(1){cus});
-                        packet = WebCus.GenerateCommitResponse(CusTmpCmtRsp.Created, cus.Guid);
+                        var saved = await Initializer.Dal.Cus.SaveAsync("serverHubStandar." + nameof(ClsCustomer) + "." + "OnTempCommitRequest",  connection, new List<WebCus>(1){cus});
+                        if (saved?.FirstOrDefault()?.SaveResultStatus ?? false)
+                            packet = WebCus.GenerateCommitResponse(CusTmpCmtRsp.Created, cus.Guid);
+                        else
+                            packet = WebCus.GenerateCommitResponse(CusTmpCmtRsp.ServerFailed, e.Guid);
                     }
                     else
                         packet = WebCus.GenerateCommitResponse(CusTmpCmtRsp.IncorrectCode, e.Guid);
@@ -498,7 +504,7 @@ namespace Server.Core.Connection.Dal
                 {
                     var user = await Initializer.Dal.User.LoadDataAsync(UserId);
                     var depObj = await Initializer.Dal.Department.LoadDataAsync(DepId);
-                    if (!string.IsNullOrEmpty(depObj.SMSTemplate_Singup))
+                    if (!string.IsNullOrEmpty(depObj.SMSTemplate_RecoveryPass))
                     {
                         string resTemplate = depObj.SMSTemplate_RecoveryPass;
                         resTemplate = resTemplate.Replace(@"[کلمه عبور]", Password);
@@ -801,7 +807,7 @@ namespace Server.Core.Connection.Dal
                                             line = 17;
                                             sb.AppendLine($"line:{line}");
                                             var SendLst = e.ConnectionData;
-                                            if (connection.ClientVersion < 10 && connection.Source != ENSource.hesabres)
+                                            if (cn.ClientVersion < 10 && cn.Source != ENSource.hesabres)
                                             {
                                                 SendLst = await CusInstance.ApplyAccessAsync(SendLst, cn);
                                             }
@@ -1109,6 +1115,8 @@ namespace Server.Core.Connection.Dal
                             line = 23;
                             if (partitions != null && partitions.value.Any()) 
                                 partitions.value = partitions.value.Where(x => !totalPartitions.Contains(x)).ToList();
+                            if (partitions?.value != null)
+                                totalPartitions.AddRange(partitions.value);
 
                             line = 24;
                         }
@@ -1445,7 +1453,7 @@ namespace Server.Core.Connection.Dal
 
                     line = 7;
                     var group = (WebCusGroup)await Initializer.Dal.CusGroup.GetAsync(accountingConnection.DepId, cus.GroupGuid);
-                    if (group.ServerStatus != ServerStatusForClient.Add2Transfer && group.ServerStatus != ServerStatusForClient.ModifyForTransfer)
+                    if (group != null && group.ServerStatus != ServerStatusForClient.Add2Transfer && group.ServerStatus != ServerStatusForClient.ModifyForTransfer)
                     {
                         if (timeOutToken.IsCancellationRequested)
                             return ret;
@@ -1458,7 +1466,7 @@ namespace Server.Core.Connection.Dal
                     line = 11;
                     var title = await Initializer.Dal.CusTitle.GetAsync(accountingConnection.DepId, cus.TitleGuid);
                     line = 12;
-                    if (title.ServerStatus != ServerStatusForClient.Add2Transfer && title.ServerStatus != ServerStatusForClient.ModifyForTransfer)
+                    if (title != null && title.ServerStatus != ServerStatusForClient.Add2Transfer && title.ServerStatus != ServerStatusForClient.ModifyForTransfer)
                     {
                         if (timeOutToken.IsCancellationRequested)
                             return ret;
