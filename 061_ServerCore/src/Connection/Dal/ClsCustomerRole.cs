@@ -201,6 +201,8 @@ namespace Server.Core.Connection.Dal
                         partitions = await Server.Core.Assistance.Initializer.Dal.CustomerRole.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                         if (partitions != null)
                             partitions = partitions.Where(x => !totalPartitions.Contains(x))?.ToList();
+                        if (partitions != null)
+                            totalPartitions.AddRange(partitions);
                     }
                 }
             }
