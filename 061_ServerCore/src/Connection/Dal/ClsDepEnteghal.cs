@@ -105,10 +105,9 @@ namespace Server.Core.Connection.Dal
 
                                 if (saveResult.HasError)
                                 {
-                                    // On a save error the response list is rebuilt with one
-                                    // failure entry per incoming record, all carrying this item's
-                                    // Guid and message, so earlier results are lost.
-                                    responseList = e?.ConnectionData?.Select(x => new SaveResponse()
+                                    // On a save error one failure entry is added for this record,
+                                    // carrying its Guid and message.
+                                    responseList.Add(new SaveResponse()
                                     {
                                         Date = DateTime.Now,
                                         ReferencedId = 0,
@@ -117,11 +116,12 @@ namespace Server.Core.Connection.Dal
                                         Message = saveResult.GetErrorMessage(),
                                         SaveResultStatus = false,
                                         Shortmessage = saveResult.GetErrorMessage()
-                                    })?.ToList();
+                                    });
+                                    continue;
                                 }
                                 else
                                     lstRequestForAccounting.Add(item);
-                                // This entry is added on both success and failure, built from the
+                                // This entry is added on success, built from the
                                 // item's delivery fields; a null DeliveryStatus counts as failure.
                                 responseList.Add(new SaveResponse()
                                 {
@@ -135,9 +135,9 @@ namespace Server.Core.Connection.Dal
                             }
                             catch (Exception ex)
                             {
-                                // An exception likewise replaces the whole response list, and the
-                                // loop carries on with the next record.
-                                responseList = e?.ConnectionData?.Select(x => new SaveResponse()
+                                // An exception likewise adds one failure entry for this record, and
+                                // the loop carries on with the next record.
+                                responseList.Add(new SaveResponse()
                                 {
                                     Date = DateTime.Now,
                                     ReferencedId = 0,
@@ -146,7 +146,7 @@ namespace Server.Core.Connection.Dal
                                     Message = ex.Message,
                                     SaveResultStatus = false,
                                     Shortmessage = ex.Message
-                                })?.ToList();
+                                });
                                 WebErrorLog.Instance.StartLog(ex, "", "DepEnteghalInstance_OnSaveRequest");
                             }
                         }
