@@ -301,9 +301,13 @@ namespace Server.Core.Connection.Dal
                             line = 45;
                             ret.AddReturnedValue(await SyncPartitionsAsync(partitions, connection, ConnectionUniqueId, maxParalel), ReturnedState.Successfull);
                             partitions = await Initializer.Dal.Desc.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
-                            // totalPartitions is not extended with later rounds. A partition first
-                            // seen in round two can therefore show up again in round three.
-                            partitions = partitions?.Where(x => !totalPartitions.Contains(x));
+                            // totalPartitions is extended with each round, so a partition first
+                            // seen in round two is not synced again in round three.
+                            partitions = partitions?.Where(x => !totalPartitions.Contains(x)).ToList();
+                            if (partitions != null)
+                            {
+                                totalPartitions.AddRange(partitions);
+                            }
                         }
                     }
                 }
