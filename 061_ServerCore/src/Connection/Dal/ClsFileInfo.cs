@@ -276,9 +276,12 @@ namespace Server.Core.Connection.Dal
                     watch.Start();
                     var fileInfo = await Initializer.Dal.FileInfo.CommitAsync(e);
                     watch.Stop();
-                    // A null commit result returns with no packet built, and the finally block
-                    // then sends null.
-                    if (fileInfo == null) return;
+                    // A null commit result builds a failure packet, which the finally block sends.
+                    if (fileInfo == null)
+                    {
+                        packet = WebFileInfo.GenerateCommitResponse(0, false, "File Created fail", e.FileName, "", e.PacketReferenceId, e.FileGuid);
+                        return;
+                    }
                     packet = WebFileInfo.GenerateCommitResponse(e.Crc, true, "File Created successfuly", e.FileName, fileInfo.Url, e.PacketReferenceId, e.FileGuid);
                     #endregion
                     #region Sync Return new File
@@ -324,7 +327,7 @@ namespace Server.Core.Connection.Dal
                 finally
                 {
                     // This always runs, so the client gets one reply: the success packet, the
-                    // failure packet from the catch, or null when CommitAsync returned null or the
+                    // failure packet from the catch or from a null commit result, or null when the
                     // token was cancelled.
                     ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(packet, Priority.Low);
                 }
