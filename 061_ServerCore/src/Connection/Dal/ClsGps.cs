@@ -47,7 +47,7 @@ namespace Server.Core.Connection.Dal
             // Non-accounting connections get a null result rather than an empty list, so callers
             // must check for null.
             if (!connection.IsAccountingFamily)
-                return null;
+                return Task.FromResult<List<WebGPS>>(null);
 
             if (connection.Source != ENSource.MapSpeedUp)
             {
