@@ -348,6 +348,7 @@ namespace Server.Core.Connection.Dal
                 var totalPartitions = new List<short>();
                 var p4 = await Assistance.Initializer.Dal.HesabTree.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                 if (p4 != null && p4.Any()) totalPartitions.AddRange(p4);
+                var sentPartitions = new HashSet<short>(totalPartitions);
                 // Repeats until the partition query returns nothing new, so partitions created
                 // while earlier ones were being sent are still delivered before the sync is
                 // reported done.
@@ -370,11 +371,12 @@ namespace Server.Core.Connection.Dal
                     p4 = await Assistance.Initializer.Dal.HesabTree.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                     line = 23;
 
-                    // Keeps only partitions reported now that were not in the previous round, so
+                    // Keeps only partitions reported now that were not in any earlier round, so
                     // each pass sends just the new ones. Example: first pass {1,2,3}, later query
                     // returns {1,2,3,4}, next pass sends {4}. A null result from the query ends
                     // the loop.
-                    totalPartitions = p4?.Where(x => !totalPartitions.Contains(x))?.ToList();
+                    totalPartitions = p4?.Where(x => !sentPartitions.Contains(x))?.ToList();
+                    if (totalPartitions != null) sentPartitions.UnionWith(totalPartitions);
                     line = 24;
                     if (totalPartitions != null && totalPartitions.Any())
                         continue;
