@@ -256,19 +256,21 @@ namespace Server.Core.Connection.Dal
                             var retSync = ret;
                             // Each pass syncs only the partitions found since the previous read;
                             // the first pass takes every partition returned at the start, and the
-                            // loop ends once a fresh read adds nothing outside that starting set.
+                            // loop ends once a fresh read adds nothing outside the partitions seen so far.
                             var task = await SyncPartitionsAsync(partitions, connection, ConnectionUniqueId, maxParalel);
                             retSync.AddReturnedValue(task);
 
                             partitions = await Assistance.Initializer.Dal.IntroductionMethod.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
 
-                            // Partitions in the starting set are filtered out, so a partition that
-                            // appears later is synced in one pass and, if it is not in the
-                            // starting set, can come back in later passes.
-                            partitions = partitions?.Where(x => !totalPartitions.Contains(x));
+                            // Partitions already seen in this run are filtered out, and new ones
+                            // join that set, so a partition that appears later is synced in one
+                            // pass only.
+                            partitions = partitions?.Where(x => !totalPartitions.Contains(x)).ToList();
 
                             if (partitions == null || partitions?.Any() == false)
                                 break;
+
+                            totalPartitions.AddRange(partitions);
 
                         }
                     }
