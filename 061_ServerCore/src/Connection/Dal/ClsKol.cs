@@ -283,10 +283,11 @@ namespace Server.Core.Connection.Dal
                         // New partitions can appear while earlier ones sync, so the list is
                         // fetched again after each round. Any partition already in totalPartitions
                         // is dropped, which means each one is synced at most once per call. The
-                        // loop ends when a refetch yields nothing new. Note that totalPartitions
-                        // is never extended after the first fetch. With a first fetch of {1,2} and
-                        // later fetches of {1,2,3}, partition 3 is synced again on every round.
+                        // loop ends when a refetch yields nothing new. New partitions are added
+                        // to totalPartitions once they are picked for the next round.
                         partitions = partitions?.Where(x => !totalPartitions.Contains(x)).ToList();
+                        if (partitions != null)
+                            totalPartitions.AddRange(partitions);
                         line = 24;
                     }
                 }
@@ -325,7 +326,7 @@ namespace Server.Core.Connection.Dal
             {
                 if (partitions?.Any() != true)
                     return ret;
-                var tasks = new List<Task>();
+                var tasks = new List<Task<ReturnedSaveFuncInfo>>();
                 foreach (var v in partitions)
                 {
                     tasks.Add(SyncPartitionAsync(v, connection));
@@ -333,13 +334,15 @@ namespace Server.Core.Connection.Dal
                     {
                         // This bounds concurrency to maxParalel. Once the list is full, the next
                         // partition does not start until one running task finishes and is removed.
-                        // Faults in finished tasks are not observed here; WhenAll at 305 only sees
-                        // the tasks still in the list.
-                        tasks.Remove(await Task.WhenAny(tasks));
+                        // The result of each finished task is collected before it is removed.
+                        var done = await Task.WhenAny(tasks);
+                        tasks.Remove(done);
+                        ret.AddReturnedValue(await done);
                     }
 
                 }
-                await Task.WhenAll(tasks);
+                foreach (var r in await Task.WhenAll(tasks))
+                    ret.AddReturnedValue(r);
             }
             catch (OperationCanceledException e)
             {
