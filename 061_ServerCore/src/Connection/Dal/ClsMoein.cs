@@ -213,7 +213,8 @@ namespace Server.Core.Connection.Dal
                             }
                             // The connection is checked on both sides of each pass because a pass
                             // can run long enough for the client to drop.
-                            await SyncPartitionsAsync(totalPartitionsVal, connection, ConnectionUniqueId, maxParalel).ConfigureAwait(false);
+                            if (!await SyncPartitionsAsync(totalPartitionsVal, connection, ConnectionUniqueId, maxParalel).ConfigureAwait(false))
+                                ret.AddReturnedValue(ReturnedState.Failed, "partition sync failed");
                             if ((connection?.IsDisposed ?? true) || connection.cancellationToken.IsCancellationRequested)
                             {
                                 ret.AddReturnedValue(ReturnedState.Failed, "connection is disposed or cancellRequsted");
@@ -223,13 +224,14 @@ namespace Server.Core.Connection.Dal
                             if (connection == null || connection.IsDisposed)
                                 return ret;
                             // After each pass the partitions are read again and only those absent
-                            // from the first list are kept. The loop ends once that read yields
+                            // from the partitions already read are kept. The loop ends once that read yields
                             // nothing new.
                             totalPartitionsVal = (await Server.Core.Assistance.Initializer.Dal.Moein.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken).ConfigureAwait(false))
                                 ?.Where(x => !totalPartitions.Contains(x))?.ToList();
                             line = 24;
                             if (!totalPartitionsVal?.Any() ?? true)
                                 break;
+                            totalPartitions.AddRange(totalPartitionsVal);
                         }
                     }
                 }
@@ -260,7 +262,8 @@ namespace Server.Core.Connection.Dal
                 // An empty or missing partition list counts as success.
                 if (partitions == null || partitions?.Count <= 0)
                     return true;
-                var tasks = new List<Task>();
+                var tasks = new List<Task<ReturnedSaveFuncInfo>>();
+                var allOk = true;
                 foreach (var part in partitions)
                 {
                     tasks.Add(syncPartitionAsync(part, connection));
@@ -269,12 +272,15 @@ namespace Server.Core.Connection.Dal
                         // Keeps at most maxParalel partition syncs running at once: when the
                         // window is full, wait for any one to finish and drop it, so a new
                         // partition starts only after another ends.
-                        tasks.Remove(await Task.WhenAny(tasks));
+                        var done = await Task.WhenAny(tasks);
+                        tasks.Remove(done);
+                        if ((await done)?.HasError ?? true)
+                            allOk = false;
                     }
                 }
 
-                await Task.WhenAll(tasks);
-                return true;
+                var results = await Task.WhenAll(tasks);
+                return allOk && results.All(r => !(r?.HasError ?? true));
             }
             catch (OperationCanceledException)
             {
