@@ -32,7 +32,9 @@ namespace Server.Core.Connection.Dal
 
                 // The connection is looked up again by its unique id, since it may have closed
                 // during the query; if it is gone, the response is dropped.
-                ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebNews.GenerateReadResponse(news, false), Priority.High);
+                var connection = ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId);
+                if (connection != null)
+                    connection.SendPacketAsync(WebNews.GenerateReadResponse(await ApplyAccessAsync(news, connection) ?? new List<WebNews>(), false), Priority.High);
             }
             catch (Exception ex)
             {
