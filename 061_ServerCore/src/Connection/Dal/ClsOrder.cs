@@ -90,10 +90,12 @@ namespace Server.Core.Connection.Dal
                             if (cashier != null)
                                 item.UserAccGuid = cashier.Guid; // هدف از مشخص کردن حتمی نام کاربر مشخص کردن سطح دسترسی صورت حساب پیش فاکتور بر اساس نام کاربری است
                                                                 //تمامی صورت حساب های پیش فاکتور توسط همین نام کاربری برای همه فروشگاه ها به حسابداری می رسد//
+                            var saved = false;
                             try
                             {
-                                Task.Run(() => Assistance.Initializer.Dal.Order.SaveTempAsync(e.Connection, e.Connection.CustomerTafsilGuid, item));
-                                saveList.Add(item);
+                                saved = !(await Assistance.Initializer.Dal.Order.SaveTempAsync(e.Connection, e.Connection.CustomerTafsilGuid, item)).HasError;
+                                if (saved)
+                                    saveList.Add(item);
                             }
                             catch (Exception ex)
                             {
@@ -106,7 +108,7 @@ namespace Server.Core.Connection.Dal
                                 ReferencedId = item.ReferencedId,
                                 Guid = item.Guid,
                                 Message = item.DeliveryMessage,
-                                SaveResultStatus = true,
+                                SaveResultStatus = saved,
                                 Shortmessage = item.DeliveryShortMessage
                             };
                             errorList.Add(errItem);
@@ -152,10 +154,10 @@ namespace Server.Core.Connection.Dal
                             var WordPressTransferDataLogger = new WebTelegramMessage(sendingUser.WordPressTransferDataLogger);
                             WordPressTransferDataLogger.Sent2web(
                                  "در خواست ذخیره فاکتور وردپرس\r\n" +
-                                 $"Guid:{e?.ConnectionData?.SingleOrDefault()?.Guid}\r\n" +
-                                 $"Id:{e?.ConnectionData?.SingleOrDefault()?.Id}\r\n" +
-                                 $"Date:{e?.ConnectionData?.SingleOrDefault()?.Date}\r\n" +
-                                 $"Sum:{e?.ConnectionData?.SingleOrDefault()?.Sum}\r\n" +
+                                 $"Guid:{e?.ConnectionData?.FirstOrDefault()?.Guid}\r\n" +
+                                 $"Id:{e?.ConnectionData?.FirstOrDefault()?.Id}\r\n" +
+                                 $"Date:{e?.ConnectionData?.FirstOrDefault()?.Date}\r\n" +
+                                 $"Sum:{e?.ConnectionData?.FirstOrDefault()?.Sum}\r\n" +
                                  $"DepId:{e.Connection.DepId}\r\n" +
                                  $"IsConnectionDisposed:{e.Connection.IsDisposed}\r\n" +
                                  $"ConnectionTokeIsCanceled:{e.Connection.cancellationToken.IsCancellationRequested}");
@@ -214,19 +216,19 @@ namespace Server.Core.Connection.Dal
                             catch (OperationCanceledException) { return; }
                             catch (Exception ex)
                             {
-                                errorList = e.ConnectionData.Select(p => new SaveResponse
+                                errorList.Add(new SaveResponse
                                 {
-                                    Guid = p.Guid,
+                                    Guid = item.Guid,
                                     Date = DateTime.Now,
                                     HostRefrenced = "",
                                     Message = ex.Message,
                                     PartitionId = 0,
                                     ReferencedId = 0,
                                     RequestPart = 0,
-                                    RequestRefrencedId = p.Guid,
+                                    RequestRefrencedId = item.Guid,
                                     SaveResultStatus = false,
                                     Shortmessage = ex.Message
-                                }).ToList();
+                                });
                                 PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
                                 if (e.Connection.Source == ENSource.WordPressPishkhan)
                                 {
@@ -244,10 +246,10 @@ namespace Server.Core.Connection.Dal
                             WebTelegramMessage WordPressTransferDataLogger = new WebTelegramMessage(sendingUser.WordPressTransferDataLogger);
                             WordPressTransferDataLogger.Sent2web(
                              "Order save response sent to client\r\n" +
-                             $"Guid:{e?.ConnectionData?.SingleOrDefault()?.Guid}\r\n" +
-                             $"Id:{e?.ConnectionData?.SingleOrDefault()?.Id}\r\n" +
-                             $"Date:{e?.ConnectionData?.SingleOrDefault()?.Date}\r\n" +
-                             $"Sum:{e?.ConnectionData?.SingleOrDefault()?.Sum}\r\n" +
+                             $"Guid:{e?.ConnectionData?.FirstOrDefault()?.Guid}\r\n" +
+                             $"Id:{e?.ConnectionData?.FirstOrDefault()?.Id}\r\n" +
+                             $"Date:{e?.ConnectionData?.FirstOrDefault()?.Date}\r\n" +
+                             $"Sum:{e?.ConnectionData?.FirstOrDefault()?.Sum}\r\n" +
                              $"DepId:{e.Connection.DepId}\r\n" +
                              $"IsConnectionDisposed:{e.Connection.IsDisposed}\r\n" +
                              $"ConnectionTokeIsCanceled:{e.Connection.cancellationToken.IsCancellationRequested}");
@@ -569,7 +571,8 @@ namespace Server.Core.Connection.Dal
                         try
                         {
                             var logResult = await taxConn.value.TrackingOrderAsync(log, orderTupple.Connection);
-                            trackingResultList.Add(logResult.value);
+                            if (logResult?.value != null)
+                                trackingResultList.Add(logResult.value);
                         }
                         catch (Exception ex)
                         {
