@@ -250,7 +250,7 @@ namespace Server.Core.Connection.Dal
                     // recieve all [product group] records
                     List<WebPrdGroup> all = await Assistance.Initializer.Dal.ProductGroup.GetAllAsync(connection.DepId, new DateTime(1900, 1, 1), connection.cancellationToken);
                     line = 6;
-                    await ApplyAccessAsync(all, connection);
+                    all = await ApplyAccessAsync(all, connection);
 
                     line = 7;
                     List<SyncResetItem> IdForRest = new List<SyncResetItem>();
