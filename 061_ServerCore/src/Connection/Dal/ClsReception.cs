@@ -133,11 +133,10 @@ namespace Server.Core.Connection.Dal
                         }
                         catch (Exception ex)
                         {
-                            // A failure on any one item replaces the whole response list: every
-                            // item in the batch is reported as failed, all carrying this item's
-                            // Guid and this exception's message, and earlier successful results
-                            // are discarded from the response.
-                            ss = e.ConnectionData?.Select(x => new SaveResponse()
+                            // A failure on one item adds a failed response for that item only,
+                            // carrying its Guid and this exception's message; results of other
+                            // items are kept.
+                            ss.Add(new SaveResponse()
                             {
                                 Date = DateTime.Now,
                                 ReferencedId = 0,
@@ -146,7 +145,7 @@ namespace Server.Core.Connection.Dal
                                 Message = ex.Message,
                                 SaveResultStatus = false,
                                 Shortmessage = ex.Message
-                            }).ToList();
+                            });
                             WebErrorLog.Instance.StartLog(ex);
                         }
                     }
