@@ -136,7 +136,7 @@ namespace Server.Core.Connection.Dal
                         // this method.
                         if (accountingConnection?.ClientVersion >= 10)
                             accountingConnection?.SendPacketAsync(
-                                WebSanad.GenerateSaveRequest(e.ConnectionData, Guid.NewGuid()), Priority.High);
+                                WebSanad.GenerateSaveRequest(sanad, Guid.NewGuid()), Priority.High);
                     }
                     else if (e.Connection.Source == ENSource.AccountingSoftware)
                         throw new InvalidOperationException();
