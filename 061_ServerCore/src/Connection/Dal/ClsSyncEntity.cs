@@ -138,7 +138,7 @@ namespace Server.Core.Connection.Dal
                 // response.
                 ret = ret.Append(new SaveResponse() { SaveResultStatus = false });
                 InstanceOnSyncManagement.PacketManager(e.Part, e.TotalParts, e.PacketReferenceId, false);
-                await (ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebIntroductionMethod.GenerateSaveResponse(ret), Priority.High) ?? Task.CompletedTask);
+                await (ConnectionManager.Instance.GetConnection(e.ConnectionUniqueId)?.SendPacketAsync(WebEntitySync.GenerateSaveResponse(ret), Priority.High) ?? Task.CompletedTask);
 
                 WebErrorLog.Instance.StartLog(ex);
             }
@@ -200,7 +200,7 @@ namespace Server.Core.Connection.Dal
                     totalPartitions.AddRange(xparts);
 
                     // Partitions are queried again after each round, because new changes may
-                    // arrive while syncing. Partitions returned by the first query are excluded.
+                    // arrive while syncing. Partitions returned by earlier queries are excluded.
                     // For example, if the first query gives {1,2} and a later one gives {2,3},
                     // only {3} is synced next.
                     while (xparts?.Any() == true)
@@ -215,7 +215,8 @@ namespace Server.Core.Connection.Dal
                         ret.AddReturnedValue(syncResponse);
 
                         xparts = await Initializer.Dal.SyncEntity.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
-                        xparts = xparts?.Where(x => !totalPartitions.Contains(x));
+                        xparts = xparts?.Where(x => !totalPartitions.Contains(x)).ToList();
+                        totalPartitions.AddRange(xparts ?? Enumerable.Empty<short>());
                     }
                 }
 
