@@ -138,7 +138,7 @@ namespace Server.Core.Connection.Dal
                                 line = 21;
                                 var accConnection = ConnectionManager.Instance.GetAccountingConnection(e.Connection.DepId);
                                 if (accConnection?.ClientVersion >= 10)
-                                    accConnection?.SendPacketAsync(WebTafsil.GenerateSaveRequest(e.ConnectionData, 0), Priority.High);
+                                    accConnection?.SendPacketAsync(WebTafsil.GenerateSaveRequest(unSyncedTafsil.ToList(), 0), Priority.High);
                             }
                         }
 
