@@ -218,6 +218,7 @@ namespace Server.Core.Connection.Dal
                         partitions = await Initializer.Dal.Account.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                         line = 23;
                         partitions = partitions?.Where(x => !totalPartitions.Contains(x)).ToList();
+                        if (partitions != null) totalPartitions.AddRange(partitions);
                         line = 24;
                     }
                 }
