@@ -33,7 +33,7 @@ namespace Server.Core.Connection.Dal
             // A connection outside the accounting family gets null, which callers treat as nothing
             // to send.
             if (!connection.IsAccountingFamily)
-                return null;
+                return Task.FromResult<List<WebAghsatMGroup>>(null);
             else if (connection.Source != ENSource.StartClient)
             {
                 if (lst != null)
@@ -205,6 +205,8 @@ namespace Server.Core.Connection.Dal
                         // partition number is synced at most once per call.
                         partitions = await Assistance.Initializer.Dal.AghsatMGroup.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                         partitions = partitions?.Where(x => totalPartitions != null && !totalPartitions.Contains(x)).ToList();
+                        if (partitions != null)
+                            totalPartitions.AddRange(partitions);
                     }
                 }
                 catch (System.OperationCanceledException ex)
