@@ -18,7 +18,7 @@ namespace Server.Core.Connection.Dal
             {
                 ExpiredPacketLogger.MarkPacketAsProcced(PacketType.CustomerAddress, 0, true);
 
-                return new Task(() => { });
+                return Task.CompletedTask;
             }
             catch (Exception exception)
             {
