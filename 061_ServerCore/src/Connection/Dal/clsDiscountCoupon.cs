@@ -197,7 +197,7 @@ namespace Server.Core.Connection.Dal
                 {
                     totalPartitions.AddRange(partitions);
 
-                    // Partitions are fetched again after each round, and any not in the first set
+                    // Partitions are fetched again after each round, and any not already synced
                     // are synced too. This picks up partitions added while syncing was under way.
                     while (partitions != null && partitions.Any())
                     {
@@ -218,6 +218,8 @@ namespace Server.Core.Connection.Dal
 
                         partitions = await Server.Core.Assistance.Initializer.Dal.DiscountCoupon.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                         partitions = partitions?.Where(x => !totalPartitions.Contains(x))?.ToList();
+                        if (partitions != null)
+                            totalPartitions.AddRange(partitions);
                     }
                 }
             }
