@@ -223,12 +223,14 @@ namespace Server.Core.Connection.Dal
 
                         // Partitions already synced in this session are filtered out, so the loop
                         // ends once the store reports no partition outside totalPartitions.
-                        // totalPartitions holds only the first batch, so a partition seen in a
-                        // later round is not added to it.
+                        // Each round's partitions are added to totalPartitions, so a partition is
+                        // synced at most once per session.
                         partitions = (await Assistance.Initializer.Dal.SanadStatusReport.GetPartitionsAsync(connection.DepId,
                             connection.HashId, connection.cancellationToken))?
                             .Where(x => totalPartitions.Contains(x) == false)?
                             .ToList();
+                        if (partitions != null)
+                            totalPartitions.AddRange(partitions);
                     }
                 }
             }
