@@ -241,8 +241,8 @@ namespace Server.Core.Connection.Dal
                 }
 
                 List<short> totalPartitions = new List<short>();
-                // The first partition list is remembered in totalPartitions. Later passes keep
-                // only partitions missing from that first list, and the loop ends once a pass
+                // Every partition fetched is remembered in totalPartitions. Later passes keep
+                // only partitions missing from that list, and the loop ends once a pass
                 // finds none.
                 var partitions = await Initializer.Dal.TaxClass.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
                 if (partitions == null || !partitions.Any())
@@ -278,6 +278,8 @@ namespace Server.Core.Connection.Dal
                     partitions = await Initializer.Dal.TaxClass.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
 
                     partitions = partitions?.Where(x => !totalPartitions.Contains(x))?.ToList();
+                    if (partitions != null)
+                        totalPartitions.AddRange(partitions);
                 }
 
 
