@@ -546,7 +546,7 @@ namespace Server.Core.Connection
                         // Guid.Empty here. In that case sync info is loaded by the new
                         // connection's HashId and stored on the same UserInfo, before the status
                         // packet is built from it.
-                        if ((res.UserInfo?.SyncInfo?.Token ?? Guid.Empty) == Guid.Empty)
+                        if ((res.UserInfo?.SyncInfo?.Token ?? Guid.Empty) == Guid.Empty && connectionData is not null)
                         {
                             var hasInfo = res.UserInfo;
                             hasInfo.SyncInfo = (await Server.Core.Assistance.Initializer.Dal.Sync.LoadDataAsync(connectionData.HashId, connectionData.cancellationToken))?.value;
