@@ -19,6 +19,7 @@ namespace PacketParser.Assistance
         private DateTime DateEvent { get; set; }
         public EnLoginResult LoginStatus { get; private set; }
         public static List<LoginMonitor> LstLoginMonitor = new List<LoginMonitor>();
+        private static readonly object LstLock = new object();
         public static Task<ReturnedSaveFuncInfo> SaveAsync(string ip, string userName, string password, EnLoginResult FailedType, IDalClientLoginHistory dal, string desc = ""  )
         {
             ReturnedSaveFuncInfo ReturnInfo = new ReturnedSaveFuncInfo();
@@ -27,12 +28,15 @@ namespace PacketParser.Assistance
                 LoginMonitor logMonit = new LoginMonitor { Ip = ip, DateEvent = DateTime.Now, LoginStatus = FailedType };
                 if (!WhiteListIp.Contains(ip) && FailedType != EnLoginResult.IpRestricted)
                 {
-                    LstLoginMonitor.Add(logMonit);
-                    if (LstLoginMonitor.Count > 5000)
+                    lock (LstLock)
                     {
-                        WebErrorLog.Instance.StartLog(string.Format("count of LogMonit for ip is exceeded! LstLoginMonitor.Count:{0}",
-                                                       LstLoginMonitor.Count));
-                        LstLoginMonitor.Clear();
+                        LstLoginMonitor.Add(logMonit);
+                        if (LstLoginMonitor.Count > 5000)
+                        {
+                            WebErrorLog.Instance.StartLog(string.Format("count of LogMonit for ip is exceeded! LstLoginMonitor.Count:{0}",
+                                                           LstLoginMonitor.Count));
+                            LstLoginMonitor.Clear();
+                        }
                     }
                 }
 
@@ -104,10 +108,13 @@ namespace PacketParser.Assistance
         {
             try
             {
-                if (LstLoginMonitor != null && LstLoginMonitor.Count > 0)
+                lock (LstLock)
                 {
-                    CheckLostExpireTime();
-                    return LstLoginMonitor.Count(p => p.Ip == ip);
+                    if (LstLoginMonitor != null && LstLoginMonitor.Count > 0)
+                    {
+                        CheckLostExpireTime();
+                        return LstLoginMonitor.Count(p => p.Ip == ip);
+                    }
                 }
 
                 return 0;
