@@ -39,10 +39,10 @@ namespace SharedServer.Core.Connection.Dal
         {
             try
             {
-                // Only accounting connections receive serials; for any other connection null is
-                // returned instead of a task.
+                // Only accounting connections receive serials; for any other connection a task
+                // with a null list is returned.
                 if (!connection.IsAccountingFamily)//اگر مالی نباشد
-                    return null;//برای کارمندان فروش که نمیتواند اطلاعاتی از این قسمت رابخواهند
+                    return Task.FromResult<List<WebPrdSerial>>(null);//برای کارمندان فروش که نمیتواند اطلاعاتی از این قسمت رابخواهند
 
                 // Non-POS sources get only rows whose ServerStatus is NoProblemToWrite or
                 // NoAccessForWrite; POS sources get every row unchanged. A null list stays null.
@@ -163,6 +163,8 @@ namespace SharedServer.Core.Connection.Dal
                             // ends once GetPartitionsAsync returns nothing new and a partition is
                             // synced at most once per call.
                             partitions = partitions?.Where(x => totalPartitions != null && !totalPartitions.Contains(x))?.ToList();
+                            if (partitions != null)
+                                totalPartitions.AddRange(partitions);
                             continue;
                         }
                     }
