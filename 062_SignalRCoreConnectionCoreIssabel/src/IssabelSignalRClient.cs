@@ -33,8 +33,8 @@ namespace SignalRCoreConnectionCore.Issabel
 
         private bool _isDisposed = false;
         /// <summary>
-        /// Completed by the "OnGetSettings" handler; replaced on each GetCallCenterSettings call,
-        /// so only the latest call can receive a reply.
+        /// Completed by the "OnGetSettings" handler; replaced by a GetCallCenterSettings call only
+        /// when no earlier request is pending, so overlapping calls share one reply.
         /// </summary>
         private TaskCompletionSource<List<SolvereneCallCenter>> _setting = null;
 
@@ -451,14 +451,26 @@ namespace SignalRCoreConnectionCore.Issabel
                 if (_clientHub.State == HubConnectionState.Disconnected)
                     await _clientHub.StartAsync();
 
+                // The completion source is in place before the request is sent, so an early reply
+                // still completes it; a pending one is shared by overlapping calls.
+                var setting = _setting;
+                if (setting == null || setting.Task.IsCompleted)
+                {
+                    var fresh = new TaskCompletionSource<List<SolvereneCallCenter>>(TaskCreationOptions.RunContinuationsAsynchronously);
+                    setting = Interlocked.CompareExchange(ref _setting, fresh, setting) == setting ? fresh : _setting;
+                }
+
                 // Fire-and-forget request; the answer comes back through the "OnGetSettings"
                 // handler.
                 await _clientHub.SendAsync("GetCallCenterSettings", token);
-                // The hub reply can arrive before this line runs, and the handler completes
-                // whatever _setting is set at that moment, so an early reply completes nothing and
-                // this await can wait without end; the token is not tied to this wait.
-                _setting = new TaskCompletionSource<List<SolvereneCallCenter>>();
-                ret.value = await _setting.Task;
+                var cancel = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+                using (token.Register(() => cancel.TrySetCanceled()))
+                {
+                    await Task.WhenAny(setting.Task, cancel.Task);
+                    if (!setting.Task.IsCompleted)
+                        token.ThrowIfCancellationRequested();
+                    ret.value = await setting.Task;
+                }
 
             }
             catch (Exception ex)
