@@ -10,39 +10,40 @@ using TimeAttendanceDAL.Dal.DALNENORGharardad;
 namespace TimeAttendanceDAL
 {
     /// <summary>
-    /// Holds every contract row in one process-wide list and serves all lookups from it with linear
+    /// Holds every contract row in one list per context and serves all lookups from it with linear
     /// LINQ scans; the list reloads from the database once it is older than the caching window.
     /// </summary>
     public class CacheGharardads
     {
         /// <summary>
-        /// Created once in the static constructor, so every caller shares this instance and the
-        /// cached list no matter which context they pass.
+        /// One cache for each context; Instance hands them out.
         /// </summary>
-        private static CacheGharardads _CacheGharardadsInstance;
+        private static readonly Dictionary<string, CacheGharardads> _instances = new Dictionary<string, CacheGharardads>();
         private DateTime _lastTimeCaching = DateTime.Now;
         private short _cachingTime = 120;
         /// <summary>
-        /// Static and overwritten by each Instance call, so the next reload uses the connection of
-        /// whichever caller asked last.
+        /// Set once when the cache for a context is created, so reloads use that context's
+        /// connection.
         /// </summary>
-        private static string ContextGuid { get; set; }
+        private string ContextGuid { get; set; }
 
-        private static List<GharardadNew> _gharardads;
-
-        static CacheGharardads()
-        {
-            _CacheGharardadsInstance = new CacheGharardads();
-        }
+        private List<GharardadNew> _gharardads;
 
         /// <summary>
-        /// Records the caller's context before returning the shared instance; it never creates a
-        /// new cache.
+        /// Returns the cache of the caller's context, creating it on first use.
         /// </summary>
         public static CacheGharardads Instance(String contextGuid)
         {
-            ContextGuid = contextGuid;
-            return _CacheGharardadsInstance;
+            lock (_instances)
+            {
+                CacheGharardads instance;
+                if (!_instances.TryGetValue(contextGuid ?? string.Empty, out instance))
+                {
+                    instance = new CacheGharardads { ContextGuid = contextGuid };
+                    _instances[contextGuid ?? string.Empty] = instance;
+                }
+                return instance;
+            }
         }
 
         /// <summary>
@@ -59,11 +60,12 @@ namespace TimeAttendanceDAL
                     // With _cachingTime at 120, a list stamped 10:00:00 stays in use until a read
                     // after 10:02:00.
                     if (DateTime.Now > _lastTimeCaching.AddSeconds(_cachingTime) || _gharardads == null)
+                    {
                         _gharardads = GetAllFromDb();
-                    // The stamp is refreshed on every read, not only after a reload, so each
-                    // access pushes the expiry back another 120 seconds and steady traffic keeps
-                    // the same list.
-                    _lastTimeCaching = DateTime.Now;
+                        // The stamp is refreshed only after a reload, so the list expires 120
+                        // seconds after it was loaded.
+                        _lastTimeCaching = DateTime.Now;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -171,7 +173,7 @@ namespace TimeAttendanceDAL
             List<GharardadNew> gharardads = new List<GharardadNew>();
             try
             {
-                // Uses the connection of whichever context last called Instance.
+                // Uses the connection of this cache's context.
                 SqlConnection sqlConnection = new SqlConnection(ContextGuid.GetSqlConnectionString());
                 SqlCommand sqlcom = new SqlCommand("[sp_Gharardad_SelectAll]", sqlConnection);
                 sqlcom.CommandType = CommandType.StoredProcedure;
@@ -192,9 +194,10 @@ namespace TimeAttendanceDAL
             }
             catch (Exception ex)
             {
-                // A failure partway through the read is logged, and the rows already read are
-                // still returned.
+                // A failure partway through the read is logged and passed on, so no partial list
+                // is returned.
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
+                throw;
             }
             return gharardads;
         }
