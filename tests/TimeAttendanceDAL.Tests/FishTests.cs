@@ -132,7 +132,7 @@ namespace TimeAttendanceDAL.Tests
         {
             // a daily contract of 400,000 a day: 12,000,000 a month
             var contract = new GharardadNew { SalaryType = 2, SalaryPrice = 400000, PriceLeave = 500000 };
-            var checkout = new Checkout("ctx") { IncreaseSalaryPercentage = 1.2f, IncreaseSalary = 100000, VacationType = VacationTypeEnum.Daily };
+            var checkout = new Checkout("ctx") { IncreaseSalaryPercentage = 20f, IncreaseSalary = 100000, VacationType = VacationTypeEnum.Daily };
             var det = new CheckoutDet("ctx", contract, checkout,
                 Tuple.Create(3, 0, 2.5, contract, new List<TimeAttendanceDAL.Dal.Taradod.MorakhasiSaati>()));
 

@@ -480,17 +480,17 @@ namespace TimeAttendanceDAL.Dal.DALNENORCheckout
         public decimal SalaryOldMonthly => Contract.SalaryOneMonth;
 
         public decimal SalaryNewMonthly =>
-            SalaryOldMonthly * (decimal)Checkout.IncreaseSalaryPercentage + Checkout.IncreaseSalary;
+            SalaryOldMonthly * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100) + Checkout.IncreaseSalary;
 
-        public decimal VacationPriceNew => Contract.PriceLeave * (decimal)Checkout.IncreaseSalaryPercentage;
-        public decimal PriceOverTimeNew => Contract.PriceOverTime * (decimal)Checkout.IncreaseSalaryPercentage;
-        public decimal PriceLowTimeNew => Contract.PriceLowTime * (decimal)Checkout.IncreaseSalaryPercentage;
-        public decimal PriceAbsentNew => Contract.PriceAbsent * (decimal)Checkout.IncreaseSalaryPercentage;
-        public decimal PriceMissionNew => Contract.PriceMission * (decimal)Checkout.IncreaseSalaryPercentage;
-        public decimal PriceShiftNew1 => Contract.PriceNobatKari1 * (decimal)Checkout.IncreaseSalaryPercentage;
-        public decimal PriceShiftNew2 => Contract.PriceNobatKari2 * (decimal)Checkout.IncreaseSalaryPercentage;
-        public decimal PriceShiftNew3 => Contract.PriceNobatKari3 * (decimal)Checkout.IncreaseSalaryPercentage;
-        public decimal PriceNightNew => Contract.PriceNight * (decimal)Checkout.IncreaseSalaryPercentage;
-        public decimal PriceHoliday => Contract.PriceHoliday * (decimal)Checkout.IncreaseSalaryPercentage;
+        public decimal VacationPriceNew => Contract.PriceLeave * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100);
+        public decimal PriceOverTimeNew => Contract.PriceOverTime * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100);
+        public decimal PriceLowTimeNew => Contract.PriceLowTime * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100);
+        public decimal PriceAbsentNew => Contract.PriceAbsent * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100);
+        public decimal PriceMissionNew => Contract.PriceMission * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100);
+        public decimal PriceShiftNew1 => Contract.PriceNobatKari1 * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100);
+        public decimal PriceShiftNew2 => Contract.PriceNobatKari2 * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100);
+        public decimal PriceShiftNew3 => Contract.PriceNobatKari3 * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100);
+        public decimal PriceNightNew => Contract.PriceNight * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100);
+        public decimal PriceHoliday => Contract.PriceHoliday * (1 + (decimal)Checkout.IncreaseSalaryPercentage / 100);
     }
 }
