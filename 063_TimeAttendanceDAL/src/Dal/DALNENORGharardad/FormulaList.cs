@@ -206,15 +206,13 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
                     foreach (var det in Gharardad.ListGharardadDet)
                     {
                         // A contract line is only added when no entry already has both the same
-                        // Formula and the same Name. The new entry, however, uses the name as its
-                        // formula, so it only matches an existing entry whose Formula equals its
-                        // Name.
+                        // Formula and the same Name.
                         var qsw = FormulaClasses.Any(q => q.Formula == det.Formula && q.Name == det.Name);
                         if (!qsw)
                         {
                             // Privilege 1 marks contract items, and 0 marks salary and attendance
                             // items.
-                            var xcls = new FormulaClass(det.Name, 1, det.Name);
+                            var xcls = new FormulaClass(det.Formula, 1, det.Name);
                             FormulaClasses.Add(xcls);
                         }
                     }
@@ -257,7 +255,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
                                 break;
                             }
 
-                    if (!sw)
+                    if (!sw && Gharardad != null)
                         foreach (var piMaster in Gharardad.GetType().GetProperties())
                             if (piMaster.Name == formulaClass.Formula)
                             {
