@@ -574,7 +574,10 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
 								if (xdr["ID"].ToString() != DBNull.Value.ToString()) xid = (int)xdr["ID"];
 								string xstr = "";
 								if (xdr["EnrollData"].ToString() != DBNull.Value.ToString())
-									xstr = xdr["EnrollData"].ToString();
+								{
+									var xval = xdr["EnrollData"];
+									xstr = xval is byte[] xbytes ? Encoding.UTF8.GetString(xbytes) : xval.ToString();
+								}
 								// Rows with a null or empty EnrollData are skipped, so the
 								// returned list can be shorter than the number of rows read.
 								if (xstr == "") continue;
