@@ -450,14 +450,12 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         {
             try
             {
-                var asciiEncoding = new ASCIIEncoding();
                 byte[] bytes;
 
                 var strEnrollData = await GetStrEnrollDatasAsync(token);
-                // Enrollment text is turned into bytes with ASCII here while LoadEnrollDataAsync
-                // decodes with UTF-8, so any non-ASCII character in the JSON is stored as '?' and
-                // does not come back as it was.
-                bytes = asciiEncoding.GetBytes(strEnrollData);
+                // Enrollment text is turned into bytes with UTF-8 here, matching the decoding in
+                // LoadEnrollDataAsync, so the JSON comes back as it was.
+                bytes = Encoding.UTF8.GetBytes(strEnrollData);
 
                 using (var cn = new SqlConnection(EntityCacheConfig.CacheInstance.ContextGuid.GetSqlConnectionString()))
                 {
