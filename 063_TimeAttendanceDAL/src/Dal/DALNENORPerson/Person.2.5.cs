@@ -18,13 +18,22 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
 	public partial class Person : PersonBase
 	{ 
         #region LoadPerson 
+        private static readonly object PersonsCacheLock = new object();
+        private static Guid _personsContextGuid;
+
         public static async Task<List<Person>> LoadPersonAsync(Guid contextGuid, bool personStatus, List<int> listPersonId=null, System.Threading.CancellationToken token = default(System.Threading.CancellationToken))
 		{
             try
             {
-                if (LastUpdateTime.AddSeconds(60) < DateTime.Now)
+                List<Person> returnList = null;
+                lock (PersonsCacheLock)
                 {
-                    LastUpdateTime = DateTime.Now;
+                    if (_personsContextGuid == contextGuid && LastUpdateTime.AddSeconds(60) >= DateTime.Now)
+                        returnList = Persons;
+                }
+
+                if (returnList == null)
+                {
                     var persons = new List<Person>();
                     using (var con = new System.Data.SqlClient.SqlConnection(contextGuid.GetSqlConnectionString()))
                     using (var cmd = new System.Data.SqlClient.SqlCommand("[sp_Person_SelectAll]", con))
@@ -44,15 +53,19 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                             dr.Close();
                             con.Close();
 
-                            Persons = persons;
+                            lock (PersonsCacheLock)
+                            {
+                                Persons = persons;
+                                _personsContextGuid = contextGuid;
+                                LastUpdateTime = DateTime.Now;
+                            }
+                            returnList = persons;
                         }
                     }
                 }
 
-                var returnList = Persons;
-
                 if (personStatus)
-                    returnList = Persons.Where(p => p != null && p.St).ToList();
+                    returnList = returnList.Where(p => p != null && p.St).ToList();
 
                 if (listPersonId?.Any() == true)
                     returnList = returnList?.Where(p => listPersonId.Contains(p?.Id ?? 0)).ToList();
