@@ -131,9 +131,8 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         {
             try
             {
-                // The connection and audit log use the cached context, not the contextGuid
-                // argument, so the contextGuid passed in has no effect here.
-                using var connection = new SqlConnection(EntityCacheConfig.CacheInstance.ContextGuid.GetSqlConnectionString());
+                // The connection and audit log use the contextGuid argument.
+                using var connection = new SqlConnection(contextGuid.GetSqlConnectionString());
                 using var command = new SqlCommand("[dbo].[sp_Person_DeleteRow]", connection)
                 {
                     CommandType = System.Data.CommandType.StoredProcedure
@@ -146,7 +145,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 // write fails the row is already gone but the method throws.
                 var text = "[حذف اطلاعات پرسنلی] : " + person.FullName + " [با کد تفصیلی  ] : " + person.CodeTafsil
 ;
-                await LogUsers.RegisterNewLogAsync(EntityCacheConfig.CacheInstance.ContextGuid,
+                await LogUsers.RegisterNewLogAsync(contextGuid,
                     text, "Personnel.PersonnelDelete", person, person.Id.ToString());
                 return true;
             }
