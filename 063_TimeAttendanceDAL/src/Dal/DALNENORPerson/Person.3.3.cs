@@ -480,7 +480,7 @@ SELECT  [ID]
                 cmd.Parameters.AddWithValue("@ID", id);
                 cmd.Parameters.AddWithValue("@NationalCode", nationalCode);
 
-                cmd.CommandText = "Select Count(*) from Person Where NationalCode = @NationalCode and ( ID = @ID)  and St = 'True'";
+                cmd.CommandText = "Select Count(*) from Person Where NationalCode = @NationalCode and ( ID <> @ID)  and St = 'True'";
                 cmd.CommandText = "Select isnull((" + cmd.CommandText + "),0)";
                 conn.Open();
                 var result = cmd.ExecuteScalar();
