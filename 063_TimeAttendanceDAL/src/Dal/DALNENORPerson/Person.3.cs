@@ -84,7 +84,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
 #endif
         /// <summary>
         /// Not cached; every call queries the database, and a null sentToServerStatus is passed
-        /// through to the stored procedure as given.
+        /// to the stored procedure as a database null.
         /// </summary>
         public static async Task<List<Person>> GetAll(string contextGuid, bool? sentToServerStatus, CancellationToken token = default(CancellationToken))
         {
@@ -95,7 +95,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 using (var command = new SqlCommand("[sp_Person_SelectAll_BySentToServerStatus]", con))
                 {
 
-                    command.Parameters.AddWithValue("sentToServerStatus", sentToServerStatus);
+                    command.Parameters.AddWithValue("sentToServerStatus", (object)sentToServerStatus ?? DBNull.Value);
 
                     command.CommandType = CommandType.StoredProcedure;
                     command.Parameters.AddWithValue("personIDs", "");
