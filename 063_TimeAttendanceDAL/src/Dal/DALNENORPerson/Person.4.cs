@@ -68,7 +68,6 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 DateTime startDate = Calendar.StartDayOfPersianMonth(currentDate);
                 DateTime endDate = Calendar.EndDayOfPersianMonth(currentDate);
                 var taradod = await TaradodFull.CreateAsync(contextGuid, startDate, endDate, person, cancelOperationsOnFirstError: false, cancellationToken: token);
-                await taradod.FillTaradodFullPropertysAsync(token);
                 if (taradod != null)
                 {
                     await taradod.FillTaradodFullPropertysAsync(token); // واکشی تایید/حکم
@@ -141,9 +140,8 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             {
                 
                 // The name is cached for the life of this instance, so a later change to the group
-                // is not seen. The context comes from the shared cache config, not from this
-                // person's ContextGuid.
-                _groupName ??= (await PersonGroup.GetAsync(EntityCacheConfig.CacheInstance.ContextGuid, GroupId, token)).Name;
+                // is not seen. The context comes from this person's ContextGuid.
+                _groupName ??= (await PersonGroup.GetAsync(ContextGuid, GroupId, token)).Name;
 
                 return _groupName;
             }
@@ -284,8 +282,8 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             try
             {
                 byte[] optionDataInByte = null;
-                // The connection uses the shared cache config's context, not a context passed in.
-                using (SqlConnection sqlconnection = new SqlConnection(Extensions.GetSqlConnectionString(global::TimeAttendanceDAL.Settings.EntityCacheConfig.CacheInstance.ContextGuid)))
+                // The connection uses this person's context.
+                using (SqlConnection sqlconnection = new SqlConnection(Extensions.GetSqlConnectionString(ContextGuid)))
                 using (SqlCommand cmd = new SqlCommand("Select EnrollData from Person Where ID = @ID", sqlconnection))
                 {
                     cmd.CommandType = CommandType.Text;
