@@ -147,8 +147,10 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                     return _enrollDataObj;
 
                 var str = await GetStrEnrollDatasAsync(token);
-                // If the stored string is null, DeserializeObject returns null, so nothing is
+                // If the stored string is null, null is returned, so nothing is
                 // cached and the next call parses again.
+                if (str == null)
+                    return null;
                 _enrollDataObj = JsonConvert.DeserializeObject<List<EnrollData>>(str);
                 return _enrollDataObj;
             }
