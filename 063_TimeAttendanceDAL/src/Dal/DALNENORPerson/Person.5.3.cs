@@ -37,7 +37,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 {
                     cm.CommandType = CommandType.StoredProcedure;
                     await cn.OpenAsync(token);
-                    cm.Parameters.AddWithValue("personIDs", personIDs);
+                    cm.Parameters.AddWithValue("personIDs", string.Join(",", personIDs));
                     using (var res = await cm.ExecuteReaderAsync(token))
                     {
                         while (await res.ReadAsync(token))
