@@ -61,10 +61,10 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 catch (Exception ex)
                 {
                     // An error whose message carries this text is treated as a cancellation and
-                    // stops the loop quietly; any other error is logged and also stops the loop.
+                    // stops the loop quietly; any other error is logged and the loop tries again later.
                     if (ex.Message.Contains("Operation cancelled by user")) return;
                     Log.Error(ex, "");
-                    return;
+                    continue;
                 }
                 finally
                 { await Task.Delay(1000 * 60 * 5); }
