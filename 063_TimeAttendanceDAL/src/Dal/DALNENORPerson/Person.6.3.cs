@@ -267,12 +267,12 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                         }
                     }
                     catch (OperationCanceledException) { return; }
-                    catch (Exception exception) { Log.Error(exception, ""); return; }
+                    catch (Exception exception) { Log.Error(exception, ""); }
                 }
                 finally
                 {
                     // This delay runs in finally, so it also runs before the method returns on
-                    // cancellation or error. It takes no token, so stopping can lag by up to five
+                    // cancellation and after an error. It takes no token, so stopping can lag by up to five
                     // minutes, and a normal pass waits 30 + 5 minutes between sends.
                     await Task.Delay(TimeSpan.FromMinutes(5));
                 }
