@@ -311,14 +311,14 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 }
                 catch (OperationCanceledException)
                 {
-                    // Cancellation and any other error both set state 2, which ends the loop after
-                    // the pause below.
+                    // Cancellation sets state 2, which ends the loop after the pause below. Any
+                    // other error is logged and sets state 1, so the loop keeps running.
                     state = 2;
                 }
                 catch (Exception e)
                 {
                     Serilog.Log.Error(e, "");
-                    state = 2;
+                    state = 1;
                 }
                 // This five-minute pause (300,000 ms) takes no token and runs after every pass. A
                 // full cycle is therefore about 35 minutes, and stopping takes up to five minutes.
