@@ -20,7 +20,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
 {
     [Serializable]
     [DoNotPruneType]
-    public class Person : PersonBase
+    public partial class Person : PersonBase
     {
         private static async Task SendWebPersonToServerAsync(StringBuilder sb, string npUserName, string npPassword,
             Guid contextGuid, Dal.DALNENORPerson.Person person, DateTime dateStart, DateTime dateEnd,
