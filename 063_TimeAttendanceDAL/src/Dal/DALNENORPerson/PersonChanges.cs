@@ -34,15 +34,15 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                     // throws here instead of being skipped.
                     if (list.HasError) continue;
                     if (list?.value?.Any() != true) continue;
-                    // Any other exception is logged and rethrown, which ends this loop for good;
-                    // only OperationCanceledException lets it go round again.
+                    // Any other exception is logged and the loop goes round again after the
+                    // next wait.
                     await CalculatePersonChangesAsync(contextGuid, list.value, userName, password, token);
                 }
                 catch (OperationCanceledException) { }
                 catch (Exception ex)
                 {
                     Serilog.Log.Error(ex, "");
-                    throw;
+                    continue;
                 }
             }
         }
