@@ -2,6 +2,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORSanad
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Threading.Tasks;
@@ -63,6 +64,8 @@ namespace TimeAttendanceDAL.Dal.DALNENORSanad
             try
             {
                 var res = fileContents.Split('\t').ToList();
+                if (DateTime.TryParseExact(res[0].Trim(), "yyyy/MMMM/dd HH:mm", CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime dateM))
+                    DateM = dateM;
                 if (res.Count <= 1)
                     return;
                 Description = res[1];
@@ -104,7 +107,8 @@ namespace TimeAttendanceDAL.Dal.DALNENORSanad
                 for (int i = 0; i < files.Count(); i++)
                 {
                     ret.Add(new Sanad(files[i], isRemoveFileAfterRead));
-                    File.Delete(files[i]);
+                    if (isRemoveFileAfterRead)
+                        File.Delete(files[i]);
                 }
             }
             catch (Exception exception)
