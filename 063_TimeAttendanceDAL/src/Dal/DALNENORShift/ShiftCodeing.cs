@@ -342,6 +342,8 @@ namespace TimeAttendanceDAL.Dal.DALNENORShift
                         St = clsShiftCoding.St,
                         NextDay = clsShiftCoding.NextDay,
                         TakhirV = clsShiftCoding.TakhirV,
+                        TajilV = clsShiftCoding.TajilV,
+                        TajilKh = clsShiftCoding.TajilKh,
                         JarimeV = clsShiftCoding.JarimeV,
                         TakhirKh = clsShiftCoding.TakhirKh,
                         CurrDate = clsShiftCoding.CurrDate,
