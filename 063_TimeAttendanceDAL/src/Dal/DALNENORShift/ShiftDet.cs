@@ -166,7 +166,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORShift
                     Description = source.Description,
                     DateStartM = source.DateStartM,
                     DateFinishM = source.DateFinishM,
-                    ContextGuid = source.ContextGuid
+                    ContextGuid = distinationContextGuid
                 };
                 // The coding is loaded after the initializer has run, so the lookup uses the
                 // ContextGuid the clone ends up with.
