@@ -234,6 +234,9 @@ namespace TimeAttendanceDAL.Dal.DALNENORShift
                             shiftcodingNew.TakhirV = 0;
                             shiftcodingNew.JarimeV = 0;
                             shiftcodingNew.CurrDate = lastYShift.ClsShiftCoding.CurrDate.AddDays(1);
+                            // Peak overtime before midnight stays with yesterday's part, so the tail drops it.
+                            if (!(clsShiftCodingLY.PeakOvertimeTimeFormat < clsShiftCodingLY.Vorod))
+                                shiftcodingNew.PeakOvertime = 0;
                             // When yesterday's lunch sits between entry and midnight, e.g. start
                             // 1380 with 30 minutes ending at 1410 of 1440, it belongs to yesterday
                             // and is dropped from the tail.
