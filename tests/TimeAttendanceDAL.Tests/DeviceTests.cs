@@ -72,11 +72,11 @@ namespace TimeAttendanceDAL.Tests
 
             var punches = new TimeAttendanceDAL.Dal.Device.DALNENOREbio.EbioClass("ctx", 4, 0, "127.0.0.1", 5005).GetGLogData();
 
-            // The reader passes over the terminal's first record.
-            Assert.Equal(new[] { 1001, 1002 }, punches.Select(p => p.PersonNo));
+            // Every punch is read, the terminal's first one too.
+            Assert.Equal(new[] { 1, 1001, 1002 }, punches.Select(p => p.PersonNo));
             Assert.All(punches, p => Assert.Equal(4, p.DeviceNo));
-            Assert.Equal(new long[] { 1, 2 }, punches.Select(p => p.IdTraffic));
-            Assert.Equal(new DateTime(2026, 12, 15, 8, 5, 0), punches[1].FixedDateM);
+            Assert.Equal(new long[] { 0, 1, 2 }, punches.Select(p => p.IdTraffic));
+            Assert.Equal(new DateTime(2026, 12, 15, 8, 5, 0), punches[2].FixedDateM);
             Assert.Contains(File.ReadAllLines(_file), l => l.StartsWith("time;"));
         }
 

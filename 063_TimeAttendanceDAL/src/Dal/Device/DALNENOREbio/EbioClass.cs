@@ -86,7 +86,7 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
         /// <returns></returns>  
         public List<RecordEbio> GetLog(bool DeleteAfter)
         {
-            // Upper bound on the read loop, so at most 29,999 records are returned per call.
+            // Upper bound on the read loop, so at most 30,000 records are returned per call.
             int nLastInOrOut = 30000;
             int dwSEnrollNumber = 0;
             int nGMachineNumber = 0;
@@ -121,9 +121,8 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                     // A false result from GetAllGLogData marks the end of the log and returns what
                     // has been collected so far.
                     if (!IsLog) return ReturnedValue;
-                    // The first record fetched is always skipped; only records from the second
-                    // onward are added.
-                    if (IsLog == true && !(ix == 1))
+                    // Every record fetched is added, starting with the first.
+                    if (IsLog == true)
                         ReturnedValue.Add(new RecordEbio(dwSEnrollNumber,
                                                      nGMachineNumber,
                                                      nVerifyMode,
@@ -193,7 +192,7 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                         // With this inner try, an exception from one fetch is logged with the loop
                         // counter and the loop continues without incrementing ix.
                         if (!IsLog) return ReturnedValue;
-                        if (IsLog == true && !(ix == 1))
+                        if (IsLog == true)
                             ReturnedValue.Add(new RecordAllDevice(this.ContextGuid, DeviceId: nGMachineNumber,
                                                      EmployeeCode: nVerifyMode,
                                                      PeriodId: 0,
