@@ -102,8 +102,8 @@ namespace TimeAttendanceUI.Tests
             Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10));
             var sb = new StringBuilder();
             await ebio.ReceiveDataAsync(sb, window, CancellationToken.None);
-            // The Ebio classes pass over the first record they fetch, over USB as over the network.
-            Assert.Contains("1 punches read", sb.ToString());
+            // Both punches are read, the first one too.
+            Assert.Contains("2 punches read", sb.ToString());
         }
 
         [Fact]

@@ -152,8 +152,7 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                 // read. With deleteAfter set, entries are removed even if the loop below then
                 // fails.
                 if (deleteAfter) axSBXPC1.EmptyGeneralLogData(_gMachineNumber);
-                // The counter starts at 1 and the first fetched entry (i == 1) is never added, so
-                // N fetched entries give N - 1 records.
+                // The counter starts at 1 and counts fetched entries, every one of which is added.
                 int i = 1;
                 while (true)
                 {
@@ -170,10 +169,9 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                         ref vSecondTime);
                     if (!isSuccess) return recordList;
                     if (isSuccess)
-                        if (i != 1)
-                            recordList.Add(new RecordEbio(vEnrollNumber, vManipulation, vInOutMod, vIsValid, vYear, vMonth, vDayTime, vHourTime, vMinTime, vSecondTime));
+                        recordList.Add(new RecordEbio(vEnrollNumber, vManipulation, vInOutMod, vIsValid, vYear, vMonth, vDayTime, vHourTime, vMinTime, vSecondTime));
                     i++;
-                    // Stops after 30000 fetches, which is at most 29999 records. Anything beyond
+                    // Stops after 30000 fetches, which is at most 30000 records. Anything beyond
                     // that stays unread.
                     if (i > vMaxLogCount)
                     {
@@ -239,7 +237,6 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                        ref vMinTime,
                        ref vSecondTime);
                         if (!isSuccess) return recordList;
-                        if (i != 1)
                             recordList.Add(new RecordAllDevice(ContextGuid,
                                 vManipulation,
                                 vInOutMod,
@@ -249,7 +246,7 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                                 new DateTime(vYear, vMonth, vDayTime, vHourTime, vMinTime, vSecondTime),
                                 Guid.NewGuid()));
                         i++;
-                        // Same 29999-record cap as GetLog. Here the user is also told in a message
+                        // Same 30000-record cap as GetLog. Here the user is also told in a message
                         // box to remove older entries from the terminal.
                         if (i > vMaxLogCount)
                         {
@@ -318,7 +315,6 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                         ref vSecondTime);
                         if (!isSuccess) return recordList;
                         if (isSuccess)
-                            if (i != 1)
                                 recordList.Add(new RecordAllDevice(ContextGuid,
                                     vManipulation,
                                     vInOutMod,
@@ -462,9 +458,13 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                 int nTemp = gptrMem.ToInt32();
                 // Entries with a backup number of 50 or more are skipped without fetching data.
                 if (vSize >= 50)
+                {
+                    gch.Free();
                     continue;
+                }
 
                 nRet = axSBXPC1.GetEnrollData1(_gMachineNumber, vEnrollNumber, vSize, ref vPrivilege, ref nTemp, ref nPassword);
+                gch.Free();
                 if (nRet == false)
                 {
                     axSBXPC1.GetLastError(ref vErrorCode);
@@ -559,8 +559,8 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
 
                     gEnrollTable.Add(gEnrollData);
                 }
-                axSBXPC1.EnableDevice(_gMachineNumber, 1);
             }
+            axSBXPC1.EnableDevice(_gMachineNumber, 1);
             return EnrollData.ConvertEnrollDatas(gEnrollTable);
         }
 
@@ -759,8 +759,8 @@ namespace TimeAttendanceDAL.Dal.Device.DALNENOREbio
                 }
 
                 gEnrollTable.Add(gEnrollData);
-                axSBXPC1.EnableDevice(_gMachineNumber, 1);
             }
+            axSBXPC1.EnableDevice(_gMachineNumber, 1);
             return EnrollData.ConvertEnrollDatas(gEnrollTable);
         }
 
