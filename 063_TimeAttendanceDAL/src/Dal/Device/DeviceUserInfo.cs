@@ -49,12 +49,11 @@ namespace TimeAttendanceDAL.Dal.Device
                     // exception is caught below and cuts the list short.
                     HardwareCodeCus hardwareCode = hardwareCodeList.SingleOrDefault(p => p.DeviceId == device.Id);
                     if (hardwareCode != null) {
-                        // The fetched name is not used. DeviceUserName is always set to an empty
-                        // string.
+                        // The fetched name is stored as DeviceUserName.
                         string devUserName = await DeviceInfo.GetUserNameAsync(contextGuid, device, hardwareCode);
                         // The hardware code must parse as an Int32. A non-numeric or overflowing
                         // code throws and stops the loop.
-                        ret.Add(new DeviceUserInfo { DeviceId = device.Id, DeviceName = device.DeviceName, DeviceUserId = Int32.Parse(hardwareCode.HardwareCode), DeviceUserName = "" });
+                        ret.Add(new DeviceUserInfo { DeviceId = device.Id, DeviceName = device.DeviceName, DeviceUserId = Int32.Parse(hardwareCode.HardwareCode), DeviceUserName = devUserName });
                     }
                 }
 
