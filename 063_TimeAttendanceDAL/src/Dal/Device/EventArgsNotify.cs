@@ -78,12 +78,12 @@ namespace TimeAttendanceDAL.Dal.Device
             EventArgsNotify ret = new() { ContextGuid = contextGuid };
             try
             {
-                SqlConnection cn = new(contextGuid.GetSqlConnectionString());
-                SqlCommand cmd = new("sp_EventArgsNotify_SelectRow", cn);
+                using SqlConnection cn = new(contextGuid.GetSqlConnectionString());
+                using SqlCommand cmd = new("sp_EventArgsNotify_SelectRow", cn);
                 cmd.Parameters.AddWithValue("Id", id);
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;
                 await cn.OpenAsync(token);
-                SqlDataReader dr = cmd.ExecuteReader();
+                using SqlDataReader dr = cmd.ExecuteReader();
                 if (await dr.ReadAsync(token))
                 {
                     ret.LoadData(dr);
