@@ -138,6 +138,7 @@ namespace TimeAttendanceDAL.Dal.Device.IxvaTec
                     line = 6;
                 }
                 line = 7;
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
                 // Disconnects only on the success path, so an exception leaves the handle open.
                 Disconnect();
                 return fucRecord;
@@ -145,6 +146,7 @@ namespace TimeAttendanceDAL.Dal.Device.IxvaTec
             catch (Exception ex)
             {
                 #region InsertLog
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
                 AttLogger.LoggerException.Error(ex.Message);
                 WebErrorLog.ErrorLogInstance.StartLog(ex, $@"line={line}");
                 return fucRecord;
@@ -272,6 +274,7 @@ namespace TimeAttendanceDAL.Dal.Device.IxvaTec
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
                 #endregion
             }
+            FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
             var enrollData = EnrollData.ConvertEnrollDatas(enrollList);
             return enrollData;
         }
@@ -291,9 +294,9 @@ namespace TimeAttendanceDAL.Dal.Device.IxvaTec
                 {
                     foreach (EnrollDataDet item in enroolsNew)
                     {
-                        // Passes this terminal's machine number in the privilege position of the
+                        // Passes the entry's own privilege in the privilege position of the
                         // call.
-                        vlnValue = FKAttendDLL.FK_PutEnrollData(FKAttendDLL.nCommHandleIndex, item.EnrollNo, item.apnBackupNumbar, _vnMachineNumber, item.EnrollData.ToArray(), item.Password);
+                        vlnValue = FKAttendDLL.FK_PutEnrollData(FKAttendDLL.nCommHandleIndex, item.EnrollNo, item.apnBackupNumbar, item.MachinPrivilage, item.EnrollData.ToArray(), item.Password);
 
                         if (vlnValue != 1) break;
 
@@ -309,6 +312,7 @@ namespace TimeAttendanceDAL.Dal.Device.IxvaTec
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
                 #endregion
             }
+            FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
             return vlnValue;
         }
         /// <summary>
@@ -330,6 +334,7 @@ namespace TimeAttendanceDAL.Dal.Device.IxvaTec
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
                 #endregion
             }
+            FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
             return vlnValue;
         }
         /// <summary>
@@ -343,6 +348,7 @@ namespace TimeAttendanceDAL.Dal.Device.IxvaTec
             if (vlnValue == 1)
             {
                 int vlnvalue2 = FKAttendDLL.FK_SetDeviceTime(FKAttendDLL.nCommHandleIndex, pDateTime);
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
                 return vlnvalue2 > 0;
             }
             else return false;
