@@ -27,21 +27,24 @@ namespace TimeAttendanceDevices.Raltenix {
                 saveFuncInfo.AddReturnedValue (openFuncInfo);
                 // Connection, read and close are attempted only after a successful open.
                 if (openFuncInfo.value) {
+                    try {
                     var deviceConnectionInfo = await GetRaltenixDeviceConnection ();
                     saveFuncInfo.AddReturnedValue (deviceConnectionInfo);
                     var deviceConnection = deviceConnectionInfo.value;
                     // گرفتن رکوردهای حضور و غیاب
-                    if (deviceConnection.GetProperty (DeviceProperty.Records, primaryCheckToOpen, out _currentDevice, out _extraData)) {
+                    if (deviceConnection.GetProperty (DeviceProperty.Records, primaryCheckToOpen, ref _currentDevice, ref _extraData)) {
                         // The read hands back its data untyped through _extraData; this cast
                         // assumes a List<Record> when the read succeeds.
                         records = (List<Record>) _extraData;
                     }
+                    } finally {
                     // بستن دستگاه
                     // Raltenix ပိတ်ပါ
                     var closeFuncInfo = await CloseDeviceAsync ();
                     // The close result is kept alongside the others so a failed close is visible
                     // even when records were read.
                     saveFuncInfo.AddReturnedValue (closeFuncInfo);
+                    }
                 }
                 // تبدیل به خروجی مورد نظر
                 // Output လိုချင်တယ် 
@@ -70,16 +73,19 @@ namespace TimeAttendanceDevices.Raltenix {
                 var openFuncInfo = await OpenDeviceAsync ();
                 saveFuncInfo.AddReturnedValue (openFuncInfo);
                 if (openFuncInfo.value) {
+                    try {
                     var deviceConnectionInfo = await GetRaltenixDeviceConnection ();
                     saveFuncInfo.AddReturnedValue (deviceConnectionInfo);
                     var deviceConnection = deviceConnectionInfo.value;
                     // Same flow as the attendance read, but it asks for the supervisor log instead
                     // of attendance records.
-                    if (deviceConnection.GetProperty (DeviceProperty.SuperLogData, primaryCheckToOpen, out _currentDevice, out _extraData)) {
+                    if (deviceConnection.GetProperty (DeviceProperty.SuperLogData, primaryCheckToOpen, ref _currentDevice, ref _extraData)) {
                         records = (List<Record>) _extraData;
                     }
-                    var closeFuncInfo = await CloseDeviceAsync ();
-                    saveFuncInfo.AddReturnedValue (closeFuncInfo);
+                    } finally {
+                        var closeFuncInfo = await CloseDeviceAsync ();
+                        saveFuncInfo.AddReturnedValue (closeFuncInfo);
+                    }
                 }
                 saveFuncInfo.value = RecordAllDevice.GetAllFromRiss (this.ContextGuid, records);
             } catch (Exception ex) {
