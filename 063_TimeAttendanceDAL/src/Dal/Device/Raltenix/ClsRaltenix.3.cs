@@ -169,9 +169,11 @@ namespace TimeAttendanceDevices.Raltenix
             catch (Exception ex)
             {
                 // An exception is recorded in the result instead of being thrown, and the partly
-                // filled list is still returned; the device may be left open in that case.
+                // filled list is still returned; the device is closed in that case.
                 res.AddReturnedValue(ex, "");
                 WebErrorLog.ErrorLogInstance.StartLog(ex, "");
+                var errorCloseResult = await CloseDeviceAsync();
+                res.AddReturnedValue(errorCloseResult, ReturnedState.Normal);
             }
 
             res.value = users;
