@@ -23,6 +23,7 @@ namespace TimeAttendanceDevices.Raltenix
             // not yet read keep their default values.
             SystemInfo returnedValue = new SystemInfo();
             ReturnedSaveFuncInfoWithValue<SystemInfo> innerMessage = new ReturnedSaveFuncInfoWithValue<SystemInfo>();
+            bool deviceOpened = false;
 
             try
             {
@@ -34,6 +35,7 @@ namespace TimeAttendanceDevices.Raltenix
                 innerMessage.AddReturnedValue(helpDevice);
                 if (helpOBool)
                 {
+                    deviceOpened = true;
                     // NoData stays in place unless at least one counter comes back as a 4-byte
                     // value; any single successful read switches it to DataRead.
                     _systemStatus = Systemcase.NoData;
@@ -189,8 +191,9 @@ namespace TimeAttendanceDevices.Raltenix
                     returnedValue.FirmwareVersion = helpO;
                     #endregion
 
-                    // The device is closed only on the success path. An exception thrown between
-                    // open and here skips the close and goes straight to the catch.
+                    // The device is closed here on the success path. An exception thrown between
+                    // open and here goes to the catch, which closes the device instead.
+                    deviceOpened = false;
                     ReturnedSaveFuncInfo helpClose = await CloseDeviceAsync();
                     innerMessage.AddReturnedValue(helpClose);
                 }
@@ -202,6 +205,11 @@ namespace TimeAttendanceDevices.Raltenix
                 // try/catch.
                 innerMessage.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
+                if (deviceOpened)
+                {
+                    ReturnedSaveFuncInfo helpCloseOnError = await CloseDeviceAsync();
+                    innerMessage.AddReturnedValue(helpCloseOnError);
+                }
             }
 
             // Assigned outside the try so the caller always receives a SystemInfo, partial or
