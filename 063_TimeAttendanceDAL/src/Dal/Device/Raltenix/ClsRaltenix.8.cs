@@ -23,6 +23,7 @@ namespace TimeAttendanceDevices.Raltenix
       // Every helper result is appended here in call order, so the caller gets a full log even
       // when a later step fails.
       ReturnedSaveFuncInfo returnedInfo = new ReturnedSaveFuncInfo();
+      bool deviceOpened = false;
       try
       {
         // _systemStatus moves forward as steps succeed. NotReady remains only if the device could
@@ -39,6 +40,7 @@ namespace TimeAttendanceDevices.Raltenix
         {
           // NoData is the status when the device opened but no write reported success. Each later
           // success overwrites it, and a failed write never resets it.
+          deviceOpened = true;
           _systemStatus = Systemcase.NoData;
           // An Id of zero or below means "create new". Any positive Id is treated as an existing
           // user to edit.
@@ -98,10 +100,16 @@ namespace TimeAttendanceDevices.Raltenix
                       // so the data read from the old ID is stored under NewId.
                       _currentUser.DIN = (ulong)_userInfo.NewId;
                       _currentUser.Enrolls[0].DIN = (ulong)_userInfo.NewId;
-                      deviceConnection.SetProperty(UserProperty.Enroll, true, _currentUser, null);
                       // One type moved successfully is enough to report DataEdited, even if other
-                      // types failed to move.
-                      _systemStatus = Systemcase.DataEdited;
+                      // types failed to move. A rejected write puts the entry back under the old ID.
+                      if (deviceConnection.SetProperty(UserProperty.Enroll, true, _currentUser, null))
+                        _systemStatus = Systemcase.DataEdited;
+                      else
+                      {
+                        _currentUser.DIN = (ulong)_userInfo.Id;
+                        _currentUser.Enrolls[0].DIN = (ulong)_userInfo.Id;
+                        deviceConnection.SetProperty(UserProperty.Enroll, true, _currentUser, null);
+                      }
                     }
                   }
                 }
@@ -1254,9 +1262,10 @@ namespace TimeAttendanceDevices.Raltenix
               _systemStatus = Systemcase.SpaceIsFull;
             }
           }
-          // The device is closed only when the open succeeded and no exception occurred. An
-          // exception skips this close.
+          // The device is closed here when the open succeeded and no exception occurred. After
+          // an exception, the close is done in the catch below.
           returningData = await CloseDeviceAsync(); returnedInfo.AddReturnedValue(returningData);
+          deviceOpened = false;
         }
       }
       catch (Exception err)
@@ -1264,6 +1273,8 @@ namespace TimeAttendanceDevices.Raltenix
         // Any exception is logged and swallowed. The caller still receives returnedInfo holding
         // every step logged before the failure.
         PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(err);
+        if (deviceOpened)
+          returnedInfo.AddReturnedValue(await CloseDeviceAsync());
       }
       // The returned object carries the call log only. The caller must read _systemStatus to learn
       // whether anything was written.
