@@ -347,7 +347,7 @@ namespace TimeAttendanceDevices.Raltenix
                     return result;
                 }
 
-                object[] fparams = new object[0];
+                object[] fparams = new object[2];
 
                 // Scans user IDs 1 to 10000 one by one. The scan stops at the first ID whose
                 // Disable is 0. result.value only ever holds the last user read, not a list of
@@ -399,12 +399,12 @@ namespace TimeAttendanceDevices.Raltenix
                             string fingerPrint = fparams[1].ToString().Trim();
                             if (fingerPrint.Length >= 32)
                             {
-                                // Templates of 808 characters or more are cut down to their last
-                                // 808 characters. After that, decoding returns null for anything
+                                // Templates of 2808 characters or more are cut down to their last
+                                // 2808 characters. After that, decoding returns null for anything
                                 // under 2808 characters, and in that case no Fingerprint is
                                 // assigned.
-                                if (fingerPrint.Length >= 808)
-                                    fingerPrint = fingerPrint.Substring(fingerPrint.Length - 808);
+                                if (fingerPrint.Length >= 2808)
+                                    fingerPrint = fingerPrint.Substring(fingerPrint.Length - 2808);
                                 byte[] data = GetByteOffFingerprint(fingerPrint);
                                 if (data != null)
                                     userInfo.Fingerprint = new Fingerprint(data.ToArray());
@@ -530,7 +530,12 @@ namespace TimeAttendanceDevices.Raltenix
                         };
                         bool flag7 = (bool)eDeviceConnection.Call(DeviceCommand.SUK_GetUserFunction, fparams, null, userInfo.Id);
                         if (flag7)
+                        {
+                            fparams[2] = Convert.ToInt32(userInfo.Privilege);
+                            fparams[3] = userInfo.Group;
+                            fparams[6] = result2;
                             flag7 = (bool)eDeviceConnection.Call(DeviceCommand.SUK_SetUserFunction, fparams, null, userInfo.Id);
+                        }
                     }
                     else
                     {
