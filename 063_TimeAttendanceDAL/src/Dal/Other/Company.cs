@@ -61,8 +61,7 @@ namespace TimeAttendanceDAL.Dal.Other
         #region AsyncMethods
 
         /// <summary>
-        /// The connection uses the cached global context rather than the contextGuid argument,
-        /// which is only copied onto the loaded record.
+        /// The connection uses the contextGuid argument, which is also copied onto the loaded record.
         /// </summary>
         public static async Task<Company> GetAsync(string contextGuid, short id,
             CancellationToken token = default(CancellationToken))
@@ -70,7 +69,7 @@ namespace TimeAttendanceDAL.Dal.Other
             Company ret = null;
             try
             {
-                using (var cn = new SqlConnection(EntityCacheConfig.CacheInstance.ContextGuid.GetSqlConnectionString()))
+                using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
                 {
                     using (var cmd = new SqlCommand("sp_Company_SelectRow", cn))
                     {
