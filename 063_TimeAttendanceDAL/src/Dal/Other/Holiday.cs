@@ -24,9 +24,8 @@ namespace TimeAttendanceDAL.Dal.Other
         public string ContextGuid { get; set; }
 
         /// <summary>
-        /// Shared by all instances and all context GUIDs, so two databases with the same date share
-        /// one cached entry. Save and delete evict their own date. GetAllAsync clears the whole
-        /// cache.
+        /// Shared by all instances and all context GUIDs; an entry cached for another context is
+        /// not used. Save and delete evict their own date. GetAllAsync clears the whole cache.
         /// </summary>
         private static ConcurrentDictionary<DateTime, Holiday> _buffer = new ConcurrentDictionary<DateTime, Holiday>();
         public string Day
@@ -204,7 +203,7 @@ namespace TimeAttendanceDAL.Dal.Other
             try
             {
                 if (_buffer.TryGetValue(dateM, out Holiday holiday))
-                    if (holiday != null)
+                    if (holiday != null && holiday.ContextGuid == ContextGuid)
                     {
                         DateM = holiday.DateM;
                         Monasebat = holiday.Monasebat;
@@ -255,10 +254,10 @@ namespace TimeAttendanceDAL.Dal.Other
                     Description = dr["Description"].ToString();
                 if (dr["STRasmi"].ToString() != "")
                     StRasmi = (bool)dr["STRasmi"];
-                // Remove then add replaces any stale entry with this instance. These are two
+                // Remove then add replaces any stale entry with a copy of this instance. These are two
                 // separate calls, not one atomic step.
                 _buffer.TryRemove(DateM, out _);
-                _buffer.TryAdd(DateM, this);
+                _buffer.TryAdd(DateM, new Holiday(ContextGuid) { DateM = DateM, Monasebat = Monasebat, Description = Description, StRasmi = StRasmi });
                 return true;
             }
             catch (Exception ex)
