@@ -32,7 +32,8 @@ namespace TimeAttendanceDAL.Dal.Reports
             try
             {
                 RPTGenDet ret = null;
-                SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
+                using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
+                {
                 SqlCommand cmd = new SqlCommand("sp_ReportGeneratorDHozor_SelectRow", cn);
                 cmd.Parameters.AddWithValue("RepID", pID);
                 cmd.Parameters.AddWithValue("ParameterName", PName);
@@ -44,6 +45,7 @@ namespace TimeAttendanceDAL.Dal.Reports
                     ret = LoadData(contextGuid, dr);
 
                 cn.Close();
+                }
 
                 return ret;
             }
@@ -84,7 +86,8 @@ namespace TimeAttendanceDAL.Dal.Reports
         {
             try
             {
-                SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString());
+                using (SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString()))
+                {
                 SqlCommand cmd = new SqlCommand("", cn)
                 {
                     CommandType = CommandType.StoredProcedure
@@ -103,6 +106,7 @@ namespace TimeAttendanceDAL.Dal.Reports
                 // ends it.
                 cmd.ExecuteReader();
                 cn.Close();
+                }
 
                 return true;
             }
@@ -117,7 +121,8 @@ namespace TimeAttendanceDAL.Dal.Reports
         {
             try
             {
-                SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
+                using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
+                {
                 SqlCommand cmd = new SqlCommand("[dbo].[sp_ReportGeneratorDHozor_DeleteRow]", cn)
                 {
                     CommandType = CommandType.StoredProcedure
@@ -127,6 +132,7 @@ namespace TimeAttendanceDAL.Dal.Reports
                 await cn.OpenAsync(token);                
                 await cmd.ExecuteNonQueryAsync(token);
                 cn.Close();
+                }
 
                 return true;
             }
@@ -144,7 +150,8 @@ namespace TimeAttendanceDAL.Dal.Reports
                 
                 try
                 {
-                    SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
+                    using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
+                    {
                 SqlCommand cmd = new SqlCommand("[sp_ReportGeneratorDHozor_SelectAll]", cn)
                 {
                     CommandType = CommandType.StoredProcedure
@@ -156,12 +163,14 @@ namespace TimeAttendanceDAL.Dal.Reports
                     while (await dr.ReadAsync(token))
                         ret.Add(LoadData(contextGuid, dr));
                     cn.Close();
+                    }
                 }
                 catch (Exception ex)
                 {
-                    // Errors are logged and not rethrown, so a failure returns an empty or partial
-                    // list, and a later save then writes back only those rows.
+                    // Errors are logged and rethrown, so a failure never returns an empty or partial
+                    // list as if it were complete.
                     ex.StartLog();
+                    throw;
                 }
                 
                 return ret;            
