@@ -59,7 +59,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 var VacationHourStrCalc = (Utilities.ParseToDouble("0."+totalVacationDaysLeftStr[1]) * leaveMinutes);
                 if (VacationHourStrCalc <= 0)
                     return;
-                TotalVacationHourLeft = PacketParser.Time.IntToTime(VacationHourStrCalc,"mm:ss");
+                TotalVacationHourLeft = (SumVacationLeft < 0 ? "-" : "") + PacketParser.Time.IntToTime(VacationHourStrCalc,"mm:ss");
             }
             catch (Exception e)
             {
