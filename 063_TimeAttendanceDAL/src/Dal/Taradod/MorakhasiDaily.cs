@@ -247,7 +247,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                 await semafore_SaveAsync.WaitAsync(token);
                 semaphoreTaken = true;
                 using var cn = new SqlConnection(
-                         PacketParser.Extensions.GetSqlConnectionString(EntityCacheConfig.CacheInstance.ContextGuid));
+                         PacketParser.Extensions.GetSqlConnectionString(ContextGuid ?? EntityCacheConfig.CacheInstance.ContextGuid));
                 using var cmd = new SqlCommand("", cn) { CommandType = System.Data.CommandType.StoredProcedure };
 
                 if (DateFrom.TimeOfDay.TotalSeconds > 0)
@@ -391,7 +391,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                         if (gharardad.LeaveMinutes > 0)
                             avamail -= minLeave + ((double)sumMinutes / gharardad.LeaveMinutes);
                         else
-                            avamail -= minLeave + (sumMinutes / gharardad.LeaveMinutes);
+                            avamail -= minLeave;
                     }
                 }
 
