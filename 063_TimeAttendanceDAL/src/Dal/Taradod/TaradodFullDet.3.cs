@@ -189,6 +189,8 @@ namespace TimeAttendanceDAL.Dal.Taradod
         if (token.IsCancellationRequested)
           return result;
 
+        await result.CalcTaradodAsyncNew(token);
+
         if (checkValidationVorodAndKHoroj)
         {
           CheckValidationVorodAndKHoroj(result.CoupleTaradodCurrentDay, token);
@@ -284,6 +286,8 @@ namespace TimeAttendanceDAL.Dal.Taradod
 
         if (token.IsCancellationRequested)
           return result;
+
+        await result.CalcTaradodAsyncNew(token);
 
         if (checkValidationVorodAndKHoroj)
         {
