@@ -195,7 +195,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                                     count++;
                                 }
                             }
-                            else if (current.DateTimeLogM > shiftCoding.Vorod
+                            else if (current.DateTimeLogM >= shiftCoding.Vorod
                                      && current.DateTimeLogM < shiftCoding.Khoroj)
                             {
                                 // No following record, or one at or after shift end, means the
@@ -300,7 +300,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                                     }
                                 }
                                 else if (after.DateTimeLogM > lunchStart
-                                         && after.DateTimeLogM < lunchEnd)
+                                         && after.DateTimeLogM <= lunchEnd)
                                 {
                                     if (shiftCoding.CalcVacationInLunch == false && shiftCoding.LunchTime > 0)
                                     {
@@ -322,7 +322,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                                         count++;
                                     }
                                 }
-                                else if (after.DateTimeLogM < lunchStart)
+                                else if (after.DateTimeLogM <= lunchStart)
                                 {
                                     current.Duration = GetDuration(current.DateTimeLogM, after.DateTimeLogM);
                                     if (await current.SaveAsync("TaradodFullDet.calcTaradodAsync17", token) > 0)
