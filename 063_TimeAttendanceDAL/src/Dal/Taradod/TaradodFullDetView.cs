@@ -283,7 +283,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
                     saveCmd.PersonId = PersonInfo.Id;
                     // The first hardware code must parse as an integer, otherwise the failure is
                     // logged and nothing is saved. With no code, "0" is used.
-                    saveCmd.PersonNo = int.Parse(PersonHardwareCodes?.First()?.HardwareCode ?? "0");
+                    saveCmd.PersonNo = int.Parse(PersonHardwareCodes?.FirstOrDefault()?.HardwareCode ?? "0");
                     saveCmd.DeviceNo = DeviceNo;
                     saveCmd.DeviceId_ = DeviceId;
                     await saveCmd.SaveAsync("TaradodFullDetView.ApplyChange");
