@@ -24,6 +24,7 @@ namespace TimeAttendanceDAL.Dal.Taradod
         private CancellationTokenSource _cancellationTokenSource_kk = null;
         private CancellationTokenSource _cancellationTokenSource_hozor = null;
         private string _taradodStatusName = null;
+        [Newtonsoft.Json.JsonIgnore]
         public TaskCompletionSource<bool> LoadDataFinished { get; private set; } = new TaskCompletionSource<bool>();
         public event PropertyChangedEventHandler PropertyChanged;
         #endregion

@@ -306,8 +306,8 @@ namespace TimeAttendanceDAL.Dal.User
             }
         }
         /// <summary>
-        /// The pLogData argument is not stored; only the description, action and reference reach
-        /// the entry.
+        /// The pLogData argument is serialized to JSON and stored in LogData, along with the
+        /// description, action and reference; members that cannot be read are left out.
         /// </summary>
         public static async Task RegisterNewLogAsync<T>(string contextGuid, string pDesc, string pActionName, T pLogData, string refrenceId = null)
         {
@@ -319,6 +319,10 @@ namespace TimeAttendanceDAL.Dal.User
                     ActionTypeName = pActionName,
                     Refrence = refrenceId
                 };
+                // A member that cannot be read (a lookup that fails) or that loops back is left out, so the
+                // entry is still written.
+                if (pLogData != null) cls.LogData = JsonConvert.SerializeObject(pLogData, new JsonSerializerSettings
+                { ReferenceLoopHandling = ReferenceLoopHandling.Ignore, Error = (s, e) => e.ErrorContext.Handled = true });
                 // Unlike the string overload above, failures here are logged and swallowed instead
                 // of rethrown.
                 await cls.SaveAsync();
