@@ -89,11 +89,11 @@ namespace TimeAttendanceDAL.Dal.User
                     // procedure parameters.
                     cmd.Parameters.AddWithValue("GroupPermissionJson", EncryptPermissions(Permisions));
                     await cn.OpenAsync(token);
-                    // ExecuteNonQueryAsync returns the affected row count, not a new key, so after
-                    // this Id holds that count (or -1 when row counts are suppressed).
-                    var obj = await cmd.ExecuteNonQueryAsync(token);
-                    if (obj != Id)
-                        Id = obj;
+                    // ExecuteScalarAsync returns the first value the procedure selects, if any;
+                    // Id is updated only when that value is an integer key.
+                    var obj = await cmd.ExecuteScalarAsync(token);
+                    if (obj != null && obj != DBNull.Value && int.TryParse(obj.ToString(), out var newId) && newId != Id)
+                        Id = newId;
                     cn.Close();
                     return true;
                 }
