@@ -230,6 +230,7 @@ namespace TimeAttendanceDAL.Dal.User
                 // A new user gets a fresh GUID; an existing one keeps its own. A non-empty value
                 // that is not a GUID makes Guid.Parse throw.
                 if (UserGUID != "") g = Guid.Parse(UserGUID);
+                else UserGUID = g.ToString();
                 cmd.Parameters.AddWithValue("UserGUID", g);
                 cmd.Parameters.AddWithValue("UserSetting", JsonConvert.SerializeObject(UserSetting));
 
@@ -274,6 +275,7 @@ namespace TimeAttendanceDAL.Dal.User
             CancellationToken token = default)
         {
             var ret = new List<UserAttendance>();
+            var loaded = false;
 
             try
             {
@@ -288,6 +290,7 @@ namespace TimeAttendanceDAL.Dal.User
                         ret.Add(new UserAttendance(contextGuid, dr));
 
                     cn.Close();
+                    loaded = true;
                 }
                 catch (OperationCanceledException)
                 {
@@ -301,10 +304,9 @@ namespace TimeAttendanceDAL.Dal.User
             }
             finally
             {
-                // Runs in the finally block, so a default administrator is created whenever the
-                // list is empty, including after a failed read. That happens before the exception
-                // propagates.
-                if (!ret?.Any() ?? false)
+                // Runs in the finally block, but a default administrator is created only when a
+                // completed read returned an empty list.
+                if (loaded && (!ret?.Any() ?? false))
                     await AddTestUserAsync(contextGuid, ret!);
             }
 
