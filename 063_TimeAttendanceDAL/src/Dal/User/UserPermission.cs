@@ -24,6 +24,7 @@ namespace TimeAttendanceDAL.Dal.User
         private AccessLevelClass _accessLevelMerg;
         private AccessLevelClass _accessLevelSelf;
         private string _password;
+        private bool _permissionLoadFailed;
 
         private readonly string _passPhrase = "PASS_PHRASE_PLACEHOLDER";
         protected UserPermission(string contextGuid)
@@ -34,6 +35,7 @@ namespace TimeAttendanceDAL.Dal.User
         {
             try
             {
+                _permissionLoadFailed = false;
                 if (_userPermissionJson != null)
                 {
                     string usAtJsonString = System.Text.Encoding.UTF8.GetString(_userPermissionJson);
@@ -59,6 +61,7 @@ namespace TimeAttendanceDAL.Dal.User
             }
             catch (Exception exception)
             {
+                _permissionLoadFailed = true;
                 WebErrorLog.ErrorLogInstance.StartLog(exception);
             }
         }
@@ -80,6 +83,8 @@ namespace TimeAttendanceDAL.Dal.User
 
         protected bool CheckPassWord(string pass, short userid)
         {
+            if (_permissionLoadFailed)
+                return false;
             return string.IsNullOrEmpty(_password) && string.IsNullOrEmpty(pass) || _password == pass;
         }
 
