@@ -248,6 +248,7 @@ namespace TimeAttendanceDAL
             catch (Exception ex)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
+                returned.AddError(EnSystem.UI, ex.Message);
             }
             return returned;
         }

@@ -58,9 +58,9 @@ namespace TimeAttendanceDAL.Tests
         }
 
         [Fact]
-        public async Task AnEbioPunchIsShownAsADeviceEventButNotAcknowledgedWhenItCannotBeSaved()
+        public async Task AnEbioPunchFromATerminalThatCannotBeCheckedIsNeitherShownNorAcknowledged()
         {
-            // A line whose time does not read is skipped; the punch after it is handed on.
+            // A line whose time does not read is skipped; the punch after it reaches the terminal's check.
             File.WriteAllLines(_file, new[] { "terminal;EC160;1;S100", "log;6;not-a-time;Duty On;FP", "log;5;2026-12-15 08:15:42;Duty On;FP" });
             Environment.SetEnvironmentVariable("ATTENDANCE_DEVICE_FILE", _file);
             var user = UserAttendance.SelectedUser;
@@ -75,10 +75,9 @@ namespace TimeAttendanceDAL.Tests
                 for (var i = 0; i < 100 && DeviceEventsEntity.GetEventMessages() == null; i++) await Task.Delay(100);
                 await client.DeInitializeAsync();
 
-                var e = Assert.Single(DeviceEventsEntity.GetEventMessages());
-                Assert.Equal((DeviceModelEnumType.EC160.ToString(), 1, "S100", "1", 5L, "taradodLog"), (e.termType, e.DeviceNo, e.serialNumber, e.transactionID, e.userID, e.LogType));
-                Assert.Equal(new DateTime(2026, 12, 15, 8, 15, 42), e.logTime);
-                // No SQL Server here: the punch is not saved, so the terminal gets no "UploadedLog".
+                // No SQL Server here: the terminal's registration cannot be read, so its punch is
+                // refused before it is saved, shown or answered with "UploadedLog".
+                Assert.Null(DeviceEventsEntity.GetEventMessages());
                 Assert.DoesNotContain(File.ReadAllLines(_file), l => l.StartsWith("reply;"));
             }
             finally
