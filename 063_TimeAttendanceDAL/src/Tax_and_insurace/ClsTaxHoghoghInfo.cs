@@ -53,6 +53,7 @@ namespace TimeAttendanceDAL.Tax_and_insurace
         public double HaghKeshik { get; set; } = 0;
         public double RefahiAngizeshi { get; set; } = 0;
         public double HaghSaay { get; set; } = 0;
+        private bool _loaded;
 
         /// <summary>
         /// Exceptions are logged and swallowed, so a failed load leaves an object with default
@@ -66,7 +67,7 @@ namespace TimeAttendanceDAL.Tax_and_insurace
                 // nothing is loaded.
                 ClsFish = fish;
                 if (fish != null)               
-                    LoadPersonInfo();
+                    _loaded = LoadPersonInfo();
             }
             catch (Exception ex)
             {
@@ -155,6 +156,8 @@ namespace TimeAttendanceDAL.Tax_and_insurace
             {
                 // Doubles are appended with the current culture's formatting, so a culture using a
                 // comma as decimal separator would split one amount across two columns.
+                if (!_loaded)
+                    return null;
                 StringBuilder sb = new StringBuilder();
                 sb.Append(NationalCode);                    //<NationalCode>
                 sb.Append(',');
