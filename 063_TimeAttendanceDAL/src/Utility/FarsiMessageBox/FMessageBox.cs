@@ -108,6 +108,8 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
             var left = length.Width + 120;
             foreach (var s in msg)
             {
+                if (s.Length == 0)
+                    continue;
                 length = TextRenderer.MeasureText(s, boxMessege.Font);
                 if (length.Width + 120 > left)
                     left = length.Width + 120;
@@ -1389,9 +1391,9 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
 
 
         /// <summary>
-        /// Maps a clicked button to a result by comparing its visible text, not by reading its
-        /// DialogResult. The fixed labels "تایید", "لغو" and "بله" are checked first. Custom labels
-        /// then map by position: 0 to OK, 1 to No and 2 to Cancel. "خیر" is checked last. If no
+        /// Maps a clicked button to a result mostly by comparing its visible text. The fixed labels
+        /// "تایید", "لغو" and "بله" are checked first. A custom label then takes the result from
+        /// the button's own DialogResult. "خیر" is checked last. If no
         /// rule matches, the result keeps its previous value.
         /// </summary>
         private static void FarsiMessegeBox_Click(object sender, EventArgs e)
@@ -1407,10 +1409,10 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
                 result = DialogResult.Yes;
             else if (buttonTextList?.Count > 0 &&
                      ((Control)sender).Text == buttonTextList[0])
-                result = DialogResult.OK;
+                result = ((Button)sender).DialogResult;
             else if (buttonTextList?.Count > 1 &&
                      ((Control)sender).Text == buttonTextList[1])
-                result = DialogResult.No;
+                result = ((Button)sender).DialogResult;
             else if (buttonTextList?.Count > 2 &&
                      ((Control)sender).Text == buttonTextList[2])
                 result = DialogResult.Cancel;
