@@ -114,11 +114,9 @@ public static class Utility
         var bytes = Convert.FromBase64String(imgStr);
         Image retVal;
         // GDI+ needs the source stream to stay open for the lifetime of an Image made by
-        // FromStream; the stream here is disposed before the image is returned.
-        using (var ms = new MemoryStream(bytes))
-        {
-            retVal = Image.FromStream(ms);
-        }
+        // FromStream; the stream here is therefore left open.
+        var ms = new MemoryStream(bytes);
+        retVal = Image.FromStream(ms);
 
         return retVal;
     }
@@ -506,7 +504,7 @@ public static class Utility
 
             // تبدیل فایل دوس به یونیکد
             var dosToWinStrSList = File
-                .ReadLines(dosFilePath, Encoding.Default)
+                .ReadLines(dosFilePath, Encoding.GetEncoding("windows-1256"))
                 .Select(line => line.DosToWinString2())
                 .ToList();
             using var streamWriter = new StreamWriter(unicodeFilePath);
@@ -1124,8 +1122,8 @@ public static class Utility
     /// <summary>
     /// Each non-blank line is run as a separate powershell.exe process, waited for in turn, so
     /// variables do not carry between lines. With UseShellExecute false the runas verb has no
-    /// effect. Output is redirected but never read, so a command writing enough to fill the pipe
-    /// can block. All errors are ignored.
+    /// effect. Output is redirected and drained in the background without being kept. All errors
+    /// are ignored.
     /// </summary>
     public static void ExecutePowerShellCommandsFromFile(string? filePath)
     {
@@ -1158,6 +1156,8 @@ public static class Utility
                 process.StartInfo.UseShellExecute = false;
                 process.StartInfo.CreateNoWindow = true; // Hide the PowerShell window
                 process.Start();
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
                 process.WaitForExit();
             }
         }
