@@ -127,6 +127,7 @@ namespace TimeAttendanceDAL.View.Salary
                 {
                     case EnumkarkardSt.Monthly:
                         cls.SalaryOnMonth = fish.KarkerdPrice;
+                        cls.SalaryOnDay = cls.WorkingDaysNo > 0 ? cls.SalaryOnMonth / cls.WorkingDaysNo : 0;
                         break;
                     case EnumkarkardSt.Daily:
                         cls.SalaryOnMonth = cls.SalaryOnDay * cls.WorkingDaysNo;
@@ -611,6 +612,7 @@ namespace TimeAttendanceDAL.View.Salary
             catch (Exception exception3)
             {
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(exception3, "");
+                Result.AddError(EnSystem.Salary, exception3.Message);
             }
 
             Result.value = newlist;
