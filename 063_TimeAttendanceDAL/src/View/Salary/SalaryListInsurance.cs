@@ -427,7 +427,7 @@ public class SalaryListInsurance
             // from payslip lines, so every named addition on the report, plus Additions3, adds
             // back to SumMazaya. If a named addition is added to this subtraction or removed from
             // it, Additions3 changes by that amount.
-            Additions3 = SumMazaya - (Grocery + Maskan + Spouse + SeverancePay + Reward +
+            Additions3 = SumMazaya - (Grocery + Maskan + Taahol + Spouse + SeverancePay + Reward +
                                        Compensation + Additions2);
 
 
