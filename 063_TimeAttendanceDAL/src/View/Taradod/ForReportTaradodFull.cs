@@ -130,8 +130,8 @@ namespace TimeAttendanceDAL.View.Taradod
             // be placed even when the stack trace carries no file or line info. Some values are
             // not in step order (100 and 146), and several assignments share one value.
             int line = 1;
-            // Any exception stops the whole loop. Rows built before the failure are still
-            // returned, so the caller can get a partial list with no error raised.
+            // Any exception stops the whole loop. It is logged and then rethrown, so the
+            // caller never receives a partial list.
             try
             {
                 if (pcls?.ListTaradodDets != null)
@@ -146,7 +146,7 @@ namespace TimeAttendanceDAL.View.Taradod
                         line = 3;
                         // Every day is read as exactly eight entry/exit pairs, at indexes 0 to 7.
                         // Each pair's Vtaradod and Ktaradod must be non-null, or the loop stops
-                        // with the rows built so far. A time edited or added by an operator gets
+                        // and the error reaches the caller. A time edited or added by an operator gets
                         // the user's marker character appended, for example "08:00" followed by
                         // the edit marker.
                         d.V1 = tardodCurDey[0].VTime + GetChar(tardodCurDey[0].Vtaradod.IsVirtual);
@@ -327,6 +327,7 @@ namespace TimeAttendanceDAL.View.Taradod
                 if (pcls?.ListTaradodDets != null)
                     WebErrorLog.ErrorLogInstance.StartLog(ex,
                         $"line: {line} CoupleTaradodReadOnly: {pcls.ListTaradodDets[0].CoupleTaradodReadOnly}  StackTraceLine: {lineNumber}");
+                throw;
             }
 
             return rForReportTaradodFull;
