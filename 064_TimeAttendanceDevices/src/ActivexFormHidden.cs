@@ -16,14 +16,16 @@ namespace TimeAttendanceDevices
         {
             AxSBXPCLib.AxSBXPC ax = CreateAxSbxpcControl();
             Controls.Add(ax);
+            SbxpcControl = ax;
 
-            // An ActiveX control only becomes usable once its window handle exists, so creating it
-            // is deferred to the form's Load event.
+            // An ActiveX control only becomes usable once its window handle exists, so the handle is
+            // created below once the form is set up; Load also creates it if the form is shown.
             Load += delegate { ax.CreateControl(); };
 
             FormBorderStyle = FormBorderStyle.None;
             ShowInTaskbar  =  false;
             Visible = false;
+            IntPtr axHandle = ax.Handle;
 
             _gMachineNumber = deviceNum;
             _Password = password;
