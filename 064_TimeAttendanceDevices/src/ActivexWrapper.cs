@@ -19,6 +19,8 @@ public class ActivexWrapper : IDisposable
             {
                 // Initialize the form
                 _form = new ActivexFormHidden(deviceNum, password, ip, port);
+                // Create the window handle on this thread so Invoke can reach it later
+                _ = _form.Handle;
 
                 // Run the message loop
                 Application.Run(); // This will run the message pump
