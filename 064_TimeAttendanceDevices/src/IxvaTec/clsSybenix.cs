@@ -166,7 +166,7 @@ namespace TimeAttendanceDevices.IxvaTec
                 // it was.
                 if (!Conected) return resultList;
                 // Disables the device while its logs are read. The result is not checked, and the
-                // device is not enabled again here.
+                // device is enabled again before disconnecting.
                 var result = FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 0);
                 lineNo = 2;
                 result = FKAttendDLL.FK_LoadGeneralLogData(FKAttendDLL.nCommHandleIndex, vbDeleteFlag);
@@ -197,11 +197,13 @@ namespace TimeAttendanceDevices.IxvaTec
                     itemCount++;
                 }
                 lineNo = 7;
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
                 // Disconnects only on success. After an exception the handle stays open.
                 Disconnect();
             }
             catch (Exception ex)
             {
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
                 ErrorLogInstance.StartLog(ex, $"line={lineNo}");
             }
             return resultList;
@@ -338,6 +340,10 @@ namespace TimeAttendanceDevices.IxvaTec
             {
                 ErrorLogInstance.StartLog(ex);
             }
+            finally
+            {
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
+            }
 
             var result = EnrollData.ConvertEnrollDatas(resultList);
             return result;
@@ -358,10 +364,10 @@ namespace TimeAttendanceDevices.IxvaTec
 
                     foreach (var item in enroll)
                     {
-                        // The machine number is passed in the argument position that
+                        // The stored privilege is passed in the argument position that
                         // FK_GetEnrollData uses for the privilege.
                         vnResult = FKAttendDLL.FK_PutEnrollData(FKAttendDLL.nCommHandleIndex, item.EnrollNo, item.apnBackupNumbar,
-                    _vnMachineNumber, item.EnrollData.ToArray(), item.Password);
+                    item.MachinPrivilage, item.EnrollData.ToArray(), item.Password);
 
                         if (vnResult != 1)
                         {
@@ -374,6 +380,10 @@ namespace TimeAttendanceDevices.IxvaTec
             {
                 ErrorLogInstance.StartLog(ex);
 
+            }
+            finally
+            {
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
             }
             return vnResult;
         }
@@ -395,6 +405,10 @@ namespace TimeAttendanceDevices.IxvaTec
             {
                 ErrorLogInstance.StartLog(ex);
             }
+            finally
+            {
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
+            }
             return vnResult;
 
 
@@ -407,6 +421,7 @@ namespace TimeAttendanceDevices.IxvaTec
             if (vnResult == 1)
             {
                 var prsSaveDateTimeResult = FKAttendDLL.FK_SetDeviceTime(FKAttendDLL.nCommHandleIndex, pDateTime);
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
                 return prsSaveDateTimeResult > 0 ? true : false;
             }
             return false;
