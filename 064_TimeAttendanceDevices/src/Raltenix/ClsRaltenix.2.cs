@@ -339,8 +339,8 @@ namespace TimeAttendanceDevices.Raltenix
                     _systemStatus = Systemcase.NoData;
                 }
 
-                // This close is skipped when an exception is thrown, because the catch does not
-                // close the device.
+                // When an exception is thrown, this close is skipped and the catch closes the
+                // device instead.
                 ReturnedSaveFuncInfo __closeInfo = await CloseDeviceAsync();
                 returnedValue.AddReturnedValue(__closeInfo);
             }
@@ -348,6 +348,8 @@ namespace TimeAttendanceDevices.Raltenix
             {
                 returnedValue.AddReturnedValue(ex, "");
                 WebErrorLog.ErrorLogInstance.StartLog(ex, "");
+                ReturnedSaveFuncInfo __closeInfoOnError = await CloseDeviceAsync();
+                returnedValue.AddReturnedValue(__closeInfoOnError);
             }
 
             ExitSub:;
