@@ -126,11 +126,11 @@ namespace TimeAttendanceDevices.Raltenix
                     ref this._currentDevice,
                     ref this._extraData);
 
-                // This runs whether or not GetProperty reported success, so it returns whatever
-                // _extraData last held. That can be a value left by an earlier call on this
-                // instance. A null _extraData throws, and the exception is logged through the
-                // catch.
-                returnedStateInner.value = this._extraData.ToString();
+                // This runs only when GetProperty reported success, so a value left in _extraData
+                // by an earlier call is never returned. A null _extraData throws, and the
+                // exception is logged through the catch.
+                if (isSuccessfulGetProductCode)
+                    returnedStateInner.value = this._extraData.ToString();
             }
             catch (Exception exceptionError)
             {
