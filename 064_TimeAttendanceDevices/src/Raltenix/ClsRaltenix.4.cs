@@ -27,6 +27,7 @@ namespace TimeAttendanceDevices.Raltenix
             PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<SystemInfo> returnClass = new PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<SystemInfo>();
             SystemInfo systemInfo = new SystemInfo();
             byte[] result;
+            var isOpened = false;
             try
             {
                 // The status starts at NotReady and stays there if the device fails to open or an
@@ -37,6 +38,7 @@ namespace TimeAttendanceDevices.Raltenix
                 var openResult = await _with1.OpenDeviceAsync();
                 returnClass.AddReturnedValue(openResult, "GetSystemData");
                 var isSuccess = openResult.value;
+                isOpened = isSuccess;
                 if (isSuccess)
                 {
                     // Opening succeeded, so the status records that the device is reachable even
@@ -201,7 +203,8 @@ namespace TimeAttendanceDevices.Raltenix
                     systemInfo.FirmwareVersion = productCodeResult.value;
 
                     // Close is only reached when the open succeeded. An exception thrown between
-                    // open and close jumps to the catch block and skips this call.
+                    // open and close jumps to the catch block, which closes the device instead.
+                    isOpened = false;
                     var closeResult =await _with1.CloseDeviceAsync();
                     returnClass.AddReturnedValue(closeResult);
                 }
@@ -212,6 +215,17 @@ namespace TimeAttendanceDevices.Raltenix
                 // inspect the collected outcomes instead of relying on try/catch.
                 returnClass.AddReturnedValue(ex);
               WebErrorLog.ErrorLogInstance.StartLog(ex, "", "GetSystemData");
+                if (isOpened)
+                {
+                    try
+                    {
+                        returnClass.AddReturnedValue(await CloseDeviceAsync());
+                    }
+                    catch (Exception closeEx)
+                    {
+                        returnClass.AddReturnedValue(closeEx);
+                    }
+                }
             }
             // The value is always assigned, even after a failure. Counts that were never read stay
             // 0, malformed ones are -1, and the firmware version may be unset.
@@ -231,12 +245,14 @@ namespace TimeAttendanceDevices.Raltenix
             PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<DateTime> functionReturnValue = default;
             PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<DateTime> returnClass = new PacketParser.BusinessLayer.ReturnedSaveFuncInfoWithValue<DateTime>();
             DateTime deviceTime = default(DateTime);
+            var isOpened = false;
             try
             {
                 //OPEN
                 var Openresult = await OpenDeviceAsync();
                 returnClass.AddReturnedValue(Openresult);
                 var isSuccess = Openresult.value;
+                isOpened = isSuccess;
 
                 if (isSuccess)
                 {
@@ -262,6 +278,7 @@ namespace TimeAttendanceDevices.Raltenix
                     }
 
                     //Close
+                    isOpened = false;
                     var closeResult = await CloseDeviceAsync();
                     returnClass.AddReturnedValue(closeResult);
                 }
@@ -272,6 +289,17 @@ namespace TimeAttendanceDevices.Raltenix
                 // returned time is then the default value.
                 returnClass.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex, "", "GetSystemTimeAsync");
+                if (isOpened)
+                {
+                    try
+                    {
+                        returnClass.AddReturnedValue(await CloseDeviceAsync());
+                    }
+                    catch (Exception closeEx)
+                    {
+                        returnClass.AddReturnedValue(closeEx);
+                    }
+                }
             }
             // The returned time is always set. A caller should treat DateTime.MinValue as "no time
             // read" and check the collected outcomes.
