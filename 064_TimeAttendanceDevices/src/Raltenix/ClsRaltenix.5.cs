@@ -31,6 +31,7 @@ namespace TimeAttendanceDevices.Raltenix
             // A fresh UserInfo per call keeps fields from a previous user from leaking into this
             // result when a read fails and leaves a field unset.
             _userInfo = new UserInfo();
+            bool deviceOpened = false;
 
             try
             {
@@ -43,6 +44,7 @@ namespace TimeAttendanceDevices.Raltenix
                     // NoData means the device opened but nothing has been read yet. Each
                     // successful read below upgrades this to UserExist.
                     _systemStatus = Systemcase.NoData;
+                    deviceOpened = true;
 
                     #region 存在確認
                     var userExistResult = await UserCheckAsync(UserId);
@@ -331,8 +333,9 @@ namespace TimeAttendanceDevices.Raltenix
                     }
                     #endregion
 
-                    // The device is closed only on the normal path. An exception thrown after
-                    // OpenDeviceAsync jumps past this close.
+                    // An exception thrown after OpenDeviceAsync skips this close, and the catch
+                    // below closes the device instead.
+                    deviceOpened = false;
                     var closeResult = await CloseDeviceAsync();
                     returnedFunc.AddReturnedValue(closeResult);
                 }
@@ -348,6 +351,11 @@ namespace TimeAttendanceDevices.Raltenix
                 // The caller then receives a partially filled _userInfo.
                 returnedFunc.AddReturnedValue(ex, "", "GetUserDataAsync");
                 WebErrorLog.ErrorLogInstance.StartLog(ex, "");
+                if (deviceOpened)
+                {
+                    var closeOnErrorResult = await CloseDeviceAsync();
+                    returnedFunc.AddReturnedValue(closeOnErrorResult);
+                }
             }
 
             returnedFunc.value = _userInfo;
