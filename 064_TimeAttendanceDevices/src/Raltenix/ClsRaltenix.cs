@@ -240,7 +240,7 @@ namespace TimeAttendanceDevices.Raltenix
                             if (deviceCon.GetProperty(DeviceProperty.CardOnly, available, ref _currentDevice, ref _extraData))
                                 b = Convert.ToBoolean(_extraData);
                             if (deviceCon.GetProperty(DeviceProperty.Device, lastModified, ref _currentDevice, ref _extraData))
-                                time = new DateTime();
+                                time = Convert.ToDateTime(_extraData);
                             // Users whose ADNumber is already in the list are skipped, so only the
                             // first record per id is kept.
                             if (list.FindAll((UserInfo a) => a.UserId == enroll.ADNumber).Count > 0)
