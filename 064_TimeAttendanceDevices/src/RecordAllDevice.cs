@@ -88,6 +88,8 @@ namespace TimeAttendanceDevices
             {
                     foreach (ZkRecord record in plst)
                     {
+                        try
+                        {
                         DeviceLogOnPerson deviceLogOnPerson = new(contextGuid)
                         {
                             PersonNo = int.Parse(record.sdwEnrollNumber), 
@@ -96,6 +98,11 @@ namespace TimeAttendanceDevices
                             IdTraffic = record.idwInOutMode
                         };
                         deviceLogOnPersonList.Add(deviceLogOnPerson);
+                        }
+                        catch (Exception recordEx)
+                        {
+                            WebErrorLog.ErrorLogInstance.StartLog(recordEx);
+                        }
                     }
            
             }
@@ -137,6 +144,8 @@ namespace TimeAttendanceDevices
             {
                 foreach (Logs _record in plst)
                 {
+                    try
+                    {
                     int PersonNoK = int.Parse(_record.userId);
                     var macTime = _record.time.Substring(0, 4) + "/" + _record.time.Substring(4, 2) + "/" + _record.time.Substring(6, 2) + " " +
                         _record.time.Substring(8, 2) + ":" + _record.time.Substring(10, 2);
@@ -173,6 +182,11 @@ namespace TimeAttendanceDevices
                         IdTraffic = (short)traficMode
                     };
                     deviceLogOnPersonList.Add(deviceLogOnPerson);
+                    }
+                    catch (Exception recordEx)
+                    {
+                        WebErrorLog.ErrorLogInstance.StartLog(recordEx);
+                    }
                 }
             }
             catch (Exception ex)
