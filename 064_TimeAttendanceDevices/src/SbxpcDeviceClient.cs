@@ -217,10 +217,12 @@ namespace TimeAttendanceDevices
                     // Finger numbers 50 and above are skipped without creating a record.
                     if (idwFingerNumber >= 50)
                     {
+                        handle.Free();
                         break;
                     }
 
                     longRes = GetEnrollData1(gMachineNumber, idwEnrollNumber, idwFingerNumber, ref vPrivilege, ref getPnt, ref glngEnrollPData);
+                    handle.Free();
 
 
                     if (longRes == false)
