@@ -263,10 +263,10 @@ namespace Server.Core.Connection.Dal
                                 .ConfigureAwait(false);
                             if (lastPartitions != null)
                             {
-                                // totalPartitions is only filled from the first query, so a
-                                // partition that first shows up in a later round is sent again in
-                                // every later round while it still comes back.
+                                // Each round's new partitions join totalPartitions, so a partition
+                                // that first shows up in a later round is sent only once.
                                 lastPartitions = lastPartitions.Where(x => totalPartitions != null && !totalPartitions.Contains(x)).ToList();
+                                totalPartitions.AddRange(lastPartitions);
                             }
                         }
                     }
