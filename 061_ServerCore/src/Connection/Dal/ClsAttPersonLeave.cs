@@ -308,6 +308,7 @@ namespace Server.Core.Connection.Dal
                                     , connection.cancellationToken);
                                 line = 23;
                                 partitions =partitions?.Where(x => !totalPartitions.Contains(x)).ToList();
+                                if (partitions != null) totalPartitions.AddRange(partitions);
                                 line = 24;
 
                             }
