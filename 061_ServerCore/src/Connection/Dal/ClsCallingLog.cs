@@ -216,11 +216,12 @@ namespace Server.Core.Connection.Dal
                             await this.SyncPartitionsAsync(partitionsBeforeSync, connection, connectionUniqueId, maxParalel);
 
                             // Reads the partitions again after each round and keeps only those
-                            // missing from the first list. A partition created during the sync
+                            // not synced in an earlier round. A partition created during the sync
                             // gets its own round. The loop ends when a fetch finds no such
                             // partition.
                             partitionsBeforeSync = (await Server.Core.Assistance.Initializer.Dal.CallingLog.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken))
                                 ?.Where(x => totalPartitions != null && !totalPartitions.Contains(x))?.ToList();
+                            if (partitionsBeforeSync != null) totalPartitions.AddRange(partitionsBeforeSync);
                         } while (partitionsBeforeSync?.Any() == true);
                     }
                 }
