@@ -351,20 +351,21 @@ namespace Server.Core.Connection.Dal
                     return ret;
                 }
 
-                List<Task> tasks = new List<Task>();
+                List<Task<ReturnedSaveFuncInfo>> tasks = new List<Task<ReturnedSaveFuncInfo>>();
                 foreach (var partition in partitions)
                 {
                     tasks.Add(SyncPartitionAsync(partition, connection));
                     if (tasks.Count >= maxParalel)
                     {
-                        // Task.WhenAny does not rethrow a failed task's exception, and
-                        // SyncPartitionAsync catches its own errors, so per-partition failures
-                        // never reach this method's result.
-                        tasks.Remove(await Task.WhenAny(tasks));
+                        // The result of each finished task is collected before it is removed.
+                        var done = await Task.WhenAny(tasks);
+                        tasks.Remove(done);
+                        ret.AddReturnedValue(await done);
                     }
                 }
 
-                await Task.WhenAll(tasks);
+                foreach (var r in await Task.WhenAll(tasks))
+                    ret.AddReturnedValue(r);
             }
             catch (OperationCanceledException ex)
             {
