@@ -233,6 +233,8 @@ namespace Server.Core.Connection.Dal
                         // once no new partition shows up. A partition is synced at most once per
                         // call, even if it gets new records later.
                         partitions = (await Assistance.Initializer.Dal.SanadPrint.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken))?.Where(x => totalPartitions.Contains(x) == false).ToList();
+                        if (partitions != null)
+                            totalPartitions.AddRange(partitions);
                     }
                 }
 
