@@ -121,7 +121,7 @@ namespace Server.Core.Connection.Dal
                                     // receive the forwarded request; older ones get nothing.
                                     if (connAccoun != null)
                                         if (connAccoun?.ClientVersion >= 10)
-                                            _ = connAccoun?.SendPacketAsync(WebPrdAnbarGardani.GenerateSaveRequest(e.ConnectionData, packetRefrenceId: Guid.NewGuid()));//درخواست ارسال به حسابداری
+                                            _ = connAccoun?.SendPacketAsync(WebPrdAnbarGardani.GenerateSaveRequest(ss, packetRefrenceId: Guid.NewGuid()));//درخواست ارسال به حسابداری
                                 }
                             }
 
