@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using PacketParser.Entities;
+using PacketParser.EventArgs;
+using Server.Core;
+using Server.Core.Connection;
+using Server.Core.Connection.Dal;
+using Xunit;
+
+namespace ServerHub.Tests
+{
+    /// <summary>The server's save and sync handlers (061 Connection/Dal) on a data layer that answers from memory.</summary>
+    [Collection(nameof(SyncHandlerTests))]
+    public class SyncHandlerTests
+    {
+        [Fact]
+        public async Task GroupSyncEndsWhenNoNewPartitionComesAndSendsNothingToANonAccountingClient()
+        {
+            // Partition 2 first shows up in the second fetch and keeps coming back (its sync never confirmed).
+            var groups = new Groups(new short[] { 1 }, new short[] { 1, 2 });
+            Server.Core.Assistance.Initializer.Init(DataLayer(groups));
+            try
+            {
+                var android = new ClsConnectionData(new WebUser { Id = 5 }, null) { DepId = 1, HashId = 7, Source = ENSource.Android, ClientVersion = 21 };
+
+                var ret = await clsAghsatMGroup.Instance.Sync2ClientAsync(android, "", new System.Text.StringBuilder());
+
+                Assert.Equal(3, groups.Fetches);
+                Assert.False(ret.HasError, ret.ErrorMessage);
+            }
+            finally
+            {
+                Server.Core.Assistance.Initializer.Init(null);
+            }
+        }
+
+        [Fact]
+        public async Task CustomerAddressSaveRequestCompletes()
+        {
+            var handled = ClsCustomerAddress.CustomerAddressInstance_OnSaveRequest(null, null);
+            Assert.Same(handled, await Task.WhenAny(handled, Task.Delay(5000)));
+        }
+
+        /// <summary>The data layer with these installment groups; the rest is not reached.</summary>
+        private static AggregateDal DataLayer(IDalAghsatMGroup groups)
+        {
+            var ctor = typeof(AggregateDal).GetConstructors().Single();
+            return (AggregateDal)ctor.Invoke(ctor.GetParameters().Select(p => p.Name == "aghsatMGroup" ? groups : null).ToArray());
+        }
+
+        private class Groups : IDalAghsatMGroup
+        {
+            private readonly short[][] _fetches;
+            public int Fetches;
+            public Groups(params short[][] fetches) => _fetches = fetches;
+
+            public Task<List<short>> GetPartitionsAsync(short depId, long hashId, CancellationToken cancellationToken)
+            {
+                // A sync that goes on past ten fetches does not end by itself.
+                if (++Fetches > 10)
+                    throw new OperationCanceledException();
+                return Task.FromResult(_fetches[Math.Min(Fetches, _fetches.Length) - 1].ToList());
+            }
+
+            public Task<List<WebAghsatMGroup>> GetAllAsync(short depId, long hashId, short partition, CancellationToken cancellationToken)
+                => Task.FromResult(new List<WebAghsatMGroup> { new WebAghsatMGroup { Guid = Guid.NewGuid() } });
+            public Task<List<SaveResponse>> SaveAsync(short depId, long hashId, List<WebAghsatMGroup> lst, ENSource source, CancellationToken token) => throw new NotSupportedException();
+            public Task<WebAghsatMGroup> GetAsync(Guid guid, short depId) => throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>Tests that set the server's shared data layer run alone.</summary>
+    [CollectionDefinition(nameof(SyncHandlerTests), DisableParallelization = true)]
+    public class SyncHandlerTestsCollection
+    {
+    }
+}
