@@ -145,17 +145,24 @@ public partial class Person : PersonBase
         LastUpdateTime = DateTime.Now.AddSeconds(-120);
     }
 
+    private static readonly object PersonsCacheLock = new object();
+    private static string _personsContextGuid;
+
     public static async Task<List<Person>> GetAllAsync(string contextGuid, List<int> listPersonId, bool personStatus, CancellationToken token = default)
     {
         try
         {
-            // The list is reloaded from the database at most once every 60 seconds. Other calls
-            // reuse the static Persons list and only filter it.
-            if (LastUpdateTime.AddSeconds(60) < DateTime.Now)
+            // The list is reloaded from the database at most once every 60 seconds, and when
+            // another context asks. Other calls reuse the static Persons list and only filter it.
+            List<Person> filteredPersons = null;
+            lock (PersonsCacheLock)
             {
-                // The timestamp is stored before the query runs. Concurrent callers within the
-                // next 60 seconds will use the old cached list rather than start a second load.
-                LastUpdateTime = DateTime.Now;
+                if (_personsContextGuid == contextGuid && LastUpdateTime.AddSeconds(60) >= DateTime.Now)
+                    filteredPersons = Persons;
+            }
+
+            if (filteredPersons == null)
+            {
                 List<Person> ret = new List<Person>();
 
                 using (SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
@@ -176,19 +183,24 @@ public partial class Person : PersonBase
                         };
                         cn.Close();
 
-                        // The cached list is replaced as a whole and never merged. Callers receive
-                        // either this list itself or a filtered copy of it.
-                        Persons = ret;
+                        // The cached list is replaced as a whole and never merged, and only once it
+                        // is read in full. Callers receive either this list itself or a filtered
+                        // copy of it.
+                        lock (PersonsCacheLock)
+                        {
+                            Persons = ret;
+                            _personsContextGuid = contextGuid;
+                            LastUpdateTime = DateTime.Now;
+                        }
+                        filteredPersons = ret;
                     };
                 }
             }
-
-            List<Person> filteredPersons = Persons;
             
             // When personStatus is true, only records with St set to true are kept. When it is
             // false, inactive records are returned as well.
             if(personStatus)
-                filteredPersons = Persons.Where(p => p is { St: true }).ToList();
+                filteredPersons = filteredPersons.Where(p => p is { St: true }).ToList();
             
             // A null or empty id list means no id filter is applied.
             if (listPersonId?.Any() == true)
@@ -393,10 +405,9 @@ public partial class Person : PersonBase
             }
             catch (Exception ex)
             {
+                // Any error other than cancellation is logged and the loop tries again on the next
+                // pass.
                 Log.Error(ex, "");
-                // Any error other than cancellation ends the loop for good, and the loop does not
-                // restart by itself.
-                break;
             }
             finally
             {
@@ -536,7 +547,6 @@ public partial class Person : PersonBase
             DateTime endOfMonthCalture = Calendar.EndDayOfPersianMonth(dateCalture);
 
             var clsTaradodFull = await TaradodFull.CreateAsync(contextGuid, beginOfMonthCalture, endOfMonthCalture, person, token: token);
-            await clsTaradodFull.FillTaradodFullPropertysAsync(token);
 
             if (clsTaradodFull != null)
             {
