@@ -60,7 +60,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 if (_groupName == null)
                 {
                     var pGroup = await PersonGroup.GetAsync(
-                                    EntityCacheConfig.CacheInstance.ContextGuid,
+                                    ContextGuid,
                                     GroupId,
                                     token);
 
@@ -249,7 +249,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         {
             try
             {
-                using (var cn = new SqlConnection(EntityCacheConfig.CacheInstance.ContextGuid.GetSqlConnectionString()))
+                using (var cn = new SqlConnection(ContextGuid.GetSqlConnectionString()))
                 {
                     using (var cmd = new SqlCommand("", cn) { CommandType = CommandType.StoredProcedure })
                     {
@@ -317,7 +317,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                             if (newId != null)
                                 Id = Convert.ToInt32(newId.ToString());
 
-                            await LogUsers.RegisterNewLogAsync<Person>(EntityCacheConfig.CacheInstance.ContextGuid,
+                            await LogUsers.RegisterNewLogAsync<Person>(ContextGuid,
                                 "[افزودن اطلاعات یک شخص جدید] : " + FullName + " [با کد تفصیلی  ] : " + CodeTafsil, 
                                 "Personnel.PersonnelInsert",
                                     this, Id.ToString());
@@ -331,7 +331,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
 
                             await cmd.ExecuteNonQueryAsync(token);
 
-                            await LogUsers.RegisterNewLogAsync<Person>(EntityCacheConfig.CacheInstance.ContextGuid, 
+                            await LogUsers.RegisterNewLogAsync<Person>(ContextGuid, 
                                     "[ویرایش اطلاعات پرسنلی] : " + FullName + " [با کد تفصیلی  ] : " + CodeTafsil,
                                     "Personnel.PersonnelUpdate",
                                     this, Id.ToString());
@@ -353,7 +353,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         {
             try
             {
-                using (var cn = new SqlConnection(EntityCacheConfig.CacheInstance.ContextGuid.GetSqlConnectionString()))
+                using (var cn = new SqlConnection(ContextGuid.GetSqlConnectionString()))
                 {
                     using (var cmd = new SqlCommand("[dbo].[sp_Person_DeleteRow]", cn)
                     { CommandType = CommandType.StoredProcedure })
@@ -369,7 +369,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                         // CodeTafsil come from this object, not the database.
                         string str = "[حذف اطلاعات پرسنلی] : " + FullName +
                                      " [با کد تفصیلی  ] : " + CodeTafsil;
-                        await LogUsers.RegisterNewLogAsync<Person>(EntityCacheConfig.CacheInstance.ContextGuid,
+                        await LogUsers.RegisterNewLogAsync<Person>(ContextGuid,
                             str, 
                             "Personnel.PersonnelDelete",
                             this, Id.ToString());
@@ -387,7 +387,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             try
             {
                 byte[] result = null;
-                using (var cn = new SqlConnection(EntityCacheConfig.CacheInstance.ContextGuid.GetSqlConnectionString()))
+                using (var cn = new SqlConnection(ContextGuid.GetSqlConnectionString()))
                 {
                     using (var cmd = new SqlCommand("Select EnrollData from Person Where ID = @ID", cn)
                     { CommandType = CommandType.Text })
@@ -422,7 +422,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
             try
             {
                 var personIdList = new List<int> { Id };
-                var enrollManage = EnrollManage.GetEnrollManage(EntityCacheConfig.CacheInstance.ContextGuid);
+                var enrollManage = EnrollManage.GetEnrollManage(ContextGuid);
                 var enrollData = await enrollManage.GetEnrollDataAsync(personIdList, token);
                 // Replaces both the cached object list and its JSON text with what the devices
                 // returned for this person.
@@ -436,7 +436,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
         {
             try
             {
-                var enrollManage = EnrollManage.GetEnrollManage(EntityCacheConfig.CacheInstance.ContextGuid);
+                var enrollManage = EnrollManage.GetEnrollManage(ContextGuid);
                 // Sends the cached or stored enrollment data, so call GetEnrollDataAsync or
                 // SetEnrollDataObj first to push fresh data.
                 var enrollData = await GetEnrollDataObjAsync(token);
@@ -457,7 +457,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 // LoadEnrollDataAsync, so the JSON comes back as it was.
                 bytes = Encoding.UTF8.GetBytes(strEnrollData);
 
-                using (var cn = new SqlConnection(EntityCacheConfig.CacheInstance.ContextGuid.GetSqlConnectionString()))
+                using (var cn = new SqlConnection(ContextGuid.GetSqlConnectionString()))
                 {
                     using (var cmd = new SqlCommand("sp_Person_SaveEnrollData", cn)
                     { CommandType = CommandType.StoredProcedure })
@@ -503,7 +503,8 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                                 String str = "";
                                 if (dr["EnrollData"].ToString() != DBNull.Value.ToString())
                                 {
-                                    str = dr["EnrollData"].ToString();
+                                    var value = dr["EnrollData"];
+                                    str = value is byte[] bytes ? Encoding.UTF8.GetString(bytes) : value.ToString();
                                 }
 
                                 if (str != "")
