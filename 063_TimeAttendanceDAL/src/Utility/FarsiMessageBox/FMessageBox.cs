@@ -205,6 +205,8 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
             var right = lenghth.Width + 120;
             foreach (var s in msg)
             {
+                if (s.Length == 0)
+                    continue;
                 lenghth = TextRenderer.MeasureText(s, boxMessege.Font);
                 if (lenghth.Width + 120 > right)
                     right = lenghth.Width + 120;
@@ -297,6 +299,8 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
             var width = length.Width + 120;
             foreach (var t in msg)
             {
+                if (t.Length == 0)
+                    continue;
                 length = TextRenderer.MeasureText(t, boxMessege.Font);
                 if (length.Width + 120 > width)
                     width = length.Width + 120;
@@ -553,6 +557,8 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
             var width = length.Width + 120;
             foreach (var s in msg)
             {
+                if (s.Length == 0)
+                    continue;
                 length = TextRenderer.MeasureText(s, boxMessege.Font);
                 if (length.Width + 120 > width)
                     width = length.Width + 120;
@@ -815,6 +821,8 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
             var width = length.Width + 120;
             foreach (var s in msg)
             {
+                if (s.Length == 0)
+                    continue;
                 length = TextRenderer.MeasureText(s, boxMessege.Font);
                 if (length.Width + 120 > width)
                     width = length.Width + 120;
@@ -1131,6 +1139,8 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
             var width = length.Width + 120;
             foreach (var s in msg)
             {
+                if (s.Length == 0)
+                    continue;
                 length = TextRenderer.MeasureText(s, boxMessege.Font);
                 if (length.Width + 120 > width)
                     width = length.Width + 120;
