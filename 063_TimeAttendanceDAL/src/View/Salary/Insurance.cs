@@ -191,8 +191,8 @@ namespace TimeAttendanceDAL.View.Salary
 
         /// <summary>
         /// Builds the single workshop summary line. Field checks only add errors to Result; the
-        /// line is still returned. Any exception is logged and swallowed, and the partly built line
-        /// is returned.
+        /// line is still returned. Any exception is logged and added to Result as an error, with the
+        /// partly built line.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<string>> MakeDisketteDskkarAsync(string contextGuid, List<Insurance> pInsurances, CancellationToken token)
         {
@@ -202,7 +202,7 @@ namespace TimeAttendanceDAL.View.Salary
             {
                 // An empty list adds an error but does not stop; the next line then throws
                 // (ArgumentOutOfRangeException for empty, NullReferenceException for null), which
-                // the catch swallows, and value stays "".
+                // the catch logs and adds as an error too, and value stays "".
                 if (pInsurances == null || pInsurances.Count <= 0)
                     Result.AddError(EnSystem.Salary, "[لیست بیمه خالی است]");
 
@@ -362,7 +362,7 @@ namespace TimeAttendanceDAL.View.Salary
             catch (Exception exception3)
             {
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(exception3, "");
-
+                Result.AddError(EnSystem.Salary, exception3.Message);
             }
 
             Result.value = fishave;
