@@ -118,9 +118,7 @@ namespace TimeAttendanceDAL.Dal.User
                     { CommandType = CommandType.StoredProcedure };
                     cmd.Parameters.AddWithValue("@Guid", Guid);
                     await cn.OpenAsync(token);
-                    var obj = await cmd.ExecuteNonQueryAsync(token);
-                    if (obj != Id)
-                        Id = obj;
+                    await cmd.ExecuteNonQueryAsync(token);
                     cn.Close();
                     return true;
                 }
