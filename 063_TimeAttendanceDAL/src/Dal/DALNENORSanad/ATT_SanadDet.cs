@@ -114,7 +114,7 @@ namespace TimeAttendanceDAL.Dal.DALNENORSanad
             List<ATT_SanadDet> ret = new List<ATT_SanadDet>();
             try
             {
-                SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
+                using SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
                 SqlCommand cmd = new SqlCommand("sp_ATT_SanadDet_SelectRowBySanadID", cn) { CommandType = System.Data.CommandType.StoredProcedure };
                 cmd.Parameters.AddWithValue("SanadID", sanadId);
                 await cn.OpenAsync(token);
