@@ -38,6 +38,7 @@ namespace TimeAttendanceDAL.Tax_and_insurace
         public string BazneshastegiDate { get; set; }
         public string ContextGuid { get; }
         private Person ClsPerson { get; set; }
+        private bool _loaded;
 
         /// <summary>
         /// Errors are logged and swallowed, leaving defaults in place. contextGuid is not stored,
@@ -48,7 +49,7 @@ namespace TimeAttendanceDAL.Tax_and_insurace
             try
             {
                 ClsPerson = person;
-                LoadPersonInfo();
+                _loaded = LoadPersonInfo();
             }
             catch (Exception ex)
             {
@@ -134,6 +135,8 @@ namespace TimeAttendanceDAL.Tax_and_insurace
 
             try
             {
+                if (!_loaded)
+                    return null;
                 StringBuilder sb = new StringBuilder();
                 sb.Append(Melliat);                //ملیت(ایرانی=1)
                 sb.Append(',');
