@@ -34,6 +34,8 @@ namespace TimeAttendanceDevices.Raltenix
                 ret.AddReturnedValue(retBool);
                 if (retBool.value)
                 {
+                    try
+                    {
                     ReturnedSaveFuncInfoWithValue<DeviceConnection> raltenixDeviceConnection = await GetRaltenixDeviceConnection();
                     ret.AddReturnedValue(raltenixDeviceConnection);
                     DeviceConnection deviceCon = raltenixDeviceConnection.value;
@@ -42,10 +44,14 @@ namespace TimeAttendanceDevices.Raltenix
                     // empty.
                     if (deviceCon.GetProperty(DeviceProperty.ReadAllLog, logAll, ref _currentDevice, ref _extraData))
                         retAll = (List<Record>)_extraData;
-                    // The close runs only when no exception is thrown before it. An exception from
-                    // GetProperty or the cast skips it and leaves the device open.
+                    }
+                    finally
+                    {
+                    // The close also runs when GetProperty or the cast throws, so the device is
+                    // not left open.
                     ReturnedSaveFuncInfo retCloseDevice = await CloseDeviceAsync();
                     ret.AddReturnedValue(retCloseDevice);
+                    }
                 }
 
                 // Runs even when opening failed, so the caller then gets the conversion of an
@@ -82,13 +88,19 @@ namespace TimeAttendanceDevices.Raltenix
                 ReturnedSaveFuncInfoWithValue<bool> retBool = await OpenDeviceAsync();
                 ret.AddReturnedValue(retBool);
                 if (!retBool.value) return ret;
+                try
+                {
                 ReturnedSaveFuncInfoWithValue<DeviceConnection> raltenixDeviceConnection = await GetRaltenixDeviceConnection();
                 ret.AddReturnedValue(raltenixDeviceConnection);
                 DeviceConnection deviceCon = raltenixDeviceConnection.value;
                 if (deviceCon.GetProperty(DeviceProperty.ReadNewSuperLog, logAll, ref _currentDevice, ref _extraData))
                     retAll = (List<Record>)_extraData;
+                }
+                finally
+                {
                 ReturnedSaveFuncInfo retCloseDevice = await CloseDeviceAsync();
                 ret.AddReturnedValue(retCloseDevice);
+                }
 
                 ret.value = RecordAllDevice.GetAllFromRiss(ContextGuid, retAll);
             }
@@ -121,13 +133,19 @@ namespace TimeAttendanceDevices.Raltenix
                 ret.AddReturnedValue(retBool);
                 if (retBool.value)
                 {
+                    try
+                    {
                     ReturnedSaveFuncInfoWithValue<DeviceConnection> raltenixDeviceConnection = await GetRaltenixDeviceConnection();
                     ret.AddReturnedValue(raltenixDeviceConnection);
                     DeviceConnection deviceCon = raltenixDeviceConnection.value;
                     if (deviceCon.GetProperty(DeviceProperty.ReadAllSuperLog, logAll, ref _currentDevice, ref _extraData))
                         retAll = (List<Record>)_extraData;
+                    }
+                    finally
+                    {
                     ReturnedSaveFuncInfo retCloseDevice = await CloseDeviceAsync();
                     ret.AddReturnedValue(retCloseDevice);
+                    }
                 }
 
                 ret.value = RecordAllDevice.GetAllFromRiss(ContextGuid, retAll);
