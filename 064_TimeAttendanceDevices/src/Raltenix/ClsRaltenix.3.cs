@@ -33,6 +33,8 @@ namespace TimeAttendanceDevices.Raltenix
 
                 if (openDeviceReturnedState.value)
                 {
+                    try
+                    {
                     ReturnedSaveFuncInfoWithValue<DeviceConnection> getRaltenixDeviceConnectionReturnedState = await GetRaltenixDeviceConnection();
                     returnedStateInner.AddReturnedValue(getRaltenixDeviceConnectionReturnedState);
 
@@ -45,11 +47,13 @@ namespace TimeAttendanceDevices.Raltenix
                             ref this._currentDevice,
                             ref this._extraData))
                         recordsFromDevice = (List<Record>)this._extraData;
-
-                    // Close is only reached when no exception is thrown above. An exception from
-                    // GetProperty or the cast skips it and goes straight to the catch.
+                    }
+                    finally
+                    {
+                    // Close also runs when GetProperty or the cast throws, before the catch.
                     ReturnedSaveFuncInfo returnedStateLocal = await CloseDeviceAsync();
                     returnedStateInner.AddReturnedValue(returnedStateLocal);
+                    }
                 }
             }
             catch (Exception exceptionError)
