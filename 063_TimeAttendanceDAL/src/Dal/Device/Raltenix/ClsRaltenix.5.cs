@@ -263,6 +263,7 @@ namespace TimeAttendanceDevices.Raltenix
             {
                 innerMessage.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
+                innerMessage.AddReturnedValue(await CloseDeviceAsync());
             };
 
             innerMessage.value = returnedValue;
