@@ -19,7 +19,7 @@ namespace TimeAttendanceDevices.Raltenix
         /// privilege. Each call gets a new User and a reset _extraData, so nothing left over from
         /// the previous read can be mistaken for this one's result. If a read fails, only its own
         /// field is blanked and the remaining reads still run. An exception stops the remaining
-        /// reads and skips CloseDeviceAsync, and whatever _userInfo holds at that moment is
+        /// reads, the catch closes the device, and whatever _userInfo holds at that moment is
         /// returned.
         /// </summary>
         public async Task<ReturnedSaveFuncInfoWithValue<UserInfo>> GetUserDataAsync()
@@ -377,8 +377,8 @@ namespace TimeAttendanceDevices.Raltenix
                         _systemStatus = Systemcase.UserNotExist;
                     }
 
-                    // The device is closed only on the normal path. An exception thrown while it
-                    // is open leaves it open.
+                    // The device is closed here on the normal path; after an exception thrown
+                    // while it is open, the catch closes it.
                     var retValue3 = await CloseDeviceAsync();
                     returnedVal.AddReturnedValue(retValue3);
                 }
@@ -391,6 +391,7 @@ namespace TimeAttendanceDevices.Raltenix
             {
                 returnedVal.AddReturnedValue(ex, "", "GetUserDataAsync");
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
+                returnedVal.AddReturnedValue(await CloseDeviceAsync());
             }
 
             // The result is always set, even after an exception, so callers must check returnedVal
