@@ -105,6 +105,7 @@ namespace TimeAttendanceDevices.Raltenix
                 result.AddReturnedValue(ex);
 
                 WebErrorLog.ErrorLogInstance.StartLog(ex, "", "SetSystemTimeAsync");
+                result.AddReturnedValue(await CloseDeviceAsync());
             }
 
             return result;
