@@ -49,12 +49,14 @@ namespace TimeAttendanceDevices.Raltenix
                     // The connection is fetched once and reused for every counter below.
                     // _extraProperty selects which counter is read, and the result arrives in
                     // _extraData through the ref argument.
-                    device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData);
+                    if (!device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData))
+                        _extraData = new byte[0];
 
                     // A counter is accepted only as exactly four bytes, read as an Int32 in the
                     // machine's byte order. Any other length stores -1, so -1 means "not read",
-                    // not zero. If _extraData is not a byte array, the cast throws and the
-                    // remaining counters are skipped.
+                    // not zero; a failed read gives an empty reply, so it stores -1 rather than
+                    // what the read before left in _extraData. If _extraData is not a byte array,
+                    // the cast throws and the remaining counters are skipped.
                     byte[] outdata = (byte[])_extraData;
                     if (outdata.Length == 4)
                     {
@@ -70,7 +72,8 @@ namespace TimeAttendanceDevices.Raltenix
                     // read. The property must be set before each GetProperty call, or the previous
                     // counter would be read again.
                     _extraProperty = DeviceZd100Status.Users;
-                    device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData);
+                    if (!device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData))
+                        _extraData = new byte[0];
 
                     outdata = (byte[])_extraData;
                     if (outdata.Length == 4)
@@ -85,7 +88,8 @@ namespace TimeAttendanceDevices.Raltenix
 
                     #region فینگر پرینت تعداد
                     _extraProperty = DeviceZd100Status.Fingerprints;
-                    device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData);
+                    if (!device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData))
+                        _extraData = new byte[0];
 
                     outdata = (byte[])_extraData;
                     if (outdata.Length == 4)
@@ -99,7 +103,8 @@ namespace TimeAttendanceDevices.Raltenix
 
                     #region پسورد تعداد
                     _extraProperty = DeviceZd100Status.Passwords;
-                    device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData);
+                    if (!device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData))
+                        _extraData = new byte[0];
 
                     outdata = (byte[])_extraData;
                     if (outdata.Length == 4)
@@ -113,7 +118,8 @@ namespace TimeAttendanceDevices.Raltenix
 
                     #region کارت Id تعداد
                     _extraProperty = DeviceZd100Status.Cards;
-                    device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData);
+                    if (!device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData))
+                        _extraData = new byte[0];
 
                     outdata = (byte[])_extraData;
                     if (outdata.Length == 4)
@@ -127,7 +133,8 @@ namespace TimeAttendanceDevices.Raltenix
 
                     #region ورود و خروج جدید تعدادین
                     _extraProperty = DeviceZd100Status.NewlyAttendance;
-                    device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData);
+                    if (!device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData))
+                        _extraData = new byte[0];
 
                     outdata = (byte[])_extraData;
                     if (outdata.Length == 4)
@@ -141,7 +148,8 @@ namespace TimeAttendanceDevices.Raltenix
 
                     #region ورود و خروج کل تعداد
                     _extraProperty = DeviceZd100Status.AllAttendance;
-                    device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData);
+                    if (!device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData))
+                        _extraData = new byte[0];
 
                     outdata = (byte[])_extraData;
                     if (outdata.Length == 4)
@@ -155,7 +163,8 @@ namespace TimeAttendanceDevices.Raltenix
 
                     #region جدید Management تعداد
                     _extraProperty = DeviceZd100Status.NewlyManagement;
-                    device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData);
+                    if (!device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData))
+                        _extraData = new byte[0];
 
                     outdata = (byte[])_extraData;
                     if (outdata.Length == 4)
@@ -169,7 +178,8 @@ namespace TimeAttendanceDevices.Raltenix
 
                     #region جمع Management تعداد
                     _extraProperty = DeviceZd100Status.AllManagement;
-                    device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData);
+                    if (!device.GetProperty(DeviceProperty.ZKTECO_STATUS, _extraProperty, ref _currentDevice, ref _extraData))
+                        _extraData = new byte[0];
 
                     outdata = (byte[])_extraData;
                     if (outdata.Length == 4)
