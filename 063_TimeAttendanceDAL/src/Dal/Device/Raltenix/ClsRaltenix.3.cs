@@ -28,10 +28,11 @@ namespace TimeAttendanceDevices.Raltenix
                     var connectionResult = await GetRaltenixDeviceConnection();
                     res.AddReturnedValue(connectionResult, ReturnedState.Normal);
                     var connection = connectionResult.value;
-                    connection.GetProperty(DeviceProperty.DP_USER_LIST_COUNT, _extraProperty, ref _currentDevice, ref _extraData);
+                    if (!connection.GetProperty(DeviceProperty.DP_USER_LIST_COUNT, _extraProperty, ref _currentDevice, ref _extraData))
+                        _extraData = new byte[0];
                     var data = (byte[])_extraData;
-                    // The user count arrives as a 4-byte integer; any other length is treated as
-                    // no data and no user is read.
+                    // The user count arrives as a 4-byte integer; any other length, or a failed
+                    // read, is treated as no data and no user is read.
                     if (data.Length == 4)
                     {
                         userCount = BitConverter.ToInt32(data, 0);
