@@ -123,12 +123,14 @@ namespace TimeAttendanceDAL.Dal.Device.Witesay
                 }
 
                 log = 7;
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
                 // Downloading ends the session, so a further call needs a new instance to
                 // reconnect.
                 Disconnect();
             }
             catch (Exception ex)
             {
+                FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
                 AttLogger.LoggerException.Error(ex.Message);
                 WebErrorLog.ErrorLogInstance.StartLog(ex, string.Format("line={0}", log));
             }
@@ -252,6 +254,7 @@ namespace TimeAttendanceDAL.Dal.Device.Witesay
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
+            FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
 
             return EnrollData.ConvertEnrollDatas(EnrollDataDets);
         }
@@ -271,7 +274,7 @@ namespace TimeAttendanceDAL.Dal.Device.Witesay
                 {
                     foreach (var data in enrollData)
                     {
-                        ret = FKAttendDLL.FK_PutEnrollData(FKAttendDLL.nCommHandleIndex, data.EnrollNo, data.apnBackupNumbar, _vnMachineNumber, data.EnrollData.ToArray(), data.Password);
+                        ret = FKAttendDLL.FK_PutEnrollData(FKAttendDLL.nCommHandleIndex, data.EnrollNo, data.apnBackupNumbar, data.MachinPrivilage, data.EnrollData.ToArray(), data.Password);
 
                         // Stops at the first failed write; the returned value is that failure
                         // code, and earlier writes stay on the device.
@@ -284,6 +287,7 @@ namespace TimeAttendanceDAL.Dal.Device.Witesay
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
+            FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
 
             // Returns 0 when an exception is thrown before any device call, otherwise the last
             // device result.
@@ -305,6 +309,7 @@ namespace TimeAttendanceDAL.Dal.Device.Witesay
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
+            FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
 
             return ret;
         }
@@ -317,6 +322,7 @@ namespace TimeAttendanceDAL.Dal.Device.Witesay
             var ret = FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 0);
             if (ret != 1) return false;
             ret = FKAttendDLL.FK_SetDeviceTime(FKAttendDLL.nCommHandleIndex, pDateTime);
+            FKAttendDLL.FK_EnableDevice(FKAttendDLL.nCommHandleIndex, 1);
             return ret > 0;
         }
     }
