@@ -298,8 +298,8 @@ public partial class FrmInsuranceList : BaseForm
             // Both file names take the year and two-digit month from the first item only, so the
             // list is assumed to hold a single period; for example Year 1402 and Month 7 give
             // "DSKKAR00-1402-07.txt".
-            File.WriteAllText(fbd.SelectedPath + "\\DSKKAR00-" + _insuranceList[0].Year.ToString() + "-" + _insuranceList[0].Month.ToString("00") + ".txt", listMakeDisketteDskkar.value, Encoding.Default);
-            File.WriteAllLines(fbd.SelectedPath + "\\DSKWOR00-" + _insuranceList[0].Year.ToString() + "-" + _insuranceList[0].Month.ToString("00") + ".txt", dskWor.value, Encoding.Default);
+            File.WriteAllText(fbd.SelectedPath + "\\DSKKAR00-" + _insuranceList[0].Year.ToString() + "-" + _insuranceList[0].Month.ToString("00") + ".txt", listMakeDisketteDskkar.value, Encoding.GetEncoding("windows-1256"));
+            File.WriteAllLines(fbd.SelectedPath + "\\DSKWOR00-" + _insuranceList[0].Year.ToString() + "-" + _insuranceList[0].Month.ToString("00") + ".txt", dskWor.value, Encoding.GetEncoding("windows-1256"));
 
             line = 777;
             // The Farsi copies are built from the files written just above, so these calls must
