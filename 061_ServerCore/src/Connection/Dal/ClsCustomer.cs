@@ -1108,7 +1108,7 @@ namespace Server.Core.Connection.Dal
                                 return ret.AddErrorTokenIsCancelled();
 
                             line = 21;
-                            await this.SyncPartitionsAsync(partitions.value, connection, maxParalel);
+                            ret.AddReturnedValue(await this.SyncPartitionsAsync(partitions.value, connection, maxParalel));
                             line = 22;
                             partitions = await Initializer.Dal.Cus.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken);
 
