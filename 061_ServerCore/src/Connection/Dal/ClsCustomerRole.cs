@@ -187,7 +187,8 @@ namespace Server.Core.Connection.Dal
                             return ret;
                         }
 
-                        _ = await SyncPartitionsAsync(partitions, connection, ConnectionUniqueId, maxParalel);
+                        if (!await SyncPartitionsAsync(partitions, connection, ConnectionUniqueId, maxParalel))
+                            ret.AddReturnedValue(ReturnedState.Failed, "partition sync failed");
 
                         if (connection is null || connection.IsDisposed || connection.cancellationToken.IsCancellationRequested)
                         {
@@ -229,7 +230,8 @@ namespace Server.Core.Connection.Dal
                 if (partitions == null || partitions?.Count <= 0)
                     return true;
 
-                var tasks = new List<Task>();
+                var tasks = new List<Task<ReturnedSaveFuncInfo>>();
+                var allOk = true;
 
                 foreach (var p in partitions)
                 {
@@ -240,13 +242,16 @@ namespace Server.Core.Connection.Dal
                     {
                         var taskToRemove = await Task.WhenAny(tasks);
                         _ = tasks.Remove(taskToRemove);
+                        if ((await taskToRemove)?.HasError ?? true)
+                            allOk = false;
                     }
                 }
                 // The remaining tasks are awaited together; an exception from any of them ends up
-                // in the catch blocks below and the method returns false.
-                await Task.WhenAll(tasks);
+                // in the catch blocks below and the method returns false, as does a partition
+                // whose result holds an error.
+                var results = await Task.WhenAll(tasks);
 
-                return true;
+                return allOk && results.All(r => !(r?.HasError ?? true));
             }
             catch (OperationCanceledException)
             {
