@@ -359,7 +359,8 @@ namespace Server.Core.Connection.Dal
                         ret.AddReturnedValue(ReturnedState.Fail, "connection is disposed or cancellRequsted");
                         return ret;
                     }
-                    await SyncPartitionsAsync(totalPartitions, connection, ConnectionUniqueId, maxParalel);
+                    if (!await SyncPartitionsAsync(totalPartitions, connection, ConnectionUniqueId, maxParalel))
+                        ret.AddReturnedValue(ReturnedState.Fail, "partition sync failed");
                     if (connection == null || connection.IsDisposed || connection.cancellationToken.IsCancellationRequested)
                     {
                         ret.AddReturnedValue(ReturnedState.Fail, "connection is disposed or cancellRequsted");
@@ -406,7 +407,8 @@ namespace Server.Core.Connection.Dal
             try
             {
                 if (partitions == null || partitions?.Count() <= 0) return true;
-                var tasks = new List<Task>();
+                var tasks = new List<Task<ReturnedSaveFuncInfo>>();
+                var allOk = true;
                 foreach (var part in partitions)
                 {
                     tasks.Add(syncPartitionAsync(part, connection));
@@ -417,10 +419,12 @@ namespace Server.Core.Connection.Dal
                     {
                         var n = await Task.WhenAny(tasks);
                         tasks.Remove(n);
+                        if ((await n)?.HasError ?? true)
+                            allOk = false;
                     }
                 }
-                await Task.WhenAll(tasks);
-                return true;
+                var results = await Task.WhenAll(tasks);
+                return allOk && results.All(r => !(r?.HasError ?? true));
             }
             catch (OperationCanceledException ex)
             {
