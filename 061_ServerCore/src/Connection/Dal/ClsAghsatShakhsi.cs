@@ -257,8 +257,9 @@ namespace Server.Core.Connection.Dal
                                 ret.AddReturnedValue(ReturnedState.Fail, "connection is disposed or cancellRequsted");
                                 return ret;
                             }
-                            await SyncPartitionsAsync(lastPartitions, connection, ConnectionUniqueId, maxParalel)
-                            .ConfigureAwait(false);
+                            if (!await SyncPartitionsAsync(lastPartitions, connection, ConnectionUniqueId, maxParalel)
+                            .ConfigureAwait(false))
+                                ret.AddReturnedValue(ReturnedState.Fail, "partition sync failed");
                             lastPartitions = await Server.Core.Assistance.Initializer.Dal.AghsatShakhsi.GetPartitionsAsync(connection.DepId, connection.HashId, connection.cancellationToken)
                                 .ConfigureAwait(false);
                             if (lastPartitions != null)
@@ -302,28 +303,31 @@ namespace Server.Core.Connection.Dal
                 var cancel = new CancellationTokenSource();
                 if (partitions == null || partitions?.Count <= 0)
                     return true;
-                List<Task> tasks = new List<Task>();
+                List<Task<ReturnedSaveFuncInfo>> tasks = new List<Task<ReturnedSaveFuncInfo>>();
+                var allOk = true;
                 // At most maxParalel partitions run at once: when the limit is reached the method
                 // waits for any one to finish before starting the next. With maxParalel 10 and 25
                 // partitions, ten start, then each finished one lets one more start.
                 foreach (var partition in partitions)
                 {
                     // SyncPartitionAsync catches its own errors and returns them in
-                    // ReturnedSaveFuncInfo, so a failed partition does not make WhenAll throw and
-                    // this method still returns true.
+                    // ReturnedSaveFuncInfo, which is read here, so a failed partition makes this
+                    // method return false.
                     tasks.Add(SyncPartitionAsync(partition, connection));
                     if (tasks.Count >= maxParalel)
                     {
                         var complatedTask = await Task.WhenAny(tasks)
                             .ConfigureAwait(false);
                         tasks.Remove(complatedTask);
+                        if ((await complatedTask)?.HasError ?? true)
+                            allOk = false;
                     }
                 }
 
-                await Task.WhenAll(tasks)
+                var results = await Task.WhenAll(tasks)
                     .ConfigureAwait(false);
 
-                return true;
+                return allOk && results.All(r => !(r?.HasError ?? true));
             }
             catch (OperationCanceledException) { return false; }
             catch (Exception er)
