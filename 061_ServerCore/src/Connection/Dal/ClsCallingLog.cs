@@ -213,7 +213,8 @@ namespace Server.Core.Connection.Dal
                                 return ret;
                             }
                             line = 45;
-                            await this.SyncPartitionsAsync(partitionsBeforeSync, connection, connectionUniqueId, maxParalel);
+                            if (!await this.SyncPartitionsAsync(partitionsBeforeSync, connection, connectionUniqueId, maxParalel))
+                                ret.AddReturnedValue(ReturnedState.Exception, "partition sync failed");
 
                             // Reads the partitions again after each round and keeps only those
                             // not synced in an earlier round. A partition created during the sync
@@ -262,7 +263,8 @@ namespace Server.Core.Connection.Dal
             {
                 if (partitions?.Count() > 0)
                 {
-                    List<Task> tasks = new List<Task>();
+                    List<Task<ReturnedSaveFuncInfo>> tasks = new List<Task<ReturnedSaveFuncInfo>>();
+                    var allOk = true;
 
                     foreach (var p in partitions)
                     {
@@ -275,11 +277,13 @@ namespace Server.Core.Connection.Dal
                             // end.
                             var tk = await Task.WhenAny(tasks.ToArray());
                             tasks.Remove(tk);
+                            if ((await tk)?.HasError ?? true)
+                                allOk = false;
                         }
                     }
-                    // Exceptions from finished tasks taken out by WhenAny are not observed. Only
-                    // the tasks still in the list can throw here.
-                    await Task.WhenAll(tasks);
+                    // A partition whose result holds an error makes the method return false.
+                    var results = await Task.WhenAll(tasks);
+                    return allOk && results.All(r => !(r?.HasError ?? true));
                 }
 
                 return true;
