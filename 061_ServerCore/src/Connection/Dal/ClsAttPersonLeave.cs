@@ -47,7 +47,7 @@ namespace Server.Core.Connection.Dal
                     // Connections outside the attendance family get null, not an empty list, so
                     // every caller must handle a null result.
                     if (connection.IsAttendanceFamily == false)
-                        return null;
+                        return Task.FromResult<List<WebAttPersonLeave>>(null);
                     // Only mobile-user connections see every status; any other source sees just
                     // records marked Sent or DeliveredToOtherClient.
                     if (connection.Source != ENSource.AttendanceMobileUser)
