@@ -114,7 +114,7 @@ namespace Server.Core.Connection.Dal.Cheque
                     var accountingConnection = ConnectionManager.Instance.GetAccountingConnection(e.Connection.DepId);
                     // Only accounting clients of version 10 or newer receive these packets.
                     if (accountingConnection != null && accountingConnection?.ClientVersion >= 10)
-                        accountingConnection?.SendPacketAsync(WebChequeMOperation.GenerateSaveRequest(e.ConnectionData, Guid.NewGuid()), Priority.Urgent);
+                        accountingConnection?.SendPacketAsync(WebChequeMOperation.GenerateSaveRequest(ls, Guid.NewGuid()), Priority.Urgent);
                 }
                 line = 23;
                 // Reaching this point with an accounting source throws on purpose, so the outer
