@@ -274,10 +274,9 @@ namespace Server.Core.Connection.Dal.Cheque
                         if (x != null && x?.ClientVersion >= 10)
                         {
 
-                            // All received records are forwarded, including those that failed to
-                            // save; the earlier check only makes sure at least one saved.
+                            // Only the records that were saved are forwarded.
                             x?.SendPacketAsync(
-                                WebChequeShOperation.GenerateSaveRequest(e.ConnectionData, Guid.NewGuid()),
+                                WebChequeShOperation.GenerateSaveRequest(dt, Guid.NewGuid()),
                                 Priority.High);
 
                         }
