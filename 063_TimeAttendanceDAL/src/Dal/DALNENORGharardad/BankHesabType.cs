@@ -74,9 +74,9 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
             try
             {
                 bool result = false;
-                SqlConnection cn =
+                using SqlConnection cn =
                     new SqlConnection(Extensions.GetSqlConnectionString(ContextGuid));
-                SqlCommand cmd = new SqlCommand("sp_BankHesabType_SelectRow", cn);
+                using SqlCommand cmd = new SqlCommand("sp_BankHesabType_SelectRow", cn);
                 cmd.Parameters.AddWithValue("Id", pID);
                 cmd.CommandType = CommandType.StoredProcedure;
                 await cn.OpenAsync(token);
