@@ -129,9 +129,9 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
         {
             try
             {
-                SqlConnection cn =
+                using SqlConnection cn =
                     new SqlConnection(Extensions.GetSqlConnectionString(ContextGuid));
-                SqlCommand cmd = new SqlCommand("", cn);
+                using SqlCommand cmd = new SqlCommand("", cn);
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("nYear", nYear);
                 cmd.Parameters.AddWithValue("GroupId", GroupId );
@@ -156,9 +156,9 @@ namespace TimeAttendanceDAL.Dal.DALNENORGharardad
         {
             try
             {
-                SqlConnection cn =
+                using SqlConnection cn =
                     new SqlConnection(Extensions.GetSqlConnectionString(ContextGuid));
-                SqlCommand cmd = new SqlCommand("[dbo].[sp_BaseYearsSalary_DeleteRow]", cn);
+                using SqlCommand cmd = new SqlCommand("[dbo].[sp_BaseYearsSalary_DeleteRow]", cn);
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("nYear", nYear);
                 cmd.Parameters.AddWithValue("GroupId", GroupId);
