@@ -174,8 +174,8 @@ namespace TimeAttendanceDAL
             try
             {
                 // Uses the connection of this cache's context.
-                SqlConnection sqlConnection = new SqlConnection(ContextGuid.GetSqlConnectionString());
-                SqlCommand sqlcom = new SqlCommand("[sp_Gharardad_SelectAll]", sqlConnection);
+                using SqlConnection sqlConnection = new SqlConnection(ContextGuid.GetSqlConnectionString());
+                using SqlCommand sqlcom = new SqlCommand("[sp_Gharardad_SelectAll]", sqlConnection);
                 sqlcom.CommandType = CommandType.StoredProcedure;
                 sqlcom.Parameters.AddWithValue("lstPersonIds", "");
                 sqlcom.Parameters.AddWithValue("startDate", DateTime.Now.AddYears(-10));
