@@ -194,9 +194,8 @@ namespace TimeAttendanceDAL
             }
             catch (Exception ex)
             {
-                // A failure partway through the read is logged and passed on, so no partial list
-                // is returned.
-                WebErrorLog.ErrorLogInstance.StartLog(ex);
+                // A failure partway through the read is passed on, so no partial list is
+                // returned; the Gharardads getter logs it.
                 throw;
             }
             return gharardads;
