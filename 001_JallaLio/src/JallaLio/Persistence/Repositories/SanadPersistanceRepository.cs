@@ -64,6 +64,13 @@ namespace JallaLio.Persistence.Repositories
                 WebErrorLog.Instance.StartLog(exc);
                 res.AddReturnedValue(exc);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await context.DisposeAsync().ConfigureAwait(false);
+                }
+            }
             return res;
 
         }
@@ -91,6 +98,13 @@ namespace JallaLio.Persistence.Repositories
             {
                 WebErrorLog.Instance.StartLog(exc);
                 res.AddReturnedValue(exc);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await context.DisposeAsync().ConfigureAwait(false);
+                }
             }
             return res;
         }
