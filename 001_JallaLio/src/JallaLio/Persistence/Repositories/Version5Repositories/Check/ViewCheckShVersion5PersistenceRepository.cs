@@ -736,10 +736,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Check
                         ls.Add(new SqlParameter("@CashierGuid", (await CashierBusiness.GetCurrentCashierAsync(this.ContextGuid, token).ConfigureAwait(false)).Guid));
                         ls.Add(new SqlParameter("@Date", dateM));
                         ls.Add(new SqlParameter("@SanadNO", sanadNo));
-                        // This passes the SqlDbType member as the parameter value, not as its
-                        // type, so the procedure receives whatever value the enum converts to
-                        // rather than the 1 sent by the other actions.
-                        ls.Add(new SqlParameter("@SanadST", SqlDbType.BigInt));
+                        // Voucher state is passed as the same fixed value of 1 sent by the other
+                        // actions.
+                        ls.Add(new SqlParameter("@SanadST", (short)1));
                         ls.Add(new SqlParameter("@CheckGuid", item.Guid));
 
                         res.AddReturnedValue(await c.ExecuteNoneQueryAsync("sp_CheckSHEbtal_Insert", ls, tranName, token).ConfigureAwait(false));
