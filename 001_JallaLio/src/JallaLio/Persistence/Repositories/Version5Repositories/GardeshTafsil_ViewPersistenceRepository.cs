@@ -39,9 +39,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories
         public override bool HasModified => true;
         public bool IsDisposed { get; private set; }
 
-        public override PacketParser.Mapping.IItemAsyncMapper<GardeshTafsil, GardeshTafsilBusiness> MapFromDatabase { get; }
+        public override PacketParser.Mapping.IItemAsyncMapper<GardeshTafsil, GardeshTafsilBusiness> MapFromDatabase => Mapper;
 
-        public override PacketParser.Mapping.IItemAsyncMapper<GardeshTafsilBusiness, GardeshTafsil> MapToDatabase { get; }
+        public override PacketParser.Mapping.IItemAsyncMapper<GardeshTafsilBusiness, GardeshTafsil> MapToDatabase => Mapper;
 
         #endregion
 
