@@ -96,9 +96,9 @@ internal class OrderAbadDetVersion5PersistenceRepository :
             using (var dr = await context.ExecuteReaderAsync("sp_OrderAbad_GetAllByOrderDetailID", parameters, tranName)
                                          .ConfigureAwait(false))
             {
-                // Reads at most one row: even if the procedure returns several dimension rows, the
-                // list holds zero or one item.
-                if (await dr.ReadAsync(token).ConfigureAwait(false))
+                // Reads every row: each dimension row returned by the procedure becomes one item in
+                // the list.
+                while (await dr.ReadAsync(token).ConfigureAwait(false))
                     res.Add(LoadData(dr));
 
                 dr.Close();
