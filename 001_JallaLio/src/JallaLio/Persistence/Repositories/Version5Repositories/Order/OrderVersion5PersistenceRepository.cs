@@ -349,8 +349,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
         }
 
         /// <summary>
-        /// The context obtained here is never disposed in this method, even without a transaction
-        /// name. The status arguments are not sent.
+        /// The context obtained here is disposed only when no transaction name is given. The
+        /// status arguments are not sent.
         /// </summary>
         public Task<int> NextId2Async(Document factorType, bool? status, CancellationToken token = default, string tranName = "")
             => NextId2Async(factorType, status, null, token, tranName);
@@ -375,6 +375,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
             {
                WebErrorLog.Instance.StartLog(ex);
                 throw;
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync().ConfigureAwait(false);
             }
 
             return result;
@@ -564,6 +569,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Order
             {
                WebErrorLog.Instance.StartLog(ex);
                 throw;
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync().ConfigureAwait(false);
             }
 
             // Results are returned sorted by date. This forces the deferred search filters to run
