@@ -26,8 +26,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
     {
         private bool _isDisposed = false;
         /// <summary>
-        /// Static registry keyed by context Guid; entries are never removed here, so a disposed
-        /// repository stays reachable through GetInstance.
+        /// Static registry keyed by context Guid; a repository's entry is removed when it is
+        /// disposed.
         /// </summary>
         private static ConcurrentDictionary<string, PardakhtBankVersion5PersistenceRepository> _instance =
             new ConcurrentDictionary<string, PardakhtBankVersion5PersistenceRepository>();
@@ -208,6 +208,12 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                 }
 
                 _isDisposed = true;
+
+                foreach (var entry in _instance)
+                {
+                    if (entry.Value == this)
+                        ((ICollection<KeyValuePair<string, PardakhtBankVersion5PersistenceRepository>>)_instance).Remove(entry);
+                }
 
                 this.DbContext?.Dispose();
                 this.DbContext = null;
