@@ -101,6 +101,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                     return;
                 }
                 _isDisposed = true;
+                foreach (var entry in _instance)
+                    if (entry.Value == this)
+                        ((ICollection<KeyValuePair<string, PardakhtVersion5PersistenceRepository>>)_instance).Remove(entry);
                 DbContext?.Dispose();
                 DbContext = null;
             }
@@ -671,6 +674,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
             {
                 WebErrorLog.Instance.StartLog(ex);
                 throw;
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await cntx.DisposeAsync();
             }
             // The rows are re-sorted by date after reading, whatever order the procedure returns.
             return (from q in res
