@@ -118,6 +118,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 				if (this._isDisposed == true)
 					return;
 				this._isDisposed = true;
+				foreach (var entry in _instance)
+					if (entry.Value == this)
+						((ICollection<KeyValuePair<string, ReceptionVersion5PersistenceRepository>>)_instance).Remove(entry);
 				DbContext?.Dispose();
 				this.DbContext = null;
 			}
@@ -173,9 +176,14 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 				{
 					// Only the first row is read. With no row, or with a receipt that has no
 					// lines, web stays null and null is still passed to the mapper.
-					if (await dr.ReadAsync(token).ConfigureAwait(false))
+					var table = new DataTable();
+					table.Load(dr);
+					using (DbDataReader row = table.CreateDataReader())
 					{
-						web = await LoadReceptionAsync(dr, false, token, tranName).ConfigureAwait(false);
+						if (await row.ReadAsync(token).ConfigureAwait(false))
+						{
+							web = await LoadReceptionAsync(row, false, token, tranName).ConfigureAwait(false);
+						}
 					}
 					// The reader is closed before mapping starts. The mapper gets the same
 					// transaction name, and SqlClient allows only one open reader per connection
@@ -399,6 +407,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 			{
 				WebErrorLog.Instance.StartLog(ex);
 				throw;
+			}
+			finally
+			{
+				if (string.IsNullOrEmpty(tranName))
+				{
+					await tran.DisposeAsync().ConfigureAwait(false);
+				}
 			}
 
 			// The rows are sorted by DateM in memory, whatever order the procedure returned them
