@@ -55,6 +55,10 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 WebErrorLog.Instance.StartLog(ex);
                 result.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName)) await db.DisposeAsync();
+            }
 
             return result;
         }
