@@ -63,6 +63,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (String.IsNullOrEmpty(tranName))
+                    await dbContext.DisposeAsync().ConfigureAwait(false);
+            }
             return res;
         }
 
