@@ -47,6 +47,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 // The parameter name must match the one declared by the stored procedure.
                 using (var dr = await acc_context.ExecuteReaderAsync("sp_Tolid_Mavad_SelectRowsByOrderID", options, tranName, token).ConfigureAwait(false))
                 {
+                    while (await dr.ReadAsync(token).ConfigureAwait(false))
+                        items.Add(await LoadDataAsync(dr, tranName, token).ConfigureAwait(false));
                     dr.Close();
                 }
 
