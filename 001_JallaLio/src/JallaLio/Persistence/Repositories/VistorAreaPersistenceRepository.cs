@@ -206,17 +206,16 @@ namespace JallaLio.Persistence.Repositories
             {
                 try
                 {
-                    // Only active areas at the given level are considered, and a null level is
-                    // treated as level 0. Codes held by inactive areas are ignored, so the
-                    // proposed code can equal one of theirs.
-                    var lastId = await db.VisitorAreas.Where(x => (x.Level == (level ?? 0) && x.Status == true))
+                    // All areas at the given level are considered, active or not, and a null level
+                    // is treated as level 0.
+                    var lastId = await db.VisitorAreas.Where(x => (x.Level == (level ?? 0)))
                         .OrderByDescending(x => x.Code)
                         .Take(1)
                         .FirstOrDefaultAsync(token).ConfigureAwait(false);
-                    // When the level has no active area yet, numbering starts at 100.
+                    // When the level has no area yet, numbering starts at 100.
                     if (lastId == null)
                         return 100;
-                    // The next code is the highest active code plus one, for example 105 gives
+                    // The next code is the highest code plus one, for example 105 gives
                     // 106.
                     return lastId.Code + 1;
                 }
