@@ -125,9 +125,9 @@ namespace JallaLio.Persistence.Repository
                         {
                             return ret.AddError(EnSystem.Packet_Parser, "token Canceled!", "token");
                         }
-                        // The result returned by SaveAsync is not inspected, so a failure on one
-                        // item does not stop the loop or show up in this method's result.
-                        await SaveAsync(item, tranName, token).ConfigureAwait(false);
+                        // The result returned by SaveAsync is added to this method's result, so a
+                        // failure on one item shows up there; the loop still goes on.
+                        ret.AddReturnedValue(await SaveAsync(item, tranName, token).ConfigureAwait(false));
                     }
                 }
                 catch (Exception ex)
@@ -325,8 +325,8 @@ namespace JallaLio.Persistence.Repository
                     destination.Price = source.Price;
                     destination.Discount = source.Discount;
                     destination.DiscountPercent = source.DiscountPercent;
-                    // Discount, Id2 and the other fields copy straight across; DiscountPercent is
-                    // written here but is not copied back when reading from the database.
+                    // Discount, DiscountPercent, Id2 and the other fields copy straight across in
+                    // both directions.
                     destination.Id2 = source.Id2;
                     destination.QT= (decimal)source.QT;
                     destination.QT2= (decimal)source.QT2;
@@ -401,6 +401,7 @@ namespace JallaLio.Persistence.Repository
                         destination.Serial= source.Serial;
                         destination.Price = source.Price;
                         destination.Discount = source.Discount;
+                        destination.DiscountPercent = source.DiscountPercent;
                         destination.Id2 = source.Id2;
                         destination.QT= (float)source.QT;
                         destination.QT2= (float)source.QT2;
