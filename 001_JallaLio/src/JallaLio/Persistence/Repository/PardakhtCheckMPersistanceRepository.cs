@@ -159,7 +159,7 @@ namespace JallaLio.Persistence.Repository
                                         CashierGuid = masterItem.UserGuid,
                                         ChequeGuid = item.GuidCheck,
                                         DateM = masterItem.Date,
-                                        System = default(EnSystem),
+                                        System = system,
                                         Guid = item.Guid,
                                         SanadNo = masterItem.SanadNo,
                                         IsSanadAffective = recptCheck is { IsEnteghali: false }
