@@ -235,6 +235,7 @@ namespace JallaLio.Persistence.Repository
                         destination.SanadType = source.SanadType;
 
                         destination.Modified = source.Modified;
+                        destination.Status = source.Status;
 
                         return Task.FromResult(destination);
                     }
@@ -272,7 +273,15 @@ namespace JallaLio.Persistence.Repository
 
                         destination.ContextGuid = contextGuid;
                         destination.Guid = source.Guid;
+                        destination.Title = source.Title;
+                        destination.Description = source.Description;
+                        destination.DateM = source.DateM;
                         destination.BaseDateM = source.BaseDateM;
+                        destination.DayCount = source.DayCount;
+                        destination.RecordCount = source.RecordCount;
+                        destination.Sood_Mounthly = source.Sood_Mounthly;
+                        destination.Sood_Total = source.Sood_Total;
+                        destination.Total_Sum = source.Total_Sum;
                         destination.Sood_Percent = source.Sood_Percent;
                         destination.TafsilGuid = source.TafsilGuid;
                         destination.SanadGuid = source.SanadGuid;
