@@ -65,7 +65,7 @@ public static class DefaultAreas
         {
             // Starts a new list rather than calling Clear. A caller still holding the list from an
             // earlier call keeps its own items.
-            list = [];
+            List<EntityCache.Business.VisitorAreaBusiness> list = [];
             // First city group, 32 entries in all. Every entry in the group uses the same parent
             // Guid string. A typo in that string makes only the affected entries fail, because
             // each Guid.Parse runs inside its own SetDef call.
@@ -661,6 +661,7 @@ public static class DefaultAreas
 
             // Returns the same instance now held in the static field. Changes the caller makes to
             // this list also show in the field until the next call replaces it.
+            DefaultAreas.list = list;
             return list;
         }
         catch (Exception ex)
