@@ -13,9 +13,9 @@ namespace SharedAccEntityFramworkPersistence.Fendador
     public static class DefaultCities
     {
         /// <summary>
-        /// Replaced by a new list on every call to ListDefaultData. A list returned to an earlier
-        /// caller is therefore not touched by later calls. This field only ever refers to the most
-        /// recent list.
+        /// Not used by ListDefaultData, which builds its own local list on every call. A list returned to an earlier
+        /// caller is therefore not touched by later calls. This field keeps its initial empty
+        /// list.
         /// </summary>
         private static List<VisitorAreaBusiness> list = new List<VisitorAreaBusiness>();
         /// <summary>
@@ -77,7 +77,7 @@ namespace SharedAccEntityFramworkPersistence.Fendador
             {
                 // Starting from a new list keeps repeated calls from appending the cities a second
                 // time to rows from an earlier call.
-                list = new List<VisitorAreaBusiness>();
+                var list = new List<VisitorAreaBusiness>();
                 // Rows sharing a stateGuid are kept together so each province's cities are
                 // contiguous. When adding a city, reuse that province's exact stateGuid string.
                 // Give the city a new Guid not used by any other row, because Guid is the only
@@ -516,8 +516,8 @@ namespace SharedAccEntityFramworkPersistence.Fendador
                 list.Add(SetDef(contextGuid, "fe0ec5c7-f9cf-4bbc-9e6a-28bbbd6b95ad", "خانم", "d07a2d73-affb-4580-aa56-e84d11cf0401"));
                 list.Add(SetDef(contextGuid, "a5fb8f5a-d960-4d56-b3cc-8c51414d36f6", "اشکذر", "d07a2d73-affb-4580-aa56-e84d11cf0401"));
                 list.Add(SetDef(contextGuid, "16bf7d53-44f0-42c3-8e68-a0e002fd1c15", "بهاباد", "d07a2d73-affb-4580-aa56-e84d11cf0401"));
-                // The returned object is the same instance now held in the static field, not a
-                // copy.
+                // The returned object is the local list built by this call and is not shared with
+                // other callers.
                 return list;
 
             }
