@@ -58,6 +58,7 @@ namespace SharedAccEntityFramworkPersistence.Fendador
             try
             {
                 #region Roles
+                var list = new List<CustomerRoleBusiness>();
                 list.Add(SetDef(contextGuid, Utilities.GetTranslate("[ویراستار]"), ParentDefaults.CustomerRole.Editor));
                 list.Add(SetDef(contextGuid, Utilities.GetTranslate("[نویسنده]"), ParentDefaults.CustomerRole.Author));
                 list.Add(SetDef(contextGuid, Utilities.GetTranslate("[مشارکت کننده]"), ParentDefaults.CustomerRole.Contributor));
