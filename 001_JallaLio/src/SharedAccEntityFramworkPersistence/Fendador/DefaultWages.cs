@@ -50,6 +50,7 @@ namespace SharedAccEntityFramworkPersistence.Fendador
         {
             try
             {
+                var list = new List<WageBusiness>();
                 #region Bank Wage 
                 #region Bank Sepah
                 // Card-to-card tiers cover 0 to 150,000,000 in steps of 10,000,000, and the fixed
