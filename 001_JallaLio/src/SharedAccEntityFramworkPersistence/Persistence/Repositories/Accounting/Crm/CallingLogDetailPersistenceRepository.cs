@@ -76,9 +76,10 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 // A detail is keyed by Uuid in AddOrUpdateAsync, so a missing or empty Uuid is
                 // rejected before any database work.
                 if (string.IsNullOrEmpty(item.Uuid)) throw new ArgumentNullException(nameof(item.Uuid));
+                Acc_ModelContext dbcontext = null;
                 try
                 {
-                    Acc_ModelContext dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+                    dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
 
                     // The parent call is matched by Uuid against the detail's LinkedId.
                     // SingleOrDefault throws if more than one parent matches.
@@ -111,6 +112,11 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     // the exception and never receive this result.
                     ret.AddReturnedValue(ex);
                     throw;
+                }
+                finally
+                {
+                    if (string.IsNullOrEmpty(tranName) && dbcontext != null)
+                        await dbcontext.DisposeAsync().ConfigureAwait(false);
                 }
                 return ret;
             }
