@@ -86,8 +86,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     .ConfigureAwait(false);
                 try
                 {
-                    var q = context.CouponDiscountDetail.Where(x => x.MasterGuid == master.Guid);
-                    // q is a query and is never null; an empty result adds no details to the
+                    var q = await context.CouponDiscountDetail.Where(x => x.MasterGuid == master.Guid)
+                        .ToListAsync(token).ConfigureAwait(false);
+                    // q is a loaded list and is never null; an empty result adds no details to the
                     // master.
                     if (q != null)
                         foreach (CouponDiscountDetail det in q)
@@ -172,11 +173,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                             #region Remove List
                             // Detail rows of this master whose Guid is absent from the incoming
                             // items; their relation rows are removed first, since they no longer
-                            // belong to the new set. The query is lazy and runs against the
-                            // database when Any and the foreach enumerate it.
-                            var list = context.CouponDiscountDetail.Where(q => q.MasterGuid == masterGuid)
+                            // belong to the new set. The query is run and loaded into a list
+                            // before any removal starts.
+                            var list = await context.CouponDiscountDetail.Where(q => q.MasterGuid == masterGuid)
                                 .Select(q => q.Guid)
-                                .Where(q => !items.Select(q => q.Guid).Contains(q));
+                                .Where(q => !items.Select(q => q.Guid).Contains(q))
+                                .ToListAsync(token).ConfigureAwait(false);
                             if (list?.Any() == true)
                             {
                                 foreach (Guid guid in list)
