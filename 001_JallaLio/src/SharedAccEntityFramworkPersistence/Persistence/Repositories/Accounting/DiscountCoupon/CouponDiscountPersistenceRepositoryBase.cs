@@ -226,13 +226,14 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
         {
             using var monitor = new JaegerMonitor();
             var res = new ReturnedSaveFuncInfo();
+            Acc_ModelContext dbcontext = null;
             try
             {
                 // A null or empty list returns an empty result without opening a context or
                 // touching the database.
                 if (!couponGuids?.Any() ?? true)
                     return res;
-                var dbcontext = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+                dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                 // Stages the coupon guids in StimulQuery under a fresh reference id; refIf.value
                 // is that id and becomes parameter {1} of the update below.
                 var refIf = await StimulQueryBusiness.SaveAsync(ContextGuid, couponGuids, token, tranName).ConfigureAwait(false);
@@ -262,6 +263,13 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && dbcontext != null)
+#pragma warning disable CA2016
+                    await dbcontext.DisposeAsync(nameof(UpdateServerStatusAsync)).ConfigureAwait(false);
+#pragma warning restore CA2016
+            }
             return res;
         }
 
@@ -274,13 +282,14 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
         {
             using var monitor = new JaegerMonitor();
             var res = new ReturnedSaveFuncInfo();
+            Acc_ModelContext dbcontext = null;
             try
             {
                 // An empty gift guid is treated as no gift, and the method returns an empty
                 // result.
                 if (giftGuid == Guid.Empty)
                     return res;
-                var dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+                dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                 var couponDetailList = await dbcontext.CouponDiscountDetail.Where(q => q.GiftGuid == giftGuid)
                     .ToListAsync(token).ConfigureAwait(false);
 
@@ -311,6 +320,13 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     throw new OperationCanceledException();
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && dbcontext != null)
+#pragma warning disable CA2016
+                    await dbcontext.DisposeAsync(nameof(UpdateServerStatusByGiftGuidAsync)).ConfigureAwait(false);
+#pragma warning restore CA2016
             }
             return res;
         }
