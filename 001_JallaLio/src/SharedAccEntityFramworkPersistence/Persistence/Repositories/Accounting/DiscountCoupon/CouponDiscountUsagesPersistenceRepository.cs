@@ -112,7 +112,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     {
                         foreach (var itemGuid in removeItemsGuids)
                         {
-                            dbcontext.Remove(itemGuid);
+                            var couponGuid = items.First().CouponGuid;
+                            var entity = await dbcontext.CouponDiscountUsages
+                                .FirstOrDefaultAsync(q => q.CouponGuid == couponGuid && q.TafsilGuid == itemGuid, token)
+                                .ConfigureAwait(false);
+                            if (entity != null)
+                                dbcontext.Remove(entity);
                         }
                     }
                 }
