@@ -141,11 +141,12 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
         public async Task<ReturnedSaveFuncInfo> RemoveRangeAsync(Guid receiptGuid, CancellationToken token, string tranName)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            Acc_ModelContext dbcontext = null;
             try
             {
                 // Runs in the named transaction's context. Rows are only marked for removal here;
-                // nothing in this method saves the changes.
-                Acc_ModelContext dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
+                // changes are saved in this method only when no transaction name is given.
+                dbcontext = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
                 var changeValue = dbcontext.CustomerReciptRelation.Where(q => q.ReceiptGuid == receiptGuid);
                 // Any() runs a database query and the RemoveRange below enumerates the query
                 // again, so there are two round trips.
@@ -154,11 +155,18 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     return res;
                 }
                 dbcontext.RemoveRange(changeValue);
+                if (string.IsNullOrEmpty(tranName))
+                    await dbcontext.SaveChangesAsync(token);
             }
             catch (Exception ex)
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && dbcontext != null)
+                    await dbcontext.DisposeAsync();
             }
             return res;
         }
