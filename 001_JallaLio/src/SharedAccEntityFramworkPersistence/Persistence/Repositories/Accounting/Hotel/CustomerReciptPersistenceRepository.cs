@@ -56,7 +56,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
             {
                 // The filter is one expression, so a null or Guid.Empty argument turns it into a
                 // match-all condition rather than requiring a separate query path.
-                var customerRecipts = await context.CustomerRecipt.Where(q =>
+                var customerRecipts = await context.CustomerRecipt.Include(q => q.Customer).Where(q =>
                     reciptGuid == null || reciptGuid == Guid.Empty || q.ReciptGuid == reciptGuid.Value
                 ).ToListAsync();
                 // No matching rows yields null, not an empty list, so callers must check for null
@@ -65,8 +65,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 {
                     return null;
                 }
-                // Customer is read without an Include in the query, so Name and Family depend on
-                // the navigation already being loaded; the business mapper below is bypassed here
+                // Customer is loaded by the Include in the query, so Name and Family are read from
+                // the navigation; the business mapper below is bypassed here
                 // because it does not copy names.
                 return customerRecipts.Select((Func<CustomerRecipt, CustomerReciptBusinessWithEmptyConstructor>)(q => new CustomerReciptBusinessWithEmptyConstructor()
                 {
