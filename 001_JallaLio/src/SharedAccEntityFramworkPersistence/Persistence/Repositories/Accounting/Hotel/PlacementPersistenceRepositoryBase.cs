@@ -323,7 +323,7 @@ internal abstract class PlacementPersistenceRepositoryBase : PersistenceSyncRepo
             // Unlike GetTypePlacementListAsync, this counts every placement, active or not,
             // grouped by GroupGuid.
             var query = dbContext.Placement.GroupBy(q => q.GroupGuid)
-                .Select(q => new RoomTypeModel() { Count = q.Count(), GroupGuid = q.Key.Value });
+                .Select(q => new RoomTypeModel() { Count = q.Count(), GroupGuid = q.Key ?? Guid.Empty });
             // ToList runs the query synchronously inside this async method.
             return query?.ToList();
         }
