@@ -84,7 +84,8 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                         if (deleted3 != null && deleted3.Any())
                         {
                             // RemoveRange only marks rows in the context; they leave the database
-                            // when that context is saved, which this method does not do.
+                            // when that context is saved, which this method does itself only when
+                            // no transaction name is given.
                             db.OrderDetailCouponCalculation.RemoveRange(deleted3);
                         }
 
@@ -99,6 +100,10 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     {
                         db.OrderDetailCouponCalculation.RemoveRange(deleted4);
                     }
+
+                    // A context opened just for this call is saved here, before it is disposed.
+                    if (string.IsNullOrEmpty(tranName))
+                        await db.SaveChangesAsync(token).ConfigureAwait(false);
 
                     // Hands out one past the highest reference still in use, so a max of 40
                     // returns 41 and a wiped table returns 1.
