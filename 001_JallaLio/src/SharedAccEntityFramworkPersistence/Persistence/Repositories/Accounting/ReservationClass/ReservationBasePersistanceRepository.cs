@@ -90,22 +90,23 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                 // This runs after the master row is added or updated, and only if that step
                 // reported no error, so detail lines are never written for a master that failed to
                 // save.
-                if (item.DetailList?.Any() == true)//افزودن مسافران
+                if (item.DetailList != null)//افزودن مسافران
                 {
                     var masterDetails = dbContext.ReservationDetail.Where(q => q.MasterGuid == item.Guid);
                     if (masterDetails != null && masterDetails.Any())
                     {
                         // Stored detail lines whose Guid is no longer in the incoming DetailList
                         // are removed before the remaining lines are saved, so the database ends
-                        // up with exactly the lines sent. The removal only runs when DetailList
-                        // has at least one item; saving a reservation with an empty or null list
+                        // up with exactly the lines sent. The removal runs whenever DetailList
+                        // is not null, so an empty list removes all stored lines; a null list
                         // leaves its stored lines untouched.
                         var deleteItemsGuid = masterDetails.Where(q => !item.DetailList.Select(d => d.Guid).Contains(q.Guid));
                         if (deleteItemsGuid != null && deleteItemsGuid.Any())
                             dbContext.ReservationDetail.RemoveRange(deleteItemsGuid);
                     }
-                    ret.AddReturnedValue(await _detRepo.SaveAsync(item.DetailList, item.Guid, token, tranName)
-                   .ConfigureAwait(false));
+                    if (item.DetailList.Any())
+                        ret.AddReturnedValue(await _detRepo.SaveAsync(item.DetailList, item.Guid, token, tranName)
+                       .ConfigureAwait(false));
                 }
 
                 return ret;
