@@ -146,8 +146,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
 
         #region Map
         /// <summary>
-        /// Two-way field copy for detail lines. AsTypeDocument is written only toward the database;
-        /// the reverse mapping leaves it at the business object's default.
+        /// Two-way field copy for detail lines. AsTypeDocument is copied in both directions.
         /// </summary>
         private class mapper : IItemAsyncMapper<ViewSanadDetailCoverBusiness, ViewSanadDetailCover>, IItemAsyncMapper<ViewSanadDetailCover, ViewSanadDetailCoverBusiness>
         {
@@ -272,6 +271,7 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     destination.DetailGuid = source.DetailGuid;
                     destination.Modified = source.Modified;
                     destination.Status = source.Status;
+                    destination.AsTypeDocument = source.AsTypeDocument;
                     destination.TafsilGuid2 = source.TafsilGuid2;
                     destination.TafsilGuid3 = source.TafsilGuid3;
                     destination.TafsilGuid4 = source.TafsilGuid4;
