@@ -86,9 +86,10 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.tas
 
             {
                 ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
+                Global_ModelContext _dbcontext = null;
                 try
                 {
-                    var _dbcontext = await dbContext.GetContextAsync(tranName, 60000)/*#(GC)A.031*/
+                    _dbcontext = await dbContext.GetContextAsync(tranName, 60000)/*#(GC)A.031*/
                                    .ConfigureAwait(false) as Global_ModelContext;
 
                     // A task with an empty Guid gets a new one here, before mapping, so the row
@@ -121,6 +122,15 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.tas
                     WebErrorLog.Instance.StartLog(ex, "");
                     ret.AddReturnedValue(ex);
                     throw;
+                }
+                finally
+                {
+                    // A context fetched without a transaction name belongs to this call and is
+                    // disposed here.
+                    if (string.IsNullOrEmpty(tranName) && _dbcontext != null)
+                    {
+                        await _dbcontext.DisposeAsync().ConfigureAwait(false);
+                    }
                 }
                 return ret;
             }
