@@ -235,12 +235,14 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global
                     {
                         foreach (Wage wage in res)
                         {
-                            // Only the new range's endpoints are tested against each stored range,
-                            // and a zero bound on a stored rule is treated as the literal value 0,
-                            // not as open. Example: stored 100–500, new 50–1000 is not reported,
-                            // because neither 50 nor 1000 falls inside 100–500.
-                            if ((minPrice >= wage.MinTransaction && minPrice <= wage.MaxTransaction) ||
-                               (maxPrice >= wage.MinTransaction && maxPrice <= wage.MaxTransaction))
+                            // The new range is reported when either endpoint falls inside a stored
+                            // range or when it fully contains one. An upper bound of zero, stored or
+                            // new, is treated as open, as in GetAllAsync.
+                            decimal wageMax = wage.MaxTransaction == 0 ? decimal.MaxValue : wage.MaxTransaction;
+                            decimal newMax = maxPrice == 0 ? decimal.MaxValue : maxPrice;
+                            if ((minPrice >= wage.MinTransaction && minPrice <= wageMax) ||
+                               (newMax >= wage.MinTransaction && newMax <= wageMax) ||
+                               (minPrice <= wage.MinTransaction && newMax >= wageMax))
                             {
                                 // Skipping the rule with the same Guid lets an edit of an existing
                                 // rule pass without colliding with itself.
