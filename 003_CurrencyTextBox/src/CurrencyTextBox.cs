@@ -128,9 +128,9 @@ namespace FormCustom.CurrencyTextBox
             _MouiseIn = false;
 
             Label1 = new Label();
-            // The font family must be installed on the machine; the FontFamily constructor throws
-            // ArgumentException if it is not, and that would fail construction of the control.
-            _BigFont = new Font(new FontFamily("b traffic"), 16f, FontStyle.Bold);
+            // If the font family is not installed on the machine, the Font constructor falls back
+            // to the default sans serif family, so construction of the control still succeeds.
+            _BigFont = new Font("b traffic", 16f, FontStyle.Bold);
             _AllowEnpty = true;
             _GetColoresFromSettingDLL = true;
             _SendTabAfterEnter = true;
@@ -602,6 +602,7 @@ namespace FormCustom.CurrencyTextBox
                 try
                 {
                     SelectionStart -= 1;
+                    e.Handled = true;
                 }
                 catch (Exception exx)
                 {
@@ -614,6 +615,7 @@ namespace FormCustom.CurrencyTextBox
                 try
                 {
                     SelectionStart += 1;
+                    e.Handled = true;
                 }
                 catch (Exception exx)
                 {
@@ -621,9 +623,9 @@ namespace FormCustom.CurrencyTextBox
                 }
             }
 
-            // With HandleKeydown on, every key except the arrows is marked handled. Suppression
-            // decides whether the character is inserted.
-            if (_HandleKeydown & (!(e.KeyCode == Keys.Left) & !(e.KeyCode == Keys.Right)))
+            // With HandleKeydown on, every key except the arrows and Delete is marked handled.
+            // Suppression decides whether the character is inserted.
+            if (_HandleKeydown & (!(e.KeyCode == Keys.Left) & !(e.KeyCode == Keys.Right) & !(e.KeyCode == Keys.Delete)))
             {
                 e.Handled = true;
             }
@@ -691,6 +693,7 @@ namespace FormCustom.CurrencyTextBox
 
             // The caret position is saved because rewriting the grouped text moves it.
             int SelectionPosition = SelectionStart;
+            int LengthBefore = base.Text.Length;
             string ToolTipText = "";
             TT.BackColor = _BackcolorTooltip;
             TT.Active = true;
@@ -752,9 +755,9 @@ namespace FormCustom.CurrencyTextBox
                 withBlock.SetValueText(Conversions.ToString(Interaction.IIf(Conversion.Val(txtt) == 0.0, "", Strings.Format(Conversion.Val(txtt), "N0"))));
             }
 
-            // The +1 steps the caret past the digit just typed. When a separator is inserted, the
-            // caret can end up one place short of where it was.
-            SelectionStart = SelectionPosition + 1;
+            // The caret is shifted by the change in length that regrouping made, so it stays
+            // beside the digit just typed.
+            SelectionStart = Math.Max(0, SelectionPosition + base.Text.Length - LengthBefore);
         }
 
         private void InitializeComponent()
