@@ -241,11 +241,11 @@ namespace FormCustom.CurrencyTextBox
             {
                 try
                 {
-                    // Operators.CompareString treats null as "", so both null and "" give the
-                    // fixed default date, not today.
+                    // Operators.CompareString treats null as "", so both null and "" clear the
+                    // box when AllowNull is set, and otherwise give today's date.
                     if (Operators.CompareString(value, "", false) == 0)
                     {
-                        Text = "1397/05/10";
+                        Text = AllowNull ? "" : PacketParser.Calendar.MiladiToShamsi(DateAndTime.Now.Date);
                     }
                     else if (CLSCalendar.CheckShamsiDate(value))
                     {
