@@ -56,9 +56,12 @@ namespace Modem.TCP
         {
             try
             {
-                foreach (var clientCls in _ClientList)
+                lock (_ClientList)
                 {
-                    clientCls.Send(pk);
+                    foreach (var clientCls in _ClientList)
+                    {
+                        clientCls.Send(pk);
+                    }
                 }
             }
             catch (Exception e)
@@ -143,6 +146,7 @@ namespace Modem.TCP
                 if (Res.HasError)
                     return;
 
+                _listener?.Stop();
                 // Binds all local interfaces on the stored port.
                 _listener = new TcpListener(_TCP_Port);
                 _listener.Start();
@@ -171,7 +175,10 @@ namespace Modem.TCP
                         if (Res.HasError)
                             return;
                         stream.Write(arrSendedData, 0, arrSendedData.Length);
-                        _ClientList.Add(new TcpClientCls(ContextGuid,client,OnRecieved));
+                        lock (_ClientList)
+                        {
+                            _ClientList.Add(new TcpClientCls(ContextGuid,client,OnRecieved));
+                        }
                     }
                     catch (OperationCanceledException)
                     {
