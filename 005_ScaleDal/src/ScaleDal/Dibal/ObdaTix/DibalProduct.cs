@@ -58,20 +58,25 @@ namespace ScaleDal.Dibal.ObdaTix
             try
             {
                 DibalProduct dp = null;
-                SqlConnection cn = new SqlConnection(connectionstring);
-                // ID is passed as a parameter rather than concatenated, so the value never becomes
-                // part of the SQL text.
-                string sql = "Select * from DibalItem where ID=@ID";
-                SqlCommand cmd = new SqlCommand(sql, cn);
-                cmd.Parameters.AddWithValue("@ID", prdId);
-                await cn.OpenAsync();
-                var cd = await cmd.ExecuteReaderAsync();
-                if (await cd.ReadAsync())
+                using (SqlConnection cn = new SqlConnection(connectionstring))
                 {
-                    dp = ProductRead(cd);
+                    // ID is passed as a parameter rather than concatenated, so the value never becomes
+                    // part of the SQL text.
+                    string sql = "Select * from DibalItem where ID=@ID";
+                    using (SqlCommand cmd = new SqlCommand(sql, cn))
+                    {
+                        cmd.Parameters.AddWithValue("@ID", prdId);
+                        await cn.OpenAsync();
+                        using (var cd = await cmd.ExecuteReaderAsync())
+                        {
+                            if (await cd.ReadAsync())
+                            {
+                                dp = ProductRead(cd);
+                            }
+                        }
+                        cn.Close();
+                    }
                 }
-                cn.Close();
-                cmd.Clone();
                 return dp;
             }
 
