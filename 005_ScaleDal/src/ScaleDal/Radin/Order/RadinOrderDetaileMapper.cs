@@ -33,9 +33,9 @@ namespace ScaleDal.Radin.Order
                 destination.WeightOrCount = ((decimal)source.Weight_quantity / 1000).ToString();
                 destination.UnitPriceOnScale = source.Price.ToString();
                 destination.RowSumOnScale = source.Total_price.ToString();
-                // A null Product_id throws NullReferenceException here and stops mapping of the
-                // whole receipt.
-                destination.ProductCode = source.Product_id.ToString();
+                // A null Product_id leaves ProductCode null and mapping of the
+                // whole receipt continues.
+                destination.ProductCode = source.Product_id?.ToString();
 
             }
             catch (Exception ex)
