@@ -360,7 +360,7 @@ namespace ScaleDal_CSharp.Classes
                 }
 
                 using SqlConnection cn = new SqlConnection(connectionString);
-                using SqlCommand cmd = new SqlCommand("sp_PRDGroup_SelectRow", cn)
+                using SqlCommand cmd = new SqlCommand("sp_Scale_PRDGroup_SelectRowByGroupName", cn)
                 {
                     CommandType = CommandType.StoredProcedure
                 };
