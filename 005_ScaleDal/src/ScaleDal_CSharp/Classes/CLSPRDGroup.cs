@@ -330,6 +330,7 @@ namespace ScaleDal_CSharp.Classes
 
                 using SqlConnection Cn = new SqlConnection(connectionString);
                 using SqlCommand Cmd = new SqlCommand("sp_PrdGroup_SelectCountByID", Cn);
+                Cmd.CommandType = System.Data.CommandType.StoredProcedure;
                 // Multiplies the default 30-second timeout by 30, giving 900 seconds.
                 Cmd.CommandTimeout *= 30;
                 Cmd.Parameters.Add("@ID", SqlDbType.Int).Value = id;
@@ -364,7 +365,7 @@ namespace ScaleDal_CSharp.Classes
                 }
 
                 using SqlConnection Cn = new SqlConnection(connectionString);
-                using SqlCommand Cmd = new SqlCommand("sp_PRDGroup_SelectRow", Cn);
+                using SqlCommand Cmd = new SqlCommand("sp_Scale_PRDGroup_SelectRowByGroupName", Cn);
 
                 Cmd.CommandType = System.Data.CommandType.StoredProcedure;
 
