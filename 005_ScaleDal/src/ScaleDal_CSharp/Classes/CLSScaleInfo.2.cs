@@ -93,8 +93,8 @@ namespace ScaleDal_CSharp.Classes
         }
 
         /// <summary>
-        /// The count is passed to the procedure as its row limit. On failure the error is only
-        /// logged: the caller gets an empty or partial list with no error set.
+        /// The count is passed to the procedure as its row limit. On failure the error is logged
+        /// and added to the returned result.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<List<ClsScaleInfo>>> GetAllAsync(string connectionString, int count = 100, CancellationToken token = new())
         {
@@ -125,6 +125,7 @@ namespace ScaleDal_CSharp.Classes
             }
             catch (Exception e)
             {
+                ret.AddReturnedValue(e);
                 WebErrorLog.ErrorLogInstance.StartLog(e);
             }
 
@@ -703,7 +704,7 @@ namespace ScaleDal_CSharp.Classes
                     var scaleInfos = await GetAllAsync(connectionString);
                     scaleInfos.throwExceptionIfError();
 
-                    if (scaleInfos.value?.Any(p => p.DeleteFlag == false && p.IpPortSerialSpeed == info.IpPortSerialSpeed && p.ConnetcionType != p.ConnetcionType) == true)
+                    if (scaleInfos.value?.Any(p => p.DeleteFlag == false && p.Id != info.Id && p.IpPortSerialSpeed == info.IpPortSerialSpeed && p.ConnetcionType != info.ConnetcionType) == true)
                         ret.AddError("پورت وارد شده تکراری می باشد\r\nهر پورت برای هر سری از ترازوها باید بصورت منحصر به فرد یکسان باشد.");
                 }
 
