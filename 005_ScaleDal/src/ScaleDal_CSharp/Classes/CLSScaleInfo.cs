@@ -701,9 +701,9 @@ namespace ScaleDal_CSharp.Classes
                     v.throwExceptionIfError();
                     var l = v.value;
                     if (l is { Count: > 0 })
-                        if (l.Any(p => p.DeleteFlag == false &&
+                        if (l.Any(p => p.DeleteFlag == false && p.Id != info.Id &&
                                        p.IpPortSerialSpeed == info.IpPortSerialSpeed &&
-                                       p.ConnetcionType != p.ConnetcionType))
+                                       p.ConnetcionType != info.ConnetcionType))
                             ret.AddError(
                                 "پورت وارد شده تکراری می باشد\r\nهر پورت برای هر سری از ترازوها باید بصورت منحصر به فرد یکسان باشد.");
                 }
