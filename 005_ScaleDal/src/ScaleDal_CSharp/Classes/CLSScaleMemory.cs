@@ -626,7 +626,8 @@ namespace ScaleDal_CSharp.Classes
             }
             catch (Exception ex)
             {
-                // Errors here are logged only. Rows already read are kept in the returned value.
+                // Errors here are logged and reported in the result. Rows already read are kept in the returned value.
+                ret.AddReturnedValue(ex);
                 Log.Error(ex, "");
             }
 
