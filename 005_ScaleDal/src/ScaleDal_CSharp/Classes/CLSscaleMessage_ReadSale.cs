@@ -105,11 +105,11 @@ public class ClsScaleMessage_ReadSale : PacketParser.Scale.Entities.BaseScaleMes
             {
                 cn.Open();
                 // All items share one open connection. The result returned by each item is
-                // dropped, so a failed row does not show up in res. Only an exception thrown
-                // outside the per-item handler, such as a failed Open, is recorded.
+                // merged into res, so a failed row shows up there. An exception thrown outside
+                // the per-item handler, such as a failed Open, is recorded as well.
                 foreach (var item in sales)
                 {
-                    await InsertAsync(cn, item);
+                    res.AddReturnedValue(await InsertAsync(cn, item), ReturnedState.Successful, "InsertBatchAsync", "D:\\Projects\\IXRIVAN\\WebService_Team\\Accounting6\\Scale\\ScaleDal\\Classes\\CLSscaleMessage_ReadSale.cs", 97);
                 }
 
                 cn.Close();
