@@ -23,7 +23,7 @@ namespace ScaleDal_CSharp.Classes
         /// </summary>
         public ClsScaleMessage_WriteMem(SqlDataReader dr)
         {
-            LoadData(dr);
+            LoadData(dr, this);
         }
 
         public IScaleInfo GetScale(string connectionString)
@@ -143,12 +143,12 @@ namespace ScaleDal_CSharp.Classes
 
         /// <summary>
         /// Column names must match the procedure's result set exactly; a missing column or a type
-        /// that differs (for example int instead of short) throws, and the catch then returns a
-        /// partly filled entry that the caller cannot tell from a complete one.
+        /// that differs (for example int instead of short) throws, and the catch logs the
+        /// exception and rethrows it to the caller.
         /// </summary>
-        private static ClsScaleMessage_WriteMem LoadData(SqlDataReader dr)
+        private static ClsScaleMessage_WriteMem LoadData(SqlDataReader dr, ClsScaleMessage_WriteMem res = null)
         {
-            ClsScaleMessage_WriteMem res = new();
+            res ??= new();
             try
             {
                 // A closed reader yields a default entry with Id 0 instead of an error.
@@ -177,6 +177,7 @@ namespace ScaleDal_CSharp.Classes
             catch (Exception ex)
             {
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex);
+                throw;
             }
             return res;
         }
@@ -286,7 +287,19 @@ namespace ScaleDal_CSharp.Classes
                                     // The list is created lazily, so an empty queue returns null
                                     // rather than an empty list.
                                     res.value ??= new();
-                                    res.value.Add(LoadData(dr));
+                                    // A row that cannot be read comes back with its Id alone and
+                                    // memory number 0, which the write loop deletes as unwritable,
+                                    // so one bad row does not hold up the rest of the queue.
+                                    ClsScaleMessage_WriteMem item;
+                                    try
+                                    {
+                                        item = LoadData(dr);
+                                    }
+                                    catch (Exception)
+                                    {
+                                        item = new() { Id = (int)dr["ID"] };
+                                    }
+                                    res.value.Add(item);
                                 }
                             }
                             dr.Close();
@@ -300,9 +313,9 @@ namespace ScaleDal_CSharp.Classes
             }
             catch (SqlException ex)
             {
-                // SqlException is logged but not added to the result, so a failed read looks like
-                // success with a null or partial list; cancellation messages are not logged at
-                // all.
+                // SqlException is added to the result and logged; cancellation messages are not
+                // logged at all.
+                res.AddReturnedValue(ex);
                 if (!ex.Message.Contains("Operation cancelled by user"))
                     Serilog.Log.Error(ex, "");
             }
