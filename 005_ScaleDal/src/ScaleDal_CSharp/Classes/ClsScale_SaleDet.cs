@@ -153,7 +153,7 @@ namespace ScaleDal_CSharp.Classes
 
         /// <summary>
         /// Maps one reader row onto this line. Any cast failure, such as a DBNull in a non-nullable
-        /// column, is logged and swallowed, which leaves the object partly filled.
+        /// column, is logged and rethrown to the caller.
         /// </summary>
         private void LoadData(SqlDataReader dr, string connectionString)
         {
@@ -231,6 +231,7 @@ namespace ScaleDal_CSharp.Classes
             catch (Exception ex)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
+                throw;
             }
 
         }
