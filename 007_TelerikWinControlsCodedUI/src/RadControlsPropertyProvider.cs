@@ -151,7 +151,7 @@ namespace Telerik.WinControls.CodedUI
         {
             string type = uiTestControl.ControlType.Name;
             
-            if (uiTestControl.TechnologyName == "TPF" && controls.ContainsKey(type))
+            if (!isInThisProvider && uiTestControl.TechnologyName == "TPF" && controls.ContainsKey(type))
                 return (int)ControlSupport.NativeSupport;
             
             return (int)ControlSupport.NoSupport;
@@ -296,12 +296,11 @@ namespace Telerik.WinControls.CodedUI
             if (index != -1)
             {
                 index += seek.Length;
-                // The search for the closing quote starts one character after the opening one, so
-                // an empty name ('') finds no closing quote there and falls through to the
-                // accessible name.
-                int endIndex = s.IndexOf('\'', index + 1);
+                // The search for the closing quote starts right after the opening one, and an
+                // empty name ('') falls through to the accessible name.
+                int endIndex = s.IndexOf('\'', index);
 
-                if (endIndex != -1)
+                if (endIndex > index)
                 {
                     return s.Substring(index, endIndex - index);
                 }
