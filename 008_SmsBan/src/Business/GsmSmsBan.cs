@@ -1016,6 +1016,11 @@ namespace Sms_Ban.Business
                     bool SmsResult = SendSms3(smsOutBox.Number, smsOutBox.Message, true, 3000, 1, ref smsRefrence);
                     if (token.IsCancellationRequested) return;
                     _ = _ucStatus?.WriteMessageAsync($"Sent sms count: {++countSentSms}  - sms result: {SmsResult}", false, "", 1);
+                    if (!SmsResult)
+                    {
+                        _ = _ucStatus?.WriteMessageAsync("Can not send sms to " + smsOutBox.Number, true, "", 1);
+                        return;
+                    }
                     // Takes the first token with a positive numeric value as the delivery
                     // reference, and then keeps only its digits so int.Parse below reads a plain
                     // number.
@@ -1211,6 +1216,8 @@ namespace Sms_Ban.Business
                         try
                         {
                             var smsDetail = ReadSms(i, gsmNumber, token);
+                            if (token.IsCancellationRequested)
+                                break;
                             if (smsDetail != null && !string.IsNullOrEmpty(smsDetail.SMS_Text))
                                 ret.Add(smsDetail);
                             DeleteSms(i, SmsStateEnum.SelectedSms);
