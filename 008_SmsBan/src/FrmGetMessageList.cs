@@ -31,12 +31,12 @@ namespace Sms_Ban
         {
             try
             {
-                // If the dialog is cancelled, the path already in the text box is read again. The
-                // placeholder text there is not a file, so it yields no lines.
-                if (openFileDialog1.ShowDialog(this) == DialogResult.OK)
+                // If the dialog is cancelled, nothing is read and the list is left as it is.
+                if (openFileDialog1.ShowDialog(this) != DialogResult.OK)
                 {
-                    TbxMessagesFile.Text = openFileDialog1.FileName;
+                    return;
                 }
+                TbxMessagesFile.Text = openFileDialog1.FileName;
                 // Rows are appended to MessageList and never cleared, so loading a second file
                 // adds to the rows already shown. Each row is written to the outbox as it is read.
                 List<string> msgs = ReadMessagesFromFile(TbxMessagesFile.Text);
