@@ -633,6 +633,7 @@ namespace Sms_Ban.UI
                 // sent. Those rows count against NumSendCountPerSim.
                 var sentSmsToday = (await SmsOutBox.GetAllAsync(token, DateTime.Now.Date, DateTime.Now)).value;
                 int sentSmsByThisSim = 0;
+                var failedMessages = new HashSet<ClsMessages>();
                 if (sentSmsToday != null && sentSmsToday.Count > 0)
                 {
                     sentSmsByThisSim = sentSmsToday.Where(x => x.SenderNumber == _SimNumber).Count();
@@ -654,7 +655,7 @@ namespace Sms_Ban.UI
                     {
                         break;
                     }
-                    var mess = messages.FirstOrDefault(p => !p.SentTime.HasValue);
+                    var mess = messages.FirstOrDefault(p => !p.SentTime.HasValue && !failedMessages.Contains(p));
                     if (mess == null)
                     {
                         break;
@@ -691,9 +692,9 @@ namespace Sms_Ban.UI
                     if (!sms.SendByDevice(sim, mess, token))
                     {
                         ucGsmStatus1.WriteMessageAsync("Sms not sent by " + _SimNumber + " to " + mess.Number, true);
-                        // A failed send does not use up quota. The same unsent message is picked
-                        // again on the next turn, so a send that keeps failing repeats until the
-                        // token is cancelled or the credit drops below 2000.
+                        // A failed send does not use up quota. The message is not tried again in
+                        // this pass, so the other messages go on; a later pass may try it again.
+                        failedMessages.Add(mess);
                         i--;
                         continue;
                     }
@@ -722,7 +723,10 @@ namespace Sms_Ban.UI
 
                 // This SIM's rows scheduled for today that already have a SentBoxId. Their count
                 // is today's usage before this pass.
-                var sentSmsToday = SmsOutBoxList.Where(x => x.SenderNumber == _SimNumber && x.SchadulingM.Date == DateTime.Now.Date && x.SentBoxId > 0);
+                var outBoxRows = (await SmsOutBox.GetAllAsync(token, DateTime.Now.AddDays(-5), DateTime.Now)).value;
+                var sentSmsToday = outBoxRows == null
+                    ? Enumerable.Empty<SmsOutBox>()
+                    : outBoxRows.Where(x => x.SenderNumber == _SimNumber && x.SchadulingM.Date == DateTime.Now.Date && x.SentBoxId > 0);
 
                 if (sentSmsToday.Any())
                 {
@@ -756,6 +760,7 @@ namespace Sms_Ban.UI
                 // At most one attempt per selected row. A failed send is retried on the same row,
                 // because it is still the first with SentBoxId <= 0, and the failed try still uses
                 // up an iteration.
+                var sentRows = new HashSet<SmsOutBox>();
                 for (int i = 0; i < smsForSendByThisSender.Count; i++)
                 {
                     if (_Creadit < 2000)
@@ -764,7 +769,7 @@ namespace Sms_Ban.UI
                         break;
                     }
                    
-                    var smsOutBox = smsForSendByThisSender.FirstOrDefault(p => p.SentBoxId <= 0);
+                    var smsOutBox = smsForSendByThisSender.FirstOrDefault(p => p.SentBoxId <= 0 && !sentRows.Contains(p));
                     if (smsOutBox == null)
                     {
                         break;
@@ -782,6 +787,7 @@ namespace Sms_Ban.UI
                         continue;
                     }
                     CountSmsByThisSenderWereSentToday_Now++;
+                    sentRows.Add(smsOutBox);
                     // The sender is set before saving, so the SmsSent row and the account lookup
                     // in UpdateSmsOutBoxAsync use this SIM.
                     smsOutBox.SenderNumber = _SimNumber;
@@ -1195,7 +1201,8 @@ namespace Sms_Ban.UI
             }
             finally
             {
-                BtnSmsRead.Text = "Start read Sms";
+                if (token.IsCancellationRequested)
+                    BtnSmsRead.Text = "Start read Sms";
 
 
             }
@@ -1500,6 +1507,11 @@ namespace Sms_Ban.UI
                 // *21*number# is the GSM code for unconditional call forwarding. It is sent as
                 // USSD through AT+CUSD.
                 await RunUSSDAsync("*21*" + divertNumber + "#", token);
+                if (string.IsNullOrEmpty(TbxAtResultCmd.Text) || TbxAtResultCmd.Text.Contains("ERROR"))
+                {
+                    ucGsmStatus1.WriteMessageAsync($"divert to {divertNumber} was not done", true);
+                    return;
+                }
 
                 var acc = await PayamakDAL.Business.SMSNet_Account.GetAsync(_SimNumber);
                 if (acc == null)
@@ -1562,6 +1574,11 @@ namespace Sms_Ban.UI
                 // #21# is the GSM code that cancels unconditional forwarding. An empty DevertTo is
                 // saved below.
                 await RunUSSDAsync("#21#", token);
+                if (string.IsNullOrEmpty(TbxAtResultCmd.Text) || TbxAtResultCmd.Text.Contains("ERROR"))
+                {
+                    ucGsmStatus1.WriteMessageAsync("cancel divert was not done", true);
+                    return;
+                }
 
                 var acc = await PayamakDAL.Business.SMSNet_Account.GetAsync(_SimNumber);
                 if (acc == null)
