@@ -67,6 +67,7 @@ namespace TaldeVel
             catch (System.Exception ex)
             {
                 Serilog.Log.Error(ex, "");
+                ExitThread();
             }
         }
 
