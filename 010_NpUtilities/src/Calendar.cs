@@ -67,7 +67,7 @@ namespace NpUtilities
                 // ones before it, so their order matters.
                 txt = txt.Replace("Calendar.CLSNpUtilities.Calendar.MiladiToShamsi", "Calendar.MiladiToShamsi");
                 txt = txt.Replace("currencyTextBox.CLSNpUtilities.Calendar.MiladiToShamsi", "NpUtilities.Calendar.MiladiToShamsi");
-                txt = txt.Replace("currencyTextBox.CLSAdad.Adad", "NpUtilities.CLSAdad.Adad");
+                txt = txt.Replace("currencyTextBox.CLSAdad.Adad", "NpUtilities.ClsAdad.Adad");
 
                 // Both casings are listed because Replace does not ignore case.
                 txt = txt.Replace("CurrencyTextBox.dll", "NpUtilities.dll");
@@ -84,7 +84,7 @@ namespace NpUtilities
                 txt = txt.Replace("Calendar.MiladiToShamsi", "NpUtilities.Calendar.MiladiToShamsi");
                 
 
-                txt = txt.Replace("Calendar.CLSAdad", "NpUtilities.CLSAdad");
+                txt = txt.Replace("Calendar.CLSAdad", "NpUtilities.ClsAdad");
                 txt = txt.Replace("NpUtilities.NpUtilities", "NpUtilities");
                 
 
