@@ -268,9 +268,9 @@ namespace GSMWorkerService
 
                             var smsCount = Get_SMS_NO();
 
-                            // The inbox read runs in the background and may start again below in
-                            // the same cycle, so two reads can overlap.
-                            _ = Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                            // The inbox read is awaited here and again below in the same cycle, so
+                            // the two reads never overlap each other or the modem queries.
+                            await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
 
                             await Task.Delay(1000 * 3).ConfigureAwait(false);
                             Res_AT_Delay(5000);
@@ -290,7 +290,7 @@ namespace GSMWorkerService
                                 continue;
                             }
 
-                            _ = Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                            await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
 
                             // One 60-second budget covers the signal read, the SIM-number loop and
                             // the credit loop together.
@@ -438,7 +438,7 @@ namespace GSMWorkerService
                             {
                                 // "Etebar" is 6 characters long, so start points just past it, and
                                 // the credit is the text up to "Rial". If "Rial" is missing, end
-                                // is -1, Substring throws, and the method returns the error text.
+                                // is -1, Substring throws, and the method returns "0".
                                 var index = res.ToString().IndexOf("Etebar");
                                 if (index >= 0)
                                 {
@@ -505,7 +505,7 @@ namespace GSMWorkerService
             {
                 Console.WriteLine(ex);
                 WebErrorLog.Instance.StartLog(ex);
-                return $"خطا در دستگاه با شماره {_deviceNumber} رخ داده است\r\n ex = {ex.Message}";
+                return "0";
             }
 
         }
@@ -561,7 +561,7 @@ namespace GSMWorkerService
                     {
                         if (!string.IsNullOrEmpty(smsText.ToString()) && !string.IsNullOrEmpty(response.ToString()))
                         {
-                            if (smsText.ToString() != "ERROR" || response.ToString() != "ERROR")
+                            if (smsText.ToString() != "ERROR" && response.ToString() != "ERROR")
                             {
                                 counter++;
                                 await GSMCommands.SaveInbox(response.ToString() ?? "", 0, simNumber).ConfigureAwait(false);
@@ -591,6 +591,7 @@ namespace GSMWorkerService
                 {
                     _tryCount = 10;
                     Serilog.Log.Warning($"Restart Device Number_{_deviceNumber}");
+                    GSM_OFF();
                     GSM_ON();
                     // After power-on the method waits 30 seconds, which delays the next check by
                     // the same amount.
