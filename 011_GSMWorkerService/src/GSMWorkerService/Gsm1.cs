@@ -122,6 +122,7 @@ public class Gsm1
 
     private static bool _startGetInfo = false;
     private static bool _onSendingMessage = false;
+    private static readonly object _modemLock = new object();
     /// <summary>
     /// RestartDevice counts this down; only every tenth call powers the modem. A successful pass
     /// never resets it.
@@ -176,13 +177,14 @@ public class Gsm1
 
             _sendToken?.Cancel();
             _sendToken = new CancellationTokenSource();
+            var sendToken = _sendToken.Token;
 
             _GetInformationToken?.Cancel();
             _GetInformationToken = new CancellationTokenSource();
 
             // Both loops are fire-and-forget and catch their own exceptions.
             _ = Task.Run(() => GetGSMInformation(_GetInformationToken.Token, gsm)).ConfigureAwait(false);
-            _ = Task.Run(() => Start(_sendToken.Token)).ConfigureAwait(false);
+            _ = Task.Run(() => Start(sendToken)).ConfigureAwait(false);
         }
         catch(Exception ex)
         {
@@ -193,7 +195,7 @@ public class Gsm1
 
     private static async Task Start(CancellationToken token)
     {
-        while(!_sendToken.Token.IsCancellationRequested)
+        while(!token.IsCancellationRequested)
         {
             try
             {
@@ -201,7 +203,7 @@ public class Gsm1
                 if(!_startGetInfo)
                 {
                     // Blocks a thread-pool thread until something is queued.
-                    var message = System.Threading.Tasks.Dataflow.DataflowBlock.Receive(_messsageList);
+                    var message = System.Threading.Tasks.Dataflow.DataflowBlock.Receive(_messsageList, token);
 
                     if(message == null)
                     {
@@ -246,13 +248,35 @@ public class Gsm1
 
     #region private
 
+    private static bool TryBeginSend()
+    {
+        lock(_modemLock)
+        {
+            if(_startGetInfo)
+                return false;
+            _onSendingMessage = true;
+            return true;
+        }
+    }
+
+    private static bool TryBeginGetInfo()
+    {
+        lock(_modemLock)
+        {
+            if(_onSendingMessage)
+                return false;
+            _startGetInfo = true;
+            return true;
+        }
+    }
+
     /// <summary>
     /// Raises _onSendingMessage for the whole send so the status loop skips its pass. If a pass is
     /// already running, it retries every 5 seconds until the pass ends.
     /// </summary>
     private static async Task<bool> SendMessage(Int16 deviceNumber, PayamakService.Message message)
     {
-        if(!_startGetInfo)
+        if(TryBeginSend())
         {
             _onSendingMessage = true;
             try
@@ -315,7 +339,7 @@ public class Gsm1
 
                 // The whole pass is skipped while a message is sending. Once it starts,
                 // _startGetInfo holds sends back, and every exit path clears it.
-                if(!_onSendingMessage)
+                if(TryBeginGetInfo())
                 {
                     var cnt = SMS_Device_Count();
 
@@ -347,9 +371,9 @@ public class Gsm1
                         }
                         else
                         {
-                            // Inbox reading runs alongside the rest of the pass and is not
+                            // Inbox reading runs before the rest of the pass and is
                             // awaited.
-                            _ = Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                            await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
                         }
 
                         // One 60-second budget is shared by the signal, SIM number and balance
