@@ -26,6 +26,7 @@ public class Gsm10 {
     /// </summary>
     private static bool _onSendingMessage = false;
     private static int _tryCount = 10;
+    private static readonly object _modemLock = new object();
     #endregion
 
     #region DLL Functions
@@ -131,12 +132,12 @@ public class Gsm10 {
     /// /ارسال پیام به دستگاه
     /// </summary>
     private static async Task Start(CancellationToken token) {
-        while(!_sendToken.Token.IsCancellationRequested) {
+        while(!token.IsCancellationRequested) {
             try {
                 // While status is being gathered, no message is dequeued, so queued messages wait.
                 if( _startGetInfo == false) {
                     // Receive blocks this thread until a message is posted.
-                    Message message = _messsageList.Receive();
+                    Message message = _messsageList.Receive(token);
                     if(message is null) {
                         await Task.Delay(5000).ConfigureAwait(false);
                         continue;
@@ -171,7 +172,7 @@ public class Gsm10 {
     ///     شماره دستگاه جی اس ام
     /// </param>
     private static async Task<bool> SendMessage(short deviceNumber, Message message) {
-        if(!_startGetInfo) {
+        if(TryTakeModem(false)) {
             _onSendingMessage = true;
             try {
                 if(string.IsNullOrEmpty(message.Text))
@@ -210,7 +211,7 @@ public class Gsm10 {
                 // Together with the delay at the end of the loop, a cycle takes about 60 seconds
                 // plus the time of the checks.
                 await Task.Delay(30_000).ConfigureAwait(false);
-                if(!_onSendingMessage) {
+                if(TryTakeModem(true)) {
                     short deviceCount = SMS_Device_Count();
                     // Exactly one device must be present. Any other count is reported as
                     // disconnected and counts toward a restart.
@@ -226,6 +227,7 @@ public class Gsm10 {
                         // 30-second delay at the end of the loop.
                         if(smsCount > 0 && gsm.Id > 0 && !string.IsNullOrEmpty(gsm.SenderNumber)) {
                             await GetSMS(gsm.SenderNumber, smsCount).ConfigureAwait(false);
+                            _startGetInfo = false;
                             continue;
                         }else {
 
@@ -244,9 +246,9 @@ public class Gsm10 {
                                 continue;
                             }
 
-                            // Started without awaiting; its failures are logged inside
-                            // GetSMSFromGSM.
-                            _ = Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                            // Awaited so it does not overlap the commands below; its failures
+                            // are logged inside GetSMSFromGSM.
+                            await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
                             // One 60-second budget is shared by the signal, SIM number and balance
                             // queries. GetSimNumber and GetSimCharge repeat their commands until
                             // they get an answer or this expires.
@@ -306,6 +308,18 @@ public class Gsm10 {
         }
     }
 
+    private static bool TryTakeModem(bool forStatus) {
+        lock(_modemLock) {
+            if(_onSendingMessage || _startGetInfo)
+                return false;
+            if(forStatus)
+                _startGetInfo = true;
+            else
+                _onSendingMessage = true;
+            return true;
+        }
+    }
+
     private static string GetSimNumber(CancellationToken token) {
         try {
             string cmd = "AT+CUSD=1,\"*733*2#\",15";
@@ -353,8 +367,8 @@ public class Gsm10 {
                             int endIndex = sms.ToString().IndexOf("Rial");
                             // Takes the text between "Etebar" and "Rial", so "Etebar 12,345 Rial"
                             // gives "12,345", which the caller reduces to digits. If "Rial" is
-                            // missing or comes first, Substring throws and the error text is
-                            // returned instead.
+                            // missing or comes first, Substring throws and "0" is returned
+                            // instead.
                             string Sub1 = sms.ToString().Substring(statIndex, endIndex - statIndex).Trim('\n').Trim();
                             result = Sub1;
                             break;
@@ -390,7 +404,7 @@ public class Gsm10 {
         } catch(Exception ex) {
             Console.WriteLine(ex);
             WebErrorLog.Instance.StartLog(ex);
-            return $"خطا در دستگاه با شماره {1} رخ داده است\r\n ex = {ex.Message}";
+            return "0";
         }
         return result;
     }
@@ -429,9 +443,9 @@ public class Gsm10 {
 
                 R_SMS4(PDU, i, "", "", "", "", "", ref smsText, "", "", "", "", "", "", "", ref response);
                 if(response != null && smsText != null && !string.IsNullOrEmpty(smsText.ToString()) && !string.IsNullOrEmpty(response.ToString())) {
-                    // A slot is saved unless both the text and the response read "ERROR". The
+                    // A slot is saved only when neither the text nor the response reads "ERROR". The
                     // response, not smsText, is what goes to the inbox.
-                    if(smsText.ToString() != "ERROR" || response.ToString() != "ERROR") {
+                    if(smsText.ToString() != "ERROR" && response.ToString() != "ERROR") {
                         counter++;
                         await GSMCommands.SaveInbox($"{response}", 0, simNumber).ConfigureAwait(false);
                         // Each saved message is deleted right away, so the next cycle does not
