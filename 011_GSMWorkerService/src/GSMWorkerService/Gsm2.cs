@@ -126,7 +126,7 @@ namespace GSMWorkerService
         }
         private static async Task Start(CancellationToken token)
         {
-            while (!_sendToken.Token.IsCancellationRequested)
+            while (!token.IsCancellationRequested)
             {
                 bool result;
                 try
@@ -135,8 +135,8 @@ namespace GSMWorkerService
                     // queued messages stay queued.
                     if (_startGetInfo)
                         continue;
-                    // Receive blocks this thread until a message is posted.
-                    var message = _messsageList.Receive();
+                    // Receive blocks this thread until a message is posted or the token is cancelled.
+                    var message = _messsageList.Receive(token);
                     if (message == null)
                     {
                         await Task.Delay(5000).ConfigureAwait(false);
@@ -243,6 +243,7 @@ namespace GSMWorkerService
                             if (smsCount > 0 && gsm.Id > 0 && !String.IsNullOrEmpty(gsm.SenderNumber))
                             {
                                 await GetSMS(gsm.SenderNumber, smsCount).ConfigureAwait(false);
+                                _startGetInfo = false;
                                 continue;
                             }
                             await Task.Delay(3000).ConfigureAwait(false);
