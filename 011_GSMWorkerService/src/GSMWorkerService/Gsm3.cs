@@ -198,16 +198,16 @@ public class Gsm3
     /// </summary>
     private static async Task Start(CancellationToken token)
     {
-        // The loop checks the static _sendToken rather than the token parameter.
-        while (!_sendToken.Token.IsCancellationRequested)
+        // The loop checks the token parameter, so a replaced loop ends at its next check.
+        while (!token.IsCancellationRequested)
         {
             try
             {
                 if (!_startGetInfo)
                 {
-                    // Receive blocks this thread until a message is posted and does not observe
-                    // any cancellation token.
-                    var message = _messsageList.Receive();
+                    // Receive blocks this thread until a message is posted or the token is
+                    // cancelled.
+                    var message = _messsageList.Receive(token);
 
                     if (message == null)
                     {
@@ -323,7 +323,7 @@ public class Gsm3
                         var smsCount = Get_SMS_NO();
 
 
-                        Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                        await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
 
                         await Task.Delay(3000).ConfigureAwait(false);
 
@@ -343,7 +343,7 @@ public class Gsm3
                             continue;
                         }
                         
-                        Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                        await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
 
                         // All modem queries below share this one-minute limit (1000 * 60 = 60,000
                         // ms). The USSD polling loops end only when it expires.
