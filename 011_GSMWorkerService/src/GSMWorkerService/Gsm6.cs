@@ -191,14 +191,14 @@ public class Gsm6
     /// </summary>
     private static async Task Start(CancellationToken token)
     {
-        while (!_sendToken.Token.IsCancellationRequested)
+        while (!token.IsCancellationRequested)
         {
             try
             {
                 if (!_startGetInfo)
                 {
                     // Receive blocks this worker thread until a message is queued.
-                    var message = _messsageList.Receive();
+                    var message = _messsageList.Receive(token);
                     if (message == null)
                     {
                         await Task.Delay(5000).ConfigureAwait(false);
@@ -309,9 +309,9 @@ public class Gsm6
                     _startGetInfo = true;
                     var isConnect = GSM_Test_Connect();
                     var remiandSMSCount = Get_SMS_NO();
-                    // The inbox read is started here and again after the readiness check. Neither
-                    // call is awaited.
-                    _ = Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                    // The inbox read is run here and again after the readiness check. Each call is
+                    // awaited, so the two reads never overlap.
+                    await Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
                     await Task.Delay(3000).ConfigureAwait(false);
                     Res_AT_Delay(5000);
                     var isReady = GSM_Ready();
@@ -327,7 +327,7 @@ public class Gsm6
                         continue;
                     }
 
-                    _ = Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                    await Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
 
                     // One 60-second budget is shared by the signal, SIM number and credit queries.
                     // The query loops below retry until it expires.
