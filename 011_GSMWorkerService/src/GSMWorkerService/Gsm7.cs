@@ -156,7 +156,8 @@ namespace GSMWorkerService
 				_GetInformationToken?.Cancel();
 				_GetInformationToken = new CancellationTokenSource();
 				_ = Task.Run(async () => await GetGSMInformation(_GetInformationToken.Token, gsm));
-				_ = Task.Run(async () => await Start(_sendToken.Token));
+				var sendToken = _sendToken.Token;
+				_ = Task.Run(async () => await Start(sendToken));
 			}
 			catch (Exception ex)
 			{
@@ -173,7 +174,7 @@ namespace GSMWorkerService
 		/// </summary>
 		private static async Task Start(CancellationToken token)
 		{
-			while (!_sendToken.Token.IsCancellationRequested)
+			while (!token.IsCancellationRequested)
 			{
 				try
 				{
@@ -183,7 +184,7 @@ namespace GSMWorkerService
 					{
 						// Blocks the thread until a message is posted, so this loop does not spin
 						// while the queue is empty.
-						var message = _messsageList.Receive();
+						var message = _messsageList.Receive(token);
 						if (message == null)
 						{
 							await Task.Delay(5000).ConfigureAwait(false);
@@ -283,7 +284,7 @@ namespace GSMWorkerService
 							var isConnect = GSM_Test_Connect();
 							int n = Get_SMS_NO();
 							//اگه شماره پیامک وجود داشت متن های پیامک رو از دستگاه میخونه 
-							_ = Task.Run(async () => await GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+							await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
 							await Task.Delay(3000).ConfigureAwait(false);
 							Res_AT_Delay(5000); //5 seconds
 							var result2 = GSM_Ready(); //دستور انتظار میماند تا چراغ شبکه روشن شود
@@ -300,7 +301,7 @@ namespace GSMWorkerService
 								continue;
 							}
 							
-							_ = Task.Run(async () => await GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+							await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
 							// The SIM number and balance queries repeat until they get an answer
 							// or this one-minute limit runs out.
 							CancellationTokenSource cancelationToken = new(60000); //one minuted
@@ -488,7 +489,7 @@ namespace GSMWorkerService
 			{
 				Console.WriteLine(ex);
 				WebErrorLog.Instance.StartLog(ex);
-				return $"خطا در دستگاه با شماره {1} رخ داده است\r\n ex = {ex.Message}";
+				return "0";
 			}
 
 			return res;
