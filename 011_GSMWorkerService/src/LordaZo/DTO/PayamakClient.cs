@@ -62,8 +62,9 @@ namespace LordaZo.DTO
                 finally
                 {
                     // The wait sits in finally so every pass, including one that threw, is
-                    // followed by a pause of 300000 ms, which is five minutes.
-                    await Task.Delay(300000).ConfigureAwait(false);
+                    // followed by a pause of 300000 ms, which is five minutes, ended early
+                    // when the token is cancelled.
+                    await Task.Delay(300000, token).ContinueWith(_ => { }, TaskScheduler.Default).ConfigureAwait(false);
                 }
             }
         }
