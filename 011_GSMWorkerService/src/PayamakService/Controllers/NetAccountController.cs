@@ -109,7 +109,7 @@ public class NetAccountController(
             var result = await SMSNet_Account.SaveAsync(connectionString, item, token).ConfigureAwait(false);
             return new ApiWrapperResponseEntity<string>
             {
-                Status = "Success",
+                Status = string.IsNullOrEmpty(result.ErrorMessage) ? "Success" : "Error",
                 Message = result.ErrorMessage
             };
         }
@@ -136,7 +136,7 @@ public class NetAccountController(
             var result = await SMSNet_Account.DeleteAsync(connectionString, id, token).ConfigureAwait(false);
             return new ApiWrapperResponseEntity<string>
             {
-                Status = "Success",
+                Status = string.IsNullOrEmpty(result.ErrorMessage) ? "Success" : "Error",
                 Message = result.ErrorMessage
             };
         }
