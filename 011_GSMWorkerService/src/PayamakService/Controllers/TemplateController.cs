@@ -114,7 +114,7 @@ namespace PayamakService.Controllers
         }
 
         [HttpDelete("{id}")]
-        public async Task<ApiWrapperResponseEntity<string>> DeleteAsync([FromBody] int id, CancellationToken token)
+        public async Task<ApiWrapperResponseEntity<string>> DeleteAsync([FromRoute] int id, CancellationToken token)
         {
             using var mon = new JaegerMonitor(nameof(DeleteAsync));
             try
