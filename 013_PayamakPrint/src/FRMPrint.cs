@@ -276,8 +276,8 @@ namespace PayamakPrint
         }
 
         /// <summary>
-        /// Only _DS is stored here. The print handlers read _DV, which stays the empty DataView
-        /// from its field initializer.
+        /// _DS is stored here. The print handlers read _DV, which is taken from the first table of
+        /// Ds when it has one.
         /// </summary>
         public FRMPrint(string contextGuid, FRMPrintShow PrintType, DataSet Ds) : base(contextGuid)
         {
@@ -287,6 +287,8 @@ namespace PayamakPrint
                 InitializeComponent();
                 _PrintType = PrintType;
                 _DS = Ds;
+                if (Ds != null && Ds.Tables.Count > 0)
+                    _DV = Ds.Tables[0].DefaultView;
                 if (RBTN4.Checked == true)
                     _Paper = Print.ENPrinterType.AllA4Printers;
                 else if (RBTN5.Checked == true)
