@@ -17,7 +17,7 @@ namespace PayamakPrint
             {
                 // Round-trips through the file "Temp1" in the current working directory so the
                 // renaming below works on a copy and leaves the caller's tables unchanged.
-                DS.WriteXml("Temp1");
+                DS.WriteXml("Temp1", XmlWriteMode.WriteSchema);
                 System.Data.DataSet D = new System.Data.DataSet();
                 D.Clear();
                 D.ReadXml("Temp1");
@@ -75,6 +75,7 @@ namespace PayamakPrint
                         while (A.Contains(UC + Rep))
                             Rep += 1;
                         C.ColumnName = EN2FA.ConvertFA(C.ColumnName) + Rep;
+                        UC = UC + Rep;
                     }
 
                     A[CN] = UC;
