@@ -59,7 +59,7 @@ namespace AccountingDal.Access.Accounting
                 AghsateSH_Add_Group = acc.Aghsat.Aghsat_SH_Group;
                 AghsateSH_Add = acc.Aghsat.Aghsat_SH_Insert;
                 CMAghsateM_Add = acc.Aghsat.Aghsat_M_Insert;
-                AghsatM_Group = acc.Aghsat.Aghsat_M_Insert;
+                AghsatM_Group = acc.Aghsat.Aghsat_M_Group;
                 AghsateSH = acc.Aghsat.Aghsat_SH_Report;
                 AghsateM = acc.Aghsat.Aghsat_M_Report;
 
