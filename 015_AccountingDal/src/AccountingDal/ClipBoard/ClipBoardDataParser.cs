@@ -38,7 +38,7 @@ namespace AccountingDal.ClipBoard
                     return ;
                 // Lines with no Moein account are removed first, so only blank placeholder lines
                 // are dropped and filled rows stay.
-                var q = sanad.ListSanad_Det.Where(w => w.MoeinGuid == Guid.Empty);
+                var q = sanad.ListSanad_Det.Where(w => w.MoeinGuid == Guid.Empty).ToList();
                 if (q != null && q.Any())
                 {
                     foreach (var itm in q)
