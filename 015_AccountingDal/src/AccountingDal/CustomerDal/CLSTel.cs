@@ -198,8 +198,8 @@ namespace AccountingDal.CustomerDal
             using JaegerMonitor log = new JaegerMonitor();
             try
             {
-                SqlConnection SqlCnn = new(contextGuid.GetSqlConnectionString());
-                SqlCommand SqlCmd = new(commandtext, SqlCnn);
+                using SqlConnection SqlCnn = new(contextGuid.GetSqlConnectionString());
+                using SqlCommand SqlCmd = new(commandtext, SqlCnn);
                 SqlCmd.Parameters.AddWithValue("@Parameter", parameter);
                 SqlCnn.Open();
                 // With no matching row ExecuteScalar returns null, so ToString throws; the catch
