@@ -6,23 +6,21 @@ using Serilog;
 namespace AccountingDal
 {
     /// <summary>
-    /// Runs stored procedures and text queries against the database chosen by a context. Every
-    /// instance shares one static connection, so the most recently constructed instance decides
-    /// which database all instances use.
+    /// Runs stored procedures and text queries against the database chosen by a context. Each
+    /// instance holds its own connection to the database of its context.
     /// </summary>
     public class DbObject_AccountingDal
     {
         /// <summary>
-        /// Static and shared across instances and threads. Each constructor replaces it without
-        /// closing the previous connection.
+        /// Owned by this instance and not shared with other instances.
         /// </summary>
-        private static SqlConnection Connection;
+        private SqlConnection Connection;
         private string connectionString;
 
 
         /// <summary>
-        /// Resolves the connection string for the given context and points the shared connection at
-        /// it. A failure is logged and rethrown, so a half-built instance never escapes.
+        /// Resolves the connection string for the given context and points this instance's connection
+        /// at it. A failure is logged and rethrown, so a half-built instance never escapes.
         /// </summary>
         public DbObject_AccountingDal(string contextGuid) {
           
@@ -111,7 +109,7 @@ namespace AccountingDal
             
         }
         /// <summary>
-        /// Returns an open reader on the shared connection, and the caller must dispose it. While
+        /// Returns an open reader on this instance's connection, and the caller must dispose it. While
         /// it is open, other commands on this connection fail unless MARS is enabled, and the
         /// connection stays open after the reader closes.
         /// </summary>
@@ -188,7 +186,7 @@ namespace AccountingDal
             {
                 if (Connection.State == ConnectionState.Closed)
                     Connection.Open();
-                // Disposing the adapter does not dispose the command or close the shared
+                // Disposing the adapter does not dispose the command or close this instance's
                 // connection. Fill leaves an already-open connection open.
                 using (SqlDataAdapter da = new SqlDataAdapter())
                 {
