@@ -61,8 +61,8 @@ namespace AccountingDal.Fendador
 
         /// <summary>
         /// Runs the Moghayerat21 resource script and returns only accounts whose difference is
-        /// non-zero, sorted by level. On any error the failure is logged and the rows read so far
-        /// are still filtered and returned.
+        /// non-zero, sorted by level. On any error the failure is logged and rethrown, so a
+        /// partial list is never returned.
         /// </summary>
         public static async Task<List<clsMoghayerat21>> GetAllAsync(string contextGuid)
         {
@@ -88,6 +88,7 @@ namespace AccountingDal.Fendador
             catch (Exception ex)
             {
                 Serilog.Log.Error(ex, "");
+                throw;
             }
 
             return res
@@ -157,9 +158,9 @@ namespace AccountingDal.Fendador
 
         /// <summary>
         /// Checks are ordered cheapest first: the two single-sum queries run before the long
-        /// per-account script, and the first non-zero result ends the check. Errors inside the
-        /// called methods are already swallowed there, so a failed query reads as zero and does not
-        /// by itself report a mismatch.
+        /// per-account script, and the first non-zero result ends the check. Errors inside the two
+        /// sum checks are already swallowed there, so a failed sum query reads as zero and does not
+        /// by itself report a mismatch. A failed per-account script is logged and rethrown.
         /// </summary>
         public static async Task<bool> HasMoghayeratAsync(string contextGuid, System.Threading.CancellationToken token = default)
         {
@@ -176,6 +177,7 @@ namespace AccountingDal.Fendador
                 catch (Exception ex)
                 {
                     Serilog.Log.Error(ex, "");
+                    throw;
                 }
 
                 return false;
