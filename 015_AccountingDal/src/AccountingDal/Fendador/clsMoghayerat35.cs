@@ -59,6 +59,20 @@ namespace AccountingDal.Fendador {
             return list;
         }
 
+        private static async Task<List<clsMoghayerat35>> QueryAllAsync(string contextGuid) {
+            var list = new List<clsMoghayerat35>();
+            using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
+            using (var cmd = new SqlCommand(Properties.Resources.Moghayerat35, cn)) {
+                await cn.OpenAsync();
+                using (var dr = await cmd.ExecuteReaderAsync()) {
+                    while (await dr.ReadAsync()) {
+                        list.Add(new clsMoghayerat35(contextGuid, dr));
+                    }
+                }
+            }
+            return list;
+        }
+
         private void LoadData(SqlDataReader dr) {
             try {
                 if (dr[nameof(AsGuid)] != DBNull.Value) {
@@ -100,7 +114,7 @@ namespace AccountingDal.Fendador {
                     cn.Close();
                     // The whole check query is re-run to find out whether the first phase cleared
                     // this voucher. That repeats the full scan for every fixed row.
-                    var sanads = await GetAllAsync(ContextGuid);
+                    var sanads = await QueryAllAsync(ContextGuid);
                     // The match is by SanadNo alone, so another voucher with the same number keeps
                     // the second phase active.
                     var sanad = sanads?.Where(q => q.SanadNo == SanadNo).ToList();
