@@ -76,8 +76,7 @@ namespace AccountingDal.Loger
             }
         }
         /// <summary>
-        /// The old and New arguments are never read. Ser_OLD and Ser_New are assigned to
-        /// themselves, so they keep their empty defaults.
+        /// The old and New arguments are serialized into Ser_OLD and Ser_New.
         /// </summary>
         public AccountingLogger(string contextGuid, int sanadId, Document sanadType, string title, string description, DateTime dateM, short uid, object old, object New, ENAction action, Document part)
         {
@@ -91,8 +90,8 @@ namespace AccountingDal.Loger
                 Description = description;
                 DateM = dateM;
                 UID = uid;
-                Ser_OLD = Ser_OLD;
-                Ser_New = Ser_New;
+                Ser_OLD = old.ToStringJson();
+                Ser_New = New.ToStringJson();
                 Action = action;
                 Part = part;
             }
