@@ -165,10 +165,9 @@ namespace AccountingDal.Loger
                     Description = description;
                     DateM = dateM;
                     UID = uid;
-                    // These two lines assign the properties to themselves. The old and New
-                    // arguments are not used.
-                    Ser_OLD = Ser_OLD;
-                    Ser_New = Ser_New;
+                    // These two lines store the old and New arguments as JSON.
+                    Ser_OLD = PacketParser.Json.ToStringJson(old);
+                    Ser_New = PacketParser.Json.ToStringJson(New);
                     Action = action;
                     Part = part;
                     return;
