@@ -14,10 +14,10 @@ namespace AccountingDal.SMS
 {
     public class SMS_Ghest_Moavagh
     {
-        private static int Send_day = 0;
+        private static readonly Dictionary<string, int> Send_days = new Dictionary<string, int>();
 
         /// <summary>
-        /// Runs at most once per day-of-month for the whole process, only when the setting is on
+        /// Runs at most once per day-of-month for each context, only when the setting is on
         /// and the hour is 9 or later.
         /// </summary>
         public async static Task sendAsync(string contextGuid)
@@ -30,9 +30,13 @@ namespace AccountingDal.SMS
                 if ( DateTime.Now.TimeOfDay.Hours <9)
                     return;
 
-                // Only the day number is compared, and the value is shared across all contexts.
-                if(Send_day == DateTime.Now.Day)
-                    return;
+                // Only the day number is compared, and the value is kept per context.
+                lock (Send_days)
+                {
+                    if (Send_days.TryGetValue(contextGuid, out var day) && day == DateTime.Now.Day)
+                        return;
+                    Send_days[contextGuid] = DateTime.Now.Day;
+                }
 
                 await Send_(contextGuid);
             }
@@ -46,9 +50,8 @@ namespace AccountingDal.SMS
         {
             try
             {
-                // Set before any work, so a failure later in this method still blocks another
-                // attempt that day.
-                Send_day = DateTime.Now.Day;
+                // The caller records the day before any work, so a failure in this method still
+                // blocks another attempt that day.
                 var settings = await LocalSettingBusiness.GetSettingAsync(contextGuid);
 
                 // Skips when today's Shamsi date already equals the stored last-send date.
