@@ -32,10 +32,10 @@ public class Restaurat
             string ret = await EntityCache.Business.LocalSettingBusiness.GetAsync(_contextGuid, "U" + (await EntityCache.Business.Accounting.CashierBusiness.GetCurrentCashierAsync(contextGuid)).Guid.ToString() + "_as_Res001", true);
             if (ret != null && !string.IsNullOrEmpty(ret))
             {
-                // Only "TrueST" and "true" count as enabled. SetEnableAsync stores
-                // bool.ToString(), which is "True", and this exact comparison does not match it,
-                // so after a reload the setting reads as disabled.
-                if (ret == "TrueST" || ret == "true")
+                // Only "TrueST" and "true" (in any case) count as enabled. SetEnableAsync stores
+                // bool.ToString(), which is "True", and this comparison matches it, so after a
+                // reload the setting still reads as enabled.
+                if (ret == "TrueST" || string.Equals(ret, "true", StringComparison.OrdinalIgnoreCase))
                 {
                     _enable = true;
                     return _enable.Value;
