@@ -24,13 +24,16 @@ public class Factor
             {
                 // The saves go through the settings business layer and not through the connection
                 // opened above, so the delete and the inserts do not share a transaction.
-                await EntityCache.Business.LocalSettingBusiness.SaveAsync(contextGuid, "CustomerExceptionListID:" + a.ToString(), a.ToString(), true, 10);
+                var saved = await EntityCache.Business.LocalSettingBusiness.SaveAsync(contextGuid, "CustomerExceptionListID:" + a.ToString(), a.ToString(), true, 10);
+                if (saved.HasError)
+                    throw new InvalidOperationException(saved.ErrorMessage);
             }
             cn.Close();
         }
         catch (Exception ex)
         {
             Serilog.Log.Error(ex,"");
+            throw;
         }
     }
     public static int[] GetCustomerExceptionList(string contextGuid)
