@@ -22,8 +22,8 @@ namespace AccountingDal.Settings
                     return null;
                 }
 
-                var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                var br = new BinaryReader(fs);
+                using var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+                using var br = new BinaryReader(fs);
                 byte[] data = br.ReadBytes((int) br.BaseStream.Length);
                 return data;
             }
