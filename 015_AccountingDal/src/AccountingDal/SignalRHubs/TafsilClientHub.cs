@@ -248,9 +248,9 @@ namespace AccountingDal.SignalRHubs
             }
             catch (Exception ex)
             {
-                // An exception here is logged, but the result still comes back with no error
-                // recorded, so callers cannot tell that a save failed.
+                // An exception here is logged and recorded in the returned result.
                 Log.Error (ex, "");
+                res.AddReturnedValue(ex);
             }
             return res;
         }
