@@ -44,7 +44,7 @@ namespace AccountingDal.Web
             using var monitor = new JaegerMonitor(nameof(GetAll));
             try
             {
-                SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
+                using SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
                 List<SyncLog> lstBank = new List<SyncLog>();
                 SqlCommand cmd = new SqlCommand();
                 cmd.CommandType = CommandType.StoredProcedure;
