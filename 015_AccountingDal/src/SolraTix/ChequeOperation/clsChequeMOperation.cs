@@ -111,8 +111,7 @@ namespace SolraTix.ChequeOperation
         /// <summary>
         /// Reads all operation rows using the query stored in the ChequeMOperation resource.
         /// Cancellation stops reading and returns the rows read so far. A thread abort returns
-        /// null, and any other error is logged and returns an empty list, which the caller treats
-        /// as nothing to transfer.
+        /// null, and any other error is logged and rethrown to the caller.
         /// </summary>
         static async Task<List<ChequeMOperationVersion5>> GetAllAsync(string contextGuid, CancellationToken token)
         {
@@ -152,7 +151,7 @@ namespace SolraTix.ChequeOperation
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return new List<ChequeMOperationVersion5>();
+                throw;
             }
         }
 
