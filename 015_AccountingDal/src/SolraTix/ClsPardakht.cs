@@ -69,7 +69,6 @@ namespace SolraTix
                 foreach (var PardakhtGuid in guidList)
                 {
                     current++;
-                    if (percentCompleted != null)
                     {
                         invokeToken?.Cancel();
                         invokeToken = new CancellationTokenSource();
@@ -89,7 +88,8 @@ namespace SolraTix
                             res.AddReturnedValue(result);
                             // This call is not awaited, so progress reporting does not slow the
                             // transfer loop. Reports are ordered by the UI lock.
-                            UpdateOrderUiAsync(percentCompleted, result.value, current, guidList.Count, invokeTkn);
+                            if (percentCompleted != null)
+                                UpdateOrderUiAsync(percentCompleted, result.value, current, guidList.Count, invokeTkn);
                         }
                     }
                 }
@@ -104,7 +104,8 @@ namespace SolraTix
                     taskList.Remove(completedTask);
                     var result = await completedTask;
                     res.AddReturnedValue(result);
-                    UpdateOrderUiAsync(percentCompleted, result.value, current, guidList.Count, invokeTkn);
+                    if (percentCompleted != null)
+                        UpdateOrderUiAsync(percentCompleted, result.value, current, guidList.Count, invokeTkn);
                 }
                 if (res.HasError)
                 {
