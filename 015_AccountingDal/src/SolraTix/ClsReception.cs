@@ -53,10 +53,10 @@ namespace SolraTix
                 {
                     current++;
 
-                    // When no progress callback is supplied the loop skips every document, so
-                    // nothing is transferred and the method reports success.
+                    // When no progress callback is supplied an empty one is used, so every
+                    // document is still transferred.
                     if (percentCompleted == null)
-                        continue;
+                        percentCompleted = _ => { };
 
                     // Each new batch cancels the previous token, so a progress update still
                     // waiting on the UI lock is dropped once a newer one is queued.
@@ -324,6 +324,7 @@ namespace SolraTix
         public static async Task<ReturnedSaveFuncInfo> SaveAsync(PacketParser.Entities.WebReception reception, SqlTransaction tr, short HType, int HId, short tryCount = 10)
         {
             var ret = new ReturnedSaveFuncInfo();
+            var headerSaved = false;
             try
             {
                 using (var cm = new SqlCommand("", tr.Connection, tr))
@@ -393,6 +394,7 @@ namespace SolraTix
                         // the document id for the detail rows, the ledger entry and the order
                         // links.
                         reception.DeliveryId = Math.Abs((int)cm.ExecuteScalar()); //شماره سند  برگردانده می شود
+                        headerSaved = true;
                         if (reception.ListCheck != null)
                         {
                             foreach (var item in reception.ListCheck)
@@ -425,9 +427,10 @@ namespace SolraTix
             }
             catch (Exception exc)
             {
-                // Retries up to tryCount times, one second apart, on the same transaction;
-                // commands that ran before the failure are not undone between attempts.
-                if (tryCount > 0)
+                // Retries up to tryCount times, one second apart, on the same transaction, only
+                // while the header row has not been written; commands that ran before the failure
+                // are not undone between attempts.
+                if (tryCount > 0 && !headerSaved)
                 {
                     await Task.Delay(1000);
                     return await SaveAsync(reception, tr, HType, HId, --tryCount);
