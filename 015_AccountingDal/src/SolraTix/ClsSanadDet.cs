@@ -42,7 +42,7 @@ namespace SolraTix
 
         /// <summary>
         /// DateTime properties default to DateTime.MinValue when unset, and that value is sent to
-        /// SQL as it is.
+        /// SQL as NULL.
         /// </summary>
         public DateTime RDate1 { get; set; }
         public DateTime RDate2 { get; set; }
@@ -80,8 +80,8 @@ cmd.Parameters.AddWithValue("@RSTR7", this.RSTR7);
               
                 cmd.Parameters.AddWithValue("@RInt1", this.RInt1);
                 cmd.Parameters.AddWithValue("@RInt2", this.RInt2);
-                cmd.Parameters.AddWithValue("@RDate1",this.RDate1);
-                cmd.Parameters.AddWithValue("@RDate2", this.RDate2);
+                cmd.Parameters.AddWithValue("@RDate1", this.RDate1 == DateTime.MinValue ? (object)DBNull.Value : this.RDate1);
+                cmd.Parameters.AddWithValue("@RDate2", this.RDate2 == DateTime.MinValue ? (object)DBNull.Value : this.RDate2);
                 // The stored procedure must return an int as its first column; a null or a
                 // different type makes this cast throw.
                 this.ServerPC_ID = (Int32)cmd.ExecuteScalar();
