@@ -81,8 +81,8 @@ namespace SolraTix
             return ret;
         }
         /// <summary>
-        /// Returns null when TafsilLevel is missing or the read is cancelled, and a partial or
-        /// empty list after any other error.
+        /// Returns null when TafsilLevel is missing or the read is cancelled, and logs and rethrows
+        /// any other error.
         /// </summary>
         public static async Task<List<WebTafsilGroup>> GetAllAsync(CancellationToken token, string connectionString)
         {
@@ -135,6 +135,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
 
 
