@@ -216,6 +216,7 @@ namespace SolraTix
         public static async Task FetchAndSendAsync(SyncInformation _syncInformation, Buffer buffer, string connectionString, CancellationToken token, bool updateSyncTime)
         {
             using var monitor = new JaegerMonitor(nameof(FetchAndSendAsync));
+            bool ownsSending = false;
             try
             {
 
@@ -228,13 +229,14 @@ namespace SolraTix
                         break;
                     await Task.Delay(100);
                     if (token.IsCancellationRequested) return;
-                    // Returns before IsSending is set, but the finally block below still clears
-                    // it, even though another run holds it.
+                    // Returns before IsSending is set, so the finally block below leaves it to
+                    // the run that holds it.
                     if (i > 990) return;
                 }
 
                 if (token.IsCancellationRequested) return;
                 IsSending = true;
+                ownsSending = true;
 
                 foreach (var Partition in ClsSyncPartition.GetPartitions(EntityPart.ViewCheckM, connectionString))
                 {
@@ -279,9 +281,10 @@ namespace SolraTix
             finally
             {
                 monitor?.Dispose();
-                // Always runs, even on an early cancellation return, so the next call is not
-                // blocked.
-                IsSending = false;
+                // Once this run holds the flag, it is cleared even on an early cancellation
+                // return, so the next call is not blocked.
+                if (ownsSending)
+                    IsSending = false;
             }
         }
 
