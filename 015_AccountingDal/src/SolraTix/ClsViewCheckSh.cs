@@ -56,7 +56,7 @@ namespace SolraTix
 
 
         /// <summary>
-        /// Returns null on a thread abort, an empty list on other errors, and rethrows on
+        /// Returns null on a thread abort or other errors, and rethrows on
         /// cancellation. With no buffer it throws as soon as the first row is read.
         /// </summary>
         static async Task<List<WebViewCheckSh>> List_Server_ViewCheckSh(short partitionId, Buffer buffer, string cn)
@@ -65,14 +65,14 @@ namespace SolraTix
             {
 
                 List<WebViewCheckSh> LstViewCheckSh = new List<WebViewCheckSh>();
-                SqlConnection cn0 = new SqlConnection(cn);
+                using SqlConnection cn0 = new SqlConnection(cn);
 
                 SqlCommand cmd = new SqlCommand("", cn0);
                 cn0.Open();
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.CommandText = "sp_ViewCheckSh_SelectByPartition";
                 cmd.Parameters.AddWithValue("@PartitionId", partitionId);
-                SqlDataReader dr = cmd.ExecuteReader();
+                using SqlDataReader dr = cmd.ExecuteReader();
                 List<Task> lstTasks = new List<Task>();
 
                 while (dr.Read())
@@ -107,7 +107,7 @@ namespace SolraTix
 
                 WebErrorLog.ErrorLogInstance.StartLog(x);
 
-                return new List<WebViewCheckSh>();
+                return null;
             }
         }
 
@@ -171,6 +171,7 @@ namespace SolraTix
         public static async Task FetchAndSendAsync(SyncInformation _syncInformation, Buffer buffer, string connectionString, CancellationToken token, bool updateSyncTime)
         {
             using var monitor = new JaegerMonitor(nameof(FetchAndSendAsync));
+            bool acquired = false;
             try
             {
 
@@ -189,6 +190,7 @@ namespace SolraTix
                 }
 
                 IsSending = true;
+                acquired = true;
 
                 foreach (var Partition in ClsSyncPartition.GetPartitions(EntityPart.ViewCheckSh, connectionString))
                 {
@@ -211,7 +213,7 @@ namespace SolraTix
 
 
                     }
-                    else ClsSyncPartition.Save(Partition, EntityPart.ViewCheckSh, syncing, connectionString, updateSyncTime);
+                    else if (lstPrd != null) ClsSyncPartition.Save(Partition, EntityPart.ViewCheckSh, syncing, connectionString, updateSyncTime);
             
                     if (token.IsCancellationRequested) return;
 
@@ -233,7 +235,7 @@ namespace SolraTix
                 monitor?.Dispose();
                 // Cleared in finally so that a cancellation or error cannot leave later runs
                 // waiting.
-                IsSending = false;
+                if (acquired) IsSending = false;
             }
         }
 
