@@ -279,10 +279,8 @@ namespace SolraTix
                     var tt = new Tuple<int, Document>(temp.ASID, temp.EnAsType);
                     if (AsId2AsGuid.TryGetValue(tt, out Guid guid) && guid != Guid.Empty)
                         return guid;
-                    AsId2AsGuid.TryRemove(tt, out _);
                     guid = Guid.NewGuid();
-                    AsId2AsGuid.TryAdd(tt, guid);
-                    return guid;
+                    return AsId2AsGuid.GetOrAdd(tt, guid);
                 }
                 catch (Exception ex)
                 {
