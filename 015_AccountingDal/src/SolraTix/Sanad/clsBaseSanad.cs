@@ -113,9 +113,10 @@ namespace SolraTix.Sanad
                 using SqlDataReader dr = await cmd.ExecuteReaderAsync();
                 while (await dr.ReadAsync())
                 {
-                    // Each row yields one voucher, even when GenerateSanadAsync failed partway
-                    // through building it.
-                    list.Add(await GenerateSanadAsync(ContextGuid, dr));
+                    // A row whose voucher cannot be built is skipped; it stays pending for a later
+                    // run, and the rows after it are still read.
+                    try { list.Add(await GenerateSanadAsync(ContextGuid, dr)); }
+                    catch (Exception ex) { Log.Error(ex, ""); }
                 }
                 dr.Close();
                 cn.Close();

@@ -31,8 +31,8 @@ namespace SolraTix.Sanad
         }
 
         /// <summary>
-        /// Any exception is logged and swallowed, so the caller gets whatever voucher was built so
-        /// far, possibly with only one line or none.
+        /// Any exception is logged and passed on to the caller, so no partly built voucher is
+        /// returned.
         /// </summary>
         protected override async Task<SanadBusiness> GenerateSanadAsync(string contextGuid, SqlDataReader dr)
         {
@@ -84,8 +84,8 @@ namespace SolraTix.Sanad
                 }
 
 
-                // A null BankTafsilGuid makes this cast throw, which the catch below logs,
-                // returning a voucher without lines.
+                // A null BankTafsilGuid makes this cast throw, which the catch below logs
+                // and passes on.
                 var creditTafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.Accounting, (Guid)dr["BankTafsilGuid"]);
 
                 Guid creditMoeinGuid = Guid.Empty;
@@ -168,6 +168,7 @@ namespace SolraTix.Sanad
             catch (Exception es)
             {
                 Serilog.Log.Error(es, "");
+                throw;
             }
 
             return sanadBusiness;
