@@ -29,8 +29,7 @@ namespace SolraTix.Sanad
         }
 
         /// <summary>
-        /// Exceptions are logged and swallowed; the returned voucher may be partial or have no
-        /// lines.
+        /// Exceptions are logged and rethrown; no partial voucher is returned.
         /// </summary>
         protected override async Task<SanadBusiness> GenerateSanadAsync(string contextGuid, SqlDataReader dr)
         {
@@ -82,7 +81,7 @@ namespace SolraTix.Sanad
 
 
                 // A null SandoghTafsilGuid or BankTafsilGuid makes these casts throw; the catch
-                // logs it and the voucher comes back without lines.
+                // logs it and rethrows.
                 var creditTafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.Accounting, (Guid)dr["SandoghTafsilGuid"]);
 
                 Guid creditMoeinGuid = Guid.Empty;
@@ -156,6 +155,7 @@ namespace SolraTix.Sanad
             catch (Exception es)
             {
                 Serilog.Log.Error(es, "");
+                throw;
             }
 
             return sanadBusiness;
