@@ -15,8 +15,8 @@ namespace SolraTix
     {
         /// <summary>
         /// Getter pattern: a missing row or unparsable text yields 2000/01/01, which asks for a
-        /// full resync. A database or connection failure instead yields DateTime.Now, so nothing
-        /// earlier than the present is fetched on that pass.
+        /// full resync. A database or connection failure yields the same date, so that pass
+        /// fetches everything again rather than skipping changes.
         /// </summary>
         public static DateTime GetServer_LastSync_CustomersTitle(string connectionString)
         {
@@ -52,9 +52,9 @@ namespace SolraTix
             catch (Exception ex)
             {
                 // Any exception, including a bad connection string, is logged and swallowed here.
-                // Callers cannot tell a failed read from a recent sync.
+                // Callers cannot tell a failed read from a missing value.
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -86,7 +86,7 @@ namespace SolraTix
         }
         /// <summary>
         /// Last-sync time for visits. It falls back to 2000/01/01 when no usable value is stored,
-        /// and to DateTime.Now when the database call fails.
+        /// or when the database call fails.
         /// </summary>
         public static DateTime GetServer_LastSync_Visit(string connectionString)
         {
@@ -111,7 +111,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -164,7 +164,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -216,7 +216,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -271,7 +271,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -323,7 +323,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -375,7 +375,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -427,7 +427,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -479,7 +479,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -531,7 +531,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -608,7 +608,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -660,7 +660,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -713,7 +713,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -742,7 +742,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return DateTime.Now;
+                return DateTime.Parse("2000/01/01");
             }
         }
         /// <summary>
@@ -778,8 +778,8 @@ namespace SolraTix
             try
             {
                 // Each getter catches its own exceptions, so a single bad key or lost connection
-                // still yields a complete object. A failed read shows up as DateTime.Now, not as
-                // null.
+                // still yields a complete object. A failed read shows up as a fallback date, not
+                // as null.
                 SyncInformation info = new SyncInformation()
                 {
                     ProductGroup = GetServer_LastSync_PRDGrp(connectionString),
