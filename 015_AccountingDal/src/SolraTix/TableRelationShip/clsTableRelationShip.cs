@@ -24,6 +24,7 @@ namespace SolraTix.TableRelationShip
     {
         #region GetLists
         readonly List<MasterRlation> _masterList;
+        readonly HashSet<string> _loadedKeys = new HashSet<string>();
         readonly string _loadRelatedSanadQuery = @"select AsId,AsType,AsGuid,Price,TotalPrice from(select distinct SID1 As AsId, STYPE1 As AsType, AsGuid1 As AsGuid, SPrice1 As Price, SSum2 As TotalPrice from TablesRelationship where (@AsGuid is null) or(AsGuid2 = @AsGuid and SType2 = @AsType) union select distinct SID2 As AsId, STYPE2 As AsType, AsGuid2 As AsGuid, SPrice1 As Price, SSum2 As TotalPrice from TablesRelationship where(@AsGuid is null) or(AsGuid1 = @AsGuid and SType1 = @AsType)) As y where AsGuid is not null order by AsId,AsType";
         /// <summary>
         /// Lists every distinct document found on either side of a link. Each one becomes a master.
@@ -103,7 +104,7 @@ namespace SolraTix.TableRelationShip
                     decimal masterPrice = masterRem?.TotalSum ?? 0;
 
                     // Waits on the source set by LoadChildsAsync. If loading stopped before
-                    // reaching this master, the wait never ends.
+                    // reaching this master, the wait ends with the loading error.
                     var childs = await masterRelation.Childs.Task;
                     foreach (var child in childs ?? new List<BaseTableRelation>())
                     {
@@ -157,6 +158,7 @@ namespace SolraTix.TableRelationShip
         private async Task LoadChildsAsync()
         {
 
+            _loadedKeys.Clear();
             try
             {
                 using (SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString()))
@@ -187,13 +189,20 @@ namespace SolraTix.TableRelationShip
                                 // The first row seen for a key is kept and later rows for it are
                                 // dropped. The remaining amounts are therefore shared by every
                                 // master that links to the same document.
-                                TableRelationShipCalculator.Add(new TableRelationShipCalculator()
+                                var calcItem = new TableRelationShipCalculator()
                                 {
                                     AsGuid = guid,
                                     AsType = type,
                                     TotalSum = (decimal)dr["TotalPrice"],
                                     RemainPrice = (decimal)dr["Price"],
-                                });
+                                };
+                                // The first row of this run replaces values left by an earlier run.
+                                if (_loadedKeys.Add(calcItem.Key) && TableRelationShipCalculator.Get(calcItem.Key) is TableRelationShipCalculator oldItem)
+                                {
+                                    oldItem.TotalSum = calcItem.TotalSum;
+                                    oldItem.RemainPrice = calcItem.RemainPrice;
+                                }
+                                TableRelationShipCalculator.Add(calcItem);
                             }
                             // Completes this master's children so that ProcessListAsync can await
                             // them.
@@ -210,6 +219,10 @@ namespace SolraTix.TableRelationShip
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                foreach (MasterRlation master in _masterList)
+                {
+                    master.Childs?.TrySetException(ex);
+                }
             }
         }
 
