@@ -598,12 +598,12 @@ namespace SolraTix {
         {
             try
             {
-                return await GetBoolValueAsync(UserAccess.AcessName(S, UserId), true, cn, sqlConnectionString);
+                return await GetBoolValueAsync(UserAccess.AcessName(S, UserId), false, cn, sqlConnectionString);
             }
             catch (Exception e)
             {
                 Log.Error(e, "");
-                return true;
+                return false;
             }
         }
         public static async Task<double> GetDoubleValueAsync(string sqlConnectionString, SqlConnection cn , string propertyName, double def = 0)
