@@ -97,6 +97,10 @@ namespace SolraTix
                     Log.Error(ex, "");
                     return false;
                 }
+                finally
+                {
+                    context.WebCus.OnSaveResponse -= CustomerInstance_OnSaveResponse;
+                }
             }
         }
         public async Task<bool> WaitForProductsSyncDonePacket(WebContextHolder context)
@@ -116,6 +120,10 @@ namespace SolraTix
                 {
                     Log.Error(ex, "");
                     return false;
+                }
+                finally
+                {
+                    context.WebProduct.OnSaveResponse -= ProductInstance_OnSaveResponse;
                 }
             }
         }
@@ -140,6 +148,10 @@ namespace SolraTix
                     Log.Error(ex, "");
                     return false;
                 }
+                finally
+                {
+                    context.WebHesabTree.OnSaveResponse -= HesabTreeInstance_OnSaveResponse;
+                }
             }
         }
         public async Task<bool> WaitForAghsatAshkhasSyncDonePacket(WebContextHolder context)
@@ -159,6 +171,10 @@ namespace SolraTix
                 {
                     Log.Error(ex, "");
                     return false;
+                }
+                finally
+                {
+                    context.WebAghsatAshkhas.OnSaveResponse -= AghsatAshkhasInstance_OnSaveResponse;
                 }
             }
         }
@@ -180,6 +196,10 @@ namespace SolraTix
                     Log.Error(ex, "");
                     return false;
                 }
+                finally
+                {
+                    context.WebCusGroup.OnSaveResponse -= CustomerGroupInstance_OnSaveResponse;
+                }
             }
         }
         public async Task<bool> WaitForCustomerTitleSyncDonePacket(WebContextHolder context)
@@ -199,6 +219,10 @@ namespace SolraTix
                 {
                     Log.Error(ex, "");
                     return false;
+                }
+                finally
+                {
+                    context.WebCusTitle.OnSaveResponse -= CustomerTitleInstance_OnSaveResponse;
                 }
             }
         }
@@ -220,6 +244,10 @@ namespace SolraTix
                     Log.Error(ex, "");
                     return false;
                 }
+                finally
+                {
+                    context.WebDepot.OnSaveResponse -= DepotInstance_OnSaveResponse;
+                }
             }
         }
         public async Task<bool> WaitForPrdGroupSyncDonePacket(WebContextHolder context)
@@ -240,6 +268,10 @@ namespace SolraTix
                     Log.Error(ex, "");
                     return false;
                 }
+                finally
+                {
+                    context.WebPrdGroup.OnSaveResponse -= PrdGroupInstance_OnSaveResponse;
+                }
             }
         }
         public async Task<bool> WaitForPrdVahedSyncDonePacket(WebContextHolder context)
@@ -259,6 +291,10 @@ namespace SolraTix
                 {
                     Log.Error(ex, "");
                     return false;
+                }
+                finally
+                {
+                    context.WebPrdVahed.OnSaveResponse -= PrdVahedInstance_OnSaveResponse;
                 }
             }
         }
@@ -281,6 +317,10 @@ namespace SolraTix
                     Log.Error(ex, "");
                     return false;
                 }
+                finally
+                {
+                    context.WebVisit.OnSaveResponse -= VisitInstance_OnSaveResponse;
+                }
             }
         }
         public async Task<bool> WaitForTafsilLevelSyncDonePacket(WebContextHolder context)
@@ -300,6 +340,10 @@ namespace SolraTix
                 {
                     Log.Error(ex, "");
                     return false;
+                }
+                finally
+                {
+                    context.WebTafsilGroup.OnSaveResponse -= TafsilLevelInstance_OnSaveResponse;
                 }
             }
         }
@@ -321,6 +365,10 @@ namespace SolraTix
                     Log.Error(ex, "");
                     return false;
                 }
+                finally
+                {
+                    context.WebAghsatShakhsi.OnSaveResponse -= AghsatShakhsiInstance_OnSaveResponse;
+                }
             }
         }
 
@@ -341,6 +389,10 @@ namespace SolraTix
                 {
                     Log.Error(ex, "");
                     return false;
+                }
+                finally
+                {
+                    context.WebViewCheckSh.OnSaveResponse -= ViewCheckShInstance_OnSaveResponse;
                 }
             }
         }
@@ -384,6 +436,10 @@ namespace SolraTix
                     Log.Error(ex, "");
                     return false;
                 }
+                finally
+                {
+                    context.WebViewCheckM.OnSaveResponse -= ViewCheckMInstance_OnSaveResponse;
+                }
             }
         }
         /// <summary>
@@ -424,6 +480,11 @@ namespace SolraTix
                 {
                     Log.Error(ex, "");
                     return false;
+                }
+                finally
+                {
+                    context.WebLastPrice.OnSaveResponse -= WebLastPrice_OnSaveResponse;
+                    context.WebLastPrice.OnSaveResponse -= WebLastPrice_OnSaveResponse;
                 }
             }
         }
