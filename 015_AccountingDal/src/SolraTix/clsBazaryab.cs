@@ -91,8 +91,8 @@ namespace SolraTix
 
         #region Shahr
         /// <summary>
-        /// Returns null when the BazaryabShahr table is absent, and a possibly partial list if
-        /// reading fails, since errors are only logged.
+        /// Returns null when the BazaryabShahr table is absent, and passes on any error from
+        /// reading after logging it.
         /// </summary>
         static async Task<List<VisitorAreaBusiness>> GetListShahrAsync(string contextGuid)
         {
@@ -130,6 +130,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
             return result;
         }
@@ -177,7 +178,7 @@ namespace SolraTix
             try
             {
                 var lst = (await VisitorAreaBusiness.GetAllAsync(contextGuid, true))?.OrderBy(q => q.Code)?.ToList();
-                // Throws if GetAllAsync returned null; the catch then returns an empty list.
+                // Throws if GetAllAsync returned null; the catch then passes the error on.
                 foreach (var shahr in lst)
                 {
                     using (SqlConnection cn = new SqlConnection(Extensions.GetSqlConnectionString(contextGuid)))
@@ -239,6 +240,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
             return result;
         }
