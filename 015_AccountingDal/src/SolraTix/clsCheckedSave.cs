@@ -78,7 +78,7 @@ namespace SolraTix
         #region SQL Server
 
         /// <summary>
-        /// Returns null when the table is absent or the thread is aborted, and an empty list on
+        /// Returns null when the table is absent or the thread is aborted, and rethrows
         /// other errors. A requested cancellation stops the loop and returns the rows read so far
         /// instead of throwing.
         /// </summary>
@@ -125,7 +125,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return new List<WebCheckedSave>();
+                throw;
             }
         }
 
