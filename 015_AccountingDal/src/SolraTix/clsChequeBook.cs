@@ -149,9 +149,9 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                // Any other failure is logged and yields an empty list, so callers cannot tell a
-                // read error from a table with no rows.
-                return [];
+                // Any other failure is logged and passed on, so callers can tell a read error
+                // from a table with no rows.
+                throw;
             }
 
         }
