@@ -117,8 +117,8 @@ namespace SolraTix
                         using SqlDataReader dr = cmd.ExecuteReader();
                         if (dr.Read())
                         {
-                            // A default token cannot be cancelled, so LoadData returns null here
-                            // only when a column read or cast fails.
+                            // A default token cannot be cancelled, so LoadData does not return null
+                            // here; a failed column read or cast throws and is caught below.
                             cusgroup = LoadData(dr, default);
                         }
                         dr.Close();
@@ -180,8 +180,8 @@ namespace SolraTix
                         {
                             while (dr.Read())
                             {
-                                // LoadData can return null on cancellation or a bad row, so the
-                                // list may hold null entries; cancellation does not end the loop.
+                                // LoadData can return null on cancellation, so the list may hold
+                                // null entries; cancellation does not end the loop.
                                 SerLstTafsilGrp.Add(LoadData(dr, token));
                             }
                             dr.Close();
@@ -205,9 +205,9 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                // A general failure gives an empty list, while a missing table gives null; callers
+                // A general failure is rethrown, while a missing table gives null; callers
                 // that need to can tell them apart.
-                return [];
+                throw;
             }
         }
 
@@ -244,7 +244,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return null;
+                throw;
             }
         }
 
