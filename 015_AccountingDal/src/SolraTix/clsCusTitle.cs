@@ -145,7 +145,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return [];
+                throw;
             }
         }
 
