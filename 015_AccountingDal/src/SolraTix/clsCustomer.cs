@@ -403,7 +403,7 @@ namespace SolraTix
             {
                 var lstval = await SqlServerTableInformation.GetAllAsync(connectionString, new string[] { "CustomerMotefareghe" });
                 // This returns null when the source has no CustomerMotefareghe table. On a read
-                // error the ids collected so far are returned, and the error is only logged.
+                // error the error is logged and rethrown to the caller.
                 if (lstval?.Any() != true)
                     return null;
 
@@ -425,7 +425,7 @@ namespace SolraTix
             catch (Exception e)
             {
                 Log.Error(e, "");
-
+                throw;
             }
             return ids;
         }
