@@ -72,8 +72,8 @@ namespace SolraTix
         }
 
         /// <summary>
-        /// Returns null when the CustomerCards table is absent and an empty list on any other
-        /// error, so callers cannot tell a read failure from an empty table.
+        /// Returns null when the CustomerCards table is absent and rethrows any other
+        /// error, so callers can tell a read failure from an empty table.
         /// </summary>
         public static async Task<List<WebCusCard>> list_Server_CardsAsync(string contextGuid,CancellationToken token, string connectionString)
         {
@@ -106,7 +106,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return new List<WebCusCard>();
+                throw;
             }
         }
 
@@ -130,6 +130,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
             return web;
         }
