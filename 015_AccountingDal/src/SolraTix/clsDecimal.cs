@@ -59,8 +59,8 @@ namespace SolraTix
         }
 
         /// <summary>
-        /// Null means the Decimal table is absent; an empty list means reading failed and the error
-        /// was logged.
+        /// Null means the Decimal table is absent; when reading fails the error is logged and
+        /// rethrown.
         /// </summary>
         private static async Task<List<WebDecimal>?> list_Server_DecimalAsync(CancellationToken token, string connectionString)
         {
@@ -97,7 +97,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return [];
+                throw;
             }
         }
 
@@ -122,6 +122,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
             return web;
         }
