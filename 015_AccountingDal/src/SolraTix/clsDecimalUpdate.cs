@@ -98,7 +98,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return new List<WebDecimalUpdates>();
+                throw;
             }
         }
 
@@ -124,6 +124,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
             return web;
         }
