@@ -115,8 +115,8 @@ namespace SolraTix
         #region Helper
 
         /// <summary>
-        /// Returns null when the table is missing or on thread abort. Returns an empty list on any
-        /// other error. Cancellation is rethrown.
+        /// Returns null when the table is missing or on thread abort. Any other error is logged and
+        /// rethrown. Cancellation is rethrown.
         /// </summary>
         public static async Task<List<WebDepot>> list_Server_DepotAsync(DateTime date, CancellationToken token, string connectionString)
         {
@@ -162,11 +162,11 @@ namespace SolraTix
             {
                 Exception exc = ex;
                 Log.Error(exc, "");
-                return new List<WebDepot>();
+                throw;
             }
         }
         /// <summary>
-        /// Returns null if any column cast fails. That null is then added to the caller's list.
+        /// A failed column cast is logged and rethrown, so the step reports it.
         /// </summary>
         static WebDepot LoadData(SqlDataReader dr)
         {
@@ -188,6 +188,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
             return tmp;
         }
