@@ -125,7 +125,7 @@ namespace SolraTix
             {
                 Exception exc = ex;
                 Log.Error(exc, "");
-                return new List<DepEnteghalBusiness>();
+                throw;
             }
         }
 
