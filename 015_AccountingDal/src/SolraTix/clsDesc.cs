@@ -49,8 +49,8 @@ namespace SolraTix
 
                     transferwaiter.AddOtherInformation("شروع عملیات انتقال توضیحات آماده");
 
-                    // Returns null when the Desc table is absent and an empty list when reading
-                    // fails, so a failed read still reaches the save as zero records.
+                    // Returns null when the Desc table is absent; a failed read throws, so it is
+                    // reported as an error and the step runs again next time.
                     var lstWebDesc = await list_Server_DescriptionAsync(default(CancellationToken), contextGuid);
                     var lstDescBusiness = await DescMapper.Instance.MapListAsync(contextGuid,lstWebDesc);
 
@@ -132,9 +132,9 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                // Any other failure is logged and returns an empty list, so the caller cannot tell
-                // a failed read from an empty table.
-                return new List<WebDesc>();
+                // Any other failure is logged and rethrown, so the caller can tell a failed read
+                // from an empty table.
+                throw;
             }
         }
 
