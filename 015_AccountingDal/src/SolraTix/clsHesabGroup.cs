@@ -99,7 +99,7 @@ namespace SolraTix
 
         /// <summary>
         /// Returns null when the table is missing or reading is cancelled. On other errors it
-        /// returns the rows collected so far, possibly none. Date is used only in the error log
+        /// logs the error and rethrows it. Date is used only in the error log
         /// text.
         /// </summary>
         public static async Task<List<WebHesabGroup>> list_Server_GroupHesabAsync(DateTime date = default(DateTime), CancellationToken token = default(CancellationToken), string connectionString = "")
@@ -169,6 +169,7 @@ namespace SolraTix
                     "list_Server_GroupHesabAsync",
                     @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\PelroTec\SolraTix\clsHesabGroup.cs",
                     104);
+                throw;
             }
 
             return lstHesabGroup;
