@@ -94,8 +94,8 @@ namespace SolraTix
         #region method
 
         /// <summary>
-        /// Returns null when the HesabType table is missing or reading is cancelled. On other
-        /// errors it returns the rows read so far. Date only appears in the error log text.
+        /// Returns null when the HesabType table is missing or reading is cancelled. Other
+        /// errors are logged and rethrown. Date only appears in the error log text.
         /// </summary>
         public static async Task<List<WebHesabType>> list_Server_HesabTypesAsync(DateTime date, CancellationToken token = default, string connectionString = "")
         {
@@ -160,6 +160,7 @@ namespace SolraTix
                     "list_Server_HesabTypesAsync",
                     @"D:\Projects\IXRIVAN\WebService_Team\Accounting6\PelroTec\SolraTix\clsHesabType.cs",
                     96);
+                throw;
             }
 
             return lstHesabGroup;
