@@ -117,9 +117,9 @@ namespace SolraTix
             catch (Exception e)
             {
                 Log.Error(e, "");
-                // Other read errors are logged and yield an empty list, so the step reports
-                // success with zero lists.
-                return new List<WebTafsilSelected>();
+                // Other read errors are logged and passed on, so the step reports an error and
+                // is not marked as done.
+                throw;
             }
         }
 
@@ -173,13 +173,13 @@ namespace SolraTix
 
                 List<WebTafsilSelectedDetList> lists = new List<WebTafsilSelectedDetList>();
 
-                var conn = new System.Data.SqlClient.SqlConnection(connectionString);
+                using var conn = new System.Data.SqlClient.SqlConnection(connectionString);
                 // The inner join on HesabTree drops detail rows whose account id has no matching
                 // account.
                 System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("Select ListCustomer_Details.*,HesabTree.Guid as TafsilGuid From ListCustomer_Details  inner join hesabTree on HesabTree.Id=ListCustomer_Details.HTreeId where ListID=@id", conn);
                 cmd.Parameters.AddWithValue("id", id);
                 conn.Open();
-                System.Data.SqlClient.SqlDataReader dr = cmd.ExecuteReader();
+                using System.Data.SqlClient.SqlDataReader dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
                     if (token.IsCancellationRequested) break;
