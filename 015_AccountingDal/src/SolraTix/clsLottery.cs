@@ -108,9 +108,8 @@ namespace SolraTix
             catch (Exception e)
             {
                 Log.Error(e, "");
-                // Read errors are logged and give an empty list, so the step reports success with
-                // zero draws.
-                return new List<WebLottery>();
+                // Read errors are logged and rethrown, so the step reports failure.
+                throw;
             }
         }
 
@@ -124,8 +123,9 @@ namespace SolraTix
                 sur.Guid = Guid.NewGuid();
                 sur.DateM = (DateTime)dr["DateM"];
                 // Each row makes its own lookup against the source database to turn the payment id
-                // into a Guid.
-                sur.PardakhtGuid = ClsPardakht.IdToGuid((int)dr["PardakhtID"], connectionString);
+                // into a Guid; a draw with no payment keeps a null PardakhtGuid.
+                if (dr["PardakhtID"] != DBNull.Value)
+                    sur.PardakhtGuid = ClsPardakht.IdToGuid((int)dr["PardakhtID"], connectionString);
                 sur.Modified = DateTime.Now;
                 sur.TafsilGuid = (Guid)dr["TafsilGuid"];
                 sur.CashierGuid = (Guid)dr["CashierGuid"];
@@ -136,6 +136,7 @@ namespace SolraTix
             catch (Exception e)
             {
                 Log.Error(e, "");
+                throw;
             }
             return sur;
         }
