@@ -104,9 +104,8 @@ namespace SolraTix
             catch (Exception e)
             {
                 Log.Error(e, "");
-                // Read errors are logged and give an empty list, so the step reports success with
-                // zero scores.
-                return new List<WebLotteryScore>();
+                // Read errors are logged and rethrown, so the step reports a failure.
+                throw;
             }
         }
 
@@ -136,6 +135,7 @@ namespace SolraTix
             catch (Exception e)
             {
                 Log.Error(e, "");
+                throw;
             }
             return sur;
         }
