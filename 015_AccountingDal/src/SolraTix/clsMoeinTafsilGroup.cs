@@ -121,9 +121,8 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Serilog.Log.Error(ex, "");
-                // Any other read error is logged and yields an empty list, so the transfer counts
-                // as succeeded with no relations.
-                return new List<WebMoeinTafsilGroupRelation>();
+                // Any other read error is logged and rethrown so the caller records the failure.
+                throw;
             }
         }
 
