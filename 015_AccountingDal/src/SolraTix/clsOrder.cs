@@ -112,7 +112,6 @@ namespace SolraTix
                 foreach (Guid orderGuid in guidList)
                 {
                     current++;
-                    if (percentCompleted != null)
                     {
                         invokeToken?.Cancel();
                         invokeToken = new CancellationTokenSource();
@@ -207,7 +206,7 @@ namespace SolraTix
                 string typeStr = await order.GetFullNameAsync(EnSystem.Accounting);
                 string message = $"{type.GetDisplay()} شماره ({id2}) {typeStr}";
                 // The callback receives a fresh default token, not the token used for throttling.
-                percentCompleted.Invoke(new PercenteCompletedEventArgs(ordersCount, current, message, default(CancellationToken)));
+                percentCompleted?.Invoke(new PercenteCompletedEventArgs(ordersCount, current, message, default(CancellationToken)));
             }
             catch (Exception ex)
             {
@@ -217,6 +216,7 @@ namespace SolraTix
             }
             finally
             {
+                order?.Dispose();
                 semaphore.Release();
             }
         }
@@ -267,8 +267,10 @@ namespace SolraTix
             }
             finally
             {
-                // The source order is disposed on every path, including the early returns.
-                order?.Dispose();
+                // The source order is disposed here unless it is returned as the value; a returned
+                // order is disposed after its progress update.
+                if (ret.value == null)
+                    order?.Dispose();
             }
 
             return ret;
@@ -309,7 +311,6 @@ namespace SolraTix
                 foreach (Guid orderGuid in guidList)
                 {
                     current++;
-                    if (percentCompleted != null)
                     {
                         invokeToken?.Cancel();
                         invokeToken = new CancellationTokenSource();
@@ -400,7 +401,6 @@ namespace SolraTix
                 foreach (Guid orderGuid in guidList)
                 {
                     current++;
-                    if (percentCompleted != null)
                     {
                         invokeToken?.Cancel();
                         invokeToken = new CancellationTokenSource();
@@ -491,7 +491,6 @@ namespace SolraTix
                 foreach (Guid orderGuid in guidList)
                 {
                     current++;
-                    if (percentCompleted != null)
                     {
                         invokeToken?.Cancel();
                         invokeToken = new CancellationTokenSource();
@@ -580,7 +579,6 @@ namespace SolraTix
                 foreach (Guid orderGuid in guidList)
                 {
                     current++;
-                    if (percentCompleted != null)
                     {
                         invokeToken?.Cancel();
                         invokeToken = new CancellationTokenSource();
@@ -669,7 +667,6 @@ namespace SolraTix
                 foreach (Guid orderGuid in guidList)
                 {
                     current++;
-                    if (percentCompleted != null)
                     {
                         invokeToken?.Cancel();
                         invokeToken = new CancellationTokenSource();
