@@ -156,7 +156,8 @@ namespace SolraTix
                     ret.AddReturnedValue(await SaveRangeAsync(connectionString,data,tr));
 
 
-                    tr.Commit();
+                    if (!ret.HasError)
+                        tr.Commit();
                     cmd.Close();
                 }
 
