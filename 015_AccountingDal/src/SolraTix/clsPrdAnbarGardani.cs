@@ -315,8 +315,8 @@ namespace SolraTix
         /// </summary>
         private static async Task<PrdAnbarGardaniBusiness> AddVirtualPageAsync(string contextGuid, int id, int sanadNo, Guid cashierGuid)
         {
-            // The item is created before the try block, so a partly filled sheet is returned even
-            // if setup fails.
+            // The item is created before the try block; a failure during setup is logged and
+            // passed on to the caller.
             PrdAnbarGardaniBusiness item = new(contextGuid);
 
             try
@@ -343,6 +343,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Serilog.Log.Error(ex, "");
+                throw;
             }
 
             return item;
@@ -391,7 +392,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Serilog.Log.Error(ex, "");
-                return null;
+                throw;
             }
         }
 
