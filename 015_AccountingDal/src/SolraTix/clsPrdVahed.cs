@@ -76,8 +76,8 @@ public class clsPrdVahed
     static WebPrdVahed LoadData(SqlDataReader dr)
     {
         WebPrdVahed prd = new WebPrdVahed();
-        // A row that fails to convert is logged and still returned as a partially filled object,
-        // so the caller's list keeps one entry per row read.
+        // A row that fails to convert is logged and the exception is rethrown to the caller,
+        // so no partially filled object is returned.
         try
         {
             // The column casts require id as smallint, statuse as bit and Guid as
@@ -96,6 +96,7 @@ public class clsPrdVahed
         catch (Exception exception)
         {
             Log.Error(exception,"");
+            throw;
         }
 
         return prd;
@@ -143,9 +144,9 @@ public class clsPrdVahed
         catch (Exception exception)
         {
             Log.Error(exception,"");
-            // Other failures return an empty list, unlike the null returned for a missing table or
+            // Other failures are logged and rethrown, unlike the null returned for a missing table or
             // a thread abort.
-            return new List<WebPrdVahed>();
+            throw;
         }
     }
     public static WebPrdVahed Get(Guid guid, string connectionString)
