@@ -166,6 +166,7 @@ namespace SolraTix
                             token.ThrowIfCancellationRequested();
                             var att = LoadData(dr);
                             ret.AddReturnedValue(att);
+                            if (att.value == null) continue;
                             ret.value.Add(att.value);
                             // These products are switched to automatic stock management. Their
                             // guids are kept in the caller's list so the original mode can be
@@ -326,7 +327,7 @@ namespace SolraTix
 
                 w.ServerStatus = ServerStatusForClient.not_Changed;
                 // A product counts as special when either its name or its group name contains '#'.
-                w.Special = w.Name.Contains("#") || w.GroupName.Contains("#");
+                w.Special = (w.Name?.Contains("#") ?? false) || (w.GroupName?.Contains("#") ?? false);
                 // The image list is stored as one comma-separated string and split into a list
                 // here.
                 if (dr["ImageList"] != DBNull.Value) w.ImageListData = dr["ImageList"]?.ToString()?.SplitString(",");
@@ -389,15 +390,15 @@ namespace SolraTix
                                 item.VahedId = clsPrdVahed.Get(item.GuidVahed, connectionString).Id;
                             }
 
-                            if ((item.V2Id <= 0 && item.V2Guid!=Guid.Empty))
+                            if ((item.V2Id <= 0 && (item.V2Guid ?? Guid.Empty)!=Guid.Empty))
                             {
                                 item.V2Id = clsPrdVahed.Get(item.V2Guid.Value, connectionString).Id;
                             }
-                            if ((item.V3Id <= 0 && item.V3Guid!=Guid.Empty))
+                            if ((item.V3Id <= 0 && (item.V3Guid ?? Guid.Empty)!=Guid.Empty))
                             {
                                 item.V3Id = clsPrdVahed.Get(item.V3Guid.Value, connectionString).Id;
                             }
-                            if ((item.V4Id <= 0 && item.V4Guid!=Guid.Empty))
+                            if ((item.V4Id <= 0 && (item.V4Guid ?? Guid.Empty)!=Guid.Empty))
                             {
                                 item.V4Id = clsPrdVahed.Get(item.V4Guid.Value, connectionString).Id;
                             }
