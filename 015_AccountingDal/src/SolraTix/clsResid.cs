@@ -81,7 +81,7 @@ namespace SolraTix
         }
 
         /// <summary>
-        /// Returns null when the Resid table is missing or on a thread abort, and an empty list on
+        /// Returns null when the Resid table is missing or on a thread abort, and logs and rethrows
         /// any other error. Callers must handle both results.
         /// </summary>
         public static async Task<List<WebResid>> list_Server_ResidsAsync(string contextGuid, CancellationToken token = default)
@@ -134,7 +134,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return [];
+                throw;
             }
         }
 
