@@ -177,7 +177,7 @@ namespace SolraTix
         }
         /// <summary>
         /// Returns users modified at or after the given date. It returns null when the User table
-        /// is missing and an empty list when the read fails.
+        /// is missing and throws when the read fails.
         /// </summary>
         public static async Task<List<PacketParser.Entities.WebUserAcc>> List_Server_WebUserAccAsync(string contextGuid,DateTime date)
         {
@@ -218,7 +218,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return new List<PacketParser.Entities.WebUserAcc>();
+                throw;
             }
 
         }
