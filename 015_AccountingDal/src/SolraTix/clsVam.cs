@@ -81,8 +81,8 @@ namespace SolraTix
         }
 
         /// <summary>
-        /// Returns null when the Vam table has no columns or the thread is aborted, an empty list
-        /// on any other error, and rethrows only cancellation.
+        /// Returns null when the Vam table has no columns or the thread is aborted, and rethrows
+        /// any other error.
         /// </summary>
         public static async Task<List<WebVam>> list_Server_VamAsync(string contextGuid, EnSystem system, CancellationToken token, string connectionString)
         {
@@ -123,14 +123,13 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return new List<WebVam>();
+                throw;
             }
 
         }
 
         /// <summary>
-        /// Builds one loan from the current reader row; any read error is logged and the partly
-        /// filled object is still returned.
+        /// Builds one loan from the current reader row; any read error is logged and rethrown.
         /// </summary>
         private static async Task<WebVam> LoadDataAsync(string contextGuid, EnSystem system, SqlDataReader dr, string connectionString)
         {
@@ -170,13 +169,14 @@ namespace SolraTix
                     res.ZamenGuid4 = (Guid)dr["Zamen4Guid"];
                 res.Modified = DateTime.Now;
                 // When a linked detail account has no group, or the group gives no reception
-                // ledger guid, the default ledger CLSMoein9 is used.
-                if (res.SepordeMoeinGuid == Guid.Empty)
+                // ledger guid, the default ledger CLSMoein9 is used. A row with no account (a null
+                // guid column) gets no ledger either.
+                if (res.SepordeMoeinGuid == Guid.Empty && res.SepordeTafsilGuid != Guid.Empty)
                 {
                     var g = await (await TafsilBusiness.GetAsync(contextGuid, system, res.SepordeTafsilGuid)).GetTafsilGroupAsync();
                     res.SepordeMoeinGuid = g?.MoeinReceptionGuid ?? PacketParser.DefaultsCoding.ParentDefaults.MoeinCoding.CLSMoein9;
                 }
-                if (res.VamMoeinGuid == Guid.Empty)
+                if (res.VamMoeinGuid == Guid.Empty && res.VamTafsilGuid != Guid.Empty)
                 {
                     var g = await (await TafsilBusiness.GetAsync(contextGuid, system, res.VamTafsilGuid)).GetTafsilGroupAsync();
                     res.VamMoeinGuid = g?.MoeinReceptionGuid ?? PacketParser.DefaultsCoding.ParentDefaults.MoeinCoding.CLSMoein9;
@@ -185,6 +185,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
             return res;
         }
