@@ -66,7 +66,7 @@ namespace FileManagement
                     BtnEditFile.PerformClick();
                     break;
                 case Keys.Delete:
-                    BtnDeleteFile.PerformClick();
+                    if (!Txtsearch.Focused) BtnDeleteFile.PerformClick();
                     break;
                 case Keys.F3:
                     Txtsearch.Focus();
@@ -91,9 +91,9 @@ namespace FileManagement
 
         private void Search(string fillter)
         {
-            // With no categories loaded there is nothing to filter, so the grid keeps its current
-            // source.
-            if (AllGroups.Count < 1) { return; }
+            // With no categories loaded there is nothing to filter, so the grid is bound to the
+            // empty list.
+            if (AllGroups.Count < 1) { fileCategoryBindingSource.DataSource = AllGroups.ToList(); return; }
             // Contains is case-sensitive and ordinal-culture, so "ab" does not match "AB"; an
             // empty filter matches every name and restores the full list.
             fileCategoryBindingSource.DataSource = AllGroups.Where(w => w.Name.Contains(fillter));
