@@ -629,6 +629,7 @@ namespace FileManagement
                 SqlCommand cm = new SqlCommand("sp_File_GetBytes", cn);
                 try
                 {
+                    cm.CommandType = CommandType.StoredProcedure;
                     cn.Open();
                     cm.Parameters.AddWithValue("@Id", Id);
                      using (var dr = cm.ExecuteReader())
@@ -811,7 +812,7 @@ namespace FileManagement
         {
             // Uses the cached size rather than the Size property, so a size not yet computed is
             // copied as 0. Crc goes through its getter and may compute the checksum from the file.
-            return new File(_id, _code.Value, Crc, Title, FileName, FilePath, _size, _extention, DateM, _dateSh, Status,
+            return new File(_id, Code, Crc, Title, FileName, FilePath, _size, _extention, DateM, _dateSh, Status,
                 Description);
         }
 
