@@ -56,9 +56,9 @@ namespace FileManagement
                 // If Parent returns null, parents are loaded here directly from _id.
                 if (Parent == null)
                     _parents = GetParents(_id);
-                // Only parent entries whose Id equals this category's own Id add their names to
-                // the string.
-                foreach (var f in Parent.Where(w => w.Id == _id))
+                // Every parent entry adds its name to the string, built afresh on each read.
+                _strparents = "";
+                foreach (var f in Parent)
                     _strparents += f.Name;
                 return _strparents;
             }
