@@ -27,10 +27,11 @@ public class IssableInstanceHolder
     static SemaphoreSlim _semaphore = new(1, 1);
 
     /// <summary>
-    /// Runs without the semaphore, so it can race with Get and Set.
+    /// Takes the same semaphore as Get and Set, waiting synchronously.
     /// </summary>
     private static bool RemoveInstances(string ip, int port)
     {
+        _semaphore.Wait();
         try
         {
             var key = new IssableInstanceInfo { Port = port, Ip = ip };
@@ -41,6 +42,10 @@ public class IssableInstanceHolder
         {
 
             Log.Error(ex.Message);
+        }
+        finally
+        {
+            _semaphore.Release();
         }
         return false;
     }
@@ -93,8 +98,8 @@ public class IssableInstanceHolder
     }
 
     /// <summary>
-    /// Fails if a client already holds this address; the throw is caught below and only logged, so
-    /// the caller still gets the client.
+    /// Fails if a client already holds this address; the error is logged below and rethrown to
+    /// the caller.
     /// </summary>
     private static async Task SetInstanceAsync(PacketParser.Issabel.SolvereneCallCenterBase callCenter,
         IssableTcpClient instance)
@@ -138,6 +143,7 @@ public class IssableInstanceHolder
         catch (Exception e)
         {
             Log.Error(e, "");
+            throw;
         }
         finally
         {
