@@ -245,12 +245,13 @@ public class QueueSemaphore
                  $"{Queue}" +
                  $"{Agent}" +
                  $"#شماره_مشتری_{customerNumber}\r\n{customerInfo}";
+            var message = TelegramBotMessage.Message;
             // Waits five seconds before sending, giving the join notice, which shares this bot and
             // Guid, time to go out first.
             await Task.Delay(5000);
-            // Message is read back from the shared bot object, so a join arriving during the delay
-            // can change the text sent here.
-            _assingeToAgentBot.Sent2web(_assingeToAgentBot.Message, messageGuid);
+            // The text is kept locally, so a join arriving during the delay cannot change the text
+            // sent here.
+            _assingeToAgentBot.Sent2web(message, messageGuid);
 
         }
         catch (Exception ex)
