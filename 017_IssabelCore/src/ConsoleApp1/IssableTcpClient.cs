@@ -779,6 +779,13 @@ namespace ConsoleApp1
                 _connectionWathcerToken?.Cancel();
                 _connectionWathcerToken?.Dispose();
                 _connectionWathcerToken = null;
+                if (manager != null)
+                {
+                    manager.QueueCallerJoin -= Manager_QueueCallerJoin;
+                    manager.QueueCallerLeave -= Manager_QueueCallerLeave;
+                    manager.QueueCallerAbandon -= Manager_QueueCallerAbandon;
+                    manager.Logoff();
+                }
             }
             catch (Exception ex)
             {
