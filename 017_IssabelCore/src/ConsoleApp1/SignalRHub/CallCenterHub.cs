@@ -206,16 +206,12 @@ namespace ConsoleApp1.SignalRHub
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
-                var settings = SolvereneServerSetting.GetSettings();
-                foreach (var item in settings.AsterNetServers)
+                var instance = await IssableInstanceHolder.GetInstanceAsync(callInfo.CallCenterPort, callInfo.CallCenterIp);
+                if (instance is null)
                 {
-                    var instance = await IssableInstanceHolder.GetInstanceAsync(item.Port, item.Ip);
-                    if (instance is null)
-                    {
-                        return ret.AddError($"instance not found on {callInfo.CallCenterPort}:{callInfo.CallCenterIp}");
-                    }
-                    ret.AddReturnedValue(await instance.MakeOutGoingCallAsync(callInfo.Caller, callInfo.CallTo, callInfo.Context, callInfo.Priority));
+                    return ret.AddError($"instance not found on {callInfo.CallCenterPort}:{callInfo.CallCenterIp}");
                 }
+                ret.AddReturnedValue(await instance.MakeOutGoingCallAsync(callInfo.Caller, callInfo.CallTo, callInfo.Context, callInfo.Priority));
             }
             catch (Exception e)
             {
