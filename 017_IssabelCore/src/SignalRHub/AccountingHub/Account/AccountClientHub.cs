@@ -15,6 +15,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Account
     {
         private static AccountClientHub _service = null;
         private static IHubCallerClients _client = null;
+        private static string _requestConnectionId = null;
 
         public static AccountClientHub Service
         {
@@ -91,6 +92,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Account
             try
             {
                 SetService(this);
+                _requestConnectionId = Context.ConnectionId;
 
                 if (AccountAccountingClientHub.Service == null)
                 {
@@ -108,9 +110,10 @@ namespace IssabelCore.SignalRHub.AccountingHub.Account
         {
             try
             {
-                if (Clients?.All != null)
+                var connectionId = _requestConnectionId;
+                if (_client != null && connectionId != null)
                 {
-                    await _client.Caller.SendAsync("OnGetAccountSumResponseAsync", e);
+                    await _client.Client(connectionId).SendAsync("OnGetAccountSumResponseAsync", e);
                 }
             }
             catch (Exception ex)
