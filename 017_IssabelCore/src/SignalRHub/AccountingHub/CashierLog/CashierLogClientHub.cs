@@ -69,7 +69,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CashierLog
             {
                 try
                 {
-                    SetServer(this);
                     await base.OnDisconnectedAsync(exception);
                 }
                 catch (Exception ex)
