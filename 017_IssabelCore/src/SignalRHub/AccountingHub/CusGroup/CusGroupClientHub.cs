@@ -64,7 +64,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusGroup
             using var monitor = new JaegerMonitor("OnDisconnectedAsync");
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception ex)
