@@ -66,7 +66,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusTitel
             using var monitor = new JaegerMonitor("OnDisconnectedAsync");
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception ex)
