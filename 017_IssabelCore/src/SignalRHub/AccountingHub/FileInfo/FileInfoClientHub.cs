@@ -15,6 +15,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.FileInfo
     {
         static IHubCallerClients? Clients;
         static FileInfoClientHub? _server;
+        static string? _getAllConnectionId;
+        static string? _saveConnectionId;
         public static FileInfoClientHub? Server { get => _server; }
 
         void SetServer(FileInfoClientHub value)
@@ -90,6 +92,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.FileInfo
             try
             {
                 SetServer(this);
+                _getAllConnectionId = Context.ConnectionId;
                 if (FileCalbeFenHub.Server == null) return;
 
                 await FileCalbeFenHub.Server.GetAllAsync(entityGuid, part, justFromCache, token, tranName);
@@ -105,7 +108,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.FileInfo
             try
             {
 
-                await Clients.Caller.SendAsync("OnGetAllItems", e);
+                await Clients!.Client(_getAllConnectionId!).SendAsync("OnGetAllItems", e);
             }
             catch (Exception ex)
             {
@@ -118,6 +121,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.FileInfo
             try
             {
                 SetServer(this);
+                _saveConnectionId = Context.ConnectionId;
                 if (FileCalbeFenHub.Server == null) return;
 
                 await FileCalbeFenHub.Server.SaveAsync(item, token, tranName);
@@ -133,7 +137,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.FileInfo
             try
             {
 
-                await Clients.Caller.SendAsync("OnSaveResponse", e);
+                await Clients!.Client(_saveConnectionId!).SendAsync("OnSaveResponse", e);
             }
             catch (Exception ex)
             {
