@@ -72,7 +72,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.MetaData
 
                 try
                 {
-                    SetServer(this);
                     await base.OnDisconnectedAsync(exception);
                 }
                 catch (Exception e)
