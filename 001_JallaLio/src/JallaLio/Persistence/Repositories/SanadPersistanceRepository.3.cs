@@ -413,6 +413,13 @@ namespace JallaLio.Persistence.Repositories
                 WebErrorLog.Instance.StartLog(exp);
                 res.AddReturnedValue(exp);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await context.DisposeAsync().ConfigureAwait(false);
+                }
+            }
             return res;
         }
 
