@@ -476,9 +476,14 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Reception
 				using (DbDataReader dr = await tran.ExecuteReaderAsync("sp_Reception_SelectRowByGuid", prm, tranName, token,
 					CommandType.StoredProcedure).ConfigureAwait(false))
 				{
-					if (await dr.ReadAsync(token).ConfigureAwait(false))
+					var table = new DataTable();
+					table.Load(dr);
+					using (DbDataReader row = table.CreateDataReader())
 					{
-						res = await LoadReceptionAsync(dr, isLoadForReport, token, tranName).ConfigureAwait(false);
+						if (await row.ReadAsync(token).ConfigureAwait(false))
+						{
+							res = await LoadReceptionAsync(row, isLoadForReport, token, tranName).ConfigureAwait(false);
+						}
 					}
 					dr.Close();
 				}
