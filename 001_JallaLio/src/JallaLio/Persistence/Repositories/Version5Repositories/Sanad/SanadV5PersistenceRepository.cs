@@ -928,7 +928,7 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
 
         public Task<ReturnedSaveFuncInfo> RemoveAsync(Guid asGuid, Document asType, short tryCount, CancellationToken token, string tranName) => RemoveAsync(asGuid, asType, token, tranName);
         /// <summary>
-        /// Errors are returned inside the result, not thrown. The context is not disposed here.
+        /// Errors are returned inside the result, not thrown.
         /// </summary>
         public async Task<ReturnedSaveFuncInfo> RemoveAsync(Guid asGuid, Document asType, CancellationToken token, string tranName)
         {
@@ -1766,6 +1766,9 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                 if (_isDisposed)
                     return;
                 _isDisposed = true;
+                foreach (var entry in _instance)
+                    if (entry.Value == this)
+                        ((ICollection<KeyValuePair<string, SanadV5PersistenceRepository>>)_instance).Remove(entry);
 
                 DatabaseContext?.Dispose();
                 DatabaseContext = null;
