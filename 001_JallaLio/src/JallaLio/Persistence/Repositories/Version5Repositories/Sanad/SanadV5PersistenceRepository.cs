@@ -956,6 +956,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                 WebErrorLog.Instance.StartLog(exp);
                 res.AddReturnedValue(exp);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await db.DisposeAsync().ConfigureAwait(false);
+            }
             return res;
         }
 
@@ -1125,6 +1130,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             {
                 WebErrorLog.Instance.StartLog(exp);
                 res.AddReturnedValue(exp);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await db.DisposeAsync().ConfigureAwait(false);
             }
             return res;
         }
@@ -1691,6 +1701,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
                 WebErrorLog.Instance.StartLog(exp);
                 res.AddReturnedValue(exp);
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await db.DisposeAsync().ConfigureAwait(false);
+            }
             return res;
         }
 
@@ -1722,6 +1737,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Sanad
             {
                 WebErrorLog.Instance.StartLog(exp);
                 res.AddReturnedValue(exp);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await db.DisposeAsync().ConfigureAwait(false);
             }
             return res;
         }
