@@ -64,9 +64,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
 
         public override async Task<TafsilBusiness> GetAsync(Guid hesabGuid, CancellationToken token, string tranName)
         {
+            var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
             try
             {
-                var context = (Acc_ModelContext)await dbContext.GetContextAsync(tranName);
                 TafsilBusiness ret = null;
 
                 JallaLio.Entities.Accounting.Tafsil hesabTafsil = null;
@@ -85,6 +85,11 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
                     throw new Exception("Does Not Exists");
             }
             catch (Exception e) { throw e; }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync();
+            }
         }
         /// <summary>
         /// Detail-account rows cannot be removed through this repository. Both removal paths always
@@ -242,10 +247,9 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
         
         public async Task<TafsilBusiness> GetByTypeAndCodeAsync(HesabType hesabType, Int64 code , CancellationToken token, string tranName)
         {
+            var context = (Acc_ModelContext)(await dbContext.GetContextAsync(tranName));
             try
             {
-                var context = (Acc_ModelContext)(await dbContext.GetContextAsync(tranName));
-
                 // The account is found by its type and code pair in Tafsil.
                 JallaLio.Entities.Accounting.Tafsil tafsil = await context.Tafsil.FirstOrDefaultAsync(p => p.HType == hesabType &&
                         p.Code == code, token);
@@ -263,6 +267,11 @@ namespace JallaLio.Persistence.Repositories.Accounting.TafsilPersistanceRepo
 
             }
             catch (Exception e) { throw e; }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await context.DisposeAsync();
+            }
         }
 
         public async Task<ReturnedSaveFuncInfoWithValue<Int64>> NextCodeInGroupAsync(Guid tafsilLevelGuid, EnSuggestionType suggestionMode, CancellationToken token, string tranName)
