@@ -509,8 +509,8 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
         }
 
         /// <summary>
-        /// Rows dated outside date1..date2 (either may be null) are left out. This method never
-        /// disposes its context, even when tranName is empty.
+        /// Rows dated outside date1..date2 (either may be null) are left out. With no transaction
+        /// name, the context is disposed after the rows are read.
         /// </summary>
         public async Task<IEnumerable<TolidReportBusiness>> GetAllReportAsync(DateTime? date1, DateTime? date2, CancellationToken token, string tranName)
         {
@@ -530,6 +530,11 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Tolid
                 }
             }
             catch (Exception ex) { WebErrorLog.Instance.StartLog(ex); throw; }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                    await dbconnection.DisposeAsync().ConfigureAwait(false);
+            }
             return ll.Where(q => (date1 == null || q.DateM >= date1) && (date2 == null || q.DateM <= date2)).ToList();
         }
 
