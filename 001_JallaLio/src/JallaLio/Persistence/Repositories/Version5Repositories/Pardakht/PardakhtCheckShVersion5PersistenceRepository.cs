@@ -149,6 +149,13 @@ namespace JallaLio.Persistence.Repositories.Version5Repositories.Pardakht
                 WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName))
+                {
+                    await dataContext.DisposeAsync().ConfigureAwait(false);
+                }
+            }
 
             return await PardakhtCheckShMapper.Instance.MapAsync(ContextGuid,
                 resp, null, tranName, token).ConfigureAwait(false);
