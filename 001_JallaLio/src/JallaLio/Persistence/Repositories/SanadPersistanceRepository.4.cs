@@ -23,6 +23,7 @@ namespace JallaLio.Persistence.Repositories
         public override async Task<ReturnedSaveFuncInfo> RemoveDuplicateSanadNoAsync(CancellationToken token, string tranName)
         {
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
+            BaseModelContext context = null;
             try
             {
                 // This deletes every voucher header that has no detail row in Acc_ViewSanadDetail,
@@ -32,7 +33,7 @@ namespace JallaLio.Persistence.Repositories
 on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid is null and Acc_Sanad.SanadType<>8";
                 // A timeout of 60000 is passed because this delete runs across the whole voucher
                 // table.
-                BaseModelContext context = await dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false);
+                context = await dbContext.GetContextAsync(tranName, 60000).ConfigureAwait(false);
                 res.AddReturnedValue(await context.ExecuteNoneQueryAsync(query, null, tranName, token).ConfigureAwait(false));
                 // The cache transaction step is skipped when the delete failed, so it runs only
                 // after the database call succeeded.
@@ -45,6 +46,11 @@ on Acc_ViewSanadDetail.SanadNo=Acc_Sanad.SanadNo where Acc_ViewSanadDetail.Guid 
             {
                 WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && context != null)
+                    await context.DisposeAsync().ConfigureAwait(false);
             }
             return res;
         }
