@@ -192,11 +192,12 @@ public abstract class PersistenceSyncRepository<T, U> : PersistenceRepository<T,
             List<Guid> retObject = null;
             using (var monitor = new JaegerMonitor())
             {
+                BaseModelContext Context = null;
                 try
                 {
                     var ret = new ReturnedSaveFuncInfo();
                     token.ThrowIfCancellationRequested();
-                    BaseModelContext Context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
+                    Context = await dbContext.GetContextAsync(tranName).ConfigureAwait(false);
                     // GetAllAsync reads in the transaction's context, found by its name.
                     retObject = await Task.Run(async () =>
                     {
@@ -217,6 +218,11 @@ public abstract class PersistenceSyncRepository<T, U> : PersistenceRepository<T,
                         throw new OperationCanceledException();
                     WebErrorLog.Instance.StartLog(ex);
 
+                }
+                finally
+                {
+                    if (string.IsNullOrEmpty(tranName) && Context != null)
+                        await Context.DisposeAsync().ConfigureAwait(false);
                 }
                 // Null, not an empty list, when an error other than the cancellation messages was
                 // logged; callers must check for null.
