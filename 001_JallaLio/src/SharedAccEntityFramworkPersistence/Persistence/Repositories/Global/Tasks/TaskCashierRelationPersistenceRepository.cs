@@ -72,9 +72,10 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tas
                 {
                     return ret;
                 }
+                Global_ModelContext _dbcontext = null;
                 try
                 {
-                    var _dbcontext = await dbContext.GetContextAsync(tranName, 60000)/*#(GC)A.031*/
+                    _dbcontext = await dbContext.GetContextAsync(tranName, 60000)/*#(GC)A.031*/
                                    .ConfigureAwait(false) as Global_ModelContext;
 
                     // Both operands of the && include false, so ConfigureAwait always receives
@@ -99,6 +100,15 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Global.Tas
                     WebErrorLog.Instance.StartLog(ex, "");
                     ret.AddReturnedValue(ex);
                     throw;
+                }
+                finally
+                {
+                    // A context fetched without a transaction name belongs to this call and is
+                    // disposed here.
+                    if (string.IsNullOrEmpty(tranName) && _dbcontext != null)
+                    {
+                        await _dbcontext.DisposeAsync().ConfigureAwait(false);
+                    }
                 }
                 return ret;
             }
