@@ -481,9 +481,10 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
         {
             using var mon = new JaegerMonitor();
             var ret = new ReturnedSaveFuncInfo();
+            BaseModelContext context = null;
             try
             {
-                var context = await dbContext.GetContextAsync(tranName);
+                context = await dbContext.GetContextAsync(tranName);
                 // The values are passed as parameters, not spliced into the text. The
                 // ServerStatus<>{0} filter skips rows already in the target state, so their
                 // modified time is not touched. Status is cast to short to match the column type.
@@ -498,6 +499,10 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
             {
                 WebErrorLog.Instance.StartLog(e);
                 ret.AddReturnedValue(e);
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(tranName) && context != null) await context.DisposeAsync();
             }
 
             return ret;
