@@ -38,8 +38,8 @@ namespace ScaleDal.Radin.Order
                 destination.Date = Calendar.MiladiToShamsi(source.Receipt_time);
                 // Parts are not zero padded, so 14:07:09 becomes "14:7:9".
                 destination.Time = $"{source.Receipt_time.Hour}:{source.Receipt_time.Minute}:{source.Receipt_time.Second}";
-                // A null User_name throws here, failing the whole read of sales.
-                destination.Cashier = source.User_name.ToString();
+                // A null User_name leaves Cashier null, and the read of sales goes on.
+                destination.Cashier = source.User_name?.ToString();
                 destination.ProductCount = source.Total_items.ToString();
                 destination.ScaleName = source.Workstation_number.ToString();
                 // ScaleNo and DateM are the keys MarkAsReadAsync later sends back, so they must
