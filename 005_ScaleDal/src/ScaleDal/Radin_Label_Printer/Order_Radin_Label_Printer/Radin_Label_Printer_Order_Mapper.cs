@@ -44,7 +44,7 @@ namespace ScaleDal.Radin_Label_Printer.Order_Radin_Label_Printer
                 // Parts are not zero padded, so 9:05:03 comes out as "9:5:3"; anything parsing
                 // Time must accept one digit parts.
                 destination.Time = $"{source.InvoiceDateTime.Hour}:{source.InvoiceDateTime.Minute}:{source.InvoiceDateTime.Second}";
-                destination.Cashier = source.UserName.ToString();
+                destination.Cashier = source.UserName?.ToString();
                 destination.MemoryNumber = source.Id.ToString();
                 // Count() walks the whole sequence; a null DetailList throws here before any lines
                 // are mapped.
