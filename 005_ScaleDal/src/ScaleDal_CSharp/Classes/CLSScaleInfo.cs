@@ -139,8 +139,8 @@ namespace ScaleDal_CSharp.Classes
         }
 
         /// <summary>
-        /// The returned list is never null. Failures are only logged and are not added to ret, so
-        /// the caller gets the rows read so far with no error set.
+        /// The returned list is never null. Failures are logged and added to ret, beside the rows
+        /// read so far.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<List<ClsScaleInfo>>> GetAllAsync(string connectionString,
             int count = 100, CancellationToken token = new CancellationToken())
@@ -162,6 +162,7 @@ namespace ScaleDal_CSharp.Classes
             }
             catch (Exception ex)
             {
+                ret.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
 
