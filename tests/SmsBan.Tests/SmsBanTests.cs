@@ -102,5 +102,32 @@ namespace SmsBan.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void A_cancelled_read_deletes_no_message()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[]
+            {
+                "sms;1;+989121111111;24/05/01-10:00:00;7;1;1;hello",
+                "sms;2;+989122222222;24/05/01-09:00:00;5;1;1;other",
+            });
+            Environment.SetEnvironmentVariable("SMS_BAN_DEVICE_FILE", file);
+            try
+            {
+                using (var control = new AxMS_SMS_BAN())
+                {
+                    var gsm = new GsmSmsBan(control);
+                    Assert.Empty(gsm.ReadAllSms("09351234567", new CancellationToken(true)));
+                    var messages = gsm.ReadAllSms("09351234567", CancellationToken.None);
+                    Assert.Equal(new[] { "hello", "other" }, messages.Select(m => m.SMS_Text));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("SMS_BAN_DEVICE_FILE", null);
+                File.Delete(file);
+            }
+        }
     }
 }
