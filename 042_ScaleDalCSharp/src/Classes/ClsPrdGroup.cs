@@ -357,7 +357,7 @@ namespace ScaleDal_CSharp.Classes
                 }
                 using (SqlConnection cn = new SqlConnection(connectionString))
                 {
-                    using (SqlCommand cmd = new SqlCommand("sp_PRDGroup_SelectRow", cn))
+                    using (SqlCommand cmd = new SqlCommand("sp_Scale_PRDGroup_SelectRowByGroupName", cn))
                     {
                         cmd.CommandType = CommandType.StoredProcedure;
                         cmd.Parameters.Add("@Name", SqlDbType.NVarChar).Value = Text.FixString(name);
