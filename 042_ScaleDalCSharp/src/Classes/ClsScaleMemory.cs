@@ -590,8 +590,8 @@ namespace ScaleDal_CSharp.Classes
         }
 
         /// <summary>
-        /// If no rows come back, value stays null instead of an empty list. Errors are only logged,
-        /// so a failure also returns null with no error recorded.
+        /// If no rows come back, value stays null instead of an empty list. Errors are logged and
+        /// added to the result.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<List<ClsScaleMemory>>> GetAllAsync(string connectionString)
         {
@@ -629,6 +629,7 @@ namespace ScaleDal_CSharp.Classes
             }
             catch (Exception ext)
             {
+                ret.AddReturnedValue(ext, "", "GetAllAsync");
                 Log.Error(ext, "");
             }
             return ret;
