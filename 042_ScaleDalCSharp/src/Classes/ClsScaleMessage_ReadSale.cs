@@ -130,7 +130,7 @@ namespace ScaleDal_CSharp.Classes
                     // order the sequence yields them.
                     foreach (var item in sales)
                     {
-                        await InsertAsync(cn, item);
+                        res.AddReturnedValue(await InsertAsync(cn, item));
                     }
 
                     cn.Close();
