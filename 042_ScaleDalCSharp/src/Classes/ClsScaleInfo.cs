@@ -90,7 +90,7 @@ namespace ScaleDal_CSharp.Classes
 
         /// <summary>
         /// Reads up to count scales asynchronously. On an error the exception is logged and
-        /// whatever rows were read so far are returned, with no error recorded in ret.
+        /// added to ret, beside whatever rows were read so far.
         /// </summary>
         public static async Task<ReturnedSaveFuncInfoWithValue<List<ClsScaleInfo>>> GetAllAsync(int count,
             string connectionString, CancellationToken token)
@@ -122,6 +122,7 @@ namespace ScaleDal_CSharp.Classes
             }
             catch (Exception ex)
             {
+                ret.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
             return ret;
