@@ -29,7 +29,7 @@ namespace ScaleDal_CSharp.Classes
 
         public ClsScaleMessage_WriteMem(SqlDataReader dr)
         {
-            LoadData(dr);
+            LoadData(dr, this);
         }
 
         public IScaleInfo GetScale(string connectionString)
@@ -152,13 +152,13 @@ namespace ScaleDal_CSharp.Classes
         }
 
         /// <summary>
-        /// Maps the current reader row to an object. If any cast fails, the error is only logged,
-        /// and the caller gets an object filled up to the failing column. A DBNull in DateM,
-        /// UnitPrice, ST or a similar column ends the mapping there.
+        /// Maps the current reader row to an object. If any cast fails, the error is logged and
+        /// rethrown to the caller. A DBNull in DateM, UnitPrice, ST or a similar column ends the
+        /// mapping there.
         /// </summary>
-        private static ClsScaleMessage_WriteMem LoadData(SqlDataReader dr)
+        private static ClsScaleMessage_WriteMem LoadData(SqlDataReader dr, ClsScaleMessage_WriteMem res = null)
         {
-            var res = new ClsScaleMessage_WriteMem();
+            res ??= new ClsScaleMessage_WriteMem();
             try
             {
                 // A closed reader yields an empty object instead of throwing.
@@ -192,6 +192,7 @@ namespace ScaleDal_CSharp.Classes
             catch (Exception ex)
             {
                 ErrorLogInstance.StartLog(ex);
+                throw;
             }
             return res;
         }
@@ -300,8 +301,19 @@ namespace ScaleDal_CSharp.Classes
                             {
                                 ret.value = new List<IScaleMessage_WriteMem>();
                             }
-                            // LoadData already returns this type, so the cast changes nothing.
-                            ret.value.Add((ClsScaleMessage_WriteMem)LoadData(dr));
+                            // A row that cannot be read comes back with its Id alone and memory
+                            // number 0, which the write loop deletes as unwritable, so one bad row
+                            // does not hold up the rest of the queue.
+                            ClsScaleMessage_WriteMem item;
+                            try
+                            {
+                                item = LoadData(dr);
+                            }
+                            catch (Exception)
+                            {
+                                item = new ClsScaleMessage_WriteMem { Id = (int)dr["ID"] };
+                            }
+                            ret.value.Add(item);
                         }
                         dr.Close();
                         cn.Close();
@@ -314,9 +326,9 @@ namespace ScaleDal_CSharp.Classes
             }
             catch (SqlException ex)
             {
-                // A SqlException caused by cancelling the query is ignored. Other SQL errors are
-                // logged but not added to the result, so callers see success with a possibly
-                // partial list.
+                // A SqlException is added to the result. One caused by cancelling the query is not
+                // logged; other SQL errors are.
+                ret.AddReturnedValue(ex);
                 if (!ex.Message.Contains("Operation cancelled by user"))
                 {
                     Log.Error(ex,"");
