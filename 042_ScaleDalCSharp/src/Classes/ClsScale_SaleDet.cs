@@ -184,6 +184,7 @@ namespace ScaleDal_CSharp.Classes
             catch (Exception exp)
             {
                 WebErrorLog.ErrorLogInstance.StartLog(exp);
+                throw;
             }
         }
 
