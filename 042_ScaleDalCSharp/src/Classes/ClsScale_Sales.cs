@@ -114,8 +114,8 @@ namespace ScaleDal_CSharp.Classes
             return res;
         }
         /// <summary>
-        /// Rows that fail while loading are logged only; the caller gets whatever was read before
-        /// the failure with no error set.
+        /// Rows that fail while loading are logged and added to the result, beside whatever was
+        /// read before the failure.
         /// </summary>
         public static ReturnedSaveFuncInfoWithValue<List<ClsScale_Sales>> GetAll(
             string ScaleIDs, DateTime date1, DateTime date2, int FactoreNo1, int FactoreNo2, short ReadState, short RegisterState, string connectionString)
@@ -148,6 +148,7 @@ namespace ScaleDal_CSharp.Classes
             }
             catch (Exception ex)
             {
+                ret.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
             return ret;
@@ -299,6 +300,7 @@ namespace ScaleDal_CSharp.Classes
             }
             catch (Exception ex)
             {
+                ret.AddReturnedValue(ex);
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
             return ret;
