@@ -69,8 +69,7 @@ namespace ScaleDal_CSharp.Classes.Reports
             }
             catch (Exception exp)
             {
-                // Errors are only logged, not added to the result, so a failed query looks like an
-                // empty report to the caller.
+                ret.AddReturnedValue(exp);
                 WebErrorLog.ErrorLogInstance.StartLog(exp);
             }
             return ret;
