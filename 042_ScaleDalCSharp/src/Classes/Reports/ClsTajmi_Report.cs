@@ -24,8 +24,7 @@ namespace ScaleDal_CSharp.Classes.Reports
         /// </summary>
         public int ScaleId { get; set; }
         /// <summary>
-        /// Any failure is logged and whatever rows were read so far are returned, so an error looks
-        /// the same as a short or empty report.
+        /// Any failure is logged and added to the result, beside whatever rows were read so far.
         /// </summary>
         public static ReturnedSaveFuncInfoWithValue<List<ClsTajmi_Report>> GetAll(string ScaleIDs, DateTime date1, DateTime date2, int FactoreNo1, int FactoreNo2, string connectionString)
         {
@@ -70,6 +69,7 @@ namespace ScaleDal_CSharp.Classes.Reports
             }
             catch (Exception ex)
             {
+                info.AddReturnedValue(ex);
                 Log.Error(ex, "");
 
             }
