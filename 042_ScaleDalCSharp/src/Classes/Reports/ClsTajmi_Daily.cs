@@ -25,8 +25,7 @@ namespace ScaleDal_CSharp.Classes.Reports
         public string QT_SumDisplay => Qt_Sum.ToString().Replace(".", "/");
 
         /// <summary>
-        /// Any failure is logged and the list built so far is returned, so callers cannot tell an
-        /// error from an empty report.
+        /// Any failure is logged and added to the result, beside the list built so far.
         /// </summary>
         public static ReturnedSaveFuncInfoWithValue<List<ClsTajmi_Daily>> GetAll(string ScaleIDs, DateTime date1, DateTime date2, string connectionString)
         {
@@ -67,6 +66,7 @@ namespace ScaleDal_CSharp.Classes.Reports
             }
             catch (Exception ex)
             {
+                info.AddReturnedValue(ex);
                 ex.StartLog("");
 
             }
