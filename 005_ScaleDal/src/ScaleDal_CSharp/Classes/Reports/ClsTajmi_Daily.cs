@@ -69,6 +69,7 @@ public class ClsTajmi_Daily : IReportTajmi_Daily
         }
         catch (Exception ex)
         {
+            retVal.AddReturnedValue(ex);
             PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex);
         }
 
