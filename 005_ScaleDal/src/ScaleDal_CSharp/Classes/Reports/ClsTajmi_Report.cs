@@ -54,8 +54,8 @@ public class ClsTajmi_Report : IReportTajmi
         }
         catch (Exception ex)
         {
-            // Errors are logged and swallowed; the result holds only the rows read before the
-            // failure.
+            // Errors are logged and added to the result, beside the rows read before the failure.
+            retVal.AddReturnedValue(ex);
             Serilog.Log.Error(ex, "");
         }
 
