@@ -659,7 +659,7 @@ public class Gsm1
                 if(response != null && smsText != null && !String.IsNullOrEmpty(smsText.ToString()) &&
                    !String.IsNullOrEmpty(response.ToString()))
                 {
-                    if((smsText.ToString() != "ERROR" || response.ToString() != "ERROR"))
+                    if((smsText.ToString() != "ERROR" && response.ToString() != "ERROR"))
                     {
                         counter++;
                         // If saving throws, the delete is skipped and the message stays on the
@@ -704,6 +704,7 @@ public class Gsm1
             {
                 _tryCount = 10;
                 Log.Warning($"Restart Device Number_{_deviceNumber}");
+                GSM_OFF();
                 GSM_ON();
 
                 await Task.Delay(30000).ConfigureAwait(false);
