@@ -23,6 +23,7 @@ namespace GSMWorkerService
         private static CancellationTokenSource _sendToken;
         private static CancellationTokenSource _GetInformationToken;
         private static bool _onSendingMessage = false;
+        private static readonly object _modemLock = new object();
         private static int _tryCount = 10;
         public const string path = "GSMDLLs/DllManshoorGSM2.dll";
 
@@ -175,7 +176,7 @@ namespace GSMWorkerService
         }
         private static async Task<bool> SendMessage(short deviceNumber, Message message)
         {
-            if (!_startGetInfo)
+            if (TryTakeModem(false))
             {
                 // This keeps the poller off the modem while S_SMS3 runs. It is cleared on both the
                 // success and the failure path.
@@ -215,6 +216,19 @@ namespace GSMWorkerService
                 return await SendMessage(deviceNumber, message).ConfigureAwait(false);
             }
         }
+        private static bool TryTakeModem(bool forStatus)
+        {
+            lock (_modemLock)
+            {
+                if (_onSendingMessage || _startGetInfo)
+                    return false;
+                if (forStatus)
+                    _startGetInfo = true;
+                else
+                    _onSendingMessage = true;
+                return true;
+            }
+        }
         public static async Task GetGSMInformation(CancellationToken token, GSM gsm)
         {
             while (!token.IsCancellationRequested)
@@ -224,7 +238,7 @@ namespace GSMWorkerService
                     // Together with the delay at the end of the loop, a full cycle waits at least
                     // 60 seconds between polls.
                     await Task.Delay(30000).ConfigureAwait(false);
-                    if (!_onSendingMessage)
+                    if (TryTakeModem(true))
                     {
                         var deviceCOunt = SMS_Device_Count();
                         // Only exactly one detected device counts as present. Any other count is
@@ -264,9 +278,9 @@ namespace GSMWorkerService
                                 continue;
                             }
 
-                            // Runs without being awaited, so reading the inbox overlaps with the
-                            // signal and USSD queries below.
-                            Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                            // Awaited, so reading the inbox does not overlap the signal and USSD
+                            // queries below.
+                            await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
 
 
                             // This 60-second budget is shared by the SIM-number and charge loops,
@@ -397,7 +411,7 @@ namespace GSMWorkerService
                                 // The charge is the text between the end of "Etebar" (6
                                 // characters) and "Rial", so "Etebar 12000 Rial" gives "12000". If
                                 // "Rial" is missing or comes first, Substring throws and the catch
-                                // returns the error text instead.
+                                // returns "0" instead.
                                 var bSadrestring = txt.ToString().IndexOf("Etebar") + 6;
                                 var aSadrestring = txt.ToString().IndexOf("Rial");
 
@@ -435,7 +449,7 @@ namespace GSMWorkerService
             {
                 Console.WriteLine(ex);
                 WebErrorLog.Instance.StartLog(ex);
-                return string.Format("خطا در دستگاه با شماره {0} رخ داده است\r\n ex = {1}", 1, ex.Message);
+                return "0";
             }
             return shrett;
         }
@@ -486,9 +500,9 @@ namespace GSMWorkerService
                     if (response != null && SMS_Text != null && !String.IsNullOrEmpty(SMS_Text.ToString()) &&
                         !String.IsNullOrEmpty(response.ToString()))
                     {
-                        // A slot counts as a message unless both values are "ERROR". The response
+                        // A slot counts as a message only when neither value is "ERROR". The response
                         // value, not SMS_Text, is what gets saved.
-                        if (SMS_Text.ToString() != "ERROR" || response.ToString() != "ERROR")
+                        if (SMS_Text.ToString() != "ERROR" && response.ToString() != "ERROR")
                         {
                             Counter++;
                             await GSMWorkerService.Gsms.Commands.GSMCommands.SaveInbox(response.ToString() ?? "", 0, simNumber).ConfigureAwait(false);
@@ -514,6 +528,7 @@ namespace GSMWorkerService
                 {
                     _tryCount = 10;
                     Serilog.Log.Warning($"Restart Device Number_{_deviceNumber}");
+                    GSM_OFF();
                     GSM_ON();
                     await Task.Delay(30000).ConfigureAwait(false);
                 }
