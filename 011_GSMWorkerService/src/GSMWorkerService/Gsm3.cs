@@ -39,6 +39,7 @@ public class Gsm3
     /// </summary>
     private static bool _startGetInfo = false;
     private static bool _onSendingMessage = false;
+    private static readonly object _modemLock = new object();
     /// <summary>
     /// Failed checks left before RestartDevice calls GSM_ON.
     /// </summary>
@@ -250,7 +251,7 @@ public class Gsm3
     /// </summary>
     private static async Task<bool> SendMessage(short deviceNumber, Message message)
     {
-        if (!_startGetInfo)
+        if (TryTakeModem(false))
         {
             // Tells GetGSMInformation to skip its pass while this send is in progress. It is
             // cleared on both the success and the exception path.
@@ -297,6 +298,20 @@ public class Gsm3
         }
     }
 
+    private static bool TryTakeModem(bool forStatus)
+    {
+        lock (_modemLock)
+        {
+            if (_onSendingMessage || _startGetInfo)
+                return false;
+            if (forStatus)
+                _startGetInfo = true;
+            else
+                _onSendingMessage = true;
+            return true;
+        }
+    }
+
     /// <summary>
     /// Runs a modem check roughly every 30 seconds until the token is cancelled. There is a 30
     /// second delay before the check and another after it, except on paths that use continue.
@@ -309,7 +324,7 @@ public class Gsm3
             {
                 await Task.Delay(30000).ConfigureAwait(false);
                 // The pass is skipped entirely while a message is being sent.
-                if (!_onSendingMessage)
+                if (TryTakeModem(true))
                 {
                     short deviceCount = SMS_Device_Count();
                     // Anything other than exactly one reported device is treated as offline. It is
@@ -556,7 +571,7 @@ public class Gsm3
         {
             Console.WriteLine(e);
             WebErrorLog.Instance.StartLog(e);
-            return string.Format("خطا در دستگاه با شماره {0} رخ داده است\r\n ex = {1}", 1, e.Message);
+            return "0";
         }
 
         return simCharge;
@@ -619,9 +634,8 @@ public class Gsm3
                 if (response != null && smsText != null && !string.IsNullOrEmpty(smsText.ToString()) &&
                     !string.IsNullOrEmpty(response.ToString()))
                 {
-                    // Because of ||, a slot is skipped only when both the text and the response
-                    // read "ERROR".
-                    if (smsText.ToString() != "ERROR" || response.ToString() != "ERROR")
+                    // A slot is skipped when either the text or the response reads "ERROR".
+                    if (smsText.ToString() != "ERROR" && response.ToString() != "ERROR")
                     {
                         counter++;
 
@@ -652,6 +666,7 @@ public class Gsm3
             {
                 _tryCount = 10;
                 Log.Warning($"Restart Device Number_{_deviceNumber}");
+                GSM_OFF();
                 GSM_ON();
                 await Task.Delay(30000).ConfigureAwait(false);
             }
