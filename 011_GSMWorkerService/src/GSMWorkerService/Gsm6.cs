@@ -185,6 +185,7 @@ public class Gsm6
     }
     private static bool _startGetInfo = false;
     private static bool _onSendingMessage = false;
+    private static readonly object _modemLock = new object();
     /// <summary>
     /// Send loop. While polling holds the modem (_startGetInfo), nothing is taken from the queue
     /// and queued messages wait.
@@ -243,13 +244,27 @@ public class Gsm6
 
     #region(SMS Methods)
 
+    private static bool TryTakeModem(bool forStatus)
+    {
+        lock (_modemLock)
+        {
+            if (_onSendingMessage || _startGetInfo)
+                return false;
+            if (forStatus)
+                _startGetInfo = true;
+            else
+                _onSendingMessage = true;
+            return true;
+        }
+    }
+
     /// <summary>
     /// While polling holds the modem, waits in 5-second steps. It then sets _onSendingMessage so
     /// the polling loop skips its cycle. Both return paths clear the flag.
     /// </summary>
     private static async Task<bool> SendMessage(short deviceNumber, Message message)
     {
-        if (_startGetInfo)
+        if (!TryTakeModem(false))
         {
             await Task.Delay(5000).ConfigureAwait(false);
             return await SendMessage(deviceNumber, message).ConfigureAwait(false);
@@ -294,7 +309,7 @@ public class Gsm6
             try
             {
                 await Task.Delay(30000).ConfigureAwait(false);
-                if (_onSendingMessage)
+                if (!TryTakeModem(true))
                 {
                     await Task.Delay(30000).ConfigureAwait(false);
                     continue;
@@ -517,7 +532,7 @@ public class Gsm6
         {
             Console.WriteLine(e);
             WebErrorLog.Instance.StartLog(e);
-            return $"خطا در دستگاه با شماره {1} رخ داده است\r\n ex = {e.Message}";
+            return "0";
         }
         return sim;
     }
@@ -602,6 +617,7 @@ public class Gsm6
             {
                 _tryCount = 10;
                 Log.Warning($"Restart Device Number_{_deviceNumber}");
+                GSM_OFF();
                 GSM_ON();
                 await Task.Delay(30000).ConfigureAwait(false);
             }
