@@ -167,6 +167,7 @@ namespace GSMWorkerService
 		}
 		static bool _startGetInfo = false;
 		static bool _onSendingMessage = false;
+		private static readonly object _modemLock = new();
 		private static int _tryCount = 10;
 		/// <summary>
 		/// Each message's TaskCompletionSource is always completed, with false on an exception, so
@@ -223,7 +224,7 @@ namespace GSMWorkerService
 		/// </summary>
 		private static async Task<bool> SendMessage(Int16 deviceNumber, Message message)
 		{
-			if (!_startGetInfo)
+			if (TryTakeModem(false))
 			{
 				_onSendingMessage = true;
 				try
@@ -262,6 +263,19 @@ namespace GSMWorkerService
 			var answer1 = await SendMessage(deviceNumber, message).ConfigureAwait(false);
 			return answer1;
 		}
+		private static bool TryTakeModem(bool forStatus)
+		{
+			lock (_modemLock)
+			{
+				if (_onSendingMessage || _startGetInfo)
+					return false;
+				if (forStatus)
+					_startGetInfo = true;
+				else
+					_onSendingMessage = true;
+				return true;
+			}
+		}
 		/// <summary>
 		/// One round runs roughly every minute: a 30 second delay before it and another after it. A
 		/// round is skipped entirely while a send is in progress.
@@ -273,7 +287,7 @@ namespace GSMWorkerService
 				try
 				{
 					await Task.Delay(30000).ConfigureAwait(false);
-					if (!_onSendingMessage)
+					if (TryTakeModem(true))
 					{
 						var deviceCount = SMS_Device_Count(); //تعداد دستگاه متصل
 						// The round treats a device count other than exactly one as a fault. It
@@ -547,8 +561,8 @@ namespace GSMWorkerService
 					R_SMS4(PDU, index, "", "", "", "", "", ref smsText, "", "", "", "", "", "", "", ref response);
 					if (response != null && smsText != null && !string.IsNullOrEmpty(smsText.ToString()) && !string.IsNullOrEmpty(response.ToString()))
 					{
-						// A slot is skipped only when both the text and the response are "ERROR".
-						if (smsText.ToString() != "ERROR" || response.ToString() != "ERROR")
+						// A slot is skipped when either the text or the response is "ERROR".
+						if (smsText.ToString() != "ERROR" && response.ToString() != "ERROR")
 						{
 							counter = (Int16)(counter + 1);
 							_ = await GSMCommands.SaveInbox(response.ToString() ?? "", 0, simNumber).ConfigureAwait(false);
@@ -563,7 +577,7 @@ namespace GSMWorkerService
 			}
 		}
 		/// <summary>
-		/// Only every tenth call actually switches the modem on. That call resets the counter and
+		/// Only every tenth call actually switches the modem off and on. That call resets the counter and
 		/// waits 30 seconds for it to come up, and the other calls just count down.
 		/// </summary>
 		private static async Task RestartDevice()
@@ -575,6 +589,7 @@ namespace GSMWorkerService
 				{
 					_tryCount = 10;
 					Log.Warning($"Restart Device Number_{_deviceNumber}");
+					GSM_OFF();
 					GSM_ON();
 					await Task.Delay(30000).ConfigureAwait(false);
 				}
