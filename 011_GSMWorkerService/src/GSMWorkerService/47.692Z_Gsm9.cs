@@ -26,6 +26,7 @@ namespace GSMWorkerService
         private static bool _startGetInfo = false;
         public const string path = "GSMDLLs/DllManshoorGSM9.dll";
         private static bool _onSendingMessage = false;
+        private static readonly object _modemLock = new object();
         private static int _tryCount = 10;
         [DllImport(path)]
         public static extern void SMS_Select_Device(short t3);
@@ -119,7 +120,7 @@ namespace GSMWorkerService
                 SMS_Select_Device(_deviceNumber);
 
                 // Calling Start again cancels the previous loops before replacing their tokens. A
-                // send loop blocked in Receive only sees the cancellation after its next message.
+                // send loop blocked in Receive ends as soon as its token is cancelled.
                 _sendToken?.Cancel();
                 _sendToken = new CancellationTokenSource();
 
@@ -151,9 +152,9 @@ namespace GSMWorkerService
                     {
                         continue;
                     }
-                    // Receive blocks this thread until a message arrives. The token is checked
-                    // only between messages.
-                    var message = _messsageList.Receive();
+                    // Receive blocks this thread until a message arrives or the token is
+                    // cancelled.
+                    var message = _messsageList.Receive(token);
 
                     if (message == null)
                     {
@@ -195,7 +196,7 @@ namespace GSMWorkerService
         {
             // If a poll started after the message was dequeued, wait 5 seconds and check again.
             // This repeats until the poll ends.
-            if (!_startGetInfo)
+            if (TryTakeModem(false))
             {
                 // The information loop skips its whole cycle while this flag is set, so the modem
                 // is not queried in the middle of a send.
@@ -244,6 +245,20 @@ namespace GSMWorkerService
         }
 
 
+        private static bool TryTakeModem(bool forStatus)
+        {
+            lock (_modemLock)
+            {
+                if (_onSendingMessage || _startGetInfo)
+                    return false;
+                if (forStatus)
+                    _startGetInfo = true;
+                else
+                    _onSendingMessage = true;
+                return true;
+            }
+        }
+
         public static async Task GetGSMInformation(CancellationToken token, GSMUI2.DTO.GSM gsm)
         {
             while (!token.IsCancellationRequested)
@@ -253,7 +268,7 @@ namespace GSMWorkerService
                     // With this delay and the one at the end of the loop, checks are at least 60
                     // seconds apart, and the first check comes 30 seconds after Start.
                     await Task.Delay(30 * 1000).ConfigureAwait(false);
-                    if (!_onSendingMessage)
+                    if (TryTakeModem(true))
                     {
                         var deviceCount = SMS_Device_Count();
                         // Anything other than exactly one attached device is reported as
