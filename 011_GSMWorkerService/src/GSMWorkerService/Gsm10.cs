@@ -462,11 +462,12 @@ public class Gsm10 {
     private static async Task RestartDevice() {
         try {
             _tryCount--;
-            // Only every tenth call acts. It calls GSM_ON and waits 30 seconds before returning,
-            // and the counter is shared by all callers.
+            // Only every tenth call acts. It calls GSM_OFF and GSM_ON and waits 30 seconds before
+            // returning, and the counter is shared by all callers.
             if (_tryCount == 0) {
                 _tryCount = 10;
                 Log.Warning($"Restart Device Number_{_deviceNumber}");
+                GSM_OFF();
                 GSM_ON();
                 await Task.Delay(30_000).ConfigureAwait(false);
             }
