@@ -59,7 +59,7 @@ public class OutBoxController : ControllerBase
         {
             WebErrorLog.Instance.Information("SaveAsync called");
             var items = await SmsOutBox.SaveAsync(connectionString, item, token).ConfigureAwait(false);
-            return new ApiWrapperResponseEntity<List<int>> { Status = "Success", Message = items.value };
+            return new ApiWrapperResponseEntity<List<int>> { Status = string.IsNullOrEmpty(items.ErrorMessage) ? "Success" : "Error", Message = items.value };
         }
         catch (Exception ex)
         {
@@ -83,9 +83,9 @@ public class OutBoxController : ControllerBase
             }
 
             var retItems = await SmsOutBox.SaveRangeAsync(connectionString, items, token).ConfigureAwait(false);
-            // Message carries ErrorMessage from the business layer, so a "Success" status can
-            // still come with error text when some rows failed; callers should read both.
-            return new ApiWrapperResponseEntity<string> { Status = "Success", Message = retItems.ErrorMessage };
+            // Message carries ErrorMessage from the business layer, and any error text makes the
+            // status "Error".
+            return new ApiWrapperResponseEntity<string> { Status = string.IsNullOrEmpty(retItems.ErrorMessage) ? "Success" : "Error", Message = retItems.ErrorMessage };
         }
         catch (Exception ex)
         {
@@ -128,7 +128,7 @@ public class OutBoxController : ControllerBase
         {
             WebErrorLog.Instance.Information("DeleteListAsync called");
             var items = await SmsOutBox.DeleteListAsync(connectionString, list, token).ConfigureAwait(false);
-            return new ApiWrapperResponseEntity<string> { Status = "Success", Message = items.ErrorMessage };
+            return new ApiWrapperResponseEntity<string> { Status = string.IsNullOrEmpty(items.ErrorMessage) ? "Success" : "Error", Message = items.ErrorMessage };
         }
         catch (Exception ex)
         {
@@ -145,7 +145,7 @@ public class OutBoxController : ControllerBase
         {
             WebErrorLog.Instance.Information("UpdateDeliveryStatusAsync called");
             var items = await SmsOutBox.UpdateDeliveryStatusAsync(connectionString, deliverySt, referencedId, token).ConfigureAwait(false);
-            return new ApiWrapperResponseEntity<string> { Status = "Success", Message = items.ErrorMessage };
+            return new ApiWrapperResponseEntity<string> { Status = string.IsNullOrEmpty(items.ErrorMessage) ? "Success" : "Error", Message = items.ErrorMessage };
         }
         catch (Exception ex)
         {
