@@ -128,8 +128,8 @@ public class SentController : ControllerBase
     }
 
     /// <summary>
-    /// Status "Success" here only means SmsSent.SaveAsync did not throw; Message carries whatever
-    /// ErrorMessage the result holds, so a caller must inspect Message as well as Status.
+    /// Status "Success" here means SmsSent.SaveAsync reported no error; Message carries whatever
+    /// ErrorMessage the result holds.
     /// </summary>
     [HttpPost]
     public async Task<PacketParser.Attendance.Entities.ApiWrapperResponseEntity<string>> SaveAsync([FromBody] BaseSmsSent item, CancellationToken token)
@@ -140,7 +140,7 @@ public class SentController : ControllerBase
         {
             Instance.Information("SaveAsync called");
             var result = await SmsSent.SaveAsync(connectionString, item, token).ConfigureAwait(false);
-            return new PacketParser.Attendance.Entities.ApiWrapperResponseEntity<string> { Status = "Success", Message = result.ErrorMessage };
+            return new PacketParser.Attendance.Entities.ApiWrapperResponseEntity<string> { Status = string.IsNullOrEmpty(result.ErrorMessage) ? "Success" : "Error", Message = result.ErrorMessage };
         }
         catch (Exception ex)
         {
@@ -157,7 +157,7 @@ public class SentController : ControllerBase
 
 
     /// <summary>
-    /// DELETE with a JSON body of int ids; as with SaveAsync, "Success" means no exception and
+    /// DELETE with a JSON body of int ids; as with SaveAsync, "Success" means no error and
     /// Message carries the result's ErrorMessage.
     /// </summary>
     [HttpDelete("list")]
@@ -168,7 +168,7 @@ public class SentController : ControllerBase
         {
             Instance.Information("DeleteListAsync called");
             var result = await SmsSent.DeleteListAsync(connectionString, list, token).ConfigureAwait(false);
-            return new PacketParser.Attendance.Entities.ApiWrapperResponseEntity<string> { Status = "Success", Message = result.ErrorMessage };
+            return new PacketParser.Attendance.Entities.ApiWrapperResponseEntity<string> { Status = string.IsNullOrEmpty(result.ErrorMessage) ? "Success" : "Error", Message = result.ErrorMessage };
         }
         catch (Exception ex)
         {
