@@ -13,7 +13,7 @@ namespace CheckPrint.CheckPrinter.OtherClass
             {
                 // Writing to the file "Temp1" in the working directory and reading it back gives a
                 // separate DataSet, so the renaming below does not touch the caller's tables.
-                ds.WriteXml("Temp1");
+                ds.WriteXml("Temp1", XmlWriteMode.WriteSchema);
                 var newds = new DataSet();
                 newds.Clear();
                 newds.ReadXml("Temp1");
@@ -69,9 +69,10 @@ namespace CheckPrint.CheckPrinter.OtherClass
                         }
 
                         dc.ColumnName = En2Fa.ConvertFA(dc.ColumnName) + exment;
+                        col += exment;
                     }
-                    // The unsuffixed translation is recorded, so a third "X" is checked against
-                    // "X" and "X1" again.
+                    // The name as applied, suffix included, is recorded, so a third "X" becomes
+                    // "X2".
                     lrow[rowId] = col;
                     rowId += 1;
                 }
