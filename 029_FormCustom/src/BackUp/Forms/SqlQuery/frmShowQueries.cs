@@ -114,7 +114,7 @@ namespace FormCustom.BackUp.Forms.SqlQuery
                     case Keys.F7:
                         BTNUpdate.PerformClick(); break;
                     case Keys.Delete:
-                        BTNDelete.PerformClick(); break;
+                        if (!TXTSearch.Focused) BTNDelete.PerformClick(); break;
                 }
             }
             catch (Exception ex)
