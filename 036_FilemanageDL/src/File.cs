@@ -588,12 +588,12 @@ namespace FilemanageDL
             }
         }
         /// <summary>
-        /// Throws if _code is still null, because the cast does not go through the Code getter.
-        /// Load, construct with a code, or read Code first.
+        /// The code goes through the Code getter, so a file with no code yet takes the next free
+        /// code, as a read of Code does.
         /// </summary>
         public File Clone()
         {
-            return new File(_id, (int)_code, Crc, Title, FileName, FilePath, Size,
+            return new File(_id, Code, Crc, Title, FileName, FilePath, Size,
                  _extention, DateM, _dateSh,
                  Status, Description);
         }
