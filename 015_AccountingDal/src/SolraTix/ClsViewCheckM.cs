@@ -64,9 +64,8 @@ namespace SolraTix
 
 
         /// <summary>
-        /// Returns the rows of one partition. On cancellation it rethrows, on a thread abort it
-        /// returns null, and on any other error it logs and returns an empty list, which
-        /// FetchAndSendAsync treats as nothing to send.
+        /// Returns the rows of one partition. On cancellation it rethrows, and on a thread abort or
+        /// any other error it returns null, which FetchAndSendAsync does not save as synced.
         /// </summary>
         static async Task<List<WebViewCheckM>> List_Server_ViewCheckM(short partitionId, Buffer buffer, string connectionString)
         {
@@ -74,14 +73,14 @@ namespace SolraTix
             {
 
                 List<WebViewCheckM> LstViewCheckM = new List<WebViewCheckM>();
-                SqlConnection cn = new SqlConnection(connectionString);
+                using SqlConnection cn = new SqlConnection(connectionString);
 
                 SqlCommand cmd = new SqlCommand("", cn);
                 cn.Open();
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.CommandText = "sp_ViewCheckM_SelectByPartition";
                 cmd.Parameters.AddWithValue("@PartitionId", partitionId);
-                SqlDataReader dr = cmd.ExecuteReader();
+                using SqlDataReader dr = cmd.ExecuteReader();
                 List<Task> lstTasks = new List<Task>();
 
                 while (dr.Read())
@@ -119,7 +118,7 @@ namespace SolraTix
             {
                 WebErrorLog.ErrorLogInstance.StartLog(x);
 
-                return new List<WebViewCheckM>();
+                return null;
             }
         }
 
@@ -264,7 +263,7 @@ namespace SolraTix
 
 
                     }
-                    else ClsSyncPartition.Save(Partition, EntityPart.ViewCheckM, syncing, connectionString, updateSyncTime);
+                    else if (lstPrd != null) ClsSyncPartition.Save(Partition, EntityPart.ViewCheckM, syncing, connectionString, updateSyncTime);
                     if (token.IsCancellationRequested) return;
 
 
