@@ -142,6 +142,7 @@ namespace AccountingDal.SignalRHubs.Customer
             catch (Exception ex)
             {
                 Serilog.Log.Error(ex, "");
+                res.AddReturnedValue(ex);
             }
             return res;
         }
