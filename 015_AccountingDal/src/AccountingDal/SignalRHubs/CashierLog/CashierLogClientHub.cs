@@ -99,6 +99,7 @@ namespace AccountingDal.SignalRHubs.CashierLog
             catch (Exception ex)
             {
                 Serilog.Log.Error(ex, "");
+                res.AddReturnedValue(ex);
             }
             return res;
         }
