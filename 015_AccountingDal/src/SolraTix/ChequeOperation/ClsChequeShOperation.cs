@@ -83,7 +83,7 @@ namespace SolraTix.ChequeOperation
 
         /// <summary>
         /// Reads all operation rows with the query stored in the ChequeShOperation resource; a read
-        /// error is logged and gives an empty list (nothing to transfer), as for received cheques.
+        /// error is logged and rethrown to the caller, as for received cheques.
         /// </summary>
         static async Task<List<ChequeShOperationVersion5>> GetAllAsync(string contextGuid, CancellationToken token)
         {
@@ -107,7 +107,7 @@ namespace SolraTix.ChequeOperation
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return new List<ChequeShOperationVersion5>();
+                throw;
             }
         }
 
