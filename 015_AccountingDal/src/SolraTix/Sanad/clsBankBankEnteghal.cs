@@ -33,7 +33,7 @@ namespace SolraTix.Sanad
         }
 
         /// <summary>
-        /// Errors are logged and not rethrown. A voucher that is only partly built is still
+        /// Errors are logged and rethrown, so a voucher that is only partly built is never
         /// returned to the caller.
         /// </summary>
         protected override async Task<SanadBusiness> GenerateSanadAsync(string contextGuid, SqlDataReader dr)
@@ -108,7 +108,7 @@ namespace SolraTix.Sanad
                 //اعتبارکاربر
                 TafsilBusiness creditTafsil = await TafsilBusiness.GetAsync(contextGuid, EnSystem.Acc, (System.Guid)dr["Bank1TafsilGuid"]);
                 // The tafsil lookup above casts the column directly, so a DBNull Bank1TafsilGuid
-                // throws. The voucher is then returned without lines.
+                // throws, which the catch logs and passes on.
                 if(dr["Bank1MoeinGuid"] != System.DBNull.Value)
                 {
                     creditMoeinGuid = (System.Guid)dr["Bank1MoeinGuid"];
@@ -171,7 +171,7 @@ namespace SolraTix.Sanad
                 await creditDet.SetTafsilGuidAsync(creditTafsil?.Guid);
                 await sanad.AddToListSanadAsync(creditDet, EnSystem.Acc);
             }
-            catch(System.Exception ex) { Log.Error(ex, ""); }
+            catch(System.Exception ex) { Log.Error(ex, ""); throw; }
             return sanad;
         }
     }
