@@ -32,8 +32,8 @@ namespace SolraTix.Sanad
         }
 
         /// <summary>
-        /// Failures are logged and the partly built voucher is still returned, which matches the
-        /// bank-to-bank transfer.
+        /// Failures are logged and rethrown, so no partly built voucher is returned, which matches
+        /// the bank-to-bank transfer.
         /// </summary>
         protected override async Task<SanadBusiness> GenerateSanadAsync(string contextGuid, SqlDataReader dr)
         {
@@ -158,7 +158,7 @@ namespace SolraTix.Sanad
                 await creditDet.SetTafsilGuidAsync(creditTafsil?.Guid);
                 await sanad.AddToListSanadAsync(creditDet, EnSystem.Acc);
             }
-            catch(System.Exception ex) { Log.Error(ex, ""); }
+            catch(System.Exception ex) { Log.Error(ex, ""); throw; }
             return sanad;
         }
     }
