@@ -42,8 +42,7 @@ namespace SolraTix.Sanad
         protected abstract string RowDescription(string creditName, string debitName);
 
         /// <summary>
-        /// Exceptions are logged and swallowed; the returned voucher may be partial or have no
-        /// lines.
+        /// Exceptions are logged and rethrown; no partial voucher is returned.
         /// </summary>
         protected override async Task<SanadBusiness> GenerateSanadAsync(string contextGuid, SqlDataReader dr)
         {
@@ -90,8 +89,7 @@ namespace SolraTix.Sanad
                 }
 
                 // A missing optional credit party is looked up as Guid.Empty; any other null party
-                // guid makes its cast throw, and the catch logs it and the voucher comes back
-                // without lines.
+                // guid makes its cast throw, and the catch logs it and rethrows.
                 var (creditTafsil, creditMoeinGuid) = await GetPartyAsync(contextGuid, dr, CreditPrefix, CreditOptional);
                 var (debitTafsil, debitMoeinGuid) = await GetPartyAsync(contextGuid, dr, DebitPrefix, false);
 
@@ -107,6 +105,7 @@ namespace SolraTix.Sanad
             catch (Exception es)
             {
                 Serilog.Log.Error(es, "");
+                throw;
             }
 
             return sanadBusiness;
