@@ -98,16 +98,14 @@ namespace SolraTix
                     return null;
                 }
 
-                // The connection and reader sit outside a using block, so they are closed only
-                // when the loop ends normally.
-                SqlConnection con = new SqlConnection(connectionString);
+                using SqlConnection con = new SqlConnection(connectionString);
 
 
                 using (SqlCommand cmd = new SqlCommand($"Select * From TafsilLevel", con))
                 {
 
                     await con.OpenAsync();
-                    SqlDataReader dr = await cmd.ExecuteReaderAsync();
+                    using SqlDataReader dr = await cmd.ExecuteReaderAsync();
                     while (await dr.ReadAsync())
                     {
                         // Cancellation is checked once per row, so one slow row read can hold it
