@@ -55,9 +55,7 @@ namespace AccountingDal.Hesab
             try
             {
                 List<CLSTafsilCode_Tekrari> _ntl = new List<CLSTafsilCode_Tekrari>();
-                // Connection and command are not in using blocks; an exception after Open skips
-                // cnn.Close, leaving the connection to be released only when it is collected.
-                SqlConnection cnn = new SqlConnection(contextGuid.GetSqlConnectionString());
+                using SqlConnection cnn = new SqlConnection(contextGuid.GetSqlConnectionString());
                 SqlCommand cmd = new SqlCommand("[sp_TafilCode_Takrari]", cnn);
                 cmd.CommandType = CommandType.StoredProcedure;
                 cnn.Open();
