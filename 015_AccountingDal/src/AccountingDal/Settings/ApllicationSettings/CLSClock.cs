@@ -19,7 +19,7 @@ namespace AccountingDal.Settings.ApllicationSettings
         {
             try
             {
-                var cn = new SqlConnection(contextGuid.GetSqlConnectionString());
+                using var cn = new SqlConnection(contextGuid.GetSqlConnectionString());
                 var cmd = new SqlCommand("sp_ServerDate", cn);
 
                 cmd.CommandType = CommandType.StoredProcedure;
