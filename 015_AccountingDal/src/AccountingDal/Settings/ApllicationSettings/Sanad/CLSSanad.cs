@@ -27,7 +27,7 @@ namespace AccountingDal.Settings.ApllicationSettings.Sanad
 
             try
             {
-                SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString());
+                using SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString());
                 SqlCommand cmd = new SqlCommand("Select dbo.Eftetahie()", cn);
                 cn.Open();
                 // ExecuteScalar returns null when there is no row, and Convert.ToDateTime(null)
