@@ -22,7 +22,7 @@ public class ClsUserAtt : IHasContext
     {
         try
         {
-            SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString());
+            using SqlConnection cn = new SqlConnection(ContextGuid.GetSqlConnectionString());
             SqlCommand cmd = new SqlCommand("[sp_UserATT_Insert]", cn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@Name", SqlDbType.NVarChar).Value = str.Name;
@@ -90,7 +90,7 @@ public class ClsUserAtt : IHasContext
         try
         {
             SqlDataAdapter a = new SqlDataAdapter();
-            SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
+            using SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
             SqlCommand cmd = new SqlCommand("[sp_UserATT_SelectRow]", cn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@Name", SqlDbType.NVarChar).Value = name;
