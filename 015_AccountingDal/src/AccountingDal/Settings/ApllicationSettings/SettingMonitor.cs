@@ -26,7 +26,7 @@ public class SettingMonitor
             // The database lookup uses the lowercased, trimmed name, while the cache and counter
             // keep the original spelling, so "Tax" and "tax " are counted and cached separately.
             Name = Name.ToLower().Trim();
-            SqlConnection cn = new SqlConnection(contextGuid);
+            using SqlConnection cn = new SqlConnection(contextGuid);
             SqlCommand cmd = new SqlCommand("select val from ApllicationSettings where name=@Name", cn);
 
             cmd.Parameters.AddWithValue("@Name", Name);
