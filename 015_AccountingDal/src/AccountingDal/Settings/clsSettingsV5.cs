@@ -30,7 +30,7 @@ namespace AccountingDal.Settings
                     return res;
                 }
                 {
-                    var cn = new SqlConnection(connectionString);
+                    using var cn = new SqlConnection(connectionString);
                     var cmd = new SqlCommand("select Val from ApllicationSettings where [Name] = @name", cn);
                     cmd.Parameters.AddWithValue("@name", "DBRefVer");
                     await cn.OpenAsync();
