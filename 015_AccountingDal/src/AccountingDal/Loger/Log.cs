@@ -246,8 +246,7 @@ namespace AccountingDal.Loger
         }
         /// <summary>
         /// Opens its own connection and transaction for one entry. The result of Save(tr) is
-        /// ignored, so a failed insert still commits and returns true. If an exception occurs
-        /// before Close, the connection is not closed or disposed.
+        /// ignored, so a failed insert still commits and returns true.
         /// </summary>
         public bool Save()
         {
@@ -256,7 +255,7 @@ namespace AccountingDal.Loger
                 try
                 {
 
-                    SqlConnection cn = new SqlConnection(PacketParser.Extensions.GetSqlConnectionString(ContextGuid));
+                    using SqlConnection cn = new SqlConnection(PacketParser.Extensions.GetSqlConnectionString(ContextGuid));
                     cn.Open();
                     SqlTransaction tr = cn.BeginTransaction();
                     Save(tr);
