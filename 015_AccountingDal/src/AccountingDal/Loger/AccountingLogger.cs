@@ -207,7 +207,7 @@ namespace AccountingDal.Loger
             using var jg = new JaegerMonitor(nameof(Save));
             try
             {
-                var cn = new SqlConnection(PacketParser.Extensions.GetSqlConnectionString(ContextGuid));
+                using var cn = new SqlConnection(PacketParser.Extensions.GetSqlConnectionString(ContextGuid));
                 cn.Open();
                 var tr = cn.BeginTransaction();
                 Save(tr);
