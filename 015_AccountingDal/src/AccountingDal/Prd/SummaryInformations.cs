@@ -91,7 +91,7 @@ namespace AccountingDal.Prd
             {
                 try
                 {
-                    SqlConnection cnn = new SqlConnection(ContextGuid.GetSqlConnectionString());
+                    using SqlConnection cnn = new SqlConnection(ContextGuid.GetSqlConnectionString());
 
                     SqlCommand cmd = new SqlCommand("[SP_GetSummaryInformation_PRDCustomer]", cnn)
                     {
@@ -133,7 +133,7 @@ namespace AccountingDal.Prd
             {
                 try
                 {
-                    SqlConnection cnn = new SqlConnection(ContextGuid.GetSqlConnectionString());
+                    using SqlConnection cnn = new SqlConnection(ContextGuid.GetSqlConnectionString());
 
                     SqlCommand cmd = new SqlCommand("[SP_GetSummaryInformation_PRDCUSTOMER]", cnn)
                     {
