@@ -39,7 +39,7 @@ namespace AccountingDal.CustomerDal
             using JaegerMonitor log = new JaegerMonitor();
             try
             {
-                SqlConnection cn1 = new(ContextGuid.GetSqlConnectionString());
+                using SqlConnection cn1 = new(ContextGuid.GetSqlConnectionString());
                 SqlCommand cmd1 = new("sp_CUSTOMERS_CheckBargasht", cn1);
                 cmd1.Parameters.AddWithValue("@tafsilGuid", tafsilGuid);
                 cmd1.CommandType = CommandType.StoredProcedure;
