@@ -11,7 +11,7 @@ public class Factor
     {
         try
         {
-            SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
+            using SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
             // All stored ids are deleted first, so the saved list replaces the old one instead of
             // merging with it.
             SqlCommand cmd = new SqlCommand("DELETE FROM [ApllicationSettings] WHERE [name] like 'CustomerExceptionListID:%'", cn);
@@ -40,7 +40,7 @@ public class Factor
     {
         try
         {
-            SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
+            using SqlConnection cn = new SqlConnection(contextGuid.GetSqlConnectionString());
             SqlCommand cmd = new SqlCommand("[sp_ApllicationSettings_SelectLike]", cn);
             // Multiplies whatever timeout the command starts with by 30.
             cmd.CommandTimeout = cmd.CommandTimeout * 30;
