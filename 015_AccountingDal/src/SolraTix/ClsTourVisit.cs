@@ -34,7 +34,7 @@ namespace SolraTix
             {
                 FixDataBase(connectionString);
                 var lst = new List<WebVisit>();
-                SqlConnection con = new SqlConnection(connectionString);
+                using SqlConnection con = new SqlConnection(connectionString);
                 using (SqlCommand cmd = new SqlCommand($"Select * From Visit where Modified>=@Date", con))
                 {
 
