@@ -57,15 +57,14 @@ namespace SolraTix.Tolid
                     if (tolid != null)
                     {
                         var tolidVersion5 = await EntityCache.Business.Accounting.Tolid.TolidBusiness.GetAsync(contextGuidVersion5, tolid.Guid);
-                        // Rows are only mapped and saved when a progress callback is given, so
-                        // passing null transfers nothing even though the step reports success.
-                        if (percentCompleted != null && tolidVersion5 is not null)
+                        // Rows are mapped and saved whether or not a progress callback is given.
+                        if (tolidVersion5 is not null)
                         {
                             var tolidCloned = await TolidMapper.Instance.MapAsync(contextGuid, tolidVersion5, new EntityCache.Business.Accounting.Tolid.TolidBusiness(contextGuid));
                             // Errors from each save are gathered into res instead of thrown, so
                             // one failed sheet does not stop the others.
                             res.AddReturnedValue(await tolidCloned.SaveAsync(EnSystem.Version5));
-                            percentCompleted.Invoke(new PercenteCompletedEventArgs(list.Count(), current, $"برگه تولید شماره ({tolid.Id2})", default));
+                            percentCompleted?.Invoke(new PercenteCompletedEventArgs(list.Count(), current, $"برگه تولید شماره ({tolid.Id2})", default));
                         }
                     }
                 }
