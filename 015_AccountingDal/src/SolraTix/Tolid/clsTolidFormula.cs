@@ -57,15 +57,14 @@ namespace SolraTix.Tolid
                     if (formula != null)
                     {
                         var tolidVerison5 = await TolidFormulaBusiness.GetAsync(contextGuidVersion5, formula.Guid);
-                        // When no progress callback is given, no formula is saved, yet the step
-                        // can still end as successful.
-                        if (tolidVerison5 is not null && percentCompleted != null)
+                        // Formulas are saved whether or not a progress callback is given.
+                        if (tolidVerison5 is not null)
                         {
                             var tolidCloned = await TolidFormulaMapper.Instance.MapAsync(contextGuid, tolidVerison5, new EntityCache.Business.Accounting.Tolid.TolidFormulaBusiness(contextGuid));
                             // Each save result is merged into res, so failures pile up without
                             // ending the loop.
                             res.AddReturnedValue(await tolidCloned.SaveAsync(EnSystem.Version5));
-                            percentCompleted.Invoke(new PercenteCompletedEventArgs(list.Count(), current, $"فرمول تولید ({formula.Title})", default));
+                            percentCompleted?.Invoke(new PercenteCompletedEventArgs(list.Count(), current, $"فرمول تولید ({formula.Title})", default));
                         }
                     }
                 }
