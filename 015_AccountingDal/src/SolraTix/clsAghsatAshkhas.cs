@@ -32,8 +32,8 @@ namespace SolraTix
                 "درحال انتظار اقساط اشخاص برای کاربران و حساب های تفصیلی");
 
         /// <summary>
-        /// Returns null when the AghsatAshkhas table is missing or the thread is aborted, an empty
-        /// list on any other error, and rethrows only cancellation.
+        /// Returns null when the AghsatAshkhas table is missing or the thread is aborted, and
+        /// rethrows any other error.
         /// </summary>
         public static Task<List<WebAghsatAshkhas>> list_Server_AghsatAshkhasAsync(CancellationToken token, string connectionString)
             => clsV5Transfer.ReadTableAsync(token, connectionString, "AghsatAshkhas", "Select * From AghsatAshkhas", LoadData);

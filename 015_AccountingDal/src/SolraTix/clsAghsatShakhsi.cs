@@ -32,8 +32,8 @@ namespace SolraTix
                 "درحال انتظار اقساط شخصی برای کاربران و حساب های تفصیلی");
 
         /// <summary>
-        /// Returns null when the AghsatShakhsi table is missing or the thread is aborted, an empty
-        /// list on any other error, and rethrows only cancellation.
+        /// Returns null when the AghsatShakhsi table is missing or the thread is aborted, and
+        /// rethrows any other error.
         /// </summary>
         public static Task<List<WebAghsatShakhsi>> list_Server_AghsatShakhsiAsync(CancellationToken token, string connectionString)
             => clsV5Transfer.ReadTableAsync(token, connectionString, "AghsatShakhsi", "Select * From AghsatShakhsi", LoadData);

@@ -81,7 +81,7 @@ namespace SolraTix
         /// Reads every HesabTree row. A row whose MoeinId is empty is a general account, one whose
         /// TafsilId is empty a subsidiary account, any other a detail account; a subsidiary
         /// account takes its general account's guid from the row KolId names. Returns null when
-        /// the table is missing, an empty list on other errors; cancellation is rethrown.
+        /// the table is missing; other errors are rethrown.
         /// </summary>
         public static async Task<List<WebHesabTree>> list_Server_HesabTreeAsync(CancellationToken token, string connectionString)
         {

@@ -34,8 +34,8 @@ namespace SolraTix
                 "درحال انتظار کالاهای انتخابی برای کاربران و کالاها");
 
         /// <summary>
-        /// Returns null when the ListProduct table is missing, an empty list on other errors;
-        /// lists without detail rows are dropped.
+        /// Returns null when the ListProduct table is missing and rethrows other errors; lists
+        /// without detail rows are dropped.
         /// </summary>
         public static async Task<List<WebPrdSelected>> list_Server_DataAsync(CancellationToken token, string connectionString)
         {

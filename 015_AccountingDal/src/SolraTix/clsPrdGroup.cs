@@ -62,8 +62,7 @@ public class clsPrdGroup
     }
 
     /// <summary>
-    /// Returns null when the Products_group table is missing, an empty list on other errors;
-    /// cancellation is rethrown.
+    /// Returns null when the Products_group table is missing; other errors are rethrown.
     /// </summary>
     public static Task<List<WebPrdGroup>> list_Server_PrdGroupAsync(CancellationToken token,
         string connectionString)

@@ -45,8 +45,7 @@ public class clsServiceGroup
     }
 
     /// <summary>
-    /// Returns null when the Services_Group table is missing, an empty list on other errors;
-    /// cancellation is rethrown.
+    /// Returns null when the Services_Group table is missing; other errors are rethrown.
     /// </summary>
     public static Task<List<WebPrdGroup>> list_Server_ServiceGroupAsync(CancellationToken token,
         string connectionString)

@@ -49,8 +49,7 @@ public class clsServiceVahed
     }
 
     /// <summary>
-    /// Returns null when the Services_Vahed table is missing, an empty list on other errors;
-    /// cancellation is rethrown.
+    /// Returns null when the Services_Vahed table is missing; other errors are rethrown.
     /// </summary>
     public static Task<List<WebPrdVahed>> list_Server_ServiceVahedAsync(CancellationToken token,
         string connectionString)

@@ -34,8 +34,8 @@ namespace SolraTix
 
         /// <summary>
         /// Reads every service with its name from its HesabTree detail account and the guids of
-        /// its unit and group. Returns null when the Services table is missing, an empty list on
-        /// other errors; cancellation is rethrown.
+        /// its unit and group. Returns null when the Services table is missing; other errors are
+        /// rethrown.
         /// </summary>
         public static async Task<List<WebProduct>> list_Server_ServicesAsync(CancellationToken token, string connectionString)
         {

@@ -80,7 +80,7 @@ namespace SolraTix
         /// <summary>
         /// Every row of <paramref name="query"/> through <paramref name="load"/> (a null item is
         /// skipped). Returns null when <paramref name="table"/> is missing or the thread is aborted,
-        /// an empty list on other errors; cancellation is rethrown.
+        /// and passes any other error on after logging it.
         /// </summary>
         public static async Task<List<T>> ReadTableAsync<T>(CancellationToken token, string connectionString, string table,
             string query, Func<SqlDataReader, T> load, [CallerMemberName] string caller = "")
@@ -117,7 +117,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Log.Error(ex, "");
-                return new List<T>();
+                throw;
             }
         }
     }
