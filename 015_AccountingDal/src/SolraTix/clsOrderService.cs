@@ -69,8 +69,8 @@ namespace SolraTix
         }
          
         /// <summary>
-        /// Returns null when the staging table does not exist or the thread is aborted, and an
-        /// empty list on any other error; both end up as "nothing to save" in SaveRangeAsync.
+        /// Returns null when the staging table does not exist or the thread is aborted, which ends
+        /// up as "nothing to save" in SaveRangeAsync; any other error is logged and rethrown.
         /// </summary>
         static async Task<List<clsOrderService>> list_Server_OrderServiceDetailAsync(CancellationToken token, string connectionString)
         {
@@ -112,7 +112,7 @@ namespace SolraTix
             catch (Exception ex)
             {
                 Serilog.Log.Error(ex, "");
-                return new List<clsOrderService>(); ;
+                throw;
             }
 
            
