@@ -40,7 +40,7 @@ public class clsPrdGroup
     static WebPrdGroup LoadData(SqlDataReader dr)
     {
         WebPrdGroup prd = new WebPrdGroup();
-        // A row that fails to convert is logged and still returned partly filled.
+        // A row that fails to convert is logged and the error rethrown.
         try
         {
             prd.Id = (short)dr["id"];
@@ -56,6 +56,7 @@ public class clsPrdGroup
         catch (Exception exception)
         {
             Log.Error(exception, "");
+            throw;
         }
 
         return prd;
