@@ -25,7 +25,7 @@ public class clsServiceGroup
     static WebPrdGroup LoadData(SqlDataReader dr)
     {
         WebPrdGroup prd = new WebPrdGroup();
-        // A row that fails to convert is logged and still returned partly filled. The version-5 id
+        // A row that fails to convert is logged and the error rethrown. The version-5 id
         // is not kept: service and product groups had ids of their own, which would clash.
         try
         {
@@ -39,6 +39,7 @@ public class clsServiceGroup
         catch (Exception exception)
         {
             Log.Error(exception, "");
+            throw;
         }
 
         return prd;
