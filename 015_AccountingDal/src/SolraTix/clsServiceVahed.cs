@@ -31,7 +31,7 @@ public class clsServiceVahed
     static WebPrdVahed LoadData(SqlDataReader dr)
     {
         WebPrdVahed prd = new WebPrdVahed { Modified = DateTime.Now };
-        // A row that fails to convert is logged and still returned partly filled. The version-5
+        // A row that fails to convert is logged and the error rethrown. The version-5
         // id is not kept: service and product units had ids of their own, which would clash.
         try
         {
@@ -43,6 +43,7 @@ public class clsServiceVahed
         catch (Exception exception)
         {
             Log.Error(exception, "");
+            throw;
         }
 
         return prd;
