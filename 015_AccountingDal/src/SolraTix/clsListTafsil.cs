@@ -84,7 +84,7 @@ namespace SolraTix
                 if (lSurveys == null || !lSurveys.Any()) return null;
                 List<WebTafsilSelected> lists = new List<WebTafsilSelected>();
 
-                var conn = new System.Data.SqlClient.SqlConnection(connectionString);
+                using var conn = new System.Data.SqlClient.SqlConnection(connectionString);
                 System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("Select * From ListCustomer", conn);
                 conn.Open();
                 System.Data.SqlClient.SqlDataReader dr = cmd.ExecuteReader();
@@ -100,8 +100,7 @@ namespace SolraTix
                 }
                 dr.Close();
                 conn.Close();
-                // Lists with no detail rows are dropped, including those whose detail query failed
-                // and returned an empty list.
+                // Lists with no detail rows are dropped.
                 return lists?.Where(q => q.DetList != null && q.DetList.Count > 0).ToList();
 
 
@@ -156,6 +155,7 @@ namespace SolraTix
             catch (Exception e)
             {
                 Log.Error(e, "");
+                throw;
             }
             return sur;
         }
@@ -197,13 +197,13 @@ namespace SolraTix
             }
             catch (ThreadAbortException)
             {
-                // Returns null here, unlike the empty list on other errors.
+                // Returns null here; other errors are rethrown.
                 return null;
             }
             catch (Exception e)
             {
                 Log.Error(e, "");
-                return new List<WebTafsilSelectedDetList>();
+                throw;
             }
         }
         private static WebTafsilSelectedDetList LoadData(System.Data.SqlClient.SqlDataReader dr, Guid masterGuid)
