@@ -76,6 +76,7 @@ namespace SolraTix
             catch (Exception e)
             {
                 Log.Error(e, "");
+                throw;
             }
             return sur;
         }
@@ -111,6 +112,7 @@ namespace SolraTix
             catch (Exception e)
             {
                 Log.Error(e, "");
+                throw;
             }
             return lists;
         }
