@@ -52,7 +52,7 @@ namespace SolraTix
 
                 transferwaiter.AddCustomerInformation("شروع عملیات دریافت لیست اشخاص");
                 // -1 is passed as the partition. lstCust is null when the source tables are
-                // missing or reading failed, and it is passed on unchanged.
+                // missing, and it is passed on unchanged; a failed read throws.
                 var lstCust = await list_Server_CustAsync(-1, connectionString, CancellationToken.None);
                 transferwaiter.AddCustomerInformation($"تعداد {lstCust?.Count ?? 0} شخص دریافت شد");
 
@@ -185,7 +185,7 @@ namespace SolraTix
                                     // Each unboxing cast below needs the exact column type, such
                                     // as decimal, smallint, int, bit or uniqueidentifier. A
                                     // mismatch throws InvalidCastException, and the catch then
-                                    // returns null for the whole list. Math.Round with no mode
+                                    // rethrows it for the whole list. Math.Round with no mode
                                     // rounds half to even, so 1234.5 becomes 1234 and 1235.5
                                     // becomes 1236.
                                     if (dr["Account"] != DBNull.Value) newObj.Account = Math.Round(((decimal)dr["Account"]), 0);
@@ -293,7 +293,7 @@ namespace SolraTix
                     // The line value is the last checkpoint reached. For example, "Line:45" means
                     // the failure happened after checkpoint 45 and before checkpoint 50.
                     var log = WebErrorLog.ErrorLogInstance.StartLog(e, $"Line:{line}");
-                    return null;
+                    throw;
                 }
             }
 
