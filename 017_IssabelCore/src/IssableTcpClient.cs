@@ -1349,7 +1349,7 @@ PcIpAddress:{string.Join("/\r\n", IpUtility.GetIpAddresss())}";
 
         /// <summary>
         /// Only the first call has any effect. Subscribers are told first, then the manager's
-        /// handlers are detached and the watcher is cancelled. The manager is not logged off here.
+        /// handlers are detached, the watcher is cancelled and the manager is logged off.
         /// If manager is null, the detach throws and is only logged, which leaves the watcher token
         /// uncancelled.
         /// </summary>
@@ -1399,6 +1399,7 @@ PcIpAddress:{string.Join("/\r\n", IpUtility.GetIpAddresss())}";
                 _connectionWathcerToken?.Cancel();
                 _connectionWathcerToken?.Dispose();
                 _connectionWathcerToken = null;
+                manager.Logoff();
             }
             catch (Exception ex)
             {
