@@ -64,7 +64,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.UserInformation
         {
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception ex)
