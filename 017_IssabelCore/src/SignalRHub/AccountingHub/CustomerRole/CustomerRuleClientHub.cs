@@ -72,7 +72,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerRole
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
