@@ -84,8 +84,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CheckedSave
         {
             try
             {
-                this.SetServer(this);
-                Clients = base.Clients;
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
