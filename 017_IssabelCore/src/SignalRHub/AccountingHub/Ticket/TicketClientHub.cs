@@ -90,8 +90,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
             {
                 try
                 {
-                    SetServer(this);
-
                     await base.OnDisconnectedAsync(exception);
 
                     return;
