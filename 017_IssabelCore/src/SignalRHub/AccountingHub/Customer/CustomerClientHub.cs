@@ -75,8 +75,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
-
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
