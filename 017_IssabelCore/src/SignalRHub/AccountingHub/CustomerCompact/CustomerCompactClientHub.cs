@@ -71,7 +71,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerCompact
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
