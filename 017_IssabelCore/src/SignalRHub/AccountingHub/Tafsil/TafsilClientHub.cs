@@ -78,7 +78,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
         {
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
