@@ -71,7 +71,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.MoeinTafsilGroupRelations
 
                 try
                 {
-                    SetServer(this);
                     await base.OnDisconnectedAsync(exception);
                 }
                 catch (Exception e)
