@@ -75,7 +75,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLogDetail
 
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception ex)
