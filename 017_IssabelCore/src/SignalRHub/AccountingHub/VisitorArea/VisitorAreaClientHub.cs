@@ -65,8 +65,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.VisitorArea
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
-                
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception ex)
