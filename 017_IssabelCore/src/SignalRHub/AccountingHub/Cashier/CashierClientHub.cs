@@ -68,7 +68,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Cashier
 
                 try
                 {
-                    SetServer(this);
                     await base.OnDisconnectedAsync(exception);
                 }
                 catch (Exception ex)
