@@ -174,7 +174,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilGroup
         {
             try
             {
-				SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception ex)
