@@ -69,7 +69,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketDetail
 			{
 				try
 				{
-					SetServer(this);
 					await base.OnDisconnectedAsync(exception);
 				}
 				catch (Exception ex)
