@@ -66,8 +66,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.UserAcc
             using var momitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
-                
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception ex)
