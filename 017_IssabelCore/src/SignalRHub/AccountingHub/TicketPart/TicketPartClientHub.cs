@@ -89,8 +89,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketPart
             {
                 try
                 {
-                    SetServer(this);
-
                     await base.OnDisconnectedAsync(exception);
 
                     return;
