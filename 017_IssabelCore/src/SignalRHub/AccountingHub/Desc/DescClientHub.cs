@@ -73,8 +73,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
         {
             try
             {
-                SetServer(this);
-
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
