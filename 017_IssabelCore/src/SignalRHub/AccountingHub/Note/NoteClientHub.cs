@@ -84,7 +84,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             using JaegerMonitor monitor = new();
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
