@@ -82,7 +82,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             using JaegerMonitor monitor = new();
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
