@@ -89,8 +89,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketTarget
             {
                 try
                 {
-                    SetServer(this);
-
                     await base.OnDisconnectedAsync(exception);
 
                     return;
