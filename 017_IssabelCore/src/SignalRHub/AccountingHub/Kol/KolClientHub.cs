@@ -67,7 +67,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Kol
             {
                 try
                 {
-                    SetServer(this);
                     await base.OnDisconnectedAsync(exception);
                 }
                 catch (Exception e) { Log.Error(e, ""); }
