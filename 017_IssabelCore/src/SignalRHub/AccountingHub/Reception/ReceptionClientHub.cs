@@ -61,7 +61,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Reception
             using var monitor = new JaegerMonitor("OnDisconnectedAsync");
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
