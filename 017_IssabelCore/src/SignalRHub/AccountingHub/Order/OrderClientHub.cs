@@ -62,7 +62,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Order
             using var monitor = new JaegerMonitor("OnDisconnectedAsync");
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
