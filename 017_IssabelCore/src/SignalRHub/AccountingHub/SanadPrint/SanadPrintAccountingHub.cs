@@ -152,7 +152,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.SanadPrint
             using var Monitor = new JaegerMonitor();
             try
             {
-				SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception ex)
