@@ -68,7 +68,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.GardeshTafsil
             {
                 try
                 {
-                    SetServer(this);
                     await base.OnDisconnectedAsync(exception);
                 }
                 catch (Exception e) { WebErrorLog.Instance.StartLog(e); }
