@@ -77,7 +77,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
