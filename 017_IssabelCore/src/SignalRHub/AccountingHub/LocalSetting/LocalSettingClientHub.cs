@@ -68,7 +68,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.LocalSetting
             {
                 try
                 {
-                    SetServer(this);
                     await base.OnDisconnectedAsync(exception);
                 }
                 catch (Exception e)
