@@ -27,7 +27,7 @@ namespace IssabelCore.Tests
     /// one is needed, is a loopback listener speaking the Asterisk manager's text protocol.
     /// </summary>
     [Collection(CallCentreServiceCollection.Name)]
-    public class CallCentreServiceTests
+    public partial class CallCentreServiceTests
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(20);
         private readonly CallCentreServiceFixture _service;
