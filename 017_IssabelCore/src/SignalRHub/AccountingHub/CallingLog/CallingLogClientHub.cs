@@ -69,7 +69,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLog
 
                 try
                 {
-                    SetServer(this);
                     await base.OnDisconnectedAsync(exception);
                 }
                 catch (System.Exception ex)
