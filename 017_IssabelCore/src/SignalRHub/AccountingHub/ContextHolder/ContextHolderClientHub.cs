@@ -83,7 +83,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
         {
             try
             {
-                Clients = base.Clients;
                 await base.OnDisconnectedAsync(exception);
             }
             catch (Exception e)
