@@ -51,7 +51,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLog
 
                 try
                 {
-                    SetServer(this);
                     await base.OnConnectedAsync();
 
 
