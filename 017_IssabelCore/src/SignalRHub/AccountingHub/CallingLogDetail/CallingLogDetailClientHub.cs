@@ -61,7 +61,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CallingLogDetail
 
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception ex)
