@@ -50,7 +50,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Cashier
 
                 try
                 {
-                    SetServer(this);
                     await base.OnConnectedAsync();
 
 
