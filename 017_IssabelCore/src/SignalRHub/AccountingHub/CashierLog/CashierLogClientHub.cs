@@ -53,7 +53,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CashierLog
 
                 try
                 {
-                    SetServer(this);
                     await base.OnConnectedAsync();
 
                 }
