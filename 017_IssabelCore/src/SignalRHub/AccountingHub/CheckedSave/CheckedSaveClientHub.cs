@@ -67,7 +67,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CheckedSave
             {
                 try
                 {
-                    this.SetServer(this);
                     await base.OnConnectedAsync();
                 }
                 catch (Exception e)
