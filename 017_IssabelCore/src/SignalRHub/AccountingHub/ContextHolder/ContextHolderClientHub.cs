@@ -66,7 +66,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.ContextHolder
             {
                 try
                 {
-                    this.SetServer(this);
                     await base.OnConnectedAsync();
                 }
                 catch (Exception e)
