@@ -50,7 +50,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CusGroup
             using var monitor = new JaegerMonitor("OnConnectedAsync");
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception ex)
