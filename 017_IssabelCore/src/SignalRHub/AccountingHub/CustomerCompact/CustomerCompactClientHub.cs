@@ -56,8 +56,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerCompact
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
-
                 await base.OnConnectedAsync();
             }
             catch (Exception e)
