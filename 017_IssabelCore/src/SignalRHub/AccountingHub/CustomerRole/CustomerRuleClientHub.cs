@@ -57,8 +57,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.CustomerRole
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
-
                 await base.OnConnectedAsync();
             }
             catch (Exception e)
