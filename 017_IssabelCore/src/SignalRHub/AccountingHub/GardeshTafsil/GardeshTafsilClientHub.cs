@@ -55,7 +55,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.GardeshTafsil
             {
                 try
                 {
-                    SetServer(this);
                     await base.OnConnectedAsync();
                 }
                 catch (Exception e) { Log.Error(e, ""); }
