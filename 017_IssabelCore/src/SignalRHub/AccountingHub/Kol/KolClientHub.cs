@@ -54,7 +54,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Kol
             {
                 try
                 {
-                    SetServer(this);
                     await base.OnConnectedAsync();
                 }
                 catch (Exception e) { Log.Error(e, ""); }
