@@ -54,7 +54,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.LocalSetting
             {
                 try
                 {
-                    SetServer(this);
                     await base.OnConnectedAsync();
 
                 }
