@@ -55,7 +55,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.MetaData
 
                 try
                 {
-                    SetServer(this);
                     await base.OnConnectedAsync();
                 }
                 catch (Exception e)
