@@ -54,7 +54,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.MoeinTafsilGroupRelations
 
                 try
                 {
-                    SetServer(this);
                     await base.OnConnectedAsync();
                 }
                 catch (Exception e)
