@@ -63,7 +63,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Note
             using JaegerMonitor monitor = new();
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception e)
