@@ -49,7 +49,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Order
             using var monitor = new JaegerMonitor("OnConnectedAsync");
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception e)
