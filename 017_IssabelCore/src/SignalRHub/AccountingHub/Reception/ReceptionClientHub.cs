@@ -48,7 +48,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Reception
             using var monitor = new JaegerMonitor("OnConnectedAsync");
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception e)
