@@ -139,7 +139,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.SanadStatusReport
             using var Monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception ex)
