@@ -65,7 +65,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Tafsil
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception e)
