@@ -162,7 +162,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilGroup
             using var Monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception ex)
