@@ -63,7 +63,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception e)
