@@ -71,8 +71,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Ticket
             {
                 try
                 {
-                    SetServer(this);
-
                     await base.OnConnectedAsync();
 
                     return;
