@@ -53,7 +53,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketDetail
 			{
 				try
 				{
-					SetServer(this);
 					await base.OnConnectedAsync();
 				}
 				catch (Exception ex)
