@@ -70,8 +70,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketPart
             {
                 try
                 {
-                    SetServer(this);
-
                     await base.OnConnectedAsync();
 
                     return;
