@@ -70,8 +70,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.TicketTarget
             {
                 try
                 {
-                    SetServer(this);
-
                     await base.OnConnectedAsync();
 
                     return;
