@@ -53,7 +53,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.UserAcc
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception ex)
