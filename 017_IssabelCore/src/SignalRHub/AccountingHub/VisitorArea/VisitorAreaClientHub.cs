@@ -52,7 +52,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.VisitorArea
             using var monitor = new JaegerMonitor();
             try
             {
-                SetServer(this);
                 await base.OnConnectedAsync();
             }
             catch (Exception ex)
