@@ -50,7 +50,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             {
                 try
                 {
-                    SetServer(this);
                     await base.OnConnectedAsync();
                 }
                 catch (Exception ex)
@@ -65,7 +64,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Customer
             {
                 try
                 {
-                    SetServer(this);
                     await base.OnDisconnectedAsync(exception);
                 }
                 catch (Exception ex)
