@@ -50,7 +50,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
             {
                 try
                 {
-                    SetServer(this);
                     await base.OnConnectedAsync();
                 }
                 catch (Exception ex)
@@ -63,7 +62,6 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
         {
             try
             {
-                SetServer(this);
                 await base.OnDisconnectedAsync(exception);
 
             }
