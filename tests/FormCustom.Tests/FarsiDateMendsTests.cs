@@ -5,7 +5,7 @@ using Xunit;
 namespace FormCustom.Tests
 {
     /// <summary>DateBoxFa (003): clearing the date gives today, or an empty box where empty is allowed.</summary>
-    public class FarsiDateMendsH473Tests
+    public class FarsiDateMendsTests
     {
         [Fact]
         public void DateBoxFa_ClearedGivesTodayOrEmpty()

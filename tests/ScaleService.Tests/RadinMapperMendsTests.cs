@@ -7,7 +7,7 @@ using Xunit;
 namespace ScaleService.Tests
 {
     /// <summary>Radin receipts (005 ScaleDal): a receipt read with null text columns still maps.</summary>
-    public class RadinMapperMendsH473Tests
+    public class RadinMapperMendsTests
     {
         [Fact]
         public async Task A_receipt_with_no_cashier_name_and_a_line_with_no_product_id_is_mapped()

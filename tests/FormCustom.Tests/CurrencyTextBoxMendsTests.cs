@@ -5,7 +5,7 @@ using Xunit;
 namespace FormCustom.Tests
 {
     /// <summary>TextBoxFa (003): the caret stays beside a digit typed inside the amount.</summary>
-    public class CurrencyTextBoxMendsH473Tests
+    public class CurrencyTextBoxMendsTests
     {
         private static string Sep => NumberFormatInfo.CurrentInfo.NumberGroupSeparator;
 

@@ -9,7 +9,7 @@ namespace AccountingDal.Tests
     /// <summary>
     /// Settings/CLSFile reads a picture file and lets go of it, so the file can be replaced.
     /// </summary>
-    public class PictureFileMendsH475Tests
+    public class PictureFileMendsTests
     {
         [Fact]
         public void ReadPicture_LeavesTheFileFreeToReplace()
@@ -28,7 +28,7 @@ namespace AccountingDal.Tests
     /// The medium edition's instalment menus (Access/Accounting/clsMediumAccess.v2.cs) follow the
     /// user's own rights.
     /// </summary>
-    public class MediumAccessMendsH475Tests
+    public class MediumAccessMendsTests
     {
         [Fact]
         public void InstalmentGroupMenu_FollowsTheGroupRight_NotTheInsertRight()

@@ -15,7 +15,7 @@ namespace JallaLio.Tests
     /// A stored voucher line read back through the repository keeps its document type, so saving
     /// it again writes the type it had (RemoveArticlesAsync filters lines by that type).
     /// </summary>
-    public class SanadDetailCoverH47Tests
+    public class SanadDetailCoverTests
     {
         [Fact]
         public async Task A_loaded_line_keeps_its_document_type()

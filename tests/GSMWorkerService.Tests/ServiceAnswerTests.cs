@@ -10,11 +10,11 @@ namespace GSMWorkerService.Tests
     /// The SMS service's api/v1 answers for a template delete and an account save, with the database not
     /// answering (SmsServiceFixture).
     /// </summary>
-    public class ServiceAnswerH47_4Tests : IClassFixture<SmsServiceFixture>
+    public class ServiceAnswerTests : IClassFixture<SmsServiceFixture>
     {
         private readonly HttpClient client;
 
-        public ServiceAnswerH47_4Tests(SmsServiceFixture fixture) => client = fixture.Client;
+        public ServiceAnswerTests(SmsServiceFixture fixture) => client = fixture.Client;
 
         /// <summary>The desktop's SmsTemplateApi deletes by "api/v1/template/{id}" with no body.</summary>
         [Fact]

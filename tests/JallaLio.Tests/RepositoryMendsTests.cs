@@ -16,7 +16,7 @@ namespace JallaLio.Tests
     /// Movement and interest-record mappings the accounting program loads and saves through, and the
     /// default lists the setup wizard fills a new company with.
     /// </summary>
-    public class RepositoryMendsH47_1Tests
+    public class RepositoryMendsTests
     {
         private static PersistenceAggregatorAccountingVersion6 Aggregator()
         {

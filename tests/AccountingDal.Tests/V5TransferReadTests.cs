@@ -12,7 +12,7 @@ namespace AccountingDal.Tests
     /// The version-5 transfer steps (SolraTix) when the old database cannot be read: the step must
     /// report the error and leave its done flag clear, so the next transfer runs it again.
     /// </summary>
-    public class V5TransferReadH476Tests
+    public class V5TransferReadTests
     {
         // Nothing listens on port 1, so opening the connection fails at once.
         const string Unreachable = "Data Source=127.0.0.1,1;Initial Catalog=Acc;User Id=u;Password=p;Connect Timeout=2";
