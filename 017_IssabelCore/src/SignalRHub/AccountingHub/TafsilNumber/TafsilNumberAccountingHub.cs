@@ -229,7 +229,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
                 SetServer(this);
                 if (TafsilNumberClientHub.Server is null)
                     return;
-                await TafsilNumberClientHub.Server.GetAllReportResponseAsync(e);
+                await TafsilNumberClientHub.Server.GetInfoByCalcNumberAsyncResponseAsync(e);
             }
             catch (Exception ex)
             {

@@ -211,7 +211,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.TafsilNumber
         {
             try
             {
-                await Clients.Caller.SendAsync("OnGetInfoByCalcNumberAsync", e);
+                await Clients.Caller.SendAsync("OnGetAllReportAsync", e);
             }
             catch (Exception ex)
             {
