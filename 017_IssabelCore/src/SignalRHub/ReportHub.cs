@@ -126,7 +126,7 @@ namespace IssabelCore.SignalRHub
                 _connectionToOperatorExtention.TryRemove(connection, out var extention);
                 if (!string.IsNullOrEmpty(extention))
                 {
-                    _operatorExtentionToConnection.TryRemove(extention, out var conn);
+                    _operatorExtentionToConnection.TryRemove(new KeyValuePair<string, string>(extention, connection));
                 }
 
                 await base.OnDisconnectedAsync(exception);
