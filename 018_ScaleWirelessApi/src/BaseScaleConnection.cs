@@ -32,7 +32,7 @@ namespace ScaleWirelessApi
                 Port = Port,
                 ScaleNumber = ScaleNumber,
                 Type = ConnectionType,
-                WeightZarib = MicroScaleInfo.WeightZarib
+                WeightZarib = this.dbInfo.WeightZarib
             };
         #endregion Catching the scale DB info
         public ScaleConnectionSettings Settings { get; set; }
