@@ -103,10 +103,10 @@ namespace ScaleWirelessApi.CommandParsers
                 }
                 else
                 {
-                    finished = false;
+                    finished = true;
                 }
             }
-            while (finished);
+            while (!finished);
             if (this._lastResetBufferTime.Subtract(DateTime.Now).TotalMinutes > 10) 
             {
                 _lastResetBufferTime = DateTime.Now;
