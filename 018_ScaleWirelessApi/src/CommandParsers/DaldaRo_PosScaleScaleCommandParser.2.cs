@@ -117,6 +117,7 @@ namespace ScaleWirelessApi.CommandParsers
                         // The event runs on another task, so the receive handler does not wait for
                         // subscribers.
                         Task.Run(() => PacketParser.Utilities.RaiseEvent(NewWeight, this, weightEventArgs));
+                        trid = true;
                     }
                     else
                         trid = false;
