@@ -109,6 +109,7 @@ namespace ScaleWirelessApi.CommandParsers
                         // freed without waiting for them and consecutive weights may reach
                         // listeners in any order.
                         _=Task.Run(async () => { await RaiseEvent(NewWeight, this, ea); });
+                        finished = true;
                     }
                     else
                     {
