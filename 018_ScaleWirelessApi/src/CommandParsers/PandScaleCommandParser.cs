@@ -98,6 +98,7 @@ namespace ScaleWirelessApi.CommandParsers
                         .Replace("wn", "")
                         .Replace("ww", "")
                         .ParseToDecimal(),scale:_scale, DateTime.Now));
+                    finished = true;
                 }
                 else
                 {
