@@ -110,6 +110,7 @@ namespace ScaleWirelessApi.CommandParsers
 							var ea = new WeightEventArgs(_scale.WeightZarib, match.Value.ToLower().Replace("wn", "").Replace("\n", "").Replace("\n", "").Replace("kg", "").ParseToDecimal(digitAfterPoint: 4), null, null, _scale, DateTime.Now);
 							// Not awaited, so slow subscribers never hold the semaphore.
 							Task.Run(async () => await NewWeight.RaiseEvent(this, ea));
+							hasChange = true;
 						}
 						else
 						{
