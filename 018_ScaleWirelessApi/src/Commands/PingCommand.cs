@@ -14,7 +14,8 @@ namespace ScaleWirelessApi.Commands
         {
             // A single asterisk is sent; the reply is a weight such as "W12.5$".
             CommandBody = "*";
-            ResponseBody = $"[wW]{1}[0-9]{0,10}[\\.]{0,1}[0-9]{0,10}\\$";
+            ResponseBodyIsRegex = true;
+            ResponseBody = "[wW]{1}[0-9]{0,10}[\\.]{0,1}[0-9]{0,10}\\$";
         }
     }
 }
