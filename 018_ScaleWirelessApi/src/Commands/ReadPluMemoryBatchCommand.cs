@@ -28,9 +28,9 @@ namespace ScaleWirelessApi.Commands
                 throw new ArgumentException($"Length can not be more than addresses");
             if (length == 0)
                 throw new ArgumentException($"Zero length is not valid");
-            // Start plus length must not exceed 6000, e.g. start 5990 with length 10 passes but
-            // length 11 fails.
-            if (startIndex + length > MaximumAddress)
+            // The last address read (start plus length minus one) must not exceed 6000, e.g. start
+            // 5990 with length 11 passes but length 12 fails.
+            if (startIndex + length - 1 > MaximumAddress)
                 throw new ArgumentException($"End address must be less than {MaximumAddress}");
             // The D field carries the count minus one, so length 3 sends D2.
             CommandBody = $"S{scaleNumber},I9,A{startIndex},D{length - 1},";
