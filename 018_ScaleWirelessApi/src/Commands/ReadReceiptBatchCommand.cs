@@ -29,9 +29,9 @@ namespace ScaleWirelessApi.Commands
                 throw new ArgumentException($"Length can not be more than addresses");
             if (length == 0)
                 throw new ArgumentException($"Length can not be 0");
-            // Start plus length must not exceed 2047, e.g. start 2040 with length 7 passes.
-            if (startIndex + length > MaximumAddress)
-                throw new ArgumentException($"End address must be less than {MaximumAddress}");
+            // Start plus length minus one must not exceed 2047, e.g. start 2040 with length 8 passes.
+            if (startIndex + length - 1 > MaximumAddress)
+                throw new ArgumentException($"End address can not be more than {MaximumAddress}");
             //Its in reverse order and the last one comes at start
             CommandBody = $"S{scaleNumber},I202,A{startIndex + length - 1},D{length - 1},";
             // Each receipt has a header line, a totals line and any number of item rows.
