@@ -120,10 +120,10 @@ namespace ScaleWirelessApi.Commands
             const int maxI7Address = WritePluMemoryCommand.MaximumAddress;
 
             var validator = new PluMemoryValidator();
-            // A count mismatch adds an error but leaves value true, so it does not by itself fail
-            // validation.
+            // A count mismatch adds an error and sets value to false, so it fails validation.
             if (memories.Count != memoryIndices.Count)
             {
+                ret.value = false;
                 ret.AddError("count of memories and memoryIndices must be the same");
             }
             foreach (var item in memories)
