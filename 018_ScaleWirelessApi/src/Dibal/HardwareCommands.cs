@@ -173,6 +173,7 @@ namespace ScaleWirelessApi.Dibal
                 do
                 {
                     logger.Verbose("Step from HardwareCommands.ReadReceipts");
+                    Array.Clear(byteArray, 0, byteArray.Length);
                     readRetVal = ReadRegister(ref serverHandle, byteArray, scaleIpAddress, scaleTxPort, pcIpAddress, pcRxPort, 15, string.Empty);
                     logger.Information("Dibal's read receipt result is: {result}", DibalResultToString(readRetVal));
                     if (readRetVal == 1)
