@@ -89,11 +89,26 @@ namespace ScaleWirelessApi
             await Disconnected.RaiseEvent(this, e);
             // Three seconds between disconnect and reconnect keeps a down scale from being
             // hammered.
-            await Task.Delay(3000);
-            // Reconnects using the stored HostName and Port, so changing those properties
-            // redirects the next reconnect.
-            Connection = await CalmeniaScaleConnection.Initialize(e.Port, new TcpClient(HostName, Port), resolver,
-                new ScaleConnectionSettings() { Mode = ConnectionMode.Client }, logger, scaleCommandLogger);
+            while (true)
+            {
+                await Task.Delay(3000);
+                if (isDisposed)
+                {
+                    return;
+                }
+                try
+                {
+                    // Reconnects using the stored HostName and Port, so changing those properties
+                    // redirects the next reconnect.
+                    Connection = await CalmeniaScaleConnection.Initialize(e.Port, new TcpClient(HostName, Port), resolver,
+                        new ScaleConnectionSettings() { Mode = ConnectionMode.Client }, logger, scaleCommandLogger);
+                    break;
+                }
+                catch (SocketException ex)
+                {
+                    logger.Warning(ex, "Reconnect to {HostName}:{Port} failed", HostName, Port);
+                }
+            }
             Connection.Disconnected += Connection_Disconnected;
             Connection.Received +=
                 Connection_Received;
