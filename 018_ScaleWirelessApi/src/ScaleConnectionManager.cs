@@ -88,7 +88,7 @@ namespace ScaleWirelessApi
 
         public void Add(MicroScaleInfo key, IScaleConnection value)
         {
-            connections.Add(key, value);
+            Add(new KeyValuePair<MicroScaleInfo, IScaleConnection>(key, value));
         }
 
         public void Add(KeyValuePair<MicroScaleInfo, IScaleConnection> item)
