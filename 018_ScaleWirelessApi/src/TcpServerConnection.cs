@@ -62,9 +62,10 @@ namespace ScaleWirelessApi
         {
             while (true)
             {
+                TcpClient client = null;
                 try
                 {
-                    TcpClient client = await listener.AcceptTcpClientAsync();
+                    client = await listener.AcceptTcpClientAsync();
 
                     var connSetting = new ScaleConnectionSettings() { Mode = ConnectionMode.Server };
                     var baseCon = await Connection.CalmeniaScaleConnection.Initialize(port, client, resolver, connSetting, logger, commandLogger);
@@ -82,6 +83,11 @@ namespace ScaleWirelessApi
                 }
                 catch (Exception ex)
                 {
+                    if (client != null)
+                    {
+                        logger.Warning(ex, "Client connection setup failed");
+                        continue;
+                    }
                     logger.Warning(ex, "Server connection stopped");
                     break;
                 }
