@@ -135,8 +135,7 @@ namespace Pos2PC.Classes
                 else if (Config.ConnectionType == EnumConnectionType.Faanap)
                 {
                     // A new Melbeza object replaces the field each call without detaching the old
-                    // handler. Sale failures are logged only, so the caller sees success and no
-                    // callback ever arrives.
+                    // handler. Sale failures are logged and reported in the returned result.
                     POS_Melbeza = new MelbezaPos((int)Config.BaudRateTcpPortNo, Config.SerialPortNameIp);
                     POS_Melbeza.pos_DataRecived += Melbeza_DataRecived;
                     try
@@ -146,6 +145,7 @@ namespace Pos2PC.Classes
                     catch (Exception exp_)
                     {
                         Log.Error(exp_, "");
+                        ret.AddReturnedValue(exp_);
                     }
                 }
                 else if (Config.ConnectionType == EnumConnectionType.YaanechElectronik)
@@ -235,6 +235,7 @@ namespace Pos2PC.Classes
             catch (Exception exp)
             {
                 Log.Error(exp, "");
+                ret.AddReturnedValue(exp);
             }
             finally
             {
