@@ -200,7 +200,12 @@ namespace Pos2PC.Classes
                         stream.ReadTimeout = 180000;
                         // Only the bytes from this single read are decoded. The unused part of the
                         // 10025-byte buffer stays zero.
-                        var readedTask = stream.ReadAsync(resvCommand, 0, resvCommand.Length);
+                        var readedTask = stream.ReadAsync(resvCommand, 0, resvCommand.Length, token);
+                        if (await Task.WhenAny(readedTask, Task.Delay(stream.ReadTimeout, token)) != readedTask)
+                        {
+                            client.Close();
+                            throw new TimeoutException();
+                        }
                         await readedTask;
                         var val = JsonConvert.DeserializeObject<Dictionary<string, string>>(System.Text.Encoding.UTF8.GetString(resvCommand));
                         client.Close();
@@ -257,9 +262,10 @@ namespace Pos2PC.Classes
             }
             catch (Exception ex)
             {
-                // An exception from a branch without its own catch is only logged. The caller then
-                // gets an empty result with no error.
+                // An exception from a branch without its own catch is logged and returned in the
+                // result.
                 Log.Error(ex, "");
+                ret.AddReturnedValue(ex);
             }
             finally
             {
@@ -286,6 +292,7 @@ namespace Pos2PC.Classes
                 RefrencedNumber = resManager.RefrencedNumber;
                 SequenceNumber = resManager.SequenceNumber;
                 MerchantCode = (ppos as PcPosParsian).T2Merchant;
+                Error = resManager.Result != 0;
                 var ret = new ReturnedSaveFuncInfo();
                 // Any non-zero result code is an error. Message comes from ProcessResult and is
                 // empty for codes it does not list.
