@@ -746,6 +746,9 @@ namespace Pos2PC
                 else if (_ConnectionType == EnumConnectionType.Pasargad)
                 {
                     Line = 27;
+                    // The terminal reply may take longer than the load limit, so this run keeps its
+                    // token until the form itself is disposed.
+                    _receiveDataFromPosToken?.CancelAfter(Timeout.Infinite);
                     TcpClient client = null;
 
                     Line = 29;
@@ -788,7 +791,13 @@ namespace Pos2PC
                         // the customer has to present a card and enter a PIN.
                         stream.ReadTimeout = 180000;
                         Line = 420;
-                        _ = await stream.ReadAsync(resvCommand, 0, resvCommand.Length);
+                        var readedTask = stream.ReadAsync(resvCommand, 0, resvCommand.Length, token);
+                        if (await Task.WhenAny(readedTask, Task.Delay(stream.ReadTimeout, token)) != readedTask)
+                        {
+                            client.Close();
+                            throw new TimeoutException();
+                        }
+                        await readedTask;
 
                         Line = 43;
                         // The reply is decoded as UTF-8, but the request is sent as ASCII.
