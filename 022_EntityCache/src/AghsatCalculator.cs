@@ -21,9 +21,8 @@ namespace EntityCache.Business.Accounting.Aghsat .Calculator {
                 // past dates give zero or negative counts.
                 due_Date_Interval = item.DateSarResid.Subtract(DateTime.Now).Days;
                 if (due_Date_Interval > 0){
-                    // Each later qualifying installment overwrites the result, so only the last
-                    // positive one counts; empty list returns 0.
-                    jarimeh = due_Date_Interval*vajheltezam;
+                    // Each qualifying installment adds to the result; empty list returns 0.
+                    jarimeh += due_Date_Interval*vajheltezam;
                 }
             });
             return jarimeh;
