@@ -106,7 +106,7 @@ namespace EntityCache.Attendance.Business
                 if (lstBussiness?.Any() != true) return ret;
 
                 // One range query covers all incoming dates instead of one query per item.
-                var min = lstBussiness.Min(q => q.DateM);
+                var min = lstBussiness.Min(q => q.DateM.Date);
                 var max = lstBussiness.Max(q => q.DateM);
 
                 var dbList =
@@ -120,9 +120,8 @@ namespace EntityCache.Attendance.Business
                         return ret.AddErrorTokenIsCancelled();
                     }
 
-                    // Stored dates are truncated to the day but the incoming DateM is compared as
-                    // is, so an item with a time part matches nothing and keeps its own settings.
-                    var oldItems = dbList?.Where(q => q.DateM.Date == item.DateM);
+                    // Both dates are compared by day only, so an incoming time part is ignored.
+                    var oldItems = dbList?.Where(q => q.DateM.Date == item.DateM.Date);
 
                     if (oldItems != null && oldItems.Any())
                     {
