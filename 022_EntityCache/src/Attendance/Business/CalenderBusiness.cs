@@ -61,7 +61,7 @@ namespace EntityCache.Attendance.Business
 
                 // Active entries for the whole date span are loaded in one query instead of one
                 // query per item.
-                var from = lstBussiness.Min(q => q.DateM);
+                var from = lstBussiness.Min(q => q.DateM.Date);
                 var to = lstBussiness.Max(q => q.DateM);
                 var dbList = await GetAllAsync(contextGuid, from, to, true, token, tranName);
 
@@ -73,7 +73,7 @@ namespace EntityCache.Attendance.Business
                         return ret.AddErrorTokenIsCancelled();
 
                     // Stored entries are compared by their date part with the incoming DateM.
-                    var lst = dbList?.Where(q => q.DateM.Date == item.DateM);
+                    var lst = dbList?.Where(q => q.DateM.Date == item.DateM.Date);
                     if (lst != null && lst.Any())
                     {
                         // The first existing entry's SMS schedule replaces whatever schedule the
