@@ -202,6 +202,9 @@ namespace EntityCache.Business.Accounting.Aghsat
                 {
                     if (dis.Token.IsCancellationRequested) return ret.AddErrorTokenIsCancelled();
                     if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                    // The flag is set once the semaphore is held and the transaction is begun, so
+                    // an early return still settles the auto transaction.
+                    transactionHasBeenCreated = true;
 
                     var moeinGuid = await GetMoeinGuidAsync(system);
                     var moein = await MoeinBusiness.GetAsync(ContextGuid, moeinGuid, tranName, token);
@@ -213,10 +216,6 @@ namespace EntityCache.Business.Accounting.Aghsat
                     // empty result, not an error.
                     if (system == EnSystem.Client)
                         if (tafsil is null || moein is null || user is null) return ret;
-                    // The flag is set only once the semaphore is held and the early client check
-                    // is passed. A return before this point leaves the auto transaction unsettled
-                    // here.
-                    transactionHasBeenCreated = true;
                     ret.AddReturnedValue(await CheckValidationAsync(system, tranName, token));
                     if (ret.HasError) return ret;
                     // Creates the installment group on first use. An empty GuidGroup gets a fresh
@@ -238,14 +237,14 @@ namespace EntityCache.Business.Accounting.Aghsat
                         if (ret.HasError) return ret;
                     }
 
-                    // On an edit, the old stored price is first taken out of the account's
-                    // installment total. The new price is added back after the row is saved. This
+                    // On an edit of an unpaid row, the old stored price is first taken out of the
+                    // account's installment total. The new price is added back after the row is saved. This
                     // keeps the total correct when the price changes. For a new row,
                     // GetFromDatabaseAsync returns null and nothing is subtracted.
                     if (system != EnSystem.Cache && cache.Source == ENSource.Client)
                     {
                         var entity = await GetFromDatabaseAsync(ContextGuid, Guid, token, tranName);
-                        if (entity != null)
+                        if (entity != null && entity.ReceptionGuid == null)
                         {
                             ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(ContextGuid, TafsilGuid, -entity.Price, tryCount, token, tranName));
                         }
@@ -351,9 +350,10 @@ namespace EntityCache.Business.Accounting.Aghsat
                 if (ret.HasError) return ret;
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.AghsatMRepository.RemoveAsync(Guid, tryCount, token, tranName));
                 if (ret.HasError) return ret;
-                // Takes the full price off the account's installment total. SaveAsync adds the
-                // price only for installments without a reception.
-                ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(ContextGuid, TafsilGuid, -Price, tryCount, token, tranName));
+                // Takes the full price off the account's installment total only for installments
+                // without a reception, since SaveAsync adds the price only for those.
+                if (ReceptionGuid == null)
+                    ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(ContextGuid, TafsilGuid, -Price, tryCount, token, tranName));
             }
             catch (Exception ex)
             {
@@ -672,19 +672,19 @@ namespace EntityCache.Business.Accounting.Aghsat
                 if (receptionSum - qestPrice > 0)
                 {
                     // Each pass marks the current installment paid and subtracts its stored price.
-                    // It stops once the remaining sum is not above the next installment's price,
+                    // It stops once the remaining sum is below the next installment's price,
                     // or when no unpaid installment is left. Example: a reception of 250 against
                     // 100 paid first leaves 150. If the next is 100 it is paid, leaving 50. If the
                     // one after is 80, the loop ends with 50 against it.
-                    while (receptionSum > tmpprice)
+                    while (receptionSum >= tmpprice)
                     {
                         res.AddReturnedValue(await ElamPardakhtAsync(contextGuid, tmpguid, reception.Guid, token, tranName));
                         // The installment is read again after ElamPardakhtAsync has saved it, so
                         // the price subtracted is the stored one.
                         receptionSum = receptionSum - (await GetAsync(contextGuid, tmpguid)).Price;
                         // The unpaid list may still hold the installment just paid, since it was
-                        // read before this loop. Taking the head of the list without checking its
-                        // guid can select it again.
+                        // read before this loop, so it is removed before taking the head.
+                        lstaghsat?.RemoveAll(a => a.Guid == tmpguid);
                         var ghest = lstaghsat?.Take(1)?.FirstOrDefault();
                         if (ghest is null)
                         {
@@ -698,12 +698,11 @@ namespace EntityCache.Business.Accounting.Aghsat
 
                     // The leftover goes onto the installment the loop stopped at. Its price
                     // becomes the leftover, and a new installment is added for the difference. The
-                    // difference is taken from the first installment's price, not from the price
-                    // of the one being split.
+                    // difference is taken from the price of the one being split.
                     if (receptionSum > 0 && tmpguid != Guid.Empty)
                     {
                         res.AddReturnedValue(await ElamPardakhtGuidAsync(contextGuid, tmpguid, reception.Guid, receptionSum, token, tranName));
-                        res.AddReturnedValue(await AddNewGhestAsync(contextGuid, tmpguid, qestPrice - receptionSum, token, tranName));
+                        res.AddReturnedValue(await AddNewGhestAsync(contextGuid, tmpguid, tmpprice - receptionSum, token, tranName));
                     }
 
 
@@ -717,9 +716,8 @@ namespace EntityCache.Business.Accounting.Aghsat
                 {
                     qest.ReceptionGuid = reception.Guid;
                     // The exact match needs no split. Linking the reception marks the installment
-                    // paid. This save runs without a token or transaction name, so it opens its
-                    // own transaction.
-                    res.AddReturnedValue(await qest.SaveAsync(EnSystem.Server));
+                    // paid. This save runs with the caller's token and transaction name.
+                    res.AddReturnedValue(await qest.SaveAsync(EnSystem.Server, token, tranName: tranName));
                 }
             }
             catch (Exception ex) { ex.Log(); res.AddReturnedValue(ex); }
