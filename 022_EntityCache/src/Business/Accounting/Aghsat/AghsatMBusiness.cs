@@ -381,7 +381,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                     if (system != EnSystem.WebRefrence && cache.Source == ENSource.ClientWithInternet)
                     {
                         var old = await GetFromDatabaseAsync(ContextGuid, Guid, token, tranName);
-                        if (old != null && _group != null)
+                        if (old != null && _group != null && (old.ReceptionGuid ?? Guid.Empty) == Guid.Empty)
                             ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(ContextGuid, _group.TafsilGuid, -old._price,tryCount,token,tranName));
                         if (ret.HasError)
                             return ret;
@@ -520,8 +520,10 @@ namespace EntityCache.Business.Accounting.Aghsat
                 if (ret.HasError)
                     return ret;
 
-                // The full price is subtracted here, whether or not a reception was linked.
-                ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(ContextGuid, _group.TafsilGuid, -_price,tryCount,token,tranName));
+                // The price is subtracted only for an instalment without a reception, since
+                // SaveAsync adds it only for those.
+                if ((ReceptionGuid ?? Guid.Empty) == Guid.Empty)
+                    ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(ContextGuid, _group.TafsilGuid, -_price,tryCount,token,tranName));
                 if (ret.HasError)
                     return ret;
 
@@ -1140,7 +1142,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                         // two pays it and leaves 500. 500 is not above 1,000, so the loop stops
                         // and the block below pays 500 on the third instalment and creates a new
                         // one of 500.
-                        while (receptionSum > newPrice)
+                        while (receptionSum >= newPrice)
                         {
                             res.AddReturnedValue(await ElamPardakhtAsync(contextGuid, guidQest, reception.Guid, token,tranName));
                             // Reloaded after ElamPardakhtAsync so the deduction uses the stored
@@ -1188,7 +1190,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 {
                     // Exact match: only the reception link is set; the price is kept.
                     qest.ReceptionGuid = reception.Guid;
-                    res.AddReturnedValue(await qest.SaveAsync(EnSystem.ClientWithInternet));
+                    res.AddReturnedValue(await qest.SaveAsync(EnSystem.ClientWithInternet, token, tranName: tranName));
                 }
             }
             catch (Exception e)
