@@ -287,7 +287,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                     {
                         var obj = await GetFromDatabaseAsync(ContextGuid, Guid, token, tranName);
 
-                        if (obj != null)
+                        if (obj != null && !obj.PardakhtGuid.HasValue)
                             ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(
                           ContextGuid,
                           TafsilGuid,
@@ -427,6 +427,7 @@ namespace EntityCache.Business.Accounting.Aghsat
 
                 if (ret.HasError) return ret;
 
+                if (!PardakhtGuid.HasValue)
                 ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(
                   ContextGuid,
                   TafsilGuid,
@@ -950,6 +951,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 };
 
                 var lstAghsat = await AghsatShBusiness.GetAllAsync(contextGuid, filter, token, tranName);
+                lstAghsat?.RemoveAll(x => x.Guid == qest.Guid);
                 var guid = qest.Guid;
                 decimal price = 0;
                 AghsatShBusiness cls;
@@ -975,7 +977,8 @@ namespace EntityCache.Business.Accounting.Aghsat
                     if (pardakhtSum > 0 && guid != Guid.Empty)
                     {
                         res.AddReturnedValue(await AghsatShBusiness.ElamPardakhtGuidAsync(contextGuid, guid, pardakht.Guid, pardakhtSum, token, tranName));
-                        res.AddReturnedValue(await AghsatShBusiness.AddNewGhestAsync(contextGuid, guid, qestPrice - pardakhtSum, token, tranName));
+                        if (price - pardakhtSum > 0)
+                            res.AddReturnedValue(await AghsatShBusiness.AddNewGhestAsync(contextGuid, guid, price - pardakhtSum, token, tranName));
                     }
                 }
                 else if (pardakhtSum - qestPrice < 0)
@@ -986,7 +989,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 else
                 {
                     qest.PardakhtGuid = pardakht.Guid;
-                    res.AddReturnedValue(await qest.SaveAsync(EnSystem.OpClient));
+                    res.AddReturnedValue(await qest.SaveAsync(EnSystem.OpClient, token, tranName: tranName));
                 }
             }
             catch (Exception ex)
@@ -1060,7 +1063,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                 var tfSourceGroup = await tafsil.GetTafsilGroupAsync();
                 cls2.MoeinGuid = tfSourceGroup.MoeinPardakhtGuid;
 
-                res.AddReturnedValue(await cls2.SaveAsync(EnSystem.OpClient, token));
+                res.AddReturnedValue(await cls2.SaveAsync(EnSystem.OpClient, token, Priority.Realtime, true, true, false, 10, tranName));
             }
             catch (Exception ex)
             {
