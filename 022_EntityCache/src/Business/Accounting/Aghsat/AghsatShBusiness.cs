@@ -296,12 +296,13 @@ namespace EntityCache.Business.Accounting.Aghsat
                 transactionHasBeenCreated = true;
 
                 // On an update, the price of the stored copy is added back to the party's
-                // installment sum first. The current price is subtracted again further down, but
-                // only while no payment is linked. The Server side never touches the sum.
+                // installment sum first, unless that copy had a payment linked. The current price
+                // is subtracted again further down, but only while no payment is linked. The
+                // Server side never touches the sum.
                 if (ChangeStatus == EntityChangeSt.Edited && system != EnSystem.Server && cache.Source == ENSource.Fenteno)
                 {
                     var oldItem = await GetFromDatabaseAsync(ContextGuid, Guid, token, tranName);
-                    if (oldItem != null)
+                    if (oldItem != null && !oldItem.PardakhtGuid.HasValue)
                     ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(ContextGuid, TafsilGuid, oldItem.Price, tryCount, token, tranName));
                 }
 
@@ -453,9 +454,10 @@ namespace EntityCache.Business.Accounting.Aghsat
                 }
 
                 // This adds the price back to the party's installment sum. It is the reverse of
-                // the subtraction SaveAsync makes for an unpaid installment, and it runs whether
-                // or not the payment was removed.
-                ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(ContextGuid, TafsilGuid, Price, 1, token, tranName));
+                // the subtraction SaveAsync makes for an unpaid installment, so it runs only
+                // when no payment is linked.
+                if (!PardakhtGuid.HasValue)
+                    ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(ContextGuid, TafsilGuid, Price, 1, token, tranName));
             }
             catch (Exception e)
             {
@@ -944,6 +946,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                     Status = EnAghsatShStatus.NotPayed
                 };
                 var lstAghsat = await GetAllAsync(contextGuid, filter, token, tranName);
+                lstAghsat?.RemoveAll(x => x.Guid == qest.Guid);
                 var currentGhestGuid = qest.Guid;
 
                 var prevPrice = 0M;
@@ -982,12 +985,13 @@ namespace EntityCache.Business.Accounting.Aghsat
 
                     // What is left after the loop goes to the last installment taken. That
                     // installment's price becomes the leftover, and a new installment is created
-                    // priced at qestPrice minus the leftover. When the list ran out,
-                    // currentGhestGuid is empty and nothing more is written.
+                    // priced at its old price minus the leftover, when that is above zero. When
+                    // the list ran out, currentGhestGuid is empty and nothing more is written.
                     if (pardakhtSum > 0 && currentGhestGuid!=Guid.Empty) // تقسیط آخر از همیشه جدید است و یا از اقساط  بعدی استفاده می شود
                     {
                         res.AddReturnedValue(await ElamPardakhtGuidAsync(contextGuid, currentGhestGuid, pardakht.Guid, pardakhtSum, token, tranName));
-                        res.AddReturnedValue(await AddNewGhestAsync(contextGuid, currentGhestGuid, qestPrice - pardakhtSum, token, tranName));
+                        if (prevPrice - pardakhtSum > 0)
+                            res.AddReturnedValue(await AddNewGhestAsync(contextGuid, currentGhestGuid, prevPrice - pardakhtSum, token, tranName));
                     }
                 }
                 else if (pardakhtSum - qestPrice < 0)// پرداخت مقداری کم تر از تقسیط
@@ -1004,7 +1008,7 @@ namespace EntityCache.Business.Accounting.Aghsat
                     // saved. Setting PardakhtGuid also starts loading the payment report in the
                     // background.
                     qest.PardakhtGuid = pardakht.Guid; //تقسیط و پرداخت مقدار برابر
-                    res.AddReturnedValue(await qest.SaveAsync(EnSystem.Client2));
+                    res.AddReturnedValue(await qest.SaveAsync(EnSystem.Client2, token, tranName: tranName));
                 }
             }
             catch (Exception e)
