@@ -426,9 +426,7 @@ namespace EntityCache.Business.Accounting
                         System = system
                     };
                     line = 5;
-#pragma warning disable CS4014
-                    log.SaveAsync(system, sendToServer, token, false);
-#pragma warning restore CS4014
+                    res.AddReturnedValue(await log.SaveAsync(system, sendToServer, token, false));
                 }
             }
             catch (Exception ex)
