@@ -375,7 +375,7 @@ namespace EntityCache.Business.Accounting
                     ChangeStatus=EntityChangeSt.ChequeMOperation
                 };
 
-                res.AddReturnedValue(await log.SaveAsync(system, sendToServer, awaitOnSemaphore: true, token: token));
+                res.AddReturnedValue(await log.SaveAsync(system, sendToServer, awaitOnSemaphore: false, token: token));
             }
             catch (Exception e)
             {
@@ -405,7 +405,7 @@ namespace EntityCache.Business.Accounting
                 };
 
 
-                res.AddReturnedValue(await log.SaveAsync(system, sendToServer, awaitOnSemaphore: true, token: token));
+                res.AddReturnedValue(await log.SaveAsync(system, sendToServer, awaitOnSemaphore: false, token: token));
             }
             catch (Exception e)
             {
