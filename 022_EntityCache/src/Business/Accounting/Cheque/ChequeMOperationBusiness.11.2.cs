@@ -148,7 +148,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     if (source == ENSource.Server)
                     {
                         var currentCheck =
-                            reception?.ListCheck?.FirstOrDefault(x => x.Guid == receptionCheque.MasterGuid);
+                            reception?.ListCheck?.FirstOrDefault(x => x.Guid == receptionCheque.Guid);
                         if (currentCheck != null)
                             currentCheck.Status = ENUMCheck.Mojood;
                         else
@@ -179,11 +179,6 @@ namespace EntityCache.Business.Accounting.Cheque
 
                 var newSanad = returnValTemp.value;
                 returnVal.value = newSanad;
-                // Settles the named transaction according to the errors so far. The status refresh
-                // and number write below still pass the same tranName.
-                returnVal.AddReturnedValue(
-                    await ClsCache.TransactionDestiny(contextGuid, tranName, returnVal.HasError),
-                    ReturnedState.NoError);
                 
                 // The stored cheque status is forced to on hand so that views reading the cached
                 // status match the new operation.
