@@ -53,7 +53,8 @@ namespace EntityCache.Business.Accounting.Cheque
                 if (ret.IsSuccess == false)
                     return ret;
             }
-            ret = cheques.FirstOrDefault().Tag.AccessViolation;
+            if (cheques.Any())
+                ret = cheques.FirstOrDefault().Tag.AccessViolation;
 
             return new ReturnedSaveFuncInfo { IsSuccess = true };
         }
