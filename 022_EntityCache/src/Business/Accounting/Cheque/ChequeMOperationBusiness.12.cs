@@ -133,9 +133,9 @@ namespace EntityCache.Business.Accounting.Cheque
                             ivfo.DebitTafsilGuid = ivfo.CreditTafsilGuid;
                             retVal.AddReturnedValue(await ivfo.SaveAsync(system, true, token, true, 10, tranName));
 
-                            // Takes the first operation in list order whose ordinal is lower, not
-                            // necessarily the one directly before.
-                            var pol = listOperations.FirstOrDefault(p => p.Ordinal < ivfo.Ordinal);
+                            // Takes the operation with the highest ordinal below this one, the
+                            // one directly before.
+                            var pol = listOperations.Where(p => p.Ordinal < ivfo.Ordinal).OrderByDescending(p => p.Ordinal).FirstOrDefault();
                             if (pol != null)
                             {
                                 var def = false;
