@@ -83,7 +83,7 @@ namespace EntityCache.Business.Accounting.Cheque
                         CreditMoeinGuid = oldOperation?.DebitMoeinGuid ?? ParentDefaults.MoeinCoding.CLSMoein29978,
                         CreditTafsilGuid = oldOperation?.DebitTafsilGuid ?? ParentDefaults.TafsilCoding.CLSTafsil29766,
                         DateSabt = config.DateM,
-                        DebitTafsilGuid = oldOperation?.DebitTafsilGuid ?? config.DebitTafsilGuid,
+                        DebitTafsilGuid = config.DebitTafsilGuid ?? oldOperation?.DebitTafsilGuid,
                         Guid = config.Guid ?? Guid.NewGuid(), //شاید خودم برای همگام سازی فرستاده باشم
                         GuidCheque = config.ChequeGuid,
                         IsCreditTafsilAffective = false,
