@@ -196,7 +196,7 @@ namespace EntityCache.Business.Accounting.Cheque
                                 // Example: three entries into Warranted and only one exit gives
                                 // cc2 = 1 ≠ 2, so an exit step is added after the earliest
                                 // Normal→Warranted step.
-                                if (cc2 != cc - 1)
+                                if (cc2 < cc - 1)
                                 {
                                     // First throws if there is no Normal→Warranted step; the catch
                                     // turns that into a returned error.
