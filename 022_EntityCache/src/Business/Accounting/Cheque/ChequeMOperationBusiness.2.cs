@@ -234,9 +234,9 @@ namespace EntityCache.Business.Accounting.Cheque
                                         // After more than one entry into Refused_WaitToAccept,
                                         // each re-entry needs an earlier exit to
                                         // WaitToDeliverySepordnToOther or WaitToSuccessDelivery.
-                                        // Three refusals, for example, need exactly two exits. Any
-                                        // other count triggers the repair.
-                                        if (checked(lst?.Count(q => q.OldState == ENUMCheck.Refused_WaitToAccept && q.NewState == ENUMCheck.WaitToDeliverySepordnToOther) + lst?.Count(q => q.OldState == ENUMCheck.Refused_WaitToAccept && q.NewState == ENUMCheck.WaitToSuccessDelivery) != itemCount - 1))
+                                        // Three refusals, for example, need at least two exits.
+                                        // Fewer exits trigger the repair.
+                                        if (checked(lst?.Count(q => q.OldState == ENUMCheck.Refused_WaitToAccept && q.NewState == ENUMCheck.WaitToDeliverySepordnToOther) + lst?.Count(q => q.OldState == ENUMCheck.Refused_WaitToAccept && q.NewState == ENUMCheck.WaitToSuccessDelivery) < itemCount - 1))
                                         {
                                             // First throws when no WaitToDeliverySepordnToOther to
                                             // Refused_WaitToAccept entry exists, for instance when
