@@ -418,10 +418,11 @@ namespace EntityCache.Business.Accounting.Cheque
                 var sanad = saveRes.value;
                 res.value = sanad;
 
-                // The save is committed or rolled back here, before the view update. If the steps
-                // after this fail, the saved operation is kept, and the finally block only closes
-                // the transaction.
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false, "VagozarKardanAsync"));
+                // When this call opened the transaction, the save is committed or rolled back
+                // here, before the view update. If the steps after this fail, the saved operation
+                // is kept, and the finally block only closes the transaction.
+                if (autoTran & transactionHasBeenCreated)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false, "VagozarKardanAsync"));
 
                 var forceUpdateConfig = new ViewChequeMForceUpdateConfig()
                 {
