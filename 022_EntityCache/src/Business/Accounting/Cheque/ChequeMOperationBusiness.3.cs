@@ -439,7 +439,6 @@ namespace EntityCache.Business.Accounting.Cheque
 				SanadBusiness sanad = save.value;
 				res.value = sanad;
 
-				res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
 				ViewChequeMForceUpdateConfig forceUpdateConfig = new ViewChequeMForceUpdateConfig()
 				{
 					ChequeGuid = config.ChequeGuid,
