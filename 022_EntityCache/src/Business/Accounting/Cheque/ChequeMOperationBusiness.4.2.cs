@@ -148,9 +148,12 @@ namespace EntityCache.Business.Accounting.Cheque
                 }
 
                 SanadBusiness sanad = saveResult.value;
-                // Settles the transaction right after the save, before the view update and the
-                // voucher-number write that follow under the same tranName.
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                // When owned here, settles the transaction right after the save, before the view
+                // update and the voucher-number write that follow under the same tranName.
+                if (autoTran)
+                {
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                }
                 if (res.HasError)
                 {
                     return res;
@@ -271,9 +274,12 @@ namespace EntityCache.Business.Accounting.Cheque
                 SanadBusiness sanad = saveResult.value;
                 // Unlike VagozarToMojodAsync, this method returns the voucher as the result value.
                 res.value = sanad;
-                // The outcome of settling the transaction is not checked before continuing to the
-                // view update.
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                // The outcome of settling an owned transaction is not checked before continuing to
+                // the view update.
+                if (autoTran)
+                {
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                }
                 ViewChequeMForceUpdateConfig forceUpdateConfig = new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
