@@ -78,7 +78,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     CreditMoeinGuid = oldOperation?.DebitMoeinGuid ?? ParentDefaults.MoeinCoding.CLSMoein29978,
                     CreditTafsilGuid = oldOperation?.DebitTafsilGuid ?? ParentDefaults.TafsilCoding.CLSTafsil29766,
                     DateSabt = config.DateM,
-                    DebitTafsilGuid = oldOperation?.DebitTafsilGuid ?? config.DebitTafsilGuid,
+                    DebitTafsilGuid = config.DebitTafsilGuid ?? oldOperation?.DebitTafsilGuid,
                     Guid = config.Guid ?? Guid.NewGuid(),
                     GuidCheque = config.ChequeGuid,
                     IsCreditTafsilAffective = false,
@@ -110,7 +110,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // when there is no related moein at all; otherwise uses the first related moein.
                 // When no relations are returned, check is null and the fallback applies only if
                 // defualtGuid is empty.
-                var test = (check ?? (defualtGuid ?? Guid.Empty) == Guid.Empty) ? ParentDefaults.MoeinCoding.CLSMoein4 : defualtGuid;
+                var test = (check == true || (defualtGuid ?? Guid.Empty) == Guid.Empty) ? ParentDefaults.MoeinCoding.CLSMoein4 : defualtGuid;
 
                 op.DebitMoeinGuid = test.Value;
                 var o = await op.SaveAsync(config.System, true, token: token, tranName: tranName);
