@@ -195,8 +195,11 @@ namespace EntityCache.Business.Accounting.Cheque
                             // new row starts at a debit of 0 and takes the price as credit.
                             if (detSarmaye.Debit > 0 && (detSarmaye.Debit > receptionCheque.Price))
                                 detSarmaye.Debit -= receptionCheque.Price;
-                            else if (detSarmaye.Debit > 0 && (detSarmaye.Debit < receptionCheque.Price))
+                            else if (detSarmaye.Debit > 0 && (detSarmaye.Debit <= receptionCheque.Price))
+                            {
                                 detSarmaye.Credit = receptionCheque.Price - detSarmaye.Debit;
+                                detSarmaye.Debit = 0;
+                            }
                             else
                                 detSarmaye.Credit += receptionCheque.Price;
 
@@ -265,9 +268,8 @@ namespace EntityCache.Business.Accounting.Cheque
 
 
 
-                // The transaction outcome is settled here with the errors seen so far. The status
-                // update and the voucher number write below run after it, on the same tranName.
-                res.AddReturnedValue(await (ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError)));
+                // The transaction outcome is settled in the finally block. The status update and
+                // the voucher number write below run on the same tranName.
                 //وضعیت چک را عوض میکنیم
                 var viewChequem = new ViewChequeMForceUpdateConfig()
                 {
