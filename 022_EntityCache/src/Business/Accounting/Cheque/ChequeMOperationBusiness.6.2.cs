@@ -175,15 +175,15 @@ namespace EntityCache.Business.Accounting.Cheque
 							}
                             // The price moves off the capital row's debit. For example, a debit of
                             // 3,000 with a price of 1,000 leaves a debit of 2,000. When the debit
-                            // is zero or equal to the price, the price is added to the credit
-                            // instead.
+                            // is zero, the price is added to the credit instead.
                             if (detSarmaye.Debit > 0 && detSarmaye.Debit > receptionCheque.Price)
                             {
                                 detSarmaye.Debit -= receptionCheque.Price;
 							}
-							else if (detSarmaye.Debit > 0 && detSarmaye.Debit < receptionCheque.Price)
+							else if (detSarmaye.Debit > 0 && detSarmaye.Debit <= receptionCheque.Price)
 							{
 								detSarmaye.Credit = receptionCheque.Price - detSarmaye.Debit;
+								detSarmaye.Debit = 0;
 							}
                             else
                             {
@@ -225,7 +225,6 @@ namespace EntityCache.Business.Accounting.Cheque
 				return res;
             var sanad = o.value;
 			res.value = sanad;
-            res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
 			// The cached cheque view is forced to Refuse so its status matches the new operation.
 			var cfg2 = new ViewChequeMForceUpdateConfig
 			{
