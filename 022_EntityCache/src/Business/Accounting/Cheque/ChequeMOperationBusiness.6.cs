@@ -393,7 +393,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(forceUpdateConfig, token, tranName));
 
 
-                if (res.HasError)
+                if (res.HasError || sanad == null)
                 {
                     return res;
                 }
