@@ -326,7 +326,8 @@ namespace EntityCache.Business.Accounting.Cheque
                         Status = true,
                         Description = config.Description,
                         SanadDesc = config.SanadDesc,
-                        StatusId = config.SanadStatusId
+                        StatusId = config.SanadStatusId,
+                        IsSanadAffective = config.IsSanadAffective
                     };
                 if (string.IsNullOrEmpty(op.SanadDesc))
                     op.SanadDesc = "تبدیل چک برگشتی به حالت قبل (" + receptionCheque?.Number + ") " +
@@ -437,9 +438,9 @@ namespace EntityCache.Business.Accounting.Cheque
                     await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository
                         .ForceUpdateChecqueStatusAsync(forceUpdateConfig, token, tranName));
 
-                // Unlike the return action, a null voucher is not checked here, so GetSanadNoAsync
-                // on a null voucher throws and is caught below.
-                if (res.HasError)
+                // With no voucher there is no number to store, so the method stops after the
+                // status update.
+                if (res.HasError || sanad == null)
                     return res;
 
                 res.AddReturnedValue(
