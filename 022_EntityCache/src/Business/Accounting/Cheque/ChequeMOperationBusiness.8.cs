@@ -114,7 +114,8 @@ namespace EntityCache.Business.Accounting.Cheque
 				st.SanadDesc = config.SanadDesc;
 				st.IsSanadAffective = false;
 				st.StatusId = config.SanadStatusId;
-                st.Price = receptionCheque.Price;
+                if (receptionCheque != null)
+                    st.Price = receptionCheque.Price;
                 var op = st;
 
 				// A default voucher description is built from cheque number, bank and due date
