@@ -178,7 +178,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     }
 
                     var sanadStId = await SanadStatusReportBusiness.GetSanadStatusIdAsync(ContextGuid, CashierGuid, Document.ChequeM, StatusId, EntityChangeSt.Registered, system, token, tranName);
-                    if (sanadStId != 0 || StatusId != sanadStId)
+                    if (sanadStId != 0 && StatusId != sanadStId)
                         StatusId = sanadStId;
 
                     ret.AddReturnedValue(await ((INoGuidRepository<ChequeMOperationBusiness>)ClsCache.GetCache(ContextGuid).CacheRepository.ChequeMOperation).SaveAsync(this, tryCount, token, tranName), ReturnedState.TransactionalCompled);                   
