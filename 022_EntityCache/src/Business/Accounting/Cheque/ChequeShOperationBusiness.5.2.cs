@@ -392,6 +392,7 @@ namespace EntityCache.Business.Accounting.Cheque
                 // The report row for the cheque is refreshed even when no cheque summary was found
                 // above.
                 var r = await PardakhtCheckShReportBusiness.UpdateAsync(contextGuid, guidCheque, tranName, token);
+                res.AddReturnedValue(r);
             }
             catch (Exception e)
             {
