@@ -610,15 +610,19 @@ namespace EntityCache.Business.Accounting.Cheque
                             }
                             break;
                         case ENCheckSHStatus.Pardakht_Shode_Bargashti:
+                            // This branch alone takes the process-wide semaphore, so only one
+                            // caller at a time can run this reversal, whatever the context.
+                            // The Release in finally must stay paired with this wait.
+                            var autoTran = string.IsNullOrEmpty(tranName);
+                            if (autoTran) tranName = System.Guid.NewGuid().ToString();
+                            await _databaseSemaphore.WaitAsync(token);
                             try
                             {
-                                // This branch alone takes the process-wide semaphore, so only one
-                                // caller at a time can run this reversal, whatever the context.
-                                // The Release in finally must stay paired with this wait.
-                                await _databaseSemaphore.WaitAsync(token);
                                 // Every call below in this branch gets the same tranName, so their
-                                // writes join the transaction begun here.
-                                res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                                // writes join the transaction begun here, or the caller's one when
+                                // a tranName was passed in.
+                                if (autoTran)
+                                    res.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                                 // A cheque last seen as Pardakht_Shode first goes through the
                                 // bargashti reversal. After that, the lookup below runs whatever
                                 // the last status was.
@@ -680,9 +684,22 @@ namespace EntityCache.Business.Accounting.Cheque
                                     }
                                 }
                             }
+                            catch (Exception exp)
+                            {
+                                Serilog.Log.Error(exp, "");
+                                res.AddReturnedValue(exp);
+                            }
                             finally
                             {
-                                _databaseSemaphore.Release();
+                                try
+                                {
+                                    if (autoTran)
+                                        res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                                }
+                                finally
+                                {
+                                    _databaseSemaphore.Release();
+                                }
                             }
                             break;
                         case ENCheckSHStatus.Bargasht_Zadan:
