@@ -199,11 +199,11 @@ namespace EntityCache.Business.Accounting.Cheque
                         return returnValue;
                     var chequeBook = await ChequeBookBusiness.GetAsync(contextGuid, pardakhtCheque.Number,
                         pardakhtCheque.BankTafsilGuid, token, tranName);
-                    // The cheque-book leaf for this number and bank is marked not issued, so it
-                    // can be used again. Nothing is done when no cheque book matches.
+                    // The cheque-book leaf for this number and bank is marked issued, since the
+                    // cheque is payable again. Nothing is done when no cheque book matches.
                     if (chequeBook != null)
                     {
-                        chequeBook.IsSaderShode = false;
+                        chequeBook.IsSaderShode = true;
                         returnValue.AddReturnedValue(await chequeBook.SaveAsync(token, tranName: tranName));
                     }
                 }
