@@ -479,7 +479,7 @@ namespace EntityCache.Business.Accounting.Coding
                 // Sending happens after the transaction has finished, so the server gets committed
                 // data. With await4Send false, the send runs in the background and its result is
                 // not part of ret.
-                if (ret.HasError == false && sendToServer && system != EnSystem.ONLINE)
+                if (ret.HasError == false && transactionHasBeenCreated && sendToServer && system != EnSystem.ONLINE)
                 {
                     if (await4Send)
                     {
@@ -594,7 +594,9 @@ namespace EntityCache.Business.Accounting.Coding
                 var listMoeinGuid = new List<Guid>();
                 foreach (var account in accountList)
                 {
-                    var kol = await (await MoeinBusiness.GetAsync(contextGuid, account.MoeinGuid, "", token)).GetKolAsync(token, tranName);
+                    var moein = await MoeinBusiness.GetAsync(contextGuid, account.MoeinGuid, "", token);
+                    if (moein == null) continue;
+                    var kol = await moein.GetKolAsync(token, tranName);
                     // Moeins whose kol belongs to either entezami group are left out of the
                     // customer defaults.
                     if (kol.GroupGuid != ParentDefaults.HesabGroupGuids.TarafHesabEntezami &&
@@ -695,6 +697,10 @@ namespace EntityCache.Business.Accounting.Coding
                 // found in the log.
                 Log.Error("خطا در ذخیره سازی حساب ها داشتم به یک تک حساب رسیدیم که این بنده خدا باشه:\r\n" + Json.ToStringJson(webAccount, false));
                 var account = await AccountMapper.Instance.MapAsync(contextGuid, webAccount, new AccountBusiness(contextGuid), token: token);
+                if (autoCommitTran)
+                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                transactionHasBeenCreated = true;
+                if (ret.HasError) return ret;
                 ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.Account.SaveAsync(account, token: token, tranName: tranName));
             }
             catch (Exception ex)
