@@ -692,7 +692,7 @@ namespace EntityCache.Business.Accounting.Coding
                 // This runs after the database guard from the try block is disposed and after the
                 // transaction is settled, so sending never holds _databaseSemaphore. When
                 // await4Send is false, the send's result and errors do not reach ret.
-                if (!ret.HasError && sendToServer && system != EnSystem.AccQualaria)
+                if (!ret.HasError && transactionHasBeenCreated && sendToServer && system != EnSystem.AccQualaria)
                 {
 
 
@@ -858,9 +858,9 @@ namespace EntityCache.Business.Accounting.Coding
                 var listMoeinGuid = new List<Guid>();
                 foreach (var account in accounts)
                 {
-                    // If the moein is not found, the awaited task is null and throws
-                    // NullReferenceException. It is logged and rethrown.
-                    var kol = await (await MoeinBusiness.GetAsync(contextGuid, account.MoeinGuid, "", token))?.GetKolAsync(token, tranName);
+                    var moein = await MoeinBusiness.GetAsync(contextGuid, account.MoeinGuid, "", token);
+                    if (moein == null) continue;
+                    var kol = await moein.GetKolAsync(token, tranName);
                     if (kol.GroupGuid != ParentDefaults.HesabGroupGuids.TarafHesabEntezami && kol.GroupGuid != ParentDefaults.HesabGroupGuids.HesabEntezami) listMoeinGuid.Add(account.MoeinGuid);
                 }
                 return listMoeinGuid;
@@ -999,6 +999,14 @@ namespace EntityCache.Business.Accounting.Coding
             try
             {
                 Log.Error("خطا در ذخیره سازی حساب ها داشتم به یک تک حساب رسیدیم که این بنده خدا باشه:\r\n" + webAccount.ToStringJson());
+                if (autoCommitTran)
+                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager
+                        .BeginTransactionAsync(tranName: tranName));
+                transactionHasBeenCreated = true;
+                if (ret.HasError)
+                {
+                    return ret;
+                }
                 var job = await AccountMapper.Instance.MapAsync(contextGuid, webAccount, new AccountBusiness(contextGuid), "", token);
 
                 // Saved with a try count of 1.
