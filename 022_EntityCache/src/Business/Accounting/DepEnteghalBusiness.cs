@@ -72,7 +72,10 @@ namespace EntityCache.Business.Accounting
                 ret.AddReturnedValue(await CheckValidationAsync(system, isDeleteAction: true, token: token, tranName: tranName));
                 if (ret.HasError) return ret;
 
-                ret.AddReturnedValue(await ChangeIntegrity.UpdateProductsDatabase(ContextGuid, system, isDeleteAction: true, this, tryCount, token, tranName));
+                if (system != EnSystem.FactorSystem)
+                {
+                    ret.AddReturnedValue(await ChangeIntegrity.UpdateProductsDatabase(ContextGuid, system, isDeleteAction: true, this, tryCount, token, tranName));
+                }
                 if (ret.HasError) return ret;
 
                 //  حذف در دیتابیس
@@ -232,13 +235,14 @@ namespace EntityCache.Business.Accounting
             try
             {
                 // Read from the database rather than the cache, so the comparison uses what is
-                // actually stored. On an exception the previous field value is returned, which is
-                // null if nothing was ever loaded.
+                // actually stored. On an exception the error is logged and passed on to the
+                // caller.
                 _oldDptEnteghal = await ClsCache.GetCache(ContextGuid).CacheRepository.IDepEnteghal.GetFromDbAsync(Guid, token, tranName);
             }
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
             return _oldDptEnteghal;
         }
