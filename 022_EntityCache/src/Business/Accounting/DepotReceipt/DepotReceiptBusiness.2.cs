@@ -439,7 +439,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
                     res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager
                         .BeginTransactionAsync(tranName));
                 transactionHasBeenCreated = true;
-                res.AddReturnedValue(await CheckValidationAsync(system, false, token, tranName));
+                res.AddReturnedValue(await CheckValidationAsync(system, true, token, tranName));
                 if (res.HasError) return res;
                 res.AddReturnedValue(await ChangeIntegrity.UpdateProductsDatabase(ContextGuid,
                     system, true, this, 1, token, tranName));
@@ -499,6 +499,7 @@ namespace EntityCache.Business.Accounting.DepotReceipt
             catch (Exception exc)
             {
                 Log.Error(exc, "");
+                throw;
             }
 
             return _oldItem;
