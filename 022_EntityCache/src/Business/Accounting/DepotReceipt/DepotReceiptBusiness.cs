@@ -458,9 +458,9 @@ namespace EntityCache.Business.Accounting.DepotReceipt
 					res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
 
 				transactionHasBeenCreated = true;
-				// Validation runs with isDeleteAction false, so the duplicate-number and
-				// empty-list checks also apply when removing.
-				res.AddReturnedValue(await CheckValidationAsync(system, isDeleteAction: false, token, tranName));
+				// Validation runs with isDeleteAction true, so the duplicate-number and
+				// empty-list checks do not apply when removing.
+				res.AddReturnedValue(await CheckValidationAsync(system, isDeleteAction: true, token, tranName));
 				if (res.HasError) return res;
 				res.AddReturnedValue(await ChangeIntegrity.UpdateProductsDatabase(ContextGuid, system, true, this, 1, token, tranName, false));
 				if (res.HasError) return res;
@@ -498,14 +498,15 @@ namespace EntityCache.Business.Accounting.DepotReceipt
 		{
 			try
 			{
-				// The stored copy is loaded once and cached. A load failure is logged and yields
-				// null, so no old lines are counted.
+				// The stored copy is loaded once and cached. A load failure is logged and
+				// rethrown.
 				if (_oldItem == null)
 					_oldItem = await ClsCache.GetCache(ContextGuid).CacheRepository.DepotReceipt.GetFromDatabaseAsync(Guid, token, tranName);
 			}
 			catch (Exception ex)
 			{
 				Log.Error(ex, "");
+				throw;
 			}
 
 			return _oldItem;
