@@ -277,9 +277,9 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
                     if (autotran)
                         res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
 
-                    // Set even when the transaction was joined rather than begun, so the finally
-                    // block closes a caller's named transaction too.
-                    trantionBeenCreate = true;
+                    // Set only when this call began the transaction, so a caller's named
+                    // transaction is left for the caller to close.
+                    trantionBeenCreate = autotran;
 
                     if (CashierGuid == Guid.Empty)
                     {
@@ -396,6 +396,7 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
             catch (Exception e)
             {
                 Log.Error(e, "");
+                res.AddReturnedValue(e);
             }
 
             return res;
