@@ -324,7 +324,7 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
             {
                 // The transaction is committed or rolled back here, before any send, so the server
                 // only receives a coupon whose save has already been finished.
-                if (trantionBeenCreate | autotran)
+                if (autotran)
                     res.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, res.HasError, _dontCreateTran: true));
 
                 if (!res.HasError & sendToServer && system != EnSystem.Web)
@@ -387,6 +387,7 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                res.AddReturnedValue(ex);
             }
 
             return res;
