@@ -76,9 +76,11 @@ namespace EntityCache.Business.Accounting
             var transactionHasBeenCreated = false;
             try
             {
-                // Validation errors go into ret, and ret.HasError later decides the fate of the
-                // owned transaction.
+                // Validation errors go into ret and stop the save before any transaction is
+                // opened.
                 ret.AddReturnedValue(await CheckValidationAsync(system, CancellationToken.None));
+                if (ret.HasError)
+                    return ret;
 
                 using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "FaraOrderCreditBusiness" + "/" + nameof(SaveAsync), 60000, token))
                 {
