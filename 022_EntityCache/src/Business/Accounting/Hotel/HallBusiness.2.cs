@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketParser;
@@ -102,7 +103,7 @@ namespace EntityCache.Business.Accounting.Hotel
             return ret;
         }
 
-        private Task<ReturnedSaveFuncInfo> CheckValidationAsync()
+        private async Task<ReturnedSaveFuncInfo> CheckValidationAsync()
         {
             var ret = new ReturnedSaveFuncInfo();
 
@@ -111,7 +112,8 @@ namespace EntityCache.Business.Accounting.Hotel
                 if (string.IsNullOrEmpty(Title))
                     ret.AddError("عنوان وارد شده معتبر نمی باشد");
 
-                if ((MasterGuid == MasterGuid) && (Title == Title))
+                var halls = await GetAllAsync(ContextGuid).ConfigureAwait(false);
+                if (halls.Any(q => q.Guid != Guid && q.MasterGuid == MasterGuid && q.Title == Title))
                     ret.AddError("سالن تکراری می باشد ");
             }
             catch (Exception e)
@@ -120,7 +122,7 @@ namespace EntityCache.Business.Accounting.Hotel
                 ret.AddReturnedValue(e);
             }
 
-            return Task.FromResult(ret);
+            return ret;
         }
     }
 }
