@@ -590,7 +590,7 @@ namespace EntityCache.Business.Accounting.Hotel
 
                     // The order is saved before the receipt in the same transaction. A failure in
                     // either rolls both back when this call owns the transaction.
-                    res.AddReturnedValue(await _order.SaveAsync(system: system, token: token));
+                    res.AddReturnedValue(await _order.SaveAsync(system: system, tranName: tranName, token: token));
 
                     if (res.HasError)
                     { return res; }
