@@ -522,7 +522,7 @@ namespace EntityCache.Business.Accounting.Hotel
                     // The invoice is saved before the receipt row. An error here returns before
                     // the receipt is written, and the owned transaction then ends with the error
                     // flag set.
-                    res.AddReturnedValue(await _order.SaveAsync(system, true, true, false, token: token));
+                    res.AddReturnedValue(await _order.SaveAsync(system, true, true, false, token: token, tranName: tranName));
 
                     if (res.HasError)
                         return res;
