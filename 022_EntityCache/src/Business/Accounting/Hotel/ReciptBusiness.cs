@@ -383,7 +383,7 @@ namespace EntityCache.Business.Accounting.Hotel
                     if (res.HasError) { return res; }
                     // The invoice is saved before the receipt, inside the same transaction, so
                     // neither is kept if the receipt save fails.
-                    res.AddReturnedValue(await _order.SaveAsync(system, true, true, false));
+                    res.AddReturnedValue(await _order.SaveAsync(system, true, true, false, tranName: tranName));
                     if (res.HasError) { return res; }
 
                     res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.Recept.SaveAsync(this, 10, token, tranName));
@@ -422,7 +422,7 @@ namespace EntityCache.Business.Accounting.Hotel
                 if (CustomerGuid == Guid.Empty) res.AddError("لطفا مشخصات مهمان را وارد کنید");
                 if (ReciptDetalList?.Any() != true) res.AddError("لطفا اتاق مورد نظر را انتخاب کنید");
                 if (Guid == Guid.Empty && Guid != Guid) res.AddError("شماره پذیرش تکراری می باشد");
-                if (TotalPrice < Discount && TotalPrice <= decimal.Zero) res.AddError("مبلغ وارد شده مصحیح نیست ");
+                if (TotalPrice < Discount) res.AddError("مبلغ وارد شده مصحیح نیست ");
 
                 // Row and invoice validation results are merged into this result, so their errors
                 // also block the save.
