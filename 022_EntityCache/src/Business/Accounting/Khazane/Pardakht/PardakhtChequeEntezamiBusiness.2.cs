@@ -202,7 +202,7 @@ namespace EntityCache.Business.Accounting.Khazane.Pardakht
                 {
                     ChangeStatus = EntityChangeSt.New,
                     ContextGuid = ContextGuid,
-                    DateM = DateTime.Now,
+                    DateM = PardakhtDateM,
                     Description = "چک پرداختی انتظامی (" + bank?.Name + " - " + _cheque.Number + ") ** طرف حساب " + tafsil.Name,
                     Guid = Guid.NewGuid(),
                     IsTemp = true,
