@@ -1013,6 +1013,8 @@ namespace EntityCache.Business.Accounting
                             // The list of not-sent records can be stale, so a record already
                             // marked delivered in the database is only reported as information and
                             // not sent again.
+                            if (bus == null)
+                                continue;
                             if (bus.ServerStatus == ServerStatusForClient.Delivered || bus.ServerStatus == ServerStatusForClient.DeliveredSuccessfully)
                             {
                                 ret.AddInformation("current status on database is delivered!\r\n" +
