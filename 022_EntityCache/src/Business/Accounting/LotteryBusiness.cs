@@ -92,7 +92,7 @@ namespace EntityCache.Business.Accounting
                     {
                         foreach (var item in tokens)
                             if (!string.IsNullOrEmpty(item) && item.Trim() != "")
-                                list = list.Where(x => x.DateSh.Contains(item) || x.Time.Contains(item) || x.StatusName.Contains(item) || x.Description.Contains(item))?.ToList();
+                                list = list.Where(x => x.DateSh.Contains(item) || x.Time.Contains(item) || x.StatusName.Contains(item) || (x.Description?.Contains(item) ?? false))?.ToList();
 
                     }
                     // Orders by the Shamsi date string, so the order follows string comparison.
