@@ -50,7 +50,7 @@ namespace EntityCache.Business.Accounting
                 _StartDate = StartDate;
                 _EndDate = EndDate;
                 _Algoritm = algoritm;
-                CalcData();
+                CalcData().throwExceptionIfError();
             }
             catch (Exception ex)
             {
@@ -60,8 +60,8 @@ namespace EntityCache.Business.Accounting
         }
 
         /// <summary>
-        /// The returned error info is discarded by the constructor, so callers see the 1000-day
-        /// failure only as an empty Ret and a Moadel of 0.
+        /// The constructor throws the returned error, so entries that still span more than
+        /// 1000 days after narrowing fail the construction.
         /// </summary>
         private ReturnedSaveFuncInfo CalcData()
         {
