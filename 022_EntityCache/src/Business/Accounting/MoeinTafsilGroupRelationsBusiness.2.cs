@@ -120,7 +120,7 @@ namespace EntityCache.Business.Accounting
                     // false because this method already holds _databaseSemaphore, and it gets the
                     // same tranName, so the delete and the inserts below commit or roll back
                     // together.
-                    var lst = await GetAllAsync(contextGuid, moeinGuid, null);
+                    var lst = await GetAllAsync(contextGuid, moeinGuid, null, token, tranName);
                     if (lst != null && lst.Any())
                         ret.AddReturnedValue(await RemoveAsync(contextGuid, moeinGuid, null, false, tryCount, token, tranName), ReturnedState.SUCCESS_MSG,
                           nameof(SaveMoeinRelationsAsync), AppTools.GetCurrentSourceFilePath(), AppTools.GetCurrentLineNumber());
@@ -195,7 +195,7 @@ namespace EntityCache.Business.Accounting
                             nameof(SaveTafsilRelationsAsync), AppTools.GetCurrentSourceFilePath(), AppTools.GetCurrentLineNumber()); ;
 
                     line = 2;
-                    var lst = await GetAllAsync(contextGuid, null, tafsilGroupGuid, token);
+                    var lst = await GetAllAsync(contextGuid, null, tafsilGroupGuid, token, tranName);
 
                     line = 3;
                     // This is the tafsil-group form of the replace. Every link for tafsilGroupGuid
@@ -268,7 +268,7 @@ namespace EntityCache.Business.Accounting
                         ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, 60_000, nameof(SaveMoeinRelationsAsync), AppTools.GetCurrentSourceFilePath(), AppTools.GetCurrentLineNumber()), ReturnedState.SUCCESS_MSG,
                             nameof(SaveMoeinRelationsAsync), AppTools.GetCurrentSourceFilePath(), AppTools.GetCurrentLineNumber()); ;
 
-                    var lst = await GetAllAsync(contextGuid, moeinGuid, null, token);
+                    var lst = await GetAllAsync(contextGuid, moeinGuid, null, token, tranName);
                     if (lst != null && lst.Any())
                         ret.AddReturnedValue(await RemoveAsync(contextGuid, moeinGuid, null, false, tryCount, token, tranName), ReturnedState.SUCCESS_MSG,
                           nameof(SaveMoeinRelationsAsync), AppTools.GetCurrentSourceFilePath(), AppTools.GetCurrentLineNumber());
