@@ -394,10 +394,10 @@ public class NoteBusiness : BaseBusiness<NoteBusiness>, PacketParser.Entities.In
                     return ret;
                 }
                 obj.Status = status;
-                // The inner save receives !awaitOnSemaphore because this method already holds the
-                // shared semaphore; waiting on it again would block. It also reuses tranName, so
+                // The inner save receives false because the shared semaphore is already held, by
+                // this method or by the caller; waiting on it again would block. It also reuses tranName, so
                 // the status change and the save commit together.
-                ret.AddReturnedValue(await obj.SaveAsync(system, sendToServer, token, !awaitOnSemaphore, false, Priority.Normal, tryCount, tranName));
+                ret.AddReturnedValue(await obj.SaveAsync(system, sendToServer, token, false, false, Priority.Normal, tryCount, tranName));
 
             }
         }
@@ -439,7 +439,7 @@ public class NoteBusiness : BaseBusiness<NoteBusiness>, PacketParser.Entities.In
                         continue;
                     }
                     obj.Status = status;
-                    ret.AddReturnedValue(await obj.SaveAsync(system, sendToServer, token, !awaitOnSemaphore, false, Priority.Normal, tryCount, tranName));
+                    ret.AddReturnedValue(await obj.SaveAsync(system, sendToServer, token, false, false, Priority.Normal, tryCount, tranName));
                 }
             }
         }
