@@ -139,7 +139,7 @@ namespace EntityCache.Business.Accounting.Note
 				{
 					// Reloads each group by Guid, so only Status changes and any other edits on
 					// the passed objects are ignored.
-					var obj = await GetAsync(contextGuid, val.Guid, token);
+					var obj = await GetAsync(contextGuid, val.Guid, token, tranName ?? "");
 
 					if (obj == null)
 					{
