@@ -130,11 +130,10 @@ public class PhoneBookBusiness : Serializable<PhoneBookBusiness>, IPhoneBook, IH
             _isDisposed = true;
 
             // Each child Dispose raises OnDisposed back into Number_OnDisposed, which edits
-            // _numberslst. The loop can go on only because NumbersList returns that list again,
-            // not a snapshot.
+            // _numberslst. The loop walks a snapshot, so those edits do not disturb it.
             if (NumbersList?.Any() == true)
             {
-                foreach (var det in NumbersList)
+                foreach (var det in NumbersList.ToList())
                 {
                     det?.Dispose();
                 }
