@@ -412,13 +412,14 @@ namespace EntityCache.Business.Accounting
             try
             {
                 // Loaded once per instance and reused, so this reflects the stored version from
-                // before the current edit. A load failure is logged and yields null, which later
-                // callers treat as "no previous version".
+                // before the current edit. A load failure is logged and rethrown; a missing record
+                // yields null, which later callers treat as "no previous version".
                 _oldPage ??= await ClsCache.GetCache(ContextGuid).CacheRepository.IPrdAnbarGardani.GetFromDbAsync(Guid, token,tranName);
             }
             catch (Exception e)
             {
                 Log.Error(e,"");
+                throw;
             }
 
             return _oldPage;
