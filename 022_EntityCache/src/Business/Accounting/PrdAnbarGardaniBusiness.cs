@@ -1421,12 +1421,12 @@ namespace EntityCache.Business.Accounting
                         if (!string.IsNullOrEmpty(item) && item.Trim() != "")
                         {
                             detlisttmp = detlisttmp.Where(p =>
-                                PacketParser.Text.StringComparisons(p.PrdName, search, StringComparison.OrdinalIgnoreCase) ||
-                                PacketParser.Text.StringComparisons(p.PrdCode, search, StringComparison.OrdinalIgnoreCase) ||
-                                PacketParser.Text.StringComparisons(p.PrdVahedName, search, StringComparison.OrdinalIgnoreCase) ||
-                                PacketParser.Text.StringComparisons(p.PrdGroupName, search, StringComparison.OrdinalIgnoreCase) ||
-                                PacketParser.Text.StringComparisons(p.PrdDepotName, search, StringComparison.OrdinalIgnoreCase) ||
-                                p.PrdBarcodeList?.Select(q => q.BarCode)?.Contains(search) == true);
+                                PacketParser.Text.StringComparisons(p.PrdName, item, StringComparison.OrdinalIgnoreCase) ||
+                                PacketParser.Text.StringComparisons(p.PrdCode, item, StringComparison.OrdinalIgnoreCase) ||
+                                PacketParser.Text.StringComparisons(p.PrdVahedName, item, StringComparison.OrdinalIgnoreCase) ||
+                                PacketParser.Text.StringComparisons(p.PrdGroupName, item, StringComparison.OrdinalIgnoreCase) ||
+                                PacketParser.Text.StringComparisons(p.PrdDepotName, item, StringComparison.OrdinalIgnoreCase) ||
+                                p.PrdBarcodeList?.Select(q => q.BarCode)?.Contains(item) == true);
 
 
                         }
