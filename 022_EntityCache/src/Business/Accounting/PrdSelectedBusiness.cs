@@ -176,9 +176,11 @@ namespace EntityCache.Business.Accounting
                     // BeginTransactionAsync returned, so a failed or cancelled wait never ends a
                     // transaction that was not begun.
                     transactionHasBeenCreated = true;
-                    // Validation errors go into ret but do not stop the repository save.
+                    // Validation errors go into ret and stop the repository save.
                     // TransactionDestiny then gets HasError as true.
                     ret.AddReturnedValue(CheckValidation(system));
+                    if (ret.HasError)
+                        return ret;
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IPrdSelectedList.SaveAsync(this, tryCount, token, tranName));
                 }
             }
