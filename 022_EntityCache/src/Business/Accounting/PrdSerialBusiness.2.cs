@@ -531,6 +531,7 @@ namespace EntityCache.Business.Accounting
                             client.ShortMessage = "سریال جاری:" + serial?.Serial;
                             client.Count = cnt;
                         }
+                        if (serial == null) continue;
                         #region If Waiting For Approve Or Delivered Then Continue;
                         // Serials waiting for approval or already delivered are skipped and
                         // reported as information only.
