@@ -206,9 +206,9 @@ namespace EntityCache.Business.Accounting
                     return res;
                 }
 
-                // Duplicates are counted by Guid, not by the Serial text. Three entries with two
-                // distinct Guids give 1.
-                var cntSerialDup = lst.Count - lst.Select(e => e.Guid).ToList().Distinct().Count();
+                // Duplicates are counted by the Serial text. Three entries with two distinct
+                // serials give 1.
+                var cntSerialDup = lst.Count - lst.Select(e => e.Serial).ToList().Distinct().Count();
                 if (cntSerialDup > 0)
                 {
                     res.AddError($"تعداد {cntSerialDup} عدد از سریال های وارد شده تکراری میباشد", "");
@@ -687,6 +687,10 @@ namespace EntityCache.Business.Accounting
                         {
                             serverSendInstance.ShortMessage = "سریال جاری:" + obj?.Serial;
                             serverSendInstance.Count = cnt;
+                        }
+                        if (obj == null)
+                        {
+                            continue;
                         }
                         // Serials already Delivered or in Exception only add an informational note
                         // and are not resent.
