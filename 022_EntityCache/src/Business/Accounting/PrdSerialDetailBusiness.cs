@@ -54,7 +54,7 @@ namespace EntityCache.Business.Accounting
                 if (_isDisposed) return;
 
                 _isDisposed = true;
-                Dispose(disposing);
+                base.Dispose(disposing);
             }
             catch (Exception exception)
             {
