@@ -82,9 +82,12 @@ namespace EntityCache.Business.Accounting
                     if (ret.HasError)
                         return ret;
 
-                    // All stored links are cleared before any product is updated, within the same
-                    // transaction.
+                    // All stored links are replaced by the list before any product is updated,
+                    // within the same transaction.
                     ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ProductPrices.RemoveRangeAsync(token, tranName));
+                    if (ret.HasError)
+                        return ret;
+                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ProductPrices.SaveRangeAsync(list, 1, token, tranName));
                     if (ret.HasError)
                         return ret;
                     foreach (ProductDecimalRelationBusiness p in list)
