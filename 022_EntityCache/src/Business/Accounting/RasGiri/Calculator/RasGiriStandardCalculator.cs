@@ -54,7 +54,7 @@ namespace EntityCache.Business.Accounting.RasGiri.Calculator
                 {
                     foreach (var item in this._lst)
                     {
-                        total += item.Price * item.Enheraf;
+                        total += item.Price * item.EnherafForCalculation;
                         totalPrice += item.Price;
                     }
                 }
@@ -81,7 +81,7 @@ namespace EntityCache.Business.Accounting.RasGiri.Calculator
                 {
                     foreach (var item in this._lst)
                     {
-                        total += item.Price * item.Enheraf;
+                        total += item.Price * item.EnherafForCalculation;
                         totalPrice += item.Price;
                     }
 
