@@ -16,8 +16,9 @@ namespace EntityCache.Business.Accounting.RasGiri.Calculator
         public RasGiri_With_Heading_Up_Calculator(string contextGuid, List<RasGiriDetBusiness> lst) : base(contextGuid, lst)
         {
             // Every row takes the largest Enheraf in the list so all installments are calculated
-            // with one common value. Max throws on an empty list, so lst must contain at least one
-            // row.
+            // with one common value. Max throws on an empty list, so a null or empty list is
+            // skipped.
+            if (lst == null || lst.Count == 0) return;
             var enheraf = lst.Max(q => q.Enheraf);
             foreach (var item in lst)
             {
