@@ -252,7 +252,7 @@ namespace EntityCache.Business.Accounting.Reservation
                 // nothing to clash with.
                 if (PlacementGuid != Guid.Empty)
                 {
-                    var exRes = await ClsCache.GetCache(ContextGuid).CacheRepository.Reservation.GetAllDetailsInDateAsync(PlacementGuid, StartDate, EndDate, token, tranName);
+                    var exRes = (await ClsCache.GetCache(ContextGuid).CacheRepository.Reservation.GetAllDetailsInDateAsync(PlacementGuid, StartDate, EndDate, token, tranName))?.Where(x => x.Guid != Guid).ToList();
                     if (exRes != null && exRes.Any())
                     {
                         // The error reports how many existing reservations overlap, not which
