@@ -374,6 +374,7 @@ namespace EntityCache.Business.Accounting
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                _reception = null;
             }
             return _reception;
         }
@@ -507,6 +508,14 @@ namespace EntityCache.Business.Accounting
                     // When the prepayment totals zero or less (or was never built), it must not be
                     // saved as a document. Any copy already on the database is detached and
                     // removed instead.
+                    if (this._reception is null && (this.ReceptionGuid ?? Guid.Empty) != Guid.Empty)
+                        this._reception = await ReceptionBusiness.GetAsync(
+                            ContextGuid,
+                            this.ReceptionGuid.Value,
+                            system,
+                            fromDatabase: true,
+                            token: token,
+                            tranName: tranName);
                     decimal sum = this._reception?.Sum ?? decimal.Zero;
                     if (sum <= decimal.Zero)
                     {
@@ -581,10 +590,17 @@ namespace EntityCache.Business.Accounting
                         ContextGuid, tranName, ret.HasError, true));
                 // The SMS goes out only after the transaction has been settled, and only if
                 // nothing failed, so customers are never told about a change that was rolled back.
-                // Any exception from SendMessageAsync is rethrown out of the finally block.
+                // Any exception from SendMessageAsync is logged and does not change the result.
                 if (!ret.HasError && messageSender is not null)
                 {
-                    await SendMessageAsync(messageSender);
+                    try
+                    {
+                        await SendMessageAsync(messageSender);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Error(ex, "");
+                    }
                 }
             }
             return ret;
