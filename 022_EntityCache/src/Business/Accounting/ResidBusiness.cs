@@ -423,7 +423,7 @@ namespace EntityCache.Business.Accounting
                         else
                         {
                             _order.SetId2(0, CancellationToken.None);
-                            ret.AddReturnedValue(await _order.SaveAsync(system, autoCommitTransaction: true, awaitOnSemaphore: true));
+                            ret.AddReturnedValue(await _order.SaveAsync(system, autoCommitTransaction: true, awaitOnSemaphore: true, tranName: tranName, token: token));
                         }
                     }
 
