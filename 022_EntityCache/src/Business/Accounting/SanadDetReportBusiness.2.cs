@@ -93,10 +93,9 @@ namespace EntityCache.Business.Accounting
             get
             {
                 // With no explicit value, the Kol id is taken from the Moein account on first read
-                // and then kept. If the Moein lookup returns null, this line throws a
-                // NullReferenceException.
+                // and then kept. If the Moein lookup returns null, the id stays empty.
                 if (_kolGuid == Guid.Empty && MoeinGuid != Guid.Empty)
-                    _kolGuid = Moein.KolGuid;
+                    _kolGuid = Moein?.KolGuid ?? Guid.Empty;
 
                 return _kolGuid;
             }
