@@ -84,7 +84,7 @@ namespace EntityCache.Business.Accounting
             get {
                 // An explicitly set KolGuid wins. Otherwise it is taken from the Moein account
                 // once and kept, which needs Moein to resolve for a non-empty MoeinGuid.
-                if (_kolGuid == Guid.Empty && MoeinGuid != Guid.Empty) _kolGuid = Moein.KolGuid;
+                if (_kolGuid == Guid.Empty && MoeinGuid != Guid.Empty) _kolGuid = Moein?.KolGuid ?? Guid.Empty;
                 return _kolGuid;
             }
             set => _kolGuid = value;
