@@ -79,7 +79,7 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
                         var tolid = await TolidBusiness.GetAsync(ContextGuid, guid, token, tranName);
                         // A line whose document no longer exists is skipped rather than treated as
                         // an error.
-                        if (tolid != null) ret.AddReturnedValue(await tolid.RemoveAsync(system, 10, token));
+                        if (tolid != null) ret.AddReturnedValue(await tolid.RemoveAsync(system, 10, token, tranName: tranName));
                         if (ret.HasError) return ret;
                     }
                 }
@@ -263,14 +263,14 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
                 // An adjustment is applied only when costs plus materials differ from exported
                 // value, e.g. 100 + 400 against 520 triggers one.
                 if (tolid.HazineSum + sumMavad != sumExport) res.AddReturnedValue(await tolid.SetTolidAdjustAsync(system, token, tranName));
-                res.AddReturnedValue(await tolid.SaveAsync(system, token));
+                res.AddReturnedValue(await tolid.SaveAsync(system, token, tranName: tranName));
                 if (res.HasError) return res;
                 // The earlier document is removed only after the new one saved, so a failed save
                 // leaves the old one in place.
                 if (item?.TolidGuid is Guid guid && guid != Guid.Empty)
                 {
                     TolidBusiness tolidBusiness = await TolidBusiness.GetAsync(ContextGuid, guid, token, tranName);
-                    if (tolidBusiness != null) res.AddReturnedValue(await tolidBusiness.RemoveAsync(system, 10, token));
+                    if (tolidBusiness != null) res.AddReturnedValue(await tolidBusiness.RemoveAsync(system, 10, token, tranName: tranName));
                     if (res.HasError) return res;
                 }
                 // The line points at the new document only once everything above succeeded.
