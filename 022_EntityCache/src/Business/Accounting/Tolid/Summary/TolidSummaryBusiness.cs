@@ -100,7 +100,7 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
                     {
                         var tol = await TolidBusiness.GetAsync(ContextGuid, itemTol.TolidGuid ?? Guid.Empty, token, tranName);
                         if (tol != null)
-                            ret.AddReturnedValue(await tol.RemoveAsync(system, 10, token));
+                            ret.AddReturnedValue(await tol.RemoveAsync(system, 10, token, tranName));
                         if (ret.HasError)
                             return ret;
                     }
@@ -179,7 +179,10 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
                     if (_listTolidDet == null)
                         _listTolidDet = new List<TolidSummaryDetailBusiness>();
                     // A Guid that matches no line does nothing.
-                    _listTolidDet.FirstOrDefault(p => p.Guid == detGuid)?.Dispose();
+                    var det = _listTolidDet.FirstOrDefault(p => p.Guid == detGuid);
+                    det?.Dispose();
+                    if (det != null)
+                        _listTolidDet.Remove(det);
                 }
                 catch (Exception ex)
                 {
@@ -314,14 +317,14 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
                     res.AddReturnedValue(await tolid.SetTolidAdjustAsync(system, token, tranName));
                 // The new record is saved before the old one is removed, so a failed save leaves
                 // the old record in place.
-                res.AddReturnedValue(await tolid.SaveAsync(system, token));
+                res.AddReturnedValue(await tolid.SaveAsync(system, token, tranName: tranName));
                 if (res.HasError)
                     return res;
                 if ((item?.TolidGuid ?? Guid.Empty) != Guid.Empty)
                 {
                     var oldTOl = await TolidBusiness.GetAsync(ContextGuid, item.TolidGuid ?? Guid.Empty, token, tranName);
                     if (oldTOl != null)
-                        res.AddReturnedValue(await oldTOl.RemoveAsync(system, 10, token));
+                        res.AddReturnedValue(await oldTOl.RemoveAsync(system, 10, token, tranName));
                     if (res.HasError)
                         return res;
                 }
