@@ -228,8 +228,8 @@ namespace EntityCache.Business.Accounting.Tolid
         {
             try
             {
-                // A null list is ignored. Unlike the other list methods, failures here are only
-                // logged and not rethrown.
+                // A null list is ignored. Like the other list methods, failures here are logged
+                // and rethrown.
                 if (lstObjects == null) return;
                 (await GetExportListAsync(system, tranName, token)).AddDetList(new List<OrderDetailBusiness>(lstObjects), clearDets, system, token);
             }
@@ -237,6 +237,7 @@ namespace EntityCache.Business.Accounting.Tolid
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
         }
 
