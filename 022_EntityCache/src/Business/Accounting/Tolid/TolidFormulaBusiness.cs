@@ -134,14 +134,14 @@ public class TolidFormulaBusiness : Base.BaseTolidBusiness
     {
         try
         {
-            // A null list is a no-op. Errors here are logged and swallowed, while
-            // AddMavadListAsync rethrows them.
+            // A null list is a no-op. Errors here are logged and rethrown, as in
+            // AddMavadListAsync.
             if (lstObjects == null) return;
             await (await GetExportListAsync(system, tranName, token)).AddDetListAsync(lstObjects.ToList(), clearDets, system, token);
         }
         catch (ThreadAbortException) { }
         catch (Exception ex)
-        { Log.Error(ex, ""); }
+        { Log.Error(ex, ""); throw; }
     }
     public void ClearExportList()
     {
