@@ -32,8 +32,8 @@ namespace EntityCache.Business.Accounting.TozieList
 		private Guid guid = Guid.NewGuid();
 
 		/// <summary>
-		/// Changing the master Guid rewrites AsGuid on every detail row already in the list. Rows
-		/// added later get MasterGuid instead.
+		/// Changing the master Guid rewrites MasterGuid on every detail row already in the list. Rows
+		/// added later get it when added.
 		/// </summary>
 		public Guid Guid
 		{
@@ -43,7 +43,7 @@ namespace EntityCache.Business.Accounting.TozieList
 				guid = value;
 				if (_detList?.Any() == true)
 					foreach (var tick in _detList)
-						tick.AsGuid = guid;
+						tick.MasterGuid = guid;
 			}
 		}
 
@@ -232,12 +232,12 @@ namespace EntityCache.Business.Accounting.TozieList
 				if (autoTran)
 					ret.AddReturnedValue(
 						await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+				// Set once Begin returns, so if Begin throws, an auto-created transaction is
+				// never ended here.
+				transactionHasBeenCreated = true;
 				ret.AddReturnedValue(
 					await ClsCache.GetCache(ContextGuid).CacheRepository.TozieList.SaveAsync(
 						this, tryCount, token, tranName));
-				// Set only after the repository save returns, so if Begin or Save throws, an
-				// auto-created transaction is never ended here.
-				transactionHasBeenCreated = true;
 			}
 			catch (Exception E)
 			{
