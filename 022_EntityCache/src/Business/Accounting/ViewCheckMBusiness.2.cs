@@ -132,15 +132,20 @@ namespace EntityCache.Business.Accounting
             {
                 try
                 {
+                    if (_pardazandeGuid != value)
+                    {
+                        _name = "";
+                        Pardazande = null;
+                    }
                     _pardazandeGuid = value;
                     // An empty guid keeps the field but starts no load and leaves any earlier load
                     // running, so Pardazande may still be filled from the previous value.
                     if (_pardazandeGuid == Guid.Empty)
                         return;
                     // Cancels the load started by the previous assignment, so only the newest guid
-                    // can set Pardazande. The new source also cancels itself after 60 seconds.
+                    // can set Pardazande.
                     _pardazandeToken.Cancel();
-                    _pardazandeToken = new CancellationTokenSource(60000);
+                    _pardazandeToken = new CancellationTokenSource();
                     var token = _pardazandeToken.Token;
                     // The setter does not wait: Pardazande and CustomerFullName stay empty until
                     // the background load finishes.
@@ -158,9 +163,12 @@ namespace EntityCache.Business.Accounting
         {
             try
             {
-                // Pardazande is null until the background load completes. The dereference then
-                // throws, which is logged, and the method returns Guid.Empty.
-                var tafsilGroupBusiness = await Pardazande.GetTafsilGroupAsync(token,tranName);
+                // Pardazande is null until the background load completes, so the payer is then
+                // read directly.
+                var pardazande = Pardazande ?? await TafsilBusiness.GetAsync(ContextGuid, EnSystem.NotSet, PardazandeTafsilGuid, tranName);
+                if (pardazande == null)
+                    return Guid.Empty;
+                var tafsilGroupBusiness = await pardazande.GetTafsilGroupAsync(token,tranName);
                 if (tafsilGroupBusiness != null)
                     return await tafsilGroupBusiness.GetMoeinGuidAsync(token,tranName);
             }
@@ -178,8 +186,7 @@ namespace EntityCache.Business.Accounting
             try
             {
                 // The random delay of up to 100 seconds spreads the lookups when many cheques are
-                // loaded at once. Because the token times out after 60 seconds, a delay longer
-                // than that always ends with the check below returning.
+                // loaded at once.
                 await Task.Delay(new Random().Next(100000));
                 // Checked after the delay, so a later guid assignment or disposal stops the lookup
                 // before it writes Pardazande.
@@ -385,9 +392,9 @@ namespace EntityCache.Business.Accounting
             catch (Exception e)
             {
                 Log.Error(e, "");
-                // Unlike the save methods, errors are rethrown. The finally block still settles
-                // the transaction with ret.HasError, which does not include the thrown exception,
-                // so it may still commit what was done.
+                ret.AddReturnedValue(e);
+                // Unlike the save methods, errors are rethrown. The error is recorded first, so
+                // the finally block rolls the transaction back.
                 throw;
             }
             finally
