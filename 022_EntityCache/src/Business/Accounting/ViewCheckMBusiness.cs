@@ -223,10 +223,11 @@ namespace EntityCache.Business.Accounting
                 var cash = ClsCache.GetCache(ContextGuid);
                 if (cash == null) return;
                 await Task.Delay(new Random().Next(100000));
-                // The token is checked only after the delay, because the delay itself ignores it.
-                // A newer PardazandeTafsilGuid assignment cancels this token. That stops an older
-                // load from overwriting Pardazande after a newer one has been requested.
-                if (token.IsCancellationRequested || IsDisposed) return;
+                // After the delay, the load goes on only while this token is still the current
+                // one. A newer PardazandeTafsilGuid assignment replaces and cancels this token.
+                // That stops an older load from overwriting Pardazande after a newer one has been
+                // requested.
+                if (_pardazandeToken.Token != token || IsDisposed) return;
                 var result = await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Acc, PardazandeTafsilGuid, "");
                 Pardazande = result;
             }
