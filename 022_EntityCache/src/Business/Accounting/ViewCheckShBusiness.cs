@@ -225,6 +225,7 @@ namespace EntityCache.Business.Accounting
 
                         line = 2;
                         if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                        transactionHasBeenCreated = true;
 
 
                         line = 3;
