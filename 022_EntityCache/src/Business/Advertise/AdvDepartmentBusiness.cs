@@ -210,9 +210,9 @@ namespace EntityCache.Business.Advertise
                 if (ret.HasError)
                     return ret;
                 
-                // The visitor save is called without tranName, and tryCount is fixed at 10 rather
+                // The visitor save runs in the same transaction, and tryCount is fixed at 10 rather
                 // than the caller's value.
-                ret.AddReturnedValue(await SaveRangeAsync(ContextGuid, await GetVisitorListAsync(tranName), false, 10, token));
+                ret.AddReturnedValue(await SaveRangeAsync(ContextGuid, await GetVisitorListAsync(tranName), false, 10, token, tranName));
                 if (ret.HasError)
                     return ret;
                 
