@@ -63,8 +63,8 @@ namespace EntityCache.Business.Advertise
 
         /// <summary>
         /// The parsed list is cached, and setting DivatCategoryList directly does not clear it, so
-        /// a later read can return stale categories. Setting this property instead rewrites only
-        /// the JSON text.
+        /// a later read can return stale categories. Setting this property instead clears the
+        /// cached list and rewrites the JSON text.
         /// </summary>
         public List<DivarCategory> DivarCategory
         {
@@ -74,7 +74,7 @@ namespace EntityCache.Business.Advertise
                 return _divarCategoryListInfo ??=
                     PacketParser.Json.FromJson<List<DivarCategory>>(DivatCategoryList);
             }
-            set => DivatCategoryList = value.ToStringJson();
+            set { _divarCategoryListInfo = null; DivatCategoryList = value.ToStringJson(); }
         }
 
         public List<SheypoorCategory> SheypoorCategory
@@ -85,7 +85,7 @@ namespace EntityCache.Business.Advertise
                 return _sheypoorCategoryListInfo ??=
                     PacketParser.Json.FromJson<List<SheypoorCategory>>(SheypoorCategoryList);
             }
-            set => SheypoorCategoryList = value.ToStringJson();
+            set { _sheypoorCategoryListInfo = null; SheypoorCategoryList = value.ToStringJson(); }
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace EntityCache.Business.Advertise
                 if (_imageListInfo != null && _imageListInfo.Count > 0) return _imageListInfo;
                 return _imageListInfo = PacketParser.Json.FromJson<List<string>>(ImageList);
             }
-            set => ImageList = value.ToStringJson();
+            set { _imageListInfo = null; ImageList = value.ToStringJson(); }
         }
 
         public List<string> Titles
@@ -111,7 +111,7 @@ namespace EntityCache.Business.Advertise
                 if (_titleListInfo != null && _titleListInfo.Count > 0) return _titleListInfo;
                 return _titleListInfo = PacketParser.Json.FromJson<List<string>>(TitleList);
             }
-            set => TitleList = value.ToStringJson();
+            set { _titleListInfo = null; TitleList = value.ToStringJson(); }
         }
 
         public string ContextGuid { get; set; }
@@ -286,7 +286,7 @@ namespace EntityCache.Business.Advertise
                 // adv starts as a new instance with IsPishNevis false, so the loop body runs at
                 // least once. The loop then only repeats while the fetched advert has IsPishNevis
                 // true; a null result ends it.
-                while (!(adv?.IsPishNevis ?? false))
+                while (!(adv?.IsPishNevis ?? true))
                 {
                     var rand = new Random();
                     // Random.Next has an exclusive upper bound, so the index is always inside the
