@@ -52,7 +52,7 @@ namespace EntityCache.Business.Advertise
                 if (_divarCategoryListInfo != null && _divarCategoryListInfo.Count > 0) return _divarCategoryListInfo;
                 return _divarCategoryListInfo = PacketParser.Json.FromJson<List<DivarCategory>>(DivarCategoryList);
             }
-            set => DivarCategoryList = value.ToStringJson();
+            set { DivarCategoryList = value.ToStringJson(); _divarCategoryListInfo = null; }
         }
 
         public List<SheypoorCategory> SheypoorCategories
@@ -65,7 +65,7 @@ namespace EntityCache.Business.Advertise
                 return _sheypoorCategoryListInfo =
                     PacketParser.Json.FromJson<List<SheypoorCategory>>(SheypoorCategoryList);
             }
-            set => SheypoorCategoryList = value.ToStringJson();
+            set { SheypoorCategoryList = value.ToStringJson(); _sheypoorCategoryListInfo = null; }
         }
 
         public string ContextGuid { get; set; }
