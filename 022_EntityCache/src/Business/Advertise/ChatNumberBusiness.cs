@@ -54,12 +54,12 @@ namespace EntityCache.Business.Advertise
             try
             {
                 if (autoTran)
+                {
                     ret.AddReturnedValue(await (ClsCache.GetCache(ContextGuid)).AdvDatabaseManager.BeginTransactionAsync(tranName));
+                    transactionHasBeenCreated = true;
+                }
 
                 ret.AddReturnedValue(await (ClsCache.GetCache(ContextGuid)).CacheRepository.ChatNumberRepository.SaveAsync(this, tryCount, token, tranName));
-                // This is set only after the save returns without throwing. So if beginning the
-                // transaction or saving throws, the finally block skips TransactionDestiny.
-                transactionHasBeenCreated = true;
             }
             catch (Exception e)
             {
@@ -130,8 +130,8 @@ namespace EntityCache.Business.Advertise
                     {
                         if (!string.IsNullOrEmpty(item) && item.Trim() != "")
                             lst = lst?.Where(x => x.Number.ToString().Contains(item)
-                                                  || x.Category.Contains(item)
-                                                  || x.City.Contains(item)
+                                                  || (x.Category?.Contains(item) ?? false)
+                                                  || (x.City?.Contains(item) ?? false)
                             );
                     }
 
@@ -163,7 +163,7 @@ namespace EntityCache.Business.Advertise
             try
             {
                 if (autoTran)
-                    ret.AddReturnedValue(await (ClsCache.GetCache(contextGuid)).AccDatabaseManager.BeginTransactionAsync(tranName));
+                    ret.AddReturnedValue(await (ClsCache.GetCache(contextGuid)).AdvDatabaseManager.BeginTransactionAsync(tranName));
                 ret.AddReturnedValue(await (ClsCache.GetCache(contextGuid)).CacheRepository.ChatNumberRepository.SaveRangeAsync(lstNumbers, tryCount, token, tranName));
             }
             catch (Exception e)
