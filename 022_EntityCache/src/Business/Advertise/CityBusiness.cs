@@ -147,10 +147,11 @@ namespace EntityCache.Business.Advertise
                 {
                     CityBusiness city = null;
                     // Retries until a drawn city matches the site flag. If the visitor has no
-                    // cities, only zero-weight cities, or none flagged for this site, the loop
-                    // never ends, and the token is not checked inside it.
+                    // cities, only zero-weight cities, or none flagged for this site, null is
+                    // returned; the token is checked on each pass.
                     while (city == null)
                     {
+                        token.ThrowIfCancellationRequested();
                         var x = (await VisitorCityBusiness.GetAllAsync(contextGuid, masterVisitorGuid))?.Select(p => p.CityGuid);
                         var cities = x == null ? null : x.ToList();
                         var lstCity = new List<CityBusiness>() { };
@@ -170,13 +171,15 @@ namespace EntityCache.Business.Advertise
                                 weight = checked(weight + cityItem.Weight);
                             }
                         }
+                        if (!lstCity.Any(q => q.Weight > 0 && (type == AdvertiseType.Divar ? q.isDivarCity : type == AdvertiseType.Sheypoor ? q.isSheypoorCity : type == AdvertiseType.NiazKade ? q.isNiazKadeCity : type == AdvertiseType.NiazmandyHa && q.isNiazmandyHaCity)))
+                            return null;
                         var totalWeigh = lstCity.Sum(p => p.Weight);
                         // Next(0, totalWeigh) yields 0..totalWeigh-1, so each city owns
                         // [StartPoint, EndPoint). With weights 3 and 5, 0-2 picks the first and
                         // 3-7 the second. A total of 0 always yields 0, which no empty range can
                         // hold.
                         var random = new Random().Next(0, totalWeigh);
-                        // A type without a case leaves city null, so the loop repeats forever.
+                        // A type without a case has no eligible city, so null is returned above.
                         switch (type)
                         {
                             case AdvertiseType.Divar: city = lstCity.FirstOrDefault(q => q.StartPoint <= random && q.EndPoint > random && q.isDivarCity); break;
