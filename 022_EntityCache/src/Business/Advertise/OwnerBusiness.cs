@@ -133,6 +133,7 @@ namespace EntityCache.Business.Advertise
             {
                 if (string.IsNullOrEmpty(search)) search = "";
                 var lstSearch = await GetAllAsync(contextGuid, token);
+                if (status != null) lstSearch = lstSearch.Where(x => x.Status == status.Value);
                 // Splits the search on spaces and punctuation, including Arabic-script marks. Each
                 // piece becomes a separate filter term.
                 var items = PacketParser.Text.SplitString(search, " /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:");
@@ -143,7 +144,7 @@ namespace EntityCache.Business.Advertise
                         // Filters stack, so every term must match. "ali reza" keeps only owners
                         // whose FullName or VisitorName contains "ali" and also contains "reza".
                         // Contains is case-sensitive.
-                        lstSearch = lstSearch.Where(x => x.FullName.Contains(item) || x.VisitorName.Contains(item));
+                        lstSearch = lstSearch.Where(x => x.FullName.Contains(item) || (x.VisitorName?.Contains(item) ?? false));
                     }
                 // ToList forces the deferred filters to run once, before the cancellation check.
                 lstSearch = lstSearch?.OrderBy(o => o.FullName)?.ToList();
