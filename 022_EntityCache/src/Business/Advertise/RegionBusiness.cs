@@ -113,14 +113,19 @@ namespace EntityCache.Business.Advertise
         public static async Task<ReturnedSaveFuncInfo> RemoveByTypeAsync(string contextGuid, AdvertiseType type, short tryCount = 10, string tranName = null)
         {
             // Called from SaveAsync with the outer tranName, so it does not end that transaction;
-            // called alone it ends one it never began.
+            // called alone it begins and ends its own.
             var autoTran = string.IsNullOrEmpty(tranName);
             if (autoTran)
                 tranName = Guid.NewGuid().ToString();
             var ret = new ReturnedSaveFuncInfo();
+            bool transactionHasBeenCreated = false;
 
             try
             {
+                if (autoTran)
+                    ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName), ReturnedState.Save);
+                transactionHasBeenCreated = true;
+
                 // Removes every region of the given type regardless of city.
                 ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IRegion.RemoveByTypeAsync(type, tryCount, tranName), ReturnedState.Save);
             }
@@ -131,7 +136,7 @@ namespace EntityCache.Business.Advertise
             }
             finally
             {
-                if (autoTran)
+                if (autoTran && transactionHasBeenCreated)
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, ret.HasError, true), ReturnedState.Save);
             }
             return ret;
