@@ -52,6 +52,7 @@ namespace EntityCache.Business.Advertise
                 // caller.
                 if (autoTran)
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName));
+                if (ret.HasError) return ret;
                 // This is reached only after the begin succeeds, so a failed begin never reaches
                 // TransactionDestiny.
                 transactionHasBeenCreated = true;
