@@ -91,13 +91,14 @@ namespace EntityCache.Business.Advertise
             var transactionHasBeenCreated = false;
             try
             {
+                var cityList = (await GetCityListAsync())?.ToList();
+                var advList = (await GetAdvListAsync())?.ToList();
                 if (autoTran)
                     ret.AddReturnedValue(
                         await ClsCache.GetCache(ContextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName));
                 transactionHasBeenCreated = true;
-                // Old links are removed before the new ones are saved. The lists are read only
-                // after the removal, so a fallback repository read happens inside the same
-                // transaction.
+                // Old links are removed before the new ones are saved. The lists are read before
+                // the removal, so a fallback repository read still sees the existing links.
                 ret.AddReturnedValue(
                     await VisitorCityBusiness.RemoveByVisitorGuidAsync(ContextGuid, Guid, tryCount, tranName));
                 // An early return still runs the finally block, and ret.HasError is true at that
@@ -106,10 +107,10 @@ namespace EntityCache.Business.Advertise
                 ret.AddReturnedValue(
                     await VisitorAdvBusiness.RemoveByVisitorGuidAsync(ContextGuid, Guid, tryCount, tranName));
                 if (ret.HasError) return ret;
-                ret.AddReturnedValue(await VisitorCityBusiness.SaveRangeAsync(ContextGuid, await GetCityListAsync(),
+                ret.AddReturnedValue(await VisitorCityBusiness.SaveRangeAsync(ContextGuid, cityList,
                     tryCount, token, tranName));
                 if (ret.HasError) return ret;
-                ret.AddReturnedValue(await VisitorAdvBusiness.SaveRangeAsync(ContextGuid, await GetAdvListAsync(),
+                ret.AddReturnedValue(await VisitorAdvBusiness.SaveRangeAsync(ContextGuid, advList,
                     tryCount, token, tranName));
                 if (ret.HasError) return ret;
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IVisitor.SaveAsync(this,
@@ -240,7 +241,7 @@ namespace EntityCache.Business.Advertise
                         if (!string.IsNullOrEmpty(item) && item.Trim() != "")
                             ret = ret.Where(x =>
                                 x.FullName.Contains(item)
-                                || x.AdvReplacement.Contains(item));
+                                || (x.AdvReplacement?.Contains(item) ?? false));
                     }
 
                 ret = ret.OrderBy(o => o.FullName);
