@@ -162,10 +162,12 @@ namespace EntityCache.Business.Attendance
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true, nameof(SaveAsync)).ConfigureAwait(false));
                 }
 
-                // This runs in finally after the transaction has been settled, so a server send
-                // starts only when the save committed without error. With await4send false, the
-                // send is started without waiting and its result is not added to ret.
-                if (!ret.HasError && sendToServer)
+                // This runs in finally after this method has settled its own transaction, so a
+                // server send starts only when the save committed without error. With a
+                // caller-owned transaction nothing is sent here, as the caller has not committed.
+                // With await4send false, the send is started without waiting and its result is
+                // not added to ret.
+                if (!ret.HasError && sendToServer && autoTran)
                 {
                     if (await4send)
                         ret.AddReturnedValue(await Send2ServerAsync(token, system).ConfigureAwait(false));
