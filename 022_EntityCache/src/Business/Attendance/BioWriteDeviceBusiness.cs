@@ -150,6 +150,7 @@ using Buffer = ClientHub.Buffer;
                 catch (Exception ex)
                 {
                     WebErrorLog.Instance.StartLog(ex);
+                    res.AddReturnedValue(ex);
                     throw;
                 }
                 finally
