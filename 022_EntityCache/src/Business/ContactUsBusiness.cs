@@ -407,6 +407,7 @@ namespace EntityCache.Business
                     {
                         count += 1;
                         var obj = await ContactUsBusiness.GetFromDatabaseAsync(contextGuid, item, token, tranName);
+                        if (obj == null) continue;
                         if (send2ServerInstance != null)
                         {
                             send2ServerInstance.ShortMessage = $"تماس با ما: {obj.Name} {obj.Family}";
