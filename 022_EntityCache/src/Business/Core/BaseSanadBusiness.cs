@@ -58,13 +58,10 @@ namespace EntityCache.Business.Core
                 if (ChangeStatus != EntityChangeSt.New)
                 {
                     var oldItem = await GetOldItemAsync(system, token, tranName);
-                    if (oldItem != null)
+                    // A stored document that was temporary has no voucher to compare against,
+                    // so the old voucher check is skipped for it.
+                    if (oldItem != null && !oldItem.GetIsTemp())
                     {
-                        // A stored document that was temporary has no voucher to compare against,
-                        // so editing it is rejected here; the catch turns this into a returned
-                        // error.
-                        if (oldItem.GetIsTemp())
-                            throw new NotSupportedException();
                         var cs = ContextGuid;
                         var sanadNo = await oldItem.GetSanadNumberAsync(token, tranName);
                         tanjiSanad = await SanadBusiness.GetAsync(cs, sanadNo, token, tranName);
