@@ -92,9 +92,10 @@ namespace EntityCache.Business.Crm
                 ret.Guid = Guid.NewGuid();
                 ret.Status = true;
                 
-                // The result of the save is not checked, so the new object is returned even if the
-                // save reported errors.
-                await ret.SaveAsync(token);
+                // The new object is returned only when the save reported no errors.
+                var saveResult = await ret.SaveAsync(token);
+                if (saveResult == null || saveResult.HasError)
+                    throw new Exception($"CallingLine could not be saved.\r\n LineNumber:{lineNumber}\r\n DeviceNumber:{deviceNumber}");
                 
               
             }
