@@ -101,7 +101,8 @@ namespace EntityCache.Business.Crm
         }
 
         /// <summary>
-        /// Returns all lines of the context as a list. Returns null when the token is cancelled.
+        /// Returns the lines of the context matching every search term and the status, as a list.
+        /// Returns null when the token is cancelled.
         /// </summary>
         public static async Task<List<CallingLineBusiness>> GetAllAsync(string contextGuid, string search, CancellationToken token, bool? status = true)
         {
@@ -118,6 +119,17 @@ namespace EntityCache.Business.Crm
                 if (token.IsCancellationRequested)
                 {
                     return null;
+                }
+
+                if (status != null)
+                {
+                    list = list.Where(x => x.Status == status.Value);
+                }
+                foreach (string str in searchStrs)
+                {
+                    string s = str;
+                    list = list.Where(x => (x.ComputerName ?? "").Contains(s) || (x.Number ?? "").Contains(s) ||
+                                           x.DeviceNumber.ToString().Contains(s) || x.LineNumber.ToString().Contains(s));
                 }
 
                 return list.ToList();
