@@ -511,7 +511,7 @@ namespace EntityCache.Business.Crm
                         }
                         // A line is created from the incoming data only when it exists under
                         // neither its Guid nor its computer, device and line number.
-                        if (existsLine == null || existsLine.Guid != lineGuid)
+                        if (existsLine == null)
                         {
                             existsLine = await CallingLineMapper.Instance.MapAsync(contextGuid, lines.FirstOrDefault(p => p.Guid == lineGuid), token: token);
                             ret.AddReturnedValue(await existsLine.SaveAsync(token, true));
@@ -525,7 +525,7 @@ namespace EntityCache.Business.Crm
                         // Calls whose system is Entity are saved without being resent to the
                         // server. Every call is saved with tryCount 0, one by one, in list order.
                         bool send2Server = system != EnSystem.Entity;
-                        await (await CallingLogMapper.Instance.MapAsync(contextGuid, callingLog, token: token)).SaveAsync(system, send2Server, isFromSync, tryCount: 0, token: token, tranName: tranName);
+                        ret.AddReturnedValue(await (await CallingLogMapper.Instance.MapAsync(contextGuid, callingLog, token: token)).SaveAsync(system, send2Server, isFromSync, tryCount: 0, token: token, tranName: tranName));
                     }
                     #endregion
                 }
@@ -700,6 +700,7 @@ namespace EntityCache.Business.Crm
                     return ret.AddErrorTokenIsCancelled();
                 }
                 int count = 0;
+                int sent = 0;
                 do
                 {
                     count++;
@@ -714,12 +715,12 @@ namespace EntityCache.Business.Crm
                         return ret.AddErrorTokenIsCancelled();
                     }
                     line = 7;
-                    if ((lst?.Count ?? 0) > 0)
+                    if ((lst?.Count ?? 0) > sent)
                     {
-                        // The same first 100 items are taken on every pass and lst itself is never
-                        // shortened here, so the loop ends only through cancellation or an
-                        // exception.
-                        ret.AddReturnedValue(await SendRange(contextGuid, lst.ToList().Take(100), 240000, token));
+                        // Each pass takes the next 100 items, so the loop ends once every item
+                        // has been sent once, or earlier through cancellation or an exception.
+                        ret.AddReturnedValue(await SendRange(contextGuid, lst.ToList().Skip(sent).Take(100), 240000, token));
+                        sent += 100;
                     }
                     line = 10;
                     if (token.IsCancellationRequested)
@@ -727,7 +728,7 @@ namespace EntityCache.Business.Crm
                         return ret.AddErrorTokenIsCancelled();
                     }
                     line = 11;
-                } while (lst != null && lst.Any());
+                } while (lst != null && lst.Count > sent);
             }
             catch (Exception ex)
             {
