@@ -652,7 +652,7 @@ namespace EntityCache.Business.Crm
                             // Other systems send in the background without waiting, and with
                             // tryCount 0.
                             bool send2Server = system != EnSystem.Web;
-                            await (await CallingLogMapper.Instance.MapAsync(contextGuid, webCallingLog, (CallingLogBusiness)null, "", token)).SaveAsync(system,send2Server,isFromSync, Priority.Normal, false, 0, token, tranName);
+                            ret.AddReturnedValue(await (await CallingLogMapper.Instance.MapAsync(contextGuid, webCallingLog, (CallingLogBusiness)null, "", token)).SaveAsync(system,send2Server,isFromSync, Priority.Normal, false, 0, token, tranName));
                         }
                     }
                 }
