@@ -24,9 +24,9 @@ namespace EntityCache.Business.Crm.Report
         /// </summary>
         public TimeSpan? Duration => (HangUpTime != null && PickUpTime != null) ? HangUpTime.Value.Subtract(PickUpTime.Value) : new TimeSpan?();
         /// <summary>
-        /// Computed as DateM minus (now minus PickUpTime), so the result changes with every read.
+        /// Computed as PickUpTime minus the time of day of DateM.
         /// </summary>
-        public TimeSpan? WaitingTime => (PickUpTime!=null) ? DateM - DateTime.Now.Subtract(PickUpTime.Value) : new TimeSpan?();
+        public TimeSpan? WaitingTime => (PickUpTime!=null) ? PickUpTime.Value.Subtract(DateM.TimeOfDay) : new TimeSpan?();
 
         public EnumNotification Status { get; set; }
    
