@@ -916,8 +916,7 @@ namespace EntityCache.Business
                           cSO == CustomerSearchOption.Special) &&
                          set.SrchByFamily && (x.Family?.Contains(item) ?? false)) ||
 
-                        (cSO == CustomerSearchOption.All &&
-                         (cSO == CustomerSearchOption.All || cSO == CustomerSearchOption.Add1) &&
+                        ((cSO == CustomerSearchOption.All || cSO == CustomerSearchOption.Add1) &&
                          set.SrchByAdd1 && (x.Address1?.Contains(item) ?? false)) ||
 
                         ((cSO == CustomerSearchOption.All || cSO == CustomerSearchOption.Add1) &&
@@ -1040,8 +1039,9 @@ namespace EntityCache.Business
                     var card = await CusCardBusiness.GetAsync(contextGuid, w, token, tranName);
                     if (card != null)
                     {
-                        lstT.Add(await GetAsync(contextGuid, system,
-                            card.CusGuid, lstMoeinGuids, tranName, token));
+                        lstT.Add(await ApplyAccessAsync(contextGuid, system,
+                            await ClsCache.GetCache(contextGuid).CacheRepository.ICustomerCompact.GetAsync(
+                                card.CusGuid, lstMoeinGuids, token, tranName), token, tranName));
                     }
 
                     if (lstT.Any())
