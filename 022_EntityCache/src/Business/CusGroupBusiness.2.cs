@@ -624,6 +624,10 @@ UpdatedGroupGuid:{TafsilGroupGuid}");
                             client.ShortMessage = $"گروه اشخاص جاری:{obj?.Name}";
                             client.Count = current;
                         }
+                        if (obj == null)
+                        {
+                            continue;
+                        }
                         // Re-checks the stored status, because a row may have been delivered after
                         // the not-sent list was read. This skips groups already delivered or
                         // marked Validation.
