@@ -106,8 +106,9 @@ namespace EntityCache.Business
                         await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
                 // Sending runs in finally, after the transaction is settled, so the server only
                 // ever receives a title whose save was committed. A failed validation or save sets
-                // HasError, and then nothing is sent.
-                if (!ret.HasError && sendToServer)
+                // HasError, and then nothing is sent. Under a caller-supplied tranName nothing is
+                // sent here; the title stays for the resend pass.
+                if (!ret.HasError && sendToServer && autoTran)
                 {
                     if (await4Send)
                         ret.AddReturnedValue(await Send2ServerAsync(token, system, priority));
