@@ -91,14 +91,22 @@ namespace EntityCache.Business
         {
             // A non-empty name makes each item's SaveAsync use it rather than open and settle its
             // own transaction.
-            if (string.IsNullOrEmpty(tranName))
+            var autoTran = string.IsNullOrEmpty(tranName);
+            if (autoTran)
                 tranName = Guid.NewGuid().ToString();
             var ret = new ReturnedSaveFuncInfo();
+            string tranContextGuid = null;
             try
             {
                 // A null or empty list returns an empty result with no error.
                 if (lst == null || !lst.Any())
                     return ret;
+                if (autoTran)
+                {
+                    var firstContextGuid = lst.First().ContextGuid;
+                    ret.AddReturnedValue(await ClsCache.GetCache(firstContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName), ReturnedState.Normal, nameof(SaveRangeAsync));
+                    tranContextGuid = firstContextGuid;
+                }
                 foreach (var item in lst)
                 {
                     // Items saved before a cancellation keep their results in ret; the rest are
@@ -111,6 +119,11 @@ namespace EntityCache.Business
                 }
             }
             catch (Exception ex) { Log.Error(ex, ""); ret.AddReturnedValue(ex); }
+            finally
+            {
+                if (autoTran && tranContextGuid != null)
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(tranContextGuid, tranName, ret.HasError, true), ReturnedState.Normal, nameof(SaveRangeAsync));
+            }
             return ret;
         }
         public static Task<IEnumerable<CustomerAddressBusiness>> GetAllAsync(string contextGuid, bool? status = true, CancellationToken token = default, string tranName = "")
