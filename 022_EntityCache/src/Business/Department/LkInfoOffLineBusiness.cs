@@ -154,6 +154,7 @@ namespace EntityCache.Business.Department
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                res.AddReturnedValue(ex);
             }
 
             return res;
