@@ -362,7 +362,7 @@ namespace EntityCache.Business
 				Modified = DateTime.Now;
 				using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, "Desc/SetSaveResultAsync", 60000, token))
 				{
-					ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
+					if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
 					ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDesc.SetSaveResult(item, token, tryCount, tranName));
 				}
 			}
