@@ -341,12 +341,12 @@ namespace EntityCache.Business.Evaluation
         {
             try
             {
-                // Once built or loaded, the same document is returned for the lifetime of this
-                // instance.
-                if (_anbarGardaniKasr is not null)
+                // Once built or loaded, the same document instance is kept for the lifetime of
+                // this instance, and its lines are rebuilt on every non-delete call.
+                if (isDeleteAction && _anbarGardaniKasr is not null)
                     return _anbarGardaniKasr;
 
-                if (AnbarGardaniKasrGuid != Guid.Empty)
+                if (_anbarGardaniKasr is null && AnbarGardaniKasrGuid != Guid.Empty)
                     _anbarGardaniKasr = await PrdAnbarGardaniBusiness.GetAsync(ContextGuid, AnbarGardaniKasrGuid, token, tranName);
 
                 // On delete, only an already stored document is returned, never a newly generated
@@ -401,10 +401,10 @@ namespace EntityCache.Business.Evaluation
         {
             try
             {
-                if (_anbarGardaniEzafe is not null)
+                if (isDeleteAction && _anbarGardaniEzafe is not null)
                     return _anbarGardaniEzafe;
 
-                if (AnbarGardaniEzafeGuid != Guid.Empty)
+                if (_anbarGardaniEzafe is null && AnbarGardaniEzafeGuid != Guid.Empty)
                     _anbarGardaniEzafe = await PrdAnbarGardaniBusiness.GetAsync(ContextGuid, AnbarGardaniEzafeGuid, token, tranName);
 
                 if (isDeleteAction)
