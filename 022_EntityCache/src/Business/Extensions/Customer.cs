@@ -19,9 +19,9 @@ namespace EntityCache.Business.Extensions
 			using var jm = new PacketParser.Entities.JaegerMonitor();
 			try
 			{
-				// Both face and signature lookups are gated on PicSign, so a customer with a face
-				// picture but no PicSign gets an empty path.
-				if (string.IsNullOrEmpty(entity.PicSign))
+				// The face lookup is gated on PicFace, so a customer without a PicFace gets an
+				// empty path.
+				if (string.IsNullOrEmpty(entity.PicFace))
 					return "";
 				var pic = (await FileInfoBusiness.GetAsync(contextGuid, entity.Guid, FileManagement_Parts.CustomerPicFace, token));
 				// SingleOrDefault throws if more than one face file is stored for the customer;
