@@ -184,9 +184,17 @@ namespace EntityCache.Business.Extensions
                 var kol = await KolBusiness.GetAsync(contextGuid, kolGuid, token, tranName);
                 if (kol != null)
                 {
-                    // Only this entry's amount is added to the stored kol balance. Example: Bes
-                    // kol at 500 with an entry of -800 gives -300, a debit, so it is an error.
-                    var acc = item.Account + kol.Account;
+                    // Every change of the document under this kol is added to the stored kol
+                    // balance. Example: Bes kol at 500 with changes totalling -800 gives -300, a
+                    // debit, so it is an error.
+                    decimal kolChanges = 0;
+                    foreach (var p in lstChange)
+                    {
+                        if ((p?.MoeinGuid ?? Guid.Empty) == Guid.Empty) continue;
+                        var m = await MoeinBusiness.GetAsync(contextGuid, p.MoeinGuid, tranName, token);
+                        if (m != null && m.KolGuid == kolGuid) kolChanges += p.Account;
+                    }
+                    var acc = kolChanges + kol.Account;
                     // A Bes kol may never end up debit (below zero), and a Bed kol may never end
                     // up credit (above zero). Any other nature is not checked.
                     if (kol.Mahiat == ENMahiat.Bes)
@@ -300,9 +308,8 @@ namespace EntityCache.Business.Extensions
                                 return res;
 
                         var cradit = (await CusBusiness.GetAsync(contextGuid, config.System, config.TafsilGuid ?? Guid.Empty, token, tranName))?.Etebar ?? 0;
-                        // Only the magnitude of acc is compared, so a balance of either sign
-                        // beyond the limit triggers.
-                        if (cradit > 0 && Math.Abs(acc) > cradit)
+                        // The limit applies only to a debit (negative) balance beyond the credit.
+                        if (cradit > 0 && acc < 0 && Math.Abs(acc) > cradit)
                         {
                             if (setting.Factors.ForceCreditLimit)
                             {
