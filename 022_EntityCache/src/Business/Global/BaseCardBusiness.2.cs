@@ -222,6 +222,9 @@ namespace EntityCache.Business.Global
                     case EnCardType.Product:
                         s = (await ProductCompactBusiness.GetAsync(contextGuid, guid, system, null, tranName, token, true))?.Name;
                         break;
+                    case EnCardType.PrdGroup:
+                        s = (await PrdGroupBusiness.GetAsync(contextGuid, guid, token))?.Name;
+                        break;
                     default:
                         s = type.GetDisplay();
                         break;
@@ -293,7 +296,7 @@ namespace EntityCache.Business.Global
             ReturnedSaveFuncInfo res = new ReturnedSaveFuncInfo();
             try
             {
-                // A card whose target cannot be resolved to a menu title or product name is
+                // A card whose target cannot be resolved to a menu title, product or group name is
                 // rejected; other types always pass this check because they resolve to their
                 // display name.
                 if (string.IsNullOrEmpty(await GetTargetAsync(ContextGuid, Type, TargetGuid, system, token)))
@@ -345,7 +348,12 @@ namespace EntityCache.Business.Global
                     return;
                 }
 
-                _title = await GetTargetAsync(ContextGuid, Type, TargetGuid, EnSystem.Cloud, token);
+                var title = await GetTargetAsync(ContextGuid, Type, TargetGuid, EnSystem.Cloud, token);
+                if (title == _title)
+                {
+                    return;
+                }
+                _title = title;
 
                 // PropertyChanged is raised only when there is a subscriber and a UI invoker, and
                 // always on the UI thread, so bound controls are updated from that thread.
