@@ -139,12 +139,8 @@ namespace EntityCache.Business.Global
                 // Validation errors are only added to ret and do not stop the save. Only the final
                 // HasError decides the transaction outcome.
                 ret.AddReturnedValue(CheckValidation());
-                if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
+                if (autoTran) { ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName)); transactionHasBeenCreated = true; }
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.Menu.SaveAsync(this, tryCount, token, tranName));
-                // The flag is set only after the repository save returns. If validation, the begin
-                // call or the save throws, the finally block skips TransactionDestiny, and the
-                // error stays in ret.
-                transactionHasBeenCreated = true;
             }
             catch (Exception ex) { Log.Error(ex, ""); ret.AddReturnedValue(ex); }
             finally { if (autoTran && transactionHasBeenCreated) ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true)); }
