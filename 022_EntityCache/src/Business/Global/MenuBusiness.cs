@@ -186,11 +186,12 @@ namespace EntityCache.Business.Global
                 ret.AddReturnedValue(CheckValidation());
 
                 if (autoTran)
+                {
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
+                    transactionHasBeenCreated = true;
+                }
 
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.Menu.SaveAsync(this, tryCount, token, tranName));
-
-                transactionHasBeenCreated = true;
             }
             catch (Exception ex)
             {
@@ -199,7 +200,7 @@ namespace EntityCache.Business.Global
             }
             finally
             {
-                // Only reached after the save call returns without throwing.
+                // Reached once the own transaction has been begun, even when the save throws.
                 if (autoTran && transactionHasBeenCreated)
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
             }
