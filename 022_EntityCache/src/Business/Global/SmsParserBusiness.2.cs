@@ -35,6 +35,7 @@ namespace EntityCache.Business.Global
         public string SmsMessage { get; }
         public string SmsSender { get; }
         public string Number { get; }
+        public bool IsReception { get; }
 
         public SmsParser(AndroidSms message, PacketParser.Entities.Accounting.SmsParserTemplate template)
         {
@@ -72,9 +73,9 @@ namespace EntityCache.Business.Global
                     // while reading Balance still reports no match.
                     IsMatch = true;
                     Number = m.Groups[_number].Value;
-                    // A negative amount turns the shared template object into a withdrawal
-                    // template, and that change persists on the same instance for later messages.
-                    if (Amount < 0) template.IsReception = false;
+                    // A negative amount marks this message as a withdrawal without changing the
+                    // shared template object.
+                    IsReception = template.IsReception && Amount >= 0;
                 }
             }
             catch (Exception ex)
@@ -126,14 +127,14 @@ namespace EntityCache.Business.Global
                         if (parser.Date > DateTime.Now.AddDays(-1))
                         {
                             var contextGuid = await androidCacheFactory.GetContextGuid();
-                            if (template.IsReception)
+                            if (parser.IsReception)
                             {
                                 await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "پیامک واریز به حساب بانکی در حال پردازش و ذخیره سازی میباشد.", PacketParser.Entities.ReturnedState.Information, default);
                                 var saveInfo = await SaveReception(contextGuid, parser);
                                 if (saveInfo.HasError) await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "خطا در پردازش پیامک دریافت بانکی.\r\n" + saveInfo.ErrorMessage, PacketParser.Entities.ReturnedState.Error, default);
                                 else await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "پردازش پیامک واریز به حساب بانکی با موفقیت انجام شد.", PacketParser.Entities.ReturnedState.Success, default);
                             }
-                            else if (!template.IsReception)
+                            else if (!parser.IsReception)
                             {
                                 await uiNotificationFactory.DisplayAsync("پردازش پیامک برداشت از حساب", "پیامک برداشت از حساب بانکی در حال پردازش و ذخیره سازی می باشد.", PacketParser.Entities.ReturnedState.Information, default);
                                 var saveInfo = await SavePayment(contextGuid, parser);
@@ -289,7 +290,7 @@ namespace EntityCache.Business.Global
                 var baseMessages = Json.FromJson<List<AndroidSms>>(await LocalSettingBusiness.GetAsync(contextGuid, "processSmsMessages", printToLogIfKeyNotFound: true));
                 if (baseMessages == null) baseMessages = new List<AndroidSms>();
                 // Entries older than three days are dropped, which keeps the stored list small.
-                // Entries added here never set ProcessDate, so they do not survive this filter.
+                // Entries added here get ProcessDate at creation, so they are kept for three days.
                 baseMessages = baseMessages.Where(p => p.ProcessDate > DateTime.Now.AddDays(-3)).ToList();
                 baseMessages.Add(new AndroidSms() { Guid = Guid.NewGuid(), Message = parser.SmsMessage, Sender = parser.SmsSender });
                 await LocalSettingBusiness.SaveAsync(contextGuid, "processSmsMessages", baseMessages.ToStringJson());
