@@ -215,14 +215,13 @@ namespace EntityCache.Business.Global.Tasks
                 if (_isDisposed) return;
                 _isDisposed = true;
                 // Disposing each child fires its OnDisposed handler, which removes it from the
-                // list; the getter's ToList-free enumeration relies on the handlers acting on
-                // copies.
+                // list; so each loop enumerates a copy taken with ToList.
                 if (NumbersList?.Any() == true)
-                    foreach (var det in NumbersList)
+                    foreach (var det in NumbersList.ToList())
                         det?.Dispose();
 
                 if (LocationList?.Any() == true)
-                    foreach (var det in LocationList)
+                    foreach (var det in LocationList.ToList())
                         det?.Dispose();
                 base.Dispose();
             }
