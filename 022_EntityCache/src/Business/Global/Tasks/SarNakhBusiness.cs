@@ -256,7 +256,7 @@ namespace EntityCache.Business.Global.Tasks
 
                 if (NumbersList?.Any() == true)
                 {
-                    foreach (var i in NumbersList)
+                    foreach (var i in NumbersList.ToList())
                     {
                         i?.Dispose();
                     }
@@ -264,7 +264,7 @@ namespace EntityCache.Business.Global.Tasks
 
                 if (LocationList?.Any() == true)
                 {
-                    foreach (var i in LocationList)
+                    foreach (var i in LocationList.ToList())
                     {
                         i?.Dispose();
                     }
