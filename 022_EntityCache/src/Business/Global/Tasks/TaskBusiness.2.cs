@@ -279,8 +279,8 @@ namespace EntityCache.Business.Global.Tasks
 					if (autotran)
 						ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName).ConfigureAwait(false));
 
-					// Also set when the caller passed its own transaction, so finally settles that
-					// outer transaction too.
+					// Also set when the caller passed its own transaction; finally settles only a
+					// transaction this call owns.
 					transactionBeenCreate = true;
 
 					ret.AddReturnedValue(await CheckValidationAsync(token, tranName).ConfigureAwait(false));
@@ -300,7 +300,7 @@ namespace EntityCache.Business.Global.Tasks
 			finally
 			{
 				// The error flag decides how TransactionDestiny settles the transaction.
-				if (transactionBeenCreate || autotran)
+				if (autotran)
 					ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true).ConfigureAwait(false));
 
 			}
