@@ -187,11 +187,11 @@ namespace EntityCache.Business.Global.Tasks
                     if (autotran)
                     {
                         ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
+                        transactionBeenCreate = true;
                     }
 
-                    // From here on, the finally block settles the named transaction, even when
-                    // joining the caller's.
-                    transactionBeenCreate = true;
+                    // From here on, the finally block settles an owned transaction. A joined
+                    // transaction is left to the caller.
                     // Validation runs inside the transaction. An early return still reaches the
                     // finally block, which passes HasError on.
                     ret.AddReturnedValue(await CheckValidationAsync(token, tranName));
@@ -210,9 +210,8 @@ namespace EntityCache.Business.Global.Tasks
             }
             finally
             {
-                // With an owned transaction this runs even if the guard threw before the
-                // transaction began.
-                if (transactionBeenCreate | autotran)
+                // This runs only when this call began its own transaction.
+                if (transactionBeenCreate)
                 {
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
                 }
