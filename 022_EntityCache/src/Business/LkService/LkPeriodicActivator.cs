@@ -93,7 +93,10 @@ namespace EntityCache.Business.LkService
             // When external token is cancelled, clean up the stale instance
             linkedCts.Token.Register(() =>
             {
-                OnExternalTokenCancelled(contextGuid);
+                if (externalToken.IsCancellationRequested)
+                {
+                    OnExternalTokenCancelled(contextGuid);
+                }
             });
             
             activator._internalCts = linkedCts;
