@@ -212,15 +212,15 @@ namespace EntityCache.Business
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
-                // Each item's SaveAsync takes the same one-slot lock again. With awaitOnSemaphore
-                // true, that second wait happens while this method already holds it.
+                // Each item's SaveAsync runs inside the one-slot lock this method already holds,
+                // so it is told not to wait on it again.
                 using (var dis = await _databaseSemaphore.GaurdAsync(awaitOnSemaphore, "NewsBusiness/SaveRangeAsync", token: token))
                 {
                     if (dis.Token.IsCancellationRequested)
                         return ret.AddErrorTokenIsCancelled();
 
                     foreach (var item in items)
-                        ret.AddReturnedValue(await item.SaveAsync(token, awaitOnSemaphore,  tryCount,  tranName));
+                        ret.AddReturnedValue(await item.SaveAsync(token, false,  tryCount,  tranName));
 
                 }
             }
