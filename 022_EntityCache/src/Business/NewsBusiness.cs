@@ -150,7 +150,7 @@ public class NewsBusiness : PacketParser.Entities.Serializable<NewsBusiness>, Pa
                 // given tranName, all items join the caller's. An exception stops the loop and
                 // keeps the results of earlier items.
                 foreach (var item in items)
-                    ret.AddReturnedValue(await item.SaveAsync(token, awaitOnSemaphore, tryCount, tranName));
+                    ret.AddReturnedValue(await item.SaveAsync(token, false, tryCount, tranName));
 
 
             }
