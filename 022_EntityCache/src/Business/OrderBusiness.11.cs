@@ -233,6 +233,8 @@ namespace EntityCache.Business
                     {
                         return retGuid;
                     }
+
+                    retGuid.Add(item!.Guid);
                 }
             }
             catch (Exception ex)
