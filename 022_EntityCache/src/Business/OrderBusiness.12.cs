@@ -100,7 +100,7 @@ namespace EntityCache.Business
         }
 
         /// <summary>
-        /// Errors anywhere in the merge are logged and swallowed. Items added before a failure stay
+        /// Errors anywhere in the merge are logged and rethrown. Items added before a failure stay
         /// on the order.
         /// </summary>
         public async Task JoinAsync(OrderJoinConfig config, CancellationToken token, EnSystem system)
@@ -202,6 +202,7 @@ namespace EntityCache.Business
                 catch (Exception ex)
                 {
                     Log.Error(ex,"");
+                    throw;
                 }
             }
         }
