@@ -80,7 +80,9 @@ namespace EntityCache.Business
             var reVal = new ReturnedSaveFuncInfo();
             using var monitor = new JaegerMonitor();
             var isTransactionContext = string.IsNullOrEmpty(tranName);
-            var isOwn = false;
+            if (isTransactionContext)
+                tranName = Guid.NewGuid().ToString();
+            var isOwn = isTransactionContext;
             try
             {
                 try
