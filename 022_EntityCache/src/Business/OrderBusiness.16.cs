@@ -121,6 +121,7 @@ namespace EntityCache.Business
                                     var order = await GetAsync(contextGuid, q.OrderGuid, Document.Payment, true, token, tranName);
                                     if (order == null)
                                     {
+                                        err.AddReturnedValue(new Exception("Order not found"), "", "SetTaxResultAsync");
                                         break;
                                     }
 
