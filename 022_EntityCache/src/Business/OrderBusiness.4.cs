@@ -90,6 +90,7 @@ namespace EntityCache.Business
                         .GlobalDatabaseManager
                         .BeginTransactionAsync(tranName)
                     );
+                    transactionHasBeenCreated = true;
                 }
 
                 #region Preconditions
@@ -432,7 +433,6 @@ namespace EntityCache.Business
                             installment.ServerStatus = ServerStatusForClient.UpdatedWithoutLink;
                             var sanadRecord = new AghsatMSanadRecord { DateM = GetDate().AddSeconds(1) };
                             ret.AddReturnedValue(await installment.SaveAsync(system, token, tranName, updateSum: false, awaitOnSemaphore: awaitOnSemaphore));
-                            ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, false));
                             ret.AddReturnedValue(await installment.UpdateSumAsync(token, tranName));
                             if (sendToServer && !ret.HasError) _ = Task.Run(() => installment.Send2ServerAsync(token, system, Priority.Urgent));
                             if (ret.HasError)
@@ -801,7 +801,7 @@ namespace EntityCache.Business
                 {
                     // Both calls close the transactions begun at the start under tranName with the
                     // same error flag. Both are skipped when the caller supplied tranName or the
-                    // save never got past the semaphore.
+                    // transactions were never begun.
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, true));
                 }
