@@ -76,7 +76,7 @@ namespace EntityCache.Business
                         {
                             var StatusCanEdit = user.UserAccess.AmaniVarede.SanadStatusAccess.SingleOrDefault(q => q.StatusId == StatusId);
                             bool CanDeleteStatus = StatusCanEdit == null || StatusCanEdit.Delete;
-                            return (user.UserAccess.AmaniSadere.AmaniSadere_Delete || (user.UserAccess.AmaniSadere.AmaniSadere_Delete_Self && this.UserAccGuid == UserGuid)) && CanDeleteStatus;
+                            return (user.UserAccess.AmaniVarede.AmaniVarede_Delete || (user.UserAccess.AmaniVarede.AmaniVarede_Delete_Self && this.UserAccGuid == UserGuid)) && CanDeleteStatus;
                         }
                     default:
                         break;
@@ -158,7 +158,7 @@ namespace EntityCache.Business
                         {
                             var StatusCanEdit = user.UserAccess.AmaniVarede.SanadStatusAccess.SingleOrDefault(q => q.StatusId == StatusId);
                             bool CanEditStatus = StatusCanEdit == null || StatusCanEdit.Edit;
-                            return ( user.UserAccess.AmaniSadere.AmaniSadere_Update || ( user.UserAccess.AmaniSadere.AmaniSadere_Update_Self && this.UserAccGuid == UserGuid )) && CanEditStatus;
+                            return ( user.UserAccess.AmaniVarede.AmaniVarede_Update || ( user.UserAccess.AmaniVarede.AmaniVarede_Update_Self && this.UserAccGuid == UserGuid )) && CanEditStatus;
                         }
                     default:
                         break;
