@@ -472,8 +472,8 @@ namespace EntityCache.Business
         }
 
         /// <summary>
-        /// Returns the sum of DiscountPercent over every row of the product. Rows of 10 and 5 give
-        /// 15, not the last row's value.
+        /// Returns the DiscountPercent of the last row of the product. Rows of 10 and 5 give 5, and
+        /// no matching row gives 0.
         /// </summary>
         public decimal LastDiscountPercent(Guid prdGuid)
         {
@@ -481,7 +481,7 @@ namespace EntityCache.Business
             {
                 // An empty list, or a null first row, gives 0 without searching.
                 if (ListKala == null || ListKala.Count == 0 || ListKala[0] == null) return 0;
-                return ListKala.Where(p => p.ProductGuid == prdGuid).ToList().Sum(x => x.DiscountPercent);
+                return ListKala.LastOrDefault(p => p.ProductGuid == prdGuid)?.DiscountPercent ?? 0;
             }
             catch (Exception e)
             {
