@@ -121,7 +121,7 @@ namespace EntityCache.Business
                                     {
                                         CheckPreviewDaysAndAddIfHasAccess(order, true, ret);
                                     }
-                                    else if (user.UserAccess.Sell.Sell_ReportSelf)
+                                    else if (user.UserAccess.Buy.Buy_ReportSelf)
                                     {
                                         if (order.UserAccGuid == currentCashier.Guid)
                                             CheckPreviewDaysAndAddIfHasAccess(order, true, ret);
