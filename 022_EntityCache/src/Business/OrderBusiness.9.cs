@@ -2542,10 +2542,9 @@ namespace EntityCache.Business
 
                                 });
 
-                                // The credit row has no zero check and is reduced by the marketer
-                                // share. RowSum 1,000,000 and TotalVisitorPrice 50,000 give a
-                                // debit of 1,000,000 and a credit of 950,000. A zero-sum item with
-                                // no marketer share gives two rows of 0.
+                                // The credit row has no zero check and posts the full RowSum.
+                                // RowSum 1,000,000 gives a debit and a credit of 1,000,000 each.
+                                // A zero-sum item gives two rows of 0.
                                 ordersSanadCoverList.Add(new Accounting.Sanad.ViewSanadDetailCoverBusiness(this.ContextGuid)
                                 {
 
@@ -2556,7 +2555,7 @@ namespace EntityCache.Business
                                     AsType = DocumentDet.InquiryForSalesItems,
                                     AsTypeDocument = this.FactorType,
                                     Debit = decimal.Zero,
-                                    Credit = item.RowSum - item.TotalVisitorPrice,
+                                    Credit = item.RowSum,
                                     CashierGuid = UserAccGuid,
                                     SanadNo = SanadNo,
                                     SanadSt = SanadSt,
