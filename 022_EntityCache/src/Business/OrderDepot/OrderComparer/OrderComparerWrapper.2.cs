@@ -249,10 +249,10 @@ namespace EntityCache.Business.OrderDepot.OrderComparer
                 {
                     var receiptGuids = depotReceipt.DetailList.Select(q => q.ProductGuid).Distinct().ToList();
 
-                    // The products are taken from lines that are still unmatched.
-                    var orderGuids = OriginalDetails.Select(q => q.OriginalProductGuid).Distinct().ToList();
+                    // The products are taken from every invoice line still present, matched or not.
+                    var orderGuids = _detList.Where(q => q != null && !q.OriginalIsDisposed && q.OriginalDetail != null).Select(q => q.OriginalProductGuid).Distinct().ToList();
 
-                    // When every line is already matched, all invoice products are used instead,
+                    // When every line is disposed, all invoice products are used instead,
                     // so the comparison still has something to check against.
                     if (orderGuids?.Any() != true)
                     {
