@@ -345,7 +345,7 @@ namespace EntityCache.Business.OrderDepot.OrderCouponCalculation
                             foreach (var groupGuid in item.Value)
                             {
                                 lstGuid.AddRange(
-                                        order.ListKala.Where(q => !couponDet.ProductGroupList.Select(a => a.EntityGuid).Contains(groupGuid))?
+                                        order.ListKala.Where(q => !dicProductGroupRelation.TryGetValue(q.ProductGuid, out var groups) || groups?.Any(g => couponDet.ProductGroupList.Select(a => a.EntityGuid).Contains(g)) != true)?
                                             .Select(q => q.Guid)?
                                             .ToList()
                                             );
@@ -369,9 +369,14 @@ namespace EntityCache.Business.OrderDepot.OrderCouponCalculation
                     await OrderCouponRelationReportBusiness.ApplyCouponDetOnOrderAsync(order.ListKala?.ToList(), order, couponDet, couponCalcResult, token).ConfigureAwait(false);
                 }
             }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                throw;
             }
         }
 
@@ -578,7 +583,7 @@ namespace EntityCache.Business.OrderDepot.OrderCouponCalculation
                     default:
                         // An unrecognised discount type is logged and then rethrown by the outer
                         // handler. From a detail-level calculation, the caller logs it again and
-                        // does not pass it on.
+                        // passes it on.
                         throw new NotImplementedException();
 
                 }
