@@ -192,9 +192,9 @@ namespace EntityCache.Business.OrderDepot
                             {
                                 if (item.Value?.Any() == true)
                                 {
-                                    foreach (var groupGuid in item.Value)
+                                    if (!item.Value.Any(groupGuid => couponDet.ProductGroupList.Select(a => a.EntityGuid).Contains(groupGuid)))
                                     {
-                                        lstGuid.AddRange(order.ListKala.Where(q => q.ProductGuid == item.Key && !couponDet.ProductGroupList.Select(a => a.EntityGuid).Contains(groupGuid))?.Select(q => q.Guid).ToList());
+                                        lstGuid.AddRange(order.ListKala.Where(q => q.ProductGuid == item.Key)?.Select(q => q.Guid).ToList());
                                     }
                                 }
                             }
@@ -247,9 +247,9 @@ namespace EntityCache.Business.OrderDepot
                         if (couponDet.MaxDiscountPrice != 0 && discount > couponDet.MaxDiscountPrice)
                             discount = couponDet.MaxDiscountPrice;
 
+                        await calculateSemaphore.WaitAsync(token);
                         try
                         {
-                            await calculateSemaphore.WaitAsync(token);
                             result.CouponOrderDiscount += discount;
                         }
                         finally
@@ -264,9 +264,9 @@ namespace EntityCache.Business.OrderDepot
                         if (couponDet.MaxDiscountPrice != 0 && discount > couponDet.MaxDiscountPrice)
                             discount = couponDet.MaxDiscountPrice;
 
+                        await calculateSemaphore.WaitAsync(token);
                         try
                         {
-                            await calculateSemaphore.WaitAsync(token);
                             result.CouponOrderDiscount += discount;
                         }
                         finally
@@ -286,9 +286,9 @@ namespace EntityCache.Business.OrderDepot
                             if (couponDet.MaxDiscountPrice != 0 && discount > couponDet.MaxDiscountPrice)
                                 discount = couponDet.MaxDiscountPrice;
 
+                            await calculateSemaphore.WaitAsync(token);
                             try
                             {
-                                await calculateSemaphore.WaitAsync(token);
                                 result.DetailList.Add(new OrderCouponRelationDeltailReportBusiness(couponDet.Guid, orderDet.Guid, discount));
                             }
                             finally
@@ -307,9 +307,9 @@ namespace EntityCache.Business.OrderDepot
                             if (couponDet.MaxDiscountPrice != 0 && discount > couponDet.MaxDiscountPrice)
                                 discount = couponDet.MaxDiscountPrice;
 
+                            await calculateSemaphore.WaitAsync(token);
                             try
                             {
-                                await calculateSemaphore.WaitAsync(token);
                                 result.DetailList.Add(new OrderCouponRelationDeltailReportBusiness(couponDet.Guid, orderDet.Guid, discount));
                             }
                             finally
