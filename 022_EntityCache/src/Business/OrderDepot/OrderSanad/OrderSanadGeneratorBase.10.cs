@@ -100,7 +100,8 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
                                // The combination is validated as a MoeinTafsil group built from
                                // the line's account and its three detail slots.
                                var flag = await new MoeinTafsil_GroupBusiness.Mtg_ValidateStr(order.ContextGuid).ValidateAsync(mtg, token, tranName).ConfigureAwait(false);
-                               result = flag.IsValid;
+                               if (!flag.IsValid)
+                                   result = false;
                            });
                 }
 
