@@ -31,9 +31,9 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
 					/*مرج حساب کالا و فاکتور*/
 					if (item.RowSum != 0)
 					{
-						// The stock line debits the product account with the row's full landed
-						// cost, RowSum + TotalHazinePrice + TaxImpactonCost. For example, 1000 +
-						// 50 + 30 gives 1080. Rows whose RowSum is exactly zero are skipped, but
+						// The stock line debits the product account with the row's cost before
+						// added costs, RowSum + TaxImpactonCost. For example, 1000 + 30 gives
+						// 1030. Rows whose RowSum is exactly zero are skipped, but
 						// negative RowSum rows still post.
 						list.Add(new ViewSanadDetailCoverBusiness(order.ContextGuid)
 						{
@@ -43,7 +43,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
 							AsGuid = order.Guid,
 							AsType = DocumentDet.BuyFactor,
 							AsTypeDocument = order.FactorType,
-							Debit = item.RowSum + item.TotalHazinePrice + item.TaxImpactonCost,
+							Debit = item.RowSum + item.TaxImpactonCost,
 							Credit = 0,
 							CashierGuid = order.UserAccGuid,
 							SanadNo = order.SanadNo,
