@@ -102,12 +102,12 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
                             foreach (var item in order.ListSanad_Det)
                             {
                                 // Each row of the order is tagged with the order's type and Guid
-                                // before the linked voucher's rows are copied.
+                                // before the rows are copied.
                                 item.AsType = order.FactorType;
                                 item.AsGuid = order.Guid;
                             }
 
-                            await sanad.AddRangeToListSanadAsync(order.ConnectedSanad.ListSanad_Det.ToList(), system, addBlnc: true, token);
+                            await sanad.AddRangeToListSanadAsync(order.ListSanad_Det.ToList(), system, addBlnc: true, token);
                         }
 
                         break;
