@@ -89,7 +89,7 @@ namespace EntityCache.Attendance.Business
                     return ret;
                 }
 
-                var min = lstBussiness.Min(q => q.DateM);
+                var min = lstBussiness.Min(q => q.DateM.Date);
                 var max = lstBussiness.Max(q => q.DateM);
 
                 // One read spans the whole date range, so per-item matching needs no further
@@ -102,9 +102,9 @@ namespace EntityCache.Attendance.Business
                     {
                         return ret.AddErrorTokenIsCancelled();
                     }
-                    // Stored rows are compared by date only against the item's full DateM, so an
-                    // item carrying a time of day matches no stored row.
-                    var find = dbList?.Where(q => q.DateM.Date == item.DateM);
+                    // Stored rows and the item are compared by date only, so an item carrying a
+                    // time of day still matches the stored rows of its day.
+                    var find = dbList?.Where(q => q.DateM.Date == item.DateM.Date);
                     if (find != null && find.Any())
                     {
                         // The greeting settings of the first stored row for that day are kept, so
