@@ -77,10 +77,13 @@ namespace EntityCache.Business.Accounting
             var transactionHasBeenCreated = false;
             try
             {
-                // Validation errors are collected but do not stop the save; whether the
-                // transaction is kept is decided later from ret.HasError.
+                // Validation errors stop the save before any transaction is opened.
                 res = await this.CheckValidationAsync(system);
                 ret.AddReturnedValue(res);
+                if (ret.HasError)
+                {
+                    return ret;
+                }
                 // One static semaphore serializes saves of this type across all instances and
                 // contexts, with a 60000 ms wait limit.
                 using (var dis = await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, awaitOnSemaphore, "FaraOrderCreditBusiness/SaveAsync", 60000, token))
