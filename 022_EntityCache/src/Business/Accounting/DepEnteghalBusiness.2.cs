@@ -79,8 +79,7 @@ namespace EntityCache.Business.Accounting
             ClsCache.GetCache(contextGuid).CacheRepository.IDepEnteghal.GetAllAsync(status, token, tranName);
 
         /// <summary>
-        /// Errors are logged and swallowed. The method then returns whatever _oldDptEnteghal last
-        /// held, which may be null or a copy fetched earlier.
+        /// Errors are logged and passed on to the caller.
         /// </summary>
         private async Task<DepEnteghalBusiness> GetOldDptEnteghalAsync(
             CancellationToken token = default, string tranName = "")
@@ -93,6 +92,7 @@ namespace EntityCache.Business.Accounting
             catch (Exception ex)
             {
                 Log.Error(ex, "");
+                throw;
             }
             return _oldDptEnteghal;
         }
@@ -130,8 +130,11 @@ namespace EntityCache.Business.Accounting
                     return ret;
                 }
 
-                ret.AddReturnedValue(await ChangeIntegrity.UpdateProductsDatabase(ContextGuid,
-                            system, true, this, tryCount, token, tranName));
+                if (system != EnSystem.Acc)
+                {
+                    ret.AddReturnedValue(await ChangeIntegrity.UpdateProductsDatabase(ContextGuid,
+                                system, true, this, tryCount, token, tranName));
+                }
                 if (ret.HasError)
                 {
                     return ret;
