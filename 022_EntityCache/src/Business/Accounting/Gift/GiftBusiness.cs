@@ -159,7 +159,7 @@ namespace EntityCache.Business.Accounting.Gift
 
                 // autotran alone is enough to enter here, so a failed guard or a failed
                 // BeginTransaction still calls TransactionDestiny for the generated name.
-                if (trantionBeenCreate || autotran)
+                if (autotran)
                 {
                     // Errors collected so far decide the outcome: any error rolls back, otherwise
                     // the transaction commits.
