@@ -121,8 +121,9 @@ namespace EntityCache.Business.Accounting.Cheque
                 }
                 var sanad = (SanadBusiness)o.value;
                 res.value = sanad;
-                // The voucher posting is settled before the cheque view is force-updated.
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                // An owned voucher posting is settled before the cheque view is force-updated.
+                if (autoTran)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
                 var fu = new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
