@@ -154,7 +154,8 @@ namespace EntityCache.Business.Accounting.Cheque
 
 
                 // --- update View
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
+                if (autoTran)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
                 o = new ViewChequeMForceUpdateConfig { ChequeGuid = config.ChequeGuid, Status = ENUMCheck.NotPresented };
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(o, token, tranName));
 
@@ -389,7 +390,8 @@ namespace EntityCache.Business.Accounting.Cheque
                 res.value = sanad;
 
                 // --- update View
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
+                if (autoTran)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(forceUpdateConfig, token, tranName));
 
 
