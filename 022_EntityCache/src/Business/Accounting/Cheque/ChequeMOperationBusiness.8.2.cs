@@ -109,10 +109,11 @@ namespace EntityCache.Business.Accounting.Cheque
                     return res;
                 var sanad = rSanad.value;
                 res.value = sanad;
-                // Called with last argument false here, and again with true in finally for an
-                // owned transaction. The voucher is already in res.value at this point, so a later
+                // For an owned transaction, called with last argument false here, and again with
+                // true in finally. The voucher is already in res.value at this point, so a later
                 // failure still returns it along with the error.
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
+                if (autoTran)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(new ViewChequeMForceUpdateConfig()
                 {
                     ChequeGuid = config.ChequeGuid,
@@ -213,7 +214,8 @@ namespace EntityCache.Business.Accounting.Cheque
                     return res;
                 var sanad = rSanad.value;
                 res.value = sanad;
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
+                if (autoTran)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
                 // The displayed status is forced to Paid_1 here, while the operation row records
                 // Received_2.
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(new ViewChequeMForceUpdateConfig()
@@ -324,7 +326,8 @@ namespace EntityCache.Business.Accounting.Cheque
                     return res;
                 var sanad = rSanad.value;
                 res.value = sanad;
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
+                if (autoTran)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
                 // Looked up after the save, so the place reflects any retry override of
                 // CreditTafsilGuid. A null detail account is looked up as Guid.Empty, and a
                 // missing name becomes an empty string.
@@ -427,7 +430,8 @@ namespace EntityCache.Business.Accounting.Cheque
                     return res;
                 var sanad = rSanad.value;
                 res.value = sanad;
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
+                if (autoTran)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError, false));
                 // The displayed status matches the operation's new state, WaitToTransfer_5.
                 res.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.IViewCheckMRepository.ForceUpdateChecqueStatusAsync(new ViewChequeMForceUpdateConfig()
                 {
