@@ -189,9 +189,10 @@ namespace EntityCache.Business.Accounting.Cheque
                 var sanad = saveResult.value;
                 res.value = sanad;
 
-                // The transaction is settled here, before the view refresh and the voucher number
+                // An owned transaction is settled here, before the view refresh and the voucher number
                 // update below, which therefore run under the same transaction name after it.
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                if (autoTran)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
 
                 // The data center skips the forced status refresh of the cheque view.
                 if (config.System != EnSystem.emDataCenter)
@@ -325,9 +326,10 @@ namespace EntityCache.Business.Accounting.Cheque
                 var sanad = saveResult.value;
                 res.value = sanad;
 
-                // As in the spent-cheque path, the transaction is settled before the view is
+                // As in the spent-cheque path, an owned transaction is settled before the view is
                 // refreshed and the voucher number is stored.
-                res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
+                if (autoTran)
+                    res.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, res.HasError));
 
                 var e = new ViewChequeMForceUpdateConfig()
                 {
