@@ -188,9 +188,10 @@ namespace EntityCache.Business.Accounting.Cheque
 
         SanadBusiness sanad = ret.value;
         returned.value = sanad;
-        // Settles the transaction right after the save with the current error state; the status
-        // update and voucher number writes that follow still pass tranName.
-        returned.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, returned.HasError));
+        // Settles an owned transaction right after the save with the current error state; the
+        // status update and voucher number writes that follow still pass tranName.
+        if (localTransaction)
+          returned.AddReturnedValue(await ClsCache.TransactionDestiny(contextGuid, tranName, returned.HasError));
         ViewChequeMForceUpdateConfig forceUpdateConfig = new()
         {
           ChequeGuid = config.ChequeGuid,
