@@ -256,9 +256,9 @@ namespace EntityCache.Business.Accounting.Cheque
                             StatusId,
                             PacketParser.Entities.EntityChangeSt.Edited, system, token,
                             tranName);
-                    // StatusId is overwritten whenever the looked-up id is not zero, and also when
-                    // it is zero but different from the current value.
-                    if (sanadStatusId != 0 || StatusId != sanadStatusId)
+                    // StatusId is overwritten when the looked-up id is not zero and differs from
+                    // the current value; zero leaves the status alone.
+                    if (sanadStatusId != 0 && StatusId != sanadStatusId)
                     {
                         StatusId = sanadStatusId;
                     }
