@@ -131,10 +131,9 @@ namespace EntityCache.Business.Accounting.Cheque
                             .BeginTransactionAsync(tranName));
                     transactionHasBeenCreated = true;
                     var statusId =await SanadStatusReportBusiness.GetSanadStatusIdAsync( ContextGuid, CashierGuid, Document.CheckSh, StatusId, EntityChangeSt.New, system, token, tranName);
-                    // This condition is true whenever statusId differs from zero or from StatusId,
-                    // so StatusId is overwritten with the looked-up value in practice, including
-                    // when the lookup returns zero.
-                    if (statusId != 0 || statusId != StatusId)
+                    // StatusId takes the looked-up value when it is not zero and differs; zero
+                    // leaves the status alone.
+                    if (statusId != 0 && statusId != StatusId)
                     {
                         StatusId = statusId;
                     }
