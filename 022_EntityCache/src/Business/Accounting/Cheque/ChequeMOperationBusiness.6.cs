@@ -273,6 +273,7 @@ namespace EntityCache.Business.Accounting.Cheque
                     Description = config.Description,
                     SanadDesc = config.SanadDesc,
                     StatusId = config.SanadStatusId,
+                    IsSanadAffective = config.IsSanadAffective,
                     Price = receptionCheque.Price
                 };
 
