@@ -160,7 +160,7 @@ public class ReceptionChequeEntezamiBusiness : IReceptionChequeEntezami, PacketP
             {
                 ChangeStatus = EntityChangeSt.New,
                 ContextGuid = ContextGuid,
-                DateM = DateTime.Now,
+                DateM = ReceptionDateM,
                 Description = $"چک دریافتی انتظامی ({_cheque.BankName} - {_cheque.Number}) ** طرف حساب {debotTafsilAcc.Name}",
                 Guid = Guid.NewGuid(),
                 IsTemp = true,
