@@ -151,7 +151,7 @@ namespace EntityCache.Business.Accounting.Khazane.Reception
                 {
                     ChangeStatus = EntityChangeSt.New,
                     ContextGuid = ContextGuid,
-                    DateM = DateTime.Now,
+                    DateM = ReceptionDateM,
                     Description = "چک دریافتی انتظامی (" + _cheque.BankName + " - " + _cheque.Number + ") ** طرف حساب " + debitTafsil.Name,
                     Guid = Guid.NewGuid(),
                     IsTemp = true,
