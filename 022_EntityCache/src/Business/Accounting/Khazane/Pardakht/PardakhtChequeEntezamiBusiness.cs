@@ -191,7 +191,7 @@ public class PardakhtChequeEntezamiBusiness : IPardakhtChequeEntezami
             {
                 ChangeStatus = EntityChangeSt.New,
                 ContextGuid = ContextGuid,
-                DateM = DateTime.Now,
+                DateM = PardakhtDateM,
                 Description = "چک پرداختی انتظامی (" + Bank?.Name + " - " + _cheque.Number + ") ** طرف حساب " + tafsil.Name,
                 Guid = Guid.NewGuid(),
                 IsTemp = true,
