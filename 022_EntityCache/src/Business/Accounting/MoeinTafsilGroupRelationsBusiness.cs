@@ -127,7 +127,7 @@ namespace EntityCache.Business.Accounting
                     {
                         ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                     }
-                    var records = await GetAllAsync(contextGuid, moeinGuid, null);
+                    var records = await GetAllAsync(contextGuid, moeinGuid, null, token, tranName);
 
                     if (records != null && records.Any())
                     {
@@ -213,7 +213,7 @@ namespace EntityCache.Business.Accounting
                         ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                     }
                     line = 2;
-                    var records = await GetAllAsync(contextGuid, null, tafsilGroupGuid, token);
+                    var records = await GetAllAsync(contextGuid, null, tafsilGroupGuid, token, tranName);
                     line = 3;
                     if (records != null && records.Any())
                     {
@@ -293,7 +293,7 @@ namespace EntityCache.Business.Accounting
                     {
                         ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                     }
-                    var records = await GetAllAsync(contextGuid, moeinGuid, null, token);
+                    var records = await GetAllAsync(contextGuid, moeinGuid, null, token, tranName);
 
                     if (records != null && records.Any())
                     {
