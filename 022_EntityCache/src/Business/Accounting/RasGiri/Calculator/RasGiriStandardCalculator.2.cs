@@ -64,7 +64,7 @@ namespace EntityCache.Business.Accounting.RasGiri.Calculator
 
                     foreach (var q in _lst)
                     {
-                        sum1 += q.Price * q.Enheraf;
+                        sum1 += q.Price * q.EnherafForCalculation;
                         sum2 += q.Price;
                     }
                 }
@@ -96,7 +96,7 @@ namespace EntityCache.Business.Accounting.RasGiri.Calculator
 
                     foreach (var q in _lst)
                     {
-                        sum1 += q.Price * q.Enheraf;
+                        sum1 += q.Price * q.EnherafForCalculation;
                         sum2 += q.Price;
                     }
                 }
