@@ -805,8 +805,9 @@ namespace EntityCache.Business.Accounting
                                 ISendData2Server.ShortMessage = $"حساب کل جاری:{obj?.Name}";
                                 ISendData2Server.Count = count;
                             }
-                            // obj is dereferenced without a null check; a record that is missing
-                            // from the database throws here.
+                            // A record that is missing from the database is skipped.
+                            if (obj == null)
+                                continue;
                             if (obj.ServerStatus == ServerStatusForClient.Delivered || obj.ServerStatus == ServerStatusForClient.ServerDeliverySeen)
                             {
                                 ret.AddInformation($"current status on database is delivered!\r\n" +
