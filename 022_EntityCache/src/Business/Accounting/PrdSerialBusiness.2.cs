@@ -184,9 +184,9 @@ namespace EntityCache.Business.Accounting
             {
                 // A null or empty list yields a result with no errors.
                 if (!lst?.Any() ?? true) return res;
-                // Duplicates are counted by Guid, not by serial text; for example 5 items with 4
-                // distinct Guids give a count of 1.
-                var rep = lst.Count - lst.Select(e => e.Guid).ToList().Distinct().Count();
+                // Duplicates are counted by serial text; for example 5 items with 4 distinct
+                // serials give a count of 1.
+                var rep = lst.Count - lst.Select(e => e.Serial).ToList().Distinct().Count();
                 if (rep > 0) res.AddError($"تعداد {rep} عدد از سریال های وارد شده تکراری میباشد");
                 foreach (var item in lst)
                 {
