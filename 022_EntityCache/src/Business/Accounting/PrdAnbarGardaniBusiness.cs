@@ -484,10 +484,10 @@ namespace EntityCache.Business.Accounting
 
         }
         /// <summary>
-        /// Loads at most once per instance. A read failure is logged and gives null, and
-        /// GetLstProductsAnbarChangesAsync then treats the sheet as having no stored rows. Because
-        /// the result is cached, a call made after the sheet is saved still returns the state read
-        /// the first time.
+        /// Loads at most once per instance. A read failure is logged and rethrown; a missing sheet
+        /// gives null, and GetLstProductsAnbarChangesAsync then treats it as having no stored rows.
+        /// Because the result is cached, a call made after the sheet is saved still returns the
+        /// state read the first time.
         /// </summary>
         private async System.Threading.Tasks.Task<PrdAnbarGardaniBusiness> GetOldPage(System.Threading.CancellationToken token = default, string tranName = "")
         {
@@ -503,6 +503,7 @@ namespace EntityCache.Business.Accounting
             catch (System.Exception exception)
             {
                 Log.Error(exception, "");
+                throw;
             }
 
             return this._oldPage;
