@@ -85,7 +85,7 @@ namespace EntityCache.Business.Accounting
 
                 _algoritm = algoritm;
 
-                CalcData();
+                CalcData().throwExceptionIfError();
             }
             catch (Exception e)
             {
@@ -112,8 +112,7 @@ namespace EntityCache.Business.Accounting
 
                 d = _endDate.Subtract(_startDate);
 
-                // On this error Ret stays empty and Moadel stays 0, because the constructor does
-                // not read the returned info.
+                // The constructor throws this error.
                 if (d.Days > 1000)
                 {
                     ret.AddError("بازه راس گیری نباید بیشتر از 1000 روز باشد. لطفا مجددا تلاش کنید");
