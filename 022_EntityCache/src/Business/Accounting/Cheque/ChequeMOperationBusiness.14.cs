@@ -61,6 +61,8 @@ public partial class ChequeMOperationBusiness : IChequeMOperation, IHasGuid, IHa
             int currentCntr = cntr; cntr = checked(cntr + 1);
 
             var obj = await ChequeMOperationBusiness.GetFromDatabaseAsync(contextGuid, newGuid, token, tranName);
+            if (obj == null)
+                continue;
             // Records already stabled or system-cancelled are skipped and noted only as
             // information.
             if (obj.ServerStatus == ServerStatusForClient.Stabled || obj.ServerStatus == ServerStatusForClient.SystemCanceled)
