@@ -73,6 +73,8 @@ namespace EntityCache.Business.Accounting.Cheque
                             // Reaved) is only noted as information and skipped, so it is never
                             // sent twice.
                             var obj = await GetFromDatabaseAsync(contextGuid, item, token, tranName);
+                            if (obj == null)
+                                continue;
                             if (obj.ServerStatus == ServerStatusForClient.Saved || obj.ServerStatus == ServerStatusForClient.Reaved)
                             {
                                 returnedValue.AddInformation("current status on database is delivered!\r\n" +
