@@ -75,6 +75,8 @@ namespace EntityCache.Business.Accounting.Cheque
                         p++;
 
                         ChequeShOperationBusiness obj = await GetFromDatabaseAsync(contextGuid, guidCheque, token, tranName);
+                        if (obj == null)
+                            continue;
                         // Status is read again for each item, so rows already delivered or deleted
                         // are skipped with an information entry.
                         if (obj.ServerStatus == ServerStatusForClient.Delivered || obj.ServerStatus == ServerStatusForClient.Deleted)
