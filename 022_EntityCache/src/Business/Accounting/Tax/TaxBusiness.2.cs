@@ -337,6 +337,8 @@ public class TaxBusiness : BaseBusiness<TaxBusiness>, ITax, PacketParser.Entitie
                                            .ConfigureAwait(false);
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
+                if (business == null)
+                    continue;
                 // A record the database already marks Confirmed or Cancelled is only reported, not
                 // sent again.
                 if (business.ServerStatus == ServerStatusForClient.Confirmed ||
