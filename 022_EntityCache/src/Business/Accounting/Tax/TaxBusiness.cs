@@ -307,6 +307,8 @@ namespace EntityCache.Business.Accounting.Tax
                                 return ret.AddErrorTokenIsCancelled();
                             }
 
+                            if (obj == null)
+                                continue;
                             // The record is re-read per id, and one that already shows as
                             // delivered is skipped with an information entry rather than sent
                             // again.
