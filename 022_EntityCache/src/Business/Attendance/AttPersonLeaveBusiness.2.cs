@@ -258,6 +258,8 @@ namespace EntityCache.Business.Attendance
                                     else
                                     {
                                         var obj = await AttPersonLeaveBusiness.GetFromDatabaseAsync(contextGuid, prevalentInfosId, token, tranName);
+                                        if (obj == null)
+                                            continue;
                                         // Requests that are already delivered or marked for
                                         // deletion are skipped and not sent again.
                                         if (obj.ServerStatus != ServerStatusForClient.IDeliver
