@@ -144,6 +144,8 @@ namespace EntityCache.Business.Attendance
                             return ret.AddErrorTokenIsCancelled();
 
                         var obj = await GetFromDatabaseAsync(contextGuid, guid, token, tranName);
+                        if (obj == null)
+                            continue;
                         // Requests that already have a server outcome, saved or save error, are
                         // skipped.
                         if (obj.ServerStatus == ServerStatusForClient.ReadyServerSaved || obj.ServerStatus == ServerStatusForClient.ServerSaveError)
