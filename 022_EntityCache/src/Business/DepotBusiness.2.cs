@@ -553,6 +553,8 @@ namespace EntityCache.Business
                             log.ShortMessage = "انبار جاری:" + obj?.Name;
                             log.Count = cnt;
                         }
+                        if (obj == null)
+                            continue;
                         // Depots already marked Delivered or DeliveredWithQueue are counted but
                         // not sent again.
                         if (obj!.ServerStatus == ServerStatusForClient.Delivered || 
