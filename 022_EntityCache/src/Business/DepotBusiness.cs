@@ -534,6 +534,8 @@ namespace EntityCache.Business
                         sendData2Server.ShortMessage = $"انبار جاری:{obj?.Name}";
                         sendData2Server.Count = current;
                     }
+                    if (obj == null)
+                        continue;
                     // Depots already Normal or DeliverFailed in the database are skipped with an
                     // information message.
                     if (obj.ServerStatus == ServerStatusForClient.Normal || obj.ServerStatus == ServerStatusForClient.DeliverFailed)
