@@ -308,6 +308,8 @@ namespace EntityCache.Business.OrderDepot
                             var obj = await GetFromDatabaseAsync(contextGuid, guid, token, tranName);
                             if (token.IsCancellationRequested)
                                 return res.AddErrorTokenIsCancelled();
+                            if (obj == null)
+                                continue;
                             // Entries confirmed between the query and this load are skipped and
                             // only noted.
                             if (obj.ServerStatus == ServerStatusForClient.Delivered ||
