@@ -107,6 +107,8 @@ namespace EntityCache.Business
                             sendData2ServerInstant.Count = counter;
                         }
 
+                        if (obj == null)
+                            continue;
                         // Status is reread from the database because another thread may have
                         // delivered the record since the id list was built; such records are
                         // reported as information and not resent.
