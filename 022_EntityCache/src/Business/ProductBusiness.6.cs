@@ -105,6 +105,8 @@ namespace EntityCache.Business
                             sendDataToServer.Count = count;
                         }
 
+                        if (prd == null)
+                            continue;
                         // Records already delivered are reported as information and not resent.
                         if (prd.ServerStatus == ServerStatusForClient.Delivered || prd.ServerStatus == ServerStatusForClient.WasDeliveredAndCanOnlyImportantFields)
                         {
