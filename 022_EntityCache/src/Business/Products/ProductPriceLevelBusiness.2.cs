@@ -646,8 +646,7 @@ namespace EntityCache.Business.Products
 
         public static Task<ProductPriceLevelBusiness> GetFromDatabaseAsync(string contextGuid, Guid guid, CancellationToken token = default(CancellationToken), string tranName = "")
         {
-            // Guid.Empty never reaches the repository and yields null. Callers such as the resend
-            // loop then dereference that result.
+            // Guid.Empty never reaches the repository and yields null.
             if (guid != Guid.Empty)
             {
                 return ClsCache.GetCache(contextGuid).CacheRepository.ProductPriceLevel.GetFromDatabaseAsync(guid, token, tranName);
@@ -753,6 +752,8 @@ namespace EntityCache.Business.Products
                         {
                             return ret.AddErrorTokenIsCancelled();
                         }
+                        if (business == null)
+                            continue;
                         //--------------------
                         // check status for not sent
                         if (business.ServerStatus == ServerStatusForClient.Delivered ||
