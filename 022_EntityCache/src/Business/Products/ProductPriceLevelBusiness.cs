@@ -549,6 +549,8 @@ namespace EntityCache.Business.Products {
                         if (token.IsCancellationRequested)
                             return ret.AddErrorTokenIsCancelled();
 
+                        if (obj == null)
+                            continue;
                         // Delivered or Read records are skipped, since the server already has
                         // them.
                         if (obj.ServerStatus == ServerStatusForClient.Delivered || obj.ServerStatus == ServerStatusForClient.Read) {
