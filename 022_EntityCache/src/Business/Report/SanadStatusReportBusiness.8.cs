@@ -81,6 +81,8 @@ namespace EntityCache.Business.Report
                         // Records are loaded one at a time on this loop, and only the saves run in
                         // parallel.
                         var obj = await SanadStatusReportBusiness.GetFromDatabaseAsync(contextGuid, guid, token, tranName);
+                        if (obj == null)
+                            continue;
                         
                         if (sendResendNotSentsAsyncStatus != null)
                         {
