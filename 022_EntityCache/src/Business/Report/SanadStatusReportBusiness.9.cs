@@ -345,6 +345,8 @@ namespace EntityCache.Business.Report
                             return ret.AddErrorTokenIsCancelled();
                         indx++;
                         var obj = await GetFromDatabaseAsync(contextGuid, item, token, tranName);
+                        if (obj == null)
+                            continue;
                         if (sm != null)
                         {
                             sm.ShortMessage = "داده جاری:" + obj.Name;
