@@ -329,6 +329,8 @@ namespace EntityCache.Business.Tickets
 
                         var obj = await GetFromDatabaseAsync(contextGuid, item, token, tranName);
 
+                        if (obj == null)
+                            continue;
                         // Items already accepted by the server, either way, are only reported as
                         // information and never resent, so a key left in the deleted set does not
                         // cause a duplicate send.
