@@ -290,6 +290,8 @@ namespace EntityCache.Business.Tickets
                         // Reloaded from the database because the cached status may be stale. An
                         // item already Received or Delivered is reported and skipped.
                         var obj = await GetFromDatabaseAsync(contextGuid, item, token, tranName);
+                        if (obj == null)
+                            continue;
                         if (obj.ServerStatus == ServerStatusForClient.Received || obj.ServerStatus == ServerStatusForClient.Delivered)
                         {
                             ret.AddInformation($"current status on database is delivered!\r\nEntityType: TicketPart \r\n{$"EntityGuid:{obj?.Guid ?? Guid.Empty}\r\n"}EntityName:{obj?.Name}");
