@@ -318,6 +318,8 @@ namespace EntityCache.Business
                         {
                             if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
                             var item = await GetFromDatabaseAsync(contextGuid, guid, token, tranName);
+                            if (item == null)
+                                continue;
                             ++cnt;
                             if (state != null)
                             {
