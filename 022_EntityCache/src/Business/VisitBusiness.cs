@@ -350,6 +350,8 @@ namespace EntityCache.Business
                         }
                         cnt++;
                         var obj = await VisitBusiness.GetFromDatabaseAsync(contextGuid, item, token, tranName);
+                        if (obj == null)
+                            continue;
                         if (sync != null)
                         {
                             sync.ShortMessage = $"ویزیت جاری شماره {obj.VisitNo}";
