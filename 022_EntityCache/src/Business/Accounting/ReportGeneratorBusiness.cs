@@ -296,7 +296,7 @@ namespace EntityCache.Business.Accounting
                         {
                             lst = lst!.Where(x =>
                             x.Title.Contains(item) ||
-                            x.Description.Contains(item) ||
+                            (x.Description?.Contains(item) ?? false) ||
                             x.Rpt.Contains(item)
                             );
                         }
