@@ -1099,8 +1099,9 @@ namespace EntityCache.Business.Department
                         }
                         LkInfoBusiness lk = await GetAsync(contextGuid, item, token, tranName); ;
 
-                        // A listed serial with no row gives a null lk, which throws here. That
-                        // ends the whole run with an error and leaves the rest unsent.
+                        // A listed serial with no row is skipped.
+                        if (lk == null)
+                            continue;
                         if (string.IsNullOrEmpty(lk.ContextGuid))
                         {
                             throw new NullReferenceException("ContextGuid is null or empty!!");
