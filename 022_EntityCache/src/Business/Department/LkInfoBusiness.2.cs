@@ -926,6 +926,8 @@ namespace EntityCache.Business.Department
                             }
 
                             var temp = await LkInfoBusiness.GetAsync(contextGuid, cnfg, tranName);
+                            if (temp == null)
+                                continue;
                             if (string.IsNullOrEmpty(temp.ContextGuid))
                             {
                                 throw new NullReferenceException("ContextGuid is null or empty!!");
