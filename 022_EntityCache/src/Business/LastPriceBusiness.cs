@@ -309,6 +309,8 @@ namespace EntityCache.Business
                                 return ret.AddErrorTokenIsCancelled();
                             }
                             line = 720;
+                            if (obj == null)
+                                continue;
                             // Rows already Sent or Recieved are skipped with information only, so
                             // they are not sent twice.
                             if (obj.ServerStatus == ServerStatusForClient.Sent || obj.ServerStatus == ServerStatusForClient.Recieved)
