@@ -24,5 +24,20 @@ namespace EntityCache.Tests
             // The standard weighting would give (100 × 10 + 300 × 30) / 400 = 25.
             Assert.Equal(30, merge.DayCount);
         }
+
+        [Fact]
+        public async Task HeadingUpWithItsLastRowRemovedCountsNothing()
+        {
+            var cache = await LocalStore.OpenAsync();
+            var baseDate = new DateTime(2025, 3, 21);
+            var merge = new RasGiriBusiness(cache.ContextGuid) { RasGiriType = EnRasGiriType.WithHeadingInfo, BaseDateM = baseDate };
+            var row = new RasGiriDetBusiness(cache.ContextGuid) { DateM = baseDate.AddDays(30), Price = 300 };
+            merge.AddItem(row);
+
+            row.Dispose();
+
+            Assert.Equal(0, merge.DayCount);
+            Assert.Equal(0, merge.Total_Sum);
+        }
     }
 }
