@@ -225,7 +225,7 @@ namespace EntityCache.Business.Accounting.Note
                 foreach (var item in lst)
                 {
 
-                    var res = await GetAsync(contextGuid, item.Guid, token);
+                    var res = await GetAsync(contextGuid, item.Guid, token, tranName ?? "");
                     if (res == null)
                     {
                         // This stops at the first group not found. Earlier saves in the loop stand
