@@ -373,6 +373,8 @@ namespace EntityCache.Business.Accounting
                     {
                         // A reception with no positive Sum is not kept. The link is cleared, and
                         // any stored copy is removed.
+                        if (_reception == null && (ReceptionGuid ?? Guid.Empty) != Guid.Empty)
+                            _reception = await ReceptionBusiness.GetAsync(ContextGuid, ReceptionGuid.Value, system, fromDatabase: true, token: token, tranName: tranName);
                         if ((_reception?.Sum ?? 0) <= 0)
                         {
                             ReceptionBusiness receptionOnDb = null;
@@ -483,7 +485,7 @@ namespace EntityCache.Business.Accounting
                     settings.Payamak.Account_ID, message, mobiles));
 
             }
-            catch (Exception ex) { Serilog.Log.Error(ex, ""); throw; }
+            catch (Exception ex) { Serilog.Log.Error(ex, ""); }
         }
 
         /// <summary>
