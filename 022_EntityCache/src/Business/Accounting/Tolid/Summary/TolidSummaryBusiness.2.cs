@@ -155,8 +155,8 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
                 {
                     if (_listTolidDet == null) _listTolidDet = new List<TolidSummaryDetailBusiness>();
                     TolidSummaryDetailBusiness det = _listTolidDet.FirstOrDefault(p => p.Guid == detGuid);
-                    // The line is disposed, not taken out of the list here.
                     if (det != null) det.Dispose();
+                    if (det != null) _listTolidDet.Remove(det);
                 }
                 catch (Exception ex)
                 {
