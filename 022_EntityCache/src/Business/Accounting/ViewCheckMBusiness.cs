@@ -198,6 +198,11 @@ namespace EntityCache.Business.Accounting
             {
                 try
                 {
+                    if (_pardazandeGuid != value)
+                    {
+                        _name = "";
+                        Pardazande = null;
+                    }
                     _pardazandeGuid = value;
                     if(_pardazandeGuid == Guid.Empty) return;
                     // Any earlier payer load is cancelled before the new one starts. The new token
@@ -241,10 +246,11 @@ namespace EntityCache.Business.Accounting
         {
             try
             {
-                // This returns Guid.Empty when the payer has not loaded yet, because the failure
-                // is caught and logged. It also returns Guid.Empty when the payer has no group or
-                // the lookup fails.
-                TafsilGroupBusiness tafsilGroup = await Pardazande.GetTafsilGroupAsync(system, token, tranName);
+                // When the payer has not loaded yet it is read here. This returns Guid.Empty when
+                // the payer is not found, has no group or the lookup fails.
+                var pardazande = Pardazande ?? await TafsilBusiness.GetAsync(ContextGuid, EnSystem.Acc, PardazandeTafsilGuid, token, tranName);
+                if (pardazande == null) return Guid.Empty;
+                TafsilGroupBusiness tafsilGroup = await pardazande.GetTafsilGroupAsync(system, token, tranName);
                 if (tafsilGroup != null)
                 {
                     Guid moeinGuid = await tafsilGroup.GetMoeinGuidAsync(token, tranName);
@@ -431,8 +437,9 @@ namespace EntityCache.Business.Accounting
             catch (Exception e)
             {
                 Log.Error(e, "");
+                ret.AddReturnedValue(e);
                 // Unlike the other writes, deletion rethrows exceptions to the caller after
-                // logging them.
+                // logging them. The error is recorded first, so the finally block rolls back.
                 throw;
             }
             finally
