@@ -146,9 +146,9 @@ namespace EntityCache.Business.Attendance
 
 
                 // Runs in finally, after the local transaction has been committed or rolled back,
-                // so only committed data is sent. With await4send false the send runs detached and
-                // its errors never reach ret.
-                if (!ret.HasError && sendToServer)
+                // so only committed data is sent; with a caller-owned transaction nothing is sent
+                // here. With await4send false the send runs detached and its errors never reach ret.
+                if (!ret.HasError && sendToServer && autoTran)
                 {
                     if (await4send)
                     {
