@@ -135,6 +135,7 @@ namespace EntityCache.Business.Attendance
                 catch (Exception e)
                 {
                     PacketParser.Entities.WebErrorLog.Instance.StartLog(e);
+                    res.AddReturnedValue(e);
                     throw;
                 }
                 finally
@@ -226,6 +227,7 @@ namespace EntityCache.Business.Attendance
                 catch (Exception e)
                 {
                     PacketParser.Entities.WebErrorLog.Instance.StartLog(e);
+                    res.AddReturnedValue(e);
                     throw;
                 }
                 finally
@@ -333,6 +335,7 @@ namespace EntityCache.Business.Attendance
                 catch (Exception e)
                 {
                     PacketParser.Entities.WebErrorLog.Instance.StartLog(e);
+                    res.AddReturnedValue(e);
                     throw;
                 }
                 finally
