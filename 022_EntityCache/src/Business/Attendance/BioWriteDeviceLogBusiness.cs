@@ -197,6 +197,7 @@ namespace EntityCache.Business.Attendance
                 catch (Exception ex)
                 {
                     PacketParser.Entities.WebErrorLog.Instance.StartLog(ex);
+                    res.AddReturnedValue(ex);
                     throw;
                 }
                 finally
