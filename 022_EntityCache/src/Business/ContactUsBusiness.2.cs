@@ -691,6 +691,7 @@ namespace EntityCache.Business
                         // The counter is checked, so an overflow throws and is handled by the
                         // general catch rather than wrapping to a negative progress count.
                         i = checked(i + 1);
+                        if (item == null) continue;
                         if (sendDataInstance != null)
                         {
                             sendDataInstance.ShortMessage = $"تماس با ما: {item.Name} {item.Family}";
