@@ -176,6 +176,7 @@ namespace EntityCache.Business.Accounting
                     line = 2;
                     if (autoTran)
                         ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                    transactionHasBeenCreated = true;
 
                     line = 3;
                     var cache = ClsCache.GetCache(ContextGuid);
@@ -197,9 +198,6 @@ namespace EntityCache.Business.Accounting
                             (CreditMoeinGuid != Guid.Empty && creditMoein == null))
                             return ret;
                     }
-                    // This flag is set only once the reference checks pass. Until then the finally
-                    // block does not call TransactionDestiny.
-                    transactionHasBeenCreated = true;
 
                     line = 4;
                     if (ret.HasError)
