@@ -59,9 +59,10 @@ namespace EntityCache.Business.Crm
                 item.Guid = Guid.NewGuid();
                 item.Status = true;
 
-                // The save result is not inspected here, so the new item is returned whatever
-                // SaveAsync reports in it.
-                await item.SaveAsync(token);
+                // The new item is returned only when the save reported no errors.
+                var saveResult = await item.SaveAsync(token);
+                if (saveResult == null || saveResult.HasError)
+                    throw new Exception($"CallingLine could not be saved.\r\n LineNumber:{lineNumber}\r\n DeviceNumber:{deviceNumber}");
             }
             catch (Exception ex)
             {
