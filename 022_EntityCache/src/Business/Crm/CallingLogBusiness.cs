@@ -637,10 +637,9 @@ namespace EntityCache.Business.Crm
                                     }
                                 }
                             }
-                            // The incoming line is saved when no local line exists, and also when
-                            // the one found by computer, device and line number has a different
-                            // Guid.
-                            if (existsLine == null || existsLine.Guid != lineGuid)
+                            // The incoming line is saved only when no local line exists under
+                            // its Guid nor its computer, device and line number.
+                            if (existsLine == null)
                             {
                                 existsLine = await CallingLineMapper.Instance.MapAsync(contextGuid, lines.FirstOrDefault(p => p.Guid == lineGuid), (CallingLineBusiness)null, "", token);
                                 ret.AddReturnedValue(await existsLine.SaveAsync(token, true));
