@@ -104,13 +104,13 @@ namespace EntityCache.Business
                     ret.AddError(system, "وارد کردن عنوان گروه الزامی است", nameof(Name));
                 }
 
-                if (TafsilGroupGuid == Guid.Empty)
+                if (TafsilGroupGuid == Guid.Empty && (autoFixValidationErrorsCount <= 0 || system == EnSystem.Mobile))
                 {
                     ret.AddError(system, "لطفا گروه تفصیلی را انتخاب نمایید", nameof(TafsilGroupGuid));
                 }
 
-                // Runs even when TafsilGroupGuid is empty, so an empty guid can report both the
-                // "select a group" error and the "not valid" error.
+                // Runs even when TafsilGroupGuid is empty, so an empty guid that is not fixed
+                // reports both the "select a group" error and the "not valid" error.
                 if (GetTafsilGroup(token, tranName) == null)
                 {
                     // Auto-fix replaces a missing tafsil group with the persons-and-company level
