@@ -139,7 +139,9 @@ namespace EntityCache.Business
                 if (autoTran & transactionHasBeenCreated)
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
 
-                if (!ret.HasError && sendToServer)
+                // Under a caller-supplied tranName nothing is sent here; the title stays for the
+                // resend pass.
+                if (!ret.HasError && sendToServer && autoTran)
                 {
                     // Without await4Send the send runs detached, and its result and errors never
                     // reach ret.
@@ -403,6 +405,8 @@ namespace EntityCache.Business
                             invoker.ShortMessage = "عنوان جاری:" + obj?.Name;
                             invoker.Count = current;
                         }
+                        if (obj == null)
+                            continue;
                        
                         // Received or NotSaved means the server has already answered for this
                         // title, so it is skipped rather than re-sent.
