@@ -414,9 +414,9 @@ namespace EntityCache.Business
                 // with a local save.
                 using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, $"Desc/{nameof(SetSaveResultAsync)}", tokens: new CancellationToken[] { token }))
                 {
-                    // Begins a transaction even when the caller passed tranName. In that case the
-                    // caller, not this method, settles the outcome.
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
+                    // A transaction is begun only when the caller passed no tranName; a caller's
+                    // transaction is left for the caller to settle.
+                    if (autoTran) ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IDesc.SetSaveResult(item,
                                                                                        token, tryCount: tryCount,
                                                                                        tranName: tranName));
