@@ -222,8 +222,8 @@ namespace EntityCache.Business.Extensions
         }
 
         /// <summary>
-        /// Enforces the kol nature using only this item's amount plus the kol's stored balance.
-        /// Other items in the batch are not added.
+        /// Enforces the kol nature using every change of the batch under this kol plus the kol's
+        /// stored balance.
         /// </summary>
         private static async Task<ReturnedSaveFuncInfo> CheckKolAccountAsync(string contextGuid,
             EnSystem system, HesabChanges item, Guid kolGuid, IEnumerable<HesabChanges> lstChange, string tranName, CancellationToken token)
@@ -239,10 +239,16 @@ namespace EntityCache.Business.Extensions
                 if (kol == null)
                     return res;
 
-                var acc = item.Account + kol.Account;
+                decimal kolChanges = 0;
+                foreach (var p in lstChange)
+                {
+                    var m = p == null ? null : await MoeinBusiness.GetAsync(contextGuid, p.MoeinGuid, tranName, token);
+                    if (m != null && m.KolGuid == kolGuid) kolChanges += p.Account;
+                }
+                var acc = kolChanges + kol.Account;
                 // Bestankar (credit-only) fails when the result is negative, and Bedehkar
-                // (debit-only) fails when it is positive. Example: a credit-only kol at 500 with a
-                // change of -700 gives -200 and an error.
+                // (debit-only) fails when it is positive. Example: a credit-only kol at 500 with
+                // changes totalling -700 gives -200 and an error.
                 if (kol.Mahiat == ENMahiat.Bestankar)
                 {
                     if (acc < 0)
@@ -368,9 +374,8 @@ namespace EntityCache.Business.Extensions
                         var cus = await CusBusiness.GetAsync(contextGuid, config.System, config.TafsilGuid ?? Guid.Empty, token, tranName);
                         var maxCashCredit = cus?.Etebar ?? 0;
 
-                        // The limit is compared with the absolute balance, so a credit balance
-                        // larger than the limit also triggers the check.
-                        if (maxCashCredit > 0 && Math.Abs(acc) > maxCashCredit)
+                        // The limit applies only to a debit (negative) balance beyond the credit.
+                        if (maxCashCredit > 0 && acc < 0 && Math.Abs(acc) > maxCashCredit)
                         {
                             if (setting.Factors.ForceCreditLimit)
                             {
