@@ -75,8 +75,9 @@ namespace EntityCache.Business.Global
                 }
 
                 // _title may already be set even if the lookup was cancelled. Only the
-                // notification is skipped.
-                if (token.IsCancellationRequested || IsDisposed)
+                // notification is skipped; so it is when no title was found, as the re-read would
+                // only start the same lookup again.
+                if (token.IsCancellationRequested || IsDisposed || string.IsNullOrEmpty(_title))
                 {
                     return;
                 }
