@@ -37,7 +37,7 @@ namespace EntityCache.Business.Global
 						{
 							var contextGuid = await androidCacheFactory.GetContextGuid();
 
-							if (template.IsReception)
+							if (parser.IsReception)
 							{
 								await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "پیامک واریز به حساب بانکی در حال پردازش و ذخیره سازی میباشد.", ReturnedState.Information);
 								var result = await SaveReception(contextGuid, parser);
@@ -50,7 +50,7 @@ namespace EntityCache.Business.Global
 									await uiNotificationFactory.DisplayAsync("پردازش پیامک واریز به حساب", "پردازش پیامک واریز به حساب بانکی با موفقیت انجام شد.", ReturnedState.Information);
 								}
 							}
-							else if (!template.IsReception)
+							else if (!parser.IsReception)
 							{
 								await uiNotificationFactory.DisplayAsync("پردازش پیامک برداشت از حساب", "پیامک برداشت از حساب بانکی در حال پردازش و ذخیره سازی می باشد.", ReturnedState.Information);
 								var result = await SavePayment(contextGuid, parser);
