@@ -577,6 +577,10 @@ namespace EntityCache.Business
                             iCustomerGroup.ShortMessage = "گروه اشخاص جاری:" + dbItem?.Name;
                             iCustomerGroup.Count = current;
                         }
+                        if (dbItem == null)
+                        {
+                            continue;
+                        }
 
                         line = 17; var status = dbItem.ServerStatus;
                         // Rows already Accepted or Overwrited are skipped as delivered and do not
