@@ -411,6 +411,8 @@ namespace EntityCache.Business
                             send2ServerModel.ShortMessage = "عنوان جاری:" + obj?.Name;
                             send2ServerModel.Count = index;
                         }
+                        if (obj == null)
+                            continue;
 
                         // The not-sent list can include rows whose stored status is already
                         // Delivered or Canceled. These are only noted and skipped, and they still
