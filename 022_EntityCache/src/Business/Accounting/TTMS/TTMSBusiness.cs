@@ -170,12 +170,11 @@ namespace EntityCache.Business.Accounting.TTMS
         try
         {
             if (autoTran)
+            {
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                transactionHasBeenCreated=true;
+            }
             ret.AddReturnedValue((await ClsCache.GetCache(ContextGuid).CacheRepository.TTMS.SaveAsync(this, tryCount,token,tranName)));
-            // Set only after the repository save returns without throwing. If the begin or the
-            // save throws, finally skips TransactionDestiny even though a transaction may already
-            // be open.
-            transactionHasBeenCreated=true;
         }
         catch (Exception e)
         {
