@@ -52,12 +52,12 @@ namespace EntityCache.Business.Advertise
             try
             {
                 if (autoTran)
+                {
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AdvDatabaseManager.BeginTransactionAsync(tranName));
+                    transactionHasBeenCreated = true;
+                }
 
                 ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.IAdvTokensRepository.SaveAsync(this, tryCount, token, tranName));
-                // Set only after the repository save returns, so a throw from
-                // BeginTransactionAsync or SaveAsync skips TransactionDestiny in finally.
-                transactionHasBeenCreated = true;
             }
             catch (Exception ex)
             {
