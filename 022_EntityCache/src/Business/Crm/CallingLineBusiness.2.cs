@@ -135,8 +135,7 @@ namespace EntityCache.Business.Crm
         }
 
         /// <summary>
-        /// The search text is split but not yet applied, so every line is returned whatever the
-        /// search or status.
+        /// Returns the lines matching every search term and the status.
         /// </summary>
         public async static Task<List<CallingLineBusiness>> GetAllAsync(string contextGuid, string search, CancellationToken token, bool? status = true)
         {
@@ -152,6 +151,13 @@ namespace EntityCache.Business.Crm
                 var searchSplit = search.SplitString(" /\\\r\n\t)(-_=+%$#@*|><,`~'\".?؟،;:");
                 // Cancellation gives null instead of a list, so callers must check for null.
                 if (token.IsCancellationRequested) return null;
+                if (status != null) all = all.Where(x => x.Status == status.Value);
+                foreach (var str in searchSplit)
+                {
+                    var s = str;
+                    all = all.Where(x => (x.ComputerName ?? "").Contains(s) || (x.Number ?? "").Contains(s) ||
+                                         x.DeviceNumber.ToString().Contains(s) || x.LineNumber.ToString().Contains(s));
+                }
                 return all.ToList();
                 
             }
