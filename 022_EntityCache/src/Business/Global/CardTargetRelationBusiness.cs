@@ -50,7 +50,8 @@ public class CardTargetRelationBusiness : Serializable<CardTargetRelationBusines
             if (token.IsCancellationRequested || IsDisposed)
                 return;
             _title = await GetTargetAsync(ContextGuid, EnSystem.Accounting, token);
-            if (token.IsCancellationRequested || IsDisposed)
+            // No notice for an empty title: the re-read would only start the same lookup again.
+            if (token.IsCancellationRequested || IsDisposed || string.IsNullOrEmpty(_title))
                 return;
             if (PropertyChanged != null)
             {
