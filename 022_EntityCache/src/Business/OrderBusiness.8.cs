@@ -157,7 +157,7 @@ namespace EntityCache.Business
                                     {
                                         CheckPreviewDaysAndAddIfHasAccess(order, true, ret);
                                     }
-                                    else if (user.UserAccess.PishFacotr.PishFactor_Delete_Self)
+                                    else if (user.UserAccess.PishFacotr.PishFactor_ReportSelf)
                                     {
                                         if (order.UserAccGuid == currentCashier.Guid)
                                             CheckPreviewDaysAndAddIfHasAccess(order, true, ret);
@@ -169,7 +169,7 @@ namespace EntityCache.Business
                                     {
                                         CheckPreviewDaysAndAddIfHasAccess(order, true, ret);
                                     }
-                                    else if (user.UserAccess.PreBuy.PreBuy_Delete_Self)
+                                    else if (user.UserAccess.PreBuy.PreBuy_ReportSelf)
                                     {
                                         if (order.UserAccGuid == currentCashier.Guid)
                                             CheckPreviewDaysAndAddIfHasAccess(order, true, ret);
