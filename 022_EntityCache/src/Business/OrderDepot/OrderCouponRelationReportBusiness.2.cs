@@ -210,9 +210,9 @@ namespace EntityCache.Business.OrderDepot
                             discount = couponDet.MaxDiscountPrice;
                         }
 
+                        await calculateSemaphore.WaitAsync(token);
                         try
                         {
-                            await calculateSemaphore.WaitAsync(token);
                             result.CouponOrderDiscount += discount;
                         }
                         finally
@@ -231,10 +231,9 @@ namespace EntityCache.Business.OrderDepot
                             discount = couponDet.MaxDiscountPrice;
                         }
 
+                        await calculateSemaphore.WaitAsync(token);
                         try
                         {
-
-                            await calculateSemaphore.WaitAsync(token);
                             if (result != null)
                                 result.CouponOrderDiscount += discount;
                         }
@@ -258,9 +257,9 @@ namespace EntityCache.Business.OrderDepot
                             {
                                 discount = couponDet.MaxDiscountPrice;
                             }
+                            await calculateSemaphore.WaitAsync(token);
                             try
                             {
-                                await calculateSemaphore.WaitAsync(token);
                                 result.DetailList.Add(new OrderCouponRelationDeltailReportBusiness(couponDet.Guid, orderDet.Guid, discount));
                             }
                             finally
@@ -282,9 +281,9 @@ namespace EntityCache.Business.OrderDepot
                             {
                                 discount = couponDet.MaxDiscountPrice;
                             }
+                            await calculateSemaphore.WaitAsync(token);
                             try
                             {
-                                await calculateSemaphore.WaitAsync(token);
                                 result.DetailList.Add(new OrderCouponRelationDeltailReportBusiness(couponDet.Guid, orderDet.Guid, discount));
                             }
                             finally
