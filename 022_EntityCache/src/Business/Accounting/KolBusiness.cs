@@ -437,8 +437,9 @@ namespace EntityCache.Business.Accounting
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError,true));
 
                 // Sending happens only after the semaphore is released and the transaction is
-                // resolved, and only when there are no errors.
-                if (!ret.HasError && sendToServer)
+                // resolved, and only when there are no errors. Under a caller-supplied tranName
+                // nothing is sent here; the account stays for the resend pass.
+                if (!ret.HasError && sendToServer && autoTran)
                 {
                     if (await4send)
                     {
