@@ -373,10 +373,11 @@ namespace EntityCache.Business.Accounting
             finally
             {
                 // The transaction is settled only if this call opened it; a caller that passes its
-                // own tranName keeps control of commit or rollback.
+                // own tranName keeps control of commit or rollback, and nothing is sent for it
+                // here; the account stays for the resend pass.
                 if (autoTran && transactionHasBeenCreated)
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError, withCommit: true));
-                if (!ret.HasError && sendToServer)
+                if (!ret.HasError && sendToServer && autoTran)
                     if (await4send)
                         ret.AddReturnedValue(await Send2ServerAsync(token: token, system: system, priority: priority));
                     else
