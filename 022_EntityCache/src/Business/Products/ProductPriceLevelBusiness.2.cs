@@ -402,8 +402,9 @@ namespace EntityCache.Business.Products
                 }
                 // The send starts only after the local transaction is settled and without error.
                 // Equalizer saves are never sent back, so data that came from sync does not echo
-                // to the server.
-                if (!res.HasError && sendToServer && system != EnSystem.Equalizer)
+                // to the server. Under a caller-supplied tranName nothing is sent here; the level
+                // stays for the resend pass.
+                if (!res.HasError && sendToServer && system != EnSystem.Equalizer && autoTran)
                 {
                     if (await4Send)
                     {
