@@ -323,8 +323,9 @@ namespace EntityCache.Business.Products {
 
                 // Runs in finally, after TransactionDestiny, so sending only starts once the
                 // transaction outcome has been settled. A goto TheEnd from inside the try still
-                // passes through here. EnSystem.Server never sends.
-                if (!res.HasError && sendToServer && system != EnSystem.Server) {
+                // passes through here. EnSystem.Server never sends, nor does a caller-supplied
+                // tranName; the level then stays for the resend pass.
+                if (!res.HasError && sendToServer && system != EnSystem.Server && autoTran) {
                     if (await4Send) {
                         res.AddReturnedValue(
                             await Send2ServerAsync(token, system, priority)
