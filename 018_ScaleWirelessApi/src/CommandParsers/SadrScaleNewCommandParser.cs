@@ -55,6 +55,7 @@ namespace ScaleWirelessApi.CommandParsers
                         .Replace("ww", "")
                         .ParseToDecimal();
                     FireNewWeight(factor,new WeightEventArgs(Scale.WeightZarib, factor, scale:Scale, DateTime.Now));
+                    finished = true;
                 }
                 else
                 {
