@@ -52,6 +52,7 @@ namespace ScaleWirelessApi.CommandParsers
                     decimal weight = PacketParser.Utilities.ParseToDecimal(match.Value.ToLower().Replace("wn", "").Replace("ww", ""), 0, 4);
                     // The parsed weight, not the parser, is passed as the event sender.
                     FireNewWeight(weight, new WeightEventArgs(Scale.WeightZarib, weight, null, null, Scale, DateTime.Now));
+                    findMore = true;
                 }
                 else
                     findMore = false;
