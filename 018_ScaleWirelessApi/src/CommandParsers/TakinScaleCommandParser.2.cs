@@ -113,6 +113,7 @@ namespace ScaleWirelessApi.CommandParsers
                         // Handlers run on the thread pool and are not awaited, so a slow handler
                         // never holds the semaphore.
                         var task = Task.Run(() => PacketParser.Utilities.RaiseEvent(NewWeight, this, ea));
+                        sendAgain = true;
                     }
                     else
                     {
