@@ -82,8 +82,7 @@ namespace ScaleWirelessApi.CommandParsers
             var breakWhile = false;
             buffer = buffer + e.Data;
             logger.Verbose("buffer: {buffer}", buffer);
-            // The loop body runs once per call: breakWhile starts false and is never set true, so
-            // at most one frame is taken from the buffer per received chunk.
+            // The loop runs while frames are found, so every frame in the buffer is taken.
             do
             {
                 var match = readWeightRegex.Match(buffer);
@@ -116,6 +115,7 @@ namespace ScaleWirelessApi.CommandParsers
                         var peakWeight = PacketParser.Utilities.ParseToDecimal(match.Value.Substring(11, 5), 0, 0);
                         NewWeight(this, new WeightEventArgs(currectWeight, null, null, _scale, DateTime.Now));
                     }
+                    breakWhile = true;
                 }
                 else
                 {
