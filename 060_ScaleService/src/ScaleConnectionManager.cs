@@ -75,8 +75,7 @@ namespace ScaleService
             // Reading a key that is not present throws KeyNotFoundException rather than returning
             // null.
             get => connections[key];
-            // Setting through the indexer does not replace: Add throws ArgumentException if the
-            // key already exists.
+            // Setting through the indexer replaces any connection and provider for the key.
             set => Add(key, value);
         }
 
@@ -176,13 +175,9 @@ namespace ScaleService
 
         public bool IsReadOnly => false;
 
-        /// <summary>
-        /// This overload skips the disposed check, provider creation and handler wiring; it only
-        /// stores the connection.
-        /// </summary>
         public void Add(MicroScaleInfo key, IScaleConnection value)
         {
-            connections.Add(key, value);
+            Add(new KeyValuePair<MicroScaleInfo, IScaleConnection>(key, value));
         }
 
         /// <summary>
