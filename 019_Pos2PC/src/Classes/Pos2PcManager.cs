@@ -125,8 +125,7 @@ namespace Pos2PC.Classes
                 {
                     POS_Melbeza = new MelbezaPos((int)Config.BaudRateTcpPortNo, Config.SerialPortNameIp);
                     POS_Melbeza.pos_DataRecived += Melbeza_DataRecived;
-                    // A failure to start the sale is only logged. The returned info gets no error
-                    // and no event is raised.
+                    // A failure to start the sale is logged and reported in the returned result.
                     try
                     {
                         POS_Melbeza.Sale((long)Config.Price);
@@ -134,6 +133,7 @@ namespace Pos2PC.Classes
                     catch (Exception ex)
                     {
                         Log.Error(ex, "");
+                        ret.AddReturnedValue(ex);
                     }
                 }
                 else if (Config.ConnectionType == EnumConnectionType.SSP_v1126)
