@@ -468,7 +468,7 @@ namespace Pos2PC
         /// <summary>
         /// Cancels any earlier source and creates one that cancels itself after 60000 ms (60 s).
         /// Every later result display checks this token, so a result that arrives after 60 s, or
-        /// after the form is disposed, is never shown. The exchange runs on a pool thread so the
+        /// after the form is disposed, is never shown; a Pasargad run lifts the 60 s limit. The exchange runs on a pool thread so the
         /// dialog keeps pumping messages while it waits.
         /// </summary>
         private void FRMPos_Load(object sender, EventArgs e)
@@ -625,14 +625,14 @@ namespace Pos2PC
                     try
                     {
                         // The cast truncates any fraction toward zero: 1234.9 becomes 1234. An
-                        // exception from Sale is only logged, so no result event follows and the
-                        // form waits until the user cancels.
+                        // exception from Sale is logged and returned, so the error is shown.
                         POS_Melbeza.Sale((long)_Price);
                         Line = 9;
                     }
                     catch (Exception ex)
                     {
                         Serilog.Log.Error(ex, "");
+                        ret.AddReturnedValue(ex);
                     }
                 }
                 #endregion
@@ -705,6 +705,9 @@ namespace Pos2PC
                 else if (_ConnectionType == EnumConnectionType.Pasargad)
                 {
                     Line = 27;
+                    // The terminal reply may take longer than the load limit, so this run keeps its
+                    // token until the form itself is disposed.
+                    _receiveDataFromPosToken?.CancelAfter(Timeout.Infinite);
                     System.Net.Sockets.TcpClient client = null;
                     Line = 29;
                     try
@@ -742,7 +745,13 @@ namespace Pos2PC
                         // 3 × 60000 = 180000 ms.
                         stream.ReadTimeout = 3 * 60000;//3 دقیقه
                         Line = 420;
-                        await stream.ReadAsync(resvCommand, 0, resvCommand.Length);
+                        var readedTask = stream.ReadAsync(resvCommand, 0, resvCommand.Length, token);
+                        if (await Task.WhenAny(readedTask, Task.Delay(stream.ReadTimeout, token)) != readedTask)
+                        {
+                            client.Close();
+                            throw new TimeoutException();
+                        }
+                        await readedTask;
                         Line = 43;
                         var resv = Encoding.UTF8.GetString(resvCommand);
                         Line = 44;
