@@ -681,6 +681,7 @@ namespace Pos2PC
                     catch (Exception exp)
                     {
                         Log.Error(exp, "");
+                        _ = ret.AddReturnedValue(exp);
                     }
                 }
                 else if (_ConnectionType == EnumConnectionType.SSP)
