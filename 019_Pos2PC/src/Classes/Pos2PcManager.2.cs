@@ -211,7 +211,13 @@ namespace Pos2PC.Classes
                         // A single read is taken as the whole reply. The trailing zero bytes of
                         // the 10025-byte buffer are decoded as well, and a reply split across
                         // packets would fail to deserialize.
-                        await stream.ReadAsync(resvCommand, 0, resvCommand.Length);
+                        var readedTask = stream.ReadAsync(resvCommand, 0, resvCommand.Length, token);
+                        if (await Task.WhenAny(readedTask, Task.Delay(stream.ReadTimeout, token)) != readedTask)
+                        {
+                            client.Close();
+                            throw new TimeoutException();
+                        }
+                        await readedTask;
                         Dictionary<string, string> json = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(System.Text.Encoding.UTF8.GetString(resvCommand));
                         client.Close();
                         // ParseJson's own result, including its error, is discarded, and
