@@ -129,7 +129,7 @@ namespace EntityCache.Persistence.Repository
         #region mapper class
 
         /// <summary>
-        /// Copies the same fifteen fields one-to-one in both directions; a field added to only one
+        /// Copies the same sixteen fields one-to-one in both directions; a field added to only one
         /// MapAsync will be lost on a round trip.
         /// </summary>
         private class mapper: IItemAsyncMapper<UploadFileBusiness, UploadFile>, IItemAsyncMapper<UploadFile, UploadFileBusiness>
