@@ -116,7 +116,6 @@ namespace EntityCache.Business.Accounting.Gift
             var autotran = string.IsNullOrEmpty(tranName);
             if (autotran)
                 tranName = Guid.NewGuid().ToString();
-            var trantionBeenCreate = false;
             try
             {
                 // Waits up to 60000 ms for the shared semaphore, and the wait also ends when token
@@ -132,10 +131,6 @@ namespace EntityCache.Business.Accounting.Gift
                     {
                         returnInfo.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                     }
-
-                    // Set before the error check so that finally still settles the transaction
-                    // even after an early return.
-                    trantionBeenCreate = true;
 
                     if (returnInfo.HasError) return returnInfo;
 
