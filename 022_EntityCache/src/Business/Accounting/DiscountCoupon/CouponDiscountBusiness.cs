@@ -268,7 +268,6 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
             if (autotran)
                 tranName = Guid.NewGuid().ToString();
 
-            var trantionBeenCreate = false;
             try
             {
                 // Sending is allowed only when the buffer is enabled and the caller is the Admin
@@ -278,7 +277,7 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
                 using (var dis = await databaseSemaphor.GaurdAsync(awaitOnSemaphore, "CouponDiscountBusiness/SaveAsync", 6000, new[] { token }))
                 {
                     // Cancellation only records an error here. The method returns at the HasError
-                    // check below, after the transaction state has been set.
+                    // check below, after an own transaction has been begun.
                     if (dis.Token.IsCancellationRequested)
                         res.AddErrorTokenIsCancelled();
 
@@ -288,7 +287,6 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
                     if (autotran)
                         res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
 
-                    trantionBeenCreate = true;
                     // An unset cashier is filled with the current cashier of this context.
                     if (CashierGuid == Guid.Empty)
                         CashierGuid = CashierBusiness.GetCurrentCashierGuid(ContextGuid);
