@@ -255,7 +255,6 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
             {
                 tranName = Guid.NewGuid().ToString();
             }
-            bool trantionBeenCreate = false;
             try
             {
 
@@ -276,10 +275,6 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
                     // name the save joins that transaction and the caller must commit it.
                     if (autotran)
                         res.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
-
-                    // Set only when this call began the transaction, so a caller's named
-                    // transaction is left for the caller to close.
-                    trantionBeenCreate = autotran;
 
                     if (CashierGuid == Guid.Empty)
                     {
@@ -320,10 +315,11 @@ namespace EntityCache.Business.Accounting.DiscountCoupon
             }
             finally
             {
-                // Bitwise OR evaluates both sides, so the transaction is closed whenever this call
-                // opened it, even if an exception came before the guard was entered; it commits or
-                // rolls back depending on whether any error was collected.
-                if(trantionBeenCreate|autotran)
+                // The transaction is closed whenever this call owns it, even if an exception came
+                // before the guard was entered, and a caller's named transaction is left for the
+                // caller to close; it commits or rolls back depending on whether any error was
+                // collected.
+                if(autotran)
                 res.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName: tranName, res.HasError));
                 // Sending happens only after the transaction is settled without error, so the
                 // server is never told about a coupon that was rolled back.
