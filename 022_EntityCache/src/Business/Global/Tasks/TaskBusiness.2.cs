@@ -262,8 +262,6 @@ namespace EntityCache.Business.Global.Tasks
 			if (autotran)
 				tranName = Guid.NewGuid().ToString();
 
-			var transactionBeenCreate = false;
-
 			try
 			{
 				// With awaitOnSemaphore the wait is bounded by 6000 ms and the token.
@@ -278,10 +276,6 @@ namespace EntityCache.Business.Global.Tasks
 
 					if (autotran)
 						ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName).ConfigureAwait(false));
-
-					// Also set when the caller passed its own transaction; finally settles only a
-					// transaction this call owns.
-					transactionBeenCreate = true;
 
 					ret.AddReturnedValue(await CheckValidationAsync(token, tranName).ConfigureAwait(false));
 
