@@ -60,16 +60,11 @@ namespace EntityCache.Business.Accounting.Cheque
                                 {
                                     returnedMessage.AddReturnedValue((await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, 60000)));
                                 }
-                                // Once set, the transaction this call owns is ended exactly once,
+                                // Once set, the finally block ends the transaction this call owns,
                                 // committing only if no error was collected and rolling back
                                 // otherwise.
                                 TransactionSuccessfully = true;
                                 returnedMessage.AddReturnedValue((await BargashtBatelShodeAsync(contextGuid, f, token, tranName)));
-                                if (IsFirstTransaction && TransactionSuccessfully)
-                                {
-                                    returnedMessage.AddReturnedValue((await ClsCache.TransactionDestiny(contextGuid, tranName, returnedMessage.HasError, true)));
-                                    TransactionSuccessfully = false;
-                                }
                             }
                             return returnedMessage;
                         }
