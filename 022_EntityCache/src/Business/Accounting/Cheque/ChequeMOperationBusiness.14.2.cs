@@ -74,14 +74,8 @@ namespace EntityCache.Business.Accounting.Cheque
                             doCommit = true;
                             var bRes = BargashtBatelShodeAsync(contextGuid, psOld, token, tranName);
                             result.AddReturnedValue(await bRes, ReturnedState.Success);
-                            // The transaction is finalised here with commit set, and doCommit is
-                            // cleared so the finally block does not finalise it again.
-                            if (doTran && doCommit)
-                            {
-                                var y = ClsCache.TransactionDestiny(contextGuid, tranName, result.HasError, doCommit);
-                                doCommit = false;
-                                result.AddReturnedValue(await y, ReturnedState.Success);
-                            }
+                            // The return below leaves the transaction to the finally block, which
+                            // finalises it with commit set.
                         }
                         return result;
                     }
