@@ -590,17 +590,10 @@ namespace EntityCache.Business.Accounting
                         ContextGuid, tranName, ret.HasError, true));
                 // The SMS goes out only after the transaction has been settled, and only if
                 // nothing failed, so customers are never told about a change that was rolled back.
-                // Any exception from SendMessageAsync is logged and does not change the result.
+                // Any exception in SendMessageAsync is logged there and does not change the result.
                 if (!ret.HasError && messageSender is not null)
                 {
-                    try
-                    {
-                        await SendMessageAsync(messageSender);
-                    }
-                    catch (Exception ex)
-                    {
-                        Log.Error(ex, "");
-                    }
+                    await SendMessageAsync(messageSender);
                 }
             }
             return ret;
@@ -640,7 +633,6 @@ namespace EntityCache.Business.Accounting
             catch (Exception e)
             {
                 Log.Error(e, "");
-                throw;
             }
         }
         private async Task<string> FillSsmsParametersAsync(string message, string statusName)
