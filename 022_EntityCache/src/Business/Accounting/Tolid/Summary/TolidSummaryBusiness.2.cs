@@ -155,8 +155,11 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
                 {
                     if (_listTolidDet == null) _listTolidDet = new List<TolidSummaryDetailBusiness>();
                     TolidSummaryDetailBusiness det = _listTolidDet.FirstOrDefault(p => p.Guid == detGuid);
-                    if (det != null) det.Dispose();
-                    if (det != null) _listTolidDet.Remove(det);
+                    if (det != null)
+                    {
+                        det.Dispose();
+                        _listTolidDet.Remove(det);
+                    }
                 }
                 catch (Exception ex)
                 {

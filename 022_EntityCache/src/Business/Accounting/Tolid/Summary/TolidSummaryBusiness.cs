@@ -180,9 +180,11 @@ namespace EntityCache.Business.Accounting.Tolid.Summary
                         _listTolidDet = new List<TolidSummaryDetailBusiness>();
                     // A Guid that matches no line does nothing.
                     var det = _listTolidDet.FirstOrDefault(p => p.Guid == detGuid);
-                    det?.Dispose();
                     if (det != null)
+                    {
+                        det.Dispose();
                         _listTolidDet.Remove(det);
+                    }
                 }
                 catch (Exception ex)
                 {
