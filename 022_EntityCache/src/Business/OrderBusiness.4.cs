@@ -176,8 +176,6 @@ namespace EntityCache.Business
                         return ret.AddErrorTokenIsCancelled();
 
                     line = 3;
-                    // From here on, finally ends the transactions this call began.
-                    transactionHasBeenCreated = true;
 
                     line = 4;
                     if (source == ENSource.API
