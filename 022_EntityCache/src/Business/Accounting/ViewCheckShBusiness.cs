@@ -244,7 +244,6 @@ namespace EntityCache.Business.Accounting
                                 return ret;
 
 
-                        transactionHasBeenCreated = true;
                         line = 4;
                         if (ret.HasError) return ret;
 
