@@ -187,16 +187,13 @@ namespace JallaLio.Persistence.Repositories.Accounting
                     var existGuidList = item.DetailList?.Select(q => q.Guid)?.ToList() ?? new List<Guid>();
                     // Removal also runs when the incoming DetailList is null or empty, and then
                     // every stored value of the attribute is removed.
-                    if (existGuidList != null)
-                    {
-                        // The query stays deferred, so the id list is sent to the database as a
-                        // filter. Stored values whose Guid is missing from DetailList are queued
-                        // for removal in the shared transaction context, and nothing is committed
-                        // here.
-                        var removeLst = det.Where(q => !existGuidList.Contains(q.Guid));
-                        if (removeLst != null && removeLst.Any())
-                            context.ProductAttributeValue.RemoveRange(removeLst);
-                    }
+                    // The query stays deferred, so the id list is sent to the database as a
+                    // filter. Stored values whose Guid is missing from DetailList are queued
+                    // for removal in the shared transaction context, and nothing is committed
+                    // here.
+                    var removeLst = det.Where(q => !existGuidList.Contains(q.Guid));
+                    if (removeLst != null && removeLst.Any())
+                        context.ProductAttributeValue.RemoveRange(removeLst);
                 }
                 #endregion
 
