@@ -504,8 +504,8 @@ namespace JallaLio.Persistence.Repositories.Accounting.Aghsat
                 // for the next sync to the server.
                 item.ServerStatus = PacketParser.Entities.ServerStatusForClient.NotSentToServer;
                 item.Modified = DateTime.Now;
-                // Update only marks the entity as changed on the transaction's context. The row is
-                // written when that context's changes are saved.
+                // Update only marks the entity as changed. Without a transaction name the row is
+                // saved here; otherwise it is written when the transaction's context is saved.
                 context.Update(item);
                 if (string.IsNullOrEmpty(tranName))
                     await context.SaveChangesAsync(token).ConfigureAwait(false);
