@@ -205,8 +205,8 @@ namespace JallaLio.Persistence.Repositories
                             ChangeStatus = EntityChangeSt.Edited
                         };
 
-                        // Aval2re is not set in the initializer above, so this reads the view's
-                        // flag, and the flag is copied only inside this branch.
+                        // Aval2re is not set in the initializer above; the view's flag decides
+                        // this branch, and the flag is copied only inside it.
                         if (view.Aval2re)
                         {
                             // Value assumes the view holds an A2re tafsil guid whenever this
