@@ -110,9 +110,9 @@ namespace SharedAccEntityFramworkPersistence.Persistence.Repositories.Accounting
                     var removeItemsGuids = allexpenseGuids.Where(q => !detailGuids.Contains(q));
                     if (removeItemsGuids?.Any() == true)
                     {
+                        var couponGuid = items.First().CouponGuid;
                         foreach (var itemGuid in removeItemsGuids)
                         {
-                            var couponGuid = items.First().CouponGuid;
                             var entity = await dbcontext.CouponDiscountUsages
                                 .FirstOrDefaultAsync(q => q.CouponGuid == couponGuid && q.TafsilGuid == itemGuid, token)
                                 .ConfigureAwait(false);
