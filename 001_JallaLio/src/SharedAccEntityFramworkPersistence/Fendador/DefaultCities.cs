@@ -13,12 +13,6 @@ namespace SharedAccEntityFramworkPersistence.Fendador
     public static class DefaultCities
     {
         /// <summary>
-        /// Not used by ListDefaultData, which builds its own local list on every call. A list returned to an earlier
-        /// caller is therefore not touched by later calls. This field keeps its initial empty
-        /// list.
-        /// </summary>
-        private static List<VisitorAreaBusiness> list = new List<VisitorAreaBusiness>();
-        /// <summary>
         /// Builds one city row under the parent given by stateGuid. Both guid and stateGuid must be
         /// in a format Guid.Parse accepts. Otherwise the FormatException is caught below and null
         /// is returned instead of a row.
