@@ -14,7 +14,6 @@ namespace SharedAccEntityFramworkPersistence.Fendador
     public class DefaultCustomerRoles
     {
         #region Add Objects
-        private static List<CustomerRoleBusiness> list = new List<CustomerRoleBusiness>();
 
         /// <summary>
         /// Logs and returns null if construction throws; the exception is not rethrown.
