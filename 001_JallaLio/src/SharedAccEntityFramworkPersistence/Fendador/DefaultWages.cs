@@ -13,8 +13,6 @@ namespace SharedAccEntityFramworkPersistence.Fendador
     /// </summary>
     public class DefaultWages
     {
-        private static List<WageBusiness> list = new List<WageBusiness>();
-
         /// <summary>
         /// MasterType defaults to Core; only the ImportExport rows pass it. Logs and returns null
         /// on failure.
