@@ -11,13 +11,6 @@ namespace SharedAccEntityFramworkPersistence.Fendador;
 public static class DefaultAreas
 {
     /// <summary>
-    /// Shared static field. AddDefaultList assigns a new list to it on each call, so a list
-    /// returned earlier is not cleared by a later call. There is no locking, so two concurrent
-    /// calls write to the same field.
-    /// </summary>
-    private static List<EntityCache.Business.VisitorAreaBusiness> list = [];
-
-    /// <summary>
     /// Builds one area for the given context. On any exception it logs and returns null instead of
     /// throwing. That null is passed straight to list.Add by the caller.
     /// </summary>
@@ -659,9 +652,6 @@ public static class DefaultAreas
             list.Add(
             SetDef(contextGuid, "هنرستان", "03a5f19f-a1c8-468c-9729-a46e260fce0b"));
 
-            // Returns the same instance now held in the static field. Changes the caller makes to
-            // this list also show in the field until the next call replaces it.
-            DefaultAreas.list = list;
             return list;
         }
         catch (Exception ex)
