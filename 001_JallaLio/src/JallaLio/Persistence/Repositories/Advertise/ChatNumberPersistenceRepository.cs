@@ -28,8 +28,7 @@ namespace JallaLio.Persistence.Repositories.Advertise
         public async Task<bool> CheckNumber(string number, string tranName)
         {
             // CheckNumber casts to Adv_ModelContext, as GetAllAsyncBySp does; the cast throws if
-            // GetContextAsync returns a context of another
-            // type.
+            // GetContextAsync returns a context of another type.
             var db = (Adv_ModelContext)await dbContext.GetContextAsync(tranName)
                                             .ConfigureAwait(false);
             using var monitor = new JaegerMonitor();
