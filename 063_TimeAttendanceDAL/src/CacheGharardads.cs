@@ -166,38 +166,31 @@ namespace TimeAttendanceDAL
 
         /// <summary>
         /// Reads every contract from ten years before to ten years after the current moment; the
-        /// empty person list is passed through to the stored procedure unchanged.
+        /// empty person list is passed through to the stored procedure unchanged. A failure partway
+        /// through the read is passed on, so no partial list is returned; the Gharardads getter
+        /// logs it.
         /// </summary>
         private List<GharardadNew> GetAllFromDb()
         {
             List<GharardadNew> gharardads = new List<GharardadNew>();
-            try
+            // Uses the connection of this cache's context.
+            using SqlConnection sqlConnection = new SqlConnection(ContextGuid.GetSqlConnectionString());
+            using SqlCommand sqlcom = new SqlCommand("[sp_Gharardad_SelectAll]", sqlConnection);
+            sqlcom.CommandType = CommandType.StoredProcedure;
+            sqlcom.Parameters.AddWithValue("lstPersonIds", "");
+            sqlcom.Parameters.AddWithValue("startDate", DateTime.Now.AddYears(-10));
+            sqlcom.Parameters.AddWithValue("endDate", DateTime.Now.AddYears(10));
+            sqlConnection.Open();
+            SqlDataReader dr = sqlcom.ExecuteReader();
+            while (dr.Read())
             {
-                // Uses the connection of this cache's context.
-                using SqlConnection sqlConnection = new SqlConnection(ContextGuid.GetSqlConnectionString());
-                using SqlCommand sqlcom = new SqlCommand("[sp_Gharardad_SelectAll]", sqlConnection);
-                sqlcom.CommandType = CommandType.StoredProcedure;
-                sqlcom.Parameters.AddWithValue("lstPersonIds", "");
-                sqlcom.Parameters.AddWithValue("startDate", DateTime.Now.AddYears(-10));
-                sqlcom.Parameters.AddWithValue("endDate", DateTime.Now.AddYears(10));
-                sqlConnection.Open();
-                SqlDataReader dr = sqlcom.ExecuteReader();
-                while (dr.Read())
-                {
-                    GharardadNew gharardadNew = LoadData(dr);
-                    // Rows whose Id was null or failed to load keep ID 0 and are left out of the
-                    // cache.
-                    if (gharardadNew.ID > 0)
-                        gharardads.Add(gharardadNew);
-                }
-                sqlConnection.Close();
+                GharardadNew gharardadNew = LoadData(dr);
+                // Rows whose Id was null or failed to load keep ID 0 and are left out of the
+                // cache.
+                if (gharardadNew.ID > 0)
+                    gharardads.Add(gharardadNew);
             }
-            catch (Exception ex)
-            {
-                // A failure partway through the read is passed on, so no partial list is
-                // returned; the Gharardads getter logs it.
-                throw;
-            }
+            sqlConnection.Close();
             return gharardads;
         }
 
