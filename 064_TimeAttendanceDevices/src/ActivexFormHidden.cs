@@ -25,7 +25,7 @@ namespace TimeAttendanceDevices
             FormBorderStyle = FormBorderStyle.None;
             ShowInTaskbar  =  false;
             Visible = false;
-            IntPtr axHandle = ax.Handle;
+            _ = ax.Handle;
 
             _gMachineNumber = deviceNum;
             _Password = password;
