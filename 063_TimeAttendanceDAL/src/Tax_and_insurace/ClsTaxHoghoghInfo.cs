@@ -154,10 +154,10 @@ namespace TimeAttendanceDAL.Tax_and_insurace
 
             try
             {
-                // Doubles are appended with the current culture's formatting, so a culture using a
-                // comma as decimal separator would split one amount across two columns.
                 if (!_loaded)
                     return null;
+                // Doubles are appended with the current culture's formatting, so a culture using a
+                // comma as decimal separator would split one amount across two columns.
                 StringBuilder sb = new StringBuilder();
                 sb.Append(NationalCode);                    //<NationalCode>
                 sb.Append(',');
