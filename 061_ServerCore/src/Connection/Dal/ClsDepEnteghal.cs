@@ -119,8 +119,7 @@ namespace Server.Core.Connection.Dal
                                     });
                                     continue;
                                 }
-                                else
-                                    lstRequestForAccounting.Add(item);
+                                lstRequestForAccounting.Add(item);
                                 // This entry is added on success, built from the
                                 // item's delivery fields; a null DeliveryStatus counts as failure.
                                 responseList.Add(new SaveResponse()
