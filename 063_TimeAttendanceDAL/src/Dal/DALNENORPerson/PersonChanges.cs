@@ -42,7 +42,6 @@ namespace TimeAttendanceDAL.Dal.DALNENORPerson
                 catch (Exception ex)
                 {
                     Serilog.Log.Error(ex, "");
-                    continue;
                 }
             }
         }
