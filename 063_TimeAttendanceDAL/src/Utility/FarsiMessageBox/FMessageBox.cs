@@ -1402,9 +1402,9 @@ namespace TimeAttendanceDAL.Utility.FarsiMessageBox
 
         /// <summary>
         /// Maps a clicked button to a result mostly by comparing its visible text. The fixed labels
-        /// "تایید", "لغو" and "بله" are checked first. A custom label then takes the result from
-        /// the button's own DialogResult. "خیر" is checked last. If no
-        /// rule matches, the result keeps its previous value.
+        /// "تایید", "لغو" and "بله" are checked first. The first two custom labels then take the
+        /// result from the button's own DialogResult, and the third gives Cancel. "خیر" is checked
+        /// last. If no rule matches, the result keeps its previous value.
         /// </summary>
         private static void FarsiMessegeBox_Click(object sender, EventArgs e)
         {
