@@ -49,14 +49,14 @@ namespace SolraTix
                 int current = 0;
                 var taskList = new List<Task<ReturnedSaveFuncInfoWithValue<ReceptionBusiness>>>();
 
+                // When no progress callback is supplied an empty one is used, so the progress
+                // updates below have one to call; every document is still transferred.
+                if (percentCompleted == null)
+                    percentCompleted = _ => { };
+
                 foreach (var currentGuid in guidList)
                 {
                     current++;
-
-                    // When no progress callback is supplied an empty one is used, so every
-                    // document is still transferred.
-                    if (percentCompleted == null)
-                        percentCompleted = _ => { };
 
                     // Each new batch cancels the previous token, so a progress update still
                     // waiting on the UI lock is dropped once a newer one is queued.
