@@ -39,38 +39,27 @@ namespace AccountingDal.Fendador {
             List<clsMoghayerat35> list = new List<clsMoghayerat35>();
 
             try {
-                using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString())) {
-                    using (var cmd = new SqlCommand(Properties.Resources.Moghayerat35, cn)) {
-                        await cn.OpenAsync(token);
-                        using (var dr = await cmd.ExecuteReaderAsync()) {
-                            while (await dr.ReadAsync()) {
-                                list.Add(new clsMoghayerat35(contextGuid, dr));
-                            }
-                            dr.Close();
-                            cn.Close();
-                            return list;
-                        }
-                    }
-                }
-
+                await QueryAllAsync(contextGuid, list, token);
             } catch (Exception ex) {
                 Serilog.Log.Error(ex, "");
             }
             return list;
         }
 
-        private static async Task<List<clsMoghayerat35>> QueryAllAsync(string contextGuid) {
-            var list = new List<clsMoghayerat35>();
+        /// <summary>
+        /// Adds every row of the check to list and lets any error through, so a caller that
+        /// catches it still has the rows read before the failure.
+        /// </summary>
+        private static async Task QueryAllAsync(string contextGuid, List<clsMoghayerat35> list, System.Threading.CancellationToken token = default) {
             using (var cn = new SqlConnection(contextGuid.GetSqlConnectionString()))
             using (var cmd = new SqlCommand(Properties.Resources.Moghayerat35, cn)) {
-                await cn.OpenAsync();
+                await cn.OpenAsync(token);
                 using (var dr = await cmd.ExecuteReaderAsync()) {
                     while (await dr.ReadAsync()) {
                         list.Add(new clsMoghayerat35(contextGuid, dr));
                     }
                 }
             }
-            return list;
         }
 
         private void LoadData(SqlDataReader dr) {
@@ -114,7 +103,8 @@ namespace AccountingDal.Fendador {
                     cn.Close();
                     // The whole check query is re-run to find out whether the first phase cleared
                     // this voucher. That repeats the full scan for every fixed row.
-                    var sanads = await QueryAllAsync(ContextGuid);
+                    var sanads = new List<clsMoghayerat35>();
+                    await QueryAllAsync(ContextGuid, sanads);
                     // The match is by SanadNo alone, so another voucher with the same number keeps
                     // the second phase active.
                     var sanad = sanads?.Where(q => q.SanadNo == SanadNo).ToList();
