@@ -277,10 +277,7 @@ namespace SolraTix
                 try
                 {
                     var tt = new Tuple<int, Document>(temp.ASID, temp.EnAsType);
-                    if (AsId2AsGuid.TryGetValue(tt, out Guid guid) && guid != Guid.Empty)
-                        return guid;
-                    guid = Guid.NewGuid();
-                    return AsId2AsGuid.GetOrAdd(tt, guid);
+                    return AsId2AsGuid.GetOrAdd(tt, _ => Guid.NewGuid());
                 }
                 catch (Exception ex)
                 {
