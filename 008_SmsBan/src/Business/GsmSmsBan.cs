@@ -1198,7 +1198,8 @@ namespace Sms_Ban.Business
         /// <summary>
         /// Reads every slot from 1 to the total memory size and deletes each slot after reading it,
         /// so the modem memory ends up empty even for messages that fail to read. Empty texts are
-        /// dropped.
+        /// dropped. A cancellation stops the loop before the slot just read is deleted, and the
+        /// slots after it are left as they are.
         /// </summary>
         public List<SmsDetails> ReadAllSms(string gsmNumber, CancellationToken token)
         {
