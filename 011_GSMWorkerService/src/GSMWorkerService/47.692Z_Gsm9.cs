@@ -198,9 +198,8 @@ namespace GSMWorkerService
             // This repeats until the poll ends.
             if (TryTakeModem(false))
             {
-                // The information loop skips its whole cycle while this flag is set, so the modem
-                // is not queried in the middle of a send.
-                _onSendingMessage = true;
+                // TryTakeModem has set _onSendingMessage. The information loop skips its whole
+                // cycle while it is set, so the modem is not queried in the middle of a send.
                 try
                 {
                     if (string.IsNullOrEmpty(message.Text))
@@ -275,10 +274,9 @@ namespace GSMWorkerService
                         // disconnected and counts toward a restart.
                         if (deviceCount == 1)
                         {
-                            // From here on the send loop takes no new messages. Every exit path
-                            // below must reset this flag, and the catch block does so as well.
-                            _startGetInfo = true;
-
+                            // TryTakeModem has set _startGetInfo, so the send loop takes no new
+                            // messages. Every exit path below must reset it, and the catch block
+                            // does so as well.
                             bool isConnect = GSM_Test_Connect();
 
                             var smsCount = Get_SMS_NO();
