@@ -278,7 +278,6 @@ public class Gsm1
     {
         if(TryBeginSend())
         {
-            _onSendingMessage = true;
             try
             {
                 if(String.IsNullOrEmpty(message.Text))
@@ -347,8 +346,6 @@ public class Gsm1
                     // not ready and counts toward a restart.
                     if(cnt == 1)
                     {
-                        _startGetInfo = true;
-
                         var isConnect = GSM_Test_Connect();
 
                         await Task.Delay(3000).ConfigureAwait(false);
