@@ -173,7 +173,6 @@ public class Gsm10 {
     /// </param>
     private static async Task<bool> SendMessage(short deviceNumber, Message message) {
         if(TryTakeModem(false)) {
-            _onSendingMessage = true;
             try {
                 if(string.IsNullOrEmpty(message.Text))
                     message.Text = $"message from deviceNumber {deviceNumber}";
@@ -216,9 +215,8 @@ public class Gsm10 {
                     // Exactly one device must be present. Any other count is reported as
                     // disconnected and counts toward a restart.
                     if(deviceCount == 1) {
-                        // While this is true, the send loop takes no message from the queue, and
-                        // SendMessage waits in 5-second steps.
-                        _startGetInfo = true;
+                        // TryTakeModem has set _startGetInfo. While it is true, the send loop takes
+                        // no message from the queue, and SendMessage waits in 5-second steps.
                         bool isConnect = GSM_Test_Connect();
 
                         int smsCount = Get_SMS_NO();
