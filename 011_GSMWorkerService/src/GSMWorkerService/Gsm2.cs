@@ -178,9 +178,8 @@ namespace GSMWorkerService
         {
             if (TryTakeModem(false))
             {
-                // This keeps the poller off the modem while S_SMS3 runs. It is cleared on both the
-                // success and the failure path.
-                _onSendingMessage = true;
+                // TryTakeModem has set _onSendingMessage, which keeps the poller off the modem
+                // while S_SMS3 runs. It is cleared on both the success and the failure path.
                 try
                 {
                     if (String.IsNullOrEmpty(message.Text))
@@ -246,9 +245,8 @@ namespace GSMWorkerService
                         // toward a restart.
                         if (deviceCOunt == 1)
                         {
-                            // Blocks the send loop while the modem answers status and USSD
-                            // queries.
-                            _startGetInfo = true;
+                            // _startGetInfo, set by TryTakeModem, blocks the send loop while the
+                            // modem answers status and USSD queries.
                             bool isConnect = GSM_Test_Connect();
                             var smsCount = Get_SMS_NO();
                             // Received messages are stored only for a registered GSM, one with a
