@@ -253,9 +253,9 @@ public class Gsm3
     {
         if (TryTakeModem(false))
         {
-            // Tells GetGSMInformation to skip its pass while this send is in progress. It is
-            // cleared on both the success and the exception path.
-            _onSendingMessage = true;
+            // TryTakeModem has set _onSendingMessage, which tells GetGSMInformation to skip its
+            // pass while this send is in progress. It is cleared on both the success and the
+            // exception path.
             try
             {
                 if (string.IsNullOrEmpty(message.Text))
@@ -331,9 +331,8 @@ public class Gsm3
                     // reported with charge 0 and signal "0", and it counts toward a restart.
                     if (deviceCount == 1)
                     {
-                        // This flag makes the send loop wait until every path below clears it
-                        // again.
-                        _startGetInfo = true;
+                        // _startGetInfo, set by TryTakeModem, makes the send loop wait until every
+                        // path below clears it again.
                         var isConnect = GSM_Test_Connect();
                         var smsCount = Get_SMS_NO();
 
