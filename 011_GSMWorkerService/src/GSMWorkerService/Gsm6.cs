@@ -269,7 +269,6 @@ public class Gsm6
             await Task.Delay(5000).ConfigureAwait(false);
             return await SendMessage(deviceNumber, message).ConfigureAwait(false);
         }
-        _onSendingMessage = true;
         try
         {
             if (string.IsNullOrEmpty(message.Text))
@@ -319,9 +318,8 @@ public class Gsm6
                 var result = SMS_Device_Count();
                 if (result == 1)
                 {
-                    // Stops the send loop from taking new messages until this cycle ends. Every
-                    // exit path below resets the flag.
-                    _startGetInfo = true;
+                    // _startGetInfo, set by TryTakeModem, stops the send loop from taking new
+                    // messages until this cycle ends. Every exit path below resets the flag.
                     var isConnect = GSM_Test_Connect();
                     var remiandSMSCount = Get_SMS_NO();
                     // The inbox read is run here and again after the readiness check. Each call is
