@@ -226,7 +226,6 @@ namespace GSMWorkerService
 		{
 			if (TryTakeModem(false))
 			{
-				_onSendingMessage = true;
 				try
 				{
 					if (string.IsNullOrEmpty(message.Text))
@@ -294,7 +293,6 @@ namespace GSMWorkerService
 						// reports the modem as down and counts towards a restart.
 						if (deviceCount == 1)
 						{
-							_startGetInfo = true;
 							var isConnect = GSM_Test_Connect();
 							int n = Get_SMS_NO();
 							//اگه شماره پیامک وجود داشت متن های پیامک رو از دستگاه میخونه 
