@@ -324,7 +324,7 @@ public class Gsm6
                     var remiandSMSCount = Get_SMS_NO();
                     // The inbox read is run here and again after the readiness check. Each call is
                     // awaited, so the two reads never overlap.
-                    await Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                    await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
                     await Task.Delay(3000).ConfigureAwait(false);
                     Res_AT_Delay(5000);
                     var isReady = GSM_Ready();
@@ -340,7 +340,7 @@ public class Gsm6
                         continue;
                     }
 
-                    await Task.Run(() => GetSMSFromGSM(gsm.Id, gsm.SenderNumber)).ConfigureAwait(false);
+                    await GetSMSFromGSM(gsm.Id, gsm.SenderNumber).ConfigureAwait(false);
 
                     // One 60-second budget is shared by the signal, SIM number and credit queries.
                     // The query loops below retry until it expires.
