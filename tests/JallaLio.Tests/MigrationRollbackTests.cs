@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Migrations.Operations;
@@ -29,7 +28,7 @@ namespace JallaLio.Tests
                 foreach (var type in assembly.Migrations.TakeWhile(m => string.CompareOrdinal(m.Key, id) <= 0))
                 {
                     step = assembly.CreateMigration(type.Value, "SqlServer");
-                    foreach (var operation in UpOperations(step))
+                    foreach (var operation in MigrationTests.UpOperations(step))
                         Apply(made, operation, null);
                 }
             }
@@ -37,21 +36,10 @@ namespace JallaLio.Tests
             foreach (var operation in step.DownOperations)
                 Apply(made, operation, missing);
 
-            var renamed = UpOperations(step).OfType<RenameColumnOperation>().Select(r => (r.Table, r.NewName)).ToList();
+            var renamed = MigrationTests.UpOperations(step).OfType<RenameColumnOperation>().Select(r => (r.Table, r.NewName)).ToList();
             Assert.NotEmpty(renamed);
             Assert.True(missing.Count == 0, "Down drops what no step made: " + string.Join(", ", missing));
             Assert.DoesNotContain(step.DownOperations.OfType<DropColumnOperation>(), d => renamed.Contains((d.Table, d.Name)));
-        }
-
-        private static IReadOnlyList<MigrationOperation> UpOperations(Migration migration)
-        {
-            var builder = new MigrationBuilder("Microsoft.EntityFrameworkCore.SqlServer");
-            try
-            {
-                typeof(Migration).GetMethod("Up", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(migration, new object[] { builder });
-            }
-            catch (TargetInvocationException e) when (e.InnerException is System.Resources.MissingManifestResourceException) { }
-            return builder.Operations;
         }
 
         // Foreign keys and indexes by "table.name"; a drop of one not made goes to missing.

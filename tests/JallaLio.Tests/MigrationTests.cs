@@ -156,7 +156,7 @@ namespace JallaLio.Tests
         /// A step's operations as its Up() builds them; a step that reads a SQL script from the
         /// resources (not in the tree) gives the operations built before that read.
         /// </summary>
-        private static IReadOnlyList<MigrationOperation> UpOperations(Migration migration)
+        internal static IReadOnlyList<MigrationOperation> UpOperations(Migration migration)
         {
             var builder = new MigrationBuilder("Microsoft.EntityFrameworkCore.SqlServer");
             try
