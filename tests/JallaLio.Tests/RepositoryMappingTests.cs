@@ -19,7 +19,7 @@ namespace JallaLio.Tests
     /// </summary>
     public class RepositoryMappingTests
     {
-        private static PersistenceAggregatorAccountingVersion6 Aggregator()
+        internal static PersistenceAggregatorAccountingVersion6 Aggregator()
         {
             var web = new WebContextHolder();
             var holders = new List<IDatabaseManager>();
@@ -30,7 +30,7 @@ namespace JallaLio.Tests
             return aggregator;
         }
 
-        private static T Mapper<T>(object repository, string name) =>
+        internal static T Mapper<T>(object repository, string name) =>
             (T)repository.GetType().GetProperty(name).GetValue(repository);
 
         [Fact]

@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Threading.Tasks;
 using EntityCache.Business;
-using EntityCache.Core;
 using JallaLio.Entities;
-using JallaLio.Persistence.Aggregator;
-using PacketParser.Entities;
 using PacketParser.Mapping;
 using SharedAccEntityFramworkPersistence.Fendador;
 using Xunit;
@@ -18,28 +14,14 @@ namespace JallaLio.Tests
     /// </summary>
     public class RepositoryMendsTests
     {
-        private static PersistenceAggregatorAccountingVersion6 Aggregator()
-        {
-            var web = new WebContextHolder();
-            var holders = new List<IDatabaseManager>();
-            foreach (var config in new[] { EnCacheConfig.Accounting, EnCacheConfig.Global })
-                holders.Add(new ContextHolder(config, ModelTests.ConnectionString, web));
-            var aggregator = new PersistenceAggregatorAccountingVersion6(ModelTests.ConnectionString, web);
-            aggregator.SetAggregator(holders);
-            return aggregator;
-        }
-
-        private static T Mapper<T>(object repository, string name) =>
-            (T)repository.GetType().GetProperty(name).GetValue(repository);
-
         [Fact]
         public async Task Tafsil_movements_map_through_the_view_repository()
         {
-            var aggregator = Aggregator();
+            var aggregator = RepositoryMappingTests.Aggregator();
             var guid = Guid.NewGuid();
             var row = new GardeshTafsil { Guid = guid, Description = "d" };
 
-            var item = await Mapper<IItemAsyncMapper<GardeshTafsil, GardeshTafsilBusiness>>(aggregator.IGardeshTafil, "MapFromDatabase")
+            var item = await RepositoryMappingTests.Mapper<IItemAsyncMapper<GardeshTafsil, GardeshTafsilBusiness>>(aggregator.IGardeshTafil, "MapFromDatabase")
                 .MapAsync("test", row);
 
             Assert.Equal(guid, item.Guid);
@@ -48,14 +30,14 @@ namespace JallaLio.Tests
         [Fact]
         public async Task Interest_records_keep_their_status_and_record_count()
         {
-            var aggregator = Aggregator();
+            var aggregator = RepositoryMappingTests.Aggregator();
             var record = new RasGiriBusiness("test") { Guid = Guid.NewGuid(), Status = false };
-            var saved = await Mapper<IItemAsyncMapper<RasGiriBusiness, RasGiri>>(aggregator.IRasGiri, "MapToDatabase")
+            var saved = await RepositoryMappingTests.Mapper<IItemAsyncMapper<RasGiriBusiness, RasGiri>>(aggregator.IRasGiri, "MapToDatabase")
                 .MapAsync("test", record);
             Assert.False(saved.Status);
 
             saved.RecordCount = 3;
-            var read = await Mapper<IItemAsyncMapper<RasGiri, RasGiriBusiness>>(aggregator.IRasGiri, "MapFromDatabase")
+            var read = await RepositoryMappingTests.Mapper<IItemAsyncMapper<RasGiri, RasGiriBusiness>>(aggregator.IRasGiri, "MapFromDatabase")
                 .MapAsync("test", saved);
             Assert.Equal(3, read.RecordCount);
         }
