@@ -45,7 +45,7 @@ namespace ScaleService.Tests
             return port;
         }
 
-        private static MessageAggregator Aggregator()
+        internal static MessageAggregator Aggregator()
             => new MessageAggregator(null, new CalmeniaManagerStore(), new ConnectionStringOptions { Default = NoDatabase }, LogCache.Instance.Value);
 
         [Fact]
@@ -72,7 +72,7 @@ namespace ScaleService.Tests
         /// <summary>
         /// The service side of a Wi-Fi Calmenia scale: the scale connects, the provider sends its command, the scale answers.
         /// </summary>
-        private static async Task<(Calmenia2FlashCommandProvider provider, NetworkStream scale)> CalmeniaOnLoopbackAsync()
+        internal static async Task<(Calmenia2FlashCommandProvider provider, NetworkStream scale)> CalmeniaOnLoopbackAsync()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -88,7 +88,7 @@ namespace ScaleService.Tests
             return (provider, scaleSide.GetStream());
         }
 
-        private static async Task<string> ReadCommandAsync(NetworkStream scale)
+        internal static async Task<string> ReadCommandAsync(NetworkStream scale)
         {
             var buffer = new byte[256];
             var text = new StringBuilder();
