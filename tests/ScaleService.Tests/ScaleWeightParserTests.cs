@@ -6,12 +6,9 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using PacketParser;
 using PacketParser.Entities;
 using PacketParser.Scale;
 using ScaleDal_CSharp.Classes;
-using ScaleService.Controllers;
-using ScaleService.Services;
 using ScaleWirelessApi;
 using ScaleWirelessApi.CommandParsers;
 using ScaleWirelessApi.Connection;
@@ -25,8 +22,6 @@ namespace ScaleService.Tests
     /// </summary>
     public class ScaleWeightParserTests
     {
-        private const string NoDatabase = "Server=127.0.0.1;Database=ScaleDal;Integrated Security=True;Connect Timeout=1";
-
         [Theory]
         [InlineData("Calbevan", "+12.345wn+1.500wn")]
         [InlineData("Pand", "+12.345wn+1.500wn")]
@@ -41,8 +36,7 @@ namespace ScaleService.Tests
             await scaleSide.ConnectAsync(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
             var serverSide = await listener.AcceptTcpClientAsync();
             listener.Stop();
-            var aggregator = new MessageAggregator(null, new CalmeniaManagerStore(), new ConnectionStringOptions { Default = NoDatabase }, LogCache.Instance.Value);
-            var connection = await RadinScaleConnection.Initialize(0, serverSide, aggregator,
+            var connection = await RadinScaleConnection.Initialize(0, serverSide, ScaleServiceTests.Aggregator(),
                 new ScaleConnectionSettings { Mode = ConnectionMode.Server }, Serilog.Log.Logger, Serilog.Log.Logger);
             var info = new MicroScaleInfo { Ip = "127.0.0.1", ScaleNumber = 1, Type = ConnectionType.TEST, WeightZarib = 1 };
             IScalePacketParser parser = brand switch
