@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using PacketParser.Entities;
-using Server.Core.Connection;
 using Server.Core.Connection.Dal;
 using Xunit;
 
@@ -15,8 +13,7 @@ namespace ServerHub.Tests
         public async Task ClientOutsideTheAccountingFamilyGetsNoPositionsRatherThanAFault()
         {
             var positions = new List<WebGPS> { new WebGPS { ServerStatus = ServerStatusForClient.GeoDataConfirmed } };
-            var android = await ClsConnectionData.FactoryAsync(new WebContextHolder(), Guid.NewGuid().ToString(), new LoginExtention(),
-                new WebUserInformation { Source = ENSource.Android, UserAcc = new WebUserAcc(), DepId = 1, UserId = 5 }, 7, "127.0.0.1", new WebUser { Id = 5 }, null);
+            var android = await ServerDataClassesTests.Logged(ENSource.Android, new WebUserAcc());
 
             Assert.Null(await ClsGps.GpsInstance.ApplyAccessAsync(positions, android));
         }

@@ -31,7 +31,7 @@ namespace ServerHub.Tests
         }
 
         /// <summary>A connection whose login the server accepted with this user access group.</summary>
-        private static Task<ClsConnectionData> Logged(ENSource source, WebUserAcc userAcc)
+        internal static Task<ClsConnectionData> Logged(ENSource source, WebUserAcc userAcc)
             => ClsConnectionData.FactoryAsync(new WebContextHolder(), Guid.NewGuid().ToString(), new LoginExtention(),
                 new WebUserInformation { Source = source, UserAcc = userAcc, DepId = 1, UserId = 5 }, 7, "127.0.0.1", new WebUser { Id = 5 }, null);
     }
