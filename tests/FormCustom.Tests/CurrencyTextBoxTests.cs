@@ -8,7 +8,7 @@ namespace FormCustom.Tests
     /// <summary>TextBoxFa (003): the amount box groups the digits it shows and spells the amount.</summary>
     public class CurrencyTextBoxTests
     {
-        private static string Sep => NumberFormatInfo.CurrentInfo.NumberGroupSeparator;
+        internal static string Sep => NumberFormatInfo.CurrentInfo.NumberGroupSeparator;
 
         [Fact]
         public void TextBoxFa_GroupsTheDigitsOfAnAmount()
