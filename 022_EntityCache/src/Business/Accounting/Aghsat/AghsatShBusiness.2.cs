@@ -428,13 +428,13 @@ namespace EntityCache.Business.Accounting.Aghsat
                 if (ret.HasError) return ret;
 
                 if (!PardakhtGuid.HasValue)
-                ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(
-                  ContextGuid,
-                  TafsilGuid,
-                  Price,
-                  tryCount,
-                  token,
-                  tranName));
+                    ret.AddReturnedValue(await TafsilBusiness.UpdateSumAghsatAsync(
+                      ContextGuid,
+                      TafsilGuid,
+                      Price,
+                      tryCount,
+                      token,
+                      tranName));
             }
             catch (Exception ex)
             {
