@@ -15,7 +15,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
 
     /// <summary>
     /// Perpetual-inventory variant: after the base entries it adds one cost line and one inventory
-    /// line per product group, each at last unit cost, and zeroes cost on service lines.
+    /// line per product group, each at last unit cost times quantity, and zeroes cost on service lines.
     /// </summary>
     public class OrderSanadGeneratorPermanent : OrderSanadGeneratorBase
     {
@@ -50,8 +50,8 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
 
                     foreach (var grp in productGroups)
                     {
-                        // The group total is the sum of each line's unit last cost, not cost times
-                        // quantity. For example, lines with unit costs 100 and 250 give 350.
+                        // The group total is the sum of each line's unit last cost times quantity.
+                        // For example, lines with unit costs 100 and 250 and quantities 2 and 1 give 450.
                         decimal costPrice = 0;
                         foreach (var det in grp)
                         {
@@ -61,10 +61,11 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
                             }
 
                             var unitLastCost = await det.GetUnitLastCostAsync(token, tranName).ConfigureAwait(false);
-                            costPrice = costPrice + unitLastCost;
-                            // Each line keeps only its own unit cost, so the per-line values add
+                            var lineCost = Math.Round(unitLastCost * det.Quantity, 0);
+                            costPrice = costPrice + lineCost;
+                            // Each line keeps its own total cost, so the per-line values add
                             // up to the group amount.
-                            det.TotalCostPrice = unitLastCost;
+                            det.TotalCostPrice = lineCost;
                         }
 
                         // A group totalling zero writes no journal pair, which avoids empty rows.
@@ -150,7 +151,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
 
         /// <summary>
         /// Sale entry: cost is debited and inventory credited for the group's summed unit last
-        /// cost.
+        /// cost times quantity.
         /// </summary>
         protected override async Task GenerateOrderSellAsync(
             OrderBusiness order,
@@ -191,8 +192,9 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
                             }
 
                             var unitLastCost = await det.GetUnitLastCostAsync(token, tranName).ConfigureAwait(false);
-                            costPrice = costPrice + unitLastCost;
-                            det.TotalCostPrice = unitLastCost;
+                            var lineCost = Math.Round(unitLastCost * det.Quantity, 0);
+                            costPrice = costPrice + lineCost;
+                            det.TotalCostPrice = lineCost;
                         }
 
                         // Same zero rule as for returns: a zero total writes neither line, so the
@@ -291,8 +293,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
                     return;
                 }
 
-                // Unlike the posting path, rows here are per line item, not per tafsil group, and
-                // each uses one unit's cost.
+                // Unlike the posting path, rows here are per line item, not per tafsil group.
                 if (order.ListKala?.Any() == true)
                 {
                     foreach (var item in order.ListKala)
@@ -302,7 +303,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
                             continue;
                         }
 
-                        var lastCost = await item.GetUnitLastCostAsync(token, tranName).ConfigureAwait(false);
+                        var lastCost = Math.Round(await item.GetUnitLastCostAsync(token, tranName).ConfigureAwait(false) * item.Quantity, 0);
                         // Zero or negative costs produce no preview rows, while posting also
                         // writes negative group totals, so the preview can differ from the posted
                         // sanad.
@@ -427,7 +428,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
                             continue;
                         }
 
-                        var lastCost = await item.GetUnitLastCostAsync(token, tranName).ConfigureAwait(false);
+                        var lastCost = Math.Round(await item.GetUnitLastCostAsync(token, tranName).ConfigureAwait(false) * item.Quantity, 0);
                         // Same positive-only filter as the return preview.
                         if (lastCost > 0)
                         {
