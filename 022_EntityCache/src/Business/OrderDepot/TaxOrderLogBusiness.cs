@@ -204,7 +204,7 @@ namespace EntityCache.Business.OrderDepot
                         continue;
                     foreach (var taxOrderLogBusiness in data1)
                     {
-                        if (taxOrderLogBusiness?.NewState == EnTaxResult.Success)
+                        if (taxOrderLogBusiness?.NewState == EnTaxResult.Success && !removedLogGuidList.Contains(taxOrderLogBusiness.Guid))
                         {
                             // The match is the earliest-inserted other entry of the same order
                             // with the same TaxOrderId, whatever its state.
