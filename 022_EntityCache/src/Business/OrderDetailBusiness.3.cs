@@ -132,14 +132,14 @@ namespace EntityCache.Business
                     // The discount applies only for 0 < percent <= 100, and never to Tavafogh or
                     // EslahFaktor/EslahFaktorKharid documents. For example, quantity 3 at price
                     // 200 passes a row total of 600 with the percent.
-                    if (discount > 0 && discount <= 100 && this.MasterOrder.FactorType != Document.Tavafogh && this.MasterOrder.FactorType != Document.EslahFaktor && this.MasterOrder.FactorType != Document.EslahFaktorKharid)
+                    if (discount > 0 && discount <= 100 && this.MasterOrder?.FactorType != Document.Tavafogh && this.MasterOrder?.FactorType != Document.EslahFaktor && this.MasterOrder?.FactorType != Document.EslahFaktorKharid)
                     {
                         this._discount.UpdatePrice(this.Quantity, this.Quantity * this.Price, discount);
                     }
 
-                    if (this.GetTaxEnable(token, tranName) && this._prdInfo?.IsTax == true && this.MasterOrder.FactorType != Document.Tavafogh && this.MasterOrder.FactorType != Document.EslahFaktor && this.MasterOrder.FactorType != Document.EslahFaktorKharid)
+                    if (this.GetTaxEnable(token, tranName) && this._prdInfo?.IsTax == true && this.MasterOrder?.FactorType != Document.Tavafogh && this.MasterOrder?.FactorType != Document.EslahFaktor && this.MasterOrder?.FactorType != Document.EslahFaktorKharid)
                     {
-                        var customer = await this.MasterOrder.GetCustomerBusinessAsync(system, token, tranName);
+                        var customer = this.MasterOrder == null ? null : await this.MasterOrder.GetCustomerBusinessAsync(system, token, tranName);
                         var taxPercent = await this._prdInfo.GetTaxPercentAsync(token, tranName);
 
                         if (customer != null)
