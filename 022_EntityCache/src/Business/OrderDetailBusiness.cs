@@ -456,6 +456,7 @@ namespace EntityCache.Business
                 // A new load cancels the one still pending. The task is not awaited, so its errors
                 // surface only in the log.
                 _loadDecimalToken?.Cancel();
+                _decimalObject = null;
                 _loadDecimalToken = new CancellationTokenSource();
                 var token = _loadDecimalToken.Token;
                 Task.Run(() => SetDecimalAsync(token));
@@ -469,11 +470,13 @@ namespace EntityCache.Business
                 // Once an object is loaded, later loads return here without fetching.
                 if (_decimalObject != null || !DecimalGuid.HasValue)
                     return;
-                // Cancellation is checked only here and by the token passed to GetAsync.
+                // Cancellation is checked here, by the token passed to GetAsync and before storing.
                 if (token.IsCancellationRequested)
                     return;
                 var obj = await DecimalBusiness.GetAsync(ContextGuid, DecimalGuid.Value, token);
 
+                if (token.IsCancellationRequested)
+                    return;
                 _decimalObject = obj;
             }
             catch (Exception e)
@@ -516,7 +519,7 @@ namespace EntityCache.Business
             // Prices are visible on every document type except Poreseh. There they need the
             // SeeLastPrice right.
             return MasterOrder.FactorType != Document.Poreseh
-                                        || MasterOrder.FactorType == Document.Poreseh && access.UserAccess.Product.SeeLastPrice;
+                                        || MasterOrder.FactorType == Document.Poreseh && access?.UserAccess.Product.SeeLastPrice == true;
         }
         public async Task<bool> PriceEnableAsync(CancellationToken token = default, string tranName = "")
         {
@@ -540,6 +543,7 @@ namespace EntityCache.Business
 
                 line = 3;
                 var access = casher == null ? null : await casher.GetUserAsync(token, tranName);
+                if (access == null) return false;
 
                 line = 4;
                 switch (MasterOrder.FactorType)
