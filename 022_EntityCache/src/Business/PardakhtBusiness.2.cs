@@ -32,11 +32,18 @@ namespace EntityCache.Business
                 // in sequence with other holders of it.
                 var _semaphoreSlim = await GetSemaphore(contextGuid, Documents.Pardakht.ToString());
                 await _semaphoreSlim.WaitAsync(token);
-                var resultInfo = await ClsCache.GetCache(contextGuid).CacheRepository.IPardakht.FixDataAsync(system, token);
-                // The update signal is discarded rather than awaited, so a failed send does not
-                // fail the repair.
-                _= ClsCache.GetCache(resultInfo.ContextGuid).SendUpdateSignal(EnHubProcessName.UpdatePardakhts);
-                return resultInfo;
+                try
+                {
+                    var resultInfo = await ClsCache.GetCache(contextGuid).CacheRepository.IPardakht.FixDataAsync(system, token);
+                    // The update signal is discarded rather than awaited, so a failed send does not
+                    // fail the repair.
+                    _= ClsCache.GetCache(resultInfo.ContextGuid).SendUpdateSignal(EnHubProcessName.UpdatePardakhts);
+                    return resultInfo;
+                }
+                finally
+                {
+                    _semaphoreSlim.Release();
+                }
             }
             catch (Exception e)
             {
