@@ -142,7 +142,7 @@ namespace EntityCache.Business
                         var user = await cashier.GetUserAsync(token, tranName) ?? throw new NullReferenceException("user is Null");
                         // SingleOrDefault throws if two access entries share this StatusId. No
                         // entry for the status leaves editing open.
-                        var access = user.UserAccess.Pardakht.SanadStatusAccess.SingleOrDefault(q => q.StatusId == this.StatusId);
+                        var access = user.UserAccess?.Pardakht?.SanadStatusAccess?.SingleOrDefault(q => q.StatusId == this.StatusId);
                         var isStatusMine = (access == null || access.Edit);
                         // Null rights count as granted because the checks are `!= false`. Full
                         // update right allows any voucher; the self-only right allows it only when
