@@ -44,7 +44,7 @@ namespace EntityCache.Business
                     ?? throw new NullReferenceException("cashier is Null!!");
                 var user = await cashier.GetUserAsync(token, tranName) ?? throw new NullReferenceException("user is Null");
 
-                var statusAccess = user.UserAccess.Pardakht.SanadStatusAccess.SingleOrDefault(q => q.StatusId == StatusId);
+                var statusAccess = user.UserAccess?.Pardakht?.SanadStatusAccess?.SingleOrDefault(q => q.StatusId == StatusId);
 
                 // A status with no access entry is treated as editable.
                 var statusCanEdit = statusAccess == null || statusAccess.Edit;
