@@ -210,8 +210,8 @@ namespace EntityCache.Business
                 {
                     // Rethrown so that cancellation is not turned into an ordinary error result.
                     // The finally block still runs and settles the transaction as failed, because
-                    // the result has no error yet is treated as committed only when no error
-                    // occurred.
+                    // the cancellation is recorded as an error in the result first.
+                    result.AddErrorTokenIsCancelled();
                     throw;
                 }
                 catch (Exception ex)
