@@ -104,10 +104,9 @@ namespace EntityCache.Business
                         }, token, tranName))?.SingleOrDefault();
                         if (chequeM != null)
                         {
-                            // The record is written only when the detail account, document number
-                            // or guid differ. DebitMoeinGuid is set with them but not compared, so
-                            // a change to MoeinGuid alone is not saved.
-                            if (chequeM.DebitTafsilGuid != TafsilGuid || chequeM.SanadNO != SanadNo || chequeM.AsGuid != Guid)
+                            // The record is written only when the detail account, ledger account,
+                            // document number or guid differ.
+                            if (chequeM.DebitTafsilGuid != TafsilGuid || chequeM.DebitMoeinGuid != MoeinGuid || chequeM.SanadNO != SanadNo || chequeM.AsGuid != Guid)
                             {
                                 chequeM.DebitTafsilGuid = TafsilGuid;
                                 chequeM.DebitMoeinGuid = MoeinGuid;
