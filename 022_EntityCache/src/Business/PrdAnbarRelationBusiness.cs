@@ -439,8 +439,8 @@ namespace EntityCache.Business
         /// <summary>
         /// Header is the text before the first "[", footer the text after the last "]", and the
         /// body between them is repeated once per item. Example: "Hi [نام کالا] x [موجودی] bye"
-        /// gives header "Hi ", footer " bye". The message must contain "[", or Substring gets -1
-        /// and throws.
+        /// gives header "Hi ", footer " bye". A message without "[" is returned as filled, with
+        /// no per-item lines.
         /// </summary>
         public static async Task<string> FillSmsParametersAsync(string contextGuid, OrderBusiness order, List<PrdAnbarRelationBusiness> list, EnSystem system, string message, CancellationToken token = default)
         {
@@ -488,6 +488,10 @@ namespace EntityCache.Business
                 }
 
                 var startIndexChar = message.IndexOf("[");
+                if (startIndexChar < 0)
+                {
+                    return message;
+                }
                 var header = message.Substring(0, startIndexChar);
                 var footer = "";
                 var endIndexChar = message.LastIndexOf("]");
