@@ -218,10 +218,10 @@ namespace EntityCache.Business
             }
             catch (Exception e)
             {
-                // Only the exception is logged here. returnValue gains no error, so a thrown
-                // failure, including cancellation, is reported as success unless an earlier error
-                // was added.
+                // The exception is logged and recorded in returnValue, so a thrown failure,
+                // including cancellation, is reported as an error.
                 Log.Error(e, "");
+                returnValue.AddReturnedValue(e);
             }
             finally
             {
