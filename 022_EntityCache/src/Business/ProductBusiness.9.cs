@@ -79,14 +79,14 @@ namespace EntityCache.Business
             try {
                 // The attribute with the highest Ordinal is treated as the final level.
                 var lastOrdinal = attributeList == null ? null : attributeList.OrderBy(q => q.Ordinal).LastOrDefault();
-                // These are the values that do not belong to the final-level attribute's group.
-                IEnumerable<ProductAttributeValueReportBusiness>? smallerOrdinal = attributeValueList.Where(q => q.GroupGuid != lastOrdinal!.Guid);
+                // These are the values that belong to the final-level attribute's group.
+                IEnumerable<ProductAttributeValueReportBusiness>? smallerOrdinal = attributeValueList.Where(q => q.GroupGuid == lastOrdinal!.Guid);
 
                 ProductAttributeBusiness? smallerOrdinalAttribute = null;
-                short maxOrdinal = lastOrdinal == null ? (short)0 : lastOrdinal.Ordinal;
-                // This counts down from the highest ordinal, starting at that ordinal itself, and
+                short maxOrdinal = lastOrdinal == null ? (short)0 : (short)(lastOrdinal.Ordinal - 1);
+                // This counts down from the highest ordinal, starting just below that ordinal, and
                 // takes the first attribute whose Ordinal equals the counter. The result stays
-                // null when the highest ordinal is 0 or less.
+                // null when the highest ordinal is 1 or less.
                 while (maxOrdinal > 0 && smallerOrdinalAttribute == null) {
                     smallerOrdinalAttribute = attributeList == null ? null : attributeList.FirstOrDefault(q => q.Ordinal == maxOrdinal);
                     maxOrdinal--;
