@@ -174,7 +174,7 @@ namespace EntityCache.Business
                }
                 if (listFileInfo?.Any() == true)
                 {
-                    masterFileInfoDic.Add(Guid, listFileInfo);
+                    masterFileInfoDic.Add(mappedProduct.Guid, listFileInfo);
                 }
 
                 ClsCache.GetCache(ContextGuid).CacheRepository.IProduct.ResetCache(token, tranName);
