@@ -1217,12 +1217,11 @@ namespace EntityCache.Business
                     // The cost comes from the first entry only. Costs on the other entries are
                     // ignored.
                     KardexPrice = container.PriceRelationList.FirstOrDefault().KardexPrice;
-                    // The index only limits how many slots are filled. Slot k is filled when the
-                    // list has at least k entries, and it is filled from the entry whose Ordinal
-                    // is k, not from position k. With two entries of ordinals 1 and 5, slot 1 is
-                    // set, slot 2 is null, and ordinal 5 is never loaded. Entries past the eighth
-                    // are ignored.
-                    for (var i = 0; i < container.PriceRelationList.Count; i++)
+                    // The index only limits how many slots are filled. Slot k is filled when some
+                    // entry has an Ordinal of at least k, and it is filled from the entry whose Ordinal
+                    // is k, not from position k. With two entries of ordinals 1 and 5, slots 1 and 5
+                    // are set and slots 2 to 4 are null. Ordinals past the eighth are ignored.
+                    for (var i = 0; i < container.PriceRelationList.Max(q => q.Ordinal); i++)
                     {
                         if (i == 0)
                         {
