@@ -62,8 +62,12 @@ namespace EntityCache.Business.Accounting
                 if (autoTran)
                 {
                     // Any error returned from BeginTransactionAsync is recorded in ret. The insert
-                    // below still runs even if the begin failed.
+                    // below is skipped if the begin failed.
                     ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).AccDatabaseManager.BeginTransactionAsync(tranName, 60000));
+                    if (ret.HasError)
+                    {
+                        return ret;
+                    }
                 }
                 ret.AddReturnedValue(await ClsCache.GetCache(contextGuid).CacheRepository.ProductPriceUpdate.InsertBatchAsync(token, tranName));
             }
