@@ -423,7 +423,7 @@ namespace EntityCache.Business.Products
                     {
                         ChangeStatus = EntityChangeSt.New,
                         ServerStatus = ServerStatusForClient.NotSent,
-                        Guid = Guid.NewGuid(),
+                        Guid = ParentDefaults.PriceLevel.LastBuy,
                         ContextGuid = contextGuid,
                         Description = PacketParser.Utilities.GetTranslate("پیش فرض سیستم"),
                         DiscountCoefficient = 0,
