@@ -395,7 +395,7 @@ namespace EntityCache.Business.Products
                         ServerStatus = ServerStatusForClient.NotKnowYet
 
                         ,
-                        Guid = Guid.NewGuid()
+                        Guid = ParentDefaults.PriceLevel.LastBuy
                         ,
                         ContextGuid = contextGuid
                         ,
