@@ -308,6 +308,7 @@ namespace EntityCache.Business
             }
             var ret = new ReturnedSaveFuncInfo();
             bool transactionHasBeenCreated = false;
+            bool exceptionThrown = false;
             try
             {
                 using (var dis = await _databaseSemaphore.GaurdAsync(awaitOnSemaphore, "RasGiriBusiness/SaveAsync", 60000, token))
@@ -329,6 +330,7 @@ namespace EntityCache.Business
             }
             catch (Exception ex)
             {
+                exceptionThrown = true;
                 Serilog.Log.Error(ex, "");
                 throw;
             }
@@ -338,7 +340,7 @@ namespace EntityCache.Business
                 // the result decides its outcome.
                 if (autoTran && transactionHasBeenCreated)
                 {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError || exceptionThrown));
                 }
             }
             return ret;
@@ -351,6 +353,7 @@ namespace EntityCache.Business
                 tranName = System.Guid.NewGuid().ToString();
             }
             var ret = new ReturnedSaveFuncInfo();
+            bool removeFailed = false;
             try
             {
                 if (autoTran)
@@ -369,6 +372,7 @@ namespace EntityCache.Business
             }
             catch (Exception ex)
             {
+                removeFailed = true;
                 Serilog.Log.Error(ex, "");
                 throw;
             }
@@ -376,7 +380,7 @@ namespace EntityCache.Business
             {
                 if (autoTran)
                 {
-                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError));
+                    ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError || removeFailed));
                 }
             }
             return ret;
