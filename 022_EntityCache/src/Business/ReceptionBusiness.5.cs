@@ -300,7 +300,7 @@ namespace EntityCache.Business
                                 DebitTafsilGuid = info.TafsilGuid,
                                 Date = info.Date,
                                 AsGuid = this.Guid,
-                                AsType = (DocumentDet)9101,
+                                AsType = (DocumentDet)9103,
                                 AsTypeDocument = Document.Cheque,
                                 Debit = info.Price,
                                 Credit = 0,
