@@ -887,11 +887,15 @@ namespace EntityCache.Business
                                     {
 
                                         // Reads DebitTafsilGuid before the debit fix below has
-                                        // run, so it throws when a Refunded operation has no debit
-                                        // account.
+                                        // run, so an empty or default debit account is treated
+                                        // as the first cash box here.
                                         if (chequeM.NewState == ENUMCheck.Refunded)
                                         {
-                                            chequeM.CreditTafsilGuid = chequeM.DebitTafsilGuid.Value;
+                                            chequeM.CreditTafsilGuid =
+                                                (chequeM.DebitTafsilGuid ?? Guid.Empty) == Guid.Empty ||
+                                                chequeM.DebitTafsilGuid == ParentDefaults.TafsilCoding.CLSTafsil29766
+                                                    ? sandouqGuid
+                                                    : chequeM.DebitTafsilGuid.Value;
                                         }
                                         else
                                         {
