@@ -48,7 +48,7 @@ namespace EntityCache.Business.Report
                             // An entry is added only when no entry with this status Id exists yet.
                             // Running the method again for the same status leaves an account
                             // unchanged, and no save is issued for it.
-                            if (userAccBusiness.UserAccess.Reception.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.Reception.SanadStatusAccess != null && userAccBusiness.UserAccess.Reception.SanadStatusAccess.FirstOrDefault
                                         (q => q.StatusId == Id) == null)
                             {
                                 // The new entry carries only the status Id. Its other values are
@@ -58,7 +58,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.PardakhtResidSanad:
-                            if (userAccBusiness.UserAccess.Pardakht.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.Pardakht.SanadStatusAccess != null && userAccBusiness.UserAccess.Pardakht.SanadStatusAccess.FirstOrDefault
                                           (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.Pardakht.SanadStatusAccess.Add(new PardakhtSanadStatusAccess { StatusId = Id });
@@ -67,7 +67,7 @@ namespace EntityCache.Business.Report
                             break;
 
                         case Document.OrderSellOrSellReturn:
-                            if (userAccBusiness.UserAccess.Sell.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.Sell.SanadStatusAccess != null && userAccBusiness.UserAccess.Sell.SanadStatusAccess.FirstOrDefault
                                           (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.Sell.SanadStatusAccess.Add(new OrderSellSanadStatusAccess { StatusId = Id });
@@ -75,7 +75,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.OrderBuyOrBuyReturn:
-                            if (userAccBusiness.UserAccess.Buy.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.Buy.SanadStatusAccess != null && userAccBusiness.UserAccess.Buy.SanadStatusAccess.FirstOrDefault
                                            (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.Buy.SanadStatusAccess.Add(new OrderBuySanadStatusAccess { StatusId = Id });
@@ -83,7 +83,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.Factor:
-                            if (userAccBusiness.UserAccess.BackBuy.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.BackBuy.SanadStatusAccess != null && userAccBusiness.UserAccess.BackBuy.SanadStatusAccess.FirstOrDefault
                                           (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.BackBuy.SanadStatusAccess.Add(new OrderBackBuySanadStatusAccess { StatusId = Id });
@@ -91,7 +91,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.BackFactor:
-                            if (userAccBusiness.UserAccess.BackSell.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.BackSell.SanadStatusAccess != null && userAccBusiness.UserAccess.BackSell.SanadStatusAccess.FirstOrDefault
                                         (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.BackSell.SanadStatusAccess.Add(new OrderBackSellSanadStatusAccess { StatusId = Id });
@@ -99,7 +99,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.PishFactor:
-                            if (userAccBusiness.UserAccess.PishFacotr.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.PishFacotr.SanadStatusAccess != null && userAccBusiness.UserAccess.PishFacotr.SanadStatusAccess.FirstOrDefault
                                        (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.PishFacotr.SanadStatusAccess.Add(new OrderPreSellSanadStatusAccess { StatusId = Id });
@@ -107,7 +107,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.PreBuy:
-                            if (userAccBusiness.UserAccess.PreBuy.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.PreBuy.SanadStatusAccess != null && userAccBusiness.UserAccess.PreBuy.SanadStatusAccess.FirstOrDefault
                                           (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.PreBuy.SanadStatusAccess.Add(new OrderPreBuySanadStatusAccess { StatusId = Id });
@@ -115,7 +115,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.OrderZayeat:
-                            if (userAccBusiness.UserAccess.Zayeat.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.Zayeat.SanadStatusAccess != null && userAccBusiness.UserAccess.Zayeat.SanadStatusAccess.FirstOrDefault
                                         (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.Zayeat.SanadStatusAccess.Add(new OrderZayeatSanadStatusAccess { StatusId = Id });
@@ -123,7 +123,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.OrderAmaniGardani:
-                            if (userAccBusiness.UserAccess.AnbarGardani.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.AnbarGardani.SanadStatusAccess != null && userAccBusiness.UserAccess.AnbarGardani.SanadStatusAccess.FirstOrDefault
                                         (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.AnbarGardani.SanadStatusAccess.Add(new AnbarGardaniSanadStatusAccess { StatusId = Id });
@@ -131,7 +131,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.OrderAmaniVarede:
-                            if (userAccBusiness.UserAccess.AmaniVarede.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.AmaniVarede.SanadStatusAccess != null && userAccBusiness.UserAccess.AmaniVarede.SanadStatusAccess.FirstOrDefault
                                           (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.AmaniVarede.SanadStatusAccess.Add(new OrderAmaniVorodSanadStatusAccess { StatusId = Id });
@@ -139,7 +139,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.OrderAmaniSadere:
-                            if (userAccBusiness.UserAccess.AmaniSadere.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.AmaniSadere.SanadStatusAccess != null && userAccBusiness.UserAccess.AmaniSadere.SanadStatusAccess.FirstOrDefault
                                           (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.AmaniSadere.SanadStatusAccess.Add(new OrderAmaniKhorojSanadStatusAccess { StatusId = Id });
@@ -147,7 +147,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.ManualSanad:
-                            if (userAccBusiness.UserAccess.ManualSanad.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.ManualSanad.SanadStatusAccess != null && userAccBusiness.UserAccess.ManualSanad.SanadStatusAccess.FirstOrDefault
                                      (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.ManualSanad.SanadStatusAccess.Add(new ManualSanadSanadStatusAccess { StatusId = Id });
@@ -155,7 +155,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.Cheque:
-                            if (userAccBusiness.UserAccess.Check.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.Check.SanadStatusAccess != null && userAccBusiness.UserAccess.Check.SanadStatusAccess.FirstOrDefault
                                        (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.Check.SanadStatusAccess.Add(new ChequeSanadSanadStatusAccess { StatusId = Id });
@@ -163,7 +163,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.ResidSanad:
-                            if (userAccBusiness.UserAccess.Resid.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.Resid.SanadStatusAccess != null && userAccBusiness.UserAccess.Resid.SanadStatusAccess.FirstOrDefault
                                         (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.Resid.SanadStatusAccess.Add(new ResidSanadStatusAccess { StatusId = Id });
@@ -171,7 +171,7 @@ namespace EntityCache.Business.Report
                             }
                             break;
                         case Document.OrderSarNakhRasmi:
-                            if (userAccBusiness.UserAccess.SarNakh.SanadStatusAccess?.FirstOrDefault
+                            if (userAccBusiness.UserAccess.SarNakh.SanadStatusAccess != null && userAccBusiness.UserAccess.SarNakh.SanadStatusAccess.FirstOrDefault
                                           (q => q.StatusId == Id) == null)
                             {
                                 userAccBusiness.UserAccess.SarNakh.SanadStatusAccess.Add(new SarNakhSanadStatusAccess { StatusId = Id });
