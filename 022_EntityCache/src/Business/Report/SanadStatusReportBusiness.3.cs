@@ -49,9 +49,11 @@ namespace EntityCache.Business.Report
                     // A null value means no restriction. It remains null when the action is null
                     // or not Add, Edit or Show, and when the document has no case in the switch.
                     IEnumerable<int> accessStatus = null;
+                    bool hasRecords = false;
                     switch (document)
                     {
                         case Document.Reception:
+                            hasRecords = user.UserAccess.Reception.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.Reception.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -60,6 +62,7 @@ namespace EntityCache.Business.Report
                                 accessStatus = user.UserAccess.Reception.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
                             break;
                         case Document.Pardakht:
+                            hasRecords = user.UserAccess.Pardakht.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.Pardakht.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -68,6 +71,7 @@ namespace EntityCache.Business.Report
                                 accessStatus = user.UserAccess.Pardakht.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
                             break;
                         case Document.Sell:
+                            hasRecords = user.UserAccess.Sell.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.Sell.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -76,6 +80,7 @@ namespace EntityCache.Business.Report
                                 accessStatus = user.UserAccess.Sell.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
                             break;
                         case Document.Buy:
+                            hasRecords = user.UserAccess.Buy.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.Buy.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -84,6 +89,7 @@ namespace EntityCache.Business.Report
                                 accessStatus = user.UserAccess.Buy.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
                             break;
                         case Document.BackBuy:
+                            hasRecords = user.UserAccess.BackBuy.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.BackBuy.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -92,6 +98,7 @@ namespace EntityCache.Business.Report
                                 accessStatus = user.UserAccess.BackBuy.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
                             break;
                         case Document.BackSell:
+                            hasRecords = user.UserAccess.BackSell.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.BackSell.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -100,6 +107,7 @@ namespace EntityCache.Business.Report
                                 accessStatus = user.UserAccess.BackSell.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
                             break;
                         case Document.PishFactor:
+                            hasRecords = user.UserAccess.PishFacotr.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.PishFacotr.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -108,6 +116,7 @@ namespace EntityCache.Business.Report
                                 accessStatus = user.UserAccess.PishFacotr.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
                             break;
                         case Document.PreBuy:
+                            hasRecords = user.UserAccess.PreBuy.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.PreBuy.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -116,6 +125,7 @@ namespace EntityCache.Business.Report
                                 accessStatus = user.UserAccess.PreBuy.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
                             break;
                         case Document.Zayeat:
+                            hasRecords = user.UserAccess.Zayeat.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.Zayeat.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -124,6 +134,7 @@ namespace EntityCache.Business.Report
                                 accessStatus = user.UserAccess.Zayeat.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
                             break;
                         case Document.AnbarGardani:
+                            hasRecords = user.UserAccess.AnbarGardani.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.AnbarGardani.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -134,6 +145,7 @@ namespace EntityCache.Business.Report
                         // The enum member and the access property have different names here
                         // (AmaniVorod reads AmaniVarede). The pairing is kept only by this switch.
                         case Document.AmaniVorod:
+                            hasRecords = user.UserAccess.AmaniVarede.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.AmaniVarede.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -143,6 +155,7 @@ namespace EntityCache.Business.Report
                             break;
                         // AmaniKhorooj reads its rights from AmaniSadere.
                         case Document.AmaniKhorooj:
+                            hasRecords = user.UserAccess.AmaniSadere.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.AmaniSadere.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -152,6 +165,7 @@ namespace EntityCache.Business.Report
                             break;
                         // Manual reads its rights from ManualSanad.
                         case Document.Manual:
+                            hasRecords = user.UserAccess.ManualSanad.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.ManualSanad.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -162,10 +176,12 @@ namespace EntityCache.Business.Report
                         // Cheques check rights only for Add. For Edit or Show, accessStatus stays
                         // null and every status is returned.
                         case Document.Cheque:
+                            hasRecords = user.UserAccess.Check.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.Check.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             break;
                         case Document.Resid:
+                            hasRecords = user.UserAccess.Resid.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.Resid.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -174,6 +190,7 @@ namespace EntityCache.Business.Report
                                 accessStatus = user.UserAccess.Resid.SanadStatusAccess?.Where(q => q.Show)?.Select(q => q.StatusId);
                             break;
                         case Document.SarNakh:
+                            hasRecords = user.UserAccess.SarNakh.SanadStatusAccess?.Count > 0;
                             if (action == ENAction.Add)
                                 accessStatus = user.UserAccess.SarNakh.SanadStatusAccess?.Where(q => q.Add)?.Select(q => q.StatusId);
                             else if (action == ENAction.Edit)
@@ -186,10 +203,11 @@ namespace EntityCache.Business.Report
                     if (token.IsCancellationRequested)
                         return null;
 
-                    // An empty or null access list does not hide everything. It leaves the list
-                    // unfiltered, so a user with no status rights sees all statuses. With allowed
-                    // ids {2, 5} and statuses 1 to 5, only 2 and 5 are returned.
-                    if (accessStatus?.Any() == true)
+                    // A user with no status records for the document (SanadStatusAccess null or
+                    // empty) is not restricted. Once the user has records, only the statuses they
+                    // allow for the action are kept, so records that allow none hide every status.
+                    // With allowed ids {2, 5} and statuses 1 to 5, only 2 and 5 are returned.
+                    if (accessStatus != null && hasRecords)
                         _sanadList = _sanadList?.Where(q => accessStatus.Contains(q.Id));
                     // This check cannot stop the deferred filtering above. It only stops the
                     // already filtered sequence from being returned.
