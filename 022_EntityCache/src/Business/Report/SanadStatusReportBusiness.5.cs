@@ -157,7 +157,7 @@ public partial class SanadStatusReportBusiness : BaseBusiness<SanadStatusReportB
             {
                 // Assumes every Pardakht data object is a PardakhtBusiness. Any other type throws
                 // InvalidCastException, which the catch below logs and swallows.
-                int fixedId = await ((PardakhtBusiness)data).GetId2Async(token, "");
+                int fixedId = await ((PardakhtBusiness)data).GetId2Async(token, tranName);
                 ((PardakhtBusiness)data).SetId2(fixedId, token);
             }
         }
