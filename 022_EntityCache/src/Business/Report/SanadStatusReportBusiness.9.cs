@@ -241,7 +241,8 @@ namespace EntityCache.Business.Report
                 Modified = DateTime.Now;
                 using (await PacketParser.Utilities.GaurdAsync(_databaseSemaphore, true, nameof(SanadStatusReportBusiness) + "/" + nameof(SetSaveResultAsync), token: token))
                 {
-                    ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
+                    if (autoTran)
+                        ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).AccDatabaseManager.BeginTransactionAsync(tranName));
                     ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).CacheRepository.SanadStatusReport.SetSaveResult(item, token, tryCount, tranName));
                 }
             }
