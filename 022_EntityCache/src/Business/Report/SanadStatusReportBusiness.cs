@@ -115,9 +115,8 @@ namespace EntityCache.Business.Report
                     if (ret.HasError)
                         return ret;
 
-                    // Only active entries (Status true) draw a new id. An inactive new entry keeps
-                    // an Id of zero or below.
-                    if (Id <= 0 && Status)
+                    // Every new entry draws a new id, whatever its Status.
+                    if (Id <= 0)
                         Id = await GetNextIdAsync(ContextGuid, token, tranName);
 
                     if (fileInfo != null)
