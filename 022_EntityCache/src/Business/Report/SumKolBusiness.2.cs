@@ -186,9 +186,9 @@ public class SumKolBusiness : IHasContext
                 DateTime? startDate = GetStartDate(item.DateM, tajmieeType);
                 DateTime? endDate = GetEndDate(item.DateM, tajmieeType);
                 // Debit and credit lines of the same account and period land in separate rows. A
-                // line with both sides non-zero can match two rows, and SingleOrDefault then
-                // throws.
-                var sumRow = result.SingleOrDefault(q => q.StartDate == startDate && q.EndDate == endDate && q.KolCode == item.KolCode
+                // line with both sides non-zero can match two rows, and is then added to the
+                // first of them.
+                var sumRow = result.FirstOrDefault(q => q.StartDate == startDate && q.EndDate == endDate && q.KolCode == item.KolCode
                 && ((item.Debit > 0 && q.Debit > 0) || (item.Credit > 0 && q.Credit > 0)) && q.SanadType == item.SanadType);
 
 
