@@ -376,17 +376,17 @@ namespace EntityCache.Business
 
 					if (await GetIsEditAsync(token, tranName, system))
 					{
-						if (!(await cashier.GetUserAsync(token, tranName)).UserAccess.ManualSanad.ManualSanad_Update)
+						if (!(user?.UserAccess.ManualSanad.ManualSanad_Update ?? false))
 						{
 							ret.AddError(system, "شما دسترسی اصلاح سند را ندارید");
 						}
-						if (user.UserAccess.ManualSanad.ManualSanad_Update== false && UserGuid != cashier.Guid)
+						if (user?.UserAccess.ManualSanad.ManualSanad_Update== false && UserGuid != cashier.Guid)
 						{
 							ret.AddError(system, "شما دسترسی اصلاح سند ثبت شده توسط سایر کاربران را ندارید");
 						}
 					}
 					else
-						if (!user.UserAccess.ManualSanad.ManualSanad_Insert)
+						if (!(user?.UserAccess.ManualSanad.ManualSanad_Insert ?? false))
 					{
 						ret.AddError(system, "شما دسترسی صدور سند را ندارید");
 					}
