@@ -325,6 +325,8 @@ namespace EntityCache.Business
                 using var dis = await PacketParser.Utilities.GaurdAsync(oldSanadGetSemaphore,true,"SanadBusiness/GetOldSand",60000,token);
                 // Returns null, without caching, when the guard ends cancelled.
                 if (dis.Token.IsCancellationRequested) return null;
+                if (OldSanadGet)
+                    return _oldSanad;
 
                 SanadBusiness sanad;
                 // With auto-voucher sources, the first non-null item is loaded, and each later one
