@@ -694,8 +694,9 @@ namespace EntityCache.Business
 
                 // Unlike SetMoeinGuidAsync, an unknown code resets MoeinGuid to empty, which
                 // validation then reports.
-                _moein = await MoeinBusiness.GetAsync(ContextGuid, code, token, tranName);
+                var moein = await MoeinBusiness.GetAsync(ContextGuid, code, token, tranName);
                 if (IsDisposed || token.IsCancellationRequested) return;
+                _moein = moein;
 
                 if (_moein != null)
                     _codeMoeinForUi = _moein.Code.ToString();
