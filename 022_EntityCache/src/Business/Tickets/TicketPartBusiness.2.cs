@@ -537,10 +537,6 @@ namespace EntityCache.Business.Tickets
                             break;
 
                         parent = await GetAsync(ContextGuid, parent.ParentGuid.Value, token);
-
-                        if (parent != null)
-                            FullName = parent.Name + "/" + FullName;
-                        break;
                     }
                 }
             }
