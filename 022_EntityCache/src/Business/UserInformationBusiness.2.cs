@@ -381,13 +381,12 @@ namespace EntityCache.Business
                         if (autoTran)
                             ret.AddReturnedValue(await ClsCache.GetCache(this.ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
                         line = 5;
+                        // This flag is set right after the transaction step. A cancellation seen
+                        // before it returns early, and the finally block then does not try to end
+                        // a transaction that was never begun.
+                        transactionHasBeenCreated = true;
                         if (dis.Token.IsCancellationRequested)
                             return ret.AddErrorTokenIsCancelled();
-
-                        // This flag is set only after the transaction step. A cancellation seen
-                        // before this point returns early, and the finally block then does not try
-                        // to end a transaction that was never begun.
-                        transactionHasBeenCreated = true;
 
 
                         ret.AddReturnedValue(this.CheckValidation(token));
@@ -406,6 +405,7 @@ namespace EntityCache.Business
                 }
                 catch (OperationCanceledException)
                 {
+                    ret.AddErrorTokenIsCancelled();
                 }
                 catch (Exception exc)
                 {
@@ -489,6 +489,7 @@ namespace EntityCache.Business
                 while (!(cache?.CacheRepository?.IUserInformation != null))
                 {
                     await Task.Delay(100);
+                    cache = ClsCache.GetCache(contextGuid);
                     if (token.IsCancellationRequested)
                     {
                         throw new Exception("cache timedOut for initialization after 10 seconds!");
