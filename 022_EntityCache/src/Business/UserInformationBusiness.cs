@@ -261,10 +261,11 @@ namespace EntityCache.Business
                         line = 5;
                         if (sem.Token.IsCancellationRequested)
                         {
+                            transactionHasBeenCreated = true;
                             return ret.AddErrorTokenIsCancelled();
                         }
-                        // The flag is set only after the transaction is begun and the token is
-                        // checked again. Finally hands the transaction to TransactionDestiny only
+                        // The flag is set once the transaction is begun, on the cancelled path
+                        // above or here. Finally hands the transaction to TransactionDestiny only
                         // when this call opened it and the flag is set.
                         transactionHasBeenCreated = true;
                         ret.AddReturnedValue(CheckValidation(token));
@@ -283,7 +284,7 @@ namespace EntityCache.Business
                 }
                 catch (OperationCanceledException)
                 {
-
+                    ret.AddErrorTokenIsCancelled();
                 }
                 catch (Exception cacheEx)
                 {
