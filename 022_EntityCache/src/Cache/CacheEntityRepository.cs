@@ -136,7 +136,8 @@ namespace EntityCache.Cache
                 throw new ObjectDisposedException(this.GetType().Name);
 
 
-            return GetAllByDeliveryStatus( isDelivered);
+            // The inner repository has no delivery-status query to pass this to.
+            throw new NotSupportedException(nameof(GetAllByDeliveryStatus));
         }
 
         public Task<List<K>> GetAllByDeliveryStatusAsync(bool isDelivered)
@@ -145,7 +146,8 @@ namespace EntityCache.Cache
                 throw new ObjectDisposedException(this.GetType().Name);
 
 
-            return GetAllByDeliveryStatusAsync( isDelivered);
+            // The inner repository has no delivery-status query to pass this to.
+            throw new NotSupportedException(nameof(GetAllByDeliveryStatusAsync));
         }
 
         public virtual async Task<ReturnedSaveFuncInfo> RemoveAsync(Guid item, short tryCount, CancellationToken token, string tranName)
@@ -165,10 +167,12 @@ namespace EntityCache.Cache
                 throw new ObjectDisposedException(this.GetType().Name);
 
 
-            // The cache is updated before the save, so a failed save still leaves the new item
-            // cached. A null item is keyed as Guid.Empty.
-            await TimingCache.UpdateTimeAsync(item?.Guid ?? Guid.Empty, item,tranName);
-            return await dbRepository.SaveAsync(item, tryCount, token, tranName);
+            // The cache is updated only after a save without error, so a failed save never
+            // shows up in the cache. A null item is keyed as Guid.Empty.
+            var dbRet = await dbRepository.SaveAsync(item, tryCount, token, tranName);
+            if (!dbRet.HasError)
+                await TimingCache.UpdateTimeAsync(item?.Guid ?? Guid.Empty, item,tranName);
+            return dbRet;
 
         }
         public async Task<ReturnedSaveFuncInfo> SetSaveResultAsync(SaveResponse item, CancellationToken token, short tryCount, string tranName)
