@@ -115,10 +115,10 @@ namespace EntityCache.Cache
         private int cachingTime;
 
         /// <summary>
-        /// This overload only stores the repository and the caching time. It creates no TimingCache
-        /// and subscribes no collect handler.
+        /// This overload builds the cache without a caching mapper and stores the caching time.
         /// </summary>
         public CompactCacheRepository(ICompactRepository<T, U> dbRepository, int cachingTime)
+            : this(dbRepository, cachingTime, null)
         {
             if (this.IsDisposed)
             {
