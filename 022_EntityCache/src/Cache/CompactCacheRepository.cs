@@ -82,6 +82,8 @@ namespace EntityCache.Cache
                 throw new ObjectDisposedException(this.GetType().Name);
             this.DbRepository = dbRepository;
             this.cachingTime = cachingTime;
+            TimingCache = new TimingCache<Guid, T>(this.Context?.Guid ?? "", MapperForCaching, cachingTime);
+            TimingCache.OnCollect += TimingCache_OnCollect;
         }
 
         [DebuggerStepThrough]
