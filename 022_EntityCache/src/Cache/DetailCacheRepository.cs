@@ -458,7 +458,7 @@ namespace EntityCache.Cache
                 // to copy.
                 if (dbitem != temp)
                 {
-                    await MapperTtoT.MapAsync(Context.Guid, dbitem, temp, "");
+                    temp = await MapperTtoT.MapAsync(Context.Guid, dbitem, temp, "");
 
                     await Entities.UpdateTimeAsync(item.Guid, temp, tranName);
                 }
@@ -499,7 +499,7 @@ namespace EntityCache.Cache
 
                 if (dbitem != temp)
                 {
-                    await MapperTtoT.MapAsync(Context.Guid, dbitem, temp, "");
+                    temp = await MapperTtoT.MapAsync(Context.Guid, dbitem, temp, "");
 
                     await Entities.UpdateTimeAsync(del.Guid, temp, tranName);
                 }
