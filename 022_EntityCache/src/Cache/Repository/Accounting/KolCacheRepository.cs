@@ -66,10 +66,11 @@ namespace EntityCache.Cache.Repository.Accounting
                 ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
                 try
                 {
-                    // The database save runs first and the cache is filled afterward. The cache
-                    // update does not check the returned save result, so items are cached even
-                    // when that result reports a failure.
+                    // The database save runs first and the cache is filled afterward, only when
+                    // the returned save result reports no failure.
                     ret.AddReturnedValue(await dbRepository.SaveRangeAsync(lstHesabsListKol, updateAccount, tryCount, token, tranName));
+                    if (ret.HasError)
+                        return ret;
                     // Items are cached one at a time under their own Guid, so an item with an
                     // empty Guid is cached under Guid.Empty.
                     foreach (var x in lstHesabsListKol)
