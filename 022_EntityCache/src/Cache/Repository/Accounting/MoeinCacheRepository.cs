@@ -116,9 +116,9 @@ namespace EntityCache.Cache.Repository.Accounting
                     // The database result is merged into ret before the cache is touched, so a
                     // database exception skips the cache step entirely.
                     ret.AddReturnedValue(await dbRepository.SaveRangeAsync(lstHesabsListMoein, updateAccount, tryCount, token, tranName));
-                    // With updateAccount each saved item replaces its cached copy. Otherwise the
-                    // whole cache is cleared, so later lookups reload from the database.
-                    if (updateAccount)
+                    // With updateAccount and an error-free save each saved item replaces its cached
+                    // copy. Otherwise the whole cache is cleared, so later lookups reload from the database.
+                    if (updateAccount && !ret.HasError)
                         foreach (var item in lstHesabsListMoein)
                             await TimingCache.UpdateTimeAsync(item.Guid, item, tranName);
                     else
