@@ -50,10 +50,10 @@ namespace EntityCache.Cache.Repository.Attendance
                     return device;
 
                 device = await _dbRepository.GetBySerialAsync(serial, tranName, token);
-                // If the database returns null, reading device.Guid throws a
-                // NullReferenceException, so an unknown serial ends in an exception rather than
-                // null.
-                await TimingCache.UpdateTimeAsync(device.Guid, device, tranName);
+                // If the database returns null, nothing is cached and null is returned for an
+                // unknown serial.
+                if (device != null)
+                    await TimingCache.UpdateTimeAsync(device.Guid, device, tranName);
                 return device;
             }
             catch (Exception exp)
@@ -74,7 +74,8 @@ namespace EntityCache.Cache.Repository.Attendance
                     return device;
 
                 device = await _dbRepository.GetByNumberAsync(number, tranName, token);
-                await TimingCache.UpdateTimeAsync(device.Guid, device, tranName);
+                if (device != null)
+                    await TimingCache.UpdateTimeAsync(device.Guid, device, tranName);
                 return device;
             }
             catch (Exception exp)
