@@ -57,7 +57,7 @@ namespace EntityCache.Cache.Repository
                     Log.Error(e, $"#Line_{line}\r\n"
                                  + $"ClsCacheIsNullOrDisposed:{ClsCache.GetCache(Context?.Guid ?? "")?.IsDisposed}\r\n"
                                  + "Context:" + Json.ToStringJson(Context, true));
-                    return null;
+                    throw;
                 }
             }
         }
