@@ -46,10 +46,9 @@ namespace EntityCache.Cache.Repository
             using var monitor = new JaegerMonitor(nameof(GetAllByTypeAsync));
             try
             {
-                // The status argument is ignored for the cached lookup, so any cached item of this
-                // type is returned regardless of status; status only applies to the database
+                // The status argument is applied to the cached lookup as well as to the database
                 // fallback.
-                var localList = (await GetAllAsync(token, tranName)).Where(x => x.Type == type).ToList();
+                var localList = (await GetAllAsync(token, tranName)).Where(x => x.Type == type && (status is null || x.Status == status)).ToList();
                 if (localList.Any()) return localList;
                 // The database is queried only when the cache holds no item of this type; its rows
                 // are then cached individually.
