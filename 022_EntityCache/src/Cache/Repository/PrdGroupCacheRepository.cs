@@ -195,10 +195,10 @@ namespace EntityCache.Cache.Repository
             }
             catch (Exception ex)
             {
-                // Failures are logged and reported as a null result rather than rethrown.
+                // Failures are logged and rethrown so callers see the original error.
                 Log.Error(ex, "");
+                throw;
             }
-            return null;
         }
 
         public async Task<ReturnedSaveFuncInfoWithValue<bool>> HasImageAsync(string fileName, CancellationToken token, string tranName)
@@ -235,7 +235,7 @@ namespace EntityCache.Cache.Repository
                 }
 
                 // Only active groups are considered children; the null-conditional covers
-                // GetAllAsync returning null after a logged failure.
+                // GetAllAsync returning null.
                 var res = (await GetAllAsync(status: true, token, tranName))?.Where(w => w.ParentGuid == parentGuid);
 
                 return res is not null ? res : null;
