@@ -141,10 +141,13 @@ namespace EntityCache.Cache.Repository
                 ProductCompactBusiness product = await CompactCacheRepository.GetAsync(prd.PrdGuid, token, tranName);
 
                 line = 2;
-                if (rollback)
-                    product.Amount -= prd.qt;
-                else
-                    product.Amount += prd.qt;
+                lock (product)
+                {
+                    if (rollback)
+                        product.Amount -= prd.qt;
+                    else
+                        product.Amount += prd.qt;
+                }
 
                 line = 5;
                 ret.AddReturnedValue(
