@@ -314,10 +314,11 @@ namespace EntityCache.Cache.Repository
                 // runs. If the database update fails, the cache already shows the new group.
                 foreach (var item in lstprd)
                 {
-                    // GetAsync can return null for an unknown guid, and the next line then throws.
-                    // The catch turns that into a returned error, and no database update happens.
+                    // GetAsync can return null for an unknown or inactive guid; such items are
+                    // skipped here and left to the database update.
                     ProductCompactBusiness itemrow = await GetAsync(item, token, tranName);
-                    itemrow.GuidGroup = groupGuid;
+                    if (itemrow != null)
+                        itemrow.GuidGroup = groupGuid;
 
                 }
                 // The database result is merged into ret. Exceptions are logged and returned
@@ -343,10 +344,10 @@ namespace EntityCache.Cache.Repository
             {
                 int ret = await DbRepository.IncreasPricesAsync(sellPrices, prdGroupGuid, tryCount, token, tranName);
                 // Only a change to one or more rows clears isCached, which lets LoadCacheAsync
-                // load again. TimingCache entries are not cleared here.
+                // load again. TimingCache entries are cleared as well.
                 if (ret >= 1)
                 {
-                    isCached = false;
+                    ResetCache(tranName);
                 }
                 return ret;
             }
@@ -368,7 +369,7 @@ namespace EntityCache.Cache.Repository
                 int ret = await DbRepository.SetPricesAsync(sellPrices, refrenceId, tryCount, token, tranName);
                 if (ret >= 1)
                 {
-                    isCached = false;
+                    ResetCache(tranName);
                 }
                 return ret;
             }
