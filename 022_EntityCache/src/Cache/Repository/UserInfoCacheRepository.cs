@@ -247,7 +247,8 @@ namespace EntityCache.Cache.Repository
                 line = 3;
                 await TimingCache.UpdateTimeAsync(userCred, item, tranName);
                 line = 4;
-                await dbRepository.SaveAsync(_UserInfo, token, tryCount, tranName);
+                ret.AddReturnedValue(await dbRepository.SaveAsync(_UserInfo, token, tryCount, tranName),
+                    ReturnedState.Success);
                 line = 6;
             }
             catch (OperationCanceledException ex)
