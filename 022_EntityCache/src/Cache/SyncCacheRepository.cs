@@ -81,8 +81,8 @@ namespace EntityCache.Cache
         }
 
         /// <summary>
-        /// A null database copy returns early without touching the cache. Otherwise the stored
-        /// state is mapped onto the cached instance, whatever TryGetValue returned.
+        /// A null database copy or an item not held in the cache returns early without touching
+        /// the cache. Otherwise the stored state is mapped onto the cached instance.
         /// </summary>
         public virtual async Task<ReturnedSaveFuncInfo> SetDeliveryAsync(WebDelivery del, CancellationToken token, short tryCount, string tranName)
         {
@@ -96,7 +96,7 @@ namespace EntityCache.Cache
                 TimingCache.TryGetValue(del.Guid, out T temp);
 
                 var x = await DbRepository.GetAsync(del.Guid, token, tranName);
-                if (x == null)
+                if (x == null || temp == null)
                     return ret;
                 if (x != temp)
                     await Mapper.MapAsync(Context.Guid, x, temp);
