@@ -68,10 +68,17 @@ namespace EntityCache
                 ret.AddReturnedValue(buffer);
                 if (ret.HasError)
                     return ret;
-                // Cancellation is checked after the buffer is obtained and before any packet is
-                // sent.
-                token.ThrowIfCancellationRequested();
-                ret.AddReturnedValue(await Buffer.SendData(packets, PriorityLevel));
+                try
+                {
+                    // Cancellation is checked after the buffer is obtained and before any packet is
+                    // sent.
+                    token.ThrowIfCancellationRequested();
+                    ret.AddReturnedValue(await buffer.value.SendData(packets, PriorityLevel));
+                }
+                finally
+                {
+                    buffer.value?.Dispose();
+                }
             }
             catch (Exception ex)
             {
@@ -271,20 +278,23 @@ namespace EntityCache
                 }
                 catch (OperationCanceledException)
                 {
-
+                    ret?.DiscardFailedCache(aggregateSqlRepository?.Context?.Guid);
+                    throw;
                 }
                 catch (Exception ex)
                 {
                     Log.Error(ex, "22222");
+                    ret?.DiscardFailedCache(aggregateSqlRepository?.Context?.Guid);
+                    throw;
                 }
                 finally
                 {
                     sb.AppendLine($"finally, creating businessAggregators. {sw.ElapsedMilliseconds:N0}(ms)");
                     sw = Stopwatch.StartNew();
-                    // This sits in finally, so the business aggregator is built even when an
-                    // earlier step threw or was cancelled. Callers can get a cache that is only
-                    // partly initialized.
-                    ret.BusinessAggregator = await BusinessAggregator.GetFactoryAsync(ret.ContextGuid, databasemanager?.Select(p => p.Config));
+                    // The business aggregator is built only for a cache that was not discarded
+                    // after a failed or cancelled step.
+                    if (ret != null && !ret.IsDisposed)
+                        ret.BusinessAggregator = await BusinessAggregator.GetFactoryAsync(ret.ContextGuid, databasemanager?.Select(p => p.Config));
                     sb.AppendLine($"finished creating businessAggregators. {sw.ElapsedMilliseconds:N0}(ms)");
                     sb.AppendLine($"totalTime. {swTotal.ElapsedMilliseconds:N0}(ms)");
                 }
@@ -292,6 +302,13 @@ namespace EntityCache
             }
         }
 
+
+        private void DiscardFailedCache(string contextGuid)
+        {
+            if (contextGuid != null && _cacheDictionary.TryGetValue(contextGuid, out ClsCache registered) && registered == this)
+                _cacheDictionary.TryRemove(contextGuid, out _);
+            Dispose();
+        }
 
         /// <summary>
         /// Returns null for an empty guid or an unknown one. Only a failure while reading the
