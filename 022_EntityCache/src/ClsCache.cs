@@ -413,9 +413,10 @@ namespace EntityCache
                 {
                     sb.AppendLine($"finally, creating businessAggregators. {sw.ElapsedMilliseconds:N0}(ms)");
                     sw = Stopwatch.StartNew();
-                    // Runs even when setup failed above, so BusinessAggregator is always
-                    // attempted.
-                    ret.BusinessAggregator = await EntityCache.Business.BusinessAggregator.GetFactoryAsync(ret.ContextGuid, databasemanager?.Select(p => p.Config));
+                    // Runs even when setup failed above, so BusinessAggregator is attempted
+                    // whenever the context was initialized.
+                    if (ret?.Context != null)
+                        ret.BusinessAggregator = await EntityCache.Business.BusinessAggregator.GetFactoryAsync(ret.ContextGuid, databasemanager?.Select(p => p.Config));
                     sb.AppendLine($"finished creating businessAggregators. {sw.ElapsedMilliseconds:N0}(ms)");
                     sb.AppendLine($"totalTime. {swTotal.ElapsedMilliseconds:N0}(ms)");
                 }
@@ -626,11 +627,6 @@ namespace EntityCache
                     if (Buffer == null)
                     {
                         Buffer = new Buffer(source: Source, kernel: DI.Kernel, contextHolder: Context, connectionType: connectionType);
-                        Buffer.Disconnected += Buffer_Disconnected;
-                        Buffer.Connected += Buffer_Connected;
-                        Buffer.Disconnected += Buffer_Disconnected;
-                        Buffer.Connecting += Buffer_Connecting;
-                        Buffer.LoggedIn += Buffer_LoggedIn;
                     }
                     line = 40;
                     if (token.IsCancellationRequested)
