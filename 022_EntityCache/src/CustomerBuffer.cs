@@ -31,6 +31,9 @@ namespace EntityCache
                     return ret.AddErrorTokenIsCancelled();
 
                 var cl = await InitializeClient(context, customerUsername, customerPassword, token);
+                ret.AddReturnedValue(cl);
+                if (cl.HasError)
+                    return ret;
 
                 if (token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
