@@ -210,13 +210,13 @@ namespace EntityCache
                 lineNumber = 2;
                 try
                 {
-                    // Every file name that does not end in ".ico.tmp" raises an exception here,
-                    // which is recorded as an error and stops the method below.
+                    // Every file name that does not end in ".ico.tmp" is only logged here, since
+                    // bitmap validation is not available; the checks below still apply.
                     if (fileInfo.FileName.ToLower().EndsWith(".ico.tmp"))
                     { }
                     else
                     {
-                        throw new NotImplementedException("bitmap is not valid on mono platform!");
+                        Log.Debug("bitmap is not valid on mono platform!");
                     }
                 }
                 catch (Exception expnt)
