@@ -5,13 +5,14 @@ using System;
 namespace EntityCache.Entities.Accounting
 {
     /// <summary>
-    /// Stock ledger row. The product Guid lives in a private field reached only through
-    /// GetProductGuid and SetProductGuid. SQLite-net maps properties only, so it is never written
-    /// to or read from the table and reads back as Guid.Empty after loading.
+    /// Stock ledger row. The product Guid lives in a private field reached through
+    /// GetProductGuid and SetProductGuid. SQLite-net maps properties only, so the field is also
+    /// exposed as the ProductGuid property, which is written to and read from the table.
     /// </summary>
     public class Kardex : IKardexProduct
     {
         private Guid productGuid;
+        public Guid ProductGuid { get { return productGuid; } set { productGuid = value; } }
         [SQLite.PrimaryKey]
         public Guid Guid { get; set; }
         public DateTime Modified { get; set; }
