@@ -11,10 +11,16 @@ namespace EntityCache.Entities.Accounting
     public class PrdSerial : IPrdSerial, IDeliverableEntity
     {
         /// <summary>
-        /// This private field is not mapped by SQLite-net, so the product Guid is lost across a
+        /// This private field is not mapped by SQLite-net; the PrdGuid property carries it across a
         /// save and reload.
         /// </summary>
         private Guid prdGuid;
+
+        public Guid PrdGuid
+        {
+            get { return prdGuid; }
+            set { prdGuid = value; }
+        }
 
         public Guid GetPrdGuid()
         {
