@@ -75,8 +75,8 @@ namespace EntityCache.Entities
     }
 
     /// <summary>
-    /// Retry queue entry for a failed download; it reuses the ix_fileInfo index name and columns on
-    /// its own table.
+    /// Retry queue entry for a failed download; it indexes the same columns as ix_fileInfo under its
+    /// own index name on its own table.
     /// </summary>
     public class FileInfoReTryDownload : Serializable<IFileInfo>, IFileInfo
     {
@@ -88,12 +88,12 @@ namespace EntityCache.Entities
 
 		public long FileLen { get; set; }
 
-        [Indexed("ix_fileInfo", 0, Unique = true)]
+        [Indexed("ix_fileInfoReTryDownload", 0, Unique = true)]
 		public string FileName { get; set; }
 
-		[Indexed("ix_fileInfo", 2, Unique = true)]
+		[Indexed("ix_fileInfoReTryDownload", 2, Unique = true)]
 		public string SubDirectory { get; set; } = "";
-		[Indexed("ix_fileInfo", 1, Unique = true)]
+		[Indexed("ix_fileInfoReTryDownload", 1, Unique = true)]
 		public FileManagement_Parts Part { get; set; }
 
 		public bool Status { get; set; }
