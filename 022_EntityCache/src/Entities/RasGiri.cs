@@ -22,11 +22,11 @@ namespace EntityCache.Entities
 		/// <summary>
 		/// Get-only properties have no setter, so SQLite-net neither stores nor fills them.
 		/// </summary>
-		public string DateSh { get; }
+		public string DateSh => PacketParser.Calendar.MiladiToShamsi(DateM);
 
 		public DateTime BaseDateM { get; set; }
 
-		public string BaseDateSh { get; }
+		public string BaseDateSh => PacketParser.Calendar.MiladiToShamsi(BaseDateM);
 
 		public int DayCount { get; set; }
 
