@@ -29,10 +29,11 @@ namespace EntityCache.Entities
         public string Description { get; set; }
         public bool Status {get;set;}=true;
         /// <summary>
-        /// The voucher number sits in a private field behind methods rather than a property, so
-        /// SQLite-net does not store it and it is lost on reload.
+        /// The voucher number sits in a private field behind methods; the SanadNo property exposes
+        /// that field so SQLite-net stores it and it survives a reload.
         /// </summary>
         private int sanadNo;
+        public int SanadNo { get => this.sanadNo; set => this.sanadNo = value; }
         public int GetSanadNo() => this.sanadNo;
         public void SetSanadNo(int value) => this.sanadNo = value;
 
