@@ -49,7 +49,7 @@ namespace EntityCache.Entities
             using (new PacketParser.Entities.JaegerMonitor())
                 try
                 {
-                    var foundItem = retList == null ? null : retList.FirstOrDefault(e => e.MoeinGuid == item.MoeinGuid && e.TafsilGuid == item.TafsilGuid);
+                    var foundItem = retList == null ? null : retList.FirstOrDefault(e => e.MoeinGuid == item.MoeinGuid && e.TafsilGuid == (item.TafsilGuid ?? Guid.Empty));
                     if (foundItem == null)
                     {
                         // A line without TafsilGuid is keyed on Guid.Empty. Level is set only when
