@@ -93,6 +93,8 @@ namespace EntityCache.LockService
             if (Server != null)
                 await Server.DisposeAsync().ConfigureAwait(false);
             Server = null;
+
+            _isDisposed = true;
         }
     }
 }
