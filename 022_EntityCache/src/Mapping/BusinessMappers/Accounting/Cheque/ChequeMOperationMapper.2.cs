@@ -171,9 +171,9 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque
                 destination.IsSanadAffective = source.IsSanadAffective;
                 destination.StatusId = source.StatusId;
                 destination.ContextGuid = contextGuid;
-                // DateUtc is computed from the client's DateM, not taken from DateMUtc. The
-                // client's own DateUtc is never read here.
-                destination.DateUtc = source.DateM.ToUniversalTime();
+                // DateUtc is computed from the mapped DateM, so it follows DateMUtc when the client
+                // sent it. The client's own DateUtc is never read here.
+                destination.DateUtc = destination.DateM.ToUniversalTime();
             }
             catch (Exception e)
             {
