@@ -126,8 +126,8 @@ destination.SanadNo = source.SanadNo;
 destination.ChequeGuid = source.ChequeGuid;
 destination.StatusId = source.StatusId;
 destination.ContextGuid = contextGuid;
-// Derived from the web object's raw DateM rather than copied from its DateUtc.
-destination.DateUtc = source.DateM.ToUniversalTime();
+// Derived from the DateM mapped above, so it follows DateMUtc when the sender gave it.
+destination.DateUtc = destination.DateM.ToUniversalTime();
 destination.Price = source.Price;
                 return Task.FromResult(destination);
             }
