@@ -99,8 +99,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.DepotReceipt
                 destination.Modified = source.Modified;
                 destination.Status = source.Status;
                 destination.SetId2(source.Id2);
-                // The order is marked Edited so that later saving treats it as changed.
-                destination.ChangeStatus = EntityChangeSt.Edited;
+                // The order is marked New so that later saving inserts it as a new row.
+                destination.ChangeStatus = EntityChangeSt.New;
                 await destination.SetDateAsync(source.DateM, EnSystem.Client, token, tranName);
 
                 // A null or empty party Guid leaves the default party from order creation in
