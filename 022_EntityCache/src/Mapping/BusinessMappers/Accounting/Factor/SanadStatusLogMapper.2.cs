@@ -34,8 +34,10 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Factor
                     return Task.FromResult(destination);
                 }
 
-                // Fields are written into the destination the caller passed in. This method never
-                // creates a new object.
+                // Fields are written into the destination the caller passed in. A new object is
+                // created when no destination is given.
+                if (destination == null)
+                    destination = new SanadStatusLogBusiness(contextGuid);
                 destination.Guid = source.Guid;
                 destination.AsGuid = source.AsGuid;
                 destination.CashierGuid = source.CashierGuid;
