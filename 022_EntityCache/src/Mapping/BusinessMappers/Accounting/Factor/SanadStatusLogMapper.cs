@@ -16,7 +16,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Factor
                                            
     { 
         /// <summary>
-        /// The caller must supply destination, because none is created here. A null source returns
+        /// When destination is null, a new one is created here. A null source returns
         /// null.
         /// </summary>
         public Task<SanadStatusLogBusiness> MapAsync(string contextGuid, SanadStatusLogBusiness source, SanadStatusLogBusiness destination = null, string tranName = "", CancellationToken token = default)
@@ -28,6 +28,7 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Factor
                     destination = null;
                     return Task.FromResult(destination);
                 }
+                destination ??= new SanadStatusLogBusiness(contextGuid);
                 destination.Guid = source.Guid;
 destination.AsGuid = source.AsGuid;
 destination.CashierGuid = source.CashierGuid;
