@@ -60,6 +60,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.DeliveryShortMessage = source.DeliveryShortMessage;
                 destination.ErrorMinutes = source.ErrorMinutes;
                 destination.WarningMinutes = source.WarningMinutes;
+                destination.Id2From = source.Id2From;
+                destination.Id2To = source.Id2To;
 
             }
             catch (Exception exp)
@@ -109,6 +111,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.DeliveryShortMessage = source.DeliveryShortMessage;
                 destination.ErrorMinutes = source.ErrorMinutes;
                 destination.WarningMinutes = source.WarningMinutes;
+                destination.Id2From = source.Id2From;
+                destination.Id2To = source.Id2To;
 
             }
             catch (Exception exp)
@@ -157,6 +161,8 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting
                 destination.DeliveryShortMessage = source.DeliveryShortMessage;
                 destination.ErrorMinutes = source.ErrorMinutes;
                 destination.WarningMinutes = source.WarningMinutes;
+                destination.Id2From = source.Id2From;
+                destination.Id2To = source.Id2To;
 
             }
             catch (Exception exp)
