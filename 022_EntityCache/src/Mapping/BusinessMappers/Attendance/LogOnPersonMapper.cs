@@ -101,6 +101,7 @@ namespace EntityCache.Mapping.BusinessMappers.Attendance
                 destination.PersonGuid = source.PersonGuid;
                 destination.PersonNo = source.PersonNo;
                 destination.DeviceId_ = source.DeviceId_;
+                destination.DeviceSerial_ = source.DeviceSerial_;
                 destination.TrafficName = source.TrafficName;
 
                 destination.Calced = source.Calced;
