@@ -31,8 +31,7 @@ namespace EntityCache.Mapping.BusinessMappers.Crm.Calling
 
         /// <summary>
         /// Business-to-business copy. The caller's contextGuid replaces the source's, so the copy
-        /// belongs to the caller's context. TicketGuid is not copied here, unlike the web mappings,
-        /// so a reused destination keeps its old TicketGuid.
+        /// belongs to the caller's context. TicketGuid is copied here, as in the web mappings.
         /// </summary>
         public Task<CallingLogDetailBusiness> MapAsync(string contextGuid, CallingLogDetailBusiness source, CallingLogDetailBusiness destination = null, string tranName = "", CancellationToken token = default)
         {
@@ -64,6 +63,7 @@ namespace EntityCache.Mapping.BusinessMappers.Crm.Calling
                 destination.LinkedId = source.LinkedId;
                 destination.Rings = source.Rings;
                 destination.Version = source.Version;
+                destination.TicketGuid = source.TicketGuid;
 
                 return Task.FromResult(destination);
             }
