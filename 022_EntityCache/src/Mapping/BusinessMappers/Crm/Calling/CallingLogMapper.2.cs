@@ -77,9 +77,9 @@ namespace EntityCache.Mapping.BusinessMappers.Crm.Calling
                 destination.Uuid = source.Uuid;
                 // Looks up the caller's record in the CRM system by number.
                 var cuses = await source.GetTafsilNumberAsync(EnSystem.CRM, tranName, token);
-                // With no match, the fixed placeholder name is used. SingleOrDefault throws when
-                // more than one record matches, and the rethrow below then fails the whole map.
-                destination.FullName = cuses.Count() == 0 ? "ناشناس" : cuses.SingleOrDefault().FullName;
+                // With no match, the fixed placeholder name is used. When more than one record
+                // matches, the first record's name is used.
+                destination.FullName = cuses.Count() == 0 ? "ناشناس" : cuses.FirstOrDefault().FullName;
 
                 // The previous Extension is passed as the destination, so a reused web object has
                 // its line updated in place.
