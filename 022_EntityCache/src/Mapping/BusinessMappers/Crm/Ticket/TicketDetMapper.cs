@@ -162,6 +162,7 @@ namespace EntityCache.Mapping.BusinessMappers.Crm.Ticket
 
 
                 destination.CashierGuid = source.CashierGuid;
+                destination.DateM = source.DateM;
                 // Same copy rule as the web mapping: a fresh metadata object, and no change when
                 // the source has none.
                 if (source.MetaData != null)
