@@ -410,7 +410,7 @@ namespace EntityCache.Mapping.BusinessMappers.Customer
                         }
                     }
             }
-            catch (OperationCanceledException) { }
+            catch (OperationCanceledException) { throw; }
             catch (Exception ex)
             {
                 Log.Error(ex, $"WebCus=>business//Line:{line}");
