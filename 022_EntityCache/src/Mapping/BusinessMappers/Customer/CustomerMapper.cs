@@ -436,7 +436,7 @@ namespace EntityCache.Mapping.BusinessMappers.Customer
             }
             catch (OperationCanceledException)
             {
-                //سرور این ارور را به کلاینت برنمیگرداند
+                throw;
             }
             catch (Exception ex)
             {
