@@ -407,9 +407,9 @@ namespace EntityCache.Mapping.BusinessMappers
         }
 
         /// <summary>
-        /// Builds a business object from the GardeshTafsil entity. Sood is copied but IsChecked is
-        /// not, although the opposite direction copies IsChecked. A round trip through the entity
-        /// therefore does not preserve IsChecked on the business side.
+        /// Builds a business object from the GardeshTafsil entity. Sood and IsChecked are both
+        /// copied, as in the opposite direction. A round trip through the entity
+        /// therefore preserves IsChecked on the business side.
         /// </summary>
         public async Task<GardeshTafsilBusiness> MapAsync(string contextGuid, GardeshTafsil source,
           GardeshTafsilBusiness destination = null, string tranName = "", CancellationToken token = default)
@@ -465,6 +465,7 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.DecimalPrice = source.DecimalPrice;
                 destination.DecimalQt = source.DecimalQt;
                 destination.DetailGuid = source.DetailGuid;
+                destination.IsChecked = source.IsChecked;
                 destination.Sood = source.Sood;
 
 
@@ -669,8 +670,8 @@ namespace EntityCache.Mapping.BusinessMappers
                 // Copied under its exact name, including the lower-case first letter. The business
                 // object and the report row must keep the same spelling.
                 destination.vahedForDisplay = source.vahedForDisplay;
-                // IsChecked reaches the report row here. Business objects built by the mappers
-                // above never have it copied in, so it holds whatever the business object already
+                // IsChecked reaches the report row here. Of the mappers above, only the entity
+                // mapper copies it in; otherwise it holds whatever the business object already
                 // had.
                 destination.IsChecked = source.IsChecked;
 
