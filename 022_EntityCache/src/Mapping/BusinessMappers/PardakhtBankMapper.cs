@@ -112,8 +112,7 @@ namespace EntityCache.Mapping.BusinessMappers
         }
 
         /// <summary>
-        /// Web to cached bank payment; the four Wage fields and BankRealAccount are not copied, so
-        /// a reused destination keeps its old values and a new one keeps its defaults.
+        /// Web to cached bank payment, including the four Wage fields and BankRealAccount.
         /// </summary>
         public Task<PardakhtBankBusiness> MapAsync(string contextGuid, WebPardakhtBank source, PardakhtBankBusiness destination = null, string tranName = "", CancellationToken token = default(CancellationToken))
         {
@@ -143,6 +142,11 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.MoeinGuid = source.MoeinGuid;
                 destination.DecimalGuid = source.DecimalGuid;
                 destination.MasterGuid = source.MasterGuid;
+                destination.BankRealAccount = source.BankRealAccount;
+                destination.WageGuid = source.WageGuid;
+                destination.WageTafsilGuid = source.WageTafsilGuid;
+                destination.WageMoeinGuid = source.WageMoeinGuid;
+                destination.WagePrice = source.WagePrice;
                 // Ordinal is set last through its setter with the same EnSystem value as Price.
                 destination.SetOrdinal(EnSystem.SanadHesabdariReadOnly, source.Ordinal);
                 return Task.FromResult<PardakhtBankBusiness>(destination);
