@@ -153,6 +153,7 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.ServerStatus = source.ServerStatus;
                 destination.DebitA2reMoeinGuid = source.DebitA2reMoeinGuid;
                 destination.DebitA2reTafsiGuid = source.DebitA2reTafsiGuid;
+                destination.SanadNo = source.SanadNo;
                 destination.SayadiName = source.SayadiName;
                 destination.SayadiIdentity = source.SayadiIdentity;
                 destination.SayadiNationalCode = source.SayadiNationalCode;
