@@ -89,14 +89,17 @@ namespace EntityCache.Mapping.BusinessMappers
                     return destination;
                 }
 
-                // The header fields are not assigned in this direction. Title, Description and
-                // DateM are left as the destination already has them, or at their defaults on a
-                // new object.
+                // The header fields Title, Description and DateM are copied from the source. When
+                // the lines' calculation succeeds, the BaseDateM assignment below recomputes them.
                 destination ??= new RasGiriBusiness(contextGuid);
                 destination.ContextGuid = contextGuid;
 
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
+
+                destination.Title = source.Title;
+                destination.Description = source.Description;
+                destination.DateM = source.DateM;
 
                 // Lines are added one at a time through AddItem instead of by assigning a list.
                 // Lines already on a reused destination are not cleared first, so mapping into the
@@ -145,6 +148,10 @@ namespace EntityCache.Mapping.BusinessMappers
 
                 destination.Guid = source.Guid;
                 destination.Modified = source.Modified;
+
+                destination.Title = source.Title;
+                destination.Description = source.Description;
+                destination.DateM = source.DateM;
 
                 // Same incremental AddItem rule as the business-to-business copy. A reused
                 // destination accumulates the lines.
