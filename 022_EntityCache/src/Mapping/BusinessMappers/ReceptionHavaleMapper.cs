@@ -140,6 +140,7 @@ namespace EntityCache.Mapping.BusinessMappers
                 // Price goes through SetPrice under the SepidarService system instead of a plain
                 // assignment. Ordinal is set the same way further down.
                 destination.SetPrice(EnSystem.SepidarService, source.Price);
+                destination.HavaleType = source.HavaleType;
                 destination.TerminalId = source.TerminalId;
                 destination.PAN = source.PAN;
                 destination.STAN = source.STAN;
