@@ -123,6 +123,7 @@ namespace EntityCache.Mapping.BusinessMappers
 				destination.ContextGuid=contextGuid;
 				destination.Guid=source.Guid;
 				destination.Modified=source.Modified;
+				destination.DateM=source.DateM;
 				// The web shape's DateUtc is ignored; UTC comes from DateM. For a DateM of Local
 				// kind at UTC+3:30, 10:00 becomes 06:30. A DateM of Utc kind is left unchanged.
 				destination.DateUtc=source.DateM.ToUniversalTime();
