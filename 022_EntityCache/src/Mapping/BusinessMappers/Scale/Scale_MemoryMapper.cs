@@ -37,6 +37,7 @@ namespace EntityCache.Mapping.BusinessMappers.Scale
                     // the ContextGuid assigned below.
                     destination = new Scale_MemoryBusiness(contextGuid);
                 }
+                destination.Guid = source.Guid;
                 destination.ScaleGuid = source.ScaleGuid;
                 destination.MyProperty = source.MyProperty;
                 destination.ProductGuid = source.ProductGuid;
