@@ -51,6 +51,7 @@ namespace EntityCache.Mapping.BusinessMappers
                 destination.UserEmail = source.UserEmail;
                 destination.UserMobile = source.UserMobile;
                 destination.UserId = source.UserId;
+                destination.UserAccGuid = source.UserAccGuid;
                 destination.CashierGuid = source.CashierGuid;
                 destination.UserDepGuid = source.UserDepGuid;
                 destination.UserRegisterDateM = source.UserRegisterDateM;
