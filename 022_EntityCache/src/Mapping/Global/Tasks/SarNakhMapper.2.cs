@@ -192,9 +192,9 @@ namespace EntityCache.Mapping.Global.Tasks
                     }
                 }
                 // Trim removes the leading line break left when the base description was empty,
-                // e.g. "" + "\r\nAddress 5: …" becomes "Address 5: …". This throws if Description
-                // is still null at this point.
-                destination.Description = destination.Description.Trim();
+                // e.g. "" + "\r\nAddress 5: …" becomes "Address 5: …". A null Description stays
+                // null at this point.
+                destination.Description = destination.Description?.Trim();
                 return destination;
             }
             catch (Exception ex)
