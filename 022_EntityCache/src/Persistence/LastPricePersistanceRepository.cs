@@ -73,9 +73,9 @@ namespace EntityCache.Persistence
                         // when the watcher raises DataReady.
                         _collectionWatcher.Add($"{rw.PrdGuid}/{rw.TafsilGuid}", rw);
                     }
-                    // FlushAsync is awaited only when flush is false. With flush true, the items
+                    // FlushAsync is awaited only when flush is true. With flush false, the items
                     // stay buffered until the watcher raises DataReady.
-                    if (!flush)
+                    if (flush)
                     {
                         await _collectionWatcher.FlushAsync();
                     }
@@ -221,7 +221,7 @@ namespace EntityCache.Persistence
                     {
                         // All items in the batch are written in one transaction, so the rows are
                         // committed together or not at all.
-                        await _asyncConnection.RunInTransactionAsync(async (SQLite.SQLiteConnection tran) =>
+                        await _asyncConnection.RunInTransactionAsync((SQLite.SQLiteConnection tran) =>
                         {
                             line = 2;
                             foreach (var item in lst)
@@ -230,7 +230,7 @@ namespace EntityCache.Persistence
                                 if (item != null)
                                 {
                                     line = 3;
-                                    tran.InsertOrReplace(await Mapper.MapAsync(ContextGuid, item));
+                                    tran.InsertOrReplace(Mapper.MapAsync(ContextGuid, item).GetAwaiter().GetResult());
                                     line = 4;
                                 }
                             }
@@ -285,6 +285,13 @@ namespace EntityCache.Persistence
                 if (IsDisposed)
                 {
                     return;
+                }
+
+                if (_collectionWatcher != null)
+                {
+                    System.Threading.Tasks.Task.Run(() => _collectionWatcher.FlushAsync()).GetAwaiter().GetResult();
+                    _collectionWatcher.DataReady -= _collectionWatcher_DataReady;
+                    (_collectionWatcher as System.IDisposable)?.Dispose();
                 }
 
                 IsDisposed = true;
