@@ -79,6 +79,7 @@ namespace EntityCache.Persistence
                 catch (Exception ex)
                 {
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
+                    throw;
                 }
             }
         }
@@ -108,6 +109,7 @@ namespace EntityCache.Persistence
                 catch (Exception ex)
                 {
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
+                    throw;
                 }
             }
         }
