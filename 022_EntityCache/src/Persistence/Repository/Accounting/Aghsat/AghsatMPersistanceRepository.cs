@@ -130,6 +130,7 @@ namespace EntityCache.Persistence.Repository.Accounting.Aghsat
                 catch (Exception ex)
                 {
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
+                    throw;
                 }
 
                 return destination;
