@@ -114,9 +114,10 @@ namespace EntityCache.Persistence.Repository.Accounting
                     // value to match.
                     uName = uName?.FixString()?.ToLower() ?? "";
                     // Both sides are normalised with FixString and ToLower, so "Ali" and "ali"
-                    // find the same cashier. If SQLite-net cannot translate these calls into SQL,
-                    // the exception is logged and null is returned.
-                    var temp = await AsyncConnection.Table<Cashier>().FirstOrDefaultAsync(x => x.UserName.FixString().ToLower() == uName);
+                    // find the same cashier. The rows are compared in memory, because SQLite-net
+                    // cannot translate these calls into SQL.
+                    var all = await AsyncConnection.Table<Cashier>().ToListAsync();
+                    var temp = all.FirstOrDefault(x => x.UserName?.FixString()?.ToLower() == uName);
                     var res = await MapFromDatabase.MapAsync(ContextGuid, temp);
                     // MapAsync returns null for a missing row, so temp is only dereferenced when a
                     // row was found.
