@@ -58,11 +58,11 @@ namespace EntityCache.Persistence.Repository.Accounting.Details
                 }
 
                 // Only a count above zero counts as a repeat, so the caller gets a yes/no answer.
-                // The match is exact on Number only; the guid and tranName arguments do not narrow
-                // it, so a record's own stored Number also reports as a repeat.
+                // The match is exact on Number, excluding the record with the given guid, so a
+                // record's own stored Number does not report as a repeat; tranName does not narrow it.
                 return await AsyncConnection
                      .Table<ReceptionHavale>()
-                     .Where(x => x.Number == number)
+                     .Where(x => x.Number == number && x.Guid != guid)
                      .CountAsync() > 0;
 
 
