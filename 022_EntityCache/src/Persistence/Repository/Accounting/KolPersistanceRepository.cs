@@ -212,10 +212,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                 // query.
                 var query = $@"{Query} where GroupGuid=?";
                 var data = await AsyncConnection.QueryAsync<KolBusinessWithEmptyConstructor>(query, groupGuid.ToString());
-                // This returns the highest existing code, not that value plus one. When the group
-                // has no rows, Max throws on the empty list, the catch logs it and the method
-                // returns 0. The 1 applies only if the query result itself is null.
-                return data?.Max(p => p.Code) ?? 1;
+                // This returns one more than the highest code within startCode..endCode, or
+                // startCode when that range has no rows.
+                var codes = data?.Select(p => p.Code).Where(c => c >= startCode && c <= endCode).ToList();
+                if (codes == null || codes.Count == 0)
+                    return startCode;
+                return codes.Max() + 1;
             }
             catch (Exception ex)
             {
@@ -240,22 +242,30 @@ namespace EntityCache.Persistence.Repository.Accounting
             {
                 // The account is looked up by its Guid. If it is missing, an error naming the key
                 // is returned and nothing is written.
-                var ret = await GetAsync(guid, tranName);
-                if (ret == null)
+                await Locks.DbSemaphore.WaitAsync();
+                try
                 {
-                    res.AddError(system, $"حساب کل با کلید {guid} یافت نشد", nameof(ret));
-                    return res;
-                }
-                // p0 is added to the stored balance, so a negative value reduces it. For example,
-                // 500 with p0 = -120 gives 380.
-                ret.Account += p0;
+                    var ret = await GetAsync(guid, tranName);
+                    if (ret == null)
+                    {
+                        res.AddError(system, $"حساب کل با کلید {guid} یافت نشد", nameof(ret));
+                        return res;
+                    }
+                    // p0 is added to the stored balance, so a negative value reduces it. For example,
+                    // 500 with p0 = -120 gives 380.
+                    ret.Account += p0;
 
-                // The whole row is written back, so any other field changed on ret since it was
-                // read is stored as well.
-                await connectionAync.RunInTransactionAsync(tran =>
+                    // The whole row is written back, so any other field changed on ret since it was
+                    // read is stored as well.
+                    await connectionAync.RunInTransactionAsync(tran =>
+                    {
+                        tran.InsertOrReplace(ret);
+                    });
+                }
+                finally
                 {
-                    tran.InsertOrReplace(ret);
-                });
+                    Locks.DbSemaphore.Release();
+                }
             }
             catch (Exception ex)
             {
@@ -370,6 +380,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.Guid = source.Guid;
                     destination.Name = source.Name;
                     destination.GroupGuid = source.GroupGuid;
+                    destination.Mahiat = source.Mahiat;
                     destination.Code = source.Code;
                     destination.Status = source.Status;
                     destination.Description = source.Description;
@@ -415,6 +426,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     destination.Name = source.Name;
                     // The group goes through SetGroupGuid rather than a plain assignment.
                     destination.SetGroupGuid(EnSystem.Other, source.GroupGuid);
+                    destination.Mahiat = source.Mahiat;
                     destination.Code = source.Code;
                     destination.Status = source.Status;
                     destination.Description = source.Description;
