@@ -122,9 +122,9 @@ namespace EntityCache.Persistence.Repository.Accounting
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        await RemoveAsync(moeinGuid, tafsilGroupGuid, --tryCount, tranName: tranName);
+                        return await RemoveAsync(moeinGuid, tafsilGroupGuid, --tryCount, tranName: tranName);
                     }
-                    // The failure is logged and added to the result even when a retry follows, so
+                    // When no retry is left, the failure is logged and added to the result, so
                     // the caller receives this attempt's error.
                     WebErrorLog.ErrorLogInstance.StartLog(ex,  "", "RemoveAsync");
 
