@@ -208,18 +208,18 @@ namespace EntityCache.Persistence.Repository.Accounting
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        // The retry's result is awaited but not used. This call still falls
-                        // through to log the original exception.
-                        await RemoveAsync(tafsilGuids, --tryCount, tranName);
+                        // The retry's result is returned to the caller.
+                        var retryResult = await RemoveAsync(tafsilGuids, --tryCount, tranName);
                         line = 3;
+                        return retryResult;
                     }
                     
 
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
+                    return new ReturnedSaveFuncInfo(ex);
                 }
 
-                // A fresh instance is always returned, whether the delete or its retries
-                // succeeded.
+                // A fresh instance is returned when the delete succeeded.
                 return new ReturnedSaveFuncInfo();
 
 
@@ -256,11 +256,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        await RemoveAsync(tafsilGuid, --tryCount, tranName);
+                        return await RemoveAsync(tafsilGuid, --tryCount, tranName);
                     }
                     
 
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
+                    return new ReturnedSaveFuncInfo(ex);
                 }
 
                 return new ReturnedSaveFuncInfo();
@@ -290,14 +291,15 @@ namespace EntityCache.Persistence.Repository.Accounting
                 }
                 catch (Exception ex)
                 {
-                    // This overload logs only once per failed attempt, after any retry has
-                    // finished, so nested retries log innermost first.
+                    // This overload logs only the last failed attempt, whose exception is then
+                    // returned to the caller in the result.
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        await RemoveAsync(tafsilGuid, Number, --tryCount, tranName);
+                        return await RemoveAsync(tafsilGuid, Number, --tryCount, tranName);
                     }
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
+                    return new ReturnedSaveFuncInfo(ex);
                 }
 
                 return new ReturnedSaveFuncInfo();
