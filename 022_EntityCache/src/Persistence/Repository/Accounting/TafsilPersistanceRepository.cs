@@ -237,12 +237,12 @@ namespace EntityCache.Persistence.Repository.Accounting
                     }
                 catch(Exception ex)
                     {
-                    // Retries after one second with one fewer try; the retry's result is discarded
-                    // and the original exception is still returned.
+                    // Retries after one second with one fewer try and returns the retry's result;
+                    // the original exception is returned only when no tries remain.
                     if(tryCount > 0)
                         {
                         await Task.Delay(1000);
-                        await UpdateAccountAsync(guid, p0: p0, tryCount: (short)(--tryCount), tranName: tranName); ;
+                        return await UpdateAccountAsync(guid, p0: p0, tryCount: (short)(--tryCount), tranName: tranName);
                         }
 
                     Log.Error(ex, "");
