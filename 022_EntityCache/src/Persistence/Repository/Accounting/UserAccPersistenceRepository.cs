@@ -71,9 +71,9 @@ namespace EntityCache.Persistence.Repository.Accounting
                     var m = await MapFromDatabase.MapAsync(ContextGuid, temp);
                     line = 2;
 
-                    // This replaces the UserAccess value the mapper set with a direct JSON parse
-                    // of the stored text.
-                    m.UserAccess =
+                    // This falls back to a direct JSON parse of the stored text only when the
+                    // mapper set no UserAccess value.
+                    m.UserAccess = m.UserAccess ??
                         //ReSharper disable once ExplicitCallerInfoArgument
                         temp.UserAccessStr.FromJson<AccessLevel>();
 
@@ -118,7 +118,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     // This relies on the mapped list having the same count and order as the rows
                     // read.
                     for (var i = 0; i < temps.Count; i++)
-                        temp[i].UserAccess =
+                        temp[i].UserAccess = temp[i].UserAccess ??
                             //ReSharper disable once ExplicitCallerInfoArgument
                             temps[i].UserAccessStr.FromJson<AccessLevel>();
 
@@ -194,7 +194,8 @@ namespace EntityCache.Persistence.Repository.Accounting
             var tt = await MapToDatabase.MapListAsync(ContextGuid, query, new List<UserAcc>());
             var temps = tt;
             for (var i = 0; i < temps.Count; i++)
-                temps[i].UserAccessStr = query[i].UserAccess.ToString(false);
+                temps[i].UserAccessStr = query[i].UserAccess?.ToString(false) ?? "";
+            var released = false;
             await Locks.DbSemaphore.WaitAsync();
             try
             {
@@ -212,18 +213,22 @@ namespace EntityCache.Persistence.Repository.Accounting
                 // means no retry.
                 if (tryCount > 0)
                 {
+                    Locks.DbSemaphore.Release();
+                    released = true;
                     await Task.Delay(1000);
-                    await SaveRangeAsync(items, --tryCount, tranName);
+                    return await SaveRangeAsync(items, --tryCount, tranName);
                 }
 
                 Log.Error(er, "");
+                return new ReturnedSaveFuncInfo(er);
             }
             finally
             {
-                Locks.DbSemaphore.Release();
+                if (!released)
+                    Locks.DbSemaphore.Release();
             }
 
-            // This reports success even after a logged failure.
+            // This reports success once the transaction has completed.
             return new ReturnedSaveFuncInfo();
         }
 
