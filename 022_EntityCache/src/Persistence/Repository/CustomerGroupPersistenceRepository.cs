@@ -52,9 +52,8 @@ namespace EntityCache.Persistence.Repository
             using (new JaegerMonitor())
             try
             {
-                // Customers are counted by group Guid alone; no status filter is applied, so
-                // inactive customers are counted too.
-                var list= await AsyncConnection.Table<Customer>().Where(p => p.GroupGuid == selectedGroupGuid).CountAsync();
+                // Customers are counted by group Guid, and only those with an active status.
+                var list= await AsyncConnection.Table<Customer>().Where(p => p.GroupGuid == selectedGroupGuid && p.Status).CountAsync();
                 return list;
             }
             catch (Exception ex)
