@@ -100,20 +100,25 @@ namespace EntityCache.Persistence.Repository
                     string[] searchparam = search.Split(" /\\\r\n\t)(-_=+%$#@*|><`~'\":.?؟،".ToCharArray());
                     string sqlText = "";
                     string addWhere = "";
+                    var q = AsyncConnection.Table<Entities.Desc>().Where(x => x.Section == Section);
+                    if (status != default)
+                    {
+                        q = q.Where(x => x.Status == status);
+                    }
                     foreach (var item0 in searchparam)
                     {
                         var item = item0.Trim();
                         if (!String.IsNullOrEmpty(item))
                         {
-                            _ = item.Length;
+                            q = q.Where(x => x.Description.Contains(item));
                         }
                     }
 
                     // addWhere is never filled in this method, so this branch always runs and
-                    // every Desc row in the table is returned whatever the search text is.
+                    // returns the rows of the section and status that contain every search term.
                     if (string.IsNullOrEmpty(addWhere))
                     {
-                        return await MapFromDatabase.MapListAsync(ContextGuid, await AsyncConnection.Table<Entities.Desc>().ToListAsync());
+                        return await MapFromDatabase.MapListAsync(ContextGuid, await q.ToListAsync());
                     }
                     sqlText = $@"select * from Acc_Desc";
                     return await MapFromDatabase.MapListAsync(ContextGuid, await AsyncConnection.QueryAsync<Entities.Desc>(sqlText));
