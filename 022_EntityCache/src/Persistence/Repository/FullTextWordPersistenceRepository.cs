@@ -63,6 +63,7 @@ namespace EntityCache.Persistence.Repository
                                 {
                                     var sOut = $"for item:{item}";
                                     ex0.StartLog(sOut);
+                                    throw;
                                 }
                             }
                         }).ConfigureAwait(false);
@@ -70,6 +71,7 @@ namespace EntityCache.Persistence.Repository
                     catch (Exception oEx1)
                     {
                         oEx1.StartLog();
+                        throw;
                     }
                 }
                 finally
@@ -135,9 +137,13 @@ namespace EntityCache.Persistence.Repository
                     return ret;
 
                 ret = await GetMaxIdAsync(tranName);
-                // The save result is ignored and max + 1 is returned even if the insert was only
-                // logged. A later call may then give the same id to a different word.
+                // The stored row is read back, so max + 1 is returned only when the word was
+                // actually written under that id.
                 await SaveAsync(word, ret + 1, 3, tranName).ConfigureAwait(false);
+                var saved = await AsyncConnection.Table<FullTextWords>()
+                    .FirstOrDefaultAsync(w => w.Word == word);
+                if (saved?.Id != ret + 1)
+                    return 0;
 
                 return ret + 1;
             }
@@ -191,7 +197,7 @@ namespace EntityCache.Persistence.Repository
 
         #region private methods
         /// <summary>
-        /// Returns the highest stored id, or 0 when the table is empty or the query fails.
+        /// Returns the highest stored id, or 0 when the table is empty.
         /// </summary>
         private async Task<int> GetMaxIdAsync(string tranName)
         {
@@ -208,6 +214,7 @@ namespace EntityCache.Persistence.Repository
             {
                 string sOut = $"sqlite/IsDisposed:{IsDisposed}";
                 ex0.StartLog(sOut);
+                throw;
             }
             return ret;
         }
