@@ -202,7 +202,7 @@ namespace EntityCache.Persistence.Repository
                 if (tryCount > 0)
                 {
                     await Task.Delay(1000);
-                    await SaveRangeAsync(hesabItem1, --tryCount, tranName);
+                    await SaveRangeAsync(hesabItem1, --tryCount, tranName, token);
                 }
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(e);
                 ret.AddReturnedValue(e);
