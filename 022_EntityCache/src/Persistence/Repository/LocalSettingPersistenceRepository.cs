@@ -98,12 +98,12 @@ namespace EntityCache.Persistence.Repository
             catch (System.Exception ex)
             {
                 // Each retry waits one second and lowers tryCount by one, so the default of 2
-                // gives at most three attempts. The retry's result is not returned: this call
-                // still logs the first exception and reports it as failed.
+                // gives at most three attempts. The retry's result is returned, and only the
+                // last failed attempt logs its exception and reports failure.
                 if (tryCount > 0)
                 {
                     await Task.Delay(1000);
-                    await RemoveAsync(name, (short) (tryCount - 1), tranName);
+                    return await RemoveAsync(name, (short) (tryCount - 1), tranName);
                 }
 
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
@@ -152,7 +152,7 @@ namespace EntityCache.Persistence.Repository
                 if (tryCount > 0)
                 {
                     await Task.Delay(1000);
-                    await RemoveRangeAsync(items, (short) (tryCount - 1), tranName);
+                    return await RemoveRangeAsync(items, (short) (tryCount - 1), tranName);
                 }
 
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
