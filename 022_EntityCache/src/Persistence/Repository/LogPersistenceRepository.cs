@@ -158,7 +158,7 @@ namespace EntityCache.Persistence.Repository
                         await Task.Delay(1000);
                         // The semaphore was released before this point, so the recursive call can
                         // take it again without waiting on itself.
-                        await RemoveAllByDateAsync( Date, --tryCount, tranName);
+                        return await RemoveAllByDateAsync( Date, --tryCount, tranName);
                     }
 
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
