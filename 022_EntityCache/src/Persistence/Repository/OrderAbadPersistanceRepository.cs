@@ -103,10 +103,9 @@ namespace EntityCache.Persistence.Repository
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        // The retry's own result is not used: this call still logs the first error
-                        // and returns a result carrying it, even when the retry succeeds. With
-                        // tryCount 3, up to four attempts run, each failed one logging.
-                        await Remove(OrderGuid, --tryCount, tranName);
+                        // The retry's own result is returned in place of this attempt's. With
+                        // tryCount 3, up to four attempts run, the last failed one logging.
+                        return await Remove(OrderGuid, --tryCount, tranName);
                     }
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
 
