@@ -218,12 +218,13 @@ namespace EntityCache.Persistence.Repository
                 }
                 catch (Exception exp)
                 {
-                    // A retry runs only while tryCount is above zero, one second apart. After
-                    // retrying, this call still logs the exception and returns its own error.
+                    // A retry runs only while tryCount is above zero, one second apart, and its
+                    // result is returned. Without a retry, this call logs the exception and returns
+                    // its own error.
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        await RemoveAsync(item, --tryCount, tranName);
+                        return await RemoveAsync(item, --tryCount, tranName);
                     }
                     WebErrorLog.ErrorLogInstance.StartLog(exp);
                     ret.AddReturnedValue(exp);
@@ -439,12 +440,12 @@ namespace EntityCache.Persistence.Repository
                 }
                 catch (Exception exp)
                 {
-                    // Same retry rule as RemoveAsync: only while tryCount is above zero. The error
-                    // from this attempt is what gets returned.
+                    // Same retry rule as RemoveAsync: only while tryCount is above zero. The retry's
+                    // result is returned; without a retry, the error from this attempt is.
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        await RemoveAllAsync(--tryCount, tranName);
+                        return await RemoveAllAsync(--tryCount, tranName);
                     }
                     WebErrorLog.ErrorLogInstance.StartLog(exp);
                     return new ReturnedSaveFuncInfo(exp);
@@ -542,9 +543,9 @@ namespace EntityCache.Persistence.Repository
             {
                 try
                 {
+                    await Locks.DbSemaphore.WaitAsync(token);
                     try
                     {
-                        await Locks.DbSemaphore.WaitAsync(token);
                         if (AsyncConnection == null)
                             throw new NullReferenceException("AsyncConnection");
                         // The save result is applied to the stored row only. A Guid that is not
@@ -608,9 +609,9 @@ namespace EntityCache.Persistence.Repository
                     {
                         return ret.AddErrorTokenIsCancelled();
                     }
+                    await Locks.DbSemaphore.WaitAsync(token);
                     try
                     {
-                        await Locks.DbSemaphore.WaitAsync(token);
                         if (token.IsCancellationRequested)
                         {
                             return ret.AddErrorTokenIsCancelled();
