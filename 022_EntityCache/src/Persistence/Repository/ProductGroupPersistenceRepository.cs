@@ -256,10 +256,12 @@ namespace EntityCache.Persistence.Repository
             {
                 try
                 {
-                    // The search, status and token arguments are not applied here: every row is
-                    // loaded and mapped.
+                    // The token argument is not applied here: every row is loaded, then filtered
+                    // by search text and status before mapping.
                     var result1 = await AsyncConnection.Table<ProductGroup>().ToListAsync();
-                    var mb5 = await MapFromDatabase.MapListAsync(ContextGuid, result1);
+                    var filtered = result1.Where(x => (status == null || x.Status == status) &&
+                                                      (string.IsNullOrWhiteSpace(search) || (x.Name?.Contains(search) ?? false))).ToList();
+                    var mb5 = await MapFromDatabase.MapListAsync(ContextGuid, filtered);
                     return mb5;
                 }//end try 
                 catch (OperationCanceledException)
