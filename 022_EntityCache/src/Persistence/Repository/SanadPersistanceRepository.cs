@@ -71,7 +71,7 @@ using EntityCache.Repository;
                         // Looks the voucher up by its number and then loads its lines by the
                         // number the mapped voucher reports. Any exception is logged and the
                         // caller gets null, not the exception.
-                        var d = await AsyncConnection.Table<Sanad>().Where(p => p.GetSanadNo() == sanadNo).FirstOrDefaultAsync();
+                        var d = await AsyncConnection.Table<Sanad>().Where(p => p.SanadNo == sanadNo).FirstOrDefaultAsync();
 
                         var ret = await MapFromDatabase.MapAsync(ContextGuid, d, tranName: tranName);
 
@@ -141,7 +141,7 @@ using EntityCache.Repository;
                     {
                         // A missing voucher or a failed query both report Temp. The caller cannot
                         // tell an unknown number from a temporary voucher.
-                        return (await AsyncConnection.Table<Sanad>().FirstOrDefaultAsync(p => p.GetSanadNo() == SanadNO))?.SanadSt ?? SanadSt.Temp;
+                        return (await AsyncConnection.Table<Sanad>().FirstOrDefaultAsync(p => p.SanadNo == SanadNO))?.SanadSt ?? SanadSt.Temp;
                     }
                     catch (Exception e)
                     {
@@ -203,7 +203,7 @@ using EntityCache.Repository;
                         if (tryCount > 0)
                         {
                             await Task.Delay(1000);
-                            await SaveAsync(item, --tryCount, tranName);
+                            return await SaveAsync(item, --tryCount, tranName);
                         }
 
                         WebErrorLog.ErrorLogInstance.StartLog(ex);
@@ -283,7 +283,7 @@ using EntityCache.Repository;
                         if (tryCount > 0)
                         {
                             await Task.Delay(1000);
-                            await RemoveAsync(item, --tryCount, tranName);
+                            return await RemoveAsync(item, --tryCount, tranName);
                         }
 
                         WebErrorLog.ErrorLogInstance.StartLog(ex);
