@@ -115,13 +115,12 @@ namespace EntityCache.Persistence.Repository
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        // The result of the retry is discarded: the exception is still logged and
-                        // added to ret below, so ret reports the failure even when a later attempt
-                        // succeeds.
-                        await DeleteBySanadNoAsync(SanadNo, item, --tryCount, tranName);
+                        // The result of the retry is returned, so a later successful attempt is
+                        // reported as success.
+                        return await DeleteBySanadNoAsync(SanadNo, item, --tryCount, tranName);
                     }
-                    // Runs after the retries finish, so logging and the returned error come from
-                    // the innermost attempt first and the outer ones after.
+                    // Runs only when no tries remain, so the last attempt's error is logged and
+                    // returned.
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
                     ret.AddReturnedValue(ex);
                 }
@@ -164,7 +163,7 @@ namespace EntityCache.Persistence.Repository
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        await DeleteByGuIdAsync(item, --tryCount, tranName);
+                        return await DeleteByGuIdAsync(item, --tryCount, tranName);
                     }
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
                     ret.AddReturnedValue(ex);
