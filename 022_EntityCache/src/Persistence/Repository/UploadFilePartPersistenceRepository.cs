@@ -253,6 +253,7 @@ namespace EntityCache.Persistence.Repository
                 // Taken outside the try, so the finally releases only a semaphore that was
                 // actually acquired.
                 await Locks.DbSemaphore.WaitAsync();
+                bool held = true;
                 try
                 {
                     await AsyncConnection.Table<UploadFilePart>().DeleteAsync(w => w.FileId == fileid);
@@ -261,9 +262,11 @@ namespace EntityCache.Persistence.Repository
                 {
                     if (tryCount > 0)
                     {
+                        Locks.DbSemaphore.Release();
+                        held = false;
                         await Task.Delay(1000);
-                        // The retry runs while this call still holds the semaphore; the nested
-                        // call waits on that same semaphore before deleting. Its result is dropped
+                        // The semaphore is released before the retry, so the nested call can take
+                        // it before deleting. Its result is dropped
                         // and this call still returns the first exception.
                         await RemoveAllAsync(fileid, --tryCount, tranName);
                     }
@@ -273,7 +276,8 @@ namespace EntityCache.Persistence.Repository
                 }
                 finally
                 {
-                    Locks.DbSemaphore.Release();
+                    if (held)
+                        Locks.DbSemaphore.Release();
                 }
                 return ret;
             }
@@ -289,6 +293,7 @@ namespace EntityCache.Persistence.Repository
             {
                 ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
                 await Locks.DbSemaphore.WaitAsync();
+                bool held = true;
                 try
                 {
                     // Marks only the one piece given by its Guid; an unknown Guid updates no row
@@ -299,9 +304,11 @@ namespace EntityCache.Persistence.Repository
                 {
                     if (tryCount > 0)
                     {
+                        Locks.DbSemaphore.Release();
+                        held = false;
                         await Task.Delay(1000);
-                        // Same retry pattern as RemoveAllAsync: the nested call is made while this
-                        // call holds the semaphore, and the first exception is returned regardless
+                        // Same retry pattern as RemoveAllAsync: the semaphore is released before
+                        // the nested call, and the first exception is returned regardless
                         // of the retry outcome.
                         await SetSentAsync(filePart, --tryCount, tranName);
                     }
@@ -310,7 +317,8 @@ namespace EntityCache.Persistence.Repository
                 }
                 finally
                 {
-                    Locks.DbSemaphore.Release();
+                    if (held)
+                        Locks.DbSemaphore.Release();
                 }
                 return ret;
             }
