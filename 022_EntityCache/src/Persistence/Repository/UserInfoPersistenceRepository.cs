@@ -138,10 +138,10 @@ namespace EntityCache.Persistence.Repository
                 catch (Exception ex)
                 {
                     if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
-                    // The result of the retry is discarded: the original exception is still logged
-                    // and returned even if the retry worked. Task.Delay with the token can throw
+                    // The result of the retry is returned; the original exception is logged and
+                    // returned only when no tries are left. Task.Delay with the token can throw
                     // on cancellation out of this catch.
-                    if (tryCount > 0) { await Task.Delay(1000, token); await SaveAsync(item, token, tryCount: --tryCount, tranName: tranName); }
+                    if (tryCount > 0) { await Task.Delay(1000, token); return await SaveAsync(item, token, tryCount: --tryCount, tranName: tranName); }
                     if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
                     return new ReturnedSaveFuncInfo(ex);
@@ -182,9 +182,9 @@ namespace EntityCache.Persistence.Repository
                 }
                 catch (Exception ex)
                 {
-                    // This delay ignores cancellation, and the retry result is dropped; ret still
-                    // carries the first exception.
-                    if (tryCount > 0) { await Task.Delay(1000); await UpdateAsync(item, username, password, tryCount: --tryCount, tranName: tranName); }
+                    // This delay ignores cancellation, and the retry result is returned in place
+                    // of the first exception.
+                    if (tryCount > 0) { await Task.Delay(1000); return await UpdateAsync(item, username, password, tryCount: --tryCount, tranName: tranName); }
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
                     ret.AddReturnedValue(ex);
                 }
