@@ -135,6 +135,9 @@ namespace EntityCache.Persistence.Repository
                     destination.Price = source.Price;
                     destination.Status = source.Status;
                     destination.BankName = source.BankName;
+                    // DateSarresid and ST are read from DateSarresidM and ChequeStatus; the stored
+                    // state is the Status column, so ChequeStatus takes it too.
+                    destination.ChequeStatus = source.Status;
                     destination.CustomerFullName = source.CustomerFullName;
                     destination.PardakhtDate = source.PardakhtDate;
                     destination.IDSanad = source.IDSanad;
