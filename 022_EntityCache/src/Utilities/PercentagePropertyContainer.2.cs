@@ -172,14 +172,14 @@ namespace EntityCache.Utilities
                     {
                         if (newQuantity != 0 && rowPrice != 0)
                         {
-                            // Floors the per-unit discount before multiplying, e.g. row price 15
-                            // at 10% gives 1 per unit, times 3 units gives 3.
-                            price = Math.Floor(rowPrice * (decimal)_manualPercent.Value / 100) * newQuantity;
+                            // Rounds the per-unit discount by the chosen type before multiplying,
+                            // e.g. row price 15 at 10% floored gives 1 per unit, times 3 units gives 3.
+                            price = RoundByType(rowPrice * (decimal)_manualPercent.Value / 100, roundType) * newQuantity;
                         }
                         else
                         {
-                            // Any rounding type other than None floors, whatever the chosen type.
-                            price = Math.Floor(sum * (decimal)_manualPercent.Value / 100);
+                            // Rounds by the chosen rounding type.
+                            price = RoundByType(sum * (decimal)_manualPercent.Value / 100, roundType);
                         }
                     }
                     else
@@ -205,6 +205,19 @@ namespace EntityCache.Utilities
             }
 
             return false;
+        }
+
+        private static decimal RoundByType(decimal value, EnRoundDecimal? roundType)
+        {
+            switch (roundType)
+            {
+                case EnRoundDecimal.Round:
+                    return Math.Round(value, 0);
+                case EnRoundDecimal.Ceil:
+                    return Math.Ceiling(value);
+                default:
+                    return Math.Floor(value);
+            }
         }
     }
 }
