@@ -185,10 +185,14 @@ namespace EntityCache.Utilities
                             // Flooring per unit before multiplying can differ from flooring the
                             // total. For example, 10 percent of a rowPrice of 335 at quantity 3
                             // gives 33 × 3 = 99, while 10 percent of a sum of 1005 floors to 100.
-                            newPrice = Math.Floor(rowPrice * (decimal)_manualPercent.Value / 100) * newQuantity;
+                            newPrice = (roundType == PacketParser.Entities.EnRoundDecimal.Ceiling
+                                ? Math.Ceiling(rowPrice * (decimal)_manualPercent.Value / 100)
+                                : Math.Floor(rowPrice * (decimal)_manualPercent.Value / 100)) * newQuantity;
                         }
                         else
-                            newPrice = Math.Floor(sum * (decimal)_manualPercent.Value / 100);
+                            newPrice = roundType == PacketParser.Entities.EnRoundDecimal.Ceiling
+                                ? Math.Ceiling(sum * (decimal)_manualPercent.Value / 100)
+                                : Math.Floor(sum * (decimal)_manualPercent.Value / 100);
                     }
                     else
                         newPrice = Math.Round(sum * (decimal)_manualPercent.Value / 100, decimals);
