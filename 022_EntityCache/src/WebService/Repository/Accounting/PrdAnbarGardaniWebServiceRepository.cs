@@ -42,9 +42,9 @@ namespace EntityCache.WebService.Repository.Accounting
                 {
                     foreach (var item in e.SaveResponses)
                     {
-                        // The lookup goes through ChequeMOperation, not through IPrdAnbarGardani.
+                        // The lookup goes through IPrdAnbarGardani.
                         // An item whose Guid is not found there is skipped.
-                        var Entity = await Cache.CacheRepository.ChequeMOperation.GetAsync(item.Guid, default(System.Threading.CancellationToken), string.Empty);
+                        var Entity = await Cache.CacheRepository.IPrdAnbarGardani.GetAsync(item.Guid, default(System.Threading.CancellationToken), string.Empty);
                         // This call is not awaited, so any exception it throws later is not caught
                         // by this try block.
                         Entity?.SetSaveResultAsync(item, e.Connection.cancellationToken, tranName: string.Empty);
