@@ -104,9 +104,9 @@ namespace EntityCache.WebService.Repository.Accounting
                     // A new login cancels the loop from the previous login, so only one tracking
                     // loop follows the latest token.
                     _trackingTaxOrderToken?.Cancel();
-                    // This source cancels itself after 60 s. The loop waits 30 s, makes one pass,
-                    // then waits 120 s, so it normally stops after a single pass (30 + 120 > 60).
-                    _trackingTaxOrderToken = new CancellationTokenSource(60000);
+                    // This source is cancelled only by the next login. The loop waits 30 s, then
+                    // makes a pass every 120 s until cancelled or disposed.
+                    _trackingTaxOrderToken = new CancellationTokenSource();
                     CancellationToken taxToken = _trackingTaxOrderToken.Token;
                     // Both tasks are started without being awaited. Each one catches and logs its
                     // own exceptions.
