@@ -240,8 +240,9 @@ namespace EntityCache.WebService.Repository
                         PacketParser.Entities.Priority.RealTime,
                         aghsats,
                         sendToServer);
-                    // Raised for every non-empty read response once SaveRangeAsync returns. Only
-                    // an exception skips it.
+                    ret.throwExceptionIfError();
+                    // Raised for every non-empty read response once SaveRangeAsync returns without
+                    // error. Only an exception skips it.
                     ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
 
 
