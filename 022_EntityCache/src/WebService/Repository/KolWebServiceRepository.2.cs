@@ -190,10 +190,9 @@ namespace EntityCache.WebService.Repository
                 var updateAccount = Cache.Source != ENSource.ObveTec;
                 var sendToServer = Cache.Source == ENSource.ObveTec;
                 var kols = await KolMapper.Instance.MapListAsync(e.Connection.Context.Guid, webKol);
-                // The save result is discarded, so a failed save here is neither logged nor
-                // reported back; read responses save at High priority, while sync and save
-                // requests use Medium.
-                await KolBusiness.SaveRangeAsync(EnSystem.TenderReport, kols, sendToServer, Priority.High, updateAccount, 10, true, e.Connection.cancellationToken);
+                // A failed save is raised and then logged below; read responses save at High
+                // priority, while sync and save requests use Medium.
+                (await KolBusiness.SaveRangeAsync(EnSystem.TenderReport, kols, sendToServer, Priority.High, updateAccount, 10, true, e.Connection.cancellationToken)).throwExceptionIfError();
 
 
             }
