@@ -119,7 +119,7 @@ namespace EntityCache.WebService.Repository
                 }
                 CancellationToken cancellationToken = e.Connection.cancellationToken;
                 var mapNews = await NewsMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData, null);
-                await NewsBusiness.SaveRangeAsync(cancellationToken, mapNews);
+                (await NewsBusiness.SaveRangeAsync(cancellationToken, mapNews)).throwExceptionIfError();
 
 
 
