@@ -152,7 +152,7 @@ public class PardakhtWebServiceRepository : PacketParser.Entities.Interfaces.INp
                         "", e.Connection.cancellationToken);
 
                 // If the payment already exists locally, a successful delivery receipt is sent and
-                // the handler returns. Any entities after it in the same batch are not processed.
+                // processing moves on to the next entity in the same batch.
                 var businessObject = await PardakhtBusiness.GetAsync(Cache.ContextGuid, obj.Guid, true,
                     CancellationToken.None);
                 if (businessObject != null)
@@ -174,7 +174,7 @@ public class PardakhtWebServiceRepository : PacketParser.Entities.Interfaces.INp
                     };
                     Cache.SendData(PacketParser.Entities.WebDelivery.GenerateReadResponse(items, Guid.NewGuid(), false),
                         PacketParser.Entities.Priority.Normal);
-                    return;
+                    continue;
                 }
 
                 var exists = await EntityCache.Business.Accounting.CashierBusiness.GetAsync(Cache.ContextGuid,
