@@ -109,9 +109,9 @@ namespace EntityCache.WebService.Repository
                     Cache.Context.WebPrdSerial.OnSaveResponse -= Instance_OnSaveResponse;
                     Cache.Context.WebPrdSerial.OnSaveRequest -= WebChequeM_OnSaveRequest;
                 }
-                Cache?.CacheRepository?.ISanad.Dispose();
+                Cache?.CacheRepository?.IPrdSerial.Dispose();
                 if (Cache?.CacheRepository != null)
-                    Cache.CacheRepository.ISanad = null;
+                    Cache.CacheRepository.IPrdSerial = null;
                 Cache = null;
             }
             catch (Exception ex)
