@@ -228,7 +228,8 @@ namespace EntityCache.WebService.Repository
                 // Same rule as in OnSync: forwarding happens only for AccountingService.
                 var send2Server = Cache.Source == ENSource.AccountingService;
                 var list = await PrdGroupMapper.Instance.MapListAsync(e.Connection.Context.Guid, webPrdGroup);
-                await PrdGroupBusiness.SaveRangeAsync(ContextGuid, EnSystem.MridcCore, list, 10, send2Server, Priority.Low, 10,"",e.Connection.cancellationToken, true);
+                var rslt = await PrdGroupBusiness.SaveRangeAsync(ContextGuid, EnSystem.MridcCore, list, 10, send2Server, Priority.Low, 10,"",e.Connection.cancellationToken, true);
+                rslt.throwExceptionIfError();
 
                 ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
 
