@@ -135,7 +135,8 @@ public class ProductVahedWebServiceRepository : WebServiceRepository<PrdVahedBus
             var list = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, e2);
             // Reads are saved at Top priority, while sync parts use High.
             var res = await PrdVahedBusiness.SaveRangeAsync(EnSystem.Finance, list, 10, send2Server, Priority.Top, 10, "", e.Connection.cancellationToken);
-            // Raised after every non-empty read, whatever the save result.
+            res.throwExceptionIfError();
+            // Raised after every non-empty read whose save succeeded.
             ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
         }
         catch (Exception eaaa)
