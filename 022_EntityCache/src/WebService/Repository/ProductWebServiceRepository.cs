@@ -307,12 +307,15 @@ namespace EntityCache.WebService.Repository
             bool semaphoreHasBeenTaken = false;
             try
             {
-                // The shared dictionary is read and written without a lock, so two first calls for
-                // the same context at once can both miss and the second Add throws.
-                if (!_semaphoreDic.TryGetValue(contextGuid, out semaphore))
+                // The shared dictionary is read and written under a lock, so two first calls for
+                // the same context at once get the same semaphore.
+                lock (_semaphoreDic)
                 {
-                    semaphore = new SemaphoreSlim(1);
-                    _semaphoreDic.Add(contextGuid, semaphore);
+                    if (!_semaphoreDic.TryGetValue(contextGuid, out semaphore))
+                    {
+                        semaphore = new SemaphoreSlim(1);
+                        _semaphoreDic.Add(contextGuid, semaphore);
+                    }
                 }
                 var cache = ClsCache.GetCache(contextGuid);
                 // One semaphore per context serializes index rebuilds for that context, so
