@@ -46,7 +46,7 @@ namespace EntityCache.WebService.Repository
         {
             try
             {
-                if (IsDisposed)
+                if (!IsDisposed)
                 {
                     Cache.Context.WebTafsilGroup.OnReadResponse -= TafsilLevelInstance_OnReadResponse;
                 }
