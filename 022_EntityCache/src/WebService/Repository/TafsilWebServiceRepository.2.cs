@@ -257,9 +257,9 @@ namespace EntityCache.WebService.Repository
 
                         var listTafsil = await TafsilMapper.Instance.MapListAsync(e.Connection.Context.Guid, dataList);
 
-                        // The save result is not checked, so Changed is raised even when the save
-                        // fails.
-                        await TafsilBusiness.SaveRangeAsync(ContextGuid, EnSystem.Cartable, updateAccount, listTafsil, updateAccount, 10, e.Connection.cancellationToken, 20);
+                        // The save result is checked, so Changed is raised only when the save
+                        // succeeds.
+                        (await TafsilBusiness.SaveRangeAsync(ContextGuid, EnSystem.Cartable, updateAccount, listTafsil, updateAccount, 10, e.Connection.cancellationToken, 20)).throwExceptionIfError();
 
                         // Subscribers are notified on a thread-pool task, so a slow or throwing
                         // handler cannot hold up or break the read-response handler. Exceptions
