@@ -26,6 +26,7 @@ namespace EntityCache.WebService.Repository
         private List<ClientConfig> configs;
         public bool IsDisposed { get; private set; }
         private Dictionary<string, TaskCompletionSource<UserInformationBusiness>> taskDictionary = new Dictionary<string, TaskCompletionSource<UserInformationBusiness>>();
+        private readonly object taskDictionaryLock = new object();
         #endregion Props
         public UserInfoWebServiceRepository(ClsCache cache)
         {
@@ -255,19 +256,22 @@ namespace EntityCache.WebService.Repository
                             // the same way as in GetAsync, so a waiting caller and this reply meet
                             // on the same entry.
                             var key = $"{Cache.CacheRepository.IUserInformation.CustomerUsername}{Cache.CacheRepository.IUserInformation.CustomerPassword}";
-                            if (taskDictionary.ContainsKey(key))
+                            lock (taskDictionaryLock)
                             {
-                                // Completes the pending wait and then puts a fresh source in its
-                                // place, so the next request for the same credentials waits for a
-                                // new reply instead of reading the old result.
-                                taskDictionary[key].TrySetResult(ret.value);
-                                taskDictionary[key] = new TaskCompletionSource<UserInformationBusiness>();
-                            }
-                            else
-                            {
-                                // If nobody is waiting yet, a source is still registered so later
-                                // lookups for these credentials find an entry.
-                                taskDictionary.Add(key, new TaskCompletionSource<UserInformationBusiness>());
+                                if (taskDictionary.ContainsKey(key))
+                                {
+                                    // Completes the pending wait and then puts a fresh source in its
+                                    // place, so the next request for the same credentials waits for a
+                                    // new reply instead of reading the old result.
+                                    taskDictionary[key].TrySetResult(ret.value);
+                                    taskDictionary[key] = new TaskCompletionSource<UserInformationBusiness>();
+                                }
+                                else
+                                {
+                                    // If nobody is waiting yet, a source is still registered so later
+                                    // lookups for these credentials find an entry.
+                                    taskDictionary.Add(key, new TaskCompletionSource<UserInformationBusiness>());
+                                }
                             }
                             #endregion handle tasks!
                             Log.Information("EnCacheConfig.IUserInformation Instance_OnLoginResponse => end");
@@ -331,14 +335,18 @@ namespace EntityCache.WebService.Repository
                     // the newest caller gets this reply. The earlier caller's await then ends with
                     // OperationCanceledException, which is caught below.
                     var key = customerUsername + customerPassword;
-                    if (taskDictionary.ContainsKey(key))
+                    var tcs = new TaskCompletionSource<UserInformationBusiness>();
+                    lock (taskDictionaryLock)
                     {
-                        taskDictionary[key].TrySetCanceled();
-                        taskDictionary[key] = new TaskCompletionSource<UserInformationBusiness>();
-                    }
-                    else
-                    {
-                        taskDictionary.Add(key, new TaskCompletionSource<UserInformationBusiness>());
+                        if (taskDictionary.ContainsKey(key))
+                        {
+                            taskDictionary[key].TrySetCanceled();
+                            taskDictionary[key] = tcs;
+                        }
+                        else
+                        {
+                            taskDictionary.Add(key, tcs);
+                        }
                     }
                     #region check cancel request
                     if (token.IsCancellationRequested)
@@ -394,7 +402,7 @@ namespace EntityCache.WebService.Repository
                     // Whichever finishes first wins: the login reply that Instance_OnLoginResponse
                     // completes for this key, or the delay of expireAfter milliseconds (10000 by
                     // default, so about ten seconds).
-                    var task = await Task.WhenAny(taskDictionary[key].Task, cancel);
+                    var task = await Task.WhenAny(tcs.Task, cancel);
                     #region check cancel request
                     if (token.IsCancellationRequested)
                     {
@@ -409,7 +417,7 @@ namespace EntityCache.WebService.Repository
                     }
                     else
                     {
-                        ret.value = await taskDictionary[key].Task;
+                        ret.value = await tcs.Task;
                     }
                 }
             }
