@@ -43,7 +43,10 @@ namespace PayamakDalCore.Business
                                     // If no part is a valid mobile number, nothing is saved and
                                     // the result carries no error.
                                     if (tmp.IsValid && tmp.Mobile)
+                                    {
+                                        item.ID = 0;
                                         res.AddReturnedValue(await SaveAsync(item, s, cmd, token));
+                                    }
                                 }
                                 // Every split row goes through the same command. The shared item's
                                 // ID is overwritten by each insert, so it ends up holding the last
