@@ -164,11 +164,11 @@ namespace PayamakDalCore.Business
                     // Null credentials are stored as the text -1 rather than as database nulls.
                     cmd.Parameters.AddWithValue("Username", item.Username ?? "-1");
                     cmd.Parameters.AddWithValue("Password", item.Password ?? "-1");
-                    cmd.Parameters.AddWithValue("Domain", item.Domain);
-                    cmd.Parameters.AddWithValue("SenderNumber", item.SenderNumber);
+                    cmd.Parameters.AddWithValue("Domain", (object)item.Domain ?? DBNull.Value);
+                    cmd.Parameters.AddWithValue("SenderNumber", (object)item.SenderNumber ?? DBNull.Value);
                     cmd.Parameters.AddWithValue("ST", item.St);
-                    cmd.Parameters.AddWithValue("Description", item.Description);
-                    cmd.Parameters.AddWithValue("Title", item.Title);
+                    cmd.Parameters.AddWithValue("Description", (object)item.Description ?? DBNull.Value);
+                    cmd.Parameters.AddWithValue("Title", (object)item.Title ?? DBNull.Value);
                     cmd.Parameters.AddWithValue("Type", item.Type);
                     cmd.Parameters.AddWithValue("GsmCredit", item.GsmCrecit);
                     // A missing GSM update time is sent as DBNull because a null parameter value
@@ -180,7 +180,7 @@ namespace PayamakDalCore.Business
                     cmd.Parameters.AddWithValue("GsmMaxSend", item.GsmMaxSent);
                     // The send period is always one day; the item carries no value for it.
                     cmd.Parameters.AddWithValue("GsmSendPeriodDays", 1);
-                    cmd.Parameters.AddWithValue("Token", item.Token);
+                    cmd.Parameters.AddWithValue("Token", (object)item.Token ?? DBNull.Value);
                     // MetaData is the account's JSON text; LoadData reads it back as it is.
                     cmd.Parameters.AddWithValue("MetaData", (object)item.MetaData ?? DBNull.Value);
                     cmd.CommandType = CommandType.StoredProcedure;
