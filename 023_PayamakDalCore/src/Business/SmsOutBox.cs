@@ -25,8 +25,8 @@ namespace PayamakDalCore.Business
             // the semaphore gives up with OperationCanceledException and only the latest request
             // stays queued.
             _sendToken?.Cancel();
-            // The token expires after 60000 ms, which bounds both the wait for the semaphore and
-            // the database work for this call.
+            // The token expires after 60000 ms, which bounds the wait for the semaphore; once the
+            // semaphore is held, the database work gets its own 60000 ms limit.
             _sendToken = new CancellationTokenSource(60000);
             return NextMessageAsync(connectionString, senderNumber, _type,_sendToken.Token);
         }
@@ -40,6 +40,8 @@ namespace PayamakDalCore.Business
                 // Wait asynchronously until the semaphore becomes free
                 await _semaphore.WaitAsync(token);
                 semaphoreHasBeenTaken = true;
+                using var workTokenSource = new CancellationTokenSource(60000);
+                token = workTokenSource.Token;
                 BaseSmsOutBox ret = null;
                 using (SqlConnection cn = new SqlConnection(connectionString))
                 {
