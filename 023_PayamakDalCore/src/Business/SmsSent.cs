@@ -82,7 +82,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
         }
@@ -112,7 +112,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
         }
@@ -144,7 +144,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
         }
@@ -183,7 +183,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
         }
@@ -237,7 +237,7 @@ namespace PayamakDalCore.Business
             {
                 SqlConnection.ClearAllPools();
 
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
         }
@@ -288,7 +288,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
             }
             return res;
@@ -329,7 +329,7 @@ namespace PayamakDalCore.Business
             {
                 SqlConnection.ClearAllPools();
 
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
             }
             return res;
@@ -363,7 +363,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
         }
@@ -397,7 +397,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
         }
@@ -443,7 +443,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
         }
