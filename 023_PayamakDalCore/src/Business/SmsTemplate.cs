@@ -43,7 +43,7 @@ namespace PayamakDalCore.Business
                 // Any failure clears every pooled connection in the process, so the next open
                 // builds fresh connections instead of reusing possibly broken ones.
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 // The error is logged and then rethrown, so callers still see the exception.
                 throw;
             }
@@ -73,7 +73,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 throw;
             }
         }
@@ -147,7 +147,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 // Failures are not thrown here. Callers must inspect the returned result to learn
                 // whether the save succeeded.
                 res.AddReturnedValue(ex);
@@ -177,7 +177,7 @@ namespace PayamakDalCore.Business
             catch (Exception ex)
             {
                 SqlConnection.ClearAllPools();
-                WebErrorLog.Instance.StartLog(ex, "connectionString:" + connectionString);
+                WebErrorLog.Instance.StartLog(ex);
                 res.AddReturnedValue(ex);
             }
             return res;
