@@ -115,11 +115,11 @@ namespace WebSmsStandard
                     using (SqlConnection cn = new SqlConnection(ClsConnection.ConnectionString))
                     {
                         await cn.OpenAsync(new CancellationTokenSource(60000).Token);
-                        // CommandType is left as Text while a parameter is added; the parameter
-                        // still binds because the name text is sent with it as a parameterised
-                        // batch.
+                        // CommandType is set to StoredProcedure so the parameter binds to the
+                        // procedure's argument.
                         using (SqlCommand cmd = new SqlCommand("[sp_SMSFinance_SelectAllUser]", cn))
                         {
+                            cmd.CommandType = CommandType.StoredProcedure;
                             cmd.Parameters.Clear();
                             cmd.Parameters.AddWithValue("@UserID", UserID);
                             using (SqlDataReader dr = await cmd.ExecuteReaderAsync())
