@@ -183,7 +183,7 @@ namespace WebSmsStandard
 
                         try
                         {
-                            response = await model.PostStreamAsync(url);
+                            response = await model.PostStreamAsync(url, client);
                         }
                         catch (TaskCanceledException)
                         {
