@@ -242,7 +242,7 @@ namespace WebSmsStandard
             catch (Exception ex)
             {
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex);
-
+                throw;
             }
             return Ret;
         }
@@ -338,7 +338,7 @@ namespace WebSmsStandard
             catch (Exception ex)
             {
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex);
-
+                throw;
             }
             return Ret;
         }
@@ -371,7 +371,7 @@ namespace WebSmsStandard
             catch (Exception ex)
             {
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(ex);
-
+                throw;
             }
             return Ret;
         }
