@@ -30,10 +30,11 @@ public class IssableInstanceHolder
 
 
     /// <summary>
-    /// Called without the semaphore, from the disposal handler.
+    /// Called from the disposal handler; takes the semaphore itself.
     /// </summary>
     private static bool RemoveInstances(string ip, int port)
     {
+        _semaphore.Wait();
         try
         {
 
@@ -47,6 +48,10 @@ public class IssableInstanceHolder
         catch (Exception e)
         {
             Serilog.Log.Error(e.Message);
+        }
+        finally
+        {
+            _semaphore.Release();
         }
         return false;
     }
