@@ -23,15 +23,14 @@ namespace IssabelCore.Business.QueueManager
     {
         //برای اطلاع رسانی در صف های خاص از رباتی که در برنامه وب 
         //تعریف شده است استفاده می کنیم
-        static WebTelegramMessage _abandonToAgentBot; //قطع تماس مشتری
+        WebTelegramMessage _abandonToAgentBot; //قطع تماس مشتری
         /// <summary>
-        /// The three bot fields are static, so every instance built later overwrites the bots of
-        /// all earlier queues, and every queue then sends through the bots of the last queue
-        /// constructed.
+        /// The three bot fields belong to each instance, so every queue sends through its own
+        /// configured bots.
         /// </summary>
-        static WebTelegramMessage _queueAlarmBot;
+        WebTelegramMessage _queueAlarmBot;
 
-        static WebTelegramMessage _assingeToAgentBot; //تماس
+        WebTelegramMessage _assingeToAgentBot; //تماس
 
         public short? CurrentCount { get; private set; }
         public string IssubleIp { get; private set; }
@@ -85,8 +84,8 @@ namespace IssabelCore.Business.QueueManager
         {
             try
             {
-                // The instance is built before the null check, so the constructor's side effects
-                // on the static bots happen even when the factory then throws.
+                // The instance is built before the null check, so it is constructed even when
+                // the factory then throws.
                 var queue = new QueueSemaphore(callcenter, queueNumber);
                 if (instance == null)
                 {
@@ -97,9 +96,9 @@ namespace IssabelCore.Business.QueueManager
                 instance.OnQueueJoin += queue.Instance_OnQueueJoin;
                 instance.OnQueueAssingedToAgent += queue.Instance_OnQueueAssingedToAgent;
                 instance.OnQueueAbandon += queue.Instance_OnQueueAbandon;
-                // This handler is static and attached once per created instance, so every state
+                // This handler is attached once per created instance, so every state
                 // change is sent once for each queue subscribed to the same client.
-                instance.OnQueueStateChanged += Instance_OnQueueStateChanged;
+                instance.OnQueueStateChanged += queue.Instance_OnQueueStateChanged;
                 return queue;
             }
             catch (NullReferenceException nR)
@@ -114,7 +113,7 @@ namespace IssabelCore.Business.QueueManager
             }
         }
 
-        private static async Task Instance_OnQueueStateChanged(object? sender, AsteriskChangeQueueStatusEventArgs e)
+        private async Task Instance_OnQueueStateChanged(object? sender, AsteriskChangeQueueStatusEventArgs e)
         {
             try
             {
@@ -255,13 +254,14 @@ namespace IssabelCore.Business.QueueManager
                     $"#اپراتور_{e.AgentName.FixForTelegram()} ({e.AgentNumber})\r\n" +
                     $"#شماره_مشتری_{e.CustomerNumber}\r\n" +
                     await GetCustomerInfoAsync(e.CustomerNumber);
+                var message = _assingeToAgentBot.Message;
 
                 // The message is composed before the wait and sent after it, and another handler
                 // writing to the shared bot during those five seconds does not change the text
-                // sent, since it was captured into the argument first.
+                // sent, since it was captured into a local first.
                 await Task.Delay(5000);
 
-                _assingeToAgentBot.Sent2web(_assingeToAgentBot.Message, messageGuid);
+                _assingeToAgentBot.Sent2web(message, messageGuid);
                 Log.Error("EndInstance_OnQueueAssingedToAgent");
             }
             catch (Exception ex)
