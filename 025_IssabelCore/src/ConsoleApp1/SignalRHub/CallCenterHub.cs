@@ -137,7 +137,6 @@ namespace ConsoleApp1.SignalRHub
                     if (ret.HasError) return ret;
 
                     ret.AddReturnedValue(SolvereneServerSetting.SetSettings(prop));
-                    IssabelUtilities.ConnectToIssableServersAsync();
 
                     await IssabelUtilities.ConnectToIssableServersAsync();
 
@@ -209,14 +208,11 @@ namespace ConsoleApp1.SignalRHub
                 try
                 {
                     var prop = SolvereneServerSetting.GetSettings();
-                    foreach (var askServer in prop.AsterNetServers)
-                    {
-                        var item = await IssableInstanceHolder.GetInstanceAsync(askServer.Port, askServer.Ip);
-                        if (item == null)
-                            return ret.AddError($"instance not found on {callInfo.CallCenterPort}:{callInfo.CallCenterIp}");
+                    var item = await IssableInstanceHolder.GetInstanceAsync(callInfo.CallCenterPort, callInfo.CallCenterIp);
+                    if (item == null)
+                        return ret.AddError($"instance not found on {callInfo.CallCenterPort}:{callInfo.CallCenterIp}");
 
-                        ret.AddReturnedValue(await item.MakeOutGoingCallAsync(callInfo.Caller, callInfo.CallTo, callInfo.Context, callInfo.Priority));
-                    }
+                    ret.AddReturnedValue(await item.MakeOutGoingCallAsync(callInfo.Caller, callInfo.CallTo, callInfo.Context, callInfo.Priority));
 
                 }
                 catch (Exception e) { Log.Error(e, ""); ret.AddReturnedValue(e); }
