@@ -127,9 +127,9 @@ public class AccountClientHub : Hub
     {
         try
         {
-            if (Clients?.All != null)
+            if (_client?.All != null)
             {
-                await _client!.Caller.SendAsync("OnGetAccountSumResponseAsync", e);
+                await _client.Caller.SendAsync("OnGetAccountSumResponseAsync", e);
             }
         }
         catch (Exception exception)
