@@ -12,6 +12,8 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
     public class DescClientHub : Hub
     {
         private static IHubCallerClients _clients;
+        private static IClientProxy _getAllCaller;
+        private static IClientProxy _getAllWithSectionCaller;
         private static DescClientHub _server;
         public static DescClientHub Server => _server;
         private void SetServer(DescClientHub value)
@@ -75,6 +77,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
             try
             {
                 SetServer(this);
+                _getAllCaller = Clients.Caller;
                 if (DescAccountingHub.Server == null)
                     return;
                 await DescAccountingHub.Server.GetAllAsync(status, token, tranName);
@@ -88,7 +91,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllItems", e);
+                await _getAllCaller.SendAsync("OnGetAllItems", e);
             }
             catch (Exception ex)
             {
@@ -99,7 +102,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
         {
             try
             {
-                await _clients.Caller.SendAsync("OnGetAllWithSectionItems", e);
+                await _getAllWithSectionCaller.SendAsync("OnGetAllWithSectionItems", e);
             }
             catch (Exception ex)
             {
@@ -111,6 +114,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
             try
             {
                 SetServer(this);
+                _getAllWithSectionCaller = Clients.Caller;
                 if (DescAccountingHub.Server == null)
                     return;
                 await DescAccountingHub.Server.GetAllWithSectionAsync(section, status, token, tranName);
