@@ -29,9 +29,9 @@ namespace ClientHub.AccountingHubs
     public class AccountingClientHubInstances : INpAsyncDisposable
     {
         /// <summary>
-        /// This dictionary is static and unsynchronized, so registering or looking up from several
-        /// threads at once can corrupt it. Entries are never removed here, so a disposed instance
-        /// stays registered under its key.
+        /// This dictionary is static; every access takes a lock on it, so several threads can
+        /// register or look up at once. Entries are never removed here, so a disposed instance
+        /// stays registered under its key until a new instance replaces it.
         /// </summary>
         private static Dictionary<string, AccountingClientHubInstances> _dic =
             new Dictionary<string, AccountingClientHubInstances>();
@@ -117,22 +117,28 @@ namespace ClientHub.AccountingHubs
         /// </summary>
         public static AccountingClientHubInstances GetInstance(string contextGuid)
         {
-            _dic.TryGetValue(contextGuid, out AccountingClientHubInstances instance);
-            return instance;
+            lock (_dic)
+            {
+                _dic.TryGetValue(contextGuid, out AccountingClientHubInstances instance);
+                return instance;
+            }
         }
 
         /// <summary>
-        /// The first registration wins: a later call for the same GUID is ignored without any
-        /// error, even if the new instance is different. A null GUID is logged, not thrown.
+        /// The first registration wins until it is disposed: a later call for the same GUID is
+        /// ignored without any error while the registered instance is not disposed. A null GUID is logged, not thrown.
         /// </summary>
         public static void SetInstance(string contextGuid, AccountingClientHubInstances instance)
         {
             try
             {
-                _dic.TryGetValue(contextGuid, out var ret);
-                if (ret != null)
-                    return;
-                _dic.Add(contextGuid, instance);
+                lock (_dic)
+                {
+                    _dic.TryGetValue(contextGuid, out var ret);
+                    if (ret != null && !ret.IsDisposed)
+                        return;
+                    _dic[contextGuid] = instance;
+                }
             }
             catch (Exception ex)
             {
@@ -275,10 +281,10 @@ namespace ClientHub.AccountingHubs
                 }
 
                 //----------------------------------------------------------
-                if (CheckedSave != null)
+                if (LocalSetting != null)
                 {
-                    await CheckedSave.DisposeAsync().ConfigureAwait(false);
-                    CheckedSave = null;
+                    await LocalSetting.DisposeAsync().ConfigureAwait(false);
+                    LocalSetting = null;
                 }
 
                 //----------------------------------------------------------
