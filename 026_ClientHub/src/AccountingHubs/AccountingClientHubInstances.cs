@@ -132,7 +132,8 @@ namespace ClientHub.AccountingHubs
         }
         /// <summary>
         /// The first registration for a guid wins. A later call with the same guid is ignored
-        /// without any error, even when the stored instance is already disposed. A null guid throws
+        /// without any error, unless the stored instance is already disposed, in which case it is
+        /// replaced. A null guid throws
         /// inside the try block and is only logged.
         /// </summary>
         public static void SetInstance(string contextGuid, AccountingClientHubInstances instance)
@@ -143,10 +144,10 @@ namespace ClientHub.AccountingHubs
                 AccountingClientHubInstances item;
                 _dic.TryGetValue(contextGuid, out item);
 
-                if (item != null)
+                if (item != null && !item.IsDisposed)
                     return;
 
-                _dic.Add(contextGuid, instance);
+                _dic[contextGuid] = instance;
             }
             catch (Exception e)
             {
@@ -269,6 +270,11 @@ namespace ClientHub.AccountingHubs
                     CheckedSave = null;
                 }
 
+                if (LocalSetting != null)
+                {
+                    await LocalSetting.DisposeAsync();
+                    LocalSetting = null;
+                }
                 if (Desc != null)
                 {
                     await Desc.DisposeAsync();
