@@ -67,12 +67,11 @@ namespace ClientHub.AccountingHubs.CashoerLog
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return res.AddErrorTokenIsCancelled();
                 }
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
@@ -101,7 +100,7 @@ namespace ClientHub.AccountingHubs.CashoerLog
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -120,14 +119,13 @@ namespace ClientHub.AccountingHubs.CashoerLog
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     // The non-generic result takes two string arguments here, and both are passed
                     // empty.
                     return res.AddErrorTokenIsCancelled("", "");
                 }
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
 
@@ -157,7 +155,7 @@ namespace ClientHub.AccountingHubs.CashoerLog
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
