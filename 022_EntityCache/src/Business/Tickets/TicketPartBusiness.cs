@@ -128,9 +128,6 @@ namespace EntityCache.Business.Tickets
                         else
                         {
                             parent = await GetAsync(ContextGuid, parent.ParentGuid.Value, token);
-                            if (parent != null)
-                                FullName = parent.Name + "/" + FullName;
-                            parent = null;
                         }
                     }
                 }
