@@ -305,16 +305,16 @@ namespace EntityCache.Business
 
                         });
 
-                        // This debit row is typed BankNaghd_Cashier, unlike the VisaBank_Cashier
-                        // type used for the credit row above. Its description starts with the
-                        // item's own description, followed by the number, RRN and STAN parts.
+                        // This debit row is typed VisaBank_Cashier, like the credit row above. Its
+                        // description starts with the item's own description, followed by the
+                        // number, RRN and STAN parts.
                         ListBankNotAval.Add(new ViewSanadDetailCoverBusiness(ContextGuid)
                         {
                             DebitMoeinGuid = item.MoeinGuid,
                             DebitTafsilGuid = item.TafsilGuid,
                             Date = item.Date,
                             AsGuid = Guid,
-                            AsType = DocumentDet.BankNaghd_Cashier,
+                            AsType = DocumentDet.VisaBank_Cashier,
                             AsTypeDocument = Document.Khazane,
                             CashierGuid = UserGuid,
                             SanadNo = SanadNo,
