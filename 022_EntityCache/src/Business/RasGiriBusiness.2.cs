@@ -402,6 +402,7 @@ namespace EntityCache.Business
             catch (Exception exc)
             {
                 Log.Error(exc, "");
+                ret.AddReturnedValue(exc);
                 throw;
             }
             finally
@@ -443,6 +444,7 @@ namespace EntityCache.Business
             catch (Exception exc)
             {
                 Log.Error(exc, "");
+                ret.AddReturnedValue(exc);
                 throw;
             }
             finally
