@@ -138,6 +138,7 @@ namespace EntityCache.Business
             catch (Exception exc)
             {
                 Log.Error(exc, "");
+                ret.AddReturnedValue(exc);
                 throw;
             }
             finally
