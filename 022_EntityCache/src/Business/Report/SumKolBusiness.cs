@@ -207,9 +207,9 @@ namespace EntityCache.Business.Report
                     // A bucket matches on period, account, document type and side: debits merge
                     // with a debit bucket, credits with a credit bucket. Null dates compare equal,
                     // so undated rows of one account merge. A row whose debit and credit are both
-                    // zero never matches and always starts its own bucket. SingleOrDefault throws
-                    // if two buckets match.
-                    var sum = newList.SingleOrDefault(q =>
+                    // zero never matches and always starts its own bucket. A row with both sides
+                    // non-zero can match two buckets and is added to the first of them.
+                    var sum = newList.FirstOrDefault(q =>
                         q.StartDate == startDate
                         && q.EndDate == endDate
                         && q.KolCode == item.KolCode
