@@ -169,6 +169,8 @@ namespace EntityCache.Cache.Repository
                     var product = await CompactCacheRepository.GetAsync(prd.PrdGuid, token, tranName);
                     line = 2;
 
+                    // Two orders may change the same cached product at once; the lock keeps both changes.
+                    lock (product)
                     if (rollback)
                     {
                         // Rollback subtracts the quantity that a normal call adds, so a rollback
