@@ -310,6 +310,8 @@ namespace EntityCache.Cache
                     // The database write comes before both caches. A failure here leaves the timed
                     // cache and the compact cache as they were.
                     ret.AddReturnedValue(await DbRepository.SaveAsync(item, tryCount, default, tranName));
+                    if (ret.HasError)
+                        return ret;
 
                     await Entities.UpdateTimeAsync(item.Guid, item, tranName);
 
@@ -359,6 +361,8 @@ namespace EntityCache.Cache
                     // The database save runs first, so the caches are refreshed only after it
                     // returns. If it throws, no cache entry has changed yet.
                     ret.AddReturnedValue(await DbRepository.SaveRangeAsync(items, tryCount, default, tranName));
+                    if (ret.HasError)
+                        return ret;
 
                     line = 1;
 
