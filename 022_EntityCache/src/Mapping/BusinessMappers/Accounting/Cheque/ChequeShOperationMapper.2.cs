@@ -143,9 +143,9 @@ namespace EntityCache.Mapping.BusinessMappers.Accounting.Cheque
                 destination.ChequeGuid = source.ChequeGuid;
                 destination.StatusId = source.StatusId;
                 destination.ContextGuid = contextGuid;
-                // DateUtc is derived from the client's DateM. The client's own DateUtc is never
-                // read.
-                destination.DateUtc = source.DateM.ToUniversalTime();
+                // DateUtc is derived from the mapped DateM, so it follows DateMUtc when the client
+                // sent it. The client's own DateUtc is never read.
+                destination.DateUtc = destination.DateM.ToUniversalTime();
             }
             catch (Exception e)
             {
