@@ -161,9 +161,9 @@ destination.AsGuid = source.AsGuid;
 destination.IsSanadAffective = source.IsSanadAffective;
 destination.StatusId = source.StatusId;
 destination.ContextGuid = contextGuid;
-// DateUtc is recomputed from the incoming raw DateM, not copied from the web object. It therefore
-// does not follow the DateM chosen above when DateMUtc was present.
-destination.DateUtc = source.DateM.ToUniversalTime();
+// DateUtc is recomputed from the DateM chosen above, not copied from the web object, so it
+// follows DateMUtc when that was present.
+destination.DateUtc = destination.DateM.ToUniversalTime();
 destination.Price = source.Price;
                 return Task.FromResult(destination);
             }
