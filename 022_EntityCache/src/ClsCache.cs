@@ -238,12 +238,14 @@ namespace EntityCache
             ReturnedSaveFuncInfo ret = new ReturnedSaveFuncInfo();
             try
             {
-                ret.AddReturnedValue(await Buffer.GetCustomerBufferAsync(customerUserName: customerUserName, customerPassword: customerPassword, token: token, timeOut: timeout));
+                var buffer = await Buffer.GetCustomerBufferAsync(customerUserName: customerUserName, customerPassword: customerPassword, token: token, timeOut: timeout);
+                using var customerBuffer = buffer.value;
+                ret.AddReturnedValue(buffer);
 
                 if(ret.HasError)
                     return ret;
                 token.ThrowIfCancellationRequested();
-                ret.AddReturnedValue(await Buffer.SendData(packets, PriorityLevel));
+                ret.AddReturnedValue(await customerBuffer.SendData(packets, PriorityLevel));
             }
             catch (Exception ex)
             {
