@@ -129,11 +129,12 @@ namespace EntityCache.Persistence.Repository.Accounting
             {
                 
                 // With tryCount left, the save is attempted again after one second, each time with
-                // one fewer try. The exception is still logged and returned to this caller.
+                // one fewer try, and the retry's result is returned; the last failed attempt
+                // logs its exception and returns it to the caller.
                 if (tryCount > 0)
                 {
                     await Task.Delay(1000);
-                    await SaveRangeAsync(lstHesabsListKol, (short)(tryCount - 1), tranName);
+                    return await SaveRangeAsync(lstHesabsListKol, (short)(tryCount - 1), tranName);
                 }
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
                 return new ReturnedSaveFuncInfo(ex);
@@ -271,11 +272,11 @@ namespace EntityCache.Persistence.Repository.Accounting
             {
                 
                 // A retry re-reads the row before adding p0 again and waits one second first.
-                // tryCount falls by one on each attempt.
+                // tryCount falls by one on each attempt, and the retry's result is returned.
                 if (tryCount > 0)
                 {
                     await Task.Delay(1000);
-                    await UpdateAccountAsync(system, guid, p0, (short)(tryCount - 1), tranName);
+                    return await UpdateAccountAsync(system, guid, p0, (short)(tryCount - 1), tranName);
                 }
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
                 res.AddReturnedValue(ex);
