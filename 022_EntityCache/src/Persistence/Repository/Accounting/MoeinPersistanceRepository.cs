@@ -186,7 +186,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     //منتظر یک ثانیه صبر میکنیم
                     await Task.Delay(1000);
                     //یکبار دیگر تلاش میکنیم
-                    await SaveRangeAsync(lstHesabsListMoein, (short)(tryCount - 1), tranName);
+                    return await SaveRangeAsync(lstHesabsListMoein, (short)(tryCount - 1), tranName);
                 }
                 WebErrorLog.ErrorLogInstance.StartLog(e);
                 return new ReturnedSaveFuncInfo(e);
@@ -235,7 +235,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     //منتظر یک ثانیه صبر میکنیم
                     await Task.Delay(1000);
                     //یکبار دیگر تلاش میکنیم
-                    await UpdateAccountAsync(guid, @decimal, tryCount: (short)(tryCount - 1), tranName: tranName);
+                    return await UpdateAccountAsync(guid, @decimal, tryCount: (short)(tryCount - 1), tranName: tranName);
                 }
                 WebErrorLog.ErrorLogInstance.StartLog(e);
                 return new ReturnedSaveFuncInfo(e);
