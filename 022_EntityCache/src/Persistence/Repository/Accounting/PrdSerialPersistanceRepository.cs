@@ -85,10 +85,8 @@ namespace EntityCache.Persistence.Repository.Accounting
             {
                 try
                 {
-                    // The filter calls the method GetPrdGuid() instead of comparing a column.
-                    // SQLite-net has to turn this predicate into SQL, and if it cannot, the error
-                    // lands in the catch and the caller gets null.
-                    var query = AsyncConnection.Table<PrdSerial>().Where(p => p.GetPrdGuid() == prdguid);
+                    // The filter compares the PrdGuid column, which SQLite-net can turn into SQL.
+                    var query = AsyncConnection.Table<PrdSerial>().Where(p => p.PrdGuid == prdguid);
                     if (status != null)
                     {
                         query = query.Where(q => q.Status == status);
@@ -193,13 +191,13 @@ namespace EntityCache.Persistence.Repository.Accounting
                 catch (Exception ex)
                 {
                     // A failed delete is tried again after one second, with tryCount lowered by
-                    // one each time, so tryCount 3 gives up to four attempts in all. The result of
-                    // the retry is not used: this call still logs its own exception and returns a
-                    // failure result, even when a later attempt succeeds.
+                    // one each time, so tryCount 3 gives up to four attempts in all. The retry's
+                    // result is returned; only the last failed attempt logs its exception and
+                    // returns a failure result.
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        await RemoveByOrderGuidAsync(orderGuid, (short)(tryCount - 1), tranName);
+                        return await RemoveByOrderGuidAsync(orderGuid, (short)(tryCount - 1), tranName);
                     }
                     ex.StartLog();
                     return new ReturnedSaveFuncInfo(ex);
@@ -234,12 +232,11 @@ namespace EntityCache.Persistence.Repository.Accounting
                 catch (Exception ex)
                 {
                     // This follows the same retry rule as RemoveByOrderGuidAsync: wait one second,
-                    // lower tryCount by one, log, and return this attempt's failure whatever the
-                    // retry did.
+                    // lower tryCount by one and return the retry's result.
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        await RemoveByDetailGuidAsync(detailGuid, (short)(tryCount - 1), tranName);
+                        return await RemoveByDetailGuidAsync(detailGuid, (short)(tryCount - 1), tranName);
                     }
                     ex.StartLog();
                     return new ReturnedSaveFuncInfo(ex);
@@ -259,9 +256,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     await Locks.DbSemaphore.WaitAsync();
                     try
                     {
-                        // The filter calls the method GetPrdGuid() instead of comparing a column,
-                        // and SQLite-net has to turn that lambda into SQL.
-                        await AsyncConnection.Table<PrdSerial>().DeleteAsync(x => x.GetPrdGuid() == prdGuid);
+                        await AsyncConnection.Table<PrdSerial>().DeleteAsync(x => x.PrdGuid == prdGuid);
                     }
                     finally
                     {
@@ -276,12 +271,11 @@ namespace EntityCache.Persistence.Repository.Accounting
                 catch (Exception ex)
                 {
                     // This follows the same retry rule as RemoveByOrderGuidAsync: wait one second,
-                    // lower tryCount by one, log, and return this attempt's failure whatever the
-                    // retry did.
+                    // lower tryCount by one and return the retry's result.
                     if (tryCount > 0)
                     {
                         await Task.Delay(1000);
-                        await RemoveByPrdGuidAsync(prdGuid, (short)(tryCount - 1), tranName);
+                        return await RemoveByPrdGuidAsync(prdGuid, (short)(tryCount - 1), tranName);
                     }
                     ex.StartLog();
                     return new ReturnedSaveFuncInfo(ex);
