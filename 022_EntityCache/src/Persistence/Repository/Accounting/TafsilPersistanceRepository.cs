@@ -169,12 +169,11 @@ namespace EntityCache.Persistence.Repository.Accounting
                     // On failure the call retries after one second with tryCount reduced by one,
                     // so tryCount 3 gives at most four attempts. The retry goes through the
                     // two-argument overload, which always passes updateAccount true, and its
-                    // result is not returned: this call still logs and returns the first
-                    // exception.
+                    // result is returned; the last failed attempt logs and returns its exception.
                     if(tryCount > 0)
                         {
                         await Task.Delay(1000);
-                        await SaveRangeAsync(lstHesabsListTafsil, tryCount: (short)(--tryCount), tranName: tranName);
+                        return await SaveRangeAsync(lstHesabsListTafsil, tryCount: (short)(--tryCount), tranName: tranName);
                         }
                     Log.Error(ex, String.Format("The Line Of Error Has :{0} && Is Dispose :{1}", line, IsDisposed));
                     return new ReturnedSaveFuncInfo(ex: ex);
