@@ -140,12 +140,12 @@ namespace EntityCache.Persistence.Repository
             catch (Exception e)
             {
                 // Each retry waits one second and passes a decremented count, so tryCount 2 allows
-                // up to three attempts in all. The error of the failed attempt is still logged and
-                // added to ret.
+                // up to three attempts in all, and the retry's result is returned. The error of the
+                // last failed attempt is logged and added to ret.
                 if (tryCount > 0)
                 {
                     await Task.Delay(1000);
-                    await DeleteRangeAsync(kolGuid, moeinGuid, tafsilGuid, --tryCount, tranName, token);
+                    return await DeleteRangeAsync(kolGuid, moeinGuid, tafsilGuid, --tryCount, tranName, token);
                 }
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(e, $"Line:{line}");
                 ret.AddReturnedValue(e);
@@ -197,12 +197,12 @@ namespace EntityCache.Persistence.Repository
             }
             catch (Exception e)
             {
-                // Each retry waits one second with a decremented count. The failed attempt is
-                // still logged and recorded in ret.
+                // Each retry waits one second with a decremented count and its result is
+                // returned; the last failed attempt is logged and recorded in ret.
                 if (tryCount > 0)
                 {
                     await Task.Delay(1000);
-                    await SaveRangeAsync(hesabItem1, --tryCount, tranName, token);
+                    return await SaveRangeAsync(hesabItem1, --tryCount, tranName, token);
                 }
                 PacketParser.Entities.WebErrorLog.ErrorLogInstance.StartLog(e);
                 ret.AddReturnedValue(e);
