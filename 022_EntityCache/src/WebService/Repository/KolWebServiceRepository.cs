@@ -279,9 +279,8 @@ namespace EntityCache.WebService.Repository
 
                 List<KolBusiness> businessList = await KolMapper.Instance.MapListAsync(e.Connection.Context.Guid, list);
 
-                // The save result is not checked and nothing is sent back, so a failed save here
-                // is silent.
-                await KolBusiness.SaveRangeAsync(EnSystem.Basic, businessList, sendToServer, Priority.Normal, updateAccount, 10, true, e.Connection.cancellationToken);
+                // A failed save is raised and then logged below; nothing is sent back.
+                (await KolBusiness.SaveRangeAsync(EnSystem.Basic, businessList, sendToServer, Priority.Normal, updateAccount, 10, true, e.Connection.cancellationToken)).throwExceptionIfError();
 
 
 
