@@ -131,7 +131,7 @@ namespace EntityCache.WebService.Repository
                     var mapList = await NewsMapper.Instance.MapListAsync(e.Connection.Context.Guid, e.ConnectionData);
 
                     // Saving process
-                    await NewsBusiness.SaveRangeAsync(cancellationToken, mapList);
+                    (await NewsBusiness.SaveRangeAsync(cancellationToken, mapList)).throwExceptionIfError();
                 }
                 catch (Exception exp)
                 {
