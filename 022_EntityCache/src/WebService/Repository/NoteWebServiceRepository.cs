@@ -65,7 +65,7 @@ namespace EntityCache.WebService.Repository
 
                 var newNote = e.ConnectionData.ToList();
                 var mapedNote = await NoteMapper.Instance.MapListAsync(e.Connection.Context.Guid, newNote);
-                await NoteBusiness.SaveRangeAsync(EnSystem.Core, false, e.Connection.cancellationToken, mapedNote);
+                (await NoteBusiness.SaveRangeAsync(EnSystem.Core, false, e.Connection.cancellationToken, mapedNote)).throwExceptionIfError();
             }
             catch (Exception ex)
             {
