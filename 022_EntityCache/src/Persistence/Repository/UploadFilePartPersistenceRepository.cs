@@ -266,12 +266,11 @@ namespace EntityCache.Persistence.Repository
                         held = false;
                         await Task.Delay(1000);
                         // The semaphore is released before the retry, so the nested call can take
-                        // it before deleting. Its result is dropped
-                        // and this call still returns the first exception.
-                        await RemoveAllAsync(fileid, --tryCount, tranName);
+                        // it before deleting. Its result is returned.
+                        return await RemoveAllAsync(fileid, --tryCount, tranName);
                     }
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
-                    // The returned info carries the exception even when a later retry succeeded.
+                    // Reached only when no tries are left, so the last error is returned.
                     ret.AddReturnedValue(ex);
                 }
                 finally
@@ -308,9 +307,8 @@ namespace EntityCache.Persistence.Repository
                         held = false;
                         await Task.Delay(1000);
                         // Same retry pattern as RemoveAllAsync: the semaphore is released before
-                        // the nested call, and the first exception is returned regardless
-                        // of the retry outcome.
-                        await SetSentAsync(filePart, --tryCount, tranName);
+                        // the nested call, and its result is returned.
+                        return await SetSentAsync(filePart, --tryCount, tranName);
                     }
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
                     ret.AddReturnedValue(ex);
@@ -382,8 +380,8 @@ namespace EntityCache.Persistence.Repository
                     {
                         await Task.Delay(1000);
                         // The lock is released by the inner finally before this point; the result
-                        // of the retry is discarded and the first exception is returned.
-                        await SaveAsync(item, bytes, --tryCount, tranName);
+                        // of the retry is returned.
+                        return await SaveAsync(item, bytes, --tryCount, tranName);
                     }
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
                     return new ReturnedSaveFuncInfo(ex);
