@@ -326,6 +326,7 @@ namespace EntityCache.Persistence.Repository
                 throw new ObjectDisposedException(GetType().Name);
             }
             await Locks.DbSemaphore.WaitAsync();
+            bool held = true;
             try
             {
 
@@ -338,15 +339,19 @@ namespace EntityCache.Persistence.Repository
             {
                 if (tryCount > 0)
                 {
+                    // Released before the retry, which takes the semaphore again.
+                    Locks.DbSemaphore.Release();
+                    held = false;
                     await Task.Delay(1000);
-                    await DeleteRangeAsync(items, --tryCount, tranName);
+                    return await DeleteRangeAsync(items, --tryCount, tranName);
                 }
 
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
             }
             finally
             {
-                Locks.DbSemaphore.Release();
+                if (held)
+                    Locks.DbSemaphore.Release();
             }
 
             return new ReturnedSaveFuncInfo();
