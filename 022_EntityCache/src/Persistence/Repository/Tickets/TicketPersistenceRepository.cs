@@ -98,9 +98,9 @@ namespace EntityCache.Persistence.Repository.Tickets
                 if (tryCount > 0)
                 {
                     await Task.Delay(1000);
-                    // The retry's result is discarded; this call still logs the first exception
-                    // and returns a failure result, even if a later attempt succeeds.
-                    await UpdateModifiedAsync(ticketDet, (--tryCount), tranName);
+                    // The retry's result is returned; the exception is logged and returned only
+                    // when no tries are left.
+                    return await UpdateModifiedAsync(ticketDet, (--tryCount), tranName);
                 }
                 WebErrorLog.ErrorLogInstance.StartLog(ex);
 
