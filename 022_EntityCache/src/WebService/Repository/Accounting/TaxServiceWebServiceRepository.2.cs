@@ -87,10 +87,10 @@ public class TaxServiceWebServiceRepository: IDisposable
             if (ClsCache.GetCache(ContextGuid).Source == ENSource.Web)
             {
                 _trackingTaxOrderToken?.Cancel();
-                // The source is created with a 60000 ms timeout, so the tracking loop stops on its
-                // own about a minute after login; cancelling the previous source first keeps a
-                // repeated login from running two loops at once.
-                _trackingTaxOrderToken = new CancellationTokenSource(60000);
+                // The source is cancelled only by the next login, so the tracking loop keeps
+                // polling; cancelling the previous source first keeps a repeated login from
+                // running two loops at once.
+                _trackingTaxOrderToken = new CancellationTokenSource();
                 var taxToken = _trackingTaxOrderToken.Token;
                 SafeTask.Run(() => TrackingTaxOrdersAsync(taxToken));
                 
@@ -148,9 +148,8 @@ public class TaxServiceWebServiceRepository: IDisposable
                 return;
 
             var delay = 120000;
-            // The first query waits 30 seconds after login; added to the one-minute token
-            // lifetime, at most one or two tracking passes run per login unless cancellation is
-            // checked late.
+            // The first query waits 30 seconds after login; then a pass runs every two minutes
+            // until the next login cancels the token or the repository is disposed.
             await Task.Delay(30000).ConfigureAwait(false);
             // Cancellation is only checked between steps and the delays take no token, so a
             // cancelled or disposed loop still finishes its current wait before returning.
