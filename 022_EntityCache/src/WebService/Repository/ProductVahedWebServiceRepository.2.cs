@@ -159,10 +159,11 @@ namespace EntityCache.WebService.Repository
                 var lstObjectVahed = await PrdVahedMapper.Instance.MapListAsync(e.Connection.Context.Guid, lstWebSetting, null);
 
 
-                // Read responses are saved at critical priority and the save result is not
-                // checked, so listeners are notified even when some records failed.
-                await PrdVahedBusiness.SaveRangeAsync(EnSystem.WebService, lstObjectVahed, 10,
+                // Read responses are saved at critical priority and the save result is
+                // checked, so listeners are notified only when the save succeeded.
+                var saveResult = await PrdVahedBusiness.SaveRangeAsync(EnSystem.WebService, lstObjectVahed, 10,
                     send2Server, Priority.Urgent, 10, "", e.Connection.cancellationToken).ConfigureAwait(false);
+                saveResult.throwExceptionIfError();
                 ClientSyncDoneResponse?.Invoke(this, EventArgs.Empty);
 
             }
