@@ -189,9 +189,8 @@ namespace EntityCache.WebService.Repository
                     // forward the save.
                     bool send2Server = (Cache.Source == ENSource.NornevelCalc);
                     var prdGroup = await (PrdGroupMapper.Instance).MapListAsync(e.Connection.Context.Guid, tmp);
-                    await PrdGroupBusiness.SaveRangeAsync(ContextGuid, EnSystem.Web, prdGroup, send2Server: send2Server, cancellationToken: e.Connection.cancellationToken);
-                    // Raised after every non-empty read response, whatever the save reported,
-                    // because the save result is not inspected here.
+                    (await PrdGroupBusiness.SaveRangeAsync(ContextGuid, EnSystem.Web, prdGroup, send2Server: send2Server, cancellationToken: e.Connection.cancellationToken)).throwExceptionIfError();
+                    // Raised after every non-empty read response whose save succeeded.
                     ClientSyncDoneResponse?.Invoke(this, System.EventArgs.Empty);
                 }
                 catch (Exception ex)
