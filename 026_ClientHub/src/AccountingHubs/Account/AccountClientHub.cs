@@ -60,12 +60,11 @@ namespace ClientHub.AccountingHubs.Account
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenTaken = true;
                 if (token.IsCancellationRequested || IsDisposed)
                 {
                     return res.AddErrorTokenIsCancelled();
                 }
-
-                semaphorHasBeenTaken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
@@ -96,7 +95,7 @@ moeinGuidList, tafsilGuidList,
             }
             finally
             {
-                if (semaphorHasBeenTaken)
+                if (semaphorHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
