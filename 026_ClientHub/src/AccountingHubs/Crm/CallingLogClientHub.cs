@@ -90,12 +90,11 @@ namespace ClientHub.AccountingHubs.Crm
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return res.AddErrorTokenIsCancelled();
                 }
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
@@ -130,7 +129,7 @@ namespace ClientHub.AccountingHubs.Crm
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -146,12 +145,11 @@ namespace ClientHub.AccountingHubs.Crm
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return res.AddErrorTokenIsCancelled();
                 }
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
@@ -178,7 +176,7 @@ namespace ClientHub.AccountingHubs.Crm
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -194,12 +192,11 @@ namespace ClientHub.AccountingHubs.Crm
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return res.AddErrorTokenIsCancelled();
                 }
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
@@ -226,7 +223,7 @@ namespace ClientHub.AccountingHubs.Crm
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
