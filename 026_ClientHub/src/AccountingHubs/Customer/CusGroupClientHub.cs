@@ -80,9 +80,9 @@ namespace ClientHub.AccountingHubs.Customer
                 // That way finally does not release a slot that was never taken, and the catch
                 // turns the exception into an error result.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled("token is Cancelled!", nameof(CancellationToken), nameof(GetAllAsync));
-                semaphorHasBeenToken = true;
 
                 // The connection check's outcome is merged into res. HasError then stops the call
                 // before any request is sent.
@@ -113,7 +113,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -126,9 +126,9 @@ namespace ClientHub.AccountingHubs.Customer
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled("token is Cancelled!", nameof(CancellationToken), nameof(GetAsync));
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync(), ReturnedState.Seccessd, nameof(GetAsync));
                 if (res.HasError) return res;
@@ -151,7 +151,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
