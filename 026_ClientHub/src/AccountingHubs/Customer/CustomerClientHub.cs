@@ -126,13 +126,13 @@ namespace ClientHub.AccountingHubs.Customer
                 // an error result, and because semaphorHasBeenToken is still false, no release
                 // happens for a semaphore that was never entered.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return
                         res.AddErrorTokenIsCancelled("", "");
                 }
 
-                semaphorHasBeenToken = true;
                 // Connection problems are merged into res and end the call before anything is
                 // sent.
                 res.AddReturnedValue(await CheckConnectionAsync());
@@ -166,7 +166,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -183,13 +183,12 @@ namespace ClientHub.AccountingHubs.Customer
             try
             {
                 await _connectionSemaphore.WaitAsync();
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return
                         res.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken");
                 }
-
-                semaphorHasBeenToken = true;
 
                 // Same order as SaveAsync: check the connection, create the source, send, then
                 // wait up to 10 s.
@@ -219,7 +218,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -236,13 +235,12 @@ namespace ClientHub.AccountingHubs.Customer
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return
                         res.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken");
                 }
-
-                semaphorHasBeenToken = true;
 
                 // The first name, last name and guid are sent as separate hub arguments in this
                 // order, which must match the server method's parameters.
@@ -270,7 +268,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -287,13 +285,12 @@ namespace ClientHub.AccountingHubs.Customer
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return
                         res.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken");
                 }
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -319,7 +316,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -336,13 +333,12 @@ namespace ClientHub.AccountingHubs.Customer
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return
                         res.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken");
                 }
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -370,7 +366,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
