@@ -78,13 +78,12 @@ namespace ClientHub.AccountingHubs.Customer
                 // Cancellation while waiting throws here and becomes an error result through the
                 // catch. No release happens because the flag is still false.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return
                         res.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken");
                 }
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -115,7 +114,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -132,13 +131,12 @@ namespace ClientHub.AccountingHubs.Customer
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return
                         res.AddErrorTokenIsCancelled("token is Cancelled!", "CancellationToken");
                 }
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -164,7 +162,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
