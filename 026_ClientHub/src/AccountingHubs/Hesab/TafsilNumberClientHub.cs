@@ -144,11 +144,11 @@ namespace ClientHub.AccountingHubs.Hesab
                 // If WaitAsync throws because the token is cancelled, the flag is still false, so
                 // the finally block does not release a slot this call never took.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return result.AddErrorTokenIsCancelled();
                 }
-                semaphorHasBeenToken = true;
                 // A connection failure is recorded in result and returned before anything is sent,
                 // so no completion source is created for that call.
                 result.AddReturnedValue(await CheckConnectionAsync());
@@ -185,7 +185,7 @@ namespace ClientHub.AccountingHubs.Hesab
             {
                 // The slot is released only if this call set the flag, so each successful wait is
                 // matched by exactly one release.
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -199,11 +199,11 @@ namespace ClientHub.AccountingHubs.Hesab
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return result.AddErrorTokenIsCancelled();
                 }
-                semaphorHasBeenToken = true;
                 result.AddReturnedValue(await CheckConnectionAsync());
                 if (result.HasError)
                 {
@@ -227,7 +227,7 @@ namespace ClientHub.AccountingHubs.Hesab
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -241,11 +241,11 @@ namespace ClientHub.AccountingHubs.Hesab
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return result.AddErrorTokenIsCancelled();
                 }
-                semaphorHasBeenToken = true;
                 result.AddReturnedValue(await CheckConnectionAsync());
                 if (result.HasError)
                 {
@@ -269,7 +269,7 @@ namespace ClientHub.AccountingHubs.Hesab
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -283,11 +283,11 @@ namespace ClientHub.AccountingHubs.Hesab
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return result.AddErrorTokenIsCancelled("", "");
                 }
-                semaphorHasBeenToken = true;
                 result.AddReturnedValue(await CheckConnectionAsync());
                 if (result.HasError)
                 {
@@ -315,7 +315,7 @@ namespace ClientHub.AccountingHubs.Hesab
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -329,11 +329,11 @@ namespace ClientHub.AccountingHubs.Hesab
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return result.AddErrorTokenIsCancelled();
                 }
-                semaphorHasBeenToken = true;
                 result.AddReturnedValue(await CheckConnectionAsync());
                 if (result.HasError)
                 {
@@ -357,7 +357,7 @@ namespace ClientHub.AccountingHubs.Hesab
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -371,11 +371,11 @@ namespace ClientHub.AccountingHubs.Hesab
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return result.AddErrorTokenIsCancelled();
                 }
-                semaphorHasBeenToken = true;
                 result.AddReturnedValue(await CheckConnectionAsync());
                 if (result.HasError)
                 {
@@ -399,7 +399,7 @@ namespace ClientHub.AccountingHubs.Hesab
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -413,11 +413,11 @@ namespace ClientHub.AccountingHubs.Hesab
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return result.AddErrorTokenIsCancelled("", "");
                 }
-                semaphorHasBeenToken = true;
                 result.AddReturnedValue(await CheckConnectionAsync());
                 if (result.HasError)
                 {
@@ -444,7 +444,7 @@ namespace ClientHub.AccountingHubs.Hesab
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
