@@ -51,9 +51,9 @@ namespace ClientHub.AccountingHubs.Kol
             try
             {
                 await _connectionSemaphore.WaitAsync(token).ConfigureAwait(false);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-                semaphorHasBeenToken = true;
                 // The connection is checked before sending, so a broken link fails at once instead
                 // of after ten seconds.
                 res.AddReturnedValue(await CheckConnectionAsync().ConfigureAwait(false));
@@ -77,7 +77,7 @@ namespace ClientHub.AccountingHubs.Kol
             finally
             {
                 // The flag stops a release when WaitAsync threw before the semaphore was acquired.
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
