@@ -51,9 +51,9 @@ namespace ClientHub.AccountingHubs.LocalSetting
             try
             {
                 await _connectionSemaphore.WaitAsync(token).ConfigureAwait(false);
+                semophorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-                semophorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync().ConfigureAwait(false));
                 if (res.HasError)
@@ -77,7 +77,7 @@ namespace ClientHub.AccountingHubs.LocalSetting
             }
             finally
             {
-                if (semophorHasBeenToken)
+                if (semophorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
