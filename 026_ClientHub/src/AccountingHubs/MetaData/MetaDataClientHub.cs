@@ -83,8 +83,8 @@ namespace ClientHub.AccountingHubs.MetaData
             try
             {
                 await _connectionSemaphore.WaitAsync(token).ConfigureAwait(false);
-                if (IsDisposed || token.IsCancellationRequested) return res.AddErrorTokenIsCancelled();
                 semaphorHasBeenToken = true;
+                if (IsDisposed || token.IsCancellationRequested) return res.AddErrorTokenIsCancelled();
 
                 // If the connection check reports an error, the call returns before anything is
                 // sent.
@@ -110,7 +110,7 @@ namespace ClientHub.AccountingHubs.MetaData
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -123,9 +123,9 @@ namespace ClientHub.AccountingHubs.MetaData
             try
             {
                 await _connectionSemaphore.WaitAsync(token).ConfigureAwait(false);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync().ConfigureAwait(false));
                 if (res.HasError)
@@ -147,7 +147,7 @@ namespace ClientHub.AccountingHubs.MetaData
             {
                 // Release only when acquired, because WaitAsync throws on a cancelled token before
                 // the flag is set.
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -159,9 +159,9 @@ namespace ClientHub.AccountingHubs.MetaData
             try
             {
                 await _connectionSemaphore.WaitAsync(token).ConfigureAwait(false);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -181,7 +181,7 @@ namespace ClientHub.AccountingHubs.MetaData
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
