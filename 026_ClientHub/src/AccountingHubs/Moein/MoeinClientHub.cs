@@ -69,11 +69,10 @@ namespace ClientHub.AccountingHubs.Moein
                 // A cancelled token makes this throw. The catch records the error, and finally
                 // releases nothing because the flag is still false.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -95,7 +94,7 @@ namespace ClientHub.AccountingHubs.Moein
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
@@ -114,11 +113,10 @@ namespace ClientHub.AccountingHubs.Moein
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -140,7 +138,7 @@ namespace ClientHub.AccountingHubs.Moein
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
