@@ -54,9 +54,9 @@ namespace ClientHub.AccountingHubs.MoeinTafsilGroupRelations
             try
             {
                 await _connectionSemaphore.WaitAsync(token).ConfigureAwait(false);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync().ConfigureAwait(false));
                 if (res.HasError)
@@ -82,7 +82,7 @@ namespace ClientHub.AccountingHubs.MoeinTafsilGroupRelations
             {
                 // WaitAsync throws on cancellation before the flag is set, so a semaphore that was
                 // never acquired is never released.
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
