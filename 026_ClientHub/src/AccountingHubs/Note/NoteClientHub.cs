@@ -105,10 +105,10 @@ namespace ClientHub.AccountingHubs.Note
                 // If the token is cancelled during this wait, WaitAsync throws and the flag stays
                 // false. The exception is logged and returned as an error result.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (this.IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
 
-                semaphorHasBeenToken = true;
                 // Any error from the connection check ends the call before the request is sent.
                 res.AddReturnedValue(await this.CheckConnectionAsync());
                 if (res.HasError)
@@ -136,7 +136,7 @@ namespace ClientHub.AccountingHubs.Note
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
@@ -156,10 +156,10 @@ namespace ClientHub.AccountingHubs.Note
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (this.IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
 
-                semaphorHasBeenToken = true;
                 res.AddReturnedValue(await this.CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -183,7 +183,7 @@ namespace ClientHub.AccountingHubs.Note
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
@@ -201,10 +201,10 @@ namespace ClientHub.AccountingHubs.Note
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (this.IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
 
-                semaphorHasBeenToken = true;
                 res.AddReturnedValue(await this.CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -230,7 +230,7 @@ namespace ClientHub.AccountingHubs.Note
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
@@ -247,10 +247,10 @@ namespace ClientHub.AccountingHubs.Note
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (this.IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
 
-                semaphorHasBeenToken = true;
                 res.AddReturnedValue(await this.CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -280,7 +280,7 @@ namespace ClientHub.AccountingHubs.Note
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
