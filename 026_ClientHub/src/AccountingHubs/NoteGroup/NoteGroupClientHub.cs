@@ -133,13 +133,12 @@ namespace ClientHub.AccountingHubs.NoteGroup
                 // records it in the result, and because the flag is still false, finally releases
                 // nothing.
                 await _connectionSemaphore.WaitAsync(token);
-
-                if (IsDisposed || token.IsCancellationRequested)
-                    return res.AddErrorTokenIsCancelled();
-
                 // Set only after the semaphore has been acquired, so finally never releases a
                 // count this call does not hold.
                 semaphorHasBeenToken = true;
+
+                if (IsDisposed || token.IsCancellationRequested)
+                    return res.AddErrorTokenIsCancelled();
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 // A failed connection check ends the call here, before anything is sent.
@@ -165,7 +164,7 @@ namespace ClientHub.AccountingHubs.NoteGroup
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -179,11 +178,10 @@ namespace ClientHub.AccountingHubs.NoteGroup
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
 
-                semaphorHasBeenToken = true;
-                
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -202,7 +200,7 @@ namespace ClientHub.AccountingHubs.NoteGroup
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -219,12 +217,11 @@ namespace ClientHub.AccountingHubs.NoteGroup
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
                 
-                semaphorHasBeenToken = true;
-
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -243,7 +240,7 @@ namespace ClientHub.AccountingHubs.NoteGroup
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -256,12 +253,11 @@ namespace ClientHub.AccountingHubs.NoteGroup
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
                 
-                semaphorHasBeenToken = true;
-
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -280,7 +276,7 @@ namespace ClientHub.AccountingHubs.NoteGroup
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -297,12 +293,11 @@ namespace ClientHub.AccountingHubs.NoteGroup
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
                 
-                semaphorHasBeenToken = true;
-
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -321,7 +316,7 @@ namespace ClientHub.AccountingHubs.NoteGroup
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -339,12 +334,11 @@ namespace ClientHub.AccountingHubs.NoteGroup
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
                 
-                semaphorHasBeenToken = true;
-
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -364,7 +358,7 @@ namespace ClientHub.AccountingHubs.NoteGroup
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
