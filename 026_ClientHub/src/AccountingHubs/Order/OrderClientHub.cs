@@ -81,10 +81,10 @@ namespace ClientHub.AccountingHubs.Order
                 // If the token is cancelled during this wait, WaitAsync throws before the flag is
                 // set. No release then happens for a semaphore that was never acquired.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenToken = true;
                 if (token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
 
-                semaphoreHasBeenToken = true;
                 // Errors from the connection check are merged into the result and end the call
                 // before anything is sent.
                 res.AddReturnedValue(await this.CheckConnectionAsync());
@@ -116,7 +116,7 @@ namespace ClientHub.AccountingHubs.Order
             }
             finally
             {
-                if (semaphoreHasBeenToken)
+                if (semaphoreHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
@@ -133,10 +133,10 @@ namespace ClientHub.AccountingHubs.Order
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenToken = true;
                 if (token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
 
-                semaphoreHasBeenToken = true;
                 res.AddReturnedValue(await this.CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -161,7 +161,7 @@ namespace ClientHub.AccountingHubs.Order
             }
             finally
             {
-                if (semaphoreHasBeenToken)
+                if (semaphoreHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
