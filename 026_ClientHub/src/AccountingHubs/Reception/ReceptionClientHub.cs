@@ -64,10 +64,10 @@ namespace ClientHub.AccountingHubs.Reception
                 // If the token is cancelled during this wait, WaitAsync throws and the flag stays
                 // false, so the finally block releases nothing.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (this.IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
 
-                semaphoreHasBeenTaken = true;
                 res.AddReturnedValue(await this.CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -94,7 +94,7 @@ namespace ClientHub.AccountingHubs.Reception
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
