@@ -97,10 +97,9 @@ namespace ClientHub.AccountingHubs.VisitorArea
                 // A token that is already cancelled makes WaitAsync throw. The catch below turns
                 // that into an error result.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-
-                semaphoreHasBeenTaken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
@@ -129,7 +128,7 @@ namespace ClientHub.AccountingHubs.VisitorArea
             {
                 // The semaphore is released only when this call marked it as taken, which keeps
                 // its count from rising above what was acquired.
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -144,10 +143,9 @@ namespace ClientHub.AccountingHubs.VisitorArea
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-
-                semaphoreHasBeenTaken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError) return res;
@@ -170,7 +168,7 @@ namespace ClientHub.AccountingHubs.VisitorArea
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
