@@ -93,10 +93,10 @@ namespace ClientHub
                 // OperationCanceledException. The catch below turns it into an error, and because
                 // the flag is still false, finally does not release.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                semaphoreHasBeenTaken = true;
                 // Any error reported by CheckConnectionAsync ends the call before anything is
                 // sent.
                 ret.AddReturnedValue(await CheckConnectionAsync());
@@ -127,7 +127,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -142,10 +142,10 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled();
 
-                semaphoreHasBeenTaken = true;
                 ret.AddReturnedValue(await CheckConnectionAsync());
                 if (ret.HasError)
                     return ret;
@@ -169,7 +169,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -188,10 +188,10 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
 
-                semaphorHasBeenToken = true;
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
                     return res;
@@ -218,7 +218,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
