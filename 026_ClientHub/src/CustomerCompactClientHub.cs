@@ -106,12 +106,11 @@ namespace ClientHub
                 // Waiting honours the token. If the token is cancelled while waiting, WaitAsync
                 // throws and the catch turns that into an error result.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled("token is Cancelled!");
                 }
-
-                semaphoreHasBeenTaken = true;
 
                 // Errors from the connection check are merged into ret, and nothing is sent if the
                 // check failed.
@@ -149,7 +148,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -167,13 +166,12 @@ namespace ClientHub
             {
 
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled("token is Cancelled!");
                 }
-
-                semaphoreHasBeenTaken = true;
 
                 ret.AddReturnedValue(await CheckConnectionAsync());
                 if (ret.HasError)
@@ -202,7 +200,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -223,13 +221,12 @@ namespace ClientHub
             {
 
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled("token is Cancelled!");
                 }
-
-                semaphoreHasBeenTaken = true;
 
                 ret.AddReturnedValue(await CheckConnectionAsync());
                 if (ret.HasError)
@@ -259,7 +256,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
