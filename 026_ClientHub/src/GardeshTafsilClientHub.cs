@@ -62,14 +62,13 @@ namespace ClientHub
             {
 
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
 
                 // Only cancellation ends the call before sending; IsDisposed is not checked here.
                 if (token.IsCancellationRequested)
                 {
                     return ret.AddErrorTokenIsCancelled("token is Cancelled!");
                 }
-
-                semaphoreHasBeenTaken = true;
 
                 ret.AddReturnedValue(await CheckConnectionAsync());
                 if (ret.HasError)
@@ -101,7 +100,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
