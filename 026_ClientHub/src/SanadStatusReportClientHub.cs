@@ -63,13 +63,12 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                 {
                     return res.AddErrorTokenIsCancelled("token is Cancelled!");
                 }
-
-                semaphoreHasBeenTaken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -104,7 +103,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
