@@ -116,9 +116,9 @@ namespace ClientHub
                 // records the error and nothing is released, because the semaphore was never
                 // taken.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled("token is Cancelled!");
-                semaphoreHasBeenTaken = true;
 
                 // The connection check runs while the semaphore is held. Its error is returned
                 // without sending anything to the server.
@@ -149,7 +149,7 @@ namespace ClientHub
             }
             finally 
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return ret;
@@ -162,9 +162,9 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled("token is Cancelled!");
-                semaphoreHasBeenTaken = true;
 
                 ret.AddReturnedValue(await CheckConnectionAsync());
                 if (ret.HasError)
@@ -187,7 +187,7 @@ namespace ClientHub
             }
             finally 
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return ret;
@@ -203,9 +203,9 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore?.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled("token is Cancelled!");
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -227,7 +227,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -243,9 +243,9 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled("token is Cancelled!");
-                semaphoreHasBeenTaken = true;
 
                 ret.AddReturnedValue(await CheckConnectionAsync());
                 if (ret.HasError)
@@ -268,7 +268,7 @@ namespace ClientHub
             }
             finally 
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return ret;
@@ -281,9 +281,9 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return ret.AddErrorTokenIsCancelled("token is Cancelled!");
-                semaphoreHasBeenTaken = true;
 
                 ret.AddReturnedValue(await CheckConnectionAsync());
                 if (ret.HasError)
@@ -305,7 +305,7 @@ namespace ClientHub
             }
             finally 
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return ret;
@@ -322,9 +322,9 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeenToken = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-                semaphorHasBeenToken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -345,7 +345,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphorHasBeenToken)
+                if (semaphorHasBeenToken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
