@@ -111,11 +111,10 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-
-                semaphoreHasBeenTaken = true;
 
                 // A failed connection check returns its errors without sending anything.
                 res.AddReturnedValue(await CheckConnectionAsync());
@@ -150,7 +149,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -224,11 +223,10 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled("token is Cancelled!", nameof(CancellationToken));
-
-                semaphoreHasBeenTaken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -256,7 +254,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -279,11 +277,10 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-
-                semaphoreHasBeenTaken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -312,7 +309,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
