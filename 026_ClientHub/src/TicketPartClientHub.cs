@@ -84,13 +84,12 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
-
-                if (IsDisposed || token.IsCancellationRequested)
-                    return res.AddErrorTokenIsCancelled("token is Cancelled!", nameof(CancellationToken));
-
                 // Set only after WaitAsync succeeds, so a cancelled wait never releases the
                 // semaphore.
                 semaphoreHasBeenTaken = true;
+
+                if (IsDisposed || token.IsCancellationRequested)
+                    return res.AddErrorTokenIsCancelled("token is Cancelled!", nameof(CancellationToken));
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -121,7 +120,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
@@ -141,11 +140,10 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
 
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled("token is Cancelled!", nameof(CancellationToken));
-
-                semaphoreHasBeenTaken = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -174,7 +172,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
