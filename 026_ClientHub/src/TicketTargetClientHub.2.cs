@@ -58,9 +58,9 @@ namespace ClientHub
 
 
                 await _connectionSemaphore.WaitAsync(token);
+                semaphoreHasBeenTaken = true;
                 if (this.IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled();
-                semaphoreHasBeenTaken = true;
 
                 // A failed connection check puts its errors into the result before anything is
                 // sent.
@@ -94,7 +94,7 @@ namespace ClientHub
             finally
             {
                 // Release only when this call acquired the semaphore.
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                     _connectionSemaphore.Release();
             }
 
