@@ -68,13 +68,12 @@ namespace ClientHub
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
-
-                if (IsDisposed || token.IsCancellationRequested)
-                    return res.AddErrorTokenIsCancelled("token is Cancelled!", nameof(CancellationToken));
-
                 // Set only after a successful wait, so finally releases only a slot this call
                 // took.
                 semaphoreHasBeenTaken = true;
+
+                if (IsDisposed || token.IsCancellationRequested)
+                    return res.AddErrorTokenIsCancelled("token is Cancelled!", nameof(CancellationToken));
 
                 res.AddReturnedValue(await CheckConnectionAsync());
                 if (res.HasError)
@@ -102,7 +101,7 @@ namespace ClientHub
             }
             finally
             {
-                if (semaphoreHasBeenTaken)
+                if (semaphoreHasBeenTaken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
                 }
