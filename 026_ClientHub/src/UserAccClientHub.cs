@@ -58,14 +58,14 @@ public class UserAccClientHub : RetriableHubConnection, IUserAccSignalRClient
 		try
 		{
 			await _connectionSemaphore.WaitAsync(token);
+			// Set only after the wait succeeds, so the finally block releases only a slot this
+			// call took.
+			semaphoreHasBeenTaken = true;
 			if (IsDisposed || token.IsCancellationRequested)
 			{
 				return res.AddErrorTokenIsCancelled("token is Cancelled!");
 			}
 
-			// Set only after the wait succeeds, so the finally block releases only a slot this
-			// call took.
-			semaphoreHasBeenTaken = true;
 			res.AddReturnedValue(await CheckConnectionAsync());
 			if (res.HasError)
 			{
@@ -101,7 +101,7 @@ public class UserAccClientHub : RetriableHubConnection, IUserAccSignalRClient
 		}
 		finally
 		{
-			if (semaphoreHasBeenTaken) { _connectionSemaphore.Release(); }
+			if (semaphoreHasBeenTaken && !IsDisposed) { _connectionSemaphore.Release(); }
 		}
 
 		return res;
