@@ -55,13 +55,13 @@ public class UserInformationClientHub : RetriableHubConnection, IUserInfoSignalR
 		{
 			// Cancellation here is caught below and returned as an error, not rethrown.
 			await _connectionSemaphore.WaitAsync(token);
+			// Set only after the wait succeeds, so the finally block releases only a taken slot.
+			semaphoreHasBeenTaken = true;
 			if (IsDisposed || token.IsCancellationRequested)
 			{
 				return res.AddErrorTokenIsCancelled("token is Cancelled!");
 			}
 
-			// Set only after the wait succeeds, so the finally block releases only a taken slot.
-			semaphoreHasBeenTaken = true;
 			res.AddReturnedValue(await CheckConnectionAsync());
 			if (res.HasError)
 			{
@@ -90,7 +90,7 @@ public class UserInformationClientHub : RetriableHubConnection, IUserInfoSignalR
 		}
 		finally
 		{
-			if (semaphoreHasBeenTaken) { _connectionSemaphore.Release(); }
+			if (semaphoreHasBeenTaken && !IsDisposed) { _connectionSemaphore.Release(); }
 		}
 
 		return res;
