@@ -13,6 +13,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
     public class DescClientHub : Hub
     {
         static IHubCallerClients? Clients;
+        static IClientProxy? _getAllCaller;
         static DescClientHub? _server = null;
         public static DescClientHub? Server { get => _server; }
 
@@ -86,6 +87,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
             try
             {
                 SetServer(this);
+                _getAllCaller = base.Clients.Caller;
                 if (DescAccountingHub.Server == null) return;
 
                 await DescAccountingHub.Server.GetAllAsync(status, token, tranName);
@@ -101,7 +103,7 @@ namespace IssabelCore.SignalRHub.AccountingHub.Desc
             try
             {
 
-                await Clients.Caller.SendAsync("OnGetAllItems", e);
+                await _getAllCaller!.SendAsync("OnGetAllItems", e);
             }
             catch (Exception ex)
             {
