@@ -74,9 +74,9 @@ namespace ClientHub.AccountingHubs.Customer
                 // Cancellation during this wait throws before the flag is set, so finally releases
                 // nothing.
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeen = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled("token is Cancelled!", nameof(CancellationToken), nameof(GetAllAsync));
-                semaphorHasBeen = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync(), ReturnedState.Seccessd, nameof(GetAllAsync));
                 if (res.HasError) return res;
@@ -105,7 +105,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeen)
+                if (semaphorHasBeen && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
@@ -118,9 +118,9 @@ namespace ClientHub.AccountingHubs.Customer
             try
             {
                 await _connectionSemaphore.WaitAsync(token);
+                semaphorHasBeen = true;
                 if (IsDisposed || token.IsCancellationRequested)
                     return res.AddErrorTokenIsCancelled("token is Cancelled!", nameof(CancellationToken), nameof(GetAsync));
-                semaphorHasBeen = true;
 
                 res.AddReturnedValue(await CheckConnectionAsync(), ReturnedState.Seccessd, nameof(GetAsync));
                 if (res.HasError) return res;
@@ -143,7 +143,7 @@ namespace ClientHub.AccountingHubs.Customer
             }
             finally
             {
-                if (semaphorHasBeen)
+                if (semaphorHasBeen && !IsDisposed)
                     _connectionSemaphore.Release();
             }
             return res;
