@@ -362,9 +362,8 @@ namespace EntityCache.Business
         public decimal TaxImpactonCost { get; set; }
 
         /// <summary>
-        /// بهای تمام شده مقدار این ردیف به آخرین بهای واحد کالا در انبار ردیف: بهای واحد مانده (RemUnitPrice)
-        /// آخرین ردیف کاردکس کالا تا تاریخ فاکتور ضرب در مقدار ردیف. سند بهای کالای فروش رفته (دائمی) این مبلغ
-        /// را برای ردیف می نویسد؛ کالای بی کاردکس بهای صفر دارد.
+        /// آخرین بهای واحد کالا در انبار ردیف: بهای واحد مانده (RemUnitPrice) آخرین ردیف کاردکس کالا تا تاریخ
+        /// فاکتور. سند بهای کالای فروش رفته (دائمی) آن را در مقدار ردیف ضرب می کند؛ کالای بی کاردکس بهای صفر دارد.
         /// </summary>
         public async Task<decimal> GetUnitLastCostAsync(CancellationToken token = default, string tranName = "")
         {
@@ -379,7 +378,7 @@ namespace EntityCache.Business
             var rows = (await KardexBusiness.GetAllAsync(ContextGuid, filter, token, tranName))?.value;
             var last = rows?.Where(q => q.DetailGuid != Guid && q.RemUnitPrice.HasValue)
                 .OrderBy(q => q.DateM).ThenBy(q => q.Ordinal).LastOrDefault();
-            return Math.Round((last?.RemUnitPrice ?? decimal.Zero) * Quantity, 0);
+            return last?.RemUnitPrice ?? decimal.Zero;
         }
 
         /// <summary>بهای تمام شده ردیف که سند بهای کالای فروش رفته (دائمی) برای آن نوشته می شود</summary>
