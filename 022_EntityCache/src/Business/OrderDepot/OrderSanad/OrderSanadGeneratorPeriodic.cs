@@ -112,7 +112,7 @@ namespace EntityCache.Business.OrderDepot.OrderSanad
                     { Credit = order.Avarez, Debit = 0, RowDesc = await OrderDescParser.GetOrderAvarezDescAsync(order, system, order.ContextGuid, tranName, token), DecimalGuid = Guid.Empty, Guid = Guid.NewGuid(), Qt = 0, MasterGuid = sanad.Guid };
                     if (order.AvarezMoeinGuid.HasValue)
                         await debitAvarez.SetMoeinGuidAsync(order.AvarezMoeinGuid.Value, token, tranName);
-                    // Order matters here. The order's own account is set first, and a second call
+                    // Order matters here. The order's account, if any, is set first, and a second call
                     // replaces it with the fixed MoeinCoding account only when AvarezMoeinGuid is
                     // null or empty and the system is not Sanjesh. Unlike the fare default above,
                     // this fallback is not written back into the order.
