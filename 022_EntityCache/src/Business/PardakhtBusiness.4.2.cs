@@ -208,9 +208,8 @@ namespace EntityCache.Business
                 }
                 catch (OperationCanceledException)
                 {
-                    // Rethrown so that cancellation is not turned into an ordinary error result.
-                    // The finally block still runs and settles the transaction as failed, because
-                    // the cancellation is recorded as an error in the result first.
+                    // The cancellation is recorded as an error, so the finally block settles the
+                    // transaction as failed, and then rethrown so the caller sees it.
                     result.AddErrorTokenIsCancelled();
                     throw;
                 }
