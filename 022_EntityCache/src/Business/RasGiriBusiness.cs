@@ -337,7 +337,7 @@ namespace EntityCache.Business
             finally
             {
                 // The transaction is only ended when this method started it. The error state of
-                // the result decides its outcome.
+                // the result, or a thrown exception, decides its outcome.
                 if (autoTran && transactionHasBeenCreated)
                 {
                     ret.AddReturnedValue(await ClsCache.TransactionDestiny(ContextGuid, tranName, ret.HasError || exceptionThrown));
