@@ -45,7 +45,7 @@ namespace EntityCache.Business.Report
                     switch (AsType)
                     {
                         case Document.ReceptionSanad:
-                            // An entry is added only when no entry with this status Id exists yet.
+                            // An entry is added only to an existing list lacking this status Id.
                             // Running the method again for the same status leaves an account
                             // unchanged, and no save is issued for it.
                             if (userAccBusiness.UserAccess.Reception.SanadStatusAccess != null && userAccBusiness.UserAccess.Reception.SanadStatusAccess.FirstOrDefault
