@@ -259,15 +259,14 @@ namespace EntityCache.Business
                             ret.AddReturnedValue(await ClsCache.GetCache(ContextGuid).GlobalDatabaseManager.BeginTransactionAsync(tranName));
                         }
                         line = 5;
+                        // The flag is set once the transaction is begun. Finally hands the
+                        // transaction to TransactionDestiny only when this call opened it and the
+                        // flag is set.
+                        transactionHasBeenCreated = true;
                         if (sem.Token.IsCancellationRequested)
                         {
-                            transactionHasBeenCreated = true;
                             return ret.AddErrorTokenIsCancelled();
                         }
-                        // The flag is set once the transaction is begun, on the cancelled path
-                        // above or here. Finally hands the transaction to TransactionDestiny only
-                        // when this call opened it and the flag is set.
-                        transactionHasBeenCreated = true;
                         ret.AddReturnedValue(CheckValidation(token));
                         if (sem.Token.IsCancellationRequested)
                         {
