@@ -120,12 +120,6 @@ namespace EntityCache.Cache
         public CompactCacheRepository(ICompactRepository<T, U> dbRepository, int cachingTime)
             : this(dbRepository, cachingTime, null)
         {
-            if (this.IsDisposed)
-            {
-                throw new ObjectDisposedException(this.GetType().Name);
-            }
-
-            DbRepository = dbRepository;
             this.cachingTime = cachingTime;
         }
 
