@@ -50,7 +50,7 @@ namespace EntityCache.Cache.Repository
                 // fallback.
                 var localList = (await GetAllAsync(token, tranName)).Where(x => x.Type == type && (status is null || x.Status == status)).ToList();
                 if (localList.Any()) return localList;
-                // The database is queried only when the cache holds no item of this type; its rows
+                // The database is queried only when the cache holds no matching item; its rows
                 // are then cached individually.
                 var res = await (DbRepository as INewsRepository).GetAllByTypeAsync(type, status, token, tranName);
                 if (res is not null)
