@@ -171,15 +171,17 @@ namespace EntityCache.Cache.Repository
 
                     // Two orders may change the same cached product at once; the lock keeps both changes.
                     lock (product)
-                    if (rollback)
                     {
-                        // Rollback subtracts the quantity that a normal call adds, so a rollback
-                        // with the same qt undoes the earlier change to the compact cache amount.
-                        product.Amount -= prd.qt;
-                    }
-                    else
-                    {
-                        product.Amount += prd.qt;
+                        if (rollback)
+                        {
+                            // Rollback subtracts the quantity that a normal call adds, so a rollback
+                            // with the same qt undoes the earlier change to the compact cache amount.
+                            product.Amount -= prd.qt;
+                        }
+                        else
+                        {
+                            product.Amount += prd.qt;
+                        }
                     }
 
                     line = 5;
