@@ -208,26 +208,10 @@ namespace EntityCache
                     return res;
                 }
                 lineNumber = 2;
-                try
-                {
-                    // Every file name that does not end in ".ico.tmp" is only logged here, since
-                    // bitmap validation is not available; the checks below still apply.
-                    if (fileInfo.FileName.ToLower().EndsWith(".ico.tmp"))
-                    { }
-                    else
-                    {
-                        Log.Debug("bitmap is not valid on mono platform!");
-                    }
-                }
-                catch (Exception expnt)
-                {
-                    res.AddReturnedValue(expnt);
-                }
-
-                if (res.HasError)
-                {
-                    return res;
-                }
+                // Every file name that does not end in ".ico.tmp" is only logged here, since
+                // bitmap validation is not available; the checks below still apply.
+                if (!fileInfo.FileName.ToLower().EndsWith(".ico.tmp"))
+                    Log.Debug("bitmap is not valid on mono platform!");
                 await Task.Delay(100);
                 if (!System.IO.File.Exists(downloadPathTemp))
                 {
