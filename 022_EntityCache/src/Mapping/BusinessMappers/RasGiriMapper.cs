@@ -45,7 +45,7 @@ namespace EntityCache.Mapping.BusinessMappers
                     .Instance.MapListAsync(contextGuid, source.Items, new List<WebRasGiriDet>(), tranName, token);
 
                 // DayCount, RecordCount and the Sood_/Total_Sum totals are copied outward as
-                // stored. The two inward mappings copy none of them, only BaseDateM and
+                // stored. The two inward mappings copy none of them, only DateM, BaseDateM and
                 // Sood_Percent. On the business side those values come from the object's own
                 // state, not from this mapper.
                 destination.DateM = source.DateM;
