@@ -291,7 +291,7 @@ namespace EntityCache.Persistence
                 {
                     System.Threading.Tasks.Task.Run(() => _collectionWatcher.FlushAsync()).GetAwaiter().GetResult();
                     _collectionWatcher.DataReady -= _collectionWatcher_DataReady;
-                    (_collectionWatcher as System.IDisposable)?.Dispose();
+                    _collectionWatcher.Dispose();
                 }
 
                 IsDisposed = true;
