@@ -139,8 +139,8 @@ namespace EntityCache.Persistence.Repository.Accounting
             {
               // Both bounds are inclusive and the test checks whether either end of the given
               // range lies inside a stored range, or the stored range starts inside the given one.
-              // Example: stored 100..199 and given 150..250
-              // match because 150 is inside; given 200..300 does not.
+              // Example: stored 100..199 and given 150..250 match because 150 is inside; given
+              // 200..300 does not.
               if (codeMin >= v.CodeMin && codeMin <= v.CodeMax || codeMax >= v.CodeMin && codeMax <= v.CodeMax
                   || v.CodeMin >= codeMin && v.CodeMin <= codeMax)
               {
