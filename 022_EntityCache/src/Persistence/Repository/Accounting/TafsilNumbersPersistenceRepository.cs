@@ -209,9 +209,7 @@ namespace EntityCache.Persistence.Repository.Accounting
                     {
                         await Task.Delay(1000);
                         // The retry's result is returned to the caller.
-                        var retryResult = await RemoveAsync(tafsilGuids, --tryCount, tranName);
-                        line = 3;
-                        return retryResult;
+                        return await RemoveAsync(tafsilGuids, --tryCount, tranName);
                     }
                     
 
