@@ -142,7 +142,6 @@ namespace EntityCache.Persistence.Repository
                     // returned only when no tries are left. Task.Delay with the token can throw
                     // on cancellation out of this catch.
                     if (tryCount > 0) { await Task.Delay(1000, token); return await SaveAsync(item, token, tryCount: --tryCount, tranName: tranName); }
-                    if (token.IsCancellationRequested) { return ret.AddErrorTokenIsCancelled(); }
                     WebErrorLog.ErrorLogInstance.StartLog(ex);
                     return new ReturnedSaveFuncInfo(ex);
                 }
