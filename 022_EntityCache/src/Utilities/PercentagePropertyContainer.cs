@@ -182,9 +182,10 @@ namespace EntityCache.Utilities
                     {
                         if (newQuantity != 0 && rowPrice != 0)
                         {
-                            // Flooring per unit before multiplying can differ from flooring the
-                            // total. For example, 10 percent of a rowPrice of 335 at quantity 3
-                            // gives 33 × 3 = 99, while 10 percent of a sum of 1005 floors to 100.
+                            // Ceiling (for Ceiling) or flooring per unit before multiplying can
+                            // differ from doing it on the total. For example, 10 percent of a
+                            // rowPrice of 335 at quantity 3 floors to 33 × 3 = 99, while 10 percent
+                            // of a sum of 1005 floors to 100.
                             newPrice = (roundType == PacketParser.Entities.EnRoundDecimal.Ceiling
                                 ? Math.Ceiling(rowPrice * (decimal)_manualPercent.Value / 100)
                                 : Math.Floor(rowPrice * (decimal)_manualPercent.Value / 100)) * newQuantity;
