@@ -79,7 +79,7 @@ namespace EntityCache.WebService.Repository
                         // Read responses are stored in one batch with no delivery reply, unlike
                         // save requests.
                         var saveRangeResult = await NoteBusiness.SaveRangeAsync(EnSystem.Accounting, false, e.Connection.cancellationToken, list2);
-                        if (saveRangeResult != null && saveRangeResult.HasError)
+                        if (saveRangeResult.HasError)
                         {
                             Log.Error("Saving notes of read response failed: {Message}", saveRangeResult.GetErrorMessage());
                         }
