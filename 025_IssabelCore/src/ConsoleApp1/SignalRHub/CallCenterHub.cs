@@ -207,7 +207,6 @@ namespace ConsoleApp1.SignalRHub
                 var ret = new ReturnedSaveFuncInfo();
                 try
                 {
-                    var prop = SolvereneServerSetting.GetSettings();
                     var item = await IssableInstanceHolder.GetInstanceAsync(callInfo.CallCenterPort, callInfo.CallCenterIp);
                     if (item == null)
                         return ret.AddError($"instance not found on {callInfo.CallCenterPort}:{callInfo.CallCenterIp}");
