@@ -183,8 +183,8 @@ namespace ClientHub.AccountingHubs.Hesab
             }
             finally
             {
-                // The slot is released only if this call set the flag, so each successful wait is
-                // matched by exactly one release.
+                // The slot is released only if this call set the flag and the hub is not disposed
+                // (dispose drops the semaphore).
                 if (semaphorHasBeenToken && !IsDisposed)
                 {
                     _connectionSemaphore.Release();
