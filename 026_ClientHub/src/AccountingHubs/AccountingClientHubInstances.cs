@@ -133,8 +133,7 @@ namespace ClientHub.AccountingHubs
         /// <summary>
         /// The first registration for a guid wins. A later call with the same guid is ignored
         /// without any error, unless the stored instance is already disposed, in which case it is
-        /// replaced. A null guid throws
-        /// inside the try block and is only logged.
+        /// replaced. A null guid throws inside the try block and is only logged.
         /// </summary>
         public static void SetInstance(string contextGuid, AccountingClientHubInstances instance)
         {
@@ -264,12 +263,6 @@ namespace ClientHub.AccountingHubs
                     await Customer.DisposeAsync();
                     Customer = null;
                 }
-                if (CheckedSave != null)
-                {
-                    await CheckedSave.DisposeAsync();
-                    CheckedSave = null;
-                }
-
                 if (LocalSetting != null)
                 {
                     await LocalSetting.DisposeAsync();
