@@ -125,8 +125,8 @@ namespace ClientHub.AccountingHubs
         }
 
         /// <summary>
-        /// The first registration wins until it is disposed: a later call for the same GUID is
-        /// ignored without any error while the registered instance is not disposed. A null GUID is logged, not thrown.
+        /// A later call for the same GUID is ignored without any error, unless the registered
+        /// instance is disposed: then it is replaced. A null GUID is logged, not thrown.
         /// </summary>
         public static void SetInstance(string contextGuid, AccountingClientHubInstances instance)
         {
