@@ -21,7 +21,7 @@ namespace EntityCache.Tests
             Assert.False(await line.PriceEnableAsync());
         }
 
-        /// <summary>A Poreseh line shows its price only to a user with SeeLastPrice; no cashier has none.</summary>
+        /// <summary>A Poreseh line shows its price only to a user with SeeLastPrice; with no cashier signed in it is hidden.</summary>
         [Fact]
         public async Task PoresehPriceIsHiddenWithoutASignedInCashier()
         {
