@@ -24,9 +24,7 @@ public class Factor
             {
                 // The saves go through the settings business layer and not through the connection
                 // opened above, so the delete and the inserts do not share a transaction.
-                var saved = await EntityCache.Business.LocalSettingBusiness.SaveAsync(contextGuid, "CustomerExceptionListID:" + a.ToString(), a.ToString(), true, 10);
-                if (saved.HasError)
-                    throw new InvalidOperationException(saved.ErrorMessage);
+                (await EntityCache.Business.LocalSettingBusiness.SaveAsync(contextGuid, "CustomerExceptionListID:" + a.ToString(), a.ToString(), true, 10)).throwExceptionIfError();
             }
             cn.Close();
         }
